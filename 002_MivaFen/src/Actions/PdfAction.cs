@@ -1,0 +1,129 @@
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+namespace MivaFen.Actions
+{
+    /// <summary>
+    /// Normalizes /Next into an array. A single follow-up dictionary is wrapped in a one-element
+    /// array and written back, so the collection always edits the stored array.
+    /// </summary>
+    public abstract class PdfAction
+    {
+        #region Constructors
+
+        //----------------------------------------------------------------
+        protected PdfAction() : this(new PdfCosDictionary())
+        {
+        }
+
+        //-----------------------------------------------------
+        protected PdfAction( PdfCosDictionary cosAction )
+        {
+            cosDictionary = cosAction;
+
+            PdfCosArray nextList    = cosAction[ PdfNames.Next ] as PdfCosArray;
+
+            if ( nextList == null )
+            {
+                PdfCosDictionary nextAction   = cosAction[ PdfNames.Next ] as PdfCosDictionary;
+
+                if ( nextAction != null )
+                {
+                    nextList    = new PdfCosArray();
+                    nextList.Add( nextAction );
+
+                    cosAction[ PdfNames.Next ] = nextList;
+                }
+            }
+
+            if ( nextList != null )
+            {
+                // With no /Next, Actions stays null until it is assigned.
+                actions       = new PdfActionCollection( nextList );
+            }
+        }
+
+        #endregion
+
+        #region Properties
+
+        //----------------------------------------------------------------
+        public PdfCosDictionary CosAction
+        {
+            get
+            {
+                return cosDictionary;
+            }
+        }
+
+        //---------------------------------------------------
+        public PdfActionCollection Actions
+        {
+            get
+            {
+                return actions;
+            }
+            set
+            {
+                actions = value;
+
+                if ( value != null )
+                {
+                    cosDictionary[ PdfNames.Next ] = value.OpenDomain;
+                }
+                else
+                {
+                    cosDictionary[ PdfNames.Next ] = null;
+                }
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        //-------------------------------------------------------------------
+        public static PdfAction CreateAction( PdfCosDictionary cosAction )
+        {
+            PdfAction action    = null;
+
+            if ( cosAction != null )
+            {
+                // Dispatches on /S including the leading slash. A missing or unrecognized type, or
+                // a null input, returns null.
+                string actionType   = cosAction.LoadDisk( "/S", "" );
+
+                if ( actionType == "/GoTo" )
+                    action          = new PdfGoToAction( cosAction );
+                else if ( actionType == "/GoToR" )
+                    action          = new PdfRemoteGoToAction( cosAction );
+                else if ( actionType == "/Launch" )
+                    action          = new PdfLaunchAction( cosAction );
+                else if ( actionType == "/URI" )
+                    action          = new PdfUriAction( cosAction );
+                else if ( actionType == "/JavaScript" )
+                    action          = new PdfJavaScriptAction( cosAction );
+                else if ( actionType == "/SubmitForm" )
+                    action          = new PdfSubmitFormAction( cosAction );
+                else if ( actionType == "/ResetForm" )
+                    action          = new PdfResetFormAction( cosAction );
+                else if ( actionType == "/Hide" )
+                    action          = new PdfHideAction( cosAction );
+                else if ( actionType == "/Named" )
+                    action          = new PdfNamedAction( cosAction );
+                else if ( actionType == "/GoTo3DView" )
+                    action          = new PdfGoTo3DViewAction( cosAction );
+            }
+
+            return action;
+        }
+
+        #endregion
+
+        #region Fields
+
+        private PdfCosDictionary    cosDictionary;
+        private PdfActionCollection actions;
+
+        #endregion
+    }
+}

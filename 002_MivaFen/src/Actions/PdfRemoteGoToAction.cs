@@ -1,0 +1,140 @@
+using System;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Destinations;
+
+namespace MivaFen.Actions
+{
+    /// <summary>
+    /// Action that jumps to a destination in another document.
+    /// </summary>
+    public class PdfRemoteGoToAction : PdfAction
+        {
+        private string windowToken;
+        private PdfPageNumberDestination wrapperToken;
+
+
+        public PdfRemoteGoToAction()
+            : base()
+            {
+            CosAction[PdfNames.S] = PdfNames.GoToR;
+            }
+
+
+        internal PdfRemoteGoToAction(PdfCosDictionary syncObjectToken)
+            : base(syncObjectToken)
+            {
+            // /D may be an explicit page array or a named destination string; only the array form
+            // is exposed through Destination.
+            PdfCosArray array = (syncObjectToken[PdfNames.D] as PdfCosArray);
+            if (array != null)
+                {
+                wrapperToken = new PdfPageNumberDestination(array);
+                }
+            else
+                {
+                PdfCosString dest = (syncObjectToken[PdfNames.D] as PdfCosString);
+                if (dest != null)
+                    {
+                    windowToken = dest.Value;
+                    }
+                }
+            }
+
+        internal string ShowFile
+            {
+            get
+                {
+                return windowToken;
+                }
+            }
+
+
+        /// <summary>
+        /// Gets or sets destination of action.
+        /// </summary>
+        public PdfPageNumberDestination Destination
+            {
+            get
+                {
+                return wrapperToken;
+                }
+            set
+                {
+                // The dictionary is written only when the reference changes, so setting the same
+                // object again does nothing.
+                if (wrapperToken != value)
+                    {
+                    wrapperToken = value;
+                    if (wrapperToken == null)
+                        {
+                        // Clearing the destination removes /D.
+                        CosAction[PdfNames.D] = null;
+                        return;
+                        }
+
+                    CosAction[PdfNames.D] = wrapperToken.CloseNode;
+                    }
+                }
+            }
+
+        /// <summary>
+        /// Gets or sets documets file name of PdfRemoteGoToAction.
+        /// </summary>
+        public string FileName
+            {
+            get
+                {
+                string path = "";
+
+                PdfCosDictionary dic = (CosAction[PdfNames.F] as PdfCosDictionary);
+                if (dic != null)
+                    {
+                    // The Unicode /UF name is preferred, and /F is used when /UF is empty.
+                    path = dic.GetKeyValueAsString(PdfNames.UF, "");
+                    if (path == "")
+                        {
+                        path = dic.GetKeyValueAsString(PdfNames.F, "");
+                        }
+                    }
+                else
+                    {
+                    // When there is no file specification dictionary, only a direct /UF entry is
+                    // read, not a direct /F string.
+                    path = CosAction.GetKeyValueAsString(PdfNames.UF, "");
+                    }
+                return path;
+                }
+            set
+                {
+                PdfCosDictionary dic = (CosAction[PdfNames.F] as PdfCosDictionary);
+                if (dic == null)
+                    {
+                    dic = new PdfCosDictionary();
+                    dic[PdfNames.Type] = PdfNames.Filespec;
+                    CosAction[PdfNames.F] = dic;
+                    }
+                // Both /F and /UF are written, so the getter returns the value whichever key it
+                // prefers.
+                dic[PdfNames.F] = new PdfCosString(value);
+                dic[PdfNames.UF] = new PdfCosString(value);
+                }
+            }
+
+        /// <summary>
+        /// Gets or sets value indicating whether to open the destination document in a new window.
+        /// </summary>
+        /// <remarks>If this flag is <c>false</c>, the destination document will replace the current document in the same window.</remarks>
+        public bool NewWindow
+            {
+            get
+                {
+                return CosAction.NavigateFile("/NewWindow", false);
+                }
+            set
+                {
+                CosAction[PdfNames.NewWindow] = new PdfCosBoolean(value);
+                }
+            }
+        }
+    }

@@ -1,0 +1,42 @@
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+
+namespace MivaFen.Annotations
+{
+	/// <summary>
+	/// Represents PDF Polygon annotation. Polygon annotations (PDF 1.5) display closed polygons on the page. 
+	/// Such polygons may have any number of vertices connected by straight lines.
+	/// </summary>
+	public class PdfPolygonAnnotation : PdfPolylineAnnotation
+	{
+		/// <summary>
+		/// Create new instance of the PDF Polygon annotation.
+		/// </summary>
+		public PdfPolygonAnnotation()
+		{
+			// Subtype must be /Polygon
+			JoinVector[PdfNames.Subtype] = PdfNames.Polygon;
+
+			// default [0, 0, 1, 1]
+			JoinVector[PdfNames.Rect] = new PdfCosArray(0.0, 0.0, 1.0, 1.0);
+
+			// Sets '/C [1 0 0]' - RGB red
+			JoinVector[PdfNames.C] = new PdfCosArray(1.0, 0.0, 0.0);
+
+			// Set abstract annotation type
+			annotationType = PdfAnnotationType.Polygon;
+
+			// Regenerate appearance
+			LoadDisk();
+		}
+
+		/// <summary>
+		/// Loaded polygons keep their stored /C and appearance; only the annotation type is set.
+		/// </summary>
+		internal PdfPolygonAnnotation(PdfCosDictionary syncObjectToken) : base(syncObjectToken)
+		{
+			// Set abstract annotation type
+			annotationType = PdfAnnotationType.Polygon;
+		}
+	}
+}

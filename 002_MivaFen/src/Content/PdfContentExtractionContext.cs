@@ -1,0 +1,50 @@
+using MivaFen.Graphics;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Core.Compression;
+namespace MivaFen.Content
+{
+#region PdfContentExtractionContext
+	/// <summary>
+	/// Provides additional information used in the text extraction process.
+	/// </summary>
+	public class PdfContentExtractionContext
+	{
+		/// <summary>
+		/// Created with a null argument, this holds the text-extraction settings exposed through
+		/// TextExtractionOptions.
+		/// </summary>
+		private MivaFen.NetCore.ToolbarEventArgs textExtraction;
+		private MivaFen.NetCore.RegistrySite contentExtraction;
+		
+		/// <summary>
+		/// Creates instance of PdfContentExtractionContext class with default settings.
+		/// </summary>
+		public PdfContentExtractionContext()
+		{
+			this.textExtraction = new MivaFen.NetCore.ToolbarEventArgs(null);
+			this.contentExtraction = new MivaFen.NetCore.RegistrySite(null);
+		}
+		
+		internal MivaFen.NetCore.ToolbarEventArgs ListSelection {
+			get { return this.textExtraction; }
+		}
+		
+		/// <summary>
+		/// Gets or sets text extraction options. Used when extracting text from page.
+		/// </summary>
+		/// <seealso cref="PdfTextExtractionOptions"/>
+		/// <seealso cref="PdfPage.ExtractText"/>
+		public PdfTextExtractionOptions TextExtractionOptions {
+			// Reads and writes straight through to the held object, so a change is seen by every
+			// user of this context.
+			get { return this.textExtraction.ConnectQueue; }
+			set { this.textExtraction.ConnectQueue = value; }
+		}
+		
+		internal MivaFen.NetCore.RegistrySite SelectStore {
+			get { return this.contentExtraction; }
+		}
+	}
+#endregion
+} // namespace MivaFen.Content

@@ -1,0 +1,46 @@
+namespace MivaFen.Core.Cos
+{
+	public class PdfCosNull : PdfCosObject
+	{
+		private static PdfCosNull currentNames;
+
+		/// <summary>
+		/// Lazily created shared instance; creation is not locked, so concurrent first calls may
+		/// each build one.
+		/// </summary>
+		internal static PdfCosNull GenerateIcon
+		{
+			get
+			{
+				if (currentNames == null)
+				{
+					currentNames = new PdfCosNull();
+				}
+				return currentNames;
+			}
+		}
+
+		public PdfCosNull()
+		{
+			sessionHandle = PdfCosObjectType.Null;
+		}
+
+		public override string ToString()
+		{
+			return "null";
+		}
+
+		internal override void Save(NetCore.ViewTree saveContext, long objectNumber)
+		{
+			NetCore.OutlineConverter.OpenDomain(saveContext.ViewAddin, "null");
+		}
+
+		/// <summary>
+		/// Any null matches any other null.
+		/// </summary>
+		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
+		{
+			return objectToMatch is PdfCosNull;
+		}
+	}
+}

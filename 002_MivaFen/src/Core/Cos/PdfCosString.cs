@@ -1,0 +1,157 @@
+using System;
+using System.ComponentModel;
+
+namespace MivaFen.Core.Cos
+{
+    /// <summary>
+    /// String object of the COS layer. It holds either a text value or raw bytes; when raw bytes
+    /// are present they win on save.
+    /// </summary>
+    public class PdfCosString : PdfCosObject
+    {
+        private string stringValue;
+        private byte[] binaryValue;
+
+        public PdfCosString()
+        {
+            sessionHandle = PdfCosObjectType.String;
+        }
+
+        public PdfCosString(string value)
+            : this()
+        {
+            stringValue = value;
+        }
+
+        internal PdfCosString(byte[] bytes)
+            : this()
+        {
+            binaryValue = bytes;
+        }
+
+        public string Value
+        {
+            get { return stringValue; }
+            // Setting text clears the raw bytes, so the new text is what gets saved rather than
+            // stale binary content.
+            set
+            {
+                stringValue = value;
+                binaryValue = null;
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public byte[] BinaryValue
+        {
+            get { return binaryValue; }
+            internal set { binaryValue = value; }
+        }
+
+        public override string ToString()
+        {
+            return stringValue;
+        }
+
+        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        {
+            // The text is converted first, then replaced by the raw bytes when they exist, so
+            // binary content always takes precedence over the text.
+            var bytes = MivaFen.NetCore.OutlineFactory.ReducePage(stringValue);
+
+            if (binaryValue != null)
+                bytes = binaryValue;
+
+            // The bytes pass through the registry with the object number and generation 0 before
+            // escaping, so escaping applies to the transformed bytes rather than to the source
+            // text.
+            if (bytes != null)
+                bytes = saveContext.InsertRegistry.FindDirectory(bytes, (int)objectNumber, 0);
+
+            FormatNetwork(saveContext.ViewAddin, bytes);
+        }
+
+        /// <summary>
+        /// Writes a literal string: the bytes are wrapped in parentheses, and each newline,
+        /// carriage return, tab, backspace, form feed, backslash or parenthesis becomes a backslash
+        /// pair. A null array still yields "()".
+        /// </summary>
+        internal void FormatNetwork(System.IO.Stream stream, byte[] value)
+        {
+            stream.WriteByte(40);
+
+            if (value != null)
+            {
+                for (int i = 0; i < value.Length; i++)
+                {
+                    if (value[i] == '\n')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(110);
+                    }
+                    else if (value[i] == '\r')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(114);
+                    }
+                    else if (value[i] == '\t')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(116);
+                    }
+                    else if (value[i] == '\b')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(98);
+                    }
+                    else if (value[i] == '\f')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(102);
+                    }
+                    else if (value[i] == '\\')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(92);
+                    }
+                    else if (value[i] == '(')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(40);
+                    }
+                    else if (value[i] == ')')
+                    {
+                        stream.WriteByte(92);
+                        stream.WriteByte(41);
+                    }
+                    else
+                        stream.WriteByte(value[i]);
+                }
+            }
+
+            stream.WriteByte(41);
+        }
+
+        /// <summary>
+        /// Only the text values are compared, so two strings that differ only in raw bytes count as
+        /// equal.
+        /// </summary>
+        protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
+        {
+            PdfCosString str = objectToMatch as PdfCosString;
+
+            if (str == null)
+                return false;
+
+            return str.Value == Value;
+        }
+
+        /// <summary>
+        /// The copy carries only the text; raw bytes are not copied.
+        /// </summary>
+        internal override PdfCosObject DeployAddin()
+        {
+            return new PdfCosString(stringValue);
+        }
+    }
+}

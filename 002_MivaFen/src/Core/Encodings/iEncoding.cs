@@ -1,0 +1,233 @@
+using System;
+using System.Text;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Security.Cryptography;
+using MivaFen.Core.Cos;
+using MivaFen.Core;
+using MivaFen.NetCore;
+
+
+namespace MivaFen.Core.Encodings
+{
+    /// <summary>
+    /// Represents PDF character encoding.
+    /// </summary>
+    public class PdfEncoding
+    {
+        string encodingName;
+
+        /// <summary>
+        /// Initialize new instance of PdfEncoding class.
+        /// </summary>
+        public PdfEncoding()
+        {
+        }
+
+        /// <summary>
+        /// Creates PDF encoding by specified encoding description stream.
+        /// </summary>
+        /// <param name="stream">Encoding description stream.</param>
+        /// <returns>PDF encoding instance.</returns>
+        public static PdfEncoding CreateEncoding(Stream stream)
+        {
+            MenuItemContext iEnc = new MenuItemContext();
+
+            byte[] buffer = new byte[32];
+            int len = 0;
+            int ch = stream.ReadByte();
+
+            while (ch != '\n')
+            {
+                buffer[len++] = (byte)ch;
+                ch = stream.ReadByte();
+            }
+
+            iEnc.SortMethod = SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, len - 1);
+
+            int byteval = 0;
+            int unival = 0;
+
+            while (stream.Read(buffer, 0, 4) == 4)
+            {
+                byteval = buffer[0] * 256 + buffer[1];
+                unival = buffer[2] * 256 + buffer[3];
+                iEnc.DetachCommand(byteval, ((char)unival).ToString());
+            }
+
+            return iEnc;
+        }
+
+        /// <summary>
+        /// Creates PDF encoding by PDF encoding name.
+        /// </summary>
+        /// <param name="encoding">PDF encoding name.</param>
+        /// <returns>PDF encoding instance.</returns>
+        internal static PdfEncoding EnableForm(string encoding)
+        {
+            PdfEncoding retEncoding = new SymbolTable();
+
+            switch (encoding)
+            {
+                case "/MacRomanEncoding":
+                    retEncoding = new ServerConverter();
+                    break;
+                case "/Identity-H":
+                case "/UniJIS-UCS2-H":
+                case "/UniJIS-UTF16-H":
+                case "/UniKS-UCS2-H":
+                case "/UniKS-UTF16-H":
+                case "/UniCNS-UCS2-H":
+                case "/UniCNS-UTF16-H":
+                case "/UniGB-UCS2-H":
+                case "/UniGB-UTF16-H":
+                    retEncoding = new ProcessDictionary();
+                    break;
+            }
+
+            return retEncoding;
+        }
+
+        /// <summary>
+        /// Creates PDF encoding.
+        /// </summary>
+        /// <param name="obj">PDF encoding object.</param>
+        /// <returns>PDF encoding instance.</returns>
+        internal static PdfEncoding BuildCondition(PdfCosObject obj)
+        {
+            PdfEncoding encoding = new SymbolTable();
+
+            PdfCosName encodingName = obj as PdfCosName;
+            if (encodingName != null)
+            {
+                encoding = EnableForm(encodingName.Value);
+            }
+            else
+            {
+                PdfCosDictionary encodingDict = obj as PdfCosDictionary;
+                if (encodingDict != null)
+                {
+                    encodingName = encodingDict[PdfNames.BaseEncoding] as PdfCosName;
+                    if (encodingName != null)
+                    {
+                        encoding = EnableForm(encodingName.Value);
+                    }
+
+                    PdfCosArray differencesArray = encodingDict[PdfNames.Differences] as PdfCosArray;
+                    if (differencesArray != null)
+                    {
+                        int code = 0;
+
+                        for (int i = 0; i < differencesArray.Length; i++)
+                        {
+                            PdfCosNumber codeNum = differencesArray[i] as PdfCosNumber;
+                            if (codeNum != null)
+                            {
+                                code = (int)codeNum.Value;
+                            }
+
+                            PdfCosName glyphName = differencesArray[i] as PdfCosName;
+                            if (glyphName != null && glyphName.Value.Length > 1)
+                            {
+                                char ch = (char)PdfAdobeGlyphList.LookupGlyphCode(glyphName.Value.Substring(1));
+                                encoding.DetachCommand(code, ch.ToString());
+                            }
+                        }
+                    }
+                }
+            }
+
+            return encoding;
+        }
+
+        internal string SortMethod
+        {
+            get { return encodingName; }
+            set { encodingName = value; }
+        }
+
+        /// <summary>
+        /// Adds specified character code and unicode character into encoding.
+        /// </summary>
+        /// <param name="code">Character code.</param>
+        /// <param name="unicode">Unicode character</param>
+        internal virtual void DetachCommand(int code, string unicode)
+        {
+        }
+
+        /// <summary>
+        /// Gets index of the specified character in this encoding.
+        /// </summary>
+        /// <param name="ch">Character to get index for.</param>
+        /// <returns>Index of the specified character or -1 if character is not in encoding.</returns>
+        internal virtual int ViewAddin(char ch)
+        {
+            return -1;
+        }
+
+        internal virtual char[] InsertRegistry(int code)
+        {
+            return null;
+        }
+
+        internal virtual byte[] UpdateFile(string unicode)
+        {
+            return null;
+        }
+
+        internal virtual int UpdateFile(string unicode, byte[] bytes)
+        {
+            return 0;
+        }
+
+        internal string ConnectTemplate(byte[] bytes)
+        {
+            if (bytes == null)
+            {
+                return null;
+            }
+
+            return ConnectTemplate(bytes, 0, bytes.Length);
+        }
+
+        internal virtual string ConnectTemplate(byte[] bytes, int offset, int count)
+        {
+            return null;
+        }
+
+        internal virtual bool ExitTreeNode(string unicode)
+        {
+            return true;
+        }
+
+        internal static bool FindDirectory(string unicode)
+        {
+            if (unicode == null)
+            {
+                return false;
+            }
+
+            PdfEncoding enc = new SymbolTable();
+
+            for (int i = 0; i < unicode.Length; i++)
+            {
+                if (enc.ViewAddin(unicode[i]) == -1)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Represents PDF encodings collection.
+    /// </summary>
+    public class PdfEncodingCollection : Collection<PdfEncoding>
+    {
+        internal PdfEncodingCollection()
+        {
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.NetCore;
+using System.IO;
+
+namespace MivaFen.DigitalSignatures
+{
+    /// <summary>
+    /// Base for signatures produced by a subclass; it reserves signatureSize bytes in Contents that
+    /// the signing output must fit into.
+    /// </summary>
+    public class PdfCustomDigitalSignature : PdfBaseDigitalSignature
+    {
+        protected PdfCustomDigitalSignature(int signatureSize)
+        {
+            this.contentsLength = signatureSize;
+            this.InsertPath = new VectorEventArgs(this);
+            // ByteRange is padded with spaces so the real numbers can be written later without
+            // shifting the file offsets.
+            this.InsertPath[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
+            this.InsertPath[PdfNames.Type] = PdfNames.Sig;
+            this.InsertPath[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
+            this.InsertPath[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
+            this.InsertPath[PdfNames.M] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+            // A zero buffer of signatureSize bytes fixes the width of the Contents placeholder.
+            string data = OutlineFactory.ListSelection(new byte[signatureSize]);
+            this.InsertPath[PdfNames.Contents] = new PdfCosRawString(data);
+        }
+
+        internal override byte[] ListSelection(ResourceConverter byteRange)
+        {
+            return this.CreateSignature(byteRange);
+        }
+
+        internal override int SelectStore()
+        {
+            return this.contentsLength;
+        }
+
+        /// <summary>
+        /// Subclasses override this; the default returns an empty signature.
+        /// </summary>
+        public virtual byte[] CreateSignature(Stream contentToBeSigned)
+        {
+            return new byte[0];
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System.Security.Cryptography;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.DigitalSignatures;
+using MivaFen.NetCore;
+
+namespace MivaFen.DigitalSignatures
+{
+    /// <summary>
+    /// PDF Document time stamp signature dictionary.
+    /// </summary>
+    public class PdfDocumentTimeStamp : PdfDigitalSignature
+    {
+        /// <summary>
+        /// Initializes PDF Document time stamp signature dictionary.
+        /// </summary>
+        public PdfDocumentTimeStamp()
+            : base()
+        {
+            InsertPath[PdfNames.Type] = PdfNames.DocTimeStamp;
+            InsertPath[PdfNames.SubFilter] = new PdfCosName("/ETSI.RFC3161");
+            // A document timestamp carries its time in the token, so M is removed.
+            InsertPath[PdfNames.M] = null;
+        }
+
+        /// <summary>
+        /// Fixed Contents size for the timestamp token only; the OCSP and CRL sizes are not added.
+        /// </summary>
+        internal override int SelectStore()
+        {
+            ShowFile = 4224;
+            return ShowFile;
+        }
+
+        /// <summary>
+        /// Signature bytes come from the timestamp callback over the document digest.
+        /// </summary>
+        internal override byte[] ListSelection(ResourceConverter inputStream)
+        {
+            ResourceHelper helper = new ResourceHelper(inputStream);
+            return helper.UpdateFile(timeStampDigestAlgorithm, OnSignatureTimestampNeeded);
+        }
+    }
+}

@@ -1,0 +1,318 @@
+namespace MivaFen.Forms
+{
+    /// <summary>
+    /// Radio button group whose selection is kept as the checked state of its child
+    /// PdfRadioButtonWidget objects.
+    /// </summary>
+    public class PdfRadioButtonField : PdfField
+    {
+        public PdfRadioButtonField(string name) : base(name)
+        {
+            ExtractSymbol(name);
+
+            Type = PdfFieldType.RadioButton;
+
+            DisposeView[Core.PdfNames.FT] = Core.PdfNames.Btn;
+            DisposeView[Core.PdfNames.T] = new Core.Cos.PdfCosString(name);
+            DisposeView[Core.PdfNames.V] = Core.PdfNames.Off;
+            DisposeView[Core.PdfNames.Kids] = new Core.Cos.PdfCosArray();
+
+            // 32768 is field flag bit 16, which marks a button field as a radio group.
+            DisposeView[Core.PdfNames.Ff] = new Core.Cos.PdfCosNumber(32768);
+
+            ExitTreeNode = NetCore.MenuCollection.InsertPath(DisposeView);
+        }
+
+        internal PdfRadioButtonField(string fieldName, Core.Cos.PdfCosDictionary fieldDictionary, bool setName) : base(fieldName)
+        {
+            ExtractSymbol(fieldName);
+
+            Type = PdfFieldType.RadioButton;
+
+            this.DisposeView = fieldDictionary;
+
+            if (setName)
+            {
+                this.name = fieldName;
+
+                ExitTreeNode = NetCore.MenuCollection.InsertPath(DisposeView);
+            }
+
+            EnableForm();
+        }
+
+        public bool NoToggleToOff
+        {
+            get
+            {
+                // Bit 15 (16384) keeps one button always selected.
+                return (ConnectQueue & 16384) == 16384;
+            }
+            set
+            {
+                var result = ConnectQueue;
+
+                if (value)
+                {
+                    result |= 16384;
+                }
+                else
+                {
+                    result &= ~16384;
+                }
+
+                ConnectQueue = result;
+            }
+        }
+
+        public bool RadiosInUnison
+        {
+            get
+            {
+                // Bit 26 (33554432) makes buttons with the same export value switch on and off
+                // together.
+                return (ConnectQueue & 33554432) == 33554432;
+            }
+            set
+            {
+                var result = ConnectQueue;
+
+                if (value)
+                {
+                    result |= 33554432;
+                }
+                else
+                {
+                    result &= ~33554432;
+                }
+
+                ConnectQueue = result;
+            }
+        }
+
+        public int SelectedIndex
+        {
+            get
+            {
+                int result = -1;
+
+                for (int i = 0; i < Widgets.Count; i++)
+                {
+                    if ((Widgets[i] as PdfRadioButtonWidget).Checked)
+                    {
+                        result = i;
+                        break;
+                    }
+                }
+
+                return result;
+            }
+
+            set
+            {
+                // -1 means no selection, and any other value must be a valid widget index.
+                if (value < -1 || value > Widgets.Count - 1)
+                {
+                    throw new System.ArgumentOutOfRangeException("SelectedIndex", "SelectedIndex is out of range.");
+                }
+
+                if (value == -1)
+                {
+                    Checked = false;
+                    return;
+                }
+
+                (Widgets[value] as PdfRadioButtonWidget).Checked = true;
+            }
+        }
+
+        internal string UnregisterNode
+        {
+            get
+            {
+                // The export value of the first checked widget, or null when none is checked.
+                if (SelectedIndex != -1)
+                {
+                    return ((Widgets[SelectedIndex]) as PdfCheckWidget).ExportValue;
+                }
+
+                return null;
+            }
+
+            set
+            {
+                // Null and "Off" both clear the selection.
+                if (value == null || value == "Off")
+                {
+                    SelectedIndex = -1;
+                    return;
+                }
+
+                bool exists = false;
+
+                for (int i = 0; i < Widgets.Count; i++)
+                {
+                    if (((Widgets[i]) as PdfCheckWidget).ExportValue == value)
+                    {
+                        SelectedIndex = i;
+                        exists = true;
+                        break;
+                    }
+                }
+
+                if (exists == false)
+                {
+                    // An empty string clears the selection, while any other unknown value throws.
+                    if (value != string.Empty)
+                    {
+                        throw new System.ArgumentOutOfRangeException("SelectedValue", "Field \"" + Name + "\" does not contain the value \"" + value + "\"");
+                    }
+                    else
+                    {
+                        SelectedIndex = -1;
+                        return;
+                    }
+                }
+            }
+        }
+
+        public bool Checked
+        {
+            get
+            {
+                bool result = false;
+
+                for (int i = 0; i < Widgets.Count; i++)
+                {
+                    var field = (Widgets[i] as PdfRadioButtonWidget);
+                    // True when at least one widget is checked. Setting it applies the same value
+                    // to every widget.
+                    result = result || field.Checked;
+                }
+
+                return result;
+            }
+
+            set
+            {
+                for (int i = 0; i < Widgets.Count; i++)
+                {
+                    (Widgets[i] as PdfRadioButtonWidget).Checked = value;
+                }
+            }
+        }
+
+        protected override object GetFieldValue()
+        {
+            for (int i = 0; i < Widgets.Count; i++)
+            {
+                var field = Widgets[i] as PdfRadioButtonWidget;
+
+                if (field.Checked)
+                {
+                    return field.ExportValue;
+                }
+            }
+
+            // No selection yields an empty string rather than null.
+            return "";
+        }
+
+        protected override void SetFieldValue(object value)
+        {
+            if (value == null)
+            {
+                Checked = false;
+                return;
+            }
+
+            // Booleans check or clear all widgets. Other values are matched as strings against
+            // export values, and an unmatched value leaves everything unchecked.
+            if (value.GetType() == typeof(bool))
+            {
+                Checked = (bool)value;
+                return;
+            }
+
+            var v = value.ToString();
+
+            Checked = false;
+
+            for (int i = 0; i < Widgets.Count; i++)
+            {
+                var field = Widgets[i] as PdfRadioButtonWidget;
+
+                if (field.ExportValue == v)
+                {
+                    field.Checked = true;
+                    return;
+                }
+            }
+        }
+
+        protected override void SetFieldDefaultValue(object value)
+        {
+            // This compares references, not values. The default is stored as a name, with an empty
+            // name for null.
+            if (value != this.Value)
+            {
+                var strVal = value != null ? value.ToString() : "";
+
+                DisposeView[Core.PdfNames.DV] = new Core.Cos.PdfCosName(strVal);
+            }
+        }
+
+        internal override void UpdateFile(NetCore.ConnectionContext context)
+        {
+            var read = ReadOnly;
+
+            // ReadOnly is lifted during the update so the value can be assigned, then restored
+            // before the base update runs.
+            ReadOnly = false;
+
+            if (context.UpdateFile.Length > 0)
+            {
+                // A leading slash from a PDF name is removed before the value is matched against
+                // export values.
+                var i = context.UpdateFile.StartsWith("/") ? 1 : 0;
+                UnregisterNode = context.UpdateFile.Substring(i);
+            }
+
+            ReadOnly = read;
+
+            base.UpdateFile(context);
+
+            // long.MaxValue marks an absent flag value. The first field takes priority; otherwise
+            // the later fields are applied in order, and the last check tests the bit inverted.
+            if (context.DetachCommand != long.MaxValue)
+            {
+                NoToggleToOff = (context.DetachCommand & 16384L) == 16384L;
+            }
+            else
+            {
+                if (context.DisposeView != long.MaxValue)
+                {
+                    NoToggleToOff = (context.DisposeView & 16384L) == 16384L;
+                }
+
+                if (context.ExitTreeNode != long.MaxValue)
+                {
+                    NoToggleToOff = (context.ExitTreeNode & 16384L) != 16384L;
+                }
+            }
+        }
+
+        internal override void ConnectTemplate(NetCore.StubAttribute data)
+        {
+            var ro = ReadOnly;
+
+            ReadOnly = false;
+
+            // ReadOnly is lifted and then restored here as well; a value that no widget exports
+            // throws from UnregisterNode.
+            UnregisterNode = data.CloseNode;
+
+            ReadOnly = ro;
+        }
+    }
+}

@@ -1,0 +1,153 @@
+using System;
+using System.Collections.Generic;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.DigitalSignatures;
+using MivaFen.Graphics;
+using MivaFen.NetCore;
+
+namespace MivaFen.Forms
+{
+	/// <summary>
+	/// Represents signature field.
+	/// </summary>
+	public class PdfSignatureField : PdfField
+	{
+		private PdfBaseDigitalSignature signature;
+		private PdfSignatureLockFieldAction lockProperties;
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="PdfSignatureField"/> class with the specified name.
+		/// </summary>
+		/// <param name="name">The field's name. Partial names are acceptable. Full name is concatenation of all names of all parent fields plus this name, separated by '.' character</param>
+		public PdfSignatureField(string name)
+			: base(name)
+		{
+			// The tree node is filled before the dictionary so the field is placed under its
+			// parents by name.
+			FillTreeNode(name);
+
+			Type = PdfFieldType.Signature;
+			dictionary[PdfNames.FT] = PdfNames.Sig;
+			dictionary[PdfNames.T] = new PdfCosString(name);
+
+			dictionary[PdfNames.Type] = PdfNames.Annot;
+			dictionary[PdfNames.Subtype] = PdfNames.Widget;
+			dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			dictionary[PdfNames.F] = new PdfCosNumber(4);
+			PdfCosDictionary borderStyle = new PdfCosDictionary();
+			borderStyle[PdfNames.S] = PdfNames.S;
+			borderStyle[PdfNames.W] = new PdfCosNumber(1);
+			dictionary[PdfNames.BS] = borderStyle;
+			
+			// Registration returns the dictionary that holds the field's kids; it must come before
+			// EnableForm.
+			this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
+			EnableForm();
+		}
+
+		internal PdfSignatureField(string name, PdfCosDictionary dictionary, bool register)
+			: base(name)
+		{
+			Type = PdfFieldType.Signature;
+			this.dictionary = dictionary;
+
+			{
+				// An existing lock entry is wrapped so LockFieldAction reflects what the loaded
+				// file already holds.
+				PdfCosDictionary lockDictionary = this.dictionary[PdfNames.Lock] as PdfCosDictionary;
+				if (lockDictionary != null)
+				{
+					this.lockProperties = new PdfSignatureLockFieldAction(lockDictionary);
+				}
+			}
+
+			if (register)
+			{
+				this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
+			}
+
+			{
+				// Only these three sub-filters are turned into a signature object; any other value
+				// leaves Signature null even when a value dictionary exists.
+				PdfCosDictionary signatureDictionary = this.dictionary[PdfNames.V] as PdfCosDictionary;
+				if (signatureDictionary != null)
+				{
+					string subFilter = signatureDictionary.GetKeyValueAsString(PdfNames.SubFilter, "");
+					if ((subFilter == "/adbe.pkcs7.detached") || (subFilter == "/adbe.pkcs7.sha1") || (subFilter == "/ETSI.CAdES.detached"))
+					{
+						this.signature = new PdfComputedDigitalSignature(signatureDictionary);
+					}
+				}
+			}
+
+			EnableForm();
+		}
+
+		/// <summary>
+		/// Gets or sets the digital signature.
+		/// </summary>
+		public PdfBaseDigitalSignature Signature
+		{
+			get
+			{
+				return this.signature;
+			}
+
+			set
+			{
+				this.signature = value;
+				if (this.signature == null)
+				{
+					// Setting null removes the value entry so the field reads as unsigned.
+					this.dictionary[PdfNames.V] = null;
+				}
+				else
+				{
+					this.dictionary[PdfNames.V] = this.signature.Dictionary;
+				}
+				// The appearance is rebuilt on every assignment, including null, which clears it.
+				CreateAppearance();
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the property that determines which signature field will be locked after this filed is signed.
+		/// </summary>
+		public PdfSignatureLockFieldAction LockFieldAction
+		{
+			get
+			{
+				return this.lockProperties;
+			}
+
+			set
+			{
+				this.lockProperties = value;
+				if (this.lockProperties == null)
+				{
+					this.dictionary[PdfNames.Lock] = null;
+				}
+				else
+				{
+					// The setter keeps the object's own dictionary, so later changes to the action
+					// show up in the field without setting it again.
+					this.dictionary[PdfNames.Lock] = this.lockProperties.Dictionary;
+				}
+			}
+		}
+
+		protected internal override void CreateAppearance()
+		{
+			// Only the first widget is updated, and it is assumed to be a signature widget.
+			PdfSignatureWidget widget = this.Widgets[0] as PdfSignatureWidget;
+			if (this.signature == null)
+			{
+				widget.NormalAppearance = null;
+				return;
+			}
+
+			widget.CreateAppearance();
+		}
+	}
+}

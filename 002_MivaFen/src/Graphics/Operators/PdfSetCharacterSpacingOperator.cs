@@ -1,0 +1,40 @@
+using System.IO;
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics.Operators
+{
+    /// <summary>
+    /// Writes the character spacing operand ahead of the operator keyword that the base class
+    /// emits.
+    /// </summary>
+    public class PdfSetCharacterSpacingOperator : PdfContentStreamOperator
+    {
+        double characterSpacing;
+
+        public PdfSetCharacterSpacingOperator() : base(PdfContentStreamOperatorType.SetCharacterSpacing)
+        {
+        }
+
+        public PdfSetCharacterSpacingOperator(double characterSpacing) : base(PdfContentStreamOperatorType.SetCharacterSpacing)
+        {
+            this.characterSpacing = characterSpacing;
+        }
+
+        public double CharacterSpacing
+        {
+            get { return this.characterSpacing; }
+            set { characterSpacing = value; }
+        }
+
+        /// <summary>
+        /// Operands are written before base.BuildConfig because the content stream puts operands
+        /// first and the operator keyword after them.
+        /// </summary>
+        internal override void BuildConfig(Stream stream)
+        {
+            OutlineConverter.SelectStore(stream, new double[] { this.characterSpacing });
+
+            base.BuildConfig(stream);
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using System.IO;
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics.Operators
+{
+    /// <summary>
+    /// Sets the line width. Unlike the colour operators, the value is not clamped.
+    /// </summary>
+    public class PdfSetLineWidthOperator : PdfContentStreamOperator
+    {
+        double lineWidth;
+
+        public PdfSetLineWidthOperator() : base(PdfContentStreamOperatorType.SetLineWidth)
+        {
+        }
+
+        public PdfSetLineWidthOperator(double w) : base(PdfContentStreamOperatorType.SetLineWidth)
+        {
+            this.lineWidth = w;
+        }
+
+        public double W
+        {
+            get { return this.lineWidth; }
+            set { lineWidth = value;}
+        }
+
+        internal override void BuildConfig(Stream stream)
+        {
+            OutlineConverter.SelectStore(stream, new double[] { this.lineWidth });
+
+            base.BuildConfig(stream);
+        }
+    }
+}

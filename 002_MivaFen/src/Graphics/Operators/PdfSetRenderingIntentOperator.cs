@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics.Operators
+{
+    /// <summary>
+    /// Selects the rendering intent by name.
+    /// </summary>
+    public class PdfSetRenderingIntentOperator : PdfContentStreamOperator
+    {
+        PdfCosName renderingIntent;
+
+        public PdfSetRenderingIntentOperator() : base(PdfContentStreamOperatorType.SetRenderingIntent)
+        {
+        }
+
+        public PdfSetRenderingIntentOperator(PdfCosName renderingIntent) : base(PdfContentStreamOperatorType.SetRenderingIntent)
+        {
+            this.renderingIntent = renderingIntent;
+        }
+
+        public PdfCosName RenderingIntent
+        {
+            get { return this.renderingIntent; }
+            set 
+            {
+
+                if (value == null)
+                {
+                    throw new ArgumentNullException("RenderingIntent");
+                }
+                
+                renderingIntent = value; 
+            }
+        }
+
+        /// <summary>
+        /// With a null intent nothing is written, including the operator keyword.
+        /// </summary>
+        internal override void BuildConfig(Stream stream)
+        {
+            if (this.renderingIntent != null)
+            {
+                OutlineConverter.OpenDomain(stream, this.renderingIntent.Value);
+                stream.WriteByte((byte)' ');
+
+                base.BuildConfig(stream);
+            }
+        }
+    }
+}

@@ -1,0 +1,171 @@
+namespace MivaFen.Graphics
+{
+	/// <summary>
+	/// Encodes only the Code 128 A character set: control characters, digits, upper-case letters
+	/// and punctuation. The check symbol is looked up by value rather than offset, because
+	/// isMixedBarcode stays false.
+	/// </summary>
+	public class PdfCode128ABarcode : PdfCode128Barcode
+	{
+		/// <summary>
+		/// Private-use characters stand for Code 128 function symbols inside the data string. The
+		/// general encoder inserts them when it shifts or switches sets.
+		/// </summary>
+		internal const char shiftSymbol = 'ô';
+		internal const char codeCSymbol = 'ü';
+		internal const char codeBSymbol = 'û';
+
+		public PdfCode128ABarcode()
+		{
+			// Set explicitly in both constructors because the base constructor sets it to true,
+			// which would make GetCheckSumSymbols add checkSumOffset.
+			isMixedBarcode = false;
+		}
+
+		public PdfCode128ABarcode(string data)
+			: base(data)
+		{
+			isMixedBarcode = false;
+		}
+
+		/// <summary>
+		/// Runs base.Initialize first so that this class's startSymbol and allowedSymbols replace
+		/// the base values. The stop symbol and gap settings come from the base.
+		/// </summary>
+		protected override void Initialize()
+		{
+			base.Initialize();
+
+			startSymbol = 'ù';
+			// Only characters listed here, plus the function symbols at the end, are accepted in A
+			// mode. Lower-case letters and DEL are absent, so data containing them cannot use this
+			// encoder alone.
+			allowedSymbols = "\0\x1\x2\x3\x4\x5\x6\a" +
+				"\b\t\n\v\f\r\x000E\x000F\x10\x11\x12\x13\x14\x15\x16\x17\x18\x19" +
+				"\x1a\x1b\x1c\x1d\x1e\x1f !\"#$%&\'()*+,-./0123456789:;<=>?" +
+				"@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_ðñòóô";
+
+			// Each entry maps a data character to its symbol value and its six bar and space
+			// widths. In set A the control characters take values 64 to 95, so NUL maps to 64.
+			containerInitialized['\0'] = new MivaFen.NetCore.AspectProvider('\0', 64, new byte[] { 1, 1, 1, 4, 2, 2 });
+			containerInitialized['\x1'] = new MivaFen.NetCore.AspectProvider('\x1', 65, new byte[] { 1, 2, 1, 1, 2, 4 });
+			containerInitialized['\x2'] = new MivaFen.NetCore.AspectProvider('\x2', 66, new byte[] { 1, 2, 1, 4, 2, 1 });
+			containerInitialized['\x3'] = new MivaFen.NetCore.AspectProvider('\x3', 67, new byte[] { 1, 4, 1, 1, 2, 2 });
+			containerInitialized['\x4'] = new MivaFen.NetCore.AspectProvider('\x4', 68, new byte[] { 1, 4, 1, 2, 2, 1 });
+			containerInitialized['\x5'] = new MivaFen.NetCore.AspectProvider('\x5', 69, new byte[] { 1, 1, 2, 2, 1, 4 });
+			containerInitialized['\x6'] = new MivaFen.NetCore.AspectProvider('\x6', 70, new byte[] { 1, 1, 2, 4, 1, 2 });
+			containerInitialized['\a'] = new MivaFen.NetCore.AspectProvider('\a', 71, new byte[] { 1, 2, 2, 1, 1, 4 });
+			containerInitialized['\b'] = new MivaFen.NetCore.AspectProvider('\b', 72, new byte[] { 1, 2, 2, 4, 1, 1 });
+			containerInitialized['\t'] = new MivaFen.NetCore.AspectProvider('\t', 73, new byte[] { 1, 4, 2, 1, 1, 2 });
+			containerInitialized['\n'] = new MivaFen.NetCore.AspectProvider('\n', 74, new byte[] { 1, 4, 2, 2, 1, 1 });
+			containerInitialized['\v'] = new MivaFen.NetCore.AspectProvider('\v', 75, new byte[] { 2, 4, 1, 2, 1, 1 });
+			containerInitialized['\f'] = new MivaFen.NetCore.AspectProvider('\f', 76, new byte[] { 2, 2, 1, 1, 1, 4 });
+			containerInitialized['\r'] = new MivaFen.NetCore.AspectProvider('\r', 77, new byte[] { 4, 1, 3, 1, 1, 1 });
+			containerInitialized['\x000E'] = new MivaFen.NetCore.AspectProvider('\x000E', 78, new byte[] { 2, 4, 1, 1, 1, 2 });
+			containerInitialized['\x000F'] = new MivaFen.NetCore.AspectProvider('\x000F', 79, new byte[] { 1, 3, 4, 1, 1, 1 });
+			containerInitialized['\x10'] = new MivaFen.NetCore.AspectProvider('\x10', 80, new byte[] { 1, 1, 1, 2, 4, 2 });
+			containerInitialized['\x11'] = new MivaFen.NetCore.AspectProvider('\x11', 81, new byte[] { 1, 2, 1, 1, 4, 2 });
+			containerInitialized['\x12'] = new MivaFen.NetCore.AspectProvider('\x12', 82, new byte[] { 1, 2, 1, 2, 4, 1 });
+			containerInitialized['\x13'] = new MivaFen.NetCore.AspectProvider('\x13', 83, new byte[] { 1, 1, 4, 2, 1, 2 });
+			containerInitialized['\x14'] = new MivaFen.NetCore.AspectProvider('\x14', 84, new byte[] { 1, 2, 4, 1, 1, 2 });
+			containerInitialized['\x15'] = new MivaFen.NetCore.AspectProvider('\x15', 85, new byte[] { 1, 2, 4, 2, 1, 1 });
+			containerInitialized['\x16'] = new MivaFen.NetCore.AspectProvider('\x16', 86, new byte[] { 4, 1, 1, 2, 1, 2 });
+			containerInitialized['\x17'] = new MivaFen.NetCore.AspectProvider('\x17', 87, new byte[] { 4, 2, 1, 1, 1, 2 });
+			containerInitialized['\x18'] = new MivaFen.NetCore.AspectProvider('\x18', 88, new byte[] { 4, 2, 1, 2, 1, 1 });
+			containerInitialized['\x19'] = new MivaFen.NetCore.AspectProvider('\x19', 89, new byte[] { 2, 1, 2, 1, 4, 1 });
+			containerInitialized['\x1a'] = new MivaFen.NetCore.AspectProvider('\x1a', 90, new byte[] { 2, 1, 4, 1, 2, 1 });
+			containerInitialized['\x1b'] = new MivaFen.NetCore.AspectProvider('\x1b', 91, new byte[] { 4, 1, 2, 1, 2, 1 });
+			containerInitialized['\x1c'] = new MivaFen.NetCore.AspectProvider('\x1c', 92, new byte[] { 1, 1, 1, 1, 4, 3 });
+			containerInitialized['\x1d'] = new MivaFen.NetCore.AspectProvider('\x1d', 93, new byte[] { 1, 1, 1, 3, 4, 1 });
+			containerInitialized['\x1e'] = new MivaFen.NetCore.AspectProvider('\x1e', 94, new byte[] { 1, 3, 1, 1, 4, 1 });
+			containerInitialized['\x1f'] = new MivaFen.NetCore.AspectProvider('\x1f', 95, new byte[] { 1, 1, 4, 1, 1, 3 });
+			// Printable characters start at value 0, so the space maps to 0 and '_' maps to 63.
+			// The check-symbol sum relies on these values.
+			containerInitialized[' '] = new MivaFen.NetCore.AspectProvider(' ', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
+			containerInitialized['!'] = new MivaFen.NetCore.AspectProvider('!', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
+			containerInitialized['"'] = new MivaFen.NetCore.AspectProvider('"', 2, new byte[] { 2, 2, 2, 2, 2, 1 });
+			containerInitialized['#'] = new MivaFen.NetCore.AspectProvider('#', 3, new byte[] { 1, 2, 1, 2, 2, 3 });
+			containerInitialized['$'] = new MivaFen.NetCore.AspectProvider('$', 4, new byte[] { 1, 2, 1, 3, 2, 2 });
+			containerInitialized['%'] = new MivaFen.NetCore.AspectProvider('%', 5, new byte[] { 1, 3, 1, 2, 2, 2 });
+			containerInitialized['&'] = new MivaFen.NetCore.AspectProvider('&', 6, new byte[] { 1, 2, 2, 2, 1, 3 });
+			containerInitialized['\''] = new MivaFen.NetCore.AspectProvider('\'', 7, new byte[] { 1, 2, 2, 3, 1, 2 });
+			containerInitialized['('] = new MivaFen.NetCore.AspectProvider('(', 8, new byte[] { 1, 3, 2, 2, 1, 2 });
+			containerInitialized[')'] = new MivaFen.NetCore.AspectProvider(')', 9, new byte[] { 2, 2, 1, 2, 1, 3 });
+			containerInitialized['*'] = new MivaFen.NetCore.AspectProvider('*', 10, new byte[] { 2, 2, 1, 3, 1, 2 });
+			containerInitialized['+'] = new MivaFen.NetCore.AspectProvider('+', 11, new byte[] { 2, 3, 1, 2, 1, 2 });
+			containerInitialized[','] = new MivaFen.NetCore.AspectProvider(',', 12, new byte[] { 1, 1, 2, 2, 3, 2 });
+			containerInitialized['-'] = new MivaFen.NetCore.AspectProvider('-', 13, new byte[] { 1, 2, 2, 1, 3, 2 });
+			containerInitialized['.'] = new MivaFen.NetCore.AspectProvider('.', 14, new byte[] { 1, 2, 2, 2, 3, 1 });
+			containerInitialized['/'] = new MivaFen.NetCore.AspectProvider('/', 15, new byte[] { 1, 1, 3, 2, 2, 2 });
+			containerInitialized['0'] = new MivaFen.NetCore.AspectProvider('0', 16, new byte[] { 1, 2, 3, 1, 2, 2 });
+			containerInitialized['1'] = new MivaFen.NetCore.AspectProvider('1', 17, new byte[] { 1, 2, 3, 2, 2, 1 });
+			containerInitialized['2'] = new MivaFen.NetCore.AspectProvider('2', 18, new byte[] { 2, 2, 3, 2, 1, 1 });
+			containerInitialized['3'] = new MivaFen.NetCore.AspectProvider('3', 19, new byte[] { 2, 2, 1, 1, 3, 2 });
+			containerInitialized['4'] = new MivaFen.NetCore.AspectProvider('4', 20, new byte[] { 2, 2, 1, 2, 3, 1 });
+			containerInitialized['5'] = new MivaFen.NetCore.AspectProvider('5', 21, new byte[] { 2, 1, 3, 2, 1, 2 });
+			containerInitialized['6'] = new MivaFen.NetCore.AspectProvider('6', 22, new byte[] { 2, 2, 3, 1, 1, 2 });
+			containerInitialized['7'] = new MivaFen.NetCore.AspectProvider('7', 23, new byte[] { 3, 1, 2, 1, 3, 1 });
+			containerInitialized['8'] = new MivaFen.NetCore.AspectProvider('8', 24, new byte[] { 3, 1, 1, 2, 2, 2 });
+			containerInitialized['9'] = new MivaFen.NetCore.AspectProvider('9', 25, new byte[] { 3, 2, 1, 1, 2, 2 });
+			containerInitialized[':'] = new MivaFen.NetCore.AspectProvider(':', 26, new byte[] { 3, 2, 1, 2, 2, 1 });
+			containerInitialized[';'] = new MivaFen.NetCore.AspectProvider(';', 27, new byte[] { 3, 1, 2, 2, 1, 2 });
+			containerInitialized['<'] = new MivaFen.NetCore.AspectProvider('<', 28, new byte[] { 3, 2, 2, 1, 1, 2 });
+			containerInitialized['='] = new MivaFen.NetCore.AspectProvider('=', 29, new byte[] { 3, 2, 2, 2, 1, 1 });
+			containerInitialized['>'] = new MivaFen.NetCore.AspectProvider('>', 30, new byte[] { 2, 1, 2, 1, 2, 3 });
+			containerInitialized['?'] = new MivaFen.NetCore.AspectProvider('?', 31, new byte[] { 2, 1, 2, 3, 2, 1 });
+			containerInitialized['@'] = new MivaFen.NetCore.AspectProvider('@', 32, new byte[] { 2, 3, 2, 1, 2, 1 });
+			containerInitialized['A'] = new MivaFen.NetCore.AspectProvider('A', 33, new byte[] { 1, 1, 1, 3, 2, 3 });
+			containerInitialized['B'] = new MivaFen.NetCore.AspectProvider('B', 34, new byte[] { 1, 3, 1, 1, 2, 3 });
+			containerInitialized['C'] = new MivaFen.NetCore.AspectProvider('C', 35, new byte[] { 1, 3, 1, 3, 2, 1 });
+			containerInitialized['D'] = new MivaFen.NetCore.AspectProvider('D', 36, new byte[] { 1, 1, 2, 3, 1, 3 });
+			containerInitialized['E'] = new MivaFen.NetCore.AspectProvider('E', 37, new byte[] { 1, 3, 2, 1, 1, 3 });
+			containerInitialized['F'] = new MivaFen.NetCore.AspectProvider('F', 38, new byte[] { 1, 3, 2, 3, 1, 1 });
+			containerInitialized['G'] = new MivaFen.NetCore.AspectProvider('G', 39, new byte[] { 2, 1, 1, 3, 1, 3 });
+			containerInitialized['H'] = new MivaFen.NetCore.AspectProvider('H', 40, new byte[] { 2, 3, 1, 1, 1, 3 });
+			containerInitialized['I'] = new MivaFen.NetCore.AspectProvider('I', 41, new byte[] { 2, 3, 1, 3, 1, 1 });
+			containerInitialized['J'] = new MivaFen.NetCore.AspectProvider('J', 42, new byte[] { 1, 1, 2, 1, 3, 3 });
+			containerInitialized['K'] = new MivaFen.NetCore.AspectProvider('K', 43, new byte[] { 1, 1, 2, 3, 3, 1 });
+			containerInitialized['L'] = new MivaFen.NetCore.AspectProvider('L', 44, new byte[] { 1, 3, 2, 1, 3, 1 });
+			containerInitialized['M'] = new MivaFen.NetCore.AspectProvider('M', 45, new byte[] { 1, 1, 3, 1, 2, 3 });
+			containerInitialized['N'] = new MivaFen.NetCore.AspectProvider('N', 46, new byte[] { 1, 1, 3, 3, 2, 1 });
+			containerInitialized['O'] = new MivaFen.NetCore.AspectProvider('O', 47, new byte[] { 1, 3, 3, 1, 2, 1 });
+			containerInitialized['P'] = new MivaFen.NetCore.AspectProvider('P', 48, new byte[] { 3, 1, 3, 1, 2, 1 });
+			containerInitialized['Q'] = new MivaFen.NetCore.AspectProvider('Q', 49, new byte[] { 2, 1, 1, 3, 3, 1 });
+			containerInitialized['R'] = new MivaFen.NetCore.AspectProvider('R', 50, new byte[] { 2, 3, 1, 1, 3, 1 });
+			containerInitialized['S'] = new MivaFen.NetCore.AspectProvider('S', 51, new byte[] { 2, 1, 3, 1, 1, 3 });
+			containerInitialized['T'] = new MivaFen.NetCore.AspectProvider('T', 52, new byte[] { 2, 1, 3, 3, 1, 1 });
+			containerInitialized['U'] = new MivaFen.NetCore.AspectProvider('U', 53, new byte[] { 2, 1, 3, 1, 3, 1 });
+			containerInitialized['V'] = new MivaFen.NetCore.AspectProvider('V', 54, new byte[] { 3, 1, 1, 1, 2, 3 });
+			containerInitialized['W'] = new MivaFen.NetCore.AspectProvider('W', 55, new byte[] { 3, 1, 1, 3, 2, 1 });
+			containerInitialized['X'] = new MivaFen.NetCore.AspectProvider('X', 56, new byte[] { 3, 3, 1, 1, 2, 1 });
+			containerInitialized['Y'] = new MivaFen.NetCore.AspectProvider('Y', 57, new byte[] { 3, 1, 2, 1, 1, 3 });
+			containerInitialized['Z'] = new MivaFen.NetCore.AspectProvider('Z', 58, new byte[] { 3, 1, 2, 3, 1, 1 });
+			containerInitialized['['] = new MivaFen.NetCore.AspectProvider('[', 59, new byte[] { 3, 3, 2, 1, 1, 1 });
+			containerInitialized['\\'] = new MivaFen.NetCore.AspectProvider('\\', 60, new byte[] { 3, 1, 4, 1, 1, 1 });
+			containerInitialized[']'] = new MivaFen.NetCore.AspectProvider(']', 61, new byte[] { 2, 2, 1, 4, 1, 1 });
+			containerInitialized['^'] = new MivaFen.NetCore.AspectProvider('^', 62, new byte[] { 4, 3, 1, 1, 1, 1 });
+			containerInitialized['_'] = new MivaFen.NetCore.AspectProvider('_', 63, new byte[] { 1, 1, 1, 2, 2, 4 });
+			// The function and start symbols hold values 96 to 103. The shift and code-switch
+			// constants declared above must match the keys used here.
+			containerInitialized['ð'] = new MivaFen.NetCore.AspectProvider('ð', 102, new byte[] { 4, 1, 1, 1, 3, 1 });
+			containerInitialized['ñ'] = new MivaFen.NetCore.AspectProvider('ñ', 97, new byte[] { 4, 1, 1, 1, 1, 3 });
+			containerInitialized['ò'] = new MivaFen.NetCore.AspectProvider('ò', 96, new byte[] { 1, 1, 4, 3, 1, 1 });
+			containerInitialized['ó'] = new MivaFen.NetCore.AspectProvider('ó', 101, new byte[] { 3, 1, 1, 1, 4, 1 });
+			containerInitialized['ô'] = new MivaFen.NetCore.AspectProvider('ô', 98, new byte[] { 4, 1, 1, 3, 1, 1 });
+			containerInitialized['ü'] = new MivaFen.NetCore.AspectProvider('ü', 99, new byte[] { 1, 1, 3, 1, 4, 1 });
+			containerInitialized['û'] = new MivaFen.NetCore.AspectProvider('û', 100, new byte[] { 1, 1, 4, 1, 3, 1 });
+			containerInitialized['ù'] = new MivaFen.NetCore.AspectProvider('ù', 103, new byte[] { 2, 1, 1, 4, 1, 2 });
+			// The stop symbol has seven widths instead of six, and its value of -1 keeps it apart
+			// from any real symbol value.
+			containerInitialized['ÿ'] = new MivaFen.NetCore.AspectProvider('ÿ', -1, new byte[] { 2, 3, 3, 1, 1, 1, 2 });
+		}
+
+		/// <summary>
+		/// Set A needs no re-mapping, so the data is encoded exactly as given.
+		/// </summary>
+		protected override string GetDataToEncode(string originalData)
+		{
+			return originalData;
+		}
+	}
+}

@@ -1,0 +1,187 @@
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+    /// <summary>
+    /// Represents the Code 128B barcode that is used to encode alphanumeric (full ASCII) font characters.
+    /// </summary>
+    public class PdfCode128BBarcode : PdfCode128Barcode
+    {
+        /// <summary>
+        /// These are control characters stored in the data string. The trailing numbers are the
+        /// Code 128 values assigned to them in Initialize.
+        /// </summary>
+        internal const char shiftSymbol = 'ô'; // 98
+        internal const char codeCSymbol = 'ü'; // 99
+        internal const char codeASymbol = 'ú'; // 101
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode128BBarcode"/> class.
+        /// </summary>
+        public PdfCode128BBarcode()
+        {
+            // This barcode uses a single character set throughout, so it is not flagged as mixed.
+            isMixedBarcode = false;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode128BBarcode"/> class with the specified data.
+        /// </summary>
+        /// <param name="data">The string value that contains character whose barcode is to be generated.</param>
+        public PdfCode128BBarcode(string data) : base(data)
+        {
+            // This matches the parameterless constructor, so both ways of creating the barcode
+            // behave the same.
+            isMixedBarcode = false;
+        }
+
+        /// <summary>
+        /// Initializes the start symbol, the allowed symbols and the symbol patterns.
+        /// </summary>
+        protected override void Initialize()
+        {
+            // The base initialization runs first so that the start symbol, allowed symbols and
+            // patterns set below replace whatever it set up, rather than being replaced by it.
+            base.Initialize();
+
+            // The start symbol is stored as a character because patterns are looked up by
+            // character. Its entry is added at the end of this method.
+            startSymbol = 'ý';
+            // Every character in this string needs a matching key in containerInitialized below.
+            // The symbols ü, ú, ý and ÿ have patterns but are not listed here.
+            allowedSymbols = " !\"#$%&'()*+,-./0123456789:;<=>?@ABCDEFGHIJKLMNOPQRSTUVWXYZ[\\]^_`abcdefghijklmnopqrstuvwxyz{|}~\x7fðñòóô";
+            // For space through \x7f the code value equals the ASCII code minus 32. For example,
+            // 'A' (65) maps to 33. Each pattern has six alternating bar and space widths that add
+            // up to 11 modules (2+1+2+2+2+2 = 11).
+            containerInitialized[' '] = new AspectProvider(' ', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
+            containerInitialized['!'] = new AspectProvider('!', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
+            containerInitialized['\"'] = new AspectProvider('\"', 2, new byte[] { 2, 2, 2, 2, 2, 1 });
+            containerInitialized['#'] = new AspectProvider('#', 3, new byte[] { 1, 2, 1, 2, 2, 3 });
+            containerInitialized['$'] = new AspectProvider('$', 4, new byte[] { 1, 2, 1, 3, 2, 2 });
+            containerInitialized['%'] = new AspectProvider('%', 5, new byte[] { 1, 3, 1, 2, 2, 2 });
+            containerInitialized['&'] = new AspectProvider('&', 6, new byte[] { 1, 2, 2, 2, 1, 3 });
+            containerInitialized['\''] = new AspectProvider('\'', 7, new byte[] { 1, 2, 2, 3, 1, 2 });
+            containerInitialized['('] = new AspectProvider('(', 8, new byte[] { 1, 3, 2, 2, 1, 2 });
+            containerInitialized[')'] = new AspectProvider(')', 9, new byte[] { 2, 2, 1, 2, 1, 3 });
+            containerInitialized['*'] = new AspectProvider('*', 10, new byte[] { 2, 2, 1, 3, 1, 2 });
+            containerInitialized['+'] = new AspectProvider('+', 11, new byte[] { 2, 3, 1, 2, 1, 2 });
+            containerInitialized[','] = new AspectProvider(',', 12, new byte[] { 1, 1, 2, 2, 3, 2 });
+            containerInitialized['-'] = new AspectProvider('-', 13, new byte[] { 1, 2, 2, 1, 3, 2 });
+            containerInitialized['.'] = new AspectProvider('.', 14, new byte[] { 1, 2, 2, 2, 3, 1 });
+            containerInitialized['/'] = new AspectProvider('/', 15, new byte[] { 1, 1, 3, 2, 2, 2 });
+            containerInitialized['0'] = new AspectProvider('0', 16, new byte[] { 1, 2, 3, 1, 2, 2 });
+            containerInitialized['1'] = new AspectProvider('1', 17, new byte[] { 1, 2, 3, 2, 2, 1 });
+            containerInitialized['2'] = new AspectProvider('2', 18, new byte[] { 2, 2, 3, 2, 1, 1 });
+            containerInitialized['3'] = new AspectProvider('3', 19, new byte[] { 2, 2, 1, 1, 3, 2 });
+            containerInitialized['4'] = new AspectProvider('4', 20, new byte[] { 2, 2, 1, 2, 3, 1 });
+            containerInitialized['5'] = new AspectProvider('5', 21, new byte[] { 2, 1, 3, 2, 1, 2 });
+            containerInitialized['6'] = new AspectProvider('6', 22, new byte[] { 2, 2, 3, 1, 1, 2 });
+            containerInitialized['7'] = new AspectProvider('7', 23, new byte[] { 3, 1, 2, 1, 3, 1 });
+            containerInitialized['8'] = new AspectProvider('8', 24, new byte[] { 3, 1, 1, 2, 2, 2 });
+            containerInitialized['9'] = new AspectProvider('9', 25, new byte[] { 3, 2, 1, 1, 2, 2 });
+            containerInitialized[':'] = new AspectProvider(':', 26, new byte[] { 3, 2, 1, 2, 2, 1 });
+            containerInitialized[';'] = new AspectProvider(';', 27, new byte[] { 3, 1, 2, 2, 1, 2 });
+            containerInitialized['<'] = new AspectProvider('<', 28, new byte[] { 3, 2, 2, 1, 1, 2 });
+            containerInitialized['='] = new AspectProvider('=', 29, new byte[] { 3, 2, 2, 2, 1, 1 });
+            containerInitialized['>'] = new AspectProvider('>', 30, new byte[] { 2, 1, 2, 1, 2, 3 });
+            containerInitialized['?'] = new AspectProvider('?', 31, new byte[] { 2, 1, 2, 3, 2, 1 });
+            containerInitialized['@'] = new AspectProvider('@', 32, new byte[] { 2, 3, 2, 1, 2, 1 });
+            containerInitialized['A'] = new AspectProvider('A', 33, new byte[] { 1, 1, 1, 3, 2, 3 });
+            containerInitialized['B'] = new AspectProvider('B', 34, new byte[] { 1, 3, 1, 1, 2, 3 });
+            containerInitialized['C'] = new AspectProvider('C', 35, new byte[] { 1, 3, 1, 3, 2, 1 });
+            containerInitialized['D'] = new AspectProvider('D', 36, new byte[] { 1, 1, 2, 3, 1, 3 });
+            containerInitialized['E'] = new AspectProvider('E', 37, new byte[] { 1, 3, 2, 1, 1, 3 });
+            containerInitialized['F'] = new AspectProvider('F', 38, new byte[] { 1, 3, 2, 3, 1, 1 });
+            containerInitialized['G'] = new AspectProvider('G', 39, new byte[] { 2, 1, 1, 3, 1, 3 });
+            containerInitialized['H'] = new AspectProvider('H', 40, new byte[] { 2, 3, 1, 1, 1, 3 });
+            containerInitialized['I'] = new AspectProvider('I', 41, new byte[] { 2, 3, 1, 3, 1, 1 });
+            containerInitialized['J'] = new AspectProvider('J', 42, new byte[] { 1, 1, 2, 1, 3, 3 });
+            containerInitialized['K'] = new AspectProvider('K', 43, new byte[] { 1, 1, 2, 3, 3, 1 });
+            containerInitialized['L'] = new AspectProvider('L', 44, new byte[] { 1, 3, 2, 1, 3, 1 });
+            containerInitialized['M'] = new AspectProvider('M', 45, new byte[] { 1, 1, 3, 1, 2, 3 });
+            containerInitialized['N'] = new AspectProvider('N', 46, new byte[] { 1, 1, 3, 3, 2, 1 });
+            containerInitialized['O'] = new AspectProvider('O', 47, new byte[] { 1, 3, 3, 1, 2, 1 });
+            containerInitialized['P'] = new AspectProvider('P', 48, new byte[] { 3, 1, 3, 1, 2, 1 });
+            containerInitialized['Q'] = new AspectProvider('Q', 49, new byte[] { 2, 1, 1, 3, 3, 1 });
+            containerInitialized['R'] = new AspectProvider('R', 50, new byte[] { 2, 3, 1, 1, 3, 1 });
+            containerInitialized['S'] = new AspectProvider('S', 51, new byte[] { 2, 1, 3, 1, 1, 3 });
+            containerInitialized['T'] = new AspectProvider('T', 52, new byte[] { 2, 1, 3, 3, 1, 1 });
+            containerInitialized['U'] = new AspectProvider('U', 53, new byte[] { 2, 1, 3, 1, 3, 1 });
+            containerInitialized['V'] = new AspectProvider('V', 54, new byte[] { 3, 1, 1, 1, 2, 3 });
+            containerInitialized['W'] = new AspectProvider('W', 55, new byte[] { 3, 1, 1, 3, 2, 1 });
+            containerInitialized['X'] = new AspectProvider('X', 56, new byte[] { 3, 3, 1, 1, 2, 1 });
+            containerInitialized['Y'] = new AspectProvider('Y', 57, new byte[] { 3, 1, 2, 1, 1, 3 });
+            containerInitialized['Z'] = new AspectProvider('Z', 58, new byte[] { 3, 1, 2, 3, 1, 1 });
+            containerInitialized['['] = new AspectProvider('[', 59, new byte[] { 3, 3, 2, 1, 1, 1 });
+            containerInitialized['\\'] = new AspectProvider('\\', 60, new byte[] { 3, 1, 4, 1, 1, 1 });
+            containerInitialized[']'] = new AspectProvider(']', 61, new byte[] { 2, 2, 1, 4, 1, 1 });
+            containerInitialized['^'] = new AspectProvider('^', 62, new byte[] { 4, 3, 1, 1, 1, 1 });
+            containerInitialized['_'] = new AspectProvider('_', 63, new byte[] { 1, 1, 1, 2, 2, 4 });
+            containerInitialized['`'] = new AspectProvider('`', 64, new byte[] { 1, 1, 1, 4, 2, 2 });
+            containerInitialized['a'] = new AspectProvider('a', 65, new byte[] { 1, 2, 1, 1, 2, 4 });
+            containerInitialized['b'] = new AspectProvider('b', 66, new byte[] { 1, 2, 1, 4, 2, 1 });
+            containerInitialized['c'] = new AspectProvider('c', 67, new byte[] { 1, 4, 1, 1, 2, 2 });
+            containerInitialized['d'] = new AspectProvider('d', 68, new byte[] { 1, 4, 1, 2, 2, 1 });
+            containerInitialized['e'] = new AspectProvider('e', 69, new byte[] { 1, 1, 2, 2, 1, 4 });
+            containerInitialized['f'] = new AspectProvider('f', 70, new byte[] { 1, 1, 2, 4, 1, 2 });
+            containerInitialized['g'] = new AspectProvider('g', 71, new byte[] { 1, 2, 2, 1, 1, 4 });
+            containerInitialized['h'] = new AspectProvider('h', 72, new byte[] { 1, 2, 2, 4, 1, 1 });
+            containerInitialized['i'] = new AspectProvider('i', 73, new byte[] { 1, 4, 2, 1, 1, 2 });
+            containerInitialized['j'] = new AspectProvider('j', 74, new byte[] { 1, 4, 2, 2, 1, 1 });
+            containerInitialized['k'] = new AspectProvider('k', 75, new byte[] { 2, 4, 1, 2, 1, 1 });
+            containerInitialized['l'] = new AspectProvider('l', 76, new byte[] { 2, 2, 1, 1, 1, 4 });
+            containerInitialized['m'] = new AspectProvider('m', 77, new byte[] { 4, 1, 3, 1, 1, 1 });
+            containerInitialized['n'] = new AspectProvider('n', 78, new byte[] { 2, 4, 1, 1, 1, 2 });
+            containerInitialized['o'] = new AspectProvider('o', 79, new byte[] { 1, 3, 4, 1, 1, 1 });
+            containerInitialized['p'] = new AspectProvider('p', 80, new byte[] { 1, 1, 1, 2, 4, 2 });
+            containerInitialized['q'] = new AspectProvider('q', 81, new byte[] { 1, 2, 1, 1, 4, 2 });
+            containerInitialized['r'] = new AspectProvider('r', 82, new byte[] { 1, 2, 1, 2, 4, 1 });
+            containerInitialized['s'] = new AspectProvider('s', 83, new byte[] { 1, 1, 4, 2, 1, 2 });
+            containerInitialized['t'] = new AspectProvider('t', 84, new byte[] { 1, 2, 4, 1, 1, 2 });
+            containerInitialized['u'] = new AspectProvider('u', 85, new byte[] { 1, 2, 4, 2, 1, 1 });
+            containerInitialized['v'] = new AspectProvider('v', 86, new byte[] { 4, 1, 1, 2, 1, 2 });
+            containerInitialized['w'] = new AspectProvider('w', 87, new byte[] { 4, 2, 1, 1, 1, 2 });
+            containerInitialized['x'] = new AspectProvider('x', 88, new byte[] { 4, 2, 1, 2, 1, 1 });
+            containerInitialized['y'] = new AspectProvider('y', 89, new byte[] { 2, 1, 2, 1, 4, 1 });
+            containerInitialized['z'] = new AspectProvider('z', 90, new byte[] { 2, 1, 4, 1, 2, 1 });
+            containerInitialized['{'] = new AspectProvider('{', 91, new byte[] { 4, 1, 2, 1, 2, 1 });
+            containerInitialized['|'] = new AspectProvider('|', 92, new byte[] { 1, 1, 1, 1, 4, 3 });
+            containerInitialized['}'] = new AspectProvider('}', 93, new byte[] { 1, 1, 1, 3, 4, 1 });
+            containerInitialized['~'] = new AspectProvider('~', 94, new byte[] { 1, 3, 1, 1, 4, 1 });
+            containerInitialized['\x7f'] = new AspectProvider('\x7f', 95, new byte[] { 1, 1, 4, 1, 1, 3 });
+            // From here on the code values no longer follow character order (ð is 102, ñ is 97, ò
+            // is 96, ó is 100). The number passed here, not the character's position, is the value
+            // that gets encoded, so keep each character paired with its own value when editing.
+            containerInitialized['ð'] = new AspectProvider('ð', 102, new byte[] { 4, 1, 1, 1, 3, 1 });
+            containerInitialized['ñ'] = new AspectProvider('ñ', 97, new byte[] { 4, 1, 1, 1, 1, 3 });
+            containerInitialized['ò'] = new AspectProvider('ò', 96, new byte[] { 1, 1, 4, 3, 1, 1 });
+            containerInitialized['ó'] = new AspectProvider('ó', 100, new byte[] { 1, 1, 4, 1, 3, 1 });
+            // The shift, code C and code A entries use the shared constants so that other code can
+            // refer to the same characters by name. Only the shift character is also listed in
+            // allowedSymbols.
+            containerInitialized[shiftSymbol] = new AspectProvider(shiftSymbol, 98, new byte[] { 4, 1, 1, 3, 1, 1 });
+            containerInitialized[codeCSymbol] = new AspectProvider(codeCSymbol, 99, new byte[] { 1, 1, 3, 1, 4, 1 });
+            containerInitialized[codeASymbol] = new AspectProvider(codeASymbol, 101, new byte[] { 3, 1, 1, 1, 4, 1 });
+            // Start symbol entry with value 104. It must match the startSymbol assigned above, or
+            // the start pattern will have no lookup entry.
+            containerInitialized['ý'] = new AspectProvider('ý', 104, new byte[] { 2, 1, 1, 2, 1, 4 });
+            // The stop entry alone has seven widths (2+3+3+1+1+1+2 = 13 modules), not six, and its
+            // value of -1 lies outside the 0 to 104 range used by every other entry, so it can
+            // never collide with a real code value.
+            containerInitialized['ÿ'] = new AspectProvider('ÿ', -1, new byte[] { 2, 3, 3, 1, 1, 1, 2 });
+        }
+
+        /// <summary>
+        /// Gets the string to encode. Return implementation do not change string to encode.
+        /// </summary>
+        /// <param name="originalData">The original data.</param>
+        /// <returns></returns>
+        protected override string GetDataToEncode(string originalData)
+        {
+            // The data is passed through unchanged, so no character mapping or set switching is
+            // inserted. Input must already consist of the allowed symbols, including any control
+            // characters written directly.
+            return originalData;
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using System.Text;
+using System.Linq;
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+    /// <summary>
+    /// Represents Code32 barcode.
+    /// </summary>
+    public class PdfCode32Barcode : PdfCode39Barcode
+    {
+        private string rootLock = "0123456789BCDFGHJKLMNPQRSTUVWXYZ";
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode32Barcode"/> class.
+        /// </summary>
+        public PdfCode32Barcode()
+            : base()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode32Barcode"/> class.
+        /// </summary>
+        /// <param name="data">The data.</param>
+        public PdfCode32Barcode(string data)
+        {
+            // The data is set through the property here instead of being passed to the base
+            // constructor. Any checks in that setter therefore run after Initialize has set
+            // requiredLength.
+            Data = data;
+        }
+
+        #region methods
+
+        #region override method/ utility method
+        /// <summary>
+        /// Initializes this instance.
+        /// </summary>
+        protected override void Initialize()
+        {
+            startSymbol = '*';
+            stopSymbol = '*';
+            wideToNarrowRatio = 3;
+            allowedSymbols = "0123456789";
+            // Exactly eight digits are required. The check-digit routine reads data[0] to data[7]
+            // directly and throws when the data is shorter.
+            requiredLength = new int[] { 8 };
+            showCheckSum = true;
+            containerInitialized['0'] = new AspectProvider('0', 0, new byte[] { 1, 1, 1, 3, 3, 1, 3, 1, 1 });
+            containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 3, 1, 1, 3, 1, 1, 1, 1, 3 });
+            containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 3, 3, 1, 1, 1, 1, 3 });
+            containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 3, 1, 3, 3, 1, 1, 1, 1, 1 });
+            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 1, 1, 3, 3, 1, 1, 1, 3 });
+            containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 3, 1, 1, 3, 3, 1, 1, 1, 1 });
+            containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 1, 3, 3, 3, 1, 1, 1, 1 });
+            containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 3, 1, 1, 3, 1, 3 });
+            containerInitialized['8'] = new AspectProvider('8', 8, new byte[] { 3, 1, 1, 3, 1, 1, 3, 1, 1 });
+            containerInitialized['9'] = new AspectProvider('9', 9, new byte[] { 1, 1, 3, 3, 1, 1, 3, 1, 1 });
+            containerInitialized['B'] = new AspectProvider('B', 10, new byte[] { 1, 1, 3, 1, 1, 3, 1, 1, 3 });
+            containerInitialized['C'] = new AspectProvider('C', 11, new byte[] { 3, 1, 3, 1, 1, 3, 1, 1, 1 });
+            containerInitialized['D'] = new AspectProvider('D', 12, new byte[] { 1, 1, 1, 1, 3, 3, 1, 1, 3 });
+            containerInitialized['F'] = new AspectProvider('F', 13, new byte[] { 1, 1, 3, 1, 3, 3, 1, 1, 1 });
+
+            containerInitialized['G'] = new AspectProvider('G', 14, new byte[] { 1, 1, 1, 1, 1, 3, 3, 1, 3 });
+            containerInitialized['H'] = new AspectProvider('H', 15, new byte[] { 3, 1, 1, 1, 1, 3, 3, 1, 1 });
+            containerInitialized['J'] = new AspectProvider('J', 16, new byte[] { 1, 1, 1, 1, 3, 3, 3, 1, 1 });
+            containerInitialized['K'] = new AspectProvider('K', 17, new byte[] { 3, 1, 1, 1, 1, 1, 1, 3, 3 });
+            containerInitialized['L'] = new AspectProvider('L', 18, new byte[] { 1, 1, 3, 1, 1, 1, 1, 3, 3 });
+            containerInitialized['M'] = new AspectProvider('M', 19, new byte[] { 3, 1, 3, 1, 1, 1, 1, 3, 1 });
+
+            containerInitialized['N'] = new AspectProvider('N', 20, new byte[] { 1, 1, 1, 1, 3, 1, 1, 3, 3 });
+            containerInitialized['P'] = new AspectProvider('P', 21, new byte[] { 1, 1, 3, 1, 3, 1, 1, 3, 1 });
+            containerInitialized['Q'] = new AspectProvider('Q', 22, new byte[] { 1, 1, 1, 1, 1, 1, 3, 3, 3 });
+            containerInitialized['R'] = new AspectProvider('R', 23, new byte[] { 3, 1, 1, 1, 1, 1, 3, 3, 1 });
+            containerInitialized['S'] = new AspectProvider('S', 24, new byte[] { 1, 1, 3, 1, 1, 1, 3, 3, 1 });
+            containerInitialized['T'] = new AspectProvider('T', 25, new byte[] { 1, 1, 1, 1, 3, 1, 3, 3, 1 });
+            containerInitialized['U'] = new AspectProvider('U', 26, new byte[] { 3, 3, 1, 1, 1, 1, 1, 1, 3 });
+
+            containerInitialized['V'] = new AspectProvider('V', 27, new byte[] { 1, 3, 3, 1, 1, 1, 1, 1, 3 });
+            containerInitialized['W'] = new AspectProvider('W', 28, new byte[] { 3, 3, 3, 1, 1, 1, 1, 1, 1 });
+            containerInitialized['X'] = new AspectProvider('X', 29, new byte[] { 1, 3, 1, 1, 3, 1, 1, 1, 3 });
+            containerInitialized['Y'] = new AspectProvider('Y', 30, new byte[] { 3, 3, 1, 1, 3, 1, 1, 1, 1 });
+
+            containerInitialized['Z'] = new AspectProvider('Z', 31, new byte[] { 1, 3, 3, 1, 3, 1, 1, 1, 1 });
+            // The start and stop character '*' has value 0 and is never reached through the
+            // base-32 conversion.
+            containerInitialized['*'] = new AspectProvider('*', 0, new byte[] { 1, 3, 1, 1, 3, 1, 3, 1, 1 });
+        }
+        #endregion
+        #region check sum data
+        /// <summary>
+        /// A check symbol can be used in addition to the required start and stop symbols
+        /// to verify that the bar code has been scanned correctly.
+        /// The check symbol is computed from the eight data digits: digits at odd positions are summed,
+        /// digits at even positions are doubled and the digits of the products are summed, modulo 10.
+        /// </summary>
+        /// <returns>at position 0 we store the modulo 10 check digit</returns>
+        protected internal override char[] GetCheckSumSymbols()
+        {
+            // Subtracting 48, the code point of '0', turns each ASCII digit into its value.
+            int ret1 = (data[0] - 48);
+            int ret2 = 2 * (data[1] - 48);
+            int ret3 = (data[2] - 48);
+            int ret4 = 2 * (data[3] - 48);
+            int ret5 = (data[4] - 48);
+            int ret6 = 2 * (data[5] - 48);
+            int ret7 = (data[6] - 48);
+            int ret8 = 2 * (data[7] - 48);
+
+            // Doubled digits can reach 18, so tens and units are added separately. For example, 2
+            // × 7 = 14 adds 1 + 4.
+            int ret9 = ret2 / 10 + ret4 / 10 + ret6 / 10 + ret8 / 10 + ret2 % 10 + ret4 % 10 + ret6 % 10 + ret8 % 10;
+            int ret10 = ret1 + ret3 + ret5 + ret7;
+            // Worked example with data "12345678": the odd positions give 1+3+5+7 = 16, and the
+            // doubled digits 4, 8, 12 and 16 give 4+8+3+7 = 22. The total 38 mod 10 produces the
+            // check digit 8.
+            int checksum = (ret9 + ret10) % 10;
+
+            return new char[] { (char)(checksum + 48) };
+        }
+        #endregion
+        #region Code39 data
+
+
+        /// <summary>
+        /// Responds to the encode event, which composes the barcode symbols.
+        /// </summary>
+        /// <returns>The barcode symbols.</returns>
+        /// <remarks>
+        /// The symbols are not just the actual encoded messasge.
+        /// Rather, they also include additional data such as start and end codes, and in some instances,
+        /// the actual human-readable version of some of the bits. Some barcodes also include their own check digits.
+        /// </remarks>
+        protected override string GetBarcodeSymbols()
+        {
+            string codeBegin = (startSymbol == 0 || !showStartStopCharacters) ? "" : new string(this.startSymbol, 1);
+            string codeStop = (stopSymbol == 0 || !showStartStopCharacters) ? "" : new string(this.stopSymbol, 1);
+            var checkSums = GetCheckSumSymbols();
+
+            string addtitionalSymbols = "";
+            if (checkSums != null)
+            {
+                for (int i = 0; i < checkSums.Length; i++)
+                {
+                    addtitionalSymbols += checkSums[i];
+                }
+            }
+
+            // The nine-digit string formed by the data plus the check digit is treated as one
+            // number and converted to base 32.
+            var code = GetDataToEncode(data + addtitionalSymbols);
+
+            return codeBegin + code + codeStop;
+        }
+
+        /// <summary>
+        /// the format of the symbol. used by the barcode reader
+        /// </summary>
+        /// <returns>Return the format of the symbol representing a barcode.</returns>
+        protected override string GetDataToEncode(string originalData)
+        {
+            StringBuilder builder = new StringBuilder();
+            // Nine digits stay below 10^9, which fits in an int. A value of zero leaves the loop
+            // body unrun, so only the leading "0" is returned.
+            int val_ = int.Parse(originalData);
+            while (val_ != 0)
+            {
+                // Digits are inserted at the front, so the most significant base-32 digit ends up
+                // first. For example, 33 gives the remainder 1 and then 1, producing "11".
+                int rem = val_ % 32;
+                val_ = val_ / 32;
+                builder.Insert(0, rootLock[rem]);
+            }
+
+            // A "0" is always prepended ahead of the base-32 digits.
+            return "0" + builder.ToString();
+        }
+        #endregion
+
+        #region PdfBarcodeInformation
+        /// <summary>
+        /// Gets the human-readable barcode text, prefixed with "A".
+        /// </summary>
+        protected override string GetBarcodeText()
+        {
+            // The readable text carries an "A" prefix that is not part of the encoded symbols.
+            return "A" + base.GetBarcodeText();
+        }
+        #endregion
+        #endregion
+
+    }
+}

@@ -1,0 +1,184 @@
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+    /// <summary>
+    /// Represents a Code93 barcode.
+    /// </summary>
+    public class PdfCode93Barcode : Pdf1DBarcode
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode93Barcode"/> class.
+        /// </summary>
+        public PdfCode93Barcode()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="PdfCode93Barcode"/> class
+        /// based on specified data.
+        /// </summary>
+        /// <param name="data">Data to encode.</param>
+        public PdfCode93Barcode(string data) : this()
+        {
+            // Data is assigned after the this() call, so it is set after the base constructor has
+            // run.
+            Data = data;
+        }
+
+
+        /// <summary>
+        /// The second argument to AspectProvider is the symbol's check value, from 0 to 46, and the
+        /// checksum code relies on it. The 43 data characters take values 0–42, and 'û' to 'þ' take
+        /// 43–46. Changing a value changes every check character.
+        /// </summary>
+        protected override void Initialize()
+        {
+            startSymbol = '*';
+            stopSymbol = 'ÿ';
+            allowedSymbols = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
+
+            // When enabled, GetCheckSumSymbols adds two check characters.
+            enableCheckSum = true;
+            // A gap size of 0 places the symbols directly next to each other.
+            intercharacterGapSize = 0;
+
+            containerInitialized['0'] = new AspectProvider('0', 0, new byte[] { 1, 3, 1, 1, 1, 2 });
+            containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
+            containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
+            containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
+            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 2, 1, 1, 1, 2 });
+            containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
+            containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
+            containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
+            containerInitialized['8'] = new AspectProvider('8', 8, new byte[] { 1, 3, 1, 2, 1, 1 });
+            containerInitialized['9'] = new AspectProvider('9', 9, new byte[] { 1, 4, 1, 1, 1, 1 });
+            containerInitialized['A'] = new AspectProvider('A', 10, new byte[] { 2, 1, 1, 1, 1, 3 });
+            containerInitialized['B'] = new AspectProvider('B', 11, new byte[] { 2, 1, 1, 2, 1, 2 });
+            containerInitialized['C'] = new AspectProvider('C', 12, new byte[] { 2, 1, 1, 3, 1, 1 });
+            containerInitialized['D'] = new AspectProvider('D', 13, new byte[] { 2, 2, 1, 1, 1, 2 });
+            containerInitialized['E'] = new AspectProvider('E', 14, new byte[] { 2, 2, 1, 2, 1, 1 });
+            containerInitialized['F'] = new AspectProvider('F', 15, new byte[] { 2, 3, 1, 1, 1, 1 });
+            containerInitialized['G'] = new AspectProvider('G', 16, new byte[] { 1, 1, 2, 1, 1, 3 });
+            containerInitialized['H'] = new AspectProvider('H', 17, new byte[] { 1, 1, 2, 2, 1, 2 });
+            containerInitialized['I'] = new AspectProvider('I', 18, new byte[] { 1, 1, 2, 3, 1, 1 });
+            containerInitialized['J'] = new AspectProvider('J', 19, new byte[] { 1, 2, 2, 1, 1, 2 });
+            containerInitialized['K'] = new AspectProvider('K', 20, new byte[] { 1, 3, 2, 1, 1, 1 });
+            containerInitialized['L'] = new AspectProvider('L', 21, new byte[] { 1, 1, 1, 1, 2, 3 });
+            containerInitialized['M'] = new AspectProvider('M', 22, new byte[] { 1, 1, 1, 2, 2, 2 });
+            containerInitialized['N'] = new AspectProvider('N', 23, new byte[] { 1, 1, 1, 3, 2, 1 });
+            containerInitialized['O'] = new AspectProvider('O', 24, new byte[] { 1, 2, 1, 1, 2, 2 });
+            containerInitialized['P'] = new AspectProvider('P', 25, new byte[] { 1, 3, 1, 1, 2, 1 });
+            containerInitialized['Q'] = new AspectProvider('Q', 26, new byte[] { 2, 1, 2, 1, 1, 2 });
+            containerInitialized['R'] = new AspectProvider('R', 27, new byte[] { 2, 1, 2, 2, 1, 1 });
+            containerInitialized['S'] = new AspectProvider('S', 28, new byte[] { 2, 1, 1, 1, 2, 2 });
+            containerInitialized['T'] = new AspectProvider('T', 29, new byte[] { 2, 1, 1, 2, 2, 1 });
+            containerInitialized['U'] = new AspectProvider('U', 30, new byte[] { 2, 2, 1, 1, 2, 1 });
+            containerInitialized['V'] = new AspectProvider('V', 31, new byte[] { 2, 2, 2, 1, 1, 1 });
+            containerInitialized['W'] = new AspectProvider('W', 32, new byte[] { 1, 1, 2, 1, 2, 2 });
+            containerInitialized['X'] = new AspectProvider('X', 33, new byte[] { 1, 1, 2, 2, 2, 1 });
+            containerInitialized['Y'] = new AspectProvider('Y', 34, new byte[] { 1, 2, 2, 1, 2, 1 });
+            containerInitialized['Z'] = new AspectProvider('Z', 35, new byte[] { 1, 2, 3, 1, 1, 1 });
+            containerInitialized['-'] = new AspectProvider('-', 36, new byte[] { 1, 2, 1, 1, 3, 1 });
+            containerInitialized['.'] = new AspectProvider('.', 37, new byte[] { 3, 1, 1, 1, 1, 2 });
+            containerInitialized[' '] = new AspectProvider(' ', 38, new byte[] { 3, 1, 1, 2, 1, 1 });
+            containerInitialized['$'] = new AspectProvider('$', 39, new byte[] { 3, 2, 1, 1, 1, 1 });
+            containerInitialized['/'] = new AspectProvider('/', 40, new byte[] { 1, 1, 2, 1, 3, 1 });
+            containerInitialized['+'] = new AspectProvider('+', 41, new byte[] { 1, 1, 3, 1, 2, 1 });
+            containerInitialized['%'] = new AspectProvider('%', 42, new byte[] { 2, 1, 1, 1, 3, 1 });
+            // The start and stop symbols have value 0, but they are not part of the payload, so
+            // they never count toward the checksum.
+            containerInitialized['*'] = new AspectProvider('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
+            containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
+            containerInitialized['û'] = new AspectProvider('û', 43, new byte[] { 1, 2, 1, 2, 2, 0 });
+            containerInitialized['ü'] = new AspectProvider('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
+            containerInitialized['ý'] = new AspectProvider('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
+            containerInitialized['þ'] = new AspectProvider('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
+        }
+
+        /// <summary>
+        /// Computes two modulo-47 check characters over the encoded payload. The first uses weights
+        /// that cycle 1–20, and the second uses weights that cycle 1–15. The second also covers the
+        /// first check character, so the two must be computed in this order. Returns null when
+        /// checksums are disabled.
+        /// </summary>
+        protected internal override char[] GetCheckSumSymbols()
+        {
+            if (enableCheckSum)
+            {
+                char[] strChecksum = new char[2];
+
+                int m = 0;
+
+                // The sum is taken over the encoded form of the data, not the raw input.
+                string strPayload = GetDataToEncode(data);
+
+                int payloadLength = strPayload.Length;
+
+                for (int i = 0; i < payloadLength; i++)
+                {
+                    // Weights count from the right: the last character gets weight 1. After 20 the
+                    // weight wraps back to 1, because a remainder of 0 is turned into 20.
+                    int nWk = payloadLength - i;
+                    int n = nWk % 20;
+                    n = n == 0 ? 20 : n;
+
+                    AspectProvider bRAT = containerInitialized[strPayload[i]];
+                    if (bRAT != null)
+                    {
+                        m += bRAT.CloseNode * n;
+                    }
+                }
+
+                // For example, the payload "AB" (values 10 and 11) gives 10·2 + 11·1 = 31, and 31
+                // mod 47 = 31.
+                m %= 47;
+
+                // The value is mapped back to a symbol. A result of '\0' is treated as no match,
+                // so that slot stays '\0' and nothing is appended.
+                char cChk = GetSymbolByValue(m);
+
+                if (cChk != '\0')
+                {
+                    strChecksum[0] = cChk;
+                    // The first check character is appended so that the second sum includes it.
+                    strPayload += cChk;
+                }
+
+                // Reset before the second sum. Without this, the first total would carry over.
+                m = 0;
+
+                payloadLength = strPayload.Length;
+
+                for (int i = 0; i < payloadLength; i++)
+                {
+                    int nWk = payloadLength - i;
+                    // Same scheme as the first sum, but the weights wrap after 15. Continuing the
+                    // example, "AB" plus the check value 31 gives 10·3 + 11·2 + 31·1 = 83, and 83
+                    // mod 47 = 36.
+                    int n = nWk % 15;
+                    n = n == 0 ? 15 : n;
+
+                    AspectProvider bRAT = containerInitialized[strPayload[i]];
+                    if (bRAT != null)
+                    {
+                        m += bRAT.CloseNode * n;
+                    }
+                }
+
+                m %= 47;
+
+                cChk = GetSymbolByValue(m);
+
+                if (cChk != '\0')
+                {
+                    strChecksum[1] = cChk;
+                }
+
+                return strChecksum;
+            }
+
+            return null;
+        }
+    }
+}

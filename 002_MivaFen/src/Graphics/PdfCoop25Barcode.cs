@@ -1,0 +1,136 @@
+using MivaFen.NetCore;
+namespace MivaFen.Graphics
+{
+	/// <summary>
+	/// Represents COOP 2 of 5 barcode.
+	/// </summary>
+	public class PdfCoop25Barcode : PdfCode25Barcode
+	{
+		/// <summary>
+		/// Initializes a new instance of a COOP 2 of 5 barcode.
+		/// </summary>
+		public PdfCoop25Barcode()
+		{
+		}
+
+		/// <summary>
+		/// Initializes a new instance of a COOP 2 of 5 barcode.
+		/// </summary>
+		/// <param name="data">The string to encode with bar code.</param>
+		public PdfCoop25Barcode(string data)
+			: base(data)
+		{
+		}
+
+		/// <summary>
+		/// Initializes the barcode instance
+		/// </summary>
+		protected override void Initialize()
+		{
+			// The start and stop symbols are table keys outside the digit range, so they can never
+			// collide with data.
+			startSymbol = 'þ';
+			stopSymbol = 'ÿ';
+			allowedSymbols = "0123456789";
+			// The patterns below use 1 for narrow and 2 for wide, and a wide element is drawn
+			// twice the narrow width.
+			wideToNarrowRatio = 2.0;
+			// Each digit has five elements with exactly two wide ones, so ten digits use all ten
+			// two-of-five combinations.
+			containerInitialized['0'] = new AspectProvider('0', 0, new byte[5]
+			{
+				2,
+				2,
+				1,
+				1,
+				1
+			});
+			containerInitialized['1'] = new AspectProvider('1', 1, new byte[5]
+			{
+				1,
+				1,
+				1,
+				2,
+				2
+			});
+			containerInitialized['2'] = new AspectProvider('2', 2, new byte[5]
+			{
+				1,
+				1,
+				2,
+				1,
+				2
+			});
+			containerInitialized['3'] = new AspectProvider('3', 3, new byte[5]
+			{
+				1,
+				1,
+				2,
+				2,
+				1
+			});
+			containerInitialized['4'] = new AspectProvider('4', 4, new byte[5]
+			{
+				1,
+				2,
+				1,
+				1,
+				2
+			});
+			containerInitialized['5'] = new AspectProvider('5', 5, new byte[5]
+			{
+				1,
+				2,
+				1,
+				2,
+				1
+			});
+			containerInitialized['6'] = new AspectProvider('6', 6, new byte[5]
+			{
+				1,
+				2,
+				2,
+				1,
+				1
+			});
+			containerInitialized['7'] = new AspectProvider('7', 7, new byte[5]
+			{
+				2,
+				1,
+				1,
+				1,
+				2
+			});
+			containerInitialized['8'] = new AspectProvider('8', 8, new byte[5]
+			{
+				2,
+				1,
+				1,
+				2,
+				1
+			});
+			containerInitialized['9'] = new AspectProvider('9', 9, new byte[5]
+			{
+				2,
+				1,
+				2,
+				1,
+				1
+			});
+			// Start and stop have three elements and a value of zero, so they do not add to any
+			// checksum weighting.
+			containerInitialized['þ'] = new AspectProvider('þ', 0, new byte[3]
+			{
+				2,
+				1,
+				2
+			});
+			containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[3]
+			{
+				1,
+				2,
+				2
+			});
+		}
+	}
+}

@@ -1,0 +1,406 @@
+using System;
+
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+	/// <summary>
+	/// Represents a font metrics.
+	/// </summary>
+	public class PdfFontMetrics
+	{
+		private string name;
+		private double ascent;
+		private double descent;
+		private double leading;
+		private double capHeight;
+		private double xHeight;
+		private double stemV;
+		private double stemH;
+		private double averageWidth;
+		private double maxWidth;
+		private PdfStandardRectangle boundingBox;
+
+		internal PdfFontMetrics(string name, double ascent, double descent, double leading, double capHeight, double xHeight,
+			double stemV, double stemH, double averageWidth, double maxWidth, double[] boundingBox)
+		{
+			this.name = name;
+			this.ascent = ascent;
+			this.descent = descent;
+			this.leading = leading;
+			this.capHeight = capHeight;
+			this.xHeight = xHeight;
+			this.stemV = stemV;
+			this.stemH = stemH;
+			this.averageWidth = averageWidth;
+			this.maxWidth = maxWidth;
+			this.boundingBox = new PdfStandardRectangle(boundingBox[0], boundingBox[1], boundingBox[2], boundingBox[3]);
+		}
+
+		internal PdfFontMetrics(PdfFontMetrics metrics)
+		{
+			name = metrics.name;
+			ascent = metrics.ascent;
+			descent = metrics.descent;
+			leading = metrics.leading;
+			capHeight = metrics.capHeight;
+			xHeight = metrics.xHeight;
+			stemV = metrics.stemV;
+			stemH = metrics.stemH;
+			averageWidth = metrics.averageWidth;
+			maxWidth = metrics.maxWidth;
+			boundingBox = metrics.boundingBox;
+		}
+
+		/// <summary>
+		/// Gets the name.
+		/// </summary>
+		public string Name
+		{
+			get
+			{
+				return name;
+			}
+		}
+
+		/// <summary>
+		/// Gets the ascent.
+		/// </summary>
+		public double Ascent
+		{
+			get
+			{
+				return ascent;
+			}
+		}
+
+		/// <summary>
+		/// Gets the descent.
+		/// </summary>
+		public double Descent
+		{
+			get
+			{
+				return descent;
+			}
+		}
+
+		/// <summary>
+		/// Gets the leading.
+		/// </summary>
+		public double Leading
+		{
+			get
+			{
+				return leading;
+			}
+		}
+
+		/// <summary>
+		/// Gets the cap height.
+		/// </summary>
+		public double CapHeight
+		{
+			get
+			{
+				return capHeight;
+			}
+		}
+
+		/// <summary>
+		/// Gets the X height.
+		/// </summary>
+		public double XHeight
+		{
+			get
+			{
+				return xHeight;
+			}
+		}
+
+		/// <summary>
+		/// Gets the stem v.
+		/// </summary>
+		public double StemV
+		{
+			get
+			{
+				return stemV;
+			}
+		}
+
+		/// <summary>
+		/// Gets the stem h.
+		/// </summary>
+		public double StemH
+		{
+			get
+			{
+				return stemH;
+			}
+		}
+
+		/// <summary>
+		/// Gets average width.
+		/// </summary>
+		public double AverageWidth
+		{
+			get
+			{
+				return averageWidth;
+			}
+		}
+
+		/// <summary>
+		/// Gets max width.
+		/// </summary>
+		public double MaxWidth
+		{
+			get
+			{
+				return maxWidth;
+			}
+		}
+
+		/// <summary>
+		/// Gets bounding box.
+		/// </summary>
+		public PdfStandardRectangle BoundingBox
+		{
+			get
+			{
+				return boundingBox;
+			}
+		}
+
+		internal virtual int DisposeView(int code)
+		{
+			return 0;
+		}
+
+		internal static PdfFontMetrics ExitTreeNode(Core.Cos.PdfCosDictionary fontDictionary, Core.Encodings.PdfEncoding encoding)
+		{
+			PdfFontMetrics metrics = null;
+
+			string baseFont = fontDictionary.LoadDisk("/BaseFont", "");
+			if (fontDictionary.GetKeyValueAsString(Core.PdfNames.Subtype, "") == "/Type3")
+			{
+				double ascent = 750;
+				double descent = 0;
+				double capHeight = 750;
+
+				double scaleX = 1;
+				double scaleY = 1;
+
+				Core.Cos.PdfCosArray fontMatrix = fontDictionary[Core.PdfNames.FontMatrix] as Core.Cos.PdfCosArray;
+				if (fontMatrix != null)
+				{
+					if (fontMatrix.Length == 6)
+					{
+						scaleX = fontMatrix.GetElementAsNumber(0);
+						scaleY = fontMatrix.GetElementAsNumber(3);
+					}
+				}
+
+				Core.Cos.PdfCosArray fontBBox = fontDictionary[Core.PdfNames.FontBBox] as Core.Cos.PdfCosArray;
+				if (fontBBox != null)
+				{
+					if (fontBBox.Length == 4)
+					{
+						double[] bbox = fontBBox.CloneOptions();
+						ascent = Math.Abs(bbox[3] - bbox[1]) * scaleY * 1000;
+						capHeight = ascent;
+					}
+				}
+
+				XmlFileSettings type3Metrics = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+				type3Metrics.BatchBuildMemory = new int[256];
+
+				int[] widths = OptionsSet.parentSyncObject[8];
+				Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
+				if (widthsArray != null)
+				{
+					widths = new int[widthsArray.Length];
+					double[] widthValues = widthsArray.CloneOptions();
+					for (int i = 0; i < widths.Length && i < widthValues.Length; i++)
+					{
+						widths[i] = (int)(widthValues[i] * scaleX * 1000 + 0.5);
+					}
+				}
+
+				int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
+				int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+
+				for (int code = 0; code < type3Metrics.BatchBuildMemory.Length; code++)
+				{
+					if (code < firstChar || code > lastChar)
+					{
+						type3Metrics.BatchBuildMemory[code] = 500;
+					}
+					else if (widths.Length > 0)
+					{
+						long offset = (long)code - firstChar;
+						type3Metrics.BatchBuildMemory[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
+					}
+				}
+
+				metrics = type3Metrics;
+			}
+			else
+			{
+				Core.Cos.PdfCosDictionary fontDescriptor = null;
+
+				Core.Cos.PdfCosArray descendantFonts = fontDictionary[Core.PdfNames.DescendantFonts] as Core.Cos.PdfCosArray;
+				if (descendantFonts == null)
+				{
+					fontDescriptor = fontDictionary[Core.PdfNames.FontDescriptor] as Core.Cos.PdfCosDictionary;
+					if (fontDescriptor == null)
+					{
+						int faceIndex = System.Array.IndexOf<string>(OptionsSet.syncObjectToken, baseFont);
+						if (faceIndex == -1)
+						{
+							switch (baseFont)
+							{
+								case "/Arial":
+									faceIndex = 0;
+									break;
+								case "/TimesNewRoman":
+									faceIndex = 4;
+									break;
+								case "/CourierNew":
+									faceIndex = 8;
+									break;
+								case "/CourierNew,Bold":
+									faceIndex = 9;
+									break;
+							}
+						}
+						if (faceIndex != -1)
+						{
+							XmlFileSettings fontEntry = new XmlFileSettings(baseFont, OptionsSet.reasonPosition[faceIndex], OptionsSet.syncObjectID[faceIndex], 0,
+								OptionsSet.syncObjectCache[faceIndex], OptionsSet.lastNode[faceIndex], 0, 0, OptionsSet.outputMap[faceIndex], 0, OptionsSet.propStoreCount[faceIndex]);
+							fontEntry.BatchBuildMemory = (int[])OptionsSet.parentSyncObject[faceIndex].Clone();
+							if ((faceIndex >= 0) && (faceIndex < 8))
+							{
+								var charWidths = OptionsSet.SearchSolution(faceIndex);
+								for (int code = 0; code < 256; code++)
+								{
+									char[] chars = encoding.InsertRegistry(code);
+									if ((chars != null) && (chars.Length > 0))
+									{
+										if (charWidths.ContainsKey(chars[0]))
+										{
+											fontEntry.BatchBuildMemory[code] = charWidths[chars[0]];
+										}
+									}
+								}
+							}
+							metrics = fontEntry;
+						}
+					}
+					else
+					{
+						double ascent = fontDescriptor.ExitVector("/Ascent", 750);
+						double descent = fontDescriptor.ExitVector("/Descent", -250);
+						double capHeight = fontDescriptor.ExitVector("/CapHeight", 750);
+
+
+						XmlFileSettings fontEntry = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+						fontEntry.BatchBuildMemory = new int[256];
+
+						int[] widths = OptionsSet.parentSyncObject[0];
+
+						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
+						if (widthsArray != null)
+						{
+							widths = widthsArray.LoadConfig();
+						}
+
+						int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
+						int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+						for (int code = 0; code < fontEntry.BatchBuildMemory.Length; code++)
+						{
+							if (code < firstChar || code > lastChar)
+							{
+								fontEntry.BatchBuildMemory[code] = 500;
+							}
+							else if (widths.Length > 0)
+							{
+								long offset = (long)code - firstChar;
+								fontEntry.BatchBuildMemory[code] = (offset >= 0 && offset < widths.Length) ? widths[offset] : widths[widths.Length - 1];
+							}
+						}
+
+						metrics = fontEntry;
+					}
+				}
+				else
+				{
+					fontDictionary = descendantFonts[0] as Core.Cos.PdfCosDictionary;
+					if (fontDictionary != null)
+					{
+						fontDescriptor = fontDictionary[Core.PdfNames.FontDescriptor] as Core.Cos.PdfCosDictionary;
+
+						double ascent = fontDescriptor.ExitVector("/Ascent", 750);
+						double descent = fontDescriptor.ExitVector("/Descent", -250);
+						double capHeight = fontDescriptor.ExitVector("/CapHeight", 750);
+
+						ResourceManager fontEntry = new ResourceManager(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
+						fontEntry.DisposeGroup = fontDictionary.ExitVector("/DW", 1000);
+						fontEntry.ConnectQueue = encoding;
+
+						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.W] as Core.Cos.PdfCosArray;
+						if (widthsArray != null)
+						{
+							int index = 0;
+							while (index < widthsArray.Length)
+							{
+								Core.Cos.PdfCosNumber firstCode = widthsArray[index] as Core.Cos.PdfCosNumber;
+								if (firstCode != null)
+								{
+									int startCode = (int)firstCode.Value;
+									if ((index + 1) < widthsArray.Length)
+									{
+										Core.Cos.PdfCosArray widthList = widthsArray[index + 1] as Core.Cos.PdfCosArray;
+										if (widthList != null)
+										{
+											double[] widthValues = widthList.CloneOptions();
+											for (int j = 0; j < widthValues.Length; j++)
+											{
+												fontEntry.BatchBuildMemory[startCode + j] = widthValues[j];
+											}
+											index++;
+										}
+										else
+										{
+											Core.Cos.PdfCosNumber lastCode = widthsArray[index + 1] as Core.Cos.PdfCosNumber;
+											if ((lastCode != null) && ((index + 2) < widthsArray.Length))
+											{
+												Core.Cos.PdfCosNumber widthNumber = widthsArray[index + 2] as Core.Cos.PdfCosNumber;
+												if (widthNumber != null)
+												{
+													int endCode = (int)lastCode.Value;
+													double width = widthNumber.Value;
+													for (int cid = startCode; cid <= endCode; cid++)
+													{
+														fontEntry.BatchBuildMemory[cid] = width;
+													}
+													index += 2;
+												}
+											}
+										}
+									}
+								}
+								index++;
+							}
+						}
+
+						metrics = fontEntry;
+					}
+				}
+			}
+
+			return metrics;
+		}
+	}
+}

@@ -1,0 +1,60 @@
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+
+    /// <summary>
+    /// Represents IATA 2 of 5 barcode.
+    /// </summary>
+    public class PdfIata25Barcode : PdfCode25Barcode
+    {
+        /// <summary>
+        /// Initializes a new instance of the PdfIata25Barcode class.
+        /// </summary>
+        public PdfIata25Barcode()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the PdfIata25Barcode class.
+        /// </summary>
+        /// <param name="data"></param>
+        public PdfIata25Barcode(string data)
+            : base(data)
+        {
+        }
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Initialize.
+        /// </summary>
+        protected override void Initialize()
+        {
+
+            // The base Initialize is not called, so only these symbols and the settings below are
+            // defined for this barcode.
+            startSymbol = 'þ';
+            stopSymbol = 'ÿ';
+            allowedSymbols = "0123456789";
+            wideToNarrowRatio = 2.0;
+
+            // Nine elements per digit, alternating bar and space, with 2 marking a wide element.
+            // With wideToNarrowRatio set to 2, wide is twice narrow.
+            containerInitialized['0'] = new AspectProvider('0', 0, new byte[9] { 1, 1, 1, 1, 2, 1, 2, 1, 1 });
+            containerInitialized['1'] = new AspectProvider('1', 1, new byte[9] { 2, 1, 1, 1, 1, 1, 1, 1, 2 });
+            containerInitialized['2'] = new AspectProvider('2', 2, new byte[9] { 1, 1, 2, 1, 1, 1, 1, 1, 2 });
+            containerInitialized['3'] = new AspectProvider('3', 3, new byte[9] { 2, 1, 2, 1, 1, 1, 1, 1, 1 });
+            containerInitialized['4'] = new AspectProvider('4', 4, new byte[9] { 1, 1, 1, 1, 2, 1, 1, 1, 2 });
+            containerInitialized['5'] = new AspectProvider('5', 5, new byte[9] { 2, 1, 1, 1, 2, 1, 1, 1, 1 });
+            containerInitialized['6'] = new AspectProvider('6', 6, new byte[9] { 1, 1, 2, 1, 2, 1, 1, 1, 1 });
+            containerInitialized['7'] = new AspectProvider('7', 7, new byte[9] { 1, 1, 1, 1, 1, 1, 2, 1, 2 });
+            containerInitialized['8'] = new AspectProvider('8', 8, new byte[9] { 2, 1, 1, 1, 1, 1, 2, 1, 1 });
+            containerInitialized['9'] = new AspectProvider('9', 9, new byte[9] { 1, 1, 2, 1, 1, 1, 2, 1, 1 });
+            containerInitialized['þ'] = new AspectProvider('þ', 0, new byte[3] { 1, 1, 1 });
+            containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[3] { 2, 1, 1 });
+        }
+
+        #endregion
+    }
+}

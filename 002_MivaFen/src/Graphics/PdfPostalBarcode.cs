@@ -1,0 +1,143 @@
+using MivaFen.NetCore;
+
+namespace MivaFen.Graphics
+{
+    /// <summary>
+    /// Represents Postal barcode standard.
+    /// </summary>
+    public abstract class PdfPostalBarcode : Pdf1DBarcode
+    {
+        /// <summary>
+        /// Initializes a new instance of the PdfPostalBarcode class.
+        /// </summary>
+        public PdfPostalBarcode()
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the PdfPostalBarcode class.
+        /// </summary>
+        /// <param name="data"></param>
+        public PdfPostalBarcode(string data)
+            : base(data)
+        {
+        }
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Initialize.
+        /// </summary>
+        protected override void Initialize()
+        {
+            enableCheckSum = true;
+        }
+
+        /// <summary>
+        /// Renders the barcode.
+        /// </summary>
+        protected internal override void Render()
+        {
+            string symbols = GetBarcodeSymbols();
+
+            if (GetBarcodeWidth() == 0)
+            {
+                return;
+            }
+
+            double textWidth = 0.0;
+            double textHeight = 0.0;
+            double height = Height;
+            double barHeight = height - (quietZoneTop + quietZoneBottom) * xDimension;
+            double width = Width;
+            double y = top + quietZoneTop * xDimension;
+            string text = GetBarcodeText();
+
+            if (barcodeTextPosition != PdfBarcodeTextPosition.None)
+            {
+                textWidth = font.UnregisterNode(text);
+                textHeight = font.Size;
+                // One extra unit separates the text from the bars.
+                barHeight = barHeight - textHeight - 1.0;
+
+                if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
+                {
+                    // For top text the quiet zone above is not counted, so the bars start just
+                    // below the text.
+                    y = top + textHeight + 1.0;
+                }
+            }
+
+            if (backgroundColor != null)
+            {
+                nextSession.SelectStore(left, top, width, height, backgroundColor);
+            }
+
+            double x = quietZoneLeft * xDimension;
+            for (int i = 0; i < symbols.Length; i++)
+            {
+                double symbolWidth = LoadConfig(symbols[i], x, y, barHeight, xDimension);
+                x = x + symbolWidth + intercharacterGapSize * xDimension;
+            }
+
+            if (barcodeTextPosition != PdfBarcodeTextPosition.None)
+            {
+                PdfStringVerticalAlign verticalAlign =
+                    (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
+                        ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
+
+                nextSession.AttachToolbar(text, font, left, top + quietZoneTop * xDimension, Width, height - (quietZoneTop + quietZoneBottom) * xDimension,
+                    textWidth, verticalAlign, textColor, backgroundColor);
+            }
+        }
+
+        #endregion
+
+        internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
+        {
+            // The value is cast through object, so an entry that is not a StubStream throws
+            // InvalidCastException.
+            StubStream provider = (StubStream)(object)containerInitialized[symbol];
+            double offsetStart = x;
+            x = left + x;
+            if (provider != null)
+            {
+                int i = 0;
+                while (i < provider.InsertPath.Length)
+                {
+                    // Bar codes per module: 1 lower half, 2 full height, 3 top 62.5%, 0 middle
+                    // quarter, 6 bottom 62.5%. Any other value leaves a gap.
+                    if (provider.InsertPath[i] == 1)
+                    {
+                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + height / 2.0, moduleWidth - barWidthReduction, height / 2.0, barColor);
+                    }
+                    if (provider.InsertPath[i] == 2)
+                    {
+                        nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, height, barColor);
+                    }
+                    if (provider.InsertPath[i] == 3)
+                    {
+                        nextSession.SelectStore(x + barWidthReduction / 2.0, y, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                    }
+                    if (provider.InsertPath[i] == 0)
+                    {
+                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.25 * height, barColor);
+                    }
+                    if (provider.InsertPath[i] == 6)
+                    {
+                        nextSession.SelectStore(x + barWidthReduction / 2.0, y + 0.375 * height, moduleWidth - barWidthReduction, 0.625 * height, barColor);
+                    }
+                    x += moduleWidth;
+                    // Each bar takes one module with a one-module space after it, except the last.
+                    // So n bars take 2n-1 modules.
+                    if (i != provider.InsertPath.Length - 1)
+                    {
+                        x += moduleWidth;
+                    }
+                    i++;
+                }
+            }
+            return x - left - offsetStart;
+        }
+    }
+}

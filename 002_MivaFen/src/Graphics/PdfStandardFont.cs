@@ -1,0 +1,488 @@
+using System;
+using System.Text;
+
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.NetCore;
+using MivaFen.Core.Encodings;
+
+namespace MivaFen.Graphics
+{
+	/// <summary>
+	/// Represents a font based on one of the 14 standard PDF fonts. These fonts do not need to be embedded.
+	/// Standard fonts could have Latin characters encoding as well as Symbol and ZapfDingbats encoding.
+	/// </summary>
+	public class PdfStandardFont : PdfFont
+	{
+		private ToolbarManager innerFont;
+		private PdfStandardFontFace fontFace;
+
+		internal PdfStandardFont(PdfCosDictionary fontDictionary)
+		{
+			IncreaseIcon = fontDictionary;
+
+			string baseFont = fontDictionary.LoadDisk("/BaseFont", null);
+
+			if (baseFont == "/Helvetica")
+			{
+				fontFace = PdfStandardFontFace.Helvetica;
+			}
+			else if (baseFont == "/Helvetica-Bold")
+			{
+				fontFace = PdfStandardFontFace.HelveticaBold;
+			}
+			else if (baseFont == "/Helvetica-Oblique")
+			{
+				fontFace = PdfStandardFontFace.HelveticaItalic;
+			}
+			else if (baseFont == "/Helvetica-BoldOblique")
+			{
+				fontFace = PdfStandardFontFace.HelveticaBoldItalic;
+			}
+			else if (baseFont == "/Times-Roman")
+			{
+				fontFace = PdfStandardFontFace.TimesRoman;
+			}
+			else if (baseFont == "/Times-Bold")
+			{
+				fontFace = PdfStandardFontFace.TimesRomanBold;
+			}
+			else if (baseFont == "/Times-Italic")
+			{
+				fontFace = PdfStandardFontFace.TimesRomanItalic;
+			}
+			else if (baseFont == "/Times-BoldItalic")
+			{
+				fontFace = PdfStandardFontFace.TimesRomanBoldItalic;
+			}
+			else if (baseFont == "/Courier")
+			{
+				fontFace = PdfStandardFontFace.Courier;
+			}
+			else if (baseFont == "/Courier-Bold")
+			{
+				fontFace = PdfStandardFontFace.CourierBold;
+			}
+			else if (baseFont == "/Courier-Oblique")
+			{
+				fontFace = PdfStandardFontFace.CourierItalic;
+			}
+			else if (baseFont == "/Courier-BoldOblique")
+			{
+				fontFace = PdfStandardFontFace.CourierBoldItalic;
+			}
+			else if (baseFont == "/Symbol")
+			{
+				fontFace = PdfStandardFontFace.Symbol;
+			}
+			else if (baseFont == "/ZapfDingbats")
+			{
+				fontFace = PdfStandardFontFace.ZapfDingbats;
+			}
+
+			CopyOutline();
+		}
+
+		/// <summary>
+		/// Creates new standard font with default settings.
+		/// The default font is Helvetica 10.
+		/// </summary>
+		public PdfStandardFont()
+			: this(PdfStandardFontFace.Helvetica, 10)
+		{
+		}
+
+		/// <summary>
+		/// Creates new standard font with specified face and size.
+		/// </summary>
+		/// <param name="fontFace">Standard font face.</param>
+		/// <param name="size">Font size.</param>
+		public PdfStandardFont(PdfStandardFontFace fontFace, double size)
+		{
+			Size = size;
+			this.fontFace = fontFace;
+			Underline = false;
+			Strikethrough = false;
+			IncreaseIcon = UpdateTreeNode();
+		}
+
+		/// <summary>
+		/// Creates new standard font based on other font.
+		/// </summary>
+		/// <param name="font">Other font.</param>
+		public PdfStandardFont(PdfStandardFont font)
+		{
+			Size = font.Size;
+			fontFace = font.FontFace;
+			Italic = font.Italic;
+			Bold = font.Bold;
+			Underline = font.Underline;
+			Strikethrough = font.Strikethrough;
+			IncreaseIcon = UpdateTreeNode();
+		}
+
+		/// <summary>
+		/// Gets or sets the face.
+		/// </summary>
+		public PdfStandardFontFace FontFace
+		{
+			get
+			{
+				return fontFace;
+			}
+			set
+			{
+				if (fontFace != value)
+				{
+					fontFace = value;
+					IncreaseIcon = UpdateTreeNode();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets a flag indicating text is bold.
+		/// </summary>
+		public override bool Bold
+		{
+			get
+			{
+				bool isBold = true;
+				switch (fontFace)
+				{
+					case PdfStandardFontFace.Helvetica:
+					case PdfStandardFontFace.HelveticaItalic:
+					case PdfStandardFontFace.TimesRoman:
+					case PdfStandardFontFace.TimesRomanItalic:
+					case PdfStandardFontFace.Courier:
+					case PdfStandardFontFace.CourierItalic:
+					case PdfStandardFontFace.Symbol:
+					case PdfStandardFontFace.ZapfDingbats:
+						isBold = false;
+						break;
+				}
+				return isBold;
+			}
+			set
+			{
+				base.Bold = value;
+
+				var newFace = fontFace;
+				switch (fontFace)
+				{
+					case PdfStandardFontFace.Helvetica:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.HelveticaBold;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaBold:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.Helvetica;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaItalic:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.HelveticaBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.HelveticaItalic;
+						}
+						break;
+
+					case PdfStandardFontFace.Courier:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.CourierBold;
+						}
+						break;
+					case PdfStandardFontFace.CourierBold:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.Courier;
+						}
+						break;
+					case PdfStandardFontFace.CourierItalic:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.CourierBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.CourierBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.CourierItalic;
+						}
+						break;
+
+					case PdfStandardFontFace.TimesRoman:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanBold;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanBold:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.TimesRoman;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanItalic:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanItalic;
+						}
+						break;
+					case PdfStandardFontFace.Symbol:
+					case PdfStandardFontFace.ZapfDingbats:
+						newFace = fontFace;
+						break;
+				}
+
+				if (newFace != fontFace)
+				{
+					FontFace = newFace;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets a flag indicating text is italic.
+		/// </summary>
+		public override bool Italic
+		{
+			get
+			{
+				bool isItalic = true;
+				switch (fontFace)
+				{
+					case PdfStandardFontFace.Helvetica:
+					case PdfStandardFontFace.HelveticaBold:
+					case PdfStandardFontFace.TimesRoman:
+					case PdfStandardFontFace.TimesRomanBold:
+					case PdfStandardFontFace.Courier:
+					case PdfStandardFontFace.CourierBold:
+					case PdfStandardFontFace.Symbol:
+					case PdfStandardFontFace.ZapfDingbats:
+						isItalic = false;
+						break;
+				}
+				return isItalic;
+			}
+			set
+			{
+				base.Italic = value;
+
+				var newFace = fontFace;
+				switch (fontFace)
+				{
+					case PdfStandardFontFace.Helvetica:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.HelveticaItalic;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaBold:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.HelveticaBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.Helvetica;
+						}
+						break;
+					case PdfStandardFontFace.HelveticaBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.HelveticaBold;
+						}
+						break;
+
+					case PdfStandardFontFace.Courier:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.CourierItalic;
+						}
+						break;
+					case PdfStandardFontFace.CourierBold:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.CourierBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.CourierItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.Courier;
+						}
+						break;
+					case PdfStandardFontFace.CourierBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.CourierBold;
+						}
+						break;
+
+					case PdfStandardFontFace.TimesRoman:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanItalic;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanBold:
+						if (value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanBoldItalic;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.TimesRoman;
+						}
+						break;
+					case PdfStandardFontFace.TimesRomanBoldItalic:
+						if (!value)
+						{
+							newFace = PdfStandardFontFace.TimesRomanBold;
+						}
+						break;
+					case PdfStandardFontFace.Symbol:
+					case PdfStandardFontFace.ZapfDingbats:
+						newFace = fontFace;
+						break;
+				}
+
+				if (newFace != fontFace)
+				{
+					FontFace = newFace;
+				}
+			}
+		}
+
+		internal override double ConnectQueue(char character)
+		{
+			if (innerFont == null)
+			{
+				byte[] encodedBytes = SymbolTable.BatchBuildMemory.UpdateFile(character.ToString());
+				return OptionsSet.parentSyncObject[(int)fontFace][encodedBytes[0]];
+			}
+			return innerFont.PublishPackage(character);
+		}
+
+		internal override double DisposeGroup
+		{
+			get
+			{
+				if (innerFont == null)
+				{
+					return this.Size * OptionsSet.syncObjectCache[(int)fontFace] / 1000;
+				}
+				return innerFont.DisposeGroup;
+			}
+		}
+
+		internal override double OrderDockingPane
+		{
+			get
+			{
+				if (innerFont == null)
+				{
+					return Size;
+				}
+				return innerFont.OrderDockingPane;
+			}
+		}
+
+		internal override bool ExtractSymbol
+		{
+			get
+			{
+				if (innerFont == null)
+				{
+					return true;
+				}
+				else
+				{
+					return innerFont.ExtractSymbol;
+				}
+			}
+		}
+
+		private PdfCosDictionaryContainer UpdateTreeNode()
+		{
+			PdfCosDictionaryContainer fontDictionary = null;
+			int faceIndex = (int)fontFace;
+			if (faceIndex < 100)
+			{
+				fontDictionary = new PdfCosDictionaryContainer();
+				fontDictionary[PdfNames.Type] = PdfNames.Font;
+				fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
+				if (faceIndex < 12)
+				{
+					fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
+				}
+				fontDictionary[PdfNames.BaseFont] = new PdfCosName(OptionsSet.syncObjectToken[faceIndex]);
+				encoding = new SymbolTable();
+			}
+			else
+			{
+				innerFont = new ToolbarManager(fontFace, Size);
+				fontDictionary = innerFont.IncreaseIcon as PdfCosDictionaryContainer;
+				encoding = new ProcessDictionary();
+			}
+			CopyOutline();
+			return fontDictionary;
+		}
+
+		private void CopyOutline()
+		{
+			if (innerFont == null)
+			{
+				int faceIndex = (int)fontFace;
+				string name = OptionsSet.syncObjectToken[faceIndex].Substring(1);
+				double[] boundingBox = OptionsSet.propStoreCount[faceIndex];
+				double ascent = OptionsSet.reasonPosition[faceIndex];
+				double descent = OptionsSet.syncObjectID[faceIndex];
+				double leading = 0;
+				double capHeight = OptionsSet.syncObjectCache[faceIndex];
+				double xHeight = OptionsSet.lastNode[faceIndex];
+				double stemV = 0;
+				double stemH = 0;
+				double averageWidth = OptionsSet.outputMap[faceIndex];
+				double maxWidth = 0;
+				fontMetrics = new PdfFontMetrics(name, ascent, descent, leading, capHeight, xHeight,
+					stemV, stemH, averageWidth, maxWidth, boundingBox);
+			}
+			else
+			{
+				fontMetrics = innerFont.Metrics;
+			}
+		}
+
+		internal override byte[] EnableForm(string text, bool option)
+		{
+			if (innerFont == null)
+			{
+				text = "(" + FindDirectory(text) + ")";
+				return SymbolTable.BatchBuildMemory.UpdateFile(text);
+			}
+
+			return innerFont.EnableForm(text, option);
+		}
+	}
+}

@@ -1,0 +1,230 @@
+using System;
+using System.IO;
+using System.Text;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+
+namespace MivaFen.Graphics
+{
+	public class PdfType1Font : PdfFont
+	{
+		double[] widths;
+
+		internal PdfType1Font(Stream metricsStream, bool isAfm, Stream fontStream, double size, bool embed)
+		{
+			this.Size = size;
+			MivaFen.NetCore.DatabaseLayout metrics;
+
+			if (isAfm)
+			{
+				metrics = MivaFen.NetCore.ProjectQueue.ReducePage(metricsStream);
+			}
+			else
+			{
+				MivaFen.NetCore.GroupDesigner parser = new MivaFen.NetCore.GroupDesigner("");
+				metrics = parser.OpenDomain(metricsStream);
+			}
+
+			this.IncreaseIcon = this.CreateFontDictionary(metrics, embed ? fontStream : null);
+			this.encoding = MivaFen.NetCore.SymbolTable.BatchBuildMemory;
+			this.LoadFontMetrics();
+		}
+
+		internal PdfType1Font(PdfCosDictionary fontDictionary)
+		{
+			this.IncreaseIcon = fontDictionary;
+
+			PdfCosArray widths = fontDictionary[PdfNames.Widths] as PdfCosArray;
+
+			if (widths != null)
+			{
+				double[] widths_values = widths.CloneOptions();
+				int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
+				int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+
+				this.widths = new double[256];
+
+				for (int i = firstChar; i <= lastChar; i++)
+				{
+					this.widths[i] = widths_values[i - firstChar];
+				}
+			}
+
+			this.encoding = MivaFen.Core.Encodings.PdfEncoding.BuildCondition(fontDictionary[PdfNames.Encoding]);
+			this.LoadFontMetrics();
+		}
+
+		public static PdfType1Font CreateWithAfmMetrics(Stream metricsStream, Stream fontStream, double size, bool embed)
+		{
+			return new PdfType1Font(metricsStream, true, fontStream, size, embed);
+		}
+
+		public static PdfType1Font CreateWithPfmMetrics(Stream metricsStream, Stream fontStream, double size, bool embed)
+		{
+			return new PdfType1Font(metricsStream, false, fontStream, size, embed);
+		}
+
+		PdfCosDictionaryContainer CreateFontDictionary(MivaFen.NetCore.DatabaseLayout metrics, Stream fontStream)
+		{
+			this.widths = new double[256];
+			int i = 0;
+			for (; i < 256; i++)
+			{
+				if (metrics.OpenResource.ContainsKey(i))
+				{
+					this.widths[i] = metrics.OpenResource[i];
+				}
+				else
+				{
+					this.widths[i] = metrics.FindAssembly;
+				}
+			}
+
+			int[] lengths;
+			PdfCosDictionaryContainer fontDescriptorDictionary = new PdfCosDictionaryContainer();
+			fontDescriptorDictionary[PdfNames.Type] = PdfNames.FontDescriptor;
+			fontDescriptorDictionary[PdfNames.FontName] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
+			fontDescriptorDictionary[PdfNames.CapHeight] = new PdfCosNumber(metrics.IncreaseIcon);
+			fontDescriptorDictionary[PdfNames.Ascent] = new PdfCosNumber(metrics.DisposeStore);
+			fontDescriptorDictionary[PdfNames.Descent] = new PdfCosNumber(metrics.SearchSolution);
+			fontDescriptorDictionary[PdfNames.ItalicAngle] = new PdfCosNumber(metrics.GenerateStore);
+			fontDescriptorDictionary[PdfNames.StemV] = new PdfCosNumber(metrics.FreeOptions);
+			fontDescriptorDictionary[PdfNames.FontBBox] = new PdfCosArray(metrics.PublishPackage);
+			fontDescriptorDictionary[PdfNames.Flags] = new PdfCosNumber(metrics.DeployAddin);
+
+			if (fontStream != null)
+			{
+				lengths = new int[3];
+				PdfBlockStream charsStream = MivaFen.NetCore.ActionToken.ReducePage(fontStream, out lengths);
+				PdfCosStream fontDescriptorStream = new PdfCosStream();
+				fontDescriptorStream.InternalStream = MivaFen.NetCore.SymbolQueue.ViewAddin(charsStream);
+				charsStream.Dispose();
+				charsStream = null;
+				fontDescriptorStream[PdfNames.Filter] = PdfNames.FlateDecode;
+				fontDescriptorStream[PdfNames.Length1] = new PdfCosNumber(lengths[0]);
+				fontDescriptorStream[PdfNames.Length2] = new PdfCosNumber(lengths[1]);
+				fontDescriptorStream[PdfNames.Length3] = new PdfCosNumber(lengths[2]);
+
+				fontDescriptorDictionary[PdfNames.FontFile] = fontDescriptorStream;
+			}
+
+			PdfCosDictionaryContainer fontDictionary = new PdfCosDictionaryContainer()
+			{
+				[PdfNames.Type] = PdfNames.Font,
+				[PdfNames.Subtype] = PdfNames.Type1
+			};
+
+			fontDictionary[PdfNames.BaseFont] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
+			fontDictionary[PdfNames.Name] = new PdfCosName("/" + MivaFen.NetCore.PackageResolver.AttachToolbar(metrics.EnableForm));
+			fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
+			fontDictionary[PdfNames.FirstChar] = new PdfCosNumber(0);
+			fontDictionary[PdfNames.LastChar] = new PdfCosNumber(255);
+
+			PdfCosArray widthsArray = new PdfCosArray(this.widths);
+			fontDictionary[PdfNames.Widths] = widthsArray;
+			fontDictionary[PdfNames.FontDescriptor] = fontDescriptorDictionary;
+			return fontDictionary;
+		}
+
+		void LoadFontMetrics()
+		{
+			PdfCosDictionary fontDescriptorDictionary = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+
+			if (fontDescriptorDictionary != null)
+			{
+				string fontName = MivaFen.NetCore.PackageResolver.CloseNode(fontDescriptorDictionary.LoadDisk("/FontName", "/").Substring(1));
+				PdfCosArray fontBBoxArray = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
+
+				if (fontBBoxArray == null)
+				{
+					fontBBoxArray = new PdfCosArray(new double[4]);
+				}
+
+				double ascent = fontDescriptorDictionary.ExitVector("/Ascent", 0);
+				double descent = fontDescriptorDictionary.ExitVector("/Descent", 0);
+				double leading = fontDescriptorDictionary.ExitVector("/Leading", 0);
+				double capHeight = fontDescriptorDictionary.ExitVector("/CapHeight", 0);
+				double xHeight = fontDescriptorDictionary.ExitVector("/XHeight", 0);
+				double stemV = fontDescriptorDictionary.ExitVector("/StemV", 0);
+				double stemH = fontDescriptorDictionary.ExitVector("/StemH", 0);
+				double avgWidth = fontDescriptorDictionary.ExitVector("/AvgWidth", 0);
+				double maxWidth = fontDescriptorDictionary.ExitVector("/MaxWidth", 0);
+
+				this.fontMetrics = new PdfFontMetrics(
+					fontName,
+					ascent,
+					descent,
+					leading,
+					capHeight,
+					xHeight,
+					stemV,
+					stemH,
+					avgWidth,
+					maxWidth,
+					fontBBoxArray.CloneOptions()
+				);
+			}
+		}
+
+		internal override double DisposeGroup
+		{
+			get
+			{
+				double capHeight = 750;
+
+				PdfCosDictionary fontDescriptorDictionary = this.IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+
+				// Some font files (for example Microsoft Maneli Bold) does not have CapHeight parameter defined in FontDescriptor dictionary which is required.
+				// By the rule - if there is no CapHeight, some people use EffectiveAscent value for it.
+				capHeight = fontDescriptorDictionary.ExitVector("/CapHeight", -1);
+
+				if (capHeight < 0)
+				{
+					capHeight = fontDescriptorDictionary.ExitVector("/Ascent", -1);
+
+					if (capHeight < 0)
+					{
+						capHeight = 750;
+					}
+				}
+
+				return (this.Size * capHeight) / 1000;
+			}
+		}
+
+		internal override double OrderDockingPane
+		{
+			get
+			{
+				return this.Size;
+			}
+		}
+
+		internal override bool ExtractSymbol
+		{
+			get
+			{
+				return true;
+			}
+		}
+
+		internal override byte[] EnableForm(string text, bool flag)
+		{
+			text = "(" + this.FindDirectory(text) + ")";
+			return this.encoding.UpdateFile(text);
+		}
+
+		internal override double ConnectQueue(char character)
+		{
+			byte[] bytes = MivaFen.NetCore.SymbolTable.BatchBuildMemory.UpdateFile(character.ToString());
+			double width = 0;
+
+			if (bytes[0] < this.widths.Length)
+			{
+				width = this.widths[(int)bytes[0]];
+			}
+
+			return width;
+		}
+	}
+}

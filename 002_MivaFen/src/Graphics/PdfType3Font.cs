@@ -1,0 +1,179 @@
+namespace MivaFen.Graphics
+{
+	using System;
+	using Core;
+	using Core.Cos;
+	/// <summary>
+	/// A font whose glyphs are content streams kept in CharProcs under two-digit hex names, reached
+	/// through an encoding that maps every code 0 to 255 to such a name.
+	/// </summary>
+	public class PdfType3Font : PdfFont
+	{
+		public PdfType3Font() : this("Unknown")
+		{ }
+		public PdfType3Font(string name)
+		{
+			// Blank or whitespace-only names fall back to "Unknown"; a null name throws here,
+			// since Trim is called before the check.
+			if (string.IsNullOrEmpty(name.Trim()))
+			{
+				name = "Unknown";
+			}
+			IncreaseIcon = new PdfCosDictionaryContainer();
+			IncreaseIcon[PdfNames.Name] = new PdfCosName("/" + name);
+			IncreaseIcon[PdfNames.Type] = PdfNames.Font;
+			IncreaseIcon[PdfNames.Subtype] = PdfNames.Type3;
+			IncreaseIcon[PdfNames.FirstChar] = new PdfCosNumber(0);
+			IncreaseIcon[PdfNames.LastChar] = new PdfCosNumber(byte.MaxValue);
+			// One zero width per code 0 to 255, matching FirstChar 0 and LastChar 255.
+			IncreaseIcon[PdfNames.Widths] = new PdfCosArray(new double[256]);
+			FontBBox = new PdfStandardRectangle(0, 0, 0, 0);
+			FontMatrix = new PdfMatrix(1, 0, 0, 1, 0, 0);
+			IncreaseIcon[PdfNames.Encoding] = CreateEncoding();
+			IncreaseIcon[PdfNames.CharProcs] = new PdfCosDictionaryContainer();
+			glyphs = new PdfType3GlyphCollection(this);
+		}
+		PdfType3GlyphCollection glyphs;
+		public PdfType3GlyphCollection Glyphs
+		{
+			get { return glyphs; }
+		}
+		public byte FirstChar
+		{
+			get { return (byte)IncreaseIcon.ExtractConfig(PdfNames.FirstChar, 0); }
+			set { IncreaseIcon[PdfNames.FirstChar] = new PdfCosNumber(value); }
+		}
+		public byte LastChar
+		{
+			get { return (byte)IncreaseIcon.ExtractConfig(PdfNames.LastChar, byte.MaxValue); }
+			set { IncreaseIcon[PdfNames.LastChar] = new PdfCosNumber(value); }
+		}
+		public double[] Widths
+		{
+			get
+			{
+				double[] result = null;
+				var widths = IncreaseIcon[PdfNames.Widths] as PdfCosArray;
+				if (widths != null)
+				{
+					// Returns a copy, so changing the array has no effect until it is assigned
+					// back.
+					result = widths.CloneOptions();
+				}
+				return result;
+			}
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("Widths");
+				}
+				IncreaseIcon[PdfNames.Widths] = new PdfCosArray(value);
+			}
+		}
+		public PdfStandardRectangle FontBBox
+		{
+			get
+			{
+				PdfStandardRectangle result = null;
+				var fontBBox = IncreaseIcon[PdfNames.FontBBox] as PdfCosArray;
+				if (fontBBox != null)
+				{
+					// A box array with fewer than four entries reads as null rather than as a
+					// partial rectangle.
+					if (fontBBox.Length >= 4)
+					{
+						result = new PdfStandardRectangle(fontBBox);
+					}
+				}
+				return result;
+			}
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("FontBBox");
+				}
+				IncreaseIcon[PdfNames.FontBBox] = value.OpenDomain;
+			}
+		}
+		public PdfMatrix FontMatrix
+		{
+			get
+			{
+				PdfMatrix result = null;
+				var fontMatrix = IncreaseIcon[PdfNames.FontMatrix] as PdfCosArray;
+				if (fontMatrix != null)
+				{
+					// Fewer than six entries yields null, and ConnectQueue would then throw on the
+					// null matrix.
+					if (fontMatrix.Length >= 6)
+					{
+						result = new PdfMatrix(fontMatrix.CloneOptions());
+					}
+				}
+				return result;
+			}
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("FontMatrix");
+				}
+				IncreaseIcon[PdfNames.FontMatrix] = new PdfCosArray(new double[] { value.M11, value.M12, value.M21, value.M22, value.TX, value.TY });
+			}
+		}
+		private PdfCosDictionaryContainer CreateEncoding()
+		{
+			var encodingDictionary = new PdfCosDictionaryContainer();
+			encodingDictionary[PdfNames.Type] = PdfNames.Encoding;
+			var differences = new PdfCosArray();
+			differences.Add(new PdfCosNumber(0));
+			// Differences starts at code 0, so code n maps to its lowercase hex name, e.g. 10 to
+			// /0a and 255 to /ff, the same names the glyph collection uses as CharProcs keys.
+			for (int i = 0; i < 256; i++)
+			{
+				var glyphName = i.ToString("x02");
+				differences.Add(new PdfCosName("/" + glyphName));
+			}
+			encodingDictionary[PdfNames.Differences] = differences;
+			return encodingDictionary;
+		}
+		internal override bool ExtractSymbol
+		{
+			get { return true; }
+		}
+		internal override byte[] EnableForm(string text, bool encodingCustomized)
+		{
+			text = "(" + FindDirectory(text) + ")";
+			return NetCore.SymbolTable.BatchBuildMemory.UpdateFile(text);
+		}
+		internal override double DisposeGroup
+		{
+			get { return Size; }
+		}
+		internal override double OrderDockingPane
+		{
+			get { return Size; }
+		}
+		internal override double ConnectQueue(char chararacter)
+		{
+			double width = 0;
+			// The width index is relative to FirstChar; e.g. FirstChar 32 and code 65 read
+			// widths[33]. The character is cut to its low byte first.
+			var charIndex = (int)((byte)chararacter) - FirstChar;
+			if ((byte)chararacter >= FirstChar && (byte)chararacter <= LastChar)
+			{
+				var widths = Widths;
+				if (charIndex < widths.Length)
+				{
+					width = widths[charIndex];
+				}
+			}
+			var matrix = FontMatrix.InsertRegistry();
+			// Scales the glyph-space width by the matrix X factor into thousandths; with the
+			// default identity matrix a width of 0.5 gives 500.
+			return width * matrix.X * 1000;
+		}
+	}
+}

@@ -1,0 +1,293 @@
+using System.Collections.Generic;
+using MivaFen.Annotations;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.NetCore;
+
+namespace MivaFen.LogicalStructure
+{
+    /// <summary>
+    /// This class represents a structure tree in tagged PDF document and encapsulates all properties concerned.
+    /// </summary>
+    public class PdfStructureTree
+    {
+        private Dictionary<PdfCosDictionary, PdfStructureElement> objectReferences;
+        private PdfCosDictionary cosDictionary;
+        private PdfFixedDocument document;
+        private IPdfStructureElement structureElements;
+        private PdfIdMap identifierMap;
+        private ComponentStream parentTree;
+        private PdfRoleMap roleMap;
+        private PdfAttributeClassMap attributeClassMap;
+
+        /// <summary>
+        /// Represents a structure tree in tagged PDF document and encapsulates all properties concerned.
+        /// </summary>
+        public PdfStructureTree()
+        {
+            // A new tree starts with ParentTreeNextKey at 0 and an empty parent tree. Keys are
+            // handed out from there by ConnectTemplate.
+            cosDictionary = new PdfCosDictionaryContainer();
+            cosDictionary[PdfNames.Type] = PdfNames.StructTreeRoot;
+            cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(0);
+            parentTree = new ComponentStream();
+            cosDictionary[PdfNames.ParentTree] = parentTree.OpenDomain;
+            objectReferences = new Dictionary<PdfCosDictionary, PdfStructureElement>();
+        }
+
+        /// <summary>
+        /// Loads an existing tree. K may be a single dictionary or an array; any other type leaves
+        /// StructureElements null. Missing ParentTree, IDTree, RoleMap and ClassMap entries leave
+        /// their fields null. This constructor does not store the document; ConnectTemplate reads
+        /// it through ViewAddin.
+        /// </summary>
+        internal PdfStructureTree(PdfCosDictionary cosDictionary, PdfFixedDocument document)
+        {
+            this.cosDictionary = cosDictionary;
+            this.objectReferences = new Dictionary<PdfCosDictionary, PdfStructureElement>();
+
+            var kids = cosDictionary[PdfNames.K];
+            if (kids != null)
+            {
+                var element = kids as PdfCosDictionary;
+                if (element != null)
+                {
+                    structureElements = new PdfStructureElement(element, document);
+                }
+                else
+                {
+                    var elements = kids as PdfCosArray;
+                    if (elements != null)
+                        structureElements = new PdfStructureElementCollection(elements, document);
+                }
+            }
+
+            var parentTreeDictionary = cosDictionary[PdfNames.ParentTree] as PdfCosDictionary;
+            if (parentTreeDictionary != null)
+                parentTree = new ComponentStream(parentTreeDictionary);
+
+            var idTree = cosDictionary[PdfNames.IDTree] as PdfCosDictionary;
+            if (idTree != null)
+                identifierMap = new PdfIdMap(idTree);
+
+            var roleMapDictionary = cosDictionary[PdfNames.RoleMap] as PdfCosDictionary;
+            if (roleMapDictionary != null)
+                roleMap = new PdfRoleMap(roleMapDictionary);
+
+            var classMapDictionary = cosDictionary[PdfNames.ClassMap] as PdfCosDictionary;
+            if (classMapDictionary != null)
+                attributeClassMap = new PdfAttributeClassMap(classMapDictionary);
+        }
+
+        internal PdfCosDictionary ClearConnection => cosDictionary;
+
+        internal PdfFixedDocument ViewAddin
+        {
+            get => document;
+            set => document = value;
+        }
+
+        /// <summary>
+        /// Gets or sets structure elements of the structure tree.
+        /// </summary>
+        public IPdfStructureElement StructureElements
+        {
+            get => structureElements;
+            // Writes K and points the element or collection back at this root dictionary. Any
+            // other IPdfStructureElement type is stored, but K is left unchanged.
+            set
+            {
+                structureElements = value;
+                if (structureElements != null)
+                {
+                    var element = value as PdfStructureElement;
+                    if (element != null)
+                    {
+                        cosDictionary[PdfNames.K] = element.CosDictionary;
+                        element.DisposeView = cosDictionary;
+                    }
+                    else
+                    {
+                        var collection = value as PdfStructureElementCollection;
+                        if (collection != null)
+                        {
+                            cosDictionary[PdfNames.K] = collection.ConnectQueue;
+
+                            // The collection and each of its children are linked to the root.
+                            collection.DisposeView = cosDictionary;
+                            for (var i = 0; i < collection.Count; i++)
+                                collection[i].DisposeView = cosDictionary;
+                        }
+                    }
+                }
+                else
+                {
+                    // Null removes K from the root dictionary.
+                    cosDictionary[PdfNames.K] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the mapping of unique element identifiers to their corresponding structure elements.
+        /// </summary>
+        public PdfIdMap IdentifierMap
+        {
+            get => identifierMap;
+            set
+            {
+                identifierMap = value;
+                cosDictionary[PdfNames.IDTree] = identifierMap == null ? null : identifierMap.ListSelection;
+            }
+        }
+
+        internal ComponentStream InsertRegistry => parentTree;
+
+        internal int UpdateFile
+        {
+            // A missing ParentTreeNextKey reads as 0.
+            get => cosDictionary.ExtractConfig(PdfNames.ParentTreeNextKey, 0);
+            set => cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(value);
+        }
+
+        /// <summary>
+        /// Gets or sets mapping of custom element types to standard type.
+        /// </summary>
+        public PdfRoleMap RoleMap
+        {
+            get => roleMap;
+            set
+            {
+                roleMap = value;
+                cosDictionary[PdfNames.RoleMap] = roleMap == null ? null : roleMap.OpenDomain;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets mapping of attribute set names to corresponding attribute objects.
+        /// </summary>
+        public PdfAttributeClassMap AttributeClassMap
+        {
+            get => attributeClassMap;
+            set
+            {
+                attributeClassMap = value;
+                cosDictionary[PdfNames.ClassMap] = attributeClassMap?.CosDictionary;
+            }
+        }
+
+        /// <summary>
+        /// Maps image to corresponding structure element.
+        /// </summary>
+        /// <param name="image">The image to map.</param>
+        /// <param name="structureElement">The structure element the image belongs to.</param>
+        public void MapObjectReference(PdfImage image, PdfStructureElement structureElement)
+        {
+            objectReferences[image.CosDictionary] = structureElement;
+        }
+
+        /// <summary>
+        /// Maps xObject to corresponding structure element.
+        /// </summary>
+        /// <param name="formXObject">The form XObject to map.</param>
+        /// <param name="structureElement">The structure element the form XObject belongs to.</param>
+        public void MapObjectReference(PdfFormXObject formXObject, PdfStructureElement structureElement)
+        {
+            objectReferences[formXObject.CosDictionary] = structureElement;
+        }
+
+        /// <summary>
+        /// Maps annotation to corresponding structure element.
+        /// </summary>
+        /// <param name="annotation">The annotation to map.</param>
+        /// <param name="structureElement">The structure element the annotation belongs to.</param>
+        public void MapObjectReference(PdfAnnotation annotation, PdfStructureElement structureElement)
+        {
+            objectReferences[annotation.CosDictionary] = structureElement;
+        }
+
+        /// <summary>
+        /// Gives each mapped image, form or annotation its own StructParent key, counting up from
+        /// the next free key. Page content is handled after that. For example, with a next key of 5
+        /// and two mapped objects, they get 5 and 6 and pages start at 7. The final value is stored
+        /// back as the next free key. Keys for mapped objects follow the dictionary's enumeration
+        /// order.
+        /// </summary>
+        internal void ConnectTemplate()
+        {
+            var nextKey = UpdateFile;
+            foreach (var entry in objectReferences)
+            {
+                entry.Key[PdfNames.StructParent] = new PdfCosNumber(nextKey);
+                parentTree.ListSelection(nextKey, entry.Value.CosDictionary);
+                nextKey++;
+            }
+
+            for (var i = 0; i < document.Pages.Count; i++)
+                AddMarkedContentReferences(document.Pages[i].CosDictionary, ref nextKey);
+
+            UpdateFile = nextKey;
+        }
+
+        /// <summary>
+        /// Pending marked-content links are stored under the token as flat pairs: [mcid, element,
+        /// mcid, element, ...].
+        /// </summary>
+        private void AddMarkedContentReferences(PdfCosDictionary contentOwner, ref int nextKey)
+        {
+            var parentReferences = contentOwner[ConditionProvider.syncObjectToken] as PdfCosArray;
+            if (parentReferences != null)
+            {
+                // The pending entry is removed so that a later pass does not add the same pairs
+                // again.
+                contentOwner[ConditionProvider.syncObjectToken] = null;
+
+                var structParents = -1;
+                // An owner without StructParents gets a fresh key. An owner that already has one
+                // reuses it, and the new pairs are merged into the existing array.
+                if (contentOwner[PdfNames.StructParents] == null)
+                {
+                    structParents = nextKey++;
+                    contentOwner[PdfNames.StructParents] = new PdfCosNumber(structParents);
+                }
+                else
+                {
+                    structParents = contentOwner.ExtractConfig(PdfNames.StructParents, 0);
+                }
+
+                var parentArray = parentTree.AttachToolbar(structParents) as PdfCosArray;
+                if (parentArray == null)
+                    parentArray = new PdfCosArray();
+
+                for (var i = 0; i < parentReferences.Length; i += 2)
+                {
+                    var mcid = parentReferences[i] as PdfCosNumber;
+                    // The element is placed at the position given by its MCID in the parent array.
+                    parentArray.RegisterForm((int) mcid.Value, parentReferences[i + 1], true);
+                }
+
+                parentTree.ListSelection(structParents, parentArray);
+            }
+
+            // Form XObjects in the owner's resources are processed recursively, so their marked
+            // content gets keys as well.
+            var resources = contentOwner[PdfNames.Resources] as PdfCosDictionary;
+            if (resources != null)
+            {
+                var xObjects = resources[PdfNames.XObject] as PdfCosDictionary;
+                if (xObjects != null)
+                {
+                    var keys = xObjects.Keys;
+                    foreach (var key in keys)
+                    {
+                        // Entries that are not dictionaries are skipped.
+                        if (!(xObjects[key] is PdfCosDictionary xObject)) continue;
+                        if (xObject.GetKeyValueAsString(PdfNames.Subtype, "") == PdfNames.Form.Value)
+                            AddMarkedContentReferences(xObject, ref nextKey);
+                    }
+                }
+            }
+        }
+    }
+}

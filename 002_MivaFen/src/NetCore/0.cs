@@ -1,0 +1,1107 @@
+using System;
+using System.IO;
+using MivaFen.Core.Cos;
+using MivaFen.Core;
+
+namespace MivaFen.NetCore
+{
+    internal class LineManager
+    {
+        LineToken bitReader;
+        bool eof = false;
+        FormContext flushMode;
+        Deployment mode;
+
+        StubDesigner level;
+        byte[] inputBuffer;
+
+        Stream baseStream;
+        NetworkDesigner outputStreamPool;
+
+        int outputBufferMaxSize = 16384; // 16K
+
+        internal LineManager(Stream stream, Deployment mode, StubDesigner level)
+        {
+            this.flushMode = FormContext.syncObjectToken;
+            this.baseStream = stream;
+            this.mode = mode;
+            this.level = level;
+            this.BitReader.lockToken = 0;
+        }
+
+        LineToken BitReader
+        {
+            get
+            {
+                if (this.bitReader == null)
+                {
+                    this.bitReader = new LineToken();
+                    if (this.mode == Deployment.optionsList)
+                    {
+                        int unused = this.bitReader.ExitTreeNode(true);
+                    }
+                    else
+                    {
+                        this.bitReader.propStoreSet = this.outputStreamPool;
+                        this.bitReader.OrderDockingPane(this.level, true);
+                    }
+                }
+                return this.bitReader;
+            }
+        }
+
+        byte[] InputBuffer
+        {
+            get
+            {
+                if (this.inputBuffer == null)
+                {
+                    this.inputBuffer = new byte[outputBufferMaxSize];
+                }
+
+                return this.inputBuffer;
+            }
+        }
+
+        internal int UpdateFile(byte[] buffer, int offset, int count)
+        {
+            if (count == 0)
+            {
+                return 0;
+            }
+            if (this.eof && this.mode == 0)
+            {
+                return 0;
+            }
+
+            if (buffer == null)
+            {
+                throw new ArgumentNullException("buffer");
+            }
+            if (count < 0)
+            {
+                throw new ArgumentOutOfRangeException("count");
+            }
+            if (offset < buffer.GetLowerBound(0))
+            {
+                throw new ArgumentOutOfRangeException("offset");
+            }
+            if (offset + count > buffer.GetLength(0))
+            {
+                throw new ArgumentOutOfRangeException("count");
+            }
+
+            int result = 0;
+            this.bitReader.wrapperToken = buffer;
+            this.bitReader.windowToken = offset;
+            this.bitReader.sessionCollection = count;
+
+            this.bitReader.syncObjectToken = InputBuffer;
+
+            do
+            {
+                // input buffer data get exhausted, Reads more data from input stream
+                if (this.bitReader.lockToken == 0 && !this.eof)
+                {
+                    this.bitReader.optionsList = 0;
+
+                    this.bitReader.lockToken = baseStream.Read(inputBuffer, 0, inputBuffer.Length);
+
+                    if (this.bitReader.lockToken == 0)
+                    {
+                        this.eof = true;
+                    }
+                }
+
+                result = this.mode == 0 ? this.bitReader.EnableForm(this.flushMode) : this.bitReader.BatchBuildMemory(this.flushMode);
+
+                if (this.eof && result == -5)
+                {
+                    return 0;
+                }
+
+                if (result != 0 && result != 1)
+                {
+                    return 0;
+                }
+
+                if ((this.eof || result == 1) && this.bitReader.sessionCollection == count)
+                { // end of data
+                    break;
+                }
+
+            } while (this.bitReader.sessionCollection > 0 && (!this.eof && result == 0));
+
+            if (this.bitReader.sessionCollection > 0)
+            {
+                if (this.eof && this.mode == 0)
+                {
+                    result = this.bitReader.EnableForm(FormContext.wrapperToken);
+                    if (result != 0 && result != 1)
+                    {
+                        return 0;
+                    }
+                }
+            }
+
+            result = count - this.bitReader.sessionCollection;
+
+            return result;
+        }
+
+        internal int ConnectTemplate(byte[] buffer, int offset, int count)
+        {
+            if (count == 0)
+            {
+                return 0;
+            }
+
+            this.BitReader.syncObjectToken = buffer;
+            this.bitReader.optionsList = offset;
+            this.bitReader.lockToken = count;
+
+            bool hasFullyEncoded = false;
+
+            do
+            {
+                this.bitReader.wrapperToken = InputBuffer;
+                this.bitReader.windowToken = 0;
+                this.bitReader.sessionCollection = inputBuffer.Length;
+
+                int result = this.mode == 0
+                                       ? this.bitReader.EnableForm(this.flushMode)
+                                       : this.bitReader.BatchBuildMemory(this.flushMode);
+
+                if (result != 0 && result != 1)
+                {
+                    return 0;
+                }
+
+                baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.sessionCollection);
+
+                hasFullyEncoded = (this.bitReader.lockToken == 0 && this.bitReader.sessionCollection != 0) || (inputBuffer.Length - this.bitReader.sessionCollection == 0);
+
+            } while (!hasFullyEncoded);
+
+            return this.bitReader.lockToken;
+        }
+
+        internal void DetachCommand()
+        {
+            if (this.bitReader == null)
+            {
+                return;
+            }
+
+            bool hasFullyEncoded = false;
+
+            do
+            {
+                this.bitReader.wrapperToken = InputBuffer;
+                this.bitReader.windowToken = 0;
+                this.bitReader.sessionCollection = inputBuffer.Length;
+
+                int result = this.mode == 0 ? this.bitReader.EnableForm(FormContext.wrapperToken) : this.bitReader.BatchBuildMemory(FormContext.wrapperToken);
+
+                if (result != 1 && result != 0)
+                {
+                    return;
+                }
+
+                if (inputBuffer.Length - this.bitReader.sessionCollection > 0)
+                {
+                    baseStream.Write(inputBuffer, 0, inputBuffer.Length - this.bitReader.sessionCollection);
+                }
+
+                hasFullyEncoded = (this.bitReader.lockToken == 0 && this.bitReader.sessionCollection != 0) || (inputBuffer.Length - this.bitReader.sessionCollection == 0);
+
+            } while (!hasFullyEncoded);
+        }
+
+        internal void DisposeView()
+        {
+            if (this.BitReader == null)
+            {
+                return;
+            }
+
+            if (this.mode == 0)
+            {
+                this.bitReader.BuildCondition();
+            }
+            else
+            {
+                int unused = this.bitReader.ConnectQueue();
+            }
+
+            this.bitReader = null;
+        }
+    }
+
+    internal class MethodContext
+    {
+        GroupContext globalsContext;
+        internal MethodContext(PdfCosDictionary decodeParams)
+        {
+            if (decodeParams != null)
+            {
+                PdfCosStream globals = decodeParams[PdfNames.JBIG2Globals] as PdfCosStream;
+                if (globals != null)
+                {
+                    byte[] data = (globals.DecodedStream as PdfBlockStream).ToArray();
+                    this.globalsContext = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, null);
+                    AssistantSerializer.SelectStore(this.globalsContext, data);
+                }
+            }
+        }
+
+        internal PdfBlockStream OpenDomain(Stream encodedStream)
+        {
+            PdfBlockStream encodedData = new PdfBlockStream();
+            this.OpenDomain(encodedStream, encodedData);
+            return encodedData;
+        }
+
+        internal void OpenDomain(Stream encodedStream, PdfStream decodedStream)
+        {
+            byte[] buffer = new byte[encodedStream.Length];
+            encodedStream.Read(buffer, 0, buffer.Length);
+
+            GroupContext jbig2Coder = AssistantSerializer.ReducePage(BitmapCollection.syncObjectToken, this.globalsContext);
+            AssistantSerializer.SelectStore(jbig2Coder, buffer);
+            QueueConverter.ConnectTemplate(jbig2Coder);
+            AddinLoader image = QueueConverter.ExitTreeNode(jbig2Coder);
+
+            for (int i = 0; i < image.timerSet.Length; i++)
+            {
+                image.timerSet[i] = (byte)(image.timerSet[i] ^ 0xFF);
+            }
+
+            decodedStream.Write(image.timerSet, 0, image.timerSet.Length);
+            decodedStream.Position = 0;
+        }
+    }
+
+    internal class SymbolHelper
+    {
+        int position;
+        ushort bits;
+        byte valueBits;
+        byte encodedValueBits;
+
+        internal SymbolHelper() { }
+
+        internal int AttachToolbar
+        {
+            get
+            {
+                return this.position;
+            }
+            set
+            {
+                this.position = value;
+            }
+
+        }
+
+        internal ushort CloseNode
+        {
+            get
+            {
+                return this.bits;
+            }
+            set
+            {
+                this.bits = value;
+            }
+        }
+
+        internal byte InsertPath
+        {
+            get
+            {
+                return this.valueBits;
+            }
+            set
+            {
+                this.valueBits = value;
+            }
+        }
+
+        internal byte ShowFile
+        {
+            get
+            {
+                return this.encodedValueBits;
+            }
+            set
+            {
+                this.encodedValueBits = value;
+            }
+        }
+
+    }
+
+    internal class AssistantStack
+    {
+        internal byte[] syncObjectToken;
+
+        internal int optionsList;
+
+        internal int lockToken;
+        internal int timerSet;
+
+        private Stream stream;
+        internal AssistantStack(Stream stream)
+        {
+            this.stream = stream;
+            this.optionsList = 1024 * 64; // 64K
+            this.syncObjectToken = new byte[this.optionsList];
+            this.lockToken = 0;
+            this.timerSet = 0;
+        }
+
+        internal bool CloseNode()
+        {
+            if (this.timerSet > 0)
+            {
+                this.stream.Write(syncObjectToken, 0, this.timerSet);
+                this.timerSet = 0;
+                this.lockToken = 0;
+            }
+
+            return true;
+        }
+    }
+
+    internal class TreeNodeInfo
+    {
+        const short InitialCodeBits = 9;
+        const short MaxLZWBits = 12;
+        const short ClearCode = 256;
+        const short EODCode = 257;
+        const short FirstCode = 258;
+        const short MaxDictionaryCode = 4095;
+        const short InitialMaxCode = 511;
+        const int HashTableSize = 9001;
+        const int MaxDictionaryItems = 5119;
+        const int CheckInterval = 10000;
+
+        short codeBits;
+        short encoderMaxCode;
+        short nextCode;
+
+        int bitBuffer;
+        int bitCount;
+        int codeMask;
+        int pendingLength;
+        long remainingBits;
+        bool headerFlagSet;
+        int pendingCode;
+        int previousCode;
+        int nextEntry;
+        int entryLimit;
+        DictionaryEntry[] dictionary;
+
+        int prefixCode;
+        int nextCheck;
+        int lastRatio;
+        int bytesIn;
+        int bitsOut;
+        int flushLimit;
+        HashEntry[] hashTable;
+
+        AssistantStack dataBuffer;
+        bool limitInput = true;
+
+        internal TreeNodeInfo(AssistantStack tempStream, string fileName)
+        {
+            this.dataBuffer = tempStream;
+        }
+
+        internal bool SplitPane()
+        {
+            this.dictionary = null;
+            this.headerFlagSet = false;
+            this.hashTable = null;
+            return true;
+        }
+
+        internal bool DisposeStore(short bits)
+        {
+            return InitializeDecoder(bits);
+        }
+
+        internal bool SearchSolution()
+        {
+            return InitializeEncoder();
+        }
+
+        internal bool FormatVector()
+        {
+            return FinishEncoding();
+        }
+
+        internal void FreeOptions()
+        {
+            this.ReleaseTables();
+        }
+
+        bool InitializeDictionary()
+        {
+
+            if (this.dictionary == null)
+            {
+                this.dictionary = new DictionaryEntry[MaxDictionaryItems];
+                int i = 255; // symbol
+                int current;
+                do
+                {
+                    this.dictionary[i].last = (byte)i;
+                    this.dictionary[i].first = (byte)i;
+
+                    this.dictionary[i].length = 1;
+                    this.dictionary[i].prefix = -1;
+                } while ((current = i--) != 0);
+
+                Array.Clear(this.dictionary, ClearCode, EODCode - ClearCode + 1);
+            }
+
+            return true;
+        }
+
+        bool InitializeDecoder(short bits)
+        {
+            if (this.dictionary == null)
+            {
+                bool unused = InitializeDictionary();
+            }
+            if (dataBuffer.syncObjectToken[0] == 0 && (dataBuffer.syncObjectToken[1] & 0x1) != 0)
+            {
+                if (!this.headerFlagSet)
+                {
+                    bool unused = InitializeDictionary();
+                    this.headerFlagSet = true;
+                }
+                this.encoderMaxCode = InitialMaxCode;
+            }
+            else
+            {
+                this.encoderMaxCode = InitialMaxCode - 1;
+                this.headerFlagSet = false;
+            }
+            this.codeBits = InitialCodeBits;
+
+            this.bitCount = 0;
+            this.bitBuffer = 0;
+            this.pendingLength = 0;
+            this.codeMask = InitialMaxCode;
+
+            this.remainingBits = (long)dataBuffer.timerSet << 3;
+
+            this.nextEntry = FirstCode;
+            Array.Clear(this.dictionary, this.nextEntry, MaxDictionaryItems - FirstCode);
+
+            this.previousCode = -1;
+
+            this.entryLimit = this.codeMask - 1;
+
+            return true;
+        }
+
+        bool Decode(byte[] inBuf, int index, int bufLen)
+        {
+            return DecodeCodes(inBuf, index, bufLen, false, "LZWDecode");
+        }
+
+        bool DecodeCompatible(byte[] inBuf, int index, int bufLen)
+        {
+            return DecodeCodes(inBuf, index, bufLen, true, "LZWDecodeCompat");
+        }
+
+        bool DecodeCodes(byte[] inBuf, int index, int bufLen, bool isTiff, string filterName)
+        {
+            int outputStringIndex, code, availableCodesInStack, lenStack;
+
+            if (this.pendingLength != 0)
+            {
+                outputStringIndex = this.pendingCode;
+                availableCodesInStack = this.dictionary[outputStringIndex].length - this.pendingLength;
+                if (availableCodesInStack > bufLen)
+                {
+
+                    this.pendingLength += bufLen;
+                    do
+                    {
+                        outputStringIndex = this.dictionary[outputStringIndex].prefix;
+                    } while (--availableCodesInStack > bufLen && outputStringIndex != -1);
+
+                    if ((isTiff || outputStringIndex != -1))
+                    {
+                        lenStack = bufLen;
+                        // Copy rest of string
+                        do
+                        {
+                            lenStack--;
+                            inBuf[index + lenStack] = this.dictionary[outputStringIndex].last;
+                            outputStringIndex = this.dictionary[outputStringIndex].prefix;
+                        } while (--bufLen != 0 && (isTiff || outputStringIndex != -1));
+                    }
+
+                    return true; // buffer full
+                }
+
+                index += availableCodesInStack; // last byte index of output buffer
+                bufLen -= availableCodesInStack; // remaining output buffer
+
+                lenStack = 0;
+                do
+                {
+                    lenStack--;
+                    inBuf[index + lenStack] = this.dictionary[outputStringIndex].last;
+                    outputStringIndex = this.dictionary[outputStringIndex].prefix; // Point to next
+                } while (--availableCodesInStack != 0 && (isTiff || outputStringIndex != -1));
+
+                this.pendingLength = 0;
+                // continue processing...
+            }
+
+            short inputCode = 0;
+
+            while (bufLen > 0)
+            {
+                this.ReadCode(out inputCode, isTiff);
+
+                if (inputCode == EODCode)
+                {
+                    break;
+                }
+
+                if (inputCode == ClearCode)
+                {
+                    // Clear Table 
+                    do
+                    {
+                        this.nextEntry = FirstCode; // First available entry in table
+
+                        Array.Clear(this.dictionary, this.nextEntry, MaxDictionaryItems - FirstCode);
+
+                        this.codeBits = InitialCodeBits;
+                        this.codeMask = InitialMaxCode;
+                        this.entryLimit = this.codeMask - (isTiff ? 0 : 1);
+
+                        this.ReadCode(out inputCode, isTiff);
+
+                    } while (inputCode == ClearCode);
+
+                    if (inputCode == EODCode)
+                    { // Clear Table then EOD
+                        break;
+                    }
+
+                    if (inputCode > ClearCode)
+                    {
+                        // invalid stream...
+                        return false;
+                    }
+
+                    inBuf[index] = (byte)inputCode;
+                    index++;
+                    bufLen--;
+                    this.previousCode = inputCode;
+
+                    continue;
+                }
+
+                code = inputCode;
+
+                //At this point, code may be an explicit output code or
+                //a next available code.
+
+                if (this.nextEntry < 0 || this.nextEntry >= MaxDictionaryItems)
+                {
+                    // invalid stream...
+                    return false;
+                }
+
+                this.dictionary[this.nextEntry].prefix = this.previousCode;
+                if (this.dictionary[this.nextEntry].prefix < 0 || this.dictionary[this.nextEntry].prefix >= MaxDictionaryItems)
+                {
+                    // invalid stream...
+                    return false;
+                }
+
+                this.dictionary[this.nextEntry].first = this.dictionary[this.dictionary[this.nextEntry].prefix].first;
+
+                this.dictionary[this.nextEntry].length = (short)(this.dictionary[this.dictionary[this.nextEntry].prefix].length + 1);
+
+                this.dictionary[this.nextEntry].last = (code < this.nextEntry ? this.dictionary[code].first : this.dictionary[this.nextEntry].first);
+
+                if (++this.nextEntry > this.entryLimit)
+                {
+                    if (++this.codeBits > MaxLZWBits)
+                    {
+                        this.codeBits = MaxLZWBits;
+                    }
+
+                    this.codeMask = GetMaxCode(this.codeBits);
+                    this.entryLimit = this.codeMask - (isTiff ? 0 : 1);
+                }
+
+                this.previousCode = inputCode;
+
+                if (inputCode >= ClearCode)
+                {
+
+                    int position = index;
+
+                    if (this.dictionary[code].length == 0)
+                    {
+                        return false;
+                    }
+
+                    if (isTiff)
+                    {
+                        if (this.dictionary[code].length > bufLen)
+                        {
+                            // string not fit in output buffer
+                            this.pendingCode = inputCode;
+                            do
+                            {
+                                code = this.dictionary[code].prefix;
+                            } while (this.dictionary[code].length > bufLen);
+
+                            this.pendingLength = bufLen;
+                            availableCodesInStack = bufLen;
+                            do
+                            {
+                                availableCodesInStack--;
+                                inBuf[index + availableCodesInStack] = this.dictionary[code].last;
+                                code = this.dictionary[code].prefix; // Point to previous
+                            } while (--bufLen != 0);
+
+                            break;
+                        }
+
+                        index += this.dictionary[code].length;
+                        bufLen -= this.dictionary[code].length;
+
+                        int currIndex = index;
+                        do
+                        {
+                            currIndex--;
+                            inBuf[currIndex] = this.dictionary[code].last;
+                            code = this.dictionary[code].prefix; // Point to previous
+
+                            if (code == -1) { break; }
+
+                        } while (currIndex > position);
+
+                    }
+                    else
+                    {
+                        if (this.dictionary[code].length > bufLen)
+                        {
+                            // string not fit in output buffer
+                            this.pendingCode = inputCode;
+                            do
+                            {
+                                code = this.dictionary[code].prefix;
+                            } while (code != -1 && this.dictionary[code].length > bufLen);
+
+                            if (code == -1)
+                            {
+                                break;
+                            }
+
+                            this.pendingLength = bufLen;
+                            availableCodesInStack = bufLen;
+                            do
+                            {
+                                availableCodesInStack--;
+                                inBuf[index + availableCodesInStack] = this.dictionary[code].last;
+                                code = this.dictionary[code].prefix; // Point to previous
+                            } while (--bufLen != 0 && code != -1);
+
+                            if (code == -1)
+                            {
+                                break;
+                            }
+
+                            this.HandleIncompleteString();
+
+                            break;
+                        }
+
+                        lenStack = this.dictionary[code].length;
+                        int resultStackless = lenStack;
+                        do
+                        {
+                            resultStackless--;
+                            int b = this.dictionary[code].last;
+                            code = this.dictionary[code].prefix;
+                            inBuf[index + resultStackless] = (byte)b;
+                        } while (code != -1 && resultStackless > 0);
+
+                        if (code != -1)
+                        {
+                            this.HandleIncompleteString();
+                            break;
+                        }
+
+                        index += lenStack;
+                        bufLen -= lenStack;
+
+                    }
+                }
+                else
+                {
+                    inBuf[index] = (byte)inputCode;
+                    index++;
+                    bufLen--;
+                }
+
+
+            } //while
+
+
+            if (bufLen > 0)
+            {
+                // OutputBuffer not full...
+
+                if (inputCode == EODCode)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+            return true;
+        }
+
+        internal bool ResolveTextFile()
+        {
+            this.hashTable = new HashEntry[HashTableSize];
+            return true;
+        }
+
+        bool InitializeEncoder()
+        {
+            if (this.hashTable == null)
+            {
+                ResolveTextFile();
+            }
+
+            this.codeBits = InitialCodeBits;
+
+            this.encoderMaxCode = InitialMaxCode;
+            this.nextCode = FirstCode;
+
+            this.bitCount = 0;
+            this.bitBuffer = 0;
+
+            this.nextCheck = CheckInterval;
+            this.lastRatio = 0;
+            this.bytesIn = 0;
+            this.bitsOut = 0;
+
+            this.flushLimit = dataBuffer.optionsList - 1 - 4;
+
+            ClearHashTable();
+
+            this.prefixCode = -1;
+
+            return true;
+        }
+
+        bool FinishEncoding()
+        {
+
+            if (dataBuffer.lockToken > 0)
+            {
+                dataBuffer.timerSet = dataBuffer.lockToken;
+                dataBuffer.CloseNode();
+                dataBuffer.lockToken = 0;
+            }
+
+            if (prefixCode != -1)
+            {
+                WriteCode(prefixCode);
+                prefixCode = -1;
+            }
+
+            WriteCode(EODCode);
+
+            if (this.bitCount > 0)
+            {
+                dataBuffer.syncObjectToken[dataBuffer.lockToken++] = (byte)(this.bitBuffer << (8 - this.bitCount));
+            }
+
+            dataBuffer.timerSet = dataBuffer.lockToken;
+
+            return true;
+        }
+
+        internal bool FindStore(byte[] data, int offset, int count)
+        {
+            if (this.prefixCode == -1 && count > 0)
+            {
+                WriteCode(ClearCode);
+
+                this.prefixCode = data[offset++];
+                count--;
+                this.bytesIn++;
+            }
+
+            while (count > 0)
+            {
+                int c = data[offset++];
+                count--;
+                this.bytesIn++;
+
+                // check dict entry
+                int key = (c << MaxLZWBits) + this.prefixCode;
+
+                int i = (c << 5) ^ this.prefixCode;
+
+                if (i >= HashTableSize)
+                    i -= HashTableSize;
+
+                if (this.hashTable[i].key == key)
+                    this.prefixCode = this.hashTable[i].code;
+                else
+                {
+                    // Secondary hash
+                    bool skipTable = false;
+                    if (this.hashTable[i].key >= 0)
+                    {
+                        int o = HashTableSize - i; // disp
+                        if (i == 0)
+                        {
+                            o = 1;
+                        }
+                        do
+                        {
+                            if ((i -= o) < 0) // next entry
+                                i += HashTableSize;
+                            if (this.hashTable[i].key == key)
+                            {
+                                this.prefixCode = this.hashTable[i].code;
+                                skipTable = true;
+                                break;
+                            }
+                        } while (this.hashTable[i].key >= 0);
+                    } // skip table
+
+                    // If the table is not full, add char and code to the table
+                    if (!skipTable)
+                    {
+                        if (dataBuffer.lockToken > this.flushLimit)
+                        {
+                            dataBuffer.timerSet = dataBuffer.lockToken;
+                            bool unused = dataBuffer.CloseNode();
+                            dataBuffer.lockToken = 0;
+                        }
+
+                        WriteCode(this.prefixCode);
+
+                        this.prefixCode = c;
+
+                        this.hashTable[i].code = this.nextCode++;
+                        this.hashTable[i].key = key;
+                        if (this.nextCode == MaxDictionaryCode - 1)
+                        {
+                            // Dictionary full (empty), send ClearCode
+                            this.ClearHashTable();
+                            this.lastRatio = 0;
+                            this.bytesIn = 0;
+                            this.bitsOut = 0;
+                            this.nextCode = FirstCode; // skip Clear and EOD code
+
+                            WriteCode(ClearCode);
+                            this.codeBits = InitialCodeBits; // 9
+                            this.encoderMaxCode = InitialMaxCode;
+                        }
+                        else if (this.nextCode > this.encoderMaxCode)
+                        {
+                            // increase number of bits
+                            this.codeBits++;
+                            this.encoderMaxCode = (short)GetMaxCode(this.codeBits);
+                        }
+                        else if (this.bytesIn >= this.nextCheck)
+                        {
+                            // Check compression
+                            this.nextCheck = this.bytesIn + CheckInterval;
+
+                            int cv;
+                            if (this.bytesIn > (Int32.MaxValue >> 8))
+                            {
+                                // check overflow
+                                cv = this.bitsOut >> 8;
+                                cv = cv == 0 ? Int32.MaxValue : (this.bytesIn / cv);
+                            }
+                            else
+                                cv = (this.bytesIn << 8) / this.bitsOut;
+
+                            if (cv <= this.lastRatio)
+                            {
+                                // empty dict
+                                this.ClearHashTable();
+                                this.lastRatio = 0;
+                                this.bytesIn = 0;
+                                this.bitsOut = 0; // bits
+                                this.nextCode = FirstCode;
+
+                                WriteCode(ClearCode);
+
+                                this.codeBits = InitialCodeBits;
+                                this.encoderMaxCode = InitialMaxCode;
+                            }
+                            else
+                                this.lastRatio = cv;
+                        }
+                    }
+                } // else !found
+
+            }// while
+
+            return true;
+        }
+
+        void ReleaseTables()
+        {
+            this.dictionary = null;
+            this.hashTable = null;
+        }
+
+        static int GetMaxCode(int count)
+        {
+            return (1 << count) - 1;
+        }
+
+        void WriteCode(int code)
+        {
+            this.bitBuffer = (this.bitBuffer << this.codeBits) | code;
+            this.bitCount += this.codeBits;
+            dataBuffer.syncObjectToken[dataBuffer.lockToken] = (byte)(this.bitBuffer >> (this.bitCount - 8));
+            dataBuffer.lockToken++;
+            this.bitCount -= 8;
+            if (this.bitCount >= 8)
+            {
+                dataBuffer.syncObjectToken[dataBuffer.lockToken] = (byte)(this.bitBuffer >> (this.bitCount - 8));
+                dataBuffer.lockToken++;
+                this.bitCount -= 8;
+            }
+            this.bitsOut += this.codeBits;
+        }
+
+        void ClearHashTable()
+        {
+            // Set hash codes to -1
+            int i = HashTableSize - 1; // last entry
+            int loopc = HashTableSize - 8;
+            do
+            {
+                loopc -= 8;
+
+                this.hashTable[i - 7].key = -1;
+                this.hashTable[i - 6].key = -1;
+                this.hashTable[i - 5].key = -1;
+                this.hashTable[i - 4].key = -1;
+                this.hashTable[i - 3].key = -1;
+                this.hashTable[i - 2].key = -1;
+                this.hashTable[i - 1].key = -1;
+                this.hashTable[i].key = -1;
+                i -= 8;
+            } while (loopc >= 0);
+
+            loopc += 8;
+            while (loopc > 0)
+            {
+                this.hashTable[i].key = -1;
+                loopc--;
+                i--;
+            }
+        }
+
+        void ReadCode(out short code, bool isTiff)
+        {
+            if (this.limitInput)
+            {
+                if (this.remainingBits < this.codeBits)
+                {
+                    code = EODCode;
+                    return;
+                }
+                if (isTiff)
+                {
+                    this.ReadCodeLowHigh(out code); // low-high
+                }
+                else
+                {
+                    this.ReadCodeHighLow(out code); // high-low
+                }
+                this.remainingBits -= this.codeBits;
+            }
+            else
+            {
+
+                if (isTiff)
+                {
+                    this.ReadCodeLowHigh(out code);
+                }
+                else
+                {
+                    this.ReadCodeHighLow(out code);
+                }
+
+            }
+        }
+
+        void ReadCodeHighLow(out short code)
+        {
+            this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.syncObjectToken[dataBuffer.lockToken++];
+            this.bitCount += 8;
+            if (this.bitCount < this.codeBits)
+            {
+                this.bitBuffer = (this.bitBuffer << 8) | dataBuffer.syncObjectToken[dataBuffer.lockToken++];
+                this.bitCount += 8;
+            }
+            code = (short)((this.bitBuffer >> (this.bitCount - this.codeBits)) & this.codeMask);
+            this.bitCount -= this.codeBits;
+        }
+
+        void ReadCodeLowHigh(out short code)
+        {
+            this.bitBuffer |= (dataBuffer.syncObjectToken[dataBuffer.lockToken++] << this.bitCount);
+            this.bitCount += 8;
+            if (this.bitCount < this.codeBits)
+            {
+                this.bitBuffer |= (dataBuffer.syncObjectToken[dataBuffer.lockToken++] << this.bitCount);
+                this.bitCount += 8;
+            }
+            code = (short)(this.bitBuffer & this.codeMask);
+            this.bitBuffer >>= this.codeBits;
+            this.bitCount -= this.codeBits;
+        }
+
+        void HandleIncompleteString()
+        {
+        }
+
+        struct DictionaryEntry
+        {
+            internal int prefix;
+            internal short length;
+            internal byte last;
+            internal byte first;
+        }
+
+        struct HashEntry
+        {
+            internal int key;
+            internal short code;
+        }
+    }
+
+}

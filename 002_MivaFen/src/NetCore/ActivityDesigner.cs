@@ -1,0 +1,870 @@
+using MivaFen.Core;
+
+namespace MivaFen.NetCore
+{
+ /// <summary>
+ /// Reads PDF tokens from the stream one byte at a time. Several readers step back one byte with
+ /// Seek so the next call sees the byte that ended the previous token.
+ /// </summary>
+ internal class ActivityDesigner
+ {
+  private PdfStream syncObjectToken;
+
+  internal ActivityDesigner(PdfStream syncObjectToken)
+  {
+   this.syncObjectToken = syncObjectToken;
+  }
+
+  /// <summary>
+  /// True for ASCII hex digits: 0-9, A-F and a-f.
+  /// </summary>
+  internal static bool OpenDomain(int syncObjectToken)
+  {
+   if (syncObjectToken >= 0x30 && syncObjectToken <= 0x39 ||
+    syncObjectToken >= 65 && syncObjectToken <= 70 ||
+    syncObjectToken >= 97 && syncObjectToken <= 102)
+    return true;
+
+   return false;
+  }
+
+  /// <summary>
+  /// Converts an ASCII hex digit to its value, for example 'c' (99) gives 99 - 97 + 10 = 12. Any
+  /// other byte gives 0, so callers must check it first.
+  /// </summary>
+  internal static int ListSelection(int syncObjectToken)
+  {
+   if (syncObjectToken >= 0x30 && syncObjectToken <= 0x39)
+    return syncObjectToken - 0x30;
+
+   if (syncObjectToken >= 65 && syncObjectToken <= 70)
+    return syncObjectToken - 65 + 10;
+
+   if (syncObjectToken >= 97 && syncObjectToken <= 102)
+    return syncObjectToken - 97 + 10;
+      
+   return 0;
+  }
+
+  /// <summary>
+  /// Matches the first optionsList bytes against the fixed keywords by length and content. An empty
+  /// token, or any word not in the list, falls through to the default kind.
+  /// </summary>
+  internal static ToolbarOptions SelectStore(byte[] syncObjectToken, int optionsList)
+  {
+   if (optionsList > 0)
+   {
+    switch (syncObjectToken[0])
+    {
+     case 82:
+      {
+       if (optionsList == 1 && syncObjectToken[0] == 82)
+        return ToolbarOptions.lockToken;
+
+       break;
+      }
+     case 116:
+      {
+       if (optionsList == 4 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 117 && syncObjectToken[3] == 101)
+        return ToolbarOptions.timerSet;
+
+       if (optionsList == 7 && syncObjectToken[0] == 116 && syncObjectToken[1] == 114 && syncObjectToken[2] == 97 && syncObjectToken[3] == 105 && syncObjectToken[4] == 108 && syncObjectToken[5] == 101 && syncObjectToken[6] == 114)
+        return ToolbarOptions.windowToken;
+
+       break;
+      }
+     case 102:
+      {
+       if (optionsList == 5 && syncObjectToken[0] == 102 && syncObjectToken[1] == 97 && syncObjectToken[2] == 108 && syncObjectToken[3] == 115 && syncObjectToken[4] == 101)
+        return ToolbarOptions.wrapperToken;
+
+       break;
+      }
+     case 110:
+      {
+       if (optionsList == 4 && syncObjectToken[0] == 110 && syncObjectToken[1] == 117 && syncObjectToken[2] == 108 && syncObjectToken[3] == 108)
+        return ToolbarOptions.previousColor;
+
+       break;
+      }
+     case 111:
+      {
+       if (optionsList == 3 && syncObjectToken[0] == 111 && syncObjectToken[1] == 98 && syncObjectToken[2] == 106)
+        return ToolbarOptions.sessionCollection;
+
+       break;
+      }
+     case 101:
+      {
+       if (optionsList == 6 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 111 && syncObjectToken[4] == 98 && syncObjectToken[5] == 106)
+        return ToolbarOptions.nodeToken;
+
+       if (optionsList == 9 && syncObjectToken[0] == 101 && syncObjectToken[1] == 110 && syncObjectToken[2] == 100 && syncObjectToken[3] == 115 && syncObjectToken[4] == 116 && syncObjectToken[5] == 114 && syncObjectToken[6] == 101 && syncObjectToken[7] == 97 && syncObjectToken[8] == 109)
+        return ToolbarOptions.childMessage;
+
+       break;
+      }
+     case 115:
+      {
+       if (optionsList == 6 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 114 && syncObjectToken[3] == 101 && syncObjectToken[4] == 97 && syncObjectToken[5] == 109)
+        return ToolbarOptions.valuesInstance;
+
+       if (optionsList == 9 && syncObjectToken[0] == 115 && syncObjectToken[1] == 116 && syncObjectToken[2] == 97 && syncObjectToken[3] == 114 && syncObjectToken[4] == 116 && syncObjectToken[5] == 120 && syncObjectToken[6] == 114 && syncObjectToken[7] == 101 && syncObjectToken[8] == 102)
+        return ToolbarOptions.activeGenerator;
+
+       break;
+      }
+     case 120:
+      {
+       if (optionsList == 4 && syncObjectToken[0] == 120 && syncObjectToken[1] == 114 && syncObjectToken[2] == 101 && syncObjectToken[3] == 102)
+        return ToolbarOptions.filterCollection;
+
+       break;
+      }
+    }
+   }
+
+   return ToolbarOptions.currentPath;
+  }
+
+  /// <summary>
+  /// Skips a run of whitespace and leaves the stream on the first byte that is not whitespace. At
+  /// end of stream there is nothing to step back over.
+  /// </summary>
+  internal void AttachToolbar()
+  {
+   int b;
+   while (true)
+   {
+    b = syncObjectToken.ReadByte();
+    if (!PackageResolver.ListSelection(b))
+     break;
+   }
+
+   if (b != -1)
+    syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+  }
+
+  /// <summary>
+  /// Skips the rest of a comment, up to and including the line break. End of stream also ends it.
+  /// </summary>
+  internal void CloseNode()
+  {
+   int b;
+   while (true)
+   {
+    b = syncObjectToken.ReadByte();
+    if (b != -1)
+    {
+     if (b == '\n' || b == '\r')
+      break;
+    }
+    else
+     break;
+   }
+  }
+
+  /// <summary>
+  /// Reads a number into the buffer and returns its length. The kind starts as one value and
+  /// becomes the real-number kind once a '.' is seen. A leading byte that cannot start a number is
+  /// pushed back and 0 is returned.
+  /// </summary>
+  internal int InsertPath(byte[] syncObjectToken, out ToolbarOptions optionsList)
+  {
+   int i = 0;
+   optionsList = ToolbarOptions.syncObjectToken;
+   bool realNumber = false;
+   bool text = false;
+   int b = this.syncObjectToken.ReadByte();
+   if (b != -1)
+   {
+    switch (b)
+    {
+     case '.':
+      {
+       syncObjectToken[i++] = (byte)b;
+       optionsList = ToolbarOptions.optionsList;
+       realNumber = true;
+       break;
+      }
+     case '+':
+     case '-':
+     case '0':
+     case '1':
+     case '2':
+     case '3':
+     case '4':
+     case '5':
+     case '6':
+     case '7':
+     case '8':
+     case '9':
+      {
+       syncObjectToken[i++] = (byte)b;
+       text = true;
+       break;
+      }
+     default:
+      {
+       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       break;
+      }
+    }
+   }
+
+   if (text)
+   {
+    bool endExecution = false;
+    while (i < syncObjectToken.Length)
+    {
+     b = this.syncObjectToken.ReadByte();
+     if (b != -1)
+     {
+      switch (b)
+      {
+       case '.':
+        {
+         syncObjectToken[i++] = (byte)b;
+         optionsList = ToolbarOptions.optionsList;
+         realNumber = true;
+         endExecution = true;
+         break;
+        }
+       // Signs are accepted anywhere inside the integer part, not only in front.
+       case '+':
+       case '-':
+        {
+         syncObjectToken[i++] = (byte)b;
+         break;
+        }
+       case '0':
+       case '1':
+       case '2':
+       case '3':
+       case '4':
+       case '5':
+       case '6':
+       case '7':
+       case '8':
+       case '9':
+        {
+         syncObjectToken[i++] = (byte)b;
+         break;
+        }
+       default:
+        {
+         this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+         endExecution = true;
+         break;
+        }
+      }
+     }
+     else
+      endExecution = true;
+
+     if (endExecution)
+      break;
+    }
+   }
+
+   // Reached either from a leading '.' or after a '.' inside the integer part. Only digits may
+   // follow, so a second '.' ends the number.
+   if (realNumber)
+   {
+    bool endExecution = false;
+    while (i < syncObjectToken.Length)
+    {
+     b = this.syncObjectToken.ReadByte();
+     if (b != -1)
+     {
+      switch (b)
+      {
+       case '0':
+       case '1':
+       case '2':
+       case '3':
+       case '4':
+       case '5':
+       case '6':
+       case '7':
+       case '8':
+       case '9':
+        {
+         syncObjectToken[i++] = (byte)b;
+         break;
+        }
+       default:
+        {
+         this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+         endExecution = true;
+         break;
+        }
+      }
+     }
+     else
+      endExecution = true;
+
+     if (endExecution)
+      break;
+    }
+   }
+
+   return i;
+  }
+
+  /// <summary>
+  /// Reads name bytes up to whitespace or a delimiter, which is pushed back. A '#' followed by two
+  /// hex digits is decoded into one byte; for example "#2F" gives 0x20 + 0xF = 0x2F.
+  /// </summary>
+  internal int ShowFile(byte[] syncObjectToken)
+  {
+   int i = 0;
+   bool endExecution = false;
+   while (i < syncObjectToken.Length)
+   {
+    int c = this.syncObjectToken.ReadByte();
+    switch (c)
+    {
+     case -1:
+      {
+       endExecution = true;
+       break;
+      }
+     case 0:
+     case 9:
+     case 10:
+     case 12:
+     case 13:
+     case 32:
+     case '/':
+     case '%':
+     case '(':
+     case ')':
+     case '<':
+     case '>':
+     case '[':
+     case ']':
+     case '{':
+     case '}':
+      {
+       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       endExecution = true;
+       break;
+      }
+     // A malformed escape is copied through as written instead of being rejected.
+     case '#':
+      {
+       bool validNameToken = true;
+       int v1 = -1, v2 = -1;
+
+       c = this.syncObjectToken.ReadByte();
+       switch (c)
+       {
+        case -1:
+         {
+          AppendByte(syncObjectToken, ref i, (byte)'#');
+          // At end of stream c is -1, so this appends the byte 0xFF after the '#'.
+          AppendByte(syncObjectToken, ref i, (byte)c);
+
+          endExecution = true;
+          break;
+         }
+        case 0x30:
+        case 0x31:
+        case 0x32:
+        case 0x33:
+        case 0x34:
+        case 0x35:
+        case 0x36:
+        case 0x37:
+        case 0x38:
+        case 0x39:
+         {
+          v1 = (c - '0') << 4;
+          break;
+         }
+        case 97:
+        case 98:
+        case 99:
+        case 100:
+        case 101:
+        case 102:
+         {
+          v1 = ((c - 97) + 10) << 4;
+          break;
+         }
+        case 65:
+        case 66:
+        case 67:
+        case 68:
+        case 69:
+        case 70:
+         {
+          v1 = ((c - 65) + 10) << 4;
+          break;
+         }
+        default:
+         {
+          AppendByte(syncObjectToken, ref i, (byte)'#');
+          AppendByte(syncObjectToken, ref i, (byte)c);
+
+          validNameToken = false;
+          break;
+         }
+       }
+
+       if (!endExecution)
+       {
+        if (validNameToken)
+        {
+         int c2 = this.syncObjectToken.ReadByte();
+         switch (c2)
+         {
+          case -1:
+           {
+            AppendByte(syncObjectToken, ref i, (byte)'#');
+            AppendByte(syncObjectToken, ref i, (byte)c);
+
+            endExecution = true;
+            break;
+           }
+          case 0x30:
+          case 0x31:
+          case 0x32:
+          case 0x33:
+          case 0x34:
+          case 0x35:
+          case 0x36:
+          case 0x37:
+          case 0x38:
+          case 0x39:
+           {
+            v2 = c2 - '0';
+            break;
+           }
+          case 97:
+          case 98:
+          case 99:
+          case 100:
+          case 101:
+          case 102:
+           {
+            v2 = (c2 - 97) + 10;
+            break;
+           }
+          case 65:
+          case 66:
+          case 67:
+          case 68:
+          case 69:
+          case 70:
+           {
+            v2 = (c2 - 65) + 10;
+            break;
+           }
+          default:
+           {
+            AppendByte(syncObjectToken, ref i, (byte)'#');
+            AppendByte(syncObjectToken, ref i, (byte)c);
+            AppendByte(syncObjectToken, ref i, (byte)c2);
+
+            validNameToken = false;
+            break;
+           }
+         }
+        }
+
+        if (!endExecution)
+        {
+         if (v1 != -1 && v2 != -1)
+         {
+          AppendByte(syncObjectToken, ref i, (byte)(v1 + v2));
+          break;
+         }
+        }
+        else
+         break;
+       }
+       else
+        break;
+
+       break;
+      }
+     default:
+      {
+       syncObjectToken[i++] = (byte)c;
+       break;
+      }
+    }
+
+    if (endExecution)
+     break;
+
+   }
+
+   return i;
+  }
+
+  /// <summary>
+  /// Writes only while there is space, so the extra bytes from a malformed escape cannot overflow
+  /// the buffer.
+  /// </summary>
+  private static void AppendByte(byte[] buffer, ref int index, byte value)
+  {
+   if (index < buffer.Length)
+    buffer[index++] = value;
+  }
+
+  /// <summary>
+  /// Reads a literal string after its opening '(' and returns its length. The depth starts at 1, so
+  /// balanced inner parentheses are kept and only the matching ')' ends the string. End of stream
+  /// also ends it.
+  /// </summary>
+  internal int ClearConnection(byte[] syncObjectToken)
+  {
+   int x = 0, y = 0, takeList = 1, z = 0, b = 0;
+
+   while (x < syncObjectToken.Length)
+   {
+    b = this.syncObjectToken.ReadByte();
+    switch (b)
+    {
+     case -1:
+      {
+       y = x; x = syncObjectToken.Length;
+       break;
+      }
+     case '(':
+      {
+       takeList++;
+       syncObjectToken[x++] = (byte)b;
+
+       break;
+      }
+     case ')':
+      {
+       if (--takeList == 0)
+       {
+        y = x; x = syncObjectToken.Length;
+       }
+       else
+        syncObjectToken[x++] = (byte)b;
+
+       break;
+      }
+     case '\\':
+      {
+       b = this.syncObjectToken.ReadByte();
+       switch (b)
+       {
+        case -1:
+         {
+          y = x; x = syncObjectToken.Length;
+          break;
+         }
+        case '0':
+        case '1':
+        case '2':
+        case '3':
+        case '4':
+        case '5':
+        case '6':
+        case '7':
+        case '8':
+        case '9':
+         {
+          // An octal escape takes up to three digits; for example \101 gives (1*8+0)*8+1 = 65. The
+          // digit test accepts 8 and 9 as well, and the result is cut to one byte.
+          z = b - 48;
+
+          b = this.syncObjectToken.ReadByte();
+          if (b >= 48 && b <= 57)
+          {
+           z = (z * 8) + (b - '0');
+
+           b = this.syncObjectToken.ReadByte();
+           if (b >= 48 && b <= 57)
+            z = (z * 8) + (b - '0');
+           else if (b != -1)
+            this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+          }
+          else if (b != -1)
+           this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+
+          syncObjectToken[x++] = (byte)z;
+          break;
+         }
+        case 'n':
+         {
+          syncObjectToken[x++] = (byte)'\n';
+          break;
+         }
+        case 'r':
+         {
+          syncObjectToken[x++] = (byte)'\r';
+          break;
+         }
+        case 't':
+         {
+          syncObjectToken[x++] = (byte)'\t';
+          break;
+         }
+        case 'b':
+         {
+          syncObjectToken[x++] = (byte)'\b';
+          break;
+         }
+        case 'f':
+         {
+          syncObjectToken[x++] = (byte)'\f';
+          break;
+         }
+        // A backslash before a line break joins the lines, and CR LF counts as a single break.
+        case '\r':
+         {
+          b = this.syncObjectToken.ReadByte();
+          if (b != '\n' && b != -1)
+           this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+          break;
+         }
+        case '\n':
+         {
+          break;
+         }
+        case '(':
+         {
+          syncObjectToken[x++] = (byte)'(';
+          break;
+         }
+        case ')':
+         {
+          syncObjectToken[x++] = (byte)')';
+          break;
+         }
+        case '\\':
+         {
+          syncObjectToken[x++] = (byte)'\\';
+          break;
+         }
+        // An unknown escape keeps only the character after the backslash.
+        default:
+         {
+          syncObjectToken[x++] = (byte)b;
+          break;
+         }
+       }
+       break;
+      }
+     default:
+      {
+       syncObjectToken[x++] = (byte)b;
+       break;
+      }
+    }
+   }
+
+   return y;
+  }
+
+  /// <summary>
+  /// Reads a hex string after its opening '&lt;' up to '&gt;' or end of stream. Bytes that are not
+  /// hex digits, including whitespace, are skipped. Digits are paired high then low, so "414" gives
+  /// 0x41 and the trailing 4 is dropped.
+  /// </summary>
+  internal int ViewAddin(byte[] syncObjectToken)
+  {
+   int x = 0, y = 0, z = 0;
+   bool takeList = false;
+   int b = 0;
+
+   while (x < syncObjectToken.Length)
+   {
+    b = this.syncObjectToken.ReadByte();
+    switch (b)
+    {
+     case -1:
+     case ('>'):
+      {
+       y = x;
+       x = syncObjectToken.Length;
+       break;
+      }
+     case 0x30:
+     case 0x31:
+     case 0x32:
+     case 0x33:
+     case 0x34:
+     case 0x35:
+     case 0x36:
+     case 0x37:
+     case 0x38:
+     case 0x39:
+     case 'A':
+     case 'B':
+     case 'C':
+     case 'D':
+     case 'E':
+     case 'F':
+     case 'a':
+     case 'b':
+     case 'c':
+     case 'd':
+     case 'e':
+     case 'f':
+      {
+       if (takeList)
+        syncObjectToken[x++] = (byte)((16 * z) + ListSelection(b));
+       else
+        z = ListSelection(b);
+
+       takeList = !takeList;
+       break;
+      }
+    }
+   }
+
+   return y;
+  }
+
+  /// <summary>
+  /// Returns the length of the token written into the buffer and its kind in optionsList.
+  /// Whitespace and comments are skipped before the token.
+  /// </summary>
+  internal int InsertRegistry(byte[] syncObjectToken, out ToolbarOptions optionsList)
+  {
+   int i = 0;
+   int c = 0;
+   bool getInfo = true;
+
+   while (getInfo)
+   {
+    c = this.syncObjectToken.ReadByte();
+    switch (c)
+    {
+     case -1:
+      {
+       optionsList = ToolbarOptions.propStoreSet;
+       return i;
+      }
+     case 0:
+     case 9:
+     case 10:
+     case 12:
+     case 13:
+     case 32:
+      {
+       AttachToolbar();
+       break;
+      }
+     case 37:
+      {
+       CloseNode();
+       break;
+      }
+     case 47:
+      {
+       i = ShowFile(syncObjectToken);
+       optionsList = ToolbarOptions.nodeList;
+       return i;
+      }
+     case ('('):
+      {
+       i = ClearConnection(syncObjectToken);
+       optionsList = ToolbarOptions.currentNames;
+       return i;
+      }
+     case (')'):
+      {
+       optionsList = ToolbarOptions.parentSyncObject;
+       getInfo = false;
+       break;
+      }
+     // "<<" begins a dictionary; a single '<' begins a hex string, so the byte after it is pushed
+     // back before the string is read.
+     case ('<'):
+      {
+       c = this.syncObjectToken.ReadByte();
+       if (c == '<')
+        optionsList = ToolbarOptions.reasonPosition;
+       else
+       {
+        this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+        i = ViewAddin(syncObjectToken);
+        optionsList = ToolbarOptions.currentNames;
+       }
+
+       return i;
+      }
+     // A single '>' here is returned as an error kind, not as the end of a hex string.
+     case ('>'):
+      {
+       c = this.syncObjectToken.ReadByte();
+       if (c == '>')
+       {
+        optionsList = ToolbarOptions.syncObjectID;
+        return i;
+       }
+       else
+       {
+        optionsList = ToolbarOptions.parentSyncObject;
+        getInfo = false;
+       }
+
+       break;
+      }
+     case ('['):
+      {
+       optionsList = ToolbarOptions.syncObjectCache;
+       return i;
+      }
+     case (']'):
+      {
+       optionsList = ToolbarOptions.lastNode;
+       return i;
+      }
+     case ('{'):
+      {
+       optionsList = ToolbarOptions.outputMap;
+       return i;
+      }
+     case ('}'):
+      {
+       optionsList = ToolbarOptions.propStoreCount;
+       return i;
+      }
+     case '+':
+     case '-':
+     case '0':
+     case '1':
+     case '2':
+     case '3':
+     case '4':
+     case '5':
+     case '6':
+     case '7':
+     case '8':
+     case '9':
+     case '.':
+      {
+       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       i = InsertPath(syncObjectToken, out optionsList);
+       return i;
+      }
+     // Anything else is read as a bare word and then classified against the keyword table.
+     default:
+      {
+       this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);
+       i = ShowFile(syncObjectToken);
+       optionsList = SelectStore(syncObjectToken, i);
+       return i;
+      }
+    }
+   }
+
+   // Reached only through the error cases that clear getInfo; a negative return marks them for the
+   // caller.
+   optionsList = ToolbarOptions.parentSyncObject;
+   return -1;
+  }
+ }
+}

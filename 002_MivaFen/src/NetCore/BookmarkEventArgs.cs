@@ -1,0 +1,12 @@
+namespace MivaFen.NetCore
+{
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// Flat list of terminal fields in the order they appear in the file.
+    /// </summary>
+    internal class BookmarkEventArgs : List<ConnectionContext>
+    {
+        internal BookmarkEventArgs() { }
+    }
+}

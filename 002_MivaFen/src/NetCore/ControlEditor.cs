@@ -1,0 +1,177 @@
+namespace MivaFen.NetCore
+{
+    using System.IO;
+    using MivaFen.Core.Cos;
+
+    /// <summary>
+    /// Reads a form data file into a flat field list together with the file reference stored under
+    /// /F.
+    /// </summary>
+    internal class ControlEditor
+    {
+        string fileName;
+        BookmarkEventArgs fields;
+        string fileSpecification;
+
+        protected ControlEditor()
+        {
+            this.fileName = "";
+            this.fields = new BookmarkEventArgs();
+        }
+
+        internal string SelectStore
+        {
+            get
+            {
+                return fileName;
+            }
+
+            set
+            {
+                this.fileName = value;
+            }
+        }
+
+        public BookmarkEventArgs AttachToolbar
+        {
+            get
+            {
+                return this.fields;
+            }
+        }
+
+        internal string CloseNode
+        {
+            get
+            {
+                return this.fileSpecification;
+            }
+        }
+
+        internal static ControlEditor InsertPath(Stream stream)
+        {
+            return ControlEditor.InsertPath("", stream);
+        }
+
+        internal static ControlEditor InsertPath(string fileName, Stream stream)
+        {
+            ControlEditor connection = new ControlEditor();
+            connection.SelectStore = fileName;
+            try
+            {
+                connection.Load(stream);
+            }
+            catch
+            {
+                throw;
+            }
+            finally
+            {
+                // The finally block runs even when loading throws, and the exception is rethrown
+                // unchanged.
+                if (fileName != null)
+                {
+                    connection.ShowFile();
+                }
+            }
+
+            return connection;
+        }
+
+        internal void ShowFile()
+        {
+        }
+
+        /// <summary>
+        /// Parsing starts from the stream's current position rather than from position 0.
+        /// </summary>
+        private void Load(Stream stream)
+        {
+            long currentPosition = stream.Position;
+            NodeAttribute parser = new NodeAttribute(stream);
+            parser.RebuildAddin(currentPosition);
+            parser.ListLine();
+            parser.PrintVector();
+            parser.CloneResource();
+
+            PdfCosDictionary dictionary;
+            dictionary = parser.ProcessRegistry[PdfNames.FDF] as PdfCosDictionary;
+            if (dictionary != null)
+            {
+                PdfCosArray array;
+                array = dictionary[PdfNames.Fields] as PdfCosArray;
+                if (array != null)
+                {
+                    this.ViewAddin(array, "", this.fields);
+                }
+            }
+
+            // This is reached even when the FDF dictionary is missing, in which case dictionary is
+            // null here.
+            this.fileSpecification = dictionary.LoadDisk("/F", "");
+
+            // The stream is disposed only when a file name was given; when no name is given, the
+            // caller keeps ownership of the stream.
+            if (this.fileName != "")
+            {
+                // dispose of the stream when a file name was specified
+                stream.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Walks the field tree depth-first. Names are joined with dots, for example parent "a" and
+        /// child "b" give "a.b".
+        /// </summary>
+        internal void ViewAddin(PdfCosArray fieldArray, string parentName, BookmarkEventArgs fieldList)
+        {
+            for (int i = 0; i < fieldArray.Length; i++)
+            {
+                PdfCosDictionary fieldDictionary = fieldArray[i] as PdfCosDictionary;
+                string fieldName;
+                fieldName = fieldDictionary.LoadDisk("/T", "");
+                if (parentName != "")
+                {
+                    fieldName = parentName + "." + fieldName;
+                }
+
+                PdfCosArray kidDictionaryArray;
+                kidDictionaryArray = fieldDictionary[PdfNames.Kids] as PdfCosArray;
+                // A field with an empty Kids array counts as terminal and is added to the list.
+                if (kidDictionaryArray != null && kidDictionaryArray.Length > 0) 
+                {
+                    this.ViewAddin(kidDictionaryArray, fieldName, fieldList);
+                }
+                else
+                {
+                    ConnectionContext field = new ConnectionContext();
+                    field.InsertRegistry = fieldName;
+                    PdfCosArray valueOptions;
+                    valueOptions = fieldDictionary[PdfNames.V] as PdfCosArray;
+                    if (valueOptions != null)
+                    {
+                        field.ConnectTemplate = new string[valueOptions.Length];
+                        for (int j = 0; j < valueOptions.Length; j++)
+                        {
+                            field.ConnectTemplate[j] = valueOptions[j].ToString();
+                        }
+                    }
+                    else
+                    {
+                        field.UpdateFile = fieldDictionary.GetKeyValueAsString(PdfNames.V, "");
+                    }
+
+                    // Any flag entry that is absent keeps long.MaxValue to mark that it was not
+                    // present.
+                    field.DetachCommand = (long)fieldDictionary.ExitVector("/Ff", long.MaxValue);
+                    field.DisposeView = (long)fieldDictionary.ExitVector("/SetFf", long.MaxValue);
+                    field.ExitTreeNode = (long)fieldDictionary.ExitVector("/ClrFf", long.MaxValue);
+                    field.BatchBuildMemory = (long)fieldDictionary.ExitVector("/F", long.MaxValue);
+                    field.ConnectQueue = (long)fieldDictionary.ExitVector("/SetF", long.MaxValue);
+                    field.DisposeGroup = (long)fieldDictionary.ExitVector("/ClrF", long.MaxValue);
+                    fieldList.Add(field);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,165 @@
+using System;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Portfolios;
+
+namespace MivaFen.NetCore 
+{
+    internal class ControlStack
+    {
+        internal ControlStack()
+        {
+            dictionary = new PdfCosDictionary();
+            // Through the InsertRegistry setter, a new collection always starts with an empty root
+            // folder already linked in as Folders.
+            dictionary[PdfNames.Type] = PdfNames.Collection;
+            InsertRegistry = new PdfPortfolioFolder();
+        }
+
+        internal ControlStack(PdfCosDictionary dictionary)
+        {
+            this.dictionary = dictionary;
+
+            var sort = dictionary[PdfNames.Sort] as PdfCosDictionary;
+            if (sort != null)
+            {
+                sortInformation = new PdfPortfolioSortInformation(sort);
+            }
+            var schema = dictionary[PdfNames.Schema] as PdfCosDictionary;
+            if (schema != null)
+            {
+                attributeDefinitions = new PdfPortfolioAttributeDefinitions(schema);
+            }
+            var folders = dictionary[PdfNames.Folders] as PdfCosDictionary;
+            if (folders != null)
+            {
+                // Assigned to the field directly, because the Folders entry is already present in
+                // the dictionary.
+                rootFolder = new PdfPortfolioFolder(folders);
+            }
+            else
+            {
+                // A collection without folders gets a new root, which the setter writes into the
+                // dictionary.
+                InsertRegistry = new PdfPortfolioFolder();
+            }
+        }
+
+        #region Private members
+
+        PdfCosDictionary dictionary;
+        PdfPortfolioItem initialItem;
+        PdfPortfolioSortInformation sortInformation;
+        PdfPortfolioAttributeDefinitions attributeDefinitions;
+        PdfPortfolioFolder rootFolder;
+
+        #endregion
+
+        internal PdfCosDictionary CloseNode
+        {
+            get { return dictionary; }
+        }
+
+        internal PdfPortfolioDisplayMode InsertPath
+        {
+            get
+            {
+                PdfPortfolioDisplayMode result = PdfPortfolioDisplayMode.Details;
+                // A missing View entry reads as Details.
+                string view = dictionary.LoadDisk("/View", "/D");
+                switch (view)
+                {
+                    case "/D":
+                        result = PdfPortfolioDisplayMode.Details;
+                        break;
+
+                    case "/T":
+                        result = PdfPortfolioDisplayMode.Tile;
+                        break;
+
+                    case "/H":
+                        result = PdfPortfolioDisplayMode.Hidden;
+                        break;
+                }
+
+                return result;
+            }
+
+            set
+            {
+                // Stores the first letter of the enum name as the view name, so Details becomes
+                // /D, Tile /T and Hidden /H; this relies on those names starting with different
+                // letters.
+                string @switch = "/" + value.ToString().Substring(0, 1);
+                dictionary[PdfNames.View] = PdfNames.GetMatchingName(@switch);
+            }
+        }
+
+        internal PdfPortfolioItem ShowFile
+        {
+            // The initial item is held only in memory; nothing here writes it into the dictionary.
+            get { return initialItem; }
+            set { initialItem = value; }
+        }
+
+        internal PdfPortfolioSortInformation ClearConnection
+        {
+            get { return sortInformation; }
+            set
+            {
+                if (sortInformation != value)
+                {
+                    sortInformation = value;
+                    if (sortInformation != null)
+                    {
+                        dictionary[PdfNames.Sort] = sortInformation.OpenDomain;
+                    }
+                    else
+                    {
+                        dictionary[PdfNames.Sort] = null;
+                    }
+                }
+            }
+        }
+
+        internal PdfPortfolioAttributeDefinitions ViewAddin
+        {
+            get { return attributeDefinitions; }
+            set
+            {
+                if (attributeDefinitions != value)
+                {
+                    attributeDefinitions = value;
+                    if (attributeDefinitions != null)
+                    {
+                        dictionary[PdfNames.Schema] = attributeDefinitions.ListSelection;
+                    }
+                    else
+                    {
+                        dictionary[PdfNames.Schema] = null;
+                    }
+                }
+            }
+        }
+
+        internal PdfPortfolioFolder InsertRegistry
+        {
+            get { return rootFolder; }
+            set
+            {
+                if (rootFolder != value)
+                {
+                    rootFolder = value;
+                    if (rootFolder != null)
+                    {
+                        dictionary[PdfNames.Folders] = rootFolder.CloseNode;
+                    }
+                    else
+                    {
+                        dictionary[PdfNames.Folders] = null;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,95 @@
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.IO;
+
+namespace MivaFen.NetCore
+{
+    internal class DockingPaneStream
+    {
+        #region var..
+        PdfCosDictionaryContainer m_cosDictionary;
+        WindowSite m_data;
+        #endregion
+
+        #region ..constructors..
+        /// <summary>
+        /// New media clips start with subtype MCD and a permissions dictionary whose TF entry is
+        /// TEMPACCESS.
+        /// </summary>
+        internal DockingPaneStream()
+        {
+            m_cosDictionary = new PdfCosDictionaryContainer();
+            m_cosDictionary[PdfNames.S] = PdfNames.MCD;
+
+            PdfCosDictionary p = new PdfCosDictionary();
+
+            p[PdfNames.TF] = new PdfCosString("TEMPACCESS");
+
+            m_cosDictionary[PdfNames.P] = p;
+        }
+        #endregion
+
+        #region ..properties..
+        internal PdfCosDictionaryContainer ListSelection
+        {
+            get
+            {
+                return m_cosDictionary;
+            }
+            set
+            {
+                m_cosDictionary = value;
+            }
+        }
+
+        internal string SelectStore
+        {
+            get
+            {
+                return m_cosDictionary.LoadDisk("/N", "");
+            }
+            set
+            {
+                m_cosDictionary[PdfNames.N] = new PdfCosString(value);
+            }
+        }
+
+        public string AttachToolbar
+        {
+            get
+            {
+                return m_cosDictionary.LoadDisk("/CT", "");
+            }
+            set
+            {
+                m_cosDictionary[PdfNames.CT] = new PdfCosString(value);
+            }
+        }
+
+        /// <summary>
+        /// Setting this property also writes the wrapped dictionary under D, and null removes D.
+        /// </summary>
+        internal WindowSite CloseNode
+        {
+            get
+            {
+                return m_data;
+            }
+            set
+            {
+                m_data = value;
+
+                if (m_data != null)
+                {
+                    m_cosDictionary[PdfNames.D] = m_data.ListSelection;
+                }
+                else
+                {
+                    m_cosDictionary[PdfNames.D] = null;
+                }
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using MivaFen.Content;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics.Operators;
+using MivaFen.Transforms;
+
+namespace MivaFen.NetCore
+{
+    /// <summary>
+    /// Provides page content stream parsing services
+    /// </summary>
+    internal class MemoryManager : PdfPageTransform
+    {
+        /// <summary>
+        /// Collects every operator of the page in order, for callers that read ExtractSymbol.
+        /// </summary>
+        PdfContentStreamOperatorCollection streamOps;
+
+        internal MemoryManager()
+        {
+            streamOps = new PdfContentStreamOperatorCollection();
+        }
+
+        internal PdfContentStreamOperatorCollection ExtractSymbol
+        {
+            get
+            {
+                return streamOps;
+            }
+        }
+
+
+        /// <summary>
+        /// Parses each content stream one after another without joining them or writing anything
+        /// back, so the page itself is left unchanged.
+        /// </summary>
+        internal override void ClearConnection()
+        {
+            transformedStreams.Push(new PdfBlockStream());
+            outputOperators = new List<PdfContentStreamOperator>();
+
+            Setup();
+
+            var contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+
+            if (contents != null)
+            {
+                RegistryTable rnk = new RegistryTable(this);
+                rnk.Context = context;
+
+                for (int i = 0; i < contents.Length; i++)
+                {
+                    PdfCosStream contentStream = contents[i] as PdfCosStream;
+                    if (contentStream != null)
+                    {
+                        rnk.ParseContent(contentStream.DecodedStream, false, false);
+                    }
+                }
+
+                rnk.HandleEndParsing();
+            }
+
+            CleanUp();
+        }
+
+
+
+
+        /// <summary>
+        /// Parses a collection of content stream operators and transforms them to new 
+        /// content stream operators
+        /// </summary>
+        /// <param name="input">Operators to transform</param>
+        /// <param name="output">Outputs transformed operators</param>
+        protected override void TransformOperator(PdfContentStreamOperator input, List<PdfContentStreamOperator> output)
+        {
+            streamOps.Add(input);
+
+            PdfDisplayFormXObjectOperator newSymbol = input as PdfDisplayFormXObjectOperator;
+            if (newSymbol != null)
+            {
+                // Only form XObject operators are passed on, so EnableForm also descends into
+                // forms and their operators are collected too.
+                output.Add(newSymbol);
+            }
+        }
+    }
+}

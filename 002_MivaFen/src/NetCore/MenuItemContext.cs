@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using MivaFen.Content;
+
+namespace MivaFen.NetCore
+{
+    internal class MenuItemContext : MethodService
+    {
+        private Dictionary<int, string> codeTexts;
+        
+        internal MenuItemContext()
+        {
+            codeTexts = new Dictionary<int, string>();
+        }
+        
+        internal override void DetachCommand(int code, string text)
+        {
+            codeTexts[code] = text;
+        }
+        
+        internal override int ViewAddin(char ch)
+        {
+            return -1;
+        }
+        
+        internal override char[] InsertRegistry(int code)
+        {
+            string text = "";
+            if (!codeTexts.TryGetValue(code, out text))
+            {
+                return "".ToCharArray();
+            }
+
+            return text.ToCharArray();
+        }
+        
+        internal override byte[] UpdateFile(string text)
+        {
+            return null;
+        }
+        
+        internal override int UpdateFile(string text, byte[] buffer)
+        {
+            return 0;
+        }
+        
+        internal override string ConnectTemplate(byte[] data, int offset, int count)
+        {
+            return null;
+        }
+        
+        /// <summary>
+        /// Bytes below 128 are one-byte codes; any byte from 128 up starts a two-byte big-endian
+        /// code, e.g. 0x81 0x40 gives 0x8140.
+        /// </summary>
+        internal virtual List<PdfTextGlyph> DisposeView(byte[] data)
+        {
+            List<PdfTextGlyph> textGlyphs = new List<PdfTextGlyph>();
+            
+            for (int i = 0; i < data.Length; i++)
+            {
+                PdfTextGlyph glyph = new PdfTextGlyph();
+                if (data[i] < 128)
+                {
+                    glyph.AttachToolbar = data[i];
+                    glyph.Text = new string(InsertRegistry(data[i]));
+                }
+                else
+                {
+                    // A lead byte in the last position has no second byte, so reading data[i + 1]
+                    // throws IndexOutOfRangeException.
+                    glyph.AttachToolbar = (data[i] << 8) + data[i + 1];
+                    glyph.CloseNode = 2;
+                    glyph.Text = new string(InsertRegistry(glyph.AttachToolbar));
+                    // Skips the trailing byte that was just consumed.
+                    i++;
+                }
+                
+                textGlyphs.Add(glyph);
+            }
+
+            return textGlyphs;
+        }
+    }
+}

@@ -1,0 +1,74 @@
+using System.Xml.Serialization;
+
+namespace MivaFen.NetCore
+{
+    internal class ProcessDictionary : MethodService
+    {
+        
+        public ProcessDictionary()
+        {
+        }
+        
+        private static ProcessDictionary instance = new ProcessDictionary();
+        
+        internal override int ViewAddin(char ch)
+        {
+            return -1;
+        }
+        
+        internal override char[] InsertRegistry(int code)
+        {
+            return new char[] {(char)code};
+        }
+        
+        internal override byte[] UpdateFile(string text)
+        {
+            byte[] bytes = null;
+            if (text != null)
+            {
+                // Two bytes per char: "AB" gives 4 bytes, 00 41 00 42.
+                bytes = new byte[text.Length * 2];
+                int byteCount = UpdateFile(text, bytes);
+            }
+
+            return bytes;
+        }
+        
+        /// <summary>
+        /// The buffer must hold at least twice the text length; a null text writes nothing and
+        /// returns 0.
+        /// </summary>
+        internal override int UpdateFile(string text, byte[] buffer)
+        {
+            int length = 0;
+            if (text != null)
+            {
+                for (int i = 0; i < text.Length; i++)
+                {
+                    int ch = text[i];
+                    // High byte first, so each UTF-16 unit is stored big-endian; surrogate pairs
+                    // come out as two separate units.
+                    buffer[2 * i] = (byte)((ch >> 8) & 0xFF);
+                    buffer[2 * i + 1] = (byte)(ch & 0xFF);
+                }
+
+                length = text.Length * 2;
+            }
+
+            return length;
+        }
+        
+        internal override string ConnectTemplate(byte[] data, int offset, int count)
+        {
+            return null;
+        }
+        
+        internal static ProcessDictionary BatchBuildMemory
+        {
+            get
+            {
+                return instance;
+            }
+        }
+    }
+}

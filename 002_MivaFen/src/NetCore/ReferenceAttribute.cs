@@ -1,0 +1,8 @@
+#if PDF_DESIGN || PORTABLE
+using System.IO;
+
+namespace MivaFen.NetCore
+{
+  internal delegate void ReferenceAttribute(Stream sourceStream, ViewTree saveContext, long objectNumber);
+}
+#endif

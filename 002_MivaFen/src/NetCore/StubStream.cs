@@ -1,0 +1,23 @@
+namespace MivaFen.NetCore
+{
+	/// <summary>
+	/// Width treats every element as one unit plus a one-unit gap between elements: three elements
+	/// give 2*3-1 = 5.
+	/// </summary>
+	internal class StubStream : AspectProvider {
+		internal StubStream() { }
+		internal StubStream(char symbol, int value, byte[] pattern) : 
+			base(symbol, value, pattern){ }
+
+		internal override double SelectStore(double wideRatio)
+		{
+			double width = 0;
+			if (lockToken != null)
+			{
+				width = (2 * lockToken.Length - 1);
+			}
+
+			return width;
+		}
+	}
+}

@@ -1,0 +1,1426 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using MivaFen.Core.Cos;
+
+using PdfNames = MivaFen.Core.PdfNames;
+using MivaFen.Core;
+using MivaFen.Imaging.Tiff;
+using MivaFen.Core.Filters;
+
+namespace MivaFen.NetCore
+{
+    internal class TemplateResolver
+    {
+        private bool syncObjectToken;
+        private ConfigFactory optionsList;
+        private DirectoryProvider lockToken;
+        private int timerSet;
+        private IconLoader wrapperToken;
+        private Dictionary<EditorSettings, ReferenceSet> windowToken;
+        private uint[] sessionCollection;
+        private uint[] nodeToken;
+        private List<byte[]> previousColor;
+        private List<byte[]> valuesInstance;
+        private byte[] childMessage;
+        private uint[] activeGenerator;
+        private uint[] filterCollection;
+
+        /// <summary>
+        /// Constructor - creates a new TIFF frame instance.
+        /// </summary>
+        internal TemplateResolver(IconLoader tiffDocument, bool forceIccCmyk)
+        {
+            this.wrapperToken = tiffDocument;
+            this.syncObjectToken = forceIccCmyk;
+            this.windowToken = new Dictionary<EditorSettings, ReferenceSet>();
+            this.previousColor = new List<byte[]>();
+            this.valuesInstance = new List<byte[]>();
+        }
+
+        internal Dictionary<EditorSettings, ReferenceSet> ConnectTemplate
+        {
+            get
+            {
+                return this.windowToken;
+            }
+        }
+
+        internal List<byte[]> DetachCommand
+        {
+            get
+            {
+                return this.previousColor;
+            }
+        }
+
+        internal List<byte[]> DisposeView
+        {
+            get
+            {
+                return this.valuesInstance;
+            }
+        }
+
+        internal byte[] ExitTreeNode
+        {
+            get
+            {
+                return this.childMessage;
+            }
+            set
+            {
+                this.childMessage = value;
+            }
+        }
+
+        internal uint[] BatchBuildMemory
+        {
+            get
+            {
+                return this.activeGenerator;
+            }
+            set
+            {
+                this.activeGenerator = value;
+            }
+        }
+
+        internal uint[] ConnectQueue
+        {
+            get
+            {
+                return this.filterCollection;
+            }
+            set
+            {
+                this.filterCollection = value;
+            }
+        }
+
+        internal int DisposeGroup
+        {
+            get
+            {
+                int result = -1;
+                if (this.windowToken.ContainsKey(EditorSettings.lockToken))
+                {
+                    result = (int)this.windowToken[EditorSettings.lockToken].ShowFile;
+                }
+                return result;
+            }
+        }
+
+        internal int OrderDockingPane
+        {
+            get
+            {
+                int result = -1;
+                if (this.windowToken.ContainsKey(EditorSettings.timerSet))
+                {
+                    result = (int)this.windowToken[EditorSettings.timerSet].ShowFile;
+                }
+                return result;
+            }
+        }
+
+        internal double ExtractSymbol
+        {
+            get
+            {
+                double result = 0;
+                if (this.windowToken.ContainsKey(EditorSettings.nodeList))
+                {
+                    result = (int)this.windowToken[EditorSettings.nodeList].ClearConnection;
+                }
+                return result;
+            }
+        }
+
+        internal double EnableForm
+        {
+            get
+            {
+                double result = 0;
+                if (this.windowToken.ContainsKey(EditorSettings.currentNames))
+                {
+                    result = (int)this.windowToken[EditorSettings.currentNames].ClearConnection;
+                }
+                return result;
+            }
+        }
+
+        internal int BuildCondition
+        {
+            get
+            {
+                int result = -1;
+                if (this.windowToken.ContainsKey(EditorSettings.lockSet))
+                {
+                    result = (int)this.windowToken[EditorSettings.lockSet].ShowFile;
+                }
+                return result;
+            }
+        }
+
+        internal int SortMethod
+        {
+            get
+            {
+                int result = -1;
+                if (this.windowToken.ContainsKey(EditorSettings.parentCancel))
+                {
+                    result = (int)this.windowToken[EditorSettings.parentCancel].ShowFile;
+                }
+                return result;
+            }
+        }
+
+        internal void FindDirectory()
+        {
+            if ((this.windowToken.ContainsKey(EditorSettings.variableCollection))
+            && (this.windowToken.ContainsKey(EditorSettings.nextWrapper)))
+            {
+                this.GenerateStore();
+                return;
+            }
+            if ((this.windowToken.ContainsKey(EditorSettings.parentSyncObject))
+            && (this.windowToken.ContainsKey(EditorSettings.lastNode)))
+            {
+                this.ListLine();
+                return;
+            }
+        }
+
+        internal void GenerateStore()
+        {
+
+            if ((this.windowToken.ContainsKey(EditorSettings.variableCollection))
+            && (this.windowToken.ContainsKey(EditorSettings.nextWrapper)))
+            {
+                ReferenceSet offsetArrayCountProperty = this.windowToken[EditorSettings.variableCollection];
+                uint[] offsetsArray = new uint[offsetArrayCountProperty.ViewAddin];
+
+                if (offsetsArray.Length == 1)
+                {
+                    offsetsArray[0] = offsetArrayCountProperty.ShowFile;
+                }
+                else
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+
+                    for (int i = 0; i < offsetsArray.Length; i++)
+                    {
+                        if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        {
+                            offsetsArray[i] = this.wrapperToken.CloseNode();
+                        }
+                        else
+                        {
+                            offsetsArray[i] = this.wrapperToken.SelectStore();
+                        }
+                    }
+                }
+
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.nextWrapper];
+                uint[] bytesCountsArray = new uint[offsetArrayByteCounsProperty.ViewAddin];
+
+                if (bytesCountsArray.Length == 1)
+                {
+                    bytesCountsArray[0] = offsetArrayByteCounsProperty.ShowFile;
+                }
+                else
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+
+                    for (int i = 0; i < bytesCountsArray.Length; i++)
+                    {
+                        if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        {
+                            bytesCountsArray[i] = this.wrapperToken.CloseNode();
+                        }
+                        else
+                        {
+                            bytesCountsArray[i] = this.wrapperToken.SelectStore();
+                        }
+                    }
+                }
+
+                if (bytesCountsArray.Length != offsetsArray.Length)
+                {
+                    return;
+                }
+
+                for (int i = 0; i < offsetsArray.Length; i++)
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(offsetsArray[i], SeekOrigin.Begin);
+                    if (bytesCountsArray[i] > int.MaxValue || bytesCountsArray[i] > this.wrapperToken.ShowFile.Length - position)
+                    {
+                        return;
+                    }
+                    byte[] rawdata = new byte[(int)bytesCountsArray[i]];
+                    if (this.wrapperToken.ShowFile.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    {
+                        return;
+                    }
+                    this.valuesInstance.Add(rawdata);
+                }
+            }
+        }
+
+        private void UnregisterNode()
+        {
+            if ((this.windowToken.ContainsKey(EditorSettings.parentSyncObject))
+            && (this.windowToken.ContainsKey(EditorSettings.lastNode)))
+            {
+                ReferenceSet offsetArrayCountProperty = this.windowToken[EditorSettings.parentSyncObject];
+                this.sessionCollection = new uint[offsetArrayCountProperty.ViewAddin];
+
+                if (this.sessionCollection.Length == 1)
+                {
+                    this.sessionCollection[0] = offsetArrayCountProperty.ShowFile;
+                }
+                else
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    for (int i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        {
+                            this.sessionCollection[i] = this.wrapperToken.CloseNode();
+                        }
+                        else
+                        {
+                            this.sessionCollection[i] = this.wrapperToken.SelectStore();
+                        }
+                    }
+                }
+
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.lastNode];
+                this.nodeToken = new uint[offsetArrayByteCounsProperty.ViewAddin];
+                if (this.nodeToken.Length == 1)
+                {
+                    this.nodeToken[0] = offsetArrayByteCounsProperty.ShowFile;
+                }
+                else
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                    for (int i = 0; i < this.nodeToken.Length; i++)
+                    {
+                        if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
+                        {
+                            this.nodeToken[i] = this.wrapperToken.CloseNode();
+                        }
+                        else
+                        {
+                            this.nodeToken[i] = this.wrapperToken.SelectStore();
+                        }
+                    }
+                }
+
+                if (this.nodeToken.Length != this.sessionCollection.Length)
+                {
+                    this.sessionCollection = null;
+                }
+            }
+        }
+
+        private void ListLine()
+        {
+            this.UnregisterNode();
+            if (this.sessionCollection != null)
+            {
+                for (int i = 0; i < this.sessionCollection.Length; i++)
+                {
+                    long position = this.wrapperToken.ShowFile.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                    if (this.nodeToken[i] > int.MaxValue || this.nodeToken[i] > this.wrapperToken.ShowFile.Length - position)
+                    {
+                        return;
+                    }
+                    byte[] rawdata = new byte[(int)this.nodeToken[i]];
+
+                    if (this.wrapperToken.ShowFile.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    {
+                        return;
+                    }
+                    this.previousColor.Add(rawdata);
+                }
+            }
+        }
+
+        internal void PublishPackage()
+        {
+            if (this.windowToken.ContainsKey(EditorSettings.activeFilter))
+            {
+                ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.activeFilter];
+                this.childMessage = new byte[offsetArrayByteCounsProperty.ViewAddin];
+                int count = offsetArrayByteCounsProperty.ViewAddin / 3;
+                long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+
+                byte[] red = new byte[2];
+
+                for (int i = 0; i < count; i++)
+                {
+                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    int value = red[0] * 256 + red[1];
+                    this.childMessage[3 * i] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                }
+
+                for (int i = 0; i < count; i++)
+                {
+                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    int value = red[0] * 256 + red[1];
+                    this.childMessage[3 * i + 1] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                }
+
+                for (int i = 0; i < count; i++)
+                {
+                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    int value = red[0] * 256 + red[1];
+                    this.childMessage[3 * i + 2] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
+                }
+            }
+        }
+
+        internal void UpdateTreeNode()
+        {
+            if (this.windowToken.ContainsKey(EditorSettings.wrapperToken))
+            {
+                ReferenceSet offsetsArrayCountProperty = this.windowToken[EditorSettings.wrapperToken];
+
+                if (offsetsArrayCountProperty.ViewAddin == 1)
+                {
+                    this.activeGenerator = new uint[1];
+                    this.activeGenerator[0] = offsetsArrayCountProperty.ShowFile;
+                }
+                else
+                {
+                    this.wrapperToken.ShowFile.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    this.activeGenerator = new uint[offsetsArrayCountProperty.ViewAddin];
+
+                    for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
+                    {
+                        if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
+                        {
+                            this.activeGenerator[i] = this.wrapperToken.SelectStore();
+                        }
+                        else
+                        {
+                            this.activeGenerator[i] = this.wrapperToken.CloseNode();
+                        }
+                    }
+                }
+            }
+        }
+
+        internal void CopyOutline()
+        {
+            if (this.windowToken.ContainsKey(EditorSettings.wrapperLength))
+            {
+                ReferenceSet offsetsArrayCountProperty = this.windowToken[EditorSettings.wrapperLength];
+
+                if (offsetsArrayCountProperty.ViewAddin == 1)
+                {
+                    this.filterCollection = new uint[1];
+                    this.filterCollection[0] = offsetsArrayCountProperty.ShowFile;
+                }
+                else
+                {
+                    this.wrapperToken.ShowFile.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    this.filterCollection = new uint[offsetsArrayCountProperty.ViewAddin];
+
+                    for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
+                    {
+                        if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
+                        {
+                            this.filterCollection[i] = this.wrapperToken.SelectStore();
+                        }
+                        else
+                        {
+                            this.filterCollection[i] = this.wrapperToken.CloseNode();
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Converts TIFF image to PDF image
+        /// </summary>
+        internal PdfCosStream UncheckToolbar(bool forceIccCmyk)
+        {
+            ReferenceSet tiffImageWidth = null;
+            this.lockToken = DirectoryProvider.syncObjectToken;
+
+            if (this.windowToken.ContainsKey(EditorSettings.sessionCollection))
+            {
+                tiffImageWidth = this.windowToken[EditorSettings.sessionCollection];
+                this.lockToken = (DirectoryProvider)tiffImageWidth.ShowFile;
+            }
+            else
+            {
+                throw new TiffDecodeException("Invalid TIFF frame, unknown colorspace.");
+            }
+
+            this.optionsList = ConfigFactory.syncObjectToken;
+
+            if (this.windowToken.ContainsKey(EditorSettings.windowToken))
+            {
+                ReferenceSet compressionType = this.windowToken[EditorSettings.windowToken];
+                this.optionsList = (ConfigFactory)compressionType.ShowFile;
+            }
+
+            this.timerSet = 1;
+
+            if (this.windowToken.ContainsKey(EditorSettings.rootLock))
+            {
+                ReferenceSet bitsPerSample = this.windowToken[EditorSettings.rootLock];
+                this.timerSet = (int)bitsPerSample.ShowFile;
+            }
+
+            PdfCosStream pdfImageObject = this.IncreaseIcon(this.optionsList, this.timerSet, this.lockToken, forceIccCmyk);
+
+            switch (this.lockToken)
+            {
+                case DirectoryProvider.syncObjectToken:
+                case DirectoryProvider.optionsList:
+                    pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+                    break;
+                case DirectoryProvider.lockToken:
+                    pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceRGB;
+                    break;
+
+                case DirectoryProvider.timerSet:
+
+                    if (this.childMessage != null)
+                    {
+                        PdfCosStream lookupTableObject = new PdfCosStream();
+                        lookupTableObject[PdfNames.Filter] = PdfNames.FlateDecode;
+                        lookupTableObject.InternalStream = SymbolQueue.ViewAddin(new MemoryStream(this.childMessage));
+
+                        PdfCosArray array = new PdfCosArray();
+                        array.Add(PdfNames.Indexed);
+                        array.Add(PdfNames.DeviceRGB);
+                        array.Add(new PdfCosNumber(this.childMessage.Length / 3 - 1));
+                        array.Add(lookupTableObject);
+                        pdfImageObject[PdfNames.ColorSpace] = array;
+                    }
+                    else
+                    {
+                        pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+                    }
+
+                    break;
+
+                case DirectoryProvider.windowToken:
+                    pdfImageObject[PdfNames.ColorSpace] = PdfNames.DeviceCMYK;
+                    break;
+            }
+
+            return pdfImageObject;
+        }
+
+        /// <summary>
+        /// Converts TIFF image to PDF image
+        /// </summary>
+        /// <returns>PDF image as PdfCosStream</returns>
+        private PdfCosStream IncreaseIcon(ConfigFactory tiffCompression, int tiffPredictor, DirectoryProvider tiffColorSpace, bool forceIccCmyk)
+        {
+            PdfCosStream pdfImage = null;
+
+            if (!this.syncObjectToken)
+            {
+                pdfImage = new PdfCosStream();
+            }
+            else
+            {
+                ContextCollection expandableStream = new ContextCollection(this.wrapperToken.ShowFile, ((this.filterCollection != null) ? false : forceIccCmyk));
+                expandableStream.previousColor += new ReferenceAttribute(this.DisposeStore);
+                pdfImage = expandableStream;
+            }
+
+            pdfImage[PdfNames.Subtype] = PdfNames.Image;
+            pdfImage[PdfNames.Width] = new PdfCosNumber(this.DisposeGroup);
+            pdfImage[PdfNames.Height] = new PdfCosNumber(this.OrderDockingPane);
+
+            if (this.activeGenerator != null)
+            {
+                pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(this.activeGenerator[0]);
+            }
+            else
+            {
+                switch (tiffCompression)
+                {
+                    case ConfigFactory.lockToken:
+                    case ConfigFactory.timerSet:
+                        pdfImage[PdfNames.BitsPerComponent] = new PdfCosNumber(1);
+                        break;
+
+                    default:
+                        throw new TiffDecodeException("BitsPerComponent cannot be determined for TIFF image.");
+                }
+            }
+
+            PdfBlockStream smaskStream = null;
+
+            if (this.filterCollection != null)
+            {
+                smaskStream = new PdfBlockStream();
+            }
+
+            PdfBlockStream expander = new PdfBlockStream();
+
+            switch (tiffCompression)
+            {
+                case ConfigFactory.syncObjectToken:
+
+                    if (!this.syncObjectToken)
+                    {
+                        if (this.filterCollection != null)
+                        {
+                            for (int i = 0; i < this.previousColor.Count; i++)
+                            {
+                                this.SplitPane(new MemoryStream(this.previousColor[i]), tiffColorSpace, smaskStream).WriteTo(expander);
+                            }
+                        }
+                        else
+                        {
+                            for (int i = 0; i < this.previousColor.Count; i++)
+                            {
+                                expander.Write(this.previousColor[i], 0, this.previousColor[i].Length);
+                            }
+                        }
+
+                        expander.Position = 0;
+                        pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                    }
+
+                    pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
+
+                    break;
+
+                case ConfigFactory.nodeToken:
+                case ConfigFactory.previousColor:
+
+                    if (!this.syncObjectToken)
+                    {
+                        for (int i = 0; i < this.previousColor.Count; i++)
+                        {
+                            PdfBlockStream streamWriter = SymbolQueue.ClearConnection(new MemoryStream(this.previousColor[i]));
+
+                            if (this.filterCollection != null)
+                            {
+                                streamWriter = this.SplitPane(streamWriter, tiffColorSpace, smaskStream);
+                            }
+
+                            streamWriter.WriteTo(expander);
+                        }
+
+                        expander.Position = 0;
+                        pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                    }
+
+                    pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
+
+                    break;
+
+                case ConfigFactory.wrapperToken:
+                    pdfImage[PdfNames.Filter] = PdfNames.FlateDecode;
+
+                    if (!this.syncObjectToken)
+                    {
+                        PdfCosDictionary decodeParms = new PdfCosDictionary();
+                        decodeParms[PdfNames.Colors] = new PdfCosNumber(this.activeGenerator.Length);
+                        decodeParms[PdfNames.BitsPerComponent] = new PdfCosNumber(this.activeGenerator[0]);
+                        decodeParms[PdfNames.Columns] = pdfImage[PdfNames.Width];
+                        decodeParms[PdfNames.Predictor] = new PdfCosNumber(2);
+                        DriveEditor decodeDelta = new DriveEditor(null);
+
+                        for (int i = 0; i < this.previousColor.Count; i++)
+                        {
+                            decodeDelta.ViewAddin(null, false);
+                            PdfBlockStream tempStm = decodeDelta.ConnectTemplate(new MemoryStream(this.previousColor[i]));
+
+                            if (tiffPredictor == 2)
+                            {
+                                PdfBlockStream temp2Stm = new PdfBlockStream();
+                                SymbolQueue.InsertRegistry(tempStm, decodeParms, temp2Stm);
+                                tempStm = temp2Stm;
+                            }
+
+                            if (this.filterCollection != null)
+                            {
+                                tempStm = this.SplitPane(tempStm, tiffColorSpace, smaskStream);
+                            }
+
+                            tempStm.WriteTo(expander);
+                        }
+
+                        expander.Position = 0;
+
+                        if (this.activeGenerator[0] == 1)
+                        {
+                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, tiffColorSpace == DirectoryProvider.syncObjectToken);
+
+                            pdfImage.InternalStream = encoder.Encode();
+                            PdfCosDictionary decodeParams = new PdfCosDictionary();
+                            decodeParams[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+                            decodeParams[PdfNames.K] = new PdfCosNumber(-1);
+                            decodeParams[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+
+                            pdfImage[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
+                            pdfImage[PdfNames.DecodeParms] = decodeParams;
+                        }
+                        else
+                        {
+                            pdfImage.InternalStream = SymbolQueue.ViewAddin(expander);
+                        }
+                    }
+                    break;
+
+                case ConfigFactory.optionsList:
+                case ConfigFactory.lockToken:
+                case ConfigFactory.timerSet:
+                    {
+                        PdfCosDictionary param = new PdfCosDictionary();
+                        param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+
+                        int k = tiffCompression == ConfigFactory.lockToken
+                            ? 0
+                            : tiffCompression == ConfigFactory.optionsList ? 1 : -1;
+
+                        param[PdfNames.K] = new PdfCosNumber(k);
+
+                        if (tiffColorSpace == DirectoryProvider.syncObjectToken)
+                        {
+                            param[PdfNames.BlackIs1] = new PdfCosBoolean(true);
+                        }
+                        else
+                        {
+                            param[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+                        }
+
+                        if (!this.syncObjectToken)
+                        {
+                            if (tiffCompression == ConfigFactory.timerSet || tiffCompression == ConfigFactory.optionsList)
+                            {
+                                int filler = 0;
+                                int rounding = 1;
+
+                                if (this.windowToken.ContainsKey(EditorSettings.syncObjectCache))
+                                {
+                                    filler = (int)this.windowToken[EditorSettings.syncObjectCache].ShowFile;
+                                }
+
+                                if (this.windowToken.ContainsKey(EditorSettings.childMessage))
+                                {
+                                    rounding = (int)this.windowToken[EditorSettings.childMessage].ShowFile;
+                                }
+
+                                StreamAttribute rearranger = new StreamAttribute(tiffCompression, this.DisposeGroup, this.OrderDockingPane, filler, this.previousColor, rounding);
+                                expander = rearranger.ResolveTextFile();
+                            }
+                            else
+                            {
+                                if (this.windowToken.ContainsKey(EditorSettings.syncObjectCache))
+                                {
+                                    param[PdfNames.Rows] = new PdfCosNumber(this.windowToken[EditorSettings.syncObjectCache].ShowFile);
+                                }
+
+                                ActionList outputStm = new ActionList(param);
+
+                                for (int i = 0; i < this.previousColor.Count; i++)
+                                {
+                                    PdfBlockStream tmp = new PdfBlockStream();
+                                    outputStm.BatchBuildToolbar(new PdfMemoryStream(this.previousColor[i]), tmp);
+                                    tmp.WriteTo(expander);
+                                    outputStm.OpenResource();
+                                }
+
+                                param[PdfNames.Rows] = null;
+                            }
+
+                            expander.Position = 0;
+                            CcittEncoder encoder = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, expander, false);
+                            pdfImage.InternalStream = encoder.Encode();
+                        }
+
+                        pdfImage[PdfNames.Filter] = PdfNames.CCITTFaxDecode;
+                        param[PdfNames.K] = new PdfCosNumber(-1);
+                        pdfImage[PdfNames.DecodeParms] = param;
+                    }
+                    break;
+
+                case ConfigFactory.windowToken:
+                    break;
+
+                case ConfigFactory.sessionCollection:
+                    break;
+            }
+
+            if ((smaskStream != null && smaskStream.Length > 0) || (this.syncObjectToken && this.filterCollection != null))
+            {
+                PdfCosStream smaskImage = null;
+
+                if (this.syncObjectToken)
+                {
+                    ContextCollection expandableSmaskStream = new ContextCollection(this.wrapperToken.ShowFile, forceIccCmyk);
+                    expandableSmaskStream.previousColor += new ReferenceAttribute(this.SearchSolution);
+                    smaskImage = expandableSmaskStream;
+                }
+                else
+                {
+                    smaskImage = new PdfCosStream();
+                }
+
+                smaskImage[PdfNames.Width] = new PdfCosNumber(this.DisposeGroup);
+                smaskImage[PdfNames.Height] = new PdfCosNumber(this.OrderDockingPane);
+                smaskImage[PdfNames.BitsPerComponent] = new PdfCosNumber(8);
+                smaskImage[PdfNames.Subtype] = PdfNames.Image;
+                smaskImage[PdfNames.ColorSpace] = PdfNames.DeviceGray;
+                smaskImage[PdfNames.Filter] = PdfNames.FlateDecode;
+
+                if (!this.syncObjectToken)
+                {
+                    smaskImage.InternalStream = SymbolQueue.ViewAddin(smaskStream);
+                }
+
+                pdfImage[PdfNames.SMask] = smaskImage;
+            }
+
+            return pdfImage;
+        }
+
+        /// <summary>
+        /// Splits image content into RGB and alpha stream
+        /// </summary>
+        private PdfBlockStream SplitPane(Stream sourceStream, DirectoryProvider tiffColorSpace, Stream alphaStream)
+        {
+            PdfBlockStream targetStream = new PdfBlockStream();
+
+            int bytesLength = 0;
+            int rgbLength = 0;
+            int width = this.DisposeGroup;
+
+            bool alphaZero = false;
+
+            if (tiffColorSpace == DirectoryProvider.lockToken)
+            {
+                bytesLength = activeGenerator.Length * width;
+                rgbLength = 3 * width;
+            }
+
+            byte[] inbytes = new byte[bytesLength];
+            byte[] outbytes = new byte[rgbLength];
+
+            while (sourceStream.Read(inbytes, 0, inbytes.Length) > 0)
+            {
+                for (int i = 0; i < width; i++)
+                {
+                    Array.Copy(inbytes, i * activeGenerator.Length, outbytes, 3 * i, 3);
+                }
+
+                if (alphaStream != null)
+                {
+                    for (int i = 0; i < width; i++)
+                    {
+                        alphaStream.WriteByte(inbytes[4 * i + 3]);
+                        if (inbytes[4 * i + 3] != 255)
+                        {
+                            alphaZero = true;
+                        }
+                    }
+                }
+
+                targetStream.Write(outbytes, 0, outbytes.Length);
+            }
+
+            if (!alphaZero)
+            {
+                alphaStream.SetLength(0);
+            }
+
+            return targetStream;
+        }
+
+        private void DisposeStore(Stream syncObjectToken, ViewTree optionsList, long lockToken)
+        {
+            this.UnregisterNode();
+
+            if (this.sessionCollection == null)
+            {
+                return;
+            }
+
+            byte[] buffer = new byte[1048576];
+            byte[] outbuffer = new byte[1048576];
+            byte[] outbuffer2 = new byte[1048576 * 5];
+
+            MemoryStream outstm = new MemoryStream(outbuffer2);
+            LineManager encoder = new LineManager(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
+
+            int outcount = 0;
+            int count = 0;
+            int i = 0;
+
+            switch (this.optionsList)
+            {
+                case ConfigFactory.syncObjectToken:
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            if (this.filterCollection != null)
+                            {
+                                outcount = 0;
+                                for (int j = 0; j < count; j += 4)
+                                {
+                                    outbuffer[outcount++] = buffer[j];
+                                    outbuffer[outcount++] = buffer[j + 1];
+                                    outbuffer[outcount++] = buffer[j + 2];
+                                }
+
+                                outstm.Position = 0;
+                                var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+                            else
+                            {
+                                outstm.Position = 0;
+                                var len = encoder.ConnectTemplate(buffer, 0, (int)count);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.nodeToken:
+                case ConfigFactory.previousColor:
+
+                    byte[] outbytes = null;
+                    long decodedCount = 0;
+
+                    PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
+                    LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            tempStm.Position = 0;
+                            var len = decoder.ConnectTemplate(buffer, 0, count);
+                            outbytes = tempStm.Buffer;
+                            decodedCount = tempStm.Position;
+
+                            if (this.filterCollection != null)
+                            {
+                                outcount = 0;
+
+                                for (int j = 0; j < decodedCount; j += 4)
+                                {
+                                    outbuffer[outcount++] = outbytes[j];
+
+                                    if (j + 1 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 1];
+                                    }
+
+                                    if (j + 2 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 2];
+                                    }
+                                }
+
+                                outstm.Position = 0;
+                                len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+                            else
+                            {
+                                outstm.Position = 0;
+                                int lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+
+                        tempStm.Position = 0;
+                        decoder.DetachCommand();
+                        decoder.DisposeView();
+
+                        outbytes = tempStm.Buffer;
+                        decodedCount = tempStm.Position;
+
+                        if (decodedCount > 0)
+                        {
+                            if (this.filterCollection != null)
+                            {
+                                outcount = 0;
+
+                                for (int j = 0; j < decodedCount; j += 4)
+                                {
+                                    outbuffer[outcount++] = outbytes[j];
+
+                                    if (j + 1 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 1];
+                                    }
+
+                                    if (j + 2 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 2];
+                                    }
+                                }
+
+                                outstm.Position = 0;
+                                var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+                            else
+                            {
+                                outstm.Position = 0;
+                                var lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.wrapperToken:
+
+                    MemoryStream inputStream = new MemoryStream(buffer);
+                    PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
+                    DriveEditor tcpDeltaPredictor = new DriveEditor(null, true);
+
+                    int[] buf = new int[4];
+                    int k = 0;
+                    int @byte = 0;
+                    int d = 0;
+
+                    switch (this.lockToken)
+                    {
+                        case DirectoryProvider.lockToken:
+                            d = 3;
+                            break;
+                        case DirectoryProvider.windowToken:
+                            d = 4;
+                            break;
+                        default:
+                            break;
+                    }
+
+                    if (this.filterCollection != null)
+                    {
+                        d++;
+                    }
+
+                    int tiffImageWidth = this.DisposeGroup;
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        buf[0] = buf[1] = buf[2] = buf[3] = 0;
+                        k = 0;
+                        @byte = 0;
+
+                        tcpDeltaPredictor.ViewAddin(null, true);
+                        tcpDeltaPredictor.UpdateFile();
+
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            inputStream.Position = 0;
+                            outputStream.Position = 0;
+                            tcpDeltaPredictor.InsertRegistry();
+                            tcpDeltaPredictor.ConnectTemplate(inputStream, outputStream);
+                            outbytes = outputStream.Buffer;
+                            decodedCount = outputStream.Position;
+
+                            if (this.timerSet == 2) // tiff predictor
+                            {
+                                for (int m = 0; m < decodedCount; m++)
+                                {
+                                    @byte = m % d;
+
+                                    outbytes[m] = (byte)((outbytes[m] + buf[@byte]) % 256);
+                                    buf[@byte] = outbytes[m];
+
+                                    k++;
+                                    k %= tiffImageWidth * d;
+
+                                    if (k == 0)
+                                    {
+                                        buf[0] = buf[1] = buf[2] = buf[3] = 0;
+                                        k = 0;
+                                        @byte = 0;
+                                    }
+                                }
+                            }
+
+                            if (this.filterCollection != null)
+                            {
+                                outcount = 0;
+                                for (int j = 0; j < decodedCount; j += 4)
+                                {
+                                    outbuffer[outcount++] = outbytes[j];
+
+                                    if (j + 1 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 1];
+                                    }
+
+                                    if (j + 2 < decodedCount)
+                                    {
+                                        outbuffer[outcount++] = outbytes[j + 2];
+                                    }
+                                }
+
+                                outstm.Position = 0;
+                                encoder.ConnectTemplate(outbuffer, 0, outcount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+                            else
+                            {
+
+                                outstm.Position = 0;
+                                encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
+                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            }
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    break;
+
+                case ConfigFactory.optionsList:
+                case ConfigFactory.lockToken:
+                case ConfigFactory.timerSet:
+
+                    PdfCosDictionary param = new PdfCosDictionary();
+
+                    param[PdfNames.Columns] = new PdfCosNumber(this.DisposeGroup);
+
+                    int kvalue = this.optionsList == ConfigFactory.optionsList
+                        ? 1
+                        : this.optionsList == ConfigFactory.lockToken ? 0 : -1;
+
+                    param[PdfNames.K] = new PdfCosNumber(kvalue);
+                    param[PdfNames.BlackIs1] = new PdfCosBoolean(false);
+
+                    PdfBlockStream inputStreamx = new PdfBlockStream();
+                    PdfBlockStream outputStreamx = new PdfBlockStream();
+
+                    ActionList ccitt2DEncoder = new ActionList(param);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        ccitt2DEncoder.BatchBuildToolbar(rle).WriteTo(inputStreamx);
+                    }
+
+                    inputStreamx.Position = 0;
+
+                    CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == DirectoryProvider.syncObjectToken);
+                    inputStreamx = (PdfBlockStream)codedStream.Encode();
+                    inputStreamx = (PdfBlockStream)optionsList.InsertRegistry.FindDirectory(inputStreamx, (int)lockToken, 0);
+                    inputStreamx.WriteTo(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.windowToken:
+                    break;
+
+                case ConfigFactory.sessionCollection:
+                    break;
+                default:
+                    break;
+            }
+        }
+
+        private void SearchSolution(Stream syncObjectToken, ViewTree optionsList, long lockToken)
+        {
+            if (this.sessionCollection == null)
+            {
+                this.UnregisterNode();
+            }
+
+            if (this.sessionCollection == null)
+            {
+                return;
+            }
+
+            byte[] buffer = new byte[1048576];
+            byte[] outbuffer = new byte[1048576];
+            int outcount = 0;
+            byte[] outbuffer2 = new byte[90000];
+
+            MemoryStream outstm = new MemoryStream(outbuffer2);
+            LineManager encoder = new LineManager(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
+
+            int count = 0;
+            int i = 0;
+
+            switch (this.optionsList)
+            {
+                case ConfigFactory.syncObjectToken:
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            outcount = 0;
+
+                            for (int j = 0; j < count; j += 4)
+                            {
+                                outbuffer[outcount++] = buffer[j + 3];
+                            }
+
+                            outstm.Position = 0;
+                            var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.nodeToken:
+                case ConfigFactory.previousColor:
+
+                    byte[] outbytes = null;
+                    long decodedCount = 0;
+
+                    PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
+                    LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            tempStm.Position = 0;
+                            var len = decoder.ConnectTemplate(buffer, 0, count);
+                            outbytes = tempStm.Buffer;
+                            decodedCount = tempStm.Position;
+
+                            outcount = 0;
+
+                            for (int j = 0; j < decodedCount; j += 4)
+                            {
+                                if (j + 3 < decodedCount)
+                                {
+                                    outbuffer[outcount++] = outbytes[j + 3];
+                                }
+                            }
+
+                            outstm.Position = 0;
+                            len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+
+                        tempStm.Position = 0;
+                        decoder.DetachCommand();
+                        decoder.DisposeView();
+
+                        outbytes = tempStm.Buffer;
+                        decodedCount = tempStm.Position;
+
+                        if (decodedCount > 0)
+                        {
+                            outcount = 0;
+
+                            for (int j = 0; j < decodedCount; j += 4)
+                            {
+                                if (j + 3 < decodedCount)
+                                {
+                                    outbuffer[outcount++] = outbytes[j + 3];
+                                }
+                            }
+
+                            outstm.Position = 0;
+                            var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.wrapperToken:
+
+                    MemoryStream inputStream = new MemoryStream(buffer);
+                    PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
+                    DriveEditor tcpDeltaPredictor = new DriveEditor(null, true);
+
+                    int[] bufx = new int[4];
+                    int k = 0;
+                    int @byte = 0;
+                    int d = 3;
+
+                    if (this.filterCollection != null)
+                    {
+                        d = 4;
+                    }
+
+                    int tiffImageWidth = this.DisposeGroup;
+
+                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+
+                    for (i = 0; i < this.sessionCollection.Length; i++)
+                    {
+                        bufx[0] = bufx[1] = bufx[2] = bufx[3] = 0;
+                        k = 0;
+                        @byte = 0;
+
+                        tcpDeltaPredictor.ViewAddin(null, true);
+                        tcpDeltaPredictor.UpdateFile();
+
+                        var pos = syncObjectToken.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                        DialogTable rle = new DialogTable(syncObjectToken, nodeToken[i]);
+
+                        count = rle.Read(buffer, 0, buffer.Length);
+
+                        while (count > 0)
+                        {
+                            inputStream.Position = 0;
+                            outputStream.Position = 0;
+                            tcpDeltaPredictor.ConnectTemplate(inputStream, outputStream);
+                            outbytes = outputStream.Buffer;
+                            decodedCount = outputStream.Position;
+
+                            if (this.timerSet == 2) // tiff predictor
+                            {
+                                for (int m = 0; m < decodedCount; m++)
+                                {
+                                    @byte = m % d;
+
+                                    outbytes[m] = (byte)((outbytes[m] + bufx[@byte]) % 256);
+                                    bufx[@byte] = outbytes[m];
+
+                                    k++;
+                                    k %= tiffImageWidth * d;
+
+                                    if (k == 0)
+                                    {
+                                        bufx[0] = bufx[1] = bufx[2] = bufx[3] = 0;
+                                        k = 0;
+                                        @byte = 0;
+                                    }
+                                }
+                            }
+
+                            outcount = 0;
+                            for (int j = 0; j < decodedCount; j += 4)
+                            {
+                                if (j + 3 < decodedCount)
+                                {
+                                    outbuffer[outcount++] = outbytes[j + 3];
+                                }
+                            }
+
+                            outstm.Position = 0;
+                            encoder.ConnectTemplate(outbuffer, 0, outcount);
+                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+
+                            count = rle.Read(buffer, 0, buffer.Length);
+                        }
+                    }
+
+                    outstm.Position = 0;
+                    encoder.DetachCommand();
+                    encoder.DisposeView();
+                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+
+                    break;
+
+                case ConfigFactory.optionsList:
+                case ConfigFactory.lockToken:
+                case ConfigFactory.timerSet:
+
+                    break;
+
+                case ConfigFactory.windowToken:
+                    break;
+
+                case ConfigFactory.sessionCollection:
+                    break;
+                default:
+                    break;
+            }
+        }
+    }
+}

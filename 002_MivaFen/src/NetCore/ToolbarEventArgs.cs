@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+using MivaFen.Content;
+using MivaFen.Core.Cos;
+using MivaFen.Core.Encodings;
+using MivaFen.Graphics;
+
+namespace MivaFen.NetCore
+{
+    /// <summary>
+    /// Shared state for one extraction: the current resource scope, per-font decoder and metrics
+    /// caches, encodings and options.
+    /// </summary>
+    internal class ToolbarEventArgs
+    {
+        private PdfCosDictionary resources;
+        private Dictionary<PdfCosDictionary, ReferenceManager> fontDecoders;
+        private Dictionary<PdfCosDictionary, PdfFontMetrics> fontMetrics;
+        private PdfEncodingCollection encodings;
+        private PdfTextExtractionOptions options;
+
+        internal ToolbarEventArgs(PdfCosDictionary resources)
+        {
+            this.resources = resources;
+            this.fontDecoders = new Dictionary<PdfCosDictionary, ReferenceManager>();
+            this.fontMetrics = new Dictionary<PdfCosDictionary, PdfFontMetrics>();
+        }
+
+        /// <summary>
+        /// Reassigned while a form is parsed and restored afterwards, so it always holds the scope
+        /// of the stream being read.
+        /// </summary>
+        internal PdfCosDictionary DetachCommand
+        {
+            get { return resources; }
+            set { resources = value; }
+        }
+
+        /// <summary>
+        /// Keyed by font dictionary object; all extractors sharing this context reuse the same
+        /// entries.
+        /// </summary>
+        internal Dictionary<PdfCosDictionary, ReferenceManager> DisposeView
+        {
+            get { return fontDecoders; }
+        }
+
+        internal Dictionary<PdfCosDictionary, PdfFontMetrics> ExitTreeNode
+        {
+            get { return fontMetrics; }
+        }
+
+        internal PdfEncodingCollection BatchBuildMemory
+        {
+            get { return encodings; }
+            set { encodings = value; }
+        }
+
+        internal PdfTextExtractionOptions ConnectQueue
+        {
+            get { return options; }
+            set { options = value; }
+        }
+    }
+}

@@ -1,0 +1,268 @@
+using System;
+using System.Globalization;
+using System.Text;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+
+namespace MivaFen.NetCore;
+
+internal class ToolbarManager : PdfFont
+{
+	private DirectoryAttribute syncObjectToken;
+
+	internal ToolbarManager(PdfStandardFontFace syncObjectToken, double optionsList)
+	{
+		int fontFace = (int)syncObjectToken;
+		this.syncObjectToken = (DirectoryAttribute)(fontFace - 100);
+		base.Size = optionsList;
+		base.IncreaseIcon = UpdateTreeNode();
+		CopyOutline();
+	}
+
+	internal ToolbarManager(DirectoryAttribute syncObjectToken, double optionsList)
+	{
+		this.syncObjectToken = syncObjectToken;
+		base.Size = optionsList;
+		base.IncreaseIcon = UpdateTreeNode();
+		CopyOutline();
+	}
+
+	internal ToolbarManager(PdfCosDictionary syncObjectToken)
+	{
+		base.IncreaseIcon = syncObjectToken;
+		CopyOutline();
+	}
+
+	internal DirectoryAttribute ListLine
+	{
+		get
+		{
+			return syncObjectToken;
+		}
+		set
+		{
+			if (value != syncObjectToken)
+			{
+				syncObjectToken = value;
+				base.IncreaseIcon = UpdateTreeNode();
+			}
+		}
+	}
+
+	internal override double DisposeGroup
+	{
+		get
+		{
+			int num = (int)syncObjectToken / 4;
+			return base.Size * StubType.sessionCollection[num][4] / 1000.0;
+		}
+	}
+
+	internal override double OrderDockingPane => base.Size;
+
+	internal override bool ExtractSymbol => false;
+
+	internal override double ConnectQueue(char syncObjectToken)
+	{
+		return PublishPackage(syncObjectToken);
+	}
+
+	internal double PublishPackage(char syncObjectToken)
+	{
+		if (syncObjectToken < '\u0100')
+		{
+			return 500.0;
+		}
+		return 1000.0;
+	}
+
+	protected internal override int GetFittedTextLength(string text, double width, PdfStringLayoutOptions slo)
+	{
+		int length = text.Length;
+		int num = 0;
+		int num2 = 0;
+		int num3 = 0;
+		int num4 = -1;
+		double num5 = 0.0;
+		int result = 0;
+		char[] anyOf = new char[3] { ' ', '\r', '\n' };
+		while (num < length)
+		{
+			num2 = num;
+			if (text[num] == ' ')
+			{
+				num3 = num;
+			}
+			if (text[num] == '\r' || text[num] == '\n')
+			{
+				num4 = num;
+				break;
+			}
+			double num6 = ConnectQueue(text[num]) * base.Size / 1000.0;
+			if (num5 + num6 > width)
+			{
+				break;
+			}
+			num5 += num6;
+			num++;
+		}
+		if (num4 == num)
+		{
+			result = num4 + 1;
+		}
+		else if (num2 == num || num == length)
+		{
+			result = num;
+		}
+		else if (num2 == 0)
+		{
+			if (num3 == 0)
+			{
+				int num7 = text.IndexOfAny(anyOf, num3);
+				result = ((num7 != -1) ? (num7 + 1) : text.Length);
+			}
+			else
+			{
+				result = num3 + 1;
+			}
+		}
+		else
+		{
+			result = num2 + 1;
+		}
+		return result;
+	}
+
+	internal override byte[] EnableForm(string syncObjectToken, bool optionsList = false)
+	{
+		StringBuilder stringBuilder = new StringBuilder("<");
+		for (int i = 0; i < syncObjectToken.Length; i++)
+		{
+			int num = syncObjectToken[i];
+			stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (num >> 8) & 0xFF, num & 0xFF);
+		}
+		stringBuilder.Append(">");
+		return SymbolTable.BatchBuildMemory.UpdateFile(stringBuilder.ToString());
+	}
+
+	internal override byte[] BuildCondition(string syncObjectToken, double optionsList, bool lockToken = false)
+	{
+		int num = 0;
+		for (int i = 0; i < syncObjectToken.Length; i++)
+		{
+			if (syncObjectToken[i] == ' ')
+			{
+				num++;
+			}
+		}
+		string text = "";
+		if (num > 0)
+		{
+			double num2 = 1000.0 * (optionsList - UnregisterNode(syncObjectToken)) / (double)num / base.Size;
+			text = string.Format(CultureInfo.InvariantCulture, ">-{0:0.######}<", num2);
+		}
+		StringBuilder stringBuilder = new StringBuilder("<");
+		for (int j = 0; j < syncObjectToken.Length; j++)
+		{
+			if (syncObjectToken[j] == ' ')
+			{
+				stringBuilder.Append(text);
+			}
+			int num3 = syncObjectToken[j];
+			stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (num3 >> 8) & 0xFF, num3 & 0xFF);
+		}
+		stringBuilder.Append(">");
+		return SymbolTable.BatchBuildMemory.UpdateFile(stringBuilder.ToString());
+	}
+
+	private PdfCosDictionaryContainer UpdateTreeNode()
+	{
+		int num = (int)syncObjectToken;
+		int num2 = num / 4;
+		PdfCosDictionary pdfCosDictionary = new PdfCosDictionary();
+		pdfCosDictionary[PdfNames.Panose] = new PdfCosString(StubType.optionsList[num2][3]);
+		PdfCosDictionaryContainer obj = new PdfCosDictionaryContainer
+		{
+			[PdfNames.Type] = PdfNames.FontDescriptor,
+			[PdfNames.FontName] = new PdfCosName(StubType.syncObjectToken[num]),
+			[PdfNames.Flags] = new PdfCosNumber((double)StubType.wrapperToken[num2]),
+			[PdfNames.FontBBox] = new PdfCosRawString(StubType.windowToken[num2]),
+			[PdfNames.ItalicAngle] = new PdfCosNumber(StubType.sessionCollection[num2][0]),
+			[PdfNames.Ascent] = new PdfCosNumber(StubType.sessionCollection[num2][1]),
+			[PdfNames.Descent] = new PdfCosNumber(StubType.sessionCollection[num2][2]),
+			[PdfNames.Leading] = new PdfCosNumber(StubType.sessionCollection[num2][3]),
+			[PdfNames.CapHeight] = new PdfCosNumber(StubType.sessionCollection[num2][4]),
+			[PdfNames.XHeight] = new PdfCosNumber(StubType.sessionCollection[num2][5]),
+			[PdfNames.StemV] = new PdfCosNumber(StubType.sessionCollection[num2][6]),
+			[PdfNames.StemH] = new PdfCosNumber(StubType.sessionCollection[num2][7]),
+			[PdfNames.AvgWidth] = new PdfCosNumber(StubType.sessionCollection[num2][8]),
+			[PdfNames.MaxWidth] = new PdfCosNumber(StubType.sessionCollection[num2][9]),
+			[PdfNames.MissingWidth] = new PdfCosNumber(StubType.sessionCollection[num2][10]),
+			[PdfNames.Style] = pdfCosDictionary
+		};
+		PdfCosDictionary pdfCosDictionary2 = new PdfCosDictionary();
+		pdfCosDictionary2[PdfNames.Registry] = new PdfCosString(StubType.optionsList[num2][0]);
+		pdfCosDictionary2[PdfNames.Ordering] = new PdfCosString(StubType.optionsList[num2][1]);
+		pdfCosDictionary2[PdfNames.Supplement] = new PdfCosRawString(StubType.optionsList[num2][2]);
+		PdfCosDictionaryContainer pdfCosDictionaryContainer = new PdfCosDictionaryContainer();
+		pdfCosDictionaryContainer[PdfNames.Type] = PdfNames.Font;
+		pdfCosDictionaryContainer[PdfNames.Subtype] = PdfNames.CIDFontType2;
+		pdfCosDictionaryContainer[PdfNames.BaseFont] = new PdfCosName(StubType.syncObjectToken[num]);
+		pdfCosDictionaryContainer[PdfNames.CIDSystemInfo] = pdfCosDictionary2;
+		pdfCosDictionaryContainer[PdfNames.FontDescriptor] = obj;
+		pdfCosDictionaryContainer[PdfNames.W] = new PdfCosRawString(StubType.timerSet[num2]);
+		pdfCosDictionaryContainer[PdfNames.DW] = new PdfCosNumber(1000.0);
+		PdfCosArray pdfCosArray = new PdfCosArray();
+		pdfCosArray.Add(pdfCosDictionaryContainer);
+		PdfCosDictionaryContainer result = new PdfCosDictionaryContainer
+		{
+			[PdfNames.Type] = PdfNames.Font,
+			[PdfNames.Subtype] = PdfNames.Type0,
+			[PdfNames.Encoding] = new PdfCosName(StubType.lockToken[num2]),
+			[PdfNames.BaseFont] = new PdfCosName(StubType.syncObjectToken[num])
+		};
+		result[PdfNames.DescendantFonts] = pdfCosArray;
+		return result;
+	}
+
+	private void CopyOutline()
+	{
+		PdfCosDictionary pdfCosDictionary = (base.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
+		PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
+		string sItemCnt = PackageResolver.CloseNode(pdfCosDictionary2.LoadDisk("/FontName", "/").Substring(1));
+		PdfCosArray storePos = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;
+		if (storePos == null)
+		{
+			PdfCosRawString obj = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosRawString;
+			if (obj != null)
+			{
+				string[] array = obj.Value.Split(new char[3] { ' ', '[', ']' }, StringSplitOptions.RemoveEmptyEntries);
+				if (array.Length == 4)
+				{
+					storePos = new PdfCosArray();
+					double ipItemPointer = 0.0;
+					for (int i = 0; i < array.Length; i++)
+					{
+						bool flag = double.TryParse(array[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out ipItemPointer);
+						storePos.Add(new PdfCosNumber(ipItemPointer));
+					}
+				}
+			}
+		}
+		if (storePos == null)
+		{
+			storePos = new PdfCosArray(new double[4] { 0.0, 0.0, 1000.0, 1000.0 });
+		}
+		double content = pdfCosDictionary2.ExitVector("/Ascent", 0.0);
+		double content2 = pdfCosDictionary2.ExitVector("/Descent", 0.0);
+		double content3 = pdfCosDictionary2.ExitVector("/Leading", 0.0);
+		double content4 = pdfCosDictionary2.ExitVector("/CapHeight", 0.0);
+		double content5 = pdfCosDictionary2.ExitVector("/XHeight", 0.0);
+		double content6 = pdfCosDictionary2.ExitVector("/StemV", 0.0);
+		double content7 = pdfCosDictionary2.ExitVector("/StemH", 0.0);
+		double content8 = pdfCosDictionary2.ExitVector("/AvgWidth", 0.0);
+		double content9 = pdfCosDictionary2.ExitVector("/MaxWidth", 0.0);
+		base.fontMetrics = new PdfFontMetrics(sItemCnt, content, content2, content3, content4, content5, content6, content7, content8, content9, storePos.CloneOptions());
+	}
+}

@@ -1,0 +1,141 @@
+using MivaFen.Core.Cos;
+using MivaFen.NetCore;
+using System.Collections.Generic;
+using System.ComponentModel;
+using MivaFen.Core;
+using MivaFen.DigitalSignatures;
+namespace MivaFen.NetCore
+{
+	/// <summary>
+	/// Signature dictionary written with placeholder /Contents and /ByteRange values so the real
+	/// signature bytes can later be patched in at the recorded file offsets.
+	/// </summary>
+	internal class VectorEventArgs : PdfCosDictionaryContainer
+	{
+		private PdfBaseDigitalSignature syncObjectCache;
+
+		private long lastNode;
+
+		private long outputMap;
+
+		private long propStoreCount;
+
+		internal long RebuildAddin
+		{
+			get
+			{
+				return lastNode;
+			}
+			set
+			{
+				lastNode = value;
+			}
+		}
+
+		internal long BuildConfig
+		{
+			get
+			{
+				return outputMap;
+			}
+			set
+			{
+				outputMap = value;
+			}
+		}
+
+		internal long CloneResource
+		{
+			get
+			{
+				return propStoreCount;
+			}
+			set
+			{
+				propStoreCount = value;
+			}
+		}
+
+		internal VectorEventArgs(PdfBaseDigitalSignature syncObjectToken)
+		{
+			syncObjectCache = syncObjectToken;
+		}
+
+		internal VectorEventArgs(PdfCosDictionary syncObjectToken)
+		{
+			foreach (string key in syncObjectToken.Keys)
+			{
+				this[key] = syncObjectToken[key].DeployAddin();
+			}
+			if (syncObjectToken[PdfNames.Contents] is PdfCosString pdfCosString)
+			{
+				string value = OutlineFactory.ListSelection(pdfCosString.BinaryValue);
+				this[PdfNames.Contents] = new PdfCosRawString(value);
+			}
+		}
+
+		internal override void Save(ViewTree saveContext, long objectNumber)
+		{
+			WriteNoCheck(saveContext, objectNumber);
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public override void WriteNoCheck(object saveContextObj, long objectNumber)
+		{
+			int storageSize = syncObjectCache.SelectStore();
+			ViewTree viewTree = saveContextObj as ViewTree;
+			// The /Contents placeholder is built from a zeroed buffer of the size the signature
+			// reports, so the reserved hole has that exact length.
+			string value = OutlineFactory.ListSelection(new byte[storageSize]);
+			this[PdfNames.Contents] = new PdfCosRawString(value);
+			// Fixed-width run of spaces reserves room for the byte range array; whatever is
+			// patched in later must fit inside these brackets.
+			this[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
+			// Records this object's start offset before anything is written, so the
+			// cross-reference entry points at the object number.
+			viewTree.UpdateFile[ResolveTextFile] = viewTree.ViewAddin.Position;
+			OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
+			{
+				ResolveTextFile
+			});
+			OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 obj\n");
+			OutlineConverter.OpenDomain(viewTree.ViewAddin, "<<\n");
+			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in ToggleMemory)
+			{
+				// Nested dictionary containers are written as indirect references ("N 0 R") rather
+				// than inline.
+				PdfCosDictionaryContainer pdfCosDictionaryContainer = item.Value as PdfCosDictionaryContainer;
+				if (pdfCosDictionaryContainer != null)
+				{
+					OutlineConverter.OpenDomain(viewTree.ViewAddin, item.Key.Value + " ");
+					OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
+					{
+						pdfCosDictionaryContainer.ResolveTextFile
+					});
+					OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 R\n");
+					continue;
+				}
+				OutlineConverter.OpenDomain(viewTree.ViewAddin, item.Key.Value + " ");
+				if (item.Key.Equals(PdfNames.ByteRange))
+				{
+					// Offset just after the /ByteRange key and its space, where the placeholder
+					// array starts.
+					propStoreCount = viewTree.ViewAddin.Position;
+				}
+				if (item.Key.Equals(PdfNames.Contents))
+				{
+					// Offsets before and after writing /Contents bound the reserved signature
+					// hole; both must be taken around the same Save call.
+					lastNode = viewTree.ViewAddin.Position;
+				}
+				item.Value.Save(viewTree, objectNumber);
+				if (item.Key.Equals(PdfNames.Contents))
+				{
+					outputMap = viewTree.ViewAddin.Position;
+				}
+			}
+			OutlineConverter.OpenDomain(viewTree.ViewAddin, ">>");
+			OutlineConverter.OpenDomain(viewTree.ViewAddin, "\nendobj\r\n");
+		}
+	}
+}

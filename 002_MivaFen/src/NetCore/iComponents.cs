@@ -1,0 +1,362 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Globalization;
+using System.Security.Cryptography;
+using MivaFen.Core.Cos;
+using MivaFen.Core;
+using MivaFen.Core.Encodings;
+using System.ComponentModel;
+
+
+namespace MivaFen.NetCore
+{
+    // the encoding that does nothing
+    internal class MethodService : MivaFen.Core.Encodings.PdfEncoding
+    {
+        public MethodService()
+        {
+        }
+
+        internal override void DetachCommand(int code, string unicode)
+        {
+        }
+
+        internal override int ViewAddin(char ch)
+        {
+            return -1;
+        }
+
+        internal override char[] InsertRegistry(int code)
+        {
+            return null;
+        }
+
+        internal override byte[] UpdateFile(string unicode)
+        {
+            return null;
+        }
+
+        internal override int UpdateFile(string unicode, byte[] bytes)
+        {
+            return 0;
+        }
+
+        internal override string ConnectTemplate(byte[] bytes, int offset, int count)
+        {
+            return null;
+        }
+    }
+
+    // one byte charset encoding based on char[256] arrays
+    internal class VectorEditor : MivaFen.Core.Encodings.PdfEncoding
+    {
+        protected string sessionCollection;
+        protected byte[] nodeToken;
+
+        internal VectorEditor()
+        {
+            nodeToken = new byte[256];
+        }
+
+        internal override void DetachCommand(int code, string unicode)
+        {
+            int i = Array.IndexOf(nodeToken, (byte)code);
+            if (i != -1)
+            {
+                string start = sessionCollection.Substring(0, i);
+                string end = sessionCollection.Substring(i + 1);
+                sessionCollection = start + unicode + end;
+            }
+        }
+
+        internal override int ViewAddin(char ch)
+        {
+            return sessionCollection.IndexOf(ch);
+        }
+
+        internal override char[] InsertRegistry(int code)
+        {
+            int i = Array.IndexOf(nodeToken, (byte)code);
+            char[] charArr = new char[] { sessionCollection[i] };
+            return charArr;
+        }
+
+        internal override byte[] UpdateFile(string unicode)
+        {
+            if (unicode == null)
+            {
+                return null;
+            }
+
+            byte[] retBytes = new byte[unicode.Length];
+            for (int i = 0; i < unicode.Length; i++)
+            {
+                int index = sessionCollection.IndexOf(unicode[i]);
+                retBytes[i] = index >= 0 ? nodeToken[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
+            }
+
+            return retBytes;
+        }
+
+        internal override int UpdateFile(string unicode, byte[] bytes)
+        {
+            if (String.IsNullOrEmpty(unicode))
+            {
+                return 0;
+            }
+
+            int minLen = Math.Min(unicode.Length, bytes.Length);
+            for (int i = 0; i < minLen; i++)
+            {
+                int index = sessionCollection.IndexOf(unicode[i]);
+                bytes[i] = index >= 0 ? nodeToken[index] : unicode[i] <= 255 ? (byte)unicode[i] : (byte)32;
+            }
+
+            return minLen;
+        }
+
+        // conversion to character
+        internal override string ConnectTemplate(byte[] bytes, int byteOffset, int length)
+        {
+            if (bytes == null)
+            {
+                return null;
+            }
+
+            char[] chars = new char[length];
+
+            for (int i = byteOffset; i < byteOffset + length; i++)
+            {
+                int index = Array.IndexOf(nodeToken, bytes[i]);
+                chars[i - byteOffset] = sessionCollection[index];
+            }
+
+            return new string(chars);
+        }
+
+        internal override bool ExitTreeNode(string unicode)
+        {
+            if (unicode != null)
+            {
+                for (int i = 0; i < unicode.Length; i++)
+                {
+                    if (sessionCollection.IndexOf(unicode[i]) == -1)
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            return true;
+        }
+    }
+
+    // one byte charset encoding that can map
+    // single code to multiple unicode characters
+    internal class VectorScope : SymbolTable
+    {
+        private Dictionary<int, char[]> multiCharCodes;
+
+        internal VectorScope()
+        {
+            multiCharCodes = new Dictionary<int, char[]>();
+        }
+
+        internal override void DetachCommand(int code, string unicode)
+        {
+            if (unicode.Length == 1)
+            {
+                base.DetachCommand(code, unicode);
+                return;
+            }
+
+            multiCharCodes[code] = unicode.ToCharArray();
+        }
+
+        internal override char[] InsertRegistry(int code)
+        {
+            if (multiCharCodes.ContainsKey(code))
+            {
+                return multiCharCodes[code];
+            }
+            else
+            {
+                return base.InsertRegistry(code);
+            }
+        }
+    }
+
+    // wraps a single object so that it is written as an indirect object
+    // with its own object number.
+    internal class ProjectDesigner : MivaFen.Core.Cos.PdfCosObject, DeviceCollection
+
+    {
+        private PdfCosObject containedObject;
+        private long assignedNumber; // <-- assigned objnum
+        private long assignedGeneration; // <-- assigned obj gen
+        private int lastAssignContextId; // <-- last document id, for which assignment was done
+        private int lastSaveContextId; // <-- Last saveContext.ClearConnection
+        private int lastProcessContextId; // <-- Last used in ProcessObject SaveContext.ClearConnection
+
+        internal ProjectDesigner(PdfCosObject obj)
+        {
+            sessionHandle = PdfCosObjectType.CosContainer;
+            containedObject = obj;
+        }
+
+        internal PdfCosObject ToggleTemplate
+        {
+            get { return containedObject; }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public long Number
+        {
+            get { return ResolveTextFile; }
+            set {}
+        }
+
+
+        internal long ResolveTextFile
+        {
+            get { return assignedNumber; }
+            set { assignedNumber = value; }
+        }
+
+        internal long InsertActivator
+        {
+            get { return assignedGeneration; }
+            set { assignedGeneration = value; }
+        }
+
+        internal long EnableNetwork(ViewTree saveContext, long nextNumber)
+        {
+            if (saveContext.ClearConnection != lastAssignContextId) // first time for this document
+            {
+                lastAssignContextId = saveContext.ClearConnection;
+                assignedNumber = nextNumber;
+                nextNumber++;
+            }
+            return nextNumber;
+        }
+
+        public bool ProcessObject(object saveContext)
+        {
+            ViewTree ec = saveContext as ViewTree;
+            bool returnResult = lastProcessContextId != ec.ClearConnection;
+            lastProcessContextId = ec.ClearConnection;
+            return returnResult;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public long AssignObjectNumber(Object saveContext, long objectNumber)
+        {
+            return EnableNetwork(saveContext as ViewTree, objectNumber);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public long AssignObjectNumberNoCheck(object saveContext, long objectNumber)
+        {
+            lastAssignContextId = (saveContext as ViewTree).ClearConnection;
+            assignedNumber = objectNumber;
+            return objectNumber += 1;
+        }
+
+        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        {
+            if (saveContext.ClearConnection != lastSaveContextId)
+            {
+                lastSaveContextId = saveContext.ClearConnection;
+
+                saveContext.UpdateFile[assignedNumber] = saveContext.ViewAddin.Position;
+                OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { assignedNumber });
+                saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData);
+
+                this.ToggleTemplate.Save(saveContext, assignedNumber);
+
+                saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void Write(object saveContext, long objectNumber)
+        {
+            Save(saveContext as ViewTree, objectNumber);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void WriteNoCheck(object saveContext, long objectNumber)
+        {
+            Save(saveContext as ViewTree, objectNumber);
+        }
+    }
+
+    // Used for stream objects
+    internal class ContextCollection : MivaFen.Core.Cos.PdfCosStream
+    {
+        protected Stream sessionCollection;
+        private bool disposeStream;
+        internal ReferenceAttribute previousColor; // writes stream content
+
+        internal ContextCollection(Stream stream, bool do_dispose)
+        {
+            sessionCollection = stream;
+            disposeStream = do_dispose;
+            ProjectDesigner lenobj = new ProjectDesigner(new PdfCosNumber());
+            this[MivaFen.Core.PdfNames.Length] = lenobj;
+        }
+
+        internal bool ProcessRegistry
+        {
+            get { return disposeStream; }
+            set { disposeStream = value; }
+        }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "{0} {1} obj\r\n{2}\r\nstream\r\n...\r\nendstream\r\nendobj",
+                ResolveTextFile, InsertActivator, base.ToString());
+        }
+
+        internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
+        {
+            if (FindStore || !saveContext.DetachCommand)
+            {
+                if (saveContext.ClearConnection != saveContextID) // not written in this doc before
+                {
+                    WriteNoCheck(saveContext, objectNumber);
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public override void WriteNoCheck(Object saveContextObj, long objectNumber)
+        {
+            ViewTree saveContext = saveContextObj as ViewTree;
+
+            saveContextID = saveContext.ClearConnection;
+            saveContext.UpdateFile[ResolveTextFile] = saveContext.ViewAddin.Position;
+            OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { ResolveTextFile });
+            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
+            // any additional entries
+            HideAssembly(saveContext, ResolveTextFile);
+            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
+            long streamStartPos = saveContext.ViewAddin.Position; // remember this position
+            if (previousColor != null)
+            {
+                previousColor(sessionCollection, saveContext, ResolveTextFile);
+            }
+            long streamEndPos = saveContext.ViewAddin.Position;
+            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete
+            saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.wrapperCount, 0, MivaFen.Core.Cos.PdfCosObject.lineMap);
+            // calculate actual stream length and save it to the length object
+            ((this[MivaFen.Core.PdfNames.Length] as ProjectDesigner).ToggleTemplate as
+                PdfCosNumber).Value = streamEndPos - streamStartPos;
+            if (disposeStream)
+            {
+                sessionCollection.Dispose();
+            }
+        }
+    }
+}

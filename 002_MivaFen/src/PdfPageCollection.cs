@@ -1,0 +1,318 @@
+using System;
+using System.Collections.ObjectModel;
+using System.Linq;
+using MivaFen.Actions;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Destinations;
+using MivaFen.Forms;
+using MivaFen.Graphics.OptionalContent;
+using MivaFen.Graphics.Resources;
+
+namespace MivaFen
+{
+	/// <summary>
+	/// Represents collection of pages.
+	/// </summary>
+	/// <remarks>This is strongly typed page collection. Implements <see cref="System.Collections.Generic.IList{T}"/> interface where T is <see cref="MivaFen.PdfPage"/> type.</remarks>
+	/// <seealso cref="System.Collections.ObjectModel.Collection{T}" />
+	public class PdfPageCollection : Collection<PdfPage>
+	{
+		/// <summary>
+		/// The owning document, set on every page this collection takes in and checked by
+		/// InsertItem and SetItem to reject pages that already belong to one.
+		/// </summary>
+		private PdfFixedDocument document;
+		private PdfCosDictionaryContainer pagesDictionary;
+		internal PdfPageCollection(PdfFixedDocument document, bool loadCollections, bool pageOption, bool pageSetting)
+		{
+			this.document = document;
+			// Root of the page tree; Count and Kids on this node are kept equal to the collection
+			// when pages are added to an empty tree, replaced or cleared.
+			this.pagesDictionary = document.EnableNetwork.UpdateFile[PdfNames.Pages] as PdfCosDictionaryContainer;
+			int pageCount = this.pagesDictionary.ExtractConfig("/Count", 0);
+			PdfCosArray kids = this.pagesDictionary[PdfNames.Kids] as PdfCosArray;
+			// A Pages node without Kids is given an empty array and a zero Count so later inserts
+			// can rely on both being present.
+			if (kids == null)
+			{
+				kids = new PdfCosArray();
+				this.pagesDictionary[PdfNames.Kids] = kids;
+				this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(0);
+			}
+			if (document.EnableNetwork.DisposeView != null)
+			{
+				pageCount = document.EnableNetwork.DisposeView.RegisterForm.Count;
+			}
+			// Pages are added through base.InsertItem so loading does not rerun the page tree,
+			// field and layer merging done for newly added pages.
+			for (int i = 0; i < pageCount; i++)
+			{
+				PdfPage page = new PdfPage(document.EnableNetwork.DisposeView.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? (PdfPageCreationOptions.PagesCollection | PdfPageCreationOptions.OutlineCollection) : PdfPageCreationOptions.None, pageOption, pageSetting);
+				page.Document = document;
+				page.ContentStreamContainer.FindStore = false;
+				base.InsertItem(i, page);
+			}
+		}
+
+		/// <summary>
+		/// Inserts the specified item in list.
+		/// </summary>
+		/// <param name="index">The index.</param>
+		/// <param name="newItem">The new item.</param>
+		/// <exception cref="System.InvalidOperationException">Thrown when page already belongs to a document.</exception>
+		protected override void InsertItem(int index, PdfPage newItem)
+		{
+			// A page can belong to only one document; remove it from its current document before
+			// adding it here.
+			if (newItem.Document != null)
+			{
+				throw new InvalidOperationException("Page already belongs to a document.");
+			}
+			PdfCosArray kids = pagesDictionary[PdfNames.Kids] as PdfCosArray;
+			// A page whose dictionary is already a kid of the root is skipped entirely, so
+			// duplicates never reach the list.
+			if (kids.IndexOf(newItem.ContentStreamContainer) == -1)
+			{
+				base.InsertItem(index, newItem);
+				// With an empty tree the page goes straight under the root; otherwise it is placed
+				// next to a neighbouring page, which may sit in a nested node.
+				if (kids.Length == 0)
+				{
+					kids.Insert(index, newItem.ContentStreamContainer);
+					newItem.ContentStreamContainer[PdfNames.Parent] = this.pagesDictionary;
+					this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(kids.Length);
+				}
+				else
+				{
+					InsertIntoPageTree(index, newItem.CosDictionary);
+				}
+				newItem.Document = document;
+				int fieldIndex = 0;
+				// Each field of the new page is merged with a document field of the same name, if
+				// any, so both end up sharing one field.
+				while (fieldIndex < newItem.Fields.Count)
+				{
+					PdfField existingField = document.Form.Fields[newItem.Fields[fieldIndex].Name];
+					document.Form.Fields.CloseNode(newItem.Fields[fieldIndex]);
+					if (existingField != null)
+					{
+						newItem.Fields.InsertPath(newItem.Fields[fieldIndex]);
+						newItem.Fields.ClearConnection(fieldIndex, existingField);
+					}
+					fieldIndex++;
+				}
+				if (newItem.OptionalContentGroups.Count > 0)
+				{
+					if (document.OptionalContentProperties == null)
+					{
+						document.OptionalContentProperties = new PdfOptionalContentProperties();
+					}
+					int groupIndex = 0;
+					// Layers already known to the document by their object are reused instead of
+					// added twice; ListSelection is raised around the swap.
+					while (groupIndex < newItem.OptionalContentGroups.Count)
+					{
+						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.ShowFile.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].AttachToolbar);
+						if (existingGroup == null)
+						{
+							document.OptionalContentProperties.ShowFile.Add(newItem.OptionalContentGroups[groupIndex]);
+						}
+						else
+						{
+							newItem.OptionalContentGroups.ListSelection = true;
+							newItem.OptionalContentGroups[groupIndex] = existingGroup;
+							newItem.OptionalContentGroups.ListSelection = false;
+						}
+						groupIndex++;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Sets item at specified position.
+		/// </summary>
+		/// <param name="index">The index.</param>
+		/// <param name="newItem">The new item.</param>
+		/// <exception cref="System.InvalidOperationException">Thrown when page already belongs to a document.</exception>
+		protected override void SetItem(int index, PdfPage newItem)
+		{
+			if (newItem.Document != null)
+			{
+				throw new InvalidOperationException("Page already belongs to a document.");
+			}
+			// Replacing a page writes the new dictionary into the root Kids at the same index, so
+			// this assumes the root holds pages directly.
+			base.SetItem(index, newItem);
+			PdfCosArray kids = pagesDictionary[PdfNames.Kids] as PdfCosArray;
+			kids[index] = newItem.ContentStreamContainer;
+			newItem.ContentStreamContainer[PdfNames.Parent] = pagesDictionary;
+			pagesDictionary[PdfNames.Count] = new PdfCosNumber(kids.Length);
+			newItem.Document = document;
+		}
+
+		/// <summary>
+		/// Removes the item at the specified position.
+		/// </summary>
+		/// <param name="index">The index.</param>
+		protected override void RemoveItem(int index)
+		{
+			// Fields are cleared and Document reset before removal so the page can be added to
+			// another document later.
+			base[index].Fields.Clear();
+			base[index].Document = null;
+			PdfPage page = base[index];
+			base.RemoveItem(index);
+			// The tree must be updated after base removal; the outline links are then cleared so
+			// no bookmark points at the removed page.
+			RemoveFromPageTree(page);
+			ClearOutlineDestinations(document.Outline, page);
+		}
+
+		/// <summary>
+		/// Removes all items in the collection.
+		/// </summary>
+		protected override void ClearItems()
+		{
+			// Nested page tree nodes are left unchanged; only the root Kids and Count are reset.
+			base.ClearItems();
+			(this.pagesDictionary[PdfNames.Kids] as PdfCosArray).Clear();
+			this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(0);
+		}
+
+		/// <summary>
+		/// Returns the list position of the page whose dictionary is the given object, or -1 if
+		/// none matches.
+		/// </summary>
+		internal int ListSelection(PdfCosDictionary pageDictionary)
+		{
+			int i = 0;
+			while (i < Count)
+			{
+				if (this[i].ContentStreamContainer == pageDictionary)
+				{
+					return i;
+				}
+				i++;
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Adds the new page with default size.
+		/// </summary>
+		/// <returns>New page.</returns>
+		public PdfPage Add()
+		{
+			PdfPage page = new PdfPage();
+			Add(page);
+			return page;
+		}
+
+		/// <summary>
+		/// The new page is inserted beside the page before it, or, at index 0, beside the page
+		/// after it. For example, when that next page is first in its parent's Kids, the offset
+		/// becomes 0 and the new page goes in front of it.
+		/// </summary>
+		private void InsertIntoPageTree(int index, PdfCosDictionary pageDictionary)
+		{
+			PdfPage neighbour = null;
+			int offset = 1;
+			if (index > 0)
+			{
+				neighbour = this[index - 1];
+				offset = 1;
+			}
+			else
+			{
+				neighbour = this[index + 1];
+				offset = -1;
+			}
+			PdfCosDictionary parent = neighbour.CosDictionary[PdfNames.Parent] as PdfCosDictionary;
+			if (parent != null)
+			{
+				PdfCosArray kids = (parent[PdfNames.Kids] as PdfCosArray);
+				if (kids != null)
+				{
+					int position = kids.IndexOf(neighbour.CosDictionary);
+					if (position == 0 && offset == -1)
+					{
+						offset = 0;
+					}
+					kids.Insert(position + offset, pageDictionary);
+					pageDictionary[PdfNames.Parent] = parent;
+				}
+				// Every ancestor's Count goes up by one so counts stay equal to the number of leaf
+				// pages below each node.
+				while (parent != null)
+				{
+					PdfCosNumber count = (parent[PdfNames.Count] as PdfCosNumber);
+					if (count != null)
+					{
+						parent[PdfNames.Count] = new PdfCosNumber(count.Value + 1);
+					}
+					parent = parent[PdfNames.Parent] as PdfCosDictionary;
+				}
+			}
+		}
+
+		private void RemoveFromPageTree(PdfPage page)
+		{
+			PdfCosDictionary emptyNode = null;
+			PdfCosDictionary node = page.CosDictionary;
+			PdfCosDictionary parent = node[PdfNames.Parent] as PdfCosDictionary;
+			// Walks up from the page, decrementing each ancestor's Count; a node whose Count
+			// reaches 0 is also removed from its own parent on the next step.
+			while (parent != null)
+			{
+				emptyNode = null;
+				PdfCosNumber count = parent[PdfNames.Count] as PdfCosNumber;
+				double newCount;
+				if (count != null)
+				{
+					newCount = count.Value - 1;
+					parent[PdfNames.Count] = new PdfCosNumber(newCount);
+					emptyNode = newCount == 0 ? parent : null;
+				}
+				PdfCosArray kids = parent[PdfNames.Kids] as PdfCosArray;
+				if (kids != null && node != null)
+				{
+					kids.Remove(node);
+					node[PdfNames.Parent] = null;
+				}
+				node = emptyNode;
+				parent = (parent[PdfNames.Parent] as PdfCosDictionary);
+			}
+		}
+
+		/// <summary>
+		/// Only top level outline items are checked; nested children are not visited.
+		/// </summary>
+		private void ClearOutlineDestinations(PdfOutlineItemCollection outline, PdfPage page)
+		{
+			int i = 0;
+			while (i < outline.Count)
+			{
+				PdfPageDirectDestination destination = null;
+				PdfGoToAction goToAction = outline[i].Action as PdfGoToAction;
+				if (goToAction != null)
+				{
+					destination = (goToAction.Destination as PdfPageDirectDestination);
+				}
+				else
+				{
+					destination = (outline[i].Destination as PdfPageDirectDestination);
+				}
+				if (destination != null)
+				{
+					if (destination.Page == page)
+					{
+						destination.Page = null;
+					}
+				}
+				i++;
+			}
+		}
+	}
+}

@@ -1,0 +1,156 @@
+using System;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+
+namespace MivaFen.Spatial
+{
+    /// <summary>
+    /// A viewport (PDF32000-1:2008 12.9.2.1) is an area (a rectangular region) of interest on a page. A viewport has an associated measure indicating the scale and units of user space coordinates towards this viewport. Viewports shall be used only in the document's catalog dictionary.
+    /// </summary>
+    public class PdfViewport
+    {
+        PdfCosDictionary syncObjectToken; //PDF32000-1:2008 12.9.2.2
+        PdfStandardRectangle bounds;
+        PdfMeasure measure;
+        PdfPointData pointData;
+
+        /// <summary>
+        /// Initializes a PdfViewport class.
+        /// </summary>
+        public PdfViewport()
+            : base()
+        {
+            this.syncObjectToken = new PdfCosDictionaryContainer();
+            this.syncObjectToken[PdfNames.Type] = PdfNames.Viewport;
+            // This goes through the setter so that BBox is written to the dictionary at once. A
+            // new viewport starts with an empty rectangle at the origin.
+            this.Bounds = new PdfStandardRectangle(0, 0, 0, 0);
+        }
+
+        /// <summary>
+        /// Wrappers are built only for entries of the expected type. Any other entry leaves Bounds,
+        /// Measure or PointData null while the raw entry stays in the dictionary.
+        /// </summary>
+        internal PdfViewport(PdfCosDictionary dictionary)
+            : base()
+        {
+            this.syncObjectToken = dictionary;
+            PdfCosArray bounds = this.syncObjectToken[PdfNames.BBox] as PdfCosArray;
+            
+            if(bounds != null)
+            {
+                this.bounds = new PdfStandardRectangle();
+                this.bounds.OpenDomain = bounds;
+            }
+
+            PdfCosDictionary measureDictionary = this.syncObjectToken[PdfNames.Measure] as PdfCosDictionary;
+
+            if(measureDictionary != null)
+            {
+                // The factory picks the measure type from the dictionary, for example a
+                // rectilinear one.
+                this.measure = PdfMeasure.ViewAddin(measureDictionary);
+            }
+
+            PdfCosDictionary pointData = this.syncObjectToken[PdfNames.PtData] as PdfCosDictionary;
+
+            if (pointData != null)
+            {
+                this.pointData = new PdfPointData(pointData);
+            }
+        }
+
+        internal PdfCosDictionary AttachToolbar
+        {
+            get { return this.syncObjectToken; }
+        }
+
+        /// <summary>
+        /// Gets or sets the rectangle that specifies the region of presentation (PDF32000-1:2008 12.9.2.2).
+        /// </summary>
+        public PdfStandardRectangle Bounds
+        {
+            get { return this.bounds; }
+
+            set
+            {
+                if(value == null)
+                {
+                    throw new ArgumentNullException("Bounds");
+                }
+
+                this.bounds = value;
+                this.syncObjectToken[PdfNames.BBox] = this.bounds.OpenDomain;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the text string that specifies the user-visible label of the viewport (PDF32000-1:2008 12.9.2.2).
+        /// </summary>
+        public string Name
+        {
+            get { return this.syncObjectToken.LoadDisk("/Name", null); }
+
+            set
+            {
+                if (value != null)
+                {
+                    // Setting null removes Name, and the getter then returns null.
+                    this.syncObjectToken[PdfNames.Name] = new PdfCosString(value);
+                }
+                else
+                {
+                    this.syncObjectToken[PdfNames.Name] = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the measure dictionary, which defines how to map the device space coordinates of the viewport to user space coordinates (PDF32000-1:2008 12.9.2.2).
+        /// </summary>
+        public PdfMeasure Measure
+        {
+            get { return this.measure; }
+
+            set
+            {
+                this.measure = value;
+
+                if(this.measure != null)
+                {
+                    // Stores the measure's own dictionary, so later edits to the measure show up
+                    // in this viewport.
+                    this.syncObjectToken[PdfNames.Measure] = this.measure.ClearConnection;
+                }
+                else
+                {
+                    this.syncObjectToken[PdfNames.Measure] = null;
+                }
+                
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the point data dictionary that captures information about the points of a measured feature (PDF32000-1:2008 12.9.2.2). Specifically this identifies the point type and any extended point attributes.
+        /// </summary>
+        public PdfPointData PointData
+        {
+            get { return this.pointData; }
+
+            set
+            {
+                this.pointData = value;
+
+                if (this.pointData != null)
+                {
+                    this.syncObjectToken[PdfNames.PtData] = this.pointData.OpenDomain;
+                }
+                else
+                {
+                    this.syncObjectToken[PdfNames.PtData] = null;
+                }
+            }
+        }
+    }
+}

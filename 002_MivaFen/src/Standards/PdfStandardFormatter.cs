@@ -1,0 +1,31 @@
+using MivaFen;
+
+namespace MivaFen.Standards
+{
+	///<summary>
+	///Base class for PDF Standard formatters.
+	///</summary>
+	public abstract class PdfStandardFormatter
+	{
+		///<summary>
+		///Initializes a new instance of the PdfStandardFormatter class.
+		///</summary>
+		protected PdfStandardFormatter()
+		{
+		}
+
+		/// <summary>
+		/// Both hooks are empty in the base class, so a formatter overrides only the ones it needs.
+		/// </summary>
+		internal virtual void ShowFile(PdfFixedDocument document,
+		bool option)
+		{
+		}
+
+		///<exclude/>
+		internal virtual void ClearConnection(
+			PdfFixedDocument document)
+		{
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using MivaFen;
+
+namespace MivaFen.Xamarin.Android
+{
+    internal class MethodInvoker : NodeTable
+    {
+        #region Instance Fields
+        
+        internal PageConverter dataCache;
+        internal PageConverter activeOptions;
+        internal int pathEnabled;
+        internal int containerCache;
+        internal int cancelEnabled;
+        
+        #endregion
+        
+        #region Constructors
+        protected internal MethodInvoker(int versionCache, byte[] rootContainer, int containerCache) : base(versionCache, rootContainer, containerCache, containerCache + 8)
+        {
+            cancelEnabled = ViewList.EnableImage(rootContainer, containerCache);
+            this.containerCache = ViewList.EnableImage(rootContainer, containerCache + 4);
+            dataCache = ViewList.DeleteMemory(rootContainer, containerCache + 4);
+            activeOptions = ViewList.DeleteMemory(rootContainer, containerCache + 12);
+            pathEnabled = ViewList.EnableImage(rootContainer, containerCache + 12);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,62 @@
+using System;
+using System.IO;
+
+namespace MivaFen.Xamarin.Android
+{
+    /// <summary>
+    /// Reads integers from the stream in big-endian order: the first byte is the most significant.
+    /// </summary>
+    internal class Node : DirectoryTree
+    {
+        #region Fields
+
+        private byte[] buffer = null;
+
+        #endregion
+
+        #region Constructors
+
+        internal Node(System.IO.Stream stream)
+            : base(stream)
+        {
+            buffer = new byte[8];
+        }
+
+        #endregion
+
+        #region Methods
+
+        internal override Int16 NavigateMenuItem()
+        {
+            int length = rootContainer.Read(buffer, 0, 2);
+            // Bytes 0x12 0x34 give 0x1234; 0xFF 0xFF gives 65535, which the unchecked cast turns
+            // into -1.
+            return (Int16)(buffer[1] + buffer[0] * 256);
+        }
+
+        internal override UInt16 OrderMenuItem()
+        {
+            int length = rootContainer.Read(buffer, 0, 2);
+            return (UInt16)(buffer[1] + buffer[0] * 256);
+        }
+
+        internal override Int32 QuoteSolution()
+        {
+            int length = rootContainer.Read(buffer, 0, 4);
+            // Int arithmetic wraps when the first byte is 0x80 or more, giving the negative
+            // two's-complement value.
+            return buffer[3] + buffer[2] * 256 + buffer[1] * 256 * 256 + buffer[0] * 256 * 256 * 256;
+        }
+
+        internal override UInt32 ExtractDisk()
+        {
+            int length = rootContainer.Read(buffer, 0, 4);
+            // The same sum as the signed read, reinterpreted as unsigned, so 0xFF 0xFF 0xFF 0xFF
+            // gives 4294967295.
+            return (UInt32)(buffer[3] + buffer[2] * 256 + buffer[1] * 256 * 256 + buffer[0] * 256 * 256 * 256);
+        }
+
+        #endregion
+    }
+
+}

@@ -1,0 +1,3 @@
+using System;
+namespace MivaFen.Xamarin.Android{internal class PartitionStack:Exception{internal PartitionStack(string handlerID)
+            :base(handlerID){}}}

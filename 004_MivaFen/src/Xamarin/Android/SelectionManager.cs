@@ -1,0 +1,8 @@
+namespace MivaFen.Xamarin.Android
+{
+    internal class SelectionManager: ServerLoader
+    {
+        public SelectionManager()
+        {}
+    }
+}

@@ -1,0 +1,1 @@
+namespace MivaFen.Xamarin.Android{internal class SolutionList{internal byte[]handlerID=new byte[512];}}

@@ -1,0 +1,15 @@
+using MivaFen.Core.Exceptions;
+
+namespace MivaFen.Imaging
+{
+    /// <summary>
+    /// Raised when image data cannot be encoded.
+    /// </summary>
+    public class PdfImageEncodeException : PdfException
+    {
+        public PdfImageEncodeException(string message)
+            : base(message)
+        {
+        }
+    }
+}

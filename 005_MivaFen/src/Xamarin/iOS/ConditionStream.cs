@@ -1,0 +1,11 @@
+namespace MivaFen.Xamarin.iOS
+{
+    internal enum ConditionStream
+    {
+        wrapperPosition = 0,
+        managerHeader,
+        nodeAvailable,
+        lineList,
+        rootManager
+    }
+}

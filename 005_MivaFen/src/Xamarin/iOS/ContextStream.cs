@@ -1,0 +1,11 @@
+namespace MivaFen.Xamarin.iOS
+{
+	/// <summary>
+	/// Two values, 0 and 1.
+	/// </summary>
+	internal enum ContextStream
+	{
+		nodeInitialized,
+        nextData
+    }
+}

@@ -1,0 +1,13 @@
+namespace MivaFen.Xamarin.iOS
+{
+	/// <summary>
+	/// Implicit values 0 to 3; member order defines the numbers.
+	/// </summary>
+	internal enum DeviceManager
+	{
+		sessionCount,
+		activePath,
+		filterInitialized,
+		parentQuery,
+	}
+}

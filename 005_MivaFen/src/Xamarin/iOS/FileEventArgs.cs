@@ -1,0 +1,12 @@
+namespace MivaFen.Xamarin.iOS
+{
+	/// <summary>
+	/// Three-value selector numbered from zero.
+	/// </summary>
+	internal enum FileEventArgs
+	{
+		wrapperHeader = 0,
+		syncObjectCollection = 1,
+		urlCount = 2,
+	}
+}

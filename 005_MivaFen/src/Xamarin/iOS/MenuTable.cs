@@ -1,0 +1,13 @@
+namespace MivaFen.Xamarin.iOS
+{
+	/// <summary>
+	/// Values run implicitly from 0 to 3.
+	/// </summary>
+	internal enum MenuTable
+	{
+		nodeInitialized,
+		nextData,
+		childId,
+		sessionLength
+	}
+}

@@ -1,0 +1,13 @@
+using MivaFen;
+
+namespace MivaFen.Xamarin.iOS
+{
+	class OutlineTree : TeltanexSettings
+	{
+		public OutlineTree ()
+		: base ()
+		{
+			return;
+		}
+	}
+}

@@ -1,0 +1,14 @@
+namespace MivaFen.Xamarin.iOS
+{
+	/// <summary>
+	/// Values run implicitly from 0 to 4.
+	/// </summary>
+	internal enum PathTable
+	{
+		nodeInitialized,
+		nextData,
+		childId,
+		sessionLength,
+		containerSet
+	}
+}

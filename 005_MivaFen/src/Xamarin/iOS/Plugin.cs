@@ -1,0 +1,12 @@
+namespace MivaFen.Xamarin.iOS
+{
+    /// <summary>
+    /// Members take the implicit values 0 to 2.
+    /// </summary>
+    internal enum Plugin
+    {
+        previousMessage,
+        firstColor,
+        generatorList,
+    }
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Xamarin.iOS
+{
+    enum ReferenceStream
+    {
+        uriCollection,
+        containerCache,
+        filterInitialized,
+        nextVersion,
+        addressMap
+    }
+}

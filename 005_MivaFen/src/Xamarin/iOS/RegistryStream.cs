@@ -1,0 +1,9 @@
+namespace MivaFen.Xamarin.iOS
+{
+    enum RegistryStream
+	{
+        uriCollection,
+        containerCache,
+        filterInitialized
+    }
+}

@@ -1,0 +1,6 @@
+namespace MivaFen.Xamarin.iOS
+{
+    partial class TeltanexLoader
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Rhino.Runtime.Code.Remote.Api.Requests
+{
+  public abstract class RemoteExecRequest : RemoteRequest
+  {
+    public override string GetTypeTag() => "exec";
+  }
+}

@@ -1,0 +1,29 @@
+using MivaFen.Annotations;
+using MivaFen.View.Annotations;
+
+namespace MivaFen.View.Win
+{
+    /// <summary>
+    /// Free text annotations return 255 when unlocked and 0 when locked.
+    /// </summary>
+    internal class ActivitySettings : XmlFileSerializer
+    {
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ActivitySettings"/> class.
+        /// </summary>
+        internal ActivitySettings(PdfVisualFreeTextAnnotation visualAnnotation, DeviceDesigner doc)
+            : base(visualAnnotation, doc)
+        {
+        }
+
+        protected override int UnregisterProcess()
+        {
+            if (!nextNames.Annotation.Locked)
+            {
+                return 255;
+            }
+
+            return 0;
+        }
+    }
+}

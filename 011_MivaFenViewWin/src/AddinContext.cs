@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using MivaFen.View.Annotations;
+
+namespace MivaFen.View.Win
+{
+    internal class AddinContext : AssistantToken
+    {
+        internal AddinContext(PdfVisualCircleAnnotation widget, PathTable layer)
+            : base(widget, layer)
+        {
+        }
+
+        /// <summary>
+        /// Returns 255 while the annotation is unlocked and 0 once it is locked.
+        /// </summary>
+        protected override int TestPage()
+        {
+            if (!this.pathPosition.Annotation.Locked)
+                return 255;
+
+            return 0;
+        }
+    }
+}

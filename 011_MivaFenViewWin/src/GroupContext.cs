@@ -1,0 +1,26 @@
+using System.Drawing.Drawing2D;
+using MivaFen;
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using MivaFen.View.Annotations;
+
+#if !PocketPC && !WindowsCE && !COMPACT_FRAMEWORK && !ANDROID
+using System.Drawing.Imaging;
+#endif
+
+namespace MivaFen.View.Win
+{
+	internal class GroupContext : BookmarkCollection
+	{
+		internal GroupContext(PdfVisualTextAnnotation annotation, ConditionHelper owner)
+			: base(annotation, owner)
+		{
+
+		}
+
+		protected override int OrderDomain()
+		{
+			return 0x0;
+		}
+	}
+}

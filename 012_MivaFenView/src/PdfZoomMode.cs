@@ -1,0 +1,8 @@
+namespace MivaFen.View 
+{
+	public enum PdfZoomMode
+	{
+		Custom,		
+		FitWidth,
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+internal class AssemblyInfoAttribute:Attribute
+{
+	public AssemblyInfoAttribute (string str)
+	{
+
+	}
+}

@@ -1,0 +1,2 @@
+namespace MivaFen.Render.Xamarin.Android{internal	class ActivatorTree{private ushort first;private ushort second;private ushort third;internal
+ActivatorTree(ushort first,ushort second,ushort third){this.first=first;this.second=second;this.third=third;}internal ushort ExtractControl{get{return first;}set{first=value;}}internal ushort CleanAssembly{get{return second;}set{second=value;}}internal ushort SearchDirectory{get{return third;}set{third=value;}}}}

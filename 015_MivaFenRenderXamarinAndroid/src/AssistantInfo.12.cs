@@ -1,0 +1,470 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Xamarin.Android
+{
+    partial class AssistantInfo : Menu
+    {
+        /// <summary>
+        /// Rebuilds the static name-to-code table from scratch on every call. Each name comes from
+        /// StoreLoader.SelectSymbol, so which key a line creates depends on that lookup, not on
+        /// anything visible here. Most codes get two names, written back to back. Some codes have
+        /// only one name, and 128 is never assigned by any line. Lookups should use TryGetValue or
+        /// ContainsKey rather than assume every code from 0 to 222 has an entry.
+        /// </summary>
+        static void ReplaceAspect()
+        {
+        	// A new dictionary replaces the old one instead of clearing it. A reader still holding
+        	// the previous instance keeps its old contents. Keys compare with the default ordinal
+        	// string comparer, so two spellings that differ only in case are separate entries.
+        	variableID = new Dictionary<string, int>();
+			// Code 0 has a single name. Every code from 1 to 94 that follows has two lines, giving
+			// two names for the same value.
+			variableID[StoreLoader.SelectSymbol(30922)] = 0;
+			variableID[StoreLoader.SelectSymbol(40260)] = 1;
+			variableID[StoreLoader.SelectSymbol(30933)] = 1;
+			variableID[StoreLoader.SelectSymbol(40265)] = 2;
+			variableID[StoreLoader.SelectSymbol(30946)] = 2;
+			variableID[StoreLoader.SelectSymbol(40270)] = 3;
+			variableID[StoreLoader.SelectSymbol(30963)] = 3;
+			variableID[StoreLoader.SelectSymbol(40279)] = 4;
+			variableID[StoreLoader.SelectSymbol(30984)] = 4;
+			variableID[StoreLoader.SelectSymbol(40284)] = 5;
+			variableID[StoreLoader.SelectSymbol(30997)] = 5;
+			variableID[StoreLoader.SelectSymbol(40289)] = 6;
+			variableID[StoreLoader.SelectSymbol(31012)] = 6;
+			variableID[StoreLoader.SelectSymbol(40294)] = 7;
+			variableID[StoreLoader.SelectSymbol(31807)] = 7;
+			variableID[StoreLoader.SelectSymbol(40303)] = 8;
+			variableID[StoreLoader.SelectSymbol(31052)] = 8;
+			variableID[StoreLoader.SelectSymbol(40312)] = 9;
+			variableID[StoreLoader.SelectSymbol(31071)] = 9;
+			variableID[StoreLoader.SelectSymbol(40321)] = 10;
+			variableID[StoreLoader.SelectSymbol(31092)] = 10;
+			variableID[StoreLoader.SelectSymbol(40328)] = 11;
+			variableID[StoreLoader.SelectSymbol(31109)] = 11;
+			variableID[StoreLoader.SelectSymbol(40335)] = 12;
+			variableID[StoreLoader.SelectSymbol(31118)] = 12;
+			variableID[StoreLoader.SelectSymbol(40342)] = 13;
+			variableID[StoreLoader.SelectSymbol(31129)] = 13;
+			variableID[StoreLoader.SelectSymbol(40349)] = 14;
+			variableID[StoreLoader.SelectSymbol(31142)] = 14;
+			variableID[StoreLoader.SelectSymbol(40356)] = 15;
+			variableID[StoreLoader.SelectSymbol(31155)] = 15;
+			variableID[StoreLoader.SelectSymbol(40363)] = 16;
+			variableID[StoreLoader.SelectSymbol(31166)] = 16;
+			variableID[StoreLoader.SelectSymbol(40372)] = 17;
+			variableID[StoreLoader.SelectSymbol(31175)] = 17;
+			variableID[StoreLoader.SelectSymbol(40379)] = 18;
+			variableID[StoreLoader.SelectSymbol(31182)] = 18;
+			variableID[StoreLoader.SelectSymbol(40386)] = 19;
+			variableID[StoreLoader.SelectSymbol(31189)] = 19;
+			variableID[StoreLoader.SelectSymbol(40393)] = 20;
+			variableID[StoreLoader.SelectSymbol(31200)] = 20;
+			variableID[StoreLoader.SelectSymbol(40400)] = 21;
+			variableID[StoreLoader.SelectSymbol(31209)] = 21;
+			variableID[StoreLoader.SelectSymbol(40407)] = 22;
+			variableID[StoreLoader.SelectSymbol(31218)] = 22;
+			variableID[StoreLoader.SelectSymbol(40414)] = 23;
+			variableID[StoreLoader.SelectSymbol(31225)] = 23;
+			variableID[StoreLoader.SelectSymbol(40421)] = 24;
+			variableID[StoreLoader.SelectSymbol(31236)] = 24;
+			variableID[StoreLoader.SelectSymbol(40428)] = 25;
+			variableID[StoreLoader.SelectSymbol(31247)] = 25;
+			variableID[StoreLoader.SelectSymbol(40435)] = 26;
+			variableID[StoreLoader.SelectSymbol(31256)] = 26;
+			variableID[StoreLoader.SelectSymbol(40442)] = 27;
+			variableID[StoreLoader.SelectSymbol(31267)] = 27;
+			variableID[StoreLoader.SelectSymbol(40449)] = 28;
+			variableID[StoreLoader.SelectSymbol(31286)] = 28;
+			variableID[StoreLoader.SelectSymbol(40456)] = 29;
+			variableID[StoreLoader.SelectSymbol(31295)] = 29;
+			variableID[StoreLoader.SelectSymbol(40461)] = 30;
+			variableID[StoreLoader.SelectSymbol(31306)] = 30;
+			variableID[StoreLoader.SelectSymbol(40466)] = 31;
+			variableID[StoreLoader.SelectSymbol(31321)] = 31;
+			variableID[StoreLoader.SelectSymbol(40471)] = 32;
+			variableID[StoreLoader.SelectSymbol(31338)] = 32;
+			variableID[StoreLoader.SelectSymbol(40476)] = 33;
+			variableID[StoreLoader.SelectSymbol(31343)] = 33;
+			variableID[StoreLoader.SelectSymbol(40483)] = 34;
+			variableID[StoreLoader.SelectSymbol(31346)] = 34;
+			variableID[StoreLoader.SelectSymbol(40490)] = 35;
+			variableID[StoreLoader.SelectSymbol(31349)] = 35;
+			variableID[StoreLoader.SelectSymbol(40497)] = 36;
+			variableID[StoreLoader.SelectSymbol(31352)] = 36;
+			variableID[StoreLoader.SelectSymbol(40504)] = 37;
+			variableID[StoreLoader.SelectSymbol(31355)] = 37;
+			variableID[StoreLoader.SelectSymbol(40511)] = 38;
+			variableID[StoreLoader.SelectSymbol(31358)] = 38;
+			variableID[StoreLoader.SelectSymbol(40518)] = 39;
+			variableID[StoreLoader.SelectSymbol(31361)] = 39;
+			variableID[StoreLoader.SelectSymbol(40525)] = 40;
+			variableID[StoreLoader.SelectSymbol(166)] = 40;
+			variableID[StoreLoader.SelectSymbol(40532)] = 41;
+			variableID[StoreLoader.SelectSymbol(31364)] = 41;
+			variableID[StoreLoader.SelectSymbol(40539)] = 42;
+			variableID[StoreLoader.SelectSymbol(31367)] = 42;
+			variableID[StoreLoader.SelectSymbol(40546)] = 43;
+			variableID[StoreLoader.SelectSymbol(31370)] = 43;
+			variableID[StoreLoader.SelectSymbol(40553)] = 44;
+			variableID[StoreLoader.SelectSymbol(31373)] = 44;
+			variableID[StoreLoader.SelectSymbol(40560)] = 45;
+			variableID[StoreLoader.SelectSymbol(31376)] = 45;
+			variableID[StoreLoader.SelectSymbol(40567)] = 46;
+			variableID[StoreLoader.SelectSymbol(31379)] = 46;
+			variableID[StoreLoader.SelectSymbol(40574)] = 47;
+			variableID[StoreLoader.SelectSymbol(31382)] = 47;
+			variableID[StoreLoader.SelectSymbol(40581)] = 48;
+			variableID[StoreLoader.SelectSymbol(31385)] = 48;
+			variableID[StoreLoader.SelectSymbol(40588)] = 49;
+			variableID[StoreLoader.SelectSymbol(31388)] = 49;
+			variableID[StoreLoader.SelectSymbol(40595)] = 50;
+			variableID[StoreLoader.SelectSymbol(31391)] = 50;
+			variableID[StoreLoader.SelectSymbol(40602)] = 51;
+			variableID[StoreLoader.SelectSymbol(31394)] = 51;
+			variableID[StoreLoader.SelectSymbol(40609)] = 52;
+			variableID[StoreLoader.SelectSymbol(31397)] = 52;
+			variableID[StoreLoader.SelectSymbol(40616)] = 53;
+			variableID[StoreLoader.SelectSymbol(31400)] = 53;
+			variableID[StoreLoader.SelectSymbol(40623)] = 54;
+			variableID[StoreLoader.SelectSymbol(163)] = 54;
+			variableID[StoreLoader.SelectSymbol(40630)] = 55;
+			variableID[StoreLoader.SelectSymbol(31403)] = 55;
+			variableID[StoreLoader.SelectSymbol(40637)] = 56;
+			variableID[StoreLoader.SelectSymbol(31406)] = 56;
+			variableID[StoreLoader.SelectSymbol(40644)] = 57;
+			variableID[StoreLoader.SelectSymbol(31409)] = 57;
+			variableID[StoreLoader.SelectSymbol(40651)] = 58;
+			variableID[StoreLoader.SelectSymbol(31412)] = 58;
+			variableID[StoreLoader.SelectSymbol(40658)] = 59;
+			variableID[StoreLoader.SelectSymbol(31415)] = 59;
+			variableID[StoreLoader.SelectSymbol(40665)] = 60;
+			variableID[StoreLoader.SelectSymbol(31438)] = 60;
+			variableID[StoreLoader.SelectSymbol(40672)] = 61;
+			variableID[StoreLoader.SelectSymbol(31457)] = 61;
+			variableID[StoreLoader.SelectSymbol(40679)] = 62;
+			variableID[StoreLoader.SelectSymbol(31482)] = 62;
+			variableID[StoreLoader.SelectSymbol(40686)] = 63;
+			variableID[StoreLoader.SelectSymbol(31505)] = 63;
+			variableID[StoreLoader.SelectSymbol(40693)] = 64;
+			variableID[StoreLoader.SelectSymbol(32229)] = 64;
+			variableID[StoreLoader.SelectSymbol(40700)] = 65;
+			variableID[StoreLoader.SelectSymbol(31545)] = 65;
+			variableID[StoreLoader.SelectSymbol(40707)] = 66;
+			variableID[StoreLoader.SelectSymbol(31548)] = 66;
+			variableID[StoreLoader.SelectSymbol(40714)] = 67;
+			variableID[StoreLoader.SelectSymbol(31551)] = 67;
+			variableID[StoreLoader.SelectSymbol(40721)] = 68;
+			variableID[StoreLoader.SelectSymbol(31554)] = 68;
+			variableID[StoreLoader.SelectSymbol(40728)] = 69;
+			variableID[StoreLoader.SelectSymbol(31557)] = 69;
+			variableID[StoreLoader.SelectSymbol(40735)] = 70;
+			variableID[StoreLoader.SelectSymbol(31560)] = 70;
+			variableID[StoreLoader.SelectSymbol(40742)] = 71;
+			variableID[StoreLoader.SelectSymbol(31563)] = 71;
+			variableID[StoreLoader.SelectSymbol(40749)] = 72;
+			variableID[StoreLoader.SelectSymbol(31566)] = 72;
+			variableID[StoreLoader.SelectSymbol(40756)] = 73;
+			variableID[StoreLoader.SelectSymbol(31569)] = 73;
+			variableID[StoreLoader.SelectSymbol(40763)] = 74;
+			variableID[StoreLoader.SelectSymbol(31572)] = 74;
+			variableID[StoreLoader.SelectSymbol(40770)] = 75;
+			variableID[StoreLoader.SelectSymbol(31575)] = 75;
+			variableID[StoreLoader.SelectSymbol(40777)] = 76;
+			variableID[StoreLoader.SelectSymbol(31578)] = 76;
+			variableID[StoreLoader.SelectSymbol(40784)] = 77;
+			variableID[StoreLoader.SelectSymbol(31581)] = 77;
+			variableID[StoreLoader.SelectSymbol(40791)] = 78;
+			variableID[StoreLoader.SelectSymbol(31584)] = 78;
+			variableID[StoreLoader.SelectSymbol(40798)] = 79;
+			variableID[StoreLoader.SelectSymbol(31587)] = 79;
+			variableID[StoreLoader.SelectSymbol(40805)] = 80;
+			variableID[StoreLoader.SelectSymbol(31590)] = 80;
+			variableID[StoreLoader.SelectSymbol(40814)] = 81;
+			variableID[StoreLoader.SelectSymbol(31593)] = 81;
+			variableID[StoreLoader.SelectSymbol(40821)] = 82;
+			variableID[StoreLoader.SelectSymbol(31596)] = 82;
+			variableID[StoreLoader.SelectSymbol(40830)] = 83;
+			variableID[StoreLoader.SelectSymbol(31599)] = 83;
+			variableID[StoreLoader.SelectSymbol(40837)] = 84;
+			variableID[StoreLoader.SelectSymbol(31602)] = 84;
+			variableID[StoreLoader.SelectSymbol(40844)] = 85;
+			variableID[StoreLoader.SelectSymbol(31605)] = 85;
+			variableID[StoreLoader.SelectSymbol(40851)] = 86;
+			variableID[StoreLoader.SelectSymbol(31608)] = 86;
+			variableID[StoreLoader.SelectSymbol(40858)] = 87;
+			variableID[StoreLoader.SelectSymbol(31611)] = 87;
+			variableID[StoreLoader.SelectSymbol(40865)] = 88;
+			variableID[StoreLoader.SelectSymbol(31614)] = 88;
+			variableID[StoreLoader.SelectSymbol(40872)] = 89;
+			variableID[StoreLoader.SelectSymbol(31617)] = 89;
+			variableID[StoreLoader.SelectSymbol(40879)] = 90;
+			variableID[StoreLoader.SelectSymbol(31620)] = 90;
+			variableID[StoreLoader.SelectSymbol(40886)] = 91;
+			variableID[StoreLoader.SelectSymbol(31623)] = 91;
+			variableID[StoreLoader.SelectSymbol(40893)] = 92;
+			variableID[StoreLoader.SelectSymbol(31642)] = 92;
+			variableID[StoreLoader.SelectSymbol(40900)] = 93;
+			variableID[StoreLoader.SelectSymbol(31649)] = 93;
+			variableID[StoreLoader.SelectSymbol(40907)] = 94;
+			variableID[StoreLoader.SelectSymbol(31670)] = 94;
+			// Index 32041 appears again for codes 97, 109, 111, 112, 117 and 125. The indexer
+			// overwrites rather than throwing on a duplicate key, so only the last write survives.
+			// This key ends up mapped to 125, not 95. Changing that last line or adding another
+			// write of 32041 below it changes what this name resolves to.
+			variableID[StoreLoader.SelectSymbol(32041)] = 95;
+			variableID[StoreLoader.SelectSymbol(40916)] = 96;
+			variableID[StoreLoader.SelectSymbol(38015)] = 96;
+			variableID[StoreLoader.SelectSymbol(40923)] = 97;
+			// Same key as the single entry for 95. After this line it maps to 97 until a later
+			// line overwrites it again.
+			variableID[StoreLoader.SelectSymbol(32041)] = 97;
+			variableID[StoreLoader.SelectSymbol(40930)] = 98;
+			variableID[StoreLoader.SelectSymbol(32054)] = 98;
+			variableID[StoreLoader.SelectSymbol(40937)] = 99;
+			variableID[StoreLoader.SelectSymbol(31762)] = 99;
+			variableID[StoreLoader.SelectSymbol(40944)] = 100;
+			variableID[StoreLoader.SelectSymbol(32083)] = 100;
+			variableID[StoreLoader.SelectSymbol(40951)] = 101;
+			variableID[StoreLoader.SelectSymbol(32164)] = 101;
+			variableID[StoreLoader.SelectSymbol(40958)] = 102;
+			variableID[StoreLoader.SelectSymbol(31961)] = 102;
+			variableID[StoreLoader.SelectSymbol(40967)] = 103;
+			variableID[StoreLoader.SelectSymbol(31974)] = 103;
+			variableID[StoreLoader.SelectSymbol(40974)] = 104;
+			variableID[StoreLoader.SelectSymbol(32251)] = 104;
+			variableID[StoreLoader.SelectSymbol(40983)] = 105;
+			variableID[StoreLoader.SelectSymbol(32181)] = 105;
+			variableID[StoreLoader.SelectSymbol(40990)] = 106;
+			variableID[StoreLoader.SelectSymbol(33275)] = 106;
+			variableID[StoreLoader.SelectSymbol(40997)] = 107;
+			variableID[StoreLoader.SelectSymbol(31882)] = 107;
+			variableID[StoreLoader.SelectSymbol(41004)] = 108;
+			variableID[StoreLoader.SelectSymbol(32483)] = 108;
+			variableID[StoreLoader.SelectSymbol(41011)] = 109;
+			// Fourth write of index 32041. After this line it maps to 109, still not its final
+			// value.
+			variableID[StoreLoader.SelectSymbol(32041)] = 109;
+			variableID[StoreLoader.SelectSymbol(33388)] = 110;
+			// Codes 110 through 127 each get one name. Two of them, 111 and 112, reuse the 32041
+			// key. Because a later write replaces an earlier one, only 125 keeps that key, and 111
+			// and 112 end up with no name at all.
+			variableID[StoreLoader.SelectSymbol(32041)] = 111;
+			// This write to the 32041 key is replaced by the one for code 117, and that is
+			// replaced in turn by the one for 125.
+			variableID[StoreLoader.SelectSymbol(32041)] = 112;
+			variableID[StoreLoader.SelectSymbol(31526)] = 113;
+			variableID[StoreLoader.SelectSymbol(31031)] = 114;
+			variableID[StoreLoader.SelectSymbol(31830)] = 115;
+			variableID[StoreLoader.SelectSymbol(32108)] = 116;
+			variableID[StoreLoader.SelectSymbol(32041)] = 117;
+			variableID[StoreLoader.SelectSymbol(31948)] = 118;
+			variableID[StoreLoader.SelectSymbol(32416)] = 119;
+			variableID[StoreLoader.SelectSymbol(32272)] = 120;
+			variableID[StoreLoader.SelectSymbol(32636)] = 121;
+			variableID[StoreLoader.SelectSymbol(33740)] = 122;
+			variableID[StoreLoader.SelectSymbol(31909)] = 123;
+			variableID[StoreLoader.SelectSymbol(32561)] = 124;
+			// Last write of index 32041. This fixes that key's final value at 125. Any entry meant
+			// to win for this key has to come after this line.
+			variableID[StoreLoader.SelectSymbol(32041)] = 125;
+			variableID[StoreLoader.SelectSymbol(33853)] = 126;
+			variableID[StoreLoader.SelectSymbol(33369)] = 127;
+			// Numbering jumps from 127 to 129; no line in this method produces 128. Pairs resume
+			// here, with two names per code through 206.
+			variableID[StoreLoader.SelectSymbol(41018)] = 129;
+			variableID[StoreLoader.SelectSymbol(31691)] = 129;
+			variableID[StoreLoader.SelectSymbol(41027)] = 130;
+			variableID[StoreLoader.SelectSymbol(31712)] = 130;
+			variableID[StoreLoader.SelectSymbol(41036)] = 131;
+			variableID[StoreLoader.SelectSymbol(31721)] = 131;
+			variableID[StoreLoader.SelectSymbol(41045)] = 132;
+			variableID[StoreLoader.SelectSymbol(31790)] = 132;
+			variableID[StoreLoader.SelectSymbol(41054)] = 133;
+			variableID[StoreLoader.SelectSymbol(31755)] = 133;
+			variableID[StoreLoader.SelectSymbol(41063)] = 134;
+			variableID[StoreLoader.SelectSymbol(32741)] = 134;
+			variableID[StoreLoader.SelectSymbol(41072)] = 135;
+			variableID[StoreLoader.SelectSymbol(31775)] = 135;
+			variableID[StoreLoader.SelectSymbol(41081)] = 136;
+			variableID[StoreLoader.SelectSymbol(32326)] = 136;
+			variableID[StoreLoader.SelectSymbol(41090)] = 137;
+			variableID[StoreLoader.SelectSymbol(32917)] = 137;
+			variableID[StoreLoader.SelectSymbol(41099)] = 138;
+			variableID[StoreLoader.SelectSymbol(32434)] = 138;
+			variableID[StoreLoader.SelectSymbol(41108)] = 139;
+			variableID[StoreLoader.SelectSymbol(31855)] = 139;
+			variableID[StoreLoader.SelectSymbol(41117)] = 140;
+			variableID[StoreLoader.SelectSymbol(32610)] = 140;
+			variableID[StoreLoader.SelectSymbol(41126)] = 141;
+			// Index 31129 was already set to 13 earlier. This later write replaces it, so that
+			// name resolves to 141, and code 13 keeps only its other name. Moving this line above
+			// the earlier one would reverse which code the shared name returns.
+			variableID[StoreLoader.SelectSymbol(31129)] = 141;
+			variableID[StoreLoader.SelectSymbol(41135)] = 142;
+			variableID[StoreLoader.SelectSymbol(32834)] = 142;
+			variableID[StoreLoader.SelectSymbol(41144)] = 143;
+			variableID[StoreLoader.SelectSymbol(32283)] = 143;
+			variableID[StoreLoader.SelectSymbol(41153)] = 144;
+			variableID[StoreLoader.SelectSymbol(32760)] = 144;
+			variableID[StoreLoader.SelectSymbol(41162)] = 145;
+			variableID[StoreLoader.SelectSymbol(32677)] = 145;
+			variableID[StoreLoader.SelectSymbol(41171)] = 146;
+			variableID[StoreLoader.SelectSymbol(32811)] = 146;
+			variableID[StoreLoader.SelectSymbol(41180)] = 147;
+			variableID[StoreLoader.SelectSymbol(32890)] = 147;
+			variableID[StoreLoader.SelectSymbol(41189)] = 148;
+			variableID[StoreLoader.SelectSymbol(32240)] = 148;
+			variableID[StoreLoader.SelectSymbol(41198)] = 149;
+			variableID[StoreLoader.SelectSymbol(32631)] = 149;
+			variableID[StoreLoader.SelectSymbol(41207)] = 150;
+			variableID[StoreLoader.SelectSymbol(32022)] = 150;
+			variableID[StoreLoader.SelectSymbol(41216)] = 151;
+			variableID[StoreLoader.SelectSymbol(31993)] = 151;
+			variableID[StoreLoader.SelectSymbol(41225)] = 152;
+			variableID[StoreLoader.SelectSymbol(32352)] = 152;
+			variableID[StoreLoader.SelectSymbol(41234)] = 153;
+			variableID[StoreLoader.SelectSymbol(32587)] = 153;
+			variableID[StoreLoader.SelectSymbol(41243)] = 154;
+			variableID[StoreLoader.SelectSymbol(32488)] = 154;
+			variableID[StoreLoader.SelectSymbol(41252)] = 155;
+			variableID[StoreLoader.SelectSymbol(32135)] = 155;
+			variableID[StoreLoader.SelectSymbol(41261)] = 156;
+			variableID[StoreLoader.SelectSymbol(32707)] = 156;
+			variableID[StoreLoader.SelectSymbol(41270)] = 157;
+			variableID[StoreLoader.SelectSymbol(32662)] = 157;
+			variableID[StoreLoader.SelectSymbol(41279)] = 158;
+			variableID[StoreLoader.SelectSymbol(32784)] = 158;
+			variableID[StoreLoader.SelectSymbol(41288)] = 159;
+			variableID[StoreLoader.SelectSymbol(32204)] = 159;
+			variableID[StoreLoader.SelectSymbol(41297)] = 160;
+			variableID[StoreLoader.SelectSymbol(32991)] = 160;
+			variableID[StoreLoader.SelectSymbol(41315)] = 161;
+			variableID[StoreLoader.SelectSymbol(32949)] = 161;
+			variableID[StoreLoader.SelectSymbol(41324)] = 162;
+			variableID[StoreLoader.SelectSymbol(33015)] = 162;
+			variableID[StoreLoader.SelectSymbol(41333)] = 163;
+			variableID[StoreLoader.SelectSymbol(32972)] = 163;
+			variableID[StoreLoader.SelectSymbol(41342)] = 164;
+			variableID[StoreLoader.SelectSymbol(33004)] = 164;
+			variableID[StoreLoader.SelectSymbol(41351)] = 165;
+			variableID[StoreLoader.SelectSymbol(32429)] = 165;
+			variableID[StoreLoader.SelectSymbol(41360)] = 166;
+			variableID[StoreLoader.SelectSymbol(33028)] = 166;
+			variableID[StoreLoader.SelectSymbol(41369)] = 167;
+			variableID[StoreLoader.SelectSymbol(33100)] = 167;
+			variableID[StoreLoader.SelectSymbol(41378)] = 168;
+			variableID[StoreLoader.SelectSymbol(33045)] = 168;
+			variableID[StoreLoader.SelectSymbol(41387)] = 169;
+			variableID[StoreLoader.SelectSymbol(33058)] = 169;
+			variableID[StoreLoader.SelectSymbol(41396)] = 170;
+			variableID[StoreLoader.SelectSymbol(33081)] = 170;
+			variableID[StoreLoader.SelectSymbol(41405)] = 171;
+			variableID[StoreLoader.SelectSymbol(33168)] = 171;
+			variableID[StoreLoader.SelectSymbol(41414)] = 172;
+			variableID[StoreLoader.SelectSymbol(33113)] = 172;
+			variableID[StoreLoader.SelectSymbol(41423)] = 173;
+			variableID[StoreLoader.SelectSymbol(33126)] = 173;
+			variableID[StoreLoader.SelectSymbol(41432)] = 174;
+			variableID[StoreLoader.SelectSymbol(33149)] = 174;
+			variableID[StoreLoader.SelectSymbol(41441)] = 175;
+			variableID[StoreLoader.SelectSymbol(32655)] = 175;
+			variableID[StoreLoader.SelectSymbol(41450)] = 176;
+			variableID[StoreLoader.SelectSymbol(33181)] = 176;
+			variableID[StoreLoader.SelectSymbol(41459)] = 177;
+			variableID[StoreLoader.SelectSymbol(33249)] = 177;
+			variableID[StoreLoader.SelectSymbol(41468)] = 178;
+			variableID[StoreLoader.SelectSymbol(33194)] = 178;
+			variableID[StoreLoader.SelectSymbol(41477)] = 179;
+			variableID[StoreLoader.SelectSymbol(33207)] = 179;
+			variableID[StoreLoader.SelectSymbol(41486)] = 180;
+			variableID[StoreLoader.SelectSymbol(33262)] = 180;
+			variableID[StoreLoader.SelectSymbol(41495)] = 181;
+			variableID[StoreLoader.SelectSymbol(33230)] = 181;
+			variableID[StoreLoader.SelectSymbol(41504)] = 182;
+			variableID[StoreLoader.SelectSymbol(32873)] = 182;
+			variableID[StoreLoader.SelectSymbol(41513)] = 183;
+			variableID[StoreLoader.SelectSymbol(32470)] = 183;
+			variableID[StoreLoader.SelectSymbol(41522)] = 184;
+			variableID[StoreLoader.SelectSymbol(33343)] = 184;
+			variableID[StoreLoader.SelectSymbol(41531)] = 185;
+			variableID[StoreLoader.SelectSymbol(33288)] = 185;
+			variableID[StoreLoader.SelectSymbol(41540)] = 186;
+			variableID[StoreLoader.SelectSymbol(33301)] = 186;
+			variableID[StoreLoader.SelectSymbol(41549)] = 187;
+			variableID[StoreLoader.SelectSymbol(33324)] = 187;
+			variableID[StoreLoader.SelectSymbol(41558)] = 188;
+			variableID[StoreLoader.SelectSymbol(33356)] = 188;
+			variableID[StoreLoader.SelectSymbol(41567)] = 189;
+			variableID[StoreLoader.SelectSymbol(32696)] = 189;
+			variableID[StoreLoader.SelectSymbol(41576)] = 190;
+			variableID[StoreLoader.SelectSymbol(32566)] = 190;
+			variableID[StoreLoader.SelectSymbol(41585)] = 191;
+			variableID[StoreLoader.SelectSymbol(33456)] = 191;
+			variableID[StoreLoader.SelectSymbol(41594)] = 192;
+			variableID[StoreLoader.SelectSymbol(33401)] = 192;
+			variableID[StoreLoader.SelectSymbol(41603)] = 193;
+			variableID[StoreLoader.SelectSymbol(33414)] = 193;
+			variableID[StoreLoader.SelectSymbol(41612)] = 194;
+			variableID[StoreLoader.SelectSymbol(33480)] = 194;
+			variableID[StoreLoader.SelectSymbol(41621)] = 195;
+			variableID[StoreLoader.SelectSymbol(33437)] = 195;
+			variableID[StoreLoader.SelectSymbol(41630)] = 196;
+			variableID[StoreLoader.SelectSymbol(33469)] = 196;
+			variableID[StoreLoader.SelectSymbol(41639)] = 197;
+			variableID[StoreLoader.SelectSymbol(32513)] = 197;
+			variableID[StoreLoader.SelectSymbol(41648)] = 198;
+			variableID[StoreLoader.SelectSymbol(33493)] = 198;
+			variableID[StoreLoader.SelectSymbol(41657)] = 199;
+			variableID[StoreLoader.SelectSymbol(33565)] = 199;
+			variableID[StoreLoader.SelectSymbol(41666)] = 200;
+			variableID[StoreLoader.SelectSymbol(33510)] = 200;
+			variableID[StoreLoader.SelectSymbol(41675)] = 201;
+			variableID[StoreLoader.SelectSymbol(33523)] = 201;
+			variableID[StoreLoader.SelectSymbol(41684)] = 202;
+			variableID[StoreLoader.SelectSymbol(33546)] = 202;
+			variableID[StoreLoader.SelectSymbol(41693)] = 203;
+			variableID[StoreLoader.SelectSymbol(33633)] = 203;
+			variableID[StoreLoader.SelectSymbol(41702)] = 204;
+			variableID[StoreLoader.SelectSymbol(33578)] = 204;
+			variableID[StoreLoader.SelectSymbol(41711)] = 205;
+			variableID[StoreLoader.SelectSymbol(33591)] = 205;
+			variableID[StoreLoader.SelectSymbol(41720)] = 206;
+			variableID[StoreLoader.SelectSymbol(33614)] = 206;
+			// Code 207 has a single name. Pairs resume at 208.
+			variableID[StoreLoader.SelectSymbol(32866)] = 207;
+			variableID[StoreLoader.SelectSymbol(41729)] = 208;
+			variableID[StoreLoader.SelectSymbol(33646)] = 208;
+			variableID[StoreLoader.SelectSymbol(41738)] = 209;
+			variableID[StoreLoader.SelectSymbol(33714)] = 209;
+			variableID[StoreLoader.SelectSymbol(41747)] = 210;
+			variableID[StoreLoader.SelectSymbol(33659)] = 210;
+			variableID[StoreLoader.SelectSymbol(41756)] = 211;
+			variableID[StoreLoader.SelectSymbol(33672)] = 211;
+			variableID[StoreLoader.SelectSymbol(41765)] = 212;
+			variableID[StoreLoader.SelectSymbol(33727)] = 212;
+			variableID[StoreLoader.SelectSymbol(41774)] = 213;
+			variableID[StoreLoader.SelectSymbol(33695)] = 213;
+			variableID[StoreLoader.SelectSymbol(41783)] = 214;
+			variableID[StoreLoader.SelectSymbol(32728)] = 214;
+			variableID[StoreLoader.SelectSymbol(41792)] = 215;
+			variableID[StoreLoader.SelectSymbol(32548)] = 215;
+			variableID[StoreLoader.SelectSymbol(41801)] = 216;
+			variableID[StoreLoader.SelectSymbol(33808)] = 216;
+			variableID[StoreLoader.SelectSymbol(41810)] = 217;
+			variableID[StoreLoader.SelectSymbol(33753)] = 217;
+			variableID[StoreLoader.SelectSymbol(41819)] = 218;
+			variableID[StoreLoader.SelectSymbol(33766)] = 218;
+			variableID[StoreLoader.SelectSymbol(41828)] = 219;
+			variableID[StoreLoader.SelectSymbol(33789)] = 219;
+			variableID[StoreLoader.SelectSymbol(41837)] = 220;
+			variableID[StoreLoader.SelectSymbol(33821)] = 220;
+			variableID[StoreLoader.SelectSymbol(41846)] = 221;
+			variableID[StoreLoader.SelectSymbol(32773)] = 221;
+			// Code 222 is the highest value written and has one name. A dense array sized from
+			// this table would need 223 slots, indexed 0 to 222, with 128, 111 and 112 left empty.
+			variableID[StoreLoader.SelectSymbol(33834)] = 222;
+        }
+
+    }
+}

@@ -1,0 +1,470 @@
+using System.Collections.Generic;
+namespace MivaFen.Render.Xamarin.Android
+{
+	partial class ConditionInfo : ToolboxLoader
+	{
+		/// <summary>
+		/// Rebuilds the shared name-to-code table from scratch. Each call assigns a new dictionary
+		/// to currentNode instead of clearing the old one, so code still holding the previous
+		/// instance keeps seeing its contents. Keys are whatever strings ViewEditor.EditServer
+		/// returns for the given arguments. Values are small integer codes starting at 0, and most
+		/// codes are reached from two different keys.
+		/// </summary>
+		static void HidePlugin ()
+		{
+			// The default string comparer is used, so lookups are case-sensitive and ordinal.
+			currentNode = new Dictionary<string, int>();
+			// Entries are written with the indexer rather than Add. A repeated key therefore never
+			// throws: the later line silently replaces the earlier value. This makes the order of
+			// these lines part of the table's meaning wherever EditServer yields the same string
+			// twice.
+			currentNode[ViewEditor.EditServer(30673)] = 0;
+			currentNode[ViewEditor.EditServer(40011)] = 1;
+			currentNode[ViewEditor.EditServer(30684)] = 1;
+			currentNode[ViewEditor.EditServer(40016)] = 2;
+			currentNode[ViewEditor.EditServer(30697)] = 2;
+			currentNode[ViewEditor.EditServer(40021)] = 3;
+			currentNode[ViewEditor.EditServer(30714)] = 3;
+			currentNode[ViewEditor.EditServer(40030)] = 4;
+			currentNode[ViewEditor.EditServer(30735)] = 4;
+			currentNode[ViewEditor.EditServer(40035)] = 5;
+			currentNode[ViewEditor.EditServer(30748)] = 5;
+			currentNode[ViewEditor.EditServer(40040)] = 6;
+			currentNode[ViewEditor.EditServer(30763)] = 6;
+			currentNode[ViewEditor.EditServer(40045)] = 7;
+			currentNode[ViewEditor.EditServer(31558)] = 7;
+			currentNode[ViewEditor.EditServer(40054)] = 8;
+			currentNode[ViewEditor.EditServer(30803)] = 8;
+			currentNode[ViewEditor.EditServer(40063)] = 9;
+			currentNode[ViewEditor.EditServer(30822)] = 9;
+			currentNode[ViewEditor.EditServer(40072)] = 10;
+			currentNode[ViewEditor.EditServer(30843)] = 10;
+			currentNode[ViewEditor.EditServer(40079)] = 11;
+			currentNode[ViewEditor.EditServer(30860)] = 11;
+			currentNode[ViewEditor.EditServer(40086)] = 12;
+			currentNode[ViewEditor.EditServer(30869)] = 12;
+			currentNode[ViewEditor.EditServer(40093)] = 13;
+			// The same EditServer argument appears again further down with code 141. If EditServer
+			// returns the same string for the same argument, that later assignment wins and this
+			// key ends up mapped to 141, not 13.
+			currentNode[ViewEditor.EditServer(30880)] = 13;
+			currentNode[ViewEditor.EditServer(40100)] = 14;
+			currentNode[ViewEditor.EditServer(30893)] = 14;
+			currentNode[ViewEditor.EditServer(40107)] = 15;
+			currentNode[ViewEditor.EditServer(30906)] = 15;
+			currentNode[ViewEditor.EditServer(40114)] = 16;
+			currentNode[ViewEditor.EditServer(30917)] = 16;
+			currentNode[ViewEditor.EditServer(40123)] = 17;
+			currentNode[ViewEditor.EditServer(30926)] = 17;
+			currentNode[ViewEditor.EditServer(40130)] = 18;
+			currentNode[ViewEditor.EditServer(30933)] = 18;
+			currentNode[ViewEditor.EditServer(40137)] = 19;
+			currentNode[ViewEditor.EditServer(30940)] = 19;
+			currentNode[ViewEditor.EditServer(40144)] = 20;
+			currentNode[ViewEditor.EditServer(30951)] = 20;
+			currentNode[ViewEditor.EditServer(40151)] = 21;
+			currentNode[ViewEditor.EditServer(30960)] = 21;
+			currentNode[ViewEditor.EditServer(40158)] = 22;
+			currentNode[ViewEditor.EditServer(30969)] = 22;
+			currentNode[ViewEditor.EditServer(40165)] = 23;
+			currentNode[ViewEditor.EditServer(30976)] = 23;
+			currentNode[ViewEditor.EditServer(40172)] = 24;
+			currentNode[ViewEditor.EditServer(30987)] = 24;
+			currentNode[ViewEditor.EditServer(40179)] = 25;
+			currentNode[ViewEditor.EditServer(30998)] = 25;
+			currentNode[ViewEditor.EditServer(40186)] = 26;
+			currentNode[ViewEditor.EditServer(31007)] = 26;
+			currentNode[ViewEditor.EditServer(40193)] = 27;
+			currentNode[ViewEditor.EditServer(31018)] = 27;
+			currentNode[ViewEditor.EditServer(40200)] = 28;
+			currentNode[ViewEditor.EditServer(31037)] = 28;
+			currentNode[ViewEditor.EditServer(40207)] = 29;
+			currentNode[ViewEditor.EditServer(31046)] = 29;
+			currentNode[ViewEditor.EditServer(40212)] = 30;
+			currentNode[ViewEditor.EditServer(31057)] = 30;
+			currentNode[ViewEditor.EditServer(40217)] = 31;
+			currentNode[ViewEditor.EditServer(31072)] = 31;
+			currentNode[ViewEditor.EditServer(40222)] = 32;
+			currentNode[ViewEditor.EditServer(31089)] = 32;
+			currentNode[ViewEditor.EditServer(40227)] = 33;
+			currentNode[ViewEditor.EditServer(31094)] = 33;
+			currentNode[ViewEditor.EditServer(40234)] = 34;
+			currentNode[ViewEditor.EditServer(31097)] = 34;
+			currentNode[ViewEditor.EditServer(40241)] = 35;
+			currentNode[ViewEditor.EditServer(31100)] = 35;
+			currentNode[ViewEditor.EditServer(40248)] = 36;
+			currentNode[ViewEditor.EditServer(31103)] = 36;
+			currentNode[ViewEditor.EditServer(40255)] = 37;
+			currentNode[ViewEditor.EditServer(31106)] = 37;
+			currentNode[ViewEditor.EditServer(40262)] = 38;
+			currentNode[ViewEditor.EditServer(31109)] = 38;
+			currentNode[ViewEditor.EditServer(40269)] = 39;
+			currentNode[ViewEditor.EditServer(31112)] = 39;
+			currentNode[ViewEditor.EditServer(40276)] = 40;
+			// The arguments do not have to fall in the same numeric range as their neighbours for
+			// the pairing to hold. Each line stands on its own, and only the returned string and
+			// the assigned code matter.
+			currentNode[ViewEditor.EditServer(166)] = 40;
+			currentNode[ViewEditor.EditServer(40283)] = 41;
+			currentNode[ViewEditor.EditServer(31115)] = 41;
+			currentNode[ViewEditor.EditServer(40290)] = 42;
+			currentNode[ViewEditor.EditServer(31118)] = 42;
+			currentNode[ViewEditor.EditServer(40297)] = 43;
+			currentNode[ViewEditor.EditServer(31121)] = 43;
+			currentNode[ViewEditor.EditServer(40304)] = 44;
+			currentNode[ViewEditor.EditServer(31124)] = 44;
+			currentNode[ViewEditor.EditServer(40311)] = 45;
+			currentNode[ViewEditor.EditServer(31127)] = 45;
+			currentNode[ViewEditor.EditServer(40318)] = 46;
+			currentNode[ViewEditor.EditServer(31130)] = 46;
+			currentNode[ViewEditor.EditServer(40325)] = 47;
+			currentNode[ViewEditor.EditServer(31133)] = 47;
+			currentNode[ViewEditor.EditServer(40332)] = 48;
+			currentNode[ViewEditor.EditServer(31136)] = 48;
+			currentNode[ViewEditor.EditServer(40339)] = 49;
+			currentNode[ViewEditor.EditServer(31139)] = 49;
+			currentNode[ViewEditor.EditServer(40346)] = 50;
+			currentNode[ViewEditor.EditServer(31142)] = 50;
+			currentNode[ViewEditor.EditServer(40353)] = 51;
+			currentNode[ViewEditor.EditServer(31145)] = 51;
+			currentNode[ViewEditor.EditServer(40360)] = 52;
+			currentNode[ViewEditor.EditServer(31148)] = 52;
+			currentNode[ViewEditor.EditServer(40367)] = 53;
+			currentNode[ViewEditor.EditServer(31151)] = 53;
+			currentNode[ViewEditor.EditServer(40374)] = 54;
+			currentNode[ViewEditor.EditServer(163)] = 54;
+			currentNode[ViewEditor.EditServer(40381)] = 55;
+			currentNode[ViewEditor.EditServer(31154)] = 55;
+			currentNode[ViewEditor.EditServer(40388)] = 56;
+			currentNode[ViewEditor.EditServer(31157)] = 56;
+			currentNode[ViewEditor.EditServer(40395)] = 57;
+			currentNode[ViewEditor.EditServer(31160)] = 57;
+			currentNode[ViewEditor.EditServer(40402)] = 58;
+			currentNode[ViewEditor.EditServer(31163)] = 58;
+			currentNode[ViewEditor.EditServer(40409)] = 59;
+			currentNode[ViewEditor.EditServer(31166)] = 59;
+			currentNode[ViewEditor.EditServer(40416)] = 60;
+			currentNode[ViewEditor.EditServer(31189)] = 60;
+			currentNode[ViewEditor.EditServer(40423)] = 61;
+			currentNode[ViewEditor.EditServer(31208)] = 61;
+			currentNode[ViewEditor.EditServer(40430)] = 62;
+			currentNode[ViewEditor.EditServer(31233)] = 62;
+			currentNode[ViewEditor.EditServer(40437)] = 63;
+			currentNode[ViewEditor.EditServer(31256)] = 63;
+			currentNode[ViewEditor.EditServer(40444)] = 64;
+			currentNode[ViewEditor.EditServer(31980)] = 64;
+			currentNode[ViewEditor.EditServer(40451)] = 65;
+			currentNode[ViewEditor.EditServer(31296)] = 65;
+			currentNode[ViewEditor.EditServer(40458)] = 66;
+			currentNode[ViewEditor.EditServer(31299)] = 66;
+			currentNode[ViewEditor.EditServer(40465)] = 67;
+			currentNode[ViewEditor.EditServer(31302)] = 67;
+			currentNode[ViewEditor.EditServer(40472)] = 68;
+			currentNode[ViewEditor.EditServer(31305)] = 68;
+			currentNode[ViewEditor.EditServer(40479)] = 69;
+			currentNode[ViewEditor.EditServer(31308)] = 69;
+			currentNode[ViewEditor.EditServer(40486)] = 70;
+			currentNode[ViewEditor.EditServer(31311)] = 70;
+			currentNode[ViewEditor.EditServer(40493)] = 71;
+			currentNode[ViewEditor.EditServer(31314)] = 71;
+			currentNode[ViewEditor.EditServer(40500)] = 72;
+			currentNode[ViewEditor.EditServer(31317)] = 72;
+			currentNode[ViewEditor.EditServer(40507)] = 73;
+			currentNode[ViewEditor.EditServer(31320)] = 73;
+			currentNode[ViewEditor.EditServer(40514)] = 74;
+			currentNode[ViewEditor.EditServer(31323)] = 74;
+			currentNode[ViewEditor.EditServer(40521)] = 75;
+			currentNode[ViewEditor.EditServer(31326)] = 75;
+			currentNode[ViewEditor.EditServer(40528)] = 76;
+			currentNode[ViewEditor.EditServer(31329)] = 76;
+			currentNode[ViewEditor.EditServer(40535)] = 77;
+			currentNode[ViewEditor.EditServer(31332)] = 77;
+			currentNode[ViewEditor.EditServer(40542)] = 78;
+			currentNode[ViewEditor.EditServer(31335)] = 78;
+			currentNode[ViewEditor.EditServer(40549)] = 79;
+			currentNode[ViewEditor.EditServer(31338)] = 79;
+			currentNode[ViewEditor.EditServer(40556)] = 80;
+			currentNode[ViewEditor.EditServer(31341)] = 80;
+			currentNode[ViewEditor.EditServer(40565)] = 81;
+			currentNode[ViewEditor.EditServer(31344)] = 81;
+			currentNode[ViewEditor.EditServer(40572)] = 82;
+			currentNode[ViewEditor.EditServer(31347)] = 82;
+			currentNode[ViewEditor.EditServer(40581)] = 83;
+			currentNode[ViewEditor.EditServer(31350)] = 83;
+			currentNode[ViewEditor.EditServer(40588)] = 84;
+			currentNode[ViewEditor.EditServer(31353)] = 84;
+			currentNode[ViewEditor.EditServer(40595)] = 85;
+			currentNode[ViewEditor.EditServer(31356)] = 85;
+			currentNode[ViewEditor.EditServer(40602)] = 86;
+			currentNode[ViewEditor.EditServer(31359)] = 86;
+			currentNode[ViewEditor.EditServer(40609)] = 87;
+			currentNode[ViewEditor.EditServer(31362)] = 87;
+			currentNode[ViewEditor.EditServer(40616)] = 88;
+			currentNode[ViewEditor.EditServer(31365)] = 88;
+			currentNode[ViewEditor.EditServer(40623)] = 89;
+			currentNode[ViewEditor.EditServer(31368)] = 89;
+			currentNode[ViewEditor.EditServer(40630)] = 90;
+			currentNode[ViewEditor.EditServer(31371)] = 90;
+			currentNode[ViewEditor.EditServer(40637)] = 91;
+			currentNode[ViewEditor.EditServer(31374)] = 91;
+			currentNode[ViewEditor.EditServer(40644)] = 92;
+			currentNode[ViewEditor.EditServer(31393)] = 92;
+			currentNode[ViewEditor.EditServer(40651)] = 93;
+			currentNode[ViewEditor.EditServer(31400)] = 93;
+			currentNode[ViewEditor.EditServer(40658)] = 94;
+			currentNode[ViewEditor.EditServer(31421)] = 94;
+			// Code 95 has a single key. This argument is assigned again below with 97, 109, 111,
+			// 112, 117 and finally 125. If EditServer returns the same string each time, only the
+			// last assignment survives, so this key resolves to 125.
+			currentNode[ViewEditor.EditServer(31792)] = 95;
+			currentNode[ViewEditor.EditServer(40667)] = 96;
+			// From here the codes come in pairs again. Code 96 is reached through two different
+			// arguments, matching the two-keys-per-code pattern used above.
+			currentNode[ViewEditor.EditServer(37766)] = 96;
+			currentNode[ViewEditor.EditServer(40674)] = 97;
+			// This is the same argument as the code 95 line, now paired with 97. Under the
+			// last-write rule, this value lasts only until the next assignment with the same
+			// argument.
+			currentNode[ViewEditor.EditServer(31792)] = 97;
+			currentNode[ViewEditor.EditServer(40681)] = 98;
+			currentNode[ViewEditor.EditServer(31805)] = 98;
+			currentNode[ViewEditor.EditServer(40688)] = 99;
+			currentNode[ViewEditor.EditServer(31513)] = 99;
+			currentNode[ViewEditor.EditServer(40695)] = 100;
+			currentNode[ViewEditor.EditServer(31834)] = 100;
+			currentNode[ViewEditor.EditServer(40702)] = 101;
+			currentNode[ViewEditor.EditServer(31915)] = 101;
+			currentNode[ViewEditor.EditServer(40709)] = 102;
+			currentNode[ViewEditor.EditServer(31712)] = 102;
+			currentNode[ViewEditor.EditServer(40718)] = 103;
+			currentNode[ViewEditor.EditServer(31725)] = 103;
+			currentNode[ViewEditor.EditServer(40725)] = 104;
+			currentNode[ViewEditor.EditServer(32002)] = 104;
+			currentNode[ViewEditor.EditServer(40734)] = 105;
+			currentNode[ViewEditor.EditServer(31932)] = 105;
+			currentNode[ViewEditor.EditServer(40741)] = 106;
+			currentNode[ViewEditor.EditServer(33026)] = 106;
+			currentNode[ViewEditor.EditServer(40748)] = 107;
+			currentNode[ViewEditor.EditServer(31633)] = 107;
+			currentNode[ViewEditor.EditServer(40755)] = 108;
+			currentNode[ViewEditor.EditServer(32234)] = 108;
+			currentNode[ViewEditor.EditServer(40762)] = 109;
+			// This is another reuse of the argument first seen with code 95.
+			currentNode[ViewEditor.EditServer(31792)] = 109;
+			// Codes 110 through 127 each get one key. Several of them reuse the repeated argument,
+			// so the table may hold fewer distinct entries than there are lines.
+			currentNode[ViewEditor.EditServer(33139)] = 110;
+			currentNode[ViewEditor.EditServer(31792)] = 111;
+			currentNode[ViewEditor.EditServer(31792)] = 112;
+			currentNode[ViewEditor.EditServer(31277)] = 113;
+			currentNode[ViewEditor.EditServer(30782)] = 114;
+			currentNode[ViewEditor.EditServer(31581)] = 115;
+			currentNode[ViewEditor.EditServer(31859)] = 116;
+			currentNode[ViewEditor.EditServer(31792)] = 117;
+			currentNode[ViewEditor.EditServer(31699)] = 118;
+			currentNode[ViewEditor.EditServer(32167)] = 119;
+			currentNode[ViewEditor.EditServer(32023)] = 120;
+			currentNode[ViewEditor.EditServer(32387)] = 121;
+			currentNode[ViewEditor.EditServer(33491)] = 122;
+			currentNode[ViewEditor.EditServer(31660)] = 123;
+			currentNode[ViewEditor.EditServer(32312)] = 124;
+			currentNode[ViewEditor.EditServer(31792)] = 125;
+			currentNode[ViewEditor.EditServer(33604)] = 126;
+			currentNode[ViewEditor.EditServer(33120)] = 127;
+			// There is no line assigning 128, so no key maps to that code. Code 129 starts the
+			// next paired run. A consumer that expects a dense range of codes will find no key for
+			// 128.
+			currentNode[ViewEditor.EditServer(40769)] = 129;
+			currentNode[ViewEditor.EditServer(31442)] = 129;
+			currentNode[ViewEditor.EditServer(40778)] = 130;
+			currentNode[ViewEditor.EditServer(31463)] = 130;
+			currentNode[ViewEditor.EditServer(40787)] = 131;
+			currentNode[ViewEditor.EditServer(31472)] = 131;
+			currentNode[ViewEditor.EditServer(40796)] = 132;
+			currentNode[ViewEditor.EditServer(31541)] = 132;
+			currentNode[ViewEditor.EditServer(40805)] = 133;
+			currentNode[ViewEditor.EditServer(31506)] = 133;
+			currentNode[ViewEditor.EditServer(40814)] = 134;
+			currentNode[ViewEditor.EditServer(32492)] = 134;
+			currentNode[ViewEditor.EditServer(40823)] = 135;
+			currentNode[ViewEditor.EditServer(31526)] = 135;
+			currentNode[ViewEditor.EditServer(40832)] = 136;
+			currentNode[ViewEditor.EditServer(32077)] = 136;
+			currentNode[ViewEditor.EditServer(40841)] = 137;
+			currentNode[ViewEditor.EditServer(32668)] = 137;
+			currentNode[ViewEditor.EditServer(40850)] = 138;
+			currentNode[ViewEditor.EditServer(32185)] = 138;
+			currentNode[ViewEditor.EditServer(40859)] = 139;
+			currentNode[ViewEditor.EditServer(31606)] = 139;
+			currentNode[ViewEditor.EditServer(40868)] = 140;
+			currentNode[ViewEditor.EditServer(32361)] = 140;
+			currentNode[ViewEditor.EditServer(40877)] = 141;
+			// This argument was already used with code 13. Because this line runs later, an
+			// identical returned string would be remapped here to 141.
+			currentNode[ViewEditor.EditServer(30880)] = 141;
+			currentNode[ViewEditor.EditServer(40886)] = 142;
+			currentNode[ViewEditor.EditServer(32585)] = 142;
+			currentNode[ViewEditor.EditServer(40895)] = 143;
+			currentNode[ViewEditor.EditServer(32034)] = 143;
+			currentNode[ViewEditor.EditServer(40904)] = 144;
+			currentNode[ViewEditor.EditServer(32511)] = 144;
+			currentNode[ViewEditor.EditServer(40913)] = 145;
+			currentNode[ViewEditor.EditServer(32428)] = 145;
+			currentNode[ViewEditor.EditServer(40922)] = 146;
+			currentNode[ViewEditor.EditServer(32562)] = 146;
+			currentNode[ViewEditor.EditServer(40931)] = 147;
+			currentNode[ViewEditor.EditServer(32641)] = 147;
+			currentNode[ViewEditor.EditServer(40940)] = 148;
+			currentNode[ViewEditor.EditServer(31991)] = 148;
+			currentNode[ViewEditor.EditServer(40949)] = 149;
+			currentNode[ViewEditor.EditServer(32382)] = 149;
+			currentNode[ViewEditor.EditServer(40958)] = 150;
+			currentNode[ViewEditor.EditServer(31773)] = 150;
+			currentNode[ViewEditor.EditServer(40967)] = 151;
+			currentNode[ViewEditor.EditServer(31744)] = 151;
+			currentNode[ViewEditor.EditServer(40976)] = 152;
+			currentNode[ViewEditor.EditServer(32103)] = 152;
+			currentNode[ViewEditor.EditServer(40985)] = 153;
+			currentNode[ViewEditor.EditServer(32338)] = 153;
+			currentNode[ViewEditor.EditServer(40994)] = 154;
+			currentNode[ViewEditor.EditServer(32239)] = 154;
+			currentNode[ViewEditor.EditServer(41003)] = 155;
+			currentNode[ViewEditor.EditServer(31886)] = 155;
+			currentNode[ViewEditor.EditServer(41012)] = 156;
+			currentNode[ViewEditor.EditServer(32458)] = 156;
+			currentNode[ViewEditor.EditServer(41021)] = 157;
+			currentNode[ViewEditor.EditServer(32413)] = 157;
+			currentNode[ViewEditor.EditServer(41030)] = 158;
+			currentNode[ViewEditor.EditServer(32535)] = 158;
+			currentNode[ViewEditor.EditServer(41039)] = 159;
+			currentNode[ViewEditor.EditServer(31955)] = 159;
+			currentNode[ViewEditor.EditServer(41048)] = 160;
+			currentNode[ViewEditor.EditServer(32742)] = 160;
+			currentNode[ViewEditor.EditServer(41066)] = 161;
+			currentNode[ViewEditor.EditServer(32700)] = 161;
+			currentNode[ViewEditor.EditServer(41075)] = 162;
+			currentNode[ViewEditor.EditServer(32766)] = 162;
+			currentNode[ViewEditor.EditServer(41084)] = 163;
+			currentNode[ViewEditor.EditServer(32723)] = 163;
+			currentNode[ViewEditor.EditServer(41093)] = 164;
+			currentNode[ViewEditor.EditServer(32755)] = 164;
+			currentNode[ViewEditor.EditServer(41102)] = 165;
+			currentNode[ViewEditor.EditServer(32180)] = 165;
+			currentNode[ViewEditor.EditServer(41111)] = 166;
+			currentNode[ViewEditor.EditServer(32779)] = 166;
+			currentNode[ViewEditor.EditServer(41120)] = 167;
+			currentNode[ViewEditor.EditServer(32851)] = 167;
+			currentNode[ViewEditor.EditServer(41129)] = 168;
+			currentNode[ViewEditor.EditServer(32796)] = 168;
+			currentNode[ViewEditor.EditServer(41138)] = 169;
+			currentNode[ViewEditor.EditServer(32809)] = 169;
+			currentNode[ViewEditor.EditServer(41147)] = 170;
+			currentNode[ViewEditor.EditServer(32832)] = 170;
+			currentNode[ViewEditor.EditServer(41156)] = 171;
+			currentNode[ViewEditor.EditServer(32919)] = 171;
+			currentNode[ViewEditor.EditServer(41165)] = 172;
+			currentNode[ViewEditor.EditServer(32864)] = 172;
+			currentNode[ViewEditor.EditServer(41174)] = 173;
+			currentNode[ViewEditor.EditServer(32877)] = 173;
+			currentNode[ViewEditor.EditServer(41183)] = 174;
+			currentNode[ViewEditor.EditServer(32900)] = 174;
+			currentNode[ViewEditor.EditServer(41192)] = 175;
+			currentNode[ViewEditor.EditServer(32406)] = 175;
+			currentNode[ViewEditor.EditServer(41201)] = 176;
+			currentNode[ViewEditor.EditServer(32932)] = 176;
+			currentNode[ViewEditor.EditServer(41210)] = 177;
+			currentNode[ViewEditor.EditServer(33000)] = 177;
+			currentNode[ViewEditor.EditServer(41219)] = 178;
+			currentNode[ViewEditor.EditServer(32945)] = 178;
+			currentNode[ViewEditor.EditServer(41228)] = 179;
+			currentNode[ViewEditor.EditServer(32958)] = 179;
+			currentNode[ViewEditor.EditServer(41237)] = 180;
+			currentNode[ViewEditor.EditServer(33013)] = 180;
+			currentNode[ViewEditor.EditServer(41246)] = 181;
+			currentNode[ViewEditor.EditServer(32981)] = 181;
+			currentNode[ViewEditor.EditServer(41255)] = 182;
+			currentNode[ViewEditor.EditServer(32624)] = 182;
+			currentNode[ViewEditor.EditServer(41264)] = 183;
+			currentNode[ViewEditor.EditServer(32221)] = 183;
+			currentNode[ViewEditor.EditServer(41273)] = 184;
+			currentNode[ViewEditor.EditServer(33094)] = 184;
+			currentNode[ViewEditor.EditServer(41282)] = 185;
+			currentNode[ViewEditor.EditServer(33039)] = 185;
+			currentNode[ViewEditor.EditServer(41291)] = 186;
+			currentNode[ViewEditor.EditServer(33052)] = 186;
+			currentNode[ViewEditor.EditServer(41300)] = 187;
+			currentNode[ViewEditor.EditServer(33075)] = 187;
+			currentNode[ViewEditor.EditServer(41309)] = 188;
+			currentNode[ViewEditor.EditServer(33107)] = 188;
+			currentNode[ViewEditor.EditServer(41318)] = 189;
+			currentNode[ViewEditor.EditServer(32447)] = 189;
+			currentNode[ViewEditor.EditServer(41327)] = 190;
+			currentNode[ViewEditor.EditServer(32317)] = 190;
+			currentNode[ViewEditor.EditServer(41336)] = 191;
+			currentNode[ViewEditor.EditServer(33207)] = 191;
+			currentNode[ViewEditor.EditServer(41345)] = 192;
+			currentNode[ViewEditor.EditServer(33152)] = 192;
+			currentNode[ViewEditor.EditServer(41354)] = 193;
+			currentNode[ViewEditor.EditServer(33165)] = 193;
+			currentNode[ViewEditor.EditServer(41363)] = 194;
+			currentNode[ViewEditor.EditServer(33231)] = 194;
+			currentNode[ViewEditor.EditServer(41372)] = 195;
+			currentNode[ViewEditor.EditServer(33188)] = 195;
+			currentNode[ViewEditor.EditServer(41381)] = 196;
+			currentNode[ViewEditor.EditServer(33220)] = 196;
+			currentNode[ViewEditor.EditServer(41390)] = 197;
+			currentNode[ViewEditor.EditServer(32264)] = 197;
+			currentNode[ViewEditor.EditServer(41399)] = 198;
+			currentNode[ViewEditor.EditServer(33244)] = 198;
+			currentNode[ViewEditor.EditServer(41408)] = 199;
+			currentNode[ViewEditor.EditServer(33316)] = 199;
+			currentNode[ViewEditor.EditServer(41417)] = 200;
+			currentNode[ViewEditor.EditServer(33261)] = 200;
+			currentNode[ViewEditor.EditServer(41426)] = 201;
+			currentNode[ViewEditor.EditServer(33274)] = 201;
+			currentNode[ViewEditor.EditServer(41435)] = 202;
+			currentNode[ViewEditor.EditServer(33297)] = 202;
+			currentNode[ViewEditor.EditServer(41444)] = 203;
+			currentNode[ViewEditor.EditServer(33384)] = 203;
+			currentNode[ViewEditor.EditServer(41453)] = 204;
+			currentNode[ViewEditor.EditServer(33329)] = 204;
+			currentNode[ViewEditor.EditServer(41462)] = 205;
+			currentNode[ViewEditor.EditServer(33342)] = 205;
+			currentNode[ViewEditor.EditServer(41471)] = 206;
+			currentNode[ViewEditor.EditServer(33365)] = 206;
+			// Code 207 has a single key, and the pairs resume with 208 on the next line.
+			currentNode[ViewEditor.EditServer(32617)] = 207;
+			currentNode[ViewEditor.EditServer(41480)] = 208;
+			currentNode[ViewEditor.EditServer(33397)] = 208;
+			currentNode[ViewEditor.EditServer(41489)] = 209;
+			currentNode[ViewEditor.EditServer(33465)] = 209;
+			currentNode[ViewEditor.EditServer(41498)] = 210;
+			currentNode[ViewEditor.EditServer(33410)] = 210;
+			currentNode[ViewEditor.EditServer(41507)] = 211;
+			currentNode[ViewEditor.EditServer(33423)] = 211;
+			currentNode[ViewEditor.EditServer(41516)] = 212;
+			currentNode[ViewEditor.EditServer(33478)] = 212;
+			currentNode[ViewEditor.EditServer(41525)] = 213;
+			currentNode[ViewEditor.EditServer(33446)] = 213;
+			currentNode[ViewEditor.EditServer(41534)] = 214;
+			currentNode[ViewEditor.EditServer(32479)] = 214;
+			currentNode[ViewEditor.EditServer(41543)] = 215;
+			currentNode[ViewEditor.EditServer(32299)] = 215;
+			currentNode[ViewEditor.EditServer(41552)] = 216;
+			currentNode[ViewEditor.EditServer(33559)] = 216;
+			currentNode[ViewEditor.EditServer(41561)] = 217;
+			currentNode[ViewEditor.EditServer(33504)] = 217;
+			currentNode[ViewEditor.EditServer(41570)] = 218;
+			currentNode[ViewEditor.EditServer(33517)] = 218;
+			currentNode[ViewEditor.EditServer(41579)] = 219;
+			currentNode[ViewEditor.EditServer(33540)] = 219;
+			currentNode[ViewEditor.EditServer(41588)] = 220;
+			currentNode[ViewEditor.EditServer(33572)] = 220;
+			currentNode[ViewEditor.EditServer(41597)] = 221;
+			currentNode[ViewEditor.EditServer(32524)] = 221;
+			// The last entry gives code 222 a single key. After this line the table is complete,
+			// and 222 is the highest code assigned.
+			currentNode[ViewEditor.EditServer(33585)] = 222;
+		}
+	}
+}

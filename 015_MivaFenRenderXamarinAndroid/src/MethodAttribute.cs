@@ -1,0 +1,5 @@
+using System.Collections.Concurrent;
+namespace MivaFen.Render.Xamarin.Android{internal	class MethodAttribute{private int id;private ConcurrentQueue<XmlFileCollection>pool;internal
+MethodAttribute(int id){pool=new ConcurrentQueue<XmlFileCollection>();this.id=id;XmlFileCollection cmd=new XmlFileCollection(MivaFen.Rendering.Core.PdfRenderCommand.None,this,	id);cmd.CTM=new MivaFen.Graphics.PdfMatrix();cmd.StrokeCtx=new	MivaFen.Rendering.Core.StrokeContext();pool.Enqueue(cmd);}internal
+XmlFileCollection FreePath(MivaFen.Rendering.Core.PdfRenderCommand command){XmlFileCollection item;if(pool.TryDequeue(out	item)){item.FreePath=	this.id;}else{item=new XmlFileCollection(command,this,this.id);item.CTM=new MivaFen.Graphics.PdfMatrix();}item.Command=command;if(command==MivaFen.Rendering.Core.PdfRenderCommand.StrokePath||command==MivaFen.Rendering.Core.PdfRenderCommand.FillAndStrokePath||command==MivaFen.Rendering.Core.PdfRenderCommand.ClipStrokePath){if(item.StrokeCtx==null){item.StrokeCtx=new MivaFen.Rendering.Core.StrokeContext();}}return item;}internal
+void ExtractControl(XmlFileCollection item){pool.Enqueue(item);}}}

@@ -1,0 +1,4 @@
+namespace MivaFen.Render.Xamarin.Android{internal	class PartitionConverter{private ushort start;private ushort length;private SymbolInfo symbol;private ushort tag;internal
+PartitionConverter(){}internal PartitionConverter(ushort start,ushort length,SymbolInfo symbol,ushort tag){this.start=start;this.length=length;this.symbol=symbol;this.tag=tag;}internal ushort CleanAssembly{get{return start;}set{start=value;}}internal ushort SearchDirectory{get{return length;}set{length=value;}}internal
+ushort ExitAspect{get{return(ushort)(start+length);}}internal SymbolInfo FreeFunction{get{return symbol;}set{symbol=value;}}internal ushort SortBuilder{get{return tag;}set{tag=value;}}internal
+static int LoadDrive(PartitionConverter left,PartitionConverter right){return left.CleanAssembly-right.CleanAssembly;}}}

@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Xamarin.Android
+{
+    /// <summary>
+    /// Callback that takes only the graphics state. It has the same signature as NetworkScope.
+    /// </summary>
+    internal delegate void QueueOptions(PdfRenderingGraphicsState gs);
+}

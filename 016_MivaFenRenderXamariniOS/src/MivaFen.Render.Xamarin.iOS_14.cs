@@ -1,0 +1,16 @@
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Core.Filters;
+using MivaFen.Core.Jbig2;
+using MivaFen.Core.Primitives;
+using MivaFen.Graphics;
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+  /// <summary>
+  /// This is a further callback that takes only the graphics state.
+  /// </summary>
+  delegate void ToolboxProvider(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+	/// <summary>
+	/// Callback that receives the current rendering graphics state.
+	/// </summary>
+	internal delegate void DeviceDictionary(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,55 @@
+using MivaFen;
+using MivaFen.Content;
+using MivaFen.Core;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+	/// <summary>
+	/// Nearest-neighbour sampler for 3-byte RGB images; alpha comes from keywordsInstance.
+	/// </summary>
+	internal class PaneSite: ReferenceType
+	{
+        internal PaneSite(PdfVisualImage wrapperPosition, TreeNodeSite managerHeader, byte nodeAvailable): base(wrapperPosition,managerHeader,nodeAvailable)
+		{
+			propStoreSet = 3;
+		}
+
+		internal override void ToggleAspect(int[] wrapperPosition, int managerHeader, int nodeAvailable, int lineList, int rootManager)
+		{
+			lineCollection.FormatImage(nodeAvailable+logDisposed, lineList + firstCancel, rootManager);
+			byte[] pixels = (session.ImageStream as PdfImageStream).Strips[0];
+            int width = session.Width;
+			int height = session.Height;
+			do
+			{
+				int offset;
+				int x = 0;
+				int y = 0;
+				lineCollection.DisableOutline(ref x, ref y);
+				int sampleX = x >> 8;
+				int sampleY = y >> 8;
+				if (sampleX < 0)
+				{
+					sampleX = 0;
+				}
+				if (sampleX >= width)
+				{
+					sampleX = width - 1;
+				}
+				if (sampleY < 0)
+				{
+					sampleY = 0;
+				}
+				if (sampleY >= height)
+				{
+					sampleY = height - 1;
+				}
+				offset = ((session.Height - sampleY - 1) * width + sampleX) * propStoreSet;
+				// Every pixel gets the same alpha; source bytes are read as R, G, B.
+				wrapperPosition[managerHeader] = (keywordsInstance << 24) + (pixels[offset] << 16) + (pixels[offset + 1] << 8) + pixels[offset + 2];
+				managerHeader++;
+				lineCollection = TreeNodeSite.IncreasePlugin(lineCollection);
+			}while (--rootManager > 0);
+		}
+	}
+}

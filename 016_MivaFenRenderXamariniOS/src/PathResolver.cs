@@ -1,0 +1,59 @@
+using MivaFen;
+using MivaFen.Content;
+using MivaFen.Core;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+    /// <summary>
+    /// Nearest-pixel sampler for 3-byte RGB data, with a constant alpha of lockPosition.
+    /// </summary>
+    internal class PathResolver : ImageToken
+    {
+        internal PathResolver(PdfVisualImage pdfImage, DriveDesigner resizer, byte alpha)
+            : base(pdfImage, resizer, alpha)
+        {
+            dataInitialized = 3;
+        }
+
+        internal override void DetachTeltanex(int[] raster, int offset, int sourceX, int sourceY, int length)
+        {
+            nextData.BatchBuildActivator((double)sourceX + propStoreInstance, (double)sourceY + generatorCount, length);
+            byte[] array = ((PdfImageStream)handlerHeader.ImageStream).Strips[0];
+            int width = handlerHeader.Width;
+            int height = handlerHeader.Height;
+            do
+            {
+                int num;
+                int num2 = 0;
+                int num3 = 0;
+                nextData.AttachControl(ref num2, ref num3);
+                // The 8.8 position is truncated to a pixel and clamped to the image bounds.
+                int num4 = num2 >> 8;
+                int num5 = num3 >> 8;
+                if (num4 < 0)
+                {
+                    num4 = 0;
+                }
+                if (num4 >= width)
+                {
+                    num4 = width - 1;
+                }
+                if (num5 < 0)
+                {
+                    num5 = 0;
+                }
+                if (num5 >= height)
+                {
+                    num5 = height - 1;
+                }
+                // The row is flipped because the data is stored bottom-up.
+                num = ((handlerHeader.Height - num5 - 1) * width + num4) * dataInitialized;
+                raster[offset] = (lockPosition << 24) + (array[num] << 16) + (array[num + 1] << 8) + array[num + 2];
+                offset++;
+                nextData = DriveDesigner.ChangeIcon(nextData);
+                length--;
+            }
+            while (length > 0);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace MivaFen.Render.Xamarin.iOS
+{
+	using MivaFen.Rendering;
+
+	/// <summary>
+	/// Callback invoked with the current graphics state.
+	/// </summary>
+	internal delegate void ProcessDesigner(PdfRenderingGraphicsState gs);
+}

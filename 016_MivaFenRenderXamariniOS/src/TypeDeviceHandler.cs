@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+    /// <summary>
+    /// Clip operator delegate.
+    /// </summary>
+    internal delegate void DeviceList(PdfRenderingGraphicsState gs);
+}

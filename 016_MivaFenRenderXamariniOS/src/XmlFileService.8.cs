@@ -1,0 +1,471 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Xamarin.iOS
+{
+	/// <summary>
+	/// Holds a static table from text keys, read from the encoded string store, to integer codes.
+	/// Most codes from 0 to 222 have two keys: one from an id at 0x9D44 or above and one from a
+	/// lower id. Some codes have a single key, and 128 is never assigned.
+	/// </summary>
+	internal class XmlFileService : MenuScope
+	{
+		/// <summary>
+		/// Stays null until LoadNetwork runs. Each call replaces it with a new instance instead of
+		/// adding to the old one.
+		/// </summary>
+		private static Dictionary<string, int> firstCaption;
+
+		/// <summary>
+		/// Fills the table in one pass. Writes use the indexer, not Add, so a repeated key keeps
+		/// the last code assigned to it and never raises an error. If the store returns null for an
+		/// id, the indexer throws ArgumentNullException and the table stays partly filled.
+		/// </summary>
+		private static void LoadNetwork() {
+			// A fresh dictionary is built on every call, so entries added elsewhere to an earlier
+			// instance are not carried over.
+			firstCaption = new Dictionary<string, int>();
+			// Code 0 has only this key. From 1 through 94 each code gets the upper-range key first
+			// and the lower-range key second.
+			firstCaption[PackageProvider.CheckConnection(0x78CA)] = 0;
+			firstCaption[PackageProvider.CheckConnection(0x9D44)] = 1;
+			firstCaption[PackageProvider.CheckConnection(0x78D5)] = 1;
+			firstCaption[PackageProvider.CheckConnection(0x9D49)] = 2;
+			firstCaption[PackageProvider.CheckConnection(0x78E2)] = 2;
+			firstCaption[PackageProvider.CheckConnection(0x9D4E)] = 3;
+			firstCaption[PackageProvider.CheckConnection(0x78F3)] = 3;
+			firstCaption[PackageProvider.CheckConnection(0x9D57)] = 4;
+			firstCaption[PackageProvider.CheckConnection(0x7908)] = 4;
+			firstCaption[PackageProvider.CheckConnection(0x9D5C)] = 5;
+			firstCaption[PackageProvider.CheckConnection(0x7915)] = 5;
+			firstCaption[PackageProvider.CheckConnection(0x9D61)] = 6;
+			firstCaption[PackageProvider.CheckConnection(0x7924)] = 6;
+			firstCaption[PackageProvider.CheckConnection(0x9D66)] = 7;
+			firstCaption[PackageProvider.CheckConnection(0x7C3F)] = 7;
+			firstCaption[PackageProvider.CheckConnection(0x9D6F)] = 8;
+			firstCaption[PackageProvider.CheckConnection(0x794C)] = 8;
+			firstCaption[PackageProvider.CheckConnection(0x9D78)] = 9;
+			firstCaption[PackageProvider.CheckConnection(0x795F)] = 9;
+			firstCaption[PackageProvider.CheckConnection(0x9D81)] = 10;
+			firstCaption[PackageProvider.CheckConnection(0x7974)] = 10;
+			firstCaption[PackageProvider.CheckConnection(0x9D88)] = 11;
+			firstCaption[PackageProvider.CheckConnection(0x7985)] = 11;
+			firstCaption[PackageProvider.CheckConnection(0x9D8F)] = 12;
+			firstCaption[PackageProvider.CheckConnection(0x798E)] = 12;
+			firstCaption[PackageProvider.CheckConnection(0x9D96)] = 13;
+			// The key from 0x7999 is assigned again for code 141, so after loading it maps to 141,
+			// not 13.
+			firstCaption[PackageProvider.CheckConnection(0x7999)] = 13;
+			firstCaption[PackageProvider.CheckConnection(0x9D9D)] = 14;
+			firstCaption[PackageProvider.CheckConnection(0x79A6)] = 14;
+			firstCaption[PackageProvider.CheckConnection(0x9DA4)] = 15;
+			firstCaption[PackageProvider.CheckConnection(0x79B3)] = 15;
+			firstCaption[PackageProvider.CheckConnection(0x9DAB)] = 16;
+			firstCaption[PackageProvider.CheckConnection(0x79BE)] = 16;
+			firstCaption[PackageProvider.CheckConnection(0x9DB4)] = 17;
+			firstCaption[PackageProvider.CheckConnection(0x79C7)] = 17;
+			firstCaption[PackageProvider.CheckConnection(0x9DBB)] = 18;
+			firstCaption[PackageProvider.CheckConnection(0x79CE)] = 18;
+			firstCaption[PackageProvider.CheckConnection(0x9DC2)] = 19;
+			firstCaption[PackageProvider.CheckConnection(0x79D5)] = 19;
+			firstCaption[PackageProvider.CheckConnection(0x9DC9)] = 20;
+			firstCaption[PackageProvider.CheckConnection(0x79E0)] = 20;
+			firstCaption[PackageProvider.CheckConnection(0x9DD0)] = 21;
+			firstCaption[PackageProvider.CheckConnection(0x79E9)] = 21;
+			firstCaption[PackageProvider.CheckConnection(0x9DD7)] = 22;
+			firstCaption[PackageProvider.CheckConnection(0x79F2)] = 22;
+			firstCaption[PackageProvider.CheckConnection(0x9DDE)] = 23;
+			firstCaption[PackageProvider.CheckConnection(0x79F9)] = 23;
+			firstCaption[PackageProvider.CheckConnection(0x9DE5)] = 24;
+			firstCaption[PackageProvider.CheckConnection(0x7A04)] = 24;
+			firstCaption[PackageProvider.CheckConnection(0x9DEC)] = 25;
+			firstCaption[PackageProvider.CheckConnection(0x7A0F)] = 25;
+			firstCaption[PackageProvider.CheckConnection(0x9DF3)] = 26;
+			firstCaption[PackageProvider.CheckConnection(0x7A18)] = 26;
+			firstCaption[PackageProvider.CheckConnection(0x9DFA)] = 27;
+			firstCaption[PackageProvider.CheckConnection(0x7A23)] = 27;
+			firstCaption[PackageProvider.CheckConnection(0x9E01)] = 28;
+			firstCaption[PackageProvider.CheckConnection(0x7A36)] = 28;
+			firstCaption[PackageProvider.CheckConnection(0x9E08)] = 29;
+			firstCaption[PackageProvider.CheckConnection(0x7A3F)] = 29;
+			firstCaption[PackageProvider.CheckConnection(0x9E0D)] = 30;
+			firstCaption[PackageProvider.CheckConnection(0x7A4A)] = 30;
+			firstCaption[PackageProvider.CheckConnection(0x9E12)] = 31;
+			firstCaption[PackageProvider.CheckConnection(0x7A59)] = 31;
+			firstCaption[PackageProvider.CheckConnection(0x9E17)] = 32;
+			firstCaption[PackageProvider.CheckConnection(0x7A6A)] = 32;
+			firstCaption[PackageProvider.CheckConnection(0x9E1C)] = 33;
+			firstCaption[PackageProvider.CheckConnection(0x7A6F)] = 33;
+			firstCaption[PackageProvider.CheckConnection(0x9E23)] = 34;
+			firstCaption[PackageProvider.CheckConnection(0x7A72)] = 34;
+			firstCaption[PackageProvider.CheckConnection(0x9E2A)] = 35;
+			firstCaption[PackageProvider.CheckConnection(0x7A75)] = 35;
+			firstCaption[PackageProvider.CheckConnection(0x9E31)] = 36;
+			firstCaption[PackageProvider.CheckConnection(0x7A78)] = 36;
+			firstCaption[PackageProvider.CheckConnection(0x9E38)] = 37;
+			firstCaption[PackageProvider.CheckConnection(0x7A7B)] = 37;
+			firstCaption[PackageProvider.CheckConnection(0x9E3F)] = 38;
+			firstCaption[PackageProvider.CheckConnection(0x7A7E)] = 38;
+			firstCaption[PackageProvider.CheckConnection(0x9E46)] = 39;
+			firstCaption[PackageProvider.CheckConnection(0x7A81)] = 39;
+			firstCaption[PackageProvider.CheckConnection(0x9E4D)] = 40;
+			// Unlike its neighbours, code 40's second key comes from a very low id. Code 54 does
+			// the same.
+			firstCaption[PackageProvider.CheckConnection(0x00A6)] = 40;
+			firstCaption[PackageProvider.CheckConnection(0x9E54)] = 41;
+			firstCaption[PackageProvider.CheckConnection(0x7A84)] = 41;
+			firstCaption[PackageProvider.CheckConnection(0x9E5B)] = 42;
+			firstCaption[PackageProvider.CheckConnection(0x7A87)] = 42;
+			firstCaption[PackageProvider.CheckConnection(0x9E62)] = 43;
+			firstCaption[PackageProvider.CheckConnection(0x7A8A)] = 43;
+			firstCaption[PackageProvider.CheckConnection(0x9E69)] = 44;
+			firstCaption[PackageProvider.CheckConnection(0x7A8D)] = 44;
+			firstCaption[PackageProvider.CheckConnection(0x9E70)] = 45;
+			firstCaption[PackageProvider.CheckConnection(0x7A90)] = 45;
+			firstCaption[PackageProvider.CheckConnection(0x9E77)] = 46;
+			firstCaption[PackageProvider.CheckConnection(0x7A93)] = 46;
+			firstCaption[PackageProvider.CheckConnection(0x9E7E)] = 47;
+			firstCaption[PackageProvider.CheckConnection(0x7A96)] = 47;
+			firstCaption[PackageProvider.CheckConnection(0x9E85)] = 48;
+			firstCaption[PackageProvider.CheckConnection(0x7A99)] = 48;
+			firstCaption[PackageProvider.CheckConnection(0x9E8C)] = 49;
+			firstCaption[PackageProvider.CheckConnection(0x7A9C)] = 49;
+			firstCaption[PackageProvider.CheckConnection(0x9E93)] = 50;
+			firstCaption[PackageProvider.CheckConnection(0x7A9F)] = 50;
+			firstCaption[PackageProvider.CheckConnection(0x9E9A)] = 51;
+			firstCaption[PackageProvider.CheckConnection(0x7AA2)] = 51;
+			firstCaption[PackageProvider.CheckConnection(0x9EA1)] = 52;
+			firstCaption[PackageProvider.CheckConnection(0x7AA5)] = 52;
+			firstCaption[PackageProvider.CheckConnection(0x9EA8)] = 53;
+			firstCaption[PackageProvider.CheckConnection(0x7AA8)] = 53;
+			firstCaption[PackageProvider.CheckConnection(0x9EAF)] = 54;
+			firstCaption[PackageProvider.CheckConnection(0x00A3)] = 54;
+			firstCaption[PackageProvider.CheckConnection(0x9EB6)] = 55;
+			firstCaption[PackageProvider.CheckConnection(0x7AAB)] = 55;
+			firstCaption[PackageProvider.CheckConnection(0x9EBD)] = 56;
+			firstCaption[PackageProvider.CheckConnection(0x7AAE)] = 56;
+			firstCaption[PackageProvider.CheckConnection(0x9EC4)] = 57;
+			firstCaption[PackageProvider.CheckConnection(0x7AB1)] = 57;
+			firstCaption[PackageProvider.CheckConnection(0x9ECB)] = 58;
+			firstCaption[PackageProvider.CheckConnection(0x7AB4)] = 58;
+			firstCaption[PackageProvider.CheckConnection(0x9ED2)] = 59;
+			firstCaption[PackageProvider.CheckConnection(0x7AB7)] = 59;
+			firstCaption[PackageProvider.CheckConnection(0x9ED9)] = 60;
+			firstCaption[PackageProvider.CheckConnection(0x7ACE)] = 60;
+			firstCaption[PackageProvider.CheckConnection(0x9EE0)] = 61;
+			firstCaption[PackageProvider.CheckConnection(0x7AE1)] = 61;
+			firstCaption[PackageProvider.CheckConnection(0x9EE7)] = 62;
+			firstCaption[PackageProvider.CheckConnection(0x7AFA)] = 62;
+			firstCaption[PackageProvider.CheckConnection(0x9EEE)] = 63;
+			firstCaption[PackageProvider.CheckConnection(0x7B11)] = 63;
+			firstCaption[PackageProvider.CheckConnection(0x9EF5)] = 64;
+			firstCaption[PackageProvider.CheckConnection(0x7DE5)] = 64;
+			firstCaption[PackageProvider.CheckConnection(0x9EFC)] = 65;
+			firstCaption[PackageProvider.CheckConnection(0x7B39)] = 65;
+			firstCaption[PackageProvider.CheckConnection(0x9F03)] = 66;
+			firstCaption[PackageProvider.CheckConnection(0x7B3C)] = 66;
+			firstCaption[PackageProvider.CheckConnection(0x9F0A)] = 67;
+			firstCaption[PackageProvider.CheckConnection(0x7B3F)] = 67;
+			firstCaption[PackageProvider.CheckConnection(0x9F11)] = 68;
+			firstCaption[PackageProvider.CheckConnection(0x7B42)] = 68;
+			firstCaption[PackageProvider.CheckConnection(0x9F18)] = 69;
+			firstCaption[PackageProvider.CheckConnection(0x7B45)] = 69;
+			firstCaption[PackageProvider.CheckConnection(0x9F1F)] = 70;
+			firstCaption[PackageProvider.CheckConnection(0x7B48)] = 70;
+			firstCaption[PackageProvider.CheckConnection(0x9F26)] = 71;
+			firstCaption[PackageProvider.CheckConnection(0x7B4B)] = 71;
+			firstCaption[PackageProvider.CheckConnection(0x9F2D)] = 72;
+			firstCaption[PackageProvider.CheckConnection(0x7B4E)] = 72;
+			firstCaption[PackageProvider.CheckConnection(0x9F34)] = 73;
+			firstCaption[PackageProvider.CheckConnection(0x7B51)] = 73;
+			firstCaption[PackageProvider.CheckConnection(0x9F3B)] = 74;
+			firstCaption[PackageProvider.CheckConnection(0x7B54)] = 74;
+			firstCaption[PackageProvider.CheckConnection(0x9F42)] = 75;
+			firstCaption[PackageProvider.CheckConnection(0x7B57)] = 75;
+			firstCaption[PackageProvider.CheckConnection(0x9F49)] = 76;
+			firstCaption[PackageProvider.CheckConnection(0x7B5A)] = 76;
+			firstCaption[PackageProvider.CheckConnection(0x9F50)] = 77;
+			firstCaption[PackageProvider.CheckConnection(0x7B5D)] = 77;
+			firstCaption[PackageProvider.CheckConnection(0x9F57)] = 78;
+			firstCaption[PackageProvider.CheckConnection(0x7B60)] = 78;
+			firstCaption[PackageProvider.CheckConnection(0x9F5E)] = 79;
+			firstCaption[PackageProvider.CheckConnection(0x7B63)] = 79;
+			firstCaption[PackageProvider.CheckConnection(0x9F65)] = 80;
+			firstCaption[PackageProvider.CheckConnection(0x7B66)] = 80;
+			firstCaption[PackageProvider.CheckConnection(0x9F6E)] = 81;
+			firstCaption[PackageProvider.CheckConnection(0x7B69)] = 81;
+			firstCaption[PackageProvider.CheckConnection(0x9F75)] = 82;
+			firstCaption[PackageProvider.CheckConnection(0x7B6C)] = 82;
+			firstCaption[PackageProvider.CheckConnection(0x9F7E)] = 83;
+			firstCaption[PackageProvider.CheckConnection(0x7B6F)] = 83;
+			firstCaption[PackageProvider.CheckConnection(0x9F85)] = 84;
+			firstCaption[PackageProvider.CheckConnection(0x7B72)] = 84;
+			firstCaption[PackageProvider.CheckConnection(0x9F8C)] = 85;
+			firstCaption[PackageProvider.CheckConnection(0x7B75)] = 85;
+			firstCaption[PackageProvider.CheckConnection(0x9F93)] = 86;
+			firstCaption[PackageProvider.CheckConnection(0x7B78)] = 86;
+			firstCaption[PackageProvider.CheckConnection(0x9F9A)] = 87;
+			firstCaption[PackageProvider.CheckConnection(0x7B7B)] = 87;
+			firstCaption[PackageProvider.CheckConnection(0x9FA1)] = 88;
+			firstCaption[PackageProvider.CheckConnection(0x7B7E)] = 88;
+			firstCaption[PackageProvider.CheckConnection(0x9FA8)] = 89;
+			firstCaption[PackageProvider.CheckConnection(0x7B81)] = 89;
+			firstCaption[PackageProvider.CheckConnection(0x9FAF)] = 90;
+			firstCaption[PackageProvider.CheckConnection(0x7B84)] = 90;
+			firstCaption[PackageProvider.CheckConnection(0x9FB6)] = 91;
+			firstCaption[PackageProvider.CheckConnection(0x7B87)] = 91;
+			firstCaption[PackageProvider.CheckConnection(0x9FBD)] = 92;
+			firstCaption[PackageProvider.CheckConnection(0x7B9A)] = 92;
+			firstCaption[PackageProvider.CheckConnection(0x9FC4)] = 93;
+			firstCaption[PackageProvider.CheckConnection(0x7BA1)] = 93;
+			firstCaption[PackageProvider.CheckConnection(0x9FCB)] = 94;
+			firstCaption[PackageProvider.CheckConnection(0x7BB6)] = 94;
+			// The indexer overwrites rather than throws when a key repeats, so the last assignment
+			// to a key decides its code. The key from 0x7D29 is assigned here and again for 97,
+			// 109, 111, 112, 117 and 125, so it ends up mapping to 125. Moving or deleting any of
+			// those lines changes what that key resolves to.
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 95;
+			// From here to 109 each pair again holds two keys. Later lines still overwrite any key
+			// that a pair shares with them.
+			firstCaption[PackageProvider.CheckConnection(0x9FD4)] = 96;
+			firstCaption[PackageProvider.CheckConnection(0x947F)] = 96;
+			firstCaption[PackageProvider.CheckConnection(0x9FDB)] = 97;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 97;
+			firstCaption[PackageProvider.CheckConnection(0x9FE2)] = 98;
+			firstCaption[PackageProvider.CheckConnection(0x7D36)] = 98;
+			firstCaption[PackageProvider.CheckConnection(0x9FE9)] = 99;
+			firstCaption[PackageProvider.CheckConnection(0x7C12)] = 99;
+			firstCaption[PackageProvider.CheckConnection(0x9FF0)] = 100;
+			firstCaption[PackageProvider.CheckConnection(0x7D53)] = 100;
+			firstCaption[PackageProvider.CheckConnection(0x9FF7)] = 101;
+			firstCaption[PackageProvider.CheckConnection(0x7DA4)] = 101;
+			firstCaption[PackageProvider.CheckConnection(0x9FFE)] = 102;
+			firstCaption[PackageProvider.CheckConnection(0x7CD9)] = 102;
+			firstCaption[PackageProvider.CheckConnection(0xA007)] = 103;
+			firstCaption[PackageProvider.CheckConnection(0x7CE6)] = 103;
+			firstCaption[PackageProvider.CheckConnection(0xA00E)] = 104;
+			firstCaption[PackageProvider.CheckConnection(0x7DFB)] = 104;
+			firstCaption[PackageProvider.CheckConnection(0xA017)] = 105;
+			firstCaption[PackageProvider.CheckConnection(0x7DB5)] = 105;
+			firstCaption[PackageProvider.CheckConnection(0xA01E)] = 106;
+			firstCaption[PackageProvider.CheckConnection(0x81FB)] = 106;
+			firstCaption[PackageProvider.CheckConnection(0xA025)] = 107;
+			firstCaption[PackageProvider.CheckConnection(0x7C8A)] = 107;
+			firstCaption[PackageProvider.CheckConnection(0xA02C)] = 108;
+			firstCaption[PackageProvider.CheckConnection(0x7EE3)] = 108;
+			firstCaption[PackageProvider.CheckConnection(0xA033)] = 109;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 109;
+			// Codes 110 through 127 each have only one key. Several of them reuse the 0x7D29 key,
+			// and only the last of those, 125, takes effect.
+			firstCaption[PackageProvider.CheckConnection(0x826C)] = 110;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 111;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 112;
+			firstCaption[PackageProvider.CheckConnection(0x7B26)] = 113;
+			firstCaption[PackageProvider.CheckConnection(0x7937)] = 114;
+			firstCaption[PackageProvider.CheckConnection(0x7C56)] = 115;
+			firstCaption[PackageProvider.CheckConnection(0x7D6C)] = 116;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 117;
+			firstCaption[PackageProvider.CheckConnection(0x7CCC)] = 118;
+			firstCaption[PackageProvider.CheckConnection(0x7EA0)] = 119;
+			firstCaption[PackageProvider.CheckConnection(0x7E10)] = 120;
+			firstCaption[PackageProvider.CheckConnection(0x7F7C)] = 121;
+			firstCaption[PackageProvider.CheckConnection(0x83CC)] = 122;
+			firstCaption[PackageProvider.CheckConnection(0x7CA5)] = 123;
+			firstCaption[PackageProvider.CheckConnection(0x7F31)] = 124;
+			firstCaption[PackageProvider.CheckConnection(0x7D29)] = 125;
+			firstCaption[PackageProvider.CheckConnection(0x843D)] = 126;
+			firstCaption[PackageProvider.CheckConnection(0x8259)] = 127;
+			// Code 128 is skipped, so a lookup that expects a contiguous range of codes finds no
+			// key for it. Pairs start again at 129.
+			firstCaption[PackageProvider.CheckConnection(0xA03A)] = 129;
+			firstCaption[PackageProvider.CheckConnection(0x7BCB)] = 129;
+			firstCaption[PackageProvider.CheckConnection(0xA043)] = 130;
+			firstCaption[PackageProvider.CheckConnection(0x7BE0)] = 130;
+			firstCaption[PackageProvider.CheckConnection(0xA04C)] = 131;
+			firstCaption[PackageProvider.CheckConnection(0x7BE9)] = 131;
+			firstCaption[PackageProvider.CheckConnection(0xA055)] = 132;
+			firstCaption[PackageProvider.CheckConnection(0x7C2E)] = 132;
+			firstCaption[PackageProvider.CheckConnection(0xA05E)] = 133;
+			firstCaption[PackageProvider.CheckConnection(0x7C0B)] = 133;
+			firstCaption[PackageProvider.CheckConnection(0xA067)] = 134;
+			firstCaption[PackageProvider.CheckConnection(0x7FE5)] = 134;
+			firstCaption[PackageProvider.CheckConnection(0xA070)] = 135;
+			firstCaption[PackageProvider.CheckConnection(0x7C1F)] = 135;
+			firstCaption[PackageProvider.CheckConnection(0xA079)] = 136;
+			firstCaption[PackageProvider.CheckConnection(0x7E46)] = 136;
+			firstCaption[PackageProvider.CheckConnection(0xA082)] = 137;
+			firstCaption[PackageProvider.CheckConnection(0x8095)] = 137;
+			firstCaption[PackageProvider.CheckConnection(0xA08B)] = 138;
+			firstCaption[PackageProvider.CheckConnection(0x7EB2)] = 138;
+			firstCaption[PackageProvider.CheckConnection(0xA094)] = 139;
+			firstCaption[PackageProvider.CheckConnection(0x7C6F)] = 139;
+			firstCaption[PackageProvider.CheckConnection(0xA09D)] = 140;
+			firstCaption[PackageProvider.CheckConnection(0x7F62)] = 140;
+			firstCaption[PackageProvider.CheckConnection(0xA0A6)] = 141;
+			// This reuses the 0x7999 key first set for code 13. Because this line runs later, the
+			// key now resolves to 141.
+			firstCaption[PackageProvider.CheckConnection(0x7999)] = 141;
+			firstCaption[PackageProvider.CheckConnection(0xA0AF)] = 142;
+			firstCaption[PackageProvider.CheckConnection(0x8042)] = 142;
+			firstCaption[PackageProvider.CheckConnection(0xA0B8)] = 143;
+			firstCaption[PackageProvider.CheckConnection(0x7E1B)] = 143;
+			firstCaption[PackageProvider.CheckConnection(0xA0C1)] = 144;
+			firstCaption[PackageProvider.CheckConnection(0x7FF8)] = 144;
+			firstCaption[PackageProvider.CheckConnection(0xA0CA)] = 145;
+			firstCaption[PackageProvider.CheckConnection(0x7FA5)] = 145;
+			firstCaption[PackageProvider.CheckConnection(0xA0D3)] = 146;
+			firstCaption[PackageProvider.CheckConnection(0x802B)] = 146;
+			firstCaption[PackageProvider.CheckConnection(0xA0DC)] = 147;
+			firstCaption[PackageProvider.CheckConnection(0x807A)] = 147;
+			firstCaption[PackageProvider.CheckConnection(0xA0E5)] = 148;
+			firstCaption[PackageProvider.CheckConnection(0x7DF0)] = 148;
+			firstCaption[PackageProvider.CheckConnection(0xA0EE)] = 149;
+			firstCaption[PackageProvider.CheckConnection(0x7F77)] = 149;
+			firstCaption[PackageProvider.CheckConnection(0xA0F7)] = 150;
+			firstCaption[PackageProvider.CheckConnection(0x7D16)] = 150;
+			firstCaption[PackageProvider.CheckConnection(0xA100)] = 151;
+			firstCaption[PackageProvider.CheckConnection(0x7CF9)] = 151;
+			firstCaption[PackageProvider.CheckConnection(0xA109)] = 152;
+			firstCaption[PackageProvider.CheckConnection(0x7E60)] = 152;
+			firstCaption[PackageProvider.CheckConnection(0xA112)] = 153;
+			firstCaption[PackageProvider.CheckConnection(0x7F4B)] = 153;
+			firstCaption[PackageProvider.CheckConnection(0xA11B)] = 154;
+			firstCaption[PackageProvider.CheckConnection(0x7EE8)] = 154;
+			firstCaption[PackageProvider.CheckConnection(0xA124)] = 155;
+			firstCaption[PackageProvider.CheckConnection(0x7D87)] = 155;
+			firstCaption[PackageProvider.CheckConnection(0xA12D)] = 156;
+			firstCaption[PackageProvider.CheckConnection(0x7FC3)] = 156;
+			firstCaption[PackageProvider.CheckConnection(0xA136)] = 157;
+			firstCaption[PackageProvider.CheckConnection(0x7F96)] = 157;
+			firstCaption[PackageProvider.CheckConnection(0xA13F)] = 158;
+			firstCaption[PackageProvider.CheckConnection(0x8010)] = 158;
+			firstCaption[PackageProvider.CheckConnection(0xA148)] = 159;
+			firstCaption[PackageProvider.CheckConnection(0x7DCC)] = 159;
+			firstCaption[PackageProvider.CheckConnection(0xA151)] = 160;
+			firstCaption[PackageProvider.CheckConnection(0x80DF)] = 160;
+			firstCaption[PackageProvider.CheckConnection(0xA163)] = 161;
+			firstCaption[PackageProvider.CheckConnection(0x80B5)] = 161;
+			firstCaption[PackageProvider.CheckConnection(0xA16C)] = 162;
+			firstCaption[PackageProvider.CheckConnection(0x80F7)] = 162;
+			firstCaption[PackageProvider.CheckConnection(0xA175)] = 163;
+			firstCaption[PackageProvider.CheckConnection(0x80CC)] = 163;
+			firstCaption[PackageProvider.CheckConnection(0xA17E)] = 164;
+			firstCaption[PackageProvider.CheckConnection(0x80EC)] = 164;
+			firstCaption[PackageProvider.CheckConnection(0xA187)] = 165;
+			firstCaption[PackageProvider.CheckConnection(0x7EAD)] = 165;
+			firstCaption[PackageProvider.CheckConnection(0xA190)] = 166;
+			firstCaption[PackageProvider.CheckConnection(0x8104)] = 166;
+			firstCaption[PackageProvider.CheckConnection(0xA199)] = 167;
+			firstCaption[PackageProvider.CheckConnection(0x814C)] = 167;
+			firstCaption[PackageProvider.CheckConnection(0xA1A2)] = 168;
+			firstCaption[PackageProvider.CheckConnection(0x8115)] = 168;
+			firstCaption[PackageProvider.CheckConnection(0xA1AB)] = 169;
+			firstCaption[PackageProvider.CheckConnection(0x8122)] = 169;
+			firstCaption[PackageProvider.CheckConnection(0xA1B4)] = 170;
+			firstCaption[PackageProvider.CheckConnection(0x8139)] = 170;
+			firstCaption[PackageProvider.CheckConnection(0xA1BD)] = 171;
+			firstCaption[PackageProvider.CheckConnection(0x8190)] = 171;
+			firstCaption[PackageProvider.CheckConnection(0xA1C6)] = 172;
+			firstCaption[PackageProvider.CheckConnection(0x8159)] = 172;
+			firstCaption[PackageProvider.CheckConnection(0xA1CF)] = 173;
+			firstCaption[PackageProvider.CheckConnection(0x8166)] = 173;
+			firstCaption[PackageProvider.CheckConnection(0xA1D8)] = 174;
+			firstCaption[PackageProvider.CheckConnection(0x817D)] = 174;
+			firstCaption[PackageProvider.CheckConnection(0xA1E1)] = 175;
+			firstCaption[PackageProvider.CheckConnection(0x7F8F)] = 175;
+			firstCaption[PackageProvider.CheckConnection(0xA1EA)] = 176;
+			firstCaption[PackageProvider.CheckConnection(0x819D)] = 176;
+			firstCaption[PackageProvider.CheckConnection(0xA1F3)] = 177;
+			firstCaption[PackageProvider.CheckConnection(0x81E1)] = 177;
+			firstCaption[PackageProvider.CheckConnection(0xA1FC)] = 178;
+			firstCaption[PackageProvider.CheckConnection(0x81AA)] = 178;
+			firstCaption[PackageProvider.CheckConnection(0xA205)] = 179;
+			firstCaption[PackageProvider.CheckConnection(0x81B7)] = 179;
+			firstCaption[PackageProvider.CheckConnection(0xA20E)] = 180;
+			firstCaption[PackageProvider.CheckConnection(0x81EE)] = 180;
+			firstCaption[PackageProvider.CheckConnection(0xA217)] = 181;
+			firstCaption[PackageProvider.CheckConnection(0x81CE)] = 181;
+			firstCaption[PackageProvider.CheckConnection(0xA220)] = 182;
+			firstCaption[PackageProvider.CheckConnection(0x8069)] = 182;
+			firstCaption[PackageProvider.CheckConnection(0xA229)] = 183;
+			firstCaption[PackageProvider.CheckConnection(0x7ED6)] = 183;
+			firstCaption[PackageProvider.CheckConnection(0xA232)] = 184;
+			firstCaption[PackageProvider.CheckConnection(0x823F)] = 184;
+			firstCaption[PackageProvider.CheckConnection(0xA23B)] = 185;
+			firstCaption[PackageProvider.CheckConnection(0x8208)] = 185;
+			firstCaption[PackageProvider.CheckConnection(0xA244)] = 186;
+			firstCaption[PackageProvider.CheckConnection(0x8215)] = 186;
+			firstCaption[PackageProvider.CheckConnection(0xA24D)] = 187;
+			firstCaption[PackageProvider.CheckConnection(0x822C)] = 187;
+			firstCaption[PackageProvider.CheckConnection(0xA256)] = 188;
+			firstCaption[PackageProvider.CheckConnection(0x824C)] = 188;
+			firstCaption[PackageProvider.CheckConnection(0xA25F)] = 189;
+			firstCaption[PackageProvider.CheckConnection(0x7FB8)] = 189;
+			firstCaption[PackageProvider.CheckConnection(0xA268)] = 190;
+			firstCaption[PackageProvider.CheckConnection(0x7F36)] = 190;
+			firstCaption[PackageProvider.CheckConnection(0xA271)] = 191;
+			firstCaption[PackageProvider.CheckConnection(0x82B0)] = 191;
+			firstCaption[PackageProvider.CheckConnection(0xA27A)] = 192;
+			firstCaption[PackageProvider.CheckConnection(0x8279)] = 192;
+			firstCaption[PackageProvider.CheckConnection(0xA283)] = 193;
+			firstCaption[PackageProvider.CheckConnection(0x8286)] = 193;
+			firstCaption[PackageProvider.CheckConnection(0xA28C)] = 194;
+			firstCaption[PackageProvider.CheckConnection(0x82C8)] = 194;
+			firstCaption[PackageProvider.CheckConnection(0xA295)] = 195;
+			firstCaption[PackageProvider.CheckConnection(0x829D)] = 195;
+			firstCaption[PackageProvider.CheckConnection(0xA29E)] = 196;
+			firstCaption[PackageProvider.CheckConnection(0x82BD)] = 196;
+			firstCaption[PackageProvider.CheckConnection(0xA2A7)] = 197;
+			firstCaption[PackageProvider.CheckConnection(0x7F01)] = 197;
+			firstCaption[PackageProvider.CheckConnection(0xA2B0)] = 198;
+			firstCaption[PackageProvider.CheckConnection(0x82D5)] = 198;
+			firstCaption[PackageProvider.CheckConnection(0xA2B9)] = 199;
+			firstCaption[PackageProvider.CheckConnection(0x831D)] = 199;
+			firstCaption[PackageProvider.CheckConnection(0xA2C2)] = 200;
+			firstCaption[PackageProvider.CheckConnection(0x82E6)] = 200;
+			firstCaption[PackageProvider.CheckConnection(0xA2CB)] = 201;
+			firstCaption[PackageProvider.CheckConnection(0x82F3)] = 201;
+			firstCaption[PackageProvider.CheckConnection(0xA2D4)] = 202;
+			firstCaption[PackageProvider.CheckConnection(0x830A)] = 202;
+			firstCaption[PackageProvider.CheckConnection(0xA2DD)] = 203;
+			firstCaption[PackageProvider.CheckConnection(0x8361)] = 203;
+			firstCaption[PackageProvider.CheckConnection(0xA2E6)] = 204;
+			firstCaption[PackageProvider.CheckConnection(0x832A)] = 204;
+			firstCaption[PackageProvider.CheckConnection(0xA2EF)] = 205;
+			firstCaption[PackageProvider.CheckConnection(0x8337)] = 205;
+			firstCaption[PackageProvider.CheckConnection(0xA2F8)] = 206;
+			firstCaption[PackageProvider.CheckConnection(0x834E)] = 206;
+			// Code 207 has only this key. Pairs resume at 208.
+			firstCaption[PackageProvider.CheckConnection(0x8062)] = 207;
+			firstCaption[PackageProvider.CheckConnection(0xA301)] = 208;
+			firstCaption[PackageProvider.CheckConnection(0x836E)] = 208;
+			firstCaption[PackageProvider.CheckConnection(0xA30A)] = 209;
+			firstCaption[PackageProvider.CheckConnection(0x83B2)] = 209;
+			firstCaption[PackageProvider.CheckConnection(0xA313)] = 210;
+			firstCaption[PackageProvider.CheckConnection(0x837B)] = 210;
+			firstCaption[PackageProvider.CheckConnection(0xA31C)] = 211;
+			firstCaption[PackageProvider.CheckConnection(0x8388)] = 211;
+			firstCaption[PackageProvider.CheckConnection(0xA325)] = 212;
+			firstCaption[PackageProvider.CheckConnection(0x83BF)] = 212;
+			firstCaption[PackageProvider.CheckConnection(0xA32E)] = 213;
+			firstCaption[PackageProvider.CheckConnection(0x839F)] = 213;
+			firstCaption[PackageProvider.CheckConnection(0xA337)] = 214;
+			firstCaption[PackageProvider.CheckConnection(0x7FD8)] = 214;
+			firstCaption[PackageProvider.CheckConnection(0xA340)] = 215;
+			firstCaption[PackageProvider.CheckConnection(0x7F24)] = 215;
+			firstCaption[PackageProvider.CheckConnection(0xA349)] = 216;
+			firstCaption[PackageProvider.CheckConnection(0x8410)] = 216;
+			firstCaption[PackageProvider.CheckConnection(0xA352)] = 217;
+			firstCaption[PackageProvider.CheckConnection(0x83D9)] = 217;
+			firstCaption[PackageProvider.CheckConnection(0xA35B)] = 218;
+			firstCaption[PackageProvider.CheckConnection(0x83E6)] = 218;
+			firstCaption[PackageProvider.CheckConnection(0xA364)] = 219;
+			firstCaption[PackageProvider.CheckConnection(0x83FD)] = 219;
+			firstCaption[PackageProvider.CheckConnection(0xA36D)] = 220;
+			firstCaption[PackageProvider.CheckConnection(0x841D)] = 220;
+			firstCaption[PackageProvider.CheckConnection(0xA376)] = 221;
+			firstCaption[PackageProvider.CheckConnection(0x8005)] = 221;
+			// Code 222 is the highest and has a single key, so the codes run from 0 to 222.
+			firstCaption[PackageProvider.CheckConnection(0x842A)] = 222;
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace Mivoza.Graphics.Uwp.Skia
+{
+    internal class MenuTable
+    {
+        internal double x;
+        internal double y;
+        internal double red;
+        internal double green;
+        internal double blue;
+    }
+}

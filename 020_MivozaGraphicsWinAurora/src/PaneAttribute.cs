@@ -1,0 +1,1 @@
+namespace Mivoza.Graphics.Win.Aurora { class PaneAttribute { internal double previousFont; internal double containerToken; internal double reasonSet; internal double idInitialized; internal double sessionSet; } }

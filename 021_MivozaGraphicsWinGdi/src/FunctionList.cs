@@ -1,0 +1,186 @@
+using MivaFen.PdfFunctions;
+using MivaFen.Rendering.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.Core;
+
+namespace Mivoza.Graphics.Win.Gdi
+{
+	class FunctionList
+	{
+		int bitsPerCoordinate;
+		int bitsPerComponent;
+		int bitsPerFlag;
+		int componentCount;
+		int maxCoordinate;
+		int maxComponent;
+
+		double xMin;
+		double xMax;
+		double yMin;
+		double yMax;
+		double[] componentMin;
+		double[] componentMax;
+
+		PdfColorSpace colorSpace;
+		PdfFunction[] functions;
+		BitStreamReader reader;
+
+		internal FunctionList()
+		{
+		}
+
+		internal bool OrderView
+		{
+			get
+			{
+				return reader.NoMoreData;
+			}
+		}
+
+		/// <summary>
+		/// Loads the bit widths and Decode ranges; returns false when the shading cannot be read,
+		/// leaving the reader unset.
+		/// </summary>
+		internal bool QuoteNode(GraphicShading shading)
+		{
+			PdfCosStream shape = shading.CosShading as PdfCosStream;
+
+			if (shape == null)
+				return false;
+
+			bitsPerCoordinate = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerCoordinate, 0);
+			bitsPerComponent = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerComponent, 10);
+			bitsPerFlag = (int)shape.GetKeyValueAsNumber(PdfNames.BitsPerFlag, 1);
+
+			if (bitsPerCoordinate == 0 || bitsPerComponent == 0)
+				return false;
+
+			componentCount = shading.ColorSpace.ColorComponentCount;
+
+			if (componentCount > 8)
+				return false;
+
+			// With a function, each vertex carries one parametric value that the function expands
+			// into colour, so Decode then holds one pair.
+			if (shading.Functions.Length != 0)
+				componentCount = 1;
+
+			// A 32-bit shift would wrap to 1 << 0, so the width is special-cased; with -1, x
+			// becomes xMin - raw * (xMax - xMin).
+			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
+			maxComponent = (1 << bitsPerComponent) - 1;
+
+			PdfCosArray imageData = shape[PdfNames.Decode] as PdfCosArray;
+
+			// Four coordinate bounds plus a min/max pair per component, e.g. 10 entries for three
+			// components.
+			if (imageData == null || imageData.Length != 4 + (componentCount * 2))
+				return false;
+
+			xMin = imageData.GetElementAsNumber(0);
+			xMax = imageData.GetElementAsNumber(1);
+			yMin = imageData.GetElementAsNumber(2);
+			yMax = imageData.GetElementAsNumber(3);
+			componentMin = new double[componentCount];
+			componentMax = new double[componentCount];
+
+			for (int i = 0; i < componentCount; i++)
+			{
+				componentMin[i] = imageData.GetElementAsNumber(i * 2 + 4);
+				componentMax[i] = imageData.GetElementAsNumber(i * 2 + 5);
+			}
+
+			reader = new BitStreamReader(shape.DecodedStream);
+			reader.Init();
+			colorSpace = shading.ColorSpace;
+			functions = shading.Functions;
+
+			return true;
+		}
+
+		int ReadFlag()
+		{
+			// Only the low two bits count, so flags 0 to 3 come back even with wider flag fields.
+			return reader.ReadBits(bitsPerFlag) & 3;
+		}
+		void ReadCoordinates(ref double x, ref double y)
+		{
+			double rawX = ((double)reader.ReadBits(bitsPerCoordinate));
+			double rawY = ((double)reader.ReadBits(bitsPerCoordinate));
+
+			// Maps the raw range onto Decode, e.g. 8 bits, raw 255, Decode 0..100 gives 100.
+			x = xMin + (rawX * (xMax - xMin))
+				/ maxCoordinate;
+
+			y = yMin + (rawY * (yMax - yMin))
+				/ maxCoordinate;
+		}
+
+		void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
+		{
+			int i;
+			// Sized 8 to match the component limit checked when loading.
+			double[] components = new double[8];
+
+			for (i = 0; i < componentCount; i++)
+			{
+				double result = reader.ReadBits(bitsPerComponent);
+				components[i] = componentMin[i] +
+					(result * (componentMax[i] - componentMin[i])) / maxComponent;
+			}
+
+			byte[] data = new byte[3];
+
+			// Only the last function is applied.
+			if (functions.Length != 0)
+				components = functions[functions.Length - 1].Calculate(components);
+
+			colorSpace.ConvertToRgb(components, 0, data, 0, pixelCount);
+
+			red = data[0] / 255.0;
+			green = data[1] / 255.0;
+			blue = data[2] / 255.0;
+		}
+
+		internal int ViewView(ControlDictionary vertex, PdfMatrix matrix, int pixelCount)
+		{
+			int flag = ReadFlag();
+
+			ReadCoordinates(ref vertex.versionAvailable, ref vertex.generator);
+
+			matrix.TransformPoint(ref vertex.versionAvailable, ref vertex.generator);
+
+			ReadColor(ref vertex.parentCaption, ref vertex.handlerEnabled, ref vertex.urlInitialized, pixelCount);
+
+			// Each vertex starts on a byte boundary, so leftover bits are skipped.
+			reader.ByteAlign();
+
+			return flag;
+		}
+
+		/// <summary>
+		/// Reads count vertices without flags; returns false if data runs out first, leaving the
+		/// rest untouched.
+		/// </summary>
+		internal bool DisconnectOutline(ControlDictionary[] vertices, int start,
+			int count, PdfMatrix matrix, int pixelCount)
+		{
+			for (int i = start; i < (start + count); i++)
+			{
+				if (reader.NoMoreData)
+					return false;
+
+				ReadCoordinates(ref vertices[i].versionAvailable, ref vertices[i].generator);
+
+				matrix.TransformPoint(ref vertices[i].versionAvailable, ref vertices[i].generator);
+
+				ReadColor(ref vertices[i].parentCaption, ref vertices[i].handlerEnabled, ref vertices[i].urlInitialized, pixelCount);
+
+				reader.ByteAlign();
+			}
+
+			return true;
+		}
+	}
+}

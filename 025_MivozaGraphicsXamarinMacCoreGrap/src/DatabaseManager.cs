@@ -1,0 +1,1 @@
+namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics { internal class DatabaseManager { internal double logPosition; internal double lineCollection; internal double messageList; internal double versionHandle; internal double lineMap; } }

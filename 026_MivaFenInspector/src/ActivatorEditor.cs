@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+	internal enum ActivatorEditor
+	{
+		/// <summary>
+		/// lineAvailable is zero, the default of an uninitialized field.
+		/// </summary>
+		lineAvailable = 0,
+		managerInitialized = 1,
+		activeMessage = 2
+	}
+}

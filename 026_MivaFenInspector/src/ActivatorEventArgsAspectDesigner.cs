@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Carries a single DialogTypeAspectDesigner reference.
+    /// </summary>
+    internal class ActivatorEventArgsAspectDesigner
+    {
+        public DialogTypeAspectDesigner firstContainer;
+
+        public ActivatorEventArgsAspectDesigner() { }
+    }
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Numbered from 1, so the default zero value is not a named member.
+    /// </summary>
+    enum BitmapLayoutAspectDesigner
+    {
+        firstContainer = 1,
+        activeAddress = 2,
+        userDataDisposed = 3
+    }
+}

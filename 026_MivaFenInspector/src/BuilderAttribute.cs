@@ -1,0 +1,132 @@
+ 
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Flat single-array target like PluginSet, but filled through SaveLine, and colour is reduced
+    /// to grey and alpha. The offset is ((row - origin row) * SelectIcon + column - origin column),
+    /// scaled by the per-pixel step.
+    /// </summary>
+    internal class BuilderAttribute : ControlProvider
+    {
+        private ControlHelper lineAvailable;
+        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45837)];
+        private const int activeMessage = 16384;
+        internal BuilderAttribute(ControlHelper lineAvailable)
+        {
+            this.lineAvailable = lineAvailable;
+        }
+ 
+        /// <summary>
+        /// Packs the average of the three colour bytes with the alpha byte. Integer division drops
+        /// the remainder; for example, 10 + 11 + 12 = 33 gives 11.
+        /// </summary>
+        internal override int DisposeMethod(int lineAvailable)
+        {
+            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45685)) & PaneManagerContextEditor.SaveLine(45689));
+            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45693)) & PaneManagerContextEditor.SaveLine(45697));
+            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45701)) & PaneManagerContextEditor.SaveLine(45705));
+            byte byteB = (byte)((lineAvailable ) & PaneManagerContextEditor.SaveLine(45709));
+            byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45713));
+            return ((int)(byteA << PaneManagerContextEditor.SaveLine(45717))) | byteL;
+        }
+        /// <summary>
+        /// Span fill for one scan line into the flat buffer. The whole offset is computed in one
+        /// expression and scaled once.
+        /// </summary>
+        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        {
+            int int11 = lineAvailable.HidePartition ;
+            int int17 = lineAvailable.DetachStore();
+
+            for (int int18 =  PaneManagerContextEditor.SaveLine(45721); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45733); int18 += PaneManagerContextEditor.SaveLine(45729))
+            {
+                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int18];
+                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
+                // Example: row 5, origin row 2, stride 40, column 9, origin column 1 gives 3 * 40
+                // + 8 = 128, which is then scaled by the step.
+                int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable));
+
+                byte[]tByteArray8 = localMenuItem3.managerInitialized;
+                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
+                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+               
+                messageCollection.SaveLine(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);
+            }
+
+        }
+ 
+        /// <summary>
+        /// Converts activeMessage packed pixels to grey and alpha pairs in the scratch buffer. It
+        /// then copies them to the flat buffer at the scaled row and column offset.
+        /// </summary>
+        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        {
+            int int10;
+            for (int10 = PaneManagerContextEditor.SaveLine(45737); int10 < activeMessage; int10 += PaneManagerContextEditor.SaveLine(45785))
+            {
+                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int10]) >> PaneManagerContextEditor.SaveLine(45741)) & PaneManagerContextEditor.SaveLine(45745));
+                byte byteB = (byte)(((uint)(lastPropStore[childVariable + int10]) >> PaneManagerContextEditor.SaveLine(45749))&PaneManagerContextEditor.SaveLine(45753));
+                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int10]) >> PaneManagerContextEditor.SaveLine(45757))&PaneManagerContextEditor.SaveLine(45761));
+                byte byteD = (byte)((lastPropStore[childVariable + int10]) & PaneManagerContextEditor.SaveLine(45765));
+                // Grey goes in the first slot of each pair and alpha in the second. The
+                // three-channel sum is computed in int, so it does not overflow a byte.
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45769) * int10] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45773));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45777) * int10 + PaneManagerContextEditor.SaveLine(45781)] = (byte)(byteA);
+            }
+
+            byte[] tByteMatrix3 = this.lineAvailable.TestOutline;
+            // The destination offset includes the stride term, because this target is one flat
+            // array rather than an array per row.
+            int tRows3 = PaneManagerContextEditor.SaveLine(45789) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable));
+            byte[] tByteArray3 = this.managerInitialized;
+            int tOffset4 = PaneManagerContextEditor.SaveLine(45793) * childVariable;
+            byte[] tMessageBox = messageCollection;
+            int dirMenuItem7 = activeMessage;
+            int tActiveMessage9 = activeManager;
+            this.messageCollection.SaveLine(tByteMatrix3, tRows3, dirMenuItem7, tByteArray3, tOffset4, tMessageBox, tActiveMessage9);
+
+
+        }
+ 
+ 
+ 
+        /// <summary>
+        /// Copies childVariable rows from another flat buffer, with an optional mask from
+        /// addressAvailable.
+        /// </summary>
+        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        {
+            byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
+            int managerInitializedI = managerInitialized;
+            int managerInitializedJ;
+            int managerInitializedKG = lineAvailable.SelectIcon;
+            byte[] managerInitializedK;
+            // With no mask, one fill row is made and the mask step and start are replaced. The
+            // mask index then stays within that single row.
+            if (addressAvailable == null)
+            {
+                lockMap = PaneManagerContextEditor.SaveLine(45797);
+                managerInitializedI = PaneManagerContextEditor.SaveLine(45801);
+                managerInitializedKG = PaneManagerContextEditor.SaveLine(45805);
+                managerInitializedK =new byte[lineAvailable.SelectIcon];
+                for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45809); managerInitializedJ < managerInitializedK.Length; managerInitializedJ += PaneManagerContextEditor.SaveLine(45817))
+                {
+                    managerInitializedK[managerInitializedJ] = (byte)PaneManagerContextEditor.SaveLine(45813);
+                }
+            }
+            else
+            {
+                managerInitializedK = ((ImageSet)addressAvailable).TestOutline;
+            }
+            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45821); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45833))
+            {
+                // The mask index is row * managerInitializedKG + managerInitializedI. That is the
+                // row stride plus the source column, or the fill-row values when no mask was
+                // given.
+                this.messageCollection.SaveLine(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45825) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45829) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + managerInitialized), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// A ViewProvider built from two points that also carries an integer index.
+    /// </summary>
+    internal class ClientDictionary:
+        ViewProvider
+    {
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private int queryHeader;
+
+        public ClientDictionary(MivaFen.WindowLoader first, MivaFen.WindowLoader second, int index):
+            base(first, second)
+        {
+            this.Index = index;
+            // Type is set after the base constructor has run, so this value overrides anything the
+            // base set.
+            this.Type = (char)MivaFen.PaneScopeAspectDesigner.HideSolution(2667727);
+        }
+
+        public int Index
+        {
+            get => this.queryHeader;
+            set => this.queryHeader = value;
+        }
+    }
+}

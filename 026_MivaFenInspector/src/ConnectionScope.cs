@@ -1,0 +1,14 @@
+namespace MivaFen.Inspector
+{
+    public abstract class ConnectionScope
+    {
+        public ConnectionScope()
+        {
+        }
+
+        internal virtual OptionsConverter RebuildAddin()
+        {
+            return null;
+        }
+    }
+}

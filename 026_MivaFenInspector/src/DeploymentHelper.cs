@@ -1,0 +1,14 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Three implicit values, 0 to 2.
+    /// </summary>
+    public enum DeploymentHelper
+    {
+        Empty,
+
+        MaxFindDistance,
+
+        DoubleInflationBaseline
+    }
+}

@@ -1,0 +1,79 @@
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// Writes packed colour rows into a byte-row image; row and column positions are shifted by the
+	/// target's lockMap origin before indexing.
+	/// </summary>
+	internal class DialogTree : ControlProvider
+	{
+		private DiskSet<byte> lineAvailable;
+		private byte[] managerInitialized;
+		/// <summary>
+		/// Maximum pixel count per row for the scratch buffer sized in the constructor.
+		/// </summary>
+		private const int activeMessage = 1 << 16;
+		internal DialogTree(DiskSet<byte> lineAvailable)
+		{
+			this.lineAvailable = lineAvailable;
+			managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45209)];
+		}
+		internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+		{
+			int row = lineAvailable.HidePartition;
+			int count = lineAvailable.DetachStore();
+			for (int index = PaneManagerContextEditor.SaveLine(45061); (index > count ? 1 : 0) == PaneManagerContextEditor.SaveLine(45073); index += (PaneManagerContextEditor.SaveLine(45069)))
+			{
+				StoreHelper span = lineAvailable.currentName[index]; 
+				messageCollection.OrderPartition(this.lineAvailable.TestOutline[row - this.lineAvailable.lockMap.managerInitialized], (span.lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45065), span.managerInitialized, lineAvailable.categoryEnabled, lineAvailable.rootUri, span.activeMessage);
+			}
+		}
+		/// <summary>
+		/// Unpacks activeMessage packed ints into four bytes each in the scratch buffer, then
+		/// writes that row; activeMessage must not exceed the buffer's pixel capacity.
+		/// </summary>
+		internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+		{
+			for (int index = (PaneManagerContextEditor.SaveLine(45077)); index < activeMessage; index += (PaneManagerContextEditor.SaveLine(45137)))
+			{
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45081)) * index + (PaneManagerContextEditor.SaveLine(45085))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45089)) & (PaneManagerContextEditor.SaveLine(45093)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45097)) * index] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45101)) & (PaneManagerContextEditor.SaveLine(45105)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
+				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(lastPropStore[childVariable + index] & (PaneManagerContextEditor.SaveLine(45133)));
+			}
+			this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, childVariable * PaneManagerContextEditor.SaveLine(45145), messageCollection, activeManager);
+		}
+		/// <summary>
+		/// With no mask, one row of a fixed value stands in for every row and its step is set so
+		/// the same row is reused; with a mask, rows are taken from it one per output row.
+		/// </summary>
+		internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+		{
+			byte[][] sourceRows = (lineAvailable as DiskSet<byte>).TestOutline;
+			int maskOffset = managerInitialized;
+			int maskStep = PaneManagerContextEditor.SaveLine(45149);
+			byte[][] maskRows;
+			if (addressAvailable == null)
+			{
+				lockMap = PaneManagerContextEditor.SaveLine(45153);
+				maskOffset = PaneManagerContextEditor.SaveLine(45157);
+				maskRows = new byte[PaneManagerContextEditor.SaveLine(45161)][];
+				maskRows[PaneManagerContextEditor.SaveLine(45165)] = new byte[lineAvailable.SelectIcon];
+				for (int index = (PaneManagerContextEditor.SaveLine(45169)); index < maskRows[PaneManagerContextEditor.SaveLine(45185)].Length; index += (PaneManagerContextEditor.SaveLine(45181)))
+				{
+					maskRows[PaneManagerContextEditor.SaveLine(45173)][index] = (byte)(PaneManagerContextEditor.SaveLine(45177));
+				}
+			}
+			else
+			{
+				maskStep = PaneManagerContextEditor.SaveLine(45189);
+				maskRows = (addressAvailable as PaneDesigner).TestOutline;
+			}
+			for (int row = PaneManagerContextEditor.SaveLine(45193); row < childVariable; row += (PaneManagerContextEditor.SaveLine(45205)))
+			{
+				// Source and destination rows are both shifted by their own lockMap origins, so
+				// the two buffers may start at different positions.
+				this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
+			}
+		}
+	}
+}

@@ -1,0 +1,139 @@
+ 
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Row-array target that stores one byte per pixel position, so column offsets are passed
+    /// unscaled. Colour input is still split into a grey and alpha pair in the scratch buffer
+    /// before copying.
+    /// </summary>
+    internal class DiskDictionary : ControlProvider
+    {
+        private PaneDesigner lineAvailable;
+        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45681)];
+        private const int activeMessage = 65536;
+        internal DiskDictionary(PaneDesigner lineAvailable)
+        {
+            this.lineAvailable = lineAvailable;
+        }
+ 
+        /// <summary>
+        /// Same grey and alpha reduction as the other grey targets. The three colour bytes are
+        /// averaged with integer division, and alpha returns to the high position.
+        /// </summary>
+        internal override int DisposeMethod(int lineAvailable)
+        {
+            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45521)) & PaneManagerContextEditor.SaveLine(45525));
+            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45529)) & PaneManagerContextEditor.SaveLine(45533));
+            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45537)) & PaneManagerContextEditor.SaveLine(45541));
+            byte byteB = (byte)((lineAvailable) & PaneManagerContextEditor.SaveLine(45545));
+            byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45549));
+            return ((int)(byteA << PaneManagerContextEditor.SaveLine(45553))) | byteL;
+        }
+        /// <summary>
+        /// Span fill for one scan line. The row array is chosen from HidePartition relative to
+        /// lockMap. Each span's start column is made relative to the origin column without scaling.
+        /// </summary>
+        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        {
+            int int11 = lineAvailable.HidePartition;
+            int int17 = lineAvailable.DetachStore();
+ 
+            for (int int18 = PaneManagerContextEditor.SaveLine(45557); (int18 > int17 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45565); int18 += PaneManagerContextEditor.SaveLine(45561))
+            {
+                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int18];
+                byte[][] allU666 = this.lineAvailable.TestOutline;
+                // A scan line outside the row range throws here. No earlier check guards it.
+                byte[] allU2 = allU666[int11 - this.lineAvailable.lockMap.managerInitialized];
+                int int3 = localMenuItem3.lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+                byte[] byteArray2 = localMenuItem3.managerInitialized;
+                byte[] byteArray3 = (byte[])lineAvailable.categoryEnabled;
+                // rootUri is read as a double array for this target. The span list must carry that
+                // array type, or the cast throws InvalidCastException.
+                double[] double2 = (double[])lineAvailable.rootUri;
+                int int4 = localMenuItem3.activeMessage;
+                 messageCollection.NavigateXmlFile(allU2, int3, byteArray2, byteArray3, double2, int4);
+            }
+
+        }
+ 
+        /// <summary>
+        /// Unpacks activeMessage packed pixels into grey and alpha pairs. It then copies them into
+        /// one destination row at the unscaled column lineAvailable - lockMap.lineAvailable.
+        /// </summary>
+        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        {
+            int int5;
+            for (int5 = PaneManagerContextEditor.SaveLine(45569); int5 < activeMessage; int5 += PaneManagerContextEditor.SaveLine(45617))
+            {
+                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int5]) >>PaneManagerContextEditor.SaveLine(45573)) & PaneManagerContextEditor.SaveLine(45577));
+                byte byteB = (byte )(((uint)(lastPropStore[childVariable + int5]) >> PaneManagerContextEditor.SaveLine(45581)) & PaneManagerContextEditor.SaveLine(45585));
+                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int5]) >> PaneManagerContextEditor.SaveLine(45589)) & PaneManagerContextEditor.SaveLine(45593));
+                byte byteD = (byte )((lastPropStore[childVariable + int5]) & PaneManagerContextEditor.SaveLine(45597));
+                // Channel bytes are summed as int before dividing, so 255 + 255 + 255 cannot wrap.
+                // The first of each pair is grey and the second is alpha.
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45601) * int5] = (byte)((byteB+byteC+byteD) / PaneManagerContextEditor.SaveLine(45605));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45609) * int5 + PaneManagerContextEditor.SaveLine(45613)] = (byte)(byteA);
+            }
+
+            byte[][] allDella2 = this.lineAvailable.TestOutline;
+            int cInt4 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
+            byte[] all3 = allDella2[cInt4];
+            int int3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+            byte[] byteArray2 = this.managerInitialized;
+            // Only the scratch-buffer index is scaled by the pair step. The destination column is
+            // not scaled, which differs from XmlFileEditor.
+            int int6 = PaneManagerContextEditor.SaveLine(45621) * childVariable;
+            byte[] tMessageBox = messageCollection;
+            int dirMenuItem7 = activeMessage;
+            int tActiveMessage9 = activeManager;
+            this.messageCollection.NavigateXmlFile(all3, int3, dirMenuItem7, byteArray2, int6, tMessageBox, tActiveMessage9);
+        }
+ 
+ 
+ 
+        /// <summary>
+        /// Row copy with an optional mask. The source is cast to SymbolFactory, so a source of
+        /// another kind throws InvalidCastException.
+        /// </summary>
+        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        {
+            byte[][] allU0ED2 = ((SymbolFactory)lineAvailable).TestOutline;
+            int activ2K = managerInitialized;
+            int int11 = PaneManagerContextEditor.SaveLine(45625);
+            byte[][] allU666O;
+            int iakte;
+            // With no mask, a single fixed-value row is built. The unchanged step int11 makes
+            // every iteration reuse row zero of it.
+            if (addressAvailable == null)
+            {
+                lockMap = PaneManagerContextEditor.SaveLine(45629);
+                activ2K = PaneManagerContextEditor.SaveLine(45633);
+                allU666O = new byte[PaneManagerContextEditor.SaveLine(45637)][];
+                allU666O[PaneManagerContextEditor.SaveLine(45641)] = new byte[lineAvailable.SelectIcon];
+                iakte = PaneManagerContextEditor.SaveLine(45645);
+                for (; iakte < allU666O[PaneManagerContextEditor.SaveLine(45661)].Length; iakte += PaneManagerContextEditor.SaveLine(45657))
+
+                {
+                    allU666O[PaneManagerContextEditor.SaveLine(45649)][iakte] = (byte)PaneManagerContextEditor.SaveLine(45653);
+                }
+            }
+            else
+            {
+                int11 = PaneManagerContextEditor.SaveLine(45665);
+                // A real mask takes over the step, so that mask rows advance with the copied rows.
+                allU666O = ((PaneDesigner)addressAvailable).TestOutline;
+            }
+
+            byte[][] allU666 = this.lineAvailable.TestOutline;
+            for (int iakte2 = PaneManagerContextEditor.SaveLine(45669); iakte2 < childVariable; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(45677))
+            {
+                // The destination column is passed unscaled, while the source column is scaled.
+                // The two buffers use different per-pixel steps.
+                this.messageCollection.NavigateXmlFile(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * managerInitialized, allU666O[iakte2 * int11], activ2K);
+
+
+            }
+
+        }
+    }
+}

@@ -1,0 +1,431 @@
+namespace MivaFen.Inspector
+{
+    using System;
+
+    /// <summary>
+    /// Incremental digest over byte data. The structure matches MD5: a four-word chaining state, a
+    /// 64-bit bit counter held as two words, and a 64-byte staging block. One instance holds
+    /// mutable state, so it must not be shared across threads during a call.
+    /// </summary>
+    internal class DiskStack
+    {
+        #region Static fields
+
+        /// <summary>
+        /// Shared, read-only padding source. It is a single 0x80 marker byte followed by zeros, and
+        /// is fed as a prefix of the needed length.
+        /// </summary>
+        private static Byte[] categorySet;
+
+        #endregion
+
+        #region Fields
+
+        private Byte[] rootWindow;
+
+        /// <summary>
+        /// Chaining state A, B, C, D. It must hold these exact start values before the first block
+        /// of every message.
+        /// </summary>
+        private UInt32[] nextWrapper = new UInt32[4] { 1732584193, 4023233417U, 2562383102U, 271733878 };
+
+        /// <summary>
+        /// Message length in bits, low word first. The second word takes the carry and the high
+        /// bits of the length.
+        /// </summary>
+        private UInt32[] managerEnabled = new UInt32[2] { 0, 0 };
+
+        /// <summary>
+        /// Staging area for input bytes that do not yet fill a whole 64-byte block.
+        /// </summary>
+        private Byte[] idAvailable = new Byte[64];
+
+        #endregion
+
+        #region Constructors
+
+        static DiskStack()
+        {
+            Byte[] padding = new Byte[64];
+            padding[0] = (Byte)128;
+            categorySet = padding;
+        }
+
+        internal DiskStack()
+        {
+            // Start from the initial state, so a fresh instance can digest without an explicit
+            // reset.
+            this.RemoveGroup();
+        }
+
+        #endregion
+
+        #region Properties
+
+        internal Boolean ResolveNetwork
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        internal Boolean ViewVector
+        {
+            get
+            {
+                return true;
+            }
+        }
+
+        internal Byte[] LoadReference
+        {
+            get
+            {
+                return this.rootWindow;
+            }
+        }
+
+        /// <summary>
+        /// Digest length in bytes.
+        /// </summary>
+        internal Int32 QuoteComponent
+        {
+            get
+            {
+                return 16;
+            }
+        }
+
+        internal Int32 ChangeDomain
+        {
+            get
+            {
+                return 20;
+            }
+        }
+
+        /// <summary>
+        /// Block length in bytes that the compression step consumes.
+        /// </summary>
+        internal Int32 CleanComponent
+        {
+            get
+            {
+                return 64;
+            }
+        }
+
+        #endregion
+
+        #region Methods
+
+        internal void ClearResource()
+        {
+            this.RemoveGroup();
+        }
+
+        internal Byte[] ResolveImage(Byte[] activeAlpha)
+        {
+            return ResolveImage(activeAlpha, 0, activeAlpha.Length);
+        }
+
+        /// <summary>
+        /// Resets before hashing, so each call covers only the given range and no earlier input
+        /// leaks in. The result is also kept for LoadReference.
+        /// </summary>
+        internal Byte[] ResolveImage(Byte[] activeAlpha, Int32 lastDatabaseAgent, Int32 currentDefinition)
+        {
+            this.RemoveGroup();
+
+            this.ShowConnection(activeAlpha, lastDatabaseAgent, currentDefinition);
+
+            this.rootWindow = this.SelectProcess();
+
+            return this.rootWindow;
+        }
+
+        private static UInt32 DisableAssistant(UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict)
+        {
+            // Round-one mixer: for each bit, selects the second value where the first is 1,
+            // otherwise the third.
+            return (charSource & inputReferenceVar) | (~charSource & pendingConflict);
+        }
+
+        private static UInt32 AddAssembly(UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict)
+        {
+            // Round-two mixer: selects the first value where the third is 1, otherwise the second.
+            return (charSource & pendingConflict) | (inputReferenceVar & ~pendingConflict);
+        }
+
+        private static UInt32 CopyMethod(UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict)
+        {
+            return charSource ^ inputReferenceVar ^ pendingConflict;
+        }
+
+        private static UInt32 DisposeGroup(UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict)
+        {
+            return inputReferenceVar ^ (charSource | ~pendingConflict);
+        }
+
+        private static UInt32 SaveAspect(UInt32 charSource, Byte inputReferenceVar)
+        {
+            // 32-bit rotate left. Masking the count keeps it in 0..31. A count of 0 would shift
+            // right by 32, but the schedule below never passes 0.
+            return (charSource << (inputReferenceVar & 31)) | (charSource >> (32 - (inputReferenceVar & 31)));
+        }
+
+        /// <summary>
+        /// One step: add the mixer, the message word and the constant, rotate, then add the
+        /// neighbouring word. All additions wrap modulo 2^32, which the algorithm relies on.
+        /// </summary>
+        private static void OrderComponent(ref UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict, UInt32 selectedHandler, UInt32 appliedPropertyName, Byte resourcecheckVar, UInt32 cellValue)
+        {
+            charSource = charSource + (DisableAssistant(inputReferenceVar, pendingConflict, selectedHandler) + appliedPropertyName + cellValue);
+            charSource = SaveAspect(charSource, resourcecheckVar);
+            charSource = charSource + inputReferenceVar;
+        }
+
+        private static void ExitToolbar(ref UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict, UInt32 selectedHandler, UInt32 appliedPropertyName, Byte resourcecheckVar, UInt32 cellValue)
+        {
+            charSource = charSource + (AddAssembly(inputReferenceVar, pendingConflict, selectedHandler) + appliedPropertyName + cellValue);
+            charSource = SaveAspect(charSource, resourcecheckVar);
+            charSource = charSource + inputReferenceVar;
+        }
+
+        private static void EditBuilder(ref UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict, UInt32 selectedHandler, UInt32 appliedPropertyName, Byte resourcecheckVar, UInt32 cellValue)
+        {
+            charSource = charSource + (CopyMethod(inputReferenceVar, pendingConflict, selectedHandler) + appliedPropertyName + cellValue);
+            charSource = SaveAspect(charSource, resourcecheckVar);
+            charSource = charSource + inputReferenceVar;
+        }
+
+        private static void FreeView(ref UInt32 charSource, UInt32 inputReferenceVar, UInt32 pendingConflict, UInt32 selectedHandler, UInt32 appliedPropertyName, Byte resourcecheckVar, UInt32 cellValue)
+        {
+            charSource = charSource + (DisposeGroup(inputReferenceVar, pendingConflict, selectedHandler) + appliedPropertyName + cellValue);
+            charSource = SaveAspect(charSource, resourcecheckVar);
+            charSource = charSource + inputReferenceVar;
+        }
+
+        internal void RemoveGroup()
+        {
+            this.managerEnabled[0] = (UInt32)0;
+            this.managerEnabled[1] = (UInt32)0;
+
+            this.nextWrapper[0] = (UInt32)1732584193;
+            this.nextWrapper[1] = (UInt32)4023233417UL;
+            this.nextWrapper[2] = (UInt32)2562383102UL;
+            this.nextWrapper[3] = (UInt32)271733878;
+        }
+
+        private void ShowConnection(Byte[] activeAlpha, Int32 lastDatabaseAgent, Int32 currentDefinition)
+        {
+            // Bytes already staged equal the bit count divided by 8, modulo 64. This must be read
+            // before the count is advanced.
+            Int32 bufferIndex = (Int32)((this.managerEnabled[0] >> 3) & 63);
+
+            this.managerEnabled[0] = (UInt32)(this.managerEnabled[0] + ((currentDefinition - lastDatabaseAgent) << 3));
+
+            // Unsigned wrap-around shows a carry out of the low word. For example, 0xFFFFFFF8 + 16
+            // wraps to 8, which is less than 16, so the high word gains 1.
+            if (this.managerEnabled[0] < ((currentDefinition - lastDatabaseAgent) << 3))
+            {
+                this.managerEnabled[1] = this.managerEnabled[1] + 1;
+            }
+
+            // Bits of the byte count that no longer fit after the multiply by 8 go into the high
+            // word.
+            this.managerEnabled[1] = (UInt32)(this.managerEnabled[1] + ((currentDefinition - lastDatabaseAgent) >> 29));
+
+            Int32 partLength = 64 - bufferIndex;
+
+            Int32 offset;
+
+            // Enough input to complete the staged block. Top it up, compress it, then compress
+            // whole 64-byte blocks straight from the input without copying.
+            if ((currentDefinition - lastDatabaseAgent >= partLength))
+            {
+                DetachRegistry(this.idAvailable, bufferIndex, activeAlpha, lastDatabaseAgent, partLength);
+
+                this.DetachVector(this.idAvailable, 0);
+
+                // Stops while fewer than 64 bytes remain. The tail is staged for the next call or
+                // for the padding step.
+                for (offset = partLength; offset + 63 < currentDefinition - lastDatabaseAgent; offset = offset + 64)
+                {
+                    this.DetachVector(activeAlpha, offset);
+                }
+
+                bufferIndex = 0;
+            }
+            else
+            {
+                offset = 0;
+            }
+
+            // Stage whatever is left. With 10 bytes already staged and 70 new bytes, 54 complete
+            // the block and 16 are staged here.
+            DetachRegistry(this.idAvailable, bufferIndex, activeAlpha, offset, currentDefinition - lastDatabaseAgent - offset);
+        }
+
+        private Byte[] SelectProcess()
+        {
+            Byte[] buffer = new Byte[8];
+            Byte[] buffer1 = new Byte[4];
+
+            BuildBitmap(buffer1, 0, this.managerEnabled, 0, 8);
+
+            // Staged byte count taken before padding. The length is captured in buffer1 first,
+            // because padding advances the count.
+            Int32 bufferIndex = (Int32)((this.managerEnabled[0] >> 3) & 63);
+
+            // Pad so that 56 bytes of the block are filled, leaving 8 for the length. At 55
+            // staged, one byte is added. At 56, the pad is 64 bytes and the padding spills into a
+            // new block.
+            Int32 paddingLength = (bufferIndex < 56 ? 56 - bufferIndex : 120 - bufferIndex);
+
+            this.ShowConnection(DiskStack.categorySet, 0, paddingLength);
+            this.ShowConnection(buffer1, 0, 8);
+            BuildBitmap(buffer, 0, this.nextWrapper, 0, 4);
+
+            // Clear the state after finishing so that leftover state cannot carry into a later
+            // use.
+            this.managerEnabled[0] = (UInt32)0;
+            this.managerEnabled[1] = (UInt32)0;
+
+            this.nextWrapper[0] = (UInt32)1732584193;
+            this.nextWrapper[1] = (UInt32)4023233417UL;
+            this.nextWrapper[2] = (UInt32)2562383102UL;
+            this.nextWrapper[3] = (UInt32)271733878;
+
+            return buffer;
+        }
+
+        /// <summary>
+        /// Compresses one 64-byte block read from the given offset into the chaining state.
+        /// </summary>
+        private void DetachVector(Byte[] activeAlpha, Int32 lastDatabaseAgent)
+        {
+            UInt32 index1 = this.nextWrapper[0];
+            UInt32 index2 = this.nextWrapper[1];
+            UInt32 index3 = this.nextWrapper[2];
+            UInt32 index4 = this.nextWrapper[3];
+
+            UInt32[] buffer = new UInt32[16];
+
+            // Message words are read little-endian.
+            CloneMenuItem(buffer, 0, activeAlpha, lastDatabaseAgent, 64);
+
+            // Sixty-four steps in four rounds of 16. The word order, shift amounts and constants
+            // must stay exactly as they are, or the digest changes.
+            OrderComponent(ref index1, index2, index3, index4, buffer[0], 7, 3614090360U);
+            OrderComponent(ref index4, index1, index2, index3, buffer[1], 12, 3905402710U);
+            OrderComponent(ref index3, index4, index1, index2, buffer[2], 17, 606105819);
+            OrderComponent(ref index2, index3, index4, index1, buffer[3], 22, 3250441966U);
+            OrderComponent(ref index1, index2, index3, index4, buffer[4], 7, 4118548399U);
+            OrderComponent(ref index4, index1, index2, index3, buffer[5], 12, 1200080426);
+            OrderComponent(ref index3, index4, index1, index2, buffer[6], 17, 2821735955U);
+            OrderComponent(ref index2, index3, index4, index1, buffer[7], 22, 4249261313U);
+            OrderComponent(ref index1, index2, index3, index4, buffer[8], 7, 1770035416);
+            OrderComponent(ref index4, index1, index2, index3, buffer[9], 12, 2336552879U);
+            OrderComponent(ref index3, index4, index1, index2, buffer[10], 17, 4294925233U);
+            OrderComponent(ref index2, index3, index4, index1, buffer[11], 22, 2304563134U);
+            OrderComponent(ref index1, index2, index3, index4, buffer[12], 7, 1804603682);
+            OrderComponent(ref index4, index1, index2, index3, buffer[13], 12, 4254626195U);
+            OrderComponent(ref index3, index4, index1, index2, buffer[14], 17, 2792965006U);
+            OrderComponent(ref index2, index3, index4, index1, buffer[15], 22, 1236535329);
+            ExitToolbar(ref index1, index2, index3, index4, buffer[1], 5, 4129170786U);
+            ExitToolbar(ref index4, index1, index2, index3, buffer[6], 9, 3225465664U);
+            ExitToolbar(ref index3, index4, index1, index2, buffer[11], 14, 643717713);
+            ExitToolbar(ref index2, index3, index4, index1, buffer[0], 20, 3921069994U);
+            ExitToolbar(ref index1, index2, index3, index4, buffer[5], 5, 3593408605U);
+            ExitToolbar(ref index4, index1, index2, index3, buffer[10], 9, 38016083);
+            ExitToolbar(ref index3, index4, index1, index2, buffer[15], 14, 3634488961U);
+            ExitToolbar(ref index2, index3, index4, index1, buffer[4], 20, 3889429448U);
+            ExitToolbar(ref index1, index2, index3, index4, buffer[9], 5, 568446438);
+            ExitToolbar(ref index4, index1, index2, index3, buffer[14], 9, 3275163606U);
+            ExitToolbar(ref index3, index4, index1, index2, buffer[3], 14, 4107603335U);
+            ExitToolbar(ref index2, index3, index4, index1, buffer[8], 20, 1163531501);
+            ExitToolbar(ref index1, index2, index3, index4, buffer[13], 5, 2850285829U);
+            ExitToolbar(ref index4, index1, index2, index3, buffer[2], 9, 4243563512U);
+            ExitToolbar(ref index3, index4, index1, index2, buffer[7], 14, 1735328473);
+            ExitToolbar(ref index2, index3, index4, index1, buffer[12], 20, 2368359562U);
+            EditBuilder(ref index1, index2, index3, index4, buffer[5], 4, 4294588738U);
+            EditBuilder(ref index4, index1, index2, index3, buffer[8], 11, 2272392833U);
+            EditBuilder(ref index3, index4, index1, index2, buffer[11], 16, 1839030562);
+            EditBuilder(ref index2, index3, index4, index1, buffer[14], 23, 4259657740U);
+            EditBuilder(ref index1, index2, index3, index4, buffer[1], 4, 2763975236U);
+            EditBuilder(ref index4, index1, index2, index3, buffer[4], 11, 1272893353);
+            EditBuilder(ref index3, index4, index1, index2, buffer[7], 16, 4139469664U);
+            EditBuilder(ref index2, index3, index4, index1, buffer[10], 23, 3200236656U);
+            EditBuilder(ref index1, index2, index3, index4, buffer[13], 4, 681279174);
+            EditBuilder(ref index4, index1, index2, index3, buffer[0], 11, 3936430074U);
+            EditBuilder(ref index3, index4, index1, index2, buffer[3], 16, 3572445317U);
+            EditBuilder(ref index2, index3, index4, index1, buffer[6], 23, 76029189);
+            EditBuilder(ref index1, index2, index3, index4, buffer[9], 4, 3654602809U);
+            EditBuilder(ref index4, index1, index2, index3, buffer[12], 11, 3873151461U);
+            EditBuilder(ref index3, index4, index1, index2, buffer[15], 16, 530742520);
+            EditBuilder(ref index2, index3, index4, index1, buffer[2], 23, 3299628645U);
+            FreeView(ref index1, index2, index3, index4, buffer[0], 6, 4096336452U);
+            FreeView(ref index4, index1, index2, index3, buffer[7], 10, 1126891415);
+            FreeView(ref index3, index4, index1, index2, buffer[14], 15, 2878612391U);
+            FreeView(ref index2, index3, index4, index1, buffer[5], 21, 4237533241U);
+            FreeView(ref index1, index2, index3, index4, buffer[12], 6, 1700485571);
+            FreeView(ref index4, index1, index2, index3, buffer[3], 10, 2399980690U);
+            FreeView(ref index3, index4, index1, index2, buffer[10], 15, 4293915773U);
+            FreeView(ref index2, index3, index4, index1, buffer[1], 21, 2240044497U);
+            FreeView(ref index1, index2, index3, index4, buffer[8], 6, 1873313359);
+            FreeView(ref index4, index1, index2, index3, buffer[15], 10, 4264355552U);
+            FreeView(ref index3, index4, index1, index2, buffer[6], 15, 2734768916U);
+            FreeView(ref index2, index3, index4, index1, buffer[13], 21, 1309151649);
+            FreeView(ref index1, index2, index3, index4, buffer[4], 6, 4149444226U);
+            FreeView(ref index4, index1, index2, index3, buffer[11], 10, 3174756917U);
+            FreeView(ref index3, index4, index1, index2, buffer[2], 15, 718787259);
+            FreeView(ref index2, index3, index4, index1, buffer[9], 21, 3951481745U);
+
+            // Add the block result to the previous state. This feed-forward chains the blocks
+            // together.
+            this.nextWrapper[0] = this.nextWrapper[0] + index1;
+            this.nextWrapper[1] = this.nextWrapper[1] + index2;
+            this.nextWrapper[2] = this.nextWrapper[2] + index3;
+            this.nextWrapper[3] = this.nextWrapper[3] + index4;
+
+            for (Int32 i = 0; i < buffer.Length; i = i + 16)
+            {
+                buffer[i] = (UInt32)0;
+            }
+        }
+
+        private static void BuildBitmap(Byte[] activeAlpha, Int32 lastDatabaseAgent, UInt32[] currentDefinition, Int32 fileService, Int32 loadedScheme)
+        {
+            // Writes words as little-endian bytes. The length is given in bytes and is expected to
+            // be a multiple of 4.
+            for (Int32 end = lastDatabaseAgent + loadedScheme, wordIndex = fileService, byteIndex = lastDatabaseAgent; byteIndex < end; wordIndex = wordIndex + 1, byteIndex = byteIndex + 4)
+            {
+                activeAlpha[byteIndex] = (Byte)(currentDefinition[wordIndex] & 255);
+                activeAlpha[byteIndex + 1] = (Byte)((currentDefinition[wordIndex] >> 8) & 255);
+                activeAlpha[byteIndex + 2] = (Byte)((currentDefinition[wordIndex] >> 16) & 255);
+                activeAlpha[byteIndex + 3] = (Byte)((currentDefinition[wordIndex] >> 24) & 255);
+            }
+        }
+
+        private static void CloneMenuItem(UInt32[] activeAlpha, Int32 lastDatabaseAgent, Byte[] currentDefinition, Int32 fileService, Int32 loadedScheme)
+        {
+            // Inverse of BuildBitmap. It reads four bytes per word, least significant byte first.
+            for (Int32 end = fileService + loadedScheme, wordIndex = lastDatabaseAgent, byteIndex = fileService; byteIndex < end; wordIndex = wordIndex + 1, byteIndex = byteIndex + 4)
+            {
+                activeAlpha[wordIndex] = (UInt32)currentDefinition[byteIndex] | (UInt32)((UInt32)currentDefinition[byteIndex + 1] << 8) | (UInt32)((UInt32)currentDefinition[byteIndex + 2] << 16) | (UInt32)((UInt32)currentDefinition[byteIndex + 3] << 24);
+            }
+        }
+
+        private static void DetachRegistry(Byte[] activeAlpha, Int32 lastDatabaseAgent, Byte[] currentDefinition, Int32 fileService, Int32 loadedScheme)
+        {
+            for (Int32 end = fileService + loadedScheme, sourceIndex = fileService, targetIndex = lastDatabaseAgent; sourceIndex < end; sourceIndex = sourceIndex + 1, targetIndex = targetIndex + 1)
+            {
+                activeAlpha[targetIndex] = currentDefinition[sourceIndex];
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Explicit values 0 to 2.
+    /// </summary>
+    public enum EmulatorDesigner
+    {
+        Empty = 0,
+        MaxFindDistance = 1,
+        DoubleInflationBaseline = 2
+    }
+}

@@ -1,0 +1,131 @@
+ 
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Flat target with one byte per pixel position. Offsets into it are not scaled, but the
+    /// scratch buffer of colour input is still scaled.
+    /// </summary>
+    internal class FormSite : ControlProvider
+    {
+        private ControlHelper lineAvailable;
+        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45981)];
+        private const int activeMessage = 16384;
+        internal FormSite(ControlHelper lineAvailable)
+        {
+            this.lineAvailable = lineAvailable;
+        }
+ 
+        /// <summary>
+        /// Grey and alpha reduction identical to the other grey targets: a truncating average of
+        /// three bytes, with alpha shifted back up.
+        /// </summary>
+        internal override int DisposeMethod(int lineAvailable)
+        {
+            byte byteA = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45841)) & PaneManagerContextEditor.SaveLine(45845));
+            byte byteR = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45849)) & PaneManagerContextEditor.SaveLine(45853));
+            byte byteG = (byte)((lineAvailable >> PaneManagerContextEditor.SaveLine(45857)) & PaneManagerContextEditor.SaveLine(45861));
+            byte byteB = (byte)((lineAvailable) & PaneManagerContextEditor.SaveLine(45865));
+            byte byteL = (byte)((byteR + byteG + byteB) / PaneManagerContextEditor.SaveLine(45869));
+            return ((int)(byteA << PaneManagerContextEditor.SaveLine(45873))) | byteL;
+        }
+        /// <summary>
+        /// Span fill for one scan line. The flat offset is row times stride plus column, both
+        /// relative to lockMap, with no per-pixel scaling.
+        /// </summary>
+        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        {
+            int int10 = lineAvailable.HidePartition;
+            int int16 = lineAvailable.DetachStore();
+
+            for (int int17 = PaneManagerContextEditor.SaveLine(45877); (int17 > int16 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45885); int17 += PaneManagerContextEditor.SaveLine(45881))
+            {
+                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int17];
+                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                byte[]tByteMatrix7 = tIntegerMatrix5.TestOutline;
+                int tInt10 = int10 - tIntegerMatrix5.lockMap.managerInitialized;
+                int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
+                int tinyOffset5 = localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable;
+                // Example: row 4, origin row 0, stride 50, column 6, origin column 2 gives 200 + 4
+                // = 204 as the direct index.
+                int tOffset3 = tRows4 + tinyOffset5;
+                byte[]tByteArray8 = localMenuItem3.managerInitialized;
+                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
+                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+                messageCollection.NavigateXmlFile(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+            }
+
+        }
+ 
+        /// <summary>
+        /// Converts packed pixels to grey and alpha pairs, then copies them to the flat buffer at
+        /// an unscaled offset.
+        /// </summary>
+        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        {
+            int int7;
+            for (int7 = PaneManagerContextEditor.SaveLine(45889); int7 < activeMessage; int7 += PaneManagerContextEditor.SaveLine(45937))
+            {
+                byte byteA = (byte)(((uint)(lastPropStore[childVariable + int7]) >> PaneManagerContextEditor.SaveLine(45893))&PaneManagerContextEditor.SaveLine(45897));
+                byte byteB = (byte)(((uint)(lastPropStore[childVariable + int7])>>PaneManagerContextEditor.SaveLine(45901))&PaneManagerContextEditor.SaveLine(45905));
+                byte byteC = (byte)(((uint)(lastPropStore[childVariable + int7]) >>PaneManagerContextEditor.SaveLine(45909))&PaneManagerContextEditor.SaveLine(45913));
+                byte byteD = (byte)((lastPropStore[childVariable + int7]) &PaneManagerContextEditor.SaveLine(45917));
+                // The sum of three bytes is at most 765 in int. Dividing before the byte cast
+                // keeps the intended grey value.
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45921) * int7] = (byte)((byteB + byteC + byteD) / PaneManagerContextEditor.SaveLine(45925));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45929) * int7 + PaneManagerContextEditor.SaveLine(45933)] = (byte)(byteA);
+            }
+
+            byte[] tByteMatrix2 = this.lineAvailable.TestOutline;
+            int tInt5 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
+            int tRows2 = tInt5 * this.lineAvailable.SelectIcon;
+            int tinyOffset3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
+            // The destination offset is unscaled, while the scratch index below is scaled by the
+            // pair step.
+            int tOffset2 = tRows2 + tinyOffset3;
+            byte[] tByteArray2 = this.managerInitialized;
+            int tOffset3 = PaneManagerContextEditor.SaveLine(45941) * childVariable;
+            byte[] tMessageBox = messageCollection;
+            int tByteArray4 = activeMessage;
+            int tActiveMessage9 = activeManager;
+            this.messageCollection.NavigateXmlFile(tByteMatrix2, tOffset2, tByteArray4, tByteArray2, tOffset3, tMessageBox, tActiveMessage9);
+        }
+ 
+ 
+ 
+        /// <summary>
+        /// Row copy from another flat buffer, with an optional mask.
+        /// </summary>
+        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        {
+            byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
+            int managerInitializedI = managerInitialized;
+            int managerInitializedJ;
+            int managerInitializedKG = lineAvailable.SelectIcon;
+            byte[] managerInitializedK;
+            if (addressAvailable == null)
+            {
+                lockMap = PaneManagerContextEditor.SaveLine(45945);
+                managerInitializedI = PaneManagerContextEditor.SaveLine(45949);
+                managerInitializedKG = PaneManagerContextEditor.SaveLine(45953);
+                managerInitializedK =new byte[lineAvailable.SelectIcon];
+                // Here the fill loop is bounded by SelectIcon instead of the row length. It is the
+                // same value, because the row was allocated with that size.
+                for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45957); managerInitializedJ < lineAvailable.SelectIcon; managerInitializedJ += PaneManagerContextEditor.SaveLine(45965))
+                {
+                    managerInitializedK[managerInitializedJ] = (byte)PaneManagerContextEditor.SaveLine(45961);
+                }
+            }
+            else
+            {
+                managerInitializedK = ((ImageSet)addressAvailable).TestOutline;
+            }
+            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45969); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45977))
+            {
+                // The destination offset is unscaled, but the source offset is scaled. The source
+                // buffer keeps its colour layout while the target holds one byte per pixel.
+                this.messageCollection.NavigateXmlFile(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + managerInitialized), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+            }
+        }
+    }
+}

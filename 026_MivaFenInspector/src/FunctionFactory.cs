@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Inspector
+{
+    class FunctionFactory : System.Collections.Generic.List<MenuAttribute>
+    {
+        internal FunctionFactory()
+        {
+        }
+    }
+}

@@ -1,0 +1,69 @@
+using System;
+using System.Collections.ObjectModel;
+
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Collection of CommandInvoker items kept index-for-index in step with the backing list.
+    /// </summary>
+    public class FunctionOptions : Collection<CommandInvoker>
+    {
+        public FunctionOptions()
+        {
+            _tree = new SolutionList();
+        }
+
+        internal FunctionOptions(SolutionList parent)
+        {
+            _tree = parent;
+
+            for (int index = 0; index < parent.OpenQueue; index++)
+            {
+                // Entries that are not dictionaries are skipped, so item indexes can lag list
+                // positions when such entries exist.
+                AddinHelper colorTree = parent[index] as AddinHelper;
+                if (colorTree != null)
+                {
+                    CommandInvoker t = new CommandInvoker(colorTree);
+                    base.InsertItem(this.Count, t);
+                }
+            }
+        }
+
+        internal SolutionList NavigateXmlFile
+        {
+            get => _tree;
+            set => _tree = value;
+        }
+
+        protected override void InsertItem(int index, CommandInvoker newItem)
+        {
+            // Duplicates are ignored so each node appears once in the backing list.
+            if (this.IndexOf(newItem) == -1)
+            {
+                base.InsertItem(index, newItem);
+                _tree.AddAspect(index, newItem.SaveLine);
+            }
+        }
+
+        protected override void SetItem(int index, CommandInvoker newItem)
+        {
+            base.SetItem(index, newItem);
+            _tree[index] = newItem.SaveLine;
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            _tree.TestSelection(index);
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            _tree.DeployNode();
+        }
+
+        private SolutionList _tree;
+    }
+}

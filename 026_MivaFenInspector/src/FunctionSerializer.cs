@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Implicit values 0 to 2.
+    /// </summary>
+    public enum FunctionSerializer
+    {
+        MaxFindDistance,
+        DoubleInflationBaseline,
+        FirstLevel
+    }
+}

@@ -1,0 +1,63 @@
+namespace MivaFen.Inspector;
+
+#region using
+
+using System;
+using System.Collections.Generic;
+
+#endregion
+
+/// <summary>
+/// Represents an export format.
+/// </summary>
+internal class IconProvider : ProcessSet
+{
+	#region constructors
+
+	internal IconProvider(SolutionLoader item, ToolbarScope builder) : base(item, builder)
+	{
+	}
+
+	#endregion
+
+	#region protected properties
+
+	/// <summary>
+	/// Sets how many lookup tables SelectIcon allocates.
+	/// </summary>
+	internal override int ClearResource
+	{
+		get
+		{
+			return PaneManagerContextEditor.SaveLine(13904);
+		}
+	}
+
+	#endregion
+
+	#region protected methods
+
+	protected override void SelectIcon()
+	{
+		// Each call replaces every table, so any entries added before are dropped.
+		sessionEnabled = new Dictionary<Int64, AssemblyEditor>[ClearResource];
+		for (Int32 registration = PaneManagerContextEditor.SaveLine(13908); registration < sessionEnabled.Length; registration +=
+			PaneManagerContextEditor.SaveLine(13912))
+		{
+			sessionEnabled[registration] = new Dictionary<Int64, AssemblyEditor>();
+		}
+	}
+
+	#endregion
+
+	#region internal methods
+
+	internal override Int32 SaveDevice()
+	{
+		SolutionLoader worker = nameCount as SolutionLoader;
+		// The DisposeGroup setting of the SolutionLoader chooses between the two modes.
+		return worker.DisposeGroup ? PaneManagerContextEditor.SaveLine(13920) : PaneManagerContextEditor.SaveLine(13916);
+	}
+
+	#endregion
+}

@@ -1,0 +1,32 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Explicit values 0 to 11. The trailing comma has no effect.
+    /// </summary>
+    public enum ImageService
+    {
+        MaxFindDistance = 0,
+
+        DoubleInflationBaseline = 1,
+
+        FirstLevel = 2,
+
+        Position = 3,
+
+        QueryHeader = 4,
+
+        BaselineOffsetFactor = 5,
+
+        MaxSearchLength = 6,
+
+        PartnerLanguage = 7,
+
+        Scaling = 8,
+
+        FirstPlace = 9,
+
+        LastOffset = 10,
+
+        ParseErrorReason = 11,
+    }
+}

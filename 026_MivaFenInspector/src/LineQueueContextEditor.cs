@@ -1,0 +1,88 @@
+using System.Windows.Forms;
+
+namespace MivaFen.Inspector
+{
+  /// <summary>
+  /// Wait queue built on a shared lock token. Each waiter blocks on its own per-thread event, and
+  /// the waiters form a singly linked LIFO list.
+  /// </summary>
+  internal class LineQueueContextEditor
+  {
+    public LineQueueContextEditor() { }
+
+    /// <summary>
+    /// Returns null when the lock token cannot be created, so callers have to check the result.
+    /// </summary>
+    public static LineQueueContextEditor lineAvailable()
+    {
+      LineQueueContextEditor packageAvailable = new LineQueueContextEditor();
+      packageAvailable.lockToken = SolutionTokenContextEditor.lineAvailable();
+      if (packageAvailable.lockToken == null) return null;
+      packageAvailable.waiterHead = null;
+      return packageAvailable;
+    }
+
+    /// <summary>
+    /// One event per thread is created lazily and reused, which saves allocating a new handle on
+    /// every wait.
+    /// </summary>
+    public static readonly System.Threading.ThreadLocal<System.Threading.EventWaitHandle> threadEvent = new System.Threading.ThreadLocal<System.Threading.EventWaitHandle>();
+
+    public SolutionTokenContextEditor lockToken;
+    public ActionSiteContextEditor waiterHead;
+
+    public void managerInitialized()
+    {
+      lockToken.NavigateXmlFile();
+    }
+
+    /// <summary>
+    /// The caller's lock is released only after the waiter has been queued, so a wake-up cannot
+    /// fall between the two steps. The wait gives up after 500 ms even if nobody signals.
+    /// </summary>
+    public void activeMessage(SolutionTokenContextEditor lineAvailable)
+    {
+      System.Threading.EventWaitHandle activeEvent = threadEvent.Value;
+      if (activeEvent == null)
+      {
+        activeEvent = new System.Threading.AutoResetEvent(false);
+        threadEvent.Value = activeEvent;
+      }
+
+      // Protects waiterHead while the new node is pushed onto it.
+      lockToken.SaveLine();
+
+      ActionSiteContextEditor nextWaiter = new ActionSiteContextEditor();
+      nextWaiter.lineAvailable = activeEvent;
+      nextWaiter.managerInitialized = this.waiterHead;
+      this.waiterHead = nextWaiter;
+
+      lockToken.RebuildAddin();
+
+      lineAvailable.RebuildAddin();
+      bool lockMap = activeEvent.WaitOne(500);
+      // Takes the caller's lock back whether the wait was signalled or timed out.
+      lineAvailable.SaveLine();
+    }
+
+    /// <summary>
+    /// Wakes exactly one waiter, the one queued most recently. If the list is empty, it does
+    /// nothing.
+    /// </summary>
+    public void RebuildAddin()
+    {
+      lockToken.SaveLine();
+
+      var activeItem = waiterHead;
+      if (activeItem != null)
+      {
+        // AutoResetEvent keeps the signal, so a waiter that has not yet reached WaitOne still gets
+        // woken.
+        activeItem.lineAvailable.Set();
+        this.waiterHead = activeItem.managerInitialized;
+      }
+
+      lockToken.RebuildAddin();
+    }
+  }
+}

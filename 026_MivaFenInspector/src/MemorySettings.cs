@@ -1,0 +1,61 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// Draws a diamond marker, filled and then outlined only when an outline pen is set.
+	/// </summary>
+	internal class MemorySettings : StubInvoker
+	{
+		internal MemorySettings(int width, int height) : base(width, height)
+		{
+		}
+
+		
+		internal override void ReduceDialog(Graphics graphics, int x, int y, AddinList model)
+		{
+			using (GraphicsPath p = HidePartition(x, y))
+			{
+				graphics.FillPath(model.EditConfig, p);
+				if (model.AttachDrive != null)
+				{
+					graphics.DrawPath(model.AttachDrive, p);
+				}
+			}
+		}
+		internal override void ReduceDialog(Graphics graphics, Rectangle[] ss, AddinList model)
+		{
+			// The centre takes its x from the first rectangle and its y from the second, so the
+			// array needs at least two entries.
+			var p = HidePartition(ss[0].X + ss[1].Width / 2, ss[1].Y + ss[1].Height / 2);
+			try
+			{
+				graphics.FillPath(model.EditConfig, p);
+				if (model.AttachDrive != null)
+				{
+					graphics.DrawPath(model.AttachDrive, p);
+				}
+			}
+			finally
+			{
+				p?.Dispose();
+			}
+		}
+
+		// not like the other two from bgSetting, command skin pattern is different, so cannot put this function in base
+
+		private GraphicsPath HidePartition(int x, int y)
+		{
+			var p = new GraphicsPath();
+			p.StartFigure();
+			p.AddLines(new Point[]
+			           {
+			           	new Point(x, y - CommandSkin / 2),  new Point(x + CommandSkin / 2, y),
+			           	new Point(x, y + CommandSkin / 2),  new Point(x - CommandSkin / 2, y),
+			           });
+			p.CloseFigure();
+			return p;
+		}
+	}
+}

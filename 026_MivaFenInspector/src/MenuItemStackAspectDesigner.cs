@@ -1,0 +1,11 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Implicit values 0 and 1.
+    /// </summary>
+    public enum MenuItemStackAspectDesigner
+    {
+        Empty,
+        MaxFindDistance
+    }
+}

@@ -1,0 +1,106 @@
+ 
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Target stored as int rows. Pixels pass through as ints, with no grey conversion and no
+    /// scratch buffer.
+    /// </summary>
+    internal class MethodEventArgs : ControlProvider
+    {
+        private DiskSet<int> lastPropStore;
+        internal MethodEventArgs(DiskSet<int> lineAvailable)
+        {
+            this.lastPropStore = lineAvailable;
+        }
+        /// <summary>
+        /// Span fill for one scan line. It picks the int row relative to lockMap and passes the
+        /// span's coverage with an int colour array.
+        /// </summary>
+        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        {
+            int int14 = lineAvailable.HidePartition;
+            int int20 = lineAvailable.DetachStore();
+ 
+            for (int int21 = PaneManagerContextEditor.SaveLine(45985); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45993); int21 += PaneManagerContextEditor.SaveLine(45989))
+            {
+                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int21];
+                int[][] allU2ED2 = this.lastPropStore.TestOutline;
+                int int8 = int14 - this.lastPropStore.lockMap.managerInitialized;
+                int[] int16U = allU2ED2[int8];
+                int int12 = localMenuItem3.lineAvailable - this.lastPropStore.lockMap.lineAvailable;
+                int[] string21 = localMenuItem3.managerInitialized;
+                // categoryEnabled is read as int here and rootUri as byte. The span list must
+                // match these array types, or the casts throw.
+                int[] lastPropStore3 = (int[])lineAvailable.categoryEnabled;
+                byte[] int16T = (byte[])lineAvailable.rootUri;
+                int int9 = localMenuItem3.activeMessage;
+                 messageCollection.OrderPartition(int16U, int12, string21, lastPropStore3, int16T, int9);
+            }
+        }
+ 
+        /// <summary>
+        /// Copies packed int pixels directly into one destination row. No unpacking is needed,
+        /// because source and target share the int format.
+        /// </summary>
+        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        {
+ 
+            int[][] allU2ED2 = this.lastPropStore.TestOutline;
+            int int3 = managerInitialized - this.lastPropStore.lockMap.managerInitialized;
+            int[] int16U = allU2ED2[int3];
+            int int7 = lineAvailable - this.lastPropStore.lockMap.lineAvailable;
+            int byteA = activeMessage;
+            int[] tObject1 = lastPropStore;
+            int tObject6 = childVariable;
+            byte[] string16 = messageCollection;
+            int lineAvailable9 = activeManager;
+            this.messageCollection.OrderPartition(int16U, int7, byteA, tObject1, tObject6, string16, lineAvailable9);
+        }
+ 
+ 
+ 
+        /// <summary>
+        /// Row copy between int-row buffers. Mask rows stay byte arrays, taken from
+        /// addressAvailable or from a single fill row.
+        /// </summary>
+        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        {
+            int[][] allU0ED2 = ((DiskSet<int>)lineAvailable).TestOutline;
+            int activ2K = managerInitialized;
+            int int11 = PaneManagerContextEditor.SaveLine(45997);
+            byte[][] allU666O;
+            int iakte;
+            // With no mask, the one fill row is reused for every copied row, because the step
+            // int11 is left unchanged.
+            if (addressAvailable == null)
+            {
+                lockMap = PaneManagerContextEditor.SaveLine(46001);
+                activ2K = PaneManagerContextEditor.SaveLine(46005);
+                allU666O = new byte[PaneManagerContextEditor.SaveLine(46009)][];
+                allU666O[PaneManagerContextEditor.SaveLine(46013)] = new byte[lineAvailable.SelectIcon];
+                iakte = PaneManagerContextEditor.SaveLine(46017);
+                for (; iakte < allU666O[PaneManagerContextEditor.SaveLine(46033)].Length; iakte += PaneManagerContextEditor.SaveLine(46029))
+
+                {
+                    allU666O[PaneManagerContextEditor.SaveLine(46021)][iakte] = (byte)PaneManagerContextEditor.SaveLine(46025);
+                }
+            }
+            else
+            {
+                int11 = PaneManagerContextEditor.SaveLine(46037);
+                allU666O = ((PaneDesigner)addressAvailable).TestOutline;
+            }
+
+            for (int iakte2 = PaneManagerContextEditor.SaveLine(46041); iakte2 < childVariable; iakte2 = iakte2 + PaneManagerContextEditor.SaveLine(46045))
+
+            {
+                // The source column managerInitialized is passed as is, because int rows need no
+                // per-pixel scaling.
+                this.messageCollection.OrderPartition(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized, allU666O[iakte2 * int11], activ2K);
+
+
+            }
+
+        }
+    }
+}

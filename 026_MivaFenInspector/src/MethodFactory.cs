@@ -1,0 +1,8 @@
+namespace MivaFen.Inspector
+{
+	public class MethodFactory : PartitionQueue
+	{
+		public MethodFactory(string lineAvailable) : base(lineAvailable) {
+		}
+	}
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// 0 is what an unset field of this type holds.
+    /// </summary>
+    public enum OutlineQueue
+    {
+        reasonMap = 0,
+        childGenerator = 1,
+        propStoreAvailable = 2
+    }
+}

@@ -1,0 +1,54 @@
+namespace MivaFen.Inspector
+{
+  /// <summary>
+  /// Typed view over one AddinHelper holding a single string value.
+  /// </summary>
+  public class PluginScope
+  {
+    internal PluginScope(AddinHelper lineAvailable)
+    {
+      this.lineAvailable = lineAvailable;
+    }
+
+    internal AddinHelper NavigateXmlFile
+    {
+      get
+      {
+        return lineAvailable;
+      }
+      set
+      {
+        lineAvailable = value;
+      }
+    }
+    /// <summary>
+    /// The getter reads "my_value" but the setter writes under currentQuery, so reads and writes
+    /// use different keys.
+    /// </summary>
+    public string SaveLine
+    {
+      get
+      {
+        return lineAvailable.CleanPackage("my_value", "");
+      }
+      set
+      {
+        // A null value is stored as an empty string.
+        lineAvailable[SelectionLoader.currentQuery] = new BuilderResolver(value ?? "");
+      }
+    }
+
+
+    public PluginScope()
+    {
+      lineAvailable = new AspectStack();
+      lineAvailable[SelectionLoader.categoryHandle] = SelectionLoader.address;
+
+      lineAvailable[SelectionLoader.firstValues] = SelectionLoader.urlLength;
+      lineAvailable[SelectionLoader.currentQuery] = new BuilderResolver("");
+
+    }
+
+    private AddinHelper lineAvailable;
+  }
+}

@@ -1,0 +1,123 @@
+ 
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Fills spans and copies rows into a single flat byte buffer. Row r, column c of the target
+    /// starts at (r - lockMap.managerInitialized) * SelectIcon + (c - lockMap.lineAvailable),
+    /// scaled by a per-pixel step.
+    /// </summary>
+    internal class PluginSet : ControlProvider
+    {
+        private ControlHelper lineAvailable;
+        /// <summary>
+        /// Scratch buffer for one unpacked span in EditConfig. A span longer than this buffer can
+        /// hold throws IndexOutOfRangeException on the write.
+        /// </summary>
+        private byte[] managerInitialized = new byte[PaneManagerContextEditor.SaveLine(45341)];
+        private const int activeMessage = 32768;
+        internal PluginSet(ControlHelper lineAvailable)
+        {
+            this.lineAvailable = lineAvailable;
+        }
+         
+        /// <summary>
+        /// Fills every span of the current scan line from the span list. Each span brings its own
+        /// start column, coverage bytes and length. The colour data comes from the shared
+        /// categoryEnabled and rootUri arrays.
+        /// </summary>
+        internal override void ToggleDatabase(DockingPaneDictionary lineAvailable)
+        {
+            int int19 = lineAvailable.HidePartition;
+            int int20 = lineAvailable.DetachStore();
+
+            // The loop runs from the first span index up to the count from DetachStore(). It stops
+            // as soon as the comparison result no longer matches the value from SaveLine, so no
+            // span past the count is read.
+            for (int int21 = PaneManagerContextEditor.SaveLine(45213); (int21 > int20 ? 1 : 0) == PaneManagerContextEditor.SaveLine(45225); int21 += PaneManagerContextEditor.SaveLine(45221))
+            {
+                StoreHelper localMenuItem3 = (StoreHelper)lineAvailable.currentName[int21];
+                ControlHelper tIntegerMatrix5 = this.lineAvailable;
+                byte[]tByteArray6 = tIntegerMatrix5.TestOutline;
+                // Coordinates are absolute, and the buffer starts at lockMap. The origin is
+                // subtracted first, so a row or column before the origin gives a negative offset
+                // and throws.
+                int tInt10 = int19 - tIntegerMatrix5.lockMap.managerInitialized;
+                int tRows4 = tInt10 * this.lineAvailable.SelectIcon;
+                int tinyOffset5 = localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable;
+                // Example: row 12, origin row 10, stride 100, column 7, origin column 3 gives 2 *
+                // 100 + 4 = 204, which is then scaled by the per-pixel step.
+                int tOffset3 = ( tRows4 + tinyOffset5) * PaneManagerContextEditor.SaveLine(45217);
+                byte[]tByteArray8 = localMenuItem3.managerInitialized;
+                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
+                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tActiveMessage3 = (int)localMenuItem3.activeMessage;
+                messageCollection.OrderPartition(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
+            }
+        }
+ 
+        /// <summary>
+        /// Copies activeMessage packed int pixels, starting at lastPropStore[childVariable], into
+        /// the target at (lineAvailable, managerInitialized). They are first split into separate
+        /// bytes in the scratch buffer. The activeMessage parameter hides the constant of the same
+        /// name.
+        /// </summary>
+        internal override void EditConfig(int lineAvailable, int managerInitialized, int activeMessage, int[] lastPropStore, int childVariable, byte[] messageCollection, int activeManager)
+        {
+            
+            int int14;
+            // Each packed int becomes a group of bytes in the scratch buffer. The shift and mask
+            // pairs pick which part of the int lands in which byte slot. The byte order written
+            // here must match the order OrderPartition expects.
+            for (int14 = PaneManagerContextEditor.SaveLine(45229); int14 < activeMessage; int14 += PaneManagerContextEditor.SaveLine(45289))
+            {
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45233) * int14 + PaneManagerContextEditor.SaveLine(45237)] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45241)) & PaneManagerContextEditor.SaveLine(45245));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45249) * int14 ] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45253)) & PaneManagerContextEditor.SaveLine(45257));
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45261) * int14 + PaneManagerContextEditor.SaveLine(45265)] = (byte)(((uint)lastPropStore[childVariable + int14] >> PaneManagerContextEditor.SaveLine(45269)) & PaneManagerContextEditor.SaveLine(45273));
+                // The last channel needs no shift, only a mask. Unlike the lines above, it is not
+                // cast to uint, which makes no difference once masked.
+                this.managerInitialized[PaneManagerContextEditor.SaveLine(45277) * int14 + PaneManagerContextEditor.SaveLine(45281)] = (byte)((lastPropStore[childVariable + int14] ) & PaneManagerContextEditor.SaveLine(45285));
+            }
+            // The scratch buffer is read from the start of the copied span, because the source
+            // index was already applied while unpacking.
+            this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, PaneManagerContextEditor.SaveLine(45297) * childVariable, messageCollection, activeManager);
+        }      
+        /// <summary>
+        /// Copies a block of childVariable rows from another buffer of the same kind. When
+        /// addressAvailable is supplied, each row is combined with a mask row from it.
+        /// </summary>
+        internal override void RemoveProcess(FormAttribute lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, MenuItemTable addressAvailable, int lockMap)
+        {
+            byte[] managerInitializedG = ((ControlHelper)lineAvailable).TestOutline;
+            int managerInitializedI = managerInitialized;
+            int managerInitializedJ;
+            int managerInitializedKG = lineAvailable.SelectIcon;
+            byte[] managerInitializedK;
+            // With no mask, a single row filled with one value is built. The step and start are
+            // replaced so that every source row reads this same row.
+            if (addressAvailable == null)
+            {
+                lockMap = PaneManagerContextEditor.SaveLine(45301);
+                managerInitializedI = PaneManagerContextEditor.SaveLine(45305);
+                managerInitializedKG = PaneManagerContextEditor.SaveLine(45309);
+                // The row is as wide as the source stride. Any column the copy can reach therefore
+                // exists in it.
+                managerInitializedK =new byte[lineAvailable.SelectIcon];
+                for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45313); managerInitializedJ < managerInitializedK.Length; managerInitializedJ += PaneManagerContextEditor.SaveLine(45321))
+                {
+                    managerInitializedK[managerInitializedJ] = (byte)PaneManagerContextEditor.SaveLine(45317);
+                }
+            }
+
+            else
+            {
+                managerInitializedK = ((ImageSet)addressAvailable).TestOutline;
+            }
+            // Each row takes its destination offset from activeManager plus the row index, and its
+            // source offset from activeMessage plus the row index. Both are relative to their own
+            // buffer's lockMap origin and stride.
+            for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
+            {
+                this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + managerInitialized), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+            }
+        }
+    }}

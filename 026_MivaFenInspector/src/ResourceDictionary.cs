@@ -1,0 +1,159 @@
+using System;
+using System.Windows.Forms;
+
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Wraps a dictionary of viewer preferences and exposes each entry as a typed property with a
+    /// fallback when the entry is missing.
+    /// </summary>
+    public class ResourceDictionary
+    {
+        private AddinHelper dictionary;
+        private SymbolStack owner;
+        private MenuType menuType = 0;
+
+        public ResourceDictionary()
+        {
+            dictionary = new AddinHelper();
+            // A new instance starts with this entry set; the wrapping constructor leaves the given
+            // dictionary untouched.
+            dictionary[SelectionLoader.categoryHandle] = SelectionLoader.fontDisposed;
+        }
+
+        internal ResourceDictionary(AddinHelper dictionary)
+        {
+            this.dictionary = dictionary;
+        }
+
+        internal AddinHelper RebuildAddin
+        {
+            get { return dictionary; }
+            set { dictionary = value; }
+        }
+
+        internal SymbolStack ReplaceComponent
+        {
+            get { return owner; }
+            // A menu style set before an owner exists is held in menuType and passed on here once
+            // an owner is attached; zero means none was set.
+            set
+            {
+                owner = value;
+                if (owner != null && menuType != 0)
+                {
+                    owner.AttachSymbol(menuType);
+                }
+            }
+        }
+
+        public BookmarkEditor AttachDrive
+        {
+            get
+            {
+                BookmarkEditor result = BookmarkEditor.SortByViewer;
+
+                // A missing entry reads as an empty string, which matches no case below and so
+                // yields SortByViewer, the same as "DE".
+                string userAgent = dictionary.CleanPackage(SelectionLoader.userDataPosition, "");
+
+                switch (userAgent)
+                {
+                    case "DE": result = BookmarkEditor.SortByViewer; break;
+                    case "US": result = BookmarkEditor.UpdateState; break;
+                    case "GB": result = BookmarkEditor.CreateTeXSource; break;
+                    case "JP": result = BookmarkEditor.CreateRelationshipInfo; break;
+                    case "VI": result = BookmarkEditor.GetSourceOutline; break;
+                }
+
+                return result;
+            }
+
+            set
+            {
+                string type = "DE";
+
+                // Values without a case are stored as "DE", so reading back gives SortByViewer.
+                switch (value)
+                {
+                    case BookmarkEditor.SortByViewer: type = "DE"; break;
+                    case BookmarkEditor.UpdateState: type = "US"; break;
+                    case BookmarkEditor.CreateTeXSource: type = "GB"; break;
+                    case BookmarkEditor.CreateRelationshipInfo: type = "JP"; break;
+                    case BookmarkEditor.GetSourceOutline: type = "VI"; break;
+                }
+
+                dictionary[SelectionLoader.userDataPosition] = new DriveLoader(type);
+            }
+        }
+
+        public double[] ToggleDatabase
+        {
+            get
+            {
+                double[] result = null;
+                var memberList = (dictionary[SelectionLoader.outputLength] as SolutionList);
+
+                if (memberList != null)
+                {
+                    result = memberList.SavePage();
+                }
+
+                return result;
+            }
+
+            set
+            {
+                // Null removes the stored list instead of storing an empty one.
+                if (value != null)
+                {
+                    dictionary[SelectionLoader.outputLength] = new SolutionList(value);
+                }
+                else
+                {
+                    dictionary.QuoteWindow("DE");
+                }
+            }
+        }
+
+        public double EditConfig
+        {
+            // Reads 10 when the entry is absent, which is also the smallest value the setter
+            // accepts.
+            get { return dictionary.UnregisterWindow(SelectionLoader.builderIndex, 10f); }
+
+            set
+            {
+                if (value < 10f)
+                {
+                    throw new ArgumentOutOfRangeException("sizeInPoints", value, "");
+                }
+
+                // The getter reads builderIndex but this writes lastVariable, so a stored value is
+                // not guaranteed to read back.
+                dictionary[SelectionLoader.lastVariable] = new Component(value);
+            }
+        }
+
+        public MenuType RemoveProcess
+        {
+            // Once an owner is set, it holds the value and menuType is no longer consulted.
+            get
+            {
+                return owner != null ? owner.CleanOptions() : menuType;
+            }
+
+            set
+            {
+                if (owner != null)
+                {
+                    owner.AttachSymbol(value);
+                }
+                else
+                {
+                    menuType = value;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Inspector
+{
+	internal class StoreHelper
+	{
+		internal int lineAvailable;
+
+		internal int managerInitialized;
+
+		internal int activeMessage;
+	}
+}

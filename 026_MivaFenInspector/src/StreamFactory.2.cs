@@ -1,0 +1,353 @@
+using DevExpress.Utils;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace MivaFen.Inspector
+{
+    internal partial class StreamFactory
+    {
+        /// <summary>
+        /// Rebuilds the character-to-number table from scratch. It makes 315 pairs of calls to
+        /// PaneManagerContextEditor.SaveLine, one pair per entry, and takes every key and every
+        /// value from those calls. Nothing here checks the results, so the table's contents depend
+        /// entirely on what SaveLine returns for these arguments.
+        /// </summary>
+        private static void AddAssembly()
+        {
+			// The field points at the new, empty dictionary before any entry is written. Any
+			// earlier table is dropped, while code that kept the old reference still sees the old
+			// contents. If a SaveLine call throws partway through, the field is left holding only
+			// the entries written up to that point.
+			managerInitialized = new System.Collections.Generic.Dictionary<char, int>();
+			// Each entry follows one numbering rule. The key comes from SaveLine(n), and the value
+			// comes from SaveLine(n + 4). C# evaluates the index before the right-hand side, so
+			// within a statement the key call always runs before the value call. The statements
+			// run in source order, so reordering lines changes the order of the calls SaveLine
+			// receives. In the default unchecked context, the cast to char keeps only the low 16
+			// bits of the returned int, so results that differ only above bit 15 map to the same
+			// key. The indexer overwrites instead of throwing on an existing key, so a repeated
+			// key keeps the value from the later line, and the final Count can be less than 315.
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350330)] = PaneManagerContextEditor.SaveLine(1350334);
+			// Arguments grow by 8 from one entry to the next. Here the key argument is 1350330 + 8
+			// = 1350338, and the value argument is 1350338 + 4 = 1350342. An entry added or
+			// removed in the middle has to keep this stride, or the arguments after it no longer
+			// line up with their neighbours.
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350338)] = PaneManagerContextEditor.SaveLine(1350342);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350346)] = PaneManagerContextEditor.SaveLine(1350350);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350354)] = PaneManagerContextEditor.SaveLine(1350358);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350362)] = PaneManagerContextEditor.SaveLine(1350366);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350370)] = PaneManagerContextEditor.SaveLine(1350374);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350378)] = PaneManagerContextEditor.SaveLine(1350382);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350386)] = PaneManagerContextEditor.SaveLine(1350390);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350394)] = PaneManagerContextEditor.SaveLine(1350398);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350402)] = PaneManagerContextEditor.SaveLine(1350406);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350410)] = PaneManagerContextEditor.SaveLine(1350414);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350418)] = PaneManagerContextEditor.SaveLine(1350422);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350426)] = PaneManagerContextEditor.SaveLine(1350430);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350434)] = PaneManagerContextEditor.SaveLine(1350438);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350442)] = PaneManagerContextEditor.SaveLine(1350446);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350450)] = PaneManagerContextEditor.SaveLine(1350454);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350458)] = PaneManagerContextEditor.SaveLine(1350462);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350466)] = PaneManagerContextEditor.SaveLine(1350470);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350474)] = PaneManagerContextEditor.SaveLine(1350478);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350482)] = PaneManagerContextEditor.SaveLine(1350486);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350490)] = PaneManagerContextEditor.SaveLine(1350494);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350498)] = PaneManagerContextEditor.SaveLine(1350502);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350506)] = PaneManagerContextEditor.SaveLine(1350510);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350514)] = PaneManagerContextEditor.SaveLine(1350518);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350522)] = PaneManagerContextEditor.SaveLine(1350526);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350530)] = PaneManagerContextEditor.SaveLine(1350534);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350538)] = PaneManagerContextEditor.SaveLine(1350542);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350546)] = PaneManagerContextEditor.SaveLine(1350550);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350554)] = PaneManagerContextEditor.SaveLine(1350558);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350562)] = PaneManagerContextEditor.SaveLine(1350566);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350570)] = PaneManagerContextEditor.SaveLine(1350574);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350578)] = PaneManagerContextEditor.SaveLine(1350582);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350586)] = PaneManagerContextEditor.SaveLine(1350590);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350594)] = PaneManagerContextEditor.SaveLine(1350598);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350602)] = PaneManagerContextEditor.SaveLine(1350606);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350610)] = PaneManagerContextEditor.SaveLine(1350614);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350618)] = PaneManagerContextEditor.SaveLine(1350622);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350626)] = PaneManagerContextEditor.SaveLine(1350630);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350634)] = PaneManagerContextEditor.SaveLine(1350638);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350642)] = PaneManagerContextEditor.SaveLine(1350646);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350650)] = PaneManagerContextEditor.SaveLine(1350654);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350658)] = PaneManagerContextEditor.SaveLine(1350662);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350666)] = PaneManagerContextEditor.SaveLine(1350670);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350674)] = PaneManagerContextEditor.SaveLine(1350678);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350682)] = PaneManagerContextEditor.SaveLine(1350686);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350690)] = PaneManagerContextEditor.SaveLine(1350694);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350698)] = PaneManagerContextEditor.SaveLine(1350702);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350706)] = PaneManagerContextEditor.SaveLine(1350710);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350714)] = PaneManagerContextEditor.SaveLine(1350718);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350722)] = PaneManagerContextEditor.SaveLine(1350726);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350730)] = PaneManagerContextEditor.SaveLine(1350734);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350738)] = PaneManagerContextEditor.SaveLine(1350742);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350746)] = PaneManagerContextEditor.SaveLine(1350750);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350754)] = PaneManagerContextEditor.SaveLine(1350758);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350762)] = PaneManagerContextEditor.SaveLine(1350766);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350770)] = PaneManagerContextEditor.SaveLine(1350774);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350778)] = PaneManagerContextEditor.SaveLine(1350782);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350786)] = PaneManagerContextEditor.SaveLine(1350790);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350794)] = PaneManagerContextEditor.SaveLine(1350798);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350802)] = PaneManagerContextEditor.SaveLine(1350806);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350810)] = PaneManagerContextEditor.SaveLine(1350814);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350818)] = PaneManagerContextEditor.SaveLine(1350822);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350826)] = PaneManagerContextEditor.SaveLine(1350830);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350834)] = PaneManagerContextEditor.SaveLine(1350838);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350842)] = PaneManagerContextEditor.SaveLine(1350846);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350850)] = PaneManagerContextEditor.SaveLine(1350854);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350858)] = PaneManagerContextEditor.SaveLine(1350862);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350866)] = PaneManagerContextEditor.SaveLine(1350870);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350874)] = PaneManagerContextEditor.SaveLine(1350878);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350882)] = PaneManagerContextEditor.SaveLine(1350886);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350890)] = PaneManagerContextEditor.SaveLine(1350894);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350898)] = PaneManagerContextEditor.SaveLine(1350902);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350906)] = PaneManagerContextEditor.SaveLine(1350910);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350914)] = PaneManagerContextEditor.SaveLine(1350918);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350922)] = PaneManagerContextEditor.SaveLine(1350926);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350930)] = PaneManagerContextEditor.SaveLine(1350934);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350938)] = PaneManagerContextEditor.SaveLine(1350942);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350946)] = PaneManagerContextEditor.SaveLine(1350950);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350954)] = PaneManagerContextEditor.SaveLine(1350958);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350962)] = PaneManagerContextEditor.SaveLine(1350966);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350970)] = PaneManagerContextEditor.SaveLine(1350974);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350978)] = PaneManagerContextEditor.SaveLine(1350982);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350986)] = PaneManagerContextEditor.SaveLine(1350990);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1350994)] = PaneManagerContextEditor.SaveLine(1350998);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351002)] = PaneManagerContextEditor.SaveLine(1351006);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351010)] = PaneManagerContextEditor.SaveLine(1351014);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351018)] = PaneManagerContextEditor.SaveLine(1351022);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351026)] = PaneManagerContextEditor.SaveLine(1351030);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351034)] = PaneManagerContextEditor.SaveLine(1351038);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351042)] = PaneManagerContextEditor.SaveLine(1351046);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351050)] = PaneManagerContextEditor.SaveLine(1351054);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351058)] = PaneManagerContextEditor.SaveLine(1351062);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351066)] = PaneManagerContextEditor.SaveLine(1351070);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351074)] = PaneManagerContextEditor.SaveLine(1351078);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351082)] = PaneManagerContextEditor.SaveLine(1351086);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351090)] = PaneManagerContextEditor.SaveLine(1351094);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351098)] = PaneManagerContextEditor.SaveLine(1351102);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351106)] = PaneManagerContextEditor.SaveLine(1351110);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351114)] = PaneManagerContextEditor.SaveLine(1351118);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351122)] = PaneManagerContextEditor.SaveLine(1351126);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351130)] = PaneManagerContextEditor.SaveLine(1351134);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351138)] = PaneManagerContextEditor.SaveLine(1351142);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351146)] = PaneManagerContextEditor.SaveLine(1351150);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351154)] = PaneManagerContextEditor.SaveLine(1351158);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351162)] = PaneManagerContextEditor.SaveLine(1351166);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351170)] = PaneManagerContextEditor.SaveLine(1351174);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351178)] = PaneManagerContextEditor.SaveLine(1351182);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351186)] = PaneManagerContextEditor.SaveLine(1351190);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351194)] = PaneManagerContextEditor.SaveLine(1351198);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351202)] = PaneManagerContextEditor.SaveLine(1351206);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351210)] = PaneManagerContextEditor.SaveLine(1351214);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351218)] = PaneManagerContextEditor.SaveLine(1351222);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351226)] = PaneManagerContextEditor.SaveLine(1351230);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351234)] = PaneManagerContextEditor.SaveLine(1351238);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351242)] = PaneManagerContextEditor.SaveLine(1351246);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351250)] = PaneManagerContextEditor.SaveLine(1351254);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351258)] = PaneManagerContextEditor.SaveLine(1351262);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351266)] = PaneManagerContextEditor.SaveLine(1351270);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351274)] = PaneManagerContextEditor.SaveLine(1351278);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351282)] = PaneManagerContextEditor.SaveLine(1351286);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351290)] = PaneManagerContextEditor.SaveLine(1351294);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351298)] = PaneManagerContextEditor.SaveLine(1351302);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351306)] = PaneManagerContextEditor.SaveLine(1351310);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351314)] = PaneManagerContextEditor.SaveLine(1351318);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351322)] = PaneManagerContextEditor.SaveLine(1351326);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351330)] = PaneManagerContextEditor.SaveLine(1351334);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351338)] = PaneManagerContextEditor.SaveLine(1351342);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351346)] = PaneManagerContextEditor.SaveLine(1351350);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351354)] = PaneManagerContextEditor.SaveLine(1351358);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351362)] = PaneManagerContextEditor.SaveLine(1351366);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351370)] = PaneManagerContextEditor.SaveLine(1351374);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351378)] = PaneManagerContextEditor.SaveLine(1351382);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351386)] = PaneManagerContextEditor.SaveLine(1351390);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351394)] = PaneManagerContextEditor.SaveLine(1351398);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351402)] = PaneManagerContextEditor.SaveLine(1351406);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351410)] = PaneManagerContextEditor.SaveLine(1351414);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351418)] = PaneManagerContextEditor.SaveLine(1351422);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351426)] = PaneManagerContextEditor.SaveLine(1351430);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351434)] = PaneManagerContextEditor.SaveLine(1351438);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351442)] = PaneManagerContextEditor.SaveLine(1351446);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351450)] = PaneManagerContextEditor.SaveLine(1351454);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351458)] = PaneManagerContextEditor.SaveLine(1351462);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351466)] = PaneManagerContextEditor.SaveLine(1351470);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351474)] = PaneManagerContextEditor.SaveLine(1351478);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351482)] = PaneManagerContextEditor.SaveLine(1351486);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351490)] = PaneManagerContextEditor.SaveLine(1351494);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351498)] = PaneManagerContextEditor.SaveLine(1351502);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351506)] = PaneManagerContextEditor.SaveLine(1351510);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351514)] = PaneManagerContextEditor.SaveLine(1351518);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351522)] = PaneManagerContextEditor.SaveLine(1351526);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351530)] = PaneManagerContextEditor.SaveLine(1351534);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351538)] = PaneManagerContextEditor.SaveLine(1351542);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351546)] = PaneManagerContextEditor.SaveLine(1351550);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351554)] = PaneManagerContextEditor.SaveLine(1351558);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351562)] = PaneManagerContextEditor.SaveLine(1351566);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351570)] = PaneManagerContextEditor.SaveLine(1351574);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351578)] = PaneManagerContextEditor.SaveLine(1351582);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351586)] = PaneManagerContextEditor.SaveLine(1351590);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351594)] = PaneManagerContextEditor.SaveLine(1351598);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351602)] = PaneManagerContextEditor.SaveLine(1351606);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351610)] = PaneManagerContextEditor.SaveLine(1351614);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351618)] = PaneManagerContextEditor.SaveLine(1351622);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351626)] = PaneManagerContextEditor.SaveLine(1351630);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351634)] = PaneManagerContextEditor.SaveLine(1351638);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351642)] = PaneManagerContextEditor.SaveLine(1351646);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351650)] = PaneManagerContextEditor.SaveLine(1351654);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351658)] = PaneManagerContextEditor.SaveLine(1351662);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351666)] = PaneManagerContextEditor.SaveLine(1351670);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351674)] = PaneManagerContextEditor.SaveLine(1351678);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351682)] = PaneManagerContextEditor.SaveLine(1351686);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351690)] = PaneManagerContextEditor.SaveLine(1351694);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351698)] = PaneManagerContextEditor.SaveLine(1351702);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351706)] = PaneManagerContextEditor.SaveLine(1351710);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351714)] = PaneManagerContextEditor.SaveLine(1351718);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351722)] = PaneManagerContextEditor.SaveLine(1351726);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351730)] = PaneManagerContextEditor.SaveLine(1351734);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351738)] = PaneManagerContextEditor.SaveLine(1351742);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351746)] = PaneManagerContextEditor.SaveLine(1351750);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351754)] = PaneManagerContextEditor.SaveLine(1351758);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351762)] = PaneManagerContextEditor.SaveLine(1351766);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351770)] = PaneManagerContextEditor.SaveLine(1351774);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351778)] = PaneManagerContextEditor.SaveLine(1351782);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351786)] = PaneManagerContextEditor.SaveLine(1351790);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351794)] = PaneManagerContextEditor.SaveLine(1351798);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351802)] = PaneManagerContextEditor.SaveLine(1351806);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351810)] = PaneManagerContextEditor.SaveLine(1351814);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351818)] = PaneManagerContextEditor.SaveLine(1351822);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351826)] = PaneManagerContextEditor.SaveLine(1351830);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351834)] = PaneManagerContextEditor.SaveLine(1351838);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351842)] = PaneManagerContextEditor.SaveLine(1351846);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351850)] = PaneManagerContextEditor.SaveLine(1351854);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351858)] = PaneManagerContextEditor.SaveLine(1351862);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351866)] = PaneManagerContextEditor.SaveLine(1351870);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351874)] = PaneManagerContextEditor.SaveLine(1351878);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351882)] = PaneManagerContextEditor.SaveLine(1351886);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351890)] = PaneManagerContextEditor.SaveLine(1351894);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351898)] = PaneManagerContextEditor.SaveLine(1351902);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351906)] = PaneManagerContextEditor.SaveLine(1351910);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351914)] = PaneManagerContextEditor.SaveLine(1351918);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351922)] = PaneManagerContextEditor.SaveLine(1351926);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351930)] = PaneManagerContextEditor.SaveLine(1351934);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351938)] = PaneManagerContextEditor.SaveLine(1351942);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351946)] = PaneManagerContextEditor.SaveLine(1351950);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351954)] = PaneManagerContextEditor.SaveLine(1351958);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351962)] = PaneManagerContextEditor.SaveLine(1351966);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351970)] = PaneManagerContextEditor.SaveLine(1351974);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351978)] = PaneManagerContextEditor.SaveLine(1351982);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351986)] = PaneManagerContextEditor.SaveLine(1351990);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1351994)] = PaneManagerContextEditor.SaveLine(1351998);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352002)] = PaneManagerContextEditor.SaveLine(1352006);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352010)] = PaneManagerContextEditor.SaveLine(1352014);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352018)] = PaneManagerContextEditor.SaveLine(1352022);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352026)] = PaneManagerContextEditor.SaveLine(1352030);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352034)] = PaneManagerContextEditor.SaveLine(1352038);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352042)] = PaneManagerContextEditor.SaveLine(1352046);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352050)] = PaneManagerContextEditor.SaveLine(1352054);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352058)] = PaneManagerContextEditor.SaveLine(1352062);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352066)] = PaneManagerContextEditor.SaveLine(1352070);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352074)] = PaneManagerContextEditor.SaveLine(1352078);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352082)] = PaneManagerContextEditor.SaveLine(1352086);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352090)] = PaneManagerContextEditor.SaveLine(1352094);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352098)] = PaneManagerContextEditor.SaveLine(1352102);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352106)] = PaneManagerContextEditor.SaveLine(1352110);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352114)] = PaneManagerContextEditor.SaveLine(1352118);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352122)] = PaneManagerContextEditor.SaveLine(1352126);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352130)] = PaneManagerContextEditor.SaveLine(1352134);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352138)] = PaneManagerContextEditor.SaveLine(1352142);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352146)] = PaneManagerContextEditor.SaveLine(1352150);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352154)] = PaneManagerContextEditor.SaveLine(1352158);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352162)] = PaneManagerContextEditor.SaveLine(1352166);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352170)] = PaneManagerContextEditor.SaveLine(1352174);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352178)] = PaneManagerContextEditor.SaveLine(1352182);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352186)] = PaneManagerContextEditor.SaveLine(1352190);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352194)] = PaneManagerContextEditor.SaveLine(1352198);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352202)] = PaneManagerContextEditor.SaveLine(1352206);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352210)] = PaneManagerContextEditor.SaveLine(1352214);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352218)] = PaneManagerContextEditor.SaveLine(1352222);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352226)] = PaneManagerContextEditor.SaveLine(1352230);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352234)] = PaneManagerContextEditor.SaveLine(1352238);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352242)] = PaneManagerContextEditor.SaveLine(1352246);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352250)] = PaneManagerContextEditor.SaveLine(1352254);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352258)] = PaneManagerContextEditor.SaveLine(1352262);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352266)] = PaneManagerContextEditor.SaveLine(1352270);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352274)] = PaneManagerContextEditor.SaveLine(1352278);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352282)] = PaneManagerContextEditor.SaveLine(1352286);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352290)] = PaneManagerContextEditor.SaveLine(1352294);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352298)] = PaneManagerContextEditor.SaveLine(1352302);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352306)] = PaneManagerContextEditor.SaveLine(1352310);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352314)] = PaneManagerContextEditor.SaveLine(1352318);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352322)] = PaneManagerContextEditor.SaveLine(1352326);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352330)] = PaneManagerContextEditor.SaveLine(1352334);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352338)] = PaneManagerContextEditor.SaveLine(1352342);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352346)] = PaneManagerContextEditor.SaveLine(1352350);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352354)] = PaneManagerContextEditor.SaveLine(1352358);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352362)] = PaneManagerContextEditor.SaveLine(1352366);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352370)] = PaneManagerContextEditor.SaveLine(1352374);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352378)] = PaneManagerContextEditor.SaveLine(1352382);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352386)] = PaneManagerContextEditor.SaveLine(1352390);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352394)] = PaneManagerContextEditor.SaveLine(1352398);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352402)] = PaneManagerContextEditor.SaveLine(1352406);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352410)] = PaneManagerContextEditor.SaveLine(1352414);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352418)] = PaneManagerContextEditor.SaveLine(1352422);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352426)] = PaneManagerContextEditor.SaveLine(1352430);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352434)] = PaneManagerContextEditor.SaveLine(1352438);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352442)] = PaneManagerContextEditor.SaveLine(1352446);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352450)] = PaneManagerContextEditor.SaveLine(1352454);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352458)] = PaneManagerContextEditor.SaveLine(1352462);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352466)] = PaneManagerContextEditor.SaveLine(1352470);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352474)] = PaneManagerContextEditor.SaveLine(1352478);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352482)] = PaneManagerContextEditor.SaveLine(1352486);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352490)] = PaneManagerContextEditor.SaveLine(1352494);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352498)] = PaneManagerContextEditor.SaveLine(1352502);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352506)] = PaneManagerContextEditor.SaveLine(1352510);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352514)] = PaneManagerContextEditor.SaveLine(1352518);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352522)] = PaneManagerContextEditor.SaveLine(1352526);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352530)] = PaneManagerContextEditor.SaveLine(1352534);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352538)] = PaneManagerContextEditor.SaveLine(1352542);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352546)] = PaneManagerContextEditor.SaveLine(1352550);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352554)] = PaneManagerContextEditor.SaveLine(1352558);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352562)] = PaneManagerContextEditor.SaveLine(1352566);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352570)] = PaneManagerContextEditor.SaveLine(1352574);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352578)] = PaneManagerContextEditor.SaveLine(1352582);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352586)] = PaneManagerContextEditor.SaveLine(1352590);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352594)] = PaneManagerContextEditor.SaveLine(1352598);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352602)] = PaneManagerContextEditor.SaveLine(1352606);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352610)] = PaneManagerContextEditor.SaveLine(1352614);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352618)] = PaneManagerContextEditor.SaveLine(1352622);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352626)] = PaneManagerContextEditor.SaveLine(1352630);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352634)] = PaneManagerContextEditor.SaveLine(1352638);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352642)] = PaneManagerContextEditor.SaveLine(1352646);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352650)] = PaneManagerContextEditor.SaveLine(1352654);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352658)] = PaneManagerContextEditor.SaveLine(1352662);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352666)] = PaneManagerContextEditor.SaveLine(1352670);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352674)] = PaneManagerContextEditor.SaveLine(1352678);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352682)] = PaneManagerContextEditor.SaveLine(1352686);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352690)] = PaneManagerContextEditor.SaveLine(1352694);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352698)] = PaneManagerContextEditor.SaveLine(1352702);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352706)] = PaneManagerContextEditor.SaveLine(1352710);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352714)] = PaneManagerContextEditor.SaveLine(1352718);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352722)] = PaneManagerContextEditor.SaveLine(1352726);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352730)] = PaneManagerContextEditor.SaveLine(1352734);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352738)] = PaneManagerContextEditor.SaveLine(1352742);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352746)] = PaneManagerContextEditor.SaveLine(1352750);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352754)] = PaneManagerContextEditor.SaveLine(1352758);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352762)] = PaneManagerContextEditor.SaveLine(1352766);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352770)] = PaneManagerContextEditor.SaveLine(1352774);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352778)] = PaneManagerContextEditor.SaveLine(1352782);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352786)] = PaneManagerContextEditor.SaveLine(1352790);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352794)] = PaneManagerContextEditor.SaveLine(1352798);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352802)] = PaneManagerContextEditor.SaveLine(1352806);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352810)] = PaneManagerContextEditor.SaveLine(1352814);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352818)] = PaneManagerContextEditor.SaveLine(1352822);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352826)] = PaneManagerContextEditor.SaveLine(1352830);
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352834)] = PaneManagerContextEditor.SaveLine(1352838);
+			// This is the last of the 315 entries. Its key argument is 1350330 + 8 × 314 =
+			// 1352842, and its value argument is 1352842 + 4 = 1352846.
+			managerInitialized[(char)PaneManagerContextEditor.SaveLine(1352842)] = PaneManagerContextEditor.SaveLine(1352846);
+        }
+    }
+}

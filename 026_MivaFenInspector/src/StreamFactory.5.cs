@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+using MivaFen;
+using MivaFen.Objects;
+using MivaFen.Operations;
+using System.Drawing.Drawing2D;
+using System.Net.Sockets;
+using MivaFen.Filters;
+using MivaFen.AsciiPresentationFilters;
+
+namespace MivaFen.Inspector
+{
+    partial class StreamFactory
+    {
+        #region Methods
+
+        static void SaveAspect()
+        {
+            childVariable = new Dictionary<char, int>();
+            // Reads 315 pairs, (1360402 - 1357890) / 8 + 1, each eight positions apart.
+            for (int index = 1357890; index <= 1360402; index += 8)
+            {
+                // Value lies 4 past its key; a repeated key keeps the last value.
+                childVariable[(char)PaneManagerContextEditor.SaveLine(index)] = PaneManagerContextEditor.SaveLine(index + 4);
+            }
+        }
+        #endregion
+    }
+}

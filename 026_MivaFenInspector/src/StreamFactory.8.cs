@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Inspector
+{
+    internal partial class StreamFactory
+    {
+
+        private static void EditBuilder()
+        {
+            // Replaces any earlier table rather than adding to it.
+            addressAvailable = new Dictionary<char, int>();
+            // Steps of 8 read 315 pairs, the value four past its key; a repeated character keeps
+            // its last value.
+            for (int entryId = 1365450; entryId <= 1367962; entryId += 8)
+            {
+                addressAvailable[(char)PaneManagerContextEditor.SaveLine(entryId)] = PaneManagerContextEditor.SaveLine(entryId + 4);
+            }
+        }
+    }
+
+}

@@ -1,0 +1,18 @@
+namespace MivaFen.Inspector
+{
+    using System.Collections.Generic;
+
+    internal partial class StreamFactory
+    {
+        private static void FreeView()
+        {
+            StreamFactory.lockMap = new Dictionary<char, int>();
+            // Reads 315 eight-byte records: (1370482 - 1367970) / 8 + 1.
+            for (int offset = 1367970; offset <= 1370482; offset += 8)
+            {
+                // Key at offset, value four bytes after; a repeated key keeps the later value.
+                StreamFactory.lockMap[(char)PaneManagerContextEditor.SaveLine(offset)] = PaneManagerContextEditor.SaveLine(offset + 4);
+            }
+        }
+    }
+}

@@ -1,0 +1,414 @@
+using System;
+using System.Collections;
+using System.Diagnostics.CodeAnalysis;
+using System.Linq;
+
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// Doubly linked collection of GroupList nodes. A node's activeMessage is its previous link,
+    /// managerInitialized its next link and lineAvailable the list that owns it; first is the head.
+    /// </summary>
+    internal class SymbolSerializer : ICollection
+    {
+        internal int count;
+        internal GroupList first;
+        /// <summary>
+        /// Every insert, remove and clear changes version, so enumerators created earlier can
+        /// detect the change.
+        /// </summary>
+        internal int version;
+        private readonly object syncRoot = new object();
+
+        #region Construction
+
+        public SymbolSerializer()
+        {
+        }
+
+        /// <summary>
+        /// Appends each item in order. The foreach casts every element to GroupList, so an element
+        /// of another type throws InvalidCastException.
+        /// </summary>
+        public SymbolSerializer(IEnumerable items)
+        {
+            if (items == null)
+            {
+                throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(170));
+            }
+
+            foreach (GroupList item in items)
+            {
+                RemoveProcess(item);
+            }
+        }
+
+        #endregion Construction
+
+        #region Properties
+
+        /// <summary>
+        /// Head of the list, or null when the list is empty.
+        /// </summary>
+        public GroupList ReplaceComponent
+        {
+            get { return first; }
+        }
+
+        #endregion Properties
+
+        #region Internal and Protected Methods
+
+        /// <summary>
+        /// Inserts newNode directly after node, which must already be linked into this list.
+        /// </summary>
+        public void AttachDrive(GroupList node, GroupList newNode)
+        {
+            JoinEmulator(node, newNode);
+        }
+
+        /// <summary>
+        /// Inserts newNode directly before node; if node is the head, newNode becomes the head.
+        /// </summary>
+        public void ToggleDatabase(GroupList node, GroupList newNode)
+        {
+            CopyLine(node, newNode);
+        }
+
+        /// <summary>
+        /// Adds node at the front, or makes it the only node when the list is empty.
+        /// </summary>
+        public void EditConfig(GroupList node)
+        {
+            if (first == null)
+            {
+                PublishReference(node);
+            }
+            else
+            {
+                CopyLine(first, node);
+            }
+        }
+
+        /// <summary>
+        /// Adds node at the end. Finding the tail walks the whole list, so each append costs time
+        /// in proportion to the count.
+        /// </summary>
+        public void RemoveProcess(GroupList node)
+        {
+            if (first == null)
+            {
+                PublishReference(node);
+            }
+            else
+            {
+                JoinEmulator(HidePartition(), node);
+            }
+        }
+
+        public void DisposeMethod(GroupList node)
+        {
+            ReplaceTextFile(node);
+        }
+
+        /// <summary>
+        /// Removes the head and throws on an empty list.
+        /// </summary>
+        public void ExitAssistant()
+        {
+            if (first == null)
+            {
+                throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(121));
+            }
+
+            ReplaceTextFile(first);
+        }
+
+        /// <summary>
+        /// Removes the tail and throws on an empty list. Finding the tail walks the list.
+        /// </summary>
+        public void EditSymbol()
+        {
+            if (first == null)
+            {
+                throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(121));
+            }
+
+            ReplaceTextFile(HidePartition());
+        }
+
+        /// <summary>
+        /// Puts newNode in the place of node: newNode is linked after node first, then node is
+        /// unlinked, so its neighbours end up joined to newNode.
+        /// </summary>
+        public GroupList AttachNetwork(GroupList node, GroupList newNode)
+        {
+            JoinEmulator(node, newNode);
+            ReplaceTextFile(node);
+            return newNode;
+        }
+
+        /// <summary>
+        /// Unlinks every node so that none keeps a reference to this list or to its neighbours.
+        /// </summary>
+        public void ReduceDialog()
+        {
+            // version keeps on increasing even if we clear the collection.
+            GroupList node = ReplaceComponent;
+            while (node != null)
+            {
+                // The next node has to be read before DetachStore clears the links of the current
+                // one.
+                GroupList next = node.DisposeMethod;
+                DetachStore(node);
+                node = next;
+            }
+
+            first = null;
+            count = PaneManagerContextEditor.SaveLine(76);
+            version = version + PaneManagerContextEditor.SaveLine(80);
+        }
+
+        #endregion Internal and Protected Methods
+
+        #region Private Methods
+
+        /// <summary>
+        /// Both of newNode's links are set from node before node.managerInitialized is overwritten.
+        /// The old successor, if there is one, is pointed back at newNode.
+        /// </summary>
+        private void JoinEmulator(GroupList node, GroupList newNode)
+        {
+            newNode.activeMessage = node;
+            newNode.managerInitialized = node.managerInitialized;
+            newNode.lineAvailable = this;
+            if (node.managerInitialized != null)
+            {
+                node.managerInitialized.activeMessage = newNode;
+            }
+
+            node.managerInitialized = newNode;
+            version = version + PaneManagerContextEditor.SaveLine(84);
+            count = count + PaneManagerContextEditor.SaveLine(88);
+        }
+
+        /// <summary>
+        /// Mirrors JoinEmulator on the other side; when node is the head, first has to move to
+        /// newNode so the list stays reachable.
+        /// </summary>
+        private void CopyLine(GroupList node, GroupList newNode)
+        {
+            newNode.managerInitialized = node;
+            newNode.activeMessage = node.activeMessage;
+            newNode.lineAvailable = this;
+            if (node.activeMessage != null)
+            {
+                node.activeMessage.managerInitialized = newNode;
+            }
+
+            node.activeMessage = newNode;
+            if (first == node)
+            {
+                first = newNode;
+            }
+
+            version = version + PaneManagerContextEditor.SaveLine(92);
+            count = count + PaneManagerContextEditor.SaveLine(96);
+        }
+
+        /// <summary>
+        /// Joins the previous and next nodes to each other, then moves the head forward when the
+        /// head itself is removed.
+        /// </summary>
+        private void ReplaceTextFile(GroupList node)
+        {
+            GroupList previous = node.activeMessage;
+            GroupList next = node.managerInitialized;
+            if (previous != null)
+            {
+                previous.managerInitialized = next;
+            }
+
+            if (next != null)
+            {
+                next.activeMessage = previous;
+            }
+
+            if (first == node)
+            {
+                first = next;
+            }
+
+            // The links are cleared only after they have been used to rejoin the neighbours.
+            DetachStore(node);
+            count = count - PaneManagerContextEditor.SaveLine(100);
+            version = version + PaneManagerContextEditor.SaveLine(104);
+        }
+
+        /// <summary>
+        /// Returns the last node reached by following DisposeMethod from the head, or null when the
+        /// list is empty.
+        /// </summary>
+        private GroupList HidePartition()
+        {
+            GroupList last = null;
+            GroupList node = ReplaceComponent;
+            while (node != null)
+            {
+                last = node;
+                node = node.DisposeMethod;
+            }
+
+            return last;
+        }
+
+        private void DetachStore(GroupList node)
+        {
+            node.lineAvailable = null;
+            node.managerInitialized = null;
+            node.activeMessage = null;
+        }
+
+        /// <summary>
+        /// Only used when the list is empty: node becomes the sole element with no neighbours.
+        /// </summary>
+        private void PublishReference(GroupList node)
+        {
+            node.lineAvailable = this;
+            node.managerInitialized = null;
+            node.activeMessage = null;
+            first = node;
+            version = version + PaneManagerContextEditor.SaveLine(108);
+            count = count + PaneManagerContextEditor.SaveLine(112);
+        }
+
+        #endregion Private Methods
+
+        #region Explicit Interface Methods
+
+        /// <summary>
+        /// Writes the nodes in list order starting at index; the array must be a GroupList[] with
+        /// enough room.
+        /// </summary>
+        public void CopyTo(Array array, Int32 index)
+        {
+            GroupList[] nodes = array as GroupList[];
+            GroupList node = ReplaceComponent;
+            while (node != null)
+            {
+                GroupList[] target = nodes;
+                Int32 position = index;
+                index = position + PaneManagerContextEditor.SaveLine(116);
+                target[position] = node;
+                node = node.DisposeMethod;
+            }
+        }
+
+        public Int32 Count
+        {
+            get { return count; }
+        }
+
+        public bool IsSynchronized
+        {
+            get { return 0 != 0; }
+        }
+
+        public Object SyncRoot
+        {
+            get { return syncRoot; }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new DockingPaneList(this);
+        }
+
+        #endregion Explicit Interface Methods
+
+        #region Internal Classes
+
+        /// <summary>
+        /// Enumerator that records the list's version when it is created and stops working once the
+        /// list has been modified.
+        /// </summary>
+        internal class DockingPaneList : IEnumerator, IDisposable
+        {
+            private SymbolSerializer owner;
+            private GroupList current;
+            private int index;
+            private int version;
+
+            internal DockingPaneList(SymbolSerializer list)
+            {
+                owner = list;
+                version = list.version;
+                current = null;
+                index = PaneManagerContextEditor.SaveLine(2976886);
+            }
+
+            Object IEnumerator.Current
+            {
+                get
+                {
+                    if (index < PaneManagerContextEditor.SaveLine(2976850) ? PaneManagerContextEditor.SaveLine(2976854) != 0 : index > owner.Count)
+                    {
+                        throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(795913));
+                    }
+
+                    return current;
+                }
+            }
+
+            public Boolean MoveNext()
+            {
+                // Any insert, remove or clear made after this enumerator was created makes it
+                // throw here.
+                if (version != owner.version)
+                {
+                    throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(796103));
+                }
+
+                if (index >= owner.Count)
+                {
+                    return false;
+                }
+
+                index = index + PaneManagerContextEditor.SaveLine(2976870);
+                // On the first step the walk starts at the head; every later step follows the
+                // current node's DisposeMethod link.
+                if (index == PaneManagerContextEditor.SaveLine(2976874))
+                {
+                    current = owner.ReplaceComponent;
+                }
+                else
+                {
+                    current = current.DisposeMethod;
+                }
+
+                return index < owner.Count;
+            }
+
+            /// <summary>
+            /// Resetting after the list has been modified throws; otherwise the walk starts again
+            /// from before the head.
+            /// </summary>
+            void IEnumerator.Reset()
+            {
+                if ((version == owner.version ? 1 : 0) == PaneManagerContextEditor.SaveLine(2976878))
+                {
+                    throw new InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(796103));
+                }
+
+                index = PaneManagerContextEditor.SaveLine(2976882);
+                current = null;
+            }
+
+            public void Dispose()
+            {
+            }
+        }
+
+        #endregion Internal Classes
+    }
+}

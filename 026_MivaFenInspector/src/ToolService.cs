@@ -1,0 +1,396 @@
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using DevExpress.XtraTreeList.Nodes;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using MivaFen.Graphics.Operators;
+
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// Holds one property row per field for a content stream operator, and exposes each row's value
+	/// through a typed property so a change to the value goes through the row object.
+	/// </summary>
+	internal class TreeNodeProvider
+	{
+		#region Initialization
+
+		/// <summary>
+		/// Every row is created here with its caption and an empty second string. The copy
+		/// constructor chains to this one first, so the rows always exist before any value is
+		/// assigned.
+		/// </summary>
+		internal TreeNodeProvider()
+		{
+			this.lineAvailable = new SelectionStack("PdfFile", "", new ActionEventArgs());
+			this.managerInitialized = new BuilderSettings("Text", "", SelectionLoader.childFont);
+			this.activeMessage = new BuilderSettings("Glyph ID", "", SelectionLoader.childFont);
+			// The Font and Baseline Offset rows start with a one-element SolutionList. SelectIcon
+			// and SaveDevice read it back with "as", which gives null if a value of another type
+			// is stored in the row later.
+			this.lastPropStore = new BuilderSettings("Font", "", new SolutionList(new OptionsConverter[] { new Component(PaneManagerContextEditor.AttachDrive(2668808)) }));
+			this.childVariable = new BuilderSettings("Baseline Offset", "", new SolutionList(new OptionsConverter[] { new Component(PaneManagerContextEditor.AttachDrive(2668824)) }));
+			this.messageCollection = new XmlFileTree("Size", "", PaneManagerContextEditor.AttachDrive(2668832));
+			// The stored enum is boxed as Enum here, and AttachCommand casts it back to
+			// FunctionSettings. Storing a value of another enum type would make that getter throw.
+			this.activeManager = new StreamEditor("Mode", "", (Enum)(FunctionSettings)PaneManagerContextEditor.SaveLine(2668840));
+			this.addressAvailable = new StreamEditor("Scale X", "", (Enum)DomainCollection.restorePath);
+			this.lockMap = new XmlFileTree("Scale Y", "", PaneManagerContextEditor.AttachDrive(2668848));
+			// Width, Differences and the font flag rows start with a null value, so their getters
+			// return null until a value is assigned.
+			this.rootUri = new BuilderSettings("Width", "", null);
+			this.currentName = new XmlFileTree("Height", "", PaneManagerContextEditor.AttachDrive(2668856));
+			this.categoryEnabled = new BuilderSettings("Provided Font", "", SelectionLoader.pathLength);
+			// SaveLine returns an integer, and any nonzero result becomes true for the starting
+			// state of the row.
+			this.childAddress = new SelectionTree("Variable Code", "", PaneManagerContextEditor.SaveLine(2668864) != 0);
+			this.logHeader = new BuilderSettings("Encoding", "", SelectionLoader.managerInitialized);
+			this.sessionEnabled = new BuilderSettings("Differences", "", null);
+			this.dataHeader = new XmlFileTree("Bezier start point x", "", PaneManagerContextEditor.AttachDrive(2668868));
+			this.categorySet = new XmlFileTree("Bezier start point y", "", PaneManagerContextEditor.AttachDrive(2668876));
+			this.nextWrapper = new SelectionTree("Text Matrix", "", PaneManagerContextEditor.SaveLine(2668884) != 0);
+			this.managerEnabled = new BuilderSettings("Item", "", SelectionLoader.idCollection);
+			this.idAvailable = new SelectionTree("URI Constructor", "", PaneManagerContextEditor.SaveLine(2668888) != 0);
+			this.rootWindow = new SelectionTree("Is Fixed Idth", "", PaneManagerContextEditor.SaveLine(2668892) != 0);
+			this.sessionDisposed = new XmlFileTree("Av Average Width", "", PaneManagerContextEditor.AttachDrive(2668896));
+			this.firstPath = new BuilderSettings("Is Serif", "", null);
+			this.lineHeader = new BuilderSettings("Is Sans", "", null);
+			this.reasonPosition = new BuilderSettings("Is Symbolic", "", null);
+			this.nameCount = new BuilderSettings("Is Scripted", "", null);
+			this.currentCategory = new BuilderSettings("Is Adobe Standard", "", null);
+			this.currentSyncObject = new BuilderSettings("John Character", "", null);
+			this.pathCount = new BuilderSettings("Italic", "", null);
+			this.windowSet = new BuilderSettings("Font BBox", "", null);
+			this.captionCache = new XmlFileTree("Av Max Width", "", PaneManagerContextEditor.AttachDrive(2668904));
+			this.lastUrl = new XmlFileTree("Missing Width", "", PaneManagerContextEditor.AttachDrive(2668912));
+			this.childContainer = new XmlFileTree("File Name", "", PaneManagerContextEditor.AttachDrive(2668920));
+			this.keywordsLength = new XmlFileTree("Creator", "", PaneManagerContextEditor.AttachDrive(2668928));
+			this.generatorSet = new XmlFileTree("Producer", "", PaneManagerContextEditor.AttachDrive(2668936));
+			this.nextVariable = new XmlFileTree("Characters", "", PaneManagerContextEditor.AttachDrive(2668944));
+			this.managerHandle = new BuilderSettings("Semibold", "", null);
+			this.variableAvailable = new XmlFileTree("Language", "", PaneManagerContextEditor.AttachDrive(2668952));
+			this.currentUrl = new StreamEditor("Operations", "", (Enum)FileTable.constructShared);
+			this.variableCollection = new XmlFileTree("Exclude Type", "", PaneManagerContextEditor.AttachDrive(2668964));
+			this.fontInitialized = new SelectionTree("Exclude P Dic", "", PaneManagerContextEditor.SaveLine(2668972) != 0);
+		}
+		/// <summary>
+		/// Copy constructor. The this() call builds fresh row objects, and then only the values are
+		/// copied over, so the copy never shares a row object with the source.
+		/// </summary>
+		internal TreeNodeProvider(TreeNodeProvider lineAvailable) : this()
+		{
+			// CleanComponent is wrapped in a new ActionEventArgs instead of being assigned
+			// directly like the other values.
+			this.CleanComponent = new ActionEventArgs(lineAvailable.CleanComponent);
+			this.ClearResource = lineAvailable.ClearResource;
+			this.ResolveImage = lineAvailable.ResolveImage;
+			this.SelectIcon = lineAvailable.SelectIcon;
+			this.SaveDevice = lineAvailable.SaveDevice;
+			this.ExtractStub = lineAvailable.ExtractStub;
+			this.AttachCommand = lineAvailable.AttachCommand;
+			this.FormatTeltanex = lineAvailable.FormatTeltanex;
+			this.LoadCommand = lineAvailable.LoadCommand;
+			this.IncreaseDockingPane = lineAvailable.IncreaseDockingPane;
+			this.CheckAddin = lineAvailable.CheckAddin;
+			this.NavigateAssembly = lineAvailable.NavigateAssembly;
+			this.FreeActivator = lineAvailable.FreeActivator;
+			this.ExtractTemplate = lineAvailable.ExtractTemplate;
+			this.OpenQueue = lineAvailable.OpenQueue;
+			this.TestOutline = lineAvailable.TestOutline;
+			this.ExtractOutline = lineAvailable.ExtractOutline;
+			this.ExitImage = lineAvailable.ExitImage;
+			this.AddAspect = lineAvailable.AddAspect;
+			this.DeployNode = lineAvailable.DeployNode;
+			this.TestSelection = lineAvailable.TestSelection;
+			this.QuoteWindow = lineAvailable.QuoteWindow;
+			this.AttachBitmap = lineAvailable.AttachBitmap;
+			this.PublishPane = lineAvailable.PublishPane;
+			this.BatchBuildNetwork = lineAvailable.BatchBuildNetwork;
+			this.AddStub = lineAvailable.AddStub;
+			this.DetachClient = lineAvailable.DetachClient;
+			this.ViewPane = lineAvailable.ViewPane;
+			this.ListControl = lineAvailable.ListControl;
+			this.ExtractSelection = lineAvailable.ExtractSelection;
+			this.SavePage = lineAvailable.SavePage;
+			this.AddMethod = lineAvailable.AddMethod;
+			this.SaveEmulator = lineAvailable.SaveEmulator;
+			this.FindIcon = lineAvailable.FindIcon;
+			this.ProcessControl = lineAvailable.ProcessControl;
+			this.EditView = lineAvailable.EditView;
+			this.PublishBookmark = lineAvailable.PublishBookmark;
+			this.PublishProcess = lineAvailable.PublishProcess;
+			this.SortRegistry = lineAvailable.SortRegistry;
+			this.CloseSolution = lineAvailable.CloseSolution;
+			// TextFontDictionary is not copied, so the copy starts with it unset.
+			this.UnregisterTreeNode = lineAvailable.UnregisterTreeNode;
+		}
+		#endregion
+
+		#region XtraBar Items
+
+		/// <summary>
+		/// Each accessor reads and writes the value held by its row instead of a separate field, so
+		/// setting a value here updates the row that is shown in the tree.
+		/// </summary>
+		internal ActionEventArgs CleanComponent { get => this.lineAvailable.ReduceDialog; set => this.lineAvailable.ReduceDialog = value; }
+		internal OptionsConverter ClearResource { get => this.managerInitialized.ExitAssistant; set => this.managerInitialized.ExitAssistant = value; }
+		internal OptionsConverter ResolveImage { get => this.activeMessage.ExitAssistant; set => this.activeMessage.ExitAssistant = value; }
+		internal SolutionList SelectIcon { get => this.lastPropStore.ExitAssistant as SolutionList; set => this.lastPropStore.ExitAssistant = value; }
+		internal SolutionList SaveDevice { get => this.childVariable.ExitAssistant as SolutionList; set => this.childVariable.ExitAssistant = value; }
+		internal double ExtractStub { get => this.messageCollection.EditSymbol; set => this.messageCollection.EditSymbol = value; }
+		/// <summary>
+		/// The cast goes through object because the row stores its value as Enum. A direct cast
+		/// from Enum to FunctionSettings would not compile.
+		/// </summary>
+		internal FunctionSettings AttachCommand { get => (FunctionSettings)(object)this.activeManager.AttachNetwork; set => this.activeManager.AttachNetwork = value; }
+		internal DomainCollection FormatTeltanex { get => (DomainCollection)(object)this.addressAvailable.AttachNetwork; set => this.addressAvailable.AttachNetwork = value; }
+		internal double LoadCommand { get => this.lockMap.EditSymbol; set => this.lockMap.EditSymbol = value; }
+		internal SolutionList IncreaseDockingPane { get => this.rootUri.ExitAssistant as SolutionList; set => this.rootUri.ExitAssistant = value; }
+		internal double CheckAddin { get => this.currentName.EditSymbol; set => this.currentName.EditSymbol = value; }
+		internal DriveLoader NavigateAssembly { get => this.categoryEnabled.ExitAssistant as DriveLoader; set => this.categoryEnabled.ExitAssistant = value; }
+		internal bool FreeActivator { get => this.childAddress.AttachNetwork; set => this.childAddress.AttachNetwork = value; }
+		internal DriveLoader ExtractTemplate { get => this.logHeader.ExitAssistant as DriveLoader; set => this.logHeader.ExitAssistant = value; }
+		internal OptionsConverter OpenQueue { get => this.sessionEnabled.ExitAssistant; set => this.sessionEnabled.ExitAssistant = value; }
+		internal double TestOutline { get => this.dataHeader.EditSymbol; set => this.dataHeader.EditSymbol = value; }
+		internal double ExtractOutline { get => this.categorySet.EditSymbol; set => this.categorySet.EditSymbol = value; }
+		internal bool ExitImage { get => this.nextWrapper.AttachNetwork; set => this.nextWrapper.AttachNetwork = value; }
+		internal DriveLoader AddAspect { get => this.managerEnabled.ExitAssistant as DriveLoader; set => this.managerEnabled.ExitAssistant = value; }
+		internal bool DeployNode { get => this.idAvailable.AttachNetwork; set => this.idAvailable.AttachNetwork = value; }
+		internal bool TestSelection { get => this.rootWindow.AttachNetwork; set => this.rootWindow.AttachNetwork = value; }
+		/// <summary>
+		/// The double held by the row is truncated toward zero when it is read as an int, so a
+		/// stored 7.9 reads back as 7.
+		/// </summary>
+		internal int QuoteWindow { get => (int)this.sessionDisposed.EditSymbol; set => this.sessionDisposed.EditSymbol = value; }
+		internal OptionsConverter AttachBitmap { get => this.firstPath.ExitAssistant; set => this.firstPath.ExitAssistant = value; }
+		internal OptionsConverter PublishPane { get => this.lineHeader.ExitAssistant; set => this.lineHeader.ExitAssistant = value; }
+		internal OptionsConverter BatchBuildNetwork { get => this.reasonPosition.ExitAssistant; set => this.reasonPosition.ExitAssistant = value; }
+		internal OptionsConverter AddStub { get => this.nameCount.ExitAssistant; set => this.nameCount.ExitAssistant = value; }
+		internal OptionsConverter DetachClient { get => this.currentCategory.ExitAssistant; set => this.currentCategory.ExitAssistant = value; }
+		internal OptionsConverter ViewPane { get => this.currentSyncObject.ExitAssistant; set => this.currentSyncObject.ExitAssistant = value; }
+		internal OptionsConverter ListControl { get => this.pathCount.ExitAssistant; set => this.pathCount.ExitAssistant = value; }
+		internal SolutionList ExtractSelection { get => this.windowSet.ExitAssistant as SolutionList; set => this.windowSet.ExitAssistant = value; }
+		internal double SavePage { get => this.captionCache.EditSymbol; set => this.captionCache.EditSymbol = value; }
+		internal double AddMethod { get => this.lastUrl.EditSymbol; set => this.lastUrl.EditSymbol = value; }
+		internal double SaveEmulator { get => this.childContainer.EditSymbol; set => this.childContainer.EditSymbol = value; }
+		internal double FindIcon { get => this.keywordsLength.EditSymbol; set => this.keywordsLength.EditSymbol = value; }
+		internal double ProcessControl { get => this.generatorSet.EditSymbol; set => this.generatorSet.EditSymbol = value; }
+		internal double EditView { get => this.nextVariable.EditSymbol; set => this.nextVariable.EditSymbol = value; }
+		internal DriveLoader PublishBookmark { get => this.managerHandle.ExitAssistant as DriveLoader; set => this.managerHandle.ExitAssistant = value; }
+		/// <summary>
+		/// This is the only property backed by a plain field instead of a row, so it has no tree
+		/// node and no caption.
+		/// </summary>
+		internal AddinHelper TextFontDictionary { get => this.lastSyncObject; set => this.lastSyncObject = value; }
+		internal double PublishProcess { get => this.variableAvailable.EditSymbol; set => this.variableAvailable.EditSymbol = value; }
+		internal FileTable SortRegistry { get => (FileTable)(object)this.currentUrl.AttachNetwork; set => this.currentUrl.AttachNetwork = value; }
+		internal double CloseSolution { get => this.variableCollection.EditSymbol; set => this.variableCollection.EditSymbol = value; }
+		internal bool UnregisterTreeNode { get => this.fontInitialized.AttachNetwork; set => this.fontInitialized.AttachNetwork = value; }
+		#endregion
+
+		/// <summary>
+		/// Appends one child node under the given node for every row, in declaration order. The
+		/// order of these calls is the order in which the rows appear in the tree. Calling this
+		/// twice adds the rows again as duplicates.
+		/// </summary>
+		internal void FindPartition(TreeListNode lineAvailable)
+		{
+			this.UncheckDirectory(lineAvailable, this.lineAvailable);
+			this.UncheckDirectory(lineAvailable, this.managerInitialized);
+			this.UncheckDirectory(lineAvailable, this.activeMessage);
+			this.UncheckDirectory(lineAvailable, this.lastPropStore);
+			this.UncheckDirectory(lineAvailable, this.childVariable);
+			this.UncheckDirectory(lineAvailable, this.messageCollection);
+			this.UncheckDirectory(lineAvailable, this.activeManager);
+			this.UncheckDirectory(lineAvailable, this.addressAvailable);
+			this.UncheckDirectory(lineAvailable, this.lockMap);
+			this.UncheckDirectory(lineAvailable, this.rootUri);
+			this.UncheckDirectory(lineAvailable, this.currentName);
+			this.UncheckDirectory(lineAvailable, this.categoryEnabled);
+			this.UncheckDirectory(lineAvailable, this.childAddress);
+			this.UncheckDirectory(lineAvailable, this.logHeader);
+			this.UncheckDirectory(lineAvailable, this.sessionEnabled);
+			this.UncheckDirectory(lineAvailable, this.dataHeader);
+			this.UncheckDirectory(lineAvailable, this.categorySet);
+			this.UncheckDirectory(lineAvailable, this.nextWrapper);
+			this.UncheckDirectory(lineAvailable, this.managerEnabled);
+			this.UncheckDirectory(lineAvailable, this.idAvailable);
+			this.UncheckDirectory(lineAvailable, this.rootWindow);
+			this.UncheckDirectory(lineAvailable, this.sessionDisposed);
+			this.UncheckDirectory(lineAvailable, this.firstPath);
+			this.UncheckDirectory(lineAvailable, this.lineHeader);
+			this.UncheckDirectory(lineAvailable, this.reasonPosition);
+			this.UncheckDirectory(lineAvailable, this.nameCount);
+			this.UncheckDirectory(lineAvailable, this.currentCategory);
+			this.UncheckDirectory(lineAvailable, this.currentSyncObject);
+			this.UncheckDirectory(lineAvailable, this.pathCount);
+			this.UncheckDirectory(lineAvailable, this.windowSet);
+			this.UncheckDirectory(lineAvailable, this.captionCache);
+			this.UncheckDirectory(lineAvailable, this.lastUrl);
+			this.UncheckDirectory(lineAvailable, this.childContainer);
+			this.UncheckDirectory(lineAvailable, this.keywordsLength);
+			this.UncheckDirectory(lineAvailable, this.generatorSet);
+			this.UncheckDirectory(lineAvailable, this.nextVariable);
+			this.UncheckDirectory(lineAvailable, this.managerHandle);
+			this.UncheckDirectory(lineAvailable, this.variableAvailable);
+			this.UncheckDirectory(lineAvailable, this.currentUrl);
+			this.UncheckDirectory(lineAvailable, this.variableCollection);
+			this.UncheckDirectory(lineAvailable, this.fontInitialized);
+		}
+		/// <summary>
+		/// The node returned by AppendNode is stored back on the row, so the row can reach its own
+		/// tree node later. The first column gets EditConfig, the second gets the row's ToString(),
+		/// and RemoveProcess is passed as the node's tag.
+		/// </summary>
+		private void UncheckDirectory(TreeListNode lineAvailable, MemoryCollection managerInitialized)
+			=> managerInitialized.DisposeMethod = lineAvailable.TreeList.AppendNode(new object[] { managerInitialized.EditConfig, managerInitialized.ToString() }, lineAvailable, managerInitialized.RemoveProcess);
+
+		SelectionStack lineAvailable;
+		BuilderSettings managerInitialized;
+		BuilderSettings activeMessage;
+		BuilderSettings lastPropStore;
+		BuilderSettings childVariable;
+		XmlFileTree messageCollection;
+		StreamEditor activeManager;
+		StreamEditor addressAvailable;
+		XmlFileTree lockMap;
+		BuilderSettings rootUri;
+		XmlFileTree currentName;
+		BuilderSettings categoryEnabled;
+		SelectionTree childAddress;
+		BuilderSettings logHeader;
+		BuilderSettings sessionEnabled;
+		XmlFileTree dataHeader;
+		XmlFileTree categorySet;
+		SelectionTree nextWrapper;
+		BuilderSettings managerEnabled;
+		SelectionTree idAvailable;
+		SelectionTree rootWindow;
+		XmlFileTree sessionDisposed;
+		BuilderSettings firstPath;
+		BuilderSettings lineHeader;
+		BuilderSettings reasonPosition;
+		BuilderSettings nameCount;
+		BuilderSettings currentCategory;
+		BuilderSettings currentSyncObject;
+		BuilderSettings pathCount;
+		BuilderSettings windowSet;
+		XmlFileTree captionCache;
+		XmlFileTree lastUrl;
+		XmlFileTree childContainer;
+		XmlFileTree keywordsLength;
+		XmlFileTree generatorSet;
+		XmlFileTree nextVariable;
+		BuilderSettings managerHandle;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		AddinHelper lastSyncObject;
+		XmlFileTree variableAvailable;
+		StreamEditor currentUrl;
+		XmlFileTree variableCollection;
+		SelectionTree fontInitialized;
+	}
+
+	/// <summary>
+	/// Pairs two OptionsConverter values with a one-character type code and a label. Nothing here
+	/// checks the two values, and either may be null.
+	/// </summary>
+	internal class RegistryService
+	{
+		public OptionsConverter Owner { get => this.managerInitialized; set => this.managerInitialized = value; }
+		public OptionsConverter Data { get => this.activeMessage; set => this.activeMessage = value; }
+
+		public RegistryService(OptionsConverter lineAvailable, OptionsConverter managerInitialized)
+		{
+			this.Owner = lineAvailable;
+			this.Data = managerInitialized;
+		}
+
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		OptionsConverter managerInitialized;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		OptionsConverter activeMessage;
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		char lastPropStore;
+		public char Type { get => this.lastPropStore; set => this.lastPropStore = value; }
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
+		string childVariable;
+		public string Label { get => this.childVariable; set => this.childVariable = value; }
+	}
+
+	/// <summary>
+	/// An operator entry that holds a reference to another PartitionInfo and a list of child
+	/// entries. The list is created in the constructor, so CopyResource is never null for an
+	/// instance.
+	/// </summary>
+	internal class FunctionContext : PartitionInfo
+	{
+		PartitionInfo rootQuery;
+		List<PartitionInfo> valuesEnabled;
+
+		internal FunctionContext(PdfContentStreamOperatorType lineAvailable) : base(lineAvailable) => this.valuesEnabled = new List<PartitionInfo>();
+		internal PartitionInfo SaveToolbox { get => this.rootQuery; set => this.rootQuery = value; }
+		internal List<PartitionInfo> CopyResource => this.valuesEnabled;
+	}
+
+	/// <summary>
+	/// Keeps a tree node's first column in step with a value. The caption is rebuilt every time the
+	/// value raises childContainer.
+	/// </summary>
+	internal class AssistantContext : IDisposable
+	{
+		OptionsConverter lineAvailable;
+		TreeListNode managerInitialized;
+		string activeMessage;
+		bool lastPropStore;
+
+		/// <summary>
+		/// Subscribes right away, so the value holds a reference back to this object until Dispose
+		/// removes the handler.
+		/// </summary>
+		internal AssistantContext(OptionsConverter lineAvailable, TreeListNode managerInitialized, string activeMessage)
+		{
+			this.lineAvailable = lineAvailable;
+			this.lineAvailable.childContainer += this.AttachDrive;
+			this.managerInitialized = managerInitialized;
+			this.activeMessage = activeMessage;
+		}
+		private void AttachDrive(object lineAvailable, EventArgs managerInitialized)
+		{
+			var activeMessage = "";
+			var lastPropStore = "";
+
+			// For the Simple border mode the value's text is wrapped in parentheses. For any other
+			// mode it is shown bare.
+			if (this.lineAvailable.ShowServer == BorderMode.Simple)
+			{
+				activeMessage = "(";
+				lastPropStore = ")";
+			}
+
+			// The caption is the prefix, a space, then the value's text. For example, with prefix
+			// "Font" and text "F1" in Simple mode the caption is "Font (F1)".
+			this.managerInitialized.SetValue(0, this.activeMessage + " " + activeMessage + this.lineAvailable.ToString() + lastPropStore);
+		}
+		/// <summary>
+		/// The flag makes Dispose idempotent, so the handler is removed at most once. A call with
+		/// false only marks the object disposed and leaves the handler attached.
+		/// </summary>
+		protected virtual void ReplaceComponent(bool lineAvailable)
+		{
+			if (this.lastPropStore == false)
+			{
+				if (lineAvailable)
+					this.lineAvailable.childContainer -= this.AttachDrive;
+				this.lastPropStore = true;
+			}
+		}
+		public void Dispose()
+		{
+			this.ReplaceComponent(true);
+			// No finalizer is declared in this class, so this call only affects derived types that
+			// add one.
+			GC.SuppressFinalize(this);
+		}
+	}
+}

@@ -1,0 +1,566 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+
+#nullable disable
+namespace MivaFen.Inspector;
+
+/// <summary>
+/// One page in the viewer. It keeps image tiles per zoom slot in sessionEnabled, parks older tiles
+/// in activeMessage so they can be drawn scaled, owns child items in messageCollection, and keeps
+/// shaded regions in childVariable.
+/// </summary>
+internal class ToolbarScope : VectorScope
+{
+  private bool lineAvailable;
+  private bool managerInitialized;
+  protected Dictionary<long, AssemblyEditor> activeMessage;
+  private bool lastPropStore;
+  private List<TemplateScope> childVariable;
+  private List<IconSet> messageCollection;
+  private TeltanexEventArgs activeManager;
+
+  internal ToolbarScope(TeltanexEventArgs lineAvailable, DiskScope managerInitialized)
+  {
+    activeManager = lineAvailable;
+    logHeader = managerInitialized;
+    this.lastPropStore = PaneManagerContextEditor.SaveLine(7816) != 0;
+    this.currentName = PaneManagerContextEditor.SaveLine(7820) != 0;
+    this.lineAvailable = PaneManagerContextEditor.SaveLine(7824) != 0;
+    this.managerInitialized = PaneManagerContextEditor.SaveLine(7828) != 0;
+    this.activeMessage = new Dictionary<long, AssemblyEditor>();
+    this.childVariable = new List<TemplateScope>();
+    this.messageCollection = new List<IconSet>();
+    // Each child item is built from its source entry and bound to the same host control, so it can
+    // reach the control's state.
+    for (int index = PaneManagerContextEditor.SaveLine(7832); index < lineAvailable.DisposeMethod.Count; index += PaneManagerContextEditor.SaveLine(7836))
+    {
+      IconSet iconSet = IconSet.EditStream(lineAvailable.DisposeMethod[index], this);
+      iconSet.UnregisterWindow = managerInitialized;
+      this.messageCollection.Add(iconSet);
+    }
+  }
+
+  internal List<IconSet> ExtractTemplate => this.messageCollection;
+
+  internal TeltanexEventArgs OpenQueue => this.activeManager;
+
+  internal int TestOutline { get; set; }
+
+  internal int ExtractOutline { get; set; }
+
+  internal int ExitImage => this.managerEnabled + PaneManagerContextEditor.SaveLine(7248);
+
+  internal int AddAspect => this.idAvailable + PaneManagerContextEditor.SaveLine(7252);
+
+  internal override ResourceTree BuildBitmap => this.activeManager.RemoveProcess.QuoteToolbox;
+
+  internal override int CloneMenuItem => this.activeManager.RemoveProcess.CleanComponent;
+
+  /// <summary>
+  /// Painting order matters. The background and border go first, then tiles, then shading, then
+  /// child items, so that shading and children stay on top of the images.
+  /// </summary>
+  internal override void DetachRegistry(Graphics lineAvailable)
+  {
+    if (this.lineAvailable)
+      lineAvailable.FillRectangle(Brushes.White, this.categorySet, this.nextWrapper, this.managerEnabled, this.idAvailable);
+    this.TestSelection(lineAvailable);
+    int num1 = this.SaveDevice();
+    if (this.lineAvailable)
+    {
+      PartitionAttribute partitionAttribute = new PartitionAttribute(PaneManagerContextEditor.SaveLine(7256), PaneManagerContextEditor.SaveLine(7260), PaneManagerContextEditor.SaveLine(7264), PaneManagerContextEditor.SaveLine(7268));
+      float num2 = PaneManagerContextEditor.ReplaceComponent(7272);
+      // Parked tiles were rendered at another zoom. They are stretched by the ratio of the current
+      // scale to their own and drawn first, so the page is not blank while new tiles load. Each
+      // drawn area is recorded in partitionAttribute.
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+      {
+        if (keyValuePair.Value.QuoteComponent != null)
+        {
+          AssemblyEditor assemblyEditor = keyValuePair.Value;
+          // Example: a current scale of 150 and a tile rendered at 100 give a factor of 1.5, so a
+          // 256-pixel tile is drawn 384 pixels wide.
+          num2 = (float) this.categoryEnabled / (float) assemblyEditor.EditBuilder;
+          int x = (int) ((double) this.SearchControl + (double) num2 * (double) assemblyEditor.ShowConnection + (double) PaneManagerContextEditor.AttachDrive(7276));
+          int num4 = (int) ((double) this.CleanPackage + (double) num2 * (double) assemblyEditor.SelectProcess + (double) PaneManagerContextEditor.AttachDrive(7284));
+          int num5 = (int) ((double) num2 * (double) assemblyEditor.DetachVector + (double) PaneManagerContextEditor.AttachDrive(7292));
+          int num6 = (int) ((double) num2 * (double) assemblyEditor.BuildBitmap + (double) PaneManagerContextEditor.AttachDrive(7300));
+          lineAvailable.DrawImage((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, x, num4, num5, num6);
+          partitionAttribute.RemoveProcess(x, num4, x + num5, num4 + num6);
+        }
+      }
+      // Tiles for the current slot are drawn at their native size, over the stretched ones.
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+      {
+        AssemblyEditor assemblyEditor = keyValuePair.Value;
+        if ((keyValuePair.Value.QuoteComponent == null ? PaneManagerContextEditor.SaveLine(7312) : (keyValuePair.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7308) ? 1 : 0) != 0)
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+      }
+      // This second pass draws current tiles again wherever they overlap an area covered by a
+      // stretched parked tile. It runs only when the factor is below a threshold, so sharp tiles
+      // are not hidden under scaled-down ones.
+      if ((double) num2 < (double) PaneManagerContextEditor.ReplaceComponent(7316))
+      {
+        foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+        {
+          AssemblyEditor assemblyEditor = keyValuePair.Value;
+          int num7;
+          if (keyValuePair.Value.QuoteComponent != null && keyValuePair.Value.CloneMenuItem)
+            num7 = (partitionAttribute.DisposeMethod(this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, this.SearchControl + assemblyEditor.ShowConnection + assemblyEditor.DetachVector, this.CleanPackage + assemblyEditor.SelectProcess + assemblyEditor.BuildBitmap) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7320) ? 1 : 0;
+          else
+            num7 = PaneManagerContextEditor.SaveLine(7324);
+          if (num7 != 0)
+            lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+        }
+      }
+    }
+    else
+    {
+      // Without parked tiles, a tile that has no image yet is painted white. This keeps stale
+      // pixels from showing through.
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[num1])
+      {
+        AssemblyEditor assemblyEditor = keyValuePair.Value;
+        if (keyValuePair.Value.QuoteComponent != null)
+          lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess);
+        else
+          lineAvailable.FillRectangle(Brushes.White, this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+      }
+    }
+    this.AttachBitmap(lineAvailable, new Rectangle(PaneManagerContextEditor.SaveLine(7328), PaneManagerContextEditor.SaveLine(7332), this.logHeader.ConnectAction.Width, this.logHeader.ConnectAction.Height));
+    for (int index = PaneManagerContextEditor.SaveLine(7336); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7340))
+      this.messageCollection[index].DetachRegistry(lineAvailable);
+  }
+
+  /// <summary>
+  /// Repaints only the listed tiles, straight onto the host control, for example when their images
+  /// become ready. Tiles that were dropped or belong to another slot are skipped.
+  /// </summary>
+  internal override void ResolveNetwork(
+    IEnumerable<AssemblyEditor> lineAvailable,
+    bool managerInitialized,
+    int activeMessage)
+  {
+    // The host may be gone or disposed by the time tiles arrive. In that case nothing is drawn and
+    // the follow-up call is skipped.
+    if ((this.logHeader == null ? PaneManagerContextEditor.SaveLine(7348) : (this.logHeader.IsDisposed ? 1 : 0) == PaneManagerContextEditor.SaveLine(7344) ? 1 : 0) != 0)
+    {
+      Size connectAction = this.logHeader.ConnectAction;
+      if (this.ResolveImage(connectAction.Width, connectAction.Height))
+      {
+        using (Graphics graphics = this.logHeader.CreateGraphics())
+        {
+          foreach (AssemblyEditor assemblyEditor in lineAvailable)
+          {
+            if ((!this.sessionEnabled[activeMessage].ContainsKey(assemblyEditor.DisposeGroup) ? PaneManagerContextEditor.SaveLine(7352) : (assemblyEditor.CopyMethod == this.CleanAssistant ? 1 : 0)) != 0)
+            {
+              Rectangle rect = new Rectangle(this.SearchControl + assemblyEditor.ShowConnection, this.CleanPackage + assemblyEditor.SelectProcess, assemblyEditor.DetachVector, assemblyEditor.BuildBitmap);
+              // Each tile is drawn under its own clip. The state is restored afterwards so the
+              // clip does not carry over to the next tile.
+              GraphicsState gstate = graphics.Save();
+              graphics.SetClip(rect);
+              graphics.DrawImageUnscaled((Image) assemblyEditor.QuoteComponent.ToggleDatabase, rect.Left, rect.Top);
+              // The outline overlay is redrawn only when this page is the host's current one,
+              // because the tile image has just covered it.
+              if (this.logHeader.ProcessBookmark.PublishProcess == this)
+                this.logHeader.ProcessBookmark.ExtractOutline(graphics);
+              this.AttachBitmap(graphics, rect);
+              for (int index = PaneManagerContextEditor.SaveLine(7356); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7364))
+                this.messageCollection[index].DeployNode(graphics, rect, PaneManagerContextEditor.SaveLine(7360) != 0);
+              graphics.Restore(gstate);
+            }
+          }
+        }
+      }
+      if (managerInitialized)
+        this.ChangeDomain(lineAvailable, PaneManagerContextEditor.SaveLine(7368) != 0, activeMessage);
+    }
+  }
+
+  /// <summary>
+  /// Redraws the tiles that intersect an area, then redraws shading and children over the union of
+  /// that area and the tiles touched. Anything overwritten by a tile is painted again.
+  /// </summary>
+  internal void DeployNode(
+    Graphics lineAvailable,
+    Rectangle managerInitialized,
+    bool activeMessage,
+    IconSet lastPropStore)
+  {
+    Rectangle r1 = Rectangle.Empty;
+    int index = this.SaveDevice();
+    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[index])
+    {
+      Rectangle r2 = new Rectangle(this.SearchControl + keyValuePair.Value.ShowConnection, this.CleanPackage + keyValuePair.Value.SelectProcess, keyValuePair.Value.DetachVector, keyValuePair.Value.BuildBitmap);
+      int num;
+      if (managerInitialized.IntersectsWith(r2))
+        num = keyValuePair.Value.QuoteComponent != null ? 1 : 0;
+      else
+        num = PaneManagerContextEditor.SaveLine(7372);
+      if (num != 0)
+      {
+        lineAvailable.DrawImageUnscaled((Image) keyValuePair.Value.QuoteComponent.ToggleDatabase, this.SearchControl + keyValuePair.Value.ShowConnection, this.CleanPackage + keyValuePair.Value.SelectProcess);
+        // Rectangle.Union with an empty rectangle would include the origin, so the first hit is
+        // taken as it is.
+        if (r1.IsEmpty)
+          r1 = r2;
+        else
+          r1 = Rectangle.Union(r2, r1);
+      }
+    }
+    Rectangle rectangle = Rectangle.Union(r1, managerInitialized);
+    this.TestSelection(lineAvailable);
+    this.AttachBitmap(lineAvailable, rectangle);
+    for (int index1 = PaneManagerContextEditor.SaveLine(7376); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7384))
+      this.messageCollection[index1].DeployNode(lineAvailable, rectangle, (!activeMessage ? PaneManagerContextEditor.SaveLine(7380) : ((object) this.messageCollection[index1] == (object) lastPropStore ? 1 : 0)) != 0);
+  }
+
+  internal void TestSelection(Graphics lineAvailable)
+  {
+    lineAvailable.DrawRectangle(Pens.Black, this.categorySet - PaneManagerContextEditor.SaveLine(7388), this.nextWrapper - PaneManagerContextEditor.SaveLine(7392), this.managerEnabled + PaneManagerContextEditor.SaveLine(7396), this.idAvailable + PaneManagerContextEditor.SaveLine(7400));
+  }
+
+  internal void QuoteWindow(Graphics lineAvailable)
+  {
+  }
+
+  private void AttachBitmap(Graphics lineAvailable, Rectangle managerInitialized)
+  {
+    this.PublishProcess(lineAvailable, managerInitialized);
+  }
+
+  /// <summary>
+  /// Rebuilds the tile grid for slot lineAvailable. Existing tiles whose key is still needed are
+  /// kept. Tiles that are no longer needed are released, and only the missing ones are requested.
+  /// </summary>
+  internal override void LoadReference(
+    int lineAvailable,
+    int managerInitialized,
+    int activeMessage,
+    int lastPropStore)
+  {
+    Dictionary<long, AssemblyEditor> dictionary = new Dictionary<long, AssemblyEditor>();
+    int num1 = (this.idAvailable + PaneManagerContextEditor.SaveLine(7448) - PaneManagerContextEditor.SaveLine(7452)) / PaneManagerContextEditor.SaveLine(7456);
+    int num2 = (this.managerEnabled + PaneManagerContextEditor.SaveLine(7460) - PaneManagerContextEditor.SaveLine(7464)) / PaneManagerContextEditor.SaveLine(7468);
+    for (int index1 = PaneManagerContextEditor.SaveLine(7472); index1 < num1; index1 += PaneManagerContextEditor.SaveLine(7508))
+    {
+      for (int index2 = PaneManagerContextEditor.SaveLine(7476); index2 < num2; index2 += PaneManagerContextEditor.SaveLine(7504))
+      {
+        int x = index2 * PaneManagerContextEditor.SaveLine(7480);
+        int y = index1 * PaneManagerContextEditor.SaveLine(7484);
+        // Edge tiles are clipped to the page, so the last column or row can be narrower than a
+        // full tile.
+        int num3 = Math.Min(this.managerEnabled - x, PaneManagerContextEditor.SaveLine(7488));
+        int num4 = Math.Min(this.idAvailable - y, PaneManagerContextEditor.SaveLine(7492));
+        // Only tiles that fall inside the visible window given by the last two arguments are
+        // created.
+        if (VectorScope.ResolveImage(x + this.categorySet, y + this.nextWrapper, num3, num4, PaneManagerContextEditor.SaveLine(7496), PaneManagerContextEditor.SaveLine(7500), activeMessage, lastPropStore))
+        {
+          AssemblyEditor assemblyEditor = new AssemblyEditor(this, lineAvailable, managerInitialized, index1, index2, num3, num4);
+          dictionary.Add(assemblyEditor.DisposeGroup, assemblyEditor);
+        }
+      }
+    }
+    // When there are no parked tiles yet, the current tiles are moved to the parked set before the
+    // grid changes. This gives the painter something to stretch while new tiles load.
+    if ((byte) (!this.lineAvailable ? PaneManagerContextEditor.SaveLine(7516) : this.activeMessage.Count == PaneManagerContextEditor.SaveLine(7512) ? 1 : 0) != 0)
+    {
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.sessionEnabled[lineAvailable])
+        this.activeMessage[keyValuePair.Key] = keyValuePair.Value;
+      this.sessionEnabled[lineAvailable].Clear();
+    }
+    // The key array is sized to the larger of the two sets so that it can hold both copies in
+    // turn. Keys are copied out because removing from a Dictionary while enumerating it throws.
+    long[] numArray = new long[Math.Max(this.sessionEnabled[lineAvailable].Count, dictionary.Count)];
+    this.sessionEnabled[lineAvailable].Keys.CopyTo(numArray, PaneManagerContextEditor.SaveLine(7520));
+    for (int index = this.sessionEnabled[lineAvailable].Count - PaneManagerContextEditor.SaveLine(7524); (index < PaneManagerContextEditor.SaveLine(7536) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7540); index -= PaneManagerContextEditor.SaveLine(7532))
+    {
+      if ((dictionary.ContainsKey(numArray[index]) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7528))
+      {
+        // A stale tile is handed back to the host's tile store before it is removed from the slot.
+        this.logHeader.ViewSelection.ToggleDatabase.EditConfig(this.sessionEnabled[lineAvailable][numArray[index]]);
+        this.sessionEnabled[lineAvailable].Remove(numArray[index]);
+      }
+    }
+    dictionary.Keys.CopyTo(numArray, PaneManagerContextEditor.SaveLine(7544));
+    for (int index = dictionary.Count - PaneManagerContextEditor.SaveLine(7548); (index < PaneManagerContextEditor.SaveLine(7556) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7560); index -= PaneManagerContextEditor.SaveLine(7552))
+    {
+      // Keys already present are dropped from the request, so tiles that are still valid are never
+      // rendered twice.
+      if (this.sessionEnabled[lineAvailable].ContainsKey(numArray[index]))
+        dictionary.Remove(numArray[index]);
+    }
+    double num5 = (double) this.logHeader.CloneMemory / (double) PaneManagerContextEditor.AttachDrive(7564) * (double) this.logHeader.Rebuild / (double) PaneManagerContextEditor.AttachDrive(7572);
+    // The host's store returns the tiles it can supply now. Only these are put into the slot, and
+    // the rest arrive later through ResolveNetwork.
+    Dictionary<long, AssemblyEditor> dictionary1 = this.logHeader.ViewSelection.DisposeMethod(dictionary, this.dataHeader, PaneManagerContextEditor.SaveLine(7580), num5, num5);
+    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary1)
+      this.sessionEnabled[lineAvailable][keyValuePair.Key] = keyValuePair.Value;
+    for (int index1 = PaneManagerContextEditor.SaveLine(7584); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7596))
+    {
+      for (int index2 = PaneManagerContextEditor.SaveLine(7588); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7592))
+        this.messageCollection[index1].LoadReference(index2, managerInitialized, activeMessage, lastPropStore);
+    }
+  }
+
+  /// <summary>
+  /// The base clears the slot. Children are then cleared slot by slot, and finally the parked tiles
+  /// are released.
+  /// </summary>
+  internal override void QuoteComponent(int lineAvailable)
+  {
+    base.QuoteComponent(lineAvailable);
+    for (int index1 = PaneManagerContextEditor.SaveLine(7600); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7612))
+    {
+      for (int index2 = PaneManagerContextEditor.SaveLine(7604); index2 < this.messageCollection[index1].ClearResource; index2 += PaneManagerContextEditor.SaveLine(7608))
+        this.messageCollection[index1].QuoteComponent(index2);
+    }
+    this.PublishPane();
+  }
+
+  /// <summary>
+  /// Parked tiles are returned to the store before the dictionary is cleared, so none are left
+  /// without an owner.
+  /// </summary>
+  private void PublishPane()
+  {
+    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+      this.logHeader.ViewSelection.ToggleDatabase.EditConfig(keyValuePair.Value);
+    this.activeMessage.Clear();
+  }
+
+  /// <summary>
+  /// Gives the fraction of the page area that lies inside a viewport of the given size. Example:
+  /// 200×300 visible on a 400×600 page gives 0.25. A page of zero size yields NaN, not an
+  /// exception, because the division is in double.
+  /// </summary>
+  internal double BatchBuildNetwork(Size lineAvailable)
+  {
+    int val1 = Math.Max(this.categorySet, PaneManagerContextEditor.SaveLine(7616));
+    int val1_1 = Math.Max(this.nextWrapper, PaneManagerContextEditor.SaveLine(7620));
+    int val1_2 = Math.Min(this.categorySet + this.managerEnabled, lineAvailable.Width);
+    int val1_3 = Math.Min(this.nextWrapper + this.idAvailable, lineAvailable.Height);
+    return (double) ((val1_2 - val1) * (val1_3 - val1_1)) / (double) (this.managerEnabled * this.idAvailable);
+  }
+
+  /// <summary>
+  /// Converts a region in page units to a pixel rectangle relative to the page's own origin.
+  /// Callers add categorySet and nextWrapper to place it on screen.
+  /// </summary>
+  internal Rectangle AddStub(NetworkScope lineAvailable)
+  {
+    Point point = this.DetachClient(lineAvailable.ReplaceComponent, lineAvailable.AttachDrive);
+    int num1 = (int) ((double) this.managerEnabled * lineAvailable.ToggleDatabase / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7624));
+    int num2 = (int) ((double) this.idAvailable * lineAvailable.EditConfig / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7632));
+    return new Rectangle(point.X, point.Y, num1, num2);
+  }
+
+  /// <summary>
+  /// Scales page units to pixels by the ratio of the drawn size to the page size on each axis,
+  /// independently.
+  /// </summary>
+  internal Point DetachClient(double lineAvailable, double managerInitialized)
+  {
+    int x = (int) ((double) this.managerEnabled * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7640));
+    int y = (int) ((double) this.idAvailable * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7648));
+    return new Point(x, y);
+  }
+
+  internal PointF ViewPane(double lineAvailable, double managerInitialized)
+  {
+    float x = (float) ((double) this.managerEnabled * lineAvailable / (double) this.activeManager.RemoveProcess.QuoteComponent + (double) PaneManagerContextEditor.AttachDrive(7656));
+    float y = (float) ((double) this.idAvailable * managerInitialized / (double) this.activeManager.RemoveProcess.ChangeDomain + (double) PaneManagerContextEditor.AttachDrive(7664));
+    return new PointF(x, y);
+  }
+
+  /// <summary>
+  /// This is the inverse of DetachClient. It takes a screen point, removes the page origin first
+  /// and then scales it back to page units.
+  /// </summary>
+  internal ActionList ListControl(float lineAvailable, float managerInitialized)
+  {
+    double num1 = this.activeManager.RemoveProcess.QuoteComponent * (double) (lineAvailable - (float) this.categorySet) / (double) this.managerEnabled;
+    double managerInitialized1 = this.activeManager.RemoveProcess.ChangeDomain * (double) (managerInitialized - (float) this.nextWrapper) / (double) this.idAvailable;
+    return new ActionList(num1, managerInitialized1);
+  }
+
+  /// <summary>
+  /// Converts both corners separately and then takes their difference, so rounding does not
+  /// accumulate into the size.
+  /// </summary>
+  internal NetworkScope ExtractSelection(Rectangle lineAvailable)
+  {
+    ActionList actionList1 = this.ListControl((float) lineAvailable.Left, (float) lineAvailable.Top);
+    ActionList actionList2 = this.ListControl((float) (lineAvailable.Left + lineAvailable.Width), (float) (lineAvailable.Top + lineAvailable.Height));
+    return new NetworkScope(actionList1.SaveLine, actionList1.RebuildAddin, actionList2.SaveLine - actionList1.SaveLine, actionList2.RebuildAddin - actionList1.RebuildAddin);
+  }
+
+  /// <summary>
+  /// Resets the display flags and asks the host to rebuild this page, found by its position in the
+  /// host's list.
+  /// </summary>
+  internal void SavePage()
+  {
+    this.managerInitialized = PaneManagerContextEditor.SaveLine(7700) != 0;
+    this.lastPropStore = PaneManagerContextEditor.SaveLine(7704) != 0;
+    if (this.logHeader == null)
+      return;
+    this.logHeader.AllocateAspect(this.logHeader.BuildDockingPane.IndexOf(this));
+  }
+
+  /// <summary>
+  /// Searches from the last child back to the first, so the topmost item drawn wins a hit test.
+  /// </summary>
+  internal IconSet SaveEmulator(int lineAvailable, int managerInitialized)
+  {
+    for (int index = this.messageCollection.Count - PaneManagerContextEditor.SaveLine(7724); (index < PaneManagerContextEditor.SaveLine(7732) ? 1 : 0) == PaneManagerContextEditor.SaveLine(7736); index -= PaneManagerContextEditor.SaveLine(7728))
+    {
+      if (this.messageCollection[index].AttachCommand(lineAvailable, managerInitialized))
+        return this.messageCollection[index];
+    }
+    return (IconSet) null;
+  }
+
+  internal List<IconSet> FindIcon(Rectangle lineAvailable)
+  {
+    List<IconSet> iconSetList = new List<IconSet>();
+    for (int index = PaneManagerContextEditor.SaveLine(7740); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7744))
+    {
+      if (this.messageCollection[index].IncreaseDockingPane(lineAvailable))
+        iconSetList.Add(this.messageCollection[index]);
+    }
+    return iconSetList;
+  }
+
+  /// <summary>
+  /// Gives the bounding box of the given items. For an empty sequence, the starting values are
+  /// returned unchanged.
+  /// </summary>
+  internal Rectangle ProcessControl(IEnumerable<IconSet> lineAvailable)
+  {
+    int val1_1 = PaneManagerContextEditor.SaveLine(7748);
+    int val1_2 = PaneManagerContextEditor.SaveLine(7752);
+    int val1_3 = PaneManagerContextEditor.SaveLine(7756);
+    int val1_4 = PaneManagerContextEditor.SaveLine(7760);
+    foreach (IconSet iconSet in lineAvailable)
+    {
+      if (iconSet.SearchControl < val1_1)
+        val1_1 = iconSet.SearchControl;
+      if (iconSet.CleanPackage < val1_3)
+        val1_3 = iconSet.CleanPackage;
+      if (iconSet.SearchControl + iconSet.SaveMemory > val1_2)
+        val1_2 = iconSet.SearchControl + iconSet.SaveMemory;
+      if (iconSet.CleanPackage + iconSet.AttachSymbol > val1_4)
+        val1_4 = iconSet.CleanPackage + iconSet.AttachSymbol;
+    }
+    return new Rectangle(val1_1, val1_3, val1_2 - val1_1, val1_4 - val1_3);
+  }
+
+  /// <summary>
+  /// The back-reference is cleared before removal, so a detached item no longer points at this
+  /// page.
+  /// </summary>
+  internal void EditView(IconSet lineAvailable)
+  {
+    lineAvailable.DetachForm = null;
+    bool flag = this.messageCollection.Remove(lineAvailable);
+  }
+
+  internal void PublishBookmark()
+  {
+    for (int index = PaneManagerContextEditor.SaveLine(7764); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7768))
+      this.messageCollection[index].DetachForm = null;
+    this.messageCollection.Clear();
+  }
+
+  /// <summary>
+  /// All shaded regions go into one path and are filled once, so overlapping regions are not
+  /// darkened twice. Each region is shifted to screen space and clipped to the repaint area.
+  /// </summary>
+  private void PublishProcess(Graphics lineAvailable, Rectangle managerInitialized)
+  {
+    using (SolidBrush solidBrush = new SolidBrush(this.logHeader.DisableServer))
+    {
+      using (GraphicsPath graphicsPath = new GraphicsPath())
+      {
+        graphicsPath.FillMode = (FillMode) PaneManagerContextEditor.SaveLine(7772);
+        for (int index = PaneManagerContextEditor.SaveLine(7776); index < this.childVariable.Count; index += PaneManagerContextEditor.SaveLine(7784))
+        {
+          Rectangle rect = this.AddStub(this.childVariable[index].ToggleDatabase);
+          rect.X += this.categorySet;
+          rect.Y += this.nextWrapper;
+          rect.Intersect(managerInitialized);
+          if ((rect.IsEmpty ? 1 : 0) == PaneManagerContextEditor.SaveLine(7780))
+            graphicsPath.AddRectangle(rect);
+        }
+        lineAvailable.FillPath((Brush) solidBrush, graphicsPath);
+      }
+    }
+  }
+
+  /// <summary>
+  /// Replaces every shaded region with a single one.
+  /// </summary>
+  internal bool SortRegistry(TemplateScope lineAvailable)
+  {
+    this.childVariable.Clear();
+    this.childVariable.Add(lineAvailable);
+    return PaneManagerContextEditor.SaveLine(7788) != 0;
+  }
+
+  internal void CloseSolution(List<TemplateScope> lineAvailable)
+  {
+    this.childVariable.Clear();
+    this.childVariable.AddRange((IEnumerable<TemplateScope>) lineAvailable);
+  }
+
+  internal void UnregisterTreeNode() => this.childVariable.Clear();
+
+  /// <summary>
+  /// The rootUri flag guards against a second release. Every tile in every slot is disposed and its
+  /// dictionary is emptied. After this the child list is null, so members that walk it must not be
+  /// called.
+  /// </summary>
+  protected override void CleanComponent(bool lineAvailable)
+  {
+    if ((this.rootUri ? 1 : 0) != PaneManagerContextEditor.SaveLine(7792))
+      return;
+    Dictionary<long, AssemblyEditor>[] sessions = this.sessionEnabled;
+    for (int index1 = PaneManagerContextEditor.SaveLine(7796); index1 < sessions.Length; index1 += PaneManagerContextEditor.SaveLine(7800))
+    {
+      Dictionary<long, AssemblyEditor> dictionary = sessions[index1];
+      foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in dictionary)
+        keyValuePair.Value.Dispose();
+      dictionary.Clear();
+    }
+    for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7808))
+    {
+      this.messageCollection[index].DetachForm = null;
+      this.messageCollection[index].Dispose();
+    }
+    this.messageCollection.Clear();
+    this.messageCollection = (List<IconSet>) null;
+    this.rootUri = PaneManagerContextEditor.SaveLine(7812) != 0;
+  }
+
+  /// <summary>
+  /// Orders pages by their position in the owner's page list.
+  /// </summary>
+  internal class SelectionFactory : IComparer<ToolbarScope>
+  {
+    public SelectionFactory()
+    {
+    }
+
+    public int Compare(ToolbarScope x, ToolbarScope y)
+    {
+      int num1 = x.UnregisterWindow.BuildDockingPane.IndexOf(x);
+      int num2 = y.UnregisterWindow.BuildDockingPane.IndexOf(y);
+      // Subtraction cannot overflow because list indices are small and non-negative. A page
+      // missing from its list gets -1 and sorts first.
+      return num1 - num2;
+    }
+  }
+}

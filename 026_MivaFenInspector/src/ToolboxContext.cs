@@ -1,0 +1,17 @@
+namespace MivaFen.Inspector
+{
+    /// <summary>
+    /// This overlay only supplies an icon, and it is the same in every state.
+    /// </summary>
+    class ToolboxContext : IconSet
+    {
+        internal ToolboxContext(SelectionAttribute lineAvailable, ToolbarScope managerInitialized) : base(lineAvailable, managerInitialized)
+        {
+        }
+
+        protected override int CheckAddin()
+        {
+            return PaneManagerContextEditor.SaveLine(14188);
+        }
+    }
+}

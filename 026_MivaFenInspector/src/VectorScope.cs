@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+
+namespace MivaFen.Inspector;
+
+internal class VectorScope : IDisposable
+{
+	protected bool rootUri;
+
+	protected bool currentName;
+
+	protected int categoryEnabled;
+
+	protected bool childAddress;
+
+	protected DiskScope logHeader;
+
+	protected Dictionary<long, AssemblyEditor>[] sessionEnabled;
+
+	protected ConditionFactory dataHeader;
+
+	protected int categorySet;
+
+	protected int nextWrapper;
+
+	protected int managerEnabled;
+
+	protected int idAvailable;
+
+	protected int rootWindow;
+
+	protected int sessionDisposed;
+
+	protected int firstPath;
+
+	internal bool FindPartition => currentName;
+
+	internal int UncheckDirectory => categoryEnabled;
+
+	internal bool QuoteToolbox
+	{
+		get
+		{
+			return childAddress;
+		}
+		set
+		{
+			childAddress = value;
+		}
+	}
+
+	internal DiskScope UnregisterWindow
+	{
+		get
+		{
+			return logHeader;
+		}
+		set
+		{
+			logHeader = value;
+		}
+	}
+
+	internal ConditionFactory SaveStub => dataHeader;
+
+	internal bool AttachConnection
+	{
+		get
+		{
+			// The result starts from a fixed seed and is folded with every cached item's
+			// CloneMenuItem in the current layer; an empty layer returns the seed unchanged.
+			bool result = PaneManagerContextEditor.SaveLine(7840) != 0;
+			// SaveDevice picks the layer. Its slot must have been allocated by SelectIcon, or
+			// indexing yields null and GetEnumerator throws.
+			int index = SaveDevice();
+			using Dictionary<long, AssemblyEditor>.Enumerator enumerator = sessionEnabled[index].GetEnumerator();
+			while (enumerator.MoveNext())
+			{
+				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
+				result = result ? (current.Value.CloneMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(7844) : PaneManagerContextEditor.SaveLine(7848) != 0;
+			}
+			return result;
+		}
+	}
+
+	internal int SearchControl
+	{
+		get
+		{
+			return categorySet;
+		}
+		set
+		{
+			categorySet = value;
+		}
+	}
+
+	internal int CleanPackage
+	{
+		get
+		{
+			return nextWrapper;
+		}
+		set
+		{
+			nextWrapper = value;
+		}
+	}
+
+	internal int SaveMemory
+	{
+		get
+		{
+			return managerEnabled;
+		}
+		set
+		{
+			managerEnabled = value;
+		}
+	}
+
+	internal int AttachSymbol
+	{
+		get
+		{
+			return idAvailable;
+		}
+		set
+		{
+			idAvailable = value;
+		}
+	}
+
+	internal int CleanOptions => rootWindow;
+
+	internal int SaveComponent => sessionDisposed;
+
+	internal virtual ResourceTree BuildBitmap => null;
+
+	internal virtual int CloneMenuItem => PaneManagerContextEditor.SaveLine(7852);
+
+	internal int CleanAssistant
+	{
+		get
+		{
+			return firstPath;
+		}
+		set
+		{
+			firstPath = value;
+		}
+	}
+
+	internal virtual int ClearResource => PaneManagerContextEditor.SaveLine(7856);
+
+	internal VectorScope()
+	{
+		firstPath = PaneManagerContextEditor.SaveLine(7944);
+		currentName = PaneManagerContextEditor.SaveLine(7948) != 0;
+		dataHeader = new ConditionFactory();
+		childAddress = PaneManagerContextEditor.SaveLine(7952) != 0;
+		// SelectIcon is virtual and runs here, so a derived override executes before the derived
+		// constructor body and must not rely on fields that constructor sets.
+		SelectIcon();
+	}
+
+	/// <summary>
+	/// Overlap test between two rectangles given as origin plus size. The x and y spans are
+	/// compared separately, so a rectangle touching only an edge depends on the strict comparisons
+	/// below.
+	/// </summary>
+	internal static bool ResolveImage(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore, int childVariable, int messageCollection, int activeManager, int addressAvailable)
+	{
+		bool result = ((lineAvailable + activeMessage >= childVariable && managerInitialized + lastPropStore >= messageCollection && managerInitialized < messageCollection + addressAvailable) ? (((lineAvailable < childVariable + activeManager ? 1 : 0) == PaneManagerContextEditor.SaveLine(7860)) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7864)) != 0;
+		return (result ? 1 : 0) == PaneManagerContextEditor.SaveLine(7868);
+	}
+
+	internal virtual bool ResolveImage(int lineAvailable, int managerInitialized)
+	{
+		// Tests this scope's bounds (SearchControl, CleanPackage, SaveMemory, AttachSymbol)
+		// against a rectangle whose size is the two arguments.
+		return ResolveImage(categorySet, nextWrapper, managerEnabled, idAvailable, PaneManagerContextEditor.SaveLine(7872), PaneManagerContextEditor.SaveLine(7876), lineAvailable, managerInitialized);
+	}
+
+	internal virtual void DetachRegistry(Graphics lineAvailable)
+	{
+	}
+
+	internal virtual void ResolveNetwork(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+	{
+	}
+
+	internal void SelectMenu(List<AssemblyEditor> lineAvailable, int managerInitialized)
+	{
+		// Sets the flag on every item before ChangeDomain runs, so overrides see the whole list
+		// already updated.
+		for (int i = PaneManagerContextEditor.SaveLine(7880); i < lineAvailable.Count; i += PaneManagerContextEditor.SaveLine(7888))
+		{
+			lineAvailable[i].CloneMenuItem = PaneManagerContextEditor.SaveLine(7884) != 0;
+		}
+		ChangeDomain(lineAvailable, PaneManagerContextEditor.SaveLine(7892) != 0, managerInitialized);
+	}
+
+	protected virtual void SelectIcon()
+	{
+		// Only one slot is filled. Derived classes that use more layers must override this method
+		// and allocate their own dictionaries.
+		sessionEnabled = new Dictionary<long, AssemblyEditor>[PaneManagerContextEditor.SaveLine(7896)];
+		sessionEnabled[PaneManagerContextEditor.SaveLine(7900)] = new Dictionary<long, AssemblyEditor>();
+	}
+
+	internal virtual int SaveDevice()
+	{
+		return PaneManagerContextEditor.SaveLine(7904);
+	}
+
+	internal virtual void ViewVector(int lineAvailable, double managerInitialized)
+	{
+	}
+
+	internal virtual void LoadReference(int lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
+	{
+	}
+
+	internal virtual void QuoteComponent(int lineAvailable)
+	{
+		// Each cached item is handed to the view's editor before the layer is cleared. Reversing
+		// this order would leave nothing to hand over.
+		using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = sessionEnabled[lineAvailable].GetEnumerator())
+		{
+			while (enumerator.MoveNext())
+			{
+				KeyValuePair<long, AssemblyEditor> current = enumerator.Current;
+				logHeader.ViewSelection.ToggleDatabase.EditConfig(current.Value);
+			}
+		}
+		sessionEnabled[lineAvailable].Clear();
+		// dataHeader is told about the cleared layer only after the dictionary is empty.
+		dataHeader.AttachDrive(lineAvailable);
+	}
+
+	internal virtual bool ExtractStub(AssemblyEditor lineAvailable, int managerInitialized, int activeMessage)
+	{
+		// The item's coordinates are relative to this scope, so the scope origin is added before
+		// the overlap test.
+		return ResolveImage(lineAvailable.ShowConnection + categorySet, lineAvailable.SelectProcess + nextWrapper, lineAvailable.DetachVector, lineAvailable.BuildBitmap, PaneManagerContextEditor.SaveLine(7908), PaneManagerContextEditor.SaveLine(7912), managerInitialized, activeMessage);
+	}
+
+	internal virtual bool AttachCommand(int lineAvailable, int managerInitialized)
+	{
+		// Half-open containment: with origin 10 and width 5, x = 10 is inside and x = 15 is
+		// outside. The same holds vertically.
+		return ((lineAvailable >= categorySet && lineAvailable < categorySet + managerEnabled && managerInitialized >= nextWrapper) ? ((managerInitialized < nextWrapper + idAvailable) ? 1 : 0) : PaneManagerContextEditor.SaveLine(7916)) != 0;
+	}
+
+	protected virtual void ChangeDomain(IEnumerable<AssemblyEditor> lineAvailable, bool managerInitialized, int activeMessage)
+	{
+	}
+
+	protected virtual void CleanComponent(bool lineAvailable)
+	{
+		// rootUri guards against running twice, so Dispose followed by the finalizer, or a
+		// repeated Dispose, disposes the cached items only once.
+		if ((rootUri ? 1 : 0) == PaneManagerContextEditor.SaveLine(7920))
+		{
+			Dictionary<long, AssemblyEditor>[] array = sessionEnabled;
+			for (int i = PaneManagerContextEditor.SaveLine(7924); i < array.Length; i += PaneManagerContextEditor.SaveLine(7928))
+			{
+				Dictionary<long, AssemblyEditor> dictionary = array[i];
+				using (Dictionary<long, AssemblyEditor>.Enumerator enumerator = dictionary.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						// Items are disposed while enumerating and are removed only after the
+						// loop, which avoids changing the dictionary during enumeration.
+						enumerator.Current.Value.Dispose();
+					}
+				}
+				dictionary.Clear();
+			}
+			rootUri = PaneManagerContextEditor.SaveLine(7932) != 0;
+		}
+	}
+
+	~VectorScope()
+	{
+		CleanComponent(PaneManagerContextEditor.SaveLine(7936) != 0);
+	}
+
+	public void Dispose()
+	{
+		CleanComponent(PaneManagerContextEditor.SaveLine(7940) != 0);
+		// Cleanup has already run, so the finalizer is no longer needed.
+		GC.SuppressFinalize(this);
+	}
+}

@@ -1,0 +1,33 @@
+namespace MivaFen.Inspector;
+
+#region using
+
+using System;
+
+#endregion
+
+/// <summary>
+/// Represents an export format.
+/// </summary>
+internal class WindowStack : IconSet
+{
+	#region constructors
+
+	internal WindowStack(StreamSite item, ToolbarScope builder) : base(item, builder)
+	{
+	}
+
+	#endregion
+
+	#region protected methods
+
+	/// <summary>
+	/// Always the same mode; no display option affects this format.
+	/// </summary>
+	protected override Int32 CheckAddin()
+	{
+		return PaneManagerContextEditor.SaveLine(13940);
+	}
+
+	#endregion
+}

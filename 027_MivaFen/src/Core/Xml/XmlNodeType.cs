@@ -1,0 +1,11 @@
+namespace MivaFen.Core.Xml
+{
+/// <summary>
+/// Element is 0, so a default-initialized node type is Element.
+/// </summary>
+internal enum XmlNodeType
+{
+Element,
+Text,
+}
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Graphics
+{
+/// <summary>
+/// Near is 0 and is the default alignment.
+/// </summary>
+public enum PdfGraphicAlign
+{
+Near,
+Center,
+Far,
+}
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Graphics
+{
+/// <summary>
+/// UnderExistingPageContent is 0, so new graphics go underneath unless Over is chosen.
+/// </summary>
+public enum PdfPageGraphicsPosition
+{
+UnderExistingPageContent,
+OverExistingPageContent,
+}
+}

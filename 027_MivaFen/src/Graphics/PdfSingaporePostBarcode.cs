@@ -1,0 +1,61 @@
+using MivaFen.Mono;
+
+#if (WindowsWPF || WindowsMetro)
+using System.Windows;
+using System.Windows.Media;
+#elif Framework3 || AndroidOS || iOS
+using System.Drawing;
+#endif
+
+#if (MONODROID || IOS)
+using PdfPoint = System.Drawing.PointF;
+using PdfSize = System.Drawing.SizeF;
+using PdfVector = System.Drawing.PointF;
+using PdfRectangle = System.Drawing.RectangleF;
+#elif iOS
+using CGPoint = global::MonoTouch.CoreGraphics.CGPoint;
+using CGSize  = global::MonoTouch.CoreGraphics.CGSize;
+using CGRect = global::MonoTouch.CoreGraphics.CGRect;
+using PdfPoint = global::MonoTouch.CoreGraphics.CGPoint;
+using PdfSize  = global::MonoTouch.CoreGraphics.CGSize;
+using PdfVector = global::MonoTouch.CoreGraphics.CGPoint;
+using PdfRectangle = global::MonoTouch.CoreGraphics.CGRect;
+#elif Framework3
+using PdfPoint = System.Drawing.Point;
+using PdfSize = System.Drawing.Size;
+using PdfVector = System.Drawing.Point;
+using PdfRectangle = System.Drawing.Rectangle;
+#else
+using PdfPoint = System.Windows.Point;
+using PdfSize = System.Windows.Size;
+using PdfVector = System.Windows.Vector;
+using PdfRectangle = System.Windows.Rect;
+#endif
+
+#if !AndroidOS
+namespace MivaFen.Graphics
+#else
+namespace rootPackage.Graphics
+#endif
+{
+	/// <summary>
+	/// Represents Singapore Post barcode.
+	/// </summary>
+	public class PdfSingaporePostBarcode : PdfRm4sccBarcode
+	{
+		/// <summary>
+		/// Initializes a new instance of the <see cref="PdfSingaporePostBarcode"/> class.
+		/// </summary>
+		public PdfSingaporePostBarcode()
+		{
+		}
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="PdfSingaporePostBarcode"/> class.
+		/// </summary>
+		/// <param name="data">The data of the barcode.</param>
+		public PdfSingaporePostBarcode(string data) : base(data)
+		{
+		}
+	}
+}

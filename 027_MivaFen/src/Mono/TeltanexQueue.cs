@@ -1,0 +1,90 @@
+namespace MivaFen.Mono
+{
+    /// <summary>
+    /// M, S, T, W, Z through ad and the other unvalued members follow the member before them. For
+    /// example L is 269, so M is 270.
+    /// </summary>
+    internal enum TeltanexQueue
+    {
+        A = 254,
+        B = 255,
+        C = 256,
+        D = 257,
+        E = 258,
+        F = 259,
+        G = 262,
+        H = 263,
+        I = 264,
+        J = 265,
+        K = 266,
+        L = 269,
+        M,
+        N = 271,
+        O = 272,
+        P = 273,
+        Q = 274,
+        R = 277,
+        S,
+        T,
+        U = 280,
+        V = 281,
+        W,
+        X = 283,
+        Y = 284,
+        Z,
+        aa,
+        ab,
+        ac,
+        ad,
+        ae = 290,
+        af = 291,
+        ag,
+        ah = 293,
+        ai = 296,
+        aj,
+        ak = 301,
+        al = 305,
+        am,
+        an = 315,
+        ao,
+        ap,
+        aq,
+        ar,
+        at,
+        au,
+        av,
+        aw,
+        ax,
+        ay,
+        az = 332,
+        ba,
+        bb,
+        bc = 336,
+        bd,
+        be,
+        bf,
+        bg,
+        bh,
+        bi,
+        /// <summary>
+        /// bj restarts at 512, after bi, which is 342.
+        /// </summary>
+        bj = 512,
+        bk,
+        bl,
+        bm,
+        bn = 517,
+        bo,
+        bp,
+        bq,
+        br,
+        bs = 529,
+        bt,
+        bu,
+        bv,
+        /// <summary>
+        /// bw stands far outside the other ranges.
+        /// </summary>
+        bw = 33432
+    }
+}

@@ -1,0 +1,11 @@
+namespace MivaFen
+{
+	/// <summary>
+	/// Print dialog scaling preference.
+	/// </summary>
+	public enum PdfPrintScaling
+	{
+		None = 0,
+		AppDefault = 1
+	}
+}

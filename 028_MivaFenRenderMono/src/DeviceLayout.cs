@@ -1,0 +1,7 @@
+namespace MivaFen.Render.Mono
+{
+	/// <summary>
+	/// Callback that takes only the current graphics state.
+	/// </summary>
+	delegate void DeviceLayout(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,126 @@
+using System.Runtime.ExceptionServices;
+using MivaFen.Rendering.RenderingSurfaces;
+using MivaFen.Render.Mono;
+
+namespace MivaFen.Render.Mono
+{
+	/// <summary>
+	/// Span blender for a whole bitmap of 2-byte pixels (gray, alpha) in one flat array.
+	/// </summary>
+	internal class EditorTree : ContextProvider
+	{
+
+		#region [.fields.]
+
+	PdfByteRenderingSurface parentOptions;
+	byte[] valuesPosition;
+
+		private const int addressCollection = 16384;
+
+		#endregion
+
+		#region [.ctor().]
+
+		internal EditorTree(PdfByteRenderingSurface parentOptions)
+		{
+			this.parentOptions = parentOptions;
+
+			// Scratch buffer of 32768 bytes, enough for 16384 pixels at 2 bytes each.
+			this.valuesPosition = new byte[32768];
+		}
+
+		#endregion
+
+		#region [.internal methods.]
+
+		/// <summary>
+		/// Gray is the average of red, green and blue, with alpha in bits 8-15; 0xFF3C3C3C gives
+		/// 0xFF3C.
+		/// </summary>
+		internal override int NavigateControl(int parentOptions)
+		{
+			byte alpha = (byte)((parentOptions >> 24) & 0xFF);
+			byte red = (byte)((parentOptions >> 16) & 0xFF);
+			byte green = (byte)((parentOptions >> 8) & 0xFF);
+			byte blue = (byte)(parentOptions & 0xFF);
+			byte gray = (byte)((red + green + blue) / 3);
+			int result = (alpha << 8) | gray;
+			return result;
+		}
+
+		internal override void ShowActivator(SymbolOptions parentOptions)
+		{
+			int node = parentOptions.RemoveSymbol;
+			for (int i = 1, n = parentOptions.FindStub(); i <= n; i++)
+			{
+				SolutionDictionary tuple = parentOptions.logAvailable[i];
+
+				// Flat offset is ((y - Y1) * Width + (x - X1)) * 2; for Width 50, row 1, column 4
+				// that is 108.
+				timer.ExitAssembly(this.parentOptions.Bitmap, ((node - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (tuple.parentOptions - this.parentOptions.Bounds.X1)) * 2, tuple.valuesPosition, parentOptions.wrapperHeader, parentOptions.currentFilter, tuple.addressCollection);
+			}
+		}
+
+		internal override void CheckSymbol(int parentOptions, int valuesPosition, int addressCollection, int[] fontMap, int reasonCache, byte[] timer, int containerCount)
+		{
+			{
+				byte alpha, red, green, blue;
+				for (int i = 0; i < addressCollection; i++)
+				{
+					alpha = (byte)((fontMap[reasonCache + i] >> 24) & 0xFF);
+					red = (byte)((fontMap[reasonCache + i] >> 16) & 0xFF);
+					green = (byte)((fontMap[reasonCache + i] >> 8) & 0xFF);
+					blue = (byte)(fontMap[reasonCache + i] & 0xFF);
+					// Gray goes in the even byte and alpha in the odd byte.
+					this.valuesPosition[2 * i] = (byte)((red + green + blue) / 3);
+					this.valuesPosition[2 * i + 1] = alpha;
+				}
+			}
+
+			this.timer.ExitAssembly(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 2, addressCollection, this.valuesPosition, reasonCache * 2, timer, containerCount);
+		}
+
+		internal override void SelectClient
+			(PdfRenderingSurface parentOptions, int valuesPosition, int addressCollection, int fontMap, int reasonCache,
+			int timer, int containerCount, IMaskRenderingSurface nextData, int optionsAvailable)
+		{
+			PdfByteRenderingSurface sourceWallpaper = parentOptions as PdfByteRenderingSurface;
+			byte[] sourceMask = sourceWallpaper.Bitmap;
+
+			int maskOffset = valuesPosition;
+			// The mask row stride is Width, since the mask holds one byte per pixel.
+			int maskstriderecord = parentOptions.Width;
+			byte[] maskWallpaper;
+			if (nextData == null)
+			{
+				// With no mask, one opaque row of 255 is reused for every row through stride 0.
+				maskOffset = 0;
+				maskstriderecord = 0;
+				maskWallpaper = new byte[parentOptions.Width];
+				for (int i = 0; i < maskWallpaper.Length; i++)
+					maskWallpaper[i] = 255;
+			}
+			else
+			{
+				maskWallpaper = (nextData as PdfGray8RenderingSurface).Bitmap;
+			}
+
+			for (int y = 0; y < reasonCache; y++)
+			{
+				this.timer.ExitAssembly
+				(
+					this.parentOptions.Bitmap,
+					((y + containerCount - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (timer - this.parentOptions.Bounds.X1)) * 2,
+					fontMap,
+					sourceMask,
+					((y + addressCollection - parentOptions.Bounds.Y1) * parentOptions.Width + valuesPosition) * 2,
+					maskWallpaper,
+					y * maskstriderecord + maskOffset
+				);
+			}
+		}
+
+		#endregion
+
+	}
+}

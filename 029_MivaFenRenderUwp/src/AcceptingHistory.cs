@@ -1,0 +1,778 @@
+using System;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Difference blend of a source row onto a destination row, done in place and weighted by a
+	/// coverage mask with one byte per pixel. Each overload handles one pairing of pixel format and
+	/// source kind.
+	/// </summary>
+	class TreeNodeDesigner : ReferenceResolver
+	{
+		/// <summary>
+		/// Blends a count of pixels from a packed int source row into a packed int destination. The
+		/// destination, source and mask offsets advance together by one per pixel, and a count of 0
+		/// or less changes nothing.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					// A mask byte of 0 leaves the destination pixel untouched. The scaled alpha
+					// would be 0 anyway, so this check only saves the work.
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						// Source pixels are packed as A<<24 | R<<16 | G<<8 | B. The & 0xFF after
+						// >> 24 is needed because >> on a negative int shifts in sign bits.
+						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+
+						// Coverage scaling uses (c * m + 255) >> 8 as a cheap c * m / 255. For
+						// example, c = 200 and m = 128 give 25855 >> 8 = 100, against an exact
+						// 100.4. At m = 255 the expression already returns c unchanged, since 255
+						// * (c + 1) >> 8 = c, so skipping it is only a shortcut.
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						// A source alpha of 0 after coverage also leaves the pixel exactly as it
+						// was, including its alpha.
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							// Difference on colours premultiplied by alpha is s + d - 2 * min(s *
+							// da, d * sa) / 255, rounded up by the + 255. With both alphas 255, s
+							// = 200 and d = 100 give 300 - (51255 >> 8 = 200) = 100, which equals
+							// |s - d|.
+							var_red = unchecked((byte)(var_tune + var_red - ((2*(System.Math.Min(var_tune*var_alpha, var_red*var_pent)) + 255) >> 8)));
+							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
+							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
+							// The result alpha is sa + da - sa * da / 255. For sa = da = 128 it is
+							// 256 - (16639 >> 8 = 64) = 192. At sa = da = 255 it stays at 255, so
+							// the byte cast does not wrap for byte inputs.
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							// Alpha values of 128 or more set the sign bit, so the packed int goes
+							// negative. The four fields never overlap, so + builds the same bits
+							// as | would.
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Same blend, but with one packed colour for every pixel instead of a source row. The mask
+		/// row and its offset follow the colour.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						// The solid colour is unpacked again for every pixel because the coverage
+						// step below overwrites these locals. Hoisting this out of the loop would
+						// compound the scaling from one pixel to the next.
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							var_red = unchecked((byte)(var_tune + var_red - ((2 * (System.Math.Min(var_tune * var_alpha, var_red * var_pent)) + 255) >> 8)));
+							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
+							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Same blend on 4-byte rows. Both row offsets advance by 4 per pixel while the mask offset
+		/// advances by 1.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						// Byte rows store each pixel as R, G, B, A at offsets 0 to 3. The start
+						// offsets count bytes, not pixels.
+						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
+						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							var_red = unchecked((byte)(var_tune + var_red - ((2 * (System.Math.Min(var_tune * var_alpha, var_red * var_pent)) + 255) >> 8)));
+							var_green = unchecked((byte)(var_third + var_green - ((2 * (System.Math.Min(var_third * var_alpha, var_green * var_pent)) + 255) >> 8)));
+							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * (System.Math.Min(var_speak * var_alpha, var_blue * var_pent)) + 255) >> 8)));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte destination row with one solid packed colour.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						// The packed colour is read as A, R, G, B bits even though the destination
+						// row stores R, G, B, A. It is re-read per pixel for the same reason as in
+						// the int overload.
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							var_red = unchecked((byte)(var_tune + var_red - ((2 * System.Math.Min(var_tune * var_alpha, var_red * var_pent) + 255) >> 8)));
+							var_green = unchecked((byte)(var_third + var_green - ((2 * System.Math.Min(var_third * var_alpha, var_green * var_pent) + 255) >> 8)));
+							var_blue = unchecked((byte)(var_speak + var_blue - ((2 * System.Math.Min(var_speak * var_alpha, var_blue * var_pent) + 255) >> 8)));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// Exclusion blend. The parameters, layouts and skip rules match the difference blend above.
+	/// </summary>
+	class FileScope : ReferenceResolver
+	{
+		/// <summary>
+		/// Packed int source row onto a packed int destination.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							// These are the complements of the two alphas. They weight the plain
+							// source and the plain destination colour where the other layer is
+							// absent.
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+
+							// Exclusion is s * da + d * sa - 2 * s * d, plus the plain source and
+							// plain destination where the other layer is absent. The sum stays
+							// non-negative only while each colour is no greater than its own
+							// alpha; otherwise the unchecked cast wraps. With both alphas 255, s =
+							// 200 and d = 100 give (51000 + 25500 - 40000 + 255) >> 8 = 143,
+							// against an exact 143.1.
+							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
+							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
+							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Packed int destination with one solid packed colour.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+
+							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
+							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
+							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte source row onto a 4-byte destination.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
+						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+
+							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
+							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
+							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte destination with one solid packed colour.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+
+							var_red = unchecked((byte)(((var_tune * var_alpha) + (var_red * var_pent) - 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest + 255) >> 8));
+							var_green = unchecked((byte)(((var_third * var_alpha) + (var_green * var_pent) - 2 * var_third * var_green + var_third * var_series + var_green * var_rest + 255) >> 8));
+							var_blue = unchecked((byte)(((var_speak * var_alpha) + (var_blue * var_pent) - 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest + 255) >> 8));
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+	}
+	/// <summary>
+	/// Hard light blend. Besides the packed int and 4-byte forms, it also handles 3-byte and
+	/// single-channel destinations.
+	/// </summary>
+	class ContextAttribute : ReferenceResolver
+	{
+		/// <summary>
+		/// Packed int source row onto a packed int destination.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader[currentData + num_mob_wire_code] >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader[currentData + num_mob_wire_code] & 0xFF));
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							// sa * da is the fully covered term of the screen branch, shared by
+							// all three channels.
+							int d_series = var_pent * var_alpha;
+
+							// Hard light uses multiply when twice the source colour is below the
+							// source alpha after coverage, and screen otherwise. With both alphas
+							// 255, s = 50 and d = 100 take the multiply branch: (2 * 50 * 100) >>
+							// 8 = 39. With s = 200 and d = 100 the screen branch gives (65025 - 2
+							// * 55 * 155 + 255) >> 8 = 188.
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Packed int destination with one solid packed colour.
+		/// </summary>
+		internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						// Re-read per pixel because coverage scaling below overwrites the source
+						// alpha.
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_alpha = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 24) & 0xFF)); var_red = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 16) & 0xFF));
+							var_green = unchecked((byte)((versionID[lastData + num_mob_wire_code] >> 8) & 0xFF)); var_blue = unchecked((byte)(versionID[lastData + num_mob_wire_code] & 0xFF));
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + num_mob_wire_code] = (var_alpha << 24) + (var_red << 16) + (var_green << 8) + var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte source row onto a 4-byte destination.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
+						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte destination with one solid packed colour.
+		/// </summary>
+		internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			{
+				byte var_alpha; byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 4 * num_mob_wire_code + 0]; var_green = versionID[lastData + 4 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 4 * num_mob_wire_code + 2]; var_alpha = versionID[lastData + 4 * num_mob_wire_code + 3];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							var_alpha = unchecked((byte)(var_pent + var_alpha - ((var_pent * var_alpha + 255) >> 8)));
+
+							versionID[lastData + 4 * num_mob_wire_code + 0] = var_red; versionID[lastData + 4 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 4 * num_mob_wire_code + 2] = var_blue; versionID[lastData + 4 * num_mob_wire_code + 3] = var_alpha;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// 4-byte source row onto a 3-byte destination that has no alpha channel.
+		/// </summary>
+		internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			// The 3-byte destination has no alpha channel and is treated as opaque. With 255 here,
+			// the (255 - da) terms are 0, and the result alpha is never written back.
+			byte var_alpha = 255;
+			{
+				byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						var_tune = reasonHeader[currentData + 4 * num_mob_wire_code + 0]; var_third = reasonHeader[currentData + 4 * num_mob_wire_code + 1];
+						var_speak = reasonHeader[currentData + 4 * num_mob_wire_code + 2]; var_pent = reasonHeader[currentData + 4 * num_mob_wire_code + 3];
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							// The destination steps 3 bytes per pixel while the source steps 4 and
+							// the mask 1, so the three offsets advance at different rates.
+							var_red = versionID[lastData + 3 * num_mob_wire_code + 0]; var_green = versionID[lastData + 3 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 3 * num_mob_wire_code + 2];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							versionID[lastData + 3 * num_mob_wire_code + 0] = var_red; versionID[lastData + 3 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 3 * num_mob_wire_code + 2] = var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// One packed colour onto a 3-byte destination. The colour keeps its alpha in bits 24 to
+		/// 31.
+		/// </summary>
+		internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			byte var_alpha = 255;
+			{
+				byte var_red; byte var_green; byte var_blue; byte var_pent; byte var_tune; byte var_third; byte var_speak;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
+						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 3 * num_mob_wire_code + 0]; var_green = versionID[lastData + 3 * num_mob_wire_code + 1];
+							var_blue = versionID[lastData + 3 * num_mob_wire_code + 2];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							var_green = unchecked((byte)((2 * var_third < var_pent ? 2 * var_third * var_green + var_third * var_series + var_green * var_rest :
+							(d_series - 2 * (var_alpha - var_green) * (var_pent - var_third) + var_third * var_series + var_green * var_rest + 255)) >> 8));
+
+							var_blue = unchecked((byte)((2 * var_speak < var_pent ? 2 * var_speak * var_blue + var_speak * var_series + var_blue * var_rest :
+							(d_series - 2 * (var_alpha - var_blue) * (var_pent - var_speak) + var_speak * var_series + var_blue * var_rest + 255)) >> 8));
+
+							versionID[lastData + 3 * num_mob_wire_code + 0] = var_red; versionID[lastData + 3 * num_mob_wire_code + 1] = var_green;
+							versionID[lastData + 3 * num_mob_wire_code + 2] = var_blue;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Two-byte source row onto a single-channel destination, one byte per pixel.
+		/// </summary>
+		internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			byte var_alpha = 255;
+			{
+				byte var_red; byte var_pent; byte var_tune;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (pathInstance[firstOptions + num_mob_wire_code] != 0)
+					{
+						// The source holds two bytes per pixel, value then alpha. The destination
+						// holds one byte per pixel.
+						var_tune = reasonHeader[currentData + 2 * num_mob_wire_code + 0]; var_pent = reasonHeader[currentData + 2 * num_mob_wire_code + 1];
+
+						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 1 * num_mob_wire_code + 0];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							versionID[lastData + 1 * num_mob_wire_code + 0] = var_red;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// One solid value with its alpha onto a single-channel destination.
+		/// </summary>
+		internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+		{
+			byte var_alpha = 255;
+			{
+				byte var_red; byte var_pent; byte var_tune;
+				int num_mob_wire_code = 0;
+				for (; num_mob_wire_code < colorInitialized; num_mob_wire_code++)
+				{
+					if (currentData[pathInstance + num_mob_wire_code] != 0)
+					{
+						// The solid colour carries its alpha in bits 8 to 15 and its value in bits
+						// 0 to 7. Bits above 15 are ignored.
+						var_pent = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_tune = unchecked((byte)(reasonHeader & 0xFF));
+
+						if (currentData[pathInstance + num_mob_wire_code] < 255)
+						{
+							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+						}
+
+						if (var_pent != 0)
+						{
+							var_red = versionID[lastData + 1 * num_mob_wire_code + 0];
+
+							byte var_series = unchecked((byte)(255 - var_alpha));
+							byte var_rest = unchecked((byte)(255 - var_pent));
+							int d_series = var_pent * var_alpha;
+
+							var_red = unchecked((byte)((2 * var_tune < var_pent ? 2 * var_tune * var_red + var_tune * var_series + var_red * var_rest :
+							(d_series - 2 * (var_alpha - var_red) * (var_pent - var_tune) + var_tune * var_series + var_red * var_rest + 255)) >> 8));
+
+							versionID[lastData + 1 * num_mob_wire_code + 0] = var_red;
+						}
+					}
+				}
+			}
+		}
+	}
+}

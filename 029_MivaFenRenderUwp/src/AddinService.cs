@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Fonts.Otf;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Font whose characters are drawn by content streams. It keeps one stream per character code
+    /// plus the font matrix and bounding box values.
+    /// </summary>
+    internal class AddinService : ReferenceScope
+    {
+        private readonly Dictionary<int, PdfStream> _diaShapes;
+        private PdfMatrix _diaAppPos = new PdfMatrix();
+        /// <summary>
+        /// Defaults to a unit box of 0,0 to 1,1 until the font supplies its own values.
+        /// </summary>
+        private double[] _docsMembers = {0, 0, 1, 1};
+
+        private OtfEncodingRecordTable[] _drivePacket = new OtfEncodingRecordTable[1];
+        internal AddinService()
+        {
+            activeNode = DeploymentProvider.currentData;
+            _diaAppPos = new PdfMatrix();
+            _docsMembers = new double[] {0, 0, 1, 1};
+            _diaShapes = new Dictionary<int, PdfStream>();
+            _drivePacket = new OtfEncodingRecordTable[1];
+        }
+
+        internal PdfMatrix OrderPartition
+        {
+            get { return _diaAppPos; }
+            set { _diaAppPos = value; }
+        }
+
+        internal double[] IncreaseBuilder
+        {
+            get { return _docsMembers; }
+            set { _docsMembers = value; }
+        }
+
+        internal override OtfEncodingRecordTable[] DisableAssembly
+        {
+            get { return _drivePacket; }
+        }
+
+        internal PdfStream ReduceDevice(int charCode)
+        {
+            PdfStream subst = null;
+
+            if (_diaShapes.ContainsKey(charCode))
+            {
+                subst = _diaShapes[charCode];
+            }
+
+            return subst;
+        }
+
+        internal override int ExitAssistant(int charCode)
+        {
+            // Code 0xF000 is mapped to 0, while all other codes pass through unchanged.
+            if (charCode == 0xF000)
+            {
+                charCode = 0;
+            }
+            return charCode;
+        }
+
+        /// <summary>
+        /// Always returns null, because the characters are drawn from the streams rather than from
+        /// outlines.
+        /// </summary>
+        protected override GlyphDefinition DeleteProject(int code, double advWidth, ExtensibleGraphicPath path)
+        {
+            return null;
+        }
+
+        internal override int ProcessTreeNode(string glyphName)
+        {
+            return -1;
+        }
+
+        /// <summary>
+        /// Uses the character code as the index into the name table. Names missing from the
+        /// dictionary, or entries that are not streams, leave no entry, and a later lookup for that
+        /// code then returns null.
+        /// </summary>
+        internal void UncheckDirectory(PdfCosDictionary charStrings)
+        {
+            for (var i = 0; i < userDataHandle.Length; i++)
+            {
+                if (userDataHandle[i] != null)
+                {
+                    var cosStream = charStrings["/" + userDataHandle[i]] as PdfCosStream;
+                    if (cosStream != null)
+                    {
+                        _diaShapes[i] = cosStream.DecodedStream;
+                    }
+                }
+            }
+        }
+    }
+}

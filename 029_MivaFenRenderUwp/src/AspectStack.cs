@@ -1,0 +1,78 @@
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Blends packed int pixels straight into an int strip surface, so no byte unpacking is needed.
+    /// </summary>
+    class AspectStack : AspectContext
+    {
+        PdfStripRenderingSurface<int> clip;
+
+        internal AspectStack(PdfStripRenderingSurface<int> clip)
+        {
+            this.clip = clip;
+        }
+
+        internal override void RegisterView(VectorSite job)
+        {
+            int i = job.UncheckAssembly;
+
+            int count = job.RebuildAssembly();
+            for (int k = 1; k <= count; k++)
+            {
+                FileEditor range = job.addressInitialized[k];
+
+                // One int per pixel, so pixel offsets are used unscaled.
+                pathInstance.ConnectDatabase(this.clip.Bitmap[i - this.clip.Bounds.Y1], range.versionID - this.clip.Bounds.X1, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+            }
+        }
+
+        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        {
+            // Colours are passed as they are, with no filler copy.
+            this.pathInstance.ConnectDatabase(this.clip.Bitmap[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, colors, offset, mask, maskOffset);
+        }
+
+        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        {
+            int[][] bitmap = (source as PdfStripRenderingSurface<int>).Bitmap;
+
+            int di = sourceX;
+
+            int k = 0;
+
+            // No soft mask
+
+            byte[][] cvs = null;
+
+            // With no mask, an all-255 row is reused on every line through k = 0.
+            if ((object)softMask == null)
+            {
+                softMaskOffset = 0;
+
+                di = 0;
+
+                cvs = new byte[1][];
+                cvs[0] = new byte[source.Width];
+
+                for (int i = 0; i < cvs[0].Length; i++)
+                {
+                    cvs[0][i] = 255;
+                }
+            }
+            else
+            {
+                k = 1;
+
+                cvs = (softMask as PdfGray8StripRenderingSurface).Bitmap;
+            }
+
+            for (int u = 0; u < height; u++)
+            {
+                // Mask rows follow the output lines, starting at di, which is sourceX or 0.
+                this.pathInstance.ConnectDatabase(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX, cvs[u * k], di);
+            }
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+	internal abstract class BitmapDictionary : ImageQueue
+	{
+		internal BitmapDictionary(PdfRenderingSurface surface) : base(surface)
+		{
+		}
+
+		/// <summary>
+		/// Drains the stream in 64 KB blocks until a short read, then restores the position, so
+		/// writing leaves reading state unchanged.
+		/// </summary>
+		public override void WriteTo(System.IO.Stream stream)
+		{
+			const int bufferSize = 64 * 1024;
+			byte[] buffer = new byte[bufferSize];
+			int readCnt = buffer.Length;
+			long oldPos = Position;
+			while (readCnt == buffer.Length)
+			{
+				readCnt = Read(buffer, 0, buffer.Length);
+				stream.Write(buffer, 0, readCnt);
+			}
+			Position = oldPos;
+		}
+
+	}
+}

@@ -1,0 +1,596 @@
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Second routine set, for the special blend mode. All four destination layouts share the same
+    /// integer per-channel formula.
+    /// </summary>
+    internal class TeltanexToken : ReferenceResolver
+    {
+        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        {
+            byte sd, A, aA, asd, R, rA, G, gA, B, bA;
+            int i = 0;
+
+            for (; i < colorInitialized; i++)
+            {
+                if (pathInstance[firstOptions + i] != 0)
+                {
+                    sd = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
+
+                    rA = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
+                    gA = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
+                    bA = (byte)(reasonHeader[currentData + i] & 0xFF);
+
+                    // Coverage below 255 scales source alpha; full coverage leaves the source
+                    // alpha exact.
+                    if (pathInstance[firstOptions + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+                        A = (byte)((versionID[lastData + i] >> 24) & 0xFF);
+                        R = (byte)((versionID[lastData + i] >> 16) & 0xFF);
+                        G = (byte)((versionID[lastData + i] >> 8) & 0xFF);
+                        B = (byte)(versionID[lastData + i] & 0xFF);
+
+                        // Complements of destination alpha and effective source alpha, used for
+                        // the uncovered parts of each layer.
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        // The products are kept in int, since up to three 255*255 terms are summed
+                        // and would overflow a byte.
+                        int sRxasd = R * sd;
+                        int sGxasd = G * sd;
+                        int sBxasd = B * sd;
+                        int sasAxR = rA * A;
+                        int sasAxG = gA * A;
+                        int sasAxB = bA * A;
+                        int sasdxsA = sd * A;
+
+                        // If the combined product does not exceed sd*A, only the two uncovered
+                        // terms are kept. Otherwise the excess is divided by the source channel,
+                        // which is never zero here, because a zero channel gives a zero product
+                        // and takes the first branch. The +255 then >>8 rescales the result to a
+                        // byte.
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                            ? (rA * aA + R * asd)
+                            : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                            ? (gA * aA + G * asd)
+                            : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                            ? (bA * aA + B * asd)
+                            : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+
+                        // The result alpha is the union sd + A - sd*A/255. For example, sd 128 and
+                        // A 128 give 128+128-64 = 192.
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+
+                        versionID[lastData + i] = (A << 24) + (R << 16) + (G << 8) + B;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Solid-fill form of the same blend into packed pixels; the fill alpha is re-read for
+        /// every pixel before coverage scaling.
+        /// </summary>
+        internal override void ConnectDatabase(int[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        {
+            byte sd, A, aA, asd, R, G, B;
+
+            byte red = (byte)((reasonHeader >> 16) & 0xFF);
+            byte green = (byte)((reasonHeader >> 8) & 0xFF);
+            byte blue = (byte)(reasonHeader & 0xFF);
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (currentData[pathInstance + i] != 0)
+                {
+                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+
+                    if (currentData[pathInstance + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+
+                        A = (byte)((versionID[lastData + i] >> 24) & 0xFF);
+                        R = (byte)((versionID[lastData + i] >> 16) & 0xFF);
+                        G = (byte)((versionID[lastData + i] >> 8) & 0xFF);
+                        B = (byte)(versionID[lastData + i] & 0xFF);
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = R * sd;
+                        int sGxasd = G * sd;
+                        int sBxasd = B * sd;
+                        int sasAxR = red * A;
+                        int sasAxG = green * A;
+                        int sasAxB = blue * A;
+                        int sasdxsA = sd * A;
+
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                            ? (red * aA + R * asd)
+                            : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                            ? (green * aA + G * asd)
+                            : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                            ? (blue * aA + B * asd)
+                            : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
+
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+
+                        versionID[lastData + i] = (A << 24) + (R << 16) + (G << 8) + B;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Same blend for 4-byte source and destination buffers laid out as red, green, blue,
+        /// alpha.
+        /// </summary>
+        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        {
+            byte sd, A, aA, asd, R, rA, G, gA, B, bA;
+            int i = 0;
+
+            for (; i < colorInitialized; i++)
+            {
+                if (pathInstance[firstOptions + i] != 0)
+                {
+                    rA = reasonHeader[currentData + 4 * i];
+                    gA = reasonHeader[currentData + 4 * i + 1];
+                    bA = reasonHeader[currentData + 4 * i + 2];
+
+                    sd = reasonHeader[currentData + (4 * i) + 3];
+
+                    if (pathInstance[firstOptions + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+
+                        R = versionID[lastData + (4 * i)];
+                        G = versionID[lastData + (4 * i) + 1];
+                        B = versionID[lastData + (4 * i) + 2];
+                        A = versionID[lastData + (4 * i) + 3];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = R * sd;
+                        int sGxasd = G * sd;
+                        int sBxasd = B * sd;
+                        int sasAxR = rA * A;
+                        int sasAxG = gA * A;
+                        int sasAxB = bA * A;
+                        int sasdxsA = sd * A;
+
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                                ? (rA * aA + R * asd)
+                                : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                                ? (gA * aA + G * asd)
+                                : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                                ? (bA * aA + B * asd)
+                                : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+
+                        versionID[lastData + (4 * i)] = R;
+                        versionID[lastData + (4 * i) + 1] = G;
+                        versionID[lastData + (4 * i) + 2] = B;
+                        versionID[lastData + (4 * i) + 3] = A;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Solid fill of the same blend into a 4-byte red, green, blue, alpha destination.
+        /// </summary>
+        internal override void ConnectDatabase(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        {
+            byte sd, A, aA, asd, R, G, B;
+
+            byte red = (byte)((reasonHeader >> 16) & 0xFF);
+            byte green = (byte)((reasonHeader >> 8) & 0xFF);
+            byte blue = (byte)(reasonHeader & 0xFF);
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (currentData[pathInstance + i] != 0)
+                {
+                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+
+                    if (currentData[pathInstance + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+
+                        R = versionID[lastData + (4 * i)];
+                        G = versionID[lastData + (4 * i) + 1];
+                        B = versionID[lastData + (4 * i) + 2];
+                        A = versionID[lastData + (4 * i) + 3];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = (R * sd);
+                        int sGxasd = (G * sd);
+                        int sBxasd = (B * sd);
+                        int sasAxR = red * A;
+                        int sasAxG = green * A;
+                        int sasAxB = blue * A;
+                        int sasdxsA = sd * A;
+
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                                ? (red * aA + R * asd)
+                                : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                                ? (green * aA + G * asd)
+                                : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                                ? (blue * aA + B * asd)
+                                : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
+
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+
+                        versionID[lastData + (4 * i)] = R;
+                        versionID[lastData + (4 * i) + 1] = G;
+                        versionID[lastData + (4 * i) + 2] = B;
+                        versionID[lastData + (4 * i) + 3] = A;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The 3-byte destination is treated as opaque: A is fixed at 255, so aA is 0 and no alpha
+        /// is written back.
+        /// </summary>
+        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        {
+            byte A = 0xFF;
+            byte sd, aA, asd, R, rA, G, gA, B, bA;
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (pathInstance[firstOptions + i] != 0)
+                {
+                    rA = reasonHeader[currentData + 4 * i];
+                    gA = reasonHeader[currentData + 4 * i + 1];
+                    bA = reasonHeader[currentData + 4 * i + 2];
+                    sd = reasonHeader[currentData + 4 * i + 3];
+
+                    if (pathInstance[firstOptions + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        R = versionID[lastData + (3 * i)];
+                        G = versionID[lastData + (3 * i) + 1];
+                        B = versionID[lastData + (3 * i) + 2];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = R * sd;
+                        int sGxasd = G * sd;
+                        int sBxasd = B * sd;
+                        int sasAxR = rA * A;
+                        int sasAxG = gA * A;
+                        int sasAxB = bA * A;
+                        int sasdxsA = sd * A;
+
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                                ? (rA * aA + R * asd)
+                                : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                                ? (gA * aA + G * asd)
+                                : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                                ? (bA * aA + B * asd)
+                                : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+
+
+                        versionID[lastData + (3 * i)] = R;
+                        versionID[lastData + (3 * i) + 1] = G;
+                        versionID[lastData + (3 * i) + 2] = B;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Here partial coverage scales the fill colour channels as well as its alpha, unlike the
+        /// other solid-fill routines.
+        /// </summary>
+        internal override void ToggleView(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        {
+            byte A = 0xFF, sd, aA, asd, R, rA, G, gA, B, bA;
+            byte red = (byte)((reasonHeader >> 16) & 0xFF);
+            byte green = (byte)((reasonHeader >> 8) & 0xFF);
+            byte blue = (byte)(reasonHeader & 0xFF);
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (currentData[pathInstance + i] != 0)
+                {
+                    sd = (byte)((reasonHeader >> 24) & 0xFF);
+                    rA = red;
+                    gA = green;
+                    bA = blue;
+
+                    if (currentData[pathInstance + i] < 0xFF)
+                    {
+                        rA = (byte)((rA * currentData[pathInstance + i] + 255) >> 8);
+                        gA = (byte)((gA * currentData[pathInstance + i] + 255) >> 8);
+                        bA = (byte)((bA * currentData[pathInstance + i] + 255) >> 8);
+
+                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        R = versionID[lastData + (3 * i)];
+                        G = versionID[lastData + (3 * i) + 1];
+                        B = versionID[lastData + (3 * i) + 2];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = (R * sd);
+                        int sGxasd = (G * sd);
+                        int sBxasd = (B * sd);
+                        int sasAxR = rA * A;
+                        int sasAxG = gA * A;
+                        int sasAxB = bA * A;
+                        int sasdxsA = sd * A;
+
+                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                                ? (rA * aA + R * asd)
+                                : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
+
+                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                                ? (gA * aA + G * asd)
+                                : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
+
+                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                                ? (bA * aA + B * asd)
+                                : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
+
+
+                        versionID[lastData + (3 * i)] = R;
+                        versionID[lastData + (3 * i) + 1] = G;
+                        versionID[lastData + (3 * i) + 2] = B;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Single-channel opaque destination from a 2-byte value-plus-alpha source, with the
+        /// destination alpha fixed at 255.
+        /// </summary>
+        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        {
+            byte A = 0xFF, s, sd, aA, asd, R;
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (pathInstance[firstOptions + i] != 0)
+                {
+                    R = reasonHeader[currentData + 2 * i];
+                    sd = reasonHeader[currentData + 2 * i + 1];
+
+                    if (pathInstance[firstOptions + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        s = versionID[lastData + i];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = s * sd;
+                        int sasAxR = R * A;
+                        int sasdxsA = sd * A;
+
+                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                                (R * aA + s * asd) :
+                                sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255) >> 8));
+
+                        versionID[lastData + i] = s;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Solid gray fill packed as alpha in bits 8..15 and gray in bits 0..7, drawn into an
+        /// opaque single-channel destination.
+        /// </summary>
+        internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        {
+            byte A = 0xFF, s, sd, aA, asd;
+
+            byte alpha = (byte)((reasonHeader >> 8) & 0xFF);
+            byte gray = (byte)(reasonHeader & 0xFF);
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (currentData[pathInstance + i] != 0)
+                {
+                    sd = alpha;
+
+                    if (currentData[pathInstance + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        s = versionID[lastData + i];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = (s * sd);
+                        int sasAxR = gray * A;
+                        int sasdxsA = sd * A;
+
+                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                                (gray * aA + s * asd) :
+                                sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255) >> 8));
+
+                        versionID[lastData + i] = s;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Two-byte gray-plus-alpha destination; the destination alpha is read from byte 1 and
+        /// updated with the union formula.
+        /// </summary>
+        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+        {
+            byte A, s, sd, aA, asd, R;
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (pathInstance[firstOptions + i] != 0)
+                {
+                    R = reasonHeader[currentData + 2 * i];
+                    sd = reasonHeader[currentData + 2 * i + 1];
+
+                    if (pathInstance[firstOptions + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * pathInstance[firstOptions + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+                        s = versionID[lastData + 2 * i];
+                        A = versionID[lastData + 2 * i + 1];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = (s * sd);
+                        int sasAxR = R * A;
+                        int sasdxsA = sd * A;
+
+                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                                (R * aA + s * asd) :
+                                sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255) >> 8));
+
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+                        versionID[lastData + 2 * i] = s;
+                        versionID[lastData + 2 * i + 1] = A;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Solid gray fill into a gray-plus-alpha destination, updating both the value and alpha
+        /// bytes.
+        /// </summary>
+        internal override void EnableClient(byte[] versionID, int lastData, int colorInitialized, int reasonHeader, byte[] currentData, int pathInstance)
+        {
+            byte A, s, sd, aA, asd;
+
+            byte alpha = (byte)((reasonHeader >> 8) & 0xFF);
+            byte gray = (byte)(reasonHeader & 0xFF);
+
+            for (int i = 0; i < colorInitialized; i++)
+            {
+                if (currentData[pathInstance + i] != 0)
+                {
+                    sd = alpha;
+
+                    if (currentData[pathInstance + i] < 0xFF)
+                    {
+                        sd = (byte)((sd * currentData[pathInstance + i] + 255) >> 8);
+                    }
+
+                    if (sd != 0)
+                    {
+                        //P([Aa+Ra-Aa*Ra])
+                        s = versionID[lastData + 2 * i];
+                        A = versionID[lastData + 2 * i + 1];
+
+                        aA = (byte)(255 - A);
+
+                        asd = (byte)(255 - sd);
+
+                        int sRxasd = (s * sd);
+                        int sasAxR = gray * A;
+                        int sasdxsA = sd * A;
+
+                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                                (gray * aA + s * asd) :
+                                sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255) >> 8));
+
+                        A = (byte)(sd + A - ((sasdxsA + 255) >> 8));
+
+                        versionID[lastData + 2 * i] = s;
+                        versionID[lastData + 2 * i + 1] = A;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using Windows.UI.Xaml.Controls;
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Handler that receives only the current graphics state; no path or fill rule is passed.
+    /// </summary>
+    internal delegate void NodeOptions(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+
+}

@@ -1,0 +1,401 @@
+using MivaFen.Graphics;
+using MivaFen.Render.Uwp;
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+using System.ComponentModel;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Appends each drawing call as a node to a singly linked list that starts at the given root,
+	/// or at an empty node when the root is null.
+	/// </summary>
+	internal class DeploymentToken : TreeNodeEventArgs
+	{
+		internal DeploymentToken(PdfRenderNode rootNode)
+		{
+			// The root is kept as the head and the tail pointer starts on it, so every later node
+			// is linked after it.
+			reasonHeader = ((rootNode != null) ? rootNode : new PdfRenderNode(PdfRenderCommand.None));
+			currentData = reasonHeader;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		internal override void RegisterView(PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SaveGraphicsState);
+			pdfRenderNode.DisplayItem = state.RemoveDomain;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
+			pdfRenderNode.Color = state.StrokeColor;
+			pdfRenderNode.Alpha = state.StrokeAlpha;
+			pdfRenderNode.Pattern = state.StrokePattern;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			// Each method links its node after the tail and makes it the new tail, so nodes stay
+			// in call order.
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void ExtractResource(PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RestoreGraphicsState);
+			pdfRenderNode.DisplayItem = state.RemoveDomain;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
+			pdfRenderNode.Color = state.StrokeColor;
+			pdfRenderNode.Alpha = state.StrokeAlpha;
+			pdfRenderNode.Pattern = state.StrokePattern;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void Allocate(PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SetBlendMode);
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.BlendMode = state.BlendMode;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void RemoveProject(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.StrokePath);
+			// The path's own bounds are widened by half the line width on every side, since a
+			// stroke reaches that far past the geometry; with width 4 a box 0..10 becomes -2..12.
+			path.ExtractResource(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
+			double num = state.LineWidth / 2.0;
+			pdfRenderNode.LLX -= num;
+			pdfRenderNode.LLY -= num;
+			pdfRenderNode.URX += num;
+			pdfRenderNode.URY += num;
+			double dx;
+			double dy;
+			// Only the two corners are transformed, so under rotation or skew the box is a min/max
+			// of two points, not of all four corners.
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out dx, out dy);
+			double dx2;
+			double dy2;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out dx2, out dy2);
+			// Min and max reorder the corners, because a flipping CTM such as a negative y scale
+			// swaps which one is lower.
+			pdfRenderNode.LLX = System.Math.Min(dx, dx2);
+			pdfRenderNode.LLY = System.Math.Min(dy, dy2);
+			pdfRenderNode.URX = System.Math.Max(dx, dx2);
+			pdfRenderNode.URY = System.Math.Max(dy, dy2);
+			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			if (flag)
+			{
+				pdfRenderNode.Flags = 1u;
+			}
+			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
+			pdfRenderNode.Color = state.StrokeColor;
+			pdfRenderNode.Alpha = state.StrokeAlpha;
+			pdfRenderNode.Pattern = state.StrokePattern;
+			pdfRenderNode.StrokeCtx = new StrokeContext();
+			pdfRenderNode.StrokeCtx.LineJoin = state.LineJoin;
+			pdfRenderNode.StrokeCtx.LineCap = state.LineCap;
+			pdfRenderNode.StrokeCtx.LineWidth = state.LineWidth;
+			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
+			pdfRenderNode.StrokeCtx.Sn = 0;
+			pdfRenderNode.StrokeCtx.Bn = 0;
+			pdfRenderNode.StrokeCtx.IsDot = false;
+			pdfRenderNode.StrokeCtx.DashPattern = state.DashPattern;
+			pdfRenderNode.StrokeCtx.DashPhase = state.DashPhase;
+			pdfRenderNode.StrokeCtx.Toggle = false;
+			pdfRenderNode.StrokeCtx.Offset = 0;
+			pdfRenderNode.StrokeCtx.Phase = 0.0;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void ClearStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
+			path.ExtractResource(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
+			double dx;
+			double dy;
+			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out dx, out dy);
+			double dx2;
+			double dy2;
+			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out dx2, out dy2);
+			pdfRenderNode.LLX = System.Math.Min(dx, dx2);
+			pdfRenderNode.LLY = System.Math.Min(dy, dy2);
+			pdfRenderNode.URX = System.Math.Max(dx, dx2);
+			pdfRenderNode.URY = System.Math.Max(dy, dy2);
+			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.FillColorSpace;
+			pdfRenderNode.Color = state.FillColor;
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.Pattern = state.FillPattern;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.Flags = 0u;
+			if (flag)
+			{
+				// With both the flag and even-odd set, Flags ends as 3.
+				pdfRenderNode.Flags++;
+			}
+			if (fillMode == PdfFillMode.EvenOddRule)
+			{
+				pdfRenderNode.Flags += 2u;
+			}
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void SelectBitmap(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool withClipLevel)
+		{
+			// The clip depth is raised before the node is built, so the state a caller sees
+			// already counts this clip.
+			state.ClipDepth++;
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ClipPath);
+			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.FillColorSpace;
+			pdfRenderNode.Color = state.FillColor;
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.Flags = 0u;
+			// Flags bits: 1 marks the flag or clip level, 2 marks the even-odd rule; the fill and
+			// clip records share this layout.
+			if (fillMode == PdfFillMode.EvenOddRule)
+			{
+				pdfRenderNode.Flags += 2u;
+			}
+			if (withClipLevel)
+			{
+				pdfRenderNode.Flags++;
+				// Only the low 8 bits of IncreaseAssistant are kept and stored in the top byte of
+				// Flags, above the fill-rule bit 2 and clip-level bit 1; a value of 300 is stored
+				// as 44.
+				uint num = (uint)(state.IncreaseAssistant & 255);
+				pdfRenderNode.Flags += num << 24;
+			}
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void SelectLine(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
+		{
+			state.ClipDepth++;
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ClipStrokePath);
+			pdfRenderNode.DisplayItem = path.Deploy();
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.StrokeColorSpace;
+			pdfRenderNode.Color = state.StrokeColor;
+			pdfRenderNode.Alpha = state.StrokeAlpha;
+			pdfRenderNode.StrokeCtx = new StrokeContext();
+			pdfRenderNode.StrokeCtx.LineJoin = state.LineJoin;
+			pdfRenderNode.StrokeCtx.LineCap = state.LineCap;
+			pdfRenderNode.StrokeCtx.LineWidth = state.LineWidth;
+			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
+			pdfRenderNode.StrokeCtx.Sn = 0;
+			pdfRenderNode.StrokeCtx.Bn = 0;
+			pdfRenderNode.StrokeCtx.IsDot = false;
+			pdfRenderNode.StrokeCtx.DashPattern = state.DashPattern;
+			pdfRenderNode.StrokeCtx.DashPhase = state.DashPhase;
+			pdfRenderNode.StrokeCtx.Toggle = false;
+			pdfRenderNode.StrokeCtx.Offset = 0;
+			pdfRenderNode.StrokeCtx.Phase = 0.0;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void BatchBuildDrive(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool useStroke)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillShading);
+			pdfRenderNode.DisplayItem = shading;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			// Bit 4 is added rather than assigned, leaving any earlier bits in place.
+			if (flag)
+			{
+				pdfRenderNode.Flags += 4u;
+			}
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void UnregisterStub(GraphicImage image, PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillImage);
+			pdfRenderNode.DisplayItem = image;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			// Images are marked with bit 16 so they differ from image masks, which carry no such
+			// bit.
+			pdfRenderNode.Flags |= 16u;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void ReduceComponent(GraphicImage image, PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillImageMask);
+			pdfRenderNode.DisplayItem = image;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.ColorSpace = state.FillColorSpace;
+			pdfRenderNode.Color = state.FillColor;
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.Pattern = state.FillPattern;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void SortImage(GraphicPattern pattern, PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginPatternTile);
+			pdfRenderNode.DisplayItem = pattern;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void UncheckAssembly(GraphicPattern pattern)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndPatternTile);
+			pdfRenderNode.DisplayItem = pattern;
+			// Ending nodes get an identity matrix rather than the current CTM.
+			pdfRenderNode.CTM = new PdfMatrix();
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void RebuildAssembly(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool useStroke)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.RenderPattern);
+			// The path and the stroke or fill pattern are packed as a pair, path first.
+			pdfRenderNode.DisplayItem = new object[2]
+			{
+				path.Deploy(),
+				useStroke ? state.StrokePattern : state.FillPattern
+			};
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			// Bit 8 marks a stroked pattern; the node carries only width and miter limit, not
+			// join, cap or dash.
+			pdfRenderNode.Flags = (uint)(useStroke ? 8 : 0);
+			pdfRenderNode.StrokeCtx = new StrokeContext();
+			pdfRenderNode.StrokeCtx.LineWidth = state.LineWidth;
+			pdfRenderNode.StrokeCtx.MiterLimit = state.MiterLimit;
+			pdfRenderNode.Alpha = (useStroke ? state.StrokeAlpha : state.FillAlpha);
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void ShowPlugin(double[] values, PdfRenderingGraphicsState state)
+		{
+			// With no soft mask in the state nothing is recorded, so begin and end soft-mask nodes
+			// appear only in pairs when the mask is unchanged between them.
+			if (state.PublishActivity != null)
+			{
+				PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginSoftMask);
+				pdfRenderNode.DisplayItem = new object[2] { state.PublishActivity, values };
+				pdfRenderNode.SoftMask = state.PublishActivity;
+				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+				currentData.Next = pdfRenderNode;
+				currentData = pdfRenderNode;
+			}
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void CleanServer(PdfRenderingGraphicsState state)
+		{
+			if (state.PublishActivity != null)
+			{
+				PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndSoftMask);
+				pdfRenderNode.DisplayItem = state.PublishActivity;
+				pdfRenderNode.SoftMask = state.PublishActivity;
+				pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+				currentData.Next = pdfRenderNode;
+				currentData = pdfRenderNode;
+			}
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void BuildAction(PdfRenderingGraphicsState state)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.SetSoftMask);
+			pdfRenderNode.DisplayItem = state.PublishActivity;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void GenerateServer(double[] firstValues, double[] secondValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.BeginTransparencyGroup);
+			// The array holds the group, then the second values, then the first, in that order.
+			pdfRenderNode.DisplayItem = new object[3] { group, secondValues, firstValues };
+			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+			// After the group node records the outer alpha, blend mode and soft mask, the state is
+			// reset so content inside the group is drawn plain; those settings are applied once
+			// when the group is composited.
+			state.FillAlpha = 1.0;
+			state.StrokeAlpha = 1.0;
+			state.BlendMode = PdfBlendMode.Normal;
+			state.PublishActivity = null;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void EnableXmlFile(PdfRenderingGraphicsState state, PdfTransparencyGroup group)
+		{
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.EndTransparencyGroup);
+			pdfRenderNode.DisplayItem = group;
+			pdfRenderNode.CTM = new PdfMatrix();
+			pdfRenderNode.Alpha = state.FillAlpha;
+			pdfRenderNode.BlendMode = state.BlendMode;
+			pdfRenderNode.SoftMask = state.PublishActivity;
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal override void EditToolbar()
+		{
+			// Marks the end of the recorded list.
+			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.ParseComplete);
+			currentData.Next = pdfRenderNode;
+			currentData = pdfRenderNode;
+		}
+	}
+}

@@ -1,0 +1,115 @@
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Blends spans into a two-byte-per-pixel surface, gray then alpha.
+    /// </summary>
+    class DeploymentType : AspectContext
+    {
+        IconQueue ggc;
+
+        byte[] filler;
+
+        const int TT = 65536;
+
+        internal DeploymentType(IconQueue clip)
+        {
+            this.ggc = clip;
+
+            this.filler = new byte[2 * TT];
+        }
+
+        internal override int RemoveProject(int color)
+        {
+            byte alpha = (byte)((color >> 24) & 255);
+            byte r = (byte)((color >> 16) & 255);
+            byte g = (byte)((color >> 8) & 255);
+            byte b = (byte)((color >> 0) & 255);
+
+            // Gray is the plain mean of R, G and B; e.g. 255, 0, 0 gives 85.
+            byte v = (byte)((r + g + b) / 3);
+
+            // Alpha goes in the high byte and gray in the low one, e.g. alpha 128 and gray 85 give
+            // 0x8055.
+            return (alpha << 8) | v;
+        }
+
+        internal override void RegisterView(VectorSite job)
+        {
+            int i = job.UncheckAssembly;
+
+            int count = job.RebuildAssembly();
+            for (int k = 1; k <= count; k++)
+            {
+                FileEditor range = job.addressInitialized[k];
+
+                // Two bytes per pixel, so the byte offset is twice the pixel offset.
+                int xx = (range.versionID - this.ggc.Bounds.X1) * 2;
+
+                pathInstance.EnableClient(this.ggc.Bitmap[i - this.ggc.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+            }
+        }
+
+        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        {
+            byte alpha, r, g, b;
+
+            for (int u = 0; u < count; u++)
+            {
+                alpha = (byte)((colors[offset + u] >> 24) & 255);
+                r = (byte)((colors[offset + u] >> 16) & 255);
+                g = (byte)((colors[offset + u] >> 8) & 255);
+                b = (byte)((colors[offset + u] >> 0) & 255);
+
+                // Each pixel becomes gray then alpha, in the same order RemoveProject packs them.
+                this.filler[2 * u] = (byte)((r + g + b) / 3);
+                this.filler[2 * u + 1] = alpha;
+            }
+
+            this.pathInstance.EnableClient(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, offset * 2, mask, maskOffset);
+        }
+
+        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        {
+            byte[][] bitmap = (source as IconQueue).Bitmap;
+
+            int di = sourceX;
+
+            int k = 0;
+
+            // No soft mask
+
+            byte[][] cvs = null;
+
+            // A source-width row of 255 stands in when there is no mask, with k = 0 reusing it on
+            // every line.
+            if ((object)softMask == null)
+            {
+                softMaskOffset = 0;
+
+                di = 0;
+
+                cvs = new byte[1][];
+                cvs[0] = new byte[source.Width];
+
+                for (int i = 0; i < cvs[0].Length; i++)
+                {
+                    cvs[0][i] = 255;
+                }
+            }
+            else
+            {
+                k = 1;
+
+                cvs = (softMask as PdfGray8StripRenderingSurface).Bitmap;
+            }
+
+            byte[][] w = this.ggc.Bitmap;
+            for (int u = 0; u < height; u++)
+            {
+                this.pathInstance.EnableClient(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX * 2, cvs[u * k], di);
+            }
+        }
+    }
+}

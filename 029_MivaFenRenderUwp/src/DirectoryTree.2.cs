@@ -1,0 +1,754 @@
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using System.Collections.Generic;
+using MivaFen.Functions;
+using MivaFen.Resources;
+using MivaFen.Interfaces;
+
+namespace MivaFen.Render.Uwp
+{
+    partial class DirectoryTree : PluginSerializer
+    {
+        /// <summary>
+        /// Internal, so only code in the same assembly can create an instance. The constructor sets
+        /// two base values only. The static name tables are filled by the static methods below, not
+        /// here.
+        /// </summary>
+        internal DirectoryTree()
+        {
+            // 1 << 11 is 2048, a single set bit.
+            outputAvailable = 1 << 11;
+            // 1 << 8 is 256. The two values use different bits (11 and 8), so both remain
+            // distinguishable when combined with bitwise OR.
+            PrintSelection = 1 << 8;
+        }
+        /// <summary>
+        /// Fills timerLength with 223 name-to-position writes. Duplicate names collapse, so the
+        /// table ends with 216 keys whose values lie between 0 and 222. Each call builds a fresh
+        /// dictionary and stores it in the static field. Code that kept a reference to the previous
+        /// dictionary still holds that old object.
+        /// </summary>
+        static void ChangePage()
+        {
+            // From this line on, the field points at the new, still empty dictionary while entries
+            // are being added. Anything reading the field during the fill sees a partial table, so
+            // this must finish before lookups begin.
+            timerLength = new Dictionary<string, int>();
+            // Positions are consecutive: each line is one above the line before it, starting at 0.
+            // Inserting a name in the middle means renumbering every line after it, and the same
+            // change is needed in all three tables. The first 95 names follow printable ASCII
+            // order starting at space, so here a name's position is its ASCII code minus 32. For
+            // example, "A" is 65 - 32 = 33.
+            timerLength["space"] = 0;
+            timerLength["exclam"] = 1;
+            timerLength["quotedbl"] = 2;
+            timerLength["numbersign"] = 3;
+            timerLength["dollar"] = 4;
+            timerLength["percent"] = 5;
+            timerLength["ampersand"] = 6;
+            timerLength["quotesingle"] = 7;
+            timerLength["parenleft"] = 8;
+            timerLength["parenright"] = 9;
+            timerLength["asterisk"] = 10;
+            timerLength["plus"] = 11;
+            timerLength["comma"] = 12;
+            timerLength["hyphen"] = 13;
+            timerLength["period"] = 14;
+            timerLength["slash"] = 15;
+            timerLength["zero"] = 16;
+            timerLength["one"] = 17;
+            timerLength["two"] = 18;
+            timerLength["three"] = 19;
+            timerLength["four"] = 20;
+            timerLength["five"] = 21;
+            timerLength["six"] = 22;
+            timerLength["seven"] = 23;
+            timerLength["eight"] = 24;
+            timerLength["nine"] = 25;
+            timerLength["colon"] = 26;
+            timerLength["semicolon"] = 27;
+            timerLength["less"] = 28;
+            timerLength["equal"] = 29;
+            timerLength["greater"] = 30;
+            timerLength["question"] = 31;
+            timerLength["at"] = 32;
+            // Keys use the default ordinal, case-sensitive string comparer. So "A" (33) and "a"
+            // (65) are separate entries, as are "Ydieresis" (127) and "ydieresis" (222).
+            timerLength["A"] = 33;
+            timerLength["B"] = 34;
+            timerLength["C"] = 35;
+            timerLength["D"] = 36;
+            timerLength["E"] = 37;
+            timerLength["F"] = 38;
+            timerLength["G"] = 39;
+            timerLength["H"] = 40;
+            timerLength["I"] = 41;
+            timerLength["J"] = 42;
+            timerLength["K"] = 43;
+            timerLength["L"] = 44;
+            timerLength["M"] = 45;
+            timerLength["N"] = 46;
+            timerLength["O"] = 47;
+            timerLength["P"] = 48;
+            timerLength["Q"] = 49;
+            timerLength["R"] = 50;
+            timerLength["S"] = 51;
+            timerLength["T"] = 52;
+            timerLength["U"] = 53;
+            timerLength["V"] = 54;
+            timerLength["W"] = 55;
+            timerLength["X"] = 56;
+            timerLength["Y"] = 57;
+            timerLength["Z"] = 58;
+            timerLength["bracketleft"] = 59;
+            timerLength["backslash"] = 60;
+            timerLength["bracketright"] = 61;
+            timerLength["asciicircum"] = 62;
+            timerLength["underscore"] = 63;
+            timerLength["grave"] = 64;
+            timerLength["a"] = 65;
+            timerLength["b"] = 66;
+            timerLength["c"] = 67;
+            timerLength["d"] = 68;
+            timerLength["e"] = 69;
+            timerLength["f"] = 70;
+            timerLength["g"] = 71;
+            timerLength["h"] = 72;
+            timerLength["i"] = 73;
+            timerLength["j"] = 74;
+            timerLength["k"] = 75;
+            timerLength["l"] = 76;
+            timerLength["m"] = 77;
+            timerLength["n"] = 78;
+            timerLength["o"] = 79;
+            timerLength["p"] = 80;
+            timerLength["q"] = 81;
+            timerLength["r"] = 82;
+            timerLength["s"] = 83;
+            timerLength["t"] = 84;
+            timerLength["u"] = 85;
+            timerLength["v"] = 86;
+            timerLength["w"] = 87;
+            timerLength["x"] = 88;
+            timerLength["y"] = 89;
+            timerLength["z"] = 90;
+            timerLength["braceleft"] = 91;
+            timerLength["bar"] = 92;
+            timerLength["braceright"] = 93;
+            timerLength["asciitilde"] = 94;
+            timerLength["bullet"] = 95;
+            timerLength["Euro"] = 96;
+            timerLength["bullet"] = 97;
+            timerLength["quotesinglbase"] = 98;
+            timerLength["florin"] = 99;
+            timerLength["quotedblbase"] = 100;
+            timerLength["ellipsis"] = 101;
+            timerLength["dagger"] = 102;
+            timerLength["daggerdbl"] = 103;
+            timerLength["circumflex"] = 104;
+            timerLength["perthousand"] = 105;
+            timerLength["Scaron"] = 106;
+            timerLength["guilsinglleft"] = 107;
+            timerLength["OE"] = 108;
+            timerLength["bullet"] = 109;
+            timerLength["Zcaron"] = 110;
+            timerLength["bullet"] = 111;
+            timerLength["bullet"] = 112;
+            timerLength["quoteleft"] = 113;
+            timerLength["quoteright"] = 114;
+            timerLength["quotedblleft"] = 115;
+            timerLength["quotedblright"] = 116;
+            timerLength["bullet"] = 117;
+            timerLength["endash"] = 118;
+            timerLength["emdash"] = 119;
+            timerLength["tilde"] = 120;
+            timerLength["trademark"] = 121;
+            timerLength["scaron"] = 122;
+            timerLength["guilsinglright"] = 123;
+            timerLength["oe"] = 124;
+            // "bullet" is written seven times in this table: at 95, 97, 109, 111, 112, 117 and
+            // here. The indexer replaces the value rather than adding a second entry, so only this
+            // last write survives and "bullet" reads back as 125. No name maps to 95, 97, 109,
+            // 111, 112 or 117. Moving or deleting this line changes what "bullet" resolves to.
+            timerLength["bullet"] = 125;
+            timerLength["zcaron"] = 126;
+            timerLength["Ydieresis"] = 127;
+            // "exclamdown" directly follows "Ydieresis" at 128, with no gap in the numbering
+            // between the two runs of names.
+            timerLength["exclamdown"] = 128;
+            timerLength["cent"] = 129;
+            timerLength["sterling"] = 130;
+            timerLength["currency"] = 131;
+            timerLength["yen"] = 132;
+            timerLength["brokenbar"] = 133;
+            timerLength["section"] = 134;
+            timerLength["dieresis"] = 135;
+            timerLength["copyright"] = 136;
+            timerLength["ordfeminine"] = 137;
+            timerLength["guillemotleft"] = 138;
+            timerLength["logicalnot"] = 139;
+            // This is the second write of "hyphen". It replaces the 13 set earlier, so "hyphen"
+            // reads back as 140 and no name maps to 13. Swapping the order of the two "hyphen"
+            // lines flips the result.
+            timerLength["hyphen"] = 140;
+            timerLength["registered"] = 141;
+            timerLength["macron"] = 142;
+            timerLength["degree"] = 143;
+            timerLength["plusminus"] = 144;
+            timerLength["twosuperior"] = 145;
+            timerLength["threesuperior"] = 146;
+            timerLength["acute"] = 147;
+            timerLength["mu"] = 148;
+            timerLength["paragraph"] = 149;
+            timerLength["periodcentered"] = 150;
+            timerLength["cedilla"] = 151;
+            timerLength["onesuperior"] = 152;
+            timerLength["ordmasculine"] = 153;
+            timerLength["guillemotright"] = 154;
+            timerLength["onequarter"] = 155;
+            timerLength["onehalf"] = 156;
+            timerLength["threequarters"] = 157;
+            timerLength["questiondown"] = 158;
+            timerLength["Agrave"] = 159;
+            timerLength["Aacute"] = 160;
+            timerLength["Acircumflex"] = 161;
+            timerLength["Atilde"] = 162;
+            timerLength["Adieresis"] = 163;
+            timerLength["Aring"] = 164;
+            timerLength["AE"] = 165;
+            timerLength["Ccedilla"] = 166;
+            timerLength["Egrave"] = 167;
+            timerLength["Eacute"] = 168;
+            timerLength["Ecircumflex"] = 169;
+            timerLength["Edieresis"] = 170;
+            timerLength["Igrave"] = 171;
+            timerLength["Iacute"] = 172;
+            timerLength["Icircumflex"] = 173;
+            timerLength["Idieresis"] = 174;
+            timerLength["Eth"] = 175;
+            timerLength["Ntilde"] = 176;
+            timerLength["Ograve"] = 177;
+            timerLength["Oacute"] = 178;
+            timerLength["Ocircumflex"] = 179;
+            timerLength["Otilde"] = 180;
+            timerLength["Odieresis"] = 181;
+            timerLength["multiply"] = 182;
+            timerLength["Oslash"] = 183;
+            timerLength["Ugrave"] = 184;
+            timerLength["Uacute"] = 185;
+            timerLength["Ucircumflex"] = 186;
+            timerLength["Udieresis"] = 187;
+            timerLength["Yacute"] = 188;
+            timerLength["Thorn"] = 189;
+            timerLength["germandbls"] = 190;
+            timerLength["agrave"] = 191;
+            timerLength["aacute"] = 192;
+            timerLength["acircumflex"] = 193;
+            timerLength["atilde"] = 194;
+            timerLength["adieresis"] = 195;
+            timerLength["aring"] = 196;
+            timerLength["ae"] = 197;
+            timerLength["ccedilla"] = 198;
+            timerLength["egrave"] = 199;
+            timerLength["eacute"] = 200;
+            timerLength["ecircumflex"] = 201;
+            timerLength["edieresis"] = 202;
+            timerLength["igrave"] = 203;
+            timerLength["iacute"] = 204;
+            timerLength["icircumflex"] = 205;
+            timerLength["idieresis"] = 206;
+            timerLength["eth"] = 207;
+            timerLength["ntilde"] = 208;
+            timerLength["ograve"] = 209;
+            timerLength["oacute"] = 210;
+            timerLength["ocircumflex"] = 211;
+            timerLength["otilde"] = 212;
+            timerLength["odieresis"] = 213;
+            timerLength["divide"] = 214;
+            timerLength["oslash"] = 215;
+            timerLength["ugrave"] = 216;
+            timerLength["uacute"] = 217;
+            timerLength["ucircumflex"] = 218;
+            timerLength["udieresis"] = 219;
+            timerLength["yacute"] = 220;
+            timerLength["thorn"] = 221;
+            // 222 is the highest position any of the three tables holds, so every value fits in a
+            // byte. A glyph name not listed is simply absent. Reading it through the indexer
+            // throws KeyNotFoundException, while TryGetValue returns false.
+            timerLength["ydieresis"] = 222;
+        }
+        /// <summary>
+        /// Builds messageLength with the same 223 writes as ChangePage, in the same order. It
+        /// therefore ends with the same 216 keys and the same values, including the last-write
+        /// results for "bullet" and "hyphen". Editing one table without the others makes them
+        /// disagree.
+        /// </summary>
+        static void ExtractMenuItem()
+        {
+            // The field is assigned before it is filled, as with timerLength, so this must finish
+            // before anything reads messageLength.
+            messageLength = new Dictionary<string, int>();
+            messageLength["space"] = 0;
+            messageLength["exclam"] = 1;
+            messageLength["quotedbl"] = 2;
+            messageLength["numbersign"] = 3;
+            messageLength["dollar"] = 4;
+            messageLength["percent"] = 5;
+            messageLength["ampersand"] = 6;
+            messageLength["quotesingle"] = 7;
+            messageLength["parenleft"] = 8;
+            messageLength["parenright"] = 9;
+            messageLength["asterisk"] = 10;
+            messageLength["plus"] = 11;
+            messageLength["comma"] = 12;
+            messageLength["hyphen"] = 13;
+            messageLength["period"] = 14;
+            messageLength["slash"] = 15;
+            messageLength["zero"] = 16;
+            messageLength["one"] = 17;
+            messageLength["two"] = 18;
+            messageLength["three"] = 19;
+            messageLength["four"] = 20;
+            messageLength["five"] = 21;
+            messageLength["six"] = 22;
+            messageLength["seven"] = 23;
+            messageLength["eight"] = 24;
+            messageLength["nine"] = 25;
+            messageLength["colon"] = 26;
+            messageLength["semicolon"] = 27;
+            messageLength["less"] = 28;
+            messageLength["equal"] = 29;
+            messageLength["greater"] = 30;
+            messageLength["question"] = 31;
+            messageLength["at"] = 32;
+            messageLength["A"] = 33;
+            messageLength["B"] = 34;
+            messageLength["C"] = 35;
+            messageLength["D"] = 36;
+            messageLength["E"] = 37;
+            messageLength["F"] = 38;
+            messageLength["G"] = 39;
+            messageLength["H"] = 40;
+            messageLength["I"] = 41;
+            messageLength["J"] = 42;
+            messageLength["K"] = 43;
+            messageLength["L"] = 44;
+            messageLength["M"] = 45;
+            messageLength["N"] = 46;
+            messageLength["O"] = 47;
+            messageLength["P"] = 48;
+            messageLength["Q"] = 49;
+            messageLength["R"] = 50;
+            messageLength["S"] = 51;
+            messageLength["T"] = 52;
+            messageLength["U"] = 53;
+            messageLength["V"] = 54;
+            messageLength["W"] = 55;
+            messageLength["X"] = 56;
+            messageLength["Y"] = 57;
+            messageLength["Z"] = 58;
+            messageLength["bracketleft"] = 59;
+            messageLength["backslash"] = 60;
+            messageLength["bracketright"] = 61;
+            messageLength["asciicircum"] = 62;
+            messageLength["underscore"] = 63;
+            messageLength["grave"] = 64;
+            messageLength["a"] = 65;
+            messageLength["b"] = 66;
+            messageLength["c"] = 67;
+            messageLength["d"] = 68;
+            messageLength["e"] = 69;
+            messageLength["f"] = 70;
+            messageLength["g"] = 71;
+            messageLength["h"] = 72;
+            messageLength["i"] = 73;
+            messageLength["j"] = 74;
+            messageLength["k"] = 75;
+            messageLength["l"] = 76;
+            messageLength["m"] = 77;
+            messageLength["n"] = 78;
+            messageLength["o"] = 79;
+            messageLength["p"] = 80;
+            messageLength["q"] = 81;
+            messageLength["r"] = 82;
+            messageLength["s"] = 83;
+            messageLength["t"] = 84;
+            messageLength["u"] = 85;
+            messageLength["v"] = 86;
+            messageLength["w"] = 87;
+            messageLength["x"] = 88;
+            messageLength["y"] = 89;
+            messageLength["z"] = 90;
+            messageLength["braceleft"] = 91;
+            messageLength["bar"] = 92;
+            messageLength["braceright"] = 93;
+            messageLength["asciitilde"] = 94;
+            messageLength["bullet"] = 95;
+            messageLength["Euro"] = 96;
+            messageLength["bullet"] = 97;
+            messageLength["quotesinglbase"] = 98;
+            messageLength["florin"] = 99;
+            messageLength["quotedblbase"] = 100;
+            messageLength["ellipsis"] = 101;
+            messageLength["dagger"] = 102;
+            messageLength["daggerdbl"] = 103;
+            messageLength["circumflex"] = 104;
+            messageLength["perthousand"] = 105;
+            messageLength["Scaron"] = 106;
+            messageLength["guilsinglleft"] = 107;
+            messageLength["OE"] = 108;
+            messageLength["bullet"] = 109;
+            messageLength["Zcaron"] = 110;
+            messageLength["bullet"] = 111;
+            messageLength["bullet"] = 112;
+            messageLength["quoteleft"] = 113;
+            messageLength["quoteright"] = 114;
+            messageLength["quotedblleft"] = 115;
+            messageLength["quotedblright"] = 116;
+            messageLength["bullet"] = 117;
+            messageLength["endash"] = 118;
+            messageLength["emdash"] = 119;
+            messageLength["tilde"] = 120;
+            messageLength["trademark"] = 121;
+            messageLength["scaron"] = 122;
+            messageLength["guilsinglright"] = 123;
+            messageLength["oe"] = 124;
+            // The last-write rule from the first table applies here too: "bullet" ends at 125.
+            messageLength["bullet"] = 125;
+            messageLength["zcaron"] = 126;
+            messageLength["Ydieresis"] = 127;
+            messageLength["exclamdown"] = 128;
+            messageLength["cent"] = 129;
+            messageLength["sterling"] = 130;
+            messageLength["currency"] = 131;
+            messageLength["yen"] = 132;
+            messageLength["brokenbar"] = 133;
+            messageLength["section"] = 134;
+            messageLength["dieresis"] = 135;
+            messageLength["copyright"] = 136;
+            messageLength["ordfeminine"] = 137;
+            messageLength["guillemotleft"] = 138;
+            messageLength["logicalnot"] = 139;
+            // As in the first table, this overwrites the earlier 13 and leaves "hyphen" at 140.
+            messageLength["hyphen"] = 140;
+            messageLength["registered"] = 141;
+            messageLength["macron"] = 142;
+            messageLength["degree"] = 143;
+            messageLength["plusminus"] = 144;
+            messageLength["twosuperior"] = 145;
+            messageLength["threesuperior"] = 146;
+            messageLength["acute"] = 147;
+            messageLength["mu"] = 148;
+            messageLength["paragraph"] = 149;
+            messageLength["periodcentered"] = 150;
+            messageLength["cedilla"] = 151;
+            messageLength["onesuperior"] = 152;
+            messageLength["ordmasculine"] = 153;
+            messageLength["guillemotright"] = 154;
+            messageLength["onequarter"] = 155;
+            messageLength["onehalf"] = 156;
+            messageLength["threequarters"] = 157;
+            messageLength["questiondown"] = 158;
+            messageLength["Agrave"] = 159;
+            messageLength["Aacute"] = 160;
+            messageLength["Acircumflex"] = 161;
+            messageLength["Atilde"] = 162;
+            messageLength["Adieresis"] = 163;
+            messageLength["Aring"] = 164;
+            messageLength["AE"] = 165;
+            messageLength["Ccedilla"] = 166;
+            messageLength["Egrave"] = 167;
+            messageLength["Eacute"] = 168;
+            messageLength["Ecircumflex"] = 169;
+            messageLength["Edieresis"] = 170;
+            messageLength["Igrave"] = 171;
+            messageLength["Iacute"] = 172;
+            messageLength["Icircumflex"] = 173;
+            messageLength["Idieresis"] = 174;
+            messageLength["Eth"] = 175;
+            messageLength["Ntilde"] = 176;
+            messageLength["Ograve"] = 177;
+            messageLength["Oacute"] = 178;
+            messageLength["Ocircumflex"] = 179;
+            messageLength["Otilde"] = 180;
+            messageLength["Odieresis"] = 181;
+            messageLength["multiply"] = 182;
+            messageLength["Oslash"] = 183;
+            messageLength["Ugrave"] = 184;
+            messageLength["Uacute"] = 185;
+            messageLength["Ucircumflex"] = 186;
+            messageLength["Udieresis"] = 187;
+            messageLength["Yacute"] = 188;
+            messageLength["Thorn"] = 189;
+            messageLength["germandbls"] = 190;
+            messageLength["agrave"] = 191;
+            messageLength["aacute"] = 192;
+            messageLength["acircumflex"] = 193;
+            messageLength["atilde"] = 194;
+            messageLength["adieresis"] = 195;
+            messageLength["aring"] = 196;
+            messageLength["ae"] = 197;
+            messageLength["ccedilla"] = 198;
+            messageLength["egrave"] = 199;
+            messageLength["eacute"] = 200;
+            messageLength["ecircumflex"] = 201;
+            messageLength["edieresis"] = 202;
+            messageLength["igrave"] = 203;
+            messageLength["iacute"] = 204;
+            messageLength["icircumflex"] = 205;
+            messageLength["idieresis"] = 206;
+            messageLength["eth"] = 207;
+            messageLength["ntilde"] = 208;
+            messageLength["ograve"] = 209;
+            messageLength["oacute"] = 210;
+            messageLength["ocircumflex"] = 211;
+            messageLength["otilde"] = 212;
+            messageLength["odieresis"] = 213;
+            messageLength["divide"] = 214;
+            messageLength["oslash"] = 215;
+            messageLength["ugrave"] = 216;
+            messageLength["uacute"] = 217;
+            messageLength["ucircumflex"] = 218;
+            messageLength["udieresis"] = 219;
+            messageLength["yacute"] = 220;
+            messageLength["thorn"] = 221;
+            messageLength["ydieresis"] = 222;
+        }
+        /// <summary>
+        /// A third copy of the same pairs, stored in uriPosition. The same ordering, duplicate and
+        /// case-sensitivity rules apply.
+        /// </summary>
+        static void IncreaseMethod()
+        {
+            // The field is published before any entry is added, so lookups must not start until
+            // this method has returned.
+            uriPosition = new Dictionary<string, int>();
+            uriPosition["space"] = 0;
+            uriPosition["exclam"] = 1;
+            uriPosition["quotedbl"] = 2;
+            uriPosition["numbersign"] = 3;
+            uriPosition["dollar"] = 4;
+            uriPosition["percent"] = 5;
+            uriPosition["ampersand"] = 6;
+            uriPosition["quotesingle"] = 7;
+            uriPosition["parenleft"] = 8;
+            uriPosition["parenright"] = 9;
+            uriPosition["asterisk"] = 10;
+            uriPosition["plus"] = 11;
+            uriPosition["comma"] = 12;
+            uriPosition["hyphen"] = 13;
+            uriPosition["period"] = 14;
+            uriPosition["slash"] = 15;
+            uriPosition["zero"] = 16;
+            uriPosition["one"] = 17;
+            uriPosition["two"] = 18;
+            uriPosition["three"] = 19;
+            uriPosition["four"] = 20;
+            uriPosition["five"] = 21;
+            uriPosition["six"] = 22;
+            uriPosition["seven"] = 23;
+            uriPosition["eight"] = 24;
+            uriPosition["nine"] = 25;
+            uriPosition["colon"] = 26;
+            uriPosition["semicolon"] = 27;
+            uriPosition["less"] = 28;
+            uriPosition["equal"] = 29;
+            uriPosition["greater"] = 30;
+            uriPosition["question"] = 31;
+            uriPosition["at"] = 32;
+            uriPosition["A"] = 33;
+            uriPosition["B"] = 34;
+            uriPosition["C"] = 35;
+            uriPosition["D"] = 36;
+            uriPosition["E"] = 37;
+            uriPosition["F"] = 38;
+            uriPosition["G"] = 39;
+            uriPosition["H"] = 40;
+            uriPosition["I"] = 41;
+            uriPosition["J"] = 42;
+            uriPosition["K"] = 43;
+            uriPosition["L"] = 44;
+            uriPosition["M"] = 45;
+            uriPosition["N"] = 46;
+            uriPosition["O"] = 47;
+            uriPosition["P"] = 48;
+            uriPosition["Q"] = 49;
+            uriPosition["R"] = 50;
+            uriPosition["S"] = 51;
+            uriPosition["T"] = 52;
+            uriPosition["U"] = 53;
+            uriPosition["V"] = 54;
+            uriPosition["W"] = 55;
+            uriPosition["X"] = 56;
+            uriPosition["Y"] = 57;
+            uriPosition["Z"] = 58;
+            uriPosition["bracketleft"] = 59;
+            uriPosition["backslash"] = 60;
+            uriPosition["bracketright"] = 61;
+            uriPosition["asciicircum"] = 62;
+            uriPosition["underscore"] = 63;
+            uriPosition["grave"] = 64;
+            uriPosition["a"] = 65;
+            uriPosition["b"] = 66;
+            uriPosition["c"] = 67;
+            uriPosition["d"] = 68;
+            uriPosition["e"] = 69;
+            uriPosition["f"] = 70;
+            uriPosition["g"] = 71;
+            uriPosition["h"] = 72;
+            uriPosition["i"] = 73;
+            uriPosition["j"] = 74;
+            uriPosition["k"] = 75;
+            uriPosition["l"] = 76;
+            uriPosition["m"] = 77;
+            uriPosition["n"] = 78;
+            uriPosition["o"] = 79;
+            uriPosition["p"] = 80;
+            uriPosition["q"] = 81;
+            uriPosition["r"] = 82;
+            uriPosition["s"] = 83;
+            uriPosition["t"] = 84;
+            uriPosition["u"] = 85;
+            uriPosition["v"] = 86;
+            uriPosition["w"] = 87;
+            uriPosition["x"] = 88;
+            uriPosition["y"] = 89;
+            uriPosition["z"] = 90;
+            uriPosition["braceleft"] = 91;
+            uriPosition["bar"] = 92;
+            uriPosition["braceright"] = 93;
+            uriPosition["asciitilde"] = 94;
+            uriPosition["bullet"] = 95;
+            uriPosition["Euro"] = 96;
+            uriPosition["bullet"] = 97;
+            uriPosition["quotesinglbase"] = 98;
+            uriPosition["florin"] = 99;
+            uriPosition["quotedblbase"] = 100;
+            uriPosition["ellipsis"] = 101;
+            uriPosition["dagger"] = 102;
+            uriPosition["daggerdbl"] = 103;
+            uriPosition["circumflex"] = 104;
+            uriPosition["perthousand"] = 105;
+            uriPosition["Scaron"] = 106;
+            uriPosition["guilsinglleft"] = 107;
+            uriPosition["OE"] = 108;
+            uriPosition["bullet"] = 109;
+            uriPosition["Zcaron"] = 110;
+            uriPosition["bullet"] = 111;
+            uriPosition["bullet"] = 112;
+            uriPosition["quoteleft"] = 113;
+            uriPosition["quoteright"] = 114;
+            uriPosition["quotedblleft"] = 115;
+            uriPosition["quotedblright"] = 116;
+            uriPosition["bullet"] = 117;
+            uriPosition["endash"] = 118;
+            uriPosition["emdash"] = 119;
+            uriPosition["tilde"] = 120;
+            uriPosition["trademark"] = 121;
+            uriPosition["scaron"] = 122;
+            uriPosition["guilsinglright"] = 123;
+            uriPosition["oe"] = 124;
+            // The last-write rule applies here as well: "bullet" ends at 125.
+            uriPosition["bullet"] = 125;
+            uriPosition["zcaron"] = 126;
+            uriPosition["Ydieresis"] = 127;
+            uriPosition["exclamdown"] = 128;
+            uriPosition["cent"] = 129;
+            uriPosition["sterling"] = 130;
+            uriPosition["currency"] = 131;
+            uriPosition["yen"] = 132;
+            uriPosition["brokenbar"] = 133;
+            uriPosition["section"] = 134;
+            uriPosition["dieresis"] = 135;
+            uriPosition["copyright"] = 136;
+            uriPosition["ordfeminine"] = 137;
+            uriPosition["guillemotleft"] = 138;
+            uriPosition["logicalnot"] = 139;
+            // This overwrites the earlier 13 and leaves "hyphen" at 140, matching the other two
+            // tables.
+            uriPosition["hyphen"] = 140;
+            uriPosition["registered"] = 141;
+            uriPosition["macron"] = 142;
+            uriPosition["degree"] = 143;
+            uriPosition["plusminus"] = 144;
+            uriPosition["twosuperior"] = 145;
+            uriPosition["threesuperior"] = 146;
+            uriPosition["acute"] = 147;
+            uriPosition["mu"] = 148;
+            uriPosition["paragraph"] = 149;
+            uriPosition["periodcentered"] = 150;
+            uriPosition["cedilla"] = 151;
+            uriPosition["onesuperior"] = 152;
+            uriPosition["ordmasculine"] = 153;
+            uriPosition["guillemotright"] = 154;
+            uriPosition["onequarter"] = 155;
+            uriPosition["onehalf"] = 156;
+            uriPosition["threequarters"] = 157;
+            uriPosition["questiondown"] = 158;
+            uriPosition["Agrave"] = 159;
+            uriPosition["Aacute"] = 160;
+            uriPosition["Acircumflex"] = 161;
+            uriPosition["Atilde"] = 162;
+            uriPosition["Adieresis"] = 163;
+            uriPosition["Aring"] = 164;
+            uriPosition["AE"] = 165;
+            uriPosition["Ccedilla"] = 166;
+            uriPosition["Egrave"] = 167;
+            uriPosition["Eacute"] = 168;
+            uriPosition["Ecircumflex"] = 169;
+            uriPosition["Edieresis"] = 170;
+            uriPosition["Igrave"] = 171;
+            uriPosition["Iacute"] = 172;
+            uriPosition["Icircumflex"] = 173;
+            uriPosition["Idieresis"] = 174;
+            uriPosition["Eth"] = 175;
+            uriPosition["Ntilde"] = 176;
+            uriPosition["Ograve"] = 177;
+            uriPosition["Oacute"] = 178;
+            uriPosition["Ocircumflex"] = 179;
+            uriPosition["Otilde"] = 180;
+            uriPosition["Odieresis"] = 181;
+            uriPosition["multiply"] = 182;
+            uriPosition["Oslash"] = 183;
+            uriPosition["Ugrave"] = 184;
+            uriPosition["Uacute"] = 185;
+            uriPosition["Ucircumflex"] = 186;
+            uriPosition["Udieresis"] = 187;
+            uriPosition["Yacute"] = 188;
+            uriPosition["Thorn"] = 189;
+            uriPosition["germandbls"] = 190;
+            uriPosition["agrave"] = 191;
+            uriPosition["aacute"] = 192;
+            uriPosition["acircumflex"] = 193;
+            uriPosition["atilde"] = 194;
+            uriPosition["adieresis"] = 195;
+            uriPosition["aring"] = 196;
+            uriPosition["ae"] = 197;
+            uriPosition["ccedilla"] = 198;
+            uriPosition["egrave"] = 199;
+            uriPosition["eacute"] = 200;
+            uriPosition["ecircumflex"] = 201;
+            uriPosition["edieresis"] = 202;
+            uriPosition["igrave"] = 203;
+            uriPosition["iacute"] = 204;
+            uriPosition["icircumflex"] = 205;
+            uriPosition["idieresis"] = 206;
+            uriPosition["eth"] = 207;
+            uriPosition["ntilde"] = 208;
+            uriPosition["ograve"] = 209;
+            uriPosition["oacute"] = 210;
+            uriPosition["ocircumflex"] = 211;
+            uriPosition["otilde"] = 212;
+            uriPosition["odieresis"] = 213;
+            uriPosition["divide"] = 214;
+            uriPosition["oslash"] = 215;
+            uriPosition["ugrave"] = 216;
+            uriPosition["uacute"] = 217;
+            uriPosition["ucircumflex"] = 218;
+            uriPosition["udieresis"] = 219;
+            uriPosition["yacute"] = 220;
+            uriPosition["thorn"] = 221;
+            uriPosition["ydieresis"] = 222;
+        }
+    }
+}

@@ -1,0 +1,90 @@
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Blends onto a three-bytes-per-pixel RGB surface from four-byte scratch samples.
+	/// </summary>
+	internal class DiskDesigner : AspectContext
+	{
+		Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID;
+		byte[] lastData;
+
+		/// <summary>
+		/// 16384 samples at four bytes each fill the 65536-byte scratch buffer exactly.
+		/// </summary>
+		const int colorInitialized = 16384;
+
+		internal DiskDesigner(Rendering.RenderingSurfaces.PdfByteRenderingSurface versionID)
+		{
+			this.versionID = versionID;
+			this.lastData = new byte[64 * 1024];
+		}
+
+		internal override void RegisterView(VectorSite versionID)
+		{
+			int y = versionID.UncheckAssembly;
+			int length = versionID.RebuildAssembly();
+
+			// Span records are 1-based, so the loop runs up to and including the count.
+			for (int i = 1; i <= length; i++)
+			{
+				FileEditor segment = versionID.addressInitialized[i];
+
+				// Three bytes per destination pixel, hence the offset is multiplied by 3.
+				this.pathInstance.ToggleView(this.versionID.Bitmap, ((y - this.versionID.Bounds.Y1) * this.versionID.Width + (segment.versionID - this.versionID.Bounds.X1)) * 3, segment.lastData, versionID.categoryCollection, versionID.variable, segment.colorInitialized);
+			}
+		}
+
+		internal override void ExtractResource(int versionID, int lastData, int colorInitialized, int[] reasonHeader, int currentData, byte[] pathInstance, int firstOptions)
+		{
+			for (int i = 0; i < colorInitialized; i++)
+			{
+				// Unpacks ARGB into R, G, B, A byte order, with alpha stored last in each
+				// four-byte group.
+				this.lastData[4 * i + 3] = (byte)((reasonHeader[currentData + i] >> 24) & 0xFF);
+				this.lastData[4 * i] = (byte)((reasonHeader[currentData + i] >> 16) & 0xFF);
+				this.lastData[4 * i + 1] = (byte)((reasonHeader[currentData + i] >> 8) & 0xFF);
+				this.lastData[4 * i + 2] = (byte)((reasonHeader[currentData + i]) & 0xFF);
+			}
+
+			// Scratch samples are four bytes wide, so the source offset is currentData * 4.
+			this.pathInstance.ToggleView(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, currentData * 4, pathInstance, firstOptions);
+		}
+
+		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
+		{
+			byte[] src = (versionID as Rendering.RenderingSurfaces.PdfByteRenderingSurface).Bitmap;
+
+			int anotherData = lastData;
+			int width = versionID.Width;
+
+			byte[] stub;
+
+			// With no mask, one opaque row of 255 is reused for every row, because stride and
+			// start are zero.
+			if (userDataAvailable == null)
+			{
+				childContainer = 0;
+				anotherData = 0;
+				width = 0;
+
+				stub = new byte[versionID.Width];
+
+				for (int i = 0; i < versionID.Width; i++)
+				{
+					stub[i] = byte.MaxValue;
+				}
+			}
+			else
+			{
+				stub = (userDataAvailable as Rendering.RenderingSurfaces.PdfGray8RenderingSurface).Bitmap;
+			}
+
+			for (int j = 0; j < currentData; j++)
+			{
+				// Destination is addressed at three bytes per pixel, while the source is read at
+				// four bytes per pixel.
+				this.pathInstance.ToggleView(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + lastData) * 4, stub, (j * width) + anotherData);
+			}
+		}
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback for a path that takes no fill mode; isTextPath marks glyph-derived paths.
+	/// </summary>
+	internal delegate void Editor(MivaFen.Rendering.Core.ExtensibleGraphicPath path, MivaFen.Rendering.PdfRenderingGraphicsState gs, bool isTextPath);
+}

@@ -1,0 +1,1515 @@
+using System;
+using System.Collections.Generic;
+using MivaFen.Content;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Core.Exceptions;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Operators;
+using MivaFen.Graphics.Text;
+using MivaFen.Imaging;
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+	internal partial class EditorInvoker : PdfContentParser
+	{
+		private int versionID;
+		private Stack<PdfRenderingGraphicsState> lastData;
+		private List<PdfRenderingError> colorInitialized;
+		private bool reasonHeader;
+		private int currentData;
+		private PdfCosDictionary pathInstance;
+		private PdfLayerRenderTarget firstOptions;
+		private Stack<bool> userDataAvailable;
+		private bool childContainer;
+		private string variable;
+		private double[] addressInitialized;
+		private ExtensibleGraphicPath categoryCollection;
+		private ExtensibleGraphicPath nextVersion;
+		private PdfFillMode childUri;
+		private int wrapperToken;
+		private int uriInstance;
+		protected PdfImageDecoderContext timerToken;
+		private PdfRenderingErrorHandling handlerCollection;
+		internal PdfFontSubstitution activeNode;
+		internal TemplateEventArgs syncObjectInitialized;
+		internal DatabaseSite linePosition;
+		internal ImageSet childPropStore;
+		internal AspectTable nodeCollection;
+		internal MethodLoader idCount;
+		internal TemplateToken reason;
+		internal PathTable messageInstance;
+		internal OutlineQueue currentCaption;
+		internal AssistantLayout currentGenerator;
+		internal AddinDictionary userDataHandle;
+		internal AddinDictionary propStoreCount;
+		internal ImageList outputMap;
+		internal AspectSerializer cancelInstance;
+		internal DialogSettings logLength;
+		private Dictionary<string, PdfColorSpace> optionsID;
+		private Dictionary<string, object> currentNode;
+		private Dictionary<long, object> uriList;
+
+		internal EditorInvoker(Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool renderContent, int renderOptions) : base((PdfContentStreamContainer)null, content)
+		{
+			// A unique id per instance. Nothing in this class reads it after it is assigned.
+			this.variable = Guid.NewGuid().ToString();
+			// The base constructor pushes a plain graphics state. It is replaced with the
+			// rendering subtype because many handlers cast the top of the stack to
+			// PdfRenderingGraphicsState.
+			this.graphicsState.Pop();
+			this.graphicsState.Push(new PdfRenderingGraphicsState());
+			if (path == null)
+			{
+				this.categoryCollection = new ExtensibleGraphicPath();
+			}
+			else
+			{
+				this.categoryCollection = path;
+				// A caller-supplied path is reset before use so earlier segments do not leak into
+				// this page.
+				this.categoryCollection.BatchBuildDrive();
+			}
+			this.optionsID = new Dictionary<string, PdfColorSpace>();
+			this.currentNode = new Dictionary<string, object>();
+			this.uriList = fontCache;
+			this.addressInitialized = new double[64];
+			this.wrapperToken = 0;
+			this.uriInstance = 0;
+			this.handlerCollection = PdfRenderingErrorHandling.IgnorePageContentErrors;
+			this.versionID = pageIndex;
+			this.colorInitialized = errors;
+			this.firstOptions = layerTarget;
+			this.pathInstance = optionalContentProperties;
+			this.userDataAvailable = new Stack<bool>();
+			this.childContainer = true;
+			this.reasonHeader = renderContent;
+			this.lastData = new Stack<PdfRenderingGraphicsState>();
+			this.currentData = renderOptions;
+		}
+
+		internal EditorInvoker(PdfRenderingGraphicsState initialState, Dictionary<long, object> fontCache, int pageIndex, List<PdfRenderingError> errors, byte[] content, ExtensibleGraphicPath path, PdfLayerRenderTarget layerTarget, PdfCosDictionary optionalContentProperties, bool renderContent, int renderOptions) : base((PdfContentStreamContainer)null, initialState, content)
+		{
+			this.lastData = new Stack<PdfRenderingGraphicsState>();
+			this.variable = Guid.NewGuid().ToString();
+			graphicsState.Pop();
+			graphicsState.Push(PrintReference(initialState));
+			if (path == null)
+			{
+				this.categoryCollection = new ExtensibleGraphicPath();
+			}
+			else
+			{
+				this.categoryCollection = path;
+				this.categoryCollection.BatchBuildDrive();
+			}
+			this.optionsID = new Dictionary<string, PdfColorSpace>();
+			this.currentNode = new Dictionary<string, object>();
+			this.uriList = fontCache;
+			this.addressInitialized = new double[64];
+			// Continues clip depth and text-object numbering from the state handed in, so nested
+			// content keeps counting from where its parent stopped.
+			this.wrapperToken = initialState.ClipDepth;
+			this.uriInstance = initialState.IncreaseAssistant;
+			this.handlerCollection = PdfRenderingErrorHandling.IgnorePageContentErrors;
+			this.versionID = pageIndex;
+			this.colorInitialized = errors;
+			this.firstOptions = layerTarget;
+			this.pathInstance = optionalContentProperties;
+			this.userDataAvailable = new Stack<bool>();
+			this.childContainer = true;
+			this.reasonHeader = renderContent;
+			this.currentData = renderOptions;
+		}
+
+		internal int AttachDevice
+		{
+			get
+			{
+				return wrapperToken;
+			}
+			set
+			{
+				wrapperToken = value;
+			}
+		}
+
+		internal int PrintDockingPane
+		{
+			get
+			{
+				return uriInstance;
+			}
+			set
+			{
+				uriInstance = value;
+			}
+		}
+
+		internal PdfImageDecoderContext SelectCommand
+		{
+			get
+			{
+				return timerToken;
+			}
+			set
+			{
+				timerToken = value;
+			}
+		}
+
+		internal PdfRenderingErrorHandling SaveGroup
+		{
+			get
+			{
+				return handlerCollection;
+			}
+			set
+			{
+				handlerCollection = value;
+			}
+		}
+
+		private PdfRenderingGraphicsState PrintReference(PdfRenderingGraphicsState source)
+		{
+			PdfRenderingGraphicsState state;
+			// Reuses a state returned by an earlier Q if one is available. UpdateFromGraphicsState
+			// must overwrite every field, because a reused state still holds old values.
+			if (lastData.Count == 0)
+			{
+				state = new PdfRenderingGraphicsState();
+			}
+			else
+			{
+				state = lastData.Pop();
+			}
+			state.UpdateFromGraphicsState(source);
+			return state;
+		}
+
+		private void FindBuilder()
+		{
+			categoryCollection.SelectLine();
+		}
+
+		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
+		{
+			if (!IsValidOperator(op, doubleOperands, objectOperands))
+			{
+				string text = string.Format("Invalid page content. Incorrect operator definition. Op: {0}; Double operands: {1}; Object operands: {2}", op, doubleOperands[0], objectOperands.Count);
+				if (handlerCollection == PdfRenderingErrorHandling.ThrowException || handlerCollection == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+				{
+					throw new PdfInvalidPageContentException(text);
+				}
+				PdfRenderingError error = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidPageContentOperator, text);
+				colorInitialized.Add(error);
+				if (handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors || handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+				{
+					throw new PdfInvalidPageContentException(error.Message);
+				}
+				return;
+			}
+			// Marked-content operators also fall through to the operator chain below. None of the
+			// later branches match them, so they only change layer visibility.
+			if (op == PdfContentStreamOperatorType.BDC)
+			{
+				// Layer tracking runs only when a render target is set. Otherwise childContainer
+				// stays true and everything is drawn.
+				if (firstOptions != PdfLayerRenderTarget.None)
+				{
+					bool flag = true;
+					// Only "/OC <name>" sequences are checked against layers. Any other BDC pushes
+					// true, so the matching EMC still pops a value that pairs with this one.
+					if (objectOperands.Count > 1)
+					{
+						PdfCosName tagName = objectOperands[0] as PdfCosName;
+						if (tagName != null && tagName.Value == "/OC")
+						{
+							PdfCosName propertyName = objectOperands[1] as PdfCosName;
+							if (propertyName != null)
+							{
+								PdfCosDictionary properties = (context as PdfContentStreamContainer).GetPropertyResource(propertyName);
+								if (properties != null)
+								{
+									flag = ExitAssistant(properties, firstOptions);
+								}
+							}
+						}
+					}
+					userDataAvailable.Push(flag);
+					// Visibility combines with the enclosing level, so a visible layer inside a
+					// hidden one stays hidden.
+					childContainer = flag & childContainer;
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.BMC)
+			{
+				if (firstOptions != PdfLayerRenderTarget.None)
+				{
+					// BMC has no layer of its own. It inherits the current level's visibility so
+					// that its EMC pops a value that pairs with it.
+					bool flag2 = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
+					userDataAvailable.Push(flag2);
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.EMC && firstOptions != PdfLayerRenderTarget.None)
+			{
+				// An unbalanced EMC on an empty stack is tolerated, and visibility falls back to
+				// true.
+				if (userDataAvailable.Count > 0)
+				{
+					userDataAvailable.Pop();
+				}
+				// After EMC, visibility is taken from the top entry alone.
+				childContainer = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
+			}
+			if (op == PdfContentStreamOperatorType.q || op == PdfContentStreamOperatorType.qq)
+			{
+				PdfGraphicsState current = graphicsState.Peek();
+				graphicsState.Push(PrintReference(current as PdfRenderingGraphicsState));
+				// The helper is given the newly pushed copy so it can record the save. It runs
+				// after the push.
+				idCount.Invoke(graphicsState.Peek() as PdfRenderingGraphicsState);
+			}
+			else if (op == PdfContentStreamOperatorType.Q)
+			{
+				// Any clip still pending when the state is restored is dropped, so it cannot act
+				// on the restored state.
+				nextVersion = null;
+				// The bottom state is never popped. An extra Q is reported as an error instead of
+				// emptying the stack.
+				if (graphicsState.Count > 1)
+				{
+					PdfGraphicsState restored = graphicsState.Peek();
+					graphicsState.Pop();
+					// Popped states go to lastData so that PrintReference can reuse them on the
+					// next q instead of allocating new ones.
+					lastData.Push(restored as PdfRenderingGraphicsState);
+					restored = graphicsState.Peek();
+					// The helper is given the state that is current after the pop.
+					reason.Invoke(restored as PdfRenderingGraphicsState);
+				}
+				else
+				{
+					if (handlerCollection == PdfRenderingErrorHandling.ThrowException || handlerCollection == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+					{
+						throw new PdfInvalidPageContentException("Invalid page content. Too many restore graphics state operations");
+					}
+					PdfRenderingError error2 = new PdfRenderingError(versionID, PdfRenderingErrorType.TooManyGraphicsStateRestores, "Invalid page content. Too many restore graphics state operations");
+					colorInitialized.Add(error2);
+					if (handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors || handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					{
+						throw new PdfInvalidPageContentException(error2.Message);
+					}
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.gs)
+			{
+				PdfCosName stateName = objectOperands[0] as PdfCosName;
+				TestDevice(stateName, graphicsState.Peek());
+			}
+			else if (op == PdfContentStreamOperatorType.CS)
+			{
+				PdfCosName colorSpaceName = objectOperands[0] as PdfCosName;
+				TestServer(colorSpaceName);
+			}
+			else if (op == PdfContentStreamOperatorType.cs)
+			{
+				PdfCosName colorSpaceName2 = objectOperands[0] as PdfCosName;
+				DetachDeployment(colorSpaceName2);
+			}
+			else if (op == PdfContentStreamOperatorType.SC)
+			{
+				PdfGraphicsState state = graphicsState.Peek();
+				double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
+				// Operand values start at index 1 of doubleOperands. The number copied equals the
+				// component count of the current colour space, so the space must be set before the
+				// colour.
+				Array.Copy(doubleOperands, 1, array, 0, array.Length);
+				state.StrokeColor = array;
+			}
+			else if (op == PdfContentStreamOperatorType.SCN)
+			{
+				PdfGraphicsState state2 = graphicsState.Peek();
+				if (state2.StrokeColorSpace != null)
+				{
+					if (state2.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)
+					{
+						state2.StrokeColorSpaceID = objectOperands[0].ToString();
+						PdfCosDictionary pattern = (context as PdfContentStreamContainer).GetPatternResource(objectOperands[0] as PdfCosName);
+						if (pattern != null)
+						{
+							// A missing PatternType reads as 0, so neither the tiling branch nor
+							// the shading branch runs.
+							int patternType = (int)pattern.GetKeyValueAsNumber(PdfNames.PatternType, 0d);
+							if (patternType == 1)
+							{
+								// An uncoloured tiling pattern (PaintType 2) takes its colour from
+								// the operands. Four values are always copied, whatever the
+								// underlying space.
+								if ((int)pattern.GetKeyValueAsNumber(PdfNames.PaintType, 1d) == 2)
+								{
+									double[] array2 = new double[4];
+									Array.Copy(doubleOperands, 1, array2, 0, array2.Length);
+									state2.StrokeColor = array2;
+								}
+								cancelInstance.Invoke(pattern, state2 as PdfRenderingGraphicsState, true, ancestors);
+							}
+							else if (patternType == 2)
+							{
+								(state2 as PdfRenderingGraphicsState).StrokePattern = new GraphicPattern();
+								(state2 as PdfRenderingGraphicsState).StrokePattern.Shading = ExtractPath(state2, pattern);
+							}
+						}
+					}
+					else
+					{
+						double[] array3 = new double[state2.StrokeColorSpace.ColorComponentCount];
+						Array.Copy(doubleOperands, 1, array3, 0, array3.Length);
+						state2.StrokeColor = array3;
+					}
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.sc)
+			{
+				PdfGraphicsState state3 = graphicsState.Peek();
+				double[] array4 = new double[state3.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array4, 0, array4.Length);
+				state3.FillColor = array4;
+			}
+			else if (op == PdfContentStreamOperatorType.scn)
+			{
+				PdfGraphicsState state4 = graphicsState.Peek();
+				if (state4.FillColorSpace != null)
+				{
+					if (state4.FillColorSpace.Type == PdfColorSpaceType.Pattern)
+					{
+						state4.FillColorSpaceID = objectOperands[0].ToString();
+						PdfCosDictionary pattern2 = (context as PdfContentStreamContainer).GetPatternResource(objectOperands[0] as PdfCosName);
+						if (pattern2 != null)
+						{
+							int patternType2 = (int)pattern2.GetKeyValueAsNumber(PdfNames.PatternType, 0d);
+							if (patternType2 == 1)
+							{
+								if ((int)pattern2.GetKeyValueAsNumber(PdfNames.PaintType, 1d) == 2)
+								{
+									double[] array5 = new double[4];
+									Array.Copy(doubleOperands, 1, array5, 0, array5.Length);
+									state4.FillColor = array5;
+								}
+								cancelInstance.Invoke(pattern2, state4 as PdfRenderingGraphicsState, false, ancestors);
+							}
+							else if (patternType2 == 2)
+							{
+								(state4 as PdfRenderingGraphicsState).FillPattern = new GraphicPattern();
+								(state4 as PdfRenderingGraphicsState).FillPattern.Shading = ExtractPath(state4, pattern2);
+							}
+						}
+					}
+					else
+					{
+						double[] array6 = new double[state4.FillColorSpace.ColorComponentCount];
+						Array.Copy(doubleOperands, 1, array6, 0, array6.Length);
+						state4.FillColor = array6;
+					}
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.RG)
+			{
+				// RG, K and G first switch the stroke space, so the component count below is 3, 4
+				// or 1 respectively.
+				TestServer(PdfNames.DeviceRGB);
+				PdfGraphicsState state5 = graphicsState.Peek();
+				double[] array7 = new double[state5.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array7, 0, array7.Length);
+				state5.StrokeColor = array7;
+			}
+			else if (op == PdfContentStreamOperatorType.rg)
+			{
+				DetachDeployment(PdfNames.DeviceRGB);
+				PdfGraphicsState state6 = graphicsState.Peek();
+				double[] array8 = new double[state6.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array8, 0, array8.Length);
+				state6.FillColor = array8;
+			}
+			else if (op == PdfContentStreamOperatorType.K)
+			{
+				TestServer(PdfNames.DeviceCMYK);
+				PdfGraphicsState state7 = graphicsState.Peek();
+				double[] array9 = new double[state7.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array9, 0, array9.Length);
+				state7.StrokeColor = array9;
+			}
+			else if (op == PdfContentStreamOperatorType.k)
+			{
+				DetachDeployment(PdfNames.DeviceCMYK);
+				PdfGraphicsState state8 = graphicsState.Peek();
+				double[] array10 = new double[state8.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array10, 0, array10.Length);
+				state8.FillColor = array10;
+			}
+			else if (op == PdfContentStreamOperatorType.G)
+			{
+				TestServer(PdfNames.DeviceGray);
+				PdfGraphicsState state9 = graphicsState.Peek();
+				double[] array11 = new double[state9.StrokeColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array11, 0, array11.Length);
+				state9.StrokeColor = array11;
+			}
+			else if (op == PdfContentStreamOperatorType.g)
+			{
+				DetachDeployment(PdfNames.DeviceGray);
+				PdfGraphicsState state10 = graphicsState.Peek();
+				double[] array12 = new double[state10.FillColorSpace.ColorComponentCount];
+				Array.Copy(doubleOperands, 1, array12, 0, array12.Length);
+				state10.FillColor = array12;
+			}
+			else if (op == PdfContentStreamOperatorType.cm)
+			{
+				PdfMatrix matrix = new PdfMatrix(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+				// The new matrix is combined into the current CTM in place, so it affects only
+				// this saved state and everything drawn after it.
+				graphicsState.Peek().CTM.Multiply(matrix, false);
+			}
+			else if (op == PdfContentStreamOperatorType.m)
+			{
+				categoryCollection.ShowPlugin(doubleOperands[1], doubleOperands[2]);
+			}
+			else if (op == PdfContentStreamOperatorType.l)
+			{
+				categoryCollection.BuildAction(doubleOperands[1], doubleOperands[2]);
+			}
+			else if (op == PdfContentStreamOperatorType.re)
+			{
+				double x = doubleOperands[1];
+				double y = doubleOperands[2];
+				double width = doubleOperands[3];
+				double height = doubleOperands[4];
+				categoryCollection.ShowPlugin(x, y);
+				categoryCollection.BuildAction(x + width, y);
+				categoryCollection.BuildAction(x + width, y + height);
+				categoryCollection.BuildAction(x, y + height);
+				categoryCollection.RegisterView();
+				// After the rectangle is closed, the current point is set back to its start
+				// corner, as it is after re pre-closes.
+				categoryCollection.RebuildAssembly(x, y);
+			}
+			else if (op == PdfContentStreamOperatorType.c)
+			{
+				categoryCollection.EnableXmlFile(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+			}
+			else if (op == PdfContentStreamOperatorType.v)
+			{
+				categoryCollection.EditToolbar(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+			}
+			else if (op == PdfContentStreamOperatorType.y)
+			{
+				categoryCollection.DisconnectBookmark(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
+			}
+			else if (op == PdfContentStreamOperatorType.h)
+			{
+				categoryCollection.RegisterView();
+			}
+			else if (op == PdfContentStreamOperatorType.n)
+			{
+				if (nextVersion != null)
+				{
+					// n paints nothing, but it still applies a pending clip before the path is
+					// cleared.
+					nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+					nextVersion = null;
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.w)
+			{
+				graphicsState.Peek().LineWidth = doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.j)
+			{
+				graphicsState.Peek().LineJoin = (PdfLineJoin)(int)doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.J)
+			{
+				graphicsState.Peek().LineCap = (PdfLineCap)(int)doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.d)
+			{
+				PdfGraphicsState state11 = graphicsState.Peek();
+				state11.DashPhase = doubleOperands[1];
+				state11.DashPattern = FormInfo.UnregisterClient(objectOperands[0] as PdfCosArray);
+			}
+			else if (op == PdfContentStreamOperatorType.S)
+			{
+				// Hidden optional content skips painting and any pending clip, but the path is
+				// still cleared.
+				if (childContainer)
+				{
+					syncObjectInitialized.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.s)
+			{
+				if (childContainer)
+				{
+					// s and b close the path before painting. S and B paint it as it is.
+					categoryCollection.RegisterView();
+					syncObjectInitialized.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.f || op == PdfContentStreamOperatorType.F)
+			{
+				if (childContainer)
+				{
+					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.fStar)
+			{
+				if (childContainer)
+				{
+					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.b)
+			{
+				if (childContainer)
+				{
+					categoryCollection.RegisterView();
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.bStar)
+			{
+				if (childContainer)
+				{
+					categoryCollection.RegisterView();
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.B)
+			{
+				if (childContainer)
+				{
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.BStar)
+			{
+				if (childContainer)
+				{
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					if (nextVersion != null)
+					{
+						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
+						nextVersion = null;
+					}
+				}
+				FindBuilder();
+			}
+			else if (op == PdfContentStreamOperatorType.W)
+			{
+				// A clip path made only of a single moveto (two coordinates, first operator 0) is
+				// turned into a degenerate closed subpath. This keeps an empty W from leaving the
+				// clip path without a segment.
+				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
+				{
+					categoryCollection.BuildAction(categoryCollection.Points[categoryCollection.PointsStart], categoryCollection.Points[categoryCollection.PointsStart + 1]);
+					categoryCollection.RegisterView();
+				}
+				// The clip is only recorded here. It is applied by the next painting or n
+				// operator, after the path itself is painted, and cleared once used.
+				nextVersion = categoryCollection;
+				childUri = PdfFillMode.Winding;
+			}
+			else if (op == PdfContentStreamOperatorType.WStar)
+			{
+				// For W* the same single-point path is ignored, so no pending clip is recorded.
+				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
+				{
+					return;
+				}
+				nextVersion = categoryCollection;
+				childUri = PdfFillMode.Alternate;
+			}
+			else if (op == PdfContentStreamOperatorType.sh)
+			{
+				if (childContainer)
+				{
+					PdfCosName shadingName = objectOperands[0] as PdfCosName;
+					GraphicShading shading = ExtractPath(graphicsState.Peek(), shadingName);
+					messageInstance.Invoke(shading, (PdfRenderingGraphicsState)graphicsState.Peek());
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.Do)
+			{
+				// Hidden content skips XObjects completely, with no lookup and no error.
+				if (!childContainer)
+				{
+					return;
+				}
+				PdfCosName xObjectName = objectOperands[0] as PdfCosName;
+				PdfCosObject xObject = (context as PdfContentStreamContainer).GetXObjectResource(xObjectName);
+				if (xObject == null)
+				{
+					// Under ThrowExceptionForAnyErrors a missing XObject throws at once. Every
+					// other policy records the error, and only IgnoreAllErrors then throws as
+					// well.
+					switch (handlerCollection)
+					{
+					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+						throw new PdfInvalidDataException("XObject " + xObjectName.Value + " could not be found");
+					case PdfRenderingErrorHandling.ThrowException:
+					case PdfRenderingErrorHandling.IgnorePageContentErrors:
+					case PdfRenderingErrorHandling.IgnoreAllErrors:
+					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+						PdfRenderingError missingError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingObject, "XObject " + xObjectName.Value + " could not be found");
+						colorInitialized.Add(missingError);
+						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						{
+							throw new PdfInvalidDataException(missingError.Message);
+						}
+						break;
+					}
+					return;
+				}
+				PdfCosStream xObjectStream = xObject as PdfCosStream;
+				if (xObjectStream == null)
+				{
+					switch (handlerCollection)
+					{
+					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+						throw new PdfInvalidDataException("XObject " + xObjectName.Value + " is not a stream object");
+					case PdfRenderingErrorHandling.ThrowException:
+					case PdfRenderingErrorHandling.IgnorePageContentErrors:
+					case PdfRenderingErrorHandling.IgnoreAllErrors:
+					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+						PdfRenderingError typeError = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidObjectType, "XObject " + xObjectName.Value + " is not a stream object");
+						colorInitialized.Add(typeError);
+						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						{
+							throw new PdfInvalidDataException(typeError.Message);
+						}
+						break;
+					}
+					return;
+				}
+				// An empty stream is recorded as an error, but processing continues to the subtype
+				// check.
+				if (xObjectStream.InternalStream == null || xObjectStream.InternalStream.Length == 0L)
+				{
+					switch (handlerCollection)
+					{
+					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+						throw new PdfInvalidDataException("Missing data for XObject " + xObjectName.Value);
+					case PdfRenderingErrorHandling.ThrowException:
+					case PdfRenderingErrorHandling.IgnorePageContentErrors:
+					case PdfRenderingErrorHandling.IgnoreAllErrors:
+					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+						PdfRenderingError dataError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Missing data for XObject " + xObjectName.Value);
+						colorInitialized.Add(dataError);
+						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						{
+							throw new PdfInvalidDataException(dataError.Message);
+						}
+						break;
+					}
+				}
+				// An XObject without a Subtype is skipped without a recorded error.
+				PdfCosName subtype = xObjectStream[PdfNames.Subtype] as PdfCosName;
+				if (subtype == null)
+				{
+					return;
+				}
+				if (subtype.Value == "/Image")
+				{
+					// The last argument is the caller's decoder context, which may be null.
+					PdfVisualImage image = PdfImageDecoder.Decode(xObjectStream, true, true, false, timerToken);
+					if (image != null && image.ImageStream != null)
+					{
+						if (image.IsImageMask)
+						{
+							propStoreCount.Invoke(new GraphicImage(new ImageRenderingSurface(image, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
+							return;
+						}
+						userDataHandle.Invoke(new GraphicImage(new ImageRenderingSurface(image, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
+						return;
+					}
+					switch (handlerCollection)
+					{
+					case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+						throw new PdfInvalidDataException("Data for XObject " + xObjectName.Value + " could not be decoded");
+					case PdfRenderingErrorHandling.ThrowException:
+					case PdfRenderingErrorHandling.IgnorePageContentErrors:
+					case PdfRenderingErrorHandling.IgnoreAllErrors:
+					case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+					case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+						PdfRenderingError decodeError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Data for XObject " + xObjectName.Value + " could not be decoded");
+						colorInitialized.Add(decodeError);
+						if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+						{
+							throw new PdfInvalidDataException(decodeError.Message);
+						}
+						break;
+					}
+					return;
+				}
+				if (subtype.Value == "/Form")
+				{
+					// Parent is set only for the duration of the nested call, so resource lookups
+					// can fall back to this container. It is then cleared so the document object
+					// is not left changed.
+					xObjectStream[PdfNames.Parent] = (PdfCosObject)(context as PdfContentStreamContainer).ContentStreamContainer;
+					outputMap.Invoke(xObjectStream, graphicsState.Peek() as PdfRenderingGraphicsState, false, ancestors);
+					xObjectStream[PdfNames.Parent] = null;
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.BI)
+			{
+				if (!childContainer)
+				{
+					return;
+				}
+				PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, timerToken);
+				if (inlineImage != null && inlineImage.ImageStream != null)
+				{
+					if (inlineImage.IsImageMask)
+					{
+						propStoreCount.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, true)), (PdfRenderingGraphicsState)graphicsState.Peek());
+						return;
+					}
+					userDataHandle.Invoke(new GraphicImage(new ImageRenderingSurface(inlineImage, false)), (PdfRenderingGraphicsState)graphicsState.Peek());
+					return;
+				}
+				switch (handlerCollection)
+				{
+				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+					throw new PdfInvalidDataException("Data for inline image could not be decoded");
+				case PdfRenderingErrorHandling.ThrowException:
+				case PdfRenderingErrorHandling.IgnorePageContentErrors:
+				case PdfRenderingErrorHandling.IgnoreAllErrors:
+				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+					PdfRenderingError inlineError = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingImageData, "Data for inline image could not be decoded");
+					colorInitialized.Add(inlineError);
+					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					{
+						throw new PdfInvalidDataException(inlineError.Message);
+					}
+					break;
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.BT)
+			{
+				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
+				// Each BT gets a new, increasing text-object number that is stored in the state
+				// and continued across nested content.
+				uriInstance++;
+				textState.IncreaseAssistant = uriInstance;
+				textState.Tm = new PdfMatrix();
+				// Tlm and Tm refer to the same matrix object here. Td and TD translate Tlm in
+				// place, so Tm then follows it until a new matrix is assigned.
+				textState.Tlm = textState.Tm;
+				textState.UncheckOptions = new PdfMatrix();
+			}
+			else if (op == PdfContentStreamOperatorType.ET)
+			{
+				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				if (textState2.BuildStore != null)
+				{
+					nodeCollection.Invoke(textState2.BuildStore, textState2, PdfFillMode.Winding, true);
+					textState2.BuildStore = null;
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.Tm)
+			{
+				PdfMatrix textMatrix = new PdfMatrix(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
+				PdfRenderingGraphicsState textState3 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState3.Tm = textMatrix;
+				textState3.Tlm = textMatrix;
+				textState3.UncheckOptions = new PdfMatrix(textMatrix);
+			}
+			else if (op == PdfContentStreamOperatorType.Tr)
+			{
+				graphicsState.Peek().TextRenderingMode = (PdfTextRenderingMode)(int)doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.Tz)
+			{
+				// Tz is given as a percentage and stored as a factor. For example, 80 becomes 0.8.
+				graphicsState.Peek().HorizontalScaling = doubleOperands[1] / 100.0;
+			}
+			else if (op == PdfContentStreamOperatorType.Ts)
+			{
+				graphicsState.Peek().TextRise = doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.Tc)
+			{
+				graphicsState.Peek().CharacterSpacing = doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.Tw)
+			{
+				graphicsState.Peek().WordSpacing = doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.TL)
+			{
+				graphicsState.Peek().TextLeading = doubleOperands[1];
+			}
+			else if (op == PdfContentStreamOperatorType.Td)
+			{
+				PdfRenderingGraphicsState textState4 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState4.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
+				textState4.Tm = new PdfMatrix(textState4.Tlm);
+				textState4.UncheckOptions = new PdfMatrix(textState4.Tlm);
+			}
+			else if (op == PdfContentStreamOperatorType.TD)
+			{
+				PdfRenderingGraphicsState textState5 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				// TD also sets the leading to minus its y operand. For example, 0 -14 TD leaves
+				// the leading at 14.
+				textState5.TextLeading = -doubleOperands[2];
+				textState5.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
+				textState5.Tm = new PdfMatrix(textState5.Tlm);
+				textState5.UncheckOptions = new PdfMatrix(textState5.Tlm);
+			}
+			else if (op == PdfContentStreamOperatorType.TStar)
+			{
+				PdfRenderingGraphicsState textState6 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				// T* moves down by the current leading, starting from the start of the line.
+				textState6.Tlm.Translate(0.0, -textState6.TextLeading);
+				textState6.Tm = new PdfMatrix(textState6.Tlm);
+				textState6.UncheckOptions = new PdfMatrix(textState6.Tlm);
+			}
+			else if (op == PdfContentStreamOperatorType.Tf)
+			{
+				PdfCosName fontName = objectOperands[0] as PdfCosName;
+				double fontSize = doubleOperands[1];
+				PdfRenderingGraphicsState textState7 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				// The font is resolved before the size is stored. A font that cannot be resolved
+				// leaves ResolveTemplate null, and text shows then do nothing.
+				textState7.ResolveTemplate = UpdateQueue(textState7, fontName);
+				textState7.FontSize = fontSize;
+			}
+			else if (op == PdfContentStreamOperatorType.Tj || op == PdfContentStreamOperatorType.TJ)
+			{
+				if (childContainer)
+				{
+					ClearFunction(objectOperands[0]);
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.SingleQuote)
+			{
+				if (childContainer)
+				{
+					PdfRenderingGraphicsState textState8 = (PdfRenderingGraphicsState)graphicsState.Peek();
+					textState8.Tlm.Translate(0.0, -textState8.TextLeading);
+					textState8.Tm = new PdfMatrix(textState8.Tlm);
+					textState8.UncheckOptions = new PdfMatrix(textState8.Tlm);
+					ClearFunction(objectOperands[0]);
+				}
+			}
+			else if (op == PdfContentStreamOperatorType.DoubleQuote)
+			{
+				if (childContainer)
+				{
+					PdfRenderingGraphicsState textState9 = (PdfRenderingGraphicsState)graphicsState.Peek();
+					// The " operator sets word spacing and then character spacing before moving to
+					// the next line and showing the string.
+					textState9.WordSpacing = doubleOperands[1];
+					textState9.CharacterSpacing = doubleOperands[2];
+					textState9.Tlm.Translate(0.0, -textState9.TextLeading);
+					textState9.Tm = new PdfMatrix(textState9.Tlm);
+					textState9.UncheckOptions = new PdfMatrix(textState9.Tlm);
+					ClearFunction(objectOperands[0]);
+				}
+			}
+			else if (!Enum.IsDefined(typeof(PdfContentStreamOperatorType), op))
+			{
+				string text2 = "Invalid token in page content stream";
+				switch (handlerCollection)
+				{
+				case PdfRenderingErrorHandling.ThrowException:
+				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+					throw new PdfInvalidPageContentException(text2);
+				case PdfRenderingErrorHandling.IgnorePageContentErrors:
+				case PdfRenderingErrorHandling.IgnoreAllErrors:
+				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+				{
+					PdfRenderingError tokenError = new PdfRenderingError(versionID, PdfRenderingErrorType.InvalidPageContentToken, text2);
+					colorInitialized.Add(tokenError);
+					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors || handlerCollection == PdfRenderingErrorHandling.IgnorePageContentErrors)
+					{
+						throw new PdfInvalidPageContentException(text2);
+					}
+					break;
+				}
+				}
+			}
+		}
+
+		public override void HandleEndParsing()
+		{
+		}
+
+		private void TestDevice(PdfCosName stateName, PdfGraphicsState state)
+		{
+			// An unknown ExtGState name is ignored. Each key that is missing keeps the current
+			// value because that value is passed as the default.
+			PdfCosDictionary extGState = (context as PdfContentStreamContainer).GetGraphicsStateResource(stateName);
+			if (extGState == null)
+			{
+				return;
+			}
+			state.LineWidth = extGState.GetKeyValueAsNumber(PdfNames.LW, state.LineWidth);
+			state.LineCap = (PdfLineCap)(int)extGState.GetKeyValueAsNumber(PdfNames.LC, (int)state.LineCap);
+			state.LineJoin = (PdfLineJoin)(int)extGState.GetKeyValueAsNumber(PdfNames.LJ, (int)state.LineJoin);
+			state.MiterLimit = extGState.GetKeyValueAsNumber(PdfNames.ML, state.MiterLimit);
+			state.FillAlpha = extGState.GetKeyValueAsNumber(PdfNames.ca, state.FillAlpha);
+			state.StrokeAlpha = extGState.GetKeyValueAsNumber(PdfNames.CA, state.StrokeAlpha);
+			PdfCosDictionary softMask = extGState[PdfNames.SMask] as PdfCosDictionary;
+			if (softMask != null)
+			{
+				(state as PdfRenderingGraphicsState).PublishActivity = GraphicSoftMask.RemoveProject(softMask, currentData);
+			}
+			else
+			{
+				PdfCosName softMaskName = extGState[PdfNames.SMask] as PdfCosName;
+				// Only an explicit /None clears the soft mask. Any other name leaves it as it is.
+				if (softMaskName != null && softMaskName.Value == "/None")
+				{
+					(state as PdfRenderingGraphicsState).PublishActivity = null;
+				}
+			}
+			currentCaption.Invoke(state as PdfRenderingGraphicsState);
+			try
+			{
+				string text = extGState.GetKeyValueAsString(PdfNames.BM, "/Normal");
+				// Compatible is treated as Normal. The leading slash is stripped before the
+				// case-insensitive enum parse.
+				if (text == "/Compatible")
+				{
+					text = "/Normal";
+				}
+				state.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), text.Substring(1), true);
+				currentGenerator.Invoke(state as PdfRenderingGraphicsState);
+			}
+			catch
+			{
+			}
+		}
+
+		private GraphicShading ExtractPath(PdfGraphicsState state, PdfCosName shadingName)
+		{
+			PdfCosDictionary shadingDictionary = (context as PdfContentStreamContainer).GetShadingResource(shadingName);
+			return ExtractPath(state, shadingDictionary);
+		}
+
+		private GraphicShading ExtractPath(PdfGraphicsState state, PdfCosDictionary shadingDictionary)
+		{
+			GraphicShading shading = null;
+			PdfMatrix patternMatrix = null;
+			if (shadingDictionary != null)
+			{
+				// A pattern dictionary wraps the shading. Its Matrix replaces the CTM. A bare
+				// shading instead takes a copy of the current CTM and an identity matrix.
+				if (shadingDictionary[PdfNames.PatternType] != null)
+				{
+					PdfCosArray matrixArray = shadingDictionary[PdfNames.Matrix] as PdfCosArray;
+					if (matrixArray != null)
+					{
+						double[] values = FormInfo.UnregisterClient(matrixArray);
+						// Assumes the Matrix array has at least six entries.
+						patternMatrix = new PdfMatrix(values[0], values[1], values[2], values[3], values[4], values[5]);
+					}
+					shadingDictionary = shadingDictionary[PdfNames.Shading] as PdfCosDictionary;
+				}
+				if (shadingDictionary != null)
+				{
+					shading = GraphicShading.UnregisterStub(shadingDictionary, currentData);
+				}
+			}
+			if (shading != null)
+			{
+				if (patternMatrix != null)
+				{
+					shading.Matrix = patternMatrix;
+					shading.CTM = patternMatrix;
+				}
+				else
+				{
+					shading.Matrix = new PdfMatrix();
+					shading.CTM = new PdfMatrix(state.CTM);
+				}
+			}
+			return shading;
+		}
+
+		private ConnectionFactory UpdateQueue(PdfGraphicsState state, PdfCosName fontName)
+		{
+			ConnectionFactory font = null;
+			// The per-page cache is keyed by resource name, and the shared fontCache by object
+			// number. Object number 0 means there is no identity, so those fonts are never shared
+			// across pages.
+			string fontKey = "F:" + fontName.Value;
+			long objectNumber = 0L;
+			PdfCosDictionary fontDictionary = (context as PdfContentStreamContainer).GetFontResource(fontName);
+			if (fontDictionary == null)
+			{
+				string text = "Font " + fontName.Value + " cannot be found";
+				switch (handlerCollection)
+				{
+				case PdfRenderingErrorHandling.ThrowExceptionForAnyErrors:
+					throw new PdfInvalidPageContentException(text);
+				case PdfRenderingErrorHandling.ThrowException:
+				case PdfRenderingErrorHandling.IgnorePageContentErrors:
+				case PdfRenderingErrorHandling.IgnoreAllErrors:
+				case PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue:
+				case PdfRenderingErrorHandling.IgnoreAllErrorsAndContinue:
+					PdfRenderingError error = new PdfRenderingError(versionID, PdfRenderingErrorType.MissingObject, text);
+					colorInitialized.Add(error);
+					if (handlerCollection == PdfRenderingErrorHandling.IgnoreAllErrors)
+					{
+						throw new PdfInvalidPageContentException(text);
+					}
+					break;
+				}
+				// A missing font is replaced with a Helvetica WinAnsi Type1 dictionary so that
+				// text still renders. It is cached under its name like any other font.
+				fontDictionary = new PdfCosDictionaryContainer();
+				fontDictionary[PdfNames.Type] = PdfNames.Font;
+				fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
+				fontDictionary[PdfNames.Encoding] = PdfNames.WinAnsiEncoding;
+				fontDictionary[PdfNames.BaseFont] = new PdfCosName("/Helvetica");
+			}
+			else
+			{
+				PdfCosDictionaryContainer container = fontDictionary as PdfCosDictionaryContainer;
+				if (container != null)
+				{
+					objectNumber = container.OriginalObjectNumber;
+				}
+			}
+			state.FontDictionary = fontDictionary;
+			if (currentNode.ContainsKey(fontKey))
+			{
+				font = (ConnectionFactory)currentNode[fontKey];
+			}
+			else if (objectNumber != 0L && uriList.ContainsKey(objectNumber))
+			{
+				font = (ConnectionFactory)uriList[objectNumber];
+			}
+			else
+			{
+				PdfCosName subtype = fontDictionary[PdfNames.Subtype] as PdfCosName;
+				PdfCosObject descendantFonts = fontDictionary[PdfNames.DescendantFonts];
+				PdfCosObject charProcs = fontDictionary[PdfNames.CharProcs];
+				// The font kind is chosen by Subtype first. Without a Subtype, CharProcs means
+				// Type3 and DescendantFonts means Type0, and anything else is treated as a simple
+				// font.
+				if (subtype != null)
+				{
+					if (subtype.Value == "/Type0")
+					{
+						font = IconService.UnregisterClient(fontDictionary, activeNode);
+					}
+					else if (subtype.Value == "/Type1")
+					{
+						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+					}
+					else if (subtype.Value == "/MMType1")
+					{
+						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+					}
+					else if (subtype.Value == "/TrueType")
+					{
+						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+					}
+					else if (subtype.Value == "/Type3")
+					{
+						font = IconService.Allocate(fontDictionary);
+					}
+					else
+					{
+						font = IconService.ConnectDatabase(fontDictionary, activeNode);
+					}
+				}
+				else if (charProcs != null)
+				{
+					font = IconService.Allocate(fontDictionary);
+				}
+				else if (descendantFonts != null)
+				{
+					font = IconService.UnregisterClient(fontDictionary, activeNode);
+				}
+				else
+				{
+					font = IconService.ConnectDatabase(fontDictionary, activeNode);
+				}
+				// A font that fails to build is not cached, so the next Tf with the same name
+				// tries again.
+				if (font != null)
+				{
+					currentNode[fontKey] = font;
+					if (objectNumber != 0L)
+					{
+						uriList[objectNumber] = font;
+					}
+				}
+			}
+			return font;
+		}
+
+		private void ClearFunction(PdfCosObject textOperand)
+		{
+			PdfRenderingGraphicsState state = graphicsState.Peek() as PdfRenderingGraphicsState;
+			if (state.ResolveTemplate == null)
+			{
+				return;
+			}
+			// Each show operation starts a new glyph list. logLength reads it after all strings
+			// are placed.
+			state.QuoteMenuItem = new List<GlyphDisplayContext>();
+			if (textOperand.Type == PdfCosObjectType.Array)
+			{
+				PdfCosArray items = textOperand as PdfCosArray;
+				int index = 0;
+				while (index < items.Length)
+				{
+					if (items[index].Type == PdfCosObjectType.String)
+					{
+						JoinIcon(state, (PdfCosString)items[index]);
+					}
+					else if (items[index].Type == PdfCosObjectType.Number)
+					{
+						// Numbers in a TJ array are in thousandths of a text unit and move the pen
+						// backwards. With -250 at size 12 the pen moves 3 units forward.
+						DisableAssembly(state, -((PdfCosNumber)items[index]).Value * state.FontSize * 0.001);
+					}
+					index++;
+				}
+			}
+			else if (textOperand.Type == PdfCosObjectType.String)
+			{
+				PdfCosString text = textOperand as PdfCosString;
+				JoinIcon(state, text);
+			}
+			logLength.Invoke(state);
+			// The shared path is cleared after glyph outlines were built in it, so the next path
+			// starts empty.
+			categoryCollection.BatchBuildDrive();
+		}
+
+		private void JoinIcon(PdfRenderingGraphicsState state, PdfCosString text)
+		{
+			byte[] bytes = text.BinaryValue;
+			int position = 0;
+			int charCode = 0;
+			int byteCount = 0;
+			int glyphCode = -1;
+			while (position < bytes.Length)
+			{
+				charCode = state.ResolveTemplate.ClearPlugin.SortImage(bytes, position, out byteCount);
+				glyphCode = state.ResolveTemplate.ClearPlugin.UncheckAssembly(charCode);
+				// A negative glyph code means the code has no mapping. Nothing is drawn for it,
+				// but the word-spacing check still runs.
+				if (glyphCode >= 0)
+				{
+					DeleteProject(state, glyphCode);
+				}
+				// Word spacing is added only for a single-byte code 32. A two-byte code whose
+				// value happens to be 32 gets no extra spacing.
+				if (charCode == 32 && byteCount == 1)
+				{
+					DisableAssembly(state, state.WordSpacing);
+				}
+				// The decoder reports how many bytes the code used, so multi-byte encodings
+				// advance correctly. The loop depends on that count being at least one.
+				position += byteCount;
+			}
+		}
+
+		private void DisableAssembly(PdfRenderingGraphicsState state, double offset)
+		{
+			if (state.ResolveTemplate.Deploy)
+			{
+				// In horizontal mode the offset is scaled by Tz. In vertical mode it moves along y
+				// unscaled.
+				state.UncheckOptions.Translate(offset * state.HorizontalScaling, 0.0);
+				return;
+			}
+			state.UncheckOptions.Translate(0.0, offset);
+		}
+
+		private void DeleteProject(PdfRenderingGraphicsState state, int code)
+		{
+			// Glyph space to text space: the font size scales x and y, horizontal scaling
+			// stretches x only, and text rise shifts y. For size 12, Tz 50 and rise 2 this gives
+			// [6 0 0 12 0 2].
+			PdfMatrix fontMatrix = new PdfMatrix(state.FontSize * state.HorizontalScaling, 0.0, 0.0, state.FontSize, 0.0, state.TextRise);
+			int glyphIndex = state.ResolveTemplate.DisablePane(code);
+			PdfMatrix savedMatrix = null;
+			// When Deploy is false, glyphs are placed relative to a vertical origin. The position
+			// is saved, moved back by that origin, and restored after the glyph so the origin
+			// shift does not build up from one glyph to the next.
+			if (!state.ResolveTemplate.Deploy)
+			{
+				savedMatrix = new PdfMatrix(state.UncheckOptions);
+				state.ResolveTemplate.ConnectDrive(code, addressInitialized);
+				// Metric values are in thousandths of a text unit. With a value of 500 and a font
+				// size of 10, this is a 5-unit offset.
+				double originX = addressInitialized[3] * 0.001;
+				double originY = addressInitialized[4] * 0.001;
+				double offsetX = originX * state.FontSize;
+				double offsetY = originY * state.FontSize;
+				state.UncheckOptions.Translate(-offsetX, -offsetY);
+			}
+			PdfMatrix glyphMatrix = new PdfMatrix(state.UncheckOptions);
+			glyphMatrix.Multiply(fontMatrix);
+			// Only the first glyph of a show operation sets NavigateNode. Its translation is
+			// zeroed so that only the rotation, scale and skew of the run are kept.
+			if (state.QuoteMenuItem.Count == 0)
+			{
+				state.NavigateNode = new PdfMatrix(glyphMatrix);
+				state.NavigateNode.TX = 0.0;
+				state.NavigateNode.TY = 0.0;
+			}
+			GlyphDisplayContext glyphContext = new GlyphDisplayContext();
+			glyphContext.GlyphIndex = glyphIndex;
+			glyphContext.X = glyphMatrix.TX;
+			glyphContext.Y = glyphMatrix.TY;
+			state.QuoteMenuItem.Add(glyphContext);
+			state.ResolveTemplate.CloneIcon(code, addressInitialized);
+			// Slot 2 of the metric buffer holds the advance in thousandths of a text unit. The
+			// same 64-slot buffer is reused for every glyph, so it must be read before the next
+			// metric call overwrites it.
+			double glyphWidth = addressInitialized[2];
+			if (state.ResolveTemplate.PublishReference.Allocate.CheckAssembly != DeploymentProvider.currentData)
+			{
+				// A space (code 32) that maps to glyph 0 in a WinAnsi font gets no vector outline.
+				// It still advances the pen below.
+				if (code != 32 || glyphIndex != 0 || state.ResolveTemplate.ClearPlugin.RegisterView != "/WinAnsiEncoding")
+				{
+					if (state.FontDictionary.GetKeyValueAsString(PdfNames.BaseFont, "") == "/Symbol")
+					{
+						glyphWidth = 0.0;
+					}
+					// The shared path is reset before ConnectPackage because the outline is built
+					// into categoryCollection.
+					categoryCollection.BatchBuildDrive();
+					GlyphDefinition glyph = state.ResolveTemplate.PublishReference.Allocate.ConnectPackage(glyphIndex, state.ResolveTemplate, glyphWidth, categoryCollection);
+					glyphContext.VectorGlyph = glyph;
+				}
+			}
+			if (state.ResolveTemplate.Deploy)
+			{
+				// The horizontal advance is (width/1000 * size + Tc) * Th. A width of 600, size
+				// 10, Tc 1 and Th 1 give 7 units.
+				double advance = (addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing) * state.HorizontalScaling;
+				state.UncheckOptions.Translate(advance, 0.0);
+				return;
+			}
+			state.ResolveTemplate.ConnectDrive(code, addressInitialized);
+			// The vertical advance uses a freshly fetched metric because CloneIcon may have
+			// overwritten the buffer. Horizontal scaling is not applied to it.
+			double verticalAdvance = addressInitialized[2] * 0.001 * state.FontSize + state.CharacterSpacing;
+			// Restoring the saved matrix first undoes the origin shift made above, so only the
+			// advance is kept.
+			state.UncheckOptions = savedMatrix;
+			state.UncheckOptions.Translate(0.0, verticalAdvance);
+		}
+
+		internal bool ExitAssistant(PdfCosDictionary properties, PdfLayerRenderTarget target)
+		{
+			bool result = true;
+			// Without optional-content properties every group counts as visible.
+			if (pathInstance != null)
+			{
+				string type = properties.GetKeyValueAsString(PdfNames.Type, "");
+				if (type == "/OCG")
+				{
+					result = ProcessTreeNode(properties, target);
+				}
+				else if (type == "/OCMD")
+				{
+					PdfCosArray groups = properties[PdfNames.OCGs] as PdfCosArray;
+					if (groups == null)
+					{
+						// OCGs may be a single dictionary. It is wrapped into an array so all
+						// policies treat it the same way.
+						PdfCosDictionary singleGroup = properties[PdfNames.OCGs] as PdfCosDictionary;
+						if (singleGroup != null)
+						{
+							groups = new PdfCosArray();
+							groups.Add(singleGroup);
+						}
+					}
+					if (groups != null)
+					{
+						bool[] array = new bool[groups.Length];
+						for (int i = 0; i < groups.Length; i++)
+						{
+							// An entry that is not a dictionary reaches ProcessTreeNode as null.
+							array[i] = ProcessTreeNode(groups[i] as PdfCosDictionary, target);
+						}
+						// The default policy is AnyOn. AllOff is the negation of AnyOn, and AnyOff
+						// the negation of AllOn. An empty array gives AllOn true, AnyOn false,
+						// AllOff true and AnyOff false.
+						string policy = properties.GetKeyValueAsString(PdfNames.P, "/AnyOn");
+						if (policy == "/AllOn")
+						{
+							result = true;
+							for (int j = 0; j < array.Length; j++)
+							{
+								result &= array[j];
+							}
+						}
+						else if (policy == "/AnyOn")
+						{
+							result = false;
+							for (int k = 0; k < array.Length; k++)
+							{
+								result |= array[k];
+							}
+						}
+						else if (policy == "/AllOff")
+						{
+							result = false;
+							for (int l = 0; l < array.Length; l++)
+							{
+								result |= array[l];
+							}
+							result = !result;
+						}
+						else if (policy == "/AnyOff")
+						{
+							result = true;
+							for (int m = 0; m < array.Length; m++)
+							{
+								result &= array[m];
+							}
+							result = !result;
+						}
+					}
+				}
+			}
+			return result;
+		}
+
+		private bool ProcessTreeNode(PdfCosDictionary group, PdfLayerRenderTarget target)
+		{
+			if (target == PdfLayerRenderTarget.None)
+			{
+				return true;
+			}
+			// The base state is the view state stored on the group. Usage entries then override
+			// it: View always applies, then Print or Export depending on the target.
+			bool result = group.GetKeyValueAsString(PdfCustomNames.ViewState, "") == "/ON";
+			PdfCosDictionary usage = group[PdfNames.Usage] as PdfCosDictionary;
+			if (usage != null)
+			{
+				PdfCosDictionary view = usage[PdfNames.View] as PdfCosDictionary;
+				if (view != null)
+				{
+					string viewState = view.GetKeyValueAsString(PdfNames.ViewState, "");
+					if (viewState == "/ON")
+					{
+						result = true;
+					}
+					else if (viewState == "/OFF")
+					{
+						result = false;
+					}
+				}
+				// Only Print and Export have an override of their own here. Any other target keeps
+				// the base and View result.
+				switch (target)
+				{
+				case PdfLayerRenderTarget.Print:
+				{
+					PdfCosDictionary print = usage[PdfNames.Print] as PdfCosDictionary;
+					if (print != null)
+					{
+						string printState = print.GetKeyValueAsString(PdfNames.PrintState, "");
+						if (printState == "/ON")
+						{
+							result = true;
+						}
+						else if (printState == "/OFF")
+						{
+							result = false;
+						}
+					}
+					break;
+				}
+				case PdfLayerRenderTarget.Export:
+				{
+					PdfCosDictionary export = usage[PdfNames.Export] as PdfCosDictionary;
+					if (export != null)
+					{
+						string exportState = export.GetKeyValueAsString(PdfNames.ExportState, "");
+						if (exportState == "/ON")
+						{
+							result = true;
+						}
+						else if (exportState == "/OFF")
+						{
+							result = false;
+						}
+					}
+					break;
+				}
+				}
+			}
+			return result;
+		}
+	}
+}

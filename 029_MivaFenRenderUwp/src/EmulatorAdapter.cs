@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback for drawing an image under the given graphics state.
+	/// </summary>
+	internal delegate void Emulator(MivaFen.Rendering.Core.GraphicImage img, MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback for painting a shading under the given graphics state.
+	/// </summary>
+	internal delegate void EmulatorList(MivaFen.Rendering.Core.GraphicShading sh, MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,23 @@
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// A pooled bezier point; nextPath links to the following record in the pool.
+	/// </summary>
+	internal class FileStream
+	{
+		internal FileStream nextPath;
+
+		internal double x1;
+
+		internal double y1;
+
+		internal int operatorFlag;
+
+		internal FileStream(double x1, double y1, int operatorFlag)
+		{
+			this.operatorFlag = operatorFlag;
+			this.x1 = x1;
+			this.y1 = y1;
+		}
+	}
+}

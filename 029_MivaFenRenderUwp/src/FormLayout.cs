@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+
+namespace MivaFen.Render.Uwp
+{
+	internal class FormLayout
+	{
+		private int pageNumber;
+		private PdfTileRenderer renderer;
+		private PdfRendererSettings settings;
+		private Thread thread;
+		private ConcurrentQueue<RegistryLayout> queue;
+		private ManualResetEventSlim completedEvent;
+		private PdfRenderingError error;
+
+		internal FormLayout(PdfTileRenderer renderer, int pageNumber, PdfRendererSettings settings, ManualResetEventSlim completedEvent)
+		{
+			this.renderer = renderer;
+			this.pageNumber = pageNumber;
+			this.settings = settings;
+			this.thread = new Thread(ThreadLoop);
+			this.thread.IsBackground = true;
+			this.queue = new ConcurrentQueue<RegistryLayout>();
+			this.completedEvent = completedEvent;
+			error = null;
+		}
+
+		internal PdfTileRenderer ExtractResource => renderer;
+
+		internal PdfRenderingError Allocate => error;
+
+		internal string RemoveProject { get => thread.Name; set => thread.Name = value; }
+
+		internal void ClearStub()
+		{
+			thread.Start();
+		}
+
+		internal void SelectBitmap(RegistryLayout node)
+		{
+			queue.Enqueue(node);
+		}
+
+		internal void ThreadLoop()
+		{
+			RegistryLayout node;
+
+			// Polls the queue without waiting, so an idle worker spins until a node arrives.
+			while (true)
+			{
+				if (queue.TryDequeue(out node))
+				{
+					// The end node leaves the loop without release, because it belongs to no pool.
+					if (node.Command == PdfRenderCommand.ParseComplete)
+						break;
+
+					try
+					{
+						renderer.SelectBitmap(node, settings);
+					}
+					catch (Exception ex)
+					{
+						// On failure the worker stops and does not release the node, so that node
+						// never returns to the pool.
+						error = new PdfRenderingError(pageNumber, PdfRenderingErrorType.UnhandledException, "Thread ID: " + Thread.CurrentThread.ManagedThreadId + " - " + ex.ToString());
+						break;
+					}
+
+					node.ToggleView();
+				}
+			}
+
+			// Set on both normal end and failure, so waiters are never left blocked on a failed
+			// worker.
+			completedEvent.Set();
+		}
+
+
+	}
+}

@@ -1,0 +1,959 @@
+using MivaFen.Graphics;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+using System;
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Uwp
+{
+	// Interprets type 1 font charstrings into glyph outlines.
+	class ImageType
+	{
+		/// <summary>
+		/// Holds the seven relative points collected between the flex start and flex end othersubr
+		/// calls. The first is the reference point and is folded into the second when the two
+		/// curves are built.
+		/// </summary>
+		private PdfPoint[] _flexPoints;
+		private int _flexCount = 0;
+		private bool _inFlex = false;
+
+		private ClientTable _module;
+
+		/// <summary>
+		/// Nesting depth of seac (accented character) calls. It is reset for each glyph so that an
+		/// earlier glyph cannot shorten this one's limit.
+		/// </summary>
+		private int _subrsCount = 0;
+
+		/// <summary>
+		/// Indexes of the subroutines currently being executed. An index already present here is
+		/// not entered again, so a subroutine that calls itself cannot loop forever.
+		/// </summary>
+		private Dictionary<int, int> _lines;
+
+		private byte[] _xmlCode;
+
+		/// <summary>
+		/// Storage for the put/get othersubr values. Indexes outside 0..63 are ignored on both
+		/// store and fetch.
+		/// </summary>
+		private double[] _width;
+
+		internal ImageType(ClientTable module)
+		{
+			_module = module;
+
+			_xmlCode = new byte[32];
+
+			_width = new double[64];
+
+			_flexPoints = new PdfPoint[7];
+
+			_lines = new Dictionary<int, int>();
+		}
+
+		/// <summary>
+		/// Only single-byte codes (0..255) have a charstring here. Larger codes return an empty
+		/// definition that has no outline.
+		/// </summary>
+		internal GlyphDefinition AddMenu(int keyAscii, ExtensibleGraphicPath graphicPath)
+		{
+			GlyphDefinition outlineLine = new GlyphDefinition();
+
+			if (keyAscii >= 256)
+				return outlineLine;
+
+			var type1Code = _module.UpdateRegistry(keyAscii);
+			if (type1Code != null)
+			{
+				// The interpreter instance is reused across glyphs, so the subroutine guard, seac
+				// depth and flex state from the previous glyph must be cleared before this one
+				// runs.
+				_lines.Clear();
+				_subrsCount = 0;
+				_inFlex = false;
+				_flexCount = 0;
+				graphicPath.FindXmlFile();
+				var cmdStack = new DomainFactory();
+				var psStack = new DomainFactory();
+
+				AddPlugin(type1Code, 0, cmdStack, psStack, graphicPath, _lines);
+				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
+				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
+				var matrix = new PdfMatrix(1d / _module.ExitDeployment, 0, 0, 1d / _module.ExitDeployment, 0, 0);
+				graphicPath.CopyDeployment(matrix);
+				outlineLine.JoinDeployment.Add(graphicPath.AllocateBookmark());
+			}
+			return outlineLine;
+		}
+
+		/// <summary>
+		/// Executes one charstring, or one subroutine body when called recursively. Subroutines and
+		/// seac components share the same operand stacks and path.
+		/// </summary>
+		void AddPlugin(Byte[] byteCode, Int32 command, DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		{
+			var inFlex = true;
+			var idx = 0;
+			var code = 0;
+			while (idx < byteCode.Length)
+			{
+				code = byteCode[idx];
+				//Number
+				if (code >= 32 && code <= 246)
+				{
+					var x = code - 139d;
+					cmdStack.CleanAspect(x);
+				}
+				else
+					if (code >= 247 && code <= 250)
+				{
+					// A two-byte operand cut off at the end of the data clears the operands and
+					// stops this charstring.
+					if (idx + 1 >= byteCode.Length)
+					{
+						cmdStack.AddMenu();
+						return;
+					}
+					var w = byteCode[idx + 1];
+					// Positive two-byte operand in the range 108..1131. For example, 247 followed
+					// by 0 gives 108, and 250 followed by 255 gives 3*256+255+108 = 1131.
+					var w2 = ((code - 247) * 256) + w + 108d;
+					cmdStack.CleanAspect(w2);
+					idx += 1;
+				}
+				else
+					if (code >= 251 && code <= 254)
+				{
+					if (idx + 1 >= byteCode.Length)
+					{
+						cmdStack.AddMenu();
+						return;
+					}
+					var w = byteCode[idx + 1];
+					// Negative mirror of the two-byte form, in the range -108..-1131. For example,
+					// 251 followed by 0 gives -108.
+					var w2 = (-(code - 251) * 256) - w - 108d;
+					cmdStack.CleanAspect(w2);
+					idx += 1;
+				}
+				else
+					if (code == 255)
+				{
+					// 255 introduces a 32-bit big-endian signed integer, so four more bytes are
+					// needed.
+					if (idx + 4 >= byteCode.Length)
+					{
+						cmdStack.AddMenu();
+					}
+					else
+					{
+						//32 bit
+						var w2 = byteCode[idx + 1] << 24 | byteCode[idx + 2] << 16 | byteCode[idx + 3] << 8 | byteCode[idx + 4];
+						cmdStack.CleanAspect(w2);
+						idx += 4;
+					}
+				}
+				else
+					if (code == 28)
+				{
+					if (idx + 2 >= byteCode.Length)
+					{
+						cmdStack.AddMenu();
+					}
+					else
+					{
+						// The cast to short sign-extends the 16-bit value, so bytes 0xFF 0xFE give
+						// -2 and not 65534.
+						var value = (short)(byteCode[idx + 1] << 8 | byteCode[idx + 2]);
+						cmdStack.CleanAspect(value);
+						idx += 2;
+					}
+				}
+				else
+					switch (code)
+					{
+						case 2: // reserved
+							break;
+						case 1://hstem
+
+							ExitDockingPane(cmdStack);
+							break;
+						case 3://vstem
+							FindXmlFile(cmdStack);
+							break;
+						// These operators have no effect on the outline here; their operands stay
+						// on the stack until the next operator clears it.
+						case 15:
+						case 16:
+						case 17:
+						case 19:
+						case 20:
+						case 23:
+						case 24:
+						case 25:
+						case 26:
+						case 27:
+						case 29:
+							break;
+						case 4://vmoveto
+							BatchBuildImage(cmdStack, graphicPath, ref inFlex);
+							break;
+						case 5://rlineto
+							ConnectWindow(cmdStack, graphicPath);
+							break;
+						case 6://hlineto
+							RegisterFile(cmdStack, graphicPath);
+							break;
+						case 7://vlineto
+							EnableConnection(cmdStack, graphicPath);
+							break;
+						case 8://rrcurveto
+							ProcessAddin(cmdStack, graphicPath);
+							break;
+						case 9://closepath						
+							NavigatePackage(cmdStack, graphicPath);
+							break;
+						case 10://callsubr
+							FindPane(command, cmdStack, psStack, graphicPath, subrs);
+							break;
+						case 11://return
+							ViewComponent();
+							break;
+						// Two-byte operator. The second byte selects the operation and is skipped
+						// by the idx++ below, so it is never read as an operand.
+						case 12://ESCAPE
+							if (idx + 1 >= byteCode.Length)
+							{
+								cmdStack.AddMenu();
+								break;
+							}
+
+							var subCommand = byteCode[idx + 1];
+							if (subCommand == 1)//vstem3
+								DisconnectQueue(cmdStack);
+							else if (subCommand == 2)//hstem3
+								CheckGroup(cmdStack);
+							else if (subCommand == 6)//seac
+								SelectPane(cmdStack, psStack, graphicPath, subrs);
+							else if (subCommand == 7)//sbw
+								DeployPackage(cmdStack, graphicPath);
+							else if (subCommand == 12)//div
+								ReplaceStub(cmdStack);
+							else if (subCommand == 16)//callothersubr
+								QuoteNode(cmdStack, psStack, graphicPath);
+							else if (subCommand == 17)//pop
+								NavigateAddin(cmdStack, psStack);
+							else if (subCommand == 33)//setcurrentpoint
+								DeleteVector(cmdStack, graphicPath);
+
+							idx++;
+							break;
+						// hsbw sets the start point from the width operand only; the vertical part
+						// is 0.
+						case 13:	//hsbw
+							ViewActivator(cmdStack, graphicPath);
+							break;
+						case 14:	//endchar
+							BatchBuildForm(cmdStack, graphicPath);
+							break;
+
+						case 18:	//hstemhm
+							ExitDockingPane(cmdStack);
+							break;
+						case 21:	//rmoveto
+							ReplaceEditor(cmdStack, graphicPath, ref inFlex);
+							break;
+						case 22:	//hmoveto
+							ResolveIcon(cmdStack, graphicPath, ref inFlex);
+							break;
+						case 30:	//vhcurveto
+							RemoveVector(cmdStack, graphicPath);
+							break;
+						case 31: //hvcurveto
+							AllocateCommand(cmdStack, graphicPath);
+							break;
+					}
+				idx++;
+			}
+		}
+		void ExitDockingPane(DomainFactory cmdStack)
+		{
+			var dy = cmdStack.FormatDomain();
+			var dx = cmdStack.FormatDomain();
+
+			cmdStack.AddMenu();
+		}
+		void CheckGroup(DomainFactory cmdStack)
+		{
+			var dy4 = cmdStack.FormatDomain();
+			var dx4 = cmdStack.FormatDomain();
+			var dy3 = cmdStack.FormatDomain();
+			cmdStack.FormatDomain();
+			var dy1 = cmdStack.FormatDomain();
+			var dx2 = cmdStack.FormatDomain();
+			cmdStack.AddMenu();
+		}
+		void FindXmlFile(DomainFactory cmdStack)
+		{
+			var dx = cmdStack.FormatDomain();
+			var dy = cmdStack.FormatDomain();
+			cmdStack.AddMenu();
+		}
+		void DisconnectQueue(DomainFactory cmdStack)
+		{
+			cmdStack.FormatDomain();
+			var hsbpoint = cmdStack.FormatDomain();
+			var bpoint = cmdStack.FormatDomain();
+			var wx = cmdStack.FormatDomain();
+			var sbx = cmdStack.FormatDomain();
+			cmdStack.FormatDomain();
+			cmdStack.AddMenu();
+		}
+
+		/// <summary>
+		/// Byte count for a bit mask with one bit per stem, rounded up: 8 stems need 1 byte and 9
+		/// stems need 2.
+		/// </summary>
+		int CloneFunction(DomainFactory cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		{
+			int size = 0;
+			if (cmdStack.DisconnectBitmap > 0)
+				FindXmlFile(cmdStack);
+
+			if (subrsCount > 0)
+				size = (subrsCount - 1) / 8 + 1;
+
+			cmdStack.AddMenu();
+			return size;
+		}
+		int DisconnectMenuItem(DomainFactory cmdStack, ref Int32 subrsCount, ref bool inFlex)
+		{
+			int size = 0;
+
+			if (cmdStack.DisconnectBitmap > 0)
+				FindXmlFile(cmdStack);
+
+			if (subrsCount > 0)
+				size = (subrsCount - 1) / 8 + 1;
+
+			cmdStack.AddMenu();
+			return size;
+		}
+		void DeleteVector(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var m = cmdStack.FormatDomain();
+			var n = cmdStack.FormatDomain();
+			cmdStack.AddMenu();
+		}
+		void ViewActivator(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var sbx = cmdStack.FormatDomain();
+			var wx = cmdStack.FormatDomain();
+
+			// The width value is passed to the path together with a 0 vertical offset.
+			graphicPath.DeleteVector(wx, 0);
+			cmdStack.AddMenu();
+		}
+
+		void DeployPackage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var achar = cmdStack.FormatDomain();
+			var bchar = cmdStack.FormatDomain();
+			var asb = cmdStack.FormatDomain();
+			var adx = cmdStack.FormatDomain();
+
+			// sbw positions by its x and y side-bearing operands; the character codes it also pops
+			// are not used.
+			graphicPath.DeleteVector(adx, asb);
+			cmdStack.AddMenu();
+		}
+		void ReplaceEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		{
+			var dy = cmdStack.FormatDomain();
+			var dx = cmdStack.FormatDomain();
+			// While a flex sequence is open, moves are recorded as flex points and not drawn. Only
+			// the first seven are kept; any extra move goes straight to the path.
+			if (_inFlex && _flexCount >= 0)
+			{
+				if (_flexCount < 7)
+				{
+					_flexPoints[_flexCount] = new PdfPoint();
+					_flexPoints[_flexCount].X = dx;
+					_flexPoints[_flexCount].Y = dy;
+				}
+				else
+					graphicPath.ReplaceEditor(dx, dy);
+			}
+			else
+			{
+				graphicPath.ReplaceEditor(dx, dy);
+			}
+			cmdStack.AddMenu();
+		}
+		void ResolveIcon(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		{
+			var dx = cmdStack.FormatDomain();
+			if (_inFlex && _flexCount >= 0)
+			{
+				if (_flexCount < 7)
+				{
+					_flexPoints[_flexCount] = new PdfPoint();
+					_flexPoints[_flexCount].X = (float)dx;
+					_flexPoints[_flexCount].Y = 0;
+				}
+				else
+					graphicPath.ReplaceEditor(dx, 0);
+			}
+			else
+			{
+				graphicPath.ReplaceEditor(dx, 0);
+			}
+
+			cmdStack.AddMenu();
+		}
+		void BatchBuildImage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
+		{
+			var dy = cmdStack.FormatDomain();
+			if (_inFlex && _flexCount >= 0)
+			{
+				if (_flexCount < 7)
+				{
+					_flexPoints[_flexCount] = new PdfPoint();
+					_flexPoints[_flexCount].X = 0;
+					_flexPoints[_flexCount].Y = dy;
+				}
+				else
+					graphicPath.ReplaceEditor(0, dy);
+			}
+			else
+			{
+				graphicPath.ReplaceEditor(0, dy);
+			}
+			cmdStack.AddMenu();
+		}
+		void ConnectWindow(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dy = cmdStack.FormatDomain();
+			var dx = cmdStack.FormatDomain();
+
+			graphicPath.BatchBuildImage(dx, dy);
+			cmdStack.AddMenu();
+		}
+		void RegisterFile(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dx = cmdStack.FormatDomain();
+			graphicPath.BatchBuildImage(dx, 0);
+			cmdStack.AddMenu();
+		}
+		void EnableConnection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dy = cmdStack.FormatDomain();
+			graphicPath.BatchBuildImage(0, dy);
+		}
+
+		void ProcessAddin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			//dx1 dy1 dx2 dy2 dx3 dy3 rrcurveto
+			//to make a curve
+			var dy3 = cmdStack.FormatDomain();
+			var dx3 = cmdStack.FormatDomain();
+			var dy2 = cmdStack.FormatDomain();
+			var dx2 = cmdStack.FormatDomain();
+			var dy1 = cmdStack.FormatDomain();
+			var dx1 = cmdStack.FormatDomain();
+			graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+
+			cmdStack.AddMenu();
+		}
+		void SelectAddin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			// Consumes curves six operands at a time while at least eight remain, so that the last
+			// two operands are left for the closing line.
+			while (cmdStack.DisconnectBitmap >= 8)
+			{
+				var dxa = cmdStack.CopyDeployment();
+				var dya = cmdStack.CopyDeployment();
+				var dxb = cmdStack.CopyDeployment();
+				var dyb = cmdStack.CopyDeployment();
+				var dxc = cmdStack.CopyDeployment();
+				var dyc = cmdStack.CopyDeployment();
+				graphicPath.ProcessAddin(dxa, dya, dxb, dyb, dxc, dyc);
+			}
+
+			var dxs = cmdStack.CopyDeployment();
+			var dys = cmdStack.CopyDeployment();
+			graphicPath.BatchBuildImage(dxs, dys);
+			cmdStack.AddMenu();
+		}
+		void AllocateBookmark(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			while (cmdStack.DisconnectBitmap >= 8)
+			{
+				var dxa = cmdStack.CopyDeployment();
+				var dya = cmdStack.CopyDeployment();
+				graphicPath.BatchBuildImage(dxa, dya);
+			}
+
+			var dx1 = cmdStack.CopyDeployment();
+			var dy1 = cmdStack.CopyDeployment();
+
+			var dx2 = cmdStack.CopyDeployment();
+			var dy2 = cmdStack.CopyDeployment();
+
+			var dx3 = cmdStack.CopyDeployment();
+			var dy3 = cmdStack.CopyDeployment();
+
+			graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+			cmdStack.AddMenu();
+		}
+		void SplitTreeNode(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var startbyhorizontal = 0d;
+
+			// An odd operand count means the first value is an extra horizontal start offset. It
+			// applies only to the first curve and is reset to 0 afterwards.
+			if (cmdStack.DisconnectBitmap % 2 == 1)
+				startbyhorizontal = cmdStack.CopyDeployment();
+
+			while (cmdStack.DisconnectBitmap >= 4)
+			{
+				var dya = cmdStack.CopyDeployment();
+				var dxb = cmdStack.CopyDeployment();
+				var dyb = cmdStack.CopyDeployment();
+				var dyc = cmdStack.CopyDeployment();
+
+				graphicPath.ProcessAddin(startbyhorizontal, dya, dxb, dyb, 0, dyc);
+
+				startbyhorizontal = 0;
+			}
+			cmdStack.AddMenu();
+		}
+		void TestControl(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var startbyhorizontal = 0d;
+
+			if (cmdStack.DisconnectBitmap % 2 == 1)
+				startbyhorizontal = cmdStack.CopyDeployment();
+
+			while (cmdStack.DisconnectBitmap >= 4)
+			{
+				var dya = cmdStack.CopyDeployment();
+				var dxa = cmdStack.CopyDeployment();
+				var dyb = cmdStack.CopyDeployment();
+				var dxb = cmdStack.CopyDeployment();
+
+				graphicPath.ProcessAddin(dya, startbyhorizontal, dxa, dyb, dxb, 0);
+
+				startbyhorizontal = 0;
+			}
+
+			cmdStack.AddMenu();
+		}
+		void RemoveVector(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dy1 = cmdStack.FormatDomain();
+			var dx1 = cmdStack.FormatDomain();
+			var dx2 = cmdStack.FormatDomain();
+			var dy2 = cmdStack.FormatDomain();
+
+			graphicPath.ProcessAddin(0, dy2, dx2, dx1, dy1, 0);
+			cmdStack.AddMenu();
+		}
+		void AllocateCommand(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dy3 = cmdStack.FormatDomain();
+			var dy2 = cmdStack.FormatDomain();
+			var dx2 = cmdStack.FormatDomain();
+			var dx1 = cmdStack.FormatDomain();
+
+			graphicPath.ProcessAddin(dx1, 0, dx2, dy2, 0, dy3);
+			cmdStack.AddMenu();
+		}
+		void DeleteEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			//to make a curve
+
+			var a = cmdStack.CopyDeployment();
+			var b = cmdStack.CopyDeployment();
+			var c = cmdStack.CopyDeployment();
+			var d = cmdStack.CopyDeployment();
+			var e = cmdStack.CopyDeployment();
+			var f = cmdStack.CopyDeployment();
+
+			graphicPath.ProcessAddin(a, b, c, d, e, f);
+
+			//second curve of the flex
+			a = cmdStack.CopyDeployment();
+			b = cmdStack.CopyDeployment();
+			c = cmdStack.CopyDeployment();
+			d = cmdStack.CopyDeployment();
+			e = cmdStack.CopyDeployment();
+			f = cmdStack.CopyDeployment();
+
+			graphicPath.ProcessAddin(a, b, c, d, e, f);
+			cmdStack.AddMenu();
+		}
+		void EnablePlugin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var dx1 = cmdStack.CopyDeployment();
+			var dx2 = cmdStack.CopyDeployment();
+			var dy2 = cmdStack.CopyDeployment();
+			var dx3 = cmdStack.CopyDeployment();
+			var dx4 = cmdStack.CopyDeployment();
+			var dx5 = cmdStack.CopyDeployment();
+			var dx6 = cmdStack.CopyDeployment();
+			graphicPath.ProcessAddin(dx1, 0, dx2, dy2, dx3, 0);
+			graphicPath.ProcessAddin(dx4, 0, dx5, 0, dx6, 0);
+			cmdStack.AddMenu();
+		}
+		/// <summary>
+		/// The final point's offset goes into x or y depending on whether the summed x or the
+		/// summed y displacement of the first five pairs is larger in absolute value.
+		/// </summary>
+		void TestOutline(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var m = new double[10];
+			for (int i = 0; i <= 9; i++) m[i] = cmdStack.CopyDeployment();
+			double gvy = 0, gvx = 0;
+			double w = 0, loc = 0;
+			var wid = cmdStack.CopyDeployment();
+
+			//get Relative Up/Low Location
+			w = m[0] + m[2] + m[4] + m[6] + m[8];
+			loc = m[1] + m[3] + m[5] + m[7] + m[9];
+			if (Math.Abs(w) > Math.Abs(loc))
+				gvx = wid;
+			else
+				gvy = wid;
+
+			graphicPath.ProcessAddin(m[0], m[1], m[2], m[3], m[4], m[5]);
+			graphicPath.ProcessAddin(m[6], m[7], m[8], m[9], gvx, gvy);
+			cmdStack.AddMenu();
+		}
+		void ChangeSelection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			var Dxa = cmdStack.CopyDeployment();
+			var Dya = cmdStack.CopyDeployment();
+			var Dxb = cmdStack.CopyDeployment();
+			var Dyb = cmdStack.CopyDeployment();
+			var Dxc = cmdStack.CopyDeployment();
+			var Dyc = cmdStack.CopyDeployment();
+			var Dxc1 = cmdStack.CopyDeployment();
+			var Dyc1 = cmdStack.CopyDeployment();
+			var DabsX = cmdStack.CopyDeployment();
+			graphicPath.ProcessAddin(Dxa, Dya, Dxb, Dyb, Dxc, 0);
+			graphicPath.ProcessAddin(Dyc, 0, Dxc1, Dyc1, DabsX, 0);
+
+			cmdStack.AddMenu();
+		}
+		void NavigatePackage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			graphicPath.UnregisterNetwork();
+		}
+		void BatchBuildForm(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
+		{
+			graphicPath.UnregisterNetwork();
+		}
+		/// <summary>
+		/// seac draws the base character, moves by the accent offset, then draws the accent.
+		/// Nesting deeper than 8 is refused so that composites cannot recurse without bound.
+		/// </summary>
+		void SelectPane(DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		{
+			_subrsCount++;
+
+			if (_subrsCount >= 8)
+				return;
+
+			byte[] subrOtherCode = null;
+			byte[] subrsCode = null;
+
+			double othersubrs = 0;
+			double subrsIndex = 0;
+
+			DeployEditor(cmdStack, out subrOtherCode, out subrsCode, out othersubrs, out subrsIndex);
+
+			if (subrOtherCode != null && subrsCode != null)
+			{
+				AddPlugin(subrsCode, 0, cmdStack, psStack, graphicPath, subrs);
+				graphicPath.ViewActivator(othersubrs, subrsIndex);
+				AddPlugin(subrOtherCode, 0, cmdStack, psStack, graphicPath, subrs);
+			}
+
+			_subrsCount--;
+		}
+		void DeployEditor(DomainFactory cmdStack, out byte[] subrsOtherCode, out byte[] subrsCode, out double othersubrsIndex, out double subrsIndex)
+		{
+			int subrIndex = 0;
+			int otherSubrIndex = 0;
+			othersubrsIndex = subrsIndex = 0;
+			subrsOtherCode = subrsCode = null;
+
+			// Only the last four operands are used; any earlier values are discarded first.
+			if (cmdStack.DisconnectBitmap >= 4)
+			{
+				while (cmdStack.DisconnectBitmap >= 5)
+					cmdStack.CopyDeployment();
+
+				othersubrsIndex = cmdStack.CopyDeployment();
+				subrsIndex = cmdStack.CopyDeployment();
+				subrIndex = (int)cmdStack.CopyDeployment();
+				otherSubrIndex = (int)cmdStack.CopyDeployment();
+				subrsCode = _module.InsertResource(subrIndex);
+				subrsOtherCode = _module.InsertResource(otherSubrIndex);
+			}
+		}
+		void ViewComponent()
+		{
+		}
+		void FindPane(Int32 command, DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath, Dictionary<int, int> subrs)
+		{
+			// The guard entry is removed after the call, so the same subroutine may run again
+			// later in sequence, just not inside itself.
+			var subrIndex = (Int32)cmdStack.FormatDomain();
+			if (subrs.ContainsKey(subrIndex))
+				return;
+			subrs[subrIndex] = subrIndex;
+			var subrCode = _module.IncreaseDomain(subrIndex);
+			if (subrCode != null)
+			{
+				AddPlugin(subrCode, command, cmdStack, psStack, graphicPath, subrs);
+			}
+
+			var _ = subrs.Remove(subrIndex);
+		}
+		void QuoteNode(DomainFactory cmdStack, DomainFactory psStack, ExtensibleGraphicPath graphicPath)
+		{
+			var othersubrNumber = (int)cmdStack.FormatDomain();
+			var numArgsPopped = cmdStack.FormatDomain();
+			switch (othersubrNumber)
+			{
+				case 0: //flex end
+					var arg2 = (int)cmdStack.FormatDomain();
+					var arg1 = (int)cmdStack.FormatDomain();
+					var numArgsPushedBy = cmdStack.FormatDomain();
+					// The two curves are drawn only when exactly seven flex points were collected;
+					// otherwise the flex is dropped. The two values are pushed back so that the
+					// following pops can return them.
+					if (_flexCount == 7)
+					{
+						var X = _flexPoints[0].X;
+						var Y = _flexPoints[0].Y;
+						var dx1 = X + _flexPoints[1].X;
+						var dy1 = Y + _flexPoints[1].Y;
+						var dx2 = _flexPoints[2].X;
+						var dy2 = _flexPoints[2].Y;
+						var dx3 = _flexPoints[3].X;
+						var dy3 = _flexPoints[3].Y;
+						graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+						dx1 = _flexPoints[4].X;
+						dy1 = _flexPoints[4].Y;
+						dx2 = _flexPoints[5].X;
+						dy2 = _flexPoints[5].Y;
+						dx3 = _flexPoints[6].X;
+						dy3 = _flexPoints[6].Y;
+						graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+					}
+					_inFlex = false;
+					_flexCount = 0;
+
+					psStack.CleanAspect(arg2);
+					psStack.CleanAspect(arg1);
+					break;
+				case 1: //flex start
+					_inFlex = true;
+					_flexCount = 0;
+					break;
+				case 2: //flex point
+					_flexCount++;
+					break;
+				// Hint replacement pushes the subroutine number 3 back, so that the next pop
+				// returns it.
+				case 3: //hint replacement
+					psStack.CleanAspect(3);
+					break;
+			}
+		}
+		void NavigateAddin(DomainFactory cmdStack, DomainFactory psStack)
+		{
+			// pop with nothing left from an othersubr yields 0, so the operand count stays as the
+			// charstring expects.
+			if (psStack.DisconnectBitmap > 0)
+			{
+				var num = psStack.FormatDomain();
+				cmdStack.CleanAspect(num);
+			}
+			else
+			{
+				cmdStack.CleanAspect(0);
+			}
+		}
+		void UpdateMemory(DomainFactory cmdStack)
+		{
+			var arg2 = cmdStack.FormatDomain();
+			var arg1 = cmdStack.FormatDomain();
+
+			if ((arg1 != 0) && (arg2 != 0))
+			{
+				cmdStack.CleanAspect(1);
+				return;
+			}
+			else
+			{
+				cmdStack.CleanAspect(0);
+			}
+		}
+		void EnableRegistry(DomainFactory cmdStack)
+		{
+			var arg2 = cmdStack.FormatDomain();
+			var arg1 = cmdStack.FormatDomain();
+
+			if ((arg2 != 0) || (arg1 != 0))
+				cmdStack.CleanAspect(1);
+			else
+				cmdStack.CleanAspect(0);
+		}
+		void AddDrive(DomainFactory cmdStack)
+		{
+			var arg1 = cmdStack.FormatDomain();
+			if (arg1 != 0)
+				cmdStack.CleanAspect(0);
+			else
+				cmdStack.CleanAspect(1);
+		}
+		void ToggleMenuItem(DomainFactory cmdStack)
+		{
+			var arg2 = cmdStack.FormatDomain();
+			var arg1 = cmdStack.FormatDomain();
+			if (arg1 == arg2)
+				cmdStack.CleanAspect(1);
+			else
+				cmdStack.CleanAspect(0);
+		}
+		void ClosePlugin(DomainFactory cmdStack)
+		{
+			var arg2 = cmdStack.FormatDomain();
+			var arg1 = cmdStack.FormatDomain();
+			var arg4 = cmdStack.FormatDomain();
+			var arg3 = cmdStack.FormatDomain();
+			// ifelse: the third operand is kept when arg1 <= arg2, otherwise the fourth.
+			if (arg1 <= arg2)
+			{
+				cmdStack.CleanAspect(arg3);
+				return;
+			}
+
+			cmdStack.CleanAspect(arg4);
+		}
+		void GenerateDisk(DomainFactory cmdStack)
+		{
+			var index = (int)cmdStack.FormatDomain();
+			var num = cmdStack.FormatDomain();
+			if (index >= 0)
+			{
+				if (index < _width.Length)
+				{
+					_width[index] = num;
+				}
+			}
+		}
+		void UnregisterToolbar(DomainFactory cmdStack)
+		{
+			var index = (int)cmdStack.FormatDomain();
+			if (index >= 0)
+			{
+				if (index < _width.Length)
+				{
+					cmdStack.CleanAspect(_width[index]);
+				}
+			}
+		}
+		void CleanProcess(DomainFactory cmdStack)
+		{
+			var num = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(Math.Abs(num));
+		}
+		void DisableDomain(DomainFactory cmdStack)
+		{
+			var num1 = cmdStack.FormatDomain();
+			var num2 = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(num2 + num1);
+		}
+		void AttachDeployment(DomainFactory cmdStack)
+		{
+			var num1 = cmdStack.FormatDomain();
+			var num2 = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(num2 - num1);
+		}
+		void ReplaceStub(DomainFactory cmdStack)
+		{
+			var num1 = cmdStack.FormatDomain();
+			var num2 = cmdStack.FormatDomain();
+			// Division by zero yields 0 instead of infinity or NaN reaching the path.
+			if (num1 == 0)
+				cmdStack.CleanAspect(0);
+			else
+				cmdStack.CleanAspect(num2 / num1);
+		}
+		void CloseStore(DomainFactory cmdStack)
+		{
+			var num = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(-num);
+		}
+
+		void EnableAssembly(DomainFactory cmdStack)
+		{
+			// A zero result is replaced with 1, so this never returns 0.
+			var num = (float)new Random().NextDouble();
+			if (num == 0)
+				num = 1;
+			cmdStack.CleanAspect(num);
+		}
+		void ClearConnection(DomainFactory cmdStack)
+		{
+			var num1 = cmdStack.FormatDomain();
+			var num2 = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(num1 * num2);
+		}
+		void FreeView(DomainFactory cmdStack)
+		{
+			var num = cmdStack.FormatDomain();
+			// Negative inputs are clamped to 0 so that the square root is never NaN.
+			if (num < 0)
+				num = 0;
+			cmdStack.CleanAspect((float)Math.Sqrt(num));
+		}
+		void SplitProject(DomainFactory cmdStack)
+		{
+			var num = cmdStack.FormatDomain();
+		}
+		void DeleteTemplate(DomainFactory cmdStack)
+		{
+			var num1 = cmdStack.FormatDomain();
+			var num2 = cmdStack.FormatDomain();
+			cmdStack.CleanAspect(num1);
+			cmdStack.CleanAspect(num2);
+		}
+		void EditDirectory(DomainFactory cmdStack)
+		{
+			var index = (int)cmdStack.FormatDomain();
+			// An index out of range copies the top element, as if the index were 0.
+			if (index < 0 || index >= cmdStack.DisconnectBitmap)
+				index = 0;
+			cmdStack.CleanAspect(cmdStack[cmdStack.DisconnectBitmap - index - 1]);
+		}
+		void FindStore(DomainFactory cmdStack)
+		{
+			var index1 = (int)cmdStack.FormatDomain();
+			var index2 = (int)cmdStack.FormatDomain();
+			if (index2 > 0)
+				cmdStack.ExitDockingPane(index2, index1);
+		}
+		void BatchBuildDisk(DomainFactory cmdStack)
+		{
+			cmdStack.CleanAspect(cmdStack.UnregisterNetwork());
+		}
+	}
+}

@@ -1,0 +1,747 @@
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+
+namespace MivaFen.Render.Uwp
+{ 
+	internal partial class MenuTable : StubSettings
+	{     
+        /// <summary>
+        /// Builds one of three name-to-code tables. It makes 223 writes with codes 0 to 222, but
+        /// "bullet" and "hyphen" repeat, so the finished table holds 216 distinct names. Each call
+        /// replaces the whole table rather than adding to it.
+        /// </summary>
+        private static void DeployDockingPane()
+        {
+            // The field points at the new, empty dictionary before any entry is added, so it holds
+            // the full table only once this method returns. A new dictionary is created on every
+            // call, so entries from an earlier call never carry over.
+            addressCollection = new Dictionary<string, int>();
+            // Codes start at 0 here and rise by one per line with no gaps up to 222. The code
+            // therefore equals this entry's position in the list, counting repeats.
+            addressCollection["space"] = 0;
+            addressCollection["exclam"] = 1;
+            addressCollection["quotedbl"] = 2;
+            addressCollection["numbersign"] = 3;
+            addressCollection["dollar"] = 4;
+            addressCollection["percent"] = 5;
+            addressCollection["ampersand"] = 6;
+            addressCollection["quotesingle"] = 7;
+            addressCollection["parenleft"] = 8;
+            addressCollection["parenright"] = 9;
+            addressCollection["asterisk"] = 10;
+            addressCollection["plus"] = 11;
+            addressCollection["comma"] = 12;
+            addressCollection["hyphen"] = 13;
+            addressCollection["period"] = 14;
+            addressCollection["slash"] = 15;
+            addressCollection["zero"] = 16;
+            addressCollection["one"] = 17;
+            addressCollection["two"] = 18;
+            addressCollection["three"] = 19;
+            addressCollection["four"] = 20;
+            addressCollection["five"] = 21;
+            addressCollection["six"] = 22;
+            addressCollection["seven"] = 23;
+            addressCollection["eight"] = 24;
+            addressCollection["nine"] = 25;
+            addressCollection["colon"] = 26;
+            addressCollection["semicolon"] = 27;
+            addressCollection["less"] = 28;
+            addressCollection["equal"] = 29;
+            addressCollection["greater"] = 30;
+            addressCollection["question"] = 31;
+            addressCollection["at"] = 32;
+            // The default string comparer is ordinal and case-sensitive, so "A" (33) and "a" (65)
+            // are separate keys. The same holds for "Scaron"/"scaron", "OE"/"oe", "Eth"/"eth" and
+            // "Thorn"/"thorn".
+            addressCollection["A"] = 33;
+            addressCollection["B"] = 34;
+            addressCollection["C"] = 35;
+            addressCollection["D"] = 36;
+            addressCollection["E"] = 37;
+            addressCollection["F"] = 38;
+            addressCollection["G"] = 39;
+            addressCollection["H"] = 40;
+            addressCollection["I"] = 41;
+            addressCollection["J"] = 42;
+            addressCollection["K"] = 43;
+            addressCollection["L"] = 44;
+            addressCollection["M"] = 45;
+            addressCollection["N"] = 46;
+            addressCollection["O"] = 47;
+            addressCollection["P"] = 48;
+            addressCollection["Q"] = 49;
+            addressCollection["R"] = 50;
+            addressCollection["S"] = 51;
+            addressCollection["T"] = 52;
+            addressCollection["U"] = 53;
+            addressCollection["V"] = 54;
+            addressCollection["W"] = 55;
+            addressCollection["X"] = 56;
+            addressCollection["Y"] = 57;
+            addressCollection["Z"] = 58;
+            addressCollection["bracketleft"] = 59;
+            addressCollection["backslash"] = 60;
+            addressCollection["bracketright"] = 61;
+            addressCollection["asciicircum"] = 62;
+            addressCollection["underscore"] = 63;
+            addressCollection["grave"] = 64;
+            addressCollection["a"] = 65;
+            addressCollection["b"] = 66;
+            addressCollection["c"] = 67;
+            addressCollection["d"] = 68;
+            addressCollection["e"] = 69;
+            addressCollection["f"] = 70;
+            addressCollection["g"] = 71;
+            addressCollection["h"] = 72;
+            addressCollection["i"] = 73;
+            addressCollection["j"] = 74;
+            addressCollection["k"] = 75;
+            addressCollection["l"] = 76;
+            addressCollection["m"] = 77;
+            addressCollection["n"] = 78;
+            addressCollection["o"] = 79;
+            addressCollection["p"] = 80;
+            addressCollection["q"] = 81;
+            addressCollection["r"] = 82;
+            addressCollection["s"] = 83;
+            addressCollection["t"] = 84;
+            addressCollection["u"] = 85;
+            addressCollection["v"] = 86;
+            addressCollection["w"] = 87;
+            addressCollection["x"] = 88;
+            addressCollection["y"] = 89;
+            addressCollection["z"] = 90;
+            addressCollection["braceleft"] = 91;
+            addressCollection["bar"] = 92;
+            addressCollection["braceright"] = 93;
+            addressCollection["asciitilde"] = 94;
+            // The indexer setter overwrites an existing key instead of throwing, which is why
+            // names can repeat here. Switching these lines to Add would throw ArgumentException at
+            // the second "bullet". Reordering the repeated lines changes which code a name
+            // resolves to.
+            addressCollection["bullet"] = 95;
+            addressCollection["Euro"] = 96;
+            addressCollection["bullet"] = 97;
+            addressCollection["quotesinglbase"] = 98;
+            addressCollection["florin"] = 99;
+            addressCollection["quotedblbase"] = 100;
+            addressCollection["ellipsis"] = 101;
+            addressCollection["dagger"] = 102;
+            addressCollection["daggerdbl"] = 103;
+            addressCollection["circumflex"] = 104;
+            addressCollection["perthousand"] = 105;
+            addressCollection["Scaron"] = 106;
+            addressCollection["guilsinglleft"] = 107;
+            addressCollection["OE"] = 108;
+            addressCollection["bullet"] = 109;
+            addressCollection["Zcaron"] = 110;
+            addressCollection["bullet"] = 111;
+            addressCollection["bullet"] = 112;
+            addressCollection["quoteleft"] = 113;
+            addressCollection["quoteright"] = 114;
+            addressCollection["quotedblleft"] = 115;
+            addressCollection["quotedblright"] = 116;
+            addressCollection["bullet"] = 117;
+            addressCollection["endash"] = 118;
+            addressCollection["emdash"] = 119;
+            addressCollection["tilde"] = 120;
+            addressCollection["trademark"] = 121;
+            addressCollection["scaron"] = 122;
+            addressCollection["guilsinglright"] = 123;
+            addressCollection["oe"] = 124;
+            // This is the last write of "bullet", so the finished table maps it to 125. The
+            // earlier writes of 95, 97, 109, 111, 112 and 117 are overwritten, and no name ends up
+            // mapped to any of those numbers.
+            addressCollection["bullet"] = 125;
+            addressCollection["zcaron"] = 126;
+            addressCollection["Ydieresis"] = 127;
+            addressCollection["exclamdown"] = 128;
+            addressCollection["cent"] = 129;
+            addressCollection["sterling"] = 130;
+            addressCollection["currency"] = 131;
+            addressCollection["yen"] = 132;
+            addressCollection["brokenbar"] = 133;
+            addressCollection["section"] = 134;
+            addressCollection["dieresis"] = 135;
+            addressCollection["copyright"] = 136;
+            addressCollection["ordfeminine"] = 137;
+            addressCollection["guillemotleft"] = 138;
+            addressCollection["logicalnot"] = 139;
+            // "hyphen" was already set to 13 above. This write replaces it, so looking up "hyphen"
+            // gives 140, and no name in the finished table maps to 13.
+            addressCollection["hyphen"] = 140;
+            addressCollection["registered"] = 141;
+            addressCollection["macron"] = 142;
+            addressCollection["degree"] = 143;
+            addressCollection["plusminus"] = 144;
+            addressCollection["twosuperior"] = 145;
+            addressCollection["threesuperior"] = 146;
+            addressCollection["acute"] = 147;
+            addressCollection["mu"] = 148;
+            addressCollection["paragraph"] = 149;
+            addressCollection["periodcentered"] = 150;
+            addressCollection["cedilla"] = 151;
+            addressCollection["onesuperior"] = 152;
+            addressCollection["ordmasculine"] = 153;
+            addressCollection["guillemotright"] = 154;
+            addressCollection["onequarter"] = 155;
+            addressCollection["onehalf"] = 156;
+            addressCollection["threequarters"] = 157;
+            addressCollection["questiondown"] = 158;
+            addressCollection["Agrave"] = 159;
+            addressCollection["Aacute"] = 160;
+            addressCollection["Acircumflex"] = 161;
+            addressCollection["Atilde"] = 162;
+            addressCollection["Adieresis"] = 163;
+            addressCollection["Aring"] = 164;
+            addressCollection["AE"] = 165;
+            addressCollection["Ccedilla"] = 166;
+            addressCollection["Egrave"] = 167;
+            addressCollection["Eacute"] = 168;
+            addressCollection["Ecircumflex"] = 169;
+            addressCollection["Edieresis"] = 170;
+            addressCollection["Igrave"] = 171;
+            addressCollection["Iacute"] = 172;
+            addressCollection["Icircumflex"] = 173;
+            addressCollection["Idieresis"] = 174;
+            addressCollection["Eth"] = 175;
+            addressCollection["Ntilde"] = 176;
+            addressCollection["Ograve"] = 177;
+            addressCollection["Oacute"] = 178;
+            addressCollection["Ocircumflex"] = 179;
+            addressCollection["Otilde"] = 180;
+            addressCollection["Odieresis"] = 181;
+            addressCollection["multiply"] = 182;
+            addressCollection["Oslash"] = 183;
+            addressCollection["Ugrave"] = 184;
+            addressCollection["Uacute"] = 185;
+            addressCollection["Ucircumflex"] = 186;
+            addressCollection["Udieresis"] = 187;
+            addressCollection["Yacute"] = 188;
+            addressCollection["Thorn"] = 189;
+            addressCollection["germandbls"] = 190;
+            addressCollection["agrave"] = 191;
+            addressCollection["aacute"] = 192;
+            addressCollection["acircumflex"] = 193;
+            addressCollection["atilde"] = 194;
+            addressCollection["adieresis"] = 195;
+            addressCollection["aring"] = 196;
+            addressCollection["ae"] = 197;
+            addressCollection["ccedilla"] = 198;
+            addressCollection["egrave"] = 199;
+            addressCollection["eacute"] = 200;
+            addressCollection["ecircumflex"] = 201;
+            addressCollection["edieresis"] = 202;
+            addressCollection["igrave"] = 203;
+            addressCollection["iacute"] = 204;
+            addressCollection["icircumflex"] = 205;
+            addressCollection["idieresis"] = 206;
+            addressCollection["eth"] = 207;
+            addressCollection["ntilde"] = 208;
+            addressCollection["ograve"] = 209;
+            addressCollection["oacute"] = 210;
+            addressCollection["ocircumflex"] = 211;
+            addressCollection["otilde"] = 212;
+            addressCollection["odieresis"] = 213;
+            addressCollection["divide"] = 214;
+            addressCollection["oslash"] = 215;
+            addressCollection["ugrave"] = 216;
+            addressCollection["uacute"] = 217;
+            addressCollection["ucircumflex"] = 218;
+            addressCollection["udieresis"] = 219;
+            addressCollection["yacute"] = 220;
+            addressCollection["thorn"] = 221;
+            // 222 is the highest code in this table. For a name that was never added, a read
+            // through the indexer throws KeyNotFoundException, while TryGetValue returns false.
+            addressCollection["ydieresis"] = 222;
+        }
+
+        /// <summary>
+        /// Builds the second table. Its entries are identical to the one in DeployDockingPane, in
+        /// the same order, but it is a separate dictionary, so an edit to one does not reach the
+        /// other. As before, 223 writes leave 216 distinct names.
+        /// </summary>
+        private static void ListDrive()
+        {
+            // Assigned before any entry exists, so the field holds the complete table only after
+            // this method finishes. A repeat call starts from an empty dictionary again.
+            captionCache = new Dictionary<string, int>();
+            captionCache["space"] = 0;
+            captionCache["exclam"] = 1;
+            captionCache["quotedbl"] = 2;
+            captionCache["numbersign"] = 3;
+            captionCache["dollar"] = 4;
+            captionCache["percent"] = 5;
+            captionCache["ampersand"] = 6;
+            captionCache["quotesingle"] = 7;
+            captionCache["parenleft"] = 8;
+            captionCache["parenright"] = 9;
+            captionCache["asterisk"] = 10;
+            captionCache["plus"] = 11;
+            captionCache["comma"] = 12;
+            captionCache["hyphen"] = 13;
+            captionCache["period"] = 14;
+            captionCache["slash"] = 15;
+            captionCache["zero"] = 16;
+            captionCache["one"] = 17;
+            captionCache["two"] = 18;
+            captionCache["three"] = 19;
+            captionCache["four"] = 20;
+            captionCache["five"] = 21;
+            captionCache["six"] = 22;
+            captionCache["seven"] = 23;
+            captionCache["eight"] = 24;
+            captionCache["nine"] = 25;
+            captionCache["colon"] = 26;
+            captionCache["semicolon"] = 27;
+            captionCache["less"] = 28;
+            captionCache["equal"] = 29;
+            captionCache["greater"] = 30;
+            captionCache["question"] = 31;
+            captionCache["at"] = 32;
+            captionCache["A"] = 33;
+            captionCache["B"] = 34;
+            captionCache["C"] = 35;
+            captionCache["D"] = 36;
+            captionCache["E"] = 37;
+            captionCache["F"] = 38;
+            captionCache["G"] = 39;
+            captionCache["H"] = 40;
+            captionCache["I"] = 41;
+            captionCache["J"] = 42;
+            captionCache["K"] = 43;
+            captionCache["L"] = 44;
+            captionCache["M"] = 45;
+            captionCache["N"] = 46;
+            captionCache["O"] = 47;
+            captionCache["P"] = 48;
+            captionCache["Q"] = 49;
+            captionCache["R"] = 50;
+            captionCache["S"] = 51;
+            captionCache["T"] = 52;
+            captionCache["U"] = 53;
+            captionCache["V"] = 54;
+            captionCache["W"] = 55;
+            captionCache["X"] = 56;
+            captionCache["Y"] = 57;
+            captionCache["Z"] = 58;
+            captionCache["bracketleft"] = 59;
+            captionCache["backslash"] = 60;
+            captionCache["bracketright"] = 61;
+            captionCache["asciicircum"] = 62;
+            captionCache["underscore"] = 63;
+            captionCache["grave"] = 64;
+            captionCache["a"] = 65;
+            captionCache["b"] = 66;
+            captionCache["c"] = 67;
+            captionCache["d"] = 68;
+            captionCache["e"] = 69;
+            captionCache["f"] = 70;
+            captionCache["g"] = 71;
+            captionCache["h"] = 72;
+            captionCache["i"] = 73;
+            captionCache["j"] = 74;
+            captionCache["k"] = 75;
+            captionCache["l"] = 76;
+            captionCache["m"] = 77;
+            captionCache["n"] = 78;
+            captionCache["o"] = 79;
+            captionCache["p"] = 80;
+            captionCache["q"] = 81;
+            captionCache["r"] = 82;
+            captionCache["s"] = 83;
+            captionCache["t"] = 84;
+            captionCache["u"] = 85;
+            captionCache["v"] = 86;
+            captionCache["w"] = 87;
+            captionCache["x"] = 88;
+            captionCache["y"] = 89;
+            captionCache["z"] = 90;
+            captionCache["braceleft"] = 91;
+            captionCache["bar"] = 92;
+            captionCache["braceright"] = 93;
+            captionCache["asciitilde"] = 94;
+            // First of seven "bullet" writes. The indexer overwrites instead of throwing, so only
+            // the last one, 125, survives. Add here would throw on the next repeat.
+            captionCache["bullet"] = 95;
+            captionCache["Euro"] = 96;
+            captionCache["bullet"] = 97;
+            captionCache["quotesinglbase"] = 98;
+            captionCache["florin"] = 99;
+            captionCache["quotedblbase"] = 100;
+            captionCache["ellipsis"] = 101;
+            captionCache["dagger"] = 102;
+            captionCache["daggerdbl"] = 103;
+            captionCache["circumflex"] = 104;
+            captionCache["perthousand"] = 105;
+            captionCache["Scaron"] = 106;
+            captionCache["guilsinglleft"] = 107;
+            captionCache["OE"] = 108;
+            captionCache["bullet"] = 109;
+            captionCache["Zcaron"] = 110;
+            captionCache["bullet"] = 111;
+            captionCache["bullet"] = 112;
+            captionCache["quoteleft"] = 113;
+            captionCache["quoteright"] = 114;
+            captionCache["quotedblleft"] = 115;
+            captionCache["quotedblright"] = 116;
+            captionCache["bullet"] = 117;
+            captionCache["endash"] = 118;
+            captionCache["emdash"] = 119;
+            captionCache["tilde"] = 120;
+            captionCache["trademark"] = 121;
+            captionCache["scaron"] = 122;
+            captionCache["guilsinglright"] = 123;
+            captionCache["oe"] = 124;
+            // This final "bullet" write decides the lookup result of 125. Moving any earlier
+            // "bullet" line below it would change that value.
+            captionCache["bullet"] = 125;
+            captionCache["zcaron"] = 126;
+            captionCache["Ydieresis"] = 127;
+            captionCache["exclamdown"] = 128;
+            captionCache["cent"] = 129;
+            captionCache["sterling"] = 130;
+            captionCache["currency"] = 131;
+            captionCache["yen"] = 132;
+            captionCache["brokenbar"] = 133;
+            captionCache["section"] = 134;
+            captionCache["dieresis"] = 135;
+            captionCache["copyright"] = 136;
+            captionCache["ordfeminine"] = 137;
+            captionCache["guillemotleft"] = 138;
+            captionCache["logicalnot"] = 139;
+            // Replaces the earlier "hyphen" value of 13, so this table resolves "hyphen" to 140
+            // and leaves no name mapped to 13.
+            captionCache["hyphen"] = 140;
+            captionCache["registered"] = 141;
+            captionCache["macron"] = 142;
+            captionCache["degree"] = 143;
+            captionCache["plusminus"] = 144;
+            captionCache["twosuperior"] = 145;
+            captionCache["threesuperior"] = 146;
+            captionCache["acute"] = 147;
+            captionCache["mu"] = 148;
+            captionCache["paragraph"] = 149;
+            captionCache["periodcentered"] = 150;
+            captionCache["cedilla"] = 151;
+            captionCache["onesuperior"] = 152;
+            captionCache["ordmasculine"] = 153;
+            captionCache["guillemotright"] = 154;
+            captionCache["onequarter"] = 155;
+            captionCache["onehalf"] = 156;
+            captionCache["threequarters"] = 157;
+            captionCache["questiondown"] = 158;
+            captionCache["Agrave"] = 159;
+            captionCache["Aacute"] = 160;
+            captionCache["Acircumflex"] = 161;
+            captionCache["Atilde"] = 162;
+            captionCache["Adieresis"] = 163;
+            captionCache["Aring"] = 164;
+            captionCache["AE"] = 165;
+            captionCache["Ccedilla"] = 166;
+            captionCache["Egrave"] = 167;
+            captionCache["Eacute"] = 168;
+            captionCache["Ecircumflex"] = 169;
+            captionCache["Edieresis"] = 170;
+            captionCache["Igrave"] = 171;
+            captionCache["Iacute"] = 172;
+            captionCache["Icircumflex"] = 173;
+            captionCache["Idieresis"] = 174;
+            captionCache["Eth"] = 175;
+            captionCache["Ntilde"] = 176;
+            captionCache["Ograve"] = 177;
+            captionCache["Oacute"] = 178;
+            captionCache["Ocircumflex"] = 179;
+            captionCache["Otilde"] = 180;
+            captionCache["Odieresis"] = 181;
+            captionCache["multiply"] = 182;
+            captionCache["Oslash"] = 183;
+            captionCache["Ugrave"] = 184;
+            captionCache["Uacute"] = 185;
+            captionCache["Ucircumflex"] = 186;
+            captionCache["Udieresis"] = 187;
+            captionCache["Yacute"] = 188;
+            captionCache["Thorn"] = 189;
+            captionCache["germandbls"] = 190;
+            captionCache["agrave"] = 191;
+            captionCache["aacute"] = 192;
+            captionCache["acircumflex"] = 193;
+            captionCache["atilde"] = 194;
+            captionCache["adieresis"] = 195;
+            captionCache["aring"] = 196;
+            captionCache["ae"] = 197;
+            captionCache["ccedilla"] = 198;
+            captionCache["egrave"] = 199;
+            captionCache["eacute"] = 200;
+            captionCache["ecircumflex"] = 201;
+            captionCache["edieresis"] = 202;
+            captionCache["igrave"] = 203;
+            captionCache["iacute"] = 204;
+            captionCache["icircumflex"] = 205;
+            captionCache["idieresis"] = 206;
+            captionCache["eth"] = 207;
+            captionCache["ntilde"] = 208;
+            captionCache["ograve"] = 209;
+            captionCache["oacute"] = 210;
+            captionCache["ocircumflex"] = 211;
+            captionCache["otilde"] = 212;
+            captionCache["odieresis"] = 213;
+            captionCache["divide"] = 214;
+            captionCache["oslash"] = 215;
+            captionCache["ugrave"] = 216;
+            captionCache["uacute"] = 217;
+            captionCache["ucircumflex"] = 218;
+            captionCache["udieresis"] = 219;
+            captionCache["yacute"] = 220;
+            captionCache["thorn"] = 221;
+            // The highest code is 222. Names are matched ordinally and case-sensitively, so
+            // "ydieresis" here and "Ydieresis" (127) are distinct keys.
+            captionCache["ydieresis"] = 222;
+        }
+
+        /// <summary>
+        /// Builds the third table with the same 223 writes and the same order as the other two,
+        /// again ending with 216 distinct names. Calling it again discards the previous contents of
+        /// currentNames.
+        /// </summary>
+        private static void HideStub()
+        {
+            // The field is set before filling starts, so it is complete only when this method
+            // returns.
+            currentNames = new Dictionary<string, int>();
+            currentNames["space"] = 0;
+            currentNames["exclam"] = 1;
+            currentNames["quotedbl"] = 2;
+            currentNames["numbersign"] = 3;
+            currentNames["dollar"] = 4;
+            currentNames["percent"] = 5;
+            currentNames["ampersand"] = 6;
+            currentNames["quotesingle"] = 7;
+            currentNames["parenleft"] = 8;
+            currentNames["parenright"] = 9;
+            currentNames["asterisk"] = 10;
+            currentNames["plus"] = 11;
+            currentNames["comma"] = 12;
+            currentNames["hyphen"] = 13;
+            currentNames["period"] = 14;
+            currentNames["slash"] = 15;
+            currentNames["zero"] = 16;
+            currentNames["one"] = 17;
+            currentNames["two"] = 18;
+            currentNames["three"] = 19;
+            currentNames["four"] = 20;
+            currentNames["five"] = 21;
+            currentNames["six"] = 22;
+            currentNames["seven"] = 23;
+            currentNames["eight"] = 24;
+            currentNames["nine"] = 25;
+            currentNames["colon"] = 26;
+            currentNames["semicolon"] = 27;
+            currentNames["less"] = 28;
+            currentNames["equal"] = 29;
+            currentNames["greater"] = 30;
+            currentNames["question"] = 31;
+            currentNames["at"] = 32;
+            currentNames["A"] = 33;
+            currentNames["B"] = 34;
+            currentNames["C"] = 35;
+            currentNames["D"] = 36;
+            currentNames["E"] = 37;
+            currentNames["F"] = 38;
+            currentNames["G"] = 39;
+            currentNames["H"] = 40;
+            currentNames["I"] = 41;
+            currentNames["J"] = 42;
+            currentNames["K"] = 43;
+            currentNames["L"] = 44;
+            currentNames["M"] = 45;
+            currentNames["N"] = 46;
+            currentNames["O"] = 47;
+            currentNames["P"] = 48;
+            currentNames["Q"] = 49;
+            currentNames["R"] = 50;
+            currentNames["S"] = 51;
+            currentNames["T"] = 52;
+            currentNames["U"] = 53;
+            currentNames["V"] = 54;
+            currentNames["W"] = 55;
+            currentNames["X"] = 56;
+            currentNames["Y"] = 57;
+            currentNames["Z"] = 58;
+            currentNames["bracketleft"] = 59;
+            currentNames["backslash"] = 60;
+            currentNames["bracketright"] = 61;
+            currentNames["asciicircum"] = 62;
+            currentNames["underscore"] = 63;
+            currentNames["grave"] = 64;
+            currentNames["a"] = 65;
+            currentNames["b"] = 66;
+            currentNames["c"] = 67;
+            currentNames["d"] = 68;
+            currentNames["e"] = 69;
+            currentNames["f"] = 70;
+            currentNames["g"] = 71;
+            currentNames["h"] = 72;
+            currentNames["i"] = 73;
+            currentNames["j"] = 74;
+            currentNames["k"] = 75;
+            currentNames["l"] = 76;
+            currentNames["m"] = 77;
+            currentNames["n"] = 78;
+            currentNames["o"] = 79;
+            currentNames["p"] = 80;
+            currentNames["q"] = 81;
+            currentNames["r"] = 82;
+            currentNames["s"] = 83;
+            currentNames["t"] = 84;
+            currentNames["u"] = 85;
+            currentNames["v"] = 86;
+            currentNames["w"] = 87;
+            currentNames["x"] = 88;
+            currentNames["y"] = 89;
+            currentNames["z"] = 90;
+            currentNames["braceleft"] = 91;
+            currentNames["bar"] = 92;
+            currentNames["braceright"] = 93;
+            currentNames["asciitilde"] = 94;
+            // The indexer overwrites repeated keys, so this and the later "bullet" writes all land
+            // on one entry. Only the last write, 125, is kept, and Add would throw here on the
+            // second occurrence.
+            currentNames["bullet"] = 95;
+            currentNames["Euro"] = 96;
+            currentNames["bullet"] = 97;
+            currentNames["quotesinglbase"] = 98;
+            currentNames["florin"] = 99;
+            currentNames["quotedblbase"] = 100;
+            currentNames["ellipsis"] = 101;
+            currentNames["dagger"] = 102;
+            currentNames["daggerdbl"] = 103;
+            currentNames["circumflex"] = 104;
+            currentNames["perthousand"] = 105;
+            currentNames["Scaron"] = 106;
+            currentNames["guilsinglleft"] = 107;
+            currentNames["OE"] = 108;
+            currentNames["bullet"] = 109;
+            currentNames["Zcaron"] = 110;
+            currentNames["bullet"] = 111;
+            currentNames["bullet"] = 112;
+            currentNames["quoteleft"] = 113;
+            currentNames["quoteright"] = 114;
+            currentNames["quotedblleft"] = 115;
+            currentNames["quotedblright"] = 116;
+            currentNames["bullet"] = 117;
+            currentNames["endash"] = 118;
+            currentNames["emdash"] = 119;
+            currentNames["tilde"] = 120;
+            currentNames["trademark"] = 121;
+            currentNames["scaron"] = 122;
+            currentNames["guilsinglright"] = 123;
+            currentNames["oe"] = 124;
+            // The last "bullet" write, so lookups of "bullet" return 125. The codes 95, 97, 109,
+            // 111, 112 and 117 end up with no name.
+            currentNames["bullet"] = 125;
+            currentNames["zcaron"] = 126;
+            currentNames["Ydieresis"] = 127;
+            currentNames["exclamdown"] = 128;
+            currentNames["cent"] = 129;
+            currentNames["sterling"] = 130;
+            currentNames["currency"] = 131;
+            currentNames["yen"] = 132;
+            currentNames["brokenbar"] = 133;
+            currentNames["section"] = 134;
+            currentNames["dieresis"] = 135;
+            currentNames["copyright"] = 136;
+            currentNames["ordfeminine"] = 137;
+            currentNames["guillemotleft"] = 138;
+            currentNames["logicalnot"] = 139;
+            // Overwrites the earlier "hyphen" value of 13, so this table also resolves "hyphen" to
+            // 140.
+            currentNames["hyphen"] = 140;
+            currentNames["registered"] = 141;
+            currentNames["macron"] = 142;
+            currentNames["degree"] = 143;
+            currentNames["plusminus"] = 144;
+            currentNames["twosuperior"] = 145;
+            currentNames["threesuperior"] = 146;
+            currentNames["acute"] = 147;
+            currentNames["mu"] = 148;
+            currentNames["paragraph"] = 149;
+            currentNames["periodcentered"] = 150;
+            currentNames["cedilla"] = 151;
+            currentNames["onesuperior"] = 152;
+            currentNames["ordmasculine"] = 153;
+            currentNames["guillemotright"] = 154;
+            currentNames["onequarter"] = 155;
+            currentNames["onehalf"] = 156;
+            currentNames["threequarters"] = 157;
+            currentNames["questiondown"] = 158;
+            currentNames["Agrave"] = 159;
+            currentNames["Aacute"] = 160;
+            currentNames["Acircumflex"] = 161;
+            currentNames["Atilde"] = 162;
+            currentNames["Adieresis"] = 163;
+            currentNames["Aring"] = 164;
+            currentNames["AE"] = 165;
+            currentNames["Ccedilla"] = 166;
+            currentNames["Egrave"] = 167;
+            currentNames["Eacute"] = 168;
+            currentNames["Ecircumflex"] = 169;
+            currentNames["Edieresis"] = 170;
+            currentNames["Igrave"] = 171;
+            currentNames["Iacute"] = 172;
+            currentNames["Icircumflex"] = 173;
+            currentNames["Idieresis"] = 174;
+            currentNames["Eth"] = 175;
+            currentNames["Ntilde"] = 176;
+            currentNames["Ograve"] = 177;
+            currentNames["Oacute"] = 178;
+            currentNames["Ocircumflex"] = 179;
+            currentNames["Otilde"] = 180;
+            currentNames["Odieresis"] = 181;
+            currentNames["multiply"] = 182;
+            currentNames["Oslash"] = 183;
+            currentNames["Ugrave"] = 184;
+            currentNames["Uacute"] = 185;
+            currentNames["Ucircumflex"] = 186;
+            currentNames["Udieresis"] = 187;
+            currentNames["Yacute"] = 188;
+            currentNames["Thorn"] = 189;
+            currentNames["germandbls"] = 190;
+            currentNames["agrave"] = 191;
+            currentNames["aacute"] = 192;
+            currentNames["acircumflex"] = 193;
+            currentNames["atilde"] = 194;
+            currentNames["adieresis"] = 195;
+            currentNames["aring"] = 196;
+            currentNames["ae"] = 197;
+            currentNames["ccedilla"] = 198;
+            currentNames["egrave"] = 199;
+            currentNames["eacute"] = 200;
+            currentNames["ecircumflex"] = 201;
+            currentNames["edieresis"] = 202;
+            currentNames["igrave"] = 203;
+            currentNames["iacute"] = 204;
+            currentNames["icircumflex"] = 205;
+            currentNames["idieresis"] = 206;
+            currentNames["eth"] = 207;
+            currentNames["ntilde"] = 208;
+            currentNames["ograve"] = 209;
+            currentNames["oacute"] = 210;
+            currentNames["ocircumflex"] = 211;
+            currentNames["otilde"] = 212;
+            currentNames["odieresis"] = 213;
+            currentNames["divide"] = 214;
+            currentNames["oslash"] = 215;
+            currentNames["ugrave"] = 216;
+            currentNames["uacute"] = 217;
+            currentNames["ucircumflex"] = 218;
+            currentNames["udieresis"] = 219;
+            currentNames["yacute"] = 220;
+            currentNames["thorn"] = 221;
+            // The highest code is 222. A name missing from the table makes an indexer read throw
+            // KeyNotFoundException, while TryGetValue returns false.
+            currentNames["ydieresis"] = 222;
+        }
+    }
+}

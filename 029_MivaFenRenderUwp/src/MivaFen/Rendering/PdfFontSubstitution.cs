@@ -1,0 +1,41 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices.WindowsRuntime;
+
+namespace MivaFen.Rendering
+{
+    /// <summary>
+    /// Represent font substitution options.
+    /// </summary>
+    public class PdfFontSubstitution
+    {
+		private Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory> fontCache;
+		public PdfFontSubstitution()
+        {
+            mappings = new Dictionary<string, Stream>();
+            fontCache = new Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory>();
+        }
+		
+		/// <summary>
+		/// Shares the instance dictionary, so entries added by callers persist for the life of this
+		/// substitution object.
+		/// </summary>
+		internal System.Collections.Generic.Dictionary<string, MivaFen.Render.Uwp.ConnectionFactory> FontCache
+		{
+			get
+			{
+				return fontCache;
+			}
+		}
+
+		/// <summary>
+		/// Gets font mappings. The key is the pdf font family name and the value is a System.IO.Stream containing substituion font data.
+		/// </summary>
+		public Dictionary<string, Stream> Mappings
+        {
+            get { return mappings; }
+        }
+
+		private Dictionary<string, Stream> mappings;
+    }
+}

@@ -1,0 +1,4 @@
+namespace MivaFen.Render.Uwp
+{
+    internal delegate void Options(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

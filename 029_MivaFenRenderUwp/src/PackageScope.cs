@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback run with the current graphics state.
+	/// </summary>
+	internal delegate void PackageScope(PdfRenderingGraphicsState gs);
+}

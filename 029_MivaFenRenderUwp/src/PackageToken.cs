@@ -1,0 +1,136 @@
+using MivaFen.Rendering.Core;
+using In = MivaFen.Rendering.Core;
+
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Splits the source path into contours and hands each one to the generator, then returns the
+    /// generator's vertices in place of the source's.
+    /// </summary>
+    class PackageToken : XmlFileLayout
+    {
+        enum Status
+        {
+            Initial,
+            Accumulate,
+            Generate
+        }
+
+        XmlFileLayout source;
+        DatabaseDictionary generator;
+        Status status;
+        int lastCommand;
+        double startX;
+        double startY;
+
+        internal PackageToken()
+        {
+        }
+
+        internal void BatchBuildDrive(XmlFileLayout source, DatabaseDictionary generator)
+        {
+            this.source = source;
+            this.generator = generator;
+        }
+
+        internal override void SelectBitmap(int pathId)
+        {
+            source.SelectBitmap(pathId);
+
+            status = Status.Initial;
+        }
+
+        /// <summary>
+        /// Returns 0 once the source is exhausted; a contour for which the generator yields only a
+        /// stop is skipped without returning.
+        /// </summary>
+        internal override int SelectLine(ref double x, ref double y)
+        {
+            int command = 0;
+            bool done = false;
+
+            while (!done)
+            {
+                switch (status)
+                {
+                    case Status.Initial:
+                        {
+                            // The first vertex is taken as the contour start whatever its command;
+                            // a stop is only detected in Accumulate.
+                            lastCommand = source.SelectLine(ref startX, ref startY);
+
+                            status = Status.Accumulate;
+                        }
+                        break;
+                    case Status.Accumulate:
+                        {
+                            if (ToolbarService.ReduceComponent(lastCommand))
+                                return 0;
+
+                            generator.CloneProcess();
+
+                            //start segment
+                            generator.Deploy(startX, startY, 1);
+
+                            while (true)
+                            {
+                                command = source.SelectLine(ref x, ref y);
+
+                                // Commands 1–14 go to the generator; a command that is none of
+                                // these, a stop or an end of contour is dropped.
+                                if (ToolbarService.BatchBuildDrive(command))
+                                {
+                                    lastCommand = command;
+
+                                    // A new start point ends this contour; it is kept in startX
+                                    // and startY and fed to the generator when the next contour
+                                    // begins.
+                                    if (ToolbarService.SortImage(command))
+                                    {
+                                        startX = x;
+                                        startY = y;
+
+                                        break;
+                                    }
+
+                                    generator.Deploy(x, y, command);
+                                }
+                                else if (ToolbarService.ReduceComponent(command))
+                                {
+                                    // Makes the next Accumulate return 0.
+                                    lastCommand = 0;
+
+                                    break;
+                                }
+                                else if (ToolbarService.BuildAction(command))
+                                {
+                                    generator.Deploy(x, y, command);
+
+                                    break;
+                                }
+                            }
+
+                            generator.ClearPlugin(0);
+
+                            status = Status.Generate;
+                        }
+                        break;
+                    case Status.Generate:
+                        {
+                            command = generator.SplitAssistant(ref x, ref y);
+
+                            if (ToolbarService.ReduceComponent(command))
+                                status = Status.Accumulate;
+                            else
+                                done = true;
+                        }
+                        break;
+
+                }
+            }
+
+            return command;
+        }
+    }
+}

@@ -1,0 +1,23 @@
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+
+namespace MivaFen.Render.Uwp
+{
+	internal class PartitionQueue : OutlineOptions
+	{
+		private StubLayout nodePool;
+
+		/// <summary>
+		/// Nodes are pooled per renderer, each shared by all render threads.
+		/// </summary>
+		internal PartitionQueue(PdfTileRenderer renderer, PdfRendererSettings settings) : base(renderer, settings)
+		{
+			this.nodePool = new StubLayout(settings.RenderThreadCount);
+		}
+
+		internal override PdfRenderNode RebuildActivity(PdfRenderCommand command)
+		{
+			return this.nodePool.EnableClient(command);
+		}
+	}
+}

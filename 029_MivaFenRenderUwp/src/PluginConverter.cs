@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback that receives only the graphics state when it changes.
+	/// </summary>
+	internal delegate void PluginConverter(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,95 @@
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Writes three bytes per pixel into the target, while source and filler hold four.
+    /// </summary>
+    class ProjectEventArgs : AspectContext
+    {
+        PdfStripRenderingSurface<byte> clip;
+
+        byte[] filler;
+
+        const int TT = 65536;
+
+        internal ProjectEventArgs(PdfStripRenderingSurface<byte> clip)
+        {
+            this.clip = clip;
+
+            this.filler = new byte[4 * TT];
+        }
+
+        internal override void RegisterView(VectorSite job)
+        {
+            int i = job.UncheckAssembly;
+
+            int count = job.RebuildAssembly();
+            for (int k = 1; k <= count; k++)
+            {
+                FileEditor range = job.addressInitialized[k];
+
+                int xx = (range.versionID - this.clip.Bounds.X1) * 3;
+
+                // Target offsets are scaled by 3 and source offsets by 4.
+                pathInstance.ToggleView(this.clip.Bitmap[i - this.clip.Bounds.Y1], xx, range.lastData, job.categoryCollection, job.variable, range.colorInitialized);
+            }
+        }
+
+        internal override void ExtractResource(int x, int y, int count, int[] colors, int offset, byte[] mask, int maskOffset)
+        {
+            for (int u = 0; u < count; u++)
+            {
+                // ARGB is unpacked to R, G, B, A, four bytes per pixel, e.g. 0xFF102030 becomes
+                // 16, 32, 48, 255.
+                this.filler[4 * u + 3] = (byte)((colors[offset + u] >> 24) & 255);
+                this.filler[4 * u] = (byte)((colors[offset + u] >> 16) & 255);
+                this.filler[4 * u + 1] = (byte)((colors[offset + u] >> 8) & 255);
+                this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
+            }
+
+            this.pathInstance.ToggleView(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, offset * 4, mask, maskOffset);
+        }
+
+        internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
+        {
+            byte[][] bitmap = (source as PdfStripRenderingSurface<byte>).Bitmap;
+
+            int di = sourceX;
+
+            int k = 0;
+
+            // No soft mask
+
+            byte[][] cvs = null;
+
+            // A missing soft mask is replaced by an opaque row reused on every line.
+            if ((object)softMask == null)
+            {
+                softMaskOffset = 0;
+
+                di = 0;
+
+                cvs = new byte[1][];
+                cvs[0] = new byte[source.Width];
+
+                for (int i = 0; i < cvs[0].Length; i++)
+                {
+                    cvs[0][i] = 255;
+                }
+            }
+            else
+            {
+                k = 1;
+
+                cvs = (softMask as PdfGray8StripRenderingSurface).Bitmap;
+            }
+
+            for (int u = 0; u < height; u++)
+            {
+                // Source offsets step in fours and target offsets in threes.
+                this.pathInstance.ToggleView(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX * 4, cvs[u * k], di);
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Graphics state callback with the same signature as PluginConverter and TreeNodeHelper.
+	/// </summary>
+	internal delegate void QueueSettings(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

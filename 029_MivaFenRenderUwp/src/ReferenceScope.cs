@@ -1,0 +1,405 @@
+using System;
+using System.Collections.Generic;
+using MivaFen.Core.Encodings;
+using MivaFen.Graphics.Fonts.Otf;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+
+namespace MivaFen.Render.Uwp
+{
+    internal partial class ReferenceScope
+    {
+        private ConnectionFactory _serviceProvider;
+        protected DeploymentProvider _deploymentProvider;
+        private int _resolveDialog;
+        private int _updateOutline;
+        private int _printQueue;
+        private int _viewCondition;
+        private int _findForm;
+        private string _editImage;
+        private string _enableFile;
+        private int _buildLine;
+        protected OtfEncodingRecordTable _currentTable;
+        protected string[] _uncheckSymbol;
+        protected BoundingBox _boundingBox;
+        protected ushort _emSize;
+        protected short _reduceCondition;
+        protected short _size;
+        protected short _rebuildAspect;
+        protected short _reduceOutline;
+        protected short _ascender;
+        protected short _count;
+        protected short _unitsPerEm;
+        private Dictionary<int, GlyphDefinition> _transformedGlyphs;
+
+        internal ReferenceScope()
+        {
+            _transformedGlyphs = new Dictionary<int, GlyphDefinition>();
+        }
+
+        internal ConnectionFactory ReplaceRegistry => _serviceProvider;
+
+        internal DeploymentProvider CheckAssembly => _deploymentProvider;
+
+        internal int ResolveDialog
+        {
+            get { return _resolveDialog; }
+            set { _resolveDialog = value; }
+        }
+
+        internal int UpdateOutline
+        {
+            get { return _updateOutline; }
+            set { _updateOutline = value; }
+        }
+
+        internal int PrintQueue
+        {
+            get { return _printQueue; }
+            set { _printQueue = value; }
+        }
+
+        internal int ViewCondition
+        {
+            get { return _viewCondition; }
+            set { _viewCondition = value; }
+        }
+
+        internal int FindForm
+        {
+            get { return _findForm; }
+            set { _findForm = value; }
+        }
+
+        internal string EditImage
+        {
+            get { return _editImage; }
+            set { _editImage = value; }
+        }
+
+        internal string EnableFile
+        {
+            get { return _enableFile; }
+            set { _enableFile = value; }
+        }
+
+        internal int BuildLine
+        {
+            get { return _buildLine; }
+            set { _buildLine = value; }
+        }
+
+        internal virtual OtfEncodingRecordTable JoinView
+        {
+            get { return _currentTable; }
+            set { _currentTable = value; }
+        }
+
+        internal virtual string[] UncheckSymbol
+        {
+            get { return _uncheckSymbol; }
+            set { _uncheckSymbol = value; }
+        }
+
+        internal BoundingBox DisposePackage
+        {
+            get { return _boundingBox; }
+            set { _boundingBox = value; }
+        }
+
+        internal ushort ReplaceDockingPane
+        {
+            get { return _emSize; }
+            set { _emSize = value; }
+        }
+
+        internal short ReduceCondition
+        {
+            get { return _reduceCondition; }
+            set { _reduceCondition = value; }
+        }
+
+        internal short TogglePane
+        {
+            get { return _size; }
+            set { _size = value; }
+        }
+
+        internal short RebuildAspect
+        {
+            get { return _rebuildAspect; }
+            set { _rebuildAspect = value; }
+        }
+
+        internal short ReduceOutline
+        {
+            get { return _reduceOutline; }
+            set { _reduceOutline = value; }
+        }
+
+        internal short SplitFunction
+        {
+            get { return _ascender; }
+            set { _ascender = value; }
+        }
+
+        internal short AttachXmlFile
+        {
+            get { return _count; }
+            set { _count = value; }
+        }
+
+        internal short RegisterTemplate
+        {
+            get { return _unitsPerEm; }
+            set { _unitsPerEm = value; }
+        }
+
+        /// <summary>
+        /// Analyze OTF stream and provide proper font program based on stream content.
+        /// </summary>
+        /// <param name="fontProgramStream">Font program (undefined format)</param>
+        /// <returns>Font program for given font.</returns>
+        internal static ReferenceScope ViewProcess(
+            System.IO.Stream fontProgramStream,
+            string externalFontProgramSyntax,
+            string fontName,
+            int flags,
+            bool symbolic,
+            bool allowBuiltInGlyphs)
+        {
+            ReferenceScope font = null;
+            if (fontProgramStream != null)
+            {
+                long position = fontProgramStream.Position;
+                // Each probe reads from the stream, so the start position is saved and restored
+                // before every parser that reads it again. Without the resets a parser would begin
+                // partway into the font data.
+                if (PathEventArgs.JoinStore(fontProgramStream) == true)
+                {
+                    fontProgramStream.Position = position;
+                    PathEventArgs likelyOpenTypeFor = new PathEventArgs();
+                    // A non-null result is treated as CFF data carried inside the OpenType wrapper
+                    // and is parsed by a separate CFF reader. A null result means the glyphs are
+                    // read from the OpenType tables themselves.
+                    byte[] fontData = likelyOpenTypeFor.CleanXmlFile(fontProgramStream, flags);
+                    if (fontData == null)
+                    {
+                        OtfTable locaTable = likelyOpenTypeFor.ExitXmlFile.GetFontTable(0x6C6F6361); //'loca' table
+                        if (locaTable != null)
+                        {
+                            // The OpenType program is only accepted when a valid 'loca' table
+                            // exists. Otherwise font stays null and the caller gets no font
+                            // program.
+                            if (locaTable.IsValid == true)
+                            {
+                                font = likelyOpenTypeFor;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        var extraFontStream = new System.IO.MemoryStream(fontData);
+                        var cff = new NetworkSerializer();
+                        cff.CleanXmlFile(extraFontStream, true);
+                        font = cff;
+                    }
+                }
+                else
+                {
+                    fontProgramStream.Position = position;
+                    if (DockingPaneResolver.OpenNetwork(fontProgramStream) == true)
+                    {
+                        fontProgramStream.Position = position;
+                        var cff = new DockingPaneResolver();
+                        cff.CleanXmlFile(fontProgramStream);
+
+                        font = cff;
+                    }
+                    else if (externalFontProgramSyntax == "/CIDFontType0C" || externalFontProgramSyntax == "/Type1C" || externalFontProgramSyntax == "/OpenType")
+                    {
+                        fontProgramStream.Position = position;
+                        var cff = new NetworkSerializer();
+                        cff.CleanXmlFile(fontProgramStream, true);
+                        font = cff;
+                    }
+                    else if (externalFontProgramSyntax == "/CIDFontType0")
+                    {
+                        fontProgramStream.Position = position;
+                        var cff = new DockingPaneResolver();
+                        cff.CleanXmlFile(fontProgramStream);
+                        font = cff;
+                    }
+                    else
+                    {
+                        var t1 = new PageContext();
+                        t1.CleanXmlFile(fontName);
+                        font = t1;
+                    }
+                }
+            }
+            else if (externalFontProgramSyntax == "/Type3")
+            {
+                font = new AddinService();
+            }
+            else if (ToolboxScope.CheckDrive(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
+            {
+                var builtIn = new ToolboxScope();
+                builtIn.CleanXmlFile(fontName);
+                font = builtIn;
+            }
+            else
+            {
+                var standard = new PageContext();
+                standard.CleanXmlFile(fontName);
+
+                // The standard font may supply a CFF substitute. When it does, the substitute
+                // replaces the standard font.
+                NetworkSerializer custom = standard.UnregisterBuilder();
+                if (custom != null)
+                {
+                    font = custom;
+                }
+                else
+                {
+                    font = standard;
+                }
+            }
+
+            return font;
+        }
+
+        /// <summary>
+        /// The base class returns 0 for every name.
+        /// </summary>
+        internal virtual int ProcessTreeNode(string key)
+        {
+            return 0;
+        }
+
+        internal int CleanEditor(int key)
+        {
+            // Lookup order is the code itself, then the code shifted into the 0xF000 block (for
+            // example 0x41 becomes 0xF041), then U+2026 for U+22EF. A result of 0 means no glyph
+            // was found at any step.
+            int value = ExitAssistant(key);
+            if (value == 0)
+            {
+                value = ExitAssistant(0xF000 + key);
+            }
+            if (value == 0 && key == 0x22EF) //midline horizontal ellipsis
+            {
+                value = ExitAssistant(0x2026);
+            }
+
+            return value;
+        }
+
+        internal virtual int ExitAssistant(int key)
+        {
+            int index = 0;
+
+            // Returns 0 when no encoding table has been chosen. Keys are cast to ushort, so codes
+            // above 0xFFFF wrap around (for example 0x10041 looks up 0x0041).
+            if (_currentTable != null)
+            {
+                if (_currentTable.EncodingMap.ContainsKey((ushort)key))
+                {
+                    index = _currentTable.EncodingMap[(ushort)key];
+                }
+                else if (key == 0x96) //en dash
+                {
+                    if (_currentTable.EncodingMap.ContainsKey(0x2013))
+                    {
+                        index = _currentTable.EncodingMap[0x2013];
+                    }
+                }
+                else if (key == 0x97) //em dash
+                {
+                    if (_currentTable.EncodingMap.ContainsKey(0x2014))
+                    {
+                        index = _currentTable.EncodingMap[0x2014];
+                    }
+                }
+            }
+
+            return index;
+        }
+
+        internal GlyphDefinition ConnectPackage(int glyphUnicode, ConnectionFactory serviceProvider, double fontSize, ExtensibleGraphicPath glyphPath)
+        {
+            // The service provider is stored before the cache check, so it is updated even when a
+            // cached glyph is returned.
+            _serviceProvider = serviceProvider;
+
+            // The cache is keyed only by the character code. On a hit, fontSize and glyphPath are
+            // ignored and the glyph built on the first request is returned.
+            if (_transformedGlyphs.ContainsKey(glyphUnicode))
+            {
+                return _transformedGlyphs[glyphUnicode];
+            }
+
+            GlyphDefinition gd = DeleteProject(glyphUnicode, fontSize, glyphPath);
+
+            // A null result from DeleteProject is cached as well, so later requests for that code
+            // also get null.
+            _transformedGlyphs[glyphUnicode] = gd;
+
+            return gd;
+
+        }
+
+        /// <summary>
+        /// The base class returns -1 for every key.
+        /// </summary>
+        internal virtual int RegisterOutline(int key)
+        {
+            return -1;
+        }
+        internal void SortDatabase()
+        {
+            // When no record qualifies, or DisableAssembly is null, _currentTable keeps its
+            // previous value.
+            if (DisableAssembly != null)
+            {
+                // Records are scanned from last to first, so a later qualifying record wins over
+                // an earlier one. This first pass only accepts non-empty Unicode records with
+                // platform 3 / encoding 10 or platform 0 / encoding 4.
+                for (int i = (DisableAssembly.Length - 1); i >= 0; i--)
+                {
+                    if (DisableAssembly[i] != null)
+                    {
+                        if (DisableAssembly[i].Encoding == PdfFontEncoding.Unicode)
+                        {
+                            if ((DisableAssembly[i].PlatformID == 3) && (DisableAssembly[i].EncodingID == 10) || (DisableAssembly[i].PlatformID == 0) && (DisableAssembly[i].EncodingID == 4))
+                            {
+                                if (DisableAssembly[i].EncodingMap.Count > 0)
+                                {
+            _currentTable = DisableAssembly[i];
+                                    return;
+                                }
+                            }
+                        }
+                    }
+                }
+
+                // The second pass accepts any non-empty Unicode record, again preferring the last
+                // one.
+                for (int i = (DisableAssembly.Length - 1); i >= 0; i--)
+                {
+                    if (DisableAssembly[i] != null)
+                    {
+                        if (DisableAssembly[i].Encoding == PdfFontEncoding.Unicode)
+                        {
+                            if (DisableAssembly[i].EncodingMap.Count > 0)
+                            {
+            _currentTable = DisableAssembly[i];
+                                return;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using MivaFen.Rendering.Core;
+
+namespace MivaFen.Render.Uwp
+{
+	internal class RegistryLayout : PdfRenderNode
+	{
+		private StubLayout pool;
+		/// <summary>
+		/// Number of workers that must still finish with this node before it returns to the pool.
+		/// </summary>
+		private int referenceCount;
+
+		internal RegistryLayout(PdfRenderCommand command, StubLayout pool, int referenceCount) : base(command)
+		{
+			this.pool = pool;
+			this.referenceCount = referenceCount;
+		}
+
+		internal int EnableClient { get => referenceCount; set => referenceCount = value; }
+
+		internal void ToggleView()
+		{
+			// Interlocked so the last of several concurrent workers is the only one to return the
+			// node.
+			if (System.Threading.Interlocked.Decrement(ref referenceCount) == 0)
+				pool.ToggleView(this);
+		}
+	}
+}

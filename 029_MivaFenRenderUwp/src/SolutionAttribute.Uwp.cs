@@ -1,0 +1,129 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Each pixel takes two bytes, gray first and then alpha, so the pixel at column c and row r
+    /// starts at byte (r * Width + c) * 2.
+    /// </summary>
+    internal class SolutionAttribute : PdfByteRenderingSurface
+    {
+        internal SolutionAttribute(int width, int height) : this(0, 0, width, height)
+        {
+            // This runs after the chained constructor has allocated the buffer, so only this
+            // overload turns on the alpha flag.
+            this.hasAlphaChannel = true;
+        }
+
+        internal SolutionAttribute()
+        {
+            UnregisterStub(0, 0, 0, 0);
+        }
+
+        internal SolutionAttribute(int x, int y, int width, int height)
+        {
+            UnregisterStub(x, y, width, height);
+        }
+
+        internal override void UnregisterStub(int x, int y, int width, int height)
+        {
+            this.bitmap = new byte[width * height * 2];
+            this.channelCount = 2;
+            this.type = PdfRenderingSurfaceType.Gray8;
+            Bounds = new BoundingBox(
+                x,
+                y,
+                x + width,
+                y + height);
+        }
+
+        internal override void SelectLine(int count)
+        {
+            this.pathInstance = new ConnectionEditor[count];
+            for(int i = 0; i < count; i++)
+            {
+                pathInstance[i] = new ConnectionEditor(this);
+            }
+        }
+
+        #region Access Methods
+
+        public override void SetColorForOpaquePixels(int argb)
+        {
+            byte r = (byte)((argb >> 16) & 0xff);
+            byte g = (byte)((argb >> 8) & 0xff);
+            byte b = (byte)(argb & 0xff);
+
+            // The gray level is the plain mean of the three channels, for example red 255 with
+            // green and blue 0 gives 85.
+            byte gray = (byte)(((r + g + b)) / 3);
+
+            for (int i = 0; i < Width * Height * 2; i += 2)
+            {
+                // Only pixels whose alpha byte is nonzero are recolored, so fully transparent
+                // pixels keep their gray value.
+                if (bitmap[i + 1] != 0)
+                {
+                    bitmap[i] = gray;
+                }
+            }
+        }
+        internal override void SelectBitmap()
+        {
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public override PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
+        {
+            var solutionAttribute = new SolutionAttribute(x, y, width, height);
+
+            if (copyData)
+            {
+                for (int iy = 0; iy < height; ++iy)
+                {
+                    // Source coordinates are made relative to this surface's bounds origin, and
+                    // each row is copied separately because the two row strides differ.
+                    Array.Copy(bitmap, ((y - Bounds.Y1 + iy) * Width + (x - Bounds.X1)) * 2, solutionAttribute.bitmap, iy * width * 2, width * 2);
+                }
+            }
+
+            return solutionAttribute;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public override void Clear(byte r, byte g, byte b, byte a)
+        {
+            byte gray = (byte)((r + g + b) / 3);
+            for (int i = 0; i < this.bitmap.Length;)
+            {
+                this.bitmap[i++] = gray;
+                this.bitmap[i++] = a;
+            }
+        }
+        internal override void ReduceComponent(Stream stream)
+        {
+            stream.Write(bitmap, 0, Width * Height);
+        }
+        internal override bool SortImage(int x, int y)
+        {
+            // Reports whether a surface x by y pixels fits in the current buffer.
+            return (x * y * 2) <= this.bitmap.Length;
+        }
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public override void AdjustAlpha(byte alpha)
+        {
+            for (int i = 0; i < bitmap.Length; i += 2)
+            {
+                // This scales alpha by alpha / 255 using a shift instead of a division. For
+                // example, 255 and 255 gives (255 + 65025) >> 8 = 255, while 0 stays 0.
+                this.bitmap[i + 1] = (byte)(((255 + this.bitmap[i + 1] * alpha) >> 8));
+            }
+        }
+
+        #endregion
+    }
+}

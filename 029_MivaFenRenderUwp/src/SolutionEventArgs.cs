@@ -1,0 +1,32 @@
+using Windows.UI.Xaml.Media;
+using MivaFen.Graphics;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Per-context graphics state pairing the mask state with the blend mode; the mode defaults to
+    /// Normal.
+    /// </summary>
+    class SolutionEventArgs
+    {
+        internal string syncObjectInstance;
+
+        internal SelectionLoader containerInitialized;
+
+        internal PdfBlendMode lastCategory;
+
+        internal SolutionEventArgs()
+        {
+            this.lastCategory = PdfBlendMode.Normal;
+        }
+
+        // Copy constructor.
+        internal SolutionEventArgs(SolutionEventArgs syncObjectInstance)
+        {
+            // The mask state is copied with the SelectionLoader copy constructor, while
+            // syncObjectInstance is left null rather than copied.
+            containerInitialized = new SelectionLoader(syncObjectInstance.containerInitialized);
+            lastCategory = syncObjectInstance.lastCategory;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using MivaFen.Core.Exceptions;
+using MivaFen.Rendering;
+using MivaFen.Rendering.Core;
+
+
+namespace MivaFen.Render.Uwp
+{
+	internal class StreamScope
+	{
+		private Thread thread;
+		private DeviceInvoker parser;
+		private OutlineOptions renderContext;
+		private double zoom;
+		private Dictionary<string, string> options;
+		private PdfRendererSettings settings;
+		private ManualResetEventSlim completedEvent;
+		private PdfRenderingError error;
+
+		internal StreamScope(DeviceInvoker parser, OutlineOptions renderContext, double zoom, PdfRendererSettings settings, Dictionary<string, string> options, ManualResetEventSlim completedEvent)
+		{
+			this.thread = new Thread(ThreadLoop);
+			this.thread.Name = "Parser";
+			this.thread.IsBackground = true;
+			this.parser = parser;
+			this.renderContext = renderContext;
+			this.zoom = zoom;
+			this.settings = settings;
+			this.options = options;
+			this.completedEvent = completedEvent;
+		}
+
+		internal PdfRenderingError Allocate => error;
+
+		private void ThreadLoop()
+		{
+			RegistryLayout node;
+			try
+			{
+				// Scale converts points at 72 per inch to pixels at the configured DPI.
+				parser.ShowPlugin(renderContext.ClearPlugin, renderContext, zoom * settings.DpiX / 72.0, zoom * settings.DpiY / 72.0, settings, options);
+			}
+			catch (PdfException ex)
+			{
+				// Errors are recorded rather than rethrown, so the completion node below is still
+				// sent.
+				error = new PdfRenderingError(parser.RebuildAssembly, PdfRenderingErrorType.GenericError, ex.Message);
+			}
+			catch (Exception ex)
+			{
+				error = new PdfRenderingError(parser.RebuildAssembly, PdfRenderingErrorType.UnhandledException, ex.Message);
+			}
+
+			// Completion node has no pool, so it must never be released; workers stop on it before
+			// releasing.
+			node = new RegistryLayout(PdfRenderCommand.ParseComplete, null, 999);
+
+			renderContext.ClearPlugin.SelectBitmap(node, settings);
+			// Signalled only after the end node is queued to every worker.
+			completedEvent.Set();
+		}
+
+		internal void ClearStub()
+		{
+			thread.Start();
+		}
+	}
+}

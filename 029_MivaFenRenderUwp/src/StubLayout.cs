@@ -1,0 +1,61 @@
+using System.Collections.Concurrent;
+using MivaFen.Graphics;
+using MivaFen.Rendering.Core;
+
+namespace MivaFen.Render.Uwp
+{
+	internal class StubLayout
+	{
+		private int threadCount;
+		private ConcurrentQueue<RegistryLayout> freeNodes;
+
+		internal StubLayout(int threadCount)
+		{
+			freeNodes = new ConcurrentQueue<RegistryLayout>();
+			this.threadCount = threadCount;
+
+			//initial node
+			var node = new RegistryLayout(PdfRenderCommand.None, this, threadCount);
+			node.CTM = new PdfMatrix();
+			node.StrokeCtx = new StrokeContext();
+
+			freeNodes.Enqueue(node);
+		}
+
+		internal RegistryLayout EnableClient(PdfRenderCommand command)
+		{
+			if (freeNodes.TryDequeue(out RegistryLayout node))
+				node.EnableClient = this.threadCount; //otherwise Release counter won't work
+			else
+			{
+				node = new RegistryLayout(command, this, this.threadCount);
+				node.CTM = new PdfMatrix();
+			}
+
+			node.Command = command;
+
+			switch (command)
+			{
+				case PdfRenderCommand.FillAndStrokePath:
+				case PdfRenderCommand.StrokePath:
+				case PdfRenderCommand.ClipStrokePath:
+					// A reused node can keep its stroke context from earlier use; one is created
+					// only when absent.
+					if (node.StrokeCtx == null)
+						node.StrokeCtx = new StrokeContext();
+					break;
+
+			}
+
+			return node;
+		}
+		/// <summary>
+		/// Called by the last worker to release a node; ConcurrentQueue allows calls from any
+		/// thread.
+		/// </summary>
+		internal void ToggleView(RegistryLayout node)
+		{
+			freeNodes.Enqueue(node);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+namespace MivaFen.Render.Uwp
+{
+    internal class SymbolToken
+    {
+        /// <summary>
+        /// Sets count bytes starting at offset to value; no bounds check beyond the array's own, so
+        /// offset + count must fit in buffer.
+        /// </summary>
+        internal static void ConnectPlugin(byte[] buffer, int offset, byte value, int count)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                buffer[offset + i] = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace MivaFen.Render.Uwp;
+
+using Graphics;
+using Rendering;
+using Rendering.Core;
+
+/// <summary>
+/// Represents the method that performs action on <see cref="ExtensibleGraphicPath"/> instance.
+/// </summary>
+/// <param name="path">The path to draw.</param>
+/// <param name="gs">The graphic state.</param>
+/// <param name="fillMode">The fill mode used for fill operation.</param>
+/// <param name="isTextPath">if set to <c>true</c> then the target path contain the glyphs that define the text to fill.</param>
+internal delegate void TemplateManager(ExtensibleGraphicPath path, PdfRenderingGraphicsState gs, PdfFillMode fillMode, bool isTextPath);

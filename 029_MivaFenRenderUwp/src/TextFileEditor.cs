@@ -1,0 +1,183 @@
+using MivaFen.Graphics;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Bitmap brush for 4 bytes per pixel images with optional mask.
+    /// </summary>
+    internal class TextFileEditor : ConfigProvider
+    {
+        /// <summary>
+        /// Optional mask brush. Its output replaces the alpha of every pixel in the span.
+        /// </summary>
+        private ServerConverter valuesInstance;
+
+        /// <summary>
+        /// Pixel data.
+        /// </summary>
+        protected byte[] generatorList;
+
+        /// <summary>
+        /// Bitmap width.
+        /// </summary>
+        protected int keywordsInstance;
+
+        /// <summary>
+        /// Bitmap height.
+        /// </summary>
+        protected int managerInitialized;
+
+        protected int urlPosition = 14;
+
+
+        /// <summary>
+        /// Initializes brush.
+        /// </summary>
+        /// <param name="keywordsSet">Source bitmap.</param>
+        /// <param name="handlerInstance">Transformation matrix (calculated for 1.0f, 1.0f factors).</param>
+        /// <param name="pathInitialized">Transparency factor (0-255).</param>
+        /// <param name="sessionLength">Mask brush.</param>
+        internal TextFileEditor(Content.PdfVisualImage keywordsSet, NodeTable handlerInstance, GroupDictionary wrapperCollection, byte pathInitialized, ServerConverter sessionLength)
+            : base(keywordsSet, handlerInstance, wrapperCollection, pathInitialized)
+        {
+            filterEnabled = 4;
+
+            keywordsInstance = keywordsSet.Width;
+            managerInitialized = keywordsSet.Height;
+
+            valuesInstance = sessionLength;
+
+            generatorList = (keywordsSet.ImageStream as MivaFen.Core.PdfImageStream).Strips[0];
+        }
+
+        internal override void AllocateCommand(int[] keywordsSet, int handlerInstance, int wrapperCollection, int pathInitialized, int sessionLength)
+        {
+            messageCollection.UnregisterNetwork(wrapperCollection + urlDisposed, pathInitialized + pathPosition, sessionLength);
+
+            int[] c = new int[4];
+            int a = 0;
+
+            // The first output index is kept so the mask pass can revisit the same span after
+            // handlerInstance has been advanced.
+            int af = handlerInstance;
+
+            uint webModel = messageList.ExitDockingPane;
+
+            int scriptCollection = (int)webModel << 8;
+            int webProcessTable = ((int)webModel * nextAddress) >> 1;
+            int optionsNavigator = ((int)webModel * rootCancel) >> 1;
+
+            var qc = messageList.CheckGroup;
+
+            // The mask is rendered over the same span and coordinates before the main loop changes
+            // wrapperCollection and pathInitialized.
+            int[] ag = new int[sessionLength];
+            if (valuesInstance != null)
+                valuesInstance.AllocateCommand(ag, 0, wrapperCollection, pathInitialized, sessionLength);
+
+            do
+            {
+                messageCollection.AddMenu(ref wrapperCollection, ref pathInitialized);
+
+                wrapperCollection += userDataCount - webProcessTable;
+                pathInitialized += userDataID - optionsNavigator;
+
+                c[0] = c[1] = c[2] = c[3] = (1 << 13);
+
+                int ha1 = pathInitialized >> 8;
+                int wa1 = ((255 - (pathInitialized & 255)) * managerHandle) >> 8;
+
+                int samplesForm = 0;
+
+                int xsamples1 = wrapperCollection >> 8;
+                int ysamples1 = ((255 - (wrapperCollection & 255)) * handlerSet) >> 8;
+
+                //  for each row in the destination
+                int ry = ha1;
+
+                int regionX;
+                int regionY;
+
+                int tileValues = ysamples1;
+                int xy1 = xsamples1;
+                while (true)
+                {
+                    regionY = ry;
+                    if (regionY < 0)
+                    {
+                        regionY = 0;
+                    }
+                    else if (regionY >= managerInitialized)
+                    {
+                        regionY = managerInitialized - 1;
+                    }
+
+                    tileValues = ysamples1;
+                    int ws = qc[wa1];
+                    //  for each pixel in the row
+                    while (true)
+                    {
+                        regionX = xy1;
+                        if (regionX < 0)
+                        {
+                            regionX = 0;
+                        }
+                        else if (regionX >= keywordsInstance)
+                        {
+                            regionX = keywordsInstance - 1;
+                        }
+
+                        // The row is flipped (bottom-up storage), times width, times 4 bytes per
+                        // pixel. For example, on a 10x5 image, x=2, y=0 gives ((5-0-1)*10+2)*4 =
+                        // 168.
+                        a = ((managerInitialized - regionY - 1) * keywordsInstance + regionX) * filterEnabled;
+
+                        int j = (ws * qc[tileValues] + (1 << 13)) >> urlPosition;
+
+                        // Offsets that fall outside the strip contribute no colour, but their
+                        // weight is still counted.
+                        if (a >= 0 && a + 3 < generatorList.Length)
+                        {
+                            c[0] += generatorList[a + 0] * j;
+                            c[1] += generatorList[a + 1] * j;
+                            c[2] += generatorList[a + 2] * j;
+                            c[3] += generatorList[a + 3] * j;
+                        }
+                        samplesForm += j;
+                        tileValues += handlerSet;
+                        if (tileValues >= (int)scriptCollection)
+                            break;
+                        xy1++;
+                    }
+                    wa1 += managerHandle;
+                    if (wa1 >= (int)scriptCollection)
+                        break;
+                    xy1 = xsamples1;
+                    ry++;
+                }
+                //  destination pixel values
+                c[0] /= samplesForm;
+                c[1] /= samplesForm;
+                c[2] /= samplesForm;
+                c[3] /= samplesForm;
+                //  clamp
+                if (c[0] < 0) c[0] = 0;
+                if (c[1] < 0) c[1] = 0;
+                if (c[2] < 0) c[2] = 0;
+                if (c[3] < 0) c[3] = 0;
+                if (c[3] > 255) c[3] = 255;
+                if (c[0] > 255) c[0] = 255;
+                if (c[1] > 255) c[1] = 255;
+                if (c[2] > 255) c[2] = 255;
+                //  write output
+                keywordsSet[handlerInstance] = ((c[3] * propStoreSet + 255) >> 8 << 24) | (c[0] << 16) | (c[1] << 8) | c[2];
+                handlerInstance++;
+                messageCollection = NodeTable.CopyDeployment(messageCollection);
+            } while (--sessionLength > 0);
+
+            if (valuesInstance != null)
+                for (int l = 0; l < ag.Length; l++)
+                    keywordsSet[af + l] = (keywordsSet[af + l] & 0x00ffffff) | (((ag[l] & 0xFF) * propStoreSet + 255) >> 8 << 24);
+        }
+    }
+}

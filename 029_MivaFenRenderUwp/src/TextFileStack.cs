@@ -1,0 +1,211 @@
+using System;
+using System.IO;
+using MivaFen.Graphics.Fonts.Otf;
+using MivaFen.Graphics.Fonts.Ttf;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+
+namespace MivaFen.Render.Uwp
+{
+    /// <summary>
+    /// Represents an OpenType font.
+    /// </summary>
+    internal class TextFileStack : PluginSerializer
+    {
+        private OtfFont nextLine;
+
+        internal TextFileStack()
+        {
+            wrapperEnabled = NetworkResolver.childSession;
+        }
+
+        internal OtfFont UnregisterStore
+        {
+            get
+            {
+                return nextLine;
+            }
+        }
+
+        internal override OtfEncodingRecordTable[] SearchQueue
+        {
+            get
+            {
+                // Returns null when the font has no cmap. This member throws if FreeAction has not
+                // loaded a font yet.
+                if (nextLine.CmapTable == null)
+                {
+                    return null;
+                }
+                return nextLine.CmapTable.EncodingRecords;
+            }
+        }
+
+        internal static bool CloseTeltanex(Stream childSession)
+        {
+            long tag = MivaFen.Services.PdfNumberReader.ReadUInt(childSession, new byte[8]);
+
+            // The four-letter tags are ASCII packed big-endian, for example "OTTO" = 0x4F 0x54
+            // 0x54 0x4F. Any other value returns false.
+            if (tag == 0x00010000
+                || tag == 0x74727565  // ascii true
+                || tag == 0x74797031  // ascii typ1
+                || tag == 0x74746366  // ascii ttcf
+                || tag == 0x4f54544f  // ascii OTTO
+                || tag == 0x00020000)
+            {
+                return true;
+            }
+
+            return false;
+        }
+
+        internal byte[] FreeAction(Stream childSession, int firstId)
+        {
+            int[] requiredTables = new int[]
+            {
+                0x636D6170, // cmap
+                0x68656164, // head
+                0x68686561, // hhea
+                0x686D7478, // hmtx
+                0x6D617870, // maxp
+                0x4F532F32, // os/2
+                0x6C6F6361, // loca
+                0x706F7374, // post
+                0x686D7478, // hmtx
+                0x676C7966, // glyf
+                0x43464620 // CFF
+            };
+
+            OtfStreamParser streamParser = new OtfStreamParser(childSession, firstId, requiredTables);
+            nextLine = streamParser.LoadFont();
+
+            // When a CFF table exists, its raw bytes are returned and HideMemory is skipped, so
+            // the metric fields stay unset.
+            OtfCffTable cffTable = nextLine.GetFontTable(0x43464620) as OtfCffTable; // CFF
+            if (cffTable != null)
+            {
+                return cffTable.TableData;
+            }
+
+
+            // Metrics are filled only when head, hhea and maxp are all present. In every non-CFF
+            // case the method returns null.
+            if (nextLine.HeadTable != null)
+            {
+                if (nextLine.HheaTable != null && nextLine.MaxpTable != null)
+                {
+                    HideMemory();
+                }
+            }
+            return null;
+        }
+
+        private void HideMemory()
+        {
+            PrintSelection = nextLine.MaxpTable.NumGlyphs;
+
+            OtfHeadTable headTable = nextLine.HeadTable;
+            handlerMap = new BoundingBox((int)headTable.XMin, (int)headTable.YMin,
+                (int)headTable.XMax, (int)headTable.YMax);
+            outputAvailable = headTable.UnitsPerEm;
+
+            OtfHheaTable hheaTable = nextLine.HheaTable;
+            nextSyncObject = hheaTable.Ascender;
+            messageHandle = hheaTable.Descender;
+            // The descender is negative, so it adds to the height. Ascender 800, descender -200
+            // and line gap 100 give 1100.
+            CloneToolbox = (short)(nextSyncObject - messageHandle + hheaTable.LineGap);
+
+            OtfOS2Table os2Table = nextLine.Os2Table;
+            // The OS/2 values are used only when hhea reports both ascender and descender as 0.
+            if (nextSyncObject == 0 && messageHandle == 0 && os2Table != null)
+            {
+                if (os2Table.STypoAscender != 0 || os2Table.STypoDescender != 0)
+                {
+                    nextSyncObject = os2Table.STypoAscender;
+                    messageHandle = os2Table.STypoDescender;
+                    uriHandle = (short)(nextSyncObject - messageHandle + os2Table.STypoLineGap);
+                }
+                else
+                {
+                    nextSyncObject = (short)os2Table.UsWinAscent;
+                    // UsWinDescent is positive below the baseline and is negated to match the hhea
+                    // sign. Win ascent 900 and descent 250 give 900, -250 and a height of 1150.
+                    // The short casts wrap values above 32767.
+                    messageHandle = (short)-os2Table.UsWinDescent;
+                    uriHandle = (short)(nextSyncObject - messageHandle);
+                }
+            }
+            addressEnabled = (short)hheaTable.AdvanceWidthMax;
+            activeOutput = uriHandle;
+
+            OtfPostTable postTable = nextLine.PostTable;
+            if (postTable != null)
+            {
+                // Integer halving: position -100 and thickness 50 give -125, and an odd thickness
+                // of 51 also gives -125.
+                propStoreEnabled = (short)(postTable.UnderlinePosition - postTable.UnderlineThickness / 2);
+                queryList = postTable.UnderlineThickness;
+            }
+
+            HideDirectory();
+        }
+
+        protected override GlyphDefinition DisposePartition(int childSession, double firstId, ExtensibleGraphicPath query)
+        {
+            MemoryInfo memoryInfo = new MemoryInfo(this);
+
+            if ((ChangeMethod.RegisterView & 4) != 4)
+            {
+                if (childSession == 0)
+                {
+                    if (!ChangeMethod.ProcessDevice)
+                    {
+                        childSession = -1;
+                    }
+                }
+            }
+
+            return memoryInfo.CleanOptions(childSession, ChangeMethod.ProcessDevice, firstId, query);
+        }
+
+        internal override int ExtractQueue(int childSession)
+        {
+            // Returns -1 when there is no hmtx table or the index is outside Widths.
+            int width = -1;
+            OtfHmtxTable hmtxTable = nextLine.HmtxTable;
+            if (hmtxTable != null)
+            {
+                if (childSession >= 0 && childSession < hmtxTable.Widths.Length)
+                {
+                    width = hmtxTable.Widths[childSession];
+                }
+            }
+            return width;
+        }
+
+        internal override int DisconnectCommand(string childSession)
+        {
+            // Lookup tries the post glyph names first, then the glyph list's code through
+            // ListTextFile. It yields 0 when the post table is missing or neither lookup succeeds.
+            int glyphIndex = 0;
+            if (nextLine.PostTable != null)
+            {
+                glyphIndex = Array.IndexOf(nextLine.PostTable.GlyphNames, childSession);
+                if (glyphIndex == -1)
+                {
+                    glyphIndex = 0;
+                    int unicode = MivaFen.Core.Encodings.PdfAdobeGlyphList.LookupGlyphCode(childSession);
+                    if (unicode != 0)
+                    {
+                        // The ushort cast makes a negative result positive, for example -1 becomes
+                        // 65535.
+                        glyphIndex = (ushort)ListTextFile(unicode);
+                    }
+                }
+            }
+            return glyphIndex;
+        }
+    }
+}

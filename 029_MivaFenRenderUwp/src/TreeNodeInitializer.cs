@@ -1,0 +1,12 @@
+using System.Collections.Concurrent;
+using Windows.Foundation.Collections;
+using Windows.Storage;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Graphics state callback; the signature alone does not tell it apart from the other state
+	/// callbacks.
+	/// </summary>
+	internal delegate void TreeNodeHelper(MivaFen.Rendering.PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,215 @@
+using System;
+
+using MivaFen.Rendering.RenderingSurfaces;
+
+namespace MivaFen.Render.Uwp
+{
+  /// <summary> Pixel intensity coverage cell storage for rasterizing 8 bit opacity images. </summary>
+  internal class VectorSite
+  {
+    private int originX;
+    private int capacity;
+    private int lastX;
+    private int currentY;
+
+    private int spanCount;
+    private int offset;
+
+    private IMaskRenderingSurface mask;
+
+    internal bool userDataAvailable;
+    internal TemplateType childContainer;
+
+    internal byte[] variable;
+    internal FileEditor[] addressInitialized;
+
+    internal int categoryCollection;
+
+    /// <summary> Constructor. </summary>
+    internal VectorSite()
+    {
+      originX = 0;
+      capacity = 0;
+      // Far from any real x, so the first pixel of a row always opens a new span; the margin keeps
+      // lastX + 1 from overflowing.
+      lastX = Int32.MaxValue - 15;
+      variable = null;
+      addressInitialized = null;
+      spanCount = 0;
+      offset = 0;
+    }
+
+    internal void SelectLine(int minX, int maxX, IMaskRenderingSurface maskSurface)
+    {
+      this.mask = maskSurface;
+      this.offset = 0;
+      // One more slot than the pixel count, since spans start at index 1: minX 10 and maxX 19 give
+      // 11.
+      int needed = maxX - minX + 2;
+      if (needed > this.capacity)
+      {
+        // With a mask, coverage goes into the mask and no byte row is kept. On growth, span
+        // objects are copied and only the new slots are created.
+        this.variable = maskSurface == null ? (new byte[needed]) : null;
+        FileEditor[] buf = new FileEditor[needed];
+        if (addressInitialized == null)
+        {
+          addressInitialized = buf;
+        }
+        else
+        {
+          Array.Copy(addressInitialized, buf, addressInitialized.Length);
+          addressInitialized = buf;
+        }
+        for (int i = this.capacity; i < needed; i++)
+        {
+          addressInitialized[i] = new FileEditor();
+        }
+        this.capacity = needed;
+      }
+      else if (variable == null && maskSurface == null)
+      {
+        variable = new byte[needed];
+      }
+      this.lastX = Int32.MaxValue - 15;
+      this.originX = minX;
+      spanCount = 0;
+    }
+
+    internal void BatchBuildDrive(int x, int alpha)
+    {
+      // userDataAvailable forces full opacity.
+      if (userDataAvailable)
+        alpha = 255;
+
+      // Update coordinates
+      x -= this.originX;
+
+      if (this.mask != null)
+      {
+        int idx = this.mask.GetIndexForPixel(x, currentY, this.mask.MaskBounds.X1 - this.originX, this.mask.MaskBounds.Y1, this.mask.MaskBounds.Width);
+        byte[] line = this.mask.GetMaskLine(x, currentY);
+        line[idx] = (byte)alpha;
+      }
+      else
+      {
+        variable[this.offset + x] = (byte)alpha;
+      }
+
+      // A pixel right after the previous one extends the current span, else a new span opens with
+      // the absolute x in versionID and the row offset in colorInitialized; merging relies on
+      // calls going left to right.
+      if (x == (lastX + 1))
+      {
+        addressInitialized[spanCount].lastData++;
+      }
+      else
+      {
+        spanCount++;
+        addressInitialized[spanCount].versionID = x + this.originX;
+        addressInitialized[spanCount].lastData = 1;
+        addressInitialized[spanCount].colorInitialized = x;
+      }
+      lastX = x;
+    }
+
+    internal void UnregisterStub(int x, int length, int alpha)
+    {
+      if (userDataAvailable)
+        alpha = 255;
+
+      // Update coordinates
+      x -= this.originX;
+
+      if (this.mask != null)
+      {
+        int idx = this.mask.GetIndexForPixel(x, currentY, this.mask.MaskBounds.X1 - this.originX, this.mask.MaskBounds.Y1, this.mask.MaskBounds.Width);
+        ConditionSet.ConnectDatabase(this.mask.GetMaskLine(x, currentY), idx, (byte)alpha, length);
+      }
+      else
+      {
+        ConditionSet.ConnectDatabase(variable, (offset + x), (byte)alpha, length);
+      }
+
+      if (x == (this.lastX + 1))
+      {
+        addressInitialized[spanCount].lastData += length;
+      }
+      else
+      {
+        spanCount++;
+        addressInitialized[spanCount].versionID = x + this.originX;
+        addressInitialized[spanCount].lastData = length;
+        addressInitialized[spanCount].colorInitialized = x;
+      }
+
+      // lastX ends at the last pixel of the run: x 5 with length 3 leaves 7.
+      this.lastX = x + length - 1;
+    }
+
+    /// <summary>
+    /// Each covered pixel is multiplied by the childContainer mask value as (255 + a * m) &gt;&gt;
+    /// 8, so 255 and 255 give 255, 128 and 128 give 64, and m 0 gives 0.
+    /// </summary>
+    internal void ReduceComponent(int y)
+    {
+      currentY = y;
+      if (childContainer != null)
+      {
+        if (mask != null) // 8bit mask provided
+        {
+          int alpha, indexIntoMask;
+          byte[] lineOfMask;
+          int towrite, i;
+          for (i = 1; i <= this.RebuildAssembly(); i++)
+          {
+            // The mask branch indexes by absolute x and mask bounds; the byte row branch uses the
+            // relative offset in colorInitialized.
+            indexIntoMask = mask.GetIndexForPixel(addressInitialized[i].versionID, y, mask.MaskBounds.X1, mask.MaskBounds.Y1, mask.MaskBounds.Width);
+            lineOfMask = mask.GetMaskLine(addressInitialized[i].versionID, y);
+            alpha = childContainer.RebuildActivity(addressInitialized[i].versionID, y);
+            byte[] maskLineOfInterest1 = childContainer.RegisterView(y);
+            for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
+            {
+              lineOfMask[indexIntoMask + towrite] = (byte)(((255 + (lineOfMask[indexIntoMask + towrite] * maskLineOfInterest1[alpha + towrite])) >> 8));
+            }
+          }
+        }
+        else
+        {
+          int alpha;
+          byte[] maskLineOfInterest2;
+          int towrite, i;
+          for (i = 1; i <= this.RebuildAssembly(); i++)
+          {
+            alpha = childContainer.RebuildActivity(addressInitialized[i].versionID, y);
+            maskLineOfInterest2 = childContainer.RegisterView(y);
+            for (towrite = 0; towrite < addressInitialized[i].lastData; towrite++)
+            {
+              variable[offset + addressInitialized[i].colorInitialized + towrite] = (byte)(((255 + (variable[offset + addressInitialized[i].colorInitialized + towrite] * maskLineOfInterest2[alpha + towrite])) >> 8));
+            }
+          }
+        }
+      }
+    }
+
+    internal void SortImage(int y)
+    {
+      // Starts an empty span list for row y.
+      lastX = Int32.MaxValue - 15;
+      spanCount = 0;
+      currentY = y;
+    }
+
+    /// <summary> Returns the y coordinate of the current pixel intensity coverage cell storage. </summary>
+    /// <value> The y coordinate. </value>
+    internal int UncheckAssembly { get { return currentY; } }
+
+    /// <summary> Returns the number of spans of the current pixel intensity coverage cell storage. </summary>
+    /// <value> The number of spans. </value>
+    internal int RebuildAssembly()
+    {
+      return (spanCount);
+    }
+  }
+}

@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// Callback that receives only a graphics state.
+	/// </summary>
+	internal delegate void FileService(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,6 @@
+namespace MivaFen.Render.Win
+{
+	using Rendering;
+
+	internal delegate void AspectTable(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,250 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Win
+{
+    partial class ClientSet : DomainManager
+    {
+
+        /// <summary>
+        /// Builds a fresh name-to-index table on every call, replacing any earlier instance, so
+        /// callers must not hold on to a previous reference and expect it to be updated.
+        /// </summary>
+        static private void GeneratePath()
+        {
+            // The indexer assignment used below overwrites instead of throwing on a repeated key.
+            // Where the same ListMethod argument appears more than once, the key keeps the index
+            // from its last assignment.
+            managerID = new Dictionary<string, int>();
+            // Indices run from 0 to 223 in source order. Changing an argument or reordering lines
+            // changes which index a name resolves to.
+            managerID[PartitionAttribute.ListMethod(30069)] = 0;
+            managerID[PartitionAttribute.ListMethod(30080)] = 1;
+            managerID[PartitionAttribute.ListMethod(30093)] = 2;
+            managerID[PartitionAttribute.ListMethod(30110)] = 3;
+            managerID[PartitionAttribute.ListMethod(30131)] = 4;
+            managerID[PartitionAttribute.ListMethod(30144)] = 5;
+            managerID[PartitionAttribute.ListMethod(30159)] = 6;
+            managerID[PartitionAttribute.ListMethod(30954)] = 7;
+            managerID[PartitionAttribute.ListMethod(30199)] = 8;
+            managerID[PartitionAttribute.ListMethod(30218)] = 9;
+            managerID[PartitionAttribute.ListMethod(30239)] = 10;
+            managerID[PartitionAttribute.ListMethod(30256)] = 11;
+            managerID[PartitionAttribute.ListMethod(30265)] = 12;
+            managerID[PartitionAttribute.ListMethod(30276)] = 13;
+            managerID[PartitionAttribute.ListMethod(30289)] = 14;
+            managerID[PartitionAttribute.ListMethod(30302)] = 15;
+            managerID[PartitionAttribute.ListMethod(30313)] = 16;
+            managerID[PartitionAttribute.ListMethod(30322)] = 17;
+            managerID[PartitionAttribute.ListMethod(30329)] = 18;
+            managerID[PartitionAttribute.ListMethod(30336)] = 19;
+            managerID[PartitionAttribute.ListMethod(30347)] = 20;
+            managerID[PartitionAttribute.ListMethod(30356)] = 21;
+            managerID[PartitionAttribute.ListMethod(30365)] = 22;
+            managerID[PartitionAttribute.ListMethod(30372)] = 23;
+            managerID[PartitionAttribute.ListMethod(30383)] = 24;
+            managerID[PartitionAttribute.ListMethod(30394)] = 25;
+            managerID[PartitionAttribute.ListMethod(30403)] = 26;
+            managerID[PartitionAttribute.ListMethod(30414)] = 27;
+            managerID[PartitionAttribute.ListMethod(30433)] = 28;
+            managerID[PartitionAttribute.ListMethod(30442)] = 29;
+            managerID[PartitionAttribute.ListMethod(30453)] = 30;
+            managerID[PartitionAttribute.ListMethod(30468)] = 31;
+            managerID[PartitionAttribute.ListMethod(30485)] = 32;
+            managerID[PartitionAttribute.ListMethod(30490)] = 33;
+            managerID[PartitionAttribute.ListMethod(30493)] = 34;
+            managerID[PartitionAttribute.ListMethod(30496)] = 35;
+            managerID[PartitionAttribute.ListMethod(30499)] = 36;
+            managerID[PartitionAttribute.ListMethod(30502)] = 37;
+            managerID[PartitionAttribute.ListMethod(30505)] = 38;
+            managerID[PartitionAttribute.ListMethod(30508)] = 39;
+            managerID[PartitionAttribute.ListMethod(30511)] = 40;
+            managerID[PartitionAttribute.ListMethod(30514)] = 41;
+            managerID[PartitionAttribute.ListMethod(30517)] = 42;
+            managerID[PartitionAttribute.ListMethod(30520)] = 43;
+            managerID[PartitionAttribute.ListMethod(30523)] = 44;
+            managerID[PartitionAttribute.ListMethod(30526)] = 45;
+            managerID[PartitionAttribute.ListMethod(30529)] = 46;
+            managerID[PartitionAttribute.ListMethod(30532)] = 47;
+            managerID[PartitionAttribute.ListMethod(30535)] = 48;
+            managerID[PartitionAttribute.ListMethod(30538)] = 49;
+            managerID[PartitionAttribute.ListMethod(30541)] = 50;
+            managerID[PartitionAttribute.ListMethod(30544)] = 51;
+            managerID[PartitionAttribute.ListMethod(30547)] = 52;
+            managerID[PartitionAttribute.ListMethod(30550)] = 53;
+            managerID[PartitionAttribute.ListMethod(30553)] = 54;
+            managerID[PartitionAttribute.ListMethod(30556)] = 55;
+            managerID[PartitionAttribute.ListMethod(30559)] = 56;
+            managerID[PartitionAttribute.ListMethod(30562)] = 57;
+            managerID[PartitionAttribute.ListMethod(30565)] = 58;
+            managerID[PartitionAttribute.ListMethod(30568)] = 59;
+            managerID[PartitionAttribute.ListMethod(30591)] = 60;
+            managerID[PartitionAttribute.ListMethod(30610)] = 61;
+            managerID[PartitionAttribute.ListMethod(30635)] = 62;
+            managerID[PartitionAttribute.ListMethod(30658)] = 63;
+            managerID[PartitionAttribute.ListMethod(31376)] = 64;
+            managerID[PartitionAttribute.ListMethod(30698)] = 65;
+            managerID[PartitionAttribute.ListMethod(30701)] = 66;
+            managerID[PartitionAttribute.ListMethod(30704)] = 67;
+            managerID[PartitionAttribute.ListMethod(28812)] = 68;
+            managerID[PartitionAttribute.ListMethod(30707)] = 69;
+            managerID[PartitionAttribute.ListMethod(30710)] = 70;
+            managerID[PartitionAttribute.ListMethod(29210)] = 71;
+            managerID[PartitionAttribute.ListMethod(30713)] = 72;
+            managerID[PartitionAttribute.ListMethod(30716)] = 73;
+            managerID[PartitionAttribute.ListMethod(30719)] = 74;
+            managerID[PartitionAttribute.ListMethod(30722)] = 75;
+            managerID[PartitionAttribute.ListMethod(30725)] = 76;
+            managerID[PartitionAttribute.ListMethod(30728)] = 77;
+            managerID[PartitionAttribute.ListMethod(30731)] = 78;
+            managerID[PartitionAttribute.ListMethod(30734)] = 79;
+            managerID[PartitionAttribute.ListMethod(30737)] = 80;
+            managerID[PartitionAttribute.ListMethod(30740)] = 81;
+            managerID[PartitionAttribute.ListMethod(30743)] = 82;
+            managerID[PartitionAttribute.ListMethod(30746)] = 83;
+            managerID[PartitionAttribute.ListMethod(30749)] = 84;
+            managerID[PartitionAttribute.ListMethod(30752)] = 85;
+            managerID[PartitionAttribute.ListMethod(30755)] = 86;
+            managerID[PartitionAttribute.ListMethod(30758)] = 87;
+            managerID[PartitionAttribute.ListMethod(30761)] = 88;
+            managerID[PartitionAttribute.ListMethod(30764)] = 89;
+            managerID[PartitionAttribute.ListMethod(30767)] = 90;
+            managerID[PartitionAttribute.ListMethod(30770)] = 91;
+            managerID[PartitionAttribute.ListMethod(30789)] = 92;
+            managerID[PartitionAttribute.ListMethod(30796)] = 93;
+            managerID[PartitionAttribute.ListMethod(30817)] = 94;
+            // The argument 31188 is also used for indices 97, 109, 111, 112, 117 and 125. After
+            // this method finishes, that key maps to 125.
+            managerID[PartitionAttribute.ListMethod(31188)] = 95;
+            managerID[PartitionAttribute.ListMethod(37162)] = 96;
+            managerID[PartitionAttribute.ListMethod(31188)] = 97;
+            managerID[PartitionAttribute.ListMethod(31201)] = 98;
+            managerID[PartitionAttribute.ListMethod(30909)] = 99;
+            managerID[PartitionAttribute.ListMethod(31230)] = 100;
+            managerID[PartitionAttribute.ListMethod(31311)] = 101;
+            managerID[PartitionAttribute.ListMethod(31108)] = 102;
+            managerID[PartitionAttribute.ListMethod(31121)] = 103;
+            managerID[PartitionAttribute.ListMethod(31398)] = 104;
+            managerID[PartitionAttribute.ListMethod(31328)] = 105;
+            managerID[PartitionAttribute.ListMethod(32422)] = 106;
+            managerID[PartitionAttribute.ListMethod(31029)] = 107;
+            managerID[PartitionAttribute.ListMethod(31630)] = 108;
+            managerID[PartitionAttribute.ListMethod(31188)] = 109;
+            managerID[PartitionAttribute.ListMethod(32535)] = 110;
+            managerID[PartitionAttribute.ListMethod(31188)] = 111;
+            managerID[PartitionAttribute.ListMethod(31188)] = 112;
+            managerID[PartitionAttribute.ListMethod(30679)] = 113;
+            managerID[PartitionAttribute.ListMethod(30178)] = 114;
+            managerID[PartitionAttribute.ListMethod(30977)] = 115;
+            managerID[PartitionAttribute.ListMethod(31255)] = 116;
+            managerID[PartitionAttribute.ListMethod(31188)] = 117;
+            managerID[PartitionAttribute.ListMethod(31095)] = 118;
+            managerID[PartitionAttribute.ListMethod(31563)] = 119;
+            managerID[PartitionAttribute.ListMethod(31419)] = 120;
+            managerID[PartitionAttribute.ListMethod(31783)] = 121;
+            managerID[PartitionAttribute.ListMethod(32887)] = 122;
+            managerID[PartitionAttribute.ListMethod(31056)] = 123;
+            managerID[PartitionAttribute.ListMethod(31708)] = 124;
+            managerID[PartitionAttribute.ListMethod(31188)] = 125;
+            managerID[PartitionAttribute.ListMethod(33000)] = 126;
+            managerID[PartitionAttribute.ListMethod(32516)] = 127;
+            managerID[PartitionAttribute.ListMethod(30838)] = 128;
+            managerID[PartitionAttribute.ListMethod(30859)] = 129;
+            managerID[PartitionAttribute.ListMethod(30868)] = 130;
+            managerID[PartitionAttribute.ListMethod(30937)] = 131;
+            managerID[PartitionAttribute.ListMethod(30902)] = 132;
+            managerID[PartitionAttribute.ListMethod(31888)] = 133;
+            managerID[PartitionAttribute.ListMethod(30922)] = 134;
+            managerID[PartitionAttribute.ListMethod(31473)] = 135;
+            managerID[PartitionAttribute.ListMethod(32064)] = 136;
+            managerID[PartitionAttribute.ListMethod(31581)] = 137;
+            managerID[PartitionAttribute.ListMethod(31002)] = 138;
+            managerID[PartitionAttribute.ListMethod(31757)] = 139;
+            // The argument 30276 was already given index 13 above. This later assignment leaves
+            // that key mapped to 140.
+            managerID[PartitionAttribute.ListMethod(30276)] = 140;
+            managerID[PartitionAttribute.ListMethod(31981)] = 141;
+            managerID[PartitionAttribute.ListMethod(31430)] = 142;
+            managerID[PartitionAttribute.ListMethod(31907)] = 143;
+            managerID[PartitionAttribute.ListMethod(31824)] = 144;
+            managerID[PartitionAttribute.ListMethod(31958)] = 145;
+            managerID[PartitionAttribute.ListMethod(32037)] = 146;
+            managerID[PartitionAttribute.ListMethod(31387)] = 147;
+            managerID[PartitionAttribute.ListMethod(31778)] = 148;
+            managerID[PartitionAttribute.ListMethod(31169)] = 149;
+            managerID[PartitionAttribute.ListMethod(31140)] = 150;
+            managerID[PartitionAttribute.ListMethod(31499)] = 151;
+            managerID[PartitionAttribute.ListMethod(31734)] = 152;
+            managerID[PartitionAttribute.ListMethod(31635)] = 153;
+            managerID[PartitionAttribute.ListMethod(31282)] = 154;
+            managerID[PartitionAttribute.ListMethod(31854)] = 155;
+            managerID[PartitionAttribute.ListMethod(31809)] = 156;
+            managerID[PartitionAttribute.ListMethod(31931)] = 157;
+            managerID[PartitionAttribute.ListMethod(31351)] = 158;
+            managerID[PartitionAttribute.ListMethod(32138)] = 159;
+            managerID[PartitionAttribute.ListMethod(32083)] = 160;
+            managerID[PartitionAttribute.ListMethod(32096)] = 161;
+            managerID[PartitionAttribute.ListMethod(32162)] = 162;
+            managerID[PartitionAttribute.ListMethod(32119)] = 163;
+            managerID[PartitionAttribute.ListMethod(32151)] = 164;
+            managerID[PartitionAttribute.ListMethod(31576)] = 165;
+            managerID[PartitionAttribute.ListMethod(32175)] = 166;
+            managerID[PartitionAttribute.ListMethod(32247)] = 167;
+            managerID[PartitionAttribute.ListMethod(32192)] = 168;
+            managerID[PartitionAttribute.ListMethod(32205)] = 169;
+            managerID[PartitionAttribute.ListMethod(32228)] = 170;
+            managerID[PartitionAttribute.ListMethod(32315)] = 171;
+            managerID[PartitionAttribute.ListMethod(32260)] = 172;
+            managerID[PartitionAttribute.ListMethod(32273)] = 173;
+            managerID[PartitionAttribute.ListMethod(32296)] = 174;
+            managerID[PartitionAttribute.ListMethod(31802)] = 175;
+            managerID[PartitionAttribute.ListMethod(32328)] = 176;
+            managerID[PartitionAttribute.ListMethod(32396)] = 177;
+            managerID[PartitionAttribute.ListMethod(32341)] = 178;
+            managerID[PartitionAttribute.ListMethod(32354)] = 179;
+            managerID[PartitionAttribute.ListMethod(32409)] = 180;
+            managerID[PartitionAttribute.ListMethod(32377)] = 181;
+            managerID[PartitionAttribute.ListMethod(32020)] = 182;
+            managerID[PartitionAttribute.ListMethod(31617)] = 183;
+            managerID[PartitionAttribute.ListMethod(32490)] = 184;
+            managerID[PartitionAttribute.ListMethod(32435)] = 185;
+            managerID[PartitionAttribute.ListMethod(32448)] = 186;
+            managerID[PartitionAttribute.ListMethod(32471)] = 187;
+            managerID[PartitionAttribute.ListMethod(32503)] = 188;
+            managerID[PartitionAttribute.ListMethod(31843)] = 189;
+            managerID[PartitionAttribute.ListMethod(31713)] = 190;
+            managerID[PartitionAttribute.ListMethod(32603)] = 191;
+            managerID[PartitionAttribute.ListMethod(32548)] = 192;
+            managerID[PartitionAttribute.ListMethod(32561)] = 193;
+            managerID[PartitionAttribute.ListMethod(32627)] = 194;
+            managerID[PartitionAttribute.ListMethod(32584)] = 195;
+            managerID[PartitionAttribute.ListMethod(32616)] = 196;
+            managerID[PartitionAttribute.ListMethod(31660)] = 197;
+            managerID[PartitionAttribute.ListMethod(32640)] = 198;
+            managerID[PartitionAttribute.ListMethod(32712)] = 199;
+            managerID[PartitionAttribute.ListMethod(32657)] = 200;
+            managerID[PartitionAttribute.ListMethod(32670)] = 201;
+            managerID[PartitionAttribute.ListMethod(32693)] = 202;
+            managerID[PartitionAttribute.ListMethod(32780)] = 203;
+            managerID[PartitionAttribute.ListMethod(32725)] = 204;
+            managerID[PartitionAttribute.ListMethod(32738)] = 205;
+            managerID[PartitionAttribute.ListMethod(32761)] = 206;
+            managerID[PartitionAttribute.ListMethod(32013)] = 207;
+            managerID[PartitionAttribute.ListMethod(32793)] = 208;
+            managerID[PartitionAttribute.ListMethod(32861)] = 209;
+            managerID[PartitionAttribute.ListMethod(32806)] = 210;
+            managerID[PartitionAttribute.ListMethod(32819)] = 211;
+            managerID[PartitionAttribute.ListMethod(32874)] = 212;
+            managerID[PartitionAttribute.ListMethod(32842)] = 213;
+            managerID[PartitionAttribute.ListMethod(31875)] = 214;
+            managerID[PartitionAttribute.ListMethod(31695)] = 215;
+            managerID[PartitionAttribute.ListMethod(32955)] = 216;
+            managerID[PartitionAttribute.ListMethod(32900)] = 217;
+            managerID[PartitionAttribute.ListMethod(32913)] = 218;
+            managerID[PartitionAttribute.ListMethod(32936)] = 219;
+            managerID[PartitionAttribute.ListMethod(32968)] = 220;
+            managerID[PartitionAttribute.ListMethod(31920)] = 221;
+            managerID[PartitionAttribute.ListMethod(32981)] = 222;
+            managerID[PartitionAttribute.ListMethod(32002)] = 223;
+        }
+    }
+}

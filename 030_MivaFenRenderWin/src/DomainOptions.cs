@@ -1,0 +1,40 @@
+namespace MivaFen.Render.Win
+{
+  using MivaFen.Rendering.Core;
+
+  /// <summary>
+  /// A closed rectangle path built from bounds given as x0, y0, x1, y1.
+  /// </summary>
+  internal class DomainOptions : ExtensibleGraphicPath
+  {
+    internal DomainOptions(double[] bounds)
+      : base(8)
+    {
+      // The corners run (x0,y0), (x1,y0), (x1,y1), (x0,y1).
+      this.points[0] = bounds[0];
+      this.points[1] = bounds[1];
+      this.points[2] = bounds[2];
+      this.points[3] = bounds[1];
+      this.points[4] = bounds[2];
+      this.points[5] = bounds[3];
+      this.points[6] = bounds[0];
+      this.points[7] = bounds[3];
+      this.pointsCount = this.points.Length;
+      this.pointsStart = 0;
+
+      // One opcode 0 followed by three opcode 1 entries take the four corners in order, then
+      // opcode 5 ends the path.
+      this.operators[0] = 0;
+      this.operators[1] = 1;
+      this.operators[2] = 1;
+      this.operators[3] = 1;
+      this.operators[4] = 5;
+      this.operatorsCount = 5;
+      this.operatorsStart = 0;
+    }
+
+    internal override void InsertStream()
+    {
+    }
+  }
+}

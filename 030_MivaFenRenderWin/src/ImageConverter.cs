@@ -1,0 +1,5 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Win;
+
+internal delegate void GraphicsStateCallback(PdfRenderingGraphicsState gs);

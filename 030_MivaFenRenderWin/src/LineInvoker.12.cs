@@ -1,0 +1,257 @@
+using System.Collections.Generic;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Fonts.Otf;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using MivaFen.Services;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+
+namespace MivaFen.Render.Win
+{
+	internal partial class LineInvoker : DatabaseSerializer
+	{
+		#region Methods
+
+		private static void AllocateVector()
+		{
+			// The map is rebuilt from empty on every call, so an earlier call leaves no stale
+			// entries behind.
+			windowMap = new Dictionary<string, int>();
+
+			// Each key is a string fetched from ProjectList by number and each value is its
+			// position, 0 through 223. Some keys repeat, so a later assignment overwrites an
+			// earlier one and the key keeps only the last index given to it.
+			windowMap[ProjectList.DeployAspect(30069)] = 0;
+			windowMap[ProjectList.DeployAspect(30080)] = 1;
+			windowMap[ProjectList.DeployAspect(30093)] = 2;
+			windowMap[ProjectList.DeployAspect(30110)] = 3;
+			windowMap[ProjectList.DeployAspect(30131)] = 4;
+			windowMap[ProjectList.DeployAspect(30144)] = 5;
+			windowMap[ProjectList.DeployAspect(30159)] = 6;
+			windowMap[ProjectList.DeployAspect(30954)] = 7;
+			windowMap[ProjectList.DeployAspect(30199)] = 8;
+			windowMap[ProjectList.DeployAspect(30218)] = 9;
+			windowMap[ProjectList.DeployAspect(30239)] = 10;
+			windowMap[ProjectList.DeployAspect(30256)] = 11;
+			windowMap[ProjectList.DeployAspect(30265)] = 12;
+			windowMap[ProjectList.DeployAspect(30276)] = 13;
+			windowMap[ProjectList.DeployAspect(30289)] = 14;
+			windowMap[ProjectList.DeployAspect(30302)] = 15;
+			windowMap[ProjectList.DeployAspect(30313)] = 16;
+			windowMap[ProjectList.DeployAspect(30322)] = 17;
+			windowMap[ProjectList.DeployAspect(30329)] = 18;
+			windowMap[ProjectList.DeployAspect(30336)] = 19;
+			windowMap[ProjectList.DeployAspect(30347)] = 20;
+			windowMap[ProjectList.DeployAspect(30356)] = 21;
+			windowMap[ProjectList.DeployAspect(30365)] = 22;
+			windowMap[ProjectList.DeployAspect(30372)] = 23;
+			windowMap[ProjectList.DeployAspect(30383)] = 24;
+			windowMap[ProjectList.DeployAspect(30394)] = 25;
+			windowMap[ProjectList.DeployAspect(30403)] = 26;
+			windowMap[ProjectList.DeployAspect(30414)] = 27;
+			windowMap[ProjectList.DeployAspect(30433)] = 28;
+			windowMap[ProjectList.DeployAspect(30442)] = 29;
+			windowMap[ProjectList.DeployAspect(30453)] = 30;
+			windowMap[ProjectList.DeployAspect(30468)] = 31;
+			windowMap[ProjectList.DeployAspect(30485)] = 32;
+			windowMap[ProjectList.DeployAspect(30490)] = 33;
+			windowMap[ProjectList.DeployAspect(30493)] = 34;
+			windowMap[ProjectList.DeployAspect(30496)] = 35;
+			windowMap[ProjectList.DeployAspect(30499)] = 36;
+			windowMap[ProjectList.DeployAspect(30502)] = 37;
+			windowMap[ProjectList.DeployAspect(30505)] = 38;
+			windowMap[ProjectList.DeployAspect(30508)] = 39;
+			windowMap[ProjectList.DeployAspect(30511)] = 40;
+			windowMap[ProjectList.DeployAspect(30514)] = 41;
+			windowMap[ProjectList.DeployAspect(30517)] = 42;
+			windowMap[ProjectList.DeployAspect(30520)] = 43;
+			windowMap[ProjectList.DeployAspect(30523)] = 44;
+			windowMap[ProjectList.DeployAspect(30526)] = 45;
+			windowMap[ProjectList.DeployAspect(30529)] = 46;
+			windowMap[ProjectList.DeployAspect(30532)] = 47;
+			windowMap[ProjectList.DeployAspect(30535)] = 48;
+			windowMap[ProjectList.DeployAspect(30538)] = 49;
+			windowMap[ProjectList.DeployAspect(30541)] = 50;
+			windowMap[ProjectList.DeployAspect(30544)] = 51;
+			windowMap[ProjectList.DeployAspect(30547)] = 52;
+			windowMap[ProjectList.DeployAspect(30550)] = 53;
+			windowMap[ProjectList.DeployAspect(30553)] = 54;
+			windowMap[ProjectList.DeployAspect(30556)] = 55;
+			windowMap[ProjectList.DeployAspect(30559)] = 56;
+			windowMap[ProjectList.DeployAspect(30562)] = 57;
+			windowMap[ProjectList.DeployAspect(30565)] = 58;
+			windowMap[ProjectList.DeployAspect(30568)] = 59;
+			windowMap[ProjectList.DeployAspect(30591)] = 60;
+			windowMap[ProjectList.DeployAspect(30610)] = 61;
+			windowMap[ProjectList.DeployAspect(30635)] = 62;
+			windowMap[ProjectList.DeployAspect(30658)] = 63;
+			windowMap[ProjectList.DeployAspect(31376)] = 64;
+			windowMap[ProjectList.DeployAspect(30698)] = 65;
+			windowMap[ProjectList.DeployAspect(30701)] = 66;
+			windowMap[ProjectList.DeployAspect(30704)] = 67;
+			windowMap[ProjectList.DeployAspect(28812)] = 68;
+			windowMap[ProjectList.DeployAspect(30707)] = 69;
+			windowMap[ProjectList.DeployAspect(30710)] = 70;
+			windowMap[ProjectList.DeployAspect(29210)] = 71;
+			windowMap[ProjectList.DeployAspect(30713)] = 72;
+			windowMap[ProjectList.DeployAspect(30716)] = 73;
+			windowMap[ProjectList.DeployAspect(30719)] = 74;
+			windowMap[ProjectList.DeployAspect(30722)] = 75;
+			windowMap[ProjectList.DeployAspect(30725)] = 76;
+			windowMap[ProjectList.DeployAspect(30728)] = 77;
+			windowMap[ProjectList.DeployAspect(30731)] = 78;
+			windowMap[ProjectList.DeployAspect(30734)] = 79;
+			windowMap[ProjectList.DeployAspect(30737)] = 80;
+			windowMap[ProjectList.DeployAspect(30740)] = 81;
+			windowMap[ProjectList.DeployAspect(30743)] = 82;
+			windowMap[ProjectList.DeployAspect(30746)] = 83;
+			windowMap[ProjectList.DeployAspect(30749)] = 84;
+			windowMap[ProjectList.DeployAspect(30752)] = 85;
+			windowMap[ProjectList.DeployAspect(30755)] = 86;
+			windowMap[ProjectList.DeployAspect(30758)] = 87;
+			windowMap[ProjectList.DeployAspect(30761)] = 88;
+			windowMap[ProjectList.DeployAspect(30764)] = 89;
+			windowMap[ProjectList.DeployAspect(30767)] = 90;
+			windowMap[ProjectList.DeployAspect(30770)] = 91;
+			windowMap[ProjectList.DeployAspect(30789)] = 92;
+			windowMap[ProjectList.DeployAspect(30796)] = 93;
+			windowMap[ProjectList.DeployAspect(30817)] = 94;
+			// The key fetched by 31188 is assigned here and again for 97, 109, 111, 112, 117 and
+			// 125, so its lookup returns 125, the last of these.
+			windowMap[ProjectList.DeployAspect(31188)] = 95;
+			windowMap[ProjectList.DeployAspect(37162)] = 96;
+			windowMap[ProjectList.DeployAspect(31188)] = 97;
+			windowMap[ProjectList.DeployAspect(31201)] = 98;
+			windowMap[ProjectList.DeployAspect(30909)] = 99;
+			windowMap[ProjectList.DeployAspect(31230)] = 100;
+			windowMap[ProjectList.DeployAspect(31311)] = 101;
+			windowMap[ProjectList.DeployAspect(31108)] = 102;
+			windowMap[ProjectList.DeployAspect(31121)] = 103;
+			windowMap[ProjectList.DeployAspect(31398)] = 104;
+			windowMap[ProjectList.DeployAspect(31328)] = 105;
+			windowMap[ProjectList.DeployAspect(32422)] = 106;
+			windowMap[ProjectList.DeployAspect(31029)] = 107;
+			windowMap[ProjectList.DeployAspect(31630)] = 108;
+			windowMap[ProjectList.DeployAspect(31188)] = 109;
+			windowMap[ProjectList.DeployAspect(32535)] = 110;
+			windowMap[ProjectList.DeployAspect(31188)] = 111;
+			windowMap[ProjectList.DeployAspect(31188)] = 112;
+			windowMap[ProjectList.DeployAspect(30679)] = 113;
+			windowMap[ProjectList.DeployAspect(30178)] = 114;
+			windowMap[ProjectList.DeployAspect(30977)] = 115;
+			windowMap[ProjectList.DeployAspect(31255)] = 116;
+			windowMap[ProjectList.DeployAspect(31188)] = 117;
+			windowMap[ProjectList.DeployAspect(31095)] = 118;
+			windowMap[ProjectList.DeployAspect(31563)] = 119;
+			windowMap[ProjectList.DeployAspect(31419)] = 120;
+			windowMap[ProjectList.DeployAspect(31783)] = 121;
+			windowMap[ProjectList.DeployAspect(32887)] = 122;
+			windowMap[ProjectList.DeployAspect(31056)] = 123;
+			windowMap[ProjectList.DeployAspect(31708)] = 124;
+			windowMap[ProjectList.DeployAspect(31188)] = 125;
+			windowMap[ProjectList.DeployAspect(33000)] = 126;
+			windowMap[ProjectList.DeployAspect(32516)] = 127;
+			windowMap[ProjectList.DeployAspect(30838)] = 128;
+			windowMap[ProjectList.DeployAspect(30859)] = 129;
+			windowMap[ProjectList.DeployAspect(30868)] = 130;
+			windowMap[ProjectList.DeployAspect(30937)] = 131;
+			windowMap[ProjectList.DeployAspect(30902)] = 132;
+			windowMap[ProjectList.DeployAspect(31888)] = 133;
+			windowMap[ProjectList.DeployAspect(30922)] = 134;
+			windowMap[ProjectList.DeployAspect(31473)] = 135;
+			windowMap[ProjectList.DeployAspect(32064)] = 136;
+			windowMap[ProjectList.DeployAspect(31581)] = 137;
+			windowMap[ProjectList.DeployAspect(31002)] = 138;
+			windowMap[ProjectList.DeployAspect(31757)] = 139;
+			// The key fetched by 30276 was already given 13 above; this assignment replaces it
+			// with 140.
+			windowMap[ProjectList.DeployAspect(30276)] = 140;
+			windowMap[ProjectList.DeployAspect(31981)] = 141;
+			windowMap[ProjectList.DeployAspect(31430)] = 142;
+			windowMap[ProjectList.DeployAspect(31907)] = 143;
+			windowMap[ProjectList.DeployAspect(31824)] = 144;
+			windowMap[ProjectList.DeployAspect(31958)] = 145;
+			windowMap[ProjectList.DeployAspect(32037)] = 146;
+			windowMap[ProjectList.DeployAspect(31387)] = 147;
+			windowMap[ProjectList.DeployAspect(31778)] = 148;
+			windowMap[ProjectList.DeployAspect(31169)] = 149;
+			windowMap[ProjectList.DeployAspect(31140)] = 150;
+			windowMap[ProjectList.DeployAspect(31499)] = 151;
+			windowMap[ProjectList.DeployAspect(31734)] = 152;
+			windowMap[ProjectList.DeployAspect(31635)] = 153;
+			windowMap[ProjectList.DeployAspect(31282)] = 154;
+			windowMap[ProjectList.DeployAspect(31854)] = 155;
+			windowMap[ProjectList.DeployAspect(31809)] = 156;
+			windowMap[ProjectList.DeployAspect(31931)] = 157;
+			windowMap[ProjectList.DeployAspect(31351)] = 158;
+			windowMap[ProjectList.DeployAspect(32138)] = 159;
+			windowMap[ProjectList.DeployAspect(32083)] = 160;
+			windowMap[ProjectList.DeployAspect(32096)] = 161;
+			windowMap[ProjectList.DeployAspect(32162)] = 162;
+			windowMap[ProjectList.DeployAspect(32119)] = 163;
+			windowMap[ProjectList.DeployAspect(32151)] = 164;
+			windowMap[ProjectList.DeployAspect(31576)] = 165;
+			windowMap[ProjectList.DeployAspect(32175)] = 166;
+			windowMap[ProjectList.DeployAspect(32247)] = 167;
+			windowMap[ProjectList.DeployAspect(32192)] = 168;
+			windowMap[ProjectList.DeployAspect(32205)] = 169;
+			windowMap[ProjectList.DeployAspect(32228)] = 170;
+			windowMap[ProjectList.DeployAspect(32315)] = 171;
+			windowMap[ProjectList.DeployAspect(32260)] = 172;
+			windowMap[ProjectList.DeployAspect(32273)] = 173;
+			windowMap[ProjectList.DeployAspect(32296)] = 174;
+			windowMap[ProjectList.DeployAspect(31802)] = 175;
+			windowMap[ProjectList.DeployAspect(32328)] = 176;
+			windowMap[ProjectList.DeployAspect(32396)] = 177;
+			windowMap[ProjectList.DeployAspect(32341)] = 178;
+			windowMap[ProjectList.DeployAspect(32354)] = 179;
+			windowMap[ProjectList.DeployAspect(32409)] = 180;
+			windowMap[ProjectList.DeployAspect(32377)] = 181;
+			windowMap[ProjectList.DeployAspect(32020)] = 182;
+			windowMap[ProjectList.DeployAspect(31617)] = 183;
+			windowMap[ProjectList.DeployAspect(32490)] = 184;
+			windowMap[ProjectList.DeployAspect(32435)] = 185;
+			windowMap[ProjectList.DeployAspect(32448)] = 186;
+			windowMap[ProjectList.DeployAspect(32471)] = 187;
+			windowMap[ProjectList.DeployAspect(32503)] = 188;
+			windowMap[ProjectList.DeployAspect(31843)] = 189;
+			windowMap[ProjectList.DeployAspect(31713)] = 190;
+			windowMap[ProjectList.DeployAspect(32603)] = 191;
+			windowMap[ProjectList.DeployAspect(32548)] = 192;
+			windowMap[ProjectList.DeployAspect(32561)] = 193;
+			windowMap[ProjectList.DeployAspect(32627)] = 194;
+			windowMap[ProjectList.DeployAspect(32584)] = 195;
+			windowMap[ProjectList.DeployAspect(32616)] = 196;
+			windowMap[ProjectList.DeployAspect(31660)] = 197;
+			windowMap[ProjectList.DeployAspect(32640)] = 198;
+			windowMap[ProjectList.DeployAspect(32712)] = 199;
+			windowMap[ProjectList.DeployAspect(32657)] = 200;
+			windowMap[ProjectList.DeployAspect(32670)] = 201;
+			windowMap[ProjectList.DeployAspect(32693)] = 202;
+			windowMap[ProjectList.DeployAspect(32780)] = 203;
+			windowMap[ProjectList.DeployAspect(32725)] = 204;
+			windowMap[ProjectList.DeployAspect(32738)] = 205;
+			windowMap[ProjectList.DeployAspect(32761)] = 206;
+			windowMap[ProjectList.DeployAspect(32013)] = 207;
+			windowMap[ProjectList.DeployAspect(32793)] = 208;
+			windowMap[ProjectList.DeployAspect(32861)] = 209;
+			windowMap[ProjectList.DeployAspect(32806)] = 210;
+			windowMap[ProjectList.DeployAspect(32819)] = 211;
+			windowMap[ProjectList.DeployAspect(32874)] = 212;
+			windowMap[ProjectList.DeployAspect(32842)] = 213;
+			windowMap[ProjectList.DeployAspect(31875)] = 214;
+			windowMap[ProjectList.DeployAspect(31695)] = 215;
+			windowMap[ProjectList.DeployAspect(32955)] = 216;
+			windowMap[ProjectList.DeployAspect(32900)] = 217;
+			windowMap[ProjectList.DeployAspect(32913)] = 218;
+			windowMap[ProjectList.DeployAspect(32936)] = 219;
+			windowMap[ProjectList.DeployAspect(32968)] = 220;
+			windowMap[ProjectList.DeployAspect(31920)] = 221;
+			windowMap[ProjectList.DeployAspect(32981)] = 222;
+			windowMap[ProjectList.DeployAspect(32002)] = 223;
+		}
+
+		#endregion
+	}
+}

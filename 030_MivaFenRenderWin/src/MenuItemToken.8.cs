@@ -1,0 +1,496 @@
+namespace MivaFen.Render.Win
+{
+    internal partial class MenuItemToken : BuilderDictionary
+    {
+        /// <summary>
+        /// Builds pathToken from scratch on every call, so any entries added to the previous table
+        /// are dropped. Keys are compared with the default string comparer, which is ordinal and
+        /// case-sensitive, so a name read from a file must match the returned string exactly.
+        /// </summary>
+        private static void TestMethod()
+        {
+            // The table is built in full before any later call can replace it again, so a reader
+            // never sees a half-filled table from a different call.
+            pathToken = new System.Collections.Generic.Dictionary<string, int>();
+            // Entries use the indexer rather than Add. A key that is already present has its value
+            // replaced instead of throwing, so the last assignment for a key decides what a lookup
+            // returns.
+            pathToken[Pane.SplitSolution(30069)] = 0;
+            pathToken[Pane.SplitSolution(30080)] = 1;
+            pathToken[Pane.SplitSolution(30093)] = 2;
+            pathToken[Pane.SplitSolution(30110)] = 3;
+            pathToken[Pane.SplitSolution(30131)] = 4;
+            pathToken[Pane.SplitSolution(30144)] = 5;
+            pathToken[Pane.SplitSolution(30159)] = 6;
+            pathToken[Pane.SplitSolution(30954)] = 7;
+            pathToken[Pane.SplitSolution(30199)] = 8;
+            pathToken[Pane.SplitSolution(30218)] = 9;
+            pathToken[Pane.SplitSolution(30239)] = 10;
+            pathToken[Pane.SplitSolution(30256)] = 11;
+            pathToken[Pane.SplitSolution(30265)] = 12;
+            pathToken[Pane.SplitSolution(30276)] = 13;
+            pathToken[Pane.SplitSolution(30289)] = 14;
+            pathToken[Pane.SplitSolution(30302)] = 15;
+            pathToken[Pane.SplitSolution(30313)] = 16;
+            pathToken[Pane.SplitSolution(30322)] = 17;
+            pathToken[Pane.SplitSolution(30329)] = 18;
+            pathToken[Pane.SplitSolution(30336)] = 19;
+            pathToken[Pane.SplitSolution(30347)] = 20;
+            pathToken[Pane.SplitSolution(30356)] = 21;
+            pathToken[Pane.SplitSolution(30365)] = 22;
+            // Values here run from 0 upward in step with the listing order. Lookups return these
+            // numbers, so keep each number tied to its key when reordering or inserting lines.
+            pathToken[Pane.SplitSolution(30372)] = 23;
+            pathToken[Pane.SplitSolution(30383)] = 24;
+            pathToken[Pane.SplitSolution(30394)] = 25;
+            pathToken[Pane.SplitSolution(30403)] = 26;
+            pathToken[Pane.SplitSolution(30414)] = 27;
+            pathToken[Pane.SplitSolution(30433)] = 28;
+            pathToken[Pane.SplitSolution(30442)] = 29;
+            pathToken[Pane.SplitSolution(30453)] = 30;
+            pathToken[Pane.SplitSolution(30468)] = 31;
+            pathToken[Pane.SplitSolution(30485)] = 32;
+            pathToken[Pane.SplitSolution(30490)] = 33;
+            pathToken[Pane.SplitSolution(30493)] = 34;
+            pathToken[Pane.SplitSolution(30496)] = 35;
+            pathToken[Pane.SplitSolution(30499)] = 36;
+            pathToken[Pane.SplitSolution(30502)] = 37;
+            pathToken[Pane.SplitSolution(30505)] = 38;
+            pathToken[Pane.SplitSolution(30508)] = 39;
+            pathToken[Pane.SplitSolution(30511)] = 40;
+            pathToken[Pane.SplitSolution(30514)] = 41;
+            pathToken[Pane.SplitSolution(30517)] = 42;
+            pathToken[Pane.SplitSolution(30520)] = 43;
+            pathToken[Pane.SplitSolution(30523)] = 44;
+            pathToken[Pane.SplitSolution(30526)] = 45;
+            pathToken[Pane.SplitSolution(30529)] = 46;
+            pathToken[Pane.SplitSolution(30532)] = 47;
+            pathToken[Pane.SplitSolution(30535)] = 48;
+            pathToken[Pane.SplitSolution(30538)] = 49;
+            pathToken[Pane.SplitSolution(30541)] = 50;
+            pathToken[Pane.SplitSolution(30544)] = 51;
+            pathToken[Pane.SplitSolution(30547)] = 52;
+            pathToken[Pane.SplitSolution(30550)] = 53;
+            pathToken[Pane.SplitSolution(30553)] = 54;
+            pathToken[Pane.SplitSolution(30556)] = 55;
+            pathToken[Pane.SplitSolution(30559)] = 56;
+            pathToken[Pane.SplitSolution(30562)] = 57;
+            pathToken[Pane.SplitSolution(30565)] = 58;
+            pathToken[Pane.SplitSolution(30568)] = 59;
+            pathToken[Pane.SplitSolution(30591)] = 60;
+            pathToken[Pane.SplitSolution(30610)] = 61;
+            pathToken[Pane.SplitSolution(30635)] = 62;
+            pathToken[Pane.SplitSolution(30658)] = 63;
+            pathToken[Pane.SplitSolution(31376)] = 64;
+            pathToken[Pane.SplitSolution(30698)] = 65;
+            pathToken[Pane.SplitSolution(30701)] = 66;
+            pathToken[Pane.SplitSolution(30704)] = 67;
+            pathToken[Pane.SplitSolution(28812)] = 68;
+            pathToken[Pane.SplitSolution(30707)] = 69;
+            pathToken[Pane.SplitSolution(30710)] = 70;
+            pathToken[Pane.SplitSolution(29210)] = 71;
+            pathToken[Pane.SplitSolution(30713)] = 72;
+            pathToken[Pane.SplitSolution(30716)] = 73;
+            pathToken[Pane.SplitSolution(30719)] = 74;
+            pathToken[Pane.SplitSolution(30722)] = 75;
+            pathToken[Pane.SplitSolution(30725)] = 76;
+            pathToken[Pane.SplitSolution(30728)] = 77;
+            pathToken[Pane.SplitSolution(30731)] = 78;
+            pathToken[Pane.SplitSolution(30734)] = 79;
+            pathToken[Pane.SplitSolution(30737)] = 80;
+            pathToken[Pane.SplitSolution(30740)] = 81;
+            pathToken[Pane.SplitSolution(30743)] = 82;
+            pathToken[Pane.SplitSolution(30746)] = 83;
+            pathToken[Pane.SplitSolution(30749)] = 84;
+            pathToken[Pane.SplitSolution(30752)] = 85;
+            pathToken[Pane.SplitSolution(30755)] = 86;
+            pathToken[Pane.SplitSolution(30758)] = 87;
+            pathToken[Pane.SplitSolution(30761)] = 88;
+            pathToken[Pane.SplitSolution(30764)] = 89;
+            pathToken[Pane.SplitSolution(30767)] = 90;
+            pathToken[Pane.SplitSolution(30770)] = 91;
+            pathToken[Pane.SplitSolution(30789)] = 92;
+            pathToken[Pane.SplitSolution(30796)] = 93;
+            pathToken[Pane.SplitSolution(30817)] = 94;
+            // Pane.SplitSolution(31188) is assigned here and again for 97, 109, 111, 112, 117 and
+            // 125. Because the indexer overwrites, only the last one stays: a lookup of this key
+            // returns 125, and 95, 97, 109, 111, 112 and 117 are never returned by this table.
+            pathToken[Pane.SplitSolution(31188)] = 95;
+            pathToken[Pane.SplitSolution(37162)] = 96;
+            pathToken[Pane.SplitSolution(31188)] = 97;
+            pathToken[Pane.SplitSolution(31201)] = 98;
+            pathToken[Pane.SplitSolution(30909)] = 99;
+            pathToken[Pane.SplitSolution(31230)] = 100;
+            pathToken[Pane.SplitSolution(31311)] = 101;
+            pathToken[Pane.SplitSolution(31108)] = 102;
+            pathToken[Pane.SplitSolution(31121)] = 103;
+            pathToken[Pane.SplitSolution(31398)] = 104;
+            pathToken[Pane.SplitSolution(31328)] = 105;
+            pathToken[Pane.SplitSolution(32422)] = 106;
+            pathToken[Pane.SplitSolution(31029)] = 107;
+            pathToken[Pane.SplitSolution(31630)] = 108;
+            pathToken[Pane.SplitSolution(31188)] = 109;
+            pathToken[Pane.SplitSolution(32535)] = 110;
+            pathToken[Pane.SplitSolution(31188)] = 111;
+            pathToken[Pane.SplitSolution(31188)] = 112;
+            pathToken[Pane.SplitSolution(30679)] = 113;
+            pathToken[Pane.SplitSolution(30178)] = 114;
+            pathToken[Pane.SplitSolution(30977)] = 115;
+            pathToken[Pane.SplitSolution(31255)] = 116;
+            pathToken[Pane.SplitSolution(31188)] = 117;
+            pathToken[Pane.SplitSolution(31095)] = 118;
+            pathToken[Pane.SplitSolution(31563)] = 119;
+            pathToken[Pane.SplitSolution(31419)] = 120;
+            pathToken[Pane.SplitSolution(31783)] = 121;
+            pathToken[Pane.SplitSolution(32887)] = 122;
+            pathToken[Pane.SplitSolution(31056)] = 123;
+            pathToken[Pane.SplitSolution(31708)] = 124;
+            pathToken[Pane.SplitSolution(31188)] = 125;
+            pathToken[Pane.SplitSolution(33000)] = 126;
+            pathToken[Pane.SplitSolution(32516)] = 127;
+            pathToken[Pane.SplitSolution(30838)] = 128;
+            pathToken[Pane.SplitSolution(30859)] = 129;
+            pathToken[Pane.SplitSolution(30868)] = 130;
+            pathToken[Pane.SplitSolution(30937)] = 131;
+            pathToken[Pane.SplitSolution(30902)] = 132;
+            pathToken[Pane.SplitSolution(31888)] = 133;
+            pathToken[Pane.SplitSolution(30922)] = 134;
+            pathToken[Pane.SplitSolution(31473)] = 135;
+            pathToken[Pane.SplitSolution(32064)] = 136;
+            pathToken[Pane.SplitSolution(31581)] = 137;
+            pathToken[Pane.SplitSolution(31002)] = 138;
+            pathToken[Pane.SplitSolution(31757)] = 139;
+            // This key was already given 13 further up. This later assignment replaces it, so a
+            // lookup returns 140 and 13 is never returned for this key. Moving this line above the
+            // earlier one would flip the result to 13.
+            pathToken[Pane.SplitSolution(30276)] = 140;
+            pathToken[Pane.SplitSolution(31981)] = 141;
+            pathToken[Pane.SplitSolution(31430)] = 142;
+            pathToken[Pane.SplitSolution(31907)] = 143;
+            pathToken[Pane.SplitSolution(31824)] = 144;
+            pathToken[Pane.SplitSolution(31958)] = 145;
+            pathToken[Pane.SplitSolution(32037)] = 146;
+            pathToken[Pane.SplitSolution(31387)] = 147;
+            pathToken[Pane.SplitSolution(31778)] = 148;
+            pathToken[Pane.SplitSolution(31169)] = 149;
+            pathToken[Pane.SplitSolution(31140)] = 150;
+            pathToken[Pane.SplitSolution(31499)] = 151;
+            pathToken[Pane.SplitSolution(31734)] = 152;
+            pathToken[Pane.SplitSolution(31635)] = 153;
+            pathToken[Pane.SplitSolution(31282)] = 154;
+            pathToken[Pane.SplitSolution(31854)] = 155;
+            pathToken[Pane.SplitSolution(31809)] = 156;
+            pathToken[Pane.SplitSolution(31931)] = 157;
+            pathToken[Pane.SplitSolution(31351)] = 158;
+            pathToken[Pane.SplitSolution(32138)] = 159;
+            pathToken[Pane.SplitSolution(32083)] = 160;
+            pathToken[Pane.SplitSolution(32096)] = 161;
+            pathToken[Pane.SplitSolution(32162)] = 162;
+            pathToken[Pane.SplitSolution(32119)] = 163;
+            pathToken[Pane.SplitSolution(32151)] = 164;
+            pathToken[Pane.SplitSolution(31576)] = 165;
+            pathToken[Pane.SplitSolution(32175)] = 166;
+            pathToken[Pane.SplitSolution(32247)] = 167;
+            pathToken[Pane.SplitSolution(32192)] = 168;
+            pathToken[Pane.SplitSolution(32205)] = 169;
+            pathToken[Pane.SplitSolution(32228)] = 170;
+            pathToken[Pane.SplitSolution(32315)] = 171;
+            pathToken[Pane.SplitSolution(32260)] = 172;
+            pathToken[Pane.SplitSolution(32273)] = 173;
+            pathToken[Pane.SplitSolution(32296)] = 174;
+            pathToken[Pane.SplitSolution(31802)] = 175;
+            pathToken[Pane.SplitSolution(32328)] = 176;
+            pathToken[Pane.SplitSolution(32396)] = 177;
+            pathToken[Pane.SplitSolution(32341)] = 178;
+            pathToken[Pane.SplitSolution(32354)] = 179;
+            pathToken[Pane.SplitSolution(32409)] = 180;
+            pathToken[Pane.SplitSolution(32377)] = 181;
+            pathToken[Pane.SplitSolution(32020)] = 182;
+            pathToken[Pane.SplitSolution(31617)] = 183;
+            pathToken[Pane.SplitSolution(32490)] = 184;
+            pathToken[Pane.SplitSolution(32435)] = 185;
+            pathToken[Pane.SplitSolution(32448)] = 186;
+            pathToken[Pane.SplitSolution(32471)] = 187;
+            pathToken[Pane.SplitSolution(32503)] = 188;
+            pathToken[Pane.SplitSolution(31843)] = 189;
+            pathToken[Pane.SplitSolution(31713)] = 190;
+            pathToken[Pane.SplitSolution(32603)] = 191;
+            pathToken[Pane.SplitSolution(32548)] = 192;
+            pathToken[Pane.SplitSolution(32561)] = 193;
+            pathToken[Pane.SplitSolution(32627)] = 194;
+            pathToken[Pane.SplitSolution(32584)] = 195;
+            pathToken[Pane.SplitSolution(32616)] = 196;
+            pathToken[Pane.SplitSolution(31660)] = 197;
+            pathToken[Pane.SplitSolution(32640)] = 198;
+            pathToken[Pane.SplitSolution(32712)] = 199;
+            pathToken[Pane.SplitSolution(32657)] = 200;
+            pathToken[Pane.SplitSolution(32670)] = 201;
+            pathToken[Pane.SplitSolution(32693)] = 202;
+            pathToken[Pane.SplitSolution(32780)] = 203;
+            pathToken[Pane.SplitSolution(32725)] = 204;
+            pathToken[Pane.SplitSolution(32738)] = 205;
+            pathToken[Pane.SplitSolution(32761)] = 206;
+            pathToken[Pane.SplitSolution(32013)] = 207;
+            pathToken[Pane.SplitSolution(32793)] = 208;
+            pathToken[Pane.SplitSolution(32861)] = 209;
+            pathToken[Pane.SplitSolution(32806)] = 210;
+            pathToken[Pane.SplitSolution(32819)] = 211;
+            pathToken[Pane.SplitSolution(32874)] = 212;
+            pathToken[Pane.SplitSolution(32842)] = 213;
+            pathToken[Pane.SplitSolution(31875)] = 214;
+            pathToken[Pane.SplitSolution(31695)] = 215;
+            pathToken[Pane.SplitSolution(32955)] = 216;
+            pathToken[Pane.SplitSolution(32900)] = 217;
+            pathToken[Pane.SplitSolution(32913)] = 218;
+            pathToken[Pane.SplitSolution(32936)] = 219;
+            pathToken[Pane.SplitSolution(32968)] = 220;
+            pathToken[Pane.SplitSolution(31920)] = 221;
+            // After this line the table holds 216 distinct keys, not 223. Of the 223 assignments,
+            // 31188 accounts for six repeats and 30276 for one. Any code that sizes arrays from
+            // the largest value, 222, still has room for every index returned.
+            pathToken[Pane.SplitSolution(32981)] = 222;
+        }
+
+        /// <summary>
+        /// Fills previousAddress with the same key and value pairs, in the same order, as
+        /// pathToken. The two tables therefore resolve every name to the same number, including the
+        /// duplicate-key results. Changing one method without the other makes them disagree.
+        /// </summary>
+        private static void DeployBookmark()
+        {
+            // Like pathToken, this table is rebuilt on every call and replaces the previous
+            // instance.
+            previousAddress = new System.Collections.Generic.Dictionary<string, int>();
+            // Indexer assignment again: a repeated key keeps its last value and does not throw.
+            previousAddress[Pane.SplitSolution(30069)] = 0;
+            previousAddress[Pane.SplitSolution(30080)] = 1;
+            previousAddress[Pane.SplitSolution(30093)] = 2;
+            previousAddress[Pane.SplitSolution(30110)] = 3;
+            previousAddress[Pane.SplitSolution(30131)] = 4;
+            previousAddress[Pane.SplitSolution(30144)] = 5;
+            previousAddress[Pane.SplitSolution(30159)] = 6;
+            previousAddress[Pane.SplitSolution(30954)] = 7;
+            previousAddress[Pane.SplitSolution(30199)] = 8;
+            previousAddress[Pane.SplitSolution(30218)] = 9;
+            previousAddress[Pane.SplitSolution(30239)] = 10;
+            previousAddress[Pane.SplitSolution(30256)] = 11;
+            previousAddress[Pane.SplitSolution(30265)] = 12;
+            previousAddress[Pane.SplitSolution(30276)] = 13;
+            previousAddress[Pane.SplitSolution(30289)] = 14;
+            previousAddress[Pane.SplitSolution(30302)] = 15;
+            previousAddress[Pane.SplitSolution(30313)] = 16;
+            previousAddress[Pane.SplitSolution(30322)] = 17;
+            previousAddress[Pane.SplitSolution(30329)] = 18;
+            previousAddress[Pane.SplitSolution(30336)] = 19;
+            previousAddress[Pane.SplitSolution(30347)] = 20;
+            previousAddress[Pane.SplitSolution(30356)] = 21;
+            previousAddress[Pane.SplitSolution(30365)] = 22;
+            previousAddress[Pane.SplitSolution(30372)] = 23;
+            previousAddress[Pane.SplitSolution(30383)] = 24;
+            previousAddress[Pane.SplitSolution(30394)] = 25;
+            previousAddress[Pane.SplitSolution(30403)] = 26;
+            previousAddress[Pane.SplitSolution(30414)] = 27;
+            previousAddress[Pane.SplitSolution(30433)] = 28;
+            previousAddress[Pane.SplitSolution(30442)] = 29;
+            previousAddress[Pane.SplitSolution(30453)] = 30;
+            previousAddress[Pane.SplitSolution(30468)] = 31;
+            previousAddress[Pane.SplitSolution(30485)] = 32;
+            previousAddress[Pane.SplitSolution(30490)] = 33;
+            previousAddress[Pane.SplitSolution(30493)] = 34;
+            previousAddress[Pane.SplitSolution(30496)] = 35;
+            previousAddress[Pane.SplitSolution(30499)] = 36;
+            previousAddress[Pane.SplitSolution(30502)] = 37;
+            previousAddress[Pane.SplitSolution(30505)] = 38;
+            previousAddress[Pane.SplitSolution(30508)] = 39;
+            previousAddress[Pane.SplitSolution(30511)] = 40;
+            previousAddress[Pane.SplitSolution(30514)] = 41;
+            previousAddress[Pane.SplitSolution(30517)] = 42;
+            previousAddress[Pane.SplitSolution(30520)] = 43;
+            previousAddress[Pane.SplitSolution(30523)] = 44;
+            previousAddress[Pane.SplitSolution(30526)] = 45;
+            previousAddress[Pane.SplitSolution(30529)] = 46;
+            previousAddress[Pane.SplitSolution(30532)] = 47;
+            previousAddress[Pane.SplitSolution(30535)] = 48;
+            previousAddress[Pane.SplitSolution(30538)] = 49;
+            previousAddress[Pane.SplitSolution(30541)] = 50;
+            previousAddress[Pane.SplitSolution(30544)] = 51;
+            previousAddress[Pane.SplitSolution(30547)] = 52;
+            previousAddress[Pane.SplitSolution(30550)] = 53;
+            previousAddress[Pane.SplitSolution(30553)] = 54;
+            previousAddress[Pane.SplitSolution(30556)] = 55;
+            previousAddress[Pane.SplitSolution(30559)] = 56;
+            previousAddress[Pane.SplitSolution(30562)] = 57;
+            previousAddress[Pane.SplitSolution(30565)] = 58;
+            previousAddress[Pane.SplitSolution(30568)] = 59;
+            previousAddress[Pane.SplitSolution(30591)] = 60;
+            previousAddress[Pane.SplitSolution(30610)] = 61;
+            previousAddress[Pane.SplitSolution(30635)] = 62;
+            previousAddress[Pane.SplitSolution(30658)] = 63;
+            previousAddress[Pane.SplitSolution(31376)] = 64;
+            previousAddress[Pane.SplitSolution(30698)] = 65;
+            previousAddress[Pane.SplitSolution(30701)] = 66;
+            previousAddress[Pane.SplitSolution(30704)] = 67;
+            previousAddress[Pane.SplitSolution(28812)] = 68;
+            previousAddress[Pane.SplitSolution(30707)] = 69;
+            previousAddress[Pane.SplitSolution(30710)] = 70;
+            previousAddress[Pane.SplitSolution(29210)] = 71;
+            previousAddress[Pane.SplitSolution(30713)] = 72;
+            previousAddress[Pane.SplitSolution(30716)] = 73;
+            previousAddress[Pane.SplitSolution(30719)] = 74;
+            previousAddress[Pane.SplitSolution(30722)] = 75;
+            previousAddress[Pane.SplitSolution(30725)] = 76;
+            previousAddress[Pane.SplitSolution(30728)] = 77;
+            previousAddress[Pane.SplitSolution(30731)] = 78;
+            previousAddress[Pane.SplitSolution(30734)] = 79;
+            previousAddress[Pane.SplitSolution(30737)] = 80;
+            previousAddress[Pane.SplitSolution(30740)] = 81;
+            previousAddress[Pane.SplitSolution(30743)] = 82;
+            previousAddress[Pane.SplitSolution(30746)] = 83;
+            previousAddress[Pane.SplitSolution(30749)] = 84;
+            previousAddress[Pane.SplitSolution(30752)] = 85;
+            previousAddress[Pane.SplitSolution(30755)] = 86;
+            previousAddress[Pane.SplitSolution(30758)] = 87;
+            previousAddress[Pane.SplitSolution(30761)] = 88;
+            previousAddress[Pane.SplitSolution(30764)] = 89;
+            previousAddress[Pane.SplitSolution(30767)] = 90;
+            previousAddress[Pane.SplitSolution(30770)] = 91;
+            previousAddress[Pane.SplitSolution(30789)] = 92;
+            previousAddress[Pane.SplitSolution(30796)] = 93;
+            previousAddress[Pane.SplitSolution(30817)] = 94;
+            // Same repeated key as in pathToken. The later assignments for 97, 109, 111, 112, 117
+            // and 125 overwrite this one, leaving 125.
+            previousAddress[Pane.SplitSolution(31188)] = 95;
+            previousAddress[Pane.SplitSolution(37162)] = 96;
+            previousAddress[Pane.SplitSolution(31188)] = 97;
+            previousAddress[Pane.SplitSolution(31201)] = 98;
+            previousAddress[Pane.SplitSolution(30909)] = 99;
+            previousAddress[Pane.SplitSolution(31230)] = 100;
+            previousAddress[Pane.SplitSolution(31311)] = 101;
+            previousAddress[Pane.SplitSolution(31108)] = 102;
+            previousAddress[Pane.SplitSolution(31121)] = 103;
+            previousAddress[Pane.SplitSolution(31398)] = 104;
+            previousAddress[Pane.SplitSolution(31328)] = 105;
+            previousAddress[Pane.SplitSolution(32422)] = 106;
+            previousAddress[Pane.SplitSolution(31029)] = 107;
+            previousAddress[Pane.SplitSolution(31630)] = 108;
+            previousAddress[Pane.SplitSolution(31188)] = 109;
+            previousAddress[Pane.SplitSolution(32535)] = 110;
+            previousAddress[Pane.SplitSolution(31188)] = 111;
+            previousAddress[Pane.SplitSolution(31188)] = 112;
+            previousAddress[Pane.SplitSolution(30679)] = 113;
+            previousAddress[Pane.SplitSolution(30178)] = 114;
+            previousAddress[Pane.SplitSolution(30977)] = 115;
+            previousAddress[Pane.SplitSolution(31255)] = 116;
+            previousAddress[Pane.SplitSolution(31188)] = 117;
+            previousAddress[Pane.SplitSolution(31095)] = 118;
+            previousAddress[Pane.SplitSolution(31563)] = 119;
+            previousAddress[Pane.SplitSolution(31419)] = 120;
+            previousAddress[Pane.SplitSolution(31783)] = 121;
+            previousAddress[Pane.SplitSolution(32887)] = 122;
+            previousAddress[Pane.SplitSolution(31056)] = 123;
+            previousAddress[Pane.SplitSolution(31708)] = 124;
+            previousAddress[Pane.SplitSolution(31188)] = 125;
+            previousAddress[Pane.SplitSolution(33000)] = 126;
+            previousAddress[Pane.SplitSolution(32516)] = 127;
+            previousAddress[Pane.SplitSolution(30838)] = 128;
+            previousAddress[Pane.SplitSolution(30859)] = 129;
+            previousAddress[Pane.SplitSolution(30868)] = 130;
+            previousAddress[Pane.SplitSolution(30937)] = 131;
+            previousAddress[Pane.SplitSolution(30902)] = 132;
+            previousAddress[Pane.SplitSolution(31888)] = 133;
+            previousAddress[Pane.SplitSolution(30922)] = 134;
+            previousAddress[Pane.SplitSolution(31473)] = 135;
+            previousAddress[Pane.SplitSolution(32064)] = 136;
+            previousAddress[Pane.SplitSolution(31581)] = 137;
+            previousAddress[Pane.SplitSolution(31002)] = 138;
+            previousAddress[Pane.SplitSolution(31757)] = 139;
+            // Overwrites the value 13 set earlier for this key, so lookups return 140, matching
+            // pathToken.
+            previousAddress[Pane.SplitSolution(30276)] = 140;
+            previousAddress[Pane.SplitSolution(31981)] = 141;
+            previousAddress[Pane.SplitSolution(31430)] = 142;
+            previousAddress[Pane.SplitSolution(31907)] = 143;
+            previousAddress[Pane.SplitSolution(31824)] = 144;
+            previousAddress[Pane.SplitSolution(31958)] = 145;
+            previousAddress[Pane.SplitSolution(32037)] = 146;
+            previousAddress[Pane.SplitSolution(31387)] = 147;
+            previousAddress[Pane.SplitSolution(31778)] = 148;
+            previousAddress[Pane.SplitSolution(31169)] = 149;
+            previousAddress[Pane.SplitSolution(31140)] = 150;
+            previousAddress[Pane.SplitSolution(31499)] = 151;
+            previousAddress[Pane.SplitSolution(31734)] = 152;
+            previousAddress[Pane.SplitSolution(31635)] = 153;
+            previousAddress[Pane.SplitSolution(31282)] = 154;
+            previousAddress[Pane.SplitSolution(31854)] = 155;
+            previousAddress[Pane.SplitSolution(31809)] = 156;
+            previousAddress[Pane.SplitSolution(31931)] = 157;
+            previousAddress[Pane.SplitSolution(31351)] = 158;
+            previousAddress[Pane.SplitSolution(32138)] = 159;
+            previousAddress[Pane.SplitSolution(32083)] = 160;
+            previousAddress[Pane.SplitSolution(32096)] = 161;
+            previousAddress[Pane.SplitSolution(32162)] = 162;
+            previousAddress[Pane.SplitSolution(32119)] = 163;
+            previousAddress[Pane.SplitSolution(32151)] = 164;
+            previousAddress[Pane.SplitSolution(31576)] = 165;
+            previousAddress[Pane.SplitSolution(32175)] = 166;
+            previousAddress[Pane.SplitSolution(32247)] = 167;
+            previousAddress[Pane.SplitSolution(32192)] = 168;
+            previousAddress[Pane.SplitSolution(32205)] = 169;
+            previousAddress[Pane.SplitSolution(32228)] = 170;
+            previousAddress[Pane.SplitSolution(32315)] = 171;
+            previousAddress[Pane.SplitSolution(32260)] = 172;
+            previousAddress[Pane.SplitSolution(32273)] = 173;
+            previousAddress[Pane.SplitSolution(32296)] = 174;
+            previousAddress[Pane.SplitSolution(31802)] = 175;
+            previousAddress[Pane.SplitSolution(32328)] = 176;
+            previousAddress[Pane.SplitSolution(32396)] = 177;
+            previousAddress[Pane.SplitSolution(32341)] = 178;
+            previousAddress[Pane.SplitSolution(32354)] = 179;
+            previousAddress[Pane.SplitSolution(32409)] = 180;
+            previousAddress[Pane.SplitSolution(32377)] = 181;
+            previousAddress[Pane.SplitSolution(32020)] = 182;
+            previousAddress[Pane.SplitSolution(31617)] = 183;
+            previousAddress[Pane.SplitSolution(32490)] = 184;
+            previousAddress[Pane.SplitSolution(32435)] = 185;
+            previousAddress[Pane.SplitSolution(32448)] = 186;
+            previousAddress[Pane.SplitSolution(32471)] = 187;
+            previousAddress[Pane.SplitSolution(32503)] = 188;
+            previousAddress[Pane.SplitSolution(31843)] = 189;
+            previousAddress[Pane.SplitSolution(31713)] = 190;
+            previousAddress[Pane.SplitSolution(32603)] = 191;
+            previousAddress[Pane.SplitSolution(32548)] = 192;
+            previousAddress[Pane.SplitSolution(32561)] = 193;
+            previousAddress[Pane.SplitSolution(32627)] = 194;
+            previousAddress[Pane.SplitSolution(32584)] = 195;
+            previousAddress[Pane.SplitSolution(32616)] = 196;
+            previousAddress[Pane.SplitSolution(31660)] = 197;
+            previousAddress[Pane.SplitSolution(32640)] = 198;
+            previousAddress[Pane.SplitSolution(32712)] = 199;
+            previousAddress[Pane.SplitSolution(32657)] = 200;
+            previousAddress[Pane.SplitSolution(32670)] = 201;
+            previousAddress[Pane.SplitSolution(32693)] = 202;
+            previousAddress[Pane.SplitSolution(32780)] = 203;
+            previousAddress[Pane.SplitSolution(32725)] = 204;
+            previousAddress[Pane.SplitSolution(32738)] = 205;
+            previousAddress[Pane.SplitSolution(32761)] = 206;
+            previousAddress[Pane.SplitSolution(32013)] = 207;
+            previousAddress[Pane.SplitSolution(32793)] = 208;
+            previousAddress[Pane.SplitSolution(32861)] = 209;
+            previousAddress[Pane.SplitSolution(32806)] = 210;
+            previousAddress[Pane.SplitSolution(32819)] = 211;
+            previousAddress[Pane.SplitSolution(32874)] = 212;
+            previousAddress[Pane.SplitSolution(32842)] = 213;
+            previousAddress[Pane.SplitSolution(31875)] = 214;
+            previousAddress[Pane.SplitSolution(31695)] = 215;
+            previousAddress[Pane.SplitSolution(32955)] = 216;
+            previousAddress[Pane.SplitSolution(32900)] = 217;
+            previousAddress[Pane.SplitSolution(32913)] = 218;
+            previousAddress[Pane.SplitSolution(32936)] = 219;
+            previousAddress[Pane.SplitSolution(32968)] = 220;
+            previousAddress[Pane.SplitSolution(31920)] = 221;
+            // Last entry. Like pathToken, this table ends with 216 distinct keys and a largest
+            // value of 222.
+            previousAddress[Pane.SplitSolution(32981)] = 222;
+        }
+    }
+}

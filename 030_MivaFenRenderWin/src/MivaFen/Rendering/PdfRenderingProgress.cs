@@ -1,0 +1,10 @@
+using System.ComponentModel;
+
+namespace MivaFen.Rendering
+{
+	/// <summary>
+	/// Rendering progres.
+	/// </summary>
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public delegate void TileRenderingProgress();
+}

@@ -1,0 +1,473 @@
+#region Usings
+
+using System.Collections.Generic;
+using System.Drawing.Imaging;
+using System.Security;
+using System.Security.Permissions;
+
+#endregion // Usings
+
+namespace MivaFen.Render.Win
+{
+	internal partial class NetworkQueue
+		: DirectorySite
+	{
+		/// <summary>
+		/// Fills versionCache with a fresh dictionary that maps each key string to an int code.
+		/// Each code is usually registered twice, once under each spelling, so both spellings give
+		/// the same code. Every call builds a new instance and replaces the field, so anyone
+		/// holding the old reference keeps the old table.
+		/// </summary>
+		private static void RegisterDockingPane()
+		{
+			// Uses the default comparer, so lookups are ordinal and case-sensitive. A spelling
+			// that differs only in letter case from a registered key will not be found.
+			versionCache = new Dictionary<string, int>();
+			// Entries go in through the indexer, not Add. A key that is produced again does not
+			// throw; the later assignment replaces the earlier value, so with duplicates the order
+			// of these lines decides the result.
+			versionCache[TeltanexLayout.SplitClient(30031)] = 0;
+			versionCache[TeltanexLayout.SplitClient(39348)] = 1;
+			versionCache[TeltanexLayout.SplitClient(30042)] = 1;
+			versionCache[TeltanexLayout.SplitClient(39353)] = 2;
+			versionCache[TeltanexLayout.SplitClient(30055)] = 2;
+			versionCache[TeltanexLayout.SplitClient(39358)] = 3;
+			versionCache[TeltanexLayout.SplitClient(30072)] = 3;
+			versionCache[TeltanexLayout.SplitClient(39367)] = 4;
+			versionCache[TeltanexLayout.SplitClient(30093)] = 4;
+			versionCache[TeltanexLayout.SplitClient(39372)] = 5;
+			versionCache[TeltanexLayout.SplitClient(30106)] = 5;
+			versionCache[TeltanexLayout.SplitClient(39377)] = 6;
+			versionCache[TeltanexLayout.SplitClient(30121)] = 6;
+			versionCache[TeltanexLayout.SplitClient(39382)] = 7;
+			versionCache[TeltanexLayout.SplitClient(30895)] = 7;
+			versionCache[TeltanexLayout.SplitClient(39391)] = 8;
+			versionCache[TeltanexLayout.SplitClient(30161)] = 8;
+			versionCache[TeltanexLayout.SplitClient(39400)] = 9;
+			versionCache[TeltanexLayout.SplitClient(30180)] = 9;
+			versionCache[TeltanexLayout.SplitClient(39409)] = 10;
+			versionCache[TeltanexLayout.SplitClient(30201)] = 10;
+			versionCache[TeltanexLayout.SplitClient(39416)] = 11;
+			versionCache[TeltanexLayout.SplitClient(30218)] = 11;
+			versionCache[TeltanexLayout.SplitClient(39423)] = 12;
+			versionCache[TeltanexLayout.SplitClient(30227)] = 12;
+			versionCache[TeltanexLayout.SplitClient(39430)] = 13;
+			// SplitClient(30238) is assigned again further down with 141. Because that later line
+			// wins, this key ends up mapped to 141, not 13.
+			versionCache[TeltanexLayout.SplitClient(30238)] = 13;
+			versionCache[TeltanexLayout.SplitClient(39437)] = 14;
+			versionCache[TeltanexLayout.SplitClient(30251)] = 14;
+			versionCache[TeltanexLayout.SplitClient(39444)] = 15;
+			versionCache[TeltanexLayout.SplitClient(30264)] = 15;
+			versionCache[TeltanexLayout.SplitClient(39451)] = 16;
+			versionCache[TeltanexLayout.SplitClient(30275)] = 16;
+			versionCache[TeltanexLayout.SplitClient(39460)] = 17;
+			versionCache[TeltanexLayout.SplitClient(30284)] = 17;
+			versionCache[TeltanexLayout.SplitClient(39467)] = 18;
+			versionCache[TeltanexLayout.SplitClient(30291)] = 18;
+			versionCache[TeltanexLayout.SplitClient(39474)] = 19;
+			versionCache[TeltanexLayout.SplitClient(30298)] = 19;
+			versionCache[TeltanexLayout.SplitClient(39481)] = 20;
+			versionCache[TeltanexLayout.SplitClient(30309)] = 20;
+			versionCache[TeltanexLayout.SplitClient(39488)] = 21;
+			versionCache[TeltanexLayout.SplitClient(30318)] = 21;
+			versionCache[TeltanexLayout.SplitClient(39495)] = 22;
+			versionCache[TeltanexLayout.SplitClient(30327)] = 22;
+			versionCache[TeltanexLayout.SplitClient(39502)] = 23;
+			versionCache[TeltanexLayout.SplitClient(30334)] = 23;
+			versionCache[TeltanexLayout.SplitClient(39509)] = 24;
+			versionCache[TeltanexLayout.SplitClient(30345)] = 24;
+			versionCache[TeltanexLayout.SplitClient(39516)] = 25;
+			versionCache[TeltanexLayout.SplitClient(30356)] = 25;
+			versionCache[TeltanexLayout.SplitClient(39523)] = 26;
+			versionCache[TeltanexLayout.SplitClient(30365)] = 26;
+			versionCache[TeltanexLayout.SplitClient(39530)] = 27;
+			versionCache[TeltanexLayout.SplitClient(30376)] = 27;
+			versionCache[TeltanexLayout.SplitClient(39537)] = 28;
+			versionCache[TeltanexLayout.SplitClient(30395)] = 28;
+			versionCache[TeltanexLayout.SplitClient(39544)] = 29;
+			versionCache[TeltanexLayout.SplitClient(30404)] = 29;
+			versionCache[TeltanexLayout.SplitClient(39549)] = 30;
+			versionCache[TeltanexLayout.SplitClient(30415)] = 30;
+			versionCache[TeltanexLayout.SplitClient(39554)] = 31;
+			versionCache[TeltanexLayout.SplitClient(30430)] = 31;
+			versionCache[TeltanexLayout.SplitClient(39559)] = 32;
+			versionCache[TeltanexLayout.SplitClient(30447)] = 32;
+			versionCache[TeltanexLayout.SplitClient(39564)] = 33;
+			versionCache[TeltanexLayout.SplitClient(30452)] = 33;
+			versionCache[TeltanexLayout.SplitClient(39571)] = 34;
+			versionCache[TeltanexLayout.SplitClient(30455)] = 34;
+			versionCache[TeltanexLayout.SplitClient(39578)] = 35;
+			versionCache[TeltanexLayout.SplitClient(30458)] = 35;
+			versionCache[TeltanexLayout.SplitClient(39585)] = 36;
+			versionCache[TeltanexLayout.SplitClient(30461)] = 36;
+			versionCache[TeltanexLayout.SplitClient(39592)] = 37;
+			versionCache[TeltanexLayout.SplitClient(30464)] = 37;
+			versionCache[TeltanexLayout.SplitClient(39599)] = 38;
+			versionCache[TeltanexLayout.SplitClient(30467)] = 38;
+			versionCache[TeltanexLayout.SplitClient(39606)] = 39;
+			versionCache[TeltanexLayout.SplitClient(30470)] = 39;
+			versionCache[TeltanexLayout.SplitClient(39613)] = 40;
+			versionCache[TeltanexLayout.SplitClient(30473)] = 40;
+			versionCache[TeltanexLayout.SplitClient(39620)] = 41;
+			versionCache[TeltanexLayout.SplitClient(30476)] = 41;
+			versionCache[TeltanexLayout.SplitClient(39627)] = 42;
+			versionCache[TeltanexLayout.SplitClient(30479)] = 42;
+			versionCache[TeltanexLayout.SplitClient(39634)] = 43;
+			versionCache[TeltanexLayout.SplitClient(30482)] = 43;
+			versionCache[TeltanexLayout.SplitClient(39641)] = 44;
+			versionCache[TeltanexLayout.SplitClient(30485)] = 44;
+			versionCache[TeltanexLayout.SplitClient(39648)] = 45;
+			versionCache[TeltanexLayout.SplitClient(30488)] = 45;
+			versionCache[TeltanexLayout.SplitClient(39655)] = 46;
+			versionCache[TeltanexLayout.SplitClient(30491)] = 46;
+			versionCache[TeltanexLayout.SplitClient(39662)] = 47;
+			versionCache[TeltanexLayout.SplitClient(30494)] = 47;
+			versionCache[TeltanexLayout.SplitClient(39669)] = 48;
+			versionCache[TeltanexLayout.SplitClient(30497)] = 48;
+			versionCache[TeltanexLayout.SplitClient(39676)] = 49;
+			versionCache[TeltanexLayout.SplitClient(30500)] = 49;
+			versionCache[TeltanexLayout.SplitClient(39683)] = 50;
+			versionCache[TeltanexLayout.SplitClient(30503)] = 50;
+			versionCache[TeltanexLayout.SplitClient(39690)] = 51;
+			versionCache[TeltanexLayout.SplitClient(30506)] = 51;
+			versionCache[TeltanexLayout.SplitClient(39697)] = 52;
+			versionCache[TeltanexLayout.SplitClient(30509)] = 52;
+			versionCache[TeltanexLayout.SplitClient(39704)] = 53;
+			versionCache[TeltanexLayout.SplitClient(30512)] = 53;
+			versionCache[TeltanexLayout.SplitClient(39711)] = 54;
+			versionCache[TeltanexLayout.SplitClient(30515)] = 54;
+			versionCache[TeltanexLayout.SplitClient(39718)] = 55;
+			versionCache[TeltanexLayout.SplitClient(30518)] = 55;
+			versionCache[TeltanexLayout.SplitClient(39725)] = 56;
+			versionCache[TeltanexLayout.SplitClient(29961)] = 56;
+			versionCache[TeltanexLayout.SplitClient(39732)] = 57;
+			versionCache[TeltanexLayout.SplitClient(30521)] = 57;
+			versionCache[TeltanexLayout.SplitClient(39739)] = 58;
+			versionCache[TeltanexLayout.SplitClient(30524)] = 58;
+			versionCache[TeltanexLayout.SplitClient(39746)] = 59;
+			versionCache[TeltanexLayout.SplitClient(30527)] = 59;
+			versionCache[TeltanexLayout.SplitClient(39753)] = 60;
+			versionCache[TeltanexLayout.SplitClient(30550)] = 60;
+			versionCache[TeltanexLayout.SplitClient(39760)] = 61;
+			versionCache[TeltanexLayout.SplitClient(30569)] = 61;
+			versionCache[TeltanexLayout.SplitClient(39767)] = 62;
+			versionCache[TeltanexLayout.SplitClient(30594)] = 62;
+			versionCache[TeltanexLayout.SplitClient(39774)] = 63;
+			versionCache[TeltanexLayout.SplitClient(30617)] = 63;
+			versionCache[TeltanexLayout.SplitClient(39781)] = 64;
+			versionCache[TeltanexLayout.SplitClient(31317)] = 64;
+			versionCache[TeltanexLayout.SplitClient(39788)] = 65;
+			versionCache[TeltanexLayout.SplitClient(30657)] = 65;
+			versionCache[TeltanexLayout.SplitClient(39795)] = 66;
+			versionCache[TeltanexLayout.SplitClient(30660)] = 66;
+			versionCache[TeltanexLayout.SplitClient(39802)] = 67;
+			versionCache[TeltanexLayout.SplitClient(29970)] = 67;
+			versionCache[TeltanexLayout.SplitClient(39809)] = 68;
+			versionCache[TeltanexLayout.SplitClient(28759)] = 68;
+			versionCache[TeltanexLayout.SplitClient(39816)] = 69;
+			versionCache[TeltanexLayout.SplitClient(30663)] = 69;
+			versionCache[TeltanexLayout.SplitClient(39823)] = 70;
+			versionCache[TeltanexLayout.SplitClient(30666)] = 70;
+			versionCache[TeltanexLayout.SplitClient(39830)] = 71;
+			versionCache[TeltanexLayout.SplitClient(29157)] = 71;
+			versionCache[TeltanexLayout.SplitClient(39837)] = 72;
+			versionCache[TeltanexLayout.SplitClient(29979)] = 72;
+			versionCache[TeltanexLayout.SplitClient(39844)] = 73;
+			versionCache[TeltanexLayout.SplitClient(30669)] = 73;
+			versionCache[TeltanexLayout.SplitClient(39851)] = 74;
+			versionCache[TeltanexLayout.SplitClient(30672)] = 74;
+			versionCache[TeltanexLayout.SplitClient(39858)] = 75;
+			versionCache[TeltanexLayout.SplitClient(30675)] = 75;
+			versionCache[TeltanexLayout.SplitClient(39865)] = 76;
+			versionCache[TeltanexLayout.SplitClient(29967)] = 76;
+			versionCache[TeltanexLayout.SplitClient(39872)] = 77;
+			versionCache[TeltanexLayout.SplitClient(29964)] = 77;
+			versionCache[TeltanexLayout.SplitClient(39879)] = 78;
+			versionCache[TeltanexLayout.SplitClient(30678)] = 78;
+			versionCache[TeltanexLayout.SplitClient(39886)] = 79;
+			versionCache[TeltanexLayout.SplitClient(30681)] = 79;
+			versionCache[TeltanexLayout.SplitClient(39893)] = 80;
+			versionCache[TeltanexLayout.SplitClient(30684)] = 80;
+			versionCache[TeltanexLayout.SplitClient(39902)] = 81;
+			versionCache[TeltanexLayout.SplitClient(30687)] = 81;
+			versionCache[TeltanexLayout.SplitClient(39909)] = 82;
+			versionCache[TeltanexLayout.SplitClient(30690)] = 82;
+			versionCache[TeltanexLayout.SplitClient(39918)] = 83;
+			versionCache[TeltanexLayout.SplitClient(30693)] = 83;
+			versionCache[TeltanexLayout.SplitClient(39925)] = 84;
+			versionCache[TeltanexLayout.SplitClient(30696)] = 84;
+			versionCache[TeltanexLayout.SplitClient(39932)] = 85;
+			versionCache[TeltanexLayout.SplitClient(30699)] = 85;
+			versionCache[TeltanexLayout.SplitClient(39939)] = 86;
+			versionCache[TeltanexLayout.SplitClient(29973)] = 86;
+			versionCache[TeltanexLayout.SplitClient(39946)] = 87;
+			versionCache[TeltanexLayout.SplitClient(30702)] = 87;
+			versionCache[TeltanexLayout.SplitClient(39953)] = 88;
+			versionCache[TeltanexLayout.SplitClient(30705)] = 88;
+			versionCache[TeltanexLayout.SplitClient(39960)] = 89;
+			versionCache[TeltanexLayout.SplitClient(29976)] = 89;
+			versionCache[TeltanexLayout.SplitClient(39967)] = 90;
+			versionCache[TeltanexLayout.SplitClient(30708)] = 90;
+			versionCache[TeltanexLayout.SplitClient(39974)] = 91;
+			versionCache[TeltanexLayout.SplitClient(30711)] = 91;
+			versionCache[TeltanexLayout.SplitClient(39981)] = 92;
+			versionCache[TeltanexLayout.SplitClient(30730)] = 92;
+			versionCache[TeltanexLayout.SplitClient(39988)] = 93;
+			versionCache[TeltanexLayout.SplitClient(30737)] = 93;
+			versionCache[TeltanexLayout.SplitClient(39995)] = 94;
+			versionCache[TeltanexLayout.SplitClient(30758)] = 94;
+			// SplitClient(31129) is assigned here and again for 97, 109, 111, 112, 117 and 125.
+			// Only the last of these assignments survives, so the key ends up mapped to 125. Codes
+			// 95, 111, 112 and 117 have no other key, so nothing in the final table maps to them.
+			versionCache[TeltanexLayout.SplitClient(31129)] = 95;
+			// From here the pairs still list the longer-numbered spelling first and the other
+			// spelling second. Where the second one is 31129, it is overwritten later, as noted
+			// above.
+			versionCache[TeltanexLayout.SplitClient(40004)] = 96;
+			versionCache[TeltanexLayout.SplitClient(37103)] = 96;
+			versionCache[TeltanexLayout.SplitClient(40011)] = 97;
+			versionCache[TeltanexLayout.SplitClient(31129)] = 97;
+			versionCache[TeltanexLayout.SplitClient(40018)] = 98;
+			versionCache[TeltanexLayout.SplitClient(31142)] = 98;
+			versionCache[TeltanexLayout.SplitClient(40025)] = 99;
+			versionCache[TeltanexLayout.SplitClient(30850)] = 99;
+			versionCache[TeltanexLayout.SplitClient(40032)] = 100;
+			versionCache[TeltanexLayout.SplitClient(31171)] = 100;
+			versionCache[TeltanexLayout.SplitClient(40039)] = 101;
+			versionCache[TeltanexLayout.SplitClient(31252)] = 101;
+			versionCache[TeltanexLayout.SplitClient(40046)] = 102;
+			versionCache[TeltanexLayout.SplitClient(31049)] = 102;
+			versionCache[TeltanexLayout.SplitClient(40055)] = 103;
+			versionCache[TeltanexLayout.SplitClient(31062)] = 103;
+			versionCache[TeltanexLayout.SplitClient(40062)] = 104;
+			versionCache[TeltanexLayout.SplitClient(31339)] = 104;
+			versionCache[TeltanexLayout.SplitClient(40071)] = 105;
+			versionCache[TeltanexLayout.SplitClient(31269)] = 105;
+			versionCache[TeltanexLayout.SplitClient(40078)] = 106;
+			versionCache[TeltanexLayout.SplitClient(32363)] = 106;
+			versionCache[TeltanexLayout.SplitClient(40085)] = 107;
+			versionCache[TeltanexLayout.SplitClient(30970)] = 107;
+			versionCache[TeltanexLayout.SplitClient(40092)] = 108;
+			versionCache[TeltanexLayout.SplitClient(31571)] = 108;
+			versionCache[TeltanexLayout.SplitClient(40099)] = 109;
+			versionCache[TeltanexLayout.SplitClient(31129)] = 109;
+			// Codes 110 to 127 get a single key each, not a pair. Several of these lines use 31129
+			// and are replaced by later lines.
+			versionCache[TeltanexLayout.SplitClient(32476)] = 110;
+			versionCache[TeltanexLayout.SplitClient(31129)] = 111;
+			versionCache[TeltanexLayout.SplitClient(31129)] = 112;
+			versionCache[TeltanexLayout.SplitClient(30638)] = 113;
+			versionCache[TeltanexLayout.SplitClient(30140)] = 114;
+			versionCache[TeltanexLayout.SplitClient(30918)] = 115;
+			versionCache[TeltanexLayout.SplitClient(31196)] = 116;
+			versionCache[TeltanexLayout.SplitClient(31129)] = 117;
+			versionCache[TeltanexLayout.SplitClient(31036)] = 118;
+			versionCache[TeltanexLayout.SplitClient(31504)] = 119;
+			versionCache[TeltanexLayout.SplitClient(31360)] = 120;
+			versionCache[TeltanexLayout.SplitClient(31724)] = 121;
+			versionCache[TeltanexLayout.SplitClient(32828)] = 122;
+			versionCache[TeltanexLayout.SplitClient(30997)] = 123;
+			versionCache[TeltanexLayout.SplitClient(31649)] = 124;
+			// This is the last assignment to SplitClient(31129), so 125 is the value that key
+			// keeps.
+			versionCache[TeltanexLayout.SplitClient(31129)] = 125;
+			versionCache[TeltanexLayout.SplitClient(32941)] = 126;
+			versionCache[TeltanexLayout.SplitClient(32457)] = 127;
+			// Numbering resumes at 129. Nothing in this method assigns code 128, so no key maps to
+			// it.
+			versionCache[TeltanexLayout.SplitClient(40106)] = 129;
+			versionCache[TeltanexLayout.SplitClient(30779)] = 129;
+			versionCache[TeltanexLayout.SplitClient(40115)] = 130;
+			versionCache[TeltanexLayout.SplitClient(30800)] = 130;
+			versionCache[TeltanexLayout.SplitClient(40124)] = 131;
+			versionCache[TeltanexLayout.SplitClient(30809)] = 131;
+			versionCache[TeltanexLayout.SplitClient(40133)] = 132;
+			versionCache[TeltanexLayout.SplitClient(30878)] = 132;
+			versionCache[TeltanexLayout.SplitClient(40142)] = 133;
+			versionCache[TeltanexLayout.SplitClient(30843)] = 133;
+			versionCache[TeltanexLayout.SplitClient(40151)] = 134;
+			versionCache[TeltanexLayout.SplitClient(31829)] = 134;
+			versionCache[TeltanexLayout.SplitClient(40160)] = 135;
+			versionCache[TeltanexLayout.SplitClient(30863)] = 135;
+			versionCache[TeltanexLayout.SplitClient(40169)] = 136;
+			versionCache[TeltanexLayout.SplitClient(31414)] = 136;
+			versionCache[TeltanexLayout.SplitClient(40178)] = 137;
+			versionCache[TeltanexLayout.SplitClient(32005)] = 137;
+			versionCache[TeltanexLayout.SplitClient(40187)] = 138;
+			versionCache[TeltanexLayout.SplitClient(31522)] = 138;
+			versionCache[TeltanexLayout.SplitClient(40196)] = 139;
+			versionCache[TeltanexLayout.SplitClient(30943)] = 139;
+			versionCache[TeltanexLayout.SplitClient(40205)] = 140;
+			versionCache[TeltanexLayout.SplitClient(31698)] = 140;
+			versionCache[TeltanexLayout.SplitClient(40214)] = 141;
+			// This reuses the key first given 13, and because it comes later it leaves that key
+			// mapped to 141.
+			versionCache[TeltanexLayout.SplitClient(30238)] = 141;
+			versionCache[TeltanexLayout.SplitClient(40223)] = 142;
+			versionCache[TeltanexLayout.SplitClient(31922)] = 142;
+			versionCache[TeltanexLayout.SplitClient(40232)] = 143;
+			versionCache[TeltanexLayout.SplitClient(31371)] = 143;
+			versionCache[TeltanexLayout.SplitClient(40241)] = 144;
+			versionCache[TeltanexLayout.SplitClient(31848)] = 144;
+			versionCache[TeltanexLayout.SplitClient(40250)] = 145;
+			versionCache[TeltanexLayout.SplitClient(31765)] = 145;
+			versionCache[TeltanexLayout.SplitClient(40259)] = 146;
+			versionCache[TeltanexLayout.SplitClient(31899)] = 146;
+			versionCache[TeltanexLayout.SplitClient(40268)] = 147;
+			versionCache[TeltanexLayout.SplitClient(31978)] = 147;
+			versionCache[TeltanexLayout.SplitClient(40277)] = 148;
+			versionCache[TeltanexLayout.SplitClient(31328)] = 148;
+			versionCache[TeltanexLayout.SplitClient(40286)] = 149;
+			versionCache[TeltanexLayout.SplitClient(31719)] = 149;
+			versionCache[TeltanexLayout.SplitClient(40295)] = 150;
+			versionCache[TeltanexLayout.SplitClient(31110)] = 150;
+			versionCache[TeltanexLayout.SplitClient(40304)] = 151;
+			versionCache[TeltanexLayout.SplitClient(31081)] = 151;
+			versionCache[TeltanexLayout.SplitClient(40313)] = 152;
+			versionCache[TeltanexLayout.SplitClient(31440)] = 152;
+			versionCache[TeltanexLayout.SplitClient(40322)] = 153;
+			versionCache[TeltanexLayout.SplitClient(31675)] = 153;
+			versionCache[TeltanexLayout.SplitClient(40331)] = 154;
+			versionCache[TeltanexLayout.SplitClient(31576)] = 154;
+			versionCache[TeltanexLayout.SplitClient(40340)] = 155;
+			versionCache[TeltanexLayout.SplitClient(31223)] = 155;
+			versionCache[TeltanexLayout.SplitClient(40349)] = 156;
+			versionCache[TeltanexLayout.SplitClient(31795)] = 156;
+			versionCache[TeltanexLayout.SplitClient(40358)] = 157;
+			versionCache[TeltanexLayout.SplitClient(31750)] = 157;
+			versionCache[TeltanexLayout.SplitClient(40367)] = 158;
+			versionCache[TeltanexLayout.SplitClient(31872)] = 158;
+			versionCache[TeltanexLayout.SplitClient(40376)] = 159;
+			versionCache[TeltanexLayout.SplitClient(31292)] = 159;
+			versionCache[TeltanexLayout.SplitClient(40385)] = 160;
+			versionCache[TeltanexLayout.SplitClient(32079)] = 160;
+			versionCache[TeltanexLayout.SplitClient(40403)] = 161;
+			versionCache[TeltanexLayout.SplitClient(32037)] = 161;
+			versionCache[TeltanexLayout.SplitClient(40412)] = 162;
+			versionCache[TeltanexLayout.SplitClient(32103)] = 162;
+			versionCache[TeltanexLayout.SplitClient(40421)] = 163;
+			versionCache[TeltanexLayout.SplitClient(32060)] = 163;
+			versionCache[TeltanexLayout.SplitClient(40430)] = 164;
+			versionCache[TeltanexLayout.SplitClient(32092)] = 164;
+			versionCache[TeltanexLayout.SplitClient(40439)] = 165;
+			versionCache[TeltanexLayout.SplitClient(31517)] = 165;
+			versionCache[TeltanexLayout.SplitClient(40448)] = 166;
+			versionCache[TeltanexLayout.SplitClient(32116)] = 166;
+			versionCache[TeltanexLayout.SplitClient(40457)] = 167;
+			versionCache[TeltanexLayout.SplitClient(32188)] = 167;
+			versionCache[TeltanexLayout.SplitClient(40466)] = 168;
+			versionCache[TeltanexLayout.SplitClient(32133)] = 168;
+			versionCache[TeltanexLayout.SplitClient(40475)] = 169;
+			versionCache[TeltanexLayout.SplitClient(32146)] = 169;
+			versionCache[TeltanexLayout.SplitClient(40484)] = 170;
+			versionCache[TeltanexLayout.SplitClient(32169)] = 170;
+			versionCache[TeltanexLayout.SplitClient(40493)] = 171;
+			versionCache[TeltanexLayout.SplitClient(32256)] = 171;
+			versionCache[TeltanexLayout.SplitClient(40502)] = 172;
+			versionCache[TeltanexLayout.SplitClient(32201)] = 172;
+			versionCache[TeltanexLayout.SplitClient(40511)] = 173;
+			versionCache[TeltanexLayout.SplitClient(32214)] = 173;
+			versionCache[TeltanexLayout.SplitClient(40520)] = 174;
+			versionCache[TeltanexLayout.SplitClient(32237)] = 174;
+			versionCache[TeltanexLayout.SplitClient(40529)] = 175;
+			versionCache[TeltanexLayout.SplitClient(31743)] = 175;
+			versionCache[TeltanexLayout.SplitClient(40538)] = 176;
+			versionCache[TeltanexLayout.SplitClient(32269)] = 176;
+			versionCache[TeltanexLayout.SplitClient(40547)] = 177;
+			versionCache[TeltanexLayout.SplitClient(32337)] = 177;
+			versionCache[TeltanexLayout.SplitClient(40556)] = 178;
+			versionCache[TeltanexLayout.SplitClient(32282)] = 178;
+			versionCache[TeltanexLayout.SplitClient(40565)] = 179;
+			versionCache[TeltanexLayout.SplitClient(32295)] = 179;
+			versionCache[TeltanexLayout.SplitClient(40574)] = 180;
+			versionCache[TeltanexLayout.SplitClient(32350)] = 180;
+			versionCache[TeltanexLayout.SplitClient(40583)] = 181;
+			versionCache[TeltanexLayout.SplitClient(32318)] = 181;
+			versionCache[TeltanexLayout.SplitClient(40592)] = 182;
+			versionCache[TeltanexLayout.SplitClient(31961)] = 182;
+			versionCache[TeltanexLayout.SplitClient(40601)] = 183;
+			versionCache[TeltanexLayout.SplitClient(31558)] = 183;
+			versionCache[TeltanexLayout.SplitClient(40610)] = 184;
+			versionCache[TeltanexLayout.SplitClient(32431)] = 184;
+			versionCache[TeltanexLayout.SplitClient(40619)] = 185;
+			versionCache[TeltanexLayout.SplitClient(32376)] = 185;
+			versionCache[TeltanexLayout.SplitClient(40628)] = 186;
+			versionCache[TeltanexLayout.SplitClient(32389)] = 186;
+			versionCache[TeltanexLayout.SplitClient(40637)] = 187;
+			versionCache[TeltanexLayout.SplitClient(32412)] = 187;
+			versionCache[TeltanexLayout.SplitClient(40646)] = 188;
+			versionCache[TeltanexLayout.SplitClient(32444)] = 188;
+			versionCache[TeltanexLayout.SplitClient(40655)] = 189;
+			versionCache[TeltanexLayout.SplitClient(31784)] = 189;
+			versionCache[TeltanexLayout.SplitClient(40664)] = 190;
+			versionCache[TeltanexLayout.SplitClient(31654)] = 190;
+			versionCache[TeltanexLayout.SplitClient(40673)] = 191;
+			versionCache[TeltanexLayout.SplitClient(32544)] = 191;
+			versionCache[TeltanexLayout.SplitClient(40682)] = 192;
+			versionCache[TeltanexLayout.SplitClient(32489)] = 192;
+			versionCache[TeltanexLayout.SplitClient(40691)] = 193;
+			versionCache[TeltanexLayout.SplitClient(32502)] = 193;
+			versionCache[TeltanexLayout.SplitClient(40700)] = 194;
+			versionCache[TeltanexLayout.SplitClient(32568)] = 194;
+			versionCache[TeltanexLayout.SplitClient(40709)] = 195;
+			versionCache[TeltanexLayout.SplitClient(32525)] = 195;
+			versionCache[TeltanexLayout.SplitClient(40718)] = 196;
+			versionCache[TeltanexLayout.SplitClient(32557)] = 196;
+			versionCache[TeltanexLayout.SplitClient(40727)] = 197;
+			versionCache[TeltanexLayout.SplitClient(31601)] = 197;
+			versionCache[TeltanexLayout.SplitClient(40736)] = 198;
+			versionCache[TeltanexLayout.SplitClient(32581)] = 198;
+			versionCache[TeltanexLayout.SplitClient(40745)] = 199;
+			versionCache[TeltanexLayout.SplitClient(32653)] = 199;
+			versionCache[TeltanexLayout.SplitClient(40754)] = 200;
+			versionCache[TeltanexLayout.SplitClient(32598)] = 200;
+			versionCache[TeltanexLayout.SplitClient(40763)] = 201;
+			versionCache[TeltanexLayout.SplitClient(32611)] = 201;
+			versionCache[TeltanexLayout.SplitClient(40772)] = 202;
+			versionCache[TeltanexLayout.SplitClient(32634)] = 202;
+			versionCache[TeltanexLayout.SplitClient(40781)] = 203;
+			versionCache[TeltanexLayout.SplitClient(32721)] = 203;
+			versionCache[TeltanexLayout.SplitClient(40790)] = 204;
+			versionCache[TeltanexLayout.SplitClient(32666)] = 204;
+			versionCache[TeltanexLayout.SplitClient(40799)] = 205;
+			versionCache[TeltanexLayout.SplitClient(32679)] = 205;
+			versionCache[TeltanexLayout.SplitClient(40808)] = 206;
+			versionCache[TeltanexLayout.SplitClient(32702)] = 206;
+			// Code 207 has only one key. The 408xx spelling sequence continues with 40817 for code
+			// 208.
+			versionCache[TeltanexLayout.SplitClient(31954)] = 207;
+			versionCache[TeltanexLayout.SplitClient(40817)] = 208;
+			versionCache[TeltanexLayout.SplitClient(32734)] = 208;
+			versionCache[TeltanexLayout.SplitClient(40826)] = 209;
+			versionCache[TeltanexLayout.SplitClient(32802)] = 209;
+			versionCache[TeltanexLayout.SplitClient(40835)] = 210;
+			versionCache[TeltanexLayout.SplitClient(32747)] = 210;
+			versionCache[TeltanexLayout.SplitClient(40844)] = 211;
+			versionCache[TeltanexLayout.SplitClient(32760)] = 211;
+			versionCache[TeltanexLayout.SplitClient(40853)] = 212;
+			versionCache[TeltanexLayout.SplitClient(32815)] = 212;
+			versionCache[TeltanexLayout.SplitClient(40862)] = 213;
+			versionCache[TeltanexLayout.SplitClient(32783)] = 213;
+			versionCache[TeltanexLayout.SplitClient(40871)] = 214;
+			versionCache[TeltanexLayout.SplitClient(31816)] = 214;
+			versionCache[TeltanexLayout.SplitClient(40880)] = 215;
+			versionCache[TeltanexLayout.SplitClient(31636)] = 215;
+			versionCache[TeltanexLayout.SplitClient(40889)] = 216;
+			versionCache[TeltanexLayout.SplitClient(32896)] = 216;
+			versionCache[TeltanexLayout.SplitClient(40898)] = 217;
+			versionCache[TeltanexLayout.SplitClient(32841)] = 217;
+			versionCache[TeltanexLayout.SplitClient(40907)] = 218;
+			versionCache[TeltanexLayout.SplitClient(32854)] = 218;
+			versionCache[TeltanexLayout.SplitClient(40916)] = 219;
+			versionCache[TeltanexLayout.SplitClient(32877)] = 219;
+			versionCache[TeltanexLayout.SplitClient(40925)] = 220;
+			versionCache[TeltanexLayout.SplitClient(32909)] = 220;
+			versionCache[TeltanexLayout.SplitClient(40934)] = 221;
+			versionCache[TeltanexLayout.SplitClient(31861)] = 221;
+			// Code 222 is the last and highest code, and it gets only one key. Codes run from 0 to
+			// 222, with gaps where an entry was overwritten or never assigned.
+			versionCache[TeltanexLayout.SplitClient(32922)] = 222;
+		}
+	}
+}

@@ -1,0 +1,496 @@
+namespace MivaFen.Render.Win
+{
+	internal partial class NetworkQueue : DirectorySite
+	{
+		/// <summary>
+		/// Builds the name-to-code table held in nextCancel, with codes 0 through 222 in ascending
+		/// order. Each call builds a new dictionary and assigns it only after it is created, so any
+		/// earlier table is replaced rather than added to.
+		/// </summary>
+		private static void ViewEmulator()
+		{
+			// Uses the default string comparer, so lookups are ordinal and case-sensitive. A name
+			// that differs only in letter case from a stored key will not be found.
+			nextCancel = new System.Collections.Generic.Dictionary<string, int>();
+			// The indexer adds or overwrites and never throws on a repeated key, so the last
+			// assignment for a name decides its code. If SplitClient returned null, the indexer
+			// would throw ArgumentNullException and stop the build partway.
+			nextCancel[TeltanexLayout.SplitClient(30031)] = 0;
+			nextCancel[TeltanexLayout.SplitClient(30042)] = 1;
+			nextCancel[TeltanexLayout.SplitClient(30055)] = 2;
+			nextCancel[TeltanexLayout.SplitClient(30072)] = 3;
+			nextCancel[TeltanexLayout.SplitClient(30093)] = 4;
+			nextCancel[TeltanexLayout.SplitClient(30106)] = 5;
+			nextCancel[TeltanexLayout.SplitClient(30121)] = 6;
+			nextCancel[TeltanexLayout.SplitClient(30895)] = 7;
+			nextCancel[TeltanexLayout.SplitClient(30161)] = 8;
+			nextCancel[TeltanexLayout.SplitClient(30180)] = 9;
+			nextCancel[TeltanexLayout.SplitClient(30201)] = 10;
+			nextCancel[TeltanexLayout.SplitClient(30218)] = 11;
+			nextCancel[TeltanexLayout.SplitClient(30227)] = 12;
+			nextCancel[TeltanexLayout.SplitClient(30238)] = 13;
+			nextCancel[TeltanexLayout.SplitClient(30251)] = 14;
+			nextCancel[TeltanexLayout.SplitClient(30264)] = 15;
+			nextCancel[TeltanexLayout.SplitClient(30275)] = 16;
+			nextCancel[TeltanexLayout.SplitClient(30284)] = 17;
+			nextCancel[TeltanexLayout.SplitClient(30291)] = 18;
+			nextCancel[TeltanexLayout.SplitClient(30298)] = 19;
+			nextCancel[TeltanexLayout.SplitClient(30309)] = 20;
+			nextCancel[TeltanexLayout.SplitClient(30318)] = 21;
+			nextCancel[TeltanexLayout.SplitClient(30327)] = 22;
+			nextCancel[TeltanexLayout.SplitClient(30334)] = 23;
+			nextCancel[TeltanexLayout.SplitClient(30345)] = 24;
+			nextCancel[TeltanexLayout.SplitClient(30356)] = 25;
+			nextCancel[TeltanexLayout.SplitClient(30365)] = 26;
+			nextCancel[TeltanexLayout.SplitClient(30376)] = 27;
+			nextCancel[TeltanexLayout.SplitClient(30395)] = 28;
+			nextCancel[TeltanexLayout.SplitClient(30404)] = 29;
+			nextCancel[TeltanexLayout.SplitClient(30415)] = 30;
+			nextCancel[TeltanexLayout.SplitClient(30430)] = 31;
+			nextCancel[TeltanexLayout.SplitClient(30447)] = 32;
+			nextCancel[TeltanexLayout.SplitClient(30452)] = 33;
+			nextCancel[TeltanexLayout.SplitClient(30455)] = 34;
+			nextCancel[TeltanexLayout.SplitClient(30458)] = 35;
+			nextCancel[TeltanexLayout.SplitClient(30461)] = 36;
+			nextCancel[TeltanexLayout.SplitClient(30464)] = 37;
+			nextCancel[TeltanexLayout.SplitClient(30467)] = 38;
+			nextCancel[TeltanexLayout.SplitClient(30470)] = 39;
+			nextCancel[TeltanexLayout.SplitClient(30473)] = 40;
+			nextCancel[TeltanexLayout.SplitClient(30476)] = 41;
+			nextCancel[TeltanexLayout.SplitClient(30479)] = 42;
+			nextCancel[TeltanexLayout.SplitClient(30482)] = 43;
+			nextCancel[TeltanexLayout.SplitClient(30485)] = 44;
+			nextCancel[TeltanexLayout.SplitClient(30488)] = 45;
+			nextCancel[TeltanexLayout.SplitClient(30491)] = 46;
+			nextCancel[TeltanexLayout.SplitClient(30494)] = 47;
+			nextCancel[TeltanexLayout.SplitClient(30497)] = 48;
+			nextCancel[TeltanexLayout.SplitClient(30500)] = 49;
+			nextCancel[TeltanexLayout.SplitClient(30503)] = 50;
+			nextCancel[TeltanexLayout.SplitClient(30506)] = 51;
+			nextCancel[TeltanexLayout.SplitClient(30509)] = 52;
+			nextCancel[TeltanexLayout.SplitClient(30512)] = 53;
+			nextCancel[TeltanexLayout.SplitClient(30515)] = 54;
+			nextCancel[TeltanexLayout.SplitClient(30518)] = 55;
+			nextCancel[TeltanexLayout.SplitClient(29961)] = 56;
+			nextCancel[TeltanexLayout.SplitClient(30521)] = 57;
+			nextCancel[TeltanexLayout.SplitClient(30524)] = 58;
+			nextCancel[TeltanexLayout.SplitClient(30527)] = 59;
+			nextCancel[TeltanexLayout.SplitClient(30550)] = 60;
+			nextCancel[TeltanexLayout.SplitClient(30569)] = 61;
+			nextCancel[TeltanexLayout.SplitClient(30594)] = 62;
+			nextCancel[TeltanexLayout.SplitClient(30617)] = 63;
+			nextCancel[TeltanexLayout.SplitClient(31317)] = 64;
+			nextCancel[TeltanexLayout.SplitClient(30657)] = 65;
+			nextCancel[TeltanexLayout.SplitClient(30660)] = 66;
+			nextCancel[TeltanexLayout.SplitClient(29970)] = 67;
+			nextCancel[TeltanexLayout.SplitClient(28759)] = 68;
+			nextCancel[TeltanexLayout.SplitClient(30663)] = 69;
+			nextCancel[TeltanexLayout.SplitClient(30666)] = 70;
+			nextCancel[TeltanexLayout.SplitClient(29157)] = 71;
+			nextCancel[TeltanexLayout.SplitClient(29979)] = 72;
+			nextCancel[TeltanexLayout.SplitClient(30669)] = 73;
+			nextCancel[TeltanexLayout.SplitClient(30672)] = 74;
+			nextCancel[TeltanexLayout.SplitClient(30675)] = 75;
+			nextCancel[TeltanexLayout.SplitClient(29967)] = 76;
+			nextCancel[TeltanexLayout.SplitClient(29964)] = 77;
+			nextCancel[TeltanexLayout.SplitClient(30678)] = 78;
+			nextCancel[TeltanexLayout.SplitClient(30681)] = 79;
+			nextCancel[TeltanexLayout.SplitClient(30684)] = 80;
+			nextCancel[TeltanexLayout.SplitClient(30687)] = 81;
+			nextCancel[TeltanexLayout.SplitClient(30690)] = 82;
+			nextCancel[TeltanexLayout.SplitClient(30693)] = 83;
+			nextCancel[TeltanexLayout.SplitClient(30696)] = 84;
+			nextCancel[TeltanexLayout.SplitClient(30699)] = 85;
+			nextCancel[TeltanexLayout.SplitClient(29973)] = 86;
+			nextCancel[TeltanexLayout.SplitClient(30702)] = 87;
+			nextCancel[TeltanexLayout.SplitClient(30705)] = 88;
+			nextCancel[TeltanexLayout.SplitClient(29976)] = 89;
+			nextCancel[TeltanexLayout.SplitClient(30708)] = 90;
+			nextCancel[TeltanexLayout.SplitClient(30711)] = 91;
+			nextCancel[TeltanexLayout.SplitClient(30730)] = 92;
+			nextCancel[TeltanexLayout.SplitClient(30737)] = 93;
+			nextCancel[TeltanexLayout.SplitClient(30758)] = 94;
+			// The key from SplitClient(31129) is assigned again for 97, 109, 111, 112, 117 and
+			// 125. Since the last write wins, that name ends up mapped to 125, and the earlier
+			// codes get no entry from this key.
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 95;
+			// This id appears only here. Every other id in this table is used once, except 31129.
+			nextCancel[TeltanexLayout.SplitClient(37103)] = 96;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 97;
+			nextCancel[TeltanexLayout.SplitClient(31142)] = 98;
+			nextCancel[TeltanexLayout.SplitClient(30850)] = 99;
+			nextCancel[TeltanexLayout.SplitClient(31171)] = 100;
+			nextCancel[TeltanexLayout.SplitClient(31252)] = 101;
+			nextCancel[TeltanexLayout.SplitClient(31049)] = 102;
+			nextCancel[TeltanexLayout.SplitClient(31062)] = 103;
+			nextCancel[TeltanexLayout.SplitClient(31339)] = 104;
+			nextCancel[TeltanexLayout.SplitClient(31269)] = 105;
+			nextCancel[TeltanexLayout.SplitClient(32363)] = 106;
+			nextCancel[TeltanexLayout.SplitClient(30970)] = 107;
+			nextCancel[TeltanexLayout.SplitClient(31571)] = 108;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 109;
+			nextCancel[TeltanexLayout.SplitClient(32476)] = 110;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 111;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 112;
+			nextCancel[TeltanexLayout.SplitClient(30638)] = 113;
+			nextCancel[TeltanexLayout.SplitClient(30140)] = 114;
+			nextCancel[TeltanexLayout.SplitClient(30918)] = 115;
+			nextCancel[TeltanexLayout.SplitClient(31196)] = 116;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 117;
+			nextCancel[TeltanexLayout.SplitClient(31036)] = 118;
+			nextCancel[TeltanexLayout.SplitClient(31504)] = 119;
+			nextCancel[TeltanexLayout.SplitClient(31360)] = 120;
+			nextCancel[TeltanexLayout.SplitClient(31724)] = 121;
+			nextCancel[TeltanexLayout.SplitClient(32828)] = 122;
+			nextCancel[TeltanexLayout.SplitClient(30997)] = 123;
+			nextCancel[TeltanexLayout.SplitClient(31649)] = 124;
+			nextCancel[TeltanexLayout.SplitClient(31129)] = 125;
+			nextCancel[TeltanexLayout.SplitClient(32941)] = 126;
+			nextCancel[TeltanexLayout.SplitClient(32457)] = 127;
+			// From code 128 onward, each code is paired with its own distinct id. Reordering these
+			// lines changes nothing unless a repeated key is introduced.
+			nextCancel[TeltanexLayout.SplitClient(30779)] = 128;
+			nextCancel[TeltanexLayout.SplitClient(30800)] = 129;
+			nextCancel[TeltanexLayout.SplitClient(30809)] = 130;
+			nextCancel[TeltanexLayout.SplitClient(30878)] = 131;
+			nextCancel[TeltanexLayout.SplitClient(30843)] = 132;
+			nextCancel[TeltanexLayout.SplitClient(31829)] = 133;
+			nextCancel[TeltanexLayout.SplitClient(30863)] = 134;
+			nextCancel[TeltanexLayout.SplitClient(31414)] = 135;
+			nextCancel[TeltanexLayout.SplitClient(32005)] = 136;
+			nextCancel[TeltanexLayout.SplitClient(31522)] = 137;
+			nextCancel[TeltanexLayout.SplitClient(30943)] = 138;
+			nextCancel[TeltanexLayout.SplitClient(31698)] = 139;
+			// This line is where the two tables diverge: here code 140 uses id 31943, while
+			// CheckEditor uses 30238.
+			nextCancel[TeltanexLayout.SplitClient(31943)] = 140;
+			nextCancel[TeltanexLayout.SplitClient(31922)] = 141;
+			nextCancel[TeltanexLayout.SplitClient(31371)] = 142;
+			nextCancel[TeltanexLayout.SplitClient(31848)] = 143;
+			nextCancel[TeltanexLayout.SplitClient(31765)] = 144;
+			nextCancel[TeltanexLayout.SplitClient(31899)] = 145;
+			nextCancel[TeltanexLayout.SplitClient(31978)] = 146;
+			nextCancel[TeltanexLayout.SplitClient(31328)] = 147;
+			nextCancel[TeltanexLayout.SplitClient(31719)] = 148;
+			nextCancel[TeltanexLayout.SplitClient(31110)] = 149;
+			nextCancel[TeltanexLayout.SplitClient(31081)] = 150;
+			nextCancel[TeltanexLayout.SplitClient(31440)] = 151;
+			nextCancel[TeltanexLayout.SplitClient(31675)] = 152;
+			nextCancel[TeltanexLayout.SplitClient(31576)] = 153;
+			nextCancel[TeltanexLayout.SplitClient(31223)] = 154;
+			nextCancel[TeltanexLayout.SplitClient(31795)] = 155;
+			nextCancel[TeltanexLayout.SplitClient(31750)] = 156;
+			nextCancel[TeltanexLayout.SplitClient(31872)] = 157;
+			nextCancel[TeltanexLayout.SplitClient(31292)] = 158;
+			nextCancel[TeltanexLayout.SplitClient(32079)] = 159;
+			nextCancel[TeltanexLayout.SplitClient(32024)] = 160;
+			nextCancel[TeltanexLayout.SplitClient(32037)] = 161;
+			nextCancel[TeltanexLayout.SplitClient(32103)] = 162;
+			nextCancel[TeltanexLayout.SplitClient(32060)] = 163;
+			nextCancel[TeltanexLayout.SplitClient(32092)] = 164;
+			nextCancel[TeltanexLayout.SplitClient(31517)] = 165;
+			nextCancel[TeltanexLayout.SplitClient(32116)] = 166;
+			nextCancel[TeltanexLayout.SplitClient(32188)] = 167;
+			nextCancel[TeltanexLayout.SplitClient(32133)] = 168;
+			nextCancel[TeltanexLayout.SplitClient(32146)] = 169;
+			nextCancel[TeltanexLayout.SplitClient(32169)] = 170;
+			nextCancel[TeltanexLayout.SplitClient(32256)] = 171;
+			nextCancel[TeltanexLayout.SplitClient(32201)] = 172;
+			nextCancel[TeltanexLayout.SplitClient(32214)] = 173;
+			nextCancel[TeltanexLayout.SplitClient(32237)] = 174;
+			nextCancel[TeltanexLayout.SplitClient(31743)] = 175;
+			nextCancel[TeltanexLayout.SplitClient(32269)] = 176;
+			nextCancel[TeltanexLayout.SplitClient(32337)] = 177;
+			nextCancel[TeltanexLayout.SplitClient(32282)] = 178;
+			nextCancel[TeltanexLayout.SplitClient(32295)] = 179;
+			nextCancel[TeltanexLayout.SplitClient(32350)] = 180;
+			nextCancel[TeltanexLayout.SplitClient(32318)] = 181;
+			nextCancel[TeltanexLayout.SplitClient(31961)] = 182;
+			nextCancel[TeltanexLayout.SplitClient(31558)] = 183;
+			nextCancel[TeltanexLayout.SplitClient(32431)] = 184;
+			nextCancel[TeltanexLayout.SplitClient(32376)] = 185;
+			nextCancel[TeltanexLayout.SplitClient(32389)] = 186;
+			nextCancel[TeltanexLayout.SplitClient(32412)] = 187;
+			nextCancel[TeltanexLayout.SplitClient(32444)] = 188;
+			nextCancel[TeltanexLayout.SplitClient(31784)] = 189;
+			nextCancel[TeltanexLayout.SplitClient(31654)] = 190;
+			nextCancel[TeltanexLayout.SplitClient(32544)] = 191;
+			nextCancel[TeltanexLayout.SplitClient(32489)] = 192;
+			nextCancel[TeltanexLayout.SplitClient(32502)] = 193;
+			nextCancel[TeltanexLayout.SplitClient(32568)] = 194;
+			nextCancel[TeltanexLayout.SplitClient(32525)] = 195;
+			nextCancel[TeltanexLayout.SplitClient(32557)] = 196;
+			nextCancel[TeltanexLayout.SplitClient(31601)] = 197;
+			nextCancel[TeltanexLayout.SplitClient(32581)] = 198;
+			nextCancel[TeltanexLayout.SplitClient(32653)] = 199;
+			nextCancel[TeltanexLayout.SplitClient(32598)] = 200;
+			nextCancel[TeltanexLayout.SplitClient(32611)] = 201;
+			nextCancel[TeltanexLayout.SplitClient(32634)] = 202;
+			nextCancel[TeltanexLayout.SplitClient(32721)] = 203;
+			nextCancel[TeltanexLayout.SplitClient(32666)] = 204;
+			nextCancel[TeltanexLayout.SplitClient(32679)] = 205;
+			nextCancel[TeltanexLayout.SplitClient(32702)] = 206;
+			nextCancel[TeltanexLayout.SplitClient(31954)] = 207;
+			nextCancel[TeltanexLayout.SplitClient(32734)] = 208;
+			nextCancel[TeltanexLayout.SplitClient(32802)] = 209;
+			nextCancel[TeltanexLayout.SplitClient(32747)] = 210;
+			nextCancel[TeltanexLayout.SplitClient(32760)] = 211;
+			nextCancel[TeltanexLayout.SplitClient(32815)] = 212;
+			nextCancel[TeltanexLayout.SplitClient(32783)] = 213;
+			nextCancel[TeltanexLayout.SplitClient(31816)] = 214;
+			nextCancel[TeltanexLayout.SplitClient(31636)] = 215;
+			nextCancel[TeltanexLayout.SplitClient(32896)] = 216;
+			nextCancel[TeltanexLayout.SplitClient(32841)] = 217;
+			nextCancel[TeltanexLayout.SplitClient(32854)] = 218;
+			nextCancel[TeltanexLayout.SplitClient(32877)] = 219;
+			nextCancel[TeltanexLayout.SplitClient(32909)] = 220;
+			nextCancel[TeltanexLayout.SplitClient(31861)] = 221;
+			// 222 is the highest code written. A lookup for any name not set above finds no entry,
+			// so callers need TryGetValue or ContainsKey rather than the indexer.
+			nextCancel[TeltanexLayout.SplitClient(32922)] = 222;
+		}
+
+		/// <summary>
+		/// Builds lastColor from the same list of ids and codes as nextCancel, with one exception
+		/// at code 140. Each call also replaces the previous dictionary.
+		/// </summary>
+		private static void CheckEditor()
+		{
+			// Uses the same default ordinal, case-sensitive comparison as nextCancel.
+			lastColor = new System.Collections.Generic.Dictionary<string, int>();
+			lastColor[TeltanexLayout.SplitClient(30031)] = 0;
+			lastColor[TeltanexLayout.SplitClient(30042)] = 1;
+			lastColor[TeltanexLayout.SplitClient(30055)] = 2;
+			lastColor[TeltanexLayout.SplitClient(30072)] = 3;
+			lastColor[TeltanexLayout.SplitClient(30093)] = 4;
+			lastColor[TeltanexLayout.SplitClient(30106)] = 5;
+			lastColor[TeltanexLayout.SplitClient(30121)] = 6;
+			lastColor[TeltanexLayout.SplitClient(30895)] = 7;
+			lastColor[TeltanexLayout.SplitClient(30161)] = 8;
+			lastColor[TeltanexLayout.SplitClient(30180)] = 9;
+			lastColor[TeltanexLayout.SplitClient(30201)] = 10;
+			lastColor[TeltanexLayout.SplitClient(30218)] = 11;
+			// The key from SplitClient(30238) is stored here with code 13 and then assigned again
+			// for code 140. Because the later write wins, in lastColor that name resolves to 140,
+			// not 13.
+			lastColor[TeltanexLayout.SplitClient(30227)] = 12;
+			lastColor[TeltanexLayout.SplitClient(30238)] = 13;
+			lastColor[TeltanexLayout.SplitClient(30251)] = 14;
+			lastColor[TeltanexLayout.SplitClient(30264)] = 15;
+			lastColor[TeltanexLayout.SplitClient(30275)] = 16;
+			lastColor[TeltanexLayout.SplitClient(30284)] = 17;
+			lastColor[TeltanexLayout.SplitClient(30291)] = 18;
+			lastColor[TeltanexLayout.SplitClient(30298)] = 19;
+			lastColor[TeltanexLayout.SplitClient(30309)] = 20;
+			lastColor[TeltanexLayout.SplitClient(30318)] = 21;
+			lastColor[TeltanexLayout.SplitClient(30327)] = 22;
+			lastColor[TeltanexLayout.SplitClient(30334)] = 23;
+			lastColor[TeltanexLayout.SplitClient(30345)] = 24;
+			lastColor[TeltanexLayout.SplitClient(30356)] = 25;
+			lastColor[TeltanexLayout.SplitClient(30365)] = 26;
+			lastColor[TeltanexLayout.SplitClient(30376)] = 27;
+			lastColor[TeltanexLayout.SplitClient(30395)] = 28;
+			lastColor[TeltanexLayout.SplitClient(30404)] = 29;
+			lastColor[TeltanexLayout.SplitClient(30415)] = 30;
+			lastColor[TeltanexLayout.SplitClient(30430)] = 31;
+			lastColor[TeltanexLayout.SplitClient(30447)] = 32;
+			lastColor[TeltanexLayout.SplitClient(30452)] = 33;
+			lastColor[TeltanexLayout.SplitClient(30455)] = 34;
+			lastColor[TeltanexLayout.SplitClient(30458)] = 35;
+			lastColor[TeltanexLayout.SplitClient(30461)] = 36;
+			lastColor[TeltanexLayout.SplitClient(30464)] = 37;
+			lastColor[TeltanexLayout.SplitClient(30467)] = 38;
+			lastColor[TeltanexLayout.SplitClient(30470)] = 39;
+			lastColor[TeltanexLayout.SplitClient(30473)] = 40;
+			lastColor[TeltanexLayout.SplitClient(30476)] = 41;
+			lastColor[TeltanexLayout.SplitClient(30479)] = 42;
+			lastColor[TeltanexLayout.SplitClient(30482)] = 43;
+			lastColor[TeltanexLayout.SplitClient(30485)] = 44;
+			lastColor[TeltanexLayout.SplitClient(30488)] = 45;
+			lastColor[TeltanexLayout.SplitClient(30491)] = 46;
+			lastColor[TeltanexLayout.SplitClient(30494)] = 47;
+			lastColor[TeltanexLayout.SplitClient(30497)] = 48;
+			lastColor[TeltanexLayout.SplitClient(30500)] = 49;
+			lastColor[TeltanexLayout.SplitClient(30503)] = 50;
+			lastColor[TeltanexLayout.SplitClient(30506)] = 51;
+			lastColor[TeltanexLayout.SplitClient(30509)] = 52;
+			lastColor[TeltanexLayout.SplitClient(30512)] = 53;
+			lastColor[TeltanexLayout.SplitClient(30515)] = 54;
+			lastColor[TeltanexLayout.SplitClient(30518)] = 55;
+			lastColor[TeltanexLayout.SplitClient(29961)] = 56;
+			lastColor[TeltanexLayout.SplitClient(30521)] = 57;
+			lastColor[TeltanexLayout.SplitClient(30524)] = 58;
+			lastColor[TeltanexLayout.SplitClient(30527)] = 59;
+			lastColor[TeltanexLayout.SplitClient(30550)] = 60;
+			lastColor[TeltanexLayout.SplitClient(30569)] = 61;
+			lastColor[TeltanexLayout.SplitClient(30594)] = 62;
+			lastColor[TeltanexLayout.SplitClient(30617)] = 63;
+			lastColor[TeltanexLayout.SplitClient(31317)] = 64;
+			lastColor[TeltanexLayout.SplitClient(30657)] = 65;
+			lastColor[TeltanexLayout.SplitClient(30660)] = 66;
+			lastColor[TeltanexLayout.SplitClient(29970)] = 67;
+			lastColor[TeltanexLayout.SplitClient(28759)] = 68;
+			lastColor[TeltanexLayout.SplitClient(30663)] = 69;
+			lastColor[TeltanexLayout.SplitClient(30666)] = 70;
+			lastColor[TeltanexLayout.SplitClient(29157)] = 71;
+			lastColor[TeltanexLayout.SplitClient(29979)] = 72;
+			lastColor[TeltanexLayout.SplitClient(30669)] = 73;
+			lastColor[TeltanexLayout.SplitClient(30672)] = 74;
+			lastColor[TeltanexLayout.SplitClient(30675)] = 75;
+			lastColor[TeltanexLayout.SplitClient(29967)] = 76;
+			lastColor[TeltanexLayout.SplitClient(29964)] = 77;
+			lastColor[TeltanexLayout.SplitClient(30678)] = 78;
+			lastColor[TeltanexLayout.SplitClient(30681)] = 79;
+			lastColor[TeltanexLayout.SplitClient(30684)] = 80;
+			lastColor[TeltanexLayout.SplitClient(30687)] = 81;
+			lastColor[TeltanexLayout.SplitClient(30690)] = 82;
+			lastColor[TeltanexLayout.SplitClient(30693)] = 83;
+			lastColor[TeltanexLayout.SplitClient(30696)] = 84;
+			lastColor[TeltanexLayout.SplitClient(30699)] = 85;
+			lastColor[TeltanexLayout.SplitClient(29973)] = 86;
+			lastColor[TeltanexLayout.SplitClient(30702)] = 87;
+			lastColor[TeltanexLayout.SplitClient(30705)] = 88;
+			lastColor[TeltanexLayout.SplitClient(29976)] = 89;
+			lastColor[TeltanexLayout.SplitClient(30708)] = 90;
+			lastColor[TeltanexLayout.SplitClient(30711)] = 91;
+			lastColor[TeltanexLayout.SplitClient(30730)] = 92;
+			lastColor[TeltanexLayout.SplitClient(30737)] = 93;
+			lastColor[TeltanexLayout.SplitClient(30758)] = 94;
+			// As in nextCancel, SplitClient(31129) is also written for 97, 109, 111, 112, 117 and
+			// 125. The final value for that key is 125.
+			lastColor[TeltanexLayout.SplitClient(31129)] = 95;
+			lastColor[TeltanexLayout.SplitClient(37103)] = 96;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 97;
+			lastColor[TeltanexLayout.SplitClient(31142)] = 98;
+			lastColor[TeltanexLayout.SplitClient(30850)] = 99;
+			lastColor[TeltanexLayout.SplitClient(31171)] = 100;
+			lastColor[TeltanexLayout.SplitClient(31252)] = 101;
+			lastColor[TeltanexLayout.SplitClient(31049)] = 102;
+			lastColor[TeltanexLayout.SplitClient(31062)] = 103;
+			lastColor[TeltanexLayout.SplitClient(31339)] = 104;
+			lastColor[TeltanexLayout.SplitClient(31269)] = 105;
+			lastColor[TeltanexLayout.SplitClient(32363)] = 106;
+			lastColor[TeltanexLayout.SplitClient(30970)] = 107;
+			lastColor[TeltanexLayout.SplitClient(31571)] = 108;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 109;
+			lastColor[TeltanexLayout.SplitClient(32476)] = 110;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 111;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 112;
+			lastColor[TeltanexLayout.SplitClient(30638)] = 113;
+			lastColor[TeltanexLayout.SplitClient(30140)] = 114;
+			lastColor[TeltanexLayout.SplitClient(30918)] = 115;
+			lastColor[TeltanexLayout.SplitClient(31196)] = 116;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 117;
+			lastColor[TeltanexLayout.SplitClient(31036)] = 118;
+			lastColor[TeltanexLayout.SplitClient(31504)] = 119;
+			lastColor[TeltanexLayout.SplitClient(31360)] = 120;
+			lastColor[TeltanexLayout.SplitClient(31724)] = 121;
+			lastColor[TeltanexLayout.SplitClient(32828)] = 122;
+			lastColor[TeltanexLayout.SplitClient(30997)] = 123;
+			lastColor[TeltanexLayout.SplitClient(31649)] = 124;
+			lastColor[TeltanexLayout.SplitClient(31129)] = 125;
+			lastColor[TeltanexLayout.SplitClient(32941)] = 126;
+			lastColor[TeltanexLayout.SplitClient(32457)] = 127;
+			lastColor[TeltanexLayout.SplitClient(30779)] = 128;
+			lastColor[TeltanexLayout.SplitClient(30800)] = 129;
+			lastColor[TeltanexLayout.SplitClient(30809)] = 130;
+			lastColor[TeltanexLayout.SplitClient(30878)] = 131;
+			lastColor[TeltanexLayout.SplitClient(30843)] = 132;
+			lastColor[TeltanexLayout.SplitClient(31829)] = 133;
+			lastColor[TeltanexLayout.SplitClient(30863)] = 134;
+			lastColor[TeltanexLayout.SplitClient(31414)] = 135;
+			lastColor[TeltanexLayout.SplitClient(32005)] = 136;
+			lastColor[TeltanexLayout.SplitClient(31522)] = 137;
+			lastColor[TeltanexLayout.SplitClient(30943)] = 138;
+			lastColor[TeltanexLayout.SplitClient(31698)] = 139;
+			// This reuses id 30238, already stored for code 13, so this assignment overwrites it.
+			// As a result, lastColor has no entry from id 31943, which nextCancel maps to 140. It
+			// also holds one key fewer than nextCancel.
+			lastColor[TeltanexLayout.SplitClient(30238)] = 140;
+			lastColor[TeltanexLayout.SplitClient(31922)] = 141;
+			lastColor[TeltanexLayout.SplitClient(31371)] = 142;
+			lastColor[TeltanexLayout.SplitClient(31848)] = 143;
+			lastColor[TeltanexLayout.SplitClient(31765)] = 144;
+			lastColor[TeltanexLayout.SplitClient(31899)] = 145;
+			lastColor[TeltanexLayout.SplitClient(31978)] = 146;
+			lastColor[TeltanexLayout.SplitClient(31328)] = 147;
+			lastColor[TeltanexLayout.SplitClient(31719)] = 148;
+			lastColor[TeltanexLayout.SplitClient(31110)] = 149;
+			lastColor[TeltanexLayout.SplitClient(31081)] = 150;
+			lastColor[TeltanexLayout.SplitClient(31440)] = 151;
+			lastColor[TeltanexLayout.SplitClient(31675)] = 152;
+			lastColor[TeltanexLayout.SplitClient(31576)] = 153;
+			lastColor[TeltanexLayout.SplitClient(31223)] = 154;
+			lastColor[TeltanexLayout.SplitClient(31795)] = 155;
+			lastColor[TeltanexLayout.SplitClient(31750)] = 156;
+			lastColor[TeltanexLayout.SplitClient(31872)] = 157;
+			lastColor[TeltanexLayout.SplitClient(31292)] = 158;
+			lastColor[TeltanexLayout.SplitClient(32079)] = 159;
+			lastColor[TeltanexLayout.SplitClient(32024)] = 160;
+			lastColor[TeltanexLayout.SplitClient(32037)] = 161;
+			lastColor[TeltanexLayout.SplitClient(32103)] = 162;
+			lastColor[TeltanexLayout.SplitClient(32060)] = 163;
+			lastColor[TeltanexLayout.SplitClient(32092)] = 164;
+			lastColor[TeltanexLayout.SplitClient(31517)] = 165;
+			lastColor[TeltanexLayout.SplitClient(32116)] = 166;
+			lastColor[TeltanexLayout.SplitClient(32188)] = 167;
+			lastColor[TeltanexLayout.SplitClient(32133)] = 168;
+			lastColor[TeltanexLayout.SplitClient(32146)] = 169;
+			lastColor[TeltanexLayout.SplitClient(32169)] = 170;
+			lastColor[TeltanexLayout.SplitClient(32256)] = 171;
+			lastColor[TeltanexLayout.SplitClient(32201)] = 172;
+			lastColor[TeltanexLayout.SplitClient(32214)] = 173;
+			lastColor[TeltanexLayout.SplitClient(32237)] = 174;
+			lastColor[TeltanexLayout.SplitClient(31743)] = 175;
+			lastColor[TeltanexLayout.SplitClient(32269)] = 176;
+			lastColor[TeltanexLayout.SplitClient(32337)] = 177;
+			lastColor[TeltanexLayout.SplitClient(32282)] = 178;
+			lastColor[TeltanexLayout.SplitClient(32295)] = 179;
+			lastColor[TeltanexLayout.SplitClient(32350)] = 180;
+			lastColor[TeltanexLayout.SplitClient(32318)] = 181;
+			lastColor[TeltanexLayout.SplitClient(31961)] = 182;
+			lastColor[TeltanexLayout.SplitClient(31558)] = 183;
+			lastColor[TeltanexLayout.SplitClient(32431)] = 184;
+			lastColor[TeltanexLayout.SplitClient(32376)] = 185;
+			lastColor[TeltanexLayout.SplitClient(32389)] = 186;
+			lastColor[TeltanexLayout.SplitClient(32412)] = 187;
+			lastColor[TeltanexLayout.SplitClient(32444)] = 188;
+			lastColor[TeltanexLayout.SplitClient(31784)] = 189;
+			lastColor[TeltanexLayout.SplitClient(31654)] = 190;
+			lastColor[TeltanexLayout.SplitClient(32544)] = 191;
+			lastColor[TeltanexLayout.SplitClient(32489)] = 192;
+			lastColor[TeltanexLayout.SplitClient(32502)] = 193;
+			lastColor[TeltanexLayout.SplitClient(32568)] = 194;
+			lastColor[TeltanexLayout.SplitClient(32525)] = 195;
+			lastColor[TeltanexLayout.SplitClient(32557)] = 196;
+			lastColor[TeltanexLayout.SplitClient(31601)] = 197;
+			lastColor[TeltanexLayout.SplitClient(32581)] = 198;
+			lastColor[TeltanexLayout.SplitClient(32653)] = 199;
+			lastColor[TeltanexLayout.SplitClient(32598)] = 200;
+			lastColor[TeltanexLayout.SplitClient(32611)] = 201;
+			lastColor[TeltanexLayout.SplitClient(32634)] = 202;
+			lastColor[TeltanexLayout.SplitClient(32721)] = 203;
+			lastColor[TeltanexLayout.SplitClient(32666)] = 204;
+			lastColor[TeltanexLayout.SplitClient(32679)] = 205;
+			lastColor[TeltanexLayout.SplitClient(32702)] = 206;
+			lastColor[TeltanexLayout.SplitClient(31954)] = 207;
+			lastColor[TeltanexLayout.SplitClient(32734)] = 208;
+			lastColor[TeltanexLayout.SplitClient(32802)] = 209;
+			lastColor[TeltanexLayout.SplitClient(32747)] = 210;
+			lastColor[TeltanexLayout.SplitClient(32760)] = 211;
+			lastColor[TeltanexLayout.SplitClient(32815)] = 212;
+			lastColor[TeltanexLayout.SplitClient(32783)] = 213;
+			lastColor[TeltanexLayout.SplitClient(31816)] = 214;
+			lastColor[TeltanexLayout.SplitClient(31636)] = 215;
+			lastColor[TeltanexLayout.SplitClient(32896)] = 216;
+			lastColor[TeltanexLayout.SplitClient(32841)] = 217;
+			lastColor[TeltanexLayout.SplitClient(32854)] = 218;
+			lastColor[TeltanexLayout.SplitClient(32877)] = 219;
+			lastColor[TeltanexLayout.SplitClient(32909)] = 220;
+			lastColor[TeltanexLayout.SplitClient(31861)] = 221;
+			// As in nextCancel, the codes end at 222. Names not listed here have no code in this
+			// table.
+			lastColor[TeltanexLayout.SplitClient(32922)] = 222;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+namespace MivaFen.Render.Win;
+
+internal enum ThreeState
+{
+    First,
+    Second,
+    Third
+}

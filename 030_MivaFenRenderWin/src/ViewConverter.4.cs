@@ -1,0 +1,178 @@
+namespace MivaFen.Render.Win
+{
+    internal partial class ViewConverter
+    {
+        /// <summary>
+        /// Builds the first table. The ansi rows and the diff array must change together, because
+        /// some rows index into diff.
+        /// </summary>
+        private static ViewConverter BuildDialog()
+        {
+            var result = new ViewConverter
+            {
+                SearchContext = AssemblyResolver.DeleteControl(45995),
+                EnableEmulator = true,
+            };
+            result.CloseTextFile.Add(new FunctionLayout(0, 0, 0));
+
+            var ansi = new ushort[,]
+            {
+{ 176, 0, 8269 },
+{ 8208, 0, 7893 },
+{ 8213, 6, 0 },
+{ 8216, 5, 8281 },
+{ 8220, 5, 8279 },
+{ 8229, 6, 2 },
+{ 8242, 6, 4 },
+{ 8592, 14, 6 },
+{ 8597, 0, 12214 },
+{ 8644, 10, 10 },
+{ 8678, 14, 13 },
+{ 8741, 0, 7895 },
+{ 8764, 0, 7894 },
+{ 8943, 0, 7897 },
+{ 9472, 5, 7481 },
+{ 9474, 5, 7479 },
+{ 9476, 5, 7485 },
+{ 9478, 5, 7483 },
+{ 9480, 5, 7489 },
+{ 9482, 5, 7487 },
+{ 9484, 90, 17 },
+{ 9507, 5, 7530 },
+{ 9509, 30, 40 },
+{ 9517, 9, 7517 },
+{ 9520, 0, 7516 },
+{ 9521, 9, 7520 },
+{ 9524, 0, 7507 },
+{ 9525, 9, 7509 },
+{ 9528, 0, 7508 },
+{ 9529, 9, 7512 },
+{ 9533, 9, 7543 },
+{ 9536, 34, 48 },
+{ 9545, 5, 7550 },
+{ 9756, 14, 57 },
+{ 9986, 0, 12178 },
+{ 10145, 0, 8209 },
+{ 12289, 5, 7887 },
+{ 12296, 37, 7907 },
+{ 12307, 0, 8270 },
+{ 12308, 5, 7901 },
+{ 12316, 6, 61 },
+{ 12319, 0, 7957 },
+{ 12353, 0, 7918 },
+{ 12355, 0, 7919 },
+{ 12357, 0, 7920 },
+{ 12359, 0, 7921 },
+{ 12361, 0, 7922 },
+{ 12387, 0, 7923 },
+{ 12419, 0, 7924 },
+{ 12421, 0, 7925 },
+{ 12423, 0, 7926 },
+{ 12430, 0, 7927 },
+{ 12443, 6, 63 },
+{ 12449, 0, 7928 },
+{ 12451, 0, 7929 },
+{ 12453, 0, 7930 },
+{ 12455, 0, 7931 },
+{ 12457, 0, 7932 },
+{ 12483, 0, 7933 },
+{ 12515, 0, 7934 },
+{ 12517, 0, 7935 },
+{ 12519, 0, 7936 },
+{ 12526, 0, 7937 },
+{ 12533, 5, 7938 },
+{ 12540, 0, 7891 },
+{ 13056, 0, 8350 },
+{ 13057, 5, 11958 },
+{ 13059, 42, 65 },
+{ 13070, 21, 11973 },
+{ 13076, 22, 76 },
+{ 13082, 13, 11984 },
+{ 13086, 0, 8353 },
+{ 13087, 9, 11988 },
+{ 13090, 22, 82 },
+{ 13096, 5, 11996 },
+{ 13098, 6, 88 },
+{ 13101, 0, 11999 },
+{ 13102, 9, 12002 },
+{ 13105, 10, 90 },
+{ 13108, 5, 12008 },
+{ 13110, 30, 93 },
+{ 13118, 9, 12020 },
+{ 13121, 6, 101 },
+{ 13123, 13, 12023 },
+{ 13127, 14, 103 },
+{ 13131, 5, 12028 },
+{ 13133, 6, 107 },
+{ 13135, 5, 12030 },
+{ 13137, 14, 109 },
+{ 13141, 5, 12039 },
+{ 13143, 0, 8344 },
+{ 13183, 0, 8324 },
+{ 65288, 5, 7899 },
+{ 65292, 0, 8268 },
+{ 65294, 0, 8274 },
+{ 65309, 0, 7917 },
+{ 65339, 0, 7903 },
+{ 65341, 0, 7904 },
+{ 65343, 0, 7890 },
+{ 65371, 14, 113 },
+{ 65507, 0, 7889 },
+            };
+            var ansiCount = ansi.GetLength(0);
+            // Each row holds a code, a packed word and a third value. The packed word keeps a
+            // count in its upper bits and a ClientHelper kind in its low two bits, so 14 gives
+            // count 3 and kind 2.
+            for (int i = 0; i < ansiCount; i++)
+                result.UncheckConnection.Add(new OutlineResolver(ansi[i, 0], (ushort)((ansi[i, 1] >> 2) & ushort.MaxValue), (ClientHelper)(ansi[i, 1] & 3), ansi[i, 2]));
+
+            // A row of kind 2 takes count + 1 entries from here, starting at its third column, and
+            // these runs follow on without gaps. {8592, 14, 6} uses entries 6 to 9, and {65371,
+            // 14, 113} ends at 116, the last entry. Adding or removing an entry shifts every later
+            // start.
+            ushort[] diff = {
+7892, 7895, 7898, 7897, 8273, 8283, 738, 736, 739, 737, 8311,
+8310, 8312, 8012, 8014, 8011, 8013, 7495, 7497, 7496, 7498, 7503, 7505, 7504, 7506,
+7491, 7493, 7492, 7494, 7499, 7501, 7500, 7502, 7523, 7527, 7525, 7524,
+7526, 7529, 7528, 7535, 7533, 7532, 7534, 7537, 7536, 7538, 7515, 7541, 7540, 7542, 7547,
+7549, 7546, 7548, 7553, 7552, 8221, 8219, 8222, 8220, 7894, 7956, 8272, 8271, 8338, 11960,
+8333, 11961, 11965, 11963, 11968, 11966, 11970, 11972, 7950, 7941, 8340, 8330, 11980, 8339,
+11982, 8329, 8348, 11991, 11993, 7951, 7945, 8356, 7953, 8358, 12005, 8334, 7947,
+12014,
+12016, 8343, 12017, 8349, 12010, 12018, 12019, 8347, 8357, 12027, 7940, 7954, 7943, 8337,
+7948, 12034, 12038, 12035, 7905, 7896, 7906, 7894
+            };
+
+            result.DeployDirectory.AddRange(diff);
+            return result;
+        }
+
+        private static ViewConverter HideRegistry()
+        {
+            var result = new ViewConverter
+            {
+                SearchContext = AssemblyResolver.DeleteControl(46022),
+                EnableEmulator = true,
+            };
+            result.CloseTextFile.Add(new FunctionLayout(0, 0, 0));
+
+            var com = new ushort[,]
+            {
+{ 32, 237, 231 },
+{ 92, 0, 8719 },
+{ 93, 133, 292 },
+{ 165, 0, 291 },
+            };
+            var comCount = com.GetLength(0);
+            // Same packing as above, so 237 gives count 59 and kind 1.
+            for (int i = 0; i < comCount; i++)
+                result.UncheckConnection.Add(new OutlineResolver(com[i, 0], (ushort)((com[i, 1] >> 2) & ushort.MaxValue), (ClientHelper)(com[i, 1] & 3), com[i, 2]));
+
+            // No row above has kind 2, so no row indexes this single entry.
+            ushort[] diff = {
+0 };
+            result.DeployDirectory.AddRange(diff);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using MivaFen.Rendering;
+
+namespace SeldaZo
+{
+	/// <summary>
+	/// Callback that receives only the current graphics state.
+	/// </summary>
+	internal delegate void ProjectSerializer(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,1 @@
+using System;using System.Diagnostics;namespace SeldaZo{class TemplateInfo{internal virtual int AllocateAssistant(ref double first,ref double second){return(0);}internal virtual void OrderOutline(int value){}}}

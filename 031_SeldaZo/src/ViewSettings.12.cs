@@ -1,0 +1,475 @@
+using System.Collections.Generic;
+using System.Windows.Ink;
+using MivaFen.Graphics;
+using MivaFen.Interactive;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace SeldaZo
+{
+  internal partial class ViewSettings : DomainToken
+  {
+    #region Methods
+    /// <summary>
+    /// Fills the static colorPosition table from scratch. Each entry maps a string from
+    /// ProcessEditor.RebuildConfig to a position. Most positions get two keys: one from the
+    /// 41xxx/42xxx run and one from the other runs. Assignment uses the indexer, so a repeated key
+    /// never throws; the last write for that key wins. The order of these lines therefore decides
+    /// the final position for any key that appears more than once.
+    /// </summary>
+    private static void GenerateAction()
+    {
+      // A new dictionary replaces any earlier one on each call, so entries from a previous run
+      // never survive. Code that still holds the old instance keeps the old contents.
+      colorPosition = new Dictionary<string, int>();
+
+      // Position 0 has only one key here. Positions 1 to 94 each get a pair below.
+      colorPosition[ProcessEditor.RebuildConfig(31891)] = 0;
+      colorPosition[ProcessEditor.RebuildConfig(41223)] = 1;
+      colorPosition[ProcessEditor.RebuildConfig(31902)] = 1;
+      colorPosition[ProcessEditor.RebuildConfig(41228)] = 2;
+      colorPosition[ProcessEditor.RebuildConfig(31915)] = 2;
+      colorPosition[ProcessEditor.RebuildConfig(41233)] = 3;
+      colorPosition[ProcessEditor.RebuildConfig(31932)] = 3;
+      colorPosition[ProcessEditor.RebuildConfig(41242)] = 4;
+      colorPosition[ProcessEditor.RebuildConfig(31953)] = 4;
+      colorPosition[ProcessEditor.RebuildConfig(41247)] = 5;
+      colorPosition[ProcessEditor.RebuildConfig(31966)] = 5;
+      colorPosition[ProcessEditor.RebuildConfig(41252)] = 6;
+      colorPosition[ProcessEditor.RebuildConfig(31981)] = 6;
+      colorPosition[ProcessEditor.RebuildConfig(41257)] = 7;
+      colorPosition[ProcessEditor.RebuildConfig(32770)] = 7;
+      colorPosition[ProcessEditor.RebuildConfig(41266)] = 8;
+      colorPosition[ProcessEditor.RebuildConfig(32021)] = 8;
+      colorPosition[ProcessEditor.RebuildConfig(41275)] = 9;
+      colorPosition[ProcessEditor.RebuildConfig(32040)] = 9;
+      colorPosition[ProcessEditor.RebuildConfig(41284)] = 10;
+      colorPosition[ProcessEditor.RebuildConfig(32061)] = 10;
+      colorPosition[ProcessEditor.RebuildConfig(41291)] = 11;
+      colorPosition[ProcessEditor.RebuildConfig(32078)] = 11;
+      colorPosition[ProcessEditor.RebuildConfig(41298)] = 12;
+      colorPosition[ProcessEditor.RebuildConfig(32087)] = 12;
+      colorPosition[ProcessEditor.RebuildConfig(41305)] = 13;
+      // The key from RebuildConfig(32098) is written again later with 141. That later write
+      // replaces this one, so position 13 is reached only through RebuildConfig(41305).
+      colorPosition[ProcessEditor.RebuildConfig(32098)] = 13;
+      colorPosition[ProcessEditor.RebuildConfig(41312)] = 14;
+      colorPosition[ProcessEditor.RebuildConfig(32111)] = 14;
+      colorPosition[ProcessEditor.RebuildConfig(41319)] = 15;
+      colorPosition[ProcessEditor.RebuildConfig(32124)] = 15;
+      colorPosition[ProcessEditor.RebuildConfig(41326)] = 16;
+      colorPosition[ProcessEditor.RebuildConfig(32135)] = 16;
+      colorPosition[ProcessEditor.RebuildConfig(41335)] = 17;
+      colorPosition[ProcessEditor.RebuildConfig(32144)] = 17;
+      colorPosition[ProcessEditor.RebuildConfig(41342)] = 18;
+      colorPosition[ProcessEditor.RebuildConfig(32151)] = 18;
+      colorPosition[ProcessEditor.RebuildConfig(41349)] = 19;
+      colorPosition[ProcessEditor.RebuildConfig(32158)] = 19;
+      colorPosition[ProcessEditor.RebuildConfig(41356)] = 20;
+      colorPosition[ProcessEditor.RebuildConfig(32169)] = 20;
+      colorPosition[ProcessEditor.RebuildConfig(41363)] = 21;
+      colorPosition[ProcessEditor.RebuildConfig(32178)] = 21;
+      colorPosition[ProcessEditor.RebuildConfig(41370)] = 22;
+      colorPosition[ProcessEditor.RebuildConfig(32187)] = 22;
+      colorPosition[ProcessEditor.RebuildConfig(41377)] = 23;
+      colorPosition[ProcessEditor.RebuildConfig(32194)] = 23;
+      colorPosition[ProcessEditor.RebuildConfig(41384)] = 24;
+      colorPosition[ProcessEditor.RebuildConfig(32205)] = 24;
+      colorPosition[ProcessEditor.RebuildConfig(41391)] = 25;
+      colorPosition[ProcessEditor.RebuildConfig(32216)] = 25;
+      colorPosition[ProcessEditor.RebuildConfig(41398)] = 26;
+      colorPosition[ProcessEditor.RebuildConfig(32225)] = 26;
+      colorPosition[ProcessEditor.RebuildConfig(41405)] = 27;
+      colorPosition[ProcessEditor.RebuildConfig(32236)] = 27;
+      colorPosition[ProcessEditor.RebuildConfig(41412)] = 28;
+      colorPosition[ProcessEditor.RebuildConfig(32255)] = 28;
+      colorPosition[ProcessEditor.RebuildConfig(41419)] = 29;
+      colorPosition[ProcessEditor.RebuildConfig(32264)] = 29;
+      colorPosition[ProcessEditor.RebuildConfig(41424)] = 30;
+      colorPosition[ProcessEditor.RebuildConfig(32275)] = 30;
+      colorPosition[ProcessEditor.RebuildConfig(41429)] = 31;
+      colorPosition[ProcessEditor.RebuildConfig(32290)] = 31;
+      colorPosition[ProcessEditor.RebuildConfig(41434)] = 32;
+      colorPosition[ProcessEditor.RebuildConfig(32307)] = 32;
+      colorPosition[ProcessEditor.RebuildConfig(41439)] = 33;
+      colorPosition[ProcessEditor.RebuildConfig(32312)] = 33;
+      colorPosition[ProcessEditor.RebuildConfig(41446)] = 34;
+      colorPosition[ProcessEditor.RebuildConfig(32315)] = 34;
+      colorPosition[ProcessEditor.RebuildConfig(41453)] = 35;
+      colorPosition[ProcessEditor.RebuildConfig(32318)] = 35;
+      colorPosition[ProcessEditor.RebuildConfig(41460)] = 36;
+      colorPosition[ProcessEditor.RebuildConfig(32321)] = 36;
+      colorPosition[ProcessEditor.RebuildConfig(41467)] = 37;
+      colorPosition[ProcessEditor.RebuildConfig(32324)] = 37;
+      colorPosition[ProcessEditor.RebuildConfig(41474)] = 38;
+      colorPosition[ProcessEditor.RebuildConfig(32327)] = 38;
+      colorPosition[ProcessEditor.RebuildConfig(41481)] = 39;
+      colorPosition[ProcessEditor.RebuildConfig(32330)] = 39;
+      colorPosition[ProcessEditor.RebuildConfig(41488)] = 40;
+      // Unlike its neighbours in this column, the second key for 40 comes from a small id, 166.
+      // Position 54 does the same with 163. They still count as ordinary alias pairs.
+      colorPosition[ProcessEditor.RebuildConfig(166)] = 40;
+      colorPosition[ProcessEditor.RebuildConfig(41495)] = 41;
+      colorPosition[ProcessEditor.RebuildConfig(32333)] = 41;
+      colorPosition[ProcessEditor.RebuildConfig(41502)] = 42;
+      colorPosition[ProcessEditor.RebuildConfig(32336)] = 42;
+      colorPosition[ProcessEditor.RebuildConfig(41509)] = 43;
+      colorPosition[ProcessEditor.RebuildConfig(32339)] = 43;
+      colorPosition[ProcessEditor.RebuildConfig(41516)] = 44;
+      colorPosition[ProcessEditor.RebuildConfig(32342)] = 44;
+      colorPosition[ProcessEditor.RebuildConfig(41523)] = 45;
+      colorPosition[ProcessEditor.RebuildConfig(32345)] = 45;
+      colorPosition[ProcessEditor.RebuildConfig(41530)] = 46;
+      colorPosition[ProcessEditor.RebuildConfig(32348)] = 46;
+      colorPosition[ProcessEditor.RebuildConfig(41537)] = 47;
+      colorPosition[ProcessEditor.RebuildConfig(32351)] = 47;
+      colorPosition[ProcessEditor.RebuildConfig(41544)] = 48;
+      colorPosition[ProcessEditor.RebuildConfig(32354)] = 48;
+      colorPosition[ProcessEditor.RebuildConfig(41551)] = 49;
+      colorPosition[ProcessEditor.RebuildConfig(32357)] = 49;
+      colorPosition[ProcessEditor.RebuildConfig(41558)] = 50;
+      colorPosition[ProcessEditor.RebuildConfig(32360)] = 50;
+      colorPosition[ProcessEditor.RebuildConfig(41565)] = 51;
+      colorPosition[ProcessEditor.RebuildConfig(32363)] = 51;
+      colorPosition[ProcessEditor.RebuildConfig(41572)] = 52;
+      colorPosition[ProcessEditor.RebuildConfig(32366)] = 52;
+      colorPosition[ProcessEditor.RebuildConfig(41579)] = 53;
+      colorPosition[ProcessEditor.RebuildConfig(32369)] = 53;
+      colorPosition[ProcessEditor.RebuildConfig(41586)] = 54;
+      colorPosition[ProcessEditor.RebuildConfig(163)] = 54;
+      colorPosition[ProcessEditor.RebuildConfig(41593)] = 55;
+      colorPosition[ProcessEditor.RebuildConfig(32372)] = 55;
+      colorPosition[ProcessEditor.RebuildConfig(41600)] = 56;
+      colorPosition[ProcessEditor.RebuildConfig(32375)] = 56;
+      colorPosition[ProcessEditor.RebuildConfig(41607)] = 57;
+      colorPosition[ProcessEditor.RebuildConfig(32378)] = 57;
+      colorPosition[ProcessEditor.RebuildConfig(41614)] = 58;
+      colorPosition[ProcessEditor.RebuildConfig(32381)] = 58;
+      colorPosition[ProcessEditor.RebuildConfig(41621)] = 59;
+      colorPosition[ProcessEditor.RebuildConfig(32384)] = 59;
+      colorPosition[ProcessEditor.RebuildConfig(41628)] = 60;
+      colorPosition[ProcessEditor.RebuildConfig(32407)] = 60;
+      colorPosition[ProcessEditor.RebuildConfig(41635)] = 61;
+      colorPosition[ProcessEditor.RebuildConfig(32426)] = 61;
+      colorPosition[ProcessEditor.RebuildConfig(41642)] = 62;
+      colorPosition[ProcessEditor.RebuildConfig(32451)] = 62;
+      colorPosition[ProcessEditor.RebuildConfig(41649)] = 63;
+      colorPosition[ProcessEditor.RebuildConfig(32474)] = 63;
+      colorPosition[ProcessEditor.RebuildConfig(41656)] = 64;
+      colorPosition[ProcessEditor.RebuildConfig(33192)] = 64;
+      colorPosition[ProcessEditor.RebuildConfig(41663)] = 65;
+      colorPosition[ProcessEditor.RebuildConfig(32514)] = 65;
+      colorPosition[ProcessEditor.RebuildConfig(41670)] = 66;
+      colorPosition[ProcessEditor.RebuildConfig(32517)] = 66;
+      colorPosition[ProcessEditor.RebuildConfig(41677)] = 67;
+      colorPosition[ProcessEditor.RebuildConfig(32520)] = 67;
+      colorPosition[ProcessEditor.RebuildConfig(41684)] = 68;
+      colorPosition[ProcessEditor.RebuildConfig(30634)] = 68;
+      colorPosition[ProcessEditor.RebuildConfig(41691)] = 69;
+      colorPosition[ProcessEditor.RebuildConfig(32523)] = 69;
+      colorPosition[ProcessEditor.RebuildConfig(41698)] = 70;
+      colorPosition[ProcessEditor.RebuildConfig(32526)] = 70;
+      colorPosition[ProcessEditor.RebuildConfig(41705)] = 71;
+      colorPosition[ProcessEditor.RebuildConfig(31032)] = 71;
+      colorPosition[ProcessEditor.RebuildConfig(41712)] = 72;
+      colorPosition[ProcessEditor.RebuildConfig(32529)] = 72;
+      colorPosition[ProcessEditor.RebuildConfig(41719)] = 73;
+      colorPosition[ProcessEditor.RebuildConfig(32532)] = 73;
+      colorPosition[ProcessEditor.RebuildConfig(41726)] = 74;
+      colorPosition[ProcessEditor.RebuildConfig(32535)] = 74;
+      colorPosition[ProcessEditor.RebuildConfig(41733)] = 75;
+      colorPosition[ProcessEditor.RebuildConfig(32538)] = 75;
+      colorPosition[ProcessEditor.RebuildConfig(41740)] = 76;
+      colorPosition[ProcessEditor.RebuildConfig(32541)] = 76;
+      colorPosition[ProcessEditor.RebuildConfig(41747)] = 77;
+      colorPosition[ProcessEditor.RebuildConfig(32544)] = 77;
+      colorPosition[ProcessEditor.RebuildConfig(41754)] = 78;
+      colorPosition[ProcessEditor.RebuildConfig(32547)] = 78;
+      colorPosition[ProcessEditor.RebuildConfig(41761)] = 79;
+      colorPosition[ProcessEditor.RebuildConfig(32550)] = 79;
+      colorPosition[ProcessEditor.RebuildConfig(41768)] = 80;
+      colorPosition[ProcessEditor.RebuildConfig(32553)] = 80;
+      colorPosition[ProcessEditor.RebuildConfig(41777)] = 81;
+      colorPosition[ProcessEditor.RebuildConfig(32556)] = 81;
+      colorPosition[ProcessEditor.RebuildConfig(41784)] = 82;
+      colorPosition[ProcessEditor.RebuildConfig(32559)] = 82;
+      colorPosition[ProcessEditor.RebuildConfig(41793)] = 83;
+      colorPosition[ProcessEditor.RebuildConfig(32562)] = 83;
+      colorPosition[ProcessEditor.RebuildConfig(41800)] = 84;
+      colorPosition[ProcessEditor.RebuildConfig(32565)] = 84;
+      colorPosition[ProcessEditor.RebuildConfig(41807)] = 85;
+      colorPosition[ProcessEditor.RebuildConfig(32568)] = 85;
+      colorPosition[ProcessEditor.RebuildConfig(41814)] = 86;
+      colorPosition[ProcessEditor.RebuildConfig(32571)] = 86;
+      colorPosition[ProcessEditor.RebuildConfig(41821)] = 87;
+      colorPosition[ProcessEditor.RebuildConfig(32574)] = 87;
+      colorPosition[ProcessEditor.RebuildConfig(41828)] = 88;
+      colorPosition[ProcessEditor.RebuildConfig(32577)] = 88;
+      colorPosition[ProcessEditor.RebuildConfig(41835)] = 89;
+      colorPosition[ProcessEditor.RebuildConfig(32580)] = 89;
+      colorPosition[ProcessEditor.RebuildConfig(41842)] = 90;
+      colorPosition[ProcessEditor.RebuildConfig(32583)] = 90;
+      colorPosition[ProcessEditor.RebuildConfig(41849)] = 91;
+      colorPosition[ProcessEditor.RebuildConfig(32586)] = 91;
+      colorPosition[ProcessEditor.RebuildConfig(41856)] = 92;
+      colorPosition[ProcessEditor.RebuildConfig(32605)] = 92;
+      colorPosition[ProcessEditor.RebuildConfig(41863)] = 93;
+      colorPosition[ProcessEditor.RebuildConfig(32612)] = 93;
+      colorPosition[ProcessEditor.RebuildConfig(41870)] = 94;
+      colorPosition[ProcessEditor.RebuildConfig(32633)] = 94;
+      // RebuildConfig(33004) is written here and again for 97, 109, 111, 112, 117 and 125. Only
+      // the last write, for 125, survives. Position 95 has no other key, so no entry maps to 95
+      // once this method returns. Positions 111, 112 and 117 also end up with no key.
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 95;
+      colorPosition[ProcessEditor.RebuildConfig(41879)] = 96;
+      colorPosition[ProcessEditor.RebuildConfig(38978)] = 96;
+      colorPosition[ProcessEditor.RebuildConfig(41886)] = 97;
+      // This key is overwritten later, so position 97 is reached only through
+      // RebuildConfig(41886).
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 97;
+      colorPosition[ProcessEditor.RebuildConfig(41893)] = 98;
+      colorPosition[ProcessEditor.RebuildConfig(33017)] = 98;
+      colorPosition[ProcessEditor.RebuildConfig(41900)] = 99;
+      colorPosition[ProcessEditor.RebuildConfig(32725)] = 99;
+      colorPosition[ProcessEditor.RebuildConfig(41907)] = 100;
+      colorPosition[ProcessEditor.RebuildConfig(33046)] = 100;
+      colorPosition[ProcessEditor.RebuildConfig(41914)] = 101;
+      colorPosition[ProcessEditor.RebuildConfig(33127)] = 101;
+      colorPosition[ProcessEditor.RebuildConfig(41921)] = 102;
+      colorPosition[ProcessEditor.RebuildConfig(32924)] = 102;
+      colorPosition[ProcessEditor.RebuildConfig(41930)] = 103;
+      colorPosition[ProcessEditor.RebuildConfig(32937)] = 103;
+      colorPosition[ProcessEditor.RebuildConfig(41937)] = 104;
+      colorPosition[ProcessEditor.RebuildConfig(33214)] = 104;
+      colorPosition[ProcessEditor.RebuildConfig(41946)] = 105;
+      colorPosition[ProcessEditor.RebuildConfig(33144)] = 105;
+      colorPosition[ProcessEditor.RebuildConfig(41953)] = 106;
+      colorPosition[ProcessEditor.RebuildConfig(34238)] = 106;
+      colorPosition[ProcessEditor.RebuildConfig(41960)] = 107;
+      colorPosition[ProcessEditor.RebuildConfig(32845)] = 107;
+      colorPosition[ProcessEditor.RebuildConfig(41967)] = 108;
+      colorPosition[ProcessEditor.RebuildConfig(33446)] = 108;
+      colorPosition[ProcessEditor.RebuildConfig(41974)] = 109;
+      // This key is overwritten later, so position 109 is reached only through
+      // RebuildConfig(41974).
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 109;
+      // From 110 to 127 each position has a single key. There is no 41xxx/42xxx alias in this
+      // range. Looking up a position by its paired name will miss for these values.
+      colorPosition[ProcessEditor.RebuildConfig(34351)] = 110;
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 111;
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 112;
+      colorPosition[ProcessEditor.RebuildConfig(32495)] = 113;
+      colorPosition[ProcessEditor.RebuildConfig(32000)] = 114;
+      colorPosition[ProcessEditor.RebuildConfig(32793)] = 115;
+      colorPosition[ProcessEditor.RebuildConfig(33071)] = 116;
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 117;
+      colorPosition[ProcessEditor.RebuildConfig(32911)] = 118;
+      colorPosition[ProcessEditor.RebuildConfig(33379)] = 119;
+      colorPosition[ProcessEditor.RebuildConfig(33235)] = 120;
+      colorPosition[ProcessEditor.RebuildConfig(33599)] = 121;
+      colorPosition[ProcessEditor.RebuildConfig(34703)] = 122;
+      colorPosition[ProcessEditor.RebuildConfig(32872)] = 123;
+      colorPosition[ProcessEditor.RebuildConfig(33524)] = 124;
+      // This is the final write for RebuildConfig(33004), so that key ends up mapped to 125.
+      colorPosition[ProcessEditor.RebuildConfig(33004)] = 125;
+      colorPosition[ProcessEditor.RebuildConfig(34816)] = 126;
+      colorPosition[ProcessEditor.RebuildConfig(34332)] = 127;
+      // Position 128 is never assigned, so no key maps to it. The paired layout resumes here and
+      // runs through 221.
+      colorPosition[ProcessEditor.RebuildConfig(41981)] = 129;
+      colorPosition[ProcessEditor.RebuildConfig(32654)] = 129;
+      colorPosition[ProcessEditor.RebuildConfig(41990)] = 130;
+      colorPosition[ProcessEditor.RebuildConfig(32675)] = 130;
+      colorPosition[ProcessEditor.RebuildConfig(41999)] = 131;
+      colorPosition[ProcessEditor.RebuildConfig(32684)] = 131;
+      colorPosition[ProcessEditor.RebuildConfig(42008)] = 132;
+      colorPosition[ProcessEditor.RebuildConfig(32753)] = 132;
+      colorPosition[ProcessEditor.RebuildConfig(42017)] = 133;
+      colorPosition[ProcessEditor.RebuildConfig(32718)] = 133;
+      colorPosition[ProcessEditor.RebuildConfig(42026)] = 134;
+      colorPosition[ProcessEditor.RebuildConfig(33704)] = 134;
+      colorPosition[ProcessEditor.RebuildConfig(42035)] = 135;
+      colorPosition[ProcessEditor.RebuildConfig(32738)] = 135;
+      colorPosition[ProcessEditor.RebuildConfig(42044)] = 136;
+      colorPosition[ProcessEditor.RebuildConfig(33289)] = 136;
+      colorPosition[ProcessEditor.RebuildConfig(42053)] = 137;
+      colorPosition[ProcessEditor.RebuildConfig(33880)] = 137;
+      colorPosition[ProcessEditor.RebuildConfig(42062)] = 138;
+      colorPosition[ProcessEditor.RebuildConfig(33397)] = 138;
+      colorPosition[ProcessEditor.RebuildConfig(42071)] = 139;
+      colorPosition[ProcessEditor.RebuildConfig(32818)] = 139;
+      colorPosition[ProcessEditor.RebuildConfig(42080)] = 140;
+      colorPosition[ProcessEditor.RebuildConfig(33573)] = 140;
+      colorPosition[ProcessEditor.RebuildConfig(42089)] = 141;
+      // This reuses the key first set for 13 and moves it to 141. Any lookup of that key after
+      // this method returns gives 141, not 13.
+      colorPosition[ProcessEditor.RebuildConfig(32098)] = 141;
+      colorPosition[ProcessEditor.RebuildConfig(42098)] = 142;
+      colorPosition[ProcessEditor.RebuildConfig(33797)] = 142;
+      colorPosition[ProcessEditor.RebuildConfig(42107)] = 143;
+      colorPosition[ProcessEditor.RebuildConfig(33246)] = 143;
+      colorPosition[ProcessEditor.RebuildConfig(42116)] = 144;
+      colorPosition[ProcessEditor.RebuildConfig(33723)] = 144;
+      colorPosition[ProcessEditor.RebuildConfig(42125)] = 145;
+      colorPosition[ProcessEditor.RebuildConfig(33640)] = 145;
+      colorPosition[ProcessEditor.RebuildConfig(42134)] = 146;
+      colorPosition[ProcessEditor.RebuildConfig(33774)] = 146;
+      colorPosition[ProcessEditor.RebuildConfig(42143)] = 147;
+      colorPosition[ProcessEditor.RebuildConfig(33853)] = 147;
+      colorPosition[ProcessEditor.RebuildConfig(42152)] = 148;
+      colorPosition[ProcessEditor.RebuildConfig(33203)] = 148;
+      colorPosition[ProcessEditor.RebuildConfig(42161)] = 149;
+      colorPosition[ProcessEditor.RebuildConfig(33594)] = 149;
+      colorPosition[ProcessEditor.RebuildConfig(42170)] = 150;
+      colorPosition[ProcessEditor.RebuildConfig(32985)] = 150;
+      colorPosition[ProcessEditor.RebuildConfig(42179)] = 151;
+      colorPosition[ProcessEditor.RebuildConfig(32956)] = 151;
+      colorPosition[ProcessEditor.RebuildConfig(42188)] = 152;
+      colorPosition[ProcessEditor.RebuildConfig(33315)] = 152;
+      colorPosition[ProcessEditor.RebuildConfig(42197)] = 153;
+      colorPosition[ProcessEditor.RebuildConfig(33550)] = 153;
+      colorPosition[ProcessEditor.RebuildConfig(42206)] = 154;
+      colorPosition[ProcessEditor.RebuildConfig(33451)] = 154;
+      colorPosition[ProcessEditor.RebuildConfig(42215)] = 155;
+      colorPosition[ProcessEditor.RebuildConfig(33098)] = 155;
+      colorPosition[ProcessEditor.RebuildConfig(42224)] = 156;
+      colorPosition[ProcessEditor.RebuildConfig(33670)] = 156;
+      colorPosition[ProcessEditor.RebuildConfig(42233)] = 157;
+      colorPosition[ProcessEditor.RebuildConfig(33625)] = 157;
+      colorPosition[ProcessEditor.RebuildConfig(42242)] = 158;
+      colorPosition[ProcessEditor.RebuildConfig(33747)] = 158;
+      colorPosition[ProcessEditor.RebuildConfig(42251)] = 159;
+      colorPosition[ProcessEditor.RebuildConfig(33167)] = 159;
+      colorPosition[ProcessEditor.RebuildConfig(42260)] = 160;
+      colorPosition[ProcessEditor.RebuildConfig(33954)] = 160;
+      colorPosition[ProcessEditor.RebuildConfig(42278)] = 161;
+      colorPosition[ProcessEditor.RebuildConfig(33912)] = 161;
+      colorPosition[ProcessEditor.RebuildConfig(42287)] = 162;
+      colorPosition[ProcessEditor.RebuildConfig(33978)] = 162;
+      colorPosition[ProcessEditor.RebuildConfig(42296)] = 163;
+      colorPosition[ProcessEditor.RebuildConfig(33935)] = 163;
+      colorPosition[ProcessEditor.RebuildConfig(42305)] = 164;
+      colorPosition[ProcessEditor.RebuildConfig(33967)] = 164;
+      colorPosition[ProcessEditor.RebuildConfig(42314)] = 165;
+      colorPosition[ProcessEditor.RebuildConfig(33392)] = 165;
+      colorPosition[ProcessEditor.RebuildConfig(42323)] = 166;
+      colorPosition[ProcessEditor.RebuildConfig(33991)] = 166;
+      colorPosition[ProcessEditor.RebuildConfig(42332)] = 167;
+      colorPosition[ProcessEditor.RebuildConfig(34063)] = 167;
+      colorPosition[ProcessEditor.RebuildConfig(42341)] = 168;
+      colorPosition[ProcessEditor.RebuildConfig(34008)] = 168;
+      colorPosition[ProcessEditor.RebuildConfig(42350)] = 169;
+      colorPosition[ProcessEditor.RebuildConfig(34021)] = 169;
+      colorPosition[ProcessEditor.RebuildConfig(42359)] = 170;
+      colorPosition[ProcessEditor.RebuildConfig(34044)] = 170;
+      colorPosition[ProcessEditor.RebuildConfig(42368)] = 171;
+      colorPosition[ProcessEditor.RebuildConfig(34131)] = 171;
+      colorPosition[ProcessEditor.RebuildConfig(42377)] = 172;
+      colorPosition[ProcessEditor.RebuildConfig(34076)] = 172;
+      colorPosition[ProcessEditor.RebuildConfig(42386)] = 173;
+      colorPosition[ProcessEditor.RebuildConfig(34089)] = 173;
+      colorPosition[ProcessEditor.RebuildConfig(42395)] = 174;
+      colorPosition[ProcessEditor.RebuildConfig(34112)] = 174;
+      colorPosition[ProcessEditor.RebuildConfig(42404)] = 175;
+      colorPosition[ProcessEditor.RebuildConfig(33618)] = 175;
+      colorPosition[ProcessEditor.RebuildConfig(42413)] = 176;
+      colorPosition[ProcessEditor.RebuildConfig(34144)] = 176;
+      colorPosition[ProcessEditor.RebuildConfig(42422)] = 177;
+      colorPosition[ProcessEditor.RebuildConfig(34212)] = 177;
+      colorPosition[ProcessEditor.RebuildConfig(42431)] = 178;
+      colorPosition[ProcessEditor.RebuildConfig(34157)] = 178;
+      colorPosition[ProcessEditor.RebuildConfig(42440)] = 179;
+      colorPosition[ProcessEditor.RebuildConfig(34170)] = 179;
+      colorPosition[ProcessEditor.RebuildConfig(42449)] = 180;
+      colorPosition[ProcessEditor.RebuildConfig(34225)] = 180;
+      colorPosition[ProcessEditor.RebuildConfig(42458)] = 181;
+      colorPosition[ProcessEditor.RebuildConfig(34193)] = 181;
+      colorPosition[ProcessEditor.RebuildConfig(42467)] = 182;
+      colorPosition[ProcessEditor.RebuildConfig(33836)] = 182;
+      colorPosition[ProcessEditor.RebuildConfig(42476)] = 183;
+      colorPosition[ProcessEditor.RebuildConfig(33433)] = 183;
+      colorPosition[ProcessEditor.RebuildConfig(42485)] = 184;
+      colorPosition[ProcessEditor.RebuildConfig(34306)] = 184;
+      colorPosition[ProcessEditor.RebuildConfig(42494)] = 185;
+      colorPosition[ProcessEditor.RebuildConfig(34251)] = 185;
+      colorPosition[ProcessEditor.RebuildConfig(42503)] = 186;
+      colorPosition[ProcessEditor.RebuildConfig(34264)] = 186;
+      colorPosition[ProcessEditor.RebuildConfig(42512)] = 187;
+      colorPosition[ProcessEditor.RebuildConfig(34287)] = 187;
+      colorPosition[ProcessEditor.RebuildConfig(42521)] = 188;
+      colorPosition[ProcessEditor.RebuildConfig(34319)] = 188;
+      colorPosition[ProcessEditor.RebuildConfig(42530)] = 189;
+      colorPosition[ProcessEditor.RebuildConfig(33659)] = 189;
+      colorPosition[ProcessEditor.RebuildConfig(42539)] = 190;
+      colorPosition[ProcessEditor.RebuildConfig(33529)] = 190;
+      colorPosition[ProcessEditor.RebuildConfig(42548)] = 191;
+      colorPosition[ProcessEditor.RebuildConfig(34419)] = 191;
+      colorPosition[ProcessEditor.RebuildConfig(42557)] = 192;
+      colorPosition[ProcessEditor.RebuildConfig(34364)] = 192;
+      colorPosition[ProcessEditor.RebuildConfig(42566)] = 193;
+      colorPosition[ProcessEditor.RebuildConfig(34377)] = 193;
+      colorPosition[ProcessEditor.RebuildConfig(42575)] = 194;
+      colorPosition[ProcessEditor.RebuildConfig(34443)] = 194;
+      colorPosition[ProcessEditor.RebuildConfig(42584)] = 195;
+      colorPosition[ProcessEditor.RebuildConfig(34400)] = 195;
+      colorPosition[ProcessEditor.RebuildConfig(42593)] = 196;
+      colorPosition[ProcessEditor.RebuildConfig(34432)] = 196;
+      colorPosition[ProcessEditor.RebuildConfig(42602)] = 197;
+      colorPosition[ProcessEditor.RebuildConfig(33476)] = 197;
+      colorPosition[ProcessEditor.RebuildConfig(42611)] = 198;
+      colorPosition[ProcessEditor.RebuildConfig(34456)] = 198;
+      colorPosition[ProcessEditor.RebuildConfig(42620)] = 199;
+      colorPosition[ProcessEditor.RebuildConfig(34528)] = 199;
+      colorPosition[ProcessEditor.RebuildConfig(42629)] = 200;
+      colorPosition[ProcessEditor.RebuildConfig(34473)] = 200;
+      colorPosition[ProcessEditor.RebuildConfig(42638)] = 201;
+      colorPosition[ProcessEditor.RebuildConfig(34486)] = 201;
+      colorPosition[ProcessEditor.RebuildConfig(42647)] = 202;
+      colorPosition[ProcessEditor.RebuildConfig(34509)] = 202;
+      colorPosition[ProcessEditor.RebuildConfig(42656)] = 203;
+      colorPosition[ProcessEditor.RebuildConfig(34596)] = 203;
+      colorPosition[ProcessEditor.RebuildConfig(42665)] = 204;
+      colorPosition[ProcessEditor.RebuildConfig(34541)] = 204;
+      colorPosition[ProcessEditor.RebuildConfig(42674)] = 205;
+      colorPosition[ProcessEditor.RebuildConfig(34554)] = 205;
+      colorPosition[ProcessEditor.RebuildConfig(42683)] = 206;
+      colorPosition[ProcessEditor.RebuildConfig(34577)] = 206;
+      // Position 207 has only this one key, with no 42xxx alias. The paired run continues from 208
+      // with 42692.
+      colorPosition[ProcessEditor.RebuildConfig(33829)] = 207;
+      colorPosition[ProcessEditor.RebuildConfig(42692)] = 208;
+      colorPosition[ProcessEditor.RebuildConfig(34609)] = 208;
+      colorPosition[ProcessEditor.RebuildConfig(42701)] = 209;
+      colorPosition[ProcessEditor.RebuildConfig(34677)] = 209;
+      colorPosition[ProcessEditor.RebuildConfig(42710)] = 210;
+      colorPosition[ProcessEditor.RebuildConfig(34622)] = 210;
+      colorPosition[ProcessEditor.RebuildConfig(42719)] = 211;
+      colorPosition[ProcessEditor.RebuildConfig(34635)] = 211;
+      colorPosition[ProcessEditor.RebuildConfig(42728)] = 212;
+      colorPosition[ProcessEditor.RebuildConfig(34690)] = 212;
+      colorPosition[ProcessEditor.RebuildConfig(42737)] = 213;
+      colorPosition[ProcessEditor.RebuildConfig(34658)] = 213;
+      colorPosition[ProcessEditor.RebuildConfig(42746)] = 214;
+      colorPosition[ProcessEditor.RebuildConfig(33691)] = 214;
+      colorPosition[ProcessEditor.RebuildConfig(42755)] = 215;
+      colorPosition[ProcessEditor.RebuildConfig(33511)] = 215;
+      colorPosition[ProcessEditor.RebuildConfig(42764)] = 216;
+      colorPosition[ProcessEditor.RebuildConfig(34771)] = 216;
+      colorPosition[ProcessEditor.RebuildConfig(42773)] = 217;
+      colorPosition[ProcessEditor.RebuildConfig(34716)] = 217;
+      colorPosition[ProcessEditor.RebuildConfig(42782)] = 218;
+      colorPosition[ProcessEditor.RebuildConfig(34729)] = 218;
+      colorPosition[ProcessEditor.RebuildConfig(42791)] = 219;
+      colorPosition[ProcessEditor.RebuildConfig(34752)] = 219;
+      colorPosition[ProcessEditor.RebuildConfig(42800)] = 220;
+      colorPosition[ProcessEditor.RebuildConfig(34784)] = 220;
+      colorPosition[ProcessEditor.RebuildConfig(42809)] = 221;
+      colorPosition[ProcessEditor.RebuildConfig(33736)] = 221;
+      // The last position, 222, has a single key, so the table ends at 222. Positions above 222
+      // are absent, and a lookup for them needs TryGetValue or ContainsKey to avoid
+      // KeyNotFoundException.
+      colorPosition[ProcessEditor.RebuildConfig(34797)] = 222;
+    }
+    #endregion
+  }
+}

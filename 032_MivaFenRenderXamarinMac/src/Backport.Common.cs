@@ -1,0 +1,1 @@
+namespace MivaFen.Render.Xamarin.Mac { }

@@ -1,0 +1,497 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Render.Xamarin.Mac
+{
+	internal partial class PathStack : TextFileEditor
+	{
+		/// <summary>
+		/// Builds the firstCategory table from scratch, mapping each string returned by
+		/// Assistant.DetachQueue to a fixed index from 0 to 222. The indexer assignment is used
+		/// rather than Add, so a key that comes up again overwrites its earlier value instead of
+		/// throwing. The last assignment for a key therefore decides what a lookup returns.
+		/// Reordering these lines can change the table even when no value is edited.
+		/// </summary>
+		private static void RemoveToolbar()
+		{
+			// A new instance replaces whatever firstCategory held before, so calling this again
+			// discards earlier contents rather than merging with them. Code that kept a reference
+			// to the old dictionary still sees the old one.
+			firstCategory = new Dictionary<string, int>();
+			firstCategory[Assistant.DetachQueue(30922)] = 0;
+			firstCategory[Assistant.DetachQueue(30933)] = 1;
+			firstCategory[Assistant.DetachQueue(30946)] = 2;
+			firstCategory[Assistant.DetachQueue(30963)] = 3;
+			firstCategory[Assistant.DetachQueue(30984)] = 4;
+			firstCategory[Assistant.DetachQueue(30997)] = 5;
+			firstCategory[Assistant.DetachQueue(31012)] = 6;
+			// The argument order stops rising here and in later runs, so the argument number has
+			// no fixed link to the index. Each pairing has to be read line by line.
+			firstCategory[Assistant.DetachQueue(31807)] = 7;
+			firstCategory[Assistant.DetachQueue(31052)] = 8;
+			firstCategory[Assistant.DetachQueue(31071)] = 9;
+			firstCategory[Assistant.DetachQueue(31092)] = 10;
+			firstCategory[Assistant.DetachQueue(31109)] = 11;
+			firstCategory[Assistant.DetachQueue(31118)] = 12;
+			firstCategory[Assistant.DetachQueue(31129)] = 13;
+			firstCategory[Assistant.DetachQueue(31142)] = 14;
+			firstCategory[Assistant.DetachQueue(31155)] = 15;
+			firstCategory[Assistant.DetachQueue(31166)] = 16;
+			firstCategory[Assistant.DetachQueue(31175)] = 17;
+			firstCategory[Assistant.DetachQueue(31182)] = 18;
+			firstCategory[Assistant.DetachQueue(31189)] = 19;
+			firstCategory[Assistant.DetachQueue(31200)] = 20;
+			firstCategory[Assistant.DetachQueue(31209)] = 21;
+			firstCategory[Assistant.DetachQueue(31218)] = 22;
+			firstCategory[Assistant.DetachQueue(31225)] = 23;
+			firstCategory[Assistant.DetachQueue(31236)] = 24;
+			firstCategory[Assistant.DetachQueue(31247)] = 25;
+			firstCategory[Assistant.DetachQueue(31256)] = 26;
+			firstCategory[Assistant.DetachQueue(31267)] = 27;
+			firstCategory[Assistant.DetachQueue(31286)] = 28;
+			firstCategory[Assistant.DetachQueue(31295)] = 29;
+			firstCategory[Assistant.DetachQueue(31306)] = 30;
+			firstCategory[Assistant.DetachQueue(31321)] = 31;
+			firstCategory[Assistant.DetachQueue(31338)] = 32;
+			firstCategory[Assistant.DetachQueue(31343)] = 33;
+			firstCategory[Assistant.DetachQueue(31346)] = 34;
+			firstCategory[Assistant.DetachQueue(31349)] = 35;
+			firstCategory[Assistant.DetachQueue(31352)] = 36;
+			firstCategory[Assistant.DetachQueue(31355)] = 37;
+			firstCategory[Assistant.DetachQueue(31358)] = 38;
+			firstCategory[Assistant.DetachQueue(31361)] = 39;
+			// Argument 166 sits far outside the surrounding range, yet it still maps to index 40.
+			// The same holds for 163 at index 54 below.
+			firstCategory[Assistant.DetachQueue(166)] = 40;
+			firstCategory[Assistant.DetachQueue(31364)] = 41;
+			firstCategory[Assistant.DetachQueue(31367)] = 42;
+			firstCategory[Assistant.DetachQueue(31370)] = 43;
+			firstCategory[Assistant.DetachQueue(31373)] = 44;
+			firstCategory[Assistant.DetachQueue(31376)] = 45;
+			firstCategory[Assistant.DetachQueue(31379)] = 46;
+			firstCategory[Assistant.DetachQueue(31382)] = 47;
+			firstCategory[Assistant.DetachQueue(31385)] = 48;
+			firstCategory[Assistant.DetachQueue(31388)] = 49;
+			firstCategory[Assistant.DetachQueue(31391)] = 50;
+			firstCategory[Assistant.DetachQueue(31394)] = 51;
+			firstCategory[Assistant.DetachQueue(31397)] = 52;
+			firstCategory[Assistant.DetachQueue(31400)] = 53;
+			firstCategory[Assistant.DetachQueue(163)] = 54;
+			firstCategory[Assistant.DetachQueue(31403)] = 55;
+			firstCategory[Assistant.DetachQueue(31406)] = 56;
+			firstCategory[Assistant.DetachQueue(31409)] = 57;
+			firstCategory[Assistant.DetachQueue(31412)] = 58;
+			firstCategory[Assistant.DetachQueue(31415)] = 59;
+			firstCategory[Assistant.DetachQueue(31438)] = 60;
+			firstCategory[Assistant.DetachQueue(31457)] = 61;
+			firstCategory[Assistant.DetachQueue(31482)] = 62;
+			firstCategory[Assistant.DetachQueue(31505)] = 63;
+			firstCategory[Assistant.DetachQueue(32229)] = 64;
+			firstCategory[Assistant.DetachQueue(31545)] = 65;
+			firstCategory[Assistant.DetachQueue(31548)] = 66;
+			firstCategory[Assistant.DetachQueue(31551)] = 67;
+			firstCategory[Assistant.DetachQueue(31554)] = 68;
+			firstCategory[Assistant.DetachQueue(31557)] = 69;
+			firstCategory[Assistant.DetachQueue(31560)] = 70;
+			firstCategory[Assistant.DetachQueue(31563)] = 71;
+			firstCategory[Assistant.DetachQueue(31566)] = 72;
+			firstCategory[Assistant.DetachQueue(31569)] = 73;
+			firstCategory[Assistant.DetachQueue(31572)] = 74;
+			firstCategory[Assistant.DetachQueue(31575)] = 75;
+			firstCategory[Assistant.DetachQueue(31578)] = 76;
+			firstCategory[Assistant.DetachQueue(31581)] = 77;
+			firstCategory[Assistant.DetachQueue(31584)] = 78;
+			firstCategory[Assistant.DetachQueue(31587)] = 79;
+			firstCategory[Assistant.DetachQueue(31590)] = 80;
+			firstCategory[Assistant.DetachQueue(31593)] = 81;
+			firstCategory[Assistant.DetachQueue(31596)] = 82;
+			firstCategory[Assistant.DetachQueue(31599)] = 83;
+			firstCategory[Assistant.DetachQueue(31602)] = 84;
+			firstCategory[Assistant.DetachQueue(31605)] = 85;
+			firstCategory[Assistant.DetachQueue(31608)] = 86;
+			firstCategory[Assistant.DetachQueue(31611)] = 87;
+			firstCategory[Assistant.DetachQueue(31614)] = 88;
+			firstCategory[Assistant.DetachQueue(31617)] = 89;
+			firstCategory[Assistant.DetachQueue(31620)] = 90;
+			firstCategory[Assistant.DetachQueue(31623)] = 91;
+			firstCategory[Assistant.DetachQueue(31642)] = 92;
+			firstCategory[Assistant.DetachQueue(31649)] = 93;
+			firstCategory[Assistant.DetachQueue(31670)] = 94;
+			// DetachQueue(32041) is assigned here and again at indexes 97, 109, 111, 112, 117 and
+			// 125. Only the last write survives, so a lookup of that key yields 125. Indexes 95,
+			// 97, 109, 111, 112 and 117 cannot be returned through that key.
+			firstCategory[Assistant.DetachQueue(32041)] = 95;
+			firstCategory[Assistant.DetachQueue(38015)] = 96;
+			firstCategory[Assistant.DetachQueue(32041)] = 97;
+			firstCategory[Assistant.DetachQueue(32054)] = 98;
+			firstCategory[Assistant.DetachQueue(31762)] = 99;
+			firstCategory[Assistant.DetachQueue(32083)] = 100;
+			firstCategory[Assistant.DetachQueue(32164)] = 101;
+			firstCategory[Assistant.DetachQueue(31961)] = 102;
+			firstCategory[Assistant.DetachQueue(31974)] = 103;
+			firstCategory[Assistant.DetachQueue(32251)] = 104;
+			firstCategory[Assistant.DetachQueue(32181)] = 105;
+			firstCategory[Assistant.DetachQueue(33275)] = 106;
+			firstCategory[Assistant.DetachQueue(31882)] = 107;
+			firstCategory[Assistant.DetachQueue(32483)] = 108;
+			firstCategory[Assistant.DetachQueue(32041)] = 109;
+			firstCategory[Assistant.DetachQueue(33388)] = 110;
+			firstCategory[Assistant.DetachQueue(32041)] = 111;
+			firstCategory[Assistant.DetachQueue(32041)] = 112;
+			firstCategory[Assistant.DetachQueue(31526)] = 113;
+			firstCategory[Assistant.DetachQueue(31031)] = 114;
+			firstCategory[Assistant.DetachQueue(31830)] = 115;
+			firstCategory[Assistant.DetachQueue(32108)] = 116;
+			firstCategory[Assistant.DetachQueue(32041)] = 117;
+			firstCategory[Assistant.DetachQueue(31948)] = 118;
+			firstCategory[Assistant.DetachQueue(32416)] = 119;
+			firstCategory[Assistant.DetachQueue(32272)] = 120;
+			firstCategory[Assistant.DetachQueue(32636)] = 121;
+			firstCategory[Assistant.DetachQueue(33740)] = 122;
+			firstCategory[Assistant.DetachQueue(31909)] = 123;
+			firstCategory[Assistant.DetachQueue(32561)] = 124;
+			firstCategory[Assistant.DetachQueue(32041)] = 125;
+			firstCategory[Assistant.DetachQueue(33853)] = 126;
+			firstCategory[Assistant.DetachQueue(33369)] = 127;
+			firstCategory[Assistant.DetachQueue(31691)] = 128;
+			firstCategory[Assistant.DetachQueue(31712)] = 129;
+			firstCategory[Assistant.DetachQueue(31721)] = 130;
+			firstCategory[Assistant.DetachQueue(31790)] = 131;
+			firstCategory[Assistant.DetachQueue(31755)] = 132;
+			firstCategory[Assistant.DetachQueue(32741)] = 133;
+			firstCategory[Assistant.DetachQueue(31775)] = 134;
+			firstCategory[Assistant.DetachQueue(32326)] = 135;
+			firstCategory[Assistant.DetachQueue(32917)] = 136;
+			firstCategory[Assistant.DetachQueue(32434)] = 137;
+			firstCategory[Assistant.DetachQueue(31855)] = 138;
+			firstCategory[Assistant.DetachQueue(32610)] = 139;
+			// DetachQueue(31129) was already assigned index 13 above. This later write replaces
+			// it, so that key yields 140 and index 13 is no longer reachable by lookup.
+			firstCategory[Assistant.DetachQueue(31129)] = 140;
+			firstCategory[Assistant.DetachQueue(32834)] = 141;
+			firstCategory[Assistant.DetachQueue(32283)] = 142;
+			firstCategory[Assistant.DetachQueue(32760)] = 143;
+			firstCategory[Assistant.DetachQueue(32677)] = 144;
+			firstCategory[Assistant.DetachQueue(32811)] = 145;
+			firstCategory[Assistant.DetachQueue(32890)] = 146;
+			firstCategory[Assistant.DetachQueue(32240)] = 147;
+			firstCategory[Assistant.DetachQueue(32631)] = 148;
+			firstCategory[Assistant.DetachQueue(32022)] = 149;
+			firstCategory[Assistant.DetachQueue(31993)] = 150;
+			firstCategory[Assistant.DetachQueue(32352)] = 151;
+			firstCategory[Assistant.DetachQueue(32587)] = 152;
+			firstCategory[Assistant.DetachQueue(32488)] = 153;
+			firstCategory[Assistant.DetachQueue(32135)] = 154;
+			firstCategory[Assistant.DetachQueue(32707)] = 155;
+			firstCategory[Assistant.DetachQueue(32662)] = 156;
+			firstCategory[Assistant.DetachQueue(32784)] = 157;
+			firstCategory[Assistant.DetachQueue(32204)] = 158;
+			firstCategory[Assistant.DetachQueue(32991)] = 159;
+			firstCategory[Assistant.DetachQueue(32936)] = 160;
+			firstCategory[Assistant.DetachQueue(32949)] = 161;
+			firstCategory[Assistant.DetachQueue(33015)] = 162;
+			firstCategory[Assistant.DetachQueue(32972)] = 163;
+			firstCategory[Assistant.DetachQueue(33004)] = 164;
+			firstCategory[Assistant.DetachQueue(32429)] = 165;
+			firstCategory[Assistant.DetachQueue(33028)] = 166;
+			firstCategory[Assistant.DetachQueue(33100)] = 167;
+			firstCategory[Assistant.DetachQueue(33045)] = 168;
+			firstCategory[Assistant.DetachQueue(33058)] = 169;
+			firstCategory[Assistant.DetachQueue(33081)] = 170;
+			firstCategory[Assistant.DetachQueue(33168)] = 171;
+			firstCategory[Assistant.DetachQueue(33113)] = 172;
+			firstCategory[Assistant.DetachQueue(33126)] = 173;
+			firstCategory[Assistant.DetachQueue(33149)] = 174;
+			firstCategory[Assistant.DetachQueue(32655)] = 175;
+			firstCategory[Assistant.DetachQueue(33181)] = 176;
+			firstCategory[Assistant.DetachQueue(33249)] = 177;
+			firstCategory[Assistant.DetachQueue(33194)] = 178;
+			firstCategory[Assistant.DetachQueue(33207)] = 179;
+			firstCategory[Assistant.DetachQueue(33262)] = 180;
+			firstCategory[Assistant.DetachQueue(33230)] = 181;
+			firstCategory[Assistant.DetachQueue(32873)] = 182;
+			firstCategory[Assistant.DetachQueue(32470)] = 183;
+			firstCategory[Assistant.DetachQueue(33343)] = 184;
+			firstCategory[Assistant.DetachQueue(33288)] = 185;
+			firstCategory[Assistant.DetachQueue(33301)] = 186;
+			firstCategory[Assistant.DetachQueue(33324)] = 187;
+			firstCategory[Assistant.DetachQueue(33356)] = 188;
+			firstCategory[Assistant.DetachQueue(32696)] = 189;
+			firstCategory[Assistant.DetachQueue(32566)] = 190;
+			firstCategory[Assistant.DetachQueue(33456)] = 191;
+			firstCategory[Assistant.DetachQueue(33401)] = 192;
+			firstCategory[Assistant.DetachQueue(33414)] = 193;
+			firstCategory[Assistant.DetachQueue(33480)] = 194;
+			firstCategory[Assistant.DetachQueue(33437)] = 195;
+			firstCategory[Assistant.DetachQueue(33469)] = 196;
+			firstCategory[Assistant.DetachQueue(32513)] = 197;
+			firstCategory[Assistant.DetachQueue(33493)] = 198;
+			firstCategory[Assistant.DetachQueue(33565)] = 199;
+			firstCategory[Assistant.DetachQueue(33510)] = 200;
+			firstCategory[Assistant.DetachQueue(33523)] = 201;
+			firstCategory[Assistant.DetachQueue(33546)] = 202;
+			firstCategory[Assistant.DetachQueue(33633)] = 203;
+			firstCategory[Assistant.DetachQueue(33578)] = 204;
+			firstCategory[Assistant.DetachQueue(33591)] = 205;
+			firstCategory[Assistant.DetachQueue(33614)] = 206;
+			firstCategory[Assistant.DetachQueue(32866)] = 207;
+			firstCategory[Assistant.DetachQueue(33646)] = 208;
+			firstCategory[Assistant.DetachQueue(33714)] = 209;
+			firstCategory[Assistant.DetachQueue(33659)] = 210;
+			firstCategory[Assistant.DetachQueue(33672)] = 211;
+			firstCategory[Assistant.DetachQueue(33727)] = 212;
+			firstCategory[Assistant.DetachQueue(33695)] = 213;
+			firstCategory[Assistant.DetachQueue(32728)] = 214;
+			firstCategory[Assistant.DetachQueue(32548)] = 215;
+			firstCategory[Assistant.DetachQueue(33808)] = 216;
+			firstCategory[Assistant.DetachQueue(33753)] = 217;
+			firstCategory[Assistant.DetachQueue(33766)] = 218;
+			firstCategory[Assistant.DetachQueue(33789)] = 219;
+			firstCategory[Assistant.DetachQueue(33821)] = 220;
+			firstCategory[Assistant.DetachQueue(32773)] = 221;
+			// After the overwrites, the table holds 216 entries, not 223. That is 223 writes minus
+			// 6 repeats of 32041 and 1 repeat of 31129. Any code that relies on Count, or on every
+			// index from 0 to 222 having a key, should take this into account.
+			firstCategory[Assistant.DetachQueue(33834)] = 222;
+		}
+		/// <summary>
+		/// Builds nodeInstance with the same argument-to-index pairs, in the same order, as
+		/// firstCategory. The two tables only agree while both lists are edited together, including
+		/// their order, since that order decides which duplicate wins.
+		/// </summary>
+		private static void ConnectControl()
+		{
+			// Creating a new dictionary drops any earlier nodeInstance contents, as with
+			// firstCategory. Each call rebuilds the full table.
+			nodeInstance = new Dictionary<string, int>();
+			nodeInstance[Assistant.DetachQueue(30922)] = 0;
+			nodeInstance[Assistant.DetachQueue(30933)] = 1;
+			nodeInstance[Assistant.DetachQueue(30946)] = 2;
+			nodeInstance[Assistant.DetachQueue(30963)] = 3;
+			nodeInstance[Assistant.DetachQueue(30984)] = 4;
+			nodeInstance[Assistant.DetachQueue(30997)] = 5;
+			nodeInstance[Assistant.DetachQueue(31012)] = 6;
+			nodeInstance[Assistant.DetachQueue(31807)] = 7;
+			nodeInstance[Assistant.DetachQueue(31052)] = 8;
+			nodeInstance[Assistant.DetachQueue(31071)] = 9;
+			nodeInstance[Assistant.DetachQueue(31092)] = 10;
+			nodeInstance[Assistant.DetachQueue(31109)] = 11;
+			nodeInstance[Assistant.DetachQueue(31118)] = 12;
+			nodeInstance[Assistant.DetachQueue(31129)] = 13;
+			nodeInstance[Assistant.DetachQueue(31142)] = 14;
+			nodeInstance[Assistant.DetachQueue(31155)] = 15;
+			nodeInstance[Assistant.DetachQueue(31166)] = 16;
+			nodeInstance[Assistant.DetachQueue(31175)] = 17;
+			nodeInstance[Assistant.DetachQueue(31182)] = 18;
+			nodeInstance[Assistant.DetachQueue(31189)] = 19;
+			nodeInstance[Assistant.DetachQueue(31200)] = 20;
+			nodeInstance[Assistant.DetachQueue(31209)] = 21;
+			nodeInstance[Assistant.DetachQueue(31218)] = 22;
+			nodeInstance[Assistant.DetachQueue(31225)] = 23;
+			nodeInstance[Assistant.DetachQueue(31236)] = 24;
+			nodeInstance[Assistant.DetachQueue(31247)] = 25;
+			nodeInstance[Assistant.DetachQueue(31256)] = 26;
+			nodeInstance[Assistant.DetachQueue(31267)] = 27;
+			nodeInstance[Assistant.DetachQueue(31286)] = 28;
+			nodeInstance[Assistant.DetachQueue(31295)] = 29;
+			nodeInstance[Assistant.DetachQueue(31306)] = 30;
+			nodeInstance[Assistant.DetachQueue(31321)] = 31;
+			nodeInstance[Assistant.DetachQueue(31338)] = 32;
+			nodeInstance[Assistant.DetachQueue(31343)] = 33;
+			nodeInstance[Assistant.DetachQueue(31346)] = 34;
+			nodeInstance[Assistant.DetachQueue(31349)] = 35;
+			nodeInstance[Assistant.DetachQueue(31352)] = 36;
+			nodeInstance[Assistant.DetachQueue(31355)] = 37;
+			nodeInstance[Assistant.DetachQueue(31358)] = 38;
+			nodeInstance[Assistant.DetachQueue(31361)] = 39;
+			nodeInstance[Assistant.DetachQueue(166)] = 40;
+			nodeInstance[Assistant.DetachQueue(31364)] = 41;
+			nodeInstance[Assistant.DetachQueue(31367)] = 42;
+			nodeInstance[Assistant.DetachQueue(31370)] = 43;
+			nodeInstance[Assistant.DetachQueue(31373)] = 44;
+			nodeInstance[Assistant.DetachQueue(31376)] = 45;
+			nodeInstance[Assistant.DetachQueue(31379)] = 46;
+			nodeInstance[Assistant.DetachQueue(31382)] = 47;
+			nodeInstance[Assistant.DetachQueue(31385)] = 48;
+			nodeInstance[Assistant.DetachQueue(31388)] = 49;
+			nodeInstance[Assistant.DetachQueue(31391)] = 50;
+			nodeInstance[Assistant.DetachQueue(31394)] = 51;
+			nodeInstance[Assistant.DetachQueue(31397)] = 52;
+			nodeInstance[Assistant.DetachQueue(31400)] = 53;
+			nodeInstance[Assistant.DetachQueue(163)] = 54;
+			nodeInstance[Assistant.DetachQueue(31403)] = 55;
+			nodeInstance[Assistant.DetachQueue(31406)] = 56;
+			nodeInstance[Assistant.DetachQueue(31409)] = 57;
+			nodeInstance[Assistant.DetachQueue(31412)] = 58;
+			nodeInstance[Assistant.DetachQueue(31415)] = 59;
+			nodeInstance[Assistant.DetachQueue(31438)] = 60;
+			nodeInstance[Assistant.DetachQueue(31457)] = 61;
+			nodeInstance[Assistant.DetachQueue(31482)] = 62;
+			nodeInstance[Assistant.DetachQueue(31505)] = 63;
+			nodeInstance[Assistant.DetachQueue(32229)] = 64;
+			nodeInstance[Assistant.DetachQueue(31545)] = 65;
+			nodeInstance[Assistant.DetachQueue(31548)] = 66;
+			nodeInstance[Assistant.DetachQueue(31551)] = 67;
+			nodeInstance[Assistant.DetachQueue(31554)] = 68;
+			nodeInstance[Assistant.DetachQueue(31557)] = 69;
+			nodeInstance[Assistant.DetachQueue(31560)] = 70;
+			nodeInstance[Assistant.DetachQueue(31563)] = 71;
+			nodeInstance[Assistant.DetachQueue(31566)] = 72;
+			nodeInstance[Assistant.DetachQueue(31569)] = 73;
+			nodeInstance[Assistant.DetachQueue(31572)] = 74;
+			nodeInstance[Assistant.DetachQueue(31575)] = 75;
+			nodeInstance[Assistant.DetachQueue(31578)] = 76;
+			nodeInstance[Assistant.DetachQueue(31581)] = 77;
+			nodeInstance[Assistant.DetachQueue(31584)] = 78;
+			nodeInstance[Assistant.DetachQueue(31587)] = 79;
+			nodeInstance[Assistant.DetachQueue(31590)] = 80;
+			nodeInstance[Assistant.DetachQueue(31593)] = 81;
+			nodeInstance[Assistant.DetachQueue(31596)] = 82;
+			nodeInstance[Assistant.DetachQueue(31599)] = 83;
+			nodeInstance[Assistant.DetachQueue(31602)] = 84;
+			nodeInstance[Assistant.DetachQueue(31605)] = 85;
+			nodeInstance[Assistant.DetachQueue(31608)] = 86;
+			nodeInstance[Assistant.DetachQueue(31611)] = 87;
+			nodeInstance[Assistant.DetachQueue(31614)] = 88;
+			nodeInstance[Assistant.DetachQueue(31617)] = 89;
+			nodeInstance[Assistant.DetachQueue(31620)] = 90;
+			nodeInstance[Assistant.DetachQueue(31623)] = 91;
+			nodeInstance[Assistant.DetachQueue(31642)] = 92;
+			nodeInstance[Assistant.DetachQueue(31649)] = 93;
+			nodeInstance[Assistant.DetachQueue(31670)] = 94;
+			// As in firstCategory, this key is written several more times further down, and the
+			// final write at index 125 is the one that stays.
+			nodeInstance[Assistant.DetachQueue(32041)] = 95;
+			nodeInstance[Assistant.DetachQueue(38015)] = 96;
+			nodeInstance[Assistant.DetachQueue(32041)] = 97;
+			nodeInstance[Assistant.DetachQueue(32054)] = 98;
+			nodeInstance[Assistant.DetachQueue(31762)] = 99;
+			nodeInstance[Assistant.DetachQueue(32083)] = 100;
+			nodeInstance[Assistant.DetachQueue(32164)] = 101;
+			nodeInstance[Assistant.DetachQueue(31961)] = 102;
+			nodeInstance[Assistant.DetachQueue(31974)] = 103;
+			nodeInstance[Assistant.DetachQueue(32251)] = 104;
+			nodeInstance[Assistant.DetachQueue(32181)] = 105;
+			nodeInstance[Assistant.DetachQueue(33275)] = 106;
+			nodeInstance[Assistant.DetachQueue(31882)] = 107;
+			nodeInstance[Assistant.DetachQueue(32483)] = 108;
+			nodeInstance[Assistant.DetachQueue(32041)] = 109;
+			nodeInstance[Assistant.DetachQueue(33388)] = 110;
+			nodeInstance[Assistant.DetachQueue(32041)] = 111;
+			nodeInstance[Assistant.DetachQueue(32041)] = 112;
+			nodeInstance[Assistant.DetachQueue(31526)] = 113;
+			nodeInstance[Assistant.DetachQueue(31031)] = 114;
+			nodeInstance[Assistant.DetachQueue(31830)] = 115;
+			nodeInstance[Assistant.DetachQueue(32108)] = 116;
+			nodeInstance[Assistant.DetachQueue(32041)] = 117;
+			nodeInstance[Assistant.DetachQueue(31948)] = 118;
+			nodeInstance[Assistant.DetachQueue(32416)] = 119;
+			nodeInstance[Assistant.DetachQueue(32272)] = 120;
+			nodeInstance[Assistant.DetachQueue(32636)] = 121;
+			nodeInstance[Assistant.DetachQueue(33740)] = 122;
+			nodeInstance[Assistant.DetachQueue(31909)] = 123;
+			nodeInstance[Assistant.DetachQueue(32561)] = 124;
+			nodeInstance[Assistant.DetachQueue(32041)] = 125;
+			nodeInstance[Assistant.DetachQueue(33853)] = 126;
+			nodeInstance[Assistant.DetachQueue(33369)] = 127;
+			nodeInstance[Assistant.DetachQueue(31691)] = 128;
+			nodeInstance[Assistant.DetachQueue(31712)] = 129;
+			nodeInstance[Assistant.DetachQueue(31721)] = 130;
+			nodeInstance[Assistant.DetachQueue(31790)] = 131;
+			nodeInstance[Assistant.DetachQueue(31755)] = 132;
+			nodeInstance[Assistant.DetachQueue(32741)] = 133;
+			nodeInstance[Assistant.DetachQueue(31775)] = 134;
+			nodeInstance[Assistant.DetachQueue(32326)] = 135;
+			nodeInstance[Assistant.DetachQueue(32917)] = 136;
+			nodeInstance[Assistant.DetachQueue(32434)] = 137;
+			nodeInstance[Assistant.DetachQueue(31855)] = 138;
+			nodeInstance[Assistant.DetachQueue(32610)] = 139;
+			// This overwrites the index 13 set earlier for the same key, so lookups return 140,
+			// matching firstCategory.
+			nodeInstance[Assistant.DetachQueue(31129)] = 140;
+			nodeInstance[Assistant.DetachQueue(32834)] = 141;
+			nodeInstance[Assistant.DetachQueue(32283)] = 142;
+			nodeInstance[Assistant.DetachQueue(32760)] = 143;
+			nodeInstance[Assistant.DetachQueue(32677)] = 144;
+			nodeInstance[Assistant.DetachQueue(32811)] = 145;
+			nodeInstance[Assistant.DetachQueue(32890)] = 146;
+			nodeInstance[Assistant.DetachQueue(32240)] = 147;
+			nodeInstance[Assistant.DetachQueue(32631)] = 148;
+			nodeInstance[Assistant.DetachQueue(32022)] = 149;
+			nodeInstance[Assistant.DetachQueue(31993)] = 150;
+			nodeInstance[Assistant.DetachQueue(32352)] = 151;
+			nodeInstance[Assistant.DetachQueue(32587)] = 152;
+			nodeInstance[Assistant.DetachQueue(32488)] = 153;
+			nodeInstance[Assistant.DetachQueue(32135)] = 154;
+			nodeInstance[Assistant.DetachQueue(32707)] = 155;
+			nodeInstance[Assistant.DetachQueue(32662)] = 156;
+			nodeInstance[Assistant.DetachQueue(32784)] = 157;
+			nodeInstance[Assistant.DetachQueue(32204)] = 158;
+			nodeInstance[Assistant.DetachQueue(32991)] = 159;
+			nodeInstance[Assistant.DetachQueue(32936)] = 160;
+			nodeInstance[Assistant.DetachQueue(32949)] = 161;
+			nodeInstance[Assistant.DetachQueue(33015)] = 162;
+			nodeInstance[Assistant.DetachQueue(32972)] = 163;
+			nodeInstance[Assistant.DetachQueue(33004)] = 164;
+			nodeInstance[Assistant.DetachQueue(32429)] = 165;
+			nodeInstance[Assistant.DetachQueue(33028)] = 166;
+			nodeInstance[Assistant.DetachQueue(33100)] = 167;
+			nodeInstance[Assistant.DetachQueue(33045)] = 168;
+			nodeInstance[Assistant.DetachQueue(33058)] = 169;
+			nodeInstance[Assistant.DetachQueue(33081)] = 170;
+			nodeInstance[Assistant.DetachQueue(33168)] = 171;
+			nodeInstance[Assistant.DetachQueue(33113)] = 172;
+			nodeInstance[Assistant.DetachQueue(33126)] = 173;
+			nodeInstance[Assistant.DetachQueue(33149)] = 174;
+			nodeInstance[Assistant.DetachQueue(32655)] = 175;
+			nodeInstance[Assistant.DetachQueue(33181)] = 176;
+			nodeInstance[Assistant.DetachQueue(33249)] = 177;
+			nodeInstance[Assistant.DetachQueue(33194)] = 178;
+			nodeInstance[Assistant.DetachQueue(33207)] = 179;
+			nodeInstance[Assistant.DetachQueue(33262)] = 180;
+			nodeInstance[Assistant.DetachQueue(33230)] = 181;
+			nodeInstance[Assistant.DetachQueue(32873)] = 182;
+			nodeInstance[Assistant.DetachQueue(32470)] = 183;
+			nodeInstance[Assistant.DetachQueue(33343)] = 184;
+			nodeInstance[Assistant.DetachQueue(33288)] = 185;
+			nodeInstance[Assistant.DetachQueue(33301)] = 186;
+			nodeInstance[Assistant.DetachQueue(33324)] = 187;
+			nodeInstance[Assistant.DetachQueue(33356)] = 188;
+			nodeInstance[Assistant.DetachQueue(32696)] = 189;
+			nodeInstance[Assistant.DetachQueue(32566)] = 190;
+			nodeInstance[Assistant.DetachQueue(33456)] = 191;
+			nodeInstance[Assistant.DetachQueue(33401)] = 192;
+			nodeInstance[Assistant.DetachQueue(33414)] = 193;
+			nodeInstance[Assistant.DetachQueue(33480)] = 194;
+			nodeInstance[Assistant.DetachQueue(33437)] = 195;
+			nodeInstance[Assistant.DetachQueue(33469)] = 196;
+			nodeInstance[Assistant.DetachQueue(32513)] = 197;
+			nodeInstance[Assistant.DetachQueue(33493)] = 198;
+			nodeInstance[Assistant.DetachQueue(33565)] = 199;
+			nodeInstance[Assistant.DetachQueue(33510)] = 200;
+			nodeInstance[Assistant.DetachQueue(33523)] = 201;
+			nodeInstance[Assistant.DetachQueue(33546)] = 202;
+			nodeInstance[Assistant.DetachQueue(33633)] = 203;
+			nodeInstance[Assistant.DetachQueue(33578)] = 204;
+			nodeInstance[Assistant.DetachQueue(33591)] = 205;
+			nodeInstance[Assistant.DetachQueue(33614)] = 206;
+			nodeInstance[Assistant.DetachQueue(32866)] = 207;
+			nodeInstance[Assistant.DetachQueue(33646)] = 208;
+			nodeInstance[Assistant.DetachQueue(33714)] = 209;
+			nodeInstance[Assistant.DetachQueue(33659)] = 210;
+			nodeInstance[Assistant.DetachQueue(33672)] = 211;
+			nodeInstance[Assistant.DetachQueue(33727)] = 212;
+			nodeInstance[Assistant.DetachQueue(33695)] = 213;
+			nodeInstance[Assistant.DetachQueue(32728)] = 214;
+			nodeInstance[Assistant.DetachQueue(32548)] = 215;
+			nodeInstance[Assistant.DetachQueue(33808)] = 216;
+			nodeInstance[Assistant.DetachQueue(33753)] = 217;
+			nodeInstance[Assistant.DetachQueue(33766)] = 218;
+			nodeInstance[Assistant.DetachQueue(33789)] = 219;
+			nodeInstance[Assistant.DetachQueue(33821)] = 220;
+			nodeInstance[Assistant.DetachQueue(32773)] = 221;
+			// nodeInstance ends with the same 216 entries and the same surviving values as
+			// firstCategory.
+			nodeInstance[Assistant.DetachQueue(33834)] = 222;
+		}
+	}
+}

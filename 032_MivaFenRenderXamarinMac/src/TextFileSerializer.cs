@@ -1,0 +1,7 @@
+using MivaFen.Rendering;
+
+namespace MivaFen.Render.Xamarin.Mac
+{
+    /// <param name="gs">Graphics state.</param>
+    internal delegate void TextFileSerializer(PdfRenderingGraphicsState gs);
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.FlowDocument
+{
+	/// <summary>
+	/// NoOverflow is 0 and AbsoluteOverflow is 1; NoOverflow is the default.
+	/// </summary>
+	public enum PdfFlowTableStringCellOverflowMode
+	{
+		NoOverflow,
+		AbsoluteOverflow
+	}
+}

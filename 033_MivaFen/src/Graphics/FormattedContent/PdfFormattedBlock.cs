@@ -1,0 +1,5 @@
+using System;
+using System.IO;
+using MivaFen.LogicalStructure;
+using MivaFen.Actions;
+namespace MivaFen.Graphics.FormattedContent{public abstract class PdfFormattedBlock{public PdfFormattedBlock(){}public PdfStructureElement StructureElement{get{return structureElement;}set{structureElement=value;}}public PdfAction Action{get{return action;}set{action=value;}}internal virtual double SelectBitmap{get{return 0;}}internal virtual double SelectLine{get{return SelectBitmap;}}internal virtual double BatchBuildDrive{get{return 0;}}internal virtual double UnregisterStub{get{return BatchBuildDrive;}set{}}internal bool BuildAction{get{return _BuildAction;}set{_BuildAction=value;}}internal virtual bool ReduceComponent{get{return false;}}internal virtual bool SortImage(PdfFormattedBlock block){return false;}internal virtual void UncheckAssembly(PdfFormattedBlock firstBlock){}internal virtual bool RebuildAssembly(Stream stream,byte[] firstData,byte[] secondData,double interval){return false;}protected PdfStructureElement structureElement;protected PdfAction action;bool _BuildAction;}}

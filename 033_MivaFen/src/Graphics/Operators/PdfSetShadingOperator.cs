@@ -1,0 +1,5 @@
+using System;
+using System.IO;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+namespace MivaFen.Graphics.Operators{public class PdfSetShadingOperator:PdfContentStreamOperator{public PdfSetShadingOperator():base(PdfContentStreamOperatorType.SetShading){}public PdfSetShadingOperator(PdfCosName shadingID):this(shadingID,null){}internal PdfSetShadingOperator(PdfCosName shadingID,PdfCosDictionaryContainer source):base(PdfContentStreamOperatorType.SetShading){_ShadingID=shadingID;_CosShadingDictionaryContainer=source;}public PdfCosName ShadingID{get{return _ShadingID;}set{if(value==null){throw new ArgumentNullException("ShadingID");}_ShadingID=value;}}public PdfShading Shading{get{if(_Shading==null){if(_CosShadingDictionaryContainer!=null){_Shading=PdfShading.ExtractResource(_CosShadingDictionaryContainer);}}return _Shading;}}internal override void GenerateClient(Stream stream){if(_ShadingID!=null){MivaFen.Uwp.ControlFactory.UnregisterClient(stream,_ShadingID.Value);stream.WriteByte(32);base.GenerateClient(stream);}}PdfCosDictionaryContainer _CosShadingDictionaryContainer;PdfCosName _ShadingID;PdfShading _Shading;}}

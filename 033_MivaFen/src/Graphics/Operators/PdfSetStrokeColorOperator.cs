@@ -1,0 +1,3 @@
+using System;
+using System.IO;
+namespace MivaFen.Graphics.Operators{public class PdfSetStrokeColorOperator:PdfContentStreamOperator{public PdfSetStrokeColorOperator():base(PdfContentStreamOperatorType.SetStrokeColor){}public PdfSetStrokeColorOperator(double[] colorComponents):base(PdfContentStreamOperatorType.SetStrokeColor){_ColorComponents=colorComponents;}public double[] ColorComponents{get{return _ColorComponents;}set{if(value==null){throw new ArgumentNullException("ColorComponents");}_ColorComponents=value;}}internal override void GenerateClient(Stream stream){MivaFen.Uwp.ControlFactory.EnableClient(stream,_ColorComponents);base.GenerateClient(stream);}double[] _ColorComponents;}}

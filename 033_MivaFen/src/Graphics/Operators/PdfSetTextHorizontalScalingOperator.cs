@@ -1,0 +1,3 @@
+using System.IO;
+namespace MivaFen.Graphics.Operators{public class PdfSetTextHorizontalScalingOperator:PdfContentStreamOperator{public PdfSetTextHorizontalScalingOperator():base(PdfContentStreamOperatorType.SetTextHorizontalScaling){}public PdfSetTextHorizontalScalingOperator(double horizontalScaling):base(PdfContentStreamOperatorType.SetTextHorizontalScaling){_HorizontalScaling=horizontalScaling;}public double HorizontalScaling{get{return _HorizontalScaling;}set{_HorizontalScaling=value;}}internal override void GenerateClient(Stream stream){Uwp.ControlFactory.EnableClient(stream, new double[] {_HorizontalScaling}
+);base.GenerateClient(stream);}double _HorizontalScaling;}}

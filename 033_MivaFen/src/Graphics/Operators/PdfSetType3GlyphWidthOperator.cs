@@ -1,0 +1,3 @@
+using System.IO;
+namespace MivaFen.Graphics.Operators{public class PdfSetType3GlyphWidthOperator:PdfContentStreamOperator{public PdfSetType3GlyphWidthOperator():base(PdfContentStreamOperatorType.SetType3GlyphWidth){}public PdfSetType3GlyphWidthOperator(double wx,double wy):base(PdfContentStreamOperatorType.SetType3GlyphWidth){_WX=wx;_WY=wy;}public double WX{get{return _WX;}set{_WX=value;}}public double WY{get{return _WY;}set{_WY=value;}}internal override void GenerateClient(Stream stream){Uwp.ControlFactory.EnableClient(stream, new double[] {_WX ,_WY}
+);base.GenerateClient(stream);}double _WX;double _WY;}}

@@ -1,0 +1,3 @@
+using System.IO;
+namespace MivaFen.Graphics.Operators{public class PdfVCurveToOperator:PdfContentStreamOperator{public PdfVCurveToOperator():base(PdfContentStreamOperatorType.VCurveTo){}public PdfVCurveToOperator(double x2,double y2,double x3,double y3):base(PdfContentStreamOperatorType.VCurveTo){_X2=x2;_Y2=y2;_X3=x3;_Y3=y3;}public double X2{get{return _X2;}set{_X2=value;}}public double Y2{get{return _Y2;}set{_Y2=value;}}public double X3{get{return _X3;}set{_X3=value;}}public double Y3{get{return _Y3;}set{_Y3=value;}}internal override void GenerateClient(Stream stream){Uwp.ControlFactory.EnableClient(stream, new double[] {_X2 ,_Y2 ,_X3 ,_Y3}
+);base.GenerateClient(stream);}double _X2;double _Y2;double _X3;double _Y3;}}

@@ -1,0 +1,3 @@
+using System.IO;
+namespace MivaFen.Graphics.Operators{public class PdfYCurveToOperator:PdfContentStreamOperator{public PdfYCurveToOperator():base(PdfContentStreamOperatorType.YCurveTo){}public PdfYCurveToOperator(double x1,double y1,double x3,double y3):base(PdfContentStreamOperatorType.YCurveTo){_X1=x1;_Y1=y1;_X3=x3;_Y3=y3;}public double X1{get{return _X1;}set{_X1=value;}}public double Y1{get{return _Y1;}set{_Y1=value;}}public double X3{get{return _X3;}set{_X3=value;}}public double Y3{get{return _Y3;}set{_Y3=value;}}internal override void GenerateClient(Stream stream){Uwp.ControlFactory.EnableClient(stream, new double[] {_X1 ,_Y1 ,_X3 ,_Y3}
+);base.GenerateClient(stream);}double _X1;double _Y1;double _X3;double _Y3;}}

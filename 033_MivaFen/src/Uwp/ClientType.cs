@@ -1,0 +1,7 @@
+namespace MivaFen.Uwp
+{
+    class ClientType
+    {
+        internal byte[] versionID = new byte[512];
+    }
+}

@@ -1,0 +1,94 @@
+namespace MivaFen.Uwp
+{
+    internal class CommandEditor
+    {
+        internal static string[] lockInstance = new[]
+        {
+            // Japan1
+            "/HeiseiKakuGo-W5", "/HeiseiKakuGo-W5,Bold", "/HeiseiKakuGo-W5,Italic", "/HeiseiKakuGo-W5,BoldItalic",
+            "/HeiseiMin-W3", "/HeiseiMin-W3,Bold", "/HeiseiMin-W3,Italic", "/HeiseiMin-W3,BoldItalic",
+            "/KozMinPr6N-Regular", "/KozMinPr6N-Regular,Bold", "/KozMinPr6N-Regular,Italic", "/KozMinPr6N-Regular,BoldItalic",
+            // Korea1
+            "/HYGoThic-Medium", "/HYGoThic-Medium,Bold", "/HYGoThic-Medium,Italic", "/HYGoThic-Medium,BoldItalic",
+            "/HYSMyeongJo-Medium", "/HYSMyeongJo-Medium,Bold", "/HYSMyeongJo-Medium,Italic", "/HYSMyeongJo-Medium,BoldItalic",
+            // CNS1
+            "/MHei-Medium", "/MHei-Medium,Bold", "/MHei-Medium,Italic", "/MHei-Medium,BoldItalic",
+            "/MSung-Light", "/MSung-Light,Bold", "/MSung-Light,Italic", "/MSung-Light,BoldItalic",
+            // GB1
+            "/STSong-Light", "/STSong-Light,Bold", "/STSong-Light,Italic", "/STSong-Light,BoldItalic"
+        };
+
+        internal static string[][] firstCancel = new[]
+        {
+            // Japan1
+            new[] { "Adobe", "Japan1", "2", string.Empty }, new[] { "Adobe", "Japan1", "2", string.Empty }, new[] { "Adobe", "Japan1", "5", string.Empty }, 
+            // Korea1
+            new[] { "Adobe", "Korea1", "1", string.Empty }, new[] { "Adobe", "Korea1", "1", string.Empty }, 
+            // CNS1
+            new[] { "Adobe", "CNS1", "0", string.Empty }, new[] { "Adobe", "CNS1", "0", string.Empty }, 
+            // GB1
+            new[] { "Adobe", "GB1", "2", string.Empty }
+        };
+
+        internal static string[] childSession = new[]
+        {
+            // Japan1
+            "/UniJIS-UCS2-H", "/UniJIS-UCS2-H", "/UniJIS-UTF16-H", 
+            // Korea1
+            "/UniKS-UCS2-H", "/UniKS-UCS2-H", 
+            // CNS1
+            "/UniCNS-UCS2-H", "/UniCNS-UCS2-H", 
+            // GB1
+            "/UniGB-UCS2-H"
+        };
+
+        internal static string[] versionList = new[]
+        {
+            // Japan1
+            "[ 1 95 500 231 632 500 ]", "[ 1 95 500 231 632 500 ]", "[ 1 95 500 231 632 500 ]",
+            // Korea1
+            "[ 1 95 500 8094 8190 500 ]", "[ 1 95 500 8094 8190 500 ]",
+            // CNS1
+            "[ 1 95 500 13648 13742 500 ]", "[ 1 95 500 13648 13742 500 ]",
+            // GB1
+            "[ 1 95 500 814 939 500 7712 [ 500 ] 7716 [ 500 ] ]"
+        };
+
+        internal static int[] parentColor = new[]
+        {
+            // Japan1
+            4, 6, 34, 
+            // Korea1
+            4, 6, 
+            // CNS1
+            4, 6, 
+            // GB1
+            6
+        };
+
+        internal static string[] childFilter = new[]
+        {
+            // Japan1
+            "[-92 -250 1010 922]", "[-123 -257 1001 910]", "[-437 -340 1144 1317]",
+            // Korea1
+            "[-6 -145 1003 880]", "[0 -148 1001 880]",
+            // CNS1
+            "[-45 -250 1015 887]", "[-160 -249 1015 888]",
+            // GB1
+            "[-25 -254 1000 880]"
+        };
+
+        internal static double[][] windowInstance = new[]
+        {
+            new[] { 0.0, 875.0, -125.0, 250.0, 718.0, 500.0, 93.0, 93.0, 689.0, 1000.0, 500.0 },
+            new[] { 0.0, 857.0, -143.0, 250.0, 718.0, 500.0, 93.0, 93.0, 702.0, 1000.0, 500.0 },
+            new[] { 0.0, 1317.0, -340.0, 250.0, 742.0, 501.0, 80.0, 0.0, 500.0, 1000.0, 500.0 },
+
+            new[] { 0.0, 880.0, -120.0, 250.0, 880.0, 616.0, 93.0, 93.0, 1000.0, 1000.0, 500.0 },
+            new[] { 0.0, 880.0, -120.0, 250.0, 880.0, 616.0, 93.0, 93.0, 1000.0, 1000.0, 500.0 },
+            new[] { 0.0, 880.0, -120.0, 250.0, 880.0, 616.0, 93.0, 93.0, 1000.0, 1000.0, 500.0 },
+            new[] { 0.0, 880.0, -120.0, 250.0, 880.0, 616.0, 93.0, 93.0, 1000.0, 1000.0, 500.0 },
+            new[] { 0.0, 880.0, -120.0, 250.0, 880.0, 616.0, 93.0, 93.0, 1000.0, 1000.0, 500.0 },
+        };
+    }
+}

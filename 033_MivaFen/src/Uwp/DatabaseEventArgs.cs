@@ -1,0 +1,11 @@
+namespace MivaFen.Uwp
+{
+    internal enum DatabaseEventArgs : int
+    {
+        parentLine,
+        childLock,
+        currentUrl,
+        filterSet,
+        nextName
+    }
+}

@@ -1,0 +1,15 @@
+namespace MivaFen.Uwp
+{
+    /// <summary>
+    /// Values run 0 to 5 with no gaps. The default value is keywordsToken.
+    /// </summary>
+    enum DomainManager
+    {
+        keywordsToken = 0,
+        idInitialized = 1,
+        pathAvailable = 2,
+        handler = 3,
+        nodeMap = 4,
+        wrapperAvailable = 5,
+    }
+}

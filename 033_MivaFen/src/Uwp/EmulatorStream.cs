@@ -1,0 +1,7 @@
+namespace MivaFen.Uwp
+{
+    /// <summary>
+    /// Callback that receives a context and returns an int result.
+    /// </summary>
+    delegate int EmulatorStream(ContextEditor context);
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Uwp
+{
+	/// <summary>
+	/// Names the two argument positions used by CleanTreeNode.
+	/// </summary>
+	internal enum MenuStream : int
+	{
+		logCollection,
+		childUrl
+	} // MenuStream
+}

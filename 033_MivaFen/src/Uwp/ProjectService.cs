@@ -1,0 +1,9 @@
+namespace MivaFen.Uwp
+{
+    class ProjectService
+    {
+        internal int versionID;
+
+        internal byte[] lastData;
+    }
+}

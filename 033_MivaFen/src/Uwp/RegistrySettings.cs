@@ -1,0 +1,11 @@
+namespace MivaFen.Uwp
+{
+    /// <summary>
+    /// Two members with values 0 and 1.
+    /// </summary>
+    internal enum RegistrySettings : int
+    {
+        parentLine,
+        childLock
+    }
+}

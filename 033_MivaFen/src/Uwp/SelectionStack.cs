@@ -1,0 +1,8 @@
+namespace MivaFen.Uwp
+{
+    internal class SelectionStack
+    {
+        internal int currentCaption;
+        internal AddinDictionary filterCount;
+    }
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Uwp
+{
+	internal enum XmlFileEditor
+	{
+		/// <summary>
+		/// Code is 0 and is the default value of this type.
+		/// </summary>
+		Code,
+
+		NoticeTooltip
+	}
+}

@@ -1,0 +1,22 @@
+using MivaFen.View.Annotations;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+    internal class AddinLoader : ResourceTable
+    {
+        internal AddinLoader(PdfVisualSquareAnnotation square, GroupSerializer page) : base(square, page)
+        {
+        }
+
+        internal override int ConnectClient()
+        {
+            // Returns 0xff while unlocked and 0 while locked.
+            if (!m_Annotation.Annotation.Locked)
+            {
+                return 0xff;
+            }
+            return 0;
+        }
+    }
+}

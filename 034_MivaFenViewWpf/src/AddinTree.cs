@@ -1,0 +1,20 @@
+using MivaFen.View.Annotations;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+    internal class AddinTree : ResourceTable
+    {
+        internal AddinTree(PdfVisualPolylineAnnotation square, GroupSerializer page) : base(square, page)
+        {
+        }
+
+        /// <summary>
+        /// Always 0, whether the annotation is locked or not.
+        /// </summary>
+        internal override int ConnectClient()
+        {
+            return 0;
+        }
+    }
+}

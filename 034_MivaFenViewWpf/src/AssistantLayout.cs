@@ -1,0 +1,25 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+namespace MivaFen.View.Wpf
+{
+	// Manages creating thumbs and placing them in the adorner layer.
+	internal class AssistantLayout : MethodStream
+	{
+		internal AssistantLayout(MemoryLoader designerItem, int index, bool flag)
+			: base(designerItem, index, flag)
+		{
+		}
+
+		
+        /// <summary>
+        /// Handles made here are rectangles; this class derives from MethodStream directly, so it
+        /// does not get the PaneEditor drag wiring.
+        /// </summary>
+        internal override Thumb EnableContext(PathVisualAppearance appearance)
+		{
+            return new XmlFileStack(appearance);
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Handle variant whose drag thumb is drawn as a diamond.
+	/// </summary>
+	internal class ComponentAttribute : PaneEditor
+	{
+		internal ComponentAttribute(MemoryLoader owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
+		{
+		}
+
+		internal override Thumb EnableContext(PathVisualAppearance appearance)
+		{
+			return new StoreInfo(appearance);
+		}
+	}
+}

@@ -1,0 +1,29 @@
+namespace MivaFen.View.Wpf
+{
+    internal class DatabaseFactory : System.Collections.ObjectModel.Collection<AssemblyContext>
+    {
+        private PdfVisualDocument document;
+        internal DatabaseFactory(PdfVisualDocument document)
+        {
+            this.document = document;
+        }
+
+        /// <summary>
+        /// The document is assigned before the duplicate check, so an item that is already present
+        /// is still re-pointed at this document.
+        /// </summary>
+        protected override void InsertItem(int index, AssemblyContext item)
+        {
+            if ((object)document != (object)item.Document)
+            {
+                item.Document = document;
+            }
+            // A duplicate insert is ignored silently, so Count does not grow and no exception is
+            // thrown.
+            if (IndexOf(item) == -1)
+            {
+                base.InsertItem(index, item);
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using MivaFen.View.Annotations;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+    internal class FunctionInvoker : ResourceTable
+    {
+        internal FunctionInvoker(PdfVisualLinkAnnotation square, GroupSerializer page) : base(square, page)
+        {
+        }
+
+        internal override int ConnectClient()
+        {
+            // Returns 0xff while unlocked and 0 while locked.
+            if (!m_Annotation.Annotation.Locked)
+            {
+                return 0xff;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Links use their own visual instead of the default one.
+        /// </summary>
+        internal override MemoryLoader AttachAssembly() => new OutlineConverter(this);
+    }
+}

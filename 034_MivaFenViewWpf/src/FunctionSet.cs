@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Input;
+using MivaFen.View.Annotations;
+
+namespace MivaFen.View.Wpf
+	{
+	/// <summary>
+	/// Sets the icon of a text annotation from the command parameter.
+	/// </summary>
+	internal class FunctionSet : ICommand
+		{
+		private PdfVisualAnnotation _annotation;
+
+		public FunctionSet(PdfVisualAnnotation annotation)
+			{
+			_annotation = annotation;
+			}
+
+        #region ICommand Members
+
+        public event EventHandler CanExecuteChanged;
+
+        public bool CanExecute(object parameter)
+			{
+			return true;
+			}
+
+        public void Execute(object parameter)
+			{
+			// A direct cast, so other annotation types throw. A parameter that is not a string
+			// assigns null.
+			PdfVisualTextAnnotation text = (PdfVisualTextAnnotation)this._annotation;
+			text.IconName = parameter as string;
+			}
+
+		#endregion
+		}
+	}

@@ -1,0 +1,705 @@
+namespace MivaFen.View.Wpf
+{
+    using global::MivaFen.Graphics;
+    using global::MivaFen.Rendering;
+    using global::MivaFen.View.Content;
+    using System;
+    using System.Collections.Generic;
+    using System.Linq;
+    using System.Security;
+    using System.Windows;
+    using System.Windows.Documents;
+
+    /// <summary>
+    /// Per-page rendering state: pixel size at the current zoom, grid row and column, search
+    /// results and annotation and form-field overlays. Pixel fields live in the base class.
+    /// </summary>
+    internal class GroupSerializer : Assembly
+    {
+        #region  Class FunctionService 
+
+        internal class FunctionService
+            : IComparer<GroupSerializer>
+        {
+            public FunctionService()
+            {
+            }
+
+            /// <summary>
+            /// Orders pages by their index in the viewer, so each page must be registered with
+            /// ShowOptions. Subtraction is safe because page indices are non-negative and small.
+            /// </summary>
+            public int Compare(GroupSerializer x, GroupSerializer y)
+            {
+                int result = x.ShowOptions.GetPageIndex(x);
+                int num = y.ShowOptions.GetPageIndex(y);
+                return result - num;
+            }
+        }
+
+        #endregion Class FunctionService 
+
+        #region Internal variables
+        private RegistryContext highlightAdorner;
+        private bool isInvalidated;
+        private bool isRenderingCompleted;
+        private bool isRendering;
+        private List<PdfVisualTextSearchResult> searchResults;
+        private List<ResourceTable> overlays;
+        private PdfVisualPage visualPage;
+        private int pageX;
+        private int pageY;
+        private int row;
+        private int column;
+        #endregion Internal variables
+
+        #region Construction
+        /// <summary>
+        /// One overlay is built per visual annotation, in annotation order. Later entries are
+        /// treated as topmost by hit testing.
+        /// </summary>
+        internal GroupSerializer(PdfVisualPage visualPage, AssemblyContext viewer)
+        {
+            this.visualPage = visualPage;
+            this.urlHeader = viewer;
+            this.isRendering = false;
+            this.rootUserData = true;
+            this.isInvalidated = false;
+            this.isRenderingCompleted = false;
+            this.searchResults = new List<PdfVisualTextSearchResult>();
+            this.overlays = new List<ResourceTable>();
+
+            int num = 0;
+            while (num < visualPage.VisualAnnotations.Count)
+            {
+                ResourceTable overlay = ResourceTable.IncreaseContext(visualPage.VisualAnnotations[num], this);
+                overlay.ShowOptions = viewer;
+                this.overlays.Add(overlay);
+                num++;
+            }
+        }
+        #endregion Construction
+
+        #region Public properties
+        internal List<PdfVisualTextSearchResult> BatchBuildDomain
+        {
+            get
+            {
+                return this.searchResults;
+            }
+        }
+
+        internal List<ResourceTable> BuildAssembly
+        {
+            get
+            {
+                return this.overlays;
+            }
+        }
+
+        internal PdfVisualPage OrderTeltanex
+        {
+            get
+            {
+                return this.visualPage;
+            }
+        }
+
+        internal int SavePackage
+        {
+            get
+            {
+                return this.pageX;
+            }
+            set
+            {
+                this.pageX = value;
+            }
+        }
+
+        internal int UncheckPane
+        {
+            get
+            {
+                return this.pageY;
+            }
+            set
+            {
+                this.pageY = value;
+            }
+        }
+
+        /// <summary>
+        /// Page pixel width plus 2. The extra 2 makes room for a one-pixel border on each side, so
+        /// a 600 pixel page takes 602 in layout.
+        /// </summary>
+        internal int DeleteDialog
+        {
+            get
+            {
+                return base.sessionDisposed + 2;
+            }
+        }
+
+        /// <summary>
+        /// Page pixel height plus 2, for the same border as DeleteDialog.
+        /// </summary>
+        internal int CloneView
+        {
+            get
+            {
+                return base.logCollection + 2;
+            }
+        }
+
+        internal int JoinForm
+        {
+            get
+            {
+                return this.row;
+            }
+            set
+            {
+                this.row = value;
+            }
+        }
+
+        internal int LoadGroup
+        {
+            get
+            {
+                return this.column;
+            }
+            set
+            {
+                this.column = value;
+            }
+        }
+        #endregion Public properties
+
+        #region Private properties
+        internal override PdfStandardRectangle SelectStore
+        {
+            get
+            {
+                return this.visualPage.Page.VisibleBox;
+            }
+        }
+
+        internal override int UncheckDirectory
+        {
+            get
+            {
+                return this.visualPage.Page.Rotation;
+            }
+        }
+        #endregion Private properties
+
+        #region Public methods
+        /// <summary>
+        /// Raises the ready notification only when every region belongs to the current pass. A
+        /// region belongs when its page matches urlList and its pass token equals SearchForm. An
+        /// empty region list counts as all current.
+        /// </summary>
+        internal override void DisconnectNetwork(IEnumerable<StubDesigner> regions, bool isFinalPass, int passToken, object source)
+        {
+            bool flag = true;
+            foreach (StubDesigner regionProcessingInfo in regions)
+            {
+                regionProcessingInfo.UnregisterTreeNode();
+                if (regionProcessingInfo.SortConnection == this.urlList)
+                {
+                    if (regionProcessingInfo.DisconnectNetwork == SearchForm)
+                    {
+                        continue;
+                    }
+                }
+
+                flag = false;
+            }
+
+            // A non-short-circuit '&'. Both operands are evaluated, but neither has side effects.
+            if (this.uriHeader != null & flag)
+            {
+                this.uriHeader.EditCommand(regions);
+            }
+
+            if (isFinalPass)
+            {
+                DetachDeployment(regions, true, passToken);
+            }
+        }
+
+        /// <summary>
+        /// Starts a new pass by bumping SearchForm, so tiles from older passes stop matching. It
+        /// then recomputes pixel size and origin at the given zoom.
+        /// </summary>
+        internal override void EditCommand(int pageIndex, double zoomFactor)
+        {
+            int passCount = this.SearchForm;
+            this.SearchForm = passCount + 1;
+            bool flag;
+            // The invalidated flag stays set once raised. It is also raised when the page index
+            // changes on a page that had finished rendering. On the same page index it is cleared.
+            if (!this.isInvalidated)
+            {
+                if (urlList != pageIndex)
+                {
+                    flag = isRenderingCompleted;
+                }
+                else
+                {
+                    flag = false;
+                }
+            }
+            else
+            {
+                flag = true;
+            }
+
+            this.isInvalidated = flag;
+            this.urlList = pageIndex;
+            PdfPage page = this.visualPage.Page;
+            // The array holds the image box as left, top, right, bottom. Width is right minus
+            // left, and height is bottom minus top.
+            int[] array = PdfPageRenderer.GetImageBoxForVisual(page.VisibleBox, page.Rotation, page.UserUnit * zoomFactor, page.UserUnit * zoomFactor);
+            this.sessionDisposed = array[2] - array[0];
+            this.logCollection = array[3] - array[1];
+            this.userDataHeader = array[0];
+            this.childHandler = array[1];
+            int num = 0;
+            while (num < this.overlays.Count)
+            {
+                this.overlays[num].EditCommand(pageIndex, zoomFactor);
+                num++;
+            }
+        }
+
+        /// <summary>
+        /// Splits the page into 512-pixel tiles and keeps those that intersect the clip. Tile count
+        /// rounds up: a 1100 by 700 page gives 3 columns and 2 rows, and the edge tiles are 76 and
+        /// 188 pixels.
+        /// </summary>
+        internal override void AddBookmark(int tileWidth, int tileHeight, int clipWidth, int clipHeight)
+        {
+            Dictionary<long, StubDesigner> dictionary = new Dictionary<long, StubDesigner>();
+            int num = (this.logCollection + 512 - 1) / 512;
+            int num2 = (this.sessionDisposed + 512 - 1) / 512;
+            for (int i = 0; i < num; i++)
+            {
+                for (int j = 0; j < num2; j++)
+                {
+                    int num3 = j * 512;
+                    int num4 = i * 512;
+                    int num5 = Math.Min(this.sessionDisposed - num3, 512);
+                    int num6 = Math.Min(this.logCollection - num4, 512);
+                    // Tile position is offset by the page's screen origin, so visibility is tested
+                    // in viewport coordinates against a clip rectangle that starts at 0,0.
+                    if (base.ListActivator(num3 + this.firstPath, num4 + this.namesMap, num5, num6, 0, 0, clipWidth, clipHeight))
+                    {
+                        StubDesigner tileProcessingInfo = new StubDesigner(this, tileWidth, tileHeight, i, j, num5, num6);
+                        dictionary.Add(tileProcessingInfo.EditCommand, tileProcessingInfo);
+                    }
+                }
+            }
+
+            if (this.uriHeader != null)
+            {
+                this.uriHeader.AddBookmark(dictionary);
+                this.uriHeader.ListActivator(dictionary);
+            }
+
+            double tileScale = this.urlHeader.ScaledZoom / 100.0 * this.urlHeader.ActiveDpi / 72.0;
+            // The tile manager returns the tiles it handled. Those without BuildRegistry set still
+            // need rendering and go to the visual.
+            Dictionary<long, StubDesigner> dictionary2 = ((MenuItemLoader)this.urlHeader.TileManager).SelectAssistant(this, dictionary, this.rootGenerator, 0, tileScale, tileScale);
+            List<StubDesigner> list = new List<StubDesigner>();
+            foreach (KeyValuePair<long, StubDesigner> current in dictionary2)
+            {
+                if (!current.Value.BuildRegistry)
+                {
+                    list.Add(current.Value);
+                }
+            }
+
+            if (this.uriHeader != null)
+            {
+                this.uriHeader.EditCommand((IEnumerable<StubDesigner>)list);
+                // If no requested tile was already built, the visual's completion step runs here.
+                if (list.Count == dictionary.Count)
+                {
+                    this.uriHeader.DetachDeployment();
+                }
+            }
+
+            int k = 0;
+            while (k < this.overlays.Count)
+            {
+                int j = 0;
+                while (j < this.overlays[k].SortConnection)
+                {
+                    this.overlays[k].AddBookmark(j, tileWidth, tileHeight, clipWidth, clipHeight);
+                    j++;
+                }
+
+                k++;
+            }
+        }
+
+        internal override void SortCommand(int pageIndex)
+        {
+            base.SortCommand(pageIndex);
+            int num = 0;
+            while (num < this.overlays.Count)
+            {
+                this.overlays[num].SortCommand(pageIndex);
+                num++;
+            }
+        }
+
+        /// <summary>
+        /// Visible fraction of the page inside the viewport, from 0 to 1. It becomes negative when
+        /// the page lies fully outside, and divides by zero when the page size is 0.
+        /// </summary>
+        internal double QuoteSymbol(Size viewportSize)
+        {
+            int num = Math.Max(this.firstPath, 0);
+            int num2 = Math.Max(this.namesMap, 0);
+            int num3 = Math.Min(this.firstPath + this.sessionDisposed, (int)viewportSize.Width);
+            int num4 = Math.Min(this.namesMap + this.logCollection, (int)viewportSize.Height);
+            return (double)((num3 - num) * (num4 - num2)) / (double)(this.sessionDisposed * this.logCollection);
+        }
+
+        /// <summary>
+        /// Converts a rectangle from page units to pixels, rounding to the nearest pixel. The
+        /// result is relative to the page, not the viewport.
+        /// </summary>
+        internal Rect ShowProcess(PdfVisualRectangle rectangle)
+        {
+            Point point = CloseFunction(rectangle.Left, rectangle.Top);
+            int num = (int)((double)this.sessionDisposed * rectangle.Width / this.visualPage.Page.Width + 0.5);
+            int num2 = (int)((double)this.logCollection * rectangle.Height / this.visualPage.Page.Height + 0.5);
+            return new Rect(point.X, point.Y, num, num2);
+        }
+
+        internal Point CloseFunction(double location_x, double location_y)
+        {
+            int num = (int)((double)this.sessionDisposed * location_x / this.visualPage.Page.Width + 0.5);
+            int y = (int)((double)this.logCollection * location_y / this.visualPage.Page.Height + 0.5);
+            return new Point(num, y);
+        }
+
+        /// <summary>
+        /// Reverse of CloseFunction. It subtracts the page's screen origin first, so it takes
+        /// viewport pixels. Results are not rounded.
+        /// </summary>
+        internal PdfPoint ViewCommand(double page_x, double page_y)
+        {
+            double x = (double)this.visualPage.Page.Width * (page_x - (double)base.JoinImage) / (double)this.sessionDisposed;
+            double y = (double)this.visualPage.Page.Height * (page_y - (double)base.AttachProject) / (double)this.logCollection;
+            return new PdfPoint(x, y);
+        }
+
+        internal PdfVisualRectangle ToggleActivity(Rect pixelBounds)
+        {
+            PdfPoint pdfPoint = ViewCommand(pixelBounds.X, pixelBounds.Y);
+            PdfPoint pdfPoint2 = ViewCommand(pixelBounds.X + pixelBounds.Width, pixelBounds.Y + pixelBounds.Height);
+            return new PdfVisualRectangle(pdfPoint.X, pdfPoint.Y, pdfPoint2.X - pdfPoint.X, pdfPoint2.Y - pdfPoint.Y);
+        }
+        #endregion Public methods
+
+        #region Protected methods
+        /// <summary>
+        /// Forwards regions to the bitmap service while work is pending. Completion fires only once
+        /// nothing is pending, this is the final pass, and rendering had been started.
+        /// </summary>
+        protected override void DetachDeployment(IEnumerable<StubDesigner> regions, bool isFinalPass, int passToken)
+        {
+            if (this.rootGenerator.BatchBuildMethod > 0)
+            {
+                this.rootGenerator.LoadDisk(regions);
+            }
+
+            if (this.rootGenerator.BatchBuildMethod == 0 & isFinalPass && this.urlHeader != null && this.isRendering)
+            {
+                this.isRenderingCompleted = true;
+                this.isRendering = false;
+                this.isInvalidated = false;
+                this.urlHeader.OnPageRenderingCompleted(this.urlHeader.GetPageIndex(this));
+                if (this.uriHeader != null)
+                {
+                    this.uriHeader.DetachDeployment();
+                }
+            }
+        }
+        #endregion Protected methods
+
+        #region Internal methods
+        /// <summary>
+        /// Marks rendering as started. It must come before DetachDeployment can report completion,
+        /// because that step checks isRendering.
+        /// </summary>
+        internal void ToggleStream()
+        {
+            this.isRenderingCompleted = false;
+            this.isRendering = true;
+            if (this.urlHeader != null)
+            {
+                this.urlHeader.OnPageRenderingStarted(this.urlHeader.GetPageIndex(this));
+            }
+        }
+
+        /// <summary>
+        /// Does nothing unless rendering is in progress, so the cancel event is never raised twice.
+        /// </summary>
+        internal void EditAssistant()
+        {
+            if (this.urlHeader != null)
+            {
+                if (this.isRendering)
+                {
+                    this.isRenderingCompleted = false;
+                    this.isInvalidated = false;
+                    this.isRendering = false;
+                    this.urlHeader.OnPageRenderingCancelled(this.urlHeader.GetPageIndex(this));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Searches backwards so the overlay added last wins when overlays overlap. A hit on a
+        /// hidden overlay type returns null and does not fall through to overlays beneath it.
+        /// </summary>
+        internal ResourceTable FormatOptions(int location_x, int location_y)
+        {
+            ResourceTable result = null;
+            for (int i = this.overlays.Count - 1; i >= 0; i--)
+            {
+                if (this.overlays[i].SearchConnection)
+                {
+                    if (!this.overlays[i].AllocateQueue)
+                    {
+                        if (this.overlays[i].RebuildOptions(location_x, location_y))
+                        {
+                            result = this.overlays[i];
+                            break;
+                        }
+                    }
+                }
+            }
+
+            if (result != null)
+            {
+                if (result is PackageEventArgs)
+                {
+                    if (!this.urlHeader.ShowFormFields)
+                    {
+                        result = null;
+                    }
+                }
+                else if (!this.urlHeader.ShowAnnotations)
+                {
+                    result = null;
+                }
+            }
+
+            return result;
+        }
+
+        internal List<ResourceTable> RemoveServer(Rect pixelRect)
+        {
+            List<ResourceTable> list = new List<ResourceTable>();
+            int i = 0;
+            while (i < this.overlays.Count)
+            {
+                if (this.overlays[i].ViewTeltanex(pixelRect))
+                {
+                    if (this.overlays[i] is PackageEventArgs && this.urlHeader.ShowFormFields || !(this.overlays[i] is PackageEventArgs) && this.urlHeader.ShowAnnotations)
+                    {
+                        list.Add(this.overlays[i]);
+                    }
+                }
+
+                i++;
+            }
+
+            return list;
+        }
+
+        /// <summary>
+        /// Bounding box of the given overlays in pixels. With an empty sequence, the sentinels
+        /// produce a rectangle with negative size.
+        /// </summary>
+        internal Rect OrderView(IEnumerable<ResourceTable> overlays)
+        {
+            int num = 999999;
+            int num2 = -999999;
+            int num3 = 999999;
+            int num4 = -999999;
+            foreach (ResourceTable customOverlay in overlays)
+            {
+                if (customOverlay.JoinImage < num)
+                {
+                    num = customOverlay.JoinImage;
+                }
+
+                if (customOverlay.AttachProject < num3)
+                {
+                    num3 = customOverlay.AttachProject;
+                }
+
+                if (customOverlay.JoinImage + customOverlay.DetachPackage > num2)
+                {
+                    num2 = customOverlay.JoinImage + customOverlay.DetachPackage;
+                }
+
+                if (customOverlay.AttachProject + customOverlay.PrintAspect > num4)
+                {
+                    num4 = customOverlay.AttachProject + customOverlay.PrintAspect;
+                }
+            }
+
+            return new Rect(num, num3, num2 - num, num4 - num3);
+        }
+
+        internal void AddQueue(ResourceTable overlay)
+        {
+            overlay.SelectEditor = null;
+            this.overlays.Remove(overlay);
+        }
+
+        internal void ShowNode()
+        {
+            int i = 0;
+            while (i < this.overlays.Count)
+            {
+                this.overlays[i].SelectEditor = null;
+                i++;
+            }
+
+            this.overlays.Clear();
+        }
+
+        internal void DetachIcon(bool visible)
+        {
+            int num = 0;
+            while (num < this.overlays.Count)
+            {
+                if (!(this.overlays[num] is PackageEventArgs))
+                {
+                    if (this.overlays[num].DisableDrive != null)
+                    {
+                        this.overlays[num].DisableDrive.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
+                    }
+                }
+
+                num++;
+            }
+        }
+
+        internal void RemoveContext(bool visible)
+        {
+            for (int i = 0; i < this.overlays.Count; i++)
+            {
+                if (this.overlays[i] is PackageEventArgs)
+                {
+                    if (this.overlays[i].DisableDrive != null)
+                    {
+                        this.overlays[i].DisableDrive.Visibility = visible ? Visibility.Visible : Visibility.Hidden;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Replaces all highlights with a single result. It always returns false.
+        /// </summary>
+        internal bool BuildActivator(PdfVisualTextSearchResult searchResult)
+        {
+            this.searchResults.Clear();
+            this.searchResults.Add(searchResult);
+            if (this.uriHeader != null)
+            {
+                (this.uriHeader as ViewQueue).FormatOptions(this.searchResults);
+            }
+
+            return false;
+        }
+
+        internal void HideVector(List<PdfVisualTextSearchResult> searchResults)
+        {
+            this.searchResults.Clear();
+            this.searchResults.AddRange(searchResults);
+            if (this.uriHeader != null)
+            {
+                (this.uriHeader as ViewQueue).FormatOptions(this.searchResults);
+            }
+        }
+
+        internal void BuildMethod()
+        {
+            this.searchResults.Clear();
+            if (this.uriHeader != null)
+            {
+                (this.uriHeader as ViewQueue).RemoveServer();
+            }
+        }
+
+        /// <summary>
+        /// A hand cursor is shown only on link annotations, and only while value is true. Every
+        /// overlay must have a visual and an annotation here.
+        /// </summary>
+        internal void ViewProcess(bool value)
+        {
+            int i = 0;
+            while (i < this.overlays.Count)
+            {
+                if (this.overlays[i].GenerateQueue.Annotation.Type == global::MivaFen.Annotations.PdfAnnotationType.Link & value)
+                {
+                    this.overlays[i].DisableDrive.Cursor = System.Windows.Input.Cursors.Hand;
+                }
+                else
+                {
+                    this.overlays[i].DisableDrive.Cursor = System.Windows.Input.Cursors.Arrow;
+                }
+
+                i++;
+            }
+        }
+
+        /// <summary>
+        /// Needs an adorner layer above the page visual. Without one, nothing is added and
+        /// highlightAdorner stays null.
+        /// </summary>
+        internal void JoinActivator(PathVisualAppearance kind)
+        {
+            if (this.uriHeader != null)
+            {
+                AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.uriHeader);
+                if (adornerLayer != null)
+                {
+                    this.highlightAdorner = new RegistryContext(this.uriHeader as ViewQueue, kind);
+                    adornerLayer.Add(this.highlightAdorner);
+                }
+            }
+        }
+
+        internal void AddAddin()
+        {
+            if (this.highlightAdorner != null)
+            {
+                if (this.uriHeader != null)
+                {
+                    AdornerLayer adornerLayer = AdornerLayer.GetAdornerLayer(this.uriHeader);
+                    if (adornerLayer != null)
+                    {
+                        adornerLayer.Remove(this.highlightAdorner);
+                    }
+                }
+
+                this.highlightAdorner = null;
+            }
+        }
+        #endregion Internal methods
+    }
+}

@@ -1,0 +1,38 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using MivaFen.Rendering.Wpf;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Represents annotation selection visual.
+	/// </summary>
+	internal class IconTable : MethodStream
+	{
+		#region Constructors & Destructor.
+
+		/// <summary>
+		/// Initializes instance of the IconTable class.
+		/// </summary>
+		/// <param name="annotationView">Associated with ResourceTable.</param>
+		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
+		/// <param name="movable">Indicates that it can be moved.</param>
+		internal IconTable(MemoryLoader annotationView, int resizableMask, bool movable)
+			: base(annotationView, resizableMask, movable)
+		{
+		}
+
+		#endregion
+
+		/// <summary>
+		/// Resize handles are drawn as PathContext shapes with the selection appearance, not as
+		/// plain Thumbs. The base constructor calls this override before this class's constructor
+		/// body runs.
+		/// </summary>
+		internal override Thumb EnableContext(PathVisualAppearance annotationSelectionRectangleAppearance)
+		{
+			return new PathContext(annotationSelectionRectangleAppearance);
+		}
+	}
+}

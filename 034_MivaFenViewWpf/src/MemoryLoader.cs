@@ -1,0 +1,568 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Documents;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using MivaFen.Graphics;
+
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+    /// The base annotation element adorner implementation.
+    /// </summary>
+    internal class MemoryLoader : ResourceCollection
+    {
+	    #region Declarations
+
+		private ToolTip toolTip;
+
+		/// <summary>
+		/// Whether the last mouse down was a double click.
+		/// </summary>
+		private bool isDoubleClick;
+
+		#endregion Declarations
+
+		#region Methods
+
+		#region Initialization
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="MivaFen.View.Wpf.MemoryLoader"/> class.
+		/// </summary>
+		/// <param name="annotationElement">The annotation element.</param>
+		internal MemoryLoader(ResourceTable annotationElement)
+            : base(annotationElement)
+        {
+            isDoubleClick = false;
+            // Zero delay shows the tooltip as soon as the mouse enters.
+            ToolTipService.SetInitialShowDelay(this, 0);
+        }
+
+		#endregion Initialization
+
+		#region Properties
+
+		/// <summary>
+		/// Gets or sets the annotation transformator.
+		/// </summary>
+		/// <value>The annotation transformator.</value>
+		internal MethodStream UncheckPane
+        {
+			get
+			{
+				return lastOutput;
+			}
+			set
+			{
+				lastOutput = value;
+			}
+        }
+
+		/// <summary>
+		/// Gets the annotation element.
+		/// </summary>
+		/// <value>The annotation element.</value>
+		private ResourceTable AnnotationElement
+        {
+            get
+            {
+                return userDataCollection as ResourceTable;
+            }
+        }
+
+		protected MethodStream lastOutput;
+
+		#endregion Properties
+
+		protected override void ResolveSolution()
+		{
+			// One dictionary per entry, sized from the owner's SortConnection count.
+			nameSet = new Dictionary<long, StubDesigner>[userDataCollection.SortConnection];
+
+			for (int i = 0; i < this.nameSet.Length; i++)
+			{
+				this.nameSet[i] = new Dictionary<long, StubDesigner>();
+			}
+		}
+
+		/// <summary>
+		/// Returns 1 only for a checked check widget, and 0 for anything else.
+		/// </summary>
+		internal override int UnregisterTreeNode()
+		{
+			MivaFen.View.Forms.PdfVisualCheckWidget cb = (userDataCollection as ResourceTable).GenerateQueue as MivaFen.View.Forms.PdfVisualCheckWidget;
+			if (cb == null)
+			{
+				return 0;
+			}
+			else
+			{
+				return cb.Checked == true ? 1 : 0;
+			}
+		}
+
+		internal override void SelectFunction()
+		{
+			this.CloneView(false);
+
+			ResourceTable annotation = userDataCollection as ResourceTable;
+
+			if (annotation is PackageEventArgs)
+			{
+				if (annotation.ShowOptions.ShowFormFields == false)
+				{
+					// Form fields and other annotations are hidden by separate display options;
+					// each branch only hides, never shows again.
+					this.Visibility = Visibility.Hidden;
+				}
+			}
+
+            if (annotation is PackageEventArgs == false)
+            {
+                if (annotation.ShowOptions.ShowAnnotations == false)
+                {
+                    this.Visibility = Visibility.Hidden;
+                }
+            }
+		}
+
+		/// <summary>
+		/// Call this method after annotation or form field state changed.
+		/// </summary>
+		internal override void SelectStore()
+		{
+			// The selection adorner is removed after a state change so it can be rebuilt for the
+			// new state.
+			base.SelectStore();
+			this.LoadGroup();
+		}
+
+
+		/// <summary>
+		/// Scales an element-local point to the annotation's visual rectangle, e.g. x 50 on a
+		/// 100-wide element with a 200-wide rectangle gives 100.
+		/// </summary>
+		internal override Point UncheckDirectory(double x, double y)
+		{
+			x = ((double)x / this.ActualWidth) * this.AnnotationElement.GenerateQueue.VisualRectangle.Width;
+			y = ((double)y / this.ActualHeight) * this.AnnotationElement.GenerateQueue.VisualRectangle.Height;
+
+			return new Point(x, y);
+		}
+
+		/// <summary>
+		/// Call this method when page preview width or height changes or on page preview layouting.
+		/// </summary>
+		internal void CloneView(bool showSelection)
+		{
+
+			ResourceTable annotation = (userDataCollection as ResourceTable);
+			AssemblyContext options = annotation.ShowOptions;
+
+            // Position and size are converted for screen DPI before being applied.
+            Canvas.SetLeft(this, options.AdjustSizeWithScreenDpi(annotation.JoinImage));
+            Canvas.SetTop(this, options.AdjustSizeWithScreenDpi(annotation.AttachProject));
+            
+			this.Width = options.AdjustSizeWithScreenDpi(annotation.DetachPackage);
+			this.Height= options.AdjustSizeWithScreenDpi(annotation.PrintAspect);
+
+			this.ReduceDisk();
+
+			if (showSelection == true)
+			{
+				SolutionHelper interactionHandler = options.ActiveInteractionHandler as SolutionHelper;
+
+				if (interactionHandler != null)
+				{
+					// An adorner is added only when the annotation is selected and none is shown
+					// yet, so adorners are never stacked.
+					if (interactionHandler.AllocateQueue(annotation) == true && this.lastOutput == null)
+					{
+                      	this.JoinForm( interactionHandler.SearchConnection == true ? 0: annotation.ConnectClient(), false);
+					}
+				}
+			}
+		}
+
+		protected virtual void ReduceDisk()
+        {
+        }
+
+		/// <summary>
+		/// Overload this method to display annotation tool tip. You can create tool tip by yourself also.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnMouseEnter(MouseEventArgs e)
+		{
+			base.OnMouseEnter(e);
+
+			// Tooltips are shown only for interactive annotations that are not currently selected.
+			if (this.AnnotationElement.SearchConnection == true)
+			{
+				if (AnnotationElement.AllocateQueue == false)
+				{
+                    this.ToolTip = this.QuoteSymbol(this.AnnotationElement);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Occurs when the mouse leaves the AnnotationElement.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnMouseLeave(MouseEventArgs e)
+		{
+			base.OnMouseLeave(e);
+			this.ToolTip = null;
+		}
+
+		protected override void OnToolTipOpening(ToolTipEventArgs e)
+		{
+			base.OnToolTipOpening(e);
+		}
+
+		/// <summary>
+		/// Overload this method to process MouseDown System.Windows.RoutedEvent. You must set e.Handled = true to prevent event bubbling.
+		/// </summary>
+		/// <param name="e"></param>
+        protected override void OnMouseDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseDown(e);
+
+			// Selected or non-interactive annotations leave the event to the page canvas.
+			if (this.AnnotationElement.SearchConnection == false || AnnotationElement.AllocateQueue == true)
+			{
+				return;
+			}
+
+			this.isDoubleClick = e.ClickCount > 1;
+
+            // The event stops here only under the WindowLoader handler; otherwise it bubbles on to
+            // the page canvas.
+            e.Handled = this.userDataCollection.ShowOptions.ActiveInteractionHandler is WindowLoader;
+         }
+
+		/// <summary>
+		/// Overload this method to process MouseLeftButtonUp System.Windows.RoutedEvent. You must set e.Handled = true to prevent event bubbling.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnMouseUp(MouseButtonEventArgs e)
+		{
+			base.OnMouseUp(e);
+
+            ResourceTable annotation = userDataCollection as ResourceTable;
+            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+
+            if (documentView != null)
+            {
+                if (annotation.SearchConnection == true)
+                {
+                    if (annotation.AllocateQueue == false)
+                    {
+                        Point pointOnPagesView = e.GetPosition(documentView.PagesView);
+
+                        PdfPage page = annotation.SelectEditor.OrderTeltanex.Page;
+                        PdfPoint pointOnPage = annotation.SelectEditor.ViewCommand(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
+
+						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
+                            pointOnPage, pointOnStandardPage, e.ChangedButton);
+
+                        // Click events are suppressed while a form field is active, but
+                        // PrintToolbox below still runs.
+                        if (documentView.IsFormFieldActive == false)
+                        {
+                            if (this.isDoubleClick == true)
+                            {
+                                this.isDoubleClick = false;
+                                documentView.DeployPlugin(eventArgs);
+                                // The page canvas is reset as well so it does not report the same
+                                // double click again.
+                                documentView.PagesView.GenerateIcon();
+                            }
+                            else
+                            {
+								documentView.DisconnectMemory(eventArgs);
+							}
+						}
+
+						documentView.PrintToolbox(annotation, e.ChangedButton);
+                    }
+                }
+            }
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            // Base handling is skipped; the event is only marked handled for interactive,
+            // unselected annotations.
+            e.Handled = this.AnnotationElement.SearchConnection == true && this.AnnotationElement.AllocateQueue == false;
+        }
+
+		protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
+		{
+			base.OnMouseRightButtonUp(e);
+
+            ResourceTable annotation = userDataCollection as ResourceTable;
+            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+
+            if (documentView != null)
+            {
+                if (annotation.SearchConnection == true)
+                {
+                    if (annotation.AllocateQueue == false)
+                    {
+                        if (documentView.ShowDefaultAnnotationContextMenu == true)
+                        {
+                            // The default context menu opens before the context-menu event is
+                            // raised.
+                            documentView.ViewContext(this.AnnotationElement.GenerateQueue);
+                        }
+
+                        Point pointOnPagesView = e.GetPosition(documentView.PagesView);
+
+                        PdfPage page = annotation.SelectEditor.OrderTeltanex.Page;
+                        PdfPoint pointOnPage = annotation.SelectEditor.ViewCommand(annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.X), annotation.ShowOptions.AdjustSizeWithScreenDpi(pointOnPagesView.Y));
+                        PdfPoint pointOnStandardPage = page.ConvertVisualPointToStandardPoint(pointOnPage);
+
+						PdfVisualAnnotationClickEventArgs eventArgs = new PdfVisualAnnotationClickEventArgs(annotation.GenerateQueue, pointOnPagesView,
+                            pointOnPage, pointOnStandardPage, e.ChangedButton);
+
+						documentView.ToggleConnection(eventArgs);
+
+                        // Marked handled so the page canvas does not raise a second page context
+                        // menu.
+                        e.Handled = true;
+                    }
+                }
+            }
+        }
+
+		/// <summary>
+		/// Occurs when System.Windows.UIElement.MouseLeftButtonDown event occurs on annotation element.
+		/// </summary>
+		/// <param name="e"></param>
+		protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+		{
+            ResourceTable annotation = userDataCollection as ResourceTable;
+            PdfDocumentView documentView = annotation.ShowOptions as PdfDocumentView;
+
+            if (documentView != null)
+            {
+                if (annotation.SearchConnection == true)
+                {
+                    if (annotation.AllocateQueue == false)
+                    {
+						SolutionHelper interactionHandler = documentView.ActiveInteractionHandler as SolutionHelper;
+
+						if (interactionHandler == null)
+                        {
+							return;
+                        }
+
+						// Form widgets cannot be selected while editing annotations, and other
+						// annotations cannot be selected while editing form fields.
+						if ((documentView.UserInteractionMode == PdfUserInteractionMode.EditAnnotations) && annotation.GenerateQueue.Annotation.Type == MivaFen.Annotations.PdfAnnotationType.Widget ||
+							(documentView.UserInteractionMode == PdfUserInteractionMode.EditFormFields) && annotation.GenerateQueue.Annotation.Type != MivaFen.Annotations.PdfAnnotationType.Widget)
+						{
+							return;
+						}
+
+						Point pointOnPagesView = e.GetPosition(documentView.PagesView);
+
+						// Rounded hit-test against the real shape, so clicks in the bounding box
+						// outside the shape fall through.
+						if (userDataCollection.RebuildOptions((int)(pointOnPagesView.X + 0.5), (int)(pointOnPagesView.Y + 0.5)) == false)
+						{
+							return;
+						}
+
+						AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+
+						// Ctrl toggles this annotation in the selection; a plain click clears the
+						// selection first, then selects only this one.
+						if (Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl))
+						{
+							if (this.lastOutput != null)
+							{
+								interactionHandler.GenerateQueue(userDataCollection as ResourceTable, false);
+							}
+							else
+							{
+								interactionHandler.GenerateQueue(userDataCollection as ResourceTable, true);
+							}
+						}
+						else
+						{
+							interactionHandler.ProcessEmulator();
+							interactionHandler.GenerateQueue(userDataCollection as ResourceTable, true);
+						}
+
+						e.Handled = true;
+                    }
+                }
+            }
+		}
+
+		/// <summary>
+		/// Call this method to display selection adorner.
+		/// </summary>
+		/// <param name="activeIndex"></param>
+		/// <param name="disableScrolling"></param>
+		internal void JoinForm(int activeIndex, bool disableScrolling)
+		{
+			// No adorner layer exists before the element is in a visual tree; then nothing is
+			// shown and lastOutput stays null.
+			AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+
+			if (layer != null)
+			{
+                ResourceTable annotation = userDataCollection as ResourceTable;
+				this.lastOutput = annotation.TestDisk(activeIndex, disableScrolling);
+				layer.Add(this.lastOutput);
+			}
+		}
+
+		/// <summary>
+		/// Call this method to hide annotation resizing adorner.
+		/// </summary>
+		internal void LoadGroup()
+		{
+			if (this.lastOutput != null)
+			{
+				this.lastOutput.ToolTip = null;
+
+				AdornerLayer layer = AdornerLayer.GetAdornerLayer(this);
+
+				// If the layer cannot be found, lastOutput is kept, so a later call can still
+				// remove it.
+				if (layer != null)
+				{
+					layer.Remove(this.lastOutput);
+					lastOutput.ChangeEditor();
+					this.lastOutput = null;
+				}
+			}
+		}
+
+        internal ToolTip QuoteSymbol(ResourceTable annotationElement)
+        {
+            // Since the field is reset here, the cleanup branch below never runs.
+            this.toolTip = null;
+
+            PdfDocumentView documentView = annotationElement.ShowOptions as PdfDocumentView;
+            if (documentView != null)
+            {
+                if (documentView.AnnotationToolTips != null)
+                {
+                    if (this.toolTip != null)
+                    {
+                        this.toolTip.Content = null;
+                        this.toolTip = null;
+                    }
+
+                    StackPanel panel = new StackPanel()
+                    {
+                        Orientation = Orientation.Vertical
+                    };
+
+                    TextBox titleText = new TextBox()
+                    {
+                        FontWeight = FontWeights.Bold,
+                        TextWrapping = TextWrapping.Wrap,
+                        Background = new SolidColorBrush(Colors.Transparent),
+                        BorderThickness = new Thickness(0),
+                    };
+
+                    TextBox contentsText = new TextBox()
+                    {
+                        TextWrapping = TextWrapping.Wrap,
+                        Background = new SolidColorBrush(Colors.Transparent),
+                        BorderThickness = new Thickness(0),
+                    };
+
+                    string title = documentView.AnnotationToolTips.ConnectPath(annotationElement.GenerateQueue);
+
+                    if (!string.IsNullOrEmpty(title))
+                    {
+                        titleText.Text = title;
+                    }
+
+                    string contents = documentView.AnnotationToolTips.SelectActivator(annotationElement.GenerateQueue);
+
+                    if (!string.IsNullOrEmpty(contents))
+                    {
+                        contentsText.Text = contents;
+                    }
+
+                    // Form field widgets always use the field's alternate name and no title,
+                    // replacing the provider text.
+                    Forms.PdfVisualFieldWidget fw = annotationElement.GenerateQueue as Forms.PdfVisualFieldWidget;
+                    if (fw != null)
+                    {
+                        titleText.Text = "";
+                        contentsText.Text = fw.VisualField.Field.AlternateName;
+                    }
+
+                    PdfVisualAnnotationToolTipContentRequestedEventArgs eventArgs = new PdfVisualAnnotationToolTipContentRequestedEventArgs(annotationElement.GenerateQueue, titleText.Text, contentsText.Text);
+
+                    // Handlers of this event may replace the title and contents.
+                    documentView.DisposeCondition(eventArgs);
+
+                    titleText.Text = eventArgs.Title;
+                    contentsText.Text = eventArgs.Contents;
+
+                    bool addContent = true;
+
+                    if (!string.IsNullOrEmpty(titleText.Text))
+                    {
+                        int titleTextIndex = panel.Children.Add(titleText);
+                        addContent = false;
+                    }
+
+                    if (!string.IsNullOrEmpty(contentsText.Text))
+                    {
+                        int contentsTextIndex = panel.Children.Add(contentsText);
+                        addContent = false;
+                    }
+
+                    // The tooltip is created only when the title or the contents is non-empty.
+                    if (!addContent)
+                    {
+                        this.toolTip = new ToolTip();
+                        this.toolTip.Content = panel;
+                    }
+                }
+            }
+
+            if (this.toolTip != null)
+            {
+                // The tooltip has not been shown yet, so the reported size is normally zero.
+                PdfVisualAnnotationToolTipPopupEventArgs eventArgs = new PdfVisualAnnotationToolTipPopupEventArgs(annotationElement.GenerateQueue, false, new Size(this.toolTip.ActualWidth, this.toolTip.ActualHeight));
+
+                documentView.SaveBookmark(eventArgs);
+
+                if (eventArgs.Cancel)
+                {
+                    this.toolTip = null;
+                }
+                else if (eventArgs.ToolTipSize.Width > 0)
+                {
+                    if (eventArgs.ToolTipSize.Height > 0)
+                    {
+                        this.toolTip.Width = eventArgs.ToolTipSize.Width;
+                        this.toolTip.Height = eventArgs.ToolTipSize.Height;
+                    }
+                }
+            }
+
+            return this.toolTip;
+		}
+		#endregion Methods
+    }
+}

@@ -1,0 +1,77 @@
+using System.Windows;
+using System.Windows.Input;
+
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+
+namespace MivaFen.View.Wpf
+{         
+    /// <summary>
+    /// Places a rubber stamp annotation with the default stamp appearance when the left button is
+    /// released over a page.
+    /// </summary>
+    internal class MenuSerializer : PluginInvoker
+    {        
+        internal MenuSerializer(PdfDocumentView pdfView)
+            : base(pdfView)
+        {
+            // The stamp takes its interior color and opacity from this appearance.
+            m_Appearance = pdfView.DefaultRubberStampAnnotationAppearance;
+        }
+
+        /// <summary>
+        /// Only a left-button release places a stamp; any other button returns true here.
+        /// </summary>
+        internal override bool UncheckPane(Point p, MouseButton b)
+        {
+            return b != MouseButton.Left;
+        }
+
+        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        {
+            base.JoinForm(serializer, p, b, m);
+            
+            if (serializer != null)
+            {
+                // Kept only for the duration of this call so the base helpers can map to the page;
+                // cleared again at the end.
+                m_Serializer = serializer;
+ 
+                PdfRubberStampAnnotation rubberStamp = new PdfRubberStampAnnotation();
+                m_CurrentAuthor = m_Author;
+                InitializeMarkupAnnotation(rubberStamp);
+                rubberStamp.StampName = rubberStamp.StampName;
+                
+                // Moves the stamp left or up so its right and bottom edges stay inside the page,
+                // keeping its size. For example, on a 612 wide page a 100 wide stamp at left 550
+                // moves to 512.
+                if (m_PdfView.RestrictAnnotationsToVisiblePageArea)
+                {
+                    PdfVisualRectangle visual = rubberStamp.VisualRectangle;
+                    if (visual.Left + visual.Width > serializer.PdfViewPage.Page.Width)
+                    {
+                        visual.Left = serializer.PdfViewPage.Page.Width - visual.Width;
+                    }
+                    if (visual.Top + visual.Height > serializer.PdfViewPage.Page.Height)
+                    {
+                        visual.Top = serializer.PdfViewPage.Page.Height - visual.Height;
+                    }
+                    rubberStamp.VisualRectangle = visual;
+                }
+
+                double alpha = 1.0;
+                PdfColor fillColor = GetInteriorColor(m_Appearance, out alpha);
+                // Opacity follows the fill alpha only when the appearance has a fill; otherwise
+                // the stamp keeps its default opacity.
+                if (fillColor != null)
+                {
+                    rubberStamp.Opacity = alpha;
+                }
+              
+                AddMarkupAnnotation(rubberStamp);
+            }
+
+            m_Serializer = null;
+        }
+    }
+}

@@ -1,0 +1,735 @@
+using System.Windows;
+using System.Windows.Documents;
+using System.Windows.Media;
+using System.Windows.Input;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using MivaFen.Rendering.Wpf;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Represents annotation selection visual.
+	/// </summary>
+	internal class MethodStream : Adorner
+	{
+		#region Constructors & Destructor.
+
+		/// <summary>
+		/// Initializes instance of the MethodStream class.
+		/// </summary>
+		/// <param name="annotationView">PdfAnnotationView object.</param>
+		/// <param name="resizableMask">Mask of the handles that can be used for resizing.</param>
+		/// <param name="isMovable">Indicates that it can be moved.</param>
+		internal MethodStream(MemoryLoader annotationView, int resizableMask, bool isMovable)
+			: base(annotationView)
+		{
+			// Arrange runs only while this flag is set; it is set once here and never cleared in
+			// this class.
+			m_isArrangeValid = true;
+			// The mask is read on every handle query, so it must be set before the handles are
+			// built at the end of the constructor.
+			m_ackMode = resizableMask;
+			// Margin in device-independent pixels between the annotation bounds and the move
+			// frame, and the offset used to centre the side handles.
+			m_marginEditors = 6;
+
+			m_visuals = new VisualCollection(this);
+
+			// Builds the move frame and the handles that the mask allows. The cast assumes the
+			// host view is a PdfDocumentView; any other host gives null here.
+			BatchBuildXmlFile((annotationView.BuildActivator.ShowOptions as PdfDocumentView).AnnotationSelectionRectangleAppearance, isMovable);
+			// A zero delay shows the annotation tooltip as soon as the pointer enters the frame.
+			ToolTipService.SetInitialShowDelay(this, 0);
+		}
+
+		#endregion
+
+		#region Properties.
+
+		/// <summary>
+		/// Raw handle mask. Changing it does not add or remove handles that were already built, but
+		/// ArrangeOverride reads the new bits and will arrange a handle that was never created.
+		/// </summary>
+		internal int ToggleSelection
+		{
+			get
+			{
+				return m_ackMode;
+			}
+
+			set
+			{
+				m_ackMode = value;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized from the left top corner.
+		/// </summary>
+		internal bool ReduceDisk
+		{
+			get
+			{
+				// Tests bit 128, the bit that also decides whether the left-top handle exists.
+				return (m_ackMode & IsMovableMask) == IsMovableMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool ResolveSolution
+		{
+			get
+			{
+				return (m_ackMode & IsResizableHeightMask) == IsResizableHeightMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool UnregisterTreeNode
+		{
+			get
+			{
+				return (m_ackMode & IsResizableHeightTopMask) == IsResizableHeightTopMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool SelectFunction
+		{
+			get
+			{
+				return (m_ackMode & IsResizableWidthMask) == IsResizableWidthMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool SelectStore
+		{
+			get
+			{
+				return (m_ackMode & IsResizableRightMask) == IsResizableRightMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool UncheckDirectory
+		{
+			get
+			{
+				return (m_ackMode & IsResizableBottomMask) == IsResizableBottomMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool DisconnectNetwork
+		{
+			get
+			{
+				return (m_ackMode & IsResizableLeftBottomMask) == IsResizableLeftBottomMask;
+			}
+		}
+
+		/// <summary>
+		/// Gets value that indicates that it can be resized.
+		/// </summary>
+		internal bool EditCommand
+		{
+			get
+			{
+				return (m_ackMode & IsResizableLeftMask) == IsResizableLeftMask;
+			}
+		}
+
+		/// <summary>
+		/// Margin around the annotation, 6 by default.
+		/// </summary>
+		internal int AddBookmark
+		{
+			get
+			{
+				return m_marginEditors;
+			}
+		}
+
+		protected override int VisualChildrenCount
+		{
+			get
+			{
+				return m_visuals.Count;
+			}
+		}
+
+		#endregion
+
+		#region Methods.
+
+		protected override void OnMouseEnter(MouseEventArgs e)
+		{
+			base.OnMouseEnter(e);
+
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			// The tooltip text is worked out again each time the pointer enters, so it follows the
+			// current annotation state.
+			this.ToolTip = annotationView.QuoteSymbol(annotationView.BuildActivator as ResourceTable);
+		}
+
+		protected override void OnMouseLeave(MouseEventArgs e)
+		{
+			base.OnMouseLeave(e);
+			this.ToolTip = null;
+		}
+
+		/// <summary>
+		/// Creates one resize handle. The base returns a plain Thumb, and subclasses override it to
+		/// draw a styled handle.
+		/// </summary>
+		internal virtual Thumb EnableContext(PathVisualAppearance annotationSelectionRectangleAppearance)
+		{
+			return new Thumb();
+		}
+
+		protected virtual void BatchBuildXmlFile(PathVisualAppearance annotationSelectionRectangleAppearance, bool isMovable)
+		{
+			// Clearing first lets this method run again without leaving duplicate visuals.
+			m_visuals.Clear();
+
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+
+			// The move frame is always created and always added first, so it sits beneath the
+			// handles in z-order and the handles get the clicks where they overlap it.
+			m_moveThumb = new StoreEventArgs(annotationView, annotationSelectionRectangleAppearance, isMovable);
+			m_moveThumb.Cursor = Cursors.SizeAll;
+			m_moveThumb.DragStarted += new DragStartedEventHandler(MoveThumb_DragStarted);
+			m_moveThumb.DragDelta += new DragDeltaEventHandler(MoveThumb_DragDelta);
+			m_moveThumb.DragCompleted += new DragCompletedEventHandler(MoveThumb_DragCompleted);
+
+			int moveThumbIndex = m_visuals.Add(m_moveThumb);
+
+			if (ReduceDisk)
+			{
+				m_leftTopThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftTopThumb.Cursor = Cursors.SizeNWSE;
+				// The Tag selects which edit-panel call the shared resize handlers make; each
+				// handle's tag must stay distinct.
+				m_leftTopThumb.Tag = LineEditor.variableInstance;
+				m_leftTopThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftTopThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftTopThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int leftTopThumbIndex = m_visuals.Add(m_leftTopThumb);
+			}
+
+			if (ResolveSolution)
+			{
+				m_topThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_topThumb.Cursor = Cursors.SizeNS;
+				m_topThumb.Tag = LineEditor.firstVersion;
+				m_topThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_topThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_topThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int topThumbIndex = m_visuals.Add(m_topThumb);
+			}
+
+			if (UnregisterTreeNode)
+			{
+				m_rightTopThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightTopThumb.Cursor = Cursors.SizeNESW;
+				m_rightTopThumb.Tag = LineEditor.currentLine;
+				m_rightTopThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightTopThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightTopThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int rightTopThumbIndex = m_visuals.Add(m_rightTopThumb);
+			}
+
+			if (SelectFunction)
+			{
+				m_rightThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightThumb.Cursor = Cursors.SizeWE;
+				m_rightThumb.Tag = LineEditor.messageToken;
+				m_rightThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int rightThumbIndex = m_visuals.Add(m_rightThumb);
+			}
+
+			if (SelectStore)
+			{
+				m_rightBottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
+				m_rightBottomThumb.Tag = LineEditor.lastOutput;
+				m_rightBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightBottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightBottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int rightBottomThumbIndex = m_visuals.Add(m_rightBottomThumb);
+			}
+
+			if (UncheckDirectory)
+			{
+				m_bottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_bottomThumb.Cursor = Cursors.SizeNS;
+				m_bottomThumb.Tag = LineEditor.outputInstance;
+				m_bottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_bottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_bottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int bottomThumbIndex = m_visuals.Add(m_bottomThumb);
+			}
+
+			if (DisconnectNetwork)
+			{
+				m_leftBottomThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftBottomThumb.Cursor = Cursors.SizeNESW;
+				m_leftBottomThumb.Tag = LineEditor.rootLog;
+				m_leftBottomThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftBottomThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftBottomThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int leftBottomThumbIndex = m_visuals.Add(m_leftBottomThumb);
+			}
+
+			if (EditCommand)
+			{
+				m_leftThumb = EnableContext(annotationSelectionRectangleAppearance);
+				m_leftThumb.Cursor = Cursors.SizeWE;
+				m_leftThumb.Tag = LineEditor.reasonHeader;
+				m_leftThumb.DragStarted += new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftThumb.DragDelta += new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftThumb.DragCompleted += new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+
+				int leftThumbIndex = m_visuals.Add(m_leftThumb);
+			}
+		}
+
+		/// <summary>
+		/// Indices follow the order of the Add calls in BatchBuildXmlFile.
+		/// </summary>
+		protected override Visual GetVisualChild(int index) 
+		{
+			return m_visuals[index];
+		}
+
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			if (m_isArrangeValid)
+			{
+				// Uses the desired size, not the render size, so the frame follows the last
+				// measure of the annotation.
+				Rect adornedElementRect = new Rect(AdornedElement.DesiredSize);
+
+				// The frame extends by the margin on every side. For example, a 100x40 annotation
+				// gives a 112x52 frame at (-6,-6).
+				m_moveThumb.Arrange(new Rect(-m_marginEditors, -m_marginEditors, adornedElementRect.Width + (2 * m_marginEditors), adornedElementRect.Height + (2 * m_marginEditors)));
+
+				if (ReduceDisk)
+				{
+					// Corner handles sit just outside the annotation bounds, ThumbSize (12)
+					// square.
+					m_leftTopThumb.Arrange(new Rect(-ThumbSize, -ThumbSize, ThumbSize, ThumbSize));
+				}
+
+				if (ResolveSolution)
+				{
+
+					// Subtracting the margin (6), which is half of ThumbSize (12), centres the
+					// handle. With a width of 100 it spans x 44 to 56. This only holds while the
+					// margin is half of ThumbSize.
+					m_topThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_marginEditors, -ThumbSize, ThumbSize, ThumbSize));
+				}
+
+				if (UnregisterTreeNode)
+				{
+
+					m_rightTopThumb.Arrange(new Rect(adornedElementRect.Width, -ThumbSize, ThumbSize, ThumbSize));
+				}
+
+				if (SelectFunction)
+				{
+
+					m_rightThumb.Arrange(new Rect(adornedElementRect.Width, (adornedElementRect.Height / 2) - m_marginEditors, ThumbSize, ThumbSize));
+				}
+
+				if (SelectStore)
+				{
+					m_rightBottomThumb.Arrange(new Rect(adornedElementRect.Width, adornedElementRect.Height, ThumbSize, ThumbSize));
+				}
+
+				if (UncheckDirectory)
+				{
+					m_bottomThumb.Arrange(new Rect((adornedElementRect.Width / 2) - m_marginEditors, adornedElementRect.Height, ThumbSize, ThumbSize));
+				}
+
+				if (DisconnectNetwork)
+				{
+					m_leftBottomThumb.Arrange(new Rect(-ThumbSize, adornedElementRect.Height, ThumbSize, ThumbSize));
+				}
+
+				if (EditCommand)
+				{
+					m_leftThumb.Arrange(new Rect(-ThumbSize, (adornedElementRect.Height / 2) - m_marginEditors, ThumbSize, ThumbSize));
+				}
+			}
+
+			return base.ArrangeOverride(finalSize);
+		}
+
+		/// <summary>
+		/// The start point is the move frame's origin in view coordinates plus the offset inside
+		/// the frame where the drag began.
+		/// </summary>
+		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
+			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
+			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
+			// The result is not used; the drag goes on whatever the edit panel returns.
+			bool startMove = annotationEditPanel.CleanConfig(startOffsetPoint);
+		}
+
+		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = (annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper);
+
+			// Passes on only the change since the last delta, so the edit panel has to add the
+			// changes up itself.
+			annotationEditPanel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
+		}
+
+		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			// The end point leaves out the drag offset, unlike the start point.
+			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
+			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			annotationEditPanel.DisableXmlFile(startOffsetPoint);
+		}
+
+		private void ResizeHandle_DragStarted(object sender, DragStartedEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			// Resize drags measure from the move frame's origin, not from the handle that was
+			// grabbed.
+			Point startOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
+			startOffsetPoint = annotationView.BuildActivator.ShowOptions.PointFromScreenEx(startOffsetPoint);
+			startOffsetPoint.X = startOffsetPoint.X + e.HorizontalOffset;
+			startOffsetPoint.Y = startOffsetPoint.Y + e.VerticalOffset;
+
+			// A handle whose Tag is not a LineEditor value would throw on this unboxing. A value
+			// not listed below is ignored.
+			switch ((LineEditor)(sender as Thumb).Tag)
+			{
+				case LineEditor.variableInstance:
+					{
+						annotationEditPanel.ViewConnection(startOffsetPoint);
+						break;
+					}
+				case LineEditor.firstVersion:
+					{
+						annotationEditPanel.UncheckProcess(startOffsetPoint);
+						break;
+					}
+				case LineEditor.currentLine:
+					{
+						annotationEditPanel.SelectDrive(startOffsetPoint);
+						break;
+					}
+				case LineEditor.messageToken:
+					{
+						annotationEditPanel.DisposeCondition(startOffsetPoint);
+						break;
+					}
+				case LineEditor.lastOutput:
+					{
+						annotationEditPanel.EditIcon(startOffsetPoint);
+						break;
+					}
+				case LineEditor.outputInstance:
+					{
+						annotationEditPanel.HideSolution(startOffsetPoint);
+						break;
+					}
+				case LineEditor.rootLog:
+					{
+						annotationEditPanel.CloneDisk(startOffsetPoint);
+						break;
+					}
+				case LineEditor.reasonHeader:
+					{
+						annotationEditPanel.CleanDisk(startOffsetPoint);
+						break;
+					}
+			}
+		}
+
+		private void ResizeHandle_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			switch ((LineEditor)(sender as Thumb).Tag)
+			{
+				case LineEditor.variableInstance:
+					{
+						annotationEditPanel.AddAssembly(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.firstVersion:
+					{
+						annotationEditPanel.PublishDisk(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.currentLine:
+					{
+						annotationEditPanel.AllocateBuilder(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.messageToken:
+					{
+						annotationEditPanel.SaveBookmark(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.lastOutput:
+					{
+						annotationEditPanel.ToggleForm(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.outputInstance:
+					{
+						annotationEditPanel.UncheckNode(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.rootLog:
+					{
+						annotationEditPanel.OpenAssembly(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+				case LineEditor.reasonHeader:
+					{
+						annotationEditPanel.TestResource(e.HorizontalChange, e.VerticalChange);
+						break;
+					}
+			}
+		}
+
+		private void ResizeHandle_DragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			MemoryLoader annotationView = this.AdornedElement as MemoryLoader;
+			SolutionHelper annotationEditPanel = annotationView.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			Point endOffsetPoint = m_moveThumb.PointToScreen(new Point(0, 0));
+			// The end point is converted with PointToScreenEx, whereas the start point uses
+			// PointFromScreenEx.
+			endOffsetPoint = annotationView.BuildActivator.ShowOptions.PointToScreenEx(endOffsetPoint);
+
+			switch ((LineEditor)(sender as Thumb).Tag)
+			{
+				case LineEditor.variableInstance:
+					{
+						annotationEditPanel.ToggleBookmark(endOffsetPoint);
+						break;
+					}
+				case LineEditor.firstVersion:
+					{
+						annotationEditPanel.CopyDisk(endOffsetPoint);
+						break;
+					}
+				case LineEditor.currentLine:
+					{
+						annotationEditPanel.EditPane(endOffsetPoint);
+						break;
+					}
+				case LineEditor.messageToken:
+					{
+						annotationEditPanel.DeleteTextFile(endOffsetPoint);
+						break;
+					}
+				case LineEditor.lastOutput:
+					{
+						annotationEditPanel.LoadTreeNode(endOffsetPoint);
+						break;
+					}
+				case LineEditor.outputInstance:
+					{
+						annotationEditPanel.CheckPane(endOffsetPoint);
+						break;
+					}
+				case LineEditor.rootLog:
+					{
+						annotationEditPanel.EditDirectory(endOffsetPoint);
+						break;
+					}
+				case LineEditor.reasonHeader:
+					{
+						annotationEditPanel.AttachStream(endOffsetPoint);
+						break;
+					}
+			}
+		}
+
+		/// <summary>
+		/// Unhooks every drag handler so the thumbs no longer call into the edit panel. Handles
+		/// that were never built stay null and are skipped.
+		/// </summary>
+		internal virtual void ChangeEditor()
+		{
+			// Removing a new delegate works because delegate equality compares the target and the
+			// method.
+			m_moveThumb.DragStarted -= new DragStartedEventHandler(MoveThumb_DragStarted);
+			m_moveThumb.DragDelta -= new DragDeltaEventHandler(MoveThumb_DragDelta);
+			m_moveThumb.DragCompleted -= new DragCompletedEventHandler(MoveThumb_DragCompleted);
+
+			if (m_leftTopThumb != null)
+			{
+				m_leftTopThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftTopThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftTopThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_topThumb != null)
+			{
+				m_topThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_topThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_topThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_rightTopThumb != null)
+			{
+				m_rightTopThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightTopThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightTopThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_rightThumb != null)
+			{
+				m_rightThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_rightBottomThumb != null)
+			{
+				m_rightBottomThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_rightBottomThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_rightBottomThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_bottomThumb != null)
+			{
+				m_bottomThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_bottomThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_bottomThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_leftBottomThumb != null)
+			{
+				m_leftBottomThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftBottomThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftBottomThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+
+			if (m_leftThumb != null)
+			{
+				m_leftThumb.DragStarted -= new DragStartedEventHandler(ResizeHandle_DragStarted);
+				m_leftThumb.DragDelta -= new DragDeltaEventHandler(ResizeHandle_DragDelta);
+				m_leftThumb.DragCompleted -= new DragCompletedEventHandler(ResizeHandle_DragCompleted);
+			}
+		}
+
+		/// <summary>
+		/// Right-click shows the context menu, when that is enabled, and then always raises the
+		/// click event with the position both in view coordinates and in page coordinates.
+		/// </summary>
+		protected override void OnMouseRightButtonUp(MouseButtonEventArgs e)
+		{
+			base.OnMouseRightButtonUp(e);
+
+			MemoryLoader sender = this.AdornedElement as MemoryLoader;
+			ResourceTable annotationView = sender.BuildActivator as ResourceTable;
+			// With any other host view nothing happens.
+			PdfDocumentView documentView = annotationView.ShowOptions as PdfDocumentView;
+
+			if (documentView != null)
+			{
+				if (documentView.ShowDefaultAnnotationContextMenu)
+				{
+					documentView.ViewContext(annotationView.GenerateQueue);
+				}
+
+				Point mouseEventPosition = e.GetPosition(documentView.PagesView);
+
+				PdfPage page = annotationView.SelectEditor.OrderTeltanex.Page;
+
+				// The position is scaled for screen DPI before it is mapped to the page's visual
+				// coordinates, and then converted to standard page coordinates.
+				MivaFen.Graphics.PdfPoint pageVisualPoint = annotationView.SelectEditor.ViewCommand(documentView.AdjustSizeWithScreenDpi(mouseEventPosition.X), documentView.AdjustSizeWithScreenDpi(mouseEventPosition.Y));
+				MivaFen.Graphics.PdfPoint pageStandardPoint = page.ConvertVisualPointToStandardPoint(pageVisualPoint);
+
+				PdfVisualAnnotationClickEventArgs clickArgs = new PdfVisualAnnotationClickEventArgs(annotationView.GenerateQueue, mouseEventPosition, pageVisualPoint, pageStandardPoint, e.ChangedButton);
+				documentView.ToggleConnection(clickArgs);
+			}
+		}
+
+		#endregion
+
+		#region Fields.
+
+		/// <summary>
+		/// One bit per handle. The move bit 128 also enables the left-top corner handle, as
+		/// ReduceDisk shows.
+		/// </summary>
+		internal const int IsMovableMask = 128;
+		internal const int IsResizableHeightMask = 64;
+		internal const int IsResizableHeightTopMask = 32;
+		internal const int IsResizableWidthMask = 16;
+		internal const int IsResizableRightMask = 8;
+		internal const int IsResizableBottomMask = 4;
+		internal const int IsResizableLeftBottomMask = 2;
+		internal const int IsResizableLeftMask = 1;
+		internal const int ThumbSize = 12;
+		/// <summary>
+		/// All eight bits set.
+		/// </summary>
+		internal const int AllResizableMask = 255;
+		protected VisualCollection m_visuals;
+		protected Thumb m_moveThumb;
+		protected Thumb m_leftTopThumb;
+		protected Thumb m_topThumb;
+		protected Thumb m_rightTopThumb;
+		protected Thumb m_rightThumb;
+		protected Thumb m_rightBottomThumb;
+		protected Thumb m_bottomThumb;
+		protected Thumb m_leftBottomThumb;
+		protected Thumb m_leftThumb;
+		protected bool m_isArrangeValid;
+		protected int m_ackMode;
+		protected int m_marginEditors;
+
+
+		#endregion
+	}
+}

@@ -1,0 +1,117 @@
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Text;
+using MivaFen.View.Wpf;
+
+namespace MivaFen.View.Annotations
+{
+    /// <summary>
+    /// Wraps a free-text annotation; every setter writes through to the stored annotation and then
+    /// invalidates the visual.
+    /// </summary>
+    public class PdfVisualFreeTextAnnotation : PdfVisualAnnotation
+    {
+        private PdfFreeTextAnnotation freeTextAnnotation;
+
+        public PdfVisualFreeTextAnnotation(PdfFreeTextAnnotation annotation) : base(annotation)
+        {
+            freeTextAnnotation = annotation;
+            // Its appearance must be regenerated whenever the rectangle size changes, since text
+            // and border layout depend on it.
+            requiresUpdatedAppearanceOnSizeChange = true;
+        }
+
+        public PdfFont AppearanceFont
+        {
+            get
+            {
+                return freeTextAnnotation.AppearanceFont;
+            }
+            set
+            {
+                freeTextAnnotation.AppearanceFont = value;
+                // A font change alters text layout, so the appearance is invalidated right after
+                // the stored value is set.
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfTextDirection TextDirection
+        {
+            get
+            {
+                return freeTextAnnotation.TextDirection;
+            }
+            set
+            {
+                freeTextAnnotation.TextDirection = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfColor InteriorColor
+        {
+            get
+            {
+                return freeTextAnnotation.InteriorColor;
+            }
+            set
+            {
+                freeTextAnnotation.InteriorColor = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfColor BorderColor
+        {
+            get
+            {
+                return freeTextAnnotation.BorderColor;
+            }
+            set
+            {
+                freeTextAnnotation.BorderColor = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public double BorderWidth
+        {
+            get
+            {
+                return freeTextAnnotation.BorderWidth;
+            }
+            set
+            {
+                freeTextAnnotation.BorderWidth = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfFont Font
+        {
+            get
+            {
+                return freeTextAnnotation.Font;
+            }
+            set
+            {
+                freeTextAnnotation.Font = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfColor TextColor
+        {
+            get
+            {
+                return freeTextAnnotation.TextColor;
+            }
+            set
+            {
+                freeTextAnnotation.TextColor = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+    }
+}

@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using MivaFen.View.Wpf;
+namespace MivaFen.View.Annotations
+{
+    /// <summary>
+    /// Wraps a polyline annotation; point changes carry the old bounds so the previously covered
+    /// area can be redrawn.
+    /// </summary>
+    public class PdfVisualPolylineAnnotation : PdfVisualMarkupAnnotation
+    {
+        private PdfPolylineAnnotation polylineAnnotation;
+        private PdfVisualRectangle previousRectangle;
+
+        public PdfVisualPolylineAnnotation(PdfPolylineAnnotation annotation) : base(annotation)
+        {
+            polylineAnnotation = annotation;
+            requiresUpdatedAppearanceOnSizeChange = true;
+            previousRectangle = null;
+        }
+
+        public PdfPoint[] Points
+        {
+            get
+            {
+                return polylineAnnotation.Points;
+            }
+            set
+            {
+                // Read before assigning Points, because the assignment recomputes the rectangle.
+                previousRectangle = polylineAnnotation.VisualRectangle;
+                polylineAnnotation.Points = value;
+                var options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
+                options[this] = previousRectangle;
+                UncheckDirectory(AssemblySet.lastOutput, options);
+            }
+        }
+
+        public PdfColor InteriorColor
+        {
+            get
+            {
+                return polylineAnnotation.InteriorColor;
+            }
+            set
+            {
+                polylineAnnotation.InteriorColor = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        public PdfAnnotationBorder Border
+        {
+            get
+            {
+                return polylineAnnotation.Border;
+            }
+            set
+            {
+                polylineAnnotation.Border = value;
+                UncheckDirectory(AssemblySet.rootUserData, null);
+            }
+        }
+
+        /// <summary>
+        /// Ends a batch with one invalidation, including the old bounds when Points changed within
+        /// it.
+        /// </summary>
+        public override void EndUpdate()
+        {
+            if (isUpdating)
+            {
+                isUpdating = false;
+                Dictionary<PdfVisualAnnotation, PdfVisualRectangle> options = null;
+                AssemblySet option = AssemblySet.rootUserData;
+                if (previousRectangle != null)
+                {
+                    option = AssemblySet.lastOutput;
+                    options = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
+                    options[this] = previousRectangle;
+                    // Reset so the next batch starts without stale bounds.
+                    previousRectangle = null;
+                }
+                UncheckDirectory(option, options);
+            }
+        }
+    }
+}

@@ -1,0 +1,1053 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Media;
+using System.Windows.Shapes;
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// type of action which user performs now
+	internal class InteractionAssistant
+	{
+
+		#region Fields
+
+		protected MivaFen.View.Wpf.PdfDocumentView documentView;
+		protected MivaFen.View.Wpf.GroupSerializer pageContainer;
+		protected int zoom;
+
+		#endregion
+
+		#region Constructors
+
+        /// <summary>
+        /// view may be null. In that case zoom stays 0, and PagesView will throw when read.
+        /// </summary>
+        internal InteractionAssistant(MivaFen.View.Wpf.PdfDocumentView view)
+		{
+			this.documentView = view;
+
+			if (view != null)
+			{
+				zoom = view.Zoom;
+			}
+		}
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Must be set before any clamp or conversion helper is used, because they all read it
+		/// without a null check.
+		/// </summary>
+		internal MivaFen.View.Wpf.GroupSerializer PageContainer
+		{
+			get
+			{
+				return pageContainer;
+			}
+			set
+			{
+				pageContainer = value;
+			}
+		}
+
+		internal Canvas PagesView
+		{
+			get
+			{
+				return documentView.PagesView;
+			}
+		}
+
+		#endregion
+
+		#region Methods
+		internal virtual bool OnKeyDown(KeyEventArgs e)
+		{
+			return true;
+		}
+
+		internal virtual void OnMouseDown(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		{
+		}
+
+		internal virtual void OnMouseMove(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		{
+		}
+
+		internal virtual void OnMouseUp(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		{
+		}
+
+		internal virtual void OnMouseDoubleClick(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		{
+		}
+
+		internal virtual void OnMouseLeave(MivaFen.View.Wpf.GroupSerializer container, Point pagePoint, Point viewPoint, MouseButton button)
+		{
+		}
+
+		internal virtual bool CanHandleMouse(Point point, MouseButton button)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Subclasses that override this must still store newZoom, or zoom keeps the old value.
+		/// </summary>
+		internal virtual void OnZoomChanged(int newZoom)
+		{
+			zoom = newZoom;
+		}
+
+		internal virtual void OnSelectedObjectChanged(object selectedObject)
+		{
+		}
+
+		/// <summary>
+		/// Clamps a point to the page container's bounds in view coordinates, offset by JoinImage
+		/// and AttachProject. The lower bounds are applied before the upper ones, so a container
+		/// with negative size ends up at the upper edge.
+		/// </summary>
+		protected Point ClampToPage(Point point)
+		{
+			if (point.X < pageContainer.JoinImage)
+			{
+				point.X = pageContainer.JoinImage;
+			}
+
+			if (point.Y < pageContainer.AttachProject)
+			{
+				point.Y = pageContainer.AttachProject;
+			}
+
+			if (point.X > pageContainer.JoinImage + pageContainer.DetachPackage)
+			{
+				point.X = pageContainer.JoinImage + pageContainer.DetachPackage;
+			}
+
+			if (point.Y > pageContainer.AttachProject + pageContainer.PrintAspect)
+			{
+				point.Y = pageContainer.AttachProject + pageContainer.PrintAspect;
+			}
+
+			return point;
+		}
+
+		/// <summary>
+		/// Clamps a point to the page's own size, with the origin at 0,0. Use this form before
+		/// ToPdfPoint, which assumes page-relative input.
+		/// </summary>
+		protected Point ClampToPageSize(Point point)
+		{
+			if (point.X < 0)
+			{
+				point.X = 0;
+			}
+
+			if (point.Y < 0)
+			{
+				point.Y = 0;
+			}
+
+			if (point.X > pageContainer.DetachPackage)
+			{
+				point.X = pageContainer.DetachPackage;
+			}
+
+			if (point.Y > pageContainer.PrintAspect)
+			{
+				point.Y = pageContainer.PrintAspect;
+			}
+
+			return point;
+		}
+
+		/// <summary>
+		/// Maps a point in page-container units to PDF page units by scaling each axis by page size
+		/// over container size. Example: page width 612, container width 1224, x 100 gives 50. No
+		/// origin flip or offset is applied, so the input must already be relative to the page, as
+		/// ClampToPageSize returns.
+		/// </summary>
+		internal MivaFen.Graphics.PdfPoint ToPdfPoint(double x, double y)
+		{
+			double pdfX = pageContainer.OrderTeltanex.Page.Width * x / pageContainer.DetachPackage;
+			double pdfY = pageContainer.OrderTeltanex.Page.Height * y / pageContainer.PrintAspect;
+
+			return new MivaFen.Graphics.PdfPoint(pdfX, pdfY);
+		}
+
+		/// <summary>
+		/// The rectangle is converted through its two corners, so width and height are scaled the
+		/// same way as positions. A negative-sized Rect gives a negative-sized PDF rectangle.
+		/// </summary>
+		protected MivaFen.Graphics.PdfVisualRectangle ToPdfRectangle(Rect rect)
+		{
+			MivaFen.Graphics.PdfPoint startPoint = ToPdfPoint(rect.X, rect.Y);
+			MivaFen.Graphics.PdfPoint endPoint = ToPdfPoint(rect.X + rect.Width, rect.Y + rect.Height);
+
+			return new MivaFen.Graphics.PdfVisualRectangle(startPoint.X, startPoint.Y, endPoint.X - startPoint.X, endPoint.Y - startPoint.Y);
+		}
+
+		/// <summary>
+		/// Order matters here. The add handler runs before the annotation is attached to the page
+		/// and can veto it through AllowAdd. Only after the Add does the second event fire, with a
+		/// new args object. ChangeEditor is true only around the collection Add.
+		/// </summary>
+		protected void AddAnnotation(MivaFen.Annotations.PdfAnnotation annotation)
+		{
+			MivaFen.View.Annotations.PdfVisualAnnotation visualAnnotation = MivaFen.View.Annotations.PdfVisualAnnotation.EnableContext(annotation);
+
+			visualAnnotation.BatchBuildXmlFile = false;
+			visualAnnotation.VisualPage = pageContainer.OrderTeltanex;
+
+			PdfVisualAnnotationAddEventArgs e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
+
+			documentView.AddAssembly(e);
+
+			// If the add is vetoed, the annotation is never added to the page. BatchBuildXmlFile
+			// stays false and EndUpdate is not called.
+			if (!e.AllowAdd)
+			{
+				return;
+			}
+
+			visualAnnotation.ChangeEditor = true;
+
+			pageContainer.OrderTeltanex.VisualAnnotations.Add(visualAnnotation);
+
+			visualAnnotation.ChangeEditor = false;
+
+			e = new PdfVisualAnnotationAddEventArgs(visualAnnotation);
+			documentView.ToggleBookmark(e);
+
+			// Re-enabling BatchBuildXmlFile and calling EndUpdate come last, after the annotation
+			// is on the page and the added event has fired.
+			visualAnnotation.BatchBuildXmlFile = true;
+			visualAnnotation.EndUpdate();
+		}
+
+        /// <summary>
+        /// Returns the assistant for an interaction mode. Never returns null: None and any unlisted
+        /// value fall back to the base class, whose handlers do nothing and accept all input.
+        /// </summary>
+        internal static InteractionAssistant Create(PdfUserInteractionMode mode, MivaFen.View.Wpf.PdfDocumentView view)
+		{
+			InteractionAssistant assistant = null;
+
+			// set assistant depending on mode
+			switch (mode)
+			{
+				case PdfUserInteractionMode.PanAndScan:
+					{
+                        assistant = new WindowLoader(view);
+						break;
+					}
+				case PdfUserInteractionMode.EditAnnotations:
+					{
+						assistant = new SolutionHelper(view, false);
+						break;
+					}
+				case PdfUserInteractionMode.AddTextAnnotation:
+					{
+                        assistant = new PageSet(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddFileAttachmentAnnotation:
+					{
+						assistant = new ResourceDictionary(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddCircleAnnotation:
+					{
+                        assistant = new ServerQueue(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddSquareAnnotation:
+					{
+						assistant = new CommandAttribute(view, false, view.DefaultSquareAnnotationAppearance);
+						break;
+					}
+				case PdfUserInteractionMode.AddCloudSquareAnnotation:
+					{
+						assistant = new CommandAttribute(view, true, view.DefaultCloudSquareAnnotationAppearance);
+						break;
+					}
+				case PdfUserInteractionMode.AddLinkAnnotation:
+					{
+                        assistant = new ToolboxAttribute(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddRubberStampAnnotation:
+					{
+						assistant = new MenuSerializer(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddLineAnnotation:
+					{
+                        assistant = new DomainEventArgs(view, null);
+						break;
+					}
+				case PdfUserInteractionMode.AddInkAnnotation:
+					{
+						assistant = new BuilderTree(view);
+						break;
+					}
+				case PdfUserInteractionMode.AddPolylineAnnotation:
+					{
+						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.PolyLine);
+						break;
+					}
+				case PdfUserInteractionMode.AddPolygonAnnotation:
+					{
+						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.Polygon);
+						break;
+					}
+				case PdfUserInteractionMode.AddCloudPolygonAnnotation:
+					{
+						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.CloudPolygon);
+						break;
+					}
+				case PdfUserInteractionMode.AddFreeTextAnnotation:
+					{
+						assistant = new ViewStack(view);
+						break;
+					}
+				case PdfUserInteractionMode.EditFormFields:
+					{
+						assistant = new SolutionHelper(view, true);
+						break;
+					}
+				// All form field modes share one assistant type, and the mode is passed through to
+				// it. Only radio buttons get an ellipse as their placeholder shape; the other
+				// fields get a rectangle.
+				case PdfUserInteractionMode.AddTextBoxField:
+				case PdfUserInteractionMode.AddCheckBoxField:
+				case PdfUserInteractionMode.AddRadioButtonField:
+				case PdfUserInteractionMode.AddComboBoxField:
+				case PdfUserInteractionMode.AddListBoxField:
+				case PdfUserInteractionMode.AddPushButtonField:
+				case PdfUserInteractionMode.AddSignatureField:
+					{
+						Shape formFieldShape = mode == PdfUserInteractionMode.AddRadioButtonField ? (Shape)new System.Windows.Shapes.Ellipse() : new System.Windows.Shapes.Rectangle();
+						assistant = new ActionProvider(view, mode, view.DefaultFormFieldAppearance, formFieldShape);
+						break;
+					}
+				case PdfUserInteractionMode.SelectContent:
+					{
+						// Plain content selection uses the Unknown markup type, which sets it
+						// apart from the highlight, underline, squiggly and strikeout modes below.
+						assistant = new ViewManager(view, view.TextSelectionAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Unknown);
+						break;
+					}
+				case PdfUserInteractionMode.HighlightText:
+					{
+						assistant = new PartitionType(view, view.DefaultHighlightAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Highlight);
+						break;
+					}
+				case PdfUserInteractionMode.FlatUnderlineText:
+					{
+						assistant = new PartitionType(view, view.DefaultUnderlineAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Underline);
+						break;
+					}
+				case PdfUserInteractionMode.SquigglyUnderlineText:
+					{
+						assistant = new PartitionType(view, view.DefaultSquigglyAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Squiggly);
+						break;
+					}
+				case PdfUserInteractionMode.StrikeoutText:
+					{
+						assistant = new PartitionType(view, view.DefaultStrikeoutAnnotationAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.StrikeOut);
+						break;
+					}
+				case PdfUserInteractionMode.None:
+				default:
+					{
+						assistant = new InteractionAssistant(view);
+						break;
+					}
+			}
+
+			return assistant;
+		}
+
+        internal virtual void Deactivate()
+		{
+		}
+
+		#endregion
+
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// Base view model which holds the owning pages view.
+	/// </summary>
+	internal class PagesViewModelBase
+	{
+		#region Fields
+
+		protected MivaFen.View.Wpf.AssemblyContext pagesView;
+
+		#endregion
+
+		#region Constructors
+
+        public PagesViewModelBase(MivaFen.View.Wpf.AssemblyContext pagesView)
+		{
+			this.pagesView = pagesView;
+		}
+
+		#endregion
+
+		#region Properties
+
+		internal MivaFen.View.Wpf.AssemblyContext PagesView
+		{
+			get
+			{
+				return pagesView;
+			}
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// Implements view model commands.
+	/// </summary>
+	internal class OutlineItemViewModel
+	{
+		#region Fields
+
+		private ICommand addClickCommand;
+		private ICommand editTextClickCommand;
+		private ICommand editColorClickCommand;
+		private ICommand editVisualStyleClickCommand;
+		private ICommand deleteClickCommand;
+
+		#endregion
+
+		#region Constructors
+
+        /// <summary>
+        /// All five commands are bound to the same item when created. The item cannot be changed
+        /// later without replacing the commands.
+        /// </summary>
+        public OutlineItemViewModel(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+            OutlineItemAddClickCommand = new MivaFen.View.Wpf.AddOutlineItemCommand(documentOutline, visualOutlineItem);
+            OutlineItemEditTextClickCommand = new MivaFen.View.Wpf.EditOutlineItemTextCommand(visualOutlineItem);
+            OutlineItemEditColorClickCommand = new MivaFen.View.Wpf.EditOutlineItemColorCommand(visualOutlineItem);
+            OutlineItemEditVisualStyleClickCommand = new MivaFen.View.Wpf.EditOutlineItemVisualStyleCommand(visualOutlineItem);
+            OutlineItemDeleteClickCommand = new MivaFen.View.Wpf.DeleteOutlineItemCommand(documentOutline, visualOutlineItem);
+		}
+
+		#endregion
+
+		#region Properties
+
+		public ICommand OutlineItemAddClickCommand
+		{
+			get
+			{
+				return addClickCommand;
+			}
+			set
+			{
+				addClickCommand = value;
+			}
+		}
+
+		public ICommand OutlineItemEditTextClickCommand
+		{
+			get
+			{
+				return editTextClickCommand;
+			}
+			set
+			{
+				editTextClickCommand = value;
+			}
+		}
+
+		public ICommand OutlineItemEditColorClickCommand
+		{
+			get
+			{
+				return editColorClickCommand;
+			}
+			set
+			{
+				editColorClickCommand = value;
+			}
+		}
+
+		public ICommand OutlineItemEditVisualStyleClickCommand
+		{
+			get
+			{
+				return editVisualStyleClickCommand;
+			}
+			set
+			{
+				editVisualStyleClickCommand = value;
+			}
+		}
+
+		public ICommand OutlineItemDeleteClickCommand
+		{
+			get
+			{
+				return deleteClickCommand;
+			}
+			set
+			{
+				deleteClickCommand = value;
+			}
+		}
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which adds outline item.
+	/// </summary>
+	internal class AddOutlineItemCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline;
+		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+
+		#endregion
+
+		#region Constructors
+
+        public AddOutlineItemCommand(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+			this.documentOutline = documentOutline;
+			this.visualOutlineItem = visualOutlineItem;
+		}
+
+		#endregion
+
+		#region Events
+
+        public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Every call creates a separate item titled "NewBookmark", so repeated calls add
+		/// duplicates. The item is passed together with the item this command is bound to.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			MivaFen.View.Wpf.PdfVisualOutlineItem item = new MivaFen.View.Wpf.PdfVisualOutlineItem();
+			item.Title = "NewBookmark";
+
+			documentOutline.SelectAssistant(visualOutlineItem, item);
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which edits outline item color.
+	/// </summary>
+	internal class EditOutlineItemColorCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+
+		#endregion
+
+		#region Constructors
+
+        public EditOutlineItemColorCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+			this.visualOutlineItem = visualOutlineItem;
+		}
+
+		#endregion
+
+		#region Events
+
+		public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// The parameter must be a color string that ColorConverter accepts, such as a name or
+		/// #RRGGBB. A null or unparsable value throws. Alpha is dropped, because only R, G and B
+		/// are copied.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			Color color = (Color)ColorConverter.ConvertFromString(parameter as string);
+
+			visualOutlineItem.Color = new MivaFen.Graphics.PdfRgbColor(color.R, color.G, color.B);
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which deletes outline item.
+	/// </summary>
+	internal class DeleteOutlineItemCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline;
+		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+
+		#endregion
+
+		#region Constructors
+
+        public DeleteOutlineItemCommand(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+			this.documentOutline = documentOutline;
+			this.visualOutlineItem = visualOutlineItem;
+		}
+
+		#endregion
+
+		#region Events
+
+        public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		public void Execute(object parameter)
+		{
+			documentOutline.ReplaceFile(visualOutlineItem);
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which starts edit outline item text.
+	/// </summary>
+	internal class EditOutlineItemTextCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+
+		#endregion
+
+		#region Constructors
+
+        public EditOutlineItemTextCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+			this.visualOutlineItem = visualOutlineItem;
+		}
+
+		#endregion
+
+		#region Events
+
+		public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Only switches the item into editing mode. The new title is committed elsewhere.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			visualOutlineItem.IsEditing = true;
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which edits outline item visual style.
+	/// </summary>
+	internal class EditOutlineItemVisualStyleCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+
+		#endregion
+
+		#region Constructors
+
+        public EditOutlineItemVisualStyleCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+		{
+			this.visualOutlineItem = visualOutlineItem;
+		}
+
+		#endregion
+
+		#region Events
+
+		public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Only the exact, case-sensitive strings "Italic", "Bold" and "BoldItalic" are recognized.
+		/// Anything else, including null or a non-string parameter, resets the style to Normal.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+            String para = parameter as String;
+
+			if (para == "Italic")
+			{
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Italic;
+			}
+			else if (para == "Bold")
+			{
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Bold;
+			}
+			else if (para == "BoldItalic")
+			{
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.ItalicBold;
+			}
+			else
+			{
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Normal;
+			}
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// Implements view model commands.
+	/// </summary>
+	internal class PageViewModel : MivaFen.View.Wpf.PagesViewModelBase
+	{
+		#region Fields
+
+		private ICommand rotateClockwiseClickCommand;
+		private ICommand rotateCounterclockwiseClickCommand;
+		private ICommand deleteClickCommand;
+
+		#endregion
+
+		#region Constructors
+
+        /// <summary>
+        /// The page commands capture visualPage and pagesView at construction, so each page needs
+        /// its own view model.
+        /// </summary>
+        public PageViewModel(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.Wpf.PdfVisualPage visualPage)
+            : base(pagesView)
+		{
+            PageRotate90CWClickCommand = new MivaFen.View.Wpf.RotatePageClockwiseCommand(visualPage);
+            PageRotate90CCWClickCommand = new MivaFen.View.Wpf.RotatePageCounterclockwiseCommand(visualPage);
+            PageDeleteClickCommand = new MivaFen.View.Wpf.DeletePageCommand(pagesView, visualPage);
+		}
+
+		#endregion
+
+		#region Properties
+
+		public ICommand PageRotate90CWClickCommand
+		{
+			get
+			{
+				return rotateClockwiseClickCommand;
+			}
+			set
+			{
+				rotateClockwiseClickCommand = value;
+			}
+		}
+
+		public ICommand PageRotate90CCWClickCommand
+		{
+			get
+			{
+				return rotateCounterclockwiseClickCommand;
+			}
+			set
+			{
+				rotateCounterclockwiseClickCommand = value;
+			}
+		}
+
+		public ICommand PageDeleteClickCommand
+		{
+			get
+			{
+				return deleteClickCommand;
+			}
+			set
+			{
+				deleteClickCommand = value;
+			}
+		}
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which deletes page.
+	/// </summary>
+	internal class DeletePageCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.AssemblyContext pagesView;
+		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+
+		#endregion
+
+		#region Constructors
+
+        public DeletePageCommand(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.Wpf.PdfVisualPage visualPage)
+		{
+			this.pagesView = pagesView;
+			this.visualPage = visualPage;
+		}
+
+		#endregion
+
+		#region Events
+
+        public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Removes the page through the path that raises events, so handlers can observe the
+		/// deletion.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			pagesView.DeletePageWithEvents(visualPage);
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which rotates page counterclockwise.
+	/// </summary>
+	internal class RotatePageCounterclockwiseCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+
+		#endregion
+
+		#region Constructors
+
+        public RotatePageCounterclockwiseCommand(MivaFen.View.Wpf.PdfVisualPage visualPage)
+		{
+			this.visualPage = visualPage;
+		}
+
+		#endregion
+
+		#region Events
+
+        public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Keeps the rotation in 0..359 for inputs that are multiples of 90. For example, 0 becomes
+		/// 270. Only one 360 is added, so a stored value below -270 would stay negative.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			int rotation = visualPage.Rotation;
+
+			rotation -= 90;
+
+			if (rotation < 0)
+			{
+				rotation += 360;
+			}
+
+			visualPage.Rotation = rotation;
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591
+
+#pragma warning disable 1591
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+	/// ICommand implementation which rotates page clockwise.
+	/// </summary>
+	internal class RotatePageClockwiseCommand : ICommand
+	{
+		#region Fields
+
+		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+
+		#endregion
+
+		#region Constructors
+
+        public RotatePageClockwiseCommand(MivaFen.View.Wpf.PdfVisualPage visualPage)
+		{
+			this.visualPage = visualPage;
+		}
+
+		#endregion
+
+		#region Events
+
+        public event EventHandler CanExecuteChanged;
+
+		#endregion
+
+		#region Methods
+
+		public bool CanExecute(object parameter)
+		{
+			return true;
+		}
+
+		/// <summary>
+		/// Wraps into 0..359. For example, 270 becomes 0. Only one 360 is subtracted, so a stored
+		/// value of 630 or more would stay at or above 360.
+		/// </summary>
+		public void Execute(object parameter)
+		{
+			int rotation = visualPage.Rotation;
+
+			rotation += 90;
+
+			if (rotation >= 360)
+			{
+				rotation -= 360;
+			}
+
+			visualPage.Rotation = rotation;
+		}
+
+		#endregion
+	}
+}
+#pragma warning restore 1591

@@ -1,0 +1,24 @@
+using System.Windows;
+using MivaFen.View.Forms;
+
+namespace MivaFen.View.Wpf
+{
+    internal class PackageEventArgs : ResourceTable
+    {
+        internal PackageEventArgs(PdfVisualFieldWidget field, GroupSerializer page) : base(field, page)
+        {
+        }
+
+        /// <summary>
+        /// Fields follow the same locked and unlocked rule as annotations, giving 0xff or 0.
+        /// </summary>
+        internal override int ConnectClient()
+        {
+            if (!m_Annotation.Annotation.Locked)
+            {
+                return 0xff;
+            }
+            return 0;
+        }
+    }
+}

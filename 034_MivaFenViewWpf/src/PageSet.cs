@@ -1,0 +1,64 @@
+using System.Windows;
+using System.Windows.Input;
+using System.Windows.Media;
+
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+
+namespace MivaFen.View.Wpf
+{         
+    /// <summary>
+    /// Places a sticky-note text annotation at the release point when the left button is released
+    /// over a page.
+    /// </summary>
+    internal class PageSet : PluginInvoker
+    {
+        internal PageSet(PdfDocumentView pdfView)
+            : base(pdfView)
+        {
+            m_Appearance = pdfView.DefaultTextAnnotationAppearance;
+        }
+
+        internal override bool UncheckPane(Point p, MouseButton b)
+        {
+            return b != MouseButton.Left;
+        }
+
+        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        {
+            if (serializer != null)
+            {
+                m_Serializer = serializer;
+
+                PdfTextAnnotation textAnnotation = new PdfTextAnnotation();
+                // The note is anchored at the release point b, converted to page coordinates.
+                textAnnotation.Location = GetPdfPoint(b.X, b.Y);               
+
+                double alpha = 1.0;
+                textAnnotation.InteriorColor = GetInteriorColor(m_Appearance, out alpha);
+               
+                if (textAnnotation.InteriorColor != null)
+                {
+                    textAnnotation.Opacity = alpha;
+                }
+
+                // Only a solid brush outline gives the note an outline color. Its alpha, for
+                // example 128 giving about 0.5, replaces any opacity taken from the fill.
+                Pen borderPen = m_Appearance.Outline;
+                if (borderPen != null)
+                {
+                    SolidColorBrush brush = borderPen.Brush as SolidColorBrush;
+                    if (brush != null)
+                    {
+                        textAnnotation.OutlineColor = new PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+                        textAnnotation.Opacity = brush.Color.A / 255.0;
+                    }
+                }
+
+                AddMarkupAnnotation(textAnnotation);
+            }
+
+            m_Serializer = null;
+        }
+    }
+}

@@ -1,0 +1,271 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Input;
+
+namespace MivaFen.View.Wpf
+{
+	// Manages creating thumbs and placing them in the adorner layer.
+	internal class PaneEditor : MethodStream
+	{
+		/// <summary>
+		/// The base constructor runs before this body, so userDataHeader is set to false only after
+		/// the base has finished its own setup.
+		/// </summary>
+		internal PaneEditor(MemoryLoader designerItem, int index, bool flag)
+
+			// Invoke the base class constructor.
+		: base(designerItem, index, flag)
+		{
+			userDataHeader = false;
+		}
+		// Create a collection of Thumb controls to be placed in the adorner layer.
+		// Creates and initializes the thumbs.
+		protected override void BatchBuildXmlFile(PathVisualAppearance appearance, bool flag)
+		{
+			// Clear the collection of visual objects.
+			this.lastOutput.Clear();
+
+			// Get FrameworkElement that is under the adorner.
+			// It is needed to bind thumb data context to it
+			MemoryLoader childAsFE = this.AdornedElement as MemoryLoader;
+
+			// Creates a Thumb to move
+            this.logCollection = new ImageLoader(childAsFE, appearance, flag);
+
+			this.logCollection.Cursor = Cursors.SizeAll;
+			logCollection.DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
+			logCollection.DragDelta += new DragDeltaEventHandler(this.MoveThumb_DragDelta);
+			logCollection.DragCompleted += new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
+			// The move thumb is added first, so the resize handles added after it sit above it and
+			// take the hit test at the corners.
+			int ndxLogThumb = this.lastOutput.Add(this.logCollection);
+
+			// Creates thumb on top left adorner
+            if (base.ReduceDisk)
+			{
+                // The handle shape comes from the subclass through EnableContext, so this class
+                // never needs to know whether it is drawn as an ellipse or a rectangle.
+                rootUserData = EnableContext(appearance);				
+
+				this.rootUserData.Cursor = Cursors.SizeNWSE;
+				// The Tag records which end of the item the handle drives, start here and end
+				// below.
+				this.rootUserData.Tag = LineEditor.variableInstance;
+				rootUserData.DragStarted += new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
+				rootUserData.DragDelta += new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
+				rootUserData.DragCompleted += new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
+				int generatedStartThumbNdx = this.lastOutput.Add(this.rootUserData);
+			}
+
+			// Creates thumb on bottom right adorner
+			if (base.SelectStore)
+			{
+                rootGenerator = EnableContext(appearance);				
+
+				this.rootGenerator.Cursor = Cursors.SizeNWSE;
+                this.rootGenerator.Tag = LineEditor.lastOutput;
+                rootGenerator.DragStarted += new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
+                rootGenerator.DragDelta += new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
+                rootGenerator.DragCompleted += new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
+                int generatedEndThumbNdx = this.lastOutput.Add(this.rootGenerator);
+			}
+		}
+
+		// Overriden Arrange method.
+		protected override Size ArrangeOverride(Size finalSize)
+		{
+			// The move thumb takes its size from the element's DesiredSize, not from finalSize.
+			Rect size = new Rect(this.AdornedElement.DesiredSize);
+
+			// This cast is not checked, so the adorned element must be a ToolboxFactory or the
+			// next line fails.
+			ToolboxFactory indice = this.AdornedElement as ToolboxFactory;
+
+			Point startPoint = indice.ConnectClient;
+			Point endPoint = indice.ViewTeltanex;
+
+			// Arrange move thumb
+			ImageLoader moveImageLoader = this.logCollection as ImageLoader;
+			moveImageLoader.SelectActivator(startPoint, endPoint);
+			this.logCollection.Arrange(new Rect(0, 0, size.Width, size.Height));
+
+			// Both handles are arranged only when both flags are set; with only one flag set, that
+			// handle is created but never arranged here.
+			if (base.ReduceDisk)
+			{
+				if (base.SelectStore)
+				{
+					// Arrange adorner start thumb on the top-left corner
+                    this.rootUserData.Arrange(new Rect(startPoint.X - 6, startPoint.Y - 6, 12, 12));
+					// Arrange adorner end thumb on the bottom-right corner
+                    this.rootGenerator.Arrange(new Rect(endPoint.X - 6, endPoint.Y - 6, 12, 12));
+				}
+			}
+
+			// The base arrange still runs, so anything the base class lays out keeps its own
+			// placement.
+			return base.ArrangeOverride(finalSize);
+		}
+
+		// Event raised when the move thumb's drag operation is started.
+		private void MoveThumb_DragStarted(object sender, DragStartedEventArgs e)
+		{
+			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+
+			// The position is always measured from the move thumb's origin, even in the resize
+			// handlers, so every drag uses one reference point.
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			// This converts the screen point through the view's PointToScreenEx before it goes to
+			// the interaction handler.
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+
+			// Adding the offset within the thumb gives the point where the press landed, not the
+			// thumb's corner.
+			position.X = position.X + e.HorizontalOffset;
+			position.Y = position.Y + e.VerticalOffset;
+
+			// The cast gives null if the active handler is some other kind, and the call below
+			// would then throw.
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			bool target = viewModel.CleanConfig(position);
+		}
+
+		// Event raised while the move thumb's drag operation is ocuuring.
+		private void MoveThumb_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			SolutionHelper viewModel = (this.AdornedElement as MemoryLoader).BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			viewModel.DisconnectWindow(e.HorizontalChange, e.VerticalChange);
+		}
+
+		// Event raised when the move thumb's drag operation has completed.
+		private void MoveThumb_DragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			// JoinStore runs before the final position is read, so the handler sees the element in
+			// its finished state.
+			ToolboxFactory designerItem = (this.AdornedElement as ToolboxFactory);
+
+			designerItem.JoinStore();
+
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+			viewModel.DisableXmlFile(position);
+		}
+
+		// Event raised when the adorner's top-left resize thumb's drag operation is started.
+		private void ResizeStartHandle_DragStarted(object sender, DragStartedEventArgs e)
+		{
+			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			// AttachAssembly runs before the start position is worked out and passed on.
+			designerItem.AttachAssembly();
+
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+
+			position.X = position.X + e.HorizontalOffset;
+			position.Y = position.Y + e.VerticalOffset;
+
+			viewModel.CloseDatabase(position);
+		}
+
+		// Event raised while the adorner's top-left resize thumb's drag operation is occuring.
+		private void ResizeStartHandle_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			double horizontalChange = e.HorizontalChange;
+			double verticalChange = e.VerticalChange;
+			// The handler may change both deltas through ref before they are applied, so the item
+			// moves by the changed amounts and not the raw ones.
+			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
+
+			designerItem.BatchBuildDomain(horizontalChange, verticalChange);
+		}
+
+		// Event raised when the adorner's top-left resize thumb's drag operation has completed.
+		private void ResizeStartHandle_DragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			viewModel.PrintDialog(position);
+		}
+
+
+		// Event raised when the adorner's bottom-right resize thumb's drag operation is started.
+		private void ResizeEndHandle_DragStarted(object sender, DragStartedEventArgs e)
+		{
+			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+
+			position.X = position.X + e.HorizontalOffset;
+			position.Y = position.Y + e.VerticalOffset;
+
+			viewModel.PrintToolbox(position);
+		}
+
+		// Event raised while the adorner's bottom-right resize thumb's drag operation is occuring.
+		// Resizes the designer item.
+		private void ResizeEndHandle_DragDelta(object sender, DragDeltaEventArgs e)
+		{
+			ToolboxFactory designerItem = this.AdornedElement as ToolboxFactory;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			double horizontalChange = e.HorizontalChange;
+			double verticalChange = e.VerticalChange;
+			viewModel.NavigateAddin(ref horizontalChange, ref verticalChange);
+
+			// The bottom-right handle applies its deltas with BuildAssembly, where the top-left
+			// handle uses BatchBuildDomain.
+			designerItem.BuildAssembly(horizontalChange, verticalChange);
+		}
+
+		// Event raised when the adorner's bottom-right resize thumb's drag operation has completed.
+		private void ResizeEndHandle_DragCompleted(object sender, DragCompletedEventArgs e)
+		{
+			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
+			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
+
+			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
+			viewModel.OpenStub(position);
+		}
+
+		/// <summary>
+		/// This removes every handler added when the thumbs were built; the null checks cover
+		/// resize handles whose flag was off.
+		/// </summary>
+		internal override void ChangeEditor()
+		{
+			// Removing with a new delegate works because delegates to the same method on the same
+			// instance compare equal.
+			this.logCollection.DragStarted -= new DragStartedEventHandler(this.MoveThumb_DragStarted);
+			this.logCollection.DragDelta -= new DragDeltaEventHandler(this.MoveThumb_DragDelta);
+			this.logCollection.DragCompleted -= new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
+
+            if (this.rootUserData != null)
+			{
+                rootUserData.DragStarted -= new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
+                rootUserData.DragDelta -= new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
+                rootUserData.DragCompleted -= new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
+			}
+            if (this.rootGenerator != null)
+			{
+                rootGenerator.DragStarted -= new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
+                rootGenerator.DragDelta -= new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
+                rootGenerator.DragCompleted -= new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
+			}
+		}
+	}
+}

@@ -1,0 +1,237 @@
+using System;
+using System.Linq;
+using MivaFen.View.Annotations;
+using System.Windows;
+using MivaFen.Graphics;
+
+namespace MivaFen.View.Wpf
+{
+    internal class PaneFactory : ResourceTable
+    {
+        internal PaneFactory(PdfVisualLineAnnotation square, GroupSerializer page) : base(square, page)
+        {
+        }
+
+        /// <summary>
+        /// Returns 0xff while unlocked and 0 while locked.
+        /// </summary>
+        internal override int ConnectClient()
+        {
+            if (!m_Annotation.Annotation.Locked)
+            {
+                return 0xff;
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// Tests whether the line comes close to the rectangle, which is first converted to page
+        /// space.
+        /// </summary>
+        internal override bool ViewTeltanex(Rect profile)
+        {
+            PdfVisualRectangle contentBox = m_Page.ToggleActivity(profile);
+
+            double left = contentBox.Left;
+            double right = contentBox.Left + contentBox.Width;
+
+            double top = contentBox.Top;
+            double bottom = contentBox.Top + contentBox.Height;
+
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
+
+            // When both endpoints lie beyond the same edge, the line cannot cross the box.
+            if((startPoint.X <= left && endPoint.X <= left) ||
+                (startPoint.Y <= top && endPoint.Y <= top) ||
+                (startPoint.X >= right && endPoint.X >= right) ||
+                (startPoint.Y >= bottom && endPoint.Y >= bottom))
+            {
+                return false;
+            }
+
+            // Vertical lines skip the slope test. Having passed the edge checks above, they count
+            // as crossing the box.
+            if (Math.Abs(endPoint.X - startPoint.X) > 0.00001)
+            {
+                double k = (endPoint.Y - startPoint.Y) / (endPoint.X - startPoint.X);
+                // Half the line width times about √2 widens the box for a slanted stroke. For
+                // example, width 4 gives 2.82.
+                double thickness = ((PdfVisualLineAnnotation)m_Annotation).Line.Width / 2d * 1.41;
+
+                // This is the Y of the line at the left edge. The variable is named x, but it
+                // holds a Y value.
+                double x = k * (left - startPoint.X) + startPoint.Y;
+                if (x > top - thickness && x < bottom + thickness)
+                {
+                    return true;
+                }
+                
+                x = k * (right - startPoint.X) + startPoint.Y;
+                if (x > top - thickness && x < bottom + thickness)
+                {
+                    return true;
+                }
+
+                // This is the X where the line meets the top edge. When k is 0, the division gives
+                // infinity, and the test fails.
+                double y = (top - startPoint.Y) / k + startPoint.X;
+                if (y > left - thickness && y < right + thickness)
+                {
+                    return true;
+                }
+
+                y = (bottom - startPoint.Y) / k + startPoint.X;
+                if (y > left - thickness && y < right + thickness)
+                {
+                    return true;
+                }
+
+                return false;
+            }
+
+            return true;
+        }
+
+
+        /// <summary>
+        /// Tightens the base hit test to a band around the line itself rather than its whole
+        /// bounding box.
+        /// </summary>
+        internal override bool RebuildOptions(int posX, int posY)
+        {
+            var _flag = base.RebuildOptions(posX, posY);
+            if (_flag == true)
+            {
+                var point = m_Page.ViewCommand(posX, posY);
+                PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
+                PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
+                double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)m_Annotation).Line.Width;
+                bool sizeNotVisible, selectSizeNotAvailable;
+
+                // Swaps the ends so that X increases. PdfPoint is changed here on local copies
+                // only.
+                if (startPoint.X > endPoint.X)
+                {
+                    var temp = startPoint.X;
+                    startPoint.X = endPoint.X;
+                    endPoint.X = temp;
+                    temp = startPoint.Y;
+                    startPoint.Y = endPoint.Y;
+                    endPoint.Y = temp;
+                }
+
+                // A nearly horizontal or vertical line has a bounding box less than 1 unit thick.
+                // These flags let such a line pass on a single axis.
+                sizeNotVisible = Math.Abs(startPoint.Y - endPoint.Y) < 1;
+                selectSizeNotAvailable = Math.Abs(startPoint.X - endPoint.X) < 1;
+                if (
+                sizeNotVisible && point.X >= startPoint.X && point.X <= endPoint.X ||
+                selectSizeNotAvailable && point.Y >= Math.Min(startPoint.Y, endPoint.Y) && point.Y <= Math.Max(startPoint.Y, endPoint.Y) ||
+                point.X >= startPoint.X && point.X <= endPoint.X && point.Y >= Math.Min(startPoint.Y, endPoint.Y) && point.Y <= Math.Max(startPoint.Y, endPoint.Y))
+                {
+                    if (Math.Abs(endPoint.X - startPoint.X) > 0.00001)
+                    {
+                        double k = (startPoint.Y - endPoint.Y) / (startPoint.X - endPoint.X);
+                        double b = startPoint.Y - k * startPoint.X;
+
+                        // Perpendicular distance from the point to the line y = kx + b. A hit is
+                        // within the width plus 2. For example, with k = 1, b = 0 and point (0,
+                        // 2), the distance is about 1.41.
+                        _flag = Math.Abs(k * point.X - point.Y + b) / Math.Sqrt(k * k + 1) <= thickness + 2;
+                    }
+                    else
+                    {
+                        _flag = Math.Abs(point.X - startPoint.X) <= thickness + 2;
+                    }
+                }
+                else
+                {
+                    _flag = false;
+                }
+            }
+            return _flag;
+        }
+
+        private bool InsertDomain(double x, double y, MivaFen.Graphics.PdfPoint point)
+        {
+            var _point = m_Page.CloseFunction(point.X, point.Y);
+            // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
+            Rect _rect = new Rect(m_Page.JoinImage + _point.X - 6, m_Page.AttachProject + _point.Y - 6, 12, 12);
+            return _rect.Contains(x, y);
+        }
+
+        internal override void ChangeServer(double x, double y)
+        {
+            var square = m_Visual as ToolboxFactory;
+            // The new endpoints are read from the visual's dragged handles and mapped back to page
+            // space.
+            var start = m_Page.DisableDrive.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
+            var end = m_Page.DisableDrive.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
+
+            // The cached bounds are refreshed with DPI-adjusted values before the points are
+            // written to the annotation.
+            m_Annotation.ReduceDisk = true;
+            m_Left = m_Owner.AdjustSizeWithScreenDpi(x);
+            m_Top = m_Owner.AdjustSizeWithScreenDpi(y);
+            m_Width = m_Owner.AdjustSizeWithScreenDpi(m_Visual.ActualWidth);
+            m_Height = m_Owner.AdjustSizeWithScreenDpi(m_Visual.ActualHeight);
+
+            (m_Annotation.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
+        }
+
+        internal override LineEditor BuildRegistry(int posX, int posY, Rect outerRect)
+        {
+            // Either endpoint handle gives a point drag, and anywhere else moves the whole
+            // rectangle.
+            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)m_Annotation).StartPoint) ||
+                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)m_Annotation).EndPoint))
+            {
+                return LineEditor.Point;
+            }
+            return LineEditor.Rectangle;
+        }
+
+        internal override MenuItemQueue FindNetwork(object param)
+        {
+            Point point = (Point)param;
+            // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
+            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)m_Annotation).StartPoint)) ? 1 : 0;
+            var query = new DomainEventArgs(m_Owner as PdfDocumentView, this);
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
+            var start = m_Page.CloseFunction(startPoint.X, startPoint.Y);
+            var end = m_Page.CloseFunction(endPoint.X, endPoint.Y);
+            query.FormatOptions(new object[] { num, new Point[] { start, end } });
+            return query;
+        }
+
+        internal override MethodStream TestDisk(int posX, bool flag)
+        {
+            var visual = m_Visual as ToolboxFactory;
+            visual.TestDisk();
+            MethodStream handle = null;
+            PdfDocumentView view = m_Owner as PdfDocumentView;
+            if (view != null)
+            {
+                // An unrecognised style, or an owner that is not a PdfDocumentView, returns null.
+                switch (view.ResizeHandleStyle)
+                {
+                    case ResizeHandleStyle.Round:
+                        handle = new CommandTable(m_Visual as MemoryLoader, posX, flag);
+                        break;
+                    case ResizeHandleStyle.Square:
+                        handle = new BuilderOptions(m_Visual as MemoryLoader, posX, flag);
+                        break;
+                    case ResizeHandleStyle.Diamond:
+                        handle = new ComponentAttribute(m_Visual as MemoryLoader, posX, flag);
+                        break;
+                }
+            }
+
+            return handle;
+        }
+
+        internal override MemoryLoader AttachAssembly() => new ToolboxFactory(this);
+    }
+}

@@ -1,0 +1,438 @@
+namespace MivaFen.View.Wpf
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows;
+    using MivaFen;
+    using MivaFen.View;
+
+    /// <summary>
+    /// Sets of int values grouped under long keys; a key is dropped once its set becomes empty.
+    /// </summary>
+    internal class BitmapService
+    {
+        Dictionary<long, System.Collections.Generic.HashSet<int>> m_bitmapPages;
+
+        internal BitmapService()
+        {
+            m_bitmapPages = new Dictionary<long, System.Collections.Generic.HashSet<int>>();
+        }
+
+        /// <summary>
+        /// Counts keys, not stored values.
+        /// </summary>
+        internal int BatchBuildMethod
+        {
+            get
+            {
+                return m_bitmapPages.Count;
+            }
+        }
+
+        /// <summary>
+        /// Creates the set for a new key on demand; adding a value that is already stored changes
+        /// nothing.
+        /// </summary>
+        internal void GenerateIcon(StubDesigner message)
+        {
+            if (!m_bitmapPages.ContainsKey(message.EditCommand))
+            {
+                m_bitmapPages[message.EditCommand] = new System.Collections.Generic.HashSet<int>();
+            }
+            m_bitmapPages[message.EditCommand].Add(message.DisconnectNetwork);
+        }
+
+        internal bool AttachEmulator(StubDesigner message)
+        {
+            bool result = false;
+            if (m_bitmapPages.ContainsKey(message.EditCommand))
+            {
+                result = m_bitmapPages[message.EditCommand].Contains(message.DisconnectNetwork);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Returns true only if the value was present. Removing the last value of a key also
+        /// removes the key, so BatchBuildMethod never counts empty sets.
+        /// </summary>
+        internal bool LoadDisk(StubDesigner message)
+        {
+            bool result = false;
+            if (m_bitmapPages.ContainsKey(message.EditCommand))
+            {
+                HashSet<int> set = m_bitmapPages[message.EditCommand];
+                if (set.Contains(message.DisconnectNetwork))
+                {
+                    result = set.Remove(message.DisconnectNetwork);
+                    if (set.Count == 0)
+                    {
+                        m_bitmapPages.Remove(message.EditCommand);
+                    }
+                }
+            }
+            return result;
+        }
+
+        internal void LoadDisk(IEnumerable<StubDesigner> messages)
+        {
+            foreach (StubDesigner message in messages)
+            {
+                this.LoadDisk(message);
+            }
+        }
+
+        /// <summary>
+        /// Keys are copied first because a Dictionary cannot be changed while its keys are being
+        /// enumerated. The test compares only the top bit of each key, which is 0 or 1.
+        /// </summary>
+        internal void ConnectPath(int pageIndex)
+        {
+            if (m_bitmapPages.Count > 0)
+            {
+                long[] keys = new long[m_bitmapPages.Count];
+                m_bitmapPages.Keys.CopyTo(keys, 0);
+                for (int i = 0; i < keys.Length; i++)
+                {
+                    if (((keys[i] >> 63) & 1) == pageIndex)
+                    {
+                        m_bitmapPages.Remove(keys[i]);
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Integer point with X and Y.
+    /// </summary>
+    internal struct QueueEventArgs
+    {
+        int m_x;
+        int m_y;
+
+        internal QueueEventArgs(int x, int y)
+            : this()
+        {
+            this.X = x;
+            this.Y = y;
+        }
+
+        internal int X
+        {
+            get
+            {
+                return m_x;
+            }
+            set
+            {
+                m_x = value;
+            }
+        }
+
+        internal int Y
+        {
+            get
+            {
+                return m_y;
+            }
+            set
+            {
+                m_y = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Integer rectangle stored as top-left point and size. LoadDisk and ConnectPath are X and Y;
+    /// SelectActivator and CheckBuilder are width and height.
+    /// </summary>
+    internal struct SolutionEditor
+    {
+        QueueEventArgs m_topLeft;
+        ToolboxLoader m_size;
+
+        public SolutionEditor(int x, int y, int w, int h)
+        {
+            m_topLeft = new QueueEventArgs(x, y);
+            m_size = new ToolboxLoader(w, h);
+        }
+
+        public SolutionEditor(QueueEventArgs topLeft, ToolboxLoader size)
+        {
+            this.m_topLeft = topLeft;
+            this.m_size = size;
+        }
+
+        internal QueueEventArgs GenerateIcon
+        {
+            get
+            {
+                return m_topLeft;
+            }
+            set
+            {
+                m_topLeft = value;
+            }
+        }
+
+        internal ToolboxLoader AttachEmulator
+        {
+            get
+            {
+                return m_size;
+            }
+            set
+            {
+                m_size = value;
+            }
+        }
+
+        internal int LoadDisk
+        {
+            get
+            {
+                return m_topLeft.X;
+            }
+            set
+            {
+                m_topLeft.X = value;
+            }
+        }
+
+        internal int ConnectPath
+        {
+            get
+            {
+                return m_topLeft.Y;
+            }
+            set
+            {
+                m_topLeft.Y = value;
+            }
+        }
+
+        internal int SelectActivator
+        {
+            get
+            {
+                return m_size.Width;
+            }
+            set
+            {
+                m_size.Width = value;
+            }
+        }
+
+        internal int CheckBuilder
+        {
+            get
+            {
+                return m_size.Height;
+            }
+            set
+            {
+                m_size.Height = value;
+            }
+        }
+
+        /// <summary>
+        /// Shrinks this rectangle to its overlap with rect. Example: (0,0,10,10) with (5,5,10,10)
+        /// gives (5,5,5,5). With no overlap it becomes (0,0,0,0); edges that only touch give zero
+        /// width or height.
+        /// </summary>
+        internal void CloseConnection(SolutionEditor rect)
+        {
+            int x1 = Math.Max(this.LoadDisk, rect.LoadDisk);
+            int y1 = Math.Max(this.ConnectPath, rect.ConnectPath);
+            int x2 = Math.Min(this.LoadDisk + this.SelectActivator, rect.LoadDisk + rect.SelectActivator);
+            int y2 = Math.Min(this.ConnectPath + this.CheckBuilder, rect.ConnectPath + rect.CheckBuilder);
+
+            if (x1 > x2 || y1 > y2)
+            {
+                x2 = y2 = y1 = x1 = 0;
+            }
+
+            this.m_topLeft.X = x1;
+            this.m_topLeft.Y = y1;
+            this.m_size.Width = x2 - x1;
+            this.m_size.Height = y2 - y1;
+        }
+
+        /// <summary>
+        /// True only for overlap with positive area; rectangles that share just an edge give false.
+        /// </summary>
+        internal bool SelectAssistant(SolutionEditor rect)
+        {
+            int x1 = Math.Max(this.LoadDisk, rect.LoadDisk);
+            int y1 = Math.Max(this.ConnectPath, rect.ConnectPath);
+            int x2 = Math.Min(this.LoadDisk + this.SelectActivator, rect.LoadDisk + rect.SelectActivator);
+            int y2 = Math.Min(this.ConnectPath + this.CheckBuilder, rect.ConnectPath + rect.CheckBuilder);
+
+            return x1 < x2 && y1 < y2;
+        }
+
+        internal bool ReplaceFile
+        {
+            get
+            {
+                // True when either side is zero. Negative sizes are not treated as empty.
+                return this.SelectActivator == 0 || this.CheckBuilder == 0;
+            }
+        }
+
+        /// <summary>
+        /// Smallest rectangle holding both. Example: (0,0,2,2) and (5,5,1,1) gives (0,0,6,6). Empty
+        /// inputs still count, so a zero-size rectangle at the origin stretches the result to
+        /// include (0,0).
+        /// </summary>
+        internal static SolutionEditor ShowDockingPane(SolutionEditor left, SolutionEditor right)
+        {
+            int x = Math.Min(left.LoadDisk, right.LoadDisk);
+            int y = Math.Min(left.ConnectPath, right.ConnectPath);
+            int x2 = Math.Max(left.LoadDisk + left.SelectActivator, right.LoadDisk + right.SelectActivator);
+            int y2 = Math.Max(left.ConnectPath + left.CheckBuilder, right.ConnectPath + right.CheckBuilder);
+            return new SolutionEditor(x, y, x2 - x, y2 - y);
+        }
+    }
+
+    /// <summary>
+    /// Integer width and height pair.
+    /// </summary>
+    internal struct ToolboxLoader
+    {
+        int m_width;
+        int m_height;
+
+        public ToolboxLoader(int w, int h)
+            : this()
+        {
+            this.Width = w;
+            this.Height = h;
+        }
+
+        internal int Width
+        {
+            get
+            {
+                return m_width;
+            }
+            set
+            {
+                m_width = value;
+            }
+        }
+
+        internal int Height
+        {
+            get
+            {
+                return m_height;
+            }
+            set
+            {
+                m_height = value;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Holds an outline view, an outline item and a page index.
+    /// </summary>
+    internal class OutlineType : ReferenceList
+    {
+        PdfDocumentOutlineView m_outline;
+        PdfVisualOutlineItem m_visualItem;
+        int m_pageIndex;
+
+        internal OutlineType(PdfDocumentOutlineView outline, AssemblySet parent, PdfVisualOutlineItem visualItem, int pageIndex)
+            : base(parent)
+        {
+            this.m_outline = outline;
+            this.m_visualItem = visualItem;
+            this.m_pageIndex = pageIndex;
+        }
+
+        internal PdfDocumentOutlineView CloseConnection
+        {
+            get
+            {
+                return m_outline;
+            }
+        }
+
+        internal PdfVisualOutlineItem SelectAssistant
+        {
+            get
+            {
+                return m_visualItem;
+            }
+        }
+
+        internal int ReplaceFile
+        {
+            get
+            {
+                return m_pageIndex;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Carries visual annotations mapped to int values, used here for each widget's insert
+    /// position.
+    /// </summary>
+    internal class PaneManager : ConfigService
+    {
+        protected Dictionary<Annotations.PdfVisualAnnotation, int> m_signatureAnnotations;
+
+        internal PaneManager(AssemblySet parent, Dictionary<Annotations.PdfVisualAnnotation, int> signatureAnnotations, PdfVisualPage visualPage, int item)
+            : base(parent, visualPage, item)
+        {
+            this.m_signatureAnnotations = signatureAnnotations;
+        }
+
+        internal Dictionary<Annotations.PdfVisualAnnotation, int> ShowDockingPane
+        {
+            get
+            {
+                return m_signatureAnnotations;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Base holder of a parent and an untyped item. The item is set only through EditToolbar and
+    /// starts as null.
+    /// </summary>
+    internal class ReferenceList
+    {
+        protected AssemblySet m_parent;
+        protected object m_item;
+
+        internal ReferenceList(AssemblySet parent)
+        {
+            m_parent = parent;
+        }
+
+        internal AssemblySet GenerateMenuItem
+        {
+            get
+            {
+                return m_parent;
+            }
+        }
+
+        internal object EditToolbar
+        {
+            get
+            {
+                return m_item;
+            }
+            set
+            {
+                m_item = value;
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Windows.Controls.Primitives;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Handle variant whose drag thumb is drawn as a diamond.
+	/// </summary>
+	internal class QueueStack : MethodStream
+	{
+		internal QueueStack(MemoryLoader owner, int index, bool skipFirstMouseUp) : base(owner, index, skipFirstMouseUp)
+		{
+		}
+
+		internal override Thumb EnableContext(PathVisualAppearance appearance)
+		{
+			return new StoreInfo(appearance);
+		}
+	}
+}

@@ -1,0 +1,600 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using MivaFen.View.Annotations;
+using MivaFen.View.Forms;
+using System.Windows;
+using MivaFen.Annotations;
+using MivaFen.Forms;
+using MivaFen.Graphics;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using System.Windows.Controls;
+using System.Windows.Media;
+using MivaFen.Rendering;
+using System.Windows.Ink;
+using System.Windows.Shapes;
+using System.Globalization;
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Presents one annotation on a page. It holds the annotation and its view, and keeps the
+	/// annotation's pixel box, its tile origin and its scale against the last refreshed size.
+	/// IncreaseContext picks the subclass that matches the annotation type.
+	/// </summary>
+	class ResourceTable : Assembly
+	{
+		#region Fields
+		protected GroupSerializer windowHandle;
+		protected PdfVisualAnnotation currentKeywords;
+
+		private double annotationNameSet;
+
+		private int configCollection;
+		private int configFilterDisposed;
+
+		private double changeToggle;
+		private double changeConfigMapper;
+		
+		private object menuItemLine;
+		#endregion
+		#region Constructors
+		protected ResourceTable(PdfVisualAnnotation context, GroupSerializer sessionHasBrowser)
+		{
+			this.windowHandle = sessionHasBrowser;
+			this.currentKeywords = context;
+			// Both scale factors start at 1, meaning the annotation has its size from the last
+			// refresh.
+			this.changeToggle = this.changeConfigMapper = 1.0;
+			// Width-to-height ratio fixed at construction. A zero-height rectangle gives infinity
+			// or NaN here, not an exception.
+			this.annotationNameSet = context.VisualRectangle.Width / context.VisualRectangle.Height;
+		}
+		#endregion
+	
+		#region Helper
+		internal bool SearchConnection
+		{
+			get
+			{
+				// NoView hides the annotation, ToggleNoView inverts that, and Hidden wins over
+				// both when it is set.
+				bool result = !this.currentKeywords.Annotation.NoView;
+				if (this.currentKeywords.Annotation.ToggleNoView)
+				{
+					result = !result;
+				}
+				if (result)
+				{
+					result = !this.currentKeywords.Annotation.Hidden;
+				}
+
+				return result;
+			}
+		}
+
+		internal bool AllocateQueue
+		{
+			get
+			{
+				var replyAnnotation = this.currentKeywords as PdfVisualMarkupAnnotation;
+				// True only for markup annotations that reply to another annotation; such replies
+				// are not drawn on their own.
+				return replyAnnotation != null && replyAnnotation.InReplyTo != null;
+			}
+		}
+		#endregion
+		#region Properties
+		internal GroupSerializer SelectEditor
+		{
+			get
+			{
+				return this.windowHandle;
+			}
+			set 
+			{
+				this.windowHandle = value; 
+			}
+		}
+		internal PdfVisualAnnotation GenerateQueue
+		{
+			get
+			{
+				return this.currentKeywords;
+			}
+			set
+			{
+				this.currentKeywords = value;
+			}
+		}
+		internal double ProcessEmulator
+		{
+			get
+			{
+				return this.annotationNameSet;
+			}
+		}
+
+		internal int CleanConfig
+		{
+			get
+			{
+                return this.firstPath + this.windowHandle.JoinImage;
+			}
+		}
+
+		internal override PdfStandardRectangle SelectStore
+		{
+			get
+			{
+				PdfStandardRectangle text = this.currentKeywords.Annotation.Page.ConvertVisualRectangleToStandardRectangle(this.currentKeywords.Annotation.VisualRectangle);
+				// Moved to the origin, so only the width and height of the page-space rectangle
+				// are kept.
+				text = new PdfStandardRectangle(0.0, 0.0, text.URX - text.LLX, text.URY - text.LLY);
+				return text;
+			}
+		}
+
+		internal int DisconnectWindow
+		{
+            get
+            {
+				return this.namesMap + this.windowHandle.AttachProject;
+            }
+		}
+
+		internal override int UncheckDirectory
+		{
+			get
+			{
+				return this.currentKeywords.Annotation.Page.Rotation;
+			}
+		}
+
+		internal object DisableXmlFile
+		{
+			get
+			{
+				return this.menuItemLine;
+			}
+			set
+			{
+				this.menuItemLine = value;
+			}
+		}
+		#endregion
+		#region Methods
+		internal void RebuildConnection(bool refreshZoom)
+		{
+			// Current pixel size divided by the size at the last refresh. For example, 300 over a
+			// 200 baseline gives 1.5. The division is in double, so a zero baseline gives infinity
+			// or NaN rather than throwing.
+			this.changeToggle = (double)this.sessionDisposed / (double)this.configCollection;
+			this.changeConfigMapper = (double)this.logCollection / (double)this.configFilterDisposed;
+			// Passing true makes the current size the new baseline, so the next call starts again
+			// from ratio 1.
+			if (refreshZoom)
+			{
+				this.configCollection = this.sessionDisposed;
+				this.configFilterDisposed = this.logCollection;
+			}
+		}
+		
+		internal virtual MemoryLoader AttachAssembly()
+		{
+			return new MemoryLoader(this);
+		}
+
+		internal override bool ListActivator(int offsetX, int offsetY)
+		{
+			return this.ListActivator(this.windowHandle.JoinImage + this.firstPath, this.windowHandle.AttachProject + this.namesMap, this.sessionDisposed, this.logCollection, 0, 0, offsetX, offsetY);
+		}
+
+		internal override void DisconnectNetwork(IEnumerable<StubDesigner> tiles, bool rebuildInfo, int version, object document)
+		{
+			if (rebuildInfo)
+			{
+				this.DetachDeployment(tiles, true, version);
+			}
+			// The overlay is redrawn only when its recorded state equals the requested version,
+			// and only for visible annotations that are not replies.
+			int s = this.uriHeader != null ? this.uriHeader.UnregisterTreeNode() : 0;
+			if (this.SearchConnection && !this.AllocateQueue && s == version)
+			{
+				if(this.windowHandle != null)
+				{
+					foreach (StubDesigner text in tiles)
+					{
+						text.UnregisterTreeNode();
+                    }
+                    this.JoinStore(tiles);
+                    if (this.uriHeader != null)
+                    {
+                        this.uriHeader.EditCommand(tiles);
+                    }
+                }
+				else
+				{
+					foreach (StubDesigner item in tiles)
+					{
+                        item.Dispose();
+                    }
+                }
+			}
+		}
+
+		protected virtual void JoinStore(IEnumerable<StubDesigner> source)
+		{
+		}
+
+		internal override void EditCommand(int version, double scale)
+		{
+			this.childLock++;
+            this.urlList = version;
+            var page = this.currentKeywords.Annotation.Page;
+            var visualRect = this.currentKeywords.Annotation.VisualRectangle;
+			#region Set Tile Parameters
+			// The returned box is read as pixel edges in the order left, top, right, bottom, with
+			// the page's user unit folded into the scale.
+			var cropOffsetsLeftTop = PdfPageRenderer.GetImageBoxForVisual(page.ConvertVisualRectangleToStandardRectangle(visualRect), page.Rotation, page.UserUnit * scale, page.UserUnit * scale);
+			this.sessionDisposed = cropOffsetsLeftTop[2] - cropOffsetsLeftTop[0];
+			// The baseline matches the new size, so the ratios reset to 1 below.
+			this.configCollection = this.sessionDisposed;
+			this.logCollection = cropOffsetsLeftTop[3] - cropOffsetsLeftTop[1];
+			this.configFilterDisposed = this.logCollection;
+			this.userDataHeader = cropOffsetsLeftTop[0];
+            this.childHandler = cropOffsetsLeftTop[1];
+            #endregion
+            #region Set Box Parameters
+            // The view position is truncated to whole pixels, so it can drift by up to one pixel
+            // from the exact value.
+            Point leftTop = this.windowHandle.CloseFunction(visualRect.Left, visualRect.Top);
+			this.firstPath = (int)leftTop.X;
+			this.namesMap = (int)leftTop.Y;
+			#endregion
+			this.changeToggle = this.changeConfigMapper = 1.0;
+		}
+
+		internal override bool RebuildOptions(int offsetX, int offsetY)
+		{
+			// Half-open hit test: the left and top edges count as inside, the right and bottom
+			// edges do not.
+			if (offsetX >= this.windowHandle.JoinImage + this.firstPath)
+			{
+				if (offsetX < this.windowHandle.JoinImage + this.firstPath + this.sessionDisposed)
+				{
+					if (offsetY >= this.windowHandle.AttachProject + this.namesMap)
+					{
+						return offsetY < this.windowHandle.AttachProject + this.namesMap + this.logCollection;
+					}
+				}
+			}
+			return false;
+		}
+
+		internal virtual bool ViewTeltanex(Rect bounds)
+		{
+			return this.ListActivator((int)bounds.Left, (int)bounds.Top, (int)bounds.Width, (int)bounds.Height, this.windowHandle.JoinImage + this.firstPath, this.windowHandle.AttachProject + this.namesMap, this.sessionDisposed, this.logCollection);
+		}
+		
+		internal override void AddBookmark(int offsetX, int offsetY, int version, int document)
+		{
+			AssemblyContext showOptions = this.windowHandle.ShowOptions;
+			var tiles = new Dictionary<long, StubDesigner>();
+			// Ceiling division by the 512-pixel tile size. For example, 1100 pixels gives 3 tiles
+			// of 512, 512 and 76.
+			int tilesY = (this.logCollection + 512 - 1) / 512;
+			int tilesX = (this.sessionDisposed + 512 - 1) / 512;
+			for (int y = 0; y < tilesY; y++)
+			{
+				for (int x = 0; x < tilesX; x++)
+				{
+					int sizeX = x * 512;
+					int sizeY = y * 512;
+					// Edge tiles are clipped to what is left of the box, so they can be smaller
+					// than 512.
+					int tileWidth = Math.Min(this.sessionDisposed - sizeX, 512);
+					int tileHeight = Math.Min(this.logCollection - sizeY, 512);
+					if (this.ListActivator(this.windowHandle.JoinImage + this.firstPath + sizeX, this.windowHandle.AttachProject + this.namesMap + sizeY, tileWidth, tileHeight, 0, 0, version, document))
+					{
+						var tile = new StubDesigner(this, offsetX, offsetY, y, x, tileWidth, tileHeight);
+						tiles.Add(tile.EditCommand, tile);
+					}
+				}
+			}
+			if (this.uriHeader != null)
+			{
+				// The overlay takes the new tiles only if it still matches this request.
+				if (this.uriHeader.UnregisterTreeNode() == offsetX)
+				{
+					this.uriHeader.AddBookmark(tiles);
+                    this.uriHeader.ListActivator(tiles);
+				}
+			}
+			// Zoom percent and screen DPI turned into pixels per PDF point. For example, 150% at
+			// 96 DPI gives 1.5 × 96 / 72 = 2.0.
+			double scaleX = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			double scaleY = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
+			var resolvedTiles = ((MenuItemLoader)showOptions.TileManager).SelectAssistant(this, tiles, this.rootGenerator, offsetX, scaleX, scaleY);
+			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
+			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
+			{
+				if (!r.Value.BuildRegistry)
+				{
+					unresolvedTiles.Add(r.Value);
+				}
+			}
+			if (this.uriHeader != null)
+			{
+				this.uriHeader.EditCommand(unresolvedTiles);
+				// If no tile resolved, the overlay is detached instead of showing an empty set.
+				if (unresolvedTiles.Count == tiles.Count)
+				{
+					this.uriHeader.DetachDeployment();
+				}
+			}
+		}
+
+		internal override void SortCommand(int version)
+		{
+			this.rootGenerator.ConnectPath(version);
+		}
+
+		internal override bool CopyEmulator(StubDesigner tile, int offsetX, int offsetY)
+		{
+			return this.ListActivator(tile.RebuildOptions + this.firstPath + this.windowHandle.JoinImage, tile.ConnectClient + this.namesMap + this.windowHandle.AttachProject, tile.ViewTeltanex, tile.ChangeServer, 0, 0, offsetX, offsetY);
+		}
+
+		protected override void DetachDeployment(IEnumerable<StubDesigner> tiles, bool rebuildInfo, int version)
+		{
+			// Tiles are handed on only while the generator has pending work. With none left, the
+			// overlay is detached.
+			if (this.rootGenerator.BatchBuildMethod > 0)
+			{
+				this.rootGenerator.LoadDisk(tiles);
+            }
+            if (this.rootGenerator.BatchBuildMethod == 0 && this.uriHeader != null)
+            {
+                this.uriHeader.DetachDeployment();
+            }
+        }
+
+        internal void GeneratePlugin()
+        {
+        }
+
+        internal void ViewContext()
+        {
+        }
+		#region Mouse
+		internal void GenerateAction(int configLock)
+		{
+			// A zero argument also bumps the counter before the refresh.
+			if (configLock == 0)
+			{
+				this.SearchForm++;
+			}
+			this.RebuildConnection(true);
+			((MenuItemLoader)this.urlHeader.TileManager).EditToolbar(this.currentKeywords.ToggleSelection);
+			this.AddBookmark(configLock, this.urlHeader.ScaledZoom, (int)this.urlHeader.AvailableClientSize.Width, (int)this.urlHeader.AvailableClientSize.Height);
+		}
+
+		internal virtual void ChangeServer(double horizontalChange, double verticalChange)
+		{
+			var point = this.windowHandle.DisableDrive.UncheckDirectory(horizontalChange, verticalChange);
+            var size = this.windowHandle.DisableDrive.UncheckDirectory(this.uriHeader.ActualWidth, this.uriHeader.ActualHeight);
+            PdfVisualRectangle rect = new PdfVisualRectangle(point.X, point.Y, size.X, size.Y);
+            #region Set Render Parameters
+
+            // From here the edit is in progress. The offsets and size below are stored in
+            // screen-DPI-adjusted pixels.
+            this.currentKeywords.ReduceDisk = true;
+			this.firstPath = this.urlHeader.AdjustSizeWithScreenDpi(horizontalChange);
+			this.namesMap = this.urlHeader.AdjustSizeWithScreenDpi(verticalChange);
+			this.sessionDisposed = this.urlHeader.AdjustSizeWithScreenDpi(this.uriHeader.ActualWidth);
+            this.logCollection = this.urlHeader.AdjustSizeWithScreenDpi(this.uriHeader.ActualHeight);
+            #endregion
+            PdfVisualRectangle vr = this.currentKeywords.Annotation.VisualRectangle;
+			// When a standard appearance can be rebuilt, the visual rectangle is set through the
+			// annotation. Otherwise only the raw Rect entry is rewritten, in page coordinates
+			// ordered LLX, LLY, URX, URY.
+			if (this.currentKeywords.Annotation.HasStandardAppearance && this.currentKeywords.ResolveSolution)
+			{
+				this.currentKeywords.Annotation.VisualRectangle = rect;
+				return;
+			}
+			var pageResource = this.currentKeywords.Annotation.Page.ConvertVisualRectangleToStandardRectangle(rect);
+			this.currentKeywords.Annotation.CosDictionary[PdfNames.Rect] = 
+                new PdfCosArray(new double[4] { pageResource.LLX, pageResource.LLY, pageResource.URX, pageResource.URY });
+		}
+
+		internal virtual int ConnectClient()
+		{
+			return 0;
+		}
+		#endregion
+		#region Rendering
+
+		internal virtual LineEditor BuildRegistry(int relativeAmountX, int relativeAmountY, Rect bound)
+		{
+			return LineEditor.handlerHeader;
+		}
+		#endregion
+		#region Mouse
+		internal virtual MenuItemQueue FindNetwork(object point) 
+		{
+			return null;
+		}
+
+		internal virtual MethodStream TestDisk(int offsetX, bool delta)
+		{
+			MethodStream result = null;
+			var pdfView = this.urlHeader as PdfDocumentView;
+			if (pdfView != null)
+			{
+				// The resize handle shape follows the view setting. The result is null when the
+				// view is not a PdfDocumentView or the style is not matched.
+				switch (pdfView.ResizeHandleStyle)
+				{
+					case ResizeHandleStyle.Round:
+						result = new IconTable(this.uriHeader as MemoryLoader, offsetX, delta);
+						break;
+					case ResizeHandleStyle.Square:
+						result = new AssistantLayout(this.uriHeader as MemoryLoader, offsetX, delta);
+						break;
+					case ResizeHandleStyle.Diamond:
+						result = new QueueStack(this.uriHeader as MemoryLoader, offsetX, delta);
+						break;
+				}
+			}
+
+			return result;
+		}
+
+		internal static ResourceTable IncreaseContext(PdfVisualAnnotation context, GroupSerializer sessionHasBrowser)
+		{
+			ResourceTable modifyComparer = null;
+			// Square and Redaction share one presenter, as do Polygon, Polyline and PolygonCloud.
+			// Check boxes and radio buttons share another. Every other field type uses the general
+			// widget presenter, and unknown annotation types use this base class.
+			switch (context.Annotation.Type)
+			{
+				case PdfAnnotationType.Text:
+					modifyComparer = new AspectTree(context as PdfVisualTextAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.FileAttachment:
+					modifyComparer = new ComponentDictionary(context as PdfVisualFileAttachmentAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Circle:
+					modifyComparer = new StoreResolver(context as PdfVisualCircleAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Square:
+				case PdfAnnotationType.Redaction:
+					modifyComparer = new AddinLoader(context as PdfVisualSquareAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Link:
+					modifyComparer = new FunctionInvoker(context as PdfVisualLinkAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.RubberStamp:
+					modifyComparer = new ComponentLoader(context as PdfVisualRubberStampAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Line:
+					modifyComparer = new PaneFactory(context as PdfVisualLineAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Ink:
+					modifyComparer = new BookmarkTable(context as PdfVisualInkAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.Polygon:
+				case PdfAnnotationType.Polyline:
+				case PdfAnnotationType.PolygonCloud:
+					modifyComparer = new AddinTree(context as PdfVisualPolylineAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.TextMarkup:
+					modifyComparer = new XmlFileList(context as PdfVisualTextMarkupAnnotation, sessionHasBrowser);
+					break;
+				case PdfAnnotationType.FreeText:
+					modifyComparer = new MenuQueue(context as PdfVisualFreeTextAnnotation, sessionHasBrowser);
+					break;
+
+				case PdfAnnotationType.Widget:
+					#region Widget Type
+					PdfVisualFieldWidget widgetAnnotation = context as PdfVisualFieldWidget;
+					if (widgetAnnotation != null)
+					{
+						switch (widgetAnnotation.Widget.Field.Type)
+						{
+							case PdfFieldType.CheckBox:
+							case PdfFieldType.RadioButton:
+								modifyComparer = new ToolbarService(widgetAnnotation as PdfVisualCheckWidget, sessionHasBrowser);
+								break;
+							default:
+								modifyComparer = new PackageEventArgs(widgetAnnotation, sessionHasBrowser);
+								break;
+						}
+					}
+					else
+					{
+						modifyComparer = new ResourceTable(context, sessionHasBrowser);
+					}
+					#endregion
+					break;
+
+				default:
+					modifyComparer = new ResourceTable(context, sessionHasBrowser);
+					break;
+			}
+
+			return modifyComparer;
+		}
+		#endregion
+		#endregion
+	}
+
+	/// <summary>
+	/// Turns a bool into Visibility. The parameter names the state shown when the value is false:
+	/// "visible" shows on false, "collapsed" hides on false. A non-bool value or a null parameter
+	/// throws.
+	/// </summary>
+	class LineSettings : System.Windows.Data.IValueConverter
+	{
+		public LineSettings() { }
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			Visibility result;
+			bool boolValue = (bool)value;
+			string param = (parameter as string).ToLower();
+			switch (param)
+			{
+				case "visible":
+					result = boolValue ? Visibility.Collapsed : Visibility.Visible;
+					break;
+				case "collapsed":
+					result = boolValue ? Visibility.Visible : Visibility.Collapsed;
+					break;
+				default:
+					throw new ArgumentException("unknown parameter");
+			}
+			return result;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotImplementedException();
+		}
+	}
+
+	class ConnectionConverter : System.Windows.Data.IValueConverter
+	{
+		public ConnectionConverter() { }
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			// An unknown or null style leaves the pattern empty, which draws a solid line. WPF
+			// measures dash lengths in multiples of the stroke thickness.
+			double[] dashPattern = new double[0];
+			string strStyle = parameter as string;
+			switch (strStyle)
+			{
+				case "very-dashed":
+					dashPattern = new double[2] { 3, 3 };
+					break;
+				case "diash-dot":
+					dashPattern = new double[4] { 3, 1, 1, 1 };
+					break;
+				case "dash-dot-dot":
+					dashPattern = new double[6] { 3, 1, 1, 1, 1, 1 };
+					break;
+				case "dot":
+					dashPattern = new double[2] { 1, 1 };
+					break;
+				default:
+					break;
+			}
+			return new DoubleCollection(dashPattern);
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotImplementedException();
+		}
+	}
+}

@@ -1,0 +1,1330 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using MivaFen.View.Annotations;
+using MivaFen.Graphics;
+using MivaFen.Core.Cos;
+using MivaFen.Core;
+using MivaFen.Annotations;
+
+namespace MivaFen.View.Wpf
+{
+	internal class SolutionHelper
+		: DialogDictionary
+	{
+
+		private QueueSite selectionRectangle;
+
+		private bool formDesignerMode;
+
+		private List<ResourceTable> selectedAnnotations;
+
+		private double moveOffsetX;
+		private double moveOffsetY;
+		private PdfVisualRectangle resizeStartLocation;
+		private Dictionary<ResourceTable, PdfVisualRectangle> moveStartLocations;
+		private Dictionary<ResourceTable, PdfVisualRectangle> resizeStartLocations;
+
+		internal SolutionHelper(PdfDocumentView documentView, bool designerMode)
+			: base(documentView)
+		{
+			selectedAnnotations = new List<ResourceTable>();
+			selectionRectangle = new QueueSite(documentView, documentView.AnnotationSelectionRectangleAppearance, false);
+			selectionRectangle.OrderView = false;
+			moveOffsetX = 0;
+			moveOffsetY = 0;
+			formDesignerMode = designerMode;
+		}
+
+		#region alignment
+		internal void AddAddin(double left)
+		{
+			// CleanConfig with an empty point raises the move-starting event once per selected
+			// item and records only those allowed to move. It returns false when none may, and
+			// then nothing is changed.
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					// Index 0 of the per-item flags is the horizontal permission and index 1 the
+					// vertical one, as set in CleanConfig and PrepareResize.
+					if (((bool[])resource.DisableXmlFile)[0])
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Left = left;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				// Dropping the snapshot makes the next move or alignment ask the event handlers
+				// again instead of reusing stale permissions.
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void SplitPartition(double center)
+		{
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if (((bool[])resource.DisableXmlFile)[0])
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						// Centre alignment: the left edge is set to the centre line minus half the
+						// item's own width, so items of different widths share one centre line.
+						location.Left = center - location.Width / 2;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void FindMenuItem(double right)
+		{
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if (((bool[])resource.DisableXmlFile)[0])
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						// Right alignment puts each item's right edge on the given line.
+						location.Left = right - location.Width;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void ShowOptions(double top)
+		{
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if (((bool[])resource.DisableXmlFile)[1])
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Top = top;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void DisableDrive(double middle)
+		{
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						// Vertical middle alignment: the top is set to the middle line minus half
+						// the item's height.
+						location.Top = middle - location.Height / 2;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void SearchTextFile(double bottom)
+		{
+			if (CleanConfig(new Point()))
+			{
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Top = bottom - location.Height;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void JoinImage()
+		{
+			if (CleanConfig(new Point()))
+			{
+				// Half the page height, used for vertical centring.
+				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Height / 2;
+
+				PdfVisualRectangle lXSelectionRect = null;
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						if (lXSelectionRect == null)
+						{
+							lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						}
+						else
+						{
+							lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+						}
+					}
+				}
+
+				// The union of the movable items is centred as a block, so their positions
+				// relative to each other are kept. Example: page height 800, union height 100, new
+				// top 350.
+				double lXTop = lXPdfPage2Center - lXSelectionRect.Height / 2;
+
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						// Each item keeps its offset from the union's top; only the block as a
+						// whole is shifted.
+						location.Top = lXTop + (location.Top - lXSelectionRect.Top);
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void AttachProject()
+		{
+			if (CleanConfig(new Point()))
+			{
+				// Half the page width, used for horizontal centring.
+				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Width / 2;
+
+				PdfVisualRectangle lXSelectionRect = null;
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					{
+						if (lXSelectionRect == null)
+						{
+							lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						}
+						else
+						{
+							lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+						}
+					}
+				}
+
+				double lXLeft = lXPdfPage2Center - lXSelectionRect.Width / 2;
+
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						// Each item keeps its offset from the union's left edge, so the group
+						// moves as one piece.
+						location.Left = lXLeft + (location.Left - lXSelectionRect.Left);
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void DetachPackage()
+		{
+			if (CleanConfig(new Point()))
+			{
+				// Page height drives the vertical centre and page width drives the horizontal
+				// centre, despite the variable names.
+				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Height / 2;
+				double lYPdfPage2Middle = rootManager.OrderTeltanex.Page.Width / 2;
+
+				PdfVisualRectangle lXSelectionRect = null;
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					bool[] lXAxises = (bool[])resource.DisableXmlFile;
+					// Only items that may move on both axes take part; an item locked on either
+					// axis is left out of the union and is not moved.
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					{
+						if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+						{
+							if (lXSelectionRect == null)
+							{
+								lXSelectionRect = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+							}
+							else
+							{
+								lXSelectionRect.Union(resource.GenerateQueue.VisualRectangle);
+							}
+						}
+					}
+				}
+
+				double lXLeft = lYPdfPage2Middle - lXSelectionRect.Width / 2;
+				double lXTop = lXPdfPage2Center - lXSelectionRect.Height / 2;
+
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					bool[] lXAxises = (bool[])resource.DisableXmlFile;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(0) && (bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Left = lXLeft + (location.Left - lXSelectionRect.Left);
+						location.Top = lXTop + (location.Top - lXSelectionRect.Top);
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+
+				moveStartLocations.Clear();
+				moveStartLocations = null;
+			}
+		}
+
+		internal void PrintAspect()
+		{
+			if (CleanConfig(new Point()))
+			{
+				double lXTotalHeight = 0;
+				List<ResourceTable> lXAnnotations = new List<ResourceTable>();
+
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						lXAnnotations.Add(resource);
+						// Heights come from the recorded start rectangles, while the span below is
+						// read from the current rectangles; the two agree only while no move is in
+						// progress.
+						lXTotalHeight += eresource.Value.Height;
+					}
+				}
+
+				// With one or two items there is nothing between the ends to spread, so the
+				// selection is left as it is.
+				if (lXAnnotations.Count > 2)
+				{
+					lXAnnotations.Sort(new TopComparer());
+
+					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].GenerateQueue.VisualRectangle;
+					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].GenerateQueue.VisualRectangle;
+
+					// Even spacing: the span from the first item's top to the last item's bottom,
+					// minus the summed heights, split over count-1 gaps. Example: tops 0, 30 and
+					// 100, heights 10, 20 and 10, total height 40; span 110 - 40 = 70, gap 35, so
+					// the middle item moves to top 45.
+					double lXSpace = (lXLastLocation.Top + lXLastLocation.Height - lXFirstLocation.Top - lXTotalHeight) / (lXAnnotations.Count - 1);
+
+					double lXTop = lXFirstLocation.Top + lXFirstLocation.Height + lXSpace;
+
+					// The first item stays where it is and each later one is placed after the
+					// previous one plus the gap, so the last item lands back on its own bottom
+					// edge.
+					for (int i = 1; i < lXAnnotations.Count; i++)
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].GenerateQueue.VisualRectangle);
+						location.Top = lXTop;
+						lXAnnotations[i].GenerateQueue.VisualRectangle = location;
+						// The next top uses the height of the rectangle just placed, so items keep
+						// their own heights.
+						lXTop += location.Height + lXSpace;
+					}
+				}
+			}
+		}
+
+		internal void BuildTeltanex()
+		{
+			if (CleanConfig(new Point()))
+			{
+				double lXTotalWidth = 0;
+
+				List<ResourceTable> lXAnnotations = new List<ResourceTable>();
+
+				foreach (var eresource in moveStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(0))
+					{
+						lXAnnotations.Add(resource);
+						lXTotalWidth += eresource.Value.Width;
+					}
+				}
+
+				if (lXAnnotations.Count > 2)
+				{
+					lXAnnotations.Sort(new LeftComparer());
+
+					PdfVisualRectangle lXFirstLocation = lXAnnotations[0].GenerateQueue.VisualRectangle;
+					PdfVisualRectangle lXLastLocation = lXAnnotations[lXAnnotations.Count - 1].GenerateQueue.VisualRectangle;
+
+					// Same rule as the vertical spread, applied to widths. Example: lefts 0, 50
+					// and 200, widths 20, 20 and 20, total width 60; span 220 - 60 = 160, gap 80,
+					// so the middle item moves to left 100.
+					double lXSpace = (lXLastLocation.Left + lXLastLocation.Width - lXFirstLocation.Left - lXTotalWidth) / (lXAnnotations.Count - 1);
+					double lXLeft = lXFirstLocation.Left + lXFirstLocation.Width + lXSpace;
+
+					for (int i = 1; i < lXAnnotations.Count; i++)
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(lXAnnotations[i].GenerateQueue.VisualRectangle);
+						location.Left = lXLeft;
+						lXAnnotations[i].GenerateQueue.VisualRectangle = location;
+						lXLeft += location.Width + lXSpace;
+					}
+				}
+			}
+		}
+
+		internal void CloseStub(double width)
+		{
+			// Asks for horizontal resize permission only; items that may resize only vertically
+			// are not recorded.
+			if (PrepareResize(true, false))
+			{
+				foreach (var 	eresource in 	resizeStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if (((bool[])resource.DisableXmlFile)[0])
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Width = width;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				resizeStartLocations.Clear();
+				resizeStartLocations = null;
+			}
+		}
+
+		internal void SearchForm(double height)
+		{
+			if (PrepareResize(false, true))
+			{
+				foreach (var eresource in resizeStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+					if ((bool)((Array)resource.DisableXmlFile).GetValue(1))
+					{
+						PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+						location.Height = height;
+						resource.GenerateQueue.VisualRectangle = location;
+					}
+				}
+				resizeStartLocations.Clear();
+				resizeStartLocations = null;
+			}
+		}
+
+		/// <summary>
+		/// Each axis gets the new size only where the item allows resizing on that axis.
+		/// </summary>
+		internal void UnregisterFile(double width, double height)
+		{
+			if (PrepareResize(true, true))
+			{
+				foreach (var eresource in resizeStartLocations)
+				{
+					ResourceTable resource = eresource.Key;
+
+					bool[] lXAxises = (bool[])resource.DisableXmlFile;
+
+					PdfVisualRectangle location = new PdfVisualRectangle(resource.GenerateQueue.VisualRectangle);
+					if (lXAxises[0])
+					{
+						location.Width = width;
+					}
+
+					if (lXAxises[1])
+					{
+						location.Height = height;
+					}
+
+					resource.GenerateQueue.VisualRectangle = location;
+				}
+				resizeStartLocations.Clear();
+				resizeStartLocations = null;
+			}
+		}
+
+		#endregion alignment
+
+		#region selection
+
+		internal List<ResourceTable> InsertDomain
+		{
+			get { return selectedAnnotations; }
+		}
+
+		internal bool SearchConnection
+		{
+			get { return selectedAnnotations.Count > 0; }
+		}
+
+		internal bool AllocateQueue(ResourceTable annotation)
+		{
+			
+			return selectedAnnotations.Contains(annotation);
+		}
+
+		private void DeleteSelectedAnnotations()
+		{
+			// The copy is iterated instead of the live list, because a handler may change the
+			// selection during removal.
+			ResourceTable[] lXAnnotations = new ResourceTable[selectedAnnotations.Count];
+			selectedAnnotations.CopyTo(lXAnnotations, 0);
+			foreach (ResourceTable lXAnnotation in lXAnnotations)
+			{
+				optionsCache.GeneratePlugin(lXAnnotation.GenerateQueue);
+			}
+		}
+
+		internal void GenerateQueue(ResourceTable annotation, bool select)
+		{
+			// The selection is tied to one page view; selecting on another page first clears the
+			// current selection.
+			if (rootManager == null)
+			{
+				rootManager = annotation.SelectEditor;
+			}
+			else if (rootManager != annotation.SelectEditor)
+			{
+				
+				ProcessEmulator();
+				rootManager = annotation.SelectEditor;
+			}
+
+			MemoryLoader lXParent = annotation.DisableDrive as MemoryLoader;
+
+			if (select)
+			{
+				// For the first item selected, the index comes from the annotation; later items
+				// always pass 0.
+				int lXConnectorAnnotationIndex = selectedAnnotations.Count > 0 ? 0 : annotation.ConnectClient();
+
+				lXParent.JoinForm( lXConnectorAnnotationIndex, true);
+
+				// While more than one item is selected, the previously focused item is switched to
+				// state 0 and its group reset, so only the newest keeps the full state.
+				if (dataPosition != null)
+				{
+					if (dataPosition.ConnectClient() > 0)
+					{
+						(dataPosition.DisableDrive as MemoryLoader).LoadGroup();
+						(dataPosition.DisableDrive as MemoryLoader).JoinForm(0, false);
+					}
+				}
+
+				selectedAnnotations.Add(annotation);
+				// The last item selected becomes the focus for resizing and for aspect-ratio
+				// handling.
+				dataPosition = annotation;
+
+				optionsCache.OpenFile(annotation.GenerateQueue);
+			}
+			else
+			{
+				lXParent.LoadGroup();
+
+				// The deselect event is raised only if the item was actually in the selection, so
+				// repeated deselects stay quiet.
+				if (selectedAnnotations.Remove(annotation))
+				{
+					optionsCache.ViewConnection(annotation.GenerateQueue);
+				}
+
+				if (selectedAnnotations.Count == 0)
+				{
+					dataPosition = null;
+				}
+				else
+				{
+					if (dataPosition == annotation)
+					{
+						// When the focused item is removed, focus passes to the most recently
+						// added item that is still selected.
+						dataPosition = selectedAnnotations[selectedAnnotations.Count - 1];
+					}
+
+					// With one item left, it gets back its own index state, the same as when it
+					// was selected alone.
+					if (selectedAnnotations.Count == 1)
+					{
+						(dataPosition.DisableDrive as MemoryLoader).LoadGroup();
+						(dataPosition.DisableDrive as MemoryLoader).JoinForm(dataPosition.ConnectClient(), false);
+					}
+				}
+			}
+		}
+
+		internal void ProcessEmulator()
+		{
+			int lXCount = 0;
+			while (lXCount < selectedAnnotations.Count)
+			{
+
+				(selectedAnnotations[lXCount].DisableDrive as MemoryLoader).LoadGroup();
+				optionsCache.ViewConnection(selectedAnnotations[lXCount].GenerateQueue);
+
+				lXCount++;
+			}
+			selectedAnnotations.Clear();
+			dataPosition = null;
+		}
+
+		internal bool CleanConfig(Point position)
+		{
+			// The snapshot is built once per gesture; later calls only report whether any item may
+			// move.
+			if (moveStartLocations == null)
+			{
+				moveStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
+
+				foreach (var lXSelectedAnnotation in selectedAnnotations)
+				{
+					PdfPage lXPdfPage = rootManager.OrderTeltanex.Page;
+					PdfPoint lXMouse2VisualPage = rootManager.ViewCommand(position.X, position.Y);
+
+					PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
+					PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXSelectedAnnotation.GenerateQueue,
+								position, lXMouse2VisualPage, lXMouse2StandardPage,
+								lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+
+					optionsCache.CopyDisk(lXMoveEventArgs);
+
+					if (lXMoveEventArgs.AllowHorizontalMove || lXMoveEventArgs.AllowVerticalMove)
+					{
+						// The allowed axes are kept on the item so that later drag steps and
+						// alignments use the answer from this event without raising it again.
+						lXSelectedAnnotation.DisableXmlFile = new bool[] {lXMoveEventArgs.AllowHorizontalMove, lXMoveEventArgs.AllowVerticalMove};
+						moveStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+					}
+				}
+			}
+
+			// An empty selection, or one where no handler allows any axis, gives false.
+			return moveStartLocations.Count != 0;
+		}
+
+		internal void DisconnectWindow(double deltaX, double deltaY)
+		{
+			// The running offset is built from the raw deltas before clamping, and only serves to
+			// tell a real drag from a click.
+			moveOffsetX += deltaX;
+			moveOffsetY += deltaY;
+
+			// The deltas are shrunk item by item, so the whole group stops as soon as any member
+			// would leave the page bounds, and the items keep their relative positions.
+			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				foreach (var lXData in moveStartLocations)
+				{
+					double lXLeft = Canvas.GetLeft(lXData.Key.DisableDrive);
+					if (lXLeft + deltaX < 0)
+					{
+						deltaX = -lXLeft;
+					}
+					else if (lXLeft + lXData.Key.DisableDrive.ActualWidth + deltaX > rootManager.DisableDrive.ActualWidth)
+					{
+						deltaX = rootManager.DisableDrive.ActualWidth - lXLeft - lXData.Key.DisableDrive.ActualWidth;
+					}
+
+					double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
+					if (lXTop + deltaY < 0)
+					{
+						deltaY = -lXTop;
+					}
+					else if (lXTop + lXData.Key.DisableDrive.ActualHeight + deltaY > rootManager.DisableDrive.ActualHeight)
+					{
+						deltaY = rootManager.DisableDrive.ActualHeight - lXTop - lXData.Key.DisableDrive.ActualHeight;
+					}
+				}
+			}
+
+			foreach (var lXData in moveStartLocations)
+			{
+				bool[] lXAxises = (bool[])lXData.Key.DisableXmlFile;
+				if (lXAxises[0])
+				{
+					Canvas.SetLeft(lXData.Key.DisableDrive, Canvas.GetLeft(lXData.Key.DisableDrive) + deltaX);
+				}
+
+				if (lXAxises[1])
+				{
+					Canvas.SetTop(lXData.Key.DisableDrive, Canvas.GetTop(lXData.Key.DisableDrive) + deltaY);
+				}
+			}
+		}
+
+		internal void DisableXmlFile(Point position)
+		{
+			if (moveStartLocations != null)
+			{
+				// Moves under 0.1 on both axes are taken as clicks: nothing is written back and no
+				// undo step is recorded.
+				if (Math.Abs(moveOffsetX) > 0.1 || Math.Abs(moveOffsetY) > 0.1)
+				{
+					foreach (var 	lXData in 	moveStartLocations)
+					{
+						PdfVisualRectangle lXOldLocation = lXData.Key.GenerateQueue.Annotation.VisualRectangle;
+						double lXLeft = Canvas.GetLeft(lXData.Key.DisableDrive);
+						double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
+						Point lXNewPosition = rootManager.DisableDrive.UncheckDirectory(lXLeft, lXTop);
+
+						// Only the position changes; width and height are taken from the rectangle
+						// before the move.
+						PdfVisualRectangle lXNewLocation = new PdfVisualRectangle(lXNewPosition.X, lXNewPosition.Y, lXOldLocation.Width, lXOldLocation.Height);
+						lXData.Key.JoinImage = optionsCache.AdjustSizeWithScreenDpi(lXLeft);
+						lXData.Key.AttachProject = optionsCache.AdjustSizeWithScreenDpi(lXTop);
+
+						PdfStandardRectangle lXRectangle = lXData.Key.GenerateQueue.Annotation.Page.ConvertVisualRectangleToStandardRectangle(lXNewLocation);
+
+						// The new position is written straight into the annotation's Rect entry in
+						// standard page coordinates, as lower-left x and y then upper-right x and
+						// y.
+						lXData.Key.GenerateQueue.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
+						lXData.Key.GenerateQueue.BuildPartition(lXOldLocation, lXNewLocation);
+
+						PdfPage lXPdfPage = rootManager.OrderTeltanex.Page;
+						PdfPoint lXMouse2VisualPage = rootManager.ViewCommand(position.X, position.Y);
+
+						PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
+						PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXData.Key.GenerateQueue,
+									position, lXMouse2VisualPage, lXMouse2StandardPage,
+									lXData.Value, lXData.Key.GenerateQueue.Annotation.VisualRectangle);
+
+						optionsCache.SelectDrive(lXMoveEventArgs);
+						// The per-gesture permission flags are cleared once the move has been
+						// finished for each item.
+						lXData.Key.DisableXmlFile = null;
+					}
+
+					// One undo step stores every moved item's index on the page and its rectangle
+					// before the move, so the whole group can be restored together.
+					Dictionary<PdfVisualAnnotation, int> lXSelectedAnnotations = new Dictionary<PdfVisualAnnotation, int>();
+					Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXSelectedAnnotationsRectMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
+					foreach (var lXData in moveStartLocations)
+					{
+						int lXAnnotationIndex = rootManager.OrderTeltanex.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
+						lXSelectedAnnotations.Add(lXData.Key.GenerateQueue, lXAnnotationIndex);
+						lXSelectedAnnotationsRectMap.Add(lXData.Key.GenerateQueue, lXData.Value);
+					}
+
+					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, rootManager.OrderTeltanex,
+						rootManager.OrderTeltanex.SelectActivator.Pages.IndexOf(rootManager.OrderTeltanex));
+
+					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
+					optionsCache.Document.CloneDevice(lXTool, optionsCache);
+				}
+			}
+			// These run even when no move was recorded; if no snapshot exists, moveStartLocations
+			// is null at this point.
+			moveStartLocations.Clear();
+			moveStartLocations = null;
+			moveOffsetX = 0;
+			moveOffsetY = 0;
+		}
+
+		private void RegisterResizeUndo()
+		{
+			Dictionary<PdfVisualAnnotation, int> lXAnnotationIndexMap = new Dictionary<PdfVisualAnnotation, int>()
+			{
+				{dataPosition.GenerateQueue, rootManager.BuildAssembly.IndexOf(dataPosition)}
+			};
+
+			Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXAnnotationLocationMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>()
+			{
+				{dataPosition.GenerateQueue, resizeStartLocation}
+			};
+
+			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, rootManager.OrderTeltanex,
+				rootManager.OrderTeltanex.SelectActivator.Pages.IndexOf(rootManager.OrderTeltanex));
+
+			lXTool.EditToolbar = lXAnnotationLocationMap;
+			optionsCache.Document.CloneDevice(lXTool, optionsCache);
+		}
+
+		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)
+		{
+			if (dataPosition.GenerateQueue.UnregisterTreeNode)
+			{
+				// The ratio is taken as width over height, since the height is derived as width
+				// divided by the ratio.
+				double lXRatio = dataPosition.ProcessEmulator;
+
+				int lXDirectionX = Math.Sign(deltaX);
+				int lXDirectionY = Math.Sign(deltaY);
+
+				double lXAbsX = Math.Abs(deltaX);
+				double lXAbsY = Math.Abs(deltaY);
+
+
+				// Both deltas are zeroed first, so a drag that does not fit the required direction
+				// pattern gives no resize at all on a ratio-locked item.
+				deltaX = deltaY = 0;
+				// For corner handles that are moved in the same direction, both signs must match;
+				// otherwise they must differ. A zero delta on either axis cancels the step.
+				if (lXAbsX != 0 && lXAbsY != 0 && (sameDirection ? lXDirectionX == lXDirectionY : lXDirectionX != lXDirectionY))
+				{
+					// The larger movement wins and the other axis follows it. Example: ratio 2,
+					// deltaX 10, deltaY 3 gives deltaY 5.
+					if (lXAbsX > lXAbsY)
+					{
+						lXAbsY = lXAbsX / lXRatio;
+					}
+					else
+					{
+						lXAbsX = lXAbsY * lXRatio;
+					}
+					deltaX = lXDirectionX * lXAbsX;
+					deltaY = lXDirectionY * lXAbsY;
+				}
+			}
+		}
+
+		#endregion selection
+
+		#region resize
+
+		private bool PrepareResize(bool horizontal, bool vertical)
+		{
+			if (resizeStartLocations == null)
+			{
+				resizeStartLocations = new Dictionary<ResourceTable, PdfVisualRectangle>();
+
+				foreach (var lXSelectedAnnotation in selectedAnnotations)
+				{
+					// This field is overwritten on each loop pass, so after the loop it holds the
+					// last selected item's start rectangle.
+					resizeStartLocation = lXSelectedAnnotation.GenerateQueue.VisualRectangle;
+					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
+
+					optionsCache.AllocateBuilder(lXResizeEventArgs);
+
+					if ( (horizontal && lXResizeEventArgs.AllowHorizontalResize) ||
+						(vertical && lXResizeEventArgs.AllowVerticalResize))
+					{
+						lXSelectedAnnotation.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+						resizeStartLocations.Add(lXSelectedAnnotation, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
+					}
+				}
+			}
+
+			return resizeStartLocations.Count != 0;
+		}
+
+		private bool BeginResize()
+		{
+			bool lXResult = true;
+			// A non-null start rectangle means a resize is already in progress, so the event is
+			// not raised again and true is returned.
+			if (resizeStartLocation == null)
+			{
+				resizeStartLocation = dataPosition.GenerateQueue.VisualRectangle;
+				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(dataPosition.GenerateQueue, resizeStartLocation, resizeStartLocation);
+				optionsCache.AllocateBuilder(lXResizeEventArgs);
+				dataPosition.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+				lXResult = lXResizeEventArgs.AllowHorizontalResize || lXResizeEventArgs.AllowVerticalResize;
+			}
+
+			return lXResult;
+		}
+
+		private void EndResize(Point position, LineEditor border)
+		{
+			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
+			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
+			dataPosition.ChangeServer(lXLeft, lXTop);
+			dataPosition.DisableDrive.RebuildOptions();
+
+			// Each child of the panel is refreshed after the new bounds have been applied.
+			for (int i = 0; i < dataPosition.SortConnection; i++)
+			{
+				dataPosition.GenerateAction(i);
+			}
+
+			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(dataPosition.GenerateQueue, resizeStartLocation, dataPosition.GenerateQueue.Annotation.VisualRectangle);
+
+			optionsCache.EditPane(lXResizeEventArgs);
+			// The start rectangle is cleared before the undo step is recorded, but
+			// RegisterResizeUndo reads this field, so the undo entry gets a null rectangle.
+			resizeStartLocation = null;
+			RegisterResizeUndo();
+		}
+
+		private void ResizeLeft(double delta)
+		{
+			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
+
+			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				// The left edge may not pass the page's left edge, and at least 1 unit of width is
+				// kept.
+				if (lXLeft + delta < 0)
+				{
+					delta = -lXLeft;
+				}
+				else if (delta > dataPosition.DisableDrive.ActualWidth - 1)
+				{
+					delta = dataPosition.DisableDrive.ActualWidth - 1;
+				}
+			}
+
+			Canvas.SetLeft(dataPosition.DisableDrive, lXLeft + delta);
+			// Moving the left edge right by delta shrinks the width by the same amount, so the
+			// right edge stays where it is.
+			dataPosition.DisableDrive.Width -= delta;
+		}
+
+		private void ResizeRight(double delta)
+		{
+			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
+
+			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				// Keeps a width of at least 1 and stops the right edge at the page's right edge.
+				if (dataPosition.DisableDrive.ActualWidth + delta < 1)
+				{
+					delta = 1 - dataPosition.DisableDrive.ActualWidth;
+				}
+				else if (lXLeft + dataPosition.DisableDrive.ActualWidth + delta > rootManager.DisableDrive.ActualWidth)
+				{
+					delta = rootManager.DisableDrive.ActualWidth - lXLeft - dataPosition.DisableDrive.ActualWidth;
+				}
+			}
+
+			dataPosition.DisableDrive.Width += delta;
+		}
+
+		private void ResizeTop(double delta)
+		{
+			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
+
+			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				// The top edge may not pass above the page, and at least 1 unit of height is kept.
+				if (lXTop + delta < 0)
+				{
+					delta = -lXTop;
+				}
+				else if (delta > dataPosition.DisableDrive.ActualHeight - 1)
+				{
+					delta = dataPosition.DisableDrive.ActualHeight - 1;
+				}
+			}
+
+			Canvas.SetTop(dataPosition.DisableDrive, lXTop + delta);
+			// Moving the top edge down shrinks the height by the same amount, so the bottom edge
+			// stays put.
+			dataPosition.DisableDrive.Height -= delta;
+		}
+
+		private void ResizeBottom(double delta)
+		{
+			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
+
+			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				// Keeps a height of at least 1 and stops the bottom edge at the page bottom.
+				if (dataPosition.DisableDrive.ActualHeight + delta < 1)
+				{
+					delta = 1 - dataPosition.DisableDrive.ActualHeight;
+				}
+				else if (lXTop + dataPosition.DisableDrive.ActualHeight + delta > rootManager.DisableDrive.ActualHeight)
+				{
+					delta = rootManager.DisableDrive.ActualHeight - lXTop - dataPosition.DisableDrive.ActualHeight;
+				}
+			}
+
+			dataPosition.DisableDrive.Height += delta;
+		}
+
+		internal void ViewConnection(Point position)
+		{
+			bool lXCanResizeObject = BeginResize();
+		}
+
+		internal void AddAssembly(double deltaX, double deltaY)
+		{
+			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			if (lXAxises[0])
+			{
+				ResizeLeft(deltaX);
+			}
+
+			if (lXAxises[1])
+			{
+				ResizeTop(deltaY);
+			}
+		}
+
+		internal void ToggleBookmark(Point position)
+		{
+			EndResize(position, LineEditor.variableInstance);
+		}
+
+		internal void UncheckProcess(Point position)
+		{
+			BeginResize();
+		}
+
+		internal void PublishDisk(double deltaX, double deltaY)
+		{
+			if (((bool[])dataPosition.DisableXmlFile)[1])
+			{
+				ResizeTop(deltaY);
+			}
+		}
+
+		internal void CopyDisk(Point position)
+		{
+			EndResize(position, LineEditor.firstVersion);
+		}
+
+		internal void SelectDrive(Point position)
+		{
+			BeginResize();
+		}
+
+		internal void AllocateBuilder(double deltaX, double deltaY)
+		{
+			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			if (lXAxises[0])
+			{
+				ResizeRight(deltaX);
+			}
+
+			if (lXAxises[1])
+			{
+				ResizeTop(deltaY);
+			}
+		}
+
+		internal void EditPane(Point position)
+		{
+			EndResize(position, LineEditor.currentLine);
+		}
+
+		internal void DisposeCondition(Point position)
+		{
+			BeginResize();
+		}
+
+		internal void SaveBookmark(double deltaX, double deltaY)
+		{
+			if (((bool[])dataPosition.DisableXmlFile)[0])
+			{
+				ResizeRight(deltaX);
+			}
+		}
+
+		internal void DeleteTextFile(Point position)
+		{
+			EndResize(position, LineEditor.messageToken);
+		}
+
+		internal void EditIcon(Point position)
+		{
+			bool lXCanResizeObject = BeginResize();
+		}
+
+		internal void ToggleForm(double deltaX, double deltaY)
+		{
+			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			if (lXAxises[0])
+			{
+				ResizeRight(deltaX);
+			}
+
+			if (lXAxises[1])
+			{
+				ResizeBottom(deltaY);
+			}
+		}
+
+		internal void LoadTreeNode(Point position)
+		{
+			EndResize(position, LineEditor.lastOutput);
+		}
+
+		internal void HideSolution(Point position)
+		{
+			bool lXCanResizeObject = BeginResize();
+		}
+
+		internal void UncheckNode(double deltaX, double deltaY)
+		{
+			if (((bool[])dataPosition.DisableXmlFile)[1])
+			{
+				ResizeBottom(deltaY);
+			}
+		}
+
+		internal void CheckPane(Point position)
+		{
+			EndResize(position, LineEditor.outputInstance);
+		}
+
+		internal void CloneDisk(Point position)
+		{
+			bool lXCanResizeObject = BeginResize();
+		}
+
+		internal void OpenAssembly(double deltaX, double deltaY)
+		{
+			KeepAspectRatio(ref deltaX, ref deltaY, true);
+			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			if (lXAxises[0])
+			{
+				ResizeLeft(deltaX);
+			}
+
+			if (lXAxises[1])
+			{
+				ResizeBottom(deltaY);
+			}
+		}
+
+		internal void EditDirectory(Point position)
+		{
+			EndResize(position, LineEditor.rootLog);
+		}
+
+		internal void CleanDisk(Point position)
+		{
+			bool lXCanResizeObject = BeginResize();
+		}
+
+		internal void TestResource(double deltaX, double deltaY)
+		{
+			if (((bool[])dataPosition.DisableXmlFile)[0])
+			{
+				ResizeLeft(deltaX);
+			}
+		}
+
+		internal void AttachStream(Point position)
+		{
+			EndResize(position, LineEditor.reasonHeader);
+		}
+
+		internal void CloseDatabase(Point position)
+		{
+			if (BeginResize())
+			{
+				MemoryLoader lXPanel = dataPosition.DisableDrive as MemoryLoader;
+
+				// The panel's children are hidden while the drag runs; nothing shown here makes
+				// them visible again.
+				for (int i = 0; i < lXPanel.Children.Count; i++)
+				{
+					lXPanel.Children[i].Visibility = Visibility.Hidden;
+				}
+			}
+		}
+
+		internal void NavigateAddin(ref double deltaX, ref double deltaY)
+		{
+			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			// A locked axis gets a zero delta, so the caller moves only along the allowed axes.
+			if (!lXAxises[0])
+			{
+				deltaX = 0;
+			}
+
+			if (!lXAxises[1])
+			{
+				deltaY = 0;
+			}
+		}
+
+		internal void PrintDialog(Point position)
+		{
+			EndResize(position, LineEditor.uriMap);
+		}
+
+		internal void PrintToolbox(Point position)
+		{
+			if (BeginResize())
+			{
+				MemoryLoader lXPanel = dataPosition.DisableDrive as MemoryLoader;
+
+				for (int i = 0; i < lXPanel.Children.Count; i++)
+				{
+					lXPanel.Children[i].Visibility = Visibility.Hidden;
+				}
+			}
+		}
+
+		internal void OpenStub(Point position)
+		{
+			EndResize(position, LineEditor.uriMap);
+		}
+
+		internal override bool QuoteSymbol(KeyEventArgs e)
+		{
+			bool lXHandled = false;
+
+			switch (e.Key)
+			{
+				// Page navigation keys are marked as handled so they do not scroll while this mode
+				// is active. Delete removes the selection but still reports the key as unhandled.
+				case Key.PageUp:
+				case Key.PageDown:
+				case Key.End:
+				case Key.Home:
+					lXHandled = true;
+					break;
+				case Key.Delete:
+					DeleteSelectedAnnotations();
+					break;
+			}
+			return lXHandled;
+		}
+
+		internal override bool UncheckPane(Point position, MouseButton button)
+		{
+			return selectionRectangle.UncheckPane(position, button);
+		}
+
+		internal override void DeleteDialog(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		{
+			base.DeleteDialog(pageView, viewPosition, pagePosition, button);
+			selectionRectangle.DeleteDialog(pageView, viewPosition, pagePosition, button);
+		}
+
+		internal override void CloneView(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		{
+			base.CloneView(pageView, viewPosition, pagePosition, button);
+			selectionRectangle.CloneView(pageView, viewPosition, pagePosition, button);
+		}
+
+		internal override void JoinForm(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		{
+			base.JoinForm(pageView, viewPosition, pagePosition, button);
+			// A rectangle selection always starts from an empty selection.
+			ProcessEmulator();
+
+			// The page under the rectangle is read before the rectangle finishes, since finishing
+			// it may reset this value.
+			var lXSelectedAnnotationIndex = selectionRectangle.CloneOutline;
+
+			selectionRectangle.JoinForm(pageView, viewPosition, pagePosition, button);
+
+			if (lXSelectedAnnotationIndex != null)
+			{
+				Rect lXLocation = selectionRectangle.RemoveServer;
+				for (int i = 0; i < lXSelectedAnnotationIndex.BuildAssembly.Count; i++)
+				{
+					if (lXSelectedAnnotationIndex.BuildAssembly[i].ViewTeltanex(lXLocation))
+					{
+						if (lXSelectedAnnotationIndex.BuildAssembly[i].SearchConnection)
+						{
+							if (!lXSelectedAnnotationIndex.BuildAssembly[i].AllocateQueue)
+							{
+								// In form designer mode only form fields can be selected, and
+								// outside it only other annotations; each also needs its display
+								// option to be on.
+								if ((lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && optionsCache.ShowFormFields) ||
+									(lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && optionsCache.ShowAnnotations))
+								{
+									GenerateQueue(lXSelectedAnnotationIndex.BuildAssembly[i], true);
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		internal override void LoadGroup()
+		{
+			base.LoadGroup();
+			ProcessEmulator();
+		}
+
+		#endregion resize
+
+		#region TopComparer
+
+		private class TopComparer
+			: IComparer<ResourceTable>
+		{
+			public int Compare(ResourceTable x, ResourceTable y)
+			{
+				// Items with equal tops compare as equal, and List.Sort is not stable, so their
+				// order after sorting is not fixed.
+				if (x.GenerateQueue.VisualRectangle.Top < y.GenerateQueue.VisualRectangle.Top)
+				{
+					return -1;
+				}
+				else
+				{
+					if (x.GenerateQueue.VisualRectangle.Top > y.GenerateQueue.VisualRectangle.Top)
+					{
+						return 1;
+					}
+					return 0;
+				}
+			}
+		}
+
+		#endregion TopComparer
+
+		#region LeftComparer
+
+		private class LeftComparer
+			: IComparer<ResourceTable>
+		{
+			public int Compare(ResourceTable x, ResourceTable y)
+			{
+				if (x.GenerateQueue.VisualRectangle.Left < y.GenerateQueue.VisualRectangle.Left)
+				{
+					return -1;
+				}
+				else
+				{
+					if (x.GenerateQueue.VisualRectangle.Left > y.GenerateQueue.VisualRectangle.Left)
+					{
+						return 1;
+					}
+					return 0;
+				}
+			}
+		}
+
+		#endregion LeftComparer
+	}
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Windows.Input;
+using MivaFen.Annotations;
+using MivaFen.View.Annotations;
+using MivaFen.View.Forms;
+
+namespace MivaFen.View.Wpf
+{
+  /// <summary>
+  /// Command that hands its annotation to the document view through GeneratePlugin.
+  /// </summary>
+  internal class TextFileEventArgs: ICommand
+  {
+    private PdfDocumentView mDocumentView;
+    private PdfVisualAnnotation mAnnotation;
+
+    public TextFileEventArgs(PdfDocumentView documentView, PdfVisualAnnotation annotation) 
+    {
+      this.mDocumentView = documentView;
+      this.mAnnotation = annotation;
+    }
+
+    public event EventHandler CanExecuteChanged;
+
+    public bool CanExecute(object parameter)
+    {
+      return true;
+    }
+
+    /// <summary>
+    /// The parameter is ignored, and there is no null check, so a null document view throws here.
+    /// </summary>
+    public void Execute(object parameter)
+    {
+      mDocumentView.GeneratePlugin(mAnnotation);
+    }
+  }
+}

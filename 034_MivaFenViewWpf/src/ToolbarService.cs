@@ -1,0 +1,19 @@
+using System.Windows;
+using MivaFen.View.Forms;
+using MivaFen.Graphics;
+
+namespace MivaFen.View.Wpf
+{
+    internal class ToolbarService : PackageEventArgs
+    {
+        internal ToolbarService(PdfVisualCheckWidget field, GroupSerializer page) : base(field, page)
+        {
+        }
+
+        /// <summary>
+        /// A check widget is given the value 2, while other field widgets use the default from the
+        /// base class.
+        /// </summary>
+        internal override int SortConnection => 2;
+    }
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Linq;
+using MivaFen.View.Annotations;
+using MivaFen.Graphics;
+using System.Windows.Controls;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Drag surface for a line annotation. It keeps the endpoints both relative to itself and in
+	/// canvas coordinates, and keeps fixed margins between the endpoints and its own edges.
+	/// </summary>
+	class ToolboxFactory : MemoryLoader
+	{
+		private Point originalActualStartPoint;
+		private Point originalActualEndPoint;
+		private Point actualStartPoint;
+		private Point actualEndPoint;
+
+		private double left;
+		private double top;
+		private double right;
+		private double bottom;
+		internal ToolboxFactory(PaneFactory parentShower)
+			: base(parentShower)
+		{
+
+		}
+
+		internal Point ConnectClient
+		{
+			get
+			{
+				return this.originalActualStartPoint;
+			}
+		}
+		internal Point ViewTeltanex
+		{
+			get 
+			{
+				return this.originalActualEndPoint;
+			}
+		}
+		internal Point ChangeServer
+		{
+			get
+			{
+				return this.actualStartPoint;
+			}
+		}
+		internal Point BuildRegistry
+		{
+			get
+			{
+				return this.actualEndPoint;
+			}
+		}
+
+		private Point FindNetwork(PdfVisualLineAnnotation annot, PdfPoint point, Rect bounds)
+		{
+			PdfVisualRectangle vr = annot.VisualRectangle;
+			// Scales a point from annotation space into this control's size. A zero-width or
+			// zero-height annotation gives NaN.
+			double resizedX = bounds.Width * (point.X - vr.Left) / vr.Width;
+			double resizedY = bounds.Height * (point.Y - vr.Top) / vr.Height;
+			return new Point(resizedX, resizedY);
+		}
+
+		internal void TestDisk()
+		{
+			PdfVisualLineAnnotation annot = (this.userDataCollection as PaneFactory).GenerateQueue as PdfVisualLineAnnotation;
+			Rect initalRect = new Rect(0, 0, this.Width, this.Height);
+			this.originalActualStartPoint = this.FindNetwork(annot, annot.StartPoint, initalRect);
+			this.originalActualEndPoint = this.FindNetwork(annot, annot.EndPoint, initalRect);
+			// The gaps between the endpoints and the control edges stay constant through later
+			// drags.
+			this.left = Math.Min(this.originalActualStartPoint.X, this.originalActualEndPoint.X);
+			this.top = Math.Min(this.originalActualStartPoint.Y, this.originalActualEndPoint.Y);
+			this.right = this.Width - Math.Max(this.originalActualStartPoint.X, this.originalActualEndPoint.X);
+			this.bottom = this.Height - Math.Max(this.originalActualStartPoint.Y, this.originalActualEndPoint.Y);
+			double offsetX = Canvas.GetLeft(this);
+			double offsetY = Canvas.GetTop(this);
+			// Canvas positions of the endpoints, used as the drag state.
+			this.actualStartPoint = new Point(this.originalActualStartPoint.X + offsetX, this.originalActualStartPoint.Y + offsetY);
+			this.actualEndPoint = new Point(this.originalActualEndPoint.X + offsetX, this.originalActualEndPoint.Y + offsetY);
+		}
+
+		protected override void ReduceDisk()
+		{
+			this.TestDisk();
+		}
+
+		internal void AttachAssembly()
+		{
+		}
+
+		internal void JoinStore()
+		{
+			double offsetX = Canvas.GetLeft(this);
+			double offsetY = Canvas.GetTop(this);
+			this.actualStartPoint = new Point(this.originalActualStartPoint.X + offsetX, this.originalActualStartPoint.Y + offsetY);
+			this.actualEndPoint = new Point(this.originalActualEndPoint.X + offsetX, this.originalActualEndPoint.Y + offsetY);
+		}
+
+		internal void BatchBuildDomain(double deltaX, double deltaY)
+		{
+			this.actualStartPoint.X += deltaX;
+			this.actualStartPoint.Y += deltaY;
+			// Order matters: the local points are rebuilt before the control is moved and resized
+			// to fit them.
+			this.OrderTeltanex();
+			this.SavePackage();
+		}
+
+		internal void BuildAssembly(double deltaX, double deltaY)
+		{
+			this.actualEndPoint.X += deltaX;
+			this.actualEndPoint.Y += deltaY;
+			this.OrderTeltanex();
+			this.SavePackage();
+		}
+
+		private void OrderTeltanex()
+		{
+			double minX = Math.Min(this.actualStartPoint.X, this.actualEndPoint.X);
+			double minY = Math.Min(this.actualStartPoint.Y, this.actualEndPoint.Y);
+			// The endpoints are re-expressed against the new top-left corner. For example, with
+			// start (10,10), end (50,30) and left margin 5, the start's local X becomes 5.
+			this.originalActualStartPoint.X = this.left + this.actualStartPoint.X - minX;
+			this.originalActualStartPoint.Y = this.top + this.actualStartPoint.Y - minY;
+			this.originalActualEndPoint.X = this.left + this.actualEndPoint.X - minX;
+			this.originalActualEndPoint.Y = this.top + this.actualEndPoint.Y - minY;
+		}
+
+		private void SavePackage()
+		{
+			// With the example above, the control's left goes to 10 − 5 = 5, and its width becomes
+			// 5 + 40 + right margin.
+			Canvas.SetLeft(this, Math.Min(this.actualStartPoint.X, this.actualEndPoint.X) - this.left);
+			Canvas.SetTop(this, Math.Min(this.actualStartPoint.Y, this.actualEndPoint.Y) - this.top);
+			this.Width = this.left + Math.Abs(this.actualEndPoint.X - this.actualStartPoint.X) + this.right;
+			this.Height = this.top + Math.Abs(this.actualEndPoint.Y - this.actualStartPoint.Y) + this.bottom;
+		}
+	}
+
+	class OutlineConverter : MemoryLoader
+	{
+		internal OutlineConverter(FunctionInvoker parentShower)
+			: base(parentShower)
+		{
+
+		}
+
+	}
+}

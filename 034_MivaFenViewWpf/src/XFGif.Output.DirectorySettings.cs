@@ -1,0 +1,121 @@
+using System;
+using System.Windows;
+using System.Windows.Media;
+using System.Windows.Media.Imaging;
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+    /// In-memory Bgra32 bitmap backed by one int per pixel, with the same DPI on both axes.
+    /// </summary>
+    internal class DirectorySettings : BitmapSource
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Allocates width*height ints, e.g. 100x50 gives 5000 ints.
+        /// </summary>
+        internal DirectorySettings(int width, int height, double level) :
+            this(width, height, level, new int[width * height])
+        {
+        }
+
+        internal DirectorySettings(int width, int height, double level, int[] data)
+        {
+            m_width = width;
+            m_height = height;
+            m_dpi = level;
+            m_data = data;
+        }
+
+        #endregion
+
+        #region Properties
+
+        internal int[] ChangeGroup
+        {
+            get
+            {
+                return m_data;
+            }
+        }
+
+        public override int PixelWidth
+        {
+            get
+            {
+                return m_width;
+            }
+
+        }
+
+        public override int PixelHeight
+        {
+            get
+            {
+                return m_height;
+            }
+        }
+
+        public override double DpiX
+        {
+            get
+            {
+                return m_dpi;
+            }
+        }
+
+        public override double DpiY
+        {
+            get
+            {
+                return m_dpi;
+            }
+        }
+
+        public override PixelFormat Format
+        {
+            get
+            {
+                return PixelFormats.Bgra32;
+            }
+        }
+
+        public override BitmapPalette Palette
+        {
+            get
+            {
+                return null;
+            }
+        }
+
+        public override event EventHandler<System.Windows.Media.ExceptionEventArgs> DecodeFailed;
+
+        #endregion
+
+        #region Methods
+
+        protected override Freezable CreateInstanceCore()
+        {
+            return this;
+        }
+        
+        public override void CopyPixels(Int32Rect sourceRect, Array pixels, int stride, int offset)
+        {
+            // Copies the whole buffer at four bytes per int, e.g. 5000 ints give 20000 bytes,
+            // written starting at offset.
+            Buffer.BlockCopy(m_data, 0, pixels, offset, m_data.Length * 4);
+        }
+
+        #endregion
+
+        #region Fields
+
+        private int[] m_data;
+        private int m_width;
+        private int m_height;
+        private double m_dpi;
+
+        #endregion
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using MivaFen.Annotations;
+using MivaFen.View.Annotations;
+using System.Windows;
+
+namespace MivaFen.View.Wpf
+{
+    internal class XmlFileList : ResourceTable
+    {
+        internal XmlFileList(PdfVisualTextMarkupAnnotation square, GroupSerializer page) : base(square, page)
+        {
+        }
+
+        internal override int ConnectClient()
+        {
+            // Always 0, whether the annotation is locked or not.
+            return 0;
+        }
+
+        protected override void JoinStore(IEnumerable<StubDesigner> param)
+        {
+            // Only highlight markups are changed, and other markup types keep their values.
+            if (((PdfTextMarkupAnnotation)m_Annotation.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
+            {
+                foreach (StubDesigner paint in param)
+                {
+                    int tolerance = paint.ViewTeltanex;
+                    int[] originalBounds = paint.ChangeEditor.ConnectPath;
+                    for (int i = 0; i < originalBounds.Length; i++)
+                    {
+                        // Masks each entry in place in the caller's array. For example, 0xFFFFFFFF
+                        // becomes 0x40FFFFFF.
+                        originalBounds[i] = originalBounds[i] & 0x40FFFFFF;
+                    }
+                }
+            }
+        }
+    }
+}

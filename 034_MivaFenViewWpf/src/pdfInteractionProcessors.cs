@@ -1,0 +1,1080 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using System.Windows.Shapes;
+using System.Windows.Media;
+
+namespace MivaFen.View.Wpf
+{
+	/// <summary>
+	/// Processor for annotation creation.
+	/// </summary>
+	internal class PluginInvoker
+		: DialogDictionary
+	{
+		/// <summary>
+		/// Mouse capture point.
+		/// </summary>
+		protected Point childLock;
+
+		/// <summary>
+		/// Next point.
+		/// </summary>
+		protected Point windowHandle;
+
+		/// <summary>
+		/// Current initial point.
+		/// </summary>
+		protected Point currentKeywords;
+
+		/// <summary>
+		/// Current point.
+		/// </summary>
+		protected Point nameSet;
+
+
+		/// <summary>
+		/// Current shape rect.
+		/// </summary>
+		protected Rect userDataCollection;
+
+		/// <summary>
+		/// Current clipped shape rect.
+		/// </summary>
+		protected Rect filterDisposed;
+
+
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		internal PluginInvoker(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView)
+		{
+			this.userDataCollection = new Rect();
+			this.filterDisposed = new Rect();
+		}
+
+		/// <summary>
+		/// Shape rect.
+		/// </summary>
+		internal Rect ProcessActivator
+		{
+			get { return this.userDataCollection; }
+		}
+
+
+		/// <summary>
+		/// Mouse down.
+		/// </summary>
+		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			this.childLock = point;
+			this.windowHandle = point;
+			this.currentKeywords = clippedPoint;
+			this.nameSet = clippedPoint;
+
+			this.rootManager = pdfPage;
+		}
+
+		/// <summary>
+		/// Mouse move.
+		/// </summary>
+		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			this.windowHandle = point;
+			this.nameSet = clippedPoint;
+		}
+
+		/// <summary>
+		/// Mouse up.
+		/// </summary>
+		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			this.windowHandle = point;
+			this.nameSet = clippedPoint;
+		}
+
+		/// <summary>
+		/// Builds annotation.
+		/// </summary>
+		protected virtual void ShowProcess(MivaFen.Annotations.PdfAnnotation annotation)
+		{
+			this.AddToolbar();
+			// The clipped rect is rebuilt here because the end point may have changed on release.
+			annotation.VisualRectangle = this.HideCondition(this.filterDisposed);
+		}
+		/// <summary>
+		/// Builds clipped shape rect.
+		/// </summary>
+		protected void AddToolbar()
+		{
+			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				// With the restriction on, both corners are limited before the rect is built, so
+				// the rect never extends past the visible page area.
+				this.currentKeywords = this.DeleteTreeNode(this.currentKeywords);
+				this.nameSet = this.DeleteTreeNode(this.nameSet);
+			}
+
+			this.filterDisposed.X = this.currentKeywords.X;
+			double dx = this.nameSet.X - this.currentKeywords.X;
+			if (dx < 0)
+			{
+				this.filterDisposed.X = this.nameSet.X;
+				dx = -dx;
+			}
+			this.filterDisposed.Width = dx;
+
+			this.filterDisposed.Y = this.currentKeywords.Y;
+			double dy = this.nameSet.Y - this.currentKeywords.Y;
+			if (dy < 0)
+			{
+				this.filterDisposed.Y = this.nameSet.Y;
+				dy = -dy;
+			}
+			this.filterDisposed.Height = dy;
+		}
+		/// <summary>
+		/// Builds shape rect.
+		/// </summary>
+		protected void SelectMethod(Point point, Point clippedPoint)
+		{
+			this.userDataCollection.X = point.X;
+			double dx = clippedPoint.X - point.X;
+			if (dx < 0)
+			{
+				this.userDataCollection.X = clippedPoint.X;
+				dx = -dx;
+			}
+			this.userDataCollection.Width = dx;
+
+			this.userDataCollection.Y = point.Y;
+			double dy = clippedPoint.Y - point.Y;
+			if (dy < 0)
+			{
+				this.userDataCollection.Y = clippedPoint.Y;
+				dy = -dy;
+			}
+			this.userDataCollection.Height = dy;
+		}
+
+		/// <summary>
+		/// Creates PDF border from shape brush.
+		/// </summary>
+		protected MivaFen.Annotations.PdfAnnotationBorder UnregisterIcon(PathVisualAppearance appearanceInfo, out double strokeOpacity)
+		{
+			MivaFen.Annotations.PdfAnnotationBorder border = null;
+			strokeOpacity = 1;
+			Pen pen = appearanceInfo.Outline;
+			if (pen != null)
+			{
+				SolidColorBrush brush = pen.Brush as SolidColorBrush;
+				if (brush != null)
+				{
+					border = new MivaFen.Annotations.PdfAnnotationBorder();
+					border.Color = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+					border.Width = pen.Thickness;
+					// Any dash style, even one with no dashes, marks the border as dashed.
+					if (pen.DashStyle != null)
+					{
+						border.Style = MivaFen.Annotations.PdfAnnotationBorderStyle.Dashed;
+					}
+					border.DashPattern = PathVisualAppearance.GenerateIcon(pen);
+					// Alpha is scaled to 0..1; for example alpha 128 gives about 0.502.
+					strokeOpacity = (double)brush.Color.A / 255;
+				}
+			}
+			return border;
+		}
+		/// <summary>
+		/// Creates PDF color from shape brush.
+		/// </summary>
+		protected MivaFen.Graphics.PdfColor RemoveToolbox(PathVisualAppearance appearanceInfo, out double fillOpacity)
+		{
+			MivaFen.Graphics.PdfColor color = null;
+			fillOpacity = 1;
+			SolidColorBrush brush = appearanceInfo.Fill;
+			if (brush != null)
+			{
+				color = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+				if (brush.Color.A < 255)
+				{
+					fillOpacity = (double)brush.Color.A / 255;
+				}
+			}
+			return color;
+		}
+
+		/// <summary>
+		/// Adds shape to canvas.
+		/// </summary>
+		protected void AddQueue(Shape shape)
+		{
+			this.ListDatabase.Children.Add(shape);
+		}
+		/// <summary>
+		/// Removes shape from canvas.
+		/// </summary>
+		protected void ShowNode(Shape shape)
+		{
+			// Removes the last child of the canvas, not the shape passed in, so callers must
+			// remove their preview before adding anything else.
+			this.ListDatabase.Children.RemoveAt(this.ListDatabase.Children.Count - 1);
+		}
+	}
+
+	/// <summary>
+	/// Circle annotation creator.
+	/// </summary>
+	internal class ServerQueue
+		: BuilderResolver
+	{
+		internal ServerQueue(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView, pdfDocumentView.DefaultCircleAnnotationAppearance, new Ellipse()) { }
+
+
+		protected override void CloseFunction()
+		{
+			MivaFen.Annotations.PdfCircleAnnotation annotation = new MivaFen.Annotations.PdfCircleAnnotation();
+
+			double fillOpacity = 1;
+			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			if (annotation.InteriorColor != null)
+			{
+				annotation.Opacity = fillOpacity;
+			}
+
+			double strokeOpacity = 1;
+			annotation.Border = this.UnregisterIcon(this.generatorPosition, out strokeOpacity);
+			// Annotation opacity is a single value, so when a border exists its opacity replaces
+			// the fill opacity set above.
+			if (annotation.Border != null)
+			{
+				annotation.Opacity = strokeOpacity;
+			}
+
+			this.ShowProcess(annotation);
+
+			this.UncheckDialog(annotation);
+		}
+	}
+
+	/// <summary>
+	/// File attachment annotation creator.
+	/// </summary>
+	internal class ResourceDictionary
+		: PluginInvoker
+	{
+		internal ResourceDictionary(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView)
+		{
+			this.generatorPosition = pdfDocumentView.DefaultFileAttachmentAnnotationAppearance;
+		}
+
+		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		{
+			return mouseButton != MouseButton.Left;
+		}
+
+		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			if (pdfPage != null)
+			{
+				this.rootManager = pdfPage;
+
+				MivaFen.Annotations.PdfFileAttachmentAnnotation annotation = new MivaFen.Annotations.PdfFileAttachmentAnnotation();
+
+				annotation.Location = this.ViewStub(clippedPoint.X, clippedPoint.Y);
+
+				double opacity = 1;
+
+				annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out opacity);
+				if (annotation.InteriorColor != null)
+				{
+					annotation.Opacity = opacity;
+				}
+
+				Pen pen = this.generatorPosition.Outline;
+				if (pen != null)
+				{
+					SolidColorBrush brush = pen.Brush as SolidColorBrush;
+					if (brush != null)
+					{
+						annotation.OutlineColor = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+
+						// The outline alpha replaces the fill opacity whenever the outline has a
+						// solid brush.
+						annotation.Opacity = (double)brush.Color.A / 255;
+					}
+				}
+
+				this.UncheckDialog(annotation);
+			}
+
+			// Cleared after every release, whether or not an attachment was created.
+			this.rootManager = null;
+		}
+	}
+
+	/// <summary>
+	/// Form field creator.
+	/// </summary>
+	internal class ActionProvider
+		: BuilderResolver
+	{
+		/// <summary>
+		/// Interaction mode.
+		/// </summary>
+		private PdfUserInteractionMode productReference;
+
+
+		internal ActionProvider(PdfDocumentView pdfDocumentView, PdfUserInteractionMode userInteractionMode, PathVisualAppearance appearenceInfo, Shape shape)
+			: base(pdfDocumentView, appearenceInfo, shape)
+		{
+			this.productReference = userInteractionMode;
+		}
+
+		protected override void CloseFunction()
+		{
+			MivaFen.Forms.PdfField pdfField = null;
+			string name = "Field";
+			SolidColorBrush brush;
+			Pen pen;
+
+			// The name is made from the current minutes, month, day and hour.
+			name += DateTime.Now.ToString("mmMMddHH");
+
+			switch (this.productReference)
+			{
+				case PdfUserInteractionMode.AddTextBoxField:
+					pdfField = new MivaFen.Forms.PdfTextBoxField(name);
+					break;
+
+				case PdfUserInteractionMode.AddCheckBoxField:
+					pdfField = new MivaFen.Forms.PdfCheckBoxField(name);
+					(pdfField.Widgets[0] as MivaFen.Forms.PdfCheckWidget).ExportValue = "YES";
+					(pdfField.Widgets[0] as MivaFen.Forms.PdfCheckWidget).CheckStyle = MivaFen.Forms.PdfCheckStyle.Check;
+					break;
+
+				case PdfUserInteractionMode.AddRadioButtonField:
+					pdfField = new MivaFen.Forms.PdfRadioButtonField(name);
+					// The field is followed by a widget added explicitly, and the first widget
+					// gets the export value and style.
+					pdfField.Widgets.Add(new MivaFen.Forms.PdfRadioButtonWidget());
+					(pdfField.Widgets[0] as MivaFen.Forms.PdfCheckWidget).ExportValue = "YES";
+					(pdfField.Widgets[0] as MivaFen.Forms.PdfCheckWidget).CheckStyle = MivaFen.Forms.PdfCheckStyle.Circle;
+
+					break;
+
+				case PdfUserInteractionMode.AddListBoxField:
+					pdfField = new MivaFen.Forms.PdfListBoxField(name);
+					break;
+
+				case PdfUserInteractionMode.AddComboBoxField:
+					pdfField = new MivaFen.Forms.PdfComboBoxField(name);
+					break;
+
+				case PdfUserInteractionMode.AddPushButtonField:
+					pdfField = new MivaFen.Forms.PdfPushButtonField(name);
+					break;
+
+				case PdfUserInteractionMode.AddSignatureField:
+					pdfField = new MivaFen.Forms.PdfSignatureField(name);
+					break;
+			}
+
+			// The fill alpha is not carried over; widget colours are plain RGB.
+			brush = this.generatorPosition.Fill;
+			if (brush != null)
+			{
+				pdfField.Widgets[0].BackgroundColor = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+			}
+
+			pen = this.generatorPosition.Outline;
+			if (pen != null)
+			{
+				SolidColorBrush pb = pen.Brush as SolidColorBrush;
+				if (pb != null)
+				{
+					pdfField.Widgets[0].BorderColor = new MivaFen.Graphics.PdfRgbColor(pb.Color.R, pb.Color.G, pb.Color.B);
+					pdfField.Widgets[0].BorderWidth = pen.Thickness;
+				}
+			}
+
+			// Only the first widget receives the rectangle and colours.
+			this.ShowProcess(pdfField.Widgets[0]);
+
+			this.DisposeBookmark(pdfField);
+		}
+		/// <summary>
+		/// Adds form field to page.
+		/// </summary>
+		protected void DisposeBookmark(MivaFen.Forms.PdfField field)
+		{
+			MivaFen.View.Forms.PdfVisualField visualField = MivaFen.View.Forms.PdfVisualField.LoadDisk(field);
+
+			// Updates are held off while the field is set up and offered to the event; they resume
+			// with EndUpdate only when the field is added.
+			visualField.VisualWidgets[0].BatchBuildXmlFile = false;
+
+			visualField.GenerateIcon = true;
+			bool allowAdd = true;
+
+			if (this.optionsCache.BeforeFieldAddSupported == true)
+			{
+				// The page is attached before the event so handlers can see where the field will
+				// go.
+				visualField.VisualWidgets[0].VisualPage = this.rootManager.OrderTeltanex;
+				PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
+
+				this.optionsCache.CloseDatabase(eveArgs);
+				// A handler can cancel the add; the field is then not placed on the page.
+				allowAdd = eveArgs.AllowAdd;
+			}
+
+			if (allowAdd == true)
+			{
+				this.rootManager.OrderTeltanex.VisualFields.Add(visualField);
+
+				if (this.optionsCache.AfterFieldAddSupported == true)
+				{
+					PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
+					this.optionsCache.NavigateAddin(eveArgs);
+				}
+
+				visualField.VisualWidgets[0].BatchBuildXmlFile = true;
+				visualField.VisualWidgets[0].EndUpdate();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Free text  annotation creator.
+	/// </summary>
+	internal class ViewStack
+		: BuilderResolver
+	{
+		internal ViewStack(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView, pdfDocumentView.DefaultFreeTextAnnotationAppearance, new Rectangle()) { }
+
+
+		protected override void CloseFunction()
+		{
+			MivaFen.Annotations.PdfFreeTextAnnotation annotation = new MivaFen.Annotations.PdfFreeTextAnnotation();
+
+			double fillOpacity = 1;
+			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			if (annotation.InteriorColor != null)
+			{
+				annotation.Opacity = fillOpacity;
+			}
+
+			Pen pen = this.generatorPosition.Outline;
+			if (pen != null)
+			{
+				SolidColorBrush brush = pen.Brush as SolidColorBrush;
+				if (brush != null)
+				{
+					annotation.BorderColor = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
+					annotation.BorderWidth = pen.Thickness;
+					// The border alpha replaces the fill opacity when the outline has a solid
+					// brush.
+					annotation.Opacity = (double)brush.Color.A / 255;
+				}
+			}
+
+			this.ShowProcess(annotation);
+
+			this.UncheckDialog(annotation);
+		}
+	}
+
+	/// <summary>
+	/// Ink annotation creator.
+	/// </summary>
+	internal class BuilderTree
+		: PluginInvoker
+	{
+		private Polyline rootKeywords;
+
+		private PointCollection activeLine;
+		private List<Point> propStoreMap;
+
+		private bool timerID;
+
+
+		internal BuilderTree(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView)
+		{
+			this.generatorPosition = pdfDocumentView.DefaultInkAnnotationAppearance;
+
+			this.activeLine = new PointCollection();
+			this.propStoreMap = new List<Point>();
+
+			this.rootKeywords = new Polyline();
+
+			this.rootKeywords.Points = this.activeLine;
+			// Without an outline the preview polyline keeps default stroke settings.
+			if (this.generatorPosition.Outline != null)
+			{
+				this.rootKeywords.Stroke = this.generatorPosition.Outline.Brush;
+				this.rootKeywords.StrokeThickness = this.generatorPosition.Outline.Thickness;
+				this.rootKeywords.StrokeDashArray = this.generatorPosition.Outline.DashStyle.Dashes;
+				this.rootKeywords.StrokeDashOffset = this.generatorPosition.Outline.DashStyle.Offset;
+			}
+		}
+
+		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		{
+			// Compares the press point with the latest pointer position, which only change in the
+			// mouse handlers.
+			if ((this.childLock.X != this.windowHandle.X) || (this.childLock.Y != this.windowHandle.Y))
+			{
+				return mouseButton != MouseButton.Left;
+			}
+			return true;
+		}
+
+		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			if (mouseButton == MouseButton.Left)
+			{
+				if (pdfPage != null)
+				{
+					this.timerID = true;
+
+					this.AddQueue(this.rootKeywords);
+
+					this.activeLine.Add(point);
+					this.propStoreMap.Add(clippedPoint);
+				}
+			}
+		}
+
+		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
+
+			// Points are recorded only after a left press on a page.
+			if (this.timerID == true)
+			{
+				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				{
+					// The preview point and the stored point are both restricted so they stay in
+					// step.
+					this.windowHandle = this.CopyAddin(point);
+					clippedPoint = this.DeleteTreeNode(clippedPoint);
+				}
+
+				this.activeLine.Add(this.windowHandle);
+				this.propStoreMap.Add(clippedPoint);
+			}
+		}
+
+		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
+
+			if (this.timerID == false)
+				return;
+
+			this.timerID = false;
+
+			// The final point is restricted to the visible area the same way as the move points,
+			// so the preview and the stored stroke end at the same place.
+			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				this.windowHandle = this.CopyAddin(point);
+				clippedPoint = this.DeleteTreeNode(clippedPoint);
+			}
+
+			this.activeLine.Add(this.windowHandle);
+			this.propStoreMap.Add(clippedPoint);
+
+			// An ink annotation holds an array of strokes; each drag creates exactly one stroke.
+			MivaFen.Graphics.PdfPoint[][] points = new MivaFen.Graphics.PdfPoint[1][];
+			// The page points are built before the lists are cleared below; clearing first would
+			// give an empty stroke.
+			points[0] = this.DisposeMenu(this.propStoreMap);
+
+			// Removes the last child of the canvas, so the stroke preview must still be the most
+			// recently added shape.
+			this.ShowNode(this.rootKeywords);
+			this.activeLine.Clear();
+			this.propStoreMap.Clear();
+
+			MivaFen.Annotations.PdfInkAnnotation annotation = new MivaFen.Annotations.PdfInkAnnotation();
+
+			annotation.Points = points;
+
+			double opacity = 1;
+			// The ink colour, width and dashes come from the outline; with no solid outline brush
+			// the ink stays unset and the opacity stays at its default.
+			annotation.Ink = this.UnregisterIcon(this.generatorPosition, out opacity);
+			if (annotation.Ink != null)
+			{
+				annotation.Opacity = opacity;
+			}
+
+			this.UncheckDialog(annotation);
+		}
+
+		/// <summary>
+		/// Converts each stored point to page coordinates; an empty list gives an empty array.
+		/// </summary>
+		private MivaFen.Graphics.PdfPoint[] DisposeMenu(List<Point> points)
+		{
+			MivaFen.Graphics.PdfPoint[] pagePoints = new MivaFen.Graphics.PdfPoint[points.Count];
+
+			for (int i = 0; i < points.Count; i++)
+			{
+				pagePoints[i] = this.ViewStub(points[i].X, points[i].Y);
+			}
+
+			return pagePoints;
+		}
+	}
+
+	/// <summary>
+	/// Line annotation creator.
+	/// </summary>
+	internal class DomainEventArgs
+		: BuilderResolver
+	{
+		internal DomainEventArgs(PdfDocumentView pdfDocumentView, PaneFactory captionStyle)
+			: base(pdfDocumentView, pdfDocumentView.DefaultLineAnnotationAppearance, new System.Windows.Shapes.Line())
+		{
+			this.dataPosition = captionStyle;
+		}
+
+		protected override void CloseFunction()
+		{
+			MivaFen.Annotations.PdfLineAnnotation annotation = new MivaFen.Annotations.PdfLineAnnotation();
+
+			double fillOpacity = 1;
+			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			if (annotation.InteriorColor != null)
+			{
+				annotation.Opacity = fillOpacity;
+			}
+
+			double strokeOpacity = 1;
+			annotation.Line = this.UnregisterIcon(this.generatorPosition, out strokeOpacity);
+			if (annotation.Line != null)
+			{
+				annotation.Opacity = strokeOpacity;
+			}
+
+			// The line keeps the press and release points in drag order, unlike the normalized
+			// rect used for other shapes.
+			annotation.SetPoints(this.ViewStub(this.currentKeywords.X, this.currentKeywords.Y), this.ViewStub(this.nameSet.X, this.nameSet.Y));
+
+			this.UncheckDialog(annotation);
+		}
+
+		protected override void ViewCommand(Point point, Point clippedPoint)
+		{
+			// A line may run in any direction, so only the size is tracked here; the end points go
+			// straight to the line shape and the shape rect's position is not used.
+			this.userDataCollection.Width = Math.Abs(clippedPoint.X - point.X);
+			this.userDataCollection.Height = Math.Abs(clippedPoint.Y - point.Y);
+
+			System.Windows.Shapes.Line line = this.variableInstance as System.Windows.Shapes.Line;
+
+			line.X1 = point.X;
+			line.Y1 = point.Y;
+			line.X2 = clippedPoint.X;
+			line.Y2 = clippedPoint.Y;
+		}
+	}
+
+	/// <summary>
+	/// Link annotation creator.
+	/// </summary>
+	internal class ToolboxAttribute
+		: BuilderResolver
+	{
+		internal ToolboxAttribute(PdfDocumentView pdfDocumentView)
+			: base(pdfDocumentView, pdfDocumentView.DefaultLinkAnnotationAppearance, new Rectangle()) { }
+
+
+		protected override void CloseFunction()
+		{
+			MivaFen.Annotations.PdfLinkAnnotation annotation = new MivaFen.Annotations.PdfLinkAnnotation();
+
+			annotation.Action = new MivaFen.Actions.PdfUriAction("https://bitbucket.org/mivoza"); //Demo action. Replace it with your own action.
+
+			double opacity;
+			annotation.Border = this.UnregisterIcon(this.generatorPosition, out opacity);
+
+			this.ShowProcess(annotation);
+
+			this.UncheckDialog(annotation);
+		}
+	}
+
+	/// <summary>
+	/// Polyline and polygon annotation creator.
+	/// </summary>
+	internal class ActivityStack
+		: PluginInvoker
+	{
+		private MivaFen.Annotations.PdfAnnotationType couponCode;
+
+		private Polyline nameDisposed;
+
+		private PointCollection activeLine;
+		private List<Point> propStoreMap;
+
+		private bool session;
+
+
+		internal ActivityStack(PdfDocumentView pdfDocumentView, MivaFen.Annotations.PdfAnnotationType annotationType)
+			: base(pdfDocumentView)
+		{
+			this.couponCode = annotationType;
+
+			this.generatorPosition = pdfDocumentView.DefaultPolylineAnnotationAppearance;
+
+			this.activeLine = new PointCollection();
+			this.propStoreMap = new List<Point>();
+
+			this.nameDisposed = new Polyline();
+
+			this.nameDisposed.Points = this.activeLine;
+			if (this.generatorPosition.Outline != null)
+			{
+				this.nameDisposed.Stroke = this.generatorPosition.Outline.Brush;
+				this.nameDisposed.StrokeThickness = this.generatorPosition.Outline.Thickness;
+				this.nameDisposed.StrokeDashArray = this.generatorPosition.Outline.DashStyle.Dashes;
+				this.nameDisposed.StrokeDashOffset = this.generatorPosition.Outline.DashStyle.Offset;
+			}
+			// The preview fill shows the area a polygon will cover while it is drawn.
+			this.nameDisposed.Fill = this.generatorPosition.Fill;
+
+			this.session = false;
+		}
+
+		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		{
+			return mouseButton != MouseButton.Left;
+		}
+
+		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			// Once a shape has started, later clicks stay on its first page even if the pointer is
+			// over another page, so all vertices belong to one page.
+			if (pdfPage != this.rootManager)
+			{
+				if (this.rootManager != null)
+				{
+					pdfPage = this.rootManager;
+				}
+			}
+			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			if (mouseButton == MouseButton.Left)
+			{
+				if (pdfPage != null)
+				{
+					// Only the first press adds a vertex; later vertices are appended when the
+					// button is released.
+					if (this.activeLine.Count == 0)
+					{
+						this.AddQueue(this.nameDisposed);
+
+						this.activeLine.Add(point);
+						this.propStoreMap.Add(clippedPoint);
+					}
+				}
+			}
+		}
+
+		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			if (this.activeLine.Count > 0)
+			{
+				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				{
+					this.windowHandle = this.CopyAddin(point);
+				}
+
+				// While this is set, the last point is a preview vertex that follows the pointer
+				// and is replaced on every move; it is appended on the first move after each
+				// release.
+				if (this.session == true)
+				{
+					this.activeLine[this.activeLine.Count - 1] = this.windowHandle;
+				}
+				else
+				{
+					this.activeLine.Add(this.windowHandle);
+					this.session = true;
+				}
+			}
+		}
+
+		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			// Clearing this makes the next move append a fresh preview vertex instead of
+			// overwriting the one just fixed by this release.
+			this.session = false;
+
+			if (this.activeLine.Count == 0)
+				return;
+
+			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				this.windowHandle = this.CopyAddin(point);
+				clippedPoint = this.DeleteTreeNode(clippedPoint);
+			}
+
+			this.activeLine.Add(this.windowHandle);
+			this.propStoreMap.Add(clippedPoint);
+			// When the release lands within one outline width of the first vertex, the preview
+			// point just added is dropped so the shape is not drawn with a doubled start point.
+			if (this.QuoteToolbar() == true)
+			{
+				//if last mouse position is near first mouse position don't add point to points array.
+				this.activeLine.RemoveAt(this.activeLine.Count - 1);
+			}
+		}
+
+		internal override void ToggleActivity(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			if (this.activeLine.Count > 0)
+			{
+				MivaFen.Annotations.PdfPolylineAnnotation annotation = null;
+				switch (this.couponCode)
+				{
+					case MivaFen.Annotations.PdfAnnotationType.Polyline:
+						annotation = new MivaFen.Annotations.PdfPolylineAnnotation();
+						break;
+
+					case MivaFen.Annotations.PdfAnnotationType.Polygon:
+						annotation = new MivaFen.Annotations.PdfPolygonAnnotation();
+						break;
+
+					case MivaFen.Annotations.PdfAnnotationType.CloudPolygon:
+						annotation = new MivaFen.Annotations.PdfCloudPolygonAnnotation();
+						break;
+				}
+
+
+				// Polygons are closed implicitly, so a last vertex close to the first one is
+				// removed from both lists; a polyline keeps it as an open end.
+				if (this.couponCode != MivaFen.Annotations.PdfAnnotationType.Polyline)
+				{
+					if (this.QuoteToolbar() == true)
+					{
+						this.activeLine.RemoveAt(this.activeLine.Count - 1);
+						this.propStoreMap.RemoveAt(this.propStoreMap.Count - 1);
+					}
+				}
+
+				// The winding is set before the points are converted, so every polygon is stored
+				// in the same direction.
+				this.ClearLine();
+				annotation.Points = this.DisposeMenu(this.propStoreMap);
+				this.ShowNode(this.nameDisposed);
+				this.activeLine.Clear();
+				this.propStoreMap.Clear();
+
+				double opacity = 1;
+				annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out opacity);
+
+				// The same variable receives the stroke opacity here, so the fill opacity read
+				// above is never applied; the opacity is set only when a border exists.
+				annotation.Border = this.UnregisterIcon(this.generatorPosition, out opacity);
+				if (annotation.Border != null)
+				{
+					annotation.Opacity = opacity;
+				}
+
+				this.UncheckDialog(annotation);
+			}
+
+			// Releases the page so the next shape can start on any page.
+			this.rootManager = null;
+		}
+
+		private MivaFen.Graphics.PdfPoint[] DisposeMenu(List<Point> points)
+		{
+			MivaFen.Graphics.PdfPoint[] pagePoints = new MivaFen.Graphics.PdfPoint[points.Count];
+
+			for (int i = 0; i < points.Count; i++)
+			{
+				pagePoints[i] = this.ViewStub(points[i].X, points[i].Y);
+			}
+
+			return pagePoints;
+		}
+		
+		/// <summary>
+		/// Compares the first and last preview points. Example: outline thickness 3, first (10,10),
+		/// last (12,11): distance is about 2.24, below 3, so it returns true. With no outline the
+		/// limit is 2.
+		/// </summary>
+		private bool QuoteToolbar()
+		{
+			// Needs at least one point; callers only reach it when the preview line is not empty.
+			Point p = this.activeLine[0];
+			Point p1 = this.activeLine[this.activeLine.Count - 1];
+
+			double distance = Math.Sqrt((p1.X - p.X) * (p1.X - p.X) + (p1.Y - p.Y) * (p1.Y - p.Y));
+			double dx = (this.generatorPosition.Outline != null) ? this.generatorPosition.Outline.Thickness : 2;
+
+			return distance < dx;
+		}
+		/// <summary>
+		/// Sums (x2 - x1) * (y2 + y1) over all edges, including the closing edge from the last
+		/// point back to the first. The sign gives the winding. Example: (0,0),(1,0),(1,1),(0,1)
+		/// sums to -2, so the order is kept; a positive sum reverses the list.
+		/// </summary>
+		private void ClearLine()
+		{
+			//clock-wise.
+			double areaTotal = 0;
+			for (int i = 0; i < this.propStoreMap.Count; i++)
+			{
+				Point previousPoint = (i == 0) ? this.propStoreMap[this.propStoreMap.Count - 1] : this.propStoreMap[i - 1];
+				areaTotal += ((this.propStoreMap[i].X - previousPoint.X) * (this.propStoreMap[i].Y + previousPoint.Y));
+			}
+
+			if (areaTotal > 0)
+			{
+				this.propStoreMap.Reverse();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Base PDF annotation creation like line, circle, etc process class. 
+	/// </summary>
+	internal class BuilderResolver
+		: PluginInvoker
+	{
+		protected Shape variableInstance;
+		protected bool timerID;
+
+		internal BuilderResolver(PdfDocumentView pdfDocumentView, PathVisualAppearance appearenceInfo, Shape annotationShape)
+			: base(pdfDocumentView)
+		{
+			this.generatorPosition = appearenceInfo;
+
+			if (appearenceInfo.Outline != null)
+			{
+				annotationShape.Stroke = appearenceInfo.Outline.Brush;
+				annotationShape.StrokeThickness = appearenceInfo.Outline.Thickness;
+				annotationShape.StrokeDashArray = appearenceInfo.Outline.DashStyle.Dashes;
+				annotationShape.StrokeDashOffset = appearenceInfo.Outline.DashStyle.Offset;
+			}
+			annotationShape.Fill = appearenceInfo.Fill;
+
+			this.variableInstance = annotationShape;
+		}
+
+		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		{
+			if ((this.childLock.X != this.windowHandle.X) || (this.childLock.Y != this.windowHandle.Y))
+			{
+				return mouseButton != MouseButton.Left;
+			}
+			return true;
+		}
+
+		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			if (mouseButton == MouseButton.Left)
+			{
+				if (pdfPage != null)
+				{
+					this.timerID = true;
+
+					bool capt = this.optionsCache.PagesView.CaptureMouse();
+
+					this.AddQueue(this.variableInstance);
+
+					// Starts the preview as a zero-size shape at the press point, so nothing from
+					// an earlier drag shows.
+					this.ViewCommand(this.childLock, this.childLock);
+				}
+			}
+		}
+
+		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
+
+			if (this.timerID == true)
+			{
+				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				{
+					this.windowHandle = this.CopyAddin(point);
+				}
+
+				this.ViewCommand(this.childLock, this.windowHandle);
+			}
+		}
+
+		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		{
+			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
+
+			if (this.timerID == false)
+				return;
+
+			// Capture is taken on a left press over a page and released here before any annotation
+			// is built.
+			this.optionsCache.PagesView.ReleaseMouseCapture();
+
+			this.timerID = false;
+
+			// Both the preview end point and the stored end point are restricted, so the final
+			// shape matches what was shown.
+			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			{
+				this.windowHandle = this.CopyAddin(point);
+				this.nameSet = this.DeleteTreeNode(clippedPoint);
+			}
+
+			this.ViewCommand(this.childLock, this.windowHandle);
+
+			// The preview must be removed before CloseFunction adds the annotation, because
+			// removal takes the last canvas child.
+			this.ShowNode(this.variableInstance);
+
+			// A click without a drag, or a drag along one axis only, gives zero width or height
+			// and creates nothing. A purely horizontal or vertical line is skipped as well.
+			if (this.userDataCollection.Width > 0 && this.userDataCollection.Height > 0)
+			{
+				this.CloseFunction();
+			}
+			// Clears the page so the next press picks its own page.
+			this.rootManager = null;
+		}
+
+		protected virtual void CloseFunction()
+		{
+			//override in the derived class.
+		}
+
+		/// <summary>
+		/// Places the preview from two screen points in any order; derived classes can override it
+		/// to draw another kind of shape, such as a line.
+		/// </summary>
+		protected virtual void ViewCommand(Point point, Point clippedPoint)
+		{
+			this.SelectMethod(point, clippedPoint);
+
+			Canvas.SetLeft(this.variableInstance, this.userDataCollection.X);
+			Canvas.SetTop(this.variableInstance, this.userDataCollection.Y);
+			this.variableInstance.Width = this.userDataCollection.Width;
+			this.variableInstance.Height = this.userDataCollection.Height;
+		}
+	}
+}

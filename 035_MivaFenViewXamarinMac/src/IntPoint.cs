@@ -1,0 +1,17 @@
+namespace MivaFen.View.Xamarin.Mac
+{
+    /// <summary>
+    /// Integer x and y pair.
+    /// </summary>
+    internal class IntPoint
+    {
+        internal int x;
+        internal int y;
+
+        internal IntPoint(int x, int y)
+        {
+            this.x = x;
+            this.y = y;
+        }
+    }
+}

@@ -1,0 +1,193 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using MivaFen.Core.Encodings;
+
+namespace MivaFen.Graphics.Fonts.Otf
+{
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public class OtfEncodingRecordTable : OtfTable
+	{
+		#region Constructor
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public OtfEncodingRecordTable()
+		{
+			encodingMap = new Dictionary<int, int>();
+		}
+
+		#endregion
+
+		#region Fields
+
+		private ushort platformID;
+		private ushort encodingID;
+		private uint offset;
+		private ushort format;
+		private ushort language;
+		private PdfFontEncoding encoding;
+		private Dictionary<int, int> encodingMap;
+
+		#endregion
+
+		#region Properties
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public ushort PlatformID
+		{
+			get
+			{
+				return platformID;
+			}
+			set
+			{
+				platformID = value;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public ushort EncodingID
+		{
+			get
+			{
+				return encodingID;
+			}
+			set
+			{
+				encodingID = value;
+			}
+		}
+
+		internal uint Offset
+		{
+			get
+			{
+				return offset;
+			}
+			set
+			{
+				offset = value;
+			}
+		}
+
+		internal ushort Format
+		{
+			get
+			{
+				return format;
+			}
+			set
+			{
+				format = value;
+			}
+		}
+
+		internal ushort Language
+		{
+			get
+			{
+				return language;
+			}
+			set
+			{
+				language = value;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public PdfFontEncoding Encoding
+		{
+			get
+			{
+				return encoding;
+			}
+			set
+			{
+				encoding = value;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public Dictionary<int, int> EncodingMap
+		{
+			get
+			{
+				return encodingMap;
+			}
+			set
+			{
+				encodingMap = value;
+			}
+		}
+
+		#endregion
+
+		#region Methods
+
+		internal static OtfEncodingRecordTable Read(Stream stream, int length)
+		{
+			long start = stream.Position;
+			OtfEncodingRecordTable record = new OtfEncodingRecordTable();
+			if (length > 0)
+			{
+				record.IsValid = (start + length) <= stream.Length;
+			}
+			record.platformID = DetachMethod(stream, ref record.isValid);
+			record.encodingID = DetachMethod(stream, ref record.isValid);
+			record.offset = EnableFile(stream, ref record.isValid);
+			record.Encoding = GetEncoding(record.platformID, record.encodingID);
+			return record;
+		}
+
+		internal static PdfFontEncoding GetEncoding(int platformID, int encodingID)
+		{
+			if (platformID == 2 && encodingID == -1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (platformID == 0 && encodingID == -1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (platformID == 1 && encodingID == 0)
+			{
+				return PdfFontEncoding.MacRoman;
+			}
+			if (platformID == 3 && encodingID == 0)
+			{
+				return PdfFontEncoding.MicrosoftSymbol;
+			}
+			if (platformID == 3 && encodingID == 10)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (platformID == 3 && encodingID == 1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (platformID == 3 && encodingID == 2)
+			{
+				return PdfFontEncoding.ShiftJis;
+			}
+			if (platformID == 3 && encodingID == 3)
+			{
+				return PdfFontEncoding.GB2312;
+			}
+			if (platformID == 3 && encodingID == 4)
+			{
+				return PdfFontEncoding.Big5;
+			}
+			if (platformID == 3 && encodingID == 5)
+			{
+				return PdfFontEncoding.Wansung;
+			}
+			if (platformID == 3 && encodingID == 6)
+			{
+				return PdfFontEncoding.Johab;
+			}
+			return PdfFontEncoding.None;
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,9 @@
+namespace MivaFen.Imaging.Gif
+{
+    public class GifDecodeException : PdfImageDecodeException
+    {
+        public GifDecodeException(string message) : base(message)
+        {
+        }
+    }
+}

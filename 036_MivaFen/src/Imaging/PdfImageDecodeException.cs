@@ -1,0 +1,13 @@
+using MivaFen.Core.Exceptions;
+
+namespace MivaFen.Imaging
+{
+	/// <summary>
+	/// Thrown when image data cannot be decoded.
+	/// </summary>
+	public class PdfImageDecodeException : PdfException
+	{
+		public PdfImageDecodeException(string message): base(message)
+		{}
+	}
+}

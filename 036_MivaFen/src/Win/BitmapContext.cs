@@ -1,0 +1,10 @@
+namespace MivaFen.Win
+{
+	internal enum BitmapContext
+	{
+		dataSet,
+		keywordsList,
+		lineList,
+		valuesHandle
+	}
+}

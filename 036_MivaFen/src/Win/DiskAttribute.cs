@@ -1,0 +1,90 @@
+namespace MivaFen.Win
+{
+	/// <summary>
+	/// Values start at 254 and have gaps, so a cast from an unlisted integer yields an unnamed
+	/// value.
+	/// </summary>
+	internal enum DiskAttribute
+	{
+		lastFont = 254,
+		lastPath = 255,
+		wrapperCount = 256,
+		propStoreHeader = 257,
+		handlerHandle = 258,
+		wrapperMap = 259,
+		rootUrl = 262,
+		urlHandle = 263,
+		previousNode = 264,
+		handlerInstance = 265,
+		nameHandle = 266,
+		pathSet = 269,
+		lockEnabled = 270,
+		versionEnabled = 271,
+		userDataCollection = 272,
+		lastManager = 273,
+		sessionPosition = 274,
+		fontInitialized = 277,
+		currentReason = 278,
+		lineHandle = 279,
+		idID = 280,
+		syncObject = 281,
+		parentId = 282,
+		queryToken = 283,
+		messageSet = 284,
+		versionHandle = 285,
+		cancelList = 286,
+		nextNames = 287,
+		userData = 288,
+		outputAvailable = 289,
+		url = 290,
+		urlPosition = 291,
+		namesCount = 292,
+		childNames = 293,
+		windowMap = 296,
+		versionCache = 297,
+		valuesEnabled = 301,
+		addressAvailable = 305,
+		dataHeader = 306,
+		urlHeader = 315,
+		childKeywords = 316,
+		previousContainer = 317,
+		syncObjectCollection = 318,
+		userDataPosition = 319,
+		queryList = 320,
+		addressInstance = 321,
+		firstUrl = 322,
+		nextColor = 323,
+		queryHeader = 324,
+		uriPosition = 325,
+		wrapperCollection = 332,
+		activeFont = 333,
+		filterInitialized = 334,
+		timerHeader = 336,
+		activeLock = 337,
+		versionID = 338,
+		namesCache = 339,
+		activeNames = 340,
+		currentFilter = 341,
+		userDataAvailable = 342,
+		/// <summary>
+		/// The numbering restarts at 512 after 342.
+		/// </summary>
+		categoryInstance = 512,
+		idLength = 513,
+		rootVariable = 514,
+		fontHandle = 515,
+		optionsDisposed = 517,
+		parentContainer = 518,
+		wrapper = 519,
+		previousVariable = 520,
+		lockPosition = 521,
+		containerToken = 529,
+		uriAvailable = 530,
+		pathAvailable = 531,
+		colorCollection = 532,
+		/// <summary>
+		/// 33432 stands far outside the other ranges.
+		/// </summary>
+		currentWrapper = 33432
+	}
+}

@@ -1,0 +1,18 @@
+namespace MivaFen.Win
+{
+    #region Values
+
+    /// <summary>
+    /// Implicit values 0 to 4, tied to declaration order.
+    /// </summary>
+    enum ToolboxConverterAddinService
+    {
+        uriHeader,
+        keywordsCollection,
+        versionToken,
+        dataHeader,
+        currentCaption,
+    }
+
+    #endregion
+}

@@ -1,0 +1,118 @@
+namespace MivaFen.Win
+{
+    /// <summary>
+    /// Static holder for a fixed table of character combinations. Instances carry no state, so
+    /// every caller reads the same shared array through the type rather than through an object.
+    /// </summary>
+    internal class NodeInvoker
+    {
+        /// <summary>
+        /// Empty constructor. Nothing here sets up the table, because the static field initializer
+        /// builds it once before first use.
+        /// </summary>
+        public NodeInvoker()
+        {
+        }
+
+        internal static long[] lastFont = new long[]
+        {
+            PageTable.DisposeSymbol(1488, 1463, 0), PageTable.DisposeSymbol(1488, 1464, 0), PageTable.DisposeSymbol(1488, 1468, 0), PageTable.DisposeSymbol(1489, 1468, 0),
+            PageTable.DisposeSymbol(1489, 1471, 0), PageTable.DisposeSymbol(1490, 1468, 0), PageTable.DisposeSymbol(1491, 1468, 0), PageTable.DisposeSymbol(1492, 1468, 0),
+            PageTable.DisposeSymbol(1493, 1465, 0), PageTable.DisposeSymbol(1493, 1468, 0), PageTable.DisposeSymbol(1494, 1468, 0), PageTable.DisposeSymbol(1496, 1468, 0),
+            PageTable.DisposeSymbol(1497, 1460, 0), PageTable.DisposeSymbol(1497, 1468, 0), PageTable.DisposeSymbol(1498, 1468, 0), PageTable.DisposeSymbol(1499, 1468, 0),
+            PageTable.DisposeSymbol(1499, 1471, 0), PageTable.DisposeSymbol(1500, 1468, 0), PageTable.DisposeSymbol(1502, 1468, 0), PageTable.DisposeSymbol(1504, 1468, 0),
+            PageTable.DisposeSymbol(1505, 1468, 0), PageTable.DisposeSymbol(1507, 1468, 0), PageTable.DisposeSymbol(1508, 1468, 0), PageTable.DisposeSymbol(1508, 1471, 0),
+            PageTable.DisposeSymbol(1510, 1468, 0), PageTable.DisposeSymbol(1511, 1468, 0), PageTable.DisposeSymbol(1512, 1468, 0), PageTable.DisposeSymbol(1513, 1468, 0),
+            PageTable.DisposeSymbol(1513, 1473, 0), PageTable.DisposeSymbol(1513, 1474, 0), PageTable.DisposeSymbol(1514, 1468, 0), PageTable.DisposeSymbol(1522, 1463, 0),
+            PageTable.DisposeSymbol(1575, 1619, 1570), PageTable.DisposeSymbol(1575, 1620, 1571), PageTable.DisposeSymbol(1575, 1621, 1573), PageTable.DisposeSymbol(1608, 1620, 1572),
+            PageTable.DisposeSymbol(1610, 1620, 1574), PageTable.DisposeSymbol(1729, 1620, 1730), PageTable.DisposeSymbol(1746, 1620, 1747), PageTable.DisposeSymbol(1749, 1620, 1728),
+            PageTable.DisposeSymbol(2325, 2364, 0), PageTable.DisposeSymbol(2326, 2364, 0), PageTable.DisposeSymbol(2327, 2364, 0), PageTable.DisposeSymbol(2332, 2364, 0),
+            PageTable.DisposeSymbol(2337, 2364, 0), PageTable.DisposeSymbol(2338, 2364, 0), PageTable.DisposeSymbol(2344, 2364, 2345), PageTable.DisposeSymbol(2347, 2364, 0),
+            PageTable.DisposeSymbol(2351, 2364, 0), PageTable.DisposeSymbol(2352, 2364, 2353), PageTable.DisposeSymbol(2355, 2364, 2356), PageTable.DisposeSymbol(2465, 2492, 0),
+            PageTable.DisposeSymbol(2466, 2492, 0), PageTable.DisposeSymbol(2479, 2492, 0), PageTable.DisposeSymbol(2503, 2494, 2507), PageTable.DisposeSymbol(2503, 2519, 2508),
+            PageTable.DisposeSymbol(2582, 2620, 0), PageTable.DisposeSymbol(2583, 2620, 0), PageTable.DisposeSymbol(2588, 2620, 0), PageTable.DisposeSymbol(2603, 2620, 0),
+            PageTable.DisposeSymbol(2610, 2620, 0), PageTable.DisposeSymbol(2616, 2620, 0), PageTable.DisposeSymbol(2849, 2876, 0), PageTable.DisposeSymbol(2850, 2876, 0),
+            PageTable.DisposeSymbol(2887, 2878, 2891), PageTable.DisposeSymbol(2887, 2902, 2888), PageTable.DisposeSymbol(2887, 2903, 2892), PageTable.DisposeSymbol(2962, 3031, 2964),
+            PageTable.DisposeSymbol(3014, 3006, 3018), PageTable.DisposeSymbol(3014, 3031, 3020), PageTable.DisposeSymbol(3015, 3006, 3019), PageTable.DisposeSymbol(3142, 3158, 3144),
+            PageTable.DisposeSymbol(3263, 3285, 3264), PageTable.DisposeSymbol(3270, 3266, 3274), PageTable.DisposeSymbol(3270, 3285, 3271), PageTable.DisposeSymbol(3270, 3286, 3272),
+            PageTable.DisposeSymbol(3274, 3285, 3275), PageTable.DisposeSymbol(3398, 3390, 3402), PageTable.DisposeSymbol(3398, 3415, 3404), PageTable.DisposeSymbol(3399, 3390, 3403),
+            PageTable.DisposeSymbol(3545, 3530, 3546), PageTable.DisposeSymbol(3545, 3535, 3548), PageTable.DisposeSymbol(3545, 3551, 3550), PageTable.DisposeSymbol(3548, 3530, 3549),
+            PageTable.DisposeSymbol(3904, 4021, 0), PageTable.DisposeSymbol(3906, 4023, 0), PageTable.DisposeSymbol(3916, 4023, 0), PageTable.DisposeSymbol(3921, 4023, 0),
+            PageTable.DisposeSymbol(3926, 4023, 0), PageTable.DisposeSymbol(3931, 4023, 0), PageTable.DisposeSymbol(3953, 3954, 0), PageTable.DisposeSymbol(3953, 3956, 0),
+            PageTable.DisposeSymbol(3953, 3968, 0), PageTable.DisposeSymbol(3984, 4021, 0), PageTable.DisposeSymbol(3986, 4023, 0), PageTable.DisposeSymbol(3996, 4023, 0),
+            PageTable.DisposeSymbol(4001, 4023, 0), PageTable.DisposeSymbol(4006, 4023, 0), PageTable.DisposeSymbol(4011, 4023, 0), PageTable.DisposeSymbol(4018, 3968, 0),
+            PageTable.DisposeSymbol(4019, 3968, 0), PageTable.DisposeSymbol(4133, 4142, 4134), PageTable.DisposeSymbol(6917, 6965, 6918), PageTable.DisposeSymbol(6919, 6965, 6920),
+            PageTable.DisposeSymbol(6921, 6965, 6922), PageTable.DisposeSymbol(6923, 6965, 6924), PageTable.DisposeSymbol(6925, 6965, 6926), PageTable.DisposeSymbol(6929, 6965, 6930),
+            PageTable.DisposeSymbol(6970, 6965, 6971), PageTable.DisposeSymbol(6972, 6965, 6973), PageTable.DisposeSymbol(6974, 6965, 6976), PageTable.DisposeSymbol(6975, 6965, 6977),
+            PageTable.DisposeSymbol(6978, 6965, 6979), PageTable.DisposeSymbol(7734, 772, 7736), PageTable.DisposeSymbol(7735, 772, 7737), PageTable.DisposeSymbol(7770, 772, 7772),
+            PageTable.DisposeSymbol(7771, 772, 7773), PageTable.DisposeSymbol(7778, 775, 7784), PageTable.DisposeSymbol(7779, 775, 7785), PageTable.DisposeSymbol(7840, 770, 7852),
+            PageTable.DisposeSymbol(7840, 774, 7862), PageTable.DisposeSymbol(7841, 770, 7853), PageTable.DisposeSymbol(7841, 774, 7863), PageTable.DisposeSymbol(7864, 770, 7878),
+            PageTable.DisposeSymbol(7865, 770, 7879), PageTable.DisposeSymbol(7884, 770, 7896), PageTable.DisposeSymbol(7885, 770, 7897), PageTable.DisposeSymbol(7936, 768, 7938),
+            PageTable.DisposeSymbol(7936, 769, 7940), PageTable.DisposeSymbol(7936, 834, 7942), PageTable.DisposeSymbol(7936, 837, 8064), PageTable.DisposeSymbol(7937, 768, 7939),
+            PageTable.DisposeSymbol(7937, 769, 7941), PageTable.DisposeSymbol(7937, 834, 7943), PageTable.DisposeSymbol(7937, 837, 8065), PageTable.DisposeSymbol(7938, 837, 8066),
+            PageTable.DisposeSymbol(7939, 837, 8067), PageTable.DisposeSymbol(7940, 837, 8068), PageTable.DisposeSymbol(7941, 837, 8069), PageTable.DisposeSymbol(7942, 837, 8070),
+            PageTable.DisposeSymbol(7943, 837, 8071), PageTable.DisposeSymbol(7944, 768, 7946), PageTable.DisposeSymbol(7944, 769, 7948), PageTable.DisposeSymbol(7944, 834, 7950),
+            PageTable.DisposeSymbol(7944, 837, 8072), PageTable.DisposeSymbol(7945, 768, 7947), PageTable.DisposeSymbol(7945, 769, 7949), PageTable.DisposeSymbol(7945, 834, 7951),
+            PageTable.DisposeSymbol(7945, 837, 8073), PageTable.DisposeSymbol(7946, 837, 8074), PageTable.DisposeSymbol(7947, 837, 8075), PageTable.DisposeSymbol(7948, 837, 8076),
+            PageTable.DisposeSymbol(7949, 837, 8077), PageTable.DisposeSymbol(7950, 837, 8078), PageTable.DisposeSymbol(7951, 837, 8079), PageTable.DisposeSymbol(7952, 768, 7954),
+            PageTable.DisposeSymbol(7952, 769, 7956), PageTable.DisposeSymbol(7953, 768, 7955), PageTable.DisposeSymbol(7953, 769, 7957), PageTable.DisposeSymbol(7960, 768, 7962),
+            PageTable.DisposeSymbol(7960, 769, 7964), PageTable.DisposeSymbol(7961, 768, 7963), PageTable.DisposeSymbol(7961, 769, 7965), PageTable.DisposeSymbol(7968, 768, 7970),
+            PageTable.DisposeSymbol(7968, 769, 7972), PageTable.DisposeSymbol(7968, 834, 7974), PageTable.DisposeSymbol(7968, 837, 8080), PageTable.DisposeSymbol(7969, 768, 7971),
+            PageTable.DisposeSymbol(7969, 769, 7973), PageTable.DisposeSymbol(7969, 834, 7975), PageTable.DisposeSymbol(7969, 837, 8081), PageTable.DisposeSymbol(7970, 837, 8082),
+            PageTable.DisposeSymbol(7971, 837, 8083), PageTable.DisposeSymbol(7972, 837, 8084), PageTable.DisposeSymbol(7973, 837, 8085), PageTable.DisposeSymbol(7974, 837, 8086),
+            PageTable.DisposeSymbol(7975, 837, 8087), PageTable.DisposeSymbol(7976, 768, 7978), PageTable.DisposeSymbol(7976, 769, 7980), PageTable.DisposeSymbol(7976, 834, 7982),
+            PageTable.DisposeSymbol(7976, 837, 8088), PageTable.DisposeSymbol(7977, 768, 7979), PageTable.DisposeSymbol(7977, 769, 7981), PageTable.DisposeSymbol(7977, 834, 7983),
+            PageTable.DisposeSymbol(7977, 837, 8089), PageTable.DisposeSymbol(7978, 837, 8090), PageTable.DisposeSymbol(7979, 837, 8091), PageTable.DisposeSymbol(7980, 837, 8092),
+            PageTable.DisposeSymbol(7981, 837, 8093), PageTable.DisposeSymbol(7982, 837, 8094), PageTable.DisposeSymbol(7983, 837, 8095), PageTable.DisposeSymbol(7984, 768, 7986),
+            PageTable.DisposeSymbol(7984, 769, 7988), PageTable.DisposeSymbol(7984, 834, 7990), PageTable.DisposeSymbol(7985, 768, 7987), PageTable.DisposeSymbol(7985, 769, 7989),
+            PageTable.DisposeSymbol(7985, 834, 7991), PageTable.DisposeSymbol(7992, 768, 7994), PageTable.DisposeSymbol(7992, 769, 7996), PageTable.DisposeSymbol(7992, 834, 7998),
+            PageTable.DisposeSymbol(7993, 768, 7995), PageTable.DisposeSymbol(7993, 769, 7997), PageTable.DisposeSymbol(7993, 834, 7999), PageTable.DisposeSymbol(8000, 768, 8002),
+            PageTable.DisposeSymbol(8000, 769, 8004), PageTable.DisposeSymbol(8001, 768, 8003), PageTable.DisposeSymbol(8001, 769, 8005), PageTable.DisposeSymbol(8008, 768, 8010),
+            PageTable.DisposeSymbol(8008, 769, 8012), PageTable.DisposeSymbol(8009, 768, 8011), PageTable.DisposeSymbol(8009, 769, 8013), PageTable.DisposeSymbol(8016, 768, 8018),
+            PageTable.DisposeSymbol(8016, 769, 8020), PageTable.DisposeSymbol(8016, 834, 8022), PageTable.DisposeSymbol(8017, 768, 8019), PageTable.DisposeSymbol(8017, 769, 8021),
+            PageTable.DisposeSymbol(8017, 834, 8023), PageTable.DisposeSymbol(8025, 768, 8027), PageTable.DisposeSymbol(8025, 769, 8029), PageTable.DisposeSymbol(8025, 834, 8031),
+            PageTable.DisposeSymbol(8032, 768, 8034), PageTable.DisposeSymbol(8032, 769, 8036), PageTable.DisposeSymbol(8032, 834, 8038), PageTable.DisposeSymbol(8032, 837, 8096),
+            PageTable.DisposeSymbol(8033, 768, 8035), PageTable.DisposeSymbol(8033, 769, 8037), PageTable.DisposeSymbol(8033, 834, 8039), PageTable.DisposeSymbol(8033, 837, 8097),
+            PageTable.DisposeSymbol(8034, 837, 8098), PageTable.DisposeSymbol(8035, 837, 8099), PageTable.DisposeSymbol(8036, 837, 8100), PageTable.DisposeSymbol(8037, 837, 8101),
+            PageTable.DisposeSymbol(8038, 837, 8102), PageTable.DisposeSymbol(8039, 837, 8103), PageTable.DisposeSymbol(8040, 768, 8042), PageTable.DisposeSymbol(8040, 769, 8044),
+            PageTable.DisposeSymbol(8040, 834, 8046), PageTable.DisposeSymbol(8040, 837, 8104), PageTable.DisposeSymbol(8041, 768, 8043), PageTable.DisposeSymbol(8041, 769, 8045),
+            PageTable.DisposeSymbol(8041, 834, 8047), PageTable.DisposeSymbol(8041, 837, 8105), PageTable.DisposeSymbol(8042, 837, 8106), PageTable.DisposeSymbol(8043, 837, 8107),
+            PageTable.DisposeSymbol(8044, 837, 8108), PageTable.DisposeSymbol(8045, 837, 8109), PageTable.DisposeSymbol(8046, 837, 8110), PageTable.DisposeSymbol(8047, 837, 8111),
+            PageTable.DisposeSymbol(8048, 837, 8114), PageTable.DisposeSymbol(8052, 837, 8130), PageTable.DisposeSymbol(8060, 837, 8178), PageTable.DisposeSymbol(8118, 837, 8119),
+            PageTable.DisposeSymbol(8127, 768, 8141), PageTable.DisposeSymbol(8127, 769, 8142), PageTable.DisposeSymbol(8127, 834, 8143), PageTable.DisposeSymbol(8134, 837, 8135),
+            PageTable.DisposeSymbol(8182, 837, 8183), PageTable.DisposeSymbol(8190, 768, 8157), PageTable.DisposeSymbol(8190, 769, 8158), PageTable.DisposeSymbol(8190, 834, 8159),
+            PageTable.DisposeSymbol(8592, 824, 8602), PageTable.DisposeSymbol(8594, 824, 8603), PageTable.DisposeSymbol(8596, 824, 8622), PageTable.DisposeSymbol(8656, 824, 8653),
+            PageTable.DisposeSymbol(8658, 824, 8655), PageTable.DisposeSymbol(8660, 824, 8654), PageTable.DisposeSymbol(8707, 824, 8708), PageTable.DisposeSymbol(8712, 824, 8713),
+            PageTable.DisposeSymbol(8715, 824, 8716), PageTable.DisposeSymbol(8739, 824, 8740), PageTable.DisposeSymbol(8741, 824, 8742), PageTable.DisposeSymbol(8764, 824, 8769),
+            PageTable.DisposeSymbol(8771, 824, 8772), PageTable.DisposeSymbol(8773, 824, 8775), PageTable.DisposeSymbol(8776, 824, 8777), PageTable.DisposeSymbol(8781, 824, 8813),
+            PageTable.DisposeSymbol(8801, 824, 8802), PageTable.DisposeSymbol(8804, 824, 8816), PageTable.DisposeSymbol(8805, 824, 8817), PageTable.DisposeSymbol(8818, 824, 8820),
+            PageTable.DisposeSymbol(8819, 824, 8821), PageTable.DisposeSymbol(8822, 824, 8824), PageTable.DisposeSymbol(8823, 824, 8825), PageTable.DisposeSymbol(8826, 824, 8832),
+            PageTable.DisposeSymbol(8827, 824, 8833), PageTable.DisposeSymbol(8828, 824, 8928), PageTable.DisposeSymbol(8829, 824, 8929), PageTable.DisposeSymbol(8834, 824, 8836),
+            PageTable.DisposeSymbol(8835, 824, 8837), PageTable.DisposeSymbol(8838, 824, 8840), PageTable.DisposeSymbol(8839, 824, 8841), PageTable.DisposeSymbol(8849, 824, 8930),
+            PageTable.DisposeSymbol(8850, 824, 8931), PageTable.DisposeSymbol(8866, 824, 8876), PageTable.DisposeSymbol(8872, 824, 8877), PageTable.DisposeSymbol(8873, 824, 8878),
+            PageTable.DisposeSymbol(8875, 824, 8879), PageTable.DisposeSymbol(8882, 824, 8938), PageTable.DisposeSymbol(8883, 824, 8939), PageTable.DisposeSymbol(8884, 824, 8940),
+            PageTable.DisposeSymbol(8885, 824, 8941), PageTable.DisposeSymbol(10973, 824, 0), PageTable.DisposeSymbol(12358, 12441, 12436), PageTable.DisposeSymbol(12363, 12441, 12364),
+            PageTable.DisposeSymbol(12365, 12441, 12366), PageTable.DisposeSymbol(12367, 12441, 12368), PageTable.DisposeSymbol(12369, 12441, 12370), PageTable.DisposeSymbol(12371, 12441, 12372),
+            PageTable.DisposeSymbol(12373, 12441, 12374), PageTable.DisposeSymbol(12375, 12441, 12376), PageTable.DisposeSymbol(12377, 12441, 12378), PageTable.DisposeSymbol(12379, 12441, 12380),
+            PageTable.DisposeSymbol(12381, 12441, 12382), PageTable.DisposeSymbol(12383, 12441, 12384), PageTable.DisposeSymbol(12385, 12441, 12386), PageTable.DisposeSymbol(12388, 12441, 12389),
+            PageTable.DisposeSymbol(12390, 12441, 12391), PageTable.DisposeSymbol(12392, 12441, 12393), PageTable.DisposeSymbol(12399, 12441, 12400), PageTable.DisposeSymbol(12399, 12442, 12401),
+            PageTable.DisposeSymbol(12402, 12441, 12403), PageTable.DisposeSymbol(12402, 12442, 12404), PageTable.DisposeSymbol(12405, 12441, 12406), PageTable.DisposeSymbol(12405, 12442, 12407),
+            PageTable.DisposeSymbol(12408, 12441, 12409), PageTable.DisposeSymbol(12408, 12442, 12410), PageTable.DisposeSymbol(12411, 12441, 12412), PageTable.DisposeSymbol(12411, 12442, 12413),
+            PageTable.DisposeSymbol(12445, 12441, 12446), PageTable.DisposeSymbol(12454, 12441, 12532), PageTable.DisposeSymbol(12459, 12441, 12460), PageTable.DisposeSymbol(12461, 12441, 12462),
+            PageTable.DisposeSymbol(12463, 12441, 12464), PageTable.DisposeSymbol(12465, 12441, 12466), PageTable.DisposeSymbol(12467, 12441, 12468), PageTable.DisposeSymbol(12469, 12441, 12470),
+            PageTable.DisposeSymbol(12471, 12441, 12472), PageTable.DisposeSymbol(12473, 12441, 12474), PageTable.DisposeSymbol(12475, 12441, 12476), PageTable.DisposeSymbol(12477, 12441, 12478),
+            PageTable.DisposeSymbol(12479, 12441, 12480), PageTable.DisposeSymbol(12481, 12441, 12482), PageTable.DisposeSymbol(12484, 12441, 12485), PageTable.DisposeSymbol(12486, 12441, 12487),
+            PageTable.DisposeSymbol(12488, 12441, 12489), PageTable.DisposeSymbol(12495, 12441, 12496), PageTable.DisposeSymbol(12495, 12442, 12497), PageTable.DisposeSymbol(12498, 12441, 12499),
+            PageTable.DisposeSymbol(12498, 12442, 12500), PageTable.DisposeSymbol(12501, 12441, 12502), PageTable.DisposeSymbol(12501, 12442, 12503), PageTable.DisposeSymbol(12504, 12441, 12505),
+            PageTable.DisposeSymbol(12504, 12442, 12506), PageTable.DisposeSymbol(12507, 12441, 12508), PageTable.DisposeSymbol(12507, 12442, 12509), PageTable.DisposeSymbol(12527, 12441, 12535),
+            PageTable.DisposeSymbol(12528, 12441, 12536), PageTable.DisposeSymbol(12529, 12441, 12537), PageTable.DisposeSymbol(12530, 12441, 12538), PageTable.DisposeSymbol(12541, 12441, 12542),
+            PageTable.DisposeSymbol(64329, 1473, 0), PageTable.DisposeSymbol(64329, 1474, 0), PageTable.DisposeSymbol(69785, 69818, 69786), PageTable.DisposeSymbol(69787, 69818, 69788),
+            PageTable.DisposeSymbol(69797, 69818, 69803), PageTable.DisposeSymbol(69937, 69927, 69934), PageTable.DisposeSymbol(69938, 69927, 69935), PageTable.DisposeSymbol(70471, 70462, 70475),
+            PageTable.DisposeSymbol(70471, 70487, 70476), PageTable.DisposeSymbol(70841, 70832, 70844), PageTable.DisposeSymbol(70841, 70842, 70843), PageTable.DisposeSymbol(70841, 70845, 70846),
+            PageTable.DisposeSymbol(71096, 71087, 71098), PageTable.DisposeSymbol(71097, 71087, 71099), PageTable.DisposeSymbol(71989, 71984, 71992), PageTable.DisposeSymbol(119127, 119141, 0),
+            PageTable.DisposeSymbol(119128, 119141, 0), PageTable.DisposeSymbol(119135, 119150, 0), PageTable.DisposeSymbol(119135, 119151, 0), PageTable.DisposeSymbol(119135, 119152, 0),
+            PageTable.DisposeSymbol(119135, 119153, 0), PageTable.DisposeSymbol(119135, 119154, 0), PageTable.DisposeSymbol(119225, 119141, 0), PageTable.DisposeSymbol(119226, 119141, 0),
+            PageTable.DisposeSymbol(119227, 119150, 0), PageTable.DisposeSymbol(119227, 119151, 0), PageTable.DisposeSymbol(119228, 119150, 0), PageTable.DisposeSymbol(119228, 119151, 0)
+        };
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace MivaFen.Win
+{
+	internal class OutlineResolver : Exception
+	{
+		internal OutlineResolver(string message)
+		  : base(message)
+		{
+		}
+	}
+}

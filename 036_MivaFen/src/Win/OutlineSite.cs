@@ -1,0 +1,11 @@
+namespace MivaFen.Win
+{
+	/// <summary>
+	/// Implicit values 0 and 1. The default value is lastFont.
+	/// </summary>
+	internal enum OutlineSite
+	{
+		lastFont,
+		lastPath,
+	}
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Win
+{
+	/// <summary>
+	/// Implicit values 0 to 2 follow declaration order.
+	/// </summary>
+	internal enum ProcessEventArgs
+	{
+		reasonSet,
+		wrapperSet,
+		queryID,
+	}
+}

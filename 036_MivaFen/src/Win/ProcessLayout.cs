@@ -1,0 +1,13 @@
+namespace MivaFen.Win
+{
+	/// <summary>
+	/// Implicit values 0 to 3. Reordering changes the stored numbers.
+	/// </summary>
+	internal enum ProcessLayout
+	{
+		lastFont,
+		lastPath,
+		wrapperCount,
+		propStoreHeader,
+	}
+}

@@ -1,0 +1,35 @@
+namespace MivaFen.Win
+{
+	/// <summary>
+	/// Implicit values 0 to 24 follow declaration order. Inserting a member in the middle renumbers
+	/// every member after it.
+	/// </summary>
+	internal enum Resource
+	{
+		lastFont,
+		lastPath,
+		wrapperCount,
+		propStoreHeader,
+		handlerHandle,
+		wrapperMap,
+		rootUrl,
+		urlHandle,
+		previousNode,
+		handlerInstance,
+		nameHandle,
+		pathSet,
+		lockEnabled,
+		versionEnabled,
+		userDataCollection,
+		lastManager,
+		sessionPosition,
+		fontInitialized,
+		currentReason,
+		lineHandle,
+		idID,
+		syncObject,
+		parentId,
+		queryToken,
+		messageSet,
+	}
+}

@@ -1,0 +1,9 @@
+namespace MivaFen.Win
+{
+	internal enum ServerSerializer
+	{
+		dataSet,
+		keywordsList,
+		lineList
+	}
+}

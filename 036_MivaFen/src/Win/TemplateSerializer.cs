@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Operators;
+using MivaFen.Transforms;
+
+namespace MivaFen.Win
+{
+    internal class TemplateSerializer : PdfPageTransform
+    {
+        PdfContentStreamOperatorCollection dataPosition;
+
+        internal TemplateSerializer()
+        {
+            dataPosition = new PdfContentStreamOperatorCollection();
+        }
+
+        internal PdfContentStreamOperatorCollection ResolveConfig
+        {
+            get { return dataPosition; }
+        }
+        
+        internal override void DetachPane(HashSet<PdfCosDictionary> reasonSet)
+        {
+            // A fresh output stream and operator list are pushed before Setup, so this pass writes
+            // into its own buffers.
+            transformedStreams.Push(new PdfBlockStream());
+            outputOperators = new List<PdfContentStreamOperator>();
+            Setup();
+
+            PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+
+            if (contents != null)
+            {
+                OptionsResolver resolver = new OptionsResolver(null, this, workBuffer);
+                resolver.Context = context;
+                
+                for (int i = 0; i < contents.Length; i++)
+                {
+                    PdfCosStream contentStream = contents[i] as PdfCosStream;
+
+                    if (contentStream != null)
+                    {
+                        // Each stream in the Contents array is parsed in order with one resolver,
+                        // so operators that span stream boundaries stay in sequence.
+                        resolver.ParseContent(contentStream.DecodedStream, false, false, reasonSet);
+                    }
+                }
+
+                resolver.HandleEndParsing();
+            }
+
+            // CleanUp runs even when Contents is not an array, so a page with a single stream
+            // still completes the transform.
+            CleanUp();
+        }
+
+        protected override void TransformOperator(PdfContentStreamOperator input, List<PdfContentStreamOperator> output)
+        {
+            // Every operator is recorded before filtering, so ResolveConfig holds the full
+            // instruction sequence while only form placements reach the output.
+            dataPosition.Add(input);
+            PdfDisplayFormXObjectOperator displayOperator = input as PdfDisplayFormXObjectOperator;
+            if (displayOperator != null)
+            {
+                output.Add(displayOperator);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+namespace MivaFen.Win
+{
+    /// <summary>
+    /// Plain sequential values from 0 to 4.
+    /// </summary>
+    internal enum WindowEventArgs {
+        previousMessage = 0,
+
+        wrapperInitialized = 1,
+
+        fontCollection = 2,
+
+        handlerDisposed = 3,
+
+        windowCollection = 4,
+    }
+}

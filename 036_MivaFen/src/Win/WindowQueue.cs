@@ -1,0 +1,7 @@
+namespace MivaFen.Win{
+  internal class WindowQueue                  
+	{
+	internal int   activeMessage;			
+	internal FileList[]  nextReason;      
+		}
+}

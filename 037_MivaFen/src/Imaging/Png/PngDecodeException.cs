@@ -1,0 +1,10 @@
+namespace MivaFen.Imaging.Png
+{
+    public class PngDecodeException : PdfImageDecodeException
+    {
+        public PngDecodeException(string message)
+            : base(message)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace MivaFen.Wpf
+{
+    internal enum ActionOption
+    {
+        Option0,
+        Option1,
+    }
+}

@@ -1,0 +1,91 @@
+namespace MivaFen.Wpf
+{
+    /// <summary>
+    /// Numeric codes starting at 254. The values are not contiguous, so they must not be used as
+    /// array indexes.
+    /// </summary>
+    internal enum AssistantService : int
+    {
+        generator = 254,
+        currentManager = 255,
+        parentAddress = 256,
+        syncObjectLength = 257,
+        childName = 258,
+        keywordsHandle = 259,
+        rootGenerator = 262,
+        nodeInstance = 263,
+        syncObjectList = 264,
+        wrapperCount = 265,
+        reasonAvailable = 266,
+        namesHeader = 269,
+        versionPosition = 270,
+        valuesLength = 271,
+        caption = 272,
+        urlList = 273,
+        parentWrapper = 274,
+        colorList = 277,
+        fontHandle = 278,
+        versionInitialized = 279,
+        firstMessage = 280,
+        addressList = 281,
+        optionsHeader = 282,
+        firstLine = 283,
+        parentCancel = 284,
+        childFilter = 285,
+        valuesDisposed = 286,
+        nameInstance = 287,
+        valuesID = 288,
+        queryLength = 289,
+        managerHeader = 290,
+        previousReason = 291,
+        urlPosition = 292,
+        variableHandle = 293,
+        lineToken = 296,
+        windowID = 297,
+        handlerHandle = 301,
+        propStoreID = 305,
+        valuesSet = 306,
+        idInitialized = 315,
+        addressAvailable = 316,
+        nextContainer = 317,
+        queryHeader = 318,
+        sessionInitialized = 319,
+        lastCancel = 320,
+        containerLength = 321,
+        optionsSet = 322,
+        nextAddress = 323,
+        lastLog = 324,
+        idID = 325,
+        versionSet = 332,
+        dataDisposed = 333,
+        rootVersion = 334,
+        childValues = 336,
+        previousWindow = 337,
+        handlerCount = 338,
+        lastQuery = 339,
+        variableAvailable = 340,
+        namesID = 341,
+        categoryCache = 342,
+        /// <summary>
+        /// The codes jump from 342 to 512 here, and the last member is far away at 33432.
+        /// </summary>
+        firstWrapper = 512,
+        variableDisposed = 513,
+        lockSet = 514,
+        propStoreList = 515,
+        sessionDisposed = 517,
+        previousLog = 518,
+        idDisposed = 519,
+        previousName = 520,
+        logMap = 521,
+        nameDisposed = 529,
+        firstColor = 530,
+        rootTimer = 531,
+        nextVersion = 532,
+        /// <summary>
+        /// Much larger than the rest, so any storage for these codes must hold values above 16
+        /// bits.
+        /// </summary>
+        categorySet = 33432,
+    }
+}

@@ -1,0 +1,14 @@
+#if MIVOZA_WPF
+using System.Windows;
+            
+namespace MivaFen.Wpf
+{
+    partial class BookmarkQueue
+    {
+        public BookmarkQueue()
+        {
+            
+        }
+    }
+}
+#endif

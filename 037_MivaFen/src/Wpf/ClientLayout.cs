@@ -1,0 +1,6 @@
+namespace MivaFen.Wpf
+{
+    partial class ClientLayout
+    {
+    }
+}

@@ -1,0 +1,14 @@
+namespace MivaFen.Wpf
+{
+    /// <summary>
+    /// Ordered choice numbered 0 to 4.
+    /// </summary>
+    internal enum ContextSerializer : int
+    {
+        generator = 0,
+        currentManager = 1,
+        parentAddress = 2,
+        syncObjectLength = 3,
+        childName = 4,
+    }
+}

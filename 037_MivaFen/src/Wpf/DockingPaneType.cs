@@ -1,0 +1,16 @@
+namespace MivaFen.Wpf
+{
+    /// <summary>
+    /// Values run from 0 to 4 in declaration order.
+    /// </summary>
+    internal enum DockingPaneType
+    {
+        activeCancel = 0,
+        optionsHandle = 1,
+
+        handlerToken = 2,
+        dataCount = 3,
+
+        managerDisposed = 4,
+    }
+}

@@ -1,0 +1,12 @@
+namespace MivaFen.Wpf
+{
+	/// <summary>
+	/// Values 0 to 2 are implicit, so they depend on member order.
+	/// </summary>
+	enum EmulatorManager
+	{
+		logPosition,
+		managerInitialized,
+		pathHeader
+	}
+}

@@ -1,0 +1,25 @@
+namespace MivaFen.Wpf
+{
+	/// <summary>
+	/// Values run from 0 to 15, so every member fits in four bits.
+	/// </summary>
+	internal enum GroupLayout : int
+	{
+		valuesEnabled = 0,
+		optionsCollection = 1,
+		currentMessage = 2,
+		currentLog = 3,
+		firstId = 4,
+		parentFilter = 5,
+		colorHandle = 6,
+		fontInitialized = 7,
+		activeCategory = 8,
+		syncObject = 9,
+		parentAddress = 10,
+		urlDisposed = 11,
+		urlLength = 12,
+		optionsHeader = 13,
+		keywordsID = 14,
+		syncObjectDisposed = 15
+	}
+}

@@ -1,0 +1,13 @@
+namespace MivaFen.Wpf
+{
+	/// <summary>
+	/// Values 0 to 3 are implicit, so they depend on member order.
+	/// </summary>
+	enum MemoryFactory
+	{
+		logPosition,
+		managerInitialized,
+		pathHeader,
+		firstWindow
+	}
+}

@@ -1,0 +1,14 @@
+namespace MivaFen.Wpf
+{
+	/// <summary>
+	/// Values run from 0 to 4 without gaps.
+	/// </summary>
+	internal enum PathStream
+	{
+		valuesEnabled = 0,
+		optionsCollection = 1,
+		currentMessage = 2,
+		currentLog = 3,
+		firstId = 4
+	}
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Wpf
+{
+	/// <summary>
+	/// Two-state enum with values 0 and 1.
+	/// </summary>
+	enum QueueInvoker
+	{
+		logPosition,
+		managerInitialized
+	}
+}

@@ -1,0 +1,9 @@
+namespace MivaFen.Wpf
+{
+	internal class ResourceDesigner : TemplateQueue
+	{
+		public ResourceDesigner()
+		{
+		}
+	}
+}

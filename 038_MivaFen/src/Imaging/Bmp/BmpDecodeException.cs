@@ -1,0 +1,11 @@
+using MivaFen.Core;
+
+namespace MivaFen.Imaging.Bmp
+{
+	public class BmpDecodeException : PdfImageDecodeException
+	{
+		public BmpDecodeException (string message) : base (message)
+		{
+		}
+	}
+}

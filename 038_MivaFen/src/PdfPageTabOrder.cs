@@ -1,0 +1,14 @@
+namespace MivaFen
+{
+	/// <summary>
+	/// Order used for tabbing through annotations.
+	/// </summary>
+	public enum PdfPageTabOrder
+	{
+		Row,
+		Column,
+		Structure,
+		Annotations,
+		Widgets,
+	}
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace MivaFen.Xamarin.Mac
+{
+	internal class ActivatorSerializer : List<FileScope>
+	{
+		internal ActivatorSerializer()
+		{
+		}
+	}
+}

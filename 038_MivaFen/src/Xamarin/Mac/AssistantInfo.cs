@@ -1,0 +1,118 @@
+using MivaFen.Graphics.Fonts.Otf;
+
+using System.Runtime.CompilerServices;
+
+namespace MivaFen.Xamarin.Mac
+{
+  /// <summary>
+  /// Holds one static table of three-value rows built through PathProvider.ChangeDrive. The class
+  /// has no instance state, so the constructor does nothing.
+  /// </summary>
+  internal class AssistantInfo
+  {
+      public AssistantInfo()
+      {
+      }
+
+      internal static long[] previousFilter = new long[]
+      {
+          PathProvider.ChangeDrive(1488, 1463, 0), PathProvider.ChangeDrive(1488, 1464, 0), PathProvider.ChangeDrive(1488, 1468, 0), PathProvider.ChangeDrive(1489, 1468, 0),
+          PathProvider.ChangeDrive(1489, 1471, 0), PathProvider.ChangeDrive(1490, 1468, 0), PathProvider.ChangeDrive(1491, 1468, 0), PathProvider.ChangeDrive(1492, 1468, 0),
+          PathProvider.ChangeDrive(1493, 1465, 0), PathProvider.ChangeDrive(1493, 1468, 0), PathProvider.ChangeDrive(1494, 1468, 0), PathProvider.ChangeDrive(1496, 1468, 0),
+          PathProvider.ChangeDrive(1497, 1460, 0), PathProvider.ChangeDrive(1497, 1468, 0), PathProvider.ChangeDrive(1498, 1468, 0), PathProvider.ChangeDrive(1499, 1468, 0),
+          PathProvider.ChangeDrive(1499, 1471, 0), PathProvider.ChangeDrive(1500, 1468, 0), PathProvider.ChangeDrive(1502, 1468, 0), PathProvider.ChangeDrive(1504, 1468, 0),
+          PathProvider.ChangeDrive(1505, 1468, 0), PathProvider.ChangeDrive(1507, 1468, 0), PathProvider.ChangeDrive(1508, 1468, 0), PathProvider.ChangeDrive(1508, 1471, 0),
+          PathProvider.ChangeDrive(1510, 1468, 0), PathProvider.ChangeDrive(1511, 1468, 0), PathProvider.ChangeDrive(1512, 1468, 0), PathProvider.ChangeDrive(1513, 1468, 0),
+          PathProvider.ChangeDrive(1513, 1473, 0), PathProvider.ChangeDrive(1513, 1474, 0), PathProvider.ChangeDrive(1514, 1468, 0), PathProvider.ChangeDrive(1522, 1463, 0),
+          PathProvider.ChangeDrive(1575, 1619, 1570), PathProvider.ChangeDrive(1575, 1620, 1571), PathProvider.ChangeDrive(1575, 1621, 1573), PathProvider.ChangeDrive(1608, 1620, 1572),
+          PathProvider.ChangeDrive(1610, 1620, 1574), PathProvider.ChangeDrive(1729, 1620, 1730), PathProvider.ChangeDrive(1746, 1620, 1747), PathProvider.ChangeDrive(1749, 1620, 1728),
+          PathProvider.ChangeDrive(2325, 2364, 0), PathProvider.ChangeDrive(2326, 2364, 0), PathProvider.ChangeDrive(2327, 2364, 0), PathProvider.ChangeDrive(2332, 2364, 0),
+          PathProvider.ChangeDrive(2337, 2364, 0), PathProvider.ChangeDrive(2338, 2364, 0), PathProvider.ChangeDrive(2344, 2364, 2345), PathProvider.ChangeDrive(2347, 2364, 0),
+          PathProvider.ChangeDrive(2351, 2364, 0), PathProvider.ChangeDrive(2352, 2364, 2353), PathProvider.ChangeDrive(2355, 2364, 2356), PathProvider.ChangeDrive(2465, 2492, 0),
+          PathProvider.ChangeDrive(2466, 2492, 0), PathProvider.ChangeDrive(2479, 2492, 0), PathProvider.ChangeDrive(2503, 2494, 2507), PathProvider.ChangeDrive(2503, 2519, 2508),
+          PathProvider.ChangeDrive(2582, 2620, 0), PathProvider.ChangeDrive(2583, 2620, 0), PathProvider.ChangeDrive(2588, 2620, 0), PathProvider.ChangeDrive(2603, 2620, 0),
+          PathProvider.ChangeDrive(2610, 2620, 0), PathProvider.ChangeDrive(2616, 2620, 0), PathProvider.ChangeDrive(2849, 2876, 0), PathProvider.ChangeDrive(2850, 2876, 0),
+          PathProvider.ChangeDrive(2887, 2878, 2891), PathProvider.ChangeDrive(2887, 2902, 2888), PathProvider.ChangeDrive(2887, 2903, 2892), PathProvider.ChangeDrive(2962, 3031, 2964),
+          PathProvider.ChangeDrive(3014, 3006, 3018), PathProvider.ChangeDrive(3014, 3031, 3020), PathProvider.ChangeDrive(3015, 3006, 3019), PathProvider.ChangeDrive(3142, 3158, 3144),
+          PathProvider.ChangeDrive(3263, 3285, 3264), PathProvider.ChangeDrive(3270, 3266, 3274), PathProvider.ChangeDrive(3270, 3285, 3271), PathProvider.ChangeDrive(3270, 3286, 3272),
+          PathProvider.ChangeDrive(3274, 3285, 3275), PathProvider.ChangeDrive(3398, 3390, 3402), PathProvider.ChangeDrive(3398, 3415, 3404), PathProvider.ChangeDrive(3399, 3390, 3403),
+          PathProvider.ChangeDrive(3545, 3530, 3546), PathProvider.ChangeDrive(3545, 3535, 3548), PathProvider.ChangeDrive(3545, 3551, 3550), PathProvider.ChangeDrive(3548, 3530, 3549),
+          PathProvider.ChangeDrive(3904, 4021, 0), PathProvider.ChangeDrive(3906, 4023, 0), PathProvider.ChangeDrive(3916, 4023, 0), PathProvider.ChangeDrive(3921, 4023, 0),
+          PathProvider.ChangeDrive(3926, 4023, 0), PathProvider.ChangeDrive(3931, 4023, 0), PathProvider.ChangeDrive(3953, 3954, 0), PathProvider.ChangeDrive(3953, 3956, 0),
+          PathProvider.ChangeDrive(3953, 3968, 0), PathProvider.ChangeDrive(3984, 4021, 0), PathProvider.ChangeDrive(3986, 4023, 0), PathProvider.ChangeDrive(3996, 4023, 0),
+          PathProvider.ChangeDrive(4001, 4023, 0), PathProvider.ChangeDrive(4006, 4023, 0), PathProvider.ChangeDrive(4011, 4023, 0), PathProvider.ChangeDrive(4018, 3968, 0),
+          PathProvider.ChangeDrive(4019, 3968, 0), PathProvider.ChangeDrive(4133, 4142, 4134), PathProvider.ChangeDrive(6917, 6965, 6918), PathProvider.ChangeDrive(6919, 6965, 6920),
+          PathProvider.ChangeDrive(6921, 6965, 6922), PathProvider.ChangeDrive(6923, 6965, 6924), PathProvider.ChangeDrive(6925, 6965, 6926), PathProvider.ChangeDrive(6929, 6965, 6930),
+          PathProvider.ChangeDrive(6970, 6965, 6971), PathProvider.ChangeDrive(6972, 6965, 6973), PathProvider.ChangeDrive(6974, 6965, 6976), PathProvider.ChangeDrive(6975, 6965, 6977),
+          PathProvider.ChangeDrive(6978, 6965, 6979), PathProvider.ChangeDrive(7734, 772, 7736), PathProvider.ChangeDrive(7735, 772, 7737), PathProvider.ChangeDrive(7770, 772, 7772),
+          PathProvider.ChangeDrive(7771, 772, 7773), PathProvider.ChangeDrive(7778, 775, 7784), PathProvider.ChangeDrive(7779, 775, 7785), PathProvider.ChangeDrive(7840, 770, 7852),
+          PathProvider.ChangeDrive(7840, 774, 7862), PathProvider.ChangeDrive(7841, 770, 7853), PathProvider.ChangeDrive(7841, 774, 7863), PathProvider.ChangeDrive(7864, 770, 7878),
+          PathProvider.ChangeDrive(7865, 770, 7879), PathProvider.ChangeDrive(7884, 770, 7896), PathProvider.ChangeDrive(7885, 770, 7897), PathProvider.ChangeDrive(7936, 768, 7938),
+          PathProvider.ChangeDrive(7936, 769, 7940), PathProvider.ChangeDrive(7936, 834, 7942), PathProvider.ChangeDrive(7936, 837, 8064), PathProvider.ChangeDrive(7937, 768, 7939),
+          PathProvider.ChangeDrive(7937, 769, 7941), PathProvider.ChangeDrive(7937, 834, 7943), PathProvider.ChangeDrive(7937, 837, 8065), PathProvider.ChangeDrive(7938, 837, 8066),
+          PathProvider.ChangeDrive(7939, 837, 8067), PathProvider.ChangeDrive(7940, 837, 8068), PathProvider.ChangeDrive(7941, 837, 8069), PathProvider.ChangeDrive(7942, 837, 8070),
+          PathProvider.ChangeDrive(7943, 837, 8071), PathProvider.ChangeDrive(7944, 768, 7946), PathProvider.ChangeDrive(7944, 769, 7948), PathProvider.ChangeDrive(7944, 834, 7950),
+          PathProvider.ChangeDrive(7944, 837, 8072), PathProvider.ChangeDrive(7945, 768, 7947), PathProvider.ChangeDrive(7945, 769, 7949), PathProvider.ChangeDrive(7945, 834, 7951),
+          PathProvider.ChangeDrive(7945, 837, 8073), PathProvider.ChangeDrive(7946, 837, 8074), PathProvider.ChangeDrive(7947, 837, 8075), PathProvider.ChangeDrive(7948, 837, 8076),
+          PathProvider.ChangeDrive(7949, 837, 8077), PathProvider.ChangeDrive(7950, 837, 8078), PathProvider.ChangeDrive(7951, 837, 8079), PathProvider.ChangeDrive(7952, 768, 7954),
+          PathProvider.ChangeDrive(7952, 769, 7956), PathProvider.ChangeDrive(7953, 768, 7955), PathProvider.ChangeDrive(7953, 769, 7957), PathProvider.ChangeDrive(7960, 768, 7962),
+          PathProvider.ChangeDrive(7960, 769, 7964), PathProvider.ChangeDrive(7961, 768, 7963), PathProvider.ChangeDrive(7961, 769, 7965), PathProvider.ChangeDrive(7968, 768, 7970),
+          PathProvider.ChangeDrive(7968, 769, 7972), PathProvider.ChangeDrive(7968, 834, 7974), PathProvider.ChangeDrive(7968, 837, 8080), PathProvider.ChangeDrive(7969, 768, 7971),
+          PathProvider.ChangeDrive(7969, 769, 7973), PathProvider.ChangeDrive(7969, 834, 7975), PathProvider.ChangeDrive(7969, 837, 8081), PathProvider.ChangeDrive(7970, 837, 8082),
+          PathProvider.ChangeDrive(7971, 837, 8083), PathProvider.ChangeDrive(7972, 837, 8084), PathProvider.ChangeDrive(7973, 837, 8085), PathProvider.ChangeDrive(7974, 837, 8086),
+          PathProvider.ChangeDrive(7975, 837, 8087), PathProvider.ChangeDrive(7976, 768, 7978), PathProvider.ChangeDrive(7976, 769, 7980), PathProvider.ChangeDrive(7976, 834, 7982),
+          PathProvider.ChangeDrive(7976, 837, 8088), PathProvider.ChangeDrive(7977, 768, 7979), PathProvider.ChangeDrive(7977, 769, 7981), PathProvider.ChangeDrive(7977, 834, 7983),
+          PathProvider.ChangeDrive(7977, 837, 8089), PathProvider.ChangeDrive(7978, 837, 8090), PathProvider.ChangeDrive(7979, 837, 8091), PathProvider.ChangeDrive(7980, 837, 8092),
+          PathProvider.ChangeDrive(7981, 837, 8093), PathProvider.ChangeDrive(7982, 837, 8094), PathProvider.ChangeDrive(7983, 837, 8095), PathProvider.ChangeDrive(7984, 768, 7986),
+          PathProvider.ChangeDrive(7984, 769, 7988), PathProvider.ChangeDrive(7984, 834, 7990), PathProvider.ChangeDrive(7985, 768, 7987), PathProvider.ChangeDrive(7985, 769, 7989),
+          PathProvider.ChangeDrive(7985, 834, 7991), PathProvider.ChangeDrive(7992, 768, 7994), PathProvider.ChangeDrive(7992, 769, 7996), PathProvider.ChangeDrive(7992, 834, 7998),
+          PathProvider.ChangeDrive(7993, 768, 7995), PathProvider.ChangeDrive(7993, 769, 7997), PathProvider.ChangeDrive(7993, 834, 7999), PathProvider.ChangeDrive(8000, 768, 8002),
+          PathProvider.ChangeDrive(8000, 769, 8004), PathProvider.ChangeDrive(8001, 768, 8003), PathProvider.ChangeDrive(8001, 769, 8005), PathProvider.ChangeDrive(8008, 768, 8010),
+          PathProvider.ChangeDrive(8008, 769, 8012), PathProvider.ChangeDrive(8009, 768, 8011), PathProvider.ChangeDrive(8009, 769, 8013), PathProvider.ChangeDrive(8016, 768, 8018),
+          PathProvider.ChangeDrive(8016, 769, 8020), PathProvider.ChangeDrive(8016, 834, 8022), PathProvider.ChangeDrive(8017, 768, 8019), PathProvider.ChangeDrive(8017, 769, 8021),
+          PathProvider.ChangeDrive(8017, 834, 8023), PathProvider.ChangeDrive(8025, 768, 8027), PathProvider.ChangeDrive(8025, 769, 8029), PathProvider.ChangeDrive(8025, 834, 8031),
+          PathProvider.ChangeDrive(8032, 768, 8034), PathProvider.ChangeDrive(8032, 769, 8036), PathProvider.ChangeDrive(8032, 834, 8038), PathProvider.ChangeDrive(8032, 837, 8096),
+          PathProvider.ChangeDrive(8033, 768, 8035), PathProvider.ChangeDrive(8033, 769, 8037), PathProvider.ChangeDrive(8033, 834, 8039), PathProvider.ChangeDrive(8033, 837, 8097),
+          PathProvider.ChangeDrive(8034, 837, 8098), PathProvider.ChangeDrive(8035, 837, 8099), PathProvider.ChangeDrive(8036, 837, 8100), PathProvider.ChangeDrive(8037, 837, 8101),
+          PathProvider.ChangeDrive(8038, 837, 8102), PathProvider.ChangeDrive(8039, 837, 8103), PathProvider.ChangeDrive(8040, 768, 8042), PathProvider.ChangeDrive(8040, 769, 8044),
+          PathProvider.ChangeDrive(8040, 834, 8046), PathProvider.ChangeDrive(8040, 837, 8104), PathProvider.ChangeDrive(8041, 768, 8043), PathProvider.ChangeDrive(8041, 769, 8045),
+          PathProvider.ChangeDrive(8041, 834, 8047), PathProvider.ChangeDrive(8041, 837, 8105), PathProvider.ChangeDrive(8042, 837, 8106), PathProvider.ChangeDrive(8043, 837, 8107),
+          PathProvider.ChangeDrive(8044, 837, 8108), PathProvider.ChangeDrive(8045, 837, 8109), PathProvider.ChangeDrive(8046, 837, 8110), PathProvider.ChangeDrive(8047, 837, 8111),
+          PathProvider.ChangeDrive(8048, 837, 8114), PathProvider.ChangeDrive(8052, 837, 8130), PathProvider.ChangeDrive(8060, 837, 8178), PathProvider.ChangeDrive(8118, 837, 8119),
+          PathProvider.ChangeDrive(8127, 768, 8141), PathProvider.ChangeDrive(8127, 769, 8142), PathProvider.ChangeDrive(8127, 834, 8143), PathProvider.ChangeDrive(8134, 837, 8135),
+          PathProvider.ChangeDrive(8182, 837, 8183), PathProvider.ChangeDrive(8190, 768, 8157), PathProvider.ChangeDrive(8190, 769, 8158), PathProvider.ChangeDrive(8190, 834, 8159),
+          PathProvider.ChangeDrive(8592, 824, 8602), PathProvider.ChangeDrive(8594, 824, 8603), PathProvider.ChangeDrive(8596, 824, 8622), PathProvider.ChangeDrive(8656, 824, 8653),
+          PathProvider.ChangeDrive(8658, 824, 8655), PathProvider.ChangeDrive(8660, 824, 8654), PathProvider.ChangeDrive(8707, 824, 8708), PathProvider.ChangeDrive(8712, 824, 8713),
+          PathProvider.ChangeDrive(8715, 824, 8716), PathProvider.ChangeDrive(8739, 824, 8740), PathProvider.ChangeDrive(8741, 824, 8742), PathProvider.ChangeDrive(8764, 824, 8769),
+          PathProvider.ChangeDrive(8771, 824, 8772), PathProvider.ChangeDrive(8773, 824, 8775), PathProvider.ChangeDrive(8776, 824, 8777), PathProvider.ChangeDrive(8781, 824, 8813),
+          PathProvider.ChangeDrive(8801, 824, 8802), PathProvider.ChangeDrive(8804, 824, 8816), PathProvider.ChangeDrive(8805, 824, 8817), PathProvider.ChangeDrive(8818, 824, 8820),
+          PathProvider.ChangeDrive(8819, 824, 8821), PathProvider.ChangeDrive(8822, 824, 8824), PathProvider.ChangeDrive(8823, 824, 8825), PathProvider.ChangeDrive(8826, 824, 8832),
+          PathProvider.ChangeDrive(8827, 824, 8833), PathProvider.ChangeDrive(8828, 824, 8928), PathProvider.ChangeDrive(8829, 824, 8929), PathProvider.ChangeDrive(8834, 824, 8836),
+          PathProvider.ChangeDrive(8835, 824, 8837), PathProvider.ChangeDrive(8838, 824, 8840), PathProvider.ChangeDrive(8839, 824, 8841), PathProvider.ChangeDrive(8849, 824, 8930),
+          PathProvider.ChangeDrive(8850, 824, 8931), PathProvider.ChangeDrive(8866, 824, 8876), PathProvider.ChangeDrive(8872, 824, 8877), PathProvider.ChangeDrive(8873, 824, 8878),
+          PathProvider.ChangeDrive(8875, 824, 8879), PathProvider.ChangeDrive(8882, 824, 8938), PathProvider.ChangeDrive(8883, 824, 8939), PathProvider.ChangeDrive(8884, 824, 8940),
+          PathProvider.ChangeDrive(8885, 824, 8941), PathProvider.ChangeDrive(10973, 824, 0), PathProvider.ChangeDrive(12358, 12441, 12436), PathProvider.ChangeDrive(12363, 12441, 12364),
+          PathProvider.ChangeDrive(12365, 12441, 12366), PathProvider.ChangeDrive(12367, 12441, 12368), PathProvider.ChangeDrive(12369, 12441, 12370), PathProvider.ChangeDrive(12371, 12441, 12372),
+          PathProvider.ChangeDrive(12373, 12441, 12374), PathProvider.ChangeDrive(12375, 12441, 12376), PathProvider.ChangeDrive(12377, 12441, 12378), PathProvider.ChangeDrive(12379, 12441, 12380),
+          PathProvider.ChangeDrive(12381, 12441, 12382), PathProvider.ChangeDrive(12383, 12441, 12384), PathProvider.ChangeDrive(12385, 12441, 12386), PathProvider.ChangeDrive(12388, 12441, 12389),
+          PathProvider.ChangeDrive(12390, 12441, 12391), PathProvider.ChangeDrive(12392, 12441, 12393), PathProvider.ChangeDrive(12399, 12441, 12400), PathProvider.ChangeDrive(12399, 12442, 12401),
+          PathProvider.ChangeDrive(12402, 12441, 12403), PathProvider.ChangeDrive(12402, 12442, 12404), PathProvider.ChangeDrive(12405, 12441, 12406), PathProvider.ChangeDrive(12405, 12442, 12407),
+          PathProvider.ChangeDrive(12408, 12441, 12409), PathProvider.ChangeDrive(12408, 12442, 12410), PathProvider.ChangeDrive(12411, 12441, 12412), PathProvider.ChangeDrive(12411, 12442, 12413),
+          PathProvider.ChangeDrive(12445, 12441, 12446), PathProvider.ChangeDrive(12454, 12441, 12532), PathProvider.ChangeDrive(12459, 12441, 12460), PathProvider.ChangeDrive(12461, 12441, 12462),
+          PathProvider.ChangeDrive(12463, 12441, 12464), PathProvider.ChangeDrive(12465, 12441, 12466), PathProvider.ChangeDrive(12467, 12441, 12468), PathProvider.ChangeDrive(12469, 12441, 12470),
+          PathProvider.ChangeDrive(12471, 12441, 12472), PathProvider.ChangeDrive(12473, 12441, 12474), PathProvider.ChangeDrive(12475, 12441, 12476), PathProvider.ChangeDrive(12477, 12441, 12478),
+          PathProvider.ChangeDrive(12479, 12441, 12480), PathProvider.ChangeDrive(12481, 12441, 12482), PathProvider.ChangeDrive(12484, 12441, 12485), PathProvider.ChangeDrive(12486, 12441, 12487),
+          PathProvider.ChangeDrive(12488, 12441, 12489), PathProvider.ChangeDrive(12495, 12441, 12496), PathProvider.ChangeDrive(12495, 12442, 12497), PathProvider.ChangeDrive(12498, 12441, 12499),
+          PathProvider.ChangeDrive(12498, 12442, 12500), PathProvider.ChangeDrive(12501, 12441, 12502), PathProvider.ChangeDrive(12501, 12442, 12503), PathProvider.ChangeDrive(12504, 12441, 12505),
+          PathProvider.ChangeDrive(12504, 12442, 12506), PathProvider.ChangeDrive(12507, 12441, 12508), PathProvider.ChangeDrive(12507, 12442, 12509), PathProvider.ChangeDrive(12527, 12441, 12535),
+          PathProvider.ChangeDrive(12528, 12441, 12536), PathProvider.ChangeDrive(12529, 12441, 12537), PathProvider.ChangeDrive(12530, 12441, 12538), PathProvider.ChangeDrive(12541, 12441, 12542),
+          PathProvider.ChangeDrive(64329, 1473, 0), PathProvider.ChangeDrive(64329, 1474, 0), PathProvider.ChangeDrive(69785, 69818, 69786), PathProvider.ChangeDrive(69787, 69818, 69788),
+          PathProvider.ChangeDrive(69797, 69818, 69803), PathProvider.ChangeDrive(69937, 69927, 69934), PathProvider.ChangeDrive(69938, 69927, 69935), PathProvider.ChangeDrive(70471, 70462, 70475),
+          PathProvider.ChangeDrive(70471, 70487, 70476), PathProvider.ChangeDrive(70841, 70832, 70844), PathProvider.ChangeDrive(70841, 70842, 70843), PathProvider.ChangeDrive(70841, 70845, 70846),
+          PathProvider.ChangeDrive(71096, 71087, 71098), PathProvider.ChangeDrive(71097, 71087, 71099), PathProvider.ChangeDrive(71989, 71984, 71992), PathProvider.ChangeDrive(119127, 119141, 0),
+          PathProvider.ChangeDrive(119128, 119141, 0), PathProvider.ChangeDrive(119135, 119150, 0), PathProvider.ChangeDrive(119135, 119151, 0), PathProvider.ChangeDrive(119135, 119152, 0),
+          PathProvider.ChangeDrive(119135, 119153, 0), PathProvider.ChangeDrive(119135, 119154, 0), PathProvider.ChangeDrive(119225, 119141, 0), PathProvider.ChangeDrive(119226, 119141, 0),
+          PathProvider.ChangeDrive(119227, 119150, 0), PathProvider.ChangeDrive(119227, 119151, 0), PathProvider.ChangeDrive(119228, 119150, 0), PathProvider.ChangeDrive(119228, 119151, 0)
+      };
+  }
+}

@@ -1,0 +1,14 @@
+namespace MivaFen.Xamarin.Mac
+{
+    /// <summary>
+    /// Consecutive values 0 to 4. Inserting a member shifts every later value.
+    /// </summary>
+    internal enum ClientFactory
+    {
+        previousFilter = 0,
+        firstValues = 1,
+        lockHandle = 2,
+        nextPath = 3,
+        childManager = 4
+    }
+}

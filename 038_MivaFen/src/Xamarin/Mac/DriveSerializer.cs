@@ -1,0 +1,12 @@
+namespace MivaFen.Xamarin.Mac
+{
+    /// <summary>
+    /// Three codes from zero.
+    /// </summary>
+    internal enum DriveSerializer
+    {
+        fontHeader = 0,
+        reasonPosition = 1,
+        messageToken = 2,
+    }
+}

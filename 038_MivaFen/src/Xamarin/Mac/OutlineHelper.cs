@@ -1,0 +1,15 @@
+namespace MivaFen.Xamarin.Mac
+{
+    /// <summary>
+    /// Consecutive values 0 to 5. Inserting a member shifts every later value.
+    /// </summary>
+    internal enum OutlineHelper
+    {
+        previousFilter = 0,
+        firstValues = 1,
+        lockHandle = 2,
+        nextPath = 3,
+        childManager = 4,
+        variableDisposed = 5
+    }
+}
