@@ -1,0 +1,1 @@
+// placeholder so the project compiles before the first stand-in type lands
