@@ -56,11 +56,11 @@ namespace MivaFen
 			{
 				int structParent = -1;
 
-				structParent = contentStreamContainer.ExtractConfig(PdfNames.StructParent, -1);
+				structParent = contentStreamContainer.GetKeyValueAsInteger(PdfNames.StructParent, -1);
 
 				if (structParent == -1)
 				{
-					structParent = contentStreamContainer.ExtractConfig(PdfNames.StructParents, -1);
+					structParent = contentStreamContainer.GetKeyValueAsInteger(PdfNames.StructParents, -1);
 				}
 
 				return structParent;
@@ -101,7 +101,7 @@ namespace MivaFen
 
 			string resourceID = "";
 
-            foreach (var kvp in xObjectResources.ToggleMemory)
+            foreach (var kvp in xObjectResources.Objects)
             {
                 if (kvp.Value == syncObject)
                 {
@@ -162,7 +162,7 @@ namespace MivaFen
 
 			string resourceID = "";
 
-            foreach (var kvp in colorSpaceResources.ToggleMemory)
+            foreach (var kvp in colorSpaceResources.Objects)
             {
                 if (kvp.Value == syncObject.EnableForm)
                 {
@@ -215,7 +215,7 @@ namespace MivaFen
 
 			// Matches on the font's underlying dictionary, so one PdfFont used on several calls
 			// maps to one /F name.
-			foreach (var kvp in from configuration in fontResources.ToggleMemory where syncObject.IncreaseIcon == configuration.Value select configuration)
+			foreach (var kvp in from configuration in fontResources.Objects where syncObject.IncreaseIcon == configuration.Value select configuration)
             {
 				resourceID = kvp.Key.Value;
 
@@ -263,7 +263,7 @@ namespace MivaFen
 
 			string resourceID = "";
 
-            foreach (var kvp in gsResources.ToggleMemory)
+            foreach (var kvp in gsResources.Objects)
             {
                 if (kvp.Value == syncObject.OpenDomain)
                 {
@@ -314,9 +314,9 @@ namespace MivaFen
 
 			string resourceID = "";
 
-            foreach (var kvp in patternResources.ToggleMemory)
+            foreach (var kvp in patternResources.Objects)
             {
-                if (kvp.Value == syncObject.ListSelection)
+                if (kvp.Value == syncObject.PatternDictionary)
                 {
                     resourceID = kvp.Key.Value;
 
@@ -337,7 +337,7 @@ namespace MivaFen
                     resourceID = string.Format("/PAT{0}", i);
                 }
 
-                patternResources[resourceID] = syncObject.ListSelection;
+                patternResources[resourceID] = syncObject.PatternDictionary;
 			}
 
 			return resourceID;
@@ -365,7 +365,7 @@ namespace MivaFen
 
 			string resourceID = "";
 
-            foreach (var kvp in shadingResources.ToggleMemory)
+            foreach (var kvp in shadingResources.Objects)
             {
                 if (kvp.Value == syncObject.InsertPath)
                 {

@@ -50,7 +50,7 @@ namespace MivaFen {
                     pdfFile.UpdateFile[PdfNames.DSS] = null;
                     return;
                 }
-                pdfFile.UpdateFile[PdfNames.DSS] = documentSecurityStore.AttachToolbar;
+                pdfFile.UpdateFile[PdfNames.DSS] = documentSecurityStore.DssDictionary;
             }
         }
         public virtual string Language {

@@ -63,7 +63,7 @@ namespace MivaFen {
         public PdfFileAttachmentRelationship RelationshipToOwner {
             get {
                 PdfFileAttachmentRelationship relationship = PdfFileAttachmentRelationship.Unspecified;
-                string relationshipName = this.fileSpecification.Dictionary.LoadDisk("/AFRelationship", "/Unspecified");
+                string relationshipName = this.fileSpecification.Dictionary.GetKeyValueAsString("/AFRelationship", "/Unspecified");
                 if(relationshipName == "/Source") {
                     relationship = PdfFileAttachmentRelationship.Source;
                 }

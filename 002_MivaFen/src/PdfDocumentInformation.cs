@@ -32,7 +32,7 @@ namespace MivaFen {
         }
         public string Title {
             get {
-                return dictionary.LoadDisk("/Title", "");
+                return dictionary.GetKeyValueAsString("/Title", "");
             }
             set {
                 SetString(PdfNames.Title, value);
@@ -40,7 +40,7 @@ namespace MivaFen {
         }
         public string Author {
             get {
-                return dictionary.LoadDisk("/Author", "");
+                return dictionary.GetKeyValueAsString("/Author", "");
             }
             set {
                 SetString(PdfNames.Author, value);
@@ -48,7 +48,7 @@ namespace MivaFen {
         }
         public string Subject {
             get {
-                return dictionary.LoadDisk("/Subject", "");
+                return dictionary.GetKeyValueAsString("/Subject", "");
             }
             set {
                 SetString(PdfNames.Subject, value);
@@ -56,7 +56,7 @@ namespace MivaFen {
         }
         public string Keywords {
             get {
-                return dictionary.LoadDisk("/Keywords", "");
+                return dictionary.GetKeyValueAsString("/Keywords", "");
             }
             set {
                 SetString(PdfNames.Keywords, value);
@@ -64,7 +64,7 @@ namespace MivaFen {
         }
         public string Creator {
             get {
-                return dictionary.LoadDisk("/Creator", "");
+                return dictionary.GetKeyValueAsString("/Creator", "");
             }
             set {
                 SetString(PdfNames.Creator, value);
@@ -72,7 +72,7 @@ namespace MivaFen {
         }
         public string Producer {
             get {
-                return dictionary.LoadDisk("/Producer", "");
+                return dictionary.GetKeyValueAsString("/Producer", "");
             }
             set {
                 SetString(PdfNames.Producer, value);
@@ -84,7 +84,7 @@ namespace MivaFen {
         /// </summary>
         public DateTime CreationDate {
             get {
-                string dateText = dictionary.LoadDisk("/CreationDate", "");
+                string dateText = dictionary.GetKeyValueAsString("/CreationDate", "");
                 if(dateText.Length == 0) {
                     return DateTime.MinValue;
                 }
@@ -97,7 +97,7 @@ namespace MivaFen {
         }
         public DateTime ModifyDate {
             get {
-                string dateText = dictionary.LoadDisk("/ModDate", "");
+                string dateText = dictionary.GetKeyValueAsString("/ModDate", "");
                 if(dateText.Length == 0) {
                     return DateTime.MinValue;
                 }

@@ -21,7 +21,7 @@ namespace MivaFen
     /// </summary>
     public class PdfFixedDocument : PdfDocument
     {
-        private PdfIncrementalUpdater incrementalUpdater;
+        private ViewTree incrementalUpdater;
         private PdfDocumentFeatures optionsList;
         private long xrefCount;
         private PdfCosObject[] xrefEntries;
@@ -178,13 +178,13 @@ namespace MivaFen
             for (int i = 0; i < nFileAttachments.Count; i++)
             {
                 add = 0;
-                if (FileAttachments[nFileAttachments[i].NameString.Value] != null)
+                if (FileAttachments[nFileAttachments[i].Name.Value] != null)
                 {
-                    nFileAttachments[i].NameString.Value = nFileAttachments[i].NameString.Value  + "_" + add.ToString();
-                    while (FileAttachments[nFileAttachments[i].NameString.Value] != null)
+                    nFileAttachments[i].Name.Value = nFileAttachments[i].Name.Value  + "_" + add.ToString();
+                    while (FileAttachments[nFileAttachments[i].Name.Value] != null)
                     {
                         add++;
-                        nFileAttachments[i].NameString.Value = nFileAttachments[i].NameString.Value + "_" + add.ToString();
+                        nFileAttachments[i].Name.Value = nFileAttachments[i].Name.Value + "_" + add.ToString();
                     }
                 }
                 FileAttachments.Add(nFileAttachments[i]);
@@ -193,9 +193,9 @@ namespace MivaFen
             // properties. Otherwise the source layers' order is dropped.
             if (optionalContentProperties != null)
             {
-                if (nfile.CosDocument.OCProperties != null)
+                if (nfile.DisposeView.OCProperties != null)
                 {
-                    PdfCosDictionary nD = nfile.CosDocument.OCProperties[PdfNames.D] as PdfCosDictionary;
+                    PdfCosDictionary nD = nfile.DisposeView.OCProperties[PdfNames.D] as PdfCosDictionary;
                     if (nD != null)
                     {
                         PdfCosArray order = nD[PdfNames.Order] as PdfCosArray;
@@ -293,9 +293,9 @@ namespace MivaFen
                                 // The copied array keeps the original view parameters, such as fit
                                 // mode and coordinates, for the new direct destination.
                                 PdfCosArray array = new PdfCosArray();
-                                for (int j = 0; j < dest.CosArray.Length; j++)
+                                for (int j = 0; j < dest.CloseNode.Length; j++)
                                 {
-                                    array.Add(dest.CosArray[j]);
+                                    array.Add(dest.CloseNode[j]);
                                 }
                                 PdfPageDirectDestination nd = null;
                                 // The index is pageIndex plus the page number. When that falls
@@ -328,9 +328,9 @@ namespace MivaFen
                                     {
                                         var dest = goTo.Destination as PdfPageNumberDestination;
                                         PdfCosArray array = new PdfCosArray();
-                                        for (int j = 0; j < dest.CosArray.Length; j++)
+                                        for (int j = 0; j < dest.CloseNode.Length; j++)
                                         {
-                                            array.Add(dest.CosArray[j]);
+                                            array.Add(dest.CloseNode[j]);
                                         }
                                         PdfPageDirectDestination nd = null;
                                         if (pageIndex + dest.PageNumber < Doc.Pages.Count)
@@ -371,9 +371,9 @@ namespace MivaFen
                     {
                         var dest = outlines[i].Destination as PdfPageNumberDestination;
                         PdfCosArray array = new PdfCosArray();
-                        for (int j = 0; j < dest.CosArray.Length; j++)
+                        for (int j = 0; j < dest.CloseNode.Length; j++)
                         {
-                            array.Add(dest.CosArray[j]);
+                            array.Add(dest.CloseNode[j]);
                         }
                         PdfPageDirectDestination nd = new PdfPageDirectDestination(array);
                         nd.Page = Doc.Pages[pageIndex + dest.PageNumber];
@@ -399,9 +399,9 @@ namespace MivaFen
                             {
                                 var dest = goTo.Destination as PdfPageNumberDestination;
                                 PdfCosArray array = new PdfCosArray();
-                                for (int j = 0; j < dest.CosArray.Length; j++)
+                                for (int j = 0; j < dest.CloseNode.Length; j++)
                                 {
-                                    array.Add(dest.CosArray[j]);
+                                    array.Add(dest.CloseNode[j]);
                                 }
                                 PdfPageDirectDestination nd = new PdfPageDirectDestination(array);
                                 nd.Page = Doc.Pages[pageIndex + dest.PageNumber];
@@ -418,7 +418,7 @@ namespace MivaFen
         }
         #region PdfFile      
 
-        internal PdfIncrementalUpdater IncrementalUpdater
+        internal ViewTree IncrementalUpdater
         {
             get { return incrementalUpdater; }
         }
@@ -442,10 +442,10 @@ namespace MivaFen
 
                 // A Version entry in the catalog takes precedence over the version in the file
                 // header. Unrecognized strings map to Unknown.
-                string av = DocumentFile.Catalog.GetKeyValueAsString(PdfNames.Version, "");
+                string av = pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.Version, "");
                 if (av == "")
                 {
-                    av = "/" + pdfFile.CosDocument.VersionString;
+                    av = "/" + pdfFile.DisposeView.VersionString;
                 }
 
                 switch (av)
@@ -518,7 +518,7 @@ namespace MivaFen
                         break;
                 }
 
-                DocumentFile.Catalog[PdfNames.Version] = new PdfCosName(psdfv);
+                pdfFile.UpdateFile[PdfNames.Version] = new PdfCosName(psdfv);
             }
         }
 
@@ -539,11 +539,11 @@ namespace MivaFen
 
                     if (extension != null)
                     {
-                        PdfCosDictionary extensions = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions == null)
                         {
                             extensions = new PdfCosDictionary();
-                            DocumentFile.Catalog[PdfNames.Extensions] = extensions;
+                            pdfFile.UpdateFile[PdfNames.Extensions] = extensions;
                         }
 
                         // An existing entry for the developer only has its level and base version
@@ -563,7 +563,7 @@ namespace MivaFen
                     {
                         // Clearing the extension removes only the level and base version of the
                         // ADBE entry. The Extensions dictionary itself stays.
-                        PdfCosDictionary extensions = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions != null)
                         {
                             PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -666,11 +666,11 @@ namespace MivaFen
 
                 if (outputIntents != null)
                 {
-                    pdfFile.Catalog[PdfNames.OutputIntents] = outputIntents.CosArray;
+                    pdfFile.UpdateFile[PdfNames.OutputIntents] = outputIntents.CosArray;
                 }
                 else
                 {
-                    pdfFile.Catalog[PdfNames.OutputIntents] = null;
+                    pdfFile.UpdateFile[PdfNames.OutputIntents] = null;
                 }
             }
         }
@@ -704,11 +704,11 @@ namespace MivaFen
                 optionalContentProperties = value;
                 if (optionalContentProperties != null)
                 {
-                    pdfFile.Catalog[PdfNames.OCProperties] = optionalContentProperties.CosDictionary;
+                    pdfFile.UpdateFile[PdfNames.OCProperties] = optionalContentProperties.CosDictionary;
                 }
                 else
                 {
-                    pdfFile.Catalog[PdfNames.OCProperties] = null;
+                    pdfFile.UpdateFile[PdfNames.OCProperties] = null;
                 }
             }
         }
@@ -729,11 +729,11 @@ namespace MivaFen
                 xmpMetadata = value;
                 if (xmpMetadata != null)
                 {
-                    pdfFile.Catalog[PdfNames.Metadata] = xmpMetadata.CosStream;
+                    pdfFile.UpdateFile[PdfNames.Metadata] = xmpMetadata.CosStream;
                 }
                 else
                 {
-                    pdfFile.Catalog[PdfNames.Metadata] = null;
+                    pdfFile.UpdateFile[PdfNames.Metadata] = null;
                 }
             }
         }
@@ -755,11 +755,11 @@ namespace MivaFen
                 openAction = value;
                 if (openAction != null)
                 {
-                    DocumentFile.Catalog[PdfNames.OpenAction] = openAction.CosAction;
+                    pdfFile.UpdateFile[PdfNames.OpenAction] = openAction.CosAction;
                 }
                 else
                 {
-                    DocumentFile.Catalog[PdfNames.OpenAction] = null;
+                    pdfFile.UpdateFile[PdfNames.OpenAction] = null;
                 }
             }
         }
@@ -872,14 +872,14 @@ namespace MivaFen
                     documentInformation = value;
                     if (documentInformation != null)
                     {
-                        DocumentFile.Info = documentInformation.CosDictionary;
+                        pdfFile.ConnectTemplate = documentInformation.Dictionary;
                     }
                     else
                     {
                         // Removing document information also drops the XMP metadata stream from
                         // the catalog, but the xmpMetadata field keeps its value.
-                        DocumentFile.Info = null;
-                        DocumentFile.Catalog[PdfNames.Metadata] = null;
+                        pdfFile.ConnectTemplate = null;
+                        pdfFile.UpdateFile[PdfNames.Metadata] = null;
                     }
                 }
             }
@@ -903,11 +903,11 @@ namespace MivaFen
                     viewerPref = value;
                     if (viewerPref != null)
                     {
-                        DocumentFile.Catalog[PdfNames.ViewerPreferences] = viewerPref.CosDictionary;
+                        pdfFile.UpdateFile[PdfNames.ViewerPreferences] = viewerPref.CosDictionary;
                     }
                     else
                     {
-                        DocumentFile.Catalog[PdfNames.ViewerPreferences] = null;
+                        pdfFile.UpdateFile[PdfNames.ViewerPreferences] = null;
                     }
                 }
             }
@@ -924,7 +924,7 @@ namespace MivaFen
             {
                 PdfDisplayMode displayMode = PdfDisplayMode.UseNone;
 
-                string pm = DocumentFile.Catalog.GetKeyValueAsString(PdfNames.PageMode, "/UseNone");
+                string pm = pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.PageMode, "/UseNone");
                 if (pm == "/UseNone")
                 {
                     displayMode = PdfDisplayMode.UseNone;
@@ -958,7 +958,7 @@ namespace MivaFen
                 // must match the PDF PageMode names.
                 if (DisplayMode != value)
                 {
-                    DocumentFile.Catalog[PdfNames.PageMode] = new PdfCosName("/" + value.ToString());
+                    pdfFile.UpdateFile[PdfNames.PageMode] = new PdfCosName("/" + value.ToString());
                 }
             }
         }
@@ -974,7 +974,7 @@ namespace MivaFen
             {
                 PdfPageLayout pageLayout = PdfPageLayout.SinglePage;
 
-                string pm = DocumentFile.Catalog.GetStringValue("/PageLayout", "/SinglePage");
+                string pm = pdfFile.UpdateFile.GetStringValue("/PageLayout", "/SinglePage");
                 if (pm == "/SinglePage")
                 {
                     pageLayout = PdfPageLayout.SinglePage;
@@ -1007,7 +1007,7 @@ namespace MivaFen
                 // must match the PDF PageLayout names.
                 if (PageLayout != value)
                 {
-                    DocumentFile.Catalog[PdfNames.PageLayout] = new PdfCosName("/" + value.ToString());
+                    pdfFile.UpdateFile[PdfNames.PageLayout] = new PdfCosName("/" + value.ToString());
                 }
             }
         }
@@ -1028,12 +1028,12 @@ namespace MivaFen
                 structureTree = value;
                 if (structureTree != null)
                 {
-                    DocumentFile.Catalog[PdfNames.StructTreeRoot] = structureTree.CosDictionary;
+                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = structureTree.CosDictionary;
                     structureTree.Document = this;
                 }
                 else
                 {
-                    DocumentFile.Catalog[PdfNames.StructTreeRoot] = null;
+                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = null;
                 }
             }
         }
@@ -1054,11 +1054,11 @@ namespace MivaFen
                 markInformation = value;
                 if (markInformation != null)
                 {
-                    DocumentFile.Catalog[PdfNames.MarkInfo] = markInformation.CosDictionary;
+                    pdfFile.UpdateFile[PdfNames.MarkInfo] = markInformation.CosDictionary;
                 }
                 else
                 {
-                    DocumentFile.Catalog[PdfNames.MarkInfo] = null;
+                    pdfFile.UpdateFile[PdfNames.MarkInfo] = null;
                 }
             }
         }
@@ -1077,7 +1077,7 @@ namespace MivaFen
             // COS objects before the signatures are prepared and the file is serialized.
             if (structureTree != null)
             {
-                structureTree.Flush();
+                structureTree.ConnectTemplate();
             }
             FlushForm();
             FlushOutlines();
@@ -1092,18 +1092,18 @@ namespace MivaFen
 
             if (securityHandler != null)
             {
-                securityHandler.PdfDocument = id;
-                securityHandler.DisableDocumentForEditing();
+                securityHandler.DocumentID = id;
+                securityHandler.CalculateObjectEncryptionKeyLength();
             }
             // Documents opened with explicit features are saved with the loaded xref count.
             // Otherwise the compression flag decides the output layout.
             if (optionsList == null)
             {
-                pdfFile.Save(stream, id, securityHandler, enableObjectCompression);
+                pdfFile.OrderDockingPane(stream, id, securityHandler, enableObjectCompression);
             }
             else
             {
-                pdfFile.Save(stream, id, securityHandler, xrefCount);
+                pdfFile.ListLine(stream, id, securityHandler, xrefCount);
             }
             // This runs after pdfFile.Save, because the byte range and signature are patched into
             // the bytes already written.
@@ -1132,12 +1132,12 @@ namespace MivaFen
         {
             if (securityHandler != null)
             {
-                securityHandler.PdfDocument = id;
-                securityHandler.DisableDocumentForEditing();
+                securityHandler.DocumentID = id;
+                securityHandler.CalculateObjectEncryptionKeyLength();
             }
             // Creates the updater that EndSave depends on. EndSave called without a BeginSave call
             // fails on a null updater.
-            incrementalUpdater = pdfFile.GetIncrementalUpdater(stream, securityHandler, xrefCount);
+            incrementalUpdater = pdfFile.FindDirectory(stream, securityHandler, xrefCount);
         }
 
         /// <summary>
@@ -1150,7 +1150,7 @@ namespace MivaFen
         public void BeginSave(Stream stream, PdfStandardFormatter standardFormatter)
         {
             // A formatter-based save applies no security handler.
-            incrementalUpdater = pdfFile.GetIncrementalUpdater(stream, null, xrefCount);
+            incrementalUpdater = pdfFile.FindDirectory(stream, null, xrefCount);
             incrementalUpdater.StandardFormatter = standardFormatter;
         }
 
@@ -1187,9 +1187,9 @@ namespace MivaFen
 
             // The stream is flushed before it is patched with signatures, so the position used as
             // the file length counts every written byte.
-            pdfFile.EndSave(incrementalUpdater, id);
-            incrementalUpdater.Stream.Flush();
-            FlushDocumentSignature(incrementalUpdater.Stream);
+            pdfFile.UnregisterNode(incrementalUpdater, id);
+            incrementalUpdater.ViewAddin.Flush();
+            FlushDocumentSignature(incrementalUpdater.ViewAddin);
         }
 
         #endregion
@@ -1227,7 +1227,7 @@ namespace MivaFen
             {
                 restOfPdfCosObject = xrefEntries[(int)objectNumber];
                 PdfCosStream cosStream = restOfPdfCosObject as PdfCosStream;
-                bool cacheResult = (cosStream != null && cosStream.IsContentDeferred) && loadStreamContent;
+                bool cacheResult = (cosStream != null && cosStream.OrderTeltanex) && loadStreamContent;
 
                 if (restOfPdfCosObject == null || cacheResult)
                 {
@@ -1336,8 +1336,8 @@ namespace MivaFen
                     {
                         // The range stream exposes only the two byte ranges, so the digest leaves
                         // out the placeholder where the signature goes.
-                        SignatureRangeStream converter = new SignatureRangeStream(stream, new long[] { 0, byteRangeOffset, byteRangeLength, secondPart });
-                        byte[] signatureBuffer = ss.GetBytes(converter);
+                        SignedRangeStream converter = new SignedRangeStream(stream, new long[] { 0, byteRangeOffset, byteRangeLength, secondPart });
+                        byte[] signatureBuffer = ss.ListSelection(converter);
 
                         if (signatureBuffer != null)
                         {
@@ -1351,7 +1351,7 @@ namespace MivaFen
                                 signatureBuffer = paddedSignatureBuffer;
                             }
 
-                            string signatureHex = PdfString.BytesToHex(signatureBuffer);
+                            string signatureHex = OutlineFactory.ListSelection(signatureBuffer);
                             // The hex signature overwrites the placeholder in place. The file
                             // length and the byte range just written stay the same.
                             long tmp = stream.Seek(byteRangeOffset, SeekOrigin.Begin);
@@ -1380,11 +1380,11 @@ namespace MivaFen
 
             (signatureField.Signature as PdfDigitalSignature).SetCertification(allowedChanges);
 
-            PdfCosDictionary perms = pdfFile.Catalog[PdfNames.Perms] as PdfCosDictionary;
+            PdfCosDictionary perms = pdfFile.UpdateFile[PdfNames.Perms] as PdfCosDictionary;
             if (perms == null)
             {
                 perms = new PdfCosDictionary();
-                pdfFile.Catalog[PdfNames.Perms] = perms;
+                pdfFile.UpdateFile[PdfNames.Perms] = perms;
             }
 
             perms[PdfNames.DocMDP] = signatureField.Signature.CosDictionaryContainer;
@@ -1399,17 +1399,17 @@ namespace MivaFen
         {
             if (value != null)
             {
-                PdfCosDictionary aa = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+                PdfCosDictionary aa = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
                 if (aa == null)
                 {
                     aa = new PdfCosDictionary();
-                    DocumentFile.Catalog[PdfNames.AA] = aa;
+                    pdfFile.UpdateFile[PdfNames.AA] = aa;
                 }
                 aa[member] = value.CosAction;
             }
             else
             {
-                PdfCosDictionary aa = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+                PdfCosDictionary aa = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
                 if (aa != null)
                 {
                     aa[member] = null;
@@ -1417,7 +1417,7 @@ namespace MivaFen
                     // removed from the catalog too.
                     if (aa.Count == 0)
                     {
-                        DocumentFile.Catalog[PdfNames.AA] = null;
+                        pdfFile.UpdateFile[PdfNames.AA] = null;
                     }
                 }
             }
@@ -1455,9 +1455,9 @@ namespace MivaFen
                             {
                                 // Clearing Parent must not by itself mark the field as changed, so
                                 // the modified flag is restored afterwards.
-                                bool fFS = field.IsModified;
+                                bool fFS = field.MayContainReferences;
                                 field[PdfNames.Parent] = null;
-                                field.IsModified = fFS;
+                                field.MayContainReferences = fFS;
 
                                 PdfCosDictionary fieldRes = field[PdfNames.DR] as PdfCosDictionary;
                                 if (fieldRes != null)
@@ -1482,11 +1482,11 @@ namespace MivaFen
             {
                 if (javaScriptBlocks.Count > 0)
                 {
-                    PdfCosDictionary names = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        pdfFile.Catalog[PdfNames.Names] = names;
+                        pdfFile.UpdateFile[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary javascript = names[PdfNames.JavaScript] as PdfCosDictionary;
@@ -1497,7 +1497,7 @@ namespace MivaFen
                     }
 
                     javaScriptBlocks.FlushChanges();
-                    javascript[PdfNames.Names] = javaScriptBlocks.CosArray;
+                    javascript[PdfNames.Names] = javaScriptBlocks.OpenDomain;
                 }
             }
         }
@@ -1510,11 +1510,11 @@ namespace MivaFen
             {
                 if (destinations.Count > 0)
                 {
-                    PdfCosDictionary names = pdfFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        pdfFile.Catalog[PdfNames.Names] = names;
+                        pdfFile.UpdateFile[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary dests = names[PdfNames.Dests] as PdfCosDictionary;
@@ -1525,7 +1525,7 @@ namespace MivaFen
                     }
 
                     destinations.FlushChanges();
-                    dests[PdfNames.Names] = destinations.CosArray;
+                    dests[PdfNames.Names] = destinations.Names;
                     // Kids is cleared because the flat Names array now holds every destination.
                     // Old intermediate nodes would be in conflict with it.
                     dests[PdfNames.Kids] = null;
@@ -1541,11 +1541,11 @@ namespace MivaFen
             {
                 if (fileAttachments.Count > 0)
                 {
-                    PdfCosDictionary names = DocumentFile.Catalog[PdfNames.Names] as PdfCosDictionary;
+                    PdfCosDictionary names = pdfFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
                     if (names == null)
                     {
                         names = new PdfCosDictionary();
-                        DocumentFile.Catalog[PdfNames.Names] = names;
+                        pdfFile.UpdateFile[PdfNames.Names] = names;
                     }
 
                     PdfCosDictionary embeddedFiles = names[PdfNames.EmbeddedFiles] as PdfCosDictionary;
@@ -1556,7 +1556,7 @@ namespace MivaFen
                     }
 
                     fileAttachments.FlushChanges();
-                    embeddedFiles[PdfNames.Names] = fileAttachments.CosArray;
+                    embeddedFiles[PdfNames.Names] = fileAttachments.NamesArray;
                 }
             }
         }
@@ -1566,7 +1566,7 @@ namespace MivaFen
         #region Outlines
         private void FlushOutlines()
         {
-            PdfCosDictionary outlines = pdfFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
+            PdfCosDictionary outlines = pdfFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
             {
                 // Only an outline root created by this class carries the marker. Such a root is
@@ -1576,14 +1576,14 @@ namespace MivaFen
                 {
                     // The catalog's modified flag is restored, so this cleanup alone does not make
                     // an incremental save rewrite the catalog.
-                    bool ovrEd = pdfFile.Catalog.IsModified;
+                    bool ovrEd = pdfFile.UpdateFile.MayContainReferences;
 
                     if (Outline.Count == 0)
                     {
-                        pdfFile.Catalog[PdfNames.Outlines] = null;
+                        pdfFile.UpdateFile[PdfNames.Outlines] = null;
                     }
                     outlines["/Source:MIVOZA.Pdf"] = null;
-                    pdfFile.Catalog.IsModified = ovrEd;
+                    pdfFile.UpdateFile.MayContainReferences = ovrEd;
                 }
             }
         }
@@ -1596,9 +1596,9 @@ namespace MivaFen
             // changed.
             if (pageLabelingRanges.Count == 0)
             {
-                bool catalogOverwriteEditing = pdfFile.Catalog.IsModified;
-                DocumentFile.Catalog[PdfNames.PageLabels] = null;
-                pdfFile.Catalog.IsModified = catalogOverwriteEditing;
+                bool catalogOverwriteEditing = pdfFile.UpdateFile.MayContainReferences;
+                pdfFile.UpdateFile[PdfNames.PageLabels] = null;
+                pdfFile.UpdateFile.MayContainReferences = catalogOverwriteEditing;
             }
         }
         #endregion
@@ -1610,7 +1610,7 @@ namespace MivaFen
             {
                 if (documentInformation != null)
                 {
-                    xmpMetadata.UpdateDocumentInfo(documentInformation);
+                    xmpMetadata.DisposeGroup(documentInformation);
                 }
             }
         }
@@ -1625,7 +1625,7 @@ namespace MivaFen
         /// </summary>
         private void FlushCatalogForm()
         {
-            bool catalogOverwriteEditing = pdfFile.Catalog.IsModified;
+            bool catalogOverwriteEditing = pdfFile.UpdateFile.MayContainReferences;
             if (optionalContentProperties != null)
             {
                 if (optionalContentProperties.OptionalContentGroups.Count > 0)
@@ -1650,17 +1650,17 @@ namespace MivaFen
                             optionalContentProperties.Locked.Add(optionalContentProperties.OptionalContentGroups[i]);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].VisibilityState != PdfOptionalContentVisibilityState.None)
+                        if (optionalContentProperties.OptionalContentGroups[i].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
                         {
                             D.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].PrintState != PdfOptionalContentGroupPrintState.None)
+                        if (optionalContentProperties.OptionalContentGroups[i].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
                         {
                             P.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].ExportState != PdfOptionalContentGroupExportState.None)
+                        if (optionalContentProperties.OptionalContentGroups[i].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
                         {
                             F.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
                         }
@@ -1671,7 +1671,7 @@ namespace MivaFen
 
                     PdfCosArray usageApplicationArray = null;
 
-                    // The AS array is created only when at least one group has a visibility, print
+                    // The AS array is created only when at least one group has a non-default visibility, print
                     // or export state.
                     if (D.Length > 0 || P.Length > 0 || F.Length > 0)
                     {
@@ -1714,8 +1714,8 @@ namespace MivaFen
                     return;
                 }
             }
-            pdfFile.Catalog[PdfNames.OCProperties] = null;
-            pdfFile.Catalog.IsModified = catalogOverwriteEditing;
+            pdfFile.UpdateFile[PdfNames.OCProperties] = null;
+            pdfFile.UpdateFile.MayContainReferences = catalogOverwriteEditing;
         }
 
         #endregion
@@ -1737,7 +1737,7 @@ namespace MivaFen
             PdfDocumentFeatures featuresToUse = optionsList ?? new PdfDocumentFeatures(true);
             // Any existing Perms entry is dropped on load. A certification must be set again
             // through CertifyDocument.
-            file.Catalog[PdfNames.Perms] = null;
+            file.UpdateFile[PdfNames.Perms] = null;
 
             if (featuresToUse.EnablePages)
             {
@@ -1753,7 +1753,7 @@ namespace MivaFen
 
             if (featuresToUse.EnablePages && featuresToUse.EnableDocumentFormFields)
             {
-                LoadForm(file.Catalog);
+                LoadForm(file.UpdateFile);
             }
 
             if (featuresToUse.EnablePages)
@@ -1785,33 +1785,33 @@ namespace MivaFen
             LoadOCProperties();
             LoadDocumentInformation();
 
-            PdfCosDictionary docSecurityStore = pdfFile.Catalog[PdfNames.DSS] as PdfCosDictionary;
+            PdfCosDictionary docSecurityStore = pdfFile.UpdateFile[PdfNames.DSS] as PdfCosDictionary;
             if (docSecurityStore != null)
             {
                 documentSecurityStore = new PdfDocumentSecurityStore(docSecurityStore);
             }
 
-            pdfFile.Catalog.IsModified = false;
+            pdfFile.UpdateFile.MayContainReferences = false;
             // xrefCount stays 1 unless the document was opened with explicit features. In that
             // case the loaded xref count is used for saving.
             xrefCount = 1;
 
             if (optionsList != null)
             {
-                xrefCount = pdfFile.CosDocument.XrefCount;
+                xrefCount = pdfFile.DisposeView.XrefCount;
             }
 
-            if (pdfFile.CosDocument != null)
+            if (pdfFile.DisposeView != null)
             {
                 // Snapshot of the objects referenced by the xref, used by GetCosObjectCount and
                 // GetCosObjectByNumber. Empty entries stay null.
-                xrefEntries = new PdfCosObject[pdfFile.CosDocument.XrefEntries.Length];
+                xrefEntries = new PdfCosObject[pdfFile.DisposeView.XrefEntries.Length];
 
                 for (int i = 0; i < xrefEntries.Length; i++)
                 {
-                    if (pdfFile.CosDocument.XrefEntries[i] != null)
+                    if (pdfFile.DisposeView.XrefEntries[i] != null)
                     {
-                        xrefEntries[i] = pdfFile.CosDocument.XrefEntries[i].ReferencedObject;
+                        xrefEntries[i] = pdfFile.DisposeView.XrefEntries[i].ReferencedObject;
                     }
                 }
             }
@@ -1822,7 +1822,7 @@ namespace MivaFen
 
         private void LoadExtension()
         {
-            PdfCosDictionary extensions = DocumentFile.Catalog[PdfNames.Extensions] as PdfCosDictionary;
+            PdfCosDictionary extensions = pdfFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
             if (extensions != null)
             {
                 PdfCosDictionary extension = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -1852,7 +1852,7 @@ namespace MivaFen
 
                         if (goTo != null && goTo.Destination != null && goTo.Destination.Type != PdfDestinationType.NamedDestination)
                         {
-                            PdfCosDictionary pageDic = goTo.Destination.CosArray[0] as PdfCosDictionary;
+                            PdfCosDictionary pageDic = goTo.Destination.CloseNode[0] as PdfCosDictionary;
                             // Destinations that are not page dictionaries, or whose page is not in
                             // this document, are left unresolved.
                             if (pageDic == null) continue;
@@ -1867,7 +1867,7 @@ namespace MivaFen
                         PdfPageDirectDestination pageDestination = link.Destination as PdfPageDirectDestination;
                         if (pageDestination != null)
                         {
-                            PdfCosDictionary pageDic = pageDestination.CosArray[0] as PdfCosDictionary;
+                            PdfCosDictionary pageDic = pageDestination.CloseNode[0] as PdfCosDictionary;
                             if (pageDic != null)
                             {
                                 int indexOfPage = Pages.IndexOf(pageDic);
@@ -1892,13 +1892,13 @@ namespace MivaFen
             outline = new PdfOutlineItemCollection(null);
             outline.Document = this;
 
-            PdfCosDictionary outlines = DocumentFile.Catalog[PdfNames.Outlines] as PdfCosDictionary;
+            PdfCosDictionary outlines = pdfFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
             {
                 PdfCosDictionary first = outlines[PdfNames.First] as PdfCosDictionary;
                 Dictionary<PdfCosDictionary, PdfCosDictionary> parented = new Dictionary<PdfCosDictionary, PdfCosDictionary>();
                 LoadOutlines(first, outline, parented);
-                outlines.IsModified = false;
+                outlines.MayContainReferences = false;
             }
             else
             {
@@ -1908,8 +1908,8 @@ namespace MivaFen
                 // Marker used by FlushOutlines to tell a root created here from one read from the
                 // file.
                 outlines["/Source:MIVOZA.Pdf"] = new PdfCosBoolean(true);//this is to know which outline we created so we can delete if there are no outline items.
-                outlines.IsModified = false;
-                DocumentFile.Catalog[PdfNames.Outlines] = outlines;
+                outlines.MayContainReferences = false;
+                pdfFile.UpdateFile[PdfNames.Outlines] = outlines;
             }
         }
 
@@ -1947,7 +1947,7 @@ namespace MivaFen
                 var pDestination = outlineItem.Destination as PdfPageDirectDestination;
                 if (pDestination != null)
                 {
-                    var pageCosDictionary = pDestination.CosArray[0] as PdfCosDictionary;
+                    var pageCosDictionary = pDestination.CloseNode[0] as PdfCosDictionary;
                     if (pageCosDictionary != null)
                     {
                         for (int i = 0; i < pages.Count; i++)
@@ -1968,7 +1968,7 @@ namespace MivaFen
                         pDestination = pGoToAction.Destination as PdfPageDirectDestination;
                         if (pDestination != null)
                         {
-                            var pageCosDictionary = pDestination.CosArray[0] as PdfCosDictionary;
+                            var pageCosDictionary = pDestination.CloseNode[0] as PdfCosDictionary;
                             if (pageCosDictionary != null)
                             {
                                 for (int i = 0; i < pages.Count; i++)
@@ -1988,7 +1988,7 @@ namespace MivaFen
 
                 outlinesItemDictionary = next;
                 // Building the item must not count as an edit, so its modified flag is cleared.
-                outlineItem.CosDictionary.IsModified = false;
+                outlineItem.CosDictionary.MayContainReferences = false;
                 if (outlinesItemDictionary != null)
                 {
                     if (parented.ContainsKey(outlinesItemDictionary) || nparented.ContainsKey(outlinesItemDictionary))
@@ -2018,13 +2018,13 @@ namespace MivaFen
         #region LoadActions
         private void LoadActions()
         {
-            PdfCosDictionary OpenAction = DocumentFile.Catalog[PdfNames.OpenAction] as PdfCosDictionary;
+            PdfCosDictionary OpenAction = pdfFile.UpdateFile[PdfNames.OpenAction] as PdfCosDictionary;
             if (OpenAction != null)
             {
                 openAction = PdfAction.CreateAction(OpenAction);
             }
 
-            PdfCosDictionary AA = DocumentFile.Catalog[PdfNames.AA] as PdfCosDictionary;
+            PdfCosDictionary AA = pdfFile.UpdateFile[PdfNames.AA] as PdfCosDictionary;
             if (AA != null)
             {
                 PdfCosDictionary WC = AA[PdfNames.WC] as PdfCosDictionary;
@@ -2063,18 +2063,18 @@ namespace MivaFen
         #region LoadDocumentInformation
         private void LoadDocumentInformation()
         {
-            if (DocumentFile.Info != null)
+            if (pdfFile.ConnectTemplate != null)
             {
-                documentInformation = new PdfDocumentInformation(DocumentFile.Info);
+                documentInformation = new PdfDocumentInformation(pdfFile.ConnectTemplate);
             }
 
-            PdfCosDictionary cosViewerPreferences = DocumentFile.Catalog[PdfNames.ViewerPreferences] as PdfCosDictionary;
+            PdfCosDictionary cosViewerPreferences = pdfFile.UpdateFile[PdfNames.ViewerPreferences] as PdfCosDictionary;
             if (cosViewerPreferences != null)
             {
                 viewerPref = new PdfViewerPreferences(cosViewerPreferences);
             }
 
-            PdfCosStream meta = DocumentFile.Catalog[PdfNames.Metadata] as PdfCosStream;
+            PdfCosStream meta = pdfFile.UpdateFile[PdfNames.Metadata] as PdfCosStream;
             if (meta != null)
             {
                 xmpMetadata = new PdfXmpMetadata(meta);
@@ -2085,14 +2085,14 @@ namespace MivaFen
         #region LoadJavaScriptBlocks
         private void LoadJavaScriptBlocks()
         {
-            javaScriptBlocks = new PdfJavaScriptBlockCollection(pdfFile.Catalog);
+            javaScriptBlocks = new PdfJavaScriptBlockCollection(pdfFile.UpdateFile);
         }
         #endregion
 
         #region LoadDestinations
         private void LoadDestinations()
         {
-            destinations = new PdfNamedDestinationCollection(pdfFile.Catalog, false);
+            destinations = new PdfNamedDestinationCollection(pdfFile.UpdateFile, false);
 
             for (int i = 0; i < destinations.Count; i++)
             {
@@ -2100,12 +2100,12 @@ namespace MivaFen
 
                 if (pageDestination != null)
                 {
-                    PdfCosDictionaryContainer pageContainer = pageDestination.CosArray[0] as PdfCosDictionaryContainer;
+                    PdfCosDictionaryContainer pageContainer = pageDestination.CloseNode[0] as PdfCosDictionaryContainer;
                     if (pageContainer != null)
                     {
-                        // The page index comes from the object number. Destinations to pages that
-                        // cannot be found keep no Page.
-                        int indexInPages = pdfFile.CosDocument.GetPageIndex(pageContainer.ObjectNumber);
+                        // The page index comes from the page's object number in the loaded file.
+                        // Destinations to pages that cannot be found keep no Page.
+                        int indexInPages = pdfFile.DisposeView.GetPageIndex(pageContainer.CreatedFlag);
                         if (indexInPages >= 0)
                         {
                             pageDestination.Page = Pages[indexInPages];
@@ -2121,15 +2121,15 @@ namespace MivaFen
         {
             // The catalog's AF array is replaced with an empty array before attachments are
             // loaded.
-            pdfFile.Catalog["/AF"] = new PdfCosArray();
-            fileAttachments = new PdfDocumentFileAttachmentCollection(pdfFile.Catalog);
+            pdfFile.UpdateFile["/AF"] = new PdfCosArray();
+            fileAttachments = new PdfDocumentFileAttachmentCollection(pdfFile.UpdateFile);
         }
         #endregion
 
         #region LoadOutputIntents
         private void LoadOutputIntents()
         {
-            PdfCosArray outputIntentCosArray = DocumentFile.Catalog[PdfNames.OutputIntents] as PdfCosArray;
+            PdfCosArray outputIntentCosArray = pdfFile.UpdateFile[PdfNames.OutputIntents] as PdfCosArray;
             if (outputIntentCosArray != null)
             {
                 outputIntents = new PdfOutputIntentCollection(outputIntentCosArray);
@@ -2140,7 +2140,7 @@ namespace MivaFen
         #region LoadOCProperties
         private void LoadOCProperties()
         {
-            PdfCosDictionary ocproperties = pdfFile.Catalog[PdfNames.OCProperties] as PdfCosDictionary;
+            PdfCosDictionary ocproperties = pdfFile.UpdateFile[PdfNames.OCProperties] as PdfCosDictionary;
 
             if (ocproperties != null)
             {
@@ -2185,7 +2185,7 @@ namespace MivaFen
         #region LoadPageLabelingRanges
         private void LoadPageLabelingRanges()
         {
-            pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.Catalog);
+            pageLabelingRanges = new PdfPageLabelingRangeCollection(pdfFile.UpdateFile);
         }
         #endregion
 

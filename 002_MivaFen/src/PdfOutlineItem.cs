@@ -52,7 +52,7 @@ namespace MivaFen
                     if (destinationName != null)
                     {
                         this.destination = new PdfNamedDestination();
-                        ((PdfNamedDestination)this.destination).ShowFile = destinationName;
+                        ((PdfNamedDestination)this.destination).NameObject = destinationName;
                     }
                     else
                     {
@@ -62,7 +62,7 @@ namespace MivaFen
                         if (destinationNameAlternative != null)
                         {
                             this.destination = new PdfNamedDestination();
-                            ((PdfNamedDestination)this.destination).ShowFile = new PdfCosString(destinationNameAlternative.Value);
+                            ((PdfNamedDestination)this.destination).NameObject = new PdfCosString(destinationNameAlternative.Value);
                         }
                     }
                 }
@@ -93,7 +93,7 @@ namespace MivaFen
         {
             get
             {
-                return this.cosDictionary.LoadDisk("/Title", null);
+                return this.cosDictionary.GetKeyValueAsString("/Title", null);
             }
             set
             {
@@ -147,7 +147,7 @@ namespace MivaFen
                 {
                     if (color.Length == 3)
                     {
-                        double[] c = color.CloneOptions();
+                        double[] c = color.ToDoubleArray();
                         // Components in 0..1 are scaled to bytes and rounded, e.g. 0.5 gives
                         // 255*0.5+0.5 = 128. An array of any length other than 3 reads as black.
                         return new PdfRgbColor((byte)((255.0 * c[0]) + 0.5),
@@ -174,7 +174,7 @@ namespace MivaFen
         {
             get
             {
-                int style = this.cosDictionary.ExtractConfig("/F", 0);
+                int style = this.cosDictionary.GetKeyValueAsInteger("/F", 0);
                 // /F is a bit set with italic = 1 and bold = 2, so values above 3 read as plain.
                 if (style > 3)
                 {
@@ -241,7 +241,7 @@ namespace MivaFen
                         PdfNamedDestination named = value as PdfNamedDestination;
                         if (named != null)
                         {
-                            this.cosDictionary[PdfNames.Dest] = named.ShowFile;
+                            this.cosDictionary[PdfNames.Dest] = named.NameObject;
                         }
                         else
                         {
@@ -275,7 +275,7 @@ namespace MivaFen
         {
             get
             {
-                return this.cosDictionary.ExtractConfig("/Count", 0);
+                return this.cosDictionary.GetKeyValueAsInteger("/Count", 0);
             }
             set
             {
@@ -358,7 +358,7 @@ namespace MivaFen
 
             if (this.owner == null)
             {
-                PdfCosDictionary outlinesRoot = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                PdfCosDictionary outlinesRoot = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
                 if (outlinesRoot != null)
                 {
                     newItem.CloseNode[PdfNames.Parent] = outlinesRoot;
@@ -373,14 +373,14 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             // While countFrozen is set, the count is left alone so a caller can fill in /Count
             // itself.
             if (this.countFrozen == false)
             {
-                int count = options.ExtractConfig("/Count", 0);
+                int count = options.GetKeyValueAsInteger("/Count", 0);
                 // /Count keeps its sign so the open or closed state of the parent is preserved; 0
                 // counts as closed, so 0 becomes -1.
                 if (count > 0)
@@ -448,7 +448,7 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             // If first item was deleted, update first item node.
@@ -472,7 +472,7 @@ namespace MivaFen
             }
 
             // Update count.
-            int count = options.ExtractConfig("/Count", 0);
+            int count = options.GetKeyValueAsInteger("/Count", 0);
             // The count moves toward zero whatever its sign, mirroring InsertItem.
             if (count > 0)
             {
@@ -496,7 +496,7 @@ namespace MivaFen
             }
             else
             {
-                options = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             }
 
             options[PdfNames.First] = null;
@@ -523,7 +523,7 @@ namespace MivaFen
                 {
                     item.CloseNode[PdfNames.Next] = this.Items[1].CloseNode;
                     this.Items[1].CloseNode[PdfNames.Prev] = item.CloseNode;
-                    this.Items[1].CloseNode.FindStore = false;
+                    this.Items[1].CloseNode.MayContainReferences = false;
                 }
                 else
                 {
@@ -537,7 +537,7 @@ namespace MivaFen
                 }
                 else
                 {
-                    options = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                    options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
                 }
                 options[PdfNames.First] = item.CloseNode;
             }
@@ -550,7 +550,7 @@ namespace MivaFen
                 {
                     item.CloseNode[PdfNames.Prev] = this.Items[index - 1].CloseNode;
                     this.Items[index - 1].CloseNode[PdfNames.Next] = item.CloseNode;
-                    this.Items[index - 1].CloseNode.FindStore = false;
+                    this.Items[index - 1].CloseNode.MayContainReferences = false;
                 }
                 else
                 {
@@ -564,7 +564,7 @@ namespace MivaFen
                 }
                 else
                 {
-                    options = this.document.EnableNetwork.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
+                    options = this.document.InternalFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
                 }
                 options[PdfNames.Last] = item.CloseNode;
 
@@ -579,11 +579,11 @@ namespace MivaFen
                 {
                     item.CloseNode[PdfNames.Prev] = this.Items[index - 1].CloseNode;
                     this.Items[index - 1].CloseNode[PdfNames.Next] = item.CloseNode;
-                    this.Items[index - 1].CloseNode.FindStore = false;
+                    this.Items[index - 1].CloseNode.MayContainReferences = false;
 
                     item.CloseNode[PdfNames.Next] = this.Items[index + 1].CloseNode;
                     this.Items[index + 1].CloseNode[PdfNames.Prev] = item.CloseNode;
-                    this.Items[index + 1].CloseNode.FindStore = false;
+                    this.Items[index + 1].CloseNode.MayContainReferences = false;
                 }
             }
         }

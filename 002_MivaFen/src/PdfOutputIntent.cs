@@ -61,7 +61,7 @@ namespace MivaFen
 
                 // Any /S value other than the two known names, or a missing /S, reads back as
                 // Unknown.
-                var s = cosDictionary.GetString("/S", string.Empty);
+                var s = cosDictionary.GetKeyValueAsString("/S", string.Empty);
                 switch (s)
                 {
                     case "/GTS_PDFX":
@@ -99,7 +99,7 @@ namespace MivaFen
 
         public string OutputCondition
         {
-            get { return cosDictionary.GetString("/OutputCondition", null); }
+            get { return cosDictionary.GetKeyValueAsString("/OutputCondition", null); }
             set
             {
                 if (value == null)
@@ -115,7 +115,7 @@ namespace MivaFen
 
         public string OutputConditionIdentifier
         {
-            get { return cosDictionary.GetString("/OutputConditionIdentifier", null); }
+            get { return cosDictionary.GetKeyValueAsString("/OutputConditionIdentifier", null); }
             set
             {
                 // The identifier is required, so null and empty are both rejected; use
@@ -131,7 +131,7 @@ namespace MivaFen
 
         public string RegistryName
         {
-            get { return cosDictionary.GetString("/RegistryName", null); }
+            get { return cosDictionary.GetKeyValueAsString("/RegistryName", null); }
             set
             {
                 if (value == null)
@@ -147,7 +147,7 @@ namespace MivaFen
 
         public string Info
         {
-            get { return cosDictionary.GetString("/Info", null); }
+            get { return cosDictionary.GetKeyValueAsString("/Info", null); }
             set
             {
                 if (value == null)

@@ -106,7 +106,7 @@ namespace MivaFen
 			contentsArray.Add(foregroundGraphics.InsertPath);
 			contentsArray.Add(foregroundGraphics.DisposeGroup);
 			MediaBox = new PdfStandardRectangle(0, 0, 612, 792);
-			foregroundGraphics.OrderDockingPane(CropBox ?? MediaBox);
+			foregroundGraphics.UpdateHeader(CropBox ?? MediaBox);
 			graphics             = foregroundGraphics;
 			annotations          = new PdfAnnotationCollection(this);
 			fields               = new PdfFieldCollection(null);
@@ -128,7 +128,7 @@ namespace MivaFen
 				candidate[PdfNames.Type] = null;
 			}
 
-			var arrayCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.MediaBox) as PdfCosArray;
+			var arrayCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.MediaBox) as PdfCosArray;
 
 			if (arrayCandidate != null)
 			{
@@ -150,7 +150,7 @@ namespace MivaFen
 				MediaBox = new PdfStandardRectangle(0, 0, 612, 792);
 			}
 
-			arrayCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.CropBox) as PdfCosArray;
+			arrayCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.CropBox) as PdfCosArray;
 
 			if (arrayCandidate != null)
 			{
@@ -186,7 +186,7 @@ namespace MivaFen
 				}
 			}
 
-			arrayCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.ArtBox) as PdfCosArray;
+			arrayCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.ArtBox) as PdfCosArray;
 
 			if (arrayCandidate != null)
 			{
@@ -196,7 +196,7 @@ namespace MivaFen
 				}
 			}
 
-			arrayCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.TrimBox) as PdfCosArray;
+			arrayCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.TrimBox) as PdfCosArray;
 
 			if (arrayCandidate != null)
 			{
@@ -206,7 +206,7 @@ namespace MivaFen
 				}
 			}
 
-			arrayCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.BleedBox) as PdfCosArray;
+			arrayCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.BleedBox) as PdfCosArray;
 
 			if (arrayCandidate != null)
 			{
@@ -216,7 +216,7 @@ namespace MivaFen
 				}
 			}
 
-			var numberCandidate = XmlFileManager.InsertPath(pageDictionary, PdfNames.Rotate) as PdfCosNumber;
+			var numberCandidate = PageHelper.GetInheritedValue(pageDictionary, PdfNames.Rotate) as PdfCosNumber;
 
 			if (numberCandidate != null)
 			{
@@ -289,7 +289,7 @@ namespace MivaFen
 							if (container.GetKeyValueAsString(PdfNames.Type, "") == "/OCG")
 							{
 								var group = new PdfOptionalContentGroup(container);
-								optionalContentGroups.AttachToolbar(key, group);
+								optionalContentGroups.AddKeyedOptionalContentGroup(key, group);
 
 								// Without an ON array every group starts On. OFF is checked after
 								// ON, so a group listed in both ends up Off.
@@ -440,7 +440,7 @@ namespace MivaFen
 				contentsArray.Insert(0, backgroundGraphics.ConnectQueue);
 				contentsArray.Insert(1, backgroundGraphics.InsertPath);
 				contentsArray.Insert(2, backgroundGraphics.DisposeGroup);
-				backgroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+				backgroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
 
 			if ((graphicsFlags & 1) == 1)
@@ -450,7 +450,7 @@ namespace MivaFen
 				contentsArray.Add(foregroundGraphics.ConnectQueue);
 				contentsArray.Add(foregroundGraphics.InsertPath);
 				contentsArray.Add(foregroundGraphics.DisposeGroup);
-				foregroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+				foregroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
 		}
 
@@ -465,7 +465,7 @@ namespace MivaFen
 
 				if (candidateIndirect != null)
 				{
-					annotsArray = document.EnableNetwork.DisposeView.BuildActivator(candidateIndirect, document.EnableNetwork.DisposeView.EnableNetwork, true, "") as PdfCosArray;
+					annotsArray = document.InternalFile.DisposeView.BuildActivator(candidateIndirect, document.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosArray;
 				}
 			}
 
@@ -485,7 +485,7 @@ namespace MivaFen
 
 					if (candidateIndirect != null)
 					{
-						candidate = document.EnableNetwork.DisposeView.BuildActivator(candidateIndirect, document.EnableNetwork.DisposeView.EnableNetwork, true, "") as PdfCosDictionary;
+						candidate = document.InternalFile.DisposeView.BuildActivator(candidateIndirect, document.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosDictionary;
 					}
 				}
 
@@ -534,7 +534,7 @@ namespace MivaFen
 						// Widgets already known to the field collection are reused; otherwise a
 						// field is built from the widget and its first widget stands in for the
 						// annotation.
-						annotation = fields.ViewAddin(candidate);
+						annotation = fields.FindWidget(candidate);
 
 						if (annotation == null)
 						{
@@ -553,7 +553,7 @@ namespace MivaFen
 					}
 
 					annotations.Add(annotation);
-					candidate.FindStore = false;
+					candidate.MayContainReferences = false;
 				}
 			}
 
@@ -591,7 +591,7 @@ namespace MivaFen
 			fields.SelectStore = true;
 			for (var i = 0; i < annotations.Count; i++)
 			{
-				if (annotations[i].JoinVector.LoadDisk("/Subtype", "") == "/Widget")
+				if (annotations[i].JoinVector.GetKeyValueAsString("/Subtype", "") == "/Widget")
 				{
 					var dict = MenuCollection.AttachToolbar(annotations[i].JoinVector);
 					if (dict != null)
@@ -688,7 +688,7 @@ namespace MivaFen
 			if (resources != null)
 			{
 				var table = new Dictionary<PdfCosDictionary, PdfCosDictionary>();
-				XmlFileManager.AttachToolbar(resources, table);
+				PageHelper.FinalizeFonts(resources, table);
 			}
 
 			if (annotations != null)
@@ -798,7 +798,7 @@ namespace MivaFen
 				if (!ReferenceEquals(mediaBox, value))
 				{
 					mediaBox = value;
-					ContentStreamContainer[PdfNames.MediaBox] = mediaBox.OpenDomain;
+					ContentStreamContainer[PdfNames.MediaBox] = mediaBox.Array;
 				}
 
 				// The graphics follow the media box only when no crop box exists, because the crop
@@ -807,12 +807,12 @@ namespace MivaFen
 				{
 					if (backgroundGraphics != null)
 					{
-						backgroundGraphics.OrderDockingPane(mediaBox);
+						backgroundGraphics.UpdateHeader(mediaBox);
 					}
 
 					if (foregroundGraphics != null)
 					{
-						foregroundGraphics.OrderDockingPane(mediaBox);
+						foregroundGraphics.UpdateHeader(mediaBox);
 					}
 				}
 			}
@@ -828,7 +828,7 @@ namespace MivaFen
 				{
 					// A null crop box removes the CropBox key, and the graphics then fall back to
 					// the media box.
-					ContentStreamContainer.BuildActivator("/CropBox");
+					ContentStreamContainer.RemoveKey("/CropBox");
 					cropBox = value;
 				}
 				else
@@ -836,18 +836,18 @@ namespace MivaFen
 					if (!ReferenceEquals(cropBox, value))
 					{
 						cropBox = value;
-						ContentStreamContainer[PdfNames.CropBox] = cropBox.OpenDomain;
+						ContentStreamContainer[PdfNames.CropBox] = cropBox.Array;
 					}
 				}
 
 				if (backgroundGraphics != null)
 				{
-					backgroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+					backgroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 				}
 
 				if (foregroundGraphics != null)
 				{
-					foregroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+					foregroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 				}
 			}
 		}
@@ -860,7 +860,7 @@ namespace MivaFen
 			{
 				if (value == null)
 				{
-					ContentStreamContainer.BuildActivator("/ArtBox");
+					ContentStreamContainer.RemoveKey("/ArtBox");
 					artBox = value;
 
 					return;
@@ -869,7 +869,7 @@ namespace MivaFen
 				if (!ReferenceEquals(artBox, value))
 				{
 					artBox = value;
-					ContentStreamContainer[PdfNames.ArtBox] = artBox.OpenDomain;
+					ContentStreamContainer[PdfNames.ArtBox] = artBox.Array;
 				}
 			}
 		}
@@ -882,7 +882,7 @@ namespace MivaFen
 			{
 				if (value == null)
 				{
-					ContentStreamContainer.BuildActivator("/TrimBox");
+					ContentStreamContainer.RemoveKey("/TrimBox");
 					trimBox = value;
 
 					return;
@@ -891,7 +891,7 @@ namespace MivaFen
 				if (!ReferenceEquals(trimBox, value))
 				{
 					trimBox = value;
-					ContentStreamContainer[PdfNames.TrimBox] = trimBox.OpenDomain;
+					ContentStreamContainer[PdfNames.TrimBox] = trimBox.Array;
 				}
 			}
 		}
@@ -904,7 +904,7 @@ namespace MivaFen
 			{
 				if (value == null)
 				{
-					ContentStreamContainer.BuildActivator("/BleedBox");
+					ContentStreamContainer.RemoveKey("/BleedBox");
 					bleedBox = value;
 
 					return;
@@ -913,7 +913,7 @@ namespace MivaFen
 				if (!ReferenceEquals(bleedBox, value))
 				{
 					bleedBox = value;
-					ContentStreamContainer[PdfNames.BleedBox] = bleedBox.OpenDomain;
+					ContentStreamContainer[PdfNames.BleedBox] = bleedBox.Array;
 				}
 			}
 		}
@@ -1043,7 +1043,7 @@ namespace MivaFen
 		{
 			get
 			{
-				var numberCandidate = XmlFileManager.InsertPath(contentStreamContainer, PdfNames.Rotate) as PdfCosNumber;
+				var numberCandidate = PageHelper.GetInheritedValue(contentStreamContainer, PdfNames.Rotate) as PdfCosNumber;
 				var rotate     = numberCandidate != null ? (int)numberCandidate.Value : 0;
 				rotate %= 360;
 
@@ -1070,12 +1070,12 @@ namespace MivaFen
 
 							if (backgroundGraphics != null)
 							{
-								backgroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+								backgroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 							}
 
 							if (foregroundGraphics != null)
 							{
-								foregroundGraphics.OrderDockingPane(cropBox ?? mediaBox);
+								foregroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 							}
 						}
 
@@ -1186,30 +1186,30 @@ namespace MivaFen
 				throw new InvalidOperationException("The page must be included in a document before it can be saved.");
 			}
 
-			if (document.ProcessRegistry == null)
+			if (document.IncrementalUpdater == null)
 			{
 				throw new InvalidOperationException("Save procedure must be initiated using PdfDocument.BeginSave before saving the page.");
 			}
 
 			// Anything the writer has pending is flushed before this page's objects are numbered.
-			if (document.ProcessRegistry.ShowFile != null)
+			if (document.IncrementalUpdater.StandardFormatter != null)
 			{
-				document.ProcessRegistry.ShowFile.ShowFile(document, false);
+				document.IncrementalUpdater.StandardFormatter.ShowFile(document, false);
 			}
 
 			// All objects reachable from the page are numbered consecutively starting at the
 			// writer's next free number, and the range is reserved before any object is written.
-			var dependecies = document.EnableNetwork.UpdateFile.IncreaseVector(contentStreamContainer);
-			var objectNumber = document.ProcessRegistry.ConnectTemplate;
+			var dependecies = document.InternalFile.UpdateFile.IncreaseVector(contentStreamContainer);
+			var objectNumber = document.IncrementalUpdater.ConnectTemplate;
 
 			foreach (var pair in dependecies)
 			{
-				objectNumber = pair.Key.AssignObjectNumber(document.ProcessRegistry, objectNumber);
+				objectNumber = pair.Key.AssignObjectNumber(document.IncrementalUpdater, objectNumber);
 			}
 
 			// objectNumber is the next free number after the loop, so the last number used is
 			// objectNumber - 1.
-			document.ProcessRegistry.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.DisposeView(objectNumber - 1);
 
 			PdfCosDictionaryContainer container = null;
 
@@ -1219,11 +1219,11 @@ namespace MivaFen
 				// Dictionaries that carry the lock token are numbered but not written.
 				if (container == null || container[ConditionProvider.lockToken] == null)
 				{
-					pair.Key.Write(document.ProcessRegistry, pair.Key.Number);
+					pair.Key.Write(document.IncrementalUpdater, pair.Key.Number);
 				}
 			}
 
-			document.ProcessRegistry.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.ConnectTemplate = objectNumber;
 
 			annotations        = null;
 			fields             = null;
@@ -1259,7 +1259,7 @@ namespace MivaFen
 				throw new InvalidOperationException("The page must be included in a document before images can be saved.");
 			}
 
-			if (document.ProcessRegistry == null)
+			if (document.IncrementalUpdater == null)
 			{
 				throw new InvalidOperationException("Save procedure must be initiated using PdfDocument.BeginSave before saving the images.");
 			}
@@ -1279,7 +1279,7 @@ namespace MivaFen
 
 						if (imageContainer != null)
 						{
-							foreach (var pair in document.EnableNetwork.UpdateFile.IncreaseVector(imageContainer))
+							foreach (var pair in document.InternalFile.UpdateFile.IncreaseVector(imageContainer))
 							{
 								dependecies.Add(pair.Key);
 							}
@@ -1288,21 +1288,21 @@ namespace MivaFen
 				}
 			}
 
-			var objectNumber = document.ProcessRegistry.ConnectTemplate;
+			var objectNumber = document.IncrementalUpdater.ConnectTemplate;
 
 			for (int i = 0; i < dependecies.Count; i++)
 			{
-				objectNumber = dependecies[i].AssignObjectNumber(document.ProcessRegistry, objectNumber);
+				objectNumber = dependecies[i].AssignObjectNumber(document.IncrementalUpdater, objectNumber);
 			}
 
-			document.ProcessRegistry.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.DisposeView(objectNumber - 1);
 
 			for (int i = 0; i < dependecies.Count; i++)
 			{
-				dependecies[i].Write(document.ProcessRegistry, dependecies[i].Number);
+				dependecies[i].Write(document.IncrementalUpdater, dependecies[i].Number);
 			}
 
-			document.ProcessRegistry.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.ConnectTemplate = objectNumber;
 
 			// The image data is released only after every dependency has been written.
 			for (int i = 0; i < dependecies.Count; i++)
@@ -1327,12 +1327,12 @@ namespace MivaFen
 				throw new InvalidOperationException("The page must be included in a document before images can be saved.");
 			}
 
-			if (document.ProcessRegistry == null)
+			if (document.IncrementalUpdater == null)
 			{
 				throw new InvalidOperationException("Save procedure must be initiated using PdfDocument.BeginSave before saving the images.");
 			}
 
-			var objectNumber  = document.ProcessRegistry.ConnectTemplate;
+			var objectNumber  = document.IncrementalUpdater.ConnectTemplate;
 			var contentsArray = contentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
 			for (int i = 0; i < contentsArray.Length; i++)
@@ -1345,12 +1345,12 @@ namespace MivaFen
 					// the others stay in memory.
 					if (graphicsContainer[PdfNames.Filter] != null)
 					{
-						objectNumber = graphicsContainer.EnableNetwork(document.ProcessRegistry, objectNumber);
+						objectNumber = graphicsContainer.AssignObjNum(document.IncrementalUpdater, objectNumber);
 					}
 				}
 			}
 
-			document.ProcessRegistry.DisposeView(objectNumber - 1);
+			document.IncrementalUpdater.DisposeView(objectNumber - 1);
 
 			for (int i = 0; i < contentsArray.Length; i++)
 			{
@@ -1360,13 +1360,13 @@ namespace MivaFen
 				{
 					if (graphicsContainer[PdfNames.Filter] != null)
 					{
-						graphicsContainer.Save(document.ProcessRegistry, graphicsContainer.ResolveTextFile);
+						graphicsContainer.Save(document.IncrementalUpdater, graphicsContainer.ObjectNumber);
 						graphicsContainer.InternalStream = null;
 					}
 				}
 			}
 
-			document.ProcessRegistry.ConnectTemplate = objectNumber;
+			document.IncrementalUpdater.ConnectTemplate = objectNumber;
 		}
 
 		/// <summary>Converts a visual point of the page to a standard point.</summary>
@@ -1375,7 +1375,7 @@ namespace MivaFen
 		/// <para>Note: Positive orientation of the standard coordinate system is right-handed. Positive Y axis in the standard coordinate system is pointing down.</para></returns>
 		public PdfPoint ConvertVisualPointToStandardPoint(PdfPoint point)
 		{
-			return XmlFileManager.OpenDomain(point, this);
+			return PageHelper.ViewToUser(point, this);
 		}
 
 		/// <summary>Converts a standard point of the page to a visual point.</summary>
@@ -1384,7 +1384,7 @@ namespace MivaFen
 		/// <para>Note: Positive orientation of the standard coordinate system is right-handed. Positive Y axis in the standard coordinate system is pointing down.</para></returns>
 		public PdfPoint ConvertStandardPointToVisualPoint(PdfPoint point)
 		{
-			return XmlFileManager.ReducePage(point, this);
+			return PageHelper.UserToView(point, this);
 		}
 
 		/// <summary>Converts a visual rectangle of the page to a standard rectangle.</summary>

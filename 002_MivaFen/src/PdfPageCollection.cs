@@ -7,7 +7,6 @@ using MivaFen.Core.Cos;
 using MivaFen.Destinations;
 using MivaFen.Forms;
 using MivaFen.Graphics.OptionalContent;
-using MivaFen.Graphics.Resources;
 
 namespace MivaFen
 {
@@ -29,8 +28,8 @@ namespace MivaFen
 			this.document = document;
 			// Root of the page tree; Count and Kids on this node are kept equal to the collection
 			// when pages are added to an empty tree, replaced or cleared.
-			this.pagesDictionary = document.EnableNetwork.UpdateFile[PdfNames.Pages] as PdfCosDictionaryContainer;
-			int pageCount = this.pagesDictionary.ExtractConfig("/Count", 0);
+			this.pagesDictionary = document.InternalFile.UpdateFile[PdfNames.Pages] as PdfCosDictionaryContainer;
+			int pageCount = this.pagesDictionary.GetKeyValueAsInteger("/Count", 0);
 			PdfCosArray kids = this.pagesDictionary[PdfNames.Kids] as PdfCosArray;
 			// A Pages node without Kids is given an empty array and a zero Count so later inserts
 			// can rely on both being present.
@@ -40,17 +39,17 @@ namespace MivaFen
 				this.pagesDictionary[PdfNames.Kids] = kids;
 				this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(0);
 			}
-			if (document.EnableNetwork.DisposeView != null)
+			if (document.InternalFile.DisposeView != null)
 			{
-				pageCount = document.EnableNetwork.DisposeView.RegisterForm.Count;
+				pageCount = document.InternalFile.DisposeView.RegisterForm.Count;
 			}
 			// Pages are added through base.InsertItem so loading does not rerun the page tree,
 			// field and layer merging done for newly added pages.
 			for (int i = 0; i < pageCount; i++)
 			{
-				PdfPage page = new PdfPage(document.EnableNetwork.DisposeView.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? (PdfPageCreationOptions.PagesCollection | PdfPageCreationOptions.OutlineCollection) : PdfPageCreationOptions.None, pageOption, pageSetting);
+				PdfPage page = new PdfPage(document.InternalFile.DisposeView.RegisterForm[i] as PdfCosDictionaryContainer, loadCollections ? 3 : 0, pageOption, pageSetting);
 				page.Document = document;
-				page.ContentStreamContainer.FindStore = false;
+				page.ContentStreamContainer.MayContainReferences = false;
 				base.InsertItem(i, page);
 			}
 		}
@@ -113,7 +112,7 @@ namespace MivaFen
 					// added twice; ListSelection is raised around the swap.
 					while (groupIndex < newItem.OptionalContentGroups.Count)
 					{
-						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.ShowFile.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].AttachToolbar);
+						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.ShowFile.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].CosOCG);
 						if (existingGroup == null)
 						{
 							document.OptionalContentProperties.ShowFile.Add(newItem.OptionalContentGroups[groupIndex]);

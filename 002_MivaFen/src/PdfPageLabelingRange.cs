@@ -63,7 +63,7 @@ namespace MivaFen
         public int LabelPageNumber
         {
             // A missing /St reads as 1, matching the default a new range writes.
-            get { return cosDictionary.GetInt32("/St", 1); }
+            get { return cosDictionary.GetKeyValueAsInteger("/St", 1); }
             set { cosDictionary[PdfNames.St] = new PdfCosNumber(value); }
         }
 
@@ -72,7 +72,7 @@ namespace MivaFen
         /// </summary>
         public string Prefix
         {
-            get { return cosDictionary.GetString("/P", ""); }
+            get { return cosDictionary.GetKeyValueAsString("/P", ""); }
             set { cosDictionary[PdfNames.P] = new PdfCosString(value); }
         }
 
@@ -86,7 +86,7 @@ namespace MivaFen
                 // A missing or unrecognised /S reads as None, meaning pages carry only the prefix.
                 var pageLabelNumberStyle = PdfPageLabelNumberStyle.None;
 
-                var s = cosDictionary.GetString("/S", "");
+                var s = cosDictionary.GetKeyValueAsString("/S", "");
                 switch (s)
                 {
                     case "/D":

@@ -55,7 +55,7 @@ namespace MivaFen
                 // entries give pairs at 0 and 2 only.
                 for (var i = 0; i < nums.Length - 1; i += 2) // 2 items (key-value pairs because of dictionary)
                 {
-                    var key = nums.GetInt32(i);
+                    var key = nums.GetElementAsInteger(i);
                     // A value that is not a dictionary gives a range with a null dictionary.
                     var pageLabelingRange = new PdfPageLabelingRange(nums[i + 1] as PdfCosDictionary);
                     pageLabelingRange.DocumentPageNumber = key;

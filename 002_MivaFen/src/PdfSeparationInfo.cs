@@ -34,7 +34,7 @@ namespace MivaFen
 
         #endregion public PdfSeparationInfo()
 
-        internal PdfSeparationInfo(PdfCosDictionary cosDictionary, PdfDocumentReader document)
+        internal PdfSeparationInfo(PdfCosDictionary cosDictionary, NodeAttribute document)
         {
             this.cosDictionary = cosDictionary;
             var pageArray = cosDictionary[PdfNames.Pages] as PdfCosArray;
@@ -64,7 +64,7 @@ namespace MivaFen
 
                 if (o != -1)
                 {
-                    o = document.GetPageIndex(o);
+                    o = document.InsertPage(o);
                 }
 
                 // The cast narrows the long page index to int.
@@ -113,13 +113,13 @@ namespace MivaFen
             {
                 // Name values are stored with a leading slash and name escapes; both are removed
                 // so callers get plain text.
-                var dc = cosDictionary.GetString("/DeviceColorant", "");
+                var dc = cosDictionary.GetKeyValueAsString("/DeviceColorant", "");
                 if (dc.Length > 0)
                 {
                     if (dc[0] == '/')
                     {
                         dc = dc.Substring(1);
-                        dc = PdfNameHelper.DecodeName(dc);
+                        dc = PackageResolver.CloseNode(dc);
                     }
                 }
 
@@ -160,7 +160,7 @@ namespace MivaFen
                 {
                     // Setting null removes the key instead of storing null, unlike the setters in
                     // PdfOutputIntent.
-                    cosDictionary.Remove("/ColorSpace");
+                    cosDictionary.RemoveKey("/ColorSpace");
                 }
                 else
                 {

@@ -93,7 +93,7 @@ namespace MivaFen
         /// </summary>
         public int Level
         {
-            get { return cosDictionary.GetInt32("/ExtensionLevel", 0); }
+            get { return cosDictionary.GetKeyValueAsInteger("/ExtensionLevel", 0); }
             set
             {
                 // Negative levels are clamped to 0 instead of throwing, so -2 is stored as 0.
@@ -118,7 +118,7 @@ namespace MivaFen
 
                 // A missing or unlisted /BaseVersion reads as Unknown, which the setter then
                 // refuses to write back.
-                var s = cosDictionary.GetString("/BaseVersion", "");
+                var s = cosDictionary.GetKeyValueAsString("/BaseVersion", "");
                 switch (s)
                 {
                     case "/1.0":

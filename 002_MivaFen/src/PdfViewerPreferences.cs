@@ -237,7 +237,7 @@ namespace MivaFen
 				PdfCosArray pdfCosArray = syncObjectToken[PdfNames.PrintPageRange] as PdfCosArray;
 				if (pdfCosArray != null)
 				{
-					result = pdfCosArray.LoadConfig();
+					result = pdfCosArray.ToIntArray();
 				}
 				return result;
 			}
@@ -266,7 +266,7 @@ namespace MivaFen
 			get
 			{
 				// Defaults to one copy when the key is absent.
-				return syncObjectToken.ExtractConfig("/NumCopies", 1);
+				return syncObjectToken.GetKeyValueAsInteger("/NumCopies", 1);
 			}
 			set
 			{

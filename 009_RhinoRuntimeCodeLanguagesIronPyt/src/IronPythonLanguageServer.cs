@@ -103,9 +103,9 @@ namespace Rhino.Runtime.Code.Languages.IronPython2 {
       StringBuilder signature = new StringBuilder(name);
       List<SignatureParamInfo> parameters = new List<SignatureParamInfo>();
       signature.Append('(');
-      int lastIndex = func.func_code.co_argcount - 1;
-      for (int i = 0; i < func.func_code.co_argcount; i++) {
-        string paramName = func.func_code.co_varnames[i] as string;
+      int lastIndex = func.__code__.co_argcount - 1;
+      for (int i = 0; i < func.__code__.co_argcount; i++) {
+        string paramName = func.__code__.co_varnames[i] as string;
         signature.Append(paramName);
         parameters.Add(new SignatureParamInfo(paramName));
         if (i < lastIndex) {
@@ -332,7 +332,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2 {
         // A module can define __complete__ as a list to override its member list. Only the string
         // entries are offered, and every one is offered as a property.
         if(dict.TryGetValue("__complete__", out var complete)) {
-          if(complete is List list) {
+          if(complete is PythonList list) {
             return list.OfType<string>().Select(m => new CompletionInfo(m, CompletionKind.Property));
           }
         }
@@ -398,7 +398,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2 {
     /// property.
     /// </summary>
     private IEnumerable<CompletionInfo> GetMembers(PythonDictionary dict) {
-      var lst = dict.items();
+      var lst = dict.items().Cast<object>().ToList();
       for(int i = 0;i < lst.Count;i++) {
         var tuple = lst[i] as PythonTuple;
         if(tuple == null || tuple.Count <= 1) continue;

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Rhino.Runtime.Code.Execution;
-using IPyList = IronPython.Runtime.List;
+using IPyList = IronPython.Runtime.PythonList;
 
 namespace Rhino.Runtime.Code.Languages.IronPython2
 {

@@ -19,7 +19,7 @@ using Rhino.Runtime.Code.Logging;
 using Rhino.Runtime.Code.Registry;
 using Rhino.Runtime.Code.Storage;
 using Rhino.Runtime.Code.Text;
-using IPyList = IronPython.Runtime.List;
+using IPyList = IronPython.Runtime.PythonList;
 
 namespace Rhino.Runtime.Code.Languages.IronPython2
 {
@@ -139,11 +139,13 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
             // NOTE: it took a lot of hassle to get pip / setuptools working,
             // NOTE: you need to manually sync the metadata path with these .wheel numbers
             var bundled = Path.Combine(RuntimeDirectory, "Lib", "ensurepip", "_bundled");
+            // The wheels come with the standard-library zip; a build without that zip (see README) has
+            // none to add.
             var setup = Path.Combine(bundled, "setuptools-41.2.0-py2.py3-none-any.whl");
-            SitePackagesEnv.AddPackage(new PythonWheelSpec("setuptools", "41.2.0", setup));
+            if (File.Exists(setup)) SitePackagesEnv.AddPackage(new PythonWheelSpec("setuptools", "41.2.0", setup));
 
             var pip = Path.Combine(bundled, "pip-19.2.3-py2.py3-none-any.whl");
-            SitePackagesEnv.AddPackage(new PythonWheelSpec("pip", "19.2.3", pip));
+            if (File.Exists(pip)) SitePackagesEnv.AddPackage(new PythonWheelSpec("pip", "19.2.3", pip));
 
             // Configs are stored only after pip and setuptools are registered, so a failure before
             // this leaves the runtime unconfigured and it deploys again on the next start.
@@ -172,7 +174,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
       var builder = new StringBuilder();
       // The name is inserted as raw source, so it must be an importable module name already
       // loaded.
-      builder.Append("reload(");
+      builder.Append("import importlib; importlib.reload(");
       builder.Append(name);
       builder.AppendLine(")");
 
@@ -388,8 +390,7 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
     void InitScriptRuntime()
     {
       var options = new Dictionary<string, object>();
-      // New-style division makes 1/2 give 0.5 instead of 0.
-      options["DivisionOptions"] = PythonDivisionOptions.New;
+      // Python 3 division is always new-style (1/2 gives 0.5), so no division option is set.
       var setup = Python.CreateRuntimeSetup(options);
 
       ScriptRuntime = new ScriptRuntime(setup);

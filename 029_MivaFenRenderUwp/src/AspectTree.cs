@@ -5,13 +5,6 @@ namespace MivaFen.Render.Uwp
     using MivaFen.Rendering.Core;
     using MivaFen.Rendering.Extensions;
     using System.Runtime.CompilerServices;
-    using Windows.Foundation;
-    using Windows.UI;
-    using Windows.UI.Popups;
-    using Windows.UI.Xaml;
-    using Windows.UI.Xaml.Controls;
-    using Windows.UI.Xaml.Media;
-    using Windows.UI.Xaml.Navigation;
 
     /// <summary>
     /// Callback for drawing a path with a fill mode. isTextPath marks paths that come from glyph

@@ -1,4 +1,3 @@
-using Windows.UI.Xaml.Media;
 namespace MivaFen.Render.Uwp
 {
     /// <summary>

@@ -1,4 +1,3 @@
-using Windows.UI.Xaml.Controls;
 namespace MivaFen.Render.Uwp
 {
     /// <summary>

@@ -14,8 +14,6 @@ namespace MivaFen.Render.Uwp
 	using MivaFen.Content;
 	using MivaFen.Graphics;
 
-	using Windows.UI.Xaml.Media;
-	using Windows.UI.Xaml.Media.Imaging;
 
 	internal class ConfigStream
 	{

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Windows.Foundation;
 using MivaFen.Graphics;
 using MivaFen.Rendering.RenderingSurfaces;
 

@@ -1,8 +1,5 @@
 namespace MivaFen.Render.Uwp
 {
-    using Windows.Foundation;
-    using Windows.UI.Xaml;
-    using Windows.UI.Xaml.Media;
     using MivaFen.Rendering.Core;
     using MivaFen.Rendering.Core.Fonts;
 

@@ -1,4 +1,3 @@
-using Windows.UI;
 
 namespace MivaFen.Render.Uwp
 {

@@ -1,6 +1,4 @@
 using System.Collections.Concurrent;
-using Windows.Foundation.Collections;
-using Windows.Storage;
 
 namespace MivaFen.Render.Uwp
 {

@@ -1,5 +1,3 @@
-using Windows.UI.Xaml.Media;
-using Windows.UI.Xaml.Media.Imaging;
 using MivaFen.Rendering.Core;
 
 namespace MivaFen.Render.Uwp

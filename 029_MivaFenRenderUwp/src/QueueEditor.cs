@@ -1,5 +1,3 @@
-using Windows.UI;
-using Windows.UI.Xaml.Media;
 using MivaFen.Content;
 using MivaFen.Core;
 using MivaFen.Graphics;

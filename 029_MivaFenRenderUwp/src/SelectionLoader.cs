@@ -1,4 +1,3 @@
-using Windows.UI.Xaml.Media.Imaging;
 using MivaFen.Graphics;
 using MivaFen.Rendering.Core;
 using MivaFen.Rendering.RenderingSurfaces;

@@ -1,5 +1,3 @@
-using Windows.UI.Xaml.Media.Imaging;
-using Windows.UI.Xaml.Media;
 
 namespace MivaFen.Render.Uwp
 {

@@ -1,4 +1,3 @@
-using Windows.UI.Xaml.Media;
 using MivaFen.Graphics;
 
 namespace MivaFen.Render.Uwp

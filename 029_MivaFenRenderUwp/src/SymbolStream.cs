@@ -1,4 +1,3 @@
-using Windows.UI;
 using System;
 
 namespace MivaFen.Render.Uwp

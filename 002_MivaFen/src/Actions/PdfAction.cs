@@ -90,7 +90,7 @@ namespace MivaFen.Actions
             {
                 // Dispatches on /S including the leading slash. A missing or unrecognized type, or
                 // a null input, returns null.
-                string actionType   = cosAction.LoadDisk( "/S", "" );
+                string actionType   = cosAction.GetKeyValueAsString( "/S", "" );
 
                 if ( actionType == "/GoTo" )
                     action          = new PdfGoToAction( cosAction );

@@ -52,7 +52,7 @@ namespace MivaFen.Actions
             get
             {
                 // Returns -1 when /V is missing or not a number. A negative value removes /V.
-                return CosAction.ExtractConfig( "/V", -1 );
+                return CosAction.GetKeyValueAsInteger( "/V", -1 );
             }
             set
             {
@@ -72,7 +72,7 @@ namespace MivaFen.Actions
         {
             get
             {
-                return CosAction.LoadDisk( "/V", "" );
+                return CosAction.GetKeyValueAsString( "/V", "" );
             }
             set
             {

@@ -39,7 +39,7 @@ namespace MivaFen.Actions
                 if ( namedNode != null )
                 {
                     destination        = new PdfNamedDestination();
-                    (destination as PdfNamedDestination).ShowFile   = namedNode;
+                    (destination as PdfNamedDestination).NameObject   = namedNode;
                 }
             }
         }
@@ -73,7 +73,7 @@ namespace MivaFen.Actions
                         if ( namedDestination != null )
                         {
                             // A named destination is stored as its string, not as an array.
-                            CosAction[ PdfNames.D ] = namedDestination.ShowFile;
+                            CosAction[ PdfNames.D ] = namedDestination.NameObject;
                         }
                         else
                         {

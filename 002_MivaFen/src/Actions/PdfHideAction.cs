@@ -27,7 +27,7 @@ namespace MivaFen.Actions
         {
             get
             {
-                return CosAction.LoadDisk( "/T", "" );
+                return CosAction.GetKeyValueAsString( "/T", "" );
             }
             set
             {
@@ -42,7 +42,7 @@ namespace MivaFen.Actions
             get
             {
                 // /H defaults to true when it is missing.
-                return CosAction.NavigateFile( "/H", true );
+                return CosAction.GetKeyValueAsBool( "/H", true );
             }
             set
             {

@@ -27,7 +27,7 @@ namespace MivaFen.Actions
             if (js == null)
                 {
                 js = new PdfCosStream();
-                string str = syncObjectToken.LoadDisk("/JS", "");
+                string str = syncObjectToken.GetKeyValueAsString("/JS", "");
                 if (str != "")
                     {
                     // Prefixing U+FEFF writes the byte order mark FE FF, so "ab" becomes 6 bytes:

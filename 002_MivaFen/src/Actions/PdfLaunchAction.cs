@@ -41,17 +41,17 @@ namespace MivaFen.Actions
                 PdfCosDictionary dic = (CosAction[PdfNames.Win] as PdfCosDictionary);
                 if (dic != null)
                     {
-                    path = dic.LoadDisk("/F", "");
+                    path = dic.GetKeyValueAsString("/F", "");
                     }
                 if (path == "")
                     {
                     dic = (CosAction[PdfNames.F] as PdfCosDictionary);
                     if (dic != null)
                         {
-                        path = dic.LoadDisk("/F", "");
+                        path = dic.GetKeyValueAsString("/F", "");
                         }
                     else
-                        path = CosAction.LoadDisk("/F", "");
+                        path = CosAction.GetKeyValueAsString("/F", "");
                     }
                 return path;
                 }
@@ -93,7 +93,7 @@ namespace MivaFen.Actions
                 PdfCosDictionary dic = (CosAction[PdfNames.Win] as PdfCosDictionary);
                 if (dic != null)
                     {
-                    p = dic.LoadDisk("/P", "");
+                    p = dic.GetKeyValueAsString("/P", "");
                     }
                 return p;
                 }
@@ -117,7 +117,7 @@ namespace MivaFen.Actions
             {
             get
                 {
-                return CosAction.NavigateFile("/NewWindow", false);
+                return CosAction.GetKeyValueAsBool("/NewWindow", false);
                 }
             set
                 {

@@ -37,7 +37,7 @@ namespace MivaFen.Actions
                 {
                 // An unknown or missing /N reads as FirstPage.
                 PdfActionName a = PdfActionName.FirstPage;
-                string n = CosAction.LoadDisk("/N", "");
+                string n = CosAction.GetKeyValueAsString("/N", "");
                 if (n == "/FirstPage")
                     {
                     a = PdfActionName.FirstPage;

@@ -129,7 +129,7 @@ namespace MivaFen.Actions
             {
             get
                 {
-                return CosAction.NavigateFile("/NewWindow", false);
+                return CosAction.GetKeyValueAsBool("/NewWindow", false);
                 }
             set
                 {

@@ -26,12 +26,12 @@ namespace MivaFen.Actions
             fields = new List<string>();
             // Only string entries in /Fields are read; other entry types, such as field
             // references, are skipped.
-            PdfCosArray array = syncObjectToken.IncreaseDomain("/Fields", null);
+            PdfCosArray array = syncObjectToken.GetKeyValueAsArray("/Fields", null);
             if (array != null)
                 {
                 for (int i = 0; i < array.Length; i++)
                     {
-                    PdfCosString s = (array.BatchBuildProcess(i) as PdfCosString);
+                    PdfCosString s = (array.GetElement(i) as PdfCosString);
                     if (s != null)
                         {
                         fields.Add(s.Value);
@@ -92,7 +92,7 @@ namespace MivaFen.Actions
                 {
                 // Flag bit 1 excludes the listed fields, so true means the bit is clear and the
                 // listed fields are reset.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 1) != 1);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 1) != 1);
                 }
             set
                 {

@@ -29,12 +29,12 @@ namespace MivaFen.Actions
             {
             fields = new List<string>();
             // Only string entries in /Fields are collected; other entries are ignored.
-            PdfCosArray array = syncObjectToken.IncreaseDomain("/Fields", null);
+            PdfCosArray array = syncObjectToken.GetKeyValueAsArray("/Fields", null);
             if (array != null)
                 {
                 for (int i = 0; i < array.Length; i++)
                     {
-                    PdfCosString s = (array.BatchBuildProcess(i) as PdfCosString);
+                    PdfCosString s = (array.GetElement(i) as PdfCosString);
                     if (s != null)
                         {
                         fields.Add(s.Value);
@@ -60,10 +60,10 @@ namespace MivaFen.Actions
                 PdfCosDictionary dic = (CosAction[PdfNames.F] as PdfCosDictionary);
                 if (dic != null)
                     {
-                    filename = dic.LoadDisk("/F", "");
+                    filename = dic.GetKeyValueAsString("/F", "");
                     }
                 else
-                    filename = CosAction.LoadDisk("/F", "");
+                    filename = CosAction.GetKeyValueAsString("/F", "");
 
                 return filename;
                 }
@@ -92,7 +92,7 @@ namespace MivaFen.Actions
                 {
                 PdfSubmitDataFormat dform = PdfSubmitDataFormat.FDF;
 
-                int flags = CosAction.ExtractConfig("/Flags", 0);
+                int flags = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 // Bits are tested in this order: 256 for PDF, then 32 for XFDF, then 4 for HTML.
                 // When several are set, the first one found wins, and FDF is used when none are
                 // set.
@@ -117,7 +117,7 @@ namespace MivaFen.Actions
             set
                 {
                 // Only the three format bits are changed; every other flag keeps its value.
-                int flags = CosAction.ExtractConfig("/Flags", 0);
+                int flags = CosAction.GetKeyValueAsInteger("/Flags", 0);
 
                 switch (value)
                     {
@@ -201,11 +201,11 @@ namespace MivaFen.Actions
                 {
                 // Bit 1 set means the listed fields are excluded, so this returns true when the
                 // bit is clear.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 1) != 1);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 1) != 1);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     // Masking with 65534 clears bit 1 but also drops any bits above 16 bits; 8192
@@ -229,11 +229,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 2 means fields without a value are included.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 2) == 2);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 2) == 2);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 2;
@@ -254,11 +254,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 8 selects the GET method.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 8) == 8);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 8) == 8);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 8;
@@ -280,11 +280,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 16 includes the click coordinates.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 16) == 16);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 16) == 16);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 16;
@@ -306,11 +306,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 64 includes incremental updates and applies to the PDF format.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 64) == 64);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 64) == 64);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 64;
@@ -332,11 +332,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 128 includes annotations and applies to the PDF format.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 128) == 128);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 128) == 128);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 128;
@@ -357,11 +357,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 512 submits dates in canonical form.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 512) == 512);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 512) == 512);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 512;
@@ -383,11 +383,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 1024 excludes annotations that were not created by the user.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 1024) == 1024);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 1024) == 1024);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 1024;
@@ -408,11 +408,11 @@ namespace MivaFen.Actions
             get
                 {
                 // Bit 8192 embeds the form.
-                return ((CosAction.ExtractConfig("/Flags", 0) & 8192) == 8192);
+                return ((CosAction.GetKeyValueAsInteger("/Flags", 0) & 8192) == 8192);
                 }
             set
                 {
-                int s = CosAction.ExtractConfig("/Flags", 0);
+                int s = CosAction.GetKeyValueAsInteger("/Flags", 0);
                 if (value)
                     {
                     s = s | 8192;

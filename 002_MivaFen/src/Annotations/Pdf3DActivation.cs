@@ -39,7 +39,7 @@ namespace MivaFen.Annotations
                 // A missing /A entry or any unrecognised name reads as explicit activation.
                 Pdf3DActivationMode mode = Pdf3DActivationMode.ExplicitActivation;
 
-                string aName = OpenDomain.LoadDisk("/A", "");
+                string aName = OpenDomain.GetKeyValueAsString("/A", "");
 
                 if (aName == "/PO")
                 {
@@ -87,7 +87,7 @@ namespace MivaFen.Annotations
                 // including unknown ones, reads as Instantiated.
                 Pdf3DActivationState state;
 
-                string aisName = this.OpenDomain.LoadDisk("/AIS", "/L");
+                string aisName = this.OpenDomain.GetKeyValueAsString("/AIS", "/L");
 
                 if (aisName == "/L")
                 {
@@ -121,7 +121,7 @@ namespace MivaFen.Annotations
                 // deactivation.
                 Pdf3DDeactivationMode mode = Pdf3DDeactivationMode.ExplicitDeactivation;
 
-                string dName = OpenDomain.LoadDisk("/D", "");
+                string dName = OpenDomain.GetKeyValueAsString("/D", "");
 
                 if (dName == "/PC")
                 {
@@ -165,7 +165,7 @@ namespace MivaFen.Annotations
                 // A missing /DIS, /U or any unknown name reads as Uninstantiated.
                 Pdf3DDeactivationState state = Pdf3DDeactivationState.Uninstantiated;
 
-                string disName = this.OpenDomain.LoadDisk("/DIS", "");
+                string disName = this.OpenDomain.GetKeyValueAsString("/DIS", "");
 
                 if (disName == "/L")
                 {
@@ -205,7 +205,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /TB reads as true.
-                return this.OpenDomain.NavigateFile("/TB", true);
+                return this.OpenDomain.GetKeyValueAsBool("/TB", true);
             }
 
             set
@@ -224,7 +224,7 @@ namespace MivaFen.Annotations
                 // A missing /NP reads as true, while the public constructor sets this to false, so
                 // a freshly wrapped dictionary and a new instance differ until the entry is
                 // written.
-                return this.OpenDomain.NavigateFile("/NP", true);
+                return this.OpenDomain.GetKeyValueAsBool("/NP", true);
             }
 
             set

@@ -54,7 +54,7 @@ namespace MivaFen.Annotations
                 Pdf3DAnimationStyle ret = Pdf3DAnimationStyle.None;
 
                 // A missing /Subtype reads as None, and so does any unrecognised name.
-                string name = this.dictionary.LoadDisk("/Subtype", "/None");
+                string name = this.dictionary.GetKeyValueAsString("/Subtype", "/None");
 
                 if (name == "/None")
                 {
@@ -89,7 +89,7 @@ namespace MivaFen.Annotations
             {
                 // A missing /PC reads as 0; the setter stores any int, including negative values,
                 // unchanged.
-                return this.dictionary.ExtractConfig("/PC", 0);
+                return this.dictionary.GetKeyValueAsInteger("/PC", 0);
             }
 
             set
@@ -105,7 +105,7 @@ namespace MivaFen.Annotations
         {
             get
             {
-                return this.dictionary.ExitVector("/TM", 1.0);
+                return this.dictionary.GetKeyValueAsNumber("/TM", 1.0);
             }
 
             set

@@ -111,7 +111,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /EA reads as false.
-                return this.dictionary.NavigateFile("/EA", false);
+                return this.dictionary.GetKeyValueAsBool("/EA", false);
             }
 
             set

@@ -58,7 +58,7 @@ namespace MivaFen.Annotations
                 {
                     // Returns the copy produced by CloneOptions; null when /C is absent or not an
                     // array.
-                    ret = cArray.CloneOptions();
+                    ret = cArray.ToDoubleArray();
                 }
 
                 return ret;
@@ -105,7 +105,7 @@ namespace MivaFen.Annotations
 
                     for (int i = 0; i < ret.Length; i++)
                     {
-                        if (oArray.BatchBuildProcess(i) is PdfCosNull)
+                        if (oArray.GetElement(i) is PdfCosNull)
                         {
                             ret[i] = null;
                         }
@@ -161,7 +161,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /PO reads as 0.5.
-                return this.dictionary.ExitVector("/PO", 0.5);
+                return this.dictionary.GetKeyValueAsNumber("/PO", 0.5);
             }
 
             set
@@ -238,7 +238,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing /IV reads as false.
-                return this.dictionary.NavigateFile("/IV", false);
+                return this.dictionary.GetKeyValueAsBool("/IV", false);
             }
 
             set

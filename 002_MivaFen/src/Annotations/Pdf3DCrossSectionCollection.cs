@@ -21,7 +21,7 @@ namespace MivaFen.Annotations
 
             // Only dictionary elements are wrapped; other /SA entries are skipped, so list indexes
             // can differ from array indexes when such entries exist.
-            PdfCosArray saArray = dictionary.IncreaseDomain("/SA", null);
+            PdfCosArray saArray = dictionary.GetKeyValueAsArray("/SA", null);
 
             if (saArray != null)
             {
@@ -46,7 +46,7 @@ namespace MivaFen.Annotations
         /// <param name="newItem">3D cross section.</param>
         protected override void InsertItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray saArray = this.dictionary.IncreaseDomain("/SA", null);
+            PdfCosArray saArray = this.dictionary.GetKeyValueAsArray("/SA", null);
 
             if (saArray == null)
             {
@@ -72,7 +72,7 @@ namespace MivaFen.Annotations
         /// <param name="newItem">3D cross section.</param>
         protected override void SetItem(int index, Pdf3DCrossSection newItem)
         {
-            PdfCosArray saArray = this.dictionary.IncreaseDomain("/SA", null);
+            PdfCosArray saArray = this.dictionary.GetKeyValueAsArray("/SA", null);
 
             if (saArray == null)
             {

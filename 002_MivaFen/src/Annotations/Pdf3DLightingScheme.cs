@@ -50,7 +50,7 @@ namespace MivaFen.Annotations
                 Pdf3DLightingStyle scheme = Pdf3DLightingStyle.Artwork;
 
                 // A missing /Subtype reads as Artwork, and so does any unrecognised name.
-                string name = this.dictionary.LoadDisk("/Subtype", "/Artwork");
+                string name = this.dictionary.GetKeyValueAsString("/Subtype", "/Artwork");
 
                 if (name == "/Artwork")
                 {

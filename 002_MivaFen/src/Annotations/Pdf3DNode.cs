@@ -18,7 +18,7 @@ namespace MivaFen.Annotations
         public string Name
         {
             // Returns null when the node has no N entry.
-            get { return dictionary.LoadDisk(PdfNames.N, null); }
+            get { return dictionary.GetKeyValueAsString(PdfNames.N, null); }
 
             set
             {
@@ -38,7 +38,7 @@ namespace MivaFen.Annotations
         public double Opacity
         {
             // A node without an O entry reads as fully opaque, 1.0.
-            get { return dictionary.ExitVector(PdfNames.O, 1.0); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.O, 1.0); }
             set
             {
                 // Out-of-range values are clamped, not rejected: -0.3 is stored as 0 and 2.5 as 1.
@@ -55,7 +55,7 @@ namespace MivaFen.Annotations
         public bool Visible
         {
             // A node without a V entry reads as visible.
-            get { return dictionary.NavigateFile(PdfNames.V, true); }
+            get { return dictionary.GetKeyValueAsBool(PdfNames.V, true); }
             set { dictionary[PdfNames.V] = new PdfCosBoolean(value); }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.Annotations
                 PdfCosArray matrix = dictionary[PdfNames.M] as PdfCosArray;
                 if (matrix != null)
                 {
-                    returnValue = matrix.CloneOptions();
+                    returnValue = matrix.ToDoubleArray();
                 }
 
                 return returnValue;

@@ -17,7 +17,7 @@ namespace MivaFen.Annotations
 
             // Non-dictionary entries in the NA array are skipped, so list indexes can drift from
             // array indexes.
-            PdfCosArray nodeList = dictionary.IncreaseDomain(PdfNames.NA, null);
+            PdfCosArray nodeList = dictionary.GetKeyValueAsArray("/NA", null);
             if (nodeList != null)
             {
                 // base.Add is used so loading does not run InsertItem and add each dictionary to
@@ -41,7 +41,7 @@ namespace MivaFen.Annotations
         {
             // Creates the NA array lazily on the first insert, so an empty collection leaves no NA
             // entry.
-            PdfCosArray nodeList = dictionary.IncreaseDomain(PdfNames.NA, null);
+            PdfCosArray nodeList = dictionary.GetKeyValueAsArray("/NA", null);
             if (nodeList == null)
             {
                 nodeList = new PdfCosArray();
@@ -64,7 +64,7 @@ namespace MivaFen.Annotations
         /// </summary>
         protected override void SetItem(int index, Pdf3DNode newItem)
         {
-            PdfCosArray nodeList = dictionary.IncreaseDomain(PdfNames.NA, null);
+            PdfCosArray nodeList = dictionary.GetKeyValueAsArray("/NA", null);
             if (nodeList == null)
             {
                 nodeList = new PdfCosArray();
@@ -86,7 +86,7 @@ namespace MivaFen.Annotations
             Pdf3DNode removedItem = base[index];
             base.RemoveItem(index);
 
-            PdfCosArray nodeList = dictionary.IncreaseDomain(PdfNames.NA, null);
+            PdfCosArray nodeList = dictionary.GetKeyValueAsArray("/NA", null);
             if (nodeList != null)
             {
                 // Removal is by dictionary, not index, so it still works if indexes have drifted.

@@ -19,7 +19,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing Subtype defaults to O, so an unset projection reads as orthographic.
-                if (dictionary.LoadDisk(PdfNames.Subtype, PdfNames.O) == PdfNames.O)
+                if (dictionary.GetKeyValueAsString(PdfNames.Subtype, PdfNames.O) == PdfNames.O)
                 {
                     return Pdf3DProjectionType.Orthographic;
                 }
@@ -43,7 +43,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing CS reads as automatic near/far; any other value reads as explicit.
-                if (dictionary.LoadDisk(PdfNames.CS, PdfNames.ANF) == PdfNames.ANF)
+                if (dictionary.GetKeyValueAsString(PdfNames.CS, PdfNames.ANF) == PdfNames.ANF)
                 {
                     return Pdf3DProjectionClippingStyle.AutomaticNearFar;
                 }
@@ -62,7 +62,7 @@ namespace MivaFen.Annotations
         /// </summary>
         public double FarClippingDistance
         {
-            get { return dictionary.ExitVector(PdfNames.F, 0); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.F, 0); }
             set { dictionary[PdfNames.F] = new PdfCosNumber(value); }
         }
 
@@ -71,7 +71,7 @@ namespace MivaFen.Annotations
         /// </summary>
         public double NearClippingDistance
         {
-            get { return dictionary.ExitVector(PdfNames.N, 0); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.N, 0); }
             set { dictionary[PdfNames.N] = new PdfCosNumber(value); }
         }
 
@@ -80,7 +80,7 @@ namespace MivaFen.Annotations
         /// </summary>
         public double FieldOfView
         {
-            get { return dictionary.ExitVector(PdfNames.FOV, 0); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.FOV, 0); }
             set
             {
                 // Clamped to 0..180 degrees, so 200 is stored as 180 and -5 as 0.
@@ -102,10 +102,10 @@ namespace MivaFen.Annotations
                 // Changing Type afterwards makes this read the other key.
                 if (Type == Pdf3DProjectionType.Orthographic)
                 {
-                    return dictionary.ExitVector(PdfNames.OS, 0);
+                    return dictionary.GetKeyValueAsNumber(PdfNames.OS, 0);
                 }
 
-                return dictionary.ExitVector(PdfNames.PS, 0);
+                return dictionary.GetKeyValueAsNumber(PdfNames.PS, 0);
             }
 
             set
@@ -136,7 +136,7 @@ namespace MivaFen.Annotations
             {
                 // A missing or unknown OB reads as Absolute.
                 Pdf3DProjectionOrthoScaleStrategy returnVal = Pdf3DProjectionOrthoScaleStrategy.Absolute;
-                string value = dictionary.LoadDisk(PdfNames.OB, string.Empty);
+                string value = dictionary.GetKeyValueAsString(PdfNames.OB, string.Empty);
                 switch (value)
                 {
                     case PdfNames.W:

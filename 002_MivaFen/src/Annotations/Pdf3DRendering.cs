@@ -115,7 +115,7 @@ namespace MivaFen.Annotations
             {
                 // A missing Subtype or an unrecognised name reads as Solid.
                 Pdf3DRenderingMode returnValue = Pdf3DRenderingMode.Solid;
-                string mode = dictionary.LoadDisk(PdfNames.Subtype, PdfNames.Solid);
+                string mode = dictionary.GetKeyValueAsString(PdfNames.Subtype, PdfNames.Solid);
 
                 if (mode == PdfNames.Solid)
                 {
@@ -191,7 +191,7 @@ namespace MivaFen.Annotations
         public double Opacity
         {
             // Without an O entry the opacity reads as 0.5, the same value the constructor writes.
-            get { return dictionary.ExitVector(PdfNames.O, 0.5); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.O, 0.5); }
 
             set
             {
@@ -215,7 +215,7 @@ namespace MivaFen.Annotations
         public double CreaseValue
         {
             // Without a CV entry the crease angle reads as 45.
-            get { return dictionary.ExitVector(PdfNames.CV, 45); }
+            get { return dictionary.GetKeyValueAsNumber(PdfNames.CV, 45); }
 
             set
             {

@@ -141,7 +141,7 @@ namespace MivaFen.Annotations
         public int DefaultViewIndex
         {
             // -1 means DV is absent or not a number, for example when it holds a name or a view.
-            get { return dictionary.ExtractConfig(PdfNames.DV, -1); }
+            get { return dictionary.GetKeyValueAsInteger(PdfNames.DV, -1); }
             set { dictionary[PdfNames.DV] = new PdfCosNumber(value); }
         }
 
@@ -151,7 +151,7 @@ namespace MivaFen.Annotations
         public string DefaultViewName
         {
             // Null when DV is absent or is not a string, for example when it holds an index.
-            get { return dictionary.LoadDisk(PdfNames.DV, null); }
+            get { return dictionary.GetKeyValueAsString(PdfNames.DV, null); }
             set
             {
                 if (value != null)

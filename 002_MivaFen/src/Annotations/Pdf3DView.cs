@@ -90,7 +90,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return this.viewDictionary.LoadDisk("/XN", null);
+				return this.viewDictionary.GetKeyValueAsString("/XN", null);
 			}
 			set
 			{
@@ -112,7 +112,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return this.viewDictionary.LoadDisk("/IN", null);
+				return this.viewDictionary.GetKeyValueAsString("/IN", null);
 			}
 			set
 			{
@@ -141,7 +141,7 @@ namespace MivaFen.Annotations
 				PdfCosArray valueAccessor = this.viewDictionary[PdfNames.C2W] as PdfCosArray;
 				if (valueAccessor != null)
 				{
-					value = valueAccessor.CloneOptions();
+					value = valueAccessor.ToDoubleArray();
 				}
 
 				return value;
@@ -181,7 +181,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return this.viewDictionary.LoadDisk("/U3DPath", null);
+				return this.viewDictionary.GetKeyValueAsString("/U3DPath", null);
 			}
 			set
 			{
@@ -209,7 +209,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				// A missing /CO reads as 0.
-				return this.viewDictionary.ExitVector("/CO", 0d);
+				return this.viewDictionary.GetKeyValueAsNumber("/CO", 0d);
 			}
 			set
 			{
@@ -345,7 +345,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				// A missing /NR reads as false.
-				return this.viewDictionary.NavigateFile("/NR", false);
+				return this.viewDictionary.GetKeyValueAsBool("/NR", false);
 			}
 			set
 			{

@@ -144,7 +144,7 @@ namespace MivaFen.Annotations
                     if (this.visualRectangle != null)
                     {
                         this.ToggleMemory =
-                            XmlFileManager.SelectStore(this.visualRectangle, this.page);
+                            PageHelper.ViewToUserRectangle(this.visualRectangle, this.page);
                     }
 
                     // The page rotation is copied only when the annotation has no rotation of its
@@ -187,7 +187,7 @@ namespace MivaFen.Annotations
                     // The Popup entry points at the popup's own dictionary, and CleanIcon then
                     // links the popup back to this annotation.
                     this.JoinVector[PdfNames.Popup] = this.popup.JoinVector;
-                    this.popup.CleanIcon(this);
+                    this.popup.SetParent(this);
                 }
             }
         }
@@ -196,7 +196,7 @@ namespace MivaFen.Annotations
         {
             get
             {
-                int rotation = this.cosDictionary.ExtractConfig("/Rotate", 0);
+                int rotation = this.cosDictionary.GetKeyValueAsInteger("/Rotate", 0);
                 // A negative /Rotate is turned into its positive equivalent, so -90 reads as 270.
                 if (rotation < 0) { rotation = 360 + rotation; }
                 return rotation;
@@ -239,7 +239,7 @@ namespace MivaFen.Annotations
 
         public virtual string Contents
         {
-            get { return this.cosDictionary.LoadDisk("/Contents", ""); }
+            get { return this.cosDictionary.GetKeyValueAsString("/Contents", ""); }
             set
             {
                 // The value is written only when it changes, so setting the same text leaves the
@@ -253,7 +253,7 @@ namespace MivaFen.Annotations
 
         public DateTime CreationDate
         {
-            get { return OutlineFactory.InsertPath(this.cosDictionary.LoadDisk("/CreationDate", "")); }
+            get { return OutlineFactory.InsertPath(this.cosDictionary.GetKeyValueAsString("/CreationDate", "")); }
             set
             {
                 if (value != this.CreationDate)
@@ -265,7 +265,7 @@ namespace MivaFen.Annotations
 
         public DateTime ModifiedDate
         {
-            get { return OutlineFactory.InsertPath(this.cosDictionary.LoadDisk("/M", "")); }
+            get { return OutlineFactory.InsertPath(this.cosDictionary.GetKeyValueAsString("/M", "")); }
             set
             {
                 if (value != this.ModifiedDate)
@@ -364,7 +364,7 @@ namespace MivaFen.Annotations
                 if (value.LLX > value.URX) { double temp = value.LLX; value.LLX = value.URX; value.URX = temp; }
                 if (value.LLY > value.URY) { double temp = value.LLY; value.LLY = value.URY; value.URY = temp; }
 
-                this.cosDictionary[PdfNames.Rect] = value.OpenDomain;
+                this.cosDictionary[PdfNames.Rect] = value.Array;
             }
         }
 
@@ -379,7 +379,7 @@ namespace MivaFen.Annotations
                     return this.visualRectangle;
                 }
 
-                return XmlFileManager.ListSelection(this.ToggleMemory, this.Page);
+                return PageHelper.UserToViewRectangle(this.ToggleMemory, this.Page);
             }
             set
             {
@@ -388,7 +388,7 @@ namespace MivaFen.Annotations
                 if (this.page != null)
                 {
                     this.ToggleMemory =
-                        XmlFileManager.SelectStore(value, this.page);
+                        PageHelper.ViewToUserRectangle(value, this.page);
                 }
             }
         }
@@ -603,7 +603,7 @@ namespace MivaFen.Annotations
                     if (nContentStream[PdfNames.BBox] != null)
                     {
                         this.appearance = new PdfAnnotationAppearance(nContentStream);
-                        nContentStream.FindStore = false;
+                        nContentStream.MayContainReferences = false;
                     }
                 }
             } 
@@ -758,7 +758,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary resources = appearanceEntry[PdfNames.Resources] as PdfCosDictionary;
                 if (resources != null)
                 {
-                    XmlFileManager.AttachToolbar(resources, layer);
+                    PageHelper.FinalizeFonts(resources, layer);
                 }
             }
             else
@@ -775,7 +775,7 @@ namespace MivaFen.Annotations
                         PdfCosDictionary resources = apStream[PdfNames.Resources] as PdfCosDictionary;
                         if (resources != null)
                         {
-                            XmlFileManager.AttachToolbar(resources, layer);
+                            PageHelper.FinalizeFonts(resources, layer);
                         }
                     }
                 }

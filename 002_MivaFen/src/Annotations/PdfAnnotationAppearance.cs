@@ -27,7 +27,7 @@ namespace MivaFen.Annotations
                 // This requires BBox to be an array; if it is missing, this throws.
                 double[] bbox = 
                     (this.ContentStreamContainer[PdfNames.BBox] as 
-                         PdfCosArray).CloneOptions();
+                         PdfCosArray).ToDoubleArray();
                 double[] matrix = null;
 
                 // Any value other than the listed angles leaves matrix null, and that null is

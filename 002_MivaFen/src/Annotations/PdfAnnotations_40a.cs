@@ -173,7 +173,7 @@ namespace MivaFen.Annotations
                 PdfCosArray pdfCosArray = JoinVector[PdfNames.IC] as PdfCosArray;
                 if (pdfCosArray != null)
                 {
-                    double[] components = pdfCosArray.CloneOptions();
+                    double[] components = pdfCosArray.ToDoubleArray();
                     switch (components.Length)
                     {
                         case 1:
@@ -231,7 +231,7 @@ namespace MivaFen.Annotations
                 PdfCosArray pdfCosArray = JoinVector[PdfNames.C] as PdfCosArray;
                 if (pdfCosArray != null)
                 {
-                    double[] components = pdfCosArray.CloneOptions();
+                    double[] components = pdfCosArray.ToDoubleArray();
                     switch (components.Length)
                     {
                         case 1:
@@ -284,7 +284,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary borderStyleDict = JoinVector[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyleDict != null)
                 {
-                    borderWidth = borderStyleDict.ExitVector("/W", 1D);
+                    borderWidth = borderStyleDict.GetKeyValueAsNumber("/W", 1D);
                 }
                 return borderWidth;
             }

@@ -93,7 +93,7 @@ namespace MivaFen.Annotations
                 PdfCosArray cPDF = JoinVector[PdfNames.C] as PdfCosArray;
                 if (cPDF != null)
                 {
-                    double[] dbs = cPDF.CloneOptions();
+                    double[] dbs = cPDF.ToDoubleArray();
                     // The array length decides the colour space. Any length other than 1, 3 or 4
                     // returns null.
                     switch (dbs.Length)
@@ -139,7 +139,7 @@ namespace MivaFen.Annotations
                     PdfCosArray bCPDF = bSPDF[PdfNames.BC] as PdfCosArray;
                     if (bCPDF != null)
                     {
-                        double[] dbs = bCPDF.CloneOptions();
+                        double[] dbs = bCPDF.ToDoubleArray();
                         switch (dbs.Length)
                         {
                             case 1: result = new PdfGrayColor(dbs[0]); break;
@@ -185,7 +185,7 @@ namespace MivaFen.Annotations
                 if (bSPDF != null)
                 {
                     // A missing /W, or a missing /BS, reads as width 1.
-                    result = bSPDF.ExitVector("/W", 1.0);
+                    result = bSPDF.GetKeyValueAsNumber("/W", 1.0);
                 }
                 return result;
             }
@@ -441,7 +441,7 @@ namespace MivaFen.Annotations
         {
             // While this flag on the rectangle is set, nothing is rebuilt and the current
             // appearance stays as it is.
-            if (this.ToggleMemory.SelectStore)
+            if (this.ToggleMemory.IsEmpty)
             {
                 return;
             }

@@ -69,7 +69,7 @@ namespace MivaFen.Annotations
                                         // Stored coordinates are in document space. When a page is
                                         // attached they are converted into page space before being
                                         // returned.
-                                        points[i][j] = XmlFileManager.ReducePage(new PdfPoint(x, y), Page);
+                                        points[i][j] = PageHelper.UserToView(new PdfPoint(x, y), Page);
                                     }
                                     else
                                     {
@@ -122,7 +122,7 @@ namespace MivaFen.Annotations
                         {
                             if (value[i][j] != null)
                             {
-                                PdfPoint point = XmlFileManager.OpenDomain(value[i][j], Page);
+                                PdfPoint point = PageHelper.ViewToUser(value[i][j], Page);
 
                                 path.Add(new PdfCosNumber(point.X));
                                 path.Add(new PdfCosNumber(point.Y));
@@ -175,7 +175,7 @@ namespace MivaFen.Annotations
                 PdfCosArray c = JoinVector[PdfNames.C] as PdfCosArray;
                 if (c != null)
                 {
-                    double[] arr = c.CloneOptions();
+                    double[] arr = c.ToDoubleArray();
                     // Arrays of any other length, including empty ones, give a null colour.
                     switch (arr.Length)
                     {
@@ -232,7 +232,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary bs = JoinVector[PdfNames.BS] as PdfCosDictionary;
                 if (bs != null)
                 {
-                    w = bs.ExitVector("/W", 1.0d);
+                    w = bs.GetKeyValueAsNumber("/W", 1.0d);
                 }
                 return w; 
             }
@@ -438,7 +438,7 @@ namespace MivaFen.Annotations
                         PdfCosArray path = inklist[i] as PdfCosArray;
                         if ((path != null) && (path.Length > 0))
                         {
-                            double[] pathArray = path.CloneOptions();
+                            double[] pathArray = path.ToDoubleArray();
                             if (pathArray.Length > 1)
                             {
                                 // Stroke points are stored in document space while the form's BBox

@@ -47,7 +47,7 @@ namespace MivaFen.Annotations
 				PdfCosArray cArray = this.JoinVector[PdfNames.IC] as PdfCosArray;
 				if(cArray != null)
 				{
-					double[] opts = cArray.CloneOptions();
+					double[] opts = cArray.ToDoubleArray();
 					// An array with a length other than 1, 3 or 4 yields null, the same as having
 					// no entry.
 					switch(opts.Length)
@@ -103,7 +103,7 @@ namespace MivaFen.Annotations
 				PdfCosArray cArray = this.JoinVector[PdfNames.C] as PdfCosArray;
 				if(cArray != null)
 				{
-					double[] opts = cArray.CloneOptions();
+					double[] opts = cArray.ToDoubleArray();
 					switch(opts.Length)
 					{
 						case 1:
@@ -153,7 +153,7 @@ namespace MivaFen.Annotations
 				PdfCosDictionary bsDictionary = this.JoinVector[PdfNames.BS] as PdfCosDictionary;
 				if(bsDictionary != null)
 				{
-					lineWidth = bsDictionary.ExitVector("/W", 1.0);
+					lineWidth = bsDictionary.GetKeyValueAsNumber("/W", 1.0);
 				}//if
 				return lineWidth;
 			}//get
@@ -207,7 +207,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-				PdfCosArray leArray = this.JoinVector.IncreaseDomain("/LE", null);
+				PdfCosArray leArray = this.JoinVector.GetKeyValueAsArray("/LE", null);
 				if(leArray != null)
 				{
 					// Any name not matched below leaves the result at None.
@@ -261,7 +261,7 @@ namespace MivaFen.Annotations
 			get
 			{				
 				PdfLineEndSymbol symbol = PdfLineEndSymbol.None;
-				PdfCosArray leArray = this.JoinVector.IncreaseDomain("/LE", null);
+				PdfCosArray leArray = this.JoinVector.GetKeyValueAsArray("/LE", null);
 				if(leArray != null)
 				{
 					string symbolName = (leArray[1] as PdfCosName).Value;
@@ -337,7 +337,7 @@ namespace MivaFen.Annotations
 						startPoint.Y = lArray.GetElementAsNumber(1);
 						if(this.Page != null)
 						{
-							startPoint = XmlFileManager.ReducePage(startPoint, this.Page);
+							startPoint = PageHelper.UserToView(startPoint, this.Page);
 						}//if
 					}//if
 				}//if
@@ -370,7 +370,7 @@ namespace MivaFen.Annotations
 					this.JoinVector[PdfNames.L] = lArray;
 				}//if
 
-				value = XmlFileManager.OpenDomain(value, this.Page);
+				value = PageHelper.ViewToUser(value, this.Page);
 				lArray[0] = new PdfCosNumber(value.X);
 				lArray[1] = new PdfCosNumber(value.Y);
 				// The end point is kept as stored. Only the rectangle is recomputed around both
@@ -401,7 +401,7 @@ namespace MivaFen.Annotations
 						endPoint.Y = lArray.GetElementAsNumber(3);
 						if(this.Page != null)
 						{
-							endPoint = XmlFileManager.ReducePage(endPoint, this.Page);
+							endPoint = PageHelper.UserToView(endPoint, this.Page);
 						}//if
 					}//if
 				}//if
@@ -429,7 +429,7 @@ namespace MivaFen.Annotations
 					this.JoinVector[PdfNames.L] = lArray;
 				}//if
 
-				value = XmlFileManager.OpenDomain(value, this.Page);
+				value = PageHelper.ViewToUser(value, this.Page);
 				lArray[2] = new PdfCosNumber(value.X);
 				lArray[3] = new PdfCosNumber(value.Y);
 				// The start point is kept as stored, and the rectangle is recomputed in the same

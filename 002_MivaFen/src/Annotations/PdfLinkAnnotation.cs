@@ -161,7 +161,7 @@ namespace MivaFen.Annotations
 				PdfLinkAnnotationHighlightStyle highlightStyle = PdfLinkAnnotationHighlightStyle.None;
 				// A missing or unknown /H value reads as None, even though the viewer default for
 				// a missing entry is Invert.
-				switch (JoinVector.LoadDisk("/H", ""))
+				switch (JoinVector.GetKeyValueAsString("/H", ""))
 				{
 					case "/I":
 						highlightStyle = PdfLinkAnnotationHighlightStyle.Invert;
@@ -197,7 +197,7 @@ namespace MivaFen.Annotations
 				{
 					// Only 1, 3 or 4 components map to a color; any other count, including an
 					// empty array, returns null.
-					double[] numbers = array.CloneOptions();
+					double[] numbers = array.ToDoubleArray();
 					switch (numbers.Length)
 					{
 						case 1:
@@ -253,7 +253,7 @@ namespace MivaFen.Annotations
 				if (borderStyle != null)
 				{
 					// Get border width
-					borderWidth = borderStyle.ExitVector("/W", 1);
+					borderWidth = borderStyle.GetKeyValueAsNumber("/W", 1);
 				}
 
 				return borderWidth;

@@ -26,7 +26,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				// Out-of-range /CA values are clamped on read, so 1.5 reads as 1 and -0.2 as 0.
-				double opacity = JoinVector.ExitVector("/CA", 1.0);
+				double opacity = JoinVector.GetKeyValueAsNumber("/CA", 1.0);
 				if (opacity > 1)
 				{
 					opacity = 1;
@@ -68,7 +68,7 @@ namespace MivaFen.Annotations
 			get
 			{
 				// A missing /T reads as an empty string.
-				return JoinVector.LoadDisk("/T", "");
+				return JoinVector.GetKeyValueAsString("/T", "");
 			}
 			set
 			{
@@ -83,7 +83,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return JoinVector.LoadDisk("/Subj", "");
+				return JoinVector.GetKeyValueAsString("/Subj", "");
 			}
 			set
 			{

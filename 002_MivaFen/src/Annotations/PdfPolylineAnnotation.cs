@@ -17,13 +17,13 @@ namespace MivaFen.Annotations
 		public PdfPolylineAnnotation()
 		{
 			// Initialize the dictionary.
-			dictionary[PdfNames.Subtype] = PdfNames.PolyLine;
+			JoinVector[PdfNames.Subtype] = PdfNames.PolyLine;
 			// Placeholder 1x1 rectangle; the Points setter replaces it with the padded bounds of
 			// the vertices.
-			dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
 			// Default line colour is one RGB component triple, so LineColor reads back as red
 			// until changed.
-			dictionary[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
+			JoinVector[PdfNames.C] = new PdfCosArray(new double[] { 1, 0, 0 });
 
 			// Initialize the internal data.
 			annotationType = PdfAnnotationType.Polyline;
@@ -52,7 +52,7 @@ namespace MivaFen.Annotations
 				PdfPoint[] points = null;
 
 				// Vertices is a flat array x0 y0 x1 y1 and so on; each point takes two entries.
-				PdfCosArray cosPoints = dictionary[PdfNames.Vertices] as PdfCosArray;
+				PdfCosArray cosPoints = JoinVector[PdfNames.Vertices] as PdfCosArray;
 				if (cosPoints != null)
 				{
 					if (cosPoints.Length > 0)
@@ -70,7 +70,7 @@ namespace MivaFen.Annotations
 							{
 								// With a page, stored coordinates are mapped back through the page
 								// before being returned; without one they are returned raw.
-								points[i] = XmlFileManager.ReducePage(new PdfPoint(x, y), this.Page);
+								points[i] = PageHelper.UserToView(new PdfPoint(x, y), this.Page);
 							}
 							else
 							{
@@ -96,7 +96,7 @@ namespace MivaFen.Annotations
 				{
 					// Null removes the vertices but keeps the old Rect and appearance, since this
 					// returns before LoadDisk.
-					dictionary[PdfNames.Vertices] = null;
+					JoinVector[PdfNames.Vertices] = null;
 					return;
 				}
 				else
@@ -109,14 +109,14 @@ namespace MivaFen.Annotations
 					PdfCosArray points = new PdfCosArray();
 					// The new array is stored before filling, so any earlier vertices are replaced
 					// even if every point is null.
-					dictionary[PdfNames.Vertices] = points;
+					JoinVector[PdfNames.Vertices] = points;
 
 					for (int i = 0; i < value.Length; i++)
 					{
 						// Null entries are skipped, so they shorten the path instead of failing.
 						if (value[i] != null)
 						{
-							PdfPoint controlPagePoint = XmlFileManager.OpenDomain(value[i], this.Page);
+							PdfPoint controlPagePoint = PageHelper.ViewToUser(value[i], this.Page);
 							points.Add(new PdfCosNumber(controlPagePoint.X));
 							points.Add(new PdfCosNumber(controlPagePoint.Y));
 
@@ -146,7 +146,7 @@ namespace MivaFen.Annotations
 						// Rect pads the vertex bounds by 25 on each side; points (10,20) and
 						// (110,70) give Rect [-15 -5 135 95]. If all points were null the old Rect
 						// stays.
-						dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { llx - 25, lly - 25, urx + 25, ury + 25 });
+						JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { llx - 25, lly - 25, urx + 25, ury + 25 });
 					}
 				}
 
@@ -180,10 +180,10 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				PdfCosArray cosColor = dictionary[PdfNames.IC] as PdfCosArray;
+				PdfCosArray cosColor = JoinVector[PdfNames.IC] as PdfCosArray;
 				if (cosColor != null)
 				{
-					double[] queue = cosColor.CloneOptions();
+					double[] queue = cosColor.ToDoubleArray();
 
 					switch (queue.Length)
 					{
@@ -224,11 +224,11 @@ namespace MivaFen.Annotations
 						// Any other length of IC array reads back as null, so only gray, RGB and
 						// CMYK are accepted here.
 						double[] queue = value.ConnectQueue;
-						dictionary[PdfNames.IC] = new PdfCosArray(queue);
+						JoinVector[PdfNames.IC] = new PdfCosArray(queue);
 					}
 					else
 					{
-						dictionary[PdfNames.IC] = null;
+						JoinVector[PdfNames.IC] = null;
 					}
 
 					LoadDisk();
@@ -245,10 +245,10 @@ namespace MivaFen.Annotations
 			{
 				PdfColor color = null;
 
-				PdfCosArray cosColor = dictionary[PdfNames.C] as PdfCosArray;
+				PdfCosArray cosColor = JoinVector[PdfNames.C] as PdfCosArray;
 				if (cosColor != null)
 				{
-					double[] queue = cosColor.CloneOptions();
+					double[] queue = cosColor.ToDoubleArray();
 
 					switch (queue.Length)
 					{
@@ -283,11 +283,11 @@ namespace MivaFen.Annotations
 					}
 
 					double[] queue = value.ConnectQueue;
-					dictionary[PdfNames.C] = new PdfCosArray(queue);
+					JoinVector[PdfNames.C] = new PdfCosArray(queue);
 				}
 				else
 				{
-					dictionary[PdfNames.C] = null;
+					JoinVector[PdfNames.C] = null;
 				}
 
 				LoadDisk();
@@ -303,11 +303,11 @@ namespace MivaFen.Annotations
 			{
 				double lineWidth = 1;
 
-				PdfCosDictionary cosBorderStyleDictionary = dictionary[PdfNames.BS] as PdfCosDictionary;
+				PdfCosDictionary cosBorderStyleDictionary = JoinVector[PdfNames.BS] as PdfCosDictionary;
 				if (cosBorderStyleDictionary != null)
 				{
 					// Width defaults to 1 both when BS is absent and when BS has no W entry.
-					lineWidth = cosBorderStyleDictionary.ExitVector("/W", 1);
+					lineWidth = cosBorderStyleDictionary.GetKeyValueAsNumber("/W", 1);
 				}
 
 				return lineWidth;
@@ -322,11 +322,11 @@ namespace MivaFen.Annotations
 
 				if (value != this.LineWidth)
 				{
-					PdfCosDictionary cosBorderStyleDictionary = dictionary[PdfNames.BS] as PdfCosDictionary;
+					PdfCosDictionary cosBorderStyleDictionary = JoinVector[PdfNames.BS] as PdfCosDictionary;
 					if (cosBorderStyleDictionary == null)
 					{
 						cosBorderStyleDictionary = new PdfCosDictionary();
-						dictionary[PdfNames.BS] = cosBorderStyleDictionary;
+						JoinVector[PdfNames.BS] = cosBorderStyleDictionary;
 						// Created BS dictionary gets its S entry set before W is written.
 						cosBorderStyleDictionary[PdfNames.S] = PdfNames.S;
 					}
@@ -445,12 +445,12 @@ namespace MivaFen.Annotations
 			}
 
 			// Add points
-			PdfCosArray points = dictionary[PdfNames.Vertices] as PdfCosArray;
+			PdfCosArray points = JoinVector[PdfNames.Vertices] as PdfCosArray;
 			if (points != null)
 			{
 				if (points.Length > 0)
 				{
-					double[] dPoints = points.CloneOptions();
+					double[] dPoints = points.ToDoubleArray();
 					if (dPoints.Length > 1)
 					{
 						// Vertices are stored relative to the page; subtracting Rect's lower-left
@@ -495,7 +495,7 @@ namespace MivaFen.Annotations
 			PdfCosDictionary dictAppearance = new PdfCosDictionary();
 			dictAppearance[PdfNames.N] = cosDictionary;
 			// Only a normal appearance is written; any earlier AP entry is replaced.
-			dictionary[PdfNames.AP] = dictAppearance;
+			JoinVector[PdfNames.AP] = dictAppearance;
 
 			// Create the appearance of the annotation.
 			this.appearance = new PdfAnnotationAppearance(cosDictionary);

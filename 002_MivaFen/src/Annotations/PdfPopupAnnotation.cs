@@ -16,9 +16,9 @@ namespace MivaFen.Annotations
 		public PdfPopupAnnotation()
 		{
 			// Initialize the dictionary.
-			dictionary[PdfNames.Subtype] = PdfNames.Popup;
+			JoinVector[PdfNames.Subtype] = PdfNames.Popup;
 			// Default popup area is a 20 by 20 box at the origin.
-			this.dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
+			this.JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 20, 20 });
 
 			// Initialize the internal data.
 			annotationType = PdfAnnotationType.Popup;
@@ -58,7 +58,7 @@ namespace MivaFen.Annotations
 
 		internal void ClearParent()
 		{
-			this.dictionary[PdfNames.Parent] = null;
+			this.JoinVector[PdfNames.Parent] = null;
 			this.parent = null;
 		}
 
@@ -68,7 +68,7 @@ namespace MivaFen.Annotations
 		/// </summary>
 		internal void SetParent(PdfAnnotation parent)
 		{
-			this.dictionary[PdfNames.Parent] = parent.dictionary;
+			this.JoinVector[PdfNames.Parent] = parent.JoinVector;
 			this.parent = parent;
 		}
 	}

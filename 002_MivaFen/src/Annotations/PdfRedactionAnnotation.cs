@@ -56,7 +56,7 @@ namespace MivaFen.Annotations
                 {
                     // Components are stored in the 0..1 range. Adding 0.5 before the byte cast
                     // rounds to the nearest value, so 0.5 gives 128.
-                    var values = vector.CloneOptions();
+                    var values = vector.ToDoubleArray();
                     switch (values.Length)
                     {
                         // One component is treated as gray and copied to all three channels.
@@ -103,7 +103,7 @@ namespace MivaFen.Annotations
                 var vector = JoinVector[PdfNames.C] as PdfCosArray;
                 if (vector != null)
                 {
-                    var values = vector.CloneOptions();
+                    var values = vector.ToDoubleArray();
                     switch (values.Length)
                     {
                         case 1:
@@ -154,7 +154,7 @@ namespace MivaFen.Annotations
                 double result = 1;
                 var vector = JoinVector[PdfNames.BS] as PdfCosDictionary;
                 if (vector != null)
-                    result = vector.ExitVector("/W", 1);
+                    result = vector.GetKeyValueAsNumber("/W", 1);
 
                 return result;
             }

@@ -56,7 +56,7 @@ namespace MivaFen.Annotations
 				PdfRichMediaActivationCondition condition = PdfRichMediaActivationCondition.ExplicitActivation;
 				// A missing Condition reads as XA; any other unknown name also falls back to
 				// explicit activation.
-				string conditionName = cosDictionary.LoadDisk("/Condition", @"/XA");
+				string conditionName = cosDictionary.GetKeyValueAsString("/Condition", @"/XA");
 				switch (conditionName)
 				{
 					case @"/XA":

@@ -102,9 +102,9 @@ namespace MivaFen.Annotations
                     {
                         if (richMediaContent.Assets.Count > 0)
                         {
-                            if (richMediaContent.Assets[0].OpenDomain.CloseNode != null)
+                            if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null)
                             {
-                                result = richMediaContent.Assets[0].OpenDomain.CloseNode.SelectStore.ListSelection;
+                                result = richMediaContent.Assets[0].OpenDomain.EmbeddedFiles.File.Data;
                             }
                         }
                     }
@@ -311,9 +311,9 @@ namespace MivaFen.Annotations
                         {
                             if (richMediaContent.Assets[0].OpenDomain != null)
                             {
-                                if (richMediaContent.Assets[0].OpenDomain.CloseNode != null)
+                                if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null)
                                 {
-                                    result = richMediaContent.Assets[0].OpenDomain.SelectStore;
+                                    result = richMediaContent.Assets[0].OpenDomain.FileName;
                                 }
                             }
                         }
@@ -330,7 +330,7 @@ namespace MivaFen.Annotations
 
                 // This needs an existing first asset, so FlashPayload must be set before
                 // FlashFile.
-                richMediaContent.Assets[0].OpenDomain.SelectStore = value;
+                richMediaContent.Assets[0].OpenDomain.FileName = value;
                 // The file specification and the asset name are kept identical.
                 richMediaContent.Assets[0].AssetName = value;
             }

@@ -10,7 +10,7 @@ namespace MivaFen.Annotations
 	/// </summary>
 	public class PdfRichMediaAsset
 	{
-		private WindowSite assetObject;
+		private FileSpecification assetObject;
 
 		/// <summary>
 		/// Initializes a new instance of the PdfRichMediaAsset class.
@@ -19,9 +19,9 @@ namespace MivaFen.Annotations
 		{
 			// A new asset gets an empty file specification with an embedded stream ready for data
 			// and MIME type.
-			assetObject = new WindowSite();
-			assetObject.CloseNode = new ProjectSet();
-			assetObject.CloseNode.SelectStore = new ReferenceService();
+			assetObject = new FileSpecification();
+			assetObject.EmbeddedFiles = new EmbeddedFileDictionary();
+			assetObject.EmbeddedFiles.File = new EmbeddedFileStream();
 		}
 
 		/// <summary>
@@ -42,11 +42,11 @@ namespace MivaFen.Annotations
 		/// </summary>
 		internal PdfRichMediaAsset(string assetName, PdfCosDictionary assetDictionary)
 		{
-			this.assetObject = new WindowSite(assetDictionary);
+			this.assetObject = new FileSpecification(assetDictionary);
 			AssetName = assetName;
 		}
 
-		internal WindowSite OpenDomain
+		internal FileSpecification OpenDomain
 		{
 			get
 			{
@@ -65,7 +65,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return assetObject.SelectStore;
+				return assetObject.FileName;
 			}
 			set
 			{
@@ -75,7 +75,7 @@ namespace MivaFen.Annotations
 				{
 					throw new ArgumentNullException("AssetName cannot be empty.");
 				}
-				assetObject.SelectStore = value;
+				assetObject.FileName = value;
 			}
 		}
 
@@ -86,7 +86,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return assetObject.CloseNode.SelectStore.ListSelection;
+				return assetObject.EmbeddedFiles.File.Data;
 			}
 			set
 			{
@@ -95,7 +95,7 @@ namespace MivaFen.Annotations
 				{
 					throw new ArgumentNullException();
 				}
-				assetObject.CloseNode.SelectStore.ListSelection = value;
+				assetObject.EmbeddedFiles.File.Data = value;
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return assetObject.CloseNode.SelectStore.SelectStore;
+				return assetObject.EmbeddedFiles.File.MimeType;
 			}
 			set
 			{
@@ -115,7 +115,7 @@ namespace MivaFen.Annotations
 				{
 					throw new ArgumentNullException("MimeType", "MimeType cannot be null or empty.");
 				}
-				assetObject.CloseNode.SelectStore.SelectStore = value;
+				assetObject.EmbeddedFiles.File.MimeType = value;
 			}
 		}
 	}

@@ -75,10 +75,10 @@ namespace MivaFen.Annotations
 
             // An asset whose dictionary is already in the array is silently dropped, so the same
             // dictionary never appears twice.
-            if ( list.IndexOf( newItem.OpenDomain.ListSelection ) == -1 )
+            if ( list.IndexOf( newItem.OpenDomain.Dictionary ) == -1 )
             {
                 list.Insert( 2 * index, new PdfCosString( newItem.AssetName ) );
-                list.Insert( 2 * index + 1, newItem.OpenDomain.ListSelection );
+                list.Insert( 2 * index + 1, newItem.OpenDomain.Dictionary );
 
                 base.InsertItem( index, newItem );
             }
@@ -89,12 +89,12 @@ namespace MivaFen.Annotations
         {
             PdfCosArray list        = (PdfCosArray)cosDictionary[ PdfNames.Names ];
 
-            if ( list.IndexOf( newItem.OpenDomain.ListSelection ) == -1 )
+            if ( list.IndexOf( newItem.OpenDomain.Dictionary ) == -1 )
             {
                 // Overwrites both slots of the pair in place. The duplicate check also rejects
                 // re-setting the asset already held at this index.
                 list[ 2 * index ]         = new PdfCosString( newItem.AssetName );
-                list[ 2 * index + 1 ]     = newItem.OpenDomain.ListSelection;
+                list[ 2 * index + 1 ]     = newItem.OpenDomain.Dictionary;
 
                 base.SetItem( index, newItem );
             }

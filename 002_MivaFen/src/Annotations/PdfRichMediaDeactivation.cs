@@ -44,7 +44,7 @@ namespace MivaFen.Annotations
 				PdfRichMediaDeactivationCondition condition = PdfRichMediaDeactivationCondition.ExplicitDeactivation;
 				// A missing Condition reads as XD; any other unknown name also falls back to
 				// explicit deactivation.
-				string conditionName = cosDictionary.LoadDisk("/Condition", @"/XD");
+				string conditionName = cosDictionary.GetKeyValueAsString("/Condition", @"/XD");
 				switch (conditionName)
 				{
 					case @"/XD":

@@ -42,7 +42,7 @@ namespace MivaFen.Annotations
             // wins.
             for ( int i = 0; i < assets.Count; i++ )
             {
-                if ( assets[ i ].OpenDomain.ListSelection == mediaAssetCos )
+                if ( assets[ i ].OpenDomain.Dictionary == mediaAssetCos )
                 {
                     asset                         = assets[ i ];
                 }
@@ -164,7 +164,7 @@ namespace MivaFen.Annotations
                 {
                     // Stores the asset's own dictionary, not a copy, so /Asset identifies it by
                     // reference as the loader expects.
-                    cosDictionary[ PdfNames.Asset ]     = asset.OpenDomain.ListSelection;
+                    cosDictionary[ PdfNames.Asset ]     = asset.OpenDomain.Dictionary;
                 }
                 else
                 {

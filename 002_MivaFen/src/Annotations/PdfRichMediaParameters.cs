@@ -49,7 +49,7 @@ namespace MivaFen.Annotations
             get
             {
                 // Returns an empty string when /FlashVars is absent.
-                return cosDictionary.LoadDisk( "/FlashVars", "" );
+                return cosDictionary.GetKeyValueAsString( "/FlashVars", "" );
             }
             set
             {

@@ -129,7 +129,7 @@ namespace MivaFen.Annotations
 			OutlineConverter.OpenDomain(appearanceStream.InternalStream, opacityGraphicsState);
 
 			// create bounding box rectangle
-			double[] inBox = this.ToggleMemory.ListSelection();
+			double[] inBox = this.ToggleMemory.GetValues();
 
 			// Abs keeps the size positive even when the corners are reversed. For example, rect
 			// 100,50,20,10 gives bbox 0,0,80,40.
@@ -203,7 +203,7 @@ namespace MivaFen.Annotations
 			{
 				// Drops the leading "/" of the name. A missing entry falls back to "/", which
 				// yields an empty string.
-				string stampName = this.JoinVector.LoadDisk("/Name", "/").Substring(1);
+				string stampName = this.JoinVector.GetKeyValueAsString("/Name", "/").Substring(1);
 
 				stampName = PackageResolver.CloseNode(stampName);
 
@@ -270,7 +270,7 @@ namespace MivaFen.Annotations
 
 				if (colorArray != null)
 				{
-					double[] colorComponents = colorArray.CloneOptions();
+					double[] colorComponents = colorArray.ToDoubleArray();
 
 					// Any other component count, such as 0 or 2, gives a null color.
 					switch (colorComponents.Length)

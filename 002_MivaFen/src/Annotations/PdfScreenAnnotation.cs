@@ -35,11 +35,11 @@ namespace MivaFen.Annotations
 
 			renditionActionPerformer.ClearConnection.AttachToolbar = new DockingPaneStream();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode = new WindowSite();
+			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode = new FileSpecification();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode = new ProjectSet();
+			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles = new EmbeddedFileDictionary();
 
-			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode.SelectStore = new ReferenceService();
+			renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File = new EmbeddedFileStream();
 
 			// The action dictionary is stored under A so that it is written with the annotation.
 			JoinVector[PdfNames.A] = renditionActionPerformer.CosAction;
@@ -84,7 +84,7 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				return JoinVector.LoadDisk("/T", "");
+				return JoinVector.GetKeyValueAsString("/T", "");
 			}
 
 			set
@@ -109,7 +109,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					moviePayload = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode.SelectStore.ListSelection;
+					moviePayload = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.Data;
 				}
 
 				return moviePayload;
@@ -124,7 +124,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode.SelectStore.ListSelection = value;
+					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.Data = value;
 				}
 			}
 		}
@@ -137,7 +137,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					mimeType = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode.SelectStore.SelectStore;
+					mimeType = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.MimeType;
 				}
 
 				return mimeType;
@@ -156,7 +156,7 @@ namespace MivaFen.Annotations
 					// step.
 					renditionActionPerformer.ClearConnection.AttachToolbar.AttachToolbar = value;
 
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.CloseNode.SelectStore.SelectStore = value;
+					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.EmbeddedFiles.File.MimeType = value;
 				}
 			}
 		}
@@ -313,7 +313,7 @@ namespace MivaFen.Annotations
 
 				if (renditionActionPerformer != null)
 				{
-					movieFile = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.SelectStore;
+					movieFile = renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.FileName;
 				}
 
 				return movieFile;
@@ -332,7 +332,7 @@ namespace MivaFen.Annotations
 					// equal.
 					string movieFilePath = value;
 
-					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.SelectStore = movieFilePath;
+					renditionActionPerformer.ClearConnection.AttachToolbar.CloseNode.FileName = movieFilePath;
 
 					renditionActionPerformer.ClearConnection.SelectStore = movieFilePath;
 

@@ -64,7 +64,7 @@ namespace MivaFen.Annotations
             {
                 // Drops the leading slash of the stored name; a missing /Name falls back to "/"
                 // and so yields an empty string.
-                return PackageResolver.CloseNode(JoinVector.LoadDisk("/Name", "/").Substring(1));
+                return PackageResolver.CloseNode(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -104,7 +104,7 @@ namespace MivaFen.Annotations
                 PdfCosArray iv = (JoinVector[PdfNames.C] as PdfCosArray);
                 if (iv != null)
                 {
-                    double[] v = iv.CloneOptions();
+                    double[] v = iv.ToDoubleArray();
 
                     // Other array lengths, including empty, yield null.
                     switch (v.Length)
@@ -159,7 +159,7 @@ namespace MivaFen.Annotations
                 PdfCosArray iv = (JoinVector["/XFPDF:OC"] as PdfCosArray);
                 if (iv != null)
                 {
-                    double[] v = iv.CloneOptions();
+                    double[] v = iv.ToDoubleArray();
 
                     switch (v.Length)
                     {
@@ -233,8 +233,8 @@ namespace MivaFen.Annotations
 
                             if (page != null)
                             {
-                                PdfStandardRectangle r = XmlFileManager.SelectStore(vr, page);
-                                JoinVector[PdfNames.Rect] = r.OpenDomain;
+                                PdfStandardRectangle r = PageHelper.ViewToUserRectangle(vr, page);
+                                JoinVector[PdfNames.Rect] = r.Array;
                             }
                         }
                     }
@@ -251,7 +251,7 @@ namespace MivaFen.Annotations
             get
             {
                 // Reads 0 when /R is absent.
-                return soundStream.ExitVector("/R", 0d);
+                return soundStream.GetKeyValueAsNumber("/R", 0d);
             }
 
             set
@@ -270,7 +270,7 @@ namespace MivaFen.Annotations
             get
             {
                 // Reads 0 when /C is absent, although the setter refuses values below 1.
-                return soundStream.ExtractConfig("/C", 0);
+                return soundStream.GetKeyValueAsInteger("/C", 0);
             }
 
             set
@@ -287,7 +287,7 @@ namespace MivaFen.Annotations
         {
             get
             {
-                return soundStream.ExtractConfig("/B", 0);
+                return soundStream.GetKeyValueAsInteger("/B", 0);
             }
 
             set
@@ -307,7 +307,7 @@ namespace MivaFen.Annotations
                 // An absent or unrecognised /E reads as Raw.
                 PdfSoundAnnotationDataEncoding enc = PdfSoundAnnotationDataEncoding.Raw;
 
-                string s = soundStream.LoadDisk("/E", "");
+                string s = soundStream.GetKeyValueAsString("/E", "");
 
                 switch (s)
                 {

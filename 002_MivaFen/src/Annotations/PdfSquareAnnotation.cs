@@ -36,7 +36,7 @@ namespace MivaFen.Annotations
                 PdfCosArray iv = (JoinVector[PdfNames.IC] as PdfCosArray);
                 if (iv != null)
                 {
-                    double[] v = iv.CloneOptions();
+                    double[] v = iv.ToDoubleArray();
 
                     switch (v.Length)
                     {
@@ -92,7 +92,7 @@ namespace MivaFen.Annotations
                 PdfCosArray iv = (JoinVector[PdfNames.C] as PdfCosArray);
                 if (iv != null)
                 {
-                    double[] v = iv.CloneOptions();
+                    double[] v = iv.ToDoubleArray();
 
                     switch (v.Length)
                     {
@@ -144,7 +144,7 @@ namespace MivaFen.Annotations
                 PdfCosDictionary bs = (JoinVector[PdfNames.BS] as PdfCosDictionary);
                 if (bs != null)
                 {
-                    double width = bs.ExitVector("/W", defaultWidth);
+                    double width = bs.GetKeyValueAsNumber("/W", defaultWidth);
                     return width;
                 }
 

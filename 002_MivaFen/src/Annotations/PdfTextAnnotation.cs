@@ -2,7 +2,6 @@ using System;
 
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Functions;
 using MivaFen.Graphics;
 using MivaFen.NetCore;
 
@@ -221,7 +220,7 @@ namespace MivaFen.Annotations
 
                 // With no /State, a Review model reads as None, a Marked model reads as Unmarked,
                 // and anything else reads as NoState.
-                String tmpStateModel = JoinVector.LoadDisk("/StateModel", "");
+                String tmpStateModel = JoinVector.GetKeyValueAsString("/StateModel", "");
 
                 if (tmpStateModel == "Review")
                 {
@@ -232,7 +231,7 @@ namespace MivaFen.Annotations
                     state = PdfTextAnnotationState.Unmarked;
                 }
 
-                String tmpState = JoinVector.LoadDisk("/State", "");
+                String tmpState = JoinVector.GetKeyValueAsString("/State", "");
 
                 if (tmpState == "NoState")
                 {
@@ -315,7 +314,7 @@ namespace MivaFen.Annotations
             {
                 // A missing /Name defaults to "/". Stripping the first character then leaves an
                 // empty string, so the getter never fails on a missing name.
-                return PackageResolver.CloseNode(JoinVector.LoadDisk("/Name", "/").Substring(1));
+                return PackageResolver.CloseNode(JoinVector.GetKeyValueAsString("/Name", "/").Substring(1));
             }
 
             set
@@ -361,7 +360,7 @@ namespace MivaFen.Annotations
 
                 if (componentsArray != null)
                 {
-                    Double[] c = componentsArray.CloneOptions();
+                    Double[] c = componentsArray.ToDoubleArray();
                     switch (c.Length)
                     {
                         case 1:
@@ -427,7 +426,7 @@ namespace MivaFen.Annotations
 
                 if (componentsArray != null)
                 {
-                    Double[] c = componentsArray.CloneOptions();
+                    Double[] c = componentsArray.ToDoubleArray();
                     switch (c.Length)
                     {
                         case 1:
@@ -473,7 +472,7 @@ namespace MivaFen.Annotations
             get
             {
                 // The value reads as false when /Open is absent.
-                return JoinVector.NavigateFile("/Open", false);
+                return JoinVector.GetKeyValueAsBool("/Open", false);
             }
 
             set
@@ -515,8 +514,8 @@ namespace MivaFen.Annotations
                             boundsTable.Height = appearance.Height;
                             if (page != null)
                             {
-                                PdfStandardRectangle tmpRect = XmlFileManager.SelectStore(boundsTable, page);
-                                JoinVector[PdfNames.Rect] = tmpRect.OpenDomain;
+                                PdfStandardRectangle tmpRect = PageHelper.ViewToUserRectangle(boundsTable, page);
+                                JoinVector[PdfNames.Rect] = tmpRect.Array;
                             }
                         }
                     }

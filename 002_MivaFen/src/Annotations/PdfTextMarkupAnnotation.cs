@@ -45,7 +45,7 @@ namespace MivaFen.Annotations
 				var temp = PdfTextMarkupAnnotationType.Highlight;
 				// The stored value carries the leading slash, so names are compared as
 				// "/Highlight" and so on.
-				var subtypeName = JoinVector.LoadDisk("/Subtype", "");
+				var subtypeName = JoinVector.GetKeyValueAsString("/Subtype", "");
 
 				if (subtypeName == "/Highlight")
 				{
@@ -116,7 +116,7 @@ namespace MivaFen.Annotations
 				{
 					// Only 1, 3 or 4 components map to a colour; any other length, or no C entry,
 					// gives null.
-					double[] values = array.CloneOptions();
+					double[] values = array.ToDoubleArray();
 					switch (values.Length)
 					{
 						case 1:

@@ -48,12 +48,12 @@ namespace MivaFen.Content
             pdfCosDictionary[PdfNames.Type] = PdfNames.Pagination;
             pdfCosDictionary[PdfNames.Subtype] = PdfNames.BatesN;
             // Settings are fetched once and stored on every page's PieceInfo entry.
-            var batesNumberSettings = batesNumberProvider.AttachToolbar();
+            var batesNumberSettings = batesNumberProvider.GetXmlDefinition();
             for (var i = 0; i < document.Pages.Count; i++)
             {
                 // Page index i, zero-based, is passed to the provider to produce that page's
                 // string.
-                var batesNumberString = batesNumberProvider.CloseNode(i);
+                var batesNumberString = batesNumberProvider.FormatNumber(i);
                 var options = new PdfStringAppearanceOptions(batesNumberAppearance.Font, null, batesNumberAppearance.Brush);
                 var location = new PdfStringLayoutOptions();
                 location.X = batesNumberAppearance.Location.X;
@@ -234,7 +234,7 @@ namespace MivaFen.Content
                     var pdfCosDictionary2 = pdfCosDictionary[current] as PdfCosDictionary;
                     if (pdfCosDictionary2 != null)
                     {
-                        var text = pdfCosDictionary2.LoadDisk("/Private", "");
+                        var text = pdfCosDictionary2.GetKeyValueAsString("/Private", "");
                         if (text == "/BatesN")
                         {
                             // Sets the entry to null instead of removing the key while its key
@@ -258,7 +258,7 @@ namespace MivaFen.Content
                         var pdfCosDictionary5 = pdfCosDictionary4[current2] as PdfCosDictionary;
                         if (pdfCosDictionary5 != null)
                         {
-                            var text = pdfCosDictionary5.LoadDisk("/Subtype", "");
+                            var text = pdfCosDictionary5.GetKeyValueAsString("/Subtype", "");
                             if (text == "/Form")
                             {
                                 RemoveBatesNumber(pdfCosDictionary5);

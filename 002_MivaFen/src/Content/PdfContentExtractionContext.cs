@@ -1,7 +1,6 @@
 using MivaFen.Graphics;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Core.Compression;
 namespace MivaFen.Content
 {
 #region PdfContentExtractionContext

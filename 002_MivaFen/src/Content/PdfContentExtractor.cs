@@ -207,7 +207,7 @@ namespace MivaFen.Content
 
 					for (int j = 0; j < image.Image.ImageCorners.Length; j++)
 					{
-						image.Image.ImageCorners[j] = XmlFileManager.ReducePage(image.Image.ImageCorners[j], sourcePage);
+						image.Image.ImageCorners[j] = PageHelper.UserToView(image.Image.ImageCorners[j], sourcePage);
 					}
 				}
 				else if (visualObjects[i].Type == PdfVisualObjectType.FormXObject)
@@ -216,7 +216,7 @@ namespace MivaFen.Content
 
 					for (int j = 0; j < formXObject.FormXObjectCorners.Length; j++)
 					{
-						formXObject.FormXObjectCorners[j] = XmlFileManager.ReducePage(formXObject.FormXObjectCorners[j], sourcePage);
+						formXObject.FormXObjectCorners[j] = PageHelper.UserToView(formXObject.FormXObjectCorners[j], sourcePage);
 					}
 
 					// Children of a form XObject are converted recursively, so nested objects also
@@ -233,7 +233,7 @@ namespace MivaFen.Content
 
 						for (int k = 0; k < glyph.GlyphCorners.Length; k++)
 						{
-							glyph.GlyphCorners[k] = XmlFileManager.ReducePage(glyph.GlyphCorners[k], sourcePage);
+							glyph.GlyphCorners[k] = PageHelper.UserToView(glyph.GlyphCorners[k], sourcePage);
 						}
 					}
 
@@ -258,7 +258,7 @@ namespace MivaFen.Content
 						{
 							for (int k = 0; k < path.PathItems[j].Points.Length; k++)
 							{
-								path.PathItems[j].Points[k] = XmlFileManager.ReducePage(path.PathItems[j].Points[k], sourcePage);
+								path.PathItems[j].Points[k] = PageHelper.UserToView(path.PathItems[j].Points[k], sourcePage);
 							}
 						}
 
@@ -312,15 +312,15 @@ namespace MivaFen.Content
 				// parsed.
 				imageExtractor.HandleEndParsing();
 
-				for (int i = 0; i < imageExtractor.RebuildConfig.Count; i++)
+				for (int i = 0; i < imageExtractor.VisualImages.Count; i++)
 				{
-					for (int j = 0; j < imageExtractor.RebuildConfig[i].ImageCorners.Length; j++)
+					for (int j = 0; j < imageExtractor.VisualImages[i].ImageCorners.Length; j++)
 					{
-						imageExtractor.RebuildConfig[i].ImageCorners[j] = XmlFileManager.ReducePage(imageExtractor.RebuildConfig[i].ImageCorners[j], sourcePage);
+						imageExtractor.VisualImages[i].ImageCorners[j] = PageHelper.UserToView(imageExtractor.VisualImages[i].ImageCorners[j], sourcePage);
 					}
 				}
 
-				imageCollection = new PdfVisualImageCollection(imageExtractor.RebuildConfig);
+				imageCollection = new PdfVisualImageCollection(imageExtractor.VisualImages);
 			}
 
 			return imageCollection;
@@ -418,7 +418,7 @@ namespace MivaFen.Content
 					{
 						// The visual bounds are converted into the space the parser compares
 						// against, before parsing starts.
-						context.ListSelection.ConnectQueue.SelectStore = XmlFileManager.SelectStore(context.ListSelection.ConnectQueue.VisualExtractionBounds, sourcePage);
+						context.ListSelection.ConnectQueue.SelectStore = PageHelper.ViewToUserRectangle(context.ListSelection.ConnectQueue.VisualExtractionBounds, sourcePage);
 					}
 				}
 
@@ -491,7 +491,7 @@ namespace MivaFen.Content
 
 						for (int k = 0; k < glyph.GlyphCorners.Length; k++)
 						{
-							XmlFileManager.ReducePage(glyph.GlyphCorners[k], pageLLX, pageLLY, pageURX, pageURY, pageRotation);
+							PageHelper.UserToView(glyph.GlyphCorners[k], pageLLX, pageLLY, pageURX, pageURY, pageRotation);
 						}
 					}
 					

@@ -820,7 +820,7 @@ namespace MivaFen.Content
                 }
             }
 
-            PdfCosStream inlineImageStream = imageDictionary.PrintVector();
+            PdfCosStream inlineImageStream = imageDictionary.ConvertToStream();
 
             // Short keys are renamed to their full names so the normal image decoder can read the
             // dictionary. A colour-space name is resolved through the container's resources.
@@ -923,9 +923,9 @@ namespace MivaFen.Content
             }
             else if (inlineImageStream[PdfNames.Filter] == null)
             {
-                int nWidth = inlineImageStream.ExtractConfig(PdfNames.Width, 0);
-                int nHeight = inlineImageStream.ExtractConfig(PdfNames.Height, 0);
-                int nBpc = inlineImageStream.ExtractConfig(PdfNames.BitsPerComponent, 0);
+                int nWidth = inlineImageStream.GetKeyValueAsInteger(PdfNames.Width, 0);
+                int nHeight = inlineImageStream.GetKeyValueAsInteger(PdfNames.Height, 0);
+                int nBpc = inlineImageStream.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 0);
                 int nComponents = 1;
 
                 if (inlineImageStream[PdfNames.ColorSpace] != null)

@@ -1,7 +1,6 @@
 using MivaFen.Core;
 using MivaFen.Core.Cos;
 using MivaFen.Graphics;
-using MivaFen.Resources;
 
 namespace MivaFen.Content
 {

@@ -376,11 +376,11 @@ namespace MivaFen.Content
 
 				short in_photometricInterpretation = 1;
 				if (m_CosStream[PdfNames.ImageMask] != null) {
-					in_photometricInterpretation = (short)(m_CosStream.NavigateFile("/ImageMask", false) ? 0 : 1);
+					in_photometricInterpretation = (short)(m_CosStream.GetKeyValueAsBool("/ImageMask", false) ? 0 : 1);
 				} else {
 					var parms = m_CosStream[PdfNames.DecodeParms] as PdfCosDictionary;
 					if (parms != null) {
-						in_photometricInterpretation = (short)(parms.NavigateFile("/BlackIs1", false) ? 0 : 1);
+						in_photometricInterpretation = (short)(parms.GetKeyValueAsBool("/BlackIs1", false) ? 0 : 1);
 					}
 				}
 

@@ -111,7 +111,7 @@ namespace MivaFen.Content
 
                         if (structTreeList != null && refIndex != -1)
                         {
-                            PdfCosObject objRef = structTreeList.AttachToolbar(refIndex);
+                            PdfCosObject objRef = structTreeList.GetValue(refIndex);
 
                             PdfCosDictionary widgetDict = objRef as PdfCosDictionary;
                             // An entry is either a single dictionary or an array of them. For an
@@ -128,7 +128,7 @@ namespace MivaFen.Content
                             // The result is cached only when the lookup finds an element. When
                             // none is found, the whole lookup runs again on every call.
                             if (widgetDict != null)
-                                page.Document.FindStore.TryGetValue(widgetDict, out structureElement);
+                                page.Document.DictToStructElemMap.TryGetValue(widgetDict, out structureElement);
                         }
                     }
                 }

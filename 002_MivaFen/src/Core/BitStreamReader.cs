@@ -2,9 +2,7 @@ using System.Linq;
 using System.IO;
 using MivaFen.Core.Cos;
 using MivaFen.LogicalStructure;
-using MivaFen.Interactive;
 using System.ComponentModel;
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.Core
 {

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.ComponentModel;
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.Core
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.Core
 {

@@ -337,13 +337,13 @@ namespace MivaFen.Core
                 var right = box.GetElementAsNumber(2);
                 var top = box.GetElementAsNumber(3);
 
-                var rotate = pageObject.ExtractConfig(PdfNames.Rotate, 0);
+                var rotate = pageObject.GetKeyValueAsInteger(PdfNames.Rotate, 0);
                 // Converts the clip's two corners into page space using the box and /Rotate, so
                 // the new CropBox follows the page rotation.
-                PdfPoint point = XmlFileManager.OpenDomain(new PdfPoint(clipRectangle.Left, clipRectangle.Top), left, bottom, right, top, rotate);
-                PdfPoint point2 = XmlFileManager.OpenDomain(new PdfPoint(clipRectangle.Left + clipRectangle.Width, clipRectangle.Top + clipRectangle.Height), left, bottom, right, top, rotate);
+                PdfPoint point = PageHelper.ViewToUser(new PdfPoint(clipRectangle.Left, clipRectangle.Top), left, bottom, right, top, rotate);
+                PdfPoint point2 = PageHelper.ViewToUser(new PdfPoint(clipRectangle.Left + clipRectangle.Width, clipRectangle.Top + clipRectangle.Height), left, bottom, right, top, rotate);
                 var cropRectangle = new PdfStandardRectangle(point.X, point.Y, point2.X, point2.Y);
-                pageObject[PdfNames.CropBox] = cropRectangle.OpenDomain;
+                pageObject[PdfNames.CropBox] = cropRectangle.Array;
             }
 
             if (includeAnnotations || includeFormFields)
@@ -1035,7 +1035,7 @@ namespace MivaFen.Core
                     }
                 }
 
-                this.reader.ProcessRegistry.FindStore = false;
+                this.reader.ProcessRegistry.MayContainReferences = false;
             }
 
             return result;
@@ -1079,13 +1079,13 @@ namespace MivaFen.Core
 
             if (this.info != null)
             {
-                num = this.info.EnableNetwork(writer, num);
+                num = this.info.AssignObjNum(writer, num);
             }
 
             if (securityHandler != null)
             {
                 this.encryptDictionary = securityHandler.CopyOutline();
-                num = this.encryptDictionary.EnableNetwork(writer, num);
+                num = this.encryptDictionary.AssignObjNum(writer, num);
             }
 
             LinkedList<DeviceCollection> allObjects = this.catalog.BuildFile(writer);
@@ -1101,7 +1101,7 @@ namespace MivaFen.Core
 
             if (this.info != null)
             {
-                this.info.Save(writer, this.info.ResolveTextFile);
+                this.info.Save(writer, this.info.ObjectNumber);
             }
 
             if (this.encryptDictionary != null)
@@ -1110,7 +1110,7 @@ namespace MivaFen.Core
                 // swapped out only around this save and then restored.
                 PdfSecurityHandler savedHandler = writer.InsertRegistry;
                 writer.InsertRegistry = new ViewSite();
-                this.encryptDictionary.Save(writer, this.encryptDictionary.ResolveTextFile);
+                this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
                 writer.InsertRegistry = savedHandler;
             }
 
@@ -1292,7 +1292,7 @@ namespace MivaFen.Core
         /// </summary>
         private long AssignPageTreeNumbers(PdfCosDictionaryContainer node, ViewTree writer, long objectNumber)
         {
-            objectNumber = node.EnableNetwork(writer, objectNumber);
+            objectNumber = node.AssignObjNum(writer, objectNumber);
 
             PdfCosArray kids = node[PdfNames.Kids] as PdfCosArray;
             if (kids != null)
@@ -1315,12 +1315,12 @@ namespace MivaFen.Core
             long num = writer.ConnectTemplate;
             if (this.info != null)
             {
-                num = this.info.EnableNetwork(writer, num);
+                num = this.info.AssignObjNum(writer, num);
             }
 
             if (this.encryptDictionary != null)
             {
-                num = this.encryptDictionary.EnableNetwork(writer, num);
+                num = this.encryptDictionary.AssignObjNum(writer, num);
             }
 
             Dictionary<DeviceCollection, bool> objectStack = this.catalog.BuildFile();
@@ -1335,14 +1335,14 @@ namespace MivaFen.Core
 
             if (this.info != null)
             {
-                this.info.Save(writer, this.info.ResolveTextFile);
+                this.info.Save(writer, this.info.ObjectNumber);
             }
 
             if (this.encryptDictionary != null)
             {
                 PdfSecurityHandler savedHandler = writer.InsertRegistry;
                 writer.InsertRegistry = new ViewSite();
-                this.encryptDictionary.Save(writer, this.encryptDictionary.ResolveTextFile);
+                this.encryptDictionary.Save(writer, this.encryptDictionary.ObjectNumber);
                 writer.InsertRegistry = savedHandler;
             }
 
@@ -1387,7 +1387,7 @@ namespace MivaFen.Core
 
             if (this.info != null)
             {
-                objectNumber = this.info.EnableNetwork(writer, objectNumber);
+                objectNumber = this.info.AssignObjNum(writer, objectNumber);
             }
 
             Dictionary<DeviceCollection, bool> allObjects = this.catalog.BuildFile();
@@ -1408,7 +1408,7 @@ namespace MivaFen.Core
 
             if (this.info != null)
             {
-                this.info.Save(writer, this.info.ResolveTextFile);
+                this.info.Save(writer, this.info.ObjectNumber);
             }
 
             foreach (var pdfCosObject in allObjects)
@@ -1534,7 +1534,7 @@ namespace MivaFen.Core
                 xrefStreamBlock.WriteByte(second);
             }
             PdfCosStream xrefStream = new PdfCosStream();
-            writer.ConnectTemplate = xrefStream.EnableNetwork(writer, writer.ConnectTemplate);
+            writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
 
             xrefStream.InternalStream = SymbolQueue.ViewAddin(xrefStreamBlock);
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -1611,7 +1611,7 @@ namespace MivaFen.Core
             }
 
             PdfCosStream xrefStream = new PdfCosStream();
-            writer.ConnectTemplate = xrefStream.EnableNetwork(writer, writer.ConnectTemplate);
+            writer.ConnectTemplate = xrefStream.AssignObjNum(writer, writer.ConnectTemplate);
             xrefStream.InternalStream = SymbolQueue.ViewAddin(xrefStreamBlock);
 
             xrefStream[PdfNames.Filter] = PdfNames.FlateDecode;
@@ -1640,7 +1640,7 @@ namespace MivaFen.Core
             {
                 DeviceCollection cosObject = objects[j];
                 sb.AppendFormat("{0} {1} ", cosObject.Number, pdfBlockStream.Position);
-                (cosObject as PdfCosDictionaryContainer).HideAssembly(streamWriter, 0L);
+                (cosObject as PdfCosDictionaryContainer).SaveInternal(streamWriter, 0L);
 
                 // Objects packed into an object stream get a negative xref slot: -((stream number
                 // << 8) + index). For example, stream 40 and index 3 store -(10240 + 3) = -10243.

@@ -1,11 +1,9 @@
 using System;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Interactive;
 using MivaFen.Graphics;
 using MivaFen.LogicalStructure;
 using MivaFen.NetCore;
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.Core
 {
@@ -33,30 +31,30 @@ namespace MivaFen.Core
 		{
 			// Each box is optional; a missing or non-array entry leaves the field null rather than
 			// failing.
-			var rectangleCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.MediaBox) as PdfCosArray;
+			var rectangleCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.MediaBox) as PdfCosArray;
 			if (rectangleCos != null)
 				this.mediaBox = new PdfStandardRectangle(rectangleCos);
 
 			
-			rectangleCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.CropBox) as PdfCosArray;
+			rectangleCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.CropBox) as PdfCosArray;
 			if (rectangleCos != null)
 				this.cropBox = new PdfStandardRectangle(rectangleCos);
 
-			rectangleCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.ArtBox) as PdfCosArray;
+			rectangleCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.ArtBox) as PdfCosArray;
 			if (rectangleCos != null)
 				this.artBox = new PdfStandardRectangle(rectangleCos);
 
-			rectangleCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.TrimBox) as PdfCosArray;
+			rectangleCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.TrimBox) as PdfCosArray;
 			if (rectangleCos != null)
 				this.trimBox = new PdfStandardRectangle(rectangleCos);
 
-			rectangleCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.BleedBox) as PdfCosArray;
+			rectangleCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.BleedBox) as PdfCosArray;
 			if (rectangleCos != null)
 				this.bleedBox = new PdfStandardRectangle(rectangleCos);
 			
 			// Rotate is truncated to int here and is not normalized to 0..359, because this
 			// assigns the field directly and bypasses the Rotation setter.
-			var numberCos = XmlFileManager.InsertPath(pageDictionary, PdfNames.Rotate) as PdfCosNumber;
+			var numberCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.Rotate) as PdfCosNumber;
 			if (numberCos != null)
 				this.rotation = (int)numberCos.Value;
 		}

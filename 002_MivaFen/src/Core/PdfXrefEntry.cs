@@ -1,6 +1,5 @@
 using System;
 using MivaFen.Core.Cos;
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.Core
 {

@@ -253,7 +253,7 @@ namespace MivaFen.Destinations
 
                 // The Dests dictionary keys are names; each is converted to a string so both
                 // sources give the same name-then-value layout.
-                foreach (KeyValuePair<PdfCosName, PdfCosObject> kvp in namesDictionary.ToggleMemory)
+                foreach (KeyValuePair<PdfCosName, PdfCosObject> kvp in namesDictionary.Objects)
                 {
                     _names.Add(new PdfCosString(kvp.Key.Value));
                     _names.Add(kvp.Value);

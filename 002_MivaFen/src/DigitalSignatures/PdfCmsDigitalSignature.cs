@@ -80,7 +80,7 @@ namespace MivaFen.DigitalSignatures
         /// <summary>
         /// Builds the CMS signature bytes from the document input stream.
         /// </summary>
-        internal override byte[] ListSelection(ResourceConverter inputStream)
+        internal override byte[] ListSelection(SignedRangeStream inputStream)
         {
             ResourceHelper helper = new ResourceHelper(inputStream);
             helper.InsertRegistry(this);

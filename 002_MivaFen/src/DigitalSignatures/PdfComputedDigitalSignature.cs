@@ -18,7 +18,7 @@ namespace MivaFen.DigitalSignatures
         internal PdfComputedDigitalSignature(PdfCosDictionary cosDictionary)
         {
             this.InsertPath = new VectorEventArgs(cosDictionary);
-            this.InsertPath.FindStore = false;
+            this.InsertPath.MayContainReferences = false;
         }
 
         public PdfCosDictionary CosDictionary
@@ -142,9 +142,9 @@ namespace MivaFen.DigitalSignatures
         public byte[] GetSignedBytes(Stream signedFile)
         {
             long[] byteRange = this.GetByteRange();
-            ResourceConverter reader = new ResourceConverter(signedFile, byteRange);
+            SignedRangeStream reader = new SignedRangeStream(signedFile, byteRange);
 
-            return reader.AttachToolbar();
+            return reader.GetSignedBytes();
         }
 
         public Asn1Object[] DecodeSignature()
@@ -162,7 +162,7 @@ namespace MivaFen.DigitalSignatures
             return asn1Objects;
         }
 
-        private byte[] ComputeHash(ResourceConverter manager, System.Security.Cryptography.HashAlgorithm algorithm)
+        private byte[] ComputeHash(SignedRangeStream manager, System.Security.Cryptography.HashAlgorithm algorithm)
         {
             byte[] buffer = new byte[0x10000];
             int total = 0;
@@ -194,7 +194,7 @@ namespace MivaFen.DigitalSignatures
 
             // ByteRange values arrive as int, so offsets and lengths above int.MaxValue cannot be
             // represented here.
-            int[] rangeTemp = byteRangeArray.LoadConfig();
+            int[] rangeTemp = byteRangeArray.ToIntArray();
             if (rangeTemp.Length == 0)
             {
                 throw new InvalidOperationException("ByteRange entry is empty");

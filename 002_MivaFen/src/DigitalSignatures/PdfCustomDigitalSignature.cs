@@ -28,7 +28,7 @@ namespace MivaFen.DigitalSignatures
             this.InsertPath[PdfNames.Contents] = new PdfCosRawString(data);
         }
 
-        internal override byte[] ListSelection(ResourceConverter byteRange)
+        internal override byte[] ListSelection(SignedRangeStream byteRange)
         {
             return this.CreateSignature(byteRange);
         }

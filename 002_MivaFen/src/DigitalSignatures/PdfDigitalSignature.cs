@@ -40,7 +40,7 @@ namespace MivaFen.DigitalSignatures
         internal PdfDigitalSignature(PdfCosDictionary signatureDictionary)
         {
             InsertPath = new VectorEventArgs(signatureDictionary);
-            InsertPath.FindStore = false;
+            InsertPath.MayContainReferences = false;
         }
 
         internal PdfDigitalSignature()

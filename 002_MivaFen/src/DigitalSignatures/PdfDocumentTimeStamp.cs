@@ -35,7 +35,7 @@ namespace MivaFen.DigitalSignatures
         /// <summary>
         /// Signature bytes come from the timestamp callback over the document digest.
         /// </summary>
-        internal override byte[] ListSelection(ResourceConverter inputStream)
+        internal override byte[] ListSelection(SignedRangeStream inputStream)
         {
             ResourceHelper helper = new ResourceHelper(inputStream);
             return helper.UpdateFile(timeStampDigestAlgorithm, OnSignatureTimestampNeeded);

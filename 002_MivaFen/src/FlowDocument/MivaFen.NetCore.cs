@@ -225,7 +225,7 @@ namespace MivaFen.FlowDocument
 
           if (isMultiline)
           {
-            cellHeight += Pdf.Graphics.Text.PdfTextEngine.GetStringHeight(text, font, width - InnerMargins.Left - InnerMargins.Right - left - right, wrapLongWords);
+            cellHeight += MivaFen.Graphics.Text.PdfTextEngine.GetStringHeight(text, font, width - InnerMargins.Left - InnerMargins.Right - left - right, wrapLongWords);
           }
           else
           {
@@ -498,7 +498,7 @@ namespace MivaFen.FlowDocument
 
       // The wrap state is cleared on construction unless ShowFile is set, so a fresh content
       // object wraps again on first measurement.
-      if (!formattedContent.ShowFile)
+      if (!formattedContent.IsSplitedContent)
       {
         formattedContent.ClearWordWrapState();
       }
@@ -711,7 +711,7 @@ namespace MivaFen.FlowDocument
         double localFormattedHeight = 0;
         // UpdateFile returns the height of the lines that fit in oh; a result of 0 or less means
         // no line fits, which gives -1.
-        if (formattedContent.UpdateFile(oh, out localFormattedHeight) > 0)
+        if (formattedContent.GetLineCountByHeight(oh, out localFormattedHeight) > 0)
         {
           boxes[0].Height = localFormattedHeight;
           boxes[1].Height = oh + innerHeightOffset;
@@ -900,11 +900,11 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.GetKeyValueAsString(Pdf.Core.PdfNames.Location, "");
+        return signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.Location, "");
       }
       set
       {
-        signatureDictionary[Pdf.Core.PdfNames.Location] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
+        signatureDictionary[MivaFen.Core.PdfNames.Location] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
       }
     }
 
@@ -916,11 +916,11 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.GetKeyValueAsString(Pdf.Core.PdfNames.Reason, "");
+        return signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.Reason, "");
       }
       set
       {
-        signatureDictionary[Pdf.Core.PdfNames.Reason] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
+        signatureDictionary[MivaFen.Core.PdfNames.Reason] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
       }
     }
 
@@ -932,11 +932,11 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.GetKeyValueAsString(Pdf.Core.PdfNames.Name, "");
+        return signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.Name, "");
       }
       set
       {
-        signatureDictionary[Pdf.Core.PdfNames.Name] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
+        signatureDictionary[MivaFen.Core.PdfNames.Name] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
       }
     }
 
@@ -948,11 +948,11 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        return signatureDictionary.GetKeyValueAsString(Pdf.Core.PdfNames.ContactInfo, "");
+        return signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.ContactInfo, "");
       }
       set
       {
-        signatureDictionary[Pdf.Core.PdfNames.ContactInfo] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
+        signatureDictionary[MivaFen.Core.PdfNames.ContactInfo] = value != null ? new MivaFen.Core.Cos.PdfCosString(value) : null;
       }
     }
 
@@ -964,7 +964,7 @@ namespace MivaFen.DigitalSignatures
     {
       get
       {
-        string dn = signatureDictionary.GetKeyValueAsString(Pdf.Core.PdfNames.M, null);
+        string dn = signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.M, null);
         if (dn != null)
           return MivaFen.NetCore.OutlineFactory.InsertPath(dn);
 
@@ -975,7 +975,7 @@ namespace MivaFen.DigitalSignatures
         // DateTime.MinValue stands for "not set" and is replaced by the current local time, so
         // MinValue itself can never be stored.
         string valueString = MivaFen.NetCore.OutlineFactory.CloseNode(value == System.DateTime.MinValue ? System.DateTime.Now : value); // if value == DateTime.MinValue - set current date
-        signatureDictionary[Pdf.Core.PdfNames.M] = new MivaFen.Core.Cos.PdfCosString(valueString);
+        signatureDictionary[MivaFen.Core.PdfNames.M] = new MivaFen.Core.Cos.PdfCosString(valueString);
       }
     }
 
@@ -1070,7 +1070,7 @@ namespace MivaFen.DigitalSignatures
 
 
     //nullable
-    internal virtual byte[] ListSelection(MivaFen.NetCore.ResourceConverter converter)
+    internal virtual byte[] ListSelection(MivaFen.NetCore.SignedRangeStream converter)
     {
       // The base class returns null, and callers have to handle a null result.
       return null;

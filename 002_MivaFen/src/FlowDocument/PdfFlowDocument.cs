@@ -972,7 +972,7 @@ namespace MivaFen.FlowDocument
                 }
             }
 
-            headingContent.Register = new int[headingContent.Level];
+            headingContent.HeadingNumbers = new int[headingContent.Level];
 
             // found copies that heading's register and adds one to the last part: [1,1] gives
             // [1,2]. sameLevel copies the parent's shorter register and fills the remaining deeper
@@ -980,34 +980,34 @@ namespace MivaFen.FlowDocument
             // starts at 1.
             if (sameLevel || found)
             {
-                Array.Copy(m_headings[i].Register, headingContent.Register, m_headings[i].Register.Length);
+                Array.Copy(m_headings[i].HeadingNumbers, headingContent.HeadingNumbers, m_headings[i].HeadingNumbers.Length);
 
                 if (sameLevel)
                 {
-                    for (i = m_headings[i].Register.Length; i < headingContent.Register.Length; ++i)
+                    for (i = m_headings[i].HeadingNumbers.Length; i < headingContent.HeadingNumbers.Length; ++i)
                     {
-                        headingContent.Register[i] = 1;
+                        headingContent.HeadingNumbers[i] = 1;
                     }
                 }
                 else
                 {
-                    ++headingContent.Register[headingContent.Level - 1];
+                    ++headingContent.HeadingNumbers[headingContent.Level - 1];
                 }
             }
             else
             {
-                for (i = 0; i < headingContent.Register.Length; ++i)
+                for (i = 0; i < headingContent.HeadingNumbers.Length; ++i)
                 {
-                    headingContent.Register[i] = 1;
+                    headingContent.HeadingNumbers[i] = 1;
                 }
             }
 
             // The number is inserted as a new first block of the first paragraph. It copies the
             // formatting of the existing first block, so the heading needs at least one paragraph
             // with one text block.
-            var headerContentRegister = new PdfFormattedTextBlock(headingContent.HeadingFormattedContent.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
-            headerContentRegister.Text = headingContent.RegisterForm + " ";
-            headingContent.HeadingFormattedContent.Paragraphs[0].Blocks.Insert(0, headerContentRegister);
+            var headerContentRegister = new PdfFormattedTextBlock(headingContent.InsertPage.Paragraphs[0].Blocks[0] as PdfFormattedTextBlock);
+            headerContentRegister.Text = headingContent.HeadingNumberString + " ";
+            headingContent.InsertPage.Paragraphs[0].Blocks.Insert(0, headerContentRegister);
         }
 
         #endregion
@@ -1038,13 +1038,13 @@ namespace MivaFen.FlowDocument
                     outlineItem.Title = m_headings[i].ToString();
 
                     var namedDestination = new PdfNamedDestination();
-                    namedDestination.Name = m_headings[i].HeadingDestinationName;
+                    namedDestination.Name = m_headings[i].DestinationName;
 
                     outlineItem.Destination = namedDestination;
 
-                    if (m_headings[i].HeadingParent != null)
+                    if (m_headings[i].SourceHeadingContent != null)
                     {
-                        outlineItemCollection = theDictionary[m_headings[i].HeadingParent].Items;
+                        outlineItemCollection = theDictionary[m_headings[i].SourceHeadingContent].Items;
                     }
 
                     outlineItemCollection.Add(outlineItem);
@@ -1096,22 +1096,22 @@ namespace MivaFen.FlowDocument
                     {
                         // In the first pass the entries have no links or tags. They exist only so
                         // the table of contents takes up the same space as in the second pass.
-                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].HeadingFormattedContent.ToString(), tocSettings.ContentsTextFont);
+                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].InsertPage.ToString(), tocSettings.ContentsTextFont);
                         insertPageFmtBlock.TextColor = tocSettings.ContentsTextColor;
 
-                        var destinationPageNumber = string.Format("{0}", m_fixedDocument.Pages.IndexOf(m_headings[i].HeadingPage) + 1);
+                        var destinationPageNumber = string.Format("{0}", m_fixedDocument.Pages.IndexOf(m_headings[i].TargetPage) + 1);
 
                         if (tocSettings.ContentsPageNumbers != null)
                         {
-                            if (tocSettings.ContentsPageNumbers.ContainsKey(m_headings[i].HeadingPage))
+                            if (tocSettings.ContentsPageNumbers.ContainsKey(m_headings[i].TargetPage))
                             {
-                                destinationPageNumber = tocSettings.ContentsPageNumbers[m_headings[i].HeadingPage];
+                                destinationPageNumber = tocSettings.ContentsPageNumbers[m_headings[i].TargetPage];
                             }
                         }
 
-                        var destinationPageNumberBlock = new FormattedTextBlockEx(destinationPageNumber, tocSettings.ContentsTextFont);
+                        var destinationPageNumberBlock = new SymbolTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
                         destinationPageNumberBlock.TextColor = tocSettings.ContentsTextColor;
-                        destinationPageNumberBlock.FillSymbol = tocSettings.ContentsEntryFiller;
+                        destinationPageNumberBlock.ExtractedChar = tocSettings.ContentsEntryFiller;
 
                         var contentsTocFormattedParagraph = new PdfFormattedParagraph();
                         contentsTocFormattedParagraph.Blocks.Add(insertPageFmtBlock);
@@ -1208,12 +1208,12 @@ namespace MivaFen.FlowDocument
                         }
 
                         var destination = new PdfNamedDestination();
-                        destination.Name = m_headings[i].HeadingDestinationName;
+                        destination.Name = m_headings[i].DestinationName;
 
                         var goToAction = new PdfGoToAction();
                         goToAction.Destination = destination;
 
-                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].HeadingFormattedContent.ToString(), tocSettings.ContentsTextFont);
+                        var insertPageFmtBlock = new PdfFormattedTextBlock(m_headings[i].InsertPage.ToString(), tocSettings.ContentsTextFont);
                         insertPageFmtBlock.TextColor = tocSettings.ContentsTextColor;
                         insertPageFmtBlock.Action = goToAction;
                         insertPageFmtBlock.StructureElement = linkStructureElement;
@@ -1222,7 +1222,7 @@ namespace MivaFen.FlowDocument
                         // back. Headings whose page lies past the insertion point are shifted by
                         // the page count measured in the first pass; the others get a plain
                         // 1-based number.
-                        var destinationPageIndex = m_fixedDocument.Pages.IndexOf(m_headings[i].HeadingPage);
+                        var destinationPageIndex = m_fixedDocument.Pages.IndexOf(m_headings[i].TargetPage);
 
                         if (destinationPageIndex > tocPagePosition)
                         {
@@ -1239,15 +1239,15 @@ namespace MivaFen.FlowDocument
                         // computed number in both passes.
                         if (tocSettings.ContentsPageNumbers != null)
                         {
-                            if (tocSettings.ContentsPageNumbers.ContainsKey(m_headings[i].HeadingPage))
+                            if (tocSettings.ContentsPageNumbers.ContainsKey(m_headings[i].TargetPage))
                             {
-                                destinationPageNumber = tocSettings.ContentsPageNumbers[m_headings[i].HeadingPage];
+                                destinationPageNumber = tocSettings.ContentsPageNumbers[m_headings[i].TargetPage];
                             }
                         }
 
-                        var destinationPageNumberBlock = new FormattedTextBlockEx(destinationPageNumber, tocSettings.ContentsTextFont);
+                        var destinationPageNumberBlock = new SymbolTextBlock(destinationPageNumber, tocSettings.ContentsTextFont);
                         destinationPageNumberBlock.TextColor = tocSettings.ContentsTextColor;
-                        destinationPageNumberBlock.FillSymbol = tocSettings.ContentsEntryFiller;
+                        destinationPageNumberBlock.ExtractedChar = tocSettings.ContentsEntryFiller;
                         destinationPageNumberBlock.Action = goToAction;
                         destinationPageNumberBlock.StructureElement = linkStructureElement;
 
@@ -1266,7 +1266,7 @@ namespace MivaFen.FlowDocument
                     // Assign the parent structure element to the title content.
                     if (m_documentDefaults.EnableAutomaticTagging)
                     {
-                        tocSettings.ContentsTitle.SetParentStructureElement(parentTocStructureElement);
+                        tocSettings.ContentsTitle.BatchBuildToolbar(parentTocStructureElement);
                         // The very large width is only there to force a measuring pass, so that
                         // the title's content tags are created under the TOC parent before it is
                         // drawn.
@@ -1363,7 +1363,7 @@ namespace MivaFen.FlowDocument
                 {
                     if (m_headings[i].Level < headingContent.Level)
                     {
-                        headingContent.HeadingParent = m_headings[i];
+                        headingContent.SourceHeadingContent = m_headings[i];
                         break;
                     }
                 }
@@ -1371,7 +1371,7 @@ namespace MivaFen.FlowDocument
                 m_headings.Add(headingContent);
                 // The destination name depends on the heading's 1-based position in m_headings.
                 // The outline and the table of contents both link through this name.
-                headingContent.HeadingDestinationName = "HC" + m_headings.Count;
+                headingContent.DestinationName = "HC" + m_headings.Count;
 
                 if (headingContent.AutoNumber)
                 {
@@ -1384,7 +1384,7 @@ namespace MivaFen.FlowDocument
 
             if (updateParent)
             {
-                flowContent.SetParentStructureElement(m_structureElement);
+                flowContent.BatchBuildToolbar(m_structureElement);
             }
 
             bool addDestination = false;
@@ -1406,7 +1406,7 @@ namespace MivaFen.FlowDocument
                 // "no room".
                 if (CurrentReferenceHeight > 0)
                 {
-                    rc = flowContent.Format(m_pageDefaults.Margins.Left, m_currentY, CurrentReferenceWidth, CurrentReferenceHeight, contentBounds, ref usedHeight);
+                    rc = flowContent.ProcessRegistry(m_pageDefaults.Margins.Left, m_currentY, CurrentReferenceWidth, CurrentReferenceHeight, contentBounds, ref usedHeight);
                 }
                 else
                 {
@@ -1450,7 +1450,7 @@ namespace MivaFen.FlowDocument
                         {
                             addHeadingDestination = true;
 
-                            headingContent.HeadingPage = m_currentPage;
+                            headingContent.TargetPage = m_currentPage;
 
                             var pageDirectDestination = new PdfPageDirectDestination();
                             pageDirectDestination.Page = m_currentPage;
@@ -1461,7 +1461,7 @@ namespace MivaFen.FlowDocument
                             pageDirectDestination.Zoom = 0;
 
                             var namedDestination = new PdfNamedDestination();
-                            namedDestination.Name = headingContent.HeadingDestinationName;
+                            namedDestination.Name = headingContent.DestinationName;
                             namedDestination.Destination = pageDirectDestination;
 
                             m_fixedDocument.NamedDestinations.Add(namedDestination);
@@ -1479,7 +1479,7 @@ namespace MivaFen.FlowDocument
                         m_beforeContentDraw(this, contentDrawEventArgs);
                     }
 
-                    flowContent.Draw(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentY,
+                    flowContent.FindStore(m_currentPage.Graphics, m_pageDefaults.Margins.Left, m_currentY,
                         CurrentReferenceWidth, CurrentReferenceHeight, contentBounds);
 
                     if (m_afterContentDraw != null)

@@ -33,7 +33,7 @@ namespace MivaFen.FlowDocument
 		/// array element shows in both.
 		/// </summary>
 		internal PdfFlowHeadingContent(PdfFlowHeadingContent source)
-      : base(new PdfFormattedContent(source.CharacterStyle))
+      : base(new PdfFormattedContent(source.InsertPage))
 		{
 			m_level = source.m_level;
 			m_autoNumber = source.m_autoNumber;
@@ -145,7 +145,7 @@ namespace MivaFen.FlowDocument
 			}
 		}
 
-		internal override void WriteStructureElement(PdfStructureElement parentElement)
+		internal override void BatchBuildToolbar(PdfStructureElement parentElement)
 		{
 			if (structureElement == null)
 			{

@@ -360,7 +360,7 @@ namespace MivaFen.FlowDocument
 						var bbox = page.ConvertVisualRectangleToStandardRectangle(visRect);
 						
 						var structureElementAttribute = new PdfStructureElementAttribute();
-						structureElementAttribute.CosDictionary[PdfNames.BBox] = bbox.OpenDomain;
+						structureElementAttribute.CosDictionary[PdfNames.BBox] = bbox.Array;
 						
 						if(structureElement.Attributes == null)
 						{

@@ -127,7 +127,7 @@ namespace MivaFen.Forms
         {
             get
             {
-                return this.JoinVector.LoadDisk("/AS", "/Off");
+                return this.JoinVector.GetKeyValueAsString("/AS", "/Off");
             }
 
             set
@@ -139,7 +139,7 @@ namespace MivaFen.Forms
 
                     // /V is mirrored into this dictionary only when it already holds a non-empty
                     // value here, so widgets that keep /V only on the parent are not given one.
-                    if (this.JoinVector.LoadDisk("/V", "") != "")
+                    if (this.JoinVector.GetKeyValueAsString("/V", "") != "")
                         this.JoinVector[MivaFen.Core.PdfNames.V] = new MivaFen.Core.Cos.PdfCosName(value);
                 }
             }
@@ -160,7 +160,7 @@ namespace MivaFen.Forms
                 {
                     // The on-state caption in /MK /CA selects the style. Any caption not listed
                     // here reads back as Unknown.
-                    string onStateCaption = markupDictionary.LoadDisk("/CA", "");
+                    string onStateCaption = markupDictionary.GetKeyValueAsString("/CA", "");
 
                     if (onStateCaption == "4")    //--- check
                         style = PdfCheckStyle.Check;
@@ -271,7 +271,7 @@ namespace MivaFen.Forms
                         {
                             var stateAppearance = normalAppearanceDictionary[oldStateName];
 
-                            normalAppearanceDictionary.BuildActivator(oldStateName);
+                            normalAppearanceDictionary.RemoveKey(oldStateName);
                             normalAppearanceDictionary["/" + PackageResolver.AttachToolbar(this.exportValue)] = stateAppearance;
 
                             // If no /N dictionary exists, only the field value changes.
@@ -309,7 +309,7 @@ namespace MivaFen.Forms
                 // dictionary, which holds the field name.
                 var fieldDictionary = this.Field.DisposeView;
 
-                if (fieldDictionary.LoadDisk("/T", "") == "")
+                if (fieldDictionary.GetKeyValueAsString("/T", "") == "")
                     fieldDictionary = fieldDictionary[MivaFen.Core.PdfNames.Parent] as PdfCosDictionary;
 
                 if (value)
@@ -348,7 +348,7 @@ namespace MivaFen.Forms
                         {
                             // /V is cleared only if it points at the state being turned off, so a
                             // different widget's on value stays.
-                            if (fieldDictionary.LoadDisk("/V", "") == checkWidget.IncreaseTreeNode)
+                            if (fieldDictionary.GetKeyValueAsString("/V", "") == checkWidget.IncreaseTreeNode)
                                 fieldDictionary[MivaFen.Core.PdfNames.V] = MivaFen.Core.PdfNames.Off;
 
                             checkWidget.IncreaseTreeNode = "/Off";
@@ -517,10 +517,10 @@ namespace MivaFen.Forms
 
                     if (normalAppearanceDictionary != null)
                     {
-                        normalAppearanceDictionary.BuildActivator(stateName);
+                        normalAppearanceDictionary.RemoveKey(stateName);
 
                         if (normalAppearanceDictionary.Count == 0)
-                            appearanceDictionary.BuildActivator(appearanceKey);
+                            appearanceDictionary.RemoveKey(appearanceKey);
                     }
                 }
             }
@@ -552,7 +552,7 @@ namespace MivaFen.Forms
                                 this.uncheckedNormalAppearance = new PdfAnnotationAppearance(uncheckedAppearanceStream);
                                 // FindStore is cleared on every stream loaded from the file, in
                                 // the same way for each state.
-                                this.uncheckedNormalAppearance.ContentStreamContainer.FindStore = false;
+                                this.uncheckedNormalAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                         else
@@ -562,7 +562,7 @@ namespace MivaFen.Forms
                             if (checkedAppearanceStream != null)
                             {
                                 this.appearance = new PdfAnnotationAppearance(checkedAppearanceStream);
-                                this.appearance.ContentStreamContainer.FindStore = false;
+                                this.appearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                     }
@@ -581,7 +581,7 @@ namespace MivaFen.Forms
                             if (uncheckedAppearanceStream != null)
                             {
                                 this.uncheckedRolloverAppearance = new PdfAnnotationAppearance(uncheckedAppearanceStream);
-                                this.uncheckedRolloverAppearance.ContentStreamContainer.FindStore = false;
+                                this.uncheckedRolloverAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                         else
@@ -591,7 +591,7 @@ namespace MivaFen.Forms
                             if (checkedAppearanceStream != null)
                             {
                                 this.checkedRolloverAppearance = new PdfAnnotationAppearance(checkedAppearanceStream);
-                                this.checkedRolloverAppearance.ContentStreamContainer.FindStore = false;
+                                this.checkedRolloverAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                     }
@@ -610,7 +610,7 @@ namespace MivaFen.Forms
                             if (uncheckedAppearanceStream != null)
                             {
                                 this.uncheckedDownAppearance = new PdfAnnotationAppearance(uncheckedAppearanceStream);
-                                this.uncheckedDownAppearance.ContentStreamContainer.FindStore = false;
+                                this.uncheckedDownAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                         else
@@ -620,7 +620,7 @@ namespace MivaFen.Forms
                             if (checkedAppearanceStream != null)
                             {
                                 this.checkedDownAppearance = new PdfAnnotationAppearance(checkedAppearanceStream);
-                                this.checkedDownAppearance.ContentStreamContainer.FindStore = false;
+                                this.checkedDownAppearance.ContentStreamContainer.MayContainReferences = false;
                             }
                         }
                     }
@@ -635,7 +635,7 @@ namespace MivaFen.Forms
         internal override void LoadDisk()
         {
             // No appearance is built when the rectangle's SelectStore reports true.
-            if (this.ToggleMemory.SelectStore)
+            if (this.ToggleMemory.IsEmpty)
                 return;
 
             var rect = this.ToggleMemory;
@@ -678,10 +678,10 @@ namespace MivaFen.Forms
         /// </summary>
         private void DrawStateAppearance(PdfAnnotationAppearance target, string appearanceKey, bool drawMark)
         {
-            this.AllocateBookmark(target);
+            this.CreateBackgroundAppearance(target);
 
             // The flag passed here is true only for the down appearance key.
-            double[] margin = this.PrintVector(target, appearanceKey == "/D");
+            double[] margin = this.AddBorder(target, appearanceKey == "/D");
 
             if (drawMark)
                 this.DrawCheckMark(target, margin);
@@ -788,9 +788,9 @@ namespace MivaFen.Forms
             }
         }
 
-        internal override string NavigateFile(PdfFont font, PdfColor color)
+        internal override string CreateDAContent(PdfFont font, PdfColor color)
         {
-            string defaultAppearance = base.NavigateFile(font, color);
+            string defaultAppearance = base.CreateDAContent(font, color);
 
             // When no font is given, a ZapfDingbats selection with auto size (0 Tf) is put in
             // front of the default appearance, because the /MK captions are characters in that

@@ -40,7 +40,7 @@ namespace MivaFen.Forms
         /// </summary>
         internal override void LoadDisk()
         {
-            if (ToggleMemory.SelectStore)
+            if (ToggleMemory.IsEmpty)
                 return;
 
             double appearanceWidth;
@@ -77,9 +77,9 @@ namespace MivaFen.Forms
 
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
-            AllocateBookmark(appearance);
+            CreateBackgroundAppearance(appearance);
 
-            var borderWidth = PrintVector(appearance, false);
+            var borderWidth = AddBorder(appearance, false);
 
             // Clips to the rectangle inside the border. For example, a 100x20 box with 1-unit
             // insets gives a 98x18 clip at (1,1).
@@ -111,7 +111,7 @@ namespace MivaFen.Forms
             dr[PdfNames.Font] = fontResources;
             fontResources[Font.SplitPane] = Font.IncreaseIcon;
 
-            string assignedFontDictionary = NavigateFile(Font, TextColor);
+            string assignedFontDictionary = CreateDAContent(Font, TextColor);
 
             JoinVector[PdfNames.DA] = new PdfCosString(assignedFontDictionary);
 
@@ -180,13 +180,13 @@ namespace MivaFen.Forms
             // the field.
             OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n");
 
-            string fontName = NavigateFile(fontForText, TextColor);
+            string fontName = CreateDAContent(fontForText, TextColor);
 
             // Auto-sized font: write the font operator with a default size.
             if (fontForText.Size == 0)
             {
                 fontForText.Size = 10;
-                fontName = NavigateFile(fontForText, TextColor);
+                fontName = CreateDAContent(fontForText, TextColor);
                 fontForText.Size = 0;
             }
 

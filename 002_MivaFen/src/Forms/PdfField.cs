@@ -65,7 +65,7 @@ namespace MivaFen.Forms
 
                 while (true)
                 {
-                    string name = tempDict.LoadDisk("/T", "");
+                    string name = tempDict.GetKeyValueAsString("/T", "");
                     // Only the first dictionary may have an empty /T; a parent with no /T ends the
                     // walk.
                     if (name == "" && !first)
@@ -142,7 +142,7 @@ namespace MivaFen.Forms
             get
             {
                 // Field flags come from /Ff, and an absent entry counts as 0.
-                return fieldDictionary.ExtractConfig("/Ff", 0);
+                return fieldDictionary.GetKeyValueAsInteger("/Ff", 0);
             }
             set
             {
@@ -301,7 +301,7 @@ namespace MivaFen.Forms
         {
             get
             {
-                return fieldDictionary.LoadDisk("/TU", null as string);
+                return fieldDictionary.GetKeyValueAsString("/TU", null as string);
             }
             set
             {
@@ -326,7 +326,7 @@ namespace MivaFen.Forms
         {
             get
             {
-                return fieldDictionary.LoadDisk("/TM", null as string);
+                return fieldDictionary.GetKeyValueAsString("/TM", null as string);
             }
             set
             {
@@ -475,7 +475,7 @@ namespace MivaFen.Forms
 
         protected virtual object GetFieldValue()
         {
-            return fieldDictionary.LoadDisk("/V", "");
+            return fieldDictionary.GetKeyValueAsString("/V", "");
         }
 
         protected virtual void SetFieldValue(object value)
@@ -492,7 +492,7 @@ namespace MivaFen.Forms
 
         protected virtual object GetFieldDefaultValue()
         {
-            return fieldDictionary.LoadDisk("/DV", "");
+            return fieldDictionary.GetKeyValueAsString("/DV", "");
         }
 
         protected virtual void SetFieldDefaultValue(object value)
@@ -523,7 +523,7 @@ namespace MivaFen.Forms
             // A merged field/widget dictionary is split: the widget part from ReducePage replaces
             // the widget's dictionary. If the widget was on a page, its entry in /Annots is
             // replaced at the same index.
-            if (fieldDictionary.LoadDisk("/Subtype", "") == "/Widget")
+            if (fieldDictionary.GetKeyValueAsString("/Subtype", "") == "/Widget")
             {
                 int index = -1;
                 if (widgets[0].Page != null)
@@ -571,7 +571,7 @@ namespace MivaFen.Forms
         internal void EnableForm()
         {
             PdfFieldWidget fieldWidget;
-            if (fieldDictionary.LoadDisk("/Subtype", "") == "/Widget")
+            if (fieldDictionary.GetKeyValueAsString("/Subtype", "") == "/Widget")
             {
                 fieldWidget = CreateWidget(fieldDictionary);
                 widgets.Add(fieldWidget);

@@ -63,7 +63,7 @@ namespace MivaFen.Forms {
                 focus = value;
                 // The action is stored under /Fo in the additional-actions dictionary so it
                 // persists in the file, not only in the field.
-                SetAdditionalAction("/Fo", focus);
+                ExitPackage("/Fo", focus);
             }
         }
 
@@ -76,7 +76,7 @@ namespace MivaFen.Forms {
             set {
                 blur = value;
                 // Stored under /Bl, mirroring Focus.
-                SetAdditionalAction("/Bl", blur);
+                ExitPackage("/Bl", blur);
             }
         }
 
@@ -91,7 +91,7 @@ namespace MivaFen.Forms {
                 PdfColor borderColor = null;
                 PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
-                    PdfCosArray borderColorArray = appearanceCharacterstics.GetArray("/BC", null);
+                    PdfCosArray borderColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BC", null);
                     if (borderColorArray != null) {
                         double[] borderColorDoubles = borderColorArray.ToDoubleArray();
                         switch (borderColorDoubles.Length) {
@@ -190,7 +190,7 @@ namespace MivaFen.Forms {
                 PdfColor backgroundColor = null;
                 PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
-                    PdfCosArray backgroundColorArray = appearanceCharacterstics.GetArray("/BG", null);
+                    PdfCosArray backgroundColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BG", null);
                     if (backgroundColorArray != null) {
                         double[] backgroundColorDoubles = backgroundColorArray.ToDoubleArray();
 
@@ -247,7 +247,7 @@ namespace MivaFen.Forms {
             // e.g. "/Helv 12 Tf 1 0 0 rg" yields RGB (255, 0, 0).
             get {
                 PdfColor textColor = null;
-                string DAContent = PdfFormUtils.GetRawContent(Dictionary);
+                string DAContent = MenuCollection.ListSelection(Dictionary);
                 if (DAContent != "") {
                     // Operands are split on spaces and line breaks; an operator at the very start
                     // of the string would index before the array and throw.
@@ -329,7 +329,7 @@ namespace MivaFen.Forms {
                 int rotation = 0;
                 PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
-                    rotation = appearanceCharacterstics.GetInt("/R", 0);
+                    rotation = appearanceCharacterstics.GetKeyValueAsInteger("/R", 0);
                 }
                 return rotation;
             }
@@ -507,7 +507,7 @@ namespace MivaFen.Forms {
             base.ExtractConfig();
             string fontName = "";
             double fontSize = 0D;
-            string daContent = PdfFormUtils.GetRawContent(Dictionary);
+            string daContent = MenuCollection.ListSelection(Dictionary);
             if (daContent != "") {
                 // Splits only on spaces, unlike TextColor, so line breaks are not separators here.
                 string[] operands = daContent.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
@@ -521,7 +521,7 @@ namespace MivaFen.Forms {
                 }
             }
             if (fontName != "") {
-                PdfCosDictionary fontDictionary = PdfFormUtils.GetFontDictionary(Dictionary, fontName);
+                PdfCosDictionary fontDictionary = MenuCollection.SelectStore(Dictionary, fontName);
                 if (fontDictionary != null) {
                     font = PdfFont.SearchSolution(fontDictionary);
                     if (font != null) {
@@ -553,15 +553,15 @@ namespace MivaFen.Forms {
             }
             string cContent = "";
             if (color != null) {
-                switch (color.FillColorSetOperands(operand, 0)) {
+                switch (color.BatchBuildMemory(doubleBuffer, 0)) {
                     case 1:
-                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} g ", operand[0]);
+                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} g ", doubleBuffer[0]);
                         break;
                     case 3:
-                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} {2:0.######} rg ", operand[0], operand[1], operand[2]);
+                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} {2:0.######} rg ", doubleBuffer[0], doubleBuffer[1], doubleBuffer[2]);
                         break;
                     case 4:
-                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} {2:0.######} {3:0.######} k ", operand[0], operand[1], operand[2], operand[3]);
+                        cContent = string.Format(CultureInfo.InvariantCulture, "{0:0.######} {1:0.######} {2:0.######} {3:0.######} k ", doubleBuffer[0], doubleBuffer[1], doubleBuffer[2], doubleBuffer[3]);
                         break;
                 }
             }
@@ -582,7 +582,7 @@ namespace MivaFen.Forms {
                     Dictionary[PdfNames.DR] = defaultResources;
                 }
                 PdfCosDictionary fonts = new PdfCosDictionary();
-                fonts[font.InternalName] = font.Dictionary;
+                fonts[font.InternalName] = font.IncreaseIcon;
                 defaultResources[PdfNames.Font] = fonts;
             }
         }
@@ -604,8 +604,8 @@ namespace MivaFen.Forms {
                 appearance.Graphics.InsertPath.InternalStream.ClosePath();
 
                 appearance.Graphics.InsertPath.InternalStream.SetFillColorSpace(backgroundColor.ColorSpace.Name);
-                int count = backgroundColor.FillColorSetOperands(operand, 0);
-                appearance.Graphics.InsertPath.InternalStream.SetFillColorN(backgroundColor.ColorSpace, operand, 0, count);
+                int count = backgroundColor.BatchBuildMemory(doubleBuffer, 0);
+                appearance.Graphics.InsertPath.InternalStream.SetFillColorN(backgroundColor.ColorSpace, doubleBuffer, 0, count);
                 appearance.Graphics.InsertPath.InternalStream.FillPath();
             }
         }
@@ -634,8 +634,8 @@ namespace MivaFen.Forms {
                     appearance.Graphics.InsertPath.InternalStream.ClosePath();
 
                     appearance.Graphics.InsertPath.InternalStream.SetStrokeColorSpace(borderColor.ColorSpace.Name);
-                    int count = borderColor.FillColorSetOperands(operand, 0);
-                    appearance.Graphics.InsertPath.InternalStream.SetStrokeColorN(borderColor.ColorSpace, operand, 0, count);
+                    int count = borderColor.BatchBuildMemory(doubleBuffer, 0);
+                    appearance.Graphics.InsertPath.InternalStream.SetStrokeColorN(borderColor.ColorSpace, doubleBuffer, 0, count);
                     appearance.Graphics.InsertPath.InternalStream.SetLineWidth(borderWidth);
                     appearance.Graphics.InsertPath.InternalStream.StrokePath();
 

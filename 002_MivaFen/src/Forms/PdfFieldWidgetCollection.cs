@@ -73,11 +73,11 @@ namespace MivaFen.Forms {
                 else {
                     // Radio buttons are linked into /Kids here even before the general check
                     // below; duplicate entries are avoided by the IndexOf test.
-                    PdfCosArray kidsArray = parent.Dictionary[PdfNames.Kids] as PdfCosArray;
+                    PdfCosArray kidsArray = parent.DisposeView[PdfNames.Kids] as PdfCosArray;
                     if (kidsArray != null) {
-                        if (kidsArray.IndexOf(newItem.Dictionary) == -1) {
-                            kidsArray.Add(newItem.Dictionary);
-                            newItem.Dictionary[PdfNames.Parent] = parent.Dictionary;
+                        if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
+                            kidsArray.Add(newItem.JoinVector);
+                            newItem.JoinVector[PdfNames.Parent] = parent.DisposeView;
                         }
                     }
                 }
@@ -85,14 +85,14 @@ namespace MivaFen.Forms {
             if ((IndexOf(newItem) == -1)) {
                 // A widget sharing the field's own dictionary is a merged field and widget, so it
                 // is not added to /Kids.
-                if ((newItem.Dictionary != parent.Dictionary)) {
+                if ((newItem.JoinVector != parent.DisposeView)) {
                     parent.ChangeZOrder();
 
-                    PdfCosArray kidsArray = parent.Dictionary[PdfNames.Kids] as PdfCosArray;
+                    PdfCosArray kidsArray = parent.DisposeView[PdfNames.Kids] as PdfCosArray;
                     // Throws if the field has no /Kids array.
-                    if (kidsArray.IndexOf(newItem.Dictionary) == -1) {
-                        kidsArray.Add(newItem.Dictionary);
-                        newItem.Dictionary[PdfNames.Parent] = parent.Dictionary;
+                    if (kidsArray.IndexOf(newItem.JoinVector) == -1) {
+                        kidsArray.Add(newItem.JoinVector);
+                        newItem.JoinVector[PdfNames.Parent] = parent.DisposeView;
                     }
                 }
                 base.InsertItem(index, newItem);
@@ -127,8 +127,8 @@ namespace MivaFen.Forms {
             annotation.Field.ChangeZOrder();
             annotation.Field = null;
 
-            (parent.Dictionary[PdfNames.Kids] as PdfCosArray).Remove(annotation.Dictionary);
-            annotation.Dictionary[PdfNames.Parent] = null;
+            (parent.DisposeView[PdfNames.Kids] as PdfCosArray).Remove(annotation.JoinVector);
+            annotation.JoinVector[PdfNames.Parent] = null;
 
             if (annotation.Page != null) {
                 bool b = annotation.Page.Annotations.Remove(annotation);

@@ -131,7 +131,7 @@ namespace MivaFen.Forms
 					for (int i = 0; i < fieldParts.Count; i++)
 					{
 						bool found = false;
-						string dictionaryName = fieldParts[i].LoadDisk("/T", "");
+						string dictionaryName = fieldParts[i].GetKeyValueAsString("/T", "");
 
 						for (int j = 0; j < fields.Length; j++)
 						{
@@ -139,7 +139,7 @@ namespace MivaFen.Forms
 
 							// Matching is by the /T partial name only; a part with no /T compares
 							// as the empty string and can match another untitled entry.
-							if (dic.LoadDisk("/T", "") == dictionaryName)
+							if (dic.GetKeyValueAsString("/T", "") == dictionaryName)
 							{
 								found = true;
 								parent = dic;
@@ -241,7 +241,7 @@ namespace MivaFen.Forms
 					if (fieldDictionary[PdfNames.Parent] == null)
 					{
 						fieldDictionary[PdfNames.Parent] = _formDictionary;
-						fieldDictionary.FindStore = false;
+						fieldDictionary.MayContainReferences = false;
 					}
 				}
 			}
@@ -274,8 +274,8 @@ namespace MivaFen.Forms
 							PdfCosIndirectReference indirectReference = pageDictionary[PdfNames.Annots] as PdfCosIndirectReference;
 							if (indirectReference != null)
 							{
-								annotsArray = _pdfFixedDocument.EnableNetwork.DisposeView.BuildActivator(
-									indirectReference, _pdfFixedDocument.EnableNetwork.DisposeView.EnableNetwork, true, "") as PdfCosArray;
+								annotsArray = _pdfFixedDocument.InternalFile.DisposeView.BuildActivator(
+									indirectReference, _pdfFixedDocument.InternalFile.DisposeView.EnableNetwork, true, "") as PdfCosArray;
 							}
 						}
 
@@ -298,7 +298,7 @@ namespace MivaFen.Forms
 										indirectReference = annotsArray[z] as PdfCosIndirectReference;
 										if (indirectReference != null)
 										{
-											if (indirectReference.ObjectNumber == annotDictionary.IncreaseTreeNode)
+											if (indirectReference.ObjectNumber == annotDictionary.CreatedFlag)
 											{
 												pageIndex = j;
 											}
@@ -341,7 +341,7 @@ namespace MivaFen.Forms
 			_formDictionary = new PdfCosDictionaryContainer();
 			_formDictionary[PdfNames.Fields] = new PdfCosArray();
 
-			this._pdfFixedDocument.EnableNetwork.UpdateFile[PdfNames.AcroForm] = _formDictionary;
+			this._pdfFixedDocument.InternalFile.UpdateFile[PdfNames.AcroForm] = _formDictionary;
 		}
 
 		internal void DisposeView(PdfCosArray array, bool createChildActions, Dictionary<PdfCosDictionary, bool> visited, int action)
@@ -354,7 +354,7 @@ namespace MivaFen.Forms
 				{
 					if (!visited.ContainsKey(dic))
 					{
-						dic.FindStore = createChildActions;
+						dic.MayContainReferences = createChildActions;
 
 						visited[dic] = true;
 
@@ -367,13 +367,13 @@ namespace MivaFen.Forms
 						PdfCosDictionary appearanceDictionary = dic[PdfNames.AP] as PdfCosDictionary;
 						if (appearanceDictionary != null)
 						{
-							appearanceDictionary.BatchBuildToolbar(createChildActions, action);
+							appearanceDictionary.ReferenceCheck(createChildActions, action);
 
 							PdfCosDictionary nDictionary = appearanceDictionary[PdfNames.N] as PdfCosDictionary;
 							if (nDictionary != null)
 							{
-								nDictionary.FindStore = createChildActions;
-								nDictionary.BatchBuildToolbar(createChildActions, action);
+								nDictionary.MayContainReferences = createChildActions;
+								nDictionary.ReferenceCheck(createChildActions, action);
 							}
 						}
 					}
@@ -562,7 +562,7 @@ namespace MivaFen.Forms
 
 			PdfCosDictionaryContainer trailer = new PdfCosDictionaryContainer();
 
-			trailer.EnableNetwork(output, 1);
+			trailer.AssignObjNum(output, 1);
 
 			PdfCosDictionary root = new PdfCosDictionary();
 			root[PdfNames.F] = new PdfCosString(fileName);
@@ -667,8 +667,8 @@ namespace MivaFen.Forms
 
 		private void EnableForm(System.Xml.XmlWriter xml, PdfCosDictionary dic)
 		{
-			string t = dic.LoadDisk("/T", "");
-			string v = dic.LoadDisk("/V", "");
+			string t = dic.GetKeyValueAsString("/T", "");
+			string v = dic.GetKeyValueAsString("/V", "");
 			PdfCosArray arrayValue = dic[PdfNames.V] as PdfCosArray;
 			PdfCosArray kidsArray = dic[PdfNames.Kids] as PdfCosArray;
 
@@ -740,8 +740,8 @@ namespace MivaFen.Forms
 
 		private void SortMethod(System.Xml.XmlWriter xml, PdfCosDictionary dic)
 		{
-			string t = dic.LoadDisk("/T", "");
-			string v = dic.LoadDisk("/V", "");
+			string t = dic.GetKeyValueAsString("/T", "");
+			string v = dic.GetKeyValueAsString("/V", "");
 			PdfCosArray arrayValue = dic[PdfNames.V] as PdfCosArray;
 			PdfCosArray kidsArray = dic[PdfNames.Kids] as PdfCosArray;
 			

@@ -187,7 +187,7 @@ namespace MivaFen.Forms
 		{
 			// When the rectangle's SelectStore is true nothing is drawn and any earlier appearance
 			// is left in place.
-			if (ToggleMemory.SelectStore)
+			if (ToggleMemory.IsEmpty)
 			{
 				return;
 			}
@@ -216,9 +216,9 @@ namespace MivaFen.Forms
             appearance.ContentStreamContainer[PdfNames.Matrix] = matrixArray;
 
             // Append default resources.
-            AllocateBookmark(appearance);
+            CreateBackgroundAppearance(appearance);
 
-            double[] borders = PrintVector(appearance, false);
+            double[] borders = AddBorder(appearance, false);
 
             // The content is clipped to the area inside the borders, so selection bars and text
             // can't spill over them.
@@ -246,7 +246,7 @@ namespace MivaFen.Forms
             acroFormResources[PdfNames.Font] = acroFormFontResources;
             acroFormFontResources[Font.SplitPane] = Font.IncreaseIcon;
 
-            string da = NavigateFile(Font, TextColor);
+            string da = CreateDAContent(Font, TextColor);
             // /DA receives the same font and colour string that is written into the text block
             // below, so the two stay in agreement.
             JoinVector[PdfNames.DA] = new PdfCosString(da);
@@ -331,7 +331,7 @@ namespace MivaFen.Forms
                 }
             }
             OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "BT\n");
-            string fontProperties = NavigateFile(Font, TextColor);
+            string fontProperties = CreateDAContent(Font, TextColor);
             OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, fontProperties);
             OutlineConverter.OpenDomain(appearance.Graphics.InsertPath.InternalStream, "\n");
 
@@ -731,7 +731,7 @@ namespace MivaFen.Forms
             if (indexArray != null)
             {
                 flag = false;
-                externalSelectedIndices.AddRange(indexArray.LoadConfig());
+                externalSelectedIndices.AddRange(indexArray.ToIntArray());
             }
             // /I indexes are trusted only when their count equals the number of /V values;
             // otherwise selection falls back to matching by value.
@@ -754,17 +754,17 @@ namespace MivaFen.Forms
                     PdfListItem pdfListItem = null;
                     // Each /Opt entry is either a [export, display] pair or a single string; pairs
                     // with one string missing use the other string for both.
-                    PdfCosArray item = optionsArray.BatchBuildProcess(index) as PdfCosArray;
+                    PdfCosArray item = optionsArray.GetElement(index) as PdfCosArray;
                     if (item != null)
                     {
                         string name = null;
                         string value2 = null;
-                        PdfCosString pdfCosString = item.BatchBuildProcess(0) as PdfCosString;
+                        PdfCosString pdfCosString = item.GetElement(0) as PdfCosString;
                         if (pdfCosString != null)
                         {
                             name = pdfCosString.Value;
                         }
-                        PdfCosString pdfCosString2 = item.BatchBuildProcess(1) as PdfCosString;
+                        PdfCosString pdfCosString2 = item.GetElement(1) as PdfCosString;
                         if (pdfCosString2 != null)
                         {
                             value2 = pdfCosString2.Value;
@@ -787,7 +787,7 @@ namespace MivaFen.Forms
                     }
                     else
                     {
-                        PdfCosString pdfCosString3 = optionsArray.BatchBuildProcess(index) as PdfCosString;
+                        PdfCosString pdfCosString3 = optionsArray.GetElement(index) as PdfCosString;
                         if (pdfCosString3 != null)
                         {
                             pdfListItem = new PdfListItem(pdfCosString3.Value, pdfCosString3.Value);

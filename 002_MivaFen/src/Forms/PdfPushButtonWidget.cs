@@ -128,7 +128,7 @@ namespace MivaFen.Forms
                 // A missing /H, or any name other than /I, /O or /P, reads back as None.
                 var mode = PdfPushButtonHighlightMode.None;
 
-                var highlight = this.JoinVector.LoadDisk("/H", "");
+                var highlight = this.JoinVector.GetKeyValueAsString("/H", "");
 
                 switch (highlight)
                 {
@@ -165,7 +165,7 @@ namespace MivaFen.Forms
 
                 if (mk != null)
                 {
-                    caption = mk.LoadDisk("/CA", "");
+                    caption = mk.GetKeyValueAsString("/CA", "");
                 }
 
                 return caption;
@@ -290,7 +290,7 @@ namespace MivaFen.Forms
                 {
                     // /TP is cast to the enum with no range check. A missing /TP reads as 0, and a
                     // missing /MK reads as NoIcon.
-                    layout = (PdfPushButtonIconLayout)mk.ExtractConfig("/TP", 0);
+                    layout = (PdfPushButtonIconLayout)mk.GetKeyValueAsInteger("/TP", 0);
                 }
 
                 return layout;
@@ -321,7 +321,7 @@ namespace MivaFen.Forms
             get
             {
                 // When /Q is missing, the default value is 1.
-                return (MivaFen.Graphics.PdfStringHorizontalAlign)this.JoinVector.ExtractConfig("/Q", 1);
+                return (MivaFen.Graphics.PdfStringHorizontalAlign)this.JoinVector.GetKeyValueAsInteger("/Q", 1);
             }
 
             set
@@ -376,7 +376,7 @@ namespace MivaFen.Forms
         internal override void LoadDisk()
         {
             // When SelectStore reports true for the widget rectangle, no appearance is generated.
-            if (this.ToggleMemory.SelectStore)
+            if (this.ToggleMemory.IsEmpty)
             {
                 return;
             }
@@ -426,10 +426,10 @@ namespace MivaFen.Forms
             var width = target.Width;
             var height = target.Height;
 
-            AllocateBookmark(target);
+            CreateBackgroundAppearance(target);
 
             // The down state gets its own offsets from PrintVector.
-            var vec = PrintVector(target, appearanceState == "/D");
+            var vec = AddBorder(target, appearanceState == "/D");
 
             NetCore.DockingPaneLayout.FindStore(target.Graphics.InsertPath.InternalStream, vec[0], vec[1], width - vec[0] - vec[2], height - vec[1] - vec[3], 0);
             NetCore.DockingPaneLayout.FindDirectory(target.Graphics.InsertPath.InternalStream);
@@ -479,14 +479,14 @@ namespace MivaFen.Forms
 
             NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "BT\n");
 
-            var tChars = NavigateFile(font, this.TextColor);
+            var tChars = CreateDAContent(font, this.TextColor);
 
             // A font size of 0 is replaced by 10 and the text state is rebuilt, so the caption has
             // a concrete size before it is measured.
             if (font.Size == 0)
             {
                 font.Size = 10;
-                tChars = NavigateFile(font, TextColor);
+                tChars = CreateDAContent(font, TextColor);
             }
 
             NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, tChars + "\n");

@@ -18,18 +18,18 @@ namespace MivaFen.Forms
 		/// </summary>
 		public PdfRadioButtonWidget()
 		{
-			dictionary[PdfNames.Type] = PdfNames.Annot;
-			dictionary[PdfNames.Subtype] = PdfNames.Widget;
+			JoinVector[PdfNames.Type] = PdfNames.Annot;
+			JoinVector[PdfNames.Subtype] = PdfNames.Widget;
 
-			dictionary[PdfNames.H] = PdfNames.I;
-			dictionary[PdfNames.AS] = PdfNames.Off;
-			dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			dictionary[PdfNames.F] = new PdfCosNumber(4);
+			JoinVector[PdfNames.H] = PdfNames.I;
+			JoinVector[PdfNames.AS] = PdfNames.Off;
+			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			JoinVector[PdfNames.F] = new PdfCosNumber(4);
 			PdfCosDictionary upcaseNFirstForm = new PdfCosDictionary();
-			upcaseNFirstForm[PdfNames.Yes] = PdfCosNull.Value;
+			upcaseNFirstForm[PdfNames.Yes] = PdfCosNull.GenerateIcon;
 			PdfCosDictionary nForm = new PdfCosDictionary();
 			nForm[PdfNames.N] = upcaseNFirstForm;
-			dictionary[PdfNames.AP] = nForm;
+			JoinVector[PdfNames.AP] = nForm;
 
 			Font = new PdfStandardFont(PdfStandardFontFace.ZapfDingbats, 1);
 			TextColor = new PdfRgbColor(0, 0, 0);
@@ -46,7 +46,7 @@ namespace MivaFen.Forms
 		/// The background fills the whole appearance box; with no background color nothing is
 		/// drawn.
 		/// </summary>
-		internal override void DrawBackground(PdfAnnotationAppearance appearance)
+		internal override void CreateBackgroundAppearance(PdfAnnotationAppearance appearance)
 		{
 			PdfColor backgroundColor = this.BackgroundColor;
 			if (backgroundColor != null)
@@ -67,7 +67,7 @@ namespace MivaFen.Forms
 		/// Returns the border insets as left, top, right, bottom so content can be placed inside
 		/// the stroke.
 		/// </summary>
-		internal override double[] DrawBorder(PdfAnnotationAppearance appearance, bool bOptionsList)
+		internal override double[] AddBorder(PdfAnnotationAppearance appearance, bool bOptionsList)
 		{
 			PdfColor borderColor = this.BorderColor;
 			double borderWidth = this.BorderWidth;

@@ -25,24 +25,24 @@ namespace MivaFen.Forms
 		{
 			// The tree node is filled before the dictionary so the field is placed under its
 			// parents by name.
-			FillTreeNode(name);
+			ExtractSymbol(name);
 
 			Type = PdfFieldType.Signature;
-			dictionary[PdfNames.FT] = PdfNames.Sig;
-			dictionary[PdfNames.T] = new PdfCosString(name);
+			DisposeView[PdfNames.FT] = PdfNames.Sig;
+			DisposeView[PdfNames.T] = new PdfCosString(name);
 
-			dictionary[PdfNames.Type] = PdfNames.Annot;
-			dictionary[PdfNames.Subtype] = PdfNames.Widget;
-			dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			dictionary[PdfNames.F] = new PdfCosNumber(4);
+			DisposeView[PdfNames.Type] = PdfNames.Annot;
+			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
+			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			DisposeView[PdfNames.F] = new PdfCosNumber(4);
 			PdfCosDictionary borderStyle = new PdfCosDictionary();
 			borderStyle[PdfNames.S] = PdfNames.S;
 			borderStyle[PdfNames.W] = new PdfCosNumber(1);
-			dictionary[PdfNames.BS] = borderStyle;
+			DisposeView[PdfNames.BS] = borderStyle;
 			
 			// Registration returns the dictionary that holds the field's kids; it must come before
 			// EnableForm.
-			this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
+			this.ExitTreeNode = MenuCollection.InsertPath(DisposeView);
 			EnableForm();
 		}
 
@@ -50,12 +50,12 @@ namespace MivaFen.Forms
 			: base(name)
 		{
 			Type = PdfFieldType.Signature;
-			this.dictionary = dictionary;
+			this.DisposeView = dictionary;
 
 			{
 				// An existing lock entry is wrapped so LockFieldAction reflects what the loaded
 				// file already holds.
-				PdfCosDictionary lockDictionary = this.dictionary[PdfNames.Lock] as PdfCosDictionary;
+				PdfCosDictionary lockDictionary = this.DisposeView[PdfNames.Lock] as PdfCosDictionary;
 				if (lockDictionary != null)
 				{
 					this.lockProperties = new PdfSignatureLockFieldAction(lockDictionary);
@@ -64,13 +64,13 @@ namespace MivaFen.Forms
 
 			if (register)
 			{
-				this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
+				this.ExitTreeNode = MenuCollection.InsertPath(dictionary);
 			}
 
 			{
 				// Only these three sub-filters are turned into a signature object; any other value
 				// leaves Signature null even when a value dictionary exists.
-				PdfCosDictionary signatureDictionary = this.dictionary[PdfNames.V] as PdfCosDictionary;
+				PdfCosDictionary signatureDictionary = this.DisposeView[PdfNames.V] as PdfCosDictionary;
 				if (signatureDictionary != null)
 				{
 					string subFilter = signatureDictionary.GetKeyValueAsString(PdfNames.SubFilter, "");
@@ -100,11 +100,11 @@ namespace MivaFen.Forms
 				if (this.signature == null)
 				{
 					// Setting null removes the value entry so the field reads as unsigned.
-					this.dictionary[PdfNames.V] = null;
+					this.DisposeView[PdfNames.V] = null;
 				}
 				else
 				{
-					this.dictionary[PdfNames.V] = this.signature.Dictionary;
+					this.DisposeView[PdfNames.V] = this.signature.Dictionary;
 				}
 				// The appearance is rebuilt on every assignment, including null, which clears it.
 				CreateAppearance();
@@ -126,13 +126,13 @@ namespace MivaFen.Forms
 				this.lockProperties = value;
 				if (this.lockProperties == null)
 				{
-					this.dictionary[PdfNames.Lock] = null;
+					this.DisposeView[PdfNames.Lock] = null;
 				}
 				else
 				{
 					// The setter keeps the object's own dictionary, so later changes to the action
 					// show up in the field without setting it again.
-					this.dictionary[PdfNames.Lock] = this.lockProperties.Dictionary;
+					this.DisposeView[PdfNames.Lock] = this.lockProperties.Dictionary;
 				}
 			}
 		}

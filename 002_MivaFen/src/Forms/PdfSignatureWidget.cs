@@ -37,14 +37,14 @@ namespace MivaFen.Forms
 		/// Draws the visible block from the signature's contact info, reason, location and signing
 		/// time; nothing is drawn while unsigned.
 		/// </summary>
-		internal override void CreateAppearance()
+		internal override void LoadDisk()
 		{
 			if (this.SignatureField.Signature == null)
 			{
 				return;
 			}
 
-			PdfStandardRectangle rect = this.Rect;
+			PdfStandardRectangle rect = this.ToggleMemory;
 			int rotation = this.Rotation;
 			double width = rect.Width;
 			double height = rect.Height;
@@ -65,7 +65,7 @@ namespace MivaFen.Forms
 				return;
 			}
 
-			PdfCosArray matrix = this.BuildAppearanceMatrix();
+			PdfCosArray matrix = this.RebuildConfig();
 			appearance.ContentStreamContainer[PdfNames.Matrix] = matrix;
 
 			PdfStandardFont systemFont = new PdfStandardFont(PdfStandardFontFace.Helvetica, 10);
@@ -78,13 +78,13 @@ namespace MivaFen.Forms
 			PdfCosString dateTime = this.SignatureField.Signature.Dictionary[PdfNames.M] as PdfCosString;
 			if (dateTime != null)
 			{
-				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", PdfDateHelper.FromPdfDate(dateTime.Value));
+				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", OutlineFactory.InsertPath(dateTime.Value));
 			}
 
-			double signatureContactInfoWidth = systemFont.MeasureText(signatureContactInfo);
-			double signatureReasonWidth = systemFont.MeasureText(signatureReason);
-			double signatureLocationWidth = systemFont.MeasureText(signatureLocation);
-			double signatureDateTimeWidth = systemFont.MeasureText(signatureDateTime);
+			double signatureContactInfoWidth = systemFont.UnregisterNode(signatureContactInfo);
+			double signatureReasonWidth = systemFont.UnregisterNode(signatureReason);
+			double signatureLocationWidth = systemFont.UnregisterNode(signatureLocation);
+			double signatureDateTimeWidth = systemFont.UnregisterNode(signatureDateTime);
 
 			// The form is as wide as the longest line plus 1 point of margin on each side.
 			double maxSize = (new double[] { signatureContactInfoWidth, signatureReasonWidth, signatureLocationWidth, signatureDateTimeWidth }).Max() + 2;

@@ -30,26 +30,26 @@ namespace MivaFen.Forms
 		public PdfTextBoxField(string name)
 			: base(name)
 		{
-			FillTreeNode(name);
+			ExtractSymbol(name);
 
 			Type = PdfFieldType.TextBox;
-			dictionary[PdfNames.FT] = PdfNames.Tx;
+			DisposeView[PdfNames.FT] = PdfNames.Tx;
 
-			dictionary[PdfNames.Type] = PdfNames.Annot;
-			dictionary[PdfNames.Subtype] = PdfNames.Widget;
-			dictionary[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
-			dictionary[PdfNames.F] = new PdfCosNumber(4);
-			dictionary[PdfNames.T] = new PdfCosString(name);
+			DisposeView[PdfNames.Type] = PdfNames.Annot;
+			DisposeView[PdfNames.Subtype] = PdfNames.Widget;
+			DisposeView[PdfNames.Rect] = new PdfCosArray(new double[] { 0, 0, 1, 1 });
+			DisposeView[PdfNames.F] = new PdfCosNumber(4);
+			DisposeView[PdfNames.T] = new PdfCosString(name);
 			PdfCosDictionary borderStyle = new PdfCosDictionary();
 			borderStyle[PdfNames.S] = PdfNames.S;
 			borderStyle[PdfNames.W] = new PdfCosNumber(1);
-			dictionary[PdfNames.BS] = borderStyle;
+			DisposeView[PdfNames.BS] = borderStyle;
 
 			// Scroll and spell check are stored as "do not" bits, so true clears the bit.
 			this.Scroll = true;
 			this.ReadOnly = false;
 
-			this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
+			this.ExitTreeNode = MenuCollection.InsertPath(DisposeView);
 			EnableForm();
 
 			// Font and color are set after EnableForm, which creates the widget this indexes.
@@ -61,15 +61,15 @@ namespace MivaFen.Forms
 			: base(name)
 		{
 			Type = PdfFieldType.TextBox;
-			this.dictionary = dictionary;
+			this.DisposeView = dictionary;
 
 			if (register)
 			{
 				// When registering, the field is attached under the dictionary's form entry as its
 				// parent.
 				base.name = name;
-				this.KidsPath = PdfFormHelper.RegisterFieldDictionary(dictionary);
-				this.KidsPath[PdfNames.Parent] = dictionary[PdfNames.AcroForm];
+				this.ExitTreeNode = MenuCollection.InsertPath(dictionary);
+				this.ExitTreeNode[PdfNames.Parent] = dictionary[PdfNames.AcroForm];
 			}
 
 			EnableForm();
@@ -82,7 +82,7 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return this.dictionary.GetKeyValueAsString(PdfNames.V, null);
+				return this.DisposeView.GetKeyValueAsString(PdfNames.V, null);
 			}
 
 			set
@@ -98,18 +98,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & MultilineFlag) == MultilineFlag);
+				return ((this.ConnectQueue & MultilineFlag) == MultilineFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags | MultilineFlag;
 				else
 					flags = flags & ~MultilineFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 
 				// Multiline, password and comb exclude each other: turning one on clears the other
 				// two.
@@ -129,18 +129,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & DoNotScrollFlag) != DoNotScrollFlag);
+				return ((this.ConnectQueue & DoNotScrollFlag) != DoNotScrollFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags & ~DoNotScrollFlag;
 				else
 					flags = flags | DoNotScrollFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 			}
 		}
 
@@ -151,18 +151,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
+				return ((this.ConnectQueue & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags & ~DoNotSpellCheckFlag;
 				else
 					flags = flags | DoNotSpellCheckFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 			}
 		}
 
@@ -173,18 +173,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & PasswordFlag) == PasswordFlag);
+				return ((this.ConnectQueue & PasswordFlag) == PasswordFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags | PasswordFlag;
 				else
 					flags = flags & ~PasswordFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 
 				if (this.Password)
 				{
@@ -201,18 +201,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & CombFlag) == CombFlag);
+				return ((this.ConnectQueue & CombFlag) == CombFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags | CombFlag;
 				else
 					flags = flags & ~CombFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 
 				// This checks the assigned value rather than re-reading the flag, unlike the other
 				// setters.
@@ -231,18 +231,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & FileSelectFlag) == FileSelectFlag);
+				return ((this.ConnectQueue & FileSelectFlag) == FileSelectFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags | FileSelectFlag;
 				else
 					flags = flags & ~FileSelectFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 
 				// File select forces spell checking off, scrolling on, and clears password and
 				// multiline.
@@ -260,18 +260,18 @@ namespace MivaFen.Forms
 		{
 			get
 			{
-				return ((this.Flags & ListLineFlag) == ListLineFlag);
+				return ((this.ConnectQueue & ListLineFlag) == ListLineFlag);
 			}
 
 			set
 			{
-				int flags = this.Flags;
+				int flags = this.ConnectQueue;
 				if (value)
 					flags = flags | ListLineFlag;
 				else
 					flags = flags & ~ListLineFlag;
 
-				this.Flags = flags;
+				this.ConnectQueue = flags;
 			}
 		}
 
@@ -283,7 +283,7 @@ namespace MivaFen.Forms
 			get
 			{
 				// A missing entry gives 0, which means no limit.
-				return this.dictionary.GetKeyValueAsInteger("/MaxLen", 0);
+				return this.DisposeView.GetKeyValueAsInteger("/MaxLen", 0);
 			}
 
 			set
@@ -292,7 +292,7 @@ namespace MivaFen.Forms
 				// already 0.
 				if (this.MaxLength != value)
 				{
-					dictionary[PdfNames.MaxLen] = new PdfCosNumber(value);
+					DisposeView[PdfNames.MaxLen] = new PdfCosNumber(value);
 				}
 			}
 		}
@@ -305,11 +305,11 @@ namespace MivaFen.Forms
 			{
 				if (value != null)
 				{
-					this.dictionary[PdfNames.V] = new PdfCosString(value.ToString());
+					this.DisposeView[PdfNames.V] = new PdfCosString(value.ToString());
 				}
 				else
 				{
-					this.dictionary[PdfNames.V] = null;
+					this.DisposeView[PdfNames.V] = null;
 				}
 
 				for (int i = 0; i < this.Widgets.Count; i++)
@@ -319,58 +319,58 @@ namespace MivaFen.Forms
 			}
 		}
 
-		internal override void ImportFDFData(FdfFieldData fdf)
+		internal override void UpdateFile(ConnectionContext fdf)
 		{
 			// Read-only is lifted only for the assignment and restored after, so imported values
 			// reach read-only fields.
 			bool localReadOnly = this.ReadOnly;
 			this.ReadOnly = false;
-			this.Value = fdf.Value;
-			this.Text = fdf.Value;
+			this.Value = fdf.UpdateFile;
+			this.Text = fdf.UpdateFile;
 			this.ReadOnly = localReadOnly;
 
-			base.ImportFDFData(fdf);
+			base.UpdateFile(fdf);
 
 			// long.MaxValue marks a flag entry absent in the imported data. A full flags value
 			// replaces the options and skips set and clear.
-			if (fdf.Flags != long.MaxValue)
+			if (fdf.DetachCommand != long.MaxValue)
 			{
-				this.Multiline = ((fdf.Flags & MultilineFlag) == MultilineFlag);
-				this.Password = ((fdf.Flags & PasswordFlag) == PasswordFlag);
-				this.SpellCheck = ((fdf.Flags & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.Flags & DoNotScrollFlag) != DoNotScrollFlag);
-				this.Comb = ((fdf.Flags & CombFlag) == CombFlag);
+				this.Multiline = ((fdf.DetachCommand & MultilineFlag) == MultilineFlag);
+				this.Password = ((fdf.DetachCommand & PasswordFlag) == PasswordFlag);
+				this.SpellCheck = ((fdf.DetachCommand & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
+				this.Scroll = ((fdf.DetachCommand & DoNotScrollFlag) != DoNotScrollFlag);
+				this.Comb = ((fdf.DetachCommand & CombFlag) == CombFlag);
 				return;
 			}
 
-			if (fdf.SetFlags != long.MaxValue)
+			if (fdf.DisposeView != long.MaxValue)
 			{
 				// Because the option setters clear each other, the last one applied wins when the
 				// imported data has conflicting bits.
-				this.Multiline = ((fdf.SetFlags & MultilineFlag) == MultilineFlag);
-				this.Password = ((fdf.SetFlags & PasswordFlag) == PasswordFlag);
-				this.SpellCheck = ((fdf.SetFlags & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.SetFlags & DoNotScrollFlag) != DoNotScrollFlag);
-				this.Comb = ((fdf.SetFlags & CombFlag) == CombFlag);
+				this.Multiline = ((fdf.DisposeView & MultilineFlag) == MultilineFlag);
+				this.Password = ((fdf.DisposeView & PasswordFlag) == PasswordFlag);
+				this.SpellCheck = ((fdf.DisposeView & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
+				this.Scroll = ((fdf.DisposeView & DoNotScrollFlag) != DoNotScrollFlag);
+				this.Comb = ((fdf.DisposeView & CombFlag) == CombFlag);
 			}
 
-			if (fdf.ClearFlags != long.MaxValue)
+			if (fdf.ExitTreeNode != long.MaxValue)
 			{
-				this.Multiline = ((fdf.Flags & MultilineFlag) != MultilineFlag);
-				this.Password = ((fdf.Flags & PasswordFlag) != PasswordFlag);
-				this.SpellCheck = ((fdf.Flags & DoNotSpellCheckFlag) == DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.Flags & DoNotScrollFlag) == DoNotScrollFlag);
-				this.Comb = ((fdf.Flags & CombFlag) != CombFlag);
+				this.Multiline = ((fdf.ExitTreeNode & MultilineFlag) != MultilineFlag);
+				this.Password = ((fdf.ExitTreeNode & PasswordFlag) != PasswordFlag);
+				this.SpellCheck = ((fdf.ExitTreeNode & DoNotSpellCheckFlag) == DoNotSpellCheckFlag);
+				this.Scroll = ((fdf.ExitTreeNode & DoNotScrollFlag) == DoNotScrollFlag);
+				this.Comb = ((fdf.ExitTreeNode & CombFlag) != CombFlag);
 			}
 		}
 
-		internal override void ApplyXFDFData(XfdfFieldData xfdf)
+		internal override void ConnectTemplate(StubAttribute xfdf)
 		{
 			// Only the value is applied here; flags from the imported data are not read.
 			bool localReadOnly = this.ReadOnly;
 			this.ReadOnly = false;
-			this.Value = xfdf.Value;
-			this.Text = xfdf.Value;
+			this.Value = xfdf.CloseNode;
+			this.Text = xfdf.CloseNode;
 			this.ReadOnly = localReadOnly;
 		}
 	}

@@ -41,10 +41,10 @@ namespace MivaFen.Forms
 				// the chain; with none found it falls back to 0, which is cast to the first
 				// alignment value.
 				PdfCosDictionary d = (this.JoinVector[PdfNames.Parent] as PdfCosDictionary);
-				int align = this.JoinVector.ExtractConfig(PdfNames.Q, -1);
+				int align = this.JoinVector.GetKeyValueAsInteger(PdfNames.Q, -1);
 				while (align == -1 && d != null)
 				{
-					align = d.ExtractConfig(PdfNames.Q, -1);
+					align = d.GetKeyValueAsInteger(PdfNames.Q, -1);
 					d = d[PdfNames.Parent] as PdfCosDictionary;
 				}
 				if (align == -1)
@@ -69,7 +69,7 @@ namespace MivaFen.Forms
 
 		internal override void LoadDisk()
 		{
-			if (this.ToggleMemory.SelectStore)
+			if (this.ToggleMemory.IsEmpty)
 			{
 				return;
 			}
@@ -100,11 +100,11 @@ namespace MivaFen.Forms
 			// the drawn content follows the widget's rotation.
 			PdfCosArray bboxArray = this.RebuildConfig();
 			this.appearance.ContentStreamContainer[PdfNames.Matrix] = bboxArray;
-			this.AllocateBookmark(this.appearance);
+			this.CreateBackgroundAppearance(this.appearance);
 
 			// Index 0 is treated as the left inset, 1 as the bottom, 2 as the right and 3 as the
 			// top; the box drawn next is the widget size less these insets.
-			double[] inWakeupProcess = this.PrintVector(this.appearance, false);
+			double[] inWakeupProcess = this.AddBorder(this.appearance, false);
 			NetCore.DockingPaneLayout.FindStore(this.appearance.Graphics.InsertPath.InternalStream,
 				inWakeupProcess[0], inWakeupProcess[1], w - inWakeupProcess[0] - inWakeupProcess[2], h - inWakeupProcess[1] - inWakeupProcess[3], 0);
             NetCore.DockingPaneLayout.FindDirectory(this.appearance.Graphics.InsertPath.InternalStream);
@@ -143,7 +143,7 @@ namespace MivaFen.Forms
 			PdfCosDictionary fedit = new PdfCosDictionary();
 			f[PdfNames.Font] = fedit;
 			fedit[this.Font.SplitPane] = this.Font.IncreaseIcon;
-			string DA = this.NavigateFile(this.Font, this.TextColor);
+			string DA = this.CreateDAContent(this.Font, this.TextColor);
 			this.JoinVector[PdfNames.DA] = new PdfCosString(DA);
 
 			string text1 = this.TextBoxField.Text ?? "";
@@ -203,7 +203,7 @@ namespace MivaFen.Forms
 			// The field content is wrapped in a Tx marked-content section with fill text rendering
 			// mode and zero character spacing; the ET and EMC at the end close it.
 			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "/Tx BMC\nBT\n0 Tr\n0 Tc\n");
-			string fo = this.NavigateFile(currentPdfFont, this.TextColor);
+			string fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 
 			// A font size of 0 means auto size. Measuring starts at 10 points, and a single line
 			// is scaled to fit w - 4. For example, text 200 units wide in a 104-point box gives 10
@@ -233,7 +233,7 @@ namespace MivaFen.Forms
 					}
 				}
 				// The operator string is rebuilt because the size it embeds has just changed.
-				fo = this.NavigateFile(currentPdfFont, this.TextColor);
+				fo = this.CreateDAContent(currentPdfFont, this.TextColor);
 			}
 			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, fo);
 			NetCore.OutlineConverter.OpenDomain(this.appearance.Graphics.InsertPath.InternalStream, "\n");

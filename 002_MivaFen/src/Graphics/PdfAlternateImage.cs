@@ -33,7 +33,7 @@ namespace MivaFen.Graphics
 		public bool DefaultForPrinting
 		{
 			// Reads false when the key is absent.
-			get { return dictionary.NavigateFile("/DefaultForPrinting", false); }
+			get { return dictionary.GetKeyValueAsBool("/DefaultForPrinting", false); }
 			set { dictionary[PdfNames.DefaultForPrinting] = new PdfCosBoolean(value); }
 		}
 		PdfCosDictionary dictionary;

@@ -87,7 +87,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					startPoint = new PdfPoint(cords[0], cords[1]);
 				}
 
@@ -117,7 +117,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					endPoint = new PdfPoint(cords[2], cords[3]);
 				}
 
@@ -145,7 +145,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					domain = coordsArray.CloneOptions();
+					domain = coordsArray.ToDoubleArray();
 				}
 
 				return domain;
@@ -251,7 +251,7 @@ namespace MivaFen.Graphics
 				bool extendBack = false;
 				// Reads through IncreaseDomain with "/Extend", not the indexer that ExtendEnd
 				// uses.
-				PdfCosArray extendArray = this.InsertPath.IncreaseDomain("/Extend", null);
+				PdfCosArray extendArray = this.InsertPath.GetKeyValueAsArray("/Extend", null);
 
 				if (extendArray != null)
 				{

@@ -311,7 +311,7 @@ namespace MivaFen.Graphics
 				var array = (ConnectQueue[1] as PdfCosDictionary)[PdfNames.WhitePoint] as PdfCosArray;
 				if (array != null)
 				{
-					value = array.CloneOptions();
+					value = array.ToDoubleArray();
 				}
 
 				return value;
@@ -343,7 +343,7 @@ namespace MivaFen.Graphics
 				var array = (ConnectQueue[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
 				if (array != null)
 				{
-					value = array.CloneOptions();
+					value = array.ToDoubleArray();
 				}
 
 				return value;
@@ -376,7 +376,7 @@ namespace MivaFen.Graphics
 			get
 			{
 				// Falls back to 1.0 when /Gamma is missing.
-				return (ConnectQueue[1] as PdfCosDictionary).ExitVector("/Gamma", 1.0);
+				return (ConnectQueue[1] as PdfCosDictionary).GetKeyValueAsNumber("/Gamma", 1.0);
 			}
 			set
 			{

@@ -68,7 +68,7 @@ namespace MivaFen.Graphics
         {
           // The returned array is built from the Cos array on each call, so changing it does not
           // write back; assign the property to update the dictionary.
-          array = pdfCosArray.CloneOptions();
+          array = pdfCosArray.ToDoubleArray();
         }
         return array;
       }
@@ -96,7 +96,7 @@ namespace MivaFen.Graphics
         PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
         if (pdfCosArray != null)
         {
-          array = pdfCosArray.CloneOptions();
+          array = pdfCosArray.ToDoubleArray();
         }
         return array;
       }
@@ -136,7 +136,7 @@ namespace MivaFen.Graphics
         PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.Gamma] as PdfCosArray;
         if (pdfCosArray != null)
         {
-          array = pdfCosArray.CloneOptions();
+          array = pdfCosArray.ToDoubleArray();
         }
         return array;
       }
@@ -176,7 +176,7 @@ namespace MivaFen.Graphics
         PdfCosArray pdfCosArray = (DisposeGroup[1] as PdfCosDictionary)[PdfNames.Matrix] as PdfCosArray;
         if (pdfCosArray != null)
         {
-          array = pdfCosArray.CloneOptions();
+          array = pdfCosArray.ToDoubleArray();
         }
         return array;
       }

@@ -911,7 +911,7 @@ namespace MivaFen.Graphics
         /// Sets the text rendering mode, Tmode, which shall determine whether showing text has the effect of filling, stroking, both, or neither.
         /// </summary>
         /// <param name="textRenderingMode">An integer between 0 to 7 indicating the text rendering mode.</param>
-        public void SetTextRendering(Pdf.Graphics.Text.PdfTextRenderingMode textRenderingMode)
+        public void SetTextRendering(MivaFen.Graphics.Text.PdfTextRenderingMode textRenderingMode)
         {
             // The rendering mode is written through the integer path rather than the double one
             // used elsewhere, so it appears as a whole number.

@@ -47,7 +47,7 @@ namespace MivaFen.Graphics
 
             // Element 2 is read through BatchBuildProcess rather than the indexer, so the
             // alternate color space is built from whatever object that call returns for that slot.
-            PdfCosObject alternateCS = this.CosArray.BatchBuildProcess(2);
+            PdfCosObject alternateCS = this.CosArray.GetElement(2);
             alternateColorSpace = CreateFromCosColorSpace(alternateCS);
 
             // The tint transform is read only when element 3 is a dictionary; otherwise

@@ -17,7 +17,7 @@ namespace MivaFen.Graphics
       // other object types are present.
       for (int i = 0; i < colorantNames.Length; i++)
       {
-        PdfCosName pdfCosName = colorantNames.BatchBuildProcess(i) as PdfCosName;
+        PdfCosName pdfCosName = colorantNames.GetElement(i) as PdfCosName;
         if (pdfCosName != null)
         {
           string item = PackageResolver.CloseNode(pdfCosName.Value.Substring(1));

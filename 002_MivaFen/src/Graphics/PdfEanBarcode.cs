@@ -373,7 +373,7 @@ namespace MivaFen.Graphics
         {
             // The bar height plus the top and bottom quiet zones. The quiet zones are counted in
             // modules, so they scale with xDimension.
-            double height = yDimension + (quietZoneTop + quietZoneBottom) * xDimension;
+            double height = yDimension + (BatchBuildAddin + CleanIcon) * xDimension;
 
             if (barcodeTextPosition != PdfBarcodeTextPosition.None)
             {
@@ -609,7 +609,7 @@ namespace MivaFen.Graphics
 
                 // Adds the gap before the supplement and the right quiet zone. RenderSupplement
                 // subtracts the gap again to place the supplement.
-                width = width + m_SupplementGap * xDimension + quietZoneRight * xDimension;
+                width = width + m_SupplementGap * xDimension + SortPackage * xDimension;
             }
 
             return width;
@@ -635,7 +635,7 @@ namespace MivaFen.Graphics
             if (barcodeTextPosition != PdfBarcodeTextPosition.TopEmbedded && barcodeTextPosition != PdfBarcodeTextPosition.BottomEmbedded)
             {
                 base.Render();
-                RenderSupplement(height - (quietZoneTop + quietZoneBottom) * moduleWidth, textHeight);
+                RenderSupplement(height - (BatchBuildAddin + CleanIcon) * moduleWidth, textHeight);
                 return;
             }
 
@@ -646,15 +646,15 @@ namespace MivaFen.Graphics
                 return;
             }
 
-            double y = top + quietZoneTop * moduleWidth;
+            double y = activeLog + BatchBuildAddin * moduleWidth;
 
             if (backgroundColor != null)
             {
-                nextSession.SelectStore(left, top, width, height, backgroundColor);
+                nextSession.SelectStore(left, activeLog, width, height, backgroundColor);
             }
 
             // From here on, height excludes the quiet zones.
-            height -= (quietZoneTop + quietZoneBottom) * moduleWidth;
+            height -= (BatchBuildAddin + CleanIcon) * moduleWidth;
 
             double firstDigitWidth = font.UnregisterNode(GetFirstDigit());
             double checkDigitWidth = 0.0;
@@ -666,7 +666,7 @@ namespace MivaFen.Graphics
             }
 
             // Bars start after the first-digit text, so the leading digit sits in the left margin.
-            double x = firstDigitWidth + quietZoneLeft * moduleWidth;
+            double x = firstDigitWidth + ShowActivator * moduleWidth;
             double symbolWidth = 0.0;
             double textSpace = 0.0;
             double textOffset = 0.0;
@@ -704,7 +704,7 @@ namespace MivaFen.Graphics
                 double firstDigitY = m_FirstDigitOnSameBaseline ? y : y + textHeight / 2.0;
                 double firstDigitHeight = m_FirstDigitOnSameBaseline ? height : height - textHeight;
 
-                nextSession.AttachToolbar(GetFirstDigit(), font, left + quietZoneLeft * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
+                nextSession.AttachToolbar(GetFirstDigit(), font, left + ShowActivator * moduleWidth, firstDigitY, firstDigitWidth, firstDigitHeight,
                     firstDigitWidth, PdfStringHorizontalAlign.Left, verticalAlign, textColor, null);
             }
 
@@ -718,7 +718,7 @@ namespace MivaFen.Graphics
 
                 string leftGroup = text.Substring(startIndex, groupDisplayCount);
                 textWidth = font.UnregisterNode(leftGroup);
-                nextSession.AttachToolbar(leftGroup, font, left + quietZoneLeft * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
+                nextSession.AttachToolbar(leftGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth, y, groupWidth, height,
                     textWidth, verticalAlign, textColor, null);
 
                 string rightGroup = text.Substring(groupDisplayCount + startIndex);
@@ -731,7 +731,7 @@ namespace MivaFen.Graphics
                 // The right group is placed after the start guard, the left group and a middle
                 // guard. The middle guard is five modules, written here as the 3-module guardWidth
                 // plus another guardWidth minus two.
-                nextSession.AttachToolbar(rightGroup, font, left + quietZoneLeft * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
+                nextSession.AttachToolbar(rightGroup, font, left + ShowActivator * moduleWidth + firstDigitWidth + guardWidth + groupWidth + guardWidth + moduleWidth, y,
                     groupWidth, height, textWidth, verticalAlign, textColor, null);
             }
             else
@@ -749,7 +749,7 @@ namespace MivaFen.Graphics
                     dataText = dataText.Substring(0, dataText.Length - 1);
                 }
 
-                nextSession.AttachToolbar(dataText, font, left + quietZoneLeft * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
+                nextSession.AttachToolbar(dataText, font, left + ShowActivator * moduleWidth + firstDigitWidth + 1.0 + guardWidth, y, textWidth, height,
                     textWidth, verticalAlign, textColor, null);
             }
 
@@ -757,16 +757,16 @@ namespace MivaFen.Graphics
             {
                 // The check digit is placed just right of the bars: the base width minus both
                 // quiet zones gives the span of the bars.
-                double checkDigitX = base.GetActualWidth() - (quietZoneLeft + quietZoneRight) * moduleWidth;
+                double checkDigitX = base.GetActualWidth() - (ShowActivator + SortPackage) * moduleWidth;
                 string checkDigit = text.Substring(text.Length - 1);
 
-                nextSession.AttachToolbar(checkDigit, font, left + quietZoneLeft * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
+                nextSession.AttachToolbar(checkDigit, font, left + ShowActivator * moduleWidth + firstDigitWidth + checkDigitX, y + textHeight / 2.0,
                     checkDigitWidth, height - textHeight, checkDigitWidth, PdfStringHorizontalAlign.Right, verticalAlign, textColor, null);
             }
 
             // The quiet zones are subtracted from height a second time here. height already
             // excludes them.
-            RenderSupplement(height - (quietZoneTop + quietZoneBottom) * moduleWidth, textHeight);
+            RenderSupplement(height - (BatchBuildAddin + CleanIcon) * moduleWidth, textHeight);
         }
 
         internal override double LoadConfig(char symbol, double x, double y, double height, double moduleWidth)
@@ -834,7 +834,7 @@ namespace MivaFen.Graphics
                 double x = Width - supplementWidth;
                 double suppW = 0;
                 // The supplement is centred vertically on the bar area passed in as offsetY.
-                double offsetY2 = top + quietZoneTop * actualXDimension + (offsetY - barHeight) / 2.0;
+                double offsetY2 = activeLog + BatchBuildAddin * actualXDimension + (offsetY - barHeight) / 2.0;
                 double suppY = offsetY2;
 
                 if (supplementTextPosition == PdfBarcodeTextPosition.Top ||

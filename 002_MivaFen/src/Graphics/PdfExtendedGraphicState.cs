@@ -58,7 +58,7 @@ namespace MivaFen.Graphics
             get
             {
                 // An absent /OP reads as false.
-                return this.cosDictionary.NavigateFile("/OP", false);
+                return this.cosDictionary.GetKeyValueAsBool("/OP", false);
             }
             set
             {
@@ -75,7 +75,7 @@ namespace MivaFen.Graphics
             {
                 // Lowercase /op is the fill entry, separate from uppercase /OP for stroking; an
                 // absent one reads as false.
-                return this.cosDictionary.NavigateFile("/op", false);
+                return this.cosDictionary.GetKeyValueAsBool("/op", false);
             }
             set
             {
@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
             get
             {
                 // An absent /OPM reads as 0; the setter writes any int without a range check.
-                return this.cosDictionary.ExtractConfig("/OPM", 0);
+                return this.cosDictionary.GetKeyValueAsInteger("/OPM", 0);
             }
             set
             {
@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
 
                 // The names compared are built from the enum member names with a leading slash, so
                 // renaming a member changes which names are matched and written.
-                string bm = this.cosDictionary.LoadDisk("/BM", "/" + PdfBlendMode.None.ToString());
+                string bm = this.cosDictionary.GetKeyValueAsString("/BM", "/" + PdfBlendMode.None.ToString());
                 if (bm == "/" + PdfBlendMode.Normal.ToString())
                 {
                     blendMode = PdfBlendMode.Normal;
@@ -220,7 +220,7 @@ namespace MivaFen.Graphics
             get
             {
                 // An absent /CA reads as 1, fully opaque.
-                return this.cosDictionary.ExitVector("/CA", 1);
+                return this.cosDictionary.GetKeyValueAsNumber("/CA", 1);
             }
             set
             {
@@ -249,7 +249,7 @@ namespace MivaFen.Graphics
             {
                 // An absent /ca reads as 1; the lowercase key is the fill alpha, apart from the
                 // stroke /CA.
-                return this.cosDictionary.ExitVector("/ca", 1);
+                return this.cosDictionary.GetKeyValueAsNumber("/ca", 1);
             }
             set
             {

@@ -102,7 +102,7 @@ public abstract class PdfFont
 		}
 	}
 
-	internal string DisposeStore => timerSet.LoadDisk("/BaseFont", "");
+	internal string DisposeStore => timerSet.GetKeyValueAsString("/BaseFont", "");
 
 	internal abstract double DisposeGroup { get; }
 
@@ -373,8 +373,8 @@ public abstract class PdfFont
 	internal static PdfFont SearchSolution(PdfCosDictionary syncObjectToken)
 	{
 		PdfFont result = null;
-		string value = syncObjectToken.LoadDisk("/Subtype", "");
-		string value2 = syncObjectToken.LoadDisk("/BaseFont", "");
+		string value = syncObjectToken.GetKeyValueAsString("/Subtype", "");
+		string value2 = syncObjectToken.GetKeyValueAsString("/BaseFont", "");
 		if ("/Type1" == value)
 		{
 			if (!(syncObjectToken[PdfNames.FontDescriptor] is PdfCosDictionary))
@@ -406,10 +406,10 @@ public abstract class PdfFont
 			}
 			else
 			{
-				PdfCosArray pdfCosArray = syncObjectToken.IncreaseDomain("/DescendantFonts", null);
+				PdfCosArray pdfCosArray = syncObjectToken.GetKeyValueAsArray("/DescendantFonts", null);
 				if (pdfCosArray != null)
 				{
-					value = (pdfCosArray[0] as PdfCosDictionary).LoadDisk("/Subtype", "");
+					value = (pdfCosArray[0] as PdfCosDictionary).GetKeyValueAsString("/Subtype", "");
 					if ("/CIDFontType2" == value)
 					{
 						result = new PdfTrueTypeFont(syncObjectToken, false);

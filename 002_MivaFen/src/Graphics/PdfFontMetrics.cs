@@ -182,7 +182,7 @@ namespace MivaFen.Graphics
 		{
 			PdfFontMetrics metrics = null;
 
-			string baseFont = fontDictionary.LoadDisk("/BaseFont", "");
+			string baseFont = fontDictionary.GetKeyValueAsString("/BaseFont", "");
 			if (fontDictionary.GetKeyValueAsString(Core.PdfNames.Subtype, "") == "/Type3")
 			{
 				double ascent = 750;
@@ -207,7 +207,7 @@ namespace MivaFen.Graphics
 				{
 					if (fontBBox.Length == 4)
 					{
-						double[] bbox = fontBBox.CloneOptions();
+						double[] bbox = fontBBox.ToDoubleArray();
 						ascent = Math.Abs(bbox[3] - bbox[1]) * scaleY * 1000;
 						capHeight = ascent;
 					}
@@ -221,15 +221,15 @@ namespace MivaFen.Graphics
 				if (widthsArray != null)
 				{
 					widths = new int[widthsArray.Length];
-					double[] widthValues = widthsArray.CloneOptions();
+					double[] widthValues = widthsArray.ToDoubleArray();
 					for (int i = 0; i < widths.Length && i < widthValues.Length; i++)
 					{
 						widths[i] = (int)(widthValues[i] * scaleX * 1000 + 0.5);
 					}
 				}
 
-				int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
-				int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+				int firstChar = fontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
+				int lastChar = fontDictionary.GetKeyValueAsInteger("/LastChar", 255);
 
 				for (int code = 0; code < type3Metrics.BatchBuildMemory.Length; code++)
 				{
@@ -300,9 +300,9 @@ namespace MivaFen.Graphics
 					}
 					else
 					{
-						double ascent = fontDescriptor.ExitVector("/Ascent", 750);
-						double descent = fontDescriptor.ExitVector("/Descent", -250);
-						double capHeight = fontDescriptor.ExitVector("/CapHeight", 750);
+						double ascent = fontDescriptor.GetKeyValueAsNumber("/Ascent", 750);
+						double descent = fontDescriptor.GetKeyValueAsNumber("/Descent", -250);
+						double capHeight = fontDescriptor.GetKeyValueAsNumber("/CapHeight", 750);
 
 
 						XmlFileSettings fontEntry = new XmlFileSettings(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
@@ -313,11 +313,11 @@ namespace MivaFen.Graphics
 						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.Widths] as Core.Cos.PdfCosArray;
 						if (widthsArray != null)
 						{
-							widths = widthsArray.LoadConfig();
+							widths = widthsArray.ToIntArray();
 						}
 
-						int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
-						int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+						int firstChar = fontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
+						int lastChar = fontDictionary.GetKeyValueAsInteger("/LastChar", 255);
 						for (int code = 0; code < fontEntry.BatchBuildMemory.Length; code++)
 						{
 							if (code < firstChar || code > lastChar)
@@ -341,12 +341,12 @@ namespace MivaFen.Graphics
 					{
 						fontDescriptor = fontDictionary[Core.PdfNames.FontDescriptor] as Core.Cos.PdfCosDictionary;
 
-						double ascent = fontDescriptor.ExitVector("/Ascent", 750);
-						double descent = fontDescriptor.ExitVector("/Descent", -250);
-						double capHeight = fontDescriptor.ExitVector("/CapHeight", 750);
+						double ascent = fontDescriptor.GetKeyValueAsNumber("/Ascent", 750);
+						double descent = fontDescriptor.GetKeyValueAsNumber("/Descent", -250);
+						double capHeight = fontDescriptor.GetKeyValueAsNumber("/CapHeight", 750);
 
 						ResourceManager fontEntry = new ResourceManager(baseFont, ascent, descent, 0, capHeight, 0, 0, 0, 0, 0, new double[4]);
-						fontEntry.DisposeGroup = fontDictionary.ExitVector("/DW", 1000);
+						fontEntry.DisposeGroup = fontDictionary.GetKeyValueAsNumber("/DW", 1000);
 						fontEntry.ConnectQueue = encoding;
 
 						Core.Cos.PdfCosArray widthsArray = fontDictionary[Core.PdfNames.W] as Core.Cos.PdfCosArray;
@@ -364,7 +364,7 @@ namespace MivaFen.Graphics
 										Core.Cos.PdfCosArray widthList = widthsArray[index + 1] as Core.Cos.PdfCosArray;
 										if (widthList != null)
 										{
-											double[] widthValues = widthList.CloneOptions();
+											double[] widthValues = widthList.ToDoubleArray();
 											for (int j = 0; j < widthValues.Length; j++)
 											{
 												fontEntry.BatchBuildMemory[startCode + j] = widthValues[j];

@@ -364,7 +364,7 @@ namespace MivaFen.Graphics
                     // An array of any length other than 6 is treated as no matrix.
                     if(matrixArray.Length == 6)
                     {
-                        matrix = new PdfMatrix(matrixArray.CloneOptions());
+                        matrix = new PdfMatrix(matrixArray.ToDoubleArray());
                     }
                 }
 

@@ -59,7 +59,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					domain = coordsArray.CloneOptions();
+					domain = coordsArray.ToDoubleArray();
 				}
 
 				return domain;
@@ -126,7 +126,7 @@ namespace MivaFen.Graphics
 
 				if (matrixArray != null)
 				{
-					matrix = matrixArray.CloneOptions();
+					matrix = matrixArray.ToDoubleArray();
 				}
 
 				return matrix;

@@ -225,7 +225,7 @@ namespace MivaFen.Graphics
 				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
 				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
 
-				path.ClearConnection.WriteTo(contentStream.InternalStream);
+				path.PathContent.WriteTo(contentStream.InternalStream);
 
 				if (pen != null && brush != null)
 				{
@@ -601,8 +601,8 @@ namespace MivaFen.Graphics
 			// only holds with both present.
 			PdfCosStream stencilMaskContentStream = stencilMask.ListSelection() as PdfCosStream;
 			string imageName = graphicsContainer.FreeOptions(stencilMaskContentStream);
-			double imageWidth = stencilMaskContentStream.ExitVector("/Width", 0);
-			double imageHeight = stencilMaskContentStream.ExitVector("/Height", 0);
+			double imageWidth = stencilMaskContentStream.GetKeyValueAsNumber("/Width", 0);
+			double imageHeight = stencilMaskContentStream.GetKeyValueAsNumber("/Height", 0);
 
 			PdfSize drawSize = new PdfSize(width, height);
 			double aspectRatio = imageWidth / imageHeight;
@@ -1053,7 +1053,7 @@ namespace MivaFen.Graphics
 
 		private void DrawFormattedContentCore(PdfFormattedContent formattedContent, double x, double y, double width, double height, double rotation)
 		{
-			ComponentSet regionProcessList = formattedContent.InsertRegistry(width);
+			ComponentSet regionProcessList = formattedContent.StringComposeInternal(width);
 
 			// If there are no laid-out lines, nothing is written at all, not even the resource
 			// dictionaries.
@@ -1097,7 +1097,7 @@ namespace MivaFen.Graphics
 
 			// cnt is the number of lines that fit in the height. All four passes below loop over
 			// cnt lines, not over the full list.
-			int cnt = formattedContent.UpdateFile(height);
+			int cnt = formattedContent.GetLineCountByHeight(height);
 
 			// Backgrounds and decorations are wrapped as artifacts so that assistive tools skip
 			// them. Only the text pass is tagged with the content's structure element.
@@ -1144,27 +1144,27 @@ namespace MivaFen.Graphics
 			// text cursor. If these drift apart, backgrounds no longer sit under their text.
 			for (int i = 0; i < lineCount; i++)
 			{
-				if (lines[i].ConnectTemplate)
+				if (lines[i].ContainsParagraphStart)
 				{
-					offsetAddY += lines[i].DisposeView.SpacingBefore;
+					offsetAddY += lines[i].ParagraphOwner.SpacingBefore;
 					// The first line's height is remembered so that the first paragraph's
 					// background also covers the space above its first baseline.
-					firstLineMaxHeight = (i == 0) ? lines[i].ClearConnection : 0;
+					firstLineMaxHeight = (i == 0) ? lines[i].Height : 0;
 				}
 
-				if (lines[i].DetachCommand)
+				if (lines[i].ContainsParagraphEnd)
 				{
-					offsetAddY += lines[i].DisposeView.SpacingAfter;
+					offsetAddY += lines[i].ParagraphOwner.SpacingAfter;
 
-					if (lines[i].DisposeView.BackgroundColor != null)
+					if (lines[i].ParagraphOwner.BackgroundColor != null)
 					{
-						if (lines[i].DisposeView.BackgroundColor.Color != null)
+						if (lines[i].ParagraphOwner.BackgroundColor.Color != null)
 						{
-							ShowFile.ResolveTextFile(contentStream.InternalStream, lines[i].DisposeView.BackgroundColor, graphicsContainer);
+							ShowFile.ResolveTextFile(contentStream.InternalStream, lines[i].ParagraphOwner.BackgroundColor, graphicsContainer);
 							// The rectangle runs from the previous paragraph end (sumAddY) to the
 							// current one. The height is negative, so it spans back up the page
 							// from the lower edge.
-							DockingPaneLayout.FindStore(contentStream.InternalStream, 0, offsetAddY - lines[i].DisposeView.BackgroundBaselineOffset, width, -(offsetAddY - sumAddY + firstLineMaxHeight), 0D);
+							DockingPaneLayout.FindStore(contentStream.InternalStream, 0, offsetAddY - lines[i].ParagraphOwner.BackgroundBaselineOffset, width, -(offsetAddY - sumAddY + firstLineMaxHeight), 0D);
 							DockingPaneLayout.SplitPane(contentStream.InternalStream);
 						}
 					}
@@ -1173,24 +1173,24 @@ namespace MivaFen.Graphics
 					sumAddY = offsetAddY;
 				}
 
-				if (lines[i].DetachCommand)
+				if (lines[i].ContainsParagraphEnd)
 				{
-					offsetAddY += lines[i].ClearConnection;
+					offsetAddY += lines[i].Height;
 				}
 				else
 				{
 					// Exact uses LineSpacing as an absolute advance. Multiple scales the line
 					// height by it; for example, a height of 12 with spacing 1.5 advances 18.
-					switch (lines[i].DisposeView.LineSpacingMode)
+					switch (lines[i].ParagraphOwner.LineSpacingMode)
 					{
 						case PdfFormattedParagraphLineSpacing.Single:
-							offsetAddY += lines[i].ClearConnection;
+							offsetAddY += lines[i].Height;
 							break;
 						case PdfFormattedParagraphLineSpacing.Exact:
-							offsetAddY += lines[i].DisposeView.LineSpacing;
+							offsetAddY += lines[i].ParagraphOwner.LineSpacing;
 							break;
 						case PdfFormattedParagraphLineSpacing.Multiple:
-							offsetAddY += lines[i].ClearConnection * lines[i].DisposeView.LineSpacing;
+							offsetAddY += lines[i].Height * lines[i].ParagraphOwner.LineSpacing;
 							break;
 					}
 				}
@@ -1207,12 +1207,12 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < lineCount; i++)
 			{
-				blocks = lines[i].ShowFile;
-				offsetSumX = lines[i].ExitTreeNode;
+				blocks = lines[i].InnerBlocks;
+				offsetSumX = lines[i].HorizontalOffset;
 
-				if (lines[i].ConnectTemplate)
+				if (lines[i].ContainsParagraphStart)
 				{
-					offsetSumY += lines[i].DisposeView.SpacingBefore;
+					offsetSumY += lines[i].ParagraphOwner.SpacingBefore;
 				}
 
 				for (z = 0; z < blocks.Count; z++)
@@ -1222,8 +1222,8 @@ namespace MivaFen.Graphics
 					// stretched width DetachCommand. All other lines use ConnectTemplate. This
 					// same choice is repeated in DrawTextLines, DrawTextDecorations and
 					// AddLinkAnnotations.
-					double tmpWidth = lines[i].DisposeView.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].DetachCommand == false && lines[i].UpdateFile == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
 
 					// The larger of the two extra widths is kept out of the block width and added
 					// after the script blocks. Text, background and link positions all rely on
@@ -1236,7 +1236,7 @@ namespace MivaFen.Graphics
 						if (textBlock.BackgroundColor.Color != null)
 						{
 							ShowFile.ResolveTextFile(contentStream.InternalStream, textBlock.BackgroundColor, graphicsContainer);
-							DockingPaneLayout.FindStore(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].ClearConnection, 0D);
+							DockingPaneLayout.FindStore(contentStream.InternalStream, offsetSumX, offsetSumY - textBlock.BackgroundBaselineOffset, tmpWidth, -lines[i].Height, 0D);
 							DockingPaneLayout.SplitPane(contentStream.InternalStream);
 						}
 					}
@@ -1291,23 +1291,23 @@ namespace MivaFen.Graphics
 				// line's full height.
 				if (i < lines.Count - 1)
 				{
-					if (lines[i].DetachCommand)
+					if (lines[i].ContainsParagraphEnd)
 					{
-						offsetSumY += lines[i].DisposeView.SpacingAfter;
-						offsetSumY += lines[i + 1].ClearConnection;
+						offsetSumY += lines[i].ParagraphOwner.SpacingAfter;
+						offsetSumY += lines[i + 1].Height;
 					}
 					else
 					{
-						switch (lines[i + 1].DisposeView.LineSpacingMode)
+						switch (lines[i + 1].ParagraphOwner.LineSpacingMode)
 						{
 							case PdfFormattedParagraphLineSpacing.Single:
-								offsetSumY += lines[i + 1].ClearConnection;
+								offsetSumY += lines[i + 1].Height;
 								break;
 							case PdfFormattedParagraphLineSpacing.Exact:
-								offsetSumY += lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 							case PdfFormattedParagraphLineSpacing.Multiple:
-								offsetSumY += lines[i + 1].ClearConnection * lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 						}
 					}
@@ -1329,28 +1329,28 @@ namespace MivaFen.Graphics
 			DockingPaneLayout.ListCommand(contentStream.InternalStream, 2, 0, 0, 0, 0);
 			for (int i = 0; i < lineCount; i++)
 			{
-				if (lines[i].ConnectTemplate)
+				if (lines[i].ContainsParagraphStart)
 				{
 					// A line's structure element is opened here when ConnectTemplate is set,
 					// unless its first block carries OrderDockingPane. In that case it is opened
 					// after that block instead, further down. Openings and closings must stay
 					// balanced across lines.
-					if (lines[i].ShowFile.Count <= 0 || lines[i].ShowFile[0].OrderDockingPane == false)
+					if (lines[i].InnerBlocks.Count <= 0 || lines[i].InnerBlocks[0].OrderDockingPane == false)
 					{
-						if (lines[i].DisposeView.StructureElement != null)
+						if (lines[i].ParagraphOwner.StructureElement != null)
 						{
-							if (lines[i].DisposeView.StructureElement.GenerateMarkedContentSequence)
+							if (lines[i].ParagraphOwner.StructureElement.GenerateMarkedContentSequence)
 							{
-								BeginStructureElement(lines[i].DisposeView.StructureElement);
+								BeginStructureElement(lines[i].ParagraphOwner.StructureElement);
 							}
 						}
 					}
 
-					DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].DisposeView.SpacingBefore);
+					DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingBefore);
 				}
 
-				blocks = lines[i].ShowFile;
-				offsetSumX = lines[i].ExitTreeNode;
+				blocks = lines[i].InnerBlocks;
+				offsetSumX = lines[i].HorizontalOffset;
 
 				// ExitTreeNode is the line's starting indent. offsetSumX tracks it so the line-end
 				// move can return the cursor by -offsetSumX.
@@ -1414,8 +1414,8 @@ namespace MivaFen.Graphics
 					// blocks separately, at line 1355.
 					double textBlockMaxHeightAdd = Math.Max(textBlock.SortMethod, textBlock.EnableForm);
 
-					if (lines[i].DisposeView.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].DetachCommand == false && lines[i].UpdateFile == false)
+					if (lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false)
 					{
 						textBlockWidth = textBlock.DetachCommand;
 						tjParameter = textBlock.Font.BuildCondition(textBlockText, textBlockWidth, textBlock.Font.SortMethod);
@@ -1502,11 +1502,11 @@ namespace MivaFen.Graphics
 
 					if (textBlock.OrderDockingPane)
 					{
-						if (lines[i].DisposeView.StructureElement != null)
+						if (lines[i].ParagraphOwner.StructureElement != null)
 						{
-							if (lines[i].DisposeView.StructureElement.GenerateMarkedContentSequence)
+							if (lines[i].ParagraphOwner.StructureElement.GenerateMarkedContentSequence)
 							{
-								BeginStructureElement(lines[i].DisposeView.StructureElement);
+								BeginStructureElement(lines[i].ParagraphOwner.StructureElement);
 							}
 						}
 					}
@@ -1514,26 +1514,26 @@ namespace MivaFen.Graphics
 
 				if (i < lines.Count - 1)
 				{
-					if (lines[i].DetachCommand)
+					if (lines[i].ContainsParagraphEnd)
 					{
 						// SpacingAfter is moved separately first, then the cursor returns to the
 						// line start and drops by the next line's height. Together the Y moves
 						// match the offsetSumY arithmetic in the other passes.
-						DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].DisposeView.SpacingAfter);
-						DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ClearConnection);
+						DockingPaneLayout.NavigateFile(contentStream.InternalStream, 0, -lines[i].ParagraphOwner.SpacingAfter);
+						DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
 					}
 					else
 					{
-						switch (lines[i + 1].DisposeView.LineSpacingMode)
+						switch (lines[i + 1].ParagraphOwner.LineSpacingMode)
 						{
 							case PdfFormattedParagraphLineSpacing.Single:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ClearConnection);
+								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height);
 								break;
 							case PdfFormattedParagraphLineSpacing.Exact:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].DisposeView.LineSpacing);
+								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ParagraphOwner.LineSpacing);
 								break;
 							case PdfFormattedParagraphLineSpacing.Multiple:
-								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].ClearConnection * lines[i + 1].DisposeView.LineSpacing);
+								DockingPaneLayout.NavigateFile(contentStream.InternalStream, -offsetSumX, -lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing);
 								break;
 						}
 					}
@@ -1541,11 +1541,11 @@ namespace MivaFen.Graphics
 
 				// The line's structure element is closed on DetachCommand lines, which pairs it
 				// with the opening at the paragraph start.
-				if (lines[i].DetachCommand)
+				if (lines[i].ContainsParagraphEnd)
 				{
-					if (lines[i].DisposeView.StructureElement != null)
+					if (lines[i].ParagraphOwner.StructureElement != null)
 					{
-						if (lines[i].DisposeView.StructureElement.GenerateMarkedContentSequence)
+						if (lines[i].ParagraphOwner.StructureElement.GenerateMarkedContentSequence)
 						{
 							EndStructureElement();
 						}
@@ -1683,19 +1683,19 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < lineCount; i++)
 			{
-				blocks = lines[i].ShowFile;
-				offsetSumX = lines[i].ExitTreeNode;
+				blocks = lines[i].InnerBlocks;
+				offsetSumX = lines[i].HorizontalOffset;
 
-				if (lines[i].ConnectTemplate)
+				if (lines[i].ContainsParagraphStart)
 				{
-					offsetSumY += lines[i].DisposeView.SpacingBefore;
+					offsetSumY += lines[i].ParagraphOwner.SpacingBefore;
 				}
 
 				for (z = 0; z < blocks.Count; z++)
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
-					double tmpWidth = lines[i].DisposeView.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].DetachCommand == false && lines[i].UpdateFile == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
 
 					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
 					tmpWidth -= textBlockMaxHeightAdd;
@@ -1807,23 +1807,23 @@ namespace MivaFen.Graphics
 
 				if (i < lines.Count - 1)
 				{
-					if (lines[i].DetachCommand)
+					if (lines[i].ContainsParagraphEnd)
 					{
-						offsetSumY += lines[i].DisposeView.SpacingAfter;
-						offsetSumY += lines[i + 1].ClearConnection;
+						offsetSumY += lines[i].ParagraphOwner.SpacingAfter;
+						offsetSumY += lines[i + 1].Height;
 					}
 					else
 					{
-						switch (lines[i + 1].DisposeView.LineSpacingMode)
+						switch (lines[i + 1].ParagraphOwner.LineSpacingMode)
 						{
 							case PdfFormattedParagraphLineSpacing.Single:
-								offsetSumY += lines[i + 1].ClearConnection;
+								offsetSumY += lines[i + 1].Height;
 								break;
 							case PdfFormattedParagraphLineSpacing.Exact:
-								offsetSumY += lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 							case PdfFormattedParagraphLineSpacing.Multiple:
-								offsetSumY += lines[i + 1].ClearConnection * lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 						}
 					}
@@ -1845,19 +1845,19 @@ namespace MivaFen.Graphics
 
 			for (int i = 0; i < lineCount; i++)
 			{
-				blocks = lines[i].ShowFile;
-				offsetSumX = lines[i].ExitTreeNode;
+				blocks = lines[i].InnerBlocks;
+				offsetSumX = lines[i].HorizontalOffset;
 
-				if (lines[i].ConnectTemplate)
+				if (lines[i].ContainsParagraphStart)
 				{
-					offsetSumY += lines[i].DisposeView.SpacingBefore;
+					offsetSumY += lines[i].ParagraphOwner.SpacingBefore;
 				}
 
 				for (z = 0; z < blocks.Count; z++)
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
-					double tmpWidth = lines[i].DisposeView.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
-						lines[i].DetachCommand == false && lines[i].UpdateFile == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
+					double tmpWidth = lines[i].ParagraphOwner.HorizontalAlign == PdfStringHorizontalAlign.Justified &&
+						lines[i].ContainsParagraphEnd == false && lines[i].ContainsLineBreak == false ? textBlock.DetachCommand : textBlock.ConnectTemplate;
 
 					double textBlockMaxHeightAdd = Math.Max(textBlock.EnableForm, textBlock.SortMethod);
 					tmpWidth -= textBlockMaxHeightAdd;
@@ -1883,7 +1883,7 @@ namespace MivaFen.Graphics
 							link.BorderColor = null;
 							link.Action = textBlock.Action;
 							link.HighlightStyle = PdfLinkAnnotationHighlightStyle.None;
-							link.VisualRectangle = new PdfVisualRectangle(x + offsetSumX, y + offsetSumY - lines[i].ClearConnection, tmpWidth, lines[i].ClearConnection);
+							link.VisualRectangle = new PdfVisualRectangle(x + offsetSumX, y + offsetSumY - lines[i].Height, tmpWidth, lines[i].Height);
 							link.Contents = textBlock.Text;
 
 							// The structure element is taken from the most specific level that has
@@ -1893,7 +1893,7 @@ namespace MivaFen.Graphics
 							PdfStructureElement currentStructureElement = textBlock.StructureElement;
 							if (currentStructureElement == null)
 							{
-								currentStructureElement = lines[i].DisposeView.StructureElement;
+								currentStructureElement = lines[i].ParagraphOwner.StructureElement;
 								if (currentStructureElement == null)
 								{
 									currentStructureElement = structureElement;
@@ -1968,7 +1968,7 @@ namespace MivaFen.Graphics
 										currentStructureElement = textBlock.StructureElement;
 										if (currentStructureElement == null)
 										{
-											currentStructureElement = lines[i].DisposeView.StructureElement;
+											currentStructureElement = lines[i].ParagraphOwner.StructureElement;
 											if (currentStructureElement == null)
 											{
 												currentStructureElement = structureElement;
@@ -2004,23 +2004,23 @@ namespace MivaFen.Graphics
 
 				if (i < lines.Count - 1)
 				{
-					if (lines[i].DetachCommand)
+					if (lines[i].ContainsParagraphEnd)
 					{
-						offsetSumY += lines[i].DisposeView.SpacingAfter;
-						offsetSumY += lines[i + 1].ClearConnection;
+						offsetSumY += lines[i].ParagraphOwner.SpacingAfter;
+						offsetSumY += lines[i + 1].Height;
 					}
 					else
 					{
-						switch (lines[i + 1].DisposeView.LineSpacingMode)
+						switch (lines[i + 1].ParagraphOwner.LineSpacingMode)
 						{
 							case PdfFormattedParagraphLineSpacing.Single:
-								offsetSumY += lines[i + 1].ClearConnection;
+								offsetSumY += lines[i + 1].Height;
 								break;
 							case PdfFormattedParagraphLineSpacing.Exact:
-								offsetSumY += lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 							case PdfFormattedParagraphLineSpacing.Multiple:
-								offsetSumY += lines[i + 1].ClearConnection * lines[i + 1].DisposeView.LineSpacing;
+								offsetSumY += lines[i + 1].Height * lines[i + 1].ParagraphOwner.LineSpacing;
 								break;
 						}
 					}
@@ -2056,7 +2056,7 @@ namespace MivaFen.Graphics
 
 			// The path becomes a clip under the chosen fill rule. It stays in force until the next
 			// graphics state restore.
-			path.ClearConnection.WriteTo(contentStream.InternalStream);
+			path.PathContent.WriteTo(contentStream.InternalStream);
 
 			if (fillMode == PdfFillMode.NonZeroWinding)
 				DockingPaneLayout.FindDirectory(contentStream.InternalStream);
@@ -2286,7 +2286,7 @@ namespace MivaFen.Graphics
 			// If the caller's dictionary already holds an MCID, that id is kept and the counter is
 			// not advanced. Otherwise the next id is taken and written back into the caller's
 			// dictionary, so that dictionary is changed.
-			int mcid = properties.ExtractConfig(PdfNames.MCID, -1);
+			int mcid = properties.GetKeyValueAsInteger(PdfNames.MCID, -1);
 			if (mcid == -1)
 			{
 				mcid = mcidCount++;

@@ -682,7 +682,7 @@ namespace MivaFen.Graphics
 
 			if (_fontDictionary != null)
 			{
-				text = _fontDictionary.LoadDisk("/BaseFont", string.Empty);
+				text = _fontDictionary.GetKeyValueAsString("/BaseFont", string.Empty);
 				// With "/ABCDEF+Arial" the text after "+" gives "Arial"; with "/Arial" the slash
 				// is dropped, giving "Arial".
 				int num = text.IndexOf("+");

@@ -33,7 +33,7 @@ namespace MivaFen.Graphics
             {
                 // Without /Alternate, the device space is inferred from /N: 1 gives Gray, 3 gives
                 // RGB and 4 gives CMYK. Any other count leaves alternateColorSpace null.
-                int colorSpaceComponents = iccProfile.ExtractConfig("/N", 0);
+                int colorSpaceComponents = iccProfile.GetKeyValueAsInteger("/N", 0);
 
                 switch (colorSpaceComponents)
                 {
@@ -144,7 +144,7 @@ namespace MivaFen.Graphics
             {
                 PdfCosStream iccStream = this.CosArray[1] as PdfCosStream;
                 // A missing /N reads as 0.
-                return iccStream.ExtractConfig("/N", 0);
+                return iccStream.GetKeyValueAsInteger("/N", 0);
             }
             set
             {
@@ -175,7 +175,7 @@ namespace MivaFen.Graphics
                 {
                     // A copy of the range values is returned, so editing the result does not
                     // change the document.
-                    result = rangeArray.CloneOptions();
+                    result = rangeArray.ToDoubleArray();
                 }
 
                 return result;

@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public virtual int Width
         {
-            get => cosStream.ExtractConfig("/Width", 0);
+            get => cosStream.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -100,7 +100,7 @@ namespace MivaFen.Graphics
 
         public virtual int Height
         {
-            get => cosStream.ExtractConfig("/Height", 0);
+            get => cosStream.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
 
         public bool Interpolate
         {
-            get => cosStream.NavigateFile("/Interpolate", false);
+            get => cosStream.GetKeyValueAsBool("/Interpolate", false);
 
             set => cosStream[Core.PdfNames.Interpolate] = new PdfCosBoolean(value);
         }
@@ -143,7 +143,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public int BitsPerComponent
         {
-            get => InsertRegistry.ExtractConfig("/BitsPerComponent", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/BitsPerComponent", 0);
 
             set
             {
@@ -329,7 +329,7 @@ namespace MivaFen.Graphics
         /// </summary>
         internal void UpdateFile(Stream stream)
         {
-            Imaging.Bmp.BitmapDecoder decoder = new Imaging.Bmp.BitmapDecoder();
+            NetCore.AssistantScope decoder = new NetCore.AssistantScope();
             decoder.InsertPath(stream);
             InsertRegistry = decoder.ShowFile();
 
@@ -338,7 +338,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -353,7 +353,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -449,7 +449,7 @@ namespace MivaFen.Graphics
                         activeFrame = 0;
                     }
 
-                    Imaging.Gif.GifBlockDecoder blockDecoder = gifDecoder.ShowFile[activeFrame];
+                    NetCore.DialogSerializer blockDecoder = gifDecoder.ShowFile[activeFrame];
                     int w = blockDecoder.InsertRegistry;
                     int h = blockDecoder.UpdateFile;
                     // If either dimension is 0 the product is 0, and the frame is rejected before
@@ -469,7 +469,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -484,7 +484,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -576,7 +576,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -591,7 +591,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -660,7 +660,7 @@ namespace MivaFen.Graphics
 
             InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
-            Imaging.Jpeg.JpegDecoder decoder = new Imaging.Jpeg.JpegDecoder(InsertRegistry.InternalStream);
+            NetCore.StubLayout decoder = new NetCore.StubLayout(InsertRegistry.InternalStream);
             // Header parsing runs on the embedded stream. A header that fails to parse throws
             // here, before any size or color entries are written.
             if (!decoder.RebuildAddin())
@@ -714,7 +714,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -729,7 +729,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -749,7 +749,7 @@ namespace MivaFen.Graphics
         internal static bool ExitTreeNode(Stream stream)
         {
             long position = stream.Position;
-            Imaging.Jpeg.JpegDecoder decoder = new Imaging.Jpeg.JpegDecoder(stream);
+            NetCore.StubLayout decoder = new NetCore.StubLayout(stream);
             bool isJpeg = decoder.RebuildAddin();
             stream.Position = position;
 
@@ -790,7 +790,7 @@ namespace MivaFen.Graphics
             InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;
             InsertRegistry[Core.PdfNames.Filter] = Core.PdfNames.DCTDecode;
 
-            Imaging.Jpeg.JpegDecoder decoder = new Imaging.Jpeg.JpegDecoder(stream);
+            NetCore.StubLayout decoder = new NetCore.StubLayout(stream);
             // The result is not checked here, unlike PdfJpegImage, so the sizes come straight from
             // whatever the decoder read.
             decoder.RebuildAddin();
@@ -836,7 +836,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -851,7 +851,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {
@@ -908,7 +908,7 @@ namespace MivaFen.Graphics
 
         public override int Width
         {
-            get => InsertRegistry.ExtractConfig("/Width", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Width", 0);
 
             set
             {
@@ -923,7 +923,7 @@ namespace MivaFen.Graphics
 
         public override int Height
         {
-            get => InsertRegistry.ExtractConfig("/Height", 0);
+            get => InsertRegistry.GetKeyValueAsInteger("/Height", 0);
 
             set
             {

@@ -30,7 +30,7 @@ namespace MivaFen.Graphics
         /// <param name="array">Native COS array object.</param>
         internal PdfIndexedColorSpace(PdfCosArray array) : base(array)
         {
-            PdfCosObject cosBaseCS = this.CosArray.BatchBuildProcess(1);
+            PdfCosObject cosBaseCS = this.CosArray.GetElement(1);
 
             this.baseColorSpace = CreateFromCosColorSpace(cosBaseCS);
 
@@ -121,7 +121,7 @@ namespace MivaFen.Graphics
             get
             {
                 // hival is limited to the range 0 to 255 by the PDF specification
-                int hival = this.CosArray.GenerateClient(2);
+                int hival = this.CosArray.GetElementAsInteger(2);
                 // The count is hival + 1, with hival clamped to 0..255. For example, hival 15
                 // gives 16 colors, and 300 gives 256.
                 return Math.Min(Math.Max(hival, 0), 255) + 1;
@@ -157,7 +157,7 @@ namespace MivaFen.Graphics
                 }
                 else
                 {
-                    PdfCosString cosStringColorTable = this.CosArray.BatchBuildProcess(3) as PdfCosString;
+                    PdfCosString cosStringColorTable = this.CosArray.GetElement(3) as PdfCosString;
                     if (cosStringColorTable != null)
                     {
                         colorTable = cosStringColorTable.BinaryValue;

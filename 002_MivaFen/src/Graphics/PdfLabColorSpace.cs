@@ -52,7 +52,7 @@ namespace MivaFen.Graphics
                 {
                     // The getter returns a copy, so editing the returned array does not change the
                     // dictionary. The getter returns null when the entry is absent.
-                    whitePoint = whitePointInternal.CloneOptions();
+                    whitePoint = whitePointInternal.ToDoubleArray();
                 }
 
                 return (whitePoint);
@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
                 PdfCosArray blackPointInternal = (UnregisterNode[1] as PdfCosDictionary)[PdfNames.BlackPoint] as PdfCosArray;
                 if (blackPointInternal != null)
                 {
-                    blackPoint = blackPointInternal.CloneOptions();
+                    blackPoint = blackPointInternal.ToDoubleArray();
                 }
 
                 return (blackPoint);
@@ -112,7 +112,7 @@ namespace MivaFen.Graphics
                 PdfCosArray rangeInternal = (UnregisterNode[1] as PdfCosDictionary)[PdfNames.Range] as PdfCosArray;
                 if (rangeInternal != null)
                 {
-                    range = rangeInternal.CloneOptions();
+                    range = rangeInternal.ToDoubleArray();
                 }
 
                 return (range);

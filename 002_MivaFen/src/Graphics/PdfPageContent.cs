@@ -126,7 +126,7 @@ namespace MivaFen.Graphics
             double[] arrMatrix = null;
 
             //Gets the rotation of the page
-            int rotate = page.ExtractConfig("/Rotate", 0);
+            int rotate = page.GetKeyValueAsInteger("/Rotate", 0);
 
             // The remainder keeps the sign, so -270 becomes 90 below and -180 becomes 180; only
             // -90 stays negative.
@@ -239,7 +239,7 @@ namespace MivaFen.Graphics
             get
             {
                 // Returns the size after rotation, not the box width; 0 if the entry is missing.
-                return contentStreamContainer.ExitVector("/XFSPDF:SourceWidth", 0);
+                return contentStreamContainer.GetKeyValueAsNumber("/XFSPDF:SourceWidth", 0);
             }
         }
 
@@ -247,7 +247,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return contentStreamContainer.ExitVector("/XFSPDF:SourceHeight", 0);
+                return contentStreamContainer.GetKeyValueAsNumber("/XFSPDF:SourceHeight", 0);
             }
         }
 

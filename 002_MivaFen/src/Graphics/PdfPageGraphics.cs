@@ -163,7 +163,7 @@ namespace MivaFen.Graphics
             }
             // The group is registered under its resource name so that the BDC operator in the
             // content can refer to it.
-            props[ocg.CloseNode] = ocg.AttachToolbar;
+            props[ocg.CloseNode] = ocg.CosOCG;
 
             page.Document.OptionalContentProperties.ShowFile.Add(ocg);
 

@@ -26,13 +26,13 @@ namespace MivaFen.Graphics
 
             // Pattern type 1 is tiling and type 2 is shading; any other value, or a missing one,
             // returns null.
-            switch (patternObject.ExtractConfig(PdfNames.PatternType, 0))
+            switch (patternObject.GetKeyValueAsInteger(PdfNames.PatternType, 0))
             {
                 case 1:
                     // The dictionary is expected to be a stream here; the cast yields null
                     // otherwise.
                     PdfFormXObject patternCell = new PdfFormXObject(patternObject as PdfCosStream);
-                    int paintType = patternObject.ExtractConfig(PdfNames.PaintType, 0);
+                    int paintType = patternObject.GetKeyValueAsInteger(PdfNames.PaintType, 0);
 
                     switch (paintType)
                     {

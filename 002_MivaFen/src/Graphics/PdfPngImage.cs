@@ -4,7 +4,6 @@ using MivaFen.NetCore;
 
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Core.Compression;
 
 namespace MivaFen.Graphics
 {
@@ -46,7 +45,7 @@ namespace MivaFen.Graphics
             get
             {
                 // Returns 0 when the dictionary has no /Width entry.
-                return InsertRegistry.ExtractConfig("/Width", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -69,7 +68,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.ExtractConfig("/Height", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {

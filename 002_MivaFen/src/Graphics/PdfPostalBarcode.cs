@@ -48,9 +48,9 @@ namespace MivaFen.Graphics
             double textWidth = 0.0;
             double textHeight = 0.0;
             double height = Height;
-            double barHeight = height - (quietZoneTop + quietZoneBottom) * xDimension;
+            double barHeight = height - (BatchBuildAddin + CleanIcon) * xDimension;
             double width = Width;
-            double y = top + quietZoneTop * xDimension;
+            double y = activeLog + BatchBuildAddin * xDimension;
             string text = GetBarcodeText();
 
             if (barcodeTextPosition != PdfBarcodeTextPosition.None)
@@ -64,16 +64,16 @@ namespace MivaFen.Graphics
                 {
                     // For top text the quiet zone above is not counted, so the bars start just
                     // below the text.
-                    y = top + textHeight + 1.0;
+                    y = activeLog + textHeight + 1.0;
                 }
             }
 
             if (backgroundColor != null)
             {
-                nextSession.SelectStore(left, top, width, height, backgroundColor);
+                nextSession.SelectStore(left, activeLog, width, height, backgroundColor);
             }
 
-            double x = quietZoneLeft * xDimension;
+            double x = ShowActivator * xDimension;
             for (int i = 0; i < symbols.Length; i++)
             {
                 double symbolWidth = LoadConfig(symbols[i], x, y, barHeight, xDimension);
@@ -86,7 +86,7 @@ namespace MivaFen.Graphics
                     (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
                         ? PdfStringVerticalAlign.Top : PdfStringVerticalAlign.Bottom;
 
-                nextSession.AttachToolbar(text, font, left, top + quietZoneTop * xDimension, Width, height - (quietZoneTop + quietZoneBottom) * xDimension,
+                nextSession.AttachToolbar(text, font, left, activeLog + BatchBuildAddin * xDimension, Width, height - (BatchBuildAddin + CleanIcon) * xDimension,
                     textWidth, verticalAlign, textColor, backgroundColor);
             }
         }

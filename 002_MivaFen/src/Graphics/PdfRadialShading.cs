@@ -88,7 +88,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					startPoint = new PdfPoint(cords[0], cords[1]);
 				}
 
@@ -117,7 +117,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					radius = cords[2];
 				}
 
@@ -144,7 +144,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					startPoint = new PdfPoint(cords[3], cords[4]);
 				}
 
@@ -172,7 +172,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					double[] cords = coordsArray.CloneOptions();
+					double[] cords = coordsArray.ToDoubleArray();
 					radius = cords[5];
 				}
 
@@ -199,7 +199,7 @@ namespace MivaFen.Graphics
 
 				if (coordsArray != null)
 				{
-					domain = coordsArray.CloneOptions();
+					domain = coordsArray.ToDoubleArray();
 				}
 
 				return domain;

@@ -3,7 +3,6 @@ using System.IO;
 
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Core.Compression;
 using MivaFen.NetCore;
 
 namespace MivaFen.Graphics
@@ -54,7 +53,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.ExtractConfig("/Width", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -75,7 +74,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.ExtractConfig("/Height", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {

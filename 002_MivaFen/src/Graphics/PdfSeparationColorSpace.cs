@@ -26,7 +26,7 @@ namespace MivaFen.Graphics
 		{
 			// Element 2 holds the alternate space and element 3 holds the tint transform. If
 			// element 3 is not a dictionary, tintTransform stays null.
-			PdfCosObject cso = PublishPackage.BatchBuildProcess(2);
+			PdfCosObject cso = PublishPackage.GetElement(2);
 			alternateColorSpace = PdfColorSpace.CreateFromCosColorSpace(cso);
 			PdfCosDictionary dictionary = PublishPackage[3] as PdfCosDictionary;
 			if (dictionary != null)

@@ -73,7 +73,7 @@ namespace MivaFen.Graphics
         public bool AntiAlias
         {
             // A missing /AntiAlias entry reads as false.
-            get { return this._dictionary.NavigateFile("/AntiAlias", false); }
+            get { return this._dictionary.GetKeyValueAsBool("/AntiAlias", false); }
             set { this._dictionary[PdfNames.AntiAlias] = new PdfCosBoolean(value); }
         }
 

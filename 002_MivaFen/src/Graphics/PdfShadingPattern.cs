@@ -77,7 +77,7 @@ namespace MivaFen.Graphics
                 {
                     // The getter builds a new matrix on each call, so changing the returned matrix
                     // does not alter the pattern; assign it back to apply.
-                    matrix = new PdfMatrix(matrixArray.CloneOptions());
+                    matrix = new PdfMatrix(matrixArray.ToDoubleArray());
                 }
                 return matrix;
             }

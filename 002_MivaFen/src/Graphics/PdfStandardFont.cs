@@ -21,7 +21,7 @@ namespace MivaFen.Graphics
 		{
 			IncreaseIcon = fontDictionary;
 
-			string baseFont = fontDictionary.LoadDisk("/BaseFont", null);
+			string baseFont = fontDictionary.GetKeyValueAsString("/BaseFont", null);
 
 			if (baseFont == "/Helvetica")
 			{

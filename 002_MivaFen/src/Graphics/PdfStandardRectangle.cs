@@ -47,7 +47,7 @@ namespace MivaFen.Graphics
         {
             // Corners are swapped in the caller's array itself, so the shared COS object is
             // normalized too.
-            double[] points = array.CloneOptions();
+            double[] points = array.ToDoubleArray();
 
             //make a correct view
             if (points[0] > points[2])
@@ -264,7 +264,7 @@ namespace MivaFen.Graphics
 
         internal double[] GetValues()
         {
-            return m_values.CloneOptions();
+            return m_values.ToDoubleArray();
         }
 
         internal bool IsEmpty

@@ -1,4 +1,3 @@
-using MivaFen.Fonts;
 
 namespace MivaFen.Graphics
 {

@@ -120,7 +120,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.ExtractConfig("/Width", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Width", 0);
             }
             set
             {
@@ -141,7 +141,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return InsertRegistry.ExtractConfig("/Height", 0);
+                return InsertRegistry.GetKeyValueAsInteger("/Height", 0);
             }
             set
             {

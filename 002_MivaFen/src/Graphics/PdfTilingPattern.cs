@@ -82,7 +82,7 @@ namespace MivaFen.Graphics
         public double XStep
         {
             // A missing step entry reads as 0.
-            get { return this.patternContainer.ContentStreamContainer.ExitVector("/XStep", 0); }
+            get { return this.patternContainer.ContentStreamContainer.GetKeyValueAsNumber("/XStep", 0); }
             set { this.patternContainer.ContentStreamContainer[PdfNames.XStep] = new PdfCosNumber(value); }
         }
 
@@ -91,7 +91,7 @@ namespace MivaFen.Graphics
         /// </summary>
         public double YStep
         {
-            get { return this.patternContainer.ContentStreamContainer.ExitVector("/YStep", 0); }
+            get { return this.patternContainer.ContentStreamContainer.GetKeyValueAsNumber("/YStep", 0); }
             set { this.patternContainer.ContentStreamContainer[PdfNames.YStep] = new PdfCosNumber(value); }
         }
 
@@ -107,7 +107,7 @@ namespace MivaFen.Graphics
 
                 if (matrixArray != null)
                 {
-                    matrix = new PdfMatrix(matrixArray.CloneOptions());
+                    matrix = new PdfMatrix(matrixArray.ToDoubleArray());
                 }
                 return matrix;
             }

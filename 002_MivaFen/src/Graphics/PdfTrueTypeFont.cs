@@ -53,7 +53,7 @@ namespace MivaFen.Graphics
                     // Without a parsed program the name comes from /BaseFont: the leading "/" is
                     // cut off and any subset tag up to "+" is removed, so "/ABCDEF+Arial" gives
                     // "Arial".
-                    baseFontName = fontDictionary.LoadDisk("/BaseFont", "/").Substring(1);
+                    baseFontName = fontDictionary.GetKeyValueAsString("/BaseFont", "/").Substring(1);
                     var index = baseFontName.IndexOf("+");
                     if (index != -1)
                     {
@@ -172,7 +172,7 @@ namespace MivaFen.Graphics
                     trueTypeFont.UnregisterNode = subset;
                     if (!subset)
                     {
-                        var fontname = this.IncreaseIcon.LoadDisk("/BaseFont", "");
+                        var fontname = this.IncreaseIcon.GetKeyValueAsString("/BaseFont", "");
                         var index = fontname.IndexOf("+");
                         if (index >= 0)
                         {
@@ -206,10 +206,10 @@ namespace MivaFen.Graphics
                     // Composite fonts keep their descriptor in the first descendant font.
                     descriptor = ((this.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary)[PdfNames.FontDescriptor] as PdfCosDictionary;
                 }
-                value = descriptor.ExitVector("/Ascent", -1);
+                value = descriptor.GetKeyValueAsNumber("/Ascent", -1);
                 if (value < 0)
                 {
-                    value = descriptor.ExitVector("/CapHeight", -1);
+                    value = descriptor.GetKeyValueAsNumber("/CapHeight", -1);
                     if (value < 0)
                     {
                         value = 750;
@@ -246,7 +246,7 @@ namespace MivaFen.Graphics
         {
             get
             {
-                return this.IncreaseIcon.LoadDisk("/Subtype", "") == "/TrueType" ;
+                return this.IncreaseIcon.GetKeyValueAsString("/Subtype", "") == "/TrueType" ;
             }
         }
 
@@ -301,7 +301,7 @@ namespace MivaFen.Graphics
             }
             if (descriptor != null)
             {
-                string name = PackageResolver.CloseNode(descriptor.LoadDisk("/FontName", "/").Substring(1));
+                string name = PackageResolver.CloseNode(descriptor.GetKeyValueAsString("/FontName", "/").Substring(1));
                 PdfCosArray bBox = descriptor[PdfNames.FontBBox] as PdfCosArray;
                 if (bBox == null)
                 {
@@ -309,17 +309,17 @@ namespace MivaFen.Graphics
                     // four-entry box.
                     bBox = new PdfCosArray(new double[4]);
                 }
-                var ascent = descriptor.ExitVector("/Ascent", 0);
-                var descent = descriptor.ExitVector("/Descent", 0);
-                var leading = descriptor.ExitVector("/Leading", 0);
-                var capHeight = descriptor.ExitVector("/CapHeight", 0);
-                var xHeight = descriptor.ExitVector("/XHeight", 0);
-                var stemV = descriptor.ExitVector("/StemV", 0);
-                var stemH = descriptor.ExitVector("/StemH", 0);
-                var avgWidth = descriptor.ExitVector("/AvgWidth", 0);
-                var maxWidth = descriptor.ExitVector("/MaxWidth", 0);
+                var ascent = descriptor.GetKeyValueAsNumber("/Ascent", 0);
+                var descent = descriptor.GetKeyValueAsNumber("/Descent", 0);
+                var leading = descriptor.GetKeyValueAsNumber("/Leading", 0);
+                var capHeight = descriptor.GetKeyValueAsNumber("/CapHeight", 0);
+                var xHeight = descriptor.GetKeyValueAsNumber("/XHeight", 0);
+                var stemV = descriptor.GetKeyValueAsNumber("/StemV", 0);
+                var stemH = descriptor.GetKeyValueAsNumber("/StemH", 0);
+                var avgWidth = descriptor.GetKeyValueAsNumber("/AvgWidth", 0);
+                var maxWidth = descriptor.GetKeyValueAsNumber("/MaxWidth", 0);
 
-                fontMetrics = new PdfFontMetrics(name, ascent, descent, leading, capHeight, xHeight, stemV, stemH, avgWidth, maxWidth, bBox.CloneOptions());
+                fontMetrics = new PdfFontMetrics(name, ascent, descent, leading, capHeight, xHeight, stemV, stemH, avgWidth, maxWidth, bBox.ToDoubleArray());
             }
 
         }
@@ -353,7 +353,7 @@ namespace MivaFen.Graphics
             if (widths != null)
             {
                 // "Widths"
-                int firstChar = this.IncreaseIcon.ExtractConfig("/FirstChar", 0);
+                int firstChar = this.IncreaseIcon.GetKeyValueAsInteger("/FirstChar", 0);
                 // Each /Widths entry becomes a one-code range; with /FirstChar 32 the third entry
                 // covers code 34 only.
                 for (int i = 0; i < widths.Length; i++)
@@ -743,7 +743,7 @@ namespace MivaFen.Graphics
                             // The element after "first" tells the /W form: a number starts a
                             // "first last width" triple, and an array lists the widths of
                             // consecutive glyphs.
-                            var second = ranges.BatchBuildProcess(j + 1) as PdfCosNumber;
+                            var second = ranges.GetElement(j + 1) as PdfCosNumber;
                             if (second != null)
                             {
                                 double last = second.Value;

@@ -38,9 +38,9 @@ namespace MivaFen.Graphics
 
 			if (widths != null)
 			{
-				double[] widths_values = widths.CloneOptions();
-				int firstChar = fontDictionary.ExtractConfig("/FirstChar", 0);
-				int lastChar = fontDictionary.ExtractConfig("/LastChar", 255);
+				double[] widths_values = widths.ToDoubleArray();
+				int firstChar = fontDictionary.GetKeyValueAsInteger("/FirstChar", 0);
+				int lastChar = fontDictionary.GetKeyValueAsInteger("/LastChar", 255);
 
 				this.widths = new double[256];
 
@@ -132,7 +132,7 @@ namespace MivaFen.Graphics
 
 			if (fontDescriptorDictionary != null)
 			{
-				string fontName = MivaFen.NetCore.PackageResolver.CloseNode(fontDescriptorDictionary.LoadDisk("/FontName", "/").Substring(1));
+				string fontName = MivaFen.NetCore.PackageResolver.CloseNode(fontDescriptorDictionary.GetKeyValueAsString("/FontName", "/").Substring(1));
 				PdfCosArray fontBBoxArray = fontDescriptorDictionary[PdfNames.FontBBox] as PdfCosArray;
 
 				if (fontBBoxArray == null)
@@ -140,15 +140,15 @@ namespace MivaFen.Graphics
 					fontBBoxArray = new PdfCosArray(new double[4]);
 				}
 
-				double ascent = fontDescriptorDictionary.ExitVector("/Ascent", 0);
-				double descent = fontDescriptorDictionary.ExitVector("/Descent", 0);
-				double leading = fontDescriptorDictionary.ExitVector("/Leading", 0);
-				double capHeight = fontDescriptorDictionary.ExitVector("/CapHeight", 0);
-				double xHeight = fontDescriptorDictionary.ExitVector("/XHeight", 0);
-				double stemV = fontDescriptorDictionary.ExitVector("/StemV", 0);
-				double stemH = fontDescriptorDictionary.ExitVector("/StemH", 0);
-				double avgWidth = fontDescriptorDictionary.ExitVector("/AvgWidth", 0);
-				double maxWidth = fontDescriptorDictionary.ExitVector("/MaxWidth", 0);
+				double ascent = fontDescriptorDictionary.GetKeyValueAsNumber("/Ascent", 0);
+				double descent = fontDescriptorDictionary.GetKeyValueAsNumber("/Descent", 0);
+				double leading = fontDescriptorDictionary.GetKeyValueAsNumber("/Leading", 0);
+				double capHeight = fontDescriptorDictionary.GetKeyValueAsNumber("/CapHeight", 0);
+				double xHeight = fontDescriptorDictionary.GetKeyValueAsNumber("/XHeight", 0);
+				double stemV = fontDescriptorDictionary.GetKeyValueAsNumber("/StemV", 0);
+				double stemH = fontDescriptorDictionary.GetKeyValueAsNumber("/StemH", 0);
+				double avgWidth = fontDescriptorDictionary.GetKeyValueAsNumber("/AvgWidth", 0);
+				double maxWidth = fontDescriptorDictionary.GetKeyValueAsNumber("/MaxWidth", 0);
 
 				this.fontMetrics = new PdfFontMetrics(
 					fontName,
@@ -161,7 +161,7 @@ namespace MivaFen.Graphics
 					stemH,
 					avgWidth,
 					maxWidth,
-					fontBBoxArray.CloneOptions()
+					fontBBoxArray.ToDoubleArray()
 				);
 			}
 		}
@@ -176,11 +176,11 @@ namespace MivaFen.Graphics
 
 				// Some font files (for example Microsoft Maneli Bold) does not have CapHeight parameter defined in FontDescriptor dictionary which is required.
 				// By the rule - if there is no CapHeight, some people use EffectiveAscent value for it.
-				capHeight = fontDescriptorDictionary.ExitVector("/CapHeight", -1);
+				capHeight = fontDescriptorDictionary.GetKeyValueAsNumber("/CapHeight", -1);
 
 				if (capHeight < 0)
 				{
-					capHeight = fontDescriptorDictionary.ExitVector("/Ascent", -1);
+					capHeight = fontDescriptorDictionary.GetKeyValueAsNumber("/Ascent", -1);
 
 					if (capHeight < 0)
 					{

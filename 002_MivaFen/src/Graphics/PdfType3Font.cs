@@ -40,12 +40,12 @@ namespace MivaFen.Graphics
 		}
 		public byte FirstChar
 		{
-			get { return (byte)IncreaseIcon.ExtractConfig(PdfNames.FirstChar, 0); }
+			get { return (byte)IncreaseIcon.GetKeyValueAsInteger(PdfNames.FirstChar, 0); }
 			set { IncreaseIcon[PdfNames.FirstChar] = new PdfCosNumber(value); }
 		}
 		public byte LastChar
 		{
-			get { return (byte)IncreaseIcon.ExtractConfig(PdfNames.LastChar, byte.MaxValue); }
+			get { return (byte)IncreaseIcon.GetKeyValueAsInteger(PdfNames.LastChar, byte.MaxValue); }
 			set { IncreaseIcon[PdfNames.LastChar] = new PdfCosNumber(value); }
 		}
 		public double[] Widths
@@ -58,7 +58,7 @@ namespace MivaFen.Graphics
 				{
 					// Returns a copy, so changing the array has no effect until it is assigned
 					// back.
-					result = widths.CloneOptions();
+					result = widths.ToDoubleArray();
 				}
 				return result;
 			}
@@ -94,7 +94,7 @@ namespace MivaFen.Graphics
 				{
 					throw new ArgumentNullException("FontBBox");
 				}
-				IncreaseIcon[PdfNames.FontBBox] = value.OpenDomain;
+				IncreaseIcon[PdfNames.FontBBox] = value.Array;
 			}
 		}
 		public PdfMatrix FontMatrix
@@ -109,7 +109,7 @@ namespace MivaFen.Graphics
 					// null matrix.
 					if (fontMatrix.Length >= 6)
 					{
-						result = new PdfMatrix(fontMatrix.CloneOptions());
+						result = new PdfMatrix(fontMatrix.ToDoubleArray());
 					}
 				}
 				return result;

@@ -33,14 +33,14 @@ namespace MivaFen.Graphics
 			var item = this[index] as PdfType3Glyph;
 			base.RemoveItem(index);
 			var internalGlyphName = string.Format("/{0:x02}", item.EditMemory);
-			charProcs.BuildActivator(internalGlyphName);
+			charProcs.RemoveKey(internalGlyphName);
 		}
 		protected override void ClearItems()
 		{
 			base.ClearItems();
 			// Clearing empties every CharProcs entry, including ones not added through this
 			// collection.
-			charProcs.ToggleMemory.Clear();
+			charProcs.Objects.Clear();
 		}
 		PdfType3Font font;
 		PdfCosDictionary charProcs;

@@ -39,9 +39,9 @@ namespace MivaFen.Imaging {
 			bool decodeForSpeedAndBgraFormat = decodeForSpeed && context != null && context.DecodeToBgra;
 			bool decodeForSpeedAndAligned = decodeForSpeed && context != null && context.AlignStrideTo4Bytes;
 
-			int width = imageObject.ExtractConfig(PdfNames.Width, 0);
-			int height = imageObject.ExtractConfig(PdfNames.Height, 0);
-			int bitsPerComponent = imageObject.ExtractConfig(PdfNames.BitsPerComponent, 8);
+			int width = imageObject.GetKeyValueAsInteger(PdfNames.Width, 0);
+			int height = imageObject.GetKeyValueAsInteger(PdfNames.Height, 0);
+			int bitsPerComponent = imageObject.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 8);
 			int colorComponentCount = 0;
 			bool isImageMask = imageObject.GetKeyValueAsBool(PdfNames.ImageMask, false);
 			if (isImageMask) {
@@ -66,7 +66,7 @@ namespace MivaFen.Imaging {
 			bool isJpxDecoder = imageObject.GetKeyValueAsString(PdfNames.Filter, "").IndexOf("/JPX") != -1;
 			int pcmInData = 0;
 			if (isJpxDecoder) {
-				pcmInData = imageObject.ExtractConfig("/SMaskInData", 0);
+				pcmInData = imageObject.GetKeyValueAsInteger("/SMaskInData", 0);
 			}
 			long strideLength = ((long) width * (colorComponentCount + pcmInData) * bitsPerComponent + 7) / 8;
 			int strideBytes = (int) Math.Max(0L, Math.Min(strideLength, (long) int.MaxValue));
@@ -298,7 +298,7 @@ namespace MivaFen.Imaging {
 			PdfCosArray idecode = imageObject[PdfNames.Decode] as PdfCosArray;
 
 			if (idecode != null) {
-				double[] ndecodes = idecode.CloneOptions();
+				double[] ndecodes = idecode.ToDoubleArray();
 				var count = Math.Min(colorComponentCount * 2, ndecodes.Length);
 				for (int i = 0; i < count; i++)
 					pdecode[i] = ndecodes[i];
@@ -316,7 +316,7 @@ namespace MivaFen.Imaging {
 			int[] chromaKeys = null;
 			PdfCosArray maskArray = imageObject[PdfNames.Mask] as PdfCosArray;
 			if (maskArray != null) {
-				int[] maskValues = maskArray.LoadConfig();
+				int[] maskValues = maskArray.ToIntArray();
 				int count = Math.Min(maskValues.Length, colorComponentCount * 2);
 				chromaKeys = new int[colorComponentCount * 2];
 				for (int i = 0; i < count; i++)
@@ -386,7 +386,7 @@ namespace MivaFen.Imaging {
 		}
 
 		static bool CanDecodeJpegDirectly(PdfCosStream imageObject) {
-			int configEncode = imageObject.ExtractConfig(PdfNames.BitsPerComponent, 0);
+			int configEncode = imageObject.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 0);
 			string colorSpaceToken = imageObject.GetKeyValueAsString(PdfNames.ColorSpace, "");
 			PdfCosArray filter = imageObject[PdfNames.Filter] as PdfCosArray;
 			PdfCosArray decodeArray = imageObject[PdfNames.Decode] as PdfCosArray;

@@ -225,7 +225,7 @@ namespace MivaFen.LogicalStructure
             }
 
             name = PackageResolver.AttachToolbar(name, true);
-            m_cosDictionary.BuildActivator(name);
+            m_cosDictionary.RemoveKey(name);
         }
 
         /// <summary>

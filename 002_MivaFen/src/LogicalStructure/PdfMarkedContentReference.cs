@@ -69,7 +69,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Reads 0 when MCID is absent.
-                return m_cosDictionary.ExtractConfig(PdfNames.MCID, 0);
+                return m_cosDictionary.GetKeyValueAsInteger(PdfNames.MCID, 0);
             }
 
             set

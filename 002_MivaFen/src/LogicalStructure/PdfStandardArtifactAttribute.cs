@@ -65,7 +65,7 @@ namespace MivaFen.LogicalStructure
 					// yield null.
 					if (rectArray.Length == 4)
 					{
-						value = new PdfStandardRectangle(rectArray.CloneOptions());
+						value = new PdfStandardRectangle(rectArray.ToDoubleArray());
 					}
 				}
 				return value;

@@ -23,7 +23,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Returns 0 when no row span is stored.
-                return CosDictionary.ExtractConfig(PdfNames.RowSpan, 0);
+                return CosDictionary.GetKeyValueAsInteger(PdfNames.RowSpan, 0);
             }
 
             set
@@ -41,7 +41,7 @@ namespace MivaFen.LogicalStructure
         {
             get
             {
-                return CosDictionary.ExtractConfig(PdfNames.ColSpan, 0);
+                return CosDictionary.GetKeyValueAsInteger(PdfNames.ColSpan, 0);
             }
 
             set
@@ -106,7 +106,7 @@ namespace MivaFen.LogicalStructure
             // dictionary, so headers added later land in the PDF data.
             CosDictionary[PdfNames.O] = PdfNames.Table;
             headers = new PdfStringCollection();
-            CosDictionary[PdfNames.Headers] = headers.OpenDomain;
+            CosDictionary[PdfNames.Headers] = headers.CosObject;
         }
     }
 }

@@ -275,7 +275,7 @@ namespace MivaFen.LogicalStructure
         {
             get
             {
-                return cosDictionary.ExtractConfig(PdfNames.R, 0);
+                return cosDictionary.GetKeyValueAsInteger(PdfNames.R, 0);
             }
 
             set
@@ -450,7 +450,7 @@ namespace MivaFen.LogicalStructure
 
             // The element is registered in the document before its children are loaded, so lookups
             // of this dictionary during the walk find it.
-            document.FindStore[other] = this;
+            document.DictToStructElemMap[other] = this;
 
             PdfCosDictionary pageDictionary = other[PdfNames.Pg] as PdfCosDictionary;
 

@@ -32,7 +32,7 @@ namespace MivaFen.LogicalStructure
             cosDictionary[PdfNames.Type] = PdfNames.StructTreeRoot;
             cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(0);
             parentTree = new ComponentStream();
-            cosDictionary[PdfNames.ParentTree] = parentTree.OpenDomain;
+            cosDictionary[PdfNames.ParentTree] = parentTree.CosDictionary;
             objectReferences = new Dictionary<PdfCosDictionary, PdfStructureElement>();
         }
 
@@ -147,7 +147,7 @@ namespace MivaFen.LogicalStructure
         internal int UpdateFile
         {
             // A missing ParentTreeNextKey reads as 0.
-            get => cosDictionary.ExtractConfig(PdfNames.ParentTreeNextKey, 0);
+            get => cosDictionary.GetKeyValueAsInteger(PdfNames.ParentTreeNextKey, 0);
             set => cosDictionary[PdfNames.ParentTreeNextKey] = new PdfCosNumber(value);
         }
 
@@ -220,7 +220,7 @@ namespace MivaFen.LogicalStructure
             foreach (var entry in objectReferences)
             {
                 entry.Key[PdfNames.StructParent] = new PdfCosNumber(nextKey);
-                parentTree.ListSelection(nextKey, entry.Value.CosDictionary);
+                parentTree.AddNode(nextKey, entry.Value.CosDictionary);
                 nextKey++;
             }
 
@@ -253,10 +253,10 @@ namespace MivaFen.LogicalStructure
                 }
                 else
                 {
-                    structParents = contentOwner.ExtractConfig(PdfNames.StructParents, 0);
+                    structParents = contentOwner.GetKeyValueAsInteger(PdfNames.StructParents, 0);
                 }
 
-                var parentArray = parentTree.AttachToolbar(structParents) as PdfCosArray;
+                var parentArray = parentTree.GetValue(structParents) as PdfCosArray;
                 if (parentArray == null)
                     parentArray = new PdfCosArray();
 
@@ -264,10 +264,10 @@ namespace MivaFen.LogicalStructure
                 {
                     var mcid = parentReferences[i] as PdfCosNumber;
                     // The element is placed at the position given by its MCID in the parent array.
-                    parentArray.RegisterForm((int) mcid.Value, parentReferences[i + 1], true);
+                    parentArray.SetElement((int) mcid.Value, parentReferences[i + 1], true);
                 }
 
-                parentTree.ListSelection(structParents, parentArray);
+                parentTree.AddNode(structParents, parentArray);
             }
 
             // Form XObjects in the owner's resources are processed recursively, so their marked

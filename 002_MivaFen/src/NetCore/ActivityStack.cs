@@ -61,7 +61,7 @@ namespace MivaFen.NetCore
                 if (xobj != null)
                 {
                     PdfGraphicsState gs = graphicsState.Peek();
-                    string subType = xobj.LoadDisk("/Subtype", "");
+                    string subType = xobj.GetKeyValueAsString("/Subtype", "");
 
                     if (subType == "/Image")
                     {
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
                         else
                         {
                             image = new PdfVisualImage();
-                            image.BitsPerComponent = xobj.ExtractConfig(PdfNames.BitsPerComponent, 0);
+                            image.BitsPerComponent = xobj.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 0);
                             PdfCosObject cosColorSpace = xobj[PdfNames.ColorSpace];
                             if (cosColorSpace != null)
                             {
@@ -94,8 +94,8 @@ namespace MivaFen.NetCore
                         gs.CTM.TransformPoints(corners);
                         image.ImageCorners = corners;
 
-                        image.Width = xobj.ExtractConfig("/Width", 0);
-                        image.Height = xobj.ExtractConfig("/Height", 0);
+                        image.Width = xobj.GetKeyValueAsInteger("/Width", 0);
+                        image.Height = xobj.GetKeyValueAsInteger("/Height", 0);
 
                         if (image.DisplayWidth != 0)
                         {
@@ -131,7 +131,7 @@ namespace MivaFen.NetCore
                         PdfCosArray matrix = xobj[PdfNames.Matrix] as PdfCosArray;
                         if (matrix != null)
                         {
-                            PdfMatrix m = new PdfMatrix(matrix.CloneOptions());
+                            PdfMatrix m = new PdfMatrix(matrix.ToDoubleArray());
                             gs = new PdfGraphicsState(gs);
                             gs.CTM.Multiply(m);
                         }
@@ -162,12 +162,12 @@ namespace MivaFen.NetCore
                                                 new PdfPoint(0, 1)   };
                 graphicsState.Peek().CTM.TransformPoints(corners);
                 image.ImageCorners = corners;
-                image.Width = imageInfo.ExtractConfig("/Width", 0);
+                image.Width = imageInfo.GetKeyValueAsInteger("/Width", 0);
                 if (image.Width == 0)
-                    image.Width = imageInfo.ExtractConfig("/W", 0);
-                image.Height = imageInfo.ExtractConfig("/Height", 0);
+                    image.Width = imageInfo.GetKeyValueAsInteger("/W", 0);
+                image.Height = imageInfo.GetKeyValueAsInteger("/Height", 0);
                 if (image.Height == 0)
-                    image.Height = imageInfo.ExtractConfig("/H", 0);
+                    image.Height = imageInfo.GetKeyValueAsInteger("/H", 0);
 
                 if (image.DisplayWidth != 0)
                 {
@@ -206,9 +206,9 @@ namespace MivaFen.NetCore
                         image.ColorSpace = PdfColorSpace.CreateFromCosColorSpace(cosColorSpace);
                     }
 
-                    image.BitsPerComponent = imageInfo.ExtractConfig(PdfNames.BitsPerComponent, 0);
+                    image.BitsPerComponent = imageInfo.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 0);
                     if (image.BitsPerComponent == 0)
-                        image.BitsPerComponent = imageInfo.ExtractConfig("/BPC", 0);
+                        image.BitsPerComponent = imageInfo.GetKeyValueAsInteger("/BPC", 0);
                 }
 
                 m_VisualImages.Add(image);

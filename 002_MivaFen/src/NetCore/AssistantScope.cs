@@ -3,6 +3,7 @@ using System.IO;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
 
+using MivaFen.Graphics;
 using MivaFen.Imaging.Bmp;
 
 using MivaFen.NetCore;

@@ -95,7 +95,7 @@ namespace MivaFen.NetCore
                 var pdfCosStream = FindXObjectInResources(context as PdfCosDictionary, pdfCosName);
                 if (pdfCosStream != null)
                 {
-                    if (pdfCosStream.LoadDisk("/Subtype", "") == "/Form")
+                    if (pdfCosStream.GetKeyValueAsString("/Subtype", "") == "/Form")
                     {
                         var pdfContentParser = new BitmapLayout();
                         // Parent is set only during the nested parse, presumably so the form's
@@ -148,9 +148,9 @@ namespace MivaFen.NetCore
             else if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList && objectOperands.Count > 1)
             {
                 var pdfCosDictionary = objectOperands[1] as PdfCosDictionary;
-                if (pdfCosDictionary != null && pdfCosDictionary.LoadDisk("/Subtype", "") == "/BatesN")
+                if (pdfCosDictionary != null && pdfCosDictionary.GetKeyValueAsString("/Subtype", "") == "/BatesN")
                 {
-                    var text = pdfCosDictionary.LoadDisk("/Contents", "");
+                    var text = pdfCosDictionary.GetKeyValueAsString("/Contents", "");
                     if (text != "")
                     {
                         _batesNumberList.Add(text);
@@ -176,7 +176,7 @@ namespace MivaFen.NetCore
                     var pdfCosDictionary = objectOperands[1] as PdfCosDictionary;
                     if (pdfCosDictionary != null)
                     {
-                        if (pdfCosDictionary.LoadDisk("/Subtype", "") == "/BatesN")
+                        if (pdfCosDictionary.GetKeyValueAsString("/Subtype", "") == "/BatesN")
                         {
                             _batesNumberDepth++;
                             _batesNumberContentStart = operatorStartIndex;

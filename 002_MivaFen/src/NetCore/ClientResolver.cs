@@ -89,7 +89,7 @@ internal class ClientResolver : PdfAction
         get
             {
             // /OP is the operation code, and a missing entry reads as 0.
-            return CosAction.ExtractConfig("/OP", 0);
+            return CosAction.GetKeyValueAsInteger("/OP", 0);
             }
         set
             {

@@ -246,13 +246,13 @@ namespace MivaFen.NetCore
                 {
                     ((PdfCosNumber)pdfCosArray[0]).Value = key;
                     // FindStore is set on any array whose bounds changed.
-                    pdfCosArray.FindStore = true;
+                    pdfCosArray.MayContainReferences = true;
                 }
 
                 if (key > num2)
                 {
                     ((PdfCosNumber)pdfCosArray[1]).Value = key;
-                    pdfCosArray.FindStore = true;
+                    pdfCosArray.MayContainReferences = true;
                 }
 
                 i++;

@@ -52,7 +52,7 @@ namespace MivaFen.NetCore
         internal override void Save(ViewTree saveContext, long objectNumber)
         {
             // Writes the PDF null keyword whatever the context holds.
-            saveContext.ViewAddin.WriteAscii("null");
+            OutlineConverter.OpenDomain(saveContext.ViewAddin, "null");
         }
     }
 }

@@ -1,6 +1,7 @@
 namespace MivaFen.NetCore
 {
     using System.IO;
+    using MivaFen.Core;
     using MivaFen.Core.Cos;
 
     /// <summary>
@@ -108,7 +109,7 @@ namespace MivaFen.NetCore
 
             // This is reached even when the FDF dictionary is missing, in which case dictionary is
             // null here.
-            this.fileSpecification = dictionary.LoadDisk("/F", "");
+            this.fileSpecification = dictionary.GetKeyValueAsString("/F", "");
 
             // The stream is disposed only when a file name was given; when no name is given, the
             // caller keeps ownership of the stream.
@@ -129,7 +130,7 @@ namespace MivaFen.NetCore
             {
                 PdfCosDictionary fieldDictionary = fieldArray[i] as PdfCosDictionary;
                 string fieldName;
-                fieldName = fieldDictionary.LoadDisk("/T", "");
+                fieldName = fieldDictionary.GetKeyValueAsString("/T", "");
                 if (parentName != "")
                 {
                     fieldName = parentName + "." + fieldName;
@@ -163,12 +164,12 @@ namespace MivaFen.NetCore
 
                     // Any flag entry that is absent keeps long.MaxValue to mark that it was not
                     // present.
-                    field.DetachCommand = (long)fieldDictionary.ExitVector("/Ff", long.MaxValue);
-                    field.DisposeView = (long)fieldDictionary.ExitVector("/SetFf", long.MaxValue);
-                    field.ExitTreeNode = (long)fieldDictionary.ExitVector("/ClrFf", long.MaxValue);
-                    field.BatchBuildMemory = (long)fieldDictionary.ExitVector("/F", long.MaxValue);
-                    field.ConnectQueue = (long)fieldDictionary.ExitVector("/SetF", long.MaxValue);
-                    field.DisposeGroup = (long)fieldDictionary.ExitVector("/ClrF", long.MaxValue);
+                    field.DetachCommand = (long)fieldDictionary.GetKeyValueAsNumber("/Ff", long.MaxValue);
+                    field.DisposeView = (long)fieldDictionary.GetKeyValueAsNumber("/SetFf", long.MaxValue);
+                    field.ExitTreeNode = (long)fieldDictionary.GetKeyValueAsNumber("/ClrFf", long.MaxValue);
+                    field.BatchBuildMemory = (long)fieldDictionary.GetKeyValueAsNumber("/F", long.MaxValue);
+                    field.ConnectQueue = (long)fieldDictionary.GetKeyValueAsNumber("/SetF", long.MaxValue);
+                    field.DisposeGroup = (long)fieldDictionary.GetKeyValueAsNumber("/ClrF", long.MaxValue);
                     fieldList.Add(field);
                 }
             }

@@ -66,7 +66,7 @@ namespace MivaFen.NetCore
             {
                 PdfPortfolioDisplayMode result = PdfPortfolioDisplayMode.Details;
                 // A missing View entry reads as Details.
-                string view = dictionary.LoadDisk("/View", "/D");
+                string view = dictionary.GetKeyValueAsString("/View", "/D");
                 switch (view)
                 {
                     case "/D":

@@ -238,13 +238,13 @@ namespace MivaFen.NetCore
                 if (string.CompareOrdinal(name, mediaBox) < 0)
                 {
                     ((PdfCosString)limits[0]).Value = name;
-                    limits.FindStore = true;
+                    limits.MayContainReferences = true;
 
                 }
                 if (string.CompareOrdinal(name, cropBox) > 0)
                 {
                     ((PdfCosString)limits[1]).Value = name;
-                    limits.FindStore = true;
+                    limits.MayContainReferences = true;
 
                 }
             }

@@ -28,7 +28,7 @@ namespace MivaFen.NetCore
             // nested objects are still shared with the source.
             PdfCosDictionary result = dictionary is PdfCosDictionaryContainer ? new PdfCosDictionaryContainer() : new PdfCosDictionary();
             
-            foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in dictionary.ToggleMemory)
+            foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in dictionary.Objects)
             {
                 result[pair.Key] = pair.Value;
             }

@@ -32,7 +32,7 @@ namespace MivaFen.NetCore
 		static internal double OpenDomain(double[] syncObjectToken)
 		{
 			PdfMatrix optionsList = new PdfMatrix(syncObjectToken);
-			return optionsList.ClearConnection();
+			return optionsList.GetRotationAngle();
 		}
 
 		/// <summary>
@@ -80,7 +80,7 @@ namespace MivaFen.NetCore
 		/// </summary>
 		static internal bool AttachToolbar(PdfStandardRectangle syncObjectToken, PdfPoint[] optionsList)
 		{
-			PdfPoint[] lockToken = syncObjectToken.AttachToolbar(optionsList);
+			PdfPoint[] lockToken = syncObjectToken.ToPointArray(optionsList);
 			return lockToken.Length > 0;
 		}
 

@@ -87,7 +87,7 @@ namespace MivaFen.NetCore
 
                     if (properties != null)
                     {
-                        int mcid = properties.ExtractConfig(PdfNames.MCID, -1);
+                        int mcid = properties.GetKeyValueAsInteger(PdfNames.MCID, -1);
 
                         if (mcid != -1 && markedContentLimit == -1)
                         {
@@ -261,7 +261,7 @@ namespace MivaFen.NetCore
 
                 if (xObjectStream != null)
                 {
-                    string subType = xObjectStream.LoadDisk("/Subtype", string.Empty);
+                    string subType = xObjectStream.GetKeyValueAsString("/Subtype", string.Empty);
 
                     if (subType == "/Image")
                     {
@@ -270,8 +270,8 @@ namespace MivaFen.NetCore
                         PdfPoint[] corners = { new PdfPoint(0, 0), new PdfPoint(1, 0), new PdfPoint(1, 1), new PdfPoint(0, 1) };
                         gs.CTM.TransformPoints(corners);
                         image.ImageCorners = corners;
-                        image.Width = xObjectStream.ExtractConfig(PdfNames.Width, 0);
-                        image.Height = xObjectStream.ExtractConfig(PdfNames.Height, 0);
+                        image.Width = xObjectStream.GetKeyValueAsInteger(PdfNames.Width, 0);
+                        image.Height = xObjectStream.GetKeyValueAsInteger(PdfNames.Height, 0);
 
                         if (image.DisplayWidth != 0)
                         {
@@ -283,7 +283,7 @@ namespace MivaFen.NetCore
                             image.DpiY = image.Height * 72 / image.DisplayHeight;
                         }
 
-                        image.BitsPerComponent = xObjectStream.ExtractConfig(PdfNames.BitsPerComponent, 0);
+                        image.BitsPerComponent = xObjectStream.GetKeyValueAsInteger(PdfNames.BitsPerComponent, 0);
 
                         if (xObjectStream[PdfNames.ColorSpace] != null)
                         {
@@ -293,7 +293,7 @@ namespace MivaFen.NetCore
                         PdfVisualObject imageVO = new PdfImageVisualObject(image, containter);
                         imageVO.CTM = new PdfMatrix(gs.CTM);
                         imageVO.GraphicsState = new PdfVisualObjectGraphicsState();
-                        imageVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+                        imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                         imageVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -309,7 +309,7 @@ namespace MivaFen.NetCore
 
                         if (matrixArray != null)
                         {
-                            m = new PdfMatrix(matrixArray.CloneOptions());
+                            m = new PdfMatrix(matrixArray.ToDoubleArray());
                             gs = new PdfGraphicsState(gs);
                             gs.CTM.Multiply(m);
                         }
@@ -345,7 +345,7 @@ namespace MivaFen.NetCore
 
                             if (boxArray != null)
                             {
-                                double[] box = boxArray.CloneOptions();
+                                double[] box = boxArray.ToDoubleArray();
                                 x1 = Math.Min(box[0], box[2]);
                                 y1 = Math.Min(box[1], box[3]);
                                 x2 = Math.Max(box[0], box[2]);
@@ -369,7 +369,7 @@ namespace MivaFen.NetCore
                             formVO.GraphicsState = new PdfVisualObjectGraphicsState();
                             formVO.GraphicsState.FillAlpha = gs.FillAlpha;
                             formVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
-                            formVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+                            formVO.GraphicsState.ClippingPath = gs.ClipRegion;
                             formVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
                             formVO.FormXObjectCorners = corners;
                             formVO.Width = x2 - x1;
@@ -407,18 +407,18 @@ namespace MivaFen.NetCore
                 gs.CTM.TransformPoints(corners);
                 image.ImageCorners = corners;
 
-                image.Width = imageDictionary.ExtractConfig("/Width", 0);
+                image.Width = imageDictionary.GetKeyValueAsInteger("/Width", 0);
 
                 if (image.Width == 0)
                 {
-                    image.Width = imageDictionary.ExtractConfig("/W", 0);
+                    image.Width = imageDictionary.GetKeyValueAsInteger("/W", 0);
                 }
 
-                image.Height = imageDictionary.ExtractConfig("/Height", 0);
+                image.Height = imageDictionary.GetKeyValueAsInteger("/Height", 0);
 
                 if (image.Height == 0)
                 {
-                    image.Height = imageDictionary.ExtractConfig("/H", 0);
+                    image.Height = imageDictionary.GetKeyValueAsInteger("/H", 0);
                 }
 
                 if (image.DisplayWidth != 0)
@@ -446,7 +446,7 @@ namespace MivaFen.NetCore
                 PdfVisualObject imageVO = new PdfImageVisualObject(image2, containter);
                 imageVO.CTM = new PdfMatrix(gs.CTM);
                 imageVO.GraphicsState = new PdfVisualObjectGraphicsState();
-                imageVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+                imageVO.GraphicsState.ClippingPath = gs.ClipRegion;
                 imageVO.GraphicsState.FillAlpha = gs.FillAlpha;
                 imageVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                 imageVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -539,7 +539,7 @@ namespace MivaFen.NetCore
                         shadingVO.ShadingID = shadingName.Value;
                         shadingVO.CTM = new PdfMatrix(gs.CTM);
                         shadingVO.GraphicsState = new PdfVisualObjectGraphicsState();
-                        shadingVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+                        shadingVO.GraphicsState.ClippingPath = gs.ClipRegion;
                         shadingVO.GraphicsState.FillAlpha = gs.FillAlpha;
                         shadingVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                         shadingVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -613,7 +613,7 @@ namespace MivaFen.NetCore
                     textVO.CTM = new PdfMatrix(gs.CTM);
                     textVO.TextMatrix = new PdfMatrix(gs.Tm);
                     textVO.GraphicsState = new PdfVisualObjectGraphicsState();
-                    textVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+                    textVO.GraphicsState.ClippingPath = gs.ClipRegion;
                     textVO.GraphicsState.FillAlpha = gs.FillAlpha;
                     textVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
                     textVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -693,7 +693,7 @@ namespace MivaFen.NetCore
             UnregisterPackage(gs, pathVO);
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
-            pathVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+            pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -721,7 +721,7 @@ namespace MivaFen.NetCore
 
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
-            pathVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+            pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -750,7 +750,7 @@ namespace MivaFen.NetCore
 
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
-            pathVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+            pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
@@ -769,14 +769,14 @@ namespace MivaFen.NetCore
             pathVO.IsClippingPath = true;
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
-            pathVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+            pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;
             pathVO.UncheckToolbar = markedContentLimit;
             pathVO.OptionalContentGroup = BatchBuildAddin;
             visualObjects.Add(pathVO);
-            gs.EnableNetwork = pathVO;
+            gs.ClipRegion = pathVO;
         }
 
         private void HandleEndPath(PdfGraphicsState gs)
@@ -807,7 +807,7 @@ namespace MivaFen.NetCore
             pathVO.PathItems = new PdfPathItemCollection(items);
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();
-            pathVO.GraphicsState.ClippingPath = gs.EnableNetwork;
+            pathVO.GraphicsState.ClippingPath = gs.ClipRegion;
             pathVO.GraphicsState.FillAlpha = gs.FillAlpha;
             pathVO.GraphicsState.StrokeAlpha = gs.StrokeAlpha;
             pathVO.GraphicsState.AttachToolbar = gs.ToggleTemplate;

@@ -1,7 +1,6 @@
 using MivaFen.Core;
 using MivaFen.Core.Cos;
 using MivaFen.Graphics;
-using MivaFen.IO;
 
 namespace MivaFen.NetCore
 {
@@ -9,7 +8,7 @@ namespace MivaFen.NetCore
     {
         #region var..
         PdfCosDictionaryContainer m_cosDictionary;
-        WindowSite m_data;
+        FileSpecification m_data;
         #endregion
 
         #region ..constructors..
@@ -47,7 +46,7 @@ namespace MivaFen.NetCore
         {
             get
             {
-                return m_cosDictionary.LoadDisk("/N", "");
+                return m_cosDictionary.GetKeyValueAsString("/N", "");
             }
             set
             {
@@ -59,7 +58,7 @@ namespace MivaFen.NetCore
         {
             get
             {
-                return m_cosDictionary.LoadDisk("/CT", "");
+                return m_cosDictionary.GetKeyValueAsString("/CT", "");
             }
             set
             {
@@ -70,7 +69,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Setting this property also writes the wrapped dictionary under D, and null removes D.
         /// </summary>
-        internal WindowSite CloseNode
+        internal FileSpecification CloseNode
         {
             get
             {
@@ -82,7 +81,7 @@ namespace MivaFen.NetCore
 
                 if (m_data != null)
                 {
-                    m_cosDictionary[PdfNames.D] = m_data.ListSelection;
+                    m_cosDictionary[PdfNames.D] = m_data.Dictionary;
                 }
                 else
                 {

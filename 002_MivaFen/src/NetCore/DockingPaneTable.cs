@@ -35,13 +35,13 @@ namespace MivaFen.NetCore
             if (this.sourceDictionary != null)
             {
                 // Fetch color space value.
-                string colorSpaceValue = this.sourceDictionary.LoadDisk("/ColorSpace", "");
+                string colorSpaceValue = this.sourceDictionary.GetKeyValueAsString("/ColorSpace", "");
 
                 // Check color space.
                 isCmyk = IsCmykColorSpace(this.sourceDictionary);
 
                 // Fetch height.
-                this.height = this.sourceDictionary.ExtractConfig(PdfNames.Height, -1);
+                this.height = this.sourceDictionary.GetKeyValueAsInteger(PdfNames.Height, -1);
             }
         }
 
@@ -97,7 +97,7 @@ namespace MivaFen.NetCore
                                 if (iccStream != null)
                                 {
                                     // Update colorspace flag.
-                                    result = iccStream.ExtractConfig(PdfNames.N, 0) == 4;
+                                    result = iccStream.GetKeyValueAsInteger(PdfNames.N, 0) == 4;
                                 }
                             }
                         }

@@ -42,7 +42,7 @@ namespace MivaFen.NetCore
 			if (this.state == null)
 				this.state = new XmlFileEditor();
 			this.state.InsertRegistry = false;
-			this.state.UpdateFile = decodeParameters != null ? decodeParameters.ExtractConfig("/EarlyChange", 1) : 1;
+			this.state.UpdateFile = decodeParameters != null ? decodeParameters.GetKeyValueAsInteger("/EarlyChange", 1) : 1;
 
 			for (int i = 0; i < 256; i++)
 			{
@@ -94,7 +94,7 @@ namespace MivaFen.NetCore
 
 		internal void ConnectTemplate(Stream input, PdfStream output)
 		{
-			this.reader.SelectStore(input);
+			this.reader.SetStream(input);
 
 			while (true)
 			{

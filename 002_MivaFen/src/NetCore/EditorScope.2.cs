@@ -1,7 +1,6 @@
 using System;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Core.Xfa.Template;
 
 namespace MivaFen.NetCore
 {

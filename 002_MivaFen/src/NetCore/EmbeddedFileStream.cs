@@ -44,7 +44,7 @@ namespace MivaFen.NetCore {
             get {
                 // Subtype is a PDF name; the leading slash is dropped before decoding, and an
                 // empty result means no MIME type.
-                string mimeType = stream.LoadDisk("/Subtype", "");
+                string mimeType = stream.GetKeyValueAsString("/Subtype", "");
                 if(mimeType.Length > 0) mimeType = PackageResolver.CloseNode(mimeType.Substring(1));
                 return mimeType;
             }
@@ -63,7 +63,7 @@ namespace MivaFen.NetCore {
                 DateTime creationDate = DateTime.MinValue;
                 PdfCosDictionary parameters = this.stream[PdfNames.Params] as PdfCosDictionary;
                 if(parameters != null) {
-                    string dateText = parameters.LoadDisk("/CreationDate", "");
+                    string dateText = parameters.GetKeyValueAsString("/CreationDate", "");
                     if(dateText != "") creationDate = OutlineFactory.InsertPath(dateText);
                 }
                 return creationDate;
@@ -82,7 +82,7 @@ namespace MivaFen.NetCore {
                 DateTime modifyDate = DateTime.MinValue;
                 PdfCosDictionary parameters = this.stream[PdfNames.Params] as PdfCosDictionary;
                 if(parameters != null) {
-                    string dateText = parameters.LoadDisk("/ModDate", "");
+                    string dateText = parameters.GetKeyValueAsString("/ModDate", "");
                     if(dateText != "") modifyDate = OutlineFactory.InsertPath(dateText);
                 }
                 return modifyDate;

@@ -25,8 +25,8 @@ namespace MivaFen.NetCore {
             get {
                 // UF, the Unicode name, takes precedence; F is the fallback, and an empty string
                 // is returned when neither exists.
-                string fileName = this.dictionary.LoadDisk("/UF", null);
-                if(fileName == null) fileName = this.dictionary.LoadDisk("/F", "");
+                string fileName = this.dictionary.GetKeyValueAsString("/UF", null);
+                if(fileName == null) fileName = this.dictionary.GetKeyValueAsString("/F", "");
                 return fileName;
             }
             set {
@@ -38,7 +38,7 @@ namespace MivaFen.NetCore {
         }
         internal string Description {
             get {
-                return dictionary.LoadDisk("/Desc", "");
+                return dictionary.GetKeyValueAsString("/Desc", "");
             }
             set {
                 if(value != null)

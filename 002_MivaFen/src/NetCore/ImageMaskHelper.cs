@@ -13,8 +13,8 @@ namespace MivaFen.NetCore
 		// Applies the given opacity to the image through its soft mask
 		internal static void ApplyOpacity(PdfCosStream image, double opacity)
 		{
-			int width = image.ExtractConfig("/Width", 0);
-			int height = image.ExtractConfig("/Height", 0);
+			int width = image.GetKeyValueAsInteger("/Width", 0);
+			int height = image.GetKeyValueAsInteger("/Height", 0);
 			PdfCosStream alphaMask = image[PdfNames.SMask] as PdfCosStream;
 
 			// Create the SMask if it doesn't exist

@@ -26,8 +26,8 @@ namespace MivaFen.NetCore
         /// </summary>
         internal static PdfCosDictionary ReducePage(PdfCosDictionary dictionary)
         {
-            string Subtype = dictionary.LoadDisk(CharacterConstants.SOLIDUS + "Subtype", "");
-            string T = dictionary.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
+            string Subtype = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "Subtype", "");
+            string T = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
             PdfCosDictionaryContainer widget = null;
 
             PdfCosArray kids = dictionary[PdfNames.Kids] as PdfCosArray;
@@ -89,10 +89,10 @@ namespace MivaFen.NetCore
         internal static string ListSelection(PdfCosDictionary dict)
         {
             PdfCosDictionary parent = dict[PdfNames.Parent] as PdfCosDictionary;
-            string DA = dict.LoadDisk(CharacterConstants.SOLIDUS + "DA", "");
+            string DA = dict.GetKeyValueAsString(CharacterConstants.SOLIDUS + "DA", "");
             while (DA == "" && parent != null)
             {
-                DA = parent.LoadDisk(CharacterConstants.SOLIDUS + "DA", "");
+                DA = parent.GetKeyValueAsString(CharacterConstants.SOLIDUS + "DA", "");
                 parent = parent[PdfNames.Parent] as PdfCosDictionary;
             }
             return DA;
@@ -148,7 +148,7 @@ namespace MivaFen.NetCore
                             PdfCosDictionary Font = DR[PdfNames.Font] as PdfCosDictionary;
                             if (Font != null)
                             {
-                                d = Font.ListCommand(fontsArr[i], null);
+                                d = Font.GetKeyValueAsDictionary(fontsArr[i], null);
                             }
                         }
                         if (d != null) { break; }
@@ -214,18 +214,18 @@ namespace MivaFen.NetCore
             // hierarchy.
             widget[PdfNames.Parent] = null;
 
-            string T = dictionary.LoadDisk("/T", "");
-            string FT = dictionary.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
+            string T = dictionary.GetKeyValueAsString("/T", "");
+            string FT = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
             PdfCosDictionary parent = dictionary[PdfNames.Parent] as PdfCosDictionary;
 
             while (parent != null)
             {
                 if (FT == "")
                 {
-                    FT = parent.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
+                    FT = parent.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
                 }
 
-                string parentName = parent.LoadDisk("/T", "");
+                string parentName = parent.GetKeyValueAsString("/T", "");
                 // An ancestor without a name ends both the name chain and the inheritance walk.
                 // Entries above that ancestor are not merged.
                 if (parentName == "")
@@ -235,7 +235,7 @@ namespace MivaFen.NetCore
 
                 if (FT == "")
                 {
-                    FT = parent.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
+                    FT = parent.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
                 }
                 // Names are joined nearest-first with a full stop. For example, child "city" under
                 // parent "address" under root "form" becomes "form.address.city".
@@ -310,8 +310,8 @@ namespace MivaFen.NetCore
                         PdfCosDictionary widgetTest = k[0] as PdfCosDictionary;
                         if (widgetTest != null)
                         {
-                            string Subtype = widgetTest.LoadDisk(CharacterConstants.SOLIDUS + "Subtype", "");
-                            string T = widgetTest.LoadDisk("/T", "");
+                            string Subtype = widgetTest.GetKeyValueAsString(CharacterConstants.SOLIDUS + "Subtype", "");
+                            string T = widgetTest.GetKeyValueAsString("/T", "");
                             if (Subtype == CharacterConstants.SOLIDUS + "Widget" && T.Length == 0)
                             {
                                 hasKids = false;
@@ -341,7 +341,7 @@ namespace MivaFen.NetCore
         /// </summary>
         internal static PdfCosDictionary InsertPath(PdfCosDictionary dictionary)
         {
-            string name = dictionary.LoadDisk("/T", "");
+            string name = dictionary.GetKeyValueAsString("/T", "");
             string[] arr = name.Split(new char[] { CharacterConstants.FULL_STOP });
 
             PdfCosDictionary d = dictionary;
@@ -375,10 +375,10 @@ namespace MivaFen.NetCore
         /// </summary>
         internal static PdfField ShowFile(PdfCosDictionary dictionary, bool flateSet)
         {
-            string fieldName = dictionary.LoadDisk("/T", "");
+            string fieldName = dictionary.GetKeyValueAsString("/T", "");
 
-            string type = dictionary.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
-            int flagInt = dictionary.ExtractConfig("/Ff", 0);
+            string type = dictionary.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
+            int flagInt = dictionary.GetKeyValueAsInteger("/Ff", 0);
 
             PdfFieldType fieldType = ClearConnection(type, flagInt);
             if (fieldType == PdfFieldType.Unknown)
@@ -388,9 +388,9 @@ namespace MivaFen.NetCore
                     PdfCosDictionary parent = dictionary[PdfNames.Parent] as PdfCosDictionary;
                     if (parent != null)
                     {
-                        fieldName = parent.LoadDisk("/T", "");
-                        type = parent.LoadDisk(CharacterConstants.SOLIDUS + "FT", "");
-                        flagInt = parent.ExtractConfig("/Ff", 0);
+                        fieldName = parent.GetKeyValueAsString("/T", "");
+                        type = parent.GetKeyValueAsString(CharacterConstants.SOLIDUS + "FT", "");
+                        flagInt = parent.GetKeyValueAsInteger("/Ff", 0);
                         fieldType = ClearConnection(type, flagInt);
                     }
                 }
@@ -762,7 +762,7 @@ namespace MivaFen.NetCore
                 PdfCosArray M2C = storeData[PdfNames.Matrix] as PdfCosArray;
                 if (M2C != null)
                 {
-                    calcMatrix = M2C.CloneOptions();
+                    calcMatrix = M2C.ToDoubleArray();
                     // A short Matrix is padded with zeros to six entries and written back, so the
                     // stream and the transform used here stay the same.
                     if (calcMatrix.Length < 6)
@@ -784,7 +784,7 @@ namespace MivaFen.NetCore
                     M3D = new PdfCosArray(new double[] { 0, 0, 1, 1 });
                     storeData[PdfNames.BBox] = M3D;
                 }
-                double[] secondRect = M3D.CloneOptions();
+                double[] secondRect = M3D.ToDoubleArray();
 
                 secondRect = matrix.TransformRectangle(secondRect[0], secondRect[1], secondRect[2], secondRect[3]);
                 // The transformed BBox is stretched to fill the Rect. For example, Rect width 100

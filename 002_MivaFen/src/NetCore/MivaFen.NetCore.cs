@@ -2,7 +2,7 @@ namespace MivaFen.NetCore
 {
 	internal class ResourceHelper
 	{
-		private ResourceConverter contentStream;
+		private SignedRangeStream contentStream;
 		private System.Security.Cryptography.X509Certificates.X509Certificate2 certificate;
 		private System.Collections.Generic.List<System.Security.Cryptography.X509Certificates.X509Certificate2> certificateChain;
 		private MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm digestAlgorithm;
@@ -12,14 +12,14 @@ namespace MivaFen.NetCore
 		private System.Collections.Generic.List<byte[]> ocspResponses;
 		private System.Collections.Generic.List<byte[]> crlList;
 		private byte[] timestampToken;
-		internal ResourceHelper(ResourceConverter contentStream)
+		internal ResourceHelper(SignedRangeStream contentStream)
 		{
 			this.contentStream = contentStream;
 		}
 		internal void InsertRegistry(MivaFen.DigitalSignatures.PdfCmsDigitalSignature cmsSignature)
 		{
 			certificate = cmsSignature.Certificate;
-			certificateChain = cmsSignature.CloseNode(false);
+			certificateChain = cmsSignature.GetCertificateChain(false);
 			digestAlgorithm = cmsSignature.SignatureDigestAlgorithm;
 			signaturePolicyIdentifier = cmsSignature.SignaturePolicyIdentifier;
 			ocspResponses = cmsSignature.OcspInformation;
@@ -372,7 +372,7 @@ namespace MivaFen.NetCore
 		/// reaches stream.Length finishes the hash. For 100000 bytes, 65536 go to TransformBlock,
 		/// then 34464 to TransformFinalBlock.
 		/// </summary>
-		private byte[] ComputeContentDigest(ResourceConverter stream, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
+		private byte[] ComputeContentDigest(SignedRangeStream stream, MivaFen.DigitalSignatures.PdfDigitalSignatureDigestAlgorithm algorithm)
 		{
 			byte[] digest = null;
 			using (System.Security.Cryptography.HashAlgorithm hashAlgorithm = GenerateStore(algorithm))

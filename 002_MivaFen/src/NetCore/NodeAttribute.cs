@@ -127,9 +127,9 @@ namespace MivaFen.NetCore
 			}
 
 			this.catalog = new SolutionSite(rootDictionaryContainer);
-			this.catalog.IncreaseTreeNode = rootDictionaryContainer.IncreaseTreeNode;
-			this.catalog.OriginalObjectNumber = rootDictionaryContainer.IncreaseTreeNode;
-			this.crossReferenceTable[rootDictionaryContainer.IncreaseTreeNode].ReferencedObject = this.catalog;
+			this.catalog.CreatedFlag = rootDictionaryContainer.CreatedFlag;
+			this.catalog.OriginalObjectNumber = rootDictionaryContainer.CreatedFlag;
+			this.crossReferenceTable[rootDictionaryContainer.CreatedFlag].ReferencedObject = this.catalog;
 		}
 		
 		internal void OrderDockingPane()
@@ -293,7 +293,7 @@ namespace MivaFen.NetCore
             if (pagesObject.Type == PdfCosObjectType.Dictionary)
             {
                 pagesDictionaryContainer = new PdfCosDictionaryContainer(pagesObject as PdfCosDictionary);
-                pagesDictionaryContainer.IncreaseTreeNode = pagesReference.ObjectNumber;
+                pagesDictionaryContainer.CreatedFlag = pagesReference.ObjectNumber;
                 pagesDictionaryContainer.OriginalObjectNumber = pagesReference.ObjectNumber;
             }
             else
@@ -312,7 +312,7 @@ namespace MivaFen.NetCore
                 }
             }
             
-            this.pageCount = pagesDictionaryContainer.ExtractConfig("/Count", 0);
+            this.pageCount = pagesDictionaryContainer.GetKeyValueAsInteger("/Count", 0);
             return pagesDictionaryContainer;
         }
         
@@ -336,7 +336,7 @@ namespace MivaFen.NetCore
                 }
             }
 
-            int count = pagesNode.ExtractConfig("/Count", 0);
+            int count = pagesNode.GetKeyValueAsInteger("/Count", 0);
 
             if (kidsArray != null)
             {
@@ -356,7 +356,7 @@ namespace MivaFen.NetCore
                         }
                     }
 
-                    kidsArray.FindStore = false;
+                    kidsArray.MayContainReferences = false;
                 }
                 else
                 {
@@ -367,8 +367,8 @@ namespace MivaFen.NetCore
                 }
             }
 
-            pagesNode.BuildActivator("/Visited");
-            pagesNode.FindStore = false;
+            pagesNode.RemoveKey("/Visited");
+            pagesNode.MayContainReferences = false;
         }
         
         #endregion
@@ -427,7 +427,7 @@ namespace MivaFen.NetCore
                         PdfCosDictionary tmpParent = pagesNode;
                         while (parent != null)
                         {
-                            int c = parent.ExtractConfig(PdfNames.Count, 0);
+                            int c = parent.GetKeyValueAsInteger(PdfNames.Count, 0);
                             if (c != 0)
                             {
                                 c = c - 1;
@@ -449,7 +449,7 @@ namespace MivaFen.NetCore
                     }
                 }
                 
-                kidsArray.FindStore = false;
+                kidsArray.MayContainReferences = false;
             }
             else
             {
@@ -457,8 +457,8 @@ namespace MivaFen.NetCore
                 this.pageObjectNumbers.Add((pagesNode as PdfCosDictionaryContainer).OriginalObjectNumber);
             }
 
-            pagesNode.BuildActivator("/Visited");
-            pagesNode.FindStore = false;
+            pagesNode.RemoveKey("/Visited");
+            pagesNode.MayContainReferences = false;
         }
         #endregion
 
@@ -511,15 +511,15 @@ namespace MivaFen.NetCore
                     }
                 }
                 
-                kidsArray.FindStore = false;
+                kidsArray.MayContainReferences = false;
             }
             else
             {
                 this.pageObjectNumbers.Add((pagesNode as PdfCosDictionaryContainer).OriginalObjectNumber);
             }
 
-            pagesNode.BuildActivator("/Visited");
-            pagesNode.FindStore = false;
+            pagesNode.RemoveKey("/Visited");
+            pagesNode.MayContainReferences = false;
         }
         #endregion
         
@@ -557,8 +557,8 @@ namespace MivaFen.NetCore
                                 var lengthObj = this.BuildActivator(lengthIndRef, this.securityHandler, true) as PdfCosNumber;
                                 if (lengthObj == null)
                                 {
-                                    var width = stream.ExtractConfig(PdfNames.Width, 0);
-                                    var height = stream.ExtractConfig(PdfNames.Height, 0);
+                                    var width = stream.GetKeyValueAsInteger(PdfNames.Width, 0);
+                                    var height = stream.GetKeyValueAsInteger(PdfNames.Height, 0);
                                     lengthObj = new PdfCosNumber(width * height * 3);
                                 }
                                 
@@ -569,7 +569,7 @@ namespace MivaFen.NetCore
 
                                 this.fileStream.Seek(stream.JoinVector, System.IO.SeekOrigin.Begin);
                                 var bufferSize = (int)lengthObj.Value;
-                                stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.IncreaseTreeNode, (int)stream.InsertActivator, this.securityHandler, this.buffer);
+                                stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                                 continue;
                             case 'o':
                                 PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset);
@@ -614,7 +614,7 @@ namespace MivaFen.NetCore
                                     continue;
                                 }
                                 
-                                var subType = stream.LoadDisk("/Subtype", string.Empty);
+                                var subType = stream.GetKeyValueAsString("/Subtype", string.Empty);
                                 if (stream.JoinVector <= 0)
                                 {
                                     continue;
@@ -657,7 +657,7 @@ namespace MivaFen.NetCore
                 foreach (var pair in streamToFix)
                 {
                     var stream = pair.Value;
-                    var objectType = stream.LoadDisk("/Subtype", string.Empty);
+                    var objectType = stream.GetKeyValueAsString("/Subtype", string.Empty);
                     PdfCosNumber lengthObj = null;
                     var lengthIndRef = stream[PdfNames.Length] as PdfCosIndirectReference;
                     if(lengthIndRef != null)
@@ -700,7 +700,7 @@ namespace MivaFen.NetCore
 
                         if (bufferSize > 0)
                         {
-                            stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.IncreaseTreeNode, (int)stream.InsertActivator, this.securityHandler, this.buffer);
+                            stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                         }
                         else
                         {
@@ -977,7 +977,7 @@ namespace MivaFen.NetCore
 								resourcesDict[PdfNames.Properties] = this.BuildActivator(propertiesObj, this.securityHandler, true);
 							}
 
-							resourcesDict.FindStore = false;
+							resourcesDict.MayContainReferences = false;
 						}
 						break;
 
@@ -992,7 +992,7 @@ namespace MivaFen.NetCore
                 }
 			}
 
-            pageDictionary.FindStore = false;
+            pageDictionary.MayContainReferences = false;
             return pageDictionary;
         }
         #endregion
@@ -1288,7 +1288,7 @@ namespace MivaFen.NetCore
             {
                 if ((object)pageResource != (object)resourceDict)
                 {
-                    pageResource = XmlFileManager.CloseNode(pageResource, resourceDict);
+                    pageResource = PageHelper.MergeResources(pageResource, resourceDict);
                 }
             }
             else
@@ -1300,7 +1300,7 @@ namespace MivaFen.NetCore
             {
                 if (pageResource.Type == PdfCosObjectType.Cos)
                 {
-                    pageResource = new PdfCosDictionary(pageResource.ToggleMemory);
+                    pageResource = new PdfCosDictionary(pageResource.Objects);
                 }
 
                 pageDictionary[PdfNames.Resources] = pageResource;
@@ -1508,7 +1508,7 @@ namespace MivaFen.NetCore
             if (this.ExitVector(tokenBuffer, offset))
             {
                 PdfCosStream trailerStream = this.trailers[this.trailers.Count - 1];
-                var xrefStm = (long)trailerStream.ExitVector("/XRefStm", -1);
+                var xrefStm = (long)trailerStream.GetKeyValueAsNumber("/XRefStm", -1);
                 if (xrefStm > 0)
                 {
                     if (!this.ListCommand(tokenBuffer, xrefStm))
@@ -1517,7 +1517,7 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                var prev = (long)(trailerStream.ExitVector("/Prev", -1));
+                var prev = (long)(trailerStream.GetKeyValueAsNumber("/Prev", -1));
                 if (prev > 0)
                 {
                     if (prev == offset)
@@ -1659,7 +1659,7 @@ namespace MivaFen.NetCore
                 return false;
 			}
 
-			PdfCosStream trailerStream = trailerDictionary.PrintVector();
+			PdfCosStream trailerStream = trailerDictionary.ConvertToStream();
 			this.trailers.Add(trailerStream);
             return true;
         }
@@ -1671,7 +1671,7 @@ namespace MivaFen.NetCore
 			if (xrefStream != null)
 			{
                 this.trailers.Add(xrefStream);
-                int size = xrefStream.ExtractConfig("/Size", 0);
+                int size = xrefStream.GetKeyValueAsInteger("/Size", 0);
                 if (!this.IsObjectCountInRange(size))
                 {
                     return false;
@@ -1679,22 +1679,22 @@ namespace MivaFen.NetCore
 
                 this.EnsureCrossReferenceTableSize(size);
 
-                if (xrefStream.IncreaseTreeNode >= this.crossReferenceTable.Length)
+                if (xrefStream.CreatedFlag >= this.crossReferenceTable.Length)
                 {
-                    if (xrefStream.IncreaseTreeNode < 0 || !this.IsObjectCountInRange(xrefStream.IncreaseTreeNode + 1))
+                    if (xrefStream.CreatedFlag < 0 || !this.IsObjectCountInRange(xrefStream.CreatedFlag + 1))
                     {
                         return false;
                     }
 
-                    this.EnsureCrossReferenceTableSize(xrefStream.IncreaseTreeNode + 1);
+                    this.EnsureCrossReferenceTableSize(xrefStream.CreatedFlag + 1);
                 }
 
                 PdfCosArray wArr = xrefStream["/W"] as PdfCosArray;
                 if (wArr != null)
                 {
-                    int field1Size = wArr.GenerateClient(0);
-                    int field2Size = wArr.GenerateClient(1);
-                    int field3Size = wArr.GenerateClient(2);
+                    int field1Size = wArr.GetElementAsInteger(0);
+                    int field2Size = wArr.GetElementAsInteger(1);
+                    int field3Size = wArr.GetElementAsInteger(2);
                     PdfBlockStream decodedStream = xrefStream.DecodedStream as PdfBlockStream;
                     PdfCosArray indexArr = xrefStream["/Index"] as PdfCosArray;
                     if (indexArr == null)
@@ -1705,8 +1705,8 @@ namespace MivaFen.NetCore
 					{
                         for (int i = 0; i < indexArr.Length; i += 2)
                         {
-                            int from = indexArr.GenerateClient(i);
-                            int count = indexArr.GenerateClient(i + 1);
+                            int from = indexArr.GetElementAsInteger(i);
+                            int count = indexArr.GetElementAsInteger(i + 1);
                             if (from < 0 || count < 0 || !this.IsObjectCountInRange((long)from + count))
                             {
                                 return false;
@@ -1807,7 +1807,7 @@ namespace MivaFen.NetCore
                                         if (lengthNum != null)
                                         {                                            
                                             long newPos = this.fileStream.Seek(resultStream.JoinVector, System.IO.SeekOrigin.Begin);
-                                            resultStream.InternalStream = this.parser.UpdateFile((int)lengthNum.Value, (int)resultStream.IncreaseTreeNode, (int)resultStream.InsertActivator, handler, this.buffer);
+                                            resultStream.InternalStream = this.parser.UpdateFile((int)lengthNum.Value, (int)resultStream.CreatedFlag, (int)resultStream.GenerationNumber, handler, this.buffer);
                                         }
                                     }
                                 }
@@ -1824,7 +1824,7 @@ namespace MivaFen.NetCore
                                     if (resultDict != null)
                                     {
                                         PdfCosDictionaryContainer resultContainer = new PdfCosDictionaryContainer(resultDict);
-                                        resultContainer.IncreaseTreeNode = objectNumber;
+                                        resultContainer.CreatedFlag = objectNumber;
                                         resultContainer.OriginalObjectNumber = objectNumber;
                                         this.crossReferenceTable[objectNumber].ReferencedObject = resultContainer;
                                         resultObj = resultContainer;
@@ -1847,8 +1847,8 @@ namespace MivaFen.NetCore
 
         private void ReadObjectStream(PdfCosStream objectStream, int objectIndex)
         {
-            int n = objectStream.ExtractConfig("/N", 0);
-            int first = objectStream.ExtractConfig("/First", 0);
+            int n = objectStream.GetKeyValueAsInteger("/N", 0);
+            int first = objectStream.GetKeyValueAsInteger("/First", 0);
             int[] objectNumber = new int[n];
             int[] offset = new int[n];
             PdfBlockStream decodedStream = objectStream.DecodedStream as PdfBlockStream;
@@ -1880,7 +1880,7 @@ namespace MivaFen.NetCore
                 PdfCosObject indirectObject = opObjParser.ViewAddin(this.buffer, objectNumber[i]);
                 if (this.crossReferenceTable[objectNumber[i]].Type == 'o')
                 {
-                    if (this.crossReferenceTable[objectNumber[i]].Offset == objectStream.IncreaseTreeNode)
+                    if (this.crossReferenceTable[objectNumber[i]].Offset == objectStream.CreatedFlag)
                     {
                         this.crossReferenceTable[objectNumber[i]].ReferencedObject = indirectObject;
                     }
@@ -1992,7 +1992,7 @@ namespace MivaFen.NetCore
         
         private PdfCosDictionary FindPageDictionary(PdfCosDictionary node, int pageIndex, ref int currentIndex)
         {
-            var type = node.LoadDisk("/Type", string.Empty);
+            var type = node.GetKeyValueAsString("/Type", string.Empty);
             if ((type == "/Page") || (node[PdfNames.Kids] == null))
             {
                 if (pageIndex == currentIndex)
@@ -2001,7 +2001,7 @@ namespace MivaFen.NetCore
                 }
             }
             
-            int count = node.ExtractConfig("/Count", 1);
+            int count = node.GetKeyValueAsInteger("/Count", 1);
             if (pageIndex >= currentIndex && pageIndex < currentIndex + count)
             {
                 PdfCosArray kidsArray = node[PdfNames.Kids] as PdfCosArray;
@@ -2063,8 +2063,8 @@ namespace MivaFen.NetCore
                     case PdfCosObjectType.Dictionary:
                         if(obj.Type == PdfCosObjectType.Cos && detachContainers)
                         {
-                            (obj as PdfCosDictionaryContainer).IncreaseTreeNode = 0;
-                            (obj as PdfCosDictionaryContainer).FindStore = true;
+                            (obj as PdfCosDictionaryContainer).CreatedFlag = 0;
+                            (obj as PdfCosDictionaryContainer).MayContainReferences = true;
                         }
 
                         var dictObj = obj as PdfCosDictionary;
@@ -2086,7 +2086,7 @@ namespace MivaFen.NetCore
                                         obj = obj as PdfCosDictionaryContainer;
                                         objType = PdfCosObjectType.Dictionary;
                                         var objDict = obj as PdfCosDictionary;
-                                        var type = objDict.LoadDisk("/Type", string.Empty);
+                                        var type = objDict.GetKeyValueAsString("/Type", string.Empty);
                                         if (type == "/Page" || type == "/Pages")
                                         {
                                             objType = PdfCosObjectType.IndirectReference;
@@ -2102,7 +2102,7 @@ namespace MivaFen.NetCore
 							}
 						}
 
-                        dictObj.FindStore = false;
+                        dictObj.MayContainReferences = false;
                         break;
 
 					case PdfCosObjectType.Array:
@@ -2119,7 +2119,7 @@ namespace MivaFen.NetCore
                                     if (obj.Type == PdfCosObjectType.Cos)
                                     {
                                         var objDict = obj as PdfCosDictionary;
-                                        var type = objDict.LoadDisk("/Type", string.Empty);
+                                        var type = objDict.GetKeyValueAsString("/Type", string.Empty);
                                         if(type != "/Page")
                                         {
                                             arrObj[i] = obj;
@@ -2139,7 +2139,7 @@ namespace MivaFen.NetCore
 								stack.Push(obj);
 							}
 						}
-						arrObj.FindStore = false;
+						arrObj.MayContainReferences = false;
 						break;
 				}
 			}
@@ -2315,7 +2315,7 @@ namespace MivaFen.NetCore
                     throw new PdfInvalidDataException("Cannot parse dictionary.");
                 }
 
-                var dictType = streamDict.LoadDisk("/Type", string.Empty);
+                var dictType = streamDict.GetKeyValueAsString("/Type", string.Empty);
                 if (dictType == "/XRef")
                 {
                     if (streamDict[PdfNames.Encrypt] != null)
@@ -2329,8 +2329,8 @@ namespace MivaFen.NetCore
                     }
                 }
 
-                var subType = streamDict.LoadDisk("/Subtype", string.Empty);
-                streamObjectLength = streamDict.ExtractConfig("/Length", 0);
+                var subType = streamDict.GetKeyValueAsString("/Subtype", string.Empty);
+                streamObjectLength = streamDict.GetKeyValueAsInteger("/Length", 0);
                 if (streamObjectLength == 0 && ((streamDict[PdfNames.Length] is PdfCosIndirectReference) || (subType == "/Image")))
                 {
                     streamObjectLength = streamObjectLength + 1;

@@ -21,7 +21,7 @@ namespace MivaFen.NetCore
 			if (box == null)
 				box = page.MediaBox;
 
-			PdfPoint pointout = new PdfPoint(point.syncObjectToken, point.optionsList);
+			PdfPoint pointout = new PdfPoint(point.X, point.Y);
 			UserToView(pointout, box.LLX, box.LLY, box.URX, box.URY, page.Rotation);
 
 			return pointout;
@@ -35,38 +35,38 @@ namespace MivaFen.NetCore
 			switch (rotation)
 			{
 				case 0:
-					outx = point.syncObjectToken - left;
-					outy = top - point.optionsList;
+					outx = point.X - left;
+					outy = top - point.Y;
 					break;
 				case 90:
-					outx = point.optionsList - bottom;
-					outy = point.syncObjectToken - left;
+					outx = point.Y - bottom;
+					outy = point.X - left;
 					break;
 				case 180:
-					outx = right - point.syncObjectToken;
-					outy = point.optionsList - bottom;
+					outx = right - point.X;
+					outy = point.Y - bottom;
 					break;
 				case 270:
-					outx = top - point.optionsList;
-					outy = right - point.syncObjectToken;
+					outx = top - point.Y;
+					outy = right - point.X;
 					break;
 				// -90 is treated the same as 270, and -270 the same as 90, so each negative angle
 				// matches its positive equivalent.
 				case -90:
-					outx = top - point.optionsList;
-					outy = right - point.syncObjectToken;
+					outx = top - point.Y;
+					outy = right - point.X;
 					break;
 				case -180:
-					outx = right - point.syncObjectToken;
-					outy = point.optionsList - bottom;
+					outx = right - point.X;
+					outy = point.Y - bottom;
 					break;
 				case -270:
-					outx = point.optionsList - bottom;
-					outy = point.syncObjectToken - left;
+					outx = point.Y - bottom;
+					outy = point.X - left;
 					break;
 			}
-			point.syncObjectToken = outx;
-			point.optionsList = outy;
+			point.X = outx;
+			point.Y = outy;
 		}
 
 		// Converts from view space to user space
@@ -170,7 +170,7 @@ namespace MivaFen.NetCore
 
 							// Identity-H fonts need a ToUnicode map so their text can be
 							// extracted.
-							if (currentFont.LoadDisk("/Encoding", "") == "/Identity-H")
+							if (currentFont.GetKeyValueAsString("/Encoding", "") == "/Identity-H")
 							{
 								currentFont["/ToUnicode"] = fp.OpenResource();
 							}
@@ -181,7 +181,7 @@ namespace MivaFen.NetCore
 								bool isSymbolic = fp.UnregisterNode;
 								PdfBlockStream cidSetStream = fp.SplitPane;
 
-								String fontNameOnly = currentFont.LoadDisk("/BaseFont", "");
+								String fontNameOnly = currentFont.GetKeyValueAsString("/BaseFont", "");
 								if (!isSymbolic && fontNameOnly.IndexOf("+") != -1)
 								{
 									// A subset font name carries a six-letter tag plus '+'.
@@ -248,7 +248,7 @@ namespace MivaFen.NetCore
 					PdfCosDictionary current = xObjects[currName] as PdfCosDictionary;
 					if (current != null)
 					{
-						if (current.LoadDisk("/Subtype", "") == "/Form")
+						if (current.GetKeyValueAsString("/Subtype", "") == "/Form")
 						{
 							PdfCosDictionary formResources = current[PdfNames.Resources] as PdfCosDictionary;
 							if (formResources != null)

@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
 				PdfCosStream xobject = FindXObjectInResources(resources, xobjectName);
 				if (xobject != null)
 				{
-					string subtype = xobject.LoadDisk("/Subtype", "");
+					string subtype = xobject.GetKeyValueAsString("/Subtype", "");
 					if (subtype == "/Image")
 					{
 						RedactImage(graphicsState.Peek(), context as MenuItemOptions, xobject);
@@ -345,7 +345,7 @@ namespace MivaFen.NetCore
 			{
 				if ((options.UpdateFile[i] & PdfContentRedactType.Image) != 0)
 				{
-					PdfPoint[] area = options.InsertRegistry[i].AttachToolbar(imageCorners);
+					PdfPoint[] area = options.InsertRegistry[i].ToPointArray(imageCorners);
 					if (area != null && area.Length != 0)
 					{
 						// The intersection is mapped back into unit image space, then scaled to
@@ -391,11 +391,11 @@ namespace MivaFen.NetCore
 							{
 								if (minX == 0 && maxX == image.Width - 1 && minY == 0 && maxY == image.Height - 1)
 								{
-									image.OrderDockingPane();
+									image.RedactUsingWhite();
 								}
 								else
 								{
-									image.ExtractSymbol(minX, minY, maxX, maxY);
+									image.RedactUsingBlackOrChromaKey(minX, minY, maxX, maxY);
 								}
 								continue;
 							}
@@ -412,7 +412,7 @@ namespace MivaFen.NetCore
 						{
 							if (scanLines[row] != null)
 							{
-								image.EnableForm(scanLines[row][0], scanLines[row][1], row + minY);
+								image.RedactByColumn(scanLines[row][0], scanLines[row][1], row + minY);
 							}
 						}
 					}
@@ -426,7 +426,7 @@ namespace MivaFen.NetCore
 			// otherwise Flate.
 			if (image.IsImageMask || image.BitsPerComponent * image.ColorSpace.ColorComponentCount == 1)
 			{
-				string filter = imageStream.LoadDisk("/Filter", "");
+				string filter = imageStream.GetKeyValueAsString("/Filter", "");
 				if (filter.IndexOf("CCITT") != -1 || filter.IndexOf("CCF") != -1)
 				{
 					CcittEncoder ccittEncoder = new CcittEncoder(image.Width, image.Height, image.ImageStream, true);
@@ -619,7 +619,7 @@ namespace MivaFen.NetCore
 			{
 				// The form's own Matrix is applied to a copy of the state, so the caller's CTM is
 				// left unchanged.
-				PdfMatrix matrix = new PdfMatrix(matrixArray.CloneOptions());
+				PdfMatrix matrix = new PdfMatrix(matrixArray.ToDoubleArray());
 				state = new PdfGraphicsState(state);
 				state.CTM.Multiply(matrix);
 			}

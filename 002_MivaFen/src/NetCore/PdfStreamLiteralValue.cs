@@ -4,7 +4,6 @@ using System.Text;
 using System.Globalization;
 using MivaFen.Core.Encodings;
 
-using ResX = MivaFen.MivaFen.Resources.SR;
 
 namespace MivaFen.NetCore
 {

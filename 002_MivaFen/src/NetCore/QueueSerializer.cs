@@ -264,10 +264,10 @@ namespace MivaFen.NetCore {
 				// row. For any other image the length stays 0 and the end is found by scanning for
 				// EI.
 				long imageDataLength = 0;
-				int width = dictionary.ExtractConfig(PdfNames.W, 0);
-				int height = dictionary.ExtractConfig(PdfNames.H, 0);
-				int bitsPerComponent = dictionary.ExtractConfig("/BPC", 0);
-				string colorSpace = dictionary.LoadDisk("/CS", "/Mask");
+				int width = dictionary.GetKeyValueAsInteger(PdfNames.W, 0);
+				int height = dictionary.GetKeyValueAsInteger(PdfNames.H, 0);
+				int bitsPerComponent = dictionary.GetKeyValueAsInteger("/BPC", 0);
+				string colorSpace = dictionary.GetKeyValueAsString("/CS", "/Mask");
 
 				if (width != 0 && height != 0 && bitsPerComponent != 0) {
 					if (bitsPerComponent == 8) {
@@ -427,7 +427,7 @@ namespace MivaFen.NetCore {
 				// layer. Any BDC nested inside an open layer still raises the depth through aware.
 				if (tag.Value == "/OC" && procedure != null) {
 					
-					if (procedure.LoadDisk("/Name", "") == this.layerName) {
+					if (procedure.GetKeyValueAsString("/Name", "") == this.layerName) {
 						
 						aware = true;
 						

@@ -2,18 +2,15 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using MivaFen.Graphics.Operators;
-using MivaFen.Graphics.Shading;
 using MivaFen.Graphics.Text;
 using MivaFen.Core;
 using MivaFen.Graphics;
 using MivaFen.Core.Cos;
-using MivaFen.Content.ColorSpaces;
 using MivaFen.Content;
 using MivaFen.Transforms;
 using MivaFen.Actions;
 using MivaFen;
 using MivaFen.Annotations;
-using MivaFen.AcroForms;
 
 namespace MivaFen.NetCore
 {
@@ -339,7 +336,7 @@ namespace MivaFen.NetCore
 				}
 				// The dash array is passed through CloneOptions, and the phase comes from slot 1.
 				// A missing or non-array first operand gives a null dash array.
-				pdfContentStreamOperator = new PdfSetLineDashPatternOperator((pdfCosArray == null) ? null : pdfCosArray.CloneOptions(), doubleOperands[1]);
+				pdfContentStreamOperator = new PdfSetLineDashPatternOperator((pdfCosArray == null) ? null : pdfCosArray.ToDoubleArray(), doubleOperands[1]);
 			}
 			else if (operatorType == PdfContentStreamOperatorType.DisplayXObject)
 			{
@@ -355,7 +352,7 @@ namespace MivaFen.NetCore
 				{
 					// Subtype is compared as the literal string "/Image". Any other subtype,
 					// including none, is treated as a form.
-					if (pdfCosStream.LoadDisk("/Subtype", null) == "/Image")
+					if (pdfCosStream.GetKeyValueAsString("/Subtype", null) == "/Image")
 					{
 						pdfContentStreamOperator = new PdfDisplayImageXObjectOperator(objectOperands[0] as PdfCosName, pdfCosStream);
 					}

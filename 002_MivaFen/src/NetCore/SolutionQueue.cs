@@ -64,8 +64,8 @@ namespace MivaFen.NetCore
         /// </summary>
         internal PdfCosArray InsertPath(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
-            if (!RuntimeHelpers.TryEnsureSufficientExecutionStack())
-                return null;
+            try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
+            catch (InsufficientExecutionStackException) { return null; }
 
             ToolbarOptions nextToken;
             int tokenLength = 0;
@@ -152,7 +152,7 @@ namespace MivaFen.NetCore
                         // Strings are decrypted with the object and generation numbers of the
                         // enclosing object; bufferLength carries the object number here, not a
                         // length.
-                        decryptedBuffer = this.securityHandler.GenerateStore(decryptedBuffer, (int)bufferLength, originalGenerationNumber);
+                        decryptedBuffer = this.securityHandler.DecryptData(decryptedBuffer, (int)bufferLength, originalGenerationNumber);
 
                         // A failed decryption yields an empty string rather than rejecting the
                         // array.
@@ -171,7 +171,7 @@ namespace MivaFen.NetCore
                         break;
 
                     case ToolbarOptions.lastNode:
-                        array.FindStore = false;
+                        array.MayContainReferences = false;
                         return array;
 
                     default:
@@ -193,8 +193,8 @@ namespace MivaFen.NetCore
         /// </summary>
         internal Dictionary<PdfCosName, PdfCosObject> ClearConnection(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
-            if (!RuntimeHelpers.TryEnsureSufficientExecutionStack())
-                return null;
+            try { RuntimeHelpers.EnsureSufficientExecutionStack(); }
+            catch (InsufficientExecutionStackException) { return null; }
 
             ToolbarOptions nextToken;
             Dictionary<PdfCosName, PdfCosObject> d = new Dictionary<PdfCosName, PdfCosObject>();
@@ -259,7 +259,7 @@ namespace MivaFen.NetCore
                             byte[] decryptedBuffer = new byte[tokenLength];
                             System.Array.Copy(buffer, decryptedBuffer, tokenLength);
 
-                            decryptedBuffer = this.securityHandler.GenerateStore(decryptedBuffer, (int)bufferLength, originalGenerationNumber);
+                            decryptedBuffer = this.securityHandler.DecryptData(decryptedBuffer, (int)bufferLength, originalGenerationNumber);
 
                             if (decryptedBuffer != null)
                             {
@@ -365,7 +365,7 @@ namespace MivaFen.NetCore
 
                     // Both numbers are set from originalGenerationNumber, as the code stands.
                     pdfObject = new PdfCosDictionaryContainer(dictionary);
-                    (pdfObject as PdfCosDictionaryContainer).IncreaseTreeNode = originalGenerationNumber;
+                    (pdfObject as PdfCosDictionaryContainer).CreatedFlag = originalGenerationNumber;
                     (pdfObject as PdfCosDictionaryContainer).OriginalObjectNumber = originalGenerationNumber;
                     break;
                 case ToolbarOptions.nodeList:
@@ -465,7 +465,7 @@ namespace MivaFen.NetCore
                     byte [] decryptedBuffer = new byte[tokenLength];
                     System.Array.Copy(buffer, decryptedBuffer, tokenLength);
 
-                    decryptedBuffer= this.securityHandler.GenerateStore(decryptedBuffer, (int)on, (int)gen);
+                    decryptedBuffer= this.securityHandler.DecryptData(decryptedBuffer, (int)on, (int)gen);
 
                     if (decryptedBuffer != null)
                     {
@@ -560,7 +560,7 @@ namespace MivaFen.NetCore
                 blockOffset = this.stream.Position;
                 // A missing or negative /Length leaves the data unread; only the offset is kept.
                 // If the value is not a dictionary, the cast gives null and this call throws.
-                int blockLength = (pdfObject as PdfCosDictionary).ExtractConfig("/Length", -1);
+                int blockLength = (pdfObject as PdfCosDictionary).GetKeyValueAsInteger("/Length", -1);
 
                 // When overrideLength is false the data is not read here, and the stream is
                 // flagged for later loading from the offset.
@@ -585,7 +585,7 @@ namespace MivaFen.NetCore
 
                 if (blockOffset > 0)
                 {
-                    container = (pdfObject as PdfCosDictionary).PrintVector();
+                    container = (pdfObject as PdfCosDictionary).ConvertToStream();
                     (container as PdfCosStream).InternalStream = baseEncodedStream;
                     (container as PdfCosStream).JoinVector = blockOffset;
                     (container as PdfCosStream).OrderTeltanex = !overrideLength;
@@ -594,9 +594,9 @@ namespace MivaFen.NetCore
                     container = (pdfObject as PdfCosDictionary).AllocateBookmark();
 
 
-                container.IncreaseTreeNode = (int)on;
+                container.CreatedFlag = (int)on;
                 container.OriginalObjectNumber = (int)on;
-                container.InsertActivator = (int)gen;
+                container.GenerationNumber = (int)gen;
 
                 pdfObject = container;
             }
@@ -643,7 +643,7 @@ namespace MivaFen.NetCore
             // The stream is rewound before decryption, which reads it from the start.
             decodedStream.Position = 0;
             // If the handler returns some other stream type, the "as" cast yields null.
-            decodedStream = security.GenerateStore(decodedStream, originalObjectNumber, originalGenerationNumber) as PdfBlockStream;
+            decodedStream = security.DecryptData(decodedStream, originalObjectNumber, originalGenerationNumber) as PdfBlockStream;
 
             return decodedStream;
         }

@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
 				PdfCosObject pdfCosObject = stack.Pop();
 				// A container already handled in this save context is skipped, which also stops
 				// cycles through shared objects.
-				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HideSelection(syncObjectToken.ClearConnection))
+				if (pdfCosObject.Type == PdfCosObjectType.Cos && ((PdfCosDictionaryContainer)pdfCosObject).HaveSaved(syncObjectToken.ClearConnection))
 				{
 					continue;
 				}
@@ -56,7 +56,7 @@ namespace MivaFen.NetCore
 					}
 					LinkedListNode<DeviceCollection> linkedListNode = linkedList.AddLast(pdfCosDictionaryContainer);
 					{
-						foreach (KeyValuePair<PdfCosName, PdfCosObject> item2 in pdfCosDictionaryContainer.ToggleMemory)
+						foreach (KeyValuePair<PdfCosName, PdfCosObject> item2 in pdfCosDictionaryContainer.Objects)
 						{
 							pdfCosObject = item2.Value;
 							switch (pdfCosObject.Type)
@@ -78,7 +78,7 @@ namespace MivaFen.NetCore
 				{
 					// An inline dictionary is not collected itself, only searched for containers
 					// below it.
-					using (Dictionary<PdfCosName, PdfCosObject>.Enumerator enumerator = (pdfCosObject as PdfCosDictionary).ToggleMemory.GetEnumerator())
+					using (Dictionary<PdfCosName, PdfCosObject>.Enumerator enumerator = (pdfCosObject as PdfCosDictionary).Objects.GetEnumerator())
 					{
 						while (enumerator.MoveNext())
 						{
@@ -256,7 +256,7 @@ namespace MivaFen.NetCore
 				case PdfCosObjectType.Cos:
 				{
 					PdfCosDictionaryContainer pdfCosDictionaryContainer = pdfCosObject as PdfCosDictionaryContainer;
-					string text = pdfCosDictionaryContainer.LoadDisk("/Type", string.Empty);
+					string text = pdfCosDictionaryContainer.GetKeyValueAsString("/Type", string.Empty);
 					// Stopping at /Page and /Pages keeps parent and sibling links from pulling in
 					// the whole document.
 					if (text == "/Page" || text == "/Pages" || dictionary.ContainsKey(pdfCosDictionaryContainer))

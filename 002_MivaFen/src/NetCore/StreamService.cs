@@ -122,14 +122,14 @@ namespace MivaFen.NetCore
                 if (xobject != null && !activeForms.Contains(xobject))
                 {
                     // insert the paged XObject only if it is a form for text extraction purpose
-                    string subtype = xobject.LoadDisk("/Subtype", "");
+                    string subtype = xobject.GetKeyValueAsString("/Subtype", "");
                     if (subtype == "/Form")
                     {
                         // Update CTM
                         PdfCosArray matrix = xobject[PdfNames.Matrix] as PdfCosArray;
                         if (matrix != null)
                         {
-                            PdfMatrix formMatrix = new PdfMatrix(matrix.CloneOptions());
+                            PdfMatrix formMatrix = new PdfMatrix(matrix.ToDoubleArray());
                             // The matrix is applied to a copy, so the caller's CTM is unchanged
                             // after the form.
                             textState = new PdfGraphicsState(textState);
@@ -368,20 +368,20 @@ namespace MivaFen.NetCore
                 // Even slots hold each glyph's start in thousandths of text space, shifted by the
                 // TJ offset stored in corner 0; odd slots hold its advance width, so a glyph's end
                 // is slot 2i plus slot 2i+1.
-                widths[2 * index] = position - corners[0].syncObjectToken;
+                widths[2 * index] = position - corners[0].X;
                 widths[2 * index + 1] = width;
                 // Corners are built in unscaled text space with the baseline at 0 and the top at
                 // the ascent, then mapped to device space through CTM times the line matrix raised
                 // by the text rise.
-                corners[0].syncObjectToken =
-                    (position - corners[0].syncObjectToken) * scale * state.HorizontalScaling;
-                corners[0].optionsList = 0.0d;
-                corners[1].syncObjectToken = corners[0].syncObjectToken + width * scale * state.HorizontalScaling;
-                corners[1].optionsList = 0.0d;
-                corners[2].syncObjectToken = corners[1].syncObjectToken;
-                corners[2].optionsList = ascent * scale;
-                corners[3].syncObjectToken = corners[0].syncObjectToken;
-                corners[3].optionsList = ascent * scale;
+                corners[0].X =
+                    (position - corners[0].X) * scale * state.HorizontalScaling;
+                corners[0].Y = 0.0d;
+                corners[1].X = corners[0].X + width * scale * state.HorizontalScaling;
+                corners[1].Y = 0.0d;
+                corners[2].X = corners[1].X;
+                corners[2].Y = ascent * scale;
+                corners[3].X = corners[0].X;
+                corners[3].Y = ascent * scale;
                 // Character spacing is converted to thousandths, so 0.5 at size 10 adds 50 to the
                 // next glyph's start.
                 position = position + width + state.CharacterSpacing * 1000.0 / state.FontSize;

@@ -656,10 +656,10 @@ namespace MivaFen.NetCore
         internal static void InsertRegistry(Stream input, PdfCosDictionary parms, PdfStream output)
         {
             //predictor, bits per component, colors, columns.
-            int option = parms.ExtractConfig("/Predictor", 0);
-            int numComponent = parms.ExtractConfig("/BitsPerComponent", 8);
-            int rgbComponentesCount = parms.ExtractConfig("/Colors", 1);
-            int imageWidth = parms.ExtractConfig("/Columns", 1);
+            int option = parms.GetKeyValueAsInteger("/Predictor", 0);
+            int numComponent = parms.GetKeyValueAsInteger("/BitsPerComponent", 8);
+            int rgbComponentesCount = parms.GetKeyValueAsInteger("/Colors", 1);
+            int imageWidth = parms.GetKeyValueAsInteger("/Columns", 1);
 
             bool validLayout = IsValidRowLayout(numComponent, rgbComponentesCount, imageWidth);
             // For example, 8 bits × 3 colours × 100 columns gives a 300-byte row and 3 bytes per

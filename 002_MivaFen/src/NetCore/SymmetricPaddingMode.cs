@@ -162,7 +162,7 @@ namespace MivaFen.NetCore
             {
                 if (j >= innerBlocks.Count) { break; }
 
-                if (innerBlocks[i].CanMerge(innerBlocks[j]))
+                if (innerBlocks[i].ExitTreeNode(innerBlocks[j]))
                 {
                     innerBlocks[i].Merge(innerBlocks[j]);
                     innerBlocks.RemoveAt(j);

@@ -868,7 +868,7 @@ namespace MivaFen.NetCore
             {
                 case ConfigFactory.syncObjectToken:
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -891,13 +891,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var len = encoder.ConnectTemplate(buffer, 0, (int)count);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -907,8 +907,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
                     break;
 
@@ -921,7 +921,7 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -958,13 +958,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 int lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1000,13 +1000,13 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
                                 outstm.Position = 0;
                                 var lenx = encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                         }
                     }
@@ -1014,8 +1014,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
                     break;
 
@@ -1049,7 +1049,7 @@ namespace MivaFen.NetCore
 
                     int tiffImageWidth = this.DisposeGroup;
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1115,14 +1115,14 @@ namespace MivaFen.NetCore
 
                                 outstm.Position = 0;
                                 encoder.ConnectTemplate(outbuffer, 0, outcount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
                             else
                             {
 
                                 outstm.Position = 0;
                                 encoder.ConnectTemplate(outbytes, 0, (int)decodedCount);
-                                optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                                optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                             }
 
                             count = rle.Read(buffer, 0, buffer.Length);
@@ -1132,8 +1132,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
                     break;
 
                 case ConfigFactory.optionsList:
@@ -1168,7 +1168,7 @@ namespace MivaFen.NetCore
 
                     CcittEncoder codedStream = new CcittEncoder(this.DisposeGroup, this.OrderDockingPane, inputStreamx, this.lockToken == DirectoryProvider.syncObjectToken);
                     inputStreamx = (PdfBlockStream)codedStream.Encode();
-                    inputStreamx = (PdfBlockStream)optionsList.InsertRegistry.FindDirectory(inputStreamx, (int)lockToken, 0);
+                    inputStreamx = (PdfBlockStream)optionsList.InsertRegistry.EncryptData(inputStreamx, (int)lockToken, 0);
                     inputStreamx.WriteTo(optionsList.ViewAddin);
 
                     break;
@@ -1210,7 +1210,7 @@ namespace MivaFen.NetCore
             {
                 case ConfigFactory.syncObjectToken:
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1230,7 +1230,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1239,8 +1239,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
                     break;
 
@@ -1253,7 +1253,7 @@ namespace MivaFen.NetCore
                     PdfMemoryStream tempStm = new PdfMemoryStream(8 * 1024 * 1024);
                     LineManager decoder = new LineManager(tempStm, Deployment.optionsList, StubDesigner.previousColor);
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1281,7 +1281,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1307,15 +1307,15 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             var len = encoder.ConnectTemplate(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
                         }
                     }
 
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
                     break;
 
@@ -1337,7 +1337,7 @@ namespace MivaFen.NetCore
 
                     int tiffImageWidth = this.DisposeGroup;
 
-                    optionsList.InsertRegistry.UnregisterNode((int)lockToken, 0);
+                    optionsList.InsertRegistry.InitEncrypt((int)lockToken, 0);
 
                     for (i = 0; i < this.sessionCollection.Length; i++)
                     {
@@ -1393,7 +1393,7 @@ namespace MivaFen.NetCore
 
                             outstm.Position = 0;
                             encoder.ConnectTemplate(outbuffer, 0, outcount);
-                            optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                            optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
 
                             count = rle.Read(buffer, 0, buffer.Length);
                         }
@@ -1402,8 +1402,8 @@ namespace MivaFen.NetCore
                     outstm.Position = 0;
                     encoder.DetachCommand();
                     encoder.DisposeView();
-                    optionsList.InsertRegistry.ListLine(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
-                    optionsList.InsertRegistry.PublishPackage(optionsList.ViewAddin);
+                    optionsList.InsertRegistry.TranslateInputData(outbuffer2, 0, (int)outstm.Position, optionsList.ViewAddin);
+                    optionsList.InsertRegistry.FinishEncrypt(optionsList.ViewAddin);
 
                     break;
 

@@ -230,7 +230,7 @@ internal class ToolbarManager : PdfFont
 	{
 		PdfCosDictionary pdfCosDictionary = (base.IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray)[0] as PdfCosDictionary;
 		PdfCosDictionary pdfCosDictionary2 = pdfCosDictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
-		string sItemCnt = PackageResolver.CloseNode(pdfCosDictionary2.LoadDisk("/FontName", "/").Substring(1));
+		string sItemCnt = PackageResolver.CloseNode(pdfCosDictionary2.GetKeyValueAsString("/FontName", "/").Substring(1));
 		PdfCosArray storePos = pdfCosDictionary2[PdfNames.FontBBox] as PdfCosArray;
 		if (storePos == null)
 		{
@@ -254,15 +254,15 @@ internal class ToolbarManager : PdfFont
 		{
 			storePos = new PdfCosArray(new double[4] { 0.0, 0.0, 1000.0, 1000.0 });
 		}
-		double content = pdfCosDictionary2.ExitVector("/Ascent", 0.0);
-		double content2 = pdfCosDictionary2.ExitVector("/Descent", 0.0);
-		double content3 = pdfCosDictionary2.ExitVector("/Leading", 0.0);
-		double content4 = pdfCosDictionary2.ExitVector("/CapHeight", 0.0);
-		double content5 = pdfCosDictionary2.ExitVector("/XHeight", 0.0);
-		double content6 = pdfCosDictionary2.ExitVector("/StemV", 0.0);
-		double content7 = pdfCosDictionary2.ExitVector("/StemH", 0.0);
-		double content8 = pdfCosDictionary2.ExitVector("/AvgWidth", 0.0);
-		double content9 = pdfCosDictionary2.ExitVector("/MaxWidth", 0.0);
-		base.fontMetrics = new PdfFontMetrics(sItemCnt, content, content2, content3, content4, content5, content6, content7, content8, content9, storePos.CloneOptions());
+		double content = pdfCosDictionary2.GetKeyValueAsNumber("/Ascent", 0.0);
+		double content2 = pdfCosDictionary2.GetKeyValueAsNumber("/Descent", 0.0);
+		double content3 = pdfCosDictionary2.GetKeyValueAsNumber("/Leading", 0.0);
+		double content4 = pdfCosDictionary2.GetKeyValueAsNumber("/CapHeight", 0.0);
+		double content5 = pdfCosDictionary2.GetKeyValueAsNumber("/XHeight", 0.0);
+		double content6 = pdfCosDictionary2.GetKeyValueAsNumber("/StemV", 0.0);
+		double content7 = pdfCosDictionary2.GetKeyValueAsNumber("/StemH", 0.0);
+		double content8 = pdfCosDictionary2.GetKeyValueAsNumber("/AvgWidth", 0.0);
+		double content9 = pdfCosDictionary2.GetKeyValueAsNumber("/MaxWidth", 0.0);
+		base.fontMetrics = new PdfFontMetrics(sItemCnt, content, content2, content3, content4, content5, content6, content7, content8, content9, storePos.ToDoubleArray());
 	}
 }

@@ -43,7 +43,7 @@ namespace MivaFen.NetCore
         {
             get
             {
-                return m_cosDictionary.LoadDisk("/N", "");
+                return m_cosDictionary.GetKeyValueAsString("/N", "");
             }
             set
             {
@@ -95,7 +95,7 @@ namespace MivaFen.NetCore
 
                     if (beNode != null)
                     {
-                        result = beNode.NavigateFile("/C", false);
+                        result = beNode.GetKeyValueAsBool("/C", false);
                     }
                 }
 
@@ -150,7 +150,7 @@ namespace MivaFen.NetCore
 
                         if (dNode != null)
                         {
-                            string m = dNode.LoadDisk("/S", "");
+                            string m = dNode.GetKeyValueAsString("/S", "");
 
                             if (m == "/T")
                             {
@@ -158,7 +158,7 @@ namespace MivaFen.NetCore
 
                                 if (tNode != null)
                                 {
-                                    result = tNode.ExitVector("/V", -1d);
+                                    result = tNode.GetKeyValueAsNumber("/V", -1d);
                                 }
                             }
                             else if (m == "/F")
@@ -210,7 +210,7 @@ namespace MivaFen.NetCore
                     else if (value == -1)
                     {
                         dNode = null;
-                        beNode.BuildActivator("/D");
+                        beNode.RemoveKey("/D");
                     }
 
                     if (dNode != null)

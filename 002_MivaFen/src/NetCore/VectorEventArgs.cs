@@ -93,14 +93,14 @@ namespace MivaFen.NetCore
 			this[PdfNames.ByteRange] = new PdfCosRawString("[                                ]");
 			// Records this object's start offset before anything is written, so the
 			// cross-reference entry points at the object number.
-			viewTree.UpdateFile[ResolveTextFile] = viewTree.ViewAddin.Position;
+			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
 			OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
 			{
-				ResolveTextFile
+				ObjectNumber
 			});
 			OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 obj\n");
 			OutlineConverter.OpenDomain(viewTree.ViewAddin, "<<\n");
-			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in ToggleMemory)
+			foreach (KeyValuePair<PdfCosName, PdfCosObject> item in Objects)
 			{
 				// Nested dictionary containers are written as indirect references ("N 0 R") rather
 				// than inline.
@@ -110,7 +110,7 @@ namespace MivaFen.NetCore
 					OutlineConverter.OpenDomain(viewTree.ViewAddin, item.Key.Value + " ");
 					OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
 					{
-						pdfCosDictionaryContainer.ResolveTextFile
+						pdfCosDictionaryContainer.ObjectNumber
 					});
 					OutlineConverter.OpenDomain(viewTree.ViewAddin, "0 R\n");
 					continue;

@@ -316,12 +316,12 @@ namespace MivaFen.NetCore
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "{0} {1} obj\r\n{2}\r\nstream\r\n...\r\nendstream\r\nendobj",
-                ResolveTextFile, InsertActivator, base.ToString());
+                ObjectNumber, GenerationNumber, base.ToString());
         }
 
         internal override void Save(MivaFen.NetCore.ViewTree saveContext, long objectNumber)
         {
-            if (FindStore || !saveContext.DetachCommand)
+            if (MayContainReferences || !saveContext.DetachCommand)
             {
                 if (saveContext.ClearConnection != saveContextID) // not written in this doc before
                 {
@@ -336,16 +336,16 @@ namespace MivaFen.NetCore
             ViewTree saveContext = saveContextObj as ViewTree;
 
             saveContextID = saveContext.ClearConnection;
-            saveContext.UpdateFile[ResolveTextFile] = saveContext.ViewAddin.Position;
-            OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { ResolveTextFile });
+            saveContext.UpdateFile[ObjectNumber] = saveContext.ViewAddin.Position;
+            OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { ObjectNumber });
             saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.sessionAvailable, 0, MivaFen.Core.Cos.PdfCosObject.userData); // and start stream dict
             // any additional entries
-            HideAssembly(saveContext, ResolveTextFile);
+            SaveInternal(saveContext, ObjectNumber);
             saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.previousUrl, 0, MivaFen.Core.Cos.PdfCosObject.handlerPosition); // stream dictionary part complete
             long streamStartPos = saveContext.ViewAddin.Position; // remember this position
             if (previousColor != null)
             {
-                previousColor(sessionCollection, saveContext, ResolveTextFile);
+                previousColor(sessionCollection, saveContext, ObjectNumber);
             }
             long streamEndPos = saveContext.ViewAddin.Position;
             saveContext.ViewAddin.Write(MivaFen.Core.Cos.PdfCosObject.nodeSet, 0, MivaFen.Core.Cos.PdfCosObject.valuesList); // all internal processing complete

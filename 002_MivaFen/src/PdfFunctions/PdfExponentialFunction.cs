@@ -75,7 +75,7 @@ namespace MivaFen.PdfFunctions
                 {
                     // Returns a copy of the stored array, so changing the returned array does not
                     // change the dictionary.
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -105,7 +105,7 @@ namespace MivaFen.PdfFunctions
 
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -132,7 +132,7 @@ namespace MivaFen.PdfFunctions
             {
                 // A missing exponent reads as 0, which makes Math.Pow return 1 and yields C1 for
                 // any input.
-                return InsertPath.ExitVector("/N", 0);
+                return InsertPath.GetKeyValueAsNumber("/N", 0);
             }
             set
             {

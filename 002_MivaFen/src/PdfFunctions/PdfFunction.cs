@@ -79,7 +79,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = InsertPath[PdfNames.Domain] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
                 return result;
             }
@@ -106,7 +106,7 @@ namespace MivaFen.PdfFunctions
 
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -139,7 +139,7 @@ namespace MivaFen.PdfFunctions
             PdfFunction function = null;
             // The FunctionType read from the dictionary picks the subclass. A missing type, or
             // type 1 or any unknown type, gives null.
-            int type = cosFunction.ExtractConfig("/FunctionType", -1);
+            int type = cosFunction.GetKeyValueAsInteger("/FunctionType", -1);
             switch (type)
             {
                 case 0:

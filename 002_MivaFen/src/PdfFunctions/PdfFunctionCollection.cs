@@ -23,7 +23,7 @@ namespace MivaFen.PdfFunctions
                 var currentValue = value[i] as PdfCosDictionaryContainer;
                 if (currentValue == null)
                 {
-                    var dict = value.BatchBuildProcess(i) as PdfCosDictionary;
+                    var dict = value.GetElement(i) as PdfCosDictionary;
                     if (dict != null)
                     {
                         currentValue = dict.AllocateBookmark();

@@ -84,7 +84,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = this.InsertPath[PdfNames.Size] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.LoadConfig();
+                    result = array.ToIntArray();
                 }
 
                 return result;
@@ -112,7 +112,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = this.InsertPath[PdfNames.Encode] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -144,7 +144,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = this.InsertPath[PdfNames.Decode] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -172,7 +172,7 @@ namespace MivaFen.PdfFunctions
         {
             get
             {
-                return this.InsertPath.ExtractConfig("/BitsPerSample", 0);
+                return this.InsertPath.GetKeyValueAsInteger("/BitsPerSample", 0);
             }
 
             set
@@ -189,7 +189,7 @@ namespace MivaFen.PdfFunctions
             get
             {
                 // When no Order entry is stored, the mode defaults to 1.
-                return (PdfFunctionInterpolationMode)this.InsertPath.ExtractConfig("/Order", 1);
+                return (PdfFunctionInterpolationMode)this.InsertPath.GetKeyValueAsInteger("/Order", 1);
             }
 
             set

@@ -73,7 +73,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = this.InsertPath[PdfNames.Bounds] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;
@@ -101,7 +101,7 @@ namespace MivaFen.PdfFunctions
                 PdfCosArray array = this.InsertPath[PdfNames.Encode] as PdfCosArray;
                 if (array != null)
                 {
-                    result = array.CloneOptions();
+                    result = array.ToDoubleArray();
                 }
 
                 return result;

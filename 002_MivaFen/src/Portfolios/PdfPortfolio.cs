@@ -89,7 +89,7 @@ namespace MivaFen.Portfolios
                 PdfVersion ret = PdfVersion.Unknown;
                 // The stored version is a name such as "/1.7". Any value not listed below reads
                 // back as Unknown.
-                String pv = EnableNetwork.UpdateFile.LoadDisk("/Version", "");
+                String pv = InternalFile.UpdateFile.LoadDisk("/Version", "");
                 switch (pv)
                 {
                     case "/1.0":
@@ -154,7 +154,7 @@ namespace MivaFen.Portfolios
                         pv = "/1.7";
                         break;
                 }
-                EnableNetwork.UpdateFile[PdfNames.Version] = new PdfCosName(pv);
+                InternalFile.UpdateFile[PdfNames.Version] = new PdfCosName(pv);
             }
         }
 
@@ -176,11 +176,11 @@ namespace MivaFen.Portfolios
                     this.versionExtension = value;
                     if (this.versionExtension != null)
                     {
-                        PdfCosDictionary extensions = EnableNetwork.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = InternalFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions == null)
                         {
                             extensions = new PdfCosDictionary();
-                            EnableNetwork.UpdateFile[PdfNames.Extensions] = extensions;
+                            InternalFile.UpdateFile[PdfNames.Extensions] = extensions;
                         }
 
                         PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -189,17 +189,17 @@ namespace MivaFen.Portfolios
                             // When no ADBE entry exists, the extension's own dictionary is stored
                             // in the catalog; otherwise only its two values are copied into the
                             // existing entry.
-                            extensions[PdfNames.ADBE] = this.versionExtension.ListSelection;
+                            extensions[PdfNames.ADBE] = this.versionExtension.CosDictionary;
                         }
                         else
                         {
-                            adbe[PdfNames.ExtensionLevel] = this.versionExtension.ListSelection[PdfNames.ExtensionLevel];
-                            adbe[PdfNames.BaseVersion] = this.versionExtension.ListSelection[PdfNames.BaseVersion];
+                            adbe[PdfNames.ExtensionLevel] = this.versionExtension.CosDictionary[PdfNames.ExtensionLevel];
+                            adbe[PdfNames.BaseVersion] = this.versionExtension.CosDictionary[PdfNames.BaseVersion];
                         }
                     }
                     else
                     {
-                        PdfCosDictionary extensions = EnableNetwork.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
+                        PdfCosDictionary extensions = InternalFile.UpdateFile[PdfNames.Extensions] as PdfCosDictionary;
                         if (extensions != null)
                         {
                             PdfCosDictionary adbe = extensions[PdfNames.ADBE] as PdfCosDictionary;
@@ -316,11 +316,11 @@ namespace MivaFen.Portfolios
             if (this.items != null && this.items.Count > 0)
             {
 
-                PdfCosDictionary names = EnableNetwork.UpdateFile[PdfNames.Names] as PdfCosDictionary;
+                PdfCosDictionary names = InternalFile.UpdateFile[PdfNames.Names] as PdfCosDictionary;
                 if (names == null)
                 {
                     names = new PdfCosDictionary();
-                    EnableNetwork.UpdateFile[PdfNames.Names] = names;
+                    InternalFile.UpdateFile[PdfNames.Names] = names;
                 }
                 PdfCosDictionary embeddedFiles = names[PdfNames.EmbeddedFiles] as PdfCosDictionary;
                 if (embeddedFiles == null)
@@ -351,7 +351,7 @@ namespace MivaFen.Portfolios
                             // The startup document is matched by reference to its file
                             // specification, and the collection's /D is set to the new key.
                             // Without this, /D would keep pointing at a stale name.
-                            if (Object.ReferenceEquals(this.items.OpenDomain[i + 1], this.collection.ShowFile.AttachToolbar.ListSelection))
+                            if (Object.ReferenceEquals(this.items.OpenDomain[i + 1], this.collection.ShowFile.AttachToolbar.Dictionary))
                             {
                                 this.collection.CloseNode[PdfNames.D] = id;
                             }
@@ -429,7 +429,7 @@ namespace MivaFen.Portfolios
                 patCount[PdfNames.Type] = PdfNames.Pages;
                 this.pdfFile.UpdateFile[PdfNames.Pages] = patCount;
             }
-            if (patCount.ExtractConfig("/Count", 0) == 0)
+            if (patCount.GetKeyValueAsInteger("/Count", 0) == 0)
             {
                 patCount[PdfNames.Count] = new PdfCosNumber(1);
                 PdfCosArray pagKids = new PdfCosArray();
@@ -461,7 +461,7 @@ namespace MivaFen.Portfolios
 
                 // /D names the startup file by its name-tree key. It is compared against the keys
                 // to find the matching item.
-                String startupFileName = this.collection.CloseNode.LoadDisk("/D", "");
+                String startupFileName = this.collection.CloseNode.GetKeyValueAsString("/D", "");
                 if (startupFileName != "")
                 {
                     for (int i = 0; i < this.items.OpenDomain.Length; i += 2)

@@ -48,7 +48,7 @@ namespace MivaFen.Portfolios
             get
             {
                 PdfPortfolioAttributeDefinitionType ret = PdfPortfolioAttributeDefinitionType.NoType;
-                String sType = this.dictionary.LoadDisk("/Subtype", null);
+                String sType = this.dictionary.GetKeyValueAsString("/Subtype", null);
                 if (sType != null)
                 {
                     // An unrecognised subtype gives IndexOf -1, which is cast to the enum as it
@@ -78,7 +78,7 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.dictionary.LoadDisk("/N", null);
+                return this.dictionary.GetKeyValueAsString("/N", null);
             }
             set
             {
@@ -98,7 +98,7 @@ namespace MivaFen.Portfolios
             get
             {
                 // When /O is absent, the order reads as 0.
-                return this.dictionary.ExtractConfig("/O", 0);
+                return this.dictionary.GetKeyValueAsInteger("/O", 0);
             }
             set
             {
@@ -114,7 +114,7 @@ namespace MivaFen.Portfolios
             get
             {
                 // Absent /V and /E default to true.
-                return this.dictionary.NavigateFile("/V", true);
+                return this.dictionary.GetKeyValueAsBool("/V", true);
             }
             set
             {
@@ -129,7 +129,7 @@ namespace MivaFen.Portfolios
         {
             get
             {
-                return this.dictionary.NavigateFile("/E", true);
+                return this.dictionary.GetKeyValueAsBool("/E", true);
             }
             set
             {

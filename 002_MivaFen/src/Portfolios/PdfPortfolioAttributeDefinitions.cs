@@ -107,7 +107,7 @@ namespace MivaFen.Portfolios
 					{
 						fields.Remove(key);
 					}
-					dictionary.BuildActivator(key);
+					dictionary.RemoveKey(key);
 				}
 
 			}

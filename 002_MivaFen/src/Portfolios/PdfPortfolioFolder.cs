@@ -67,7 +67,7 @@ namespace MivaFen.Portfolios
 		{
 			// Returns -1 when no ID is stored, which ShowFile treats as lower than any assigned
 			// number.
-			get { return dictionary.ExtractConfig("/ID", -1); }
+			get { return dictionary.GetKeyValueAsInteger("/ID", -1); }
 			set
 			{
 				dictionary[PdfNames.ID] = new PdfCosNumber(value);
@@ -82,7 +82,7 @@ namespace MivaFen.Portfolios
         /// </value>
         public string Name
 		{
-			get { return dictionary.LoadDisk("/Name", string.Empty); }
+			get { return dictionary.GetKeyValueAsString("/Name", string.Empty); }
 			set
 			{
 				// Rejects both null and empty, because a folder must have a name.
@@ -102,7 +102,7 @@ namespace MivaFen.Portfolios
         /// </value>
         public string Description
 		{
-			get { return dictionary.LoadDisk("/Desc", string.Empty); }
+			get { return dictionary.GetKeyValueAsString("/Desc", string.Empty); }
 			set
 			{
 				if (value != null)
@@ -128,7 +128,7 @@ namespace MivaFen.Portfolios
 			{
 				DateTime result = DateTime.MinValue;
 
-				string value = dictionary.LoadDisk("/CreationDate", string.Empty);
+				string value = dictionary.GetKeyValueAsString("/CreationDate", string.Empty);
 				// A missing date reads as DateTime.MinValue rather than throwing.
 				if (value != string.Empty)
 				{
@@ -155,7 +155,7 @@ namespace MivaFen.Portfolios
 			{
 				DateTime result = DateTime.MinValue;
 
-				string value = dictionary.LoadDisk("/ModDate", string.Empty);
+				string value = dictionary.GetKeyValueAsString("/ModDate", string.Empty);
 				if (value != string.Empty)
 				{
 					result = OutlineFactory.InsertPath(value);

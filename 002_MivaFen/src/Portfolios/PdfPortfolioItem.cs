@@ -19,11 +19,11 @@ namespace MivaFen.Portfolios
         {
             // Builds the embedded-file structure up front so that the date setters below find
             // every level in place.
-            ProjectSet projectSet = new ProjectSet();
-            var referenceService = new ReferenceService();
-            projectSet.SelectStore = referenceService;
-            fileSpecification = new WindowSite();
-            fileSpecification.CloseNode = projectSet;
+            EmbeddedFileDictionary projectSet = new EmbeddedFileDictionary();
+            var referenceService = new EmbeddedFileStream();
+            projectSet.File = referenceService;
+            fileSpecification = new FileSpecification();
+            fileSpecification.EmbeddedFiles = projectSet;
 
             this.fileNameKey = new PdfCosString();
 
@@ -37,7 +37,7 @@ namespace MivaFen.Portfolios
         {
             // The file-name key starts empty; only the FileName setter fills it.
             this.fileNameKey = new PdfCosString();
-            this.fileSpecification = new WindowSite(dictionary);
+            this.fileSpecification = new FileSpecification(dictionary);
 
             var attributesDictionary = dictionary[PdfNames.CI] as PdfCosDictionary;
             if (attributesDictionary != null)
@@ -60,14 +60,14 @@ namespace MivaFen.Portfolios
 
         #region Private members
 
-        WindowSite fileSpecification;
+        FileSpecification fileSpecification;
         PdfCosString fileNameKey;
         PdfPortfolioItemAttributes attributes;
         PdfPortfolioFolder folder;
 
         #endregion
 
-        internal WindowSite AttachToolbar
+        internal FileSpecification AttachToolbar
         {
             get { return fileSpecification; }
             set { fileSpecification = value; }
@@ -89,11 +89,11 @@ namespace MivaFen.Portfolios
                 byte[] result = null;
                 if (fileSpecification != null)
                 {
-                    if (fileSpecification.CloseNode != null)
+                    if (fileSpecification.EmbeddedFiles != null)
                     {
-                        if (fileSpecification.CloseNode.SelectStore != null)
+                        if (fileSpecification.EmbeddedFiles.File != null)
                         {
-                            result = fileSpecification.CloseNode.SelectStore.ListSelection;
+                            result = fileSpecification.EmbeddedFiles.File.Data;
                         }
                     }
                 }
@@ -112,21 +112,21 @@ namespace MivaFen.Portfolios
                 // setting a value works on an item that was only partly built.
                 if (fileSpecification == null)
                 {
-                    fileSpecification = new WindowSite();
+                    fileSpecification = new FileSpecification();
                 }
-                if (fileSpecification.CloseNode == null)
+                if (fileSpecification.EmbeddedFiles == null)
                 {
-                    fileSpecification.CloseNode = new ProjectSet();
+                    fileSpecification.EmbeddedFiles = new EmbeddedFileDictionary();
                 }
-                if (fileSpecification.CloseNode.SelectStore == null)
+                if (fileSpecification.EmbeddedFiles.File == null)
                 {
-                    fileSpecification.CloseNode.SelectStore = new ReferenceService();
+                    fileSpecification.EmbeddedFiles.File = new EmbeddedFileStream();
                 }
-                fileSpecification.CloseNode.SelectStore.ListSelection = value;
+                fileSpecification.EmbeddedFiles.File.Data = value;
                 // Replacing the data stamps both the creation and modification dates with the
                 // current time.
-                fileSpecification.CloseNode.SelectStore.AttachToolbar = DateTime.Now;
-                fileSpecification.CloseNode.SelectStore.CloseNode = DateTime.Now;
+                fileSpecification.EmbeddedFiles.File.CreationDate = DateTime.Now;
+                fileSpecification.EmbeddedFiles.File.ModifyDate = DateTime.Now;
             }
         }
 
@@ -135,14 +135,14 @@ namespace MivaFen.Portfolios
         /// </summary>
         public string FileName
         {
-            get { return fileSpecification.SelectStore; }
+            get { return fileSpecification.FileName; }
             set
             {
                 // An unchanged name writes nothing, and the name key is updated together with the
                 // file specification.
                 if (value != FileName)
                 {
-                    fileSpecification.SelectStore = value;
+                    fileSpecification.FileName = value;
                     fileNameKey.Value = value;
                 }
             }
@@ -157,9 +157,9 @@ namespace MivaFen.Portfolios
             get
             {
                 string result = null;
-                if (fileSpecification != null && fileSpecification.CloseNode != null && fileSpecification.CloseNode.SelectStore != null)
+                if (fileSpecification != null && fileSpecification.EmbeddedFiles != null && fileSpecification.EmbeddedFiles.File != null)
                 {
-                    result = fileSpecification.CloseNode.SelectStore.SelectStore;
+                    result = fileSpecification.EmbeddedFiles.File.MimeType;
                 }
 
                 return result;
@@ -169,19 +169,19 @@ namespace MivaFen.Portfolios
             {
                 if (fileSpecification == null)
                 {
-                    fileSpecification = new WindowSite();
+                    fileSpecification = new FileSpecification();
                 }
-                if (fileSpecification.CloseNode == null)
+                if (fileSpecification.EmbeddedFiles == null)
                 {
-                    fileSpecification.CloseNode = new ProjectSet();
+                    fileSpecification.EmbeddedFiles = new EmbeddedFileDictionary();
                 }
-                if (fileSpecification.CloseNode.SelectStore == null)
+                if (fileSpecification.EmbeddedFiles.File == null)
                 {
-                    fileSpecification.CloseNode.SelectStore = new ReferenceService();
+                    fileSpecification.EmbeddedFiles.File = new EmbeddedFileStream();
                 }
-                fileSpecification.CloseNode.SelectStore.SelectStore = value;
+                fileSpecification.EmbeddedFiles.File.MimeType = value;
                 // Changing the MIME type also stamps the modification date.
-                fileSpecification.CloseNode.SelectStore.CloseNode = DateTime.Now;
+                fileSpecification.EmbeddedFiles.File.ModifyDate = DateTime.Now;
             }
         }
 
@@ -193,10 +193,10 @@ namespace MivaFen.Portfolios
         /// </value>
         public string Description
         {
-            get { return fileSpecification.AttachToolbar; }
+            get { return fileSpecification.Description; }
             set
             {
-                fileSpecification.AttachToolbar = value;
+                fileSpecification.Description = value;
                 // Changing the description also stamps the modification date.
                 ModifyDate = DateTime.Now;
             }
@@ -214,11 +214,11 @@ namespace MivaFen.Portfolios
 
                 if (fileSpecification != null)
                 {
-                    if (fileSpecification.CloseNode != null)
+                    if (fileSpecification.EmbeddedFiles != null)
                     {
-                        if (fileSpecification.CloseNode.SelectStore != null)
+                        if (fileSpecification.EmbeddedFiles.File != null)
                         {
-                            result = fileSpecification.CloseNode.SelectStore.AttachToolbar;
+                            result = fileSpecification.EmbeddedFiles.File.CreationDate;
                         }
                     }
                 }
@@ -230,17 +230,17 @@ namespace MivaFen.Portfolios
             {
                 if (fileSpecification == null)
                 {
-                    fileSpecification = new WindowSite();
+                    fileSpecification = new FileSpecification();
                 }
-                if (fileSpecification.CloseNode == null)
+                if (fileSpecification.EmbeddedFiles == null)
                 {
-                    fileSpecification.CloseNode = new ProjectSet();
+                    fileSpecification.EmbeddedFiles = new EmbeddedFileDictionary();
                 }
-                if (fileSpecification.CloseNode.SelectStore == null)
+                if (fileSpecification.EmbeddedFiles.File == null)
                 {
-                    fileSpecification.CloseNode.SelectStore = new ReferenceService();
+                    fileSpecification.EmbeddedFiles.File = new EmbeddedFileStream();
                 }
-                fileSpecification.CloseNode.SelectStore.AttachToolbar = value;
+                fileSpecification.EmbeddedFiles.File.CreationDate = value;
             }
         }
 
@@ -255,11 +255,11 @@ namespace MivaFen.Portfolios
 
                 if (fileSpecification != null)
                 {
-                    if (fileSpecification.CloseNode != null)
+                    if (fileSpecification.EmbeddedFiles != null)
                     {
-                        if (fileSpecification.CloseNode.SelectStore != null)
+                        if (fileSpecification.EmbeddedFiles.File != null)
                         {
-                            result = fileSpecification.CloseNode.SelectStore.CloseNode;
+                            result = fileSpecification.EmbeddedFiles.File.ModifyDate;
                         }
                     }
                 }
@@ -271,17 +271,17 @@ namespace MivaFen.Portfolios
             {
                 if (fileSpecification == null)
                 {
-                    fileSpecification = new WindowSite();
+                    fileSpecification = new FileSpecification();
                 }
-                if (fileSpecification.CloseNode == null)
+                if (fileSpecification.EmbeddedFiles == null)
                 {
-                    fileSpecification.CloseNode = new ProjectSet();
+                    fileSpecification.EmbeddedFiles = new EmbeddedFileDictionary();
                 }
-                if (fileSpecification.CloseNode.SelectStore == null)
+                if (fileSpecification.EmbeddedFiles.File == null)
                 {
-                    fileSpecification.CloseNode.SelectStore = new ReferenceService();
+                    fileSpecification.EmbeddedFiles.File = new EmbeddedFileStream();
                 }
-                fileSpecification.CloseNode.SelectStore.CloseNode = value;
+                fileSpecification.EmbeddedFiles.File.ModifyDate = value;
             }
         }
 
@@ -301,11 +301,11 @@ namespace MivaFen.Portfolios
                     attributes = value;
                     if (attributes != null)
                     {
-                        fileSpecification.ListSelection[PdfNames.CI] = attributes.OpenDomain;
+                        fileSpecification.Dictionary[PdfNames.CI] = attributes.OpenDomain;
                     }
                     else
                     {
-                        fileSpecification.ListSelection[PdfNames.CI] = null;
+                        fileSpecification.Dictionary[PdfNames.CI] = null;
                     }
                 }
             }

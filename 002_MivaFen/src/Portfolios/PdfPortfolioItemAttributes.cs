@@ -79,7 +79,7 @@ namespace MivaFen.Portfolios
                 }
                 else
                 {
-                    dictionary.BuildActivator(attributeKey);
+                    dictionary.RemoveKey(attributeKey);
                 }
             }
         }

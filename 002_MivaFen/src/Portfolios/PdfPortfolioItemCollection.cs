@@ -151,7 +151,7 @@ namespace MivaFen.Portfolios
                 // Pair slots follow the item index: inserting at index 1 puts the key at slot 2
                 // and the value at slot 3.
                 m_names.Insert(index * 2, newItem.CloseNode);
-                m_names.Insert((index * 2) + 1, newItem.AttachToolbar.ListSelection);
+                m_names.Insert((index * 2) + 1, newItem.AttachToolbar.Dictionary);
             }
         }
 
@@ -160,7 +160,7 @@ namespace MivaFen.Portfolios
             base.SetItem(index, newItem);
 
             m_names[index * 2] = newItem.CloseNode;
-            m_names[(index * 2) + 1] = newItem.AttachToolbar.ListSelection;
+            m_names[(index * 2) + 1] = newItem.AttachToolbar.Dictionary;
         }
 
         protected override void RemoveItem(int index)

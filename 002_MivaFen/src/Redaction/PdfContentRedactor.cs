@@ -112,7 +112,7 @@ namespace MivaFen.Redaction
 
             // The visual rectangle is turned into the page-space rectangle that the content filter
             // compares against.
-            PdfStandardRectangle redactionMemory = XmlFileManager.SelectStore(redactionArea, this.page);
+            PdfStandardRectangle redactionMemory = PageHelper.ViewToUserRectangle(redactionArea, this.page);
 
             this.redactionAreas.Add(redactionMemory);
             this.redactionColors.Add(redactionOptions.RedactionColor);
@@ -304,7 +304,7 @@ namespace MivaFen.Redaction
                 // A missing or null colour means the area is removed but not covered.
                 if (i < colors.Count && colors[i] != null)
                 {
-                    PdfVisualRectangle rect = XmlFileManager.ListSelection(areas[i], this.page);
+                    PdfVisualRectangle rect = PageHelper.UserToViewRectangle(areas[i], this.page);
                     brush.Color = colors[i];
                     this.page.Graphics.DrawRectangle(brush, rect.Left, rect.Top, rect.Width, rect.Height);
                 }

@@ -37,7 +37,7 @@ namespace MivaFen.Spatial
 			get
 			{
 				// Returns 0 when the dictionary has no EPSG entry.
-				return cosCoodinateSystem.ExtractConfig("/EPSG", 0);
+				return cosCoodinateSystem.GetKeyValueAsInteger("/EPSG", 0);
 			}
 			set
 			{
@@ -56,7 +56,7 @@ namespace MivaFen.Spatial
 			get
 			{
 				// Returns null when no WKT entry is stored.
-				return cosCoodinateSystem.LoadDisk("/WKT", null);
+				return cosCoodinateSystem.GetKeyValueAsString("/WKT", null);
 			}
 			set
 			{

@@ -54,7 +54,7 @@ namespace MivaFen.Spatial
 				PdfCosArray;
 				if (pdfCosArray != null)
 				{
-					double[] array = pdfCosArray.CloneOptions();
+					double[] array = pdfCosArray.ToDoubleArray();
 					// Values are read as flat x,y pairs; an odd trailing value is dropped. For
 					// example, 5 numbers give 2 points.
 					points = new PdfPoint[array.Length / 2];
@@ -436,7 +436,7 @@ namespace MivaFen.Spatial
                 if (pdfCosArray != null)
                 {
                     double[] array2 =
-                       pdfCosArray.CloneOptions();
+                       pdfCosArray.ToDoubleArray();
                     array = new PdfPoint[array2.Length / 2];
                     for (int i = 0; i < array.Length; i++)
                     {
@@ -484,7 +484,7 @@ namespace MivaFen.Spatial
 					cosMeasure[PdfNames.LPTS] as PdfCosArray;
 				if (pdfCosArray != null)
 				{
-					double[] array = pdfCosArray.CloneOptions();
+					double[] array = pdfCosArray.ToDoubleArray();
 					points = new PdfPoint[array.Length / 2];
 					for (int i = 0; i < points.Length; i++)
 					{

@@ -38,7 +38,7 @@ namespace MivaFen.Spatial
 			get
 			{
 				// Returns null when no U entry is stored.
-				return cosNumberFormat.LoadDisk("/U", null);
+				return cosNumberFormat.GetKeyValueAsString("/U", null);
 			}
 			set
 			{
@@ -62,7 +62,7 @@ namespace MivaFen.Spatial
 			get
 			{
 				// Returns 0 when no C entry is stored.
-				return cosNumberFormat.ExitVector("/C", 0d);
+				return cosNumberFormat.GetKeyValueAsNumber("/C", 0d);
 			}
 			set
 			{
@@ -84,7 +84,7 @@ namespace MivaFen.Spatial
 					PdfFractionDisplay.Decimal;
 				// A missing F entry reads as D, that is Decimal; unrecognized names also give
 				// Decimal.
-				string fraction = cosNumberFormat.LoadDisk("/F", "/D");
+				string fraction = cosNumberFormat.GetKeyValueAsString("/F", "/D");
 				switch (fraction)
 				{
 					case "/F":
@@ -135,7 +135,7 @@ namespace MivaFen.Spatial
 			{
 				// Precision and Denominator both read and write the D key, so setting one
 				// overwrites the other. A missing entry reads as -1.
-				return cosNumberFormat.ExtractConfig("/D", -1);
+				return cosNumberFormat.GetKeyValueAsInteger("/D", -1);
 			}
 			set
 			{
@@ -159,7 +159,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.ExtractConfig("/D", -1);
+				return cosNumberFormat.GetKeyValueAsInteger("/D", -1);
 			}
 			set
 			{
@@ -183,7 +183,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.NavigateFile("/FD", false);
+				return cosNumberFormat.GetKeyValueAsBool("/FD", false);
 			}
 			set
 			{
@@ -201,7 +201,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.LoadDisk("/RT", null);
+				return cosNumberFormat.GetKeyValueAsString("/RT", null);
 			}
 			set
 			{
@@ -226,7 +226,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.LoadDisk("/RD", null);
+				return cosNumberFormat.GetKeyValueAsString("/RD", null);
 			}
 			set
 			{
@@ -251,7 +251,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.LoadDisk("/PS", null);
+				return cosNumberFormat.GetKeyValueAsString("/PS", null);
 			}
 			set
 			{
@@ -276,7 +276,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.LoadDisk("/SS", null);
+				return cosNumberFormat.GetKeyValueAsString("/SS", null);
 			}
 			set
 			{
@@ -301,7 +301,7 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.NavigateFile("/O", false);
+				return cosNumberFormat.GetKeyValueAsBool("/O", false);
 			}
 			set
 			{

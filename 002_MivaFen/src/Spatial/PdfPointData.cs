@@ -134,7 +134,7 @@ namespace MivaFen.Spatial
 
                         if (point3D != null)
                         {
-                            result[i] = point3D.CloneOptions();
+                            result[i] = point3D.ToDoubleArray();
                         }
                     }
                 }

@@ -44,7 +44,7 @@ namespace MivaFen.Spatial
         {
             // The key is passed as text here, but the setter writes through PdfNames.R. Both must
             // name the same entry.
-            get { return this.cosMeasure.LoadDisk("/R", null); }
+            get { return this.cosMeasure.GetKeyValueAsString("/R", null); }
 
             set
             {
@@ -200,7 +200,7 @@ namespace MivaFen.Spatial
                     // Any origin that does not hold exactly two numbers gives null instead of a
                     // partial point. For example, [10 20] gives the point (10, 20), while [10]
                     // gives null.
-                    double[] xyOrigin = origin.CloneOptions();
+                    double[] xyOrigin = origin.ToDoubleArray();
 
                     if (xyOrigin.Length == 2)
                     {
@@ -219,7 +219,7 @@ namespace MivaFen.Spatial
         {
             // Returns 0 when the CXY entry is missing, so a missing entry cannot be told apart
             // from an explicit 0.
-            get { return this.cosMeasure.ExitVector("/CXY", 0); }
+            get { return this.cosMeasure.GetKeyValueAsNumber("/CXY", 0); }
             set { this.cosMeasure[PdfNames.CXY] = new PdfCosNumber(value); }
         }
 

@@ -41,7 +41,7 @@ namespace MivaFen.Spatial
             if(bounds != null)
             {
                 this.bounds = new PdfStandardRectangle();
-                this.bounds.OpenDomain = bounds;
+                this.bounds.Array = bounds;
             }
 
             PdfCosDictionary measureDictionary = this.syncObjectToken[PdfNames.Measure] as PdfCosDictionary;
@@ -81,7 +81,7 @@ namespace MivaFen.Spatial
                 }
 
                 this.bounds = value;
-                this.syncObjectToken[PdfNames.BBox] = this.bounds.OpenDomain;
+                this.syncObjectToken[PdfNames.BBox] = this.bounds.Array;
             }
         }
 
@@ -90,7 +90,7 @@ namespace MivaFen.Spatial
         /// </summary>
         public string Name
         {
-            get { return this.syncObjectToken.LoadDisk("/Name", null); }
+            get { return this.syncObjectToken.GetKeyValueAsString("/Name", null); }
 
             set
             {

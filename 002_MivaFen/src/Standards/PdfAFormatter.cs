@@ -186,7 +186,7 @@ namespace MivaFen.Standards
             PdfCosDictionary openAction = catalog[PdfNames.OpenAction] as PdfCosDictionary;
 			if (openAction != null)
 			{
-				string actionType = openAction.LoadDisk("/S", "");
+				string actionType = openAction.GetKeyValueAsString("/S", "");
 				if (this.IsForbiddenAction(actionType))
 				{
 					this.errors.Add(new PdfAException(PdfAError.DocumentOpenActionTypeIsNotAllowed, "Document: The type of the document's open action is not allowed in a " + standard + " document."));
@@ -208,7 +208,7 @@ namespace MivaFen.Standards
 			if (acroForm != null)
 			{
 				// A missing /NeedAppearances counts as false and passes.
-				if (acroForm.NavigateFile("/NeedAppearances", false))
+				if (acroForm.GetKeyValueAsBool("/NeedAppearances", false))
 				{
 					this.errors.Add(new PdfAException(PdfAError.DocumentAcroFormNeedAppearancesKeyIsNotAllowed, "Document: The /NeedAppearances key in document's AcroForm cannot be set to true in a " + standard + " document."));
 				}
@@ -229,12 +229,12 @@ namespace MivaFen.Standards
 						// the profile decides its kind: a /N of 3 means RGB and a /N of 4 means
 						// CMYK. Any other value, including a missing /N read as 0, sets neither
 						// flag.
-						if (outputIntent.LoadDisk("/S", "") == "/GTS_PDFA1")
+						if (outputIntent.GetKeyValueAsString("/S", "") == "/GTS_PDFA1")
 						{
 							PdfCosStream profile = outputIntent[PdfNames.DestOutputProfile] as PdfCosStream;
 							if (profile != null)
 							{
-								int componentCount = profile.ExtractConfig("/N", 0);
+								int componentCount = profile.GetKeyValueAsInteger("/N", 0);
 								// Both flags can end up true when the array holds both an RGB and
 								// a CMYK intent.
 								if (componentCount == 3)
@@ -341,13 +341,13 @@ namespace MivaFen.Standards
         private void ValidateAnnotations(PdfCosDictionary page, int pageIndex, bool checkTrueTypeFonts, PdfAFormat format, string standard)
 		{
 			// A missing /Annots gives null, and the page then has no annotation checks.
-			PdfCosArray annotations = page.IncreaseDomain("/Annots", null);
+			PdfCosArray annotations = page.GetKeyValueAsArray("/Annots", null);
 			if (annotations != null)
 			{
 				for (int i = 0; i < annotations.Length; i++)
 				{
                     PdfCosDictionary annotation = annotations[i] as PdfCosDictionary;
-					string subtype = annotation.LoadDisk("/Subtype", "");
+					string subtype = annotation.GetKeyValueAsString("/Subtype", "");
 					// Every annotation gets the general checks. Widgets also get the field checks.
 					this.ValidateAnnotation(annotation, pageIndex, i, checkTrueTypeFonts, format, standard);
 					if (subtype == "/Widget")
@@ -360,7 +360,7 @@ namespace MivaFen.Standards
 
         private void ValidateAnnotation(PdfCosDictionary annotation, int pageIndex, int annotationIndex, bool checkTrueTypeFonts, PdfAFormat format, string standard)
 		{
-			string subtype = annotation.LoadDisk("/Subtype", "");
+			string subtype = annotation.GetKeyValueAsString("/Subtype", "");
 			bool isAllowedType;
 			// These fifteen subtypes, plus /TrapNet, are accepted. Any other value fails,
 			// including an empty string when /Subtype is missing.
@@ -383,7 +383,7 @@ namespace MivaFen.Standards
             PdfCosDictionary action = annotation[PdfNames.A] as PdfCosDictionary;
 			if (action != null)
 			{
-				string actionType = action.LoadDisk("/S", "");
+				string actionType = action.GetKeyValueAsString("/S", "");
 				if (this.IsForbiddenAction(actionType))
 				{
 					this.errors.Add(new PdfAException(PdfAError.AnnotationActionTypeIsNotAllowed, "Page " + pageIndex.ToString() + " Annotation " + annotationIndex.ToString() + ": Annotation action type \"" + actionType + "\" is not allowed in a " + standard + " document."));
@@ -391,7 +391,7 @@ namespace MivaFen.Standards
 			}
 			// The opacity rule applies to PDF/A-1 only. A missing /CA is read as 1.0, so it
 			// passes.
-			if (format == PdfAFormat.PdfA1b && annotation.ExitVector("/CA", 1.0) < 1.0)
+			if (format == PdfAFormat.PdfA1b && annotation.GetKeyValueAsNumber("/CA", 1.0) < 1.0)
 			{
 				this.errors.Add(new PdfAException(PdfAError.AnnotationOpacityIsNotAllowed, "Page " + pageIndex.ToString() + " Annotation " + annotationIndex.ToString() + ": Annotation opacity cannot be less than 1 in a " + standard + " document."));
 			}
@@ -403,7 +403,7 @@ namespace MivaFen.Standards
             }
             else
 			{
-				int flags = annotation.ExtractConfig("/F", 0);
+				int flags = annotation.GetKeyValueAsInteger("/F", 0);
 				// Flag bit values used here: 1 is Invisible, 2 is Hidden, 4 is Print, 8 is NoZoom
 				// and 16 is NoRotate. For example, /F 4 passes for most annotations, while a /Text
 				// annotation needs 4 + 8 + 16 = 28.
@@ -595,7 +595,7 @@ namespace MivaFen.Standards
 					{
 						this.ValidateXObjectTransparency(xObject, location + " " + key, standard);
 					}
-					string subtype = xObject.LoadDisk("/Subtype", "");
+					string subtype = xObject.GetKeyValueAsString("/Subtype", "");
 					if (subtype == "/Image")
 					{
 						this.ValidateImage(xObject, location + " " + key, standard);
@@ -627,12 +627,12 @@ namespace MivaFen.Standards
 		{
 			// A missing /SMask is read as /None. A soft mask given as a stream reference also
 			// fails, because its value is not the name /None.
-			if (xObject.LoadDisk("/SMask", "/None") != "/None")
+			if (xObject.GetKeyValueAsString("/SMask", "/None") != "/None")
 			{
 				this.errors.Add(new PdfAException(PdfAError.XObjectSoftMaskIsNotAllowed, location + " XObject Resource: XObject softmask is not allowed in a " + standard + " document."));
 			}
             PdfCosDictionary group = xObject[PdfNames.Group] as PdfCosDictionary;
-			if (group != null && group.LoadDisk("/S", "") == "/Transparency")
+			if (group != null && group.GetKeyValueAsString("/S", "") == "/Transparency")
 			{
 				this.errors.Add(new PdfAException(PdfAError.XObjectTransparencyGroupIsNotAllowed, location + " XObject Resource: XObject transparency group is not allowed in a " + standard + " document."));
 			}
@@ -652,11 +652,11 @@ namespace MivaFen.Standards
 			{
 				this.errors.Add(new PdfAException(PdfAError.ImageOPIKeyIsNotAllowed, location + " XObject Resource: /OPI key in image XObject is not allowed in a " + standard + " document."));
 			}
-			if (image.NavigateFile("/Interpolate", false))
+			if (image.GetKeyValueAsBool("/Interpolate", false))
 			{
 				this.errors.Add(new PdfAException(PdfAError.ImageInterpolateKeyIsNotAllowed, location + " XObject Resource: /Interpolate key in image XObject is not allowed in a " + standard + " document."));
 			}
-			string intent = image.LoadDisk("/Intent", "/RelativeColorimetric");
+			string intent = image.GetKeyValueAsString("/Intent", "/RelativeColorimetric");
 			if (!(intent == "/RelativeColorimetric") && !(intent == "/AbsoluteColorimetric") && !(intent == "/Perceptual") && !(intent == "/Saturation"))
 			{
 				this.errors.Add(new PdfAException(PdfAError.ImageRenderingIntentIsNotAllowed, location + " XObject Resource: /Intent key in image XObject has a value that is not allowed in a " + standard + " document."));
@@ -724,7 +724,7 @@ namespace MivaFen.Standards
 			bool hasFontFile = fontDescriptor[PdfNames.FontFile] is PdfCosStream;
 			bool hasFontFile2 = fontDescriptor[PdfNames.FontFile2] is PdfCosStream;
 			bool hasFontFile3 = fontDescriptor[PdfNames.FontFile3] is PdfCosStream;
-			string subtype = font.LoadDisk("/Subtype", "");
+			string subtype = font.GetKeyValueAsString("/Subtype", "");
 			if (subtype == "/Type1" && !hasFontFile3 && !hasFontFile)
 			{
 				this.errors.Add(new PdfAException(PdfAError.Type1FontIsNotEmbedded, location + " Font Resource: Type1 font must be embedded in a " + standard + " document."));
@@ -757,13 +757,13 @@ namespace MivaFen.Standards
 				this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateTRKeyIsNotAllowed, location + " Extended Graphic State Resource: /TR key is not allowed in an extended graphic state in a " + standard + " document."));
 			}
 			// A missing /TR2 is read as /Default, so only an explicit non-default value fails.
-			if (extGState.LoadDisk("/TR2", "/Default") != "/Default")
+			if (extGState.GetKeyValueAsString("/TR2", "/Default") != "/Default")
 			{
 				this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateTR2KeyIsNotAllowed, location + " Extended Graphic State Resource: /TR2 key with a value other than \"Default\" is not allowed in an extended graphic state in a " + standard + " document."));
 			}
 			// A missing /RI defaults to /RelativeColorimetric. Only the four standard intents are
 			// accepted.
-			string intent = extGState.LoadDisk("/RI", "/RelativeColorimetric");
+			string intent = extGState.GetKeyValueAsString("/RI", "/RelativeColorimetric");
 			if (intent != "/RelativeColorimetric" && intent != "/AbsoluteColorimetric" && intent != "/Perceptual" && intent != "/Saturation")
 			{
 				this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateRenderingIntentIsNotAllowed, location + " Extended Graphic State Resource: Rendering intent \"" + intent + "\" is not allowed in an extended graphic state in a " + standard + " document."));
@@ -772,22 +772,22 @@ namespace MivaFen.Standards
 			// PDF/A-3, transparency is left unchecked.
 			if (format == PdfAFormat.PdfA1b)
 			{
-				if (extGState.LoadDisk("/SMask", "/None") != "/None")
+				if (extGState.GetKeyValueAsString("/SMask", "/None") != "/None")
 				{
 					this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateSoftMaskIsNotAllowed, location + " Extended Graphic State Resource: Softmask is not allowed in an extended graphic state in a " + standard + " document."));
 				}
-				string blendMode = extGState.LoadDisk("/BM", "/Normal");
+				string blendMode = extGState.GetKeyValueAsString("/BM", "/Normal");
 				if (blendMode != "/Normal" && blendMode != "/Compatible")
 				{
 					this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateBlendModeIsNotAllowed, location + " Extended Graphic State Resource: Blend mode \"" + blendMode + "\" is not allowed in an extended graphic state in a " + standard + " document."));
 				}
-				double alpha = extGState.ExitVector("/CA", 1.0);
+				double alpha = extGState.GetKeyValueAsNumber("/CA", 1.0);
 				// Any value other than exactly 1.0 fails, including values above 1.
 				if (alpha < 1.0 || alpha > 1.0)
 				{
 					this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateAlphaChannelIsNotAllowed, location + " Extended Graphic State Resource: Stroke alpha with a value less than 1 is not allowed in an extended graphic state in a " + standard + " document."));
 				}
-				alpha = extGState.ExitVector("/ca", 1.0);
+				alpha = extGState.GetKeyValueAsNumber("/ca", 1.0);
 				if (alpha < 1.0 || alpha > 1.0)
 				{
 					this.errors.Add(new PdfAException(PdfAError.ExtendedGraphicStateAlphaChannelIsNotAllowed, location + " Extended Graphic State Resource: Fill alpha with a value less than 1 is not allowed in an extended graphic state in a " + standard + " document."));
@@ -805,7 +805,7 @@ namespace MivaFen.Standards
                 // Only array colour spaces are inspected, and their alternate space is taken from
                 // index 2. A bare name such as /DeviceRGB in the dictionary is not an array, so it
                 // sets no flag.
-                PdfCosArray colorSpace = colorSpaces.IncreaseDomain(name, null);
+                PdfCosArray colorSpace = colorSpaces.GetKeyValueAsArray(name, null);
                 if (colorSpace != null)
                 {
                     PdfCosName family = colorSpace[0] as PdfCosName;
@@ -870,7 +870,7 @@ namespace MivaFen.Standards
 				PdfCosName key = PdfNames.GetMatchingName(@value);
                 PdfCosDictionary pattern = patterns[key] as PdfCosDictionary;
 				// A missing /PatternType is read as 1 and treated as a tiling pattern.
-				int patternType = pattern.ExtractConfig("/PatternType", 1);
+				int patternType = pattern.GetKeyValueAsInteger("/PatternType", 1);
 				switch (patternType)
 				{
 				// Tiling patterns have only their resources checked. The continue statements skip

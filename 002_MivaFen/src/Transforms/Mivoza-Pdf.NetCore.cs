@@ -208,7 +208,7 @@ namespace MivaFen.NetCore
 
                 if (xobject != null)
                 {
-                    if ((xobject.LoadDisk("/Subtype", "") == "/Form") && !IsOpenForm(xobject))
+                    if ((xobject.GetKeyValueAsString("/Subtype", "") == "/Form") && !IsOpenForm(xobject))
                     {
                         ProjectInfo pci = new ProjectInfo();
                         // The child gets a copy of the open chain plus this form; sibling forms

@@ -32,7 +32,7 @@ namespace MivaFen.Transforms
 						PdfCosStream imageStream = xobject[imageOperator.ImageID] as PdfCosStream;
 						if (imageStream != null)
 						{
-							string colorSpaceName = imageStream.LoadDisk("/ColorSpace", "");
+							string colorSpaceName = imageStream.GetKeyValueAsString("/ColorSpace", "");
 							// An image without a colour space entry (empty result) or already in
 							// DeviceGray is left as is.
 							if (colorSpaceName != "" && colorSpaceName != "/DeviceGray")

@@ -319,7 +319,7 @@ namespace MivaFen.Transforms
 					// be written back inline.
 					if (imageColorSpace.Type != PdfColorSpaceType.Gray && pdfBeginImageDataOperator.ImageData != null)
 					{
-						PdfCosStream imageStream = new PdfCosStream(pdfBeginImageDataOperator.ImageDictionary.ToggleMemory);
+						PdfCosStream imageStream = new PdfCosStream(pdfBeginImageDataOperator.ImageDictionary.Objects);
 						imageStream.InternalStream = new PdfBlockStream();
 						imageStream.InternalStream.Write(pdfBeginImageDataOperator.ImageData, 0, pdfBeginImageDataOperator.ImageData.Length);
 						PdfCosStream cmykImageStream = ConvertImageToCmyk(imageStream, imageColorSpace, false);
@@ -387,7 +387,7 @@ namespace MivaFen.Transforms
 				if (indexedColorSpace.BaseColorSpace.ConnectTemplate != PdfColorSpaceType.Gray && indexedColorSpace.BaseColorSpace.ConnectTemplate != PdfColorSpaceType.Cmyk)
 				{
 					indexedColorSpace.Init();
-					double[] baseColors = indexedColorSpace.GenerateStore;
+					double[] baseColors = indexedColorSpace.ColorTableComponents;
 					int colorCount = baseColors.Length / 3;
 					double[] cmyk = new double[4];
 					byte[] colorTable = new byte[colorCount * 4];
@@ -500,7 +500,7 @@ namespace MivaFen.Transforms
 			double[] cmyk = new double[4];
 			// The matte's numeric components are decoded through the image's colour space the same
 			// way as colour operands.
-			double[] components = matte.CloneOptions();
+			double[] components = matte.ToDoubleArray();
 			colorSpace.DetachCommand(components, 0, colorBuffer, 0);
 			if (colorSpace.ConnectTemplate == PdfColorSpaceType.Rgb)
 			{

@@ -278,7 +278,7 @@ namespace MivaFen.Transforms
 							// The inline bytes are wrapped in a temporary stream so that they can
 							// share the XObject conversion path. Compression is off because the
 							// result is written back as raw inline data.
-							PdfCosStream inlineImage = new PdfCosStream(beginImageDataOperator.ImageDictionary.ToggleMemory);
+							PdfCosStream inlineImage = new PdfCosStream(beginImageDataOperator.ImageDictionary.Objects);
 							inlineImage.InternalStream = new PdfBlockStream();
 							inlineImage.InternalStream.Write(beginImageDataOperator.ImageData, 0, beginImageDataOperator.ImageData.Length);
 							PdfCosStream grayImage;

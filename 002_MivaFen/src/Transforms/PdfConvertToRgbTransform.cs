@@ -322,7 +322,7 @@ namespace MivaFen.Transforms
                     // stream so that it can be converted like an image XObject.
                     if (colorSpaceResource.Type != PdfColorSpaceType.Gray && imagedataOp.ImageData != null)
                     {
-                        PdfCosStream newImage = new PdfCosStream(imagedataOp.ImageDictionary.ToggleMemory);
+                        PdfCosStream newImage = new PdfCosStream(imagedataOp.ImageDictionary.Objects);
                         newImage.InternalStream = new PdfBlockStream();
                         newImage.InternalStream.Write(imagedataOp.ImageData, 0, imagedataOp.ImageData.Length);
 

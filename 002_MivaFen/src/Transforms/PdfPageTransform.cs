@@ -148,7 +148,7 @@ namespace MivaFen.Transforms
                 {
                     if (strokeColorNOp.PatternID != null)
                     {
-                        PdfTilingPattern tilingPattern = PdfPattern.SelectStore(context.GetPatternResource(strokeColorNOp.PatternID)) as PdfTilingPattern;
+                        PdfTilingPattern tilingPattern = PdfPattern.FromCosDictionary(context.GetPatternResource(strokeColorNOp.PatternID)) as PdfTilingPattern;
                         if (tilingPattern != null)
                         {
                             outputOperators.Clear();
@@ -165,7 +165,7 @@ namespace MivaFen.Transforms
                 {
                     if (fillColorNOp.PatternID != null)
                     {
-                        PdfPattern pattern = PdfPattern.SelectStore(context.GetPatternResource(fillColorNOp.PatternID));
+                        PdfPattern pattern = PdfPattern.FromCosDictionary(context.GetPatternResource(fillColorNOp.PatternID));
 
                         PdfTilingPattern tilingPattern = pattern as PdfTilingPattern;
                         if (tilingPattern != null)

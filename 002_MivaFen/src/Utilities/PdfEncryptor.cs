@@ -50,8 +50,8 @@ namespace MivaFen.Utilities
 			// writing.
 			if (securityHandler != null)
 			{
-				securityHandler.OpenResource = fileId;
-				securityHandler.UncheckToolbar();
+				securityHandler.DocumentID = fileId;
+				securityHandler.CalculateObjectEncryptionKeyLength();
 			}
 			// With a null handler the file is written without encryption, which is how DecryptFile
 			// works.

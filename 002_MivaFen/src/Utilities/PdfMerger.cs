@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
-using MivaFen.Core.Interactive;
 using MivaFen.Core.Security;
 using MivaFen.NetCore;
 namespace MivaFen.Utilities
@@ -27,7 +26,7 @@ namespace MivaFen.Utilities
 				// Clearing the information also removes the catalog's Metadata entry.
 				if (documentInformation != null)
 				{
-					document.ConnectTemplate = documentInformation.OpenDomain;
+					document.ConnectTemplate = documentInformation.Dictionary;
 				}
 				else
 				{
@@ -62,14 +61,14 @@ namespace MivaFen.Utilities
 			PdfCosDictionary names = BuildNamesDictionary();
 			// The Names entry is set only when at least one tree has entries, so an empty
 			// dictionary is never written.
-			if (names.ToggleMemory.Count != 0)
+			if (names.Objects.Count != 0)
 			{
 				document.UpdateFile[PdfNames.Names] = names;
 			}
 			if (securityHandler != null)
 			{
-				securityHandler.OpenResource = fileId;
-				securityHandler.UncheckToolbar();
+				securityHandler.DocumentID = fileId;
+				securityHandler.CalculateObjectEncryptionKeyLength();
 			}
 			document.OrderDockingPane(output, fileId, securityHandler, enableObjectCompression);
 		}
@@ -85,7 +84,7 @@ namespace MivaFen.Utilities
 				PdfCosDictionary rootObject2 = document.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
 				PdfCosDictionaryContainer tree = new PdfCosDictionaryContainer();
 				tree[PdfNames.Type] = PdfNames.Pages;
-				tree[PdfNames.Count] = new PdfCosNumber(rootObject2.ExtractConfig(PdfNames.Count, 0));
+				tree[PdfNames.Count] = new PdfCosNumber(rootObject2.GetKeyValueAsInteger(PdfNames.Count, 0));
 				PdfCosArray kids = new PdfCosArray();
 				kids.Add(rootObject2);
 				tree[PdfNames.Kids] = kids;
@@ -118,8 +117,8 @@ namespace MivaFen.Utilities
 			PdfCosDictionary rootObject = source.UpdateFile[PdfNames.Pages] as PdfCosDictionary;
 			// A missing Count reads as 0. The counts are summed, so a target with 3 pages plus a
 			// source with 5 gives 8.
-			int pageCount = rootObject2.ExtractConfig(PdfNames.Count, 0);
-			int addCount = rootObject.ExtractConfig(PdfNames.Count, 0);
+			int pageCount = rootObject2.GetKeyValueAsInteger(PdfNames.Count, 0);
+			int addCount = rootObject.GetKeyValueAsInteger(PdfNames.Count, 0);
 			pageCount += addCount;
 			rootObject2[PdfNames.Count] = new PdfCosNumber(pageCount);
 			// This keeps the file-level page count equal to the tree's new Count.
@@ -152,8 +151,8 @@ namespace MivaFen.Utilities
 				if (item != null)
 				{
 					// Outline counts add the same way as page counts, for example 4 + 2 gives 6.
-					int pageCount = rootObject2.ExtractConfig(PdfNames.Count, 0);
-					int addCount = rootObject.ExtractConfig(PdfNames.Count, 0);
+					int pageCount = rootObject2.GetKeyValueAsInteger(PdfNames.Count, 0);
+					int addCount = rootObject.GetKeyValueAsInteger(PdfNames.Count, 0);
 					pageCount += addCount;
 					rootObject2[PdfNames.Count] = new PdfCosNumber(pageCount);
 					// This splices the two top-level outline chains. The target's last item and

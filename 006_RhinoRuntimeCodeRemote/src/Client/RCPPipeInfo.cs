@@ -10,7 +10,7 @@ namespace Rhino.Runtime.Code.Remote.Client
   {
     public static IEnumerable<RCPPipeInfo> GetPipes()
     {
-      var pattern = $"{s_namePrefix}*";
+      var pattern = $"*{s_namePrefix}*";
       var files = Directory.GetFiles(GetPipesDirectory(), pattern);
       var pipes = new List<RCPPipeInfo>();
       foreach (var file in files)
@@ -47,7 +47,8 @@ namespace Rhino.Runtime.Code.Remote.Client
     }
 
     private static string GetPipePath(string pipeName) => Path.Combine(GetPipesDirectory(), pipeName);
-    private static string GetPipesDirectory() => @"\\.\pipe\";
+    // Off Windows, .NET makes a pipe a Unix socket in the temp folder, named with a prefix before the pipe name.
+    private static string GetPipesDirectory() => OperatingSystem.IsWindows() ? @"\\.\pipe\" : Path.GetTempPath();
 
     private static string s_namePrefix { get; } = "rhinocode_remotepipe";
     private static Regex s_pipeNameParser { get; } = new Regex(s_namePrefix + "_(?<pid>\\d+)");

@@ -180,10 +180,10 @@ namespace Rhino.Runtime.Code.Languages.IronPython2.EditorLibs
             buffer.Append('(');
             // Only positional parameters are listed; *args, **kwargs and defaults are not shown.
             // For a(x, y) the result is "a(x, y)".
-            int tail = func.func_code.co_argcount - 1;
-            for (int n = 0; n < func.func_code.co_argcount; n++)
+            int tail = func.__code__.co_argcount - 1;
+            for (int n = 0; n < func.__code__.co_argcount; n++)
             {
-                string varname = func.func_code.co_varnames[n] as string;
+                string varname = func.__code__.co_varnames[n] as string;
                 buffer.Append(varname);
                 if (n < tail)
                 {

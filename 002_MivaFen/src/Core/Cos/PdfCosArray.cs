@@ -78,7 +78,7 @@ namespace MivaFen.Core.Cos
 			m_objects = items;
 			// A new array is marked as possibly holding references until a check clears the flag.
 			m_mayContainDirectObject = true;
-			TYPE = PdfCosObjectType.Array;
+			sessionHandle = PdfCosObjectType.Array;
 		}
 
 		internal PdfCosArray(int[] items)
@@ -366,7 +366,7 @@ namespace MivaFen.Core.Cos
 			// fill array with nulls until index is reached.
 			for (int count = m_objects.Count; count <= index; count++)
 			{
-				this.Add(PdfCosNull.Value);
+				this.Add(PdfCosNull.GenerateIcon);
 			}
 			this[index] = obj;
 		}
@@ -413,7 +413,7 @@ namespace MivaFen.Core.Cos
         /// <param name="objectNumber">Object number.</param>
         internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			saveContext.ViewAddin.WriteAscii("[");
+			OutlineConverter.OpenDomain(saveContext.ViewAddin, "[");
 			for (int index = 0; index < m_objects.Count; index++)
 			{
 				// Indirect dictionaries are written as a reference, not inline, so each body is
@@ -422,29 +422,29 @@ namespace MivaFen.Core.Cos
 				{
 					// Writes the object number; "0 R" that follows gives generation 0 in every
 					// case.
-					saveContext.SaveObjNumRefText(dictContainer.ObjectNumber);
-					saveContext.ViewAddin.WriteAscii("0 R ");
+					OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { dictContainer.ObjectNumber });
+					OutlineConverter.OpenDomain(saveContext.ViewAddin, "0 R ");
 				}
 				else
 				{
 					// Direct elements inherit the enclosing object's number, which string
 					// encryption needs.
 					m_objects[index].Save(saveContext, objectNumber);
-					saveContext.ViewAddin.WriteAscii(" ");
+					OutlineConverter.OpenDomain(saveContext.ViewAddin, " ");
 				}
 			}
-			saveContext.ViewAddin.WriteAscii("]");
+			OutlineConverter.OpenDomain(saveContext.ViewAddin, "]");
 		}
 
         /// <summary>
         /// Closes children before clearing, so shared elements are closed for every array that
         /// holds them.
         /// </summary>
-        internal override void Close()
+        internal override void OpenResource()
 		{
 			for (int index = 0; index < m_objects.Count; index++)
 			{
-				m_objects[index].Close();
+				m_objects[index].OpenResource();
 			}
 
 			m_objects.Clear();
@@ -454,14 +454,14 @@ namespace MivaFen.Core.Cos
 		/// Creates deep copy of this <see cref="PdfCosObject"/>.
 		/// </summary>
 		/// <returns>Copy of the array with cloned elements.</returns>
-		internal override PdfCosObject Clone()
+		internal override PdfCosObject DeployAddin()
 		{
 			// The copy goes through Add, so its modified flag is set.
 			PdfCosArray clone = new PdfCosArray();
 
 			for (int index = 0; index < m_objects.Count; index++)
 			{
-				clone.Add(m_objects[index].Clone());
+				clone.Add(m_objects[index].DeployAddin());
 			}
 
 			return clone;

@@ -19,7 +19,7 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public PdfCosBoolean()
 		{
-			TYPE = PdfCosObjectType.Bool;
+			sessionHandle = PdfCosObjectType.Bool;
 		}
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace MivaFen.Core.Cos
         internal override void Save(ViewTree saveContext, long objectNumber)
         {
             string textValue = m_value ? "true" : "false";
-            saveContext.ViewAddin.WriteAscii(textValue);
+            OutlineConverter.OpenDomain(saveContext.ViewAddin, textValue);
         }
 
 		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
@@ -127,7 +127,7 @@ namespace MivaFen.Core.Cos
 			return boolean.Value == Value;
 		}
 
-		internal override PdfCosObject Clone()
+		internal override PdfCosObject DeployAddin()
 		{
 			return new PdfCosBoolean(m_value);
 		}

@@ -32,7 +32,7 @@ namespace MivaFen.Core.Cos
 		{
 			items = new Dictionary<PdfCosName, PdfCosObject>();
             m_mayContainDirectObject = true;
-			TYPE = PdfCosObjectType.Dictionary;
+			sessionHandle = PdfCosObjectType.Dictionary;
 		}
 
 		internal PdfCosDictionary(params PdfCosObject[] pairs)
@@ -52,7 +52,7 @@ namespace MivaFen.Core.Cos
             // Starts clear, unlike the public constructor, since the map is treated as unchanged
             // loaded data.
             m_mayContainDirectObject = false;
-			TYPE = PdfCosObjectType.Dictionary;
+			sessionHandle = PdfCosObjectType.Dictionary;
 		}
 		#endregion
 
@@ -452,25 +452,24 @@ namespace MivaFen.Core.Cos
 
 		internal void SaveInternal(ViewTree saveContext, long objectNumber)
 		{
-			saveContext.ViewAddin.WriteAscii("<<");
+			OutlineConverter.OpenDomain(saveContext.ViewAddin, "<<");
 			SaveKeyValuePairs(saveContext, objectNumber);
-			saveContext.ViewAddin.WriteAscii(">>");
+			OutlineConverter.OpenDomain(saveContext.ViewAddin, ">>");
 		}
 
 		internal void SaveKeyValuePairs(ViewTree saveContext, long objectNumber)
 		{
 			foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in items)
 			{
-				// Key text comes from PdfNames for the stored name, with one space before the
-				// value.
-				saveContext.ViewAddin.WriteAscii(PdfNames.GetMatchingValue(pair.Key.Value));
+				// The key writes itself, with one space before the value.
+				pair.Key.Save(saveContext, objectNumber);
 				saveContext.ViewAddin.WriteByte((byte)' ');
 
                 // Any IPdfObject is written by reference, with generation 0.
-                if (pair.Value is IPdfObject container)
+                if (pair.Value is DeviceCollection container)
                 {
-                    saveContext.SaveObjNumRefText(container.Number);
-					saveContext.ViewAddin.WriteAscii("0 R");
+                    OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { container.Number });
+					OutlineConverter.OpenDomain(saveContext.ViewAddin, "0 R");
 				}
 				else
 				{

@@ -9,7 +9,7 @@ namespace MivaFen.Core.Cos
 	/// <summary>
 	/// Represent dictionary object that could be indirect.
 	/// </summary>
-	public class PdfCosDictionaryContainer : PdfCosDictionary, IPdfObject
+	public class PdfCosDictionaryContainer : PdfCosDictionary, DeviceCollection
 	{
 		private long m_number;
 		private long m_generationNumber;
@@ -34,7 +34,7 @@ namespace MivaFen.Core.Cos
 		public PdfCosDictionaryContainer()
 		{
 			m_createNumber = 0;
-			TYPE = PdfCosObjectType.Cos;
+			sessionHandle = PdfCosObjectType.Cos;
 		}
 
 
@@ -42,14 +42,14 @@ namespace MivaFen.Core.Cos
 			: base(objects)
 		{
 			m_createNumber = 0;
-			TYPE = PdfCosObjectType.Cos;
+			sessionHandle = PdfCosObjectType.Cos;
 		}
 
 		internal PdfCosDictionaryContainer(params PdfCosObject[] objects)
 			: base(objects)
 		{
 			m_createNumber = 0;
-			TYPE = PdfCosObjectType.Cos;
+			sessionHandle = PdfCosObjectType.Cos;
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace MivaFen.Core.Cos
 		public PdfCosDictionaryContainer(PdfCosDictionary dictionary)
 		{
 			m_createNumber = 0;
-			TYPE = PdfCosObjectType.Cos;
+			sessionHandle = PdfCosObjectType.Cos;
 
 			foreach (string key in dictionary.Keys)
 			{
@@ -144,7 +144,7 @@ namespace MivaFen.Core.Cos
 
 		#region Methods
 
-		internal override void Close()
+		internal override void OpenResource()
 		{
 			items.Clear();
 		}
@@ -155,18 +155,18 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		internal virtual long AssignObjNum(ViewTree saveContext, long objectNumber)
 		{
-			if (setObjectNumberContextID != saveContext.SaveContextID)
+			if (setObjectNumberContextID != saveContext.ClearConnection)
 			{
-				setObjectNumberContextID = saveContext.SaveContextID;
+				setObjectNumberContextID = saveContext.ClearConnection;
 
-				if (!saveContext.PdfACompliant)
+				if (!saveContext.DetachCommand)
 				{
 					ObjectNumber = objectNumber;
 					objectNumber++;
 				}
 				else
 				{
-					// In PDF/A mode a nonzero CreatedFlag is reused as the number and the counter
+					// In incremental mode a nonzero CreatedFlag is reused as the number and the counter
 					// does not move.
 					if (m_createNumber == 0)
 					{
@@ -185,7 +185,7 @@ namespace MivaFen.Core.Cos
 
 		public bool ProcessObject(object saveContext)
 		{
-			int id = (saveContext as ViewTree).SaveContextID;
+			int id = (saveContext as ViewTree).ClearConnection;
 			// True only on the first call in a save context; the call itself marks the object as
 			// processed.
 			bool result = processContextID != id;
@@ -210,18 +210,18 @@ namespace MivaFen.Core.Cos
 		{
 			// Always takes the next number and records the context, so a later AssignObjNum in
 			// this context makes no change.
-			setObjectNumberContextID = (saveContext as ViewTree).SaveContextID;
+			setObjectNumberContextID = (saveContext as ViewTree).ClearConnection;
 			ObjectNumber = objectNumber;
 			return ++objectNumber;
 		}
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
-			// In PDF/A mode an unmodified object whose number equals CreatedFlag is skipped.
-			if (MayContainReferences || !saveContext.PdfACompliant || CreatedFlag != ObjectNumber)
+			// In incremental mode an unmodified object whose number equals CreatedFlag is skipped.
+			if (MayContainReferences || !saveContext.DetachCommand || CreatedFlag != ObjectNumber)
 			{
 				// Writes once per save context.
-				if (saveContext.SaveContextID != saveContextID)
+				if (saveContext.ClearConnection != saveContextID)
 				{
 					WriteNoCheck(saveContext, objectNumber);
 				}
@@ -254,17 +254,17 @@ namespace MivaFen.Core.Cos
 
 			// Marked as saved before writing, so a reference cycle back to this object does not
 			// write it again.
-			saveContextID = saveContext.SaveContextID;
+			saveContextID = saveContext.ClearConnection;
 			// The cross-reference offset must be taken before the "N 0 obj" header is written.
-			saveContext.XrefDictionary[m_number] = saveContext.ViewAddin.Position;
+			saveContext.UpdateFile[m_number] = saveContext.ViewAddin.Position;
 
-			saveContext.SaveObjNumRefText(m_number);
-			saveContext.ViewAddin.Write(m_objBeginBytes, 0, m_objBeginBytes.Length);
+			OutlineConverter.AttachToolbar(saveContext.ViewAddin, new long[] { m_number });
+			saveContext.ViewAddin.Write(sessionAvailable, 0, sessionAvailable.Length);
 
 			// Encrypts nested strings with this object's own number, not the passed one.
 			base.Save(saveContext, m_number);
 
-			saveContext.ViewAddin.Write(m_endObjBytes, 0, m_endObjBytes.Length);
+			saveContext.ViewAddin.Write(wrapperCount, 0, wrapperCount.Length);
 		}
 		#endregion
 	}

@@ -152,14 +152,14 @@ namespace MivaFen.Core.Cos
 
 		public override string ToString()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "{0} {1} obj\r\n{2}\r\nstream\r\n...\r\nendstream\r\nendobj", ResolveTextFile, InsertActivator, base.ToString());
+			return string.Format(CultureInfo.InvariantCulture, "{0} {1} obj\r\n{2}\r\nstream\r\n...\r\nendstream\r\nendobj", ObjectNumber, GenerationNumber, base.ToString());
 		}
 
 		internal override void Save(ViewTree saveContext, long objectNumber)
 		{
 			// Written at most once per save context; saveContextID marks the context that already
 			// wrote it.
-			if ((FindStore || !saveContext.DetachCommand || IncreaseTreeNode != ResolveTextFile) && saveContext.ClearConnection != saveContextID)
+			if ((MayContainReferences || !saveContext.DetachCommand || CreatedFlag != ObjectNumber) && saveContext.ClearConnection != saveContextID)
 			{
 				WriteNoCheck(saveContext, objectNumber);
 			}
@@ -176,18 +176,18 @@ namespace MivaFen.Core.Cos
 				pdfStream.Position = 0L;
 				// The body is passed through the registry for this object number before writing,
 				// and /Length is taken from that result, so it matches the bytes actually written.
-				pdfStream = (viewTree.InsertRegistry.FindDirectory(pdfStream, (int)ResolveTextFile, 0) as PdfStream);
+				pdfStream = (viewTree.InsertRegistry.EncryptData(pdfStream, (int)ObjectNumber, 0) as PdfStream);
 				this["/Length"] = new PdfCosNumber(pdfStream.Length);
 			}
 			// The offset is recorded before the object number is written, so the cross-reference
 			// points at the object start.
-			viewTree.UpdateFile[ResolveTextFile] = viewTree.ViewAddin.Position;
+			viewTree.UpdateFile[ObjectNumber] = viewTree.ViewAddin.Position;
 			OutlineConverter.AttachToolbar(viewTree.ViewAddin, new long[1]
 			{
-				ResolveTextFile
+				ObjectNumber
 			});
 			viewTree.ViewAddin.Write(sessionAvailable, 0, userData);
-			HideAssembly(viewTree, ResolveTextFile);
+			SaveInternal(viewTree, ObjectNumber);
 			if (pdfStream != null)
 			{
 				viewTree.ViewAddin.Write(previousUrl, 0, handlerPosition);

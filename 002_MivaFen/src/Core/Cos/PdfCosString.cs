@@ -66,7 +66,7 @@ namespace MivaFen.Core.Cos
             // escaping, so escaping applies to the transformed bytes rather than to the source
             // text.
             if (bytes != null)
-                bytes = saveContext.InsertRegistry.FindDirectory(bytes, (int)objectNumber, 0);
+                bytes = saveContext.InsertRegistry.EncryptData(bytes, (int)objectNumber, 0);
 
             FormatNetwork(saveContext.ViewAddin, bytes);
         }

@@ -90,7 +90,7 @@ namespace MivaFen.Core.Security
         internal void SetEncryptionKey(byte[] value)
         {
             encryptionKey = value;
-            outputMap = new ProcessStream();
+            hashProcessor = new ProcessStream();
         }
 
         /// <summary>
@@ -101,7 +101,7 @@ namespace MivaFen.Core.Security
         {
             if (base.KeySize != 128)
             {
-                outputMap = new ProcessStream();
+                hashProcessor = new ProcessStream();
                 encryptionKey = new byte[32];
                 FillRandomBytes(encryptionKey, 0, encryptionKey.Length);
 

@@ -285,7 +285,7 @@ namespace MivaFen.Core.Security
             }
         }
 
-        internal override void UncheckToolbar()
+        internal override void CalculateObjectEncryptionKeyLength()
         {
             this.SortMethod(null);
         }
@@ -751,12 +751,12 @@ namespace MivaFen.Core.Security
             return k;
         }
 
-        internal override byte[] FindDirectory(byte[] data, int objectNumber, int generationNumber)
+        internal override byte[] EncryptData(byte[] data, int objectNumber, int generationNumber)
         {
             return data;
         }
 
-        internal override byte[] GenerateStore(byte[] data, int objectNumber, int generationNumber)
+        internal override byte[] DecryptData(byte[] data, int objectNumber, int generationNumber)
         {
             return data;
         }
@@ -799,7 +799,7 @@ namespace MivaFen.Core.Security
             if (securityHandler.KeySize == 256)
             {
                 PdfAesSecurityHandler aesSecurityHandler = securityHandler as PdfAesSecurityHandler;
-                aesSecurityHandler.FormatVector(isPasswordMatch, tmpUserkeyArray, tmpUeArray, tmpOwnerKeyArray, tmpOeArray, tmpPermsArray);
+                aesSecurityHandler.ComputeEncryptionKey(isPasswordMatch, tmpUserkeyArray, tmpUeArray, tmpOwnerKeyArray, tmpOeArray, tmpPermsArray);
             }
 
             return securityHandler;
@@ -808,13 +808,13 @@ namespace MivaFen.Core.Security
         internal static PdfStandardSecurityHandler GenerateClient(PdfCosDictionary encryptDictionary, byte[] documentId, string password,
             out byte[] retUserKeyArray, out byte[] retOwnerKeyArray, out byte[] retUeArray, out byte[] retOeArray, out byte[] retPermsArray)
         {
-            if (encryptDictionary.LoadDisk("/Filter", "") != "/Standard")
+            if (encryptDictionary.GetKeyValueAsString("/Filter", "") != "/Standard")
             {
                 throw new Exceptions.PdfEncryptionException("Unknown encryption filter.");
             }
 
-            int v = encryptDictionary.ExtractConfig("/V", -1);
-            int r = encryptDictionary.ExtractConfig("/R", -1);
+            int v = encryptDictionary.GetKeyValueAsInteger("/V", -1);
+            int r = encryptDictionary.GetKeyValueAsInteger("/R", -1);
 
             if (!(v == 1 && r == 2) && !(v == 1 && r == 3)
                 && !(v == 2 && r == 3) && !(v == 2 && r == 2)
@@ -824,30 +824,30 @@ namespace MivaFen.Core.Security
                 throw new Exceptions.PdfEncryptionException("Unknown encryption algorithm.");
             }
 
-            long permissions = (long)encryptDictionary.ExitVector("/P", -1);
-            int length = encryptDictionary.ExtractConfig("/Length", -1);
-            retUserKeyArray = encryptDictionary.BatchBuildDialog("/U", null);
+            long permissions = (long)encryptDictionary.GetKeyValueAsNumber("/P", -1);
+            int length = encryptDictionary.GetKeyValueAsInteger("/Length", -1);
+            retUserKeyArray = encryptDictionary.GetKeyValueAsBinaryString("/U", null);
             if (retUserKeyArray == null)
             {
                 throw new Exceptions.PdfEncryptionException("/U key is mising.");
             }
 
-            retOwnerKeyArray = encryptDictionary.BatchBuildDialog("/O", null);
-            retUeArray = encryptDictionary.BatchBuildDialog("/UE", null);
-            retOeArray = encryptDictionary.BatchBuildDialog("/OE", null);
-            retPermsArray = encryptDictionary.BatchBuildDialog("/Perms", null);
+            retOwnerKeyArray = encryptDictionary.GetKeyValueAsBinaryString("/O", null);
+            retUeArray = encryptDictionary.GetKeyValueAsBinaryString("/UE", null);
+            retOeArray = encryptDictionary.GetKeyValueAsBinaryString("/OE", null);
+            retPermsArray = encryptDictionary.GetKeyValueAsBinaryString("/Perms", null);
 
             PdfStandardSecurityHandler securityHandler = null;
             if (v == 4 && r == 4 || v == 5 && r == 6 || v == 5 && r == 5)
             {
-                string defaultCryptMethod = encryptDictionary.LoadDisk("/StmF", "");
+                string defaultCryptMethod = encryptDictionary.GetKeyValueAsString("/StmF", "");
                 PdfCosDictionary encryptionDict = encryptDictionary[PdfNames.CF] as PdfCosDictionary;
                 if (encryptionDict != null)
                 {
                     PdfCosDictionary cryptMethodDict = encryptionDict[defaultCryptMethod] as PdfCosDictionary;
                     if (cryptMethodDict != null)
                     {
-                        string cryptMethod = cryptMethodDict.LoadDisk("/CFM", "");
+                        string cryptMethod = cryptMethodDict.GetKeyValueAsString("/CFM", "");
                         if (cryptMethod == "/AESV2" || cryptMethod == "/AESV3")
                         {
                             securityHandler = new PdfAesSecurityHandler();
@@ -862,7 +862,7 @@ namespace MivaFen.Core.Security
                         }
                     }
                 }
-                securityHandler.EncryptMetadata = encryptDictionary.NavigateFile("/EncryptMetadata", true);
+                securityHandler.EncryptMetadata = encryptDictionary.GetKeyValueAsBool("/EncryptMetadata", true);
             }
             else
             {
@@ -873,7 +873,7 @@ namespace MivaFen.Core.Security
             securityHandler.DeployAddin = r;
             securityHandler.UserPassword = password;
             securityHandler.OwnerPassword = password;
-            securityHandler.OpenResource = documentId;
+            securityHandler.DocumentID = documentId;
             if (v == 1)
             {
                 securityHandler.KeySize = 40;

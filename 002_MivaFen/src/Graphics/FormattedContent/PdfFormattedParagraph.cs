@@ -255,7 +255,7 @@ namespace MivaFen.Graphics.FormattedContent
                     {
                         // This assumes every block is a text block, since any other block type
                         // throws here.
-                        List<PdfFormattedTextBlock> wordBlocks = (blocks[i] as PdfFormattedTextBlock).SplitByWords();
+                        List<PdfFormattedTextBlock> wordBlocks = (blocks[i] as PdfFormattedTextBlock).GenerateStore();
 
                         if (wordBlocks.Count > 0)
                         {

@@ -108,7 +108,7 @@ namespace MivaFen.Graphics.Operators
 				// The keys and values are written as they stand. Filters and abbreviations are not
 				// checked here.
 				Helpers.SaveString(output, "BI\n");
-				var context = new PdfSaveContext(0, output);
+				var context = new ViewTree(0, output, new ViewSite(), false);
 
 				foreach (var entry in imageDictionary.DictionaryMemory)
 				{
@@ -120,7 +120,7 @@ namespace MivaFen.Graphics.Operators
 					var indirectObject = entry.Value as PdfCosDictionaryContainer;
 					if (indirectObject != null) // Write indirect object as {objIndex} {objGen} R
 					{
-						Helpers.SaveNumber(output, new long[] { indirectObject.ID });
+						Helpers.SaveNumber(output, new long[] { indirectObject.ObjectNumber });
 						Helpers.SaveString(output, "0 R");
 					}
 					else // other direct objects                

@@ -77,7 +77,7 @@ namespace MivaFen.Graphics.OptionalContent
             get
             {
                 // Reads the /Name entry and returns null when it is missing.
-                return this.cosOCG.LoadDisk("/Name", null);
+                return this.cosOCG.GetKeyValueAsString("/Name", null);
             }
 
             set
@@ -142,7 +142,7 @@ namespace MivaFen.Graphics.OptionalContent
                     PdfCosDictionary cosOCGUsageView = cosOCGUsage[PdfNames.View] as PdfCosDictionary;
                     if (cosOCGUsageView != null)
                     {
-                        string cosState = cosOCGUsageView.LoadDisk("/ViewState", "");
+                        string cosState = cosOCGUsageView.GetKeyValueAsString("/ViewState", "");
                         if (cosState == "/ON")
                         {
                             visibilityState = PdfOptionalContentGroupVisibilityState.AlwaysVisible;
@@ -215,7 +215,7 @@ namespace MivaFen.Graphics.OptionalContent
                     PdfCosDictionary cosOCGUsagePrint = cosOCGUsage[PdfNames.Print] as PdfCosDictionary;
                     if (cosOCGUsagePrint != null)
                     {
-                        string cosState = cosOCGUsagePrint.LoadDisk("/PrintState", "");
+                        string cosState = cosOCGUsagePrint.GetKeyValueAsString("/PrintState", "");
                         if (cosState == "/ON")
                         {
                             printState = PdfOptionalContentGroupPrintState.AlwaysPrint;
@@ -281,7 +281,7 @@ namespace MivaFen.Graphics.OptionalContent
                     PdfCosDictionary cosOCGUsageView = cosOCGUsage[PdfNames.Export] as PdfCosDictionary;
                     if (cosOCGUsageView != null)
                     {
-                        string cosState = cosOCGUsageView.LoadDisk("/ExportState", "");
+                        string cosState = cosOCGUsageView.GetKeyValueAsString("/ExportState", "");
                         if (cosState == "/ON")
                         {
                             exportState = PdfOptionalContentGroupExportState.AlwaysExport;

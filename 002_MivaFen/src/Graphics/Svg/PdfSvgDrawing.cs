@@ -1131,7 +1131,7 @@ namespace MivaFen.Graphics.Svg
                 case 'H':
                     for (int i = 0; i < param_num; i++)
                     {
-                        path.AddLineTo(data[i], path.ViewAddin.Y);
+                        path.AddLineTo(data[i], path.CurrentPoint.Y);
                     }
                     break;
                 case 'h':
@@ -1143,7 +1143,7 @@ namespace MivaFen.Graphics.Svg
                 case 'V':
                     for (int i = 0; i < param_num; i++)
                     {
-                        path.AddLineTo(path.ViewAddin.X, data[i]);
+                        path.AddLineTo(path.CurrentPoint.X, data[i]);
                     }
                     break;
                 case 'v':
@@ -1230,12 +1230,12 @@ namespace MivaFen.Graphics.Svg
 
                             if (command == 'a')
                             {
-                                e.X = path.ViewAddin.X + e.X;
-                                e.Y = path.ViewAddin.Y + e.Y;
+                                e.X = path.CurrentPoint.X + e.X;
+                                e.Y = path.CurrentPoint.Y + e.Y;
                             }
 
 
-                            p = AssistantManager.ExtractSymbol(path.ViewAddin, e, RadiusX, RadiusY, Angle, Large, Sweep);
+                            p = AssistantManager.ExtractSymbol(path.CurrentPoint, e, RadiusX, RadiusY, Angle, Large, Sweep);
 
                             EndX = p[2] - p[0];
                             EndY = p[3] - p[1];

@@ -6,7 +6,7 @@ namespace Rhino.Runtime.Code.Remote.Api.Responses
   public class RemoteExecResponse : RemoteResponse
   {
     [JsonPropertyName("jobId")]
-    public string JobId { get; } = Guid.NewGuid().ToString().ToLower(); 
+    public string JobId { get; init; } = Guid.NewGuid().ToString().ToLower(); 
     
     public override string GetTypeTag() => "exec";
   }

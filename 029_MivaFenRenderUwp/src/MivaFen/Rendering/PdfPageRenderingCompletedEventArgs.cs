@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.InteropServices.WindowsRuntime;
 namespace MivaFen.Rendering
 {
     public class PdfPageRenderingCompletedEventArgs : EventArgs

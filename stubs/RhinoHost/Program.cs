@@ -1,0 +1,38 @@
+// Stand-in for the host program of the script runtime (a CAD program that can't be had here): it starts the
+// remote pipe server of part 006, raises the platform's idle event so queued scripts run, and runs a script
+// through RhinoCode.RunScript, which prints its path and language. Scripts in the languages of parts 009/010
+// run in them once those register in RhinoCode.Languages; until then the host only reports them.
+using System;
+using System.Threading;
+using Rhino.Runtime.Code;
+using Rhino.Runtime.Code.Platform;
+using Rhino.Runtime.Code.Remote.Server;
+
+namespace RhinoHost
+{
+  class HostPlatform : IPlatform
+  {
+    public PlatformIdentity Id { get; } = new PlatformIdentity(typeof(HostPlatform).Assembly.GetName().Version);
+    public IPlatformDocument ActiveDocument => null;
+    public event Action<IPlatform> Idle;
+
+    public void RaiseIdle() => Idle?.Invoke(this);
+  }
+
+  static class Program
+  {
+    static void Main()
+    {
+      RhinoCode.Languages.TryAdd(".py", ("python", null));
+      RhinoCode.Languages.TryAdd(".cs", ("csharp", null));
+
+      var platform = new HostPlatform();
+      new RCRPipeServer(platform, RhinoCode.Logger).Start();
+      while (true)
+      {
+        platform.RaiseIdle();
+        Thread.Sleep(100);
+      }
+    }
+  }
+}
