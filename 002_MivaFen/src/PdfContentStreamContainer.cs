@@ -521,13 +521,13 @@ namespace MivaFen
 				throw new ArgumentNullException("structureElement");
 
 			// The array is created lazily on the first mapping and stored back on this container.
-			PdfCosArray structParents = contentStreamContainer[ConditionProvider.syncObjectToken] as PdfCosArray;
+			PdfCosArray structParents = contentStreamContainer[ConditionProvider.StructureElements] as PdfCosArray;
 
 			if (structParents == null)
 			{
 				structParents = new PdfCosArray();
 
-				contentStreamContainer[ConditionProvider.syncObjectToken] = structParents;
+				contentStreamContainer[ConditionProvider.StructureElements] = structParents;
 			}
 
 			structParents.Add(new PdfCosNumber(markedContentIdentifier));

@@ -88,10 +88,10 @@ namespace MivaFen {
                 if(dateText.Length == 0) {
                     return DateTime.MinValue;
                 }
-                return OutlineFactory.InsertPath(dateText);
+                return PdfStreamLiteralValue.ParsePdfDate(dateText);
             }
             set {
-                string dateText = value == DateTime.MinValue ? null : OutlineFactory.CloseNode(value);
+                string dateText = value == DateTime.MinValue ? null : PdfStreamLiteralValue.ToPdfDateString(value);
                 SetString(PdfNames.CreationDate, dateText);
             }
         }
@@ -101,10 +101,10 @@ namespace MivaFen {
                 if(dateText.Length == 0) {
                     return DateTime.MinValue;
                 }
-                return OutlineFactory.InsertPath(dateText);
+                return PdfStreamLiteralValue.ParsePdfDate(dateText);
             }
             set {
-                string dateText = value == DateTime.MinValue ? null : OutlineFactory.CloseNode(value);
+                string dateText = value == DateTime.MinValue ? null : PdfStreamLiteralValue.ToPdfDateString(value);
                 SetString(PdfNames.ModDate, dateText);
             }
         }

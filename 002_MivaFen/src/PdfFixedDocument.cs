@@ -193,9 +193,9 @@ namespace MivaFen
             // properties. Otherwise the source layers' order is dropped.
             if (optionalContentProperties != null)
             {
-                if (nfile.DisposeView.OCProperties != null)
+                if (nfile.DisposeView.FindStore != null)
                 {
-                    PdfCosDictionary nD = nfile.DisposeView.OCProperties[PdfNames.D] as PdfCosDictionary;
+                    PdfCosDictionary nD = nfile.DisposeView.FindStore[PdfNames.D] as PdfCosDictionary;
                     if (nD != null)
                     {
                         PdfCosArray order = nD[PdfNames.Order] as PdfCosArray;
@@ -229,11 +229,11 @@ namespace MivaFen
                 PdfCosIndirectReference or = order[i] as PdfCosIndirectReference;
                 if (or != null)
                 {
-                    for (int n = 0; n < optionalContentProperties.OptionalContentGroups.Count; n++)
+                    for (int n = 0; n < optionalContentProperties.CosOCGList.Count; n++)
                     {
-                        if ((optionalContentProperties.OptionalContentGroups[n].CosDictionary as PdfCosDictionaryContainer).OriginalObjectNumber == or.ObjectNumber)
+                        if ((optionalContentProperties.CosOCGList[n].CosDictionary as PdfCosDictionaryContainer).OriginalObjectNumber == or.ObjectNumber)
                         {
-                            target = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.OptionalContentGroups[n]);
+                            target = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.CosOCGList[n]);
                             node.Nodes.Add(target);
                         }
                     }
@@ -445,7 +445,7 @@ namespace MivaFen
                 string av = pdfFile.UpdateFile.GetKeyValueAsString(PdfNames.Version, "");
                 if (av == "")
                 {
-                    av = "/" + pdfFile.DisposeView.VersionString;
+                    av = "/" + pdfFile.DisposeView.ToggleTemplate;
                 }
 
                 switch (av)
@@ -704,7 +704,7 @@ namespace MivaFen
                 optionalContentProperties = value;
                 if (optionalContentProperties != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.OCProperties] = optionalContentProperties.CosDictionary;
+                    pdfFile.UpdateFile[PdfNames.OCProperties] = optionalContentProperties.CosOCPropertiesDictionary;
                 }
                 else
                 {
@@ -1351,7 +1351,7 @@ namespace MivaFen
                                 signatureBuffer = paddedSignatureBuffer;
                             }
 
-                            string signatureHex = OutlineFactory.ListSelection(signatureBuffer);
+                            string signatureHex = PdfStreamLiteralValue.ToHexString(signatureBuffer);
                             // The hex signature overwrites the placeholder in place. The file
                             // length and the byte range just written stay the same.
                             long tmp = stream.Seek(byteRangeOffset, SeekOrigin.Begin);
@@ -1464,7 +1464,7 @@ namespace MivaFen
                                 {
                                     // Each field's resources are merged into the form-level DR, so
                                     // the form's resource dictionary covers all fields.
-                                    formRes = Flattener.MergeResources(formRes, fieldRes);
+                                    formRes = PageHelper.MergeResources(formRes, fieldRes);
                                 }
                             }
                         }
@@ -1628,45 +1628,45 @@ namespace MivaFen
             bool catalogOverwriteEditing = pdfFile.UpdateFile.MayContainReferences;
             if (optionalContentProperties != null)
             {
-                if (optionalContentProperties.OptionalContentGroups.Count > 0)
+                if (optionalContentProperties.CosOCGList.Count > 0)
                 {
                     PdfCosArray D = new PdfCosArray();
                     PdfCosArray F = new PdfCosArray();
                     PdfCosArray P = new PdfCosArray();
 
-                    for (int i = 0; i < optionalContentProperties.OptionalContentGroups.Count; i++)
+                    for (int i = 0; i < optionalContentProperties.CosOCGList.Count; i++)
                     {
-                        if (optionalContentProperties.OptionalContentGroups[i].DefaultState == PdfOptionalContentGroupDefaultState.On)
+                        if (optionalContentProperties.CosOCGList[i].DefaultState == PdfOptionalContentGroupDefaultState.On)
                         {
-                            optionalContentProperties.OCGs.Add(optionalContentProperties.OptionalContentGroups[i]);
+                            optionalContentProperties.DefaultONList.Add(optionalContentProperties.CosOCGList[i]);
                         }
-                        else if (optionalContentProperties.OptionalContentGroups[i].DefaultState == PdfOptionalContentGroupDefaultState.Off)
+                        else if (optionalContentProperties.CosOCGList[i].DefaultState == PdfOptionalContentGroupDefaultState.Off)
                         {
-                            optionalContentProperties.D.Add(optionalContentProperties.OptionalContentGroups[i]);
-                        }
-
-                        if (optionalContentProperties.OptionalContentGroups[i].Locked)
-                        {
-                            optionalContentProperties.Locked.Add(optionalContentProperties.OptionalContentGroups[i]);
+                            optionalContentProperties.DefaultOFFList.Add(optionalContentProperties.CosOCGList[i]);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
+                        if (optionalContentProperties.CosOCGList[i].Locked)
                         {
-                            D.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
+                            optionalContentProperties.LockedList.Add(optionalContentProperties.CosOCGList[i]);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
+                        if (optionalContentProperties.CosOCGList[i].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
                         {
-                            P.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
+                            D.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
                         }
 
-                        if (optionalContentProperties.OptionalContentGroups[i].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
+                        if (optionalContentProperties.CosOCGList[i].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
                         {
-                            F.Add(optionalContentProperties.OptionalContentGroups[i].CosDictionary);
+                            P.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
+                        }
+
+                        if (optionalContentProperties.CosOCGList[i].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
+                        {
+                            F.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
                         }
                     }
 
-                    PdfCosDictionary _D = optionalContentProperties.CosDictionary[PdfNames.D] as PdfCosDictionary;
+                    PdfCosDictionary _D = optionalContentProperties.CosOCPropertiesDictionary[PdfNames.D] as PdfCosDictionary;
                     _D[PdfNames.Order] = optionalContentProperties.DisplayTree.Nodes.ToCosArray();
 
                     PdfCosArray usageApplicationArray = null;
@@ -1798,20 +1798,20 @@ namespace MivaFen
 
             if (optionsList != null)
             {
-                xrefCount = pdfFile.DisposeView.XrefCount;
+                xrefCount = pdfFile.DisposeView.CloneOptions;
             }
 
             if (pdfFile.DisposeView != null)
             {
                 // Snapshot of the objects referenced by the xref, used by GetCosObjectCount and
                 // GetCosObjectByNumber. Empty entries stay null.
-                xrefEntries = new PdfCosObject[pdfFile.DisposeView.XrefEntries.Length];
+                xrefEntries = new PdfCosObject[pdfFile.DisposeView.GenerateClient.Length];
 
                 for (int i = 0; i < xrefEntries.Length; i++)
                 {
-                    if (pdfFile.DisposeView.XrefEntries[i] != null)
+                    if (pdfFile.DisposeView.GenerateClient[i] != null)
                     {
-                        xrefEntries[i] = pdfFile.DisposeView.XrefEntries[i].ReferencedObject;
+                        xrefEntries[i] = pdfFile.DisposeView.GenerateClient[i].ReferencedObject;
                     }
                 }
             }
@@ -2105,7 +2105,7 @@ namespace MivaFen
                     {
                         // The page index comes from the page's object number in the loaded file.
                         // Destinations to pages that cannot be found keep no Page.
-                        int indexInPages = pdfFile.DisposeView.GetPageIndex(pageContainer.CreatedFlag);
+                        int indexInPages = pdfFile.DisposeView.InsertPage(pageContainer.CreatedFlag);
                         if (indexInPages >= 0)
                         {
                             pageDestination.Page = Pages[indexInPages];
@@ -2155,7 +2155,7 @@ namespace MivaFen
                         {
                             // IsLoading is on while groups already in the page resources are
                             // registered, and off again afterwards.
-                            pages[i].OptionalContentGroups.IsLoading = true;
+                            pages[i].OptionalContentGroups.ItemInsertionAllowed = true;
                             foreach (string key in properties.Keys)
                             {
                                 PdfCosDictionary ocgDictionary = properties[key] as PdfCosDictionary;
@@ -2166,7 +2166,7 @@ namespace MivaFen
                                     // dictionaries, are skipped.
                                     if (ocgDictionary.GetKeyValueAsString(PdfNames.Type, "") == "/OCG")
                                     {
-                                        PdfOptionalContentGroup ocg = optionalContentProperties.OptionalContentGroups.GetOptionalContentGroupForCosObject(ocgDictionary);
+                                        PdfOptionalContentGroup ocg = optionalContentProperties.CosOCGList.GetOptionalContentGroupForCosObject(ocgDictionary);
                                         if (ocg != null)
                                         {
                                             pages[i].OptionalContentGroups.Add(key, ocg);
@@ -2174,7 +2174,7 @@ namespace MivaFen
                                     }
                                 }
                             }
-                            pages[i].OptionalContentGroups.IsLoading = false;
+                            pages[i].OptionalContentGroups.ItemInsertionAllowed = false;
                         }
                     }
                 }

@@ -106,7 +106,7 @@ namespace MivaFen
                 // text.
                 byte[] codeMap = (((PdfCosStream)this.jsAction[PdfNames.JS]).DecodedStream as PdfBlockStream).ToArray();
 
-                return OutlineFactory.OpenDomain(codeMap, 0, codeMap.Length);
+                return PdfStreamLiteralValue.DecodeString(codeMap, 0, codeMap.Length);
             }
             set
             {

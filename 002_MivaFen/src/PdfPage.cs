@@ -77,7 +77,7 @@ namespace MivaFen
 			{
 				// Fields are created without a form and tied to this page.
 				fields               = new PdfFieldCollection(null);
-				fields.AttachToolbar = this;
+				fields.OwnerPage = this;
 			}
 
 			var candidate = pageDictionary[PdfNames.VP] as PdfCosArray;
@@ -102,15 +102,15 @@ namespace MivaFen
 			ContentStreamContainer[PdfNames.Contents] = contentsArray;
 			// The three streams are added in this order, the same order used for the layers of a
 			// loaded page.
-			contentsArray.Add(foregroundGraphics.ConnectQueue);
+			contentsArray.Add(foregroundGraphics.HeaderStream);
 			contentsArray.Add(foregroundGraphics.InsertPath);
-			contentsArray.Add(foregroundGraphics.DisposeGroup);
+			contentsArray.Add(foregroundGraphics.FooterStream);
 			MediaBox = new PdfStandardRectangle(0, 0, 612, 792);
 			foregroundGraphics.UpdateHeader(CropBox ?? MediaBox);
 			graphics             = foregroundGraphics;
 			annotations          = new PdfAnnotationCollection(this);
 			fields               = new PdfFieldCollection(null);
-			fields.AttachToolbar = this;
+			fields.OwnerPage = this;
 			optionalContentGroups = new PdfOptionalContentGroupCollection();
 		}
 
@@ -276,7 +276,7 @@ namespace MivaFen
 				if (properties != null)
 				{
 					// ListSelection stays set while the groups are being added.
-					optionalContentGroups.ListSelection = true;
+					optionalContentGroups.ItemInsertionAllowed = true;
 
 					foreach (var key in properties.Keys)
 					{
@@ -351,7 +351,7 @@ namespace MivaFen
 						}
 					}
 
-					optionalContentGroups.ListSelection = false;
+					optionalContentGroups.ItemInsertionAllowed = false;
 				}
 			}
 		}
@@ -437,9 +437,9 @@ namespace MivaFen
 				// The background streams are inserted at positions 0 to 2 after the " q" envelope
 				// was placed, which leaves them ahead of the envelope and so outside the saved
 				// state.
-				contentsArray.Insert(0, backgroundGraphics.ConnectQueue);
+				contentsArray.Insert(0, backgroundGraphics.HeaderStream);
 				contentsArray.Insert(1, backgroundGraphics.InsertPath);
-				contentsArray.Insert(2, backgroundGraphics.DisposeGroup);
+				contentsArray.Insert(2, backgroundGraphics.FooterStream);
 				backgroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
 
@@ -447,9 +447,9 @@ namespace MivaFen
 			{
 				// The foreground streams are appended after the " Q" envelope, so they draw on the
 				// restored state on top of the existing content.
-				contentsArray.Add(foregroundGraphics.ConnectQueue);
+				contentsArray.Add(foregroundGraphics.HeaderStream);
 				contentsArray.Add(foregroundGraphics.InsertPath);
-				contentsArray.Add(foregroundGraphics.DisposeGroup);
+				contentsArray.Add(foregroundGraphics.FooterStream);
 				foregroundGraphics.UpdateHeader(cropBox ?? mediaBox);
 			}
 		}
@@ -588,7 +588,7 @@ namespace MivaFen
 		{
 			// The SelectStore flag stays set only while the widgets found on the page are added as
 			// fields.
-			fields.SelectStore = true;
+			fields.KeepWidgetRotation = true;
 			for (var i = 0; i < annotations.Count; i++)
 			{
 				if (annotations[i].JoinVector.GetKeyValueAsString("/Subtype", "") == "/Widget")
@@ -606,7 +606,7 @@ namespace MivaFen
 					}
 				}
 			}
-			fields.SelectStore = false;
+			fields.KeepWidgetRotation = false;
 		}
 
 		/// <summary>Draws the page field widgets into a page content stream and removes them from the page.</summary>
@@ -627,7 +627,7 @@ namespace MivaFen
 					{
 						// A content stream tagged with this marker is reused for flattened
 						// widgets, so flattening twice does not add a second stream.
-						if (candidate.GetKeyValueAsString(ConditionProvider.optionsList, "") == ConditionProvider.wrapperToken.Value)
+						if (candidate.GetKeyValueAsString(ConditionProvider.TypeName, "") == ConditionProvider.FormFieldsLayer.Value)
 						{
 							streamToFill = candidate;
 							insertStream = false;
@@ -638,7 +638,7 @@ namespace MivaFen
 				if (streamToFill == null)
 				{
 					streamToFill = new PdfCosStream();
-					streamToFill[ConditionProvider.optionsList] = ConditionProvider.wrapperToken;
+					streamToFill[ConditionProvider.TypeName] = ConditionProvider.FormFieldsLayer;
 					streamToFill.InternalStream = new PdfBlockStream();
 				}
 
@@ -1217,7 +1217,7 @@ namespace MivaFen
 			{
 				container = pair.Key as PdfCosDictionaryContainer;
 				// Dictionaries that carry the lock token are numbered but not written.
-				if (container == null || container[ConditionProvider.lockToken] == null)
+				if (container == null || container[ConditionProvider.TrueTypeParser] == null)
 				{
 					pair.Key.Write(document.IncrementalUpdater, pair.Key.Number);
 				}

@@ -93,11 +93,11 @@ namespace MivaFen
 				while (fieldIndex < newItem.Fields.Count)
 				{
 					PdfField existingField = document.Form.Fields[newItem.Fields[fieldIndex].Name];
-					document.Form.Fields.CloseNode(newItem.Fields[fieldIndex]);
+					document.Form.Fields.AddDocumentField(newItem.Fields[fieldIndex]);
 					if (existingField != null)
 					{
-						newItem.Fields.InsertPath(newItem.Fields[fieldIndex]);
-						newItem.Fields.ClearConnection(fieldIndex, existingField);
+						newItem.Fields.DetachField(newItem.Fields[fieldIndex]);
+						newItem.Fields.AttachFieldAt(fieldIndex, existingField);
 					}
 					fieldIndex++;
 				}
@@ -112,16 +112,16 @@ namespace MivaFen
 					// added twice; ListSelection is raised around the swap.
 					while (groupIndex < newItem.OptionalContentGroups.Count)
 					{
-						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.ShowFile.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].CosOCG);
+						PdfOptionalContentGroup existingGroup = document.OptionalContentProperties.CosOCGList.GetOptionalContentGroupForCosObject(newItem.OptionalContentGroups[groupIndex].CosOCG);
 						if (existingGroup == null)
 						{
-							document.OptionalContentProperties.ShowFile.Add(newItem.OptionalContentGroups[groupIndex]);
+							document.OptionalContentProperties.CosOCGList.Add(newItem.OptionalContentGroups[groupIndex]);
 						}
 						else
 						{
-							newItem.OptionalContentGroups.ListSelection = true;
+							newItem.OptionalContentGroups.ItemInsertionAllowed = true;
 							newItem.OptionalContentGroups[groupIndex] = existingGroup;
-							newItem.OptionalContentGroups.ListSelection = false;
+							newItem.OptionalContentGroups.ItemInsertionAllowed = false;
 						}
 						groupIndex++;
 					}

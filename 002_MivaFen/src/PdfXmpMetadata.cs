@@ -451,7 +451,7 @@ namespace MivaFen
             }
             // The same date conversion is used for CreateDate and ModifyDate, so both share one
             // format.
-            createDateNode.Content = OutlineFactory.AttachToolbar(docInfo.CreationDate);
+            createDateNode.Content = PdfStreamLiteralValue.ToXmpDateString(docInfo.CreationDate);
 
             // ModifyDate
             XmlNode modifyDateNode = xmpNode.SelectSingleNode(new string[] { "xmp:ModifyDate" });
@@ -461,7 +461,7 @@ namespace MivaFen
                 xmpNode.ChildNodes.Add(modifyDateNode);
                 modifyDateNode.ParentNode = xmpNode;
             }
-            modifyDateNode.Content = OutlineFactory.AttachToolbar(docInfo.ModifyDate);
+            modifyDateNode.Content = PdfStreamLiteralValue.ToXmpDateString(docInfo.ModifyDate);
 
         }
 

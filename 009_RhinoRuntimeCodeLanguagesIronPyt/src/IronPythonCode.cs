@@ -24,10 +24,11 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
   public abstract class IronPythonCode : Code
   {
     /// <summary>
-    /// Prepended to both the scope-prep source and the script so that print becomes a function that
-    /// the context-aware wrapper can replace.
+    /// Prepended to both the scope-prep source and the script so that print is a function that the
+    /// context-aware wrapper can replace. Python 3's print is one already, and importing __future__
+    /// needs the standard library, so the prefix is empty.
     /// </summary>
-    private const string IRONPY_FUTURE_PRINT = "from __future__ import print_function;\n";
+    private const string IRONPY_FUTURE_PRINT = "";
     private const string IRONPY_RELOAD_ENGINE = "python.reloadEngine";
     private const string IRONPY_KEEP_SCOPE = "python.keepScope";
 

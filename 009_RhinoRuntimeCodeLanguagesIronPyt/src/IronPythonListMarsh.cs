@@ -63,7 +63,8 @@ namespace Rhino.Runtime.Code.Languages.IronPython2
             }
 
             // add item to the list
-            if (_hasConverter && _itemConverter.Cast(direction, elem, out var item)) newlist.Add(item);
+            if (!_hasConverter) newlist.Add(elem);
+            else if (_itemConverter.Cast(direction, elem, out var item)) newlist.Add(item);
           }
         }
         catch (ArgumentNullException)

@@ -10,22 +10,22 @@ namespace MivaFen.Render.Uwp
     /// Base drawing target whose hooks are all empty virtuals, so a subclass overrides only the
     /// operations it handles and every other call is silently ignored.
     /// </summary>
-    internal class BookmarkFactory
+    internal class TreeNodeEventArgs
     {
-        protected PdfRenderNode filterSet;
-        protected PdfRenderNode nextName;
+        protected PdfRenderNode reasonHeader;
+        protected PdfRenderNode currentData;
 
         /// <summary>
         /// The root node starts with no command and an identity matrix, and the current node begins
         /// as that same root.
         /// </summary>
-        internal BookmarkFactory()
+        internal TreeNodeEventArgs()
         {
             // Built with PdfRenderCommand.None so the root itself draws nothing and only anchors
             // the tree.
-            filterSet = new PdfRenderNode(PdfRenderCommand.None);
-            filterSet.CTM = new PdfMatrix();
-            nextName = filterSet;
+            reasonHeader = new PdfRenderNode(PdfRenderCommand.None);
+            reasonHeader.CTM = new PdfMatrix();
+            currentData = reasonHeader;
         }
 
         /// <summary>
@@ -33,13 +33,13 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal PdfRenderNode FreeTemplate
         {
-            get { return filterSet; }
-            set { filterSet = value; }
+            get { return reasonHeader; }
+            set { reasonHeader = value; }
         }
 
         internal PdfRenderNode ListVector
         {
-            get { return nextName; }
+            get { return currentData; }
         }
 
         /// <summary>
@@ -47,54 +47,54 @@ namespace MivaFen.Render.Uwp
         /// at run time.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void DisposeOutline(PdfRenderingGraphicsState state) { }
+        internal virtual void RegisterView(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void RegisterConnection(PdfRenderingGraphicsState state) { }
+        internal virtual void ExtractResource(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void DetachActivator(PdfRenderingGraphicsState state) { }
+        internal virtual void Allocate(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void IncreaseStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag) { }
+        internal virtual void RemoveProject(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, bool flag) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void AddContext(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag) { }
+        internal virtual void ClearStub(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal virtual void JoinTextFile(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void OpenDrive(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag) { }
+        internal virtual void SelectBitmap(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool flag) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void BuildTemplate(ExtensibleGraphicPath path, PdfRenderingGraphicsState state) { }
+        internal virtual void SelectLine(ExtensibleGraphicPath path, PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void DisableActivator() { }
+        internal virtual void PublishReference() { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void TestProcess(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool secondFlag) { }
+        internal virtual void BatchBuildDrive(GraphicShading shading, PdfRenderingGraphicsState state, bool flag, bool secondFlag) { }
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void BatchBuildBitmap(GraphicImage image, PdfRenderingGraphicsState state) { }
+        internal virtual void UnregisterStub(GraphicImage image, PdfRenderingGraphicsState state) { }
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void SortConfig(GraphicImage image, PdfRenderingGraphicsState state) { }
+        internal virtual void ReduceComponent(GraphicImage image, PdfRenderingGraphicsState state) { }
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void SplitCondition(GraphicPattern pattern, PdfRenderingGraphicsState state) { }
+        internal virtual void SortImage(GraphicPattern pattern, PdfRenderingGraphicsState state) { }
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void RebuildSymbol(GraphicPattern pattern) { }
+        internal virtual void UncheckAssembly(GraphicPattern pattern) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void FreeReference(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool flag) { }
+        internal virtual void RebuildAssembly(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfMatrix matrix, bool flag) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void CleanXmlFile(double[] values, PdfRenderingGraphicsState state) { }
+        internal virtual void ShowPlugin(double[] values, PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void GenerateAddin(PdfRenderingGraphicsState state) { }
+        internal virtual void CleanServer(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void RegisterAssistant(PdfRenderingGraphicsState state) { }
+        internal virtual void BuildAction(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal virtual void InsertBitmap(double[] values, PdfRenderingGraphicsState state) { }
@@ -103,12 +103,12 @@ namespace MivaFen.Render.Uwp
         internal virtual void AddEmulator(PdfRenderingGraphicsState state) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void CheckNode(double[] values, double[] otherValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group) { }
+        internal virtual void GenerateServer(double[] values, double[] otherValues, PdfRenderingGraphicsState state, PdfTransparencyGroup group) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void ViewRegistry(PdfRenderingGraphicsState state, PdfTransparencyGroup group) { }
+        internal virtual void EnableXmlFile(PdfRenderingGraphicsState state, PdfTransparencyGroup group) { }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
-        internal virtual void ViewPartition() { }
+        internal virtual void EditToolbar() { }
     }
 }

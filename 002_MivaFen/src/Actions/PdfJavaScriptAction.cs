@@ -66,7 +66,7 @@ namespace MivaFen.Actions
                 // Reads the decoded bytes, so a compressed script comes back uncompressed before
                 // the text is extracted.
                 byte[] b = (js.DecodedStream as PdfBlockStream).ToArray();
-                return MivaFen.NetCore.OutlineFactory.OpenDomain(b, 0, b.Length);
+                return MivaFen.NetCore.PdfStreamLiteralValue.DecodeString(b, 0, b.Length);
                 }
             set
                 {

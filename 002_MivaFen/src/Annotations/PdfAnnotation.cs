@@ -43,7 +43,7 @@ namespace MivaFen.Annotations
             this.cosDictionary[PdfNames.Type] = PdfNames.Annot;
             // Flags start at 4, so Print is on and every other flag is off for a new annotation.
             this.cosDictionary[PdfNames.F] = new PdfCosNumber(4.0);
-            this.cosDictionary[PdfNames.M] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+            this.cosDictionary[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
             this.cosDictionary[PdfNames.NM] = new PdfCosString(Guid.NewGuid().ToString("D"));
             // Rect starts as a 1x1 box at the origin, so the key is never missing before a
             // rectangle is assigned.
@@ -253,24 +253,24 @@ namespace MivaFen.Annotations
 
         public DateTime CreationDate
         {
-            get { return OutlineFactory.InsertPath(this.cosDictionary.GetKeyValueAsString("/CreationDate", "")); }
+            get { return PdfStreamLiteralValue.ParsePdfDate(this.cosDictionary.GetKeyValueAsString("/CreationDate", "")); }
             set
             {
                 if (value != this.CreationDate)
                 {
-                    this.cosDictionary[PdfNames.CreationDate] = new PdfCosString(OutlineFactory.CloseNode(value));
+                    this.cosDictionary[PdfNames.CreationDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
                 }
             }
         }
 
         public DateTime ModifiedDate
         {
-            get { return OutlineFactory.InsertPath(this.cosDictionary.GetKeyValueAsString("/M", "")); }
+            get { return PdfStreamLiteralValue.ParsePdfDate(this.cosDictionary.GetKeyValueAsString("/M", "")); }
             set
             {
                 if (value != this.ModifiedDate)
                 {
-                    this.cosDictionary[PdfNames.M] = new PdfCosString(OutlineFactory.CloseNode(value));
+                    this.cosDictionary[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
                 }
             }
         }
@@ -448,8 +448,8 @@ namespace MivaFen.Annotations
             for (int i = 0; i < contents.Length; i++)
             {
                 PdfCosStream contentStream = contents[i] as PdfCosStream;
-                if (contentStream.GetKeyValueAsString(ConditionProvider.optionsList, "") ==
-                                ConditionProvider.timerSet.Value)
+                if (contentStream.GetKeyValueAsString(ConditionProvider.TypeName, "") ==
+                                ConditionProvider.AnnotationsLayer.Value)
                 {
                     pageContent = contentStream;
                     newPageContent = false;
@@ -459,7 +459,7 @@ namespace MivaFen.Annotations
             if (pageContent == null)
             {
                 pageContent = new PdfCosStream();
-                pageContent[ConditionProvider.optionsList] = ConditionProvider.timerSet;
+                pageContent[ConditionProvider.TypeName] = ConditionProvider.AnnotationsLayer;
                 pageContent.InternalStream = new PdfBlockStream();
             }
 

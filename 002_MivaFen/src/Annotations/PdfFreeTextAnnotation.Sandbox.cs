@@ -584,7 +584,7 @@ namespace MivaFen.Annotations
                 double rowOffset = 1.2f;
                 PdfStringLayoutOptions layoutOptions = new PdfStringLayoutOptions();
                 layoutOptions.Width = width;
-                richText = ToolbarProvider.AttachToolbar(value, drawFont, layoutOptions);
+                richText = TextLayoutHelper.SplitTextIntoLines(value, drawFont, layoutOptions);
                 // The first baseline is one font size below the top edge. For example, height 50
                 // with size 12 gives 38. If that would be negative, the baseline is 1.
                 y = height - drawFont.Size;

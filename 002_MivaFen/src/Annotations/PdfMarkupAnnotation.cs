@@ -13,7 +13,7 @@ namespace MivaFen.Annotations
 		{
 			// New notes are stamped with the local creation time, and the subject defaults to the
 			// class name, such as PdfTextAnnotation.
-			JoinVector[PdfNames.CreationDate] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+			JoinVector[PdfNames.CreationDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
 			Subject = GetType().Name;
 		}
 

@@ -79,7 +79,7 @@ namespace MivaFen.Content
                 // Writing under this key replaces any previous Bates entry in the page's
                 // PieceInfo.
                 pdfCosDictionary2["/MIVOZA.PDF:BatesNumber"] = pdfCosDictionary3;
-                pdfCosDictionary3["/LastModified"] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+                pdfCosDictionary3["/LastModified"] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
                 // Private /BatesN is the marker RemoveBatesNumber looks for when deleting the
                 // PieceInfo entry.
                 pdfCosDictionary3["/Private"] = new PdfCosName("/BatesN");

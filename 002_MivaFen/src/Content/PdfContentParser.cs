@@ -129,7 +129,7 @@ namespace MivaFen.Content
                             throw new PdfInvalidPageContentException("Too many operands in page content stream.");
                         }
                         doubleOperandsList[0] = doubleOperandsList[0] + 1;
-                        doubleOperandsList[(int)doubleOperandsList[0]] = OutlineFactory.SelectStore(workBuffer, 0, bufferLength);
+                        doubleOperandsList[(int)doubleOperandsList[0]] = PdfStreamLiteralValue.ParseNumber(workBuffer, 0, bufferLength);
                         break;
                     case ToolbarOptions.currentNames:
                         // The bytes are copied because workBuffer is overwritten by the next

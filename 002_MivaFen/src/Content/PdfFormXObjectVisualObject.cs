@@ -74,6 +74,6 @@ namespace MivaFen.Content
         /// <summary>
         /// Gets PdfVisualRectangle that contains the object visualy.
         /// </summary>
-        public override PdfVisualRectangle VisualBounds => BitmapSet.ListSelection(this.formXObjectCorners);
+        public override PdfVisualRectangle VisualBounds => MathHelper.GetBounds(this.formXObjectCorners);
     }
 }

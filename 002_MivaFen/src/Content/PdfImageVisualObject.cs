@@ -43,6 +43,6 @@ namespace MivaFen.Content
         /// <summary>
         /// Gets PdfVisualRectangle that contains the object visualy.
         /// </summary>
-        public override PdfVisualRectangle VisualBounds => BitmapSet.ListSelection(this.image.ImageCorners);
+        public override PdfVisualRectangle VisualBounds => MathHelper.GetBounds(this.image.ImageCorners);
     }
 }

@@ -63,7 +63,7 @@ namespace MivaFen.Content
         /// <summary>
         /// Gets PdfVisualRectangle that contains the object visualy.
         /// </summary>
-        public override PdfVisualRectangle VisualBounds => BitmapSet.ListSelection(this.textFragment.FragmentCorners);
+        public override PdfVisualRectangle VisualBounds => MathHelper.GetBounds(this.textFragment.FragmentCorners);
 
         /// <summary>
         /// Internal raw values kept alongside the text object and set by the library.

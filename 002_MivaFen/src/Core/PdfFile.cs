@@ -360,7 +360,7 @@ namespace MivaFen.Core
                 if (appearanceStream == null)
                 {
                     appearanceStream = new PdfCosStream();
-                    appearanceStream[ConditionProvider.optionsList] = ConditionProvider.wrapperToken;
+                    appearanceStream[ConditionProvider.TypeName] = ConditionProvider.FormFieldsLayer;
                     appearanceStream.InternalStream = new PdfBlockStream();
                 }
 

@@ -154,7 +154,7 @@ namespace MivaFen.DigitalSignatures
             if (data != null)
             {
                 // 999 is passed through to ReducePage unchanged.
-                List<DialogSite> buffer = StoreSerializer.ReducePage(data, 999);
+                List<StoreNode> buffer = StoreSerializer.ReducePage(data, 999);
                 List<Asn1Object> objects = new List<Asn1Object>();
                 StoreSerializer.SelectStore(buffer, objects);
                 asn1Objects = objects.ToArray();
@@ -273,7 +273,7 @@ namespace MivaFen.DigitalSignatures
 
             //signedData
             Asn1ContextSpecificSequence optionalSignedData = sequence[1] as Asn1ContextSpecificSequence;
-            if (optionalSignedData == null || optionalSignedData.ClearConnection != 0)
+            if (optionalSignedData == null || optionalSignedData.TagNumber != 0)
             {
                 return null;
             }
@@ -321,7 +321,7 @@ namespace MivaFen.DigitalSignatures
             Asn1ContextSpecificSequence subjectKeyIdentifier = signerInfo[1] as Asn1ContextSpecificSequence;
             if (subjectKeyIdentifier != null)
             {
-                if (subjectKeyIdentifier.ClearConnection != 0)
+                if (subjectKeyIdentifier.TagNumber != 0)
                 {
                     return null;
                 }
@@ -345,7 +345,7 @@ namespace MivaFen.DigitalSignatures
 
                 //certificates
                 Asn1ContextSpecificSequence optionalCertificates = signedData[3] as Asn1ContextSpecificSequence;
-                if (optionalCertificates == null || optionalCertificates.ClearConnection != 0)
+                if (optionalCertificates == null || optionalCertificates.TagNumber != 0)
                 {
                     return null;
                 }
@@ -379,7 +379,7 @@ namespace MivaFen.DigitalSignatures
 
                     if (serialNumber.Equals(serialNumber2))
                     {
-                        signingCertificate = new X509Certificate2(cert.InsertRegistry());
+                        signingCertificate = new X509Certificate2(cert.GetDerEncoded());
                         break;
                     }
                 }

@@ -22,9 +22,9 @@ namespace MivaFen.DigitalSignatures
             this.InsertPath[PdfNames.Type] = PdfNames.Sig;
             this.InsertPath[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
             this.InsertPath[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
-            this.InsertPath[PdfNames.M] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+            this.InsertPath[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
             // A zero buffer of signatureSize bytes fixes the width of the Contents placeholder.
-            string data = OutlineFactory.ListSelection(new byte[signatureSize]);
+            string data = PdfStreamLiteralValue.ToHexString(new byte[signatureSize]);
             this.InsertPath[PdfNames.Contents] = new PdfCosRawString(data);
         }
 

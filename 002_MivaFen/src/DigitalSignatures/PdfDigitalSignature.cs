@@ -52,10 +52,10 @@ namespace MivaFen.DigitalSignatures
             InsertPath[PdfNames.Type] = PdfNames.Sig;
             InsertPath[PdfNames.Filter] = new PdfCosName("/Adobe.PPKLite");
             InsertPath[PdfNames.SubFilter] = new PdfCosName("/adbe.pkcs7.detached");
-            InsertPath[PdfNames.M] = new PdfCosString(OutlineFactory.CloseNode(DateTime.Now));
+            InsertPath[PdfNames.M] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(DateTime.Now));
             // Contents is reserved as zero bytes of contentsLength so the signature can be written
             // in place once the byte ranges are hashed.
-            string contents = OutlineFactory.ListSelection(new byte[contentsLength]);
+            string contents = PdfStreamLiteralValue.ToHexString(new byte[contentsLength]);
             InsertPath[PdfNames.Contents] = new PdfCosRawString(contents);
             digestAlgorithm = PdfDigitalSignatureDigestAlgorithm.Sha256;
             timeStampDigestAlgorithm = PdfDigitalSignatureDigestAlgorithm.Sha256;
@@ -309,19 +309,19 @@ namespace MivaFen.DigitalSignatures
                     Asn1Sequence sequence1 = objects[0] as Asn1Sequence;
                     if (sequence1 != null)
                     {
-                        for (int i = 0; i < sequence1.UpdateFile.Count; ++i)
+                        for (int i = 0; i < sequence1.Items.Count; ++i)
                         {
                             bool isOcsp = false;
 
-                            Asn1Sequence sequence2 = sequence1.UpdateFile[i] as Asn1Sequence;
-                            for (int j = 0; j < sequence2.UpdateFile.Count; ++j)
+                            Asn1Sequence sequence2 = sequence1.Items[i] as Asn1Sequence;
+                            for (int j = 0; j < sequence2.Items.Count; ++j)
                             {
-                                Asn1EncodedData data = sequence2.UpdateFile[j] as Asn1EncodedData;
+                                Asn1EncodedData data = sequence2.Items[j] as Asn1EncodedData;
                                 if (data != null)
                                 {
                                     if (data.Tag == Asn1Tag.ObjectIdentifier)
                                     {
-                                        byte[] v = data.ViewAddin();
+                                        byte[] v = data.GetContent();
                                         // Matches the DER content of the id-ad-ocsp access method
                                         // OID.
                                         if (v.Length == 8 && v[0] == 43 && v[1] == 6 && v[2] == 1 && v[3] == 5 && v[4] == 5 && v[5] == 7 && v[6] == 48 && v[7] == 1)
@@ -333,9 +333,9 @@ namespace MivaFen.DigitalSignatures
 
                                 // Tag 6 is a URI GeneralName; it is only taken after the OCSP
                                 // method is seen in the same access description.
-                                if ((data.Tag == Asn1Tag.ContextSpecific6) && isOcsp)
+                                if ((data.Value[0] == 0x86) && isOcsp)
                                 {
-                                    byte[] v = data.ViewAddin();
+                                    byte[] v = data.GetContent();
                                     ocspUrl = System.Text.Encoding.UTF8.GetString(v);
                                     break;
                                 }
@@ -355,7 +355,7 @@ namespace MivaFen.DigitalSignatures
             for (int i = 0; i < certificatePairs.Count; i += 2)
             {
                 Asn1Sequence requestSequence = GetOcspRequest(certificatePairs[i], certificatePairs[i + 1]);
-                PdfOcspEventData eventData = new PdfOcspEventData(ocspUrl, requestSequence.InsertRegistry());
+                PdfOcspEventData eventData = new PdfOcspEventData(ocspUrl, requestSequence.GetDerEncoded());
                 OnOcspInformationNeeded(eventData);
                 if (eventData.OcspResponse != null)
                 {
@@ -374,31 +374,31 @@ namespace MivaFen.DigitalSignatures
 
             // Version is left out so the default value applies.
             Asn1Sequence tbsRequestSequence = new Asn1Sequence(); // version tag omitted - default version value is applied
-            ocspRequestSequence.UpdateFile.Add(tbsRequestSequence);
+            ocspRequestSequence.Items.Add(tbsRequestSequence);
 
             Asn1Sequence requestListSequence = new Asn1Sequence();
-            tbsRequestSequence.UpdateFile.Add(requestListSequence);
+            tbsRequestSequence.Items.Add(requestListSequence);
 
             Asn1Sequence requestSequence = new Asn1Sequence();
-            requestListSequence.UpdateFile.Add(requestSequence);
+            requestListSequence.Items.Add(requestSequence);
 
             Asn1Sequence cidSequence = new Asn1Sequence();
-            requestSequence.UpdateFile.Add(cidSequence);
+            requestSequence.Items.Add(cidSequence);
 
             Asn1Sequence idSequence = new Asn1Sequence();
-            idSequence.UpdateFile.Add(new Asn1ObjectIdentifier(ResourceHelper.DisposeView(ocspDigestAlgorithm)));
-            idSequence.UpdateFile.Add(new Asn1Null());
-            cidSequence.UpdateFile.Add(idSequence);
+            idSequence.Items.Add(new Asn1ObjectIdentifier(ResourceHelper.DisposeView(ocspDigestAlgorithm)));
+            idSequence.Items.Add(new Asn1Null());
+            cidSequence.Items.Add(idSequence);
 
             using (HashAlgorithm algorithm = ResourceHelper.GenerateStore(ocspDigestAlgorithm))
             {
                 byte[] hash = algorithm.ComputeHash(issuerCertificate.SubjectName.RawData);
-                cidSequence.UpdateFile.Add(new Asn1OctetString(hash));
+                cidSequence.Items.Add(new Asn1OctetString(hash));
                 hash = algorithm.ComputeHash(issuerCertificate.GetPublicKey());
-                cidSequence.UpdateFile.Add(new Asn1OctetString(hash));
+                cidSequence.Items.Add(new Asn1OctetString(hash));
             }
 
-            cidSequence.UpdateFile.Add(new Asn1Integer(certificate.SerialNumber));
+            cidSequence.Items.Add(new Asn1Integer(certificate.SerialNumber));
 
             return ocspRequestSequence;
         }
@@ -438,29 +438,29 @@ namespace MivaFen.DigitalSignatures
                         Asn1Sequence sequence1 = objects[0] as Asn1Sequence;
                         if (sequence1 != null)
                         {
-                            for (int i = 0; i < sequence1.UpdateFile.Count; ++i)
+                            for (int i = 0; i < sequence1.Items.Count; ++i)
                             {
-                                Asn1Sequence sequence2 = sequence1.UpdateFile[i] as Asn1Sequence;
-                                if (sequence2 != null && sequence2.UpdateFile.Count > 0)
+                                Asn1Sequence sequence2 = sequence1.Items[i] as Asn1Sequence;
+                                if (sequence2 != null && sequence2.Items.Count > 0)
                                 {
-                                    Asn1ContextSpecificSequence sequence3 = sequence2.UpdateFile[0] as Asn1ContextSpecificSequence;
-                                    for (int d = 0; sequence3 != null && d < sequence3.UpdateFile.Count; ++d)
+                                    Asn1ContextSpecificSequence sequence3 = sequence2.Items[0] as Asn1ContextSpecificSequence;
+                                    for (int d = 0; sequence3 != null && d < sequence3.Items.Count; ++d)
                                     {
-                                        Asn1ContextSpecificSequence sequence4 = sequence3.UpdateFile[d] as Asn1ContextSpecificSequence;
+                                        Asn1ContextSpecificSequence sequence4 = sequence3.Items[d] as Asn1ContextSpecificSequence;
                                         if (sequence4 != null)
                                         {
-                                            for (int k = 0; k < sequence4.UpdateFile.Count; ++k)
+                                            for (int k = 0; k < sequence4.Items.Count; ++k)
                                             {
-                                                Asn1EncodedData data = sequence4.UpdateFile[k] as Asn1EncodedData;
+                                                Asn1EncodedData data = sequence4.Items[k] as Asn1EncodedData;
                                                 if (data != null)
                                                 {
                                                     if (data.Value.Length > 0)
                                                     {
                                                         // Only URI names (tag 6) are used; other GeneralName
                                                         // forms are skipped.
-                                                        if (data.Value[0] == (byte)Asn1Tag.ContextSpecific6)
+                                                        if (data.Value[0] == 0x86)
                                                         {
-                                                            byte[] v = data.ViewAddin();
+                                                            byte[] v = data.GetContent();
                                                             crlDownloadLinks.Add(System.Text.Encoding.UTF8.GetString(v));
                                                         }
                                                     }

@@ -574,9 +574,9 @@ namespace MivaFen.FlowDocument
         if (fc2 != null)
         {
           //manual intervention
-          if (fc2.CloseNode[fc2.CloseNode.Count - 1].DetachCommand)
+          if (fc2.Lines[fc2.Lines.Count - 1].DetachCommand)
           {
-            fc2.CloseNode[fc2.CloseNode.Count - 1].DisposeView.SpacingAfter = 0;
+            fc2.Lines[fc2.Lines.Count - 1].DisposeView.SpacingAfter = 0;
           }
           
           part[0] = new PdfFlowTextContent(fc2);
@@ -966,7 +966,7 @@ namespace MivaFen.DigitalSignatures
       {
         string dn = signatureDictionary.GetKeyValueAsString(MivaFen.Core.PdfNames.M, null);
         if (dn != null)
-          return MivaFen.NetCore.OutlineFactory.InsertPath(dn);
+          return MivaFen.NetCore.PdfStreamLiteralValue.ParsePdfDate(dn);
 
         return System.DateTime.MinValue;
       }
@@ -974,7 +974,7 @@ namespace MivaFen.DigitalSignatures
       {
         // DateTime.MinValue stands for "not set" and is replaced by the current local time, so
         // MinValue itself can never be stored.
-        string valueString = MivaFen.NetCore.OutlineFactory.CloseNode(value == System.DateTime.MinValue ? System.DateTime.Now : value); // if value == DateTime.MinValue - set current date
+        string valueString = MivaFen.NetCore.PdfStreamLiteralValue.ToPdfDateString(value == System.DateTime.MinValue ? System.DateTime.Now : value); // if value == DateTime.MinValue - set current date
         signatureDictionary[MivaFen.Core.PdfNames.M] = new MivaFen.Core.Cos.PdfCosString(valueString);
       }
     }

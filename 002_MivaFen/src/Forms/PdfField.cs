@@ -239,11 +239,11 @@ namespace MivaFen.Forms
                     // the form's collection and into every page's collection.
                     if (Form.Fields[value] != null)
                     {
-                        Form.Fields.InsertPath(this);
+                        Form.Fields.DetachField(this);
 
                         for (int i = 0; i < Form.ViewAddin.Pages.Count; i++)
                         {
-                            Form.ViewAddin.Pages[i].Fields.InsertPath(this);
+                            Form.ViewAddin.Pages[i].Fields.DetachField(this);
                         }
                     }
 

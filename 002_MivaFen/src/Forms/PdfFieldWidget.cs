@@ -125,7 +125,7 @@ namespace MivaFen.Forms {
                         appearanceCharacteristics = new PdfCosDictionary();
                         Dictionary[PdfNames.MK] = appearanceCharacteristics;
                     }
-                    PdfCosArray borderColorArray = new PdfCosArray(value.Values);
+                    PdfCosArray borderColorArray = new PdfCosArray(value.ConnectQueue);
                     appearanceCharacteristics[PdfNames.BC] = borderColorArray;
                 }
                 else {
@@ -221,7 +221,7 @@ namespace MivaFen.Forms {
                         appearanceCharacteristics = new PdfCosDictionary();
                         Dictionary[PdfNames.MK] = appearanceCharacteristics;
                     }
-                    PdfCosArray backgroundColorArray = new PdfCosArray(value.Values);
+                    PdfCosArray backgroundColorArray = new PdfCosArray(value.ConnectQueue);
                     appearanceCharacteristics[PdfNames.BG] = backgroundColorArray;
                 }
                 else {
@@ -549,7 +549,7 @@ namespace MivaFen.Forms {
         internal virtual string CreateDAContent(PdfFont f, PdfColor color) {
             string fContent = "";
             if (f != null) {
-                fContent = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", f.InternalName, f.Size);
+                fContent = string.Format(CultureInfo.InvariantCulture, "{0} {1:0.######} Tf ", f.SplitPane, f.Size);
             }
             string cContent = "";
             if (color != null) {
@@ -582,7 +582,7 @@ namespace MivaFen.Forms {
                     Dictionary[PdfNames.DR] = defaultResources;
                 }
                 PdfCosDictionary fonts = new PdfCosDictionary();
-                fonts[font.InternalName] = font.IncreaseIcon;
+                fonts[font.SplitPane] = font.IncreaseIcon;
                 defaultResources[PdfNames.Font] = fonts;
             }
         }
@@ -597,16 +597,16 @@ namespace MivaFen.Forms {
                 double w = appearance.Width;
                 double h = appearance.Height;
                 
-                appearance.Graphics.InsertPath.InternalStream.MoveTo(0, 0);
-                appearance.Graphics.InsertPath.InternalStream.LineTo(w, 0);
-                appearance.Graphics.InsertPath.InternalStream.LineTo(w, h);
-                appearance.Graphics.InsertPath.InternalStream.LineTo(0, h);
-                appearance.Graphics.InsertPath.InternalStream.ClosePath();
+                DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, 0, 0);
+                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w, 0);
+                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w, h);
+                DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, 0, h);
+                DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
 
-                appearance.Graphics.InsertPath.InternalStream.SetFillColorSpace(backgroundColor.ColorSpace.Name);
+                DockingPaneLayout.ListLine(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace.ExitTreeNode);
                 int count = backgroundColor.BatchBuildMemory(doubleBuffer, 0);
-                appearance.Graphics.InsertPath.InternalStream.SetFillColorN(backgroundColor.ColorSpace, doubleBuffer, 0, count);
-                appearance.Graphics.InsertPath.InternalStream.FillPath();
+                DockingPaneLayout.CopyOutline(appearance.Graphics.InsertPath.InternalStream, backgroundColor.ColorSpace, doubleBuffer, 0, count);
+                DockingPaneLayout.SplitPane(appearance.Graphics.InsertPath.InternalStream);
             }
         }
 
@@ -627,17 +627,17 @@ namespace MivaFen.Forms {
                     double w = appearance.Width;
                     double h = appearance.Height;
 
-                    appearance.Graphics.InsertPath.InternalStream.MoveTo(borderWidth/2, borderWidth/2);
-                    appearance.Graphics.InsertPath.InternalStream.LineTo(w - (borderWidth/2), borderWidth/2);
-                    appearance.Graphics.InsertPath.InternalStream.LineTo(w - (borderWidth/2), h - (borderWidth/2));
-                    appearance.Graphics.InsertPath.InternalStream.LineTo(borderWidth/2, h - (borderWidth/2));
-                    appearance.Graphics.InsertPath.InternalStream.ClosePath();
+                    DockingPaneLayout.FindAssembly(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, borderWidth/2);
+                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), borderWidth/2);
+                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, w - (borderWidth/2), h - (borderWidth/2));
+                    DockingPaneLayout.EnableNetwork(appearance.Graphics.InsertPath.InternalStream, borderWidth/2, h - (borderWidth/2));
+                    DockingPaneLayout.DeployAddin(appearance.Graphics.InsertPath.InternalStream);
 
-                    appearance.Graphics.InsertPath.InternalStream.SetStrokeColorSpace(borderColor.ColorSpace.Name);
+                    DockingPaneLayout.UnregisterNode(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace.ExitTreeNode);
                     int count = borderColor.BatchBuildMemory(doubleBuffer, 0);
-                    appearance.Graphics.InsertPath.InternalStream.SetStrokeColorN(borderColor.ColorSpace, doubleBuffer, 0, count);
-                    appearance.Graphics.InsertPath.InternalStream.SetLineWidth(borderWidth);
-                    appearance.Graphics.InsertPath.InternalStream.StrokePath();
+                    DockingPaneLayout.PublishPackage(appearance.Graphics.InsertPath.InternalStream, borderColor.ColorSpace, doubleBuffer, 0, count);
+                    DockingPaneLayout.ExitTreeNode(appearance.Graphics.InsertPath.InternalStream, borderWidth);
+                    DockingPaneLayout.IncreaseIcon(appearance.Graphics.InsertPath.InternalStream);
 
                     // Returns the insets left, bottom, right, top so content can be placed inside
                     // the border; all zero when no border is drawn. forceDraw is not consulted.

@@ -316,7 +316,7 @@ namespace MivaFen.Forms
 					// page's field list.
 					if (pageIndex >= 0)
 					{
-						_pdfFixedDocument.Pages[pageIndex].Fields.ShowFile(field);
+						_pdfFixedDocument.Pages[pageIndex].Fields.AttachField(field);
 						field.Widgets[k].Page = _pdfFixedDocument.Pages[pageIndex];
 					}
 				}
@@ -568,7 +568,7 @@ namespace MivaFen.Forms
 			root[PdfNames.F] = new PdfCosString(fileName);
 
 			PdfCosArray idArray = new PdfCosArray();
-			PdfCosRawString hexString = new PdfCosRawString(OutlineFactory.ListSelection(_pdfFixedDocument.ID));
+			PdfCosRawString hexString = new PdfCosRawString(PdfStreamLiteralValue.ToHexString(_pdfFixedDocument.ID));
 			idArray.Add(hexString);
 			// The document ID string is written twice, filling both entries of the FDF /ID pair.
 			idArray.Add(hexString);
@@ -641,7 +641,7 @@ namespace MivaFen.Forms
 			xml.WriteEndElement();
 
 			xml.WriteStartElement("ids");
-			string hex = OutlineFactory.ListSelection(_pdfFixedDocument.ID);
+			string hex = PdfStreamLiteralValue.ToHexString(_pdfFixedDocument.ID);
 			// Drops the first and last character of the hex string, leaving the bare hex digits
 			// for the attributes.
 			hex = hex.Substring(1, hex.Length - 2);

@@ -78,7 +78,7 @@ namespace MivaFen.Forms
 			PdfCosString dateTime = this.SignatureField.Signature.Dictionary[PdfNames.M] as PdfCosString;
 			if (dateTime != null)
 			{
-				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", OutlineFactory.InsertPath(dateTime.Value));
+				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", PdfStreamLiteralValue.ParsePdfDate(dateTime.Value));
 			}
 
 			double signatureContactInfoWidth = systemFont.UnregisterNode(signatureContactInfo);

@@ -257,7 +257,7 @@ namespace MivaFen.Forms
 					opts.Width = w - 4;
 				}
 				opts.ForceLongWordsWrap = true;
-				lineTexts = NetCore.ToolbarProvider.AttachToolbar(text1, currentPdfFont, opts);
+				lineTexts = NetCore.TextLayoutHelper.SplitTextIntoLines(text1, currentPdfFont, opts);
 				if (!xfa)
 				{
 					if (this.Field.Form == null || this.Field.Form.FormFillOptions.PaddingForMultilineTextBoxFields)

@@ -724,11 +724,11 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = font.IncreaseIcon[ConditionProvider.lockToken] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
-					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.UpdateView as FunctionDesigner;
+					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 				}
 
 				trueTypeFont.GenerateStore(text);
@@ -739,14 +739,14 @@ namespace MivaFen.Graphics
 			// and brush are present.
 			if (renderingMode == -1)
 			{
-				renderingMode = ToolbarProvider.OpenDomain(pen, brush);
+				renderingMode = TextLayoutHelper.GetTextRenderingMode(pen, brush);
 			}
 
 			byte[] tjParameter = font.EnableForm(text, font.SortMethod);
 
 			// x and y are moved by reference, so the alignment applies to the text origin. The
 			// decorations below start from the aligned point.
-			ToolbarProvider.ListSelection(text, font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
+			TextLayoutHelper.AlignTextPosition(text, font, horizontalAlign, verticalAlign, ref x, ref y, rotation);
 
 			if (structureElement != null)
 			{
@@ -837,11 +837,11 @@ namespace MivaFen.Graphics
 
 			if (trueTypeFont != null)
 			{
-				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.IncreaseIcon[ConditionProvider.lockToken] as ContextInfo;
+				ContextInfo trueTypeFontMetricsInfo = appearanceOptions.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 				if (trueTypeFontMetricsInfo != null)
 				{
-					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.UpdateView as FunctionDesigner;
+					trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 				}
 
 				trueTypeFont.GenerateStore(text);
@@ -850,14 +850,14 @@ namespace MivaFen.Graphics
 			int renderingMode = (int)appearanceOptions.Font.TextRenderingMode;
 			if (renderingMode == -1)
 			{
-				renderingMode = ToolbarProvider.OpenDomain(appearanceOptions.Pen, appearanceOptions.Brush);
+				renderingMode = TextLayoutHelper.GetTextRenderingMode(appearanceOptions.Pen, appearanceOptions.Brush);
 			}
 
 			// words holds one entry per output line. An entry may end in CR or LF, which marks an
 			// explicit break.
-			List<string> words = ToolbarProvider.AttachToolbar(text, appearanceOptions.Font, layoutOptions);
+			List<string> words = TextLayoutHelper.SplitTextIntoLines(text, appearanceOptions.Font, layoutOptions);
 			double textLinesWidth = 0;
-			words = ToolbarProvider.CloseNode(words, appearanceOptions, layoutOptions, out textLinesWidth);
+			words = TextLayoutHelper.FitLinesToHeight(words, appearanceOptions, layoutOptions, out textLinesWidth);
 
 
 			if (words.Count > 0)
@@ -871,7 +871,7 @@ namespace MivaFen.Graphics
 				double cursorY = layoutOptions.Y;
 				// The cursor starts at the layout origin, shifted by SelectStore for the total
 				// text height and the rotation. Decoration Y values start from textLinesWidth.
-				ToolbarProvider.SelectStore(ref cursorX, ref cursorY, 0, textLinesWidth, layoutOptions.Rotation);
+				TextLayoutHelper.OffsetPosition(ref cursorX, ref cursorY, 0, textLinesWidth, layoutOptions.Rotation);
 
 				if (structureElement != null)
 				{
@@ -1384,7 +1384,7 @@ namespace MivaFen.Graphics
 					renderingMode = (int)textBlock.Font.TextRenderingMode;
 					if (renderingMode == -1)
 					{
-						renderingMode = ToolbarProvider.OpenDomain(null, textBlock.TextColor);
+						renderingMode = TextLayoutHelper.GetTextRenderingMode(null, textBlock.TextColor);
 					}
 
 					DockingPaneLayout.ExitVector(contentStream.InternalStream, renderingMode);
@@ -1396,11 +1396,11 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.lockToken] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{
-							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.UpdateView as FunctionDesigner;
+							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 						}
 
 						trueTypeFont.GenerateStore(textBlockText);
@@ -1599,7 +1599,7 @@ namespace MivaFen.Graphics
 					renderingMode = (int)textBlock.Font.TextRenderingMode;
 					if (renderingMode == -1)
 					{
-						renderingMode = ToolbarProvider.OpenDomain(null, textBlock.TextColor);
+						renderingMode = TextLayoutHelper.GetTextRenderingMode(null, textBlock.TextColor);
 					}
 
 					DockingPaneLayout.ExitVector(contentStream.InternalStream, renderingMode);
@@ -1611,11 +1611,11 @@ namespace MivaFen.Graphics
 
 					if (trueTypeFont != null)
 					{
-						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.lockToken] as ContextInfo;
+						ContextInfo trueTypeFontMetricsInfo = textBlock.Font.IncreaseIcon[ConditionProvider.TrueTypeParser] as ContextInfo;
 
 						if (trueTypeFontMetricsInfo != null)
 						{
-							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.UpdateView as FunctionDesigner;
+							trueTypeFont.FormatVector = trueTypeFontMetricsInfo.Context as FunctionDesigner;
 						}
 
 						trueTypeFont.GenerateStore(textBlock.Text);

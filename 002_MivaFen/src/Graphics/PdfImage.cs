@@ -533,7 +533,7 @@ namespace MivaFen.Graphics
 
             InsertRegistry.InternalStream.Position = 0;
 
-            Imaging.Jpeg2000.Jpeg2000Decoder decoder = new Imaging.Jpeg2000.Jpeg2000Decoder();
+            NetCore.AddinConverter decoder = new NetCore.AddinConverter();
 
             int width = 0;
             int height = 0;
@@ -781,10 +781,10 @@ namespace MivaFen.Graphics
         private void LoadImage(Stream stream, bool disposeStream)
         {
             long position = stream.Position;
-            PdfXLImageStreamView view = new PdfXLImageStreamView(stream, disposeStream);
+            NetCore.ContextCollection view = new NetCore.ContextCollection(stream, disposeStream);
             // The view raises this handler when the data is needed, and the frame data is then
             // written from the source stream at the position supplied.
-            view.previousColor += new PdfXLViewVisibilityHandler(WriteViewData);
+            view.previousColor += new NetCore.ReferenceAttribute(WriteViewData);
             InsertRegistry = view;
 
             InsertRegistry[Core.PdfNames.Subtype] = Core.PdfNames.Image;
@@ -864,15 +864,15 @@ namespace MivaFen.Graphics
             }
         }
 
-        private void WriteViewData(Stream stream, PdfXLViewTree viewTree, long position)
+        private void WriteViewData(Stream stream, NetCore.ViewTree viewTree, long position)
         {
-            viewTree.InsertRegistry.UpdateTreeNode(stream, viewTree.ViewAddin, (int)position, 0);
+            viewTree.InsertRegistry.EncryptStream(stream, viewTree.ViewAddin, (int)position, 0);
         }
     }
 
     public class PdfXLTiffImage : PdfImage
     {
-        private Imaging.Tiff.TiffReader tiffReader;
+        private NetCore.FunctionCollection tiffReader;
         private int activeFrame;
         private int frameCount;
 
@@ -896,7 +896,7 @@ namespace MivaFen.Graphics
         /// </summary>
         private void LoadImage(Stream stream, int frameIndex, bool disposeStream)
         {
-            tiffReader = new Imaging.Tiff.TiffReader();
+            tiffReader = new NetCore.FunctionCollection();
             tiffReader.ListSelection(stream, 0, false, true);
 
             frameCount = tiffReader.OpenDomain.Count;
@@ -959,14 +959,14 @@ namespace MivaFen.Graphics
 
             activeFrame = frameIndex;
 
-            Imaging.Tiff.TiffDecoderBase decoder = tiffReader.OpenDomain[frameIndex];
+            NetCore.TemplateResolver decoder = tiffReader.OpenDomain[frameIndex];
 
-            // LZW, old-style LZW and old-style JPEG compression are refused before any decoding
+            // Old-style JPEG, JPEG and PackBits compression are refused before any decoding
             // work is done.
-            if (decoder.ConnectTemplate.ContainsKey(Imaging.Tiff.TiffPropertyKeys.Compression))
+            if (decoder.ConnectTemplate.ContainsKey(NetCore.EditorSettings.windowToken))
             {
-                Imaging.Tiff.TiffFormatCompression compression = (Imaging.Tiff.TiffFormatCompression)decoder.ConnectTemplate[Imaging.Tiff.TiffPropertyKeys.Compression].ShowFile;
-                if (compression == Imaging.Tiff.TiffFormatCompression.LZW || compression == Imaging.Tiff.TiffFormatCompression.LZWOld || compression == Imaging.Tiff.TiffFormatCompression.OldJPEG)
+                NetCore.ConfigFactory compression = (NetCore.ConfigFactory)decoder.ConnectTemplate[NetCore.EditorSettings.windowToken].ShowFile;
+                if (compression == NetCore.ConfigFactory.windowToken || compression == NetCore.ConfigFactory.sessionCollection || compression == NetCore.ConfigFactory.valuesInstance)
                 {
                     throw new Imaging.Tiff.TiffDecodeException("Unsupported compression mode in TIFF image.");
                 }

@@ -565,8 +565,7 @@ namespace MivaFen.Graphics
             if (Math.Abs(1.0 - widthX) < 1e-7)
                 widthX = 1.0;
 
-            // Uses the same (1, 0) vector as the x width, so widthY always equals widthX.
-            point = new PdfPoint[] { new PdfPoint(1, .0) };
+            point = new PdfPoint[] { new PdfPoint(.0, 1) };
             TransformVectors(point);
             double widthY = Math.Sqrt((point[0].X * point[0].X) + (point[0].Y * point[0].Y));
             //fix rounding errors

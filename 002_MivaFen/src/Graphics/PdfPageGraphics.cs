@@ -165,15 +165,15 @@ namespace MivaFen.Graphics
             // content can refer to it.
             props[ocg.CloseNode] = ocg.CosOCG;
 
-            page.Document.OptionalContentProperties.ShowFile.Add(ocg);
+            page.Document.OptionalContentProperties.CosOCGList.Add(ocg);
 
             // A group is added to the page's list only once, even when this method is called for
             // it several times.
             if (page.OptionalContentGroups.IndexOf(ocg) == -1)
             {
-                page.OptionalContentGroups.ListSelection = true;
+                page.OptionalContentGroups.ItemInsertionAllowed = true;
                 page.OptionalContentGroups.Add(ocg);
-                page.OptionalContentGroups.ListSelection = false;
+                page.OptionalContentGroups.ItemInsertionAllowed = false;
             }
 
             DockingPaneLayout.InsertPage(InsertPath.InternalStream, ocg.CloseNode);

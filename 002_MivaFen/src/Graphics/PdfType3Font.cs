@@ -170,7 +170,7 @@ namespace MivaFen.Graphics
 					width = widths[charIndex];
 				}
 			}
-			var matrix = FontMatrix.InsertRegistry();
+			var matrix = FontMatrix.GetTransformedLineWidth();
 			// Scales the glyph-space width by the matrix X factor into thousandths; with the
 			// default identity matrix a width of 0.5 gives 500.
 			return width * matrix.X * 1000;

@@ -229,7 +229,7 @@ namespace MivaFen.Imaging {
 			}
 
 			PdfVisualImage visualImage = new PdfVisualImage();
-			visualImage.BatchBuildMemory = imageObject;
+			visualImage.CosStream = imageObject;
 			visualImage.ImageFormat = imageFormat;
 			visualImage.ImageStream = imageStream;
 			visualImage.BitsPerComponent = bitsPerComponent;
@@ -254,7 +254,7 @@ namespace MivaFen.Imaging {
 
 			if (maskStream != null) {
 				PdfVisualImage maskimage = new PdfVisualImage();
-				maskimage.BatchBuildMemory = imageObject;
+				maskimage.CosStream = imageObject;
 				maskimage.ImageStream = maskStream;
 				maskimage.BitsPerComponent = 8;
 				maskimage.ColorSpace = new PdfGrayColorSpace();
@@ -364,7 +364,7 @@ namespace MivaFen.Imaging {
 					for (int j = 0; j < colorComponentCount; j++) {
 						value = imageStream.Peek();
 
-						value = (int) (decodeMin[j] + BitmapSet.ReducePage(value, decodeRange[j]));
+						value = (int) (decodeMin[j] + MathHelper.MultiplyAlpha(value, decodeRange[j]));
 
 						if (value > 255)
 							value = 255;

@@ -236,12 +236,12 @@ namespace MivaFen.LogicalStructure
         /// </summary>
         private void AddMarkedContentReferences(PdfCosDictionary contentOwner, ref int nextKey)
         {
-            var parentReferences = contentOwner[ConditionProvider.syncObjectToken] as PdfCosArray;
+            var parentReferences = contentOwner[ConditionProvider.StructureElements] as PdfCosArray;
             if (parentReferences != null)
             {
                 // The pending entry is removed so that a later pass does not add the same pairs
                 // again.
-                contentOwner[ConditionProvider.syncObjectToken] = null;
+                contentOwner[ConditionProvider.StructureElements] = null;
 
                 var structParents = -1;
                 // An owner without StructParents gets a fresh key. An owner that already has one

@@ -17,7 +17,7 @@ namespace MivaFen.NetCore
 		internal void ReducePage(Stream stream, out int width, out int height, out int componentCount)
 		{
 			LicenseManager.SetLicense("XXXXX-XXXXX-XXXXX-XXXXX-XXXXX", "licensee@licensee.example");
-			using (J2kImage image = new ke.pj.rr(stream))
+			using (J2kImage image = new J2kImage(stream))
 			{
 				J2kDecodingOptions decodingOptions = new J2kDecodingOptions();
 				decodingOptions.UpsampleComponents = true;
@@ -40,7 +40,7 @@ namespace MivaFen.NetCore
 			J2kOpenOptions openOptions = new J2kOpenOptions();
 			openOptions.IgnoreColorInformation = true;
 
-			using (J2kImage image = new ke.pj.rr(stream, openOptions))
+			using (J2kImage image = new J2kImage(stream, openOptions))
 			{
 				J2kDecodingOptions decodingOptions = new J2kDecodingOptions();
 				decodingOptions.UpsampleComponents = true;

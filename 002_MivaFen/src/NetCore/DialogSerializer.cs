@@ -46,13 +46,13 @@ namespace MivaFen.NetCore
 
 		internal bool ConnectTemplate(Stream input)
 		{
-			AssistantProvider connection_info = new AssistantProvider(input);
+			LittleEndianStreamReader connection_info = new LittleEndianStreamReader(input);
 
-			left = connection_info.SelectStore();
-			top = connection_info.SelectStore();
-			width = connection_info.SelectStore();
-			height = connection_info.SelectStore();
-			byte packed_field = (byte)connection_info.InsertPath();
+			left = connection_info.ReadUInt16();
+			top = connection_info.ReadUInt16();
+			width = connection_info.ReadUInt16();
+			height = connection_info.ReadUInt16();
+			byte packed_field = (byte)connection_info.ReadByte();
 			bool has_local_color_table = (packed_field & 0x80) == 0x80;
 			int size_of_local_color_table = 1 << ((packed_field & 0x07) + 1);
 

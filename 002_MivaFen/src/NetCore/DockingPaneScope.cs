@@ -708,7 +708,7 @@ namespace MivaFen.NetCore
             var items = JoinEmulator(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
-            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillOddEven) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
+            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillOddEven) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
@@ -736,7 +736,7 @@ namespace MivaFen.NetCore
             var items = JoinEmulator(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
-            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
+            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
             UnregisterPackage(gs, pathVO);
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)
@@ -765,7 +765,7 @@ namespace MivaFen.NetCore
             var items = JoinEmulator(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
-            pathVO.FillMode = (op == PdfContentStreamOperatorType.SetClipEvenOdd) ? PdfFillMode.OddEven : PdfFillMode.NonZero;
+            pathVO.FillMode = (op == PdfContentStreamOperatorType.SetClipEvenOdd) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
             pathVO.IsClippingPath = true;
             pathVO.CTM = new PdfMatrix(gs.CTM);
             pathVO.GraphicsState = new PdfVisualObjectGraphicsState();

@@ -64,7 +64,7 @@ namespace MivaFen.NetCore {
                 PdfCosDictionary parameters = this.stream[PdfNames.Params] as PdfCosDictionary;
                 if(parameters != null) {
                     string dateText = parameters.GetKeyValueAsString("/CreationDate", "");
-                    if(dateText != "") creationDate = OutlineFactory.InsertPath(dateText);
+                    if(dateText != "") creationDate = PdfStreamLiteralValue.ParsePdfDate(dateText);
                 }
                 return creationDate;
             }
@@ -74,7 +74,7 @@ namespace MivaFen.NetCore {
                     parameters = new PdfCosDictionary();
                     this.stream[PdfNames.Params] = parameters;
                 }
-                parameters[PdfNames.CreationDate] = new PdfCosString(OutlineFactory.CloseNode(value));
+                parameters[PdfNames.CreationDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
             }
         }
         public DateTime ModifyDate {
@@ -83,7 +83,7 @@ namespace MivaFen.NetCore {
                 PdfCosDictionary parameters = this.stream[PdfNames.Params] as PdfCosDictionary;
                 if(parameters != null) {
                     string dateText = parameters.GetKeyValueAsString("/ModDate", "");
-                    if(dateText != "") modifyDate = OutlineFactory.InsertPath(dateText);
+                    if(dateText != "") modifyDate = PdfStreamLiteralValue.ParsePdfDate(dateText);
                 }
                 return modifyDate;
             }
@@ -93,7 +93,7 @@ namespace MivaFen.NetCore {
                     parameters = new PdfCosDictionary();
                     this.stream[PdfNames.Params] = parameters;
                 }
-                parameters[PdfNames.ModDate] = new PdfCosString(OutlineFactory.CloseNode(value));
+                parameters[PdfNames.ModDate] = new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
             }
         }
     }

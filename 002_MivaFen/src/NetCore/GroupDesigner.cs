@@ -13,10 +13,10 @@ namespace MivaFen.NetCore
 		}
 		internal DatabaseLayout OpenDomain(Stream stream)
 		{
-			var reader = new AssistantProvider(stream);
+			var reader = new LittleEndianStreamReader(stream);
 			var header = ReadHeader(reader);
-			var metrics = ReadExtendedMetrics(reader, header.nodeSet);
-			var name = ReadFaceName(reader, header.lastWrapper);
+			var metrics = ReadExtendedMetrics(reader, (long)header.nodeSet);
+			var name = ReadFaceName(reader, (long)header.lastWrapper);
 			// With no face name, the file name without folder and extension is used, e.g.
 			// "C:\f\abc.pfm" gives "abc".
 			if (name == "")
@@ -27,7 +27,7 @@ namespace MivaFen.NetCore
 				endIndex = endIndex == -1 ? this.syncObjectToken.Length : endIndex;
 				name = this.syncObjectToken.Substring(startIndex, endIndex - startIndex);
 			}
-			var widths = ReadWidths(reader, header.valuesList, header.outputMap, header.propStoreCount);
+			var widths = ReadWidths(reader, (long)header.valuesList, header.outputMap, header.propStoreCount);
 			// Fixed pitch when the low bit of that header byte is set or the two header widths are
 			// equal.
 			var unregisterNode = (header.syncObjectID & 1) == 1 || header.syncObjectCache == header.lastNode;
@@ -59,72 +59,72 @@ namespace MivaFen.NetCore
 			documentInformation.FindAssembly = documentSize;
 			return documentInformation;
 		}
-		private DeploymentStream ReadHeader(IconLoader reader)
+		private DeploymentStream ReadHeader(BinaryStreamReader reader)
 		{
 			return new DeploymentStream
 			{
-				syncObjectToken = reader.SelectStore(),
-				optionsList = reader.CloseNode(),
-				lockToken = reader.ClearConnection(60),
-				timerSet = reader.SelectStore(),
-				wrapperToken = reader.SelectStore(),
-				windowToken = reader.SelectStore(),
-				sessionCollection = reader.SelectStore(),
-				nodeToken = reader.SelectStore(),
-				previousColor = reader.SelectStore(),
-				valuesInstance = reader.SelectStore(),
-				childMessage = (byte)reader.InsertPath(),
-				activeGenerator = (byte)reader.InsertPath(),
-				filterCollection = (byte)reader.InsertPath(),
-				currentPath = reader.SelectStore(),
-				propStoreSet = (byte)reader.InsertPath(),
-				parentSyncObject = reader.SelectStore(),
-				reasonPosition = reader.SelectStore(),
-				syncObjectID = (byte)reader.InsertPath(),
-				syncObjectCache = reader.SelectStore(),
-				lastNode = reader.SelectStore(),
-				outputMap = (byte)reader.InsertPath(),
-				propStoreCount = (byte)reader.InsertPath(),
-				nodeList = (byte)reader.InsertPath(),
-				currentNames = (byte)reader.InsertPath(),
-				sessionAvailable = reader.SelectStore(),
-				userData = reader.CloseNode(),
-				wrapperCount = reader.CloseNode(),
-				lineMap = reader.CloseNode(),
-				previousUrl = reader.CloseNode(),
-				handlerPosition = reader.SelectStore(),
-				nodeSet = reader.CloseNode(),
-				valuesList = reader.CloseNode(),
-				sessionHandle = reader.CloseNode(),
-				firstLog = reader.CloseNode(),
-				childLog = reader.CloseNode(),
-				lastWrapper = reader.CloseNode()
+				syncObjectToken = reader.ReadUInt16(),
+				optionsList = reader.ReadUInt32(),
+				lockToken = reader.ReadBytes(60),
+				timerSet = reader.ReadUInt16(),
+				wrapperToken = reader.ReadUInt16(),
+				windowToken = reader.ReadUInt16(),
+				sessionCollection = reader.ReadUInt16(),
+				nodeToken = reader.ReadUInt16(),
+				previousColor = reader.ReadUInt16(),
+				valuesInstance = reader.ReadUInt16(),
+				childMessage = (byte)reader.ReadByte(),
+				activeGenerator = (byte)reader.ReadByte(),
+				filterCollection = (byte)reader.ReadByte(),
+				currentPath = reader.ReadUInt16(),
+				propStoreSet = (byte)reader.ReadByte(),
+				parentSyncObject = reader.ReadUInt16(),
+				reasonPosition = reader.ReadUInt16(),
+				syncObjectID = (byte)reader.ReadByte(),
+				syncObjectCache = reader.ReadUInt16(),
+				lastNode = reader.ReadUInt16(),
+				outputMap = (byte)reader.ReadByte(),
+				propStoreCount = (byte)reader.ReadByte(),
+				nodeList = (byte)reader.ReadByte(),
+				currentNames = (byte)reader.ReadByte(),
+				sessionAvailable = reader.ReadUInt16(),
+				userData = reader.ReadUInt32(),
+				wrapperCount = reader.ReadUInt32(),
+				lineMap = reader.ReadUInt32(),
+				previousUrl = reader.ReadUInt32(),
+				handlerPosition = reader.ReadUInt16(),
+				nodeSet = reader.ReadUInt32(),
+				valuesList = reader.ReadUInt32(),
+				sessionHandle = reader.ReadUInt32(),
+				firstLog = reader.ReadUInt32(),
+				childLog = reader.ReadUInt32(),
+				lastWrapper = reader.ReadUInt32()
 			};
 		}
-		private PathScope ReadExtendedMetrics(IconLoader reader, long offset)
+		private PathScope ReadExtendedMetrics(BinaryStreamReader reader, long offset)
 		{
-			reader.ShowFile.Seek(offset, SeekOrigin.Begin);
+			reader.BaseStream.Seek(offset, SeekOrigin.Begin);
 			return new PathScope
 			{
-				syncObjectToken = reader.SelectStore(),
-				optionsList = reader.ClearConnection(12),
-				lockToken = reader.SelectStore(),
-				timerSet = reader.SelectStore(),
-				wrapperToken = reader.SelectStore(),
-				windowToken = reader.SelectStore(),
-				sessionCollection = reader.ListSelection(),
-				nodeToken = reader.ListSelection(),
-				previousColor = reader.ListSelection(),
-				valuesInstance = reader.ListSelection(),
-				childMessage = reader.ListSelection(),
-				activeGenerator = reader.ListSelection(),
-				filterCollection = reader.ListSelection()
+				syncObjectToken = reader.ReadUInt16(),
+				optionsList = reader.ReadBytes(12),
+				lockToken = reader.ReadUInt16(),
+				timerSet = reader.ReadUInt16(),
+				wrapperToken = reader.ReadUInt16(),
+				windowToken = reader.ReadUInt16(),
+				sessionCollection = reader.ReadInt16(),
+				nodeToken = reader.ReadInt16(),
+				previousColor = reader.ReadInt16(),
+				valuesInstance = reader.ReadInt16(),
+				childMessage = reader.ReadInt16(),
+				activeGenerator = reader.ReadInt16(),
+				filterCollection = reader.ReadInt16()
 			};
 		}
-		private string ReadFaceName(IconLoader reader, long offset)
+		private string ReadFaceName(BinaryStreamReader reader, long offset)
 		{
-			reader.ShowFile.Seek(offset, SeekOrigin.Begin);
-			var stringData = reader.ClearConnection(256);
+			reader.BaseStream.Seek(offset, SeekOrigin.Begin);
+			var stringData = reader.ReadBytes(256);
 			int length = 0;
 			// The name ends at the first zero byte, at most 256 bytes.
 			for (; length < 256; length++)
@@ -136,14 +136,14 @@ namespace MivaFen.NetCore
 			}
 			return SymbolTable.BatchBuildMemory.ConnectTemplate(stringData, 0, length);
 		}
-		private int[] ReadWidths(IconLoader reader, long offset, byte firstChar, byte lastChar)
+		private int[] ReadWidths(BinaryStreamReader reader, long offset, byte firstChar, byte lastChar)
 		{
 			// lastChar below firstChar gives a negative length and throws.
 			var widths = new int[lastChar - firstChar + 1];
-			reader.ShowFile.Seek(offset, SeekOrigin.Begin);
+			reader.BaseStream.Seek(offset, SeekOrigin.Begin);
 			for (int i = 0; i < widths.Length; i++)
 			{
-				widths[i] = reader.SelectStore();
+				widths[i] = reader.ReadUInt16();
 			}
 			return widths;
 		}

@@ -327,7 +327,7 @@ namespace MivaFen.NetCore
                     else
                     {
                         PdfField field = ShowFile(dictionary, false);
-                        fields.ShowFile(field);
+                        fields.AttachField(field);
                     }
                 }
             }
@@ -496,7 +496,7 @@ namespace MivaFen.NetCore
 
         /// <summary>
         /// Picks a substitute font for drawing a field's text, based on the category that
-        /// ToolbarProvider.ReducePage derives from the DA string. Index 0, any unlisted index, or
+        /// TextLayoutHelper.GetTextEncoding derives from the DA string. Index 0, any unlisted index, or
         /// an empty DA keep the given font. Every substitute is cached in fontLibrary under "Font:"
         /// plus a face name, so each face is loaded once per library instance.
         /// </summary>
@@ -506,7 +506,7 @@ namespace MivaFen.NetCore
 
             if (string.IsNullOrEmpty(fieldDA) == false)
             {
-                int fontIndex = ToolbarProvider.ReducePage(fieldDA);
+                int fontIndex = TextLayoutHelper.GetTextEncoding(fieldDA);
                 switch (fontIndex)
                 {
                     case 0:

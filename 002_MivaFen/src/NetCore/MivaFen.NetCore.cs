@@ -31,15 +31,15 @@ namespace MivaFen.NetCore
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence signedAttributes = CreateSignedAttributes(contentDigest, crlList, ocspResponses, signaturePolicyIdentifier);
 			MivaFen.DigitalSignatures.Asn1.Asn1Set attributeSet = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
 			int index = 0;
-			while (index < signedAttributes.UpdateFile.Count)
+			while (index < signedAttributes.Items.Count)
 			{
-				attributeSet.UpdateFile.Add(signedAttributes.UpdateFile[index]);
+				attributeSet.Items.Add(signedAttributes.Items[index]);
 				index++;
 			}
 			// These bytes are what gets hashed and signed, or handed to the callback.
 			// ConnectTemplate rebuilds the attributes from the fields set here, so those fields
 			// must hold the same values when the container is written.
-			byte[] encodedAttributes = attributeSet.InsertRegistry();
+			byte[] encodedAttributes = attributeSet.GetDerEncoded();
 			// With no callback, the certificate's private key signs. With a callback, the caller
 			// signs and fills in the signature.
 			if (cmsSignature.OnComputeSignature == null)
@@ -158,38 +158,38 @@ namespace MivaFen.NetCore
 				return null;
 			}
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence contentInfo = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			contentInfo.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.2"));
+			contentInfo.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.2"));
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence content = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(0, true);
-			contentInfo.UpdateFile.Add(content);
+			contentInfo.Items.Add(content);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence signedData = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			content.UpdateFile.Add(signedData);
-			signedData.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
-			signedData.UpdateFile.Add(CreateDigestAlgorithms());
+			content.Items.Add(signedData);
+			signedData.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
+			signedData.Items.Add(CreateDigestAlgorithms());
 			// The encapsulated content holds only its type and no data, so the signed document
 			// stays outside the container.
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence dataContentInfo = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			dataContentInfo.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.1"));
-			signedData.UpdateFile.Add(dataContentInfo);
+			dataContentInfo.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.1"));
+			signedData.Items.Add(dataContentInfo);
 			// The certificate chain goes under the implicit [0] tag as raw DER, in chain order.
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence certificates = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(0, true);
-			signedData.UpdateFile.Add(certificates);
+			signedData.Items.Add(certificates);
 			for (int index = 0; index < certificateChain.Count; index++)
 			{
-				certificates.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(certificateChain[index].RawData));
+				certificates.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(certificateChain[index].RawData));
 			}
 			MivaFen.DigitalSignatures.Asn1.Asn1Set signerInfos = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			signedData.UpdateFile.Add(signerInfos);
-			signerInfos.UpdateFile.Add(CreateSignerInfo());
-			return contentInfo.InsertRegistry();
+			signedData.Items.Add(signerInfos);
+			signerInfos.Items.Add(CreateSignerInfo());
+			return contentInfo.GetDerEncoded();
 		}
 		private MivaFen.DigitalSignatures.Asn1.Asn1Set CreateDigestAlgorithms()
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Set algorithms = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence algorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
 			string digestOid = DisposeView(digestAlgorithm);
-			algorithmIdentifier.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(digestOid));
-			algorithmIdentifier.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
-			algorithms.UpdateFile.Add(algorithmIdentifier);
+			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(digestOid));
+			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
+			algorithms.Items.Add(algorithmIdentifier);
 			return algorithms;
 		}
 		/// <summary>
@@ -221,26 +221,26 @@ namespace MivaFen.NetCore
 		private MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateSignerInfo()
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence signerInfo = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			signerInfo.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
+			signerInfo.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence issuerAndSerial = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			signerInfo.UpdateFile.Add(issuerAndSerial);
-			issuerAndSerial.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(certificate.IssuerName.RawData));
-			issuerAndSerial.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(certificate.SerialNumber));
+			signerInfo.Items.Add(issuerAndSerial);
+			issuerAndSerial.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(certificate.IssuerName.RawData));
+			issuerAndSerial.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(certificate.SerialNumber));
 			MivaFen.DigitalSignatures.Asn1.Asn1Set digestAlgorithms = CreateDigestAlgorithms();
-			signerInfo.UpdateFile.Add(digestAlgorithms.UpdateFile[0]);
+			signerInfo.Items.Add(digestAlgorithms.Items[0]);
 			// This must encode to the same elements that were signed in InsertRegistry.
-			signerInfo.UpdateFile.Add(CreateSignedAttributes(contentDigest, crlList, ocspResponses, signaturePolicyIdentifier));
+			signerInfo.Items.Add(CreateSignedAttributes(contentDigest, crlList, ocspResponses, signaturePolicyIdentifier));
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence signatureAlgorithm = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
 			// The signature algorithm is taken from the certificate's public-key OID, with NULL
 			// parameters.
-			signatureAlgorithm.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(certificate.PublicKey.Oid.Value));
-			signatureAlgorithm.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
-			signerInfo.UpdateFile.Add(signatureAlgorithm);
-			signerInfo.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(signatureValue));
+			signatureAlgorithm.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(certificate.PublicKey.Oid.Value));
+			signatureAlgorithm.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
+			signerInfo.Items.Add(signatureAlgorithm);
+			signerInfo.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(signatureValue));
 			// The unsigned attributes are present only when a timestamp token was obtained.
 			if (timestampToken != null)
 			{
-				signerInfo.UpdateFile.Add(CreateUnsignedAttributes());
+				signerInfo.Items.Add(CreateUnsignedAttributes());
 			}
 			return signerInfo;
 		}
@@ -252,34 +252,34 @@ namespace MivaFen.NetCore
 		private MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence CreateSignedAttributes(byte[] digest, System.Collections.Generic.List<byte[]> crls, System.Collections.Generic.List<byte[]> ocsps, byte[] policyIdentifier)
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence attributes = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(0, true);
-			attributes.UpdateFile.Add(CreateContentTypeAttribute());
-			attributes.UpdateFile.Add(CreateMessageDigestAttribute(digest));
-			attributes.UpdateFile.Add(OrderDockingPane(certificate, digestAlgorithm));
+			attributes.Items.Add(CreateContentTypeAttribute());
+			attributes.Items.Add(CreateMessageDigestAttribute(digest));
+			attributes.Items.Add(OrderDockingPane(certificate, digestAlgorithm));
 			if (policyIdentifier != null)
 			{
-				attributes.UpdateFile.Add(CreateSignaturePolicyAttribute(policyIdentifier));
+				attributes.Items.Add(CreateSignaturePolicyAttribute(policyIdentifier));
 			}
 			// Both lists must be non-null. An empty list counts as absent.
 			if (crls.Count > 0 || ocsps.Count > 0)
 			{
-				attributes.UpdateFile.Add(EnableForm(crls, ocsps));
+				attributes.Items.Add(EnableForm(crls, ocsps));
 			}
 			return attributes;
 		}
 		private MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateContentTypeAttribute()
 		{
-			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { UpdateFile = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.3") } };
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.3") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			values.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.1"));
-			attribute.UpdateFile.Add(values);
+			values.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.7.1"));
+			attribute.Items.Add(values);
 			return attribute;
 		}
 		private MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateMessageDigestAttribute(byte[] digest)
 		{
-			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { UpdateFile = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.4") } };
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.4") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			values.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(digest));
-			attribute.UpdateFile.Add(values);
+			values.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(digest));
+			attribute.Items.Add(values);
 			return attribute;
 		}
 		/// <summary>
@@ -294,27 +294,27 @@ namespace MivaFen.NetCore
 			{
 				certificateHash = hashAlgorithm.ComputeHash(signingCertificate.RawData);
 			}
-			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { UpdateFile = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.47") } };
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.47") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			attribute.UpdateFile.Add(values);
+			attribute.Items.Add(values);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence signingCertificateV2 = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			values.UpdateFile.Add(signingCertificateV2);
+			values.Items.Add(signingCertificateV2);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence certificateIds = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			signingCertificateV2.UpdateFile.Add(certificateIds);
+			signingCertificateV2.Items.Add(certificateIds);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence certificateId = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			certificateIds.UpdateFile.Add(certificateId);
+			certificateIds.Items.Add(certificateId);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence hashAlgorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			hashAlgorithmIdentifier.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
-			certificateId.UpdateFile.Add(hashAlgorithmIdentifier);
-			certificateId.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(certificateHash));
+			hashAlgorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
+			certificateId.Items.Add(hashAlgorithmIdentifier);
+			certificateId.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(certificateHash));
 			return attribute;
 		}
 		private MivaFen.DigitalSignatures.Asn1.Asn1Sequence CreateSignaturePolicyAttribute(byte[] policyIdentifier)
 		{
-			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { UpdateFile = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.15") } };
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.15") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			values.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(policyIdentifier));
-			attribute.UpdateFile.Add(values);
+			values.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(policyIdentifier));
+			attribute.Items.Add(values);
 			return attribute;
 		}
 		/// <summary>
@@ -324,31 +324,31 @@ namespace MivaFen.NetCore
 		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence EnableForm(System.Collections.Generic.List<byte[]> crls, System.Collections.Generic.List<byte[]> ocsps)
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			attribute.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113583.1.1.8"));
+			attribute.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113583.1.1.8"));
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			attribute.UpdateFile.Add(values);
+			attribute.Items.Add(values);
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence revocationInfo = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			values.UpdateFile.Add(revocationInfo);
+			values.Items.Add(revocationInfo);
 			if (crls.Count > 0)
 			{
 				MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence crlTag = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(0, true);
-				revocationInfo.UpdateFile.Add(crlTag);
+				revocationInfo.Items.Add(crlTag);
 				MivaFen.DigitalSignatures.Asn1.Asn1Sequence crlSequence = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-				crlTag.UpdateFile.Add(crlSequence);
+				crlTag.Items.Add(crlSequence);
 				for (int index = 0; index < crls.Count; index++)
 				{
-					crlSequence.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(crls[index]));
+					crlSequence.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(crls[index]));
 				}
 			}
 			if (ocsps.Count > 0)
 			{
 				MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence ocspTag = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(1, true);
-				revocationInfo.UpdateFile.Add(ocspTag);
+				revocationInfo.Items.Add(ocspTag);
 				MivaFen.DigitalSignatures.Asn1.Asn1Sequence ocspSequence = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-				ocspTag.UpdateFile.Add(ocspSequence);
+				ocspTag.Items.Add(ocspSequence);
 				for (int index = 0; index < ocsps.Count; index++)
 				{
-					ocspSequence.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(ocsps[index]));
+					ocspSequence.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(ocsps[index]));
 				}
 			}
 			return attribute;
@@ -356,15 +356,15 @@ namespace MivaFen.NetCore
 		private MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence CreateUnsignedAttributes()
 		{
 			MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence attributes = new MivaFen.DigitalSignatures.Asn1.Asn1ContextSpecificSequence(1, true);
-			attributes.UpdateFile.Add(SortMethod(timestampToken));
+			attributes.Items.Add(SortMethod(timestampToken));
 			return attributes;
 		}
 		internal MivaFen.DigitalSignatures.Asn1.Asn1Sequence SortMethod(byte[] token)
 		{
-			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { UpdateFile = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.14") } };
+			MivaFen.DigitalSignatures.Asn1.Asn1Sequence attribute = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence { Items = { new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier("1.2.840.113549.1.9.16.2.14") } };
 			MivaFen.DigitalSignatures.Asn1.Asn1Set values = new MivaFen.DigitalSignatures.Asn1.Asn1Set();
-			values.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(token));
-			attribute.UpdateFile.Add(values);
+			values.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1EncodedData(token));
+			attribute.Items.Add(values);
 			return attribute;
 		}
 		/// <summary>
@@ -435,14 +435,14 @@ namespace MivaFen.NetCore
 				}
 			}
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence algorithmIdentifier = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			algorithmIdentifier.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
-			algorithmIdentifier.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
+			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1ObjectIdentifier(DisposeView(algorithm)));
+			algorithmIdentifier.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Null());
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence imprintSequence = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			imprintSequence.UpdateFile.Add(algorithmIdentifier);
-			imprintSequence.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(messageImprint));
+			imprintSequence.Items.Add(algorithmIdentifier);
+			imprintSequence.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1OctetString(messageImprint));
 			MivaFen.DigitalSignatures.Asn1.Asn1Sequence request = new MivaFen.DigitalSignatures.Asn1.Asn1Sequence();
-			request.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
-			request.UpdateFile.Add(imprintSequence);
+			request.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(1));
+			request.Items.Add(imprintSequence);
 			byte[] nonceBytes = new byte[4];
 			using (System.Security.Cryptography.RandomNumberGenerator random = System.Security.Cryptography.RandomNumberGenerator.Create())
 			{
@@ -451,9 +451,9 @@ namespace MivaFen.NetCore
 			// The sign bit is masked off so the nonce encodes as a non-negative INTEGER, in the
 			// range 0 to 2147483647.
 			int nonce = System.BitConverter.ToInt32(nonceBytes, 0) & int.MaxValue;
-			request.UpdateFile.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(nonce));
-			request.UpdateFile.Add(new VectorDesigner(true));
-			return new MivaFen.DigitalSignatures.PdfTimeStampEventData(messageImprint, request.InsertRegistry());
+			request.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(nonce));
+			request.Items.Add(new VectorDesigner(true));
+			return new MivaFen.DigitalSignatures.PdfTimeStampEventData(messageImprint, request.GetDerEncoded());
 		}
 		/// <summary>
 		/// Extracts the token from a timestamp response. The token is taken only when the status
@@ -464,8 +464,8 @@ namespace MivaFen.NetCore
 			byte[] token = null;
 			try
 			{
-				System.Collections.Generic.List<DialogSite> responseObjects = StoreSerializer.ReducePage(response, 2);
-				System.Collections.Generic.List<DialogSite> statusObjects = StoreSerializer.ReducePage(responseObjects[0].ClearConnection[0].ShowFile, 1);
+				System.Collections.Generic.List<StoreNode> responseObjects = StoreSerializer.ReducePage(response, 2);
+				System.Collections.Generic.List<StoreNode> statusObjects = StoreSerializer.ReducePage(responseObjects[0].ClearConnection[0].ShowFile, 1);
 				if (statusObjects[0].CloseNode == 2)
 				{
 					if (statusObjects[0].InsertPath[2] == 0)

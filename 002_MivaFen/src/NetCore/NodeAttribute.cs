@@ -1494,7 +1494,7 @@ namespace MivaFen.NetCore
                             i++;
                         }
                         
-                        result = (long)OutlineFactory.SelectStore(trailerBytes, from, i - from);
+                        result = (long)PdfStreamLiteralValue.ParseNumber(trailerBytes, from, i - from);
                         break;
                     }
                 }
@@ -1591,14 +1591,14 @@ namespace MivaFen.NetCore
 						return false;
 					}
 
-                    int from = (int)OutlineFactory.SelectStore(tokenBuffer, 0, operandResult);
+                    int from = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
                     operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
 					if (token != ToolbarOptions.defaultToolbar)
 					{
 						return false;
 					}
 					
-                    int count = (int)OutlineFactory.SelectStore(tokenBuffer, 0, operandResult);
+                    int count = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
                     if (from < 0 || count < 0 || !this.IsObjectCountInRange((long)from + count))
                     {
                         return false;
@@ -1614,14 +1614,14 @@ namespace MivaFen.NetCore
 							return false;
 						}
 						
-						var offset = (long)OutlineFactory.SelectStore(tokenBuffer, 0, operandResult);
+						var offset = (long)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
 						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
 						if (token != ToolbarOptions.defaultToolbar)
 						{
 							return false;
 						}
 						
-						var revision = (int)OutlineFactory.SelectStore(tokenBuffer, 0, operandResult);
+						var revision = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
 						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
 						var type = (char)tokenBuffer[0];
 						if (offset == 0 && revision == 65535 && type == 'f' && i == 1)
@@ -1859,13 +1859,13 @@ namespace MivaFen.NetCore
                 var operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
                 if (token == ToolbarOptions.defaultToolbar)
                 {
-                    objectNumber[i] = (int)OutlineFactory.SelectStore(this.buffer, 0, operandResult);
+                    objectNumber[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
                 operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
                 if (token == ToolbarOptions.defaultToolbar)
                 {
-                    offset[i] = (int)OutlineFactory.SelectStore(this.buffer, 0, operandResult);
+                    offset[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
             }
 
@@ -2184,7 +2184,7 @@ namespace MivaFen.NetCore
 					previousNumberPosition = lastNumberPosition;
 					previousNumber = lastNumber;
 					lastNumberPosition = tokenPosition;
-                    lastNumber = (int)OutlineFactory.SelectStore(this.buffer, 0, operandResult);
+                    lastNumber = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
                 if (token == ToolbarOptions.sessionCollection)

@@ -163,10 +163,10 @@ namespace MivaFen.NetCore
 
 					if (currentFont != null)
 					{
-						ContextInfo fontInfo = currentFont[ConditionProvider.lockToken] as ContextInfo;
+						ContextInfo fontInfo = currentFont[ConditionProvider.TrueTypeParser] as ContextInfo;
 						if (fontInfo != null)
 						{
-							FunctionDesigner fp = fontInfo.UpdateView as FunctionDesigner;
+							FunctionDesigner fp = fontInfo.Context as FunctionDesigner;
 
 							// Identity-H fonts need a ToUnicode map so their text can be
 							// extracted.
@@ -228,7 +228,7 @@ namespace MivaFen.NetCore
 								}
 								// Clearing the attached font info marks this font as finalised, so
 								// a later pass writes nothing again.
-								currentFont[ConditionProvider.lockToken] = null;
+								currentFont[ConditionProvider.TrueTypeParser] = null;
 							}
 						}
 					}

@@ -196,7 +196,7 @@ namespace MivaFen.NetCore
 					}
 					PdfMatrix textMatrix = new PdfMatrix(state.CTM);
 					textMatrix.Multiply(state.Tm);
-					PdfPoint scale = textMatrix.InsertRegistry();
+					PdfPoint scale = textMatrix.GetTransformedLineWidth();
 					PdfTextFragment fragment = new PdfTextFragment();
 					fragment.FontSize = state.FontSize;
 					fragment.TransformedFontSize = state.FontSize * scale.Y;

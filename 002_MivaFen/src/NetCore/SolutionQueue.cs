@@ -112,9 +112,9 @@ namespace MivaFen.NetCore
                         break;
                     case ToolbarOptions.syncObjectToken:
                         if (numberCounters == 0)
-                            firstElement = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                            firstElement = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
                         if (numberCounters == 1)
-                            secondElement = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                            secondElement = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
                         numberCounters++;
                         break;
                     case ToolbarOptions.lockToken:
@@ -143,7 +143,7 @@ namespace MivaFen.NetCore
                         array.Add(PdfNames.GetMatchingName("/" + SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, tokenLength)));
                         break;
                     case ToolbarOptions.optionsList:
-                        array.Add(new PdfCosNumber(OutlineFactory.SelectStore(buffer, 0, tokenLength)));
+                        array.Add(new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength)));
                         break;
                     case ToolbarOptions.currentNames:
                         byte[] decryptedBuffer = new byte[tokenLength];
@@ -159,7 +159,7 @@ namespace MivaFen.NetCore
                         if (decryptedBuffer == null)
                             decryptedBuffer = new byte[0];
 
-                        PdfCosString stringValue = new PdfCosString(OutlineFactory.OpenDomain(decryptedBuffer, 0, decryptedBuffer.Length));
+                        PdfCosString stringValue = new PdfCosString(PdfStreamLiteralValue.DecodeString(decryptedBuffer, 0, decryptedBuffer.Length));
                         stringValue.BinaryValue = decryptedBuffer;
                         array.Add(stringValue);
                         break;
@@ -252,7 +252,7 @@ namespace MivaFen.NetCore
                             e = PdfNames.GetMatchingName("/" + SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, tokenLength));
                             break;
                         case ToolbarOptions.optionsList:
-                            e = new PdfCosNumber(OutlineFactory.SelectStore(buffer, 0, tokenLength));
+                            e = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                             break;
                         case ToolbarOptions.currentNames:
                             // Create new buffer.
@@ -263,7 +263,7 @@ namespace MivaFen.NetCore
 
                             if (decryptedBuffer != null)
                             {
-                                e = new PdfCosString(OutlineFactory.OpenDomain(decryptedBuffer, 0, decryptedBuffer.Length));
+                                e = new PdfCosString(PdfStreamLiteralValue.DecodeString(decryptedBuffer, 0, decryptedBuffer.Length));
                                 (e as PdfCosString).BinaryValue = decryptedBuffer;
                             }
                             else
@@ -282,7 +282,7 @@ namespace MivaFen.NetCore
                         case ToolbarOptions.syncObjectToken:
                             // An integer may be a plain number or the start of an "obj gen R"
                             // reference, so up to two more tokens are read before deciding.
-                            long on = (long)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                            long on = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
                             tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
                             if (tokenLength < 0)
@@ -304,7 +304,7 @@ namespace MivaFen.NetCore
                             }
                             else if (nextToken == ToolbarOptions.syncObjectToken)
                             {
-                                long gn = (long)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                                long gn = (long)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
                                 tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
                                 if (tokenLength < 0)
@@ -373,10 +373,10 @@ namespace MivaFen.NetCore
                     break;
                 case ToolbarOptions.syncObjectToken:
                 case ToolbarOptions.optionsList:
-                    pdfObject = new PdfCosNumber(OutlineFactory.SelectStore(buffer, 0, tokenLength));
+                    pdfObject = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.currentNames:
-                    pdfObject = new PdfCosString(OutlineFactory.OpenDomain(buffer, 0, tokenLength));
+                    pdfObject = new PdfCosString(PdfStreamLiteralValue.DecodeString(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.timerSet:
                     pdfObject = new PdfCosBoolean(true);
@@ -414,7 +414,7 @@ namespace MivaFen.NetCore
             if (nextToken != ToolbarOptions.syncObjectToken)
                 return null;
 
-            long on = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+            long on = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
             tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
             if (tokenLength < 0)
@@ -423,7 +423,7 @@ namespace MivaFen.NetCore
             if (nextToken != ToolbarOptions.syncObjectToken)
                 return null;
 
-            long gen = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+            long gen = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
             tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
             if (tokenLength < 0)
@@ -458,7 +458,7 @@ namespace MivaFen.NetCore
                     pdfObject = PdfNames.GetMatchingName("/" + SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.optionsList:
-                    pdfObject = new PdfCosNumber(OutlineFactory.SelectStore(buffer, 0, tokenLength));
+                    pdfObject = new PdfCosNumber(PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength));
                     break;
                 case ToolbarOptions.currentNames:
                     // Create new buffer.
@@ -469,7 +469,7 @@ namespace MivaFen.NetCore
 
                     if (decryptedBuffer != null)
                     {
-                        pdfObject = new PdfCosString(OutlineFactory.OpenDomain(decryptedBuffer, 0, decryptedBuffer.Length));
+                        pdfObject = new PdfCosString(PdfStreamLiteralValue.DecodeString(decryptedBuffer, 0, decryptedBuffer.Length));
                         (pdfObject as PdfCosString).BinaryValue = decryptedBuffer;
                     }
                     else
@@ -486,7 +486,7 @@ namespace MivaFen.NetCore
                     pdfObject = PdfCosNull.GenerateIcon;
                     break;
                 case ToolbarOptions.syncObjectToken:
-                    int first = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                    int first = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
                     tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
                     if (tokenLength < 0)
@@ -503,7 +503,7 @@ namespace MivaFen.NetCore
                     }
                     else if (nextToken == ToolbarOptions.syncObjectToken)
                     {
-                        int second = (int)OutlineFactory.SelectStore(buffer, 0, tokenLength);
+                        int second = (int)PdfStreamLiteralValue.ParseNumber(buffer, 0, tokenLength);
 
                         tokenLength = this.lexer.InsertRegistry(buffer, out nextToken);
                         if (tokenLength < 0)

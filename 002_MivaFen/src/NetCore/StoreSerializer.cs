@@ -191,7 +191,7 @@ namespace MivaFen.NetCore
             asn1Objects.Add(seq);
 
             if (constructed)
-              ListSelection(data, aidx, l, seq.UpdateFile);
+              ListSelection(data, aidx, l, seq.Items);
 
             break;
           case Asn1Tag.Set:
@@ -199,7 +199,7 @@ namespace MivaFen.NetCore
             asn1Objects.Add(set);
 
             if (constructed)
-              ListSelection(data, aidx, l, set.UpdateFile);
+              ListSelection(data, aidx, l, set.Items);
             break;
           default:
             // Bit 0x80 marks the context-specific class, and the low nibble is used as the tag
@@ -210,7 +210,7 @@ namespace MivaFen.NetCore
               var seqOf = new Asn1ContextSpecificSequence((int)tag & 0x0F, true);
               asn1Objects.Add(seqOf);
 
-              ListSelection(data, aidx, l, seqOf.UpdateFile);
+              ListSelection(data, aidx, l, seqOf.Items);
             }
             else
             {

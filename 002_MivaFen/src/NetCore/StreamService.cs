@@ -268,7 +268,7 @@ namespace MivaFen.NetCore
 
                         PdfMatrix matrix = new PdfMatrix(textState.CTM);
                         matrix.Multiply(textState.Tm);
-                        PdfPoint scale = matrix.InsertRegistry();
+                        PdfPoint scale = matrix.GetTransformedLineWidth();
                         PdfTextFragment fragment = new PdfTextFragment();
                         fragment.FontSize = textState.FontSize;
                         fragment.TransformedFontSize = textState.FontSize * scale.Y;
@@ -308,7 +308,7 @@ namespace MivaFen.NetCore
                         textContext.DisposeView[state.FontDictionary].ListSelection(data);
                     PdfMatrix matrix = new PdfMatrix(state.CTM);
                     matrix.Multiply(state.Tm);
-                    PdfPoint scale = matrix.InsertRegistry();
+                    PdfPoint scale = matrix.GetTransformedLineWidth();
                     PdfTextFragment fragment = new PdfTextFragment();
                     fragment.FontSize = state.FontSize;
                     fragment.TransformedFontSize = state.FontSize * scale.Y;

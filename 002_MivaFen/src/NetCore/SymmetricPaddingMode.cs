@@ -41,7 +41,7 @@ namespace MivaFen.NetCore
                 double lineHeight = 0;
                 for (int i = 0; i < innerBlocks.Count; i++)
                 {
-                    lineHeight = Math.Max(lineHeight, innerBlocks[i].Height);
+                    lineHeight = Math.Max(lineHeight, innerBlocks[i].InsertRegistry);
                 }
                 return lineHeight;
             }
@@ -57,7 +57,7 @@ namespace MivaFen.NetCore
 
                 while (start < innerBlocks.Count)
                 {
-                    baseline = Math.Max(baseline, innerBlocks[start].Baseline);
+                    baseline = Math.Max(baseline, innerBlocks[start].UpdateFile);
                     start++;
                 }
 
@@ -73,7 +73,7 @@ namespace MivaFen.NetCore
 
                 for (int i = 0; i < innerBlocks.Count; i++)
                 {
-                    lineWidth += innerBlocks[i].MeasuredWidth;
+                    lineWidth += innerBlocks[i].ConnectTemplate;
                 }
                 return lineWidth;
             }
@@ -119,7 +119,7 @@ namespace MivaFen.NetCore
         {
             // Lines after the first are shifted by the bullet's width, so they line up with the
             // text next to the bullet.
-            double blockOffsetX = (line.paragraphOwner.Bullet != null && !line.containsParagraphStart) ? line.paragraphOwner.Bullet.MeasuredWidth : 0;
+            double blockOffsetX = (line.paragraphOwner.Bullet != null && !line.containsParagraphStart) ? line.paragraphOwner.Bullet.ConnectTemplate : 0;
             double lineAvailableWidth = boxWidth - line.paragraphOwner.LeftIndentation - line.paragraphOwner.RightIndentation - blockOffsetX;
             double offsetX = line.paragraphOwner.LeftIndentation + blockOffsetX;
 
@@ -164,7 +164,7 @@ namespace MivaFen.NetCore
 
                 if (innerBlocks[i].ExitTreeNode(innerBlocks[j]))
                 {
-                    innerBlocks[i].Merge(innerBlocks[j]);
+                    innerBlocks[i].BatchBuildMemory(innerBlocks[j]);
                     innerBlocks.RemoveAt(j);
                 }
                 else

@@ -17,7 +17,7 @@ namespace MivaFen.NetCore
         private ConfigFactory optionsList;
         private DirectoryProvider lockToken;
         private int timerSet;
-        private IconLoader wrapperToken;
+        private BinaryStreamReader wrapperToken;
         private Dictionary<EditorSettings, ReferenceSet> windowToken;
         private uint[] sessionCollection;
         private uint[] nodeToken;
@@ -30,7 +30,7 @@ namespace MivaFen.NetCore
         /// <summary>
         /// Constructor - creates a new TIFF frame instance.
         /// </summary>
-        internal TemplateResolver(IconLoader tiffDocument, bool forceIccCmyk)
+        internal TemplateResolver(BinaryStreamReader tiffDocument, bool forceIccCmyk)
         {
             this.wrapperToken = tiffDocument;
             this.syncObjectToken = forceIccCmyk;
@@ -208,17 +208,17 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
 
                     for (int i = 0; i < offsetsArray.Length; i++)
                     {
                         if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
                         {
-                            offsetsArray[i] = this.wrapperToken.CloseNode();
+                            offsetsArray[i] = this.wrapperToken.ReadUInt32();
                         }
                         else
                         {
-                            offsetsArray[i] = this.wrapperToken.SelectStore();
+                            offsetsArray[i] = this.wrapperToken.ReadUInt16();
                         }
                     }
                 }
@@ -232,17 +232,17 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
 
                     for (int i = 0; i < bytesCountsArray.Length; i++)
                     {
                         if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
                         {
-                            bytesCountsArray[i] = this.wrapperToken.CloseNode();
+                            bytesCountsArray[i] = this.wrapperToken.ReadUInt32();
                         }
                         else
                         {
-                            bytesCountsArray[i] = this.wrapperToken.SelectStore();
+                            bytesCountsArray[i] = this.wrapperToken.ReadUInt16();
                         }
                     }
                 }
@@ -254,13 +254,13 @@ namespace MivaFen.NetCore
 
                 for (int i = 0; i < offsetsArray.Length; i++)
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(offsetsArray[i], SeekOrigin.Begin);
-                    if (bytesCountsArray[i] > int.MaxValue || bytesCountsArray[i] > this.wrapperToken.ShowFile.Length - position)
+                    long position = this.wrapperToken.BaseStream.Seek(offsetsArray[i], SeekOrigin.Begin);
+                    if (bytesCountsArray[i] > int.MaxValue || bytesCountsArray[i] > this.wrapperToken.BaseStream.Length - position)
                     {
                         return;
                     }
                     byte[] rawdata = new byte[(int)bytesCountsArray[i]];
-                    if (this.wrapperToken.ShowFile.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    if (this.wrapperToken.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
                     {
                         return;
                     }
@@ -283,16 +283,16 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayCountProperty.ShowFile, SeekOrigin.Begin);
                     for (int i = 0; i < this.sessionCollection.Length; i++)
                     {
                         if (offsetArrayCountProperty.InsertPath == DockingPaneEventArgs.lockToken)
                         {
-                            this.sessionCollection[i] = this.wrapperToken.CloseNode();
+                            this.sessionCollection[i] = this.wrapperToken.ReadUInt32();
                         }
                         else
                         {
-                            this.sessionCollection[i] = this.wrapperToken.SelectStore();
+                            this.sessionCollection[i] = this.wrapperToken.ReadUInt16();
                         }
                     }
                 }
@@ -305,16 +305,16 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                    long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
                     for (int i = 0; i < this.nodeToken.Length; i++)
                     {
                         if (offsetArrayByteCounsProperty.InsertPath == DockingPaneEventArgs.lockToken)
                         {
-                            this.nodeToken[i] = this.wrapperToken.CloseNode();
+                            this.nodeToken[i] = this.wrapperToken.ReadUInt32();
                         }
                         else
                         {
-                            this.nodeToken[i] = this.wrapperToken.SelectStore();
+                            this.nodeToken[i] = this.wrapperToken.ReadUInt16();
                         }
                     }
                 }
@@ -333,14 +333,14 @@ namespace MivaFen.NetCore
             {
                 for (int i = 0; i < this.sessionCollection.Length; i++)
                 {
-                    long position = this.wrapperToken.ShowFile.Seek(this.sessionCollection[i], SeekOrigin.Begin);
-                    if (this.nodeToken[i] > int.MaxValue || this.nodeToken[i] > this.wrapperToken.ShowFile.Length - position)
+                    long position = this.wrapperToken.BaseStream.Seek(this.sessionCollection[i], SeekOrigin.Begin);
+                    if (this.nodeToken[i] > int.MaxValue || this.nodeToken[i] > this.wrapperToken.BaseStream.Length - position)
                     {
                         return;
                     }
                     byte[] rawdata = new byte[(int)this.nodeToken[i]];
 
-                    if (this.wrapperToken.ShowFile.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
+                    if (this.wrapperToken.BaseStream.Read(rawdata, 0, rawdata.Length) != rawdata.Length)
                     {
                         return;
                     }
@@ -356,27 +356,27 @@ namespace MivaFen.NetCore
                 ReferenceSet offsetArrayByteCounsProperty = this.windowToken[EditorSettings.activeFilter];
                 this.childMessage = new byte[offsetArrayByteCounsProperty.ViewAddin];
                 int count = offsetArrayByteCounsProperty.ViewAddin / 3;
-                long position = this.wrapperToken.ShowFile.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
+                long position = this.wrapperToken.BaseStream.Seek(offsetArrayByteCounsProperty.ShowFile, SeekOrigin.Begin);
 
                 byte[] red = new byte[2];
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
                     int value = red[0] * 256 + red[1];
                     this.childMessage[3 * i] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
                     int value = red[0] * 256 + red[1];
                     this.childMessage[3 * i + 1] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
 
                 for (int i = 0; i < count; i++)
                 {
-                    var length = this.wrapperToken.ShowFile.Read(red, 0, red.Length);
+                    var length = this.wrapperToken.BaseStream.Read(red, 0, red.Length);
                     int value = red[0] * 256 + red[1];
                     this.childMessage[3 * i + 2] = (value > 255 ? (byte)(((double)value) / 65535 * 255 + 0.5) : (byte)value);
                 }
@@ -396,18 +396,18 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    this.wrapperToken.ShowFile.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
                     this.activeGenerator = new uint[offsetsArrayCountProperty.ViewAddin];
 
                     for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
                     {
                         if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
                         {
-                            this.activeGenerator[i] = this.wrapperToken.SelectStore();
+                            this.activeGenerator[i] = this.wrapperToken.ReadUInt16();
                         }
                         else
                         {
-                            this.activeGenerator[i] = this.wrapperToken.CloseNode();
+                            this.activeGenerator[i] = this.wrapperToken.ReadUInt32();
                         }
                     }
                 }
@@ -427,18 +427,18 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    this.wrapperToken.ShowFile.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
+                    this.wrapperToken.BaseStream.Seek(offsetsArrayCountProperty.ShowFile, SeekOrigin.Begin);
                     this.filterCollection = new uint[offsetsArrayCountProperty.ViewAddin];
 
                     for (int i = 0; i < offsetsArrayCountProperty.ViewAddin; i++)
                     {
                         if (offsetsArrayCountProperty.InsertPath == DockingPaneEventArgs.optionsList)
                         {
-                            this.filterCollection[i] = this.wrapperToken.SelectStore();
+                            this.filterCollection[i] = this.wrapperToken.ReadUInt16();
                         }
                         else
                         {
-                            this.filterCollection[i] = this.wrapperToken.CloseNode();
+                            this.filterCollection[i] = this.wrapperToken.ReadUInt32();
                         }
                     }
                 }
@@ -535,7 +535,7 @@ namespace MivaFen.NetCore
             }
             else
             {
-                ContextCollection expandableStream = new ContextCollection(this.wrapperToken.ShowFile, ((this.filterCollection != null) ? false : forceIccCmyk));
+                ContextCollection expandableStream = new ContextCollection(this.wrapperToken.BaseStream, ((this.filterCollection != null) ? false : forceIccCmyk));
                 expandableStream.previousColor += new ReferenceAttribute(this.DisposeStore);
                 pdfImage = expandableStream;
             }
@@ -765,7 +765,7 @@ namespace MivaFen.NetCore
 
                 if (this.syncObjectToken)
                 {
-                    ContextCollection expandableSmaskStream = new ContextCollection(this.wrapperToken.ShowFile, forceIccCmyk);
+                    ContextCollection expandableSmaskStream = new ContextCollection(this.wrapperToken.BaseStream, forceIccCmyk);
                     expandableSmaskStream.previousColor += new ReferenceAttribute(this.SearchSolution);
                     smaskImage = expandableSmaskStream;
                 }

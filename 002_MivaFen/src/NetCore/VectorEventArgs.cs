@@ -69,7 +69,7 @@ namespace MivaFen.NetCore
 			}
 			if (syncObjectToken[PdfNames.Contents] is PdfCosString pdfCosString)
 			{
-				string value = OutlineFactory.ListSelection(pdfCosString.BinaryValue);
+				string value = PdfStreamLiteralValue.ToHexString(pdfCosString.BinaryValue);
 				this[PdfNames.Contents] = new PdfCosRawString(value);
 			}
 		}
@@ -86,7 +86,7 @@ namespace MivaFen.NetCore
 			ViewTree viewTree = saveContextObj as ViewTree;
 			// The /Contents placeholder is built from a zeroed buffer of the size the signature
 			// reports, so the reserved hole has that exact length.
-			string value = OutlineFactory.ListSelection(new byte[storageSize]);
+			string value = PdfStreamLiteralValue.ToHexString(new byte[storageSize]);
 			this[PdfNames.Contents] = new PdfCosRawString(value);
 			// Fixed-width run of spaces reserves room for the byte range array; whatever is
 			// patched in later must fit inside these brackets.

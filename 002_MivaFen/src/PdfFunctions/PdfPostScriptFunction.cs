@@ -52,7 +52,7 @@ namespace MivaFen.PdfFunctions
                     case ToolbarOptions.syncObjectToken:
                     case ToolbarOptions.optionsList:
                         {
-                            double number = OutlineFactory.SelectStore(buffer, 0, length);
+                            double number = PdfStreamLiteralValue.ParseNumber(buffer, 0, length);
 
                             instruction = new Instruction(InstructionType.Number, number);
                             block.Add(instruction);
@@ -128,7 +128,7 @@ namespace MivaFen.PdfFunctions
                     case ToolbarOptions.syncObjectToken:
                     case ToolbarOptions.optionsList:
                         {
-                            double number = OutlineFactory.SelectStore(buffer, 0, length);
+                            double number = PdfStreamLiteralValue.ParseNumber(buffer, 0, length);
 
                             instruction = new Instruction(InstructionType.Number, number);
                             this.program.Add(instruction);

@@ -260,7 +260,7 @@ namespace MivaFen.PdfFunctions
             {
                 double valueTemp;
                 valueTemp = input[i] > domain[2 * i + 1] ? domain[2 * i + 1] : input[i] < domain[2 * i] ? domain[2 * i] : input[i];
-                valueTemp = BitmapSet.OpenDomain(valueTemp, domain[2 * i], domain[2 * i + 1], encode[2 * i], encode[2 * i + 1]);
+                valueTemp = MathHelper.Interpolate(valueTemp, domain[2 * i], domain[2 * i + 1], encode[2 * i], encode[2 * i + 1]);
                 valueTemp = valueTemp > size[i] - 1 ? size[i] - 1 : valueTemp < 0 ? 0 : valueTemp;
                 c0[i] = (int)System.Math.Floor(valueTemp);
                 c1[i] = (int)System.Math.Ceiling(valueTemp);
@@ -288,7 +288,7 @@ namespace MivaFen.PdfFunctions
                     value = value0 + ((value1 - value0) * e[0]);
                     // Interpolated samples are on a 0..1 scale, so they are mapped through Decode
                     // and then clamped to Range.
-                    result[i] = BitmapSet.OpenDomain(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
+                    result[i] = MathHelper.Interpolate(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
                     result[i] = result[i] > range[2 * i + 1] ? range[2 * i + 1] : result[i] < range[2 * i] ? range[2 * i] : result[i];                    
                 }
                 else if (m == 2)
@@ -308,14 +308,14 @@ namespace MivaFen.PdfFunctions
                     value0 = value00 + ((value01 - value00) * e[0]);
                     value1 = value10 + ((value11 - value10) * e[0]);
                     value = value0 + ((value1 - value0) * e[1]);
-                    result[i] = BitmapSet.OpenDomain(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
+                    result[i] = MathHelper.Interpolate(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
                     result[i] = result[i] > range[2 * i + 1] ? range[2 * i + 1] : result[i] < range[2 * i] ? range[2 * i] : result[i];
                 }
                 else
                 {
                     double value;
                     value = this.InterpolateSamples(this.samplesCache, fs, c0, c1, e, m - 1, i);
-                    result[i] = BitmapSet.OpenDomain(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
+                    result[i] = MathHelper.Interpolate(value, 0, 1, decode[2 * i], decode[2 * i + 1]);
                     result[i] = result[i] > range[2 * i + 1] ? range[2 * i + 1] : result[i] < range[2 * i] ? range[2 * i] : result[i];
                 }
             }

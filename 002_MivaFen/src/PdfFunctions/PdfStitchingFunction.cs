@@ -179,7 +179,7 @@ namespace MivaFen.PdfFunctions
 
             // The chosen interval [d0, d1] is mapped onto that subfunction's Encode pair, for
             // example input 0.75 in [0.5, 1] with Encode {0, 1} gives 0.5.
-            input[0] = BitmapSet.OpenDomain(input[0], d0, d1, encode[2 * index], encode[2 * index + 1]);
+            input[0] = MathHelper.Interpolate(input[0], d0, d1, encode[2 * index], encode[2 * index + 1]);
             return this.functions[index].Calculate(input);
         }
 

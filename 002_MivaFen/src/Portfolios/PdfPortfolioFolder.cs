@@ -132,14 +132,14 @@ namespace MivaFen.Portfolios
 				// A missing date reads as DateTime.MinValue rather than throwing.
 				if (value != string.Empty)
 				{
-					result = OutlineFactory.InsertPath(value);
+					result = PdfStreamLiteralValue.ParsePdfDate(value);
 				}
 				return result;
 			}
 			set 
 			{
 				dictionary[PdfNames.CreationDate] =
-						new PdfCosString(OutlineFactory.CloseNode(value));
+						new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
 			}
 		}
 
@@ -158,14 +158,14 @@ namespace MivaFen.Portfolios
 				string value = dictionary.GetKeyValueAsString("/ModDate", string.Empty);
 				if (value != string.Empty)
 				{
-					result = OutlineFactory.InsertPath(value);
+					result = PdfStreamLiteralValue.ParsePdfDate(value);
 				}
 				return result;
 			}
 			set
 			{
 				dictionary[PdfNames.ModDate] =
-						new PdfCosString(OutlineFactory.CloseNode(value));
+						new PdfCosString(PdfStreamLiteralValue.ToPdfDateString(value));
 			}
 		}
 

@@ -19,33 +19,31 @@ namespace Rhino.Runtime.Code.Languages
     public PythonLanguageSupportConfigs Server { get; } = new PythonLanguageSupportConfigs();
   }
 
-  public abstract partial class PythonLangugeSupport<TCode> : ISupport where TCode : Code
+  public abstract partial class PythonLangugeSupport<TCode> : LanguageSupport<TCode> where TCode : Code
   {
-    protected PythonLanguageSupportConfigs Configs { get; }
+    protected PythonLangugeSupport(PythonLanguageSupportConfigs configs) { }
 
-    protected PythonLangugeSupport(PythonLanguageSupportConfigs configs) => Configs = configs;
-
-    public abstract SupportCapabilities Capabilities { get; }
-    public abstract LanguageSyntax Syntax { get; }
     public abstract EditorLibrary GetLibrary();
     public abstract EditorLibrary GetLibrary(string libraryName);
 
-    public abstract IEnumerable<Diagnostic> Diagnose(SupportRequest request, TCode code, DiagnoseOptions options);
-    public abstract IEnumerable<SignatureInfo> CompleteSignature(SupportRequest request, TCode code, int position, CompleteSignatureOptions options);
-
     protected abstract bool TryEvaluate<T>(SupportRequest request, TCode code, string text, string token, out T value);
-    protected abstract bool TryEvaluate<T>(SupportRequest request, TCode code, string text, string token, out IEnumerable<T> values);
+
+    public override void BeginSupport(TCode code) { }
+    public override void EndSupport(TCode code) { }
+
+    public override IEnumerable<HoverInfo> Hover(SupportRequest request, TCode code, int position, HoverOptions options) =>
+      Enumerable.Empty<HoverInfo>();
 
     /// <summary>
     /// The members of the object the dotted expression before position names, e.g. "math." gives the
     /// members of module math.
     /// </summary>
-    public virtual IEnumerable<CompletionInfo> Complete(SupportRequest request, TCode code, int position, CompleteOptions options)
+    public override IEnumerable<CompletionInfo> Complete(SupportRequest request, TCode code, int position, CompleteOptions options)
     {
       string text = code.Text;
       if (position > 0 && position <= text.Length && text[position - 1] == '.'
           && TryCreateEvaluateSource(text, position - 1, out var token, out var source)
-          && TryEvaluate<object>(request, code, source, token, out var obj) && obj is object)
+          && TryEvaluate<object>(request, code, source, token, out object obj) && obj is object)
         return CompleteMembers(request, obj);
 
       return Enumerable.Empty<CompletionInfo>();

@@ -57,7 +57,7 @@ namespace MivaFen.Core.Cos
         {
             // The text is converted first, then replaced by the raw bytes when they exist, so
             // binary content always takes precedence over the text.
-            var bytes = MivaFen.NetCore.OutlineFactory.ReducePage(stringValue);
+            var bytes = MivaFen.NetCore.PdfStreamLiteralValue.EncodeString(stringValue);
 
             if (binaryValue != null)
                 bytes = binaryValue;

@@ -176,7 +176,7 @@ namespace MivaFen.DigitalSignatures.Asn1
                 return this.longValue.ToString();
             }
 
-            return MivaFen.NetCore.OutlineFactory.ListSelection(this.value).Substring(1, this.value.Length * 2);
+            return MivaFen.NetCore.PdfStreamLiteralValue.ToHexString(this.value).Substring(1, this.value.Length * 2);
         }
 
         /// <summary>

@@ -53,7 +53,7 @@ namespace MivaFen.DigitalSignatures.Asn1
         {
             // This removes the first and last character of the helper's output when it is not
             // empty.
-            string result = MivaFen.NetCore.OutlineFactory.ListSelection(this.value);
+            string result = MivaFen.NetCore.PdfStreamLiteralValue.ToHexString(this.value);
 
             if (result != "")
             {

@@ -366,7 +366,7 @@ namespace MivaFen.Graphics.FormattedContent
             newStart.StructureElement = oldStart.StructureElement;
             // The continuation is indented by the bullet's width, so its text stays in line with
             // the text after the bullet.
-            if (oldStart.Bullet != null) { newStart.LeftIndentation += oldStart.Bullet.ArrangedWidth; }
+            if (oldStart.Bullet != null) { newStart.LeftIndentation += oldStart.Bullet.DetachCommand; }
 
             // This replaces the partly placed paragraph, which the loop above left at index zero.
             if (paragraphs.Count > 0) { paragraphs.RemoveAt(0); }
@@ -415,7 +415,7 @@ namespace MivaFen.Graphics.FormattedContent
 
                 if (paragraphs[j].Bullet != null)
                 {
-                    wrappingWidth -= paragraphs[j].Bullet.MeasuredWidth;
+                    wrappingWidth -= paragraphs[j].Bullet.ConnectTemplate;
                     wrappedLines[wrappedLines.Count - 1].InnerBlocks.Add(paragraphs[j].Bullet);
                 }
 
@@ -529,21 +529,21 @@ namespace MivaFen.Graphics.FormattedContent
                         // The bullet keeps its measured width and is left out of the spread of
                         // free space.
                         alligableStart = 1;
-                        wrappedLines[h].InnerBlocks[0].ArrangedWidth = wrappedLines[h].InnerBlocks[0].MeasuredWidth;
+                        wrappedLines[h].InnerBlocks[0].DetachCommand = wrappedLines[h].InnerBlocks[0].ConnectTemplate;
                     }
                 }
 
                 for (int k = alligableStart; k < blocks.Count; k++)
                 {
-                    isAutowidth[k] = blocks[k].IsAutoWidth;
+                    isAutowidth[k] = blocks[k].DisposeView;
 
                     if (!isAutowidth[k])
                     {
-                        lineLen -= blocks[k].MeasuredWidth;
+                        lineLen -= blocks[k].ConnectTemplate;
                     }
                     else
                     {
-                        totalAutowidth += blocks[k].MeasuredWidth;
+                        totalAutowidth += blocks[k].ConnectTemplate;
                     }
                 }
 
@@ -553,11 +553,11 @@ namespace MivaFen.Graphics.FormattedContent
                     {
                         // Free space is shared among auto width blocks by their measured width.
                         // For example, 60 left over between blocks of 10 and 20 gives 20 and 40.
-                        blocks[k].ArrangedWidth = lineLen * (blocks[k].MeasuredWidth / totalAutowidth);
+                        blocks[k].DetachCommand = lineLen * (blocks[k].ConnectTemplate / totalAutowidth);
                     }
                     else
                     {
-                        blocks[k].ArrangedWidth = blocks[k].MeasuredWidth;
+                        blocks[k].DetachCommand = blocks[k].ConnectTemplate;
                     }
                 }
             }

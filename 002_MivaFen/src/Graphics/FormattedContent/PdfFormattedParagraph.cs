@@ -187,11 +187,11 @@ namespace MivaFen.Graphics.FormattedContent
             set
             {
                 // With a bullet set, the IncludeInParagraphWidth flag ends up true.
-                if (value != null) { value.IncludeInParagraphWidth = false; }
+                if (value != null) { value.OrderDockingPane = false; }
 
                 bullet = value;
 
-                if (bullet != null) { bullet.IncludeInParagraphWidth = true; }
+                if (bullet != null) { bullet.OrderDockingPane = true; }
             }
         }
 

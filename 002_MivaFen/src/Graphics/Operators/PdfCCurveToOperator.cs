@@ -120,7 +120,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			Helpers.SaveNumber(output, new double[] { x1, y1, x2, y2, x3, y3 });
+			OutlineConverter.SelectStore(output, new double[] { x1, y1, x2, y2, x3, y3 });
 			base.BuildConfig(output);
 		}
 	}

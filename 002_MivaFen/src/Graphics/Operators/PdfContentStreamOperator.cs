@@ -148,7 +148,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal virtual void BuildConfig(Stream output)
 		{
-			Helpers.SaveString(output, operatorCache[type]);
+			OutlineConverter.OpenDomain(output, operatorCache[type]);
 		}
 
 		/// <summary>

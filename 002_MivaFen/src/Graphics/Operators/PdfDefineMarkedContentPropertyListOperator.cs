@@ -87,7 +87,7 @@ namespace MivaFen.Graphics.Operators
 		{
 			if (tag != null)
 			{
-				Helpers.SaveString(output, tag.Value);
+				OutlineConverter.OpenDomain(output, tag.Value);
 				output.WriteByte(0x20); //SAVE_SPACE
 			}
 

@@ -142,7 +142,7 @@ namespace MivaFen.Graphics.Operators
 		{
 			if (formXObjectID != null)
 			{
-				Helpers.SaveString(output, formXObjectID.Value);
+				OutlineConverter.OpenDomain(output, formXObjectID.Value);
 				output.WriteByte(0x20); //SAVE_SPACE			
 				base.BuildConfig(output);
 			}

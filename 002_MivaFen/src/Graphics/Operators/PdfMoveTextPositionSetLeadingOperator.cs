@@ -67,7 +67,7 @@ namespace MivaFen.Graphics.Operators
 		/// </summary>
 		internal override void BuildConfig(System.IO.Stream output)
 		{
-			Helpers.SaveNumber(output, new double[] { tx, ty });
+			OutlineConverter.SelectStore(output, new double[] { tx, ty });
 			base.BuildConfig(output);
 		}
 	}

@@ -68,7 +68,7 @@ namespace MivaFen.Graphics.Operators
                         PdfCosString textString = (PdfCosString)text[i];
                         // Raw bytes take precedence over the text value, which is converted only
                         // when no binary data is present.
-                        byte[] data = textString.BinaryValue != null ? textString.BinaryValue : OutlineFactory.ReducePage(textString.Value);
+                        byte[] data = textString.BinaryValue != null ? textString.BinaryValue : PdfStreamLiteralValue.EncodeString(textString.Value);
                         textString.FormatNetwork(stream, data);
                     }
                 }

@@ -82,7 +82,7 @@ namespace MivaFen.Graphics.Operators
             {
                 OutlineConverter.SelectStore(stream, wordSpacing, characterSpacing);
                 // Binary data takes precedence over the text value.
-                byte[] data = text.BinaryValue != null ? text.BinaryValue : OutlineFactory.ReducePage(text.Value);
+                byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
                 text.FormatNetwork(stream, data);
 
                 base.BuildConfig(stream);

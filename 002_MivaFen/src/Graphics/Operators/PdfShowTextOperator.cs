@@ -54,7 +54,7 @@ namespace MivaFen.Graphics.Operators
             if (text != null)
             {
                 // The binary value is preferred over converting the text value.
-                byte[] data = text.BinaryValue != null ? text.BinaryValue : OutlineFactory.ReducePage(text.Value);
+                byte[] data = text.BinaryValue != null ? text.BinaryValue : PdfStreamLiteralValue.EncodeString(text.Value);
                 text.FormatNetwork(stream, data);
 
                 base.BuildConfig(stream);

@@ -825,7 +825,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), path.InsertRegistry, out pen, out brush);
+            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), path.Bounds, out pen, out brush);
 
             graphics.DrawPath(pen, brush, path);
         }
@@ -893,7 +893,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfPen pen = null;
             PdfBrush brush = null;
-            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), pathConv.InsertRegistry, out pen, out brush);
+            AssistantManager.InsertRegistry(node, m_nameCache.GetName("stroke"), m_nameCache.GetName("fill"), pathConv.Bounds, out pen, out brush);
 
             if (transparencyState != null)
             {
@@ -1109,11 +1109,11 @@ namespace MivaFen.Graphics.Svg
                 case 'm':
                     for (int i = 0; i < param_num - 1; i = i + param_num)
                     {
-                        path.ConnectTemplate(data[i], data[i + 1]);
+                        path.RelativeStartSubpath(data[i], data[i + 1]);
                     }
                     for (int i = 2; i < param_num - 1; i = i + 2)
                     {
-                        path.DetachCommand(data[i], data[i + 1]);
+                        path.RelativeLineTo(data[i], data[i + 1]);
                     }
                     break;
                 case 'L':
@@ -1125,7 +1125,7 @@ namespace MivaFen.Graphics.Svg
                 case 'l':
                     for (int i = 0; i < param_num - 1; i = i + 2)
                     {
-                        path.DetachCommand(data[i], data[i + 1]);
+                        path.RelativeLineTo(data[i], data[i + 1]);
                     }
                     break;
                 case 'H':
@@ -1137,7 +1137,7 @@ namespace MivaFen.Graphics.Svg
                 case 'h':
                     for (int i = 0; i < param_num; i++)
                     {
-                        path.DetachCommand(data[i], 0);
+                        path.RelativeLineTo(data[i], 0);
                     }
                     break;
                 case 'V':
@@ -1149,7 +1149,7 @@ namespace MivaFen.Graphics.Svg
                 case 'v':
                     for (int i = 0; i < param_num; i++)
                     {
-                        path.DetachCommand(0, data[i]);
+                        path.RelativeLineTo(0, data[i]);
                     }
                     break;
                 case 'C':
@@ -1161,43 +1161,43 @@ namespace MivaFen.Graphics.Svg
                 case 'c':
                     for (int i = 0; i < param_num - 5; i = i + 6)
                     {
-                        path.DisposeView(data[i], data[i + 1], data[i + 2], data[i + 3], data[i + 4], data[i + 5]);
+                        path.RelativeBezierTo(data[i], data[i + 1], data[i + 2], data[i + 3], data[i + 4], data[i + 5]);
                     }
                     break;
                 case 'S':
                     for (int i = 0; i < param_num - 3; i = i + 4)
                     {
-                        path.ExitTreeNode(data[i], data[i + 1], data[i + 2], data[i + 3]);
+                        path.SmoothBezierTo(data[i], data[i + 1], data[i + 2], data[i + 3]);
                     }
                     break;
                 case 's':
                     for (int i = 0; i < param_num - 3; i = i + 4)
                     {
-                        path.BatchBuildMemory(data[i], data[i + 1], data[i + 2], data[i + 3]);
+                        path.RelativeSmoothBezierTo(data[i], data[i + 1], data[i + 2], data[i + 3]);
                     }
                     break;
                 case 'Q':
                     for (int i = 0; i < param_num - 3; i = i + 4)
                     {
-                        path.ConnectQueue(data[i], data[i + 1], data[i + 2], data[i + 3]);
+                        path.QuadraticBezierTo(data[i], data[i + 1], data[i + 2], data[i + 3]);
                     }
                     break;
                 case 'q':
                     for (int i = 0; i < param_num - 3; i = i + 4)
                     {
-                        path.DisposeGroup(data[i], data[i + 1], data[i + 2], data[i + 3]);
+                        path.RelativeQuadraticBezierTo(data[i], data[i + 1], data[i + 2], data[i + 3]);
                     }
                     break;
                 case 'T':
                     for (int i = 0; i < param_num - 1; i = i + 2)
                     {
-                        path.OrderDockingPane(data[i], data[i + 1]);
+                        path.SmoothQuadraticBezierTo(data[i], data[i + 1]);
                     }
                     break;
                 case 't':
                     for (int i = 0; i < param_num - 1; i = i + 2)
                     {
-                        path.ExtractSymbol(data[i], data[i + 1]);
+                        path.RelativeSmoothQuadraticBezierTo(data[i], data[i + 1]);
                     }
                     break;
                 case 'A':
@@ -1759,7 +1759,7 @@ namespace MivaFen.Graphics.Svg
                 clipRule = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("clip-rule"));
             }
 
-            graphics.SetClip(path, (clipRule == "evenodd") ? (PdfFillMode.EvenOdd) : (PdfFillMode.Winding));
+            graphics.SetClip(path, (clipRule == "evenodd") ? (PdfFillMode.EvenOdd) : (PdfFillMode.NonZeroWinding));
         }
     }
 }

@@ -90,7 +90,7 @@ namespace MivaFen.Graphics.Text
             layout.Width = width;
             layout.ForceLongWordsWrap = forceLongWordsWrap;
 
-            var lines = ToolbarProvider.AttachToolbar(s, font, layout);
+            var lines = TextLayoutHelper.SplitTextIntoLines(s, font, layout);
 
             for (var i = 0; i < lines.Count; ++i)
             {
@@ -179,7 +179,7 @@ namespace MivaFen.Graphics.Text
             layout.Width = width;
             layout.ForceLongWordsWrap = forceLongWordsWrap;
 
-            var lines = ToolbarProvider.AttachToolbar(s, font, layout);
+            var lines = TextLayoutHelper.SplitTextIntoLines(s, font, layout);
 
             // Only whole lines count: height 30 with line height 12 allows 2 lines. A height under
             // one line gives an empty string; a negative height gives a negative count and the

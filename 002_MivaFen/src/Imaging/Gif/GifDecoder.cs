@@ -12,7 +12,7 @@ namespace MivaFen.Imaging.Gif
 	public class GifDecoder
 	{
 		byte[] memory_size;
-		AssistantProvider connection_info;
+		LittleEndianStreamReader connection_info;
 		int screen_width;
 		int screen_height;
 		byte[] global_color_table;
@@ -42,7 +42,7 @@ namespace MivaFen.Imaging.Gif
 		/// <param name="input"><see cref="Stream"/>Decodes image data stream.</param>
 		public void Decode(Stream input)
 		{
-			connection_info = new AssistantProvider(input);
+			connection_info = new LittleEndianStreamReader(input);
 
 			if (!ClearConnection(input))
 			{
@@ -132,11 +132,11 @@ namespace MivaFen.Imaging.Gif
 			return (memory_size[0] == 'G' && memory_size[1] == 'I' && memory_size[2] == 'F' && memory_size[3] == '8' && (memory_size[4] == '7' || (memory_size[4] == '9' && memory_size[5] == 'a')));
 		}
 
-		private void ReadScreenDescriptor(AssistantProvider reader)
+		private void ReadScreenDescriptor(LittleEndianStreamReader reader)
 		{
-			screen_width = reader.SelectStore();
-			screen_height = reader.SelectStore();
-			byte packed_field = (byte)reader.InsertPath();
+			screen_width = reader.ReadUInt16();
+			screen_height = reader.ReadUInt16();
+			byte packed_field = (byte)reader.ReadByte();
 
 			bool has_global_color_map = (packed_field & 0x80) == 0x80;
 			int size_of_global_color_map = 1 << ((packed_field & 0x07) + 1);
@@ -148,8 +148,8 @@ namespace MivaFen.Imaging.Gif
 
 			number_of_color_resolution = (byte)(((packed_field >> 4) & 0x07) + 1);
 
-			int background_color = reader.InsertPath();
-			int pixel_aspect_ratio = reader.InsertPath();
+			int background_color = reader.ReadByte();
+			int pixel_aspect_ratio = reader.ReadByte();
 		}
 	}
 }

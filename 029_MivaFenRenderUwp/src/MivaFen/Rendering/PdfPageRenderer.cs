@@ -14,6 +14,7 @@ using MivaFen.Imaging.Png;
 using MivaFen.Imaging.Tiff;
 using MivaFen.Rendering.Core;
 using MivaFen.Rendering.RenderingSurfaces;
+using MivaFen.Render.Uwp;
 
 namespace MivaFen.Rendering
 {
@@ -25,7 +26,7 @@ namespace MivaFen.Rendering
 		private PdfPage _page;
 		private PdfMatrix _pageToVisualTransform;
 
-		private DiskTable _pageParser;
+		private DeviceInvoker _pageParser;
 		private volatile bool _conversionCancelled;
 		private IGraphicRenderer _graphicRenderer;
 		private PdfRenderingError[] _renderingErrors;
@@ -235,8 +236,8 @@ namespace MivaFen.Rendering
 				if(_page.Document.OptionalContentProperties != null)
 				{
 					// Copied from the document on every call, replacing whatever the caller put in
-					// JoinTextFile.
-					settings.JoinTextFile = _page.Document.OptionalContentProperties.CosOptionalContentCProperties;
+					// DisconnectBookmark.
+					settings.DisconnectBookmark = _page.Document.OptionalContentProperties.CosOptionalContentCProperties;
 				}
 			}
 
@@ -359,22 +360,22 @@ namespace MivaFen.Rendering
 					break;
 				case 1:
 					events = new ManualResetEventSlim[2];
-					tileRenderer = new ImageEventArgs(pageIndex, 1, this._graphicRenderer, events);
+					tileRenderer = new TeltanexHelper(pageIndex, 1, this._graphicRenderer, events);
 					break;
 				case 4:
 					events = new ManualResetEventSlim[5];
-					tileRenderer = new ImageEventArgs(pageIndex, 4, this._graphicRenderer, events);
+					tileRenderer = new TeltanexHelper(pageIndex, 4, this._graphicRenderer, events);
 					break;
 				default:
 					events = new ManualResetEventSlim[3];
-					tileRenderer = new ImageEventArgs(pageIndex, 2, this._graphicRenderer, events);
+					tileRenderer = new TeltanexHelper(pageIndex, 2, this._graphicRenderer, events);
 					break;
 			}
 
-			tileRenderer.IncreaseStub(renderingSurface, pageImageBox, null, renderArea, settings, _page.Rotation, pageUserUnit);
+			tileRenderer.RemoveProject(renderingSurface, pageImageBox, null, renderArea, settings, _page.Rotation, pageUserUnit);
 
 			List<PdfRenderingError> errors = new List<PdfRenderingError>();
-			_pageParser = new DiskTable(_page, pageIndex, settings, errors);
+			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
 
 			IDictionary<string, string> capabilities = _graphicRenderer != null ? _graphicRenderer.Capabilities : new Dictionary<string, string>();
 			if (this._graphicRenderer == null)//在没有设置图形生成时，直设置中文文本可以使用。
@@ -385,9 +386,9 @@ namespace MivaFen.Rendering
 
 			if (settings.RenderThreadCount < 1)
 			{
-				StubProvider renderingSurfaceContentHandler = new StubProvider(tileRenderer, settings);
-				_pageParser.CleanXmlFile(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
-				tileRenderer.AddContext();
+				OutlineOptions renderingSurfaceContentHandler = new OutlineOptions(tileRenderer, settings);
+				_pageParser.ShowPlugin(tileRenderer, renderingSurfaceContentHandler, pageUserUnit * settings.DpiX / 72, pageUserUnit * settings.DpiY / 72, settings, capabilities);
+				tileRenderer.ClearStub();
 
 				if (_graphicRenderer != null)
 				{
@@ -400,11 +401,11 @@ namespace MivaFen.Rendering
 			}
 			else
 			{
-				OutlineEventArgs xpsContentHandler = new OutlineEventArgs(tileRenderer, settings);
+				PartitionQueue xpsContentHandler = new PartitionQueue(tileRenderer, settings);
 				ManualResetEventSlim batchBuildFile = new ManualResetEventSlim(false);
 				events[0] = batchBuildFile;
-				ServerScope scheduler = new ServerScope(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);
-				scheduler.AddContext();
+				StreamScope scheduler = new StreamScope(_pageParser, xpsContentHandler, pageUserUnit, settings, capabilities, batchBuildFile);
+				scheduler.ClearStub();
 
 				WaitHandle[] waitHandles = new WaitHandle[events.Length];
 				for (int i = 0; i < waitHandles.Length; i++)
@@ -425,12 +426,12 @@ namespace MivaFen.Rendering
 					events[i].Dispose();
 				}
 
-				tileRenderer.AddContext();
+				tileRenderer.ClearStub();
 
-				ImageEventArgs renderingThread = (ImageEventArgs)tileRenderer;
+				TeltanexHelper renderingThread = (TeltanexHelper)tileRenderer;
 				if (_graphicRenderer != null)
 				{
-					renderingThread.BuildTemplate();
+					renderingThread.SelectLine();
 				}
 				else
 				{
@@ -440,7 +441,7 @@ namespace MivaFen.Rendering
 				// An UnhandledException error always throws. Other scheduler errors throw only
 				// under Default or ThrowExceptionForAnyErrors error handling; otherwise they are
 				// tolerated.
-				PdfRenderingError lastError = scheduler.DetachActivator;
+				PdfRenderingError lastError = scheduler.Allocate;
 				if (lastError != null)
 				{
 					if (lastError.ErrorType == PdfRenderingErrorType.UnhandledException)
@@ -455,7 +456,7 @@ namespace MivaFen.Rendering
 
 				// Errors reported by the render threads throw only when they are of the
 				// UnhandledException kind.
-				List<PdfRenderingError> threadErrors = renderingThread.TestProcess();
+				List<PdfRenderingError> threadErrors = renderingThread.BatchBuildDrive();
 
 				for (int i = 0; i < threadErrors.Count; i++)
 				{
@@ -517,7 +518,7 @@ namespace MivaFen.Rendering
 				pageIndex = _page.Document.Pages.IndexOf(_page);
 			}
 
-			_pageParser = new DiskTable(_page, pageIndex, settings, errors);
+			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
 
 			// This flag is only ever set, never cleared, so after one
 			// StopPageToRenderListConversion call every later conversion on this instance returns
@@ -551,7 +552,7 @@ namespace MivaFen.Rendering
 
 			// A render list is built without rasterizing, so no tile renderer is given and both
 			// scale factors are 0.
-			_pageParser.CleanXmlFile(null, buildInfo, 0, 0, settings, capabilities);
+			_pageParser.ShowPlugin(null, buildInfo, 0, 0, settings, capabilities);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.OpenPath);
 			renderListStructure.Rotation = _page.Rotation;
 
@@ -587,7 +588,7 @@ namespace MivaFen.Rendering
 				pageIndex = _page.Document.Pages.IndexOf(_page);
 			}
 
-			_pageParser = new DiskTable(_page, pageIndex, settings, errors);
+			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
 
 			if (_conversionCancelled)
 			{
@@ -614,7 +615,7 @@ namespace MivaFen.Rendering
 			}
 			BuilderInfo buildInfo = new BuilderInfo(renderListRootNode);
 
-			_pageParser.GenerateAddin(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
+			_pageParser.CleanServer(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
 			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.OpenPath);
 			renderListStructure.Rotation = _page.Rotation;
 
@@ -637,7 +638,7 @@ namespace MivaFen.Rendering
 			_conversionCancelled = true;
 			if(_pageParser != null)
             {
-				_pageParser.RegisterAssistant();
+				_pageParser.BuildAction();
             }
 		}
 
@@ -725,7 +726,7 @@ namespace MivaFen.Rendering
 				                               GraphicRenderer = this._graphicRenderer
 			                               };
 			tileRenderer.RenderSurface(renderingSurface, pageImageBox, null, renderArea, settings, renderList, _page.Rotation, _page.UserUnit);
-			tileRenderer.AddContext();
+			tileRenderer.ClearStub();
 
 			if (_graphicRenderer != null)
 			{

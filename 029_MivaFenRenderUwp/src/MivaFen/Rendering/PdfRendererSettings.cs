@@ -186,7 +186,7 @@ namespace MivaFen.Rendering
 			}
         }
 
-		internal PdfCosDictionary JoinTextFile
+		internal PdfCosDictionary DisconnectBookmark
         {
 			get
 			{

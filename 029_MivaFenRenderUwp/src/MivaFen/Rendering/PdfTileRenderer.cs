@@ -15,7 +15,7 @@ namespace MivaFen.Rendering
     {
         /// <summary>
         /// Each instance has its own thread index and the total thread count, which is passed on to
-        /// the default renderer that IncreaseStub creates.
+        /// the default renderer that RemoveProject creates.
         /// </summary>
         private int threadID;
         private int tileID;
@@ -23,7 +23,7 @@ namespace MivaFen.Rendering
         private Dictionary<object, object> renderingCache;
         /// <summary>
         /// Volatile because CancelRendering may be called from another thread while
-        /// OpenDrive reads this flag before every node. Nothing in this class clears it,
+        /// SelectBitmap reads this flag before every node. Nothing in this class clears it,
         /// so once set, every later walk by this instance stops before its first node.
         /// </summary>
         private volatile bool cancelRendering;
@@ -37,7 +37,7 @@ namespace MivaFen.Rendering
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfTileRenderer(int threadID, int threadCount)
         {
-			// OpenDrive moves from node to node through this provider, so it has to
+			// SelectBitmap moves from node to node through this provider, so it has to
 			// exist before any rendering call.
 			renderNodeProvider = new PdfRenderNode.PdfRenderNodeProvider();
                 
@@ -118,13 +118,13 @@ namespace MivaFen.Rendering
             PdfStandardRectangle pageBox, PdfRendererSettings settings, PdfRenderList renderList, int rotation, double userUnit)
 		{
 
-            // The order matters. IncreaseStub clears the surface and initialises the graphic
-            // renderer, the walk then draws into it, and AddContext releases the renderer last.
-            IncreaseStub(rs, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
+            // The order matters. RemoveProject clears the surface and initialises the graphic
+            // renderer, the walk then draws into it, and ClearStub releases the renderer last.
+            RemoveProject(rs, pageImageBounds, initialClipRectangle, pageBox, settings, rotation, userUnit);
 
-            OpenDrive(renderList.Root, settings);
+            SelectBitmap(renderList.Root, settings);
 
-            AddContext();
+            ClearStub();
         }
 
 
@@ -159,9 +159,9 @@ namespace MivaFen.Rendering
             if (graphicRenderer == null)
             {
                 //if GraphicRenderer is not supplied use the default
-                graphicRenderer = new Render.Uwp.PaneSettings(1, rendererSettings);
+                graphicRenderer = new Render.Uwp.ContextSerializer(1, rendererSettings);
             }
-            else if (!(graphicRenderer is Render.Uwp.PaneSettings))
+            else if (!(graphicRenderer is Render.Uwp.ContextSerializer))
             {
                 //tile rotation is not supported
                 pageRotation = 0;
@@ -178,7 +178,7 @@ namespace MivaFen.Rendering
 
             // The walk gets DPI values of 72 × scale, so the soft-mask and group scale it derives
             // equals the tile scale. For example, scale 1.5 gives 108 DPI, which gives back 1.5.
-            OpenDrive(renderList.Root, new PdfRendererSettings(72d * scaleX, 72d * scaleY));
+            SelectBitmap(renderList.Root, new PdfRendererSettings(72d * scaleX, 72d * scaleY));
             graphicRenderer.Release();            
         }
 
@@ -193,7 +193,7 @@ namespace MivaFen.Rendering
             cancelRendering = true;
         }
 
-        internal virtual void IncreaseStub(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
+        internal virtual void RemoveProject(PdfRenderingSurface renderingSurface, BoundingBox pageImageBounds, BoundingBox initialClipRectangle,
             PdfStandardRectangle pageBox, PdfRendererSettings settings, int rotation, double userUnit)
         {
             // RebuildAssembly is the inverse of LoadImage. On an ARGB surface it decides whether
@@ -213,7 +213,7 @@ namespace MivaFen.Rendering
             {
                 // The default renderer is created with the total thread count, and SetThreadID
                 // then selects this renderer's thread index.
-                this.graphicRenderer = new Render.Uwp.PaneSettings(this.totalThreadCount, settings);                
+                this.graphicRenderer = new Render.Uwp.ContextSerializer(this.totalThreadCount, settings);                
             }
 
             this.graphicRenderer.SetThreadID(threadID);
@@ -227,12 +227,12 @@ namespace MivaFen.Rendering
 
         }
 
-        internal virtual void AddContext()
+        internal virtual void ClearStub()
         {
             graphicRenderer.Release();
         }
 
-		internal virtual void OpenDrive(Core.PdfRenderNode root, PdfRendererSettings settings)
+		internal virtual void SelectBitmap(Core.PdfRenderNode root, PdfRendererSettings settings)
         {
             // 72 DPI maps to a scale of 1. This scale is used only for soft masks and transparency
             // groups.

@@ -9,5 +9,7 @@ namespace Rhino.Runtime.Code.Execution
     Trace = 2,
     /// <summary>The script text itself, with no transformer applied.</summary>
     Source = 3,
+    /// <summary>The IronPython part (009) names the default (release) build Optimized; kinds above it are debug builds.</summary>
+    Optimized = Default,
   }
 }

@@ -15,6 +15,8 @@ namespace Rhino.Runtime.Code.Execution
 
     public CompileReference(string path) => Path = path;
 
+    public bool PathExists => File.Exists(Path);
+
     public static CompileReference FromPath(string path) => new CompileReference(path);
 
     public static CompileReference FromAssembly(Assembly assembly) => new CompileReference(assembly.Location);

@@ -30,6 +30,12 @@ namespace Rhino.Runtime.Code.Execution
       return true;
     }
 
-    public static implicit operator BuildContext(RunContext context) => new BuildContext(context);
+    /// <summary>The build of a run: its kind, cache policy and options.</summary>
+    public static implicit operator BuildContext(RunContext context)
+    {
+      var build = new BuildContext(context.BuildKind) { CachePolicy = context.CachePolicy };
+      build.Options.Merge(context.Options);
+      return build;
+    }
   }
 }

@@ -21,6 +21,19 @@ namespace Rhino.Runtime.Code.Languages
       Kind = kind;
     }
 
+    /// <summary>The text the item is filtered by, when it differs from Text.</summary>
+    public string FilterText { get; }
+
+    /// <summary>The lines the item replaces when it is picked.</summary>
+    public Text.TextRange Range { get; }
+
+    public CompletionInfo(string text, string detail, string description, string sortText, string filterText, string commit, CompletionKind kind, Text.TextRange range)
+      : this(text, detail, description, sortText, commit, kind)
+    {
+      FilterText = filterText;
+      Range = range;
+    }
+
     public override string ToString() => $"{Kind} {Text}";
   }
 }

@@ -19,6 +19,16 @@ namespace Rhino.Runtime.Code.Text
       }
     }
 
+    public static IEnumerable<string> ToLinesLazy(this TextContainer text, bool keepEmpty = true) => ToLinesLazy((string)text, keepEmpty);
+
     public static string[] ToLines(this string text, bool keepEmpty = true) => ToLinesLazy(text, keepEmpty).ToArray();
+
+    /// <summary>The character at index, false when index is outside the text.</summary>
+    public static bool TryGetCharacter(this string text, int index, out char character)
+    {
+      bool inside = text is object && index >= 0 && index < text.Length;
+      character = inside ? text[index] : default;
+      return inside;
+    }
   }
 }

@@ -1,0 +1,152 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+using MivaFen.Imaging.Tiff;
+
+namespace MivaFen.NetCore
+{
+    /// <summary>
+    /// Reads the header and the chain of image file directories of a TIFF file, one
+    /// TemplateResolver frame per directory, its tags keyed by tag number.
+    /// </summary>
+    internal class FunctionCollection
+    {
+        private List<TemplateResolver> frames = new List<TemplateResolver>();
+
+        internal List<TemplateResolver> OpenDomain
+        {
+            get { return frames; }
+        }
+
+        internal void ListSelection(Stream stream)
+        {
+            ListSelection(stream, 0, true, true);
+        }
+
+        /// <summary>
+        /// offset is where the TIFF data starts in the stream; directory offsets count from it.
+        /// With loadData the strips or tiles are read now, otherwise each frame reads them from the
+        /// stream when its image is written. With loadColorMap the palette is read too.
+        /// </summary>
+        internal void ListSelection(Stream stream, long offset, bool loadData, bool loadColorMap)
+        {
+            int first = stream.ReadByte();
+            int second = stream.ReadByte();
+            BinaryStreamReader reader;
+            if (first == 'I' && second == 'I')
+            {
+                reader = new LittleEndianStreamReader(stream);
+            }
+            else if (first == 'M' && second == 'M')
+            {
+                reader = new BigEndianStreamReader(stream);
+            }
+            else
+            {
+                throw new TiffDecodeException("Invalid TIFF image, unknown byte order.");
+            }
+
+            if (reader.ReadInt16() != 42)
+            {
+                throw new TiffDecodeException("Invalid TIFF image, wrong version number.");
+            }
+
+            while (true)
+            {
+                // The offset of the next directory; 0 ends the chain, as does an offset outside
+                // the stream.
+                uint directoryOffset = reader.ReadUInt32();
+                if (directoryOffset == 0 || offset + directoryOffset >= stream.Length)
+                {
+                    break;
+                }
+                stream.Seek(offset + directoryOffset, SeekOrigin.Begin);
+
+                int entryCount = reader.ReadInt16();
+                if (entryCount < 0)
+                {
+                    break;
+                }
+
+                TemplateResolver frame = new TemplateResolver(reader, !loadData);
+                frames.Add(frame);
+                for (; entryCount > 0; entryCount--)
+                {
+                    ReferenceSet entry = ReadEntry(reader);
+                    if (entry == null)
+                    {
+                        break;
+                    }
+                    frame.ConnectTemplate[entry.CloseNode] = entry;
+                }
+            }
+
+            foreach (TemplateResolver frame in frames)
+            {
+                frame.UpdateTreeNode();
+            }
+            foreach (TemplateResolver frame in frames)
+            {
+                frame.CopyOutline();
+            }
+            if (loadData)
+            {
+                foreach (TemplateResolver frame in frames)
+                {
+                    frame.FindDirectory();
+                }
+            }
+            if (loadColorMap)
+            {
+                foreach (TemplateResolver frame in frames)
+                {
+                    frame.PublishPackage();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads one 12-byte entry: tag, type, count and the value or its offset. A single SHORT
+        /// sits in the first half of the value field. A RATIONAL is read at its offset as
+        /// numerator / denominator. Tag 0 gives null.
+        /// </summary>
+        private static ReferenceSet ReadEntry(BinaryStreamReader reader)
+        {
+            ushort tag = reader.ReadUInt16();
+            if (tag == 0)
+            {
+                return null;
+            }
+
+            ReferenceSet entry = new ReferenceSet();
+            entry.CloseNode = (EditorSettings)tag;
+            entry.InsertPath = (DockingPaneEventArgs)reader.ReadInt16();
+            entry.ViewAddin = reader.ReadInt32();
+            if (entry.InsertPath == DockingPaneEventArgs.optionsList && entry.ViewAddin == 1)
+            {
+                entry.ShowFile = reader.ReadUInt16();
+                reader.ReadInt16();
+            }
+            else
+            {
+                entry.ShowFile = reader.ReadUInt32();
+            }
+
+            if (entry.InsertPath == DockingPaneEventArgs.timerSet)
+            {
+                Stream stream = reader.BaseStream;
+                long position = stream.Position;
+                stream.Seek(entry.ShowFile, SeekOrigin.Begin);
+                uint numerator = reader.ReadUInt32();
+                uint denominator = reader.ReadUInt32();
+                stream.Position = position;
+                if (denominator != 0)
+                {
+                    entry.ClearConnection = (double)numerator / denominator;
+                }
+            }
+            return entry;
+        }
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+
+namespace MivaFen.NetCore
+{
+    /// <summary>
+    /// The zlib (RFC 1950) codec that LineManager drives: the caller sets the input window
+    /// (syncObjectToken, optionsList, lockToken) and the output window (wrapperToken, windowToken,
+    /// sessionCollection), then calls EnableForm to deflate or BatchBuildMemory to inflate.
+    /// Returns 0 (more to do), 1 (stream end) or -5 (nothing to do). No copy of the library holds
+    /// a deflate engine, so the framework's DeflateStream does the compression work; the inflater
+    /// gathers its input and decodes it when the input ends or a finish is asked for.
+    /// </summary>
+    internal class LineToken
+    {
+        internal byte[] syncObjectToken;
+        internal int optionsList;
+        internal int lockToken;
+        internal byte[] wrapperToken;
+        internal int windowToken;
+        internal int sessionCollection;
+        internal NetworkDesigner propStoreSet;
+
+        private MemoryStream pending;
+        private int pendingRead;
+        private DeflateStream deflater;
+        private Adler32 adler;
+        private long checksum = 1;
+        private MemoryStream gathered;
+        private bool header;
+        private bool finished;
+
+        /// <summary>
+        /// Starts inflating; with expectHeader the two-byte zlib header comes first.
+        /// </summary>
+        internal int ExitTreeNode(bool expectHeader)
+        {
+            this.header = expectHeader;
+            this.gathered = new MemoryStream();
+            return 0;
+        }
+
+        /// <summary>
+        /// Starts deflating at the given level (0 stores, 1 to 3 favour speed); with wantHeader
+        /// the zlib header and the Adler-32 trailer frame the data.
+        /// </summary>
+        internal int OrderDockingPane(StubDesigner level, bool wantHeader)
+        {
+            this.header = wantHeader;
+            this.pending = new MemoryStream();
+            this.adler = new Adler32();
+            if (wantHeader)
+            {
+                this.pending.WriteByte(0x78);
+                this.pending.WriteByte(0x9C);
+            }
+
+            CompressionLevel compressionLevel = (int)level == 0 ? CompressionLevel.NoCompression : (int)level <= 3 ? CompressionLevel.Fastest : CompressionLevel.Optimal;
+            this.deflater = new DeflateStream(this.pending, compressionLevel, true);
+            return 0;
+        }
+
+        internal int EnableForm(FormContext flush)
+        {
+            if (this.lockToken > 0 && !this.finished)
+            {
+                this.deflater.Write(this.syncObjectToken, this.optionsList, this.lockToken);
+                if (this.header)
+                {
+                    this.checksum = this.adler.Checksum(this.checksum, this.syncObjectToken, this.optionsList, this.lockToken);
+                }
+                this.optionsList += this.lockToken;
+                this.lockToken = 0;
+            }
+
+            if (flush == FormContext.wrapperToken && !this.finished)
+            {
+                this.deflater.Dispose();
+                if (this.header)
+                {
+                    this.pending.WriteByte((byte)(this.checksum >> 24));
+                    this.pending.WriteByte((byte)(this.checksum >> 16));
+                    this.pending.WriteByte((byte)(this.checksum >> 8));
+                    this.pending.WriteByte((byte)this.checksum);
+                }
+                this.finished = true;
+            }
+
+            return this.Drain();
+        }
+
+        internal int BatchBuildMemory(FormContext flush)
+        {
+            bool hadInput = this.lockToken > 0;
+            if (hadInput && !this.finished)
+            {
+                this.gathered.Write(this.syncObjectToken, this.optionsList, this.lockToken);
+                this.optionsList += this.lockToken;
+                this.lockToken = 0;
+            }
+
+            if (!this.finished && (!hadInput || flush == FormContext.wrapperToken))
+            {
+                this.Inflate();
+            }
+
+            if (!this.finished)
+            {
+                return hadInput ? 0 : -5;
+            }
+
+            return this.Drain();
+        }
+
+        internal void BuildCondition()
+        {
+            if (this.deflater != null)
+            {
+                this.deflater.Dispose();
+            }
+        }
+
+        internal int ConnectQueue()
+        {
+            this.gathered = null;
+            return 0;
+        }
+
+        /// <summary>
+        /// Decodes everything gathered so far. Damaged data keeps what was decoded before the
+        /// damage.
+        /// </summary>
+        private void Inflate()
+        {
+            this.pending = new MemoryStream();
+            byte[] data = this.gathered.ToArray();
+            int start = this.header && data.Length >= 2 ? 2 : 0;
+
+            try
+            {
+                using (DeflateStream inflater = new DeflateStream(new MemoryStream(data, start, data.Length - start), CompressionMode.Decompress))
+                {
+                    byte[] buffer = new byte[16384];
+                    int count;
+                    while ((count = inflater.Read(buffer, 0, buffer.Length)) > 0)
+                    {
+                        this.pending.Write(buffer, 0, count);
+                    }
+                }
+            }
+            catch (InvalidDataException)
+            {
+            }
+
+            this.finished = true;
+        }
+
+        /// <summary>
+        /// Copies produced bytes into the output window; 1 once everything is out.
+        /// </summary>
+        private int Drain()
+        {
+            int available = (int)this.pending.Length - this.pendingRead;
+            int count = Math.Min(available, this.sessionCollection);
+            if (count > 0)
+            {
+                Array.Copy(this.pending.GetBuffer(), this.pendingRead, this.wrapperToken, this.windowToken, count);
+                this.pendingRead += count;
+                this.windowToken += count;
+                this.sessionCollection -= count;
+            }
+
+            return this.finished && this.pendingRead == this.pending.Length ? 1 : 0;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace MivaFen.Render.Uwp
+{
+	/// <summary>
+	/// One run of covered pixels in a scan line (VectorSite): the first pixel's x, the run length
+	/// and the index of its first coverage byte in the scan line's coverage array.
+	/// </summary>
+	internal class FileEditor
+	{
+		internal int versionID;
+		internal int lastData;
+		internal int colorInitialized;
+	}
+}
