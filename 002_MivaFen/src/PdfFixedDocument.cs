@@ -231,7 +231,7 @@ namespace MivaFen
                 {
                     for (int n = 0; n < optionalContentProperties.CosOCGList.Count; n++)
                     {
-                        if ((optionalContentProperties.CosOCGList[n].CosDictionary as PdfCosDictionaryContainer).OriginalObjectNumber == or.ObjectNumber)
+                        if ((optionalContentProperties.CosOCGList[n].CosOCG as PdfCosDictionaryContainer).OriginalObjectNumber == or.ObjectNumber)
                         {
                             target = new PdfOptionalContentDisplayTreeNode(optionalContentProperties.CosOCGList[n]);
                             node.Nodes.Add(target);
@@ -729,7 +729,7 @@ namespace MivaFen
                 xmpMetadata = value;
                 if (xmpMetadata != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.Metadata] = xmpMetadata.CosStream;
+                    pdfFile.UpdateFile[PdfNames.Metadata] = xmpMetadata.InsertRegistry;
                 }
                 else
                 {
@@ -974,7 +974,7 @@ namespace MivaFen
             {
                 PdfPageLayout pageLayout = PdfPageLayout.SinglePage;
 
-                string pm = pdfFile.UpdateFile.GetStringValue("/PageLayout", "/SinglePage");
+                string pm = pdfFile.UpdateFile.GetKeyValueAsString("/PageLayout", "/SinglePage");
                 if (pm == "/SinglePage")
                 {
                     pageLayout = PdfPageLayout.SinglePage;
@@ -1028,8 +1028,8 @@ namespace MivaFen
                 structureTree = value;
                 if (structureTree != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = structureTree.CosDictionary;
-                    structureTree.Document = this;
+                    pdfFile.UpdateFile[PdfNames.StructTreeRoot] = structureTree.ClearConnection;
+                    structureTree.ViewAddin = this;
                 }
                 else
                 {
@@ -1054,7 +1054,7 @@ namespace MivaFen
                 markInformation = value;
                 if (markInformation != null)
                 {
-                    pdfFile.UpdateFile[PdfNames.MarkInfo] = markInformation.CosDictionary;
+                    pdfFile.UpdateFile[PdfNames.MarkInfo] = markInformation.OpenDomain;
                 }
                 else
                 {
@@ -1299,8 +1299,8 @@ namespace MivaFen
                 {
                     var ss = pdfSignatureField.Signature;
 
-                    long byteRangeOffset = ss.ByteRangeOffset;
-                    long byteRangeLength = ss.ByteRangeLength;
+                    long byteRangeOffset = ss.ClearConnection;
+                    long byteRangeLength = ss.ViewAddin;
                     // secondPart is the file length minus ByteRangeLength, the value used as the
                     // second offset in the byte range.
                     long secondPart = fileLength - byteRangeLength;
@@ -1320,8 +1320,8 @@ namespace MivaFen
                             byteRange = byteRange.PadRight(34, ' ');
                         }
 
-                        long tmp = stream.Seek(ss.ByteRangeLengthOffset, SeekOrigin.Begin);
-                        byte[] byteRangeBuffer = EncodingAccessor.StandardReencoding.GetBytes(byteRange);
+                        long tmp = stream.Seek(ss.InsertRegistry, SeekOrigin.Begin);
+                        byte[] byteRangeBuffer = SymbolTable.BatchBuildMemory.UpdateFile(byteRange);
                         stream.Write(byteRangeBuffer, 0, byteRangeBuffer.Length);
                     }
 
@@ -1343,10 +1343,10 @@ namespace MivaFen
                         {
                             // A shorter signature is zero-padded to SignatureMaxLength, so its hex
                             // form fills the whole reserved placeholder.
-                            if (signatureBuffer.Length < ss.SignatureMaxLength)
+                            if (signatureBuffer.Length < ss.ShowFile)
                             {
                                 //Padding is needed if the signature is shorter than allocated space
-                                byte[] paddedSignatureBuffer = new byte[ss.SignatureMaxLength];
+                                byte[] paddedSignatureBuffer = new byte[ss.ShowFile];
                                 Array.Copy(signatureBuffer, paddedSignatureBuffer, signatureBuffer.Length);
                                 signatureBuffer = paddedSignatureBuffer;
                             }
@@ -1355,7 +1355,7 @@ namespace MivaFen
                             // The hex signature overwrites the placeholder in place. The file
                             // length and the byte range just written stay the same.
                             long tmp = stream.Seek(byteRangeOffset, SeekOrigin.Begin);
-                            byte[] signatureHexBuffer = EncodingAccessor.StandardReencoding.GetBytes(signatureHex);
+                            byte[] signatureHexBuffer = SymbolTable.BatchBuildMemory.UpdateFile(signatureHex);
                             stream.Write(signatureHexBuffer, 0, signatureHexBuffer.Length);
                         }
                     }
@@ -1378,7 +1378,7 @@ namespace MivaFen
                 throw new ArgumentException("The signature field does not include a valid signature.");
             }
 
-            (signatureField.Signature as PdfDigitalSignature).SetCertification(allowedChanges);
+            (signatureField.Signature as PdfDigitalSignature).PrepareDocMdpDictionary(allowedChanges);
 
             PdfCosDictionary perms = pdfFile.UpdateFile[PdfNames.Perms] as PdfCosDictionary;
             if (perms == null)
@@ -1387,7 +1387,7 @@ namespace MivaFen
                 pdfFile.UpdateFile[PdfNames.Perms] = perms;
             }
 
-            perms[PdfNames.DocMDP] = signatureField.Signature.CosDictionaryContainer;
+            perms[PdfNames.DocMDP] = signatureField.Signature.InsertPath;
         }
         #endregion
 
@@ -1431,7 +1431,7 @@ namespace MivaFen
             {
                 for (int i = 0; i < Pages.Count; i++)
                 {
-                    Pages[i].FlushContent();
+                    Pages[i].CloneOptions();
                 }
             }
         }
@@ -1652,17 +1652,17 @@ namespace MivaFen
 
                         if (optionalContentProperties.CosOCGList[i].VisibilityState != PdfOptionalContentGroupVisibilityState.VisibleWhenOn)
                         {
-                            D.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
+                            D.Add(optionalContentProperties.CosOCGList[i].CosOCG);
                         }
 
                         if (optionalContentProperties.CosOCGList[i].PrintState != PdfOptionalContentGroupPrintState.PrintWhenVisible)
                         {
-                            P.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
+                            P.Add(optionalContentProperties.CosOCGList[i].CosOCG);
                         }
 
                         if (optionalContentProperties.CosOCGList[i].ExportState != PdfOptionalContentGroupExportState.ExportWhenVisible)
                         {
-                            F.Add(optionalContentProperties.CosOCGList[i].CosDictionary);
+                            F.Add(optionalContentProperties.CosOCGList[i].CosOCG);
                         }
                     }
 
@@ -1840,7 +1840,7 @@ namespace MivaFen
         {
             for (int i = 0; i < pages.Count; i++)
             {
-                pages[i].LoadContent();
+                pages[i].GenerateClient();
                 PdfAnnotationCollection annots = pages[i].Annotations;
 
                 for (int n = 0; n < annots.Count; n++)
@@ -1890,7 +1890,7 @@ namespace MivaFen
         private void LoadOutlines()
         {
             outline = new PdfOutlineItemCollection(null);
-            outline.Document = this;
+            outline.AttachToolbar = this;
 
             PdfCosDictionary outlines = pdfFile.UpdateFile[PdfNames.Outlines] as PdfCosDictionary;
             if (outlines != null)
@@ -1931,7 +1931,7 @@ namespace MivaFen
 
             Dictionary<PdfCosDictionary, PdfCosDictionary> nparented = new Dictionary<PdfCosDictionary, PdfCosDictionary>();
 
-            outlineItemCollection.TopLevel = true;
+            outlineItemCollection.CloseNode = true;
             while (outlinesItemDictionary != null)
             {
                 PdfCosDictionary next = outlinesItemDictionary[PdfNames.Next] as PdfCosDictionary;
@@ -1939,9 +1939,9 @@ namespace MivaFen
                 PdfOutlineItem outlineItem = new PdfOutlineItem(outlinesItemDictionary);
                 outlineItemCollection.Add(outlineItem);
 
-                if (outlineItemCollection.Parent != null)
+                if (outlineItemCollection.SelectStore != null)
                 {
-                    outlineItemCollection.Parent.CosDictionary.IsModified = false;
+                    outlineItemCollection.SelectStore.CosDictionary.IsModified = false;
                 }
 
                 var pDestination = outlineItem.Destination as PdfPageDirectDestination;
@@ -1999,7 +1999,7 @@ namespace MivaFen
                 }
             }
 
-            outlineItemCollection.TopLevel = false;
+            outlineItemCollection.CloseNode = false;
             if (outlinesItemDictionary != null)
             {
                 parented.Remove(outlinesItemDictionary);

@@ -16,7 +16,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
     private readonly string _libSignature;
     private readonly object _scope;
 
-    public CSharpCompileCache(CSharpCode code, Assembly assembly, BuildContext context)
+    public CSharpCompileCache(Code code, Assembly assembly, BuildContext context)
       : base(code,assembly,context)
     {
       if (code is null)

@@ -994,7 +994,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
                                                      cryptoKeyContainer: null,
                                                      cryptoKeyFile: null,
                                                      delaySign: null,
-                                                     platform: Platform.AnyCpu,
+                                                     platform: Microsoft.CodeAnalysis.Platform.AnyCpu,
                                                      generalDiagnosticOption: ReportDiagnostic.Default,
                                                      warningLevel: 4,
                                                      concurrentBuild: true,
@@ -2906,7 +2906,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
 
         // The hash set removes the same symbol listed twice. Different symbols with the same
         // signature are both kept.
-        return symbols.ToHashSet(SymbolEqualityComparer.Default);
+        return symbols.ToHashSet<IPropertySymbol>(SymbolEqualityComparer.Default);
       }
 
       /// <summary>
@@ -2960,7 +2960,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
           baset = baset.BaseType;
         }
 
-        return symbols.ToHashSet(SymbolEqualityComparer.Default);
+        return symbols.ToHashSet<IMethodSymbol>(SymbolEqualityComparer.Default);
       }
 
       /// <summary>

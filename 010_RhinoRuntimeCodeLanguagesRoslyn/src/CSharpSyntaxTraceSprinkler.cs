@@ -101,7 +101,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
                         SyntaxFactory.QualifiedName(
                             SyntaxFactory.IdentifierName(nameof(Rhino)),
                             SyntaxFactory.IdentifierName(nameof(Runtime))),
-                        SyntaxFactory.IdentifierName(nameof(Runtime.Code))),
+                        SyntaxFactory.IdentifierName(nameof(Rhino.Runtime.Code))),
                     SyntaxFactory.IdentifierName(nameof(Execution))),
                 SyntaxFactory.IdentifierName(nameof(SourceFrameAttribute)));
 
@@ -886,7 +886,7 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
         {
             var catchTrace = ComposeTraceCatch(EXCEPTION_VARNAME);
 
-            var tryBlock = SyntaxFactory.Block(new SyntaxList<SyntaxNode>(statements)).WithOpenBraceToken(openBrace).WithCloseBraceToken(closeBrace);
+            var tryBlock = SyntaxFactory.Block(new SyntaxList<StatementSyntax>(statements)).WithOpenBraceToken(openBrace).WithCloseBraceToken(closeBrace);
             TryStatementSyntax tryStatement = SyntaxFactory.TryStatement(
                 tryBlock,
                 new SyntaxList<CatchClauseSyntax>(

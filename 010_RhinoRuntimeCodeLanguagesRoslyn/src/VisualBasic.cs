@@ -64,13 +64,9 @@ namespace Rhino.Runtime.Code.Languages.Roslyn
       return diagnosis;
     }
 
-    /// <summary>
-    /// This returns no cache, so after Compile m_cache is null and Execute has nothing to run
-    /// unless a subclass overrides this.
-    /// </summary>
     protected override RoslynCompileCache CreateCache(Assembly assembly, BuildContext context)
     {
-      return null;
+      return new CSharpCompileCache(this, assembly, context);
     }
 
     protected override bool TryCompile(BuildContext context, ICollection<CompileSource> sources, ICollection<CompileReference> compileRefs, out MemoryStream assembly, out Diagnosis diagnosis)

@@ -737,7 +737,7 @@ internal class DeviceInvoker
         PdfCosArray bboxArray = ((PdfCosDictionary)formStream)[PdfNames.BBox] as PdfCosArray;
         if(bboxArray != (PdfCosArray)null)
         {
-            double[] bbox = FormInfo.UnregisterClient(bboxArray);
+            double[] bbox = CosArrayConverter.ToDoubleArray(bboxArray);
             // A box returned in this inverted layout, with lower values above upper ones, is
             // treated as empty and the form is not drawn.
             if(bbox[0] == 32768.0 && bbox[1] == 32768.0 && bbox[2] == -32768.0 && bbox[3] == -32768.0)
@@ -818,7 +818,7 @@ internal class DeviceInvoker
     {
         if(state.PublishActivity != (GraphicMaskInfo)null)
         {
-            double[] maskBox = FormInfo.UnregisterClient(state.PublishActivity.Mask.CosDictionary[PdfNames.BBox] as PdfCosArray);
+            double[] maskBox = CosArrayConverter.ToDoubleArray(state.PublishActivity.Mask.CosDictionary[PdfNames.BBox] as PdfCosArray);
             PdfMatrix maskMatrix = new PdfMatrix(state.CTM);
             PdfMatrix savedCtm = state.CTM;
             if(state.PublishActivity.Mask.Matrix != (PdfMatrix)null)
@@ -910,7 +910,7 @@ internal class DeviceInvoker
         PdfCosArray matrixArray = patternDictionary[PdfNames.Matrix] as PdfCosArray;
         if(matrixArray != (PdfCosArray)null)
         {
-            matrixValues = FormInfo.UnregisterClient(matrixArray);
+            matrixValues = CosArrayConverter.ToDoubleArray(matrixArray);
         }
 
         graphicPattern.Matrix = new PdfMatrix(matrixValues[0], matrixValues[1], matrixValues[2], matrixValues[3], matrixValues[4], matrixValues[5]);
@@ -919,7 +919,7 @@ internal class DeviceInvoker
         PdfCosArray bboxArray = patternDictionary[PdfNames.BBox] as PdfCosArray;
         if(bboxArray != (PdfCosArray)null)
         {
-            double[] bbox = FormInfo.UnregisterClient(bboxArray);
+            double[] bbox = CosArrayConverter.ToDoubleArray(bboxArray);
             if(bbox.Length >= 4)
             {
                 graphicPattern.Bbox = bbox;

@@ -215,7 +215,7 @@ namespace MivaFen.Render.Uwp
 			}
 			// Marked-content operators also fall through to the operator chain below. None of the
 			// later branches match them, so they only change layer visibility.
-			if (op == PdfContentStreamOperatorType.BDC)
+			if (op == PdfContentStreamOperatorType.BeginMarkedContentPropertyList)
 			{
 				// Layer tracking runs only when a render target is set. Otherwise childContainer
 				// stays true and everything is drawn.
@@ -246,7 +246,7 @@ namespace MivaFen.Render.Uwp
 					childContainer = flag & childContainer;
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.BMC)
+			else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
 			{
 				if (firstOptions != PdfLayerRenderTarget.None)
 				{
@@ -256,7 +256,7 @@ namespace MivaFen.Render.Uwp
 					userDataAvailable.Push(flag2);
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.EMC && firstOptions != PdfLayerRenderTarget.None)
+			else if (op == PdfContentStreamOperatorType.EndMarkedContent && firstOptions != PdfLayerRenderTarget.None)
 			{
 				// An unbalanced EMC on an empty stack is tolerated, and visibility falls back to
 				// true.
@@ -267,7 +267,7 @@ namespace MivaFen.Render.Uwp
 				// After EMC, visibility is taken from the top entry alone.
 				childContainer = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
 			}
-			if (op == PdfContentStreamOperatorType.q || op == PdfContentStreamOperatorType.qq)
+			if (op == PdfContentStreamOperatorType.SaveGraphicsState || op == PdfContentStreamOperatorType.SaveGraphicsState2)
 			{
 				PdfGraphicsState current = graphicsState.Peek();
 				graphicsState.Push(PrintReference(current as PdfRenderingGraphicsState));
@@ -275,7 +275,7 @@ namespace MivaFen.Render.Uwp
 				// after the push.
 				idCount.Invoke(graphicsState.Peek() as PdfRenderingGraphicsState);
 			}
-			else if (op == PdfContentStreamOperatorType.Q)
+			else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
 				// Any clip still pending when the state is restored is dropped, so it cannot act
 				// on the restored state.
@@ -307,22 +307,22 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.gs)
+			else if (op == PdfContentStreamOperatorType.SetGraphicsState)
 			{
 				PdfCosName stateName = objectOperands[0] as PdfCosName;
 				TestDevice(stateName, graphicsState.Peek());
 			}
-			else if (op == PdfContentStreamOperatorType.CS)
+			else if (op == PdfContentStreamOperatorType.SetStrokeColorSpace)
 			{
 				PdfCosName colorSpaceName = objectOperands[0] as PdfCosName;
 				TestServer(colorSpaceName);
 			}
-			else if (op == PdfContentStreamOperatorType.cs)
+			else if (op == PdfContentStreamOperatorType.SetFillColorSpace)
 			{
 				PdfCosName colorSpaceName2 = objectOperands[0] as PdfCosName;
 				DetachDeployment(colorSpaceName2);
 			}
-			else if (op == PdfContentStreamOperatorType.SC)
+			else if (op == PdfContentStreamOperatorType.SetStrokeColor)
 			{
 				PdfGraphicsState state = graphicsState.Peek();
 				double[] array = new double[state.StrokeColorSpace.ColorComponentCount];
@@ -332,7 +332,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array, 0, array.Length);
 				state.StrokeColor = array;
 			}
-			else if (op == PdfContentStreamOperatorType.SCN)
+			else if (op == PdfContentStreamOperatorType.SetStrokeColorN)
 			{
 				PdfGraphicsState state2 = graphicsState.Peek();
 				if (state2.StrokeColorSpace != null)
@@ -374,14 +374,14 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.sc)
+			else if (op == PdfContentStreamOperatorType.SetFillColor)
 			{
 				PdfGraphicsState state3 = graphicsState.Peek();
 				double[] array4 = new double[state3.FillColorSpace.ColorComponentCount];
 				Array.Copy(doubleOperands, 1, array4, 0, array4.Length);
 				state3.FillColor = array4;
 			}
-			else if (op == PdfContentStreamOperatorType.scn)
+			else if (op == PdfContentStreamOperatorType.SetFillColorN)
 			{
 				PdfGraphicsState state4 = graphicsState.Peek();
 				if (state4.FillColorSpace != null)
@@ -418,7 +418,7 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.RG)
+			else if (op == PdfContentStreamOperatorType.SetRgbStroke)
 			{
 				// RG, K and G first switch the stroke space, so the component count below is 3, 4
 				// or 1 respectively.
@@ -428,7 +428,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array7, 0, array7.Length);
 				state5.StrokeColor = array7;
 			}
-			else if (op == PdfContentStreamOperatorType.rg)
+			else if (op == PdfContentStreamOperatorType.SetRgbFill)
 			{
 				DetachDeployment(PdfNames.DeviceRGB);
 				PdfGraphicsState state6 = graphicsState.Peek();
@@ -436,7 +436,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array8, 0, array8.Length);
 				state6.FillColor = array8;
 			}
-			else if (op == PdfContentStreamOperatorType.K)
+			else if (op == PdfContentStreamOperatorType.SetCmykStroke)
 			{
 				TestServer(PdfNames.DeviceCMYK);
 				PdfGraphicsState state7 = graphicsState.Peek();
@@ -444,7 +444,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array9, 0, array9.Length);
 				state7.StrokeColor = array9;
 			}
-			else if (op == PdfContentStreamOperatorType.k)
+			else if (op == PdfContentStreamOperatorType.SetCmykFill)
 			{
 				DetachDeployment(PdfNames.DeviceCMYK);
 				PdfGraphicsState state8 = graphicsState.Peek();
@@ -452,7 +452,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array10, 0, array10.Length);
 				state8.FillColor = array10;
 			}
-			else if (op == PdfContentStreamOperatorType.G)
+			else if (op == PdfContentStreamOperatorType.SetGrayStroke)
 			{
 				TestServer(PdfNames.DeviceGray);
 				PdfGraphicsState state9 = graphicsState.Peek();
@@ -460,7 +460,7 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array11, 0, array11.Length);
 				state9.StrokeColor = array11;
 			}
-			else if (op == PdfContentStreamOperatorType.g)
+			else if (op == PdfContentStreamOperatorType.SetGrayFill)
 			{
 				DetachDeployment(PdfNames.DeviceGray);
 				PdfGraphicsState state10 = graphicsState.Peek();
@@ -468,22 +468,22 @@ namespace MivaFen.Render.Uwp
 				Array.Copy(doubleOperands, 1, array12, 0, array12.Length);
 				state10.FillColor = array12;
 			}
-			else if (op == PdfContentStreamOperatorType.cm)
+			else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
 			{
 				PdfMatrix matrix = new PdfMatrix(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
 				// The new matrix is combined into the current CTM in place, so it affects only
 				// this saved state and everything drawn after it.
 				graphicsState.Peek().CTM.Multiply(matrix, false);
 			}
-			else if (op == PdfContentStreamOperatorType.m)
+			else if (op == PdfContentStreamOperatorType.MoveTo)
 			{
 				categoryCollection.ShowPlugin(doubleOperands[1], doubleOperands[2]);
 			}
-			else if (op == PdfContentStreamOperatorType.l)
+			else if (op == PdfContentStreamOperatorType.LineTo)
 			{
 				categoryCollection.BuildAction(doubleOperands[1], doubleOperands[2]);
 			}
-			else if (op == PdfContentStreamOperatorType.re)
+			else if (op == PdfContentStreamOperatorType.Rectangle)
 			{
 				double x = doubleOperands[1];
 				double y = doubleOperands[2];
@@ -498,23 +498,23 @@ namespace MivaFen.Render.Uwp
 				// corner, as it is after re pre-closes.
 				categoryCollection.RebuildAssembly(x, y);
 			}
-			else if (op == PdfContentStreamOperatorType.c)
+			else if (op == PdfContentStreamOperatorType.CCurveTo)
 			{
 				categoryCollection.EnableXmlFile(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
 			}
-			else if (op == PdfContentStreamOperatorType.v)
+			else if (op == PdfContentStreamOperatorType.VCurveTo)
 			{
 				categoryCollection.EditToolbar(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
-			else if (op == PdfContentStreamOperatorType.y)
+			else if (op == PdfContentStreamOperatorType.YCurveTo)
 			{
 				categoryCollection.DisconnectBookmark(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4]);
 			}
-			else if (op == PdfContentStreamOperatorType.h)
+			else if (op == PdfContentStreamOperatorType.CloseSubpath)
 			{
 				categoryCollection.RegisterView();
 			}
-			else if (op == PdfContentStreamOperatorType.n)
+			else if (op == PdfContentStreamOperatorType.EndPath)
 			{
 				if (nextVersion != null)
 				{
@@ -525,25 +525,25 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.w)
+			else if (op == PdfContentStreamOperatorType.SetLineWidth)
 			{
 				graphicsState.Peek().LineWidth = doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.j)
+			else if (op == PdfContentStreamOperatorType.SetLineJoin)
 			{
 				graphicsState.Peek().LineJoin = (PdfLineJoin)(int)doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.J)
+			else if (op == PdfContentStreamOperatorType.SetLineCap)
 			{
 				graphicsState.Peek().LineCap = (PdfLineCap)(int)doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.d)
+			else if (op == PdfContentStreamOperatorType.SetLineDashPattern)
 			{
 				PdfGraphicsState state11 = graphicsState.Peek();
 				state11.DashPhase = doubleOperands[1];
-				state11.DashPattern = FormInfo.UnregisterClient(objectOperands[0] as PdfCosArray);
+				state11.DashPattern = CosArrayConverter.ToDoubleArray(objectOperands[0] as PdfCosArray);
 			}
-			else if (op == PdfContentStreamOperatorType.S)
+			else if (op == PdfContentStreamOperatorType.Stroke)
 			{
 				// Hidden optional content skips painting and any pending clip, but the path is
 				// still cleared.
@@ -558,7 +558,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.s)
+			else if (op == PdfContentStreamOperatorType.CloseStroke)
 			{
 				if (childContainer)
 				{
@@ -573,7 +573,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.f || op == PdfContentStreamOperatorType.F)
+			else if (op == PdfContentStreamOperatorType.FillNonZero || op == PdfContentStreamOperatorType.FillNonZero2)
 			{
 				if (childContainer)
 				{
@@ -586,7 +586,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.fStar)
+			else if (op == PdfContentStreamOperatorType.FillOddEven)
 			{
 				if (childContainer)
 				{
@@ -599,7 +599,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.b)
+			else if (op == PdfContentStreamOperatorType.CloseFillNonZeroStroke)
 			{
 				if (childContainer)
 				{
@@ -613,7 +613,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.bStar)
+			else if (op == PdfContentStreamOperatorType.CloseFillEvenOddStroke)
 			{
 				if (childContainer)
 				{
@@ -627,7 +627,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.B)
+			else if (op == PdfContentStreamOperatorType.FillNonZeroStroke)
 			{
 				if (childContainer)
 				{
@@ -640,7 +640,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.BStar)
+			else if (op == PdfContentStreamOperatorType.FillEvenOddStroke)
 			{
 				if (childContainer)
 				{
@@ -653,7 +653,7 @@ namespace MivaFen.Render.Uwp
 				}
 				FindBuilder();
 			}
-			else if (op == PdfContentStreamOperatorType.W)
+			else if (op == PdfContentStreamOperatorType.SetClipNonZero)
 			{
 				// A clip path made only of a single moveto (two coordinates, first operator 0) is
 				// turned into a degenerate closed subpath. This keeps an empty W from leaving the
@@ -668,7 +668,7 @@ namespace MivaFen.Render.Uwp
 				nextVersion = categoryCollection;
 				childUri = PdfFillMode.Winding;
 			}
-			else if (op == PdfContentStreamOperatorType.WStar)
+			else if (op == PdfContentStreamOperatorType.SetClipEvenOdd)
 			{
 				// For W* the same single-point path is ignored, so no pending clip is recorded.
 				if (categoryCollection.PointsCount == 2 && categoryCollection.Operators[categoryCollection.OperatorsStart] == 0)
@@ -678,7 +678,7 @@ namespace MivaFen.Render.Uwp
 				nextVersion = categoryCollection;
 				childUri = PdfFillMode.Alternate;
 			}
-			else if (op == PdfContentStreamOperatorType.sh)
+			else if (op == PdfContentStreamOperatorType.SetShading)
 			{
 				if (childContainer)
 				{
@@ -687,7 +687,7 @@ namespace MivaFen.Render.Uwp
 					messageInstance.Invoke(shading, (PdfRenderingGraphicsState)graphicsState.Peek());
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.Do)
+			else if (op == PdfContentStreamOperatorType.DisplayXObject)
 			{
 				// Hidden content skips XObjects completely, with no lookup and no error.
 				if (!childContainer)
@@ -813,7 +813,7 @@ namespace MivaFen.Render.Uwp
 					xObjectStream[PdfNames.Parent] = null;
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.BI)
+			else if (op == PdfContentStreamOperatorType.BeginImage)
 			{
 				if (!childContainer)
 				{
@@ -848,7 +848,7 @@ namespace MivaFen.Render.Uwp
 					break;
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.BT)
+			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// Each BT gets a new, increasing text-object number that is stored in the state
@@ -861,7 +861,7 @@ namespace MivaFen.Render.Uwp
 				textState.Tlm = textState.Tm;
 				textState.UncheckOptions = new PdfMatrix();
 			}
-			else if (op == PdfContentStreamOperatorType.ET)
+			else if (op == PdfContentStreamOperatorType.EndText)
 			{
 				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				if (textState2.BuildStore != null)
@@ -870,7 +870,7 @@ namespace MivaFen.Render.Uwp
 					textState2.BuildStore = null;
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.Tm)
+			else if (op == PdfContentStreamOperatorType.SetTextMatrix)
 			{
 				PdfMatrix textMatrix = new PdfMatrix(doubleOperands[1], doubleOperands[2], doubleOperands[3], doubleOperands[4], doubleOperands[5], doubleOperands[6]);
 				PdfRenderingGraphicsState textState3 = (PdfRenderingGraphicsState)graphicsState.Peek();
@@ -878,39 +878,39 @@ namespace MivaFen.Render.Uwp
 				textState3.Tlm = textMatrix;
 				textState3.UncheckOptions = new PdfMatrix(textMatrix);
 			}
-			else if (op == PdfContentStreamOperatorType.Tr)
+			else if (op == PdfContentStreamOperatorType.SetTextRendering)
 			{
 				graphicsState.Peek().TextRenderingMode = (PdfTextRenderingMode)(int)doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.Tz)
+			else if (op == PdfContentStreamOperatorType.SetTextHorizontalScaling)
 			{
 				// Tz is given as a percentage and stored as a factor. For example, 80 becomes 0.8.
 				graphicsState.Peek().HorizontalScaling = doubleOperands[1] / 100.0;
 			}
-			else if (op == PdfContentStreamOperatorType.Ts)
+			else if (op == PdfContentStreamOperatorType.SetTextRise)
 			{
 				graphicsState.Peek().TextRise = doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.Tc)
+			else if (op == PdfContentStreamOperatorType.SetCharacterSpacing)
 			{
 				graphicsState.Peek().CharacterSpacing = doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.Tw)
+			else if (op == PdfContentStreamOperatorType.SetWordSpacing)
 			{
 				graphicsState.Peek().WordSpacing = doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.TL)
+			else if (op == PdfContentStreamOperatorType.SetTextLeading)
 			{
 				graphicsState.Peek().TextLeading = doubleOperands[1];
 			}
-			else if (op == PdfContentStreamOperatorType.Td)
+			else if (op == PdfContentStreamOperatorType.MoveTextPosition)
 			{
 				PdfRenderingGraphicsState textState4 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				textState4.Tlm.Translate(doubleOperands[1], doubleOperands[2]);
 				textState4.Tm = new PdfMatrix(textState4.Tlm);
 				textState4.UncheckOptions = new PdfMatrix(textState4.Tlm);
 			}
-			else if (op == PdfContentStreamOperatorType.TD)
+			else if (op == PdfContentStreamOperatorType.MoveTextPositionSetLeading)
 			{
 				PdfRenderingGraphicsState textState5 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// TD also sets the leading to minus its y operand. For example, 0 -14 TD leaves
@@ -920,7 +920,7 @@ namespace MivaFen.Render.Uwp
 				textState5.Tm = new PdfMatrix(textState5.Tlm);
 				textState5.UncheckOptions = new PdfMatrix(textState5.Tlm);
 			}
-			else if (op == PdfContentStreamOperatorType.TStar)
+			else if (op == PdfContentStreamOperatorType.MoveStartNextTextLine)
 			{
 				PdfRenderingGraphicsState textState6 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				// T* moves down by the current leading, starting from the start of the line.
@@ -928,7 +928,7 @@ namespace MivaFen.Render.Uwp
 				textState6.Tm = new PdfMatrix(textState6.Tlm);
 				textState6.UncheckOptions = new PdfMatrix(textState6.Tlm);
 			}
-			else if (op == PdfContentStreamOperatorType.Tf)
+			else if (op == PdfContentStreamOperatorType.SetTextFontAndSize)
 			{
 				PdfCosName fontName = objectOperands[0] as PdfCosName;
 				double fontSize = doubleOperands[1];
@@ -938,14 +938,14 @@ namespace MivaFen.Render.Uwp
 				textState7.ResolveTemplate = UpdateQueue(textState7, fontName);
 				textState7.FontSize = fontSize;
 			}
-			else if (op == PdfContentStreamOperatorType.Tj || op == PdfContentStreamOperatorType.TJ)
+			else if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2)
 			{
 				if (childContainer)
 				{
 					ClearFunction(objectOperands[0]);
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.SingleQuote)
+			else if (op == PdfContentStreamOperatorType.ShowText3)
 			{
 				if (childContainer)
 				{
@@ -956,7 +956,7 @@ namespace MivaFen.Render.Uwp
 					ClearFunction(objectOperands[0]);
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.DoubleQuote)
+			else if (op == PdfContentStreamOperatorType.ShowText4)
 			{
 				if (childContainer)
 				{
@@ -1066,7 +1066,7 @@ namespace MivaFen.Render.Uwp
 					PdfCosArray matrixArray = shadingDictionary[PdfNames.Matrix] as PdfCosArray;
 					if (matrixArray != null)
 					{
-						double[] values = FormInfo.UnregisterClient(matrixArray);
+						double[] values = CosArrayConverter.ToDoubleArray(matrixArray);
 						// Assumes the Matrix array has at least six entries.
 						patternMatrix = new PdfMatrix(values[0], values[1], values[2], values[3], values[4], values[5]);
 					}

@@ -964,7 +964,7 @@ namespace MivaFen.Render.Uwp
             {
                 if (fontMatrix.Length == 6)
                 {
-                    double[] matrix = FormInfo.UnregisterClient(fontMatrix);
+                    double[] matrix = CosArrayConverter.ToDoubleArray(fontMatrix);
 
                     type3Service.OrderPartition = new PdfMatrix(
                         matrix[0], matrix[1], matrix[2],
@@ -976,7 +976,7 @@ namespace MivaFen.Render.Uwp
             if ((fontBBox != null) && (fontBBox.Length == 6))
             {
                 type3Service.IncreaseBuilder =
-                    FormInfo.UnregisterClient(fontBBox);
+                    CosArrayConverter.ToDoubleArray(fontBBox);
             }
 
             type3Service.IncreaseBuilder = type3Service.OrderPartition.TransformRectangle(

@@ -23,6 +23,7 @@ namespace RhinoHost
   {
     static void Main()
     {
+      Rhino.Runtime.Code.Languages.IronPython2.Host.IronPythonHost.Register();
       RhinoCode.Languages.TryAdd(".py", ("python", null));
       RhinoCode.Languages.TryAdd(".cs", ("csharp", null));
 

@@ -92,7 +92,7 @@ public sealed class RhinoCodeCliTests : IDisposable
                 if (line.StartsWith("Ran script")) return line;
             return null;
         });
-        Assert.Equal($"Ran script {script} (python)", await ran.WaitAsync(TimeSpan.FromSeconds(10)));
+        Assert.Equal($"Ran script {script} (ironpython)", await ran.WaitAsync(TimeSpan.FromSeconds(10)));
     }
 
     [Fact]

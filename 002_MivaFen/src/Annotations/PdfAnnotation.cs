@@ -173,7 +173,7 @@ namespace MivaFen.Annotations
             {
                 if (this.popup != null)
                 {
-                    this.popup.BatchBuildAddin();
+                    this.popup.ClearParent();
                 }
 
                 this.popup = value;

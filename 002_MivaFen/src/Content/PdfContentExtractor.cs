@@ -293,7 +293,7 @@ namespace MivaFen.Content
 			{
 				ActivityStack imageExtractor = new ActivityStack();
 
-				imageExtractor.PrintProcess = includeImageData;
+				imageExtractor.DecodeImages = includeImageData;
 				imageExtractor.Context = sourcePage.ContentStreamContainer;
 
 				for (int i = 0; i < contentsArray.Length; i++)

@@ -194,7 +194,7 @@ namespace MivaFen.DigitalSignatures
         }
 
         /// <summary>
-        /// Returns the signer first, then issuers up to the root as built by X509Chain. With None
+        /// Returns the signer first, then issuers up to the root as built by X509Chain. With EndCertOnly
         /// only the signing certificate is returned.
         /// </summary>
         internal virtual List<X509Certificate2> GetCertificateChain(bool keepRoot)
@@ -203,13 +203,13 @@ namespace MivaFen.DigitalSignatures
 
             switch (certificateIncludeOption)
             {
-                case PdfX509CertificateIncludeOption.None:
+                case PdfX509CertificateIncludeOption.EndCertOnly:
                     {
                         certificates.Add(certificate);
                         break;
                     }
                 case PdfX509CertificateIncludeOption.ExcludeRoot:
-                case PdfX509CertificateIncludeOption.EndCertOnly:
+                case PdfX509CertificateIncludeOption.WholeChain:
                     {
                         X509Chain c = new X509Chain();
                         // Revocation is not checked while building the chain; only the issuer path
@@ -222,7 +222,7 @@ namespace MivaFen.DigitalSignatures
                         }
 
                         // ExcludeRoot drops the last element when keepRoot is false and more than
-                        // one certificate is present; EndCertOnly keeps the whole built chain.
+                        // one certificate is present; WholeChain keeps the whole built chain.
                         if (keepRoot == false)
                         {
                             if (certificateIncludeOption == PdfX509CertificateIncludeOption.ExcludeRoot)

@@ -574,9 +574,9 @@ namespace MivaFen.FlowDocument
         if (fc2 != null)
         {
           //manual intervention
-          if (fc2.Lines[fc2.Lines.Count - 1].DetachCommand)
+          if (fc2.Lines[fc2.Lines.Count - 1].ContainsParagraphEnd)
           {
-            fc2.Lines[fc2.Lines.Count - 1].DisposeView.SpacingAfter = 0;
+            fc2.Lines[fc2.Lines.Count - 1].ParagraphOwner.SpacingAfter = 0;
           }
           
           part[0] = new PdfFlowTextContent(fc2);

@@ -1395,7 +1395,7 @@ namespace MivaFen.FlowDocument
             var contentBounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
 
             // rc: 1 - content fully formatted, 0 - content partially formatted, -1 - no room on the current page.
-            flowContent.Reset();
+            flowContent.InsertActivator();
             // Format reports the result: 1 means everything fit, 0 means part was placed and the
             // rest continues on the next page, and -1 means nothing fit. On 0 or -1 the page is
             // completed and a new page is inserted directly after the current one, not at the end.

@@ -412,7 +412,7 @@ namespace MivaFen.FlowDocument
                 double dx1 = bottomBorderDisplacement;
                 // Round and square caps already extend past the endpoint, so the extra length is
                 // dropped to avoid overshooting.
-                if (rightBorder.LineCap != Graphics.PdfLineCap.Butt)
+                if (rightBorder.LineCap != Graphics.PdfLineCap.Flat)
                 {
                     dx0 = 0;
                     dx1 = 0;
@@ -424,7 +424,7 @@ namespace MivaFen.FlowDocument
             {
                 double dx0 = topBorderDisplacement;
                 double dx1 = bottomBorderDisplacement;
-                if (leftBorder.LineCap != Graphics.PdfLineCap.Butt)
+                if (leftBorder.LineCap != Graphics.PdfLineCap.Flat)
                 {
                     dx0 = 0;
                     dx1 = 0;

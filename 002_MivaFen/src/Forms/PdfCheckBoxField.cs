@@ -3,6 +3,7 @@ using System;
 using MivaFen;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
+using MivaFen.NetCore;
 
 namespace MivaFen.Forms
 {

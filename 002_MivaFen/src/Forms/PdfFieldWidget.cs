@@ -141,7 +141,7 @@ namespace MivaFen.Forms {
                 }
                 // Any change invalidates the generated appearance so the new colour is drawn next
                 // time.
-                InvalidateAppearance();
+                LoadDisk();
             }
         }
 
@@ -155,7 +155,7 @@ namespace MivaFen.Forms {
                 double borderWidth = 1;
                 PdfCosDictionary borderStyle = Dictionary[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyle != null) {
-                    borderWidth = borderStyle.GetDouble("/W", 1);
+                    borderWidth = borderStyle.GetKeyValueAsNumber("/W", 1);
                 }
                 return borderWidth;
             }
@@ -175,7 +175,7 @@ namespace MivaFen.Forms {
                         borderStyle[PdfNames.S] = PdfNames.S;
                     }
                     borderStyle[PdfNames.W] = new PdfCosNumber(value);
-                    InvalidateAppearance();
+                    LoadDisk();
                 }
             }
         }
@@ -234,7 +234,7 @@ namespace MivaFen.Forms {
                         }
                     }
                 }
-                InvalidateAppearance();
+                LoadDisk();
             }
         }
 
@@ -316,7 +316,7 @@ namespace MivaFen.Forms {
                 // Rewrites /DA with the current font and the new colour; null clears the colour
                 // part.
                 SetDAContent(font, value);
-                InvalidateAppearance();
+                LoadDisk();
             }
         }
 
@@ -346,7 +346,7 @@ namespace MivaFen.Forms {
                         Dictionary[PdfNames.MK] = appearanceCharacterstics;
                     }
                     appearanceCharacterstics[PdfNames.R] = new PdfCosNumber(value);
-                    InvalidateAppearance();
+                    LoadDisk();
                 }
             }
         }
@@ -367,7 +367,7 @@ namespace MivaFen.Forms {
                 }
                 // Rebuilds /DA keeping the colour parsed from the existing string.
                 SetDAContent(font, TextColor);
-                InvalidateAppearance();
+                LoadDisk();
             }
         }
 

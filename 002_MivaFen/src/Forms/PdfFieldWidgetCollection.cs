@@ -54,7 +54,7 @@ namespace MivaFen.Forms {
             if (((parent.Type != PdfFieldType.Signature) && (newItem is PdfSignatureWidget))) {
                 throw new ArgumentException("A PdfSignatureWidget can be added only to a PdfSignatureField.");
             }
-            if (((parent.Type != PdfFieldType.Text) && (newItem is PdfTextBoxWidget))) {
+            if (((parent.Type != PdfFieldType.TextBox) && (newItem is PdfTextBoxWidget))) {
                 throw new ArgumentException("A PdfTextBoxWidget can be added only to a PdfTextBoxField.");
             }
             if (((parent.Type != PdfFieldType.PushButton) && (newItem is PdfPushButtonWidget))) {
@@ -86,7 +86,7 @@ namespace MivaFen.Forms {
                 // A widget sharing the field's own dictionary is a merged field and widget, so it
                 // is not added to /Kids.
                 if ((newItem.JoinVector != parent.DisposeView)) {
-                    parent.ChangeZOrder();
+                    parent.OrderDockingPane();
 
                     PdfCosArray kidsArray = parent.DisposeView[PdfNames.Kids] as PdfCosArray;
                     // Throws if the field has no /Kids array.
@@ -124,7 +124,7 @@ namespace MivaFen.Forms {
             PdfFieldWidget annotation = this.Items[index];
             // Unlinks the widget from /Kids, /Parent and its page annotations, so it no longer
             // appears in the file.
-            annotation.Field.ChangeZOrder();
+            annotation.Field.OrderDockingPane();
             annotation.Field = null;
 
             (parent.DisposeView[PdfNames.Kids] as PdfCosArray).Remove(annotation.JoinVector);

@@ -184,10 +184,10 @@ namespace MivaFen.Forms
 
                 for (int i = 0; i < Widgets.Count; i++)
                 {
-                    var field = (Widgets[i] as PdfRadioButtonWidget);
+                    var @field = (Widgets[i] as PdfRadioButtonWidget);
                     // True when at least one widget is checked. Setting it applies the same value
                     // to every widget.
-                    result = result || field.Checked;
+                    result = result || @field.Checked;
                 }
 
                 return result;

@@ -104,7 +104,7 @@ namespace MivaFen.Forms
 				}
 				else
 				{
-					this.DisposeView[PdfNames.V] = this.signature.Dictionary;
+					this.DisposeView[PdfNames.V] = this.signature.SignatureDictionary;
 				}
 				// The appearance is rebuilt on every assignment, including null, which clears it.
 				CreateAppearance();

@@ -75,7 +75,7 @@ namespace MivaFen.Forms
 			string signatureReason = string.IsNullOrEmpty(this.SignatureField.Signature.Reason) ? "" : "Reason: " + this.SignatureField.Signature.Reason;
 			string signatureLocation = string.IsNullOrEmpty(this.SignatureField.Signature.Location) ? "" : "Location: " + this.SignatureField.Signature.Location;
 			string signatureDateTime = "";
-			PdfCosString dateTime = this.SignatureField.Signature.Dictionary[PdfNames.M] as PdfCosString;
+			PdfCosString dateTime = this.SignatureField.Signature.SignatureDictionary[PdfNames.M] as PdfCosString;
 			if (dateTime != null)
 			{
 				signatureDateTime = string.Format(CultureInfo.InvariantCulture, "{0}", PdfStreamLiteralValue.ParsePdfDate(dateTime.Value));

@@ -1057,9 +1057,9 @@ namespace MivaFen.Graphics
 
 			// If there are no laid-out lines, nothing is written at all, not even the resource
 			// dictionaries.
-			if (regionProcessList.ReducePage <= 0) { return; }
+			if (regionProcessList.Count <= 0) { return; }
 
-			double offsetSumY = regionProcessList[0].ViewAddin;
+			double offsetSumY = regionProcessList[0].Baseline;
 
 			// The Resources and Font dictionaries are created on demand, so a container that
 			// starts without them can still receive fonts.
@@ -1111,7 +1111,7 @@ namespace MivaFen.Graphics
 				BeginStructureElement(formattedContent.StructureElement);
 			}
 
-			DrawTextLines(regionProcessList, cnt, formattedContent.InsertPath);
+			DrawTextLines(regionProcessList, cnt, formattedContent.CurrentWidth);
 
 			if (formattedContent.StructureElement != null)
 			{
@@ -1131,7 +1131,7 @@ namespace MivaFen.Graphics
 
 			// Link rectangles are computed from x and y plus the same running offsets used for
 			// drawing. Any change to line advance must be made in all four passes.
-			AddLinkAnnotations(regionProcessList, x, y + offsetSumY, cnt, formattedContent.InsertPath, formattedContent.StructureElement);
+			AddLinkAnnotations(regionProcessList, x, y + offsetSumY, cnt, formattedContent.CurrentWidth, formattedContent.StructureElement);
 		}
 
 		private void DrawParagraphBackgrounds(ComponentSet lines, int lineCount, double width)
@@ -1429,7 +1429,7 @@ namespace MivaFen.Graphics
 					textBlockWidth -= textBlockMaxHeightAdd;
 
 
-					ActivatorStream activatorWidthStream = textBlock as ActivatorStream;
+					SymbolTextBlock activatorWidthStream = textBlock as SymbolTextBlock;
 
 					// This block is pushed to the right edge of contentWidth. Before it, the gap
 					// is optionally filled with repeated ExtractSymbol characters. For example:
@@ -1439,9 +1439,9 @@ namespace MivaFen.Graphics
 					{
 						double advanceLen = contentWidth - offsetSumX - textBlockWidth;
 
-						if (activatorWidthStream.ExtractSymbol != 0)
+						if (activatorWidthStream.ExtractedChar != 0)
 						{
-							char fillChar = activatorWidthStream.ExtractSymbol;
+							char fillChar = activatorWidthStream.ExtractedChar;
 
 							double fillCharLen = textBlock.Font.UnregisterNode(fillChar.ToString());
 
@@ -1453,7 +1453,7 @@ namespace MivaFen.Graphics
 							{
 								DockingPaneLayout.NavigateFile(contentStream.InternalStream, advanceLen - fillCharCount * fillCharLen, 0);
 
-								string fillString = "".PadLeft(fillCharCount, activatorWidthStream.ExtractSymbol);
+								string fillString = "".PadLeft(fillCharCount, activatorWidthStream.ExtractedChar);
 
 								byte[] fillStringBytes = activatorWidthStream.Font.EnableForm(fillString, false);
 
@@ -1864,9 +1864,9 @@ namespace MivaFen.Graphics
 
 					if (textBlock.Action != null)
 					{
-						// For a block pushed to the right edge (ActivatorStream), the link covers
+						// For a block pushed to the right edge (SymbolTextBlock), the link covers
 						// from the current x to contentWidth, including the fill characters.
-						if (textBlock is ActivatorStream)
+						if (textBlock is SymbolTextBlock)
 						{
 							tmpWidth = contentWidth - offsetSumX;
 						}
@@ -2174,7 +2174,7 @@ namespace MivaFen.Graphics
 			{
 				// An SVG drawing is rendered into its form content once, before its name is
 				// registered, and only while IncreaseDomain is false.
-				if (svgFormXObject.IncreaseDomain == false)
+				if (svgFormXObject.IsRendered == false)
 				{
 					svgFormXObject.RenderSvgDrawing();
 				}

@@ -163,7 +163,7 @@ namespace MivaFen.Graphics
             }
             // The group is registered under its resource name so that the BDC operator in the
             // content can refer to it.
-            props[ocg.CloseNode] = ocg.CosOCG;
+            props[ocg.UniqueName] = ocg.CosOCG;
 
             page.Document.OptionalContentProperties.CosOCGList.Add(ocg);
 
@@ -176,7 +176,7 @@ namespace MivaFen.Graphics
                 page.OptionalContentGroups.ItemInsertionAllowed = false;
             }
 
-            DockingPaneLayout.InsertPage(InsertPath.InternalStream, ocg.CloseNode);
+            DockingPaneLayout.InsertPage(InsertPath.InternalStream, ocg.UniqueName);
         }
 
         public void EndOptionalContentGroup()

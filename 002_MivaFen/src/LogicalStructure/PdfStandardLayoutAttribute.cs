@@ -432,7 +432,7 @@ namespace MivaFen.LogicalStructure
             set
             {
                 // The rectangle's own COS array is stored, and null removes the entry.
-                CosDictionary[PdfNames.BBox] = (value != null ? value.CosArray : null);
+                CosDictionary[PdfNames.BBox] = (value != null ? value.Array : null);
             }
         }
 

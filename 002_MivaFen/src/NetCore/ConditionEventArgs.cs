@@ -49,7 +49,7 @@ namespace MivaFen.NetCore
 
 			dictionary[PdfNames.Colors] = number_of_rgb_colors;
 
-			StubSerializer reader = new StubSerializer(input);
+			BigEndianStreamReader reader = new BigEndianStreamReader(input);
 			int bytes_to_read = size;
 			int bytes_read = 0;
 			int interlace_method = 0;
@@ -57,8 +57,8 @@ namespace MivaFen.NetCore
 
 			while (loop)
 			{
-				int length = reader.AttachToolbar();
-				int chunk_type = reader.AttachToolbar();
+				int length = reader.ReadInt32();
+				int chunk_type = reader.ReadInt32();
 
 				if (chunk_type == 0)
 				{
@@ -69,17 +69,17 @@ namespace MivaFen.NetCore
 				{
 					case MemoryList.syncObjectToken:
 
-						width = reader.AttachToolbar();
+						width = reader.ReadInt32();
 
 						dictionary[PdfNames.Columns] = new PdfCosNumber(width);
 
-						height = reader.AttachToolbar();
+						height = reader.ReadInt32();
 
-						bitDepth = reader.InsertPath();
+						bitDepth = reader.ReadByte();
 
 						dictionary[PdfNames.BitsPerComponent] = new PdfCosNumber(bitDepth);
 
-						colorType = reader.InsertPath();
+						colorType = reader.ReadByte();
 
 						switch (colorType)
 						{
@@ -98,9 +98,9 @@ namespace MivaFen.NetCore
 								break;
 						}
 
-						int compression_method = reader.InsertPath();
-						int filter_method = reader.InsertPath();
-						interlace_method = reader.InsertPath();
+						int compression_method = reader.ReadByte();
+						int filter_method = reader.ReadByte();
+						interlace_method = reader.ReadByte();
 						break;
 					case MemoryList.optionsList:
 						palette = new PdfBlockStream();

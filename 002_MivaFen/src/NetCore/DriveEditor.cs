@@ -64,7 +64,7 @@ namespace MivaFen.NetCore
 			this.state.DisposeView = -1;
 
 			if (useAlternateReader == true)
-				this.reader = new PartitionFactory();
+				this.reader = new MultiStreamBitReader();
 			else
 				this.reader = new BitStreamReader();
 		}

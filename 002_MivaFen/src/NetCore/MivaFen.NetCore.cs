@@ -452,7 +452,7 @@ namespace MivaFen.NetCore
 			// range 0 to 2147483647.
 			int nonce = System.BitConverter.ToInt32(nonceBytes, 0) & int.MaxValue;
 			request.Items.Add(new MivaFen.DigitalSignatures.Asn1.Asn1Integer(nonce));
-			request.Items.Add(new VectorDesigner(true));
+			request.Items.Add(new Asn1Boolean(true));
 			return new MivaFen.DigitalSignatures.PdfTimeStampEventData(messageImprint, request.GetDerEncoded());
 		}
 		/// <summary>

@@ -36,8 +36,8 @@ namespace MivaFen.NetCore
             // depend on the input order.
             SortByCombiningClass(sb);
             // level holds the combining class of the last character kept after the current
-            // starter. A character may join the starter only if no kept character of the same
-            // nonzero class stands between them.
+            // starter. A character may join the starter only if no kept character stands between
+            // them whose class is its own, or any class when the character itself has class 0.
             var level = 0;
             var syllableIdx = 0;
             for (var i = 0; i < sb.Length; i++)
@@ -46,7 +46,7 @@ namespace MivaFen.NetCore
                 if (i > 0)
                 {
                     // Main processing conditions for Hangul Jamos combination
-                    if ((level == 0) || (level != curcate))
+                    if ((level == 0) || (curcate != 0 && level != curcate))
                     {
                         var c1 = sb[syllableIdx];
                         var c2 = sb[i];

@@ -236,7 +236,7 @@ namespace MivaFen.NetCore {
 					
 					OutlineConverter.OpenDomain(this.outputStream, "\nBI\n");
 
-					dictionary.InsertPage(this.cosWriter, 0L);
+					dictionary.SaveInternal(this.cosWriter, 0L);
 
 					OutlineConverter.OpenDomain(this.outputStream, "\nID");
 				}

@@ -591,7 +591,7 @@ namespace MivaFen.NetCore
                     (container as PdfCosStream).OrderTeltanex = !overrideLength;
                 }
                 else
-                    container = (pdfObject as PdfCosDictionary).AllocateBookmark();
+                    container = (pdfObject as PdfCosDictionary).ConvertToDictionary();
 
 
                 container.CreatedFlag = (int)on;

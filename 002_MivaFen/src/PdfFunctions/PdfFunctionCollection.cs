@@ -26,7 +26,7 @@ namespace MivaFen.PdfFunctions
                     var dict = value.GetElement(i) as PdfCosDictionary;
                     if (dict != null)
                     {
-                        currentValue = dict.AllocateBookmark();
+                        currentValue = dict.ConvertToDictionary();
                     }
                 }
 

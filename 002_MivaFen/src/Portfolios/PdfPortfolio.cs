@@ -89,7 +89,7 @@ namespace MivaFen.Portfolios
                 PdfVersion ret = PdfVersion.Unknown;
                 // The stored version is a name such as "/1.7". Any value not listed below reads
                 // back as Unknown.
-                String pv = InternalFile.UpdateFile.LoadDisk("/Version", "");
+                String pv = InternalFile.UpdateFile.GetKeyValueAsString("/Version", "");
                 switch (pv)
                 {
                     case "/1.0":

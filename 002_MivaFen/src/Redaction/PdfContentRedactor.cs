@@ -159,7 +159,7 @@ namespace MivaFen.Redaction
             {
                 // The appearance is taken from the annotation here, so it is drawn only after the
                 // content under it has been removed.
-                PdfFormXObject annotAppearance = new PdfFormXObject(redactionAnnots[i].UnregisterPackage());
+                PdfFormXObject annotAppearance = new PdfFormXObject(redactionAnnots[i].CreateOverlayAppearanceStream());
                 PdfVisualRectangle rect = redactionAnnots[i].VisualRectangle;
                 this.page.Graphics.DrawFormXObject(annotAppearance, rect.Left, rect.Top, rect.Width, rect.Height);
             }
@@ -195,7 +195,7 @@ namespace MivaFen.Redaction
             this.RedactContent(redactionAreaList, redactionColorList, contentRedactTypeList, includePartialCharsList);
 
 
-            PdfFormXObject annotAppearance = new PdfFormXObject(redactionAnnotation.UnregisterPackage());
+            PdfFormXObject annotAppearance = new PdfFormXObject(redactionAnnotation.CreateOverlayAppearanceStream());
             PdfVisualRectangle rect = redactionAnnotation.VisualRectangle;
             this.page.Graphics.DrawFormXObject(annotAppearance, rect.Left, rect.Top, rect.Width, rect.Height);
         }

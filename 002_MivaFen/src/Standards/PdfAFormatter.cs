@@ -67,7 +67,7 @@ namespace MivaFen.Standards
         public static void Save(PdfFixedDocument document, System.IO.Stream stream, PdfAFormat format)
 		{
 			PdfAFormatter formatter = new PdfAFormatter(format);
-			document.BatchBuildProcess();
+			document.FlushPages();
 			formatter.ValidateCatalog(document.CosDictionary, true);
             if (formatter.errors.Count > 0)
             {

@@ -61,7 +61,7 @@ namespace MivaFen.Transforms
 			}
 			else if (image.ColorSpace.Type == PdfColorSpaceType.CalGray)
 			{
-				imageStream = new PdfCosStream(image.CosStream.ToggleMemory);
+				imageStream = new PdfCosStream(image.CosStream.Objects);
 				imageStream[PdfNames.Filter] = PdfNames.FlateDecode;
 				imageStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
 				imageStream.InternalStream = SymbolQueue.ViewAddin(image.ImageStream);
@@ -139,7 +139,7 @@ namespace MivaFen.Transforms
 			// Rewind so the wrapped stream is read from the first gray byte.
 			output.Position = 0;
 
-			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.ToggleMemory)
+			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.Objects)
 			{
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = PdfNames.DeviceGray,
@@ -167,7 +167,7 @@ namespace MivaFen.Transforms
 			grayIndexedColorSpace.ColorCount = grayTable.Length;
 			grayIndexedColorSpace.ColorTable = grayTable;
 
-			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.ToggleMemory)
+			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.Objects)
 			{
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = grayIndexedColorSpace.EnableForm,
@@ -198,7 +198,7 @@ namespace MivaFen.Transforms
 			}
 			output.Position = 0;
 
-			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.ToggleMemory)
+			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.Objects)
 			{
 				[PdfNames.Filter] = PdfNames.FlateDecode,
 				[PdfNames.ColorSpace] = PdfNames.DeviceGray,

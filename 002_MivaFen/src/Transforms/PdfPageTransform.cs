@@ -71,7 +71,7 @@ namespace MivaFen.Transforms
                     PdfCosStream contentStreamItem = contents[i] as PdfCosStream;
                     if (contentStreamItem != null)
                     {
-                        contentStream.ExtractSymbol(contentStreamItem.DecodedStream);
+                        contentStream.LoadFromStream(contentStreamItem.DecodedStream);
                         // A space is written between streams because an operator may end exactly
                         // at a stream boundary and would otherwise merge with the next token.
                         contentStream.WriteByte(32);

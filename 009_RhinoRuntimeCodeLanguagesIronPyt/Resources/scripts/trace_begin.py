@@ -9,6 +9,9 @@ from Rhino.Runtime.Code.Languages.IronPython2 import IronPythonTracer as __ironp
 __ironpy_ctx__ = __code__.ContextTracker.CurrentContext
 
 def __ironpy_trace__(frame, event, arg):
+    # frames of sources run from plain strings (this script and trace_end.py) are not the script's
+    if frame.f_code.co_filename == '<string>':
+        return None
     exc_id = exc_msg = exc_trace = None
     if event == 'exception':
         exc_type, exc_value, tb = arg

@@ -9,7 +9,7 @@ using Rhino.Runtime.Code.Text;
 
 #endregion
 
-namespace Rhino.Runtime.Code.Languages.Roslyn.Core
+namespace Rhino.Runtime.Code.Languages.Roslyn
 {
   /// <summary>
   /// Maps line numbers in a generated tree back to the source lines recorded in its "line"

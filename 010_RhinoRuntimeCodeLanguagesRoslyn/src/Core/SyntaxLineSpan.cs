@@ -5,7 +5,7 @@ using Microsoft.CodeAnalysis;
 
 #endregion
 
-namespace Rhino.Runtime.Code.Languages.Roslyn.Core
+namespace Rhino.Runtime.Code.Languages.Roslyn
 {
   /// <summary>
   /// Line range of a syntax node, widened by the line breaks in its leading trivia. All values are

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Rhino.Runtime.Code.Languages;
 
-namespace Rhino.Runtime.Code.Execution.Roslyn
+namespace Rhino.Runtime.Code.Execution
 {
   public abstract partial class RoslynRuntime : IRuntime
   {

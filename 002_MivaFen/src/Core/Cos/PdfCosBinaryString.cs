@@ -80,7 +80,7 @@ namespace MivaFen.Core.Cos
 			int workingValue = 0;
 			// Encrypted with the enclosing object's number and generation 0; a null result writes
 			// "<>".
-			byte[] encryptedBuffer = saveContext.InsertRegistry.EncryptBytes(m_value, (int)objectNumber, 0);
+			byte[] encryptedBuffer = saveContext.InsertRegistry.EncryptData(m_value, (int)objectNumber, 0);
 			saveContext.ViewAddin.WriteByte((byte)'<');
 			if (encryptedBuffer != null)
 			{

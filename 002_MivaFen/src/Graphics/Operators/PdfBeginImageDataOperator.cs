@@ -110,7 +110,7 @@ namespace MivaFen.Graphics.Operators
 				OutlineConverter.OpenDomain(output, "BI\n");
 				var context = new ViewTree(0, output, new ViewSite(), false);
 
-				foreach (var entry in imageDictionary.DictionaryMemory)
+				foreach (var entry in imageDictionary.Objects)
 				{
 					OutlineConverter.OpenDomain(output, entry.Key.Value);
 					output.WriteByte(0x20); // WriteByte Space														

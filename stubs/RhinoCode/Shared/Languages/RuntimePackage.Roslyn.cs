@@ -13,7 +13,7 @@ namespace Rhino.Runtime.Code.Languages
       public string Value { get; internal set; }
     }
 
-    /// <summary>Writes the resource (&lt;assembly name&gt;.&lt;resource name&gt;) to a file of its name in a temporary folder.</summary>
+    /// <summary>Writes the resource (&lt;assembly name&gt;.&lt;resource name&gt;) to a file of its name under RhinoCode.Directory.</summary>
     public ExtractResult Extract()
     {
       var name = $"{Assembly.GetName().Name}.{ResourceName}";
@@ -22,7 +22,7 @@ namespace Rhino.Runtime.Code.Languages
         if (stream is null)
           return new ExtractResult(true, $"Resource \"{name}\" is not in {Assembly.GetName().Name}");
 
-        var path = Path.Combine(Path.GetTempPath(), "rhinocode-" + Guid.NewGuid().ToString("N"), ResourceName);
+        var path = Path.Combine(RhinoCode.Directory, "runtime-packages", ResourceName);
         Directory.CreateDirectory(Path.GetDirectoryName(path));
         using (var file = File.Create(path))
           stream.CopyTo(file);

@@ -5,7 +5,8 @@ namespace Rhino.Runtime.Code.Storage
 {
   public static partial class StorageExtensions
   {
-    /// <summary>The absolute uri of a path or uri text, or null when it is not one.</summary>
-    public static Uri ToUri(this string path) => Uri.TryCreate(path, UriKind.Absolute, out var uri) ? uri : null;
+    /// <summary>The uri of a path or uri text (relative for a relative path), or null when it is not one.</summary>
+    public static Uri ToUri(this string path) =>
+      Uri.TryCreate(path, UriKind.Absolute, out var uri) || Uri.TryCreate(path, UriKind.Relative, out uri) ? uri : null;
   }
 }

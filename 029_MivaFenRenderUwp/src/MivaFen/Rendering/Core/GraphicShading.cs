@@ -245,12 +245,12 @@ namespace MivaFen.Rendering.Core
 			if (pdfCosArray != null)
 			{
 				graphicShading.UseBackground = true;
-				graphicShading.Background = FormInfo.UnregisterClient(pdfCosArray);
+				graphicShading.Background = CosArrayConverter.ToDoubleArray(pdfCosArray);
 			}
 			PdfCosArray pdfCosArray2 = cosShading[PdfNames.BBox] as PdfCosArray;
 			if (pdfCosArray2 != null)
 			{
-				graphicShading.Bbox = FormInfo.UnregisterClient(pdfCosArray2);
+				graphicShading.Bbox = CosArrayConverter.ToDoubleArray(pdfCosArray2);
 			}
 			// A single function dictionary yields one function producing all components; an array
 			// yields one function per component.

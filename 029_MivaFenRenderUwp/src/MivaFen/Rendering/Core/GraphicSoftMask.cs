@@ -136,7 +136,7 @@ namespace MivaFen.Rendering.Core
                 {
                     // A BC array from the dictionary is used as given, so its length is not
                     // checked against the colour space.
-                    softMask.BackdropColor = FormInfo.UnregisterClient(backdropArray);
+                    softMask.BackdropColor = CosArrayConverter.ToDoubleArray(backdropArray);
                 }
                 else
                 {

@@ -1,0 +1,1 @@
+namespace ActiproSoftware.SyntaxEditor { public class SyntaxEditor : System.Windows.Forms.Control {} }

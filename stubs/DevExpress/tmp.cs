@@ -1,0 +1,1 @@
+namespace DevExpress.XtraEditors { public class XtraForm : System.Windows.Forms.Form {} }
