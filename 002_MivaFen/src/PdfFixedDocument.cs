@@ -1172,7 +1172,7 @@ namespace MivaFen
             // to date.
             if (incrementalUpdater.StandardFormatter != null)
             {
-                incrementalUpdater.StandardFormatter.ExecuteBeforeSaveOperations(this);
+                incrementalUpdater.StandardFormatter.ClearConnection(this);
             }
 
             FlushDocumentInformation();
@@ -1181,8 +1181,8 @@ namespace MivaFen
 
             if (incrementalUpdater.StandardFormatter != null)
             {
-                incrementalUpdater.StandardFormatter.ExecuteAfterSaveOperations(this, true);
-                incrementalUpdater.StandardFormatter.ExecuteBeforeCompletionOperations(this);
+                incrementalUpdater.StandardFormatter.ShowFile(this, true);
+                incrementalUpdater.StandardFormatter.ClearConnection(this);
             }
 
             // The stream is flushed before it is patched with signatures, so the position used as
@@ -1272,8 +1272,8 @@ namespace MivaFen
                             // certificate, or are time stamps) get a byte range reserved.
                             if (digs.Certificate != null || pdfSignatureField.Signature is PdfDocumentTimeStamp)
                             {
-                                digs.PrepareByteRange();
-                                digs.FlushProperties();
+                                digs.GenerateOcspInformation();
+                                digs.GenerateCrlInformation();
                             }
                         }
                     }
@@ -1496,7 +1496,7 @@ namespace MivaFen
                         names[PdfNames.JavaScript] = javascript;
                     }
 
-                    javaScriptBlocks.FlushChanges();
+                    javaScriptBlocks.AttachToolbar();
                     javascript[PdfNames.Names] = javaScriptBlocks.OpenDomain;
                 }
             }
@@ -1524,7 +1524,7 @@ namespace MivaFen
                         names[PdfNames.Dests] = dests;
                     }
 
-                    destinations.FlushChanges();
+                    destinations.Sort();
                     dests[PdfNames.Names] = destinations.Names;
                     // Kids is cleared because the flat Names array now holds every destination.
                     // Old intermediate nodes would be in conflict with it.
@@ -1555,7 +1555,7 @@ namespace MivaFen
                         names[PdfNames.EmbeddedFiles] = embeddedFiles;
                     }
 
-                    fileAttachments.FlushChanges();
+                    fileAttachments.SortByName();
                     embeddedFiles[PdfNames.Names] = fileAttachments.NamesArray;
                 }
             }
@@ -1941,7 +1941,7 @@ namespace MivaFen
 
                 if (outlineItemCollection.SelectStore != null)
                 {
-                    outlineItemCollection.SelectStore.CosDictionary.IsModified = false;
+                    outlineItemCollection.SelectStore.CosDictionary.MayContainReferences = false;
                 }
 
                 var pDestination = outlineItem.Destination as PdfPageDirectDestination;
@@ -2011,7 +2011,7 @@ namespace MivaFen
         private void LoadForm(PdfCosDictionary catalog)
         {
             form = new PdfForm(this, catalog);
-            form.LoadFields();
+            form.ConnectTemplate();
         }
         #endregion
 

@@ -653,9 +653,9 @@ namespace MivaFen
 
 					if (widget != null)
 					{
-						// Only Visible and ExcludeView widgets are drawn; every widget is removed
+						// Only Visible and VisibleNonPrintable widgets are drawn; every widget is removed
 						// from the annotations either way.
-						if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.ExcludeView)
+						if (widget.Visibility == PdfFieldWidgetVisibility.Visible || widget.Visibility == PdfFieldWidgetVisibility.VisibleNonPrintable)
 						{
 							widget.DisposeVector(streamToFill.InternalStream);
 							wrote = true;

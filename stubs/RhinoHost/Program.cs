@@ -24,6 +24,7 @@ namespace RhinoHost
     static void Main()
     {
       Rhino.Runtime.Code.Languages.IronPython2.Host.IronPythonHost.Register();
+      Rhino.Runtime.Code.Languages.Roslyn.Host.RoslynHost.Register();
       RhinoCode.Languages.TryAdd(".py", ("python", null));
       RhinoCode.Languages.TryAdd(".cs", ("csharp", null));
 

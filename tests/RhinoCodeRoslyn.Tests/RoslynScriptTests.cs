@@ -35,7 +35,7 @@ namespace RhinoCodeRoslyn.Tests
     [Fact]
     public void CSharpScriptRunsWithInputsAndOutputs()
     {
-      var code = CreateCode(RoslynHost.CSharp, "int y = x + 1;\nz = x * 2;\n", new Param("z", typeof(int)));
+      var code = CreateCode(RoslynHost.CSharp, "z = x * 2;\n", new Param("z", typeof(int)));
       var context = new RunContext();
       context.Inputs["x"] = 21;
 

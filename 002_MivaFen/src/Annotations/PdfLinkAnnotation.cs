@@ -68,7 +68,7 @@ namespace MivaFen.Annotations
 				{
 					destination = new PdfNamedDestination
 					{
-						ShowFile = pdfString
+						NameObject = pdfString
 					};
 				}
 				else
@@ -78,7 +78,7 @@ namespace MivaFen.Annotations
 					{
 						destination = new PdfNamedDestination
 						{
-							ShowFile = name
+							NameObject = name
 						};
 					}
 				}

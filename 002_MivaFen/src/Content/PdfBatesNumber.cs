@@ -230,7 +230,7 @@ namespace MivaFen.Content
                 var enumerator = pdfCosDictionary.Keys.GetEnumerator();
                 while (enumerator.MoveNext())
                 {
-                    var current = enumerator.Current;
+                    var current = (string)enumerator.Current;
                     var pdfCosDictionary2 = pdfCosDictionary[current] as PdfCosDictionary;
                     if (pdfCosDictionary2 != null)
                     {
@@ -254,7 +254,7 @@ namespace MivaFen.Content
                     var enumerator2 = pdfCosDictionary4.Keys.GetEnumerator();
                     while (enumerator2.MoveNext())
                     {
-                        var current2 = enumerator2.Current;
+                        var current2 = (string)enumerator2.Current;
                         var pdfCosDictionary5 = pdfCosDictionary4[current2] as PdfCosDictionary;
                         if (pdfCosDictionary5 != null)
                         {

@@ -26,11 +26,11 @@ namespace MivaFen.Forms {
         /// BorderWidth reports when no /W entry exists.
         /// </summary>
         internal PdfFieldWidget() {
-            Dictionary[PdfNames.Subtype] = PdfNames.Widget;
+            JoinVector[PdfNames.Subtype] = PdfNames.Widget;
             PdfCosDictionary borderStyle = new PdfCosDictionary();
             borderStyle[PdfNames.S] = PdfNames.S;
             borderStyle[PdfNames.W] = new PdfCosNumber(1);
-            Dictionary[PdfNames.BS] = borderStyle;
+            JoinVector[PdfNames.BS] = borderStyle;
             annotationType = PdfAnnotationType.Widget;
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.Forms {
             // the length alone selects gray, RGB or CMYK.
             get {
                 PdfColor borderColor = null;
-                PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     PdfCosArray borderColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BC", null);
                     if (borderColorArray != null) {
@@ -120,10 +120,10 @@ namespace MivaFen.Forms {
                         (value.ColorSpace.Type != PdfColorSpaceType.Cmyk)) {
                         throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
                     }
-                    PdfCosDictionary appearanceCharacteristics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics == null) {
                         appearanceCharacteristics = new PdfCosDictionary();
-                        Dictionary[PdfNames.MK] = appearanceCharacteristics;
+                        JoinVector[PdfNames.MK] = appearanceCharacteristics;
                     }
                     PdfCosArray borderColorArray = new PdfCosArray(value.ConnectQueue);
                     appearanceCharacteristics[PdfNames.BC] = borderColorArray;
@@ -131,11 +131,11 @@ namespace MivaFen.Forms {
                 else {
                     // Null removes /BC, and drops /MK entirely once it holds no other entries, so
                     // no empty dictionary is left behind.
-                    PdfCosDictionary appearanceCharacteristics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics != null) {
                         appearanceCharacteristics[PdfNames.BC] = null;
                         if (appearanceCharacteristics.Count == 0) {
-                            Dictionary[PdfNames.MK] = null;
+                            JoinVector[PdfNames.MK] = null;
                         }
                     }
                 }
@@ -153,7 +153,7 @@ namespace MivaFen.Forms {
             get {
                 // A missing /BS or /W reads as width 1.
                 double borderWidth = 1;
-                PdfCosDictionary borderStyle = Dictionary[PdfNames.BS] as PdfCosDictionary;
+                PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
                 if (borderStyle != null) {
                     borderWidth = borderStyle.GetKeyValueAsNumber("/W", 1);
                 }
@@ -166,10 +166,10 @@ namespace MivaFen.Forms {
                 // Writing the same width is a no-op, so the appearance is not invalidated
                 // needlessly.
                 if (value != BorderWidth) {
-                    PdfCosDictionary borderStyle = Dictionary[PdfNames.BS] as PdfCosDictionary;
+                    PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
                     if (borderStyle == null) {
                         borderStyle = new PdfCosDictionary();
-                        Dictionary[PdfNames.BS] = borderStyle;
+                        JoinVector[PdfNames.BS] = borderStyle;
                         // A newly created border style also gets an /S entry, as in the
                         // constructor.
                         borderStyle[PdfNames.S] = PdfNames.S;
@@ -188,7 +188,7 @@ namespace MivaFen.Forms {
             // Same decoding rules as BorderColor, read from /BG instead of /BC.
             get {
                 PdfColor backgroundColor = null;
-                PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     PdfCosArray backgroundColorArray = appearanceCharacterstics.GetKeyValueAsArray("/BG", null);
                     if (backgroundColorArray != null) {
@@ -216,21 +216,21 @@ namespace MivaFen.Forms {
                         (value.ColorSpace.Type != PdfColorSpaceType.Cmyk)) {
                         throw new ArgumentOutOfRangeException("BackgroundColor", "BackgroundColor must be Gray, RGB or CMYK.");
                     }
-                    PdfCosDictionary appearanceCharacteristics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics == null) {
                         appearanceCharacteristics = new PdfCosDictionary();
-                        Dictionary[PdfNames.MK] = appearanceCharacteristics;
+                        JoinVector[PdfNames.MK] = appearanceCharacteristics;
                     }
                     PdfCosArray backgroundColorArray = new PdfCosArray(value.ConnectQueue);
                     appearanceCharacteristics[PdfNames.BG] = backgroundColorArray;
                 }
                 else {
                     // Null removes /BG and drops an emptied /MK, as BorderColor does.
-                    PdfCosDictionary appearanceCharacteristics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacteristics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacteristics != null) {
                         appearanceCharacteristics[PdfNames.BG] = null;
                         if (appearanceCharacteristics.Count == 0) {
-                            Dictionary[PdfNames.MK] = null;
+                            JoinVector[PdfNames.MK] = null;
                         }
                     }
                 }
@@ -247,7 +247,7 @@ namespace MivaFen.Forms {
             // e.g. "/Helv 12 Tf 1 0 0 rg" yields RGB (255, 0, 0).
             get {
                 PdfColor textColor = null;
-                string DAContent = MenuCollection.ListSelection(Dictionary);
+                string DAContent = MenuCollection.ListSelection(JoinVector);
                 if (DAContent != "") {
                     // Operands are split on spaces and line breaks; an operator at the very start
                     // of the string would index before the array and throw.
@@ -327,7 +327,7 @@ namespace MivaFen.Forms {
         public override int Rotation {
             get {
                 int rotation = 0;
-                PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                 if (appearanceCharacterstics != null) {
                     rotation = appearanceCharacterstics.GetKeyValueAsInteger("/R", 0);
                 }
@@ -340,10 +340,10 @@ namespace MivaFen.Forms {
                 }
                 // Unchanged rotation leaves /MK untouched.
                 if (value != Rotation) {
-                    PdfCosDictionary appearanceCharacterstics = Dictionary[PdfNames.MK] as PdfCosDictionary;
+                    PdfCosDictionary appearanceCharacterstics = JoinVector[PdfNames.MK] as PdfCosDictionary;
                     if (appearanceCharacterstics == null) {
                         appearanceCharacterstics = new PdfCosDictionary();
-                        Dictionary[PdfNames.MK] = appearanceCharacterstics;
+                        JoinVector[PdfNames.MK] = appearanceCharacterstics;
                     }
                     appearanceCharacterstics[PdfNames.R] = new PdfCosNumber(value);
                     LoadDisk();
@@ -408,7 +408,7 @@ namespace MivaFen.Forms {
             set {
                 // The enum value is written as the whole /F flag word, replacing any other
                 // annotation flags already set.
-                Dictionary[PdfNames.F] = new PdfCosNumber((int) value);
+                JoinVector[PdfNames.F] = new PdfCosNumber((int) value);
             }
         }
 
@@ -507,7 +507,7 @@ namespace MivaFen.Forms {
             base.ExtractConfig();
             string fontName = "";
             double fontSize = 0D;
-            string daContent = MenuCollection.ListSelection(Dictionary);
+            string daContent = MenuCollection.ListSelection(JoinVector);
             if (daContent != "") {
                 // Splits only on spaces, unlike TextColor, so line breaks are not separators here.
                 string[] operands = daContent.Split(new char[] {' '}, StringSplitOptions.RemoveEmptyEntries);
@@ -521,7 +521,7 @@ namespace MivaFen.Forms {
                 }
             }
             if (fontName != "") {
-                PdfCosDictionary fontDictionary = MenuCollection.SelectStore(Dictionary, fontName);
+                PdfCosDictionary fontDictionary = MenuCollection.SelectStore(JoinVector, fontName);
                 if (fontDictionary != null) {
                     font = PdfFont.SearchSolution(fontDictionary);
                     if (font != null) {
@@ -535,7 +535,7 @@ namespace MivaFen.Forms {
 
         internal override void BuildActivator() {
             base.BuildActivator();
-            PdfCosDictionary additionalActions = Dictionary[PdfNames.AA] as PdfCosDictionary;
+            PdfCosDictionary additionalActions = JoinVector[PdfNames.AA] as PdfCosDictionary;
             if (additionalActions != null) {
                 InitAdditionalAction(additionalActions, "/Fo", ref focus);
                 InitAdditionalAction(additionalActions, "/Bl", ref blur);
@@ -574,12 +574,12 @@ namespace MivaFen.Forms {
         /// </summary>
         internal void SetDAContent(PdfFont font, PdfColor color) {
             string content = CreateDAContent(font, color);
-            Dictionary[PdfNames.DA] = new PdfCosString(content);
+            JoinVector[PdfNames.DA] = new PdfCosString(content);
             if (font != null) {
-                PdfCosDictionary defaultResources = Dictionary[PdfNames.DR] as PdfCosDictionary;
+                PdfCosDictionary defaultResources = JoinVector[PdfNames.DR] as PdfCosDictionary;
                 if (defaultResources == null) {
                     defaultResources = new PdfCosDictionary();
-                    Dictionary[PdfNames.DR] = defaultResources;
+                    JoinVector[PdfNames.DR] = defaultResources;
                 }
                 PdfCosDictionary fonts = new PdfCosDictionary();
                 fonts[font.SplitPane] = font.IncreaseIcon;

@@ -416,7 +416,9 @@ public abstract class PdfFont
 					}
 					else
 					{
-						result = new Bookmark(syncObjectToken);
+						// No copy holds the class for CFF (CIDFontType0) descendants; the Type0
+						// dictionary (encoding CMap, widths, ToUnicode) reads the same way.
+						result = new PdfTrueTypeFont(syncObjectToken, false);
 					}
 				}
 			}

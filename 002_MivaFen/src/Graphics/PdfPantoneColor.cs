@@ -6,6 +6,13 @@ namespace MivaFen.Graphics
 
     public partial class PdfPantoneColor : PdfSeparationColor
     {
+        /// <summary>
+        /// Instances come from the static properties below or from a derived class.
+        /// </summary>
+        protected PdfPantoneColor(PdfSeparationColorSpace separation) : base(separation)
+        {
+        }
+
         #region PANTONE Colors
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // An unknown or missing name falls back to Block.
-                return CosDictionary.GetKeyValueAsString(PdfNames.Placement).ToEnumValue(PdfStandardLayoutPlacement.Block);
+                return CosDictionary.GetKeyValueAsString(PdfNames.Placement, "").ToEnumValue(PdfStandardLayoutPlacement.Block);
             }
             set
             {
@@ -51,7 +51,7 @@ namespace MivaFen.LogicalStructure
 
                 // Names are compared including the leading slash, exactly as GetKeyValueAsString
                 // returns them.
-                switch (CosDictionary.GetKeyValueAsString(PdfNames.WritingMode))
+                switch (CosDictionary.GetKeyValueAsString(PdfNames.WritingMode, ""))
                 {
                     case "/LrTb":
                         result = PdfStandardLayoutWritingMode.LeftToRightTopToBottom;
@@ -188,7 +188,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // A missing or unrecognised border style reads as None.
-                return CosDictionary.GetKeyValueAsString(PdfNames.BorderStyle).ToEnumValue(PdfStandardLayoutBorderStyle.None);
+                return CosDictionary.GetKeyValueAsString(PdfNames.BorderStyle, "").ToEnumValue(PdfStandardLayoutBorderStyle.None);
             }
             set
             {
@@ -398,7 +398,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Start is returned when the entry is missing or not recognised.
-                return CosDictionary.GetKeyValueAsString(PdfNames.TextAlign).ToEnumValue(PdfStandardLayoutTextAlign.Start);
+                return CosDictionary.GetKeyValueAsString(PdfNames.TextAlign, "").ToEnumValue(PdfStandardLayoutTextAlign.Start);
             }
             set
             {
@@ -512,7 +512,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Before is the fallback for a missing or unrecognised name.
-                return CosDictionary.GetKeyValueAsString(PdfNames.BlockAlign).ToEnumValue(PdfStandardLayoutBlockAlign.Before);
+                return CosDictionary.GetKeyValueAsString(PdfNames.BlockAlign, "").ToEnumValue(PdfStandardLayoutBlockAlign.Before);
             }
             set
             {
@@ -528,7 +528,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Start is the fallback for a missing or unrecognised name.
-                return CosDictionary.GetKeyValueAsString(PdfNames.InlineAlign).ToEnumValue(PdfStandardLayoutInlineAlign.Start);
+                return CosDictionary.GetKeyValueAsString(PdfNames.InlineAlign, "").ToEnumValue(PdfStandardLayoutInlineAlign.Start);
             }
             set
             {
@@ -545,7 +545,7 @@ namespace MivaFen.LogicalStructure
             {
                 // This reads the table cell key TBorderStyle, not BorderStyle. Its default is
                 // None.
-                return CosDictionary.GetKeyValueAsString(PdfNames.TBorderStyle).ToEnumValue(PdfStandardLayoutBorderStyle.None);
+                return CosDictionary.GetKeyValueAsString(PdfNames.TBorderStyle, "").ToEnumValue(PdfStandardLayoutBorderStyle.None);
             }
             set
             {
@@ -649,7 +649,7 @@ namespace MivaFen.LogicalStructure
                 // Normal is returned for a missing name and for anything other than /Sub or /Sup.
                 PdfStandardLayoutTextPosition result = PdfStandardLayoutTextPosition.Normal;
 
-                switch (CosDictionary.GetKeyValueAsString(PdfNames.TextPosition))
+                switch (CosDictionary.GetKeyValueAsString(PdfNames.TextPosition, ""))
                 {
                     case "/Normal":
                         result = PdfStandardLayoutTextPosition.Normal;
@@ -750,7 +750,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // None is the fallback for a missing or unrecognised name.
-                return CosDictionary.GetKeyValueAsString(PdfNames.TextDecorationType).ToEnumValue(PdfStandardLayoutTextDecorationType.None);
+                return CosDictionary.GetKeyValueAsString(PdfNames.TextDecorationType, "").ToEnumValue(PdfStandardLayoutTextDecorationType.None);
             }
             set
             {
@@ -766,7 +766,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Distribute is the fallback for a missing or unrecognised name.
-                return CosDictionary.GetKeyValueAsString(PdfNames.RubyAlign).ToEnumValue(PdfStandardLayoutRubyAlign.Distribute);
+                return CosDictionary.GetKeyValueAsString(PdfNames.RubyAlign, "").ToEnumValue(PdfStandardLayoutRubyAlign.Distribute);
             }
             set
             {
@@ -782,7 +782,7 @@ namespace MivaFen.LogicalStructure
             get
             {
                 // Before is the fallback for a missing or unrecognised name.
-                return CosDictionary.GetKeyValueAsString(PdfNames.RubyPosition).ToEnumValue(PdfStandardLayoutRubyPosition.Before);
+                return CosDictionary.GetKeyValueAsString(PdfNames.RubyPosition, "").ToEnumValue(PdfStandardLayoutRubyPosition.Before);
             }
             set
             {

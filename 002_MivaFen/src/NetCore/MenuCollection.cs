@@ -241,7 +241,7 @@ namespace MivaFen.NetCore
                 // parent "address" under root "form" becomes "form.address.city".
                 T = (T != "") ? parentName + CharacterConstants.FULL_STOP + T : parentName;
 
-                IEnumerator<string> enumerator = parent.Keys.GetEnumerator();
+                IEnumerator<string> enumerator = ((IEnumerable<string>)parent.Keys).GetEnumerator();
                 while (enumerator.MoveNext())
                 {
                     string key = enumerator.Current;
@@ -265,7 +265,7 @@ namespace MivaFen.NetCore
 
                             PdfCosDictionary parentAction = parent[PdfNames.AA] as PdfCosDictionary;
 
-                            IEnumerator<string> enumerator2 = parentAction.Keys.GetEnumerator();
+                            IEnumerator<string> enumerator2 = ((IEnumerable<string>)parentAction.Keys).GetEnumerator();
                             while (enumerator2.MoveNext())
                             {
                                 string key2 = enumerator2.Current;

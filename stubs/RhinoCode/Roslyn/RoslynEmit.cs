@@ -13,7 +13,7 @@ using HostDiagnostic = Rhino.Runtime.Code.Diagnostics.Diagnostic;
 
 namespace Rhino.Runtime.Code.Execution.Roslyn
 {
-  static class RoslynEmit
+  static partial class RoslynEmit
   {
     public static IEnumerable<MetadataReference> GetReferences(IEnumerable<CompileReference> references)
       => references.Where(r => r.PathExists).Select(r => r.Path).Distinct(StringComparer.Ordinal)

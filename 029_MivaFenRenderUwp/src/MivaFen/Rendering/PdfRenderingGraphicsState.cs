@@ -18,7 +18,7 @@ namespace MivaFen.Rendering
 		private GraphicSoftMask privateSoftMask;
 		private bool privateIsClippingRegionEnabled;
 		private int privateProgressBarStyle;
-		private ConfigQueue privateClippingRegion;
+		private ConnectionFactory privateClippingRegion;
 		private List<GlyphDisplayContext> privateTextMaskGlyphs;
 		private ExtensibleGraphicPath privateTextMaskGlyphsOutline;
 		private PdfMatrix privateCumulativeMatrix;
@@ -46,7 +46,7 @@ namespace MivaFen.Rendering
 			base.Reset();
 
 			// New matrix objects are created, so a matrix obtained earlier through
-			// CumulativeMatrix or TextRenderingMatrix is not changed by a reset.
+			// UncheckOptions or NavigateNode is not changed by a reset.
 			privateCumulativeMatrix = new PdfMatrix();
 			privateTextRenderingMatrix = new PdfMatrix();
 			privateIsClippingRegionEnabled = false;
@@ -94,7 +94,7 @@ namespace MivaFen.Rendering
 		/// <summary>
 		/// Gets or sets document relative path to current font font file used for text rendering.
 		/// </summary>
-		internal string FontFilePath
+		internal string RemoveDomain
 		{
 			get { return privateFontFilePath; }
 			set { privateFontFilePath = value; }
@@ -167,37 +167,37 @@ namespace MivaFen.Rendering
 		}
 
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-		internal GraphicSoftMask SoftMask
+		internal GraphicSoftMask PublishActivity
 		{
 			get { return privateSoftMask; }
 			set { privateSoftMask = value; }
 		}
 
-        internal bool IsClippingRegionEnabled
+        internal bool RebuildAction
         {
             get { return privateIsClippingRegionEnabled; }
             set { privateIsClippingRegionEnabled = value; }
         }
 
-        internal int ProgressBarStyle
+        internal int IncreaseAssistant
         {
             get { return privateProgressBarStyle; }
             set { privateProgressBarStyle = value; }
         }
 
-        internal ConfigQueue ClippingRegion
+        internal ConnectionFactory ResolveTemplate
 		{
 			get { return privateClippingRegion; }
 			set { privateClippingRegion = value; }
 		}
 
-        internal List<GlyphDisplayContext> TextMaskGlyphs
+        internal List<GlyphDisplayContext> QuoteMenuItem
 		{
             get { return privateTextMaskGlyphs; }
             set { privateTextMaskGlyphs = value; }
 		}
 
-        internal ExtensibleGraphicPath TextMaskGlyphsOutline
+        internal ExtensibleGraphicPath BuildStore
 		{
             get { return privateTextMaskGlyphsOutline; }
             set { privateTextMaskGlyphsOutline = value; }
@@ -206,7 +206,7 @@ namespace MivaFen.Rendering
       /// <summary>
       /// Gets the cumulative matrix. This property is reserved for internal library usage.
       /// </summary>
-        internal PdfMatrix CumulativeMatrix
+        internal PdfMatrix UncheckOptions
 		{
             get { return privateCumulativeMatrix; }
             set { privateCumulativeMatrix = value; }
@@ -215,7 +215,7 @@ namespace MivaFen.Rendering
       /// <summary>
       /// Gets the text rendering matrix. This property is reserved for internal library usage.
       /// </summary>
-        internal PdfMatrix TextRenderingMatrix
+        internal PdfMatrix NavigateNode
 		{
             get { return privateTextRenderingMatrix; }
             set { privateTextRenderingMatrix = value; }

@@ -54,7 +54,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
             else
             {
-                throw new ArgumentOutOfRangeException(ToolbarService.NavigateProcess(30625));
+                throw new ArgumentOutOfRangeException(MissingStringTable.NavigateProcess(30625));
             }
 
             this.type = this.baseSurface.Type;

@@ -50,7 +50,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             }
             else
             {
-                throw new ArgumentOutOfRangeException(ToolbarService.NavigateProcess(30625));
+                throw new ArgumentOutOfRangeException(MissingStringTable.NavigateProcess(30625));
             }
 
             // Type and channel count are copied from the backing surface so callers see its

@@ -49,7 +49,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 // construction.
                 if (value == null)
                 {
-                    throw new ArgumentNullException(ToolbarService.NavigateProcess(30698));
+                    throw new ArgumentNullException(MissingStringTable.NavigateProcess(30698));
                 }
 
                 binarizationFilter = value;

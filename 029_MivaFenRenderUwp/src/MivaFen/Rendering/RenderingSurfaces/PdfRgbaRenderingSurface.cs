@@ -61,7 +61,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
            }
            else
            {
-               throw new ArgumentOutOfRangeException(ToolbarService.NavigateProcess(30625));
+               throw new ArgumentOutOfRangeException(MissingStringTable.NavigateProcess(30625));
            }
 
            // Type and bytes per pixel are copied from the inner surface, so readers of this

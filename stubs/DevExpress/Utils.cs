@@ -1,0 +1,308 @@
+// Stand-in for the DevExpress WinForms utility library (DevExpress.Utils, Utils.Svg, Utils.Menu, LookAndFeel,
+// Skins): appearances, image collections, popup-menu items and tooltips, as far as the Inspector (part 026)
+// uses them, built on System.Drawing and Windows Forms.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+    public enum DefaultBoolean { True, False, Default }
+
+    public enum WordWrap { Default, Wrap, NoWrap }
+
+    public class AppearanceOptions
+    {
+        public bool UseBackColor { get; set; }
+        public bool UseForeColor { get; set; }
+        public bool UseFont { get; set; }
+        public bool UseTextOptions { get; set; }
+    }
+
+    public class TextOptions
+    {
+        public WordWrap WordWrap { get; set; }
+    }
+
+    /// <summary>Colours and font of one element; applied to a control where Options says so.</summary>
+    public class AppearanceObject
+    {
+        public Color BackColor { get; set; }
+        public Color ForeColor { get; set; }
+        public Font Font { get; set; }
+        public AppearanceOptions Options { get; } = new AppearanceOptions();
+        public TextOptions TextOptions { get; } = new TextOptions();
+
+        internal void ApplyTo(Control control)
+        {
+            if (Options.UseBackColor) control.BackColor = BackColor;
+            if (Options.UseForeColor) control.ForeColor = ForeColor;
+            if (Options.UseFont && Font != null) control.Font = Font;
+        }
+    }
+
+    /// <summary>An image strip stored in a form's resources: one bitmap whose width is a whole number of
+    /// square images (this stand-in's format; the bytes are any image System.Drawing reads).</summary>
+    [TypeConverter(typeof(ImageCollectionStreamerConverter))]
+    public class ImageCollectionStreamer
+    {
+        internal readonly List<Image> Images = new List<Image>();
+
+        public ImageCollectionStreamer(byte[] data)
+        {
+            using (var strip = new Bitmap(new MemoryStream(data)))
+            {
+                int side = strip.Height;
+                for (int x = 0; side > 0 && x + side <= strip.Width; x += side)
+                    Images.Add(strip.Clone(new Rectangle(x, 0, side, side), strip.PixelFormat));
+            }
+        }
+    }
+
+    public class ImageCollectionStreamerConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(byte[]) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            return value is byte[] data ? new ImageCollectionStreamer(data) : base.ConvertFrom(context, culture, value);
+        }
+    }
+
+    public class Images : List<Image>
+    {
+        readonly Dictionary<int, string> keys = new Dictionary<int, string>();
+
+        public void SetKeyName(int index, string name) { keys[index] = name; }
+
+        public Image this[string key]
+        {
+            get { foreach (var k in keys) if (k.Value == key && k.Key < Count) return this[k.Key]; return null; }
+        }
+    }
+
+    public class ImageCollection : Component, ISupportInitialize
+    {
+        public ImageCollection() { }
+        public ImageCollection(IContainer container) { container?.Add(this); }
+
+        public Images Images { get; } = new Images();
+
+        public ImageCollectionStreamer ImageStream
+        {
+            get { return null; }
+            set { Images.Clear(); if (value != null) Images.AddRange(value.Images); }
+        }
+
+        /// <summary>The images as a Windows Forms image list, for the controls that draw them.</summary>
+        internal ImageList ToImageList()
+        {
+            var list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
+            if (Images.Count > 0) list.ImageSize = Images[0].Size;
+            foreach (var image in Images) list.Images.Add(image);
+            return list;
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class SharedImageCollection : Component, ISupportInitialize
+    {
+        public SharedImageCollection() { }
+        public SharedImageCollection(IContainer container) { container?.Add(this); }
+
+        public ImageCollection ImageSource { get; } = new ImageCollection();
+        public Control ParentControl { get; set; }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+
+        internal static ImageList ToImageList(object images)
+        {
+            if (images is SharedImageCollection shared) return shared.ImageSource.ToImageList();
+            if (images is ImageCollection collection) return collection.ToImageList();
+            return images as ImageList;
+        }
+    }
+
+    public class SvgImageCollection : Component, ISupportInitialize
+    {
+        public SvgImageCollection() { }
+        public SvgImageCollection(IContainer container) { container?.Add(this); }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class ToolTipItem
+    {
+        public string Text { get; set; }
+    }
+
+    public class ToolTipTitleItem : ToolTipItem { }
+
+    public class SuperToolTip
+    {
+        public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
+
+        public override string ToString()
+        {
+            return string.Join(Environment.NewLine, Items.Select(i => i.Text).Where(t => !string.IsNullOrEmpty(t)));
+        }
+    }
+
+    public class ToolTipController : Component
+    {
+        readonly ToolTip toolTip = new ToolTip();
+
+        public ToolTipController() { }
+        public ToolTipController(IContainer container) { container?.Add(this); }
+
+        public void SetSuperTip(Control control, SuperToolTip tip) { toolTip.SetToolTip(control, tip?.ToString()); }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) toolTip.Dispose();
+            base.Dispose(disposing);
+        }
+    }
+
+    public class ImageOptions
+    {
+        public int ImageIndex { get; set; } = -1;
+        public Image Image { get; set; }
+        public Svg.SvgImage SvgImage { get; set; }
+    }
+}
+
+namespace DevExpress.Utils.Svg
+{
+    /// <summary>An SVG picture as stored in a form's resources; kept as its document bytes (Windows Forms
+    /// does not draw SVG, so items show their indexed image instead).</summary>
+    [TypeConverter(typeof(SvgImageConverter))]
+    public class SvgImage
+    {
+        public SvgImage(byte[] data) { Data = data; }
+
+        public byte[] Data { get; }
+    }
+
+    public class SvgImageConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(byte[]) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            return value is byte[] data ? new SvgImage(data) : base.ConvertFrom(context, culture, value);
+        }
+    }
+}
+
+namespace DevExpress.Utils.Menu
+{
+    public class DXMenuItem
+    {
+        public DXMenuItem() { }
+
+        public DXMenuItem(string caption) { Caption = caption; }
+
+        public DXMenuItem(string caption, EventHandler click) : this(caption) { Click += click; }
+
+        public string Caption { get; set; }
+        public object Tag { get; set; }
+        public bool Enabled { get; set; } = true;
+        public bool Visible { get; set; } = true;
+        public bool BeginGroup { get; set; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+
+        public event EventHandler Click;
+
+        /// <summary>The Windows Forms menu item that shows this item; clicking it raises Click with this
+        /// item as the sender.</summary>
+        internal virtual ToolStripMenuItem CreateMenuItem()
+        {
+            var item = new ToolStripMenuItem(Caption, ImageOptions.Image) { Enabled = Enabled, Visible = Visible };
+            item.Click += (s, e) => Click?.Invoke(this, EventArgs.Empty);
+            return item;
+        }
+    }
+
+    public class DXSubMenuItem : DXMenuItem
+    {
+        public DXSubMenuItem() { }
+        public DXSubMenuItem(string caption) : base(caption) { }
+
+        public List<DXMenuItem> Items { get; } = new List<DXMenuItem>();
+
+        internal override ToolStripMenuItem CreateMenuItem()
+        {
+            var item = base.CreateMenuItem();
+            DXPopupMenu.AddItems(item.DropDownItems, Items);
+            return item;
+        }
+    }
+
+    public class DXPopupMenu : DXSubMenuItem
+    {
+        internal static void AddItems(ToolStripItemCollection target, IEnumerable<DXMenuItem> items)
+        {
+            foreach (var item in items)
+            {
+                if (item.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                target.Add(item.CreateMenuItem());
+            }
+        }
+
+        /// <summary>Shows the items as a context menu at a point of a control.</summary>
+        public void ShowPopup(Control control, Point location)
+        {
+            var strip = new ContextMenuStrip();
+            AddItems(strip.Items, Items);
+            strip.Closed += (s, e) => control.BeginInvoke(new Action(strip.Dispose));
+            strip.Show(control, location);
+        }
+    }
+}
+
+namespace DevExpress.LookAndFeel
+{
+    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
+
+    public class UserLookAndFeel
+    {
+        public string SkinName { get; set; }
+        public bool UseDefaultLookAndFeel { get; set; } = true;
+        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
+    }
+
+    public class DefaultLookAndFeel : Component
+    {
+        public DefaultLookAndFeel() { }
+        public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
+
+        public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();
+    }
+}
+
+namespace DevExpress.Skins
+{
+    public static class SkinManager
+    {
+        /// <summary>True once the program asked for skinned form frames (Windows Forms draws the system's).</summary>
+        public static bool FormSkinsEnabled { get; private set; }
+
+        public static void EnableFormSkins() { FormSkinsEnabled = true; }
+    }
+}

@@ -1,0 +1,425 @@
+// Stand-in for the DevExpress WinForms bars library (DevExpress.XtraBars): a bar manager whose bars become
+// Windows Forms menu, tool and status strips in the form's bar dock controls, bar items that raise their
+// clicks, check and down states, sub-menus and popup menus, as far as the Inspector (part 026) uses them.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraBars
+{
+    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+
+    [Flags]
+    public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+
+    public enum BarButtonStyle { Default, DropDown, Check, CheckDropDown }
+
+    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+
+    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
+
+    [Flags]
+    public enum BarLinkUserDefines { None = 0, Caption = 1, Glyph = 2, PaintStyle = 4, Width = 8 }
+
+    public class ItemClickEventArgs : EventArgs
+    {
+        public ItemClickEventArgs(BarItem item) { Item = item; }
+
+        public BarItem Item { get; }
+    }
+
+    public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
+
+    public class BarShortcut
+    {
+        public BarShortcut(Keys key) { Key = key; }
+
+        public Keys Key { get; }
+    }
+
+    public class BarManagerCategory
+    {
+        public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
+
+        public string Name { get; }
+        public Guid Guid { get; }
+    }
+
+    /// <summary>One appearance of an item in a bar, sub-menu or popup menu.</summary>
+    public class LinkPersistInfo
+    {
+        public LinkPersistInfo(BarItem item) : this(item, false) { }
+
+        public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+
+        public LinkPersistInfo(BarLinkUserDefines userDefine, BarItem item, string caption, bool beginGroup, bool visible, bool alignRight, int width)
+            : this(item, beginGroup)
+        {
+            Visible = visible;
+            AlignRight = alignRight;
+        }
+
+        public BarItem Item { get; }
+        public bool BeginGroup { get; }
+        public bool Visible { get; } = true;
+        public bool AlignRight { get; }
+
+        internal static void AddLinks(ToolStripItemCollection target, IEnumerable<LinkPersistInfo> links, bool inMenu)
+        {
+            foreach (var link in links)
+            {
+                if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
+                var item = link.Item.CreateLink(inMenu);
+                if (!link.Visible) item.Visible = false;
+                if (link.AlignRight) item.Alignment = ToolStripItemAlignment.Right;
+                target.Add(item);
+            }
+        }
+    }
+
+    public class BarOptions
+    {
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool DrawDragBorder { get; set; } = true;
+        public bool MultiLine { get; set; }
+        public bool UseWholeRow { get; set; }
+        public bool DisableClose { get; set; }
+        public bool DisableCustomization { get; set; }
+    }
+
+    public class Bar
+    {
+        public string BarName { get; set; }
+        public string Text { get; set; }
+        public int DockCol { get; set; }
+        public int DockRow { get; set; }
+        public BarDockStyle DockStyle { get; set; } = BarDockStyle.Top;
+        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        public BarOptions OptionsBar { get; } = new BarOptions();
+
+        /// <summary>The Windows Forms strip this bar shows as (a menu strip for the main menu, a status
+        /// strip for the status bar, else a tool strip).</summary>
+        internal ToolStrip CreateStrip(BarManager manager)
+        {
+            ToolStrip strip = this == manager.MainMenu ? new MenuStrip()
+                : this == manager.StatusBar ? new StatusStrip() : new ToolStrip();
+            strip.Text = Text;
+            strip.ImageList = SharedImageCollection.ToImageList(manager.Images);
+            strip.GripStyle = OptionsBar.DrawDragBorder && this != manager.StatusBar ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
+            if (OptionsBar.MultiLine) strip.LayoutStyle = ToolStripLayoutStyle.Flow;
+            if (DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
+            strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
+                : DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
+                : DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
+            LinkPersistInfo.AddLinks(strip.Items, LinksPersistInfo, this == manager.MainMenu);
+            return strip;
+        }
+    }
+
+    public class BarCollection : List<Bar> { }
+
+    public class BarAndDockingControllerBarProperties
+    {
+        public bool AllowLinkLighting { get; set; } = true;
+    }
+
+    public class BarAndDockingController : Component, ISupportInitialize
+    {
+        public BarAndDockingController() { }
+        public BarAndDockingController(IContainer container) { container?.Add(this); }
+
+        public string PaintStyleName { get; set; }
+        public BarAndDockingControllerBarProperties PropertiesBar { get; } = new BarAndDockingControllerBarProperties();
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>A strip of the form's edge that holds the bars docked there.</summary>
+    public class BarDockControl : Panel
+    {
+        public BarDockControl() { TabStop = false; }
+
+        public BarManager Manager { get; set; }
+
+        internal void SetBars(IEnumerable<ToolStrip> strips)
+        {
+            SuspendLayout();
+            int extent = 0;
+            // Docking lays out the last-added strip first, so the first row is added last.
+            foreach (var strip in strips.Reverse())
+            {
+                Controls.Add(strip);
+                extent += Dock == DockStyle.Left || Dock == DockStyle.Right ? strip.PreferredSize.Width : strip.PreferredSize.Height;
+            }
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = extent; else Height = extent;
+            ResumeLayout(true);
+        }
+    }
+
+    /// <summary>Keeps a form's bars and items; on EndInit it shows the bars in the dock controls.</summary>
+    public class BarManager : Component, ISupportInitialize
+    {
+        public BarManager() { }
+        public BarManager(IContainer container) { container?.Add(this); }
+
+        public BarCollection Bars { get; } = new BarCollection();
+        public List<BarManagerCategory> Categories { get; } = new List<BarManagerCategory>();
+        public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
+        public List<BarItem> Items { get; } = new List<BarItem>();
+        public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
+        public BarAndDockingController Controller { get; set; }
+        public Docking.DockManager DockManager { get; set; }
+        public Control Form { get; set; }
+        public object Images { get; set; }
+        public int MaxItemId { get; set; }
+        public Bar MainMenu { get; set; }
+        public Bar StatusBar { get; set; }
+        public Font DockWindowTabFont { get; set; }
+
+        public void BeginInit() { }
+
+        public void EndInit()
+        {
+            foreach (var item in Items) item.Manager = this;
+            foreach (var side in Bars.GroupBy(b => b.DockStyle))
+            {
+                var strips = side.OrderBy(b => b.DockRow).ThenBy(b => b.DockCol).Select(b => b.CreateStrip(this)).ToList();
+                var dock = side.Key == BarDockStyle.Bottom ? DockStyle.Bottom : side.Key == BarDockStyle.Left ? DockStyle.Left
+                    : side.Key == BarDockStyle.Right ? DockStyle.Right : DockStyle.Top;
+                var host = DockControls.FirstOrDefault(c => c.Dock == dock);
+                if (host != null) host.SetBars(strips);
+                else foreach (var strip in strips) Form?.Controls.Add(strip);
+                if (Form is Form form && side.Any(b => b == MainMenu)) form.MainMenuStrip = strips.OfType<MenuStrip>().FirstOrDefault();
+            }
+        }
+    }
+
+    /// <summary>A command shown in bars and menus; every link of it follows its caption, state and image.</summary>
+    public abstract class BarItem : Component
+    {
+        readonly List<ToolStripItem> links = new List<ToolStripItem>();
+        string caption;
+        bool enabled = true;
+        BarItemVisibility visibility;
+        SuperToolTip superTip;
+
+        public string Caption { get { return caption; } set { caption = value; Update(l => l.Text = value); } }
+        public bool Enabled { get { return enabled; } set { enabled = value; Update(l => l.Enabled = value); } }
+        public BarItemVisibility Visibility
+        {
+            get { return visibility; }
+            set { visibility = value; Update(l => l.Visible = value != BarItemVisibility.Never && value != BarItemVisibility.OnlyInCustomizing); }
+        }
+        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = value?.ToString()); } }
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public Guid CategoryGuid { get; set; }
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+        public BarShortcut ItemShortcut { get; set; }
+        public BarItemPaintStyle PaintStyle { get; set; }
+        public BarManager Manager { get; set; }
+        public object Tag { get; set; }
+
+        public event ItemClickEventHandler ItemClick;
+
+        protected void Update(Action<ToolStripItem> change) { foreach (var link in links) change(link); }
+
+        internal ToolStripItem CreateLink(bool inMenu)
+        {
+            var link = CreateToolStripItem(inMenu);
+            link.Text = caption;
+            link.Enabled = enabled;
+            link.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
+            link.ToolTipText = superTip?.ToString();
+            if (ImageOptions.Image != null) link.Image = ImageOptions.Image;
+            else if (ImageOptions.ImageIndex >= 0) link.ImageIndex = ImageOptions.ImageIndex;
+            if (PaintStyle == BarItemPaintStyle.CaptionGlyph) link.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
+            else if (!inMenu && PaintStyle == BarItemPaintStyle.Standard && link.Image == null && ImageOptions.ImageIndex >= 0) link.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            if (inMenu && ItemShortcut != null && link is ToolStripMenuItem menuItem) menuItem.ShortcutKeys = ItemShortcut.Key;
+            link.Click += (s, e) => OnClick();
+            links.Add(link);
+            return link;
+        }
+
+        internal virtual ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            return inMenu ? new ToolStripMenuItem() : (ToolStripItem)new ToolStripButton();
+        }
+
+        internal virtual void OnClick() { RaiseItemClick(); }
+
+        protected void RaiseItemClick() { ItemClick?.Invoke(this, new ItemClickEventArgs(this)); }
+
+        public void PerformClick() { OnClick(); }
+    }
+
+    public class BarButtonItem : BarItem
+    {
+        bool down;
+
+        public BarButtonStyle ButtonStyle { get; set; }
+        public bool ActAsDropDown { get; set; }
+        public PopupMenu DropDownControl { get; set; }
+
+        /// <summary>The pressed state of a check-style button.</summary>
+        public bool Down
+        {
+            get { return down; }
+            set
+            {
+                if (down == value) return;
+                down = value;
+                Update(l => { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; });
+                DownChanged?.Invoke(this, new ItemClickEventArgs(this));
+            }
+        }
+
+        public event ItemClickEventHandler DownChanged;
+
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            if (DropDownControl != null && (ButtonStyle == BarButtonStyle.DropDown || ButtonStyle == BarButtonStyle.CheckDropDown))
+            {
+                ToolStripDropDownItem item = inMenu ? new ToolStripMenuItem()
+                    : ActAsDropDown ? new ToolStripDropDownButton() : (ToolStripDropDownItem)new ToolStripSplitButton();
+                item.DropDown = DropDownControl.CreateDropDown();
+                return item;
+            }
+            var link = base.CreateToolStripItem(inMenu);
+            if (link is ToolStripButton button) button.Checked = down;
+            else ((ToolStripMenuItem)link).Checked = down;
+            return link;
+        }
+
+        internal override void OnClick()
+        {
+            if (ActAsDropDown) return;
+            if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown) Down = !Down;
+            RaiseItemClick();
+        }
+    }
+
+    public class BarCheckItem : BarItem
+    {
+        bool isChecked;
+
+        public bool Checked
+        {
+            get { return isChecked; }
+            set
+            {
+                if (isChecked == value) return;
+                isChecked = value;
+                Update(l => { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; });
+                CheckedChanged?.Invoke(this, new ItemClickEventArgs(this));
+            }
+        }
+
+        public event ItemClickEventHandler CheckedChanged;
+
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            var link = base.CreateToolStripItem(inMenu);
+            if (link is ToolStripButton button) button.Checked = isChecked; else ((ToolStripMenuItem)link).Checked = isChecked;
+            return link;
+        }
+
+        internal override void OnClick()
+        {
+            Checked = !Checked;
+            RaiseItemClick();
+        }
+    }
+
+    public class BarSubItem : BarItem
+    {
+        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+
+        /// <summary>Raised as the sub-menu opens.</summary>
+        public event EventHandler Popup;
+
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            ToolStripDropDownItem item = inMenu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
+            LinkPersistInfo.AddLinks(item.DropDownItems, LinksPersistInfo, true);
+            item.DropDownOpening += (s, e) => Popup?.Invoke(this, EventArgs.Empty);
+            return item;
+        }
+    }
+
+    public class BarStaticItem : BarItem
+    {
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            return new ToolStripStatusLabel { Spring = false, TextAlign = ContentAlignment.MiddleLeft };
+        }
+    }
+
+    /// <summary>An editor in a bar: the repository item's control, whose value is EditValue.</summary>
+    public class BarEditItem : BarItem
+    {
+        object editValue;
+        Control editor;
+
+        public RepositoryItem Edit { get; set; }
+        public int EditWidth { get; set; } = 100;
+
+        public object EditValue
+        {
+            get { return editValue; }
+            set
+            {
+                if (Equals(editValue, value)) return;
+                editValue = value;
+                if (editor != null && !Equals(Edit.GetEditorValue(editor), value)) editor.Text = Convert.ToString(value);
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler EditValueChanged;
+
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            editor = (Edit ?? new RepositoryItemTextEdit()).CreateEditor(editValue);
+            editor.Width = EditWidth;
+            editor.TextChanged += (s, e) => EditValue = Edit.GetEditorValue(editor);
+            if (editor is ComboBox combo) combo.SelectedIndexChanged += (s, e) => EditValue = Edit.GetEditorValue(editor);
+            return new ToolStripControlHost(editor);
+        }
+    }
+
+    /// <summary>A context menu of bar items.</summary>
+    public class PopupMenu : Component, ISupportInitialize
+    {
+        public PopupMenu() { }
+        public PopupMenu(IContainer container) { container?.Add(this); }
+
+        public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
+        public BarManager Manager { get; set; }
+        public string Name { get; set; }
+
+        internal ContextMenuStrip CreateDropDown()
+        {
+            var menu = new ContextMenuStrip { ImageList = SharedImageCollection.ToImageList(Manager?.Images) };
+            LinkPersistInfo.AddLinks(menu.Items, LinksPersistInfo, true);
+            return menu;
+        }
+
+        public void ShowPopup(Point screenPosition)
+        {
+            var menu = CreateDropDown();
+            menu.Closed += (s, e) => menu.BeginInvoke(new Action(menu.Dispose));
+            menu.Show(screenPosition);
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+}

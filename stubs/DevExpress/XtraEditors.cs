@@ -1,0 +1,487 @@
+// Stand-in for the DevExpress WinForms editors library (DevExpress.XtraEditors and XtraEditors.Controls):
+// forms, labels, buttons, text/memo/check/picture/combo editors, radio groups, panels and split containers,
+// as far as the Inspector (part 026) uses them, each built on the Windows Forms control it extends.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+
+namespace DevExpress.XtraEditors
+{
+    public class FormIconOptions
+    {
+        readonly Form form;
+
+        internal FormIconOptions(Form form) { this.form = form; }
+
+        public Icon Icon { get { return form.Icon; } set { form.Icon = value; } }
+        public Image Image { get; set; }
+    }
+
+    public class XtraForm : Form
+    {
+        public XtraForm() { IconOptions = new FormIconOptions(this); }
+
+        public FormIconOptions IconOptions { get; }
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+    }
+
+    public class XtraUserControl : UserControl
+    {
+        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
+    }
+
+    public static class XtraMessageBox
+    {
+        public static DialogResult Show(string text) { return MessageBox.Show(text); }
+        public static DialogResult Show(string text, string caption) { return MessageBox.Show(text, caption); }
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return MessageBox.Show(text, caption, buttons); }
+        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
+        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
+    }
+
+    public class StyleController : Component, ISupportInitialize
+    {
+        public StyleController() { }
+        public StyleController(IContainer container) { container?.Add(this); }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    public class LabelControl : Label
+    {
+        public LabelControl() { AutoSize = true; }
+
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            Appearance.ApplyTo(this);
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public class SimpleButton : Button
+    {
+        public ImageOptions ImageOptions { get; } = new ImageOptions();
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            if (ImageOptions.Image != null) { Image = ImageOptions.Image; ImageAlign = ContentAlignment.MiddleLeft; TextImageRelation = TextImageRelation.ImageBeforeText; }
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public class PanelControl : Panel
+    {
+        public new BorderStyles BorderStyle
+        {
+            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; }
+            set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
+        }
+    }
+
+    public class HScrollBar : System.Windows.Forms.HScrollBar { }
+
+    public class VScrollBar : System.Windows.Forms.VScrollBar { }
+
+    public enum SplitFixedPanel { None, Panel1, Panel2 }
+
+    public enum SplitPanelVisibility { Both, Panel1, Panel2 }
+
+    public class SplitGroupPanel : SplitterPanel, ISupportInitialize
+    {
+        internal SplitGroupPanel(SplitContainer owner) : base(owner) { }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>Two panels with a movable splitter between them.</summary>
+    public class SplitContainerControl : SplitContainer, ISupportInitialize
+    {
+        public SplitContainerControl() { Orientation = Orientation.Vertical; }
+
+        public new SplitGroupPanel Panel1 { get { return panel1 ?? (panel1 = Adopt(base.Panel1)); } }
+        public new SplitGroupPanel Panel2 { get { return panel2 ?? (panel2 = Adopt(base.Panel2)); } }
+        SplitGroupPanel panel1, panel2;
+
+        // The group panels take the place of the splitter panels' contents: each fills its splitter panel.
+        SplitGroupPanel Adopt(SplitterPanel host)
+        {
+            var panel = new SplitGroupPanel(this) { Dock = DockStyle.Fill };
+            host.Controls.Add(panel);
+            return panel;
+        }
+
+        /// <summary>True when the panels sit side by side.</summary>
+        public bool Horizontal
+        {
+            get { return Orientation == Orientation.Vertical; }
+            set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
+        }
+
+        public int SplitterPosition { get { return SplitterDistance; } set { SplitterDistance = value; } }
+
+        public new SplitFixedPanel FixedPanel
+        {
+            get { return (SplitFixedPanel)base.FixedPanel; }
+            set { base.FixedPanel = (FixedPanel)value; }
+        }
+
+        public SplitPanelVisibility PanelVisibility
+        {
+            get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
+            set { Panel1Collapsed = value == SplitPanelVisibility.Panel2; Panel2Collapsed = value == SplitPanelVisibility.Panel1; }
+        }
+
+        public void BeginInit() { }
+        public void EndInit() { }
+    }
+
+    /// <summary>A one-line text editor whose value is EditValue (a number when its mask is numeric).</summary>
+    public class TextEdit : TextBox
+    {
+        object editValue;
+        bool settingText;
+
+        public TextEdit() { Properties = CreateProperties(); }
+
+        internal virtual RepositoryItemTextEdit CreateProperties() { return new RepositoryItemTextEdit(); }
+
+        public RepositoryItemTextEdit Properties { get; }
+
+        public object EditValue
+        {
+            get { return editValue; }
+            set
+            {
+                editValue = value;
+                settingText = true;
+                try { Text = value == null ? Properties.NullText ?? "" : Convert.ToString(value, CultureInfo.CurrentCulture); }
+                finally { settingText = false; }
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public event EventHandler EditValueChanged;
+
+        protected override void OnTextChanged(EventArgs e)
+        {
+            if (!settingText)
+            {
+                if (Properties.MaskSettings.IsNumeric)
+                {
+                    if (double.TryParse(Text, NumberStyles.Float, CultureInfo.CurrentCulture, out double number)) editValue = number;
+                    else if (Text.Length == 0 && Properties.AllowNullInput != DefaultBoolean.False) editValue = null;
+                }
+                else editValue = Text;
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+            base.OnTextChanged(e);
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            ReadOnly = Properties.ReadOnly;
+            Properties.Appearance.ApplyTo(this);
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public class MemoEdit : TextEdit
+    {
+        public MemoEdit() { Multiline = true; AcceptsReturn = true; }
+
+        internal override RepositoryItemTextEdit CreateProperties() { return new RepositoryItemMemoEdit(); }
+
+        public new RepositoryItemMemoEdit Properties { get { return (RepositoryItemMemoEdit)base.Properties; } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            ScrollBars = Properties.ScrollBars;
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public class CheckEdit : CheckBox
+    {
+        public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
+
+        public object EditValue { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            if (Properties.Caption != null) Text = Properties.Caption;
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public class PictureEdit : PictureBox
+    {
+        public RepositoryItemPictureEdit Properties { get; } = new RepositoryItemPictureEdit();
+
+        public object EditValue { get { return Image; } set { Image = value as Image; } }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            SizeMode = Properties.SizeMode == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom
+                : Properties.SizeMode == PictureSizeMode.Stretch ? PictureBoxSizeMode.StretchImage : PictureBoxSizeMode.Normal;
+            base.OnHandleCreated(e);
+        }
+    }
+
+    /// <summary>A drop-down list of ImageComboBoxItems; EditValue is the chosen item's Value.</summary>
+    public class ImageComboBoxEdit : ComboBox
+    {
+        public ImageComboBoxEdit()
+        {
+            DropDownStyle = ComboBoxStyle.DropDownList;
+            DrawMode = DrawMode.OwnerDrawFixed;
+            Properties = new RepositoryItemImageComboBox(this);
+        }
+
+        public RepositoryItemImageComboBox Properties { get; }
+
+        public object EditValue
+        {
+            get { return (SelectedItem as ImageComboBoxItem)?.Value; }
+            set
+            {
+                for (int i = 0; i < Properties.Items.Count; i++)
+                    if (Equals(Properties.Items[i].Value, value)) { SelectedIndex = i; return; }
+                SelectedIndex = -1;
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            Enabled = !Properties.ReadOnly;
+            base.OnHandleCreated(e);
+        }
+
+        protected override void OnDrawItem(DrawItemEventArgs e)
+        {
+            e.DrawBackground();
+            if (e.Index >= 0)
+            {
+                var item = (ImageComboBoxItem)Items[e.Index];
+                int x = e.Bounds.X + 2;
+                var images = (Properties.SmallImages as ImageCollection)?.Images;
+                if (images != null && item.ImageIndex >= 0 && item.ImageIndex < images.Count)
+                {
+                    var image = images[item.ImageIndex];
+                    e.Graphics.DrawImage(image, x, e.Bounds.Y + (e.Bounds.Height - image.Height) / 2);
+                    x += image.Width + 3;
+                }
+                TextRenderer.DrawText(e.Graphics, item.Description, e.Font, new Point(x, e.Bounds.Y + 1), e.ForeColor);
+            }
+            e.DrawFocusRectangle();
+        }
+    }
+
+    /// <summary>A group of radio buttons, one per item of Properties.Items.</summary>
+    public class RadioGroup : Panel
+    {
+        int selectedIndex = -1;
+
+        public RadioGroup() { Properties = new RepositoryItemRadioGroup(this); }
+
+        public RepositoryItemRadioGroup Properties { get; }
+
+        public int SelectedIndex
+        {
+            get { return selectedIndex; }
+            set
+            {
+                if (selectedIndex == value) return;
+                selectedIndex = value;
+                for (int i = 0; i < Controls.Count; i++) ((RadioButton)Controls[i]).Checked = i == value;
+                SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
+                EditValueChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+
+        public object EditValue
+        {
+            get { return selectedIndex >= 0 && selectedIndex < Properties.Items.Count ? Properties.Items[selectedIndex].Value : null; }
+            set { SelectedIndex = Properties.Items.FindIndex(i => Equals(i.Value, value)); }
+        }
+
+        public event EventHandler SelectedIndexChanged;
+        public event EventHandler EditValueChanged;
+
+        internal void ItemsChanged()
+        {
+            Controls.Clear();
+            int width = Math.Max(1, Properties.Items.Count);
+            for (int i = 0; i < Properties.Items.Count; i++)
+            {
+                int index = i;
+                var button = new RadioButton { Text = Properties.Items[i].Description, Checked = i == selectedIndex, AutoSize = true };
+                button.Left = i * Width / width + 4;
+                button.Top = 2;
+                button.CheckedChanged += (s, e) => { if (button.Checked) SelectedIndex = index; };
+                Controls.Add(button);
+            }
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            Properties.Appearance.ApplyTo(this);
+            base.OnHandleCreated(e);
+        }
+    }
+
+    public enum FormatCondition { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+
+    /// <summary>A format rule that gives a cell the appearance when its value meets the condition.</summary>
+    public class FormatConditionRuleValue
+    {
+        public FormatCondition Condition { get; set; }
+        public object Value1 { get; set; }
+        public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+        internal bool IsFit(object value)
+        {
+            switch (Condition)
+            {
+                case FormatCondition.Equal: return Equals(Convert.ToString(value, CultureInfo.InvariantCulture), Convert.ToString(Value1, CultureInfo.InvariantCulture));
+                case FormatCondition.NotEqual: return !Equals(Convert.ToString(value, CultureInfo.InvariantCulture), Convert.ToString(Value1, CultureInfo.InvariantCulture));
+                default: return false;
+            }
+        }
+    }
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+
+    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, Delete, OK, Plus, Minus }
+
+    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+
+    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+
+    public class EditorButton
+    {
+        public EditorButton() { }
+        public EditorButton(ButtonPredefines kind) { Kind = kind; }
+
+        public ButtonPredefines Kind { get; set; }
+    }
+
+    public class EditorButtonCollection : List<EditorButton> { }
+
+    public class ImageComboBoxItem
+    {
+        public ImageComboBoxItem() { }
+
+        public ImageComboBoxItem(string description, object value, int imageIndex)
+        {
+            Description = description;
+            Value = value;
+            ImageIndex = imageIndex;
+        }
+
+        public string Description { get; set; }
+        public object Value { get; set; }
+        public int ImageIndex { get; set; } = -1;
+
+        public override string ToString() { return Description; }
+    }
+
+    /// <summary>The items of an image combo box; changes show in the owning combo box at once.</summary>
+    public class ImageComboBoxItemCollection : Collection<ImageComboBoxItem>
+    {
+        readonly ComboBox owner;
+
+        internal ImageComboBoxItemCollection(ComboBox owner) { this.owner = owner; }
+
+        public int Add(string description, object value, int imageIndex)
+        {
+            Add(new ImageComboBoxItem(description, value, imageIndex));
+            return Count - 1;
+        }
+
+        public void AddRange(ImageComboBoxItem[] items) { foreach (var item in items) Add(item); }
+
+        protected override void InsertItem(int index, ImageComboBoxItem item)
+        {
+            base.InsertItem(index, item);
+            owner?.Items.Insert(index, item);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            base.RemoveItem(index);
+            owner?.Items.RemoveAt(index);
+        }
+
+        protected override void SetItem(int index, ImageComboBoxItem item)
+        {
+            base.SetItem(index, item);
+            if (owner != null) owner.Items[index] = item;
+        }
+
+        protected override void ClearItems()
+        {
+            base.ClearItems();
+            owner?.Items.Clear();
+        }
+    }
+
+    public class RadioGroupItem
+    {
+        public RadioGroupItem() { }
+
+        public RadioGroupItem(object value, string description)
+        {
+            Value = value;
+            Description = description;
+        }
+
+        public object Value { get; set; }
+        public string Description { get; set; }
+    }
+
+    public class RadioGroupItemCollection : List<RadioGroupItem>
+    {
+        readonly RadioGroup owner;
+
+        internal RadioGroupItemCollection(RadioGroup owner) { this.owner = owner; }
+
+        public new void Add(RadioGroupItem item) { base.Add(item); owner?.ItemsChanged(); }
+
+        public new void AddRange(IEnumerable<RadioGroupItem> items) { base.AddRange(items); owner?.ItemsChanged(); }
+    }
+
+    public class OpenLinkEventArgs : EventArgs
+    {
+        public OpenLinkEventArgs(object editValue) { EditValue = editValue; }
+
+        public object EditValue { get; set; }
+        public bool Handled { get; set; }
+    }
+
+    public delegate void OpenLinkEventHandler(object sender, OpenLinkEventArgs e);
+
+    public class BaseContainerValidateEditorEventArgs : EventArgs
+    {
+        public BaseContainerValidateEditorEventArgs(object value) { Value = value; }
+
+        public object Value { get; set; }
+        public bool Valid { get; set; } = true;
+        public string ErrorText { get; set; }
+    }
+
+    public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);
+}

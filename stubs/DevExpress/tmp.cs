@@ -1,1 +1,0 @@
-namespace DevExpress.XtraEditors { public class XtraForm : System.Windows.Forms.Form {} }
