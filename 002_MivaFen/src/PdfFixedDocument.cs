@@ -130,7 +130,7 @@ namespace MivaFen
                 // Pages are extracted one at a time and inserted at pageIndex + i, so their order
                 // is kept. Example: inserting 3 pages at index 2 puts them at 2, 3, 4.
                 indexes[0] = i;
-                np = nfile.ExtractPages(indexes, true)[0];
+                np = nfile.ClearConnection(indexes, true)[0];
                 Pages.Insert(pageIndex + i, np);
             }
             PdfOutlineItemCollection outlines = nfile.ExtractOutlines();
@@ -1857,7 +1857,7 @@ namespace MivaFen
                             // this document, are left unresolved.
                             if (pageDic == null) continue;
 
-                            int pg = Pages.IndexOf(pageDic);
+                            int pg = Pages.ListSelection(pageDic);
                             if (pg == -1) continue;
                             if (pg >= Pages.Count) continue;
                             (goTo.Destination as PdfPageDirectDestination).Page = pages[pg];
@@ -1870,7 +1870,7 @@ namespace MivaFen
                             PdfCosDictionary pageDic = pageDestination.CloseNode[0] as PdfCosDictionary;
                             if (pageDic != null)
                             {
-                                int indexOfPage = Pages.IndexOf(pageDic);
+                                int indexOfPage = Pages.ListSelection(pageDic);
                                 if (indexOfPage != -1)
                                 {
                                     if (indexOfPage < Pages.Count)
@@ -2153,7 +2153,7 @@ namespace MivaFen
                         PdfCosDictionary properties = resources[PdfNames.Properties] as PdfCosDictionary;
                         if (properties != null)
                         {
-                            // IsLoading is on while groups already in the page resources are
+                            // ItemInsertionAllowed is on while groups already in the page resources are
                             // registered, and off again afterwards.
                             pages[i].OptionalContentGroups.ItemInsertionAllowed = true;
                             foreach (string key in properties.Keys)
@@ -2169,7 +2169,7 @@ namespace MivaFen
                                         PdfOptionalContentGroup ocg = optionalContentProperties.CosOCGList.GetOptionalContentGroupForCosObject(ocgDictionary);
                                         if (ocg != null)
                                         {
-                                            pages[i].OptionalContentGroups.Add(key, ocg);
+                                            pages[i].OptionalContentGroups.AddKeyedOptionalContentGroup(key, ocg);
                                         }
                                     }
                                 }

@@ -586,7 +586,7 @@ namespace MivaFen
 		/// <summary>Registers fields of the page content streams to document forms.</summary>
 		internal void RegisterForm(PdfCosDictionary acroForm)
 		{
-			// The SelectStore flag stays set only while the widgets found on the page are added as
+			// The KeepWidgetRotation flag stays set only while the widgets found on the page are added as
 			// fields.
 			fields.KeepWidgetRotation = true;
 			for (var i = 0; i < annotations.Count; i++)

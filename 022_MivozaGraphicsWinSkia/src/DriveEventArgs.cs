@@ -550,22 +550,22 @@ namespace Mivoza.Graphics.Win.Skia
 
 		internal static void DetachProject(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] triangle = new FileList[] { new FileList(), new FileList(), new FileList() };
-			while (!meshReader.OrderPartition)
+			MeshVertex[] triangle = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
+			while (!meshReader.EndOfData)
 			{
-				FileList vertex = new FileList();
-				int edgeFlag = meshReader.GenerateResource(vertex, transform, renderingIntent);
+				MeshVertex vertex = new MeshVertex();
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.GenerateResource(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
 					}
 				}
 				else
@@ -583,22 +583,22 @@ namespace Mivoza.Graphics.Win.Skia
 
 		internal static void DetachProject(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] triangle = new FileList[] { new FileList(), new FileList(), new FileList() };
-			while (!meshReader.OrderPartition)
+			MeshVertex[] triangle = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
+			while (!meshReader.EndOfData)
 			{
-				FileList vertex = new FileList();
-				int edgeFlag = meshReader.GenerateResource(vertex, transform, renderingIntent);
+				MeshVertex vertex = new MeshVertex();
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.GenerateResource(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
 					}
 				}
 				else
@@ -621,17 +621,17 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] rows = new FileList[verticesPerRow * 2];
+			MeshVertex[] rows = new MeshVertex[verticesPerRow * 2];
 			for (int i = 0; i < rows.Length; i++)
 			{
-				rows[i] = new FileList();
+				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.EnablePlugin(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
 			{
 				return;
 			}
@@ -640,11 +640,11 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.EnablePlugin(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
 				{
 					break;
 				}
-				FileList[] triangle = new FileList[3];
+				MeshVertex[] triangle = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; j++)
 				{
 					triangle[0] = rows[currentRowStart + j];
@@ -665,17 +665,17 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] rows = new FileList[verticesPerRow * 2];
+			MeshVertex[] rows = new MeshVertex[verticesPerRow * 2];
 			for (int i = 0; i < rows.Length; i++)
 			{
-				rows[i] = new FileList();
+				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.EnablePlugin(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
 			{
 				return;
 			}
@@ -684,11 +684,11 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.EnablePlugin(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
 				{
 					break;
 				}
-				FileList[] triangle = new FileList[3];
+				MeshVertex[] triangle = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; j++)
 				{
 					triangle[0] = rows[currentRowStart + j];
@@ -702,19 +702,19 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, FileList[] vertices)
+		private static void FillTriangle(PdfStripRenderingSurface<int> surface, int alpha, MeshVertex[] vertices)
 		{
-			double minY = vertices[0].idInstance;
-			double maxY = vertices[0].idInstance;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (minY > vertices[i].idInstance)
+				if (minY > vertices[i].Y)
 				{
-					minY = vertices[i].idInstance;
+					minY = vertices[i].Y;
 				}
-				if (maxY < vertices[i].idInstance)
+				if (maxY < vertices[i].Y)
 				{
-					maxY = vertices[i].idInstance;
+					maxY = vertices[i].Y;
 				}
 			}
 			if (minY == maxY)
@@ -749,13 +749,13 @@ namespace Mivoza.Graphics.Win.Skia
 				int hits = 0;
 				for (int k = 0; k < 3; k++)
 				{
-					FileList from = vertices[k];
-					FileList to = vertices[(k + 1) % 3];
-					if (IntersectScanline(j, from.outputToken, from.idInstance, to.outputToken, to.idInstance, ref edgeX[hits]))
+					MeshVertex from = vertices[k];
+					MeshVertex to = vertices[(k + 1) % 3];
+					if (IntersectScanline(j, from.X, from.Y, to.X, to.Y, ref edgeX[hits]))
 					{
-						edgeRed[hits] = from.valuesEnabled + (to.valuesEnabled - from.valuesEnabled) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeGreen[hits] = from.rootUrl + (to.rootUrl - from.rootUrl) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeBlue[hits] = from.firstPath + (to.firstPath - from.firstPath) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
+						edgeRed[hits] = from.Red + (to.Red - from.Red) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeGreen[hits] = from.Green + (to.Green - from.Green) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeBlue[hits] = from.Blue + (to.Blue - from.Blue) * (double)(j - from.Y) / (double)(to.Y - from.Y);
 						hits++;
 					}
 				}
@@ -810,19 +810,19 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, FileList[] vertices)
+		private static void FillTriangle(PdfStripRenderingSurface<byte> surface, int alpha, MeshVertex[] vertices)
 		{
-			double minY = vertices[0].idInstance;
-			double maxY = vertices[0].idInstance;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (minY > vertices[i].idInstance)
+				if (minY > vertices[i].Y)
 				{
-					minY = vertices[i].idInstance;
+					minY = vertices[i].Y;
 				}
-				if (maxY < vertices[i].idInstance)
+				if (maxY < vertices[i].Y)
 				{
-					maxY = vertices[i].idInstance;
+					maxY = vertices[i].Y;
 				}
 			}
 			if (minY == maxY)
@@ -857,13 +857,13 @@ namespace Mivoza.Graphics.Win.Skia
 				int hits = 0;
 				for (int k = 0; k < 3; k++)
 				{
-					FileList from = vertices[k];
-					FileList to = vertices[(k + 1) % 3];
-					if (IntersectScanline(j, from.outputToken, from.idInstance, to.outputToken, to.idInstance, ref edgeX[hits]))
+					MeshVertex from = vertices[k];
+					MeshVertex to = vertices[(k + 1) % 3];
+					if (IntersectScanline(j, from.X, from.Y, to.X, to.Y, ref edgeX[hits]))
 					{
-						edgeRed[hits] = from.valuesEnabled + (to.valuesEnabled - from.valuesEnabled) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeGreen[hits] = from.rootUrl + (to.rootUrl - from.rootUrl) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeBlue[hits] = from.firstPath + (to.firstPath - from.firstPath) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
+						edgeRed[hits] = from.Red + (to.Red - from.Red) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeGreen[hits] = from.Green + (to.Green - from.Green) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeBlue[hits] = from.Blue + (to.Blue - from.Blue) * (double)(j - from.Y) / (double)(to.Y - from.Y);
 						hits++;
 					}
 				}
@@ -1230,22 +1230,22 @@ namespace Mivoza.Graphics.Win.Skia
 
 		internal static void DetachProject(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 		{
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] triangle = new FileList[] { new FileList(), new FileList(), new FileList() };
-			while (!meshReader.OrderPartition)
+			MeshVertex[] triangle = new MeshVertex[] { new MeshVertex(), new MeshVertex(), new MeshVertex() };
+			while (!meshReader.EndOfData)
 			{
-				FileList vertex = new FileList();
-				int edgeFlag = meshReader.GenerateResource(vertex, transform, renderingIntent);
+				MeshVertex vertex = new MeshVertex();
+				int edgeFlag = meshReader.ReadVertex(vertex, transform, renderingIntent);
 				if (edgeFlag == 0)
 				{
 					triangle[0] = vertex;
 					for (int i = 1; i < 3; i++)
 					{
-						meshReader.GenerateResource(triangle[i], transform, renderingIntent);
+						meshReader.ReadVertex(triangle[i], transform, renderingIntent);
 					}
 				}
 				else
@@ -1268,17 +1268,17 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			EditorSettings meshReader = new EditorSettings();
-			if (!meshReader.SelectView(shading))
+			MeshShadingReader meshReader = new MeshShadingReader();
+			if (!meshReader.Init(shading))
 			{
 				return;
 			}
-			FileList[] rows = new FileList[verticesPerRow * 2];
+			MeshVertex[] rows = new MeshVertex[verticesPerRow * 2];
 			for (int i = 0; i < rows.Length; i++)
 			{
-				rows[i] = new FileList();
+				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.EnablePlugin(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
 			{
 				return;
 			}
@@ -1287,11 +1287,11 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				int currentRowStart = current * verticesPerRow;
 				int nextRowStart = (1 - current) * verticesPerRow;
-				if (!meshReader.EnablePlugin(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
+				if (!meshReader.ReadVertices(rows, nextRowStart, verticesPerRow, transform, renderingIntent))
 				{
 					break;
 				}
-				FileList[] triangle = new FileList[3];
+				MeshVertex[] triangle = new MeshVertex[3];
 				for (int j = 1; j < verticesPerRow; j++)
 				{
 					triangle[0] = rows[currentRowStart + j];
@@ -1305,19 +1305,19 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 		}
 
-		private static void FillTriangle(PdfRenderingSurface surface, int alpha, FileList[] vertices)
+		private static void FillTriangle(PdfRenderingSurface surface, int alpha, MeshVertex[] vertices)
 		{
-			double minY = vertices[0].idInstance;
-			double maxY = vertices[0].idInstance;
+			double minY = vertices[0].Y;
+			double maxY = vertices[0].Y;
 			for (int i = 1; i < 3; i++)
 			{
-				if (minY > vertices[i].idInstance)
+				if (minY > vertices[i].Y)
 				{
-					minY = vertices[i].idInstance;
+					minY = vertices[i].Y;
 				}
-				if (maxY < vertices[i].idInstance)
+				if (maxY < vertices[i].Y)
 				{
-					maxY = vertices[i].idInstance;
+					maxY = vertices[i].Y;
 				}
 			}
 			if (minY == maxY)
@@ -1368,13 +1368,13 @@ namespace Mivoza.Graphics.Win.Skia
 				int hits = 0;
 				for (int k = 0; k < 3; k++)
 				{
-					FileList from = vertices[k];
-					FileList to = vertices[(k + 1) % 3];
-					if (IntersectScanline(j, from.outputToken, from.idInstance, to.outputToken, to.idInstance, ref edgeX[hits]))
+					MeshVertex from = vertices[k];
+					MeshVertex to = vertices[(k + 1) % 3];
+					if (IntersectScanline(j, from.X, from.Y, to.X, to.Y, ref edgeX[hits]))
 					{
-						edgeRed[hits] = from.valuesEnabled + (to.valuesEnabled - from.valuesEnabled) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeGreen[hits] = from.rootUrl + (to.rootUrl - from.rootUrl) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
-						edgeBlue[hits] = from.firstPath + (to.firstPath - from.firstPath) * (double)(j - from.idInstance) / (double)(to.idInstance - from.idInstance);
+						edgeRed[hits] = from.Red + (to.Red - from.Red) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeGreen[hits] = from.Green + (to.Green - from.Green) * (double)(j - from.Y) / (double)(to.Y - from.Y);
+						edgeBlue[hits] = from.Blue + (to.Blue - from.Blue) * (double)(j - from.Y) / (double)(to.Y - from.Y);
 						hits++;
 					}
 				}

@@ -1,7 +1,5 @@
 using System.ComponentModel;
 using System.Security.Permissions;
-using MivaFen.Timeline;
-using MivaFen.Contracts;
 
 namespace MivaFen.Inspector
 {

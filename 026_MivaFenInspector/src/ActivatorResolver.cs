@@ -1,4 +1,3 @@
-using MivaFen.Inspector.Resources;
 using System;
 using System.Linq.Expressions;
 

@@ -1,4 +1,3 @@
-using MivaFen.Rendering;
 using System;
 
 namespace MivaFen.Inspector

@@ -2,14 +2,14 @@ using System;
 
 namespace MivaFen.Inspector
 {
-    public class Assembly : DevExpress.XtraWaitForm.WaitForm
+    public class ConditionManager : DevExpress.XtraWaitForm.WaitForm
     {
         private System.ComponentModel.IContainer components;
         private DevExpress.XtraWaitForm.ProgressPanel progressPanel;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel;
 
         // 构造函数
-        public Assembly()
+        public ConditionManager()
         {
             this.components = null;
             this.InitializeComponent();

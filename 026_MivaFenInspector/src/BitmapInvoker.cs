@@ -2,7 +2,6 @@ namespace MivaFen.Inspector
 {
     using MivaFen.Graphics;
     using MivaFen.Graphics.Operators;
-    using MivaFen.IO;
 
     /// <summary>
     /// Content stream operator visitor base class.
@@ -76,7 +75,7 @@ namespace MivaFen.Inspector
             
             // Uses the operators cached on the stream when they exist; otherwise it builds a new
             // list from the stream's data.
-            QueueOptions operators = contentOperator.SaveActivator[SolutionEventArgs.wrapperCount] as QueueOptions;
+            QueueOptions operators = contentOperator.SaveActivator[SelectionLoader.wrapperCount] as QueueOptions;
 
             if (operators == null)
             {

@@ -4,9 +4,7 @@ namespace MivaFen.Inspector
     using DevExpress.Skins;
     using DevExpress.Utils.Drawing;
     using DevExpress.XtraBars;
-    using DevExpress.XtraBars.Helpers;
     using DevExpress.XtraEditors;
-    using DevExpress.XtraEditors.Drawing;
 
     public partial class BookmarkInvoker : XtraUserControl
     {

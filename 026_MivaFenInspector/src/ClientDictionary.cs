@@ -9,13 +9,13 @@ namespace MivaFen.Inspector
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private int queryHeader;
 
-        public ClientDictionary(MivaFen.WindowLoader first, MivaFen.WindowLoader second, int index):
+        public ClientDictionary(WindowLoader first, WindowLoader second, int index):
             base(first, second)
         {
             this.Index = index;
             // Type is set after the base constructor has run, so this value overrides anything the
             // base set.
-            this.Type = (char)MivaFen.PaneScopeAspectDesigner.HideSolution(2667727);
+            this.Type = (char)PaneScopeAspectDesigner.HideSolution(2667727);
         }
 
         public int Index

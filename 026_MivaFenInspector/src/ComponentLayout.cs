@@ -1,6 +1,5 @@
 using System.Xml.XPath;
 using MivaFen.Core;
-using MivaFen.Core.Encryption;
 using MivaFen.Core.Xml;
 
 namespace MivaFen.Inspector
@@ -21,11 +20,11 @@ namespace MivaFen.Inspector
         public ComponentLayout()
         {
             // Seeds a fresh layout with its defaults, because nothing has been loaded yet.
-            this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.previousUri; 
+            this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.previousUri; 
             var timerValues = new double[PaneScopeAspectDesigner.HideSolution(2649234)];
             timerValues[PaneScopeAspectDesigner.HideSolution(2649238)] = PaneScopeAspectDesigner.ReduceAspect(2649242);
             timerValues[PaneScopeAspectDesigner.HideSolution(2649250)] = PaneScopeAspectDesigner.ReduceAspect(2649254);
-            this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(timerValues);
+            this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(timerValues);
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2649262); 
         }
 
@@ -71,12 +70,12 @@ namespace MivaFen.Inspector
             get
             {
                 // If the option has never been set, the getter returns the default.
-                return this.ViewOptions.ProcessImage(SolutionEventArgs.idHeader, 
+                return this.ViewOptions.ProcessImage(SelectionLoader.idHeader, 
                                                     PaneScopeAspectDesigner.HideSolution(2649226) != 0);
             }
             set
             {
-                this.ViewOptions[SolutionEventArgs.idHeader] = new OptionsInvoker(value);
+                this.ViewOptions[SelectionLoader.idHeader] = new OptionsInvoker(value);
             }
         }
 
@@ -86,7 +85,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void CheckAssembly()
         {
-            this.ViewOptions[SolutionEventArgs.nextOptions] = null;
+            this.ViewOptions[SelectionLoader.nextOptions] = null;
             this.sessionInstance = null;
         }
 
@@ -94,7 +93,7 @@ namespace MivaFen.Inspector
         {
             // Shares the container's options object rather than a copy of it, alongside the
             // session reference.
-            this.ViewOptions[SolutionEventArgs.nextOptions] = firstContainer.ViewOptions;
+            this.ViewOptions[SelectionLoader.nextOptions] = firstContainer.ViewOptions;
             this.sessionInstance = firstContainer;
         }
 

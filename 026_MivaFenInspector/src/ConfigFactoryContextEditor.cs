@@ -1,9 +1,6 @@
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using System;
-using MivaFen.Entry;
-using MivaFen.Inspector.Other;
-using MivaFen.Writer.Forms;
 
 namespace MivaFen.Inspector
 {

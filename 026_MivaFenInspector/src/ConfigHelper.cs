@@ -1,11 +1,7 @@
 using DevExpress.Utils;
 using DevExpress.Skins;
 using DevExpress.Utils.Svg;
-using DevExpress.Utils.Zip;
 using DevExpress.XtraEditors;
-using DevExpress.Data.SqlDataView;
-using DevExpress.Utils.CommonDialogs.Internal;
-using DevExpress.Utils.TaskbarAssistant;
 
 namespace MivaFen.Inspector
 {

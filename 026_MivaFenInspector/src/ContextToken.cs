@@ -2,7 +2,6 @@ namespace MivaFen.Inspector
 {
     using MivaFen.Graphics;
     using MivaFen.Graphics.Operators;
-    using MivaFen.IO;
 
     /// <summary>
     /// Represents the PDF content stream operator object.

@@ -8,10 +8,8 @@ using DevExpress.LookAndFeel;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.Utils.Drawing;
-using DevExpress.XtraTreeList.ViewInfo;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.Nodes.Operations;
 using DevExpress.XtraTreeList;
 
 namespace MivaFen.Inspector

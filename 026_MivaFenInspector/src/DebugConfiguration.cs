@@ -1,12 +1,8 @@
-using ActiproSoftware.Drawing;
 using ActiproSoftware.SyntaxEditor;
-using ActiproSoftware.Text;
-using ActiproSoftware.Text.Implementation;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
-using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using System.Windows.Forms;
 
 

@@ -1,8 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO;
-using MivaFen.Timeline;
-using MivaFen.Contracts;
 
 namespace MivaFen.Inspector
 {

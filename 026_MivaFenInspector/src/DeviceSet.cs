@@ -1,6 +1,5 @@
 namespace MivaFen.Inspector
 {
-    using DevExpress.Utils.Serializing;
     using System;
     using System.Collections.Generic;
 

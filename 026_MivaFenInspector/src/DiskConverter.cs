@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
 		public DiskConverter()
 		{
 			dictionary = new QueueType();
-			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.captionCache;
+			dictionary[SelectionLoader.childContainer] = SelectionLoader.captionCache;
 		}
 		
 		internal DiskConverter(QueueType dictionary)
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
 				}
 
 				string valueId = names[(int)value];
-				dictionary[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod(valueId);
+				dictionary[SelectionLoader.pathID] = SelectionLoader.CheckClient(valueId);
 			}
 		}
 		
@@ -95,7 +95,7 @@ namespace MivaFen.Inspector
 				{
 					throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(2036), ImageOptionsAspectDesigner.BuildDomain(48780));
 				}
-				dictionary[SolutionEventArgs.firstVariable] = new ControlConverter(value);
+				dictionary[SelectionLoader.firstVariable] = new ControlConverter(value);
 			}
 		}
 		
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SolutionEventArgs.messageEnabled] = new ConnectionLayout(value);
+				dictionary[SelectionLoader.messageEnabled] = new ConnectionLayout(value);
 			}
 		}
 		
@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SolutionEventArgs.optionsToken] = new OptionsInvoker(value);
+				dictionary[SelectionLoader.optionsToken] = new OptionsInvoker(value);
 			}
 		}
 		
@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SolutionEventArgs.currentCategory] = new OptionsInvoker(value);
+				dictionary[SelectionLoader.currentCategory] = new OptionsInvoker(value);
 			}
 		}
 #endregion

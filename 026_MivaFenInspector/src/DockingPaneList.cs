@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
     {
         
         public DockingPaneList()
-            : base(SolutionEventArgs.lastLine)
+            : base(SelectionLoader.lastLine)
         {
             timer = (ImageService)PaneScopeAspectDesigner.HideSolution(1345493);
         }

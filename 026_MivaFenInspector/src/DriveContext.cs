@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using DevExpress.XtraBars;
-using DevExpress.Utils.Layout;
 using DevExpress.XtraEditors;
-using MivaFen.Lists;
 
 namespace MivaFen.Inspector
 {

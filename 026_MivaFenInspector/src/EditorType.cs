@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 
-using MivaFen.Elements;
-using MivaFen.Elements.Primitives;
 using MivaFen.Graphics.Operators;
 
 namespace MivaFen.Inspector

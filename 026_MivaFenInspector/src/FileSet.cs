@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using MivaFen.Graphics;
-using MivaFen.Content.Images;
-using MivaFen.Objects;
 using MivaFen.Content;
 using MivaFen.Annotations;
 

@@ -1,5 +1,4 @@
 using DevExpress.Data;
-using DevExpress.Data.Summary;
 using DevExpress.Utils.Drawing;
 using System.Windows.Forms;
 

@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
 		internal FormInvoker ()
 		{
 			currentNode = new ImageCollection ();
-			currentNode [SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+			currentNode [SelectionLoader.pathID] = SelectionLoader.outputMap;
 			addressSet = (SymbolOptions)PaneScopeAspectDesigner.HideSolution (1391933);
 		}
 
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
 		public bool NavigateDevice
 		{
 			get { return currentNode.ProcessImage (ImageOptionsAspectDesigner.BuildDomain (25438), PaneScopeAspectDesigner.HideSolution (1391877) != 0); }
-			set { currentNode [SolutionEventArgs.activeQuery] = new OptionsInvoker (value); }
+			set { currentNode [SelectionLoader.activeQuery] = new OptionsInvoker (value); }
 		}
 
 		public ImageAttribute SearchConnection
@@ -166,9 +166,9 @@ namespace MivaFen.Inspector
 			{
 				queryHeader = value;
 				if (queryHeader != null)
-					PrintNetwork [SolutionEventArgs.previousManager] = queryHeader.QuoteView;
+					PrintNetwork [SelectionLoader.previousManager] = queryHeader.QuoteView;
 				else
-					PrintNetwork [SolutionEventArgs.previousManager] = null;
+					PrintNetwork [SelectionLoader.previousManager] = null;
 			}
 		} // End Property SearchConnection
 
@@ -184,7 +184,7 @@ namespace MivaFen.Inspector
 					: (value == PaneScopeAspectDesigner.HideSolution (1391901) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution (1391905)) {
 					throw new ArgumentOutOfRangeException (ImageOptionsAspectDesigner.BuildDomain (95707), ImageOptionsAspectDesigner.BuildDomain (95740));
 				}
-				PrintNetwork [SolutionEventArgs.addressAvailable] = new ConnectionLayout ((double)value);
+				PrintNetwork [SelectionLoader.addressAvailable] = new ConnectionLayout ((double)value);
 			} // End Set
 		} // End Property FreeCommand
 
@@ -195,8 +195,8 @@ namespace MivaFen.Inspector
 			{
 				// Both entries are cleared before the new value is applied, so a null value or a
 				// null OrderPackage result leaves neither entry set.
-				currentNode [SolutionEventArgs.categoryAvailable] = null;
-				currentNode [SolutionEventArgs.currentHandler] = null;
+				currentNode [SelectionLoader.categoryAvailable] = null;
+				currentNode [SelectionLoader.currentHandler] = null;
 				addressMap = value;
 				if (addressMap != null) {
 					var collectionConfig = addressMap.OrderPackage ();
@@ -205,17 +205,17 @@ namespace MivaFen.Inspector
 						// every other loader's result.
 						TreeNodeLoader timerId = addressMap as TreeNodeLoader;
 						if (timerId != null) {
-							currentNode [SolutionEventArgs.currentHandler] = collectionConfig;
+							currentNode [SelectionLoader.currentHandler] = collectionConfig;
 						}
 						else {
 							ImageCollection activeAccess = collectionConfig as ImageCollection;
 							if (activeAccess != null) {
 								// Collections from other loaders get a flag set and their
 								// previousManager entry cleared before they are stored.
-								activeAccess [SolutionEventArgs.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391913) != 0);
-								activeAccess [SolutionEventArgs.previousManager] = null;
+								activeAccess [SelectionLoader.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391913) != 0);
+								activeAccess [SelectionLoader.previousManager] = null;
 							}
-							currentNode [SolutionEventArgs.categoryAvailable] = collectionConfig;
+							currentNode [SelectionLoader.categoryAvailable] = collectionConfig;
 						}
 					}
 				}
@@ -229,10 +229,10 @@ namespace MivaFen.Inspector
 			{
 				timer = value;
 				if (timer == null) {
-					currentNode [SolutionEventArgs.lastLog] = null;
+					currentNode [SelectionLoader.lastLog] = null;
 				}
 				else {
-					currentNode [SolutionEventArgs.lastLog] = timer.BuildDomain;
+					currentNode [SelectionLoader.lastLog] = timer.BuildDomain;
 				}
 			}
 		} // End Property SortActivator
@@ -244,10 +244,10 @@ namespace MivaFen.Inspector
 			{
 				managerInstance = value;
 				if (managerInstance != null) {
-					currentNode [SolutionEventArgs.parentUrl] = managerInstance.BuildFile;
+					currentNode [SelectionLoader.parentUrl] = managerInstance.BuildFile;
 				}
 				else {
-					currentNode [SolutionEventArgs.parentUrl] = null;
+					currentNode [SelectionLoader.parentUrl] = null;
 				}
 			}
 		} // End Property ChangeNetwork
@@ -259,10 +259,10 @@ namespace MivaFen.Inspector
 			{
 				previousContainer = value;
 				if (previousContainer != null) {
-					currentNode [SolutionEventArgs.dataLength] = previousContainer.BuildDomain;
+					currentNode [SelectionLoader.dataLength] = previousContainer.BuildDomain;
 				}
 				else {
-					currentNode [SolutionEventArgs.dataLength] = null;
+					currentNode [SelectionLoader.dataLength] = null;
 				}
 			}
 		} // End Property DisconnectXmlFile
@@ -325,13 +325,13 @@ namespace MivaFen.Inspector
 			// first byte.
 			currentNode.ChangePartition.Position = PaneScopeAspectDesigner.HideSolution (1391921);
 			if (firstContainer == VectorToken.ChkCollection) {
-				servicesToken = SolutionEventArgs.currentMessage;
+				servicesToken = SelectionLoader.currentMessage;
 				// The servicesToken value chosen in each branch is recorded below. A VectorToken
 				// that matches neither branch leaves it null.
 				currentNode.ChangePartition = ToolbarLayout.ReplaceConnection (currentNode.ChangePartition);
 			}
 			else if ((int)firstContainer == PaneScopeAspectDesigner.HideSolution (1391925)) {
-				servicesToken = SolutionEventArgs.cancelList;
+				servicesToken = SelectionLoader.cancelList;
 				ProjectSite colorManager = new ProjectSite (new QueueType ());
 				DeploymentOptions container = new DeploymentOptions ();
 				colorManager.UncheckEmulator (currentNode.ChangePartition, container);
@@ -339,14 +339,14 @@ namespace MivaFen.Inspector
 			}
 			// Other code may have stored this entry as a plain ImageList. In that case its
 			// contents are copied into a new QueueOptions, which replaces the entry.
-			QueueOptions collectionHeader = currentNode [SolutionEventArgs.uriAvailable] as QueueOptions;
+			QueueOptions collectionHeader = currentNode [SelectionLoader.uriAvailable] as QueueOptions;
 			if (collectionHeader == null) {
 				collectionHeader = new QueueOptions ();
-				ImageList activeAccess = currentNode [SolutionEventArgs.uriAvailable] as ImageList;
+				ImageList activeAccess = currentNode [SelectionLoader.uriAvailable] as ImageList;
 				if (activeAccess != null) {
 					collectionHeader.DisposeOutline (activeAccess);
 				}
-				currentNode [SolutionEventArgs.uriAvailable] = collectionHeader;
+				currentNode [SelectionLoader.uriAvailable] = collectionHeader;
 			}
 			collectionHeader.DeleteProject (PaneScopeAspectDesigner.HideSolution (1391929), servicesToken);
 		} // End Procedure DeployProject

@@ -1,13 +1,7 @@
 using System.Collections.Generic;
-using MivaFen.Objects;
 using MivaFen.Graphics;
-using MivaFen.Graphics.Color;
-using MivaFen.Graphics.Colorspace;
 using MivaFen.Graphics.Operators;
 using MivaFen.Graphics.Text;
-using MivaFen.Internal;
-using MivaFen.Resources;
-using MivaFen.Text;
 
 namespace MivaFen.Inspector
 {

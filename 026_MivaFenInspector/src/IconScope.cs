@@ -14,7 +14,7 @@ namespace MivaFen.Inspector
 		public IconScope()
 		{
 			dictionary = new ActivityAttribute();
-			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.containerList;
+			dictionary[SelectionLoader.childContainer] = SelectionLoader.containerList;
 		}
 
 		internal IconScope(QueueType dictionary)
@@ -38,17 +38,17 @@ namespace MivaFen.Inspector
 			set {
 				invoker = value;
 				// Setting null clears the stored entry as well as the cached invoker.
-				dictionary[SolutionEventArgs.captionInitialized] = invoker != null ? invoker.SelectProcess : null;
+				dictionary[SelectionLoader.captionInitialized] = invoker != null ? invoker.SelectProcess : null;
 			}
 		}
 		
 		public ActivityAttribute PrintNetwork{
 			get {
-				return dictionary[SolutionEventArgs.versionID] as ActivityAttribute;
+				return dictionary[SelectionLoader.versionID] as ActivityAttribute;
 			}
 			
 			set {
-				dictionary[SolutionEventArgs.versionID] = value;
+				dictionary[SelectionLoader.versionID] = value;
 			}
 		}
 #endregion

@@ -1,7 +1,5 @@
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Ribbon;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Registrator;
 using DevExpress.XtraSplashScreen;
 
 namespace MivaFen.Inspector

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using MivaFen.Helping;
 
 namespace MivaFen.Inspector
 {

@@ -1,6 +1,5 @@
 using System.Drawing.Text;
 using System.Windows.Forms;
-using MivaFen.Inspector.Xml;
 
 namespace MivaFen.Inspector
 {

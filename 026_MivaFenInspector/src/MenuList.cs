@@ -1,18 +1,13 @@
 using DevExpress.XtraBars;
 using MivaFen.Inspector.Properties;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.Popup;
 using System.ComponentModel;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraTreeList;
 using System.Windows.Forms;
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraBars.Ribbon;
 using System.Runtime.CompilerServices;
-using DevExpress.XtraDialogs.Native;
 
 
 #pragma warning disable RCS1036

@@ -5,7 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Text;
 using System.Windows.Forms;
-using ActiproSoftware.Text;
 using MivaFen.Inspector.Properties;
 
 namespace MivaFen.Inspector

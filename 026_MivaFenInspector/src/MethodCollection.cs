@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using MivaFen.Cos;
 using MivaFen.Core;
 using MivaFen.Core.Xml;
 

@@ -1,4 +1,3 @@
-using MivaFen.Rendering;
 
 namespace MivaFen.Inspector
 {

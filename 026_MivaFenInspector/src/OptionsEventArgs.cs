@@ -10,7 +10,6 @@ using MivaFen.Imaging;
 using System.Security.Cryptography;
 using MivaFen.Core.Security;
 using MivaFen.Graphics;
-using MivaFen.OpenType;
 
 namespace MivaFen.Inspector
 {
@@ -24,11 +23,11 @@ namespace MivaFen.Inspector
         {
             this.colorSet = EmulatorList.Optional;
             QueueType viewDictionary = new QueueType();
-            viewDictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectInitialized;
-            viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout(Constants.DefaultPageSizeWidth);
-            this.ViewOptions[SolutionEventArgs.namesInstance] = viewDictionary;
+            viewDictionary[SelectionLoader.messageDisposed] = SelectionLoader.syncObjectInitialized;
+            viewDictionary[SelectionLoader.lockHeader] = new ConnectionLayout(Constants.DefaultPageSizeWidth);
+            this.ViewOptions[SelectionLoader.namesInstance] = viewDictionary;
 
-            this.ViewOptions[SolutionEventArgs.optionsCount] = new ImageList(Pages.Letter);
+            this.ViewOptions[SelectionLoader.optionsCount] = new ImageList(Pages.Letter);
 
             this.childVersion = Constants.DefaultSplitPosition;
             this.DisableProject(false);
@@ -52,10 +51,10 @@ namespace MivaFen.Inspector
                 // Falls back to 0 when the view dictionary is missing.
                 int retVal = 0;
 
-                QueueType viewDictionary = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
+                QueueType viewDictionary = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
                 if (viewDictionary != null)
                 {
-                    retVal = viewDictionary.DeleteXmlFile(SolutionEventArgs.lockHeader, 0);
+                    retVal = viewDictionary.DeleteXmlFile(SelectionLoader.lockHeader, 0);
                 }
 
                 return retVal;
@@ -75,17 +74,17 @@ namespace MivaFen.Inspector
                     value = (int)PageOrientation.Landscape;
                 }
 
-                QueueType viewDictionary = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
+                QueueType viewDictionary = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
                 // Recreate the view dictionary when absent so the setter also works on an instance
                 // built from the internal constructor.
                 if (viewDictionary == null)
                 {
                     viewDictionary = new QueueType();
-                    viewDictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectInitialized;
-                    this.ViewOptions[SolutionEventArgs.namesInstance] = viewDictionary;
+                    viewDictionary[SelectionLoader.messageDisposed] = SelectionLoader.syncObjectInitialized;
+                    this.ViewOptions[SelectionLoader.namesInstance] = viewDictionary;
                 }
 
-                viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout(value);
+                viewDictionary[SelectionLoader.lockHeader] = new ConnectionLayout(value);
 
                 // Rebuild after every change so the cached page description follows the new
                 // orientation.
@@ -99,15 +98,15 @@ namespace MivaFen.Inspector
             if (this.parentFont == false)
             {
                 var viewType = new ImageCollection();
-                viewType[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
-                viewType[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
-                viewType[SolutionEventArgs.currentUri] = new ConnectionLayout(Constants.DefaultSplitPosition);
+                viewType[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
+                viewType[SelectionLoader.pathID] = SelectionLoader.nextUri;
+                viewType[SelectionLoader.currentUri] = new ConnectionLayout(Constants.DefaultSplitPosition);
 
                 var currentProcessing = new QueueOptions();
-                currentProcessing.DisposeOutline(SolutionEventArgs.currentQuery);
+                currentProcessing.DisposeOutline(SelectionLoader.currentQuery);
 
                 var topLevelK = new QueueType();
-                topLevelK[SolutionEventArgs.previousCategory] = currentProcessing;
+                topLevelK[SelectionLoader.previousCategory] = currentProcessing;
 
                 string font = string.Empty;
 
@@ -116,18 +115,18 @@ namespace MivaFen.Inspector
                 if ((this.ReduceDockingPane >= Constants.ExceptColumnsSplitPosition || this.ReduceDockingPane < Constants.DefaultSplitPosition) == false)
                 {
                     var scValue = new ActivityAttribute();
-                    scValue[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
-                    scValue[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
-                    scValue[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
+                    scValue[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
+                    scValue[SelectionLoader.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
+                    scValue[SelectionLoader.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
 
                     var propertiesDictionary = new QueueType();
                     propertiesDictionary["cNvPr"] = scValue;
 
-                    topLevelK[SolutionEventArgs.filterDisposed] = propertiesDictionary;
+                    topLevelK[SelectionLoader.filterDisposed] = propertiesDictionary;
                     font = "Courier New";
                 }
 
-                viewType[SolutionEventArgs.dataDisposed] = topLevelK;
+                viewType[SelectionLoader.dataDisposed] = topLevelK;
                 viewType.ChangePartition = new DeploymentOptions();
 
                 CommandSettings.BuildDomain(viewType.ChangePartition, font);
@@ -158,10 +157,10 @@ namespace MivaFen.Inspector
                 // the page's orientation value.
                 double[] newLayers = new double[2] { matchHeight, unregisterSet };
 
-                viewType[SolutionEventArgs.address] = new QueueOptions(newLayers);
+                viewType[SelectionLoader.address] = new QueueOptions(newLayers);
 
                 var rotatedLayers = StreamOptions.HideSolution(newLayers, localScope);
-                viewType[SolutionEventArgs.childTimer] = new QueueOptions(rotatedLayers);
+                viewType[SelectionLoader.childTimer] = new QueueOptions(rotatedLayers);
 
                 ActionType layoutModel = new ActionType(viewType);
                 layoutModel.NavigateIcon();
@@ -206,7 +205,7 @@ namespace MivaFen.Inspector
                     timerTarget = new CommandTable(this.DetachActivator);
                 }
 
-                QueueOptions updateResult = this.ViewOptions[SolutionEventArgs.currentPropStore] as QueueOptions;
+                QueueOptions updateResult = this.ViewOptions[SelectionLoader.currentPropStore] as QueueOptions;
 
                 // The margin box is drawn only when the stored rectangle holds more entries than
                 // colorSet.
@@ -239,12 +238,12 @@ namespace MivaFen.Inspector
                 // margin box.
                 viewType.ChangePartition = ToolbarLayout.ReplaceConnection(viewType.ChangePartition);
 
-                viewType[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+                viewType[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
 
                 var energyLevels = new QueueType();
-                energyLevels[SolutionEventArgs.firstVariable] = viewType;
+                energyLevels[SelectionLoader.firstVariable] = viewType;
 
-                this.ViewOptions[SolutionEventArgs.urlCollection] = energyLevels;
+                this.ViewOptions[SelectionLoader.urlCollection] = energyLevels;
 
                 currentLog = new StoreOptions(viewType);
             }

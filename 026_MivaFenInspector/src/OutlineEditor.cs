@@ -2,7 +2,6 @@ using System;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.Events;
 using DevExpress.XtraTreeList.StyleFormatConditions;
 
 namespace MivaFen.Inspector

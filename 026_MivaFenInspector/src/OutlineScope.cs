@@ -5,7 +5,6 @@ using System.Text;
 using System.Xml;
 using DevExpress.XtraEditors;
 using MivaFen.Core;
-using MivaFen.Core.Structure;
 
 namespace MivaFen.Inspector
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
-using DevExpress.XtraTreeList.Events;
 using DevExpress.XtraTreeList.StyleFormatConditions;
 
 namespace MivaFen.Inspector

@@ -5,7 +5,6 @@ using System.Xml.XPath;
 using DevExpress.XtraBars.Docking2010;
 using System.Resources;
 using DevExpress.XtraTreeList;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.Utils;
 using DevExpress.XtraBars;

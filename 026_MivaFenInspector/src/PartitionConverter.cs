@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MivaFen.Inspector.Controls.Views;
 
 namespace MivaFen.Inspector
 {

@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
         public string EnablePage()
         {
             string contents = null;
-            if (ToggleResource[SolutionEventArgs.wrapperCount] is XmlFileTree entry)
+            if (ToggleResource[SelectionLoader.wrapperCount] is XmlFileTree entry)
             {
                 contents = entry.DisconnectToolbar;
             }
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
         }
         private long[] NavigateDevice()
         {
-            if (!(ToggleResource[SolutionEventArgs.firstName] is QueueOptions byteRange))
+            if (!(ToggleResource[SelectionLoader.firstName] is QueueOptions byteRange))
             {
                 throw new System.InvalidOperationException(ImageOptionsAspectDesigner.BuildDomain(187179));
             }
@@ -339,22 +339,22 @@ namespace MivaFen.Inspector
             // A new dictionary is created with its type entry already set, so it is valid before
             // any entry is assigned.
             dictionary = new ActivityAttribute();
-            dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.currentManager;
+            dictionary[SelectionLoader.childContainer] = SelectionLoader.currentManager;
         }
         public VectorContext(QueueType dictionary)
         {
             this.dictionary = dictionary;
             // Each entry is wrapped only when it is present as an array. An entry of any other
             // type leaves the field null, though the dictionary still holds it.
-            if (dictionary[SolutionEventArgs.activeReason] is QueueOptions first)
+            if (dictionary[SelectionLoader.activeReason] is QueueOptions first)
             {
                 firstEntry = new FormSite(first);
             }
-            if (dictionary[SolutionEventArgs.syncObject] is QueueOptions second)
+            if (dictionary[SelectionLoader.syncObject] is QueueOptions second)
             {
                 secondEntry = new FormSite(second);
             }
-            if (dictionary[SolutionEventArgs.colorToken] is QueueOptions third)
+            if (dictionary[SelectionLoader.colorToken] is QueueOptions third)
             {
                 thirdEntry = new FormSite(third);
             }
@@ -370,11 +370,11 @@ namespace MivaFen.Inspector
                 firstEntry = value;
                 if (firstEntry == null)
                 {
-                    dictionary[SolutionEventArgs.activeReason] = null;
+                    dictionary[SelectionLoader.activeReason] = null;
                 }
                 else
                 {
-                    dictionary[SolutionEventArgs.activeReason] = firstEntry.BuildDomain;
+                    dictionary[SelectionLoader.activeReason] = firstEntry.BuildDomain;
                 }
             }
         }
@@ -386,11 +386,11 @@ namespace MivaFen.Inspector
                 secondEntry = value;
                 if (secondEntry == null)
                 {
-                    dictionary[SolutionEventArgs.syncObject] = null;
+                    dictionary[SelectionLoader.syncObject] = null;
                 }
                 else
                 {
-                    dictionary[SolutionEventArgs.syncObject] = secondEntry.BuildDomain;
+                    dictionary[SelectionLoader.syncObject] = secondEntry.BuildDomain;
                 }
             }
         }
@@ -402,11 +402,11 @@ namespace MivaFen.Inspector
                 thirdEntry = value;
                 if (thirdEntry == null)
                 {
-                    dictionary[SolutionEventArgs.colorToken] = null;
+                    dictionary[SelectionLoader.colorToken] = null;
                 }
                 else
                 {
-                    dictionary[SolutionEventArgs.colorToken] = thirdEntry.BuildDomain;
+                    dictionary[SelectionLoader.colorToken] = thirdEntry.BuildDomain;
                 }
             }
         }
@@ -427,7 +427,7 @@ namespace MivaFen.Inspector
             // The raw bytes are written first and then the stream is replaced by the result of
             // ReplaceConnection. The original buffer is not used after this.
             streamObject.ChangePartition = ToolbarLayout.ReplaceConnection(streamObject.ChangePartition);
-            streamObject[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+            streamObject[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
         }
         internal ConnectionSerializer(ImageCollection streamObject)
         {

@@ -1,8 +1,4 @@
 using System.Windows.Forms;
-using DevExpress.XtraDialogs;
-using MivaFen.Inspector.ControlsAndUserControls;
-using MivaFen.Inspector.Forms;
-using MivaFen.Inspector.Objects;
 
 namespace MivaFen.Inspector;
 

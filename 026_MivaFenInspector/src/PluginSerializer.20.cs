@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using MivaFen.Inspector.MVC;
 
 namespace MivaFen.Inspector
 {

@@ -1,8 +1,5 @@
 namespace MivaFen.Inspector
 {
-  using ActiproSoftware.Text;
-  using ActiproSoftware.Text.Tagging;
-  using ActiproSoftware.Text.Tagging.Implementation;
   using System;
 
   public partial class PluginSerializer : TextFileLoader

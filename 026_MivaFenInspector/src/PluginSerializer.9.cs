@@ -1,12 +1,4 @@
 using Microsoft.Win32;
-using ActiproSoftware.Text.Implementation;
-using ActiproSoftware.Text.Indicators;
-using ActiproSoftware.Text.Parsing;
-using ActiproSoftware.Text;
-using ActiproSoftware.Text.Languages;
-using ActiproSoftware.Text.Reflection;
-using ActiproSoftware.Text.Search;
-using ActiproSoftware.Text.Formatting;
 
 namespace MivaFen.Inspector
 {

@@ -1,5 +1,4 @@
 using MivaFen;
-using Mivoza;
 using System;
 using System.IO.Compression;
 

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 				var sf = new StringFormat();
 				sf.Alignment = StringAlignment.Near;
 				sf.LineAlignment = StringAlignment.Center;
-				e.Graphics.DrawString(string.Format(OSPID.NavigateXmlFile(20482), zoom), SystemFonts.MenuFont, br, t, sf);
+				e.Graphics.DrawString(string.Format(IconConverterContextEditor.NavigateXmlFile(20482), zoom), SystemFonts.MenuFont, br, t, sf);
 			}
 		}
 

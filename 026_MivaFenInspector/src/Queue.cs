@@ -1,10 +1,8 @@
-using DevExpress.Utils.Extensions;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing.Design;
 using System.Resources;
 using System.Windows.Forms;
-using MivaFen.Inspector.Controls;
 
 namespace MivaFen.Inspector
 {

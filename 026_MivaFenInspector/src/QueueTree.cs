@@ -1,8 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using MivaFen.Timeline;
-using MivaFen.Contracts;
 
 namespace MivaFen.Inspector
 {

@@ -2,7 +2,6 @@ using DevExpress.Utils;
 using DevExpress.XtraBars;
 using MivaFen.Inspector.Properties;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
 using System.Collections.Generic;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
@@ -11,14 +10,8 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTreeList;
 using ActiproSoftware.SyntaxEditor;
-using DevExpress.XtraDialogs;
 using System.Windows.Forms;
-using DevExpress.XtraEditors.Drawing;
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraBars.Ribbon;
 using System.Runtime.CompilerServices;
-using DevExpress.XtraGrid.Views.Layout;
-using DevExpress.XtraDialogs.Native;
 
 namespace MivaFen.Inspector
 {

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Threading.Tasks;
 
-using MivaFen.Inspector.Controls;
 
 namespace MivaFen.Inspector
 {

@@ -1,6 +1,5 @@
 namespace MivaFen.Inspector
 {
-    using DevExpress.Utils.Serializing;
 
     /// <summary>
     /// Only the default constructor creates the TextFileScope and adds its entry.

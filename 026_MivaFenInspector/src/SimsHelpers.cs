@@ -1,7 +1,5 @@
 using System.Windows.Forms;
-using ActiproSoftware.Products.SyntaxEditor;
 using MivaFen.Graphics;
-using MivaFen.Graphics.Font;
 
 namespace MivaFen.Inspector
 {

@@ -3,9 +3,7 @@ using System.Globalization;
 using System.Text;
 using System.Xml;
 using MivaFen.Core;
-using MivaFen.Core.IO;
 using MivaFen.Core.Xml;
-using MivaFen.GenericTypes;
 
 namespace MivaFen.Inspector {
     /// <summary>

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
 		public StoreAttribute()
 		{
 			dictionary = new QueueType();
-			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.logMap;
+			dictionary[SelectionLoader.childContainer] = SelectionLoader.logMap;
 		}
 
 		internal StoreAttribute(QueueType dictionary)

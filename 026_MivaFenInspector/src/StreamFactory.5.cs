@@ -1,11 +1,7 @@
 using System.Collections.Generic;
 using MivaFen;
-using MivaFen.Objects;
-using MivaFen.Operations;
 using System.Drawing.Drawing2D;
 using System.Net.Sockets;
-using MivaFen.Filters;
-using MivaFen.AsciiPresentationFilters;
 
 namespace MivaFen.Inspector
 {

@@ -2,7 +2,6 @@ using DevExpress.XtraTreeList;
 using System.Collections;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MivaFen.Inspector.Controls;
 
 namespace MivaFen.Inspector
 {

@@ -34,12 +34,12 @@ using MivaFen;
         {
             if (this.activeAddress != null)
             {
-                for (int i = MivaFen.PaneScopeAspectDesigner.HideSolution(2668123); i < this.activeAddress.Length; i += MivaFen.PaneScopeAspectDesigner.HideSolution(2668159))
+                for (int i = PaneScopeAspectDesigner.HideSolution(2668123); i < this.activeAddress.Length; i += PaneScopeAspectDesigner.HideSolution(2668159))
                 {
-                    float x = (float)(this.activeAddress[i].HideSolution * this.Publish / MivaFen.PaneScopeAspectDesigner.ReduceAspect(2668127));
-                    float y = (float)(this.activeAddress[i].OrderPackage * this.Publish / MivaFen.PaneScopeAspectDesigner.ReduceAspect(2668135));
+                    float x = (float)(this.activeAddress[i].HideSolution * this.Publish / PaneScopeAspectDesigner.ReduceAspect(2668127));
+                    float y = (float)(this.activeAddress[i].OrderPackage * this.Publish / PaneScopeAspectDesigner.ReduceAspect(2668135));
 
-                    graphics.FillRectangle(System.Drawing.Brushes.Red, origin.X + x - MivaFen.PaneScopeAspectDesigner.Publish(2668143), origin.Y + y - MivaFen.PaneScopeAspectDesigner.Publish(2668147), MivaFen.PaneScopeAspectDesigner.Publish(2668151), MivaFen.PaneScopeAspectDesigner.Publish(2668155));
+                    graphics.FillRectangle(System.Drawing.Brushes.Red, origin.X + x - PaneScopeAspectDesigner.Publish(2668143), origin.Y + y - PaneScopeAspectDesigner.Publish(2668147), PaneScopeAspectDesigner.Publish(2668151), PaneScopeAspectDesigner.Publish(2668155));
                 }
             }
         }
@@ -56,20 +56,20 @@ using MivaFen;
             {
                 // Walks the points from last to first, the reverse of the drawing order. Where
                 // squares overlap, the one drawn on top is the one reported.
-                for (int i = this.activeAddress.Length - MivaFen.PaneScopeAspectDesigner.HideSolution(2668163); i >= MivaFen.PaneScopeAspectDesigner.HideSolution(2668231); i -= MivaFen.PaneScopeAspectDesigner.HideSolution(2668227))
+                for (int i = this.activeAddress.Length - PaneScopeAspectDesigner.HideSolution(2668163); i >= PaneScopeAspectDesigner.HideSolution(2668231); i -= PaneScopeAspectDesigner.HideSolution(2668227))
                 {
-                    float x = (float)(this.activeAddress[i].HideSolution * this.Publish / MivaFen.PaneScopeAspectDesigner.ReduceAspect(2668167));
-                    float y = (float)(this.activeAddress[i].OrderPackage * this.Publish / MivaFen.PaneScopeAspectDesigner.ReduceAspect(2668175));
+                    float x = (float)(this.activeAddress[i].HideSolution * this.Publish / PaneScopeAspectDesigner.ReduceAspect(2668167));
+                    float y = (float)(this.activeAddress[i].OrderPackage * this.Publish / PaneScopeAspectDesigner.ReduceAspect(2668175));
 
                     // The bounds are inclusive on both sides, so a pointer exactly on a square's
                     // edge counts as a hit.
-                    if (location.X >= origin.X + x - MivaFen.PaneScopeAspectDesigner.Publish(2668183) && location.X <= origin.X + x + MivaFen.PaneScopeAspectDesigner.Publish(2668187) && location.Y >= origin.Y + y - MivaFen.PaneScopeAspectDesigner.Publish(2668191) && location.Y <= origin.Y + y + MivaFen.PaneScopeAspectDesigner.Publish(2668195))
+                    if (location.X >= origin.X + x - PaneScopeAspectDesigner.Publish(2668183) && location.X <= origin.X + x + PaneScopeAspectDesigner.Publish(2668187) && location.Y >= origin.Y + y - PaneScopeAspectDesigner.Publish(2668191) && location.Y <= origin.Y + y + PaneScopeAspectDesigner.Publish(2668195))
                     {
-                        MivaFen.OutlineStack converted = converter.ExitStub(this.activeAddress[i]);
+                        OutlineStack converted = converter.ExitStub(this.activeAddress[i]);
 
                         // The converted coordinates come from converter, and the raw page
                         // coordinates come from the point itself.
-                        text = string.Format(MivaFen.ImageOptionsAspectDesigner.BuildDomain(702635), converted.HideSolution, converted.OrderPackage, this.activeAddress[i].HideSolution, this.activeAddress[i].OrderPackage);
+                        text = string.Format(ImageOptionsAspectDesigner.BuildDomain(702635), converted.HideSolution, converted.OrderPackage, this.activeAddress[i].HideSolution, this.activeAddress[i].OrderPackage);
 
                         break;
                     }

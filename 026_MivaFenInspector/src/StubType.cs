@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Globalization;
-using MivaFen.Core.Content;
 using MivaFen.Core.Xml;
 
 namespace MivaFen.Inspector

@@ -1,8 +1,6 @@
 using MivaFen;
 using MivaFen.Core;
 using MivaFen.Core.Xml;
-using MivaFen.Tagged;
-using Security;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

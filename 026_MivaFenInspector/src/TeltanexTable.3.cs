@@ -1,8 +1,6 @@
 using DevExpress.XtraBars;
 using MivaFen.Inspector.Properties;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
-using DevExpress.XtraEditors.Popup;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.Utils.Menu;
@@ -10,15 +8,9 @@ using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
 using DevExpress.XtraTreeList;
 using ActiproSoftware.SyntaxEditor;
-using DevExpress.XtraDialogs;
 using System.Windows.Forms;
-using DevExpress.XtraEditors.Drawing;
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraBars.Ribbon;
 using System.Runtime.CompilerServices;
-using DevExpress.XtraGrid.Views.Layout;
 using DevExpress.Skins;
-using DevExpress.XtraDialogs.Native;
 
 
 namespace MivaFen.Inspector

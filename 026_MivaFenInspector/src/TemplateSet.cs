@@ -1,5 +1,4 @@
 using DevExpress.XtraBars;
-using DevExpress.XtraDialogs;
 
 namespace MivaFen.Inspector
 {

@@ -1,7 +1,6 @@
 namespace MivaFen.Inspector
 {
     using System.Collections.Generic;
-    using MivaFen.IO;
 
     /// <summary>
     /// Represents the collection of the PDF content stream operators.

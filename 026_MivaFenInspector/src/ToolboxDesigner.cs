@@ -1,7 +1,6 @@
 namespace MivaFen.Inspector
 {
     using MivaFen.Graphics;
-    using MivaFen.IO;
 
     /// <summary>
     /// Represents the base class for the content stream operator parameter.

@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using MivaFen.Timeline;
-using MivaFen.Contracts;
 
 namespace MivaFen.Inspector
 {

@@ -3,15 +3,10 @@ using System.Windows.Forms;
 using System.IO;
 
 using MivaFen;
-using MivaFen.Internal;
 using MivaFen.Graphics;
 using MivaFen.Graphics.Fonts;
 using MivaFen.Graphics.Text;
-using MivaFen.Graphics.Drawing;
-using MivaFen.Graphics.Images;
 using MivaFen.Graphics.Operators;
-using MivaFen.Elements;
-using MivaFen.Elements.Primitives;
 
 namespace MivaFen.Inspector
 {

@@ -81,7 +81,7 @@ using MivaFen;
         private VectorInfo currentLog;
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-        private MivaFen.QueueType cancelCache;
+        private QueueType cancelCache;
 
         private DeploymentResolver currentFont;
 
@@ -100,53 +100,53 @@ using MivaFen;
         {
             // JoinFile starts as a fresh ProjectLayout. Each VectorLoader therefore owns its own
             // instance from the start.
-            this.firstContainer = new TreeNodeSite(MivaFen.ImageOptionsAspectDesigner.BuildDomain(698989), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699006), new MivaFen.ProjectLayout());
-            this.activeAddress = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699013), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699052), MivaFen.SolutionEventArgs.handlerPosition);
-            this.userDataDisposed = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699081), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699124), MivaFen.SolutionEventArgs.handlerPosition);
-            this.currentNode = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699157), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699186), new MivaFen.QueueOptions(new MivaFen.WindowLoader[] { new MivaFen.ConnectionLayout(MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667515)) }));
-            this.addressSet = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699205), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699238), new MivaFen.QueueOptions(new MivaFen.WindowLoader[] { new MivaFen.ConnectionLayout(MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667531)) }));
-            this.queryHeader = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699261), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699298), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667539));
+            this.firstContainer = new TreeNodeSite(ImageOptionsAspectDesigner.BuildDomain(698989), ImageOptionsAspectDesigner.BuildDomain(699006), new ProjectLayout());
+            this.activeAddress = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699013), ImageOptionsAspectDesigner.BuildDomain(699052), SelectionLoader.handlerPosition);
+            this.userDataDisposed = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699081), ImageOptionsAspectDesigner.BuildDomain(699124), SelectionLoader.handlerPosition);
+            this.currentNode = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699157), ImageOptionsAspectDesigner.BuildDomain(699186), new QueueOptions(new WindowLoader[] { new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2667515)) }));
+            this.addressSet = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699205), ImageOptionsAspectDesigner.BuildDomain(699238), new QueueOptions(new WindowLoader[] { new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2667531)) }));
+            this.queryHeader = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699261), ImageOptionsAspectDesigner.BuildDomain(699298), PaneScopeAspectDesigner.ReduceAspect(2667539));
             // The stored default is boxed as System.Enum. The DisablePane getter casts it back to
             // StoreService, so the value stored here must stay a StoreService.
-            this.addressMap = new MethoselneNoer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699317), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699350), (System.Enum)(StoreService)MivaFen.PaneScopeAspectDesigner.HideSolution(2667547));
+            this.addressMap = new MethoselneNoer(ImageOptionsAspectDesigner.BuildDomain(699317), ImageOptionsAspectDesigner.BuildDomain(699350), (System.Enum)(StoreService)PaneScopeAspectDesigner.HideSolution(2667547));
             // The default must stay a WindowSettings, because the CopyAddin getter casts to that
             // type and would throw on any other enum.
-            this.timer = new MethoselneNoer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699365), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699400), (System.Enum)(WindowSettings)MivaFen.PaneScopeAspectDesigner.HideSolution(2667551));
-            this.managerInstance = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699417), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699456), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667555));
-            this.previousContainer = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699477), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699512), null);
-            this.generatorCache = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699531), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699566), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667563));
-            this.userDataID = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699585), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699636), MivaFen.SolutionEventArgs.variableToken);
-            this.handler = new OutlineSerializer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699667), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699712), MivaFen.PaneScopeAspectDesigner.HideSolution(2667571) != 0);
-            this.lockAvailable = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699745), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699776), MivaFen.SolutionEventArgs.activeAddress);
-            this.lastColor = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699795), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699830), null);
-            this.managerLength = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699847), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699894), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667575));
-            this.valuesPosition = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(699929), MivaFen.ImageOptionsAspectDesigner.BuildDomain(699980), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667583));
-            this.nameSet = new OutlineSerializer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700019), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700060), MivaFen.PaneScopeAspectDesigner.HideSolution(2667591) != 0);
-            this.outputLength = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700087), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700168), MivaFen.SolutionEventArgs.rootValues);
-            this.colorMap = new OutlineSerializer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700213), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700252), MivaFen.PaneScopeAspectDesigner.HideSolution(2667595) != 0);
-            this.parentFont = new OutlineSerializer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700279), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700322), MivaFen.PaneScopeAspectDesigner.HideSolution(2667599) != 0);
-            this.colorSet = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700353), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700394), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667603));
-            this.queryMap = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700421), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700464), null);
-            this.lastTimer = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700495), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700542), null);
-            this.versionToken = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700575), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700624), null);
-            this.reasonInstance = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700659), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700712), null);
-            this.userDataCount = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700749), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700794), null);
-            this.reasonHeader = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700827), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700876), null);
-            this.childId = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700911), MivaFen.ImageOptionsAspectDesigner.BuildDomain(700940), null);
-            this.variableInstance = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(700957), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701000), null);
-            this.log = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701029), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701082), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667611));
-            this.rootUserData = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701117), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701168), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667619));
-            this.timerID = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701207), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701250), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667627));
-            this.lockDisposed = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701283), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701316), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667635));
-            this.generatorCollection = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701339), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701392), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667643));
-            this.containerHandle = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701435), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701468), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667651));
-            this.currentLog = new VectorInfo(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701491), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701518), null);
-            this.currentFont = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701535), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701570), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667659));
+            this.timer = new MethoselneNoer(ImageOptionsAspectDesigner.BuildDomain(699365), ImageOptionsAspectDesigner.BuildDomain(699400), (System.Enum)(WindowSettings)PaneScopeAspectDesigner.HideSolution(2667551));
+            this.managerInstance = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699417), ImageOptionsAspectDesigner.BuildDomain(699456), PaneScopeAspectDesigner.ReduceAspect(2667555));
+            this.previousContainer = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699477), ImageOptionsAspectDesigner.BuildDomain(699512), null);
+            this.generatorCache = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699531), ImageOptionsAspectDesigner.BuildDomain(699566), PaneScopeAspectDesigner.ReduceAspect(2667563));
+            this.userDataID = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699585), ImageOptionsAspectDesigner.BuildDomain(699636), SelectionLoader.variableToken);
+            this.handler = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(699667), ImageOptionsAspectDesigner.BuildDomain(699712), PaneScopeAspectDesigner.HideSolution(2667571) != 0);
+            this.lockAvailable = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699745), ImageOptionsAspectDesigner.BuildDomain(699776), SelectionLoader.activeAddress);
+            this.lastColor = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699795), ImageOptionsAspectDesigner.BuildDomain(699830), null);
+            this.managerLength = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699847), ImageOptionsAspectDesigner.BuildDomain(699894), PaneScopeAspectDesigner.ReduceAspect(2667575));
+            this.valuesPosition = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699929), ImageOptionsAspectDesigner.BuildDomain(699980), PaneScopeAspectDesigner.ReduceAspect(2667583));
+            this.nameSet = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700019), ImageOptionsAspectDesigner.BuildDomain(700060), PaneScopeAspectDesigner.HideSolution(2667591) != 0);
+            this.outputLength = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700087), ImageOptionsAspectDesigner.BuildDomain(700168), SelectionLoader.rootValues);
+            this.colorMap = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700213), ImageOptionsAspectDesigner.BuildDomain(700252), PaneScopeAspectDesigner.HideSolution(2667595) != 0);
+            this.parentFont = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700279), ImageOptionsAspectDesigner.BuildDomain(700322), PaneScopeAspectDesigner.HideSolution(2667599) != 0);
+            this.colorSet = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(700353), ImageOptionsAspectDesigner.BuildDomain(700394), PaneScopeAspectDesigner.ReduceAspect(2667603));
+            this.queryMap = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700421), ImageOptionsAspectDesigner.BuildDomain(700464), null);
+            this.lastTimer = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700495), ImageOptionsAspectDesigner.BuildDomain(700542), null);
+            this.versionToken = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700575), ImageOptionsAspectDesigner.BuildDomain(700624), null);
+            this.reasonInstance = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700659), ImageOptionsAspectDesigner.BuildDomain(700712), null);
+            this.userDataCount = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700749), ImageOptionsAspectDesigner.BuildDomain(700794), null);
+            this.reasonHeader = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700827), ImageOptionsAspectDesigner.BuildDomain(700876), null);
+            this.childId = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700911), ImageOptionsAspectDesigner.BuildDomain(700940), null);
+            this.variableInstance = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700957), ImageOptionsAspectDesigner.BuildDomain(701000), null);
+            this.log = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701029), ImageOptionsAspectDesigner.BuildDomain(701082), PaneScopeAspectDesigner.ReduceAspect(2667611));
+            this.rootUserData = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701117), ImageOptionsAspectDesigner.BuildDomain(701168), PaneScopeAspectDesigner.ReduceAspect(2667619));
+            this.timerID = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701207), ImageOptionsAspectDesigner.BuildDomain(701250), PaneScopeAspectDesigner.ReduceAspect(2667627));
+            this.lockDisposed = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701283), ImageOptionsAspectDesigner.BuildDomain(701316), PaneScopeAspectDesigner.ReduceAspect(2667635));
+            this.generatorCollection = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701339), ImageOptionsAspectDesigner.BuildDomain(701392), PaneScopeAspectDesigner.ReduceAspect(2667643));
+            this.containerHandle = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701435), ImageOptionsAspectDesigner.BuildDomain(701468), PaneScopeAspectDesigner.ReduceAspect(2667651));
+            this.currentLog = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(701491), ImageOptionsAspectDesigner.BuildDomain(701518), null);
+            this.currentFont = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701535), ImageOptionsAspectDesigner.BuildDomain(701570), PaneScopeAspectDesigner.ReduceAspect(2667659));
             // The default must stay a ConfigEventArgs, because the DeleteDisk getter casts to that
             // type.
-            this.nextData = new MethoselneNoer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701595), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701640), (System.Enum)(ConfigEventArgs)MivaFen.PaneScopeAspectDesigner.HideSolution(2667667));
-            this.previousLock = new DeploymentResolver(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701675), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701702), MivaFen.PaneScopeAspectDesigner.ReduceAspect(2667671));
-            this.previousNode = new OutlineSerializer(MivaFen.ImageOptionsAspectDesigner.BuildDomain(701719), MivaFen.ImageOptionsAspectDesigner.BuildDomain(701756), MivaFen.PaneScopeAspectDesigner.HideSolution(2667679) != 0);
+            this.nextData = new MethoselneNoer(ImageOptionsAspectDesigner.BuildDomain(701595), ImageOptionsAspectDesigner.BuildDomain(701640), (System.Enum)(ConfigEventArgs)PaneScopeAspectDesigner.HideSolution(2667667));
+            this.previousLock = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(701675), ImageOptionsAspectDesigner.BuildDomain(701702), PaneScopeAspectDesigner.ReduceAspect(2667671));
+            this.previousNode = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(701719), ImageOptionsAspectDesigner.BuildDomain(701756), PaneScopeAspectDesigner.HideSolution(2667679) != 0);
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ using MivaFen;
             // reference. Every other property below is assigned directly, so reference-typed
             // values such as ImageList, QueueOptions and WindowLoader are shared between source
             // and copy.
-            this.JoinFile = new MivaFen.ProjectLayout(source.JoinFile);
+            this.JoinFile = new ProjectLayout(source.JoinFile);
             this.SaveActivator = source.SaveActivator;
             this.HideTreeNode = source.HideTreeNode;
             this.DeployRegistry = source.DeployRegistry;
@@ -207,19 +207,19 @@ using MivaFen;
         /// Every property below only forwards to the value held by its item field. Changing a
         /// property therefore changes what that item reports in the tree.
         /// </summary>
-        internal MivaFen.ProjectLayout JoinFile
+        internal ProjectLayout JoinFile
         {
             get { return this.firstContainer.UncheckEmulator; }
             set { this.firstContainer.UncheckEmulator = value; }
         }
 
-        internal MivaFen.WindowLoader SaveActivator
+        internal WindowLoader SaveActivator
         {
             get { return this.activeAddress.DetachControl; }
             set { this.activeAddress.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader HideTreeNode
+        internal WindowLoader HideTreeNode
         {
             get { return this.userDataDisposed.DetachControl; }
             set { this.userDataDisposed.DetachControl = value; }
@@ -229,15 +229,15 @@ using MivaFen;
         /// "as" returns null when the item holds a WindowLoader that is not a QueueOptions, instead
         /// of throwing.
         /// </summary>
-        internal MivaFen.QueueOptions DeployRegistry
+        internal QueueOptions DeployRegistry
         {
-            get { return this.currentNode.DetachControl as MivaFen.QueueOptions; }
+            get { return this.currentNode.DetachControl as QueueOptions; }
             set { this.currentNode.DetachControl = value; }
         }
 
-        internal MivaFen.QueueOptions CleanPage
+        internal QueueOptions CleanPage
         {
-            get { return this.addressSet.DetachControl as MivaFen.QueueOptions; }
+            get { return this.addressSet.DetachControl as QueueOptions; }
             set { this.addressSet.DetachControl = value; }
         }
 
@@ -251,15 +251,15 @@ using MivaFen;
         /// A direct cast, so a stored value of any other enum type throws InvalidCastException
         /// here.
         /// </summary>
-        internal MivaFen.StoreService DisablePane
+        internal StoreService DisablePane
         {
-            get { return (MivaFen.StoreService)this.addressMap.CleanEditor; }
+            get { return (StoreService)this.addressMap.CleanEditor; }
             set { this.addressMap.CleanEditor = value; }
         }
 
-        internal MivaFen.WindowSettings CopyAddin
+        internal WindowSettings CopyAddin
         {
-            get { return (MivaFen.WindowSettings)this.timer.CleanEditor; }
+            get { return (WindowSettings)this.timer.CleanEditor; }
             set { this.timer.CleanEditor = value; }
         }
 
@@ -269,9 +269,9 @@ using MivaFen;
             set { this.managerInstance.FormatPackage = value; }
         }
 
-        internal MivaFen.QueueOptions DisposeDirectory
+        internal QueueOptions DisposeDirectory
         {
-            get { return this.previousContainer.DetachControl as MivaFen.QueueOptions; }
+            get { return this.previousContainer.DetachControl as QueueOptions; }
             set { this.previousContainer.DetachControl = value; }
         }
 
@@ -302,7 +302,7 @@ using MivaFen;
             set { this.lockAvailable.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader RemoveToolbar
+        internal WindowLoader RemoveToolbar
         {
             get { return this.lastColor.DetachControl; }
             set { this.lastColor.DetachControl = value; }
@@ -354,51 +354,51 @@ using MivaFen;
             set { this.colorSet.FormatPackage = value; }
         }
 
-        internal MivaFen.WindowLoader FindQueue
+        internal WindowLoader FindQueue
         {
             get { return this.queryMap.DetachControl; }
             set { this.queryMap.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader IncreaseDevice
+        internal WindowLoader IncreaseDevice
         {
             get { return this.lastTimer.DetachControl; }
             set { this.lastTimer.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader DisableAspect
+        internal WindowLoader DisableAspect
         {
             get { return this.versionToken.DetachControl; }
             set { this.versionToken.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader ChangeVector
+        internal WindowLoader ChangeVector
         {
             get { return this.reasonInstance.DetachControl; }
             set { this.reasonInstance.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader DisconnectDirectory
+        internal WindowLoader DisconnectDirectory
         {
             get { return this.userDataCount.DetachControl; }
             set { this.userDataCount.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader ReplaceServer
+        internal WindowLoader ReplaceServer
         {
             get { return this.reasonHeader.DetachControl; }
             set { this.reasonHeader.DetachControl = value; }
         }
 
-        internal MivaFen.WindowLoader HidePartition
+        internal WindowLoader HidePartition
         {
             get { return this.childId.DetachControl; }
             set { this.childId.DetachControl = value; }
         }
 
-        internal MivaFen.QueueOptions UpdatePage
+        internal QueueOptions UpdatePage
         {
-            get { return this.variableInstance.DetachControl as MivaFen.QueueOptions; }
+            get { return this.variableInstance.DetachControl as QueueOptions; }
             set { this.variableInstance.DetachControl = value; }
         }
 
@@ -448,7 +448,7 @@ using MivaFen;
         /// Unlike the other properties, this one is a plain field with no item behind it.
         /// CloneMethod never adds it to the tree.
         /// </summary>
-        internal MivaFen.QueueType TextFontDictionary
+        internal QueueType TextFontDictionary
         {
             get => this.cancelCache;
             set => this.cancelCache = value;
@@ -463,7 +463,7 @@ using MivaFen;
         /// <summary>
         /// A direct cast that throws if the item holds an enum of another type.
         /// </summary>
-        internal MivaFen.ConfigEventArgs DeleteDisk
+        internal ConfigEventArgs DeleteDisk
         {
             get { return (ConfigEventArgs)this.nextData.CleanEditor; }
             set { this.nextData.CleanEditor = value; }

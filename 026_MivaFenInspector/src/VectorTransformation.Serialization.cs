@@ -1,6 +1,5 @@
 using System;
 
-using MivaFen.Elements.Primitives;
 
 namespace MivaFen.Inspector
 {

@@ -1,7 +1,5 @@
 using System;
 using MivaFen;
-using MivaFen.Elements;
-using MivaFen.Elements.Primitives;
 using MivaFen.Graphics.Operators;
 
 namespace MivaFen.Inspector

@@ -1,7 +1,6 @@
 namespace MivaFen.Inspector
 {
     using MivaFen.Graphics;
-    using MivaFen.IO;
 
     /// <summary>
     /// Represents the PDF content stream operator context.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using MivaFen.Graphics.Functions;
 using MivaFen.Graphics.Operators;
 using DevExpress.XtraTreeList;
 using DevExpress.XtraTreeList.Nodes;

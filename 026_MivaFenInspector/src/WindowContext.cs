@@ -1,4 +1,3 @@
-using MivaFen.Inspector.Resources;
 
 namespace MivaFen.Inspector
 {

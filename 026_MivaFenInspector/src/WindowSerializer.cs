@@ -1,7 +1,6 @@
 using System;
 using MivaFen.Core;
 using MivaFen.Core.Xml;
-using MivaFen.Inspector.Features.Structure;
 
 namespace MivaFen.Inspector
 {

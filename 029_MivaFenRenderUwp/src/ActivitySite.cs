@@ -1,8 +1,8 @@
 namespace MivaFen.Render.Uwp
 {
-    class ActivitySite
+    class NodeEditor
     {
-        StoreOptions storeOptions;
+        ReferenceScope storeOptions;
         bool deploymentFlag;
         bool uncheckFlag;
         bool menuItemFlag;
@@ -10,7 +10,7 @@ namespace MivaFen.Render.Uwp
         bool templateFlag;
         MivaFen.Rendering.Core.BoundingBox[] lineBoxes;
         int[] editorIndices;
-        internal StoreOptions GenerateTreeNode { get => storeOptions; set => storeOptions = value; }
+        internal ReferenceScope Allocate { get => storeOptions; set => storeOptions = value; }
         internal bool PrintDeployment { get => deploymentFlag; set => deploymentFlag = value; }
         internal bool UncheckOptions { get => uncheckFlag; set => uncheckFlag = value; }
         internal bool InsertMenuItem { get => menuItemFlag; set => menuItemFlag = value; }
@@ -31,12 +31,12 @@ namespace MivaFen.Render.Uwp
             matrix.TransformPoints(points);
             return points;
         }
-        internal static ActivitySite RegisterMenu(System.IO.Stream stream, string firstText, string secondText, int number, bool templateFlag, bool firstOption, bool secondOption)
+        internal static NodeEditor UncheckAssembly(System.IO.Stream stream, string firstText, string secondText, int number, bool templateFlag, bool firstOption, bool secondOption)
         {
-            var site = new ActivitySite();
+            var site = new NodeEditor();
             try
             {
-                site.GenerateTreeNode = StoreOptions.IncreasePackage(stream, firstText, secondText, number, firstOption, secondOption);
+                site.Allocate = ReferenceScope.ViewProcess(stream, firstText, secondText, number, firstOption, secondOption);
             }
             catch { }
             // Set after the try block, so this flag is kept even when opening fails.

@@ -40,7 +40,7 @@ namespace MivaFen.Render.Uwp
 
     private PackageToken strokePath;
 
-    private PdfFillMode fillMode = PdfFillMode.Winding;
+    private PdfFillMode fillMode = PdfFillMode.NonZeroWinding;
     private int startX = 0;
     private int startY = 0;
     private int moveX;
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Uwp
     {
       this.syncObjectInitialized.ShowPlugin();
 
-      this.fillMode = PdfFillMode.Winding;
+      this.fillMode = PdfFillMode.NonZeroWinding;
       this.startX = 0;
       this.startY = 0;
       this.state = PathState.Start;

@@ -148,7 +148,7 @@ namespace MivaFen.Render.Uwp
 				// With both the flag and even-odd set, Flags ends as 3.
 				pdfRenderNode.Flags++;
 			}
-			if (fillMode == PdfFillMode.EvenOddRule)
+			if (fillMode == PdfFillMode.EvenOdd)
 			{
 				pdfRenderNode.Flags += 2u;
 			}
@@ -173,7 +173,7 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.Flags = 0u;
 			// Flags bits: 1 marks the flag or clip level, 2 marks the even-odd rule; the fill and
 			// clip records share this layout.
-			if (fillMode == PdfFillMode.EvenOddRule)
+			if (fillMode == PdfFillMode.EvenOdd)
 			{
 				pdfRenderNode.Flags += 2u;
 			}

@@ -342,7 +342,7 @@ internal class DeviceInvoker
         }
         catch(PdfInvalidPageContentException)
         {
-            if(settings.ErrorHandling == PdfRenderingErrorHandling.None || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+            if(settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
             {
                 throw;
             }
@@ -776,7 +776,7 @@ internal class DeviceInvoker
                 // formMatrix is read back from formState after the save, because the device may
                 // have changed the CTM while saving.
                 formMatrix = formState.CTM;
-                ClipPath(bboxPath, formState, PdfFillMode.Clip, false);
+                ClipPath(bboxPath, formState, PdfFillMode.NonZeroWinding, false);
                 EditorInvoker parser = new EditorInvoker(formState, globalCache, renderingId, errors, this.workBuffer, this.graphicPath, layerRenderTarget, layerConfiguration, this.concurrentRendering, this.threadCount);
                 parser.SaveGroup = errorHandling;
                 parser.activeNode = fontSubstitution;
@@ -790,7 +790,7 @@ internal class DeviceInvoker
                 }
                 catch(PdfInvalidPageContentException)
                 {
-                    if(errorHandling == PdfRenderingErrorHandling.None || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                    if(errorHandling == PdfRenderingErrorHandling.ThrowException || errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                     {
                         throw;
                     }
@@ -1020,14 +1020,14 @@ internal class DeviceInvoker
             glyphMatrix.TY = state.QuoteMenuItem[i].Y;
             if(state.QuoteMenuItem[i].VectorGlyph != (GlyphVector)null)
             {
-                for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.UnregisterClient.Count; j++)
+                for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.Paths.Count; j++)
                 {
                     this.graphicPath.RebuildAssembly(glyphMatrix.TX, glyphMatrix.TY);
                     // Only the points added for this glyph, from pointsCount onward, are
                     // transformed by the glyph matrix. Points from earlier glyphs keep their own
                     // placement.
                     pointsCount = this.graphicPath.PointsCount;
-                    this.graphicPath.RebuildActivity(state.QuoteMenuItem[i].VectorGlyph.UnregisterClient[j]);
+                    this.graphicPath.RebuildActivity(state.QuoteMenuItem[i].VectorGlyph.Paths[j]);
                     this.graphicPath.Allocate(glyphMatrix, pointsCount);
                     this.graphicPath.RegisterView();
                 }
@@ -1037,9 +1037,9 @@ internal class DeviceInvoker
         this.graphicPath.ReduceComponent();
         // A clip collected by earlier clip-only text is applied once text in another mode arrives,
         // and then cleared.
-        if(state.TextRenderingMode != PdfTextRenderingMode.Clip && state.BuildStore != (ExtensibleGraphicPath)null)
+        if(state.TextRenderingMode != PdfTextRenderingMode.ClipText && state.BuildStore != (ExtensibleGraphicPath)null)
         {
-            ClipPath(state.BuildStore, state, PdfFillMode.Clip, false);
+            ClipPath(state.BuildStore, state, PdfFillMode.NonZeroWinding, false);
             state.BuildStore = null;
         }
 
@@ -1051,32 +1051,32 @@ internal class DeviceInvoker
 
         switch(state.TextRenderingMode)
         {
-            case PdfTextRenderingMode.Fill:
-                FillPath(this.graphicPath, state, PdfFillMode.Clip, true);
+            case PdfTextRenderingMode.FillText:
+                FillPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 break;
-            case PdfTextRenderingMode.Stroke:
+            case PdfTextRenderingMode.StrokeText:
                 StrokePath(this.graphicPath, state, true);
                 break;
-            case PdfTextRenderingMode.FillStroke:
-                FillPath(this.graphicPath, state, PdfFillMode.Clip, true);
+            case PdfTextRenderingMode.FillStrokeText:
+                FillPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 StrokePath(this.graphicPath, state, true);
                 break;
-            case PdfTextRenderingMode.FillClip:
-                FillPath(this.graphicPath, state, PdfFillMode.Clip, true);
-                ClipPath(this.graphicPath, state, PdfFillMode.Clip, true);
+            case PdfTextRenderingMode.FillAndClipText:
+                FillPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
+                ClipPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 break;
-            case PdfTextRenderingMode.StrokeClip:
+            case PdfTextRenderingMode.StrokeAndClipText:
                 StrokePath(this.graphicPath, state, true);
-                ClipPath(this.graphicPath, state, PdfFillMode.Clip, true);
+                ClipPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 break;
-            case PdfTextRenderingMode.FillStrokeClip:
-                FillPath(this.graphicPath, state, PdfFillMode.Clip, true);
+            case PdfTextRenderingMode.FillStrokeAndClipText:
+                FillPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 StrokePath(this.graphicPath, state, true);
-                ClipPath(this.graphicPath, state, PdfFillMode.Clip, true);
+                ClipPath(this.graphicPath, state, PdfFillMode.NonZeroWinding, true);
                 break;
             // Clip-only text does not paint. Its outlines are added to BuildStore and become a
             // clip later.
-            case PdfTextRenderingMode.Clip:
+            case PdfTextRenderingMode.ClipText:
                 if(state.BuildStore != (ExtensibleGraphicPath)null)
                 {
                     state.BuildStore.RebuildActivity(this.graphicPath);

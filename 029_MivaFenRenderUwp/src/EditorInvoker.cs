@@ -219,7 +219,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Layer tracking runs only when a render target is set. Otherwise childContainer
 				// stays true and everything is drawn.
-				if (firstOptions != PdfLayerRenderTarget.None)
+				if (firstOptions != PdfLayerRenderTarget.AllContent)
 				{
 					bool flag = true;
 					// Only "/OC <name>" sequences are checked against layers. Any other BDC pushes
@@ -248,7 +248,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
 			{
-				if (firstOptions != PdfLayerRenderTarget.None)
+				if (firstOptions != PdfLayerRenderTarget.AllContent)
 				{
 					// BMC has no layer of its own. It inherits the current level's visibility so
 					// that its EMC pops a value that pairs with it.
@@ -256,7 +256,7 @@ namespace MivaFen.Render.Uwp
 					userDataAvailable.Push(flag2);
 				}
 			}
-			else if (op == PdfContentStreamOperatorType.EndMarkedContent && firstOptions != PdfLayerRenderTarget.None)
+			else if (op == PdfContentStreamOperatorType.EndMarkedContent && firstOptions != PdfLayerRenderTarget.AllContent)
 			{
 				// An unbalanced EMC on an empty stack is tolerated, and visibility falls back to
 				// true.
@@ -577,7 +577,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -590,7 +590,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					linePosition.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -604,7 +604,7 @@ namespace MivaFen.Render.Uwp
 				if (childContainer)
 				{
 					categoryCollection.RegisterView();
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -618,7 +618,7 @@ namespace MivaFen.Render.Uwp
 				if (childContainer)
 				{
 					categoryCollection.RegisterView();
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -631,7 +631,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Winding, false);
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.NonZeroWinding, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -644,7 +644,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (childContainer)
 				{
-					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.Alternate, false);
+					childPropStore.Invoke(categoryCollection, (PdfRenderingGraphicsState)graphicsState.Peek(), PdfFillMode.EvenOdd, false);
 					if (nextVersion != null)
 					{
 						nodeCollection.Invoke(nextVersion, (PdfRenderingGraphicsState)graphicsState.Peek(), childUri, false);
@@ -666,7 +666,7 @@ namespace MivaFen.Render.Uwp
 				// The clip is only recorded here. It is applied by the next painting or n
 				// operator, after the path itself is painted, and cleared once used.
 				nextVersion = categoryCollection;
-				childUri = PdfFillMode.Winding;
+				childUri = PdfFillMode.NonZeroWinding;
 			}
 			else if (op == PdfContentStreamOperatorType.SetClipEvenOdd)
 			{
@@ -676,7 +676,7 @@ namespace MivaFen.Render.Uwp
 					return;
 				}
 				nextVersion = categoryCollection;
-				childUri = PdfFillMode.Alternate;
+				childUri = PdfFillMode.EvenOdd;
 			}
 			else if (op == PdfContentStreamOperatorType.SetShading)
 			{
@@ -866,7 +866,7 @@ namespace MivaFen.Render.Uwp
 				PdfRenderingGraphicsState textState2 = (PdfRenderingGraphicsState)graphicsState.Peek();
 				if (textState2.BuildStore != null)
 				{
-					nodeCollection.Invoke(textState2.BuildStore, textState2, PdfFillMode.Winding, true);
+					nodeCollection.Invoke(textState2.BuildStore, textState2, PdfFillMode.NonZeroWinding, true);
 					textState2.BuildStore = null;
 				}
 			}
@@ -1446,7 +1446,7 @@ namespace MivaFen.Render.Uwp
 
 		private bool ProcessTreeNode(PdfCosDictionary group, PdfLayerRenderTarget target)
 		{
-			if (target == PdfLayerRenderTarget.None)
+			if (target == PdfLayerRenderTarget.AllContent)
 			{
 				return true;
 			}

@@ -106,16 +106,16 @@ namespace MivaFen.Render.Uwp
             {
                 if (pathInstance.Mappings.ContainsKey("/Default;forcesubstitution"))
                 {
-                    if (!pathInstance.EnableClient.ContainsKey("/Default;forcesubstitution"))
+                    if (!pathInstance.FontCache.ContainsKey("/Default;forcesubstitution"))
                     {
                         HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings["/Default;forcesubstitution"],
                             false,
                             currentData);
 
-                        pathInstance.EnableClient["/Default;forcesubstitution"] = versionID;
+                        pathInstance.FontCache["/Default;forcesubstitution"] = versionID;
                     }
 
-                    versionID.PublishReference = pathInstance.EnableClient["/Default;forcesubstitution"].PublishReference;
+                    versionID.PublishReference = pathInstance.FontCache["/Default;forcesubstitution"].PublishReference;
 
                     versionID.CloneProcess = false;
                     resolved = true;
@@ -126,15 +126,15 @@ namespace MivaFen.Render.Uwp
             {
                 if (pathInstance.Mappings.ContainsKey(colorInitialized + ";forcesubstitution"))
                 {
-                    if (!pathInstance.EnableClient.ContainsKey(colorInitialized + ";forcesubstitution"))
+                    if (!pathInstance.FontCache.ContainsKey(colorInitialized + ";forcesubstitution"))
                     {
                         var result = HideRegistry(versionID, fontName, reasonHeader,
                             pathInstance.Mappings[colorInitialized + ";forcesubstitution"], false, currentData);
 
-                        pathInstance.EnableClient[colorInitialized + ";forcesubstitution"] = versionID;
+                        pathInstance.FontCache[colorInitialized + ";forcesubstitution"] = versionID;
                     }
 
-                    versionID.PublishReference = pathInstance.EnableClient[colorInitialized + ";forcesubstitution"].PublishReference;
+                    versionID.PublishReference = pathInstance.FontCache[colorInitialized + ";forcesubstitution"].PublishReference;
 
                     versionID.CloneProcess = false;
                     resolved = true;
@@ -153,14 +153,14 @@ namespace MivaFen.Render.Uwp
                     {
                         if (pathInstance.Mappings.ContainsKey(colorInitialized))
                         {
-                            if (!pathInstance.EnableClient.ContainsKey(colorInitialized))
+                            if (!pathInstance.FontCache.ContainsKey(colorInitialized))
                             {
                                 var result = HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings[colorInitialized], false, currentData);
 
-                                pathInstance.EnableClient[colorInitialized] = versionID;
+                                pathInstance.FontCache[colorInitialized] = versionID;
                             }
 
-                            versionID.PublishReference = pathInstance.EnableClient[colorInitialized].PublishReference;
+                            versionID.PublishReference = pathInstance.FontCache[colorInitialized].PublishReference;
 
                             versionID.CloneProcess = false;
                             resolved = true;
@@ -171,15 +171,15 @@ namespace MivaFen.Render.Uwp
                     {
                         if (pathInstance.Mappings.ContainsKey("/Default"))
                         {
-                            if (!pathInstance.EnableClient.ContainsKey("/Default"))
+                            if (!pathInstance.FontCache.ContainsKey("/Default"))
                             {
                                 var result = HideRegistry(versionID, fontName, reasonHeader, pathInstance.Mappings["/Default"], false,
                                     currentData);
 
-                                pathInstance.EnableClient["/Default"] = versionID;
+                                pathInstance.FontCache["/Default"] = versionID;
                             }
 
-                            versionID.PublishReference = pathInstance.EnableClient["/Default"].PublishReference;
+                            versionID.PublishReference = pathInstance.FontCache["/Default"].PublishReference;
 
                             versionID.CloneProcess = false;
                             resolved = true;

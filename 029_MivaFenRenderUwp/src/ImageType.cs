@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 				_subrsCount = 0;
 				_inFlex = false;
 				_flexCount = 0;
-				graphicPath.FindXmlFile();
+				graphicPath.SelectLine();
 				var cmdStack = new DomainFactory();
 				var psStack = new DomainFactory();
 
@@ -82,8 +82,8 @@ namespace MivaFen.Render.Uwp
 				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
 				var matrix = new PdfMatrix(1d / _module.ExitDeployment, 0, 0, 1d / _module.ExitDeployment, 0, 0);
-				graphicPath.CopyDeployment(matrix);
-				outlineLine.JoinDeployment.Add(graphicPath.AllocateBookmark());
+				graphicPath.Allocate(matrix);
+				outlineLine.Paths.Add(graphicPath.Deploy());
 			}
 			return outlineLine;
 		}
@@ -353,7 +353,7 @@ namespace MivaFen.Render.Uwp
 			var wx = cmdStack.FormatDomain();
 
 			// The width value is passed to the path together with a 0 vertical offset.
-			graphicPath.DeleteVector(wx, 0);
+			graphicPath.UncheckAssembly(wx, 0);
 			cmdStack.AddMenu();
 		}
 
@@ -366,7 +366,7 @@ namespace MivaFen.Render.Uwp
 
 			// sbw positions by its x and y side-bearing operands; the character codes it also pops
 			// are not used.
-			graphicPath.DeleteVector(adx, asb);
+			graphicPath.UncheckAssembly(adx, asb);
 			cmdStack.AddMenu();
 		}
 		void ReplaceEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath, ref bool inFlex)
@@ -384,11 +384,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexCount].Y = dy;
 				}
 				else
-					graphicPath.ReplaceEditor(dx, dy);
+					graphicPath.CleanServer(dx, dy);
 			}
 			else
 			{
-				graphicPath.ReplaceEditor(dx, dy);
+				graphicPath.CleanServer(dx, dy);
 			}
 			cmdStack.AddMenu();
 		}
@@ -404,11 +404,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexCount].Y = 0;
 				}
 				else
-					graphicPath.ReplaceEditor(dx, 0);
+					graphicPath.CleanServer(dx, 0);
 			}
 			else
 			{
-				graphicPath.ReplaceEditor(dx, 0);
+				graphicPath.CleanServer(dx, 0);
 			}
 
 			cmdStack.AddMenu();
@@ -425,11 +425,11 @@ namespace MivaFen.Render.Uwp
 					_flexPoints[_flexCount].Y = dy;
 				}
 				else
-					graphicPath.ReplaceEditor(0, dy);
+					graphicPath.CleanServer(0, dy);
 			}
 			else
 			{
-				graphicPath.ReplaceEditor(0, dy);
+				graphicPath.CleanServer(0, dy);
 			}
 			cmdStack.AddMenu();
 		}
@@ -438,19 +438,19 @@ namespace MivaFen.Render.Uwp
 			var dy = cmdStack.FormatDomain();
 			var dx = cmdStack.FormatDomain();
 
-			graphicPath.BatchBuildImage(dx, dy);
+			graphicPath.GenerateServer(dx, dy);
 			cmdStack.AddMenu();
 		}
 		void RegisterFile(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dx = cmdStack.FormatDomain();
-			graphicPath.BatchBuildImage(dx, 0);
+			graphicPath.GenerateServer(dx, 0);
 			cmdStack.AddMenu();
 		}
 		void EnableConnection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
 		{
 			var dy = cmdStack.FormatDomain();
-			graphicPath.BatchBuildImage(0, dy);
+			graphicPath.GenerateServer(0, dy);
 		}
 
 		void ProcessAddin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -463,7 +463,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.FormatDomain();
 			var dy1 = cmdStack.FormatDomain();
 			var dx1 = cmdStack.FormatDomain();
-			graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 
 			cmdStack.AddMenu();
 		}
@@ -479,12 +479,12 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.CopyDeployment();
 				var dxc = cmdStack.CopyDeployment();
 				var dyc = cmdStack.CopyDeployment();
-				graphicPath.ProcessAddin(dxa, dya, dxb, dyb, dxc, dyc);
+				graphicPath.PublishReference(dxa, dya, dxb, dyb, dxc, dyc);
 			}
 
 			var dxs = cmdStack.CopyDeployment();
 			var dys = cmdStack.CopyDeployment();
-			graphicPath.BatchBuildImage(dxs, dys);
+			graphicPath.GenerateServer(dxs, dys);
 			cmdStack.AddMenu();
 		}
 		void AllocateBookmark(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -493,7 +493,7 @@ namespace MivaFen.Render.Uwp
 			{
 				var dxa = cmdStack.CopyDeployment();
 				var dya = cmdStack.CopyDeployment();
-				graphicPath.BatchBuildImage(dxa, dya);
+				graphicPath.GenerateServer(dxa, dya);
 			}
 
 			var dx1 = cmdStack.CopyDeployment();
@@ -505,7 +505,7 @@ namespace MivaFen.Render.Uwp
 			var dx3 = cmdStack.CopyDeployment();
 			var dy3 = cmdStack.CopyDeployment();
 
-			graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+			graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			cmdStack.AddMenu();
 		}
 		void SplitTreeNode(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -524,7 +524,7 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.CopyDeployment();
 				var dyc = cmdStack.CopyDeployment();
 
-				graphicPath.ProcessAddin(startbyhorizontal, dya, dxb, dyb, 0, dyc);
+				graphicPath.PublishReference(startbyhorizontal, dya, dxb, dyb, 0, dyc);
 
 				startbyhorizontal = 0;
 			}
@@ -544,7 +544,7 @@ namespace MivaFen.Render.Uwp
 				var dyb = cmdStack.CopyDeployment();
 				var dxb = cmdStack.CopyDeployment();
 
-				graphicPath.ProcessAddin(dya, startbyhorizontal, dxa, dyb, dxb, 0);
+				graphicPath.PublishReference(dya, startbyhorizontal, dxa, dyb, dxb, 0);
 
 				startbyhorizontal = 0;
 			}
@@ -558,7 +558,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.FormatDomain();
 			var dy2 = cmdStack.FormatDomain();
 
-			graphicPath.ProcessAddin(0, dy2, dx2, dx1, dy1, 0);
+			graphicPath.PublishReference(0, dy2, dx2, dx1, dy1, 0);
 			cmdStack.AddMenu();
 		}
 		void AllocateCommand(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -568,7 +568,7 @@ namespace MivaFen.Render.Uwp
 			var dx2 = cmdStack.FormatDomain();
 			var dx1 = cmdStack.FormatDomain();
 
-			graphicPath.ProcessAddin(dx1, 0, dx2, dy2, 0, dy3);
+			graphicPath.PublishReference(dx1, 0, dx2, dy2, 0, dy3);
 			cmdStack.AddMenu();
 		}
 		void DeleteEditor(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -582,7 +582,7 @@ namespace MivaFen.Render.Uwp
 			var e = cmdStack.CopyDeployment();
 			var f = cmdStack.CopyDeployment();
 
-			graphicPath.ProcessAddin(a, b, c, d, e, f);
+			graphicPath.PublishReference(a, b, c, d, e, f);
 
 			//second curve of the flex
 			a = cmdStack.CopyDeployment();
@@ -592,7 +592,7 @@ namespace MivaFen.Render.Uwp
 			e = cmdStack.CopyDeployment();
 			f = cmdStack.CopyDeployment();
 
-			graphicPath.ProcessAddin(a, b, c, d, e, f);
+			graphicPath.PublishReference(a, b, c, d, e, f);
 			cmdStack.AddMenu();
 		}
 		void EnablePlugin(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -604,8 +604,8 @@ namespace MivaFen.Render.Uwp
 			var dx4 = cmdStack.CopyDeployment();
 			var dx5 = cmdStack.CopyDeployment();
 			var dx6 = cmdStack.CopyDeployment();
-			graphicPath.ProcessAddin(dx1, 0, dx2, dy2, dx3, 0);
-			graphicPath.ProcessAddin(dx4, 0, dx5, 0, dx6, 0);
+			graphicPath.PublishReference(dx1, 0, dx2, dy2, dx3, 0);
+			graphicPath.PublishReference(dx4, 0, dx5, 0, dx6, 0);
 			cmdStack.AddMenu();
 		}
 		/// <summary>
@@ -628,8 +628,8 @@ namespace MivaFen.Render.Uwp
 			else
 				gvy = wid;
 
-			graphicPath.ProcessAddin(m[0], m[1], m[2], m[3], m[4], m[5]);
-			graphicPath.ProcessAddin(m[6], m[7], m[8], m[9], gvx, gvy);
+			graphicPath.PublishReference(m[0], m[1], m[2], m[3], m[4], m[5]);
+			graphicPath.PublishReference(m[6], m[7], m[8], m[9], gvx, gvy);
 			cmdStack.AddMenu();
 		}
 		void ChangeSelection(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
@@ -643,18 +643,18 @@ namespace MivaFen.Render.Uwp
 			var Dxc1 = cmdStack.CopyDeployment();
 			var Dyc1 = cmdStack.CopyDeployment();
 			var DabsX = cmdStack.CopyDeployment();
-			graphicPath.ProcessAddin(Dxa, Dya, Dxb, Dyb, Dxc, 0);
-			graphicPath.ProcessAddin(Dyc, 0, Dxc1, Dyc1, DabsX, 0);
+			graphicPath.PublishReference(Dxa, Dya, Dxb, Dyb, Dxc, 0);
+			graphicPath.PublishReference(Dyc, 0, Dxc1, Dyc1, DabsX, 0);
 
 			cmdStack.AddMenu();
 		}
 		void NavigatePackage(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			graphicPath.UnregisterNetwork();
+			graphicPath.RegisterView();
 		}
 		void BatchBuildForm(DomainFactory cmdStack, ExtensibleGraphicPath graphicPath)
 		{
-			graphicPath.UnregisterNetwork();
+			graphicPath.RegisterView();
 		}
 		/// <summary>
 		/// seac draws the base character, moves by the accent offset, then draws the accent.
@@ -678,7 +678,7 @@ namespace MivaFen.Render.Uwp
 			if (subrOtherCode != null && subrsCode != null)
 			{
 				AddPlugin(subrsCode, 0, cmdStack, psStack, graphicPath, subrs);
-				graphicPath.ViewActivator(othersubrs, subrsIndex);
+				graphicPath.UncheckAssembly(othersubrs, subrsIndex);
 				AddPlugin(subrOtherCode, 0, cmdStack, psStack, graphicPath, subrs);
 			}
 
@@ -747,14 +747,14 @@ namespace MivaFen.Render.Uwp
 						var dy2 = _flexPoints[2].Y;
 						var dx3 = _flexPoints[3].X;
 						var dy3 = _flexPoints[3].Y;
-						graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+						graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 						dx1 = _flexPoints[4].X;
 						dy1 = _flexPoints[4].Y;
 						dx2 = _flexPoints[5].X;
 						dy2 = _flexPoints[5].Y;
 						dx3 = _flexPoints[6].X;
 						dy3 = _flexPoints[6].Y;
-						graphicPath.ProcessAddin(dx1, dy1, dx2, dy2, dx3, dy3);
+						graphicPath.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 					}
 					_inFlex = false;
 					_flexCount = 0;

@@ -134,7 +134,7 @@ namespace MivaFen.Render.Uwp
         {
           // offset identity
 
-          if (currentData[i].ExtractResource == Drive.Allocate || currentData[i].ExtractResource == Drive.lastData)
+          if (currentData[i].ExtractResource == Drive.versionID || currentData[i].ExtractResource == Drive.lastData)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
@@ -146,7 +146,7 @@ namespace MivaFen.Render.Uwp
             }
           }
 
-          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.Allocate)
+          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.versionID)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
@@ -174,7 +174,7 @@ namespace MivaFen.Render.Uwp
         }
         else
         {
-          if (currentData[i].ExtractResource == Drive.Allocate && currentData[h].ExtractResource == Drive.Allocate)
+          if (currentData[i].ExtractResource == Drive.versionID && currentData[h].ExtractResource == Drive.versionID)
           {
             if (!(SelectLine((ushort)currentData[i].Allocate) | SelectLine((ushort)currentData[h].Allocate)))
             {
@@ -190,7 +190,7 @@ namespace MivaFen.Render.Uwp
             continue;
           }
 
-          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.Allocate)
+          if (currentData[i].ExtractResource == Drive.colorInitialized && currentData[h].ExtractResource == Drive.versionID)
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {

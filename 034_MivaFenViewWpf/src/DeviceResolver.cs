@@ -81,7 +81,7 @@ namespace MivaFen.View.Wpf
 
             // The active interaction handler may consume the key first; navigation keys apply only
             // when it returns true.
-            if (((MenuItemQueue)documentView.ActiveInteractionHandler).QuoteSymbol(e) == false)
+            if (((InteractionAssistant)documentView.ActiveInteractionHandler).OnKeyDown(e) == false)
             {
                 return;
             }
@@ -199,7 +199,7 @@ namespace MivaFen.View.Wpf
                 return;
             }
 
-            ((MenuItemQueue)documentView.ActiveInteractionHandler).DeleteDialog(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
+            ((InteractionAssistant)documentView.ActiveInteractionHandler).OnMouseDown(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
             
         }
 
@@ -235,21 +235,21 @@ namespace MivaFen.View.Wpf
             GroupSerializer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
 
 			// Moves are always forwarded, even off-page, where pagesView is null.
-			MenuItemQueue interactionHandler = (MenuItemQueue)documentView.ActiveInteractionHandler;
+			InteractionAssistant interactionHandler = (InteractionAssistant)documentView.ActiveInteractionHandler;
 
             // Page coordinates come from the handler's current target page rather than the page
             // under the cursor, so a drag keeps tracking the page it started on.
-            if (interactionHandler.CloneOutline != null)
+            if (interactionHandler.PageContainer != null)
             {
-                if (interactionHandler.CloneOutline.DisableDrive != null)
+                if (interactionHandler.PageContainer.DisableDrive != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.CloneOutline.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
                 }
             }
 
 			// Moves are always reported as left button, whatever button is down.
-			interactionHandler.CloneView(pagesView, pointOnPagesView, pointOnPage, MouseButton.Left);
+			interactionHandler.OnMouseMove(pagesView, pointOnPagesView, pointOnPage, MouseButton.Left);
         }
 
         /// <summary>
@@ -268,14 +268,14 @@ namespace MivaFen.View.Wpf
             Point pointOnPagesView = e.GetPosition(documentView);
 
             GroupSerializer pagesView = GetPageViewAt(pointOnPagesView.X, pointOnPagesView.Y);
-            MenuItemQueue interactionHandler = (MenuItemQueue)documentView.ActiveInteractionHandler;
+            InteractionAssistant interactionHandler = (InteractionAssistant)documentView.ActiveInteractionHandler;
 
             if (pagesView != null)
             {
 
                 // The handler is asked again after the page change below, since changing the
                 // current page may alter its answer.
-                if (interactionHandler.UncheckPane(pointOnPagesView, e.ChangedButton) == true)
+                if (interactionHandler.CanHandleMouse(pointOnPagesView, e.ChangedButton) == true)
                 {
                     if (documentView.PageNumber != documentView.Document.Pages.IndexOf(pagesView.OrderTeltanex))
                     {
@@ -284,7 +284,7 @@ namespace MivaFen.View.Wpf
                         documentView.HideCondition(documentView.Document.Pages.IndexOf(pagesView.OrderTeltanex));
                     }
 
-                    if (interactionHandler.UncheckPane(pointOnPagesView, e.ChangedButton) == true)
+                    if (interactionHandler.CanHandleMouse(pointOnPagesView, e.ChangedButton) == true)
                     {
                         PdfPage page = pagesView.OrderTeltanex.Page;
 
@@ -359,12 +359,12 @@ namespace MivaFen.View.Wpf
             // target page.
             Point pointOnPage = default(Point);
 
-            if (interactionHandler.CloneOutline != null)
+            if (interactionHandler.PageContainer != null)
             {
-                if (interactionHandler.CloneOutline.DisableDrive != null)
+                if (interactionHandler.PageContainer.DisableDrive != null)
                 {
                     Point pointOnScreen = documentView.PointToScreen(pointOnPagesView);
-                    pointOnPage = (interactionHandler.CloneOutline.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
+                    pointOnPage = (interactionHandler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(pointOnScreen);
                 }
             }
 
@@ -373,11 +373,11 @@ namespace MivaFen.View.Wpf
             if (isDoubleClick == true)
             {
                 isDoubleClick = false;
-                interactionHandler.ToggleActivity(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
+                interactionHandler.OnMouseDoubleClick(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
             }
             else
             {
-                interactionHandler.JoinForm(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
+                interactionHandler.OnMouseUp(pagesView, pointOnPagesView, pointOnPage, e.ChangedButton);
             }
         }
 

@@ -5,7 +5,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Base for modes that draw with a path appearance and carry a resource table.
     /// </summary>
-    internal class DialogDictionary : MenuItemQueue
+    internal class DialogDictionary : InteractionAssistant
     {
         protected PathVisualAppearance m_Appearance;
         protected ResourceTable m_ToolbarItemContainerStyle;

@@ -22,45 +22,44 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Only a left-button release places a stamp; any other button returns true here.
         /// </summary>
-        internal override bool UncheckPane(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point p, MouseButton b)
         {
             return b != MouseButton.Left;
         }
 
-        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
-            base.JoinForm(serializer, p, b, m);
+            base.OnMouseUp(serializer, p, b, m);
             
             if (serializer != null)
             {
                 // Kept only for the duration of this call so the base helpers can map to the page;
                 // cleared again at the end.
-                m_Serializer = serializer;
+                pageContainer = serializer;
  
                 PdfRubberStampAnnotation rubberStamp = new PdfRubberStampAnnotation();
-                m_CurrentAuthor = m_Author;
-                InitializeMarkupAnnotation(rubberStamp);
+                ShowProcess(rubberStamp);
                 rubberStamp.StampName = rubberStamp.StampName;
                 
                 // Moves the stamp left or up so its right and bottom edges stay inside the page,
                 // keeping its size. For example, on a 612 wide page a 100 wide stamp at left 550
                 // moves to 512.
-                if (m_PdfView.RestrictAnnotationsToVisiblePageArea)
+                if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
                     PdfVisualRectangle visual = rubberStamp.VisualRectangle;
-                    if (visual.Left + visual.Width > serializer.PdfViewPage.Page.Width)
+                    if (visual.Left + visual.Width > serializer.OrderTeltanex.Page.Width)
                     {
-                        visual.Left = serializer.PdfViewPage.Page.Width - visual.Width;
+                        visual.Left = serializer.OrderTeltanex.Page.Width - visual.Width;
                     }
-                    if (visual.Top + visual.Height > serializer.PdfViewPage.Page.Height)
+                    if (visual.Top + visual.Height > serializer.OrderTeltanex.Page.Height)
                     {
-                        visual.Top = serializer.PdfViewPage.Page.Height - visual.Height;
+                        visual.Top = serializer.OrderTeltanex.Page.Height - visual.Height;
                     }
                     rubberStamp.VisualRectangle = visual;
                 }
 
                 double alpha = 1.0;
-                PdfColor fillColor = GetInteriorColor(m_Appearance, out alpha);
+                PdfColor fillColor = RemoveToolbox(m_Appearance, out alpha);
                 // Opacity follows the fill alpha only when the appearance has a fill; otherwise
                 // the stamp keeps its default opacity.
                 if (fillColor != null)
@@ -68,10 +67,10 @@ namespace MivaFen.View.Wpf
                     rubberStamp.Opacity = alpha;
                 }
               
-                AddMarkupAnnotation(rubberStamp);
+                AddAnnotation(rubberStamp);
             }
 
-            m_Serializer = null;
+            pageContainer = null;
         }
     }
 }

@@ -15,7 +15,7 @@ namespace MivaFen.View.Wpf
 
 		#region Fields
 
-		protected MivaFen.View.Wpf.PdfDocumentView documentView;
+		protected MivaFen.View.PdfDocumentView documentView;
 		protected MivaFen.View.Wpf.GroupSerializer pageContainer;
 		protected int zoom;
 
@@ -26,7 +26,7 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// view may be null. In that case zoom stays 0, and PagesView will throw when read.
         /// </summary>
-        internal InteractionAssistant(MivaFen.View.Wpf.PdfDocumentView view)
+        internal InteractionAssistant(MivaFen.View.PdfDocumentView view)
 		{
 			this.documentView = view;
 
@@ -236,7 +236,7 @@ namespace MivaFen.View.Wpf
         /// Returns the assistant for an interaction mode. Never returns null: None and any unlisted
         /// value fall back to the base class, whose handlers do nothing and accept all input.
         /// </summary>
-        internal static InteractionAssistant Create(PdfUserInteractionMode mode, MivaFen.View.Wpf.PdfDocumentView view)
+        internal static InteractionAssistant Create(PdfUserInteractionMode mode, MivaFen.View.PdfDocumentView view)
 		{
 			InteractionAssistant assistant = null;
 
@@ -450,7 +450,7 @@ namespace MivaFen.View.Wpf
         /// All five commands are bound to the same item when created. The item cannot be changed
         /// later without replacing the commands.
         /// </summary>
-        public OutlineItemViewModel(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public OutlineItemViewModel(MivaFen.View.PdfDocumentOutlineView documentOutline, MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
             OutlineItemAddClickCommand = new MivaFen.View.Wpf.AddOutlineItemCommand(documentOutline, visualOutlineItem);
             OutlineItemEditTextClickCommand = new MivaFen.View.Wpf.EditOutlineItemTextCommand(visualOutlineItem);
@@ -538,14 +538,14 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline;
-		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+		private MivaFen.View.PdfDocumentOutlineView documentOutline;
+		private MivaFen.View.PdfVisualOutlineItem visualOutlineItem;
 
 		#endregion
 
 		#region Constructors
 
-        public AddOutlineItemCommand(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public AddOutlineItemCommand(MivaFen.View.PdfDocumentOutlineView documentOutline, MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
 			this.documentOutline = documentOutline;
 			this.visualOutlineItem = visualOutlineItem;
@@ -572,7 +572,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		public void Execute(object parameter)
 		{
-			MivaFen.View.Wpf.PdfVisualOutlineItem item = new MivaFen.View.Wpf.PdfVisualOutlineItem();
+			MivaFen.View.PdfVisualOutlineItem item = new MivaFen.View.PdfVisualOutlineItem();
 			item.Title = "NewBookmark";
 
 			documentOutline.SelectAssistant(visualOutlineItem, item);
@@ -594,13 +594,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+		private MivaFen.View.PdfVisualOutlineItem visualOutlineItem;
 
 		#endregion
 
 		#region Constructors
 
-        public EditOutlineItemColorCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public EditOutlineItemColorCommand(MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
 			this.visualOutlineItem = visualOutlineItem;
 		}
@@ -648,14 +648,14 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline;
-		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+		private MivaFen.View.PdfDocumentOutlineView documentOutline;
+		private MivaFen.View.PdfVisualOutlineItem visualOutlineItem;
 
 		#endregion
 
 		#region Constructors
 
-        public DeleteOutlineItemCommand(MivaFen.View.Wpf.PdfDocumentOutlineView documentOutline, MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public DeleteOutlineItemCommand(MivaFen.View.PdfDocumentOutlineView documentOutline, MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
 			this.documentOutline = documentOutline;
 			this.visualOutlineItem = visualOutlineItem;
@@ -697,13 +697,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+		private MivaFen.View.PdfVisualOutlineItem visualOutlineItem;
 
 		#endregion
 
 		#region Constructors
 
-        public EditOutlineItemTextCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public EditOutlineItemTextCommand(MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
 			this.visualOutlineItem = visualOutlineItem;
 		}
@@ -747,13 +747,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem;
+		private MivaFen.View.PdfVisualOutlineItem visualOutlineItem;
 
 		#endregion
 
 		#region Constructors
 
-        public EditOutlineItemVisualStyleCommand(MivaFen.View.Wpf.PdfVisualOutlineItem visualOutlineItem)
+        public EditOutlineItemVisualStyleCommand(MivaFen.View.PdfVisualOutlineItem visualOutlineItem)
 		{
 			this.visualOutlineItem = visualOutlineItem;
 		}
@@ -827,7 +827,7 @@ namespace MivaFen.View.Wpf
         /// The page commands capture visualPage and pagesView at construction, so each page needs
         /// its own view model.
         /// </summary>
-        public PageViewModel(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.Wpf.PdfVisualPage visualPage)
+        public PageViewModel(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.PdfVisualPage visualPage)
             : base(pagesView)
 		{
             PageRotate90CWClickCommand = new MivaFen.View.Wpf.RotatePageClockwiseCommand(visualPage);
@@ -891,13 +891,13 @@ namespace MivaFen.View.Wpf
 		#region Fields
 
 		private MivaFen.View.Wpf.AssemblyContext pagesView;
-		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+		private MivaFen.View.PdfVisualPage visualPage;
 
 		#endregion
 
 		#region Constructors
 
-        public DeletePageCommand(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.Wpf.PdfVisualPage visualPage)
+        public DeletePageCommand(MivaFen.View.Wpf.AssemblyContext pagesView, MivaFen.View.PdfVisualPage visualPage)
 		{
 			this.pagesView = pagesView;
 			this.visualPage = visualPage;
@@ -943,13 +943,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+		private MivaFen.View.PdfVisualPage visualPage;
 
 		#endregion
 
 		#region Constructors
 
-        public RotatePageCounterclockwiseCommand(MivaFen.View.Wpf.PdfVisualPage visualPage)
+        public RotatePageCounterclockwiseCommand(MivaFen.View.PdfVisualPage visualPage)
 		{
 			this.visualPage = visualPage;
 		}
@@ -1003,13 +1003,13 @@ namespace MivaFen.View.Wpf
 	{
 		#region Fields
 
-		private MivaFen.View.Wpf.PdfVisualPage visualPage;
+		private MivaFen.View.PdfVisualPage visualPage;
 
 		#endregion
 
 		#region Constructors
 
-        public RotatePageClockwiseCommand(MivaFen.View.Wpf.PdfVisualPage visualPage)
+        public RotatePageClockwiseCommand(MivaFen.View.PdfVisualPage visualPage)
 		{
 			this.visualPage = visualPage;
 		}

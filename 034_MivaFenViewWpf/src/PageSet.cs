@@ -19,23 +19,23 @@ namespace MivaFen.View.Wpf
             m_Appearance = pdfView.DefaultTextAnnotationAppearance;
         }
 
-        internal override bool UncheckPane(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point p, MouseButton b)
         {
             return b != MouseButton.Left;
         }
 
-        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
             if (serializer != null)
             {
-                m_Serializer = serializer;
+                pageContainer = serializer;
 
                 PdfTextAnnotation textAnnotation = new PdfTextAnnotation();
                 // The note is anchored at the release point b, converted to page coordinates.
-                textAnnotation.Location = GetPdfPoint(b.X, b.Y);               
+                textAnnotation.Location = ToPdfPoint(b.X, b.Y);               
 
                 double alpha = 1.0;
-                textAnnotation.InteriorColor = GetInteriorColor(m_Appearance, out alpha);
+                textAnnotation.InteriorColor = RemoveToolbox(m_Appearance, out alpha);
                
                 if (textAnnotation.InteriorColor != null)
                 {
@@ -55,10 +55,10 @@ namespace MivaFen.View.Wpf
                     }
                 }
 
-                AddMarkupAnnotation(textAnnotation);
+                AddAnnotation(textAnnotation);
             }
 
-            m_Serializer = null;
+            pageContainer = null;
         }
     }
 }

@@ -192,7 +192,7 @@ namespace MivaFen.View.Wpf
             return LineEditor.Rectangle;
         }
 
-        internal override MenuItemQueue FindNetwork(object param)
+        internal override InteractionAssistant FindNetwork(object param)
         {
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.

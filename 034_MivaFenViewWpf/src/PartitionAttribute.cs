@@ -11,7 +11,7 @@ namespace MivaFen.View.Wpf
 	///
 	/// WPF PdfThumbnailsView selection bounds editor.
 
-	internal class PartitionAttribute : MenuItemQueue
+	internal class PartitionAttribute : InteractionAssistant
 	{
 		/// PdfThumbnailsView
 		private PdfThumbnailsView thumbnailsView;
@@ -88,11 +88,11 @@ namespace MivaFen.View.Wpf
 			thumbnailsView.ThumbnailsView.Children.Remove(shape);
 		}
 
-		internal override void DeleteDialog(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseDown(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
 		{
-			base.DeleteDialog(view, position, viewPosition, button);
+			base.OnMouseDown(view, position, viewPosition, button);
 
-			rootManager = view;
+			pageContainer = view;
 
 			if (button == MouseButton.Left)
 			{
@@ -121,9 +121,9 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void CloneView(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseMove(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
 		{
-			base.CloneView(view, position, viewPosition, button);
+			base.OnMouseMove(view, position, viewPosition, button);
 
 			if (currentLine)
 			{
@@ -135,9 +135,9 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void JoinForm(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
+		internal override void OnMouseUp(GroupSerializer view, Point position, Point viewPosition, MouseButton button)
 		{
-			base.JoinForm(view, position, viewPosition, button);
+			base.OnMouseUp(view, position, viewPosition, button);
 
 			// A release with no drag in progress, such as a non-left button press or a second
 			// release, is ignored.
@@ -163,7 +163,7 @@ namespace MivaFen.View.Wpf
 			thumbnailsView.SelectionManager.CheckBuilder(startPoint, endPoint);
 		}
 
-		internal override void LoadGroup()
+		internal override void Deactivate()
 		{
 			/// Remove crop rectangle from the view.
 			RemoveShape(variableInstance);

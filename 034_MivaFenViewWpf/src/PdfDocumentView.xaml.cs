@@ -74,7 +74,7 @@ namespace MivaFen.View.Wpf
                 // The handler is cast with as and then used without a check, so the active
                 // interaction handler must be a ViewManager whenever a right click reaches a
                 // highlight.
-                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.CloneOutline.DisableDrive as ViewQueue).ShowProcess));
+                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
             }
         }
         internal void LoadDisk(PdfTextMarkupAnnotationType markupType, PdfTextFragmentCollection fragments, int startFragment, int startGlyph, int endFragment, int endGlyph)
@@ -225,7 +225,7 @@ namespace MivaFen.View.Wpf
             base.OnKeyDown(e);
             // Keys are handled only when the active interaction handler accepts the event;
             // otherwise they go on to other handlers.
-            if (((MenuItemQueue)thumbnailsView.ActiveInteractionHandler).QuoteSymbol(e))
+            if (((InteractionAssistant)thumbnailsView.ActiveInteractionHandler).OnKeyDown(e))
             {
                 switch (e.Key)
                 {
@@ -300,7 +300,7 @@ namespace MivaFen.View.Wpf
                 thumbnailsView.SelectionManager.CloseConnection((int[])null);
                 if (AttachEmulator)
                 {
-                    ((MenuItemQueue)thumbnailsView.ActiveInteractionHandler).DeleteDialog(page, position, pagePoint, e.ChangedButton);
+                    ((InteractionAssistant)thumbnailsView.ActiveInteractionHandler).OnMouseDown(page, position, pagePoint, e.ChangedButton);
                 }
             }
         }
@@ -319,18 +319,18 @@ namespace MivaFen.View.Wpf
             pagePoint = default(Point);
             Point position = e.GetPosition(thumbnailsView);
             GroupSerializer page = GetPageAt(position.X, position.Y);
-            MenuItemQueue handler = (MenuItemQueue)thumbnailsView.ActiveInteractionHandler;
+            InteractionAssistant handler = (InteractionAssistant)thumbnailsView.ActiveInteractionHandler;
             // The page point stays at its default unless the handler has a current page to map
             // against.
-            if (handler.CloneOutline != null)
+            if (handler.PageContainer != null)
             {
-                if (handler.CloneOutline.DisableDrive != null)
+                if (handler.PageContainer.DisableDrive != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.CloneOutline.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 }
             }
-            handler.CloneView(page, position, pagePoint, MouseButton.Left);
+            handler.OnMouseMove(page, position, pagePoint, MouseButton.Left);
         }
         protected override void OnMouseUp(MouseButtonEventArgs e)
         {
@@ -341,7 +341,7 @@ namespace MivaFen.View.Wpf
             }
             Point position = e.GetPosition(thumbnailsView);
             GroupSerializer page = GetPageAt(position.X, position.Y);
-            MenuItemQueue handler = (MenuItemQueue)thumbnailsView.ActiveInteractionHandler;
+            InteractionAssistant handler = (InteractionAssistant)thumbnailsView.ActiveInteractionHandler;
             Point pagePoint;
             if (page != null)
             {
@@ -387,12 +387,12 @@ namespace MivaFen.View.Wpf
                 }
             }
             pagePoint = default(Point);
-            if (handler.CloneOutline != null)
+            if (handler.PageContainer != null)
             {
-                if (handler.CloneOutline.DisableDrive != null)
+                if (handler.PageContainer.DisableDrive != null)
                 {
                     Point screenPoint = thumbnailsView.PointToScreen(position);
-                    pagePoint = (handler.CloneOutline.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
+                    pagePoint = (handler.PageContainer.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 }
             }
             // The double-click flag is cleared here, so one double-click produces only one
@@ -400,11 +400,11 @@ namespace MivaFen.View.Wpf
             if (isDoubleClick)
             {
                 isDoubleClick = false;
-                handler.ToggleActivity(page, position, pagePoint, e.ChangedButton);
+                handler.OnMouseDoubleClick(page, position, pagePoint, e.ChangedButton);
             }
             else
             {
-                handler.JoinForm(page, position, pagePoint, e.ChangedButton);
+                handler.OnMouseUp(page, position, pagePoint, e.ChangedButton);
                 thumbnailsView.SelectionManager.CloseConnection();
             }
             // The selection manager is updated on every mouse up, whether or not a page was hit.

@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
     /// Rectangle drag mode that draws a rubber-band shape on the drawing surface and reports the
     /// selected area when the drag ends.
     /// </summary>
-    internal class QueueSite : MenuItemQueue
+    internal class QueueSite : InteractionAssistant
     {
         private bool m_Static;
         protected Shape m_ShapeSite;
@@ -70,31 +70,31 @@ namespace MivaFen.View.Wpf
 
         private void AddQueue(Shape handler)
         {
-            int zindex = m_DrawingSurface.Children.Add(handler);
+            int zindex = PagesView.Children.Add(handler);
         }
 
         private void ShowNode(Shape handler)
         {
-            m_DrawingSurface.Children.Remove(handler);
+            PagesView.Children.Remove(handler);
         }
 
         private void TogglePlugin(object sender, MouseButtonEventArgs e)
         {
-            PdfVisualRectangle rect = m_Serializer.ToggleActivity(m_SelectionRectangle);
-            PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(m_Serializer.PdfViewPage, m_SelectionRectangle, rect);
-            m_PdfView.OpenStub(args);            
+            PdfVisualRectangle rect = pageContainer.ToggleActivity(m_SelectionRectangle);
+            PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.OrderTeltanex, m_SelectionRectangle, rect);
+            documentView.OpenStub(args);            
         }
 
-        internal override bool UncheckPane(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point p, MouseButton b)
         {
             // A press and release at the same point, or a button other than left, gives true.
             return (m_StartPoint.X == m_EndPoint.X && m_StartPoint.Y == m_EndPoint.Y) || b != MouseButton.Left;
         }
 
-        internal override void DeleteDialog(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseDown(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
-            base.DeleteDialog(serializer, p, b, m);
-            m_Serializer = serializer;
+            base.OnMouseDown(serializer, p, b, m);
+            pageContainer = serializer;
             if (m == MouseButton.Left && serializer != null)
             {
                 if (m_Static)
@@ -106,7 +106,7 @@ namespace MivaFen.View.Wpf
                 m_Drag = true;                
                 // Capturing the mouse keeps move and release events coming even when the pointer
                 // leaves the pages view.
-                m_PdfView.PagesView.CaptureMouse();
+                documentView.PagesView.CaptureMouse();
                
                 m_StartPoint = p;
                 m_EndPoint = p;
@@ -119,38 +119,38 @@ namespace MivaFen.View.Wpf
 
         }
 
-        internal override void CloneView(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
-            base.CloneView(serializer, p, b, m);
+            base.OnMouseMove(serializer, p, b, m);
             if (m_Drag)
             {
                 m_EndPoint = p;
-                if (m_PdfView.RestrictAnnotationsToVisiblePageArea)
+                if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
                     // Limits the end point to the visible page area while that option is on.
-                    m_EndPoint = CopyAddin(p);
+                    m_EndPoint = ClampToPage(p);
                 }
                 ViewCommand(m_StartPoint, m_EndPoint);
             }
         }
 
-        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
 
-            base.JoinForm(serializer, p, b, m);
+            base.OnMouseUp(serializer, p, b, m);
 
             if (m_Drag)
             {
                 // Capture is released before the final update so the view gets normal mouse input
                 // back.
-                m_PdfView.PagesView.ReleaseMouseCapture();
+                documentView.PagesView.ReleaseMouseCapture();
                 
                 m_Drag = false;
                
                 m_EndPoint = p;
-                if (m_PdfView.RestrictAnnotationsToVisiblePageArea)
+                if (documentView.RestrictAnnotationsToVisiblePageArea)
                 {
-                    m_EndPoint = CopyAddin(p);
+                    m_EndPoint = ClampToPage(p);
                 }
                 ViewCommand(m_StartPoint, m_EndPoint);
                
@@ -164,17 +164,17 @@ namespace MivaFen.View.Wpf
                 {
                     if (m_ExtractTextOnMouse)
                     {                       
-                        PdfVisualRectangle rectangle = m_Serializer.ToggleActivity(m_SelectionRectangle);
+                        PdfVisualRectangle rectangle = pageContainer.ToggleActivity(m_SelectionRectangle);
 
-                        PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(m_Serializer.PdfViewPage, m_SelectionRectangle, rectangle);
+                        PdfRectangleSelectEventArgs args = new PdfRectangleSelectEventArgs(pageContainer.OrderTeltanex, m_SelectionRectangle, rectangle);
 
-                        m_PdfView.ToggleAddin(args);                        
+                        documentView.ToggleAddin(args);                        
                     }
                 }
             }
         }
 
-        internal override void LoadGroup()
+        internal override void Deactivate()
         {
             // Unsubscribing with a new delegate instance of the same method removes the handler
             // added in the constructor.

@@ -421,7 +421,7 @@ namespace MivaFen.View.Wpf
 		}
 		#endregion
 		#region Mouse
-		internal virtual MenuItemQueue FindNetwork(object point) 
+		internal virtual InteractionAssistant FindNetwork(object point) 
 		{
 			return null;
 		}

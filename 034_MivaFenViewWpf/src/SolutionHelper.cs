@@ -171,7 +171,7 @@ namespace MivaFen.View.Wpf
 			if (CleanConfig(new Point()))
 			{
 				// Half the page height, used for vertical centring.
-				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Height / 2;
+				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Height / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -218,7 +218,7 @@ namespace MivaFen.View.Wpf
 			if (CleanConfig(new Point()))
 			{
 				// Half the page width, used for horizontal centring.
-				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Width / 2;
+				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Width / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -263,8 +263,8 @@ namespace MivaFen.View.Wpf
 			{
 				// Page height drives the vertical centre and page width drives the horizontal
 				// centre, despite the variable names.
-				double lXPdfPage2Center = rootManager.OrderTeltanex.Page.Height / 2;
-				double lYPdfPage2Middle = rootManager.OrderTeltanex.Page.Width / 2;
+				double lXPdfPage2Center = pageContainer.OrderTeltanex.Page.Height / 2;
+				double lYPdfPage2Middle = pageContainer.OrderTeltanex.Page.Width / 2;
 
 				PdfVisualRectangle lXSelectionRect = null;
 				foreach (var eresource in moveStartLocations)
@@ -504,7 +504,7 @@ namespace MivaFen.View.Wpf
 			selectedAnnotations.CopyTo(lXAnnotations, 0);
 			foreach (ResourceTable lXAnnotation in lXAnnotations)
 			{
-				optionsCache.GeneratePlugin(lXAnnotation.GenerateQueue);
+				documentView.GeneratePlugin(lXAnnotation.GenerateQueue);
 			}
 		}
 
@@ -512,15 +512,15 @@ namespace MivaFen.View.Wpf
 		{
 			// The selection is tied to one page view; selecting on another page first clears the
 			// current selection.
-			if (rootManager == null)
+			if (pageContainer == null)
 			{
-				rootManager = annotation.SelectEditor;
+				pageContainer = annotation.SelectEditor;
 			}
-			else if (rootManager != annotation.SelectEditor)
+			else if (pageContainer != annotation.SelectEditor)
 			{
 				
 				ProcessEmulator();
-				rootManager = annotation.SelectEditor;
+				pageContainer = annotation.SelectEditor;
 			}
 
 			MemoryLoader lXParent = annotation.DisableDrive as MemoryLoader;
@@ -535,21 +535,21 @@ namespace MivaFen.View.Wpf
 
 				// While more than one item is selected, the previously focused item is switched to
 				// state 0 and its group reset, so only the newest keeps the full state.
-				if (dataPosition != null)
+				if (m_ToolbarItemContainerStyle != null)
 				{
-					if (dataPosition.ConnectClient() > 0)
+					if (m_ToolbarItemContainerStyle.ConnectClient() > 0)
 					{
-						(dataPosition.DisableDrive as MemoryLoader).LoadGroup();
-						(dataPosition.DisableDrive as MemoryLoader).JoinForm(0, false);
+						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).LoadGroup();
+						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).JoinForm(0, false);
 					}
 				}
 
 				selectedAnnotations.Add(annotation);
 				// The last item selected becomes the focus for resizing and for aspect-ratio
 				// handling.
-				dataPosition = annotation;
+				m_ToolbarItemContainerStyle = annotation;
 
-				optionsCache.OpenFile(annotation.GenerateQueue);
+				documentView.OpenFile(annotation.GenerateQueue);
 			}
 			else
 			{
@@ -559,28 +559,28 @@ namespace MivaFen.View.Wpf
 				// repeated deselects stay quiet.
 				if (selectedAnnotations.Remove(annotation))
 				{
-					optionsCache.ViewConnection(annotation.GenerateQueue);
+					documentView.ViewConnection(annotation.GenerateQueue);
 				}
 
 				if (selectedAnnotations.Count == 0)
 				{
-					dataPosition = null;
+					m_ToolbarItemContainerStyle = null;
 				}
 				else
 				{
-					if (dataPosition == annotation)
+					if (m_ToolbarItemContainerStyle == annotation)
 					{
 						// When the focused item is removed, focus passes to the most recently
 						// added item that is still selected.
-						dataPosition = selectedAnnotations[selectedAnnotations.Count - 1];
+						m_ToolbarItemContainerStyle = selectedAnnotations[selectedAnnotations.Count - 1];
 					}
 
 					// With one item left, it gets back its own index state, the same as when it
 					// was selected alone.
 					if (selectedAnnotations.Count == 1)
 					{
-						(dataPosition.DisableDrive as MemoryLoader).LoadGroup();
-						(dataPosition.DisableDrive as MemoryLoader).JoinForm(dataPosition.ConnectClient(), false);
+						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).LoadGroup();
+						(m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader).JoinForm(m_ToolbarItemContainerStyle.ConnectClient(), false);
 					}
 				}
 			}
@@ -593,12 +593,12 @@ namespace MivaFen.View.Wpf
 			{
 
 				(selectedAnnotations[lXCount].DisableDrive as MemoryLoader).LoadGroup();
-				optionsCache.ViewConnection(selectedAnnotations[lXCount].GenerateQueue);
+				documentView.ViewConnection(selectedAnnotations[lXCount].GenerateQueue);
 
 				lXCount++;
 			}
 			selectedAnnotations.Clear();
-			dataPosition = null;
+			m_ToolbarItemContainerStyle = null;
 		}
 
 		internal bool CleanConfig(Point position)
@@ -611,15 +611,15 @@ namespace MivaFen.View.Wpf
 
 				foreach (var lXSelectedAnnotation in selectedAnnotations)
 				{
-					PdfPage lXPdfPage = rootManager.OrderTeltanex.Page;
-					PdfPoint lXMouse2VisualPage = rootManager.ViewCommand(position.X, position.Y);
+					PdfPage lXPdfPage = pageContainer.OrderTeltanex.Page;
+					PdfPoint lXMouse2VisualPage = pageContainer.ViewCommand(position.X, position.Y);
 
 					PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
 					PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXSelectedAnnotation.GenerateQueue,
 								position, lXMouse2VisualPage, lXMouse2StandardPage,
 								lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle, lXSelectedAnnotation.GenerateQueue.Annotation.VisualRectangle);
 
-					optionsCache.CopyDisk(lXMoveEventArgs);
+					documentView.CopyDisk(lXMoveEventArgs);
 
 					if (lXMoveEventArgs.AllowHorizontalMove || lXMoveEventArgs.AllowVerticalMove)
 					{
@@ -644,7 +644,7 @@ namespace MivaFen.View.Wpf
 
 			// The deltas are shrunk item by item, so the whole group stops as soon as any member
 			// would leave the page bounds, and the items keep their relative positions.
-			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				foreach (var lXData in moveStartLocations)
 				{
@@ -653,9 +653,9 @@ namespace MivaFen.View.Wpf
 					{
 						deltaX = -lXLeft;
 					}
-					else if (lXLeft + lXData.Key.DisableDrive.ActualWidth + deltaX > rootManager.DisableDrive.ActualWidth)
+					else if (lXLeft + lXData.Key.DisableDrive.ActualWidth + deltaX > pageContainer.DisableDrive.ActualWidth)
 					{
-						deltaX = rootManager.DisableDrive.ActualWidth - lXLeft - lXData.Key.DisableDrive.ActualWidth;
+						deltaX = pageContainer.DisableDrive.ActualWidth - lXLeft - lXData.Key.DisableDrive.ActualWidth;
 					}
 
 					double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
@@ -663,9 +663,9 @@ namespace MivaFen.View.Wpf
 					{
 						deltaY = -lXTop;
 					}
-					else if (lXTop + lXData.Key.DisableDrive.ActualHeight + deltaY > rootManager.DisableDrive.ActualHeight)
+					else if (lXTop + lXData.Key.DisableDrive.ActualHeight + deltaY > pageContainer.DisableDrive.ActualHeight)
 					{
-						deltaY = rootManager.DisableDrive.ActualHeight - lXTop - lXData.Key.DisableDrive.ActualHeight;
+						deltaY = pageContainer.DisableDrive.ActualHeight - lXTop - lXData.Key.DisableDrive.ActualHeight;
 					}
 				}
 			}
@@ -698,13 +698,13 @@ namespace MivaFen.View.Wpf
 						PdfVisualRectangle lXOldLocation = lXData.Key.GenerateQueue.Annotation.VisualRectangle;
 						double lXLeft = Canvas.GetLeft(lXData.Key.DisableDrive);
 						double lXTop = Canvas.GetTop(lXData.Key.DisableDrive);
-						Point lXNewPosition = rootManager.DisableDrive.UncheckDirectory(lXLeft, lXTop);
+						Point lXNewPosition = pageContainer.DisableDrive.UncheckDirectory(lXLeft, lXTop);
 
 						// Only the position changes; width and height are taken from the rectangle
 						// before the move.
 						PdfVisualRectangle lXNewLocation = new PdfVisualRectangle(lXNewPosition.X, lXNewPosition.Y, lXOldLocation.Width, lXOldLocation.Height);
-						lXData.Key.JoinImage = optionsCache.AdjustSizeWithScreenDpi(lXLeft);
-						lXData.Key.AttachProject = optionsCache.AdjustSizeWithScreenDpi(lXTop);
+						lXData.Key.JoinImage = documentView.AdjustSizeWithScreenDpi(lXLeft);
+						lXData.Key.AttachProject = documentView.AdjustSizeWithScreenDpi(lXTop);
 
 						PdfStandardRectangle lXRectangle = lXData.Key.GenerateQueue.Annotation.Page.ConvertVisualRectangleToStandardRectangle(lXNewLocation);
 
@@ -714,15 +714,15 @@ namespace MivaFen.View.Wpf
 						lXData.Key.GenerateQueue.Annotation.CosDictionary[PdfNames.Rect] = new PdfCosArray(new double[] {lXRectangle.LLX, lXRectangle.LLY, lXRectangle.URX, lXRectangle.URY});
 						lXData.Key.GenerateQueue.BuildPartition(lXOldLocation, lXNewLocation);
 
-						PdfPage lXPdfPage = rootManager.OrderTeltanex.Page;
-						PdfPoint lXMouse2VisualPage = rootManager.ViewCommand(position.X, position.Y);
+						PdfPage lXPdfPage = pageContainer.OrderTeltanex.Page;
+						PdfPoint lXMouse2VisualPage = pageContainer.ViewCommand(position.X, position.Y);
 
 						PdfPoint lXMouse2StandardPage = lXPdfPage.ConvertVisualPointToStandardPoint(lXMouse2VisualPage);
 						PdfVisualAnnotationMoveEventArgs lXMoveEventArgs = new PdfVisualAnnotationMoveEventArgs(lXData.Key.GenerateQueue,
 									position, lXMouse2VisualPage, lXMouse2StandardPage,
 									lXData.Value, lXData.Key.GenerateQueue.Annotation.VisualRectangle);
 
-						optionsCache.SelectDrive(lXMoveEventArgs);
+						documentView.SelectDrive(lXMoveEventArgs);
 						// The per-gesture permission flags are cleared once the move has been
 						// finished for each item.
 						lXData.Key.DisableXmlFile = null;
@@ -734,16 +734,16 @@ namespace MivaFen.View.Wpf
 					Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXSelectedAnnotationsRectMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>();
 					foreach (var lXData in moveStartLocations)
 					{
-						int lXAnnotationIndex = rootManager.OrderTeltanex.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
+						int lXAnnotationIndex = pageContainer.OrderTeltanex.VisualAnnotations.IndexOf(lXData.Key.GenerateQueue);
 						lXSelectedAnnotations.Add(lXData.Key.GenerateQueue, lXAnnotationIndex);
 						lXSelectedAnnotationsRectMap.Add(lXData.Key.GenerateQueue, lXData.Value);
 					}
 
-					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, rootManager.OrderTeltanex,
-						rootManager.OrderTeltanex.SelectActivator.Pages.IndexOf(rootManager.OrderTeltanex));
+					PaneManager lXTool = new PaneManager(AssemblySet.rootLog, lXSelectedAnnotations, pageContainer.OrderTeltanex,
+						pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
 
 					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
-					optionsCache.Document.CloneDevice(lXTool, optionsCache);
+					documentView.Document.CloneDevice(lXTool, documentView);
 				}
 			}
 			// These run even when no move was recorded; if no snapshot exists, moveStartLocations
@@ -758,28 +758,28 @@ namespace MivaFen.View.Wpf
 		{
 			Dictionary<PdfVisualAnnotation, int> lXAnnotationIndexMap = new Dictionary<PdfVisualAnnotation, int>()
 			{
-				{dataPosition.GenerateQueue, rootManager.BuildAssembly.IndexOf(dataPosition)}
+				{m_ToolbarItemContainerStyle.GenerateQueue, pageContainer.BuildAssembly.IndexOf(m_ToolbarItemContainerStyle)}
 			};
 
 			Dictionary<PdfVisualAnnotation, PdfVisualRectangle> lXAnnotationLocationMap = new Dictionary<PdfVisualAnnotation, PdfVisualRectangle>()
 			{
-				{dataPosition.GenerateQueue, resizeStartLocation}
+				{m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation}
 			};
 
-			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, rootManager.OrderTeltanex,
-				rootManager.OrderTeltanex.SelectActivator.Pages.IndexOf(rootManager.OrderTeltanex));
+			PaneManager lXTool = new PaneManager(AssemblySet.lastOutput, lXAnnotationIndexMap, pageContainer.OrderTeltanex,
+				pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
 
 			lXTool.EditToolbar = lXAnnotationLocationMap;
-			optionsCache.Document.CloneDevice(lXTool, optionsCache);
+			documentView.Document.CloneDevice(lXTool, documentView);
 		}
 
 		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)
 		{
-			if (dataPosition.GenerateQueue.UnregisterTreeNode)
+			if (m_ToolbarItemContainerStyle.GenerateQueue.UnregisterTreeNode)
 			{
 				// The ratio is taken as width over height, since the height is derived as width
 				// divided by the ratio.
-				double lXRatio = dataPosition.ProcessEmulator;
+				double lXRatio = m_ToolbarItemContainerStyle.ProcessEmulator;
 
 				int lXDirectionX = Math.Sign(deltaX);
 				int lXDirectionY = Math.Sign(deltaY);
@@ -828,7 +828,7 @@ namespace MivaFen.View.Wpf
 					resizeStartLocation = lXSelectedAnnotation.GenerateQueue.VisualRectangle;
 					PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(lXSelectedAnnotation.GenerateQueue, resizeStartLocation, resizeStartLocation);
 
-					optionsCache.AllocateBuilder(lXResizeEventArgs);
+					documentView.AllocateBuilder(lXResizeEventArgs);
 
 					if ( (horizontal && lXResizeEventArgs.AllowHorizontalResize) ||
 						(vertical && lXResizeEventArgs.AllowVerticalResize))
@@ -849,10 +849,10 @@ namespace MivaFen.View.Wpf
 			// not raised again and true is returned.
 			if (resizeStartLocation == null)
 			{
-				resizeStartLocation = dataPosition.GenerateQueue.VisualRectangle;
-				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(dataPosition.GenerateQueue, resizeStartLocation, resizeStartLocation);
-				optionsCache.AllocateBuilder(lXResizeEventArgs);
-				dataPosition.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
+				resizeStartLocation = m_ToolbarItemContainerStyle.GenerateQueue.VisualRectangle;
+				PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation, resizeStartLocation);
+				documentView.AllocateBuilder(lXResizeEventArgs);
+				m_ToolbarItemContainerStyle.DisableXmlFile = new bool[] {lXResizeEventArgs.AllowHorizontalResize, lXResizeEventArgs.AllowVerticalResize};
 				lXResult = lXResizeEventArgs.AllowHorizontalResize || lXResizeEventArgs.AllowVerticalResize;
 			}
 
@@ -861,20 +861,20 @@ namespace MivaFen.View.Wpf
 
 		private void EndResize(Point position, LineEditor border)
 		{
-			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
-			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
-			dataPosition.ChangeServer(lXLeft, lXTop);
-			dataPosition.DisableDrive.RebuildOptions();
+			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
+			m_ToolbarItemContainerStyle.ChangeServer(lXLeft, lXTop);
+			m_ToolbarItemContainerStyle.DisableDrive.RebuildOptions();
 
 			// Each child of the panel is refreshed after the new bounds have been applied.
-			for (int i = 0; i < dataPosition.SortConnection; i++)
+			for (int i = 0; i < m_ToolbarItemContainerStyle.SortConnection; i++)
 			{
-				dataPosition.GenerateAction(i);
+				m_ToolbarItemContainerStyle.GenerateAction(i);
 			}
 
-			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(dataPosition.GenerateQueue, resizeStartLocation, dataPosition.GenerateQueue.Annotation.VisualRectangle);
+			PdfVisualAnnotationResizeEventArgs lXResizeEventArgs = new PdfVisualAnnotationResizeEventArgs(m_ToolbarItemContainerStyle.GenerateQueue, resizeStartLocation, m_ToolbarItemContainerStyle.GenerateQueue.Annotation.VisualRectangle);
 
-			optionsCache.EditPane(lXResizeEventArgs);
+			documentView.EditPane(lXResizeEventArgs);
 			// The start rectangle is cleared before the undo step is recorded, but
 			// RegisterResizeUndo reads this field, so the undo entry gets a null rectangle.
 			resizeStartLocation = null;
@@ -883,9 +883,9 @@ namespace MivaFen.View.Wpf
 
 		private void ResizeLeft(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
 
-			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// The left edge may not pass the page's left edge, and at least 1 unit of width is
 				// kept.
@@ -893,79 +893,79 @@ namespace MivaFen.View.Wpf
 				{
 					delta = -lXLeft;
 				}
-				else if (delta > dataPosition.DisableDrive.ActualWidth - 1)
+				else if (delta > m_ToolbarItemContainerStyle.DisableDrive.ActualWidth - 1)
 				{
-					delta = dataPosition.DisableDrive.ActualWidth - 1;
+					delta = m_ToolbarItemContainerStyle.DisableDrive.ActualWidth - 1;
 				}
 			}
 
-			Canvas.SetLeft(dataPosition.DisableDrive, lXLeft + delta);
+			Canvas.SetLeft(m_ToolbarItemContainerStyle.DisableDrive, lXLeft + delta);
 			// Moving the left edge right by delta shrinks the width by the same amount, so the
 			// right edge stays where it is.
-			dataPosition.DisableDrive.Width -= delta;
+			m_ToolbarItemContainerStyle.DisableDrive.Width -= delta;
 		}
 
 		private void ResizeRight(double delta)
 		{
-			double lXLeft = Canvas.GetLeft(dataPosition.DisableDrive);
+			double lXLeft = Canvas.GetLeft(m_ToolbarItemContainerStyle.DisableDrive);
 
-			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a width of at least 1 and stops the right edge at the page's right edge.
-				if (dataPosition.DisableDrive.ActualWidth + delta < 1)
+				if (m_ToolbarItemContainerStyle.DisableDrive.ActualWidth + delta < 1)
 				{
-					delta = 1 - dataPosition.DisableDrive.ActualWidth;
+					delta = 1 - m_ToolbarItemContainerStyle.DisableDrive.ActualWidth;
 				}
-				else if (lXLeft + dataPosition.DisableDrive.ActualWidth + delta > rootManager.DisableDrive.ActualWidth)
+				else if (lXLeft + m_ToolbarItemContainerStyle.DisableDrive.ActualWidth + delta > pageContainer.DisableDrive.ActualWidth)
 				{
-					delta = rootManager.DisableDrive.ActualWidth - lXLeft - dataPosition.DisableDrive.ActualWidth;
+					delta = pageContainer.DisableDrive.ActualWidth - lXLeft - m_ToolbarItemContainerStyle.DisableDrive.ActualWidth;
 				}
 			}
 
-			dataPosition.DisableDrive.Width += delta;
+			m_ToolbarItemContainerStyle.DisableDrive.Width += delta;
 		}
 
 		private void ResizeTop(double delta)
 		{
-			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
 
-			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// The top edge may not pass above the page, and at least 1 unit of height is kept.
 				if (lXTop + delta < 0)
 				{
 					delta = -lXTop;
 				}
-				else if (delta > dataPosition.DisableDrive.ActualHeight - 1)
+				else if (delta > m_ToolbarItemContainerStyle.DisableDrive.ActualHeight - 1)
 				{
-					delta = dataPosition.DisableDrive.ActualHeight - 1;
+					delta = m_ToolbarItemContainerStyle.DisableDrive.ActualHeight - 1;
 				}
 			}
 
-			Canvas.SetTop(dataPosition.DisableDrive, lXTop + delta);
+			Canvas.SetTop(m_ToolbarItemContainerStyle.DisableDrive, lXTop + delta);
 			// Moving the top edge down shrinks the height by the same amount, so the bottom edge
 			// stays put.
-			dataPosition.DisableDrive.Height -= delta;
+			m_ToolbarItemContainerStyle.DisableDrive.Height -= delta;
 		}
 
 		private void ResizeBottom(double delta)
 		{
-			double lXTop = Canvas.GetTop(dataPosition.DisableDrive);
+			double lXTop = Canvas.GetTop(m_ToolbarItemContainerStyle.DisableDrive);
 
-			if (optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// Keeps a height of at least 1 and stops the bottom edge at the page bottom.
-				if (dataPosition.DisableDrive.ActualHeight + delta < 1)
+				if (m_ToolbarItemContainerStyle.DisableDrive.ActualHeight + delta < 1)
 				{
-					delta = 1 - dataPosition.DisableDrive.ActualHeight;
+					delta = 1 - m_ToolbarItemContainerStyle.DisableDrive.ActualHeight;
 				}
-				else if (lXTop + dataPosition.DisableDrive.ActualHeight + delta > rootManager.DisableDrive.ActualHeight)
+				else if (lXTop + m_ToolbarItemContainerStyle.DisableDrive.ActualHeight + delta > pageContainer.DisableDrive.ActualHeight)
 				{
-					delta = rootManager.DisableDrive.ActualHeight - lXTop - dataPosition.DisableDrive.ActualHeight;
+					delta = pageContainer.DisableDrive.ActualHeight - lXTop - m_ToolbarItemContainerStyle.DisableDrive.ActualHeight;
 				}
 			}
 
-			dataPosition.DisableDrive.Height += delta;
+			m_ToolbarItemContainerStyle.DisableDrive.Height += delta;
 		}
 
 		internal void ViewConnection(Point position)
@@ -976,7 +976,7 @@ namespace MivaFen.View.Wpf
 		internal void AddAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1000,7 +1000,7 @@ namespace MivaFen.View.Wpf
 
 		internal void PublishDisk(double deltaX, double deltaY)
 		{
-			if (((bool[])dataPosition.DisableXmlFile)[1])
+			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[1])
 			{
 				ResizeTop(deltaY);
 			}
@@ -1019,7 +1019,7 @@ namespace MivaFen.View.Wpf
 		internal void AllocateBuilder(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1043,7 +1043,7 @@ namespace MivaFen.View.Wpf
 
 		internal void SaveBookmark(double deltaX, double deltaY)
 		{
-			if (((bool[])dataPosition.DisableXmlFile)[0])
+			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[0])
 			{
 				ResizeRight(deltaX);
 			}
@@ -1062,7 +1062,7 @@ namespace MivaFen.View.Wpf
 		internal void ToggleForm(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeRight(deltaX);
@@ -1086,7 +1086,7 @@ namespace MivaFen.View.Wpf
 
 		internal void UncheckNode(double deltaX, double deltaY)
 		{
-			if (((bool[])dataPosition.DisableXmlFile)[1])
+			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[1])
 			{
 				ResizeBottom(deltaY);
 			}
@@ -1105,7 +1105,7 @@ namespace MivaFen.View.Wpf
 		internal void OpenAssembly(double deltaX, double deltaY)
 		{
 			KeepAspectRatio(ref deltaX, ref deltaY, true);
-			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			if (lXAxises[0])
 			{
 				ResizeLeft(deltaX);
@@ -1129,7 +1129,7 @@ namespace MivaFen.View.Wpf
 
 		internal void TestResource(double deltaX, double deltaY)
 		{
-			if (((bool[])dataPosition.DisableXmlFile)[0])
+			if (((bool[])m_ToolbarItemContainerStyle.DisableXmlFile)[0])
 			{
 				ResizeLeft(deltaX);
 			}
@@ -1144,7 +1144,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = dataPosition.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader;
 
 				// The panel's children are hidden while the drag runs; nothing shown here makes
 				// them visible again.
@@ -1157,7 +1157,7 @@ namespace MivaFen.View.Wpf
 
 		internal void NavigateAddin(ref double deltaX, ref double deltaY)
 		{
-			bool[] lXAxises = (bool[])dataPosition.DisableXmlFile;
+			bool[] lXAxises = (bool[])m_ToolbarItemContainerStyle.DisableXmlFile;
 			// A locked axis gets a zero delta, so the caller moves only along the allowed axes.
 			if (!lXAxises[0])
 			{
@@ -1179,7 +1179,7 @@ namespace MivaFen.View.Wpf
 		{
 			if (BeginResize())
 			{
-				MemoryLoader lXPanel = dataPosition.DisableDrive as MemoryLoader;
+				MemoryLoader lXPanel = m_ToolbarItemContainerStyle.DisableDrive as MemoryLoader;
 
 				for (int i = 0; i < lXPanel.Children.Count; i++)
 				{
@@ -1193,7 +1193,7 @@ namespace MivaFen.View.Wpf
 			EndResize(position, LineEditor.uriMap);
 		}
 
-		internal override bool QuoteSymbol(KeyEventArgs e)
+		internal override bool OnKeyDown(KeyEventArgs e)
 		{
 			bool lXHandled = false;
 
@@ -1214,34 +1214,34 @@ namespace MivaFen.View.Wpf
 			return lXHandled;
 		}
 
-		internal override bool UncheckPane(Point position, MouseButton button)
+		internal override bool CanHandleMouse(Point position, MouseButton button)
 		{
-			return selectionRectangle.UncheckPane(position, button);
+			return selectionRectangle.CanHandleMouse(position, button);
 		}
 
-		internal override void DeleteDialog(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseDown(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
-			base.DeleteDialog(pageView, viewPosition, pagePosition, button);
-			selectionRectangle.DeleteDialog(pageView, viewPosition, pagePosition, button);
+			base.OnMouseDown(pageView, viewPosition, pagePosition, button);
+			selectionRectangle.OnMouseDown(pageView, viewPosition, pagePosition, button);
 		}
 
-		internal override void CloneView(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseMove(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
-			base.CloneView(pageView, viewPosition, pagePosition, button);
-			selectionRectangle.CloneView(pageView, viewPosition, pagePosition, button);
+			base.OnMouseMove(pageView, viewPosition, pagePosition, button);
+			selectionRectangle.OnMouseMove(pageView, viewPosition, pagePosition, button);
 		}
 
-		internal override void JoinForm(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
+		internal override void OnMouseUp(GroupSerializer pageView, Point viewPosition, Point pagePosition, MouseButton button)
 		{
-			base.JoinForm(pageView, viewPosition, pagePosition, button);
+			base.OnMouseUp(pageView, viewPosition, pagePosition, button);
 			// A rectangle selection always starts from an empty selection.
 			ProcessEmulator();
 
 			// The page under the rectangle is read before the rectangle finishes, since finishing
 			// it may reset this value.
-			var lXSelectedAnnotationIndex = selectionRectangle.CloneOutline;
+			var lXSelectedAnnotationIndex = selectionRectangle.PageContainer;
 
-			selectionRectangle.JoinForm(pageView, viewPosition, pagePosition, button);
+			selectionRectangle.OnMouseUp(pageView, viewPosition, pagePosition, button);
 
 			if (lXSelectedAnnotationIndex != null)
 			{
@@ -1257,8 +1257,8 @@ namespace MivaFen.View.Wpf
 								// In form designer mode only form fields can be selected, and
 								// outside it only other annotations; each also needs its display
 								// option to be on.
-								if ((lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && optionsCache.ShowFormFields) ||
-									(lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && optionsCache.ShowAnnotations))
+								if ((lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type == PdfAnnotationType.Widget && formDesignerMode && documentView.ShowFormFields) ||
+									(lXSelectedAnnotationIndex.BuildAssembly[i].GenerateQueue.Annotation.Type != PdfAnnotationType.Widget && !formDesignerMode && documentView.ShowAnnotations))
 								{
 									GenerateQueue(lXSelectedAnnotationIndex.BuildAssembly[i], true);
 								}
@@ -1269,9 +1269,9 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void LoadGroup()
+		internal override void Deactivate()
 		{
-			base.LoadGroup();
+			base.Deactivate();
 			ProcessEmulator();
 		}
 

@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
 	/// FormFieldEditor for text box, list box, combo box and free text fields.
 	/// It hosts TextBox, ComboBox or ListBox within the PdfView and allows user to edit the text or choose values.
 
-	internal class ToolbarDesigner : MenuItemQueue
+	internal class ToolbarDesigner : InteractionAssistant
 	{
 		/// Current editor being edited.
 		private Control editor;
@@ -277,7 +277,7 @@ namespace MivaFen.View.Wpf
 		/// This removes the editor from the canvas without writing its value back, and the editor
 		/// reference is kept.
 		/// </summary>
-		internal override void LoadGroup()
+		internal override void Deactivate()
 		{
 			if (documentView != null && documentView.DisableDrive != null)
 			{

@@ -10,9 +10,9 @@ namespace MivaFen.View.Wpf
     /// Selection mode that picks its behavior when the drag starts: text highlighting if the press
     /// lands on a text fragment, otherwise a rectangle selection.
     /// </summary>
-    internal class ViewManager : MenuItemQueue
+    internal class ViewManager : InteractionAssistant
     {
-        private MenuItemQueue m_CurrentModeSerialize;
+        private InteractionAssistant m_CurrentModeSerialize;
         private PathVisualAppearance m_KeywordsAppearance;
         private PdfTextMarkupAnnotationType m_PdfTextMarkupAnnotationType;
 
@@ -23,7 +23,7 @@ namespace MivaFen.View.Wpf
             m_PdfTextMarkupAnnotationType = pdfTextMarkupAnnotationType;
         }
 
-        internal override bool QuoteSymbol(KeyEventArgs k)
+        internal override bool OnKeyDown(KeyEventArgs k)
         {
             // With no active sub-mode yet, this returns true for every key.
             if (m_CurrentModeSerialize == null)
@@ -31,7 +31,7 @@ namespace MivaFen.View.Wpf
                 return true;
             }
 
-            return m_CurrentModeSerialize.QuoteSymbol(k);
+            return m_CurrentModeSerialize.OnKeyDown(k);
         }
 
         internal void AddMenuItem(Point width, Point position)
@@ -46,77 +46,77 @@ namespace MivaFen.View.Wpf
             searchSerializer.AddMenuItem(width, position);
         }
 
-        internal override bool UncheckPane(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point p, MouseButton b)
         {
             if (m_CurrentModeSerialize == null)
             {
                 return true;
             }
 
-            return m_CurrentModeSerialize.UncheckPane(p, b);
+            return m_CurrentModeSerialize.CanHandleMouse(p, b);
         }
 
-        internal override void DeleteDialog(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseDown(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
             // A press on a different page first finishes the sub-mode still active on the previous
             // page.
-            if (serializer != m_Serializer && m_Serializer != null)
+            if (serializer != pageContainer && pageContainer != null)
             {
                 m_CurrentModeSerialize?.LoadGroup();
             }
 
             if (m == MouseButton.Left && serializer != null)
             {
-                m_Serializer = serializer;
+                pageContainer = serializer;
 
                 // Completes and clears any sub-mode left from an earlier press before a new one is
                 // chosen.
                 InitializeXmlFile();
 
-                PdfTextFragmentCollection searchFragments = m_PdfView.Document.ToggleAspect(m_PdfView.UISyncContext,
-                    serializer.PdfViewPage.Page).SelectActivator;
+                PdfTextFragmentCollection searchFragments = documentView.Document.ToggleAspect(documentView.UISyncContext,
+                    serializer.OrderTeltanex.Page).SelectActivator;
                 int currentSearchIndex;
                 // A result of -1 means no text fragment lies under the press point.
                 int foundIndex = PartitionType.PrintXmlFile(serializer, searchFragments, p, out currentSearchIndex);
               
                 if (foundIndex != -1)
                 {
-                    m_CurrentModeSerialize = new PartitionType(m_PdfView, m_KeywordsAppearance, m_PdfTextMarkupAnnotationType);
+                    m_CurrentModeSerialize = new PartitionType(documentView, m_KeywordsAppearance, m_PdfTextMarkupAnnotationType);
                 }
                 else
                 {
                     // The rectangle is kept on the surface after release, so the selection stays
                     // visible.
-                    m_CurrentModeSerialize = new QueueSite(m_PdfView, m_PdfView.SelectionRectangleAppearance, true);
+                    m_CurrentModeSerialize = new QueueSite(documentView, documentView.SelectionRectangleAppearance, true);
                 }
 
                 // The new sub-mode has to see the same press so that its drag starts at this
                 // point.
-                m_CurrentModeSerialize.DeleteDialog(serializer, p, b, m);
+                m_CurrentModeSerialize.OnMouseDown(serializer, p, b, m);
             }
         }
 
-        internal override void CloneView(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {            
 			m_CurrentModeSerialize?.CloneView(serializer, p, b, m); 
         }
 
-        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
 			m_CurrentModeSerialize?.JoinForm(serializer, p, b, m);
         }
 
-        internal override void ToggleStream(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseLeave(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
 			m_CurrentModeSerialize?.ToggleStream(serializer, p, b, m);
         }
 
-        internal override void EditAssistant(int cursor)
+        internal override void OnZoomChanged(int cursor)
         {
             m_CurrentModeSerialize?.EditAssistant(cursor);
         }
 
-        internal override void LoadGroup()
+        internal override void Deactivate()
         {            
             // Replays a left press and release at the stored coordinates so the active sub-mode
             // can finish its work, then cleans it up.
@@ -127,15 +127,15 @@ namespace MivaFen.View.Wpf
         {
             if (m_CurrentModeSerialize != null)
             {
-                if (m_Serializer != null)
+                if (pageContainer != null)
                 {                    
                     // Uses the serializer's stored coordinates as both the point and the page
                     // position.
-                    Point mousePos = new Point(m_Serializer.JoinImage, m_Serializer.AttachProject);
+                    Point mousePos = new Point(pageContainer.JoinImage, pageContainer.AttachProject);
 
-                    m_CurrentModeSerialize.DeleteDialog(m_Serializer, mousePos, mousePos, MouseButton.Left);
-                    m_CurrentModeSerialize.JoinForm(m_Serializer, mousePos, mousePos, MouseButton.Left);
-                    m_CurrentModeSerialize.LoadGroup();
+                    m_CurrentModeSerialize.OnMouseDown(pageContainer, mousePos, mousePos, MouseButton.Left);
+                    m_CurrentModeSerialize.OnMouseUp(pageContainer, mousePos, mousePos, MouseButton.Left);
+                    m_CurrentModeSerialize.Deactivate();
                 }
             }
         }

@@ -6,7 +6,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Panning mode: dragging with the left button scrolls the view by the pointer movement.
     /// </summary>
-    internal class WindowLoader : MenuItemQueue
+    internal class WindowLoader : InteractionAssistant
     {
         private bool m_CanPan;
         private Point m_PointerPosition;
@@ -17,13 +17,13 @@ namespace MivaFen.View.Wpf
             m_CanPan = false;
         }
 
-        internal override bool UncheckPane(Point p, MouseButton b)
+        internal override bool CanHandleMouse(Point p, MouseButton b)
         {
             // Returns true for every button.
             return true;
         }
 
-        internal override void DeleteDialog(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseDown(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
             if (m == MouseButton.Left)
             {
@@ -37,19 +37,19 @@ namespace MivaFen.View.Wpf
         /// so the offsets do not add up. For example, moving from (10,10) to (15,12) scrolls by
         /// (5,2).
         /// </summary>
-        internal override void CloneView(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {                                    
             if (m_CanPan)
             {                
                 double xOffset = p.X - m_PointerPosition.X;
                 double yOffset = p.Y - m_PointerPosition.Y;
 
-                m_PdfView.TogglePlugin(xOffset, yOffset);
+                documentView.TogglePlugin(xOffset, yOffset);
                 m_PointerPosition = p;
             }
         }
 
-        internal override void JoinForm(GroupSerializer serializer, Point p, Point b, MouseButton m)
+        internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
             // Any release ends panning, whichever button it is.
             m_CanPan = false;

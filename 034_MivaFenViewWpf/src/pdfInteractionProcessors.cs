@@ -69,20 +69,20 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Mouse down.
 		/// </summary>
-		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.childLock = point;
 			this.windowHandle = point;
 			this.currentKeywords = clippedPoint;
 			this.nameSet = clippedPoint;
 
-			this.rootManager = pdfPage;
+			this.pageContainer = pdfPage;
 		}
 
 		/// <summary>
 		/// Mouse move.
 		/// </summary>
-		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.windowHandle = point;
 			this.nameSet = clippedPoint;
@@ -91,7 +91,7 @@ namespace MivaFen.View.Wpf
 		/// <summary>
 		/// Mouse up.
 		/// </summary>
-		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			this.windowHandle = point;
 			this.nameSet = clippedPoint;
@@ -104,19 +104,19 @@ namespace MivaFen.View.Wpf
 		{
 			this.AddToolbar();
 			// The clipped rect is rebuilt here because the end point may have changed on release.
-			annotation.VisualRectangle = this.HideCondition(this.filterDisposed);
+			annotation.VisualRectangle = this.ToPdfRectangle(this.filterDisposed);
 		}
 		/// <summary>
 		/// Builds clipped shape rect.
 		/// </summary>
 		protected void AddToolbar()
 		{
-			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
 				// With the restriction on, both corners are limited before the rect is built, so
 				// the rect never extends past the visible page area.
-				this.currentKeywords = this.DeleteTreeNode(this.currentKeywords);
-				this.nameSet = this.DeleteTreeNode(this.nameSet);
+				this.currentKeywords = this.ClampToPageSize(this.currentKeywords);
+				this.nameSet = this.ClampToPageSize(this.nameSet);
 			}
 
 			this.filterDisposed.X = this.currentKeywords.X;
@@ -213,7 +213,7 @@ namespace MivaFen.View.Wpf
 		/// </summary>
 		protected void AddQueue(Shape shape)
 		{
-			this.ListDatabase.Children.Add(shape);
+			this.PagesView.Children.Add(shape);
 		}
 		/// <summary>
 		/// Removes shape from canvas.
@@ -222,7 +222,7 @@ namespace MivaFen.View.Wpf
 		{
 			// Removes the last child of the canvas, not the shape passed in, so callers must
 			// remove their preview before adding anything else.
-			this.ListDatabase.Children.RemoveAt(this.ListDatabase.Children.Count - 1);
+			this.PagesView.Children.RemoveAt(this.PagesView.Children.Count - 1);
 		}
 	}
 
@@ -241,14 +241,14 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfCircleAnnotation annotation = new MivaFen.Annotations.PdfCircleAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
 			}
 
 			double strokeOpacity = 1;
-			annotation.Border = this.UnregisterIcon(this.generatorPosition, out strokeOpacity);
+			annotation.Border = this.UnregisterIcon(this.m_Appearance, out strokeOpacity);
 			// Annotation opacity is a single value, so when a border exists its opacity replaces
 			// the fill opacity set above.
 			if (annotation.Border != null)
@@ -258,7 +258,7 @@ namespace MivaFen.View.Wpf
 
 			this.ShowProcess(annotation);
 
-			this.UncheckDialog(annotation);
+			this.AddAnnotation(annotation);
 		}
 	}
 
@@ -271,33 +271,33 @@ namespace MivaFen.View.Wpf
 		internal ResourceDictionary(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
 		{
-			this.generatorPosition = pdfDocumentView.DefaultFileAttachmentAnnotationAppearance;
+			this.m_Appearance = pdfDocumentView.DefaultFileAttachmentAnnotationAppearance;
 		}
 
-		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
 		{
 			return mouseButton != MouseButton.Left;
 		}
 
-		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (pdfPage != null)
 			{
-				this.rootManager = pdfPage;
+				this.pageContainer = pdfPage;
 
 				MivaFen.Annotations.PdfFileAttachmentAnnotation annotation = new MivaFen.Annotations.PdfFileAttachmentAnnotation();
 
-				annotation.Location = this.ViewStub(clippedPoint.X, clippedPoint.Y);
+				annotation.Location = this.ToPdfPoint(clippedPoint.X, clippedPoint.Y);
 
 				double opacity = 1;
 
-				annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out opacity);
+				annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out opacity);
 				if (annotation.InteriorColor != null)
 				{
 					annotation.Opacity = opacity;
 				}
 
-				Pen pen = this.generatorPosition.Outline;
+				Pen pen = this.m_Appearance.Outline;
 				if (pen != null)
 				{
 					SolidColorBrush brush = pen.Brush as SolidColorBrush;
@@ -311,11 +311,11 @@ namespace MivaFen.View.Wpf
 					}
 				}
 
-				this.UncheckDialog(annotation);
+				this.AddAnnotation(annotation);
 			}
 
 			// Cleared after every release, whether or not an attachment was created.
-			this.rootManager = null;
+			this.pageContainer = null;
 		}
 	}
 
@@ -387,13 +387,13 @@ namespace MivaFen.View.Wpf
 			}
 
 			// The fill alpha is not carried over; widget colours are plain RGB.
-			brush = this.generatorPosition.Fill;
+			brush = this.m_Appearance.Fill;
 			if (brush != null)
 			{
 				pdfField.Widgets[0].BackgroundColor = new MivaFen.Graphics.PdfRgbColor(brush.Color.R, brush.Color.G, brush.Color.B);
 			}
 
-			pen = this.generatorPosition.Outline;
+			pen = this.m_Appearance.Outline;
 			if (pen != null)
 			{
 				SolidColorBrush pb = pen.Brush as SolidColorBrush;
@@ -423,26 +423,26 @@ namespace MivaFen.View.Wpf
 			visualField.GenerateIcon = true;
 			bool allowAdd = true;
 
-			if (this.optionsCache.BeforeFieldAddSupported == true)
+			if (this.documentView.BeforeFieldAddSupported == true)
 			{
 				// The page is attached before the event so handlers can see where the field will
 				// go.
-				visualField.VisualWidgets[0].VisualPage = this.rootManager.OrderTeltanex;
+				visualField.VisualWidgets[0].VisualPage = this.pageContainer.OrderTeltanex;
 				PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
 
-				this.optionsCache.CloseDatabase(eveArgs);
+				this.documentView.CloseDatabase(eveArgs);
 				// A handler can cancel the add; the field is then not placed on the page.
 				allowAdd = eveArgs.AllowAdd;
 			}
 
 			if (allowAdd == true)
 			{
-				this.rootManager.OrderTeltanex.VisualFields.Add(visualField);
+				this.pageContainer.OrderTeltanex.VisualFields.Add(visualField);
 
-				if (this.optionsCache.AfterFieldAddSupported == true)
+				if (this.documentView.AfterFieldAddSupported == true)
 				{
 					PdfVisualFieldAddEventArgs eveArgs = new PdfVisualFieldAddEventArgs(visualField);
-					this.optionsCache.NavigateAddin(eveArgs);
+					this.documentView.NavigateAddin(eveArgs);
 				}
 
 				visualField.VisualWidgets[0].BatchBuildXmlFile = true;
@@ -466,13 +466,13 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfFreeTextAnnotation annotation = new MivaFen.Annotations.PdfFreeTextAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
 			}
 
-			Pen pen = this.generatorPosition.Outline;
+			Pen pen = this.m_Appearance.Outline;
 			if (pen != null)
 			{
 				SolidColorBrush brush = pen.Brush as SolidColorBrush;
@@ -488,7 +488,7 @@ namespace MivaFen.View.Wpf
 
 			this.ShowProcess(annotation);
 
-			this.UncheckDialog(annotation);
+			this.AddAnnotation(annotation);
 		}
 	}
 
@@ -509,7 +509,7 @@ namespace MivaFen.View.Wpf
 		internal BuilderTree(PdfDocumentView pdfDocumentView)
 			: base(pdfDocumentView)
 		{
-			this.generatorPosition = pdfDocumentView.DefaultInkAnnotationAppearance;
+			this.m_Appearance = pdfDocumentView.DefaultInkAnnotationAppearance;
 
 			this.activeLine = new PointCollection();
 			this.propStoreMap = new List<Point>();
@@ -518,16 +518,16 @@ namespace MivaFen.View.Wpf
 
 			this.rootKeywords.Points = this.activeLine;
 			// Without an outline the preview polyline keeps default stroke settings.
-			if (this.generatorPosition.Outline != null)
+			if (this.m_Appearance.Outline != null)
 			{
-				this.rootKeywords.Stroke = this.generatorPosition.Outline.Brush;
-				this.rootKeywords.StrokeThickness = this.generatorPosition.Outline.Thickness;
-				this.rootKeywords.StrokeDashArray = this.generatorPosition.Outline.DashStyle.Dashes;
-				this.rootKeywords.StrokeDashOffset = this.generatorPosition.Outline.DashStyle.Offset;
+				this.rootKeywords.Stroke = this.m_Appearance.Outline.Brush;
+				this.rootKeywords.StrokeThickness = this.m_Appearance.Outline.Thickness;
+				this.rootKeywords.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
+				this.rootKeywords.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
 			}
 		}
 
-		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
 		{
 			// Compares the press point with the latest pointer position, which only change in the
 			// mouse handlers.
@@ -538,7 +538,7 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
@@ -555,19 +555,19 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
 
 			// Points are recorded only after a left press on a page.
 			if (this.timerID == true)
 			{
-				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
 					// The preview point and the stored point are both restricted so they stay in
 					// step.
-					this.windowHandle = this.CopyAddin(point);
-					clippedPoint = this.DeleteTreeNode(clippedPoint);
+					this.windowHandle = this.ClampToPage(point);
+					clippedPoint = this.ClampToPageSize(clippedPoint);
 				}
 
 				this.activeLine.Add(this.windowHandle);
@@ -575,7 +575,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
 
@@ -586,10 +586,10 @@ namespace MivaFen.View.Wpf
 
 			// The final point is restricted to the visible area the same way as the move points,
 			// so the preview and the stored stroke end at the same place.
-			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.CopyAddin(point);
-				clippedPoint = this.DeleteTreeNode(clippedPoint);
+				this.windowHandle = this.ClampToPage(point);
+				clippedPoint = this.ClampToPageSize(clippedPoint);
 			}
 
 			this.activeLine.Add(this.windowHandle);
@@ -614,13 +614,13 @@ namespace MivaFen.View.Wpf
 			double opacity = 1;
 			// The ink colour, width and dashes come from the outline; with no solid outline brush
 			// the ink stays unset and the opacity stays at its default.
-			annotation.Ink = this.UnregisterIcon(this.generatorPosition, out opacity);
+			annotation.Ink = this.UnregisterIcon(this.m_Appearance, out opacity);
 			if (annotation.Ink != null)
 			{
 				annotation.Opacity = opacity;
 			}
 
-			this.UncheckDialog(annotation);
+			this.AddAnnotation(annotation);
 		}
 
 		/// <summary>
@@ -632,7 +632,7 @@ namespace MivaFen.View.Wpf
 
 			for (int i = 0; i < points.Count; i++)
 			{
-				pagePoints[i] = this.ViewStub(points[i].X, points[i].Y);
+				pagePoints[i] = this.ToPdfPoint(points[i].X, points[i].Y);
 			}
 
 			return pagePoints;
@@ -656,14 +656,14 @@ namespace MivaFen.View.Wpf
 			MivaFen.Annotations.PdfLineAnnotation annotation = new MivaFen.Annotations.PdfLineAnnotation();
 
 			double fillOpacity = 1;
-			annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out fillOpacity);
+			annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out fillOpacity);
 			if (annotation.InteriorColor != null)
 			{
 				annotation.Opacity = fillOpacity;
 			}
 
 			double strokeOpacity = 1;
-			annotation.Line = this.UnregisterIcon(this.generatorPosition, out strokeOpacity);
+			annotation.Line = this.UnregisterIcon(this.m_Appearance, out strokeOpacity);
 			if (annotation.Line != null)
 			{
 				annotation.Opacity = strokeOpacity;
@@ -671,9 +671,9 @@ namespace MivaFen.View.Wpf
 
 			// The line keeps the press and release points in drag order, unlike the normalized
 			// rect used for other shapes.
-			annotation.SetPoints(this.ViewStub(this.currentKeywords.X, this.currentKeywords.Y), this.ViewStub(this.nameSet.X, this.nameSet.Y));
+			annotation.SetPoints(this.ToPdfPoint(this.currentKeywords.X, this.currentKeywords.Y), this.ToPdfPoint(this.nameSet.X, this.nameSet.Y));
 
-			this.UncheckDialog(annotation);
+			this.AddAnnotation(annotation);
 		}
 
 		protected override void ViewCommand(Point point, Point clippedPoint)
@@ -709,11 +709,11 @@ namespace MivaFen.View.Wpf
 			annotation.Action = new MivaFen.Actions.PdfUriAction("https://bitbucket.org/mivoza"); //Demo action. Replace it with your own action.
 
 			double opacity;
-			annotation.Border = this.UnregisterIcon(this.generatorPosition, out opacity);
+			annotation.Border = this.UnregisterIcon(this.m_Appearance, out opacity);
 
 			this.ShowProcess(annotation);
 
-			this.UncheckDialog(annotation);
+			this.AddAnnotation(annotation);
 		}
 	}
 
@@ -738,7 +738,7 @@ namespace MivaFen.View.Wpf
 		{
 			this.couponCode = annotationType;
 
-			this.generatorPosition = pdfDocumentView.DefaultPolylineAnnotationAppearance;
+			this.m_Appearance = pdfDocumentView.DefaultPolylineAnnotationAppearance;
 
 			this.activeLine = new PointCollection();
 			this.propStoreMap = new List<Point>();
@@ -746,33 +746,33 @@ namespace MivaFen.View.Wpf
 			this.nameDisposed = new Polyline();
 
 			this.nameDisposed.Points = this.activeLine;
-			if (this.generatorPosition.Outline != null)
+			if (this.m_Appearance.Outline != null)
 			{
-				this.nameDisposed.Stroke = this.generatorPosition.Outline.Brush;
-				this.nameDisposed.StrokeThickness = this.generatorPosition.Outline.Thickness;
-				this.nameDisposed.StrokeDashArray = this.generatorPosition.Outline.DashStyle.Dashes;
-				this.nameDisposed.StrokeDashOffset = this.generatorPosition.Outline.DashStyle.Offset;
+				this.nameDisposed.Stroke = this.m_Appearance.Outline.Brush;
+				this.nameDisposed.StrokeThickness = this.m_Appearance.Outline.Thickness;
+				this.nameDisposed.StrokeDashArray = this.m_Appearance.Outline.DashStyle.Dashes;
+				this.nameDisposed.StrokeDashOffset = this.m_Appearance.Outline.DashStyle.Offset;
 			}
 			// The preview fill shows the area a polygon will cover while it is drawn.
-			this.nameDisposed.Fill = this.generatorPosition.Fill;
+			this.nameDisposed.Fill = this.m_Appearance.Fill;
 
 			this.session = false;
 		}
 
-		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
 		{
 			return mouseButton != MouseButton.Left;
 		}
 
-		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			// Once a shape has started, later clicks stay on its first page even if the pointer is
 			// over another page, so all vertices belong to one page.
-			if (pdfPage != this.rootManager)
+			if (pdfPage != this.pageContainer)
 			{
-				if (this.rootManager != null)
+				if (this.pageContainer != null)
 				{
-					pdfPage = this.rootManager;
+					pdfPage = this.pageContainer;
 				}
 			}
 			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
@@ -793,13 +793,13 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (this.activeLine.Count > 0)
 			{
-				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
-					this.windowHandle = this.CopyAddin(point);
+					this.windowHandle = this.ClampToPage(point);
 				}
 
 				// While this is set, the last point is a preview vertex that follows the pointer
@@ -817,7 +817,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			// Clearing this makes the next move append a fresh preview vertex instead of
 			// overwriting the one just fixed by this release.
@@ -826,10 +826,10 @@ namespace MivaFen.View.Wpf
 			if (this.activeLine.Count == 0)
 				return;
 
-			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.CopyAddin(point);
-				clippedPoint = this.DeleteTreeNode(clippedPoint);
+				this.windowHandle = this.ClampToPage(point);
+				clippedPoint = this.ClampToPageSize(clippedPoint);
 			}
 
 			this.activeLine.Add(this.windowHandle);
@@ -843,7 +843,7 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void ToggleActivity(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDoubleClick(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			if (this.activeLine.Count > 0)
 			{
@@ -884,21 +884,21 @@ namespace MivaFen.View.Wpf
 				this.propStoreMap.Clear();
 
 				double opacity = 1;
-				annotation.InteriorColor = this.RemoveToolbox(this.generatorPosition, out opacity);
+				annotation.InteriorColor = this.RemoveToolbox(this.m_Appearance, out opacity);
 
 				// The same variable receives the stroke opacity here, so the fill opacity read
 				// above is never applied; the opacity is set only when a border exists.
-				annotation.Border = this.UnregisterIcon(this.generatorPosition, out opacity);
+				annotation.Border = this.UnregisterIcon(this.m_Appearance, out opacity);
 				if (annotation.Border != null)
 				{
 					annotation.Opacity = opacity;
 				}
 
-				this.UncheckDialog(annotation);
+				this.AddAnnotation(annotation);
 			}
 
 			// Releases the page so the next shape can start on any page.
-			this.rootManager = null;
+			this.pageContainer = null;
 		}
 
 		private MivaFen.Graphics.PdfPoint[] DisposeMenu(List<Point> points)
@@ -907,7 +907,7 @@ namespace MivaFen.View.Wpf
 
 			for (int i = 0; i < points.Count; i++)
 			{
-				pagePoints[i] = this.ViewStub(points[i].X, points[i].Y);
+				pagePoints[i] = this.ToPdfPoint(points[i].X, points[i].Y);
 			}
 
 			return pagePoints;
@@ -925,7 +925,7 @@ namespace MivaFen.View.Wpf
 			Point p1 = this.activeLine[this.activeLine.Count - 1];
 
 			double distance = Math.Sqrt((p1.X - p.X) * (p1.X - p.X) + (p1.Y - p.Y) * (p1.Y - p.Y));
-			double dx = (this.generatorPosition.Outline != null) ? this.generatorPosition.Outline.Thickness : 2;
+			double dx = (this.m_Appearance.Outline != null) ? this.m_Appearance.Outline.Thickness : 2;
 
 			return distance < dx;
 		}
@@ -963,7 +963,7 @@ namespace MivaFen.View.Wpf
 		internal BuilderResolver(PdfDocumentView pdfDocumentView, PathVisualAppearance appearenceInfo, Shape annotationShape)
 			: base(pdfDocumentView)
 		{
-			this.generatorPosition = appearenceInfo;
+			this.m_Appearance = appearenceInfo;
 
 			if (appearenceInfo.Outline != null)
 			{
@@ -977,7 +977,7 @@ namespace MivaFen.View.Wpf
 			this.variableInstance = annotationShape;
 		}
 
-		internal override bool UncheckPane(Point point, MouseButton mouseButton)
+		internal override bool CanHandleMouse(Point point, MouseButton mouseButton)
 		{
 			if ((this.childLock.X != this.windowHandle.X) || (this.childLock.Y != this.windowHandle.Y))
 			{
@@ -986,7 +986,7 @@ namespace MivaFen.View.Wpf
 			return true;
 		}
 
-		internal override void DeleteDialog(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
@@ -995,7 +995,7 @@ namespace MivaFen.View.Wpf
 				{
 					this.timerID = true;
 
-					bool capt = this.optionsCache.PagesView.CaptureMouse();
+					bool capt = this.documentView.PagesView.CaptureMouse();
 
 					this.AddQueue(this.variableInstance);
 
@@ -1006,22 +1006,22 @@ namespace MivaFen.View.Wpf
 			}
 		}
 
-		internal override void CloneView(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
 
 			if (this.timerID == true)
 			{
-				if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+				if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 				{
-					this.windowHandle = this.CopyAddin(point);
+					this.windowHandle = this.ClampToPage(point);
 				}
 
 				this.ViewCommand(this.childLock, this.windowHandle);
 			}
 		}
 
-		internal override void JoinForm(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
+		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
 			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
 
@@ -1030,16 +1030,16 @@ namespace MivaFen.View.Wpf
 
 			// Capture is taken on a left press over a page and released here before any annotation
 			// is built.
-			this.optionsCache.PagesView.ReleaseMouseCapture();
+			this.documentView.PagesView.ReleaseMouseCapture();
 
 			this.timerID = false;
 
 			// Both the preview end point and the stored end point are restricted, so the final
 			// shape matches what was shown.
-			if (this.optionsCache.RestrictAnnotationsToVisiblePageArea)
+			if (this.documentView.RestrictAnnotationsToVisiblePageArea)
 			{
-				this.windowHandle = this.CopyAddin(point);
-				this.nameSet = this.DeleteTreeNode(clippedPoint);
+				this.windowHandle = this.ClampToPage(point);
+				this.nameSet = this.ClampToPageSize(clippedPoint);
 			}
 
 			this.ViewCommand(this.childLock, this.windowHandle);
@@ -1055,7 +1055,7 @@ namespace MivaFen.View.Wpf
 				this.CloseFunction();
 			}
 			// Clears the page so the next press picks its own page.
-			this.rootManager = null;
+			this.pageContainer = null;
 		}
 
 		protected virtual void CloseFunction()

@@ -27,7 +27,6 @@ namespace DevExpress.XtraBars.Docking
     public class DockPanelOptions
     {
         public bool ShowMaximizeButton { get; set; } = true;
-        public bool ShowCloseButton { get; set; } = true;
     }
 
     /// <summary>The area of a dock panel that holds its content.</summary>
@@ -61,6 +60,7 @@ namespace DevExpress.XtraBars.Docking
         public bool FloatVertical { get; set; }
         public Size OriginalSize { get; set; }
         public DockingStyle SavedDock { get; set; }
+        public int SavedIndex { get; set; }
         public bool Tabbed { get; set; }
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public DockPanelOptions Options { get; } = new DockPanelOptions();
@@ -77,7 +77,6 @@ namespace DevExpress.XtraBars.Docking
             }
         }
 
-        DockPanel ParentPanel { get { return page != null ? (DockPanel)page.Parent?.Parent ?? owner : Parent as DockPanel; } }
         DockPanel owner;
 
         /// <summary>The child panel whose tab is selected.</summary>
@@ -96,23 +95,28 @@ namespace DevExpress.XtraBars.Docking
                 visibility = value;
                 bool shown = value != DockVisibility.Hidden;
                 if (owner == null) { Visible = shown; return; }
+                // The group shows a tab for each of its shown panels, in their first order.
                 var group = owner.tabs;
                 if (shown && page.Parent == null)
                 {
-                    // Back in its place among the group's tabs.
-                    var order = owner.Children;
-                    int index = order.Where(c => c.page.Parent == group).Count(c => order.IndexOf(c) < order.IndexOf(this));
-                    group.TabPages.Insert(index, page);
+                    int order = owner.Children.IndexOf(this);
+                    var later = group.TabPages.Cast<TabPage>().Where(p => owner.Children.FindIndex(c => c.page == p) > order).ToList();
+                    foreach (var p in later) group.TabPages.Remove(p);
+                    group.TabPages.Add(page);
+                    foreach (var p in later) group.TabPages.Add(p);
                 }
                 else if (!shown && page.Parent != null) group.TabPages.Remove(page);
-                if (shown) { group.SelectedTab = page; owner.Visibility = DockVisibility.Visible; }
+                if (shown)
+                {
+                    group.SelectedTab = page;
+                    owner.Visibility = DockVisibility.Visible;
+                }
                 else if (group.TabPages.Count == 0) owner.Visibility = DockVisibility.Hidden;
             }
         }
 
         List<DockPanel> Children { get; } = new List<DockPanel>();
 
-        public event DockPanelEventHandler ClosingPanel;
         public event DockPanelEventHandler ClosedPanel;
 
         public new void Show() { Visibility = DockVisibility.Visible; }
@@ -121,7 +125,6 @@ namespace DevExpress.XtraBars.Docking
 
         public void Close()
         {
-            ClosingPanel?.Invoke(this, new DockPanelEventArgs(this));
             Visibility = DockVisibility.Hidden;
             ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
         }
@@ -143,8 +146,6 @@ namespace DevExpress.XtraBars.Docking
         /// <summary>Puts a tabbed panel's child panels into tabs (called once the form is built).</summary>
         internal void Arrange(ImageList images)
         {
-            header.Visible = Options.ShowCloseButton || !Tabbed;
-            close.Visible = Options.ShowCloseButton;
             if (!Tabbed) return;
             header.Visible = false;
             tabs = new TabControl { Dock = DockStyle.Fill, ImageList = images, Alignment = TabAlignment.Bottom };
@@ -173,6 +174,7 @@ namespace DevExpress.XtraBars.Docking
 
         public ContainerControl Form { get; set; }
         public List<DockPanel> RootPanels { get; } = new List<DockPanel>();
+        public List<DockPanel> HiddenPanels { get; } = new List<DockPanel>();
         public List<string> TopZIndexControls { get; } = new List<string>();
         public BarAndDockingController Controller { get; set; }
         public object Images { get; set; }
@@ -183,7 +185,8 @@ namespace DevExpress.XtraBars.Docking
         public void EndInit()
         {
             var images = SharedImageCollection.ToImageList(Images);
-            foreach (var panel in RootPanels)
+            foreach (var panel in HiddenPanels) panel.Visibility = DockVisibility.Hidden;
+            foreach (var panel in RootPanels.Concat(HiddenPanels))
             {
                 panel.Arrange(images);
                 var parent = panel.Parent ?? Form;

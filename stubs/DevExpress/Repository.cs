@@ -118,6 +118,8 @@ namespace DevExpress.XtraEditors.Repository
     {
         public PictureSizeMode SizeMode { get; set; }
         public bool ShowMenu { get; set; } = true;
+        public bool ShowScrollBars { get; set; }
+        public string NullText { get; set; }
     }
 
     public class RepositoryItemRadioGroup : RepositoryItem
@@ -134,11 +136,12 @@ namespace DevExpress.XtraEditors.Repository
         internal override Control CreateEditor(object value)
         {
             var editor = new LinkLabel { Text = Convert.ToString(value, CultureInfo.CurrentCulture) };
+            // A link no handler took is opened by the shell.
             editor.LinkClicked += (s, e) =>
             {
                 var args = new OpenLinkEventArgs(editor.Text);
                 OpenLink?.Invoke(editor, args);
-                if (!args.Handled) System.Diagnostics.Process.Start(Convert.ToString(args.EditValue, CultureInfo.InvariantCulture));
+                if (!args.Handled) System.Diagnostics.Process.Start(editor.Text);
             };
             return editor;
         }

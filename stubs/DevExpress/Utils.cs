@@ -146,6 +146,7 @@ namespace DevExpress.Utils
     public class ToolTipItem
     {
         public string Text { get; set; }
+        public int LeftIndent { get; set; }
     }
 
     public class ToolTipTitleItem : ToolTipItem { }
@@ -167,7 +168,23 @@ namespace DevExpress.Utils
         public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
 
-        public void SetSuperTip(Control control, SuperToolTip tip) { toolTip.SetToolTip(control, tip?.ToString()); }
+        /// <summary>Shows a hint next to the mouse pointer over the active form.</summary>
+        public void ShowHint(string text)
+        {
+            var form = Form.ActiveForm;
+            if (form == null) return;
+            var at = form.PointToClient(Cursor.Position);
+            toolTip.Show(text, form, at.X + 16, at.Y + 16);
+            shownOn = form;
+        }
+
+        public void HideHint()
+        {
+            if (shownOn != null && !shownOn.IsDisposed) toolTip.Hide(shownOn);
+            shownOn = null;
+        }
+
+        Form shownOn;
 
         protected override void Dispose(bool disposing)
         {
@@ -224,7 +241,6 @@ namespace DevExpress.Utils.Menu
         public object Tag { get; set; }
         public bool Enabled { get; set; } = true;
         public bool Visible { get; set; } = true;
-        public bool BeginGroup { get; set; }
         public ImageOptions ImageOptions { get; } = new ImageOptions();
 
         public event EventHandler Click;
@@ -239,12 +255,21 @@ namespace DevExpress.Utils.Menu
         }
     }
 
+    public class DXMenuItemCollection : List<DXMenuItem>
+    {
+        public new int Add(DXMenuItem item)
+        {
+            base.Add(item);
+            return Count - 1;
+        }
+    }
+
     public class DXSubMenuItem : DXMenuItem
     {
         public DXSubMenuItem() { }
         public DXSubMenuItem(string caption) : base(caption) { }
 
-        public List<DXMenuItem> Items { get; } = new List<DXMenuItem>();
+        public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
 
         internal override ToolStripMenuItem CreateMenuItem()
         {
@@ -258,15 +283,11 @@ namespace DevExpress.Utils.Menu
     {
         internal static void AddItems(ToolStripItemCollection target, IEnumerable<DXMenuItem> items)
         {
-            foreach (var item in items)
-            {
-                if (item.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
-                target.Add(item.CreateMenuItem());
-            }
+            foreach (var item in items) target.Add(item.CreateMenuItem());
         }
 
         /// <summary>Shows the items as a context menu at a point of a control.</summary>
-        public void ShowPopup(Control control, Point location)
+        internal void ShowPopup(Control control, Point location)
         {
             var strip = new ContextMenuStrip();
             AddItems(strip.Items, Items);
@@ -278,13 +299,10 @@ namespace DevExpress.Utils.Menu
 
 namespace DevExpress.LookAndFeel
 {
-    public enum LookAndFeelStyle { Flat, UltraFlat, Style3D, Office2003, WindowsXP, Skin }
-
     public class UserLookAndFeel
     {
         public string SkinName { get; set; }
         public bool UseDefaultLookAndFeel { get; set; } = true;
-        public LookAndFeelStyle Style { get; set; } = LookAndFeelStyle.Skin;
     }
 
     public class DefaultLookAndFeel : Component
@@ -300,9 +318,7 @@ namespace DevExpress.Skins
 {
     public static class SkinManager
     {
-        /// <summary>True once the program asked for skinned form frames (Windows Forms draws the system's).</summary>
-        public static bool FormSkinsEnabled { get; private set; }
-
-        public static void EnableFormSkins() { FormSkinsEnabled = true; }
+        /// <summary>Asks for skinned form frames; Windows Forms keeps drawing the system's frames.</summary>
+        public static void EnableFormSkins() { }
     }
 }

@@ -64,10 +64,10 @@ namespace DevExpress.XtraBars
             AlignRight = alignRight;
         }
 
-        public BarItem Item { get; }
-        public bool BeginGroup { get; }
-        public bool Visible { get; } = true;
-        public bool AlignRight { get; }
+        internal BarItem Item { get; }
+        internal bool BeginGroup { get; }
+        internal bool Visible { get; } = true;
+        internal bool AlignRight { get; }
 
         internal static void AddLinks(ToolStripItemCollection target, IEnumerable<LinkPersistInfo> links, bool inMenu)
         {
@@ -111,7 +111,7 @@ namespace DevExpress.XtraBars
                 : this == manager.StatusBar ? new StatusStrip() : new ToolStrip();
             strip.Text = Text;
             strip.ImageList = SharedImageCollection.ToImageList(manager.Images);
-            strip.GripStyle = OptionsBar.DrawDragBorder && this != manager.StatusBar ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
+            strip.GripStyle = OptionsBar.DrawDragBorder && manager.AllowMoveBarOnToolbar && this != manager.StatusBar ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
             if (OptionsBar.MultiLine) strip.LayoutStyle = ToolStripLayoutStyle.Flow;
             if (DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
             strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
@@ -182,12 +182,18 @@ namespace DevExpress.XtraBars
         public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
         public Font DockWindowTabFont { get; set; }
+        public bool AllowCustomization { get; set; } = true;
+        public bool AllowQuickCustomization { get; set; } = true;
+        public bool AllowShowToolbarsPopup { get; set; } = true;
+        /// <summary>False keeps the bars where they are: they show no grip.</summary>
+        public bool AllowMoveBarOnToolbar { get; set; } = true;
 
         public void BeginInit() { }
 
         public void EndInit()
         {
             foreach (var item in Items) item.Manager = this;
+            foreach (var dock in DockControls) dock.SetBars(new ToolStrip[0]);
             foreach (var side in Bars.GroupBy(b => b.DockStyle))
             {
                 var strips = side.OrderBy(b => b.DockRow).ThenBy(b => b.DockCol).Select(b => b.CreateStrip(this)).ToList();
@@ -217,7 +223,10 @@ namespace DevExpress.XtraBars
             get { return visibility; }
             set { visibility = value; Update(l => l.Visible = value != BarItemVisibility.Never && value != BarItemVisibility.OnlyInCustomizing); }
         }
-        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = value?.ToString()); } }
+        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = ToolTip); } }
+        public string Hint { get { return hint; } set { hint = value; Update(l => l.ToolTipText = ToolTip); } }
+        string hint;
+        string ToolTip { get { return superTip?.ToString() ?? hint; } }
         public int Id { get; set; }
         public string Name { get; set; }
         public Guid CategoryGuid { get; set; }
@@ -237,7 +246,7 @@ namespace DevExpress.XtraBars
             link.Text = caption;
             link.Enabled = enabled;
             link.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
-            link.ToolTipText = superTip?.ToString();
+            link.ToolTipText = ToolTip;
             if (ImageOptions.Image != null) link.Image = ImageOptions.Image;
             else if (ImageOptions.ImageIndex >= 0) link.ImageIndex = ImageOptions.ImageIndex;
             if (PaintStyle == BarItemPaintStyle.CaptionGlyph) link.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
@@ -256,19 +265,13 @@ namespace DevExpress.XtraBars
         internal virtual void OnClick() { RaiseItemClick(); }
 
         protected void RaiseItemClick() { ItemClick?.Invoke(this, new ItemClickEventArgs(this)); }
-
-        public void PerformClick() { OnClick(); }
     }
 
-    public class BarButtonItem : BarItem
+    /// <summary>A button item with a pressed (down) state.</summary>
+    public abstract class BarBaseButtonItem : BarItem
     {
         bool down;
 
-        public BarButtonStyle ButtonStyle { get; set; }
-        public bool ActAsDropDown { get; set; }
-        public PopupMenu DropDownControl { get; set; }
-
-        /// <summary>The pressed state of a check-style button.</summary>
         public bool Down
         {
             get { return down; }
@@ -277,11 +280,29 @@ namespace DevExpress.XtraBars
                 if (down == value) return;
                 down = value;
                 Update(l => { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; });
-                DownChanged?.Invoke(this, new ItemClickEventArgs(this));
+                OnDownChanged();
             }
         }
 
+        protected virtual void OnDownChanged() { }
+
+        internal override ToolStripItem CreateToolStripItem(bool inMenu)
+        {
+            var link = base.CreateToolStripItem(inMenu);
+            if (link is ToolStripButton button) button.Checked = down; else ((ToolStripMenuItem)link).Checked = down;
+            return link;
+        }
+    }
+
+    public class BarButtonItem : BarBaseButtonItem
+    {
+        public BarButtonStyle ButtonStyle { get; set; }
+        public bool ActAsDropDown { get; set; }
+        public PopupMenu DropDownControl { get; set; }
+
         public event ItemClickEventHandler DownChanged;
+
+        protected override void OnDownChanged() { DownChanged?.Invoke(this, new ItemClickEventArgs(this)); }
 
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
@@ -292,10 +313,7 @@ namespace DevExpress.XtraBars
                 item.DropDown = DropDownControl.CreateDropDown();
                 return item;
             }
-            var link = base.CreateToolStripItem(inMenu);
-            if (link is ToolStripButton button) button.Checked = down;
-            else ((ToolStripMenuItem)link).Checked = down;
-            return link;
+            return base.CreateToolStripItem(inMenu);
         }
 
         internal override void OnClick()
@@ -306,34 +324,18 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarCheckItem : BarItem
+    /// <summary>A button that toggles its checked (down) state when clicked.</summary>
+    public class BarCheckItem : BarBaseButtonItem
     {
-        bool isChecked;
-
-        public bool Checked
-        {
-            get { return isChecked; }
-            set
-            {
-                if (isChecked == value) return;
-                isChecked = value;
-                Update(l => { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; });
-                CheckedChanged?.Invoke(this, new ItemClickEventArgs(this));
-            }
-        }
+        public bool Checked { get { return Down; } set { Down = value; } }
 
         public event ItemClickEventHandler CheckedChanged;
 
-        internal override ToolStripItem CreateToolStripItem(bool inMenu)
-        {
-            var link = base.CreateToolStripItem(inMenu);
-            if (link is ToolStripButton button) button.Checked = isChecked; else ((ToolStripMenuItem)link).Checked = isChecked;
-            return link;
-        }
+        protected override void OnDownChanged() { CheckedChanged?.Invoke(this, new ItemClickEventArgs(this)); }
 
         internal override void OnClick()
         {
-            Checked = !Checked;
+            Down = !Down;
             RaiseItemClick();
         }
     }
@@ -356,9 +358,15 @@ namespace DevExpress.XtraBars
 
     public class BarStaticItem : BarItem
     {
+        public DevExpress.XtraEditors.Controls.BorderStyles Border { get; set; }
+
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
-            return new ToolStripStatusLabel { Spring = false, TextAlign = ContentAlignment.MiddleLeft };
+            return new ToolStripStatusLabel
+            {
+                TextAlign = ContentAlignment.MiddleLeft,
+                BorderSides = Border == DevExpress.XtraEditors.Controls.BorderStyles.NoBorder ? ToolStripStatusLabelBorderSides.None : ToolStripStatusLabelBorderSides.All,
+            };
         }
     }
 
@@ -410,13 +418,6 @@ namespace DevExpress.XtraBars
             var menu = new ContextMenuStrip { ImageList = SharedImageCollection.ToImageList(Manager?.Images) };
             LinkPersistInfo.AddLinks(menu.Items, LinksPersistInfo, true);
             return menu;
-        }
-
-        public void ShowPopup(Point screenPosition)
-        {
-            var menu = CreateDropDown();
-            menu.Closed += (s, e) => menu.BeginInvoke(new Action(menu.Dispose));
-            menu.Show(screenPosition);
         }
 
         public void BeginInit() { }

@@ -39,11 +39,9 @@ namespace DevExpress.XtraEditors
 
     public static class XtraMessageBox
     {
-        public static DialogResult Show(string text) { return MessageBox.Show(text); }
         public static DialogResult Show(string text, string caption) { return MessageBox.Show(text, caption); }
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons) { return MessageBox.Show(text, caption, buttons); }
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(text, caption, buttons, icon); }
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon) { return MessageBox.Show(owner, text, caption, buttons, icon); }
     }
 
     public class StyleController : Component, ISupportInitialize
@@ -96,9 +94,9 @@ namespace DevExpress.XtraEditors
 
     public enum SplitPanelVisibility { Both, Panel1, Panel2 }
 
-    public class SplitGroupPanel : SplitterPanel, ISupportInitialize
+    /// <summary>One side of a split container.</summary>
+    public class SplitGroupPanel : Panel, ISupportInitialize
     {
-        internal SplitGroupPanel(SplitContainer owner) : base(owner) { }
 
         public void BeginInit() { }
         public void EndInit() { }
@@ -116,7 +114,7 @@ namespace DevExpress.XtraEditors
         // The group panels take the place of the splitter panels' contents: each fills its splitter panel.
         SplitGroupPanel Adopt(SplitterPanel host)
         {
-            var panel = new SplitGroupPanel(this) { Dock = DockStyle.Fill };
+            var panel = new SplitGroupPanel { Dock = DockStyle.Fill };
             host.Controls.Add(panel);
             return panel;
         }
@@ -167,11 +165,8 @@ namespace DevExpress.XtraEditors
                 settingText = true;
                 try { Text = value == null ? Properties.NullText ?? "" : Convert.ToString(value, CultureInfo.CurrentCulture); }
                 finally { settingText = false; }
-                EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
-
-        public event EventHandler EditValueChanged;
 
         protected override void OnTextChanged(EventArgs e)
         {
@@ -183,7 +178,6 @@ namespace DevExpress.XtraEditors
                     else if (Text.Length == 0 && Properties.AllowNullInput != DefaultBoolean.False) editValue = null;
                 }
                 else editValue = Text;
-                EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
             base.OnTextChanged(e);
         }
@@ -215,8 +209,6 @@ namespace DevExpress.XtraEditors
     {
         public RepositoryItemCheckEdit Properties { get; } = new RepositoryItemCheckEdit();
 
-        public object EditValue { get { return Checked; } set { Checked = Convert.ToBoolean(value); } }
-
         protected override void OnHandleCreated(EventArgs e)
         {
             if (Properties.Caption != null) Text = Properties.Caption;
@@ -229,6 +221,14 @@ namespace DevExpress.XtraEditors
         public RepositoryItemPictureEdit Properties { get; } = new RepositoryItemPictureEdit();
 
         public object EditValue { get { return Image; } set { Image = value as Image; } }
+        public object MenuManager { get; set; }
+
+        protected override void OnPaint(PaintEventArgs pe)
+        {
+            base.OnPaint(pe);
+            if (Image == null && !string.IsNullOrEmpty(Properties.NullText))
+                TextRenderer.DrawText(pe.Graphics, Properties.NullText, Font, ClientRectangle, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.WordBreak);
+        }
 
         protected override void OnHandleCreated(EventArgs e)
         {
@@ -249,17 +249,6 @@ namespace DevExpress.XtraEditors
         }
 
         public RepositoryItemImageComboBox Properties { get; }
-
-        public object EditValue
-        {
-            get { return (SelectedItem as ImageComboBoxItem)?.Value; }
-            set
-            {
-                for (int i = 0; i < Properties.Items.Count; i++)
-                    if (Equals(Properties.Items[i].Value, value)) { SelectedIndex = i; return; }
-                SelectedIndex = -1;
-            }
-        }
 
         protected override void OnHandleCreated(EventArgs e)
         {
@@ -304,8 +293,6 @@ namespace DevExpress.XtraEditors
                 if (selectedIndex == value) return;
                 selectedIndex = value;
                 for (int i = 0; i < Controls.Count; i++) ((RadioButton)Controls[i]).Checked = i == value;
-                SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-                EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -314,9 +301,6 @@ namespace DevExpress.XtraEditors
             get { return selectedIndex >= 0 && selectedIndex < Properties.Items.Count ? Properties.Items[selectedIndex].Value : null; }
             set { SelectedIndex = Properties.Items.FindIndex(i => Equals(i.Value, value)); }
         }
-
-        public event EventHandler SelectedIndexChanged;
-        public event EventHandler EditValueChanged;
 
         internal void ItemsChanged()
         {
@@ -468,7 +452,7 @@ namespace DevExpress.XtraEditors.Controls
     {
         public OpenLinkEventArgs(object editValue) { EditValue = editValue; }
 
-        public object EditValue { get; set; }
+        public object EditValue { get; }
         public bool Handled { get; set; }
     }
 
@@ -480,7 +464,6 @@ namespace DevExpress.XtraEditors.Controls
 
         public object Value { get; set; }
         public bool Valid { get; set; } = true;
-        public string ErrorText { get; set; }
     }
 
     public delegate void BaseContainerValidateEditorEventHandler(object sender, BaseContainerValidateEditorEventArgs e);

@@ -19,7 +19,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing Subtype defaults to O, so an unset projection reads as orthographic.
-                if (dictionary.GetKeyValueAsString(PdfNames.Subtype, PdfNames.O) == PdfNames.O)
+                if (dictionary.GetKeyValueAsString(PdfNames.Subtype, "/O") == "/O")
                 {
                     return Pdf3DProjectionType.Orthographic;
                 }
@@ -30,7 +30,7 @@ namespace MivaFen.Annotations
 
             set
             {
-                string strType = (value == Pdf3DProjectionType.Orthographic ? PdfNames.O : PdfNames.P);
+                string strType = (value == Pdf3DProjectionType.Orthographic ? "/O" : "/P");
                 dictionary[PdfNames.Subtype] = new PdfCosString(strType);
             }
         }
@@ -43,7 +43,7 @@ namespace MivaFen.Annotations
             get
             {
                 // A missing CS reads as automatic near/far; any other value reads as explicit.
-                if (dictionary.GetKeyValueAsString(PdfNames.CS, PdfNames.ANF) == PdfNames.ANF)
+                if (dictionary.GetKeyValueAsString(PdfNames.CS, "/ANF") == "/ANF")
                 {
                     return Pdf3DProjectionClippingStyle.AutomaticNearFar;
                 }
@@ -52,7 +52,7 @@ namespace MivaFen.Annotations
 
             set
             {
-                string strClippingStyle = (value == Pdf3DProjectionClippingStyle.AutomaticNearFar ? PdfNames.ANF : PdfNames.XNF);
+                string strClippingStyle = (value == Pdf3DProjectionClippingStyle.AutomaticNearFar ? "/ANF" : "/XNF");
                 dictionary[PdfNames.CS] = new PdfCosString(strClippingStyle);
             }
         }
@@ -139,16 +139,16 @@ namespace MivaFen.Annotations
                 string value = dictionary.GetKeyValueAsString(PdfNames.OB, string.Empty);
                 switch (value)
                 {
-                    case PdfNames.W:
+                    case "/W":
                         returnVal = Pdf3DProjectionOrthoScaleStrategy.Width;
                         break;
-                    case PdfNames.H:
+                    case "/H":
                         returnVal = Pdf3DProjectionOrthoScaleStrategy.Height;
                         break;
-                    case PdfNames.Min:
+                    case "/Min":
                         returnVal = Pdf3DProjectionOrthoScaleStrategy.Min;
                         break;
-                    case PdfNames.Max:
+                    case "/Max":
                         returnVal = Pdf3DProjectionOrthoScaleStrategy.Max;
                         break;
                 }
@@ -159,21 +159,21 @@ namespace MivaFen.Annotations
             set
             {
                 // Any value without a case below is written as Absolute.
-                string name = PdfNames.Absolute;
+                string name = "/Absolute";
 
                 switch (value)
                 {
                     case Pdf3DProjectionOrthoScaleStrategy.Width:
-                        name = PdfNames.W;
+                        name = "/W";
                         break;
                     case Pdf3DProjectionOrthoScaleStrategy.Height:
-                        name = PdfNames.H;
+                        name = "/H";
                         break;
                     case Pdf3DProjectionOrthoScaleStrategy.Min:
-                        name = PdfNames.Min;
+                        name = "/Min";
                         break;
                     case Pdf3DProjectionOrthoScaleStrategy.Max:
-                        name = PdfNames.Max;
+                        name = "/Max";
                         break;
                 }
 
@@ -190,8 +190,8 @@ namespace MivaFen.Annotations
 
             // A new projection starts as perspective with automatic clipping and a 90 degree field
             // of view.
-            dictionary[PdfNames.Subtype] = new PdfCosString(PdfNames.P);
-            dictionary[PdfNames.CS] = new PdfCosString(PdfNames.ANF);
+            dictionary[PdfNames.Subtype] = new PdfCosString("/P");
+            dictionary[PdfNames.CS] = new PdfCosString("/ANF");
             dictionary[PdfNames.FOV] = new PdfCosNumber(90);
         }
 

@@ -115,65 +115,65 @@ namespace MivaFen.Annotations
             {
                 // A missing Subtype or an unrecognised name reads as Solid.
                 Pdf3DRenderingMode returnValue = Pdf3DRenderingMode.Solid;
-                string mode = dictionary.GetKeyValueAsString(PdfNames.Subtype, PdfNames.Solid);
+                string mode = dictionary.GetKeyValueAsString(PdfNames.Subtype, "/Solid");
 
-                if (mode == PdfNames.Solid)
+                if (mode == "/Solid")
                 {
                     returnValue = Pdf3DRenderingMode.Solid;
                 }
-                else if (mode == PdfNames.SolidWireframe)
+                else if (mode == "/SolidWireframe")
                 {
                     returnValue = Pdf3DRenderingMode.SolidWireframe;
                 }
-                else if (mode == PdfNames.Transparent)
+                else if (mode == "/Transparent")
                 {
                     returnValue = Pdf3DRenderingMode.Transparent;
                 }
-                else if (mode == PdfNames.TransparentWireframe)
+                else if (mode == "/TransparentWireframe")
                 {
                     returnValue = Pdf3DRenderingMode.TransparentWireframe;
                 }
-                else if (mode == PdfNames.BoundingBox)
+                else if (mode == "/BoundingBox")
                 {
                     returnValue = Pdf3DRenderingMode.BoundingBox;
                 }
-                else if (mode == PdfNames.TransparentBoundingBox)
+                else if (mode == "/TransparentBoundingBox")
                 {
                     returnValue = Pdf3DRenderingMode.TransparentBoundingBox;
                 }
-                else if (mode == PdfNames.TransparentBoundingBoxOutline)
+                else if (mode == "/TransparentBoundingBoxOutline")
                 {
                     returnValue = Pdf3DRenderingMode.TransparentBoundingBoxOutline;
                 }
-                else if (mode == PdfNames.Wireframe)
+                else if (mode == "/Wireframe")
                 {
                     returnValue = Pdf3DRenderingMode.Wireframe;
                 }
-                else if (mode == PdfNames.ShadedWireframe)
+                else if (mode == "/ShadedWireframe")
                 {
                     returnValue = Pdf3DRenderingMode.ShadedWireframe;
                 }
-                else if (mode == PdfNames.HiddenWireframe)
+                else if (mode == "/HiddenWireframe")
                 {
                     returnValue = Pdf3DRenderingMode.HiddenWireframe;
                 }
-                else if (mode == PdfNames.Vertices)
+                else if (mode == "/Vertices")
                 {
                     returnValue = Pdf3DRenderingMode.Vertices;
                 }
-                else if (mode == PdfNames.ShadedVertices)
+                else if (mode == "/ShadedVertices")
                 {
                     returnValue = Pdf3DRenderingMode.ShadedVertices;
                 }
-                else if (mode == PdfNames.Illustration)
+                else if (mode == "/Illustration")
                 {
                     returnValue = Pdf3DRenderingMode.Illustration;
                 }
-                else if (mode == PdfNames.SolidOutline)
+                else if (mode == "/SolidOutline")
                 {
                     returnValue = Pdf3DRenderingMode.SolidOutline;
                 }
-                else if (mode == PdfNames.ShadedIllustration)
+                else if (mode == "/ShadedIllustration")
                 {
                     returnValue = Pdf3DRenderingMode.ShadedIllustration;
                 }
@@ -243,7 +243,7 @@ namespace MivaFen.Annotations
             // Writes every default explicitly, so a new object reads the same as the getters'
             // fallbacks.
             dictionary[PdfNames.Type] = PdfNames._3DRenderMode;
-            dictionary[PdfNames.Subtype] = PdfNames.GetMatchingName(PdfNames.Solid);
+            dictionary[PdfNames.Subtype] = PdfNames.GetMatchingName("/Solid");
             dictionary[PdfNames.O] = new PdfCosNumber(0.5);
             dictionary[PdfNames.CV] = new PdfCosNumber(45);
         }

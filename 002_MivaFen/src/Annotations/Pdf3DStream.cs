@@ -30,10 +30,10 @@ namespace MivaFen.Annotations
 
                 switch (dictionary.GetKeyValueAsString(PdfNames.Subtype, string.Empty))
                 {
-                    case PdfNames.U3D:
+                    case "/U3D":
                         returnValue = Pdf3DStreamFormat.U3D;
                         break;
-                    case PdfNames.PRC:
+                    case "/PRC":
                         returnValue = Pdf3DStreamFormat.PRC;
                         break;
                 }
@@ -46,10 +46,10 @@ namespace MivaFen.Annotations
                 switch (value)
                 {
                     case Pdf3DStreamFormat.U3D:
-                        dictionary[PdfNames.Subtype] = new PdfCosName(PdfNames.U3D);
+                        dictionary[PdfNames.Subtype] = new PdfCosName("/U3D");
                         break;
                     case Pdf3DStreamFormat.PRC:
-                        dictionary[PdfNames.Subtype] = new PdfCosName(PdfNames.PRC);
+                        dictionary[PdfNames.Subtype] = new PdfCosName("/PRC");
                         break;
                     default:
                         throw new ArgumentException("Type must be U3D or PRC.");

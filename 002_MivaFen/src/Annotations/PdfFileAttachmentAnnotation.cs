@@ -72,6 +72,58 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
+        /// The icon colour, /C; null when absent.
+        /// </summary>
+        public PdfColor InteriorColor
+        {
+            get { return ReadColor(PdfNames.C.Value, null); }
+            set { JoinVector[PdfNames.C] = value != null ? ColorArray(value, "InteriorColor") : null; }
+        }
+
+        /// <summary>
+        /// The outline colour, kept under the private key text annotations use; black when absent.
+        /// </summary>
+        public PdfColor OutlineColor
+        {
+            get { return ReadColor("/XFPDF:OC", new PdfRgbColor(0, 0, 0)); }
+            set
+            {
+                if (value == null)
+                {
+                    throw new ArgumentNullException("OutlineColor");
+                }
+                JoinVector["/XFPDF:OC"] = ColorArray(value, "OutlineColor");
+            }
+        }
+
+        private PdfColor ReadColor(string key, PdfColor absent)
+        {
+            PdfCosArray components = JoinVector[key] as PdfCosArray;
+            double[] c = components != null ? components.ToDoubleArray() : new double[0];
+            switch (c.Length)
+            {
+                case 1:
+                    return new PdfGrayColor(c[0]);
+                case 3:
+                    return new PdfRgbColor((byte)(255 * c[0] + .5), (byte)(255 * c[1] + .5), (byte)(255 * c[2] + .5));
+                case 4:
+                    return new PdfCmykColor(c[0], c[1], c[2], c[3]);
+                default:
+                    return absent;
+            }
+        }
+
+        private static PdfCosArray ColorArray(PdfColor color, string name)
+        {
+            PdfColorSpaceType type = color.ColorSpace.Type;
+            if (type != PdfColorSpaceType.Gray && type != PdfColorSpaceType.Rgb && type != PdfColorSpaceType.Cmyk)
+            {
+                throw new ArgumentOutOfRangeException(name, name + " must be Gray, RGB or CMYK.");
+            }
+            return new PdfCosArray(color.ConnectQueue);
+        }
+
+        /// <summary>
         /// The top-left corner of the icon; setting it places a 20 by 20 icon box there.
         /// </summary>
         public PdfPoint Location

@@ -540,7 +540,7 @@ namespace MivaFen.Content
             else if (colorSpaceID.Value == "/Pattern")
             {
                 gs.StrokePatternColorID = "/Pattern";
-                gs.StrokeColorSpace = new PdfPatternColorSpace(null);
+                gs.StrokeColorSpace = new PdfPatternColorSpace((PdfPattern)null);
                 gs.StrokeColorSpace.ExitTreeNode = colorSpaceID.Value;
             }
         }
@@ -598,7 +598,7 @@ namespace MivaFen.Content
             else if (colorSpaceID.Value == "/Pattern")
             {
                 gs.FillPatternColorID = "/Pattern";
-                gs.FillColorSpace = new PdfPatternColorSpace(null);
+                gs.FillColorSpace = new PdfPatternColorSpace((PdfPattern)null);
                 gs.FillColorSpace.ExitTreeNode = colorSpaceID.Value;
             }
         }

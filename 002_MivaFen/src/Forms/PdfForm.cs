@@ -237,7 +237,7 @@ namespace MivaFen.Forms
 				if (fieldDictionary != null)
 				{
 					// Top-level fields get the form dictionary as /Parent for the duration of
-					// loading; FindStore is set false on them.
+					// loading; MayContainReferences is set false on them.
 					if (fieldDictionary[PdfNames.Parent] == null)
 					{
 						fieldDictionary[PdfNames.Parent] = _formDictionary;

@@ -1218,7 +1218,7 @@ namespace MivaFen.Graphics
 				for (z = 0; z < blocks.Count; z++)
 				{
 					textBlock = blocks[z] as PdfFormattedTextBlock;
-					// Justified lines that are neither DetachCommand nor UpdateFile use the
+					// Justified lines that are neither ContainsParagraphEnd nor ContainsLineBreak use the
 					// stretched width DetachCommand. All other lines use ConnectTemplate. This
 					// same choice is repeated in DrawTextLines, DrawTextDecorations and
 					// AddLinkAnnotations.

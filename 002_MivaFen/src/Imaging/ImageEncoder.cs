@@ -36,6 +36,23 @@ namespace MivaFen.Imaging
         }
 
         /// <summary>
+        /// Takes the image from a provider that hands out processed lines one by one: all height
+        /// lines, imageDataLength / height bytes each, are read into the input stream here.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public ImageEncoder(int width, int height, MivaFen.Content.IImageDataProvider imageDataProvider, long imageDataLength)
+            : this(width, height, new PdfBlockStream())
+        {
+            byte[] line = new byte[height > 0 ? imageDataLength / height : 0];
+            for (int y = 0; y < height; y++)
+            {
+                imageDataProvider.ReadProcessedImageLine(y, line, 0, line.Length);
+                input.Write(line, 0, line.Length);
+            }
+            input.Position = 0;
+        }
+
+        /// <summary>
         /// Gets or sets image width.
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]

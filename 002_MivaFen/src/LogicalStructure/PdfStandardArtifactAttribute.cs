@@ -73,7 +73,7 @@ namespace MivaFen.LogicalStructure
 			set
 			{
 				// Assigning null stores null under BBox.
-				CosDictionary[PdfNames.BBox] = value?.OpenDomain;
+				CosDictionary[PdfNames.BBox] = value?.Array;
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace MivaFen.NetCore
 			context.lockToken = null;
 			context.activeGenerator = 0;
 			context.valuesInstance = 16;
-			context.childMessage = new List<MemoryStream>(context.valuesInstance);
+			context.childMessage = new List<Jbig2Segment>(context.valuesInstance);
 			context.filterCollection = 0;
 			context.currentPath = 0;
 			context.propStoreSet = 4;
@@ -148,7 +148,7 @@ namespace MivaFen.NetCore
 				case WindowStack.optionsList:
 				case WindowStack.timerSet:
 				{
-					MemoryStream segment = MemoryStream.ShowFile(context, context.lockToken, (int)context.wrapperToken, (int)(context.windowToken - context.wrapperToken), ref consumed);
+					Jbig2Segment segment = Jbig2Segment.ShowFile(context, context.lockToken, (int)context.wrapperToken, (int)(context.windowToken - context.wrapperToken), ref consumed);
 					if (segment == null)
 					{
 						return 0;
@@ -170,12 +170,12 @@ namespace MivaFen.NetCore
 				case WindowStack.lockToken:
 				case WindowStack.wrapperToken:
 				{
-					MemoryStream segment = context.childMessage[context.filterCollection];
+					Jbig2Segment segment = context.childMessage[context.filterCollection];
 					if (segment.timerSet > context.windowToken - context.wrapperToken)
 					{
 						return 0;
 					}
-					int code = MemoryStream.UpdateFile(context, segment, context.lockToken, (int)context.wrapperToken);
+					int code = Jbig2Segment.UpdateFile(context, segment, context.lockToken, (int)context.wrapperToken);
 					context.wrapperToken += segment.timerSet;
 					context.filterCollection++;
 					if (context.sessionCollection == WindowStack.wrapperToken)

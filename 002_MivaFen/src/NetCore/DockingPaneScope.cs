@@ -476,7 +476,7 @@ namespace MivaFen.NetCore
                     {
                         PdfCosName patternColorSpaceName = objectOperands[0] as PdfCosName;
                         gs.StrokePatternColorID = patternColorSpaceName.Value;
-                        gs.StrokeColorSpace = new PdfPatternColorSpace(null);
+                        gs.StrokeColorSpace = new PdfPatternColorSpace((PdfPattern)null);
                         gs.StrokeColorSpace.ExitTreeNode = patternColorSpaceName.Value;
                     }
                 }
@@ -495,7 +495,7 @@ namespace MivaFen.NetCore
                     {
                         PdfCosName patternColorSpaceName = objectOperands[0] as PdfCosName;
                         gs.FillPatternColorID = patternColorSpaceName.Value;
-                        gs.FillColorSpace = new PdfPatternColorSpace(null);
+                        gs.FillColorSpace = new PdfPatternColorSpace((PdfPattern)null);
                         gs.FillColorSpace.ExitTreeNode = patternColorSpaceName.Value;
                     }
                 }

@@ -1,10 +1,14 @@
 using System.IO;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
+using MivaFen.NetCore;
 
-namespace MivaFen.NetCore
+namespace MivaFen.Core.Filters
 {
-	internal class DriveEditor
+	/// <summary>
+	/// The LZW filter: decodes /LZWDecode data and encodes data with LZW.
+	/// </summary>
+	public class LzwFilter
 	{
 		private XmlFileEditor state;
 		private BitStreamReader reader;
@@ -17,12 +21,12 @@ namespace MivaFen.NetCore
 		private int nextCode;
 		private int entryLength;
 
-		internal DriveEditor(PdfCosDictionary decodeParameters)
+		public LzwFilter(PdfCosDictionary decodeParameters)
 			: this(decodeParameters, false)
 		{
 		}
 
-		internal DriveEditor(PdfCosDictionary decodeParameters, bool useAlternateReader)
+		internal LzwFilter(PdfCosDictionary decodeParameters, bool useAlternateReader)
 		{
 			this.ViewAddin(decodeParameters, useAlternateReader);
 		}
@@ -211,7 +215,7 @@ namespace MivaFen.NetCore
 			}
 		}
 
-		internal void DetachCommand(PdfStream input, Stream output)
+		public void Encode(Stream input, Stream output)
 		{
 			byte[] buffer = new byte[1048576];
 			TreeNodeInfo writer = new TreeNodeInfo(new AssistantStack(output), "");

@@ -14,7 +14,7 @@ namespace MivaFen.NetCore
 		internal byte nodeToken;
 		internal int previousColor;
 		internal int valuesInstance;
-		internal List<MemoryStream> childMessage;
+		internal List<Jbig2Segment> childMessage;
 		internal int activeGenerator;
 		internal int filterCollection;
 		internal int currentPath;

@@ -572,7 +572,7 @@ namespace MivaFen.NetCore
                                 stream.InternalStream = this.parser.UpdateFile(bufferSize, (int)stream.CreatedFlag, (int)stream.GenerationNumber, this.securityHandler, this.buffer);
                                 continue;
                             case 'o':
-                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset);
+                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset, 0);
                                 PdfCosStream objectStream = this.BuildActivator(streamReference, this.securityHandler, true) as PdfCosStream;
                                 if (objectStream == null)
                                 {
@@ -635,7 +635,7 @@ namespace MivaFen.NetCore
                                 streamToFix[i] = stream;
                                 continue;
                             case 'o':
-                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset);
+                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)this.crossReferenceTable[i].Offset, 0);
                                 PdfCosStream objectStream = this.BuildActivator(streamReference, this.securityHandler, true) as PdfCosStream;
                                 if (objectStream == null)
                                 {
@@ -1586,14 +1586,14 @@ namespace MivaFen.NetCore
                 if (trimChar >= '0' && trimChar <= '9')
                 {
                     operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
-					if (token != ToolbarOptions.defaultToolbar)
+					if (token != ToolbarOptions.syncObjectToken)
 					{
 						return false;
 					}
 
                     int from = (int)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
                     operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
-					if (token != ToolbarOptions.defaultToolbar)
+					if (token != ToolbarOptions.syncObjectToken)
 					{
 						return false;
 					}
@@ -1609,14 +1609,14 @@ namespace MivaFen.NetCore
                     for (int i = from; i < from + count; i++)
                     {
 						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
-						if (token != ToolbarOptions.defaultToolbar)
+						if (token != ToolbarOptions.syncObjectToken)
 						{
 							return false;
 						}
 						
 						var offset = (long)PdfStreamLiteralValue.ParseNumber(tokenBuffer, 0, operandResult);
 						operandResult = this.parser.AttachToolbar.InsertRegistry(tokenBuffer, out token);
-						if (token != ToolbarOptions.defaultToolbar)
+						if (token != ToolbarOptions.syncObjectToken)
 						{
 							return false;
 						}
@@ -1653,7 +1653,7 @@ namespace MivaFen.NetCore
 				return false;
 			}
 
-			PdfCosDictionary trailerDictionary = this.parser.ShowFile(tokenBuffer);
+			PdfCosDictionary trailerDictionary = this.parser.ShowFile(tokenBuffer, 0, 0);
 			if (trailerDictionary == null)
 			{
                 return false;
@@ -1814,7 +1814,7 @@ namespace MivaFen.NetCore
 
                                 break;
                             case 'o':
-                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)xRefEntry.Offset);
+                                PdfCosIndirectReference streamReference = new PdfCosIndirectReference((int)xRefEntry.Offset, 0);
                                 PdfCosStream objectStream = this.BuildActivator(streamReference, handler) as PdfCosStream;
                                 if (objectStream != null)
                                 {
@@ -1857,13 +1857,13 @@ namespace MivaFen.NetCore
             for (int i = 0; i < n; i++)
             {
                 var operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.defaultToolbar)
+                if (token == ToolbarOptions.syncObjectToken)
                 {
                     objectNumber[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
 
                 operandResult = opObjParser.AttachToolbar.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.defaultToolbar)
+                if (token == ToolbarOptions.syncObjectToken)
                 {
                     offset[i] = (int)PdfStreamLiteralValue.ParseNumber(this.buffer, 0, operandResult);
                 }
@@ -2179,7 +2179,7 @@ namespace MivaFen.NetCore
             {
 				tokenPosition = this.fileStream.Position;
                 operandResult = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
-                if (token == ToolbarOptions.defaultToolbar)
+                if (token == ToolbarOptions.syncObjectToken)
                 {
 					previousNumberPosition = lastNumberPosition;
 					previousNumber = lastNumber;
@@ -2244,7 +2244,7 @@ namespace MivaFen.NetCore
 
                 if (token == ToolbarOptions.reasonPosition) 
 				{
-					PdfCosDictionary trailerDictionary = this.parser.ShowFile(this.buffer);
+					PdfCosDictionary trailerDictionary = this.parser.ShowFile(this.buffer, 0, 0);
 					if (trailerDictionary[PdfNames.Encrypt] != null)
 					{
 						encryptEntry = trailerDictionary[PdfNames.Encrypt];
@@ -2309,7 +2309,7 @@ namespace MivaFen.NetCore
             var operandResult = this.parser.AttachToolbar.InsertRegistry(this.buffer, out token);
             if (token == ToolbarOptions.reasonPosition)
             {
-                streamDict = this.parser.ShowFile(this.buffer);
+                streamDict = this.parser.ShowFile(this.buffer, 0, 0);
                 if (streamDict == null)
                 {
                     throw new PdfInvalidDataException("Cannot parse dictionary.");

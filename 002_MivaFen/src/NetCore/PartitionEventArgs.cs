@@ -7,6 +7,7 @@ using MivaFen.Core.Filters;
 using MivaFen.Graphics;
 using MivaFen.Graphics.Operators;
 using MivaFen.Imaging;
+using MivaFen.Imaging.Tiff;
 using MivaFen.Redaction;
 
 namespace MivaFen.NetCore

@@ -581,7 +581,7 @@ namespace MivaFen.NetCore {
 			DockingPaneLayout.UnregisterNode(stream, state.StrokeColorSpaceID);
 
 			// Pattern colour spaces also need the pattern name, on top of any component values.
-			if (state.StrokeColorSpaceID == PdfNames.Pattern || (state.StrokeColorSpace != null && state.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)) {
+			if (state.StrokeColorSpaceID == PdfNames.Pattern.Value || (state.StrokeColorSpace != null && state.StrokeColorSpace.Type == PdfColorSpaceType.Pattern)) {
 				DockingPaneLayout.UpdateTreeNode(stream, state.StrokeColorSpace, state.StrokePatternColorID, state.StrokeColor, 0, state.StrokeColor.Length);
 			}
 			else {
@@ -590,7 +590,7 @@ namespace MivaFen.NetCore {
 
 			DockingPaneLayout.ListLine(stream, state.FillColorSpaceID);
 
-			if (state.FillColorSpaceID == PdfNames.Pattern || (state.FillColorSpace != null && state.FillColorSpace.Type == PdfColorSpaceType.Pattern)) {
+			if (state.FillColorSpaceID == PdfNames.Pattern.Value || (state.FillColorSpace != null && state.FillColorSpace.Type == PdfColorSpaceType.Pattern)) {
 				DockingPaneLayout.UncheckToolbar(stream, state.FillColorSpace, state.FillPatternColorID, state.FillColor, 0, state.FillColor.Length);
 			}
 			else {

@@ -70,6 +70,40 @@ namespace MivaFen.NetCore
 			this.windowToken = (optionsList + 7) / 8;
 		}
 
+		/// <summary>
+		/// Decodes the strips into rows of packed bits, 0 for black: compression 2 as CCITT
+		/// one-dimensional rows that each start on a byte, 4 as Group 4. Strips with fill order 2
+		/// store the lowest bit of each byte first and are reversed before decoding.
+		/// </summary>
+		internal MivaFen.Core.PdfBlockStream ResolveTextFile()
+		{
+			MivaFen.Core.PdfBlockStream rows = new MivaFen.Core.PdfBlockStream();
+			int rowsPerStrip = lockToken > 0 ? lockToken : optionsList;
+			for (int i = 0; i < timerSet.Count; i++)
+			{
+				byte[] strip = (byte[])timerSet[i].Clone();
+				for (int j = 0; wrapperToken == 2 && j < strip.Length; j++)
+				{
+					int value = strip[j];
+					int reversed = 0;
+					for (int bit = 0; bit < 8; bit++)
+					{
+						reversed = (reversed << 1) | ((value >> bit) & 1);
+					}
+					strip[j] = (byte)reversed;
+				}
+
+				MivaFen.Core.Cos.PdfCosDictionary parms = new MivaFen.Core.Cos.PdfCosDictionary();
+				parms[MivaFen.Core.PdfNames.K] = new MivaFen.Core.Cos.PdfCosNumber(lastWrapper == ConfigFactory.timerSet ? -1 : 0);
+				parms[MivaFen.Core.PdfNames.EncodedByteAlign] = new MivaFen.Core.Cos.PdfCosBoolean(lastWrapper == ConfigFactory.optionsList);
+				parms[MivaFen.Core.PdfNames.Columns] = new MivaFen.Core.Cos.PdfCosNumber(syncObjectToken);
+				parms[MivaFen.Core.PdfNames.Rows] = new MivaFen.Core.Cos.PdfCosNumber(System.Math.Min(rowsPerStrip, optionsList - i * rowsPerStrip));
+				new ActionList(parms).BatchBuildToolbar(new System.IO.MemoryStream(strip), rows);
+			}
+			rows.Position = 0;
+			return rows;
+		}
+
 	}
 
 }

@@ -3,6 +3,7 @@ using System.IO;
 
 using MivaFen.Core;
 using MivaFen.Core.Cos;
+using MivaFen.Core.Filters;
 
 namespace MivaFen.NetCore
 {
@@ -177,7 +178,7 @@ namespace MivaFen.NetCore
                 }
                 else if(filterString == "/LZWDecode" || filterString == "/LZW")
                 {
-                    DriveEditor lzw = new DriveEditor(decodeParms[i] as PdfCosDictionary);
+                    LzwFilter lzw = new LzwFilter(decodeParms[i] as PdfCosDictionary);
                     lzw.UpdateFile();
 
                     try
@@ -296,7 +297,7 @@ namespace MivaFen.NetCore
             }
             else if(filterString == "/LZWDecode" || filterString == "/LZW")
             {
-                DriveEditor lzw = new DriveEditor(parms);
+                LzwFilter lzw = new LzwFilter(parms);
                 lzw.UpdateFile();
 
                 try

@@ -635,7 +635,7 @@ namespace MivaFen.NetCore
                         decodeParms[PdfNames.BitsPerComponent] = new PdfCosNumber(this.activeGenerator[0]);
                         decodeParms[PdfNames.Columns] = pdfImage[PdfNames.Width];
                         decodeParms[PdfNames.Predictor] = new PdfCosNumber(2);
-                        DriveEditor decodeDelta = new DriveEditor(null);
+                        LzwFilter decodeDelta = new LzwFilter(null);
 
                         for (int i = 0; i < this.previousColor.Count; i++)
                         {
@@ -1023,7 +1023,7 @@ namespace MivaFen.NetCore
 
                     MemoryStream inputStream = new MemoryStream(buffer);
                     PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
-                    DriveEditor tcpDeltaPredictor = new DriveEditor(null, true);
+                    LzwFilter tcpDeltaPredictor = new LzwFilter(null, true);
 
                     int[] buf = new int[4];
                     int k = 0;
@@ -1323,7 +1323,7 @@ namespace MivaFen.NetCore
 
                     MemoryStream inputStream = new MemoryStream(buffer);
                     PdfMemoryStream outputStream = new PdfMemoryStream(8 * 1024 * 1024);
-                    DriveEditor tcpDeltaPredictor = new DriveEditor(null, true);
+                    LzwFilter tcpDeltaPredictor = new LzwFilter(null, true);
 
                     int[] bufx = new int[4];
                     int k = 0;

@@ -82,7 +82,7 @@ namespace MivaFen.Transforms
 				{
 					// A pattern space carries no base here. The operator is passed through
 					// unchanged, because pattern fills are not converted to gray.
-					colorSpace = new PdfPatternColorSpace(null);
+					colorSpace = new PdfPatternColorSpace((PdfPattern)null);
 				}
 				else
 				{

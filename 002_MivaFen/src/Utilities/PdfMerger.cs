@@ -74,7 +74,7 @@ namespace MivaFen.Utilities
 		}
 		public void AppendFile(Stream input, string password = null)
 		{
-			PdfFile sourceFile = new PdfFile(input, password);
+			PdfFile sourceFile = new PdfFile(input, password, null);
 			if (document == null)
 			{
 				document = sourceFile;

@@ -53,6 +53,17 @@ namespace MivaFen.Imaging.Png
 		}
 
 		/// <summary>
+		/// Initializes a new instance of the <see cref="PngEncoder"/> class that reads the image
+		/// lines from a provider.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public PngEncoder(int width, int height, MivaFen.Content.IImageDataProvider imageDataProvider, long imageDataLength) :
+			base(width, height, imageDataProvider, imageDataLength)
+		{
+			bitsPerComponent = 8;
+		}
+
+		/// <summary>
 		/// Encodes image data in Png format and writes it to output stream.
 		/// </summary>
 		/// <param name="outputStream">Output stream.</param>

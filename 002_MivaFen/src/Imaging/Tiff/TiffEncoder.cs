@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.IO;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
+using MivaFen.Core.Filters;
 using MivaFen.Imaging.Tiff;
 using MivaFen.NetCore;
 
@@ -21,6 +22,16 @@ namespace MivaFen.Imaging.Tiff
 		/// <param name="input">Encoder input stream.</param>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public TiffEncoder(int width, int height, PdfStream input) : base(width, height, input){
+				dpiX = 96;
+				dpiY = 96;
+				photometricInterpretation = 0;
+		}
+
+		/// <summary>
+		/// Creates a tiff encoder that reads the image lines from a provider.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public TiffEncoder(int width, int height, MivaFen.Content.IImageDataProvider imageDataProvider, long imageDataLength) : base(width, height, imageDataProvider, imageDataLength){
 				dpiX = 96;
 				dpiY = 96;
 				photometricInterpretation = 0;
@@ -91,6 +102,16 @@ namespace MivaFen.Imaging.Tiff
             // Frame type 3 sets both flags: write the header and mark the frame as the last,
             // giving a single-page file.
             EncodeFrame(outputStream, 3, 1);
+		}
+
+		/// <summary>
+		/// The frame number only tells which page of a multi-page file this is; the frame is
+		/// written as with the three-argument form.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void EncodeFrame(Stream outputStream, int frameType, int compression, int frameNumber)
+		{
+			EncodeFrame(outputStream, frameType, compression);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -289,8 +310,8 @@ namespace MivaFen.Imaging.Tiff
 				}
 				else
 				{
-					var encoder = new DriveEditor(new PdfCosDictionary());
-					encoder.DetachCommand(input, outputStream);
+					var encoder = new LzwFilter(new PdfCosDictionary());
+					encoder.Encode(input, outputStream);
 					streamSize = outputStream.Position - v;
 				}
 

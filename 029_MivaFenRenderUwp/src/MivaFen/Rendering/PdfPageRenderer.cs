@@ -377,7 +377,7 @@ namespace MivaFen.Rendering
 			List<PdfRenderingError> errors = new List<PdfRenderingError>();
 			_pageParser = new DeviceInvoker(_page, pageIndex, settings, errors);
 
-			IDictionary<string, string> capabilities = _graphicRenderer != null ? _graphicRenderer.Capabilities : new Dictionary<string, string>();
+			Dictionary<string, string> capabilities = _graphicRenderer != null ? _graphicRenderer.Capabilities : new Dictionary<string, string>();
 			if (this._graphicRenderer == null)//在没有设置图形生成时，直设置中文文本可以使用。
             {
 				capabilities = new Dictionary<string, string>();
@@ -396,7 +396,7 @@ namespace MivaFen.Rendering
 				}
 				else
 				{
-					settings.RenderingSurface.BaseSurface.PostProcess();
+					settings.RenderingSurface.BaseSurface.SelectBitmap();
 				}
 			}
 			else
@@ -435,7 +435,7 @@ namespace MivaFen.Rendering
 				}
 				else
 				{
-					settings.RenderingSurface.BaseSurface.PostProcess();
+					settings.RenderingSurface.BaseSurface.SelectBitmap();
 				}
 
 				// An UnhandledException error always throws. Other scheduler errors throw only
@@ -448,7 +448,7 @@ namespace MivaFen.Rendering
 					{
 						throw new PdfInvalidDataException(lastError.Message);
 					}
-					else if (settings.ErrorHandling == PdfRenderingErrorHandling.Default || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+					else if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
 					{
 						throw new PdfInvalidDataException(lastError.Message);
 					}
@@ -528,7 +528,7 @@ namespace MivaFen.Rendering
 				return null;
 			}
 
-			IDictionary<string, string> capabilities;
+			Dictionary<string, string> capabilities;
 			if (_graphicRenderer != null)
 			{
 				capabilities = _graphicRenderer.Capabilities;
@@ -548,13 +548,13 @@ namespace MivaFen.Rendering
 			{
 				renderListRootNode = renderList.Root;
 			}
-			BuilderInfo buildInfo = new BuilderInfo(renderListRootNode);
+			DeploymentToken buildInfo = new DeploymentToken(renderListRootNode);
 
 			// A render list is built without rasterizing, so no tile renderer is given and both
 			// scale factors are 0.
 			_pageParser.ShowPlugin(null, buildInfo, 0, 0, settings, capabilities);
-			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.OpenPath);
-			renderListStructure.Rotation = _page.Rotation;
+			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FreeTemplate);
+			renderListStructure.BatchBuildLine = _page.Rotation;
 
             this._renderingErrors = null;
 			if (errors.Count > 0)
@@ -595,7 +595,7 @@ namespace MivaFen.Rendering
 				return null;
 			}
 
-			IDictionary<string, string> capabilities;
+			Dictionary<string, string> capabilities;
 			if (_graphicRenderer != null)
 			{
 				capabilities = _graphicRenderer.Capabilities;
@@ -613,11 +613,11 @@ namespace MivaFen.Rendering
 			{
 				renderListRootNode = renderList.Root;
 			}
-			BuilderInfo buildInfo = new BuilderInfo(renderListRootNode);
+			DeploymentToken buildInfo = new DeploymentToken(renderListRootNode);
 
 			_pageParser.CleanServer(annotation, buildInfo, 0, 0, settings, capabilities, appearanceIndex);
-			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.OpenPath);
-			renderListStructure.Rotation = _page.Rotation;
+			PdfRenderList renderListStructure = new PdfRenderList(buildInfo.FreeTemplate);
+			renderListStructure.BatchBuildLine = _page.Rotation;
 
             this._renderingErrors = null;
 			if (errors.Count > 0)
@@ -734,7 +734,7 @@ namespace MivaFen.Rendering
 			}
 			else
 			{
-				renderingSurface.BaseSurface.PostProcess();
+				renderingSurface.BaseSurface.SelectBitmap();
 			}
 
             //save
@@ -927,37 +927,6 @@ namespace MivaFen.Rendering
 		private static void WriteText(Stream stream, string value)
 		{
 			stream.Write(System.Text.Encoding.UTF8.GetBytes(value), 0, value.Length);
-		}
-
-		/// <summary>
-		/// Converts page to CoreGraphics.CGImage.
-		/// </summary>
-		/// <param name="dpi">Resolution in DPI.</param>
-		/// <returns>Instance of CoreGraphics.CGImage.</returns>
-		public CoreGraphics.CGImage ConvertPageToImage(double dpi)
-		{
-			return this.ConvertPageToImage(dpi, dpi);
-		}
-
-		/// <summary>
-		/// Converts page to CoreGraphics.CGImage.
-		/// </summary>
-		/// <param name="dpiX">Horizontal resolution in DPI.</param>
-		/// <param name="dpiY">Vertical resolution in DPI.</param>
-		/// <returns>Instance of CoreGraphics.CGImage.</returns>
-		public CoreGraphics.CGImage ConvertPageToImage(double dpiX, double dpiY)
-		{
-			// The surface is sized from the page's visible box at the given DPI, and the same
-			// surface is then passed in through the settings.
-			PdfRgbaByteRenderingSurface renderingSurface = this.CreateRenderingSurface<PdfRgbaByteRenderingSurface>(dpiX, dpiY);
-			PdfRendererSettings settings = new PdfRendererSettings(dpiX, dpiY, renderingSurface);
-			PdfSize imageSize = this.ConvertPageToImage(settings);
-
-			CoreGraphics.CGDataProvider dataProvider = new CoreGraphics.CGDataProvider(renderingSurface.Bitmap, 0, renderingSurface.Bitmap.Length);
-			// This layout assumes tightly packed rows of 4 bytes per pixel, 8 bits per component,
-			// with the alpha byte last.
-			return new CoreGraphics.CGImage(renderingSurface.Width, renderingSurface.Height, 8, 32, renderingSurface.Width * 4,
-				CoreGraphics.CGColorSpace.CreateDeviceRGB(), CoreGraphics.CGImageAlphaInfo.Last, dataProvider, null, false, CoreGraphics.CGColorRenderingIntent.Default);
 		}
 	}
 }

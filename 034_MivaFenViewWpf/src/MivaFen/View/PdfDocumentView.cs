@@ -50,7 +50,7 @@ namespace MivaFen.View
     private DeviceResolver uPdfPagesView;
     private bool isRuntime;
     private HashSet<DependencyProperty> suppressedProperties;
-    private MenuItemQueue interactionHandler;
+    private InteractionAssistant interactionHandler;
     private bool isVerticalScroll;
     private int currentDocumentId;
     private MenuItemLoader tileManager;
@@ -2745,8 +2745,8 @@ namespace MivaFen.View
         this.userInteractionMode = value;
         // The outgoing handler is released before the new one is created for the mode. Visible
         // pages are switched before listeners are told.
-        this.interactionHandler.LoadGroup();
-        this.interactionHandler = MenuItemQueue.OpenForm(this.userInteractionMode, this);
+        this.interactionHandler.Deactivate();
+        this.interactionHandler = InteractionAssistant.Create(this.userInteractionMode, this);
         this.UpdateInteractionMode();
         if (this.UserInteractionModeChanged == null)
           return;
@@ -3432,7 +3432,7 @@ namespace MivaFen.View
         // True makes the page views that stay on screen redraw for the new zoom. The interaction
         // handler learns the new zoom only after the pages are laid out.
         this.RemoveToolbox(true);
-        this.interactionHandler.EditAssistant(this.Zoom);
+        this.interactionHandler.OnZoomChanged(this.Zoom);
       }
       // ZoomChanged is raised even when no document is shown.
       if (this.ZoomChanged == null)
@@ -3595,7 +3595,7 @@ namespace MivaFen.View
     public void ClearDocument(bool resetPageNumber)
     {
       this.contentDesigner.ViewProcess();
-      this.interactionHandler.CloneOutline = null;
+      this.interactionHandler.PageContainer = null;
       this.searchResultsViewList.Clear();
       this.uPdfPagesView.Children.Clear();
       this.activePaths.Clear();
@@ -3888,7 +3888,7 @@ namespace MivaFen.View
         this.tileManager.Dispose();
         this.tileManager = (MenuItemLoader) null;
       }
-      this.interactionHandler.LoadGroup();
+      this.interactionHandler.Deactivate();
       this.disposed = true;
     }
 

@@ -625,7 +625,7 @@ namespace MivaFen.View
         private WindowSettings logger;
         private ContextTable container;
         private bool isRuntime;
-        private MenuItemQueue interactionHandler;
+        private InteractionAssistant interactionHandler;
         private bool isVerticalScroll;
         private int documentCounter;
         private MenuItemLoader tileManager;
@@ -1248,7 +1248,7 @@ namespace MivaFen.View
                 UpdateScrollBars();
                 UpdateVisiblePages();
                 RemoveToolbox(true);
-                interactionHandler.EditAssistant(ScaledZoom);
+                interactionHandler.OnZoomChanged(ScaledZoom);
             }
 
             // ZoomChanged is raised even when no document is loaded.
@@ -2291,7 +2291,7 @@ namespace MivaFen.View
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ClearDocument(bool resetPageNumber)
         {
-            interactionHandler.CloneOutline = null;
+            interactionHandler.PageContainer = null;
 
             // free visuals for reuse
             container.Children.Clear();
@@ -2342,7 +2342,7 @@ namespace MivaFen.View
                 }
 
                 // cancel rendering tasks
-                interactionHandler.LoadGroup();
+                interactionHandler.Deactivate();
 
                 isDisposed = true;
             }

@@ -283,7 +283,7 @@ namespace Mivoza.Graphics.Skia
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void StrokePath(PdfRenderNode node)
 		{
-			using(SKPath path = (node.DisplayItem as GraphicPath).ToSkiaPath())
+			using(SKPath path = SkiaConverter.ToSkiaPath(node.DisplayItem as GraphicPath))
 			{
 				// ConvertToRgb writes RGB into slots 0..2; slot 3 is then overwritten with the
 				// alpha, so the shared colorBuffer is only valid until the next conversion. Alpha
@@ -297,8 +297,8 @@ namespace Mivoza.Graphics.Skia
 					skPaint.IsAntialias = true;
 					skPaint.IsStroke = true;
 					skPaint.StrokeWidth = (float)node.StrokeCtx.LineWidth;
-					skPaint.StrokeCap = node.StrokeCtx.LineCap;
-					skPaint.StrokeJoin = node.StrokeCtx.LineJoin;
+					skPaint.StrokeCap = (SKStrokeCap)node.StrokeCtx.LineCap;
+					skPaint.StrokeJoin = (SKStrokeJoin)node.StrokeCtx.LineJoin;
 					skPaint.StrokeMiter = (float)node.StrokeCtx.MiterLimit;
 					skPaint.BlendMode = ConvertBlendMode(node);
 
@@ -316,7 +316,7 @@ namespace Mivoza.Graphics.Skia
 							p = norm;
 						}
 
-						skPaint.PathEffect = SKPathEffect.CreateDash(p.ToSkiaIntervals(), (float)node.StrokeCtx.DashPhase);
+						skPaint.PathEffect = SKPathEffect.CreateDash(SkiaConverter.ToFloatArray(p), (float)node.StrokeCtx.DashPhase);
 					}
 
 					PdfMatrix ctm = new PdfMatrix(currentMatrix);
@@ -339,7 +339,7 @@ namespace Mivoza.Graphics.Skia
 
 						// This runs after the layer setup because that setup reset the matrix to
 						// identity for its device-space clip.
-						SKMatrix matrix = ctm.ToSkiaMatrix();
+						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 						this.currentCanvas.SetMatrix(matrix);
 
 						this.currentCanvas.DrawPath(path, skPaint);
@@ -380,7 +380,7 @@ namespace Mivoza.Graphics.Skia
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ClipStrokePath(PdfRenderNode node)
 		{
-			using(SKPath path = (node.DisplayItem as GraphicPath).ToSkiaPath())
+			using(SKPath path = SkiaConverter.ToSkiaPath(node.DisplayItem as GraphicPath))
 			{
 				node.ColorSpace.ConvertToRgb(node.Color, 0, colorBuffer, 0, threadId);
 				colorBuffer[3] = (byte)(node.Alpha * 255);
@@ -391,8 +391,8 @@ namespace Mivoza.Graphics.Skia
 					skPaint.IsAntialias = true;
 					skPaint.IsStroke = true;
 					skPaint.StrokeWidth = (float)node.StrokeCtx.LineWidth;
-					skPaint.StrokeCap = node.StrokeCtx.LineCap;
-					skPaint.StrokeJoin = node.StrokeCtx.LineJoin;
+					skPaint.StrokeCap = (SKStrokeCap)node.StrokeCtx.LineCap;
+					skPaint.StrokeJoin = (SKStrokeJoin)node.StrokeCtx.LineJoin;
 					skPaint.StrokeMiter = (float)node.StrokeCtx.MiterLimit;
 					skPaint.BlendMode = ConvertBlendMode(node);
 
@@ -408,7 +408,7 @@ namespace Mivoza.Graphics.Skia
 							p = norm;
 						}
 
-						skPaint.PathEffect = SKPathEffect.CreateDash(p.ToSkiaIntervals(), (float)node.StrokeCtx.DashPhase);
+						skPaint.PathEffect = SKPathEffect.CreateDash(SkiaConverter.ToFloatArray(p), (float)node.StrokeCtx.DashPhase);
 					}
 
 
@@ -420,7 +420,7 @@ namespace Mivoza.Graphics.Skia
 						PdfMatrix ctm = new PdfMatrix(currentMatrix);
 						ctm.Multiply(node.CTM);
 
-						SKMatrix matrix = ctm.ToSkiaMatrix();
+						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 						this.currentCanvas.SetMatrix(matrix);
 
 						// The clip is intersected and accumulates until RestoreGraphicsState pops
@@ -445,7 +445,7 @@ namespace Mivoza.Graphics.Skia
 			node.ColorSpace.ConvertToRgb(node.Color, 0, colorBuffer, 0, threadId);
 			colorBuffer[3] = (byte)(node.Alpha * 255);
 
-			using(SKPath path = (node.DisplayItem as GraphicPath).ToSkiaPath())
+			using(SKPath path = SkiaConverter.ToSkiaPath(node.DisplayItem as GraphicPath))
 			{
 				bool isRectangle = (node.DisplayItem as GraphicPath).AsRectangle() != null;
 
@@ -473,7 +473,7 @@ namespace Mivoza.Graphics.Skia
 							this.currentCanvas.ClipRect(new SKRect(softMaskSurface.Bounds.X1, softMaskSurface.Bounds.Y1, softMaskSurface.Bounds.X2, softMaskSurface.Bounds.Y2));
 						}
 
-						SKMatrix matrix = ctm.ToSkiaMatrix();
+						SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 						this.currentCanvas.SetMatrix(matrix);
 
 						this.currentCanvas.DrawPath(path, skPaint);
@@ -512,7 +512,7 @@ namespace Mivoza.Graphics.Skia
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ClipPath(PdfRenderNode node)
 		{
-			using(SKPath path = (node.DisplayItem as GraphicPath).ToSkiaPath())
+			using(SKPath path = SkiaConverter.ToSkiaPath(node.DisplayItem as GraphicPath))
 			{
 				path.FillType = (node.Flags & 2) == 2 ? SKPathFillType.Winding : SKPathFillType.EvenOdd;
 
@@ -527,7 +527,7 @@ namespace Mivoza.Graphics.Skia
 					PdfMatrix ctm = new PdfMatrix(currentMatrix);
 					ctm.Multiply(node.CTM);
 
-					SKMatrix matrix = ctm.ToSkiaMatrix();
+					SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 					this.currentCanvas.SetMatrix(matrix);
 
 					this.currentCanvas.ClipPath(path, SKClipOperation.Intersect, true);
@@ -600,19 +600,19 @@ namespace Mivoza.Graphics.Skia
                 {
                     case 1:
                         // Alpha is rounded to 0..255, so alpha 0.5 gives 128.
-                        ctxt.FillFunctionBasedShading(shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        DriveEventArgs.HideSolution(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 2:
-                        ctxt.FillAxialShading(shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        DriveEventArgs.NavigateDatabase(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 3:
-                        ctxt.FillRadialShading(shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        DriveEventArgs.SelectLine(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 4:
-                        ctxt.FillDecodedStreamFreeFormGouraudTriangleMeshShading(shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        DriveEventArgs.DetachProject(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 5:
-                        ctxt.FillDecodedStreamLatticeFormGouraudTriangleMeshShading(shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
+                        DriveEventArgs.RebuildTextFile(ctxt, shading, rectCtm, (int)(node.Alpha * 255 + 0.5), threadId);
                         break;
                     case 6:
                         break;
@@ -691,7 +691,7 @@ namespace Mivoza.Graphics.Skia
 			// layout throws.
 			if(image.VisualImage.Palette != null)
 			{
-				pixels = graphicImage.GetData().Bitmap;
+				pixels = SkiaConverter.CreateIndexedImageSurface(graphicImage).Bitmap;
 			}
 			else if(imageStream.Strips[0].Length == image.Width * image.Height * 4)
 			{
@@ -725,7 +725,7 @@ namespace Mivoza.Graphics.Skia
 				PdfMatrix ctm2 = new PdfMatrix(1.0 / graphicImage.Image.Width, 0, 0, -1.0 / graphicImage.Image.Height, 0, 1);
 				ctm.Multiply(ctm2);
 
-				SKMatrix matrix = ctm.ToSkiaMatrix();
+				SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 
 				using(SKPaint paint = new SKPaint())
 				{
@@ -783,7 +783,7 @@ namespace Mivoza.Graphics.Skia
 
 			// This builds the mask bitmap coloured with the fill colour and alpha that were just
 			// converted into colorBuffer.
-			PdfArgbRenderingSurface<int> pixels = graphicImage.GetImageMask(colorBuffer);
+			PdfArgbRenderingSurface<int> pixels = SkiaConverter.CreateStencilMaskSurface(graphicImage, colorBuffer);
 
 			GCHandle handle = GCHandle.Alloc(pixels.Bitmap, GCHandleType.Pinned);
 			IntPtr ptr = Marshal.UnsafeAddrOfPinnedArrayElement<int>(pixels.Bitmap, 0);
@@ -804,7 +804,7 @@ namespace Mivoza.Graphics.Skia
 					this.currentCanvas.ClipRect(new SKRect(softMaskSurface.Bounds.X1, softMaskSurface.Bounds.Y1, softMaskSurface.Bounds.X2, softMaskSurface.Bounds.Y2));
 				}
 
-				SKMatrix matrix = ctm.ToSkiaMatrix();
+				SKMatrix matrix = SkiaConverter.ToSkiaMatrix(ctm);
 
 				using(SKPaint paint = new SKPaint())
 				{

@@ -1,4 +1,4 @@
-namespace MivaFen.Inspector.MivaFen.Inspector.Properties {
+namespace MivaFen.Inspector.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]

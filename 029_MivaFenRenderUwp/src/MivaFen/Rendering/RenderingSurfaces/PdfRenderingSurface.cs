@@ -84,42 +84,6 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// A reference stub for rendering surface, when group uses the same surface as parent.
-        /// </summary>
-        internal LineSettings ReplaceStub
-        {
-            get
-            {
-                LineSettings sc = LineSettings.childId;
-                // Types are grouped by storage: int-backed 32-bit, byte-backed 32-bit, and the
-                // remaining byte layouts. Any type not listed throws, so a new surface type must
-                // be added here.
-                switch (type)
-                {
-                    case PdfRenderingSurfaceType.ArgbInt:
-                    case PdfRenderingSurfaceType.RgbaInt:
-                    case PdfRenderingSurfaceType.BgraInt:
-                        sc = LineSettings.nodeInitialized;
-                        break;
-                    case PdfRenderingSurfaceType.ArgbByte:
-                    case PdfRenderingSurfaceType.RgbaByte:
-                    case PdfRenderingSurfaceType.BgraByte:
-                        sc = LineSettings.nextData;
-                        break;
-                    case PdfRenderingSurfaceType.RgbByte:
-                    case PdfRenderingSurfaceType.BgrByte:
-                    case PdfRenderingSurfaceType.Gray8:
-                    case PdfRenderingSurfaceType.BlackWhite:
-                        sc = LineSettings.childId;
-                        break;
-                    default:
-                        throw new NotImplementedException();
-                }
-                return sc;
-            }
-        }
-
-        /// <summary>
         /// X coordinate for the left edge.
         /// </summary>
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]

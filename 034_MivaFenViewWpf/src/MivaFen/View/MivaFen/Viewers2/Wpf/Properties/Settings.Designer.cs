@@ -1,10 +1,10 @@
-namespace MivaFen.View.MivaFen.Viewers2.Wpf.Properties {
+namespace MivaFen.View.Wpf.Properties {
     
     
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Microsoft.VisualStudio.Editors.SettingsDesigner.SettingsSingleFileGenerator", "17.14.0.0")]
     internal sealed partial class Settings : global::System.Configuration.ApplicationSettingsBase {
-        private static global::MivaFen.View.MivaFen.Viewers2.Wpf.Properties.Settings defaultInstance = ((global::MivaFen.View.MivaFen.Viewers2.Wpf.Properties.Settings)(global::System.Configuration.SettingsBase.Synchronized(new global::MivaFen.View.MivaFen.Viewers2.Wpf.Properties.Settings())));
+        private static global::MivaFen.View.Wpf.Properties.Settings defaultInstance = ((global::MivaFen.View.Wpf.Properties.Settings)(global::System.Configuration.SettingsBase.Synchronized(new global::MivaFen.View.Wpf.Properties.Settings())));
         
         public static Settings Default {
             get {

@@ -1,0 +1,58 @@
+using System;
+
+namespace MivaFen.NetCore
+{
+    // STAND-IN: the JBIG2 segment and page decoders (generic, refinement, text and halftone
+    // regions, symbol and pattern dictionaries, page composition) are in no copy of the library.
+    // These classes let the JBIG2 filter (MethodContext in NetCore/0.cs, driven by
+    // AssistantSerializer) compile; decoding throws NotSupportedException, which the filter's
+    // callers (SymbolQueue) catch, leaving the image data empty.
+
+    /// <summary>
+    /// One JBIG2 segment: its flags (optionsList, the low six bits are the type) and data length
+    /// (timerSet).
+    /// </summary>
+    internal class Jbig2Segment
+    {
+        internal byte optionsList;
+        internal uint timerSet;
+
+        internal static Jbig2Segment ShowFile(GroupContext context, byte[] data, int offset, int length, ref int consumed)
+        {
+            throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
+        }
+
+        internal static int UpdateFile(GroupContext context, Jbig2Segment segment, byte[] data, int offset)
+        {
+            throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
+        }
+    }
+
+    /// <summary>
+    /// One JBIG2 page: its state, stripe position and page image.
+    /// </summary>
+    internal class QueueConverter
+    {
+        internal AspectDesigner syncObjectToken;
+        internal int optionsList;
+        internal AddinLoader childMessage;
+
+        internal static void ConnectTemplate(GroupContext context)
+        {
+            throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
+        }
+
+        internal static AddinLoader ExitTreeNode(GroupContext context)
+        {
+            throw new NotSupportedException("JBIG2 decoding is not part of this library copy.");
+        }
+    }
+
+    /// <summary>
+    /// A decoded JBIG2 page image: packed rows, one bit per pixel (timerSet).
+    /// </summary>
+    internal class AddinLoader
+    {
+        internal byte[] timerSet;
+    }
+}

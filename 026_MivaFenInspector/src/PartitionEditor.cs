@@ -1,0 +1,6 @@
+namespace MivaFen.Inspector
+{
+	internal class PartitionEditor
+	{
+	}
+}

@@ -1,1 +1,0 @@
-namespace ActiproSoftware.SyntaxEditor { public class SyntaxEditor : System.Windows.Forms.Control {} }
