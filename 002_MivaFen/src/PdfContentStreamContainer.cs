@@ -505,6 +505,12 @@ namespace MivaFen
 			return this.InsertActivator(PdfNames.Shading, shadingID) as PdfCosDictionary;
 		}
 
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public PdfCosDictionary GetPropertyResource(PdfCosName propertyID)
+		{
+			return this.InsertActivator(PdfNames.Properties, propertyID) as PdfCosDictionary;
+		}
+
 		/// <summary>
 		/// Appends the identifier and the element's dictionary as a pair, so the array always holds
 		/// number, dictionary alternately. Duplicate identifiers are not checked and produce

@@ -852,6 +852,52 @@ namespace MivaFen
 			}
 		}
 
+		/// <summary>
+		/// Gets the visible area of the page: the crop box clipped to the media box, either box
+		/// alone when the other is missing. Boxes that do not overlap give a Letter-sized box at the
+		/// origin.
+		/// </summary>
+		public PdfStandardRectangle VisibleBox
+		{
+			get
+			{
+				if (cropBox == null || mediaBox == null)
+				{
+					return cropBox ?? mediaBox;
+				}
+
+				double llx = Math.Max(cropBox.LLX, mediaBox.LLX);
+				double lly = Math.Max(cropBox.LLY, mediaBox.LLY);
+				double urx = Math.Min(cropBox.URX, mediaBox.URX);
+				double ury = Math.Min(cropBox.URY, mediaBox.URY);
+				if (urx <= llx || ury <= lly)
+				{
+					return new PdfStandardRectangle(0, 0, 612, 792);
+				}
+				return new PdfStandardRectangle(llx, lly, urx, ury);
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the user unit (scale factor) of the page; 1 when absent or negative.
+		/// </summary>
+		public double UserUnit
+		{
+			get
+			{
+				PdfCosNumber userUnit = PageHelper.GetInheritedValue(ContentStreamContainer, PdfNames.UserUnit) as PdfCosNumber;
+				return userUnit != null && userUnit.Value >= 0 ? userUnit.Value : 1;
+			}
+			set
+			{
+				if (value <= 0)
+				{
+					throw new ArgumentOutOfRangeException("UserUnit");
+				}
+				ContentStreamContainer[PdfNames.UserUnit] = new PdfCosNumber(value);
+			}
+		}
+
 		/// <summary>Gets or sets art rectangle of the page.</summary>
 		public PdfStandardRectangle ArtBox
 		{

@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
         {
             activeMessage = new Dictionary<DriveLoader, OptionsConverter>();
             isModified = PaneManagerContextEditor.SaveLine(2627465) != 0;
-            lastUrl = ProcessDesigner.SaveComponent;
+            lastUrl = ProcessDesigner.lastPropStore;
         }
 
         internal AddinHelper(params OptionsConverter[] items)
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             // either reference show in both.
             activeMessage = items ?? new Dictionary<DriveLoader, OptionsConverter>();
             isModified = PaneManagerContextEditor.SaveLine(2627497) != 0;
-            lastUrl = ProcessDesigner.SaveComponent;
+            lastUrl = ProcessDesigner.lastPropStore;
         }
 
         /// <summary>

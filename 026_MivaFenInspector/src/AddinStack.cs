@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
             }
             using (Bitmap bitmap = new Bitmap(lastPropStore.Width + PaneManagerContextEditor.SaveLine(10612) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10616) * num, (System.Drawing.Imaging.PixelFormat)PaneManagerContextEditor.SaveLine(10620)))
             {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
+                using (System.Drawing.Graphics graphics = Graphics.FromImage(bitmap))
                 {
                     // Maps the margin-padded dirty area onto the bitmap origin.
                     graphics.TranslateTransform(-lastPropStore.X + num, -lastPropStore.Y + num);
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
                         ExtractOutline(graphics);
                     }
                 }
-                using (Graphics graphics2 = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics graphics2 = reasonPosition.CreateGraphics())
                 {
                     graphics2.DrawImageUnscaled(bitmap, lastPropStore.X - num, lastPropStore.Y - num);
                 }
@@ -148,7 +148,7 @@ namespace MivaFen.Inspector
             lastPropStore.Width = width;
             lastPropStore.Height = height;
         }
-        internal override void ExtractOutline(Graphics lineAvailable)
+        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable)
             {

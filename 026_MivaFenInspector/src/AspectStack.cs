@@ -37,20 +37,20 @@ namespace MivaFen.Inspector
         public AspectStack()
         {
             menuValue = PaneManagerContextEditor.SaveLine(2627561);
-            lastUrl = ProcessDesigner.SelectMenu;
+            lastUrl = ProcessDesigner.managerInitialized;
         }
 
         internal AspectStack(Dictionary<DriveLoader, OptionsConverter> items)
             : base(items)
         {
             menuValue = PaneManagerContextEditor.SaveLine(2627569);
-            lastUrl = ProcessDesigner.SelectMenu;
+            lastUrl = ProcessDesigner.managerInitialized;
         }
 
         internal AspectStack(params OptionsConverter[] items) : base(items)
         {
             menuValue = PaneManagerContextEditor.SaveLine(2627577);
-            lastUrl = ProcessDesigner.SelectMenu;
+            lastUrl = ProcessDesigner.managerInitialized;
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
         public AspectStack(AddinHelper source)
         {
             menuValue = PaneManagerContextEditor.SaveLine(2627585);
-            lastUrl = ProcessDesigner.SelectMenu;
+            lastUrl = ProcessDesigner.managerInitialized;
             // Copies entries through the string indexer, so each key is validated and shares the
             // source's values, not copies of them.
             string[] keys = source.PublishProcess;

@@ -1,6 +1,7 @@
 using System.Xml;
 using MivaFen.Core;
 using MivaFen.Core.Xml;
+using MivaFen.Inspector.Properties;
 
 namespace MivaFen.Inspector {
     /// <summary>

@@ -327,5 +327,23 @@ namespace MivaFen.Inspector
             this.PerformLayout();
 
         }
+    
+        private DevExpress.XtraBars.BarDockControl activeManager;
+        private DevExpress.XtraBars.BarDockControl addressAvailable;
+        private DevExpress.XtraEditors.SplitContainerControl categoryEnabled;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn categorySet;
+        private DevExpress.XtraTreeList.TreeList childAddress;
+        private DevExpress.XtraBars.BarManager childVariable;
+        private DevExpress.XtraBars.BarButtonItem currentName;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn dataHeader;
+        private DevExpress.Utils.SharedImageCollection idAvailable;
+        private System.ComponentModel.Container lastPropStore;
+        private DevExpress.XtraBars.BarDockControl lockMap;
+        private DevExpress.XtraTreeList.Columns.TreeListColumn logHeader;
+        private System.Windows.Forms.Label managerEnabled;
+        private DevExpress.XtraBars.Bar messageCollection;
+        private DevExpress.XtraEditors.Repository.RepositoryItemHyperLinkEdit nextWrapper;
+        private DevExpress.XtraBars.BarDockControl rootUri;
+        private DevExpress.XtraTreeList.TreeList sessionEnabled;
     }
 }

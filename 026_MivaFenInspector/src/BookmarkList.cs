@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
         {
         }
 
-        internal override void ReduceDialog(Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
             // Draws a square centred on a point. The fill uses EditConfig, which is set only while
             // ReplaceTextFile is drawing.
@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void ReduceDialog(Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
             // Draws the square in the rectangle slot that CopyLine filled for this handle.
             lineAvailable.FillRectangle(activeMessage.EditConfig, managerInitialized[PaneManagerContextEditor.SaveLine(15969)]);

@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
                                 // pushed; only containers and buffers can hold further objects.
                                 if (type == ProcessDesigner.BufferDefinition
                                     || type == ProcessDesigner.LXml
-                                    || type == ProcessDesigner.StackMap)
+                                    || type == ProcessDesigner.childVariable)
                                 {
                                     objectsStack.Push(currentObject);
                                 }
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
                         break;
                     // StackMap entries are never recorded, so a StackMap reached twice is walked
                     // twice; an array that contains itself would loop without end.
-                    case ProcessDesigner.StackMap:
+                    case ProcessDesigner.childVariable:
                         var array = currentObject as AddinHelper;
                         foreach (var childKey in array.PublishProcess)
                         {
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
                             var type = currentObject.ShowServer;
                             if (type == ProcessDesigner.BufferDefinition
                                 || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.StackMap)
+                                || type == ProcessDesigner.childVariable)
                             {
                                 objectsStack.Push(currentObject);
                             }
@@ -103,7 +103,7 @@ namespace MivaFen.Inspector
                             var type = currentObject.ShowServer;
                             if (type == ProcessDesigner.BufferDefinition
                                 || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.StackMap)
+                                || type == ProcessDesigner.childVariable)
                             {
                                 objectsStack.Push(currentObject);
                             }
@@ -158,7 +158,7 @@ namespace MivaFen.Inspector
                                 var type = currentObject.ShowServer;
                                 if (type == ProcessDesigner.BufferDefinition
                                     || type == ProcessDesigner.LXml
-                                    || type == ProcessDesigner.StackMap)
+                                    || type == ProcessDesigner.childVariable)
                                 {
                                     objectsStack.Push(currentObject);
                                 }
@@ -170,7 +170,7 @@ namespace MivaFen.Inspector
                             }
                         }
                         break;
-                    case ProcessDesigner.StackMap:
+                    case ProcessDesigner.childVariable:
                         var array = currentObject as AddinHelper;
                         foreach (var childKey in array.PublishProcess)
                         {
@@ -178,7 +178,7 @@ namespace MivaFen.Inspector
                             var type = currentObject.ShowServer;
                             if (type == ProcessDesigner.BufferDefinition
                                 || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.StackMap)
+                                || type == ProcessDesigner.childVariable)
                             {
                                 objectsStack.Push(currentObject);
                             }
@@ -197,7 +197,7 @@ namespace MivaFen.Inspector
                             var type = currentObject.ShowServer;
                             if (type == ProcessDesigner.BufferDefinition
                                 || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.StackMap)
+                                || type == ProcessDesigner.childVariable)
                             {
                                 objectsStack.Push(currentObject);
                             }

@@ -223,7 +223,7 @@ namespace MivaFen.Inspector
                 case 'r':
                 {
                     PluginService service = (PluginService)a;
-                    if (a.Data.ShowServer == ProcessDesigner.InitialLine)
+                    if (a.Data.ShowServer == ProcessDesigner.childVariable)
                     {
                         string key = service.Key.ToString();
 
@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
 
                 case 'c':
                 {
-                    if (a.Data.ShowServer == ProcessDesigner.InitialLine)
+                    if (a.Data.ShowServer == ProcessDesigner.childVariable)
                     {
                         // The caption prefix is taken from the node text before the first " - ".
                         // The call throws when the text has no " - ", because IndexOf then returns
@@ -334,7 +334,7 @@ namespace MivaFen.Inspector
             ProcessDesigner d = activeMessage.Data.ShowServer;
             switch (d)
             {
-                case ProcessDesigner.InitialLine:
+                case ProcessDesigner.childVariable:
                 {
                     // For an array node labelled "Kids" holding 3 items, the caption becomes "Kids
                     // (3)". Its children are loaded on demand and are not counted again here.
@@ -345,7 +345,7 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.RemoveBitmap:
+                case ProcessDesigner.managerInitialized:
                 {
                     AspectStack message = activeMessage.Data as AspectStack;
                     managerInitialized = managerInitialized + " (" + message.DetachForm.ToString() + "." + message.CleanAssistant + ")";
@@ -354,7 +354,7 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.UpdatePane:
+                case ProcessDesigner.activeMessage:
                 {
                     managerInitialized = managerInitialized + " (Abstract)";
                     hasChildren = false;
@@ -362,7 +362,7 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.ReduceEmulator:
+                case ProcessDesigner.messageCollection:
                 {
                     // Scalar-like entries are remembered in addressAvailable so SaveEmulator can
                     // dispose of them when the next file is loaded.
@@ -372,7 +372,7 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.TimerElapsed:
+                case ProcessDesigner.activeManager:
                 {
                     this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
@@ -380,14 +380,14 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.ConnectControl:
+                case ProcessDesigner.rootUri:
                 {
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
                     imageIndex = 5;
                 }
                     break;
 
-                case ProcessDesigner.ReduceDictionary:
+                case ProcessDesigner.addressAvailable:
                 {
                     this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString();
@@ -395,7 +395,7 @@ namespace MivaFen.Inspector
                 }
                     break;
 
-                case ProcessDesigner.UpdateEditor:
+                case ProcessDesigner.lockMap:
                 {
                     this.addressAvailable.Add(new AssistantContext(activeMessage.Data, lineAvailable, managerInitialized));
                     managerInitialized = managerInitialized + ":" + activeMessage.Data.ToString() + " (OPEN)";
@@ -622,7 +622,7 @@ namespace MivaFen.Inspector
         private void ListControl(string lineAvailable, string managerInitialized)
         {
             // The object view of the previously loaded file is closed before a new file is parsed.
-            // Its PartitionEditor refers to the old ContextConverter.
+            // Its SelectionScope refers to the old ContextConverter.
             if (this.messageCollection != null)
             {
                 this.managerHandle.RemoveDocument(this.messageCollection.Control);
@@ -912,7 +912,7 @@ namespace MivaFen.Inspector
         {
             if (this.messageCollection != null)
             {
-                (this.messageCollection.Control as PartitionEditor).AttachDrive();
+                (this.messageCollection.Control as SelectionScope).AttachBitmap();
             }
         }
 
@@ -1188,12 +1188,12 @@ namespace MivaFen.Inspector
                     bool forms = a.Owner == null;
                     bool forms2 = false;
 
-                    bool long2 = a.Data.ShowServer == ProcessDesigner.InitialLine;
+                    bool long2 = a.Data.ShowServer == ProcessDesigner.childVariable;
                     string bytes = "";
 
                     bool index = false;
 
-                    bool object2 = a.Data.ShowServer == ProcessDesigner.UpdatePane;
+                    bool object2 = a.Data.ShowServer == ProcessDesigner.activeMessage;
 
                     bool num5 = false;
                     // "Save to file" is offered only for stream data, the WindowType case.
@@ -1217,7 +1217,7 @@ namespace MivaFen.Inspector
                             renderer = service2.Owner as AddinHelper;
 
                             bookmarkLength = SelectionLoader.containerInitialized.Equals(renderer[SelectionLoader.categoryHandle]);
-                            bookmarkCount = (bookmarkLength ? service2.Data.ShowServer == ProcessDesigner.InitialLine : false);
+                            bookmarkCount = (bookmarkLength ? service2.Data.ShowServer == ProcessDesigner.childVariable : false);
                             bookmarkDate = SelectionLoader.fontLength.Equals(renderer[SelectionLoader.categoryHandle]);
                         }
                     }
@@ -1528,7 +1528,7 @@ namespace MivaFen.Inspector
             childVariable.Caption = string.Format("{0}.{1} - New Value", service.DetachForm, service.CleanAssistant);
 
             ReferenceStack query2 = childVariable.Control as ReferenceStack;
-            query2.DisposeMethod(a2.FindProcess);
+            query2.SetData(a2.FindProcess);
 
             if (this.managerHandle.ActiveDocument == childVariable)
             {
@@ -1554,7 +1554,7 @@ namespace MivaFen.Inspector
                 case "File":
                 {
                     ComponentStack form = new ComponentStack();
-                    form.ChangeDomain("Name", "Value", 'w', this.managerEnabled);
+                    form.Initialize("Name", "Value", 'w', this.managerEnabled);
                     editSetProp = form;
                     secondary = form;
                 }
@@ -1645,7 +1645,7 @@ namespace MivaFen.Inspector
                 case "File":
                 {
                     ComponentStack form = new ComponentStack();
-                    form.ChangeDomain("Name", "Value", 'w', this.managerEnabled);
+                    form.Initialize("Name", "Value", 'w', this.managerEnabled);
                     editSetProp = form;
                     form2 = form;
                 }
@@ -1760,7 +1760,7 @@ namespace MivaFen.Inspector
                 case "File":
                 {
                     ComponentStack form = new ComponentStack();
-                    form.ChangeDomain("Index", "Value", 'w', this.managerEnabled);
+                    form.Initialize("Index", "Value", 'w', this.managerEnabled);
                     editSetProp = form;
                     secondary = form;
                 }
@@ -1837,7 +1837,7 @@ namespace MivaFen.Inspector
                 case "File":
                 {
                     ComponentStack form = new ComponentStack();
-                    form.ChangeDomain("Index", "Value", 'w', this.managerEnabled);
+                    form.Initialize("Index", "Value", 'w', this.managerEnabled);
                     editSetProp = form;
                     secondary = form;
                 }
@@ -1944,7 +1944,7 @@ namespace MivaFen.Inspector
 
                 for (int i = 0; i < lineEditor.Nodes.Count; i = i + 1)
                 {
-                    if (activity[i].ShowServer == ProcessDesigner.RemoveBitmap)
+                    if (activity[i].ShowServer == ProcessDesigner.managerInitialized)
                     {
                         AspectStack message = activity[i] as AspectStack;
                         lineEditor.Nodes[i].SetValue(0, string.Format("{0}[{1}] ({2}.{3}) - Record", service2.Key, i, message.DetachForm, message.CleanAssistant));
@@ -2005,7 +2005,7 @@ namespace MivaFen.Inspector
                 return;
             }
 
-            PartitionEditor a = null;
+            SelectionScope a = null;
             if (managerInitialized.Node == null)
             {
                 return;
@@ -2020,14 +2020,14 @@ namespace MivaFen.Inspector
             // The view is recreated when its tab has been closed or its control has gone.
             if (this.messageCollection == null || this.messageCollection.Control == null)
             {
-                a = new PartitionEditor();
+                a = new SelectionScope();
                 this.messageCollection = this.managerHandle.AddDocument(a);
                 this.messageCollection.ImageIndex = 2;
             }
-            a = this.messageCollection.Control as PartitionEditor;
+            a = this.messageCollection.Control as SelectionScope;
 
             int index = (int)property[0];
-            a.RebuildAddin(this.activeMessage, index);
+            a.AddAspect(this.activeMessage, index);
 
             this.messageCollection.Caption = string.Format("Object {0}", index + 1);
 
@@ -2278,6 +2278,32 @@ namespace MivaFen.Inspector
             }
 
             this.managerHandle.ActivateDocument(a);
+        }
+
+        /// <summary>
+        /// Fills the Cross-Reference Table's unbound columns from the row's entry: its object
+        /// number (the row's place in the table), its offset and its one-letter type.
+        /// </summary>
+        private void AttachSelection(object lineAvailable, DevExpress.XtraGrid.Views.Base.CustomColumnDataEventArgs managerInitialized)
+        {
+            DeviceLoader entry = managerInitialized.Row as DeviceLoader;
+            if (!managerInitialized.IsGetData || entry == null)
+            {
+                return;
+            }
+
+            if (managerInitialized.Column == this.activeWindow)
+            {
+                managerInitialized.Value = managerInitialized.ListSourceRowIndex;
+            }
+            else if (managerInitialized.Column == this.cancelSet)
+            {
+                managerInitialized.Value = entry.ReplaceComponent;
+            }
+            else if (managerInitialized.Column == this.keywordsCollection)
+            {
+                managerInitialized.Value = entry.ToggleDatabase.ToString();
+            }
         }
 
         protected override void Dispose(bool disposing)

@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public Component()
         {
-            lastUrl = ProcessDesigner.containerInitialized;
+            lastUrl = ProcessDesigner.messageCollection;
         }
 
         public Component(double num) : this()

@@ -1,6 +1,107 @@
+using System.Collections.Generic;
+using System.IO;
+
 namespace MivaFen.Inspector
 {
-	internal class ContextConverter
+	/// <summary>
+	/// A loaded document: the parsed file (ChangeDomain) and the parts built over it that the views
+	/// and the other classes use: the pages (NavigateAssembly), the shared tree of named groups
+	/// (ExtractTemplate) and the per-dictionary entries other classes register (FormatTeltanex).
+	/// Parts a file may lack (optional content in DeployNode, the form in AddMethod) stay null
+	/// until a caller creates them, as the callers expect.
+	/// </summary>
+	public class ContextConverter
 	{
+		private DialogProvider lineAvailable;
+		private DirectoryInvoker managerInitialized;
+		private DatabaseAttribute activeMessage;
+		private StubQueue lastPropStore;
+		private Dictionary<AddinHelper, StreamService> childVariable = new Dictionary<AddinHelper, StreamService>();
+
+		/// <summary>
+		/// An empty document.
+		/// </summary>
+		public ContextConverter()
+			: this(new DialogProvider())
+		{
+		}
+
+		public ContextConverter(string path)
+			: this(File.OpenRead(path), null)
+		{
+		}
+
+		/// <summary>
+		/// Parses the stream; a wrong or missing password for an encrypted file throws the parser's
+		/// GroupSettings, which the main window answers with the password dialog.
+		/// </summary>
+		public ContextConverter(Stream stream, string password)
+			: this(new DialogProvider(stream, password))
+		{
+		}
+
+		public ContextConverter(Stream stream, string password, ProjectTree options)
+			: this(new DialogProvider(stream, password, options))
+		{
+		}
+
+		private ContextConverter(DialogProvider parsed)
+		{
+			lineAvailable = parsed;
+			managerInitialized = new DirectoryInvoker(this, false, false, false);
+			activeMessage = new DatabaseAttribute(this, parsed.BuildBitmap);
+		}
+
+		internal DialogProvider ChangeDomain
+		{
+			get { return lineAvailable; }
+		}
+
+		internal DirectoryInvoker NavigateAssembly
+		{
+			get { return managerInitialized; }
+		}
+
+		internal DatabaseAttribute ExtractTemplate
+		{
+			get { return activeMessage; }
+		}
+
+		/// <summary>
+		/// The document's metadata holder; created empty on first use.
+		/// </summary>
+		internal StubQueue TestSelection
+		{
+			get
+			{
+				if (lastPropStore == null)
+				{
+					lastPropStore = new StubQueue();
+				}
+				return lastPropStore;
+			}
+		}
+
+		internal Dictionary<AddinHelper, StreamService> FormatTeltanex
+		{
+			get { return childVariable; }
+		}
+
+		internal LineType DeployNode { get; set; }
+
+		internal DeviceSet AddMethod { get; set; }
+
+		/// <summary>
+		/// The output stream while the document is being written; null otherwise.
+		/// </summary>
+		internal DeviceStream ExtractStub { get; set; }
+
+		/// <summary>
+		/// The cross-reference entries, which the Cross-Reference Table shows.
+		/// </summary>
+		internal DeviceLoader[] LoadCommand
+		{
+			get { return lineAvailable.LoadReference; }
+		}
 	}
 }

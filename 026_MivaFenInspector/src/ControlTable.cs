@@ -232,7 +232,7 @@ namespace MivaFen.Inspector
 				case '\x0001':
 				{
 					PluginService spLink = (PluginService)gnsNode;
-					if (gnsNode.Data.ShowServer == ProcessDesigner._Trigger)
+					if (gnsNode.Data.ShowServer == ProcessDesigner.childVariable)
 					{
 						string gv = spLink.Key.ToString();
 						SolutionList pvLoader = gnsNode.Data as SolutionList;
@@ -260,7 +260,7 @@ namespace MivaFen.Inspector
 
 				case '\x0002':
 				{
-					if (gnsNode.Data.ShowServer == ProcessDesigner._Trigger)
+					if (gnsNode.Data.ShowServer == ProcessDesigner.childVariable)
 					{
 						// The display text must contain the marker at an index of 3 or more. A
 						// missing marker gives -1, and Substring then throws on a negative length.
@@ -341,7 +341,7 @@ namespace MivaFen.Inspector
 			int stiImage = 0;
 			switch (gnsParam.Data.ShowServer)
 			{
-				case ProcessDesigner._Trigger:
+				case ProcessDesigner.childVariable:
 				{
 					int nLen = (gnsParam.Data as SolutionList).OpenQueue;
 					strText += System.String.Format(IconConverterContextEditor.NavigateXmlFile(683601), nLen);
@@ -352,7 +352,7 @@ namespace MivaFen.Inspector
 					break;
 				}
 
-				case ProcessDesigner._Media:
+				case ProcessDesigner.managerInitialized:
 				{
 					AspectStack hldLink = gnsParam.Data as AspectStack;
 					strText += System.String.Format(IconConverterContextEditor.NavigateXmlFile(683614), hldLink.DetachForm, hldLink.CleanAssistant);
@@ -361,7 +361,7 @@ namespace MivaFen.Inspector
 					break;
 				}
 
-				case ProcessDesigner._Data:
+				case ProcessDesigner.activeMessage:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(683635);
 					saLeaf = true;
@@ -371,35 +371,35 @@ namespace MivaFen.Inspector
 
 				// Scalar kinds get their value appended as text and stay non-expandable; they
 				// differ only in image index.
-				case ProcessDesigner.InitPackage:
+				case ProcessDesigner.messageCollection:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(1317) + gnsParam.Data.ToString();
 					stiImage = 2;
 					break;
 				}
 
-				case ProcessDesigner._Narrow:
+				case ProcessDesigner.lockMap:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(1317) + gnsParam.Data.ToString();
 					stiImage = 1;
 					break;
 				}
 
-				case ProcessDesigner.ProcessStream:
+				case ProcessDesigner.addressAvailable:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(1317) + gnsParam.Data.ToString();
 					stiImage = 6;
 					break;
 				}
 
-				case ProcessDesigner.Arrangement:
+				case ProcessDesigner.rootUri:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(1317) + gnsParam.Data.ToString();
 					stiImage = 7;
 					break;
 				}
 
-				case ProcessDesigner.ProcessorRender:
+				case ProcessDesigner.activeManager:
 				{
 					strText += IconConverterContextEditor.NavigateXmlFile(683648) + gnsParam.Data.ToString() + IconConverterContextEditor.NavigateXmlFile(33820);
 					stiImage = 1;

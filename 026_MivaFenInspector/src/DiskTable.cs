@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
         /// Created on mouse down and disposed on mouse up; only valid while a stroke is in
         /// progress.
         /// </summary>
-        private Graphics categoryEnabled;
+        private System.Drawing.Graphics categoryEnabled;
         internal DiskTable(DiskScope lineAvailable) : base(lineAvailable)
         {
             lastPropStore = Rectangle.Empty;
@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
             // Clearing after the annotation is added keeps the next stroke from joining this one.
             rootUri.Clear();
         }
-        internal override void ExtractOutline(Graphics lineAvailable)
+        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable)
             {

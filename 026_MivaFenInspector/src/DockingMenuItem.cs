@@ -246,7 +246,7 @@ namespace MivaFen.Inspector
 
             using (Bitmap drawingImage = new Bitmap(currentNode.Width + 2 * index, currentNode.Height + 2 * index, PixelFormat.Format32bppArgb))
             {
-                using (Graphics drawingGraphics = Graphics.FromImage(drawingImage))
+                using (System.Drawing.Graphics drawingGraphics = Graphics.FromImage(drawingImage))
                 {
                     drawingGraphics.TranslateTransform(-currentNode.X + index, -currentNode.Y + index);
                     versionToken.CheckToolbar(drawingGraphics, new Rectangle(currentNode.X - index, currentNode.Y - index, currentNode.Width + 2 * index, currentNode.Height + 2 * index), true, null);
@@ -258,7 +258,7 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                using (Graphics displaySurface = versionToken.CreateGraphics())
+                using (System.Drawing.Graphics displaySurface = versionToken.CreateGraphics())
                 {
                     displaySurface.DrawImageUnscaled(drawingImage, currentNode.X - index, currentNode.Y - index);
                 }

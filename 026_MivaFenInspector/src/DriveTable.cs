@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 		/// straight to the control. It is disposed on mouse-up, and a mouse-up without a started
 		/// stroke returns before disposing.
 		/// </summary>
-		Graphics previewGraphics;
+		System.Drawing.Graphics previewGraphics;
 
 		// Constructor.
 		internal DriveTable(TemplateDesigner owner)

@@ -543,7 +543,7 @@ namespace MivaFen.Inspector
 
             // All label texts are measured once per page here, so painting does not have to
             // measure them again. The graphics object is disposed right after.
-            Graphics gr = CreateGraphics();
+            System.Drawing.Graphics gr = CreateGraphics();
             mediaBoxTextSize = gr.MeasureString(mediaBoxText, valueFont);
             cropBoxTextSize = gr.MeasureString(cropBoxText, valueFont);
             bleedBoxTextSize = gr.MeasureString(bleedBoxText, valueFont);
@@ -658,7 +658,7 @@ namespace MivaFen.Inspector
                 (int)((max.OpenResource - min.OpenResource) * resolution / AssemblyTypePageScope.OrderVector(2429576) + AssemblyTypePageScope.OrderVector(2429584)));
         }
 
-        private void DrawBoxes(Graphics graphics, Point offset)
+        private void DrawBoxes(System.Drawing.Graphics graphics, Point offset)
         {
             if (artBoxButton.Down)
             {
@@ -734,7 +734,7 @@ namespace MivaFen.Inspector
         /// The return value is the full label height, which the caller uses to place the next
         /// label. The text size is measured in advance, while the title is measured on each call.
         /// </summary>
-        private int DrawLabel(Graphics graphics, int x, int y, String title, String text, SizeF textSize, Brush brush)
+        private int DrawLabel(System.Drawing.Graphics graphics, int x, int y, String title, String text, SizeF textSize, Brush brush)
         {
             SizeF titleSize = graphics.MeasureString(title, titleFont);
             int width = (int)(Math.Max(titleSize.Width, textSize.Width) + AssemblyTypePageScope.OrderVector(2429620));

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
 
 		public FileSettings()
 		{
-			lastUrl = ProcessDesigner.Guid;
+			lastUrl = ProcessDesigner.lockMap;
 		}
 
 		public FileSettings(byte[] lineAvailable)

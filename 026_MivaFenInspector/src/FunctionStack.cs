@@ -1145,7 +1145,7 @@ namespace MivaFen.Inspector
 			return actualBBox;
 		}
 
-		private void DrawPageBoxes(Graphics graphics, Point origin)
+		private void DrawPageBoxes(System.Drawing.Graphics graphics, Point origin)
 		{
 			if (this.otherBoxButton.Down == true)
 			{
@@ -1256,7 +1256,7 @@ namespace MivaFen.Inspector
 		/// Draws a white box with a centred caption band above the body text. It returns the total
 		/// height so the caller can stack the next box below.
 		/// </summary>
-		private int DrawInfoBox(Graphics graphics, int x, int y, string label, string text, SizeF textSize, Brush brush)
+		private int DrawInfoBox(System.Drawing.Graphics graphics, int x, int y, string label, string text, SizeF textSize, Brush brush)
 		{
 			// Get size of display string.
 			SizeF labelSize = graphics.MeasureString(label, this.labelInfoFont);

@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
         {
         }
 
-        internal override void ReduceDialog(Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
             // Draws an ellipse centred on a point. The fill uses EditConfig, which is set only
             // while ReplaceTextFile is drawing.
@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        internal override void ReduceDialog(Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal override void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
             // Draws the ellipse in the single rectangle slot that CopyLine filled for this handle.
             lineAvailable.FillEllipse(activeMessage.EditConfig, managerInitialized[PaneManagerContextEditor.SaveLine(15929)]);

@@ -1,7 +1,8 @@
 // Stand-in: the Inspector reads its numbers, strings and PDF key names through hidden tables kept in
 // an embedded resource that is not in the repository. The readers below (and the decoder the present
 // readers call) are missing from every file of this part; here each throws NotSupportedException
-// saying the table is not shipped. Nothing is decoded and no value is filled in.
+// saying the table is not shipped. Nothing is decoded and no value is filled in. The second start-up call
+// of Main (SymbolStreamContextEditor.DetachStore) goes into the same missing runtime and throws alike.
 using System;
 using System.IO;
 
@@ -19,6 +20,15 @@ namespace MivaFen.Inspector
 	internal static class DeviceInvokerContextEditor
 	{
 		internal static byte[] DisposeMethod(int key, Stream stream)
+		{
+			throw HiddenTable.NotShipped();
+		}
+	}
+
+	/// <summary>Start-up call of Main into the missing runtime that reads the hidden tables.</summary>
+	internal static class SymbolStreamContextEditor
+	{
+		internal static void DetachStore()
 		{
 			throw HiddenTable.NotShipped();
 		}

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
 		}
 
 		
-		internal override void ReduceDialog(Graphics graphics, int x, int y, AddinList model)
+		internal override void ReduceDialog(System.Drawing.Graphics graphics, int x, int y, AddinList model)
 		{
 			using (GraphicsPath p = HidePartition(x, y))
 			{
@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
 				}
 			}
 		}
-		internal override void ReduceDialog(Graphics graphics, Rectangle[] ss, AddinList model)
+		internal override void ReduceDialog(System.Drawing.Graphics graphics, Rectangle[] ss, AddinList model)
 		{
 			// The centre takes its x from the first rectangle and its y from the second, so the
 			// array needs at least two entries.

@@ -275,7 +275,7 @@ namespace MivaFen.Inspector
             // stroke lying on the border is not clipped.
             using (Bitmap bmp = new Bitmap(lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize, PixelFormat.Format32bppPArgb))
             {
-                using (Graphics g = Graphics.FromImage(bmp))
+                using (System.Drawing.Graphics g = Graphics.FromImage(bmp))
                 {
                     // Shifts drawing so the top left of the padded area lands at bitmap origin.
                     g.TranslateTransform(-lastPropStore.X + decorationSize, -lastPropStore.Y + decorationSize);
@@ -290,7 +290,7 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                using (Graphics g = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics g = reasonPosition.CreateGraphics())
                 {
                     // The page and selection are composed off screen and copied in one step, which
                     // avoids flicker.
@@ -310,7 +310,7 @@ namespace MivaFen.Inspector
         /// Performs the specified action when the path is displayed.
         /// </summary>
         /// <param name="lineAvailable">The <see cref="Graphics"/> used to draw the path.</param>
-        internal override void ExtractOutline(Graphics lineAvailable)
+        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
         {
             if (nameCount != null)
             {

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public WindowTree()
         {
-            lastUrl = ProcessDesigner.NULL;
+            lastUrl = ProcessDesigner.rootUri;
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public NodeTable()
         {
-            lastUrl = ProcessDesigner.Address;
+            lastUrl = ProcessDesigner.lineAvailable;
         }
 
         /// <summary>

@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
 		/// Draws every cached tile of the current slot at its stored position, without scaling and
 		/// without a clip test.
 		/// </summary>
-		internal override void SortDisk(Graphics firstContainer)
+		internal override void SortDisk(System.Drawing.Graphics firstContainer)
 		{
 			if ((this.handler ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(13616))
 			{
@@ -198,7 +198,7 @@ namespace MivaFen.Inspector
 			}
 		}
 		
-		internal void ReplaceTemplate(Graphics firstContainer, Rectangle activeAddress, bool userDataDisposed)
+		internal void ReplaceTemplate(System.Drawing.Graphics firstContainer, Rectangle activeAddress, bool userDataDisposed)
 		{
 			if ((this.handler ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(13672))
 			{
@@ -265,7 +265,7 @@ namespace MivaFen.Inspector
 		/// Draws the selection mark over the page's full current rectangle. The subclass hook
 		/// DisposeDirectory chooses the style when timerID is set.
 		/// </summary>
-		protected virtual void DisablePane(Graphics firstContainer, bool activeAddress)
+		protected virtual void DisablePane(System.Drawing.Graphics firstContainer, bool activeAddress)
 		{
 			if ((this.handler ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(13716))
 			{

@@ -257,7 +257,7 @@ namespace MivaFen.Inspector
             // which avoids flicker.
             using (Bitmap bitmap = new Bitmap(num7, num8, (System.Drawing.Imaging.PixelFormat)PaneManagerContextEditor.SaveLine(10436)))
             {
-                using (Graphics graphics = Graphics.FromImage(bitmap))
+                using (System.Drawing.Graphics graphics = Graphics.FromImage(bitmap))
                 {
                     graphics.SmoothingMode = (System.Drawing.Drawing2D.SmoothingMode)PaneManagerContextEditor.SaveLine(10440);
                     // Shifts drawing so that the dirty area's top-left corner, less the margin,
@@ -269,7 +269,7 @@ namespace MivaFen.Inspector
                         ExtractOutline(graphics);
                     }
                 }
-                using (Graphics graphics2 = reasonPosition.CreateGraphics())
+                using (System.Drawing.Graphics graphics2 = reasonPosition.CreateGraphics())
                 {
                     graphics2.DrawImageUnscaled(bitmap, (int)(lastPropStore.X - num6 + PaneManagerContextEditor.AttachDrive(10480)), (int)(lastPropStore.Y - num6 + PaneManagerContextEditor.AttachDrive(10488)));
                 }
@@ -280,7 +280,7 @@ namespace MivaFen.Inspector
             lastPropStore.Width = width;
             lastPropStore.Height = height;
         }
-        internal override void ExtractOutline(Graphics lineAvailable)
+        internal override void ExtractOutline(System.Drawing.Graphics lineAvailable)
         {
             if (this.lineAvailable == false)
             {

@@ -94,8 +94,8 @@ namespace MivaFen.Inspector
 
             switch (converter.ShowServer)
             {
-                case ProcessDesigner.Stream:
-                case ProcessDesigner.Dictionary:
+                case ProcessDesigner.managerInitialized:
+                case ProcessDesigner.lastPropStore:
                     {
                         AspectStack stack = converter as AspectStack;
 
@@ -105,7 +105,7 @@ namespace MivaFen.Inspector
 
                             parentNode = this.treeObjectStreams.AppendNode(new[] { message, IconConverterContextEditor.NavigateXmlFile(691135), "" }, parentNode, converter);
                             parentNode.HasChildren = true;
-                            parentNode.StateImageIndex = (int)ProcessDesigner.FormatWrapper;
+                            parentNode.StateImageIndex = (int)ProcessDesigner.managerInitialized;
                         }
 
                         AddinHelper addin = converter as AddinHelper;
@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
 
                         break;
                     }
-                case ProcessDesigner.Array:
+                case ProcessDesigner.childVariable:
                     {
                         string message = parentNode.GetDisplayText(this.columnTitle);
 
@@ -139,48 +139,48 @@ namespace MivaFen.Inspector
 
             string valueDataTypeName = string.Empty;
             string valueString = value.ToString().Replace(IconConverterContextEditor.NavigateXmlFile(31324), IconConverterContextEditor.NavigateXmlFile(1317));
-            int stateImageIndex = (int)ProcessDesigner.OpenRegisterWrapper;
+            int stateImageIndex = (int)ProcessDesigner.activeMessage;
 
             switch (value.ShowServer)
             {
-                case ProcessDesigner.Array:
+                case ProcessDesigner.childVariable:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(684354);
                     hasChildren = true;
-                    stateImageIndex = (int)ProcessDesigner.CreateFeatureInfoWrapper;
+                    stateImageIndex = (int)ProcessDesigner.childVariable;
                     break;
-                case ProcessDesigner.Stream:
+                case ProcessDesigner.managerInitialized:
                     {
                         AspectStack stack = value as AspectStack;
                         valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(684407);
                         valueString = string.Format(IconConverterContextEditor.NavigateXmlFile(683614), stack.DetachForm, stack.CleanAssistant);
                         hasChildren = true;
-                        stateImageIndex = (int)ProcessDesigner.RootWrapperWrapper;
+                        stateImageIndex = (int)ProcessDesigner.managerInitialized;
                     }
                     break;
-                case ProcessDesigner.Dictionary:
+                case ProcessDesigner.lastPropStore:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(684365);
                     hasChildren = true;
-                    stateImageIndex = (int)ProcessDesigner.BeforeWrapper;
+                    stateImageIndex = (int)ProcessDesigner.lastPropStore;
                     break;
-                case ProcessDesigner.Bool:
+                case ProcessDesigner.lockMap:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(691142);
-                    stateImageIndex = (int)ProcessDesigner.IconSetWithState;
+                    stateImageIndex = (int)ProcessDesigner.lockMap;
                     break;
-                case ProcessDesigner.Name:
+                case ProcessDesigner.addressAvailable:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(2036);
-                    stateImageIndex = (int)ProcessDesigner.ToolUri;
+                    stateImageIndex = (int)ProcessDesigner.addressAvailable;
                     break;
-                case ProcessDesigner.Null:
+                case ProcessDesigner.rootUri:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(691151);
-                    stateImageIndex = (int)ProcessDesigner.SetPropertyWrapper;
+                    stateImageIndex = (int)ProcessDesigner.rootUri;
                     break;
-                case ProcessDesigner.Real:
+                case ProcessDesigner.messageCollection:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(691160);
-                    stateImageIndex = (int)ProcessDesigner.IsValidWrapper;
+                    stateImageIndex = (int)ProcessDesigner.messageCollection;
                     break;
-                case ProcessDesigner.String:
+                case ProcessDesigner.activeManager:
                     valueDataTypeName = IconConverterContextEditor.NavigateXmlFile(691173);
-                    stateImageIndex = (int)ProcessDesigner.DeleteAssistantPropertyWrapper;
+                    stateImageIndex = (int)ProcessDesigner.activeManager;
                     break;
             }
 
@@ -211,16 +211,16 @@ namespace MivaFen.Inspector
                 {
                     switch (converter.ShowServer)
                     {
-                        case ProcessDesigner.Bool:
+                        case ProcessDesigner.lockMap:
                             e.RepositoryItem = this.repositoryCheckEdit;
                             this.repositoryCheckEdit.ValueChecked = IconConverterContextEditor.NavigateXmlFile(33070);
                             this.repositoryCheckEdit.ValueUnchecked = IconConverterContextEditor.NavigateXmlFile(21705);
                             break;
-                        case ProcessDesigner.Real:
+                        case ProcessDesigner.messageCollection:
                             e.RepositoryItem = this.repositorySpinEdit;
                             break;
-                        case ProcessDesigner.String:
-                        case ProcessDesigner.Name:
+                        case ProcessDesigner.activeManager:
+                        case ProcessDesigner.addressAvailable:
                             e.RepositoryItem = this.repositoryTextEdit;
                             break;
                         default:
@@ -239,15 +239,15 @@ namespace MivaFen.Inspector
             {
                 switch (converter.ShowServer)
                 {
-                    case ProcessDesigner.Bool:
+                    case ProcessDesigner.lockMap:
                         StubResolver stubResolver = converter as StubResolver;
                         stubResolver.AddMethod = e.Value.ToString() == IconConverterContextEditor.NavigateXmlFile(33070);
                         break;
-                    case ProcessDesigner.Real:
+                    case ProcessDesigner.messageCollection:
                         Component component = converter as Component;
                         component.AddMethod = (double)(decimal)e.Value;
                         break;
-                    case ProcessDesigner.Name:
+                    case ProcessDesigner.addressAvailable:
                         DriveLoader loader = converter as DriveLoader;
 
                         string name = (string)e.Value;
@@ -260,7 +260,7 @@ namespace MivaFen.Inspector
 
                         loader.AddMethod = name;
                         break;
-                    case ProcessDesigner.String:
+                    case ProcessDesigner.activeManager:
                         BuilderResolver builderResolver = converter as BuilderResolver;
                         builderResolver.AddMethod = (string)e.Value;
                         break;
@@ -274,7 +274,7 @@ namespace MivaFen.Inspector
 
                     if (converter != null)
                     {
-                        if (converter.ShowServer == ProcessDesigner.Stream)
+                        if (converter.ShowServer == ProcessDesigner.managerInitialized)
                         {
                             break;
                         }

@@ -325,7 +325,7 @@ namespace MivaFen.Inspector
         /// origin. Both signs of each angle are accepted, so -270 is handled like 90, and -180 like
         /// 180. Any other rotation leaves the path empty, and nothing is drawn.
         /// </summary>
-        private void DrawAxes(Graphics graphics)
+        private void DrawAxes(System.Drawing.Graphics graphics)
         {
             int length = 20;
             int arrowHeadLength = 5;
@@ -444,7 +444,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        private void DrawControls(Graphics graphics)
+        private void DrawControls(System.Drawing.Graphics graphics)
         {
             PaneInvoker pl = document.JoinEmulator[imagePreview.CopyMenu].RemoveProcess;
 
@@ -457,7 +457,7 @@ namespace MivaFen.Inspector
         /// Every overlay except video falls back to the video control's bounds when its own control
         /// is null. The text from DrawControlInfo marks such cases as an approximation.
         /// </summary>
-        private void DrawControlBounds(PaneInvoker pl, Graphics graphics)
+        private void DrawControlBounds(PaneInvoker pl, System.Drawing.Graphics graphics)
         {
             if (progressBarCheckItem.Down)
             {
@@ -515,7 +515,7 @@ namespace MivaFen.Inspector
         /// The boxes are stacked from y = 20, each placed 20 pixels below the one before. Only the
         /// checked overlays take up space.
         /// </summary>
-        private void DrawControlInfo(PaneInvoker pl, Graphics graphics)
+        private void DrawControlInfo(PaneInvoker pl, System.Drawing.Graphics graphics)
         {
             int y = 20;
             int leftOffset = 20;
@@ -579,7 +579,7 @@ namespace MivaFen.Inspector
         /// the wider of the two text lines plus 20. For a 14-pixel title, the title height is 14 ×
         /// 1.5 + 20 = 41.
         /// </summary>
-        private int DrawInfoBox(Graphics graphics, int controlX, int controlY, string controlType, string infoString, SizeF infoStringSize, Brush textBrush, Font controlFont, Font infoFont)
+        private int DrawInfoBox(System.Drawing.Graphics graphics, int controlX, int controlY, string controlType, string infoString, SizeF infoStringSize, Brush textBrush, Font controlFont, Font infoFont)
         {
             SizeF controlTypeSize = graphics.MeasureString(controlType, controlFont);
 

@@ -68,7 +68,7 @@ namespace MivaFen.Inspector
             }
 			activeMessage = lineAvailable;
 			managerInitialized = true;
-			lastUrl = ProcessDesigner.NullValue;
+			lastUrl = ProcessDesigner.childVariable;
 		}
 		internal SolutionList(int[] lineAvailable)
 			: this()

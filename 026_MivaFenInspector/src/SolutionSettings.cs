@@ -4,6 +4,7 @@ using System.Text;
 using System.Xml;
 using MivaFen.Core;
 using MivaFen.Core.Xml;
+using MivaFen.Inspector.Properties;
 
 namespace MivaFen.Inspector {
     /// <summary>

@@ -268,7 +268,7 @@ namespace MivaFen.Inspector
         /// Draws the shape's frame and, when the mask passes the unsigned threshold, its handles.
         /// The unsigned cast makes a negative mask compare as a very large value.
         /// </summary>
-        internal virtual void ReplaceTextFile(Graphics lineAvailable, Rectangle managerInitialized, AddinList activeMessage)
+        internal virtual void ReplaceTextFile(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized, AddinList activeMessage)
         {
             if ((uint)currentName > (uint)PaneManagerContextEditor.SaveLine(15857))
             {
@@ -364,11 +364,11 @@ namespace MivaFen.Inspector
         /// Both ReduceDialog overloads do nothing in the base class, so a plain StubInvoker draws
         /// the frame but no handles.
         /// </summary>
-        internal virtual void ReduceDialog(Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
+        internal virtual void ReduceDialog(System.Drawing.Graphics lineAvailable, int managerInitialized, int activeMessage, AddinList lastPropStore)
         {
         }
 
-        internal virtual void ReduceDialog(Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
+        internal virtual void ReduceDialog(System.Drawing.Graphics lineAvailable, Rectangle[] managerInitialized, AddinList activeMessage)
         {
         }
 

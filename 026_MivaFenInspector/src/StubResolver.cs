@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
 
 		public StubResolver()
 		{
-			lastUrl = ProcessDesigner.Guid;
+			lastUrl = ProcessDesigner.lockMap;
 		}
 
 		public StubResolver(bool lineAvailable)

@@ -225,7 +225,7 @@ namespace MivaFen.Inspector
 
             using (Bitmap tempBitmap = new Bitmap(width2, height2, PixelFormat.Format32bppPArgb))
             {
-                using (Graphics tempGraphics = Graphics.FromImage(tempBitmap))
+                using (System.Drawing.Graphics tempGraphics = Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.SmoothingMode = SmoothingMode.AntiAlias;
                     // Shifts drawing so page coordinates land inside the off-screen bitmap, whose

@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public DriveLoader()
         {
-            lastUrl = ProcessDesigner.Text;
+            lastUrl = ProcessDesigner.addressAvailable;
         }
 
         /// <summary>

@@ -62,7 +62,7 @@ internal class ToolbarScope : VectorScope
   /// Painting order matters. The background and border go first, then tiles, then shading, then
   /// child items, so that shading and children stay on top of the images.
   /// </summary>
-  internal override void DetachRegistry(Graphics lineAvailable)
+  internal override void DetachRegistry(System.Drawing.Graphics lineAvailable)
   {
     if (this.lineAvailable)
       lineAvailable.FillRectangle(Brushes.White, this.categorySet, this.nextWrapper, this.managerEnabled, this.idAvailable);
@@ -150,7 +150,7 @@ internal class ToolbarScope : VectorScope
       Size connectAction = this.logHeader.ConnectAction;
       if (this.ResolveImage(connectAction.Width, connectAction.Height))
       {
-        using (Graphics graphics = this.logHeader.CreateGraphics())
+        using (System.Drawing.Graphics graphics = this.logHeader.CreateGraphics())
         {
           foreach (AssemblyEditor assemblyEditor in lineAvailable)
           {
@@ -184,7 +184,7 @@ internal class ToolbarScope : VectorScope
   /// that area and the tiles touched. Anything overwritten by a tile is painted again.
   /// </summary>
   internal void DeployNode(
-    Graphics lineAvailable,
+    System.Drawing.Graphics lineAvailable,
     Rectangle managerInitialized,
     bool activeMessage,
     IconSet lastPropStore)
@@ -217,16 +217,16 @@ internal class ToolbarScope : VectorScope
       this.messageCollection[index1].DeployNode(lineAvailable, rectangle, (!activeMessage ? PaneManagerContextEditor.SaveLine(7380) : ((object) this.messageCollection[index1] == (object) lastPropStore ? 1 : 0)) != 0);
   }
 
-  internal void TestSelection(Graphics lineAvailable)
+  internal void TestSelection(System.Drawing.Graphics lineAvailable)
   {
     lineAvailable.DrawRectangle(Pens.Black, this.categorySet - PaneManagerContextEditor.SaveLine(7388), this.nextWrapper - PaneManagerContextEditor.SaveLine(7392), this.managerEnabled + PaneManagerContextEditor.SaveLine(7396), this.idAvailable + PaneManagerContextEditor.SaveLine(7400));
   }
 
-  internal void QuoteWindow(Graphics lineAvailable)
+  internal void QuoteWindow(System.Drawing.Graphics lineAvailable)
   {
   }
 
-  private void AttachBitmap(Graphics lineAvailable, Rectangle managerInitialized)
+  private void AttachBitmap(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
   {
     this.PublishProcess(lineAvailable, managerInitialized);
   }
@@ -479,7 +479,7 @@ internal class ToolbarScope : VectorScope
   /// All shaded regions go into one path and are filled once, so overlapping regions are not
   /// darkened twice. Each region is shifted to screen space and clipped to the repaint area.
   /// </summary>
-  private void PublishProcess(Graphics lineAvailable, Rectangle managerInitialized)
+  private void PublishProcess(System.Drawing.Graphics lineAvailable, Rectangle managerInitialized)
   {
     using (SolidBrush solidBrush = new SolidBrush(this.logHeader.DisableServer))
     {

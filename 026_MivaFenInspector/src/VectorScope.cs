@@ -183,7 +183,7 @@ internal class VectorScope : IDisposable
 		return ResolveImage(categorySet, nextWrapper, managerEnabled, idAvailable, PaneManagerContextEditor.SaveLine(7872), PaneManagerContextEditor.SaveLine(7876), lineAvailable, managerInitialized);
 	}
 
-	internal virtual void DetachRegistry(Graphics lineAvailable)
+	internal virtual void DetachRegistry(System.Drawing.Graphics lineAvailable)
 	{
 	}
 

@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
             return PaneManagerContextEditor.SaveLine(11368) != 0;
         }
 
-        internal virtual void ExtractOutline(Graphics graphics)
+        internal virtual void ExtractOutline(System.Drawing.Graphics graphics)
         {
         }
 

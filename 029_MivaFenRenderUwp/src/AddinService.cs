@@ -91,11 +91,11 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal void UncheckDirectory(PdfCosDictionary charStrings)
         {
-            for (var i = 0; i < userDataHandle.Length; i++)
+            for (var i = 0; i < UncheckSymbol.Length; i++)
             {
-                if (userDataHandle[i] != null)
+                if (UncheckSymbol[i] != null)
                 {
-                    var cosStream = charStrings["/" + userDataHandle[i]] as PdfCosStream;
+                    var cosStream = charStrings["/" + UncheckSymbol[i]] as PdfCosStream;
                     if (cosStream != null)
                     {
                         _diaShapes[i] = cosStream.DecodedStream;

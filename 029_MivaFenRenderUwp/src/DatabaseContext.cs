@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
 
     /// <summary>
     /// Byte surface with four bytes per pixel. Pixels are kept as ARGB once ConvertFromRgba has
-    /// run, and ReadProcessedImageLine and SelectSymbol turn them back to RGBA when reading out.
+    /// run, and ReadProcessedImageLine and ReduceComponent turn them back to RGBA when reading out.
     /// </summary>
     internal class DatabaseContext : PdfByteRenderingSurface
     {
@@ -18,17 +18,17 @@ namespace MivaFen.Render.Uwp
 
         internal DatabaseContext()
         {
-            ProcessSelection(0, 0, 0, 0);
+            UnregisterStub(0, 0, 0, 0);
         }
 
         internal DatabaseContext(Int32 timer, Int32 nextContainer, Int32 valuesMap, Int32 captionEnabled)
         {
-            ProcessSelection(timer, nextContainer, valuesMap, captionEnabled);
+            UnregisterStub(timer, nextContainer, valuesMap, captionEnabled);
         }
 
         // Methods
 
-        internal override void ProcessSelection(Int32 timer, int nextContainer, Int32 valuesMap, Int32 captionEnabled)
+        internal override void UnregisterStub(Int32 timer, int nextContainer, Int32 valuesMap, Int32 captionEnabled)
         {
             hasAlphaChannel = true;
             // The buffer holds width * height * 4 bytes. A zero width or height gives an empty
@@ -41,13 +41,13 @@ namespace MivaFen.Render.Uwp
             Bounds = new BoundingBox(timer, nextContainer, timer + valuesMap, nextContainer + captionEnabled);
         }
 
-        internal override void ShowDockingPane(Int32 timer)
+        internal override void SelectLine(Int32 timer)
         {
-            this.cancelMap = new MethodProvider[timer];
+            this.pathInstance = new XmlFileInvoker[timer];
 
             for (Int32 i = 0; i < timer; i++)
             {
-                this.cancelMap[i] = new MethodProvider(this);
+                this.pathInstance[i] = new XmlFileInvoker(this);
             }
         }
 
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
                 bitmap[i] = temp;
             }
 
-            if (AttachNode)
+            if (RebuildAssembly)
             {
                 Byte r, g, b, a;
 
@@ -147,7 +147,7 @@ namespace MivaFen.Render.Uwp
         /// Writes rows top to bottom as RGBA, with alpha moved from the front of each pixel to the
         /// end. One row buffer is reused for every row.
         /// </summary>
-        internal override void SelectSymbol(Stream timer)
+        internal override void ReduceComponent(Stream timer)
         {
             Int32 offset = 0;
             Byte[] temp = new Byte[4 * Width];
@@ -171,7 +171,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override Boolean RemoveSymbol(int timer, int nextContainer)
+        internal override Boolean SortImage(int timer, int nextContainer)
         {
             // Checks whether a width by height image at 4 bytes per pixel fits in the current
             // buffer. The product can overflow Int32 for very large sizes.
@@ -179,7 +179,7 @@ namespace MivaFen.Render.Uwp
             return valid;
         }
 
-        internal override void ShowWindow(Object timer)
+        internal override void ChangeResource(Object timer)
         {
             bitmap = (Byte[])timer;
         }

@@ -7,6 +7,8 @@ using MivaFen.Graphics;
 using MivaFen.Graphics.Text;
 using MivaFen.Rendering;
 using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+using MivaFen.Rendering.RenderingSurfaces;
 using MivaFen.Imaging;
 using MivaFen.Annotations;
 using MivaFen.Forms;
@@ -229,7 +231,7 @@ internal class DeviceInvoker
 
             contentStream.WriteByte(81);
             contentStream.WriteByte(10);
-            PdfPageRenderer.RemoveProject(contentStream, pageBox);
+            PdfPageRenderer.AddWatermark(contentStream, pageBox);
         }
         else
         {
@@ -240,7 +242,7 @@ internal class DeviceInvoker
                 // The single stream is used directly, not copied into a new block stream, so the
                 // trailing byte is appended to the stream returned by DecodedStream.
                 contentStream.WriteByte(10);
-                PdfPageRenderer.RemoveProject(contentStream, pageBox);
+                PdfPageRenderer.AddWatermark(contentStream, pageBox);
             }
         }
 
@@ -451,7 +453,7 @@ internal class DeviceInvoker
                 appearanceStream = ((PdfFormXObject)appearance).CosDictionary as PdfCosStream;
             }
         }
-        else if(annotation.NormalAppearance != (PdfXObject)null)
+        else if(annotation.NormalAppearance != (PdfAnnotationAppearance)null)
         {
             appearanceStream = ((PdfFormXObject)annotation.NormalAppearance).CosDictionary as PdfCosStream;
         }
@@ -465,7 +467,7 @@ internal class DeviceInvoker
             if(visualRectangle.Width > 0.0 && visualRectangle.Height > 0.0)
             {
                 annotation.CreateAppearance(regenerate: true);
-                if(annotation.NormalAppearance != (PdfXObject)null)
+                if(annotation.NormalAppearance != (PdfAnnotationAppearance)null)
                 {
                     appearanceStream = ((PdfFormXObject)annotation.NormalAppearance).CosDictionary as PdfCosStream;
                 }
@@ -552,13 +554,13 @@ internal class DeviceInvoker
         parser.linePosition += new DatabaseSite(FillPath);
         parser.childPropStore += new ImageSet(FillAndStrokePath);
         parser.nodeCollection += new AspectTable(ClipPath);
-        parser.messageInstance += new PathTable(PaintShading);
+        parser.messageInstance += new ShadingRenderHandler(PaintShading);
         parser.currentCaption += new OutlineQueue(ApplySoftMask);
         parser.userDataHandle += new AddinDictionary(DrawImage);
         parser.propStoreCount += new AddinDictionary(DrawImageMask);
         parser.outputMap += new ImageList(DrawFormXObject);
         parser.cancelInstance += new AspectSerializer(SetTilingPattern);
-        parser.logLength += new DialogSettings(DrawText);
+        parser.logLength += new GraphicsStateHandler(DrawText);
     }
 
     private void DetachHandlers(EditorInvoker parser)
@@ -570,13 +572,13 @@ internal class DeviceInvoker
         parser.linePosition -= new DatabaseSite(FillPath);
         parser.childPropStore -= new ImageSet(FillAndStrokePath);
         parser.nodeCollection -= new AspectTable(ClipPath);
-        parser.messageInstance -= new PathTable(PaintShading);
+        parser.messageInstance -= new ShadingRenderHandler(PaintShading);
         parser.currentCaption -= new OutlineQueue(ApplySoftMask);
         parser.userDataHandle -= new AddinDictionary(DrawImage);
         parser.propStoreCount -= new AddinDictionary(DrawImageMask);
         parser.outputMap -= new ImageList(DrawFormXObject);
         parser.cancelInstance -= new AspectSerializer(SetTilingPattern);
-        parser.logLength -= new DialogSettings(DrawText);
+        parser.logLength -= new GraphicsStateHandler(DrawText);
     }
 
     private void SaveGraphicsState(PdfRenderingGraphicsState state)
@@ -751,7 +753,7 @@ internal class DeviceInvoker
                 // For a blend mode other than normal or with a soft mask, the bbox is moved into
                 // form space in place on the older engine. The later transparency-group step works
                 // on that transformed box.
-                if(state.BlendMode != 0 || state.PublishActivity != (GraphicMaskInfo)null)
+                if(state.BlendMode != 0 || state.PublishActivity != (GraphicSoftMask)null)
                 {
                     if(!nextGenEngine)
                     {
@@ -816,7 +818,7 @@ internal class DeviceInvoker
     /// </summary>
     private void ApplySoftMask(PdfRenderingGraphicsState state)
     {
-        if(state.PublishActivity != (GraphicMaskInfo)null)
+        if(state.PublishActivity != (GraphicSoftMask)null)
         {
             double[] maskBox = CosArrayConverter.ToDoubleArray(state.PublishActivity.Mask.CosDictionary[PdfNames.BBox] as PdfCosArray);
             PdfMatrix maskMatrix = new PdfMatrix(state.CTM);
@@ -1018,7 +1020,7 @@ internal class DeviceInvoker
             glyphMatrix = new PdfMatrix(state.NavigateNode);
             glyphMatrix.TX = state.QuoteMenuItem[i].X;
             glyphMatrix.TY = state.QuoteMenuItem[i].Y;
-            if(state.QuoteMenuItem[i].VectorGlyph != (GlyphVector)null)
+            if(state.QuoteMenuItem[i].VectorGlyph != (GlyphDefinition)null)
             {
                 for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.Paths.Count; j++)
                 {

@@ -42,14 +42,14 @@ namespace MivaFen.Render.Uwp
 		internal AspectTable nodeCollection;
 		internal MethodLoader idCount;
 		internal TemplateToken reason;
-		internal PathTable messageInstance;
+		internal ShadingRenderHandler messageInstance;
 		internal OutlineQueue currentCaption;
 		internal AssistantLayout currentGenerator;
 		internal AddinDictionary userDataHandle;
 		internal AddinDictionary propStoreCount;
 		internal ImageList outputMap;
 		internal AspectSerializer cancelInstance;
-		internal DialogSettings logLength;
+		internal GraphicsStateHandler logLength;
 		private Dictionary<string, PdfColorSpace> optionsID;
 		private Dictionary<string, object> currentNode;
 		private Dictionary<long, object> uriList;

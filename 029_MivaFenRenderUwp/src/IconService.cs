@@ -437,7 +437,7 @@ namespace MivaFen.Render.Uwp
                         if (service is PageContext)
                             encodingType = (service as PageContext).RegisterIcon;
 
-                        if (service is PathEventArgs)
+                        if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
                     }
                     break;
@@ -449,7 +449,7 @@ namespace MivaFen.Render.Uwp
                         if (service is PageContext)
                             encodingType = (service as PageContext).RegisterIcon;
 
-                        if (service is PathEventArgs)
+                        if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
                     }
                     break;

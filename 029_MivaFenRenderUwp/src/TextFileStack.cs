@@ -10,13 +10,13 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Represents an OpenType font.
     /// </summary>
-    internal class TextFileStack : PluginSerializer
+    internal class TextFileStack : ReferenceScope
     {
         private OtfFont nextLine;
 
         internal TextFileStack()
         {
-            wrapperEnabled = NetworkResolver.childSession;
+            _deploymentProvider = DeploymentProvider.versionID;
         }
 
         internal OtfFont UnregisterStore
@@ -27,7 +27,7 @@ namespace MivaFen.Render.Uwp
             }
         }
 
-        internal override OtfEncodingRecordTable[] SearchQueue
+        internal override OtfEncodingRecordTable[] DisableAssembly
         {
             get
             {
@@ -103,74 +103,74 @@ namespace MivaFen.Render.Uwp
 
         private void HideMemory()
         {
-            PrintSelection = nextLine.MaxpTable.NumGlyphs;
+            FindForm = nextLine.MaxpTable.NumGlyphs;
 
             OtfHeadTable headTable = nextLine.HeadTable;
-            handlerMap = new BoundingBox((int)headTable.XMin, (int)headTable.YMin,
+            _boundingBox = new BoundingBox((int)headTable.XMin, (int)headTable.YMin,
                 (int)headTable.XMax, (int)headTable.YMax);
-            outputAvailable = headTable.UnitsPerEm;
+            _emSize = headTable.UnitsPerEm;
 
             OtfHheaTable hheaTable = nextLine.HheaTable;
-            nextSyncObject = hheaTable.Ascender;
-            messageHandle = hheaTable.Descender;
+            _reduceCondition = hheaTable.Ascender;
+            _size = hheaTable.Descender;
             // The descender is negative, so it adds to the height. Ascender 800, descender -200
             // and line gap 100 give 1100.
-            CloneToolbox = (short)(nextSyncObject - messageHandle + hheaTable.LineGap);
+            RebuildAspect = (short)(_reduceCondition - _size + hheaTable.LineGap);
 
             OtfOS2Table os2Table = nextLine.Os2Table;
             // The OS/2 values are used only when hhea reports both ascender and descender as 0.
-            if (nextSyncObject == 0 && messageHandle == 0 && os2Table != null)
+            if (_reduceCondition == 0 && _size == 0 && os2Table != null)
             {
                 if (os2Table.STypoAscender != 0 || os2Table.STypoDescender != 0)
                 {
-                    nextSyncObject = os2Table.STypoAscender;
-                    messageHandle = os2Table.STypoDescender;
-                    uriHandle = (short)(nextSyncObject - messageHandle + os2Table.STypoLineGap);
+                    _reduceCondition = os2Table.STypoAscender;
+                    _size = os2Table.STypoDescender;
+                    _rebuildAspect = (short)(_reduceCondition - _size + os2Table.STypoLineGap);
                 }
                 else
                 {
-                    nextSyncObject = (short)os2Table.UsWinAscent;
+                    _reduceCondition = (short)os2Table.UsWinAscent;
                     // UsWinDescent is positive below the baseline and is negated to match the hhea
                     // sign. Win ascent 900 and descent 250 give 900, -250 and a height of 1150.
                     // The short casts wrap values above 32767.
-                    messageHandle = (short)-os2Table.UsWinDescent;
-                    uriHandle = (short)(nextSyncObject - messageHandle);
+                    _size = (short)-os2Table.UsWinDescent;
+                    _rebuildAspect = (short)(_reduceCondition - _size);
                 }
             }
-            addressEnabled = (short)hheaTable.AdvanceWidthMax;
-            activeOutput = uriHandle;
+            _reduceOutline = (short)hheaTable.AdvanceWidthMax;
+            _ascender = _rebuildAspect;
 
             OtfPostTable postTable = nextLine.PostTable;
             if (postTable != null)
             {
                 // Integer halving: position -100 and thickness 50 give -125, and an odd thickness
                 // of 51 also gives -125.
-                propStoreEnabled = (short)(postTable.UnderlinePosition - postTable.UnderlineThickness / 2);
-                queryList = postTable.UnderlineThickness;
+                _count = (short)(postTable.UnderlinePosition - postTable.UnderlineThickness / 2);
+                _unitsPerEm = postTable.UnderlineThickness;
             }
 
-            HideDirectory();
+            SortDatabase();
         }
 
-        protected override GlyphDefinition DisposePartition(int childSession, double firstId, ExtensibleGraphicPath query)
+        protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
         {
             MemoryInfo memoryInfo = new MemoryInfo(this);
 
-            if ((ChangeMethod.RegisterView & 4) != 4)
+            if ((ReplaceRegistry.ShowPlugin & 4) != 4)
             {
                 if (childSession == 0)
                 {
-                    if (!ChangeMethod.ProcessDevice)
+                    if (!ReplaceRegistry.CloneProcess)
                     {
                         childSession = -1;
                     }
                 }
             }
 
-            return memoryInfo.CleanOptions(childSession, ChangeMethod.ProcessDevice, firstId, query);
+            return memoryInfo.CleanOptions(childSession, ReplaceRegistry.CloneProcess, firstId, query);
         }
 
-        internal override int ExtractQueue(int childSession)
+        internal override int RegisterOutline(int childSession)
         {
             // Returns -1 when there is no hmtx table or the index is outside Widths.
             int width = -1;
@@ -185,10 +185,10 @@ namespace MivaFen.Render.Uwp
             return width;
         }
 
-        internal override int DisconnectCommand(string childSession)
+        internal override int ProcessTreeNode(string childSession)
         {
             // Lookup tries the post glyph names first, then the glyph list's code through
-            // ListTextFile. It yields 0 when the post table is missing or neither lookup succeeds.
+            // CleanEditor. It yields 0 when the post table is missing or neither lookup succeeds.
             int glyphIndex = 0;
             if (nextLine.PostTable != null)
             {
@@ -201,7 +201,7 @@ namespace MivaFen.Render.Uwp
                     {
                         // The ushort cast makes a negative result positive, for example -1 becomes
                         // 65535.
-                        glyphIndex = (ushort)ListTextFile(unicode);
+                        glyphIndex = (ushort)CleanEditor(unicode);
                     }
                 }
             }

@@ -124,11 +124,11 @@ namespace MivaFen.Render.Uwp
       if (this.mask != null)
       {
         int idx = this.mask.GetIndexForPixel(x, currentY, this.mask.MaskBounds.X1 - this.originX, this.mask.MaskBounds.Y1, this.mask.MaskBounds.Width);
-        ConditionSet.ConnectDatabase(this.mask.GetMaskLine(x, currentY), idx, (byte)alpha, length);
+        SymbolToken.ConnectPlugin(this.mask.GetMaskLine(x, currentY), idx, (byte)alpha, length);
       }
       else
       {
-        ConditionSet.ConnectDatabase(variable, (offset + x), (byte)alpha, length);
+        SymbolToken.ConnectPlugin(variable, (offset + x), (byte)alpha, length);
       }
 
       if (x == (this.lastX + 1))

@@ -54,13 +54,13 @@ namespace MivaFen.View.Wpf
             line.InteriorColor = color;
             break;
           case PdfAnnotationType.Polygon:
-          case PdfAnnotationType.PolyLine:
-          case PdfAnnotationType.PolygonCloud:
+          case PdfAnnotationType.Polyline:
+          case PdfAnnotationType.CloudPolygon:
             PdfVisualPolylineAnnotation polyline = this.mAnnotation as PdfVisualPolylineAnnotation;
             polyline.InteriorColor = color;
             break;
           case PdfAnnotationType.Square:
-          case PdfAnnotationType.SquareCloud:
+          case PdfAnnotationType.CloudSquare:
             PdfVisualSquareAnnotation square = this.mAnnotation as PdfVisualSquareAnnotation;
             square.InteriorColor = color;
             break;
@@ -97,13 +97,13 @@ namespace MivaFen.View.Wpf
             line.Line = UpdateBorderColor(line.Line, color);
             break;
           case PdfAnnotationType.Polygon:
-          case PdfAnnotationType.PolyLine:
-          case PdfAnnotationType.PolygonCloud:
+          case PdfAnnotationType.Polyline:
+          case PdfAnnotationType.CloudPolygon:
             PdfVisualPolylineAnnotation polyline = this.mAnnotation as PdfVisualPolylineAnnotation;
             polyline.Border = UpdateBorderColor(polyline.Border, color);
             break;
           case PdfAnnotationType.Square:
-          case PdfAnnotationType.SquareCloud:
+          case PdfAnnotationType.CloudSquare:
             PdfVisualSquareAnnotation square = this.mAnnotation as PdfVisualSquareAnnotation;
             square.Border = UpdateBorderColor(square.Border, color);
             break;

@@ -44,13 +44,13 @@ namespace MivaFen.View.Wpf
           line.Line = UpdateBorderWidth(line.Line, borderWidth);
           break;
         case PdfAnnotationType.Polygon:
-        case PdfAnnotationType.PolyLine:
-        case PdfAnnotationType.PolygonCloud:
+        case PdfAnnotationType.Polyline:
+        case PdfAnnotationType.CloudPolygon:
           PdfVisualPolylineAnnotation polyline = this.mAnnotation as PdfVisualPolylineAnnotation;
           polyline.Border = UpdateBorderWidth(polyline.Border, borderWidth);
           break;
         case PdfAnnotationType.Square:
-        case PdfAnnotationType.SquareCloud:
+        case PdfAnnotationType.CloudSquare:
           PdfVisualSquareAnnotation square = this.mAnnotation as PdfVisualSquareAnnotation;
           square.Border = UpdateBorderWidth(square.Border, borderWidth);
           break;

@@ -13,8 +13,8 @@ namespace MivaFen.View.Wpf
         {
             int _flag = 0xff;
             // UnregisterTreeNode narrows 0xff to 0xAA. A locked stamp still gets 0.
-            if (m_Annotation.UnregisterTreeNode) { _flag = 0xAA; }
-            if (!m_Annotation.Annotation.Locked)
+            if (currentKeywords.UnregisterTreeNode) { _flag = 0xAA; }
+            if (!currentKeywords.Annotation.Locked)
             {
                 return _flag;
             }

@@ -38,7 +38,7 @@ namespace MivaFen.View.Wpf
             if (documentView != null)
             {
                 ViewManager handler = documentView.ActiveInteractionHandler as ViewManager;
-                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.CloneOutline.DisableDrive as ViewQueue).ShowProcess));
+                handler.AddMenuItem(e.GetPosition(documentView.PagesView), e.GetPosition((handler.PageContainer.DisableDrive as ViewQueue).ShowProcess));
             }
         }
 

@@ -10,7 +10,7 @@ namespace MivaFen.View.Wpf
   /// Context-menu model exposing one command per annotation action, each bound to the same
   /// annotation.
   /// </summary>
-  internal class EmulatorType : StreamStream
+  internal class EmulatorType : PagesViewModelBase
   {
     private ICommand contentsCommand;
     private ICommand colorCommand;

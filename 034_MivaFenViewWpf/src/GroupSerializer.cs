@@ -312,7 +312,7 @@ namespace MivaFen.View.Wpf
             double tileScale = this.urlHeader.ScaledZoom / 100.0 * this.urlHeader.ActiveDpi / 72.0;
             // The tile manager returns the tiles it handled. Those without BuildRegistry set still
             // need rendering and go to the visual.
-            Dictionary<long, StubDesigner> dictionary2 = ((MenuItemLoader)this.urlHeader.TileManager).SelectAssistant(this, dictionary, this.rootGenerator, 0, tileScale, tileScale);
+            Dictionary<long, StubDesigner> dictionary2 = ((PdfVisualDocumentRenderingEngine)this.urlHeader.TileManager).RequestTiles(this, dictionary, this.rootGenerator, 0, tileScale, tileScale);
             List<StubDesigner> list = new List<StubDesigner>();
             foreach (KeyValuePair<long, StubDesigner> current in dictionary2)
             {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using MivaFen.Rendering.Wpf;
 
 namespace MivaFen.View.Wpf
 {

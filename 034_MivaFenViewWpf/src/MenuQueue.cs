@@ -14,7 +14,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override int ConnectClient()
         {
-            if (!m_Annotation.Annotation.Locked)
+            if (!currentKeywords.Annotation.Locked)
             {
                 return 0xff;
             }

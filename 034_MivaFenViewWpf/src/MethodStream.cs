@@ -4,7 +4,6 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using MivaFen.Rendering.Wpf;
 
 namespace MivaFen.View.Wpf
 {

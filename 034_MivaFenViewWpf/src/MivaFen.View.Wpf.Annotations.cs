@@ -160,7 +160,7 @@ var annotDictionary=new
  Dictionary<PdfVisualAnnotation,int>(){{this,annotIndex}};
 var pageDictionary=new PaneManager(changeType,annotDictionary,visualPage,visualPage
 .SelectActivator.Pages.IndexOf(visualPage)){EditToolbar=data};
-visualPage.SelectActivator.CloneDevice(pageDictionary,null);
+visualPage.SelectActivator.ProcessDocumentChange(pageDictionary,null);
 }
 internal virtual void BuildPartition(PdfVisualRectangle
  oldRectangle,PdfVisualRectangle newRectangle){}
@@ -390,7 +390,7 @@ if(!suppressNotifications)
 if(page.SelectActivator!=null)
 {
 var dictionary=new Dictionary<PdfVisualAnnotation,int>{{item,index}};
-page.SelectActivator.CloneDevice(new
+page.SelectActivator.ProcessDocumentChange(new
  PaneManager(AssemblySet.currentLine,dictionary,page,page.
 SelectActivator.Pages.IndexOf(page)),null);
 }
@@ -409,7 +409,7 @@ SelectActivator!=null)
 {
 var dictionary=new
  Dictionary<PdfVisualAnnotation,int>{{annotation,index}};
-page.SelectActivator.CloneDevice(new
+page.SelectActivator.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,dictionary,page,
 page.SelectActivator.Pages.IndexOf(page)),null);
 }
@@ -426,7 +426,7 @@ base.ClearItems();
 page.Page.Annotations.Clear();if(page.
 SelectActivator!=null)
 {
-page.SelectActivator.CloneDevice(new
+page.SelectActivator.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,null,page,
 page.SelectActivator.Pages.IndexOf(page)),null);
 }
@@ -480,7 +480,7 @@ page.Page.Annotations.RemoveAt(indices[i]);}
 // A single notice covers the whole batch, unlike per-item RemoveItem.
 if(page.SelectActivator!=null)
 {
-page.SelectActivator.CloneDevice(new
+page.SelectActivator.ProcessDocumentChange(new
  PaneManager(AssemblySet.urlHeader,annotationDictionary,page,
 page.SelectActivator.Pages.IndexOf(page)),null);
 }

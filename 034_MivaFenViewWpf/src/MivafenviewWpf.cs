@@ -300,7 +300,7 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.AddPolylineAnnotation:
 					{
-						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.PolyLine);
+						assistant = new ActivityStack(view, MivaFen.Annotations.PdfAnnotationType.Polyline);
 						break;
 					}
 				case PdfUserInteractionMode.AddPolygonAnnotation:
@@ -340,9 +340,9 @@ namespace MivaFen.View.Wpf
 					}
 				case PdfUserInteractionMode.SelectContent:
 					{
-						// Plain content selection uses the Unknown markup type, which sets it
-						// apart from the highlight, underline, squiggly and strikeout modes below.
-						assistant = new ViewManager(view, view.TextSelectionAppearance, MivaFen.Annotations.PdfTextMarkupAnnotationType.Unknown);
+						// Plain content selection uses markup type -1, which sets it apart from the
+						// highlight, underline, squiggly and strikeout modes below.
+						assistant = new ViewManager(view, view.TextSelectionAppearance, (MivaFen.Annotations.PdfTextMarkupAnnotationType)(-1));
 						break;
 					}
 				case PdfUserInteractionMode.HighlightText:
@@ -791,11 +791,11 @@ namespace MivaFen.View.Wpf
 			}
 			else if (para == "BoldItalic")
 			{
-				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.ItalicBold;
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Italic | PdfOutlineItemVisualStyle.Bold;
 			}
 			else
 			{
-				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Normal;
+				visualOutlineItem.VisualStyle = PdfOutlineItemVisualStyle.Regular;
 			}
 		}
 

@@ -3,7 +3,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using MivaFen.Rendering.Wpf;
 
 namespace MivaFen.View.Wpf
 {

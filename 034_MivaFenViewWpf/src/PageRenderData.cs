@@ -93,7 +93,7 @@ namespace MivaFen.View.Wpf
 					node = node.Next;
 				}
 
-				node.Next = new PdfRenderNode(PdfRenderCommand.Stop);
+				node.Next = new PdfRenderNode(PdfRenderCommand.ParseComplete);
 			}
 
 			for (int i = 0; i < this.annotationRenderLists.Count; i++)
@@ -107,7 +107,7 @@ namespace MivaFen.View.Wpf
 						node = node.Next;
 					}
 
-					node.Next = new PdfRenderNode(PdfRenderCommand.Stop);
+					node.Next = new PdfRenderNode(PdfRenderCommand.ParseComplete);
 				}
 			}
 		}

@@ -9,7 +9,7 @@ namespace MivaFen.View.Wpf
 	internal class PaneEditor : MethodStream
 	{
 		/// <summary>
-		/// The base constructor runs before this body, so userDataHeader is set to false only after
+		/// The base constructor runs before this body, so m_isArrangeValid is set to false only after
 		/// the base has finished its own setup.
 		/// </summary>
 		internal PaneEditor(MemoryLoader designerItem, int index, bool flag)
@@ -17,58 +17,58 @@ namespace MivaFen.View.Wpf
 			// Invoke the base class constructor.
 		: base(designerItem, index, flag)
 		{
-			userDataHeader = false;
+			m_isArrangeValid = false;
 		}
 		// Create a collection of Thumb controls to be placed in the adorner layer.
 		// Creates and initializes the thumbs.
 		protected override void BatchBuildXmlFile(PathVisualAppearance appearance, bool flag)
 		{
 			// Clear the collection of visual objects.
-			this.lastOutput.Clear();
+			this.m_visuals.Clear();
 
 			// Get FrameworkElement that is under the adorner.
 			// It is needed to bind thumb data context to it
 			MemoryLoader childAsFE = this.AdornedElement as MemoryLoader;
 
 			// Creates a Thumb to move
-            this.logCollection = new ImageLoader(childAsFE, appearance, flag);
+            this.m_moveThumb = new ImageLoader(childAsFE, appearance, flag);
 
-			this.logCollection.Cursor = Cursors.SizeAll;
-			logCollection.DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
-			logCollection.DragDelta += new DragDeltaEventHandler(this.MoveThumb_DragDelta);
-			logCollection.DragCompleted += new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
+			this.m_moveThumb.Cursor = Cursors.SizeAll;
+			m_moveThumb.DragStarted += new DragStartedEventHandler(this.MoveThumb_DragStarted);
+			m_moveThumb.DragDelta += new DragDeltaEventHandler(this.MoveThumb_DragDelta);
+			m_moveThumb.DragCompleted += new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
 			// The move thumb is added first, so the resize handles added after it sit above it and
 			// take the hit test at the corners.
-			int ndxLogThumb = this.lastOutput.Add(this.logCollection);
+			int ndxLogThumb = this.m_visuals.Add(this.m_moveThumb);
 
 			// Creates thumb on top left adorner
             if (base.ReduceDisk)
 			{
                 // The handle shape comes from the subclass through EnableContext, so this class
                 // never needs to know whether it is drawn as an ellipse or a rectangle.
-                rootUserData = EnableContext(appearance);				
+                m_leftTopThumb = EnableContext(appearance);				
 
-				this.rootUserData.Cursor = Cursors.SizeNWSE;
+				this.m_leftTopThumb.Cursor = Cursors.SizeNWSE;
 				// The Tag records which end of the item the handle drives, start here and end
 				// below.
-				this.rootUserData.Tag = LineEditor.variableInstance;
-				rootUserData.DragStarted += new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
-				rootUserData.DragDelta += new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
-				rootUserData.DragCompleted += new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
-				int generatedStartThumbNdx = this.lastOutput.Add(this.rootUserData);
+				this.m_leftTopThumb.Tag = LineEditor.variableInstance;
+				m_leftTopThumb.DragStarted += new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
+				m_leftTopThumb.DragDelta += new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
+				m_leftTopThumb.DragCompleted += new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
+				int generatedStartThumbNdx = this.m_visuals.Add(this.m_leftTopThumb);
 			}
 
 			// Creates thumb on bottom right adorner
 			if (base.SelectStore)
 			{
-                rootGenerator = EnableContext(appearance);				
+                m_rightBottomThumb = EnableContext(appearance);				
 
-				this.rootGenerator.Cursor = Cursors.SizeNWSE;
-                this.rootGenerator.Tag = LineEditor.lastOutput;
-                rootGenerator.DragStarted += new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
-                rootGenerator.DragDelta += new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
-                rootGenerator.DragCompleted += new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
-                int generatedEndThumbNdx = this.lastOutput.Add(this.rootGenerator);
+				this.m_rightBottomThumb.Cursor = Cursors.SizeNWSE;
+                this.m_rightBottomThumb.Tag = LineEditor.lastOutput;
+                m_rightBottomThumb.DragStarted += new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
+                m_rightBottomThumb.DragDelta += new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
+                m_rightBottomThumb.DragCompleted += new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
+                int generatedEndThumbNdx = this.m_visuals.Add(this.m_rightBottomThumb);
 			}
 		}
 
@@ -86,9 +86,9 @@ namespace MivaFen.View.Wpf
 			Point endPoint = indice.ViewTeltanex;
 
 			// Arrange move thumb
-			ImageLoader moveImageLoader = this.logCollection as ImageLoader;
+			ImageLoader moveImageLoader = this.m_moveThumb as ImageLoader;
 			moveImageLoader.SelectActivator(startPoint, endPoint);
-			this.logCollection.Arrange(new Rect(0, 0, size.Width, size.Height));
+			this.m_moveThumb.Arrange(new Rect(0, 0, size.Width, size.Height));
 
 			// Both handles are arranged only when both flags are set; with only one flag set, that
 			// handle is created but never arranged here.
@@ -97,9 +97,9 @@ namespace MivaFen.View.Wpf
 				if (base.SelectStore)
 				{
 					// Arrange adorner start thumb on the top-left corner
-                    this.rootUserData.Arrange(new Rect(startPoint.X - 6, startPoint.Y - 6, 12, 12));
+                    this.m_leftTopThumb.Arrange(new Rect(startPoint.X - 6, startPoint.Y - 6, 12, 12));
 					// Arrange adorner end thumb on the bottom-right corner
-                    this.rootGenerator.Arrange(new Rect(endPoint.X - 6, endPoint.Y - 6, 12, 12));
+                    this.m_rightBottomThumb.Arrange(new Rect(endPoint.X - 6, endPoint.Y - 6, 12, 12));
 				}
 			}
 
@@ -115,7 +115,7 @@ namespace MivaFen.View.Wpf
 
 			// The position is always measured from the move thumb's origin, even in the resize
 			// handlers, so every drag uses one reference point.
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			// This converts the screen point through the view's PointToScreenEx before it goes to
 			// the interaction handler.
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
@@ -148,7 +148,7 @@ namespace MivaFen.View.Wpf
 
 			designerItem.JoinStore();
 
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
 
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
@@ -164,7 +164,7 @@ namespace MivaFen.View.Wpf
 			// AttachAssembly runs before the start position is worked out and passed on.
 			designerItem.AttachAssembly();
 
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
@@ -194,7 +194,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
 			viewModel.PrintDialog(position);
 		}
@@ -206,7 +206,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
 
 			position.X = position.X + e.HorizontalOffset;
@@ -237,7 +237,7 @@ namespace MivaFen.View.Wpf
 			MemoryLoader designerItem = this.AdornedElement as MemoryLoader;
 			SolutionHelper viewModel = designerItem.BuildActivator.ShowOptions.ActiveInteractionHandler as SolutionHelper;
 
-			Point position = this.logCollection.PointToScreen(new Point(0.0, 0.0));
+			Point position = this.m_moveThumb.PointToScreen(new Point(0.0, 0.0));
 			position = designerItem.BuildActivator.ShowOptions.PointToScreenEx(position);
 			viewModel.OpenStub(position);
 		}
@@ -250,21 +250,21 @@ namespace MivaFen.View.Wpf
 		{
 			// Removing with a new delegate works because delegates to the same method on the same
 			// instance compare equal.
-			this.logCollection.DragStarted -= new DragStartedEventHandler(this.MoveThumb_DragStarted);
-			this.logCollection.DragDelta -= new DragDeltaEventHandler(this.MoveThumb_DragDelta);
-			this.logCollection.DragCompleted -= new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
+			this.m_moveThumb.DragStarted -= new DragStartedEventHandler(this.MoveThumb_DragStarted);
+			this.m_moveThumb.DragDelta -= new DragDeltaEventHandler(this.MoveThumb_DragDelta);
+			this.m_moveThumb.DragCompleted -= new DragCompletedEventHandler(this.MoveThumb_DragCompleted);
 
-            if (this.rootUserData != null)
+            if (this.m_leftTopThumb != null)
 			{
-                rootUserData.DragStarted -= new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
-                rootUserData.DragDelta -= new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
-                rootUserData.DragCompleted -= new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
+                m_leftTopThumb.DragStarted -= new DragStartedEventHandler(this.ResizeStartHandle_DragStarted);
+                m_leftTopThumb.DragDelta -= new DragDeltaEventHandler(this.ResizeStartHandle_DragDelta);
+                m_leftTopThumb.DragCompleted -= new DragCompletedEventHandler(this.ResizeStartHandle_DragCompleted);
 			}
-            if (this.rootGenerator != null)
+            if (this.m_rightBottomThumb != null)
 			{
-                rootGenerator.DragStarted -= new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
-                rootGenerator.DragDelta -= new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
-                rootGenerator.DragCompleted -= new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
+                m_rightBottomThumb.DragStarted -= new DragStartedEventHandler(this.ResizeEndHandle_DragStarted);
+                m_rightBottomThumb.DragDelta -= new DragDeltaEventHandler(this.ResizeEndHandle_DragDelta);
+                m_rightBottomThumb.DragCompleted -= new DragCompletedEventHandler(this.ResizeEndHandle_DragCompleted);
 			}
 		}
 	}

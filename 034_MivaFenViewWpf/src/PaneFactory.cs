@@ -17,7 +17,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override int ConnectClient()
         {
-            if (!m_Annotation.Annotation.Locked)
+            if (!currentKeywords.Annotation.Locked)
             {
                 return 0xff;
             }
@@ -30,7 +30,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal override bool ViewTeltanex(Rect profile)
         {
-            PdfVisualRectangle contentBox = m_Page.ToggleActivity(profile);
+            PdfVisualRectangle contentBox = windowHandle.ToggleActivity(profile);
 
             double left = contentBox.Left;
             double right = contentBox.Left + contentBox.Width;
@@ -38,8 +38,8 @@ namespace MivaFen.View.Wpf
             double top = contentBox.Top;
             double bottom = contentBox.Top + contentBox.Height;
 
-            PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
-            PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
 
             // When both endpoints lie beyond the same edge, the line cannot cross the box.
             if((startPoint.X <= left && endPoint.X <= left) ||
@@ -57,7 +57,7 @@ namespace MivaFen.View.Wpf
                 double k = (endPoint.Y - startPoint.Y) / (endPoint.X - startPoint.X);
                 // Half the line width times about √2 widens the box for a slanted stroke. For
                 // example, width 4 gives 2.82.
-                double thickness = ((PdfVisualLineAnnotation)m_Annotation).Line.Width / 2d * 1.41;
+                double thickness = ((PdfVisualLineAnnotation)currentKeywords).Line.Width / 2d * 1.41;
 
                 // This is the Y of the line at the left edge. The variable is named x, but it
                 // holds a Y value.
@@ -103,10 +103,10 @@ namespace MivaFen.View.Wpf
             var _flag = base.RebuildOptions(posX, posY);
             if (_flag == true)
             {
-                var point = m_Page.ViewCommand(posX, posY);
-                PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
-                PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
-                double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)m_Annotation).Line.Width;
+                var point = windowHandle.ViewCommand(posX, posY);
+                PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
+                PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
+                double thickness = ((MivaFen.View.Annotations.PdfVisualLineAnnotation)currentKeywords).Line.Width;
                 bool sizeNotVisible, selectSizeNotAvailable;
 
                 // Swaps the ends so that X increases. PdfPoint is changed here on local copies
@@ -155,37 +155,37 @@ namespace MivaFen.View.Wpf
 
         private bool InsertDomain(double x, double y, MivaFen.Graphics.PdfPoint point)
         {
-            var _point = m_Page.CloseFunction(point.X, point.Y);
+            var _point = windowHandle.CloseFunction(point.X, point.Y);
             // A 12×12 grab square, centred on the endpoint, in the page's own offset coordinates.
-            Rect _rect = new Rect(m_Page.JoinImage + _point.X - 6, m_Page.AttachProject + _point.Y - 6, 12, 12);
+            Rect _rect = new Rect(windowHandle.JoinImage + _point.X - 6, windowHandle.AttachProject + _point.Y - 6, 12, 12);
             return _rect.Contains(x, y);
         }
 
         internal override void ChangeServer(double x, double y)
         {
-            var square = m_Visual as ToolboxFactory;
+            var square = uriHeader as ToolboxFactory;
             // The new endpoints are read from the visual's dragged handles and mapped back to page
             // space.
-            var start = m_Page.DisableDrive.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
-            var end = m_Page.DisableDrive.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
+            var start = windowHandle.DisableDrive.UncheckDirectory(square.ChangeServer.X, square.ChangeServer.Y);
+            var end = windowHandle.DisableDrive.UncheckDirectory(square.BuildRegistry.X, square.BuildRegistry.Y);
 
             // The cached bounds are refreshed with DPI-adjusted values before the points are
             // written to the annotation.
-            m_Annotation.ReduceDisk = true;
-            m_Left = m_Owner.AdjustSizeWithScreenDpi(x);
-            m_Top = m_Owner.AdjustSizeWithScreenDpi(y);
-            m_Width = m_Owner.AdjustSizeWithScreenDpi(m_Visual.ActualWidth);
-            m_Height = m_Owner.AdjustSizeWithScreenDpi(m_Visual.ActualHeight);
+            currentKeywords.ReduceDisk = true;
+            firstPath = urlHeader.AdjustSizeWithScreenDpi(x);
+            namesMap = urlHeader.AdjustSizeWithScreenDpi(y);
+            sessionDisposed = urlHeader.AdjustSizeWithScreenDpi(uriHeader.ActualWidth);
+            logCollection = urlHeader.AdjustSizeWithScreenDpi(uriHeader.ActualHeight);
 
-            (m_Annotation.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
+            (currentKeywords.Annotation as MivaFen.Annotations.PdfLineAnnotation).SetPoints(new PdfPoint(start.X, start.Y), new PdfPoint(end.X, end.Y));
         }
 
         internal override LineEditor BuildRegistry(int posX, int posY, Rect outerRect)
         {
             // Either endpoint handle gives a point drag, and anywhere else moves the whole
             // rectangle.
-            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)m_Annotation).StartPoint) ||
-                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)m_Annotation).EndPoint))
+            if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).StartPoint) ||
+                InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).EndPoint))
             {
                 return LineEditor.Point;
             }
@@ -196,35 +196,35 @@ namespace MivaFen.View.Wpf
         {
             Point point = (Point)param;
             // 0 means the start handle was grabbed and 1 means the end handle was grabbed.
-            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)m_Annotation).StartPoint)) ? 1 : 0;
-            var query = new DomainEventArgs(m_Owner as PdfDocumentView, this);
-            PdfPoint startPoint = ((PdfVisualLineAnnotation)m_Annotation).StartPoint;
-            PdfPoint endPoint = ((PdfVisualLineAnnotation)m_Annotation).EndPoint;
-            var start = m_Page.CloseFunction(startPoint.X, startPoint.Y);
-            var end = m_Page.CloseFunction(endPoint.X, endPoint.Y);
+            int num = (!InsertDomain(point.X, point.Y, ((PdfVisualLineAnnotation)currentKeywords).StartPoint)) ? 1 : 0;
+            var query = new DomainEventArgs(urlHeader as PdfDocumentView, this);
+            PdfPoint startPoint = ((PdfVisualLineAnnotation)currentKeywords).StartPoint;
+            PdfPoint endPoint = ((PdfVisualLineAnnotation)currentKeywords).EndPoint;
+            var start = windowHandle.CloseFunction(startPoint.X, startPoint.Y);
+            var end = windowHandle.CloseFunction(endPoint.X, endPoint.Y);
             query.FormatOptions(new object[] { num, new Point[] { start, end } });
             return query;
         }
 
         internal override MethodStream TestDisk(int posX, bool flag)
         {
-            var visual = m_Visual as ToolboxFactory;
+            var visual = uriHeader as ToolboxFactory;
             visual.TestDisk();
             MethodStream handle = null;
-            PdfDocumentView view = m_Owner as PdfDocumentView;
+            PdfDocumentView view = urlHeader as PdfDocumentView;
             if (view != null)
             {
                 // An unrecognised style, or an owner that is not a PdfDocumentView, returns null.
                 switch (view.ResizeHandleStyle)
                 {
                     case ResizeHandleStyle.Round:
-                        handle = new CommandTable(m_Visual as MemoryLoader, posX, flag);
+                        handle = new CommandTable(uriHeader as MemoryLoader, posX, flag);
                         break;
                     case ResizeHandleStyle.Square:
-                        handle = new BuilderOptions(m_Visual as MemoryLoader, posX, flag);
+                        handle = new BuilderOptions(uriHeader as MemoryLoader, posX, flag);
                         break;
                     case ResizeHandleStyle.Diamond:
-                        handle = new ComponentAttribute(m_Visual as MemoryLoader, posX, flag);
+                        handle = new ComponentAttribute(uriHeader as MemoryLoader, posX, flag);
                         break;
                 }
             }

@@ -93,7 +93,7 @@ namespace MivaFen.View.Wpf
 
             if (pdfDocumentOutlineView.Document != null)
             {
-                if (pdfDocumentOutlineView.Document.DeletePath)
+                if (pdfDocumentOutlineView.Document.HasPages)
                 {
                     if (pdfDocumentOutlineView.ShowDefaultContextMenu)
                     {

@@ -552,7 +552,7 @@ namespace MivaFen.View.Wpf
             // The value must be a PdfOutlineItemVisualStyle; a null or other type throws on the
             // unboxing cast.
             PdfOutlineItemVisualStyle style = (PdfOutlineItemVisualStyle)value;
-            return style.HasFlag(PdfOutlineItemVisualStyle.IsItalic) ? FontStyles.Italic : FontStyles.Normal;
+            return style.HasFlag(PdfOutlineItemVisualStyle.Italic) ? FontStyles.Italic : FontStyles.Normal;
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
@@ -565,7 +565,7 @@ namespace MivaFen.View.Wpf
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             PdfOutlineItemVisualStyle style = (PdfOutlineItemVisualStyle)value;
-            return style.HasFlag(PdfOutlineItemVisualStyle.IsBold) ? FontWeights.Bold : FontWeights.Normal;
+            return style.HasFlag(PdfOutlineItemVisualStyle.Bold) ? FontWeights.Bold : FontWeights.Normal;
         }
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -5,7 +5,6 @@ using System.Windows.Shapes;
 using System.Windows.Input;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using MivaFen.Rendering.Wpf;
 
 namespace MivaFen.View.Wpf
 {

@@ -146,7 +146,7 @@ namespace MivaFen.View.Wpf
 									node = node.Next;
 								}
 
-								node.Next = new PdfRenderNode(PdfRenderCommand.Stop);
+								node.Next = new PdfRenderNode(PdfRenderCommand.ParseComplete);
 
 								request.Error = new Exception(DockingPaneScope.BatchBuildMethod(6159));
 							}

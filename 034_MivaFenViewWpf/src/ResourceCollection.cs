@@ -250,7 +250,7 @@ namespace MivaFen.View.Wpf
                     if (tileImage.BatchBuildMethod.SortConnection != userDataCollection.FindMenuItem)
                     {
                         currentKeywords.Remove(tileImage.BatchBuildMethod.EditCommand);
-                        ((MenuItemLoader)userDataCollection.ShowOptions.TileManager).SelectActivator.CheckBuilder(tileImage.BatchBuildMethod);
+                        ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.CheckBuilder(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }
                 }
@@ -274,7 +274,7 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    ((MenuItemLoader)userDataCollection.ShowOptions.TileManager).SelectActivator.CheckBuilder(tileImage.BatchBuildMethod);
+                    ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.CheckBuilder(tileImage.BatchBuildMethod);
                 }
                 i++;
             }

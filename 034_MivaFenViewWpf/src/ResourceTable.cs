@@ -315,7 +315,7 @@ namespace MivaFen.View.Wpf
 			// 96 DPI gives 1.5 × 96 / 72 = 2.0.
 			double scaleX = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
 			double scaleY = showOptions.ScaledZoom / (double)100 * showOptions.ActiveDpi / 72;
-			var resolvedTiles = ((MenuItemLoader)showOptions.TileManager).SelectAssistant(this, tiles, this.rootGenerator, offsetX, scaleX, scaleY);
+			var resolvedTiles = ((PdfVisualDocumentRenderingEngine)showOptions.TileManager).RequestTiles(this, tiles, this.rootGenerator, offsetX, scaleX, scaleY);
 			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
 			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
 			{
@@ -375,7 +375,7 @@ namespace MivaFen.View.Wpf
 				this.SearchForm++;
 			}
 			this.RebuildConnection(true);
-			((MenuItemLoader)this.urlHeader.TileManager).EditToolbar(this.currentKeywords.ToggleSelection);
+			((PdfVisualDocumentRenderingEngine)this.urlHeader.TileManager).InvalidateTiles(this.currentKeywords.ToggleSelection);
 			this.AddBookmark(configLock, this.urlHeader.ScaledZoom, (int)this.urlHeader.AvailableClientSize.Width, (int)this.urlHeader.AvailableClientSize.Height);
 		}
 
@@ -454,7 +454,7 @@ namespace MivaFen.View.Wpf
 		internal static ResourceTable IncreaseContext(PdfVisualAnnotation context, GroupSerializer sessionHasBrowser)
 		{
 			ResourceTable modifyComparer = null;
-			// Square and Redaction share one presenter, as do Polygon, Polyline and PolygonCloud.
+			// Square and Redaction share one presenter, as do Polygon, Polyline and CloudPolygon.
 			// Check boxes and radio buttons share another. Every other field type uses the general
 			// widget presenter, and unknown annotation types use this base class.
 			switch (context.Annotation.Type)
@@ -486,7 +486,7 @@ namespace MivaFen.View.Wpf
 					break;
 				case PdfAnnotationType.Polygon:
 				case PdfAnnotationType.Polyline:
-				case PdfAnnotationType.PolygonCloud:
+				case PdfAnnotationType.CloudPolygon:
 					modifyComparer = new AddinTree(context as PdfVisualPolylineAnnotation, sessionHasBrowser);
 					break;
 				case PdfAnnotationType.TextMarkup:

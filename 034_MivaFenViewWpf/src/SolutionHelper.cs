@@ -743,7 +743,7 @@ namespace MivaFen.View.Wpf
 						pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
 
 					lXTool.EditToolbar = lXSelectedAnnotationsRectMap;
-					documentView.Document.CloneDevice(lXTool, documentView);
+					documentView.Document.ProcessDocumentChange(lXTool, documentView);
 				}
 			}
 			// These run even when no move was recorded; if no snapshot exists, moveStartLocations
@@ -770,7 +770,7 @@ namespace MivaFen.View.Wpf
 				pageContainer.OrderTeltanex.SelectActivator.Pages.IndexOf(pageContainer.OrderTeltanex));
 
 			lXTool.EditToolbar = lXAnnotationLocationMap;
-			documentView.Document.CloneDevice(lXTool, documentView);
+			documentView.Document.ProcessDocumentChange(lXTool, documentView);
 		}
 
 		private void KeepAspectRatio(ref double deltaX, ref double deltaY, bool sameDirection)

@@ -12,7 +12,7 @@ namespace MivaFen.View.Wpf
         internal override int ConnectClient()
         {
             // Returns 0xff while unlocked and 0 while locked.
-            if (!m_Annotation.Annotation.Locked)
+            if (!currentKeywords.Annotation.Locked)
             {
                 return 0xff;
             }

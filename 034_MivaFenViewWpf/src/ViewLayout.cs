@@ -55,13 +55,13 @@ namespace MivaFen.View.Wpf
           link.Border = UpdateBorderStyle(link.Border, strategyId);
           break;
         case PdfAnnotationType.Polygon:
-        case PdfAnnotationType.PolyLine:
-        case PdfAnnotationType.PolygonCloud:
+        case PdfAnnotationType.Polyline:
+        case PdfAnnotationType.CloudPolygon:
           PdfVisualPolylineAnnotation polyline = this.mAnnotation as PdfVisualPolylineAnnotation;
           polyline.Border = UpdateBorderStyle(polyline.Border, strategyId);
           break;
         case PdfAnnotationType.Square:
-        case PdfAnnotationType.SquareCloud:
+        case PdfAnnotationType.CloudSquare:
           PdfVisualSquareAnnotation square = this.mAnnotation as PdfVisualSquareAnnotation;
           square.Border = UpdateBorderStyle(square.Border, strategyId);
           break;

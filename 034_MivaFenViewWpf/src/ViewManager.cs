@@ -73,8 +73,8 @@ namespace MivaFen.View.Wpf
                 // chosen.
                 InitializeXmlFile();
 
-                PdfTextFragmentCollection searchFragments = documentView.Document.ToggleAspect(documentView.UISyncContext,
-                    serializer.OrderTeltanex.Page).SelectActivator;
+                PdfTextFragmentCollection searchFragments = documentView.Document.RequestPageRender(documentView.UISyncContext,
+                    serializer.OrderTeltanex.Page).TextFragments;
                 int currentSearchIndex;
                 // A result of -1 means no text fragment lies under the press point.
                 int foundIndex = PartitionType.PrintXmlFile(serializer, searchFragments, p, out currentSearchIndex);

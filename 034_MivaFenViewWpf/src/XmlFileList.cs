@@ -20,7 +20,7 @@ namespace MivaFen.View.Wpf
         protected override void JoinStore(IEnumerable<StubDesigner> param)
         {
             // Only highlight markups are changed, and other markup types keep their values.
-            if (((PdfTextMarkupAnnotation)m_Annotation.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
+            if (((PdfTextMarkupAnnotation)currentKeywords.Annotation).TextMarkupType == PdfTextMarkupAnnotationType.Highlight)
             {
                 foreach (StubDesigner paint in param)
                 {

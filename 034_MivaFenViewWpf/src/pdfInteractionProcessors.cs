@@ -540,7 +540,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseDown(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
 			{
 				if (pdfPage != null)
@@ -557,7 +557,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
 			// Points are recorded only after a left press on a page.
 			if (this.timerID == true)
@@ -577,7 +577,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 
 			if (this.timerID == false)
 				return;
@@ -775,7 +775,7 @@ namespace MivaFen.View.Wpf
 					pdfPage = this.pageContainer;
 				}
 			}
-			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseDown(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
 			{
 				if (pdfPage != null)
@@ -988,7 +988,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseDown(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.DeleteDialog(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseDown(pdfPage, point, clippedPoint, mouseButton);
 			if (mouseButton == MouseButton.Left)
 			{
 				if (pdfPage != null)
@@ -1008,7 +1008,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseMove(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.CloneView(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseMove(pdfPage, point, clippedPoint, mouseButton);
 
 			if (this.timerID == true)
 			{
@@ -1023,7 +1023,7 @@ namespace MivaFen.View.Wpf
 
 		internal override void OnMouseUp(GroupSerializer pdfPage, Point point, Point clippedPoint, MouseButton mouseButton)
 		{
-			base.JoinForm(pdfPage, point, clippedPoint, mouseButton);
+			base.OnMouseUp(pdfPage, point, clippedPoint, mouseButton);
 
 			if (this.timerID == false)
 				return;

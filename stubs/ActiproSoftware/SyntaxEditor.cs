@@ -111,19 +111,23 @@ namespace ActiproSoftware.SyntaxEditor
             return tokens;
         }
 
-        /// <summary>Reads a language definition: Style elements (Key, ForeColor) and pattern elements
-        /// (TokenKey, Style, PatternValue; explicit words unless the element's name says Regex).</summary>
-        internal static SyntaxLanguage LoadFromXml(Stream stream, SyntaxLanguage language)
+        /// <summary>Reads a language definition: the root's SyntaxLanguageTypeName names the language class
+        /// (a SyntaxLanguage by default), Style elements (Key, ForeColor) the colours, and elements with a
+        /// TokenKey the patterns (PatternValue or child Value attributes; explicit words unless the element's
+        /// name says Regex, coloured by its Style).</summary>
+        internal static SyntaxLanguage LoadFromXml(Stream stream)
         {
             var root = XDocument.Load(stream).Root;
-            language.Key = (string)root.Attribute("Key") ?? language.Key;
+            var typeName = (string)root.Attribute("SyntaxLanguageTypeName");
+            var language = typeName != null ? (SyntaxLanguage)Activator.CreateInstance(Type.GetType(typeName, true)) : new SyntaxLanguage();
+            language.Key = (string)root.Attribute("Key");
             var colors = root.Descendants().Where(e => e.Name.LocalName == "Style" && e.Attribute("Key") != null)
                 .ToDictionary(e => (string)e.Attribute("Key"), e => ColorTranslator.FromHtml((string)e.Attribute("ForeColor") ?? "Black"));
             foreach (var group in root.Descendants().Where(e => e.Attribute("TokenKey") != null))
             {
                 var values = new List<string>();
                 if (group.Attribute("PatternValue") != null) values.Add((string)group.Attribute("PatternValue"));
-                values.AddRange(group.Elements().Where(e => e.Attribute("Value") != null).Select(e => (string)e.Attribute("Value")));
+                values.AddRange(group.Descendants().Where(e => e.Attribute("Value") != null).Select(e => (string)e.Attribute("Value")));
                 bool regex = group.Name.LocalName.Contains("Regex");
                 var style = (string)group.Attribute("Style");
                 foreach (var value in values)
@@ -160,7 +164,7 @@ namespace ActiproSoftware.SyntaxEditor
         /// <summary>Loads the document's language from an XML definition.</summary>
         public void LoadLanguageFromXml(Stream stream, int encryptionKey)
         {
-            Language = SyntaxLanguage.LoadFromXml(stream, Language as Addons.Dynamic.DynamicOutliningSyntaxLanguage ?? new SyntaxLanguage());
+            Language = SyntaxLanguage.LoadFromXml(stream);
             tokens = null;
             Changed?.Invoke(this, EventArgs.Empty);
         }
@@ -247,17 +251,31 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 bool modified = document.Modified;
                 base.Text = document.Text;
-                var colors = document.Language.Patterns.GroupBy(p => p.Key).ToDictionary(g => g.Key, g => g.First().Color);
-                foreach (Token token in document.Tokens)
-                {
-                    if (!colors.TryGetValue(token.Key, out Color color)) continue;
-                    Select(token.StartOffset, token.Length);
-                    SelectionColor = color;
-                }
-                Select(0, 0);
+                Colour();
                 document.UpdateOutlining();
                 document.Modified = modified;
             }
+            finally { syncing = false; }
+        }
+
+        /// <summary>Gives each token the colour of its pattern's style.</summary>
+        void Colour()
+        {
+            var colors = document.Language.Patterns.GroupBy(p => p.Key).ToDictionary(g => g.Key, g => g.First().Color);
+            foreach (Token token in document.Tokens)
+            {
+                if (!colors.TryGetValue(token.Key, out Color color)) continue;
+                Select(token.StartOffset, token.Length);
+                SelectionColor = color;
+            }
+            Select(0, 0);
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            syncing = true;
+            try { Colour(); }
             finally { syncing = false; }
         }
 

@@ -155,6 +155,7 @@ namespace DevExpress.XtraBars.Docking
                 child.owner = this;
                 child.page = new TabPage(child.Text) { ImageIndex = child.ImageOptions.ImageIndex };
                 child.Dock = DockingStyle.Fill;
+                child.Visible = true;
                 child.page.Controls.Add(child);
                 Children.Add(child);
                 child.Arrange(images);
@@ -169,7 +170,6 @@ namespace DevExpress.XtraBars.Docking
     /// <summary>Keeps a form's dock panels; on EndInit it arranges them and adds a splitter beside each.</summary>
     public class DockManager : Component, ISupportInitialize
     {
-        public DockManager() { }
         public DockManager(IContainer container) { container?.Add(this); }
 
         public ContainerControl Form { get; set; }
@@ -197,6 +197,7 @@ namespace DevExpress.XtraBars.Docking
                 parent.Controls.Add(splitter);
                 // The splitter is laid out right after its panel.
                 parent.Controls.SetChildIndex(splitter, parent.Controls.GetChildIndex(panel));
+                splitter.Visible = panel.Visibility != DockVisibility.Hidden;
                 panel.VisibleChanged += (s, e) => splitter.Visible = panel.Visible;
             }
         }
@@ -208,7 +209,6 @@ namespace DevExpress.XtraBars.Docking2010
     /// <summary>Shows its view's documents in the MDI parent form.</summary>
     public class DocumentManager : Component, ISupportInitialize
     {
-        public DocumentManager() { }
         public DocumentManager(IContainer container) { container?.Add(this); }
 
         public BarAndDockingController BarAndDockingController { get; set; }
@@ -266,7 +266,6 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
     public abstract class BaseView : Component, ISupportInitialize
     {
-        protected BaseView() { }
         protected BaseView(IContainer container) { container?.Add(this); }
 
         public List<BaseDocument> Documents { get; } = new List<BaseDocument>();
@@ -299,10 +298,7 @@ namespace DevExpress.XtraBars.Docking2010.Views.Tabbed
     {
         readonly TabControl tabs = new TabControl { Dock = DockStyle.Fill };
 
-        public TabbedView() { Init(); }
-        public TabbedView(IContainer container) : base(container) { Init(); }
-
-        void Init()
+        public TabbedView(IContainer container) : base(container)
         {
             var menu = new ContextMenuStrip();
             menu.Items.Add("Close", null, (s, e) => { if (menuDocument != null) Close(menuDocument); });

@@ -43,7 +43,6 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemTextEdit : RepositoryItem
     {
-        public string NullText { get; set; }
         public DefaultBoolean AllowNullInput { get; set; } = DefaultBoolean.Default;
         public bool UseMaskAsDisplayFormat { get; set; }
         public MaskSettings MaskSettings { get; } = new MaskSettings();
@@ -64,9 +63,13 @@ namespace DevExpress.XtraEditors.Repository
     {
         internal override Control CreateEditor(object value)
         {
-            var editor = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue, DecimalPlaces = 6, ReadOnly = ReadOnly };
+            var editor = new NumericUpDown { Minimum = decimal.MinValue, Maximum = decimal.MaxValue, ReadOnly = ReadOnly };
             if (decimal.TryParse(Convert.ToString(value, CultureInfo.InvariantCulture), NumberStyles.Float, CultureInfo.InvariantCulture, out decimal number))
+            {
+                // As many decimals as the value has (the scale is bits 16-23 of the decimal's flags word).
+                editor.DecimalPlaces = Math.Min(10, (decimal.GetBits(number)[3] >> 16) & 0xFF);
                 editor.Value = number;
+            }
             return editor;
         }
 

@@ -102,22 +102,12 @@ namespace DevExpress.Utils
             set { Images.Clear(); if (value != null) Images.AddRange(value.Images); }
         }
 
-        /// <summary>The images as a Windows Forms image list, for the controls that draw them.</summary>
-        internal ImageList ToImageList()
-        {
-            var list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
-            if (Images.Count > 0) list.ImageSize = Images[0].Size;
-            foreach (var image in Images) list.Images.Add(image);
-            return list;
-        }
-
         public void BeginInit() { }
         public void EndInit() { }
     }
 
     public class SharedImageCollection : Component, ISupportInitialize
     {
-        public SharedImageCollection() { }
         public SharedImageCollection(IContainer container) { container?.Add(this); }
 
         public ImageCollection ImageSource { get; } = new ImageCollection();
@@ -126,17 +116,26 @@ namespace DevExpress.Utils
         public void BeginInit() { }
         public void EndInit() { }
 
+        /// <summary>The images of a shared or plain image collection.</summary>
+        internal static Images ImagesOf(object images)
+        {
+            return images is SharedImageCollection shared ? shared.ImageSource.Images : (images as ImageCollection)?.Images;
+        }
+
+        /// <summary>The images as a Windows Forms image list, for the controls that draw them.</summary>
         internal static ImageList ToImageList(object images)
         {
-            if (images is SharedImageCollection shared) return shared.ImageSource.ToImageList();
-            if (images is ImageCollection collection) return collection.ToImageList();
-            return images as ImageList;
+            var source = ImagesOf(images);
+            if (source == null) return images as ImageList;
+            var list = new ImageList { ColorDepth = ColorDepth.Depth32Bit };
+            if (source.Count > 0) list.ImageSize = source[0].Size;
+            foreach (var image in source) list.Images.Add(image);
+            return list;
         }
     }
 
     public class SvgImageCollection : Component, ISupportInitialize
     {
-        public SvgImageCollection() { }
         public SvgImageCollection(IContainer container) { container?.Add(this); }
 
         public void BeginInit() { }
@@ -165,7 +164,6 @@ namespace DevExpress.Utils
     {
         readonly ToolTip toolTip = new ToolTip();
 
-        public ToolTipController() { }
         public ToolTipController(IContainer container) { container?.Add(this); }
 
         /// <summary>Shows a hint next to the mouse pointer over the active form.</summary>
@@ -231,7 +229,7 @@ namespace DevExpress.Utils.Menu
 {
     public class DXMenuItem
     {
-        public DXMenuItem() { }
+        internal DXMenuItem() { }
 
         public DXMenuItem(string caption) { Caption = caption; }
 
@@ -266,7 +264,7 @@ namespace DevExpress.Utils.Menu
 
     public class DXSubMenuItem : DXMenuItem
     {
-        public DXSubMenuItem() { }
+        internal DXSubMenuItem() { }
         public DXSubMenuItem(string caption) : base(caption) { }
 
         public DXMenuItemCollection Items { get; } = new DXMenuItemCollection();
@@ -307,7 +305,6 @@ namespace DevExpress.LookAndFeel
 
     public class DefaultLookAndFeel : Component
     {
-        public DefaultLookAndFeel() { }
         public DefaultLookAndFeel(IContainer container) { container?.Add(this); }
 
         public UserLookAndFeel LookAndFeel { get; } = new UserLookAndFeel();

@@ -110,7 +110,7 @@ namespace DevExpress.XtraBars
             ToolStrip strip = this == manager.MainMenu ? new MenuStrip()
                 : this == manager.StatusBar ? new StatusStrip() : new ToolStrip();
             strip.Text = Text;
-            strip.ImageList = SharedImageCollection.ToImageList(manager.Images);
+            strip.ImageList = manager.ImageList;
             strip.GripStyle = OptionsBar.DrawDragBorder && manager.AllowMoveBarOnToolbar && this != manager.StatusBar ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
             if (OptionsBar.MultiLine) strip.LayoutStyle = ToolStripLayoutStyle.Flow;
             if (DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
@@ -122,8 +122,6 @@ namespace DevExpress.XtraBars
         }
     }
 
-    public class BarCollection : List<Bar> { }
-
     public class BarAndDockingControllerBarProperties
     {
         public bool AllowLinkLighting { get; set; } = true;
@@ -131,7 +129,6 @@ namespace DevExpress.XtraBars
 
     public class BarAndDockingController : Component, ISupportInitialize
     {
-        public BarAndDockingController() { }
         public BarAndDockingController(IContainer container) { container?.Add(this); }
 
         public string PaintStyleName { get; set; }
@@ -166,10 +163,9 @@ namespace DevExpress.XtraBars
     /// <summary>Keeps a form's bars and items; on EndInit it shows the bars in the dock controls.</summary>
     public class BarManager : Component, ISupportInitialize
     {
-        public BarManager() { }
         public BarManager(IContainer container) { container?.Add(this); }
 
-        public BarCollection Bars { get; } = new BarCollection();
+        public List<Bar> Bars { get; } = new List<Bar>();
         public List<BarManagerCategory> Categories { get; } = new List<BarManagerCategory>();
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public List<BarItem> Items { get; } = new List<BarItem>();
@@ -181,6 +177,8 @@ namespace DevExpress.XtraBars
         public int MaxItemId { get; set; }
         public Bar MainMenu { get; set; }
         public Bar StatusBar { get; set; }
+        internal ImageList ImageList { get { return imageList ?? (imageList = SharedImageCollection.ToImageList(Images)); } }
+        ImageList imageList;
         public Font DockWindowTabFont { get; set; }
         public bool AllowCustomization { get; set; } = true;
         public bool AllowQuickCustomization { get; set; } = true;
@@ -223,10 +221,10 @@ namespace DevExpress.XtraBars
             get { return visibility; }
             set { visibility = value; Update(l => l.Visible = value != BarItemVisibility.Never && value != BarItemVisibility.OnlyInCustomizing); }
         }
-        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = ToolTip); } }
-        public string Hint { get { return hint; } set { hint = value; Update(l => l.ToolTipText = ToolTip); } }
+        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = TipText); } }
+        public string Hint { get { return hint; } set { hint = value; Update(l => l.ToolTipText = TipText); } }
         string hint;
-        string ToolTip { get { return superTip?.ToString() ?? hint; } }
+        string TipText { get { return superTip?.ToString() ?? hint; } }
         public int Id { get; set; }
         public string Name { get; set; }
         public Guid CategoryGuid { get; set; }
@@ -246,7 +244,7 @@ namespace DevExpress.XtraBars
             link.Text = caption;
             link.Enabled = enabled;
             link.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
-            link.ToolTipText = ToolTip;
+            link.ToolTipText = TipText;
             if (ImageOptions.Image != null) link.Image = ImageOptions.Image;
             else if (ImageOptions.ImageIndex >= 0) link.ImageIndex = ImageOptions.ImageIndex;
             if (PaintStyle == BarItemPaintStyle.CaptionGlyph) link.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
@@ -350,6 +348,7 @@ namespace DevExpress.XtraBars
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
             ToolStripDropDownItem item = inMenu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripDropDownButton();
+            item.DropDown.ImageList = Manager?.ImageList;
             LinkPersistInfo.AddLinks(item.DropDownItems, LinksPersistInfo, true);
             item.DropDownOpening += (s, e) => Popup?.Invoke(this, EventArgs.Empty);
             return item;
@@ -386,7 +385,7 @@ namespace DevExpress.XtraBars
             {
                 if (Equals(editValue, value)) return;
                 editValue = value;
-                if (editor != null && !Equals(Edit.GetEditorValue(editor), value)) editor.Text = Convert.ToString(value);
+                if (editor != null && !Equals(Edit.GetEditorValue(editor), value)) editor.Text = Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture);
                 EditValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
@@ -395,7 +394,8 @@ namespace DevExpress.XtraBars
 
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
-            editor = (Edit ?? new RepositoryItemTextEdit()).CreateEditor(editValue);
+            if (Edit == null) Edit = new RepositoryItemTextEdit();
+            editor = Edit.CreateEditor(editValue);
             editor.Width = EditWidth;
             editor.TextChanged += (s, e) => EditValue = Edit.GetEditorValue(editor);
             if (editor is ComboBox combo) combo.SelectedIndexChanged += (s, e) => EditValue = Edit.GetEditorValue(editor);
@@ -406,7 +406,6 @@ namespace DevExpress.XtraBars
     /// <summary>A context menu of bar items.</summary>
     public class PopupMenu : Component, ISupportInitialize
     {
-        public PopupMenu() { }
         public PopupMenu(IContainer container) { container?.Add(this); }
 
         public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
@@ -415,7 +414,7 @@ namespace DevExpress.XtraBars
 
         internal ContextMenuStrip CreateDropDown()
         {
-            var menu = new ContextMenuStrip { ImageList = SharedImageCollection.ToImageList(Manager?.Images) };
+            var menu = new ContextMenuStrip { ImageList = Manager?.ImageList };
             LinkPersistInfo.AddLinks(menu.Items, LinksPersistInfo, true);
             return menu;
         }

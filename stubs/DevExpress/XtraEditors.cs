@@ -46,7 +46,6 @@ namespace DevExpress.XtraEditors
 
     public class StyleController : Component, ISupportInitialize
     {
-        public StyleController() { }
         public StyleController(IContainer container) { container?.Add(this); }
 
         public void BeginInit() { }
@@ -97,7 +96,6 @@ namespace DevExpress.XtraEditors
     /// <summary>One side of a split container.</summary>
     public class SplitGroupPanel : Panel, ISupportInitialize
     {
-
         public void BeginInit() { }
         public void EndInit() { }
     }
@@ -126,7 +124,30 @@ namespace DevExpress.XtraEditors
             set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
         }
 
-        public int SplitterPosition { get { return SplitterDistance; } set { SplitterDistance = value; } }
+        /// <summary>The splitter's distance from the first panel's edge; a position the current size can't
+        /// hold yet is applied once the container is large enough.</summary>
+        public int SplitterPosition
+        {
+            get { return wantedPosition ?? SplitterDistance; }
+            set { wantedPosition = value; ApplyPosition(); }
+        }
+        int? wantedPosition;
+
+        void ApplyPosition()
+        {
+            int extent = Orientation == Orientation.Vertical ? Width : Height;
+            if (wantedPosition is int position && position >= Panel1MinSize && position <= extent - Panel2MinSize - SplitterWidth)
+            {
+                SplitterDistance = position;
+                wantedPosition = null;
+            }
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            ApplyPosition();
+        }
 
         public new SplitFixedPanel FixedPanel
         {
@@ -163,7 +184,7 @@ namespace DevExpress.XtraEditors
             {
                 editValue = value;
                 settingText = true;
-                try { Text = value == null ? Properties.NullText ?? "" : Convert.ToString(value, CultureInfo.CurrentCulture); }
+                try { Text = Convert.ToString(value, CultureInfo.CurrentCulture); }
                 finally { settingText = false; }
             }
         }
@@ -238,7 +259,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A drop-down list of ImageComboBoxItems; EditValue is the chosen item's Value.</summary>
+    /// <summary>A drop-down list of ImageComboBoxItems, each drawn with its image.</summary>
     public class ImageComboBoxEdit : ComboBox
     {
         public ImageComboBoxEdit()
@@ -263,7 +284,7 @@ namespace DevExpress.XtraEditors
             {
                 var item = (ImageComboBoxItem)Items[e.Index];
                 int x = e.Bounds.X + 2;
-                var images = (Properties.SmallImages as ImageCollection)?.Images;
+                var images = SharedImageCollection.ImagesOf(Properties.SmallImages);
                 if (images != null && item.ImageIndex >= 0 && item.ImageIndex < images.Count)
                 {
                     var image = images[item.ImageIndex];
@@ -276,10 +297,11 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    /// <summary>A group of radio buttons, one per item of Properties.Items.</summary>
+    /// <summary>A group of radio buttons, one per item of Properties.Items; EditValue is the chosen item's
+    /// value (it may be set before the items are added).</summary>
     public class RadioGroup : Panel
     {
-        int selectedIndex = -1;
+        object editValue;
 
         public RadioGroup() { Properties = new RepositoryItemRadioGroup(this); }
 
@@ -287,32 +309,30 @@ namespace DevExpress.XtraEditors
 
         public int SelectedIndex
         {
-            get { return selectedIndex; }
-            set
-            {
-                if (selectedIndex == value) return;
-                selectedIndex = value;
-                for (int i = 0; i < Controls.Count; i++) ((RadioButton)Controls[i]).Checked = i == value;
-            }
+            get { return Properties.Items.FindIndex(i => Equals(i.Value, editValue)); }
+            set { EditValue = value >= 0 && value < Properties.Items.Count ? Properties.Items[value].Value : null; }
         }
 
         public object EditValue
         {
-            get { return selectedIndex >= 0 && selectedIndex < Properties.Items.Count ? Properties.Items[selectedIndex].Value : null; }
-            set { SelectedIndex = Properties.Items.FindIndex(i => Equals(i.Value, value)); }
+            get { return editValue; }
+            set
+            {
+                editValue = value;
+                int selected = SelectedIndex;
+                for (int i = 0; i < Controls.Count; i++) ((RadioButton)Controls[i]).Checked = i == selected;
+            }
         }
 
         internal void ItemsChanged()
         {
             Controls.Clear();
-            int width = Math.Max(1, Properties.Items.Count);
+            int count = Math.Max(1, Properties.Items.Count), selected = SelectedIndex;
             for (int i = 0; i < Properties.Items.Count; i++)
             {
-                int index = i;
-                var button = new RadioButton { Text = Properties.Items[i].Description, Checked = i == selectedIndex, AutoSize = true };
-                button.Left = i * Width / width + 4;
-                button.Top = 2;
-                button.CheckedChanged += (s, e) => { if (button.Checked) SelectedIndex = index; };
+                var item = Properties.Items[i];
+                var button = new RadioButton { Text = item.Description, Checked = i == selected, AutoSize = true, Left = i * Width / count + 4, Top = 2 };
+                button.CheckedChanged += (s, e) => { if (((RadioButton)s).Checked) editValue = item.Value; };
                 Controls.Add(button);
             }
         }
@@ -335,12 +355,8 @@ namespace DevExpress.XtraEditors
 
         internal bool IsFit(object value)
         {
-            switch (Condition)
-            {
-                case FormatCondition.Equal: return Equals(Convert.ToString(value, CultureInfo.InvariantCulture), Convert.ToString(Value1, CultureInfo.InvariantCulture));
-                case FormatCondition.NotEqual: return !Equals(Convert.ToString(value, CultureInfo.InvariantCulture), Convert.ToString(Value1, CultureInfo.InvariantCulture));
-                default: return false;
-            }
+            return Condition == FormatCondition.Equal
+                && Convert.ToString(value, CultureInfo.InvariantCulture) == Convert.ToString(Value1, CultureInfo.InvariantCulture);
         }
     }
 }
@@ -355,30 +371,28 @@ namespace DevExpress.XtraEditors.Controls
 
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
 
+    /// <summary>A button of a button editor (the drop-down arrow of a combo box is the Combo kind).</summary>
     public class EditorButton
     {
-        public EditorButton() { }
         public EditorButton(ButtonPredefines kind) { Kind = kind; }
 
-        public ButtonPredefines Kind { get; set; }
+        internal ButtonPredefines Kind { get; }
     }
 
     public class EditorButtonCollection : List<EditorButton> { }
 
     public class ImageComboBoxItem
     {
-        public ImageComboBoxItem() { }
-
-        public ImageComboBoxItem(string description, object value, int imageIndex)
+        internal ImageComboBoxItem(string description, object value, int imageIndex)
         {
             Description = description;
             Value = value;
             ImageIndex = imageIndex;
         }
 
-        public string Description { get; set; }
-        public object Value { get; set; }
-        public int ImageIndex { get; set; } = -1;
+        internal string Description { get; }
+        public object Value { get; }
+        internal int ImageIndex { get; }
 
         public override string ToString() { return Description; }
     }
@@ -395,8 +409,6 @@ namespace DevExpress.XtraEditors.Controls
             Add(new ImageComboBoxItem(description, value, imageIndex));
             return Count - 1;
         }
-
-        public void AddRange(ImageComboBoxItem[] items) { foreach (var item in items) Add(item); }
 
         protected override void InsertItem(int index, ImageComboBoxItem item)
         {
@@ -425,16 +437,14 @@ namespace DevExpress.XtraEditors.Controls
 
     public class RadioGroupItem
     {
-        public RadioGroupItem() { }
-
         public RadioGroupItem(object value, string description)
         {
             Value = value;
             Description = description;
         }
 
-        public object Value { get; set; }
-        public string Description { get; set; }
+        internal object Value { get; }
+        internal string Description { get; }
     }
 
     public class RadioGroupItemCollection : List<RadioGroupItem>

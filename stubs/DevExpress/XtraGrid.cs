@@ -20,6 +20,7 @@ namespace DevExpress.XtraGrid
             Dock = DockStyle.Fill, VirtualMode = true, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
             AllowUserToResizeRows = false, RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect,
             MultiSelect = false, BorderStyle = BorderStyle.None, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill,
+            BackgroundColor = System.Drawing.SystemColors.Window,
         };
         object dataSource;
         GridView mainView;
@@ -71,7 +72,6 @@ namespace DevExpress.XtraGrid.Columns
         public int Width { get; set; } = 75;
     }
 
-    public class GridColumnCollection : List<GridColumn> { }
 }
 
 namespace DevExpress.XtraGrid.Views.Base
@@ -97,7 +97,6 @@ namespace DevExpress.XtraGrid.Views.Base
         public object Row { get; }
         public object Value { get; set; }
         public bool IsGetData { get; }
-        public bool IsSetData { get { return !IsGetData; } }
     }
 
     public delegate void CustomColumnDataEventHandler(object sender, CustomColumnDataEventArgs e);
@@ -148,11 +147,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         List<GridColumn> shown = new List<GridColumn>();
         int focusedRowHandle = -1;
 
-        public GridView() { }
-        public GridView(IContainer container) { container?.Add(this); }
 
         public GridControl GridControl { get; set; }
-        public GridColumnCollection Columns { get; } = new GridColumnCollection();
+        public List<GridColumn> Columns { get; } = new List<GridColumn>();
         public DrawFocusRectStyle FocusRectStyle { get; set; }
         public GridOptionsBehavior OptionsBehavior { get; } = new GridOptionsBehavior();
         public GridOptionsCustomization OptionsCustomization { get; } = new GridOptionsCustomization();

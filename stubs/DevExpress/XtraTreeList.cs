@@ -185,6 +185,12 @@ namespace DevExpress.XtraTreeList
         public bool ShowAutoFilterRowItem { get; set; } = true;
         public bool EnableColumnMenu { get; set; } = true;
         public bool EnableFooterMenu { get; set; } = true;
+        public DefaultBoolean ShowAddNodeItems { get; set; } = DefaultBoolean.Default;
+    }
+
+    public class TreeListOptionsLayout
+    {
+        public bool AddNewColumns { get; set; } = true;
     }
 
     public class TreeListOptionsCustomization
@@ -259,6 +265,7 @@ namespace DevExpress.XtraTreeList
         public TreeListOptionsMenu OptionsMenu { get; } = new TreeListOptionsMenu();
         public TreeListOptionsCustomization OptionsCustomization { get; } = new TreeListOptionsCustomization();
         public TreeListOptionsFilter OptionsFilter { get; } = new TreeListOptionsFilter();
+        public TreeListOptionsLayout OptionsLayout { get; } = new TreeListOptionsLayout();
         public object MenuManager { get; set; }
         public int MinWidth { get; set; }
         public int FixedLineWidth { get; set; }
@@ -305,7 +312,9 @@ namespace DevExpress.XtraTreeList
         /// <summary>Adds a node under parentNode (or at the root) with one value per column.</summary>
         public TreeListNode AppendNode(object nodeData, TreeListNode parentNode, object tag)
         {
-            var node = new TreeListNode(this, nextId++, nodeData as object[] ?? new[] { nodeData }) { Tag = tag };
+            // A copy: the caller's array may be typed (string[]) and cells take any value.
+            var values = nodeData is object[] array ? array.ToArray<object>() : new[] { nodeData };
+            var node = new TreeListNode(this, nextId++, values) { Tag = tag };
             nodesByView[node.ViewNode] = node;
             (parentNode?.Nodes ?? Nodes).Attach(node);
             return node;

@@ -899,6 +899,18 @@ namespace MivaFen.Core
         public static PdfCosName ZaDb = new ControlProvider("/ZaDb");
         public static PdfCosName ZapfDingbats = new ControlProvider("/ZapfDingbats");
         public static PdfCosName Zoom = new ControlProvider("/Zoom");
+        // Names the rendering libraries use: visibility policies, the ExtGState line keys and the
+        // Normal blend mode.
+        public static PdfCosName AllOff = new ControlProvider("/AllOff");
+        public static PdfCosName AllOn = new ControlProvider("/AllOn");
+        public static PdfCosName AnyOff = new ControlProvider("/AnyOff");
+        public static PdfCosName AnyOn = new ControlProvider("/AnyOn");
+        public static PdfCosName Compatible = new ControlProvider("/Compatible");
+        public static PdfCosName LC = new ControlProvider("/LC");
+        public static PdfCosName LJ = new ControlProvider("/LJ");
+        public static PdfCosName LW = new ControlProvider("/LW");
+        public static PdfCosName ML = new ControlProvider("/ML");
+        public static PdfCosName Normal = new ControlProvider("/Normal");
 #endregion names
 
         /// <summary>
@@ -1748,6 +1760,16 @@ namespace MivaFen.Core
             nameTable.Add("/ZaDb", ZaDb);
             nameTable.Add("/ZapfDingbats", ZapfDingbats);
             nameTable.Add("/Zoom", Zoom);
+            nameTable.Add("/AllOff", AllOff);
+            nameTable.Add("/AllOn", AllOn);
+            nameTable.Add("/AnyOff", AnyOff);
+            nameTable.Add("/AnyOn", AnyOn);
+            nameTable.Add("/Compatible", Compatible);
+            nameTable.Add("/LC", LC);
+            nameTable.Add("/LJ", LJ);
+            nameTable.Add("/LW", LW);
+            nameTable.Add("/ML", ML);
+            nameTable.Add("/Normal", Normal);
         }
         #endregion Private static methods
         #region Public methods

@@ -13,9 +13,19 @@ namespace MivaFen.Graphics
     /// <summary>
     /// Initializes a new instance of the PdfCmykColorSpace class.
     /// </summary>
+    private static PdfCmykColorSpace instance = new PdfCmykColorSpace();
+
     public PdfCmykColorSpace() : base(PdfNames.DeviceCMYK)
     {
       type = PdfColorSpaceType.Cmyk;
+    }
+
+    /// <summary>
+    /// A shared DeviceCMYK color space.
+    /// </summary>
+    public static PdfCmykColorSpace Instance
+    {
+      get { return instance; }
     }
 
     /// <summary>

@@ -112,6 +112,15 @@ namespace MivaFen.Graphics
     {
     }
 
+    /// <summary>
+    /// Convert to RGB; the conversion does not depend on the thread, so threadID is not used.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public virtual void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
+    {
+        ConvertToRgb(color, colorOffset, rgb, rgbOffset);
+    }
+
     internal virtual void DetachCommand(double[] source, int sourceOffset, double[] destination, int destinationOffset)
     {
     }

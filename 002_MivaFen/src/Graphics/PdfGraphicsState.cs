@@ -23,6 +23,15 @@ namespace MivaFen.Graphics
         /// </summary>
         public PdfGraphicsState()
         {
+            Reset();
+        }
+
+        /// <summary>
+        /// Puts every value back to the default a new state has.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public virtual void Reset()
+        {
             _strokeColorSpace = new PdfGrayColorSpace();
             _strokeColorSpaceID = "/DeviceGray";
             _strokePatternColorID = "";
@@ -59,6 +68,15 @@ namespace MivaFen.Graphics
         /// dictionary and the clip region are shared references, not copies.
         /// </summary>
         public PdfGraphicsState(PdfGraphicsState source)
+        {
+            UpdateFromGraphicsState(source);
+        }
+
+        /// <summary>
+        /// Takes every value from source, as the copy constructor does.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public virtual void UpdateFromGraphicsState(PdfGraphicsState source)
         {
             _strokeColorSpace = source.StrokeColorSpace;
             _strokeColorSpaceID = source.StrokeColorSpaceID;

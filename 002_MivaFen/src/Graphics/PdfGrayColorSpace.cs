@@ -11,9 +11,19 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Initializes instance.
         /// </summary>
+        private static PdfGrayColorSpace instance = new PdfGrayColorSpace();
+
         public PdfGrayColorSpace() : base(PdfNames.DeviceGray)
         {
             this.type = PdfColorSpaceType.Gray;
+        }
+
+        /// <summary>
+        /// A shared DeviceGray color space.
+        /// </summary>
+        public static PdfGrayColorSpace Instance
+        {
+            get { return instance; }
         }
 
         /// <summary>

@@ -236,6 +236,31 @@ namespace MivaFen.Graphics
             }
         }
 
+        /// <summary>
+        /// Copies the six values of src into this matrix; a null src makes it the identity.
+        /// </summary>
+        public void UpdateFrom(PdfMatrix src)
+        {
+            if (src != null)
+            {
+                m_m11 = src.m_m11;
+                m_m12 = src.m_m12;
+                m_m21 = src.m_m21;
+                m_m22 = src.m_m22;
+                m_offsetX = src.m_offsetX;
+                m_offsetY = src.m_offsetY;
+            }
+            else
+            {
+                m_m11 = 1;
+                m_m12 = 0;
+                m_m21 = 0;
+                m_m22 = 1;
+                m_offsetX = 0;
+                m_offsetY = 0;
+            }
+        }
+
         public void Invert()
         {
             //m11 m12 0
@@ -352,7 +377,16 @@ namespace MivaFen.Graphics
         /// </summary>
         public void TransformPoints(double[] points)
         {
-            for (int i = 0; i < points.Length - 1; i += 2)
+            TransformPoints(points, 0, points.Length);
+        }
+
+        /// <summary>
+        /// Transforms the x, y pairs in points[offset] to points[offset + count - 1]; an odd last
+        /// element is left as it is.
+        /// </summary>
+        public void TransformPoints(double[] points, int offset, int count)
+        {
+            for (int i = offset; i < offset + count - 1; i += 2)
             {
                 double x = ((m_m11 * points[i]) + (m_m21 * points[i + 1])) + m_offsetX;
                 double y = ((m_m12 * points[i]) + (m_m22 * points[i + 1])) + m_offsetY;
@@ -398,6 +432,16 @@ namespace MivaFen.Graphics
             double ny = ((m_m12 * x) + (m_m22 * y)) + m_offsetY;
             x = nx;
             y = ny;
+        }
+
+        /// <summary>
+        /// Transforms the point (inX, inY) into (outX, outY).
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Advanced)]
+        public void TransformPoint(double inX, double inY, out double outX, out double outY)
+        {
+            outX = m_m11 * inX + m_m21 * inY + m_offsetX;
+            outY = m_m12 * inX + m_m22 * inY + m_offsetY;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

@@ -11,10 +11,20 @@ namespace MivaFen.Graphics
 		/// <summary>
 		/// Initializes a new instance of the PdfRgbColorSpace class.
 		/// </summary>
+		private static PdfRgbColorSpace instance = new PdfRgbColorSpace();
+
 		public PdfRgbColorSpace() : base(PdfNames.DeviceRGB)
 		{
 			// Sets the type to Rgb so that code checking the type treats this space as RGB.
 			type = PdfColorSpaceType.Rgb;
+		}
+
+		/// <summary>
+		/// A shared DeviceRGB color space.
+		/// </summary>
+		public static PdfRgbColorSpace Instance
+		{
+			get { return instance; }
 		}
 
 		/// <summary>

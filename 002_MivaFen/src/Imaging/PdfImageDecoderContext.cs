@@ -108,5 +108,17 @@ namespace MivaFen.Imaging
             get => alignStrideTo4Bytes;
             set => alignStrideTo4Bytes = value;
         }
+
+        /// <summary>
+        /// Rendering options the renderer passes through; all default to false.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool DecodeForNextGenEngine { get; set; }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool DecodeForNextGenNativeEngine { get; set; }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool Force32BitImages { get; set; }
     }
 }

@@ -454,12 +454,6 @@ namespace MivaFen.NetCore
             font["/DescendantFonts"] = new PdfCosArray(new PdfCosObject[] { cidFont });
             font[ConditionProvider.TrueTypeParser] = new ContextInfo(this);
 
-            // Every table is in memory once loaded, so the font stream is no longer needed.
-            if (disposeStream && optionsList != null)
-            {
-                optionsList.Dispose();
-                optionsList = null;
-            }
             return font;
         }
 

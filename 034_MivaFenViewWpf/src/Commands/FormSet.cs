@@ -46,7 +46,7 @@ namespace MivaFen.View.Wpf.Commands
 						PdfVisualCircleAnnotation circleAnnotation = _annotation as PdfVisualCircleAnnotation;
 						circleAnnotation.InteriorColor = pdfc;
 						break;
-					case PdfAnnotationType.File:
+					case PdfAnnotationType.FileAttachment:
 						PdfVisualFileAttachmentAnnotation fileAnnotation = _annotation as PdfVisualFileAttachmentAnnotation;
 						fileAnnotation.InteriorColor = pdfc;
 						break;
@@ -54,14 +54,14 @@ namespace MivaFen.View.Wpf.Commands
 						PdfVisualLineAnnotation lineAnnotation = _annotation as PdfVisualLineAnnotation;
 						lineAnnotation.InteriorColor = pdfc;
 						break;
-					case PdfAnnotationType.PolygonCloud:
+					case PdfAnnotationType.CloudPolygon:
 					case PdfAnnotationType.Polygon:
 					case PdfAnnotationType.Polyline:
 						PdfVisualPolylineAnnotation polylineAnnotation = _annotation as PdfVisualPolylineAnnotation;
 						polylineAnnotation.InteriorColor = pdfc;
 						break;
 					case PdfAnnotationType.Square:
-					case PdfAnnotationType.SquareCloud:
+					case PdfAnnotationType.CloudSquare:
 						PdfVisualSquareAnnotation squareAnnotation = _annotation as PdfVisualSquareAnnotation;
 						squareAnnotation.InteriorColor = pdfc;
 						break;
@@ -83,7 +83,7 @@ namespace MivaFen.View.Wpf.Commands
 						PdfVisualCircleAnnotation circleAnnotation = _annotation as PdfVisualCircleAnnotation;
 						circleAnnotation.Border = BatchBuild(circleAnnotation.Border, pdfc);
 						break;
-					case PdfAnnotationType.File:
+					case PdfAnnotationType.FileAttachment:
 						PdfVisualFileAttachmentAnnotation fileAnnotation = _annotation as PdfVisualFileAttachmentAnnotation;
 						fileAnnotation.OutlineColor = pdfc;
 						break;
@@ -95,14 +95,14 @@ namespace MivaFen.View.Wpf.Commands
 						PdfVisualLineAnnotation lineAnnotation = _annotation as PdfVisualLineAnnotation;
 						lineAnnotation.Line = BatchBuild(lineAnnotation.Line, pdfc);
 						break;
-					case PdfAnnotationType.PolygonCloud:
+					case PdfAnnotationType.CloudPolygon:
 					case PdfAnnotationType.Polygon:
 					case PdfAnnotationType.Polyline:
 						PdfVisualPolylineAnnotation polylineAnnotation = _annotation as PdfVisualPolylineAnnotation;
 						polylineAnnotation.Border = BatchBuild(polylineAnnotation.Border, pdfc);
 						break;
 					case PdfAnnotationType.Square:
-					case PdfAnnotationType.SquareCloud:
+					case PdfAnnotationType.CloudSquare:
 						PdfVisualSquareAnnotation squareAnnotation = _annotation as PdfVisualSquareAnnotation;
 						squareAnnotation.Border = BatchBuild(squareAnnotation.Border, pdfc);
 						break;

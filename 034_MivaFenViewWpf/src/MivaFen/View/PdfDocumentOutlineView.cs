@@ -26,11 +26,11 @@ namespace MivaFen.View
         public PdfDocumentOutlineView()
         {
             System.Windows.ResourceDictionary commonResources = new System.Windows.ResourceDictionary();
-            commonResources.Source = new System.Uri("Wpf/CommonResources.xaml", System.UriKind.RelativeOrAbsolute);
+            commonResources.Source = new System.Uri(AssistantResolver.basePath + "CommonResources.xaml", System.UriKind.RelativeOrAbsolute);
             Style = commonResources["PdfDocumentOutlineViewStyle"] as System.Windows.Style;
 
-            System.Windows.ResourceDictionary localResources = new ResourceDictionary();
-            localResources.Source = new Uri("PdfDocumentOutlineViewStyle.xaml", UriKind.RelativeOrAbsolute);
+            System.Windows.ResourceDictionary localResources = new System.Windows.ResourceDictionary();
+            localResources.Source = new Uri(AssistantResolver.outlineTemplateSource, UriKind.RelativeOrAbsolute);
             this.Resources = localResources;
 
             ShowDefaultContextMenu = true;
@@ -115,7 +115,7 @@ namespace MivaFen.View
                     if (_document != null)
                     {
                         // Try removing the outline from the document.
-                        bool toolbarDisabled = _document.OpenToolbar.Remove(this);
+                        bool toolbarDisabled = _document.OutlineViews.Remove(this);
                     }
 
                     _document = value;
@@ -123,7 +123,7 @@ namespace MivaFen.View
                     if (_document != null)
                     {
                         // Register the outline with the new document.
-                        _document.OpenToolbar.Add(this);
+                        _document.OutlineViews.Add(this);
                     }
 
                     CloseConnection();
@@ -264,7 +264,7 @@ namespace MivaFen.View
 
             if (_document != null)
             {
-                if (_document.DeletePath)
+                if (_document.HasPages)
                 {
                     if (ShowDefaultContextMenu)
                     {

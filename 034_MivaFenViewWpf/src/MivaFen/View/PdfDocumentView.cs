@@ -53,7 +53,7 @@ namespace MivaFen.View
     private InteractionAssistant interactionHandler;
     private bool isVerticalScroll;
     private int currentDocumentId;
-    private MenuItemLoader tileManager;
+    private PdfVisualDocumentRenderingEngine tileManager;
     private double currentDpi;
     private double dpi;
     private System.Windows.Rect documentSize;
@@ -76,7 +76,7 @@ namespace MivaFen.View
     {
       // The context menus and other resources looked up by key in this class come from this
       // dictionary.
-      ResourceDictionary resources = new ResourceDictionary();
+      System.Windows.ResourceDictionary resources = new System.Windows.ResourceDictionary();
       resources.Source = new Uri(DockingPaneScope.BatchBuildMethod(536), UriKind.RelativeOrAbsolute);
       this.Resources = resources;
       this.InitializeComponent();
@@ -115,7 +115,7 @@ namespace MivaFen.View
       this.isRuntime = !DesignerProperties.GetIsInDesignMode((DependencyObject) this);
       // The tile manager is created only at runtime, not in the designer.
       if (this.isRuntime)
-        this.tileManager = new MenuItemLoader(this);
+        this.tileManager = new PdfVisualDocumentRenderingEngine(this);
       this.verticalScrollBar.Scroll += new ScrollEventHandler(this.VScroll_Scroll);
       this.horizontalScrollBar.Scroll += new ScrollEventHandler(this.HScroll_Scroll);
       this.IsManipulationEnabled = true;
@@ -1401,7 +1401,7 @@ namespace MivaFen.View
     private void RefreshPage(ViewProvider change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.EditToolbar(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1415,7 +1415,7 @@ namespace MivaFen.View
     private void RefreshPageContent(ConfigService change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.EditToolbar(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1429,7 +1429,7 @@ namespace MivaFen.View
     private void RefreshPageLayout(ConfigService change)
     {
       this.activeActions[change.DeletePath].SortCommand(0);
-      this.tileManager.EditToolbar(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
+      this.tileManager.InvalidateTiles(this.activeActions[change.DeletePath].OrderTeltanex.ConnectPath);
       ViewQueue pageView = this.activeActions[change.DeletePath].DisableDrive as ViewQueue;
       if (pageView != null)
         pageView.RebuildOptions();
@@ -1733,8 +1733,8 @@ namespace MivaFen.View
       PdfVisualFieldWidget genericField = annotation.GenerateQueue as PdfVisualFieldWidget;
       switch (genericField.Widget.Field.Type)
       {
-        case PdfFieldType.Check:
-        case PdfFieldType.Radio:
+        case PdfFieldType.CheckBox:
+        case PdfFieldType.RadioButton:
           ((PdfVisualCheckWidget) genericField).Checked = !((PdfVisualCheckWidget) genericField).Checked;
           break;
         case PdfFieldType.Unknown:
@@ -1751,9 +1751,9 @@ namespace MivaFen.View
       for (int index = 0; index < contextMenu.Items.Count; ++index)
       {
         MenuItem menuItem = contextMenu.Items[index] as MenuItem;
-        if (menuItem != null && menuItem.Command is OptionsInvoker)
+        if (menuItem != null && menuItem.Command is DeletePageCommand)
         {
-          // The first item bound to an OptionsInvoker is shown only when the document has more
+          // The first item bound to a DeletePageCommand is shown only when the document has more
           // than one page.
           menuItem.Visibility = this.documentView.Pages.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
           break;
@@ -1761,7 +1761,7 @@ namespace MivaFen.View
       }
       contextMenu.PlacementTarget = (UIElement) this;
       contextMenu.Placement = PlacementMode.MousePoint;
-      contextMenu.DataContext = (object) new AssemblyDesigner(this, visualPage);
+      contextMenu.DataContext = (object) new PageViewModel(this, visualPage);
       contextMenu.IsOpen = true;
     }
 
@@ -2593,7 +2593,7 @@ namespace MivaFen.View
       set
       {
         // Null clears the view and resets the page number to 0. Assigning the same instance does
-        // nothing, and a new instance registers this view with it through OpenDevice.
+        // nothing, and a new instance registers this view with it through Views.
         if (value == null)
         {
           this.ClearDocument(true);
@@ -2604,7 +2604,7 @@ namespace MivaFen.View
           if (this.documentView == value)
             return;
           this.documentView = value;
-          this.documentView.OpenDevice.Add((AssemblyContext) this);
+          this.documentView.Views.Add((AssemblyContext) this);
         }
       }
     }
@@ -2629,13 +2629,13 @@ namespace MivaFen.View
         // designer.
         if (this.tileManager == null)
           return (IGraphicRendererFactory) null;
-        return this.tileManager.CheckBuilder;
+        return this.tileManager.GraphicRendererFactory;
       }
       set
       {
         if (this.tileManager == null)
           return;
-        this.tileManager.CheckBuilder = value;
+        this.tileManager.GraphicRendererFactory = value;
       }
     }
 
@@ -3500,7 +3500,7 @@ namespace MivaFen.View
     /// Sets the page index and raises PageNumberChanged without moving the view or updating the
     /// indicator. pageIndex must be valid for activeActions.
     /// </summary>
-    internal void HideCondition(int pageIndex)
+    internal void ToPdfRectangle(int pageIndex)
     {
       this.activeVisiblePageIndex = pageIndex;
       if (this.PageNumberChanged == null)
@@ -3508,7 +3508,7 @@ namespace MivaFen.View
       this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[pageIndex].OrderTeltanex, pageIndex));
     }
 
-    internal void UncheckDialog(PdfVisualPageDeleteEventArgs pageEventArgs)
+    internal void AddAnnotation(PdfVisualPageDeleteEventArgs pageEventArgs)
     {
       if (this.BeforePageDelete == null)
         return;
@@ -3550,7 +3550,7 @@ namespace MivaFen.View
       // The index is taken before removal, so both events report where the page was.
       int val1 = this.documentView.Pages.IndexOf(visualPage);
       PdfVisualPageDeleteEventArgs pageEventArgs = new PdfVisualPageDeleteEventArgs(visualPage, val1);
-      this.UncheckDialog(pageEventArgs);
+      this.AddAnnotation(pageEventArgs);
       // A BeforePageDelete handler cancels the deletion by clearing AllowDelete. AfterPageDelete
       // gets a fresh args object.
       if (!pageEventArgs.AllowDelete)
@@ -3610,7 +3610,7 @@ namespace MivaFen.View
         page.ShowOptions = null;
       }
       this.activeActions.Clear();
-      this.tileManager.DeletePath();
+      this.tileManager.Reset();
       this.pageNumberIndicatorTextBlock.Text = "";
       // With false, the page index is kept for the next load.
       if (resetPageNumber)
@@ -3882,11 +3882,11 @@ namespace MivaFen.View
       // is set.
       if (this.disposed)
         return;
-      this.contentDesigner.LoadGroup();
+      this.contentDesigner.Deactivate();
       if (this.tileManager != null)
       {
         this.tileManager.Dispose();
-        this.tileManager = (MenuItemLoader) null;
+        this.tileManager = (PdfVisualDocumentRenderingEngine) null;
       }
       this.interactionHandler.Deactivate();
       this.disposed = true;

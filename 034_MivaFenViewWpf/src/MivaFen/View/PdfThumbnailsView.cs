@@ -354,7 +354,7 @@ namespace MivaFen.View
         {
             GroupSerializer pageAppearance = pageAppearances[pageIndex];
             pageAppearance.SortCommand(0);
-            tileManager.EditToolbar(pageAppearance.OrderTeltanex.ConnectPath);
+            tileManager.InvalidateTiles(pageAppearance.OrderTeltanex.ConnectPath);
 
             ViewQueue viewer = pageAppearance.DisableDrive as ViewQueue;
             if (viewer != null)
@@ -628,7 +628,7 @@ namespace MivaFen.View
         private InteractionAssistant interactionHandler;
         private bool isVerticalScroll;
         private int documentCounter;
-        private MenuItemLoader tileManager;
+        private PdfVisualDocumentRenderingEngine tileManager;
         private double lastScreenDpi;
         private double activeDpi;
         private FormStack selectionManager;
@@ -1396,7 +1396,7 @@ namespace MivaFen.View
                 var menuItem = cmenu.Items[i] as MenuItem;
                 if (menuItem != null)
                 {
-                    if (menuItem.Command is OptionsInvoker)
+                    if (menuItem.Command is DeletePageCommand)
                     {
                         menuItem.Visibility = Document.Pages.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
                         break;
@@ -1406,7 +1406,7 @@ namespace MivaFen.View
 
             cmenu.PlacementTarget = this;
             cmenu.Placement = System.Windows.Controls.Primitives.PlacementMode.MousePoint;
-            cmenu.DataContext = new AssemblyDesigner(this, visualPage);
+            cmenu.DataContext = new PageViewModel(this, visualPage);
             cmenu.IsOpen = true;
         }
 
@@ -2153,7 +2153,7 @@ namespace MivaFen.View
                 if (!ReferenceEquals(document, value))
                 {
                     document = value;
-                    document.OpenDevice.Add(this);
+                    document.Views.Add(this);
                 }
             }
         }
@@ -2184,13 +2184,13 @@ namespace MivaFen.View
         {
             get
             {
-                return null == this.tileManager ? null : this.tileManager.CheckBuilder;
+                return null == this.tileManager ? null : this.tileManager.GraphicRendererFactory;
             }
             set
             {
                 if (null != this.tileManager)
                 {
-                    this.tileManager.CheckBuilder = value;
+                    this.tileManager.GraphicRendererFactory = value;
                 }
             }
         }
@@ -2309,7 +2309,7 @@ namespace MivaFen.View
             pageAppearances.Clear();
 
             // free image manager
-            tileManager.DeletePath();
+            tileManager.Reset();
 
             // This runs after the lists are empty. The setter therefore stores 0 without clamping
             // and, if the number changed, raises PageNumberChanged with a null page.

@@ -17,7 +17,7 @@ namespace MivaFen.View
         /// </summary>
         public PdfThumbnailsView()
         {
-            this.Resources = new ResourceDictionary { Source = new Uri(DockingPaneScope.BatchBuildMethod(536), UriKind.RelativeOrAbsolute) };
+            this.Resources = new System.Windows.ResourceDictionary { Source = new Uri(DockingPaneScope.BatchBuildMethod(536), UriKind.RelativeOrAbsolute) };
             InitializeComponent();
 
             this.Focusable = true;
@@ -52,7 +52,7 @@ namespace MivaFen.View
             isRuntime = !DesignerProperties.GetIsInDesignMode(this);
             if (isRuntime)
             {
-                tileManager = new MenuItemLoader(this);
+                tileManager = new PdfVisualDocumentRenderingEngine(this);
             }
 
             verticalScrollBar.Scroll += VScroll_Scroll;

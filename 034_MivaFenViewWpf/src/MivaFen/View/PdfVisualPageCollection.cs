@@ -50,7 +50,7 @@ namespace MivaFen.View
             // sees it already in the collection.
             base.InsertItem(index, item);
 
-            item.ConnectPath = visualDocument.SaveQueue();
+            item.ConnectPath = visualDocument.GetNextId();
 
             item.SelectActivator = visualDocument;
 
@@ -60,7 +60,7 @@ namespace MivaFen.View
             {
                 if (item.VisualAnnotations[i].ToggleSelection == 0)
                 {
-                    item.VisualAnnotations[i].ToggleSelection = visualDocument.SaveQueue();
+                    item.VisualAnnotations[i].ToggleSelection = visualDocument.GetNextId();
                 }
             }
 
@@ -68,7 +68,7 @@ namespace MivaFen.View
             // with no change notification to the document.
             if (!suppressInsertNotifications)
             {
-                visualDocument.CloneDevice(new ConfigService(AssemblySet.timerID, item, index), null);
+                visualDocument.ProcessDocumentChange(new ConfigService(AssemblySet.timerID, item, index), null);
             }
         }
 
@@ -90,7 +90,7 @@ namespace MivaFen.View
             // The page is detached from the document only after it has left the list.
             removedPage.SelectActivator = null;
 
-            visualDocument.CloneDevice(new ConfigService(AssemblySet.reasonHeader, removedPage, index), null);
+            visualDocument.ProcessDocumentChange(new ConfigService(AssemblySet.reasonHeader, removedPage, index), null);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace MivaFen.View
             }
 
             // The notification carries the index the caller passed in, not the adjusted one.
-            visualDocument.CloneDevice(new ConfigService(AssemblySet.uriMap, visualPages, fullNewIndex), null);
+            visualDocument.ProcessDocumentChange(new ConfigService(AssemblySet.uriMap, visualPages, fullNewIndex), null);
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace MivaFen.View
             base.RemoveItem(oldIndex);
             base.InsertItem(newIndex, visualPage);
 
-            visualDocument.CloneDevice(new ConfigService(AssemblySet.uriMap, visualPage, parameterIndex), null);
+            visualDocument.ProcessDocumentChange(new ConfigService(AssemblySet.uriMap, visualPage, parameterIndex), null);
         }
     }
 }

@@ -175,7 +175,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 data[i + 2] = t;
             }
 
-            if (compression == TiffCompression.ZLibFlate)
+            if (compression == TiffCompression.Zip)
             {
                 // The position is set explicitly after Flate encoding so the next strip is written
                 // directly after the compressed bytes.

@@ -184,7 +184,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 }
             }
 
-            if (compression == TiffCompression.Deflate)
+            if (compression == TiffCompression.Zip)
             {
                 for (int i = 0; i < height; i++)
                 {

@@ -388,7 +388,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
             var bitmap = Bitmap;
 
-            if (compression == TiffCompression.ZLibFlate)
+            if (compression == TiffCompression.Zip)
             {
                 long start = output.Position;
                 long numberOfBytesWritten = MivaFen.Core.Filters.Filter.FlateEncode(new MemoryStream(bitmap), output);

@@ -482,7 +482,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 			long length1;
 
-			if (compression == TiffCompression.Deflate)
+			if (compression == TiffCompression.Zip)
 			{
 				for (int y = 0; y < height; y++)
 				{

@@ -137,7 +137,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			byte[][] rows = Bitmap;
 			// Only Deflate is handled separately; any other compression value falls through to
 			// LZW.
-			if (compression == TiffCompression.Deflate)
+			if (compression == TiffCompression.Zip)
 			{
 				for (int row = 0; row < height; row++)
 				{

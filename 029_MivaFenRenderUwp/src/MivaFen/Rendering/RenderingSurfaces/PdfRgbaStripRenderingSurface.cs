@@ -334,7 +334,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 				long length2;
 
-				if (compression == TiffCompression.Deflate)
+				if (compression == TiffCompression.Zip)
 				{
 					for (int y = 0; y < height; y++)
 					{
@@ -374,7 +374,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 				int[][] sourceBitmap = Bitmap as int[][];
 
-				if (compression == TiffCompression.Deflate)
+				if (compression == TiffCompression.Zip)
 				{
 					for (int y = 0; y < height; y++)
 					{

@@ -2,7 +2,6 @@ using System;
 using MivaFen.View.Wpf;
 using MivaFen.Forms;
 using MivaFen.Graphics.Text;
-using MivaFen.Annotations.Drawing;
 using MivaFen.Annotations;
 using MivaFen.Actions;
 using System.Windows;
@@ -218,7 +217,7 @@ namespace MivaFen.View.Forms
 			// with a wrapper whose typed field property is null or whose cast throws.
 			switch (field.Type)
 			{
-				case PdfFieldType.Text:
+				case PdfFieldType.TextBox:
 					visualField = new PdfVisualTextBoxField(field as PdfTextBoxField);
 					break;
 				case PdfFieldType.CheckBox:

@@ -80,7 +80,7 @@ namespace MivaFen.View.Forms
                                 // Maps the widget to the clamped insert position so the handler
                                 // knows where the widget landed.
                                 Dictionary<Annotations.PdfVisualAnnotation, int> visualAnnotation = new Dictionary<Annotations.PdfVisualAnnotation, int>() { { item.VisualWidgets[i], index } };
-                                m_Page.SelectActivator.CloneDevice(new Wpf.PaneManager(Wpf.AssemblySet.uriHeader, visualAnnotation, m_Page, m_Page.SelectActivator.Pages.IndexOf(m_Page)), null);
+                                m_Page.SelectActivator.ProcessDocumentChange(new Wpf.PaneManager(Wpf.AssemblySet.uriHeader, visualAnnotation, m_Page, m_Page.SelectActivator.Pages.IndexOf(m_Page)), null);
                             }
                     }
                 }

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 
-using MivaFen.Annotations.Drawing;
 using MivaFen.Security;
 using Microsoft.Win32;
 

@@ -1,6 +1,0 @@
-namespace MivaFen.Inspector
-{
-	internal class PartitionEditor
-	{
-	}
-}

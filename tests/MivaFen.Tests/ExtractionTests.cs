@@ -1,0 +1,62 @@
+using System.IO;
+using System.Linq;
+using MivaFen;
+using MivaFen.Content;
+using MivaFen.Graphics;
+using Xunit;
+
+namespace MivaFen.Tests
+{
+    public class ExtractionTests
+    {
+        // A saved and reloaded page with two text lines, a filled rectangle and a BMP image.
+        internal static PdfPage DrawnPage()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            PdfStandardFont helv = new PdfStandardFont(PdfStandardFontFace.Helvetica, 12);
+            PdfBrush black = new PdfBrush(new PdfRgbColor(0, 0, 0));
+            page.Graphics.DrawString("Hello brave world", helv, black, 50, 50);
+            page.Graphics.DrawString("Second line here", helv, black, 50, 100);
+            page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 300, 300, 100, 50);
+            page.Graphics.DrawImage(new PdfBmpImage(new MemoryStream(TestImages.Bmp())), 50, 200, 40, 40);
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            return new PdfFixedDocument(new MemoryStream(ms.ToArray())).Pages[0];
+        }
+
+        [Fact]
+        public void ExtractsTextWordsImagesObjectsAndOperators()
+        {
+            PdfContentExtractor ce = new PdfContentExtractor(DrawnPage());
+
+            string text = ce.ExtractText();
+            Assert.Contains("Hello brave world", text);
+            Assert.Contains("Second line here", text);
+            Assert.True(text.IndexOf("Hello") < text.IndexOf("Second"));
+
+            Assert.Contains(ce.ExtractTextFragments(), f => f.Text == "Hello brave world" && f.FontSize == 12);
+            Assert.Equal(new[] { "Hello brave world", "Second line here" }, ce.ExtractTextLines().Select(l => l.Text.Trim()).ToArray());
+            Assert.Equal(new[] { "Hello", "brave", "world", "Second", "line", "here" }, ce.ExtractWords().Select(w => w.Text).ToArray());
+
+            PdfTextSearchResultCollection found = ce.SearchText("BRAVE");
+            Assert.Single(found);
+            PdfVisualRectangle r = found[0].VisualBounds;
+            Assert.InRange(r.Left, 70, 110);
+            Assert.InRange(r.Top, 38, 52);
+            Assert.Empty(ce.SearchText("BRAVE", PdfTextSearchOptions.CaseSensitiveSearch));
+
+            PdfVisualImageCollection images = ce.ExtractImages(true);
+            Assert.Single(images);
+            Assert.Equal(2, images[0].Width);
+            Assert.Equal(40, images[0].DisplayWidth, 3);
+
+            PdfVisualObjectCollection objects = ce.ExtractVisualObjects(false);
+            Assert.Contains(objects, o => o.Type == PdfVisualObjectType.Path);
+            Assert.Contains(objects, o => o.Type == PdfVisualObjectType.Image);
+            Assert.Equal(2, objects.Count(o => o.Type == PdfVisualObjectType.Text));
+
+            Assert.Contains(ce.ExtractContentStreamOperators(), op => op.OpCode == "Tj" || op.OpCode == "TJ");
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System.IO;
+using System.Text;
+using MivaFen;
+using MivaFen.Forms;
+using MivaFen.Graphics;
+using Xunit;
+
+namespace MivaFen.Tests
+{
+    public class FormsTests
+    {
+        // A page with one field of each kind, the values filled in.
+        static PdfFixedDocument CreateForm()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+
+            PdfTextBoxField name = new PdfTextBoxField("name");
+            name.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 200, 20);
+            page.Fields.Add(name);
+            name.Text = "Ada Lovelace";
+
+            PdfCheckBoxField agree = new PdfCheckBoxField("agree");
+            agree.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 80, 15, 15);
+            page.Fields.Add(agree);
+            agree.Checked = true;
+
+            PdfRadioButtonField size = new PdfRadioButtonField("size");
+            foreach (string v in new[] { "S", "M", "L" })
+            {
+                size.Widgets.Add(new PdfRadioButtonWidget { ExportValue = v, VisualRectangle = new PdfVisualRectangle(50 + size.Widgets.Count * 30, 110, 15, 15) });
+            }
+            page.Fields.Add(size);
+            size.SelectedIndex = 1;
+
+            PdfComboBoxField country = new PdfComboBoxField("country");
+            country.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 140, 150, 20);
+            country.Items.Add(new PdfListItem("France", "FR"));
+            country.Items.Add(new PdfListItem("Japan", "JP"));
+            page.Fields.Add(country);
+            country.SelectedIndex = 1;
+
+            PdfListBoxField colours = new PdfListBoxField("colours");
+            colours.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 170, 150, 60);
+            colours.Items.Add(new PdfListItem("Red", "red"));
+            colours.Items.Add(new PdfListItem("Green", "green"));
+            colours.Items.Add(new PdfListItem("Blue", "blue"));
+            page.Fields.Add(colours);
+            colours.SelectedIndex = 2;
+
+            PdfPushButtonField submit = new PdfPushButtonField("submit");
+            submit.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 240, 80, 25);
+            submit.Caption = "Submit";
+            page.Fields.Add(submit);
+            return doc;
+        }
+
+        static byte[] Save(PdfFixedDocument doc)
+        {
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            return ms.ToArray();
+        }
+
+        static PdfFixedDocument Load(byte[] pdf) => new PdfFixedDocument(new MemoryStream(pdf));
+
+        static void AssertValues(PdfFixedDocument doc)
+        {
+            PdfFieldCollection f = doc.Form.Fields;
+            Assert.Equal("Ada Lovelace", ((PdfTextBoxField)f["name"]).Text);
+            Assert.True(((PdfCheckBoxField)f["agree"]).Checked);
+            Assert.Equal(1, ((PdfRadioButtonField)f["size"]).SelectedIndex);
+            Assert.Equal(1, ((PdfComboBoxField)f["country"]).SelectedIndex);
+            Assert.Equal(2, ((PdfListBoxField)f["colours"]).SelectedIndex);
+            Assert.Equal("Submit", ((PdfPushButtonField)f["submit"]).Caption);
+        }
+
+        [Fact]
+        public void FilledFormKeepsItsValuesThroughSaveAndLoad()
+        {
+            byte[] pdf = Save(CreateForm());
+            PdfFixedDocument loaded = Load(pdf);
+            Assert.Equal(6, loaded.Form.Fields.Count);
+            AssertValues(loaded);
+        }
+    }
+}
