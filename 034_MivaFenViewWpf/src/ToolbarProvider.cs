@@ -17,12 +17,12 @@ namespace MivaFen.View.Wpf
 		public DatabaseScope() { }
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			StreamStream tracker = (StreamStream)value;
+			PagesViewModelBase tracker = (PagesViewModelBase)value;
 			if (tracker != null)
 			{
                 // Screen DPI as a multiple of 96. Above 2.0 the initial folder and pixel size are
                 // kept.
-                double screenDpi = tracker.ToggleAspect.ScreenDpi / 96;
+                double screenDpi = tracker.PagesView.ScreenDpi / 96;
 				string folder = "96dpi";
 				int pixelSize = 192;
 				if (screenDpi <= 1.0)
