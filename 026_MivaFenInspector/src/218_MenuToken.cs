@@ -9,11 +9,11 @@ namespace MivaFen.Inspector {
       : base(firstContainer) {
       BuildDialog(firstContainer);
       ListConfig = (ToolbarResolver)PaneScopeAspectDesigner.HideSolution(1639063);
-      GenerateResource[SelectionLoader.wrapperHandle] = SelectionLoader.lastPath;
-      GenerateResource[SelectionLoader.versionInitialized] = new ControlConverter(firstContainer);
-      GenerateResource[SelectionLoader.optionsToken] = SelectionLoader.propStoreInitialized;
-      GenerateResource[SelectionLoader.userDataLength] = new QueueOptions();
-      GenerateResource[SelectionLoader.nextFilter] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1639067));
+      GenerateResource[SolutionEventArgs.wrapperHandle] = SolutionEventArgs.lastPath;
+      GenerateResource[SolutionEventArgs.versionInitialized] = new ControlConverter(firstContainer);
+      GenerateResource[SolutionEventArgs.optionsToken] = SolutionEventArgs.propStoreInitialized;
+      GenerateResource[SolutionEventArgs.userDataLength] = new QueueOptions();
+      GenerateResource[SolutionEventArgs.nextFilter] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1639067));
       SearchAction = LineCollection.SplitBookmark(GenerateResource);
     }
     /// <summary>
@@ -164,7 +164,7 @@ namespace MivaFen.Inspector {
       // Compared by reference against SaveActivator; null is stored as an ImageList over "".
       if ((firstContainer == SaveActivator) == (PaneScopeAspectDesigner.HideSolution(1638975) != 0)) {
         string value = firstContainer != null ? firstContainer.ToString() : "";
-        GenerateResource[SelectionLoader.previousName] = new ImageList(value);
+        GenerateResource[SolutionEventArgs.previousName] = new ImageList(value);
       }
     }
     internal override void SearchConnection(ConditionHelper firstContainer) {

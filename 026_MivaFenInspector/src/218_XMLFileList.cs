@@ -49,7 +49,7 @@ namespace MivaFen.Inspector {
     }
     protected override void InsertItem(int index, XmlFileList newItem) {
       if (activeAddress == (PaneScopeAspectDesigner.HideSolution(1638079) != 0)) {
-        QueueOptions optionsCache = firstContainer.GenerateResource[SelectionLoader.namesAvailable] as QueueOptions;
+        QueueOptions optionsCache = firstContainer.GenerateResource[SolutionEventArgs.namesAvailable] as QueueOptions;
         QueueOptions optionsToSave = new QueueOptions();
         // Each stored entry is a two-item list, Publish first and OrderPackage second.
         optionsToSave.DisposeOutline(new ControlConverter(newItem.Publish));
@@ -62,7 +62,7 @@ namespace MivaFen.Inspector {
     }
     protected override void SetItem(int index, XmlFileList newItem) {
       if (activeAddress == (PaneScopeAspectDesigner.HideSolution(1638083) != 0)) {
-        QueueOptions optionsCache = firstContainer.GenerateResource[SelectionLoader.namesAvailable] as QueueOptions;
+        QueueOptions optionsCache = firstContainer.GenerateResource[SolutionEventArgs.namesAvailable] as QueueOptions;
         QueueOptions optionsToSave = new QueueOptions();
         optionsToSave.DisposeOutline(new ControlConverter(newItem.Publish));
         optionsToSave.DisposeOutline(new ControlConverter(newItem.OrderPackage));
@@ -72,7 +72,7 @@ namespace MivaFen.Inspector {
     }
     protected override void RemoveItem(int index) {
       if (activeAddress == (PaneScopeAspectDesigner.HideSolution(1638087) != 0)) {
-        QueueOptions optionsCache = firstContainer.GenerateResource[SelectionLoader.namesAvailable] as QueueOptions;
+        QueueOptions optionsCache = firstContainer.GenerateResource[SolutionEventArgs.namesAvailable] as QueueOptions;
         optionsCache.ReplaceTemplate(index);
       }
       base.RemoveItem(index);
@@ -81,7 +81,7 @@ namespace MivaFen.Inspector {
     /// Clearing always empties the stored list, whatever HideSolution holds.
     /// </summary>
     protected override void ClearItems() {
-      QueueOptions optionsCache = firstContainer.GenerateResource[SelectionLoader.namesAvailable] as QueueOptions;
+      QueueOptions optionsCache = firstContainer.GenerateResource[SolutionEventArgs.namesAvailable] as QueueOptions;
       optionsCache.DeployPartition();
       base.ClearItems();
     }

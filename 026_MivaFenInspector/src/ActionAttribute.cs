@@ -14,7 +14,7 @@ namespace MivaFen.Inspector {
 		internal ActionAttribute(QueueType source) {
 			this.template = null;
 			if ((source != null)) {
-				ImageCollection entry = (source[SelectionLoader.previousOutput] as ImageCollection);
+				ImageCollection entry = (source[SolutionEventArgs.previousOutput] as ImageCollection);
 				if ((entry != null)) {
 					byte[] data = ((entry.SearchMemory as DeploymentOptions).SearchAction());
 					this.template = ActivityHelper.AddProcess(ClientEditor.ItemUpdateCircuit, null);

@@ -23,14 +23,14 @@ namespace MivaFen.Inspector
             int y = PaneScopeAspectDesigner.HideSolution(1073958);
 
             // Create all collection items.
-            QueueType qd = owner.ReduceAspect[SelectionLoader.firstCategory] as QueueType;
+            QueueType qd = owner.ReduceAspect[SolutionEventArgs.firstCategory] as QueueType;
             while (qd != null)
             {
                 ActivityStack c = new ActivityStack(qd);
                 base.InsertItem(y, c);
                 y += PaneScopeAspectDesigner.HideSolution(1073962);
 
-                qd = qd[SelectionLoader.generator] as QueueType;
+                qd = qd[SolutionEventArgs.generator] as QueueType;
             }
         }
 
@@ -85,10 +85,10 @@ namespace MivaFen.Inspector
             QueueType prevAct = ReduceAspect(prev.ReduceAspect);
             if (prevAct != null)
             {
-                prevAct[SelectionLoader.generator] = null;
+                prevAct[SolutionEventArgs.generator] = null;
             }
 
-            prev.ReduceAspect[SelectionLoader.generator] = null;
+            prev.ReduceAspect[SolutionEventArgs.generator] = null;
             prev.FormatPackage = null;
             
             base.SetItem(index, newItem);
@@ -107,27 +107,27 @@ namespace MivaFen.Inspector
             QueueType iact = ReduceAspect(item.ReduceAspect);
             if (iact != null)
             {
-                iact[SelectionLoader.generator] = null;
+                iact[SolutionEventArgs.generator] = null;
             }
             
-            QueueType curAct = item.ReduceAspect[SelectionLoader.generator] as QueueType;
+            QueueType curAct = item.ReduceAspect[SolutionEventArgs.generator] as QueueType;
             if ((iact == null ? PaneScopeAspectDesigner.HideSolution(1073902) : (curAct != null ? 1 : 0)) != 0)
             {
                 // Joins the predecessor to the removed item's successor so the rest of the chain
                 // stays reachable.
-                iact[SelectionLoader.generator] = curAct;
+                iact[SolutionEventArgs.generator] = curAct;
             }
             
-            item.ReduceAspect[SelectionLoader.generator] = null;
+            item.ReduceAspect[SolutionEventArgs.generator] = null;
             
             // When the head is removed, the owner's head entry is pointed at the new first item,
             // or cleared if the list is now empty.
             if (index == PaneScopeAspectDesigner.HideSolution(1073906))
             {
-                this.owner.ReduceAspect[SelectionLoader.firstCategory] = null;
+                this.owner.ReduceAspect[SolutionEventArgs.firstCategory] = null;
                 if (this.Count > PaneScopeAspectDesigner.HideSolution(1073910))
                 {
-                    this.owner.ReduceAspect[SelectionLoader.firstCategory] = Items[PaneScopeAspectDesigner.HideSolution(1073914)].ReduceAspect;
+                    this.owner.ReduceAspect[SolutionEventArgs.firstCategory] = Items[PaneScopeAspectDesigner.HideSolution(1073914)].ReduceAspect;
                 }
             }
             
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
         {
             // The owner's head entry is cleared first and each item's own collection is emptied
             // before the list itself is cleared.
-            this.owner.ReduceAspect[SelectionLoader.firstCategory] = null;
+            this.owner.ReduceAspect[SolutionEventArgs.firstCategory] = null;
             foreach (ActivityStack item in this.Items)
             {
                 item.CleanEditor.Clear();
@@ -158,23 +158,23 @@ namespace MivaFen.Inspector
             {
                 if (Count > PaneScopeAspectDesigner.HideSolution(1073922))
                 {
-                    item.ReduceAspect[SelectionLoader.generator] = Items[PaneScopeAspectDesigner.HideSolution(1073926)].ReduceAspect;
+                    item.ReduceAspect[SolutionEventArgs.generator] = Items[PaneScopeAspectDesigner.HideSolution(1073926)].ReduceAspect;
                 }
 
-                this.owner.ReduceAspect[SelectionLoader.firstCategory] = item.ReduceAspect;
+                this.owner.ReduceAspect[SolutionEventArgs.firstCategory] = item.ReduceAspect;
             }
             else if (index == Count - PaneScopeAspectDesigner.HideSolution(1073930))
             {
-                item.ReduceAspect[SelectionLoader.generator] = null;
+                item.ReduceAspect[SolutionEventArgs.generator] = null;
                 if (Count > PaneScopeAspectDesigner.HideSolution(1073934))
                 {
-                    Items[index - PaneScopeAspectDesigner.HideSolution(1073938)].ReduceAspect[SelectionLoader.generator] = item.ReduceAspect;
+                    Items[index - PaneScopeAspectDesigner.HideSolution(1073938)].ReduceAspect[SolutionEventArgs.generator] = item.ReduceAspect;
                 }
             }
             else
             {
-                Items[index - PaneScopeAspectDesigner.HideSolution(1073942)].ReduceAspect[SelectionLoader.generator] = item.ReduceAspect;
-                item.ReduceAspect[SelectionLoader.generator] = Items[index + PaneScopeAspectDesigner.HideSolution(1073946)].ReduceAspect;
+                Items[index - PaneScopeAspectDesigner.HideSolution(1073942)].ReduceAspect[SolutionEventArgs.generator] = item.ReduceAspect;
+                item.ReduceAspect[SolutionEventArgs.generator] = Items[index + PaneScopeAspectDesigner.HideSolution(1073946)].ReduceAspect;
             }
         }
 
@@ -185,11 +185,11 @@ namespace MivaFen.Inspector
         private QueueType ReduceAspect(QueueType target)
         {
             QueueType previous = null;
-            QueueType current = this.owner.ReduceAspect[SelectionLoader.firstCategory] as QueueType;
+            QueueType current = this.owner.ReduceAspect[SolutionEventArgs.firstCategory] as QueueType;
             while ((current == null ? PaneScopeAspectDesigner.HideSolution(1073954) : ((((object)current == (object)target) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1073950) ? 1 : 0)) != 0)
             {
                 previous = current;
-                current = current[SelectionLoader.generator] as QueueType;
+                current = current[SolutionEventArgs.generator] as QueueType;
             }
             return previous;
         }

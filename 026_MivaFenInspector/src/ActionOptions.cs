@@ -16,8 +16,8 @@ namespace MivaFen.Inspector
 		internal ActionOptions()
 			: this(new ActivityAttribute())
 		{
-			dictionary[SelectionLoader.childContainer] = SelectionLoader.activeNode;
-			dictionary[SelectionLoader.messageDisposed] = SelectionLoader.syncObjectHeader;
+			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.activeNode;
+			dictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectHeader;
 			// Going through the property setter also stores the attribute's dictionary under
 			// syncObjectInitialized.
 			Publish = new ControlAttribute();
@@ -46,11 +46,11 @@ namespace MivaFen.Inspector
 				
 				if (value != null)
 				{
-					dictionary[SelectionLoader.firstVariable] = new ControlConverter(value);
+					dictionary[SolutionEventArgs.firstVariable] = new ControlConverter(value);
 				}
 				else
 				{
-					dictionary[SelectionLoader.firstVariable] = null;
+					dictionary[SolutionEventArgs.firstVariable] = null;
 				}
 
 			}
@@ -65,11 +65,11 @@ namespace MivaFen.Inspector
 				attribute = value;
 				if (attribute != null)
 				{
-					dictionary[SelectionLoader.syncObjectInitialized] = attribute.HideSolution;
+					dictionary[SolutionEventArgs.syncObjectInitialized] = attribute.HideSolution;
 				}
 				else
 				{
-					dictionary[SelectionLoader.syncObjectInitialized] = null;
+					dictionary[SolutionEventArgs.syncObjectInitialized] = null;
 				}
 			}
 		}
@@ -81,10 +81,10 @@ namespace MivaFen.Inspector
 		internal bool ReduceAspect{
 			get {
 				bool value = PaneScopeAspectDesigner.HideSolution(1074226) != 0;
-				QueueType toolbarVal = dictionary[SelectionLoader.windowDisposed] as QueueType;
+				QueueType toolbarVal = dictionary[SolutionEventArgs.windowDisposed] as QueueType;
 				if (toolbarVal != null)
 				{
-					QueueType locVal = toolbarVal[SelectionLoader.namesInstance] as QueueType;
+					QueueType locVal = toolbarVal[SolutionEventArgs.namesInstance] as QueueType;
 					if (locVal != null)
 					{
 						value = locVal.ProcessImage(ImageOptionsAspectDesigner.BuildDomain(14654), PaneScopeAspectDesigner.HideSolution(1074230) != 0);
@@ -98,22 +98,22 @@ namespace MivaFen.Inspector
 				// nested dictionaries.
 				if ((value == ReduceAspect ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1074234))
 				{
-					QueueType toolbarVal = dictionary[SelectionLoader.windowDisposed] as QueueType;
+					QueueType toolbarVal = dictionary[SolutionEventArgs.windowDisposed] as QueueType;
 					if (toolbarVal == null)
 					{
 						// Missing intermediate dictionaries are created on demand, so setting a
 						// value adds the whole path.
 						toolbarVal = new QueueType();
-						dictionary[SelectionLoader.windowDisposed] = toolbarVal;
+						dictionary[SolutionEventArgs.windowDisposed] = toolbarVal;
 					}
-					QueueType locVal = toolbarVal[SelectionLoader.namesInstance] as QueueType;
+					QueueType locVal = toolbarVal[SolutionEventArgs.namesInstance] as QueueType;
 					if (locVal == null)
 					{
 						locVal = new QueueType();
-						toolbarVal[SelectionLoader.namesInstance] = locVal;
+						toolbarVal[SolutionEventArgs.namesInstance] = locVal;
 					}
 
-					locVal[SelectionLoader.syncObjectInitialized] = new OptionsInvoker(value);
+					locVal[SolutionEventArgs.syncObjectInitialized] = new OptionsInvoker(value);
 				}
 			}
 		}
@@ -124,19 +124,19 @@ namespace MivaFen.Inspector
 				// on which type name the innermost dictionary holds, and the default is used
 				// otherwise.
 				double value = PaneScopeAspectDesigner.ReduceAspect(1074238);
-				QueueType toolbarVal = dictionary[SelectionLoader.windowDisposed] as QueueType;
+				QueueType toolbarVal = dictionary[SolutionEventArgs.windowDisposed] as QueueType;
 				if (toolbarVal != null)
 				{
-					QueueType locVal = toolbarVal[SelectionLoader.namesInstance] as QueueType;
+					QueueType locVal = toolbarVal[SolutionEventArgs.namesInstance] as QueueType;
 					if (locVal != null)
 					{
-						QueueType visVal = locVal[SelectionLoader.pathHandle] as QueueType;
+						QueueType visVal = locVal[SolutionEventArgs.pathHandle] as QueueType;
 						if (visVal != null)
 						{
 							string fntVal = visVal.PrintResource(ImageOptionsAspectDesigner.BuildDomain(2131), "");
 							if (fntVal == ImageOptionsAspectDesigner.BuildDomain(30033))
 							{
-								QueueType fntSet = visVal[SelectionLoader.versionInitialized] as QueueType;
+								QueueType fntSet = visVal[SolutionEventArgs.versionInitialized] as QueueType;
 								if (fntSet != null)
 								{
 									value = fntSet.ProcessMemory(ImageOptionsAspectDesigner.BuildDomain(48839), PaneScopeAspectDesigner.ReduceAspect(1074246));
@@ -161,27 +161,27 @@ namespace MivaFen.Inspector
 					
 				if ((value == SplitBookmark ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1074286))
 				{
-					QueueType toolbarVal = dictionary[SelectionLoader.windowDisposed] as QueueType;
+					QueueType toolbarVal = dictionary[SolutionEventArgs.windowDisposed] as QueueType;
 					if (toolbarVal == null)
 					{
 						toolbarVal = new QueueType();
-						dictionary[SelectionLoader.windowDisposed] = toolbarVal;
+						dictionary[SolutionEventArgs.windowDisposed] = toolbarVal;
 					}
-					QueueType locVal = toolbarVal[SelectionLoader.namesInstance] as QueueType;
+					QueueType locVal = toolbarVal[SolutionEventArgs.namesInstance] as QueueType;
 					if (locVal == null)
 					{
 						locVal = new QueueType();
-						toolbarVal[SelectionLoader.namesInstance] = locVal;
+						toolbarVal[SolutionEventArgs.namesInstance] = locVal;
 					}
 
-					QueueType visVal = locVal[SelectionLoader.pathHandle] as QueueType;
+					QueueType visVal = locVal[SolutionEventArgs.pathHandle] as QueueType;
 					if (visVal == null)
 					{
 						// The pathHandle dictionary is created only for values that need one.
 						if ((value == PaneScopeAspectDesigner.ReduceAspect(1074290) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1074298))
 						{
 							visVal = new QueueType();
-							locVal[SelectionLoader.pathHandle] = visVal;
+							locVal[SolutionEventArgs.pathHandle] = visVal;
 						}
 					}
 					else
@@ -202,20 +202,20 @@ namespace MivaFen.Inspector
 						// created when missing.
 						if (value == PaneScopeAspectDesigner.ReduceAspect(1074310))
 						{
-							visVal[SelectionLoader.messageDisposed] = SelectionLoader.uri;
-							visVal[SelectionLoader.versionInitialized] = null;
+							visVal[SolutionEventArgs.messageDisposed] = SolutionEventArgs.uri;
+							visVal[SolutionEventArgs.versionInitialized] = null;
 						}
 						else
 						{
-							visVal[SelectionLoader.messageDisposed] = SelectionLoader.versionInitialized;
-							QueueType qt = visVal[SelectionLoader.versionInitialized] as QueueType;
+							visVal[SolutionEventArgs.messageDisposed] = SolutionEventArgs.versionInitialized;
+							QueueType qt = visVal[SolutionEventArgs.versionInitialized] as QueueType;
 							if (qt == null)
 							{
 								qt = new QueueType();
-								qt[SelectionLoader.messageDisposed] = SelectionLoader.messageDisposed;
-								visVal[SelectionLoader.versionInitialized] = qt;
+								qt[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageDisposed;
+								visVal[SolutionEventArgs.versionInitialized] = qt;
 							}
-							qt[SelectionLoader.optionsToken] = new ConnectionLayout(value);
+							qt[SolutionEventArgs.optionsToken] = new ConnectionLayout(value);
 						}
 					}
 				}

@@ -229,7 +229,7 @@ namespace MivaFen.Inspector
 
                             case 6:
 
-                                items.DisposeOutline(SelectionLoader.CheckClient(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803119), length))));
+                                items.DisposeOutline(SolutionEventArgs.PublishMethod(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803119), length))));
                                 break;
 
                             case 7:
@@ -386,7 +386,7 @@ namespace MivaFen.Inspector
                             // already read is kept pending so it is handled as the next key.
                             if (standalone)
                             {
-                                ImageList numberName = SelectionLoader.CheckClient(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), key));
+                                ImageList numberName = SolutionEventArgs.PublishMethod(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), key));
 
                                 entries[numberName] = new ConnectionLayout((double)number);
 
@@ -473,7 +473,7 @@ namespace MivaFen.Inspector
                 }
                 else if ((int)token == PaneScopeAspectDesigner.HideSolution(1803223))
                 {
-                    value = SelectionLoader.CheckClient(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803231), length)));
+                    value = SolutionEventArgs.PublishMethod(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803231), length)));
                 }
                 else if ((int)token == PaneScopeAspectDesigner.HideSolution(1803227))
                 {
@@ -505,7 +505,7 @@ namespace MivaFen.Inspector
                 // the key read just before it.
                 if (key != null)
                 {
-                    ImageList name = SelectionLoader.CheckClient(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), key));
+                    ImageList name = SolutionEventArgs.PublishMethod(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), key));
 
                     entries[name] = value;
                 }
@@ -597,7 +597,7 @@ namespace MivaFen.Inspector
             }
             else if ((int)token == PaneScopeAspectDesigner.HideSolution(1803339))
             {
-                result = SelectionLoader.CheckClient(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803363), length)));
+                result = SolutionEventArgs.PublishMethod(string.Concat(ImageOptionsAspectDesigner.BuildDomain(1671), Encoding.UTF8.GetString(buffer, PaneScopeAspectDesigner.HideSolution(1803363), length)));
             }
             else if ((int)token == PaneScopeAspectDesigner.HideSolution(1803343))
             {

@@ -19,10 +19,10 @@ namespace MivaFen.Inspector
             // Seeds defaults for a new instance, including a font height of 13 and an auto-correct
             // value of 0.
             this.firstContainer = new ActivityAttribute();
-            this.firstContainer[SelectionLoader.childContainer] = SelectionLoader.previousQuery;
-            this.firstContainer[SelectionLoader.pathID] = SelectionLoader.CheckClient("Default");
-            this.firstContainer[SelectionLoader.messageEnabled] = new ConnectionLayout(13);
-            this.firstContainer[SelectionLoader.fontDisposed] = new ConnectionLayout(0);
+            this.firstContainer[SolutionEventArgs.childContainer] = SolutionEventArgs.previousQuery;
+            this.firstContainer[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod("Default");
+            this.firstContainer[SolutionEventArgs.messageEnabled] = new ConnectionLayout(13);
+            this.firstContainer[SolutionEventArgs.fontDisposed] = new ConnectionLayout(0);
         }
 
         internal ActivityLoader(QueueType firstContainer)
@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
                 OptionsOptions result = null;
                 // A color is stored as a four-entry collection: a leading entry, then red, green
                 // and blue as values on a 0 to 100 scale at indexes 1 to 3.
-                QueueOptions propertyCollection = this.firstContainer[SelectionLoader.generatorPosition] as QueueOptions;
+                QueueOptions propertyCollection = this.firstContainer[SolutionEventArgs.generatorPosition] as QueueOptions;
                 // Anything other than a four-entry collection, including a missing entry, yields
                 // null instead of a color.
                 if (propertyCollection != null && propertyCollection.AttachAspect == 4)
@@ -75,17 +75,17 @@ namespace MivaFen.Inspector
                     QueueOptions propertyCollection = new QueueOptions();
                     // The leading entry must be added first so that the components land at indexes
                     // 1 to 3, where the getter reads them.
-                    propertyCollection.DisposeOutline(SelectionLoader.lastLine);
+                    propertyCollection.DisposeOutline(SolutionEventArgs.lastLine);
                     // Divides by 2.55 to move 0 to 255 onto a 0 to 100 scale; for example, 128
                     // becomes about 50.196, which the getter turns back into 128.
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.GeneratePlugin / 2.55));
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.FindBuilder / 2.55));
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.QuoteView / 2.55));
-                    this.firstContainer[SelectionLoader.generatorPosition] = propertyCollection;
+                    this.firstContainer[SolutionEventArgs.generatorPosition] = propertyCollection;
                 }
                 else
                 {
-                    this.firstContainer[SelectionLoader.generatorPosition] = null;
+                    this.firstContainer[SolutionEventArgs.generatorPosition] = null;
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace MivaFen.Inspector
                 OptionsOptions result = null;
                 // Same four-entry layout and 0 to 100 scale as the page color above, kept under a
                 // separate key.
-                QueueOptions propertyCollection = this.firstContainer[SelectionLoader.managerAvailable] as QueueOptions;
+                QueueOptions propertyCollection = this.firstContainer[SolutionEventArgs.managerAvailable] as QueueOptions;
                 if (propertyCollection != null && propertyCollection.AttachAspect == 4)
                 {
                     byte r = (byte)(propertyCollection.IncreaseDevice(1) * 2.55 + 0.5);
@@ -119,15 +119,15 @@ namespace MivaFen.Inspector
                 if (value != null)
                 {
                     QueueOptions propertyCollection = new QueueOptions();
-                    propertyCollection.DisposeOutline(SelectionLoader.lastLine);
+                    propertyCollection.DisposeOutline(SolutionEventArgs.lastLine);
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.GeneratePlugin / 2.55));
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.FindBuilder / 2.55));
                     propertyCollection.DisposeOutline(new ConnectionLayout(value.QuoteView / 2.55));
-                    this.firstContainer[SelectionLoader.managerAvailable] = propertyCollection;
+                    this.firstContainer[SolutionEventArgs.managerAvailable] = propertyCollection;
                 }
                 else
                 {
-                    this.firstContainer[SelectionLoader.managerAvailable] = null;
+                    this.firstContainer[SolutionEventArgs.managerAvailable] = null;
                 }
             }
         }
@@ -207,7 +207,7 @@ namespace MivaFen.Inspector
             }
             set
             {
-                this.firstContainer[SelectionLoader.pathID] = SelectionLoader.CheckClient("Font" + value.ToString());
+                this.firstContainer[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod("Font" + value.ToString());
             }
         }
 
@@ -229,7 +229,7 @@ namespace MivaFen.Inspector
                 {
                     value = 15;
                 }
-                this.firstContainer[SelectionLoader.messageEnabled] = new ConnectionLayout(value);
+                this.firstContainer[SolutionEventArgs.messageEnabled] = new ConnectionLayout(value);
             }
         }
 
@@ -252,7 +252,7 @@ namespace MivaFen.Inspector
                 {
                     value = 2;
                 }
-                this.firstContainer[SelectionLoader.fontDisposed] = new ConnectionLayout(value);
+                this.firstContainer[SolutionEventArgs.fontDisposed] = new ConnectionLayout(value);
             }
         }
     }

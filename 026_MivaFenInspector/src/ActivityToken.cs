@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
 	{
 		protected ActivityToken()
 		{
-			this.ViewOptions[SelectionLoader.idToken] = new ControlConverter(TemplateTable.DetachControl(DateTime.Now));
+			this.ViewOptions[SolutionEventArgs.idToken] = new ControlConverter(TemplateTable.DetachControl(DateTime.Now));
 			// Status starts as the runtime type name, so subclasses get their own default.
 			ShowServer = GetType().Name;
 		}
@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
 					{
 						value = 0;
 					}
-					this.ViewOptions[SelectionLoader.keywordsInstance] = new ConnectionLayout(value);
+					this.ViewOptions[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(value);
 					DisableProject(true);
 				}
 			}
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
 			{
 				if (value != DeleteControl)
 				{
-					this.ViewOptions[SelectionLoader.versionInitialized] = new ControlConverter(value);
+					this.ViewOptions[SolutionEventArgs.versionInitialized] = new ControlConverter(value);
 				}
 			}
 		}
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
 			{
 				if (value != ShowServer)
 				{
-					this.ViewOptions[SelectionLoader.lastGenerator] = new ControlConverter(value);
+					this.ViewOptions[SolutionEventArgs.lastGenerator] = new ControlConverter(value);
 				}
 			}
 		}
@@ -95,24 +95,24 @@ namespace MivaFen.Inspector
 					// timerHandle as it was.
 					if (managerPosition == null)
 					{
-						this.ViewOptions[SelectionLoader.nextFont] = null;
-						this.ViewOptions[SelectionLoader.variableHandle] = null;
+						this.ViewOptions[SolutionEventArgs.nextFont] = null;
+						this.ViewOptions[SolutionEventArgs.variableHandle] = null;
 					}
 					else
 					{
 						// Linking points this item at the linked item's ViewOptions, so its
 						// settings are shared rather than copied.
-						this.ViewOptions[SelectionLoader.nextFont] = value.ViewOptions;
+						this.ViewOptions[SolutionEventArgs.nextFont] = value.ViewOptions;
 						this.PrintLine = true;
 						// Values already present are kept; only missing ones are filled in from
 						// the default or from the linked item.
-						if (this.ViewOptions[SelectionLoader.variableHandle] == null)
+						if (this.ViewOptions[SolutionEventArgs.variableHandle] == null)
 						{
-							this.ViewOptions[SelectionLoader.variableHandle] = SelectionLoader.nodeCount;
+							this.ViewOptions[SolutionEventArgs.variableHandle] = SolutionEventArgs.nodeCount;
 						}
-						if (this.ViewOptions[SelectionLoader.timerHandle] == null)
+						if (this.ViewOptions[SolutionEventArgs.timerHandle] == null)
 						{
-							this.ViewOptions[SelectionLoader.timerHandle] = managerPosition.ViewOptions[SelectionLoader.timerHandle];
+							this.ViewOptions[SolutionEventArgs.timerHandle] = managerPosition.ViewOptions[SolutionEventArgs.timerHandle];
 						}
 					}
 				}

@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 
         public Aspect() : base(XmlFileQueue.DeveloperCommand)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.messageToken;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageToken;
 
             managerInstance = new List<string>();
 
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
 
                 // The value is read from a nested dictionary when present, otherwise from the
                 // top-level dictionary, and defaults to an empty string.
-                QueueType localAttribute = this.DetachControl[SelectionLoader.uri] as QueueType;
+                QueueType localAttribute = this.DetachControl[SolutionEventArgs.uri] as QueueType;
 
                 if (localAttribute != null)
                 {
@@ -63,7 +63,7 @@ namespace MivaFen.Inspector
             }
             set
             {
-                QueueType localAttribute = this.DetachControl[SelectionLoader.uri] as QueueType;
+                QueueType localAttribute = this.DetachControl[SolutionEventArgs.uri] as QueueType;
 
                 // The nested dictionary is created on first write and gets its type entry before
                 // being attached.
@@ -71,12 +71,12 @@ namespace MivaFen.Inspector
                 {
                     localAttribute = new QueueType();
 
-                    localAttribute[SelectionLoader.optionsLength] = SelectionLoader.generatorEnabled;
+                    localAttribute[SolutionEventArgs.optionsLength] = SolutionEventArgs.generatorEnabled;
 
-                    this.DetachControl[SelectionLoader.uri] = localAttribute;
+                    this.DetachControl[SolutionEventArgs.uri] = localAttribute;
                 }
 
-                localAttribute[SelectionLoader.uri] = new ControlConverter(value);
+                localAttribute[SolutionEventArgs.uri] = new ControlConverter(value);
             }
         }
 
@@ -162,7 +162,7 @@ namespace MivaFen.Inspector
                         break;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localAddress);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localAddress);
             }
         }
 
@@ -174,13 +174,13 @@ namespace MivaFen.Inspector
                 // Null removes the array entry but leaves the cached list as it was.
                 if (value == null)
                 {
-                    this.DetachControl[SelectionLoader.firstReason] = null;
+                    this.DetachControl[SolutionEventArgs.firstReason] = null;
                 }
                 else
                 {
                     // The array is refilled from the cached list rather than from the assigned
                     // value, and only when an array already exists.
-                    QueueOptions resourceStructs = this.DetachControl[SelectionLoader.firstReason] as QueueOptions;
+                    QueueOptions resourceStructs = this.DetachControl[SolutionEventArgs.firstReason] as QueueOptions;
 
                     if (resourceStructs != null)
                     {
@@ -222,7 +222,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint | 1;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -249,7 +249,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~16;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -275,7 +275,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~32;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -301,7 +301,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~64;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -327,7 +327,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~128;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -353,7 +353,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~256;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -379,7 +379,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~512;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
 
@@ -405,7 +405,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~1024;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
         public bool EditStub
@@ -430,7 +430,7 @@ namespace MivaFen.Inspector
                     localConstraint = localConstraint & ~2048;
                 }
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
     }

@@ -19,7 +19,7 @@ namespace MivaFen.Inspector
     public AspectContext()
     {
       xml = new ActivityAttribute();
-      xml[SelectionLoader.childContainer] = SelectionLoader.uriID;
+      xml[SolutionEventArgs.childContainer] = SolutionEventArgs.uriID;
       deleteMetaDataItem = PaneScopeAspectDesigner.HideSolution(1075178) != 0;
     }
 
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
     {
       xml = Node;
       Schema.DisablePane[Node] = this;
-      QueueType val = Node[SelectionLoader.captionInitialized] as QueueType;
+      QueueType val = Node[SolutionEventArgs.captionInitialized] as QueueType;
       int pos = Schema.DisposeDirectory.OrderPackage(val);
       // The page is attached only when the lookup result passes this check; otherwise the page
       // stays null.
@@ -46,13 +46,13 @@ namespace MivaFen.Inspector
       }
       // Children are built after the page so the page is already known when they are created.
       ActivatorFull(Node, Schema);
-      QueueOptions val2 = Node[SelectionLoader.logHeader] as QueueOptions;
+      QueueOptions val2 = Node[SolutionEventArgs.logHeader] as QueueOptions;
       if (val2 != null)
       {
         rootLock = new ActionResolver(val2, Schema);
       }
 
-      QueueOptions val3 = Node[SelectionLoader.generatorAvailable] as QueueOptions;
+      QueueOptions val3 = Node[SolutionEventArgs.generatorAvailable] as QueueOptions;
       if (val3 != null)
       {
         imageMask = new BitmapType(val3);
@@ -60,14 +60,14 @@ namespace MivaFen.Inspector
 
       // The attached entry may be a dictionary or an array; the dictionary form is tried first and
       // returns early, so the array form is only read when it is absent.
-      QueueOptions val4 = Node[SelectionLoader.syncObjectInitialized] as QueueOptions;
+      QueueOptions val4 = Node[SolutionEventArgs.syncObjectInitialized] as QueueOptions;
       if (val4 != null)
       {
         metaDataModify = new StoreEventArgs(val4);
         return;
       }
 
-      ImageList val5 = Node[SelectionLoader.syncObjectInitialized] as ImageList;
+      ImageList val5 = Node[SolutionEventArgs.syncObjectInitialized] as ImageList;
       if (val5 != null)
       {
         metaDataModify = new StoreEventArgs(val5);
@@ -90,20 +90,20 @@ namespace MivaFen.Inspector
       internal set
       {
         parent = value;
-        xml[SelectionLoader.windowDisposed] = parent != null ? parent.CopyConfig : null;
+        xml[SolutionEventArgs.windowDisposed] = parent != null ? parent.CopyConfig : null;
       }
     }
     internal WindowLoader ClearDomain
     {
       get
       {
-        return xml[SelectionLoader.windowDisposed];
+        return xml[SolutionEventArgs.windowDisposed];
       }
       // Writing a raw parent reference drops the typed parent, so the two cannot disagree.
       set
       {
         parent = null;
-        xml[SelectionLoader.windowDisposed] = value;
+        xml[SolutionEventArgs.windowDisposed] = value;
       }
     }
     [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
       set
       {
         childNode = value;
-        xml[SelectionLoader.parentValues] = childNode != null ? childNode.GenerateForm : null;
+        xml[SolutionEventArgs.parentValues] = childNode != null ? childNode.GenerateForm : null;
         AspectContext child = childNode as AspectContext;
         if (child != null)
         {
@@ -158,7 +158,7 @@ namespace MivaFen.Inspector
       set
       {
         document = value;
-        xml[SelectionLoader.captionInitialized] = document != null ? document.SelectProcess : null;
+        xml[SolutionEventArgs.captionInitialized] = document != null ? document.SelectProcess : null;
       }
     }
     public string NavigateDevice
@@ -167,7 +167,7 @@ namespace MivaFen.Inspector
       // setter adds it back, so callers never see it.
       get
       {
-        string Address = xml.PrintResource(SelectionLoader.messageDisposed, ImageOptionsAspectDesigner.BuildDomain(1671));
+        string Address = xml.PrintResource(SolutionEventArgs.messageDisposed, ImageOptionsAspectDesigner.BuildDomain(1671));
         if (Address.StartsWith(ImageOptionsAspectDesigner.BuildDomain(1671)))
         {
           Address = Address.Substring(PaneScopeAspectDesigner.HideSolution(1075158));
@@ -181,7 +181,7 @@ namespace MivaFen.Inspector
         // Null or empty removes the entry instead of storing an empty value.
         if (string.IsNullOrEmpty(value))
         {
-          xml[SelectionLoader.messageDisposed] = null;
+          xml[SolutionEventArgs.messageDisposed] = null;
         }
         else
         {
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
           }
 
           value = ClientStack.ReduceAspect(value, PaneScopeAspectDesigner.HideSolution(1075166) != 0);
-          xml[SelectionLoader.messageDisposed] = new ImageList(value);
+          xml[SolutionEventArgs.messageDisposed] = new ImageList(value);
         }
       }
     }
@@ -201,11 +201,11 @@ namespace MivaFen.Inspector
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.wrapperInstance, null);
+        return xml.PrintResource(SolutionEventArgs.wrapperInstance, null);
       }
       set
       {
-        xml[SelectionLoader.wrapperInstance] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.wrapperInstance] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
       }
     }
     public ActionResolver FreeCommand
@@ -217,7 +217,7 @@ namespace MivaFen.Inspector
       set
       {
         rootLock = value;
-        xml[SelectionLoader.logHeader] = rootLock != null ? rootLock.EditStub : null;
+        xml[SolutionEventArgs.logHeader] = rootLock != null ? rootLock.EditStub : null;
       }
     }
     public BitmapType AllocatePane
@@ -229,7 +229,7 @@ namespace MivaFen.Inspector
       set
       {
         imageMask = value;
-        xml[SelectionLoader.generatorAvailable] = imageMask != null ? imageMask.BuildDomain : null;
+        xml[SolutionEventArgs.generatorAvailable] = imageMask != null ? imageMask.BuildDomain : null;
       }
     }
     public StoreEventArgs SortActivator
@@ -241,99 +241,99 @@ namespace MivaFen.Inspector
       set
       {
         metaDataModify = value;
-        xml[SelectionLoader.syncObjectInitialized] = metaDataModify != null ? metaDataModify.HideSolution : null;
+        xml[SolutionEventArgs.syncObjectInitialized] = metaDataModify != null ? metaDataModify.HideSolution : null;
       }
     }
     public int ChangeNetwork
     {
       get
       {
-        return xml.DeleteXmlFile(SelectionLoader.nodeCount, PaneScopeAspectDesigner.HideSolution(1075170));
+        return xml.DeleteXmlFile(SolutionEventArgs.nodeCount, PaneScopeAspectDesigner.HideSolution(1075170));
       }
       set
       {
         // Values below the threshold remove the entry and the getter then falls back to its
         // default.
-        xml[SelectionLoader.nodeCount] = value >= PaneScopeAspectDesigner.HideSolution(1075174) ? new ConnectionLayout((double)value) : null;
+        xml[SolutionEventArgs.nodeCount] = value >= PaneScopeAspectDesigner.HideSolution(1075174) ? new ConnectionLayout((double)value) : null;
       }
     }
     public string DisconnectXmlFile
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.versionInitialized, null);
+        return xml.PrintResource(SolutionEventArgs.versionInitialized, null);
       }
       set
       {
-        xml[SelectionLoader.versionInitialized] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.versionInitialized] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
       }
     }
     public string InsertProject
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.containerAvailable, null);
+        return xml.PrintResource(SolutionEventArgs.containerAvailable, null);
       }
       set
       {
-        xml[SelectionLoader.containerAvailable] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.containerAvailable] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
       }
     }
     public string FindBuilder
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.sessionPosition, null);
+        return xml.PrintResource(SolutionEventArgs.sessionPosition, null);
       }
       set
       {
-        xml[SelectionLoader.sessionPosition] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.sessionPosition] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
       }
     }
     public string PublishServer
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.currentCategory, null);
+        return xml.PrintResource(SolutionEventArgs.currentCategory, null);
       }
       set
       {
-        xml[SelectionLoader.currentCategory] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.currentCategory] = string.IsNullOrEmpty(value) ? null : new ControlConverter(value);
       }
     }
     public string GenerateResource
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.managerID, null);
+        return xml.PrintResource(SolutionEventArgs.managerID, null);
       }
       set
       {
         // Unlike the string properties above, an empty string is stored here; only null removes
         // the entry.
-        xml[SelectionLoader.managerID] = value != null ? new ControlConverter(value) : null;
+        xml[SolutionEventArgs.managerID] = value != null ? new ControlConverter(value) : null;
       }
     }
     public string SearchAction
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.handlerHandle, null);
+        return xml.PrintResource(SolutionEventArgs.handlerHandle, null);
       }
       set
       {
-        xml[SelectionLoader.handlerHandle] = value == null ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.handlerHandle] = value == null ? null : new ControlConverter(value);
       }
     }
     public string QuoteView
     {
       get
       {
-        return xml.PrintResource(SelectionLoader.rootPropStore, null);
+        return xml.PrintResource(SolutionEventArgs.rootPropStore, null);
       }
       set
       {
-        xml[SelectionLoader.rootPropStore] = value == null ? null : new ControlConverter(value);
+        xml[SolutionEventArgs.rootPropStore] = value == null ? null : new ControlConverter(value);
       }
     }
     public bool DisposeActivator
@@ -373,14 +373,14 @@ namespace MivaFen.Inspector
     private void ActivatorFull(QueueType Node, MemoryEditor Schema)
     {
       // An array entry means several children; anything else is resolved as a single child.
-      QueueOptions value = Node[SelectionLoader.parentValues] as QueueOptions;
+      QueueOptions value = Node[SolutionEventArgs.parentValues] as QueueOptions;
       if (value != null)
       {
         childNode = new Emulator(this, value, Schema);
         return;
       }
 
-      childNode = AspectContext.CheckTeltanex(this, Node[SelectionLoader.parentValues], Schema);
+      childNode = AspectContext.CheckTeltanex(this, Node[SolutionEventArgs.parentValues], Schema);
     }
     /// <summary>
     /// Maps one child entry to its wrapper: a number becomes PaneQueue, a dictionary is dispatched
@@ -399,7 +399,7 @@ namespace MivaFen.Inspector
         QueueType xmlElement = Element as QueueType;
         if (xmlElement != null)
         {
-          string text = xmlElement.PrintResource(SelectionLoader.childContainer, "");
+          string text = xmlElement.PrintResource(SolutionEventArgs.childContainer, "");
           if (text == ImageOptionsAspectDesigner.BuildDomain(49877))
           {
             result = new TreeNodeFactory(xmlElement, Schema);

@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
             (currentNode as XmlFileInvoker).FindQueue = PaneScopeAspectDesigner.HideSolution(1398485) != 0;
             (currentNode as XmlFileInvoker).FreeDisk((BookmarkLayout)PaneScopeAspectDesigner.HideSolution(1398489));
             (currentNode as XmlFileInvoker).CloneMethod = null;
-            QueueOptions queue = currentNode.SaveActivator[SelectionLoader.wrapperCount] as QueueOptions;
+            QueueOptions queue = currentNode.SaveActivator[SolutionEventArgs.wrapperCount] as QueueOptions;
             queue.DeployPartition();
             CleanEditor = new ImageCollection();
             CleanEditor.ChangePartition = new MethodList(PaneScopeAspectDesigner.HideSolution(1398493) != 0, PaneScopeAspectDesigner.HideSolution(1398497) != 0, PaneScopeAspectDesigner.HideSolution(1398501) != 0);
@@ -57,9 +57,9 @@ namespace MivaFen.Inspector
             methods.ExitReference();
             // The marker entry is written before the state is swapped for its disabled form, so
             // the closed collection carries it.
-            CleanEditor[SelectionLoader.uriAvailable] = (WindowLoader)SelectionLoader.currentMessage;
+            CleanEditor[SolutionEventArgs.uriAvailable] = (WindowLoader)SolutionEventArgs.currentMessage;
             CleanEditor.ChangePartition = methods.DisablePane();
-            QueueOptions queue = currentNode.SaveActivator[SelectionLoader.wrapperCount] as QueueOptions;
+            QueueOptions queue = currentNode.SaveActivator[SolutionEventArgs.wrapperCount] as QueueOptions;
             int index = queue.SortConfig(CleanEditor);
             CleanEditor = new ImageCollection();
             CleanEditor.ChangePartition = new MethodList(PaneScopeAspectDesigner.HideSolution(1398509) != 0, methods.DeployRegistry, PaneScopeAspectDesigner.HideSolution(1398513) != 0);
@@ -76,7 +76,7 @@ namespace MivaFen.Inspector
         {
             if (CleanEditor.ChangePartition is MethodList methods)
             {
-                addressSet[SelectionLoader.uriAvailable] = (WindowLoader)SelectionLoader.currentMessage;
+                addressSet[SolutionEventArgs.uriAvailable] = (WindowLoader)SolutionEventArgs.currentMessage;
                 addressSet.ChangePartition = methods.DisablePane();
             }
         }
@@ -100,9 +100,9 @@ namespace MivaFen.Inspector
             QueueOptions queue = new QueueOptions();
             // The queue must be stored before DisposeOutline adds the first collection, because
             // later calls look it up again under wrapperCount.
-            currentNode.SaveActivator[SelectionLoader.wrapperCount] = (WindowLoader)queue;
+            currentNode.SaveActivator[SolutionEventArgs.wrapperCount] = (WindowLoader)queue;
             queue.DisposeOutline(CleanEditor);
-            currentNode.SaveActivator[SelectionLoader.dataDisposed] = (WindowLoader)new QueueType();
+            currentNode.SaveActivator[SolutionEventArgs.dataDisposed] = (WindowLoader)new QueueType();
         }
         /// <summary>
         /// Adds a text object to the current node. The node must already have DisableProject set.

@@ -79,17 +79,17 @@ namespace MivaFen.Inspector
                 // the name is overwritten.
                 if (previousNode && handlerCount != null ? FormatMenu != null : PaneScopeAspectDesigner.HideSolution(1618276) != 0)
                 {
-                    QueueType queueType = FormatMenu.SaveActivator[SelectionLoader.dataDisposed] as QueueType;
+                    QueueType queueType = FormatMenu.SaveActivator[SolutionEventArgs.dataDisposed] as QueueType;
                     if (queueType == null)
                     {
                         queueType = new QueueType();
-                        FormatMenu.SaveActivator[SelectionLoader.dataDisposed] = queueType;
+                        FormatMenu.SaveActivator[SolutionEventArgs.dataDisposed] = queueType;
                     }
-                    QueueType queueType2 = queueType[SelectionLoader.previousManager] as QueueType;
+                    QueueType queueType2 = queueType[SolutionEventArgs.previousManager] as QueueType;
                     if (queueType2 == null)
                     {
                         queueType2 = new QueueType();
-                        queueType[SelectionLoader.previousManager] = queueType2;
+                        queueType[SolutionEventArgs.previousManager] = queueType2;
                     }
                     queueType2[previousLock] = handlerCount.QuoteView;
                 }

@@ -15,15 +15,15 @@ namespace MivaFen.Inspector
         /// </summary>
         public AssemblyHelper()
         {
-            ViewOptions[SelectionLoader.pathID] = SelectionLoader.parentOptions;
+            ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.parentOptions;
             double[] bounds = new double[PaneScopeAspectDesigner.HideSolution(2643074)];
             bounds[PaneScopeAspectDesigner.HideSolution(2643078)] = PaneScopeAspectDesigner.ReduceAspect(2643082);
             bounds[PaneScopeAspectDesigner.HideSolution(2643090)] = PaneScopeAspectDesigner.ReduceAspect(2643094);
-            ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(bounds);
+            ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(bounds);
 
             double[] backdrop = new double[PaneScopeAspectDesigner.HideSolution(2643102)];
             backdrop[PaneScopeAspectDesigner.HideSolution(2643106)] = PaneScopeAspectDesigner.ReduceAspect(2643110);
-            ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(backdrop);
+            ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(backdrop);
 
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2643118);
             DisableProject(PaneScopeAspectDesigner.HideSolution(2643122) != 0);
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
         internal AssemblyHelper(QueueType firstContainer) : base(firstContainer)
         {
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2643126);
-            QueueType signatureDictionary = firstContainer[SelectionLoader.activeOutput] as QueueType;
+            QueueType signatureDictionary = firstContainer[SolutionEventArgs.activeOutput] as QueueType;
             if(signatureDictionary != null)
             {
                 this.cancelCache = new VectorStack(signatureDictionary);
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
             get
             {
                 PluginResolver pluginResolver = null;
-                QueueOptions graphDictionary = ViewOptions[SelectionLoader.addressCount] as QueueOptions;
+                QueueOptions graphDictionary = ViewOptions[SolutionEventArgs.addressCount] as QueueOptions;
                 if(graphDictionary != null)
                 {
                     double[] values = graphDictionary.UpdatePage();
@@ -102,11 +102,11 @@ namespace MivaFen.Inspector
                             throw new ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(654560), ImageOptionsAspectDesigner.BuildDomain(654587));
                         }
                         double[] matrix = value.DisconnectXmlFile;
-                        ViewOptions[SelectionLoader.addressCount] = new QueueOptions(matrix);
+                        ViewOptions[SolutionEventArgs.addressCount] = new QueueOptions(matrix);
                     }
                     else
                     {
-                        ViewOptions[SelectionLoader.addressCount] = null;
+                        ViewOptions[SolutionEventArgs.addressCount] = null;
                     }
                     DisableProject(PaneScopeAspectDesigner.HideSolution(2642610) != 0);
                 }
@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
                 this.cancelCache = value;
                 if(this.cancelCache != null)
                 {
-                    ViewOptions[SelectionLoader.activeOutput] = this.cancelCache.OrderPackage;
+                    ViewOptions[SolutionEventArgs.activeOutput] = this.cancelCache.OrderPackage;
                     this.cancelCache.Publish = this;
                     DisableProject(PaneScopeAspectDesigner.HideSolution(2642614) != 0);
                 }
@@ -166,13 +166,13 @@ namespace MivaFen.Inspector
             else
             {
                 ImageCollection imageDictionary = new ImageCollection();
-                imageDictionary[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-                imageDictionary[SelectionLoader.pathID] = SelectionLoader.nextUri;
-                imageDictionary[SelectionLoader.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2642622));
+                imageDictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+                imageDictionary[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+                imageDictionary[SolutionEventArgs.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2642622));
                 QueueOptions extGStateDictionary = new QueueOptions();
-                extGStateDictionary.DisposeOutline(SelectionLoader.currentQuery);
+                extGStateDictionary.DisposeOutline(SolutionEventArgs.currentQuery);
                 QueueType resourcesDictionary = new QueueType();
-                resourcesDictionary[SelectionLoader.previousCategory] = extGStateDictionary;
+                resourcesDictionary[SolutionEventArgs.previousCategory] = extGStateDictionary;
                 string properties = "";
                 // A colour-space resource is written only when ReduceDockingPane falls in the
                 // range tested here. The matching name is added to the content stream only in that
@@ -181,15 +181,15 @@ namespace MivaFen.Inspector
                 if((byte)useColorSpace != 0)
                 {
                     ActivityAttribute colorSpaceDictionary = new ActivityAttribute();
-                    colorSpaceDictionary[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
-                    colorSpaceDictionary[SelectionLoader.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
-                    colorSpaceDictionary[SelectionLoader.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
+                    colorSpaceDictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
+                    colorSpaceDictionary[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
+                    colorSpaceDictionary[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
                     QueueType dictionary = new QueueType();
                     dictionary[ImageOptionsAspectDesigner.BuildDomain(654668)] = colorSpaceDictionary;
-                    resourcesDictionary[SelectionLoader.filterDisposed] = dictionary;
+                    resourcesDictionary[SolutionEventArgs.filterDisposed] = dictionary;
                     properties = ImageOptionsAspectDesigner.BuildDomain(654685);
                 }
-                imageDictionary[SelectionLoader.dataDisposed] = resourcesDictionary;
+                imageDictionary[SolutionEventArgs.dataDisposed] = resourcesDictionary;
                 DialogDictionary matrix = DeleteXmlFile;
                 double x = matrix.ToggleResource;
                 double y = matrix.ReplaceConnection;
@@ -205,11 +205,11 @@ namespace MivaFen.Inspector
                 double[] properties1 = new double[PaneScopeAspectDesigner.HideSolution(2642674)];
                 properties1[PaneScopeAspectDesigner.HideSolution(2642678)] = x;
                 properties1[PaneScopeAspectDesigner.HideSolution(2642682)] = y;
-                imageDictionary[SelectionLoader.address] = new QueueOptions(properties1);
+                imageDictionary[SolutionEventArgs.address] = new QueueOptions(properties1);
                 // The second array is derived from the width and height and the orientation, so it
                 // must be computed after any swap.
                 double[] properties2 = StreamOptions.HideSolution(properties1, orientation);
-                imageDictionary[SelectionLoader.childTimer] = new QueueOptions(properties2);
+                imageDictionary[SolutionEventArgs.childTimer] = new QueueOptions(properties2);
                 imageDictionary.ChangePartition = new DeploymentOptions();
                 CommandSettings.BuildDomain(imageDictionary.ChangePartition, properties);
                 string[] orientationMatrices = new string[PaneScopeAspectDesigner.HideSolution(2642686)];
@@ -335,10 +335,10 @@ namespace MivaFen.Inspector
                 // The stream is replaced by the processed result before it is attached to the
                 // graphics state collection.
                 imageDictionary.ChangePartition = ToolbarLayout.ReplaceConnection((System.IO.Stream)imageDictionary.ChangePartition);
-                imageDictionary[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+                imageDictionary[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
                 QueueType graphicsStateCollection = new QueueType();
-                graphicsStateCollection[SelectionLoader.firstVariable] = imageDictionary;
-                ViewOptions[SelectionLoader.urlCollection] = graphicsStateCollection;
+                graphicsStateCollection[SolutionEventArgs.firstVariable] = imageDictionary;
+                ViewOptions[SolutionEventArgs.urlCollection] = graphicsStateCollection;
                 // currentLog wraps the same dictionary that was just stored in ViewOptions.
                 this.currentLog = new StoreOptions(imageDictionary);
             }

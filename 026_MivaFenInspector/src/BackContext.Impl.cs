@@ -28,7 +28,7 @@ namespace MivaFen.Inspector
             {
                 OutlineStack[][] points = null;
 
-                var housesOptions = ViewOptions[SelectionLoader.nodeDisposed] as QueueOptions;
+                var housesOptions = ViewOptions[SolutionEventArgs.nodeDisposed] as QueueOptions;
                 if (housesOptions != null && housesOptions.AttachAspect > PaneScopeAspectDesigner.HideSolution(2645438))
                 {
                     points = new OutlineStack[housesOptions.AttachAspect][];
@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
                 // kept either way.
                 if (value == null)
                 {
-                    ViewOptions[SelectionLoader.nodeDisposed] = null;
+                    ViewOptions[SolutionEventArgs.nodeDisposed] = null;
                 }
                 else if (lockDisposed != null) // not deserilization / import
                 {
@@ -97,7 +97,7 @@ namespace MivaFen.Inspector
                 {
                     // The settings' own options are stored under activeOutput. The constructor
                     // that takes options reads them back from that key to rebuild the stroke.
-                    ViewOptions[SelectionLoader.activeOutput] = handlerList.OrderPackage;
+                    ViewOptions[SolutionEventArgs.activeOutput] = handlerList.OrderPackage;
                     // attach
                     handlerList.Publish = this;
                     // A new stroke changes the appearance, so the drawing commands are built again
@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
             QueueOptions vertices = new QueueOptions();
             // The new list is stored before it is filled, so the vertex key never points at the
             // old data while the new list is being built.
-            ViewOptions[SelectionLoader.nodeDisposed] = vertices;
+            ViewOptions[SolutionEventArgs.nodeDisposed] = vertices;
 
             for (int i = PaneScopeAspectDesigner.HideSolution(2645534); i < firstContainer.Length; i += PaneScopeAspectDesigner.HideSolution(2645558))
             {
@@ -219,7 +219,7 @@ namespace MivaFen.Inspector
             {
                 // The bounds are padded outward on every side so that the stroke just inside the
                 // extremes still falls within them.
-                ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(new double[] { x1 - PaneScopeAspectDesigner.ReduceAspect(2645570), y1 - PaneScopeAspectDesigner.ReduceAspect(2645582), x2 + PaneScopeAspectDesigner.ReduceAspect(2645594), y2 + PaneScopeAspectDesigner.ReduceAspect(2645606) });
+                ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(new double[] { x1 - PaneScopeAspectDesigner.ReduceAspect(2645570), y1 - PaneScopeAspectDesigner.ReduceAspect(2645582), x2 + PaneScopeAspectDesigner.ReduceAspect(2645594), y2 + PaneScopeAspectDesigner.ReduceAspect(2645606) });
             }
 
             DisableProject(PaneScopeAspectDesigner.HideSolution(2645614) != 0);
@@ -237,7 +237,7 @@ namespace MivaFen.Inspector
             double y2 = PaneScopeAspectDesigner.ReduceAspect(2645642);
             bool firstPoint = PaneScopeAspectDesigner.HideSolution(2645650) != 0;
 
-            QueueOptions verticesOptions = ViewOptions[SelectionLoader.nodeDisposed] as QueueOptions;
+            QueueOptions verticesOptions = ViewOptions[SolutionEventArgs.nodeDisposed] as QueueOptions;
             if (verticesOptions != null && verticesOptions.AttachAspect > PaneScopeAspectDesigner.HideSolution(2645654))
             {
                 for (int i = PaneScopeAspectDesigner.HideSolution(2645662); i < verticesOptions.AttachAspect; i += PaneScopeAspectDesigner.HideSolution(2645694))
@@ -265,14 +265,14 @@ namespace MivaFen.Inspector
                 }
             }
 
-            if (lastTimer[SelectionLoader.urlCollection] == null)
+            if (lastTimer[SolutionEventArgs.urlCollection] == null)
             {
                 var bounds = DeleteXmlFile;
                 // The && binds tighter than the ||, so the second corner is tested even when no
                 // point was seen.
                 if (firstPoint && !bounds.DetachControl(x1, y1) || !bounds.DetachControl(x2, y2))
                 {
-                    ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(new double[] { x1 - PaneScopeAspectDesigner.ReduceAspect(2645714), y1 - PaneScopeAspectDesigner.ReduceAspect(2645726), x2 + PaneScopeAspectDesigner.ReduceAspect(2645738), y2 + PaneScopeAspectDesigner.ReduceAspect(2645750) });
+                    ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(new double[] { x1 - PaneScopeAspectDesigner.ReduceAspect(2645714), y1 - PaneScopeAspectDesigner.ReduceAspect(2645726), x2 + PaneScopeAspectDesigner.ReduceAspect(2645738), y2 + PaneScopeAspectDesigner.ReduceAspect(2645750) });
                 }
             }
         }
@@ -286,15 +286,15 @@ namespace MivaFen.Inspector
                 return;
 
             ImageCollection configuration = new ImageCollection();
-            configuration[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-            configuration[SelectionLoader.pathID] = SelectionLoader.nextUri;
-            configuration[SelectionLoader.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2645758));
+            configuration[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+            configuration[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+            configuration[SolutionEventArgs.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2645758));
 
             QueueOptions command = new QueueOptions();
-            command.DisposeOutline(SelectionLoader.currentQuery);
+            command.DisposeOutline(SolutionEventArgs.currentQuery);
 
             var ctor = new QueueType();
-            ctor[SelectionLoader.previousCategory] = command;
+            ctor[SolutionEventArgs.previousCategory] = command;
 
             string filter = "";
 
@@ -304,17 +304,17 @@ namespace MivaFen.Inspector
                 && ReduceDockingPane >= PaneScopeAspectDesigner.ReduceAspect(2645774))
             {
                 var boundingClientRect = new ActivityAttribute();
-                boundingClientRect[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
-                boundingClientRect[SelectionLoader.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
-                boundingClientRect[SelectionLoader.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
+                boundingClientRect[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
+                boundingClientRect[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
+                boundingClientRect[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
 
                 var boundingClientRects = new QueueType();
                 boundingClientRects[ImageOptionsAspectDesigner.BuildDomain(654668)] = boundingClientRect;
-                ctor[SelectionLoader.filterDisposed] = boundingClientRects;
+                ctor[SolutionEventArgs.filterDisposed] = boundingClientRects;
 
                 filter = ImageOptionsAspectDesigner.BuildDomain(663013);
             }
-            configuration[SelectionLoader.dataDisposed] = ctor;
+            configuration[SolutionEventArgs.dataDisposed] = ctor;
 
             configuration.ChangePartition = new DeploymentOptions();
             CommandSettings.BuildDomain(configuration.ChangePartition, filter);
@@ -347,9 +347,9 @@ namespace MivaFen.Inspector
                 generic, ripple,
             };
 
-            configuration[SelectionLoader.address] = new QueueOptions(points);
+            configuration[SolutionEventArgs.address] = new QueueOptions(points);
             var coords = StreamOptions.HideSolution(points, timerId);
-            configuration[SelectionLoader.childTimer] = new QueueOptions(coords);
+            configuration[SolutionEventArgs.childTimer] = new QueueOptions(coords);
 
             // Path commands are emitted only when a colour is set and the line width is above the
             // threshold. Otherwise the appearance holds no stroke.
@@ -387,7 +387,7 @@ namespace MivaFen.Inspector
                         );
                 }
 
-                var vertexOptions = ViewOptions[SelectionLoader.nodeDisposed] as QueueOptions;
+                var vertexOptions = ViewOptions[SolutionEventArgs.nodeDisposed] as QueueOptions;
                 if (vertexOptions != null)
                 {
                     for (int i = PaneScopeAspectDesigner.HideSolution(2645898); i < vertexOptions.AttachAspect; i += PaneScopeAspectDesigner.HideSolution(2645962))
@@ -436,14 +436,14 @@ namespace MivaFen.Inspector
             // it is stored.
             configuration.ChangePartition = ToolbarLayout.ReplaceConnection(configuration.ChangePartition);
 
-            configuration[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+            configuration[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 
             var input = new QueueType();
-            input[SelectionLoader.firstVariable] = configuration;
+            input[SolutionEventArgs.firstVariable] = configuration;
 
             // The appearance entry and currentLog are replaced together, so both always describe
             // the same configuration.
-            ViewOptions[SelectionLoader.urlCollection] = input;
+            ViewOptions[SolutionEventArgs.urlCollection] = input;
             currentLog = new StoreOptions(configuration);
         }
 
@@ -474,7 +474,7 @@ namespace MivaFen.Inspector
         {
             base.FormatMenu(firstContainer, activeAddress);
 
-            var o = ViewOptions[SelectionLoader.nodeDisposed] as QueueOptions;
+            var o = ViewOptions[SolutionEventArgs.nodeDisposed] as QueueOptions;
             if (o != null && o.AttachAspect > PaneScopeAspectDesigner.HideSolution(2645978))
             {
                 firstContainer.WriteStartElement(ImageOptionsAspectDesigner.BuildDomain(663055));
@@ -535,7 +535,7 @@ namespace MivaFen.Inspector
                 var verticesOptions = new QueueOptions();
                 // A vertex element being present replaces the whole stored vertex list, even when
                 // its content is empty.
-                ViewOptions[SelectionLoader.nodeDisposed] = verticesOptions;
+                ViewOptions[SolutionEventArgs.nodeDisposed] = verticesOptions;
 
                 // points
                 var houseOptions = houses.ChildNodes;

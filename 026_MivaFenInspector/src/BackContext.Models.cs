@@ -14,13 +14,13 @@ namespace MivaFen.Inspector
             // The default constructor fills in an empty vertex list and placeholder bounds so that
             // the getters and the appearance builder find entries under these keys before any
             // vertices are set.
-            ViewOptions[SelectionLoader.pathID] = SelectionLoader.propStoreToken;
+            ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.propStoreToken;
 
-            ViewOptions[SelectionLoader.nodeDisposed] = new QueueOptions();
+            ViewOptions[SolutionEventArgs.nodeDisposed] = new QueueOptions();
 
-            ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(new double[] { PaneScopeAspectDesigner.ReduceAspect(2646138), PaneScopeAspectDesigner.ReduceAspect(2646150) });
+            ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(new double[] { PaneScopeAspectDesigner.ReduceAspect(2646138), PaneScopeAspectDesigner.ReduceAspect(2646150) });
 
-            ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(new double[] { PaneScopeAspectDesigner.ReduceAspect(2646166) });
+            ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(new double[] { PaneScopeAspectDesigner.ReduceAspect(2646166) });
 
             colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2646174);
             // The stroke settings object keeps a back reference to this element, and it must be
@@ -38,11 +38,11 @@ namespace MivaFen.Inspector
             : base(options)
         {
             colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2646178);
-            var lastOptions = options[SelectionLoader.activeOutput] as QueueType;
+            var lastOptions = options[SolutionEventArgs.activeOutput] as QueueType;
             // A stroke settings object is created only when the options carry stroke data.
             // Otherwise handlerList stays null, so code that reads it depends on that data being
             // present.
-            if (lastOptions != null || options[SelectionLoader.syncObjectInitialized] != null)
+            if (lastOptions != null || options[SolutionEventArgs.syncObjectInitialized] != null)
             {
                 handlerList = lastOptions != null
                     ? new VectorStack(lastOptions)

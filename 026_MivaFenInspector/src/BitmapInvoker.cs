@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
             
             // Uses the operators cached on the stream when they exist; otherwise it builds a new
             // list from the stream's data.
-            QueueOptions operators = contentOperator.SaveActivator[SelectionLoader.wrapperCount] as QueueOptions;
+            QueueOptions operators = contentOperator.SaveActivator[SolutionEventArgs.wrapperCount] as QueueOptions;
 
             if (operators == null)
             {

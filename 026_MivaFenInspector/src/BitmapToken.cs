@@ -24,21 +24,21 @@ namespace MivaFen.Inspector
             {
                 // The style is first read from this entry, then searched for along the nextOptions
                 // chain.
-                QueueType activePair = this.ViewOptions[SelectionLoader.nextOptions] as QueueType;
-                Int32 retrievedField = this.ViewOptions.DeleteXmlFile(SelectionLoader.rootFont, PaneScopeAspectDesigner.HideSolution(1640055));
+                QueueType activePair = this.ViewOptions[SolutionEventArgs.nextOptions] as QueueType;
+                Int32 retrievedField = this.ViewOptions.DeleteXmlFile(SolutionEventArgs.rootFont, PaneScopeAspectDesigner.HideSolution(1640055));
 
                 while ((retrievedField != PaneScopeAspectDesigner.HideSolution(1640067)
                         ? PaneScopeAspectDesigner.HideSolution(1640071)
                         : (activePair != null ? 1 : 0)) != 0)
                 {
                     // Each parent entry is read with the same key and the same fallback.
-                    retrievedField = activePair.DeleteXmlFile(SelectionLoader.rootFont, PaneScopeAspectDesigner.HideSolution(1640059));
+                    retrievedField = activePair.DeleteXmlFile(SolutionEventArgs.rootFont, PaneScopeAspectDesigner.HideSolution(1640059));
 
                     // Each step checks whether the entry names itself as its own parent before
                     // moving up; otherwise the search stops.
-                    if ((Object.ReferenceEquals(activePair, activePair[SelectionLoader.nextOptions]) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1640063))
+                    if ((Object.ReferenceEquals(activePair, activePair[SolutionEventArgs.nextOptions]) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1640063))
                     {
-                        activePair = activePair[SelectionLoader.nextOptions] as QueueType;
+                        activePair = activePair[SolutionEventArgs.nextOptions] as QueueType;
                         continue;
                     }
 
@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
                 if ((value == ChangeAssembly ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1640083))
                 {
                     // Stored as a number: the enum is cast to Int32 and then to Double.
-                    this.ViewOptions[SelectionLoader.rootFont] = new ConnectionLayout((Double)(Int32)value);
+                    this.ViewOptions[SolutionEventArgs.rootFont] = new ConnectionLayout((Double)(Int32)value);
                     DisableProject(PaneScopeAspectDesigner.HideSolution(1640087) != 0);
                 }
             }

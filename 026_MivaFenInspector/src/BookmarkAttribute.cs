@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
             this.GenerateForm();
 
             // Get content stream objects.
-            QueueOptions array = this.addressMap.SaveActivator[SelectionLoader.wrapperCount] as QueueOptions;
+            QueueOptions array = this.addressMap.SaveActivator[SolutionEventArgs.wrapperCount] as QueueOptions;
             // A lone stream object is wrapped in a one-element array so the loop below handles
             // single and array contents alike.
             if (array == null)
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
             {
                 contentStream = ToolbarLayout.ReplaceConnection(contentStream);
 
-                contentStreamResources = SelectionLoader.currentMessage;
+                contentStreamResources = SolutionEventArgs.currentMessage;
             }
 
             // Append new content stream operations.
@@ -116,10 +116,10 @@ namespace MivaFen.Inspector
             if (xmlFileInvoker != null)
             {
                 ImageCollection stream = new ImageCollection();
-                stream[SelectionLoader.uriAvailable] = (WindowLoader)contentStreamResources;
+                stream[SolutionEventArgs.uriAvailable] = (WindowLoader)contentStreamResources;
                 stream.ChangePartition = contentStream;
 
-                this.addressMap.SaveActivator[SelectionLoader.wrapperCount] = stream;
+                this.addressMap.SaveActivator[SolutionEventArgs.wrapperCount] = stream;
 
                 // Called after the entry is replaced, with -1, on the new content.
                 xmlFileInvoker.ReplaceServer(-1);
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
                 ImageCollection stream = this.addressMap.SaveActivator as ImageCollection;
 
                 stream.ChangePartition = contentStream;
-                this.addressMap.SaveActivator[SelectionLoader.uriAvailable] = (WindowLoader)contentStreamResources;
+                this.addressMap.SaveActivator[SolutionEventArgs.uriAvailable] = (WindowLoader)contentStreamResources;
             }
 
             // Complete the content stream operation.

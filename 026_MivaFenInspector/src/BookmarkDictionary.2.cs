@@ -2,18 +2,6 @@ namespace MivaFen.Inspector
 {
     partial class BookmarkDictionary
     {
-        static internal string[] lineAvailable;
-
-        static internal string[] activeMessage;
-
-        static internal string[] lastPropStore;
-
-        static internal string[] childVariable;
-
-        static internal string[] messageCollection;
-
-        static internal string[] activeManager;
-
         internal static string[] EditConfig(string lineAvailable)
         {
             // The result is always a new array, so a caller can change it without touching the

@@ -796,13 +796,13 @@ namespace MivaFen.Inspector
         internal override ActivityAttribute DisposeActivator()
         {
             ActivityAttribute attribute = new ActivityAttribute();
-            attribute[SelectionLoader.uriAvailable] = SelectionLoader.urlCache;
-            attribute[SelectionLoader.rootLock] = new ConnectionLayout((double) this.changeNetwork);
-            attribute[SelectionLoader.messageEnabled] = new ControlConverter(this.clearController);
-            attribute[SelectionLoader.userDataAvailable] = new ControlConverter(this.disableFramework);
+            attribute[SolutionEventArgs.uriAvailable] = SolutionEventArgs.urlCache;
+            attribute[SolutionEventArgs.rootLock] = new ConnectionLayout((double) this.changeNetwork);
+            attribute[SolutionEventArgs.messageEnabled] = new ControlConverter(this.clearController);
+            attribute[SolutionEventArgs.userDataAvailable] = new ControlConverter(this.disableFramework);
             // Cast to int so the low 32 bits are written as a signed number, e.g. 0xFFFFFFFC
             // becomes -4.
-            attribute[SelectionLoader.windowDisposed] = new ConnectionLayout((double) ((int) this.BatchBuildDeployment));
+            attribute[SolutionEventArgs.windowDisposed] = new ConnectionLayout((double) ((int) this.BatchBuildDeployment));
             return attribute;
         }
 

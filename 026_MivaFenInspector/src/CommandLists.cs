@@ -81,9 +81,9 @@ namespace MivaFen.Inspector
 				// Filter is copied into the property dictionary when it is set or when the stored
 				// entry no longer matches PreviousFilter, so an edited filter wins over the value
 				// that was parsed.
-				if ((object)m_properties[SelectionLoader.previousManager] != m_previousFilter || m_filter != null)
+				if ((object)m_properties[SolutionEventArgs.previousManager] != m_previousFilter || m_filter != null)
 				{
-					m_properties[SelectionLoader.previousManager] = m_filter;
+					m_properties[SolutionEventArgs.previousManager] = m_filter;
 				}
 
 				CommandSettings.BuildDomain(stream, ImageOptionsAspectDesigner.BuildDomain(108261));

@@ -190,12 +190,12 @@ namespace MivaFen.Inspector
 
             if (processImage != null)
             {
-                QueueOptions userData = firstContainer.DeployFile[SelectionLoader.timerHandle] as QueueOptions;
+                QueueOptions userData = firstContainer.DeployFile[SolutionEventArgs.timerHandle] as QueueOptions;
 
                 if (userData != null)
                 {
                     // The four corners of the rectangle looked up under
-                    // SelectionLoader.timerHandle are read and then normalised below, so that
+                    // SolutionEventArgs.timerHandle are read and then normalised below, so that
                     // leftX/leftY always end up as the minimum and rightX/rightY as the maximum,
                     // whatever order the file stores them in.
                     double leftX = userData.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(32304)),
@@ -228,10 +228,10 @@ namespace MivaFen.Inspector
                     double deltaX = rightX - leftX,
                         deltaY = rightY - leftY;
 
-                    QueueOptions deployProject = processImage[SelectionLoader.address] as QueueOptions;
+                    QueueOptions deployProject = processImage[SolutionEventArgs.address] as QueueOptions;
 
                     // The form is placed only when it has its own box under
-                    // SelectionLoader.address and the target width and height pass these range
+                    // SolutionEventArgs.address and the target width and height pass these range
                     // checks. In every other case nothing is drawn for this container.
                     if ((deployProject != null && deltaX != PaneScopeAspectDesigner.ReduceAspect(32320) && deltaY != PaneScopeAspectDesigner.ReduceAspect(32328) && deltaX < PaneScopeAspectDesigner.ReduceAspect(32336)) ? deltaY < PaneScopeAspectDesigner.ReduceAspect(32344) : PaneScopeAspectDesigner.HideSolution(32352) != 0)
                     {
@@ -263,10 +263,10 @@ namespace MivaFen.Inspector
                             raesBase[PaneScopeAspectDesigner.HideSolution(32436)] = tempSwap;
                         }
 
-                        // If the form has no matrix under SelectionLoader.childTimer, a default
+                        // If the form has no matrix under SolutionEventArgs.childTimer, a default
                         // ProjectLayout is used, and OrderPackage then maps the box through that
                         // default instead.
-                        QueueOptions raeBase = processImage[SelectionLoader.childTimer] as QueueOptions;
+                        QueueOptions raeBase = processImage[SolutionEventArgs.childTimer] as QueueOptions;
 
                         ProjectLayout queryImage = raeBase != null ? ResourceEventArgs.HideSolution(raeBase) : new ProjectLayout();
 
@@ -555,7 +555,7 @@ namespace MivaFen.Inspector
             possible.DeleteDisk = raeDevicePixelRatioCache;
             possible.DisposeDirectory = ImageOptionsAspectDesigner.BuildDomain(33040);
 
-            QueueOptions leftActionCount = firstContainer[SelectionLoader.address] as QueueOptions;
+            QueueOptions leftActionCount = firstContainer[SolutionEventArgs.address] as QueueOptions;
 
             if (leftActionCount != null)
             {
@@ -666,7 +666,7 @@ namespace MivaFen.Inspector
         {
             if (firstContainer.BuildDialog != null)
             {
-                QueueOptions cachedOriginBound = firstContainer.BuildDialog.ReplaceConnection.SelectProcess[SelectionLoader.address] as QueueOptions;
+                QueueOptions cachedOriginBound = firstContainer.BuildDialog.ReplaceConnection.SelectProcess[SolutionEventArgs.address] as QueueOptions;
                 double[] originBound = PackageTable.BuildDomain(cachedOriginBound);
                 ProjectLayout raeDevicePixelRatioCache = new ProjectLayout(firstContainer.DeleteDisk), queryImage = firstContainer.DeleteDisk;
 
@@ -730,17 +730,17 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Draws a pattern. A tiling or shading kind selects which provider is used, and the cell
-        /// matrix defaults unless SelectionLoader.childTimer supplies one.
+        /// matrix defaults unless SolutionEventArgs.childTimer supplies one.
         /// </summary>
         private void EditStub(QueueType firstContainer, DirectoryLoader activeAddress, bool userDataDisposed)
         {
-            int isVector = (int)firstContainer.DetachDisk(SelectionLoader.nameLength, PaneScopeAspectDesigner.ReduceAspect(32736));
+            int isVector = (int)firstContainer.DetachDisk(SolutionEventArgs.nameLength, PaneScopeAspectDesigner.ReduceAspect(32736));
 
             if (isVector == PaneScopeAspectDesigner.HideSolution(32744))
             {
                 ActionQueue behaviorBase = null;
 
-                int displayKind = (int)firstContainer.DetachDisk(SelectionLoader.childManager, PaneScopeAspectDesigner.ReduceAspect(32748));
+                int displayKind = (int)firstContainer.DetachDisk(SolutionEventArgs.childManager, PaneScopeAspectDesigner.ReduceAspect(32748));
 
                 if (displayKind == PaneScopeAspectDesigner.HideSolution(32756))
                 {
@@ -755,15 +755,15 @@ namespace MivaFen.Inspector
 
                 LineHelper updatedShape = new LineHelper();
 
-                updatedShape.IncreaseDatabase = firstContainer.DetachDisk(SelectionLoader.childUri, PaneScopeAspectDesigner.ReduceAspect(32792));
+                updatedShape.IncreaseDatabase = firstContainer.DetachDisk(SolutionEventArgs.childUri, PaneScopeAspectDesigner.ReduceAspect(32792));
 
-                updatedShape.DeployProject = firstContainer.DetachDisk(SelectionLoader.queryList, PaneScopeAspectDesigner.ReduceAspect(32800));
+                updatedShape.DeployProject = firstContainer.DetachDisk(SolutionEventArgs.queryList, PaneScopeAspectDesigner.ReduceAspect(32800));
 
                 double[] bookmarkValues = new double[PaneScopeAspectDesigner.HideSolution(32808)];
                 bookmarkValues[PaneScopeAspectDesigner.HideSolution(32812)] = PaneScopeAspectDesigner.ReduceAspect(32816);
                 bookmarkValues[PaneScopeAspectDesigner.HideSolution(32824)] = PaneScopeAspectDesigner.ReduceAspect(32828);
 
-                QueueOptions timerImage = firstContainer[SelectionLoader.childTimer] as QueueOptions;
+                QueueOptions timerImage = firstContainer[SolutionEventArgs.childTimer] as QueueOptions;
 
                 if (timerImage != null)
                 {
@@ -782,7 +782,7 @@ namespace MivaFen.Inspector
 
                 raesDeviceWrapper.DeleteDisk = new ProjectLayout(updatedShape.InsertBookmark);
 
-                QueueOptions childHandle = firstContainer[SelectionLoader.address] as QueueOptions;
+                QueueOptions childHandle = firstContainer[SolutionEventArgs.address] as QueueOptions;
 
                 if (childHandle != null)
                 {
@@ -1041,9 +1041,9 @@ namespace MivaFen.Inspector
 
             // If the font has no resources of its own, it borrows the page's resources so that the
             // glyph procedures can still resolve names.
-            if (firstContainer.GenerateImage[SelectionLoader.dataDisposed] == null)
+            if (firstContainer.GenerateImage[SolutionEventArgs.dataDisposed] == null)
             {
-                firstContainer.GenerateImage[SelectionLoader.dataDisposed] = queryHeader.SelectProcess[SelectionLoader.dataDisposed];
+                firstContainer.GenerateImage[SolutionEventArgs.dataDisposed] = queryHeader.SelectProcess[SolutionEventArgs.dataDisposed];
             }
 
             DirectoryLoader raeDevicePixelRatio = new DirectoryLoader(firstContainer);
@@ -1109,7 +1109,7 @@ namespace MivaFen.Inspector
                                                                        PaneScopeAspectDesigner.ReduceAspect(33128)
                                                                       ));
 
-                    index[SelectionLoader.address] = normalAccessor;
+                    index[SolutionEventArgs.address] = normalAccessor;
 
                     QueueOptions preRatio = new QueueOptions();
 
@@ -1119,9 +1119,9 @@ namespace MivaFen.Inspector
                     preRatio.DisposeOutline(new ConnectionLayout(deployMode.ReplaceConnection));
                     preRatio.DisposeOutline(new ConnectionLayout(deployMode.DetachControl));
                     preRatio.DisposeOutline(new ConnectionLayout(deployMode.FormatPackage));
-                    index[SelectionLoader.childTimer] = preRatio;
+                    index[SolutionEventArgs.childTimer] = preRatio;
 
-                    index[SelectionLoader.dataDisposed] = raeDevicePixelRatio.GenerateImage[SelectionLoader.dataDisposed];
+                    index[SolutionEventArgs.dataDisposed] = raeDevicePixelRatio.GenerateImage[SolutionEventArgs.dataDisposed];
 
                     DisposeActivator(index,
                         raeDevicePixelRatio,

@@ -269,7 +269,7 @@ namespace MivaFen.Inspector {
 			// the returned stream replaces it.
 			target.ChangePartition.Position = (long)PaneScopeAspectDesigner.HideSolution(1671445);
 			target.ChangePartition = ToolbarLayout.ReplaceConnection((Stream)target.ChangePartition);
-			target[SelectionLoader.uriAvailable] = (WindowLoader)SelectionLoader.currentMessage;
+			target[SolutionEventArgs.uriAvailable] = (WindowLoader)SolutionEventArgs.currentMessage;
 		}
 	}
 }

@@ -90,7 +90,7 @@ namespace MivaFen.Inspector
                 // Starts from a default flag and lets an OptionsInvoker entry in the picture
                 // dictionary override it; any other object or a missing key keeps the default.
                 bool b = PaneScopeAspectDesigner.HideSolution(2628972) != 0;
-                OptionsInvoker c = firstContainer[SelectionLoader.activeQuery] as OptionsInvoker;
+                OptionsInvoker c = firstContainer[SolutionEventArgs.activeQuery] as OptionsInvoker;
                 if (c != null)
                 {
                     b = c.DisconnectToolbar;
@@ -290,13 +290,13 @@ namespace MivaFen.Inspector
                 // The expanded path picks its channel setting from a flag in the picture
                 // dictionary, or else from the QueueType entry under a second key, and keeps the
                 // default when neither is present.
-                if (this.firstContainer[SelectionLoader.currentId] != null)
+                if (this.firstContainer[SolutionEventArgs.currentId] != null)
                 {
                     nav = (short)(this.firstContainer.ProcessImage(ImageOptionsAspectDesigner.BuildDomain(501475), PaneScopeAspectDesigner.HideSolution(2629088) != 0) ? PaneScopeAspectDesigner.HideSolution(2629096) : PaneScopeAspectDesigner.HideSolution(2629092));
                 }
                 else
                 {
-                    QueueType pageListener = this.firstContainer[SelectionLoader.variableCollection] as QueueType;
+                    QueueType pageListener = this.firstContainer[SolutionEventArgs.variableCollection] as QueueType;
                     if (pageListener != null)
                     {
                         nav = (short)(pageListener.ProcessImage(ImageOptionsAspectDesigner.BuildDomain(498956), PaneScopeAspectDesigner.HideSolution(2629100) != 0) ? PaneScopeAspectDesigner.HideSolution(2629108) : PaneScopeAspectDesigner.HideSolution(2629104));

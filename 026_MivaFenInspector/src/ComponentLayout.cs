@@ -20,11 +20,11 @@ namespace MivaFen.Inspector
         public ComponentLayout()
         {
             // Seeds a fresh layout with its defaults, because nothing has been loaded yet.
-            this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.previousUri; 
+            this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.previousUri; 
             var timerValues = new double[PaneScopeAspectDesigner.HideSolution(2649234)];
             timerValues[PaneScopeAspectDesigner.HideSolution(2649238)] = PaneScopeAspectDesigner.ReduceAspect(2649242);
             timerValues[PaneScopeAspectDesigner.HideSolution(2649250)] = PaneScopeAspectDesigner.ReduceAspect(2649254);
-            this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(timerValues);
+            this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(timerValues);
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2649262); 
         }
 
@@ -70,12 +70,12 @@ namespace MivaFen.Inspector
             get
             {
                 // If the option has never been set, the getter returns the default.
-                return this.ViewOptions.ProcessImage(SelectionLoader.idHeader, 
+                return this.ViewOptions.ProcessImage(SolutionEventArgs.idHeader, 
                                                     PaneScopeAspectDesigner.HideSolution(2649226) != 0);
             }
             set
             {
-                this.ViewOptions[SelectionLoader.idHeader] = new OptionsInvoker(value);
+                this.ViewOptions[SolutionEventArgs.idHeader] = new OptionsInvoker(value);
             }
         }
 
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void CheckAssembly()
         {
-            this.ViewOptions[SelectionLoader.nextOptions] = null;
+            this.ViewOptions[SolutionEventArgs.nextOptions] = null;
             this.sessionInstance = null;
         }
 
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
         {
             // Shares the container's options object rather than a copy of it, alongside the
             // session reference.
-            this.ViewOptions[SelectionLoader.nextOptions] = firstContainer.ViewOptions;
+            this.ViewOptions[SolutionEventArgs.nextOptions] = firstContainer.ViewOptions;
             this.sessionInstance = firstContainer;
         }
 

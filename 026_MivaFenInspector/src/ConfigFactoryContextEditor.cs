@@ -10,18 +10,8 @@ namespace MivaFen.Inspector
     /// problems are reported to a VectorTypeContextEditor sink, and the method then returns a
     /// result flag.
     /// </summary>
-    internal class ConfigFactoryContextEditor : SolutionDesignerContextEditor, LineScopeContextEditor, ProjectOptionsContextEditor
+    internal partial class ConfigFactoryContextEditor : SolutionDesignerContextEditor, LineScopeContextEditor, ProjectOptionsContextEditor
     {
-        #region Public Fields
-
-        public ActivatorServiceContextEditor kq;
-        public uint ku;
-        public BuilderInfoContextEditor ko;
-        public VectorLoaderContextEditor kp;
-        public ServerEditorContextEditor ks;
-
-        #endregion Public Fields
-
         #region Private Methods
 
         /// <summary>

@@ -10,27 +10,27 @@ namespace MivaFen.Inspector {
 			// default appearance of a new field.
 			BuildDialog(firstContainer);
 			ListConfig = (ToolbarResolver)PaneScopeAspectDesigner.HideSolution(1633639);
-			GenerateResource[SelectionLoader.wrapperHandle] = SelectionLoader.lastPath;
-			GenerateResource[SelectionLoader.childContainer] = SelectionLoader.uriLength;
-			GenerateResource[SelectionLoader.pathID] = SelectionLoader.userDataCache;
-			GenerateResource[SelectionLoader.containerPosition] = SelectionLoader.lockHeader;
-			GenerateResource[SelectionLoader.sessionLength] = SelectionLoader.propStoreInitialized;
-			GenerateResource[SelectionLoader.optionsToken] = SelectionLoader.propStoreInitialized;
+			GenerateResource[SolutionEventArgs.wrapperHandle] = SolutionEventArgs.lastPath;
+			GenerateResource[SolutionEventArgs.childContainer] = SolutionEventArgs.uriLength;
+			GenerateResource[SolutionEventArgs.pathID] = SolutionEventArgs.userDataCache;
+			GenerateResource[SolutionEventArgs.containerPosition] = SolutionEventArgs.lockHeader;
+			GenerateResource[SolutionEventArgs.sessionLength] = SolutionEventArgs.propStoreInitialized;
+			GenerateResource[SolutionEventArgs.optionsToken] = SolutionEventArgs.propStoreInitialized;
 			double[] bounds = new double[PaneScopeAspectDesigner.HideSolution(1633643)];
 			bounds[PaneScopeAspectDesigner.HideSolution(1633647)] = PaneScopeAspectDesigner.ReduceAspect(1633651);
 			bounds[PaneScopeAspectDesigner.HideSolution(1633659)] = PaneScopeAspectDesigner.ReduceAspect(1633663);
-			GenerateResource[SelectionLoader.timerHandle] = new QueueOptions(bounds);
-			GenerateResource[SelectionLoader.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633671));
-			GenerateResource[SelectionLoader.versionInitialized] = new ControlConverter(firstContainer);
+			GenerateResource[SolutionEventArgs.timerHandle] = new QueueOptions(bounds);
+			GenerateResource[SolutionEventArgs.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633671));
+			GenerateResource[SolutionEventArgs.versionInitialized] = new ControlConverter(firstContainer);
 			QueueType nested = new QueueType();
-			nested[SelectionLoader.messageDisposed] = SelectionLoader.messageDisposed;
-			nested[SelectionLoader.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633679));
-			GenerateResource[SelectionLoader.activeOutput] = nested;
+			nested[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageDisposed;
+			nested[SolutionEventArgs.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633679));
+			GenerateResource[SolutionEventArgs.activeOutput] = nested;
 			QueueType innerEntries = new QueueType();
-			innerEntries[SelectionLoader.generatorToken] = CommandStack.ViewDeployment;
+			innerEntries[SolutionEventArgs.generatorToken] = CommandStack.ViewDeployment;
 			QueueType outerEntries = new QueueType();
-			outerEntries[SelectionLoader.firstVariable] = innerEntries;
-			GenerateResource[SelectionLoader.urlCollection] = outerEntries;
+			outerEntries[SolutionEventArgs.firstVariable] = innerEntries;
+			GenerateResource[SolutionEventArgs.urlCollection] = outerEntries;
 			// This runs only after every entry is in place, because it reads the completed
 			// dictionary.
 			SearchAction = LineCollection.SplitBookmark(GenerateResource);
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector {
 			// The dictionary entry is written only when the comparison matches the expected state.
 			if ((firstContainer == SaveActivator) == (PaneScopeAspectDesigner.HideSolution(1633615) != 0)) {
 				string text = firstContainer != null ? firstContainer.ToString() : "";
-				GenerateResource[SelectionLoader.previousName] = new ImageList(text);
+				GenerateResource[SolutionEventArgs.previousName] = new ImageList(text);
 			}
 		}
 

@@ -199,7 +199,7 @@ namespace MivaFen.Inspector
                     string[] keys = dictionary.SelectProcess;
                     foreach (string key in keys)
                     {
-                        this.AddNode(node, key, new PageStack(dictionary, dictionary[key], SelectionLoader.CheckClient(key)));
+                        this.AddNode(node, key, new PageStack(dictionary, dictionary[key], SolutionEventArgs.PublishMethod(key)));
                     }
                 }
             }
@@ -222,7 +222,7 @@ namespace MivaFen.Inspector
                     string[] keys = dictionary.SelectProcess;
                     foreach (string key in keys)
                     {
-                        this.AddNode(node, key, new PageStack(dictionary, dictionary[key], SelectionLoader.CheckClient(key)));
+                        this.AddNode(node, key, new PageStack(dictionary, dictionary[key], SolutionEventArgs.PublishMethod(key)));
                     }
                 }
             }

@@ -21,12 +21,12 @@ namespace MivaFen.Inspector
             : base()
         {
 			// set default values
-			this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.activeManager;
-			this.ViewOptions[SelectionLoader.containerPosition] = SelectionLoader.lockHeader;
+			this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.activeManager;
+			this.ViewOptions[SolutionEventArgs.containerPosition] = SolutionEventArgs.lockHeader;
 			Double[] timerElement = new Double[PaneScopeAspectDesigner.HideSolution(2648206)];
 			timerElement[PaneScopeAspectDesigner.HideSolution(2648210)] = PaneScopeAspectDesigner.ReduceAspect(2648214);
 			timerElement[PaneScopeAspectDesigner.HideSolution(2648222)] = PaneScopeAspectDesigner.ReduceAspect(2648226);
-			this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(timerElement);
+			this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(timerElement);
 			this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2648234);
 		}
 
@@ -38,11 +38,11 @@ namespace MivaFen.Inspector
         internal ContextResolver(QueueType firstContainer)
             : base(firstContainer, PaneScopeAspectDesigner.HideSolution(2648238) != 0)
         {
-			QueueType mivaFenInspectorElement = this.ViewOptions[SelectionLoader.generatorAvailable] as QueueType;
+			QueueType mivaFenInspectorElement = this.ViewOptions[SolutionEventArgs.generatorAvailable] as QueueType;
 			if (mivaFenInspectorElement != null)
 				userDataToken = OutlineOptions.CleanEditor(mivaFenInspectorElement);
 
-			QueueOptions actionElement = this.ViewOptions[SelectionLoader.nextLine] as QueueOptions;
+			QueueOptions actionElement = this.ViewOptions[SolutionEventArgs.nextLine] as QueueOptions;
 			if (actionElement != null)
 			{
 				if (actionElement[PaneScopeAspectDesigner.HideSolution(2648242)] is ConnectionLayout)
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
 			}
 			else
 			{
-				ControlConverter linkElement = this.ViewOptions[SelectionLoader.nextLine] as ControlConverter;
+				ControlConverter linkElement = this.ViewOptions[SolutionEventArgs.nextLine] as ControlConverter;
 				if (linkElement != null)
 				{
 					outputPosition = new FileContext();
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
 				}
 				else
 				{
-					ImageList jumpElement = this.ViewOptions[SelectionLoader.nextLine] as ImageList;
+					ImageList jumpElement = this.ViewOptions[SolutionEventArgs.nextLine] as ImageList;
 					if (jumpElement != null)
 					{
 						outputPosition = new FileContext();
@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
 				}
 			}
 
-            QueueType numbersElement = this.ViewOptions[SelectionLoader.activeOutput] as QueueType;
+            QueueType numbersElement = this.ViewOptions[SolutionEventArgs.activeOutput] as QueueType;
             if (numbersElement != null)
             {
                 cancelCache = new VectorStack(numbersElement);
@@ -94,12 +94,12 @@ namespace MivaFen.Inspector
 					userDataToken = value;
 					if (userDataToken != null)
 					{
-						this.ViewOptions[SelectionLoader.generatorAvailable] = userDataToken.DetachControl;
-						this.ViewOptions[SelectionLoader.nextLine] = null;
+						this.ViewOptions[SolutionEventArgs.generatorAvailable] = userDataToken.DetachControl;
+						this.ViewOptions[SolutionEventArgs.nextLine] = null;
 						outputPosition = null;
 					}
 					else
-						this.ViewOptions[SelectionLoader.generatorAvailable] = null;
+						this.ViewOptions[SolutionEventArgs.generatorAvailable] = null;
 				}
 			}
 		}
@@ -118,14 +118,14 @@ namespace MivaFen.Inspector
 				{
 					outputPosition = value;
 					if (outputPosition == null)
-						this.ViewOptions[SelectionLoader.nextLine] = null;
+						this.ViewOptions[SolutionEventArgs.nextLine] = null;
 					else
 					{
 						if ((Int32)outputPosition.ToggleResource == PaneScopeAspectDesigner.HideSolution(2647602))
-							this.ViewOptions[SelectionLoader.nextLine] = (outputPosition as FileContext).DetachControl;
+							this.ViewOptions[SolutionEventArgs.nextLine] = (outputPosition as FileContext).DetachControl;
 						else
-							this.ViewOptions[SelectionLoader.nextLine] = outputPosition.Join;
-						this.ViewOptions[SelectionLoader.generatorAvailable] = null;
+							this.ViewOptions[SolutionEventArgs.nextLine] = outputPosition.Join;
+						this.ViewOptions[SolutionEventArgs.generatorAvailable] = null;
 						userDataToken = null;
 					}
 				}
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
 			{
                 // Stores a prefix followed by part of the enum member's name. Renaming members
                 // changes the stored value and how the getter matches it.
-                this.ViewOptions[SelectionLoader.containerPosition] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString().Substring(PaneScopeAspectDesigner.HideSolution(2647622), PaneScopeAspectDesigner.HideSolution(2647626)));
+                this.ViewOptions[SolutionEventArgs.containerPosition] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString().Substring(PaneScopeAspectDesigner.HideSolution(2647622), PaneScopeAspectDesigner.HideSolution(2647626)));
 			}
 		}
 
@@ -173,7 +173,7 @@ namespace MivaFen.Inspector
                 cancelCache = value;
                 if (cancelCache != null)
                 {
-                    this.ViewOptions[SelectionLoader.activeOutput] = cancelCache.OrderPackage;
+                    this.ViewOptions[SolutionEventArgs.activeOutput] = cancelCache.OrderPackage;
                     cancelCache.Publish = this;
                     this.DisableProject(PaneScopeAspectDesigner.HideSolution(2647630) != 0);
                 }
@@ -207,15 +207,15 @@ namespace MivaFen.Inspector
 				return;
 
 			ImageCollection serverPathElement = new ImageCollection();
-            serverPathElement[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-			serverPathElement[SelectionLoader.pathID] = SelectionLoader.nextUri;
-			serverPathElement[SelectionLoader.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2647638));
+            serverPathElement[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+			serverPathElement[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+			serverPathElement[SolutionEventArgs.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2647638));
 
 			QueueOptions upconvertElement = new QueueOptions();
-			upconvertElement.DisposeOutline(SelectionLoader.currentQuery);
+			upconvertElement.DisposeOutline(SolutionEventArgs.currentQuery);
 			QueueType metadataElement = new QueueType();
-			metadataElement[SelectionLoader.previousCategory] = upconvertElement;
-			serverPathElement[SelectionLoader.dataDisposed] = metadataElement;
+			metadataElement[SolutionEventArgs.previousCategory] = upconvertElement;
+			serverPathElement[SolutionEventArgs.dataDisposed] = metadataElement;
 
             DialogDictionary pageOriginElement = this.DeleteXmlFile;
             Double pageOriginElementWidth = pageOriginElement.ToggleResource;
@@ -237,12 +237,12 @@ namespace MivaFen.Inspector
 			Double[] proceedList = new Double[PaneScopeAspectDesigner.HideSolution(2647666)];
 			proceedList[PaneScopeAspectDesigner.HideSolution(2647670)] = pageOriginElementWidth;
 			proceedList[PaneScopeAspectDesigner.HideSolution(2647674)] = pageOriginElementHeight;
-			serverPathElement[SelectionLoader.address] = new QueueOptions(proceedList);
+			serverPathElement[SolutionEventArgs.address] = new QueueOptions(proceedList);
 
 			// The matrix is derived from the already swapped size and the rotation. This step has
 			// to come after the swap, or the form would be transformed by the unrotated extents.
 			Double[] mediaBoxElement = StreamOptions.HideSolution(proceedList, rotationElement);
-            serverPathElement[SelectionLoader.childTimer] = new QueueOptions(mediaBoxElement);
+            serverPathElement[SolutionEventArgs.childTimer] = new QueueOptions(mediaBoxElement);
 
             // create content stream
             serverPathElement.ChangePartition = new DeploymentOptions();
@@ -260,7 +260,7 @@ namespace MivaFen.Inspector
             }
 			else
 			{
-				QueueOptions mivaFenInspectorElement = this.ViewOptions[SelectionLoader.childName] as QueueOptions;
+				QueueOptions mivaFenInspectorElement = this.ViewOptions[SolutionEventArgs.childName] as QueueOptions;
 				if (mivaFenInspectorElement != null && mivaFenInspectorElement.AttachAspect >= PaneScopeAspectDesigner.HideSolution(2647690))
 					addinReferenceElementWidth = mivaFenInspectorElement.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(2647702));
 			}
@@ -339,12 +339,12 @@ namespace MivaFen.Inspector
             // written to ChangePartition after this line would not go through it.
             serverPathElement.ChangePartition = ToolbarLayout.ReplaceConnection(serverPathElement.ChangePartition);
 
-            serverPathElement[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+            serverPathElement[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 
             // create xobject
             QueueType frameControlElement = new QueueType();
-            frameControlElement[SelectionLoader.firstVariable] = serverPathElement;
-            this.ViewOptions[SelectionLoader.urlCollection] = frameControlElement;
+            frameControlElement[SolutionEventArgs.firstVariable] = serverPathElement;
+            this.ViewOptions[SolutionEventArgs.urlCollection] = frameControlElement;
             // The dictionary entry and currentLog are both set from the same object. Code that
             // reads either one sees the newly built appearance.
             currentLog = new StoreOptions(serverPathElement);
@@ -663,7 +663,7 @@ namespace MivaFen.Inspector
                     && firstContainer.ChildNodes[saveToRegistryElement].ChildNodes.Count > PaneScopeAspectDesigner.HideSolution(2648042))
                 {
                     WindowLoader collectionKeyElement = this.SearchDisk(firstContainer.ChildNodes[saveToRegistryElement].ChildNodes[PaneScopeAspectDesigner.HideSolution(2648050)], activeAddress);
-                    this.ViewOptions[SelectionLoader.nextLine] = collectionKeyElement;
+                    this.ViewOptions[SolutionEventArgs.nextLine] = collectionKeyElement;
                 }
 
                 if (firstContainer.ChildNodes[saveToRegistryElement].Name.Value == ImageOptionsAspectDesigner.BuildDomain(663420)
@@ -694,13 +694,13 @@ namespace MivaFen.Inspector
                     // These four names map to shared predefined instances rather than new objects.
                     // Any other name becomes a new named destination.
                     if (indexElementValue == ImageOptionsAspectDesigner.BuildDomain(663738))
-                        actionElement = SelectionLoader.managerCollection;
+                        actionElement = SolutionEventArgs.managerCollection;
                     else if (indexElementValue == ImageOptionsAspectDesigner.BuildDomain(663757))
-                        actionElement = SelectionLoader.colorInstance;
+                        actionElement = SolutionEventArgs.colorInstance;
                     else if (indexElementValue == ImageOptionsAspectDesigner.BuildDomain(663774))
-                        actionElement = SelectionLoader.lastId;
+                        actionElement = SolutionEventArgs.lastId;
                     else if (indexElementValue == ImageOptionsAspectDesigner.BuildDomain(663791))
-                        actionElement = SelectionLoader.idSet;
+                        actionElement = SolutionEventArgs.idSet;
                     else
                         actionElement = new ControlConverter(indexElementValue);
                 }
@@ -783,7 +783,7 @@ namespace MivaFen.Inspector
 					{
 						XmlNode usedOptionGetOrDefaultElement = usedUseOptionGetOrDefaultElement.ChildNodes[PaneScopeAspectDesigner.HideSolution(2648162)];
 						WindowLoader renderServerOptionGetOrDefaultElement = this.SearchDisk(usedOptionGetOrDefaultElement, activeAddress);
-						outlineProviderElement.DetachControl[SelectionLoader.nextLine] = renderServerOptionGetOrDefaultElement;
+						outlineProviderElement.DetachControl[SolutionEventArgs.nextLine] = renderServerOptionGetOrDefaultElement;
 					}
 				}
 				else if (usedUseOptionGetOrDefaultElementName == ImageOptionsAspectDesigner.BuildDomain(663536))
@@ -798,7 +798,7 @@ namespace MivaFen.Inspector
 						if (usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].Name.Value == ImageOptionsAspectDesigner.BuildDomain(663411))
 						{
 							WindowLoader networkOptionGetOrDefaultResult = this.SearchDisk(usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement], activeAddress);
-							outlineProviderElement.DetachControl[SelectionLoader.nextLine] = networkOptionGetOrDefaultResult;
+							outlineProviderElement.DetachControl[SolutionEventArgs.nextLine] = networkOptionGetOrDefaultResult;
 						}
 
 						if (usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].Name.Value == ImageOptionsAspectDesigner.BuildDomain(663573))

@@ -43,11 +43,11 @@ namespace MivaFen.Inspector
             activityQueue = new ActivityAttribute();
             // Goes first so the remaining entries land in a dictionary that already carries this
             // marker.
-            activityQueue[SelectionLoader.childContainer] = SelectionLoader.uriLength;
-            activityQueue[SelectionLoader.uri] = new ConnectionLayout(1900);
-            activityQueue[SelectionLoader.handlerDisposed] = new ControlConverter(TemplateTable.DetachControl(DateTime.Now));
-            activityQueue[SelectionLoader.categoryID] = new ControlConverter(bindingMap.ToString("N", CultureInfo.InvariantCulture));
-            activityQueue[SelectionLoader.timerHandle] = new QueueOptions(new double[] { (double)PageOrientation.Portrait, 595 });
+            activityQueue[SolutionEventArgs.childContainer] = SolutionEventArgs.uriLength;
+            activityQueue[SolutionEventArgs.uri] = new ConnectionLayout(1900);
+            activityQueue[SolutionEventArgs.handlerDisposed] = new ControlConverter(TemplateTable.DetachControl(DateTime.Now));
+            activityQueue[SolutionEventArgs.categoryID] = new ControlConverter(bindingMap.ToString("N", CultureInfo.InvariantCulture));
+            activityQueue[SolutionEventArgs.timerHandle] = new QueueOptions(new double[] { (double)PageOrientation.Portrait, 595 });
             // Page settings are kept as a separate object; they are merged into the page-area
             // entry only once a drawable area is assigned (see DisposeCondition).
             setInfo = new PackageStack(PageSize.Width, PageSize.Height, PageMargins.Left,
@@ -174,7 +174,7 @@ namespace MivaFen.Inspector
             {
                 envVariable = value;
                 RebuildProject(ConstantCache.FirstSync13, envVariable);
-                activityQueue[SelectionLoader.generatorAvailable] = null;
+                activityQueue[SolutionEventArgs.generatorAvailable] = null;
             }
         }
         /// <summary>Gets or sets a pageFrom header displayed at the top of document (report). For example, pageFrom header can be "Booking management module" or "Collection management module".</summary>
@@ -282,11 +282,11 @@ namespace MivaFen.Inspector
                 ejectMethod = value;
                 if (ejectMethod == null)
                 {
-                    ViewOptions[SelectionLoader.previousUri] = null;
+                    ViewOptions[SolutionEventArgs.previousUri] = null;
                 }
                 else
                 {
-                    ViewOptions[SelectionLoader.previousUri] = ejectMethod.ViewOptions;
+                    ViewOptions[SolutionEventArgs.previousUri] = ejectMethod.ViewOptions;
                     ejectMethod.SearchTemplate(this);
                 }
             }
@@ -313,7 +313,7 @@ namespace MivaFen.Inspector
                     throw
                         new ArgumentOutOfRangeException(
                             Messages.EditorAvailable);
-                activityQueue[SelectionLoader.previousWrapper] = new ConnectionLayout(value);
+                activityQueue[SolutionEventArgs.previousWrapper] = new ConnectionLayout(value);
                 // The attached store, if one exists, has its unit kept the same as this one.
                 if (activeWrapper != null)
                 {
@@ -327,18 +327,18 @@ namespace MivaFen.Inspector
         public string RebuildDirectory
         {
             // An absent entry reads as an empty string, never null.
-            get { return activityQueue.PrintResource(SelectionLoader.categoryID, ""); }
+            get { return activityQueue.PrintResource(SolutionEventArgs.categoryID, ""); }
             set
             {
                 // Null removes the entry and an empty string stores an empty one. Both read back
                 // as "".
                 if (value != null)
                 {
-                    activityQueue[SelectionLoader.categoryID] = new ControlConverter(value);
+                    activityQueue[SolutionEventArgs.categoryID] = new ControlConverter(value);
                 }
                 else
                 {
-                    activityQueue[SelectionLoader.categoryID] = null;
+                    activityQueue[SolutionEventArgs.categoryID] = null;
                 }
             }
         }
@@ -354,7 +354,7 @@ namespace MivaFen.Inspector
                 // untouched.
                 if (value != DetachDisk)
                 {
-                    activityQueue[SelectionLoader.wrapperCount] = new ControlConverter(value);
+                    activityQueue[SolutionEventArgs.wrapperCount] = new ControlConverter(value);
                 }
             }
         }
@@ -374,7 +374,7 @@ namespace MivaFen.Inspector
                 // Writes happen only when the value changes.
                 if (value != DisconnectStream)
                 {
-                    activityQueue[SelectionLoader.idToken] = new ControlConverter(TemplateTable.DetachControl(value));
+                    activityQueue[SolutionEventArgs.idToken] = new ControlConverter(TemplateTable.DetachControl(value));
                 }
             }
         }
@@ -392,7 +392,7 @@ namespace MivaFen.Inspector
             {
                 if (value != DetachConnection)
                 {
-                    activityQueue[SelectionLoader.parentSyncObject] =
+                    activityQueue[SolutionEventArgs.parentSyncObject] =
                         new ControlConverter(TemplateTable.DetachControl(value));
                 }
             }
@@ -487,7 +487,7 @@ namespace MivaFen.Inspector
 
                 // Every read returns a new object built from the stored rectangle. Changing a
                 // returned object does nothing until it is assigned back.
-                if (activityQueue[SelectionLoader.timerHandle] is QueueOptions se)
+                if (activityQueue[SolutionEventArgs.timerHandle] is QueueOptions se)
                 {
                     p = new DialogDictionary(se);
                 }
@@ -521,7 +521,7 @@ namespace MivaFen.Inspector
                     value.OrderPackage = value.SplitBookmark;
                     value.SplitBookmark = t;
                 }
-                activityQueue[SelectionLoader.timerHandle] = value.BuildDomain;
+                activityQueue[SolutionEventArgs.timerHandle] = value.BuildDomain;
             }
         }
 
@@ -578,13 +578,13 @@ namespace MivaFen.Inspector
                     if (activeWrapper != null)
                     {
                         QueueType n = new QueueType();
-                        n[SelectionLoader.firstVariable] = activeWrapper.SaveActivator;
-                        activityQueue[SelectionLoader.urlCollection] = n;
+                        n[SolutionEventArgs.firstVariable] = activeWrapper.SaveActivator;
+                        activityQueue[SolutionEventArgs.urlCollection] = n;
                         routerService = true;
                     }
                     else
                     {
-                        activityQueue[SelectionLoader.urlCollection] = null;
+                        activityQueue[SolutionEventArgs.urlCollection] = null;
                     }
                 }
             }
@@ -600,7 +600,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void SortLine(bool firstContainer)
         {
-            bool r = activityQueue[SelectionLoader.urlCollection] is QueueType;
+            bool r = activityQueue[SolutionEventArgs.urlCollection] is QueueType;
             if (!r || firstContainer)
             {
                 DisableProject(true);
@@ -631,7 +631,7 @@ namespace MivaFen.Inspector
         internal static ContextSite CleanBitmap(QueueType firstContainer)
         {
             ContextSite p = null;
-            string u = firstContainer.PrintResource(SelectionLoader.pathID, "");
+            string u = firstContainer.PrintResource(SolutionEventArgs.pathID, "");
             if (u == ConstantCache.SecondSyncObject)
             {
                 p = new FunctionLoader(firstContainer);
@@ -651,9 +651,9 @@ namespace MivaFen.Inspector
             else if (u == ConstantCache.SecondSyncObject1)
             {
                 string format = "";
-                if (firstContainer[SelectionLoader.namesInstance] is QueueType pqType)
+                if (firstContainer[SolutionEventArgs.namesInstance] is QueueType pqType)
                 {
-                    format = pqType.PrintResource(SelectionLoader.messageDisposed, "");
+                    format = pqType.PrintResource(SolutionEventArgs.messageDisposed, "");
                 }
 
                 if (format == ConstantCache.EightSync)
@@ -713,9 +713,9 @@ namespace MivaFen.Inspector
             else if (u == ConstantCache.FirstSync4)
             {
                 string format = "";
-                if (firstContainer[SelectionLoader.namesInstance] is QueueType pqType)
+                if (firstContainer[SolutionEventArgs.namesInstance] is QueueType pqType)
                 {
-                    format = pqType.PrintResource(SelectionLoader.messageDisposed, "");
+                    format = pqType.PrintResource(SolutionEventArgs.messageDisposed, "");
                 }
 
                 if (format == ConstantCache.EightSync)
@@ -770,11 +770,11 @@ namespace MivaFen.Inspector
                     throw new ArgumentOutOfRangeException("InitializeOrientation", Messages.ReferenceLine);
                 }
                 var attrs = firstContainer.DisconnectXmlFile;
-                ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(attrs);
+                ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(attrs);
             }
             else
             {
-                ViewOptions[SelectionLoader.syncObjectInitialized] = null;
+                ViewOptions[SolutionEventArgs.syncObjectInitialized] = null;
             }
             DisableProject(true);
         }
@@ -783,7 +783,7 @@ namespace MivaFen.Inspector
         {
             PluginResolver p = null;
 
-            if (ViewOptions[SelectionLoader.syncObjectInitialized] is QueueOptions qd)
+            if (ViewOptions[SolutionEventArgs.syncObjectInitialized] is QueueOptions qd)
             {
                 // The number of stored components selects the colour form: 1 for a single value, 3
                 // for byte components, 4 for four values. Any other count returns null.
@@ -824,10 +824,10 @@ namespace MivaFen.Inspector
         {
             // A store is created only when the referenced dictionary has an address entry.
             // ShowBookmark is then turned off on that dictionary.
-            if (activityQueue[SelectionLoader.urlCollection] is QueueType pyQueue)
+            if (activityQueue[SolutionEventArgs.urlCollection] is QueueType pyQueue)
             {
-                var y = pyQueue[SelectionLoader.firstVariable] as ImageCollection;
-                if (y != null && y[SelectionLoader.address] != null)
+                var y = pyQueue[SolutionEventArgs.firstVariable] as ImageCollection;
+                if (y != null && y[SolutionEventArgs.address] != null)
                 {
                     activeWrapper = new StoreOptions(y);
                     y.ShowBookmark = false;
@@ -839,7 +839,7 @@ namespace MivaFen.Inspector
         {
             // Fields whose entry is absent or not a dictionary keep their current value; they are
             // not reset to null.
-            if (activityQueue[SelectionLoader.keywords] is QueueType pdType)
+            if (activityQueue[SolutionEventArgs.keywords] is QueueType pdType)
             {
                 UnregisterToolbar(pdType, ConstantCache.FirstSync, ref configFunction);
                 UnregisterToolbar(pdType, ConstantCache.CheckNode, ref cacheManager);
@@ -852,7 +852,7 @@ namespace MivaFen.Inspector
             }
 
             // Applied after the keywords dictionary, so this entry wins for the footnote.
-            if (activityQueue[SelectionLoader.generatorAvailable] is QueueType ppQueue)
+            if (activityQueue[SolutionEventArgs.generatorAvailable] is QueueType ppQueue)
             {
                 envVariable = OutlineOptions.CleanEditor(ppQueue);
             }
@@ -874,25 +874,25 @@ namespace MivaFen.Inspector
         {
             if (activeAddress != null)
             {
-                QueueType s = activityQueue[SelectionLoader.keywords] as QueueType;
+                QueueType s = activityQueue[SolutionEventArgs.keywords] as QueueType;
 
                 if (s == null)
                 {
                     s = new QueueType();
-                    activityQueue[SelectionLoader.keywords] = s;
+                    activityQueue[SolutionEventArgs.keywords] = s;
                 }
 
                 s[firstContainer] = activeAddress.DetachControl;
             }
             else
             {
-                if (activityQueue[SelectionLoader.keywords] is QueueType qs)
+                if (activityQueue[SolutionEventArgs.keywords] is QueueType qs)
                 {
                     qs[firstContainer] = null;
 
                     if (qs.RemoveAction == 0)
                     {
-                        activityQueue[SelectionLoader.keywords] = null;
+                        activityQueue[SolutionEventArgs.keywords] = null;
                     }
                 }
             }
@@ -905,13 +905,13 @@ namespace MivaFen.Inspector
 
         internal void UpdateTeltanex(int firstContainer)
         {
-            if (activityQueue[SelectionLoader.urlCollection] is QueueType pdType)
+            if (activityQueue[SolutionEventArgs.urlCollection] is QueueType pdType)
             {
                 string[] changed = pdType.SelectProcess;
 
                 for (int j = 0; j < changed.Length; j += 1)
                 {
-                    ImageList r = SelectionLoader.CheckClient(changed[j]);
+                    ImageList r = SolutionEventArgs.PublishMethod(changed[j]);
 
                     if (pdType[r] is QueueType typeAspect)
                     {
@@ -960,11 +960,11 @@ namespace MivaFen.Inspector
         {
             var str = new Dictionary<QueueType, QueueType>();
 
-            string p = firstContainer.PrintResource(SelectionLoader.pathID, "");
+            string p = firstContainer.PrintResource(SolutionEventArgs.pathID, "");
 
             if (p == ConstantCache.NinthSync4)
             {
-                QueueType i = firstContainer[SelectionLoader.dataDisposed] as QueueType;
+                QueueType i = firstContainer[SolutionEventArgs.dataDisposed] as QueueType;
                 if (i != null)
                 {
                     StreamDesigner.Publish(i, str, activeAddress);
@@ -977,11 +977,11 @@ namespace MivaFen.Inspector
 
                 for (int j = 0; j < p2.Length; j += 1)
                 {
-                    pRun = SelectionLoader.CheckClient(p2[j]);
+                    pRun = SolutionEventArgs.PublishMethod(p2[j]);
 
                     if (firstContainer[pRun] is QueueType typeAspect)
                     {
-                        if (typeAspect[SelectionLoader.dataDisposed] is QueueType valueHandler)
+                        if (typeAspect[SolutionEventArgs.dataDisposed] is QueueType valueHandler)
                         {
                             StreamDesigner.Publish(valueHandler, str, activeAddress);
                         }
@@ -997,7 +997,7 @@ namespace MivaFen.Inspector
         private bool IncreaseTextFile(int firstContainer)
         {
             int i = 0;
-            if (activityQueue[SelectionLoader.uri] is ConnectionLayout po)
+            if (activityQueue[SolutionEventArgs.uri] is ConnectionLayout po)
             {
                 i = (int)po.DisconnectToolbar;
             }
@@ -1008,10 +1008,10 @@ namespace MivaFen.Inspector
         internal void ViewBitmap(int firstContainer, bool activeAddress)
         {
             // Creates the flags entry the first time a flag is set or cleared.
-            if (!(activityQueue[SelectionLoader.uri] is ConnectionLayout sb))
+            if (!(activityQueue[SolutionEventArgs.uri] is ConnectionLayout sb))
             {
                 sb = new ConnectionLayout();
-                activityQueue[SelectionLoader.uri] = sb;
+                activityQueue[SolutionEventArgs.uri] = sb;
             }
 
             int i = (int)sb.DisconnectToolbar;
@@ -1171,7 +1171,7 @@ namespace MivaFen.Inspector
 
                 if (int.TryParse(i, out p))
                 {
-                    ViewOptions[SelectionLoader.nextSyncObject] = new ConnectionLayout(p);
+                    ViewOptions[SolutionEventArgs.nextSyncObject] = new ConnectionLayout(p);
                 }
             }
 

@@ -12,8 +12,8 @@ namespace MivaFen.Inspector
         public DatabaseList()
         {
             this.firstContainer = new ActivityAttribute();
-            this.firstContainer[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.dataLength;
-            this.firstContainer[SelectionLoader.pathID] = (WindowLoader)SelectionLoader.parentLog;
+            this.firstContainer[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.dataLength;
+            this.firstContainer[SolutionEventArgs.pathID] = (WindowLoader)SolutionEventArgs.parentLog;
         }
 
         internal DatabaseList(QueueType firstContainer)
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             {
                 DomainLayout[] procSet = null;
 
-                QueueOptions array = this.firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+                QueueOptions array = this.firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
                 if (array != null)
                 {
                     procSet = new DomainLayout[array.AttachAspect];
@@ -76,19 +76,19 @@ namespace MivaFen.Inspector
                 {
                     if (value[i] == DomainLayout.Routing)
                     {
-                        procSet.DisposeOutline(SelectionLoader.nextUrl);
+                        procSet.DisposeOutline(SolutionEventArgs.nextUrl);
                     }
                     else if (value[i] == DomainLayout.Trademark)
                     {
-                        procSet.DisposeOutline(SelectionLoader.currentNames);
+                        procSet.DisposeOutline(SolutionEventArgs.currentNames);
                     }
                     else if (value[i] == DomainLayout.FontBBox)
                     {
-                        procSet.DisposeOutline(SelectionLoader.versionDisposed);
+                        procSet.DisposeOutline(SolutionEventArgs.versionDisposed);
                     }
                 }
 
-                this.firstContainer[SelectionLoader.previousFilter] = (WindowLoader)procSet;
+                this.firstContainer[SolutionEventArgs.previousFilter] = (WindowLoader)procSet;
             }
         }
 
@@ -101,7 +101,7 @@ namespace MivaFen.Inspector
             {
                 double[][] widths = null;
 
-                QueueOptions array = this.firstContainer[SelectionLoader.optionsAvailable] as QueueOptions;
+                QueueOptions array = this.firstContainer[SolutionEventArgs.optionsAvailable] as QueueOptions;
                 if (array != null)
                 {
                     widths = new double[array.AttachAspect][];
@@ -127,7 +127,7 @@ namespace MivaFen.Inspector
                 QueueOptions array = new QueueOptions();
                 // The new array is stored before it is filled; null rows are skipped, so row
                 // indexes can shift.
-                this.firstContainer[SelectionLoader.optionsAvailable] = (WindowLoader)array;
+                this.firstContainer[SolutionEventArgs.optionsAvailable] = (WindowLoader)array;
 
                 for (int i = 0; i < value.Length; ++i)
                 {

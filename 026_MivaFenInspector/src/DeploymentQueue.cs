@@ -454,9 +454,9 @@ namespace MivaFen.Inspector
 
             if(activeAddress != null)
             {
-                if(activeAddress[SelectionLoader.nameLength] != null)
+                if(activeAddress[SolutionEventArgs.nameLength] != null)
                 {
-                    var items = activeAddress[SelectionLoader.childTimer] as QueueOptions;
+                    var items = activeAddress[SolutionEventArgs.childTimer] as QueueOptions;
 
                     if(items != null)
                     {
@@ -473,7 +473,7 @@ namespace MivaFen.Inspector
                             numbers[PaneScopeAspectDesigner.HideSolution(30712)]);
                     }
 
-                    activeAddress = activeAddress[SelectionLoader.parentCategory] as QueueType;
+                    activeAddress = activeAddress[SolutionEventArgs.parentCategory] as QueueType;
                 }
 
                 if(activeAddress != null)
@@ -618,7 +618,7 @@ namespace MivaFen.Inspector
 
             if(generatorCache != null)
             {
-                var type = firstContainer.PrintResource(SelectionLoader.childContainer, string.Empty);
+                var type = firstContainer.PrintResource(SolutionEventArgs.childContainer, string.Empty);
 
                 if(type == ImageOptionsAspectDesigner.BuildDomain(14339))
                 {
@@ -626,14 +626,14 @@ namespace MivaFen.Inspector
                 }
                 else if(type == ImageOptionsAspectDesigner.BuildDomain(14348))
                 {
-                    var items = firstContainer[SelectionLoader.lineID] as QueueOptions;
+                    var items = firstContainer[SolutionEventArgs.lineID] as QueueOptions;
 
                     // A membership entry may name a single group instead of an array; it is
                     // wrapped into a one-element collection so both shapes go through the same
                     // loop.
                     if(items == null)
                     {
-                        var single = firstContainer[SelectionLoader.lineID] as QueueType;
+                        var single = firstContainer[SolutionEventArgs.lineID] as QueueType;
 
                         if(single != null)
                         {
@@ -653,7 +653,7 @@ namespace MivaFen.Inspector
 
                         // When the policy key is missing it defaults to the same name tested in
                         // the second branch, so that branch's combining rule applies.
-                        var policy = firstContainer.PrintResource(SelectionLoader.windowDisposed, ImageOptionsAspectDesigner.BuildDomain(32371));
+                        var policy = firstContainer.PrintResource(SolutionEventArgs.windowDisposed, ImageOptionsAspectDesigner.BuildDomain(32371));
 
                         // The four policies combine the member results: all true, any true, and
                         // the two negations of those. With no members, the result is only the
@@ -724,15 +724,15 @@ namespace MivaFen.Inspector
             // string, which matches neither name, so the result becomes false.
             var result = baseState == ImageOptionsAspectDesigner.BuildDomain(32427);
 
-            var contents = firstContainer[SelectionLoader.valuesEnabled] as QueueType;
+            var contents = firstContainer[SolutionEventArgs.valuesEnabled] as QueueType;
 
             if(contents != null)
             {
-                var entry = contents[SelectionLoader.previousOptions] as QueueType;
+                var entry = contents[SolutionEventArgs.previousOptions] as QueueType;
 
                 if(entry != null)
                 {
-                    var value = entry.PrintResource(SelectionLoader.firstColor, string.Empty);
+                    var value = entry.PrintResource(SolutionEventArgs.firstColor, string.Empty);
 
                     if(value == ImageOptionsAspectDesigner.BuildDomain(32427))
                     {
@@ -748,11 +748,11 @@ namespace MivaFen.Inspector
 
                 if((int)selection == PaneScopeAspectDesigner.HideSolution(31060))
                 {
-                    var usage = contents[SelectionLoader.lastPropStore] as QueueType;
+                    var usage = contents[SolutionEventArgs.lastPropStore] as QueueType;
 
                     if(usage != null)
                     {
-                        var usageValue = usage.PrintResource(SelectionLoader.messagePosition, string.Empty);
+                        var usageValue = usage.PrintResource(SolutionEventArgs.messagePosition, string.Empty);
 
                         if(usageValue == ImageOptionsAspectDesigner.BuildDomain(32427))
                         {
@@ -766,11 +766,11 @@ namespace MivaFen.Inspector
                 }
                 else if((int)selection == PaneScopeAspectDesigner.HideSolution(31064))
                 {
-                    var usage = contents[SelectionLoader.parentFilter] as QueueType;
+                    var usage = contents[SolutionEventArgs.parentFilter] as QueueType;
 
                     if(usage != null)
                     {
-                        var usageValue = usage.PrintResource(SelectionLoader.parentContainer, string.Empty);
+                        var usageValue = usage.PrintResource(SolutionEventArgs.parentContainer, string.Empty);
 
                         if(usageValue == ImageOptionsAspectDesigner.BuildDomain(32427))
                         {

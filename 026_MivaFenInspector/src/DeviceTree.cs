@@ -19,9 +19,9 @@ namespace MivaFen.Inspector
             // Defaults for a new instance. Getters fall back to their own defaults whenever a key
             // is absent, so only these three entries are seeded here.
             this.firstContainer = new ActivityAttribute();
-            this.firstContainer[SelectionLoader.pathID] = new ControlConverter("False");
-            this.firstContainer[SelectionLoader.logLength] = new ImageList("FirstLevelExpanded");
-            this.firstContainer[SelectionLoader.categoryList] = new ConnectionLayout(200);
+            this.firstContainer[SolutionEventArgs.pathID] = new ControlConverter("False");
+            this.firstContainer[SolutionEventArgs.logLength] = new ImageList("FirstLevelExpanded");
+            this.firstContainer[SolutionEventArgs.categoryList] = new ConnectionLayout(200);
         }
 
         /// <summary>
@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
                 // compares against.
                 string stringValue = value == StreamTree.Yes ? "True" : "False";
 
-                this.firstContainer[SelectionLoader.pathID] = new ImageList(stringValue);
+                this.firstContainer[SolutionEventArgs.pathID] = new ImageList(stringValue);
             }
         }
 
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
             {
                 string stringValue = value == TreeNodeToken.FirstLevelExpanded ? "FirstLevelExpanded" : "AllExpanded";
 
-                this.firstContainer[SelectionLoader.logLength] = new ImageList(stringValue);
+                this.firstContainer[SolutionEventArgs.logLength] = new ImageList(stringValue);
             }
         }
 
@@ -91,7 +91,7 @@ namespace MivaFen.Inspector
         {
             // Falls back to 200 pixels when the key is absent.
             get { return this.firstContainer.ProcessMemory("Width", 200); }
-            set { this.firstContainer[SelectionLoader.uri] = new ConnectionLayout(value); }
+            set { this.firstContainer[SolutionEventArgs.uri] = new ConnectionLayout(value); }
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
         {
             // Falls back to 20 pixels when the key is absent.
             get { return this.firstContainer.ProcessMemory("TreeLevelIndent", 20); }
-            set { this.firstContainer[SelectionLoader.firstVariable] = new ConnectionLayout(value); }
+            set { this.firstContainer[SolutionEventArgs.firstVariable] = new ConnectionLayout(value); }
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
                 {
                     value = -1;
                 }
-                this.firstContainer[SelectionLoader.categoryList] = new ConnectionLayout(value);
+                this.firstContainer[SolutionEventArgs.categoryList] = new ConnectionLayout(value);
             }
         }
 
@@ -163,11 +163,11 @@ namespace MivaFen.Inspector
                 // in the getter.
                 if (this.HideSolution == StreamTree.Yes)
                 {
-                    this.firstContainer[SelectionLoader.wrapperLength] = new ConnectionLayout(value);
+                    this.firstContainer[SolutionEventArgs.wrapperLength] = new ConnectionLayout(value);
                 }
                 else
                 {
-                    this.firstContainer[SelectionLoader.urlAvailable] = new ConnectionLayout(value);
+                    this.firstContainer[SolutionEventArgs.urlAvailable] = new ConnectionLayout(value);
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace MivaFen.Inspector
                         break;
                 }
 
-                this.firstContainer[SelectionLoader.currentWrapper] = SelectionLoader.CheckClient(enumString);
+                this.firstContainer[SolutionEventArgs.currentWrapper] = SolutionEventArgs.PublishMethod(enumString);
             }
         }
     }

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public DialogResolver() : base(new QueueOptions())
         {
-            SortActivator.DisposeOutline(SelectionLoader.currentReason);
+            SortActivator.DisposeOutline(SolutionEventArgs.currentReason);
             SortActivator.DisposeOutline(new QueueType());
 
             double[] validScalerNumbers = new double[3];
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
             {
 				double[] result = null;
 				QueueType dictionary = (SortActivator[1] as QueueType);
-                QueueOptions options = (dictionary[SelectionLoader.wrapperAvailable] as QueueOptions);
+                QueueOptions options = (dictionary[SolutionEventArgs.wrapperAvailable] as QueueOptions);
 				if (options != null)
 				{
 					result = options.UpdatePage();
@@ -76,7 +76,7 @@ namespace MivaFen.Inspector
                 }
 
                 QueueType dictionary = (SortActivator[1] as QueueType);
-                dictionary[SelectionLoader.wrapperAvailable] = new QueueOptions(value);
+                dictionary[SolutionEventArgs.wrapperAvailable] = new QueueOptions(value);
             }
         }
 
@@ -89,7 +89,7 @@ namespace MivaFen.Inspector
             {
                 double[] result = null;
                 QueueType dictionary = (SortActivator[1] as QueueType);
-                QueueOptions parameters = (dictionary[SelectionLoader.childMessage] as QueueOptions);
+                QueueOptions parameters = (dictionary[SolutionEventArgs.childMessage] as QueueOptions);
                 if (parameters != null)
                 {
                     result = parameters.UpdatePage();
@@ -108,11 +108,11 @@ namespace MivaFen.Inspector
                 QueueType dictionary = (SortActivator[1] as QueueType);
                 if (value != null)
                 {
-                    dictionary[SelectionLoader.childMessage] = new QueueOptions(value);
+                    dictionary[SolutionEventArgs.childMessage] = new QueueOptions(value);
                 }
                 else
                 {
-                    dictionary[SelectionLoader.childMessage] = null;
+                    dictionary[SolutionEventArgs.childMessage] = null;
                 }
             }
         }
@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
             set
             {
                 QueueType dictionary = (SortActivator[1] as QueueType);
-                dictionary[SelectionLoader.parentLock] = new ConnectionLayout(value);
+                dictionary[SolutionEventArgs.parentLock] = new ConnectionLayout(value);
             }
         }
 

@@ -101,7 +101,7 @@ namespace MivaFen.Inspector
 
     internal void CopyConfig()
     {
-      OutlineInfo rootReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665051)][SelectionLoader.namesList] as OutlineInfo;
+      OutlineInfo rootReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665051)][SolutionEventArgs.namesList] as OutlineInfo;
       if (rootReference == null)
       {
         throw new IconContext(ImageOptionsAspectDesigner.BuildDomain(495547));
@@ -119,10 +119,10 @@ namespace MivaFen.Inspector
 
     internal void RemoveEmulator()
     {
-      this._KeywordsDictionary = this._Catalog[SelectionLoader.keywordsHandle] as QueueType;
+      this._KeywordsDictionary = this._Catalog[SolutionEventArgs.keywordsHandle] as QueueType;
       if (this._KeywordsDictionary == null)
       {
-        OutlineInfo reference = this._Catalog[SelectionLoader.keywordsHandle] as OutlineInfo;
+        OutlineInfo reference = this._Catalog[SolutionEventArgs.keywordsHandle] as OutlineInfo;
         if (reference != null)
         {
           this._KeywordsDictionary = this.DisableAspect(reference, this._Security, PaneScopeAspectDesigner.HideSolution(1665059) != 0, "") as QueueType;
@@ -130,57 +130,57 @@ namespace MivaFen.Inspector
       }
       if (this._KeywordsDictionary != null)
       {
-        QueueType child = this._KeywordsDictionary[SelectionLoader.pathHandle] as QueueType;
+        QueueType child = this._KeywordsDictionary[SolutionEventArgs.pathHandle] as QueueType;
         if (child == null)
         {
-          OutlineInfo childReference = this._KeywordsDictionary[SelectionLoader.pathHandle] as OutlineInfo;
+          OutlineInfo childReference = this._KeywordsDictionary[SolutionEventArgs.pathHandle] as OutlineInfo;
           if (childReference != null)
           {
             child = this.DisableAspect(childReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665063) != 0, "") as QueueType;
             if (child != null)
             {
-              this._KeywordsDictionary[SelectionLoader.pathHandle] = child;
+              this._KeywordsDictionary[SolutionEventArgs.pathHandle] = child;
             }
           }
         }
         if (child != null)
         {
-          QueueOptions uriArray = child[SelectionLoader.uriSet] as QueueOptions;
+          QueueOptions uriArray = child[SolutionEventArgs.uriSet] as QueueOptions;
           if (uriArray == null)
           {
-            OutlineInfo uriReference = child[SelectionLoader.uriSet] as OutlineInfo;
+            OutlineInfo uriReference = child[SolutionEventArgs.uriSet] as OutlineInfo;
             if (uriReference != null)
             {
               uriArray = this.DisableAspect(uriReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665067) != 0, "") as QueueOptions;
               if (uriArray != null)
               {
-                child[SelectionLoader.uriSet] = uriArray;
+                child[SolutionEventArgs.uriSet] = uriArray;
               }
             }
           }
-          QueueOptions handlerArray = child[SelectionLoader.handlerToken] as QueueOptions;
+          QueueOptions handlerArray = child[SolutionEventArgs.handlerToken] as QueueOptions;
           if (handlerArray == null)
           {
-            OutlineInfo handlerReference = child[SelectionLoader.handlerToken] as OutlineInfo;
+            OutlineInfo handlerReference = child[SolutionEventArgs.handlerToken] as OutlineInfo;
             if (handlerReference != null)
             {
               handlerArray = this.DisableAspect(handlerReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665071) != 0, "") as QueueOptions;
               if (handlerArray != null)
               {
-                child[SelectionLoader.handlerToken] = handlerArray;
+                child[SolutionEventArgs.handlerToken] = handlerArray;
               }
             }
           }
-          QueueOptions parentArray = child[SelectionLoader.parentName] as QueueOptions;
+          QueueOptions parentArray = child[SolutionEventArgs.parentName] as QueueOptions;
           if (parentArray == null)
           {
-            OutlineInfo parentReference = child[SelectionLoader.parentName] as OutlineInfo;
+            OutlineInfo parentReference = child[SolutionEventArgs.parentName] as OutlineInfo;
             if (parentReference != null)
             {
               parentArray = this.DisableAspect(parentReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665075) != 0, "") as QueueOptions;
               if (parentArray != null)
               {
-                child[SelectionLoader.parentName] = parentArray;
+                child[SolutionEventArgs.parentName] = parentArray;
               }
             }
           }
@@ -190,10 +190,10 @@ namespace MivaFen.Inspector
 
     internal void ClearDomain()
     {
-      this._GeneratorDictionary = this._Catalog[SelectionLoader.nextGenerator] as QueueType;
+      this._GeneratorDictionary = this._Catalog[SolutionEventArgs.nextGenerator] as QueueType;
       if (this._GeneratorDictionary == null)
       {
-        OutlineInfo reference = this._Catalog[SelectionLoader.nextGenerator] as OutlineInfo;
+        OutlineInfo reference = this._Catalog[SolutionEventArgs.nextGenerator] as OutlineInfo;
         if (reference != null)
         {
           this._GeneratorDictionary = this.DisableAspect(reference, this._Security, PaneScopeAspectDesigner.HideSolution(1665079) != 0, "") as QueueType;
@@ -201,31 +201,31 @@ namespace MivaFen.Inspector
       }
       if (this._GeneratorDictionary != null)
       {
-        QueueType child = this._GeneratorDictionary[SelectionLoader.idAvailable] as QueueType;
+        QueueType child = this._GeneratorDictionary[SolutionEventArgs.idAvailable] as QueueType;
         if (child == null)
         {
-          OutlineInfo childReference = this._GeneratorDictionary[SelectionLoader.idAvailable] as OutlineInfo;
+          OutlineInfo childReference = this._GeneratorDictionary[SolutionEventArgs.idAvailable] as OutlineInfo;
           if (childReference != null)
           {
             child = this.DisableAspect(childReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665083) != 0, "") as QueueType;
             if (child != null)
             {
-              this._GeneratorDictionary[SelectionLoader.idAvailable] = child;
+              this._GeneratorDictionary[SolutionEventArgs.idAvailable] = child;
             }
           }
         }
         if (child != null)
         {
-          QueueType session = child[SelectionLoader.sessionCache] as QueueType;
+          QueueType session = child[SolutionEventArgs.sessionCache] as QueueType;
           if (session == null)
           {
-            OutlineInfo sessionReference = child[SelectionLoader.sessionCache] as OutlineInfo;
+            OutlineInfo sessionReference = child[SolutionEventArgs.sessionCache] as OutlineInfo;
             if (sessionReference != null)
             {
               session = this.DisableAspect(sessionReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665087) != 0, "") as QueueType;
               if (session != null)
               {
-                child[SelectionLoader.sessionCache] = session;
+                child[SolutionEventArgs.sessionCache] = session;
               }
             }
           }
@@ -239,7 +239,7 @@ namespace MivaFen.Inspector
 
     internal void Allocate()
     {
-      OutlineInfo infoReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665099)][SelectionLoader.uriInitialized] as OutlineInfo;
+      OutlineInfo infoReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665099)][SolutionEventArgs.uriInitialized] as OutlineInfo;
       if (infoReference != null)
       {
         this._InfoDictionary = this.DisableAspect(infoReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665103) != 0, "") as ActivityAttribute;
@@ -248,7 +248,7 @@ namespace MivaFen.Inspector
 
     internal void NavigateDevice()
     {
-      QueueType pages = this._Catalog[SelectionLoader.@lock] as QueueType;
+      QueueType pages = this._Catalog[SolutionEventArgs.@lock] as QueueType;
       this.LoadPageNodes(pages);
       this._Pages.Clear();
       this.AllocatePane(pages);
@@ -256,7 +256,7 @@ namespace MivaFen.Inspector
 
     internal QueueType SearchConnection()
     {
-      OutlineInfo pagesReference = this._Catalog[SelectionLoader.@lock] as OutlineInfo;
+      OutlineInfo pagesReference = this._Catalog[SolutionEventArgs.@lock] as OutlineInfo;
       if (pagesReference == null)
       {
         throw new IconContext(ImageOptionsAspectDesigner.BuildDomain(495695));
@@ -277,11 +277,11 @@ namespace MivaFen.Inspector
       {
         pages = value as ActivityAttribute;
       }
-      this._Catalog[SelectionLoader.@lock] = pages;
-      if ((pages[SelectionLoader.currentColor] == null ? PaneScopeAspectDesigner.HideSolution(1665139) : ((int)pages[SelectionLoader.currentColor].CopyAssembly == PaneScopeAspectDesigner.HideSolution(1665135) ? 1 : 0)) != 0)
+      this._Catalog[SolutionEventArgs.@lock] = pages;
+      if ((pages[SolutionEventArgs.currentColor] == null ? PaneScopeAspectDesigner.HideSolution(1665139) : ((int)pages[SolutionEventArgs.currentColor].CopyAssembly == PaneScopeAspectDesigner.HideSolution(1665135) ? 1 : 0)) != 0)
       {
-        WindowLoader count = this.DisableAspect(pages[SelectionLoader.currentColor] as OutlineInfo, this._Security, PaneScopeAspectDesigner.HideSolution(1665143) != 0, "");
-        pages[SelectionLoader.currentColor] = count;
+        WindowLoader count = this.DisableAspect(pages[SolutionEventArgs.currentColor] as OutlineInfo, this._Security, PaneScopeAspectDesigner.HideSolution(1665143) != 0, "");
+        pages[SolutionEventArgs.currentColor] = count;
       }
       this._PageCount = pages.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(2103), PaneScopeAspectDesigner.HideSolution(1665147));
       return pages;
@@ -292,10 +292,10 @@ namespace MivaFen.Inspector
       if (node[ImageOptionsAspectDesigner.BuildDomain(495855)] == null)
       {
         node[ImageOptionsAspectDesigner.BuildDomain(495855)] = CommandStack.ViewDeployment;
-        QueueOptions kids = node[SelectionLoader.userDataLength] as QueueOptions;
+        QueueOptions kids = node[SolutionEventArgs.userDataLength] as QueueOptions;
         if (kids == null)
         {
-          OutlineInfo kidsReference = node[SelectionLoader.userDataLength] as OutlineInfo;
+          OutlineInfo kidsReference = node[SolutionEventArgs.userDataLength] as OutlineInfo;
           if (kidsReference != null)
           {
             kids = this.DisableAspect(kidsReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665151) != 0, "") as QueueOptions;
@@ -349,19 +349,19 @@ namespace MivaFen.Inspector
       {
         bool modified = PaneScopeAspectDesigner.HideSolution(1665191) != 0;
         node[ImageOptionsAspectDesigner.BuildDomain(495855)] = CommandStack.ViewDeployment;
-        QueueOptions kids = node[SelectionLoader.userDataLength] as QueueOptions;
+        QueueOptions kids = node[SolutionEventArgs.userDataLength] as QueueOptions;
         if (kids == null)
         {
-          OutlineInfo kidsReference = node[SelectionLoader.userDataLength] as OutlineInfo;
+          OutlineInfo kidsReference = node[SolutionEventArgs.userDataLength] as OutlineInfo;
           if (kidsReference != null)
           {
             kids = this.DisableAspect(kidsReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665195) != 0, "") as QueueOptions;
           }
         }
-        OutlineInfo parentReference = node[SelectionLoader.nextOptions] as OutlineInfo;
+        OutlineInfo parentReference = node[SolutionEventArgs.nextOptions] as OutlineInfo;
         if (parentReference != null)
         {
-          node[SelectionLoader.nextOptions] = this.DisableAspect(parentReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665199) != 0, "");
+          node[SolutionEventArgs.nextOptions] = this.DisableAspect(parentReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665199) != 0, "");
         }
         if (kids != null)
         {
@@ -388,16 +388,16 @@ namespace MivaFen.Inspector
               QueueType next = node;
               for (QueueType ancestor = node; ancestor != null; ancestor = next)
               {
-                int count = ancestor.DeleteXmlFile(SelectionLoader.currentColor, PaneScopeAspectDesigner.HideSolution(1665215));
+                int count = ancestor.DeleteXmlFile(SolutionEventArgs.currentColor, PaneScopeAspectDesigner.HideSolution(1665215));
                 if ((uint)count > (uint)PaneScopeAspectDesigner.HideSolution(1665219))
                 {
                   count -= PaneScopeAspectDesigner.HideSolution(1665223);
-                  ancestor[SelectionLoader.currentColor] = new ConnectionLayout((double)count);
+                  ancestor[SolutionEventArgs.currentColor] = new ConnectionLayout((double)count);
                 }
-                next = ancestor[SelectionLoader.nextOptions] as QueueType;
+                next = ancestor[SolutionEventArgs.nextOptions] as QueueType;
                 if (next == null)
                 {
-                  OutlineInfo nextReference = ancestor[SelectionLoader.nextOptions] as OutlineInfo;
+                  OutlineInfo nextReference = ancestor[SolutionEventArgs.nextOptions] as OutlineInfo;
                   if (nextReference != null)
                   {
                     next = this.DisableAspect(nextReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665227) != 0, "") as QueueType;
@@ -414,10 +414,10 @@ namespace MivaFen.Inspector
           if (page == null)
           {
             page = new ActivityAttribute(node);
-            ActivityAttribute parent = page[SelectionLoader.nextOptions] as ActivityAttribute;
+            ActivityAttribute parent = page[SolutionEventArgs.nextOptions] as ActivityAttribute;
             if (parent != null)
             {
-              QueueOptions siblings = parent[SelectionLoader.userDataLength] as QueueOptions;
+              QueueOptions siblings = parent[SolutionEventArgs.userDataLength] as QueueOptions;
               if (siblings != null)
               {
                 int index = siblings.SortConfig(node);
@@ -443,7 +443,7 @@ namespace MivaFen.Inspector
 
     internal void SortActivator()
     {
-      QueueType pages = this._Catalog[SelectionLoader.@lock] as QueueType;
+      QueueType pages = this._Catalog[SolutionEventArgs.@lock] as QueueType;
       this.ResolvePageTree(pages);
     }
 
@@ -452,10 +452,10 @@ namespace MivaFen.Inspector
       if (node[ImageOptionsAspectDesigner.BuildDomain(495855)] == null)
       {
         node[ImageOptionsAspectDesigner.BuildDomain(495855)] = CommandStack.ViewDeployment;
-        QueueOptions kids = node[SelectionLoader.userDataLength] as QueueOptions;
+        QueueOptions kids = node[SolutionEventArgs.userDataLength] as QueueOptions;
         if (kids == null)
         {
-          OutlineInfo kidsReference = node[SelectionLoader.userDataLength] as OutlineInfo;
+          OutlineInfo kidsReference = node[SolutionEventArgs.userDataLength] as OutlineInfo;
           if (kidsReference != null)
           {
             kids = this.DisableAspect(kidsReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665251) != 0, "") as QueueOptions;
@@ -518,14 +518,14 @@ namespace MivaFen.Inspector
             }
             if (readData != 0)
             {
-              OutlineInfo lengthReference = stream[SelectionLoader.rootLock] as OutlineInfo;
+              OutlineInfo lengthReference = stream[SolutionEventArgs.rootLock] as OutlineInfo;
               if (lengthReference != null)
               {
                 ConnectionLayout length = this.DisableAspect(lengthReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665311) != 0, "") as ConnectionLayout;
                 if (length == null)
                 {
-                  int first = stream.DeleteXmlFile(SelectionLoader.generatorList, PaneScopeAspectDesigner.HideSolution(1665315));
-                  int second = stream.DeleteXmlFile(SelectionLoader.managerList, PaneScopeAspectDesigner.HideSolution(1665319));
+                  int first = stream.DeleteXmlFile(SolutionEventArgs.generatorList, PaneScopeAspectDesigner.HideSolution(1665315));
+                  int second = stream.DeleteXmlFile(SolutionEventArgs.managerList, PaneScopeAspectDesigner.HideSolution(1665319));
                   length = new ConnectionLayout((double)(first * second * PaneScopeAspectDesigner.HideSolution(1665323)));
                 }
                 this._Input.Seek(stream.DeleteResource, (SeekOrigin)PaneScopeAspectDesigner.HideSolution(1665327));
@@ -580,7 +580,7 @@ namespace MivaFen.Inspector
             {
               if (objectStream.ChangePartition == null)
               {
-                OutlineInfo lengthReference = objectStream[SelectionLoader.rootLock] as OutlineInfo;
+                OutlineInfo lengthReference = objectStream[SolutionEventArgs.rootLock] as OutlineInfo;
                 if (lengthReference != null)
                 {
                   ConnectionLayout length = this.DisableAspect(lengthReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665399) != 0, "") as ConnectionLayout;
@@ -615,14 +615,14 @@ namespace MivaFen.Inspector
         ImageCollection stream = pair.Value;
         string filter = stream.PrintResource(ImageOptionsAspectDesigner.BuildDomain(1979), "");
         ConnectionLayout length = null;
-        OutlineInfo lengthReference = stream[SelectionLoader.rootLock] as OutlineInfo;
+        OutlineInfo lengthReference = stream[SolutionEventArgs.rootLock] as OutlineInfo;
         if (lengthReference != null)
         {
           length = this.DisableAspect(lengthReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665415) != 0, "") as ConnectionLayout;
         }
         else
         {
-          length = stream[SelectionLoader.rootLock] as ConnectionLayout;
+          length = stream[SolutionEventArgs.rootLock] as ConnectionLayout;
         }
         if (length == null)
         {
@@ -731,16 +731,16 @@ namespace MivaFen.Inspector
       WindowLoader value = owner[key];
       if (value == null)
       {
-        QueueType names = owner[SelectionLoader.previousFilter] as QueueType;
+        QueueType names = owner[SolutionEventArgs.previousFilter] as QueueType;
         if (names == null)
         {
-          OutlineInfo namesReference = this._Catalog[SelectionLoader.previousFilter] as OutlineInfo;
+          OutlineInfo namesReference = this._Catalog[SolutionEventArgs.previousFilter] as OutlineInfo;
           if (namesReference != null)
           {
             names = this.DisableAspect(namesReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665549) != 0, "") as QueueType;
             if (names != null)
             {
-              this._Catalog[SelectionLoader.previousFilter] = names;
+              this._Catalog[SolutionEventArgs.previousFilter] = names;
             }
           }
         }
@@ -775,11 +775,11 @@ namespace MivaFen.Inspector
 
     internal QueueType GenerateResource()
     {
-      this.LoadPageNodes(this._Catalog[SelectionLoader.@lock] as QueueType);
-      QueueType value = this._Catalog[SelectionLoader.nextCategory] as QueueType;
+      this.LoadPageNodes(this._Catalog[SolutionEventArgs.@lock] as QueueType);
+      QueueType value = this._Catalog[SolutionEventArgs.nextCategory] as QueueType;
       if (value == null)
       {
-        OutlineInfo reference = this._Catalog[SelectionLoader.nextCategory] as OutlineInfo;
+        OutlineInfo reference = this._Catalog[SolutionEventArgs.nextCategory] as OutlineInfo;
         if (reference != null)
         {
           value = this.DisableAspect(reference, this._Security, PaneScopeAspectDesigner.HideSolution(1665589) != 0, "") as QueueType;
@@ -794,25 +794,25 @@ namespace MivaFen.Inspector
 
     internal void SearchAction()
     {
-      QueueType names = this._Catalog[SelectionLoader.previousFilter] as QueueType;
+      QueueType names = this._Catalog[SolutionEventArgs.previousFilter] as QueueType;
       if (names == null)
       {
-        OutlineInfo namesReference = this._Catalog[SelectionLoader.previousFilter] as OutlineInfo;
+        OutlineInfo namesReference = this._Catalog[SolutionEventArgs.previousFilter] as OutlineInfo;
         if (namesReference != null)
         {
           names = this.DisableAspect(namesReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665601) != 0, "") as QueueType;
           if (names != null)
           {
-            this._Catalog[SelectionLoader.previousFilter] = names;
+            this._Catalog[SolutionEventArgs.previousFilter] = names;
           }
         }
       }
       if (names != null)
       {
-        QueueType tree = names[SelectionLoader.previousWindow] as QueueType;
+        QueueType tree = names[SolutionEventArgs.previousWindow] as QueueType;
         if (tree == null)
         {
-          OutlineInfo treeReference = names[SelectionLoader.previousWindow] as OutlineInfo;
+          OutlineInfo treeReference = names[SolutionEventArgs.previousWindow] as OutlineInfo;
           if (treeReference != null)
           {
             tree = this.DisableAspect(treeReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665605) != 0, "") as QueueType;
@@ -820,7 +820,7 @@ namespace MivaFen.Inspector
         }
         if (tree != null)
         {
-          names[SelectionLoader.previousWindow] = tree;
+          names[SolutionEventArgs.previousWindow] = tree;
           this.ReplaceActivity(tree, PaneScopeAspectDesigner.HideSolution(1665609) != 0, PaneScopeAspectDesigner.HideSolution(1665613) != 0);
         }
       }
@@ -828,25 +828,25 @@ namespace MivaFen.Inspector
 
     internal void QuoteView(bool resolveAll)
     {
-      QueueType names = this._Catalog[SelectionLoader.previousFilter] as QueueType;
+      QueueType names = this._Catalog[SolutionEventArgs.previousFilter] as QueueType;
       if (names == null)
       {
-        OutlineInfo namesReference = this._Catalog[SelectionLoader.previousFilter] as OutlineInfo;
+        OutlineInfo namesReference = this._Catalog[SolutionEventArgs.previousFilter] as OutlineInfo;
         if (namesReference != null)
         {
           names = this.DisableAspect(namesReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665617) != 0, "") as QueueType;
           if (names != null)
           {
-            this._Catalog[SelectionLoader.previousFilter] = names;
+            this._Catalog[SolutionEventArgs.previousFilter] = names;
           }
         }
       }
       if (names != null)
       {
-        QueueType tree = names[SelectionLoader.lineDisposed] as QueueType;
+        QueueType tree = names[SolutionEventArgs.lineDisposed] as QueueType;
         if (tree == null)
         {
-          OutlineInfo treeReference = names[SelectionLoader.lineDisposed] as OutlineInfo;
+          OutlineInfo treeReference = names[SolutionEventArgs.lineDisposed] as OutlineInfo;
           if (treeReference != null)
           {
             tree = this.DisableAspect(treeReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665621) != 0, "") as QueueType;
@@ -854,7 +854,7 @@ namespace MivaFen.Inspector
         }
         if (tree != null)
         {
-          names[SelectionLoader.lineDisposed] = tree;
+          names[SolutionEventArgs.lineDisposed] = tree;
           this.ReplaceActivity(tree, PaneScopeAspectDesigner.HideSolution(1665625) != 0, resolveAll);
         }
       }
@@ -862,25 +862,25 @@ namespace MivaFen.Inspector
 
     internal void DisposeActivator()
     {
-      QueueType names = this._Catalog[SelectionLoader.previousFilter] as QueueType;
+      QueueType names = this._Catalog[SolutionEventArgs.previousFilter] as QueueType;
       if (names == null)
       {
-        OutlineInfo namesReference = this._Catalog[SelectionLoader.previousFilter] as OutlineInfo;
+        OutlineInfo namesReference = this._Catalog[SolutionEventArgs.previousFilter] as OutlineInfo;
         if (namesReference != null)
         {
           names = this.DisableAspect(namesReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665629) != 0, "") as QueueType;
           if (names != null)
           {
-            this._Catalog[SelectionLoader.previousFilter] = names;
+            this._Catalog[SolutionEventArgs.previousFilter] = names;
           }
         }
       }
       if (names != null)
       {
-        QueueType tree = names[SelectionLoader.pathCollection] as QueueType;
+        QueueType tree = names[SolutionEventArgs.pathCollection] as QueueType;
         if (tree == null)
         {
-          OutlineInfo treeReference = names[SelectionLoader.pathCollection] as OutlineInfo;
+          OutlineInfo treeReference = names[SolutionEventArgs.pathCollection] as OutlineInfo;
           if (treeReference != null)
           {
             tree = this.DisableAspect(treeReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665633) != 0, "") as QueueType;
@@ -888,7 +888,7 @@ namespace MivaFen.Inspector
         }
         if (tree != null)
         {
-          names[SelectionLoader.pathCollection] = tree;
+          names[SolutionEventArgs.pathCollection] = tree;
           this.ReplaceActivity(tree, PaneScopeAspectDesigner.HideSolution(1665637) != 0, PaneScopeAspectDesigner.HideSolution(1665641) != 0);
         }
       }
@@ -909,14 +909,14 @@ namespace MivaFen.Inspector
         {
           if (resolveList)
           {
-            this.ReplaceActivity(page[SelectionLoader.urlHeader], PaneScopeAspectDesigner.HideSolution(1665661) != 0, PaneScopeAspectDesigner.HideSolution(1665665) != 0);
+            this.ReplaceActivity(page[SolutionEventArgs.urlHeader], PaneScopeAspectDesigner.HideSolution(1665661) != 0, PaneScopeAspectDesigner.HideSolution(1665665) != 0);
           }
         }
         else if (key == ImageOptionsAspectDesigner.BuildDomain(495930))
         {
           if (resolveEntry)
           {
-            WindowLoader value = page[SelectionLoader.wrapperCount];
+            WindowLoader value = page[SolutionEventArgs.wrapperCount];
             if ((int)value.CopyAssembly == PaneScopeAspectDesigner.HideSolution(1665669))
             {
               OutlineInfo reference = value as OutlineInfo;
@@ -927,56 +927,56 @@ namespace MivaFen.Inspector
                 this._Entries[number].Join = null;
                 QueueOptions array = new QueueOptions();
                 array.DisposeOutline(reference);
-                page[SelectionLoader.wrapperCount] = array;
+                page[SolutionEventArgs.wrapperCount] = array;
               }
               else if ((int)value.CopyAssembly == PaneScopeAspectDesigner.HideSolution(1665681))
               {
                 this._Entries[number].Join = null;
-                page[SelectionLoader.wrapperCount] = value;
+                page[SolutionEventArgs.wrapperCount] = value;
               }
             }
           }
         }
         else if (key == ImageOptionsAspectDesigner.BuildDomain(495949))
         {
-          WindowLoader value = page[SelectionLoader.dataDisposed];
+          WindowLoader value = page[SolutionEventArgs.dataDisposed];
           if ((int)value.CopyAssembly == PaneScopeAspectDesigner.HideSolution(1665685))
           {
             value = this.DisableAspect(value as OutlineInfo, this._Security, PaneScopeAspectDesigner.HideSolution(1665689) != 0, "");
           }
           if (value != null)
           {
-            page[SelectionLoader.dataDisposed] = value;
+            page[SolutionEventArgs.dataDisposed] = value;
             QueueType resources = value as QueueType;
-            OutlineInfo sessionReference = resources[SelectionLoader.sessionCache] as OutlineInfo;
+            OutlineInfo sessionReference = resources[SolutionEventArgs.sessionCache] as OutlineInfo;
             if (sessionReference != null)
             {
-              resources[SelectionLoader.sessionCache] = this.DisableAspect(sessionReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665693) != 0, "");
+              resources[SolutionEventArgs.sessionCache] = this.DisableAspect(sessionReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665693) != 0, "");
             }
-            OutlineInfo variableReference = resources[SelectionLoader.activeVariable] as OutlineInfo;
+            OutlineInfo variableReference = resources[SolutionEventArgs.activeVariable] as OutlineInfo;
             if (variableReference != null)
             {
-              resources[SelectionLoader.activeVariable] = this.DisableAspect(variableReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665697) != 0, "");
+              resources[SolutionEventArgs.activeVariable] = this.DisableAspect(variableReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665697) != 0, "");
             }
-            OutlineInfo managerReference = resources[SelectionLoader.previousManager] as OutlineInfo;
+            OutlineInfo managerReference = resources[SolutionEventArgs.previousManager] as OutlineInfo;
             if (managerReference != null)
             {
-              resources[SelectionLoader.previousManager] = this.DisableAspect(managerReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665701) != 0, "");
+              resources[SolutionEventArgs.previousManager] = this.DisableAspect(managerReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665701) != 0, "");
             }
-            OutlineInfo cancelReference = resources[SelectionLoader.cancelInstance] as OutlineInfo;
+            OutlineInfo cancelReference = resources[SolutionEventArgs.cancelInstance] as OutlineInfo;
             if (cancelReference != null)
             {
-              resources[SelectionLoader.cancelInstance] = this.DisableAspect(cancelReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665705) != 0, "");
+              resources[SolutionEventArgs.cancelInstance] = this.DisableAspect(cancelReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665705) != 0, "");
             }
-            OutlineInfo categoryReference = resources[SelectionLoader.parentCategory] as OutlineInfo;
+            OutlineInfo categoryReference = resources[SolutionEventArgs.parentCategory] as OutlineInfo;
             if (categoryReference != null)
             {
-              resources[SelectionLoader.parentCategory] = this.DisableAspect(categoryReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665709) != 0, "");
+              resources[SolutionEventArgs.parentCategory] = this.DisableAspect(categoryReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665709) != 0, "");
             }
-            OutlineInfo handlerReference = resources[SelectionLoader.handlerInstance] as OutlineInfo;
+            OutlineInfo handlerReference = resources[SolutionEventArgs.handlerInstance] as OutlineInfo;
             if (handlerReference != null)
             {
-              resources[SelectionLoader.handlerInstance] = this.DisableAspect(handlerReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665713) != 0, "");
+              resources[SolutionEventArgs.handlerInstance] = this.DisableAspect(handlerReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665713) != 0, "");
             }
             resources.ShowBookmark = PaneScopeAspectDesigner.HideSolution(1665717) != 0;
           }
@@ -1029,7 +1029,7 @@ namespace MivaFen.Inspector
           page = ActivityConverter.AddProcess(page);
           (page as ActivityAttribute).FormatMenu = number;
           this.ReplaceActivity(page, PaneScopeAspectDesigner.HideSolution(1665757) != 0, PaneScopeAspectDesigner.HideSolution(1665761) != 0);
-          QueueOptions annotations = page[SelectionLoader.urlHeader] as QueueOptions;
+          QueueOptions annotations = page[SolutionEventArgs.urlHeader] as QueueOptions;
           if (annotations != null)
           {
             QueueOptions copiedAnnotations = new QueueOptions();
@@ -1037,14 +1037,14 @@ namespace MivaFen.Inspector
             {
               copiedAnnotations.DisposeOutline(annotations[j]);
             }
-            page[SelectionLoader.urlHeader] = copiedAnnotations;
+            page[SolutionEventArgs.urlHeader] = copiedAnnotations;
           }
         }
-        this.InheritArray(page, SelectionLoader.lockList);
-        this.InheritArray(page, SelectionLoader.lastOptions);
-        this.InheritArray(page, SelectionLoader.childSession);
-        this.InheritArray(page, SelectionLoader.syncObjectAvailable);
-        this.InheritArray(page, SelectionLoader.nodeInstance);
+        this.InheritArray(page, SolutionEventArgs.lockList);
+        this.InheritArray(page, SolutionEventArgs.lastOptions);
+        this.InheritArray(page, SolutionEventArgs.childSession);
+        this.InheritArray(page, SolutionEventArgs.syncObjectAvailable);
+        this.InheritArray(page, SolutionEventArgs.nodeInstance);
         this.InheritNumber(page);
         result[i] = page;
       }
@@ -1057,9 +1057,9 @@ namespace MivaFen.Inspector
       if (page[key] == null)
       {
         QueueOptions inherited = null;
-        if (page[SelectionLoader.nextOptions] != null)
+        if (page[SolutionEventArgs.nextOptions] != null)
         {
-          OutlineInfo parentReference = page[SelectionLoader.nextOptions] as OutlineInfo;
+          OutlineInfo parentReference = page[SolutionEventArgs.nextOptions] as OutlineInfo;
           while (parentReference != null)
           {
             AssistantScope entry = this.CheckDisk[parentReference.ListReference];
@@ -1077,9 +1077,9 @@ namespace MivaFen.Inspector
             {
               break;
             }
-            parentReference = parent[SelectionLoader.nextOptions] as OutlineInfo;
+            parentReference = parent[SolutionEventArgs.nextOptions] as OutlineInfo;
           }
-          QueueType ancestor = page[SelectionLoader.nextOptions] as QueueType;
+          QueueType ancestor = page[SolutionEventArgs.nextOptions] as QueueType;
           while (ancestor != null)
           {
             inherited = ancestor[key] as QueueOptions;
@@ -1104,7 +1104,7 @@ namespace MivaFen.Inspector
             {
               break;
             }
-            ancestor = ancestor[SelectionLoader.nextOptions] as QueueType;
+            ancestor = ancestor[SolutionEventArgs.nextOptions] as QueueType;
           }
         }
         if (inherited != null)
@@ -1116,12 +1116,12 @@ namespace MivaFen.Inspector
 
     private void InheritNumber(QueueType page)
     {
-      if (page[SelectionLoader.previousWrapper] == null)
+      if (page[SolutionEventArgs.previousWrapper] == null)
       {
         ConnectionLayout inherited = null;
-        if (page[SelectionLoader.nextOptions] != null)
+        if (page[SolutionEventArgs.nextOptions] != null)
         {
-          OutlineInfo parentReference = page[SelectionLoader.nextOptions] as OutlineInfo;
+          OutlineInfo parentReference = page[SolutionEventArgs.nextOptions] as OutlineInfo;
           while (parentReference != null)
           {
             AssistantScope entry = this.CheckDisk[parentReference.ListReference];
@@ -1134,20 +1134,20 @@ namespace MivaFen.Inspector
             {
               break;
             }
-            inherited = parent[SelectionLoader.previousWrapper] as ConnectionLayout;
+            inherited = parent[SolutionEventArgs.previousWrapper] as ConnectionLayout;
             if (inherited != null)
             {
               break;
             }
-            parentReference = parent[SelectionLoader.nextOptions] as OutlineInfo;
+            parentReference = parent[SolutionEventArgs.nextOptions] as OutlineInfo;
           }
-          QueueType ancestor = page[SelectionLoader.nextOptions] as QueueType;
+          QueueType ancestor = page[SolutionEventArgs.nextOptions] as QueueType;
           while (ancestor != null)
           {
-            inherited = ancestor[SelectionLoader.previousWrapper] as ConnectionLayout;
+            inherited = ancestor[SolutionEventArgs.previousWrapper] as ConnectionLayout;
             if (inherited == null)
             {
-              OutlineInfo valueReference = ancestor[SelectionLoader.previousWrapper] as OutlineInfo;
+              OutlineInfo valueReference = ancestor[SolutionEventArgs.previousWrapper] as OutlineInfo;
               if (valueReference != null)
               {
                 AssistantScope entry = this.CheckDisk[valueReference.ListReference];
@@ -1166,12 +1166,12 @@ namespace MivaFen.Inspector
             {
               break;
             }
-            ancestor = ancestor[SelectionLoader.nextOptions] as QueueType;
+            ancestor = ancestor[SolutionEventArgs.nextOptions] as QueueType;
           }
         }
         if (inherited != null)
         {
-          page[SelectionLoader.previousWrapper] = inherited;
+          page[SolutionEventArgs.previousWrapper] = inherited;
         }
       }
     }
@@ -1179,9 +1179,9 @@ namespace MivaFen.Inspector
     private void InheritResources(QueueType page)
     {
       QueueType inherited = null;
-      if (page[SelectionLoader.nextOptions] != null)
+      if (page[SolutionEventArgs.nextOptions] != null)
       {
-        OutlineInfo parentReference = page[SelectionLoader.nextOptions] as OutlineInfo;
+        OutlineInfo parentReference = page[SolutionEventArgs.nextOptions] as OutlineInfo;
         while (parentReference != null)
         {
           AssistantScope entry = this.CheckDisk[parentReference.ListReference];
@@ -1194,20 +1194,20 @@ namespace MivaFen.Inspector
           {
             break;
           }
-          inherited = parent[SelectionLoader.dataDisposed] as QueueType;
+          inherited = parent[SolutionEventArgs.dataDisposed] as QueueType;
           if (inherited != null)
           {
             break;
           }
-          parentReference = parent[SelectionLoader.nextOptions] as OutlineInfo;
+          parentReference = parent[SolutionEventArgs.nextOptions] as OutlineInfo;
         }
-        QueueType ancestor = page[SelectionLoader.nextOptions] as QueueType;
+        QueueType ancestor = page[SolutionEventArgs.nextOptions] as QueueType;
         while (ancestor != null)
         {
-          inherited = ancestor[SelectionLoader.dataDisposed] as QueueType;
+          inherited = ancestor[SolutionEventArgs.dataDisposed] as QueueType;
           if (inherited == null)
           {
-            OutlineInfo resourcesReference = ancestor[SelectionLoader.dataDisposed] as OutlineInfo;
+            OutlineInfo resourcesReference = ancestor[SolutionEventArgs.dataDisposed] as OutlineInfo;
             if (resourcesReference != null)
             {
               AssistantScope entry = this.CheckDisk[resourcesReference.ListReference];
@@ -1225,13 +1225,13 @@ namespace MivaFen.Inspector
           {
             break;
           }
-          ancestor = ancestor[SelectionLoader.nextOptions] as QueueType;
+          ancestor = ancestor[SolutionEventArgs.nextOptions] as QueueType;
         }
       }
-      QueueType own = page[SelectionLoader.dataDisposed] as QueueType;
+      QueueType own = page[SolutionEventArgs.dataDisposed] as QueueType;
       if (own == null)
       {
-        OutlineInfo ownReference = page[SelectionLoader.dataDisposed] as OutlineInfo;
+        OutlineInfo ownReference = page[SolutionEventArgs.dataDisposed] as OutlineInfo;
         if (ownReference != null)
         {
           AssistantScope entry = this.CheckDisk[ownReference.ListReference];
@@ -1244,30 +1244,30 @@ namespace MivaFen.Inspector
             own = entry.Join as QueueType;
             if (own != null)
             {
-              own[SelectionLoader.childContainer] = null;
+              own[SolutionEventArgs.childContainer] = null;
             }
           }
         }
       }
       if (own != null)
       {
-        this.ResolveResource(SelectionLoader.sessionCache, own);
-        this.ResolveResource(SelectionLoader.activeVariable, own);
-        this.ResolveResource(SelectionLoader.filterDisposed, own);
-        this.ResolveResource(SelectionLoader.parentCategory, own);
-        this.ResolveResource(SelectionLoader.cancelInstance, own);
-        this.ResolveResource(SelectionLoader.handlerInstance, own);
-        this.ResolveResource(SelectionLoader.previousManager, own);
+        this.ResolveResource(SolutionEventArgs.sessionCache, own);
+        this.ResolveResource(SolutionEventArgs.activeVariable, own);
+        this.ResolveResource(SolutionEventArgs.filterDisposed, own);
+        this.ResolveResource(SolutionEventArgs.parentCategory, own);
+        this.ResolveResource(SolutionEventArgs.cancelInstance, own);
+        this.ResolveResource(SolutionEventArgs.handlerInstance, own);
+        this.ResolveResource(SolutionEventArgs.previousManager, own);
       }
       if (inherited != null)
       {
-        this.ResolveResource(SelectionLoader.sessionCache, inherited);
-        this.ResolveResource(SelectionLoader.activeVariable, inherited);
-        this.ResolveResource(SelectionLoader.filterDisposed, inherited);
-        this.ResolveResource(SelectionLoader.parentCategory, inherited);
-        this.ResolveResource(SelectionLoader.cancelInstance, inherited);
-        this.ResolveResource(SelectionLoader.handlerInstance, inherited);
-        this.ResolveResource(SelectionLoader.previousManager, inherited);
+        this.ResolveResource(SolutionEventArgs.sessionCache, inherited);
+        this.ResolveResource(SolutionEventArgs.activeVariable, inherited);
+        this.ResolveResource(SolutionEventArgs.filterDisposed, inherited);
+        this.ResolveResource(SolutionEventArgs.parentCategory, inherited);
+        this.ResolveResource(SolutionEventArgs.cancelInstance, inherited);
+        this.ResolveResource(SolutionEventArgs.handlerInstance, inherited);
+        this.ResolveResource(SolutionEventArgs.previousManager, inherited);
       }
       if ((own == null ? PaneScopeAspectDesigner.HideSolution(1665793) : (inherited != null ? 1 : 0)) != 0)
       {
@@ -1286,7 +1286,7 @@ namespace MivaFen.Inspector
         {
           own = new QueueType(own.FindEmulator);
         }
-        page[SelectionLoader.dataDisposed] = own;
+        page[SolutionEventArgs.dataDisposed] = own;
       }
     }
 
@@ -1319,20 +1319,20 @@ namespace MivaFen.Inspector
         throw new ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(495909));
       }
       QueueType page = this.DisconnectToolbar(index);
-      this.InheritArray(page, SelectionLoader.lockList);
-      this.InheritArray(page, SelectionLoader.lastOptions);
+      this.InheritArray(page, SolutionEventArgs.lockList);
+      this.InheritArray(page, SolutionEventArgs.lastOptions);
       QueueType copy = new QueueType();
-      copy[SelectionLoader.lockList] = page[SelectionLoader.lockList];
-      copy[SelectionLoader.lastOptions] = page[SelectionLoader.lastOptions];
-      copy[SelectionLoader.previousWrapper] = page[SelectionLoader.previousWrapper];
-      copy[SelectionLoader.wrapperCount] = page[SelectionLoader.wrapperCount];
-      copy[SelectionLoader.dataDisposed] = page[SelectionLoader.dataDisposed];
-      copy[SelectionLoader.nameHeader] = page[SelectionLoader.nameHeader];
-      copy[SelectionLoader.urlHeader] = page[SelectionLoader.urlHeader];
+      copy[SolutionEventArgs.lockList] = page[SolutionEventArgs.lockList];
+      copy[SolutionEventArgs.lastOptions] = page[SolutionEventArgs.lastOptions];
+      copy[SolutionEventArgs.previousWrapper] = page[SolutionEventArgs.previousWrapper];
+      copy[SolutionEventArgs.wrapperCount] = page[SolutionEventArgs.wrapperCount];
+      copy[SolutionEventArgs.dataDisposed] = page[SolutionEventArgs.dataDisposed];
+      copy[SolutionEventArgs.nameHeader] = page[SolutionEventArgs.nameHeader];
+      copy[SolutionEventArgs.urlHeader] = page[SolutionEventArgs.urlHeader];
       this.ReplaceActivity(copy, PaneScopeAspectDesigner.HideSolution(1665825) != 0, PaneScopeAspectDesigner.HideSolution(1665829) != 0);
-      this.InheritArray(copy, SelectionLoader.lockList);
-      this.InheritArray(copy, SelectionLoader.lastOptions);
-      QueueOptions annotations = copy[SelectionLoader.urlHeader] as QueueOptions;
+      this.InheritArray(copy, SolutionEventArgs.lockList);
+      this.InheritArray(copy, SolutionEventArgs.lastOptions);
+      QueueOptions annotations = copy[SolutionEventArgs.urlHeader] as QueueOptions;
       if (annotations != null)
       {
         QueueOptions copiedAnnotations = new QueueOptions();
@@ -1340,7 +1340,7 @@ namespace MivaFen.Inspector
         {
           copiedAnnotations.DisposeOutline(annotations[i]);
         }
-        copy[SelectionLoader.urlHeader] = copiedAnnotations;
+        copy[SolutionEventArgs.urlHeader] = copiedAnnotations;
       }
       return copy;
     }
@@ -1454,7 +1454,7 @@ namespace MivaFen.Inspector
           this._Security = new PathScope();
         }
         ActivityAttribute root = null;
-        OutlineInfo rootReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665893)][SelectionLoader.namesList] as OutlineInfo;
+        OutlineInfo rootReference = this._Trailers[PaneScopeAspectDesigner.HideSolution(1665893)][SolutionEventArgs.namesList] as OutlineInfo;
         if (rootReference != null)
         {
           root = this.DisableAspect(rootReference, this._Security, PaneScopeAspectDesigner.HideSolution(1665897) != 0, "") as ActivityAttribute;
@@ -1462,7 +1462,7 @@ namespace MivaFen.Inspector
         valid = root != null;
         if (valid)
         {
-          OutlineInfo pagesReference = root[SelectionLoader.@lock] as OutlineInfo;
+          OutlineInfo pagesReference = root[SolutionEventArgs.@lock] as OutlineInfo;
           valid = pagesReference != null;
           if (valid & decrypt)
           {
@@ -1880,7 +1880,7 @@ namespace MivaFen.Inspector
       {
         throw new ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(495909));
       }
-      QueueType pages = this._Catalog[SelectionLoader.@lock] as QueueType;
+      QueueType pages = this._Catalog[SolutionEventArgs.@lock] as QueueType;
       int current = PaneScopeAspectDesigner.HideSolution(1666681);
       QueueType page = this.FindPage(pages, index, ref current);
       return page;
@@ -1888,17 +1888,17 @@ namespace MivaFen.Inspector
 
     private QueueType FindPage(QueueType node, int index, ref int current)
     {
-      if ((!(node.PrintResource(ImageOptionsAspectDesigner.BuildDomain(30265), "") == ImageOptionsAspectDesigner.BuildDomain(496095) || node[SelectionLoader.userDataLength] == null) ? PaneScopeAspectDesigner.HideSolution(1666685) : (index == current ? 1 : 0)) != 0)
+      if ((!(node.PrintResource(ImageOptionsAspectDesigner.BuildDomain(30265), "") == ImageOptionsAspectDesigner.BuildDomain(496095) || node[SolutionEventArgs.userDataLength] == null) ? PaneScopeAspectDesigner.HideSolution(1666685) : (index == current ? 1 : 0)) != 0)
       {
         return node;
       }
       int count = node.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(2103), PaneScopeAspectDesigner.HideSolution(1666689));
       if ((index < current ? PaneScopeAspectDesigner.HideSolution(1666693) : (index < current + count ? 1 : 0)) != 0)
       {
-        QueueOptions kids = node[SelectionLoader.userDataLength] as QueueOptions;
+        QueueOptions kids = node[SolutionEventArgs.userDataLength] as QueueOptions;
         if (kids == null)
         {
-          OutlineInfo kidsReference = node[SelectionLoader.userDataLength] as OutlineInfo;
+          OutlineInfo kidsReference = node[SolutionEventArgs.userDataLength] as OutlineInfo;
           if (kidsReference != null)
           {
             kids = this.DisableAspect(kidsReference, this._Security, PaneScopeAspectDesigner.HideSolution(1666697) != 0, "") as QueueOptions;
@@ -1986,41 +1986,41 @@ namespace MivaFen.Inspector
           QueueType value = this.GeneratePage(ref wrapperValue, ref wrapperInstanceValue);
           if (value != null)
           {
-            string type = value.PrintResource(SelectionLoader.childContainer, "");
+            string type = value.PrintResource(SolutionEventArgs.childContainer, "");
             if (type == ImageOptionsAspectDesigner.BuildDomain(496119))
             {
-              if (value[SelectionLoader.wrapper] != null)
+              if (value[SolutionEventArgs.wrapper] != null)
               {
-                wrapperValue = value[SelectionLoader.wrapper];
+                wrapperValue = value[SolutionEventArgs.wrapper];
               }
-              if (value[SelectionLoader.wrapperInstance] != null)
+              if (value[SolutionEventArgs.wrapperInstance] != null)
               {
-                wrapperInstanceValue = value[SelectionLoader.wrapperInstance];
+                wrapperInstanceValue = value[SolutionEventArgs.wrapperInstance];
               }
-              if (value[SelectionLoader.namesList] != null)
+              if (value[SolutionEventArgs.namesList] != null)
               {
-                rootValue = value[SelectionLoader.namesList];
+                rootValue = value[SolutionEventArgs.namesList];
               }
-              if (value[SelectionLoader.uriInitialized] != null)
+              if (value[SolutionEventArgs.uriInitialized] != null)
               {
-                infoValue = value[SelectionLoader.uriInitialized];
+                infoValue = value[SolutionEventArgs.uriInitialized];
               }
-              if (value[SelectionLoader.fontInitialized] != null)
+              if (value[SolutionEventArgs.fontInitialized] != null)
               {
-                fontValue = value[SelectionLoader.fontInitialized];
+                fontValue = value[SolutionEventArgs.fontInitialized];
               }
               ImageCollection trailerStream = new ImageCollection(value.FindEmulator);
-              trailerStream[SelectionLoader.reasonPosition] = new ConnectionLayout((double)(maxNumber + PaneScopeAspectDesigner.HideSolution(1666919)));
+              trailerStream[SolutionEventArgs.reasonPosition] = new ConnectionLayout((double)(maxNumber + PaneScopeAspectDesigner.HideSolution(1666919)));
               ImageCollection sourceStream = value as ImageCollection;
               if (sourceStream != null)
               {
                 trailerStream.ChangePartition = sourceStream.ChangePartition;
               }
-              trailerStream[SelectionLoader.namesList] = rootValue;
-              trailerStream[SelectionLoader.wrapper] = wrapperValue;
-              trailerStream[SelectionLoader.uriInitialized] = infoValue;
-              trailerStream[SelectionLoader.fontInitialized] = fontValue;
-              trailerStream[SelectionLoader.wrapperInstance] = wrapperInstanceValue;
+              trailerStream[SolutionEventArgs.namesList] = rootValue;
+              trailerStream[SolutionEventArgs.wrapper] = wrapperValue;
+              trailerStream[SolutionEventArgs.uriInitialized] = infoValue;
+              trailerStream[SolutionEventArgs.fontInitialized] = fontValue;
+              trailerStream[SolutionEventArgs.wrapperInstance] = wrapperInstanceValue;
               this._Trailers.Insert(PaneScopeAspectDesigner.HideSolution(1666923), trailerStream);
             }
           }
@@ -2028,33 +2028,33 @@ namespace MivaFen.Inspector
         if ((int)tokenType == PaneScopeAspectDesigner.HideSolution(1666927))
         {
           QueueType trailer = this._Parser.Join(this._Buffer, PaneScopeAspectDesigner.HideSolution(1666931), PaneScopeAspectDesigner.HideSolution(1666935));
-          if (trailer[SelectionLoader.wrapper] != null)
+          if (trailer[SolutionEventArgs.wrapper] != null)
           {
-            wrapperValue = trailer[SelectionLoader.wrapper];
+            wrapperValue = trailer[SolutionEventArgs.wrapper];
           }
-          if (trailer[SelectionLoader.wrapperInstance] != null)
+          if (trailer[SolutionEventArgs.wrapperInstance] != null)
           {
-            wrapperInstanceValue = trailer[SelectionLoader.wrapperInstance];
+            wrapperInstanceValue = trailer[SolutionEventArgs.wrapperInstance];
           }
-          if (trailer[SelectionLoader.namesList] != null)
+          if (trailer[SolutionEventArgs.namesList] != null)
           {
-            rootValue = trailer[SelectionLoader.namesList];
+            rootValue = trailer[SolutionEventArgs.namesList];
           }
-          if (trailer[SelectionLoader.uriInitialized] != null)
+          if (trailer[SolutionEventArgs.uriInitialized] != null)
           {
-            infoValue = trailer[SelectionLoader.uriInitialized];
+            infoValue = trailer[SolutionEventArgs.uriInitialized];
           }
-          if (trailer[SelectionLoader.fontInitialized] != null)
+          if (trailer[SolutionEventArgs.fontInitialized] != null)
           {
-            fontValue = trailer[SelectionLoader.fontInitialized];
+            fontValue = trailer[SolutionEventArgs.fontInitialized];
           }
           QueueType rebuilt = new QueueType();
-          rebuilt[SelectionLoader.reasonPosition] = new ConnectionLayout((double)(maxNumber + PaneScopeAspectDesigner.HideSolution(1666939)));
-          rebuilt[SelectionLoader.namesList] = rootValue;
-          rebuilt[SelectionLoader.wrapper] = wrapperValue;
-          rebuilt[SelectionLoader.uriInitialized] = infoValue;
-          rebuilt[SelectionLoader.fontInitialized] = fontValue;
-          rebuilt[SelectionLoader.wrapperInstance] = wrapperInstanceValue;
+          rebuilt[SolutionEventArgs.reasonPosition] = new ConnectionLayout((double)(maxNumber + PaneScopeAspectDesigner.HideSolution(1666939)));
+          rebuilt[SolutionEventArgs.namesList] = rootValue;
+          rebuilt[SolutionEventArgs.wrapper] = wrapperValue;
+          rebuilt[SolutionEventArgs.uriInitialized] = infoValue;
+          rebuilt[SolutionEventArgs.fontInitialized] = fontValue;
+          rebuilt[SolutionEventArgs.wrapperInstance] = wrapperInstanceValue;
           this._Trailers.Insert(PaneScopeAspectDesigner.HideSolution(1666943), rebuilt);
         }
         if ((int)tokenType == PaneScopeAspectDesigner.HideSolution(1666947))
@@ -2091,7 +2091,7 @@ namespace MivaFen.Inspector
     internal void FindEmulator()
     {
       QueueType trailer = this._Trailers[PaneScopeAspectDesigner.HideSolution(1667196)];
-      OutlineInfo rootReference = trailer[SelectionLoader.namesList] as OutlineInfo;
+      OutlineInfo rootReference = trailer[SolutionEventArgs.namesList] as OutlineInfo;
       if (rootReference != null)
       {
         AssistantScope entry = this.CheckDisk[rootReference.ListReference];

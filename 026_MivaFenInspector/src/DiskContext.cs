@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
 
         public DiskContext() : base(new QueueOptions())
         {
-            FindBuilder.DisposeOutline(SelectionLoader.managerDisposed);
+            FindBuilder.DisposeOutline(SolutionEventArgs.managerDisposed);
             FindBuilder.DisposeOutline(new QueueType());
             // A new object starts with a white point of {1, 1, 1}; gamma and matrix stay unset, so
             // the conversions use their defaults.
@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
             {
 				double[] result = null;
 				QueueType dictionary = (FindBuilder[1] as QueueType);
-                QueueOptions options = (dictionary[SelectionLoader.wrapperAvailable] as QueueOptions);
+                QueueOptions options = (dictionary[SolutionEventArgs.wrapperAvailable] as QueueOptions);
 				if (options != null)
 				{
 					result = options.UpdatePage();
@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
                 }
 
                 QueueType dictionary = (FindBuilder[1] as QueueType);
-                dictionary[SelectionLoader.wrapperAvailable] = new QueueOptions(value);
+                dictionary[SolutionEventArgs.wrapperAvailable] = new QueueOptions(value);
             }
         }
 
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
             {
                 double[] result = null;
                 QueueType dictionary = (FindBuilder[1] as QueueType);
-                QueueOptions parameters = (dictionary[SelectionLoader.childMessage] as QueueOptions);
+                QueueOptions parameters = (dictionary[SolutionEventArgs.childMessage] as QueueOptions);
                 if (parameters != null)
                 {
                     result = parameters.UpdatePage();
@@ -89,11 +89,11 @@ namespace MivaFen.Inspector
                 QueueType dictionary = (FindBuilder[1] as QueueType);
                 if (value != null)
                 {
-                    dictionary[SelectionLoader.childMessage] = new QueueOptions(value);
+                    dictionary[SolutionEventArgs.childMessage] = new QueueOptions(value);
                 }
                 else
                 {
-                    dictionary[SelectionLoader.childMessage] = null;
+                    dictionary[SolutionEventArgs.childMessage] = null;
                 }
             }
         }
@@ -108,7 +108,7 @@ namespace MivaFen.Inspector
             {
                 double[] result = null;
                 QueueType dictionary = (FindBuilder[1] as QueueType);
-                QueueOptions resolverOptions = (dictionary[SelectionLoader.parentLock] as QueueOptions);
+                QueueOptions resolverOptions = (dictionary[SolutionEventArgs.parentLock] as QueueOptions);
                 if (resolverOptions != null)
                 {
                     result = resolverOptions.UpdatePage();
@@ -128,11 +128,11 @@ namespace MivaFen.Inspector
                 QueueType dictionary = (FindBuilder[1] as QueueType);
                 if (value != null)
                 {
-                    dictionary[SelectionLoader.parentLock] = new QueueOptions(value);
+                    dictionary[SolutionEventArgs.parentLock] = new QueueOptions(value);
                 }
                 else
                 {
-                    dictionary[SelectionLoader.parentLock] = null;
+                    dictionary[SolutionEventArgs.parentLock] = null;
                 }
             }
         }
@@ -147,7 +147,7 @@ namespace MivaFen.Inspector
             {
                 double[] result = null;
                 QueueType dictionary = (FindBuilder[1] as QueueType);
-                QueueOptions matrix = (dictionary[SelectionLoader.childTimer] as QueueOptions);
+                QueueOptions matrix = (dictionary[SolutionEventArgs.childTimer] as QueueOptions);
                 if (matrix != null)
                 {
                     result = matrix.UpdatePage();
@@ -167,11 +167,11 @@ namespace MivaFen.Inspector
                 QueueType dictionary = (FindBuilder[1] as QueueType);
                 if (value != null)
                 {
-                    dictionary[SelectionLoader.childTimer] = new QueueOptions(value);
+                    dictionary[SolutionEventArgs.childTimer] = new QueueOptions(value);
                 }
                 else
                 {
-                    dictionary[SelectionLoader.childTimer] = null;
+                    dictionary[SolutionEventArgs.childTimer] = null;
                 }
             }
         }

@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
 		public DiskConverter()
 		{
 			dictionary = new QueueType();
-			dictionary[SelectionLoader.childContainer] = SelectionLoader.captionCache;
+			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.captionCache;
 		}
 		
 		internal DiskConverter(QueueType dictionary)
@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
 				}
 
 				string valueId = names[(int)value];
-				dictionary[SelectionLoader.pathID] = SelectionLoader.CheckClient(valueId);
+				dictionary[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod(valueId);
 			}
 		}
 		
@@ -95,7 +95,7 @@ namespace MivaFen.Inspector
 				{
 					throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(2036), ImageOptionsAspectDesigner.BuildDomain(48780));
 				}
-				dictionary[SelectionLoader.firstVariable] = new ControlConverter(value);
+				dictionary[SolutionEventArgs.firstVariable] = new ControlConverter(value);
 			}
 		}
 		
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SelectionLoader.messageEnabled] = new ConnectionLayout(value);
+				dictionary[SolutionEventArgs.messageEnabled] = new ConnectionLayout(value);
 			}
 		}
 		
@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SelectionLoader.optionsToken] = new OptionsInvoker(value);
+				dictionary[SolutionEventArgs.optionsToken] = new OptionsInvoker(value);
 			}
 		}
 		
@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
 			}
 			
 			set {
-				dictionary[SelectionLoader.currentCategory] = new OptionsInvoker(value);
+				dictionary[SolutionEventArgs.currentCategory] = new OptionsInvoker(value);
 			}
 		}
 #endregion

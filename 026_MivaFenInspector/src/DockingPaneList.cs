@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
     {
         
         public DockingPaneList()
-            : base(SelectionLoader.lastLine)
+            : base(SolutionEventArgs.lastLine)
         {
             timer = (ImageService)PaneScopeAspectDesigner.HideSolution(1345493);
         }

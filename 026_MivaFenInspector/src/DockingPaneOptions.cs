@@ -76,7 +76,7 @@ namespace MivaFen.Inspector
                         }
                 }
 
-                Join[SelectionLoader.generatorAvailable] = (WindowLoader)SelectionLoader.CheckClient(settingName);
+                Join[SolutionEventArgs.generatorAvailable] = (WindowLoader)SolutionEventArgs.PublishMethod(settingName);
             }
         }
 
@@ -103,7 +103,7 @@ namespace MivaFen.Inspector
                 // reads back as UpdateAddin only because everything other than the HideInvoker
                 // string does.
                 string settingName = value == MivaFen.Inspector.AddinLoader.HideInvoker ? ImageOptionsAspectDesigner.BuildDomain(501682) : ImageOptionsAspectDesigner.BuildDomain(55852);
-                Join[SelectionLoader.previousGenerator] = (WindowLoader)SelectionLoader.CheckClient(settingName);
+                Join[SolutionEventArgs.previousGenerator] = (WindowLoader)SolutionEventArgs.PublishMethod(settingName);
             }
         }
 
@@ -150,7 +150,7 @@ namespace MivaFen.Inspector
                         }
                 }
 
-                Join[SelectionLoader.pathHandle] = (WindowLoader)SelectionLoader.CheckClient(settingName);
+                Join[SolutionEventArgs.pathHandle] = (WindowLoader)SolutionEventArgs.PublishMethod(settingName);
             }
         }
 
@@ -197,7 +197,7 @@ namespace MivaFen.Inspector
                         }
                 }
 
-                Join[SelectionLoader.managerInitialized] = (WindowLoader)SelectionLoader.CheckClient(settingName);
+                Join[SolutionEventArgs.managerInitialized] = (WindowLoader)SolutionEventArgs.PublishMethod(settingName);
             }
         }
 
@@ -216,7 +216,7 @@ namespace MivaFen.Inspector
             {
                 // The value is stored as a boolean settings object; the key used here is the one
                 // the getter reads.
-                Join[SelectionLoader.fontCount] = (WindowLoader)new OptionsInvoker(value);
+                Join[SolutionEventArgs.fontCount] = (WindowLoader)new OptionsInvoker(value);
             }
         }
 
@@ -233,7 +233,7 @@ namespace MivaFen.Inspector
 
             set 
             {
-                Join[SelectionLoader.keywordsCache] = (WindowLoader)new OptionsInvoker(value);
+                Join[SolutionEventArgs.keywordsCache] = (WindowLoader)new OptionsInvoker(value);
             }
         }
     }

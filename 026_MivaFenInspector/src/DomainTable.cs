@@ -11,22 +11,22 @@ namespace MivaFen.Inspector
         internal DomainTable()
             : this(new ActivityAttribute())
         {
-            this.DetachControl[SelectionLoader.childContainer] = SelectionLoader.pathInstance;
+            this.DetachControl[SolutionEventArgs.childContainer] = SolutionEventArgs.pathInstance;
 
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.activeNode;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.activeNode;
 
             NavigateDevice = new ActionOptions();
 
             FreeCommand = 0;
 
-            this.DetachControl[SelectionLoader.generator] = null;
+            this.DetachControl[SolutionEventArgs.generator] = null;
         }
 
         internal DomainTable(QueueType firstContainer)
             : base(XmlFileQueue.DisposeWindow, firstContainer)
         {
             // Only a dictionary-typed entry is wrapped; otherwise the field stays null.
-            ActivityAttribute previousContainer = firstContainer[SelectionLoader.nodeCount] as ActivityAttribute;
+            ActivityAttribute previousContainer = firstContainer[SolutionEventArgs.nodeCount] as ActivityAttribute;
 
             if (previousContainer != null)
             {
@@ -43,11 +43,11 @@ namespace MivaFen.Inspector
 
                 if (timer != null)
                 {
-                    this.DetachControl[SelectionLoader.nodeCount] = timer.HideSolution;
+                    this.DetachControl[SolutionEventArgs.nodeCount] = timer.HideSolution;
                 }
                 else
                 {
-                    this.DetachControl[SelectionLoader.nodeCount] = null;
+                    this.DetachControl[SolutionEventArgs.nodeCount] = null;
                 }
             }
         }
@@ -55,14 +55,14 @@ namespace MivaFen.Inspector
         internal DeviceFactory SearchConnection
         {
             // No null check: assigning null throws here rather than clearing the entry.
-            set { this.DetachControl[SelectionLoader.nameCount] = value.ViewOptions; }
+            set { this.DetachControl[SolutionEventArgs.nameCount] = value.ViewOptions; }
         }
 
         internal int FreeCommand
         {
             // Reads 0 when the entry is missing.
             get { return DetachControl.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(97161), 0); }
-            set { this.DetachControl[SelectionLoader.pathToken] = new ConnectionLayout(value); }
+            set { this.DetachControl[SolutionEventArgs.pathToken] = new ConnectionLayout(value); }
         }
     }
 }

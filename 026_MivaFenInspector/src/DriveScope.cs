@@ -12,23 +12,23 @@ namespace MivaFen.Inspector {
       // anything it stores.
       BuildDialog(firstContainer);
       ListConfig = (ToolbarResolver)PaneScopeAspectDesigner.HideSolution(1637351);
-      GenerateResource[SelectionLoader.wrapperHandle] = SelectionLoader.namesToken;
-      GenerateResource[SelectionLoader.childContainer] = SelectionLoader.uriLength;
-      GenerateResource[SelectionLoader.pathID] = SelectionLoader.userDataCache;
+      GenerateResource[SolutionEventArgs.wrapperHandle] = SolutionEventArgs.namesToken;
+      GenerateResource[SolutionEventArgs.childContainer] = SolutionEventArgs.uriLength;
+      GenerateResource[SolutionEventArgs.pathID] = SolutionEventArgs.userDataCache;
       // The two-element number array becomes a QueueOptions stored under timerHandle.
       double[] timerValues = new double[PaneScopeAspectDesigner.HideSolution(1637355)];
       timerValues[PaneScopeAspectDesigner.HideSolution(1637359)] = PaneScopeAspectDesigner.ReduceAspect(1637363);
       timerValues[PaneScopeAspectDesigner.HideSolution(1637371)] = PaneScopeAspectDesigner.ReduceAspect(1637375);
-      GenerateResource[SelectionLoader.timerHandle] = new QueueOptions(timerValues);
-      GenerateResource[SelectionLoader.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1637383));
-      GenerateResource[SelectionLoader.versionInitialized] = new ControlConverter(firstContainer);
-      GenerateResource[SelectionLoader.namesAvailable] = new QueueOptions();
+      GenerateResource[SolutionEventArgs.timerHandle] = new QueueOptions(timerValues);
+      GenerateResource[SolutionEventArgs.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1637383));
+      GenerateResource[SolutionEventArgs.versionInitialized] = new ControlConverter(firstContainer);
+      GenerateResource[SolutionEventArgs.namesAvailable] = new QueueOptions();
       // Nested QueueType stored under activeOutput; its messageDisposed key also holds
       // messageDisposed as its value.
       QueueType eventQueues = new QueueType();
-      eventQueues[SelectionLoader.messageDisposed] = SelectionLoader.messageDisposed;
-      eventQueues[SelectionLoader.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1637391));
-      GenerateResource[SelectionLoader.activeOutput] = eventQueues;
+      eventQueues[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageDisposed;
+      eventQueues[SolutionEventArgs.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1637391));
+      GenerateResource[SolutionEventArgs.activeOutput] = eventQueues;
       // SearchAction is derived from GenerateResource, so it is computed only after every default
       // entry has been written.
       SearchAction = LineCollection.SplitBookmark(GenerateResource);
@@ -45,10 +45,10 @@ namespace MivaFen.Inspector {
       ListConfig = (ToolbarResolver)PaneScopeAspectDesigner.HideSolution(1637435);
       // An entry that is missing, or present but not a QueueOptions, is replaced by an empty list,
       // so DockingPane can later cast this entry without finding null.
-      QueueOptions cache = activeAddress[SelectionLoader.namesAvailable] as QueueOptions;
+      QueueOptions cache = activeAddress[SolutionEventArgs.namesAvailable] as QueueOptions;
       if (cache == null) {
         cache = new QueueOptions();
-        activeAddress[SelectionLoader.namesAvailable] = cache;
+        activeAddress[SolutionEventArgs.namesAvailable] = cache;
       }
       GenerateResource = activeAddress;
       // Only when userDataDisposed is true are timer and SearchAction set here; otherwise they

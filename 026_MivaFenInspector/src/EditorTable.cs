@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
         {
             EditorTable table = null;
             FunctionDesigner service = new FunctionDesigner(firstContainer, activeAddress, null);
-            if (service.GenerateResource[SelectionLoader.firstMessage] == null)
+            if (service.GenerateResource[SolutionEventArgs.firstMessage] == null)
             {
                 table = new MemoryEditor(service);
             }
@@ -210,11 +210,11 @@ namespace MivaFen.Inspector
                 this.queryHeader = value;
                 if (this.queryHeader == null)
                 {
-                    this.activeAddress.GenerateResource[SelectionLoader.currentManager] = null;
+                    this.activeAddress.GenerateResource[SolutionEventArgs.currentManager] = null;
                 }
                 else
                 {
-                    this.activeAddress.GenerateResource[SelectionLoader.currentManager] = this.queryHeader.Publish;
+                    this.activeAddress.GenerateResource[SolutionEventArgs.currentManager] = this.queryHeader.Publish;
                 }
             }
         }
@@ -227,17 +227,17 @@ namespace MivaFen.Inspector
         {
             get
             {
-                return this.activeAddress.GenerateResource.PrintResource(SelectionLoader.containerAvailable, (string)null);
+                return this.activeAddress.GenerateResource.PrintResource(SolutionEventArgs.containerAvailable, (string)null);
             }
             set
             {
                 if (value == null)
                 {
-                    this.activeAddress.GenerateResource[SelectionLoader.containerAvailable] = null;
+                    this.activeAddress.GenerateResource[SolutionEventArgs.containerAvailable] = null;
                 }
                 else
                 {
-                    this.activeAddress.GenerateResource[SelectionLoader.containerAvailable] = new ControlConverter(value);
+                    this.activeAddress.GenerateResource[SolutionEventArgs.containerAvailable] = new ControlConverter(value);
                 }
             }
         }

@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
 			PrintNetwork = managerContext.Join ();
 			// Runs after PrintNetwork is replaced, because it reads the previousManager entry of
 			// the new collection.
-			queryHeader = ImageAttribute.NavigateIcon (PrintNetwork [SelectionLoader.previousManager]);
+			queryHeader = ImageAttribute.NavigateIcon (PrintNetwork [SolutionEventArgs.previousManager]);
 		}
 
 		public override int UncheckEmulator
@@ -47,7 +47,7 @@ namespace MivaFen.Inspector
 				// Values above the limit throw before the stored entry is touched.
 				if ((value > PaneScopeAspectDesigner.HideSolution (1391701) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution (1391705))
 					throw new ArgumentOutOfRangeException (ImageOptionsAspectDesigner.BuildDomain (14923), ImageOptionsAspectDesigner.BuildDomain (95409));
-				PrintNetwork [SelectionLoader.generatorList] = new ConnectionLayout ((double)value);
+				PrintNetwork [SolutionEventArgs.generatorList] = new ConnectionLayout ((double)value);
 			} // End Set
 		} // End Property UncheckEmulator
 
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 			{
 				if ((value > PaneScopeAspectDesigner.HideSolution (1391713) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution (1391717))
 					throw new ArgumentOutOfRangeException (ImageOptionsAspectDesigner.BuildDomain (14934), ImageOptionsAspectDesigner.BuildDomain (95496));
-				PrintNetwork [SelectionLoader.managerList] = new ConnectionLayout ((double)value);
+				PrintNetwork [SolutionEventArgs.managerList] = new ConnectionLayout ((double)value);
 			} // End Set
 		} // End Property IncreaseDatabase
 

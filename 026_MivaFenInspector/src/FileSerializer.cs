@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
 			// Assigning SearchConnection writes through to the shared collection, so the entry set
 			// on the next line lands in that same collection.
 			firstContainer.SearchConnection = new IconEventArgs ();
-			firstContainer.PrintNetwork [SelectionLoader.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391649) != 0);
+			firstContainer.PrintNetwork [SolutionEventArgs.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391649) != 0);
 			userDataDisposed = firstContainer.PrintNetwork;
 		} // End Constructor FileSerializer
 

@@ -351,7 +351,7 @@ namespace MivaFen.Inspector
                 for (int i = 0; i < dataRect.RemoveToolbar.Length; ++i)
                     dataRect.RemoveToolbar[i] = rgb;
             }
-            switch ((int)op.BuildFile.DetachDisk(SelectionLoader.categoryCount, 0.0))
+            switch ((int)op.BuildFile.DetachDisk(SolutionEventArgs.categoryCount, 0.0))
             {
                 case 0:
                     // Converts the alpha from 0–1 to 0–255 with rounding. For example, 0.5 becomes

@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
 		internal FormInvoker ()
 		{
 			currentNode = new ImageCollection ();
-			currentNode [SelectionLoader.pathID] = SelectionLoader.outputMap;
+			currentNode [SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
 			addressSet = (SymbolOptions)PaneScopeAspectDesigner.HideSolution (1391933);
 		}
 
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
 		public bool NavigateDevice
 		{
 			get { return currentNode.ProcessImage (ImageOptionsAspectDesigner.BuildDomain (25438), PaneScopeAspectDesigner.HideSolution (1391877) != 0); }
-			set { currentNode [SelectionLoader.activeQuery] = new OptionsInvoker (value); }
+			set { currentNode [SolutionEventArgs.activeQuery] = new OptionsInvoker (value); }
 		}
 
 		public ImageAttribute SearchConnection
@@ -166,9 +166,9 @@ namespace MivaFen.Inspector
 			{
 				queryHeader = value;
 				if (queryHeader != null)
-					PrintNetwork [SelectionLoader.previousManager] = queryHeader.QuoteView;
+					PrintNetwork [SolutionEventArgs.previousManager] = queryHeader.QuoteView;
 				else
-					PrintNetwork [SelectionLoader.previousManager] = null;
+					PrintNetwork [SolutionEventArgs.previousManager] = null;
 			}
 		} // End Property SearchConnection
 
@@ -184,7 +184,7 @@ namespace MivaFen.Inspector
 					: (value == PaneScopeAspectDesigner.HideSolution (1391901) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution (1391905)) {
 					throw new ArgumentOutOfRangeException (ImageOptionsAspectDesigner.BuildDomain (95707), ImageOptionsAspectDesigner.BuildDomain (95740));
 				}
-				PrintNetwork [SelectionLoader.addressAvailable] = new ConnectionLayout ((double)value);
+				PrintNetwork [SolutionEventArgs.addressAvailable] = new ConnectionLayout ((double)value);
 			} // End Set
 		} // End Property FreeCommand
 
@@ -195,8 +195,8 @@ namespace MivaFen.Inspector
 			{
 				// Both entries are cleared before the new value is applied, so a null value or a
 				// null OrderPackage result leaves neither entry set.
-				currentNode [SelectionLoader.categoryAvailable] = null;
-				currentNode [SelectionLoader.currentHandler] = null;
+				currentNode [SolutionEventArgs.categoryAvailable] = null;
+				currentNode [SolutionEventArgs.currentHandler] = null;
 				addressMap = value;
 				if (addressMap != null) {
 					var collectionConfig = addressMap.OrderPackage ();
@@ -205,17 +205,17 @@ namespace MivaFen.Inspector
 						// every other loader's result.
 						TreeNodeLoader timerId = addressMap as TreeNodeLoader;
 						if (timerId != null) {
-							currentNode [SelectionLoader.currentHandler] = collectionConfig;
+							currentNode [SolutionEventArgs.currentHandler] = collectionConfig;
 						}
 						else {
 							ImageCollection activeAccess = collectionConfig as ImageCollection;
 							if (activeAccess != null) {
 								// Collections from other loaders get a flag set and their
 								// previousManager entry cleared before they are stored.
-								activeAccess [SelectionLoader.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391913) != 0);
-								activeAccess [SelectionLoader.previousManager] = null;
+								activeAccess [SolutionEventArgs.currentId] = new OptionsInvoker (PaneScopeAspectDesigner.HideSolution (1391913) != 0);
+								activeAccess [SolutionEventArgs.previousManager] = null;
 							}
-							currentNode [SelectionLoader.categoryAvailable] = collectionConfig;
+							currentNode [SolutionEventArgs.categoryAvailable] = collectionConfig;
 						}
 					}
 				}
@@ -229,10 +229,10 @@ namespace MivaFen.Inspector
 			{
 				timer = value;
 				if (timer == null) {
-					currentNode [SelectionLoader.lastLog] = null;
+					currentNode [SolutionEventArgs.lastLog] = null;
 				}
 				else {
-					currentNode [SelectionLoader.lastLog] = timer.BuildDomain;
+					currentNode [SolutionEventArgs.lastLog] = timer.BuildDomain;
 				}
 			}
 		} // End Property SortActivator
@@ -244,10 +244,10 @@ namespace MivaFen.Inspector
 			{
 				managerInstance = value;
 				if (managerInstance != null) {
-					currentNode [SelectionLoader.parentUrl] = managerInstance.BuildFile;
+					currentNode [SolutionEventArgs.parentUrl] = managerInstance.BuildFile;
 				}
 				else {
-					currentNode [SelectionLoader.parentUrl] = null;
+					currentNode [SolutionEventArgs.parentUrl] = null;
 				}
 			}
 		} // End Property ChangeNetwork
@@ -259,10 +259,10 @@ namespace MivaFen.Inspector
 			{
 				previousContainer = value;
 				if (previousContainer != null) {
-					currentNode [SelectionLoader.dataLength] = previousContainer.BuildDomain;
+					currentNode [SolutionEventArgs.dataLength] = previousContainer.BuildDomain;
 				}
 				else {
-					currentNode [SelectionLoader.dataLength] = null;
+					currentNode [SolutionEventArgs.dataLength] = null;
 				}
 			}
 		} // End Property DisconnectXmlFile
@@ -325,13 +325,13 @@ namespace MivaFen.Inspector
 			// first byte.
 			currentNode.ChangePartition.Position = PaneScopeAspectDesigner.HideSolution (1391921);
 			if (firstContainer == VectorToken.ChkCollection) {
-				servicesToken = SelectionLoader.currentMessage;
+				servicesToken = SolutionEventArgs.currentMessage;
 				// The servicesToken value chosen in each branch is recorded below. A VectorToken
 				// that matches neither branch leaves it null.
 				currentNode.ChangePartition = ToolbarLayout.ReplaceConnection (currentNode.ChangePartition);
 			}
 			else if ((int)firstContainer == PaneScopeAspectDesigner.HideSolution (1391925)) {
-				servicesToken = SelectionLoader.cancelList;
+				servicesToken = SolutionEventArgs.cancelList;
 				ProjectSite colorManager = new ProjectSite (new QueueType ());
 				DeploymentOptions container = new DeploymentOptions ();
 				colorManager.UncheckEmulator (currentNode.ChangePartition, container);
@@ -339,14 +339,14 @@ namespace MivaFen.Inspector
 			}
 			// Other code may have stored this entry as a plain ImageList. In that case its
 			// contents are copied into a new QueueOptions, which replaces the entry.
-			QueueOptions collectionHeader = currentNode [SelectionLoader.uriAvailable] as QueueOptions;
+			QueueOptions collectionHeader = currentNode [SolutionEventArgs.uriAvailable] as QueueOptions;
 			if (collectionHeader == null) {
 				collectionHeader = new QueueOptions ();
-				ImageList activeAccess = currentNode [SelectionLoader.uriAvailable] as ImageList;
+				ImageList activeAccess = currentNode [SolutionEventArgs.uriAvailable] as ImageList;
 				if (activeAccess != null) {
 					collectionHeader.DisposeOutline (activeAccess);
 				}
-				currentNode [SelectionLoader.uriAvailable] = collectionHeader;
+				currentNode [SolutionEventArgs.uriAvailable] = collectionHeader;
 			}
 			collectionHeader.DeleteProject (PaneScopeAspectDesigner.HideSolution (1391929), servicesToken);
 		} // End Procedure DeployProject

@@ -35,11 +35,11 @@ namespace MivaFen.Inspector
                 this[key] = source[key].OpenDeployment();
             }
 
-            ControlConverter contents = source[SelectionLoader.wrapperCount] as ControlConverter;
+            ControlConverter contents = source[SolutionEventArgs.wrapperCount] as ControlConverter;
             if (contents != null)
             {
                 String text = TemplateTable.ReduceAspect(contents.UpdateControl);
-                this[SelectionLoader.wrapperCount] = new XmlFileTree(text);
+                this[SolutionEventArgs.wrapperCount] = new XmlFileTree(text);
             }
         }
         
@@ -78,8 +78,8 @@ namespace MivaFen.Inspector
             int length = this.signer.Join();
             TextFileProvider provider = writer as TextFileProvider;
             string placeholder = TemplateTable.ReduceAspect(new byte[length]);
-            this[SelectionLoader.wrapperCount] = new XmlFileTree(placeholder);
-            this[SelectionLoader.firstName] = new XmlFileTree(ImageOptionsAspectDesigner.BuildDomain(650163));
+            this[SolutionEventArgs.wrapperCount] = new XmlFileTree(placeholder);
+            this[SolutionEventArgs.firstName] = new XmlFileTree(ImageOptionsAspectDesigner.BuildDomain(650163));
             provider.FormatPackage[this.ListReference] = provider.ReplaceConnection.Position;
             CommandSettings.OrderPackage(provider.ReplaceConnection, new long[] { this.ListReference });
             CommandSettings.BuildDomain(provider.ReplaceConnection, ImageOptionsAspectDesigner.BuildDomain(650232));
@@ -97,14 +97,14 @@ namespace MivaFen.Inspector
                 else
                 {
                     CommandSettings.BuildDomain(provider.ReplaceConnection, entry.Key.DisconnectToolbar + ImageOptionsAspectDesigner.BuildDomain(1317));
-                    if (entry.Key.Equals(SelectionLoader.firstName))
+                    if (entry.Key.Equals(SolutionEventArgs.firstName))
                     {
                         // Records the offset where the byte-range value begins so it can be
                         // rewritten once final offsets are known.
                         this.rangePosition = provider.ReplaceConnection.Position;
                     }
 
-                    if (entry.Key.Equals(SelectionLoader.wrapperCount))
+                    if (entry.Key.Equals(SolutionEventArgs.wrapperCount))
                     {
                         // The Contents start and end offsets bracket the placeholder; the range to
                         // sign must exclude exactly these bytes.
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
                     }
 
                     entry.Value.DisablePane(provider, number);
-                    if (entry.Key.Equals(SelectionLoader.wrapperCount))
+                    if (entry.Key.Equals(SolutionEventArgs.wrapperCount))
                     {
                         this.contentsEnd = provider.ReplaceConnection.Position;
                     }

@@ -24,8 +24,8 @@ namespace MivaFen.Inspector
         public ActionType(double firstContainer, double activeAddress)
             : base(new ImageCollection())
         {
-            this.userDataDisposed[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-            this.userDataDisposed[SelectionLoader.pathID] = SelectionLoader.nextUri;
+            this.userDataDisposed[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+            this.userDataDisposed[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
 
             // The size entry is a new array holding the two given dimensions, so ListConfig and
             // UpdateIcon read from these values.
@@ -34,7 +34,7 @@ namespace MivaFen.Inspector
             sizeValues[PaneScopeAspectDesigner.HideSolution(1392777)] = activeAddress;
             QueueOptions sizeHeader = new QueueOptions(sizeValues);
 
-            this.userDataDisposed[SelectionLoader.address] = sizeHeader;
+            this.userDataDisposed[SolutionEventArgs.address] = sizeHeader;
 
             QueueOptions initialSize = new QueueOptions();
             // The four resources are added in a fixed order. The FormInvoker constructor adds the
@@ -45,9 +45,9 @@ namespace MivaFen.Inspector
             initialSize.DisposeOutline(new ImageList(ImageOptionsAspectDesigner.BuildDomain(31459)));
 
             QueueType root = new QueueType();
-            root[SelectionLoader.previousCategory] = initialSize;
+            root[SolutionEventArgs.previousCategory] = initialSize;
 
-            this.userDataDisposed[SelectionLoader.dataDisposed] = root;
+            this.userDataDisposed[SolutionEventArgs.dataDisposed] = root;
 
             this.colorSet = new DialogEventArgs(this);
             // CleanEditor must be set before ChangePartition is assigned on it below.
@@ -72,12 +72,12 @@ namespace MivaFen.Inspector
         public ActionType(ImageCollection firstContainer)
             : base(firstContainer)
         {
-            this.userDataDisposed[SelectionLoader.pathID] = SelectionLoader.nextUri;
+            this.userDataDisposed[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
 
             this.colorSet = new DialogEventArgs(this);
             this.colorSet.CleanEditor = this.userDataDisposed as ImageCollection;
 
-            QueueType root = this.userDataDisposed[SelectionLoader.nameHeader] as QueueType;
+            QueueType root = this.userDataDisposed[SolutionEventArgs.nameHeader] as QueueType;
             if (root != null)
             {
                 this.versionToken = PageEditor.OrderPackage(root);
@@ -92,8 +92,8 @@ namespace MivaFen.Inspector
         internal ActionType(FormInvoker firstContainer)
             : base(new ImageCollection())
         {
-            this.userDataDisposed[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-            this.userDataDisposed[SelectionLoader.pathID] = SelectionLoader.nextUri;
+            this.userDataDisposed[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+            this.userDataDisposed[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
 
 
             double sx = firstContainer.RemoveEmulator;
@@ -103,7 +103,7 @@ namespace MivaFen.Inspector
             sizeValues[PaneScopeAspectDesigner.HideSolution(1392805)] = sx;
             sizeValues[PaneScopeAspectDesigner.HideSolution(1392809)] = sy;
             QueueOptions sizeHeader = new QueueOptions(sizeValues);
-            this.userDataDisposed[SelectionLoader.address] = sizeHeader;
+            this.userDataDisposed[SolutionEventArgs.address] = sizeHeader;
 
             QueueOptions initialSize = new QueueOptions();
             initialSize.DisposeOutline(new ImageList(ImageOptionsAspectDesigner.BuildDomain(96038)));
@@ -112,9 +112,9 @@ namespace MivaFen.Inspector
             initialSize.DisposeOutline(new ImageList(ImageOptionsAspectDesigner.BuildDomain(31459)));
 
             QueueType root = new QueueType();
-            root[SelectionLoader.previousCategory] = initialSize;
+            root[SolutionEventArgs.previousCategory] = initialSize;
 
-            this.userDataDisposed[SelectionLoader.dataDisposed] = root;
+            this.userDataDisposed[SolutionEventArgs.dataDisposed] = root;
 
             this.colorSet = new DialogEventArgs(this);
             this.colorSet.CleanEditor = this.userDataDisposed as ImageCollection;
@@ -263,7 +263,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void NavigateIcon()
         {
-            QueueOptions sizeHeader = this.userDataDisposed[SelectionLoader.address] as QueueOptions;
+            QueueOptions sizeHeader = this.userDataDisposed[SolutionEventArgs.address] as QueueOptions;
 
             double sx = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392685));
             double sy = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392689));
@@ -284,10 +284,10 @@ namespace MivaFen.Inspector
         {
             OptionsDesigner task = null;
 
-            QueueType dataDisposed = this.SaveActivator[SelectionLoader.dataDisposed] as QueueType;
+            QueueType dataDisposed = this.SaveActivator[SolutionEventArgs.dataDisposed] as QueueType;
             if (dataDisposed != null)
             {
-                QueueType handlerInstance = dataDisposed[SelectionLoader.handlerInstance] as QueueType;
+                QueueType handlerInstance = dataDisposed[SolutionEventArgs.handlerInstance] as QueueType;
                 if (handlerInstance != null)
                 {
                     string[] names = handlerInstance.SelectProcess;
@@ -309,7 +309,7 @@ namespace MivaFen.Inspector
                                 // A missing type entry reads as an empty string, which never
                                 // equals the required type, so that entry is skipped.
                                 string type = namedValue.PrintResource(
-                                    SelectionLoader.childContainer, string.Empty);
+                                    SolutionEventArgs.childContainer, string.Empty);
 
                                 if (type == ImageOptionsAspectDesigner.BuildDomain(14339))
                                 {
@@ -344,7 +344,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                QueueOptions sizeHeader = this.userDataDisposed[SelectionLoader.address] as QueueOptions;
+                QueueOptions sizeHeader = this.userDataDisposed[SolutionEventArgs.address] as QueueOptions;
 
                 double x1 = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392717));
                 double x2 = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392721));
@@ -363,7 +363,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                QueueOptions sizeHeader = this.userDataDisposed[SelectionLoader.address] as QueueOptions;
+                QueueOptions sizeHeader = this.userDataDisposed[SolutionEventArgs.address] as QueueOptions;
 
                 double y1 = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392725));
                 double y2 = sizeHeader.IncreaseDevice(PaneScopeAspectDesigner.HideSolution(1392729));
@@ -399,11 +399,11 @@ namespace MivaFen.Inspector
                 this.queryMap = value;
                 if (this.queryMap != null)
                 {
-                    this.userDataDisposed[SelectionLoader.parentUrl] = this.queryMap.BuildFile;
+                    this.userDataDisposed[SolutionEventArgs.parentUrl] = this.queryMap.BuildFile;
                 }
                 else
                 {
-                    this.userDataDisposed[SelectionLoader.parentUrl] = null;
+                    this.userDataDisposed[SolutionEventArgs.parentUrl] = null;
                 }
             }
         }
@@ -425,11 +425,11 @@ namespace MivaFen.Inspector
                 this.lastTimer = value;
                 if (this.lastTimer != null)
                 {
-                    this.userDataDisposed[SelectionLoader.dataLength] = this.lastTimer.BuildDomain;
+                    this.userDataDisposed[SolutionEventArgs.dataLength] = this.lastTimer.BuildDomain;
                 }
                 else
                 {
-                    this.userDataDisposed[SelectionLoader.dataLength] = null;
+                    this.userDataDisposed[SolutionEventArgs.dataLength] = null;
                 }
             }
         }
@@ -452,11 +452,11 @@ namespace MivaFen.Inspector
                 this.versionToken = value;
                 if (this.versionToken != null)
                 {
-                    this.userDataDisposed[SelectionLoader.nameHeader] = this.versionToken.HideSolution;
+                    this.userDataDisposed[SolutionEventArgs.nameHeader] = this.versionToken.HideSolution;
                 }
                 else
                 {
-                    this.userDataDisposed[SelectionLoader.nameHeader] = null;
+                    this.userDataDisposed[SolutionEventArgs.nameHeader] = null;
                 }
             }
         }
@@ -471,7 +471,7 @@ namespace MivaFen.Inspector
             get
             {
                 ProjectLayout cost = null;
-                QueueOptions est = this.userDataDisposed[SelectionLoader.childTimer] as QueueOptions;
+                QueueOptions est = this.userDataDisposed[SolutionEventArgs.childTimer] as QueueOptions;
                 bool matches = est == null
                     ? PaneScopeAspectDesigner.HideSolution(1392737) != 0
                     : est.AttachAspect == PaneScopeAspectDesigner.HideSolution(1392733);
@@ -496,12 +496,12 @@ namespace MivaFen.Inspector
                     boxValues[PaneScopeAspectDesigner.HideSolution(1392757)] = value.ReplaceConnection;
                     boxValues[PaneScopeAspectDesigner.HideSolution(1392761)] = value.DetachControl;
                     boxValues[PaneScopeAspectDesigner.HideSolution(1392765)] = value.FormatPackage;
-                    this.userDataDisposed[SelectionLoader.childTimer] = new QueueOptions(boxValues);
+                    this.userDataDisposed[SolutionEventArgs.childTimer] = new QueueOptions(boxValues);
                 }
                 else
                 {
                     // Assigning null removes the box by storing null under childTimer.
-                    this.userDataDisposed[SelectionLoader.childTimer] = null;
+                    this.userDataDisposed[SolutionEventArgs.childTimer] = null;
                 }
             }
         }

@@ -44,15 +44,15 @@ namespace MivaFen.Inspector {
         /// flags. DisableProject runs last so it sees the fully built entries.
         /// </summary>
         public FunctionLoader() {
-            this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.idInstance;
-            this.ViewOptions[SelectionLoader.windowHandle] = SelectionLoader.nameCollection;
+            this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.idInstance;
+            this.ViewOptions[SolutionEventArgs.windowHandle] = SolutionEventArgs.nameCollection;
             double[] timerValues = new double[PaneScopeAspectDesigner.HideSolution(2652514)];
             timerValues[PaneScopeAspectDesigner.HideSolution(2652518)] = PaneScopeAspectDesigner.ReduceAspect(2652522);
             timerValues[PaneScopeAspectDesigner.HideSolution(2652530)] = PaneScopeAspectDesigner.ReduceAspect(2652534);
-            this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(timerValues);
+            this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(timerValues);
             double[] syncValues = new double[PaneScopeAspectDesigner.HideSolution(2652542)];
             PaneScopeAspectDesigner.SplitBookmark(syncValues, 2652546);
-            this.ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(syncValues);
+            this.ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(syncValues);
             colorSet = ((EmulatorList)(PaneScopeAspectDesigner.HideSolution(2652571)));
             DetachCondition = (PaneScopeAspectDesigner.HideSolution(2652575) != 0);
             PublishContext = (PaneScopeAspectDesigner.HideSolution(2652579) != 0);
@@ -153,20 +153,20 @@ namespace MivaFen.Inspector {
                     // other value stores its name plus a companion entry picked from two fixed
                     // strings.
                     if ((((int)(value)) == PaneScopeAspectDesigner.HideSolution(2652054))) {
-                        this.ViewOptions[SelectionLoader.lastCategory] = null;
-                        this.ViewOptions[SelectionLoader.wrapperSet] = null;
+                        this.ViewOptions[SolutionEventArgs.lastCategory] = null;
+                        this.ViewOptions[SolutionEventArgs.wrapperSet] = null;
                     }
                     else {
-                        this.ViewOptions[SelectionLoader.lastCategory] = new ControlConverter(value.ToString());
+                        this.ViewOptions[SolutionEventArgs.lastCategory] = new ControlConverter(value.ToString());
                         // Two specific values share the first companion string. All remaining
                         // values get the second.
                         if (((byte)(((((int)(value)) == PaneScopeAspectDesigner.HideSolution(2652058)) 
                                     ? PaneScopeAspectDesigner.HideSolution(2652066) 
                                     : ((((int)(value)) == PaneScopeAspectDesigner.HideSolution(2652062)) ? 1 : 0)))) != 0) {
-                            this.ViewOptions[SelectionLoader.wrapperSet] = new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(665508));
+                            this.ViewOptions[SolutionEventArgs.wrapperSet] = new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(665508));
                         }
                         else {
-                            this.ViewOptions[SelectionLoader.wrapperSet] = new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(665495));
+                            this.ViewOptions[SolutionEventArgs.wrapperSet] = new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(665495));
                         }
                     }
                 }
@@ -191,7 +191,7 @@ namespace MivaFen.Inspector {
                 // The length of the stored array selects the colour kind: the three switch cases
                 // build a single-component, a three-component or a four-component colour. Any
                 // other length returns null.
-                QueueOptions encryptionHandle = (this.ViewOptions[SelectionLoader.syncObjectInitialized] as QueueOptions);
+                QueueOptions encryptionHandle = (this.ViewOptions[SolutionEventArgs.syncObjectInitialized] as QueueOptions);
                 if ((encryptionHandle != null)) {
                     double[] info = encryptionHandle.UpdatePage();
                     int index = info.Length;
@@ -234,10 +234,10 @@ namespace MivaFen.Inspector {
                         throw new System.ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(654560), ImageOptionsAspectDesigner.BuildDomain(654587));
                     }
                     double[] detachOffset = value.DisconnectXmlFile;
-                    this.ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(detachOffset);
+                    this.ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(detachOffset);
                 }
                 else {
-                    this.ViewOptions[SelectionLoader.syncObjectInitialized] = null;
+                    this.ViewOptions[SolutionEventArgs.syncObjectInitialized] = null;
                 }
                 // Runs on both paths, so clearing the colour also refreshes dependent state.
                 this.DisableProject((PaneScopeAspectDesigner.HideSolution(2652186) != 0));
@@ -307,7 +307,7 @@ namespace MivaFen.Inspector {
             }
             set {
                 // Stored as a wrapped boolean, not as a raw bool.
-                this.ViewOptions[SelectionLoader.idHeader] = new OptionsInvoker(value);
+                this.ViewOptions[SolutionEventArgs.idHeader] = new OptionsInvoker(value);
             }
         }
         
@@ -324,10 +324,10 @@ namespace MivaFen.Inspector {
                     currentLog = value;
                     if ((currentLog != null)) {
                         QueueType updateState = new QueueType();
-                        updateState[SelectionLoader.firstVariable] = currentLog.SaveActivator;
+                        updateState[SolutionEventArgs.firstVariable] = currentLog.SaveActivator;
                         // A new nested dictionary is created each time, replacing any previous
                         // one.
-                        this.ViewOptions[SelectionLoader.urlCollection] = updateState;
+                        this.ViewOptions[SolutionEventArgs.urlCollection] = updateState;
                         versionToken = (PaneScopeAspectDesigner.HideSolution(2652318) != 0);
                         PackageStack objectInfo = InsertContext;
                         // The rectangle and the derived entry are updated only when a rectangle
@@ -338,12 +338,12 @@ namespace MivaFen.Inspector {
                             objectInfo.Join = currentLog.UpdateIcon;
                             if ((lockDisposed != null)) {
                                 DialogDictionary loaderInvoker = StreamDesigner.OrderPackage(objectInfo, lockDisposed);
-                                this.ViewOptions[SelectionLoader.timerHandle] = loaderInvoker.BuildDomain;
+                                this.ViewOptions[SolutionEventArgs.timerHandle] = loaderInvoker.BuildDomain;
                             }
                         }
                     }
                     else {
-                        this.ViewOptions[SelectionLoader.urlCollection] = null;
+                        this.ViewOptions[SolutionEventArgs.urlCollection] = null;
                     }
                 }
             }
@@ -406,7 +406,7 @@ namespace MivaFen.Inspector {
             // no icon attributes, so reading back leaves the icon at its default.
             if (((uint)(this.DetachAction) > ((uint)(PaneScopeAspectDesigner.HideSolution(2652446))))) {
                 firstContainer.WriteAttributeString(ImageOptionsAspectDesigner.BuildDomain(665642), this.DetachAction.ToString());
-                firstContainer.WriteAttributeString(ImageOptionsAspectDesigner.BuildDomain(665653), this.ViewOptions.PrintResource(SelectionLoader.wrapperSet, ""));
+                firstContainer.WriteAttributeString(ImageOptionsAspectDesigner.BuildDomain(665653), this.ViewOptions.PrintResource(SolutionEventArgs.wrapperSet, ""));
             }
         }
         

@@ -6,17 +6,8 @@ namespace MivaFen.Inspector
     /// Adds two constructor-time settings and a static lookup table on top of ReferenceCollection.
     /// The table belongs to the type, not to any one instance.
     /// </summary>
-    internal class FunctionScope : ReferenceCollection
+    internal partial class FunctionScope : ReferenceCollection
     {
-        /// <summary>
-        /// One table shared by every FunctionScope and by all static code in the class. It stays
-        /// null until UnregisterNode runs, and indexing it before then throws
-        /// NullReferenceException. It is created with no comparer, so keys are matched with the
-        /// default string equality: ordinal and case-sensitive. Strings that differ only in case
-        /// are separate keys.
-        /// </summary>
-        static Dictionary<string, int> nextData;
-
         /// <summary>
         /// The ReferenceCollection constructor runs before this body, so these two assignments
         /// replace whatever the base set for log and TestStream. Neither field is declared in this

@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 							fullName = partName;
 						}
 
-						QueueType parent = current[SelectionLoader.nextOptions] as QueueType;
+						QueueType parent = current[SolutionEventArgs.nextOptions] as QueueType;
 
 						// A missing parent or a parent that points back to itself ends the walk,
 						// which stops a self-referencing node from looping forever.
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
 
 				while (true)
 				{
-					QueueType parent = current[SelectionLoader.nextOptions] as QueueType;
+					QueueType parent = current[SolutionEventArgs.nextOptions] as QueueType;
 
 					if ((parent == null) || (parent == current))
 					{
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
 
 					current = parent;
 
-					QueueOptions nameNode = current[SelectionLoader.firstReason] as QueueOptions;
+					QueueOptions nameNode = current[SolutionEventArgs.firstReason] as QueueOptions;
 
 					if (nameNode != null)
 					{
@@ -167,7 +167,7 @@ namespace MivaFen.Inspector
 
 			set
 			{
-				this.dictionary[SelectionLoader.nextFilter] = new ConnectionLayout((Double)value);
+				this.dictionary[SolutionEventArgs.nextFilter] = new ConnectionLayout((Double)value);
 			}
 		}
 
@@ -267,7 +267,7 @@ namespace MivaFen.Inspector
 					CheckTeltanex.InsertBookmark(this);
 				}
 
-				this.GenerateResource[SelectionLoader.versionInitialized] = new ControlConverter(value);
+				this.GenerateResource[SolutionEventArgs.versionInitialized] = new ControlConverter(value);
 
 				// The linked dictionary is recomputed from the dictionary after its name entry has
 				// changed.
@@ -325,11 +325,11 @@ namespace MivaFen.Inspector
 				{
 					if (value != null)
 					{
-						this.dictionary[SelectionLoader.timerAvailable] = new ControlConverter(value);
+						this.dictionary[SolutionEventArgs.timerAvailable] = new ControlConverter(value);
 					}
 					else
 					{
-						this.dictionary[SelectionLoader.timerAvailable] = null;
+						this.dictionary[SolutionEventArgs.timerAvailable] = null;
 					}
 				}
 			}
@@ -348,11 +348,11 @@ namespace MivaFen.Inspector
 				{
 					if (value != null)
 					{
-						this.dictionary[SelectionLoader.currentVariable] = new ControlConverter(value);
+						this.dictionary[SolutionEventArgs.currentVariable] = new ControlConverter(value);
 					}
 					else
 					{
-						this.dictionary[SelectionLoader.currentVariable] = null;
+						this.dictionary[SolutionEventArgs.currentVariable] = null;
 					}
 				}
 			}
@@ -521,7 +521,7 @@ namespace MivaFen.Inspector
 			{
 				String m = (value != null) ? value.ToString() : "";
 
-				this.dictionary[SelectionLoader.optionsToken] = new ControlConverter(m);
+				this.dictionary[SolutionEventArgs.optionsToken] = new ControlConverter(m);
 			}
 		}
 
@@ -536,7 +536,7 @@ namespace MivaFen.Inspector
 			{
 				String m = (value != null) ? value.ToString() : "";
 
-				this.dictionary[SelectionLoader.previousName] = new ControlConverter(m);
+				this.dictionary[SolutionEventArgs.previousName] = new ControlConverter(m);
 			}
 		}
 
@@ -572,7 +572,7 @@ namespace MivaFen.Inspector
 
 					if (extendedReferenceIndex != -1)
 					{
-						QueueOptions currentNode = this.widgets[0].DisposeCondition.SaveActivator[SelectionLoader.urlHeader] as QueueOptions;
+						QueueOptions currentNode = this.widgets[0].DisposeCondition.SaveActivator[SolutionEventArgs.urlHeader] as QueueOptions;
 
 						currentNode[extendedReferenceIndex] = mappedNode;
 					}
@@ -619,7 +619,7 @@ namespace MivaFen.Inspector
 			}
 			else
 			{
-				QueueOptions nodeList = this.dictionary[SelectionLoader.userDataLength] as QueueOptions;
+				QueueOptions nodeList = this.dictionary[SolutionEventArgs.userDataLength] as QueueOptions;
 
 				if (nodeList != null)
 				{
@@ -713,32 +713,32 @@ namespace MivaFen.Inspector
 		/// </summary>
 		private void DisposeOutline()
 		{
-			QueueType resourceMapping = this.GenerateResource[SelectionLoader.keywords] as QueueType;
+			QueueType resourceMapping = this.GenerateResource[SolutionEventArgs.keywords] as QueueType;
 
 			if (resourceMapping != null)
 			{
-				QueueType syncObjectNode = resourceMapping[SelectionLoader.syncObjectInitialized] as QueueType;
+				QueueType syncObjectNode = resourceMapping[SolutionEventArgs.syncObjectInitialized] as QueueType;
 
 				if (syncObjectNode != null)
 				{
 					this.checkDiskEntry = new ConfigDesigner(syncObjectNode);
 				}
 
-				QueueType centerMapping = resourceMapping[SelectionLoader.uri] as QueueType;
+				QueueType centerMapping = resourceMapping[SolutionEventArgs.uri] as QueueType;
 
 				if (centerMapping != null)
 				{
 					this.openDeploymentEntry = new ConfigDesigner(centerMapping);
 				}
 
-				QueueType dbMapping = resourceMapping[SelectionLoader.optionsToken] as QueueType;
+				QueueType dbMapping = resourceMapping[SolutionEventArgs.optionsToken] as QueueType;
 
 				if (dbMapping != null)
 				{
 					this.disposeDirectoryEntry = new ConfigDesigner(dbMapping);
 				}
 
-				QueueType errorCenter = resourceMapping[SelectionLoader.parentValues] as QueueType;
+				QueueType errorCenter = resourceMapping[SolutionEventArgs.parentValues] as QueueType;
 
 				if (errorCenter != null)
 				{
@@ -751,20 +751,20 @@ namespace MivaFen.Inspector
 		{
 			if (entry != null)
 			{
-				QueueType resourceMapping = this.GenerateResource[SelectionLoader.keywords] as QueueType;
+				QueueType resourceMapping = this.GenerateResource[SolutionEventArgs.keywords] as QueueType;
 
 				if (resourceMapping == null)
 				{
 					resourceMapping = new QueueType();
 
-					this.GenerateResource[SelectionLoader.keywords] = resourceMapping;
+					this.GenerateResource[SolutionEventArgs.keywords] = resourceMapping;
 				}
 
 				resourceMapping[key] = entry.DetachControl;
 			}
 			else
 			{
-				QueueType resourceMapping = this.GenerateResource[SelectionLoader.keywords] as QueueType;
+				QueueType resourceMapping = this.GenerateResource[SolutionEventArgs.keywords] as QueueType;
 
 				if (resourceMapping != null)
 				{
@@ -774,7 +774,7 @@ namespace MivaFen.Inspector
 					// field dictionary.
 					if (resourceMapping.RemoveAction == 0)
 					{
-						this.GenerateResource[SelectionLoader.keywords] = null;
+						this.GenerateResource[SolutionEventArgs.keywords] = null;
 					}
 				}
 			}

@@ -14,7 +14,7 @@ namespace MivaFen.Inspector
 		public IconScope()
 		{
 			dictionary = new ActivityAttribute();
-			dictionary[SelectionLoader.childContainer] = SelectionLoader.containerList;
+			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.containerList;
 		}
 
 		internal IconScope(QueueType dictionary)
@@ -38,17 +38,17 @@ namespace MivaFen.Inspector
 			set {
 				invoker = value;
 				// Setting null clears the stored entry as well as the cached invoker.
-				dictionary[SelectionLoader.captionInitialized] = invoker != null ? invoker.SelectProcess : null;
+				dictionary[SolutionEventArgs.captionInitialized] = invoker != null ? invoker.SelectProcess : null;
 			}
 		}
 		
 		public ActivityAttribute PrintNetwork{
 			get {
-				return dictionary[SelectionLoader.versionID] as ActivityAttribute;
+				return dictionary[SolutionEventArgs.versionID] as ActivityAttribute;
 			}
 			
 			set {
-				dictionary[SelectionLoader.versionID] = value;
+				dictionary[SolutionEventArgs.versionID] = value;
 			}
 		}
 #endregion

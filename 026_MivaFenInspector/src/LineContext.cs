@@ -17,14 +17,14 @@ namespace MivaFen.Inspector
         public LineContext()
             : base(new ImageCollection())
         {
-            FormatPackage[SelectionLoader.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1632119));
+            FormatPackage[SolutionEventArgs.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1632119));
         }
 
         public LineContext(byte[] firstContainer)
             : this()
         {
             InsertBookmark = firstContainer;
-            FormatPackage[SelectionLoader.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1632127));
+            FormatPackage[SolutionEventArgs.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1632127));
         }
 
         static LineContext()

@@ -59,9 +59,9 @@ namespace MivaFen.Inspector
 				// Reads a value from the owner with a default. When the result equals the given
 				// value, a second key is tried instead, so the first key takes priority when it is
 				// present.
-				int result = userDataDisposed.DeleteXmlFile(SelectionLoader.pathLength, PaneScopeAspectDesigner.HideSolution(4036));
+				int result = userDataDisposed.DeleteXmlFile(SolutionEventArgs.pathLength, PaneScopeAspectDesigner.HideSolution(4036));
 				if (result == PaneScopeAspectDesigner.HideSolution(4040))
-					result = userDataDisposed.DeleteXmlFile(SelectionLoader.timerHeader, PaneScopeAspectDesigner.HideSolution(4044));
+					result = userDataDisposed.DeleteXmlFile(SolutionEventArgs.timerHeader, PaneScopeAspectDesigner.HideSolution(4044));
 
 				return result;
 			}
@@ -89,15 +89,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.activeVariable] as QueueType;
+			QueueType group = resources[SolutionEventArgs.activeVariable] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.activeVariable] = group;
+				resources[SolutionEventArgs.activeVariable] = group;
 			}
 
 			string name = "";
@@ -161,15 +161,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.previousManager] as QueueType;
+			QueueType group = resources[SolutionEventArgs.previousManager] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.previousManager] = group;
+				resources[SolutionEventArgs.previousManager] = group;
 			}
 
 			string name = "";
@@ -212,15 +212,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.sessionCache] as QueueType;
+			QueueType group = resources[SolutionEventArgs.sessionCache] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.sessionCache] = group;
+				resources[SolutionEventArgs.sessionCache] = group;
 			}
 
 			string name = "";
@@ -268,15 +268,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.filterDisposed] as QueueType;
+			QueueType group = resources[SolutionEventArgs.filterDisposed] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.filterDisposed] = group;
+				resources[SolutionEventArgs.filterDisposed] = group;
 			}
 
 			// The counter is per instance and is not checked against the group. Uniqueness depends
@@ -298,15 +298,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.cancelInstance] as QueueType;
+			QueueType group = resources[SolutionEventArgs.cancelInstance] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.cancelInstance] = group;
+				resources[SolutionEventArgs.cancelInstance] = group;
 			}
 
 			string name = "";
@@ -349,15 +349,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.parentCategory] as QueueType;
+			QueueType group = resources[SolutionEventArgs.parentCategory] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.parentCategory] = group;
+				resources[SolutionEventArgs.parentCategory] = group;
 			}
 
 			string name = "";
@@ -400,15 +400,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.handlerInstance] as QueueType;
+			QueueType group = resources[SolutionEventArgs.handlerInstance] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.handlerInstance] = group;
+				resources[SolutionEventArgs.handlerInstance] = group;
 			}
 
 			string name = "";
@@ -451,15 +451,15 @@ namespace MivaFen.Inspector
 			{
 
 				resources = new QueueType();
-				userDataDisposed[SelectionLoader.dataDisposed] = resources;
+				userDataDisposed[SolutionEventArgs.dataDisposed] = resources;
 			}
 
-			QueueType group = resources[SelectionLoader.handlerInstance] as QueueType;
+			QueueType group = resources[SolutionEventArgs.handlerInstance] as QueueType;
 			if (group == null)
 			{
 
 				group = new QueueType();
-				resources[SelectionLoader.handlerInstance] = group;
+				resources[SolutionEventArgs.handlerInstance] = group;
 			}
 
 			string name = "";
@@ -511,16 +511,16 @@ namespace MivaFen.Inspector
 		internal QueueType BuildDialog()
 		{
 
-			QueueType resources = userDataDisposed[SelectionLoader.dataDisposed] as QueueType;
+			QueueType resources = userDataDisposed[SolutionEventArgs.dataDisposed] as QueueType;
 			QueueType current = userDataDisposed;
 			while (resources == null)
 			{
 
-				current = current[SelectionLoader.nextOptions] as QueueType;
+				current = current[SolutionEventArgs.nextOptions] as QueueType;
 				if (current == null)
 					break;
 
-				resources = current[SelectionLoader.dataDisposed] as QueueType;
+				resources = current[SolutionEventArgs.dataDisposed] as QueueType;
 			}
 
 			return resources;
@@ -535,7 +535,7 @@ namespace MivaFen.Inspector
 
 			WindowLoader result = null;
 			QueueType group = null;
-			QueueType resources = firstContainer[SelectionLoader.dataDisposed] as QueueType;
+			QueueType resources = firstContainer[SolutionEventArgs.dataDisposed] as QueueType;
 			QueueType current = firstContainer;
 			while (result == null)
 			{
@@ -557,14 +557,14 @@ namespace MivaFen.Inspector
 					if (group != null)
 						break;
 
-					QueueType parent = current[SelectionLoader.nextOptions] as QueueType;
+					QueueType parent = current[SolutionEventArgs.nextOptions] as QueueType;
 					// Stops at the top of the chain, and also when a dictionary names itself as
 					// parent. Without that check a self-reference would loop forever.
 					if (parent == null ? PaneScopeAspectDesigner.HideSolution(4152) != 0 : parent == current)
 						break;
 
 					current = parent;
-					resources = current[SelectionLoader.dataDisposed] as QueueType;
+					resources = current[SolutionEventArgs.dataDisposed] as QueueType;
 				}
 			}
 
@@ -583,37 +583,37 @@ namespace MivaFen.Inspector
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public QueueType RemoveToolbar(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.filterDisposed, firstContainer) as QueueType;
+			return AttachAspect(userDataDisposed, SolutionEventArgs.filterDisposed, firstContainer) as QueueType;
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public WindowLoader DisposeOutline(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.activeVariable, firstContainer);
+			return AttachAspect(userDataDisposed, SolutionEventArgs.activeVariable, firstContainer);
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public QueueType BatchBuildDeployment(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.sessionCache, firstContainer) as QueueType;
+			return AttachAspect(userDataDisposed, SolutionEventArgs.sessionCache, firstContainer) as QueueType;
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public WindowLoader DeleteProject(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.previousManager, firstContainer);
+			return AttachAspect(userDataDisposed, SolutionEventArgs.previousManager, firstContainer);
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public QueueType DeployPartition(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.cancelInstance, firstContainer) as QueueType;
+			return AttachAspect(userDataDisposed, SolutionEventArgs.cancelInstance, firstContainer) as QueueType;
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public QueueType ReplaceTemplate(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.parentCategory, firstContainer) as QueueType;
+			return AttachAspect(userDataDisposed, SolutionEventArgs.parentCategory, firstContainer) as QueueType;
 		}
 		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
 		public QueueType JoinForm(ImageList firstContainer)
 		{
-			return AttachAspect(userDataDisposed, SelectionLoader.handlerInstance, firstContainer) as QueueType;
+			return AttachAspect(userDataDisposed, SolutionEventArgs.handlerInstance, firstContainer) as QueueType;
 		}
 
 		/// <summary>

@@ -13,27 +13,27 @@ namespace MivaFen.Inspector
         {
             // Each default goes into ViewOptions under its own key, so the stored entry carries
             // these settings from the start.
-            this.ViewOptions[SelectionLoader.childContainer] = (SelectionLoader.uriLength);
-            this.ViewOptions[SelectionLoader.pathID] = (SelectionLoader.userDataCache);
-            this.ViewOptions[SelectionLoader.containerPosition] = (SelectionLoader.lockHeader);
-            this.ViewOptions[SelectionLoader.sessionLength] = (SelectionLoader.propStoreInitialized);
+            this.ViewOptions[SolutionEventArgs.childContainer] = (SolutionEventArgs.uriLength);
+            this.ViewOptions[SolutionEventArgs.pathID] = (SolutionEventArgs.userDataCache);
+            this.ViewOptions[SolutionEventArgs.containerPosition] = (SolutionEventArgs.lockHeader);
+            this.ViewOptions[SolutionEventArgs.sessionLength] = (SolutionEventArgs.propStoreInitialized);
 
             // Two-element border array, wrapped in a QueueOptions and stored under timerHandle.
             Double[] borderValues = new Double[PaneScopeAspectDesigner.HideSolution(1639247)];
             borderValues[PaneScopeAspectDesigner.HideSolution(1639251)] = PaneScopeAspectDesigner.ReduceAspect(1639255);
             borderValues[PaneScopeAspectDesigner.HideSolution(1639263)] = PaneScopeAspectDesigner.ReduceAspect(1639267);
-            this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(borderValues);
-            this.ViewOptions[SelectionLoader.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1639275));
+            this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(borderValues);
+            this.ViewOptions[SolutionEventArgs.uri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1639275));
 
             // The default is stored two levels deep: filterTransform sits inside conversionOp
             // under firstVariable, and conversionOp is stored under urlCollection.
             QueueType filterTransform = new QueueType();
-            filterTransform[SelectionLoader.generatorToken] = CommandStack.ViewDeployment;
+            filterTransform[SolutionEventArgs.generatorToken] = CommandStack.ViewDeployment;
 
             QueueType conversionOp = new QueueType();
-            conversionOp[SelectionLoader.firstVariable] = filterTransform;
+            conversionOp[SolutionEventArgs.firstVariable] = filterTransform;
 
-            this.ViewOptions[SelectionLoader.urlCollection] = conversionOp;
+            this.ViewOptions[SolutionEventArgs.urlCollection] = conversionOp;
 
             // The colours and sizes set below keep the values given here until they are changed.
             FormatDisk = new ProcessStream((DeviceInvoker)PaneScopeAspectDesigner.HideSolution(1639283), PaneScopeAspectDesigner.ReduceAspect(1639287));

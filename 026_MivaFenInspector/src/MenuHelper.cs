@@ -171,7 +171,7 @@ namespace MivaFen.Inspector
                 }
                 else if (tokenKind == PaneScopeAspectDesigner.HideSolution(2632176))
                 {
-                    gsVector = SelectionLoader.CheckClient(ImageOptionsAspectDesigner.BuildDomain(1671) + VectorResolver.Allocate.PrintNetwork(this.colorToken, PaneScopeAspectDesigner.HideSolution(2632204), glAspect));
+                    gsVector = SolutionEventArgs.PublishMethod(ImageOptionsAspectDesigner.BuildDomain(1671) + VectorResolver.Allocate.PrintNetwork(this.colorToken, PaneScopeAspectDesigner.HideSolution(2632204), glAspect));
                     this.activeReason.Add(gsVector);
                 }
                 else if (tokenKind == PaneScopeAspectDesigner.HideSolution(2632180))
@@ -450,7 +450,7 @@ namespace MivaFen.Inspector
         {
             firstContainer.ChangeVector = userDataDisposed.DisconnectToolbar;
 
-            WindowLoader pdfObject = LineProvider.AttachAspect(activeAddress, SelectionLoader.previousManager, userDataDisposed);
+            WindowLoader pdfObject = LineProvider.AttachAspect(activeAddress, SolutionEventArgs.previousManager, userDataDisposed);
 
             if (pdfObject != null)
             {
@@ -540,7 +540,7 @@ namespace MivaFen.Inspector
         {
             firstContainer.HidePartition = userDataDisposed.DisconnectToolbar;
 
-            WindowLoader pdfObject = LineProvider.AttachAspect(activeAddress, SelectionLoader.previousManager, userDataDisposed);
+            WindowLoader pdfObject = LineProvider.AttachAspect(activeAddress, SolutionEventArgs.previousManager, userDataDisposed);
 
             if (pdfObject != null)
             {
@@ -825,13 +825,13 @@ namespace MivaFen.Inspector
 
             ImageCollection dictionaryType = activeAddress.SearchMethod();
 
-            if (dictionaryType[SelectionLoader.logLength] != null)
+            if (dictionaryType[SolutionEventArgs.logLength] != null)
             {
-                dictionaryType[SelectionLoader.previousManager] = dictionaryType[SelectionLoader.logLength];
-                dictionaryType[SelectionLoader.logLength] = null;
+                dictionaryType[SolutionEventArgs.previousManager] = dictionaryType[SolutionEventArgs.logLength];
+                dictionaryType[SolutionEventArgs.logLength] = null;
             }
 
-            ImageList filterType = dictionaryType[SelectionLoader.previousManager] as ImageList;
+            ImageList filterType = dictionaryType[SolutionEventArgs.previousManager] as ImageList;
 
             if (filterType != null)
             {
@@ -839,50 +839,50 @@ namespace MivaFen.Inspector
 
                 if (resourcesObject != null)
                 {
-                    dictionaryType[SelectionLoader.previousManager] = resourcesObject;
+                    dictionaryType[SolutionEventArgs.previousManager] = resourcesObject;
                 }
             }
 
-            if (dictionaryType[SelectionLoader.queryToken] != null)
+            if (dictionaryType[SolutionEventArgs.queryToken] != null)
             {
-                dictionaryType[SelectionLoader.generatorList] = dictionaryType[SelectionLoader.queryToken];
-                dictionaryType[SelectionLoader.queryToken] = null;
+                dictionaryType[SolutionEventArgs.generatorList] = dictionaryType[SolutionEventArgs.queryToken];
+                dictionaryType[SolutionEventArgs.queryToken] = null;
             }
 
-            if (dictionaryType[SelectionLoader.containerPosition] != null)
+            if (dictionaryType[SolutionEventArgs.containerPosition] != null)
             {
-                dictionaryType[SelectionLoader.managerList] = dictionaryType[SelectionLoader.containerPosition];
-                dictionaryType[SelectionLoader.containerPosition] = null;
+                dictionaryType[SolutionEventArgs.managerList] = dictionaryType[SolutionEventArgs.containerPosition];
+                dictionaryType[SolutionEventArgs.containerPosition] = null;
             }
 
             if (dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651125)] != null)
             {
-                dictionaryType[SelectionLoader.addressAvailable] = dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651125)];
+                dictionaryType[SolutionEventArgs.addressAvailable] = dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651125)];
                 dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651125)] = null;
             }
 
-            if (dictionaryType[SelectionLoader.pathHandle] != null)
+            if (dictionaryType[SolutionEventArgs.pathHandle] != null)
             {
-                dictionaryType[SelectionLoader.currentUserData] = dictionaryType[SelectionLoader.pathHandle];
-                dictionaryType[SelectionLoader.pathHandle] = null;
+                dictionaryType[SolutionEventArgs.currentUserData] = dictionaryType[SolutionEventArgs.pathHandle];
+                dictionaryType[SolutionEventArgs.pathHandle] = null;
             }
 
             if (dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651359)] != null)
             {
-                dictionaryType[SelectionLoader.currentId] = dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651359)];
+                dictionaryType[SolutionEventArgs.currentId] = dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651359)];
                 dictionaryType[ImageOptionsAspectDesigner.BuildDomain(651359)] = null;
             }
 
-            if (dictionaryType[SelectionLoader.lineMap] != null)
+            if (dictionaryType[SolutionEventArgs.lineMap] != null)
             {
-                dictionaryType[SelectionLoader.variableCollection] = dictionaryType[SelectionLoader.lineMap];
-                dictionaryType[SelectionLoader.lineMap] = null;
+                dictionaryType[SolutionEventArgs.variableCollection] = dictionaryType[SolutionEventArgs.lineMap];
+                dictionaryType[SolutionEventArgs.lineMap] = null;
             }
 
-            if (dictionaryType[SelectionLoader.uri] != null)
+            if (dictionaryType[SolutionEventArgs.uri] != null)
             {
-                dictionaryType[SelectionLoader.uriAvailable] = dictionaryType[SelectionLoader.uri];
-                dictionaryType[SelectionLoader.uri] = null;
+                dictionaryType[SolutionEventArgs.uriAvailable] = dictionaryType[SolutionEventArgs.uri];
+                dictionaryType[SolutionEventArgs.uri] = null;
             }
 
             int cmdPdfInstanceType = PaneScopeAspectDesigner.HideSolution(2633628);
@@ -920,17 +920,17 @@ namespace MivaFen.Inspector
             }
             else
             {
-                if (dictionaryType[SelectionLoader.uriAvailable] == null)
+                if (dictionaryType[SolutionEventArgs.uriAvailable] == null)
                 {
-                    int bmBits = dictionaryType.DeleteXmlFile(SelectionLoader.generatorList, PaneScopeAspectDesigner.HideSolution(2633668));
-                    int amBits = dictionaryType.DeleteXmlFile(SelectionLoader.managerList, PaneScopeAspectDesigner.HideSolution(2633672));
-                    int aeBits = dictionaryType.DeleteXmlFile(SelectionLoader.addressAvailable, PaneScopeAspectDesigner.HideSolution(2633676));
+                    int bmBits = dictionaryType.DeleteXmlFile(SolutionEventArgs.generatorList, PaneScopeAspectDesigner.HideSolution(2633668));
+                    int amBits = dictionaryType.DeleteXmlFile(SolutionEventArgs.managerList, PaneScopeAspectDesigner.HideSolution(2633672));
+                    int aeBits = dictionaryType.DeleteXmlFile(SolutionEventArgs.addressAvailable, PaneScopeAspectDesigner.HideSolution(2633676));
 
                     int bytesPerPixel = PaneScopeAspectDesigner.HideSolution(2633680);
 
-                    if (dictionaryType[SelectionLoader.previousManager] != null)
+                    if (dictionaryType[SolutionEventArgs.previousManager] != null)
                     {
-                        ImageAttribute colorSpace = ImageAttribute.NavigateIcon(dictionaryType[SelectionLoader.previousManager]);
+                        ImageAttribute colorSpace = ImageAttribute.NavigateIcon(dictionaryType[SolutionEventArgs.previousManager]);
                         bytesPerPixel = colorSpace.RemoveEmulator;
                     }
 

@@ -629,12 +629,12 @@ namespace MivaFen.Inspector {
             // whole document and not just within one page.
             System.Collections.Generic.Dictionary<string, WindowLoader> instances = new System.Collections.Generic.Dictionary<string, WindowLoader>();
             System.Collections.Generic.HashSet<ActivityAttribute> pathCollection = new System.Collections.Generic.HashSet<ActivityAttribute>();
-            QueueType syncEnumerator = firstContainer.DisablePane[SelectionLoader.@lock] as QueueType;
+            QueueType syncEnumerator = firstContainer.DisablePane[SolutionEventArgs.@lock] as QueueType;
             firstContainer.ShowBookmark.Clear();
             firstContainer.AllocatePane(syncEnumerator);
             for (int i = 0; (i < firstContainer.ShowBookmark.Count); i = (i + 1)) {
                 QueueType snapshot = firstContainer.ShowBookmark[i];
-                QueueType activationContext = snapshot[SelectionLoader.dataDisposed] as QueueType;
+                QueueType activationContext = snapshot[SolutionEventArgs.dataDisposed] as QueueType;
                 if ((activationContext != null)) {
                     TextFileOptions.BuildDomain(activationContext, instances, pathCollection);
                 }
@@ -645,7 +645,7 @@ namespace MivaFen.Inspector {
             System.Collections.Generic.Dictionary<string, WindowLoader> instances = new System.Collections.Generic.Dictionary<string, WindowLoader>();
             System.Collections.Generic.HashSet<ActivityAttribute> pathCollection = new System.Collections.Generic.HashSet<ActivityAttribute>();
             for (int i = 0; (i < firstContainer.DisposeDirectory.Count); i = (i + 1)) {
-                QueueType behaviorCollection = firstContainer.DisposeDirectory[i].SelectProcess[SelectionLoader.dataDisposed] as QueueType;
+                QueueType behaviorCollection = firstContainer.DisposeDirectory[i].SelectProcess[SolutionEventArgs.dataDisposed] as QueueType;
                 if ((behaviorCollection != null)) {
                     TextFileOptions.BuildDomain(behaviorCollection, instances, pathCollection);
                 }
@@ -659,7 +659,7 @@ namespace MivaFen.Inspector {
         /// The cost grows with the square of the number of distinct resources.
         /// </summary>
         private static void BuildDomain(QueueType firstContainer, System.Collections.Generic.Dictionary<string, WindowLoader> activeAddress, System.Collections.Generic.HashSet<ActivityAttribute> userDataDisposed) {
-            QueueType elements = firstContainer[SelectionLoader.previousManager] as QueueType;
+            QueueType elements = firstContainer[SolutionEventArgs.previousManager] as QueueType;
             if ((elements != null)) {
                 string[] names = elements.SelectProcess;
                 foreach (string name in names) {
@@ -677,7 +677,7 @@ namespace MivaFen.Inspector {
                     }
                 }
             }
-            QueueType behaviorCollection = firstContainer[SelectionLoader.activeVariable] as QueueType;
+            QueueType behaviorCollection = firstContainer[SolutionEventArgs.activeVariable] as QueueType;
             if ((behaviorCollection != null)) {
                 string[] names = behaviorCollection.SelectProcess;
                 foreach (string name in names) {
@@ -685,9 +685,9 @@ namespace MivaFen.Inspector {
                     if ((behaviorElement != null)) {
                         // Only the OpacityMaskBehavior kind holds nested data to merge; a missing
                         // type reads as the empty string and is skipped.
-                        string behaviorType = behaviorElement.PrintResource(SelectionLoader.pathID, string.Empty);
+                        string behaviorType = behaviorElement.PrintResource(SolutionEventArgs.pathID, string.Empty);
                         if ((behaviorType == "OpacityMaskBehavior")) {
-                            QueueType behaviorData = behaviorElement[SelectionLoader.dataDisposed] as QueueType;
+                            QueueType behaviorData = behaviorElement[SolutionEventArgs.dataDisposed] as QueueType;
                             // The set is checked before recursing so a behavior element reached
                             // again through nested data is handled only once; without it a cycle
                             // would recurse without end.
@@ -729,7 +729,7 @@ namespace MivaFen.Inspector {
         }
         
         protected override void DeployProject() {
-            QueueType assemblies = ChangeNetwork.SaveActivator[SelectionLoader.dataDisposed] as QueueType;
+            QueueType assemblies = ChangeNetwork.SaveActivator[SolutionEventArgs.dataDisposed] as QueueType;
             if ((assemblies != null)) {
             }
         }
@@ -740,11 +740,11 @@ namespace MivaFen.Inspector {
         /// </summary>
         private ImageCollection FreeCommand(ImageCollection firstContainer, ImageAttribute activeAddress, bool userDataDisposed) {
             if ((activeAddress.SortDisk == 0x0)) {
-                firstContainer[SelectionLoader.previousManager] = SelectionLoader.handlerPosition;
+                firstContainer[SolutionEventArgs.previousManager] = SolutionEventArgs.handlerPosition;
             }
             else {
                 if ((activeAddress.SortDisk == 0x8)) {
-                    firstContainer[SelectionLoader.previousManager] = SelectionLoader.lastLine;
+                    firstContainer[SolutionEventArgs.previousManager] = SolutionEventArgs.lastLine;
                 }
                 else {
                     if ((activeAddress.SortDisk == 0x10)) {
@@ -763,10 +763,10 @@ namespace MivaFen.Inspector {
                     else {
                         // The currentHandler entry is read before re-encoding and written back
                         // afterwards, because the newly built collection does not carry it.
-                        WindowLoader sequentialWriter = firstContainer[SelectionLoader.currentHandler];
+                        WindowLoader sequentialWriter = firstContainer[SolutionEventArgs.currentHandler];
                         CommandTree staticData = ResourceScope.AddProcess(firstContainer);
                         firstContainer = this.AllocatePane(staticData, userDataDisposed);
-                        firstContainer[SelectionLoader.currentHandler] = sequentialWriter;
+                        firstContainer[SolutionEventArgs.currentHandler] = sequentialWriter;
                     }
                 }
             }
@@ -789,18 +789,18 @@ namespace MivaFen.Inspector {
             // The stream is rewound so whoever reads ChangePartition starts at the first byte.
             mergedBytes.Position = 0x0;
             ImageCollection behaviorCollection = new ImageCollection();
-            behaviorCollection[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-            behaviorCollection[SelectionLoader.pathID] = SelectionLoader.outputMap;
+            behaviorCollection[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+            behaviorCollection[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
             // Both values are copied from the source so the re-encoded data keeps its original
             // shape.
-            behaviorCollection[SelectionLoader.generatorList] = new ConnectionLayout(firstContainer.FreeCommand);
-            behaviorCollection[SelectionLoader.managerList] = new ConnectionLayout(firstContainer.AllocatePane);
-            behaviorCollection[SelectionLoader.previousManager] = SelectionLoader.lastLine;
-            behaviorCollection[SelectionLoader.addressAvailable] = new ConnectionLayout(1);
+            behaviorCollection[SolutionEventArgs.generatorList] = new ConnectionLayout(firstContainer.FreeCommand);
+            behaviorCollection[SolutionEventArgs.managerList] = new ConnectionLayout(firstContainer.AllocatePane);
+            behaviorCollection[SolutionEventArgs.previousManager] = SolutionEventArgs.lastLine;
+            behaviorCollection[SolutionEventArgs.addressAvailable] = new ConnectionLayout(1);
             // With the flag set the bytes go through ToolbarLayout.ReplaceConnection and the entry
             // is tagged under uriAvailable; without it the raw bytes are stored unchanged.
             if (activeAddress) {
-                behaviorCollection[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+                behaviorCollection[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
                 behaviorCollection.ChangePartition = ToolbarLayout.ReplaceConnection(mergedBytes);
             }
             else {

@@ -999,42 +999,42 @@ namespace MivaFen.Inspector
                 tertiaryValue = previousContainer.FindPane;
             }
             ActivityAttribute descriptor = new ActivityAttribute();
-            descriptor[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.namesCache;
-            descriptor[SelectionLoader.previousLog] = (WindowLoader)new ImageList(firstContainer + activeAddress);
-            descriptor[SelectionLoader.queryID] = (WindowLoader)new ConnectionLayout((double)(int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623738)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.namesCache;
+            descriptor[SolutionEventArgs.previousLog] = (WindowLoader)new ImageList(firstContainer + activeAddress);
+            descriptor[SolutionEventArgs.queryID] = (WindowLoader)new ConnectionLayout((double)(int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623738)) / (double)managerInstance.RemoveAssembly));
             int scaledValue = (int)((double)(secondaryValue * PaneScopeAspectDesigner.HideSolution(1623742)) / (double)managerInstance.RemoveAssembly);
             if (scaledValue == PaneScopeAspectDesigner.HideSolution(1623746))
             {
                 scaledValue = (int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623750)) / (double)managerInstance.RemoveAssembly);
             }
-            descriptor[SelectionLoader.nodeList] = (WindowLoader)new ConnectionLayout((double)scaledValue);
-            descriptor[SelectionLoader.colorDisposed] = (WindowLoader)new ConnectionLayout((double)(int)((double)(tertiaryValue * PaneScopeAspectDesigner.HideSolution(1623754)) / (double)managerInstance.RemoveAssembly));
-            descriptor[SelectionLoader.parentAddress] = (WindowLoader)new ConnectionLayout((double)(int)((double)(extraValue * PaneScopeAspectDesigner.HideSolution(1623758)) / (double)managerInstance.RemoveAssembly));
-            descriptor[SelectionLoader.cancelLength] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623762));
+            descriptor[SolutionEventArgs.nodeList] = (WindowLoader)new ConnectionLayout((double)scaledValue);
+            descriptor[SolutionEventArgs.colorDisposed] = (WindowLoader)new ConnectionLayout((double)(int)((double)(tertiaryValue * PaneScopeAspectDesigner.HideSolution(1623754)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.parentAddress] = (WindowLoader)new ConnectionLayout((double)(int)((double)(extraValue * PaneScopeAspectDesigner.HideSolution(1623758)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.cancelLength] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623762));
             if (userDataID != null)
             {
-                descriptor[SelectionLoader.nodeMap] = (WindowLoader)new ConnectionLayout(userDataID.SelectProject);
+                descriptor[SolutionEventArgs.nodeMap] = (WindowLoader)new ConnectionLayout(userDataID.SelectProject);
             }
             else
-                descriptor[SelectionLoader.nodeMap] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623770));
+                descriptor[SolutionEventArgs.nodeMap] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623770));
             double[] bounds = new double[PaneScopeAspectDesigner.HideSolution(1623778)];
             bounds[PaneScopeAspectDesigner.HideSolution(1623782)] = managerInstance.JoinMenuItem * PaneScopeAspectDesigner.ReduceAspect(1623786) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623794)] = managerInstance.CheckEmulator * PaneScopeAspectDesigner.ReduceAspect(1623798) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623806)] = managerInstance.SelectSymbol * PaneScopeAspectDesigner.ReduceAspect(1623810) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623818)] = managerInstance.BatchBuildServer * PaneScopeAspectDesigner.ReduceAspect(1623822) / managerInstance.RemoveAssembly;
-            descriptor[SelectionLoader.urlID] = (WindowLoader)new QueueOptions(bounds);
-            descriptor[SelectionLoader.syncObjectDisposed] = (WindowLoader)new ConnectionLayout((double)DetachDisk);
+            descriptor[SolutionEventArgs.urlID] = (WindowLoader)new QueueOptions(bounds);
+            descriptor[SolutionEventArgs.syncObjectDisposed] = (WindowLoader)new ConnectionLayout((double)DetachDisk);
             descriptor[PartitionSet.currentNode] = (WindowLoader)StoreLayout.EnableDisk;
             ActivityAttribute font = new ActivityAttribute();
-            font[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.sessionCache;
-            font[SelectionLoader.pathID] = (WindowLoader)SelectionLoader.firstTimer;
-            font[SelectionLoader.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
-            font[SelectionLoader.childSyncObject] = (WindowLoader)SelectionLoader.userDataInstance;
-            font[SelectionLoader.lineToken] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623830));
-            font[SelectionLoader.nextKeywords] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623838));
+            font[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.sessionCache;
+            font[SolutionEventArgs.pathID] = (WindowLoader)SolutionEventArgs.firstTimer;
+            font[SolutionEventArgs.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
+            font[SolutionEventArgs.childSyncObject] = (WindowLoader)SolutionEventArgs.userDataInstance;
+            font[SolutionEventArgs.lineToken] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623830));
+            font[SolutionEventArgs.nextKeywords] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623838));
             QueueOptions widths = new QueueOptions(queryMap);
-            font[SelectionLoader.childPath] = (WindowLoader)(widths);
-            font[SelectionLoader.namesCache] = (WindowLoader)(descriptor);
+            font[SolutionEventArgs.childPath] = (WindowLoader)(widths);
+            font[SolutionEventArgs.namesCache] = (WindowLoader)(descriptor);
             font[PartitionSet.currentNode] = (WindowLoader)new PluginInvoker(this);
             return font;
         }
@@ -1057,53 +1057,53 @@ namespace MivaFen.Inspector
                 tertiaryValue = previousContainer.FindPane;
             }
             ActivityAttribute descriptor = new ActivityAttribute();
-            descriptor[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.namesCache;
-            descriptor[SelectionLoader.previousLog] = (WindowLoader)new ImageList(firstContainer + activeAddress);
-            descriptor[SelectionLoader.queryID] = (WindowLoader)new ConnectionLayout((double)(int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623850)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.namesCache;
+            descriptor[SolutionEventArgs.previousLog] = (WindowLoader)new ImageList(firstContainer + activeAddress);
+            descriptor[SolutionEventArgs.queryID] = (WindowLoader)new ConnectionLayout((double)(int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623850)) / (double)managerInstance.RemoveAssembly));
             int scaledValue = (int)((double)(secondaryValue * PaneScopeAspectDesigner.HideSolution(1623854)) / (double)managerInstance.RemoveAssembly);
             if (scaledValue == PaneScopeAspectDesigner.HideSolution(1623858))
             {
                 scaledValue = (int)((double)(primaryValue * PaneScopeAspectDesigner.HideSolution(1623862)) / (double)managerInstance.RemoveAssembly);
             }
-            descriptor[SelectionLoader.nodeList] = (WindowLoader)new ConnectionLayout((double)scaledValue);
-            descriptor[SelectionLoader.colorDisposed] = (WindowLoader)new ConnectionLayout((double)(int)((double)(tertiaryValue * PaneScopeAspectDesigner.HideSolution(1623866)) / (double)managerInstance.RemoveAssembly));
-            descriptor[SelectionLoader.parentAddress] = (WindowLoader)new ConnectionLayout((double)(int)((double)(extraValue * PaneScopeAspectDesigner.HideSolution(1623870)) / (double)managerInstance.RemoveAssembly));
-            descriptor[SelectionLoader.cancelLength] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623874));
+            descriptor[SolutionEventArgs.nodeList] = (WindowLoader)new ConnectionLayout((double)scaledValue);
+            descriptor[SolutionEventArgs.colorDisposed] = (WindowLoader)new ConnectionLayout((double)(int)((double)(tertiaryValue * PaneScopeAspectDesigner.HideSolution(1623866)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.parentAddress] = (WindowLoader)new ConnectionLayout((double)(int)((double)(extraValue * PaneScopeAspectDesigner.HideSolution(1623870)) / (double)managerInstance.RemoveAssembly));
+            descriptor[SolutionEventArgs.cancelLength] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623874));
             if (userDataID != null)
             {
-                descriptor[SelectionLoader.nodeMap] = (WindowLoader)new ConnectionLayout(userDataID.SelectProject);
+                descriptor[SolutionEventArgs.nodeMap] = (WindowLoader)new ConnectionLayout(userDataID.SelectProject);
             }
             else
-                descriptor[SelectionLoader.nodeMap] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623882));
+                descriptor[SolutionEventArgs.nodeMap] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623882));
             double[] bounds = new double[PaneScopeAspectDesigner.HideSolution(1623890)];
             bounds[PaneScopeAspectDesigner.HideSolution(1623894)] = managerInstance.JoinMenuItem * PaneScopeAspectDesigner.ReduceAspect(1623898) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623906)] = managerInstance.CheckEmulator * PaneScopeAspectDesigner.ReduceAspect(1623910) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623918)] = managerInstance.SelectSymbol * PaneScopeAspectDesigner.ReduceAspect(1623922) / managerInstance.RemoveAssembly;
             bounds[PaneScopeAspectDesigner.HideSolution(1623930)] = managerInstance.BatchBuildServer * PaneScopeAspectDesigner.ReduceAspect(1623934) / managerInstance.RemoveAssembly;
-            descriptor[SelectionLoader.urlID] = (WindowLoader)new QueueOptions(bounds);
-            descriptor[SelectionLoader.syncObjectDisposed] = (WindowLoader)new ConnectionLayout((double)DetachDisk);
+            descriptor[SolutionEventArgs.urlID] = (WindowLoader)new QueueOptions(bounds);
+            descriptor[SolutionEventArgs.syncObjectDisposed] = (WindowLoader)new ConnectionLayout((double)DetachDisk);
             descriptor[PartitionSet.currentNode] = (WindowLoader)StoreLayout.EnableDisk;
             QueueType filters = new QueueType();
-            filters[SelectionLoader.windowInstance] = (WindowLoader)new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(91416));
-            filters[SelectionLoader.pathAvailable] = (WindowLoader)new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(179062));
-            filters[SelectionLoader.filterInitialized] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623942));
+            filters[SolutionEventArgs.windowInstance] = (WindowLoader)new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(91416));
+            filters[SolutionEventArgs.pathAvailable] = (WindowLoader)new ControlConverter(ImageOptionsAspectDesigner.BuildDomain(179062));
+            filters[SolutionEventArgs.filterInitialized] = (WindowLoader)new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1623942));
             ActivityAttribute descendant = new ActivityAttribute();
-            descendant[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.sessionCache;
-            descendant[SelectionLoader.pathID] = (WindowLoader)SelectionLoader.nextUserData;
-            descendant[SelectionLoader.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
-            descendant[SelectionLoader.wrapperEnabled] = (WindowLoader)SelectionLoader.timerCollection;
-            descendant[SelectionLoader.rootNode] = (WindowLoader)filters;
-            descendant[SelectionLoader.namesCache] = (WindowLoader)(descriptor);
-            descendant[SelectionLoader.queryToken] = (WindowLoader)new QueueOptions();
+            descendant[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.sessionCache;
+            descendant[SolutionEventArgs.pathID] = (WindowLoader)SolutionEventArgs.nextUserData;
+            descendant[SolutionEventArgs.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
+            descendant[SolutionEventArgs.wrapperEnabled] = (WindowLoader)SolutionEventArgs.timerCollection;
+            descendant[SolutionEventArgs.rootNode] = (WindowLoader)filters;
+            descendant[SolutionEventArgs.namesCache] = (WindowLoader)(descriptor);
+            descendant[SolutionEventArgs.queryToken] = (WindowLoader)new QueueOptions();
             descendant[PartitionSet.currentNode] = (WindowLoader)new PluginInvoker(this);
             ActivityAttribute font = new ActivityAttribute();
-            font[SelectionLoader.childContainer] = (WindowLoader)SelectionLoader.sessionCache;
-            font[SelectionLoader.pathID] = (WindowLoader)SelectionLoader.logID;
-            font[SelectionLoader.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
-            font[SelectionLoader.childSyncObject] = (WindowLoader)SelectionLoader.activeWrapper;
+            font[SolutionEventArgs.childContainer] = (WindowLoader)SolutionEventArgs.sessionCache;
+            font[SolutionEventArgs.pathID] = (WindowLoader)SolutionEventArgs.logID;
+            font[SolutionEventArgs.nameList] = (WindowLoader)new ImageList(firstContainer + activeAddress);
+            font[SolutionEventArgs.childSyncObject] = (WindowLoader)SolutionEventArgs.activeWrapper;
             QueueOptions descendants = new QueueOptions();
             descendants.DisposeOutline(descendant);
-            font[SelectionLoader.cancelCollection] = (WindowLoader)(descendants);
+            font[SolutionEventArgs.cancelCollection] = (WindowLoader)(descendants);
             font[PartitionSet.currentNode] = (WindowLoader)new PluginInvoker(this);
             return font;
         }

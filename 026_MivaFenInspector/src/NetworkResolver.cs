@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
         public NetworkResolver()
             : base(XmlFileQueue.BitwiseAttrib)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.colorPosition;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.colorPosition;
         }
 
         public NetworkResolver(string firstContainer)
@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
                 string localControl = "";
 
                 // A missing or non-string entry gives an empty string.
-                ControlConverter buttonName = this.DetachControl[SelectionLoader.colorPosition] as ControlConverter;
+                ControlConverter buttonName = this.DetachControl[SolutionEventArgs.colorPosition] as ControlConverter;
 
                 if (buttonName != null)
                 {
@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
                     throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(13405));
                 }
 
-                this.DetachControl[SelectionLoader.colorPosition] = new ControlConverter(value);
+                this.DetachControl[SolutionEventArgs.colorPosition] = new ControlConverter(value);
             }
         }
     }

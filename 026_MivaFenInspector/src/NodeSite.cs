@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
         public NodeSite()
             : base(XmlFileQueue.QueryManager)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.sessionInitialized;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.sessionInitialized;
         }
 
         internal NodeSite(QueueType firstContainer, System.Collections.Generic.Dictionary<QueueType, OutlineOptions> activeAddress)
@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         {
             // The entry may be an array or a single string; the array form picks its wrapper by
             // whether its first element is a number.
-            QueueOptions bitmapData = firstContainer[SelectionLoader.pathHandle] as QueueOptions;
+            QueueOptions bitmapData = firstContainer[SolutionEventArgs.pathHandle] as QueueOptions;
 
             if (bitmapData != null)
             {
@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
             else
             {
                 // When the entry is neither an array nor a string, the cached value stays null.
-                ControlConverter loaderEncoding = firstContainer[SelectionLoader.pathHandle] as ControlConverter;
+                ControlConverter loaderEncoding = firstContainer[SolutionEventArgs.pathHandle] as ControlConverter;
 
                 if (loaderEncoding != null)
                 {
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
                     if (queryHeader == null)
                     {
-                        this.DetachControl[SelectionLoader.pathHandle] = null;
+                        this.DetachControl[SolutionEventArgs.pathHandle] = null;
                     }
                     else
                     {
@@ -64,11 +64,11 @@ namespace MivaFen.Inspector
 
                         if (localCallback != null)
                         {
-                            this.DetachControl[SelectionLoader.pathHandle] = localCallback.DetachControl;
+                            this.DetachControl[SolutionEventArgs.pathHandle] = localCallback.DetachControl;
                         }
                         else
                         {
-                            this.DetachControl[SelectionLoader.pathHandle] = queryHeader.Join;
+                            this.DetachControl[SolutionEventArgs.pathHandle] = queryHeader.Join;
                         }
                     }
                 }

@@ -33,10 +33,10 @@ namespace MivaFen.Inspector
             var image = firstContainer as DiskCollection;
             if (image != null)
             {
-                var element = this.ChangeNetwork.SaveActivator[SelectionLoader.dataDisposed] as QueueType;
+                var element = this.ChangeNetwork.SaveActivator[SolutionEventArgs.dataDisposed] as QueueType;
                 if (element != null)
                 {
-                    var dictionary = element[SelectionLoader.activeVariable] as QueueType;
+                    var dictionary = element[SolutionEventArgs.activeVariable] as QueueType;
                     if (dictionary != null)
                     {
                         ImageCollection xObject = dictionary[image.ViewDeployment] as ImageCollection;

@@ -14,15 +14,15 @@ namespace MivaFen.Inspector {
         
         public MethodSet() {
             QueueType instanceMap = new QueueType();
-            instanceMap[SelectionLoader.idID] = OptionsInvoker.CopyDomain;
-            instanceMap[SelectionLoader.fontToken] = OptionsInvoker.CopyDomain;
-            instanceMap[SelectionLoader.namesCollection] = OptionsInvoker.CopyDomain;
-            instanceMap[SelectionLoader.keywordsID] = OptionsInvoker.CopyDomain;
-            instanceMap[SelectionLoader.caption] = SelectionLoader.lastName;
+            instanceMap[SolutionEventArgs.idID] = OptionsInvoker.CopyDomain;
+            instanceMap[SolutionEventArgs.fontToken] = OptionsInvoker.CopyDomain;
+            instanceMap[SolutionEventArgs.namesCollection] = OptionsInvoker.CopyDomain;
+            instanceMap[SolutionEventArgs.keywordsID] = OptionsInvoker.CopyDomain;
+            instanceMap[SolutionEventArgs.caption] = SolutionEventArgs.lastName;
             this.firstContainer = new QueueType();
-            this.firstContainer[SelectionLoader.optionsCollection] = SelectionLoader.cancelAvailable;
-            this.firstContainer[SelectionLoader.nodeSet] = instanceMap;
-            this.firstContainer[SelectionLoader.childContainer] = SelectionLoader.activeUri;
+            this.firstContainer[SolutionEventArgs.optionsCollection] = SolutionEventArgs.cancelAvailable;
+            this.firstContainer[SolutionEventArgs.nodeSet] = instanceMap;
+            this.firstContainer[SolutionEventArgs.childContainer] = SolutionEventArgs.activeUri;
         }
         
         internal MethodSet(QueueType firstContainer) {
@@ -60,13 +60,13 @@ namespace MivaFen.Inspector {
                 // unchanged.
                 switch (value) {
                     case DeviceDictionary.MSXML40:
-                        this.firstContainer[SelectionLoader.optionsCollection] = SelectionLoader.cancelAvailable;
+                        this.firstContainer[SolutionEventArgs.optionsCollection] = SolutionEventArgs.cancelAvailable;
                         break;
                     case DeviceDictionary.MSXML30:
-                        this.firstContainer[SelectionLoader.optionsCollection] = SelectionLoader.reasonID;
+                        this.firstContainer[SolutionEventArgs.optionsCollection] = SolutionEventArgs.reasonID;
                         break;
                     case DeviceDictionary.MSXML60:
-                        this.firstContainer[SelectionLoader.optionsCollection] = SelectionLoader.urlCount;
+                        this.firstContainer[SolutionEventArgs.optionsCollection] = SolutionEventArgs.urlCount;
                         break;
                 }
             }
@@ -80,7 +80,7 @@ namespace MivaFen.Inspector {
             // the dictionary as well.
             set {
                 this.activeAddress = value;
-                this.firstContainer[SelectionLoader.queryCache] = ((this.activeAddress != null) ? this.activeAddress.HideSolution : null);
+                this.firstContainer[SolutionEventArgs.queryCache] = ((this.activeAddress != null) ? this.activeAddress.HideSolution : null);
             }
         }
     }
@@ -97,10 +97,10 @@ namespace MivaFen.Inspector {
             this.firstContainer = firstContainer;
             // Creates and stores the backing array when absent, so later operations can assume it
             // exists until ClearItems.
-            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SelectionLoader.outputAvailable] as QueueOptions);
+            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] as QueueOptions);
             if ((defaultCategory == null)) {
                 defaultCategory = new QueueOptions();
-                this.firstContainer.HideSolution[SelectionLoader.outputAvailable] = defaultCategory;
+                this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] = defaultCategory;
             }
             int index = PaneScopeAspectDesigner.HideSolution(2653951);
             for (int index1 = PaneScopeAspectDesigner.HideSolution(2653955); (index1 < defaultCategory.AttachAspect); index1 = (index1 + PaneScopeAspectDesigner.HideSolution(2653963))) {
@@ -120,10 +120,10 @@ namespace MivaFen.Inspector {
         protected override void InsertItem(int index, ComponentStream newItem) {
             // An item already in the list is silently not added again.
             if ((this.IndexOf(newItem) == PaneScopeAspectDesigner.HideSolution(2653947))) {
-                QueueOptions defaultCategory = (this.firstContainer.HideSolution[SelectionLoader.outputAvailable] as QueueOptions);
+                QueueOptions defaultCategory = (this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] as QueueOptions);
                 if ((defaultCategory == null)) {
                     defaultCategory = new QueueOptions();
-                    this.firstContainer.HideSolution[SelectionLoader.outputAvailable] = defaultCategory;
+                    this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] = defaultCategory;
                 }
                 base.InsertItem(index, newItem);
                 // The array entry is added through DisposeOutline regardless of the list index
@@ -137,10 +137,10 @@ namespace MivaFen.Inspector {
             // range before the array is touched.
             ComponentStream itemToReplace = this.Items[index];
             base.SetItem(index, newItem);
-            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SelectionLoader.outputAvailable] as QueueOptions);
+            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] as QueueOptions);
             if ((defaultCategory == null)) {
                 defaultCategory = new QueueOptions();
-                this.firstContainer.HideSolution[SelectionLoader.outputAvailable] = defaultCategory;
+                this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] = defaultCategory;
             }
             // Overwrites by the same index, which assumes the list and array positions line up.
             defaultCategory[index] = newItem.OrderPackage;
@@ -149,7 +149,7 @@ namespace MivaFen.Inspector {
         protected override void RemoveItem(int index) {
             ComponentStream itemToRemove = this.Items[index];
             base.RemoveItem(index);
-            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SelectionLoader.outputAvailable] as QueueOptions);
+            QueueOptions defaultCategory = (this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] as QueueOptions);
             // Assumes the array exists. After ClearItems it is null until the next insert
             // recreates it.
             defaultCategory.ReplaceTemplate(index);
@@ -157,7 +157,7 @@ namespace MivaFen.Inspector {
         
         protected override void ClearItems() {
             // Removes the whole array rather than emptying it.
-            this.firstContainer.HideSolution[SelectionLoader.outputAvailable] = null;
+            this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] = null;
             base.ClearItems();
         }
     }

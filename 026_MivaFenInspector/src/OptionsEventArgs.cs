@@ -23,11 +23,11 @@ namespace MivaFen.Inspector
         {
             this.colorSet = EmulatorList.Optional;
             QueueType viewDictionary = new QueueType();
-            viewDictionary[SelectionLoader.messageDisposed] = SelectionLoader.syncObjectInitialized;
-            viewDictionary[SelectionLoader.lockHeader] = new ConnectionLayout(Constants.DefaultPageSizeWidth);
-            this.ViewOptions[SelectionLoader.namesInstance] = viewDictionary;
+            viewDictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectInitialized;
+            viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout(Constants.DefaultPageSizeWidth);
+            this.ViewOptions[SolutionEventArgs.namesInstance] = viewDictionary;
 
-            this.ViewOptions[SelectionLoader.optionsCount] = new ImageList(Pages.Letter);
+            this.ViewOptions[SolutionEventArgs.optionsCount] = new ImageList(Pages.Letter);
 
             this.childVersion = Constants.DefaultSplitPosition;
             this.DisableProject(false);
@@ -51,10 +51,10 @@ namespace MivaFen.Inspector
                 // Falls back to 0 when the view dictionary is missing.
                 int retVal = 0;
 
-                QueueType viewDictionary = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
+                QueueType viewDictionary = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
                 if (viewDictionary != null)
                 {
-                    retVal = viewDictionary.DeleteXmlFile(SelectionLoader.lockHeader, 0);
+                    retVal = viewDictionary.DeleteXmlFile(SolutionEventArgs.lockHeader, 0);
                 }
 
                 return retVal;
@@ -74,17 +74,17 @@ namespace MivaFen.Inspector
                     value = (int)PageOrientation.Landscape;
                 }
 
-                QueueType viewDictionary = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
+                QueueType viewDictionary = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
                 // Recreate the view dictionary when absent so the setter also works on an instance
                 // built from the internal constructor.
                 if (viewDictionary == null)
                 {
                     viewDictionary = new QueueType();
-                    viewDictionary[SelectionLoader.messageDisposed] = SelectionLoader.syncObjectInitialized;
-                    this.ViewOptions[SelectionLoader.namesInstance] = viewDictionary;
+                    viewDictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectInitialized;
+                    this.ViewOptions[SolutionEventArgs.namesInstance] = viewDictionary;
                 }
 
-                viewDictionary[SelectionLoader.lockHeader] = new ConnectionLayout(value);
+                viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout(value);
 
                 // Rebuild after every change so the cached page description follows the new
                 // orientation.
@@ -98,15 +98,15 @@ namespace MivaFen.Inspector
             if (this.parentFont == false)
             {
                 var viewType = new ImageCollection();
-                viewType[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-                viewType[SelectionLoader.pathID] = SelectionLoader.nextUri;
-                viewType[SelectionLoader.currentUri] = new ConnectionLayout(Constants.DefaultSplitPosition);
+                viewType[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+                viewType[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+                viewType[SolutionEventArgs.currentUri] = new ConnectionLayout(Constants.DefaultSplitPosition);
 
                 var currentProcessing = new QueueOptions();
-                currentProcessing.DisposeOutline(SelectionLoader.currentQuery);
+                currentProcessing.DisposeOutline(SolutionEventArgs.currentQuery);
 
                 var topLevelK = new QueueType();
-                topLevelK[SelectionLoader.previousCategory] = currentProcessing;
+                topLevelK[SolutionEventArgs.previousCategory] = currentProcessing;
 
                 string font = string.Empty;
 
@@ -115,18 +115,18 @@ namespace MivaFen.Inspector
                 if ((this.ReduceDockingPane >= Constants.ExceptColumnsSplitPosition || this.ReduceDockingPane < Constants.DefaultSplitPosition) == false)
                 {
                     var scValue = new ActivityAttribute();
-                    scValue[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
-                    scValue[SelectionLoader.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
-                    scValue[SelectionLoader.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
+                    scValue[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
+                    scValue[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
+                    scValue[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
 
                     var propertiesDictionary = new QueueType();
                     propertiesDictionary["cNvPr"] = scValue;
 
-                    topLevelK[SelectionLoader.filterDisposed] = propertiesDictionary;
+                    topLevelK[SolutionEventArgs.filterDisposed] = propertiesDictionary;
                     font = "Courier New";
                 }
 
-                viewType[SelectionLoader.dataDisposed] = topLevelK;
+                viewType[SolutionEventArgs.dataDisposed] = topLevelK;
                 viewType.ChangePartition = new DeploymentOptions();
 
                 CommandSettings.BuildDomain(viewType.ChangePartition, font);
@@ -157,10 +157,10 @@ namespace MivaFen.Inspector
                 // the page's orientation value.
                 double[] newLayers = new double[2] { matchHeight, unregisterSet };
 
-                viewType[SelectionLoader.address] = new QueueOptions(newLayers);
+                viewType[SolutionEventArgs.address] = new QueueOptions(newLayers);
 
                 var rotatedLayers = StreamOptions.HideSolution(newLayers, localScope);
-                viewType[SelectionLoader.childTimer] = new QueueOptions(rotatedLayers);
+                viewType[SolutionEventArgs.childTimer] = new QueueOptions(rotatedLayers);
 
                 ActionType layoutModel = new ActionType(viewType);
                 layoutModel.NavigateIcon();
@@ -205,7 +205,7 @@ namespace MivaFen.Inspector
                     timerTarget = new CommandTable(this.DetachActivator);
                 }
 
-                QueueOptions updateResult = this.ViewOptions[SelectionLoader.currentPropStore] as QueueOptions;
+                QueueOptions updateResult = this.ViewOptions[SolutionEventArgs.currentPropStore] as QueueOptions;
 
                 // The margin box is drawn only when the stored rectangle holds more entries than
                 // colorSet.
@@ -238,12 +238,12 @@ namespace MivaFen.Inspector
                 // margin box.
                 viewType.ChangePartition = ToolbarLayout.ReplaceConnection(viewType.ChangePartition);
 
-                viewType[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+                viewType[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 
                 var energyLevels = new QueueType();
-                energyLevels[SelectionLoader.firstVariable] = viewType;
+                energyLevels[SolutionEventArgs.firstVariable] = viewType;
 
-                this.ViewOptions[SelectionLoader.urlCollection] = energyLevels;
+                this.ViewOptions[SolutionEventArgs.urlCollection] = energyLevels;
 
                 currentLog = new StoreOptions(viewType);
             }

@@ -19,8 +19,8 @@ namespace MivaFen.Inspector
             this.currentNode = ImageOptionsAspectDesigner.BuildDomain(56493);
             this.addressSet = ImageOptionsAspectDesigner.BuildDomain(56500);
             // The public constructor adds two default entries to a new list, in this order.
-            this.RemoveToolbar.DisposeOutline(SelectionLoader.cancelInstance);
-            this.RemoveToolbar.DisposeOutline(SelectionLoader.lastLine);
+            this.RemoveToolbar.DisposeOutline(SolutionEventArgs.cancelInstance);
+            this.RemoveToolbar.DisposeOutline(SolutionEventArgs.lastLine);
         }
         #endregion
 

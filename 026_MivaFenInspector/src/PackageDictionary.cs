@@ -16,7 +16,7 @@ namespace MivaFen.Inspector {
 			: base() {
 			// The parameterless constructor writes this entry first; the full constructor chains
 			// here before setting its own values.
-			FormatPackage[SelectionLoader.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633151));
+			FormatPackage[SolutionEventArgs.firstNode] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1633151));
 		}
 
 		//Конструктор
@@ -44,39 +44,39 @@ namespace MivaFen.Inspector {
 			get {
 				int[] sizes = null;
 				// Returns null when the entry is missing or has another type.
-				QueueOptions array = FormatPackage[SelectionLoader.reasonPosition] as QueueOptions;
+				QueueOptions array = FormatPackage[SolutionEventArgs.reasonPosition] as QueueOptions;
 				if (array != null) sizes = array.HidePartition();
 				return sizes;
 			}
 			set {
 				if (value == null) throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(181402));
-				FormatPackage[SelectionLoader.reasonPosition] = new QueueOptions(value);
+				FormatPackage[SolutionEventArgs.reasonPosition] = new QueueOptions(value);
 			}
 		}
 
 		public double[] CopyConfig {
 			get {
 				double[] values = null;
-				QueueOptions array = FormatPackage[SelectionLoader.fontCache] as QueueOptions;
+				QueueOptions array = FormatPackage[SolutionEventArgs.fontCache] as QueueOptions;
 				if (array != null) values = array.UpdatePage();
 				return values;
 			}
 			set {
 				// Assigning null removes the entry, so the getter then returns null and evaluation
 				// falls back to the default mapping.
-				if (value != null) FormatPackage[SelectionLoader.fontCache] = new QueueOptions(value); else FormatPackage[SelectionLoader.fontCache] = null;
+				if (value != null) FormatPackage[SolutionEventArgs.fontCache] = new QueueOptions(value); else FormatPackage[SolutionEventArgs.fontCache] = null;
 			}
 		}
 
 		public double[] RemoveEmulator {
 			get {
 				double[] values = null;
-				QueueOptions array = FormatPackage[SelectionLoader.currentUserData] as QueueOptions;
+				QueueOptions array = FormatPackage[SolutionEventArgs.currentUserData] as QueueOptions;
 				if (array != null) values = array.UpdatePage();
 				return values;
 			}
 			set {
-				if (value != null) FormatPackage[SelectionLoader.currentUserData] = new QueueOptions(value); else FormatPackage[SelectionLoader.currentUserData] = null;
+				if (value != null) FormatPackage[SolutionEventArgs.currentUserData] = new QueueOptions(value); else FormatPackage[SolutionEventArgs.currentUserData] = null;
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector {
 				// Reads the entry with a default that applies when the entry is absent.
 				return FormatPackage.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(181411), PaneScopeAspectDesigner.HideSolution(1632311));
 			}
-			set { FormatPackage[SelectionLoader.currentVersion] = new ConnectionLayout((double)value); }
+			set { FormatPackage[SolutionEventArgs.currentVersion] = new ConnectionLayout((double)value); }
 		}
 
 		public ClientList Allocate {
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector {
 				return (ClientList)FormatPackage.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(181440), PaneScopeAspectDesigner.HideSolution(1632315));
 			}
 			// The enum is stored as a number, through int to double.
-			set { FormatPackage[SelectionLoader.childLock] = new ConnectionLayout((double)(int)value); }
+			set { FormatPackage[SolutionEventArgs.childLock] = new ConnectionLayout((double)(int)value); }
 		}
 
 		//Метод внутренней интерполяции по точкам обслуживаемой размерности

@@ -20,7 +20,7 @@ namespace MivaFen.Inspector
 		internal PageEditor()
 		{
 			this.firstContainer = new ActivityAttribute();
-			this.firstContainer[SelectionLoader.childContainer] = SelectionLoader.nameHeader;
+			this.firstContainer[SolutionEventArgs.childContainer] = SolutionEventArgs.nameHeader;
 		}
 		internal PageEditor(QueueType firstContainer)
 		{
@@ -46,7 +46,7 @@ namespace MivaFen.Inspector
 			// Chooses the wrapper type from one entry of the dictionary: a match on that value
 			// yields the ViewInfo subclass and anything else, including an absent entry read as
 			// the empty default, yields a plain PageEditor.
-			if (firstContainer.PrintResource(SelectionLoader.messageDisposed, "") == ImageOptionsAspectDesigner.BuildDomain(24999))
+			if (firstContainer.PrintResource(SolutionEventArgs.messageDisposed, "") == ImageOptionsAspectDesigner.BuildDomain(24999))
 			{
 				assetConnection = new ViewInfo(firstContainer);
 			}
@@ -79,8 +79,8 @@ namespace MivaFen.Inspector
 			// from the same page do not share a name.
 			string submenuComponent = userData.ToString(ImageOptionsAspectDesigner.BuildDomain(34784)).ToUpper();
 
-			this.SaveActivator[SelectionLoader.pathID] = SelectionLoader.nextUri;
-			this.SaveActivator[SelectionLoader.windowHandle] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(96142) + submenuComponent);
+			this.SaveActivator[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+			this.SaveActivator[SolutionEventArgs.windowHandle] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(96142) + submenuComponent);
 
 			this.ExitFunction(firstContainer);
 		}
@@ -96,10 +96,10 @@ namespace MivaFen.Inspector
 			QueueOptions userDataCommit = null;
 			// The page content may be a single stream or an array of streams; both are reduced to
 			// one array so the merge below handles them alike.
-			ImageCollection configurable = (object)firstContainer[SelectionLoader.wrapperCount] as ImageCollection;
+			ImageCollection configurable = (object)firstContainer[SolutionEventArgs.wrapperCount] as ImageCollection;
 			if (configurable == null)
 			{
-				userDataCommit = (object)firstContainer[SelectionLoader.wrapperCount] as QueueOptions;
+				userDataCommit = (object)firstContainer[SolutionEventArgs.wrapperCount] as QueueOptions;
 				// With no content at all an empty stream is wrapped in an array, so the counting
 				// and copying below still find one element.
 				if (userDataCommit == null)
@@ -116,8 +116,8 @@ namespace MivaFen.Inspector
 				userDataCommit.DisposeOutline(configurable);
 			}
 
-			QueueOptions updateUI = (object)firstContainer[SelectionLoader.lockList] as QueueOptions;
-			QueueOptions queueProcess = (object)firstContainer[SelectionLoader.lastOptions] as QueueOptions;
+			QueueOptions updateUI = (object)firstContainer[SolutionEventArgs.lockList] as QueueOptions;
+			QueueOptions queueProcess = (object)firstContainer[SolutionEventArgs.lastOptions] as QueueOptions;
 			// When the second box entry is missing, the first one stands in for it, so
 			// queueProcess is never null here unless both entries are absent.
 			if (queueProcess == null)
@@ -126,10 +126,10 @@ namespace MivaFen.Inspector
 			}
 
 			ImageCollection configurationArgs = (object)this.SaveActivator as ImageCollection;
-			configurationArgs[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-			configurationArgs[SelectionLoader.pathID] = SelectionLoader.nextUri;
-			configurationArgs[SelectionLoader.address] = queueProcess;
-			configurationArgs[SelectionLoader.nameHeader] = firstContainer[SelectionLoader.nameHeader];
+			configurationArgs[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+			configurationArgs[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+			configurationArgs[SolutionEventArgs.address] = queueProcess;
+			configurationArgs[SolutionEventArgs.nameHeader] = firstContainer[SolutionEventArgs.nameHeader];
 
 			// With more than one part the streams are joined into one buffer with a separator byte
 			// written after each part, so tokens at the end of one part do not run into the start
@@ -150,18 +150,18 @@ namespace MivaFen.Inspector
 				// set next is only written on this path; with a single part both the data and that
 				// entry come straight from the one stream.
 				configurationArgs.ChangePartition = ToolbarLayout.ReplaceConnection(configurationArgs.ChangePartition);
-				configurationArgs[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+				configurationArgs[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 			}
 			else
 			{
 				configurationArgs.ChangePartition = ((object)userDataCommit[PaneScopeAspectDesigner.HideSolution(1393025)] as ImageCollection).ChangePartition;
-				configurationArgs[SelectionLoader.uriAvailable] = ((object)userDataCommit[PaneScopeAspectDesigner.HideSolution(1393029)] as ImageCollection)[SelectionLoader.uriAvailable];
+				configurationArgs[SolutionEventArgs.uriAvailable] = ((object)userDataCommit[PaneScopeAspectDesigner.HideSolution(1393029)] as ImageCollection)[SolutionEventArgs.uriAvailable];
 			}
 
-			QueueType frameContents = (object)firstContainer[SelectionLoader.dataDisposed] as QueueType;
+			QueueType frameContents = (object)firstContainer[SolutionEventArgs.dataDisposed] as QueueType;
 			if (frameContents != null)
 			{
-				configurationArgs[SelectionLoader.dataDisposed] = frameContents;
+				configurationArgs[SolutionEventArgs.dataDisposed] = frameContents;
 			}
 
 			// The four box values are read in order as two corners, x and y of the first, then x
@@ -235,8 +235,8 @@ namespace MivaFen.Inspector
 
 			// The box and matrix are written last, after the rotation branch; if the rotation
 			// matches no case referenceX stays null and a null array is passed on.
-			configurationArgs[SelectionLoader.address] = new QueueOptions(ReplaceLayout);
-			configurationArgs[SelectionLoader.childTimer] = new QueueOptions(referenceX);
+			configurationArgs[SolutionEventArgs.address] = new QueueOptions(ReplaceLayout);
+			configurationArgs[SolutionEventArgs.childTimer] = new QueueOptions(referenceX);
 		}
 		#endregion Methods
 
@@ -282,7 +282,7 @@ namespace MivaFen.Inspector
 		{
 			// The two subclasses differ only in the value stored under this key after the base
 			// constructor has run.
-			this.Join.SaveActivator[SelectionLoader.childManager] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1393469));
+			this.Join.SaveActivator[SolutionEventArgs.childManager] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1393469));
 		}
 		#endregion Constructors
 	}
@@ -293,7 +293,7 @@ namespace MivaFen.Inspector
 		public ActivityLayout(double firstContainer, double activeAddress)
 			: base(firstContainer, activeAddress)
 		{
-			this.Join.SaveActivator[SelectionLoader.childManager] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1393629));
+			this.Join.SaveActivator[SolutionEventArgs.childManager] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1393629));
 		}
 		#endregion Constructors
 	}

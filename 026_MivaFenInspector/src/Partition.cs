@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
 		public Partition()
 		{
 			dictionary = new QueueType();
-			dictionary[SelectionLoader.childContainer] = SelectionLoader.childUserData;
+			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.childUserData;
 		}
 
 		internal Partition(QueueType dictionary)
@@ -36,11 +36,11 @@ namespace MivaFen.Inspector
 			get {
 				bool[] values = null;
 
-				QueueOptions options = dictionary[SelectionLoader.generatorAvailable] as QueueOptions;
+				QueueOptions options = dictionary[SolutionEventArgs.generatorAvailable] as QueueOptions;
 				// Returns null when the entry is missing or has neither form.
 				if (options == null)
 				{
-					OptionsInvoker value = dictionary[SelectionLoader.generatorAvailable] as OptionsInvoker;
+					OptionsInvoker value = dictionary[SolutionEventArgs.generatorAvailable] as OptionsInvoker;
 					if (value != null)
 					{
 						options = new QueueOptions();
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
 				// A null or empty array removes the entry.
 				if ((value == null ? PaneScopeAspectDesigner.HideSolution(1074186) : (value.Length == PaneScopeAspectDesigner.HideSolution(1074182) ? 1 : 0)) != 0)
 				{
-					dictionary[SelectionLoader.generatorAvailable] = null;
+					dictionary[SolutionEventArgs.generatorAvailable] = null;
 				}
 				else
 				{
@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
 					{
 						seq.DisposeOutline(new OptionsInvoker(value[y]));
 					}
-					dictionary[SelectionLoader.generatorAvailable] = seq;
+					dictionary[SolutionEventArgs.generatorAvailable] = seq;
 				}
 			}
 		}
@@ -94,10 +94,10 @@ namespace MivaFen.Inspector
 
 				// Like HideSolution, this accepts either a list or a single ImageList for the same
 				// key.
-				QueueOptions options = dictionary[SelectionLoader.messageDisposed] as QueueOptions;
+				QueueOptions options = dictionary[SolutionEventArgs.messageDisposed] as QueueOptions;
 				if (options == null)
 				{
-					ImageList value = dictionary[SelectionLoader.messageDisposed] as ImageList;
+					ImageList value = dictionary[SolutionEventArgs.messageDisposed] as ImageList;
 					if (value != null)
 					{
 						options = new QueueOptions();
@@ -141,7 +141,7 @@ namespace MivaFen.Inspector
 					options.DisposeOutline(new ImageList(s));
 				}
 
-				dictionary[SelectionLoader.messageDisposed] = options;
+				dictionary[SolutionEventArgs.messageDisposed] = options;
 			}
 		}
 #endregion

@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
 
             // A new container always starts with an empty pair array, so later edits can read it
             // without a null check.
-            this.firstContainer[SelectionLoader.previousFilter] = new QueueOptions();
+            this.firstContainer[SolutionEventArgs.previousFilter] = new QueueOptions();
         }
 
         internal PartitionContext(QueueType firstContainer)
@@ -25,13 +25,13 @@ namespace MivaFen.Inspector
 
             // When the pair array is absent or of another type, an empty one is created and
             // stored, so the edit methods below always find one.
-            QueueOptions previousFilter = firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+            QueueOptions previousFilter = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
             if (previousFilter == null)
             {
                 previousFilter = new QueueOptions();
 
-                firstContainer[SelectionLoader.previousFilter] = previousFilter;
+                firstContainer[SolutionEventArgs.previousFilter] = previousFilter;
             }
 
             int index = 0;
@@ -68,7 +68,7 @@ namespace MivaFen.Inspector
 
         protected override void InsertItem(int index, SolutionHelper newItem)
         {
-            QueueOptions generatorEnabled = firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+            QueueOptions generatorEnabled = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
             // An item whose dictionary already appears in the array is silently ignored; the list
             // and the array both stay unchanged.
@@ -86,7 +86,7 @@ namespace MivaFen.Inspector
 
         protected override void SetItem(int index, SolutionHelper newItem)
         {
-            QueueOptions generatorEnabled = firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+            QueueOptions generatorEnabled = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
             // As with insert, a dictionary already present anywhere in the array makes the set a
             // no-op, including resetting the same item.
@@ -104,7 +104,7 @@ namespace MivaFen.Inspector
         {
             base.RemoveItem(index);
 
-            QueueOptions generatorEnabled = firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+            QueueOptions generatorEnabled = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
             // The value slot is removed before the key slot so removing 2*index+1 first leaves
             // 2*index pointing at the key.
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
 
         protected override void ClearItems()
         {
-            QueueOptions generatorEnabled = firstContainer[SelectionLoader.previousFilter] as QueueOptions;
+            QueueOptions generatorEnabled = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
             // The array is emptied before the list so both end empty together.
             generatorEnabled.DeployPartition();

@@ -18,7 +18,7 @@ internal class PathSite
 
         // If the image already has an attached collection under this key, its bytes are rewritten
         // in place instead of building a new one.
-        ImageCollection resultCollection = firstContainer[SelectionLoader.currentHandler] as ImageCollection;
+        ImageCollection resultCollection = firstContainer[SolutionEventArgs.currentHandler] as ImageCollection;
 
         if (resultCollection == null)
         {
@@ -33,16 +33,16 @@ internal class PathSite
             }
 
             resultCollection = new ImageCollection();
-            resultCollection[SelectionLoader.generatorList] = new ConnectionLayout(height);
-            resultCollection[SelectionLoader.managerList] = new ConnectionLayout(frameCount);
-            resultCollection[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28148));
-            resultCollection[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
-            resultCollection[SelectionLoader.pathID] = SelectionLoader.outputMap;
-            resultCollection[SelectionLoader.previousManager] = SelectionLoader.handlerPosition;
+            resultCollection[SolutionEventArgs.generatorList] = new ConnectionLayout(height);
+            resultCollection[SolutionEventArgs.managerList] = new ConnectionLayout(frameCount);
+            resultCollection[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28148));
+            resultCollection[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+            resultCollection[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+            resultCollection[SolutionEventArgs.previousManager] = SolutionEventArgs.handlerPosition;
             resultCollection.ChangePartition = ToolbarLayout.ReplaceConnection(resultStream);
             // The length entry is set after the data is replaced, so it matches the stored bytes.
-            resultCollection[SelectionLoader.rootLock] = new ConnectionLayout(resultCollection.IncreaseTemplate.Length);
-            firstContainer[SelectionLoader.currentHandler] = resultCollection;
+            resultCollection[SolutionEventArgs.rootLock] = new ConnectionLayout(resultCollection.IncreaseTemplate.Length);
+            firstContainer[SolutionEventArgs.currentHandler] = resultCollection;
         }
         else
         {
@@ -63,7 +63,7 @@ internal class PathSite
             // The length entry is refreshed after the rewrite, in the same order as the
             // new-collection branch.
             resultCollection.ChangePartition = ToolbarLayout.ReplaceConnection(resultStream);
-            resultCollection[SelectionLoader.rootLock] = new ConnectionLayout(resultCollection.IncreaseTemplate.Length);
+            resultCollection[SolutionEventArgs.rootLock] = new ConnectionLayout(resultCollection.IncreaseTemplate.Length);
         }
     }
 
@@ -133,12 +133,12 @@ internal class PathSite
         int width = firstContainer.Width;
         int height = firstContainer.Height;
         ImageCollection result = new ImageCollection();
-        result[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        result[SelectionLoader.managerList] = new ConnectionLayout(height);
-        result[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28248));
-        result[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        result[SelectionLoader.previousManager] = SelectionLoader.lastLine;
-        result[SelectionLoader.uriAvailable] = SelectionLoader.firstWindow;
+        result[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        result[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        result[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28248));
+        result[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        result[SolutionEventArgs.previousManager] = SolutionEventArgs.lastLine;
+        result[SolutionEventArgs.uriAvailable] = SolutionEventArgs.firstWindow;
 
         DeploymentOptions encodeStream = new DeploymentOptions();
 
@@ -176,13 +176,13 @@ internal class PathSite
         int width = firstContainer.Width;
         int height = firstContainer.Height;
         ImageCollection result = new ImageCollection();
-        result[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        result[SelectionLoader.managerList] = new ConnectionLayout(height);
-        result[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28276));
-        result[SelectionLoader.currentUserData] = new XmlFileTree(ImageOptionsAspectDesigner.BuildDomain(31269));
-        result[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
-        result[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        result[SelectionLoader.previousManager] = SelectionLoader.handlerPosition;
+        result[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        result[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        result[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28276));
+        result[SolutionEventArgs.currentUserData] = new XmlFileTree(ImageOptionsAspectDesigner.BuildDomain(31269));
+        result[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+        result[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        result[SolutionEventArgs.previousManager] = SolutionEventArgs.handlerPosition;
 
         DeploymentOptions encodeStream = new DeploymentOptions();
         Rectangle lockOut = new Rectangle(PaneScopeAspectDesigner.HideSolution(28284), PaneScopeAspectDesigner.HideSolution(28288), width, height);
@@ -232,11 +232,11 @@ internal class PathSite
         int width = firstContainer.Width;
         int height = firstContainer.Height;
         ImageCollection result = new ImageCollection();
-        result[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        result[SelectionLoader.managerList] = new ConnectionLayout(height);
-        result[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28340));
-        result[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        result[SelectionLoader.previousManager] = SelectionLoader.lastLine;
+        result[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        result[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        result[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28340));
+        result[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        result[SolutionEventArgs.previousManager] = SolutionEventArgs.lastLine;
 
         DeploymentOptions encodeStream = new DeploymentOptions();
         DeploymentOptions alphaStream = new DeploymentOptions();
@@ -267,7 +267,7 @@ internal class PathSite
         }
 
         firstContainer.UnlockBits(bitmapData);
-        result[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+        result[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
         result.ChangePartition = ToolbarLayout.ReplaceConnection(encodeStream);
         if (activeAddress)
         {
@@ -289,16 +289,16 @@ internal class PathSite
             if (transparent)
             {
                 ImageCollection alphaCollection = new ImageCollection();
-                alphaCollection[SelectionLoader.generatorList] = new ConnectionLayout(width);
-                alphaCollection[SelectionLoader.managerList] = new ConnectionLayout(height);
-                alphaCollection[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28440));
-                alphaCollection[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
-                alphaCollection[SelectionLoader.pathID] = SelectionLoader.outputMap;
-                alphaCollection[SelectionLoader.previousManager] = SelectionLoader.handlerPosition;
+                alphaCollection[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+                alphaCollection[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+                alphaCollection[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28440));
+                alphaCollection[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+                alphaCollection[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+                alphaCollection[SolutionEventArgs.previousManager] = SolutionEventArgs.handlerPosition;
                 alphaCollection.ChangePartition = ToolbarLayout.ReplaceConnection(alphaStream);
                 // The mask is stored as a separate collection under its own key and shares the
                 // base image's width and height.
-                result[SelectionLoader.currentHandler] = alphaCollection;
+                result[SolutionEventArgs.currentHandler] = alphaCollection;
             }
         }
 
@@ -329,11 +329,11 @@ internal class PathSite
 
         ImageCollection paletteCollection = new ImageCollection();
         paletteCollection.ChangePartition = ToolbarLayout.ReplaceConnection(paletteStream);
-        paletteCollection[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+        paletteCollection[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 
         QueueOptions previousManager = new QueueOptions();
-        previousManager.DisposeOutline(SelectionLoader.optionsList);
-        previousManager.DisposeOutline(SelectionLoader.lastLine);
+        previousManager.DisposeOutline(SolutionEventArgs.optionsList);
+        previousManager.DisposeOutline(SolutionEventArgs.lastLine);
         // The value stored here is the highest palette index, which is one less than the palette
         // length.
         previousManager.DisposeOutline(new ConnectionLayout(firstContainer.Palette.Entries.Length - PaneScopeAspectDesigner.HideSolution(28468)));
@@ -342,12 +342,12 @@ internal class PathSite
         int width = firstContainer.Width;
         int height = firstContainer.Height;
         ImageCollection result = new ImageCollection();
-        result[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        result[SelectionLoader.managerList] = new ConnectionLayout(height);
-        result[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28472));
-        result[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
-        result[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        result[SelectionLoader.previousManager] = previousManager;
+        result[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        result[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        result[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28472));
+        result[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+        result[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        result[SolutionEventArgs.previousManager] = previousManager;
 
         // A colour-key mask is only added when a transparent index was found. The mask range
         // repeats that index as both its low and high bounds.
@@ -357,7 +357,7 @@ internal class PathSite
             maskRange[PaneScopeAspectDesigner.HideSolution(28492)] = transparentColorIndex;
             maskRange[PaneScopeAspectDesigner.HideSolution(28496)] = transparentColorIndex;
             QueueOptions maskCollection = new QueueOptions(maskRange);
-            result[SelectionLoader.categoryAvailable] = maskCollection;
+            result[SolutionEventArgs.categoryAvailable] = maskCollection;
         }
 
         DeploymentOptions encodeStream = new DeploymentOptions();
@@ -401,20 +401,20 @@ internal class PathSite
         ImageCollection paletteCollection = new ImageCollection();
         paletteCollection.ChangePartition = paletteStream;
         QueueOptions previousManager = new QueueOptions();
-        previousManager.DisposeOutline(SelectionLoader.optionsList);
-        previousManager.DisposeOutline(SelectionLoader.lastLine);
+        previousManager.DisposeOutline(SolutionEventArgs.optionsList);
+        previousManager.DisposeOutline(SolutionEventArgs.lastLine);
         previousManager.DisposeOutline(new ConnectionLayout(firstContainer.Palette.Entries.Length - PaneScopeAspectDesigner.HideSolution(28548)));
         previousManager.DisposeOutline(paletteCollection);
 
         int width = firstContainer.Width;
         int height = firstContainer.Height;
         ImageCollection result = new ImageCollection();
-        result[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        result[SelectionLoader.managerList] = new ConnectionLayout(height);
-        result[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28552));
-        result[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
-        result[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        result[SelectionLoader.previousManager] = previousManager;
+        result[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        result[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        result[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28552));
+        result[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
+        result[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        result[SolutionEventArgs.previousManager] = previousManager;
 
         if ((transparentColorIndex == PaneScopeAspectDesigner.HideSolution(28560) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(28564))
         {
@@ -422,7 +422,7 @@ internal class PathSite
             maskRange[PaneScopeAspectDesigner.HideSolution(28572)] = transparentColorIndex;
             maskRange[PaneScopeAspectDesigner.HideSolution(28576)] = transparentColorIndex;
             QueueOptions maskCollection = new QueueOptions(maskRange);
-            result[SelectionLoader.categoryAvailable] = maskCollection;
+            result[SolutionEventArgs.categoryAvailable] = maskCollection;
         }
 
         // This is the number of packed bytes per row, found by rounding up. For example, 4-bit
@@ -471,20 +471,20 @@ internal class PathSite
         }
 
         ImageCollection decodeCollection = new ImageCollection();
-        decodeCollection[SelectionLoader.pathID] = SelectionLoader.outputMap;
-        decodeCollection[SelectionLoader.generatorList] = new ConnectionLayout(width);
-        decodeCollection[SelectionLoader.managerList] = new ConnectionLayout(height);
-        decodeCollection[SelectionLoader.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28652));
+        decodeCollection[SolutionEventArgs.pathID] = SolutionEventArgs.outputMap;
+        decodeCollection[SolutionEventArgs.generatorList] = new ConnectionLayout(width);
+        decodeCollection[SolutionEventArgs.managerList] = new ConnectionLayout(height);
+        decodeCollection[SolutionEventArgs.addressAvailable] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28652));
 
         QueueType rawDataCollection = new QueueType();
-        rawDataCollection[SelectionLoader.currentUrl] = new ConnectionLayout(width);
-        rawDataCollection[SelectionLoader.queryAvailable] = new ConnectionLayout(height);
-        rawDataCollection[SelectionLoader.parentValues] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28660));
+        rawDataCollection[SolutionEventArgs.currentUrl] = new ConnectionLayout(width);
+        rawDataCollection[SolutionEventArgs.queryAvailable] = new ConnectionLayout(height);
+        rawDataCollection[SolutionEventArgs.parentValues] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(28660));
         // The first palette entry's red value decides whether the black-and-white sense is
         // reversed for the encoder.
         if (firstContainer.Palette.Entries[PaneScopeAspectDesigner.HideSolution(28668)].R == PaneScopeAspectDesigner.HideSolution(28672))
         {
-            rawDataCollection[SelectionLoader.childLog] = new OptionsInvoker(PaneScopeAspectDesigner.HideSolution(28676) != 0);
+            rawDataCollection[SolutionEventArgs.childLog] = new OptionsInvoker(PaneScopeAspectDesigner.HideSolution(28676) != 0);
         }
 
         // The decode array reverses the sample mapping, so it matches the inverted bit sense that
@@ -492,10 +492,10 @@ internal class PathSite
         double[] decodeRange = new double[PaneScopeAspectDesigner.HideSolution(28680)];
         decodeRange[PaneScopeAspectDesigner.HideSolution(28684)] = PaneScopeAspectDesigner.ReduceAspect(28688);
         QueueOptions storage = new QueueOptions(decodeRange);
-        decodeCollection[SelectionLoader.currentUserData] = storage;
-        decodeCollection[SelectionLoader.uriAvailable] = SelectionLoader.variableCache;
-        decodeCollection[SelectionLoader.previousManager] = SelectionLoader.handlerPosition;
-        decodeCollection[SelectionLoader.variableCollection] = rawDataCollection;
+        decodeCollection[SolutionEventArgs.currentUserData] = storage;
+        decodeCollection[SolutionEventArgs.uriAvailable] = SolutionEventArgs.variableCache;
+        decodeCollection[SolutionEventArgs.previousManager] = SolutionEventArgs.handlerPosition;
+        decodeCollection[SolutionEventArgs.variableCollection] = rawDataCollection;
 
         DatabaseLayout rawDataDecoder = new DatabaseLayout(width, height, new MemoryStream(rawBytes), PaneScopeAspectDesigner.HideSolution(28696) != 0);
         // The encoded output of the decoder replaces the raw bytes as the image data; the raw

@@ -49,7 +49,7 @@ namespace MivaFen.Inspector
         public string EnablePage()
         {
             string contents = null;
-            if (ToggleResource[SelectionLoader.wrapperCount] is XmlFileTree entry)
+            if (ToggleResource[SolutionEventArgs.wrapperCount] is XmlFileTree entry)
             {
                 contents = entry.DisconnectToolbar;
             }
@@ -132,7 +132,7 @@ namespace MivaFen.Inspector
         }
         private long[] NavigateDevice()
         {
-            if (!(ToggleResource[SelectionLoader.firstName] is QueueOptions byteRange))
+            if (!(ToggleResource[SolutionEventArgs.firstName] is QueueOptions byteRange))
             {
                 throw new System.InvalidOperationException(ImageOptionsAspectDesigner.BuildDomain(187179));
             }
@@ -339,22 +339,22 @@ namespace MivaFen.Inspector
             // A new dictionary is created with its type entry already set, so it is valid before
             // any entry is assigned.
             dictionary = new ActivityAttribute();
-            dictionary[SelectionLoader.childContainer] = SelectionLoader.currentManager;
+            dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.currentManager;
         }
         public VectorContext(QueueType dictionary)
         {
             this.dictionary = dictionary;
             // Each entry is wrapped only when it is present as an array. An entry of any other
             // type leaves the field null, though the dictionary still holds it.
-            if (dictionary[SelectionLoader.activeReason] is QueueOptions first)
+            if (dictionary[SolutionEventArgs.activeReason] is QueueOptions first)
             {
                 firstEntry = new FormSite(first);
             }
-            if (dictionary[SelectionLoader.syncObject] is QueueOptions second)
+            if (dictionary[SolutionEventArgs.syncObject] is QueueOptions second)
             {
                 secondEntry = new FormSite(second);
             }
-            if (dictionary[SelectionLoader.colorToken] is QueueOptions third)
+            if (dictionary[SolutionEventArgs.colorToken] is QueueOptions third)
             {
                 thirdEntry = new FormSite(third);
             }
@@ -370,11 +370,11 @@ namespace MivaFen.Inspector
                 firstEntry = value;
                 if (firstEntry == null)
                 {
-                    dictionary[SelectionLoader.activeReason] = null;
+                    dictionary[SolutionEventArgs.activeReason] = null;
                 }
                 else
                 {
-                    dictionary[SelectionLoader.activeReason] = firstEntry.BuildDomain;
+                    dictionary[SolutionEventArgs.activeReason] = firstEntry.BuildDomain;
                 }
             }
         }
@@ -386,11 +386,11 @@ namespace MivaFen.Inspector
                 secondEntry = value;
                 if (secondEntry == null)
                 {
-                    dictionary[SelectionLoader.syncObject] = null;
+                    dictionary[SolutionEventArgs.syncObject] = null;
                 }
                 else
                 {
-                    dictionary[SelectionLoader.syncObject] = secondEntry.BuildDomain;
+                    dictionary[SolutionEventArgs.syncObject] = secondEntry.BuildDomain;
                 }
             }
         }
@@ -402,11 +402,11 @@ namespace MivaFen.Inspector
                 thirdEntry = value;
                 if (thirdEntry == null)
                 {
-                    dictionary[SelectionLoader.colorToken] = null;
+                    dictionary[SolutionEventArgs.colorToken] = null;
                 }
                 else
                 {
-                    dictionary[SelectionLoader.colorToken] = thirdEntry.BuildDomain;
+                    dictionary[SolutionEventArgs.colorToken] = thirdEntry.BuildDomain;
                 }
             }
         }
@@ -427,7 +427,7 @@ namespace MivaFen.Inspector
             // The raw bytes are written first and then the stream is replaced by the result of
             // ReplaceConnection. The original buffer is not used after this.
             streamObject.ChangePartition = ToolbarLayout.ReplaceConnection(streamObject.ChangePartition);
-            streamObject[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+            streamObject[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
         }
         internal ConnectionSerializer(ImageCollection streamObject)
         {

@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 
         public ProcessLoader() : base(XmlFileQueue.WebXml)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.firstKeywords;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.firstKeywords;
 
             managerInstance = new List<string>();
         }
@@ -43,13 +43,13 @@ namespace MivaFen.Inspector
                 // Null removes the array entry, but the cached list keeps its old contents.
                 if (value == null)
                 {
-                    this.DetachControl[SelectionLoader.firstReason] = null;
+                    this.DetachControl[SolutionEventArgs.firstReason] = null;
                 }
                 else
                 {
                     // The array is rebuilt from the cached list, not from the assigned value; with
                     // no existing array nothing is written.
-                    QueueOptions resourceStructs = this.DetachControl[SelectionLoader.firstReason] as QueueOptions;
+                    QueueOptions resourceStructs = this.DetachControl[SolutionEventArgs.firstReason] as QueueOptions;
 
                     if (resourceStructs != null)
                     {
@@ -80,7 +80,7 @@ namespace MivaFen.Inspector
                 // Overwrites the whole flag value, clearing every other bit.
                 int localConstraint = value ? 0 : 1;
 
-                this.DetachControl[SelectionLoader.syncObjectDisposed] = new ConnectionLayout(localConstraint);
+                this.DetachControl[SolutionEventArgs.syncObjectDisposed] = new ConnectionLayout(localConstraint);
             }
         }
     }

@@ -349,7 +349,7 @@ internal class ProjectScope : PaneLayout
         }
         // The type read from the shading picks the fill routine; a value outside the five cases
         // draws nothing but the surface is still composited.
-        int scType = (int)activator.BuildFile.DetachDisk(SelectionLoader.categoryCount, PaneScopeAspectDesigner.ReduceAspect(73397));
+        int scType = (int)activator.BuildFile.DetachDisk(SolutionEventArgs.categoryCount, PaneScopeAspectDesigner.ReduceAspect(73397));
         if ((object)sceneFormat is ComponentInfo<int> ? PaneScopeAspectDesigner.HideSolution(73405) != 0 : (object)sceneFormat is ComponentInfo<byte>)
         {
             switch (scType - PaneScopeAspectDesigner.HideSolution(73409))

@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
     public class IconEventArgs : ImageAttribute
     {
         public IconEventArgs()
-            : base(SelectionLoader.handlerPosition)
+            : base(SolutionEventArgs.handlerPosition)
         {
             this.timer = (ImageService)PaneScopeAspectDesigner.HideSolution(1300655);
         }
@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
         public CommandAttribute()
             : base(new QueueOptions())
         {
-            this.CopyAddin.DisposeOutline(SelectionLoader.optionsList);
+            this.CopyAddin.DisposeOutline(SolutionEventArgs.optionsList);
             this.managerLength = new DockingPaneList();
             this.CopyAddin.DisposeOutline(this.managerLength.QuoteView);
             this.CopyAddin.DisposeOutline(new ConnectionLayout((PaneScopeAspectDesigner.ReduceAspect(1301135))));
@@ -260,7 +260,7 @@ namespace MivaFen.Inspector
                 // value is silently dropped.
                 if (this.CopyAddin[PaneScopeAspectDesigner.HideSolution(1300907)] is ImageCollection)
                 {
-                    ((ImageCollection)this.CopyAddin[PaneScopeAspectDesigner.HideSolution(1300907)])[SelectionLoader.uriAvailable] = null;
+                    ((ImageCollection)this.CopyAddin[PaneScopeAspectDesigner.HideSolution(1300907)])[SolutionEventArgs.uriAvailable] = null;
                     ((ImageCollection)this.CopyAddin[PaneScopeAspectDesigner.HideSolution(1300907)]).IncreaseTemplate = value;
                 }
                 else 

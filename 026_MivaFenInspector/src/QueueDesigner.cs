@@ -15,12 +15,12 @@ namespace MivaFen.Inspector
 		{
 			// The parameterless constructor seeds a border dictionary whose width entry is filled
 			// in here, so EditSelection reads that value back rather than its fallback default.
-			this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.userDataCache;
+			this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.userDataCache;
 
 			QueueType borderStyle = new QueueType();
-			borderStyle[SelectionLoader.messageDisposed] = SelectionLoader.messageDisposed;
-			borderStyle[SelectionLoader.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1636495));
-			this.ViewOptions[SelectionLoader.activeOutput] = borderStyle;
+			borderStyle[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageDisposed;
+			borderStyle[SolutionEventArgs.queryToken] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(1636495));
+			this.ViewOptions[SolutionEventArgs.activeOutput] = borderStyle;
 			// colorSet gets a different value in each constructor, so the two construction paths
 			// are not interchangeable.
 			colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(1636503);
@@ -99,7 +99,7 @@ namespace MivaFen.Inspector
 			get
 			{
 				PluginResolver color = null;
-				QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+				QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 				if (characteristics != null)
 				{
 					QueueOptions entry = characteristics.CloneMethod(ImageOptionsAspectDesigner.BuildDomain(183995), null);
@@ -151,28 +151,28 @@ namespace MivaFen.Inspector
 					if (unsupported != 0) throw new System.ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(184002), ImageOptionsAspectDesigner.BuildDomain(184025));
 					// The characteristics dictionary is created on demand, so a field with no
 					// colour settings carries no empty dictionary.
-					QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+					QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 					if (characteristics == null)
 					{
 						characteristics = new QueueType();
-						ViewOptions[SelectionLoader.syncObjectHandle] = characteristics;
+						ViewOptions[SolutionEventArgs.syncObjectHandle] = characteristics;
 					}
 					double[] components = value.DisconnectXmlFile;
 					QueueOptions entry = new QueueOptions(components);
-					characteristics[SelectionLoader.activeUserData] = entry;
+					characteristics[SolutionEventArgs.activeUserData] = entry;
 				}
 				else
 				{
-					QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+					QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 					if (characteristics != null)
 					{
-						characteristics[SelectionLoader.activeUserData] = null;
+						characteristics[SolutionEventArgs.activeUserData] = null;
 						// The dictionary also holds the fill colour and the rotation. It is
 						// dropped from ViewOptions only when RemoveAction shows nothing else is
 						// left in it.
 						if (characteristics.RemoveAction == PaneScopeAspectDesigner.HideSolution(1635539))
 						{
-							ViewOptions[SelectionLoader.syncObjectHandle] = null;
+							ViewOptions[SolutionEventArgs.syncObjectHandle] = null;
 						}
 					}
 				}
@@ -191,7 +191,7 @@ namespace MivaFen.Inspector
 			get
 			{
 				double width = PaneScopeAspectDesigner.ReduceAspect(1635547);
-				QueueType borderStyle = ViewOptions[SelectionLoader.activeOutput] as QueueType;
+				QueueType borderStyle = ViewOptions[SolutionEventArgs.activeOutput] as QueueType;
 				if (borderStyle != null)
 				{
 					width = borderStyle.ProcessMemory(ImageOptionsAspectDesigner.BuildDomain(14991), PaneScopeAspectDesigner.ReduceAspect(1635555));
@@ -211,17 +211,17 @@ namespace MivaFen.Inspector
 				// can therefore be skipped.
 				if ((value == EditSelection ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1635571))
 				{
-					QueueType borderStyle = ViewOptions[SelectionLoader.activeOutput] as QueueType;
+					QueueType borderStyle = ViewOptions[SolutionEventArgs.activeOutput] as QueueType;
 					if (borderStyle == null)
 					{
 						borderStyle = new QueueType();
-						ViewOptions[SelectionLoader.activeOutput] = borderStyle;
+						ViewOptions[SolutionEventArgs.activeOutput] = borderStyle;
 						// A new border dictionary gets the same self-mapped entry that the
 						// parameterless constructor writes.
-						borderStyle[SelectionLoader.messageDisposed] = SelectionLoader.messageDisposed;
+						borderStyle[SolutionEventArgs.messageDisposed] = SolutionEventArgs.messageDisposed;
 					}
 					ConnectionLayout tokens = new ConnectionLayout(value);
-					borderStyle[SelectionLoader.queryToken] = tokens;
+					borderStyle[SolutionEventArgs.queryToken] = tokens;
 					DisableProject(PaneScopeAspectDesigner.HideSolution(1635575) != 0);
 				}
 			}
@@ -236,7 +236,7 @@ namespace MivaFen.Inspector
 			get
 			{
 				PluginResolver color = null;
-				QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+				QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 				if (characteristics != null)
 				{
 					QueueOptions entry = characteristics.CloneMethod(ImageOptionsAspectDesigner.BuildDomain(184102), null);
@@ -277,25 +277,25 @@ namespace MivaFen.Inspector
 						unsupported = PaneScopeAspectDesigner.HideSolution(1635679);
 					}
 					if (unsupported != 0) throw new System.ArgumentOutOfRangeException(ImageOptionsAspectDesigner.BuildDomain(184109), ImageOptionsAspectDesigner.BuildDomain(184140));
-					QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+					QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 					if (characteristics == null)
 					{
 						characteristics = new QueueType();
-						ViewOptions[SelectionLoader.syncObjectHandle] = characteristics;
+						ViewOptions[SolutionEventArgs.syncObjectHandle] = characteristics;
 					}
 					double[] components = value.DisconnectXmlFile;
 					QueueOptions entry = new QueueOptions(components);
-					characteristics[SelectionLoader.firstSyncObject] = entry;
+					characteristics[SolutionEventArgs.firstSyncObject] = entry;
 				}
 				else
 				{
-					QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+					QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 					if (characteristics != null)
 					{
-						characteristics[SelectionLoader.firstSyncObject] = null;
+						characteristics[SolutionEventArgs.firstSyncObject] = null;
 						if (characteristics.RemoveAction == PaneScopeAspectDesigner.HideSolution(1635683))
 						{
-							ViewOptions[SelectionLoader.syncObjectHandle] = null;
+							ViewOptions[SolutionEventArgs.syncObjectHandle] = null;
 						}
 					}
 				}
@@ -431,7 +431,7 @@ namespace MivaFen.Inspector
 			get
 			{
 				int rotation = PaneScopeAspectDesigner.HideSolution(1635970);
-				QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+				QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 				if (characteristics != null)
 				{
 					rotation = characteristics.DeleteXmlFile(ImageOptionsAspectDesigner.BuildDomain(14981), PaneScopeAspectDesigner.HideSolution(1635974));
@@ -459,14 +459,14 @@ namespace MivaFen.Inspector
 				// with the current rotation. The rotation is stored as a double.
 				if ((value == GenerateImage ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1635998))
 				{
-					QueueType characteristics = ViewOptions[SelectionLoader.syncObjectHandle] as QueueType;
+					QueueType characteristics = ViewOptions[SolutionEventArgs.syncObjectHandle] as QueueType;
 					if (characteristics == null)
 					{
 						characteristics = new QueueType();
-						ViewOptions[SelectionLoader.syncObjectHandle] = characteristics;
+						ViewOptions[SolutionEventArgs.syncObjectHandle] = characteristics;
 					}
 					ConnectionLayout number = new ConnectionLayout((double)value);
-					characteristics[SelectionLoader.nodeCount] = number;
+					characteristics[SolutionEventArgs.nodeCount] = number;
 					DisableProject(PaneScopeAspectDesigner.HideSolution(1636002) != 0);
 				}
 			}
@@ -549,7 +549,7 @@ namespace MivaFen.Inspector
 			}
 			set
 			{
-				ViewOptions[SelectionLoader.uri] = new ConnectionLayout((double)(int)value);
+				ViewOptions[SolutionEventArgs.uri] = new ConnectionLayout((double)(int)value);
 			}
 		}
 
@@ -709,7 +709,7 @@ namespace MivaFen.Inspector
 			base.CloneMethod();
 			// The two OutlineOptions are reloaded only when the keywords entry is a dictionary.
 			// Otherwise they keep their current values.
-			if (ViewOptions[SelectionLoader.keywords] is QueueType hdr)
+			if (ViewOptions[SolutionEventArgs.keywords] is QueueType hdr)
 			{
 				UnregisterToolbar(hdr, ImageOptionsAspectDesigner.BuildDomain(183981), ref previousContainer);
 				UnregisterToolbar(hdr, ImageOptionsAspectDesigner.BuildDomain(183988), ref generatorCache);
@@ -777,20 +777,20 @@ namespace MivaFen.Inspector
 		internal void DisableResource(ViewSet firstContainer, PluginResolver userDataDisposed)
 		{
 			string path2 = DeleteDisk(firstContainer, null, userDataDisposed);
-			ViewOptions[SelectionLoader.versionEnabled] = new ControlConverter(path2);
+			ViewOptions[SolutionEventArgs.versionEnabled] = new ControlConverter(path2);
 			if (firstContainer != null)
 			{
-				QueueType dummyInfo = ViewOptions[SelectionLoader.idAvailable] as QueueType;
+				QueueType dummyInfo = ViewOptions[SolutionEventArgs.idAvailable] as QueueType;
 				if (dummyInfo == null)
 				{
 					dummyInfo = new QueueType();
-					ViewOptions[SelectionLoader.idAvailable] = dummyInfo;
+					ViewOptions[SolutionEventArgs.idAvailable] = dummyInfo;
 				}
 				QueueType index = new QueueType();
 				index[firstContainer.HidePartition] = firstContainer.ReplaceServer;
 				// The whole font sub-dictionary is replaced, so only the current font stays
 				// registered there.
-				dummyInfo[SelectionLoader.sessionCache] = index;
+				dummyInfo[SolutionEventArgs.sessionCache] = index;
 			}
 		}
 

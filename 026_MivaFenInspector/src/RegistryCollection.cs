@@ -11,33 +11,33 @@ namespace MivaFen.Inspector
 		{
 			// The resources dictionary is stored in the registry here, so later changes made
 			// through JoinFile show up in it without reassignment.
-			DeployRegistry[SelectionLoader.messageEnabled] = SelectionLoader.captionCollection;
+			DeployRegistry[SolutionEventArgs.messageEnabled] = SolutionEventArgs.captionCollection;
 			
 			resources = new ResourceContext();
-			DeployRegistry[SelectionLoader.managerLength] = resources.BuildDomain;
+			DeployRegistry[SolutionEventArgs.managerLength] = resources.BuildDomain;
 		}
 
 		#region Properties (5)
 
 		public int ListConfig {
 			get {
-				return DeployRegistry.DeleteXmlFile(SelectionLoader.nameSet, PaneScopeAspectDesigner.HideSolution(1075130));
+				return DeployRegistry.DeleteXmlFile(SolutionEventArgs.nameSet, PaneScopeAspectDesigner.HideSolution(1075130));
 			}
 			
 			set {
 				// Values at or below the threshold remove the key, so reading it gives the
 				// getter's default again.
-				DeployRegistry[SelectionLoader.nameSet] = value <= PaneScopeAspectDesigner.HideSolution(1075134) ? null : new ConnectionLayout(value);
+				DeployRegistry[SolutionEventArgs.nameSet] = value <= PaneScopeAspectDesigner.HideSolution(1075134) ? null : new ConnectionLayout(value);
 			}
 		}
 		
 		public int UpdateIcon {
 			get {
-				return DeployRegistry.DeleteXmlFile(SelectionLoader.outputLength, PaneScopeAspectDesigner.HideSolution(1075138));
+				return DeployRegistry.DeleteXmlFile(SolutionEventArgs.outputLength, PaneScopeAspectDesigner.HideSolution(1075138));
 			}
 			
 			set {
-				DeployRegistry[SelectionLoader.outputLength] = value <= PaneScopeAspectDesigner.HideSolution(1075142) ? null : new ConnectionLayout(value);
+				DeployRegistry[SolutionEventArgs.outputLength] = value <= PaneScopeAspectDesigner.HideSolution(1075142) ? null : new ConnectionLayout(value);
 			}
 		}
 		
@@ -50,7 +50,7 @@ namespace MivaFen.Inspector
 		public ConnectionTree SaveActivator {
 			get {
 				return ClientStack.DetachControl<ConnectionTree>(DeployRegistry.PrintResource(
-					SelectionLoader.lastColor,
+					SolutionEventArgs.lastColor,
 					""), 
 					(ConnectionTree)PaneScopeAspectDesigner.HideSolution(1075146));
 			}
@@ -58,19 +58,19 @@ namespace MivaFen.Inspector
 			set {
 				// Stored as the prefix plus the enum member name; the getter falls back to its
 				// default when parsing fails.
-				DeployRegistry[SelectionLoader.lastColor] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
+				DeployRegistry[SolutionEventArgs.lastColor] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
 			}
 		}
 		
 		public string HideTreeNode {
 			
 			get {
-				return DeployRegistry.PrintResource(SelectionLoader.valuesPosition, "");
+				return DeployRegistry.PrintResource(SolutionEventArgs.valuesPosition, "");
 			}
 			
 			set {
 				// Null removes the entry, and the getter then returns an empty string.
-				DeployRegistry[SelectionLoader.valuesPosition] = value != null ? new ControlConverter(value) : null;
+				DeployRegistry[SolutionEventArgs.valuesPosition] = value != null ? new ControlConverter(value) : null;
 			}
 		}
 #endregion

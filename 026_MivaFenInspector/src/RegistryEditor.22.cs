@@ -1,6 +1,6 @@
 namespace MivaFen.Inspector
 {
-	public class RegistryEditor : ProcessResolver
+	public partial class RegistryEditor : ProcessResolver
 	{
 		/// <summary>
 		/// Each preset getter builds a fresh instance on every read, so callers never share or

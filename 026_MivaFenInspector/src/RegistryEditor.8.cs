@@ -1,7 +1,5 @@
 namespace MivaFen.Inspector {
     public partial class RegistryEditor : ProcessResolver {
-        public static RegistryEditor QuoteComponent { get; }
-        public static RegistryEditor AddAspect { get; }
         public static RegistryEditor QuoteServer
         {
             get

@@ -132,7 +132,7 @@ public class SolutionInvoker : ActivityAttribute
         containerStack.Push(firstContainer);
         // This must happen before the walk starts. The entry is only restored at the end, so an
         // exception during the walk leaves it null.
-        firstContainer[SelectionLoader.childContainer] = null;
+        firstContainer[SolutionEventArgs.childContainer] = null;
         var containerHash = new Dictionary<DriveSettings, bool>();
 
         while (containerStack.Count > 0)
@@ -218,7 +218,7 @@ public class SolutionInvoker : ActivityAttribute
             }
         }
         // The restored value is always nextSyncObject, whatever the entry held before the walk.
-        firstContainer[SelectionLoader.childContainer] = SelectionLoader.nextSyncObject;
+        firstContainer[SolutionEventArgs.childContainer] = SolutionEventArgs.nextSyncObject;
         return containerHash;
     }
 }
@@ -340,7 +340,7 @@ internal class MethodTable : ImageCollection
 
         ConnectionLayout password = new ConnectionLayout();
         ToolboxSettings encryptorTag = new ToolboxSettings(password);
-        this[SelectionLoader.rootLock] = encryptorTag;
+        this[SolutionEventArgs.rootLock] = encryptorTag;
     }
     
     internal PaneTree containerHandle;
@@ -391,7 +391,7 @@ internal class MethodTable : ImageCollection
         long dataEndPosition = secureField.ReplaceConnection.Position;
         secureField.ReplaceConnection.Write(WindowLoader.reasonHeader, 0, WindowLoader.childId);
         secureField.ReplaceConnection.Write(WindowLoader.lastTimer, 0, WindowLoader.versionToken);
-        ToolboxSettings securityLink = this[SelectionLoader.rootLock] as ToolboxSettings;
+        ToolboxSettings securityLink = this[SolutionEventArgs.rootLock] as ToolboxSettings;
         ConnectionLayout securityContainer = securityLink.RebuildNetwork as ConnectionLayout;
         // The placeholder object is updated after the dictionary has already been written, so its
         // value must be emitted separately as its own object. Example: data from position 1200 to
@@ -517,11 +517,11 @@ public class ImageCollection : ActivityAttribute
         switch (activeAddress)
         {
             case VectorToken.PrintStill:
-                this[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+                this[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
                 ChangePartition = ToolbarLayout.ReplaceConnection(firstContainer);
                 break;
             case VectorToken.ModelStream:
-                this[SelectionLoader.uriAvailable] = SelectionLoader.cancelList;
+                this[SolutionEventArgs.uriAvailable] = SolutionEventArgs.cancelList;
                 ProjectSite compressor = new ProjectSite(new QueueType());
                 DeploymentOptions target = new DeploymentOptions();
                 compressor.UncheckEmulator(firstContainer, target);

@@ -13,7 +13,7 @@ namespace MivaFen.Inspector
 		public StoreAttribute()
 		{
 			dictionary = new QueueType();
-			dictionary[SelectionLoader.childContainer] = SelectionLoader.logMap;
+			dictionary[SolutionEventArgs.childContainer] = SolutionEventArgs.logMap;
 		}
 
 		internal StoreAttribute(QueueType dictionary)

@@ -6,9 +6,9 @@ namespace MivaFen.Inspector
     {
         public StoreSet() : base(XmlFileQueue.ScalarSchemaFile)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.propStoreInstance;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.propStoreInstance;
             // The array starts empty, so adding to it right away throws until it holds an entry.
-            this.DetachControl[SelectionLoader.lastCategory] = new QueueOptions();
+            this.DetachControl[SolutionEventArgs.lastCategory] = new QueueOptions();
         }
 
         internal StoreSet(QueueType firstContainer, System.Collections.Generic.Dictionary<QueueType, OutlineOptions> activeAddress) : base(XmlFileQueue.SchemaPath, firstContainer, activeAddress)
@@ -24,13 +24,13 @@ namespace MivaFen.Inspector
 
             // A missing array is created before the check, so a first call stores an empty array
             // and then throws.
-            QueueOptions dbNameLst = this.DetachControl[SelectionLoader.lastCategory] as QueueOptions;
+            QueueOptions dbNameLst = this.DetachControl[SolutionEventArgs.lastCategory] as QueueOptions;
 
             if (dbNameLst == null)
             {
                 dbNameLst = new QueueOptions();
 
-                this.DetachControl[SelectionLoader.lastCategory] = dbNameLst;
+                this.DetachControl[SolutionEventArgs.lastCategory] = dbNameLst;
             }
 
             // Adding is refused while the array is empty.

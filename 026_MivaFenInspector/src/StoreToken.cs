@@ -60,7 +60,7 @@ namespace MivaFen.Inspector
             {
                 ImageList resourcesNode = entryHandle[0] as ImageList;
 
-                ImageCollection imgNode = LineProvider.AttachAspect(this.previousReason as QueueType, SelectionLoader.activeVariable, resourcesNode) as ImageCollection;
+                ImageCollection imgNode = LineProvider.AttachAspect(this.previousReason as QueueType, SolutionEventArgs.activeVariable, resourcesNode) as ImageCollection;
                 if (imgNode != null)
                 {
                     // Only form XObjects carry their own content stream. Images and other subtypes
@@ -73,13 +73,13 @@ namespace MivaFen.Inspector
                         // Hands the parent resources to the form through this entry only while it
                         // is parsed. It is cleared afterwards so the form object does not keep the
                         // reference.
-                        imgNode[SelectionLoader.nextOptions] = (this.previousReason as QueueType);
+                        imgNode[SolutionEventArgs.nextOptions] = (this.previousReason as QueueType);
                         subToken.EditSelection = imgNode;
                         // The nested form runs in the same mode as its parent, and the names it
                         // finds are merged into this list.
                         subToken.CopyAssembly = this.previousNode;
                         subToken.UpdateControl(imgNode.SearchMemory, false, false);
-                        imgNode[SelectionLoader.nextOptions] = null;
+                        imgNode[SolutionEventArgs.nextOptions] = null;
                         for (int i = 0; i < subToken.RebuildNetwork.Count; i += 1)
                         {
                             this.nodeID.Add(subToken.RebuildNetwork[i]);

@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
             if (this.element.UncheckEmulator)
             {
                 QueueType opts = new QueueType();
-                opts[SelectionLoader.managerID] = new ControlConverter(queryHeader);
+                opts[SolutionEventArgs.managerID] = new ControlConverter(queryHeader);
                 StreamOptions.SortConfig(firstContainer, StructureIconOptions.ExtendedType, opts);
             }
 

@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 	{
 		public StubConverter()
 		{
-			DeployRegistry[SelectionLoader.messageEnabled] = SelectionLoader.reasonSet;
+			DeployRegistry[SolutionEventArgs.messageEnabled] = SolutionEventArgs.reasonSet;
 		}
 
 		public ProjectType OrderPackage {
@@ -12,27 +12,27 @@ namespace MivaFen.Inspector
 				// The stored name is parsed back into the enum, and the given default is used when
 				// the key is missing or the name does not parse.
 				return ClientStack.DetachControl<ProjectType>(DeployRegistry.PrintResource(
-					SelectionLoader.childContainer,
+					SolutionEventArgs.childContainer,
 					""), 
 					(ProjectType)PaneScopeAspectDesigner.HideSolution(1074442));
 			}
 			
 			set {
 				// Stored as the prefix plus the enum member name, which the getter parses back.
-				DeployRegistry[SelectionLoader.childContainer] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
+				DeployRegistry[SolutionEventArgs.childContainer] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
 			}
 		}
 		
 		public ToolboxSet Publish {
 			get {
 				return ClientStack.DetachControl<ToolboxSet>(DeployRegistry.PrintResource(
-					SelectionLoader.pathID,
+					SolutionEventArgs.pathID,
 					""), 
 					(ToolboxSet)PaneScopeAspectDesigner.HideSolution(1074446));
 			}
 			
 			set {
-				DeployRegistry[SelectionLoader.pathID] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
+				DeployRegistry[SolutionEventArgs.pathID] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + value.ToString());
 			}
 		}
 
@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
 			get {
 				DialogDictionary addr = null;
 
-				QueueOptions temp = DeployRegistry[SelectionLoader.address] as QueueOptions;
+				QueueOptions temp = DeployRegistry[SolutionEventArgs.address] as QueueOptions;
 				// A DialogDictionary is built only when the stored list passes this count check;
 				// otherwise the result is null.
 				if ((temp == null ? PaneScopeAspectDesigner.HideSolution(1074454) : (temp.AttachAspect == PaneScopeAspectDesigner.HideSolution(1074450) ? 1 : 0)) != 0)
@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
 			set {
 				// Assigning null removes the entry.
-				DeployRegistry[SelectionLoader.address] = value != null ? value.BuildDomain : null; 
+				DeployRegistry[SolutionEventArgs.address] = value != null ? value.BuildDomain : null; 
 			}
 		}
 	}

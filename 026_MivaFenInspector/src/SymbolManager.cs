@@ -48,22 +48,22 @@ namespace MivaFen.Inspector
                     QueueType queueType = FormatMenu.SaveActivator;
                     while (flag)
                     {
-                        QueueType queueType2 = queueType[SelectionLoader.dataDisposed] as QueueType;
+                        QueueType queueType2 = queueType[SolutionEventArgs.dataDisposed] as QueueType;
                         // Skips levels that lack a dataDisposed entry until one is found or the
                         // chain runs out.
                         while (flag ? queueType2 == null : PaneScopeAspectDesigner.HideSolution(1617776) != 0)
                         {
-                            queueType = queueType[SelectionLoader.nextOptions] as QueueType;
+                            queueType = queueType[SolutionEventArgs.nextOptions] as QueueType;
                             if (queueType == null)
                             {
                                 flag = PaneScopeAspectDesigner.HideSolution(1617772) != 0;
                                 continue;
                             }
-                            queueType2 = queueType[SelectionLoader.dataDisposed] as QueueType;
+                            queueType2 = queueType[SolutionEventArgs.dataDisposed] as QueueType;
                         }
                         if (queueType2 != null)
                         {
-                            QueueType queueType3 = queueType2[SelectionLoader.activeVariable] as QueueType;
+                            QueueType queueType3 = queueType2[SolutionEventArgs.activeVariable] as QueueType;
                             if (queueType3 != null)
                             {
                                 ImageCollection imageCollection = queueType3[queryMap] as ImageCollection;
@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
                         // search.
                         if (lastTimer == null)
                         {
-                            queueType = (queueType[SelectionLoader.nextOptions] as QueueType);
+                            queueType = (queueType[SolutionEventArgs.nextOptions] as QueueType);
                             flag = (queueType != null);
                         }
                     }

@@ -17,21 +17,6 @@ namespace MivaFen.Inspector
 {
 	internal partial class TeltanexTable
 	{
-
-		internal static string[] firstContainer;
-
-		internal static string[] userDataDisposed;
-
-		internal static string[] currentNode;
-
-		internal static string[] addressSet;
-
-		internal static string[] queryHeader;
-
-		internal static string[] addressMap;
-
-
-
 		/// <summary>
 		/// Returns a fresh array, so callers never share or alter the static tables; an unmatched
 		/// name gives an array of nulls rather than null.

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Keeps this ordered list in step with the array stored under SelectionLoader.urlHeader in
+    /// Keeps this ordered list in step with the array stored under SolutionEventArgs.urlHeader in
     /// the owner's SaveActivator. Each item's ViewOptions entry is mirrored at the same index in
     /// that array.
     /// </summary>
@@ -23,11 +23,11 @@ namespace MivaFen.Inspector
             // accepts inserts.
             if(IndexOf(newItem) == PaneScopeAspectDesigner.HideSolution(2642446))
             {
-                QueueOptions graphDictionary = firstContainer.SaveActivator[SelectionLoader.urlHeader] as QueueOptions;
+                QueueOptions graphDictionary = firstContainer.SaveActivator[SolutionEventArgs.urlHeader] as QueueOptions;
                 if(graphDictionary == null)
                 {
                     graphDictionary = new QueueOptions();
-                    firstContainer.SaveActivator[SelectionLoader.urlHeader] = graphDictionary;
+                    firstContainer.SaveActivator[SolutionEventArgs.urlHeader] = graphDictionary;
                 }
                 base.InsertItem(index, newItem);
                 // The owner is set only after the base insert succeeds, so a failed insert leaves
@@ -39,7 +39,7 @@ namespace MivaFen.Inspector
                 if(graphDictionary.SortConfig(newItem.ViewOptions) == PaneScopeAspectDesigner.HideSolution(2642450))
                 {
                     graphDictionary.DeleteProject(index, newItem.ViewOptions);
-                    newItem.ViewOptions[SelectionLoader.windowDisposed] = firstContainer.SaveActivator;
+                    newItem.ViewOptions[SolutionEventArgs.windowDisposed] = firstContainer.SaveActivator;
                 }
             }
         }
@@ -53,17 +53,17 @@ namespace MivaFen.Inspector
             item.DisposeCondition = null;
             base.SetItem(index, newItem);
             newItem.DisposeCondition = firstContainer;
-            QueueOptions graphDictionary = firstContainer.SaveActivator[SelectionLoader.urlHeader] as QueueOptions;
+            QueueOptions graphDictionary = firstContainer.SaveActivator[SolutionEventArgs.urlHeader] as QueueOptions;
             if(graphDictionary == null)
             {
                 graphDictionary = new QueueOptions();
-                firstContainer.SaveActivator[SelectionLoader.urlHeader] = graphDictionary;
+                firstContainer.SaveActivator[SolutionEventArgs.urlHeader] = graphDictionary;
             }
 
             // The array slot is overwritten in place rather than removed and inserted, so the
             // indices of the other entries do not shift.
             graphDictionary[index] = newItem.ViewOptions;
-            newItem.ViewOptions[SelectionLoader.windowDisposed] = firstContainer.SaveActivator;
+            newItem.ViewOptions[SolutionEventArgs.windowDisposed] = firstContainer.SaveActivator;
         }
 
         protected override void RemoveItem(int index)
@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
             // The array entry at the same index is removed after the list entry, keeping both the
             // same length. This assumes the array already exists.
             base.RemoveItem(index);
-            QueueOptions graphDictionary = firstContainer.SaveActivator[SelectionLoader.urlHeader] as QueueOptions;
+            QueueOptions graphDictionary = firstContainer.SaveActivator[SolutionEventArgs.urlHeader] as QueueOptions;
             graphDictionary.ReplaceTemplate(index);
         }
 
@@ -85,9 +85,9 @@ namespace MivaFen.Inspector
         {
             for(int index = Count - PaneScopeAspectDesigner.HideSolution(2642454); (index < PaneScopeAspectDesigner.HideSolution(2642462) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(2642466); index -= PaneScopeAspectDesigner.HideSolution(2642458))
             {
-                this[index].ViewOptions[SelectionLoader.windowDisposed] = null;
+                this[index].ViewOptions[SolutionEventArgs.windowDisposed] = null;
             }
-            firstContainer.SaveActivator[SelectionLoader.urlHeader] = null;
+            firstContainer.SaveActivator[SolutionEventArgs.urlHeader] = null;
             base.ClearItems();
         }
 
@@ -115,7 +115,7 @@ namespace MivaFen.Inspector
             // touch the array a second time. The array entry is moved by hand below.
             base.RemoveItem(index);
             base.InsertItem(index + activeAddress, firstContainer);
-            QueueOptions graphDictionary = this.firstContainer.SaveActivator[SelectionLoader.urlHeader] as QueueOptions;
+            QueueOptions graphDictionary = this.firstContainer.SaveActivator[SolutionEventArgs.urlHeader] as QueueOptions;
             // The entry is read before ReplaceTemplate removes it, so the same object is
             // reinserted at the new index.
             WindowLoader windowLoader = graphDictionary[index];

@@ -20,14 +20,14 @@ namespace MivaFen.Inspector
         {
             // Seeds default settings and then builds the render setup once, so a new instance is
             // ready to use.
-            this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.previousCaption;
+            this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.previousCaption;
             var timerValues = new double[PaneScopeAspectDesigner.HideSolution(2651950)];
             timerValues[PaneScopeAspectDesigner.HideSolution(2651954)] = PaneScopeAspectDesigner.ReduceAspect(2651958);
             timerValues[PaneScopeAspectDesigner.HideSolution(2651966)] = PaneScopeAspectDesigner.ReduceAspect(2651970);
-            this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(timerValues);
+            this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(timerValues);
             var syncValues = new double[PaneScopeAspectDesigner.HideSolution(2651978)];
             syncValues[PaneScopeAspectDesigner.HideSolution(2651982)] = PaneScopeAspectDesigner.ReduceAspect(2651986);
-            this.ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(syncValues);
+            this.ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(syncValues);
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2651994);
             this.DisableProject(PaneScopeAspectDesigner.HideSolution(2651998) != 0);
         }
@@ -38,7 +38,7 @@ namespace MivaFen.Inspector
             this.colorSet = (EmulatorList)PaneScopeAspectDesigner.HideSolution(2652002); 
             // The entry is optional. A VectorStack is only created when it exists, and it is given
             // a back-link to this service.
-            var gradientGamma = firstContainer[SelectionLoader.activeOutput] as QueueType;
+            var gradientGamma = firstContainer[SolutionEventArgs.activeOutput] as QueueType;
             if (gradientGamma != null)
             {
                 this.cancelCache = new VectorStack(gradientGamma);
@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
             get
             {
                 PluginResolver retValue = null;
-                var converterOptions = this.ViewOptions[SelectionLoader.addressCount] as QueueOptions;
+                var converterOptions = this.ViewOptions[SolutionEventArgs.addressCount] as QueueOptions;
                 if (converterOptions != null)
                 {
                     double[] collection = converterOptions.UpdatePage();
@@ -112,13 +112,13 @@ namespace MivaFen.Inspector
                         }
                         // Only the raw component array is kept. The getter rebuilds the typed
                         // object from it.
-                        this.ViewOptions[SelectionLoader.addressCount] = new QueueOptions(
+                        this.ViewOptions[SolutionEventArgs.addressCount] = new QueueOptions(
                                                                                  value.DisconnectXmlFile);
 
                     }
                     else
                     {
-                        this.ViewOptions[SelectionLoader.addressCount] = null;
+                        this.ViewOptions[SolutionEventArgs.addressCount] = null;
                     }
                     // Rebuilds the render setup so the new background takes effect. This runs for
                     // both set and cleared values.
@@ -136,7 +136,7 @@ namespace MivaFen.Inspector
                 this.cancelCache = value;
                 if (this.cancelCache != null)
                 {
-                    this.ViewOptions[SelectionLoader.activeOutput] = this.cancelCache.OrderPackage;
+                    this.ViewOptions[SolutionEventArgs.activeOutput] = this.cancelCache.OrderPackage;
                     this.cancelCache.Publish = this;
                     this.DisableProject(PaneScopeAspectDesigner.HideSolution(2651618) != 0);
                 }
@@ -172,13 +172,13 @@ namespace MivaFen.Inspector
                 return;
             }
             var xmlName = new ImageCollection();
-            xmlName[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-            xmlName[SelectionLoader.pathID] = SelectionLoader.nextUri;
-            xmlName[SelectionLoader.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2651626));
+            xmlName[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+            xmlName[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
+            xmlName[SolutionEventArgs.currentUri] = new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2651626));
             var categoryOptions = new QueueOptions();
-            categoryOptions.DisposeOutline(SelectionLoader.currentQuery);
+            categoryOptions.DisposeOutline(SolutionEventArgs.currentQuery);
             var dataOptions = new QueueType();
-            dataOptions[SelectionLoader.previousCategory] = categoryOptions;
+            dataOptions[SolutionEventArgs.previousCategory] = categoryOptions;
             string converterDirection = "";
             // Rotation is decided from the range ReduceDockingPane falls in. When rotated, a
             // filter entry is added and converterDirection gets a non-empty prefix.
@@ -188,15 +188,15 @@ namespace MivaFen.Inspector
             if (rotated)
             {
                 var filter = new ActivityAttribute();
-                filter[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
-                filter[SelectionLoader.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
-                filter[SelectionLoader.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
+                filter[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
+                filter[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(this.ReduceDockingPane);
+                filter[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(this.ReduceDockingPane);
                 var filterOptions = new QueueType();
                 filterOptions[ImageOptionsAspectDesigner.BuildDomain(654668)] = filter;
-                dataOptions[SelectionLoader.filterDisposed] = filterOptions;
+                dataOptions[SolutionEventArgs.filterDisposed] = filterOptions;
                 converterDirection = ImageOptionsAspectDesigner.BuildDomain(654685);
             }
-            xmlName[SelectionLoader.dataDisposed] = dataOptions;
+            xmlName[SolutionEventArgs.dataDisposed] = dataOptions;
 
             // For the matched image types, width and height are swapped so the box follows the
             // page orientation.
@@ -217,10 +217,10 @@ namespace MivaFen.Inspector
             var details = new double[PaneScopeAspectDesigner.HideSolution(2651678)];
             details[PaneScopeAspectDesigner.HideSolution(2651682)] = maxByteArrayLength;
             details[PaneScopeAspectDesigner.HideSolution(2651686)] = bitmapMaxByteArrayLength;
-            xmlName[SelectionLoader.address] = new QueueOptions(details);
+            xmlName[SolutionEventArgs.address] = new QueueOptions(details);
             // Derived from the box dimensions and the image type, and stored beside them.
             double[] approxBitmap = StreamOptions.HideSolution(details, imageType);
-            xmlName[SelectionLoader.childTimer] = new QueueOptions(approxBitmap);
+            xmlName[SolutionEventArgs.childTimer] = new QueueOptions(approxBitmap);
             xmlName.ChangePartition = new DeploymentOptions();
             CommandSettings.BuildDomain(xmlName.ChangePartition, converterDirection);
 
@@ -308,10 +308,10 @@ namespace MivaFen.Inspector
             // The assembled partition is replaced by its processed form before being stored.
             xmlName.ChangePartition = ToolbarLayout.ReplaceConnection(xmlName.ChangePartition);
 
-            xmlName[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+            xmlName[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
             var orientation = new QueueType();
-            orientation[SelectionLoader.firstVariable] = xmlName;
-            this.ViewOptions[SelectionLoader.urlCollection] = orientation;
+            orientation[SolutionEventArgs.firstVariable] = xmlName;
+            this.ViewOptions[SolutionEventArgs.urlCollection] = orientation;
             // Built last, so it wraps the finished setup.
             this.currentLog = new StoreOptions(xmlName);
         }
@@ -363,10 +363,10 @@ namespace MivaFen.Inspector
                 }
 
                 bool defaultUrlAvailability = PaneScopeAspectDesigner.HideSolution(2651882) != 0;
-                var options = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
+                var options = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
                 if (options != null)
                 {
-                    defaultUrlAvailability = options.DeleteXmlFile(SelectionLoader.lockHeader, 
+                    defaultUrlAvailability = options.DeleteXmlFile(SolutionEventArgs.lockHeader, 
                                                 PaneScopeAspectDesigner.HideSolution(2651886)
                                                 ) 
                                             > PaneScopeAspectDesigner.HideSolution(2651890);

@@ -101,8 +101,8 @@ using MivaFen;
             // JoinFile starts as a fresh ProjectLayout. Each VectorLoader therefore owns its own
             // instance from the start.
             this.firstContainer = new TreeNodeSite(ImageOptionsAspectDesigner.BuildDomain(698989), ImageOptionsAspectDesigner.BuildDomain(699006), new ProjectLayout());
-            this.activeAddress = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699013), ImageOptionsAspectDesigner.BuildDomain(699052), SelectionLoader.handlerPosition);
-            this.userDataDisposed = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699081), ImageOptionsAspectDesigner.BuildDomain(699124), SelectionLoader.handlerPosition);
+            this.activeAddress = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699013), ImageOptionsAspectDesigner.BuildDomain(699052), SolutionEventArgs.handlerPosition);
+            this.userDataDisposed = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699081), ImageOptionsAspectDesigner.BuildDomain(699124), SolutionEventArgs.handlerPosition);
             this.currentNode = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699157), ImageOptionsAspectDesigner.BuildDomain(699186), new QueueOptions(new WindowLoader[] { new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2667515)) }));
             this.addressSet = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699205), ImageOptionsAspectDesigner.BuildDomain(699238), new QueueOptions(new WindowLoader[] { new ConnectionLayout(PaneScopeAspectDesigner.ReduceAspect(2667531)) }));
             this.queryHeader = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699261), ImageOptionsAspectDesigner.BuildDomain(699298), PaneScopeAspectDesigner.ReduceAspect(2667539));
@@ -115,14 +115,14 @@ using MivaFen;
             this.managerInstance = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699417), ImageOptionsAspectDesigner.BuildDomain(699456), PaneScopeAspectDesigner.ReduceAspect(2667555));
             this.previousContainer = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699477), ImageOptionsAspectDesigner.BuildDomain(699512), null);
             this.generatorCache = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699531), ImageOptionsAspectDesigner.BuildDomain(699566), PaneScopeAspectDesigner.ReduceAspect(2667563));
-            this.userDataID = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699585), ImageOptionsAspectDesigner.BuildDomain(699636), SelectionLoader.variableToken);
+            this.userDataID = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699585), ImageOptionsAspectDesigner.BuildDomain(699636), SolutionEventArgs.variableToken);
             this.handler = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(699667), ImageOptionsAspectDesigner.BuildDomain(699712), PaneScopeAspectDesigner.HideSolution(2667571) != 0);
-            this.lockAvailable = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699745), ImageOptionsAspectDesigner.BuildDomain(699776), SelectionLoader.activeAddress);
+            this.lockAvailable = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699745), ImageOptionsAspectDesigner.BuildDomain(699776), SolutionEventArgs.activeAddress);
             this.lastColor = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(699795), ImageOptionsAspectDesigner.BuildDomain(699830), null);
             this.managerLength = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699847), ImageOptionsAspectDesigner.BuildDomain(699894), PaneScopeAspectDesigner.ReduceAspect(2667575));
             this.valuesPosition = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(699929), ImageOptionsAspectDesigner.BuildDomain(699980), PaneScopeAspectDesigner.ReduceAspect(2667583));
             this.nameSet = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700019), ImageOptionsAspectDesigner.BuildDomain(700060), PaneScopeAspectDesigner.HideSolution(2667591) != 0);
-            this.outputLength = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700087), ImageOptionsAspectDesigner.BuildDomain(700168), SelectionLoader.rootValues);
+            this.outputLength = new VectorInfo(ImageOptionsAspectDesigner.BuildDomain(700087), ImageOptionsAspectDesigner.BuildDomain(700168), SolutionEventArgs.rootValues);
             this.colorMap = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700213), ImageOptionsAspectDesigner.BuildDomain(700252), PaneScopeAspectDesigner.HideSolution(2667595) != 0);
             this.parentFont = new OutlineSerializer(ImageOptionsAspectDesigner.BuildDomain(700279), ImageOptionsAspectDesigner.BuildDomain(700322), PaneScopeAspectDesigner.HideSolution(2667599) != 0);
             this.colorSet = new DeploymentResolver(ImageOptionsAspectDesigner.BuildDomain(700353), ImageOptionsAspectDesigner.BuildDomain(700394), PaneScopeAspectDesigner.ReduceAspect(2667603));

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
         public VectorService()
             : base(XmlFileQueue.BackCommand)
         {
-            this.DetachControl[SelectionLoader.messageDisposed] = SelectionLoader.previousSession;
+            this.DetachControl[SolutionEventArgs.messageDisposed] = SolutionEventArgs.previousSession;
         }
 
         internal VectorService(QueueType firstContainer, System.Collections.Generic.Dictionary<QueueType, OutlineOptions> activeAddress)
@@ -30,11 +30,11 @@ namespace MivaFen.Inspector
                 // Null clears the stored reference instead of leaving a stale one.
                 if (value != null)
                 {
-                    this.DetachControl[SelectionLoader.optionsToken] = value.Join;
+                    this.DetachControl[SolutionEventArgs.optionsToken] = value.Join;
                 }
                 else
                 {
-                    this.DetachControl[SelectionLoader.optionsToken] = null;
+                    this.DetachControl[SolutionEventArgs.optionsToken] = null;
                 }
             }
         }
@@ -52,11 +52,11 @@ namespace MivaFen.Inspector
                 {
                     // Writes to the same key as the setter above, so setting one of these two
                     // properties replaces what the other stored.
-                    this.DetachControl[SelectionLoader.optionsToken] = new ConnectionLayout(value);
+                    this.DetachControl[SolutionEventArgs.optionsToken] = new ConnectionLayout(value);
                 }
                 else
                 {
-                    this.DetachControl[SelectionLoader.optionsToken] = null;
+                    this.DetachControl[SolutionEventArgs.optionsToken] = null;
                 }
             }
         }
@@ -76,11 +76,11 @@ namespace MivaFen.Inspector
                 // Keeps the stored entry in step with the cached object; null removes the entry.
                 if (addressSet != null)
                 {
-                    this.DetachControl[SelectionLoader.syncObjectMap] = addressSet.ViewOptions;
+                    this.DetachControl[SolutionEventArgs.syncObjectMap] = addressSet.ViewOptions;
                 }
                 else
                 {
-                    this.DetachControl[SelectionLoader.syncObjectMap] = null;
+                    this.DetachControl[SolutionEventArgs.syncObjectMap] = null;
                 }
             }
         }

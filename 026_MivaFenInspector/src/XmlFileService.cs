@@ -23,13 +23,13 @@ namespace MivaFen.Inspector
 			{
 				// Ensures the document has a fields array so later registration has somewhere to
 				// write.
-				QueueOptions optionsMapping = document.DetachControl[SelectionLoader.firstReason] as QueueOptions;
+				QueueOptions optionsMapping = document.DetachControl[SolutionEventArgs.firstReason] as QueueOptions;
 
 				if (optionsMapping == null)
 				{
 					optionsMapping = new QueueOptions();
 
-					document.DetachControl[SelectionLoader.firstReason] = optionsMapping;
+					document.DetachControl[SolutionEventArgs.firstReason] = optionsMapping;
 				}
 			}
 		}

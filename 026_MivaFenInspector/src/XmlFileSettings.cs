@@ -21,18 +21,18 @@ namespace MivaFen.Inspector
 		/// </summary>
 		public XmlFileSettings()
         {
-			this.ViewOptions[SelectionLoader.pathID] = SelectionLoader.activeData;
+			this.ViewOptions[SolutionEventArgs.pathID] = SolutionEventArgs.activeData;
 
 			double[] _ds_rectangle = new double[PaneScopeAspectDesigner.HideSolution(2649154)];
 			_ds_rectangle[PaneScopeAspectDesigner.HideSolution(2649158)] = PaneScopeAspectDesigner.ReduceAspect(2649162);
 			_ds_rectangle[PaneScopeAspectDesigner.HideSolution(2649170)] = PaneScopeAspectDesigner.ReduceAspect(2649174);
 
-			this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(_ds_rectangle);
+			this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(_ds_rectangle);
 
 			double[] _ds_border = new double[PaneScopeAspectDesigner.HideSolution(2649182)];
 			_ds_border[PaneScopeAspectDesigner.HideSolution(2649186)] = PaneScopeAspectDesigner.ReduceAspect(2649190);
 
-			this.ViewOptions[SelectionLoader.syncObjectInitialized] = new QueueOptions(_ds_border);
+			this.ViewOptions[SolutionEventArgs.syncObjectInitialized] = new QueueOptions(_ds_border);
 
 			colorSet = EmulatorList.Absent;
 
@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
 
 			childVersion = 3;
 
-			QueueType instance = firstContainer[SelectionLoader.activeOutput] as QueueType;
+			QueueType instance = firstContainer[SolutionEventArgs.activeOutput] as QueueType;
 
 			if (instance != null)
 			{
@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
 			{
 				OutlineStack[] result = null;
 
-				QueueOptions ds = this.ViewOptions[SelectionLoader.currentPropStore] as QueueOptions;
+				QueueOptions ds = this.ViewOptions[SolutionEventArgs.currentPropStore] as QueueOptions;
 
 				if (ds != null && ds.AttachAspect > 0)
 				{
@@ -114,7 +114,7 @@ namespace MivaFen.Inspector
 				
 				if (value == null)
 				{
-					this.ViewOptions[SelectionLoader.currentPropStore] = null;
+					this.ViewOptions[SolutionEventArgs.currentPropStore] = null;
 				}
 				else if (lockDisposed != null)
 				{
@@ -162,7 +162,7 @@ namespace MivaFen.Inspector
 			{
 				PluginResolver result = null;
 
-				QueueOptions ds = this.ViewOptions[SelectionLoader.addressCount] as QueueOptions;
+				QueueOptions ds = this.ViewOptions[SolutionEventArgs.addressCount] as QueueOptions;
 
 				if (ds != null)
 				{
@@ -206,11 +206,11 @@ namespace MivaFen.Inspector
 					{
 						double[] points = value.DisconnectXmlFile;
 
-						this.ViewOptions[SelectionLoader.addressCount] = new QueueOptions(points);
+						this.ViewOptions[SolutionEventArgs.addressCount] = new QueueOptions(points);
 					}
 					else
 					{
-						this.ViewOptions[SelectionLoader.addressCount] = null;
+						this.ViewOptions[SolutionEventArgs.addressCount] = null;
 					}
 
 					DisableProject(true);
@@ -232,7 +232,7 @@ namespace MivaFen.Inspector
 				{
 					// The border dictionary is written into the shape's entries before the
 					// rebuild, so the new appearance and the stored border agree.
-					this.ViewOptions[SelectionLoader.activeOutput] = cancelCache.OrderPackage;
+					this.ViewOptions[SolutionEventArgs.activeOutput] = cancelCache.OrderPackage;
 					cancelCache.Publish = this;
 
 					DisableProject(true);
@@ -270,7 +270,7 @@ namespace MivaFen.Inspector
 			bool flag = false;
 
 			QueueOptions ds = new QueueOptions();
-			this.ViewOptions[SelectionLoader.currentPropStore] = ds;
+			this.ViewOptions[SolutionEventArgs.currentPropStore] = ds;
 
 			for (int i = 0; i < firstContainer.Length; i += 1)
 			{
@@ -318,7 +318,7 @@ namespace MivaFen.Inspector
 					childVersion = num;
 				}
 
-				this.ViewOptions[SelectionLoader.timerHandle] = new QueueOptions(new double[]
+				this.ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(new double[]
 				{
 					_ds_localRectangle_left - childVersion,
 					_ds_localRectangle_top - childVersion,
@@ -343,16 +343,16 @@ namespace MivaFen.Inspector
 			}
 
 			ImageCollection ds = new ImageCollection();
-			ds[SelectionLoader.childContainer] = SelectionLoader.activeVariable;
-			ds[SelectionLoader.pathID] = SelectionLoader.nextUri;
+			ds[SolutionEventArgs.childContainer] = SolutionEventArgs.activeVariable;
+			ds[SolutionEventArgs.pathID] = SolutionEventArgs.nextUri;
 
-			ds[SelectionLoader.currentUri] = new ConnectionLayout(0.001);
+			ds[SolutionEventArgs.currentUri] = new ConnectionLayout(0.001);
 
 			QueueOptions _ds_props = new QueueOptions();
-			_ds_props.DisposeOutline(SelectionLoader.currentQuery);
+			_ds_props.DisposeOutline(SolutionEventArgs.currentQuery);
 
 			QueueType _ds_resource = new QueueType();
-			_ds_resource[SelectionLoader.previousCategory] = _ds_props;
+			_ds_resource[SolutionEventArgs.previousCategory] = _ds_props;
 
 			string _ds_profileText = "";
 
@@ -364,20 +364,20 @@ namespace MivaFen.Inspector
 				if (ReduceDockingPane < PaneScopeAspectDesigner.ReduceAspect(2648674))
 				{
 					ActivityAttribute _ds_filter = new ActivityAttribute();
-					_ds_filter[SelectionLoader.childContainer] = SelectionLoader.filterDisposed;
-					_ds_filter[SelectionLoader.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
-					_ds_filter[SelectionLoader.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
+					_ds_filter[SolutionEventArgs.childContainer] = SolutionEventArgs.filterDisposed;
+					_ds_filter[SolutionEventArgs.keywordsInstance] = new ConnectionLayout(ReduceDockingPane);
+					_ds_filter[SolutionEventArgs.categoryDisposed] = new ConnectionLayout(ReduceDockingPane);
 
 					QueueType _ds_dictContext = new QueueType();
 					_ds_dictContext["SMask"] = _ds_filter;
 
-					_ds_resource[SelectionLoader.filterDisposed] = _ds_dictContext;
+					_ds_resource[SolutionEventArgs.filterDisposed] = _ds_dictContext;
 
 					_ds_profileText = "_IN";
 				}
 			}
 
-			ds[SelectionLoader.dataDisposed] = _ds_resource;
+			ds[SolutionEventArgs.dataDisposed] = _ds_resource;
 
 			ds.ChangePartition = new DeploymentOptions();
 			CommandSettings.BuildDomain(ds.ChangePartition, _ds_profileText);
@@ -408,8 +408,8 @@ namespace MivaFen.Inspector
 
 			double[] _ds_size = new double[] { _ds_width, _ds_height };
 
-			ds[SelectionLoader.address] = new QueueOptions(_ds_size);
-			ds[SelectionLoader.childTimer] = new QueueOptions(StreamOptions.HideSolution(_ds_size, GenerateImage));
+			ds[SolutionEventArgs.address] = new QueueOptions(_ds_size);
+			ds[SolutionEventArgs.childTimer] = new QueueOptions(StreamOptions.HideSolution(_ds_size, GenerateImage));
 
 			string[] _ds_n = new string[] { "", "g", Computer.ProcessResult, "ri" };
 
@@ -483,7 +483,7 @@ namespace MivaFen.Inspector
 				CommandSettings.BuildDomain(ds.ChangePartition, "_BM");
 			}
 
-			QueueOptions _ds_vertices = this.ViewOptions[SelectionLoader.currentPropStore] as QueueOptions;
+			QueueOptions _ds_vertices = this.ViewOptions[SolutionEventArgs.currentPropStore] as QueueOptions;
 
 			if (_ds_vertices != null && _ds_vertices.AttachAspect > 0)
 			{
@@ -524,11 +524,11 @@ namespace MivaFen.Inspector
 
 			ds.ChangePartition = ToolbarLayout.ReplaceConnection(ds.ChangePartition);
 
-			ds[SelectionLoader.uriAvailable] = SelectionLoader.currentMessage;
+			ds[SolutionEventArgs.uriAvailable] = SolutionEventArgs.currentMessage;
 
 			QueueType _ds_resources = new QueueType();
-			_ds_resources[SelectionLoader.firstVariable] = ds;
-			this.ViewOptions[SelectionLoader.urlCollection] = _ds_resources;
+			_ds_resources[SolutionEventArgs.firstVariable] = ds;
+			this.ViewOptions[SolutionEventArgs.urlCollection] = _ds_resources;
 
 			// The form is cached only after every entry has been set.
 			currentLog = new StoreOptions(ds);
@@ -583,13 +583,13 @@ namespace MivaFen.Inspector
 
 				bool flag = false;
 
-				QueueType _ds_feature = this.ViewOptions[SelectionLoader.namesInstance] as QueueType;
+				QueueType _ds_feature = this.ViewOptions[SolutionEventArgs.namesInstance] as QueueType;
 
 				if (_ds_feature != null)
 				{
 					// The minimum line width attribute is written only when the version entry is
 					// above 2.
-					flag = _ds_feature.DeleteXmlFile(SelectionLoader.lockHeader, 3) > 2;
+					flag = _ds_feature.DeleteXmlFile(SolutionEventArgs.lockHeader, 3) > 2;
 				}
 
 				if (flag)
@@ -603,7 +603,7 @@ namespace MivaFen.Inspector
 		{
 			base.FormatMenu(firstContainer, activeAddress);
 
-			QueueOptions _ds_tagWriter = this.ViewOptions[SelectionLoader.currentPropStore] as QueueOptions;
+			QueueOptions _ds_tagWriter = this.ViewOptions[SolutionEventArgs.currentPropStore] as QueueOptions;
 
 			if (_ds_tagWriter != null)
 			{
@@ -701,7 +701,7 @@ namespace MivaFen.Inspector
 			if (node != null)
 			{
 				QueueOptions _ds_win = new QueueOptions();
-				this.ViewOptions[SelectionLoader.currentPropStore] = _ds_win;
+				this.ViewOptions[SolutionEventArgs.currentPropStore] = _ds_win;
 
 				string _ds_v = node.Content;
 

@@ -24,7 +24,7 @@ namespace MivaFen.Render.Uwp
         private OtfEncodingRecordTable[] _drivePacket = new OtfEncodingRecordTable[1];
         internal AddinService()
         {
-            activeNode = DeploymentProvider.currentData;
+            _deploymentProvider = DeploymentProvider.currentData;
             _diaAppPos = new PdfMatrix();
             _docsMembers = new double[] {0, 0, 1, 1};
             _diaShapes = new Dictionary<int, PdfStream>();

@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
     /// Forwards font queries to an inner DirectoryTree. FreeAction must run first: until then
     /// queryHandle is null and every forwarding member throws NullReferenceException.
     /// </summary>
-    internal class DeviceHelper : PluginSerializer
+    internal class DeviceHelper : ReferenceScope
     {
         private DirectoryTree queryHandle;
 
@@ -16,23 +16,23 @@ namespace MivaFen.Render.Uwp
         {
         }
 
-        internal override OtfEncodingRecordTable[] SearchQueue
+        internal override OtfEncodingRecordTable[] DisableAssembly
         {
             get
             {
-                return queryHandle.SearchQueue;
+                return queryHandle.DisableAssembly;
             }
         }
 
-        internal override string[] OrderDialog
+        internal override string[] UncheckSymbol
         {
             get
             {
-                return queryHandle.OrderDialog;
+                return queryHandle.UncheckSymbol;
             }
             set
             {
-                queryHandle.OrderDialog = value;
+                queryHandle.UncheckSymbol = value;
             }
         }
 
@@ -49,43 +49,43 @@ namespace MivaFen.Render.Uwp
             {
                 queryHandle.FreeAction(childSession);
             }
-            // This runs after the inner FreeAction, so whatever OrderDialog that call left is
+            // This runs after the inner FreeAction, so whatever UncheckSymbol that call left is
             // replaced by 256 null entries.
-            queryHandle.OrderDialog = new string[256];
+            queryHandle.UncheckSymbol = new string[256];
 
             // These values are copied from the inner object and are valid only after its
             // FreeAction has run.
-            outputAvailable = queryHandle.ViewToolbox;
-            handlerMap = queryHandle.CheckBitmap;
+            _emSize = queryHandle.ReplaceDockingPane;
+            _boundingBox = queryHandle.DisposePackage;
         }
 
-        internal CommandTable TestDatabase()
+        internal NetworkSerializer TestDatabase()
         {
             return null;
         }
 
-        internal NetworkResolver SortDrive
+        internal DeploymentProvider SortDrive
         {
             get
             {
-                return NetworkResolver.firstId;
+                return DeploymentProvider.lastData;
             }
         }
 
-        internal override int DisconnectCommand(string childSession)
+        internal override int ProcessTreeNode(string childSession)
         {
-            return queryHandle.DisconnectCommand(childSession);
+            return queryHandle.ProcessTreeNode(childSession);
         }
 
-        internal override int DetachPage(int childSession)
+        internal override int ExitAssistant(int childSession)
         {
-            return queryHandle.DetachPage(childSession);
+            return queryHandle.ExitAssistant(childSession);
         }
 
-        protected override GlyphDefinition DisposePartition(int childSession, double firstId, ExtensibleGraphicPath query)
+        protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
         {
-            OptionsConverter optionsConverter = new OptionsConverter(queryHandle);
-            return optionsConverter.DisposeStore(childSession, query);
+            Directory optionsConverter = new Directory(queryHandle);
+            return optionsConverter.RegisterContext(childSession, query);
         }
     }
 }

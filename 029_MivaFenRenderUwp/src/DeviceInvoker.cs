@@ -466,7 +466,7 @@ internal class DeviceInvoker
             PdfVisualRectangle visualRectangle = annotation.VisualRectangle;
             if(visualRectangle.Width > 0.0 && visualRectangle.Height > 0.0)
             {
-                annotation.CreateAppearance(regenerate: true);
+                annotation.CreateAppearance(true);
                 if(annotation.NormalAppearance != (PdfAnnotationAppearance)null)
                 {
                     appearanceStream = ((PdfFormXObject)annotation.NormalAppearance).CosDictionary as PdfCosStream;

@@ -5,9 +5,9 @@ namespace MivaFen.Render.Uwp
 
     internal class Directory
     {
-        private FormHelper logCollection;
+        private DirectoryTree logCollection;
 
-        internal Directory(FormHelper logCollection)
+        internal Directory(DirectoryTree logCollection)
         {
             this.logCollection = logCollection;
         }
@@ -25,28 +25,28 @@ namespace MivaFen.Render.Uwp
                 return glyphDefinition;
             }
 
-            var glyphDefinitionData = this.logCollection.SelectStub(logCollection);
+            var glyphDefinitionData = this.logCollection.ListProcess(logCollection);
 
             if (glyphDefinitionData == null || glyphDefinitionData.Length == 0)
             {
                 return glyphDefinition;
             }
 
-            // The order is fixed: DeleteFile, replay commands, OpenFunction, scale, then
-            // SelectSelection reads the result.
-            childUrl.DeleteFile();
+            // The order is fixed: BatchBuildDrive, replay commands, ReduceComponent, scale, then
+            // Deploy reads the result.
+            childUrl.BatchBuildDrive();
 
             this.UpdateImage(glyphDefinitionData, childUrl);
 
-            childUrl.OpenFunction();
+            childUrl.ReduceComponent();
 
-            // With FreeComponent 1000, point (500, -250) becomes (0.5, -0.25). A value of 0 gives
+            // With ReplaceDockingPane 1000, point (500, -250) becomes (0.5, -0.25). A value of 0 gives
             // infinity, with no exception.
-            var fontScaleMatrix = new Graphics.PdfMatrix(1d / this.logCollection.FreeComponent, 0, 0, 1d / this.logCollection.FreeComponent, 0, 0);
+            var fontScaleMatrix = new Graphics.PdfMatrix(1d / this.logCollection.ReplaceDockingPane, 0, 0, 1d / this.logCollection.ReplaceDockingPane, 0, 0);
 
-            childUrl.BatchBuildEmulator(fontScaleMatrix);
+            childUrl.Allocate(fontScaleMatrix);
 
-            glyphDefinition.RegisterContext.Add(childUrl.SelectSelection());
+            glyphDefinition.Paths.Add(childUrl.Deploy());
 
             return glyphDefinition;
         }
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
                             var previousPointX = (short)(((logCollection[index + 1]) * 256) + logCollection[index + 2]);
                             var previousPointY = (short)(((logCollection[index + 3]) * 256) + logCollection[index + 4]);
 
-                            childUrl.ReplaceSolution(previousPointX, previousPointY);
+                            childUrl.RebuildAssembly(previousPointX, previousPointY);
 
                             index = index + 5;
                             break;
@@ -91,7 +91,7 @@ namespace MivaFen.Render.Uwp
                             var previousPointX = (short)((logCollection[index + 1] * 256) + logCollection[index + 2]);
                             var previousPointY = (short)((logCollection[index + 3] * 256) + logCollection[index + 4]);
 
-                            childUrl.ShowPackage(previousPointX, previousPointY);
+                            childUrl.BuildAction(previousPointX, previousPointY);
 
                             index = index + 5;
                             break;
@@ -110,14 +110,14 @@ namespace MivaFen.Render.Uwp
                             var x = (short)((logCollection[index + 9] * 256) + logCollection[index + 10]);
                             var y = (short)((logCollection[index + 11] * 256) + logCollection[index + 12]);
 
-                            childUrl.ReplaceMenu(x1, y1, x2, y2, x, y);
+                            childUrl.EnableXmlFile(x1, y1, x2, y2, x, y);
 
                             index = index + 13;
                             break;
                         }
                     case 104:
                         {
-                            childUrl.RegisterStub();
+                            childUrl.RegisterView();
 
                             index++;
                             break;

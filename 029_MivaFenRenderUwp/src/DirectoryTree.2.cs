@@ -1,13 +1,10 @@
 using MivaFen.Annotations;
 using MivaFen.Graphics;
 using System.Collections.Generic;
-using MivaFen.Functions;
-using MivaFen.Resources;
-using MivaFen.Interfaces;
 
 namespace MivaFen.Render.Uwp
 {
-    partial class DirectoryTree : PluginSerializer
+    partial class DirectoryTree : ReferenceScope
     {
         /// <summary>
         /// Internal, so only code in the same assembly can create an instance. The constructor sets
@@ -17,10 +14,10 @@ namespace MivaFen.Render.Uwp
         internal DirectoryTree()
         {
             // 1 << 11 is 2048, a single set bit.
-            outputAvailable = 1 << 11;
+            _emSize = 1 << 11;
             // 1 << 8 is 256. The two values use different bits (11 and 8), so both remain
             // distinguishable when combined with bitwise OR.
-            PrintSelection = 1 << 8;
+            FindForm = 1 << 8;
         }
         /// <summary>
         /// Fills timerLength with 223 name-to-position writes. Duplicate names collapse, so the

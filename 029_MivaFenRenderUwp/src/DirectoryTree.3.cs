@@ -7,7 +7,7 @@ using MivaFen.Rendering.Core.Fonts;
 
 namespace MivaFen.Render.Uwp
 {
-	internal partial class DirectoryTree : PluginSerializer
+	internal partial class DirectoryTree : ReferenceScope
 	{
 		// Creates symbolic indexes for glyph names.
 		static void EnableSelection()
@@ -244,7 +244,7 @@ namespace MivaFen.Render.Uwp
 			reasonPosition["ydieresis"] = 222;
 		}
 
-		internal override OtfEncodingRecordTable[] SearchQueue
+		internal override OtfEncodingRecordTable[] DisableAssembly
 		{
 			get
 			{
@@ -325,21 +325,21 @@ namespace MivaFen.Render.Uwp
 			{
 				fontLength = addressPosition;
 				rootReason = parentUri;
-				// Only Symbol and ZapfDingbats set ExitAddin and ClearQueue; the other faces leave
+				// Only Symbol and ZapfDingbats set PrintQueue and EditImage; the other faces leave
 				// their current values.
-				ExitAddin = 4;
-				ClearQueue = "Symbol";
+				PrintQueue = 4;
+				EditImage = "Symbol";
 			}
 			else if (childSession == "ZapfDingbats")
 			{
 				fontLength = managerInitialized;
 				rootReason = previousColor;
-				ExitAddin = 4;
-				ClearQueue = "ZapfDingbats";
+				PrintQueue = 4;
+				EditImage = "ZapfDingbats";
 			}
 
 			// Every face gets the same unit box regardless of its glyph extents.
-			handlerMap = new BoundingBox(0, 0, 1, 1);
+			_boundingBox = new BoundingBox(0, 0, 1, 1);
 			// Exactly one encoding record is exposed, with platform 3 and encoding 1. Its code
 			// mapping is the Adobe standard encoding.
 			currentGenerator = new OtfEncodingRecordTable[1];
@@ -348,8 +348,8 @@ namespace MivaFen.Render.Uwp
 			table.EncodingID = 1;
 			table.Encoding = PdfFontEncoding.AdobeStandard;
 			currentGenerator[0] = table;
-			// namesCount refers to the same record object as currentGenerator[0], not a copy.
-			namesCount = table;
+			// _currentTable refers to the same record object as currentGenerator[0], not a copy.
+			_currentTable = table;
 		}
 
 		/// <summary>
@@ -357,7 +357,7 @@ namespace MivaFen.Render.Uwp
 		/// becomes 0x91 and U+2013 becomes 0x96. Every other code, including U+201A and U+201B, is
 		/// returned unchanged.
 		/// </summary>
-		internal override int DetachPage(int childSession)
+		internal override int ExitAssistant(int childSession)
 		{
 			switch (childSession)
 			{
@@ -385,23 +385,23 @@ namespace MivaFen.Render.Uwp
 			return childSession;
 		}
 
-		protected override GlyphDefinition DisposePartition(int childSession, double firstId, ExtensibleGraphicPath query)
+		protected override GlyphDefinition DeleteProject(int childSession, double firstId, ExtensibleGraphicPath query)
 		{
 			// A new converter bound to this instance is built on every call. No converter state
 			// carries over between glyphs.
-			OptionsConverter deviceGraphicsMap = new OptionsConverter(this);
-			return deviceGraphicsMap.DisposeStore(childSession, query);
+			Directory deviceGraphicsMap = new Directory(this);
+			return deviceGraphicsMap.RegisterContext(childSession, query);
 		}
 
 		internal byte[] ListProcess(int childSession)
 		{
 			byte[] glyphData = null;
-			// categoryCache is indexed directly by the code, so codes of 0x100 or more return null
+			// _uncheckSymbol is indexed directly by the code, so codes of 0x100 or more return null
 			// without a lookup.
 			if (childSession < 0x100)
 			{
 				String gn = null;
-				gn = categoryCache[childSession];
+				gn = _uncheckSymbol[childSession];
 				if (gn != null)
 				{
 					int pos = 0;
@@ -418,14 +418,14 @@ namespace MivaFen.Render.Uwp
 			return glyphData;
 		}
 
-		internal override int DisconnectCommand(string childSession)
+		internal override int ProcessTreeNode(string childSession)
 		{
 			int pos = 0;
 			// The first matching index wins. An unmatched name also returns 0, which is the same
 			// result as a match at index 0.
-			for (int i = 0; i < categoryCache.Length; i++)
+			for (int i = 0; i < _uncheckSymbol.Length; i++)
 			{
-				if (categoryCache[i] == childSession)
+				if (_uncheckSymbol[i] == childSession)
 				{
 					pos = i;
 					break;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    internal partial class DirectoryTree : PluginSerializer
+    internal partial class DirectoryTree : ReferenceScope
     {
         /// <summary>
         /// Fills variableLength with 223 assignments for positions 0 through 222, in ascending

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-	internal partial class DirectoryTree: PluginSerializer
+	internal partial class DirectoryTree: ReferenceScope
 	{
      /// <summary>
      /// Fills addressPosition with glyph names for the symbol font layout. Most values carry two

@@ -2,7 +2,7 @@ namespace MivaFen.Render.Uwp
 {
     using System.Collections.Generic;
 
-    internal partial class DirectoryTree : PluginSerializer
+    internal partial class DirectoryTree : ReferenceScope
     {
         /// <summary>
         /// Fills currentQuery with pairs that map a glyph name to an integer code. QuoteRegistry,

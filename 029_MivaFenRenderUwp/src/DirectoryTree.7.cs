@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Uwp
 {
-    partial class DirectoryTree : PluginSerializer
+    partial class DirectoryTree : ReferenceScope
     {
         /// <summary>
         /// Initializes  character to code table.

@@ -1,6 +1,6 @@
 namespace MivaFen.Render.Uwp
 {
-    internal partial class DirectoryTree : PluginSerializer
+    internal partial class DirectoryTree : ReferenceScope
 	{
 		/// <summary>
 		/// The static fields below are shared by every DirectoryTree instance and have no

@@ -773,7 +773,7 @@ namespace MivaFen.Render.Uwp
 				if (subtype.Value == "/Image")
 				{
 					// The last argument is the caller's decoder context, which may be null.
-					PdfVisualImage image = PdfImageDecoder.Decode(xObjectStream, true, true, false, timerToken);
+					PdfVisualImage image = PdfImageDecoder.Decode(xObjectStream, true, false, timerToken);
 					if (image != null && image.ImageStream != null)
 					{
 						if (image.IsImageMask)
@@ -998,6 +998,16 @@ namespace MivaFen.Render.Uwp
 
 		public override void HandleEndParsing()
 		{
+		}
+
+		private void TestServer(PdfCosName colorSpaceName)
+		{
+			HandleSetStrokeColorSpace(graphicsState.Peek(), (context as PdfContentStreamContainer).ContentStreamContainer, colorSpaceName);
+		}
+
+		private void DetachDeployment(PdfCosName colorSpaceName)
+		{
+			HandleSetFillColorSpace(graphicsState.Peek(), (context as PdfContentStreamContainer).ContentStreamContainer, colorSpaceName);
 		}
 
 		private void TestDevice(PdfCosName stateName, PdfGraphicsState state)
@@ -1452,7 +1462,7 @@ namespace MivaFen.Render.Uwp
 			}
 			// The base state is the view state stored on the group. Usage entries then override
 			// it: View always applies, then Print or Export depending on the target.
-			bool result = group.GetKeyValueAsString(PdfCustomNames.ViewState, "") == "/ON";
+			bool result = group.GetKeyValueAsString(PdfNames.ViewState, "") == "/ON";
 			PdfCosDictionary usage = group[PdfNames.Usage] as PdfCosDictionary;
 			if (usage != null)
 			{

@@ -188,7 +188,7 @@ namespace MivaFen.Render.Uwp
 
                     if (!resolved && currentData == false)
                     {
-                        if (ToolboxScope.CheckDrive(fontName))
+                        if (DirectoryTree.FreeConnection(fontName))
                         {
                             if ((reasonHeader != "/TrueType"))
                             {
@@ -395,7 +395,7 @@ namespace MivaFen.Render.Uwp
                         versionID.PublishReference.Allocate.CheckAssembly == DeploymentProvider.lastData)
                     {
                         glyphNames =
-                            (versionID.PublishReference.Allocate as DockingPaneResolver).UncheckSymbol;
+                            (versionID.PublishReference.Allocate as Type1EmbeddedFont).UncheckSymbol;
                     }
                     else if (!versionID.CloneProcess && !symbolic)
                     {
@@ -434,8 +434,8 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = DeploymentProvider.lastData;
 
-                        if (service is PageContext)
-                            encodingType = (service as PageContext).RegisterIcon;
+                        if (service is DeviceHelper)
+                            encodingType = (service as DeviceHelper).SortDrive;
 
                         if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
@@ -446,8 +446,8 @@ namespace MivaFen.Render.Uwp
                     {
                         encodingType = DeploymentProvider.lastData;
 
-                        if (service is PageContext)
-                            encodingType = (service as PageContext).RegisterIcon;
+                        if (service is DeviceHelper)
+                            encodingType = (service as DeviceHelper).SortDrive;
 
                         if (service is TextFileStack)
                             encodingType = DeploymentProvider.versionID;
@@ -456,10 +456,10 @@ namespace MivaFen.Render.Uwp
 
                 case "/TrueType":
                     {
-                        if ((service is ToolboxScope) || (service is NetworkSerializer))
+                        if ((service is DirectoryTree) || (service is NetworkSerializer))
                             encodingType = DeploymentProvider.lastData;
-                        else if (service is PageContext)
-                            encodingType = (service as PageContext).RegisterIcon;
+                        else if (service is DeviceHelper)
+                            encodingType = (service as DeviceHelper).SortDrive;
                         else
                             encodingType = DeploymentProvider.versionID;
                     }
@@ -551,7 +551,7 @@ namespace MivaFen.Render.Uwp
                         }
                     }
                 }
-                else if ((service.JoinView == null) || (service.JoinView.Encoding != PdfFontEncoding.MacIntosh))
+                else if ((service.JoinView == null) || (service.JoinView.Encoding != PdfFontEncoding.MacRoman))
                 {
                     for (i = 0; i < 256; i++)
                     {
@@ -656,7 +656,7 @@ namespace MivaFen.Render.Uwp
                 if (item == "")
                     item = "/Helvetica";
 
-                versionID.CheckIcon = ToolboxScope.RebuildActivator(item,
+                versionID.CheckIcon = DirectoryTree.EnableTemplate(item,
                     versionID.PublishReference.Allocate.UncheckSymbol);
             }
         }

@@ -18,7 +18,7 @@ namespace MivaFen.Render.Uwp
 		private int _flexCount = 0;
 		private bool _inFlex = false;
 
-		private ClientTable _module;
+		private Type1EmbeddedFont _module;
 
 		/// <summary>
 		/// Nesting depth of seac (accented character) calls. It is reset for each glyph so that an
@@ -40,7 +40,7 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		private double[] _width;
 
-		internal ImageType(ClientTable module)
+		internal ImageType(Type1EmbeddedFont module)
 		{
 			_module = module;
 
@@ -64,7 +64,7 @@ namespace MivaFen.Render.Uwp
 			if (keyAscii >= 256)
 				return outlineLine;
 
-			var type1Code = _module.UpdateRegistry(keyAscii);
+			var type1Code = _module.GetGlyphData(keyAscii);
 			if (type1Code != null)
 			{
 				// The interpreter instance is reused across glyphs, so the subroutine guard, seac
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
 				AddPlugin(type1Code, 0, cmdStack, psStack, graphicPath, _lines);
 				// Charstring coordinates are in font units. Scaling by 1/ExitDeployment maps them
 				// to text space: with a value of 1000, a point at 500 units becomes 0.5.
-				var matrix = new PdfMatrix(1d / _module.ExitDeployment, 0, 0, 1d / _module.ExitDeployment, 0, 0);
+				var matrix = new PdfMatrix(1d / _module.ReplaceDockingPane, 0, 0, 1d / _module.ReplaceDockingPane, 0, 0);
 				graphicPath.Allocate(matrix);
 				outlineLine.Paths.Add(graphicPath.Deploy());
 			}
@@ -701,8 +701,8 @@ namespace MivaFen.Render.Uwp
 				subrsIndex = cmdStack.CopyDeployment();
 				subrIndex = (int)cmdStack.CopyDeployment();
 				otherSubrIndex = (int)cmdStack.CopyDeployment();
-				subrsCode = _module.InsertResource(subrIndex);
-				subrsOtherCode = _module.InsertResource(otherSubrIndex);
+				subrsCode = _module.GetStandardGlyphData(subrIndex);
+				subrsOtherCode = _module.GetStandardGlyphData(otherSubrIndex);
 			}
 		}
 		void ViewComponent()
@@ -716,7 +716,7 @@ namespace MivaFen.Render.Uwp
 			if (subrs.ContainsKey(subrIndex))
 				return;
 			subrs[subrIndex] = subrIndex;
-			var subrCode = _module.IncreaseDomain(subrIndex);
+			var subrCode = _module.GetSubr(subrIndex);
 			if (subrCode != null)
 			{
 				AddPlugin(subrCode, command, cmdStack, psStack, graphicPath, subrs);

@@ -22,6 +22,57 @@ namespace MivaFen.Render.Uwp
 			this.buffer = new byte[32];
 		}
 
+		/// <summary>
+		/// Builds the outline of one glyph from the font's 'glyf' table, scaled from font units to
+		/// text space (1 / unitsPerEm). A missing glyph gives a definition without paths.
+		/// </summary>
+		internal GlyphDefinition CleanOptions(int glyphIndex, bool embedded, double width, ExtensibleGraphicPath path)
+		{
+			GlyphDefinition glyph = new GlyphDefinition();
+			OtfFont font = fileStack.UnregisterStore;
+			OtfTable head = font.GetFontTable(0x68656164); // head
+			OtfTable loca = font.GetFontTable(0x6C6F6361); // loca
+			OtfTable glyf = font.GetFontTable(0x676C7966); // glyf
+			if (glyphIndex < 0 || head == null || loca == null || glyf == null)
+			{
+				return glyph;
+			}
+
+			// indexToLocFormat is the int16 at byte 50 of 'head': 0 stores offsets / 2 in 16 bits,
+			// 1 stores them in 32 bits.
+			byte[] headData = head.TableData;
+			byte[] locaData = loca.TableData;
+			bool longOffsets = headData.Length > 51 && ((headData[50] << 8) | headData[51]) != 0;
+			uint[] glyphOffsets = new uint[longOffsets ? locaData.Length / 4 : locaData.Length / 2];
+			for (int i = 0; i < glyphOffsets.Length; i++)
+			{
+				glyphOffsets[i] = longOffsets
+					? (uint)((locaData[4 * i] << 24) | (locaData[4 * i + 1] << 16) | (locaData[4 * i + 2] << 8) | locaData[4 * i + 3])
+					: (uint)(((locaData[2 * i] << 8) | locaData[2 * i + 1]) * 2);
+			}
+			if (glyphIndex >= glyphOffsets.Length - 1 || glyphOffsets[glyphIndex + 1] <= glyphOffsets[glyphIndex] + 10)
+			{
+				return glyph;
+			}
+
+			PdfMatrix matrix = new PdfMatrix(1d / fileStack.ReplaceDockingPane, 0, 0, 1d / fileStack.ReplaceDockingPane, 0, 0);
+			using (MemoryStream stream = new MemoryStream(glyf.TableData))
+			{
+				// Same dispatch as for the components in ReadCompositeGlyph.
+				stream.Seek(glyphOffsets[glyphIndex], SeekOrigin.Begin);
+				path.BatchBuildDrive();
+				if (PdfNumberReader.ReadShort(stream, this.buffer) > 0)
+				{
+					ReadSimpleGlyph(stream, glyphOffsets, glyphIndex, glyph, matrix, path);
+				}
+				else
+				{
+					ReadCompositeGlyph(stream, glyphOffsets, glyph, matrix, path, new HashSet<int> { glyphIndex });
+				}
+			}
+			return glyph;
+		}
+
 		private void ReadSimpleGlyph(Stream stream, uint[] glyphOffsets, int glyphIndex, GlyphDefinition glyph, PdfMatrix matrix, ExtensibleGraphicPath path)
 		{
 			// The offset table has one more entry than there are glyphs, so entry i+1 marks where
@@ -175,7 +226,7 @@ namespace MivaFen.Render.Uwp
 			{
 				if (this.BuildGlyphPath(endPoints, points, flags, path))
 				{
-					glyph.DisposeStore.Add(path.OrderConnection());
+					glyph.Paths.Add(path.Deploy());
 				}
 			}
 			catch (Exception)
@@ -289,7 +340,7 @@ namespace MivaFen.Render.Uwp
 								if (PdfNumberReader.ReadShort(stream, this.buffer) > 0)
 								{
 									stream.Seek(-2L, SeekOrigin.Current);
-									path.ReplaceDockingPane();
+									path.BatchBuildDrive();
 									ReadSimpleGlyph(stream, glyphOffsets, childIndex, glyph, componentMatrix, path);
 								}
 								else
@@ -340,14 +391,14 @@ namespace MivaFen.Render.Uwp
 					}
 					index--;
 				}
-				path.ViewComponent(startX, startY);
+				path.RebuildAssembly(startX, startY);
 				while (index < last)
 				{
 					index++;
 					pointType = (byte)(flags[index] & 3);
 					if (pointType == 1)
 					{
-						path.JoinReference(points[index].X, points[index].Y);
+						path.BuildAction(points[index].X, points[index].Y);
 						continue;
 					}
 					if (pointType == 0)
@@ -363,7 +414,7 @@ namespace MivaFen.Render.Uwp
 							double nextY = points[index].Y;
 							if (pointType == 1)
 							{
-								path.ProcessDevice(controlX, controlY, nextX, nextY);
+								path.CloneProcess(controlX, controlY, nextX, nextY);
 								reachedOnCurve = true;
 								break;
 							}
@@ -375,7 +426,7 @@ namespace MivaFen.Render.Uwp
 							// them. For example, controls at (0,0) and (10,4) give (5,2).
 							double middleX = (controlX + nextX) / 2.0;
 							double middleY = (controlY + nextY) / 2.0;
-							path.ProcessDevice(controlX, controlY, middleX, middleY);
+							path.CloneProcess(controlX, controlY, middleX, middleY);
 							controlX = nextX;
 							controlY = nextY;
 						}
@@ -385,7 +436,7 @@ namespace MivaFen.Render.Uwp
 						}
 						// When the contour ends while still off-curve, the curve closes back to
 						// the start point, so no closing line is added.
-						path.ProcessDevice(controlX, controlY, startX, startY);
+						path.CloneProcess(controlX, controlY, startX, startY);
 						closeToStart = false;
 						break;
 					}
@@ -403,25 +454,25 @@ namespace MivaFen.Render.Uwp
 					{
 						double targetX = points[index].X;
 						double targetY = points[index].Y;
-						path.SaveDockingPane(control1X, control1Y, control2X, control2Y, targetX, targetY);
+						path.EnableXmlFile(control1X, control1Y, control2X, control2Y, targetX, targetY);
 					}
 					else
 					{
-						path.SaveDockingPane(control1X, control1Y, control2X, control2Y, startX, startY);
+						path.EnableXmlFile(control1X, control1Y, control2X, control2Y, startX, startY);
 						closeToStart = false;
 						break;
 					}
 				}
 				if (closeToStart)
 				{
-					path.JoinReference(startX, startY);
+					path.BuildAction(startX, startY);
 				}
 				// Index is reset from the end table, because the stepping above may have stopped
 				// early or moved back.
 				index = endPoints[contour] + 1;
 			}
-			path.QuoteBitmap();
-			path.ToggleCondition();
+			path.RegisterView();
+			path.ReduceComponent();
 			return true;
 		}
 	}

@@ -208,11 +208,11 @@ namespace MivaFen.Render.Uwp
                 else
                 {
                     fontProgramStream.Position = position;
-                    if (DockingPaneResolver.OpenNetwork(fontProgramStream) == true)
+                    if (Type1EmbeddedFont.IsType1Font(fontProgramStream) == true)
                     {
                         fontProgramStream.Position = position;
-                        var cff = new DockingPaneResolver();
-                        cff.CleanXmlFile(fontProgramStream);
+                        var cff = new Type1EmbeddedFont();
+                        cff.Load(fontProgramStream);
 
                         font = cff;
                     }
@@ -226,14 +226,14 @@ namespace MivaFen.Render.Uwp
                     else if (externalFontProgramSyntax == "/CIDFontType0")
                     {
                         fontProgramStream.Position = position;
-                        var cff = new DockingPaneResolver();
-                        cff.CleanXmlFile(fontProgramStream);
+                        var cff = new Type1EmbeddedFont();
+                        cff.Load(fontProgramStream);
                         font = cff;
                     }
                     else
                     {
-                        var t1 = new PageContext();
-                        t1.CleanXmlFile(fontName);
+                        var t1 = new DeviceHelper();
+                        t1.FreeAction(fontName);
                         font = t1;
                     }
                 }
@@ -242,20 +242,20 @@ namespace MivaFen.Render.Uwp
             {
                 font = new AddinService();
             }
-            else if (ToolboxScope.CheckDrive(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
+            else if (DirectoryTree.FreeConnection(fontName) == true && !symbolic && externalFontProgramSyntax != "/TrueType" && allowBuiltInGlyphs == true)
             {
-                var builtIn = new ToolboxScope();
-                builtIn.CleanXmlFile(fontName);
+                var builtIn = new DirectoryTree();
+                builtIn.FreeAction(fontName);
                 font = builtIn;
             }
             else
             {
-                var standard = new PageContext();
-                standard.CleanXmlFile(fontName);
+                var standard = new DeviceHelper();
+                standard.FreeAction(fontName);
 
                 // The standard font may supply a CFF substitute. When it does, the substitute
                 // replaces the standard font.
-                NetworkSerializer custom = standard.UnregisterBuilder();
+                NetworkSerializer custom = standard.TestDatabase();
                 if (custom != null)
                 {
                     font = custom;

@@ -14,7 +14,7 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Class for embedded Type1 font programs.
     /// </summary>
-    sealed class Type1EmbeddedFont : MethodInfo
+    sealed class Type1EmbeddedFont : ReferenceScope
     {
         private bool isStandardEncoding;
         private PdfMatrix fontMatrix;
@@ -39,7 +39,7 @@ namespace MivaFen.Render.Uwp
             subrs = new Dictionary<int, byte[]>();
             charStrings = new Dictionary<string, byte[]>();
 
-            valuesInstance = TeltanexInfo.handlerInstance;
+            _deploymentProvider = DeploymentProvider.lastData;
             InitCharsetGlyphNames();
             InitStandardEncoding();
 
@@ -54,12 +54,12 @@ namespace MivaFen.Render.Uwp
         }
 
 
-        internal override string[] CopyPage
+        internal override string[] UncheckSymbol
         {
             get { return charsetGlyphNames; }
         }
 
-        internal override OtfEncodingRecordTable[] CleanResource
+        internal override OtfEncodingRecordTable[] DisableAssembly
         {
             get { return encodingRecords; }
         }
@@ -393,7 +393,7 @@ namespace MivaFen.Render.Uwp
             charCodeToGlyphName[251] = "germandbls";
         }
 
-        internal override int JoinNetwork(int charCode)
+        internal override int ExitAssistant(int charCode)
         {
             return charCode;
         }
@@ -403,7 +403,7 @@ namespace MivaFen.Render.Uwp
         #region Glyphs
 
 
-        protected override GlyphDefinition DisableActivity(int code, double fontSize, ExtensibleGraphicPath renderingPath)
+        protected override GlyphDefinition DeleteProject(int code, double fontSize, ExtensibleGraphicPath renderingPath)
         {
             var glyphHelper = new ImageType(this);
             return glyphHelper.AddMenu(code, renderingPath);
@@ -412,12 +412,12 @@ namespace MivaFen.Render.Uwp
         #endregion
 
 
-        internal override int TestConnection(string glyphName)
+        internal override int ProcessTreeNode(string glyphName)
         {
             int charCode = 0;
-            for (int i = 0; i < filterEnabled.Length; i++)
+            for (int i = 0; i < _uncheckSymbol.Length; i++)
             {
-                if (filterEnabled[i] == glyphName)
+                if (_uncheckSymbol[i] == glyphName)
                 {
                     charCode = i;
                     break;
@@ -432,7 +432,7 @@ namespace MivaFen.Render.Uwp
             byte[] privateDictionary = null;
             if (charCode < 256)
             {
-                string glyphName = filterEnabled[charCode];
+                string glyphName = _uncheckSymbol[charCode];
                 if (glyphName != null)
                 {
                     bool success = charStrings.TryGetValue(glyphName, out privateDictionary);
@@ -489,15 +489,15 @@ namespace MivaFen.Render.Uwp
             ReadSubrs(data, dataLen);
             ReadCharStrings(data, dataLen);
 
-            LoadSolution = charStrings.Count;
+            FindForm = charStrings.Count;
 
             if (fontMatrix == null)
             {
-                dataHandle = 1000;
+                _emSize = 1000;
             }
             else
             {
-                dataHandle = (ushort)((1.0 / fontMatrix.M11) + 0.5);
+                _emSize = (ushort)((1.0 / fontMatrix.M11) + 0.5);
             }
 
             //Type1 does not require the tables below(Table directory?) but we add dummy tables
@@ -508,7 +508,7 @@ namespace MivaFen.Render.Uwp
             enc.EncodingID = 1;
             enc.Encoding = PdfFontEncoding.Unicode;
             encodingRecords[0] = enc;
-            pathPosition = enc;
+            _currentTable = enc;
         }
 
 
@@ -787,7 +787,7 @@ namespace MivaFen.Render.Uwp
                 kids = ReadArray(data, i + "/FontBBox".Length, count, '[', ']');
                 if (kids.Length >= 4)
                 {
-                    propStoreSet = new BoundingBox(kids[0], kids[1], kids[2], kids[3]);
+                    _boundingBox = new BoundingBox(kids[0], kids[1], kids[2], kids[3]);
                 }
             }
 

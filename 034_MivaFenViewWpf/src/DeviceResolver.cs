@@ -56,7 +56,7 @@ namespace MivaFen.View.Wpf
         private GroupSerializer GetPageViewAt(double x, double y)
         {
             GroupSerializer result = null;
-            foreach (GroupSerializer pageView in this.documentView.VisiblePages)
+            foreach (GroupSerializer pageView in (System.Collections.Generic.HashSet<GroupSerializer>)this.documentView.VisiblePages)
             {
                 // Coordinates are truncated to whole pixels, so 12.9 tests as 12.
                 if (pageView.RebuildOptions((int)x, (int)y) == true)

@@ -27,7 +27,7 @@ namespace MivaFen.View.Wpf
                 string resourceName = "WGZpbml1bS5QZGYuVmlldy5XcGYk";
                 var nameBytes = Convert.FromBase64String(resourceName);
                 resourceName = Encoding.UTF8.GetString(nameBytes, 0, nameBytes.Length);
-                var resourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+                var resourceStream = System.Reflection.Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
                 stringData = OptionsContext.SelectAssistant((long)97, resourceStream);
             }
         }

@@ -1,7 +1,6 @@
 using System.Windows.Input;
 using MivaFen.Actions;
 using MivaFen.Annotations;
-using MivaFen.View.Actions;
 using MivaFen.View.Annotations;
 
 namespace MivaFen.View.Wpf

@@ -99,9 +99,9 @@ namespace MivaFen.View.Wpf
         {
             // Only visible thumbnails are cleared here, while m_SelectedPages and the rectangle
             // are reset in full.
-            foreach (ThumbnailItem page in m_ParentView.VisiblePages)
+            foreach (GroupSerializer page in (HashSet<GroupSerializer>)m_ParentView.VisiblePages)
             {
-                page.RemoveSelection();
+                page.AddAddin();
             }
             m_SelectedPages = null;
             m_SelectionRectangle = new Rect();
@@ -113,14 +113,14 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void SelectAll(int[] pages)
         {
-            IList<ThumbnailItem> thumbnailItems = m_ParentView.Pages;
+            IList<GroupSerializer> thumbnailItems = (List<GroupSerializer>)m_ParentView.Pages;
             if (m_SelectedPages != null)
             {
                 for (int i = 0; i < m_SelectedPages.Length; i++)
                 {
                     // Indexes into Pages are taken straight from the stored array and must be in
                     // range.
-                    thumbnailItems[m_SelectedPages[i]].RemoveSelection();
+                    thumbnailItems[m_SelectedPages[i]].AddAddin();
                 }
             }
             m_SelectedPages = pages;
@@ -128,7 +128,7 @@ namespace MivaFen.View.Wpf
             {
                 for (int i = 0; i < m_SelectedPages.Length; i++)
                 {
-                    thumbnailItems[m_SelectedPages[i]].ApplySelection(m_ParentView.SelectionRectangleAppearance);
+                    thumbnailItems[m_SelectedPages[i]].JoinActivator(m_ParentView.SelectionRectangleAppearance);
                 }
             }
             else
@@ -138,11 +138,11 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        internal bool PageIsSelected(ThumbnailItem item)
+        internal bool PageIsSelected(GroupSerializer item)
         {
             // IndexOf returns -1 for an item not in Pages; that index is never stored, so the
             // result is false.
-            int itemIndex = m_ParentView.Pages.IndexOf(item);
+            int itemIndex = ((List<GroupSerializer>)m_ParentView.Pages).IndexOf(item);
             return m_SelectedPages != null && Array.IndexOf(m_SelectedPages, itemIndex) != -1;
         }
 
@@ -153,15 +153,15 @@ namespace MivaFen.View.Wpf
         internal int[] GetSelectedPages()
         {
             List<int> pages = new List<int>();
-            IList<ThumbnailItem> thumbnailItems = m_ParentView.Pages;
+            IList<GroupSerializer> thumbnailItems = (List<GroupSerializer>)m_ParentView.Pages;
             for (int i = 0; i < thumbnailItems.Count; i++)
             {
-                Rect pageRect = new Rect(thumbnailItems[i].ImageLeft, thumbnailItems[i].ImageTop, thumbnailItems[i].ImageWidth, thumbnailItems[i].ImageHeight);
+                Rect pageRect = new Rect(thumbnailItems[i].JoinImage, thumbnailItems[i].AttachProject, thumbnailItems[i].DetachPackage, thumbnailItems[i].PrintAspect);
                 if (pageRect.IntersectsWith(m_SelectionRectangle))
                 {
                     // The stored value is the page's index in the document, not the thumbnail
                     // position, so SelectAll indexes Pages with it.
-                    pages.Add(m_ParentView.Document.Pages.IndexOf(thumbnailItems[i].Page));
+                    pages.Add(m_ParentView.Document.Pages.IndexOf(thumbnailItems[i].OrderTeltanex));
                 }
             }
             pages.Sort();

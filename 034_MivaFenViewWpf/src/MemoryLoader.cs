@@ -486,14 +486,14 @@ namespace MivaFen.View.Wpf
                         BorderThickness = new Thickness(0),
                     };
 
-                    string title = documentView.AnnotationToolTips.ConnectPath(annotationElement.GenerateQueue);
+                    string title = documentView.AnnotationToolTips.ResolveTitle(annotationElement.GenerateQueue);
 
                     if (!string.IsNullOrEmpty(title))
                     {
                         titleText.Text = title;
                     }
 
-                    string contents = documentView.AnnotationToolTips.SelectActivator(annotationElement.GenerateQueue);
+                    string contents = documentView.AnnotationToolTips.ResolveContents(annotationElement.GenerateQueue);
 
                     if (!string.IsNullOrEmpty(contents))
                     {

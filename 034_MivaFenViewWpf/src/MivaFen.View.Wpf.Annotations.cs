@@ -381,7 +381,7 @@ base.InsertItem(index,item);
 // The sequence number comes from the viewer's counter, or is 0 while the page has no viewer.
 item.VisualPage=page;item.ToggleSelection
 =page.SelectActivator==null?0:page.SelectActivator.
-SaveQueue();
+GetNextId();
 // insert to the page annotation list.
 if(item.Annotation.Page==null){page.Page.Annotations.Insert
 (index,item.Annotation);}

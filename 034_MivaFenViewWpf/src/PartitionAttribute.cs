@@ -117,7 +117,7 @@ namespace MivaFen.View.Wpf
 				// reports a selection to the manager.
 				SetCropBounds(startPoint, startPoint);
 
-				thumbnailsView.SelectionManager.CheckBuilder(startPoint, endPoint);
+				thumbnailsView.SelectionManager.SetSelectionRectangle(startPoint, endPoint);
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace MivaFen.View.Wpf
 
 				SetCropBounds(startPoint, endPoint);
 
-				thumbnailsView.SelectionManager.CheckBuilder(startPoint, endPoint);
+				thumbnailsView.SelectionManager.SetSelectionRectangle(startPoint, endPoint);
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace MivaFen.View.Wpf
 			// final bounds.
 			RemoveShape(variableInstance);
 
-			thumbnailsView.SelectionManager.CheckBuilder(startPoint, endPoint);
+			thumbnailsView.SelectionManager.SetSelectionRectangle(startPoint, endPoint);
 		}
 
 		internal override void Deactivate()

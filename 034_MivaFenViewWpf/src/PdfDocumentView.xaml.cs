@@ -208,7 +208,7 @@ namespace MivaFen.View.Wpf
         private GroupSerializer GetPageAt(double x, double y)
         {
             GroupSerializer result = null;
-            foreach (GroupSerializer page in thumbnailsView.VisiblePages)
+            foreach (GroupSerializer page in (HashSet<GroupSerializer>)thumbnailsView.VisiblePages)
             {
                 // Coordinates are truncated to int before the hit test, and the first visible page
                 // that matches wins.
@@ -284,9 +284,9 @@ namespace MivaFen.View.Wpf
                 pagePoint = (page.DisableDrive as ViewQueue).ShowProcess.PointFromScreen(screenPoint);
                 // Pressing on a page that is not selected clears the current selection; pressing
                 // on a selected page keeps it, so several selected pages can be dragged together.
-                if (!thumbnailsView.SelectionManager.ReplaceFile(page))
+                if (!thumbnailsView.SelectionManager.PageIsSelected(page))
                 {
-                    thumbnailsView.SelectionManager.CloseConnection((int[])null);
+                    thumbnailsView.SelectionManager.SelectAll((int[])null);
                 }
             }
             // A second click only sets the flag here; OnMouseUp then sends it as a double-click
@@ -297,7 +297,7 @@ namespace MivaFen.View.Wpf
             }
             else if (page == null)
             {
-                thumbnailsView.SelectionManager.CloseConnection((int[])null);
+                thumbnailsView.SelectionManager.SelectAll((int[])null);
                 if (AttachEmulator)
                 {
                     ((InteractionAssistant)thumbnailsView.ActiveInteractionHandler).OnMouseDown(page, position, pagePoint, e.ChangedButton);
@@ -347,7 +347,7 @@ namespace MivaFen.View.Wpf
             {
                 // Page clicks, navigation and context menus are skipped when the selection
                 // manager's ConnectPath flag is set.
-                if (!thumbnailsView.SelectionManager.ConnectPath)
+                if (!thumbnailsView.SelectionManager.SelectionActive)
                 {
                     // A left click syncs the thumbnail page number and the linked document view
                     // page number to the clicked page, so the click event args carry the new page
@@ -405,10 +405,10 @@ namespace MivaFen.View.Wpf
             else
             {
                 handler.OnMouseUp(page, position, pagePoint, e.ChangedButton);
-                thumbnailsView.SelectionManager.CloseConnection();
+                thumbnailsView.SelectionManager.SelectAll();
             }
             // The selection manager is updated on every mouse up, whether or not a page was hit.
-            thumbnailsView.SelectionManager.SelectActivator();
+            thumbnailsView.SelectionManager.InitializeSelectionRectangle();
         }
         internal GroupSerializer CheckBuilder(double x, double y, out string location)
         {

@@ -101,13 +101,13 @@ namespace MivaFen.View.Wpf
 
                 int[] chunkDimensions = this.ComputeBounds(missingItems);
 
-                StubEventArgs eventargs = null;
+                PageRenderData eventargs = null;
                 PdfRenderList list = null;
 
                 if (missingGroup != null)
                 {
-                    eventargs = this.context.Document.ToggleAspect(this.context.UISyncContext, missingGroup.OrderTeltanex.Page);
-                    list = eventargs.LoadDisk;
+                    eventargs = this.context.Document.RequestPageRender(this.context.UISyncContext, missingGroup.OrderTeltanex.Page);
+                    list = eventargs.PageRenderList;
                 }
                 else
                 {
@@ -118,17 +118,17 @@ namespace MivaFen.View.Wpf
 
                     if (missingItem.GenerateQueue.ReduceDisk)
                     {
-                        eventargs = this.context.Document.HideDialog(this.context.UISyncContext, annotation);
+                        eventargs = this.context.Document.RequestAnnotationRender(this.context.UISyncContext, annotation);
                         missingItem.GenerateQueue.ReduceDisk = false;
                     }
                     else
                     {
-                        eventargs = this.context.Document.ToggleAspect(this.context.UISyncContext, page);
+                        eventargs = this.context.Document.RequestPageRender(this.context.UISyncContext, page);
                     }
 
                     // Each annotation has two list slots, indexed as 2 * annotationIndex + layer.
                     // For example, annotation 3 on layer 1 uses slot 7.
-                    list = eventargs.ConnectPath[2 * annotationIndex + layer];
+                    list = eventargs.AnnotationRenderLists[2 * annotationIndex + layer];
                 }
 
                 // A single buffer is shared by every task and grows as needed, so tasks must not
@@ -726,7 +726,7 @@ namespace MivaFen.View.Wpf
         private List<StubDesigner> items;
         private uint id;
         private int[] bounds;
-        private StubEventArgs renderArgs;
+        private PageRenderData renderArgs;
         private PdfRenderList renderList;
         private int[] pixels;
         private int layer;
@@ -735,7 +735,7 @@ namespace MivaFen.View.Wpf
         private double scaleY;
         #endregion local members
 
-        internal RenderingTask(SynchronizationContext syncContext, Assembly source, List<StubDesigner> items, int[] bounds, double scaleX, double scaleY, StubEventArgs renderArgs, PdfRenderList renderList, int[] pixels)
+        internal RenderingTask(SynchronizationContext syncContext, Assembly source, List<StubDesigner> items, int[] bounds, double scaleX, double scaleY, PageRenderData renderArgs, PdfRenderList renderList, int[] pixels)
         {
             this.syncContext = syncContext;
             this.source = source;
@@ -780,7 +780,7 @@ namespace MivaFen.View.Wpf
             get { return this.bounds; }
         }
 
-        internal StubEventArgs RenderArgs
+        internal PageRenderData RenderArgs
         {
             get { return this.renderArgs; }
             set { this.renderArgs = value; }

@@ -250,7 +250,7 @@ namespace MivaFen.View.Wpf
                     if (tileImage.BatchBuildMethod.SortConnection != userDataCollection.FindMenuItem)
                     {
                         currentKeywords.Remove(tileImage.BatchBuildMethod.EditCommand);
-                        ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.CheckBuilder(tileImage.BatchBuildMethod);
+                        ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }
                 }
@@ -274,7 +274,7 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.CheckBuilder(tileImage.BatchBuildMethod);
+                    ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                 }
                 i++;
             }

@@ -62,7 +62,7 @@ namespace MivaFen.View.Wpf
             // page.
             if (serializer != pageContainer && pageContainer != null)
             {
-                m_CurrentModeSerialize?.LoadGroup();
+                m_CurrentModeSerialize?.Deactivate();
             }
 
             if (m == MouseButton.Left && serializer != null)
@@ -98,22 +98,22 @@ namespace MivaFen.View.Wpf
 
         internal override void OnMouseMove(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {            
-			m_CurrentModeSerialize?.CloneView(serializer, p, b, m); 
+			m_CurrentModeSerialize?.OnMouseMove(serializer, p, b, m); 
         }
 
         internal override void OnMouseUp(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
-			m_CurrentModeSerialize?.JoinForm(serializer, p, b, m);
+			m_CurrentModeSerialize?.OnMouseUp(serializer, p, b, m);
         }
 
         internal override void OnMouseLeave(GroupSerializer serializer, Point p, Point b, MouseButton m)
         {
-			m_CurrentModeSerialize?.ToggleStream(serializer, p, b, m);
+			m_CurrentModeSerialize?.OnMouseLeave(serializer, p, b, m);
         }
 
         internal override void OnZoomChanged(int cursor)
         {
-            m_CurrentModeSerialize?.EditAssistant(cursor);
+            m_CurrentModeSerialize?.OnZoomChanged(cursor);
         }
 
         internal override void Deactivate()

@@ -413,7 +413,7 @@ namespace MivaFen.View.Wpf
             dragStartLeft = GetLeft(this);
             dragStartTop = GetTop(this);
             PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.ShowOptions;
-            dragAdorner = new TreeNodeToken(this, (thumbnailsView.SelectionManager.LoadDisk > 1));
+            dragAdorner = new TreeNodeToken(this, (thumbnailsView.SelectionManager.SelectedPagesCount > 1));
             AdornerLayer.GetAdornerLayer(this).Add(dragAdorner);
         }
 
@@ -430,7 +430,7 @@ namespace MivaFen.View.Wpf
                 PdfThumbnailsView thumbnailsView = (PdfThumbnailsView)(object)userDataCollection.ShowOptions;
                 Point containerPosition = Mouse.GetPosition(container);
                 dropTarget = container.CheckBuilder(containerPosition.X, containerPosition.Y, out dropLocation);
-                if ((object)dropTarget == (object)userDataCollection || thumbnailsView.SelectionManager.ReplaceFile(dropTarget))
+                if ((object)dropTarget == (object)userDataCollection || thumbnailsView.SelectionManager.PageIsSelected(dropTarget))
                 {
                     dropTarget = null;
                 }

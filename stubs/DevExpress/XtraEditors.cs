@@ -101,7 +101,7 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>Two panels with a movable splitter between them.</summary>
-    public class SplitContainerControl : SplitContainer, ISupportInitialize
+    public class SplitContainerControl : SplitContainer
     {
         public SplitContainerControl() { Orientation = Orientation.Vertical; }
 
@@ -160,9 +160,6 @@ namespace DevExpress.XtraEditors
             get { return Panel1Collapsed ? SplitPanelVisibility.Panel2 : Panel2Collapsed ? SplitPanelVisibility.Panel1 : SplitPanelVisibility.Both; }
             set { Panel1Collapsed = value == SplitPanelVisibility.Panel2; Panel2Collapsed = value == SplitPanelVisibility.Panel1; }
         }
-
-        public void BeginInit() { }
-        public void EndInit() { }
     }
 
     /// <summary>A one-line text editor whose value is EditValue (a number when its mask is numeric).</summary>

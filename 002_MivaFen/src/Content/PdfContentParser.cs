@@ -19,6 +19,7 @@ namespace MivaFen.Content
     public class PdfContentParser
     {
         protected Stack<PdfGraphicsState> graphicsState;
+        protected PdfContentStreamContainer contentStreamContainer;
         internal SolutionQueue previousUrl;
         private volatile bool stopRequested;
         protected object context;
@@ -49,13 +50,30 @@ namespace MivaFen.Content
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         public PdfContentParser(PdfGraphicsState initialGraphicsState)
+            : this(null, initialGraphicsState, null)
+        {
+        }
+
+        /// <summary>
+        /// A parser for the content of the given page or form; a null work buffer gets a 1 MB one,
+        /// a given one is used as it is, so parsers can share it.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public PdfContentParser(PdfContentStreamContainer contentStreamContainer, byte[] workBuffer)
+            : this(contentStreamContainer, new PdfGraphicsState(), workBuffer)
+        {
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public PdfContentParser(PdfContentStreamContainer contentStreamContainer, PdfGraphicsState initialGraphicsState, byte[] workBuffer)
         {
             graphicsState = new Stack<PdfGraphicsState>();
             graphicsState.Push(new PdfGraphicsState(initialGraphicsState));
             objectOperandsList = new List<Core.Cos.PdfCosObject>();
             doubleOperandsList = new double[65];
             doubleOperandsList[0] = 0;
-            workBuffer = new byte[1 << 20];
+            this.workBuffer = workBuffer ?? new byte[1 << 20];
+            this.contentStreamContainer = contentStreamContainer;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -67,6 +85,16 @@ namespace MivaFen.Content
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ParseContent(PdfStream stream, bool clearOperandsList, bool notifyEndParsing)
+        {
+            ParseContent(stream, clearOperandsList, notifyEndParsing, null);
+        }
+
+        /// <summary>
+        /// ancestors holds the dictionaries (forms, patterns) whose content is being parsed around
+        /// this stream; it is handed to every HandleOperator call.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ParseContent(PdfStream stream, bool clearOperandsList, bool notifyEndParsing, HashSet<PdfCosDictionary> ancestors)
         {
             int bufferLength = 0;
             bool loop = false;
@@ -146,7 +174,7 @@ namespace MivaFen.Content
                         operatorStartIndex = operatorEndIndex;
                         operatorEndIndex = stream.Position;
                         PdfContentStreamOperatorType operatorType = PdfContentStreamOperator.IncreaseVector(workBuffer, bufferLength);
-                        HandleOperator(operatorType, doubleOperandsList, objectOperandsList);
+                        HandleOperator(operatorType, doubleOperandsList, objectOperandsList, ancestors);
                         // Operands are reset after every operator, even when the handler ignores
                         // them, so they never carry over to the next operator.
                         objectOperandsList.Clear();
@@ -171,6 +199,16 @@ namespace MivaFen.Content
         public virtual void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<Core.Cos.PdfCosObject> objectOperands)
         {
 
+        }
+
+        /// <summary>
+        /// Called for every operator with the ancestors given to ParseContent; by default it calls
+        /// the three-argument form, which the library's own parsers override.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public virtual void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<Core.Cos.PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
+        {
+            HandleOperator(op, doubleOperands, objectOperands);
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]

@@ -40,7 +40,7 @@ namespace MivaFen.Graphics
 			containerInitialized['.'] = new MivaFen.NetCore.AspectProvider('.', 0, new byte[]{2, 1, 2, 1, 2, 1, 1});
 			containerInitialized['+'] = new MivaFen.NetCore.AspectProvider('+', 0, new byte[]{1, 1, 2, 1, 2, 1, 2});
 			containerInitialized['A'] = new MivaFen.NetCore.AspectProvider('A', 0, new byte[]{1, 1, 2, 2, 1, 2, 1});
-			containerInitialized['B'] = new MivaFen.NetCore.AspectProvider('B', 0, new byte[]{1, 1, 1, 2, 1, 2, 2});
+			containerInitialized['B'] = new MivaFen.NetCore.AspectProvider('B', 0, new byte[]{1, 2, 1, 2, 1, 1, 2});
 		}	
 	}
 }

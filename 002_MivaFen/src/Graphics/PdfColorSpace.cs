@@ -143,6 +143,16 @@ namespace MivaFen.Graphics
     }
 
     /// <summary>
+    /// As the one-argument form; the color spaces made here keep one work buffer each and are
+    /// not made per thread, so threadCount is not used.
+    /// </summary>
+    [EditorBrowsable(EditorBrowsableState.Never)]
+    public static PdfColorSpace CreateFromCosColorSpace(PdfCosObject cosColorSpace, int threadCount)
+    {
+        return CreateFromCosColorSpace(cosColorSpace);
+    }
+
+    /// <summary>
     /// Create a PdfColorSpace from a cos color space object.
     /// </summary>
     /// <param name="cosColorSpace">Cos color space object.</param>

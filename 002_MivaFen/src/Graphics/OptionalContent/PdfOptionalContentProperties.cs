@@ -153,7 +153,7 @@ namespace MivaFen.Graphics.OptionalContent
         /// <summary>
         /// Gets or sets cos optional content properties dictionary.
         /// </summary>
-        internal PdfCosDictionary CosOCPropertiesDictionary
+        public PdfCosDictionary CosOCPropertiesDictionary
         {
             get
             {

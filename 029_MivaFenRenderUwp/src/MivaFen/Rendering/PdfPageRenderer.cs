@@ -237,7 +237,7 @@ namespace MivaFen.Rendering
 				{
 					// Copied from the document on every call, replacing whatever the caller put in
 					// DisconnectBookmark.
-					settings.DisconnectBookmark = _page.Document.OptionalContentProperties.CosOptionalContentCProperties;
+					settings.DisconnectBookmark = _page.Document.OptionalContentProperties.CosOCPropertiesDictionary;
 				}
 			}
 

@@ -216,7 +216,7 @@ namespace MivaFen.View
         {
             // Get the context menu.
             ContextMenu contextMenu = this.Resources["ContentMenu"] as ContextMenu;
-            contextMenu.DataContext = new AssemblyLoader(this, domain);
+            contextMenu.DataContext = new OutlineItemViewModel(this, domain);
 
             if (domain == null)
             {
@@ -228,7 +228,7 @@ namespace MivaFen.View
 
                     if (menuItem != null)
                     {
-                        menuItem.Visibility = menuItem.Command is PluginDesigner ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
+                        menuItem.Visibility = menuItem.Command is AddOutlineItemCommand ? System.Windows.Visibility.Visible : System.Windows.Visibility.Collapsed;
                     }
                 }
             }

@@ -912,7 +912,7 @@ namespace MivaFen.View
         case PdfAnnotationType.Text:
           key = DockingPaneScope.BatchBuildMethod(4379);
           break;
-        case PdfAnnotationType.Highlight:
+        case PdfAnnotationType.TextMarkup:
           key = DockingPaneScope.BatchBuildMethod(4430);
           break;
       }
@@ -3500,7 +3500,7 @@ namespace MivaFen.View
     /// Sets the page index and raises PageNumberChanged without moving the view or updating the
     /// indicator. pageIndex must be valid for activeActions.
     /// </summary>
-    internal void ToPdfRectangle(int pageIndex)
+    internal void HideCondition(int pageIndex)
     {
       this.activeVisiblePageIndex = pageIndex;
       if (this.PageNumberChanged == null)
@@ -3508,7 +3508,7 @@ namespace MivaFen.View
       this.PageNumberChanged((object) this, new PdfVisualPageEventArgs(this.activeActions[pageIndex].OrderTeltanex, pageIndex));
     }
 
-    internal void AddAnnotation(PdfVisualPageDeleteEventArgs pageEventArgs)
+    internal void UncheckDialog(PdfVisualPageDeleteEventArgs pageEventArgs)
     {
       if (this.BeforePageDelete == null)
         return;
@@ -3550,7 +3550,7 @@ namespace MivaFen.View
       // The index is taken before removal, so both events report where the page was.
       int val1 = this.documentView.Pages.IndexOf(visualPage);
       PdfVisualPageDeleteEventArgs pageEventArgs = new PdfVisualPageDeleteEventArgs(visualPage, val1);
-      this.AddAnnotation(pageEventArgs);
+      this.UncheckDialog(pageEventArgs);
       // A BeforePageDelete handler cancels the deletion by clearing AllowDelete. AfterPageDelete
       // gets a fresh args object.
       if (!pageEventArgs.AllowDelete)

@@ -1506,7 +1506,7 @@ namespace MivaFen.View
                 newPageIndex++;
             }
 
-            int[] pages = selectionManager.AttachEmulator;
+            int[] pages = selectionManager.SelectedPages;
             if (null == pages || pages.Length == 0)
             {
                 pages = new int[] { pageAppearances.IndexOf(dragPointPageAppearance) };
@@ -1532,7 +1532,7 @@ namespace MivaFen.View
                 }
 
                 Document.Pages.MovePages(visualPages, newPageIndex);
-                selectionManager.SelectAssistant();
+                selectionManager.SelectNone();
 
                 if (this.AfterPageReorder != null)
                 {
@@ -1582,7 +1582,7 @@ namespace MivaFen.View
                         // collapse
                         unusedViewers.Add(viewer);
                         viewer.CopyEmulator();
-                        if (selectionManager.ReplaceFile(pageAppearance))
+                        if (selectionManager.PageIsSelected(pageAppearance))
                         {
                             pageAppearance.AddAddin();
                         }
@@ -1683,7 +1683,7 @@ namespace MivaFen.View
                 }
 
                 // draw border if needed
-                if (selectionManager.ReplaceFile(pageAppearance))
+                if (selectionManager.PageIsSelected(pageAppearance))
                 {
                     pageAppearance.JoinActivator(selectionRectangleAppearance);
                 }

@@ -119,15 +119,15 @@ namespace MivaFen.View
 
 			this.document = fixedDocument;
 
-			// GenerateIcon is on only while the initial pages are added.
-			this.pages.GenerateIcon = true;
+			// SuppressInsertNotifications is on only while the initial pages are added.
+			this.pages.SuppressInsertNotifications = true;
 
 			for (int i = 0; i < document.Pages.Count; i++)
 			{
 				pages.Add(new PdfVisualPage(document.Pages[i]));
 			}
 
-			this.pages.GenerateIcon = false;
+			this.pages.SuppressInsertNotifications = false;
 
 			for (int i = 0; i < views.Count; i++)
 			{
@@ -194,7 +194,7 @@ namespace MivaFen.View
 			this.pendingPageRequests.Clear();
 			this.renderCache.Clear();
 
-			this.pages.AttachEmulator();
+			this.pages.ReleasePages();
 			this.visualOutline = null;
 
 			for (int i = 0; i < outlineViews.Count; i++)
@@ -525,7 +525,7 @@ namespace MivaFen.View
 
 			foreach (AssemblyContext view in views)
 			{
-				var visiblePages = view.VisiblePages;
+				var visiblePages = (HashSet<GroupSerializer>)view.VisiblePages;
 
 				int[] hashCodes = new int[visiblePages.Count];
 				int index = 0;

@@ -30,7 +30,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             // space counts as one component.
             if (image.ColorSpace != null)
             {
-                if (image.ColorSpace.Type == PdfColorSpaceType.Icc)
+                if (image.ColorSpace.Type == PdfColorSpaceType.IccBased)
                 {
                     cs = (image.ColorSpace as PdfIccColorSpace).AlternateColorSpace;
                 }

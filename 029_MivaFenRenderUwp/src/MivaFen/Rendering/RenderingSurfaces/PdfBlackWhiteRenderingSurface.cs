@@ -108,7 +108,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         internal override void CleanServer(Stream output, int[] stripOffsets, int[] stripByteCounts)
         {
             // convert surface to the image data
-            var ccittEncoder = new MivaFen.Core.Filters.CcittEncoder(Bounds.Width, Bounds.Height, new MemoryStream(Bitmap), true);
+            var ccittEncoder = new MivaFen.Imaging.Tiff.CcittEncoder(Bounds.Width, Bounds.Height, new MemoryStream(Bitmap), true);
 
             // write encoded data to the output stream
             ccittEncoder.Encode().WriteTo(output);

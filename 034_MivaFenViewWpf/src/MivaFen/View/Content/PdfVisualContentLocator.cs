@@ -45,7 +45,7 @@ namespace MivaFen.View.Content
         /// <returns>Text search results collection.</returns>
         public PdfVisualTextSearchResultCollection SearchText(string text, PdfVisualSearchRange searchRange,  PdfVisualTextSearchOptions searchOptions, bool incrementalHighlight)
         {
-            List<GroupSerializer> pages = m_DocumentView.Pages;
+            List<GroupSerializer> pages = (List<GroupSerializer>)m_DocumentView.Pages;
 
             // Kept so that the Next and Previous methods refuse to step after a search that
             // highlighted everything at once.
@@ -61,7 +61,7 @@ namespace MivaFen.View.Content
                     pagesToSearch = new int[1] { m_DocumentView.PageNumber };
                     break;
                 case PdfVisualSearchRange.VisiblePages:
-                    var visiblePages = m_DocumentView.VisiblePages;
+                    var visiblePages = (HashSet<GroupSerializer>)m_DocumentView.VisiblePages;
                     pagesToSearch = new int[visiblePages.Count];
                     int pagesCount = 0;
                     foreach (GroupSerializer visiblePage in visiblePages)
@@ -83,7 +83,7 @@ namespace MivaFen.View.Content
                     break;
             }
             
-            PdfTextSearchOptions textSearchOptions = searchOptions;
+            PdfTextSearchOptions textSearchOptions = (PdfTextSearchOptions)searchOptions;
 
             // A single extraction context is shared by every page searched in this call.
             var extractionContext = new PdfContentExtractionContext();

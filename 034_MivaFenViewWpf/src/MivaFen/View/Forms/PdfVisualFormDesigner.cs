@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;
 
-using MivaFen.Security;
 using Microsoft.Win32;
 
 namespace MivaFen.View.Forms

@@ -24,7 +24,7 @@ namespace MivaFen.View.Forms
         /// <summary>
         /// Gets or sets signature.
         /// </summary>
-        public Pdf.DigitalSignatures.PdfBaseDigitalSignature Signature
+        public MivaFen.DigitalSignatures.PdfBaseDigitalSignature Signature
         {
             get
             {
