@@ -1021,6 +1021,16 @@ namespace MivaFen
         {
             get
             {
+                if (structureTree == null)
+                {
+                    PdfCosDictionary structTreeRoot = pdfFile.UpdateFile[PdfNames.StructTreeRoot] as PdfCosDictionary;
+                    if (structTreeRoot != null)
+                    {
+                        structureTree = new PdfStructureTree(structTreeRoot, this);
+                        structureTree.ViewAddin = this;
+                    }
+                }
+
                 return structureTree;
             }
             set

@@ -1439,6 +1439,10 @@ namespace MivaFen
 		/// <para>Note: Positive orientation of the standard coordinate system is right-handed. Positive Y axis in the standard coordinate system is pointing down.</para></returns>
 		public PdfStandardRectangle ConvertVisualRectangleToStandardRectangle(PdfVisualRectangle visualRectangle)
 		{
+			if (visualRectangle == null)
+			{
+				return null;
+			}
 			var pointA = ConvertVisualPointToStandardPoint(new PdfPoint(visualRectangle.Left, visualRectangle.Top));
 			// Opposite corners are converted and then re-sorted with min and max, because rotation
 			// can swap which corner ends up lower-left.

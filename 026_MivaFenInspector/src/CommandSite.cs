@@ -22,8 +22,8 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Walks the graph with an explicit stack instead of recursion, so deep nesting cannot
-        /// overflow the call stack. Only BufferDefinition and LXml entries are added to the result;
-        /// StackMap and CollectionLine entries are walked but never recorded.
+        /// overflow the call stack. Only activeMessage and managerInitialized entries are added to the result;
+        /// lastPropStore and childVariable entries are walked but never recorded.
         /// </summary>
         internal static Dictionary<StubSerializer, bool> GenerateBuilder(OptionsConverter container)
         {
@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
                 var currentObject = objectsStack.Pop();
                 switch (currentObject.ShowServer)
                 {
-                    case ProcessDesigner.BufferDefinition:
+                    case ProcessDesigner.activeMessage:
                         var basicItem = currentObject as MemoryManager;
                         // A buffer reached along two paths is recorded only once.
                         if (result.ContainsKey(basicItem) == false)
@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
                             result[basicItem] = true;
                         }
                         break;
-                    case ProcessDesigner.LXml:
+                    case ProcessDesigner.managerInitialized:
                         var startObject = currentObject as AspectStack;
                         // The visited check stops cycles: a dictionary already in the result is
                         // not expanded again, so self-references end the walk.
@@ -58,13 +58,13 @@ namespace MivaFen.Inspector
                                 var type = currentObject.ShowServer;
                                 // Leaf values such as numbers, text, names and addresses are not
                                 // pushed; only containers and buffers can hold further objects.
-                                if (type == ProcessDesigner.BufferDefinition
-                                    || type == ProcessDesigner.LXml
-                                    || type == ProcessDesigner.childVariable)
+                                if (type == ProcessDesigner.activeMessage
+                                    || type == ProcessDesigner.managerInitialized
+                                    || type == ProcessDesigner.lastPropStore)
                                 {
                                     objectsStack.Push(currentObject);
                                 }
-                                else if ((type == ProcessDesigner.CollectionLine) &&
+                                else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                                 {
                                     objectsStack.Push(currentObject);
@@ -72,28 +72,28 @@ namespace MivaFen.Inspector
                             }
                         }
                         break;
-                    // StackMap entries are never recorded, so a StackMap reached twice is walked
-                    // twice; an array that contains itself would loop without end.
-                    case ProcessDesigner.childVariable:
+                    // lastPropStore entries are never recorded, so one reached twice is walked
+                    // twice; one that contains itself would loop without end.
+                    case ProcessDesigner.lastPropStore:
                         var array = currentObject as AddinHelper;
                         foreach (var childKey in array.PublishProcess)
                         {
                             currentObject = array[childKey];
                             var type = currentObject.ShowServer;
-                            if (type == ProcessDesigner.BufferDefinition
-                                || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.childVariable)
+                            if (type == ProcessDesigner.activeMessage
+                                || type == ProcessDesigner.managerInitialized
+                                || type == ProcessDesigner.lastPropStore)
                             {
                                 objectsStack.Push(currentObject);
                             }
-                            else if ((type == ProcessDesigner.CollectionLine) &&
+                            else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                             {
                                 objectsStack.Push(currentObject);
                             }
                         }
                         break;
-                    case ProcessDesigner.CollectionLine:
+                    case ProcessDesigner.childVariable:
                         var list = currentObject as SolutionList;
                         // OpenQueue is read on every pass, so the bound follows the list's current
                         // count.
@@ -101,13 +101,13 @@ namespace MivaFen.Inspector
                         {
                             currentObject = list[i];
                             var type = currentObject.ShowServer;
-                            if (type == ProcessDesigner.BufferDefinition
-                                || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.childVariable)
+                            if (type == ProcessDesigner.activeMessage
+                                || type == ProcessDesigner.managerInitialized
+                                || type == ProcessDesigner.lastPropStore)
                             {
                                 objectsStack.Push(currentObject);
                             }
-                            else if ((type == ProcessDesigner.CollectionLine) &&
+                            else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                             {
                                 objectsStack.Push(currentObject);
@@ -136,14 +136,14 @@ namespace MivaFen.Inspector
                 var currentObject = objectsStack.Pop();
                 switch (currentObject.ShowServer)
                 {
-                    case ProcessDesigner.BufferDefinition:
+                    case ProcessDesigner.activeMessage:
                         var basicItem = currentObject as MemoryManager;
                         if (result.ContainsKey(basicItem) == false)
                         {
                             result[basicItem] = true;
                         }
                         break;
-                    case ProcessDesigner.LXml:
+                    case ProcessDesigner.managerInitialized:
                         var startObject = currentObject as AspectStack;
                         string rdb = startObject.CleanPackage("rdb$relation_fields", "");
                         // Dictionaries whose "rdb$relation_fields" entry is "rules" or "views" are
@@ -156,13 +156,13 @@ namespace MivaFen.Inspector
                             {
                                 currentObject = startObject[tempRef];
                                 var type = currentObject.ShowServer;
-                                if (type == ProcessDesigner.BufferDefinition
-                                    || type == ProcessDesigner.LXml
-                                    || type == ProcessDesigner.childVariable)
+                                if (type == ProcessDesigner.activeMessage
+                                    || type == ProcessDesigner.managerInitialized
+                                    || type == ProcessDesigner.lastPropStore)
                                 {
                                     objectsStack.Push(currentObject);
                                 }
-                                else if ((type == ProcessDesigner.CollectionLine) &&
+                                else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                                 {
                                     objectsStack.Push(currentObject);
@@ -170,38 +170,38 @@ namespace MivaFen.Inspector
                             }
                         }
                         break;
-                    case ProcessDesigner.childVariable:
+                    case ProcessDesigner.lastPropStore:
                         var array = currentObject as AddinHelper;
                         foreach (var childKey in array.PublishProcess)
                         {
                             currentObject = array[childKey];
                             var type = currentObject.ShowServer;
-                            if (type == ProcessDesigner.BufferDefinition
-                                || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.childVariable)
+                            if (type == ProcessDesigner.activeMessage
+                                || type == ProcessDesigner.managerInitialized
+                                || type == ProcessDesigner.lastPropStore)
                             {
                                 objectsStack.Push(currentObject);
                             }
-                            else if ((type == ProcessDesigner.CollectionLine) &&
+                            else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                             {
                                 objectsStack.Push(currentObject);
                             }
                         }
                         break;
-                    case ProcessDesigner.CollectionLine:
+                    case ProcessDesigner.childVariable:
                         var list = currentObject as SolutionList;
                         for (int i = 0; i < list.OpenQueue; i++)
                         {
                             currentObject = list[i];
                             var type = currentObject.ShowServer;
-                            if (type == ProcessDesigner.BufferDefinition
-                                || type == ProcessDesigner.LXml
-                                || type == ProcessDesigner.childVariable)
+                            if (type == ProcessDesigner.activeMessage
+                                || type == ProcessDesigner.managerInitialized
+                                || type == ProcessDesigner.lastPropStore)
                             {
                                 objectsStack.Push(currentObject);
                             }
-                            else if ((type == ProcessDesigner.CollectionLine) &&
+                            else if ((type == ProcessDesigner.childVariable) &&
                                         result.ContainsKey(currentObject as AspectStack) == false)
                             {
                                 objectsStack.Push(currentObject);

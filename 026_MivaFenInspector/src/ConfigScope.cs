@@ -431,7 +431,7 @@ namespace MivaFen.Inspector
             this.objectTree.OptionsMenu.ShowExpandCollapseItems = false;
             this.objectTree.OptionsSelection.EnableAppearanceFocusedCell = false;
             this.objectTree.OptionsView.AutoWidth = false;
-            this.objectTree.OptionsView.BestFitNodes = TreeListBestFitNodes.VisibleNodes;
+            this.objectTree.OptionsView.BestFitNodes = TreeListBestFitNodes.Visible;
             this.objectTree.OptionsView.ShowColumns = false;
             this.objectTree.Size = new System.Drawing.Size(0x238, 0x72);
             this.objectTree.TabIndex = 7;

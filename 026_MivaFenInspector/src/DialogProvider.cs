@@ -1024,7 +1024,7 @@ namespace MivaFen.Inspector
                 start = this.messageCollection.NavigateAssembly(sourceStream, start);
             }
 
-            var cursor = __activeMessageField.GenerateBuilder(sourceStream);
+            var cursor = __activeMessageField.GenerateBuilder().Keys;
             foreach (var item in cursor) start = item.SaveDevice(sourceStream, start);
             // The offset array gets one slot per object number from the first number up to the
             // last one assigned, plus the extra constant. WriteObject fills these slots as objects

@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
 
         internal MemoryManager(OptionsConverter lineAvailable)
         {
-            lastUrl = ProcessDesigner.BufferDefinition;
+            lastUrl = ProcessDesigner.activeMessage;
             keywordsLength = lineAvailable;
         }
 

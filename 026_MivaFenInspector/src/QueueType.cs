@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
 		private BarStaticItem barStaticItemViewer;
 		private BarEditItem barEditItemViewer;
 		private RepositoryItemComboBox repositoryItemComboBoxViewer;
-		private ImageCollection imageCollection;
+		private DevExpress.Utils.ImageCollection imageCollection;
 		private ProjectSerializer projectSerializer1;
 		private SaveFileDialog saveFileDialog;
 		private ActiproSoftware.SyntaxEditor.SyntaxEditor syntaxEditor;

@@ -133,60 +133,60 @@ namespace MivaFen.Inspector
 		/// Each accessor reads and writes the value held by its row instead of a separate field, so
 		/// setting a value here updates the row that is shown in the tree.
 		/// </summary>
-		internal ActionEventArgs CleanComponent { get => this.lineAvailable.ReduceDialog; set => this.lineAvailable.ReduceDialog = value; }
-		internal OptionsConverter ClearResource { get => this.managerInitialized.ExitAssistant; set => this.managerInitialized.ExitAssistant = value; }
-		internal OptionsConverter ResolveImage { get => this.activeMessage.ExitAssistant; set => this.activeMessage.ExitAssistant = value; }
-		internal SolutionList SelectIcon { get => this.lastPropStore.ExitAssistant as SolutionList; set => this.lastPropStore.ExitAssistant = value; }
-		internal SolutionList SaveDevice { get => this.childVariable.ExitAssistant as SolutionList; set => this.childVariable.ExitAssistant = value; }
-		internal double ExtractStub { get => this.messageCollection.EditSymbol; set => this.messageCollection.EditSymbol = value; }
+		internal ActionEventArgs CleanComponent { get => this.lineAvailable.Value; set => this.lineAvailable.Value = value; }
+		internal OptionsConverter ClearResource { get => this.managerInitialized.Value; set => this.managerInitialized.Value = value; }
+		internal OptionsConverter ResolveImage { get => this.activeMessage.Value; set => this.activeMessage.Value = value; }
+		internal SolutionList SelectIcon { get => this.lastPropStore.Value as SolutionList; set => this.lastPropStore.Value = value; }
+		internal SolutionList SaveDevice { get => this.childVariable.Value as SolutionList; set => this.childVariable.Value = value; }
+		internal double ExtractStub { get => this.messageCollection.Value; set => this.messageCollection.Value = value; }
 		/// <summary>
 		/// The cast goes through object because the row stores its value as Enum. A direct cast
 		/// from Enum to FunctionSettings would not compile.
 		/// </summary>
-		internal FunctionSettings AttachCommand { get => (FunctionSettings)(object)this.activeManager.AttachNetwork; set => this.activeManager.AttachNetwork = value; }
-		internal DomainCollection FormatTeltanex { get => (DomainCollection)(object)this.addressAvailable.AttachNetwork; set => this.addressAvailable.AttachNetwork = value; }
-		internal double LoadCommand { get => this.lockMap.EditSymbol; set => this.lockMap.EditSymbol = value; }
-		internal SolutionList IncreaseDockingPane { get => this.rootUri.ExitAssistant as SolutionList; set => this.rootUri.ExitAssistant = value; }
-		internal double CheckAddin { get => this.currentName.EditSymbol; set => this.currentName.EditSymbol = value; }
-		internal DriveLoader NavigateAssembly { get => this.categoryEnabled.ExitAssistant as DriveLoader; set => this.categoryEnabled.ExitAssistant = value; }
-		internal bool FreeActivator { get => this.childAddress.AttachNetwork; set => this.childAddress.AttachNetwork = value; }
-		internal DriveLoader ExtractTemplate { get => this.logHeader.ExitAssistant as DriveLoader; set => this.logHeader.ExitAssistant = value; }
-		internal OptionsConverter OpenQueue { get => this.sessionEnabled.ExitAssistant; set => this.sessionEnabled.ExitAssistant = value; }
-		internal double TestOutline { get => this.dataHeader.EditSymbol; set => this.dataHeader.EditSymbol = value; }
-		internal double ExtractOutline { get => this.categorySet.EditSymbol; set => this.categorySet.EditSymbol = value; }
-		internal bool ExitImage { get => this.nextWrapper.AttachNetwork; set => this.nextWrapper.AttachNetwork = value; }
-		internal DriveLoader AddAspect { get => this.managerEnabled.ExitAssistant as DriveLoader; set => this.managerEnabled.ExitAssistant = value; }
-		internal bool DeployNode { get => this.idAvailable.AttachNetwork; set => this.idAvailable.AttachNetwork = value; }
-		internal bool TestSelection { get => this.rootWindow.AttachNetwork; set => this.rootWindow.AttachNetwork = value; }
+		internal FunctionSettings AttachCommand { get => (FunctionSettings)(object)this.activeManager.Value; set => this.activeManager.Value = value; }
+		internal DomainCollection FormatTeltanex { get => (DomainCollection)(object)this.addressAvailable.Value; set => this.addressAvailable.Value = value; }
+		internal double LoadCommand { get => this.lockMap.Value; set => this.lockMap.Value = value; }
+		internal SolutionList IncreaseDockingPane { get => this.rootUri.Value as SolutionList; set => this.rootUri.Value = value; }
+		internal double CheckAddin { get => this.currentName.Value; set => this.currentName.Value = value; }
+		internal DriveLoader NavigateAssembly { get => this.categoryEnabled.Value as DriveLoader; set => this.categoryEnabled.Value = value; }
+		internal bool FreeActivator { get => this.childAddress.Value; set => this.childAddress.Value = value; }
+		internal DriveLoader ExtractTemplate { get => this.logHeader.Value as DriveLoader; set => this.logHeader.Value = value; }
+		internal OptionsConverter OpenQueue { get => this.sessionEnabled.Value; set => this.sessionEnabled.Value = value; }
+		internal double TestOutline { get => this.dataHeader.Value; set => this.dataHeader.Value = value; }
+		internal double ExtractOutline { get => this.categorySet.Value; set => this.categorySet.Value = value; }
+		internal bool ExitImage { get => this.nextWrapper.Value; set => this.nextWrapper.Value = value; }
+		internal DriveLoader AddAspect { get => this.managerEnabled.Value as DriveLoader; set => this.managerEnabled.Value = value; }
+		internal bool DeployNode { get => this.idAvailable.Value; set => this.idAvailable.Value = value; }
+		internal bool TestSelection { get => this.rootWindow.Value; set => this.rootWindow.Value = value; }
 		/// <summary>
 		/// The double held by the row is truncated toward zero when it is read as an int, so a
 		/// stored 7.9 reads back as 7.
 		/// </summary>
-		internal int QuoteWindow { get => (int)this.sessionDisposed.EditSymbol; set => this.sessionDisposed.EditSymbol = value; }
-		internal OptionsConverter AttachBitmap { get => this.firstPath.ExitAssistant; set => this.firstPath.ExitAssistant = value; }
-		internal OptionsConverter PublishPane { get => this.lineHeader.ExitAssistant; set => this.lineHeader.ExitAssistant = value; }
-		internal OptionsConverter BatchBuildNetwork { get => this.reasonPosition.ExitAssistant; set => this.reasonPosition.ExitAssistant = value; }
-		internal OptionsConverter AddStub { get => this.nameCount.ExitAssistant; set => this.nameCount.ExitAssistant = value; }
-		internal OptionsConverter DetachClient { get => this.currentCategory.ExitAssistant; set => this.currentCategory.ExitAssistant = value; }
-		internal OptionsConverter ViewPane { get => this.currentSyncObject.ExitAssistant; set => this.currentSyncObject.ExitAssistant = value; }
-		internal OptionsConverter ListControl { get => this.pathCount.ExitAssistant; set => this.pathCount.ExitAssistant = value; }
-		internal SolutionList ExtractSelection { get => this.windowSet.ExitAssistant as SolutionList; set => this.windowSet.ExitAssistant = value; }
-		internal double SavePage { get => this.captionCache.EditSymbol; set => this.captionCache.EditSymbol = value; }
-		internal double AddMethod { get => this.lastUrl.EditSymbol; set => this.lastUrl.EditSymbol = value; }
-		internal double SaveEmulator { get => this.childContainer.EditSymbol; set => this.childContainer.EditSymbol = value; }
-		internal double FindIcon { get => this.keywordsLength.EditSymbol; set => this.keywordsLength.EditSymbol = value; }
-		internal double ProcessControl { get => this.generatorSet.EditSymbol; set => this.generatorSet.EditSymbol = value; }
-		internal double EditView { get => this.nextVariable.EditSymbol; set => this.nextVariable.EditSymbol = value; }
-		internal DriveLoader PublishBookmark { get => this.managerHandle.ExitAssistant as DriveLoader; set => this.managerHandle.ExitAssistant = value; }
+		internal int QuoteWindow { get => (int)this.sessionDisposed.Value; set => this.sessionDisposed.Value = value; }
+		internal OptionsConverter AttachBitmap { get => this.firstPath.Value; set => this.firstPath.Value = value; }
+		internal OptionsConverter PublishPane { get => this.lineHeader.Value; set => this.lineHeader.Value = value; }
+		internal OptionsConverter BatchBuildNetwork { get => this.reasonPosition.Value; set => this.reasonPosition.Value = value; }
+		internal OptionsConverter AddStub { get => this.nameCount.Value; set => this.nameCount.Value = value; }
+		internal OptionsConverter DetachClient { get => this.currentCategory.Value; set => this.currentCategory.Value = value; }
+		internal OptionsConverter ViewPane { get => this.currentSyncObject.Value; set => this.currentSyncObject.Value = value; }
+		internal OptionsConverter ListControl { get => this.pathCount.Value; set => this.pathCount.Value = value; }
+		internal SolutionList ExtractSelection { get => this.windowSet.Value as SolutionList; set => this.windowSet.Value = value; }
+		internal double SavePage { get => this.captionCache.Value; set => this.captionCache.Value = value; }
+		internal double AddMethod { get => this.lastUrl.Value; set => this.lastUrl.Value = value; }
+		internal double SaveEmulator { get => this.childContainer.Value; set => this.childContainer.Value = value; }
+		internal double FindIcon { get => this.keywordsLength.Value; set => this.keywordsLength.Value = value; }
+		internal double ProcessControl { get => this.generatorSet.Value; set => this.generatorSet.Value = value; }
+		internal double EditView { get => this.nextVariable.Value; set => this.nextVariable.Value = value; }
+		internal DriveLoader PublishBookmark { get => this.managerHandle.Value as DriveLoader; set => this.managerHandle.Value = value; }
 		/// <summary>
 		/// This is the only property backed by a plain field instead of a row, so it has no tree
 		/// node and no caption.
 		/// </summary>
 		internal AddinHelper TextFontDictionary { get => this.lastSyncObject; set => this.lastSyncObject = value; }
-		internal double PublishProcess { get => this.variableAvailable.EditSymbol; set => this.variableAvailable.EditSymbol = value; }
-		internal FileTable SortRegistry { get => (FileTable)(object)this.currentUrl.AttachNetwork; set => this.currentUrl.AttachNetwork = value; }
-		internal double CloseSolution { get => this.variableCollection.EditSymbol; set => this.variableCollection.EditSymbol = value; }
-		internal bool UnregisterTreeNode { get => this.fontInitialized.AttachNetwork; set => this.fontInitialized.AttachNetwork = value; }
+		internal double PublishProcess { get => this.variableAvailable.Value; set => this.variableAvailable.Value = value; }
+		internal FileTable SortRegistry { get => (FileTable)(object)this.currentUrl.Value; set => this.currentUrl.Value = value; }
+		internal double CloseSolution { get => this.variableCollection.Value; set => this.variableCollection.Value = value; }
+		internal bool UnregisterTreeNode { get => this.fontInitialized.Value; set => this.fontInitialized.Value = value; }
 		#endregion
 
 		/// <summary>
@@ -240,11 +240,11 @@ namespace MivaFen.Inspector
 		}
 		/// <summary>
 		/// The node returned by AppendNode is stored back on the row, so the row can reach its own
-		/// tree node later. The first column gets EditConfig, the second gets the row's ToString(),
-		/// and RemoveProcess is passed as the node's tag.
+		/// tree node later. The first column gets Method, the second gets the row's ToString(),
+		/// and Operation is passed as the node's tag.
 		/// </summary>
 		private void UncheckDirectory(TreeListNode lineAvailable, MemoryCollection managerInitialized)
-			=> managerInitialized.DisposeMethod = lineAvailable.TreeList.AppendNode(new object[] { managerInitialized.EditConfig, managerInitialized.ToString() }, lineAvailable, managerInitialized.RemoveProcess);
+			=> managerInitialized.Node = lineAvailable.TreeList.AppendNode(new object[] { managerInitialized.Method, managerInitialized.ToString() }, lineAvailable, managerInitialized.Operation);
 
 		SelectionStack lineAvailable;
 		BuilderSettings managerInitialized;

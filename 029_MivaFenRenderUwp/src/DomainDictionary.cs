@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 			{
 				int fontDictIndex = fontData.ShowAssembly(glyphIndex);
 				int stemCount = 0;
-				StoreLayout stack = new StoreLayout();
+				DomainFactory stack = new DomainFactory();
 				path.BatchBuildDrive();
 				try
 				{
@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
 					}
 					transformMatrix = new PdfMatrix(matrix);
 					path.Allocate(transformMatrix);
-					glyph.UnregisterClient.Add(path.Deploy());
+					glyph.Paths.Add(path.Deploy());
 				}
 				catch
 				{
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
 			return glyph;
 		}
 
-		private void Interpret(byte[] code, int fontDictIndex, StoreLayout stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void Interpret(byte[] code, int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			bool widthPending = true;
 			int op = 0;
@@ -92,14 +92,14 @@ namespace MivaFen.Render.Uwp
 				if (op >= 32 && op <= 246)
 				{
 					value = op - 139;
-					stack.RebuildActivity(value);
+					stack.CleanAspect(value);
 					continue;
 				}
 				if (op >= 247 && op <= 250)
 				{
 					int next = code[i + 1];
 					value = (op - 247) * 256 + next + 108;
-					stack.RebuildActivity(value);
+					stack.CleanAspect(value);
 					i++;
 					continue;
 				}
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
 				{
 					int next = code[i + 1];
 					value = -(op - 251) * 256 - next - 108;
-					stack.RebuildActivity(value);
+					stack.CleanAspect(value);
 					i++;
 					continue;
 				}
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Uwp
 				{
 					short shortValue = (short)((code[i + 1] << 8) + code[i + 2]);
 					value = shortValue;
-					stack.RebuildActivity(value);
+					stack.CleanAspect(value);
 					i += 2;
 					break;
 				}
@@ -127,7 +127,7 @@ namespace MivaFen.Render.Uwp
 					int fraction = (code[i + 3] << 8) + code[i + 4];
 					float fractionalPart = fraction / 65536f;
 					value = integralPart + fractionalPart;
-					stack.RebuildActivity(value);
+					stack.CleanAspect(value);
 					i += 4;
 					break;
 				}
@@ -291,40 +291,40 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void HStem(StoreLayout stack, ref int stemCount, ref bool widthPending)
+		private void HStem(DomainFactory stack, ref int stemCount, ref bool widthPending)
 		{
-			if (widthPending && stack.HideRegistry % 2 == 1)
+			if (widthPending && stack.DisconnectBitmap % 2 == 1)
 			{
-				double width = stack.Allocate();
+				double width = stack.CopyDeployment();
 				widthPending = false;
 			}
-			while (stack.HideRegistry > 0)
+			while (stack.DisconnectBitmap > 0)
 			{
 				stemCount++;
-				double value = stack.ExtractResource();
-				value = stack.ExtractResource();
+				double value = stack.FormatDomain();
+				value = stack.FormatDomain();
 			}
 		}
 
-		private void VStem(StoreLayout stack, ref int stemCount, ref bool widthPending)
+		private void VStem(DomainFactory stack, ref int stemCount, ref bool widthPending)
 		{
-			if (widthPending && stack.HideRegistry % 2 == 1)
+			if (widthPending && stack.DisconnectBitmap % 2 == 1)
 			{
-				double width = stack.Allocate();
+				double width = stack.CopyDeployment();
 				widthPending = false;
 			}
-			while (stack.HideRegistry > 0)
+			while (stack.DisconnectBitmap > 0)
 			{
 				stemCount++;
-				double value = stack.ExtractResource();
-				value = stack.ExtractResource();
+				double value = stack.FormatDomain();
+				value = stack.FormatDomain();
 			}
 		}
 
-		private int HintMask(StoreLayout stack, ref int stemCount, ref bool widthPending)
+		private int HintMask(DomainFactory stack, ref int stemCount, ref bool widthPending)
 		{
 			int result = 0;
-			if (stack.HideRegistry > 0)
+			if (stack.DisconnectBitmap > 0)
 			{
 				VStem(stack, ref stemCount, ref widthPending);
 			}
@@ -332,14 +332,14 @@ namespace MivaFen.Render.Uwp
 			{
 				result = (stemCount - 1) / 8 + 1;
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 			return result;
 		}
 
-		private int CntrMask(StoreLayout stack, ref int stemCount, ref bool widthPending)
+		private int CntrMask(DomainFactory stack, ref int stemCount, ref bool widthPending)
 		{
 			int result = 0;
-			if (stack.HideRegistry > 0)
+			if (stack.DisconnectBitmap > 0)
 			{
 				VStem(stack, ref stemCount, ref widthPending);
 			}
@@ -347,306 +347,306 @@ namespace MivaFen.Render.Uwp
 			{
 				result = (stemCount - 1) / 8 + 1;
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 			return result;
 		}
 
-		private void RMoveTo(StoreLayout stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void RMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.HideRegistry % 2 == 1)
+			if (widthPending && stack.DisconnectBitmap % 2 == 1)
 			{
-				double width = stack.Allocate();
+				double width = stack.CopyDeployment();
 				widthPending = false;
 			}
-			double dx = stack.Allocate();
-			double dy = stack.Allocate();
+			double dx = stack.CopyDeployment();
+			double dy = stack.CopyDeployment();
 			path.CleanServer(dx, dy);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HMoveTo(StoreLayout stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void HMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.HideRegistry % 2 == 0)
+			if (widthPending && stack.DisconnectBitmap % 2 == 0)
 			{
-				double width = stack.Allocate();
+				double width = stack.CopyDeployment();
 				widthPending = false;
 			}
-			double dx = stack.Allocate();
+			double dx = stack.CopyDeployment();
 			path.CleanServer(dx, 0.0);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void VMoveTo(StoreLayout stack, ExtensibleGraphicPath path, ref bool widthPending)
+		private void VMoveTo(DomainFactory stack, ExtensibleGraphicPath path, ref bool widthPending)
 		{
-			if (widthPending && stack.HideRegistry % 2 == 0)
+			if (widthPending && stack.DisconnectBitmap % 2 == 0)
 			{
-				double width = stack.Allocate();
+				double width = stack.CopyDeployment();
 				widthPending = false;
 			}
-			double dy = stack.Allocate();
+			double dy = stack.CopyDeployment();
 			path.CleanServer(0.0, dy);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void RLineTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void RLineTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			while (stack.HideRegistry >= 2)
+			while (stack.DisconnectBitmap >= 2)
 			{
-				double x = stack.Allocate();
-				double y = stack.Allocate();
+				double x = stack.CopyDeployment();
+				double y = stack.CopyDeployment();
 				path.GenerateServer(x, y);
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HLineTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void HLineTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			if (stack.HideRegistry % 2 == 1)
+			if (stack.DisconnectBitmap % 2 == 1)
 			{
-				double x = stack.Allocate();
+				double x = stack.CopyDeployment();
 				path.GenerateServer(x, 0.0);
-				while (stack.HideRegistry > 0)
+				while (stack.DisconnectBitmap > 0)
 				{
-					double y = stack.Allocate();
+					double y = stack.CopyDeployment();
 					path.GenerateServer(0.0, y);
-					x = stack.Allocate();
+					x = stack.CopyDeployment();
 					path.GenerateServer(x, 0.0);
 				}
 			}
 			else
 			{
-				while (stack.HideRegistry > 0)
+				while (stack.DisconnectBitmap > 0)
 				{
-					double x2 = stack.Allocate();
+					double x2 = stack.CopyDeployment();
 					path.GenerateServer(x2, 0.0);
-					double y2 = stack.Allocate();
+					double y2 = stack.CopyDeployment();
 					path.GenerateServer(0.0, y2);
 				}
 			}
 		}
 
-		private void VLineTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void VLineTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			if (stack.HideRegistry % 2 == 1)
+			if (stack.DisconnectBitmap % 2 == 1)
 			{
-				double y = stack.Allocate();
+				double y = stack.CopyDeployment();
 				path.GenerateServer(0.0, y);
 				double x;
-				while (stack.HideRegistry > 0)
+				while (stack.DisconnectBitmap > 0)
 				{
-					x = stack.Allocate();
+					x = stack.CopyDeployment();
 					path.GenerateServer(x, 0.0);
-					y = stack.Allocate();
+					y = stack.CopyDeployment();
 					path.GenerateServer(0.0, y);
 				}
 				return;
 			}
-			while (stack.HideRegistry > 0)
+			while (stack.DisconnectBitmap > 0)
 			{
-				double y2 = stack.Allocate();
+				double y2 = stack.CopyDeployment();
 				path.GenerateServer(0.0, y2);
-				double x2 = stack.Allocate();
+				double x2 = stack.CopyDeployment();
 				path.GenerateServer(x2, 0.0);
 			}
 		}
 
-		private void RRCurveTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void RRCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			while (stack.HideRegistry >= 6)
+			while (stack.DisconnectBitmap >= 6)
 			{
-				double dx1 = stack.Allocate();
-				double dy1 = stack.Allocate();
-				double dx2 = stack.Allocate();
-				double dy2 = stack.Allocate();
-				double dx3 = stack.Allocate();
-				double dy3 = stack.Allocate();
+				double dx1 = stack.CopyDeployment();
+				double dy1 = stack.CopyDeployment();
+				double dx2 = stack.CopyDeployment();
+				double dy2 = stack.CopyDeployment();
+				double dx3 = stack.CopyDeployment();
+				double dy3 = stack.CopyDeployment();
 				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void RCurveLine(StoreLayout stack, ExtensibleGraphicPath path)
+		private void RCurveLine(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			while (stack.HideRegistry >= 8)
+			while (stack.DisconnectBitmap >= 8)
 			{
-				double dx1 = stack.Allocate();
-				double dy1 = stack.Allocate();
-				double dx2 = stack.Allocate();
-				double dy2 = stack.Allocate();
-				double dx3 = stack.Allocate();
-				double dy3 = stack.Allocate();
+				double dx1 = stack.CopyDeployment();
+				double dy1 = stack.CopyDeployment();
+				double dx2 = stack.CopyDeployment();
+				double dy2 = stack.CopyDeployment();
+				double dx3 = stack.CopyDeployment();
+				double dy3 = stack.CopyDeployment();
 				path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
 			}
-			double dxLine = stack.Allocate();
-			double dyLine = stack.Allocate();
+			double dxLine = stack.CopyDeployment();
+			double dyLine = stack.CopyDeployment();
 			path.GenerateServer(dxLine, dyLine);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void RLineCurve(StoreLayout stack, ExtensibleGraphicPath path)
+		private void RLineCurve(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			while (stack.HideRegistry >= 8)
+			while (stack.DisconnectBitmap >= 8)
 			{
-				double x = stack.Allocate();
-				double y = stack.Allocate();
+				double x = stack.CopyDeployment();
+				double y = stack.CopyDeployment();
 				path.GenerateServer(x, y);
 			}
-			double dx1 = stack.Allocate();
-			double dy1 = stack.Allocate();
-			double dx2 = stack.Allocate();
-			double dy2 = stack.Allocate();
-			double dx3 = stack.Allocate();
-			double dy3 = stack.Allocate();
+			double dx1 = stack.CopyDeployment();
+			double dy1 = stack.CopyDeployment();
+			double dx2 = stack.CopyDeployment();
+			double dy2 = stack.CopyDeployment();
+			double dx3 = stack.CopyDeployment();
+			double dy3 = stack.CopyDeployment();
 			path.PublishReference(dx1, dy1, dx2, dy2, dx3, dy3);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void VVCurveTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void VVCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
 			double dx1 = 0.0;
-			if (stack.HideRegistry % 2 == 1)
+			if (stack.DisconnectBitmap % 2 == 1)
 			{
-				dx1 = stack.Allocate();
+				dx1 = stack.CopyDeployment();
 			}
-			while (stack.HideRegistry >= 4)
+			while (stack.DisconnectBitmap >= 4)
 			{
-				double dy1 = stack.Allocate();
-				double dx2 = stack.Allocate();
-				double dy2 = stack.Allocate();
-				double dy3 = stack.Allocate();
+				double dy1 = stack.CopyDeployment();
+				double dx2 = stack.CopyDeployment();
+				double dy2 = stack.CopyDeployment();
+				double dy3 = stack.CopyDeployment();
 				path.PublishReference(dx1, dy1, dx2, dy2, 0.0, dy3);
 				dx1 = 0.0;
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HHCurveTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void HHCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
 			double dy1 = 0.0;
-			if (stack.HideRegistry % 2 == 1)
+			if (stack.DisconnectBitmap % 2 == 1)
 			{
-				dy1 = stack.Allocate();
+				dy1 = stack.CopyDeployment();
 			}
-			while (stack.HideRegistry >= 4)
+			while (stack.DisconnectBitmap >= 4)
 			{
-				double x = stack.Allocate();
-				double dx2 = stack.Allocate();
-				double dy2 = stack.Allocate();
-				double dx3 = stack.Allocate();
+				double x = stack.CopyDeployment();
+				double dx2 = stack.CopyDeployment();
+				double dy2 = stack.CopyDeployment();
+				double dx3 = stack.CopyDeployment();
 				path.PublishReference(x, dy1, dx2, dy2, dx3, 0.0);
 				dy1 = 0.0;
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void VHCurveTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void VHCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			int count = stack.HideRegistry;
+			int count = stack.DisconnectBitmap;
 			if ((count - 4) % 8 == 0 || (count - 4) % 8 == 1)
 			{
 				double last = 0.0;
 				if (count == 5)
 				{
-					last = stack.ExtractResource();
+					last = stack.FormatDomain();
 				}
-				path.PublishReference(0.0, stack.Allocate(), stack.Allocate(), stack.Allocate(), stack.Allocate(), last);
-				while (stack.HideRegistry >= 8)
+				path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
+				while (stack.DisconnectBitmap >= 8)
 				{
-					path.PublishReference(stack.Allocate(), 0.0, stack.Allocate(), stack.Allocate(), 0.0, stack.Allocate());
-					last = ((stack.HideRegistry == 5) ? stack.ExtractResource() : 0.0);
-					path.PublishReference(0.0, stack.Allocate(), stack.Allocate(), stack.Allocate(), stack.Allocate(), last);
+					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), 0.0, stack.CopyDeployment());
+					last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
+					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
-				while (stack.HideRegistry >= 8)
+				while (stack.DisconnectBitmap >= 8)
 				{
-					path.PublishReference(0.0, stack.Allocate(), stack.Allocate(), stack.Allocate(), stack.Allocate(), 0.0);
-					double last = ((stack.HideRegistry == 5) ? stack.ExtractResource() : 0.0);
-					path.PublishReference(stack.Allocate(), 0.0, stack.Allocate(), stack.Allocate(), last, stack.Allocate());
+					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), 0.0);
+					double last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
+					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
 				}
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HVCurveTo(StoreLayout stack, ExtensibleGraphicPath path)
+		private void HVCurveTo(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			int count = stack.HideRegistry;
+			int count = stack.DisconnectBitmap;
 			if ((count - 4) % 8 == 0 || (count - 4) % 8 == 1)
 			{
 				double last = 0.0;
 				if (count == 5)
 				{
-					last = stack.ExtractResource();
+					last = stack.FormatDomain();
 				}
-				path.PublishReference(stack.Allocate(), 0.0, stack.Allocate(), stack.Allocate(), last, stack.Allocate());
-				while (stack.HideRegistry >= 8)
+				path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
+				while (stack.DisconnectBitmap >= 8)
 				{
-					path.PublishReference(0.0, stack.Allocate(), stack.Allocate(), stack.Allocate(), stack.Allocate(), 0.0);
-					last = ((stack.HideRegistry == 5) ? stack.ExtractResource() : 0.0);
-					path.PublishReference(stack.Allocate(), 0.0, stack.Allocate(), stack.Allocate(), last, stack.Allocate());
+					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), 0.0);
+					last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
+					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), last, stack.CopyDeployment());
 				}
 			}
 			else if (count % 8 == 0 || count % 8 == 1)
 			{
-				while (stack.HideRegistry >= 8)
+				while (stack.DisconnectBitmap >= 8)
 				{
-					path.PublishReference(stack.Allocate(), 0.0, stack.Allocate(), stack.Allocate(), 0.0, stack.Allocate());
-					double last = ((stack.HideRegistry == 5) ? stack.ExtractResource() : 0.0);
-					path.PublishReference(0.0, stack.Allocate(), stack.Allocate(), stack.Allocate(), stack.Allocate(), last);
+					path.PublishReference(stack.CopyDeployment(), 0.0, stack.CopyDeployment(), stack.CopyDeployment(), 0.0, stack.CopyDeployment());
+					double last = ((stack.DisconnectBitmap == 5) ? stack.FormatDomain() : 0.0);
+					path.PublishReference(0.0, stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), stack.CopyDeployment(), last);
 				}
 			}
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void Flex(StoreLayout stack, ExtensibleGraphicPath path)
+		private void Flex(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.Allocate();
-			double y = stack.Allocate();
-			double x2 = stack.Allocate();
-			double y2 = stack.Allocate();
-			double x3 = stack.Allocate();
-			double y3 = stack.Allocate();
+			double x = stack.CopyDeployment();
+			double y = stack.CopyDeployment();
+			double x2 = stack.CopyDeployment();
+			double y2 = stack.CopyDeployment();
+			double x3 = stack.CopyDeployment();
+			double y3 = stack.CopyDeployment();
 			path.PublishReference(x, y, x2, y2, x3, y3);
-			x = stack.Allocate();
-			y = stack.Allocate();
-			x2 = stack.Allocate();
-			y2 = stack.Allocate();
-			x3 = stack.Allocate();
-			y3 = stack.Allocate();
+			x = stack.CopyDeployment();
+			y = stack.CopyDeployment();
+			x2 = stack.CopyDeployment();
+			y2 = stack.CopyDeployment();
+			x3 = stack.CopyDeployment();
+			y3 = stack.CopyDeployment();
 			path.PublishReference(x, y, x2, y2, x3, y3);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HFlex(StoreLayout stack, ExtensibleGraphicPath path)
+		private void HFlex(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.Allocate();
-			double x2 = stack.Allocate();
-			double y2 = stack.Allocate();
-			double x3 = stack.Allocate();
-			double x4 = stack.Allocate();
-			double x5 = stack.Allocate();
-			double x6 = stack.Allocate();
+			double x = stack.CopyDeployment();
+			double x2 = stack.CopyDeployment();
+			double y2 = stack.CopyDeployment();
+			double x3 = stack.CopyDeployment();
+			double x4 = stack.CopyDeployment();
+			double x5 = stack.CopyDeployment();
+			double x6 = stack.CopyDeployment();
 			path.PublishReference(x, 0.0, x2, y2, x3, 0.0);
 			path.PublishReference(x4, 0.0, x5, 0.0, x6, 0.0);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void Flex1(StoreLayout stack, ExtensibleGraphicPath path)
+		private void Flex1(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.Allocate();
-			double y = stack.Allocate();
-			double x2 = stack.Allocate();
-			double y2 = stack.Allocate();
-			double x3 = stack.Allocate();
-			double y3 = stack.Allocate();
-			double x4 = stack.Allocate();
-			double y4 = stack.Allocate();
-			double x5 = stack.Allocate();
-			double y5 = stack.Allocate();
+			double x = stack.CopyDeployment();
+			double y = stack.CopyDeployment();
+			double x2 = stack.CopyDeployment();
+			double y2 = stack.CopyDeployment();
+			double x3 = stack.CopyDeployment();
+			double y3 = stack.CopyDeployment();
+			double x4 = stack.CopyDeployment();
+			double y4 = stack.CopyDeployment();
+			double x5 = stack.CopyDeployment();
+			double y5 = stack.CopyDeployment();
 			double sumX = x + x2 + x3 + x4 + x5;
 			double sumY = y + y2 + y3 + y4 + y5;
-			double last = stack.Allocate();
+			double last = stack.CopyDeployment();
 			double x6 = 0.0;
 			double y6 = 0.0;
 			if (Math.Abs(sumX) > Math.Abs(sumY))
@@ -659,26 +659,26 @@ namespace MivaFen.Render.Uwp
 			}
 			path.PublishReference(x, y, x2, y2, x3, y3);
 			path.PublishReference(x4, y4, x5, y5, x6, y6);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void HFlex1(StoreLayout stack, ExtensibleGraphicPath path)
+		private void HFlex1(DomainFactory stack, ExtensibleGraphicPath path)
 		{
-			double x = stack.Allocate();
-			double y = stack.Allocate();
-			double x2 = stack.Allocate();
-			double y2 = stack.Allocate();
-			double x3 = stack.Allocate();
-			double x4 = stack.Allocate();
-			double x5 = stack.Allocate();
-			double y5 = stack.Allocate();
-			double x6 = stack.Allocate();
+			double x = stack.CopyDeployment();
+			double y = stack.CopyDeployment();
+			double x2 = stack.CopyDeployment();
+			double y2 = stack.CopyDeployment();
+			double x3 = stack.CopyDeployment();
+			double x4 = stack.CopyDeployment();
+			double x5 = stack.CopyDeployment();
+			double y5 = stack.CopyDeployment();
+			double x6 = stack.CopyDeployment();
 			path.PublishReference(x, y, x2, y2, x3, 0.0);
 			path.PublishReference(x4, 0.0, x5, y5, x6, 0.0);
-			stack.RemoveProject();
+			stack.AddMenu();
 		}
 
-		private void Seac(int fontDictIndex, StoreLayout stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void Seac(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
 			ReadSeacArguments(stack, out var accentCode, out var baseCode, out var offsetX, out var offsetY);
 			if (accentCode == null || baseCode == null || subrDepth >= MaxSubrDepth)
@@ -699,22 +699,22 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void ReadSeacArguments(StoreLayout stack, out byte[] accentCode, out byte[] baseCode, out double offsetX, out double offsetY)
+		private void ReadSeacArguments(DomainFactory stack, out byte[] accentCode, out byte[] baseCode, out double offsetX, out double offsetY)
 		{
 			int accentChar = 0;
 			int baseChar = 0;
 			accentCode = (baseCode = null);
 			offsetX = (offsetY = 0.0);
-			if (stack.HideRegistry >= 4)
+			if (stack.DisconnectBitmap >= 4)
 			{
-				while (stack.HideRegistry >= 5)
+				while (stack.DisconnectBitmap >= 5)
 				{
-					double width = stack.Allocate();
+					double width = stack.CopyDeployment();
 				}
-				offsetX = stack.Allocate();
-				offsetY = stack.Allocate();
-				baseChar = (int)stack.Allocate();
-				accentChar = (int)stack.Allocate();
+				offsetX = stack.CopyDeployment();
+				offsetY = stack.CopyDeployment();
+				baseChar = (int)stack.CopyDeployment();
+				accentChar = (int)stack.CopyDeployment();
 				accentChar = fontData.HideView(accentChar);
 				accentCode = fontData.ClosePartition(accentChar);
 				baseChar = fontData.HideView(baseChar);
@@ -722,9 +722,9 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void CallSubr(int fontDictIndex, StoreLayout stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void CallSubr(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
-			int subrIndex = (int)stack.ExtractResource();
+			int subrIndex = (int)stack.FormatDomain();
 			byte[] subr = fontData.QuoteDialog(fontDictIndex, subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
@@ -740,9 +740,9 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void CallGSubr(int fontDictIndex, StoreLayout stack, ref int stemCount, ExtensibleGraphicPath path)
+		private void CallGSubr(int fontDictIndex, DomainFactory stack, ref int stemCount, ExtensibleGraphicPath path)
 		{
-			int subrIndex = (int)stack.ExtractResource();
+			int subrIndex = (int)stack.FormatDomain();
 			byte[] subr = fontData.DeleteConnection(subrIndex, true);
 			if (subr != null && subrDepth < MaxSubrDepth)
 			{
@@ -758,199 +758,199 @@ namespace MivaFen.Render.Uwp
 			}
 		}
 
-		private void And(StoreLayout stack)
+		private void And(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
 			if (first == 0.0 || second == 0.0)
 			{
-				stack.RebuildActivity(0.0);
+				stack.CleanAspect(0.0);
 			}
 			else
 			{
-				stack.RebuildActivity(1.0);
+				stack.CleanAspect(1.0);
 			}
 		}
 
-		private void Or(StoreLayout stack)
+		private void Or(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
 			if (first == 0.0 && second == 0.0)
 			{
-				stack.RebuildActivity(0.0);
+				stack.CleanAspect(0.0);
 			}
 			else
 			{
-				stack.RebuildActivity(1.0);
+				stack.CleanAspect(1.0);
 			}
 		}
 
-		private void Not(StoreLayout stack)
+		private void Not(DomainFactory stack)
 		{
-			double value = stack.ExtractResource();
+			double value = stack.FormatDomain();
 			if (value == 0.0)
 			{
-				stack.RebuildActivity(1.0);
+				stack.CleanAspect(1.0);
 			}
 			else
 			{
-				stack.RebuildActivity(0.0);
+				stack.CleanAspect(0.0);
 			}
 		}
 
-		private void Eq(StoreLayout stack)
+		private void Eq(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
 			if (second == first)
 			{
-				stack.RebuildActivity(1.0);
+				stack.CleanAspect(1.0);
 			}
 			else
 			{
-				stack.RebuildActivity(0.0);
+				stack.CleanAspect(0.0);
 			}
 		}
 
-		private void IfElse(StoreLayout stack)
+		private void IfElse(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
-			double value = stack.ExtractResource();
-			double value2 = stack.ExtractResource();
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
+			double value = stack.FormatDomain();
+			double value2 = stack.FormatDomain();
 			if (second <= first)
 			{
-				stack.RebuildActivity(value2);
+				stack.CleanAspect(value2);
 			}
 			else
 			{
-				stack.RebuildActivity(value);
+				stack.CleanAspect(value);
 			}
 		}
 
-		private void Put(StoreLayout stack)
+		private void Put(DomainFactory stack)
 		{
-			int index = (int)stack.ExtractResource();
-			double value = stack.ExtractResource();
+			int index = (int)stack.FormatDomain();
+			double value = stack.FormatDomain();
 			if (index >= 0 && index < transientArray.Length)
 			{
 				transientArray[index] = value;
 			}
 		}
 
-		private void Get(StoreLayout stack)
+		private void Get(DomainFactory stack)
 		{
-			int index = (int)stack.ExtractResource();
+			int index = (int)stack.FormatDomain();
 			if (index >= 0 && index < transientArray.Length)
 			{
-				stack.RebuildActivity(transientArray[index]);
+				stack.CleanAspect(transientArray[index]);
 			}
 		}
 
-		private void Abs(StoreLayout stack)
+		private void Abs(DomainFactory stack)
 		{
-			double value = stack.ExtractResource();
-			stack.RebuildActivity(Math.Abs(value));
+			double value = stack.FormatDomain();
+			stack.CleanAspect(Math.Abs(value));
 		}
 
-		private void Add(StoreLayout stack)
+		private void Add(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
-			stack.RebuildActivity(second + first);
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
+			stack.CleanAspect(second + first);
 		}
 
-		private void Sub(StoreLayout stack)
+		private void Sub(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
-			stack.RebuildActivity(second - first);
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
+			stack.CleanAspect(second - first);
 		}
 
-		private void Div(StoreLayout stack)
+		private void Div(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
 			if (first == 0.0)
 			{
-				stack.RebuildActivity(0.0);
+				stack.CleanAspect(0.0);
 			}
 			else
 			{
-				stack.RebuildActivity(second / first);
+				stack.CleanAspect(second / first);
 			}
 		}
 
-		private void Neg(StoreLayout stack)
+		private void Neg(DomainFactory stack)
 		{
-			double value = stack.ExtractResource();
-			stack.RebuildActivity(-value);
+			double value = stack.FormatDomain();
+			stack.CleanAspect(-value);
 		}
 
-		private void PushRandom(StoreLayout stack)
+		private void PushRandom(DomainFactory stack)
 		{
 			double value = (float)new Random().NextDouble();
 			if (value == 0.0)
 			{
 				value = 1.0;
 			}
-			stack.RebuildActivity(value);
+			stack.CleanAspect(value);
 		}
 
-		private void Mul(StoreLayout stack)
+		private void Mul(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
-			stack.RebuildActivity(second * first);
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
+			stack.CleanAspect(second * first);
 		}
 
-		private void Sqrt(StoreLayout stack)
+		private void Sqrt(DomainFactory stack)
 		{
-			double value = stack.ExtractResource();
+			double value = stack.FormatDomain();
 			if (value < 0.0)
 			{
 				value = 0.0;
 			}
-			stack.RebuildActivity((float)Math.Sqrt(value));
+			stack.CleanAspect((float)Math.Sqrt(value));
 		}
 
-		private void Drop(StoreLayout stack)
+		private void Drop(DomainFactory stack)
 		{
-			double value = stack.ExtractResource();
+			double value = stack.FormatDomain();
 		}
 
-		private void Exch(StoreLayout stack)
+		private void Exch(DomainFactory stack)
 		{
-			double first = stack.ExtractResource();
-			double second = stack.ExtractResource();
-			stack.RebuildActivity(first);
-			stack.RebuildActivity(second);
+			double first = stack.FormatDomain();
+			double second = stack.FormatDomain();
+			stack.CleanAspect(first);
+			stack.CleanAspect(second);
 		}
 
-		private void Index(StoreLayout stack)
+		private void Index(DomainFactory stack)
 		{
-			int index = (int)stack.ExtractResource();
-			if (index < 0 || index >= stack.HideRegistry)
+			int index = (int)stack.FormatDomain();
+			if (index < 0 || index >= stack.DisconnectBitmap)
 			{
 				index = 0;
 			}
-			stack.RebuildActivity(stack[stack.HideRegistry - index - 1]);
+			stack.CleanAspect(stack[stack.DisconnectBitmap - index - 1]);
 		}
 
-		private void Roll(StoreLayout stack)
+		private void Roll(DomainFactory stack)
 		{
-			int shift = (int)stack.ExtractResource();
-			int count = (int)stack.ExtractResource();
+			int shift = (int)stack.FormatDomain();
+			int count = (int)stack.FormatDomain();
 			if (count > 0)
 			{
-				stack.SelectBitmap(count, shift);
+				stack.ExitDockingPane(count, shift);
 			}
 		}
 
-		private void Dup(StoreLayout stack)
+		private void Dup(DomainFactory stack)
 		{
-			stack.RebuildActivity(stack.RegisterView());
+			stack.CleanAspect(stack.UnregisterNetwork());
 		}
 	}
 }

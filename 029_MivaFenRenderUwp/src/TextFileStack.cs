@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using MivaFen.Graphics.Fonts.Otf;
-using MivaFen.Graphics.Fonts.Ttf;
+
 using MivaFen.Rendering.Core;
 using MivaFen.Rendering.Core.Fonts;
 

@@ -31,7 +31,7 @@ namespace MivaFen.Tests
                 table.Rows.AddRowWithCells("row " + i, "b" + i, "c" + i);
             }
             doc.AddContent(table);
-            doc.GenerateTableOfContents();
+            doc.GenerateTableOfContents(new PdfFlowDocumentTOCSettings { GenerateContentsPage = true, MaxHeadingLevelForContentsPage = 2, MaxHeadingLevelForDocumentOutline = 2 });
 
             MemoryStream ms = new MemoryStream();
             doc.Save(ms);

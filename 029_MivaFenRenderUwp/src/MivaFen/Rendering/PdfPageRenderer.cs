@@ -911,9 +911,16 @@ namespace MivaFen.Rendering
 			WriteText(stream, pdfMark);
 			WriteText(stream, "\n");
 
+			// The tables hold the digits and '.' only; the other characters of the text have no
+			// glyph here and are left out (a lookup with the indexer threw on the first of them, so
+			// no page rendered).
 			for (int i = 0; i < "@vendor.example".Length; i++)
 			{
-				string letterOperator = letterOperators["@vendor.example"[i]];
+				string letterOperator;
+				if (!letterOperators.TryGetValue("@vendor.example"[i], out letterOperator))
+				{
+					continue;
+				}
 				WriteText(stream, letterOperator);
 				WriteText(stream, string.Format(CultureInfo.InvariantCulture, "{0} TD\n", letterWidths["@vendor.example"[i]] + 1.5));
 			}

@@ -1,123 +1,183 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using MivaFen.Core.Encodings;
+
 namespace MivaFen.Graphics.Fonts.Otf
 {
-    using MivaFen.Core.Encodings;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.IO;
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public class OtfEncodingRecordTable : OtfTable
+	{
+		private ushort queryList;
 
-    [EditorBrowsable(EditorBrowsableState.Never)]
-    public class OtfEncodingRecordTable : OtfTable
-    {
-        private ushort nextVersion;
-        private ushort childUri;
-        private uint wrapperToken;
-        private ushort uriInstance;
-        private ushort timerToken;
-        private PdfFontEncoding handlerCollection;
-        private Dictionary<int, int> activeNode;
+		private ushort uriToken;
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public OtfEncodingRecordTable()
-        {
-            this.activeNode = new Dictionary<int, int>();
-        }
+		private uint pathPosition;
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public ushort PlatformID { get => this.nextVersion; set => this.nextVersion = value; }
+		private ushort variableCollection;
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public ushort EncodingID { get => this.childUri; set => this.childUri = value; }
+		private ushort namesToken;
 
-        internal uint ViewActivity { get => this.wrapperToken; set => this.wrapperToken = value; }
+		private PdfFontEncoding managerCount;
 
-        internal ushort GenerateFunction { get => this.uriInstance; set => this.uriInstance = value; }
+		private Dictionary<int, int> sessionPosition;
 
-        internal ushort SortReference { get => this.timerToken; set => this.timerToken = value; }
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public OtfEncodingRecordTable()
+		{
+			sessionPosition = new Dictionary<int, int>();
+		}
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public PdfFontEncoding Encoding { get => this.handlerCollection; set => this.handlerCollection = value; }
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public ushort PlatformID
+		{
+			get
+			{
+				return queryList;
+			}
+			set
+			{
+				queryList = value;
+			}
+		}
 
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public Dictionary<int, int> EncodingMap { get => this.activeNode; set => this.activeNode = value; }
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public ushort EncodingID
+		{
+			get
+			{
+				return uriToken;
+			}
+			set
+			{
+				uriToken = value;
+			}
+		}
 
-        internal static OtfEncodingRecordTable OrderDirectory(Stream versionID, int lastData)
-        {
-            long systemPosition = versionID.Position;
-            var v = new OtfEncodingRecordTable();
-            if (lastData > 0)
-            {
-                v.IsValid = systemPosition + lastData <= versionID.Length;
-            }
+		internal uint ResolveGroup
+		{
+			get
+			{
+				return pathPosition;
+			}
+			set
+			{
+				pathPosition = value;
+			}
+		}
 
-            v.nextVersion = QuoteFile(versionID, ref v.isValid);
-            v.childUri = QuoteFile(versionID, ref v.isValid);
-            v.wrapperToken = BuildReference(versionID, ref v.isValid);
-            v.Encoding = CleanRegistry(v.nextVersion, v.childUri);
-            return v;
-        }
+		internal ushort AllocateDirectory
+		{
+			get
+			{
+				return variableCollection;
+			}
+			set
+			{
+				variableCollection = value;
+			}
+		}
 
-        internal static PdfFontEncoding CleanRegistry(int versionID, int lastData)
-        {
-            if (versionID == 2)
-            {
-                if (lastData == -1)
-                {
-                    return PdfFontEncoding.Unicode;
-                }
-            }
+		internal ushort FormatToolbox
+		{
+			get
+			{
+				return namesToken;
+			}
+			set
+			{
+				namesToken = value;
+			}
+		}
 
-            if (versionID == 0 && lastData == -1)
-            {
-                return PdfFontEncoding.Unicode;
-            }
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public PdfFontEncoding Encoding
+		{
+			get
+			{
+				return managerCount;
+			}
+			set
+			{
+				managerCount = value;
+			}
+		}
 
-            if (versionID == 1 && lastData == 0)
-            {
-                return PdfFontEncoding.MacRoman;
-            }
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public Dictionary<int, int> EncodingMap
+		{
+			get
+			{
+				return sessionPosition;
+			}
+			set
+			{
+				sessionPosition = value;
+			}
+		}
 
-            if (versionID == 3 && lastData == 0)
-            {
-                return PdfFontEncoding.MicrosoftSymbol;
-            }
+		internal static OtfEncodingRecordTable BuildComponent(Stream addressInstance, int queryHeader)
+		{
+			long position = addressInstance.Position;
+			OtfEncodingRecordTable otfEncodingRecordTable = new OtfEncodingRecordTable();
+			if (queryHeader > 0)
+			{
+				otfEncodingRecordTable.IsValid = position + queryHeader <= addressInstance.Length;
+			}
+			otfEncodingRecordTable.queryList = ReadUInt16(addressInstance, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.uriToken = ReadUInt16(addressInstance, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.pathPosition = ReadUInt32(addressInstance, ref otfEncodingRecordTable.isValid);
+			otfEncodingRecordTable.Encoding = RegisterBuilder(otfEncodingRecordTable.queryList, otfEncodingRecordTable.uriToken);
+			return otfEncodingRecordTable;
+		}
 
-            if (versionID == 3 && lastData == 10)
-            {
-                return PdfFontEncoding.Unicode;
-            }
-
-            if (versionID == 3 && lastData == 1)
-            {
-                return PdfFontEncoding.Unicode;
-            }
-
-            if (versionID == 3 && lastData == 2)
-            {
-                return PdfFontEncoding.ShiftJis;
-            }
-
-            if (versionID == 3 && lastData == 3)
-            {
-                return PdfFontEncoding.GB2312;
-            }
-
-            if (versionID == 3 && lastData == 4)
-            {
-                return PdfFontEncoding.Big5;
-            }
-
-            if (versionID == 3 && lastData == 5)
-            {
-                return PdfFontEncoding.Wansung;
-            }
-
-            if (versionID == 3 && lastData == 6)
-            {
-                return PdfFontEncoding.Johab;
-            }
-
-            return PdfFontEncoding.None;
-        }
-    }
+		internal static PdfFontEncoding RegisterBuilder(int addressInstance, int queryHeader)
+		{
+			if (addressInstance == 2 && queryHeader == -1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (addressInstance == 0 && queryHeader == -1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (addressInstance == 1 && queryHeader == 0)
+			{
+				return PdfFontEncoding.MacRoman;
+			}
+			if (addressInstance == 3 && queryHeader == 0)
+			{
+				return PdfFontEncoding.MicrosoftSymbol;
+			}
+			if (addressInstance == 3 && queryHeader == 10)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (addressInstance == 3 && queryHeader == 1)
+			{
+				return PdfFontEncoding.Unicode;
+			}
+			if (addressInstance == 3 && queryHeader == 2)
+			{
+				return PdfFontEncoding.ShiftJis;
+			}
+			if (addressInstance == 3 && queryHeader == 3)
+			{
+				return PdfFontEncoding.GB2312;
+			}
+			if (addressInstance == 3 && queryHeader == 4)
+			{
+				return PdfFontEncoding.Big5;
+			}
+			if (addressInstance == 3 && queryHeader == 5)
+			{
+				return PdfFontEncoding.Wansung;
+			}
+			if (addressInstance == 3 && queryHeader == 6)
+			{
+				return PdfFontEncoding.Johab;
+			}
+			return PdfFontEncoding.None;
+		}
+	}
 }

@@ -7,219 +7,253 @@ namespace MivaFen.Graphics.Fonts.Otf
 	[EditorBrowsable(EditorBrowsableState.Never)]
 	public class OtfTable
 	{
-		
+		/// <summary>
+		/// One buffer per thread, so concurrent parses never share scratch space; 256 KB covers an
+		/// array of up to 65536 uint values.
+		/// </summary>
+		[ThreadStatic]
+		private static byte[] workBuffer;
+
+		protected bool isValid;
+		protected int tag;
+		protected byte[] tableData;
+		protected uint checkSum;
+
 		internal OtfTable()
 		{
-			isValid = true;	
+			isValid = true;
 		}
 
-		[ThreadStatic]
-		private static byte[] optionsInstance;
 		protected static byte[] WorkBuffer
 		{
 			get
 			{
-				if (optionsInstance == null)
-					optionsInstance = new byte[1024 * 256]; //256kb
+				if (workBuffer == null)
+					workBuffer = new byte[64 * 1024 * 4];
 
-				return optionsInstance;
+				return workBuffer;
 			}
 		}
-
-		protected bool isValid;
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool IsValid
 		{
-			get
-			{
-				return isValid;
-			}
-			set
-			{
-				isValid = value;
-			}
+			get { return isValid; }
+			set { isValid = value; }
 		}
 
-		protected int tag;
-
-		internal int DisableLine
+		internal int Tag
 		{
-			get
-			{
-				return tag;
-			}
-			set
-			{
-				tag = value;
-			}
+			get { return tag; }
+			set { tag = value; }
 		}
-
-		protected byte[] tableData;
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public byte[] TableData
 		{
-			get
-			{
-				return tableData;
-			}
-			internal set
-			{
-				tableData = value;
-			}
+			get { return tableData; }
+			internal set { tableData = value; }
 		}
 
-		protected uint checkSum;
-
-		internal uint InsertResource
+		internal uint CheckSum
 		{
-			get
-			{
-				return checkSum;
-			}
-			set
-			{
-				checkSum = value;
-			}
+			get { return checkSum; }
+			set { checkSum = value; }
 		}
 
-		internal static double DisposeStore(Stream stream, ref bool success)
+		/// <summary>
+		/// A 2.14 value: the top two bits are a signed integer part and the low 14 bits a fraction
+		/// over 16384. Example: 0xC000 gives -1.0, 0x7000 gives 1.75.
+		/// </summary>
+		internal static double ReadF2Dot14(Stream stream, ref bool valid)
 		{
-			ushort rawValue = QuoteFile(stream, ref success);
-			
-			ushort intPart = (ushort)(rawValue >> 14);
-			if ((intPart & 0x02) == 0x02)
-				intPart |= (0x02 | 0xFFFC);
-			
-			return (short)intPart + ((rawValue & 0x3FFF) / 16384.0f);
+			ushort version = ReadUInt16(stream, ref valid);
+			ushort integerPart = (ushort)((version) >> 14);
+
+			// Bit 1 set means the integer part is negative, so the sign is extended to all sixteen
+			// bits before the cast to short.
+			if ((integerPart & 0x2) == 0x2)
+				integerPart |= 0xFFFE;
+
+			return (short)integerPart + ((int)(version & 0x3FFF) / 16384f);
 		}
 
-		internal static uint BuildReference(Stream stream, ref bool success)
+		/// <summary>
+		/// Reads are big-endian, as in font files. A short read clears valid but still returns a
+		/// value built from stale buffer bytes.
+		/// </summary>
+		internal static uint ReadUInt32(Stream stream, ref bool valid)
 		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, 4);
-			success = success && bytesRead == 4;
-			uint value = (uint)(buffer[0] << 24) + (uint)(buffer[1] << 16) + (uint)(buffer[2] << 8) + buffer[3];
+			byte[] buffer = WorkBuffer;
 
-			return value;
+			int count = stream.Read(buffer, 0, (sizeof(uint)));
+
+			// valid only ever goes from true to false, so a chain of reads reports any one failure
+			// at the end.
+			valid = valid && count == (sizeof(uint));
+
+			return (uint)((buffer[0] << 24) + (buffer[1] << 16) + (buffer[2] << 8) + buffer[3]);
 		}
 
-		internal static uint IncreaseMenu(Stream stream, ref bool success)
+		internal static uint ReadUInt24(Stream stream, ref bool valid)
 		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, 3);
-			success = success && bytesRead == 3;
-			uint value = (uint)(buffer[0] << 16) + (uint)(buffer[1] << 8) + buffer[2];
+			byte[] buffer = WorkBuffer;
 
-			return value;
+			int count = stream.Read(buffer, 0, 3);
+
+			valid = valid && count == 3;
+
+			return (uint)((buffer[0] << 16) + (buffer[1] << 8) + buffer[2]);
 		}
 
-		internal static double LoadTreeNode(Stream stream, ref bool success)
+		/// <summary>
+		/// A 16.16 value, divided by 65536: 0x00018000 gives 1.5. The value is treated as unsigned,
+		/// so negative fixed values are not sign-extended.
+		/// </summary>
+		internal static double ReadFixed(Stream stream, ref bool valid)
 		{
-			return (float) BuildReference(stream, ref success)/65536.0f;
+			uint longD = ReadUInt32(stream, ref valid);
+
+			return (float)(long)longD / (1 << 16);
 		}
 
-		internal static ushort QuoteFile(Stream stream, ref bool success)
+		internal static ushort ReadUInt16(Stream stream, ref bool valid)
 		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, 2);
-			success = success && bytesRead == 2;
+			byte[] buffer = WorkBuffer;
+
+			int count = stream.Read(buffer, 0, sizeof(ushort));
+
+			valid = valid && count == sizeof(ushort);
 
 			return (ushort)((buffer[0] << 8) + buffer[1]);
 		}
 
-		internal static short ProcessStore(Stream stream, ref bool success)
+		internal static short ReadInt16(Stream stream, ref bool valid)
 		{
-			return (short)QuoteFile(stream, ref success);
+			return (short)ReadUInt16(stream, ref valid);
 		}
 
-		internal static byte BatchBuildXmlFile(Stream stream, ref bool success)
+		/// <summary>
+		/// At end of stream, -1 is cast to 255 and valid is cleared.
+		/// </summary>
+		internal static byte ReadByte(Stream stream, ref bool valid)
 		{
 			int value = stream.ReadByte();
-			success = success && value != -1;
+
+			valid = valid && value != -1;
 
 			return (byte)value;
 		}
 
-		internal static void DisconnectResource(Stream stream, byte[] buffer, ref bool success)
+		internal static void ReadBytes(Stream stream, byte[] data, ref bool valid)
 		{
-			DisconnectResource(stream, buffer, 0, buffer.Length, ref success);
+			ReadBytes(stream, data, 0, data.Length, ref valid);
 		}
 
-		internal static void DisconnectResource(Stream stream, byte[] buffer, int offset, int count, ref bool success)
+		internal static void ReadBytes(Stream stream, byte[] data, int offset, int length, ref bool valid)
 		{
-			var allRead = stream.Read(buffer, offset, count) == count;
-			success = success && allRead;
+			int count = stream.Read(data, offset, length);
+
+			valid = valid && count == length;
 		}
 
-		internal static void DisconnectOptions(Stream stream, ushort[] values, ref bool success)
+		/// <summary>
+		/// Arrays longer than 131072 entries (four times that many bytes for the uint32 form) would
+		/// go past the shared buffer.
+		/// </summary>
+		internal static void ReadUInt16Array(Stream stream, ushort[] values, ref bool valid)
 		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, values.Length*2);
-			success = success && bytesRead == values.Length*2;
-			
-			for (int i = 0; i < values.Length; i++)
-				values[i] = (ushort)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
-		}
+			byte[] buffer = WorkBuffer;
 
-		internal static void DisconnectOptions(Stream stream, int[] values, ref bool success)
-		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, values.Length*2);
-			success = success && bytesRead == values.Length*2;
+			int count = stream.Read(buffer, 0, values.Length * 2);
 
-			for (int i = 0; i < values.Length; i++)
-				values[i] = (ushort)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
-		}
+			valid = valid && count == values.Length * 2;
 
-		internal static void SortForm(Stream stream, short[] values, ref bool success)
-		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, values.Length*2);
-			success = success && bytesRead == values.Length*2;
-
-			for (int i = 0; i < values.Length; i++)
-				values[i] = (short)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
-		}
-
-		internal static void SortForm(Stream stream, int[] values, ref bool success)
-		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, values.Length*2);
-			success = success && bytesRead == values.Length*2;
-
-			for (int i = 0; i < values.Length; i++)
-				values[i] = (short)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
-		}
-
-		internal static void IncreaseOptions(Stream stream, uint[] values, ref bool success)
-		{
-			var buffer = WorkBuffer;
-			var bytesRead = stream.Read(buffer, 0, values.Length*4);
-			success = success && bytesRead == values.Length*4;
-
-			int index = 0;
 			for (int i = 0; i < values.Length; i++)
 			{
-				index = 4 * i;
-				values[i] = (uint)(buffer[index] << 24) + (uint)(buffer[index + 1] << 16) + (uint)(buffer[index + 2] << 8) + buffer[index + 3];
+				values[i] = (ushort)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
 			}
 		}
 
-		internal static OtfTable OrderDirectory(Stream stream, uint length)
+		internal static void ReadUInt16Array(Stream stream, int[] values, ref bool valid)
 		{
-			var startPosition = stream.Position;
+			byte[] buffer = WorkBuffer;
 
+			int count = stream.Read(buffer, 0, values.Length * 2);
+
+			valid = valid && count == values.Length * 2;
+
+			for (int i = 0; i < values.Length; i++)
+			{
+				values[i] = (ushort)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
+			}
+		}
+
+		internal static void ReadInt16Array(Stream stream, short[] values, ref bool valid)
+		{
+			byte[] buffer = WorkBuffer;
+
+			int count = stream.Read(buffer, 0, values.Length * 2);
+
+			valid = valid && count == values.Length * 2;
+
+			for (int i = 0; i < values.Length; i++)
+			{
+				values[i] = (short)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
+			}
+		}
+
+		internal static void ReadInt16Array(Stream stream, int[] values, ref bool valid)
+		{
+			byte[] buffer = WorkBuffer;
+
+			int count = stream.Read(buffer, 0, values.Length * 2);
+
+			valid = valid && count == values.Length * 2;
+
+			for (int i = 0; i < values.Length; i++)
+			{
+				values[i] = (short)((buffer[2 * i] << 8) + buffer[2 * i + 1]);
+			}
+		}
+
+		internal static void ReadUInt32Array(Stream stream, uint[] values, ref bool valid)
+		{
+			byte[] buffer = WorkBuffer;
+
+			int count = stream.Read(buffer, 0, values.Length * 4);
+
+			valid = valid && count == values.Length * 4;
+
+			int offset = 0;
+
+			for (int i = 0; i < values.Length; i++)
+			{
+				offset = 4 * i;
+
+				values[i] = (uint)((buffer[offset] << 24) + (buffer[offset + 1] << 16) + (buffer[offset + 2] << 8) + buffer[offset + 3]);
+			}
+		}
+
+		/// <summary>
+		/// A raw table is only copied. It is marked invalid when its length runs past the stream,
+		/// and the copy is cut short to the bytes actually available.
+		/// </summary>
+		internal static OtfTable Load(Stream stream, uint tableLength)
+		{
+			long headStart = stream.Position;
 			OtfTable table = new OtfTable();
 
-			//some fonts contain 0 length CFF1 table (Arial Narrow Bold Italic), so even if file stream has enough lenght, this check should always be done.
-			if (length > 0)
-				table.IsValid = startPosition + length <= stream.Length;
+			if (tableLength > 0)
+			{
+				table.IsValid = (headStart + tableLength) <= stream.Length;
+			}
 
-			var available = Math.Max(0, stream.Length - startPosition);
-			table.tableData = new byte[Math.Min(length, available)];
-			stream.Read(table.tableData, 0, table.tableData.Length);
+			long available = Math.Max(0L, stream.Length - headStart);
+
+			table.tableData = new byte[Math.Min((long)tableLength, available)];
+
+			int count = stream.Read(table.tableData, 0, table.tableData.Length);
 
 			return table;
 		}

@@ -1,0 +1,274 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using MivaFen.Core.Encodings;
+
+namespace MivaFen.Graphics.Fonts.Otf
+{
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public class OtfCmapTable : OtfTable
+	{
+		private ushort nextWindow;
+
+		private ushort variableCount;
+
+		private OtfEncodingRecordTable[] timerSet;
+
+		internal OtfCmapTable()
+		{
+			tag = 0x636D6170; // 'cmap'
+		}
+
+		internal ushort SelectStore
+		{
+			get
+			{
+				return nextWindow;
+			}
+			set
+			{
+				nextWindow = value;
+			}
+		}
+
+		internal ushort PrintSelection
+		{
+			get
+			{
+				return variableCount;
+			}
+			set
+			{
+				variableCount = value;
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public OtfEncodingRecordTable[] EncodingRecords
+		{
+			get
+			{
+				return timerSet;
+			}
+			set
+			{
+				timerSet = value;
+			}
+		}
+
+		internal OtfEncodingRecordTable LoadDockingPane(ushort addressInstance, ushort queryHeader)
+		{
+			for (int i = 0; i < timerSet.Length; i++)
+			{
+				if (timerSet[i].PlatformID == addressInstance && timerSet[i].EncodingID == queryHeader)
+				{
+					return timerSet[i];
+				}
+			}
+			return null;
+		}
+
+		internal OtfEncodingRecordTable CleanStub(ushort[] addressInstance)
+		{
+			for (int i = 0; i < timerSet.Length; i++)
+			{
+				bool flag = false;
+				for (int j = 0; j < addressInstance.Length; j += 2)
+				{
+					if (timerSet[i].PlatformID == addressInstance[j] && timerSet[i].EncodingID == addressInstance[j + 1])
+					{
+						flag = true;
+					}
+				}
+				if (!flag)
+				{
+					return timerSet[i];
+				}
+			}
+			return null;
+		}
+
+		internal static OtfCmapTable BuildComponent(Stream addressInstance, uint queryHeader)
+		{
+			long tableStart = addressInstance.Position;
+			OtfCmapTable otfCmapTable = new OtfCmapTable();
+			if (queryHeader > 0)
+			{
+				otfCmapTable.IsValid = tableStart + queryHeader <= addressInstance.Length;
+			}
+			otfCmapTable.nextWindow = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+			otfCmapTable.variableCount = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+			otfCmapTable.timerSet = new OtfEncodingRecordTable[otfCmapTable.variableCount];
+			for (int i = 0; i < otfCmapTable.variableCount; i++)
+			{
+				otfCmapTable.timerSet[i] = OtfEncodingRecordTable.BuildComponent(addressInstance, 0);
+			}
+			for (int i = 0; i < (int)otfCmapTable.PrintSelection; i++)
+			{
+				if (otfCmapTable.EncodingRecords[i].ResolveGroup >= 0 && otfCmapTable.EncodingRecords[i].ResolveGroup < addressInstance.Length)
+				{
+					addressInstance.Seek(tableStart + otfCmapTable.EncodingRecords[i].ResolveGroup, SeekOrigin.Begin);
+					otfCmapTable.EncodingRecords[i].AllocateDirectory = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+					switch (otfCmapTable.EncodingRecords[i].AllocateDirectory)
+					{
+					case 0:
+					{
+						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						for (ushort code = 0; code < 256; code = (ushort)(code + 1))
+						{
+							otfCmapTable.EncodingRecords[i].EncodingMap[code] = ReadByte(addressInstance, ref otfCmapTable.isValid);
+						}
+						break;
+					}
+					case 2:
+					{
+						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ushort[] subHeaderKeys = new ushort[256];
+						int maxSubHeader = 0;
+						for (int key = 0; key < subHeaderKeys.Length; key++)
+						{
+							subHeaderKeys[key] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							maxSubHeader = Math.Max(maxSubHeader, subHeaderKeys[key] / 8);
+						}
+						ushort[] firstCodes = new ushort[maxSubHeader + 1];
+						ushort[] entryCounts = new ushort[maxSubHeader + 1];
+						short[] idDeltas = new short[maxSubHeader + 1];
+						ushort[] idRangeOffsets = new ushort[maxSubHeader + 1];
+						long[] rangeOffsetPositions = new long[maxSubHeader + 1];
+						for (int subHeader = 0; subHeader <= maxSubHeader; subHeader++)
+						{
+							firstCodes[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							entryCounts[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+							idDeltas[subHeader] = ReadInt16(addressInstance, ref otfCmapTable.isValid);
+							rangeOffsetPositions[subHeader] = addressInstance.Position;
+							idRangeOffsets[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						for (int subHeader = 0; subHeader <= maxSubHeader; subHeader++)
+						{
+							int firstCode = firstCodes[subHeader];
+							addressInstance.Seek(rangeOffsetPositions[subHeader] + idRangeOffsets[subHeader], SeekOrigin.Begin);
+							for (int entry = 0; entry < entryCounts[subHeader]; entry++)
+							{
+								int code = ((subHeader << 8) * 8) + firstCode + entry;
+								int glyph = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+								glyph = glyph + idDeltas[subHeader] % 65536;
+								otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)code] = glyph;
+							}
+						}
+						break;
+					}
+					case 4:
+					{
+						int subtableLength = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ushort segCount = (ushort)(ReadUInt16(addressInstance, ref otfCmapTable.isValid) / 2);
+						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ushort[] startCodes = new ushort[segCount];
+						ushort[] endCodes = new ushort[segCount];
+						int[] segmentDeltas = new int[segCount];
+						ushort[] rangeOffsets = new ushort[segCount];
+						for (int k = 0; k < segCount; k++)
+						{
+							endCodes[k] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						for (int l = 0; l < segCount; l++)
+						{
+							startCodes[l] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						for (int m = 0; m < segCount; m++)
+						{
+							segmentDeltas[m] = ReadInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						for (int n = 0; n < segCount; n++)
+						{
+							rangeOffsets[n] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						subtableLength -= segCount * 8 + 16;
+						if (subtableLength <= 0)
+						{
+							subtableLength = 0;
+						}
+						ushort[] glyphIds = new ushort[subtableLength / 2];
+						for (int index = 0; index < glyphIds.Length; index++)
+						{
+							glyphIds[index] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						for (int segment = 0; segment < segCount; segment++)
+						{
+							if (endCodes[segment] != 65535)
+							{
+								for (ushort code = startCodes[segment]; code <= endCodes[segment]; code++)
+								{
+									ushort glyph = 0;
+									if (rangeOffsets[segment] > 0)
+									{
+										int glyphIndex = ((rangeOffsets[segment] + ((segment + 1) * 2)) / 2 - (segCount + 1) + (code - startCodes[segment]) + segmentDeltas[segment]) % 65536;
+										if (glyphIndex >= 0 && glyphIndex < glyphIds.Length)
+										{
+											glyph = glyphIds[glyphIndex];
+										}
+									}
+									else
+									{
+										glyph = (ushort)((code + segmentDeltas[segment]) % 65536);
+									}
+									otfCmapTable.EncodingRecords[i].EncodingMap[code] = glyph;
+									if (code >= 61441 && code < 63744)
+									{
+										ushort key = (ushort)(code & 0xFF);
+										if (!otfCmapTable.EncodingRecords[i].EncodingMap.ContainsKey(key))
+										{
+											otfCmapTable.EncodingRecords[i].EncodingMap[key] = glyph;
+										}
+									}
+								}
+							}
+						}
+						break;
+					}
+					case 6:
+					{
+						ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						otfCmapTable.EncodingRecords[i].FormatToolbox = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ushort firstCode = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						ushort entryCount = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						for (ushort entry = 0; entry < entryCount; entry = (ushort)(entry + 1))
+						{
+							otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)(entry + firstCode)] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						}
+						break;
+					}
+					case 12:
+					{
+						_ = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
+						uint subtableLength = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+						if (subtableLength > 0)
+						{
+							_ = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+							uint groupCount = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+							for (int group = 0; group < (long)groupCount; group++)
+							{
+								uint startCode = ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+								int endCode = (int)ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+								int glyph = (int)ReadUInt32(addressInstance, ref otfCmapTable.isValid);
+								for (int code = (int)startCode; code <= endCode; code++)
+								{
+									otfCmapTable.EncodingRecords[i].EncodingMap[code] = glyph;
+									glyph++;
+								}
+							}
+						}
+						break;
+					}
+					}
+				}
+			}
+			return otfCmapTable;
+		}
+	}
+}

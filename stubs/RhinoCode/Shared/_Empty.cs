@@ -1,1 +1,0 @@
-// placeholder so the project compiles before the first stand-in type lands

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using MivaFen.Content;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Svg;
+using Xunit;
+
+namespace MivaFen.Tests
+{
+    public class SvgTests
+    {
+        static PdfFixedDocument Reload(PdfFixedDocument doc)
+        {
+            var ms = new MemoryStream();
+            doc.Save(ms);
+            ms.Position = 0;
+            return new PdfFixedDocument(ms);
+        }
+
+        static MemoryStream Svg(string body) => new MemoryStream(Encoding.UTF8.GetBytes(body));
+
+        [Fact]
+        public void SvgDrawingDrawsShapesAndText()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='200' height='100' viewBox='0 0 200 100'>"
+                + "<rect x='10' y='10' width='80' height='40' fill='#ff0000'/>"
+                + "<circle cx='150' cy='50' r='30' fill='blue' stroke='black' stroke-width='2'/>"
+                + "<text x='10' y='90' font-size='12'>SVG text</text></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 400, 200);
+
+            var page = Reload(doc).Pages[0];
+            Assert.Equal("SVG text", new PdfContentExtractor(page).ExtractText().Trim());
+            // The red rectangle and the blue circle, filled, and the circle stroked in black.
+            var paths = new PdfContentExtractor(page).ExtractVisualObjects(false).OfType<PdfPathVisualObject>().ToArray();
+            var fills = paths.Where(p => p.Brush != null).Select(p => (PdfRgbColor)p.Brush.Color).Select(c => $"{c.R} {c.G} {c.B}").ToArray();
+            Assert.Contains("255 0 0", fills);
+            Assert.Contains("0 0 255", fills);
+            Assert.Contains(paths, p => p.Pen != null && p.Pen.Width > 0);
+            Assert.Throws<ArgumentException>(() => new PdfSvgDrawing(Svg("<html/>")));
+        }
+
+        [Fact]
+        public void BatesNumbersCountUpOverThePagesAndCanBeRemoved()
+        {
+            var doc = new PdfFixedDocument();
+            for (int i = 0; i < 3; i++)
+                doc.Pages.Add();
+            PdfBatesNumber.WriteBatesNumber(doc, new PdfBatesNumberProvider { Prefix = "ABC", Suffix = "-X", StartNumber = 7, NumberOfDigits = 5 }, new PdfBatesNumberAppearance());
+
+            var loaded = Reload(doc);
+            Assert.Equal(new[] { "ABC00007-X", "ABC00008-X", "ABC00009-X" }, loaded.Pages.Select(p => PdfBatesNumber.ReadBatesNumber(p)));
+            Assert.Equal("ABC00008-X", new PdfContentExtractor(loaded.Pages[1]).ExtractText().Trim());
+
+            PdfBatesNumber.RemoveBatesNumber(loaded.Pages[1]);
+            var removed = Reload(loaded).Pages[1];
+            Assert.Equal("", PdfBatesNumber.ReadBatesNumber(removed));
+            Assert.Equal("", new PdfContentExtractor(removed).ExtractText().Trim());
+            Assert.Throws<ArgumentNullException>(() => PdfBatesNumber.WriteBatesNumber(doc, null, new PdfBatesNumberAppearance()));
+        }
+    }
+}

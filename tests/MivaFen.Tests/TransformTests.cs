@@ -1,0 +1,96 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using MivaFen.Content;
+using MivaFen.Core;
+using MivaFen.Graphics;
+using MivaFen.Graphics.Operators;
+using MivaFen.Transforms;
+using Xunit;
+
+namespace MivaFen.Tests
+{
+    public class TransformTests
+    {
+        static PdfFixedDocument Reload(PdfFixedDocument doc)
+        {
+            var ms = new MemoryStream();
+            doc.Save(ms);
+            ms.Position = 0;
+            return new PdfFixedDocument(ms);
+        }
+
+        // A saved page with an RGB red rectangle, a CMYK magenta rectangle and an RGB image, the transform
+        // applied after loading it; returns the fill colours ("/Space c1 c2 ...") and the image's colour space.
+        static (string[] fills, PdfColorSpace image) Transformed(PdfPageTransform transform)
+        {
+            var doc = new PdfFixedDocument();
+            var g = doc.Pages.Add().Graphics;
+            g.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 100, 100);
+            g.DrawRectangle(new PdfBrush(new PdfCmykColor(0, 1, 0, 0)), 120, 10, 100, 100);
+            g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 255, 0, 0))), 10, 200, 100, 100);
+            var loaded = Reload(doc);
+            new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(transform);
+            var page = Reload(loaded).Pages[0];
+            var fills = new System.Collections.Generic.List<string>();
+            string space = null;
+            foreach (var op in new PdfContentExtractor(page).ExtractContentStreamOperators())
+            {
+                if (op is PdfSetFillColorSpaceOperator cs)
+                    space = cs.ColorSpaceID.ToString();
+                else if (op is PdfSetFillColorOperator sc)
+                    fills.Add(space + " " + string.Join(" ", sc.ColorComponents.Select(c => Math.Round(c, 2))));
+            }
+            return (fills.ToArray(), new PdfContentExtractor(page).ExtractImages(false).Single().ColorSpace);
+        }
+
+        [Fact]
+        public void PageTransformsConvertColoursAndImages()
+        {
+            var gray = Transformed(new PdfConvertToGrayTransform());
+            Assert.Equal(new[] { "/DeviceGray 0.21", "/DeviceGray 0.23" }, gray.fills.Skip(gray.fills.Length - 2));
+            Assert.IsType<PdfGrayColorSpace>(gray.image);
+
+            var cmyk = Transformed(new PdfConvertToCmykTransform());
+            Assert.Equal(new[] { "/DeviceCMYK 0 1 1 0", "/DeviceCMYK 0 1 0 0" }, cmyk.fills.Skip(cmyk.fills.Length - 2));
+            Assert.IsType<PdfCmykColorSpace>(cmyk.image);
+
+            var rgb = Transformed(new PdfConvertToRgbTransform());
+            Assert.Equal("/DeviceRGB 1 0 0", rgb.fills[rgb.fills.Length - 2]);
+            Assert.StartsWith("/DeviceRGB ", rgb.fills.Last());
+            Assert.IsType<PdfRgbColorSpace>(rgb.image);
+
+            // The image transform changes the image alone.
+            var images = Transformed(new PdfConvertImagesToGrayTransform());
+            Assert.Equal(new[] { "/DeviceRGB 1 0 0", "/DeviceCMYK 0 1 0 0" }, images.fills.Skip(images.fills.Length - 2));
+            Assert.IsType<PdfGrayColorSpace>(images.image);
+        }
+
+        [Fact]
+        public void ResourceOptimizerSharesEqualImagesAndFontsOnly()
+        {
+            var doc = new PdfFixedDocument();
+            foreach (var green in new byte[] { 0, 0, 255 })
+            {
+                var g = doc.Pages.Add().Graphics;
+                g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 255, green, 0))), 10, 200, 100, 100);
+                g.DrawString("text", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(), 10, 10);
+            }
+            var loaded = Reload(doc);
+            var optimizer = new PdfResourceOptimizer(loaded);
+            optimizer.MergeImages();
+            optimizer.MergeFonts();
+            var ms = new MemoryStream();
+            loaded.Save(ms, false);
+            var saved = ms.ToArray();
+            string text = new string(saved.Select(b => (char)b).ToArray());
+            // Three image objects become two (the two red ones are one), three font objects one.
+            Assert.Equal(2, Regex.Matches(text, @"/Subtype\s*/Image").Count);
+            Assert.Single(Regex.Matches(text, @"/BaseFont\s*/Helvetica"));
+            ms.Position = 0;
+            Assert.Equal(new[] { "text", "text", "text" }, TestFiles.PageTexts(ms));
+            Assert.Throws<ArgumentNullException>(() => new PdfResourceOptimizer(null));
+        }
+    }
+}
