@@ -1,4 +1,7 @@
 using System.IO;
+using System.IO.Compression;
+using System.Text;
+using System.Text.RegularExpressions;
 using System.Linq;
 using MivaFen;
 using MivaFen.Content;
@@ -14,6 +17,26 @@ namespace MivaFen.Tests
         static PdfFlowHeadingContent Heading(string text, int level)
         {
             return new PdfFlowHeadingContent(new PdfFormattedContent(text)) { Level = level };
+        }
+
+        // Every /FlateDecode stream in the file is a whole zlib stream, empty ones included: header,
+        // at least one final deflate block (2 bytes at least) and the Adler-32, so 8 bytes or more.
+        internal static void AssertFlateStreamsInflate(byte[] pdf)
+        {
+            string text = Encoding.Latin1.GetString(pdf);
+            int count = 0;
+            foreach (Match m in Regex.Matches(text, @"/FlateDecode[^>]*/Length (\d+) *>>\s*stream\r?\n"))
+            {
+                byte[] data = new byte[int.Parse(m.Groups[1].Value)];
+                System.Array.Copy(pdf, m.Index + m.Length, data, 0, data.Length);
+                Assert.True(data.Length >= 8, "truncated zlib stream at " + m.Index);
+                using (ZLibStream z = new ZLibStream(new MemoryStream(data), CompressionMode.Decompress))
+                {
+                    z.CopyTo(Stream.Null);
+                }
+                count++;
+            }
+            Assert.True(count > 0);
         }
 
         [Fact]
@@ -35,6 +58,7 @@ namespace MivaFen.Tests
 
             MemoryStream ms = new MemoryStream();
             doc.Save(ms);
+            AssertFlateStreamsInflate(ms.ToArray());
             PdfFixedDocument saved = new PdfFixedDocument(new MemoryStream(ms.ToArray()));
 
             Assert.True(saved.Pages.Count >= 4, "pages: " + saved.Pages.Count);

@@ -10,7 +10,7 @@ namespace MivaFen.Tests
     public class FormsTests
     {
         // A page with one field of each kind, the values filled in.
-        static PdfFixedDocument CreateForm()
+        static PdfFixedDocument CreateForm(bool fill = true)
         {
             PdfFixedDocument doc = new PdfFixedDocument();
             PdfPage page = doc.Pages.Add();
@@ -18,27 +18,28 @@ namespace MivaFen.Tests
             PdfTextBoxField name = new PdfTextBoxField("name");
             name.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 200, 20);
             page.Fields.Add(name);
-            name.Text = "Ada Lovelace";
+            if (fill) name.Text = "Ada Lovelace";
 
             PdfCheckBoxField agree = new PdfCheckBoxField("agree");
             agree.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 80, 15, 15);
             page.Fields.Add(agree);
-            agree.Checked = true;
+            ((PdfCheckWidget)agree.Widgets[0]).CheckStyle = PdfCheckStyle.Check;
+            if (fill) agree.Checked = true;
 
             PdfRadioButtonField size = new PdfRadioButtonField("size");
             foreach (string v in new[] { "S", "M", "L" })
             {
-                size.Widgets.Add(new PdfRadioButtonWidget { ExportValue = v, VisualRectangle = new PdfVisualRectangle(50 + size.Widgets.Count * 30, 110, 15, 15) });
+                size.Widgets.Add(new PdfRadioButtonWidget { ExportValue = v, CheckStyle = PdfCheckStyle.Circle, VisualRectangle = new PdfVisualRectangle(50 + size.Widgets.Count * 30, 110, 15, 15) });
             }
             page.Fields.Add(size);
-            size.SelectedIndex = 1;
+            if (fill) size.SelectedIndex = 1;
 
             PdfComboBoxField country = new PdfComboBoxField("country");
             country.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 140, 150, 20);
             country.Items.Add(new PdfListItem("France", "FR"));
             country.Items.Add(new PdfListItem("Japan", "JP"));
             page.Fields.Add(country);
-            country.SelectedIndex = 1;
+            if (fill) country.SelectedIndex = 1;
 
             PdfListBoxField colours = new PdfListBoxField("colours");
             colours.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 170, 150, 60);
@@ -46,7 +47,7 @@ namespace MivaFen.Tests
             colours.Items.Add(new PdfListItem("Green", "green"));
             colours.Items.Add(new PdfListItem("Blue", "blue"));
             page.Fields.Add(colours);
-            colours.SelectedIndex = 2;
+            if (fill) colours.SelectedIndex = 2;
 
             PdfPushButtonField submit = new PdfPushButtonField("submit");
             submit.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 240, 80, 25);
@@ -81,7 +82,38 @@ namespace MivaFen.Tests
             byte[] pdf = Save(CreateForm());
             PdfFixedDocument loaded = Load(pdf);
             Assert.Equal(6, loaded.Form.Fields.Count);
+            // Appearances follow the rectangle a widget is given after it was made.
+            Assert.Equal(15, ((PdfCheckWidget)loaded.Form.Fields["agree"].Widgets[0]).CheckedStateNormalAppearance.Width);
             AssertValues(loaded);
+        }
+    
+        [Theory]
+        [InlineData(PdfFormDataFormat.FDF)]
+        [InlineData(PdfFormDataFormat.XFDF)]
+        public void ExportedDataFillsAnEmptyForm(PdfFormDataFormat format)
+        {
+            MemoryStream data = new MemoryStream();
+            CreateForm().Form.ExportData(data, format, "form.pdf");
+
+            PdfFixedDocument empty = CreateForm(fill: false);
+            Assert.Equal("", ((PdfTextBoxField)empty.Form.Fields["name"]).Text ?? "");
+            data.Position = 0;
+            empty.Form.ImportData(data, format);
+            AssertValues(Load(Save(empty)));
+        }
+
+        [Fact]
+        public void FlattenedFieldsBecomePageContent()
+        {
+            PdfFixedDocument doc = CreateForm();
+            doc.Form.FlattenFields();
+            PdfFixedDocument loaded = Load(Save(doc));
+
+            Assert.Empty(loaded.Form.Fields);
+            Assert.Empty(loaded.Pages[0].Annotations);
+            string text = new MivaFen.Content.PdfContentExtractor(loaded.Pages[0]).ExtractText();
+            Assert.Contains("Ada Lovelace", text);
+            Assert.Contains("Japan", text);
         }
     }
 }

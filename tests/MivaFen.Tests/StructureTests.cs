@@ -12,7 +12,8 @@ namespace MivaFen.Tests
 {
     public class StructureTests
     {
-        static PdfFixedDocument Reload(PdfFixedDocument doc)
+        // The document saved and loaded again.
+        internal static PdfFixedDocument Reload(PdfFixedDocument doc)
         {
             var ms = new MemoryStream();
             doc.Save(ms);

@@ -11,14 +11,6 @@ namespace MivaFen.Tests
 {
     public class SvgTests
     {
-        static PdfFixedDocument Reload(PdfFixedDocument doc)
-        {
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            return new PdfFixedDocument(ms);
-        }
-
         static MemoryStream Svg(string body) => new MemoryStream(Encoding.UTF8.GetBytes(body));
 
         [Fact]
@@ -31,7 +23,7 @@ namespace MivaFen.Tests
             var doc = new PdfFixedDocument();
             doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 400, 200);
 
-            var page = Reload(doc).Pages[0];
+            var page = StructureTests.Reload(doc).Pages[0];
             Assert.Equal("SVG text", new PdfContentExtractor(page).ExtractText().Trim());
             // The red rectangle and the blue circle, filled, and the circle stroked in black.
             var paths = new PdfContentExtractor(page).ExtractVisualObjects(false).OfType<PdfPathVisualObject>().ToArray();
@@ -50,12 +42,12 @@ namespace MivaFen.Tests
                 doc.Pages.Add();
             PdfBatesNumber.WriteBatesNumber(doc, new PdfBatesNumberProvider { Prefix = "ABC", Suffix = "-X", StartNumber = 7, NumberOfDigits = 5 }, new PdfBatesNumberAppearance());
 
-            var loaded = Reload(doc);
+            var loaded = StructureTests.Reload(doc);
             Assert.Equal(new[] { "ABC00007-X", "ABC00008-X", "ABC00009-X" }, loaded.Pages.Select(p => PdfBatesNumber.ReadBatesNumber(p)));
             Assert.Equal("ABC00008-X", new PdfContentExtractor(loaded.Pages[1]).ExtractText().Trim());
 
             PdfBatesNumber.RemoveBatesNumber(loaded.Pages[1]);
-            var removed = Reload(loaded).Pages[1];
+            var removed = StructureTests.Reload(loaded).Pages[1];
             Assert.Equal("", PdfBatesNumber.ReadBatesNumber(removed));
             Assert.Equal("", new PdfContentExtractor(removed).ExtractText().Trim());
             Assert.Throws<ArgumentNullException>(() => PdfBatesNumber.WriteBatesNumber(doc, null, new PdfBatesNumberAppearance()));

@@ -13,14 +13,6 @@ namespace MivaFen.Tests
 {
     public class TransformTests
     {
-        static PdfFixedDocument Reload(PdfFixedDocument doc)
-        {
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            return new PdfFixedDocument(ms);
-        }
-
         // A saved page with an RGB red rectangle, a CMYK magenta rectangle and an RGB image, the transform
         // applied after loading it; returns the fill colours ("/Space c1 c2 ...") and the image's colour space.
         static (string[] fills, PdfColorSpace image) Transformed(PdfPageTransform transform)
@@ -30,9 +22,9 @@ namespace MivaFen.Tests
             g.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 100, 100);
             g.DrawRectangle(new PdfBrush(new PdfCmykColor(0, 1, 0, 0)), 120, 10, 100, 100);
             g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 255, 0, 0))), 10, 200, 100, 100);
-            var loaded = Reload(doc);
+            var loaded = StructureTests.Reload(doc);
             new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(transform);
-            var page = Reload(loaded).Pages[0];
+            var page = StructureTests.Reload(loaded).Pages[0];
             var fills = new System.Collections.Generic.List<string>();
             string space = null;
             foreach (var op in new PdfContentExtractor(page).ExtractContentStreamOperators())
@@ -68,26 +60,29 @@ namespace MivaFen.Tests
         }
 
         [Fact]
-        public void ResourceOptimizerSharesEqualImagesAndFontsOnly()
+        public void ResourceOptimizerSharesOnlyEqualImagesFontsAndGraphicsStates()
         {
             var doc = new PdfFixedDocument();
             foreach (var green in new byte[] { 0, 0, 255 })
             {
                 var g = doc.Pages.Add().Graphics;
+                g.SetExtendedGraphicState(new PdfExtendedGraphicState { FillAlpha = 0.5 });
                 g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 255, green, 0))), 10, 200, 100, 100);
                 g.DrawString("text", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(), 10, 10);
             }
-            var loaded = Reload(doc);
+            var loaded = StructureTests.Reload(doc);
             var optimizer = new PdfResourceOptimizer(loaded);
             optimizer.MergeImages();
             optimizer.MergeFonts();
+            optimizer.MergeGraphicsStates();
             var ms = new MemoryStream();
             loaded.Save(ms, false);
             var saved = ms.ToArray();
             string text = new string(saved.Select(b => (char)b).ToArray());
-            // Three image objects become two (the two red ones are one), three font objects one.
+            // Three image objects become two (the two red ones are one), three font and graphics state objects one.
             Assert.Equal(2, Regex.Matches(text, @"/Subtype\s*/Image").Count);
             Assert.Single(Regex.Matches(text, @"/BaseFont\s*/Helvetica"));
+            Assert.Single(Regex.Matches(text, @"/ca\s*0\.5"));
             ms.Position = 0;
             Assert.Equal(new[] { "text", "text", "text" }, TestFiles.PageTexts(ms));
             Assert.Throws<ArgumentNullException>(() => new PdfResourceOptimizer(null));

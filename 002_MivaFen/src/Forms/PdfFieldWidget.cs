@@ -44,6 +44,12 @@ namespace MivaFen.Forms {
             BuildActivator();
         }
 
+        internal override PdfStandardRectangle ToggleMemory {
+            get { return base.ToggleMemory; }
+            // A new rectangle changes the appearance size, so the appearance is rebuilt.
+            set { base.ToggleMemory = value; LoadDisk(); }
+        }
+
         /// <summary>
         /// Gets the field this widget belongs to.
         /// </summary>

@@ -35,7 +35,8 @@ namespace MivaFen.Imaging {
 		/// <param name="context">Decode context.</param>
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public static PdfVisualImage Decode(PdfCosStream imageObject, bool decodeMask, bool isMask, PdfImageDecoderContext context) {
-			bool decodeForSpeed = context != null && context.DecodeForSpeed;
+			// The renderers' next-gen engine takes the same pixel layouts as decoding for speed.
+			bool decodeForSpeed = context != null && (context.DecodeForSpeed || context.DecodeForNextGenEngine);
 			bool decodeForSpeedAndBgraFormat = decodeForSpeed && context != null && context.DecodeToBgra;
 			bool decodeForSpeedAndAligned = decodeForSpeed && context != null && context.AlignStrideTo4Bytes;
 
@@ -264,7 +265,7 @@ namespace MivaFen.Imaging {
 			}
 
 			if (decodeForSpeed && !isMask) {
-				visualImage = ConvertForSpeed(visualImage, decodeForSpeedAndBgraFormat, decodeForSpeedAndAligned);
+				visualImage = ConvertForSpeed(visualImage, decodeForSpeedAndBgraFormat, decodeForSpeedAndAligned, context.Force32BitImages);
 			}
 			return visualImage;
 
@@ -407,7 +408,7 @@ namespace MivaFen.Imaging {
 			return configEncode == 8 && (colorSpaceToken == "/DeviceRGB" || colorSpaceToken == "/DeviceCMYK") && isDctFilter && noDecodeArray;
 		}
 
-		static PdfVisualImage ConvertForSpeed(PdfVisualImage image, bool bgra, bool alignStride) {
+		static PdfVisualImage ConvertForSpeed(PdfVisualImage image, bool bgra, bool alignStride, bool force32bit) {
 			int[] chromaKeyMask = image.ChromaKeyMask;
 			bool hasMask = image.Mask != null || chromaKeyMask != null;
 			byte[] palette = null;
@@ -428,7 +429,7 @@ namespace MivaFen.Imaging {
 								image = ConvertRgb4ToRgb8(image, bgra, alignStride);
 								break;
 							case 8:
-								if (hasMask && !skipAlpha) {
+								if ((hasMask || force32bit) && !skipAlpha) {
 									image = ConvertRgb8ToRgba(image, bgra);
 								}
 								else if (alignStride)
@@ -447,7 +448,7 @@ namespace MivaFen.Imaging {
 					}
 				case PdfColorSpaceType.Cmyk: {
 						if (image.BitsPerComponent == 8)
-							image = ConvertCmyk8ToRgb8(image, hasMask, bgra, alignStride);
+							image = ConvertCmyk8ToRgb8(image, hasMask || force32bit, bgra, alignStride);
 						else
 							image = null;
 						break;

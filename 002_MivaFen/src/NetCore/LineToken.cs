@@ -77,6 +77,12 @@ namespace MivaFen.NetCore
             if (flush == FormContext.wrapperToken && !this.finished)
             {
                 this.deflater.Dispose();
+                if (this.pending.Length == (this.header ? 2 : 0))
+                {
+                    // DeflateStream writes nothing for empty input; a deflate stream needs one final block.
+                    this.pending.WriteByte(0x03);
+                    this.pending.WriteByte(0x00);
+                }
                 if (this.header)
                 {
                     this.pending.WriteByte((byte)(this.checksum >> 24));

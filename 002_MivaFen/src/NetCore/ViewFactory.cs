@@ -7,8 +7,9 @@ using MivaFen.Core.Cos;
 namespace MivaFen.NetCore
 {
 	/// <summary>
-	/// Merges ExtGState graphics-state dictionaries that are logically equal, across pages and
-	/// nested form XObjects, into the first instance seen.
+	/// Merges the resources of one kind (ExtGState graphics-state dictionaries, ColorSpace colour
+	/// spaces) that are logically equal, across pages and nested form XObjects, into the first
+	/// instance seen.
 	/// </summary>
 	internal class ViewFactory
 	{
@@ -16,7 +17,7 @@ namespace MivaFen.NetCore
 		{
 		}
 
-		internal static void ConnectDatabase(PdfFixedDocument versionID)
+		internal static void ConnectDatabase(PdfFixedDocument versionID, PdfCosName resourceKind)
 		{
 			var lastData = new Dictionary<string, PdfCosObject>();
 			var colorInitialized = new HashSet<PdfCosDictionaryContainer>();
@@ -26,21 +27,21 @@ namespace MivaFen.NetCore
 				var page = versionID.Pages[index].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
 				if (page != null)
 				{
-					UnregisterClient(page, lastData, colorInitialized);
+					UnregisterClient(page, resourceKind, lastData, colorInitialized);
 				}
 			}
 		}
 
-		private static void UnregisterClient(PdfCosDictionary versionID, Dictionary<string, PdfCosObject> lastData, HashSet<PdfCosDictionaryContainer> colorInitialized)
+		private static void UnregisterClient(PdfCosDictionary versionID, PdfCosName resourceKind, Dictionary<string, PdfCosObject> lastData, HashSet<PdfCosDictionaryContainer> colorInitialized)
 		{
-			var versionPalette = versionID[PdfNames.ExtGState] as PdfCosDictionary;
+			var versionPalette = versionID[resourceKind] as PdfCosDictionary;
 			if (versionPalette != null)
 			{
 				foreach (var effectVariant in versionPalette.Keys)
 				{
 					var viewScope = versionPalette[effectVariant];
 					bool versionActive = false;
-					// Each new state is compared against every unique state kept so far. The first
+					// Each new resource is compared against every unique one kept so far. The first
 					// match replaces the entry in the resource dictionary.
 					foreach (var versionVariant in lastData)
 					{
@@ -54,10 +55,9 @@ namespace MivaFen.NetCore
 
 					if (!versionActive)
 					{
-						// No earlier state matched, so this one becomes the shared copy.
-						// Count-based keys (Gs0, Gs1 and so on) stay unique because nothing is
-						// removed.
-						lastData["Gs" + lastData.Count.ToString()] = viewScope;
+						// No earlier resource matched, so this one becomes the shared copy.
+						// Count-based keys stay unique because nothing is removed.
+						lastData[lastData.Count.ToString()] = viewScope;
 					}
 				}
 			}
@@ -80,7 +80,7 @@ namespace MivaFen.NetCore
 								bool res = colorInitialized.Add(versionGallery);
 								if (resources != null)
 								{
-									UnregisterClient(resources, lastData, colorInitialized);
+									UnregisterClient(resources, resourceKind, lastData, colorInitialized);
 								}
 							}
 						}

@@ -478,5 +478,27 @@ namespace MivaFen.Core.Cos
 				}
 			}
 		}
+
+		/// <summary>
+		/// Matches when both dictionaries have the same number of keys and every key of the other
+		/// maps here to a matching value. Key order does not matter.
+		/// </summary>
+		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
+		{
+			PdfCosDictionary dictToMatch = objectToMatch as PdfCosDictionary;
+			if (dictToMatch == null || dictToMatch.items.Count != items.Count)
+			{
+				return false;
+			}
+			foreach (KeyValuePair<PdfCosName, PdfCosObject> pair in dictToMatch.items)
+			{
+				PdfCosObject matchElement = this[pair.Key];
+				if (matchElement == null || !pair.Value.IsLogicalMatch(matchElement))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
 	}
 }

@@ -266,6 +266,11 @@ namespace MivaFen.Core.Cos
 
 			saveContext.ViewAddin.Write(wrapperCount, 0, wrapperCount.Length);
 		}
+
+		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
+		{
+			return objectToMatch is PdfCosDictionaryContainer && base.IsLogicalMatch(objectToMatch);
+		}
 		#endregion
 	}
 }

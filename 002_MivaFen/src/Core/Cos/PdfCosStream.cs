@@ -196,5 +196,17 @@ namespace MivaFen.Core.Cos
 			}
 			viewTree.ViewAddin.Write(wrapperCount, 0, lineMap);
 		}
+
+		protected internal override bool IsLogicalMatch(PdfCosObject objectToMatch)
+		{
+			PdfCosStream other = objectToMatch as PdfCosStream;
+			// Streams of different lengths never match; content bytes are not compared here,
+			// only length before deferring to the dictionary check.
+			if (other == null || other.InternalStream == null || InternalStream == null || other.InternalStream.Length != InternalStream.Length)
+			{
+				return false;
+			}
+			return base.IsLogicalMatch(objectToMatch);
+		}
 	}
 }

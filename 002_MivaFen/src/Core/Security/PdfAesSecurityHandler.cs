@@ -248,7 +248,7 @@ namespace MivaFen.Core.Security
         private void SetPermsFieldValue(byte[] hashEncryptionKey)
         {
             byte[] permsBlock = new byte[16];
-            long number = (long)EnableNetwork;
+            long number = (int)EnableNetwork;
             int i;
             for (i = 0; i < 8; i++)
             {

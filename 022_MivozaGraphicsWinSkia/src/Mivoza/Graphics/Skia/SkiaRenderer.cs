@@ -28,10 +28,12 @@ namespace Mivoza.Graphics.Skia
 		public SkiaRenderer()
 		{
 			capabilities = new Dictionary<string, string>();
-			capabilities["chartModelTrigger"] = "pictureContainerFilterKey";
-			capabilities["fileBase"] = "cancelStyle";
-			capabilities["createChargingPoint"] = "cancelStyle";
-			capabilities["blogProxyDeserializeFloatVectorNameFilter"] = "cancelStyle";
+			// The page parser reads these option names (DeviceInvoker): the next-gen engine path
+			// and images decoded to 32-bit BGRA, the only layout RenderImage takes.
+			capabilities["Quadrifoglio"] = "pictureContainerFilterKey";
+			capabilities["DecodeToBgra"] = "cancelStyle";
+			capabilities["Force32BitImages"] = "cancelStyle";
+			capabilities["AlignStrideTo4Bytes"] = "cancelStyle";
 			this.clipAntialias = false;
 			canvasStack = new Stack<SKCanvas>();
 			skSurfaceStack = new Stack<SKSurface>();
