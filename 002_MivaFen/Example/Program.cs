@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using MivaFen;
 using MivaFen.Graphics;
+using MivaFen.Rendering;
+using Mivoza.Graphics.Skia;
 
 var file = args.Length > 0 ? args[0] : "hello.pdf";
 var doc = new PdfFixedDocument();
@@ -14,3 +16,10 @@ page.Graphics.DrawRectangle(new PdfPen(new PdfRgbColor(0, 0, 255), 2), new PdfBr
 using (var stream = File.Create(file))
     doc.Save(stream);
 Console.WriteLine("Saved " + Path.GetFullPath(file));
+
+// Render page 1 to a PNG at 96 DPI with the Skia backend.
+var png = Path.ChangeExtension(file, ".png");
+var renderer = new PdfPageRenderer(doc.Pages[0]) { GraphicRenderer = new SkiaRenderer() };
+using (var stream = File.Create(png))
+    renderer.ConvertPageToImage(96, stream, PdfPageImageFormat.Png);
+Console.WriteLine("Rendered page 1 to " + Path.GetFullPath(png));

@@ -34,7 +34,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 switch (path.Operators[operatorIndex])
                 {
-                    case GraphicPathOperator.MoveTo:
+                    case ExtensibleGraphicPath.MOVE_TO:
                         currentX = (float)path.Points[pointIndex++];
                         currentY = (float)path.Points[pointIndex++];
                         // StartFigure keeps each subpath separate, so a MoveTo does not draw a
@@ -42,7 +42,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         result.StartFigure();
                         break;
 
-                    case GraphicPathOperator.LineTo:
+                    case ExtensibleGraphicPath.LINE_TO:
                         x1 = (float)path.Points[pointIndex++];
                         y1 = (float)path.Points[pointIndex++];
                         result.AddLine(currentX, currentY, x1, y1);
@@ -50,7 +50,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         currentY = y1;
                         break;
 
-                    case GraphicPathOperator.CurveOne:
+                    case ExtensibleGraphicPath.C_CURVE_TO:
                         x1 = (float)path.Points[pointIndex++];
                         y1 = (float)path.Points[pointIndex++];
                         x2 = (float)path.Points[pointIndex++];
@@ -65,7 +65,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     // The first control point is taken as the current point, so only two pairs are
                     // read. For example, from (0,0) with (5,5),(10,0) the cubic becomes
                     // (0,0),(0,0),(5,5),(10,0).
-                    case GraphicPathOperator.CurveTwo:
+                    case ExtensibleGraphicPath.V_CURVE_TO:
                         x2 = (float)path.Points[pointIndex++];
                         y2 = (float)path.Points[pointIndex++];
                         x3 = (float)path.Points[pointIndex++];
@@ -77,7 +77,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
                     // The second control point is taken as the end point, so only two pairs are
                     // read and (x3,y3) appears twice in the cubic.
-                    case GraphicPathOperator.CurveThree:
+                    case ExtensibleGraphicPath.Y_CURVE_TO:
                         x1 = (float)path.Points[pointIndex++];
                         y1 = (float)path.Points[pointIndex++];
                         x3 = (float)path.Points[pointIndex++];
@@ -88,7 +88,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         break;
 
                     // Closing reads no points and leaves the current point unchanged.
-                    case GraphicPathOperator.ClosePath:
+                    case ExtensibleGraphicPath.CLOSE_PATH:
                         result.CloseFigure();
                         break;
                 }

@@ -1,3 +1,4 @@
+using Pdf = MivaFen;
 using MivaFen;
 using MivaFen.Core;
 using MivaFen.Core.Cos;

@@ -1,3 +1,4 @@
+using Pdf = MivaFen;
 using System;
 
 namespace Mivoza.Graphics.Wpf.Aurora

@@ -106,14 +106,14 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.Dictionary:
+                    case SelectionSerializer.lineAvailable:
                         detValue = "(End node)";
 
                         value = string.Empty;
 
                         break;
 
-                    case SelectionSerializer.Priority:
+                    case SelectionSerializer.activeManager:
                         // The cast assumes every Priority item is a ProjectProvider; any other
                         // type gives null and then throws below.
                         ProjectProvider modelTree = detachStore as ProjectProvider;
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.OfmDictionary:
+                    case SelectionSerializer.lockMap:
                         OutlineFactory syntax = detachStore as OutlineFactory;
 
                         string arrayCount = syntax.Count == 1 ? "item" : "items";
@@ -155,7 +155,7 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.OfmStream:
+                    case SelectionSerializer.rootUri:
                         GroupScope index = detachStore as GroupScope;
 
                         string value1 = index.Count == 1 ? "item" : "items";
@@ -217,7 +217,7 @@ namespace MivaFen.Inspector
             {
                 switch (item.CopyLine)
                 {
-                    case SelectionSerializer.OfmDictionary:
+                    case SelectionSerializer.lockMap:
                         OutlineFactory array = item as OutlineFactory;
 
                         for (int i = 0; i < array.Count; i++)
@@ -227,7 +227,7 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.OfmStream:
+                    case SelectionSerializer.rootUri:
                         GroupScope stream = item as GroupScope;
 
                         for (int i = 0; i < stream.Count; i++)

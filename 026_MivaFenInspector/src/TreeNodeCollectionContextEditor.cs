@@ -44,6 +44,23 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
+        /// The legacy path: compares the public-key token, then has the runtime's strong-name export
+        /// (OrderPartition) verify the assembly file.
+        /// </summary>
+        private static void RemoveGroup(string publicKeyToken)
+        {
+            AssemblyName name = Assembly.GetExecutingAssembly().GetName();
+            byte[] expected = Convert.FromBase64String(publicKeyToken);
+            byte[] actual = name.GetPublicKeyToken();
+            bool wasVerified = false;
+            if (actual == null || actual.Length < expected.Length || !OrderPartition(Assembly.GetExecutingAssembly().Location, true, ref wasVerified))
+                throw new Exception("Strong name validation for the assembly '" + name.Name + "'  failed. Assembly not strong-named or is tampered. ");
+            for (int i = 0; i < expected.Length; i++)
+                if (expected[i] != actual[i])
+                    throw new Exception("Public Key mistmatch");
+        }
+
+        /// <summary>
         /// Reaches the strong-name service through the CLR hosting interfaces. The GUIDs must match
         /// those interfaces, or interface creation fails.
         /// </summary>

@@ -47,9 +47,11 @@ namespace MivaFen.Render.Uwp
         internal NodeEditor PublishReference { get { return valuesEnabled; } set { valuesEnabled = value; } }
         internal bool CloneProcess { get { return parentCancel; } set { parentCancel = value; } }
         internal bool Deploy { get { return parentAddress; } set { parentAddress = value; } }
-        internal Pane SortWindow { get { return filterAvailable; } set { filterAvailable = value; } }
+        // valuesList is the CID -> Unicode map DisablePane reads (the other copies assign it the
+        // Adobe-*-UCS2 maps, as IconService does SortWindow); the encoding CMap is the other field.
+        internal Pane SortWindow { get { return valuesList; } set { valuesList = value; } }
         internal Pane ReplaceStub { get { return parentSession; } set { parentSession = value; } }
-        internal Pane ClearPlugin { get { return valuesList; } set { valuesList = value; } }
+        internal Pane ClearPlugin { get { return filterAvailable; } set { filterAvailable = value; } }
 
         internal ushort[] InsertCommand { get { return childNames; } set { childNames = value; } }
         internal ushort[] EnableForm { get { return logID; } set { logID = value; } }

@@ -1020,7 +1020,6 @@ internal class DeviceInvoker
             glyphMatrix = new PdfMatrix(state.NavigateNode);
             glyphMatrix.TX = state.QuoteMenuItem[i].X;
             glyphMatrix.TY = state.QuoteMenuItem[i].Y;
-            System.Console.Error.WriteLine("DBG glyph " + state.QuoteMenuItem[i].GlyphIndex + " at " + glyphMatrix + " paths " + (state.QuoteMenuItem[i].VectorGlyph == null ? -1 : state.QuoteMenuItem[i].VectorGlyph.Paths.Count) + " " + (state.QuoteMenuItem[i].VectorGlyph != null && state.QuoteMenuItem[i].VectorGlyph.Paths.Count > 0 ? string.Join(",", System.Linq.Enumerable.Take(state.QuoteMenuItem[i].VectorGlyph.Paths[0].Points, 8)) : "") + " font " + state.ResolveTemplate.PublishReference.Allocate.GetType().Name);//DBG
             if(state.QuoteMenuItem[i].VectorGlyph != (GlyphDefinition)null)
             {
                 for(int j = 0; j < state.QuoteMenuItem[i].VectorGlyph.Paths.Count; j++)

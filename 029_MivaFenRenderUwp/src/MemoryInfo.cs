@@ -33,7 +33,6 @@ namespace MivaFen.Render.Uwp
 			OtfTable head = font.GetFontTable(0x68656164); // head
 			OtfTable loca = font.GetFontTable(0x6C6F6361); // loca
 			OtfTable glyf = font.GetFontTable(0x676C7966); // glyf
-			System.Console.Error.WriteLine("DBG CleanOptions " + glyphIndex + " head " + (head != null) + " loca " + (loca != null) + " glyf " + (glyf != null) + " em " + fileStack.ReplaceDockingPane);//DBG
 			if (glyphIndex < 0 || head == null || loca == null || glyf == null)
 			{
 				return glyph;
@@ -51,7 +50,6 @@ namespace MivaFen.Render.Uwp
 					? (uint)((locaData[4 * i] << 24) | (locaData[4 * i + 1] << 16) | (locaData[4 * i + 2] << 8) | locaData[4 * i + 3])
 					: (uint)(((locaData[2 * i] << 8) | locaData[2 * i + 1]) * 2);
 			}
-			System.Console.Error.WriteLine("DBG loca " + locaData.Length + " long " + longOffsets + " head " + headData.Length + " glyf " + glyf.TableData.Length + " offs " + string.Join(",", System.Linq.Enumerable.Take(glyphOffsets, 12)));//DBG
 			if (glyphIndex >= glyphOffsets.Length - 1 || glyphOffsets[glyphIndex + 1] <= glyphOffsets[glyphIndex] + 10)
 			{
 				return glyph;
@@ -93,7 +91,6 @@ namespace MivaFen.Render.Uwp
 			}
 			stream.Seek(glyphOffsets[glyphIndex], SeekOrigin.Begin);
 			short contourCount = PdfNumberReader.ReadShort(stream, this.buffer);
-			System.Console.Error.WriteLine("DBG contours " + contourCount);//DBG
 			// Only simple glyphs with 1 to 128 contours are read. Zero, negative (composite) and
 			// larger counts return without drawing.
 			if (contourCount <= 0 || contourCount > 128)
@@ -227,15 +224,13 @@ namespace MivaFen.Render.Uwp
 			}
 			try
 			{
-				bool dbgOk = this.BuildGlyphPath(endPoints, points, flags, path); System.Console.Error.WriteLine("DBG build " + dbgOk + " pts " + pointCount);//DBG
-				if (dbgOk)
+				if (this.BuildGlyphPath(endPoints, points, flags, path))
 				{
 					glyph.Paths.Add(path.Deploy());
 				}
 			}
-			catch (Exception dbgEx)
+			catch (Exception)
 			{
-				System.Console.Error.WriteLine("DBG ex " + dbgEx);//DBG
 			}
 		}
 

@@ -13,7 +13,7 @@ using System.Xml.Linq;
 
 namespace ActiproSoftware.SyntaxEditor
 {
-    public enum OutliningMode { None, Manual, Automatic }
+    public enum OutliningMode { None, Automatic }
 
     public enum OutliningNodeAction { None, Start, StartNode, EndNode }
 
@@ -83,9 +83,9 @@ namespace ActiproSoftware.SyntaxEditor
     {
         internal readonly List<(string Key, Regex Pattern, Color Color)> Patterns = new List<(string, Regex, Color)>();
 
-        public SyntaxLanguage() { }
+        internal SyntaxLanguage() { }
 
-        public SyntaxLanguage(string key, bool secure) { Key = key; }
+        internal SyntaxLanguage(string key, bool secure) { Key = key; }
 
         internal string Key { get; set; }
 
@@ -145,7 +145,7 @@ namespace ActiproSoftware.SyntaxEditor
         string text = "";
         TokenCollection tokens;
 
-        public string Text
+        internal string Text
         {
             get { return text; }
             set { text = value ?? ""; tokens = null; Modified = true; Changed?.Invoke(this, EventArgs.Empty); }
@@ -200,10 +200,7 @@ namespace ActiproSoftware.SyntaxEditor
 
     public class EditorViewMouseEventArgs : MouseEventArgs
     {
-        public EditorViewMouseEventArgs(MouseEventArgs e, int offset) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { Offset = offset; }
-
-        /// <summary>The text offset under the mouse.</summary>
-        public int Offset { get; }
+        internal EditorViewMouseEventArgs(MouseEventArgs e) : base(e.Button, e.Clicks, e.X, e.Y, e.Delta) { }
     }
 
     public delegate void EditorViewMouseEventHandler(object sender, EditorViewMouseEventArgs e);
@@ -293,7 +290,7 @@ namespace ActiproSoftware.SyntaxEditor
         protected override void OnMouseHover(EventArgs e)
         {
             var point = PointToClient(MousePosition);
-            ViewMouseHover?.Invoke(this, new EditorViewMouseEventArgs(new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0), GetCharIndexFromPosition(point)));
+            ViewMouseHover?.Invoke(this, new EditorViewMouseEventArgs(new MouseEventArgs(MouseButtons.None, 0, point.X, point.Y, 0)));
             base.OnMouseHover(e);
         }
     }

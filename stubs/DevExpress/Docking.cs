@@ -11,15 +11,13 @@ using DevExpress.Utils;
 
 namespace DevExpress.XtraBars.Docking
 {
-    public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
+    public enum DockingStyle { Left, Fill }
 
-    public enum DockVisibility { Visible, Hidden, AutoHide }
+    public enum DockVisibility { Visible, Hidden }
 
     public class DockPanelEventArgs : EventArgs
     {
-        public DockPanelEventArgs(DockPanel panel) { Panel = panel; }
-
-        public DockPanel Panel { get; }
+        internal DockPanelEventArgs() { }
     }
 
     public delegate void DockPanelEventHandler(object sender, DockPanelEventArgs e);
@@ -71,9 +69,7 @@ namespace DevExpress.XtraBars.Docking
             set
             {
                 dock = value;
-                base.Dock = value == DockingStyle.Left ? DockStyle.Left : value == DockingStyle.Right ? DockStyle.Right
-                    : value == DockingStyle.Top ? DockStyle.Top : value == DockingStyle.Bottom ? DockStyle.Bottom
-                    : value == DockingStyle.Fill ? DockStyle.Fill : DockStyle.None;
+                base.Dock = value == DockingStyle.Left ? DockStyle.Left : DockStyle.Fill;
             }
         }
 
@@ -93,7 +89,7 @@ namespace DevExpress.XtraBars.Docking
             set
             {
                 visibility = value;
-                bool shown = value != DockVisibility.Hidden;
+                bool shown = value == DockVisibility.Visible;
                 if (owner == null) { Visible = shown; return; }
                 // The group shows a tab for each of its shown panels, in their first order.
                 var group = owner.tabs;
@@ -123,10 +119,11 @@ namespace DevExpress.XtraBars.Docking
 
         public new void Hide() { Visibility = DockVisibility.Hidden; }
 
-        public void Close()
+        /// <summary>What the caption bar's close button does: hides the panel and reports it.</summary>
+        void Close()
         {
             Visibility = DockVisibility.Hidden;
-            ClosedPanel?.Invoke(this, new DockPanelEventArgs(this));
+            ClosedPanel?.Invoke(this, new DockPanelEventArgs());
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -191,9 +188,8 @@ namespace DevExpress.XtraBars.Docking
                 panel.Arrange(images);
                 var parent = panel.Parent ?? Form;
                 if (panel.Parent == null) Form?.Controls.Add(panel);
-                if (parent == null || panel.Dock == DockingStyle.Fill || panel.Dock == DockingStyle.Float) continue;
-                var splitter = new Splitter { Dock = panel.Dock == DockingStyle.Left ? DockStyle.Left : panel.Dock == DockingStyle.Right ? DockStyle.Right
-                    : panel.Dock == DockingStyle.Top ? DockStyle.Top : DockStyle.Bottom };
+                if (parent == null || panel.Dock != DockingStyle.Left) continue;
+                var splitter = new Splitter { Dock = DockStyle.Left };
                 parent.Controls.Add(splitter);
                 // The splitter is laid out right after its panel.
                 parent.Controls.SetChildIndex(splitter, parent.Controls.GetChildIndex(panel));
@@ -257,7 +253,7 @@ namespace DevExpress.XtraBars.Docking2010.Views
 
     public class DocumentEventArgs : EventArgs
     {
-        public DocumentEventArgs(BaseDocument document) { Document = document; }
+        internal DocumentEventArgs(BaseDocument document) { Document = document; }
 
         public BaseDocument Document { get; }
     }

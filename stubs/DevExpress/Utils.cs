@@ -12,9 +12,9 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-    public enum DefaultBoolean { True, False, Default }
+    public enum DefaultBoolean { False, Default }
 
-    public enum WordWrap { Default, Wrap, NoWrap }
+    public enum WordWrap { Default, Wrap }
 
     public class AppearanceOptions
     {
@@ -53,7 +53,7 @@ namespace DevExpress.Utils
     {
         internal readonly List<Image> Images = new List<Image>();
 
-        public ImageCollectionStreamer(byte[] data)
+        internal ImageCollectionStreamer(byte[] data)
         {
             using (var strip = new Bitmap(new MemoryStream(data)))
             {
@@ -79,19 +79,13 @@ namespace DevExpress.Utils
 
     public class Images : List<Image>
     {
-        readonly Dictionary<int, string> keys = new Dictionary<int, string>();
-
-        public void SetKeyName(int index, string name) { keys[index] = name; }
-
-        public Image this[string key]
-        {
-            get { foreach (var k in keys) if (k.Value == key && k.Key < Count) return this[k.Key]; return null; }
-        }
+        /// <summary>Names an image; the controls here look images up by index only.</summary>
+        public void SetKeyName(int index, string name) { }
     }
 
     public class ImageCollection : Component, ISupportInitialize
     {
-        public ImageCollection() { }
+        internal ImageCollection() { }
         public ImageCollection(IContainer container) { container?.Add(this); }
 
         public Images Images { get; } = new Images();
@@ -142,24 +136,6 @@ namespace DevExpress.Utils
         public void EndInit() { }
     }
 
-    public class ToolTipItem
-    {
-        public string Text { get; set; }
-        public int LeftIndent { get; set; }
-    }
-
-    public class ToolTipTitleItem : ToolTipItem { }
-
-    public class SuperToolTip
-    {
-        public List<ToolTipItem> Items { get; } = new List<ToolTipItem>();
-
-        public override string ToString()
-        {
-            return string.Join(Environment.NewLine, Items.Select(i => i.Text).Where(t => !string.IsNullOrEmpty(t)));
-        }
-    }
-
     public class ToolTipController : Component
     {
         readonly ToolTip toolTip = new ToolTip();
@@ -201,14 +177,12 @@ namespace DevExpress.Utils
 
 namespace DevExpress.Utils.Svg
 {
-    /// <summary>An SVG picture as stored in a form's resources; kept as its document bytes (Windows Forms
-    /// does not draw SVG, so items show their indexed image instead).</summary>
+    /// <summary>An SVG picture as stored in a form's resources. Windows Forms does not draw SVG, so items
+    /// show their indexed image instead.</summary>
     [TypeConverter(typeof(SvgImageConverter))]
     public class SvgImage
     {
-        public SvgImage(byte[] data) { Data = data; }
-
-        public byte[] Data { get; }
+        internal SvgImage(byte[] data) { }
     }
 
     public class SvgImageConverter : TypeConverter
@@ -229,26 +203,24 @@ namespace DevExpress.Utils.Menu
 {
     public class DXMenuItem
     {
+        readonly EventHandler click;
+
         internal DXMenuItem() { }
 
-        public DXMenuItem(string caption) { Caption = caption; }
+        internal DXMenuItem(string caption) { Caption = caption; }
 
-        public DXMenuItem(string caption, EventHandler click) : this(caption) { Click += click; }
+        public DXMenuItem(string caption, EventHandler click) : this(caption) { this.click = click; }
 
-        public string Caption { get; set; }
+        internal string Caption { get; }
         public object Tag { get; set; }
-        public bool Enabled { get; set; } = true;
-        public bool Visible { get; set; } = true;
         public ImageOptions ImageOptions { get; } = new ImageOptions();
-
-        public event EventHandler Click;
 
         /// <summary>The Windows Forms menu item that shows this item; clicking it raises Click with this
         /// item as the sender.</summary>
         internal virtual ToolStripMenuItem CreateMenuItem()
         {
-            var item = new ToolStripMenuItem(Caption, ImageOptions.Image) { Enabled = Enabled, Visible = Visible };
-            item.Click += (s, e) => Click?.Invoke(this, EventArgs.Empty);
+            var item = new ToolStripMenuItem(Caption, ImageOptions.Image);
+            item.Click += (s, e) => click?.Invoke(this, EventArgs.Empty);
             return item;
         }
     }

@@ -12,25 +12,19 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraBars
 {
-    public enum BarDockStyle { None, Left, Top, Right, Bottom, Standalone }
+    public enum BarDockStyle { Top, Bottom }
 
-    [Flags]
-    public enum BarCanDockStyle { Floating = 1, Left = 2, Top = 4, Right = 8, Bottom = 16, Standalone = 32, All = 63 }
+    public enum BarCanDockStyle { Bottom }
 
-    public enum BarButtonStyle { Default, DropDown, Check, CheckDropDown }
+    public enum BarButtonStyle { Default, DropDown, Check }
 
-    public enum BarItemVisibility { Always, Never, OnlyInCustomizing, OnlyInRuntime }
+    public enum BarItemVisibility { Always, Never }
 
-    public enum BarItemPaintStyle { Standard, Caption, CaptionInMenu, CaptionGlyph }
-
-    [Flags]
-    public enum BarLinkUserDefines { None = 0, Caption = 1, Glyph = 2, PaintStyle = 4, Width = 8 }
+    public enum BarLinkUserDefines { None, PaintStyle }
 
     public class ItemClickEventArgs : EventArgs
     {
-        public ItemClickEventArgs(BarItem item) { Item = item; }
-
-        public BarItem Item { get; }
+        internal ItemClickEventArgs() { }
     }
 
     public delegate void ItemClickEventHandler(object sender, ItemClickEventArgs e);
@@ -39,15 +33,13 @@ namespace DevExpress.XtraBars
     {
         public BarShortcut(Keys key) { Key = key; }
 
-        public Keys Key { get; }
+        internal Keys Key { get; }
     }
 
+    /// <summary>A named group of items (for customization, which this stand-in does not offer).</summary>
     public class BarManagerCategory
     {
-        public BarManagerCategory(string name, Guid guid) { Name = name; Guid = guid; }
-
-        public string Name { get; }
-        public Guid Guid { get; }
+        public BarManagerCategory(string name, Guid guid) { }
     }
 
     /// <summary>One appearance of an item in a bar, sub-menu or popup menu.</summary>
@@ -99,7 +91,7 @@ namespace DevExpress.XtraBars
         public int DockCol { get; set; }
         public int DockRow { get; set; }
         public BarDockStyle DockStyle { get; set; } = BarDockStyle.Top;
-        public BarCanDockStyle CanDockStyle { get; set; } = BarCanDockStyle.All;
+        public BarCanDockStyle CanDockStyle { get; set; }
         public List<LinkPersistInfo> LinksPersistInfo { get; } = new List<LinkPersistInfo>();
         public BarOptions OptionsBar { get; } = new BarOptions();
 
@@ -113,10 +105,7 @@ namespace DevExpress.XtraBars
             strip.ImageList = manager.ImageList;
             strip.GripStyle = OptionsBar.DrawDragBorder && manager.AllowMoveBarOnToolbar && this != manager.StatusBar ? ToolStripGripStyle.Visible : ToolStripGripStyle.Hidden;
             if (OptionsBar.MultiLine) strip.LayoutStyle = ToolStripLayoutStyle.Flow;
-            if (DockStyle == BarDockStyle.Left || DockStyle == BarDockStyle.Right) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
-            strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom
-                : DockStyle == BarDockStyle.Left ? System.Windows.Forms.DockStyle.Left
-                : DockStyle == BarDockStyle.Right ? System.Windows.Forms.DockStyle.Right : System.Windows.Forms.DockStyle.Top;
+            strip.Dock = DockStyle == BarDockStyle.Bottom ? System.Windows.Forms.DockStyle.Bottom : System.Windows.Forms.DockStyle.Top;
             LinkPersistInfo.AddLinks(strip.Items, LinksPersistInfo, this == manager.MainMenu);
             return strip;
         }
@@ -153,9 +142,10 @@ namespace DevExpress.XtraBars
             foreach (var strip in strips.Reverse())
             {
                 Controls.Add(strip);
-                extent += Dock == DockStyle.Left || Dock == DockStyle.Right ? strip.PreferredSize.Width : strip.PreferredSize.Height;
+                extent += strip.PreferredSize.Height;
             }
-            if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = extent; else Height = extent;
+            // The side docks hold no bars.
+            if (Dock == DockStyle.Left || Dock == DockStyle.Right) Width = 0; else Height = extent;
             ResumeLayout(true);
         }
     }
@@ -195,8 +185,7 @@ namespace DevExpress.XtraBars
             foreach (var side in Bars.GroupBy(b => b.DockStyle))
             {
                 var strips = side.OrderBy(b => b.DockRow).ThenBy(b => b.DockCol).Select(b => b.CreateStrip(this)).ToList();
-                var dock = side.Key == BarDockStyle.Bottom ? DockStyle.Bottom : side.Key == BarDockStyle.Left ? DockStyle.Left
-                    : side.Key == BarDockStyle.Right ? DockStyle.Right : DockStyle.Top;
+                var dock = side.Key == BarDockStyle.Bottom ? DockStyle.Bottom : DockStyle.Top;
                 var host = DockControls.FirstOrDefault(c => c.Dock == dock);
                 if (host != null) host.SetBars(strips);
                 else foreach (var strip in strips) Form?.Controls.Add(strip);
@@ -212,27 +201,22 @@ namespace DevExpress.XtraBars
         string caption;
         bool enabled = true;
         BarItemVisibility visibility;
-        SuperToolTip superTip;
+        string hint;
 
         public string Caption { get { return caption; } set { caption = value; Update(l => l.Text = value); } }
         public bool Enabled { get { return enabled; } set { enabled = value; Update(l => l.Enabled = value); } }
         public BarItemVisibility Visibility
         {
             get { return visibility; }
-            set { visibility = value; Update(l => l.Visible = value != BarItemVisibility.Never && value != BarItemVisibility.OnlyInCustomizing); }
+            set { visibility = value; Update(l => l.Visible = value != BarItemVisibility.Never); }
         }
-        public SuperToolTip SuperTip { get { return superTip; } set { superTip = value; Update(l => l.ToolTipText = TipText); } }
-        public string Hint { get { return hint; } set { hint = value; Update(l => l.ToolTipText = TipText); } }
-        string hint;
-        string TipText { get { return superTip?.ToString() ?? hint; } }
+        public string Hint { get { return hint; } set { hint = value; Update(l => l.ToolTipText = value); } }
         public int Id { get; set; }
         public string Name { get; set; }
         public Guid CategoryGuid { get; set; }
         public ImageOptions ImageOptions { get; } = new ImageOptions();
         public BarShortcut ItemShortcut { get; set; }
-        public BarItemPaintStyle PaintStyle { get; set; }
-        public BarManager Manager { get; set; }
-        public object Tag { get; set; }
+        internal BarManager Manager { get; set; }
 
         public event ItemClickEventHandler ItemClick;
 
@@ -243,12 +227,11 @@ namespace DevExpress.XtraBars
             var link = CreateToolStripItem(inMenu);
             link.Text = caption;
             link.Enabled = enabled;
-            link.Visible = visibility != BarItemVisibility.Never && visibility != BarItemVisibility.OnlyInCustomizing;
-            link.ToolTipText = TipText;
+            link.Visible = visibility != BarItemVisibility.Never;
+            link.ToolTipText = hint;
             if (ImageOptions.Image != null) link.Image = ImageOptions.Image;
             else if (ImageOptions.ImageIndex >= 0) link.ImageIndex = ImageOptions.ImageIndex;
-            if (PaintStyle == BarItemPaintStyle.CaptionGlyph) link.DisplayStyle = ToolStripItemDisplayStyle.ImageAndText;
-            else if (!inMenu && PaintStyle == BarItemPaintStyle.Standard && link.Image == null && ImageOptions.ImageIndex >= 0) link.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            if (!inMenu && link.Image == null && ImageOptions.ImageIndex >= 0) link.DisplayStyle = ToolStripItemDisplayStyle.Image;
             if (inMenu && ItemShortcut != null && link is ToolStripMenuItem menuItem) menuItem.ShortcutKeys = ItemShortcut.Key;
             link.Click += (s, e) => OnClick();
             links.Add(link);
@@ -262,7 +245,7 @@ namespace DevExpress.XtraBars
 
         internal virtual void OnClick() { RaiseItemClick(); }
 
-        protected void RaiseItemClick() { ItemClick?.Invoke(this, new ItemClickEventArgs(this)); }
+        protected void RaiseItemClick() { ItemClick?.Invoke(this, new ItemClickEventArgs()); }
     }
 
     /// <summary>A button item with a pressed (down) state.</summary>
@@ -295,19 +278,17 @@ namespace DevExpress.XtraBars
     public class BarButtonItem : BarBaseButtonItem
     {
         public BarButtonStyle ButtonStyle { get; set; }
-        public bool ActAsDropDown { get; set; }
         public PopupMenu DropDownControl { get; set; }
 
         public event ItemClickEventHandler DownChanged;
 
-        protected override void OnDownChanged() { DownChanged?.Invoke(this, new ItemClickEventArgs(this)); }
+        protected override void OnDownChanged() { DownChanged?.Invoke(this, new ItemClickEventArgs()); }
 
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
-            if (DropDownControl != null && (ButtonStyle == BarButtonStyle.DropDown || ButtonStyle == BarButtonStyle.CheckDropDown))
+            if (DropDownControl != null && ButtonStyle == BarButtonStyle.DropDown)
             {
-                ToolStripDropDownItem item = inMenu ? new ToolStripMenuItem()
-                    : ActAsDropDown ? new ToolStripDropDownButton() : (ToolStripDropDownItem)new ToolStripSplitButton();
+                ToolStripDropDownItem item = inMenu ? new ToolStripMenuItem() : (ToolStripDropDownItem)new ToolStripSplitButton();
                 item.DropDown = DropDownControl.CreateDropDown();
                 return item;
             }
@@ -316,8 +297,7 @@ namespace DevExpress.XtraBars
 
         internal override void OnClick()
         {
-            if (ActAsDropDown) return;
-            if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown) Down = !Down;
+            if (ButtonStyle == BarButtonStyle.Check) Down = !Down;
             RaiseItemClick();
         }
     }
@@ -329,7 +309,7 @@ namespace DevExpress.XtraBars
 
         public event ItemClickEventHandler CheckedChanged;
 
-        protected override void OnDownChanged() { CheckedChanged?.Invoke(this, new ItemClickEventArgs(this)); }
+        protected override void OnDownChanged() { CheckedChanged?.Invoke(this, new ItemClickEventArgs()); }
 
         internal override void OnClick()
         {

@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress WinForms editors library (DevExpress.XtraEditors and XtraEditors.Controls):
-// forms, labels, buttons, text/memo/check/picture/combo editors, radio groups, panels and split containers,
+// forms, labels, buttons, text/memo/check/picture/combo editors, radio groups and split containers,
 // as far as the Inspector (part 026) uses them, each built on the Windows Forms control it extends.
 using System;
 using System.Collections.Generic;
@@ -29,7 +29,6 @@ namespace DevExpress.XtraEditors
         public XtraForm() { IconOptions = new FormIconOptions(this); }
 
         public FormIconOptions IconOptions { get; }
-        public DevExpress.LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new DevExpress.LookAndFeel.UserLookAndFeel();
     }
 
     public class XtraUserControl : UserControl
@@ -55,39 +54,9 @@ namespace DevExpress.XtraEditors
     public class LabelControl : Label
     {
         public LabelControl() { AutoSize = true; }
-
-        public AppearanceObject Appearance { get; } = new AppearanceObject();
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            Appearance.ApplyTo(this);
-            base.OnHandleCreated(e);
-        }
     }
 
-    public class SimpleButton : Button
-    {
-        public ImageOptions ImageOptions { get; } = new ImageOptions();
-
-        protected override void OnHandleCreated(EventArgs e)
-        {
-            if (ImageOptions.Image != null) { Image = ImageOptions.Image; ImageAlign = ContentAlignment.MiddleLeft; TextImageRelation = TextImageRelation.ImageBeforeText; }
-            base.OnHandleCreated(e);
-        }
-    }
-
-    public class PanelControl : Panel
-    {
-        public new BorderStyles BorderStyle
-        {
-            get { return base.BorderStyle == System.Windows.Forms.BorderStyle.None ? BorderStyles.NoBorder : BorderStyles.Default; }
-            set { base.BorderStyle = value == BorderStyles.NoBorder ? System.Windows.Forms.BorderStyle.None : System.Windows.Forms.BorderStyle.FixedSingle; }
-        }
-    }
-
-    public class HScrollBar : System.Windows.Forms.HScrollBar { }
-
-    public class VScrollBar : System.Windows.Forms.VScrollBar { }
+    public class SimpleButton : Button { }
 
     public enum SplitFixedPanel { None, Panel1, Panel2 }
 
@@ -250,8 +219,7 @@ namespace DevExpress.XtraEditors
 
         protected override void OnHandleCreated(EventArgs e)
         {
-            SizeMode = Properties.SizeMode == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom
-                : Properties.SizeMode == PictureSizeMode.Stretch ? PictureBoxSizeMode.StretchImage : PictureBoxSizeMode.Normal;
+            SizeMode = Properties.SizeMode == PictureSizeMode.Zoom ? PictureBoxSizeMode.Zoom : PictureBoxSizeMode.Normal;
             base.OnHandleCreated(e);
         }
     }
@@ -341,7 +309,7 @@ namespace DevExpress.XtraEditors
         }
     }
 
-    public enum FormatCondition { None, Equal, NotEqual, Between, NotBetween, Less, Greater, GreaterOrEqual, LessOrEqual, Expression }
+    public enum FormatCondition { None, Equal }
 
     /// <summary>A format rule that gives a cell the appearance when its value meets the condition.</summary>
     public class FormatConditionRuleValue
@@ -360,13 +328,13 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
+    public enum BorderStyles { Default, NoBorder }
 
-    public enum ButtonPredefines { Glyph, Close, Right, Left, Up, Down, Ellipsis, Combo, Delete, OK, Plus, Minus }
+    public enum ButtonPredefines { Combo }
 
-    public enum PictureSizeMode { Clip, Stretch, Zoom, StretchHorizontal, StretchVertical, Squeeze }
+    public enum PictureSizeMode { Clip, Zoom }
 
-    public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
+    public enum TextEditStyles { Standard, DisableTextEditor }
 
     /// <summary>A button of a button editor (the drop-down arrow of a combo box is the Combo kind).</summary>
     public class EditorButton
@@ -450,14 +418,12 @@ namespace DevExpress.XtraEditors.Controls
 
         internal RadioGroupItemCollection(RadioGroup owner) { this.owner = owner; }
 
-        public new void Add(RadioGroupItem item) { base.Add(item); owner?.ItemsChanged(); }
-
         public new void AddRange(IEnumerable<RadioGroupItem> items) { base.AddRange(items); owner?.ItemsChanged(); }
     }
 
     public class OpenLinkEventArgs : EventArgs
     {
-        public OpenLinkEventArgs(object editValue) { EditValue = editValue; }
+        internal OpenLinkEventArgs(object editValue) { EditValue = editValue; }
 
         public object EditValue { get; }
         public bool Handled { get; set; }
@@ -467,7 +433,7 @@ namespace DevExpress.XtraEditors.Controls
 
     public class BaseContainerValidateEditorEventArgs : EventArgs
     {
-        public BaseContainerValidateEditorEventArgs(object value) { Value = value; }
+        internal BaseContainerValidateEditorEventArgs(object value) { Value = value; }
 
         public object Value { get; set; }
         public bool Valid { get; set; } = true;

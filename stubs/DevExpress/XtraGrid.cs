@@ -69,7 +69,6 @@ namespace DevExpress.XtraGrid.Columns
         public Type UnboundDataType { get; set; }
         public bool Visible { get; set; }
         public int VisibleIndex { get; set; } = -1;
-        public int Width { get; set; } = 75;
     }
 
 }
@@ -83,7 +82,7 @@ namespace DevExpress.XtraGrid.Views.Base
     /// <summary>Asks for (or hands over) the value of an unbound column in one data row.</summary>
     public class CustomColumnDataEventArgs : EventArgs
     {
-        public CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object row, object value, bool isGetData)
+        internal CustomColumnDataEventArgs(GridColumn column, int listSourceRowIndex, object row, object value, bool isGetData)
         {
             Column = column;
             ListSourceRowIndex = listSourceRowIndex;
@@ -112,7 +111,7 @@ namespace DevExpress.XtraGrid.Views.Base
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum DrawFocusRectStyle { RowFocus }
 
     public class GridOptionsBehavior
     {
@@ -123,8 +122,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     {
         public bool AllowFilter { get; set; } = true;
         public bool AllowGroup { get; set; } = true;
-        public bool AllowColumnMoving { get; set; } = true;
-        public bool AllowSort { get; set; } = true;
     }
 
     public class GridOptionsMenu
@@ -137,7 +134,6 @@ namespace DevExpress.XtraGrid.Views.Grid
     public class GridOptionsView
     {
         public bool ShowGroupPanel { get; set; } = true;
-        public bool ShowIndicator { get; set; } = true;
     }
 
     /// <summary>The columns of a grid and its focused row.</summary>
@@ -168,7 +164,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             shown = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
             table.Columns.Clear();
             foreach (var column in shown)
-                table.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = column.Caption, Name = column.FieldName, MinimumWidth = 20, FillWeight = column.Width });
+                table.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = column.Caption, Name = column.FieldName, MinimumWidth = 20 });
         }
 
         internal void SetRows(IList list)

@@ -29,9 +29,9 @@ namespace DevExpress.Utils.Drawing
     {
         readonly Dictionary<Color, SolidBrush> brushes = new Dictionary<Color, SolidBrush>();
 
-        public GraphicsCache(Graphics graphics) { Graphics = graphics; }
+        internal GraphicsCache(Graphics graphics) { Graphics = graphics; }
 
-        public Graphics Graphics { get; }
+        internal Graphics Graphics { get; }
         public SmoothingMode SmoothingMode { get { return Graphics.SmoothingMode; } set { Graphics.SmoothingMode = value; } }
 
         public Brush GetSolidBrush(Color color)
@@ -49,13 +49,13 @@ namespace DevExpress.Utils.Drawing
 
 namespace DevExpress.XtraTreeList
 {
-    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
+    public enum DrawFocusRectStyle { RowFocus, RowFullFocus }
 
-    public enum TreeListBestFitNodes { All, Visible, Display }
+    public enum TreeListBestFitNodes { Visible }
 
     public class NodeEventArgs : EventArgs
     {
-        public NodeEventArgs(TreeListNode node) { Node = node; }
+        internal NodeEventArgs(TreeListNode node) { Node = node; }
 
         public TreeListNode Node { get; }
     }
@@ -64,23 +64,21 @@ namespace DevExpress.XtraTreeList
 
     public class BeforeExpandEventArgs : NodeEventArgs
     {
-        public BeforeExpandEventArgs(TreeListNode node) : base(node) { }
+        internal BeforeExpandEventArgs(TreeListNode node) : base(node) { }
     }
 
     public delegate void BeforeExpandEventHandler(object sender, BeforeExpandEventArgs e);
 
     public class BeforeFocusNodeEventArgs : NodeEventArgs
     {
-        public BeforeFocusNodeEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
-
-        public TreeListNode OldNode { get; }
+        internal BeforeFocusNodeEventArgs(TreeListNode node) : base(node) { }
     }
 
     public delegate void BeforeFocusNodeEventHandler(object sender, BeforeFocusNodeEventArgs e);
 
     public class FocusedNodeChangedEventArgs : NodeEventArgs
     {
-        public FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
+        internal FocusedNodeChangedEventArgs(TreeListNode oldNode, TreeListNode node) : base(node) { OldNode = oldNode; }
 
         public TreeListNode OldNode { get; }
     }
@@ -89,9 +87,8 @@ namespace DevExpress.XtraTreeList
 
     public class CellValueChangedEventArgs : NodeEventArgs
     {
-        public CellValueChangedEventArgs(TreeListColumn column, TreeListNode node, object value) : base(node) { Column = column; Value = value; }
+        internal CellValueChangedEventArgs(TreeListNode node, object value) : base(node) { Value = value; }
 
-        public TreeListColumn Column { get; }
         public object Value { get; }
     }
 
@@ -99,7 +96,7 @@ namespace DevExpress.XtraTreeList
 
     public class GetCustomNodeCellEditEventArgs : NodeEventArgs
     {
-        public GetCustomNodeCellEditEventArgs(TreeListColumn column, TreeListNode node, RepositoryItem item) : base(node) { Column = column; RepositoryItem = item; }
+        internal GetCustomNodeCellEditEventArgs(TreeListColumn column, TreeListNode node, RepositoryItem item) : base(node) { Column = column; RepositoryItem = item; }
 
         public TreeListColumn Column { get; }
         public RepositoryItem RepositoryItem { get; set; }
@@ -109,10 +106,9 @@ namespace DevExpress.XtraTreeList
 
     public class PopupMenuShowingEventArgs : EventArgs
     {
-        public PopupMenuShowingEventArgs(DXPopupMenu menu) { Menu = menu; }
+        internal PopupMenuShowingEventArgs(DXPopupMenu menu) { Menu = menu; }
 
         public DXPopupMenu Menu { get; }
-        public bool Allow { get; set; } = true;
     }
 
     public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
@@ -138,14 +134,14 @@ namespace DevExpress.XtraTreeList
 
     public class CustomDrawNodeIndentEventArgs : CustomDrawNodeEventArgs
     {
-        public CustomDrawNodeIndentEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, Action defaultDraw) : base(cache, bounds, node, defaultDraw) { }
+        internal CustomDrawNodeIndentEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, Action defaultDraw) : base(cache, bounds, node, defaultDraw) { }
     }
 
     public delegate void CustomDrawNodeIndentEventHandler(object sender, CustomDrawNodeIndentEventArgs e);
 
     public class CustomDrawNodeIndicatorEventArgs : CustomDrawNodeEventArgs
     {
-        public CustomDrawNodeIndicatorEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, Action defaultDraw) : base(cache, bounds, node, defaultDraw) { }
+        internal CustomDrawNodeIndicatorEventArgs(GraphicsCache cache, Rectangle bounds, TreeListNode node, Action defaultDraw) : base(cache, bounds, node, defaultDraw) { }
     }
 
     public delegate void CustomDrawNodeIndicatorEventHandler(object sender, CustomDrawNodeIndicatorEventArgs e);
@@ -163,7 +159,7 @@ namespace DevExpress.XtraTreeList
         public bool AutoWidth { get; set; } = true;
         public bool ShowColumns { get; set; } = true;
         public bool ShowIndicator { get; set; } = true;
-        public DrawFocusRectStyle FocusRectStyle { get; set; } = DrawFocusRectStyle.CellFocus;
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
         public TreeListBestFitNodes BestFitNodes { get; set; }
     }
 
@@ -224,7 +220,6 @@ namespace DevExpress.XtraTreeList
         TreeListColumn editorColumn;
         TreeListNode editorNode;
         RepositoryItem editorItem;
-        int nextId;
 
         public TreeList()
         {
@@ -238,7 +233,7 @@ namespace DevExpress.XtraTreeList
             View.BeforeSelect += (s, e) =>
             {
                 CloseEditor(true);
-                BeforeFocusNode?.Invoke(this, new BeforeFocusNodeEventArgs(FocusedNode, Find(e.Node)));
+                BeforeFocusNode?.Invoke(this, new BeforeFocusNodeEventArgs(Find(e.Node)));
                 focusedBefore = FocusedNode;
             };
             View.AfterSelect += (s, e) =>
@@ -314,7 +309,7 @@ namespace DevExpress.XtraTreeList
         {
             // A copy: the caller's array may be typed (string[]) and cells take any value.
             var values = nodeData is object[] array ? array.ToArray<object>() : new[] { nodeData };
-            var node = new TreeListNode(this, nextId++, values) { Tag = tag };
+            var node = new TreeListNode(this, values) { Tag = tag };
             nodesByView[node.ViewNode] = node;
             (parentNode?.Nodes ?? Nodes).Attach(node);
             return node;
@@ -325,7 +320,7 @@ namespace DevExpress.XtraTreeList
         internal void Forget(TreeListNode node)
         {
             nodesByView.Remove(node.ViewNode);
-            foreach (var child in node.Nodes) Forget(child);
+            foreach (var child in node.Nodes.All) Forget(child);
         }
 
         /// <summary>Moves a node to a position among its siblings.</summary>
@@ -487,7 +482,7 @@ namespace DevExpress.XtraTreeList
                 }
                 var args = new PopupMenuShowingEventArgs(menu);
                 PopupMenuShowing?.Invoke(this, args);
-                if (args.Allow && menu.Items.Count > 0) menu.ShowPopup(View, e.Location);
+                if (menu.Items.Count > 0) menu.ShowPopup(View, e.Location);
             }
             else if (e.Button == MouseButtons.Left && e.Node == View.SelectedNode && e.X >= e.Node.Bounds.X)
             {
@@ -550,7 +545,7 @@ namespace DevExpress.XtraTreeList
         internal void RaiseCellValueChanged(TreeListNode node, TreeListColumn column, object value)
         {
             node.RefreshText();
-            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(column, node, value));
+            CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, value));
         }
 
         protected override void OnFontChanged(EventArgs e)
@@ -579,10 +574,9 @@ namespace DevExpress.XtraTreeList.Nodes
         object[] values;
         bool hasChildren;
 
-        internal TreeListNode(TreeList treeList, int id, object[] values)
+        internal TreeListNode(TreeList treeList, object[] values)
         {
             TreeList = treeList;
-            Id = id;
             this.values = values;
             ViewNode = new TreeNode();
             Nodes = new TreeListNodes(treeList, this);
@@ -592,7 +586,6 @@ namespace DevExpress.XtraTreeList.Nodes
         internal TreeNode ViewNode { get; }
 
         public TreeList TreeList { get; }
-        public int Id { get; }
         public TreeListNodes Nodes { get; }
         public object Tag { get; set; }
         public TreeListNode ParentNode { get; internal set; }
@@ -636,7 +629,7 @@ namespace DevExpress.XtraTreeList.Nodes
             if (ViewNode.Nodes.Count > 0 && ViewNode.Nodes[0].Tag == Placeholder) ViewNode.Nodes.RemoveAt(0);
         }
 
-        public object GetValue(TreeListColumn column) { return GetValue(column.AbsoluteIndex); }
+        internal object GetValue(TreeListColumn column) { return GetValue(column.AbsoluteIndex); }
 
         public object GetValue(int columnIndex) { return columnIndex >= 0 && columnIndex < values.Length ? values[columnIndex] : null; }
 
@@ -649,8 +642,6 @@ namespace DevExpress.XtraTreeList.Nodes
             var column = columnIndex < TreeList.Columns.Count ? TreeList.Columns[columnIndex] : null;
             TreeList.RaiseCellValueChanged(this, column, value);
         }
-
-        public object this[TreeListColumn column] { get { return GetValue(column); } set { SetValue(column, value); } }
 
         public string GetDisplayText(TreeListColumn column) { return Convert.ToString(GetValue(column), CultureInfo.CurrentCulture) ?? ""; }
 
@@ -666,7 +657,7 @@ namespace DevExpress.XtraTreeList.Nodes
     }
 
     /// <summary>The child nodes of a node (or the root nodes of a tree list).</summary>
-    public class TreeListNodes : IEnumerable<TreeListNode>
+    public class TreeListNodes
     {
         readonly List<TreeListNode> nodes = new List<TreeListNode>();
         readonly TreeList treeList;
@@ -682,8 +673,6 @@ namespace DevExpress.XtraTreeList.Nodes
 
         public int Count { get { return nodes.Count; } }
         public TreeListNode this[int index] { get { return nodes[index]; } }
-        public TreeListNode ParentNode { get { return owner; } }
-        public TreeListNode FirstNode { get { return nodes.FirstOrDefault(); } }
 
         internal void Attach(TreeListNode node)
         {
@@ -704,15 +693,13 @@ namespace DevExpress.XtraTreeList.Nodes
             if (selected) treeList.View.SelectedNode = node.ViewNode;
         }
 
-        public void Remove(TreeListNode node)
+        internal void Remove(TreeListNode node)
         {
             if (!nodes.Remove(node)) return;
             ViewNodes.Remove(node.ViewNode);
             treeList.Forget(node);
             node.ParentNode = null;
         }
-
-        public void RemoveAt(int index) { Remove(nodes[index]); }
 
         public void Clear()
         {
@@ -721,10 +708,7 @@ namespace DevExpress.XtraTreeList.Nodes
             ViewNodes.Clear();
         }
 
-        public int IndexOf(TreeListNode node) { return nodes.IndexOf(node); }
-
-        public IEnumerator<TreeListNode> GetEnumerator() { return nodes.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        internal IEnumerable<TreeListNode> All { get { return nodes; } }
     }
 }
 
@@ -755,7 +739,7 @@ namespace DevExpress.XtraTreeList.Columns
         int visibleIndex = -1;
         string caption;
 
-        public TreeList TreeList { get; internal set; }
+        internal TreeList TreeList { get; set; }
         internal int AbsoluteIndex { get { return TreeList?.Columns.IndexOf(this) ?? -1; } }
         public string Caption { get { return caption; } set { caption = value; TreeList?.Relayout(); } }
         public string FieldName { get; set; }
@@ -770,20 +754,19 @@ namespace DevExpress.XtraTreeList.Columns
         public TreeListOptionsColumnFilter OptionsFilter { get; } = new TreeListOptionsColumnFilter();
     }
 
-    public class TreeListColumnCollection : IEnumerable<TreeListColumn>
+    public class TreeListColumnCollection
     {
         readonly List<TreeListColumn> columns = new List<TreeListColumn>();
         readonly TreeList treeList;
 
         internal TreeListColumnCollection(TreeList treeList) { this.treeList = treeList; }
 
-        public int Count { get { return columns.Count; } }
+        internal int Count { get { return columns.Count; } }
         public TreeListColumn this[int index] { get { return columns[index]; } }
-        public TreeListColumn this[string fieldName] { get { return columns.FirstOrDefault(c => c.FieldName == fieldName); } }
 
         internal List<TreeListColumn> VisibleColumns { get { return columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); } }
 
-        public void Add(TreeListColumn column)
+        internal void Add(TreeListColumn column)
         {
             column.TreeList = treeList;
             columns.Add(column);
@@ -792,10 +775,7 @@ namespace DevExpress.XtraTreeList.Columns
 
         public void AddRange(TreeListColumn[] items) { foreach (var column in items) Add(column); }
 
-        public int IndexOf(TreeListColumn column) { return columns.IndexOf(column); }
-
-        public IEnumerator<TreeListColumn> GetEnumerator() { return columns.GetEnumerator(); }
-        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+        internal int IndexOf(TreeListColumn column) { return columns.IndexOf(column); }
     }
 }
 
@@ -804,7 +784,7 @@ namespace DevExpress.XtraTreeList.Menu
     /// <summary>The context menu of a tree list node.</summary>
     public class TreeListNodeMenu : DXPopupMenu
     {
-        public TreeListNodeMenu(TreeListNode node) { Node = node; }
+        internal TreeListNodeMenu(TreeListNode node) { Node = node; }
 
         public TreeListNode Node { get; }
     }

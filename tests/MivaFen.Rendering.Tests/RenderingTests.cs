@@ -1,16 +1,22 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Text;
 using MivaFen;
 using MivaFen.Graphics;
 using MivaFen.Rendering;
+using MivaFen.Rendering.RenderingSurfaces;
+using MivaFen.Tests;
 using Mivoza.Graphics.Skia;
+using SkiaSharp;
 using Xunit;
 
 namespace MivaFen.Rendering.Tests
 {
     public class RenderingTests
     {
-        // A page with a red filled rectangle, a blue stroked rectangle, Helvetica and DejaVu text and
-        // a green PNG image (page 200 x 100 points).
+        // Pages of 200 x 100 points: a red filled rectangle, a blue stroked one, Helvetica and DejaVu
+        // text and a green PNG image, saved and read back.
         static PdfFixedDocument Drawn(int pages = 1)
         {
             var doc = new PdfFixedDocument();
@@ -21,11 +27,11 @@ namespace MivaFen.Rendering.Tests
                 page.Height = 100;
                 PdfGraphics g = page.Graphics;
                 g.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
-                g.DrawRectangle(new PdfPen(new PdfRgbColor(0, 0, 255), 3), 80, 10, 50, 40);
-                g.DrawString("Helvetica", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(new PdfRgbColor(0, 0, 0)), 10, 60);
-                using (var ttf = File.OpenRead(MivaFen.Tests.TestFiles.DejaVuSans))
-                    g.DrawString("DejaVu Жж", new PdfUnicodeTrueTypeFont(ttf, 12, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 10, 78);
-                g.DrawImage(new PdfPngImage(new MemoryStream(MivaFen.Tests.TestFiles.Png(4, 4, 0, 200, 0))), 150, 10, 40, 40);
+                g.DrawRectangle(new PdfPen(new PdfRgbColor(0, 0, 255), 4), 80, 10, 50, 40);
+                g.DrawString("Helvetica", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(new PdfRgbColor(0, 0, 0)), 110, 60);
+                using (var ttf = File.OpenRead(TestFiles.DejaVuSans))
+                    g.DrawString("DejaVu Жж", new PdfUnicodeTrueTypeFont(ttf, 20, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 10, 60);
+                g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 0, 200, 0))), 150, 10, 40, 40);
             }
             var ms = new MemoryStream();
             doc.Save(ms);
@@ -33,15 +39,153 @@ namespace MivaFen.Rendering.Tests
             return new PdfFixedDocument(ms);
         }
 
+        static PdfPageRenderer Renderer(PdfPage page) => new PdfPageRenderer(page) { GraphicRenderer = new SkiaRenderer() };
+
+        static SKBitmap RenderPng(PdfPage page, double dpi)
+        {
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(dpi, png, PdfPageImageFormat.Png);
+            return SKBitmap.Decode(png.ToArray());
+        }
+
+        static int DarkPixels(SKBitmap bmp, int x0, int y0, int x1, int y1)
+        {
+            int count = 0;
+            for (int y = y0; y < y1; y++)
+                for (int x = x0; x < x1; x++)
+                    if (bmp.GetPixel(x, y).Red < 100 && bmp.GetPixel(x, y).Blue < 100) count++;
+            return count;
+        }
+
+        // Width, height and compression of each page (IFD) of a TIFF file.
+        static (int Width, int Height, int Compression)[] TiffPages(byte[] tiff)
+        {
+            bool le = tiff[0] == 'I';
+            int U16(int o) => le ? tiff[o] | tiff[o + 1] << 8 : tiff[o] << 8 | tiff[o + 1];
+            int U32(int o) => le ? U16(o) | U16(o + 2) << 16 : U16(o) << 16 | U16(o + 2);
+            Assert.Equal(42, U16(2));
+            var pages = new System.Collections.Generic.List<(int, int, int)>();
+            for (int ifd = U32(4); ifd != 0; ifd = U32(ifd + 2 + 12 * U16(ifd)))
+            {
+                int w = 0, h = 0, c = 1;
+                for (int e = ifd + 2; e < ifd + 2 + 12 * U16(ifd); e += 12)
+                {
+                    int value = U16(e + 2) == 3 ? U16(e + 8) : U32(e + 8);
+                    if (U16(e) == 256) w = value;
+                    if (U16(e) == 257) h = value;
+                    if (U16(e) == 259) c = value;
+                }
+                pages.Add((w, h, c));
+            }
+            return pages.ToArray();
+        }
+
         [Fact]
         public void PageRendersToPngAtDpi()
         {
-            var renderer = new PdfPageRenderer(Drawn().Pages[0]) { GraphicRenderer = new SkiaRenderer() };
+            SKBitmap bmp = RenderPng(Drawn().Pages[0], 144);
+
+            Assert.Equal(400, bmp.Width);
+            Assert.Equal(200, bmp.Height);
+            Assert.Equal(new SKColor(255, 0, 0), bmp.GetPixel(80, 60));     // filled rectangle
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(160, 60));    // its stroked neighbour's left edge
+            Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(210, 60)); // inside the stroked one
+            Assert.Equal(new SKColor(0, 200, 0), bmp.GetPixel(340, 60));    // the image
+            Assert.InRange(DarkPixels(bmp, 20, 120, 200, 170), 300, 20000);  // the TrueType text
+        }
+
+        // Only 32-bit surfaces: SkiaRenderer draws 32-bit BGRA pixels, so the Gray8 and
+        // black-and-white surfaces (and their dithering filters) need the built-in renderer,
+        // which is not shipped (see the README).
+        [Fact]
+        public void PageRendersIntoRgbaSurfaceAndSavesAsTiff()
+        {
+            PdfPageRenderer renderer = Renderer(Drawn().Pages[0]);
+            var rgba = renderer.CreateRenderingSurface<PdfRgbaRenderingSurface<byte>>(72, 72);
+            var tiff = new MemoryStream();
+            renderer.ConvertPageToImage(tiff, PdfPageImageFormat.TiffLzwCompressed, new PdfRendererSettings(72, 72, rgba));
+
+            Assert.Equal((200, 100, 5), TiffPages(tiff.ToArray()).Single());
+            Assert.Equal(new byte[] { 255, 0, 0, 255 }, rgba.Bitmap.Skip((30 * 200 + 40) * 4).Take(4).ToArray());
+            Assert.Equal(new byte[] { 0, 200, 0, 255 }, rgba.Bitmap.Skip((30 * 200 + 170) * 4).Take(4).ToArray());
+        }
+
+        [Fact]
+        public void DocumentConvertsToMultipageTiff()
+        {
+            var renderer = new PdfDocumentRenderer(Drawn(2)) { GraphicRenderer = new SkiaRenderer() };
+            var tiff = new MemoryStream();
+            renderer.ConvertToMultipageImage(new PdfRendererSettings(72, 72), tiff);
+
+            Assert.Equal(new[] { (200, 100), (200, 100) }, TiffPages(tiff.ToArray()).Select(p => (p.Width, p.Height)));
+        }
+
+        [Fact]
+        public void RenderListAndTileGiveTheWholePagePixels()
+        {
+            PdfPage page = Drawn().Pages[0];
+            SKBitmap whole = RenderPng(page, 72);
+
+            PdfPageRenderer renderer = Renderer(page);
+            PdfRenderList list = renderer.ConvertPageToRenderList(new PdfRendererSettings(72, 72));
             var png = new MemoryStream();
-            PdfSize size = renderer.ConvertPageToImage(144, png, PdfPageImageFormat.Png);
-            File.WriteAllBytes("/tmp/r2/page.png", png.ToArray());
-            Assert.Equal(400, size.Width);
-            Assert.Equal(200, size.Height);
+            var argb = renderer.CreateRenderingSurface<PdfArgbIntRenderingSurface>(72, 72);
+            renderer.ConvertRenderListToImage(list, png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72, argb));
+            SKBitmap fromList = SKBitmap.Decode(png.ToArray());
+            Assert.Equal(whole.Pixels, fromList.Pixels);
+
+            // The tile covering x 30..130, y 20..70 of the image; its rows 0..29 hold the red and the
+            // blue rectangle and the image (the text below them is antialiased differently in a
+            // tile). The tile keeps the background's zero alpha, so colours are compared.
+            var tile = new int[100 * 50];
+            var tiles = new PdfTileRenderer(0, 1) { GraphicRenderer = new SkiaRenderer() };
+            tiles.RenderTile(0, tile, new MivaFen.Rendering.Core.BoundingBox(0, 0, 200, 100), page.MediaBox, 0, 30, 20, 100, 50, 1, 1, list, new PdfRendererSettings(72, 72));
+            tiles.GraphicRenderer.PostProcessRenderingSurface();   // as after a page render: Skia's BGRA to ARGB
+            for (int y = 0; y < 30; y++)
+                for (int x = 0; x < 100; x++)
+                    Assert.Equal((uint)whole.GetPixel(30 + x, 20 + y) & 0xFFFFFF, (uint)tile[y * 100 + x] & 0xFFFFFF);
+        }
+
+        // A page whose content stream has a rectangle with two operands and a stray token.
+        static PdfPage BrokenPage()
+        {
+            string content = "1 0 0 rg 10 10 re f 0 0 1 rg 20 20 50 50 re f";
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var offsets = new int[4];
+            string[] objects =
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Contents 4 0 R >>",
+                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream",
+            };
+            for (int i = 0; i < objects.Length; i++)
+            {
+                offsets[i] = pdf.Length;
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            int xref = pdf.Length;
+            pdf.Append("xref\n0 5\n0000000000 65535 f \n");
+            foreach (int offset in offsets) pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
+            pdf.Append("trailer\n<< /Size 5 /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return new PdfFixedDocument(new MemoryStream(Encoding.ASCII.GetBytes(pdf.ToString()))).Pages[0];
+        }
+
+        [Fact]
+        public void BrokenContentReportsRenderingErrorUnderChosenHandling()
+        {
+            PdfPageRenderer renderer = Renderer(BrokenPage());
+            var png = new MemoryStream();
+            renderer.ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { ErrorHandling = PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue });
+
+            PdfRenderingError error = renderer.RenderingErrors.First();
+            Assert.Equal(PdfRenderingErrorType.InvalidPageContentOperator, error.ErrorType);
+            Assert.Contains("Rectangle", error.Message);
+            // ...AndContinue goes on after the error: the blue square after it is drawn.
+            Assert.Equal(new SKColor(0, 0, 255), SKBitmap.Decode(png.ToArray()).GetPixel(40, 60));
+
+            Assert.Throws<MivaFen.Core.Exceptions.PdfInvalidPageContentException>(() =>
+                Renderer(BrokenPage()).ConvertPageToImage(new MemoryStream(), PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { ErrorHandling = PdfRenderingErrorHandling.ThrowException }));
         }
     }
 }

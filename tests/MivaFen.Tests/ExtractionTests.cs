@@ -9,6 +9,15 @@ namespace MivaFen.Tests
 {
     public class ExtractionTests
     {
+        internal static byte[] Save(PdfDocument doc)
+        {
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            return ms.ToArray();
+        }
+
+        internal static PdfFixedDocument Reload(PdfDocument doc) => new PdfFixedDocument(new MemoryStream(Save(doc)));
+
         // A saved and reloaded page with two text lines, a filled rectangle and a BMP image.
         internal static PdfPage DrawnPage()
         {
@@ -20,9 +29,7 @@ namespace MivaFen.Tests
             page.Graphics.DrawString("Second line here", helv, black, 50, 100);
             page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 300, 300, 100, 50);
             page.Graphics.DrawImage(new PdfBmpImage(new MemoryStream(TestImages.Bmp())), 50, 200, 40, 40);
-            MemoryStream ms = new MemoryStream();
-            doc.Save(ms);
-            return new PdfFixedDocument(new MemoryStream(ms.ToArray())).Pages[0];
+            return Reload(doc).Pages[0];
         }
 
         [Fact]
@@ -57,6 +64,40 @@ namespace MivaFen.Tests
             Assert.Equal(2, objects.Count(o => o.Type == PdfVisualObjectType.Text));
 
             Assert.Contains(ce.ExtractContentStreamOperators(), op => op.OpCode == "Tj" || op.OpCode == "TJ");
+        }
+
+        [Fact]
+        public void EmbeddedUnicodeTrueTypeTextExtractsAsDrawn()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            using (FileStream ttf = File.OpenRead("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"))
+            {
+                page.Graphics.DrawString("Grüße Ωμέγα Ћирилица", new PdfUnicodeTrueTypeFont(ttf, 14, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 40, 60);
+            }
+            PdfContentExtractor ce = new PdfContentExtractor(Reload(doc).Pages[0]);
+
+            Assert.Equal("Grüße Ωμέγα Ћирилица", ce.ExtractText().Trim());
+            Assert.Single(ce.SearchText("ωμέγα"));
+        }
+
+        [Fact]
+        public void SearchOptionsNarrowTheMatches()
+        {
+            PdfContentExtractor ce = new PdfContentExtractor(DrawnPage());
+
+            Assert.Equal(2, ce.SearchText("he").Count); // "Hello", "here"
+            Assert.Empty(ce.SearchText("he", PdfTextSearchOptions.WholeWordSearch));
+            Assert.Single(ce.SearchText("here", PdfTextSearchOptions.WholeWordSearch));
+            // A regular expression matches case as written.
+            Assert.Equal(new[] { "Hello", "here" }, ce.SearchText("H[a-z]+o|h[a-z]+e\\b", PdfTextSearchOptions.RegExSearch).Select(r => r.Text).ToArray());
+        }
+
+        [Fact]
+        public void ImageSavedWithoutExtractedDataIsRefused()
+        {
+            PdfVisualImage image = Assert.Single(new PdfContentExtractor(DrawnPage()).ExtractImages(false));
+            Assert.Throws<System.InvalidOperationException>(() => image.Save(new MemoryStream(), PdfVisualImageSaveFormat.Png));
         }
     }
 }

@@ -56,20 +56,60 @@ namespace MivaFen.Tests
             doc.AddContent(table);
             doc.GenerateTableOfContents(new PdfFlowDocumentTOCSettings { GenerateContentsPage = true, MaxHeadingLevelForContentsPage = 2, MaxHeadingLevelForDocumentOutline = 2 });
 
-            MemoryStream ms = new MemoryStream();
-            doc.Save(ms);
-            AssertFlateStreamsInflate(ms.ToArray());
-            PdfFixedDocument saved = new PdfFixedDocument(new MemoryStream(ms.ToArray()));
+            byte[] file = ExtractionTests.Save(doc);
+            AssertFlateStreamsInflate(file);
+            PdfFixedDocument saved = new PdfFixedDocument(new MemoryStream(file));
 
             Assert.True(saved.Pages.Count >= 4, "pages: " + saved.Pages.Count);
+            // The contents page comes first and lists each heading with its page number.
             string contents = new PdfContentExtractor(saved.Pages[0]).ExtractText();
-            Assert.Contains("Introduction", contents);
-            Assert.Contains("Table", contents);
+            Assert.Matches(@"^\s*Introduction\s+2\s+Figures\s+3\s+Table\s+3\s*$", contents);
             string all = string.Concat(saved.Pages.Select(p => new PdfContentExtractor(p).ExtractText()));
             Assert.Contains("row 59", all);
             Assert.Single(saved.Pages.SelectMany(p => new PdfContentExtractor(p).ExtractImages(false)));
             Assert.Equal(new[] { "Introduction", "Figures" }, saved.Outline.Select(o => o.Title).ToArray());
             Assert.Equal("Table", saved.Outline[1].Items[0].Title);
+        }
+
+        [Fact]
+        public void TableHeaderRowsRepeatOnEveryPage()
+        {
+            PdfFlowDocument doc = new PdfFlowDocument();
+            PdfFlowTableContent table = new PdfFlowTableContent(2);
+            table.HeaderRows.AddRowWithCells("Name", "Value");
+            for (int i = 0; i < 120; i++)
+            {
+                table.Rows.AddRowWithCells("item" + i, i.ToString());
+            }
+            doc.AddContent(table);
+
+            string[] pages = ExtractionTests.Reload(doc).Pages.Select(p => new PdfContentExtractor(p).ExtractText()).ToArray();
+
+            Assert.True(pages.Length >= 2);
+            Assert.All(pages, text => Assert.StartsWith("Name", text.TrimStart()));
+            Assert.Equal(120, pages.Sum(text => Regex.Matches(text, "item\\d+").Count));
+        }
+
+        [Fact]
+        public void HeadingsAreNumberedByLevel()
+        {
+            PdfFlowDocument doc = new PdfFlowDocument();
+            foreach ((string text, int level) in new[] { ("Alpha", 1), ("Alpha one", 2), ("Alpha two", 2), ("Beta", 1), ("Beta one", 2) })
+            {
+                doc.AddContent(new PdfFlowHeadingContent(new PdfFormattedContent(text)) { Level = level, AutoNumber = true });
+            }
+            doc.GenerateTableOfContents();
+
+            PdfFixedDocument saved = ExtractionTests.Reload(doc);
+            string body = new PdfContentExtractor(saved.Pages[0]).ExtractText();
+            foreach (string numbered in new[] { "1. Alpha", "1.1. Alpha one", "1.2. Alpha two", "2. Beta", "2.1. Beta one" })
+            {
+                Assert.Contains(numbered, body);
+            }
+            Assert.Equal(2, saved.Outline.Count);
+            Assert.Equal(2, saved.Outline[0].Items.Count);
+            Assert.Throws<System.ArgumentOutOfRangeException>(() => new PdfFlowHeadingContent(new PdfFormattedContent("x")) { Level = 9 });
+            Assert.Throws<System.ArgumentNullException>(() => doc.GenerateTableOfContents(null));
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.Text;
 
 namespace MivaFen.Tests
@@ -9,22 +10,28 @@ namespace MivaFen.Tests
     static class TestImages
     {
         // 2x2 24-bit BMP, bottom-up rows: red, green / blue, white.
-        public static byte[] Bmp()
+        public static byte[] Bmp() => Bmp(2, 24, new byte[0],
+            new byte[] { 255, 0, 0, 255, 255, 255, 0, 0 },  // bottom row: blue, white (BGR) + pad
+            new byte[] { 0, 0, 255, 0, 255, 0, 0, 0 });     // top row: red, green
+
+        // 2-pixel-wide BMP; a negative height stores the rows top-down.
+        public static byte[] Bmp(int height, int bitsPerPixel, byte[] palette, params byte[][] rows)
         {
+            int offset = 54 + palette.Length, size = rows.Sum(r => r.Length);
             MemoryStream ms = new MemoryStream();
             BinaryWriter w = new BinaryWriter(ms);
-            w.Write((byte)'B'); w.Write((byte)'M'); w.Write(54 + 16); w.Write(0); w.Write(54);
-            w.Write(40); w.Write(2); w.Write(2); w.Write((short)1); w.Write((short)24); w.Write(0); w.Write(16);
-            w.Write(2835); w.Write(2835); w.Write(0); w.Write(0);
-            w.Write(new byte[] { 255, 0, 0, 255, 255, 255, 0, 0 }); // bottom row: blue, white (BGR) + pad
-            w.Write(new byte[] { 0, 0, 255, 0, 255, 0, 0, 0 });     // top row: red, green
+            w.Write((byte)'B'); w.Write((byte)'M'); w.Write(offset + size); w.Write(0); w.Write(offset);
+            w.Write(40); w.Write(2); w.Write(height); w.Write((short)1); w.Write((short)bitsPerPixel); w.Write(0); w.Write(size);
+            w.Write(2835); w.Write(2835); w.Write(palette.Length / 4); w.Write(0);
+            w.Write(palette);
+            foreach (byte[] row in rows) w.Write(row);
             return ms.ToArray();
         }
 
-        // PNG of the given colour type (2 = RGB, 0 = gray) and 8-bit samples; rows get filter byte 0.
+        // PNG of the given colour type (0 gray, 2 RGB, 6 RGBA) and 8-bit samples; rows get filter byte 0.
         public static byte[] Png(int width, int height, int colorType, byte[] samples)
         {
-            int channels = colorType == 2 ? 3 : 1;
+            int channels = colorType == 6 ? 4 : colorType == 2 ? 3 : 1;
             MemoryStream raw = new MemoryStream();
             using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
             {
@@ -72,18 +79,26 @@ namespace MivaFen.Tests
             return ms.ToArray();
         }
 
-        // 8x8 baseline grayscale JPEG of one flat block: every coefficient is 0 (mid gray),
-        // one-code Huffman tables (DC category 0, AC end-of-block).
-        public static byte[] Jpeg()
+        // 8x8 baseline YCbCr JPEG, one flat red block: DC values Y -416, Cb -344, Cr +1016
+        // (samples 76, 85, 255), DC codes 00 = category 9, 01 = category 10.
+        public static byte[] JpegRed() => Jpeg(3, new byte[] { 0, 2 }, new byte[] { 9, 10 }, new byte[] { 0x0B, 0xE1, 0x4E, 0x7F, 0x87 });
+
+        // Baseline JPEG: quantisation all 1s, every component 1x1 on tables 0, AC table holding only end-of-block.
+        static byte[] Jpeg(int components, byte[] dcCounts, byte[] dcSymbols, byte[] scan)
         {
             MemoryStream ms = new MemoryStream();
             ms.Write(new byte[] { 0xFF, 0xD8 });
             ms.Write(new byte[] { 0xFF, 0xDB, 0, 67, 0 }); for (int i = 0; i < 64; i++) ms.WriteByte(1);
-            ms.Write(new byte[] { 0xFF, 0xC0, 0, 11, 8, 0, 8, 0, 8, 1, 1, 0x11, 0 });
-            ms.Write(new byte[] { 0xFF, 0xC4, 0, 20, 0x00, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
+            ms.Write(new byte[] { 0xFF, 0xC0, 0, (byte)(8 + 3 * components), 8, 0, 8, 0, 8, (byte)components });
+            for (int c = 1; c <= components; c++) ms.Write(new byte[] { (byte)c, 0x11, 0 });
+            ms.Write(new byte[] { 0xFF, 0xC4, 0, (byte)(19 + dcSymbols.Length), 0x00 });
+            ms.Write(dcCounts); ms.Write(new byte[16 - dcCounts.Length]); ms.Write(dcSymbols);
             ms.Write(new byte[] { 0xFF, 0xC4, 0, 20, 0x10, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 });
-            ms.Write(new byte[] { 0xFF, 0xDA, 0, 8, 1, 1, 0x00, 0, 63, 0 });
-            ms.Write(new byte[] { 0x3F, 0xFF, 0xD9 });
+            ms.Write(new byte[] { 0xFF, 0xDA, 0, (byte)(6 + 2 * components), (byte)components });
+            for (int c = 1; c <= components; c++) ms.Write(new byte[] { (byte)c, 0 });
+            ms.Write(new byte[] { 0, 63, 0 });
+            ms.Write(scan);
+            ms.Write(new byte[] { 0xFF, 0xD9 });
             return ms.ToArray();
         }
 

@@ -19,10 +19,7 @@ namespace MivaFen.Tests
             {
                 page.Graphics.DrawImage(images[i], 50 + 60 * i, 100, 40, 40);
             }
-            MemoryStream ms = new MemoryStream();
-            doc.Save(ms);
-            PdfPage loaded = new PdfFixedDocument(new MemoryStream(ms.ToArray())).Pages[0];
-            return new PdfContentExtractor(loaded).ExtractImages(true);
+            return new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractImages(true);
         }
 
         // The IHDR size and the unfiltered pixel bytes of a PNG the library wrote.
@@ -44,7 +41,7 @@ namespace MivaFen.Tests
         {
             PdfImage[] images =
             {
-                PdfImage.Load(new MemoryStream(TestImages.Jpeg())),
+                PdfImage.Load(new MemoryStream(TestImages.JpegRed())),
                 PdfImage.Load(new MemoryStream(TestImages.Png(2, 1, 2, new byte[] { 255, 0, 0, 0, 0, 255 }))),
                 PdfImage.Load(new MemoryStream(TestImages.Gif())),
                 PdfImage.Load(new MemoryStream(TestImages.Bmp())),
@@ -56,9 +53,9 @@ namespace MivaFen.Tests
             PdfVisualImage[] extracted = DrawSaveAndExtract(images).OrderBy(v => v.ImageCorners[0].X).ToArray();
 
             Assert.Equal(5, extracted.Length);
-            // Pixels as decoded from the page: JPEG mid gray, PNG red|blue, GIF palette index 0 (white), BMP rows
+            // Pixels as decoded from the page: JPEG red (YCbCr 76, 85, 255), PNG red|blue, GIF palette index 0 (white), BMP rows
             // red,green / blue,white, TIFF green|blue.
-            Assert.All(Bytes(extracted[0]), b => Assert.Equal(128, b));
+            Assert.Equal(Enumerable.Repeat(new byte[] { 254, 0, 0 }, 64).SelectMany(p => p), Bytes(extracted[0]));
             Assert.Equal(new byte[] { 255, 0, 0, 0, 0, 255 }, Bytes(extracted[1]));
             Assert.Equal(PdfColorSpaceType.Indexed, extracted[2].ColorSpace.Type);
             Assert.Equal(new byte[] { 0 }, Bytes(extracted[2]));
@@ -72,11 +69,65 @@ namespace MivaFen.Tests
             Assert.Equal(new byte[] { 0, 255, 0, 0, 0, 255, 0, 0, 0, 0, 255, 255, 255, 255 }, pixels);
         }
 
-        static byte[] Bytes(PdfVisualImage image)
+        internal static byte[] Bytes(PdfVisualImage image)
         {
             MemoryStream ms = new MemoryStream();
             image.Save(ms, PdfVisualImageSaveFormat.Raw);
             return ms.ToArray();
+        }
+
+        [Fact]
+        public void BmpRowOrderAndPaletteAreRead()
+        {
+            // Top-down 24-bit: red, green / blue, white; bottom-up 1-bit palette: index 1 (white) on top.
+            PdfImage topDown = new PdfBmpImage(new MemoryStream(TestImages.Bmp(-2, 24, new byte[0],
+                new byte[] { 0, 0, 255, 0, 255, 0, 0, 0 }, new byte[] { 255, 0, 0, 255, 255, 255, 0, 0 })));
+            PdfImage paletted = new PdfBmpImage(new MemoryStream(TestImages.Bmp(2, 1, new byte[] { 0, 0, 0, 0, 255, 255, 255, 0 },
+                new byte[] { 0x00, 0, 0, 0 }, new byte[] { 0xC0, 0, 0, 0 })));
+
+            PdfVisualImage[] extracted = DrawSaveAndExtract(topDown, paletted).OrderBy(v => v.ImageCorners[0].X).ToArray();
+
+            Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255, 255, 255, 255 }, Bytes(extracted[0]));
+            Assert.Equal(PdfColorSpaceType.Indexed, extracted[1].ColorSpace.Type);
+            Assert.Equal(new byte[] { 0xC0, 0x00 }, Bytes(extracted[1]));
+        }
+
+        [Fact]
+        public void PngAlphaBecomesTheSoftMask()
+        {
+            // Colour type 6: red opaque, blue transparent.
+            byte[] rgba = { 255, 0, 0, 255, 0, 0, 255, 0 };
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfPngImage(new MemoryStream(TestImages.Png(2, 1, 6, rgba)))));
+
+            Assert.Equal(new byte[] { 255, 0, 0, 0, 0, 255 }, Bytes(image));
+            Assert.Equal(new byte[] { 255, 0 }, Bytes(image.Mask));
+        }
+
+        [Fact]
+        public void SavedTiffReadsBackWithTheSamePixels()
+        {
+            PdfImage[] sources = { PdfImage.Load(new MemoryStream(TestImages.Png(2, 1, 0, new byte[] { 0, 255 }))), PdfImage.Load(new MemoryStream(TestImages.Bmp())) };
+            foreach (PdfVisualImage image in DrawSaveAndExtract(sources))
+            {
+                foreach (PdfVisualImageSaveFormat format in new[] { PdfVisualImageSaveFormat.Tiff, PdfVisualImageSaveFormat.TiffLzwCompressed, PdfVisualImageSaveFormat.TiffZipCompressed })
+                {
+                    MemoryStream tiff = new MemoryStream();
+                    image.Save(tiff, format);
+                    // Tag 262, PhotometricInterpretation: 1 black is zero (as DeviceGray), 2 RGB.
+                    byte[] t = tiff.ToArray();
+                    int ifd = BitConverter.ToInt32(t, 4);
+                    int entry = Enumerable.Range(0, BitConverter.ToInt16(t, ifd)).Select(i => ifd + 2 + 12 * i).Single(e => BitConverter.ToInt16(t, e) == 262);
+                    Assert.Equal(image.ColorSpace.Type == PdfColorSpaceType.Gray ? 1 : 2, BitConverter.ToInt16(t, entry + 8));
+                    tiff.Position = 0;
+                    Assert.Equal(Bytes(image), Bytes(Assert.Single(DrawSaveAndExtract(new PdfTiffImage(tiff)))));
+                }
+            }
+        }
+
+        [Fact]
+        public void UnknownDataIsNoImage()
+        {
+            Assert.Null(PdfImage.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("not an image at all"))));
         }
     }
 }

@@ -9,13 +9,6 @@ namespace MivaFen.Tests
 {
     public class PortfolioTests
     {
-        static byte[] Save(PdfDocument doc)
-        {
-            MemoryStream ms = new MemoryStream();
-            doc.Save(ms);
-            return ms.ToArray();
-        }
-
         static PdfPortfolioItem Item(string name, string text, PdfPortfolioFolder folder)
         {
             return new PdfPortfolioItem { FileName = name, Payload = Encoding.ASCII.GetBytes(text), Folder = folder };
@@ -33,7 +26,7 @@ namespace MivaFen.Tests
             portfolio.Items.Add(Item("q1.txt", "first quarter", reports));
             portfolio.Items.Add(Item("q1.txt", "old first quarter", year));
 
-            PdfPortfolio loaded = new PdfPortfolio(new MemoryStream(Save(portfolio)));
+            PdfPortfolio loaded = new PdfPortfolio(new MemoryStream(ExtractionTests.Save(portfolio)));
 
             Assert.Equal("Reports", Assert.Single(loaded.Folders).Name);
             Assert.Equal("2024", Assert.Single(loaded.Folders[0].Folders).Name);
@@ -55,7 +48,7 @@ namespace MivaFen.Tests
             doc.FileAttachments.Add(new PdfDocumentFileAttachment(Encoding.ASCII.GetBytes("a,b\n1,2\n")) { FileName = "data.csv", Description = "numbers", MimeType = "text/csv" });
             doc.FileAttachments.Add(new PdfDocumentFileAttachment(new byte[] { 0, 1, 2, 255 }) { FileName = "blob.bin" });
 
-            PdfFixedDocument loaded = new PdfFixedDocument(new MemoryStream(Save(doc)));
+            PdfFixedDocument loaded = ExtractionTests.Reload(doc);
 
             Assert.Equal(2, loaded.FileAttachments.Count);
             PdfDocumentFileAttachment csv = loaded.FileAttachments["data.csv"];

@@ -1,4 +1,5 @@
 using System;
+using System.Formats.Asn1;
 using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
@@ -16,24 +17,31 @@ namespace MivaFen.Tests
 {
     public class SignaturesTests
     {
-        static X509Certificate2 MakeCertificate()
+        // Self-signed when issuer is null; extensions is where the test adds CA, CRL and OCSP entries.
+        static X509Certificate2 MakeCertificate(string name, X509Certificate2 issuer = null, params X509Extension[] extensions)
         {
             using RSA key = RSA.Create(2048);
-            CertificateRequest request = new CertificateRequest("CN=MivaFen Test Signer", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
-            request.CertificateExtensions.Add(new X509KeyUsageExtension(X509KeyUsageFlags.DigitalSignature | X509KeyUsageFlags.NonRepudiation, true));
-            return request.CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+            CertificateRequest request = new CertificateRequest("CN=" + name, key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            foreach (X509Extension extension in extensions) request.CertificateExtensions.Add(extension);
+            DateTimeOffset from = DateTimeOffset.UtcNow.AddDays(-1), to = DateTimeOffset.UtcNow.AddYears(1);
+            if (issuer == null) return request.CreateSelfSigned(from, to.AddDays(1));
+            using X509Certificate2 signed = request.Create(issuer, from, to, RandomNumberGenerator.GetBytes(8));
+            return signed.CopyWithPrivateKey(key);
         }
 
-        static readonly X509Certificate2 Certificate = MakeCertificate();
+        static readonly X509Certificate2 Certificate = MakeCertificate("MivaFen Test Signer");
+        static readonly X509Certificate2 Authority = MakeCertificate("MivaFen Test CA", null, new X509BasicConstraintsExtension(true, false, 0, true));
+        static readonly X509Certificate2 TimeStampAuthority = MakeCertificate("MivaFen Test TSA", Authority,
+            new X509EnhancedKeyUsageExtension(new OidCollection { new Oid("1.3.6.1.5.5.7.3.8") }, true));
 
-        static byte[] Sign(PdfCmsDigitalSignature signature, bool certify = false)
+        static byte[] Sign(PdfDigitalSignature signature, bool certify = false, X509Certificate2 certificate = null)
         {
             PdfFixedDocument doc = new PdfFixedDocument();
             PdfPage page = doc.Pages.Add();
             PdfSignatureField field = new PdfSignatureField("signature");
             field.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 200, 50);
             page.Fields.Add(field);
-            signature.Certificate = Certificate;
+            signature.Certificate = certificate ?? Certificate;
             signature.Reason = "Approved";
             field.Signature = signature;
             if (certify) doc.CertifyDocument(field, PdfDigitalSignatureAllowedChanges.AllowFormFilling);
@@ -43,7 +51,7 @@ namespace MivaFen.Tests
         }
 
         // The CMS in /Contents, checked over the bytes /ByteRange names.
-        static SignedCms VerifiedCms(byte[] pdf)
+        static SignedCms VerifiedCms(byte[] pdf, X509Certificate2 certificate = null)
         {
             string text = Encoding.Latin1.GetString(pdf);
             Match range = Regex.Match(text, @"/ByteRange\s*\[\s*(\d+)\s+(\d+)\s+(\d+)\s+(\d+)\s*\]");
@@ -62,7 +70,7 @@ namespace MivaFen.Tests
             SignedCms cms = new SignedCms(new ContentInfo(signed), detached: true);
             cms.Decode(contents);
             cms.CheckSignature(verifySignatureOnly: true);
-            Assert.Equal(Certificate.Thumbprint, cms.SignerInfos[0].Certificate.Thumbprint);
+            Assert.Equal((certificate ?? Certificate).Thumbprint, cms.SignerInfos[0].Certificate.Thumbprint);
             return cms;
         }
 
@@ -87,6 +95,129 @@ namespace MivaFen.Tests
             Assert.Contains("/DocMDP", text);
             // PAdES signs the signer certificate's hash (signing-certificate-v2) instead of a signing time.
             Assert.Contains(cms.SignerInfos[0].SignedAttributes.Cast<CryptographicAttributeObject>(), a => a.Oid.Value == "1.2.840.113549.1.9.16.2.47");
+        }
+    
+        // Local time-stamp authority: answers the library's RFC 3161 request with a signed TSTInfo.
+        static byte[] TimeStampResponse(byte[] requestBytes)
+        {
+            Assert.True(Rfc3161TimestampRequest.TryDecode(requestBytes, out Rfc3161TimestampRequest request, out _));
+            AsnWriter info = new AsnWriter(AsnEncodingRules.DER);
+            using (info.PushSequence())
+            {
+                info.WriteInteger(1);
+                info.WriteObjectIdentifier("1.3.6.1.4.1.99999.1");
+                using (info.PushSequence())
+                {
+                    using (info.PushSequence()) info.WriteObjectIdentifier(request.HashAlgorithmId.Value);
+                    info.WriteOctetString(request.GetMessageHash().Span);
+                }
+                info.WriteInteger(7);
+                info.WriteGeneralizedTime(DateTimeOffset.UtcNow, omitFractionalSeconds: true);
+                if (request.GetNonce() is ReadOnlyMemory<byte> nonce) info.WriteInteger(nonce.Span);
+            }
+            SignedCms token = new SignedCms(new ContentInfo(new Oid("1.2.840.113549.1.9.16.1.4"), info.Encode()));
+            CmsSigner signer = new CmsSigner(TimeStampAuthority);
+            AsnWriter essCertId = new AsnWriter(AsnEncodingRules.DER);
+            using (essCertId.PushSequence())
+            using (essCertId.PushSequence())
+            using (essCertId.PushSequence())
+                essCertId.WriteOctetString(SHA256.HashData(TimeStampAuthority.RawData));
+            signer.SignedAttributes.Add(new AsnEncodedData("1.2.840.113549.1.9.16.2.47", essCertId.Encode()));
+            token.ComputeSignature(signer);
+
+            AsnWriter response = new AsnWriter(AsnEncodingRules.DER);
+            using (response.PushSequence())
+            {
+                using (response.PushSequence()) response.WriteInteger(0);
+                response.WriteEncodedValue(token.Encode());
+            }
+            return response.Encode();
+        }
+
+        // Local OCSP responder: "good" for the CertID of the first request, signed by the CA.
+        static byte[] OcspResponse(byte[] requestBytes)
+        {
+            AsnReader tbsRequest = new AsnReader(requestBytes, AsnEncodingRules.DER).ReadSequence().ReadSequence();
+            while (tbsRequest.PeekTag().TagClass != TagClass.Universal) tbsRequest.ReadEncodedValue();
+            ReadOnlyMemory<byte> certId = tbsRequest.ReadSequence().ReadSequence().ReadEncodedValue();
+
+            AsnWriter data = new AsnWriter(AsnEncodingRules.DER);
+            using (data.PushSequence())
+            {
+                using (data.PushSequence(new Asn1Tag(TagClass.ContextSpecific, 1, true))) data.WriteEncodedValue(Authority.SubjectName.RawData);
+                data.WriteGeneralizedTime(DateTimeOffset.UtcNow, true);
+                using (data.PushSequence())
+                using (data.PushSequence())
+                {
+                    data.WriteEncodedValue(certId.Span);
+                    data.WriteNull(new Asn1Tag(TagClass.ContextSpecific, 0));
+                    data.WriteGeneralizedTime(DateTimeOffset.UtcNow, true);
+                }
+            }
+            byte[] tbs = data.Encode();
+            AsnWriter response = new AsnWriter(AsnEncodingRules.DER);
+            using (response.PushSequence())
+            {
+                response.WriteEncodedValue(new byte[] { 0x0A, 0x01, 0x00 });
+                using (response.PushSequence(new Asn1Tag(TagClass.ContextSpecific, 0, true)))
+                using (response.PushSequence())
+                {
+                    response.WriteObjectIdentifier("1.3.6.1.5.5.7.48.1.1");
+                    AsnWriter basic = new AsnWriter(AsnEncodingRules.DER);
+                    using (basic.PushSequence())
+                    {
+                        basic.WriteEncodedValue(tbs);
+                        using (basic.PushSequence()) { basic.WriteObjectIdentifier("1.2.840.113549.1.1.11"); basic.WriteNull(); }
+                        basic.WriteBitString(Authority.GetRSAPrivateKey().SignData(tbs, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1));
+                    }
+                    response.WriteOctetString(basic.Encode());
+                }
+            }
+            return response.Encode();
+        }
+
+        // The signer carries a time-stamp token whose imprint is the hash of its signature value.
+        static void AssertTimeStamped(SignerInfo signer)
+        {
+            CryptographicAttributeObject stamp = signer.UnsignedAttributes.Cast<CryptographicAttributeObject>().Single(a => a.Oid.Value == "1.2.840.113549.1.9.16.2.14");
+            Assert.True(Rfc3161TimestampToken.TryDecode(stamp.Values[0].RawData, out Rfc3161TimestampToken token, out _));
+            Assert.True(token.VerifySignatureForSignerInfo(signer, out _));
+        }
+
+        [Fact]
+        public void TimeStampAndRevocationDataComeFromTheEvents()
+        {
+            X509Certificate2 signerCertificate = MakeCertificate("MivaFen Chained Signer", Authority,
+                CertificateRevocationListBuilder.BuildCrlDistributionPointExtension(new[] { "http://127.0.0.1/ca.crl" }),
+                new X509AuthorityInformationAccessExtension(new[] { "http://127.0.0.1/ocsp" }, null));
+            byte[] crl = new CertificateRevocationListBuilder().Build(Authority, 1, DateTimeOffset.UtcNow.AddDays(7), HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            string crlUrl = null, ocspUrl = null;
+            byte[] ocsp = null;
+
+            PdfCmsDigitalSignature signature = new PdfCmsDigitalSignature { CertificateChain = new[] { Authority } };
+            signature.OnSignatureTimestampNeeded = e => e.TimeStampResponse = TimeStampResponse(e.TimeStampRequest);
+            signature.OnCrlInformationNeeded = e => { crlUrl = e.CrlUrl; e.CrlResponse = crl; };
+            signature.OnOcspInformationNeeded = e => { ocspUrl = e.OcspUrl; e.OcspResponse = ocsp = OcspResponse(e.OcspRequest); };
+            SignedCms cms = VerifiedCms(Sign(signature, certificate: signerCertificate), signerCertificate);
+
+            Assert.Equal("http://127.0.0.1/ca.crl", crlUrl);
+            Assert.Equal("http://127.0.0.1/ocsp", ocspUrl);
+            SignerInfo signer = cms.SignerInfos[0];
+            AssertTimeStamped(signer);
+
+            string revocation = Convert.ToHexString(signer.SignedAttributes.Cast<CryptographicAttributeObject>().Single(a => a.Oid.Value == "1.2.840.113583.1.1.8").Values[0].RawData);
+            Assert.Contains(Convert.ToHexString(crl), revocation);
+            Assert.Contains(Convert.ToHexString(ocsp), revocation);
+        }
+    
+        [Fact]
+        public void InteractiveCmsSignatureVerifiesWithItsTimeStamp()
+        {
+            PdfInteractiveCmsDigitalSignature signature = new PdfInteractiveCmsDigitalSignature();
+            signature.OnSignatureTimestampNeeded = e => e.TimeStampResponse = TimeStampResponse(e.TimeStampRequest);
+            SignerInfo signer = VerifiedCms(Sign(signature)).SignerInfos[0];
+
+            AssertTimeStamped(signer);
         }
     }
 }

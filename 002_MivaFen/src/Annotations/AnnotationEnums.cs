@@ -93,6 +93,8 @@ namespace MivaFen.Annotations {
         Sound = 17,
         Redaction = 18,
         Popup = 19,
+        CloudSquare = 20,
+        CloudPolygon = 21,
     }
 
     /// <summary>

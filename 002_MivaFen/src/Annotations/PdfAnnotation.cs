@@ -524,8 +524,9 @@ namespace MivaFen.Annotations
             else if (subtype == "/Circle") { annotation = 
                                                 new PdfCircleAnnotation(annotationDictionary); }
 
-            else if (subtype == "/Square") { annotation = 
-                                                new PdfSquareAnnotation(annotationDictionary); }
+            // A border effect /BE /S /C marks the cloudy variant.
+            else if (subtype == "/Square") { annotation = IsCloudy(annotationDictionary) ?
+                                                (PdfSquareAnnotation)new PdfCloudSquareAnnotation(annotationDictionary) : new PdfSquareAnnotation(annotationDictionary); }
 
             else if (subtype == "/Ink") { annotation = 
                                                new PdfInkAnnotation(annotationDictionary); 
@@ -561,8 +562,9 @@ namespace MivaFen.Annotations
             else if (subtype == "/RichMedia") { annotation = 
                                                        new PdfRichMediaAnnotation(annotationDictionary); }
 
-            else if (subtype == "/Polygon") { annotation = 
-                                                     new PdfPolygonAnnotation(annotationDictionary); }
+            // A border effect /BE /S /C marks the cloudy variant.
+            else if (subtype == "/Polygon") { annotation = IsCloudy(annotationDictionary) ?
+                                                (PdfPolygonAnnotation)new PdfCloudPolygonAnnotation(annotationDictionary) : new PdfPolygonAnnotation(annotationDictionary); }
 
             else if (subtype == "/PolyLine") { annotation = 
                                                       new PdfPolylineAnnotation(annotationDictionary); }
@@ -580,6 +582,12 @@ namespace MivaFen.Annotations
                        new PdfAnnotation(annotationDictionary); }
 
             return annotation;
+        }
+
+        private static bool IsCloudy(PdfCosDictionary annotationDictionary)
+        {
+            PdfCosDictionary borderEffect = annotationDictionary[PdfNames.BE] as PdfCosDictionary;
+            return borderEffect != null && borderEffect.GetKeyValueAsString(PdfNames.S, "") == "/C";
         }
 
         internal virtual PdfCosStream HideAssembly()

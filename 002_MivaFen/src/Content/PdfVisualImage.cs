@@ -398,7 +398,7 @@ namespace MivaFen.Content
 						break;
 					case PdfColorSpaceType.Gray:
 					case PdfColorSpaceType.CalGray:
-						e.PhotometricInterpretation = 0;
+						e.PhotometricInterpretation = 1;
 						break;
 					case PdfColorSpaceType.Indexed:
 						e.PhotometricInterpretation = 3;

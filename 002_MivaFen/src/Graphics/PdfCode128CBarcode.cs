@@ -202,6 +202,18 @@ namespace MivaFen.Graphics {
 		}
 
 		/// <summary>
+		/// The check symbol of a GS1 symbol: start and FNC1 weigh 1, the digit pairs (as
+		/// GetDataToEncode gives them) 2, 3 and so on, modulus 103.
+		/// </summary>
+		internal char GetFnc1CheckSymbol(string pairs) {
+			int sum = containerInitialized[startSymbol].CloseNode + containerInitialized['ð'].CloseNode;
+			for (int i = 0; i < pairs.Length; i++) {
+				sum += pairs[i] * (i + 2);
+			}
+			return GetSymbolByValue(sum % 103);
+		}
+
+		/// <summary>
 		/// Subclasses can override this to checksum different text than the raw data, for example
 		/// text that contains extra symbols.
 		/// </summary>

@@ -47,7 +47,7 @@ namespace MivaFen.Graphics
             containerInitialized['1'] = new AspectProvider('1', 1, new byte[] { 1, 1, 1, 2, 1, 3 });
             containerInitialized['2'] = new AspectProvider('2', 2, new byte[] { 1, 1, 1, 3, 1, 2 });
             containerInitialized['3'] = new AspectProvider('3', 3, new byte[] { 1, 1, 1, 4, 1, 1 });
-            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 2, 1, 1, 1, 2 });
+            containerInitialized['4'] = new AspectProvider('4', 4, new byte[] { 1, 2, 1, 1, 1, 3 });
             containerInitialized['5'] = new AspectProvider('5', 5, new byte[] { 1, 2, 1, 2, 1, 2 });
             containerInitialized['6'] = new AspectProvider('6', 6, new byte[] { 1, 2, 1, 3, 1, 1 });
             containerInitialized['7'] = new AspectProvider('7', 7, new byte[] { 1, 1, 1, 1, 1, 4 });
@@ -90,7 +90,7 @@ namespace MivaFen.Graphics
             // they never count toward the checksum.
             containerInitialized['*'] = new AspectProvider('*', 0, new byte[] { 1, 1, 1, 1, 4, 1 });
             containerInitialized['ÿ'] = new AspectProvider('ÿ', 0, new byte[] { 1, 1, 1, 1, 4, 1 , 1});
-            containerInitialized['û'] = new AspectProvider('û', 43, new byte[] { 1, 2, 1, 2, 2, 0 });
+            containerInitialized['û'] = new AspectProvider('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
             containerInitialized['ü'] = new AspectProvider('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
             containerInitialized['ý'] = new AspectProvider('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
             containerInitialized['þ'] = new AspectProvider('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });

@@ -297,6 +297,194 @@ namespace MivaFen.Graphics
 			}
 		}
 
+		/// <summary>
+		/// Position of one circle in a cloud border, plus the arc it keeps. StartAngle and
+		/// SweepAngle are filled in by DrawCloud after every circle has been placed.
+		/// </summary>
+		private class CloudCircle
+		{
+			public CloudCircle(double x, double y)
+			{
+				this.X = x;
+				this.Y = y;
+			}
+
+			public double X;
+			public double Y;
+			public double SweepAngle;
+			public double StartAngle;
+		}
+
+		/// <summary>
+		/// Brings any angle into [0, 360). Example: -30 becomes 330 and 725 becomes 5. The loops
+		/// run once per turn, so huge inputs are slow but still end.
+		/// </summary>
+		private static double NormalizeAngle(double angle)
+		{
+			while (angle >= 360)
+				angle -= 360;
+
+			while (angle < 0)
+				angle += 360;
+
+			return angle;
+		}
+		/// <summary>
+		/// Returns, in radians, the two angles on the circle around `first` where a circle of the
+		/// same radius around `second` crosses it.
+		/// </summary>
+		private static double[] GetIntersectionAngles(CloudCircle first, CloudCircle second, double radius)
+		{
+			double deltaX = second.X - first.X;
+			double deltaY = second.Y - first.Y;
+			double distance = Math.Sqrt(deltaX * deltaX + deltaY * deltaY);
+			// Half the centre distance over the radius is the cosine of the offset from the centre
+			// line. Example: centres 10 apart with radius 6 give 5/6, about 0.833.
+			double ratio = 0.5 * distance / radius;
+
+			// Clamped because Acos is only defined on [-1, 1]. Circles too far apart to meet would
+			// otherwise produce NaN. Clamping makes them report a touching point instead.
+			if (ratio < -1)
+				ratio = -1;
+			if (ratio > 1)
+				ratio = 1;
+
+			double theta = Math.Atan2(deltaY, deltaX);
+			double phi = Math.Acos(ratio);
+			// The second angle is measured from the far side, so it adds pi.
+			return new double[] { theta - phi, 3.1415926535897931 + theta + phi };
+		}
+
+		/// <summary>
+		/// Draws a cloud outline: overlapping circles walked along the polygon's edges. Only the
+		/// outer arc of each circle is kept. Extension is clamped to [0, 90] degrees and lengthens
+		/// each arc past the crossing point.
+		/// </summary>
+		public void DrawCloud(PdfPen pen, PdfBrush brush, PdfPoint[] polygon, double radius, double extension, bool niceCorners)
+		{
+			if (pen != null || brush != null)
+			{
+				if (extension < 0) extension = 0;
+				if (extension > 90) extension = 90;
+
+				ShowFile.ResolveTextFile(contentStream.InternalStream, pen, graphicsContainer);
+				ShowFile.ResolveTextFile(contentStream.InternalStream, brush, graphicsContainer);
+
+				List<CloudCircle> list = new List<CloudCircle>();
+				// Circle spacing is 5/6 of the diameter, so neighbours always overlap. Example:
+				// radius 6 gives a step of 10.
+				double num = 2.0 * radius * 5.0 / 6.0;
+				// Starting from the last vertex makes the first edge the closing edge, so the
+				// outline is closed without a special case.
+				PdfPoint vertex = polygon[polygon.Length - 1];
+
+				for (int i = 0; i < polygon.Length; i++)
+				{
+					PdfPoint point = polygon[i];
+					double dx = point.X - vertex.X;
+					double dy = point.Y - vertex.Y;
+					double dist = Math.Sqrt(dx * dx + dy * dy);
+					dx /= dist;
+					dy /= dist;
+					double part = num;
+
+					// With nice corners, each edge is split into a whole number of equal steps, so
+					// a circle lands exactly on every vertex. Example: edge 25 and step 10 give
+					// (int)(2.5 + 0.5) = 3 steps of about 8.33.
+					if (niceCorners)
+					{
+						int segmentQty = (int)(dist / num + 0.5);
+
+						// Edges shorter than half a step still get one circle at their start.
+						if (segmentQty < 1)
+							segmentQty = 1;
+
+						part = dist / segmentQty;
+					}
+
+					// Stops a tenth of a step before the edge end. A circle there would nearly
+					// duplicate the one placed at the start of the next edge.
+					for (double j = 0; j + 0.1 * part < dist; j += part)
+					{
+						list.Add(new CloudCircle(vertex.X + j * dx, vertex.Y + j * dy));
+					}
+					vertex = point;
+				}
+
+				// Circles are paired with their predecessor cyclically, so the first circle is
+				// paired with the last one.
+				CloudCircle previous = list[list.Count - 1];
+
+				for (int i = 0; i < list.Count; i++)
+				{
+					CloudCircle circle = list[i];
+					double[] angles = GetIntersectionAngles(previous, circle, radius);
+					// StartAngle belongs to the earlier circle of the pair and is converted to
+					// degrees. SweepAngle briefly holds the later circle's end angle, reduced by
+					// the extension.
+					previous.StartAngle = NormalizeAngle(angles[0] * 180 / Math.PI);
+					circle.SweepAngle = NormalizeAngle(angles[1] * 180 / Math.PI) - extension;
+					previous = circle;
+				}
+
+				for (int i = 0; i < list.Count; i++)
+				{
+					CloudCircle circle = list[i];
+					// Turns the stored end angle into a sweep that stays within one turn. Example:
+					// start 30 and end 300 give -270, then 90.
+					circle.SweepAngle = circle.StartAngle - circle.SweepAngle;
+
+					if (circle.SweepAngle < 0)
+					{
+						circle.SweepAngle = 360 + circle.SweepAngle;
+					}
+				}
+
+				// The fill is one continuous path of arcs. The flag is false only for the first
+				// arc, which starts the path without a line from a previous point.
+				if (brush != null)
+				{
+					PdfPath path = new PdfPath();
+
+					for (int i = 0; i < list.Count; i++)
+					{
+						// Angles are flipped with 360 minus the start angle, to match the
+						// direction the arc helper measures in.
+						path.AddArcFromCurrentPoint(list[i].X - radius, list[i].Y - radius, 2 * radius, 2 * radius, 360 - list[i].StartAngle, list[i].SweepAngle, i > 0);
+					}
+
+					path.CloseSubpath();
+					DrawPath(brush, path);
+				}
+
+				if (pen != null)
+				{
+					// Without extension the arcs meet end to end, so one closed stroked path is
+					// enough. With extension they overlap, so each arc is stroked on its own and
+					// starts `extension` degrees earlier.
+					if (extension < 0.01)
+					{
+						PdfPath path = new PdfPath();
+
+						for (int i = 0; i < list.Count; i++)
+						{
+							path.AddArcFromCurrentPoint(list[i].X - radius, list[i].Y - radius, 2 * radius, 2 * radius, 360 - list[i].StartAngle, list[i].SweepAngle, i > 0);
+						}
+
+						path.CloseSubpath();
+						DrawPath(pen, path);
+					}
+					else
+					{
+						for (int i = 0; i < list.Count; i++)
+						{
+							DrawArc(pen, list[i].X - radius, list[i].Y - radius, 2 * radius, 2 * radius, 360 - list[i].StartAngle - extension, list[i].SweepAngle);
+						}
+					}
+				}
+			}
+		}
+
 		public void DrawArc(PdfPen pen, double x, double y, double width, double height, double startAngle, double sweepAngle)
 		{
 			DrawArc(pen, null, x, y, width, height, startAngle, sweepAngle, 0D);

@@ -201,6 +201,18 @@ namespace MivaFen.Graphics
         }
 
         /// <summary>
+        /// Adds an elliptical arc, drawn from its end angle back to its start angle. With
+        /// fromCurrentPoint it continues the current subpath with a line instead of starting a new
+        /// one.
+        /// </summary>
+        public void AddArcFromCurrentPoint(double left, double top, double width, double height, double startAngle, double sweepAngle, bool fromCurrentPoint)
+        {
+            DockingPaneLayout.CloneOptions(pathContent, left, top, width, height, startAngle + sweepAngle, -sweepAngle, 0d, fromCurrentPoint ? 3 : 0);
+            UpdateBounds(left, top);
+            UpdateBounds(left + width, top + height);
+        }
+
+        /// <summary>
         /// Adds a rectangle to the current path.
         /// </summary>
         /// <param name="left">The x-coordinate of the left side of the rectangle.</param>

@@ -107,7 +107,9 @@ namespace MivaFen.Graphics
 			// The checksum is indexed without a null test, which assumes enableCheckSum is still
 			// true.
 			var checksum = new string(GetCheckSumSymbols()[0], 1);
-			return $"{start}{shift}01{data}{checksum}{stop}";
+			// Code 128C draws digit pairs, then the Code 128 check symbol.
+			var pairs = GetDataToEncode("01" + data + checksum);
+			return $"{start}{shift}{pairs}{GetFnc1CheckSymbol(pairs)}{stop}";
 		}
 	}
 }

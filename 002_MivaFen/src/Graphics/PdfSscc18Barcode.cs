@@ -106,7 +106,9 @@ namespace MivaFen.Graphics
 			var shift = new string('ð', 1);
 			// The symbol string always carries the check digit, even if showCheckSum is off.
 			var checksum = new string(GetCheckSumSymbols()[0], 1);
-			return $"{start}{shift}00{data}{checksum}{stop}";
+			// Code 128C draws digit pairs, then the Code 128 check symbol.
+			var pairs = GetDataToEncode("00" + data + checksum);
+			return $"{start}{shift}{pairs}{GetFnc1CheckSymbol(pairs)}{stop}";
 		}
 	}
 }

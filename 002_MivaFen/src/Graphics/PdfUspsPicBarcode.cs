@@ -84,9 +84,8 @@ namespace MivaFen.Graphics
 			string text = this.startSymbol == '\0' || !this.showStartStopCharacters ? "" : new string(this.startSymbol, 1);
 			string text2 = this.stopSymbol == '\0' || !this.showStartStopCharacters ? "" : new string(this.stopSymbol, 1);
 			string text3 = new string('\u00F0', 1);
-			char[] @checkSumSymbols = this.GetCheckSumSymbols();
-			string dataForChecksum = this.GetDataForChecksum();
-			dataForChecksum = text + text3 + GetDataToEncode(dataForChecksum) + checkSumSymbols[0] + text2;
+			string dataForChecksum = GetDataToEncode(this.GetDataForChecksum());
+			dataForChecksum = text + text3 + dataForChecksum + GetFnc1CheckSymbol(dataForChecksum) + text2;
 			return dataForChecksum;
 		}
 	}

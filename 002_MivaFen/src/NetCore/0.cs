@@ -838,6 +838,7 @@ namespace MivaFen.NetCore
             }
 
             dataBuffer.timerSet = dataBuffer.lockToken;
+            dataBuffer.CloseNode();
 
             return true;
         }

@@ -756,7 +756,8 @@ namespace MivaFen.NetCore
 		/// <summary>
 		/// Writes an arc as Bezier segments, using the same splitting as DetachCommand, and rotates
 		/// it nodeToken degrees about (optionsList, lockToken). Mode previousColor 0 draws an open
-		/// arc, 1 starts at the centre and closes into a pie, and 2 closes the arc into a chord.
+		/// arc, 1 starts at the centre and closes into a pie, 2 closes the arc into a chord, and 3
+		/// continues the current subpath with a line to the arc's start.
 		/// </summary>
 		static internal void CloneOptions(Stream syncObjectToken, double optionsList, double lockToken, double timerSet, double wrapperToken, double windowToken, double sessionCollection, double nodeToken, int previousColor)
 		{
@@ -823,6 +824,9 @@ namespace MivaFen.NetCore
 							break;
 						case 1:
 							FindAssembly(syncObjectToken, domainDestination, requestHeader);
+							EnableNetwork(syncObjectToken, findValue[0], findValue[1]);
+							break;
+						case 3:
 							EnableNetwork(syncObjectToken, findValue[0], findValue[1]);
 							break;
 					}

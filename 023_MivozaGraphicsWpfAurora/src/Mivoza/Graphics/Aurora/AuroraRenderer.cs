@@ -1,3 +1,4 @@
+using Pdf = MivaFen;
 namespace Mivoza.Graphics.Aurora
 {
     using System;

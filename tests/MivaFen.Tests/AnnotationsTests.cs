@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using MivaFen;
+using MivaFen.Annotations;
+using MivaFen.Graphics;
+using Xunit;
+
+namespace MivaFen.Tests
+{
+    public class AnnotationsTests
+    {
+        static PdfPoint[] Triangle => new[] { new PdfPoint(300, 300), new PdfPoint(400, 300), new PdfPoint(350, 380) };
+
+        // Geometry is given after an annotation is on its page (the library converts it to page space).
+        static T Add<T>(PdfPage page, T annotation, Action<T> set) where T : PdfAnnotation
+        {
+            page.Annotations.Add(annotation);
+            set(annotation);
+            annotation.Contents = "note " + (page.Annotations.Count - 1);
+            return annotation;
+        }
+
+        // One annotation of every kind the library offers, each with a distinct comment.
+        static void AddAllKinds(PdfPage page)
+        {
+            PdfTextAnnotation text = Add(page, new PdfTextAnnotation(), a => a.Location = new PdfPoint(20, 20));
+            Add(page, new PdfLinkAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 60, 100, 20));
+            Add(page, new PdfLineAnnotation(), a => { a.StartPoint = new PdfPoint(20, 100); a.EndPoint = new PdfPoint(200, 120); a.EndLineSymbol = PdfLineEndSymbol.ClosedArrow; });
+            Add(page, new PdfSquareAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 140, 80, 40));
+            Add(page, new PdfCircleAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(120, 140, 80, 40));
+            Add(page, new PdfPolygonAnnotation(), a => a.Points = Triangle);
+            Add(page, new PdfPolylineAnnotation(), a => a.Points = Triangle);
+            Add(page, new PdfCloudSquareAnnotation(), a => { a.Intensity = 1; a.VisualRectangle = new PdfVisualRectangle(220, 140, 80, 40); });
+            Add(page, new PdfCloudPolygonAnnotation(), a => a.Points = new[] { new PdfPoint(420, 300), new PdfPoint(520, 300), new PdfPoint(470, 380) });
+            Add(page, new PdfInkAnnotation(), a => a.Points = new[] { Triangle });
+            Add(page, new PdfTextMarkupAnnotation(), a => { a.TextMarkupType = PdfTextMarkupAnnotationType.Underline; a.VisualRectangle = new PdfVisualRectangle(20, 200, 100, 12); });
+            Add(page, new PdfRubberStampAnnotation(), a => { a.StampName = "Approved"; a.VisualRectangle = new PdfVisualRectangle(20, 220, 120, 40); });
+            Add(page, new PdfFreeTextAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 280, 200, 30));
+            Add(page, new PdfPopupAnnotation(), a => { a.Parent = text; a.VisualRectangle = new PdfVisualRectangle(300, 20, 150, 80); });
+            Add(page, new PdfRedactionAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 320, 100, 20));
+            Add(page, new PdfFileAttachmentAnnotation(), a => { a.Payload = new byte[] { 1, 2, 3 }; a.FileName = "data.bin"; a.Location = new PdfPoint(20, 360); });
+            Add(page, new PdfSoundAnnotation(), a => { a.SoundPayload = new byte[800]; a.SamplingRate = 8000; a.VisualRectangle = new PdfVisualRectangle(60, 360, 20, 20); });
+            Add(page, new PdfScreenAnnotation(), a => { a.MoviePayload = new byte[] { 0, 0, 0, 24 }; a.MimeType = "video/mp4"; a.MovieFile = "clip.mp4"; a.VisualRectangle = new PdfVisualRectangle(20, 400, 160, 90); });
+            Add(page, new PdfRichMediaAnnotation(), a => { a.FlashPayload = new byte[] { 0x46, 0x57, 0x53 }; a.FlashFile = "movie.swf"; a.VisualRectangle = new PdfVisualRectangle(200, 400, 160, 90); });
+            Add(page, new Pdf3DAnnotation(), a => { a.Stream = new Pdf3DStream { Format = Pdf3DStreamFormat.U3D, Content = new byte[] { 0x55, 0x33, 0x44, 0 } }; a.VisualRectangle = new PdfVisualRectangle(20, 500, 160, 90); });
+        }
+
+        static PdfFixedDocument SaveAndLoad(PdfFixedDocument doc)
+        {
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            return new PdfFixedDocument(new MemoryStream(ms.ToArray()));
+        }
+
+        [Fact]
+        public void EveryKindSurvivesSaveAndLoad()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            AddAllKinds(page);
+            PdfAnnotation[] created = page.Annotations.ToArray();
+
+            PdfAnnotationCollection loaded = SaveAndLoad(doc).Pages[0].Annotations;
+            Assert.Equal(created.Select(a => a.GetType()), loaded.Select(a => a.GetType()));
+            Assert.Equal(created.Select(a => a.Contents), loaded.Select(a => a.Contents));
+
+            Assert.Equal(PdfTextMarkupAnnotationType.Underline, ((PdfTextMarkupAnnotation)loaded[10]).TextMarkupType);
+            Assert.Equal(3, ((PdfPolygonAnnotation)loaded[5]).Points.Length);
+            Assert.Equal(1, ((PdfCloudSquareAnnotation)loaded[7]).Intensity);
+            Assert.Same(loaded[0], ((PdfPopupAnnotation)loaded[13]).Parent);
+            PdfFileAttachmentAnnotation attachment = (PdfFileAttachmentAnnotation)loaded[15];
+            Assert.Equal(new byte[] { 1, 2, 3 }, attachment.Payload);
+            Assert.Equal("data.bin", attachment.FileName);
+            Assert.Equal(new byte[] { 0x55, 0x33, 0x44, 0 }, ((Pdf3DAnnotation)loaded[19]).Stream.Content);
+        }
+    }
+}
