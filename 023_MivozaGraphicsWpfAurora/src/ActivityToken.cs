@@ -14,7 +14,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			// makes the first concurrent access wait for a single load. Every RemoveServer call
 			// below reads timerID.Value, so the textual order of these initializers does not
 			// matter for the handle.
-			return AssistantQueue.BatchBuildMethod<ActivityToken>(WindowProvider.BatchBuildMethod(3882));
+			return AssistantSet.CloneMenu<ActivityToken>(WindowProvider.BatchBuildMethod(3882));
 		});
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// </summary>
         static TDelegate RemoveServer<TDelegate>(string name) where TDelegate : Delegate
 		{
-			return AssistantQueue.AttachEmulator<TDelegate>(timerID.Value, name);
+			return AssistantSet.SortOutline<TDelegate>(timerID.Value, name);
 		}
         /// <summary>
         /// Each delegate declares the managed shape of one native export. Parameter types, their

@@ -1,4 +1,3 @@
-using Pdf = MivaFen;
 using MivaFen;
 using MivaFen.Core;
 using MivaFen.Core.Cos;

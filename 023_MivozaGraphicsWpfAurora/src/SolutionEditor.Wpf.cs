@@ -1,4 +1,3 @@
-using Pdf = MivaFen;
 using System;
 using System.Linq;
 

@@ -1806,6 +1806,35 @@ namespace MivaFen.Inspector
             return true;
         }
 
+        /// <summary>
+        /// The object a reference names, read on first use as EditBuilder reads each entry: from
+        /// the entry's offset, or with the object stream that holds it. It stays in the entry.
+        /// </summary>
+        internal OptionsConverter AddStub(NodeTable reference, QueueDictionary handler, bool withStream, string key)
+        {
+            if (null == reference || reference.SaveComponent < 0 || reference.SaveComponent >= xrefEntries.Length)
+                return null;
+
+            DeviceLoader entry = xrefEntries[reference.SaveComponent];
+            if (null != entry && null == entry.EditConfig)
+            {
+                switch (entry.ToggleDatabase)
+                {
+                    case 'n':
+                        stream.Seek(entry.ReplaceComponent, SeekOrigin.Begin);
+                        entry.EditConfig = parser.ExitAssistant(buffer, withStream, key);
+                        break;
+                    case 'A':
+                        WindowType objectStream = AddStub(new NodeTable((int)entry.ReplaceComponent, 1), handler, withStream, key) as WindowType;
+                        if (null != objectStream)
+                            DetachClient(objectStream, (int)reference.SaveComponent);
+                        break;
+                }
+            }
+
+            return null == entry ? null : entry.EditConfig;
+        }
+
         private void DetachClient(WindowType root, int index)
         {
             int entries = root.AttachConnection("entries", 0);

@@ -57,6 +57,14 @@ namespace MivaFen.Inspector
 			get { return lineAvailable; }
 		}
 
+		/// <summary>
+		/// The parsed file's security handler, which reading its objects goes through.
+		/// </summary>
+		internal QueueDictionary ResolveImage
+		{
+			get { return lineAvailable.ResolveNetwork; }
+		}
+
 		internal DirectoryInvoker NavigateAssembly
 		{
 			get { return managerInitialized; }

@@ -1,20 +1,20 @@
 namespace MivaFen.Render.Uwp
 {
-	partial class CommandList
+	partial class Pane
 	{
 		/// <summary>
 		/// Builds a new horizontal table on every call and fills it from the row data below.
 		/// </summary>
-		static CommandList TestDockingPane()
+		static Pane ConnectDrive()
 		{
 			// "ETen-B5-H" is the predefined PDF CMap name for horizontal Big5 text.
-			var info = new CommandList() { DisposeOutline = "ETen-B5-H", DetachActivator = true };
+			var info = new Pane() { RegisterView = "ETen-B5-H", Allocate = true };
 
 			// The two entries cover the one-byte codes 0 to 128 and the two-byte codes 41280
 			// (0xA140) to 65278 (0xFEFE). Every row's first code below lies inside one of these
 			// ranges.
-			info.IncreaseStub.Add(new AddinCollection(1, 0, 128));
-			info.IncreaseStub.Add(new AddinCollection(2, 41280, 65278));
+			info.RemoveProject.Add(new QueueAttribute(1, 0, 128));
+			info.RemoveProject.Add(new QueueAttribute(2, 41280, 65278));
 
 			// Each row is {first code, packed length and kind, start value}. Rows are in ascending
 			// order of first code, so keep new rows in that order. A packed value of 0 gives
@@ -278,14 +278,14 @@ namespace MivaFen.Render.Uwp
 			for (var i = 0; i < count; i++)
 			{
 				// The middle column packs two fields: the value shifted right by two is the length
-				// and the low two bits are the VectorStack kind. For example, {41280, 97, 99}
+				// and the low two bits are the Drive kind. For example, {41280, 97, 99}
 				// gives length 24 and kind 1, and {41462, 6, 0} gives length 1 and kind 2.
-				info.AddContext.Add(new ComponentOptions(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (VectorStack)(groups[i, 1] & 3), groups[i, 2]));
+				info.ClearStub.Add(new XmlFileInfo(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (Drive)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0xF8, 0xF7, 0x15AF, 0x15AE, 0x3511, 0x353D, 0x3549 };
 
-			info.OpenDrive.AddRange(remove);
+			info.SelectBitmap.AddRange(remove);
 
 			return info;
 		}
@@ -294,19 +294,19 @@ namespace MivaFen.Render.Uwp
 		/// Builds a new vertical table on every call, with a fresh horizontal table as its
 		/// fallback.
 		/// </summary>
-		static CommandList DisableConfig()
+		static Pane BatchBuildDatabase()
 		{
 			// "ETen-B5-V" is the predefined PDF CMap name for vertical Big5 text.
-			var info = new CommandList() { DisposeOutline = "ETen-B5-V", DetachActivator = true };
+			var info = new Pane() { RegisterView = "ETen-B5-V", Allocate = true };
 
 			// The ranges must match the horizontal table so that codes fall back onto the same
 			// byte layout.
-			info.IncreaseStub.Add(new AddinCollection(1, 0, 128));
-			info.IncreaseStub.Add(new AddinCollection(2, 41280, 65278));
+			info.RemoveProject.Add(new QueueAttribute(1, 0, 128));
+			info.RemoveProject.Add(new QueueAttribute(2, 41280, 65278));
 
 			// The vertical table keeps only the codes whose mapping differs and falls back on the
 			// horizontal table for all the rest. Each call builds a new horizontal table here.
-			info.RegisterConnection = TestDockingPane();
+			info.ExtractResource = ConnectDrive();
 
 			// These rows cover only the vertical forms. Any code not listed here resolves through
 			// the horizontal table.
@@ -333,12 +333,12 @@ namespace MivaFen.Render.Uwp
 			{
 				// This uses the same packing as the horizontal table. For example, {41309, 5, 130}
 				// gives length 1 and kind 1.
-				info.AddContext.Add(new ComponentOptions(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (VectorStack)(groups[i, 1] & 3), groups[i, 2]));
+				info.ClearStub.Add(new XmlFileInfo(groups[i, 0], (ushort)(groups[i, 1] >> 2 & ushort.MaxValue), (Drive)(groups[i, 1] & 3), groups[i, 2]));
 			}
 
 			ushort[] remove = { 0 };
 
-			info.OpenDrive.AddRange(remove);
+			info.SelectBitmap.AddRange(remove);
 
 			return info;
 		}

@@ -5,23 +5,23 @@ namespace MivaFen.Render.Uwp
     /// <summary>
     /// Contains data for interchange between CJK Unicodes and CPDucodes.
     /// </summary>
-    internal partial class CommandList
+    internal partial class Pane
     {
         /// <summary>
         /// Builds a fresh map for the "UniJIS-UCS2-V" name on each call, so callers never share
-        /// list contents. Rows go into AddContext and glyph codes into OpenDrive, both in source
+        /// list contents. Rows go into ClearStub and glyph codes into SelectBitmap, both in source
         /// order.
         /// </summary>
-        private static CommandList ChangeNode()
+        private static Pane SelectView()
         {
-            var map = new CommandList();
+            var map = new Pane();
 
             // The name and flag are set before any rows are added. Each row's first column is the
             // Unicode value and its third column is the glyph code.
-            map.DisposeOutline = "UniJIS-UCS2-V";
-            map.DetachActivator = true;
+            map.RegisterView = "UniJIS-UCS2-V";
+            map.Allocate = true;
 
-            map.IncreaseStub.Add(new AddinCollection(0, 0, 0));
+            map.RemoveProject.Add(new QueueAttribute(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]
@@ -137,11 +137,11 @@ namespace MivaFen.Render.Uwp
             // table. Keep that order when adding rows.
             for (var index = 0; index < unicodeToCpducodeMapRowCount; index++)
             {
-                // Column 1 packs two fields: the low 2 bits become the VectorStack and the
+                // Column 1 packs two fields: the low 2 bits become the Drive and the
                 // remaining bits become the ushort argument. Because >> binds tighter than &, the
                 // shift happens before the mask. For example, {9484,90,17} gives 90 >> 2 = 22 and
                 // 90 & 3 = 2, and {8592,14,6} gives 3 and 2.
-                map.AddContext.Add(new ComponentOptions(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (VectorStack)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.ClearStub.Add(new XmlFileInfo(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (Drive)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array
@@ -266,8 +266,8 @@ namespace MivaFen.Render.Uwp
                     7894,
                 };
             // AddRange appends in order and keeps duplicates, so 7894 appears twice here. Any
-            // position-based use of OpenDrive depends on this exact sequence.
-            map.OpenDrive.AddRange(verticalGroup);
+            // position-based use of SelectBitmap depends on this exact sequence.
+            map.SelectBitmap.AddRange(verticalGroup);
 
             return map;
         }
@@ -276,14 +276,14 @@ namespace MivaFen.Render.Uwp
         /// Builds a fresh map for the "UniJIS-UCS2-HW-H" name on each call. It uses the same row
         /// format as the vertical map, with only four rows.
         /// </summary>
-        private static CommandList DeleteTemplate()
+        private static Pane UncheckConnection()
         {
-            var map = new CommandList();
+            var map = new Pane();
 
-            map.DisposeOutline = "UniJIS-UCS2-HW-H";
-            map.DetachActivator = true;
+            map.RegisterView = "UniJIS-UCS2-HW-H";
+            map.Allocate = true;
 
-            map.IncreaseStub.Add(new AddinCollection(0, 0, 0));
+            map.RemoveProject.Add(new QueueAttribute(0, 0, 0));
 
             //Initialize UnicodeToCpducodeMap
             var unicodeToCpducodeMap = new ushort[,]
@@ -300,7 +300,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Same packing as the vertical table. For example, {32,237,231} gives 237 >> 2 =
                 // 59 and 237 & 3 = 1, and {93,133,292} gives 33 and 1.
-                map.AddContext.Add(new ComponentOptions(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (VectorStack)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
+                map.ClearStub.Add(new XmlFileInfo(unicodeToCpducodeMap[index, 0], (ushort)(unicodeToCpducodeMap[index, 1] >> 2 & 0xffff), (Drive)(unicodeToCpducodeMap[index, 1] & 0x3), unicodeToCpducodeMap[index, 2]));
             }
 
             //Initialize VerticalGroup array
@@ -308,9 +308,9 @@ namespace MivaFen.Render.Uwp
                 {
                     0,
                 };
-            // This list holds a single zero entry rather than being empty, so OpenDrive always has
+            // This list holds a single zero entry rather than being empty, so SelectBitmap always has
             // one element after this call.
-            map.OpenDrive.AddRange(verticalGroup);
+            map.SelectBitmap.AddRange(verticalGroup);
 
             return map;
         }

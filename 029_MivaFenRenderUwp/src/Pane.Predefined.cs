@@ -1,10 +1,9 @@
 namespace MivaFen.Render.Uwp
 {
-    // STAND-IN: the predefined CJK CMaps below are named by EditToolbar, but the built generation
-    // holds only KSCpc-EUC-H, KSC-EUC-H and UniGB-UCS2-V. ETen-B5-H/V, UniJIS-UCS2-V and
-    // UniJIS-UCS2-HW-H stand only in other generations' CMap classes (CommandList.3/.4, ...) and
-    // are not joined yet; the others are in no copy. Each gives null, so EditToolbar reports the
-    // encoding as not supported, as it does for any unknown CMap name.
+    // STAND-IN: the predefined CJK CMaps below are named by EditToolbar, but their tables stand in
+    // no copy of the part (the built ones are KSCpc-EUC-H, KSC-EUC-H and UniGB-UCS2-V in Pane.2.cs
+    // and pane.cs, ETen-B5-H/V and UniJIS-UCS2-V/HW-H in CommandList.3/.4.cs). Each gives null, so
+    // EditToolbar reports the encoding as not supported, as it does for any unknown CMap name.
     internal partial class Pane
     {
         private static Pane PublishReference() => null;      // Adobe-GB1-UCS2
@@ -20,13 +19,9 @@ namespace MivaFen.Render.Uwp
         private static Pane SortWindow() => null;            // 90msp-RKSJ-H
         private static Pane InsertCommand() => null;         // UniCNS-UCS2-H
         private static Pane AddTextFile() => null;           // UniGB-UTF16-H
-        private static Pane SelectView() => null;            // UniJIS-UCS2-V
         private static Pane PublishActivity() => null;       // UniKS-UTF16-H
         private static Pane ChangeComponent() => null;       // GBK-EUC-H, GBKp-EUC-H
-        private static Pane ConnectDrive() => null;          // ETen-B5-H
-        private static Pane BatchBuildDatabase() => null;    // ETen-B5-V
         private static Pane CloneIcon() => null;             // GBK2K-H/V
         private static Pane DisconnectBookmark() => null;    // Adobe-CNS1-UCS2
-        private static Pane UncheckConnection() => null;     // UniJIS-UCS2-HW-H
     }
 }

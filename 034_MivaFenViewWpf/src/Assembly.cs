@@ -214,7 +214,7 @@ namespace MivaFen.View.Wpf
             int num = 0;
             while (num < tileProcessingInfos.Count)
             {
-                tileProcessingInfos[num].BuildRegistry = true;
+                tileProcessingInfos[num].LineAvailable = true;
                 num++;
             }
 
@@ -236,7 +236,7 @@ namespace MivaFen.View.Wpf
 
         internal virtual bool CopyEmulator(StubDesigner tileProcessingInfo, int clipWidth, int clipHeight)
         {
-            return this.ListActivator(tileProcessingInfo.RebuildOptions + this.firstPath, tileProcessingInfo.ConnectClient + this.namesMap, tileProcessingInfo.ViewTeltanex, tileProcessingInfo.ChangeServer, 0, 0, clipWidth, clipHeight);
+            return this.ListActivator(tileProcessingInfo.AngleIndex + this.firstPath, tileProcessingInfo.ImageTypeIndex + this.namesMap, tileProcessingInfo.ImageWidth, tileProcessingInfo.ImageHeight, 0, 0, clipWidth, clipHeight);
         }
 
         /// <summary>

@@ -202,7 +202,7 @@ namespace MivaFen.View.Wpf
         private bool m_PreviewNetwork;
         private IntPtr m_Buffer = IntPtr.Zero;
 
-        internal StubDesigner(ThumbnailItem groupItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
+        internal StubDesigner(GroupSerializer groupItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
         {
             m_JpegAvailable = true;
             m_RequestHandle = widthInt;
@@ -212,10 +212,10 @@ namespace MivaFen.View.Wpf
             // Key layout by shift: pixelCount at bit 63, image ID at 56, frame at 32, flip value
             // at 16, rank at 8 and angle in the low bits; values wider than their field overlap
             // the next field.
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.Image.IndexedImageID << StrideMask;
-            m_LookupTable = m_LookupTable | (long)groupItem.Page.FrameIndex << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
+            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)groupItem.ShowOptions.DocumentID << StrideMask;
+            m_LookupTable = m_LookupTable | (long)groupItem.OrderTeltanex.ConnectPath << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
 
-            m_LuminosityMask = groupItem.ImageType;
+            m_LuminosityMask = groupItem.SearchForm;
         }
 
         internal StubDesigner(ResourceTable annotationItem, int pixelCount, int flipVerticallyValue, int rankValue, int angleInt, int widthInt, int heightInt)
@@ -224,10 +224,10 @@ namespace MivaFen.View.Wpf
             m_RequestHandle = widthInt;
             m_Trunk = heightInt;
             m_LineMask = true;
-            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)annotationItem.EditorItem.Image.IndexedImageID << StrideMask;
-            m_LookupTable = m_LookupTable | (long)annotationItem.MasterItem.SelectedImage << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
+            m_LookupTable = (long)pixelCount << FlipVerticallyMask | (long)annotationItem.SelectEditor.ShowOptions.DocumentID << StrideMask;
+            m_LookupTable = m_LookupTable | (long)annotationItem.GenerateQueue.ToggleSelection << DimensionMask | (long)flipVerticallyValue << PixelStrideMask | (long)rankValue << 8 | angleInt;
 
-            m_LuminosityMask = annotationItem.ImageType;
+            m_LuminosityMask = annotationItem.SearchForm;
 
             m_LineMask = true;
         }
@@ -281,7 +281,7 @@ namespace MivaFen.View.Wpf
             int channelSizeInt = m_RequestHandle * 4;
             for (int i = 0; i < m_Trunk; i++)
             {
-                Buffer.BlockCopy(source, ((i + yOffset) * sourceWidth + xOffset) * 4, m_Image.PixelWidths, i * channelSizeInt, channelSizeInt);
+                Buffer.BlockCopy(source, ((i + yOffset) * sourceWidth + xOffset) * 4, m_Image.ConnectPath, i * channelSizeInt, channelSizeInt);
             }
         }
 
@@ -303,7 +303,7 @@ namespace MivaFen.View.Wpf
         {
             if (image != null)
             {
-                System.Array.Clear(image.PixelWidths, 0, image.PixelWidths.Length);
+                System.Array.Clear(image.ConnectPath, 0, image.ConnectPath.Length);
             }
         }
 

@@ -206,10 +206,10 @@ namespace MivaFen.View.Wpf
             bool flag = true;
             foreach (StubDesigner regionProcessingInfo in regions)
             {
-                regionProcessingInfo.UnregisterTreeNode();
-                if (regionProcessingInfo.SortConnection == this.urlList)
+                regionProcessingInfo.FreeImage();
+                if (regionProcessingInfo.CacheImage == this.urlList)
                 {
-                    if (regionProcessingInfo.DisconnectNetwork == SearchForm)
+                    if (regionProcessingInfo.PCResourceToImageHash == SearchForm)
                     {
                         continue;
                     }
@@ -298,7 +298,7 @@ namespace MivaFen.View.Wpf
                     if (base.ListActivator(num3 + this.firstPath, num4 + this.namesMap, num5, num6, 0, 0, clipWidth, clipHeight))
                     {
                         StubDesigner tileProcessingInfo = new StubDesigner(this, tileWidth, tileHeight, i, j, num5, num6);
-                        dictionary.Add(tileProcessingInfo.EditCommand, tileProcessingInfo);
+                        dictionary.Add(tileProcessingInfo.ImageHash, tileProcessingInfo);
                     }
                 }
             }
@@ -316,7 +316,7 @@ namespace MivaFen.View.Wpf
             List<StubDesigner> list = new List<StubDesigner>();
             foreach (KeyValuePair<long, StubDesigner> current in dictionary2)
             {
-                if (!current.Value.BuildRegistry)
+                if (!current.Value.LineAvailable)
                 {
                     list.Add(current.Value);
                 }

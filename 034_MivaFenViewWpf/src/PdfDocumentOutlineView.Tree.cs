@@ -35,19 +35,19 @@ namespace MivaFen.View.Wpf
         /// </summary>
         internal void GenerateIcon(StubDesigner message)
         {
-            if (!m_bitmapPages.ContainsKey(message.EditCommand))
+            if (!m_bitmapPages.ContainsKey(message.ImageHash))
             {
-                m_bitmapPages[message.EditCommand] = new System.Collections.Generic.HashSet<int>();
+                m_bitmapPages[message.ImageHash] = new System.Collections.Generic.HashSet<int>();
             }
-            m_bitmapPages[message.EditCommand].Add(message.DisconnectNetwork);
+            m_bitmapPages[message.ImageHash].Add(message.PCResourceToImageHash);
         }
 
         internal bool AttachEmulator(StubDesigner message)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.EditCommand))
+            if (m_bitmapPages.ContainsKey(message.ImageHash))
             {
-                result = m_bitmapPages[message.EditCommand].Contains(message.DisconnectNetwork);
+                result = m_bitmapPages[message.ImageHash].Contains(message.PCResourceToImageHash);
             }
             return result;
         }
@@ -59,15 +59,15 @@ namespace MivaFen.View.Wpf
         internal bool LoadDisk(StubDesigner message)
         {
             bool result = false;
-            if (m_bitmapPages.ContainsKey(message.EditCommand))
+            if (m_bitmapPages.ContainsKey(message.ImageHash))
             {
-                HashSet<int> set = m_bitmapPages[message.EditCommand];
-                if (set.Contains(message.DisconnectNetwork))
+                HashSet<int> set = m_bitmapPages[message.ImageHash];
+                if (set.Contains(message.PCResourceToImageHash))
                 {
-                    result = set.Remove(message.DisconnectNetwork);
+                    result = set.Remove(message.PCResourceToImageHash);
                     if (set.Count == 0)
                     {
-                        m_bitmapPages.Remove(message.EditCommand);
+                        m_bitmapPages.Remove(message.ImageHash);
                     }
                 }
             }

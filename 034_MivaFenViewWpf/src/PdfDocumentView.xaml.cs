@@ -534,8 +534,8 @@ namespace MivaFen.View.Wpf
         internal TreeNodeContext(StubDesigner content)
         {
             this.content = content;
-            Width = content.ViewTeltanex;
-            Height = content.ChangeServer;
+            Width = content.ImageWidth;
+            Height = content.ImageHeight;
         }
         internal StubDesigner BatchBuildMethod
         {

@@ -72,7 +72,7 @@ namespace MivaFen.View.Wpf
 
                 // A tile with BuildRegistry false needs no rendering and is returned under the
                 // caller's key.
-                if (item.BuildRegistry == false)
+                if (item.LineAvailable == false)
                 {
                     result.Add(tile.Key, item);
                     continue;
@@ -81,13 +81,13 @@ namespace MivaFen.View.Wpf
                 if (bitmaps.AttachEmulator(tile.Value) == false)
                 {
                     missingItems.Add(item);
-                    item.ResolveSolution();
+                    item.ClearImage();
                     bitmaps.GenerateIcon(item);
                 }
 
                 // Tiles that need rendering are keyed by their own EditCommand, which may differ
                 // from the request key.
-                result.Add(item.EditCommand, item);
+                result.Add(item.ImageHash, item);
             }
 
             if (missingItems.Count > 0)
@@ -156,9 +156,9 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in task.Items)
             {
-                item.AttachAssembly = false;
+                item.PreviewNetwork = false;
 
-                if (item.TestDisk)
+                if (item.AvailableDiskAccess)
                 {
                     item.Dispose();
                     continue;
@@ -179,10 +179,10 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in task.Items)
             {
-                item.BuildRegistry = false;
-                item.AttachAssembly = false;
+                item.LineAvailable = false;
+                item.PreviewNetwork = false;
 
-                if (item.TestDisk)
+                if (item.AvailableDiskAccess)
                 {
                     item.Dispose();
                 }
@@ -223,10 +223,10 @@ namespace MivaFen.View.Wpf
             {
                 StubDesigner item = source;
 
-                int column = item.RebuildOptions;
-                int row = item.ConnectClient;
-                int width = item.ViewTeltanex;
-                int height = item.ChangeServer;
+                int column = item.AngleIndex;
+                int row = item.ImageTypeIndex;
+                int width = item.ImageWidth;
+                int height = item.ImageHeight;
 
                 if (column < minColumn)
                 {
@@ -345,7 +345,7 @@ namespace MivaFen.View.Wpf
         internal void Add(StubDesigner item)
         {
             // Tiles still owned by a pending task, or marked TestDisk, are never cached.
-            if (item.AttachAssembly || item.TestDisk)
+            if (item.PreviewNetwork || item.AvailableDiskAccess)
             {
                 return;
             }
@@ -353,7 +353,7 @@ namespace MivaFen.View.Wpf
             CacheEntry buildingItem = new CacheEntry(item);
             buildingItem.lastAccessTicks = DateTime.Now.Ticks;
 
-            entries[item.EditCommand] = buildingItem;
+            entries[item.ImageHash] = buildingItem;
 
             if (entries.Count > this.capacity)
             {
@@ -395,16 +395,16 @@ namespace MivaFen.View.Wpf
             StubDesigner result = null;
             var mustRemoveItem = false;
 
-            if (entries.ContainsKey(item.EditCommand))
+            if (entries.ContainsKey(item.ImageHash))
             {
-                entries[item.EditCommand].lastAccessTicks = DateTime.Now.Ticks;
-                result = entries[item.EditCommand].item;
-                mustRemoveItem = result.DisconnectNetwork == item.DisconnectNetwork;
+                entries[item.ImageHash].lastAccessTicks = DateTime.Now.Ticks;
+                result = entries[item.ImageHash].item;
+                mustRemoveItem = result.PCResourceToImageHash == item.PCResourceToImageHash;
             }
 
             if (mustRemoveItem)
             {
-                entries.Remove(item.EditCommand);
+                entries.Remove(item.ImageHash);
             }
             else
             {
@@ -420,13 +420,13 @@ namespace MivaFen.View.Wpf
                 }
                 else
                 {
-                    entries.Remove(result.EditCommand);
-                    result.JoinStore(item);
-                    result.SelectStore(result.ChangeEditor, !item.UncheckDirectory);
+                    entries.Remove(result.ImageHash);
+                    result.SetImageDataFrom(item);
+                    result.ApplyImage(result.AvailableImage, !item.HasCachedImage);
                 }
 
-                result.BuildRegistry = true;
-                result.AttachAssembly = true;
+                result.LineAvailable = true;
+                result.PreviewNetwork = true;
             }
 
             return result;
@@ -439,9 +439,9 @@ namespace MivaFen.View.Wpf
         {
             foreach (var entry in entries)
             {
-                if (entry.Value.item.DetachDeployment == id)
+                if (entry.Value.item.FrameIndex == id)
                 {
-                    entry.Value.item.BuildRegistry = true;
+                    entry.Value.item.LineAvailable = true;
                 }
             }
         }
@@ -541,8 +541,8 @@ namespace MivaFen.View.Wpf
 
             // Only the newest document and zoom are kept. PrepareTask compares each task against
             // viewState, so stale tasks are discarded.
-            this.lastDocumentId = task.Items[0].SortCommand;
-            this.lastZoom = task.Items[0].SortConnection;
+            this.lastDocumentId = task.Items[0].IndexedImageID;
+            this.lastZoom = task.Items[0].CacheImage;
             this.tasks.Enqueue(task);
             this.isBusy = true;
             this.taskSignal.Release();
@@ -655,12 +655,12 @@ namespace MivaFen.View.Wpf
 
             if (task.Items.Count > 0)
             {
-                if (task.Items[0].SortCommand != viewState.LoadDisk)
+                if (task.Items[0].IndexedImageID != viewState.LoadDisk)
                 {
                     return false;
                 }
 
-                if (task.Items[0].SortConnection != viewState.ConnectPath)
+                if (task.Items[0].CacheImage != viewState.ConnectPath)
                 {
                     return false;
                 }
@@ -681,9 +681,9 @@ namespace MivaFen.View.Wpf
 
                 for (int i = 0; i < task.Items.Count; i++)
                 {
-                    if (!task.Items[i].ReduceDisk)
+                    if (!task.Items[i].HasActiveImage)
                     {
-                        task.Items[i].ToggleSelection(!task.Source.SplitPartition, density, task.Logger);
+                        task.Items[i].AddImage(!task.Source.SplitPartition, density, task.Logger);
                     }
                 }
             }
@@ -704,15 +704,15 @@ namespace MivaFen.View.Wpf
 
             foreach (var item in items)
             {
-                int column = item.RebuildOptions;
-                int row = item.ConnectClient;
+                int column = item.AngleIndex;
+                int row = item.ImageTypeIndex;
 
-                if (item.ReduceDisk)
+                if (item.HasActiveImage)
                 {
-                    item.SelectFunction(pixels, column - x0, row - y0, stride);
+                    item.CopyImageData(pixels, column - x0, row - y0, stride);
                 }
 
-                item.BuildRegistry = !completed;
+                item.LineAvailable = !completed;
             }
         }
     }

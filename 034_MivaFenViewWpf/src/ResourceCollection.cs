@@ -59,7 +59,7 @@ namespace MivaFen.View.Wpf
                 int index = UnregisterTreeNode();
                 foreach (KeyValuePair<long, StubDesigner> entry in nameSet[index])
                 {
-                    result = result && !entry.Value.BuildRegistry;
+                    result = result && !entry.Value.LineAvailable;
                 }
                 return result;
             }
@@ -99,22 +99,22 @@ namespace MivaFen.View.Wpf
             int tileSize = userDataCollection.ShowOptions.AdjustSizeWithScreenDpi(512d);
             foreach (StubDesigner tile in tiles)
             {
-                if (currentKeywords.ContainsKey(tile.EditCommand))
+                if (currentKeywords.ContainsKey(tile.ImageHash))
                 {
-                    currentKeywords[tile.EditCommand].Source = tile.ChangeEditor;
+                    currentKeywords[tile.ImageHash].Source = tile.AvailableImage;
                 }
                 else
                 {
                     TreeNodeContext tileImage = new TreeNodeContext(tile);
                     tileImage.SnapsToDevicePixels = true;
-                    tileImage.Source = tile.ChangeEditor;
-                    tileImage.Width = tile.ChangeEditor.Width;
-                    tileImage.Height = tile.ChangeEditor.Height;
-                    SetLeft(tileImage, (double)(tile.CopyEmulator * tileSize));
-                    SetTop(tileImage, (double)(tile.ListActivator * tileSize));
+                    tileImage.Source = tile.AvailableImage;
+                    tileImage.Width = tile.AvailableImage.Width;
+                    tileImage.Height = tile.AvailableImage.Height;
+                    SetLeft(tileImage, (double)(tile.ImageType * tileSize));
+                    SetTop(tileImage, (double)(tile.IndexedImageType * tileSize));
                     canvas.Children.Insert(insertIndex, tileImage);
                     insertIndex++;
-                    currentKeywords[tile.EditCommand] = tileImage;
+                    currentKeywords[tile.ImageHash] = tileImage;
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace MivaFen.View.Wpf
             int zoom = 0;
             foreach (StubDesigner tile in tiles.Values)
             {
-                zoom = tile.SortConnection;
+                zoom = tile.CacheImage;
                 break;
             }
             Dictionary<long, TreeNodeContext> snapshot = new Dictionary<long, TreeNodeContext>(currentKeywords);
@@ -142,7 +142,7 @@ namespace MivaFen.View.Wpf
             {
                 if (!tiles.ContainsKey(entry.Key))
                 {
-                    if (entry.Value.BatchBuildMethod.SortConnection == zoom)
+                    if (entry.Value.BatchBuildMethod.CacheImage == zoom)
                     {
                         canvas.Children.Remove(entry.Value);
                         currentKeywords.Remove(entry.Key);
@@ -219,11 +219,11 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.SortConnection != userDataCollection.FindMenuItem)
+                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.FindMenuItem)
                     {
-                        double scale = (double)userDataCollection.FindMenuItem / (double)tileImage.BatchBuildMethod.SortConnection;
-                        SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.RebuildOptions * scale) + 1));
-                        SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.ConnectClient * scale) + 1));
+                        double scale = (double)userDataCollection.FindMenuItem / (double)tileImage.BatchBuildMethod.CacheImage;
+                        SetLeft(tileImage, (double)((int)(tileImage.BatchBuildMethod.AngleIndex * scale) + 1));
+                        SetTop(tileImage, (double)((int)(tileImage.BatchBuildMethod.ImageTypeIndex * scale) + 1));
                         tileImage.RenderTransform = new ScaleTransform(scale, scale);
                     }
                 }
@@ -247,9 +247,9 @@ namespace MivaFen.View.Wpf
                 TreeNodeContext tileImage = canvas.Children[i] as TreeNodeContext;
                 if (tileImage != null)
                 {
-                    if (tileImage.BatchBuildMethod.SortConnection != userDataCollection.FindMenuItem)
+                    if (tileImage.BatchBuildMethod.CacheImage != userDataCollection.FindMenuItem)
                     {
-                        currentKeywords.Remove(tileImage.BatchBuildMethod.EditCommand);
+                        currentKeywords.Remove(tileImage.BatchBuildMethod.ImageHash);
                         ((PdfVisualDocumentRenderingEngine)userDataCollection.ShowOptions.TileManager).Cache.Add(tileImage.BatchBuildMethod);
                         canvas.Children.RemoveAt(i);
                     }

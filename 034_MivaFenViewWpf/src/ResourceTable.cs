@@ -205,7 +205,7 @@ namespace MivaFen.View.Wpf
 				{
 					foreach (StubDesigner text in tiles)
 					{
-						text.UnregisterTreeNode();
+						text.FreeImage();
                     }
                     this.JoinStore(tiles);
                     if (this.uriHeader != null)
@@ -298,7 +298,7 @@ namespace MivaFen.View.Wpf
 					if (this.ListActivator(this.windowHandle.JoinImage + this.firstPath + sizeX, this.windowHandle.AttachProject + this.namesMap + sizeY, tileWidth, tileHeight, 0, 0, version, document))
 					{
 						var tile = new StubDesigner(this, offsetX, offsetY, y, x, tileWidth, tileHeight);
-						tiles.Add(tile.EditCommand, tile);
+						tiles.Add(tile.ImageHash, tile);
 					}
 				}
 			}
@@ -319,7 +319,7 @@ namespace MivaFen.View.Wpf
 			List<StubDesigner> unresolvedTiles = new List<StubDesigner>();
 			foreach (KeyValuePair<long, StubDesigner> r in resolvedTiles)
 			{
-				if (!r.Value.BuildRegistry)
+				if (!r.Value.LineAvailable)
 				{
 					unresolvedTiles.Add(r.Value);
 				}
@@ -342,7 +342,7 @@ namespace MivaFen.View.Wpf
 
 		internal override bool CopyEmulator(StubDesigner tile, int offsetX, int offsetY)
 		{
-			return this.ListActivator(tile.RebuildOptions + this.firstPath + this.windowHandle.JoinImage, tile.ConnectClient + this.namesMap + this.windowHandle.AttachProject, tile.ViewTeltanex, tile.ChangeServer, 0, 0, offsetX, offsetY);
+			return this.ListActivator(tile.AngleIndex + this.firstPath + this.windowHandle.JoinImage, tile.ImageTypeIndex + this.namesMap + this.windowHandle.AttachProject, tile.ImageWidth, tile.ImageHeight, 0, 0, offsetX, offsetY);
 		}
 
 		protected override void DetachDeployment(IEnumerable<StubDesigner> tiles, bool rebuildInfo, int version)

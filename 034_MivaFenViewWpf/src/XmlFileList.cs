@@ -24,8 +24,8 @@ namespace MivaFen.View.Wpf
             {
                 foreach (StubDesigner paint in param)
                 {
-                    int tolerance = paint.ViewTeltanex;
-                    int[] originalBounds = paint.ChangeEditor.ConnectPath;
+                    int tolerance = paint.ImageWidth;
+                    int[] originalBounds = paint.AvailableImage.ConnectPath;
                     for (int i = 0; i < originalBounds.Length; i++)
                     {
                         // Masks each entry in place in the caller's array. For example, 0xFFFFFFFF

@@ -146,30 +146,54 @@ namespace MivaFen.Rendering.Tests
                     Assert.Equal((uint)whole.GetPixel(30 + x, 20 + y) & 0xFFFFFF, (uint)tile[y * 100 + x] & 0xFFFFFF);
         }
 
-        // A page whose content stream has a rectangle with two operands and a stray token.
-        static PdfPage BrokenPage()
+        // A one-page PDF written by hand: the page content and, from object 5 on, more objects.
+        static PdfPage RawPage(string content, string resources, params string[] objects)
         {
-            string content = "1 0 0 rg 10 10 re f 0 0 1 rg 20 20 50 50 re f";
             var pdf = new StringBuilder("%PDF-1.4\n");
-            var offsets = new int[4];
-            string[] objects =
+            var all = new[]
             {
                 "<< /Type /Catalog /Pages 2 0 R >>",
                 "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
-                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Contents 4 0 R >>",
-                "<< /Length " + content.Length + " >>\nstream\n" + content + "\nendstream",
-            };
-            for (int i = 0; i < objects.Length; i++)
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Contents 4 0 R /Resources << " + resources + " >> >>",
+                Stream("", content),
+            }.Concat(objects).ToArray();
+            var offsets = new int[all.Length];
+            for (int i = 0; i < all.Length; i++)
             {
                 offsets[i] = pdf.Length;
-                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(all[i]).Append("\nendobj\n");
             }
             int xref = pdf.Length;
-            pdf.Append("xref\n0 5\n0000000000 65535 f \n");
+            pdf.Append("xref\n0 ").Append(all.Length + 1).Append("\n0000000000 65535 f \n");
             foreach (int offset in offsets) pdf.Append(offset.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<< /Size 5 /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return new PdfFixedDocument(new MemoryStream(Encoding.ASCII.GetBytes(pdf.ToString()))).Pages[0];
+            pdf.Append("trailer\n<< /Size ").Append(all.Length + 1).Append(" /Root 1 0 R >>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
+            return new PdfFixedDocument(new MemoryStream(Encoding.Latin1.GetBytes(pdf.ToString()))).Pages[0];
         }
+
+        static string Stream(string entries, string data) => "<< " + entries + " /Length " + data.Length + " >>\nstream\n" + data + "\nendstream";
+
+        [Fact]
+        public void EmbeddedCffFontIsDrawnFromItsCharstrings()
+        {
+            // The CFF table of an OpenType (CFF) system font, embedded as FontFile3 /Type1C.
+            byte[] otf = File.ReadAllBytes("/usr/share/fonts/opentype/urw-base35/NimbusSans-Regular.otf");
+            int tables = otf[4] << 8 | otf[5];
+            int record = Enumerable.Range(0, tables).Select(i => 12 + 16 * i).First(r => Encoding.ASCII.GetString(otf, r, 4) == "CFF ");
+            int Be32(int o) => otf[o] << 24 | otf[o + 1] << 16 | otf[o + 2] << 8 | otf[o + 3];
+            string cff = Encoding.Latin1.GetString(otf, Be32(record + 8), Be32(record + 12));
+
+            PdfPage page = RawPage("BT /F1 72 Tf 10 20 Td (H) Tj ET", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /NimbusSans-Regular /FirstChar 72 /LastChar 72 /Widths [722] /FontDescriptor 6 0 R >>",
+                "<< /Type /FontDescriptor /FontName /NimbusSans-Regular /Flags 32 /FontBBox [-200 -300 1200 1000] /ItalicAngle 0 /Ascent 900 /Descent -200 /CapHeight 700 /StemV 80 /FontFile3 7 0 R >>",
+                Stream("/Subtype /Type1C", cff));
+            SKBitmap bmp = RenderPng(page, 72);
+
+            Assert.Equal(new SKColor(0, 0, 0), bmp.GetPixel(19, 50));        // left stem of the H
+            Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(36, 35));  // above its bar
+        }
+
+        // A rectangle with two operands, then a blue square.
+        static PdfPage BrokenPage() => RawPage("1 0 0 rg 10 10 re f 0 0 1 rg 20 20 50 50 re f", "");
 
         [Fact]
         public void BrokenContentReportsRenderingErrorUnderChosenHandling()
@@ -184,8 +208,11 @@ namespace MivaFen.Rendering.Tests
             // ...AndContinue goes on after the error: the blue square after it is drawn.
             Assert.Equal(new SKColor(0, 0, 255), SKBitmap.Decode(png.ToArray()).GetPixel(40, 60));
 
-            Assert.Throws<MivaFen.Core.Exceptions.PdfInvalidPageContentException>(() =>
+            // ThrowException stops at the first error. (The page watermark's content gives
+            // errors of its own after the page content, see the README.)
+            var thrown = Assert.Throws<MivaFen.Core.Exceptions.PdfInvalidPageContentException>(() =>
                 Renderer(BrokenPage()).ConvertPageToImage(new MemoryStream(), PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { ErrorHandling = PdfRenderingErrorHandling.ThrowException }));
+            Assert.Contains("Rectangle", thrown.Message);
         }
     }
 }

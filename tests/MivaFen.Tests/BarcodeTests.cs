@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using MivaFen.Content;
 using MivaFen.Graphics;
 using MivaFen.Graphics.Operators;
@@ -127,6 +126,22 @@ namespace MivaFen.Tests
             Assert.Equal(Modules(Code39("+A")), Modules(new PdfCode39ExtendedBarcode { Data = "a" }));
             // PZN: '-' in front and the weighted mod 11 check digit (1*2+2*3+...+6*7 = 112, 112 mod 11 = 2).
             Assert.Equal(Modules(Code39("-1234562")), Modules(new PdfPznBarcode { Data = "123456" }));
+        }
+
+        // Postal bars by height, left to right: 'T' tall, 's' short (the text's box below them left out).
+        static string Heights(PdfBarcode barcode)
+        {
+            var bars = DrawnBars(barcode).OrderBy(b => b[0]).ToList();
+            double top = bars.Min(b => b[1]), bottom = bars[0][3];
+            return new string(bars.Where(b => b[1] < bottom).Select(b => b[1] - top < (bottom - top) / 4 ? 'T' : 's').ToArray());
+        }
+
+        [Fact]
+        public void PlanetBarsAreThePostnetBarsWithTallAndShortSwapped()
+        {
+            // Frame bar, then five bars a digit.
+            Assert.Equal("TTTsss" + "sssTT" + "ssTsT", Heights(new PdfPostNetBarcode { Data = "01234" }).Substring(0, 16));
+            Assert.Equal("TssTTT" + "TTTss" + "TTsTs", Heights(new PdfPlanetBarcode { Data = "012345678901" }).Substring(0, 16));
         }
 
         [Fact]

@@ -115,5 +115,24 @@ namespace MivaFen.Tests
             Assert.Contains("Ada Lovelace", text);
             Assert.Contains("Japan", text);
         }
+    
+        [Fact]
+        public void SameNamedFieldsOnTwoPagesShareOneValue()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            foreach (PdfPage page in new[] { doc.Pages.Add(), doc.Pages.Add() })
+            {
+                PdfTextBoxField field = new PdfTextBoxField("total");
+                field.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 100, 20);
+                page.Fields.Add(field);
+            }
+            ((PdfTextBoxField)doc.Form.Fields["total"]).Text = "42";
+
+            PdfFixedDocument loaded = Load(Save(doc));
+            PdfTextBoxField total = Assert.IsType<PdfTextBoxField>(Assert.Single(loaded.Form.Fields));
+            Assert.Equal(2, total.Widgets.Count);
+            Assert.Equal("42", total.Text);
+            Assert.Throws<System.ArgumentException>(() => total.Widgets.Add(new PdfCheckBoxWidget()));
+        }
     }
 }

@@ -52,10 +52,27 @@ namespace MivaFen.Tests
             return png.ToArray();
         }
 
-        // 1x1 GIF, one white pixel.
-        public static byte[] Gif() => new byte[] {
-            0x47, 0x49, 0x46, 0x38, 0x39, 0x61, 1, 0, 1, 0, 0x80, 0, 0, 0xFF, 0xFF, 0xFF, 0, 0, 0,
-            0x2C, 0, 0, 0, 0, 1, 0, 1, 0, 0, 0x02, 0x02, 0x44, 0x01, 0, 0x3B };
+        // GIF with the palette red, green, blue, white. The LZW data sends a clear code before
+        // every pixel, so all codes stay 3 bits wide. Optional transparent index and interlacing.
+        public static byte[] Gif(int width, int height, byte[] pixels, int transparent = -1, bool interlaced = false)
+        {
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            w.Write(Encoding.ASCII.GetBytes("GIF89a")); w.Write((short)width); w.Write((short)height); w.Write(new byte[] { 0x81, 0, 0 });
+            w.Write(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255, 255, 255, 255 });
+            if (transparent >= 0) w.Write(new byte[] { 0x21, 0xF9, 4, 1, 0, 0, (byte)transparent, 0 });
+            w.Write((byte)0x2C); w.Write(0); w.Write((short)width); w.Write((short)height); w.Write((byte)(interlaced ? 0x40 : 0));
+            MemoryStream lzw = new MemoryStream();
+            int bits = 0, count = 0;
+            foreach (int code in pixels.SelectMany(p => new[] { 4, (int)p }).Append(4).Append(5))
+            {
+                bits |= code << count;
+                for (count += 3; count >= 8; count -= 8, bits >>= 8) lzw.WriteByte((byte)bits);
+            }
+            if (count > 0) lzw.WriteByte((byte)bits);
+            w.Write((byte)2); w.Write((byte)lzw.Length); w.Write(lzw.ToArray()); w.Write(new byte[] { 0, 0x3B });
+            return ms.ToArray();
+        }
 
         // Little-endian baseline TIFF, uncompressed 8-bit RGB, one strip.
         public static byte[] Tiff(int width, int height, byte[] rgb)

@@ -22,18 +22,32 @@ namespace MivaFen.Tests
             return new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractImages(true);
         }
 
-        // The IHDR size and the unfiltered pixel bytes of a PNG the library wrote.
+        internal static byte[] Bytes(PdfVisualImage image)
+        {
+            MemoryStream ms = new MemoryStream();
+            image.Save(ms, PdfVisualImageSaveFormat.Raw);
+            return ms.ToArray();
+        }
+
+        // The IHDR size and the inflated IDAT bytes (filter byte + row) of a PNG the library wrote.
         static (int width, int height, byte[] pixels) ReadPng(byte[] png)
         {
-            int ihdr = 16, idat = Array.IndexOf(png, (byte)'I', 33);
-            Assert.Equal("IDAT", System.Text.Encoding.ASCII.GetString(png, idat, 4));
-            int length = (png[idat - 4] << 24) | (png[idat - 3] << 16) | (png[idat - 2] << 8) | png[idat - 1];
+            int Int(int at) => (png[at] << 24) | (png[at + 1] << 16) | (png[at + 2] << 8) | png[at + 3];
+            MemoryStream idat = new MemoryStream();
+            for (int at = 8; at < png.Length; at += 12 + Int(at))
+            {
+                if (System.Text.Encoding.ASCII.GetString(png, at + 4, 4) == "IDAT")
+                {
+                    idat.Write(png, at + 8, Int(at));
+                }
+            }
+            idat.Position = 0;
             MemoryStream pixels = new MemoryStream();
-            using (ZLibStream z = new ZLibStream(new MemoryStream(png, idat + 4, length), CompressionMode.Decompress))
+            using (ZLibStream z = new ZLibStream(idat, CompressionMode.Decompress))
             {
                 z.CopyTo(pixels);
             }
-            return ((png[ihdr + 2] << 8) | png[ihdr + 3], (png[ihdr + 6] << 8) | png[ihdr + 7], pixels.ToArray());
+            return (Int(16), Int(20), pixels.ToArray());
         }
 
         [Fact]
@@ -43,22 +57,22 @@ namespace MivaFen.Tests
             {
                 PdfImage.Load(new MemoryStream(TestImages.JpegRed())),
                 PdfImage.Load(new MemoryStream(TestImages.Png(2, 1, 2, new byte[] { 255, 0, 0, 0, 0, 255 }))),
-                PdfImage.Load(new MemoryStream(TestImages.Gif())),
+                PdfImage.Load(new MemoryStream(TestImages.Gif(2, 1, new byte[] { 3, 1 }))),
                 PdfImage.Load(new MemoryStream(TestImages.Bmp())),
                 PdfImage.Load(new MemoryStream(TestImages.Tiff(2, 1, new byte[] { 0, 255, 0, 0, 0, 255 }))),
             };
             Assert.Equal(new[] { typeof(PdfJpegImage), typeof(PdfPngImage), typeof(PdfGifImage), typeof(PdfBmpImage), typeof(PdfTiffImage) }, images.Select(i => i.GetType()).ToArray());
-            Assert.Equal(new[] { 8, 2, 1, 2, 2 }, images.Select(i => i.Width).ToArray());
+            Assert.Equal(new[] { 8, 2, 2, 2, 2 }, images.Select(i => i.Width).ToArray());
 
             PdfVisualImage[] extracted = DrawSaveAndExtract(images).OrderBy(v => v.ImageCorners[0].X).ToArray();
 
             Assert.Equal(5, extracted.Length);
-            // Pixels as decoded from the page: JPEG red (YCbCr 76, 85, 255), PNG red|blue, GIF palette index 0 (white), BMP rows
-            // red,green / blue,white, TIFF green|blue.
+            // Pixels as decoded from the page: JPEG red (YCbCr 76, 85, 255), PNG red|blue,
+            // GIF palette indexes white|green, BMP rows red,green / blue,white, TIFF green|blue.
             Assert.Equal(Enumerable.Repeat(new byte[] { 254, 0, 0 }, 64).SelectMany(p => p), Bytes(extracted[0]));
             Assert.Equal(new byte[] { 255, 0, 0, 0, 0, 255 }, Bytes(extracted[1]));
             Assert.Equal(PdfColorSpaceType.Indexed, extracted[2].ColorSpace.Type);
-            Assert.Equal(new byte[] { 0 }, Bytes(extracted[2]));
+            Assert.Equal(new byte[] { 3, 1 }, Bytes(extracted[2]));
             Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255, 255, 255, 255 }, Bytes(extracted[3]));
             Assert.Equal(new byte[] { 0, 255, 0, 0, 0, 255 }, Bytes(extracted[4]));
 
@@ -67,13 +81,6 @@ namespace MivaFen.Tests
             (int width, int height, byte[] pixels) = ReadPng(png.ToArray());
             Assert.Equal((2, 2), (width, height));
             Assert.Equal(new byte[] { 0, 255, 0, 0, 0, 255, 0, 0, 0, 0, 255, 255, 255, 255 }, pixels);
-        }
-
-        internal static byte[] Bytes(PdfVisualImage image)
-        {
-            MemoryStream ms = new MemoryStream();
-            image.Save(ms, PdfVisualImageSaveFormat.Raw);
-            return ms.ToArray();
         }
 
         [Fact]
@@ -90,6 +97,16 @@ namespace MivaFen.Tests
             Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0, 0, 0, 255, 255, 255, 255 }, Bytes(extracted[0]));
             Assert.Equal(PdfColorSpaceType.Indexed, extracted[1].ColorSpace.Type);
             Assert.Equal(new byte[] { 0xC0, 0x00 }, Bytes(extracted[1]));
+        }
+
+        [Fact]
+        public void GifInterlacedRowsAndTransparentIndex()
+        {
+            // Rows 0..3 stored in interlace order 0, 2, 1, 3; index 3 transparent.
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfGifImage(new MemoryStream(TestImages.Gif(1, 4, new byte[] { 0, 2, 1, 3 }, 3, true)))));
+
+            Assert.Equal(new byte[] { 0, 1, 2, 3 }, Bytes(image));
+            Assert.Equal(new[] { 3, 3 }, image.ChromaKeyMask);
         }
 
         [Fact]

@@ -50,8 +50,8 @@ namespace MivaFen.Tests
             return ms.ToArray();
         }
 
-        // The CMS in /Contents, checked over the bytes /ByteRange names.
-        static SignedCms VerifiedCms(byte[] pdf, X509Certificate2 certificate = null)
+        // The bytes /ByteRange names, and the signature in /Contents.
+        static (byte[] Signed, byte[] Contents) SignedParts(byte[] pdf)
         {
             string text = Encoding.Latin1.GetString(pdf);
             Match range = Regex.Match(text, @"/ByteRange\s*\[\s*(\d+)\s+(\d+)\s+(\d+)\s+(\d+)\s*\]");
@@ -64,9 +64,13 @@ namespace MivaFen.Tests
             byte[] signed = new byte[r[1] + r[3]];
             Array.Copy(pdf, r[0], signed, 0, r[1]);
             Array.Copy(pdf, r[2], signed, r[1], r[3]);
-            string hex = text.Substring(r[1] + 1, r[2] - r[1] - 2);
-            byte[] contents = Convert.FromHexString(hex);
+            return (signed, Convert.FromHexString(text.Substring(r[1] + 1, r[2] - r[1] - 2)));
+        }
 
+        // The CMS in /Contents, checked over the signed bytes.
+        static SignedCms VerifiedCms(byte[] pdf, X509Certificate2 certificate = null)
+        {
+            (byte[] signed, byte[] contents) = SignedParts(pdf);
             SignedCms cms = new SignedCms(new ContentInfo(signed), detached: true);
             cms.Decode(contents);
             cms.CheckSignature(verifySignatureOnly: true);
@@ -218,6 +222,35 @@ namespace MivaFen.Tests
             SignerInfo signer = VerifiedCms(Sign(signature)).SignerInfos[0];
 
             AssertTimeStamped(signer);
+        }
+    
+        [Fact]
+        public void ExternalSignerSignsThroughTheEvent()
+        {
+            using RSA key = RSA.Create(2048);
+            X509Certificate2 publicOnly = new CertificateRequest("CN=MivaFen External Signer", key, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1)
+                .CreateSelfSigned(DateTimeOffset.UtcNow.AddDays(-1), DateTimeOffset.UtcNow.AddYears(1));
+            publicOnly = new X509Certificate2(publicOnly.RawData);
+            PdfCmsDigitalSignature signature = new PdfCmsDigitalSignature();
+            signature.OnComputeSignature = (s, e) => e.Signature = key.SignData(e.MessageToSign, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1);
+            VerifiedCms(Sign(signature, certificate: publicOnly), publicOnly);
+
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfSignatureField unsigned = new PdfSignatureField("empty");
+            doc.Pages.Add().Fields.Add(unsigned);
+            Assert.Throws<ArgumentException>(() => doc.CertifyDocument(unsigned, PdfDigitalSignatureAllowedChanges.NoChangesAllowed));
+        }
+    
+        [Fact]
+        public void DocumentTimeStampCoversTheByteRange()
+        {
+            PdfDocumentTimeStamp stamp = new PdfDocumentTimeStamp();
+            stamp.OnSignatureTimestampNeeded = e => e.TimeStampResponse = TimeStampResponse(e.TimeStampRequest);
+            (byte[] signed, byte[] contents) = SignedParts(Sign(stamp));
+
+            Assert.True(Rfc3161TimestampToken.TryDecode(contents, out Rfc3161TimestampToken token, out _));
+            Assert.True(token.VerifySignatureForData(signed, out X509Certificate2 signer));
+            Assert.Equal(TimeStampAuthority.Thumbprint, signer.Thumbprint);
         }
     }
 }

@@ -14,8 +14,8 @@ namespace MivaFen.Tests
     public class TransformTests
     {
         // A saved page with an RGB red rectangle, a CMYK magenta rectangle and an RGB image, the transform
-        // applied after loading it; returns the fill colours ("/Space c1 c2 ...") and the image's colour space.
-        static (string[] fills, PdfColorSpace image) Transformed(PdfPageTransform transform)
+        // applied after loading it; returns the fill colours ("/Space c1 c2 ...") and the image.
+        static (string[] fills, PdfVisualImage image) Transformed(PdfPageTransform transform)
         {
             var doc = new PdfFixedDocument();
             var g = doc.Pages.Add().Graphics;
@@ -34,7 +34,7 @@ namespace MivaFen.Tests
                 else if (op is PdfSetFillColorOperator sc)
                     fills.Add(space + " " + string.Join(" ", sc.ColorComponents.Select(c => Math.Round(c, 2))));
             }
-            return (fills.ToArray(), new PdfContentExtractor(page).ExtractImages(false).Single().ColorSpace);
+            return (fills.ToArray(), new PdfContentExtractor(page).ExtractImages(false).Single());
         }
 
         [Fact]
@@ -42,21 +42,29 @@ namespace MivaFen.Tests
         {
             var gray = Transformed(new PdfConvertToGrayTransform());
             Assert.Equal(new[] { "/DeviceGray 0.21", "/DeviceGray 0.23" }, gray.fills.Skip(gray.fills.Length - 2));
-            Assert.IsType<PdfGrayColorSpace>(gray.image);
+            Assert.IsType<PdfGrayColorSpace>(gray.image.ColorSpace);
 
             var cmyk = Transformed(new PdfConvertToCmykTransform());
             Assert.Equal(new[] { "/DeviceCMYK 0 1 1 0", "/DeviceCMYK 0 1 0 0" }, cmyk.fills.Skip(cmyk.fills.Length - 2));
-            Assert.IsType<PdfCmykColorSpace>(cmyk.image);
+            Assert.IsType<PdfCmykColorSpace>(cmyk.image.ColorSpace);
 
             var rgb = Transformed(new PdfConvertToRgbTransform());
             Assert.Equal("/DeviceRGB 1 0 0", rgb.fills[rgb.fills.Length - 2]);
             Assert.StartsWith("/DeviceRGB ", rgb.fills.Last());
-            Assert.IsType<PdfRgbColorSpace>(rgb.image);
+            Assert.IsType<PdfRgbColorSpace>(rgb.image.ColorSpace);
 
             // The image transform changes the image alone.
             var images = Transformed(new PdfConvertImagesToGrayTransform());
             Assert.Equal(new[] { "/DeviceRGB 1 0 0", "/DeviceCMYK 0 1 0 0" }, images.fills.Skip(images.fills.Length - 2));
-            Assert.IsType<PdfGrayColorSpace>(images.image);
+            Assert.IsType<PdfGrayColorSpace>(images.image.ColorSpace);
+
+            // The replace transform hands the decoded image to its handler and draws the handler's image.
+            var replace = new PdfReplaceImageTransform { DecodeOldImage = true };
+            int oldWidth = 0;
+            replace.ReplaceImage += (s, e) => { oldWidth = e.OldImage.Width; e.NewImage = new PdfPngImage(new MemoryStream(TestFiles.Png(2, 3, 0, 0, 255))); };
+            var replaced = Transformed(replace).image;
+            Assert.Equal((2, 3), (replaced.Width, replaced.Height));
+            Assert.Equal(4, oldWidth);
         }
 
         [Fact]

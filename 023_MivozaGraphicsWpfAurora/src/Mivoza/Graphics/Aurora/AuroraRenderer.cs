@@ -124,7 +124,7 @@ namespace Mivoza.Graphics.Aurora
         public void Init(PdfRenderingSurface renderingSurface, PdfMatrix renderingMatrix, BoundingBox pageImageBounds, BoundingBox initialClipRectangle, PdfStandardRectangle pageBox, int rotation, double sx, double sy, bool snapRectanglesToGrid)
         {
             // Only 32-bit ARGB surfaces are supported.
-            if(renderingSurface.EnableContext != PdfRenderingSurfaceBpp.Argb32)
+            if(renderingSurface.EditToolbar != 4)
             {
                 throw new NotSupportedException(WindowProvider.BatchBuildMethod(448));
             }
@@ -382,19 +382,19 @@ namespace Mivoza.Graphics.Aurora
             {
                 case 1:
                     // Alpha is scaled to 0 to 255 with rounding, so 0.5 gives 128.
-                    TemplateService.AttachEmulator(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    GroupService.SaveQueue(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 2:
-                    TemplateService.LoadDisk(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    GroupService.InsertAspect(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 3:
-                    TemplateService.ConnectPath(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    GroupService.EnableFile(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 4:
-                    TemplateService.SelectActivator(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    GroupService.ListVector(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 5:
-                    TemplateService.CheckBuilder(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
+                    GroupService.DetachTeltanex(ns, s, m, (int)(node.Alpha * 255 + 0.5), threadID);
                     break;
                 case 6:
                     // Shading types 6 and 7 and unknown types paint nothing, apart from any

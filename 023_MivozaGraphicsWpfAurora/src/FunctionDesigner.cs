@@ -1,0 +1,56 @@
+using System;
+using System.Security;
+
+namespace Mivoza.Graphics.Wpf.Aurora
+{
+    /// <summary>
+    /// Native pen of AuroraRenderer and MethodProvider (stroke colour, width and style). It was missing from this
+    /// part; it is written from its callers and the pen entry points of ActivityToken (EditPane, DeleteTextFile,
+    /// DisposeCondition), in the shape of the other handle wrappers in UnusedClasses.cs.
+    /// </summary>
+    [SuppressUnmanagedCodeSecurity]
+    class FunctionDesigner : IDisposable
+    {
+        internal IntPtr handlerHeader;
+        bool disposed;
+
+        internal FunctionDesigner(IconDictionary color, double width)
+        {
+            handlerHeader = ActivityToken.EditPane(color.handlerHeader, width);
+
+            // 322 is the message the pen classes of the other copies in this part pass.
+            if (handlerHeader == IntPtr.Zero)
+                throw new OutOfMemoryException(WindowProvider.BatchBuildMethod(322));
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            if (disposed == false)
+            {
+                if (handlerHeader != IntPtr.Zero)
+                    ActivityToken.DisposeCondition(handlerHeader);
+
+                disposed = true;
+            }
+        }
+
+        ~FunctionDesigner()
+        {
+            Dispose(false);
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// A null dash array goes down with a count of 0 (a solid line).
+        /// </summary>
+        internal void LoadDisk(double a, double r, double g, double b, double width, double dashPhase, double[] dashPattern, int lineCap, int lineJoin, double miterLimit)
+        {
+            ActivityToken.DeleteTextFile(handlerHeader, a, r, g, b, width, dashPhase, dashPattern, dashPattern != null ? dashPattern.Length : 0, lineCap, lineJoin, miterLimit);
+        }
+    };
+}
