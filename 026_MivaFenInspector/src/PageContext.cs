@@ -431,6 +431,14 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
+		/// The four numbers in the list's order (see SaveLine, RebuildAddin, AttachDrive, ToggleDatabase).
+		/// </summary>
+		internal ResourceTree(double lineAvailable, double managerInitialized, double activeMessage, double lastPropStore)
+		: this(new double[] { lineAvailable, managerInitialized, activeMessage, lastPropStore })
+		{
+		}
+
+		/// <summary>
 		/// Orders the array the same way, changes it in place, and wraps it without copying it.
 		/// </summary>
 		internal ResourceTree(double[] lineAvailable)

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using MivaFen.Graphics.Fonts.Otf;
-
 using MivaFen.Rendering.Core;
 using MivaFen.Rendering.Core.Fonts;
 

@@ -16,7 +16,8 @@ namespace MivaFen.Rendering.Tests
     public class RenderingTests
     {
         // Pages of 200 x 100 points: a red filled rectangle, a blue stroked one, Helvetica and DejaVu
-        // text and a green PNG image, saved and read back.
+        // text and a green PNG image, saved and read back. (Helvetica, not embedded, is not drawn:
+        // the built-in standard-font glyph tables are not shipped, see the README.)
         static PdfFixedDocument Drawn(int pages = 1)
         {
             var doc = new PdfFixedDocument();
@@ -88,7 +89,7 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(400, bmp.Width);
             Assert.Equal(200, bmp.Height);
             Assert.Equal(new SKColor(255, 0, 0), bmp.GetPixel(80, 60));     // filled rectangle
-            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(160, 60));    // its stroked neighbour's left edge
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(160, 60));    // left edge of the stroked rectangle
             Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(210, 60)); // inside the stroked one
             Assert.Equal(new SKColor(0, 200, 0), bmp.GetPixel(340, 60));    // the image
             Assert.InRange(DarkPixels(bmp, 20, 120, 200, 170), 300, 20000);  // the TrueType text

@@ -599,6 +599,84 @@ namespace MivaFen.Annotations
         {
         }
 
+        /// <summary>
+        /// The /BS border of the annotations that draw one (square, circle, polyline, link); null
+        /// when the dictionary has none. Setting null removes /BS.
+        /// </summary>
+        internal PdfAnnotationBorder AnnotationBorder
+        {
+            get
+            {
+                PdfCosDictionary borderDictionary = this.cosDictionary[PdfNames.BS] as PdfCosDictionary;
+                if (borderDictionary == null)
+                {
+                    return null;
+                }
+
+                PdfAnnotationBorder border = new PdfAnnotationBorder(borderDictionary);
+                border.HideRegistry = this;
+                return border;
+            }
+            set
+            {
+                if (value != null)
+                {
+                    this.cosDictionary[PdfNames.BS] = value.CloseConnection;
+                    value.HideRegistry = this;
+                    LoadDisk();
+                }
+                else
+                {
+                    this.cosDictionary.RemoveKey("/BS");
+                }
+            }
+        }
+
+        internal virtual void ResolveTeltanex(PdfColor iColor)
+        {
+            if (iColor != null)
+            {
+                // Only Gray, RGB or CMYK colours are allowed. null removes /C.
+                if (iColor.ColorSpace.Type != PdfColorSpaceType.Gray && iColor.ColorSpace.Type != PdfColorSpaceType.Rgb && iColor.ColorSpace.Type != PdfColorSpaceType.Cmyk)
+                {
+                    throw new ArgumentOutOfRangeException("BorderColor", "BorderColor must be Gray, RGB or CMYK.");
+                }
+
+                this.cosDictionary[PdfNames.C] = new PdfCosArray(iColor.ConnectQueue);
+            }
+            else
+            {
+                this.cosDictionary[PdfNames.C] = null;
+            }
+
+            LoadDisk();
+        }
+
+        internal virtual PdfColor GenerateClient()
+        {
+            PdfColor color = null;
+            PdfCosArray cArray = this.cosDictionary[PdfNames.C] as PdfCosArray;
+            if (cArray != null)
+            {
+                double[] components = cArray.ToDoubleArray();
+                // /C arrays whose length is not 1, 3 or 4 give null.
+                switch (components.Length)
+                {
+                    case 1:
+                        color = new PdfGrayColor(components[0]);
+                        break;
+                    case 3:
+                        color = new PdfRgbColor((byte)((255.0 * components[0]) + 0.5), (byte)((255.0 * components[1]) + 0.5), (byte)((255.0 * components[2]) + 0.5));
+                        break;
+                    case 4:
+                        color = new PdfCmykColor(components[0], components[1], components[2], components[3]);
+                        break;
+                }
+            }
+
+            return color;
+        }
+
         internal virtual void ExtractConfig()
         {
             PdfCosDictionary apDictionary = this.cosDictionary[PdfNames.AP] as PdfCosDictionary;

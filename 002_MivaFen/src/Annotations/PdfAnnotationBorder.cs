@@ -1,0 +1,233 @@
+using System;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
+using MivaFen.Graphics;
+
+namespace MivaFen.Annotations
+{
+        /// <summary>
+        /// Border style of an annotation, stored in a border dictionary that an annotation can
+        /// share by reference.
+        /// </summary>
+        public class PdfAnnotationBorder
+        {
+                public PdfAnnotationBorder()
+                {
+                        _config = new PdfCosDictionary();
+                        _config[PdfNames.Type] = PdfNames.Border;
+                }
+
+                /// <summary>
+                /// Wraps an existing dictionary without setting its Type, so loaded data is kept as
+                /// it was.
+                /// </summary>
+                internal PdfAnnotationBorder(PdfCosDictionary versionID)
+                {
+                        this._config = versionID;
+                }
+
+                internal PdfCosDictionary CloseConnection
+                {
+                        get
+                        {
+                                return _config;
+                        }
+                        set
+                        {
+                                _config = value;
+                        }
+                }
+
+                private PdfCosDictionary _config;
+                private PdfAnnotation _lastData;
+                private PdfColor _colorInitialized;
+
+                /// <summary>
+                /// Owning annotation. Assigning it pushes any colour set before attachment onto the
+                /// annotation, so that colour is not lost.
+                /// </summary>
+                internal PdfAnnotation HideRegistry
+                {
+                        get
+                        {
+                                return _lastData;
+                        }
+                        set
+                        {
+                                _lastData = value;
+
+                                // The cached colour is applied only when both sides are non-null;
+                                // clearing the owner leaves the cache as it is.
+                                if (_lastData != null && _colorInitialized != null)
+                                {
+                                        _lastData.ResolveTeltanex(_colorInitialized);
+                                }
+                        }
+                }
+
+                public PdfAnnotationBorderStyle Style
+                {
+                        get
+                        {
+                                PdfAnnotationBorderStyle baseLine = PdfAnnotationBorderStyle.Solid;
+
+                                // A missing or unknown style name reads as Solid.
+                                switch (_config.GetKeyValueAsString(PdfNames.S, ""))
+                                {
+                                        case "/S":
+                                                {
+                                                        baseLine = PdfAnnotationBorderStyle.Solid;
+
+                                                        break;
+                                                }
+                                        case "/D":
+                                                {
+                                                        baseLine = PdfAnnotationBorderStyle.Dashed;
+
+                                                        break;
+                                                }
+                                        case "/B":
+                                                {
+                                                        baseLine = PdfAnnotationBorderStyle.Beveled;
+
+                                                        break;
+                                                }
+                                        case "/I":
+                                                {
+                                                        baseLine = PdfAnnotationBorderStyle.Inset;
+
+                                                        break;
+                                                }
+                                        case "/U":
+                                                {
+                                                        baseLine = PdfAnnotationBorderStyle.Underline;
+
+                                                        break;
+                                                }
+                                }
+
+                                return baseLine;
+                        }
+                        set
+                        {
+                                // Unknown enum values are written as Solid, matching the getter's
+                                // fallback.
+                                var launchTask = "/S";
+
+                                switch (value)
+                                {
+                                        case PdfAnnotationBorderStyle.Solid:
+                                                {
+                                                        launchTask = "/S";
+
+                                                        break;
+                                                }
+                                        case PdfAnnotationBorderStyle.Dashed:
+                                                {
+                                                        launchTask = "/D";
+
+                                                        break;
+                                                }
+                                        case PdfAnnotationBorderStyle.Beveled:
+                                                {
+                                                        launchTask = "/B";
+
+                                                        break;
+                                                }
+                                        case PdfAnnotationBorderStyle.Inset:
+                                                {
+                                                        launchTask = "/I";
+
+                                                        break;
+                                                }
+                                        case PdfAnnotationBorderStyle.Underline:
+                                                {
+                                                        launchTask = "/U";
+
+                                                        break;
+                                                }
+                                }
+
+                                _config[PdfNames.S] = new PdfCosName(launchTask);
+                        }
+                }
+
+                public double[] DashPattern
+                {
+                        get
+                        {
+                                double[] width = null;
+                                PdfCosArray isValid = _config[PdfNames.D] as PdfCosArray;
+
+                                if (isValid != null)
+                                {
+                                        width = isValid.ToDoubleArray();
+                                }
+
+                                return width;
+                        }
+                        // Null removes the dash array rather than storing an empty one, so the
+                        // getter returns null again.
+                        set
+                        {
+                                if (value != null)
+                                {
+                                        _config[PdfNames.D] = new PdfCosArray(value);
+                                }
+                                else
+                                {
+                                        _config.RemoveKey("/D");
+                                }
+                        }
+                }
+
+                public double Width
+                {
+                        get
+                        {
+                                // The width defaults to 1 when absent.
+                                return _config.GetKeyValueAsNumber("/W", 1);
+                        }
+                        set
+                        {
+                                // Zero is allowed and means no border stroke is drawn.
+                                if (value < 0)
+                                {
+                                        throw new System.ArgumentOutOfRangeException("BorderWidth cannot be less than 0");
+                                }
+
+                                _config[PdfNames.W] = new PdfCosNumber(value);
+                        }
+                }
+
+                /// <summary>
+                /// Once attached, the colour belongs to the annotation, not to this object. Before
+                /// attachment it is only cached here.
+                /// </summary>
+                public PdfColor Color
+                {
+                        get
+                        {
+                                if (_lastData == null)
+                                {
+                                        return _colorInitialized;
+                                }
+                                else
+                                {
+                                        return _lastData.GenerateClient();
+                                }
+                        }
+                        set
+                        {
+                                if (_lastData != null)
+                                {
+                                        _lastData.ResolveTeltanex(value);
+                                }
+                                else
+                                {
+                                        _colorInitialized = value;
+                                }
+                        }
+                }
+        }
+}
