@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using MivaFen.Actions;
@@ -214,6 +215,118 @@ namespace MivaFen
 		/// after it. For example, when that next page is first in its parent's Kids, the offset
 		/// becomes 0 and the new page goes in front of it.
 		/// </summary>
+		/// <summary>
+		/// Moves a page to a new position.
+		/// </summary>
+		/// <param name="page">The page to be moved.</param>
+		/// <param name="newIndex">The page's new index.</param>
+		public void MovePage(PdfPage page, int newIndex)
+		{
+			int oldIndex = base.IndexOf(page);
+
+			if (oldIndex == -1)
+			{
+				throw new ArgumentException("The specified page does not exist in the collection.");
+			}
+
+			// newIndex may equal Count, meaning after the last page.
+			if (newIndex < 0 || newIndex >= base.Count + 1)
+			{
+				throw new ArgumentOutOfRangeException("newIndex", "The specified index is out of bounds.");
+			}
+
+			if (oldIndex == newIndex)
+			{
+				return;
+			}
+
+			// Once the page is removed, every later position shifts down by one. For example,
+			// moving page 2 to index 5 in a list of 6 puts it at index 4 of the shortened list.
+			if (newIndex > oldIndex)
+			{
+				newIndex--;
+			}
+
+			base.RemoveItem(oldIndex);
+			base.InsertItem(newIndex, page);
+
+			// The list is updated before the tree, because InsertIntoPageTree looks up its
+			// neighbour by list position.
+			this.RemoveFromPageTree(page);
+			this.InsertIntoPageTree(newIndex, page.CosDictionary);
+		}
+
+		/// <summary>
+		/// Moves a set of pages to a new position.
+		/// </summary>
+		/// <param name="pages">An enumerable set of pages to be moved.</param>
+		/// <param name="newIndex">Index before which the pages should be moved.</param>
+		public void MovePages(IEnumerable<PdfPage> pages, int newIndex)
+		{
+			if (newIndex < 0 || newIndex >= base.Count + 1)
+			{
+				throw new ArgumentOutOfRangeException("newIndex", "The specified index is out of bounds.");
+			}
+
+			if (newIndex == base.Count)
+			{
+				// Move at the end.
+
+				foreach (PdfPage page in pages)
+				{
+					this.RemoveFromPageTree(page);
+					base.RemoveItem(base.IndexOf(page));
+				}
+
+				// pages is enumerated more than once, so it must give the same pages in the same
+				// order on every pass.
+				foreach (PdfPage page in pages)
+				{
+					this.InsertIntoPageTree(base.Count, page.CosDictionary);
+					base.InsertItem(base.Count, page);
+				}
+			}
+			else
+			{
+				foreach (PdfPage page in pages)
+				{
+					if (base.IndexOf(page) == -1)
+					{
+						throw new ArgumentException("One of the pages in the moved set does not exist in the collection.");
+					}
+				}
+
+				// Pages go in before target. It is looked up again after the removals, because its
+				// index shifts.
+				PdfPage target = base[newIndex];
+
+				// Target page is a page belonging to the set. In such case there is nothing to be done.
+
+				foreach (PdfPage page in pages)
+				{
+					if (page == target)
+					{
+						return;
+					}
+				}
+
+				foreach (PdfPage page in pages)
+				{
+					this.RemoveFromPageTree(page);
+					base.RemoveItem(base.IndexOf(page));
+				}
+
+				newIndex = base.IndexOf(target);
+
+				foreach (PdfPage page in pages)
+				{
+					this.InsertIntoPageTree(newIndex, page.CosDictionary);
+					base.InsertItem(newIndex, page);
+					newIndex++;
+				}
+			}
+		}
+
 		private void InsertIntoPageTree(int index, PdfCosDictionary pageDictionary)
 		{
 			PdfPage neighbour = null;

@@ -81,6 +81,32 @@ namespace MivaFen.Actions
 
         #region Methods
 
+        /// <summary>
+        /// Gets the type of this action, from its /S name (Unknown for a name no action class has).
+        /// </summary>
+        public PdfActionType Type
+        {
+            get
+            {
+                switch (this.cosDictionary.GetKeyValueAsString("/S", ""))
+                {
+                    case "/GoTo": return PdfActionType.GoTo;
+                    case "/GoToR": return PdfActionType.RemoteGoTo;
+                    case "/Launch": return PdfActionType.Launch;
+                    case "/URI": return PdfActionType.Uri;
+                    case "/JavaScript": return PdfActionType.JavaScript;
+                    case "/SubmitForm": return PdfActionType.SubmitForm;
+                    case "/ResetForm": return PdfActionType.ResetForm;
+                    case "/Hide": return PdfActionType.Hide;
+                    case "/Named": return PdfActionType.Named;
+                    case "/GoTo3DView": return PdfActionType.GoTo3DView;
+                    case "/SetOCGState": return PdfActionType.SetOcgState;
+                    case "/Rendition": return PdfActionType.Rendition;
+                    default: return PdfActionType.Unknown;
+                }
+            }
+        }
+
         //-------------------------------------------------------------------
         public static PdfAction CreateAction( PdfCosDictionary cosAction )
         {

@@ -85,6 +85,23 @@ namespace MivaFen.Annotations
             }
         }
 
+        private MivaFen.Graphics.Text.PdfTextDirection textDirection;
+
+        /// <summary>
+        /// Gets or sets text direction for the annotation.
+        /// </summary>
+        public MivaFen.Graphics.Text.PdfTextDirection TextDirection
+        {
+            get
+            {
+                return textDirection;
+            }
+            set
+            {
+                textDirection = value;
+            }
+        }
+
         public PdfColor InteriorColor
         {
             get

@@ -185,6 +185,15 @@ namespace MivaFen.Annotations
 		}
 
 		/// <summary>
+		/// Gets or sets the border (/BS) of the annotation.
+		/// </summary>
+		public PdfAnnotationBorder Border
+		{
+			get { return AnnotationBorder; }
+			set { AnnotationBorder = value; }
+		}
+
+		/// <summary>
 		/// Gets or sets border color.
 		/// </summary>
 		public PdfColor BorderColor

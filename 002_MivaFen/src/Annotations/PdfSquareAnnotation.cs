@@ -83,6 +83,15 @@ namespace MivaFen.Annotations
             }
         }
 
+        /// <summary>
+        /// Gets or sets the border (/BS) of the annotation.
+        /// </summary>
+        public PdfAnnotationBorder Border
+        {
+            get { return AnnotationBorder; }
+            set { AnnotationBorder = value; }
+        }
+
         public PdfColor BorderColor
         {
             get

@@ -217,6 +217,23 @@ namespace MivaFen.Forms
             }
         }
 
+        private MivaFen.Graphics.Text.PdfTextDirection textDirection;
+
+        /// <summary>
+        /// Gets or sets text direction for the field.
+        /// </summary>
+        public MivaFen.Graphics.Text.PdfTextDirection TextDirection
+        {
+            get
+            {
+                return textDirection;
+            }
+            set
+            {
+                textDirection = value;
+            }
+        }
+
         /// <summary>
         /// Gets or sets fully qualified name of the field.
         /// </summary>

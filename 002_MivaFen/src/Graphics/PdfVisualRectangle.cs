@@ -123,6 +123,31 @@ namespace MivaFen.Graphics
 			return intersect;
 		}
 
+		/// <summary>
+		/// Updates this rectangle to contain both itself and rect.
+		/// </summary>
+		/// <param name="rect">The rectangle.</param>
+		public void Union(PdfVisualRectangle rect)
+		{
+			// Right and bottom are taken before left and top change; otherwise the old extent
+			// would be measured from the new origin.
+			double right = this.left + this.width;
+			double bottom = this.top + this.height;
+
+			// Example: this (0,0,10,10) merged with (5,5,10,10) gives left 0, top 0, right 15,
+			// bottom 15, so width and height are both 15.
+			this.left = Math.Min(this.left, rect.Left);
+			this.top = Math.Min(this.top, rect.Top);
+
+			right = Math.Max(right, rect.Left + rect.Width);
+			bottom = Math.Max(bottom, rect.Top + rect.Height);
+
+			// Width and height are set through the fields, which skips the setter checks; the
+			// result cannot be negative, since right is never less than left.
+			this.width = right - this.left;
+			this.height = bottom - this.top;
+		}
+
 		public bool IsPointInRectangle(PdfPoint point)
 		{
 			if (point == null)
