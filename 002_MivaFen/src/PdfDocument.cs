@@ -91,6 +91,15 @@ namespace MivaFen {
         public void Save(Stream stream) {
             Save(stream, null);
         }
+        /// <summary>
+        /// Saves the document to the specified file.
+        /// </summary>
+        /// <param name="fileName">File to save to.</param>
+        public void Save(string fileName) {
+            using (FileStream stream = new FileStream(fileName, FileMode.Create, FileAccess.Write, FileShare.None)) {
+                Save(stream, null);
+            }
+        }
         public void Save(Stream stream, PdfSecurityHandler securityHandler) {
             Save(stream, securityHandler, false);
         }

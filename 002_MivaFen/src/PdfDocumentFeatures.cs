@@ -19,6 +19,7 @@ namespace MivaFen
     private bool enableDocumentNamedDestinations;
     private bool insertRegistry;
     private bool updateFile;
+    private bool incrementalViewLoad;
 
     /// <summary>
     /// Initializes an instance of the PdfDocumentFeatures class.
@@ -186,6 +187,30 @@ namespace MivaFen
       set
       {
         enableDocumentNamedDestinations = value;
+      }
+    }
+
+    /// <summary>
+    /// Hidden from IntelliSense but still public, so callers can set it. Turning it on also turns
+    /// on pages, form fields and annotations, which a viewer loading step by step needs; turning
+    /// it off leaves those three as they are.
+    /// </summary>
+    [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+    public bool IncrementalViewLoad
+    {
+      get
+      {
+        return this.incrementalViewLoad;
+      }
+      set
+      {
+        this.incrementalViewLoad = value;
+        if (this.incrementalViewLoad)
+        {
+          this.enablePages = true;
+          this.enableDocumentFormFields = true;
+          this.enablePageAnnotations = true;
+        }
       }
     }
 

@@ -104,6 +104,19 @@ namespace MivaFen
             InitDocument(pdfFile);
         }
 
+        /// <summary>
+        /// Loads a document from a file.
+        /// </summary>
+        /// <param name="fileName">Path to the file.</param>
+        public PdfFixedDocument(string fileName)
+        {
+            using (FileStream stream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                pdfFile = new PdfFile(stream, null, null);
+                InitDocument(pdfFile);
+            }
+        }
+
         internal PdfFixedDocument(PdfFile file)
         {
             InitDocument(file);

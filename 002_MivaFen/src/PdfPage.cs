@@ -765,6 +765,26 @@ namespace MivaFen
 		/// <summary>Gets interactive form fields of the page.</summary>
 		public PdfFieldCollection Fields { get { return fields; } }
 
+		/// <summary>
+		/// Loads graphics content for manipulating with page graphics operations: a page loaded
+		/// without graphics gets its background and foreground layers, as a new page has.
+		/// </summary>
+		/// <param name="enableAllOperations">Indicates whether to load all graphics operations, including inline images
+		/// (this library loads the whole page content in either case).</param>
+		public void LoadGraphics(bool enableAllOperations)
+		{
+			// Does nothing for a page without a document; once Graphics exists this is a no-op.
+			if (this.Document == null)
+			{
+				return;
+			}
+
+			if (this.graphics == null)
+			{
+				this.BatchBuildProcess(3);
+			}
+		}
+
 		/// <summary>Gets or sets graphics of the page.
 		/// <para>Note: Set to null to return the page graphics to its initial state after setting a foreground or a background object.</para></summary>
 		public PdfPageGraphics Graphics

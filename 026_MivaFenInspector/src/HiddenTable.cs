@@ -951,4 +951,273 @@ namespace MivaFen.Inspector
 		internal static readonly ImageList wrapperLength;
 		internal static readonly ImageList wrapperSet;
 	}
+
+	/// <summary>
+	/// Writers of page content (path, colour, text and image operators) onto a content stream, with the
+	/// matrix and range helpers the same class holds. The operator each writer puts out and the numbers
+	/// it uses are read from the hidden table (the class is missing from every file of this part), so
+	/// each member throws.
+	/// </summary>
+	internal static class SelectionLayout
+	{
+		internal static void AddAssembly(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void AddStub(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static ActionList[] AttachDrive(ActionList[] firstContainer, ActionList[] activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void BatchBuildNetwork(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void BatchBuildNetwork(Stream firstContainer, string activeAddress, AddinHelper userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void BuildBitmap(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ChangeDomain(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void CheckAddin(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer, bool managerInstance)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void CloneMenuItem(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void CopyLine(Stream firstContainer, double activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void CopyMethod(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DeployNode(Stream firstContainer, double activeAddress, double userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DetachClient(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DetachStore(Stream firstContainer, int activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DetachVector(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DisableAssistant(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void DisposeGroup(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void EditBuilder(Stream firstContainer, SolutionOptions activeAddress, string userDataDisposed, double[] currentNode, int addressSet, int queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ExitImage(Stream firstContainer, byte[] activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ExitImage(Stream firstContainer, byte[] activeAddress, int userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ExitToolbar(Stream firstContainer, SolutionOptions activeAddress, double[] userDataDisposed, int currentNode, int addressSet)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ExtractStub(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ExtractTemplate(Stream firstContainer, string activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer, double managerInstance, int lineAvailable, int managerInitialized, bool childVariable)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void FreeView(Stream firstContainer, SolutionOptions activeAddress, double[] userDataDisposed, int currentNode, int addressSet)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void HidePartition(Stream firstContainer, int activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void IncreaseDockingPane(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer, int managerInstance, bool lineAvailable)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void JoinEmulator(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, int queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void LoadCommand(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void LoadReference(Stream firstContainer, double activeAddress, double userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void NavigateAssembly(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer, double managerInstance)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void OpenQueue(Stream firstContainer, byte[] activeAddress, string userDataDisposed, double currentNode, int addressSet, double queryHeader, double addressMap, double timer, double managerInstance, double lineAvailable)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void OrderComponent(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void OrderPartition(double firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, out double queryHeader, out double addressMap)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ProcessMenu(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void PublishReference(Stream firstContainer, double[] activeAddress, double userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void QuoteComponent(Stream firstContainer, double activeAddress, double userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void QuoteWindow(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static double[] ReduceDialog(double firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void RemoveGroup(Stream firstContainer, SolutionOptions activeAddress, string userDataDisposed, double[] currentNode, int addressSet, int queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ReplaceTextFile(Stream firstContainer, double activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ResolveImage(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ResolveNetwork(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void SaveAspect(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void SaveDevice(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap, double timer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static double[] SaveLine(double[] firstContainer, int activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void SelectIcon(Stream firstContainer, double activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void SelectMenuItem(Stream firstContainer, string activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void SelectProcess(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ShowConnection(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void TestOutline(Stream firstContainer, int activeAddress, double userDataDisposed, double currentNode, double addressSet, double queryHeader, double addressMap)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void TestSelection(Stream firstContainer, string activeAddress, double userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static void ViewVector(Stream firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+	}
 }

@@ -1,10 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using MivaFen.Rendering.Core;
+using MivaFen.Rendering.Core.Fonts;
+
 namespace MivaFen.Render.Uwp
 {
     internal partial class DirectoryTree : ReferenceScope
 	{
 		/// <summary>
-		/// The static fields below are shared by every DirectoryTree instance and have no
-		/// initializer here, so each stays null until something assigns it.
+		/// The static fields below are shared by every DirectoryTree instance and are filled once,
+		/// by the static constructor below.
 		/// </summary>
 		private static global::System.Collections.Generic.Dictionary<global::System.String, global::System.Int32> timerLength;
 		private static global::System.Int32[] addressLength;
@@ -68,5 +75,105 @@ namespace MivaFen.Render.Uwp
 		private static global::System.Collections.Generic.Dictionary<global::System.String, global::System.Int32> managerInitialized;
 		private static global::System.Int32[] dataHandle;
 		private static global::System.Byte[][] previousColor;
+
+		/// <summary>
+		/// Fills the tables of the 14 standard faces: glyph positions (built in the other parts),
+		/// alias lists (first entry the face name) and, for each face, widths and glyph programs
+		/// read from its metric-compatible URW base 35 font on the system (Type 1 program and AFM
+		/// metrics, Debian package fonts-urw-base35). A face whose files are missing keeps null
+		/// widths and glyph programs.
+		/// </summary>
+		static DirectoryTree()
+		{
+			ChangePage(); ExtractMenuItem(); IncreaseMethod(); EnableSelection(); ConnectAssembly(); OpenProject(); DetachFunction();
+			AttachPage(); ExtractIcon(); ReplaceForm(); QuoteRegistry(); PublishBookmark(); OpenMenu(); UncheckVector();
+			nextLock = new string[][]
+			{
+				new[] { "Helvetica", "Arial", "ArialMT" },
+				new[] { "Helvetica-Bold", "Arial,Bold", "Arial-BoldMT" },
+				new[] { "Helvetica-Oblique", "Arial,Italic", "Arial-ItalicMT" },
+				new[] { "Helvetica-BoldOblique", "Arial,BoldItalic", "Arial-BoldItalicMT" },
+				new[] { "Times-Roman", "TimesNewRoman", "TimesNewRomanPSMT" },
+				new[] { "Times-Bold", "TimesNewRoman,Bold", "TimesNewRomanPS-BoldMT" },
+				new[] { "Times-Italic", "TimesNewRoman,Italic", "TimesNewRomanPS-ItalicMT" },
+				new[] { "Times-BoldItalic", "TimesNewRoman,BoldItalic", "TimesNewRomanPS-BoldItalicMT" },
+				new[] { "Courier", "CourierNew", "CourierNewPSMT" },
+				new[] { "Courier-Bold", "CourierNew,Bold", "CourierNewPS-BoldMT" },
+				new[] { "Courier-Oblique", "CourierNew,Italic", "CourierNewPS-ItalicMT" },
+				new[] { "Courier-BoldOblique", "CourierNew,BoldItalic", "CourierNewPS-BoldItalicMT" },
+				new[] { "Symbol" },
+				new[] { "ZapfDingbats" },
+			};
+			LoadFace("NimbusSans-Regular", keywords, out keywordsCollection, out childNames);
+			LoadFace("NimbusSans-Bold", variableLength, out urlPosition, out filterHandle);
+			LoadFace("NimbusSans-BoldItalic", pathHeader, out rootSyncObject, out pathSet);
+			LoadFace("NimbusSans-Italic", outputInitialized, out windowCache, out keywordsDisposed);
+			LoadFace("NimbusMonoPS-Regular", timerLength, out addressLength, out childPath);
+			LoadFace("NimbusMonoPS-Bold", messageLength, out captionCount, out wrapperDisposed);
+			LoadFace("NimbusMonoPS-BoldItalic", uriPosition, out userDataHandle, out namesDisposed);
+			LoadFace("NimbusMonoPS-Italic", reasonPosition, out previousWindow, out containerInstance);
+			LoadFace("NimbusRoman-Regular", firstValues, out previousData, out userDataCache);
+			LoadFace("NimbusRoman-Bold", currentQuery, out currentVersion, out activeNode);
+			LoadFace("NimbusRoman-BoldItalic", valuesInitialized, out lastPath, out logCount);
+			LoadFace("NimbusRoman-Italic", messageCollection, out syncObjectHeader, out cancelCollection);
+			LoadFace("StandardSymbolsPS", addressPosition, out userDataInitialized, out parentUri);
+			LoadFace("D050000L", managerInitialized, out dataHandle, out previousColor);
+		}
+
+		/// <summary>
+		/// Widths (AFM WX, 1/1000 em) and glyph programs by glyph position. A glyph program is what
+		/// Directory replays: 'm' and 'l' with 2, 'c' with 6 big-endian 16-bit coordinates in
+		/// units of the 2048 em every DirectoryTree has, and 'h'.
+		/// </summary>
+		private static void LoadFace(string file, Dictionary<string, int> positions, out int[] widths, out byte[][] glyphs)
+		{
+			widths = null;
+			glyphs = null;
+			file = "/usr/share/fonts/type1/urw-base35/" + file;
+			if (!File.Exists(file + ".t1") || !File.Exists(file + ".afm"))
+			{
+				return;
+			}
+			var metrics = new Dictionary<string, int>();
+			foreach (string[] fields in File.ReadLines(file + ".afm").Where(l => l.StartsWith("C ")).Select(l => l.Split(';')))
+			{
+				metrics[fields[2].Trim().Substring(2)] = int.Parse(fields[1].Trim().Substring(3)); // C code ; WX width ; N name ; ...
+			}
+			var font = new Type1EmbeddedFont();
+			using (Stream stream = File.OpenRead(file + ".t1"))
+			{
+				font.Load(stream);
+			}
+			var names = new string[256];
+			font.UncheckSymbol = names;
+			var charstrings = new ImageType(font);
+			var glyphPath = new ExtensibleGraphicPath();
+			widths = new int[positions.Values.Max() + 1];
+			glyphs = new byte[widths.Length][];
+			foreach (KeyValuePair<string, int> glyph in positions)
+			{
+				int width;
+				names[0] = glyph.Key;
+				GlyphDefinition outline = charstrings.AddMenu(0, glyphPath);
+				if (glyphs[glyph.Value] != null || outline.Paths.Count == 0 || !metrics.TryGetValue(glyph.Key, out width))
+				{
+					continue;
+				}
+				widths[glyph.Value] = width;
+				GraphicPath path = outline.Paths[0];
+				var data = new List<byte>();
+				for (int op = 0, point = 0; op < path.OperatorsCount; op++)
+				{
+					data.Add((byte)GraphicPath.lastData[path.Operators[op]]);
+					for (int end = point + GraphicPath.colorInitialized[path.Operators[op]]; point < end; point++)
+					{
+						short value = (short)Math.Round(path.Points[point] * (1 << 11));
+						data.Add((byte)(value >> 8));
+						data.Add((byte)value);
+					}
+				}
+				glyphs[glyph.Value] = data.ToArray();
+			}
+		}
 	}
 }

@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 				_subrsCount = 0;
 				_inFlex = false;
 				_flexCount = 0;
-				graphicPath.SelectLine();
+				graphicPath.BatchBuildDrive();
 				var cmdStack = new DomainFactory();
 				var psStack = new DomainFactory();
 

@@ -5,6 +5,7 @@ using System.Text;
 using MivaFen;
 using MivaFen.Graphics;
 using MivaFen.Rendering;
+using MivaFen.Rendering.Imaging;
 using MivaFen.Rendering.RenderingSurfaces;
 using MivaFen.Tests;
 using Mivoza.Graphics.Skia;
@@ -58,25 +59,26 @@ namespace MivaFen.Rendering.Tests
             return count;
         }
 
-        // Width, height and compression of each page (IFD) of a TIFF file.
-        static (int Width, int Height, int Compression)[] TiffPages(byte[] tiff)
+        // Width, height, compression and (first) strip offset of each page (IFD) of a TIFF file.
+        static (int Width, int Height, int Compression, int Strip)[] TiffPages(byte[] tiff)
         {
             bool le = tiff[0] == 'I';
             int U16(int o) => le ? tiff[o] | tiff[o + 1] << 8 : tiff[o] << 8 | tiff[o + 1];
             int U32(int o) => le ? U16(o) | U16(o + 2) << 16 : U16(o) << 16 | U16(o + 2);
             Assert.Equal(42, U16(2));
-            var pages = new System.Collections.Generic.List<(int, int, int)>();
+            var pages = new System.Collections.Generic.List<(int, int, int, int)>();
             for (int ifd = U32(4); ifd != 0; ifd = U32(ifd + 2 + 12 * U16(ifd)))
             {
-                int w = 0, h = 0, c = 1;
+                int w = 0, h = 0, c = 1, s = 0;
                 for (int e = ifd + 2; e < ifd + 2 + 12 * U16(ifd); e += 12)
                 {
                     int value = U16(e + 2) == 3 ? U16(e + 8) : U32(e + 8);
                     if (U16(e) == 256) w = value;
                     if (U16(e) == 257) h = value;
                     if (U16(e) == 259) c = value;
+                    if (U16(e) == 273) s = value;
                 }
-                pages.Add((w, h, c));
+                pages.Add((w, h, c, s));
             }
             return pages.ToArray();
         }
@@ -95,20 +97,43 @@ namespace MivaFen.Rendering.Tests
             Assert.InRange(DarkPixels(bmp, 20, 120, 200, 170), 300, 20000);  // the TrueType text
         }
 
-        // Only 32-bit surfaces: SkiaRenderer draws 32-bit BGRA pixels, so the Gray8 and
-        // black-and-white surfaces (and their dithering filters) need the built-in renderer,
-        // which is not shipped (see the README).
+        // SkiaRenderer draws a Gray8 surface as one grey byte per pixel; a black-and-white page is
+        // drawn into a Gray8 one and binarized by the surface's dithering filter when saved.
         [Fact]
-        public void PageRendersIntoRgbaSurfaceAndSavesAsTiff()
+        public void PageRendersIntoRgbaGrayAndBlackWhiteSurfacesAndSavesAsTiff()
         {
             PdfPageRenderer renderer = Renderer(Drawn().Pages[0]);
             var rgba = renderer.CreateRenderingSurface<PdfRgbaRenderingSurface<byte>>(72, 72);
             var tiff = new MemoryStream();
             renderer.ConvertPageToImage(tiff, PdfPageImageFormat.TiffLzwCompressed, new PdfRendererSettings(72, 72, rgba));
 
-            Assert.Equal((200, 100, 5), TiffPages(tiff.ToArray()).Single());
+            Assert.Equal((200, 100, 5), TiffPages(tiff.ToArray()).Select(p => (p.Width, p.Height, p.Compression)).Single());
             Assert.Equal(new byte[] { 255, 0, 0, 255 }, rgba.Bitmap.Skip((30 * 200 + 40) * 4).Take(4).ToArray());
             Assert.Equal(new byte[] { 0, 200, 0, 255 }, rgba.Bitmap.Skip((30 * 200 + 170) * 4).Take(4).ToArray());
+
+            var gray = renderer.CreateRenderingSurface<PdfGray8RenderingSurface>(72, 72);
+            tiff = new MemoryStream();
+            renderer.ConvertPageToImage(tiff, PdfPageImageFormat.Tiff, new PdfRendererSettings(72, 72, gray));
+
+            var grayTiff = TiffPages(tiff.ToArray()).Single();
+            Assert.Equal((200, 100, 1), (grayTiff.Width, grayTiff.Height, grayTiff.Compression));
+            Assert.Equal(gray.Bitmap, tiff.ToArray().Skip(grayTiff.Strip).Take(200 * 100));
+            Assert.InRange(gray.Bitmap[30 * 200 + 40], 40, 70);   // red: luma about 54
+            Assert.Equal(255, gray.Bitmap[30 * 200 + 100]);       // inside the stroked rectangle
+            Assert.Equal(255, gray.Bitmap.Last());
+
+            var bw = renderer.CreateRenderingSurface<PdfBlackWhiteRenderingSurface>(72, 72);
+            bw.BinarizationFilter = new PdfBayerDitheringFilter();
+            tiff = new MemoryStream();
+            renderer.ConvertPageToImage(tiff, PdfPageImageFormat.TiffLzwCompressed, new PdfRendererSettings(72, 72, bw));
+
+            Assert.Equal((200, 100), TiffPages(tiff.ToArray()).Select(p => (p.Width, p.Height)).Single());
+            // Rows of 25 bytes, a set bit is white: the red fill's grey 54 sets 4 of each 4 x 4
+            // Bayer cell (bytes 2..7 hold x 16..63), the inside of the stroked rectangle all.
+            int set = Enumerable.Range(20, 20).SelectMany(y => Enumerable.Range(2, 6).Select(b => bw.Bitmap[y * 25 + b]))
+                .Sum(v => System.Numerics.BitOperations.PopCount(v));
+            Assert.Equal(20 * 48 / 4, set);
+            Assert.Equal(0xFF, bw.Bitmap[30 * 25 + 12]);          // x 96..103
         }
 
         [Fact]

@@ -1,4 +1,4 @@
-using System.Drawing;
+using System;
 using System.IO;
 using MivaFen;
 using MivaFen.Graphics;
@@ -8,25 +8,27 @@ using Xunit;
 
 namespace Mivoza.Graphics.Win.Gdi.Tests
 {
-    // Aliases: inside Mivoza.Graphics the plain names Graphics and Color are taken by other things.
+    // Inside Mivoza.Graphics the plain names Graphics and Color stand for other things.
     using Bitmap = System.Drawing.Bitmap;
     using Color = System.Drawing.Color;
 
     public class GdiRendererTests
     {
-        // Saves and reloads the document, so the renderer reads the page as it is written in a file.
-        static PdfPage Reloaded(PdfFixedDocument doc)
+        // Draws a page, saves and reloads the document (so the renderer reads the page as a file holds
+        // it), renders it to PNG through the GDI+ backend as a viewer does with the factory, and reads
+        // the PNG back.
+        static Bitmap Render(double width, double height, Action<PdfGraphics> draw, double dpi, out PdfSize size)
         {
-            var ms = new MemoryStream();
-            doc.Save(ms);
-            ms.Position = 0;
-            return new PdfFixedDocument(ms).Pages[0];
-        }
+            var doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            page.Width = width;
+            page.Height = height;
+            draw(page.Graphics);
+            var pdf = new MemoryStream();
+            doc.Save(pdf);
+            pdf.Position = 0;
 
-        // Renders the page through the GDI+ backend, as a viewer does with the factory, and reads the PNG back.
-        static Bitmap Render(PdfPage page, double dpi, out PdfSize size)
-        {
-            var renderer = new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
+            var renderer = new PdfPageRenderer(new PdfFixedDocument(pdf).Pages[0]) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
             var png = new MemoryStream();
             size = renderer.ConvertPageToImage(dpi, png, PdfPageImageFormat.Png);
             png.Position = 0;
@@ -36,20 +38,14 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
         [Fact]
         public void PageRendersToPngAtDpiWithFilledShapeColour()
         {
-            var doc = new PdfFixedDocument();
-            PdfPage page = doc.Pages.Add();
-            page.Width = 200;
-            page.Height = 100;
-            page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
-
             PdfSize size;
-            using (Bitmap image = Render(Reloaded(doc), 144, out size))
+            using (Bitmap image = Render(200, 100, g => g.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40), 144, out size))
             {
                 Assert.Equal(400, size.Width);
                 Assert.Equal(200, size.Height);
                 Assert.Equal(400, image.Width);
                 Assert.Equal(200, image.Height);
-                // Inside the rectangle (10..70 x 10..50 points, times 2 pixels) and outside it.
+                // Inside the rectangle (10..70 x 10..50 points, 2 pixels a point) and outside it.
                 Assert.Equal(Color.FromArgb(255, 255, 0, 0).ToArgb(), image.GetPixel(80, 60).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), image.GetPixel(300, 150).ToArgb());
             }
@@ -58,32 +54,50 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
         [Fact]
         public void ClipAndImageMaskPaintOnlyInside()
         {
-            var doc = new PdfFixedDocument();
-            PdfPage page = doc.Pages.Add();
-            page.Width = 100;
-            page.Height = 100;
-            PdfGraphics g = page.Graphics;
+            Action<PdfGraphics> draw = g =>
+            {
+                // A blue band across the top, clipped to the left half.
+                g.SaveGraphicsState();
+                var clip = new PdfPath();
+                clip.AddRectangle(0, 0, 50, 100);
+                g.SetClip(clip);
+                g.DrawRectangle(new PdfBrush(new PdfRgbColor(0, 0, 255)), 0, 0, 100, 50);
+                g.RestoreGraphicsState();
 
-            // A blue band across the top, clipped to the left half.
-            g.SaveGraphicsState();
-            var clip = new PdfPath();
-            clip.AddRectangle(0, 0, 50, 100);
-            g.SetClip(clip);
-            g.DrawRectangle(new PdfBrush(new PdfRgbColor(0, 0, 255)), 0, 0, 100, 50);
-            g.RestoreGraphicsState();
-
-            // A 2 x 1 stencil mask (samples 0 and 1) painted green over the bottom band.
-            var bits = new PdfRawImage(new MemoryStream(new byte[] { 0x40 })) { Width = 2, Height = 1, BitsPerComponent = 1, ColorSpace = new PdfGrayColorSpace() };
-            g.DrawStencilMask(new PdfStencilMask(bits), new PdfBrush(new PdfRgbColor(0, 255, 0)), 0, 60, 100, 40);
+                // A 2 x 1 stencil mask (samples 0 and 1) painted green over the bottom band.
+                var bits = new PdfRawImage(new MemoryStream(new byte[] { 0x40 })) { Width = 2, Height = 1, BitsPerComponent = 1, ColorSpace = new PdfGrayColorSpace() };
+                g.DrawStencilMask(new PdfStencilMask(bits), new PdfBrush(new PdfRgbColor(0, 255, 0)), 0, 60, 100, 40);
+            };
 
             PdfSize size;
-            using (Bitmap image = Render(Reloaded(doc), 72, out size))
+            using (Bitmap image = Render(100, 100, draw, 72, out size))
             {
                 Assert.Equal(Color.FromArgb(255, 0, 0, 255).ToArgb(), image.GetPixel(25, 25).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), image.GetPixel(75, 25).ToArgb());
                 // Sample 0 paints (the default /Decode [0 1] of an image mask), sample 1 leaves the page.
                 Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), image.GetPixel(25, 80).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), image.GetPixel(75, 80).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void HalfTransparentFillBlendsWithTheBackground()
+        {
+            Action<PdfGraphics> draw = g =>
+            {
+                g.SetExtendedGraphicState(new PdfExtendedGraphicState { FillAlpha = 0.5 });
+                g.DrawRectangle(new PdfBrush(new PdfRgbColor(0, 0, 255)), 0, 0, 100, 100);
+            };
+
+            PdfSize size;
+            using (Bitmap image = Render(100, 100, draw, 72, out size))
+            {
+                // Half blue over the white page; not lighter, as drawing over the surface's transparent
+                // white background in premultiplied pixels would make it.
+                Color pixel = image.GetPixel(50, 50);
+                Assert.InRange(pixel.R, 126, 129);
+                Assert.InRange(pixel.G, 126, 129);
+                Assert.Equal(255, pixel.B);
             }
         }
     }

@@ -105,6 +105,8 @@ namespace MivaFen.Annotations {
         OpenArrow = 1,
         ClosedArrow = 2,
         None = 3,
+        Square = 4,
+        Diamond = 5,
     }
 
     public enum PdfLinkAnnotationHighlightStyle {

@@ -70,6 +70,15 @@ namespace MivaFen.Annotations
             get { return this.annotationType; }
         }
 
+        /// <summary>
+        /// False once the annotation carries an appearance the library did not generate (so a
+        /// change of its rectangle would not redraw it).
+        /// </summary>
+        public bool HasStandardAppearance
+        {
+            get { return this.isStandardAppearance; }
+        }
+
         internal PdfCosDictionary JoinVector
         {
             get { return this.cosDictionary; }

@@ -164,6 +164,15 @@ namespace MivaFen.Annotations
         }
 
         /// <summary>
+        /// Gets or sets the ink style (/BS: width, style, dashes) of the annotation.
+        /// </summary>
+        public PdfAnnotationBorder Ink
+        {
+            get { return AnnotationBorder; }
+            set { AnnotationBorder = value; }
+        }
+
+        /// <summary>
         /// Gets or sets the color of the ink from the ink drawing. The default color is red, note colors must be gray, rgb, or cmyk.
         /// </summary>
         public PdfColor InkColor

@@ -93,6 +93,15 @@ namespace MivaFen.Annotations
 		}//InteriorColor
 
 		/// <summary>
+		/// Gets or sets the line style (/BS: width, style, dashes) of the annotation.
+		/// </summary>
+		public PdfAnnotationBorder Line
+		{
+			get { return AnnotationBorder; }
+			set { AnnotationBorder = value; }
+		}
+
+		/// <summary>
 		/// Gets or sets the color of the line.
 		/// </summary>
 		public PdfColor LineColor
@@ -228,6 +237,14 @@ namespace MivaFen.Annotations
 					{
 						symbol = PdfLineEndSymbol.OpenArrow;
 					}//if
+					if(symbolName == "/Square")
+					{
+						symbol = PdfLineEndSymbol.Square;
+					}//if
+					if(symbolName == "/Diamond")
+					{
+						symbol = PdfLineEndSymbol.Diamond;
+					}//if
 				}//if
 				return symbol;
 			}
@@ -280,6 +297,14 @@ namespace MivaFen.Annotations
 					if(symbolName == "/OpenArrow")
 					{
 						symbol = PdfLineEndSymbol.OpenArrow;
+					}//if
+					if(symbolName == "/Square")
+					{
+						symbol = PdfLineEndSymbol.Square;
+					}//if
+					if(symbolName == "/Diamond")
+					{
+						symbol = PdfLineEndSymbol.Diamond;
 					}//if
 				}//if
 				return symbol;
@@ -443,6 +468,24 @@ namespace MivaFen.Annotations
 		}//EndPoint
 
 		/// <summary>
+		/// Sets annotation start point and end point.
+		/// </summary>
+		/// <exception cref="System.ArgumentNullException">
+		/// The start and end point cannot be null.
+		/// </exception>
+		public void SetPoints(PdfPoint start, PdfPoint end)
+		{
+			if (start == null)
+				throw new ArgumentNullException("Start cannot be null");
+
+			if (end == null)
+				throw new ArgumentNullException("End cannot be null");
+
+			this.StartPoint = start;
+			this.EndPoint = end;
+		}
+
+		/// <summary>
 		/// Rebuilds the normal appearance stream from the current entries and replaces /AP. Every
 		/// setter calls this, so the drawing never lags behind the data.
 		/// </summary>
@@ -575,6 +618,10 @@ namespace MivaFen.Annotations
 				case PdfLineEndSymbol.OpenArrow:
                     startPointToggle = this.ShowActivator(syncObjectToken, startPoint, endPoint, true);
 					break;
+				case PdfLineEndSymbol.Square:
+				case PdfLineEndSymbol.Diamond:
+					startPointToggle = this.DrawPolygonSymbol(syncObjectToken, startPoint, endPoint, symbol == PdfLineEndSymbol.Diamond);
+					break;
 			}//switch
 			return startPointToggle;
 		}//method
@@ -597,6 +644,10 @@ namespace MivaFen.Annotations
 					break;
 				case PdfLineEndSymbol.OpenArrow:
                     endPointAllocate = this.ShowActivator(syncObjectToken, endPoint, startPoint, true);
+					break;
+				case PdfLineEndSymbol.Square:
+				case PdfLineEndSymbol.Diamond:
+					endPointAllocate = this.DrawPolygonSymbol(syncObjectToken, endPoint, startPoint, symbol == PdfLineEndSymbol.Diamond);
 					break;
 			}//switch
 			return endPointAllocate;
@@ -689,6 +740,31 @@ namespace MivaFen.Annotations
 					startPoint.X + sLength, startPoint.Y });
             OutlineConverter.OpenDomain(syncObjectToken, "c\n");
 			return new PdfPoint(x4, y4);
+		}//method
+
+		/// <summary>
+		/// Draws a square (sides along and across the line) or a diamond (corners on the line and
+		/// across it) centred at startPoint, as large as the circle symbol. The return value is
+		/// where the line itself should begin: the symbol's edge towards endPoint.
+		/// </summary>
+		private PdfPoint DrawPolygonSymbol(Stream stream, PdfPoint startPoint, PdfPoint endPoint, bool diamond)
+		{
+			double sLength = Math.Min(Math.Sqrt((startPoint.X - endPoint.X) * (startPoint.X - endPoint.X) +
+				(startPoint.Y - endPoint.Y) * (startPoint.Y - endPoint.Y)) / 3.0, this.LineWidth * 3.0);
+			double angle = Math.Atan2(endPoint.Y - startPoint.Y, endPoint.X - startPoint.X);
+			double ux = Math.Cos(angle);
+			double uy = Math.Sin(angle);
+			// Corner offsets in units of sLength, (along, across) the line turned into page axes.
+			double[] corners = diamond
+				? new double[] { ux, uy, -uy, ux, -ux, -uy, uy, -ux }
+				: new double[] { ux - uy, uy + ux, -ux - uy, ux - uy, uy - ux, -ux - uy, ux + uy, uy - ux };
+			for (int i = 0; i < 4; i++)
+			{
+				OutlineConverter.SelectStore(stream, new double[] { startPoint.X + sLength * corners[2 * i], startPoint.Y + sLength * corners[2 * i + 1] });
+				OutlineConverter.OpenDomain(stream, i == 0 ? "m\n" : "l\n");
+			}
+			OutlineConverter.OpenDomain(stream, "h\n");
+			return new PdfPoint(startPoint.X + sLength * ux, startPoint.Y + sLength * uy);
 		}//method
 	}//class
 }

@@ -222,7 +222,7 @@ namespace MivaFen.Annotations
 				{
 					// Only predefined names rebuild the appearance. A custom name is passed
 					// through AttachToolbar before it is stored, and the current appearance stays.
-					if (PdfRubberStampAnnotationName.ReducePage(value))
+					if (PdfRubberStampAnnotationName.IsStandardName(value))
 					{
 						JoinVector[PdfNames.Name] = PdfNames.GetMatchingName("/" + value);
 
@@ -252,7 +252,7 @@ namespace MivaFen.Annotations
 					base.Opacity = value;
 
 					// As with the name, the appearance is rebuilt only for predefined stamps.
-					if (PdfRubberStampAnnotationName.ReducePage(this.StampName))
+					if (PdfRubberStampAnnotationName.IsStandardName(this.StampName))
 					{
 						LoadDisk();
 					}
@@ -346,7 +346,7 @@ namespace MivaFen.Annotations
 
 				// Moving or resizing a predefined stamp rebuilds its appearance so that bbox and
 				// matrix match the new rectangle.
-				if (PdfRubberStampAnnotationName.ReducePage(this.StampName))
+				if (PdfRubberStampAnnotationName.IsStandardName(this.StampName))
 				{
 					LoadDisk();
 				}

@@ -62,7 +62,7 @@ namespace MivaFen.Annotations
 		/// comparison is ordinal and case-sensitive, so "draft" returns false, and null returns
 		/// false.
 		/// </summary>
-		internal static bool ReducePage(string syncObjectToken)
+		public static bool IsStandardName(string syncObjectToken)
 		{
 			bool isStandardStampName = syncObjectToken == PdfRubberStampAnnotationName.Approved;
 

@@ -80,7 +80,7 @@ namespace MivaFen.Annotations
                     // Only a name accepted by PdfTextAnnotationName.ReducePage triggers a redraw;
                     // any other name is stored after passing through
                     // PackageResolver.AttachToolbar, and no redraw happens.
-                    if (PdfTextAnnotationName.ReducePage(value))
+                    if (PdfTextAnnotationName.IsStandardName(value))
                     {
                         JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
                         LoadDisk();

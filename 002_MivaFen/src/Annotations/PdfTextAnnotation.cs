@@ -330,7 +330,7 @@ namespace MivaFen.Annotations
                 {
                     // Only recognised names regenerate the appearance. Any other name is stored in
                     // converted form and the previous appearance stream stays as it is.
-                    if (PdfTextAnnotationName.ReducePage(value))
+                    if (PdfTextAnnotationName.IsStandardName(value))
                     {
                         JoinVector[PdfNames.Name] = new PdfCosName("/" + value);
                         LoadDisk();

@@ -71,7 +71,7 @@ namespace MivaFen.Annotations
 		/// <summary>
 		/// Checks whether the name is one of the standard icon names.
 		/// </summary>
-		internal static bool ReducePage(string name)
+		public static bool IsStandardName(string name)
 		{
 			// The comparison is ordinal and case-sensitive, so "note" or "Note " is not standard;
 			// a null name returns false.

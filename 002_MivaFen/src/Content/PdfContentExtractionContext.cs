@@ -44,6 +44,15 @@ namespace MivaFen.Content
 		internal MivaFen.NetCore.RegistrySite SelectStore {
 			get { return this.contentExtraction; }
 		}
+
+		/// <summary>
+		/// Clears extraction state.
+		/// </summary>
+		public void Clear()
+		{
+			this.textExtraction.GenerateServer();
+			this.contentExtraction.GenerateServer();
+		}
 	}
 #endregion
 } // namespace MivaFen.Content

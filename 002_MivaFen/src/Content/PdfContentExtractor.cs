@@ -234,6 +234,7 @@ namespace MivaFen.Content
 						for (int k = 0; k < glyph.GlyphCorners.Length; k++)
 						{
 							glyph.GlyphCorners[k] = PageHelper.UserToView(glyph.GlyphCorners[k], sourcePage);
+							glyph.TypographicGlyphCorners[k] = PageHelper.UserToView(glyph.TypographicGlyphCorners[k], sourcePage);
 						}
 					}
 
@@ -246,6 +247,10 @@ namespace MivaFen.Content
 						textFragment.FragmentCorners[1] = textFragment.Glyphs[textFragment.Glyphs.Count - 1].GlyphCorners[1];
 						textFragment.FragmentCorners[2] = textFragment.Glyphs[textFragment.Glyphs.Count - 1].GlyphCorners[2];
 						textFragment.FragmentCorners[3] = textFragment.Glyphs[0].GlyphCorners[3];
+						textFragment.TypographicFragmentCorners[0] = textFragment.Glyphs[0].TypographicGlyphCorners[0];
+						textFragment.TypographicFragmentCorners[1] = textFragment.Glyphs[textFragment.Glyphs.Count - 1].TypographicGlyphCorners[1];
+						textFragment.TypographicFragmentCorners[2] = textFragment.Glyphs[textFragment.Glyphs.Count - 1].TypographicGlyphCorners[2];
+						textFragment.TypographicFragmentCorners[3] = textFragment.Glyphs[0].TypographicGlyphCorners[3];
 					}
 				}
 				else if (visualObjects[i].Type == PdfVisualObjectType.Path)
@@ -492,6 +497,7 @@ namespace MivaFen.Content
 						for (int k = 0; k < glyph.GlyphCorners.Length; k++)
 						{
 							PageHelper.UserToView(glyph.GlyphCorners[k], pageLLX, pageLLY, pageURX, pageURY, pageRotation);
+							PageHelper.UserToView(glyph.TypographicGlyphCorners[k], pageLLX, pageLLY, pageURX, pageURY, pageRotation);
 						}
 					}
 					

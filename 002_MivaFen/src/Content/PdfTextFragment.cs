@@ -16,6 +16,7 @@ namespace MivaFen.Content
         private double fontSize;
         private double transformedFontSize;
         private PdfPoint[] pts;
+        private PdfPoint[] typographicPts;
         private PdfTextGlyphCollection glyphs;
         private PdfPen pen;
         private PdfBrush brush;
@@ -32,6 +33,7 @@ namespace MivaFen.Content
             // The corners are kept in the order top-left, top-right, bottom-right, bottom-left, as
             // read in VisualBounds and written in UpdateFile.
             pts = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
+            typographicPts = new PdfPoint[] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
         }
 
 
@@ -144,6 +146,16 @@ namespace MivaFen.Content
 		{
 			get { return pts; }
 			internal set { pts = value; }
+		}
+
+		/// <summary>
+		/// Gets the coordinates of the typographic text fragment corners (the font's descent to
+		/// ascent).
+		/// </summary>
+		public PdfPoint[] TypographicFragmentCorners
+		{
+			get { return typographicPts; }
+			internal set { typographicPts = value; }
 		}
 
 
@@ -331,6 +343,10 @@ namespace MivaFen.Content
                 pts[1] = glyphs[glyphs.Count - 1].GlyphCorners[1];
                 pts[2] = glyphs[glyphs.Count - 1].GlyphCorners[2];
                 pts[3] = glyphs[0].GlyphCorners[3];
+                typographicPts[0] = glyphs[0].TypographicGlyphCorners[0];
+                typographicPts[1] = glyphs[glyphs.Count - 1].TypographicGlyphCorners[1];
+                typographicPts[2] = glyphs[glyphs.Count - 1].TypographicGlyphCorners[2];
+                typographicPts[3] = glyphs[0].TypographicGlyphCorners[3];
             }
             else
             {
@@ -338,6 +354,7 @@ namespace MivaFen.Content
                 pts[1] = new PdfPoint(0, 0);
                 pts[2] = new PdfPoint(0, 0);
                 pts[3] = new PdfPoint(0, 0);
+                typographicPts = new PdfPoint[] { new PdfPoint(0, 0), new PdfPoint(0, 0), new PdfPoint(0, 0), new PdfPoint(0, 0) };
             }
         }
     }

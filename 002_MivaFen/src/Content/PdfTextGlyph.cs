@@ -24,6 +24,7 @@ namespace MivaFen.Content
         #endregion Fields
         private String text;
 		private PdfPoint[] glyphCorners;
+		private PdfPoint[] typographicGlyphCorners;
 
         #region Constructors
 
@@ -35,6 +36,7 @@ namespace MivaFen.Content
             // All four corners exist from construction, so Width and Height can index corners 0, 1
             // and 3 without a null check.
             this.glyphCorners = new PdfPoint[4] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
+            this.typographicGlyphCorners = new PdfPoint[4] { new PdfPoint(), new PdfPoint(), new PdfPoint(), new PdfPoint() };
             this.widthIndex = 1;
         }
 
@@ -58,6 +60,11 @@ namespace MivaFen.Content
 		/// Gets the array of glyph corners.
 		/// </summary>
 		public PdfPoint[] GlyphCorners { get => this.glyphCorners; internal set => this.glyphCorners = value; }
+		/// <summary>
+		/// Gets the array of typographic glyph corners: the glyph box from the font's descent to
+		/// its ascent.
+		/// </summary>
+		public PdfPoint[] TypographicGlyphCorners { get => this.typographicGlyphCorners; internal set => this.typographicGlyphCorners = value; }
 
 		/// <summary>
 		/// Width of the glyph.

@@ -56,6 +56,25 @@ namespace MivaFen.Content
 			}
 		}
 
+		/// <summary>Gets PdfVisualRectangle that contains the text's typographic boxes (descent to ascent).</summary>
+		public PdfVisualRectangle TypographicVisualBounds
+		{
+			get
+			{
+				PdfPoint corner0 = this.textFragments[0].TypographicFragmentCorners[0];
+				PdfPoint corner3 = this.textFragments[0].TypographicFragmentCorners[3];
+				PdfPoint corner1 = this.textFragments[this.textFragments.Count - 1].TypographicFragmentCorners[1];
+				PdfPoint corner2 = this.textFragments[this.textFragments.Count - 1].TypographicFragmentCorners[2];
+
+				Double minX = Math.Min(Math.Min(corner0.X, corner1.X), Math.Min(corner2.X, corner3.X));
+				Double minY = Math.Min(Math.Min(corner0.Y, corner1.Y), Math.Min(corner2.Y, corner3.Y));
+				Double maxX = Math.Max(Math.Max(corner0.X, corner1.X), Math.Max(corner2.X, corner3.X));
+				Double maxY = Math.Max(Math.Max(corner0.Y, corner1.Y), Math.Max(corner2.Y, corner3.Y));
+
+				return new PdfVisualRectangle(minX, minY, maxX - minX, maxY - minY);
+			}
+		}
+
         #endregion Public properties
 
         #region Public methods

@@ -187,6 +187,36 @@ namespace MivaFen.Forms {
         }
 
         /// <summary>
+        /// Gets or sets the border style (/BS /S); Solid when the widget has none.
+        /// </summary>
+        public PdfAnnotationBorderStyle BorderStyle {
+            get {
+                PdfAnnotationBorder border = AnnotationBorder;
+                return border != null ? border.Style : PdfAnnotationBorderStyle.Solid;
+            }
+            set {
+                PdfAnnotationBorder border = AnnotationBorder ?? new PdfAnnotationBorder();
+                border.Style = value;
+                AnnotationBorder = border;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the border dash pattern (/BS /D); null when the widget has none.
+        /// </summary>
+        public double[] BorderDashPattern {
+            get {
+                PdfAnnotationBorder border = AnnotationBorder;
+                return border != null ? border.DashPattern : null;
+            }
+            set {
+                PdfAnnotationBorder border = AnnotationBorder ?? new PdfAnnotationBorder();
+                border.DashPattern = value;
+                AnnotationBorder = border;
+            }
+        }
+
+        /// <summary>
         /// Gets or sets the background color.
         /// </summary>
         /// <value>The background color.</value>

@@ -344,16 +344,21 @@ namespace MivaFen.NetCore
             // Ascents of 1 or less are treated as missing and replaced by 750, giving a box height
             // of 0.75 times the font size.
             double ascent = fontMetrics.Ascent > 1 ? fontMetrics.Ascent : 750;
+            // The typographic box reaches down to the descent; without a negative descent, or with
+            // one deeper than the ascent, 15% of the ascent below the baseline is used.
+            double descent = fontMetrics.Descent < 0 && fontMetrics.Descent >= -ascent ? fontMetrics.Descent : -0.15 * ascent;
             double scale = state.FontSize / 1000.0d;
             double[] widths = new double[glyphs.Count * 2];
             PdfMatrix matrix = new PdfMatrix(state.CTM);
             matrix.Multiply(state.Tlm);
             matrix.Translate(0.0d, state.TextRise);
             PdfPoint[] corners = null;
+            PdfPoint[] typographicCorners = null;
             int index = 0;
             while (index < glyphs.Count)
             {
                 corners = glyphs[index].GlyphCorners;
+                typographicCorners = glyphs[index].TypographicGlyphCorners;
                 width = fontMetrics.DisposeView(glyphs[index].AttachToolbar);
                 if (glyphs[index].AttachToolbar == 32)
                 {
@@ -382,10 +387,19 @@ namespace MivaFen.NetCore
                 corners[2].Y = ascent * scale;
                 corners[3].X = corners[0].X;
                 corners[3].Y = ascent * scale;
+                typographicCorners[0].X = corners[0].X;
+                typographicCorners[0].Y = descent * scale;
+                typographicCorners[1].X = corners[1].X;
+                typographicCorners[1].Y = descent * scale;
+                typographicCorners[2].X = corners[1].X;
+                typographicCorners[2].Y = ascent * scale;
+                typographicCorners[3].X = corners[0].X;
+                typographicCorners[3].Y = ascent * scale;
                 // Character spacing is converted to thousandths, so 0.5 at size 10 adds 50 to the
                 // next glyph's start.
                 position = position + width + state.CharacterSpacing * 1000.0 / state.FontSize;
                 matrix.TransformPoints(corners);
+                matrix.TransformPoints(typographicCorners);
                 index += 1;
             }
 
@@ -471,6 +485,12 @@ namespace MivaFen.NetCore
                 space.GlyphCorners[2].Y = glyphs[0].GlyphCorners[3].Y;
                 space.GlyphCorners[3].X = 0;
                 space.GlyphCorners[3].Y = glyphs[0].GlyphCorners[3].Y;
+                space.TypographicGlyphCorners[0].Y = glyphs[0].TypographicGlyphCorners[0].Y;
+                space.TypographicGlyphCorners[1].X = glyphs[0].TypographicGlyphCorners[0].X;
+                space.TypographicGlyphCorners[1].Y = glyphs[0].TypographicGlyphCorners[0].Y;
+                space.TypographicGlyphCorners[2].X = glyphs[0].TypographicGlyphCorners[3].X;
+                space.TypographicGlyphCorners[2].Y = glyphs[0].TypographicGlyphCorners[3].Y;
+                space.TypographicGlyphCorners[3].Y = glyphs[0].TypographicGlyphCorners[3].Y;
             }
             else
             {
@@ -482,6 +502,14 @@ namespace MivaFen.NetCore
                 space.GlyphCorners[2].Y = glyphs[position].GlyphCorners[3].Y;
                 space.GlyphCorners[3].X = glyphs[position - 1].GlyphCorners[2].X;
                 space.GlyphCorners[3].Y = glyphs[position - 1].GlyphCorners[2].Y;
+                space.TypographicGlyphCorners[0].X = glyphs[position - 1].TypographicGlyphCorners[1].X;
+                space.TypographicGlyphCorners[0].Y = glyphs[position - 1].TypographicGlyphCorners[1].Y;
+                space.TypographicGlyphCorners[1].X = glyphs[position].TypographicGlyphCorners[0].X;
+                space.TypographicGlyphCorners[1].Y = glyphs[position].TypographicGlyphCorners[0].Y;
+                space.TypographicGlyphCorners[2].X = glyphs[position].TypographicGlyphCorners[3].X;
+                space.TypographicGlyphCorners[2].Y = glyphs[position].TypographicGlyphCorners[3].Y;
+                space.TypographicGlyphCorners[3].X = glyphs[position - 1].TypographicGlyphCorners[2].X;
+                space.TypographicGlyphCorners[3].Y = glyphs[position - 1].TypographicGlyphCorners[2].Y;
             }
 
             glyphs.ReducePage(position, space);

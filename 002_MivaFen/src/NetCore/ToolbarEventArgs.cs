@@ -60,5 +60,16 @@ namespace MivaFen.NetCore
             get { return options; }
             set { options = value; }
         }
+
+        /// <summary>
+        /// Drops both caches and the resource reference, but keeps the encodings and options for
+        /// later reuse.
+        /// </summary>
+        internal void GenerateServer()
+        {
+            fontDecoders.Clear();
+            fontMetrics.Clear();
+            resources = null;
+        }
     }
 }

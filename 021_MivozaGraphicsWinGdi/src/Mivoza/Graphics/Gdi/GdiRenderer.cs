@@ -24,9 +24,9 @@ namespace Mivoza.Graphics.Gdi
 	/// <remarks>
 	/// GDI+ draws straight into the pinned memory of a surface only in the premultiplied layout (under
 	/// libgdiplus a straight-alpha bitmap over caller memory is drawn on a copy), so every surface this
-	/// renderer draws on holds premultiplied pixels until it is handed on: the page in
-	/// PostProcessRenderingSurface, a pattern tile in EndPatternTile, a soft mask in EndSoftMask.
-	/// GDI+ has no blend modes: every blend mode draws as Normal.
+	/// renderer draws on holds premultiplied pixels: Init turns the page into them, and they are turned
+	/// back where a surface is handed on: the page in PostProcessRenderingSurface, a pattern tile in
+	/// EndPatternTile, a soft mask in EndSoftMask. GDI+ has no blend modes: every blend mode draws as Normal.
 	/// </remarks>
 	public class GdiRenderer : IGraphicRenderer
 	{
@@ -117,6 +117,14 @@ namespace Mivoza.Graphics.Gdi
 			this.snapToGrid = snapRectanglesToGrid;
 			this.colorBuffer = new byte[4];
 
+			// The caller has cleared the surface to its background colour with straight alpha (by default
+			// transparent white, which ConvertFromBgra flattens onto white at the end). Its colour is given
+			// back to the pixels left transparent when PostProcessRenderingSurface unpremultiplies.
+			GCHandle handle;
+			this.backgroundColor = Marshal.ReadInt32(renderingSurface.Pin(out handle)) & 0x00FFFFFF;
+			renderingSurface.Unpin(handle);
+			SetPremultiplied(renderingSurface, true, 0);
+
 			this.currentSurface = renderingSurface;
 			this.currentGraphics = CreateGraphics(renderingSurface, out this.currentBitmap);
 			if (initialClipRectangle != null)
@@ -147,7 +155,7 @@ namespace Mivoza.Graphics.Gdi
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void PostProcessRenderingSurface()
 		{
-			Unpremultiply(currentSurface);
+			SetPremultiplied(currentSurface, false, backgroundColor);
 			currentSurface.ConvertFromBgra();
 		}
 
@@ -481,7 +489,7 @@ namespace Mivoza.Graphics.Gdi
 
 			CloseGraphics();
 			// The tile is kept straight-alpha, the layout RenderPattern recolours and draws.
-			Unpremultiply(this.currentSurface);
+			SetPremultiplied(this.currentSurface, false, 0);
 			pattern.Tile = this.currentSurface;
 			renderingCache[pattern] = this.currentSurface;
 
@@ -527,8 +535,18 @@ namespace Mivoza.Graphics.Gdi
 			int yend = (int)Math.Ceiling((clipInPattern[3] - pattern.Bbox[1]) / pattern.YStep);
 
 			// When the tile fills its step cell exactly and the transform is axis-aligned, tiles are placed
-			// by whole-pixel steps, so neighbouring tiles neither overlap nor leave gaps.
+			// by whole-pixel steps from the pattern origin, so neighbouring tiles neither overlap nor leave
+			// gaps; the range then also covers the steps from that origin to the clip.
 			bool pixelSteps = pattern.Bbox[0] == 0 && pattern.Bbox[1] == 0 && pattern.Bbox[2] == pattern.XStep && pattern.Bbox[3] == pattern.YStep && (ctm.IsScaled() || ctm.Is90Rotated());
+			if (pixelSteps)
+			{
+				double stepWidth = Math.Max(1, (int)width);
+				double stepHeight = Math.Max(1, (int)height);
+				xstart = Math.Min(xstart, (int)Math.Floor((clip.X1 - (int)(ctm.TX + 0.5)) / stepWidth) - 1);
+				xend = Math.Max(xend, (int)Math.Floor((clip.X2 - (int)(ctm.TX + 0.5)) / stepWidth));
+				ystart = Math.Min(ystart, (int)Math.Floor((clip.Y1 - (int)(ctm.TY + 0.5)) / stepHeight) - 1);
+				yend = Math.Max(yend, (int)Math.Floor((clip.Y2 - (int)(ctm.TY + 0.5)) / stepHeight));
+			}
 
 			// The tiles are laid on a surface covering the clip, then drawn once at the clip's origin.
 			PdfRenderingSurface area = this.currentSurface.CreateCompatibleSurface(0, 0, clip.Width, clip.Height);
@@ -621,7 +639,7 @@ namespace Mivoza.Graphics.Gdi
 			GraphicSoftMask mask = node.DisplayItem as GraphicSoftMask;
 
 			CloseGraphics();
-			Unpremultiply(this.currentSurface);
+			SetPremultiplied(this.currentSurface, false, 0);
 			PopState();
 
 			// The drawn mask is reduced to 8 bits, placed at its device bounds and expanded over the
@@ -793,21 +811,26 @@ namespace Mivoza.Graphics.Gdi
 		}
 
 		/// <summary>
-		/// Turns the premultiplied pixels of a surface into straight-alpha ones.
+		/// Turns the straight-alpha pixels of a surface into premultiplied ones, or back; fully transparent
+		/// pixels get the colour transparentColor (0xRRGGBB) when turned back.
 		/// </summary>
-		private static unsafe void Unpremultiply(PdfRenderingSurface surface)
+		private static unsafe void SetPremultiplied(PdfRenderingSurface surface, bool premultiplied, int transparentColor)
 		{
 			GCHandle handle;
 			byte* pixels = (byte*)surface.Pin(out handle);
 			for (int i = 0, count = 4 * surface.Width * surface.Height; i < count; i += 4)
 			{
 				int alpha = pixels[i + 3];
-				if (alpha != 0 && alpha != 255)
+				if (alpha == 255)
+					continue;
+				for (int c = 0; c < 3; c++)
 				{
-					for (int c = 0; c < 3; c++)
-					{
+					if (premultiplied)
+						pixels[i + c] = (byte)((pixels[i + c] * alpha + 127) / 255);
+					else if (alpha == 0)
+						pixels[i + c] = (byte)(transparentColor >> (8 * c));
+					else
 						pixels[i + c] = (byte)Math.Min(255, (pixels[i + c] * 255 + alpha / 2) / alpha);
-					}
 				}
 			}
 			surface.Unpin(handle);
@@ -915,6 +938,7 @@ namespace Mivoza.Graphics.Gdi
 		private Graphics layerGraphics;
 
 		private byte[] colorBuffer;
+		private int backgroundColor;
 		private bool snapToGrid;
 		private PdfStandardRectangle pageBox;
 

@@ -124,11 +124,13 @@ namespace Mivoza.Graphics.Skia
             snapToGrid = snapRectanglesToGrid;
 
 			// The canvas writes premultiplied BGRA; PostProcessRenderingSurface converts the
-			// buffer afterwards.
-			SKImageInfo info = new SKImageInfo(renderingSurface.Width, renderingSurface.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
-			// Skia draws straight into the pinned surface memory with a row stride of width * 4
-			// bytes (BGRA). The pin stays until Release unpins it.
-			this.skSurface = SKSurface.Create(info, renderingSurface.Pin(), renderingSurface.Width * 4);
+			// buffer afterwards. A Gray8 surface (also the one PdfPageRenderer draws a
+			// black-and-white page into) is drawn as one grey byte per pixel.
+			SKColorType colorType = renderingSurface.Type == PdfRenderingSurfaceType.Gray8 ? SKColorType.Gray8 : SKColorType.Bgra8888;
+			SKImageInfo info = new SKImageInfo(renderingSurface.Width, renderingSurface.Height, colorType, SKAlphaType.Premul);
+			// Skia draws straight into the pinned surface memory with a row stride of width *
+			// bytes per pixel. The pin stays until Release unpins it.
+			this.skSurface = SKSurface.Create(info, renderingSurface.Pin(), renderingSurface.Width * info.BytesPerPixel);
 			this.currentCanvas = this.skSurface.Canvas;
 			if(initialClipRectangle != null)
 				currentCanvas.ClipRect(new SKRect((float)initialClipRectangle.X1, (float)initialClipRectangle.Y1, (float)initialClipRectangle.X2, (float)initialClipRectangle.Y2));
@@ -218,6 +220,16 @@ namespace Mivoza.Graphics.Skia
         public void SetBlendMode(PdfRenderNode node)
         {
         }
+
+		// Groups, soft masks and pattern tiles are drawn as 32-bit BGRA. A Gray8 page surface makes
+		// 2-byte grey-and-alpha compatible surfaces, so they get the preferred surface instead (a
+		// non-isolated group then starts empty, not with a copy of the grey backdrop).
+		private PdfRenderingSurface CreateCompatibleSurface(int x, int y, int width, int height, bool copyData)
+		{
+			if(currentSurface.Type == PdfRenderingSurfaceType.Gray8)
+				return CreatePreferredSurface(x, y, width, height);
+			return currentSurface.CreateCompatibleSurface(x, y, width, height, copyData);
+		}
 
 		private SKBlendMode ConvertBlendMode(PdfRenderNode node)
 		{
@@ -901,7 +913,7 @@ namespace Mivoza.Graphics.Skia
 			int height = (int)(newbbox[3] - newbbox[1] + 0.5);
 
 
-			this.currentSurface = this.currentSurface.CreateCompatibleSurface(0, 0, width, height);
+			this.currentSurface = CreateCompatibleSurface(0, 0, width, height, false);
 			// The tile starts fully transparent, so unpainted areas let the background show
 			// through when tiled.
 			this.currentSurface.Clear(255, 255, 255, 0);
@@ -1058,7 +1070,7 @@ namespace Mivoza.Graphics.Skia
 			}
 			else
 			{
-				PdfRenderingSurface mask1 = currentSurface.CreateCompatibleSurface(0, 0, softMaskBbox.Width, softMaskBbox.Height);
+				PdfRenderingSurface mask1 = CreateCompatibleSurface(0, 0, softMaskBbox.Width, softMaskBbox.Height, false);
 
 				SKImageInfo info = new SKImageInfo(mask1.Width, mask1.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
 				this.skSurface = SKSurface.Create(info, mask1.Pin(), mask1.Width * 4);
@@ -1205,7 +1217,7 @@ namespace Mivoza.Graphics.Skia
 			{
 				// An empty group still gets a 1x1 surface, so EndTransparencyGroup can draw it and
 				// unwind the stacks symmetrically.
-				currentSurface = this.currentSurface.CreateCompatibleSurface(0, 0, 1, 1, false);
+				currentSurface = CreateCompatibleSurface(0, 0, 1, 1, false);
 				SKImageInfo info2 = new SKImageInfo(this.currentSurface.Width, this.currentSurface.Height, SKColorType.Bgra8888, SKAlphaType.Unpremul);
 				this.skSurface = SKSurface.Create(info2, this.currentSurface.Pin(), this.currentSurface.Width * 4);
 				this.currentCanvas = this.skSurface.Canvas;
@@ -1214,7 +1226,7 @@ namespace Mivoza.Graphics.Skia
 
 			// Only a non-isolated group with Normal blending has its surface initialised from the
 			// backdrop, as the last argument requests.
-			currentSurface = this.currentSurface.CreateCompatibleSurface(groupBbox.X1, groupBbox.Y1, groupBbox.Width, groupBbox.Height, (!group.Isolated && node.BlendMode == PdfBlendMode.Normal));
+			currentSurface = CreateCompatibleSurface(groupBbox.X1, groupBbox.Y1, groupBbox.Width, groupBbox.Height, (!group.Isolated && node.BlendMode == PdfBlendMode.Normal));
 
 			SKImageInfo info = new SKImageInfo(currentSurface.Width, currentSurface.Height, SKColorType.Bgra8888, SKAlphaType.Unpremul);
 			this.skSurface = SKSurface.Create(info, currentSurface.Pin(), currentSurface.Width * 4);
@@ -1388,7 +1400,7 @@ namespace Mivoza.Graphics.Skia
 			double xRectL = realBbox[0] - ctm.TX;
 			double yRectL = realBbox[1] - ctm.TY;
 
-			PdfRenderingSurface surface = this.currentSurface.CreateCompatibleSurface(0, 0, clip.Width, clip.Height);
+			PdfRenderingSurface surface = CreateCompatibleSurface(0, 0, clip.Width, clip.Height, false);
 
 			SKImageInfo info = new SKImageInfo(surface.Width, surface.Height, SKColorType.Bgra8888, SKAlphaType.Premul);
 			SKSurface osurface = SKSurface.Create(info, surface.Pin(), surface.Width * 4);
