@@ -1220,4 +1220,74 @@ namespace MivaFen.Inspector
 			throw HiddenTable.NotShipped();
 		}
 	}
+
+	/// <summary>
+	/// Makes the packed four-part tags the part compares and writes (missing). Each call takes its four
+	/// parts from the hidden table, so the members throw like the table.
+	/// </summary>
+	internal static class StubLayout
+	{
+		internal static uint AttachDrive(uint firstContainer, uint activeAddress, uint userDataDisposed, uint currentNode)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static uint ToggleDatabase(uint firstContainer, uint activeAddress, uint userDataDisposed, uint currentNode)
+		{
+			throw HiddenTable.NotShipped();
+		}
+	}
+
+	/// <summary>
+	/// Character classes (flags per class, the class of a code point, range tests) that the text and name
+	/// readers ask about (missing). The class numbers and ranges the callers pass come from the hidden table,
+	/// and the table of classes is kept with it, so the members throw.
+	/// </summary>
+	internal static class PackageTable
+	{
+		internal static int AttachDrive(int firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static bool ExitAssistant(DirectoryScope firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static int NavigateXmlFile(uint firstContainer, int activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static int OrderPartition(int firstContainer, int activeAddress)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed, int currentNode, int addressSet)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed, int currentNode, int addressSet, int queryHeader, int addressMap)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed, int currentNode, int addressSet, int queryHeader, int addressMap, int timer, int managerInstance)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static int ReplaceComponent(int firstContainer)
+		{
+			throw HiddenTable.NotShipped();
+		}
+	}
 }

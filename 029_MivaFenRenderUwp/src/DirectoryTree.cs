@@ -80,8 +80,8 @@ namespace MivaFen.Render.Uwp
 		/// Fills the tables of the 14 standard faces: glyph positions (built in the other parts),
 		/// alias lists (first entry the face name) and, for each face, widths and glyph programs
 		/// read from its metric-compatible URW base 35 font on the system (Type 1 program and AFM
-		/// metrics, Debian package fonts-urw-base35). A face whose files are missing keeps null
-		/// widths and glyph programs.
+		/// metrics, Debian package fonts-urw-base35). A face whose files are missing gets zero
+		/// widths and no glyph programs, so its text is not drawn.
 		/// </summary>
 		static DirectoryTree()
 		{
@@ -127,8 +127,8 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		private static void LoadFace(string file, Dictionary<string, int> positions, out int[] widths, out byte[][] glyphs)
 		{
-			widths = null;
-			glyphs = null;
+			widths = new int[positions.Values.Max() + 1];
+			glyphs = new byte[widths.Length][];
 			file = "/usr/share/fonts/type1/urw-base35/" + file;
 			if (!File.Exists(file + ".t1") || !File.Exists(file + ".afm"))
 			{
@@ -148,8 +148,6 @@ namespace MivaFen.Render.Uwp
 			font.UncheckSymbol = names;
 			var charstrings = new ImageType(font);
 			var glyphPath = new ExtensibleGraphicPath();
-			widths = new int[positions.Values.Max() + 1];
-			glyphs = new byte[widths.Length][];
 			foreach (KeyValuePair<string, int> glyph in positions)
 			{
 				int width;

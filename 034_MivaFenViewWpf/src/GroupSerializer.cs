@@ -338,7 +338,7 @@ namespace MivaFen.View.Wpf
                 int j = 0;
                 while (j < this.overlays[k].SortConnection)
                 {
-                    this.overlays[k].AddBookmark(j, tileWidth, tileHeight, clipWidth, clipHeight);
+                    this.overlays[k].AddBookmark(j, tileHeight, clipWidth, clipHeight);
                     j++;
                 }
 

@@ -187,9 +187,9 @@ namespace MivaFen.View.Wpf
             if (InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).StartPoint) ||
                 InsertDomain(posX, posY, ((PdfVisualLineAnnotation)currentKeywords).EndPoint))
             {
-                return LineEditor.Point;
+                return LineEditor.timerID;
             }
-            return LineEditor.Rectangle;
+            return LineEditor.uriMap;
         }
 
         internal override InteractionAssistant FindNetwork(object param)

@@ -89,7 +89,7 @@ namespace MivaFen.View.Wpf
 			settings.InternalContext.RenderListWorkbuffer = new byte[1048576];
 			settings.InternalContext.ParsingGraphicPath = new ExtensibleGraphicPath();
 			settings.InternalContext.RenderingGraphicPath = new ExtensibleGraphicPath();
-			settings.ErrorHandling = PdfRenderingErrorHandling.Throw | PdfRenderingErrorHandling.CollectPath | PdfRenderingErrorHandling.CollectAssemblySet;
+			settings.ErrorHandling = PdfRenderingErrorHandling.ThrowException;
 
 			MivaFen.Content.PdfContentExtractionContext context = new MivaFen.Content.PdfContentExtractionContext();
 

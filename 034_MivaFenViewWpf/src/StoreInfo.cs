@@ -39,7 +39,7 @@ namespace MivaFen.View.Wpf
 
             geometry.Figures.Add(figure);
 
-            (handlerHeader as Path).Data = geometry;
+            (m_icon as Path).Data = geometry;
 
 			return base.ArrangeOverride(finalSize);
 		}

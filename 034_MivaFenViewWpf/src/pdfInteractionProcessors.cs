@@ -651,6 +651,20 @@ namespace MivaFen.View.Wpf
 			this.dataPosition = captionStyle;
 		}
 
+		private PaneFactory dataPosition;
+
+		/// <summary>
+		/// Starts a drag of one end of the line of dataPosition: args holds the grabbed end (0 the
+		/// start, 1 the end) and both end points in view coordinates; the other end stays put.
+		/// </summary>
+		internal void FormatOptions(object[] args)
+		{
+			int handleIndex = (int)args[0];
+			Point[] points = (Point[])args[1];
+			this.childLock = points[1 - handleIndex];
+			this.windowHandle = points[handleIndex];
+		}
+
 		protected override void CloseFunction()
 		{
 			MivaFen.Annotations.PdfLineAnnotation annotation = new MivaFen.Annotations.PdfLineAnnotation();

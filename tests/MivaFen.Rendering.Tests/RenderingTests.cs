@@ -218,6 +218,21 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(36, 35));  // above its bar
         }
 
+        // A transparency group on a Gray8 page is drawn by Skia in 32 bits (the surface's own
+        // compatible surface has 2 bytes a pixel): a blue square in an isolated group under
+        // /ca 0.5 gives half blue over white.
+        [Fact]
+        public void TransparencyGroupIsDrawnOnGray8Surface()
+        {
+            string form = Stream("/Type /XObject /Subtype /Form /BBox [0 0 100 100] /Group << /S /Transparency /I true >>", "0 0 1 rg 10 10 50 50 re f");
+            PdfPageRenderer renderer = Renderer(RawPage("/GS0 gs /Fm0 Do", "/XObject << /Fm0 5 0 R >> /ExtGState << /GS0 6 0 R >>", form, "<< /ca 0.5 >>"));
+            var gray = renderer.CreateRenderingSurface<PdfGray8RenderingSurface>(72, 72);
+            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, gray));
+
+            Assert.InRange(gray.Bitmap[60 * 100 + 30], 130, 142);   // (18 + 255) / 2; blue's luma is 18
+            Assert.Equal(255, gray.Bitmap[20 * 100 + 80]);
+        }
+
         // A rectangle with two operands, then a blue square.
         static PdfPage BrokenPage() => RawPage("1 0 0 rg 10 10 re f 0 0 1 rg 20 20 50 50 re f", "");
 

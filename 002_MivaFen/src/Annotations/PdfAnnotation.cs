@@ -169,8 +169,17 @@ namespace MivaFen.Annotations
                             }
                         }
                     }
+
+                    OnPageUpdated(this.page);
                 }
             }
+        }
+
+        /// <summary>
+        /// Called once the annotation is placed on a page, for values that need page coordinates.
+        /// </summary>
+        protected virtual void OnPageUpdated(PdfPage page)
+        {
         }
 
         public PdfPopupAnnotation Popup

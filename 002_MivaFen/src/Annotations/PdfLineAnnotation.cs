@@ -481,8 +481,27 @@ namespace MivaFen.Annotations
 			if (end == null)
 				throw new ArgumentNullException("End cannot be null");
 
-			this.StartPoint = start;
-			this.EndPoint = end;
+			// Points set before the annotation is on a page are kept until it is placed there.
+			this.pendingStartPoint = start;
+			this.pendingEndPoint = end;
+			if (this.Page != null)
+				this.OnPageUpdated(this.Page);
+		}
+
+		private PdfPoint pendingStartPoint;
+		private PdfPoint pendingEndPoint;
+
+		protected override void OnPageUpdated(PdfPage page)
+		{
+			if (this.pendingStartPoint != null)
+			{
+				PdfPoint start = this.pendingStartPoint;
+				PdfPoint end = this.pendingEndPoint;
+				this.pendingStartPoint = null;
+				this.pendingEndPoint = null;
+				this.StartPoint = start;
+				this.EndPoint = end;
+			}
 		}
 
 		/// <summary>

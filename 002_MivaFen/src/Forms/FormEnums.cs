@@ -22,6 +22,8 @@ namespace MivaFen.Forms {
         ListBox = 5,
         Signature = 6,
         Unknown = 7,
+        // Not a field: the free-text annotation, which the viewers edit in place like a text box.
+        FreeText = 8,
     }
 
     /// <summary>

@@ -987,7 +987,7 @@ namespace MivaFen.View
 
     private void EditFreeTextAnnotation(ResourceTable annotation)
     {
-      this.contentDesigner.BuildActivator(annotation, PdfFieldType.Text, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
+      this.contentDesigner.BuildActivator(annotation, PdfFieldType.FreeText, new System.Windows.Rect(annotation.JoinImage, annotation.AttachProject, annotation.DetachPackage, (double) annotation.PrintAspect));
     }
 
     internal void DisableXmlFile(PdfAction action, PdfDestination destination)
@@ -1001,7 +1001,7 @@ namespace MivaFen.View
           case PdfActionType.GoTo:
             this.GoToDestination(((PdfGoToAction) action).Destination);
             break;
-          case PdfActionType.GoToRemote:
+          case PdfActionType.RemoteGoTo:
             PdfRemoteGoToAction remoteGoToAction = (PdfRemoteGoToAction) action;
             PdfPageNumberDestination destination1 = remoteGoToAction.Destination as PdfPageNumberDestination;
             // Only page-number destinations in a file that exists are followed; otherwise nothing

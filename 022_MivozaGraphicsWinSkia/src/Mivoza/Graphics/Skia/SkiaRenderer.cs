@@ -20,6 +20,10 @@ namespace Mivoza.Graphics.Skia
 	/// </summary>
 	public class SkiaRenderer : IGraphicRenderer
 	{
+		// The BGRA copy an RGB or BGR surface is drawn in (see Init), null for the other surfaces.
+		private byte[] bgraCopy;
+		private GCHandle bgraCopyHandle;
+
 		#region Constructors
 
 		/// <summary>
@@ -129,8 +133,24 @@ namespace Mivoza.Graphics.Skia
 			SKColorType colorType = renderingSurface.Type == PdfRenderingSurfaceType.Gray8 ? SKColorType.Gray8 : SKColorType.Bgra8888;
 			SKImageInfo info = new SKImageInfo(renderingSurface.Width, renderingSurface.Height, colorType, SKAlphaType.Premul);
 			// Skia draws straight into the pinned surface memory with a row stride of width *
-			// bytes per pixel. The pin stays until Release unpins it.
-			this.skSurface = SKSurface.Create(info, renderingSurface.Pin(), renderingSurface.Width * info.BytesPerPixel);
+			// bytes per pixel. The pin stays until Release unpins it. Skia has no 24-bit format, so
+			// an RGB or BGR surface is drawn in an opaque BGRA copy that PostProcessRenderingSurface
+			// writes back.
+			IntPtr pixels;
+			if (renderingSurface.EditToolbar == 3)
+			{
+				byte[] packed = ((PdfByteRenderingSurface)renderingSurface).Bitmap;
+				bgraCopy = new byte[renderingSurface.Width * renderingSurface.Height * 4];
+				CopyPacked(packed, bgraCopy, renderingSurface.Type == PdfRenderingSurfaceType.BgrByte, true);
+				bgraCopyHandle = GCHandle.Alloc(bgraCopy, GCHandleType.Pinned);
+				pixels = bgraCopyHandle.AddrOfPinnedObject();
+			}
+			else
+			{
+				bgraCopy = null;
+				pixels = renderingSurface.Pin();
+			}
+			this.skSurface = SKSurface.Create(info, pixels, renderingSurface.Width * info.BytesPerPixel);
 			this.currentCanvas = this.skSurface.Canvas;
 			if(initialClipRectangle != null)
 				currentCanvas.ClipRect(new SKRect((float)initialClipRectangle.X1, (float)initialClipRectangle.Y1, (float)initialClipRectangle.X2, (float)initialClipRectangle.Y2));
@@ -157,14 +177,37 @@ namespace Mivoza.Graphics.Skia
         public void Release()
         {
 			skSurface.Dispose();
-			currentSurface.Unpin();		
+			if (bgraCopy != null)
+				bgraCopyHandle.Free();
+			else
+				currentSurface.Unpin();
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void PostProcessRenderingSurface()
         {
-			currentSurface.ConvertFromBgra();   
+			if (bgraCopy != null)
+				CopyPacked(((PdfByteRenderingSurface)currentSurface).Bitmap, bgraCopy, currentSurface.Type == PdfRenderingSurfaceType.BgrByte, false);
+			else
+				currentSurface.ConvertFromBgra();
         }
+
+		// Copies 3-byte RGB (or BGR) pixels to opaque BGRA, or back.
+		private static void CopyPacked(byte[] packed, byte[] bgra, bool bgr, bool toBgra)
+		{
+			int r = bgr ? 2 : 0, b = bgr ? 0 : 2;
+			for (int i = 0, j = 0; i < packed.Length; i += 3, j += 4)
+			{
+				if (toBgra)
+				{
+					bgra[j] = packed[i + b]; bgra[j + 1] = packed[i + 1]; bgra[j + 2] = packed[i + r]; bgra[j + 3] = 255;
+				}
+				else
+				{
+					packed[i + b] = bgra[j]; packed[i + 1] = bgra[j + 1]; packed[i + r] = bgra[j + 2];
+				}
+			}
+		}
 
         #endregion
 

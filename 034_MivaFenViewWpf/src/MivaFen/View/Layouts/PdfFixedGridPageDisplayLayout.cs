@@ -187,7 +187,7 @@ namespace MivaFen.View.Layouts
                 layoutHeight += (actualRows - 1) * rowGap + 2 * verticalMargin;
 
                 // Continuous modes add one extra rowGap after the last row.
-                if (displayMode == ActionLoader.Continuous || displayMode == ActionLoader.ContinuousFacing)
+                if (displayMode == ActionLoader.timerID || displayMode == ActionLoader.uriMap)
                 {
                     layoutHeight += rowGap;
                 }

@@ -125,7 +125,7 @@ namespace MivaFen.View.Layouts
                 layoutHeight += (actualRows - 1) * rowGap + 2 * verticalMargin;
 
                 // Continuous modes add one extra rowGap below the last row, as in the grid layout.
-                if (displayMode == ActionLoader.Continuous || displayMode == ActionLoader.ContinuousFacing)
+                if (displayMode == ActionLoader.timerID || displayMode == ActionLoader.uriMap)
                 {
                     layoutHeight += rowGap;
                 }
