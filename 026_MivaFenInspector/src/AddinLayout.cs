@@ -242,7 +242,7 @@ namespace MivaFen.Inspector
 
         private NetworkScope sessionDisposed;
 
-        private ToolbarInvoker firstPath;
+        private ActionList firstPath;
 
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         private bool lineHeader;
@@ -596,7 +596,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        public ToolbarInvoker ExtractStub
+        public ActionList ExtractStub
         {
             get
             {

@@ -16,10 +16,10 @@ namespace MivaFen.Inspector
 		/// Lays out the string with no width limit and reports the result together with the
 		/// per-glyph advance of the site.
 		/// </summary>
-		public static ToolbarInvoker OrderPartition(string lineAvailable, ResourceSite managerInitialized)
+		public static ActionList OrderPartition(string lineAvailable, ResourceSite managerInitialized)
 		{
 			ProjectAttribute attribute = ProjectAttribute.JoinEmulator(lineAvailable, managerInitialized, (ViewResolver) PaneManagerContextEditor.SaveLine(1401358));
-			ToolbarInvoker result = new ToolbarInvoker();
+			ActionList result = new ActionList();
 			result.SaveLine = attribute.EditConfig((double[]) null, PaneManagerContextEditor.SaveLine(1401362) != 0);
 			result.RebuildAddin = managerInitialized.SaveAspect;
 			return result;

@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// The setup dialog settings.
 		/// </summary>
-		private ToolbarInvoker pageSetupDialogSettings;
+		private ActionList pageSetupDialogSettings;
 
 		#endregion
 
@@ -261,7 +261,7 @@ namespace MivaFen.Inspector
 						if (this.pageSetupDialogSettings == null || (this.pageSetupDialogSettings.RebuildAddin == PaneManagerContextEditor.AttachDrive(1638724) &&
 											this.pageSetupDialogSettings.SaveLine == PaneManagerContextEditor.AttachDrive(1638732)))
 						{
-							this.pageSetupDialogSettings = new ToolbarInvoker(this.documentPageSettings.QuoteComponent, this.documentPageSettings.ChangeDomain);
+							this.pageSetupDialogSettings = new ActionList(this.documentPageSettings.QuoteComponent, this.documentPageSettings.ChangeDomain);
 						}
 
 						if (!(BatchBuildQueue[SelectionLoader.outputCount] is AddinHelper batchesSetting))
@@ -294,7 +294,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Gets or sets the page setup dialog settings.
 		/// </summary>
-		public ToolbarInvoker EnableReference
+		public ActionList EnableReference
 		{
 			get { return this.pageSetupDialogSettings; }
 			set

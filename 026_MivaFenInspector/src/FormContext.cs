@@ -185,7 +185,7 @@ namespace MivaFen.Inspector
                 }
 
                 NetworkSet arg = FindPartition;
-                ToolbarInvoker pdfPage = new ToolbarInvoker(wx, hx);
+                ActionList pdfPage = new ActionList(wx, hx);
 
                 if (mr - ml > 0.0 && mb - mt > 0.0)
                 {
@@ -198,7 +198,7 @@ namespace MivaFen.Inspector
                     // From here on, children draw into the nested device in box units. The outer
                     // context handles the scaling.
                     arg = device.FindPartition;
-                    pdfPage = new ToolbarInvoker(device.QuoteComponent, device.ChangeDomain);
+                    pdfPage = new ActionList(device.QuoteComponent, device.ChangeDomain);
                 }
 
                 for (int i = 0; i < collection.ChildNodes.Count; ++i)
@@ -246,7 +246,7 @@ namespace MivaFen.Inspector
             }
         }
 
-        private ToolbarInvoker CloseAssistant(NetworkSet collection, XmlNode node, ToolbarInvoker pdfContext)
+        private ActionList CloseAssistant(NetworkSet collection, XmlNode node, ActionList pdfContext)
         {
             switch (node.Name.LocalName)
             {
@@ -372,7 +372,7 @@ namespace MivaFen.Inspector
         /// Draws a rectangle, rounded when insets are given. Sizes with the unit flag set are
         /// scaled by the parent size / 72.
         /// </summary>
-        private void ConnectConfig(NetworkSet collection, XmlNode node, ToolbarInvoker pdfContext)
+        private void ConnectConfig(NetworkSet collection, XmlNode node, ActionList pdfContext)
         {
             bool wu = false;
             double wx = StreamInvoker.CopyLine(node, pathCount.GetName("w"), 1, out wu);
@@ -1141,7 +1141,7 @@ namespace MivaFen.Inspector
         /// Lays out child text lines one after another. Each child's returned size moves the next
         /// one's origin.
         /// </summary>
-        private void LoadDrive(NetworkSet collection, XmlNode node, ToolbarInvoker pdfContext)
+        private void LoadDrive(NetworkSet collection, XmlNode node, ActionList pdfContext)
         {
             bool wu = false;
             double wx = StreamInvoker.CopyLine(node, pathCount.GetName("w"), 1, out wu);
@@ -1158,7 +1158,7 @@ namespace MivaFen.Inspector
             }
 
 
-            ToolbarInvoker cs = new ToolbarInvoker(0.0, 0.0);
+            ActionList cs = new ActionList(0.0, 0.0);
 
             for (int i = 0; i < node.ChildNodes.Count; ++i)
             {
@@ -1173,7 +1173,7 @@ namespace MivaFen.Inspector
             IncreaseWindow(collection, node);
         }
 
-        private ToolbarInvoker FormatPartition(NetworkSet collection, XmlNode node, double llx, double lly)
+        private ActionList FormatPartition(NetworkSet collection, XmlNode node, double llx, double lly)
         {
             ActionEventArgs patternMatchAction = StreamInvoker.ProcessMenu(node, pathCount.GetName("Type"));
 
@@ -1183,7 +1183,7 @@ namespace MivaFen.Inspector
                 collection.ResolveImage(patternMatchAction.ToggleDatabase, patternMatchAction.EditConfig, patternMatchAction.RemoveProcess, patternMatchAction.DisposeMethod, patternMatchAction.ExitAssistant, patternMatchAction.EditSymbol);
             }
 
-            ToolbarInvoker dimensions = new ToolbarInvoker(0.0, 0.0);
+            ActionList dimensions = new ActionList(0.0, 0.0);
 
             double[] data = StreamInvoker.ReplaceTextFile(node, pathCount.GetName("w"), null);
             if (data != null)

@@ -820,19 +820,19 @@ namespace MivaFen.Inspector
             }
         }
 
-        public ToolbarInvoker ExitToolbar(PluginToken lineAvailable, double managerInitialized,
+        public ActionList ExitToolbar(PluginToken lineAvailable, double managerInitialized,
             double activeMessage, double lastPropStore, double childVariable)
         {
             return ExitToolbar(lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable, PaneManagerContextEditor.AttachDrive(1395170));
         }
 
-        public ToolbarInvoker ExitToolbar(PluginToken lineAvailable, double managerInitialized,
+        public ActionList ExitToolbar(PluginToken lineAvailable, double managerInitialized,
             double activeMessage, double lastPropStore, double childVariable, double messageCollection)
         {
             return ExitToolbar(lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable, messageCollection, (ContextStream)PaneManagerContextEditor.SaveLine(1395178));
         }
 
-        public ToolbarInvoker ExitToolbar(PluginToken lineAvailable, double managerInitialized,
+        public ActionList ExitToolbar(PluginToken lineAvailable, double managerInitialized,
             double activeMessage, double lastPropStore, double childVariable, double messageCollection, ContextStream activeManager)
         {
             // This draws the image scaled into the given box and returns the size actually used.
@@ -849,7 +849,7 @@ namespace MivaFen.Inspector
                 throw new ArgumentOutOfRangeException(IconConverterContextEditor.NavigateXmlFile(97835));
             }
 
-            ToolbarInvoker removeMemory = new ToolbarInvoker(lastPropStore, childVariable);
+            ActionList removeMemory = new ActionList(lastPropStore, childVariable);
             double emulatorNetwork = (double)lineAvailable.DisableAssistant / (double)lineAvailable.AddAssembly;
             
             // When both sizes are below the bound they are negated and the image is fitted inside
@@ -937,19 +937,19 @@ namespace MivaFen.Inspector
             return removeMemory;
         }
 
-        public ToolbarInvoker EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
+        public ActionList EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
             double activeMessage, double lastPropStore, double childVariable, double messageCollection)
         {
             return EditBuilder(lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable, messageCollection, PaneManagerContextEditor.AttachDrive(1395298));
         }
 
-        public ToolbarInvoker EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
+        public ActionList EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
             double activeMessage, double lastPropStore, double childVariable, double messageCollection, double activeManager)
         {
             return EditBuilder(lineAvailable, managerInitialized, activeMessage, lastPropStore, childVariable, messageCollection, activeManager, (ContextStream)PaneManagerContextEditor.SaveLine(1395306));
         }
 
-        public ToolbarInvoker EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
+        public ActionList EditBuilder(SymbolProvider lineAvailable, FormFactory managerInitialized, 
             double activeMessage, double lastPropStore, double childVariable, double messageCollection, double activeManager, ContextStream addressAvailable)
         {
             if (lineAvailable == null)
@@ -976,7 +976,7 @@ namespace MivaFen.Inspector
             // value when an entry is missing. The box fitting that follows matches ExitToolbar.
             double connectionVisibility = lockMap.UnregisterWindow(IconConverterContextEditor.NavigateXmlFile(31554), PaneManagerContextEditor.AttachDrive(1395334));
             double connectionMemory = lockMap.UnregisterWindow(IconConverterContextEditor.NavigateXmlFile(31567), PaneManagerContextEditor.AttachDrive(1395342));
-            ToolbarInvoker connectionHelper = new ToolbarInvoker(childVariable, messageCollection);
+            ActionList connectionHelper = new ActionList(childVariable, messageCollection);
             double connectionLock = connectionVisibility / connectionMemory;
             // This fits the box the same way as 783–819, including the case where the image can
             // distort.

@@ -35,15 +35,15 @@ namespace MivaFen.Inspector {
             return content;
         }
 
-        public ToolbarInvoker DisposeMethod(double lineAvailable) {
+        public ActionList DisposeMethod(double lineAvailable) {
             return DisposeMethod(lineAvailable, lineAvailable);
         }
         /// <summary>
         /// Width and height come from the bounds as right minus left and bottom minus top.
         /// </summary>
-        public ToolbarInvoker DisposeMethod(double lineAvailable, double managerInitialized) {
+        public ActionList DisposeMethod(double lineAvailable, double managerInitialized) {
             int[] coords = ExitAssistant(lineAvailable, managerInitialized);
-            return new ToolbarInvoker(coords[2] - coords[0], coords[3] - coords[1]);
+            return new ActionList(coords[2] - coords[0], coords[3] - coords[1]);
         }
 
         public int[] ExitAssistant(double lineAvailable, double managerInitialized) {
@@ -113,18 +113,18 @@ namespace MivaFen.Inspector {
         }
 
         #region Create Bitmap
-        public ToolbarInvoker ReduceDialog(ResourceList lineAvailable) {
+        public ActionList ReduceDialog(ResourceList lineAvailable) {
             if (lineAvailable == null)
                 throw new ArgumentNullException("metafileManager");
             return ReduceDialog(null, AddinEventArgs.stretch, lineAvailable);
         }
 
-        public ToolbarInvoker ReduceDialog(double lineAvailable, Stream managerInitialized, AddinEventArgs activeMessage) {
+        public ActionList ReduceDialog(double lineAvailable, Stream managerInitialized, AddinEventArgs activeMessage) {
             ResourceList mf = new ResourceList();
             mf.FreeView = mf.RemoveGroup = lineAvailable;
             return ReduceDialog(managerInitialized, activeMessage, mf);
         }
-        public ToolbarInvoker ReduceDialog(Stream lineAvailable, AddinEventArgs managerInitialized, ResourceList activeMessage) {
+        public ActionList ReduceDialog(Stream lineAvailable, AddinEventArgs managerInitialized, ResourceList activeMessage) {
             double origWidth, origHeight, zoom;
             ResourceTree propMgr;
 
@@ -350,7 +350,7 @@ namespace MivaFen.Inspector {
             // after the call.
             activeMessage.FreeView = origWidth;
             activeMessage.RemoveGroup = origHeight;
-            return new ToolbarInvoker(fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
+            return new ActionList(fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
         }
 
         public AddinLayout JoinEmulator() {
@@ -461,7 +461,7 @@ namespace MivaFen.Inspector {
             }
         }
 
-        public ToolbarInvoker HidePartition(AddinLayout lineAvailable, Stream managerInitialized, AddinEventArgs activeMessage, ResourceList lastPropStore) {
+        public ActionList HidePartition(AddinLayout lineAvailable, Stream managerInitialized, AddinEventArgs activeMessage, ResourceList lastPropStore) {
             if (lastPropStore == null)
                 lastPropStore = new ResourceList();
             double oldW = lastPropStore.FreeView;
@@ -546,7 +546,7 @@ namespace MivaFen.Inspector {
             // The caller's size is restored after sizing, as in the bitmap path.
             lastPropStore.FreeView = oldW; lastPropStore.RemoveGroup = oldH;
 
-            return new ToolbarInvoker(fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
+            return new ActionList(fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
         }
 
         private void DetachStore(FormAttribute lineAvailable, ResourceList managerInitialized, Stream activeMessage) {
@@ -650,7 +650,7 @@ namespace MivaFen.Inspector {
                 lineAvailable,
                 managerInitialized,
                 content);
-            ToolbarInvoker endPt = ReduceDialog(metafile);
+            ActionList endPt = ReduceDialog(metafile);
             Bitmap image = new Bitmap(content.SelectIcon, content.SaveDevice, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             System.Drawing.Imaging.BitmapData bmpData = image.LockBits(new Rectangle(0, 0, content.SelectIcon, content.SaveDevice),
                 System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb);

@@ -74,13 +74,13 @@ namespace MivaFen.Inspector
             return readerOptions;
         }
 
-        internal static ToolbarInvoker ReplaceComponent(string filePath)
+        internal static ActionList ReplaceComponent(string filePath)
         {
             DialogHelper reader = new ConditionService();
             var headerPosition = reader.ChangeDomain(filePath, _tablePositionStream);
             // Size for the non-table variant: header measure and base measure, each widened by a
             // multiple of the margin, with no padding.
-            return new ToolbarInvoker(headerPosition + PaneManagerContextEditor.AttachDrive(18333) * _startxrefPositionStream, _tablePositionStream + PaneManagerContextEditor.AttachDrive(18341) * _startxrefPositionStream);
+            return new ActionList(headerPosition + PaneManagerContextEditor.AttachDrive(18333) * _startxrefPositionStream, _tablePositionStream + PaneManagerContextEditor.AttachDrive(18341) * _startxrefPositionStream);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// 鼠标选择文字的类
     /// </summary>
-    internal class DeviceService : DialogOptions
+    internal class PartitionType : InteractionAssistant
     {
         private bool isSelecting = false;
 
@@ -35,7 +35,7 @@ namespace MivaFen.View.Wpf
         private string selectedText;
 
         // 构造函数
-        internal DeviceService(PdfDocumentView documentView, PathVisualAppearance appearance, PdfTextMarkupAnnotationType markupType) : base(documentView)
+        internal PartitionType(PdfDocumentView documentView, PathVisualAppearance appearance, PdfTextMarkupAnnotationType markupType) : base(documentView)
         {
             this.appearance = appearance;
             this.markupType = markupType;
@@ -48,7 +48,7 @@ namespace MivaFen.View.Wpf
         private bool IsAtStartPoint(Point point)
         {
             bool result = false;
-            Point vector = new Point(point.X - this.managerHandle.ExtractVector, point.Y - this.managerHandle.UpdateAction);
+            Point vector = new Point(point.X - this.pageContainer.JoinImage, point.Y - this.pageContainer.AttachProject);
             return result;
         }
 
@@ -56,7 +56,7 @@ namespace MivaFen.View.Wpf
         /// Ctrl+C copies the last completed selection; it is empty until a drag ends on text.
         /// Always reports the key as handled.
         /// </summary>
-        internal override bool PublishControl(KeyEventArgs e)
+        internal override bool OnKeyDown(KeyEventArgs e)
         {
             if ((Keyboard.IsKeyDown(Key.LeftCtrl) || Keyboard.IsKeyDown(Key.RightCtrl)))
             {
@@ -73,7 +73,7 @@ namespace MivaFen.View.Wpf
         /// </summary>
         /// <param name="point">坐标</param>
         /// <param name="button">鼠标按键</param>
-        internal override bool GenerateNetwork(Point point, MouseButton button)
+        internal override bool CanHandleMouse(Point point, MouseButton button)
         {
             bool result = false;
             if (button != MouseButton.Left)
@@ -88,14 +88,14 @@ namespace MivaFen.View.Wpf
             return result;
         }
 
-        internal void LoadNetwork(Point start, Point end)
+        internal void AddMenuItem(Point start, Point end)
         {
             PdfTextFragmentCollection fragments = this.GetSelectedFragments();
             string text = this.GetSelectedText(fragments);
 
             //拖拉结束时 回调的方法
-            var textSelectEventArgs = new PdfTextSelectEventArgs(this.managerHandle.PublishControl, fragments, text);
-            this.windowID.CloseTeltanex(textSelectEventArgs);
+            var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.OrderTeltanex, fragments, text);
+            this.documentView.OpenStub(textSelectEventArgs);
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace MivaFen.View.Wpf
         /// <param name="position">鼠标左键按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void UnregisterBookmark(MenuItemStack page, Point position, Point current, MouseButton button)
+        internal override void OnMouseDown(GroupSerializer page, Point position, Point current, MouseButton button)
         {
             if (button == MouseButton.Left)
             {
@@ -115,15 +115,15 @@ namespace MivaFen.View.Wpf
                     this.startPoint = position;
                     this.endPoint = position;
 
-                    this.managerHandle = page;
+                    this.pageContainer = page;
 
                     this.startFragmentIndex = this.startGlyphIndex = -1;
                     this.endFragmentIndex = this.endGlyphIndex = -1;
                     this.selectedText = "";
                     this.ClearSelection();
 
-                    FunctionFactory pageText = this.windowID.Document.ShowIcon(this.windowID, page.PublishControl.Page);
-                    this.textFragments = pageText.NavigateDialog;
+                    PageRenderData pageText = this.documentView.Document.RequestPageRender(this.documentView.UISyncContext, page.OrderTeltanex.Page);
+                    this.textFragments = pageText.TextFragments;
                 }
             }
         }
@@ -135,19 +135,19 @@ namespace MivaFen.View.Wpf
         /// <param name="position">按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void AttachEmulator(MenuItemStack page, Point position, Point current, MouseButton button)
+        internal override void OnMouseMove(GroupSerializer page, Point position, Point current, MouseButton button)
         {
             if (this.isSelecting)
             {
-                var visualRoot = this.managerHandle.DisposeRegistry as TreeNodeStack;
+                var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
                 if (this.textFragments != null)
                 {
                     // The position is passed through DeployQueue before use, so the stored end
                     // point matches what release will compute.
-                    position = this.DeployQueue(position);
+                    position = this.ClampToPage(position);
                     this.endPoint = position;
                     this.UpdateSelection(this.startPoint, this.endPoint);
-                    visualRoot.BatchBuildIcon(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+                    visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
                 }
             }
         }
@@ -156,7 +156,7 @@ namespace MivaFen.View.Wpf
         /// <param name="position">鼠标左键按下时的坐标</param>
         /// <param name="current">鼠标的实时坐标</param>
         /// <param name="button">鼠标左右键状态</param>
-        internal override void BatchBuildIcon(MenuItemStack page, Point position, Point current, MouseButton button)
+        internal override void OnMouseUp(GroupSerializer page, Point position, Point current, MouseButton button)
         {
             if (!this.isSelecting)
             {
@@ -171,11 +171,11 @@ namespace MivaFen.View.Wpf
                 this.ClearSelection();
                 return;
             }
-            var visualRoot = this.managerHandle.DisposeRegistry as TreeNodeStack;
-            position = this.DeployQueue(position);
+            var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+            position = this.ClampToPage(position);
             this.endPoint = position;
             this.UpdateSelection(this.startPoint, this.endPoint);
-            visualRoot.BatchBuildIcon(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+            visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
             PdfTextFragmentCollection fragments = this.GetSelectedFragments();
             this.selectedText = this.GetSelectedText(fragments);
             if (fragments.Count > 0)
@@ -217,7 +217,7 @@ namespace MivaFen.View.Wpf
                             }
                             break;
                     }//switch
-                    this.DeployAssembly(textMarkupAnnotation);
+                    this.AddAnnotation(textMarkupAnnotation);
                     // The temporary selection visuals are cleared once the annotation has been
                     // handed over.
                     this.ClearSelection();
@@ -225,8 +225,8 @@ namespace MivaFen.View.Wpf
                 else
                 {
 
-                    var textSelectEventArgs = new PdfTextSelectEventArgs(this.managerHandle.PublishControl, fragments, this.selectedText);
-                    this.windowID.ExitResource(textSelectEventArgs);
+                    var textSelectEventArgs = new PdfTextSelectEventArgs(this.pageContainer.OrderTeltanex, fragments, this.selectedText);
+                    this.documentView.ToggleAddin(textSelectEventArgs);
                 }
 
             }
@@ -236,11 +236,11 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// 标记高亮文字
         /// </summary>
-        internal override void CleanDomain(int value)
+        internal override void OnZoomChanged(int value)
         {
-            base.CleanDomain(value);
-            var visualRoot = this.managerHandle.DisposeRegistry as TreeNodeStack;
-            visualRoot.BatchBuildIcon(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
+            base.OnZoomChanged(value);
+            var visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+            visualRoot.ToggleStream(this.markupType, this.textFragments, this.startFragmentIndex, this.startGlyphIndex, this.endFragmentIndex, this.endGlyphIndex);
         }
 
         /// <summary>
@@ -251,9 +251,9 @@ namespace MivaFen.View.Wpf
         private void UpdateSelection(Point start, Point end)
         {
             int startGlyph;
-            int startFragment = ConnectBuilder(this.managerHandle, this.textFragments, start, out startGlyph);
+            int startFragment = PrintXmlFile(this.pageContainer, this.textFragments, start, out startGlyph);
             int endGlyph;
-            int endFragment = ConnectBuilder(this.managerHandle, this.textFragments, end, out endGlyph);
+            int endFragment = PrintXmlFile(this.pageContainer, this.textFragments, end, out endGlyph);
             if (startFragment != -1 && endFragment != -1)
             {
                 this.startFragmentIndex = startFragment;
@@ -386,19 +386,19 @@ namespace MivaFen.View.Wpf
         /// glyphIndex can stay -1 even when a fragment is found, if the point falls between glyph
         /// boxes.
         /// </summary>
-        internal static int ConnectBuilder(MenuItemStack page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
+        internal static int PrintXmlFile(GroupSerializer page, PdfTextFragmentCollection fragments, Point point, out int glyphIndex)
         {
             glyphIndex = -1;
             int result = -1;
-            PdfPoint pdfPoint = page.AttachDialog(point.X, point.Y);
+            PdfPoint pdfPoint = page.ViewCommand(point.X, point.Y);
             for (int i = 0; i < fragments.Count; i++)
             {
-                if (DeviceService.IsPointInPolygon(fragments[i].FragmentCorners, pdfPoint))
+                if (PartitionType.IsPointInPolygon(fragments[i].FragmentCorners, pdfPoint))
                 {
                     result = i;
                     for (int j = 0; j < fragments[i].Glyphs.Count; j++)
                     {
-                        if (DeviceService.IsPointInPolygon(fragments[i].Glyphs[j].GlyphCorners, pdfPoint))
+                        if (PartitionType.IsPointInPolygon(fragments[i].Glyphs[j].GlyphCorners, pdfPoint))
                         {
                             glyphIndex = j;
                             break;
@@ -453,14 +453,14 @@ namespace MivaFen.View.Wpf
         /// </summary>
         private void ClearSelection()
         {
-            if (this.managerHandle != null && this.managerHandle.DisposeRegistry != null)
+            if (this.pageContainer != null && this.pageContainer.DisableDrive != null)
             {
-                TreeNodeStack visualRoot = this.managerHandle.DisposeRegistry as TreeNodeStack;
-                visualRoot.AttachStub();
+                ViewQueue visualRoot = this.pageContainer.DisableDrive as ViewQueue;
+                visualRoot.EditAssistant();
             }
         }
 
-        internal override void UncheckForm()
+        internal override void Deactivate()
         {
             this.ClearSelection();
         }

@@ -17,8 +17,7 @@ namespace MivaFen.Rendering.Tests
     public class RenderingTests
     {
         // Pages of 200 x 100 points: a red filled rectangle, a blue stroked one, Helvetica and DejaVu
-        // text and a green PNG image, saved and read back. (Helvetica, not embedded, is not drawn:
-        // the built-in standard-font glyph tables are not shipped, see the README.)
+        // text and a green PNG image, saved and read back.
         static PdfFixedDocument Drawn(int pages = 1)
         {
             var doc = new PdfFixedDocument();

@@ -23,11 +23,8 @@ namespace MivaFen.Rendering.Tests
             doc.Save(pdf);
             pdf.Position = 0;
             var png = new MemoryStream();
-            var rr = new PdfPageRenderer(new PdfFixedDocument(pdf).Pages[0]) { GraphicRenderer = new SkiaRenderer() };
-            rr.ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { ErrorHandling = PdfRenderingErrorHandling.IgnorePageContentErrorsAndContinue });
-            foreach (var e in rr.RenderingErrors) System.Console.Error.WriteLine("ERR " + e.ErrorType + " " + e.Message);
+            new PdfPageRenderer(new PdfFixedDocument(pdf).Pages[0]) { GraphicRenderer = new SkiaRenderer() }.ConvertPageToImage(72, png, PdfPageImageFormat.Png);
             SKBitmap bmp = SKBitmap.Decode(png.ToArray());
-            File.WriteAllBytes("/tmp/stdfonts.png", png.ToArray());
 
             for (int h = 0; h < 4; h++)
             {

@@ -35,6 +35,90 @@ namespace MivaFen.Annotations
 			annotationType = PdfAnnotationType.TextMarkup;
 		}
 
+		private PdfPoint[] visualQuadPoints;
+
+		/// <summary>
+		/// Gets or sets the quadrilaterals the markup covers, four points each, in visual page
+		/// coordinates.
+		/// </summary>
+		public PdfPoint[] VisualQuadPoints
+		{
+			get
+			{
+				PdfPoint[] array = null;
+				PdfCosArray pdfCosArray = JoinVector[PdfNames.QuadPoints] as PdfCosArray;
+				if (pdfCosArray != null)
+				{
+					// Coordinates are paired into points; an odd trailing number is dropped.
+					array = new PdfPoint[pdfCosArray.Length / 2];
+					for (int i = 0; i < array.Length; i++)
+					{
+						array[i] = new PdfPoint(pdfCosArray.GetElementAsNumber(2 * i), pdfCosArray.GetElementAsNumber(2 * i + 1));
+					}
+				}
+				if (Page != null && array != null)
+				{
+					for (int j = 0; j < array.Length; j++)
+					{
+						array[j] = Page.ConvertStandardPointToVisualPoint(array[j]);
+					}
+				}
+				return array;
+			}
+			set
+			{
+				if (value == null)
+				{
+					throw new ArgumentNullException("value");
+				}
+				// Each quadrilateral takes four points, so a length such as 6 is rejected.
+				if (value.Length % 4 != 0)
+				{
+					throw new ArgumentException("The length of DisplayQuadPoints must be a multiple of 4.");
+				}
+				// The points are kept so they can be applied again once the annotation is on a
+				// page, because the conversion needs the page.
+				visualQuadPoints = value;
+				if (Page != null)
+				{
+					ApplyVisualQuadPoints(visualQuadPoints);
+				}
+			}
+		}
+
+		protected override void OnPageUpdated(PdfPage page)
+		{
+			if (visualQuadPoints != null)
+			{
+				ApplyVisualQuadPoints(visualQuadPoints);
+			}
+		}
+
+		/// <summary>
+		/// Writes /QuadPoints in standard page coordinates and makes Rect their bounding box.
+		/// </summary>
+		private void ApplyVisualQuadPoints(PdfPoint[] points)
+		{
+			double minX = 999999.0;
+			double maxX = -999999.0;
+			double minY = 999999.0;
+			double maxY = -999999.0;
+			PdfCosArray pdfCosArray = new PdfCosArray();
+			for (int i = 0; i < points.Length; i++)
+			{
+				PdfPoint pdfPoint = Page.ConvertVisualPointToStandardPoint(points[i]);
+				minX = Math.Min(minX, pdfPoint.X);
+				maxX = Math.Max(maxX, pdfPoint.X);
+				minY = Math.Min(minY, pdfPoint.Y);
+				maxY = Math.Max(maxY, pdfPoint.Y);
+				pdfCosArray.Add(new PdfCosNumber(pdfPoint.X));
+				pdfCosArray.Add(new PdfCosNumber(pdfPoint.Y));
+			}
+			JoinVector[PdfNames.QuadPoints] = pdfCosArray;
+			JoinVector[PdfNames.Rect] = new PdfCosArray(new double[] { minX, minY, maxX, maxY });
+			LoadDisk();
+		}
+
 		/// <summary>
 		/// Gets or sets the type of the text markup annotation.
 		/// </summary>

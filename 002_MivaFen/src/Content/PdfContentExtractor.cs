@@ -880,7 +880,7 @@ namespace MivaFen.Content
 
 					if (k >= textFragments[index].Glyphs.Count)
 					{
-						PdfTextFragment fragment = textFragments[index].InsertRegistry(initGlyphIndex, k - initGlyphIndex);
+						PdfTextFragment fragment = textFragments[index].ExtractTextFragment(initGlyphIndex, k - initGlyphIndex);
 						insertedFragments.Add(fragment);
 						index++;
 						initGlyphIndex = 0;
@@ -892,7 +892,7 @@ namespace MivaFen.Content
 				// match ended exactly at a fragment boundary, which is already added above.
 				if (initGlyphIndex != k)
 				{
-					PdfTextFragment currentFragment = textFragments[index].InsertRegistry(initGlyphIndex, k - initGlyphIndex);
+					PdfTextFragment currentFragment = textFragments[index].ExtractTextFragment(initGlyphIndex, k - initGlyphIndex);
 					insertedFragments.Add(currentFragment);
 				}
 

@@ -15,6 +15,7 @@ namespace MivaFen.Content
         private string postScriptFontName;
         private double fontSize;
         private double transformedFontSize;
+        private double spaceWidth;
         private PdfPoint[] pts;
         private PdfPoint[] typographicPts;
         private PdfTextGlyphCollection glyphs;
@@ -137,6 +138,26 @@ namespace MivaFen.Content
 		{
 			get { return transformedFontSize; }
 			internal set { transformedFontSize = value; }
+		}
+
+		/// <summary>
+		/// Glyph widths are in thousandths of the font size. For example, a scaled size of 12 and a
+		/// space glyph width of 250 give 12 * 250 / 1000 = 3. Until this runs, the space width
+		/// stays 0.
+		/// </summary>
+		internal void SearchView(double scaledFontSize, double spaceGlyphWidth)
+		{
+			transformedFontSize = scaledFontSize;
+			spaceWidth = scaledFontSize * spaceGlyphWidth / 1000;
+		}
+
+		/// <summary>
+		/// Internal method: the width of a space in this fragment's font and size.
+		/// </summary>
+		[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+		public double GetSpaceWidth()
+		{
+			return spaceWidth;
 		}
 
 		/// <summary>
@@ -296,7 +317,7 @@ namespace MivaFen.Content
         /// <param name="index">Starting index.</param>
         /// <param name="count">Number of glyphs.</param>
         /// <returns>Text fragment.</returns>
-        internal PdfTextFragment InsertRegistry(int index, int count)
+        public PdfTextFragment ExtractTextFragment(int index, int count)
         {
             if (index < 0) index = 0;
 
@@ -371,6 +392,6 @@ namespace MivaFen.Content
     /// </summary>
     public sealed class PdfTextFragmentCollection : System.Collections.ObjectModel.ReadOnlyCollection<PdfTextFragment>
     {
-        internal PdfTextFragmentCollection(System.Collections.Generic.IList<PdfTextFragment> list) : base(list) { }
+        public PdfTextFragmentCollection(System.Collections.Generic.IList<PdfTextFragment> list) : base(list) { }
     }
 }

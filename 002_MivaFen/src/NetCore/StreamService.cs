@@ -339,6 +339,15 @@ namespace MivaFen.NetCore
             PdfFontMetrics fontMetrics, PdfTextExtractionOptions options)
         {
             PdfTextGlyphCollection glyphs = fragment.Glyphs;
+            // A zero space width, or text drawn with neither fill nor stroke, falls back to 128 so
+            // that the fragment still has a usable space width.
+            double spaceGlyphWidth = fontMetrics.DisposeView(32);
+            if (spaceGlyphWidth == 0 || state.TextRenderingMode == PdfTextRenderingMode.NoFillNoStrokeText)
+            {
+                spaceGlyphWidth = 128;
+            }
+
+            fragment.SearchView(fragment.TransformedFontSize, spaceGlyphWidth);
             double position = 0.0d;
             double width = 0.0d;
             // Ascents of 1 or less are treated as missing and replaced by 750, giving a box height

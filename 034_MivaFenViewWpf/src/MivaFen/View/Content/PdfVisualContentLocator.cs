@@ -83,7 +83,9 @@ namespace MivaFen.View.Content
                     break;
             }
             
-            PdfTextSearchOptions textSearchOptions = (PdfTextSearchOptions)searchOptions;
+            // The library numbers its flags differently (whole word 2, regex 4, ignore new-line 8) and
+            // has no accent flags: case sensitivity keeps bit 1, the viewer's 8/16/32 move to 2/4/8.
+            PdfTextSearchOptions textSearchOptions = (PdfTextSearchOptions)(((int)searchOptions & 1) | (((int)searchOptions >> 2) & 14));
 
             // A single extraction context is shared by every page searched in this call.
             var extractionContext = new PdfContentExtractionContext();

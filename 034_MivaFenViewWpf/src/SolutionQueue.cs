@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace MivaFen.View.Wpf
+{
+    /// <summary>
+    /// The GIF block readers that PdfDocumentView.xaml.cs's block classes (PageStream, AddinSettings,
+    /// ConnectionToken, PageDesigner) call and that this copy of the reader lacks; other copies in
+    /// this part hold them under other names (IconDesigner, ImageResolver, DeviceAttribute,
+    /// BuilderDesigner). Their error messages are hidden strings in every copy, so the exceptions
+    /// here carry none. Block kinds follow the GIF categories: control blocks handlerHeader,
+    /// graphic-rendering blocks timerID, special-purpose blocks uriMap (as ConnectionToken and
+    /// PageDesigner report).
+    /// </summary>
+    internal static class SolutionQueue
+    {
+        /// <summary>
+        /// Reads exactly count bytes; Stream.Read may return fewer, and 0 means end of stream.
+        /// </summary>
+        internal static void ShowDockingPane(Stream stream, byte[] buffer, int offset, int count)
+        {
+            int total = 0;
+            while (total < count)
+            {
+                int read = stream.Read(buffer, offset + total, count - total);
+                if (read <= 0)
+                {
+                    throw ConnectPath();
+                }
+                total += read;
+            }
+        }
+
+        /// <summary>
+        /// Reads a chain of sub-blocks, each led by its length byte, up to a zero length byte. With
+        /// skipData the bytes are consumed and null is returned.
+        /// </summary>
+        internal static byte[] BatchBuildMethod(Stream stream, bool skipData)
+        {
+            MemoryStream store = skipData ? null : new MemoryStream();
+            int length;
+            while ((length = stream.ReadByte()) > 0)
+            {
+                byte[] buffer = new byte[length];
+                ShowDockingPane(stream, buffer, 0, length);
+                if (store != null)
+                {
+                    store.Write(buffer, 0, length);
+                }
+            }
+            return store != null ? store.ToArray() : null;
+        }
+
+        internal static Exception ConnectPath()
+        {
+            return new ConnectionInvoker();
+        }
+
+        internal static Exception SelectActivator(int blockId)
+        {
+            return new ConnectionInvoker();
+        }
+
+        internal static Exception CheckBuilder(int label)
+        {
+            return new ConnectionInvoker();
+        }
+
+        internal static Exception CloseConnection(string blockName, int expected, int actual)
+        {
+            return new ConnectionInvoker();
+        }
+
+        /// <summary>
+        /// Reads a colour table of count red, green, blue entries.
+        /// </summary>
+        internal static XmlFileSettings[] ReadColorTable(Stream stream, int count)
+        {
+            byte[] buffer = new byte[3 * count];
+            ShowDockingPane(stream, buffer, 0, buffer.Length);
+            XmlFileSettings[] colors = new XmlFileSettings[count];
+            for (int i = 0; i < count; i++)
+            {
+                colors[i] = new XmlFileSettings(buffer[3 * i], buffer[3 * i + 1], buffer[3 * i + 2]);
+            }
+            return colors;
+        }
+    }
+
+    /// <summary>
+    /// GIF image block, introduced by 44: descriptor, optional local colour table, then LZW data.
+    /// </summary>
+    internal class ToolbarSite : PageStream
+    {
+        internal const int handlerHeader = 44;
+
+        private ToolbarSite()
+        {
+        }
+
+        public int Left { get; private set; }
+
+        public int Top { get; private set; }
+
+        public int Width { get; private set; }
+
+        public int Height { get; private set; }
+
+        public bool Interlace { get; private set; }
+
+        public XmlFileSettings[] LocalColorTable { get; private set; }
+
+        public byte LzwMinimumCodeSize { get; private set; }
+
+        public byte[] CompressedData { get; private set; }
+
+        public IList<AddinSettings> Extensions { get; private set; }
+
+        internal override ViewTable UnregisterTreeNode
+        {
+            get
+            {
+                return ViewTable.timerID;
+            }
+        }
+
+        internal static ToolbarSite AddBookmark(Stream stream, IEnumerable<AddinSettings> extensions, bool skipData)
+        {
+            ToolbarSite image = new ToolbarSite();
+            byte[] descriptor = new byte[9];
+            SolutionQueue.ShowDockingPane(stream, descriptor, 0, descriptor.Length);
+            // Little-endian left, top, width and height, then the packed flags: bit 7 a local
+            // colour table of 2^(n+1) entries (n in bits 0-2), bit 6 interlaced rows.
+            image.Left = BitConverter.ToUInt16(descriptor, 0);
+            image.Top = BitConverter.ToUInt16(descriptor, 2);
+            image.Width = BitConverter.ToUInt16(descriptor, 4);
+            image.Height = BitConverter.ToUInt16(descriptor, 6);
+            byte flags = descriptor[8];
+            image.Interlace = (flags & 0x40) != 0;
+            if ((flags & 0x80) != 0)
+            {
+                image.LocalColorTable = SolutionQueue.ReadColorTable(stream, 1 << ((flags & 0x07) + 1));
+            }
+            image.LzwMinimumCodeSize = (byte)stream.ReadByte();
+            image.CompressedData = SolutionQueue.BatchBuildMethod(stream, skipData);
+            image.Extensions = extensions.ToList().AsReadOnly();
+            return image;
+        }
+    }
+
+    /// <summary>
+    /// GIF trailer, introduced by 59; it carries no data.
+    /// </summary>
+    internal class ProjectFactory : PageStream
+    {
+        internal const int handlerHeader = 59;
+
+        private ProjectFactory()
+        {
+        }
+
+        internal override ViewTable UnregisterTreeNode
+        {
+            get
+            {
+                return ViewTable.handlerHeader;
+            }
+        }
+
+        internal static ProjectFactory ListActivator()
+        {
+            return new ProjectFactory();
+        }
+    }
+
+    /// <summary>
+    /// GIF graphic control extension (label 249): frame disposal, delay and transparent colour.
+    /// </summary>
+    internal class NodeHelper : AddinSettings
+    {
+        internal const int handlerHeader = 249;
+
+        private NodeHelper()
+        {
+        }
+
+        public int DisposalMethod { get; private set; }
+
+        public bool UserInput { get; private set; }
+
+        public bool HasTransparency { get; private set; }
+
+        /// <summary>
+        /// The frame delay in hundredths of a second.
+        /// </summary>
+        public int Delay { get; private set; }
+
+        public int TransparencyIndex { get; private set; }
+
+        internal override ViewTable UnregisterTreeNode
+        {
+            get
+            {
+                return ViewTable.handlerHeader;
+            }
+        }
+
+        internal static NodeHelper SortCommand(Stream stream)
+        {
+            // Block size 4, packed flags, little-endian delay, transparent index, terminator.
+            byte[] bytes = new byte[6];
+            SolutionQueue.ShowDockingPane(stream, bytes, 0, bytes.Length);
+            if (bytes[0] != 4)
+            {
+                throw SolutionQueue.CloseConnection(null, 4, bytes[0]);
+            }
+            NodeHelper extension = new NodeHelper();
+            extension.DisposalMethod = (bytes[1] & 0x1C) >> 2;
+            extension.UserInput = (bytes[1] & 0x02) != 0;
+            extension.HasTransparency = (bytes[1] & 0x01) != 0;
+            extension.Delay = BitConverter.ToUInt16(bytes, 2);
+            extension.TransparencyIndex = bytes[4];
+            return extension;
+        }
+    }
+
+    /// <summary>
+    /// GIF plain text extension (label 1): a text grid drawn like an image.
+    /// </summary>
+    internal class BuilderAttribute : AddinSettings
+    {
+        internal const int handlerHeader = 1;
+
+        private BuilderAttribute()
+        {
+        }
+
+        public int Left { get; private set; }
+
+        public int Top { get; private set; }
+
+        public int Width { get; private set; }
+
+        public int Height { get; private set; }
+
+        public int CellWidth { get; private set; }
+
+        public int CellHeight { get; private set; }
+
+        public int ForegroundColorIndex { get; private set; }
+
+        public int BackgroundColorIndex { get; private set; }
+
+        public string Text { get; private set; }
+
+        public IList<AddinSettings> Extensions { get; private set; }
+
+        internal override ViewTable UnregisterTreeNode
+        {
+            get
+            {
+                return ViewTable.timerID;
+            }
+        }
+
+        internal static BuilderAttribute SortConnection(Stream stream, IEnumerable<AddinSettings> extensions, bool skipData)
+        {
+            // Block size 12: little-endian grid left, top, width, height, then cell width and
+            // height and the two colour indexes; the text follows as sub-blocks.
+            byte[] bytes = new byte[13];
+            SolutionQueue.ShowDockingPane(stream, bytes, 0, bytes.Length);
+            if (bytes[0] != 12)
+            {
+                throw SolutionQueue.CloseConnection(null, 12, bytes[0]);
+            }
+            BuilderAttribute extension = new BuilderAttribute();
+            extension.Left = BitConverter.ToUInt16(bytes, 1);
+            extension.Top = BitConverter.ToUInt16(bytes, 3);
+            extension.Width = BitConverter.ToUInt16(bytes, 5);
+            extension.Height = BitConverter.ToUInt16(bytes, 7);
+            extension.CellWidth = bytes[9];
+            extension.CellHeight = bytes[10];
+            extension.ForegroundColorIndex = bytes[11];
+            extension.BackgroundColorIndex = bytes[12];
+            byte[] text = SolutionQueue.BatchBuildMethod(stream, skipData);
+            if (text != null)
+            {
+                extension.Text = System.Text.Encoding.ASCII.GetString(text);
+            }
+            extension.Extensions = extensions.ToList().AsReadOnly();
+            return extension;
+        }
+    }
+}
