@@ -35,10 +35,10 @@ namespace MivaFen.Inspector
         [EditorBrowsable(EditorBrowsableState.Never)]
         internal ComponentInfo(T[][] data, int width, int height, int stride, int planesNumber)
         {
-            this.timer = stride;
-            this.managerInstance = planesNumber;
+            this.stride = stride;
+            this.planesNumber = planesNumber;
             // The bounds take width + stride and height + planesNumber as their far corner.
-            this.generatorCache = new LineList(width, height, width + this.timer, height + this.managerInstance);
+            this.planeBounds = new LineList(width, height, width + this.stride, height + this.planesNumber);
             this.firstContainer = data;
         }
 
@@ -80,9 +80,9 @@ namespace MivaFen.Inspector
         internal override void DisposeActivator(int width, int height, int stride, int planesNumber)
         {
 
-            this.timer = stride;
-            this.managerInstance = planesNumber;
-            this.generatorCache = new LineList(width, height, width + this.timer, height + this.managerInstance);
+            this.stride = stride;
+            this.planesNumber = planesNumber;
+            this.planeBounds = new LineList(width, height, width + this.stride, height + this.planesNumber);
             T[][] data = new T[planesNumber][];
 
             for (int planeIndex = 0; planeIndex < planesNumber; planeIndex++)
@@ -105,9 +105,9 @@ namespace MivaFen.Inspector
                 byte[][] dataArray = this.firstContainer as byte[][];
 
                 // Rescales samples in place, so calling it twice scales twice.
-                for (int planeIndex = 0; planeIndex < this.managerInstance; planeIndex++)
+                for (int planeIndex = 0; planeIndex < this.planesNumber; planeIndex++)
                 {
-                    for (int i = 0; i < this.timer; i++)
+                    for (int i = 0; i < this.stride; i++)
                     {
                         dataArray[planeIndex][PaneScopeAspectDesigner.HideSolution(41780) * i + PaneScopeAspectDesigner.HideSolution(41784)] = (byte)(PaneScopeAspectDesigner.HideSolution(41788) + dataArray[planeIndex][PaneScopeAspectDesigner.HideSolution(41792) * i + PaneScopeAspectDesigner.HideSolution(41796)] * maxValue >> PaneScopeAspectDesigner.HideSolution(41800));
                     }
@@ -117,9 +117,9 @@ namespace MivaFen.Inspector
             {
                 int[][] dataArray = this.firstContainer as int[][];
 
-                for (int planeIndex = 0; planeIndex < this.managerInstance; planeIndex++)
+                for (int planeIndex = 0; planeIndex < this.planesNumber; planeIndex++)
                 {
-                    for (int i = 0; i < this.timer; i++)
+                    for (int i = 0; i < this.stride; i++)
                     {
                         // For int samples one channel is shifted out as a byte, scaled, and
                         // written back while the masked remaining bits keep their value.
@@ -155,7 +155,7 @@ namespace MivaFen.Inspector
             {
                 byte[][] dataArray = this.firstContainer as byte[][];
 
-                for (int i = 0; i < this.managerInstance; i++)
+                for (int i = 0; i < this.planesNumber; i++)
                 {
                     output.Write(dataArray[i], 0, dataArray[i].Length);
                 }
@@ -166,9 +166,9 @@ namespace MivaFen.Inspector
 
                 // The buffer is sized once and reused for every plane; Buffer.BlockCopy counts
                 // bytes, so each int plane must hold at least buffer.Length bytes.
-                byte[] buffer = new byte[this.timer * PaneScopeAspectDesigner.HideSolution(41864)];
+                byte[] buffer = new byte[this.stride * PaneScopeAspectDesigner.HideSolution(41864)];
 
-                for (int i = 0; i < this.managerInstance; i++)
+                for (int i = 0; i < this.planesNumber; i++)
                 {
                     Buffer.BlockCopy(dataArray[i], 0, buffer, 0, buffer.Length);
                     output.Write(buffer, 0, buffer.Length);

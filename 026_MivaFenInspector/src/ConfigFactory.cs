@@ -8,7 +8,7 @@ namespace MivaFen.Inspector {
 	/// Runs a single background thread that takes render requests from a queue and posts the
 	/// results to each request's synchronization context.
 	/// </summary>
-	internal class RenderThread {
+	internal class ConfigFactory {
 		private object lineAvailable;
 		private bool managerInitialized;
 		private Thread activeMessage;
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector {
 		internal SendOrPostCallback lockMap;
 		internal SendOrPostCallback rootUri;
 
-		internal RenderThread() {
+		internal ConfigFactory() {
 			lastPropStore = new ConcurrentQueue<ProjectDictionary>();
 			// The thread is a background thread, so it does not keep the process alive.
 			activeMessage = new Thread(new ThreadStart(AttachNetwork));

@@ -17,7 +17,7 @@ namespace MivaFen.Inspector
         Stream documentStream = null;
         int unparsedShapeIdMax;
         GroupEventArgs replaceUpdateResult;
-        RenderThread sendOrPostCallback;
+        ConfigFactory sendOrPostCallback;
         ContextConverter searchSource;
         Dictionary<PaneInvoker, ProjectDictionary> objectLookup;
         Dictionary<SymbolStack, ProjectDictionary> objectReverseLookup;
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
         {
             if ((this.leaveSchemaOpen ? 1 : 0) == PaneManagerContextEditor.SaveLine(6232))
             {
-                this.sendOrPostCallback = new RenderThread();
+                this.sendOrPostCallback = new ConfigFactory();
                 this.sendOrPostCallback.lockMap += new SendOrPostCallback(CleanImage);
                 this.sendOrPostCallback.rootUri += new SendOrPostCallback(ReplaceXmlFile);
                 this.leaveSchemaOpen = (PaneManagerContextEditor.SaveLine(6236) != 0);

@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void FormatTeltanex(DeviceStream lineAvailable, long managerInitialized)
         {
-            // Unlike LiteralText, the text goes through VectorAttribute.AttachDrive with true
+            // Unlike DeploymentTree, the text goes through VectorAttribute.AttachDrive with true
             // before it is written.
             BookmarkLoader.NavigateXmlFile(lineAvailable.DisposeMethod, VectorAttribute.AttachDrive(lastPropStore, true));
         }
@@ -127,9 +127,9 @@ namespace MivaFen.Inspector
     /// A container that holds a string data and
     /// is stops being encoded when serialized
     /// </summary>
-    internal class LiteralText : DriveLoader
+    internal class DeploymentTree : DriveLoader
     {
-        public LiteralText(string t) : base(t)
+        public DeploymentTree(string t) : base(t)
         {
         }
 

@@ -179,19 +179,19 @@ namespace MivaFen.Inspector
             if (generatorMap == PaneManagerContextEditor.SaveLine(1829660))
             {
                 var first = activeManager[PaneManagerContextEditor.SaveLine(1829664)];
-                first.managerInitialized = activeManager[PaneManagerContextEditor.SaveLine(1829668)].activeMessage = PaneManagerContextEditor.SaveLine(1829672);
+                first.Height = activeManager[PaneManagerContextEditor.SaveLine(1829668)].PaletteSize = PaneManagerContextEditor.SaveLine(1829672);
             }
-            this.activeMessage = activeManager[PaneManagerContextEditor.SaveLine(1829676)].managerInitialized;
-            lastPropStore = activeManager[PaneManagerContextEditor.SaveLine(1829680)].activeMessage;
+            this.activeMessage = activeManager[PaneManagerContextEditor.SaveLine(1829676)].Height;
+            lastPropStore = activeManager[PaneManagerContextEditor.SaveLine(1829680)].PaletteSize;
             for (var component = PaneManagerContextEditor.SaveLine(1829684); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1829688))
             {
-                if (activeManager[component].managerInitialized > this.activeMessage)
+                if (activeManager[component].Height > this.activeMessage)
                 {
-                    this.activeMessage = activeManager[component].managerInitialized;
+                    this.activeMessage = activeManager[component].Height;
                 }
-                if (activeManager[component].activeMessage > lastPropStore)
+                if (activeManager[component].PaletteSize > lastPropStore)
                 {
-                    lastPropStore = activeManager[component].activeMessage;
+                    lastPropStore = activeManager[component].PaletteSize;
                 }
             }
             this.activeMessage *= PaneManagerContextEditor.SaveLine(1829692);
@@ -208,7 +208,7 @@ namespace MivaFen.Inspector
                     {
                         lockMap = activeMessage;
                     }
-                    else if ((byte)(!(activeManager[PaneManagerContextEditor.SaveLine(1829720)].lineAvailable == PaneManagerContextEditor.SaveLine(1829724) && activeManager[PaneManagerContextEditor.SaveLine(1829728)].lineAvailable == PaneManagerContextEditor.SaveLine(1829732)) ? PaneManagerContextEditor.SaveLine(1829744) : activeManager[PaneManagerContextEditor.SaveLine(1829736)].lineAvailable == PaneManagerContextEditor.SaveLine(1829740) ? 1 : 0) != 0)
+                    else if ((byte)(!(activeManager[PaneManagerContextEditor.SaveLine(1829720)].Depth == PaneManagerContextEditor.SaveLine(1829724) && activeManager[PaneManagerContextEditor.SaveLine(1829728)].Depth == PaneManagerContextEditor.SaveLine(1829732)) ? PaneManagerContextEditor.SaveLine(1829744) : activeManager[PaneManagerContextEditor.SaveLine(1829736)].Depth == PaneManagerContextEditor.SaveLine(1829740) ? 1 : 0) != 0)
                     {
                         lockMap = PaneManagerContextEditor.SaveLine(1829748);
                     }
@@ -476,7 +476,7 @@ namespace MivaFen.Inspector
             reasonPosition = categoryEnabled;
             for (var component = PaneManagerContextEditor.SaveLine(1830348); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1830356))
             {
-                activeManager[component].childVariable = PaneManagerContextEditor.SaveLine(1830352);
+                activeManager[component].HeaderSize = PaneManagerContextEditor.SaveLine(1830352);
             }
             currentCategory = PaneManagerContextEditor.SaveLine(1830360);
         }
@@ -500,8 +500,8 @@ namespace MivaFen.Inspector
                 }
                 for (var component = PaneManagerContextEditor.SaveLine(1830408); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1830764))
                 {
-                    var horizontal = activeManager[component].managerInitialized;
-                    var vertical = activeManager[component].activeMessage;
+                    var horizontal = activeManager[component].Height;
+                    var vertical = activeManager[component].PaletteSize;
                     var stepX = activeMessage / horizontal;
                     var stepY = lastPropStore / vertical;
                     var scaleX = stepX / PaneManagerContextEditor.SaveLine(1830412);
@@ -510,11 +510,11 @@ namespace MivaFen.Inspector
                     {
                         for (var blockX = PaneManagerContextEditor.SaveLine(1830424); blockX < activeMessage; blockX += stepX)
                         {
-                            if ((AttachBitmap(sessionEnabled[addressAvailable.activeMessage[component]], dataHeader[addressAvailable.lastPropStore[component]], ref activeManager[component].childVariable, coefficients) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1830428))
+                            if ((AttachBitmap(sessionEnabled[addressAvailable.Buffer[component]], dataHeader[addressAvailable.Offset[component]], ref activeManager[component].HeaderSize, coefficients) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1830428))
                             {
                                 return PaneManagerContextEditor.SaveLine(1830432) != 0;
                             }
-                            AddStub(childAddress[activeManager[component].lastPropStore], coefficients, samples);
+                            AddStub(childAddress[activeManager[component].BytesPerPixel], coefficients, samples);
                             if ((byte)(scaleX != PaneManagerContextEditor.SaveLine(1830436) ? PaneManagerContextEditor.SaveLine(1830444) : scaleY == PaneManagerContextEditor.SaveLine(1830440) ? 1 : 0) != 0)
                             {
                                 for (int line = PaneManagerContextEditor.SaveLine(1830448), sample = PaneManagerContextEditor.SaveLine(1830452); line < PaneManagerContextEditor.SaveLine(1830520); line += PaneManagerContextEditor.SaveLine(1830512), sample += PaneManagerContextEditor.SaveLine(1830516))
@@ -612,17 +612,17 @@ namespace MivaFen.Inspector
         {
             var block = new int[PaneManagerContextEditor.SaveLine(1831024)];
             int component, width, height;
-            if (addressAvailable.managerInitialized == PaneManagerContextEditor.SaveLine(1831028))
+            if (addressAvailable.Flags == PaneManagerContextEditor.SaveLine(1831028))
             {
                 for (component = PaneManagerContextEditor.SaveLine(1831032); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1831036))
                 {
-                    if (addressAvailable.lineAvailable[component])
+                    if (addressAvailable.Mask[component])
                     {
                         break;
                     }
                 }
-                width = activeMessage / activeManager[component].managerInitialized;
-                height = lastPropStore / activeManager[component].activeMessage;
+                width = activeMessage / activeManager[component].Height;
+                height = lastPropStore / activeManager[component].PaletteSize;
             }
             else
             {
@@ -649,12 +649,12 @@ namespace MivaFen.Inspector
                     }
                     for (component = PaneManagerContextEditor.SaveLine(1831076); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1831256))
                     {
-                        if ((addressAvailable.lineAvailable[component] ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831080))
+                        if ((addressAvailable.Mask[component] ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831080))
                         {
                             continue;
                         }
-                        var horizontal = activeManager[component].managerInitialized;
-                        var vertical = activeManager[component].activeMessage;
+                        var horizontal = activeManager[component].Height;
+                        var vertical = activeManager[component].PaletteSize;
                         var stepX = activeMessage / horizontal;
                         var stepY = lastPropStore / vertical;
                         var rowStep = stepY / PaneManagerContextEditor.SaveLine(1831084);
@@ -678,14 +678,14 @@ namespace MivaFen.Inspector
                                 }
                                 if (lineAvailable)
                                 {
-                                    if ((PublishPane(sessionEnabled[addressAvailable.activeMessage[component]], dataHeader[addressAvailable.lastPropStore[component]], ref activeManager[component].childVariable, block) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831172))
+                                    if ((PublishPane(sessionEnabled[addressAvailable.Buffer[component]], dataHeader[addressAvailable.Offset[component]], ref activeManager[component].HeaderSize, block) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831172))
                                     {
                                         return;
                                     }
                                 }
                                 else
                                 {
-                                    if ((AttachBitmap(sessionEnabled[addressAvailable.activeMessage[component]], dataHeader[addressAvailable.lastPropStore[component]], ref activeManager[component].childVariable, block) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831176))
+                                    if ((AttachBitmap(sessionEnabled[addressAvailable.Buffer[component]], dataHeader[addressAvailable.Offset[component]], ref activeManager[component].HeaderSize, block) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831176))
                                     {
                                         return;
                                     }
@@ -772,11 +772,11 @@ namespace MivaFen.Inspector
         }
         private bool PublishPane(EmulatorStack lineAvailable, EmulatorStack managerInitialized, ref int activeMessage, int[] lastPropStore)
         {
-            var index = addressAvailable.childVariable;
+            var index = addressAvailable.MessageCount;
             int size, value, bit;
             if (index == PaneManagerContextEditor.SaveLine(1831380))
             {
-                if (addressAvailable.activeManager == PaneManagerContextEditor.SaveLine(1831384))
+                if (addressAvailable.CollectionCode == PaneManagerContextEditor.SaveLine(1831384))
                 {
                     size = DetachClient(lineAvailable);
                     if (size == PaneManagerContextEditor.SaveLine(1831388))
@@ -795,7 +795,7 @@ namespace MivaFen.Inspector
                     {
                         value = PaneManagerContextEditor.SaveLine(1831408);
                     }
-                    lastPropStore[PaneManagerContextEditor.SaveLine(1831412)] += (activeMessage = activeMessage + value) << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831416));
+                    lastPropStore[PaneManagerContextEditor.SaveLine(1831412)] += (activeMessage = activeMessage + value) << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831416));
                 }
                 else
                 {
@@ -804,18 +804,18 @@ namespace MivaFen.Inspector
                     {
                         return PaneManagerContextEditor.SaveLine(1831424) != 0;
                     }
-                    lastPropStore[PaneManagerContextEditor.SaveLine(1831428)] += bit << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831432));
+                    lastPropStore[PaneManagerContextEditor.SaveLine(1831428)] += bit << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831432));
                 }
                 index += PaneManagerContextEditor.SaveLine(1831436);
             }
-            if (addressAvailable.messageCollection == PaneManagerContextEditor.SaveLine(1831440))
+            if (addressAvailable.StopBits == PaneManagerContextEditor.SaveLine(1831440))
             {
                 return PaneManagerContextEditor.SaveLine(1831444) != 0;
             }
             int zigzag;
             if (currentCategory > PaneManagerContextEditor.SaveLine(1831448))
             {
-                while ((index > addressAvailable.messageCollection ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831480))
+                while ((index > addressAvailable.StopBits ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831480))
                 {
                     zigzag = timerDisposed[index];
                     index += PaneManagerContextEditor.SaveLine(1831452);
@@ -828,14 +828,14 @@ namespace MivaFen.Inspector
                         }
                         if ((uint)bit > (uint)PaneManagerContextEditor.SaveLine(1831468))
                         {
-                            lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831472) << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831476));
+                            lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831472) << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831476));
                         }
                     }
                 }
                 currentCategory -= PaneManagerContextEditor.SaveLine(1831484);
                 return PaneManagerContextEditor.SaveLine(1831488) != 0;
             }
-            while ((index > addressAvailable.messageCollection ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831692))
+            while ((index > addressAvailable.StopBits ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831692))
             {
                 var symbol = DetachClient(managerInitialized);
                 if (symbol == PaneManagerContextEditor.SaveLine(1831492))
@@ -863,7 +863,7 @@ namespace MivaFen.Inspector
                             }
                             if ((uint)bit > (uint)PaneManagerContextEditor.SaveLine(1831528))
                             {
-                                lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831532) << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831536));
+                                lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831532) << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831536));
                             }
                         }
                     }
@@ -884,7 +884,7 @@ namespace MivaFen.Inspector
                             currentCategory = currentCategory << PaneManagerContextEditor.SaveLine(1831572) | bit;
                         }
                         currentCategory += PaneManagerContextEditor.SaveLine(1831580) << (bits & PaneManagerContextEditor.SaveLine(1831584));
-                        while ((index > addressAvailable.messageCollection ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831616))
+                        while ((index > addressAvailable.StopBits ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831616))
                         {
                             zigzag = timerDisposed[index];
                             index += PaneManagerContextEditor.SaveLine(1831588);
@@ -897,7 +897,7 @@ namespace MivaFen.Inspector
                                 }
                                 if ((uint)bit > (uint)PaneManagerContextEditor.SaveLine(1831604))
                                 {
-                                    lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831608) << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831612));
+                                    lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831608) << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831612));
                                 }
                             }
                         }
@@ -925,7 +925,7 @@ namespace MivaFen.Inspector
                             }
                             if ((uint)bit > (uint)PaneManagerContextEditor.SaveLine(1831660))
                             {
-                                lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831664) << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831668));
+                                lastPropStore[zigzag] += PaneManagerContextEditor.SaveLine(1831664) << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831668));
                             }
                             zigzag = timerDisposed[index % timerDisposed.Length];
                             index += PaneManagerContextEditor.SaveLine(1831672);
@@ -933,7 +933,7 @@ namespace MivaFen.Inspector
                         count += PaneManagerContextEditor.SaveLine(1831680);
                     }
                     while ((count > run ? 1 : 0) == PaneManagerContextEditor.SaveLine(1831684));
-                    lastPropStore[zigzag] = value << (addressAvailable.addressAvailable & PaneManagerContextEditor.SaveLine(1831688));
+                    lastPropStore[zigzag] = value << (addressAvailable.ParityScheme & PaneManagerContextEditor.SaveLine(1831688));
                 }
             }
             return PaneManagerContextEditor.SaveLine(1831696) != 0;
@@ -948,9 +948,9 @@ namespace MivaFen.Inspector
                 {
                     for (var component = PaneManagerContextEditor.SaveLine(1831716); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1832212))
                     {
-                        var table = childAddress[activeManager[component].lastPropStore];
-                        var horizontal = activeManager[component].managerInitialized;
-                        var vertical = activeManager[component].activeMessage;
+                        var table = childAddress[activeManager[component].BytesPerPixel];
+                        var horizontal = activeManager[component].Height;
+                        var vertical = activeManager[component].PaletteSize;
                         var stepX = activeMessage / horizontal;
                         var stepY = lastPropStore / vertical;
                         var scaleX = stepX / PaneManagerContextEditor.SaveLine(1831720);
@@ -1243,10 +1243,10 @@ namespace MivaFen.Inspector
                 }
                 code = (short)((code << PaneManagerContextEditor.SaveLine(1833284)) + bit);
                 length += PaneManagerContextEditor.SaveLine(1833288);
-                if (code - lineAvailable.managerInitialized[length] < lineAvailable.activeMessage[length])
+                if (code - lineAvailable.lbits[length] < lineAvailable.rbits[length])
                 {
-                    code -= lineAvailable.managerInitialized[length];
-                    return lineAvailable.lastPropStore[lineAvailable.lineAvailable[length] + code];
+                    code -= lineAvailable.lbits[length];
+                    return lineAvailable.ptable[lineAvailable.histogram[length] + code];
                 }
             }
             while (length < PaneManagerContextEditor.SaveLine(1833292));
@@ -1412,11 +1412,11 @@ namespace MivaFen.Inspector
             for (var component = PaneManagerContextEditor.SaveLine(1833564); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1833580))
             {
                 activeManager[component] = new AssistantInfo();
-                activeManager[component].lineAvailable = UncheckDirectory();
+                activeManager[component].Depth = UncheckDirectory();
                 var sampling = UncheckDirectory();
-                activeManager[component].managerInitialized = sampling >> PaneManagerContextEditor.SaveLine(1833568) & PaneManagerContextEditor.SaveLine(1833572);
-                activeManager[component].activeMessage = sampling & PaneManagerContextEditor.SaveLine(1833576);
-                activeManager[component].lastPropStore = UncheckDirectory();
+                activeManager[component].Height = sampling >> PaneManagerContextEditor.SaveLine(1833568) & PaneManagerContextEditor.SaveLine(1833572);
+                activeManager[component].PaletteSize = sampling & PaneManagerContextEditor.SaveLine(1833576);
+                activeManager[component].BytesPerPixel = UncheckDirectory();
             }
             lineAvailable = PaneManagerContextEditor.SaveLine(1833584) != 0;
             return PaneManagerContextEditor.SaveLine(1833588) != 0;
@@ -1440,11 +1440,11 @@ namespace MivaFen.Inspector
             for (var component = PaneManagerContextEditor.SaveLine(1833624); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1833640))
             {
                 activeManager[component] = new AssistantInfo();
-                activeManager[component].lineAvailable = UncheckDirectory();
+                activeManager[component].Depth = UncheckDirectory();
                 var sampling = UncheckDirectory();
-                activeManager[component].managerInitialized = sampling >> PaneManagerContextEditor.SaveLine(1833628) & PaneManagerContextEditor.SaveLine(1833632);
-                activeManager[component].activeMessage = sampling & PaneManagerContextEditor.SaveLine(1833636);
-                activeManager[component].lastPropStore = UncheckDirectory();
+                activeManager[component].Height = sampling >> PaneManagerContextEditor.SaveLine(1833628) & PaneManagerContextEditor.SaveLine(1833632);
+                activeManager[component].PaletteSize = sampling & PaneManagerContextEditor.SaveLine(1833636);
+                activeManager[component].BytesPerPixel = UncheckDirectory();
             }
             lineAvailable = PaneManagerContextEditor.SaveLine(1833644) != 0;
             return PaneManagerContextEditor.SaveLine(1833648) != 0;
@@ -1452,27 +1452,27 @@ namespace MivaFen.Inspector
         private bool SaveEmulator()
         {
             var length = FindPartition() - PaneManagerContextEditor.SaveLine(1833652);
-            addressAvailable.managerInitialized = UncheckDirectory();
-            if ((byte)(addressAvailable.managerInitialized <= PaneManagerContextEditor.SaveLine(1833656) ? PaneManagerContextEditor.SaveLine(1833664) : addressAvailable.managerInitialized > PaneManagerContextEditor.SaveLine(1833660) ? 1 : 0) != 0)
+            addressAvailable.Flags = UncheckDirectory();
+            if ((byte)(addressAvailable.Flags <= PaneManagerContextEditor.SaveLine(1833656) ? PaneManagerContextEditor.SaveLine(1833664) : addressAvailable.Flags > PaneManagerContextEditor.SaveLine(1833660) ? 1 : 0) != 0)
             {
-                addressAvailable.managerInitialized = PaneManagerContextEditor.SaveLine(1833668);
+                addressAvailable.Flags = PaneManagerContextEditor.SaveLine(1833668);
                 return PaneManagerContextEditor.SaveLine(1833672) != 0;
             }
             length -= PaneManagerContextEditor.SaveLine(1833676);
-            if ((length == PaneManagerContextEditor.SaveLine(1833680) * addressAvailable.managerInitialized + PaneManagerContextEditor.SaveLine(1833684) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1833688))
+            if ((length == PaneManagerContextEditor.SaveLine(1833680) * addressAvailable.Flags + PaneManagerContextEditor.SaveLine(1833684) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1833688))
             {
                 return PaneManagerContextEditor.SaveLine(1833692) != 0;
             }
-            managerInitialized = addressAvailable.managerInitialized == generatorMap;
+            managerInitialized = addressAvailable.Flags == generatorMap;
             int component;
             for (component = PaneManagerContextEditor.SaveLine(1833696); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1833704))
             {
-                addressAvailable.lineAvailable[component] = PaneManagerContextEditor.SaveLine(1833700) != 0;
+                addressAvailable.Mask[component] = PaneManagerContextEditor.SaveLine(1833700) != 0;
             }
-            for (var index = PaneManagerContextEditor.SaveLine(1833708); index < addressAvailable.managerInitialized; index += PaneManagerContextEditor.SaveLine(1833740))
+            for (var index = PaneManagerContextEditor.SaveLine(1833708); index < addressAvailable.Flags; index += PaneManagerContextEditor.SaveLine(1833740))
             {
                 var id = UncheckDirectory();
-                if (id == activeManager[index].lineAvailable)
+                if (id == activeManager[index].Depth)
                 {
                     component = index;
                 }
@@ -1480,7 +1480,7 @@ namespace MivaFen.Inspector
                 {
                     for (component = PaneManagerContextEditor.SaveLine(1833712); component < generatorMap; component += PaneManagerContextEditor.SaveLine(1833716))
                     {
-                        if (id == activeManager[component].lineAvailable)
+                        if (id == activeManager[component].Depth)
                         {
                             break;
                         }
@@ -1490,20 +1490,20 @@ namespace MivaFen.Inspector
                         return PaneManagerContextEditor.SaveLine(1833720) != 0;
                     }
                 }
-                addressAvailable.lineAvailable[component] = PaneManagerContextEditor.SaveLine(1833724) != 0;
+                addressAvailable.Mask[component] = PaneManagerContextEditor.SaveLine(1833724) != 0;
                 var selector = UncheckDirectory();
-                addressAvailable.activeMessage[component] = selector >> PaneManagerContextEditor.SaveLine(1833728) & PaneManagerContextEditor.SaveLine(1833732);
-                addressAvailable.lastPropStore[component] = selector & PaneManagerContextEditor.SaveLine(1833736);
-                if (addressAvailable.activeMessage[component] >= sessionEnabled.Length || addressAvailable.lastPropStore[component] >= dataHeader.Length)
+                addressAvailable.Buffer[component] = selector >> PaneManagerContextEditor.SaveLine(1833728) & PaneManagerContextEditor.SaveLine(1833732);
+                addressAvailable.Offset[component] = selector & PaneManagerContextEditor.SaveLine(1833736);
+                if (addressAvailable.Buffer[component] >= sessionEnabled.Length || addressAvailable.Offset[component] >= dataHeader.Length)
                 {
                     return false;
                 }
             }
-            addressAvailable.childVariable = UncheckDirectory();
-            addressAvailable.messageCollection = UncheckDirectory();
+            addressAvailable.MessageCount = UncheckDirectory();
+            addressAvailable.StopBits = UncheckDirectory();
             var approximation = UncheckDirectory();
-            addressAvailable.activeManager = approximation >> PaneManagerContextEditor.SaveLine(1833744) & PaneManagerContextEditor.SaveLine(1833748);
-            addressAvailable.addressAvailable = approximation & PaneManagerContextEditor.SaveLine(1833752);
+            addressAvailable.CollectionCode = approximation >> PaneManagerContextEditor.SaveLine(1833744) & PaneManagerContextEditor.SaveLine(1833748);
+            addressAvailable.ParityScheme = approximation & PaneManagerContextEditor.SaveLine(1833752);
             return PaneManagerContextEditor.SaveLine(1833756) != 0;
         }
         private bool FindIcon()
@@ -1581,19 +1581,19 @@ namespace MivaFen.Inspector
                 for (var bitLength = PaneManagerContextEditor.SaveLine(1833900); (bitLength > PaneManagerContextEditor.SaveLine(1833912) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1833916); bitLength += PaneManagerContextEditor.SaveLine(1833908))
                 {
                     var count = UncheckDirectory();
-                    table.lineAvailable[bitLength] = total;
-                    table.managerInitialized[bitLength] = code;
-                    table.activeMessage[bitLength] = (short)count;
+                    table.histogram[bitLength] = total;
+                    table.lbits[bitLength] = code;
+                    table.rbits[bitLength] = (short)count;
                     total += count;
                     code = (short)(code + count << PaneManagerContextEditor.SaveLine(1833904));
                 }
                 length -= PaneManagerContextEditor.SaveLine(1833920);
-                if (total < 0 || total > table.lastPropStore.Length)
+                if (total < 0 || total > table.ptable.Length)
                 {
                     return false;
                 }
                 for (var index = PaneManagerContextEditor.SaveLine(1833924); index < total; index += PaneManagerContextEditor.SaveLine(1833928))
-                    table.lastPropStore[index] = UncheckDirectory();
+                    table.ptable[index] = UncheckDirectory();
                 length -= total;
             }
             return PaneManagerContextEditor.SaveLine(1833936) != 0;

@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
       // The bottom of the stack carries no name. EditBuilder gives names only to pushed copies,
       // and a named pop searches for those names.
       TreeNodeCollection fp = new TreeNodeCollection();
-      fp.managerInitialized = pageSettings;
+      fp.icon = pageSettings;
 
       m_canvasBuilderStack.Push(fp);
 
@@ -134,7 +134,7 @@ namespace MivaFen.Inspector
     internal MenuItemTable AddAssembly()
     {
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
-      return fp.managerInitialized.managerInitialized;
+      return fp.icon.managerInitialized;
     }
 
     /// <summary>
@@ -168,11 +168,11 @@ namespace MivaFen.Inspector
     {
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      actualWidth = fp.managerInitialized.lineAvailable.lineAvailable;
-      actualHeight = fp.managerInitialized.lineAvailable.managerInitialized;
+      actualWidth = fp.icon.lineAvailable.lineAvailable;
+      actualHeight = fp.icon.lineAvailable.managerInitialized;
 
-      boundWidth = fp.managerInitialized.lineAvailable.ReplaceComponent;
-      boundHeight = fp.managerInitialized.lineAvailable.AttachDrive;
+      boundWidth = fp.icon.lineAvailable.ReplaceComponent;
+      boundHeight = fp.icon.lineAvailable.AttachDrive;
     }
 
     internal void ExitToolbar(byte r, byte g, byte b, byte a)
@@ -187,7 +187,7 @@ namespace MivaFen.Inspector
     internal void EditBuilder(string name)
     {
       TreeNodeCollection fp = new TreeNodeCollection(m_canvasBuilderStack.Peek());
-      fp.lineAvailable = name;
+      fp.comment = name;
       m_canvasBuilderStack.Push(fp);
     }
 
@@ -197,13 +197,13 @@ namespace MivaFen.Inspector
     internal void FreeView(PdfBlendMode value)
     {
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
-      fp.activeMessage = value;
+      fp.blendMode = value;
     }
 
     internal PdfBlendMode RemoveGroup()
     {
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
-      return fp.activeMessage;
+      return fp.blendMode;
     }
 
     /// <summary>
@@ -222,7 +222,7 @@ namespace MivaFen.Inspector
 
           // The condition ends the loop once the popped state's name matches. Otherwise it
           // continues only while more states remain above the floor.
-          while ((fp.lineAvailable != value) ? (m_canvasBuilderStack.Count > PaneManagerContextEditor.SaveLine(74246)) : (PaneManagerContextEditor.SaveLine(74250) != 0))
+          while ((fp.comment != value) ? (m_canvasBuilderStack.Count > PaneManagerContextEditor.SaveLine(74246)) : (PaneManagerContextEditor.SaveLine(74250) != 0))
           {
             fp = m_canvasBuilderStack.Pop();
           }
@@ -235,13 +235,13 @@ namespace MivaFen.Inspector
         // A popped state flushes its group surface only when it owns one. It must also differ from
         // the surface of the state now on top, so a surface shared with the parent is not released
         // twice.
-        if ((fp.managerInitialized.activeMessage == null) ? (PaneManagerContextEditor.SaveLine(74266) != 0) : ((m_canvasBuilderStack.Count == PaneManagerContextEditor.SaveLine(74254)) ? (PaneManagerContextEditor.SaveLine(74262) != 0) : (((fp.managerInitialized.activeMessage == m_canvasBuilderStack.Peek().managerInitialized.activeMessage) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74258))))
+        if ((fp.icon.activeMessage == null) ? (PaneManagerContextEditor.SaveLine(74266) != 0) : ((m_canvasBuilderStack.Count == PaneManagerContextEditor.SaveLine(74254)) ? (PaneManagerContextEditor.SaveLine(74262) != 0) : (((fp.icon.activeMessage == m_canvasBuilderStack.Peek().icon.activeMessage) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74258))))
         {
-          (fp.managerInitialized.activeMessage as FormAttribute).ResolveNetwork(PaneManagerContextEditor.SaveLine(74270));
+          (fp.icon.activeMessage as FormAttribute).ResolveNetwork(PaneManagerContextEditor.SaveLine(74270));
 
           // The surface is handed back to m_resolutionOptions. BuildBitmap looks for a surface of
           // the needed size there before allocating a new one.
-          m_resolutionOptions.SaveLine(fp.managerInitialized.activeMessage);
+          m_resolutionOptions.SaveLine(fp.icon.activeMessage);
         }
       }
     }
@@ -272,7 +272,7 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.activeMessage, fp.managerInitialized.lineAvailable.lastPropStore);
+      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
       m_canvasResources.ViewVector(m_canvas, shading, m_origin, PaneManagerContextEditor.AttachDrive(74294), PaneManagerContextEditor.SaveLine(74302) != 0, drawShadingBoundingBox);
 
@@ -284,14 +284,14 @@ namespace MivaFen.Inspector
       m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(colorValue);
       // Each draw reads its blend handler from the state active at draw time, not from the state
       // when the object was created.
-      pf.messageCollection = m_resources[(int)fp.activeMessage];
+      pf.messageCollection = m_resources[(int)fp.blendMode];
 
       // With a mask or soft group in the state, the display is set up with the state's clip
       // rectangle. Without one, lockMap is cleared so a stale mask from an earlier draw is not
       // applied.
-      if (fp.managerInitialized.managerInitialized != null)
+      if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.managerInitialized.managerInitialized, fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.ReplaceComponent, fp.managerInitialized.lineAvailable.AttachDrive);
+        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
         m_dockingPaneDictionary.lockMap = m_display;
       }
@@ -320,7 +320,7 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.activeMessage, fp.managerInitialized.lineAvailable.lastPropStore);
+      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
       m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74354));
 
@@ -332,11 +332,11 @@ namespace MivaFen.Inspector
       m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(colorValue);
       m_dockingPaneDictionary.addressAvailable = drawShadingBoundingBox;
 
-      pf.messageCollection = m_resources[(int)fp.activeMessage];
+      pf.messageCollection = m_resources[(int)fp.blendMode];
 
-      if (fp.managerInitialized.managerInitialized != null)
+      if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.managerInitialized.managerInitialized, fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.ReplaceComponent, fp.managerInitialized.lineAvailable.AttachDrive);
+        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
         m_dockingPaneDictionary.lockMap = m_display;
       }
@@ -376,13 +376,13 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      if ((fp.managerInitialized.messageCollection && isGroup))
+      if ((fp.icon.messageCollection && isGroup))
       {
         m_canvasResources.AddAssembly(PaneManagerContextEditor.AttachDrive(74414), PaneManagerContextEditor.AttachDrive(74422), PaneManagerContextEditor.AttachDrive(74430), PaneManagerContextEditor.AttachDrive(74438));
       }
       else
       {
-        m_canvasResources.AddAssembly(fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.activeMessage, fp.managerInitialized.lineAvailable.lastPropStore);
+        m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
       }
 
       if (shading != null)
@@ -412,18 +412,18 @@ namespace MivaFen.Inspector
       // rectangle.
       PartitionAttribute rf = (m_canvasResources.idAvailable.ReduceDialog) ? (new PartitionAttribute(m_canvasResources.idAvailable.childVariable, m_canvasResources.idAvailable.messageCollection, m_canvasResources.idAvailable.activeManager + PaneManagerContextEditor.SaveLine(74466), m_canvasResources.idAvailable.addressAvailable + PaneManagerContextEditor.SaveLine(74470))) : (new PartitionAttribute());
 
-      if (((fp.managerInitialized.messageCollection && isGroup) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74474))
+      if (((fp.icon.messageCollection && isGroup) ? 1 : 0) == PaneManagerContextEditor.SaveLine(74474))
       {
         // Unless this is an isolated group inside a group, the new surface is clipped to the
         // parent's clip.
-        if (rf.activeMessage > fp.managerInitialized.lineAvailable.activeMessage)
+        if (rf.activeMessage > fp.icon.lineAvailable.activeMessage)
         {
-          rf.activeMessage = fp.managerInitialized.lineAvailable.activeMessage;
+          rf.activeMessage = fp.icon.lineAvailable.activeMessage;
         }
 
-        if (rf.lastPropStore > fp.managerInitialized.lineAvailable.lastPropStore)
+        if (rf.lastPropStore > fp.icon.lineAvailable.lastPropStore)
         {
-          rf.lastPropStore = fp.managerInitialized.lineAvailable.lastPropStore;
+          rf.lastPropStore = fp.icon.lineAvailable.lastPropStore;
         }
       }
 
@@ -451,9 +451,9 @@ namespace MivaFen.Inspector
 
         ControlProvider pf = fe.ExitToolbar() as ControlProvider;
 
-        if ((fp.managerInitialized.managerInitialized == null) ? (PaneManagerContextEditor.SaveLine(74490) != 0) : ((!fp.managerInitialized.messageCollection) ? (PaneManagerContextEditor.SaveLine(74486) != 0) : ((isGroup ? 1 : 0) == PaneManagerContextEditor.SaveLine(74482))))
+        if ((fp.icon.managerInitialized == null) ? (PaneManagerContextEditor.SaveLine(74490) != 0) : ((!fp.icon.messageCollection) ? (PaneManagerContextEditor.SaveLine(74486) != 0) : ((isGroup ? 1 : 0) == PaneManagerContextEditor.SaveLine(74482))))
         {
-          m_display.EditConfig(fp.managerInitialized.managerInitialized, fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.ReplaceComponent, fp.managerInitialized.lineAvailable.AttachDrive);
+          m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
           m_dockingPaneDictionary.lockMap = m_display;
         }
@@ -467,7 +467,7 @@ namespace MivaFen.Inspector
 
       // Records the result in the current state even when nothing was drawn, so a later pop
       // handles both cases the same way.
-      fp.managerInitialized.ToggleDatabase(fe, rf, isGroup);
+      fp.icon.ToggleDatabase(fe, rf, isGroup);
     }
 
     /// <summary>
@@ -480,22 +480,22 @@ namespace MivaFen.Inspector
 
       PartitionAttribute pc = new PartitionAttribute(actualWidth, actualHeight, actualWidth + boundWidth, actualHeight + boundHeight);
 
-      pc = PartitionAttribute.ReduceDialog(pc, fp.managerInitialized.lineAvailable);
+      pc = PartitionAttribute.ReduceDialog(pc, fp.icon.lineAvailable);
 
       MenuItemTable di = null;
 
-      if (fp.managerInitialized.activeMessage != null)
+      if (fp.icon.activeMessage != null)
       {
-        di = fp.managerInitialized.activeMessage.ProcessMenu(pc);
+        di = fp.icon.activeMessage.ProcessMenu(pc);
       }
 
-      fp.managerInitialized.ToggleDatabase(di, pc, PaneManagerContextEditor.SaveLine(74498) != 0);
+      fp.icon.ToggleDatabase(di, pc, PaneManagerContextEditor.SaveLine(74498) != 0);
     }
 
     internal void DetachRegistry(MenuItemTable menuItem)
     {
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
-      fp.managerInitialized.EditConfig(menuItem);
+      fp.icon.EditConfig(menuItem);
     }
 
     /// <summary>
@@ -543,7 +543,7 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      m_canvasResources.AddAssembly(fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.activeMessage, fp.managerInitialized.lineAvailable.lastPropStore);
+      m_canvasResources.AddAssembly(fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.activeMessage, fp.icon.lineAvailable.lastPropStore);
 
       m_canvasResources.RemoveGroup(m_canvas, PaneManagerContextEditor.SaveLine(74574));
 
@@ -551,11 +551,11 @@ namespace MivaFen.Inspector
 
       m_dockingPaneDictionary.categoryEnabled = pf.DisposeMethod(PaneManagerContextEditor.SaveLine(74578));
 
-      pf.messageCollection = m_resources[(int)fp.activeMessage];
+      pf.messageCollection = m_resources[(int)fp.blendMode];
 
-      if (fp.managerInitialized.managerInitialized != null)
+      if (fp.icon.managerInitialized != null)
       {
-        m_display.EditConfig(fp.managerInitialized.managerInitialized, fp.managerInitialized.lineAvailable.lineAvailable, fp.managerInitialized.lineAvailable.managerInitialized, fp.managerInitialized.lineAvailable.ReplaceComponent, fp.managerInitialized.lineAvailable.AttachDrive);
+        m_display.EditConfig(fp.icon.managerInitialized, fp.icon.lineAvailable.lineAvailable, fp.icon.lineAvailable.managerInitialized, fp.icon.lineAvailable.ReplaceComponent, fp.icon.lineAvailable.AttachDrive);
 
         m_dockingPaneDictionary.lockMap = m_display;
       }
@@ -837,7 +837,7 @@ namespace MivaFen.Inspector
 
       TreeNodeCollection fp = m_canvasBuilderStack.Peek();
 
-      page.messageCollection = m_resources[(int)fp.activeMessage];
+      page.messageCollection = m_resources[(int)fp.blendMode];
 
       page.RemoveProcess(inputNode, deltaWidth, deltaHeight, displayWidth, displayHeight, width, height, MenuItem, baseDepth);
     }

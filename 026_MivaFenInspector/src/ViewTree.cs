@@ -9,19 +9,19 @@ namespace MivaFen.Inspector
 		/// declared. If a load throws, it surfaces as a type-initialization error on every later
 		/// access to the class.
 		/// </summary>
-		public static DriveLoader lineAvailable = new LiteralText(IconConverterContextEditor.NavigateXmlFile(497191));
+		public static DriveLoader lineAvailable = new DeploymentTree(IconConverterContextEditor.NavigateXmlFile(497191));
          
-		internal static DriveLoader managerInitialized = new LiteralText(IconConverterContextEditor.NavigateXmlFile(497226));
+		internal static DriveLoader managerInitialized = new DeploymentTree(IconConverterContextEditor.NavigateXmlFile(497226));
          
-		internal static DriveLoader activeMessage = new LiteralText(IconConverterContextEditor.NavigateXmlFile(497277));
+		internal static DriveLoader activeMessage = new DeploymentTree(IconConverterContextEditor.NavigateXmlFile(497277));
          
 		internal static DriveLoader lastPropStore = new BookmarkConverter(IconConverterContextEditor.NavigateXmlFile(497302));
          
 		internal static DriveLoader childVariable = new BookmarkConverter(IconConverterContextEditor.NavigateXmlFile(497347));
          
-		internal static DriveLoader messageCollection = new LiteralText(IconConverterContextEditor.NavigateXmlFile(497382));
+		internal static DriveLoader messageCollection = new DeploymentTree(IconConverterContextEditor.NavigateXmlFile(497382));
          
-		internal static DriveLoader activeManager = new LiteralText(IconConverterContextEditor.NavigateXmlFile(497417));
+		internal static DriveLoader activeManager = new DeploymentTree(IconConverterContextEditor.NavigateXmlFile(497417));
          
 		internal static BookmarkConverter addressAvailable = new BookmarkConverter(IconConverterContextEditor.NavigateXmlFile(497450));
          

@@ -140,9 +140,17 @@ namespace MivaFen.Rendering.Tests
         {
             var renderer = new PdfDocumentRenderer(Drawn(2)) { GraphicRenderer = new SkiaRenderer() };
             var tiff = new MemoryStream();
-            renderer.ConvertToMultipageImage(new PdfRendererSettings(72, 72), tiff);
+            // The backend draws 32-bit surfaces only; the document renderer's default is 24-bit.
+            var settings = new PdfRendererSettings(72, 72, new PdfRgbaRenderingSurface<byte>(200, 100));
+            renderer.ConvertToMultipageImage(settings, tiff);
 
-            Assert.Equal(new[] { (200, 100), (200, 100) }, TiffPages(tiff.ToArray()).Select(p => (p.Width, p.Height)));
+            var pages = TiffPages(tiff.ToArray());
+            Assert.Equal(new[] { (200, 100), (200, 100) }, pages.Select(p => (p.Width, p.Height)));
+            // Zip-compressed RGBA: page 2 has the red rectangle at (40, 30).
+            var pixels = new byte[200 * 100 * 4];
+            using (var z = new System.IO.Compression.ZLibStream(new MemoryStream(tiff.ToArray(), pages[1].Strip, (int)tiff.Length - pages[1].Strip), System.IO.Compression.CompressionMode.Decompress))
+                z.ReadExactly(pixels);
+            Assert.Equal(new byte[] { 255, 0, 0 }, pixels.Skip((30 * 200 + 40) * 4).Take(3).ToArray());
         }
 
         [Fact]

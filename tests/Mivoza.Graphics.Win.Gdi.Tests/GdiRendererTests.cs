@@ -3,6 +3,7 @@ using System.IO;
 using MivaFen;
 using MivaFen.Graphics;
 using MivaFen.Rendering;
+using MivaFen.Rendering.RenderingSurfaces;
 using Mivoza.Graphics.Gdi;
 using Xunit;
 
@@ -78,6 +79,23 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
                 Assert.Equal(Color.FromArgb(255, 0, 255, 0).ToArgb(), image.GetPixel(25, 80).ToArgb());
                 Assert.Equal(Color.White.ToArgb(), image.GetPixel(75, 80).ToArgb());
             }
+        }
+
+        [Fact]
+        public void PageRendersIntoAThreeByteRgbSurface()
+        {
+            // The 24-bit surface PdfDocumentRenderer makes by default; GDI+ draws it in a BGRA copy.
+            var doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            page.Width = 200;
+            page.Height = 100;
+            page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
+            var renderer = new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
+            var rgb = renderer.CreateRenderingSurface<PdfRgbRenderingSurface>(72, 72);
+            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, rgb));
+
+            Assert.Equal(new byte[] { 255, 0, 0 }, new ArraySegment<byte>(rgb.Bitmap, (30 * 200 + 40) * 3, 3));
+            Assert.Equal(new byte[] { 255, 255, 255 }, new ArraySegment<byte>(rgb.Bitmap, (80 * 200 + 150) * 3, 3));
         }
 
         [Fact]

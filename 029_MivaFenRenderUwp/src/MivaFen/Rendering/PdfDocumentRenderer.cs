@@ -323,7 +323,8 @@ namespace MivaFen.Rendering
                 }
                 else
                 {
-                    encoder = new TiffEncoder(0, 0, tempSurface, tempSurface.EnableXmlFile);
+                    // The encoder reads the surface's lines when it is made, so it needs their count.
+                    encoder = new TiffEncoder(tempSurface.Width, tempSurface.Height, tempSurface, tempSurface.EnableXmlFile);
                 }
 
                 encoder.Width = (int)imageSize.Width;

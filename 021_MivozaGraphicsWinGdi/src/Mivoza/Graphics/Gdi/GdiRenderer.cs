@@ -117,6 +117,15 @@ namespace Mivoza.Graphics.Gdi
 			this.snapToGrid = snapRectanglesToGrid;
 			this.colorBuffer = new byte[4];
 
+			// GDI+ under libgdiplus draws no 24-bit layout, so an RGB or BGR surface is drawn in an opaque
+			// BGRA copy (which needs no premultiplying) that PostProcessRenderingSurface writes back.
+			packedSurface = renderingSurface.EditToolbar == 3 ? (PdfByteRenderingSurface)renderingSurface : null;
+			if (packedSurface != null)
+			{
+				renderingSurface = CreatePreferredSurface(packedSurface.X, packedSurface.Y, packedSurface.Width, packedSurface.Height);
+				CopyPacked(packedSurface, renderingSurface, true);
+			}
+
 			// The caller has cleared the surface to its background colour with straight alpha (by default
 			// transparent white, which ConvertFromBgra flattens onto white at the end). Its colour is given
 			// back to the pixels left transparent when PostProcessRenderingSurface unpremultiplies.
@@ -156,7 +165,31 @@ namespace Mivoza.Graphics.Gdi
 		public void PostProcessRenderingSurface()
 		{
 			SetPremultiplied(currentSurface, false, backgroundColor);
-			currentSurface.ConvertFromBgra();
+			if (packedSurface != null)
+				CopyPacked(packedSurface, currentSurface, false);
+			else
+				currentSurface.ConvertFromBgra();
+		}
+
+		// Copies 3-byte RGB (or BGR) pixels to opaque BGRA, or back.
+		private static unsafe void CopyPacked(PdfByteRenderingSurface packed, PdfRenderingSurface bgraSurface, bool toBgra)
+		{
+			byte[] p = packed.Bitmap;
+			int r = packed.Type == PdfRenderingSurfaceType.BgrByte ? 2 : 0, b = 2 - r;
+			GCHandle handle;
+			byte* bgra = (byte*)bgraSurface.Pin(out handle);
+			for (int i = 0, j = 0, count = 3 * packed.Width * packed.Height; i < count; i += 3, j += 4)
+			{
+				if (toBgra)
+				{
+					bgra[j] = p[i + b]; bgra[j + 1] = p[i + 1]; bgra[j + 2] = p[i + r]; bgra[j + 3] = 255;
+				}
+				else
+				{
+					p[i + b] = bgra[j]; p[i + 1] = bgra[j + 1]; p[i + r] = bgra[j + 2];
+				}
+			}
+			bgraSurface.Unpin(handle);
 		}
 
 		#endregion
@@ -922,6 +955,8 @@ namespace Mivoza.Graphics.Gdi
 		private PdfMatrix currentMatrix;
 		private PdfMatrix pageMatrix;
 		private PdfRenderingSurface currentSurface;
+		// The RGB or BGR page surface drawn in an opaque BGRA copy (see Init), null for the other surfaces.
+		private PdfByteRenderingSurface packedSurface;
 		private Bitmap currentBitmap;
 		private Graphics currentGraphics;
 

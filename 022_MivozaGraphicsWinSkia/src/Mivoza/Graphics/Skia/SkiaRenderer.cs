@@ -192,11 +192,12 @@ namespace Mivoza.Graphics.Skia
 				currentSurface.ConvertFromBgra();
         }
 
-		// Copies 3-byte RGB (or BGR) pixels to opaque BGRA, or back.
+		// Copies 3-byte RGB (or BGR) pixels to opaque BGRA, or back; a reused surface buffer may be
+		// longer than the image.
 		private static void CopyPacked(byte[] packed, byte[] bgra, bool bgr, bool toBgra)
 		{
 			int r = bgr ? 2 : 0, b = bgr ? 0 : 2;
-			for (int i = 0, j = 0; i < packed.Length; i += 3, j += 4)
+			for (int i = 0, j = 0; j < bgra.Length; i += 3, j += 4)
 			{
 				if (toBgra)
 				{
