@@ -333,6 +333,14 @@ namespace MivaFen.Inspector
 			return new LineStackContextEditor { factory = lineAvailable }.lineAvailable;
 		}
 
+		/// <summary>
+		/// Wraps a message that is already built as a factory returning it.
+		/// </summary>
+		private static Func<T> ResolveImage<T>(T lineAvailable)
+		{
+			return () => lineAvailable;
+		}
+
 		private sealed class LineStackContextEditor
 		{
 			public Func<string> factory;
