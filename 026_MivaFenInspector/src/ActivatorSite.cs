@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using MivaFen.Core.Xml;
 using System;
 using System.Collections.Generic;
@@ -57,7 +58,7 @@ namespace MivaFen.Inspector
 			}
 		}
 
-		public ViewResolver RemoveSelection
+		public PdfTextDirection RemoveSelection
 		{
 			get
 			{
@@ -757,7 +758,7 @@ namespace MivaFen.Inspector
 
 		protected ResourceSite childAddress;
 
-		private ViewResolver timerDisposed;
+		private PdfTextDirection timerDisposed;
 
 		private ResourceSite categoryEnabled;
 	}

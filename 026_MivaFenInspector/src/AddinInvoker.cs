@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         {
             // The subtype is set before the appearance is built, because the constructor's final
             // call builds it.
-            sessionDisposed = StoreContext.Polygon;
+            sessionDisposed = StoreContext.sessionDisposed;
 
             // A new polygon starts with a border effect level of 3, stored as a number in the
             // border dictionary.
@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
         internal AddinInvoker(AddinHelper dictionary)
             : base(dictionary)
         {
-            sessionDisposed = StoreContext.Polygon;
+            sessionDisposed = StoreContext.sessionDisposed;
 
             activeWindow = PaneManagerContextEditor.AttachDrive(2644195);
         }
@@ -186,7 +186,7 @@ namespace MivaFen.Inspector
 
             // Without border data a default width is used, with a solid style and no dash pattern.
             double borderWidth = PaneManagerContextEditor.AttachDrive(2644031);
-            BookmarkEditor borderStyle = BookmarkEditor.Solid;
+            BookmarkEditor borderStyle = BookmarkEditor.lineAvailable;
             double[] dashPattern = null;
 
             if (lastSyncObject != null)
@@ -206,7 +206,7 @@ namespace MivaFen.Inspector
             {
                 pen = new DockingPaneStack(color, borderWidth);
 
-                if (borderStyle == BookmarkEditor.Dashed)
+                if (borderStyle == BookmarkEditor.managerInitialized)
                 {
                     // A dashed border with no stored pattern falls back to equal dash and gap
                     // lengths of 1.

@@ -21,9 +21,9 @@ namespace MivaFen.Inspector
         private static CommandQueue NavigateXmlFile(WindowType lineAvailable, int managerInitialized, bool activeMessage, bool lastPropStore, ref int childVariable, ref int messageCollection)
         {
             TeltanexManager teltanexManager = lineAvailable.RemoveImage.SelectProcess();
-            // Resets the reader position only on the branch where RegisterMenuItem matches the
+            // Resets the reader position only on the branch where UseInternalResolutionForModification matches the
             // table value; the other branch keeps the position taken over on line 29.
-            if ((lineAvailable.RegisterMenuItem ? 1 : 0) == PaneManagerContextEditor.SaveLine(1076015))
+            if ((lineAvailable.UseInternalResolutionForModification ? 1 : 0) == PaneManagerContextEditor.SaveLine(1076015))
             {
                 teltanexManager.Position = PaneManagerContextEditor.SaveLine(1076019);
             }
@@ -32,14 +32,14 @@ namespace MivaFen.Inspector
             // Fills the two lists from the image entries before decoding. The decoder at line 31
             // reads them, so this call must come first.
             StubService.OrderPartition(lineAvailable, managerRegistryConstructor, managerRegistryConstructor2);
-            if (lineAvailable.RegisterMenuItem)
+            if (lineAvailable.UseInternalResolutionForModification)
             {
                 teltanexManager.Position = lineAvailable.RemoveImage.Position;
             }
-            CommandQueue result = StubService.SaveLine(teltanexManager, managerRegistryConstructor, managerRegistryConstructor2, activeMessage, lineAvailable.RegisterMenuItem, lastPropStore, managerInitialized, ref childVariable, ref messageCollection);
+            CommandQueue result = StubService.SaveLine(teltanexManager, managerRegistryConstructor, managerRegistryConstructor2, activeMessage, lineAvailable.UseInternalResolutionForModification, lastPropStore, managerInitialized, ref childVariable, ref messageCollection);
             // Writes the advanced position back so that later reads from RemoveImage start after
             // the consumed data.
-            if (lineAvailable.RegisterMenuItem)
+            if (lineAvailable.UseInternalResolutionForModification)
             {
                 lineAvailable.RemoveImage.Position = teltanexManager.Position;
             }

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System;
 
 namespace MivaFen.Inspector
@@ -18,7 +19,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		public static ActionList OrderPartition(string lineAvailable, ResourceSite managerInitialized)
 		{
-			ProjectAttribute attribute = ProjectAttribute.JoinEmulator(lineAvailable, managerInitialized, (ViewResolver) PaneManagerContextEditor.SaveLine(1401358));
+			ProjectAttribute attribute = ProjectAttribute.JoinEmulator(lineAvailable, managerInitialized, (PdfTextDirection) PaneManagerContextEditor.SaveLine(1401358));
 			ActionList result = new ActionList();
 			result.SaveLine = attribute.EditConfig((double[]) null, PaneManagerContextEditor.SaveLine(1401362) != 0);
 			result.RebuildAddin = managerInitialized.SaveAspect;

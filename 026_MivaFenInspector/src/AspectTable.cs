@@ -8,7 +8,7 @@ namespace MivaFen.Inspector
 	/// </summary>
 	public class AspectTable : LineLayout
 	{
-		public AspectTable() : base(PathToken.idAvailable)
+		public AspectTable() : base(PathToken.categoryEnabled)
 		{
 			ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.categoryToken;
 		}
@@ -18,7 +18,7 @@ namespace MivaFen.Inspector
 			ClearResource = lineAvailable;
 		}
 
-		internal AspectTable(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.maskInitialized, lineAvailable, managerInitialized)
+		internal AspectTable(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.categoryEnabled, lineAvailable, managerInitialized)
 		{
 		}
 

@@ -13,11 +13,11 @@ namespace MivaFen.Inspector {
         public AspectTree() {
             BatchBuildQueue[SelectionLoader.messageID] = SelectionLoader.categoryID;
             BatchBuildQueue[SelectionLoader.activePropStore] = new SolutionList(new[] {0.0, 0.0, 0.0});
-            sessionDisposed = StoreContext.Outside;
+            sessionDisposed = StoreContext.idAvailable;
         }
 
         internal AspectTree(AddinHelper lineAvailable):base(lineAvailable, true) {
-            sessionDisposed = StoreContext.Outside;
+            sessionDisposed = StoreContext.idAvailable;
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System;
 
 namespace MivaFen.Inspector
@@ -5,7 +6,7 @@ namespace MivaFen.Inspector
 	internal class BuilderList
 	{
 		protected PackageTree lastPropStore;
-		protected ViewResolver childVariable;
+		protected PdfTextDirection childVariable;
 		protected string messageCollection;
 		protected ResourceSite activeManager;
 
@@ -13,7 +14,7 @@ namespace MivaFen.Inspector
 		{
 			this.messageCollection = lineAvailable;
 			this.activeManager = managerInitialized;
-			this.childVariable = (ViewResolver) PaneManagerContextEditor.SaveLine(1401354);
+			this.childVariable = (PdfTextDirection) PaneManagerContextEditor.SaveLine(1401354);
 		}
 
 		internal PackageTree JoinEmulator
@@ -37,7 +38,7 @@ namespace MivaFen.Inspector
 			}
 		}
 
-		internal ViewResolver ReplaceTextFile
+		internal PdfTextDirection ReplaceTextFile
 		{
 			get
 			{
@@ -99,7 +100,7 @@ namespace MivaFen.Inspector
 			return null;
 		}
 
-		internal static BuilderList PublishReference(string lineAvailable, ResourceSite managerInitialized, ViewResolver activeMessage)
+		internal static BuilderList PublishReference(string lineAvailable, ResourceSite managerInitialized, PdfTextDirection activeMessage)
 		{
 			// The site is dereferenced both in ProcessMenu and in the constructors, so it is
 			// checked here first.

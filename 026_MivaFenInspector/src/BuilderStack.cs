@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
 			{
 				PaneManagerContextEditor.AttachDrive(2652787)
 			});
-			this.sessionDisposed = StoreContext.Relative;
+			this.sessionDisposed = StoreContext.messageCollection;
 			this.SortRegistry(PaneManagerContextEditor.SaveLine(2652799) != 0);
 		}
 
@@ -44,7 +44,7 @@ namespace MivaFen.Inspector
 		internal BuilderStack(AddinHelper element)
 			: base(element)
 		{
-			this.sessionDisposed = StoreContext.Relative;
+			this.sessionDisposed = StoreContext.messageCollection;
 			AddinHelper property = element[SelectionLoader.timerHandle] as AddinHelper;
 			if (property != null)
 			{

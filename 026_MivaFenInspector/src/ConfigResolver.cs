@@ -524,7 +524,7 @@ namespace MivaFen.Inspector
                             xrefEntries[i].EditConfig = parser.ExitAssistant(buffer, true, "");
 
                             WindowType image = xrefEntries[i].EditConfig as WindowType;
-                            if (null != image && 0 < image.AttachStream && null == image.RemoveImage)
+                            if (null != image && 0 < image.InternalImageModificationOffset && null == image.RemoveImage)
                             {
                                 NodeTable lengthReference = image[SelectionLoader.activeAddress] as NodeTable;
                                 if (null != lengthReference)
@@ -539,7 +539,7 @@ namespace MivaFen.Inspector
 
                                     if (null != comp)
                                     {
-                                        stream.Seek(image.AttachStream, SeekOrigin.Begin);
+                                        stream.Seek(image.InternalImageModificationOffset, SeekOrigin.Begin);
                                         int deflatedLength = (int)comp.AddMethod;
                                         image.RemoveImage = parser.EditSymbol(deflatedLength, (int)image.SelectMenu, (int)image.CleanAssistant, securityHandler, buffer);
                                     }
@@ -578,7 +578,7 @@ namespace MivaFen.Inspector
                             WindowType image = xrefEntries[i].EditConfig as WindowType;
                             if (null != image)
                             {
-                                if (0 < image.AttachStream && (null == image.RemoveImage || 0 == image.RemoveImage.Length))
+                                if (0 < image.InternalImageModificationOffset && (null == image.RemoveImage || 0 == image.RemoveImage.Length))
                                 {
                                     imgs[i] = image;
                                 }
@@ -600,7 +600,7 @@ namespace MivaFen.Inspector
                                         Component comp = AddStub(lengthReference, securityHandler, true, "") as Component;
                                         if (null != comp)
                                         {
-                                            stream.Seek(objectStream.AttachStream, SeekOrigin.Begin);
+                                            stream.Seek(objectStream.InternalImageModificationOffset, SeekOrigin.Begin);
                                             int deflatedLength = (int)comp.AddMethod;
                                             objectStream.RemoveImage = parser.EditSymbol(deflatedLength, (int)objectStream.SelectMenu, (int)objectStream.CleanAssistant, securityHandler, buffer);
                                             imgs.Remove((int)objectStream.DetachForm);
@@ -647,7 +647,7 @@ namespace MivaFen.Inspector
 
                 bool bNeedReplace = false;
 
-                stream.Seek(img.AttachStream, SeekOrigin.Begin);
+                stream.Seek(img.InternalImageModificationOffset, SeekOrigin.Begin);
                 int deflatedLength = (int)comp.AddMethod;
                 int deflatedLengthFromGB = 0;
                 long key = xrefEntries[kvp.Key].ReplaceComponent;
@@ -658,9 +658,9 @@ namespace MivaFen.Inspector
                         ++index;
 
                     if (index < imgStart.Length)
-                        deflatedLengthFromGB = (int)(imgStart[index] - img.AttachStream);
+                        deflatedLengthFromGB = (int)(imgStart[index] - img.InternalImageModificationOffset);
                     else
-                        deflatedLengthFromGB = (int)(parser.RebuildAddin.Length - img.AttachStream);
+                        deflatedLengthFromGB = (int)(parser.RebuildAddin.Length - img.InternalImageModificationOffset);
                     if (0 == deflatedLength)
                     {
                         deflatedLength = deflatedLengthFromGB;

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -266,8 +267,8 @@ namespace MivaFen.Inspector
                         }
                 }
 
-                private ViewResolver direction;
-                public ViewResolver FreeView
+                private PdfTextDirection direction;
+                public PdfTextDirection FreeView
                 {
                         get
                         {
@@ -335,7 +336,7 @@ namespace MivaFen.Inspector
                                         BuilderList layout = BuilderList.PublishReference(textRun.DetachVector, textRun.BuildBitmap, direction);
                                         textRun.SelectProcess = layout.EditConfig();
                                         MethodToken token = layout as MethodToken;
-                                        if (token != null && direction == ViewResolver.RightToLeft)
+                                        if (token != null && direction == PdfTextDirection.RightToLeft)
                                         {
                                                 var parts = textRun.SelectProcess;
                                                 // In right-to-left text the whole piece list is
@@ -380,7 +381,7 @@ namespace MivaFen.Inspector
                                 BuilderList layout = BuilderList.PublishReference(textRun.DetachVector, textRun.BuildBitmap, direction);
                                 textRun.SelectProcess = layout.EditConfig();
                                 MethodToken token = layout as MethodToken;
-                                if (token != null && direction == ViewResolver.RightToLeft)
+                                if (token != null && direction == PdfTextDirection.RightToLeft)
                                 {
                                         var parts = textRun.SelectProcess;
                                         parts.Reverse();
@@ -891,11 +892,11 @@ namespace MivaFen.Inspector
                 /// Each stretch of non-Lower pieces is built up by inserting at the stretch's first
                 /// position, so within the stretch the pieces come back in forward order.
                 /// </summary>
-                internal void CleanComponent(ViewResolver direction)
+                internal void CleanComponent(PdfTextDirection direction)
                 {
                         if (runs != null)
                         {
-                                if (direction == ViewResolver.RightToLeft)
+                                if (direction == PdfTextDirection.RightToLeft)
                                 {
                                         var pieces = new List<string>();
                                         BuilderList previous = null;
@@ -934,7 +935,7 @@ namespace MivaFen.Inspector
                         }
                 }
 
-                internal List<ServerDictionary> ClearResource(ViewResolver direction)
+                internal List<ServerDictionary> ClearResource(PdfTextDirection direction)
                 {
                         var lines = new List<ServerDictionary>();
                         ServerDictionary line = null;

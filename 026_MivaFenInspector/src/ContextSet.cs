@@ -173,8 +173,8 @@ namespace MivaFen.Inspector
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685271), inputBuffer, PaneManagerContextEditor.SaveLine(1685275), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685279), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685283));
 
-            ConfigTable algorithmTable = new ConfigTable();
-            byte[] targetBuffer = algorithmTable.AddAssembly(inputBuffer);
+            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
             // The extra DetachClient processing runs only when ViewVector is set. DetachRegistry
             // writes a different level value in the same case, so the two must stay in step.
             if (this.saveReference)
@@ -193,7 +193,7 @@ namespace MivaFen.Inspector
             inputBuffer = new byte[textLength + PaneManagerContextEditor.SaveLine(1685303)];
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685307), inputBuffer, PaneManagerContextEditor.SaveLine(1685311), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685315), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685319));
-            targetBuffer = algorithmTable.AddAssembly(inputBuffer);
+            targetBuffer = algorithmTable.EnableForm(inputBuffer);
 
             if (this.saveReference)
             {
@@ -239,8 +239,8 @@ namespace MivaFen.Inspector
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685399), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685403));
             System.Array.Copy(this.currentCategory, PaneManagerContextEditor.SaveLine(1685407), inputBuffer, textLength + PaneManagerContextEditor.SaveLine(1685411), this.currentCategory.Length);
 
-            ConfigTable algorithmTable = new ConfigTable();
-            byte[] targetBuffer = algorithmTable.AddAssembly(inputBuffer);
+            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            byte[] targetBuffer = algorithmTable.EnableForm(inputBuffer);
             if (this.saveReference)
             {
                 // This call passes currentCategory as the third argument, where the first-password
@@ -256,7 +256,7 @@ namespace MivaFen.Inspector
             System.Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1685435), inputBuffer, PaneManagerContextEditor.SaveLine(1685439), textLength);
             System.Array.Copy(junkBytes, PaneManagerContextEditor.SaveLine(1685443), inputBuffer, textLength, PaneManagerContextEditor.SaveLine(1685447));
             System.Array.Copy(this.currentCategory, PaneManagerContextEditor.SaveLine(1685451), inputBuffer, textLength + PaneManagerContextEditor.SaveLine(1685455), this.currentCategory.Length);
-            targetBuffer = algorithmTable.AddAssembly(inputBuffer);
+            targetBuffer = algorithmTable.EnableForm(inputBuffer);
 
             if (this.saveReference)
             {
@@ -615,8 +615,8 @@ namespace MivaFen.Inspector
                 System.Array.Copy(saltSkin, PaneManagerContextEditor.SaveLine(1686411), cipherBytes, textLength + PaneManagerContextEditor.SaveLine(1686415), PaneManagerContextEditor.SaveLine(1686419));
             }
 
-            ConfigTable algorithmTable = new ConfigTable();
-            byte[] targetBuffer = algorithmTable.AddAssembly(cipherBytes);
+            MivaFen.NetCore.ViewManager algorithmTable = new MivaFen.NetCore.ViewManager();
+            byte[] targetBuffer = algorithmTable.EnableForm(cipherBytes);
 
             // Here the extra processing depends on TestOutline, not on ViewVector. The value is
             // read from the stored settings rather than taken from this instance's flag.

@@ -28,18 +28,18 @@ namespace MivaFen.Inspector
 				PaneLoader componentsWidth = compoTransformer.CleanComponent.ResolveNetwork;
 				switch (componentsWidth)
 				{
-					case PaneLoader.Interpolation:
+					case PaneLoader.lastPropStore:
 						displayHeader = new DialogDictionary();
 						break;
-					case PaneLoader.Reset:
+					case PaneLoader.managerInitialized:
 						displayHeader = new PartitionLayout();
 						break;
-					case PaneLoader.Irreversible:
+					case PaneLoader.activeMessage:
 						displayHeader = new StubSite();
 						break;
 				}
 			}
-			addressAvailable = PaneLoader.Seek;
+			addressAvailable = PaneLoader.lockMap;
 		}
 
 		/// <summary>
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 			// A new table starts with a zero-filled buffer of fixed size.
 			obert.AllocateBookmark = new byte[11484];
 			LoadCommand.ExtractOutline(obert);
-			addressAvailable = PaneLoader.Seek;
+			addressAvailable = PaneLoader.lockMap;
 		}
 
 		internal SolutionList LoadCommand
@@ -238,13 +238,13 @@ namespace MivaFen.Inspector
 				PaneLoader rViewHeader = displayHeader.ResolveNetwork;
 				switch (rViewHeader)
 				{
-					case PaneLoader.Reset:
-					case PaneLoader.Double:
+					case PaneLoader.managerInitialized:
+					case PaneLoader.messageCollection:
 						// These kinds keep the raw table bytes unchanged.
 						allValues = NavigateAssembly;
 						break;
-					case PaneLoader.Interpolation:
-					case PaneLoader.DownInterpolation:
+					case PaneLoader.lastPropStore:
+					case PaneLoader.childVariable:
 					{
 						byte[] transform = NavigateAssembly;
 						// One-component bases are widened to three equal bytes per entry, so value
@@ -284,8 +284,8 @@ namespace MivaFen.Inspector
 				PaneLoader windowType = displayHeader.ResolveNetwork;
 				switch (windowType)
 				{
-					case PaneLoader.Reset:
-					case PaneLoader.Double:
+					case PaneLoader.managerInitialized:
+					case PaneLoader.messageCollection:
 						{
 							// This also replaces the byte table with the raw lookup data.
 							allValues = NavigateAssembly;
@@ -296,8 +296,8 @@ namespace MivaFen.Inspector
 							}
 						}
 						break;
-					case PaneLoader.Interpolation:
-					case PaneLoader.DownInterpolation:
+					case PaneLoader.lastPropStore:
+					case PaneLoader.childVariable:
 						{
 							byte[] data = NavigateAssembly;
 							upperDrive = new double[data.Length];
@@ -307,7 +307,7 @@ namespace MivaFen.Inspector
 							}
 						}
 						break;
-					case PaneLoader.Profile:
+					case PaneLoader.currentName:
 						{
 							var count = CheckAddin;
 							byte[] bytes = NavigateAssembly;

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using ActiproSoftware.SyntaxEditor;
 using DevExpress.Skins;
 using DevExpress.XtraEditors;
@@ -401,7 +402,7 @@ namespace MivaFen.Inspector
 	{
 		internal int lineAvailable;
 		internal int managerInitialized;
-		internal ViewResolver activeMessage;
+		internal PdfTextDirection activeMessage;
 		internal int[] lastPropStore;
 	}
 

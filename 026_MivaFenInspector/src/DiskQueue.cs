@@ -1,3 +1,5 @@
+using MivaFen.Graphics.Text;
+
 namespace MivaFen.Inspector
 {
     public class DiskQueue : ContextInvoker
@@ -34,7 +36,7 @@ namespace MivaFen.Inspector
                 PublishPane((DockingPaneTree)PaneManagerContextEditor.SaveLine(17029), null);
             }
         }
-        public ViewResolver PublishBookmark
+        public PdfTextDirection PublishBookmark
         {
             get
             {

@@ -96,7 +96,7 @@ namespace MivaFen.Inspector
                 // Any non-solid pen style is reduced to a single dash style.
                 if (pen.DashStyle != DashStyle.Solid)
                 {
-                    currentEndpoint.CloseControl.AttachDrive = BookmarkEditor.Dash;
+                    currentEndpoint.CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
                 }
                 currentEndpoint.CloseControl.ToggleDatabase = AddinList.RemoveProcess(pen);
                 currentEndpoint.CleanSolution = pen.Color.A / 255d;

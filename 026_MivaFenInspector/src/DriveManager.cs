@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System.Collections.Generic;
 
 namespace MivaFen.Inspector
@@ -77,7 +78,7 @@ namespace MivaFen.Inspector
 		/// Maps one code point to a symbol kind by testing ranges in order, so the first branch
 		/// that matches wins and a point that matches none keeps the default kind.
 		/// </summary>
-		private static TemplateToken NavigateXmlFile(int lineAvailable, ViewResolver managerInitialized)
+		private static TemplateToken NavigateXmlFile(int lineAvailable, PdfTextDirection managerInitialized)
 		{
 			TemplateToken view = (TemplateToken)PaneManagerContextEditor.SaveLine(1402046);											
 			// Only this first range depends on managerInitialized, the entry's setting, choosing

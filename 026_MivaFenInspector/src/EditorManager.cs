@@ -44,7 +44,7 @@ namespace MivaFen.Inspector
 				}
 			}
 			// Both constructors mark this space as a profile space and set the same two names.
-			addressAvailable = PaneLoader.Profile;
+			addressAvailable = PaneLoader.addressAvailable;
 			lastPropStore = "take";
 			childVariable = "portfolio";
 		}
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
 			CleanComponent = new PartitionLayout();
 			// A new profile space defaults to three components.
 			AttachCommand = 3;
-			addressAvailable = PaneLoader.Profile;
+			addressAvailable = PaneLoader.addressAvailable;
 			lastPropStore = "take";
 			childVariable = "portfolio";
 		}

@@ -12,7 +12,7 @@ namespace MivaFen.Inspector
 		:base(new SolutionList())
 		{
 			this.managerEnabled = lineAvailable;
-			this.addressAvailable = PaneLoader.ContinueField;
+			this.addressAvailable = PaneLoader.categoryEnabled;
 			this.lastPropStore = "Tool box";
 			this.childVariable = "Component gallery";
 			this.TestOutline.ExtractOutline(SelectionLoader.versionHeader);
@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
 		internal EditorProvider(SolutionList lineAvailable)
 		:base(lineAvailable)
 		{
-			this.addressAvailable = PaneLoader.ContinueField;
+			this.addressAvailable = PaneLoader.categoryEnabled;
 			this.lastPropStore = "Tool box";
 			this.childVariable = "Component gallery";
 		}

@@ -184,7 +184,7 @@ namespace MivaFen.Inspector
                 if (border.DashStyle != DashStyle.Solid)
                 {
                     // Mark the border as dashed.
-                    ellipse.CloseControl.AttachDrive = BookmarkEditor.Dashed;
+                    ellipse.CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
                 }
 
                 // Now copy the dash pattern if the line is dashed.

@@ -1,3 +1,5 @@
+using MivaFen.Graphics.Text;
+
 namespace MivaFen.Inspector {
 	/// <summary>
 	///  Represents a window host that wraps a <see cref="NodeProvider"/> node and its panes.
@@ -65,9 +67,9 @@ namespace MivaFen.Inspector {
 		}
 
 		/// <summary>
-		/// Gets or sets the <see cref="ViewResolver"/> of the node.
+		/// Gets or sets the <see cref="PdfTextDirection"/> of the node.
 		/// </summary>
-		public ViewResolver AttachNetwork
+		public PdfTextDirection AttachNetwork
 		{
 			get 
 			{ 

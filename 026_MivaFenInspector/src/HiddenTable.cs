@@ -63,6 +63,36 @@ namespace MivaFen.Inspector
 		}
 	}
 
+	/// <summary>
+	/// Reader of the texts the font-table classes (Heap.cs, ContextOptions.cs) give from ToString (missing).
+	/// Each caller passes one key of DispatcherValues into a string table that is not shipped.
+	/// </summary>
+	internal static class QuickConverterDevice
+	{
+		internal static string ToggleMenu(int key)
+		{
+			throw HiddenTable.NotShipped();
+		}
+	}
+
+	/// <summary>The keys of that string table; their positions are read from the hidden table (missing).</summary>
+	internal static class DispatcherValues
+	{
+		static DispatcherValues()
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		internal static readonly int ActiveList;
+		internal static readonly int AsOddly;
+		internal static readonly int BuildRight;
+		internal static readonly int DrivePack;
+		internal static readonly int InsertLocate;
+		internal static readonly int OfEarly;
+		internal static readonly int ReadTheir;
+		internal static readonly int StubResource;
+	}
+
 	/// <summary>Shared PDF key names, read from the hidden string table (missing).</summary>
 	internal static class SelectionLoader
 	{

@@ -15,7 +15,7 @@ namespace MivaFen.Inspector
         {
             // A new rectangle also starts at border effect level 3, but no appearance is built
             // here.
-            sessionDisposed = StoreContext.Square;
+            sessionDisposed = StoreContext.rootWindow;
 
             AddinHelper border = new AddinHelper();
             border[SelectionLoader.userDataPosition] = SelectionLoader.valuesSet;
@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
         internal IconCollection(AddinHelper dictionary)
             : base(dictionary)
         {
-            sessionDisposed = StoreContext.Square;
+            sessionDisposed = StoreContext.rootWindow;
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace MivaFen.Inspector
             DeviceConverter content = new DeviceConverter(appearance);
 
             double borderWidth = PaneManagerContextEditor.AttachDrive(2644295);
-            BookmarkEditor borderStyle = BookmarkEditor.Solid;
+            BookmarkEditor borderStyle = BookmarkEditor.lineAvailable;
             double[] dashPattern = null;
 
             // Stored border settings override the default width and solid style.
@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
             {
                 pen = new DockingPaneStack(color, borderWidth);
 
-                if (borderStyle == BookmarkEditor.Dashed)
+                if (borderStyle == BookmarkEditor.managerInitialized)
                 {
                     // A dashed style with no pattern uses equal dash and gap lengths of 1.
                     if (dashPattern == null)

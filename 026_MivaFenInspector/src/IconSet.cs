@@ -392,41 +392,41 @@ namespace MivaFen.Inspector
             IconSet result = null; StoreContext context = lineAvailable.OpenQueue.ChangeDevice;
             switch (context)
             {
-                case StoreContext.PanelSubPanel: result = new SymbolList(lineAvailable as DomainLayout, managerInitialized); break;
+                case StoreContext.managerInitialized: result = new SymbolList(lineAvailable as DomainLayout, managerInitialized); break;
 
-                case StoreContext.TabbedSubPage: result =
+                case StoreContext.lastPropStore: result =
                                                 new
                                                 WindowStack(lineAvailable as StreamSite, managerInitialized); break;
 
-                case StoreContext.TabbedSubForm: result = new DatabaseEventArgs(lineAvailable as ToolbarTable, managerInitialized); break;
-                case StoreContext.SplitWindow:
-                case StoreContext.SplitPanel: result = new ViewFactory(lineAvailable as MenuItemEventArgs, managerInitialized);
+                case StoreContext.activeManager: result = new DatabaseEventArgs(lineAvailable as ToolbarTable, managerInitialized); break;
+                case StoreContext.messageCollection:
+                case StoreContext.rootWindow: result = new ViewFactory(lineAvailable as MenuItemEventArgs, managerInitialized);
                                                                        break;
-                case StoreContext.DocumentTab: result = new GroupType(lineAvailable as DriveEditor, managerInitialized);
+                case StoreContext.lockMap: result = new GroupType(lineAvailable as DriveEditor, managerInitialized);
                                                                        break;
                 case StoreContext.AutoHidePanel: result =
                                                 new
                                                 ProjectEventArgs(lineAvailable as FileScope, managerInitialized); break;
-                case StoreContext.InvisiblePanel: result = new DockingPaneToken(lineAvailable as OptionsStack, managerInitialized); break;
-                case StoreContext.Panel: result =
+                case StoreContext.addressAvailable: result = new DockingPaneToken(lineAvailable as OptionsStack, managerInitialized); break;
+                case StoreContext.rootUri: result =
                                                 new SelectionSite(lineAvailable as EditorService, managerInitialized); break;
 
-                case StoreContext.DialogTab:
-                case StoreContext.Page:
-                case StoreContext.FloatingPage: result =
+                case StoreContext.dataHeader:
+                case StoreContext.categorySet:
+                case StoreContext.sessionDisposed: result =
                                                 new ToolboxContext(lineAvailable as SelectionAttribute, managerInitialized);
                                                                           break;
-                case StoreContext.TabbedMdiManager: result =
+                case StoreContext.currentName: result =
                                                 new
                                                 ContextDictionary(lineAvailable as TextFileDesigner, managerInitialized);
 
                                                                           break;
-                case StoreContext.TabbedForm: result =
+                case StoreContext.activeMessage: result =
                                                 new ComponentService(lineAvailable as DiskQueue, managerInitialized);
 
 
                                                 break;
-                case StoreContext.DocumentContainer:
+                case StoreContext.categoryEnabled:
                     // This line dereferences dictionary right away, so an invoker that is not a
                     // VectorDictionary throws NullReferenceException here.
                     VectorDictionary dictionary = lineAvailable as VectorDictionary;ResourceType resourceType = dictionary.CloneMenuItem.RegisterMenuItem.ChangeDomain;

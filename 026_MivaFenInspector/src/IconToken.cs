@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace MivaFen.Inspector
 {
-    partial class IconToken
+    abstract partial class IconToken
     {
         private ActivatorResolver nextWrapper;
         protected DialogScope managerEnabled;
@@ -154,6 +154,14 @@ namespace MivaFen.Inspector
             {
                 this.currentSyncObject = value;
             }
+        }
+
+        /// <summary>
+        /// The font's character-map tables; each font kind reads them from its own data.
+        /// </summary>
+        internal abstract AssistantDesigner[] SaveComponent
+        {
+            get;
         }
 
         internal virtual string[] CleanSolution
@@ -360,6 +368,11 @@ namespace MivaFen.Inspector
                 return item;
             }
         }
+
+        /// <summary>
+        /// Builds the object for one code (cached above); each font kind builds it from its own data.
+        /// </summary>
+        protected abstract QueueSite CleanAssistant(int lineAvailable, double managerInitialized, BuilderSerializer activeMessage);
 
         internal virtual int ShowProject(int lineAvailable)
         {

@@ -92,12 +92,12 @@ namespace MivaFen.Inspector
 		private NetworkConverter lastPropStore;
 		private PackageLayout childVariable;
 
-		public SymbolInfo() : base(PathToken.SymbolInfo)
+		public SymbolInfo() : base(PathToken.managerInitialized)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.syncObjectAvailable;
 		}
 
-		internal SymbolInfo(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.SymbolInfo, lineAvailable, managerInitialized)
+		internal SymbolInfo(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.managerInitialized, lineAvailable, managerInitialized)
 		{
 		}
 
@@ -168,12 +168,12 @@ namespace MivaFen.Inspector
 	{
 		private DockingPaneAttribute messageCollection;
 
-		public OutlineDictionary() : base(PathToken.OutlineDictionary)
+		public OutlineDictionary() : base(PathToken.activeMessage)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.sessionLength;
 		}
 
-		internal OutlineDictionary(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.OutlineDictionary, lineAvailable, managerInitialized)
+		internal OutlineDictionary(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.activeMessage, lineAvailable, managerInitialized)
 		{
 			SolutionList tempList = lineAvailable[SelectionLoader.outputLength] as SolutionList;
 			if(tempList != null)
@@ -236,12 +236,12 @@ namespace MivaFen.Inspector
 
 	public class AspectLayout : LineLayout
 	{
-		public AspectLayout() : base(PathToken.AspectLayout)
+		public AspectLayout() : base(PathToken.lastPropStore)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.containerSet;
 		}
 
-		internal AspectLayout(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.AspectLayout, lineAvailable, managerInitialized)
+		internal AspectLayout(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.lastPropStore, lineAvailable, managerInitialized)
 		{
 
 		}
@@ -273,7 +273,7 @@ namespace MivaFen.Inspector
 
 	public class ConnectionType : LineLayout
 	{
-		public ConnectionType() : base(PathToken.ConnectionType)
+		public ConnectionType() : base(PathToken.childVariable)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.nextId;
 		}
@@ -283,7 +283,7 @@ namespace MivaFen.Inspector
 
 		}
 
-		internal ConnectionType(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.ConnectionType, lineAvailable, managerInitialized) 
+		internal ConnectionType(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.childVariable, lineAvailable, managerInitialized) 
 		{
 			WindowType tempFolder = lineAvailable[SelectionLoader.timerAvailable] as WindowType;
 			if(tempFolder == null)
@@ -348,12 +348,12 @@ namespace MivaFen.Inspector
 
 	public class TextFileInvoker : LineLayout
 	{
-		public TextFileInvoker() : base(PathToken.TextFileInvoker)
+		public TextFileInvoker() : base(PathToken.messageCollection)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.rootFilter;
 		}
 
-		internal TextFileInvoker(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.TextFileInvoker, lineAvailable, managerInitialized)
+		internal TextFileInvoker(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.messageCollection, lineAvailable, managerInitialized)
 		{
 
 		}
@@ -434,7 +434,7 @@ namespace MivaFen.Inspector
 
 	public class ClientSerializer : LineLayout
 	{
-		public ClientSerializer() : base(PathToken.ClientSerializer)
+		public ClientSerializer() : base(PathToken.activeManager)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.colorEnabled;
 			// A new action starts with an explicit Left value so the entry exists even before it
@@ -442,7 +442,7 @@ namespace MivaFen.Inspector
 			this.CopyMethod = BuilderLayout.Left;
 		}
 
-		internal ClientSerializer(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.ClientSerializer, lineAvailable, managerInitialized)
+		internal ClientSerializer(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.activeManager, lineAvailable, managerInitialized)
 		{
 
 		}
@@ -490,12 +490,12 @@ namespace MivaFen.Inspector
 		private string activeManager;
 		private MethodConverter messageCollection;
 
-		public ActivityService() : base(PathToken.ActivityService)
+		public ActivityService() : base(PathToken.addressAvailable)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.firstLine;
 		}
 
-		internal ActivityService(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.ActivityService, lineAvailable, managerInitialized)
+		internal ActivityService(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.addressAvailable, lineAvailable, managerInitialized)
 		{
 			SolutionList tempList = lineAvailable[SelectionLoader.outputLength] as SolutionList;
 			if(tempList != null)
@@ -603,7 +603,7 @@ namespace MivaFen.Inspector
 			this.ExitAssistant[SelectionLoader.nodeID] = null;
 		}
 
-		internal ViewSet(AddinHelper lineAvailable) : base(PathToken.ViewSet, lineAvailable)
+		internal ViewSet(AddinHelper lineAvailable) : base(PathToken.childAddress, lineAvailable)
 		{
 			AspectStack tempFilterColl = lineAvailable[SelectionLoader.currentData] as AspectStack;
 			if(tempFilterColl != null) addressAvailable = new FormResolver(tempFilterColl);
@@ -652,12 +652,12 @@ namespace MivaFen.Inspector
 	{
 		protected System.Collections.Generic.List<string> lockMap;
 
-		public OptionsStream() : base(PathToken.OptionsStream)
+		public OptionsStream() : base(PathToken.lockMap)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.firstFilter;
 			lockMap = new System.Collections.Generic.List<string>();
 		}
-		internal OptionsStream(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.OptionsStream, lineAvailable, managerInitialized)
+		internal OptionsStream(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.lockMap, lineAvailable, managerInitialized)
 		{
 			lockMap = new System.Collections.Generic.List<string>();
 			// Only string entries are collected; other entry types in the list are skipped, so
@@ -730,12 +730,12 @@ namespace MivaFen.Inspector
 
 	public class QueueToken : LineLayout
 	{
-		public QueueToken() : base(PathToken.QueueToken)
+		public QueueToken() : base(PathToken.rootUri)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.parentValues;
 			this.ExitAssistant[SelectionLoader.lastSession] = new SolutionList();
 		}
-		internal QueueToken(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.QueueToken, lineAvailable, managerInitialized)
+		internal QueueToken(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.rootUri, lineAvailable, managerInitialized)
 		{
 		}
 

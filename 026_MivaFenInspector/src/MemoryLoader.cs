@@ -944,7 +944,7 @@ public class MemoryLoader
 		if (activeMessage)
 		{
 			writeValues.RemoveImage = nextMessage.RebuildAddin;
-			writeValues.RegisterMenuItem = PaneManagerContextEditor.SaveLine(2634301) != 0;
+			writeValues.UseInternalResolutionForModification = PaneManagerContextEditor.SaveLine(2634301) != 0;
 			long position = nextMessage.RebuildAddin.Position;
 			result = AddinLoader.OrderPartition(writeValues, PaneManagerContextEditor.SaveLine(2634305) != 0, PaneManagerContextEditor.SaveLine(2634309) != 0, PaneManagerContextEditor.SaveLine(2634313) != 0, lastPropStore);
 			long position2 = nextMessage.RebuildAddin.Position;

@@ -590,9 +590,9 @@ namespace MivaFen.Inspector
                 Array.Copy(passwordBytes, PaneManagerContextEditor.SaveLine(1687444), input, PaneManagerContextEditor.SaveLine(1687448), m);
                 Array.Copy(validationSalt, PaneManagerContextEditor.SaveLine(1687452), input, m, PaneManagerContextEditor.SaveLine(1687456));
 
-                ConfigTable sha = new ConfigTable();
+                MivaFen.NetCore.ViewManager sha = new MivaFen.NetCore.ViewManager();
 
-                byte[] hash = sha.AddAssembly(input);
+                byte[] hash = sha.EnableForm(input);
 
                 if (this.revisionNumber == PaneManagerContextEditor.SaveLine(1687460))
                 {
@@ -664,9 +664,9 @@ namespace MivaFen.Inspector
                 Array.Copy(validationSalt, PaneManagerContextEditor.SaveLine(1687584), input, pack, PaneManagerContextEditor.SaveLine(1687588));
                 Array.Copy(userEntry, PaneManagerContextEditor.SaveLine(1687592), input, pack + PaneManagerContextEditor.SaveLine(1687596), PaneManagerContextEditor.SaveLine(1687600));
 
-                ConfigTable sha = new ConfigTable();
+                MivaFen.NetCore.ViewManager sha = new MivaFen.NetCore.ViewManager();
 
-                byte[] hash = sha.AddAssembly(input);
+                byte[] hash = sha.EnableForm(input);
                 byte[] restbuffer;
                 byte[] buffer;
 
@@ -766,10 +766,10 @@ namespace MivaFen.Inspector
         /// </summary>
         protected byte[] DetachClient(byte[] password, byte[] managerInitialized, byte[] data)
         {
-            CommandSet[] byteArrays = new CommandSet[PaneManagerContextEditor.SaveLine(1687764)];
-            byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new ConfigTable();
-            byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new QueueEventArgs(PaneManagerContextEditor.SaveLine(1687776));
-            byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new QueueEventArgs(PaneManagerContextEditor.SaveLine(1687784));
+            MivaFen.NetCore.BitmapList[] byteArrays = new MivaFen.NetCore.BitmapList[PaneManagerContextEditor.SaveLine(1687764)];
+            byteArrays[PaneManagerContextEditor.SaveLine(1687768)] = new MivaFen.NetCore.ViewManager();
+            byteArrays[PaneManagerContextEditor.SaveLine(1687772)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687776));
+            byteArrays[PaneManagerContextEditor.SaveLine(1687780)] = new MivaFen.NetCore.DriveFactory(PaneManagerContextEditor.SaveLine(1687784));
 
             byte[] output1 = new byte[PaneManagerContextEditor.SaveLine(1687788)];
             byte[] buffer1 = new byte[PaneManagerContextEditor.SaveLine(1687792)];
@@ -822,7 +822,7 @@ namespace MivaFen.Inspector
                     intForNextHash %= PaneManagerContextEditor.SaveLine(1687896);
                 }
 
-                managerInitialized = byteArrays[intForNextHash].AddAssembly(bKey, PaneManagerContextEditor.SaveLine(1687908), nInBuffOffset);
+                managerInitialized = byteArrays[intForNextHash].EnableForm(bKey, PaneManagerContextEditor.SaveLine(1687908), nInBuffOffset);
                 i += PaneManagerContextEditor.SaveLine(1687912);
             }
 

@@ -108,7 +108,7 @@ public class MethodCollection : ToolbarTree
 		BatchBuildQueue[SelectionLoader.messageID] = SelectionLoader.childLock;
 		BatchBuildQueue[SelectionLoader.activePropStore] = new SolutionList(0.0, 0.0, 0.0);
 		BatchBuildQueue[SelectionLoader.valuesSet] = new SolutionList(1.0, 1.0, 1.0);
-		sessionDisposed = StoreContext.Canvas;
+		sessionDisposed = StoreContext.activeManager;
 		// Rebuilt here with false after the default entries above are stored.
 		SortRegistry(lineAvailable: false);
 	}
@@ -116,7 +116,7 @@ public class MethodCollection : ToolbarTree
 	internal MethodCollection(AddinHelper lineAvailable)
 		: base(lineAvailable)
 	{
-		sessionDisposed = StoreContext.Canvas;
+		sessionDisposed = StoreContext.activeManager;
 		if (lineAvailable[SelectionLoader.timerHandle] is AddinHelper borderDictionary)
 		{
 			lastSyncObject = new ResourceDictionary(borderDictionary);
@@ -180,7 +180,7 @@ public class MethodCollection : ToolbarTree
 		string[] fillOperators = new string[4] { "", " /ToUnicode ", " /View", " /DifferentPages" };
 		int operatorIndex = 0;
 		double borderWidth = 0.0;
-		BookmarkEditor borderStyle = BookmarkEditor.On;
+		BookmarkEditor borderStyle = BookmarkEditor.lineAvailable;
 		double[] dashPattern = null;
 		if (lastSyncObject != null)
 		{
@@ -210,7 +210,7 @@ public class MethodCollection : ToolbarTree
 		}
 		// With no stored pattern the dash defaults to twice the width for both on and off, so
 		// width 1.5 gives 3 3.
-		if (borderStyle == BookmarkEditor.On)
+		if (borderStyle == BookmarkEditor.lineAvailable)
 		{
 			if (dashPattern == null)
 			{
@@ -335,19 +335,19 @@ public class MethodCollection : ToolbarTree
 		switch (borderStyleText)
 		{
 		case "dashed":
-			CloseControl.AttachDrive = BookmarkEditor.NavigateXmlFile;
+			CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
 			break;
 		case "solid":
-			CloseControl.AttachDrive = BookmarkEditor.On;
+			CloseControl.AttachDrive = BookmarkEditor.lineAvailable;
 			break;
 		case "inset":
-			CloseControl.AttachDrive = BookmarkEditor.loadAnnot;
+			CloseControl.AttachDrive = BookmarkEditor.lastPropStore;
 			break;
 		case "underline":
-			CloseControl.AttachDrive = BookmarkEditor.SetKey;
+			CloseControl.AttachDrive = BookmarkEditor.childVariable;
 			break;
 		case "beveled":
-			CloseControl.AttachDrive = BookmarkEditor.SaveLine;
+			CloseControl.AttachDrive = BookmarkEditor.activeMessage;
 			break;
 		}
 	}

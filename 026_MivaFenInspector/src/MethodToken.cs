@@ -1,3 +1,5 @@
+using MivaFen.Graphics.Text;
+
 namespace MivaFen.Inspector
 {
   /// <summary>
@@ -9,7 +11,7 @@ namespace MivaFen.Inspector
     private System.Collections.Generic.List<ContextAttribute> runs;
     private System.Collections.Generic.List<PaneSerializer> shapedRuns;
 
-        internal MethodToken(string text, ResourceSite font, ViewResolver direction) : base(text, font)
+        internal MethodToken(string text, ResourceSite font, PdfTextDirection direction) : base(text, font)
         {
             this.childVariable = direction;
             // The three replacements normalise the text before shaping; their order matters
@@ -33,7 +35,7 @@ namespace MivaFen.Inspector
             else
             {
                 DeploymentSerializer item = new DeploymentSerializer();
-                item.activeMessage = (ViewResolver) PaneManagerContextEditor.SaveLine(1400542);
+                item.activeMessage = (PdfTextDirection) PaneManagerContextEditor.SaveLine(1400542);
                 item.lastPropStore = codePoints;
                 spanContent = new System.Collections.Generic.List<DeploymentSerializer>();
                 spanContent.Add(item);
@@ -113,7 +115,7 @@ namespace MivaFen.Inspector
                     }
                     // Each item carries the direction of its run so later writing can tell
                     // reversed runs apart.
-                    solutionEditor.ReplaceTextFile = (ViewResolver)(((int)contextAttribute.RebuildAddin.managerInitialized == PaneManagerContextEditor.SaveLine(1400406)) ? PaneManagerContextEditor.SaveLine(1400414) : PaneManagerContextEditor.SaveLine(1400410));
+                    solutionEditor.ReplaceTextFile = (PdfTextDirection)(((int)contextAttribute.RebuildAddin.managerInitialized == PaneManagerContextEditor.SaveLine(1400406)) ? PaneManagerContextEditor.SaveLine(1400414) : PaneManagerContextEditor.SaveLine(1400410));
                     result.Add(solutionEditor);
                     glyphIndex += PaneManagerContextEditor.SaveLine(1400418);
                 }

@@ -43,48 +43,48 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// An empty or unknown stored name reads back as SourceConfig.
+		/// An empty or unknown stored name reads back as managerInitialized.
 		/// </summary>
 		public ServerEditor IncreaseDockingPane
 		{
 			get
 			{
-				ServerEditor result = ServerEditor.SourceConfig;
+				ServerEditor result = ServerEditor.managerInitialized;
 				string text = ChangeDomain.BuildBitmap.CleanPackage("TabFormat", "");
 				switch (text)
 				{
 				case "WriteFormat":
-					result = ServerEditor.SourceConfig;
+					result = ServerEditor.managerInitialized;
 					break;
 				case "XmlFormat":
-					result = ServerEditor.PublishNode;
+					result = ServerEditor.activeMessage;
 					break;
 				case "PdfFormat":
-					result = ServerEditor.ExtractSelection;
+					result = ServerEditor.lastPropStore;
 					break;
 				case "PortableFormat":
-					result = ServerEditor.setupObject;
+					result = ServerEditor.childVariable;
 					break;
 				case "WordFormat":
-					result = ServerEditor.ClearStream;
+					result = ServerEditor.messageCollection;
 					break;
 				case "ReportFormat":
-					result = ServerEditor.ActionRequest;
+					result = ServerEditor.activeManager;
 					break;
 				case "SchedulerFormat":
-					result = ServerEditor.ToggleDatabase;
+					result = ServerEditor.addressAvailable;
 					break;
 				case "OutlineFormat":
-					result = ServerEditor.EnterKnownFrame;
+					result = ServerEditor.lockMap;
 					break;
 				}
 				return result;
 			}
 			set
 			{
-				// DisposeMethod has no stored name and is rejected. Any other value that is not
+				// lineAvailable has no stored name and is rejected. Any other value that is not
 				// listed below is stored as "WordFormat".
-				if (value == ServerEditor.DisposeMethod)
+				if (value == ServerEditor.lineAvailable)
 				{
 					throw new ArgumentOutOfRangeException("NavigateObject","The InsertFileFormat.GenericService value cannot be used for the InsertPropertyXmlFile.PublishProcess property.");
 				}
@@ -93,28 +93,28 @@ namespace MivaFen.Inspector
 				ServerEditor serverEditor = value2;
 				switch (serverEditor)
 				{
-				case ServerEditor.SourceConfig:
+				case ServerEditor.managerInitialized:
 					file = "WriteFormat";
 					break;
-				case ServerEditor.PublishNode:
+				case ServerEditor.activeMessage:
 					file = "XmlFormat";
 					break;
-				case ServerEditor.ExtractSelection:
+				case ServerEditor.lastPropStore:
 					file = "PdfFormat";
 					break;
-				case ServerEditor.setupObject:
+				case ServerEditor.childVariable:
 					file = "PortableFormat";
 					break;
-				case ServerEditor.ClearStream:
+				case ServerEditor.messageCollection:
 					file = "WordFormat";
 					break;
-				case ServerEditor.ActionRequest:
+				case ServerEditor.activeManager:
 					file = "ReportFormat";
 					break;
-				case ServerEditor.ToggleDatabase:
+				case ServerEditor.addressAvailable:
 					file = "SchedulerFormat";
 					break;
-				case ServerEditor.EnterKnownFrame:
+				case ServerEditor.lockMap:
 					file = "OutlineFormat";
 					break;
 				}

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +19,7 @@ namespace MivaFen.Inspector
 		DatabaseAttribute editResource;
 		ConfigLayout nameWindow;
 		ResourceType enableThookForListener;
-		ViewResolver categoryData;
+		PdfTextDirection categoryData;
 		protected string nameCount;
 		protected object nameCardinality;
 		protected object nameParam;
@@ -33,7 +34,7 @@ namespace MivaFen.Inspector
 			this.nameWindow = new ConfigLayout(this);
 			this.enableThookForListener = (ResourceType)PaneManagerContextEditor.SaveLine(1635636);
 			this.nameSearch = new AspectStack();
-			this.categoryData = (ViewResolver)PaneManagerContextEditor.SaveLine(1635640);
+			this.categoryData = (PdfTextDirection)PaneManagerContextEditor.SaveLine(1635640);
 		}
 
 		internal NodeProvider(string name, AddinHelper nodeDescription, bool createCommit, bool state) : this(name)
@@ -185,7 +186,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// Возвращает или задает коллекцию функций.
 		/// </summary>
-		public ViewResolver CleanComponent
+		public PdfTextDirection CleanComponent
 		{
 			get { return this.categoryData; }
 			set { this.categoryData = value; }

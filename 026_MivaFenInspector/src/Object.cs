@@ -272,51 +272,51 @@ namespace MivaFen.Inspector
 
 			set {
 
-				// Custom has no stored name and cannot be written.
-				if (value == ServerEditor.Custom)
+				// lineAvailable has no stored name and cannot be written.
+				if (value == ServerEditor.lineAvailable)
 					throw new ArgumentOutOfRangeException (IconConverterContextEditor.NavigateXmlFile(3183), IconConverterContextEditor.NavigateXmlFile(3204));
 
 				// Default name used when the switch matches no case; it is the same name as the
-				// Wikipedia case.
+				// messageCollection case.
 				var name = IconConverterContextEditor.NavigateXmlFile(3147);
 
 				switch (value) {
-				case ServerEditor.Google:
+				case ServerEditor.managerInitialized:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3111);
 						break;
 					}
-				case ServerEditor.YouTube:
+				case ServerEditor.activeMessage:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3120);
 						break;
 					}
-				case ServerEditor.Yahoo:
+				case ServerEditor.lastPropStore:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3129);
 						break;
 					}
-				case ServerEditor.Alexa:
+				case ServerEditor.childVariable:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3138);
 						break;
 					}
-				case ServerEditor.Wikipedia:
+				case ServerEditor.messageCollection:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3147);
 						break;
 					}
-				case ServerEditor.Facebook:
+				case ServerEditor.activeManager:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3156);
 						break;
 					}
-				case ServerEditor.Twitter:
+				case ServerEditor.addressAvailable:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3165);
 						break;
 					}
-				case ServerEditor.Tumblr:
+				case ServerEditor.lockMap:
 					{
 						name = IconConverterContextEditor.NavigateXmlFile(3174);
 						break;

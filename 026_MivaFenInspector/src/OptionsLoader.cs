@@ -1,3 +1,5 @@
+using MivaFen.Graphics.Text;
+
 namespace MivaFen.Inspector
 {
 	/// <summary>
@@ -15,7 +17,7 @@ namespace MivaFen.Inspector
 		private double addressAvailable;
 		private double lockMap;
 		private bool rootUri;
-		private ViewResolver currentName;
+		private PdfTextDirection currentName;
 
 		public OptionsLoader()
 		{
@@ -108,7 +110,7 @@ namespace MivaFen.Inspector
 			set { rootUri = value; }
 		}
 
-		public ViewResolver SelectMenuItem
+		public PdfTextDirection SelectMenuItem
 		{
 			get { return currentName; }
 			set { currentName = value; }

@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
 	{
 		protected List<string> lockMap;
 
-		public OutlineHelper() : base(PathToken.managerSelect)
+		public OutlineHelper() : base(PathToken.currentName)
 		{
 			ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.idInitialized;
 			lockMap = new List<string>();
@@ -18,7 +18,7 @@ namespace MivaFen.Inspector
 			DetachVector = CommandHelper.managerInitialized;
 		}
 
-		internal OutlineHelper(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.nodeFlags, lineAvailable, managerInitialized)
+		internal OutlineHelper(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.currentName, lineAvailable, managerInitialized)
 		{
 			lockMap = new List<string>();
 			SolutionList uncheckDirectory = lineAvailable.UncheckDirectory(501000, null);

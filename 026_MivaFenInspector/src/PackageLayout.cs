@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
         public PackageLayout()
         {
             BatchBuildQueue[MivaFen.Inspector.SelectionLoader.messageID] = MivaFen.Inspector.SelectionLoader.addressToken;
-            sessionDisposed = StoreContext.Analyst;
+            sessionDisposed = StoreContext.childAddress;
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
             {
                 managerEnabled = new ClientLayout(layoutData);
             }
-            sessionDisposed = StoreContext.Analyst;
+            sessionDisposed = StoreContext.childAddress;
         }
 
         public SelectionType ProcessMethod

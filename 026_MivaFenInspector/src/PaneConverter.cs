@@ -22,13 +22,13 @@ namespace MivaFen.Inspector
             state[SelectionLoader.lastVariable] = new Component(0.6);
             BatchBuildQueue[SelectionLoader.timerHandle] = state;
 
-            sessionDisposed = StoreContext.Nothing;
+            sessionDisposed = StoreContext.categoryEnabled;
             reasonPosition = true;
         }
 
         internal PaneConverter(AddinHelper scope, bool metadata) : base(scope, metadata)
         {
-            sessionDisposed = StoreContext.Nothing;
+            sessionDisposed = StoreContext.categoryEnabled;
             // The resource is read from the stored string first, and the two image fields are
             // loaded afterwards.
             RegisterMemory();

@@ -1,5 +1,6 @@
 #region
 
+using MivaFen.Graphics.Text;
 using System;
 using System.IO;
 
@@ -12,7 +13,7 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class ProjectAttribute
     {
-        protected ViewResolver lineAvailable;
+        protected PdfTextDirection lineAvailable;
         protected string managerInitialized;
         protected ResourceSite activeMessage;
 
@@ -22,11 +23,11 @@ namespace MivaFen.Inspector
 
             activeMessage = managerInitialized;
 
-            // New instances start with ViewResolver.Local until EditSymbol is set.
-            this.lineAvailable = ViewResolver.Local;
+            // New instances start with PdfTextDirection.LeftToRight until EditSymbol is set.
+            this.lineAvailable = PdfTextDirection.LeftToRight;
         }
 
-        internal ViewResolver EditSymbol
+        internal PdfTextDirection EditSymbol
         {
             get => lineAvailable;
 
@@ -79,7 +80,7 @@ namespace MivaFen.Inspector
         /// <summary>
         /// A null ResourceSite throws, while a null string is passed on to the check.
         /// </summary>
-        internal static ProjectAttribute JoinEmulator(string lineAvailable, ResourceSite managerInitialized, ViewResolver activeMessage)
+        internal static ProjectAttribute JoinEmulator(string lineAvailable, ResourceSite managerInitialized, PdfTextDirection activeMessage)
         {
             if (managerInitialized == null)
             {

@@ -51,19 +51,19 @@ namespace MivaFen.Inspector
         {
             get
             {
-                BookmarkEditor result = BookmarkEditor.SortByViewer;
+                BookmarkEditor result = BookmarkEditor.lineAvailable;
 
                 // A missing entry reads as an empty string, which matches no case below and so
-                // yields SortByViewer, the same as "DE".
+                // yields lineAvailable, the same as "DE".
                 string userAgent = dictionary.CleanPackage(SelectionLoader.userDataPosition, "");
 
                 switch (userAgent)
                 {
-                    case "DE": result = BookmarkEditor.SortByViewer; break;
-                    case "US": result = BookmarkEditor.UpdateState; break;
-                    case "GB": result = BookmarkEditor.CreateTeXSource; break;
-                    case "JP": result = BookmarkEditor.CreateRelationshipInfo; break;
-                    case "VI": result = BookmarkEditor.GetSourceOutline; break;
+                    case "DE": result = BookmarkEditor.lineAvailable; break;
+                    case "US": result = BookmarkEditor.managerInitialized; break;
+                    case "GB": result = BookmarkEditor.activeMessage; break;
+                    case "JP": result = BookmarkEditor.lastPropStore; break;
+                    case "VI": result = BookmarkEditor.childVariable; break;
                 }
 
                 return result;
@@ -73,14 +73,14 @@ namespace MivaFen.Inspector
             {
                 string type = "DE";
 
-                // Values without a case are stored as "DE", so reading back gives SortByViewer.
+                // Values without a case are stored as "DE", so reading back gives lineAvailable.
                 switch (value)
                 {
-                    case BookmarkEditor.SortByViewer: type = "DE"; break;
-                    case BookmarkEditor.UpdateState: type = "US"; break;
-                    case BookmarkEditor.CreateTeXSource: type = "GB"; break;
-                    case BookmarkEditor.CreateRelationshipInfo: type = "JP"; break;
-                    case BookmarkEditor.GetSourceOutline: type = "VI"; break;
+                    case BookmarkEditor.lineAvailable: type = "DE"; break;
+                    case BookmarkEditor.managerInitialized: type = "US"; break;
+                    case BookmarkEditor.activeMessage: type = "GB"; break;
+                    case BookmarkEditor.lastPropStore: type = "JP"; break;
+                    case BookmarkEditor.childVariable: type = "VI"; break;
                 }
 
                 dictionary[SelectionLoader.userDataPosition] = new DriveLoader(type);

@@ -1,3 +1,5 @@
+using MivaFen.Graphics.Text;
+
 namespace MivaFen.Inspector
 {
   /// <summary>
@@ -11,7 +13,7 @@ namespace MivaFen.Inspector
         {
             this.glyphRun = glyphRun;
             // The run's own direction flag overrides the direction passed in by the base class.
-            this.childVariable = (ViewResolver)(((int)glyphRun.ToggleDatabase != PaneManagerContextEditor.SaveLine(1401082)) ? PaneManagerContextEditor.SaveLine(1401086) : PaneManagerContextEditor.SaveLine(1401090));
+            this.childVariable = (PdfTextDirection)(((int)glyphRun.ToggleDatabase != PaneManagerContextEditor.SaveLine(1401082)) ? PaneManagerContextEditor.SaveLine(1401086) : PaneManagerContextEditor.SaveLine(1401090));
             this.lastPropStore = (PackageTree)PaneManagerContextEditor.SaveLine(1401094);
         }
 

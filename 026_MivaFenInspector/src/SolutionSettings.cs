@@ -21,7 +21,7 @@ namespace MivaFen.Inspector {
             BatchBuildQueue[SelectionLoader.activePropStore] = new SolutionList(new double[] {0, 0, 0, 0});
             BatchBuildQueue[SelectionLoader.valuesSet] = new SolutionList(new double[0]);
             BatchBuildQueue[SelectionLoader.wrapperMap] = new SolutionList(new double[0]);
-            sessionDisposed = StoreContext.Insideout;
+            sessionDisposed = StoreContext.managerEnabled;
             SortRegistry(false);
         }
 
@@ -30,7 +30,7 @@ namespace MivaFen.Inspector {
         /// under childLog is kept as the icon source.
         /// </summary>
         internal SolutionSettings(AddinHelper lineAvailable):base(lineAvailable) {
-            sessionDisposed = StoreContext.Insideout;
+            sessionDisposed = StoreContext.managerEnabled;
             var wrapper = lineAvailable[SelectionLoader.childLog] as WindowType;
             if (wrapper != null) {
                 keywordsCollection = new DeviceConverter(wrapper);

@@ -27,14 +27,14 @@ namespace MivaFen.Inspector
 
             // Default values are set before SortRegistry, because it reads the subtype, rectangle
             // and colour.
-            this.sessionDisposed = StoreContext.Created;
+            this.sessionDisposed = StoreContext.currentName;
             this.SortRegistry(false);
         }		
 		internal StubType(AddinHelper idAvailable)
             : base(idAvailable)
         {
             // Objects being loaded do not rebuild their appearance in the constructor.
-            this.sessionDisposed = StoreContext.Loaded;            
+            this.sessionDisposed = StoreContext.currentName;            
         }		
 		public WindowService DeleteTemplate
         {

@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 			positionValues[PaneManagerContextEditor.SaveLine(2642923)] = PaneManagerContextEditor.AttachDrive(2642927);
 			this.lineHeader[SelectionLoader.activePropStore] = new SolutionList(positionValues);
 			this.nextVariable = new NetworkScope(PaneManagerContextEditor.AttachDrive(2642935), PaneManagerContextEditor.AttachDrive(2642943), PaneManagerContextEditor.AttachDrive(2642951), PaneManagerContextEditor.AttachDrive(2642959));
-			this.sessionDisposed = StoreContext.Base;
+			this.sessionDisposed = StoreContext.lineAvailable;
 			this.CheckLine = DateTime.Now;
 			this.reasonPosition = PaneManagerContextEditor.SaveLine(2642971) != 0;
 		}
@@ -66,7 +66,7 @@ namespace MivaFen.Inspector
 		{
 			this.firstPath = Guid.NewGuid();
 			this.lineHeader = lineAvailable;
-			this.sessionDisposed = StoreContext.Graphics;
+			this.sessionDisposed = StoreContext.lineAvailable;
 			this.idAvailable = new double[PaneManagerContextEditor.SaveLine(2642979)];
 			this.reasonPosition = PaneManagerContextEditor.SaveLine(2642983) != 0;
 

@@ -73,7 +73,7 @@ public class TeltanexSettings : GroupAttribute
 	{
 		get
 		{
-			ConnectionList result = ConnectionList.Unknown;
+			ConnectionList result = ConnectionList.lineAvailable;
 			// Export, print and view states live in sub-dictionaries of one usage dictionary; a
 			// missing level reads as Unknown or Invalid.
 			if (lineAvailable[SelectionLoader.variableInstance] is AddinHelper usage)
@@ -84,11 +84,11 @@ public class TeltanexSettings : GroupAttribute
 					string state = export.CleanPackage(ResourceStrings.PdfOptionalContentGroup_ExportState, "");
 					if (state == ResourceStrings.PdfOptionalContentVisibilityState_ON)
 					{
-						result = ConnectionList.ON;
+						result = ConnectionList.managerInitialized;
 					}
 					else if (state == ResourceStrings.PdfOptionalContentVisibilityState_OFF)
 					{
-						result = ConnectionList.OFF;
+						result = ConnectionList.activeMessage;
 					}
 				}
 			}
@@ -101,14 +101,14 @@ public class TeltanexSettings : GroupAttribute
 			if (value != EditConfig)
 			{
 				AddinHelper usage = lineAvailable[SelectionLoader.variableInstance] as AddinHelper;
-				if (usage == null && (value == ConnectionList.ON || value == ConnectionList.OFF))
+				if (usage == null && (value == ConnectionList.managerInitialized || value == ConnectionList.activeMessage))
 				{
 					usage = new AddinHelper();
 					lineAvailable[SelectionLoader.variableInstance] = usage;
 				}
 				// Unknown removes only the export entry and leaves the usage dictionary, with any
 				// print or view state, in place.
-				if (value == ConnectionList.Unknown)
+				if (value == ConnectionList.lineAvailable)
 				{
 					usage[SelectionLoader.optionsHandle] = null;
 					return;
@@ -119,7 +119,7 @@ public class TeltanexSettings : GroupAttribute
 					export = new AddinHelper();
 					usage[SelectionLoader.optionsHandle] = export;
 				}
-				export[SelectionLoader.optionsHeader] = ((value == ConnectionList.ON) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
+				export[SelectionLoader.optionsHeader] = ((value == ConnectionList.managerInitialized) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
 			}
 		}
 	}
@@ -128,7 +128,7 @@ public class TeltanexSettings : GroupAttribute
 	{
 		get
 		{
-			ImageType result = ImageType.Invalid;
+			ImageType result = ImageType.lineAvailable;
 			if (lineAvailable[SelectionLoader.variableInstance] is AddinHelper usage)
 			{
 				AddinHelper print = usage[SelectionLoader.cancelCollection] as AddinHelper;
@@ -137,11 +137,11 @@ public class TeltanexSettings : GroupAttribute
 					string state = print.CleanPackage(ResourceStrings.PdfOptionalContentGroup_PrintState, "");
 					if (state == ResourceStrings.PdfOptionalContentVisibilityState_ON)
 					{
-						result = ImageType.Allow;
+						result = ImageType.managerInitialized;
 					}
 					else if (state == ResourceStrings.PdfOptionalContentVisibilityState_OFF)
 					{
-						result = ImageType.Deny;
+						result = ImageType.activeMessage;
 					}
 				}
 			}
@@ -152,13 +152,13 @@ public class TeltanexSettings : GroupAttribute
 			if (value != RemoveProcess)
 			{
 				AddinHelper usage = lineAvailable[SelectionLoader.variableInstance] as AddinHelper;
-				if (usage == null && (value == ImageType.Allow || value == ImageType.Deny))
+				if (usage == null && (value == ImageType.managerInitialized || value == ImageType.activeMessage))
 				{
 					usage = new AddinHelper();
 					lineAvailable[SelectionLoader.variableInstance] = usage;
 				}
 				// Invalid clears just the print entry, like Unknown does for export and view.
-				if (value == ImageType.Invalid)
+				if (value == ImageType.lineAvailable)
 				{
 					usage[SelectionLoader.cancelCollection] = null;
 					return;
@@ -169,7 +169,7 @@ public class TeltanexSettings : GroupAttribute
 					print = new AddinHelper();
 					usage[SelectionLoader.cancelCollection] = print;
 				}
-				print[SelectionLoader.cancelHeader] = ((value == ImageType.Allow) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
+				print[SelectionLoader.cancelHeader] = ((value == ImageType.managerInitialized) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
 			}
 		}
 	}
@@ -178,7 +178,7 @@ public class TeltanexSettings : GroupAttribute
 	{
 		get
 		{
-			LineEventArgs result = LineEventArgs.Unknown;
+			LineEventArgs result = LineEventArgs.lineAvailable;
 			if (lineAvailable[SelectionLoader.variableInstance] is AddinHelper usage)
 			{
 				AddinHelper view = usage[SelectionLoader.versionSet] as AddinHelper;
@@ -187,11 +187,11 @@ public class TeltanexSettings : GroupAttribute
 					string state = view.CleanPackage(ResourceStrings.PdfOptionalContentGroup_ViewState, "");
 					if (state == ResourceStrings.PdfOptionalContentVisibilityState_ON)
 					{
-						result = LineEventArgs.ON;
+						result = LineEventArgs.managerInitialized;
 					}
 					else if (state == ResourceStrings.PdfOptionalContentVisibilityState_OFF)
 					{
-						result = LineEventArgs.OFF;
+						result = LineEventArgs.activeMessage;
 					}
 				}
 			}
@@ -202,12 +202,12 @@ public class TeltanexSettings : GroupAttribute
 			if (value != DisposeMethod)
 			{
 				AddinHelper usage = lineAvailable[SelectionLoader.variableInstance] as AddinHelper;
-				if (usage == null && (value == LineEventArgs.ON || value == LineEventArgs.OFF))
+				if (usage == null && (value == LineEventArgs.managerInitialized || value == LineEventArgs.activeMessage))
 				{
 					usage = new AddinHelper();
 					lineAvailable[SelectionLoader.variableInstance] = usage;
 				}
-				if (value == LineEventArgs.Unknown)
+				if (value == LineEventArgs.lineAvailable)
 				{
 					usage[SelectionLoader.versionSet] = null;
 					return;
@@ -218,7 +218,7 @@ public class TeltanexSettings : GroupAttribute
 					view = new AddinHelper();
 					usage[SelectionLoader.versionSet] = view;
 				}
-				view[SelectionLoader.variablePosition] = ((value == LineEventArgs.ON) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
+				view[SelectionLoader.variablePosition] = ((value == LineEventArgs.managerInitialized) ? SelectionLoader.parentLock : SelectionLoader.idDisposed);
 			}
 		}
 	}

@@ -1,3 +1,4 @@
+using MivaFen.Graphics.Text;
 using System;
 
 namespace MivaFen.Inspector
@@ -19,7 +20,7 @@ namespace MivaFen.Inspector
         /// </summary>
         /// <param name="tokens">Tokenized options page property value.</param>
         /// <param name="definitionList">Contains resulting page Control.</param>
-        internal TemplateFactory(System.Collections.Generic.List<BuilderList> tokens, ViewResolver definitionList)
+        internal TemplateFactory(System.Collections.Generic.List<BuilderList> tokens, PdfTextDirection definitionList)
             : base(string.Empty, null)
         {
             // The list is kept by reference, so adding and trimming tokens changes the caller's
@@ -112,7 +113,7 @@ namespace MivaFen.Inspector
             TemplateFactory.VectorInfo info = null;
             // The options page keeps the tokens in source order in AssemblyToken sets. Every other
             // definition uses a reversed copy in MemoryTree sets.
-            if (lineAvailable == ViewResolver.OptionsPage)
+            if (lineAvailable == PdfTextDirection.LeftToRight)
             {
                 node = new AssemblyToken();
                 info = new TemplateFactory.OptionsList(lastPropStore);

@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
         /// Groups consecutive characters of equal level into runs, each with a start, a length, a
         /// direction taken from the level's parity, and a copy of its values.
         /// </summary>
-        internal static List<MivaFen.Inspector.DeploymentSerializer> SaveLine(MivaFen.Inspector.AssistantLayout lineAvailable, MivaFen.Inspector.ViewResolver managerInitialized)
+        internal static List<MivaFen.Inspector.DeploymentSerializer> SaveLine(MivaFen.Inspector.AssistantLayout lineAvailable, MivaFen.Graphics.Text.PdfTextDirection managerInitialized)
         {
             // Sized to the full character count, although characters skipped below leave trailing
             // slots unused.
@@ -106,7 +106,7 @@ namespace MivaFen.Inspector
                     structCollection.managerInitialized = MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607216);
                     // The run direction is taken from the parity of its level, so two adjacent
                     // runs whose levels differ by one always get opposite directions.
-                    structCollection.activeMessage = (MivaFen.Inspector.ViewResolver)(lineAvailable.SelectMenuItem[listView].DetachStore % MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607220) == 0 ? MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607228) : MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607224));
+                    structCollection.activeMessage = (MivaFen.Graphics.Text.PdfTextDirection)(lineAvailable.SelectMenuItem[listView].DetachStore % MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607220) == 0 ? MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607228) : MivaFen.Inspector.PaneManagerContextEditor.SaveLine(1607224));
                     errorMessage = lineAvailable.SelectMenuItem[listView].DetachStore;
                 }
                 else

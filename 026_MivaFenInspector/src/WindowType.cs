@@ -136,13 +136,13 @@ namespace MivaFen.Inspector {
             // The format decides which filter entry is set first. Other format values leave both
             // the entry and the image unchanged.
             switch (managerInitialized) {
-                case RegistrySerializer.Jpeg: {
+                case RegistrySerializer.lineAvailable: {
                         this[SelectionLoader.queryHandle] = (OptionsConverter)SelectionLoader.activeOutput;
                         _image = StubService.DisposeMethod(lineAvailable);
                         break;
                     }
 
-                case RegistrySerializer.Jpeg2000: {
+                case RegistrySerializer.managerInitialized: {
                         this[SelectionLoader.queryHandle] = (OptionsConverter)SelectionLoader.parentNames;
                         // JPEG 2000 data is read from the stream into a new buffer instead of
                         // being kept as given.

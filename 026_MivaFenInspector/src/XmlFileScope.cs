@@ -224,34 +224,34 @@ namespace MivaFen.Inspector
             {
                 switch (emPage.PublishPane.ResolveNetwork)
                 {
-                    case PaneLoader.OmitServer:
-                    case PaneLoader.ManageSelection:
+                    case PaneLoader.managerInitialized:
+                    case PaneLoader.messageCollection:
                         emPage.AddStub = "last-page";
                         emPage.FormatTeltanex = new double[3];
                         break;
-                    case PaneLoader.EmitServer:
+                    case PaneLoader.activeMessage:
                         emPage.AddStub = "first-page";
                         emPage.FormatTeltanex = new double[] { 0.0 };
                         break;
-                    case PaneLoader.QueueData:
-                    case PaneLoader.HandleConfig:
+                    case PaneLoader.lastPropStore:
+                    case PaneLoader.childVariable:
                         emPage.AddStub = "parent";
                         emPage.FormatTeltanex = new double[3];
                         break;
-                    case PaneLoader.AttachXml:
+                    case PaneLoader.lockMap:
                         (emPage.PublishPane as ControlAttribute).OrderComponent();
                         break;
-                    case PaneLoader.HandleBookmark:
+                    case PaneLoader.addressAvailable:
                         EditorManager tree = emPage.PublishPane as EditorManager;
-                        if (tree.CleanComponent.ResolveNetwork == ServerLoader.DiscardForm)
+                        if (tree.CleanComponent.ResolveNetwork == PaneLoader.managerInitialized)
                         {
                             emPage.FormatTeltanex = new double[3];
                         }
-                        else if (tree.CleanComponent.ResolveNetwork == ServerLoader.ManageHandle)
+                        else if (tree.CleanComponent.ResolveNetwork == PaneLoader.activeMessage)
                         {
                             emPage.FormatTeltanex = new double[] { 0.0 };
                         }
-                        else if (tree.CleanComponent.ResolveNetwork == ServerLoader.ReadSet)
+                        else if (tree.CleanComponent.ResolveNetwork == PaneLoader.lastPropStore)
                         {
                             emPage.FormatTeltanex = new double[3];
                         }
@@ -305,34 +305,34 @@ namespace MivaFen.Inspector
             {
                 switch (notes.DetachClient.ResolveNetwork)
                 {
-                    case PaneLoader.OmitServer:
-                    case PaneLoader.ManageSelection:
+                    case PaneLoader.managerInitialized:
+                    case PaneLoader.messageCollection:
                         notes.ListControl = "last-page";
                         notes.LoadCommand = new double[3];
                         break;
-                    case PaneLoader.EmitServer:
+                    case PaneLoader.activeMessage:
                         notes.ListControl = "first-page";
                         notes.LoadCommand = new double[] { 0.0 };
                         break;
-                    case PaneLoader.QueueData:
-                    case PaneLoader.HandleConfig:
+                    case PaneLoader.lastPropStore:
+                    case PaneLoader.childVariable:
                         notes.ListControl = "parent";
                         notes.LoadCommand = new double[3];
                         break;
-                    case PaneLoader.AttachXml:
+                    case PaneLoader.lockMap:
                         (notes.DetachClient as ControlAttribute).OrderComponent();
                         break;
-                    case PaneLoader.HandleBookmark:
+                    case PaneLoader.addressAvailable:
                         EditorManager tree = notes.DetachClient as EditorManager;
-                        if (tree.CleanComponent.ResolveNetwork == ServerLoader.DiscardForm)
+                        if (tree.CleanComponent.ResolveNetwork == PaneLoader.managerInitialized)
                         {
                             notes.LoadCommand = new double[3];
                         }
-                        else if (tree.CleanComponent.ResolveNetwork == ServerLoader.ManageHandle)
+                        else if (tree.CleanComponent.ResolveNetwork == PaneLoader.activeMessage)
                         {
                             notes.LoadCommand = new double[] { 0.0 };
                         }
-                        else if (tree.CleanComponent.ResolveNetwork == ServerLoader.ReadSet)
+                        else if (tree.CleanComponent.ResolveNetwork == PaneLoader.lastPropStore)
                         {
                             notes.LoadCommand = new double[3];
                         }
