@@ -80,21 +80,21 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Only MenuLoader.PublishReference picks the first image path. Every other value,
+        /// Only MenuLoader.lineAvailable picks the first image path. Every other value,
         /// including ones added later, falls to the second.
         /// </summary>
         public void EditConfig(MenuLoader lineAvailable)
         {
-            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.PublishReference ? "/App_Themes/2010Blue/Images/Actions/sort_az_descending_16x16.png" : "/App_Themes/2010Blue/Images/Actions/sort_za_descending_16x16.png"));
+            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.lineAvailable ? "/App_Themes/2010Blue/Images/Actions/sort_az_descending_16x16.png" : "/App_Themes/2010Blue/Images/Actions/sort_za_descending_16x16.png"));
         }
 
         /// <summary>
-        /// Only MenuLoader.PublishReference picks the first image. Any other value gives the
+        /// Only MenuLoader.lineAvailable picks the first image. Any other value gives the
         /// second.
         /// </summary>
         public void RemoveProcess(MenuLoader lineAvailable)
         {
-            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.PublishReference ? "/App_Themes/2010Blue/Images/Actions/columnsnodetails.png" : "/App_Themes/2010Blue/Images/Actions/crosstab__column_editing.png"));
+            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.lineAvailable ? "/App_Themes/2010Blue/Images/Actions/columnsnodetails.png" : "/App_Themes/2010Blue/Images/Actions/crosstab__column_editing.png"));
         }
 
         /// <summary>
@@ -295,12 +295,12 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Only MenuLoader.PublishReference picks the start-position handler. All other values pick
+        /// Only MenuLoader.lineAvailable picks the start-position handler. All other values pick
         /// the end-position one. The anchor is left open for a later call to close.
         /// </summary>
         public void SaveAspect(MenuLoader lineAvailable)
         {
-            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.PublishReference ? "<a class='dxEdLink' onclick='MoveDesignItemToFormStartPosition(this);return false;'>" : "<a class='dxEdLink' onclick='MoveDesignItemToFormEndPosition(this);return false;'>"));
+            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.lineAvailable ? "<a class='dxEdLink' onclick='MoveDesignItemToFormStartPosition(this);return false;'>" : "<a class='dxEdLink' onclick='MoveDesignItemToFormEndPosition(this);return false;'>"));
         }
 
         /// <summary>
@@ -766,12 +766,12 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Only MenuLoader.PublishReference gives the plain cell. Any other value adds nowrap
+        /// Only MenuLoader.lineAvailable gives the plain cell. Any other value adds nowrap
         /// styling.
         /// </summary>
         public void DetachClient(MenuLoader lineAvailable)
         {
-            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.PublishReference ? "<td align='left' class='dxueStatus'>" : "<td align='left' class='dxueStatus' style='white-space: nowrap;'>"));
+            BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, (lineAvailable == MenuLoader.lineAvailable ? "<td align='left' class='dxueStatus'>" : "<td align='left' class='dxueStatus' style='white-space: nowrap;'>"));
         }
 
         /// <summary>

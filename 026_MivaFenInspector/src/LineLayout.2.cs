@@ -437,9 +437,9 @@ namespace MivaFen.Inspector
 		public ClientSerializer() : base(PathToken.activeManager)
 		{
 			this.ExitAssistant[SelectionLoader.userDataPosition] = SelectionLoader.colorEnabled;
-			// A new action starts with an explicit Left value so the entry exists even before it
+			// A new action starts with an explicit activeMessage value so the entry exists even before it
 			// is set.
-			this.CopyMethod = BuilderLayout.Left;
+			this.CopyMethod = BuilderLayout.activeMessage;
 		}
 
 		internal ClientSerializer(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.activeManager, lineAvailable, managerInitialized)
@@ -452,29 +452,29 @@ namespace MivaFen.Inspector
 			get 
 			{
 				// Any stored value not matching a known name, including a missing one, reads as
-				// Left.
-				BuilderLayout type = BuilderLayout.Left;
+				// activeMessage.
+				BuilderLayout type = BuilderLayout.activeMessage;
 				String temp = this.ExitAssistant.CleanPackage(IconConverterContextEditor.NavigateXmlFile(22737), "");
 
 				if ( temp == IconConverterContextEditor.NavigateXmlFile(501080) ) 
 				{
-					type = BuilderLayout.Left;
+					type = BuilderLayout.activeMessage;
 				}
 				else if ( temp == IconConverterContextEditor.NavigateXmlFile(502018) ) 
 				{
-					type = BuilderLayout.Center;
+					type = BuilderLayout.lastPropStore;
 				}
 				else if ( temp == IconConverterContextEditor.NavigateXmlFile(502578) ) 
 				{
-					type = BuilderLayout.Right;
+					type = BuilderLayout.lineAvailable;
 				}
 				else if ( temp == IconConverterContextEditor.NavigateXmlFile(503281) ) 
 				{
-					type = BuilderLayout.Justify;
+					type = BuilderLayout.managerInitialized;
 				}
 				else if ( temp == IconConverterContextEditor.NavigateXmlFile(503300) ) 
 				{
-					type = BuilderLayout.FullJustify;
+					type = BuilderLayout.childVariable;
 				}
 				return type;
 			}

@@ -450,9 +450,9 @@ namespace MivaFen.Inspector
 
 			// A ResolveNetwork value of 1 chooses the specialized wrapper. That path casts with
 			// "as", so it relies on the mask being a ToolboxLoader.
-			messageCollection = mask != null ? (mask.EditBuilder.ResolveNetwork != 1 ? new FormFactory(mask) : new BuilderFactory(mask as ToolboxLoader)) : null;
+			messageCollection = mask != null ? (mask.EditBuilder.ResolveNetwork != PaneLoader.managerInitialized ? new FormFactory(mask) : new BuilderFactory(mask as ToolboxLoader)) : null;
 
-			childVariable = color != null && colorSpace != 0.0 ? (color.EditBuilder.ResolveNetwork != 1 ? new DockingPaneStack(color, colorSpace) : new RegistryAttribute(color as ToolboxLoader, colorSpace)) : null;
+			childVariable = color != null && colorSpace != 0.0 ? (color.EditBuilder.ResolveNetwork != PaneLoader.managerInitialized ? new DockingPaneStack(color, colorSpace) : new RegistryAttribute(color as ToolboxLoader, colorSpace)) : null;
 			if (childVariable != null)
 			{
 				childVariable.EditSymbol = filter;

@@ -40,8 +40,8 @@ namespace MivaFen.Inspector
         {
             get
             {
-                WindowService allBlocked = WindowService.builder;
-                // An unknown or missing subtype falls back to WindowService.builder.
+                WindowService allBlocked = WindowService.lineAvailable;
+                // An unknown or missing subtype falls back to WindowService.lineAvailable.
                 string ids = this.BatchBuildQueue.CleanPackage(CleanDevice.subtype,string.Empty);
                 if (ids == CleanDevice.square)
                 {
