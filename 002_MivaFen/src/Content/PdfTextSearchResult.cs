@@ -37,22 +37,7 @@ namespace MivaFen.Content
 		{
 			get
 			{
-				// This takes only the outer corners of the first and last fragments, so middle
-				// fragments that sit above or below those are not included. The result must have
-				// at least one fragment.
-				PdfPoint corner0 = this.textFragments[0].FragmentCorners[0];
-				PdfPoint corner3 = this.textFragments[0].FragmentCorners[3];
-				PdfPoint corner1 = this.textFragments[this.textFragments.Count - 1].FragmentCorners[1];
-				PdfPoint corner2 = this.textFragments[this.textFragments.Count - 1].FragmentCorners[2];
-
-				// Taking the minimum and maximum turns rotated corners into an axis-aligned box.
-				// For example, corners at x 2, 8, 9 and 1 give x = 1 and width = 8.
-				Double minX = Math.Min(Math.Min(corner0.X, corner1.X), Math.Min(corner2.X, corner3.X));
-				Double minY = Math.Min(Math.Min(corner0.Y, corner1.Y), Math.Min(corner2.Y, corner3.Y));
-				Double maxX = Math.Max(Math.Max(corner0.X, corner1.X), Math.Max(corner2.X, corner3.X));
-				Double maxY = Math.Max(Math.Max(corner0.Y, corner1.Y), Math.Max(corner2.Y, corner3.Y));
-
-				return new PdfVisualRectangle(minX, minY, maxX - minX, maxY - minY);
+				return BoundsOf(this.textFragments[0].FragmentCorners, this.textFragments[this.textFragments.Count - 1].FragmentCorners);
 			}
 		}
 
@@ -61,18 +46,28 @@ namespace MivaFen.Content
 		{
 			get
 			{
-				PdfPoint corner0 = this.textFragments[0].TypographicFragmentCorners[0];
-				PdfPoint corner3 = this.textFragments[0].TypographicFragmentCorners[3];
-				PdfPoint corner1 = this.textFragments[this.textFragments.Count - 1].TypographicFragmentCorners[1];
-				PdfPoint corner2 = this.textFragments[this.textFragments.Count - 1].TypographicFragmentCorners[2];
-
-				Double minX = Math.Min(Math.Min(corner0.X, corner1.X), Math.Min(corner2.X, corner3.X));
-				Double minY = Math.Min(Math.Min(corner0.Y, corner1.Y), Math.Min(corner2.Y, corner3.Y));
-				Double maxX = Math.Max(Math.Max(corner0.X, corner1.X), Math.Max(corner2.X, corner3.X));
-				Double maxY = Math.Max(Math.Max(corner0.Y, corner1.Y), Math.Max(corner2.Y, corner3.Y));
-
-				return new PdfVisualRectangle(minX, minY, maxX - minX, maxY - minY);
+				return BoundsOf(this.textFragments[0].TypographicFragmentCorners, this.textFragments[this.textFragments.Count - 1].TypographicFragmentCorners);
 			}
+		}
+
+		private static PdfVisualRectangle BoundsOf(PdfPoint[] first, PdfPoint[] last)
+		{
+			// This takes only the outer corners of the first and last fragments, so middle
+			// fragments that sit above or below those are not included. The result must have
+			// at least one fragment.
+			PdfPoint corner0 = first[0];
+			PdfPoint corner3 = first[3];
+			PdfPoint corner1 = last[1];
+			PdfPoint corner2 = last[2];
+
+			// Taking the minimum and maximum turns rotated corners into an axis-aligned box.
+			// For example, corners at x 2, 8, 9 and 1 give x = 1 and width = 8.
+			Double minX = Math.Min(Math.Min(corner0.X, corner1.X), Math.Min(corner2.X, corner3.X));
+			Double minY = Math.Min(Math.Min(corner0.Y, corner1.Y), Math.Min(corner2.Y, corner3.Y));
+			Double maxX = Math.Max(Math.Max(corner0.X, corner1.X), Math.Max(corner2.X, corner3.X));
+			Double maxY = Math.Max(Math.Max(corner0.Y, corner1.Y), Math.Max(corner2.Y, corner3.Y));
+
+			return new PdfVisualRectangle(minX, minY, maxX - minX, maxY - minY);
 		}
 
         #endregion Public properties
