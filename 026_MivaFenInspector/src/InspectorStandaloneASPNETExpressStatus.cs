@@ -120,16 +120,6 @@ namespace MivaFen.Inspector
         rootUri = 32773
     }
 
-    internal interface LineScopeContextEditor
-    {
-        bool ExtractStub(AddinTreeContextEditor lineAvailable, ActivatorServiceContextEditor managerInitialized, VectorTypeContextEditor activeMessage);
-        bool AttachCommand(AddinTreeContextEditor lineAvailable, VectorTypeContextEditor managerInitialized);
-        bool FormatTeltanex(uint lineAvailable, byte[] managerInitialized, uint activeMessage, AddinTreeContextEditor lastPropStore, VectorTypeContextEditor childVariable);
-        bool LoadCommand(AddinTreeContextEditor lineAvailable, VectorTypeContextEditor managerInitialized);
-        void IncreaseDockingPane();
-        bool CheckAddin(FunctionAttributeContextEditor lineAvailable, ActivatorServiceContextEditor managerInitialized, VectorTypeContextEditor activeMessage);
-    }
-
     internal interface EmulatorAttributeContextEditor
     {
         bool OrderPartition(string lineAvailable);
@@ -666,18 +656,6 @@ namespace MivaFen.Inspector
         managerInitialized,
         activeMessage,
         lastPropStore
-    }
-
-    /// <summary>
-    /// Sequential layout keeps the fields in declared order, so reordering them changes the layout.
-    /// activeMessage holds only a reference; the array itself is not stored inside the struct.
-    /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
-    internal struct EditorServiceContextEditor
-    {
-        public FunctionInvokerContextEditor lineAvailable;
-        public int managerInitialized;
-        public byte[] activeMessage;
     }
 
     public enum ImageType

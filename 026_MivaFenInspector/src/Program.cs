@@ -358,10 +358,6 @@ namespace MivaFen.Inspector
         lineAvailable = 0,
         managerInitialized = 1,
     }
-    internal interface BuilderEventArgs
-    {
-        bool NavigateXmlFile(MethodHelper lineAvailable, NetworkDictionary managerInitialized, PackageSettings activeMessage);
-    }
     public enum BuilderLayout
     {
         lineAvailable = 0,
