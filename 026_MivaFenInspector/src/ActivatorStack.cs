@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 
             // The count is last minus first plus 2, one more than the glyphs in the range; for
             // glyphs 10 to 12 that is 4 entries.
-            b.nextVariable = ComponentInvoker.QuotePackage(lineAvailable, b.generatorSet - b.keywordsLength + 2U);
+            b.nextVariable = ComponentInvoker.QuotePackage(lineAvailable, (uint)(b.generatorSet - b.keywordsLength + 2));
 
             return b;
         }

@@ -46,6 +46,25 @@ namespace MivaFen.Inspector
 			OpenQueue(PaneManagerContextEditor.SaveLine(1639860) != 0);
 		}
 
+		/// <summary>
+		/// Wraps a dictionary read from a file, as the other node kinds do.
+		/// </summary>
+		internal ActivatorType(string file, AddinHelper values, bool useValues, bool isObject)
+			: base(file)
+		{
+			ExtractTemplate(file);
+
+			ChangeDomain = (ResourceType)PaneManagerContextEditor.SaveLine(1639812);
+			DetachVector = values;
+			if (useValues)
+			{
+				nameCount = file;
+				BuildBitmap = PluginList.ToggleDatabase(DetachVector);
+			}
+
+			OpenQueue(isObject);
+		}
+
 		public DomainProvider AddMethod
 		{
 			get

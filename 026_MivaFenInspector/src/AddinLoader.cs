@@ -14,6 +14,168 @@ namespace MivaFen.Inspector
             return OrderPartition(lineAvailable, PaneManagerContextEditor.SaveLine(1075463) != 0, PaneManagerContextEditor.SaveLine(1075467) != 0, PaneManagerContextEditor.SaveLine(1075471) != 0, (ConfigEditor)null);
         }
         /// <summary>
+        /// Decodes an image object into pixel rows with its colour space, decode ranges and colour
+        /// key. managerInitialized also decodes its Mask or SMask image, activeMessage marks an
+        /// image decoded as a mask, and lastPropStore goes to the filter chain with the data. With
+        /// a context the image can be decoded for speed: a plain JPEG straight to RGB for
+        /// rendering, and the pixels converted to the layout the context asks for.
+        /// </summary>
+        internal static StubDictionary OrderPartition(WindowType lineAvailable, bool managerInitialized, bool activeMessage, bool lastPropStore, ConfigEditor childVariable)
+        {
+            bool decodeForSpeed = childVariable != null && childVariable.ExitAssistant;
+            bool bgra = decodeForSpeed && childVariable.EditSymbol;
+            bool aligned = decodeForSpeed && childVariable.AttachNetwork;
+
+            int width = lineAvailable.AttachConnection(IconConverterContextEditor.NavigateXmlFile(31554), 0);
+            int height = lineAvailable.AttachConnection(IconConverterContextEditor.NavigateXmlFile(31567), 0);
+            int bitsPerComponent = lineAvailable.AttachConnection(SelectionLoader.pathInstance, 8);
+            int componentCount = 0;
+            bool isImageMask = lineAvailable.SaveMemory(SelectionLoader.sessionPosition, false);
+            if (isImageMask)
+            {
+                bitsPerComponent = 1;
+                componentCount = 1;
+            }
+
+            SolutionOptions colorSpace = null;
+            if (lineAvailable[SelectionLoader.firstMessage] != null && !isImageMask)
+            {
+                colorSpace = SolutionOptions.ViewVector(lineAvailable[SelectionLoader.firstMessage]);
+                componentCount = colorSpace.SelectMenuItem;
+            }
+
+            double[] decode = SaveLine(lineAvailable, colorSpace, componentCount, bitsPerComponent);
+            int[] colorKey = RebuildAddin(lineAvailable, componentCount);
+
+            CommandQueue imageStream = null;
+            bool isJpx = lineAvailable.CleanPackage(SelectionLoader.queryHandle, "").IndexOf("JPX") != -1;
+            int alphaInData = isJpx ? lineAvailable.AttachConnection("SMaskInData", 0) : 0;
+            long strideLength = ((long)width * (componentCount + alphaInData) * bitsPerComponent + 7) / 8;
+            int stride = (int)Math.Max(0L, Math.Min(strideLength, (long)int.MaxValue));
+
+            if (width > 0 && height > 0 && strideLength > 0 && strideLength < int.MaxValue && strideLength * height < int.MaxValue)
+            {
+                // A plain 8-bit RGB or CMYK JPEG (one DCT filter, no decode ranges) goes straight
+                // to RGB when the context decodes for rendering.
+                OptionsConverter filter = lineAvailable[SelectionLoader.queryHandle];
+                SolutionList filterList = filter as SolutionList;
+                if (filterList != null && filterList.OpenQueue == 1)
+                {
+                    filter = filterList[0];
+                }
+                DriveLoader filterName = filter as DriveLoader;
+                bool plainJpeg = bitsPerComponent == 8 && (colorSpace is PartitionLayout || colorSpace is StubSite)
+                    && filterName != null && filterName.AddMethod.TrimStart('/') == "DCTDecode" && lineAvailable[SelectionLoader.captionHandle] == null;
+
+                if (childVariable != null && childVariable.RemoveProcess && plainJpeg)
+                {
+                    imageStream = ToggleDatabase(lineAvailable, width, height);
+                    colorSpace = new PartitionLayout();
+                }
+                else
+                {
+                    imageStream = NavigateXmlFile(lineAvailable, stride, lastPropStore, alphaInData == 0, ref width, ref height);
+                    if (imageStream != null && imageStream.Length == 0)
+                    {
+                        imageStream = null;
+                    }
+
+                    // JPX data may come without a colour space; its length then tells RGB from
+                    // CMYK, and the decode ranges are taken again.
+                    if (imageStream != null && isJpx)
+                    {
+                        if (colorSpace == null && imageStream.Length == width * height * 3)
+                        {
+                            colorSpace = new PartitionLayout();
+                            lineAvailable[SelectionLoader.captionHandle] = null;
+                            componentCount = 3;
+                        }
+                        if (colorSpace == null && imageStream.Length == width * height * 4)
+                        {
+                            colorSpace = new StubSite();
+                            lineAvailable[SelectionLoader.captionHandle] = null;
+                            componentCount = 4;
+                        }
+                        decode = SaveLine(lineAvailable, colorSpace, componentCount, bitsPerComponent);
+                    }
+
+                    if (imageStream != null)
+                    {
+                        // Three bytes a pixel for a gray image are averaged down to one.
+                        if (imageStream.Length == (long)height * stride * 3 && colorSpace is DialogDictionary)
+                        {
+                            imageStream.Position = 0;
+                            CommandQueue grayStream = new CommandQueue(stride, height);
+                            byte[] rgb = new byte[3];
+                            while (imageStream.Read(rgb, 0, rgb.Length) == rgb.Length)
+                            {
+                                grayStream.WriteByte((byte)((rgb[0] + rgb[1] + rgb[2]) / 3));
+                            }
+                            imageStream = grayStream;
+                            imageStream.Position = 0;
+                        }
+
+                        // A stencil mask is stored inverted.
+                        if (isImageMask)
+                        {
+                            byte[][] rows = imageStream.ClearResource;
+                            for (int i = 0; i < rows.Length; i++)
+                            {
+                                for (int j = 0; j < rows[i].Length; j++)
+                                {
+                                    rows[i][j] = (byte)~rows[i][j];
+                                }
+                            }
+                        }
+
+                        if (colorSpace is ControlAttribute)
+                        {
+                            ReplaceComponent(imageStream, decode, (1 << bitsPerComponent) - 1);
+                        }
+                        else
+                        {
+                            AttachDrive(imageStream, decode, componentCount);
+                        }
+                    }
+                }
+            }
+
+            StubDictionary image = new StubDictionary();
+            image.DisableAssistant = lineAvailable;
+            image.DetachVector = imageStream;
+            image.DetachRegistry = bitsPerComponent;
+            image.ResolveNetwork = colorSpace;
+            image.SaveAspect = width;
+            image.OrderComponent = height;
+            image.AddAssembly = isImageMask;
+            image.CloneMenuItem = colorKey;
+
+            if (managerInitialized)
+            {
+                WindowType maskObject = lineAvailable["Mask"] as WindowType ?? lineAvailable["SMask"] as WindowType;
+                if (maskObject != null)
+                {
+                    // The mask rows are not padded; the setting is put back afterwards.
+                    if (aligned)
+                    {
+                        childVariable.AttachNetwork = false;
+                    }
+                    image.BuildBitmap = OrderPartition(maskObject, false, true, lastPropStore, childVariable);
+                    if (childVariable != null)
+                    {
+                        childVariable.AttachNetwork = aligned;
+                    }
+                }
+            }
+
+            if (decodeForSpeed && !activeMessage)
+            {
+                image = RemoveProcess(image, bgra, bgra, aligned, childVariable.ReduceDialog);
+            }
+
+            return image;
+        }
+        /// <summary>
         /// Decodes the image data into a CommandQueue. When RegisterMenuItem is set, the source
         /// stream's position is carried into the working reader and written back afterwards, so the
         /// caller's stream stays in step.
@@ -187,7 +349,7 @@ namespace MivaFen.Inspector
                         // Each value is scaled into its channel's range and shifted by the
                         // channel's offset. Results above the cap are clamped before being written
                         // back as a byte.
-                        value = offsets[channel] + TemplateOptions.OrderPartition(value, ranges[channel]);
+                        value = offsets[channel] + MivaFen.NetCore.MathHelper.MultiplyAlpha(value, ranges[channel]);
                         if (value > PaneManagerContextEditor.SaveLine(1076255))
                         {
                             value = PaneManagerContextEditor.SaveLine(1076259);
@@ -210,8 +372,8 @@ namespace MivaFen.Inspector
             CommandQueue commandQueue = new CommandQueue(managerInitialized * PaneManagerContextEditor.SaveLine(1076271), activeMessage);
             lineAvailable.RemoveImage.Position = PaneManagerContextEditor.SaveLine(1076275);
             XmlFileConverter xmlFileConverter = new XmlFileConverter(lineAvailable);
-            xmlFileConverter.AttachDrive = PaneManagerContextEditor.SaveLine(1076279) != 0;
-            xmlFileConverter.EditConfig(lineAvailable.RemoveImage, commandQueue, PaneManagerContextEditor.SaveLine(1076283) != 0, PaneManagerContextEditor.SaveLine(1076287) != 0);
+            xmlFileConverter.AddBOMInjection = PaneManagerContextEditor.SaveLine(1076279) != 0;
+            xmlFileConverter.EncodingDetection(lineAvailable.RemoveImage, commandQueue, PaneManagerContextEditor.SaveLine(1076283) != 0, PaneManagerContextEditor.SaveLine(1076287) != 0);
             return commandQueue;
         }
         /// <summary>

@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
             }
             using (Bitmap bitmap = new Bitmap(lastPropStore.Width + PaneManagerContextEditor.SaveLine(10612) * num, lastPropStore.Height + PaneManagerContextEditor.SaveLine(10616) * num, (System.Drawing.Imaging.PixelFormat)PaneManagerContextEditor.SaveLine(10620)))
             {
-                using (System.Drawing.Graphics graphics = Graphics.FromImage(bitmap))
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     // Maps the margin-padded dirty area onto the bitmap origin.
                     graphics.TranslateTransform(-lastPropStore.X + num, -lastPropStore.Y + num);

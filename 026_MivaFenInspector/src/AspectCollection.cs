@@ -60,9 +60,9 @@ namespace MivaFen.Inspector
 
                 childVariable = value;
 
-                // Setting the resources also writes their CloneMenuItem under key 0x60, which
-                // keeps the store in step with the property.
-                lastPropStore[(byte)0x60] = childVariable.CloneMenuItem;
+                // Setting the resources also writes their CloneMenuItem under the key the
+                // constructor reads, which keeps the store in step with the property.
+                lastPropStore[SelectionLoader.firstMessage] = childVariable.CloneMenuItem;
             }
         }
 

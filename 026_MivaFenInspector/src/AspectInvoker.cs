@@ -95,23 +95,24 @@ namespace MivaFen.Inspector
 				}
 				switch (op)
 				{
-					case ConfigInvoker.Number:
+					case ConfigInvoker.lineAvailable:
+					case ConfigInvoker.managerInitialized:
 						double v = AssistantEditor.EditConfig(activeMessage, 1, decoded);
 						e = new EmulatorCollection(PathSerializer.managerInitialized, v);
 						lineAvailable.Add(e);
 						break;
-					case ConfigInvoker.Load:
+					case ConfigInvoker.rootWindow:
 						e = new EmulatorCollection(PathSerializer.lastPropStore, 0);
 						lineAvailable.Add(e);
 						flag = DetachStore(e.AttachDrive, managerInitialized, activeMessage);
 						break;
-					case ConfigInvoker.OnRender:
+					case ConfigInvoker.sessionDisposed:
 						e = new EmulatorCollection();
 						e.RebuildAddin = PathSerializer.activeMessage;
 						e.ReplaceComponent = Array.IndexOf(AspectInvoker.activeMessage, "pop");
 						lineAvailable.Add(e);
 						return false;
-					case ConfigInvoker.Variable:
+					case ConfigInvoker.logHeader:
 						string variableString = TreeNodeQueue.AddAssembly.PublishReference(activeMessage, 1, decoded);
 						int index = Array.IndexOf(AspectInvoker.activeMessage, variableString);
 						if (index < 0)

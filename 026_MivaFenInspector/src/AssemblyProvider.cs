@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
 
             using (Bitmap tempBitmap = new Bitmap(lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth, PixelFormat.Format32bppPArgb))
             {
-                using (System.Drawing.Graphics tempGraphics = Graphics.FromImage(tempBitmap))
+                using (System.Drawing.Graphics tempGraphics = System.Drawing.Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.TranslateTransform(-lastPropStore.X + penLineWidth, -lastPropStore.Y + penLineWidth);
                     reasonPosition.DetachActivator(tempGraphics, new System.Drawing.Rectangle(lastPropStore.X - penLineWidth, lastPropStore.Y - penLineWidth, lastPropStore.Width + 2 * penLineWidth, lastPropStore.Height + 2 * penLineWidth), true,

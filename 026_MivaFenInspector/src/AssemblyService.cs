@@ -74,5 +74,41 @@ namespace MivaFen.Inspector
         {
             get { return this.reduceDialog; }
         }
+
+        /// <summary>
+        /// The font tables (tags) the switched-on features need besides the base list; each tag
+        /// at most once.
+        /// </summary>
+        internal int[] CopyLine()
+        {
+            var result = new System.Collections.Generic.HashSet<int>();
+            if (this.editConfig)
+            {
+                result.Add(0x4350414C); // CPAL
+                result.Add(0x434F4C52); // COLR
+                result.Add(0x43424C43); // CBLC
+                result.Add(0x43424454); // CBDT
+                result.Add(0x53564720); // SVG
+            }
+
+            // Without complex scripts only the substitution table serves the typographic
+            // switches; complex scripts also need the definition, positioning and kerning tables.
+            bool anyEnabled = this.removeProcess || this.disposeMethod || this.exitAssistant || this.editSymbol || this.attachNetwork || this.reduceDialog;
+            if (this.reduceDialog)
+            {
+                result.Add(0x47444546); // GDEF
+                result.Add(0x47504F53); // GPOS
+                result.Add(0x6B65726E); // kern
+            }
+
+            if (anyEnabled)
+            {
+                result.Add(0x47535542); // GSUB
+            }
+
+            var array = new int[result.Count];
+            result.CopyTo(array, 0);
+            return array;
+        }
     }
 }

@@ -37,11 +37,11 @@ namespace MivaFen.Inspector
         internal override void RemoveProcess(BuilderList lineAvailable)
         {
             // Tokens of kind RespondWarrant are always appended at the end.
-            if (lineAvailable.ReplaceTextFile == LexNode.RespondWarrant)
+            if (lineAvailable.ReplaceTextFile == MivaFen.Graphics.Text.PdfTextDirection.LeftToRight)
             {
                 this.lineAvailable.Add(lineAvailable);
             }
-            else if (managerInitialized == null || managerInitialized.ReplaceTextFile == LexNode.RespondWarrant)
+            else if (managerInitialized == null || managerInitialized.ReplaceTextFile == MivaFen.Graphics.Text.PdfTextDirection.LeftToRight)
             {
                 this.lineAvailable.Add(lineAvailable);
 

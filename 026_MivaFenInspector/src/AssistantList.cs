@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private FunctionSettings timerDisposed;
 
         public AssistantList()
-            : base(PdfContentStreamOperatorType.BeginMarkedContentProperties)
+            : base(PdfContentStreamOperatorType.SetLineCap)
         {
         }
 
         public AssistantList(FunctionSettings lineAvailable)
-            : base(PdfContentStreamOperatorType.BeginMarkedContentProperties)
+            : base(PdfContentStreamOperatorType.SetLineCap)
         {
             this.timerDisposed = lineAvailable;
         }

@@ -23,7 +23,7 @@ namespace MivaFen.Inspector
 		/// Initializes a new instance of the class.
 		/// </summary>
 		public TeltanexToken()
-			: this(0, 0, UNKNOWNATTRIB, RESERVED)
+			: this(0, 0, 0, 0)
 		{
 		}
 
@@ -241,7 +241,7 @@ namespace MivaFen.Inspector
 		/// Initializes a new instance of the class.
 		/// </summary>
 		public RegistryScope()
-			: this(0, 0, UNKNOWNATTRIB, RESERVED)
+			: this(0, 0, 0, 0)
 		{
 		}
 

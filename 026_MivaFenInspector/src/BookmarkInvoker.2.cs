@@ -68,10 +68,10 @@ namespace MivaFen.Inspector
       // Each raw entry is passed through ReduceOptions. The reduced results feed the
       // WindowListHelper group, while the raw entries feed the ProcessEvent group. This lets both
       // forms of the same four entries appear side by side.
-      ActionList setThreadRestrict = lineAvailable.ReduceOptions(relationalAssistant[0]);
-      ActionList updateRover = lineAvailable.ReduceOptions(relationalAssistant[1]);
-      ActionList applyControl = lineAvailable.ReduceOptions(relationalAssistant[2]);
-      ActionList testConsole = lineAvailable.ReduceOptions(relationalAssistant[3]);
+      ActionList setThreadRestrict = this.lineAvailable.ReduceOptions(relationalAssistant[0]);
+      ActionList updateRover = this.lineAvailable.ReduceOptions(relationalAssistant[1]);
+      ActionList applyControl = this.lineAvailable.ReduceOptions(relationalAssistant[2]);
+      ActionList testConsole = this.lineAvailable.ReduceOptions(relationalAssistant[3]);
       TreeListNode parentNode3 = sessionEnabled.AppendNode(new object[] {
         Resources.DraftsRuntimeEvents, Resources.AddingUpTo100 }, null);
       // The tag is a ProcessDictionary over the whole array, and each child is tagged with the
@@ -180,12 +180,12 @@ namespace MivaFen.Inspector
         Resources.ToplevelRoot, conceptID.IndexOf(Resources.Width) != -1 ? Resources.Least : Resources.Note }, treeListNode4);
       string str8 = Resources.Note;
       AddinHelper local3 = lineAvailable.ExtractTemplate;
-      // When previousOptions holds a SolutionList, the lookup moves to that list's defaultUILogic
-      // entry. If that entry is not an AddinHelper, local3 becomes null and the row keeps the Note
-      // value.
+      // When previousOptions holds a SolutionList (the descendant fonts), the lookup moves to its
+      // one entry. If that entry is not an AddinHelper, local3 becomes null and the row keeps the
+      // Note value.
       SolutionList local4 = (object) local3[SelectionLoader.previousOptions] as SolutionList;
       if(local4 != null)
-        local3 = (object) local4[SelectionLoader.defaultUILogic] as AddinHelper;
+        local3 = (object) local4[0] as AddinHelper;
       // Least is shown when the log entry is an AddinHelper holding any one of wrapperPosition,
       // parentFilter or currentSession.
       if(local3 != null && (local3[SelectionLoader.log] is AddinHelper local5 && (local5[SelectionLoader.wrapperPosition] != null || local5[SelectionLoader.parentFilter] != null || local5[SelectionLoader.currentSession] != null)))
@@ -347,10 +347,10 @@ namespace MivaFen.Inspector
         // The page-level variables are reused here, so after this line they no longer describe the
         // page. Any code that needs the page values must read them before the loop.
         relationalAssistant = lineAvailable.SaveDevice.OrderComponent[index].ExitAssistant;
-        setThreadRestrict = lineAvailable.ReduceOptions(relationalAssistant[0]);
-        updateRover = lineAvailable.ReduceOptions(relationalAssistant[1]);
-        applyControl = lineAvailable.ReduceOptions(relationalAssistant[2]);
-        testConsole = lineAvailable.ReduceOptions(relationalAssistant[3]);
+        setThreadRestrict = this.lineAvailable.ReduceOptions(relationalAssistant[0]);
+        updateRover = this.lineAvailable.ReduceOptions(relationalAssistant[1]);
+        applyControl = this.lineAvailable.ReduceOptions(relationalAssistant[2]);
+        testConsole = this.lineAvailable.ReduceOptions(relationalAssistant[3]);
         // parentNode3 is reassigned to the function's own group. The page-level group it pointed
         // to before was already added and expanded.
         parentNode3 = sessionEnabled.AppendNode(new object[] {

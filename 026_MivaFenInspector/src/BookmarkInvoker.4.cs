@@ -46,14 +46,14 @@ namespace MivaFen.Inspector
             if (this.sessionEnabled.FocusedNode != null && this.sessionEnabled.FocusedNode.Tag != null)
             {
                 string value = this.sessionEnabled.FocusedNode.Tag.ToString();
-                TreeListNode parentNode = LettersList.ProcessOnline(this.lineAvailable.ReturnPane);
+                TreeListNode parentNode = ConfigOptions.NavigateXmlFile.DetachClient(this.lineAvailable.PublishBookmark as AspectStack);
                 if (parentNode != null)
                 {
-                    TreeListNode item = LettersList.ValidateDiagnostic(parentNode, value, e.EditValue.ToString());
+                    TreeListNode item = ConfigOptions.NavigateXmlFile.AddStub(parentNode, value, e.EditValue.ToString());
                     if (item != null)
                     {
                         item.Expanded = true;
-                        LettersList.TrackLine(item);
+                        ConfigOptions.NavigateXmlFile.ViewPane(item);
                     }
                 }
             }
@@ -110,21 +110,21 @@ namespace MivaFen.Inspector
             int imageIndex = 4;
             switch (element.OpenQueue)
             {
-                case DiskSite.EFPage:
+                case DiskSite.lineAvailable:
                     DialogLayout page = element as DialogLayout;
                     text = string.Format(RS.EFPageTitle, ExitToolbar(page));
                     imageIndex = 1;
                     break;
-                case DiskSite.EFParagraph:
+                case DiskSite.managerInitialized:
                     text = RS.EFParagraphTitle + element.ToString();
                     imageIndex = 2;
                     break;
-                case DiskSite.EFGraphicsPath:
+                case DiskSite.activeMessage:
                     ControlDesigner gp = element as ControlDesigner;
                     text = string.Format(RS.EFGraphicsPathTitle, gp.ViewVector.ShowConnection, gp.ViewVector.SaveAspect, gp.ViewVector.OrderComponent);
                     imageIndex = 3;
                     break;
-                case DiskSite.EFRestart:
+                case DiskSite.lastPropStore:
                     OptionsToken rg = element as OptionsToken;
                     string format = RS.EFRestartTitle;
                     // Adds the plural suffix for any child count other than one, including zero.
@@ -133,7 +133,7 @@ namespace MivaFen.Inspector
                     text = string.Format(format, rg.SelectProcess, rg.CloneMenuItem.Count);
                     imageIndex = 5;
                     break;
-                case DiskSite.EFCollection:
+                case DiskSite.childVariable:
                     DialogCollection rf = element as DialogCollection;
                     text = string.Format(RS.EFCollectionTitle, rf.ResolveImage);
                     imageIndex = 6;
@@ -179,9 +179,9 @@ namespace MivaFen.Inspector
                     res.Add(elements[i]);
                 }
 
-                // Only EFRestart elements are searched for children, and they are cast to
+                // Only form elements (lastPropStore) are searched for children, and they are cast to
                 // OptionsToken.
-                if (elements[i].OpenQueue == DiskSite.EFRestart)
+                if (elements[i].OpenQueue == DiskSite.lastPropStore)
                 {
                     this.CleanComponent((elements[i] as OptionsToken).CloneMenuItem, top, left, res);
                 }

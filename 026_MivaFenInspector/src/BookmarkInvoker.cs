@@ -181,9 +181,9 @@ namespace MivaFen.Inspector
 				string text2 = ((object)resolveNetwork).ToString();
 				string selectValue = null;
 				// The kind text defaults to the enum name and is replaced only inside this branch.
-				if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.CastEditor || lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.RestoreConfig || lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.DetachPath)
+				if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.activeMessage || lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized)
 				{
-					if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.OpenDictionary)
+					if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
 					{
 						selectValue = IconConverterContextEditor.NavigateXmlFile(3019);
 						text2 = lineAvailable.ChangeDomain.EditConfig.EditBuilder.SaveAspect;
@@ -203,10 +203,10 @@ namespace MivaFen.Inspector
 				selectValue = null;
 				double[] freeView = lineAvailable.ChangeDomain.EditConfig.FreeView;
 				System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-				// When the kind is PaneLoader.ValidateDocument, the numeric components are listed.
+				// When the kind is PaneLoader.managerInitialized, the numeric components are listed.
 				// For any other kind, the SaveAspect text is shown instead and the node gets the
 				// same tag as the non-numeric branch above.
-				if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.ValidateDocument)
+				if (lineAvailable.ChangeDomain.EditConfig.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized)
 				{
 					// A null component array leaves the value cell empty rather than failing.
 					if (freeView != null)
@@ -262,9 +262,9 @@ namespace MivaFen.Inspector
 				PaneLoader resolveNetwork2 = lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork;
 				string text3 = ((object)resolveNetwork2).ToString();
 				string selectValue2 = null;
-				if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.CastEditor || lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.RestoreConfig || lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.DetachPath)
+				if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.activeMessage || lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized)
 				{
-					if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.OpenDictionary)
+					if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
 					{
 						selectValue2 = IconConverterContextEditor.NavigateXmlFile(3019);
 						text3 = lineAvailable.CleanComponent.SaveLine.EditBuilder.SaveAspect;
@@ -282,7 +282,7 @@ namespace MivaFen.Inspector
 				selectValue2 = null;
 				double[] freeView2 = lineAvailable.CleanComponent.SaveLine.FreeView;
 				System.Text.StringBuilder stringBuilder2 = new System.Text.StringBuilder();
-				if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.ValidateDocument)
+				if (lineAvailable.CleanComponent.SaveLine.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized)
 				{
 					if (freeView2 != null)
 					{
@@ -327,9 +327,9 @@ namespace MivaFen.Inspector
 						// parameter.
 						list[k].RebuildAddin[l] = this.lineAvailable.ReduceOptions(list[k].RebuildAddin[l]);
 					}
-					if (list[k].SaveLine == ActionInvoker.OpenDictionary)
+					if (list[k].SaveLine == DirectoryEventArgs.activeMessage)
 					{
-						// For entries whose kind is ActionInvoker.OpenDictionary, the first two
+						// For entries whose kind is DirectoryEventArgs.activeMessage, the first two
 						// points are rebuilt as the lower and upper corner. The X and Y of each
 						// are taken separately, so (10,50) and (40,20) become (10,20) and (40,50).
 						// This keeps the box well ordered whatever corner order the source gave.

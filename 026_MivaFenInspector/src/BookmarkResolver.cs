@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
             // they keep whatever the base constructor left.
             if (activeMessage)
             {
-                this.addressAvailable = lineAvailable;
+                this.nameCount = lineAvailable;
                 this.BuildBitmap = PluginList.ToggleDatabase(this.DetachVector);
             }
 

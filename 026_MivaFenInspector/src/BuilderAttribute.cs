@@ -47,9 +47,9 @@ namespace MivaFen.Inspector
                 // + 8 = 128, which is then scaled by the step.
                 int tRows4 = PaneManagerContextEditor.SaveLine(45725) * ((int11 - tIntegerMatrix5.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (localMenuItem3.lineAvailable - tIntegerMatrix5.lockMap.lineAvailable));
 
-                byte[]tByteArray8 = localMenuItem3.managerInitialized;
-                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
-                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tByteArray8 = localMenuItem3.managerInitialized;
+                int par4 = lineAvailable.categoryEnabled;
+                byte[] tByteArray7 = lineAvailable.rootUri;
                 int tActiveMessage3 = (int)localMenuItem3.activeMessage;
                
                 messageCollection.SaveLine(tByteArray6, tRows4, tByteArray8, par4, tByteArray7, tActiveMessage3);

@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double[] variableAvailable;
 
         public BuilderCollection()
-            : base(PdfContentStreamOperatorType.NonstrokeColor)
+            : base(PdfContentStreamOperatorType.SetFillColor)
         {
         }
 
         public BuilderCollection(double[] lineAvailable)
-            : base(PdfContentStreamOperatorType.NonstrokeColor)
+            : base(PdfContentStreamOperatorType.SetFillColor)
         {
             this.variableAvailable = lineAvailable;
         }

@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
             // adopted dictionary.
             if (activeMessage == true)
             {
-                addressAvailable = lineAvailable;
+                nameCount = lineAvailable;
                 BuildBitmap = PluginList.ToggleDatabase(DetachVector);
             }
            
@@ -175,6 +175,79 @@ namespace MivaFen.Inspector
         public ConfigSerializer DeployNode
         {
             get { return categorySet; }
+        }
+
+        /// <summary>
+        /// Loads a read field's options and selection: each entry of the options array is an
+        /// (export, display) pair, a pair missing one string using the other for both, or a single
+        /// string, which is rewritten in the array as a pair. The options are added without being
+        /// written back. A single value selects the first option with that export value; a list of
+        /// values selects every option holding one of them.
+        /// </summary>
+        protected void ViewPane()
+        {
+            categorySet.SaveLine = false;
+            SolutionList options = DetachVector[SelectionLoader.outputID] as SolutionList;
+            for (int index = 0; options != null && index < options.OpenQueue; index++)
+            {
+                DialogConverter item = null;
+                SolutionList pair = options[index] as SolutionList;
+                if (pair != null)
+                {
+                    BuilderResolver first = pair.OpenQueue > 0 ? pair[0] as BuilderResolver : null;
+                    BuilderResolver second = pair.OpenQueue > 1 ? pair[1] as BuilderResolver : null;
+                    string export = first != null ? first.AddMethod : (second != null ? second.AddMethod : null);
+                    string display = second != null ? second.AddMethod : export;
+                    if (export != null)
+                    {
+                        item = new DialogConverter(display, export);
+                    }
+                }
+                else
+                {
+                    BuilderResolver text = options[index] as BuilderResolver;
+                    if (text != null)
+                    {
+                        item = new DialogConverter(text.AddMethod, text.AddMethod);
+                        pair = new SolutionList();
+                        pair.ExtractOutline(new BuilderResolver(text.AddMethod));
+                        pair.ExtractOutline(new BuilderResolver(text.AddMethod));
+                        options[index] = pair;
+                    }
+                }
+                if (item != null)
+                {
+                    categorySet.Add(item);
+                }
+            }
+
+            BuilderResolver single = DetachVector[SelectionLoader.parentVariable] as BuilderResolver;
+            SolutionList values = DetachVector[SelectionLoader.parentVariable] as SolutionList;
+            System.Collections.Generic.List<int> selected = new System.Collections.Generic.List<int>();
+            for (int index = 0; index < categorySet.Count; index++)
+            {
+                string export = categorySet[index].ReplaceComponent;
+                if (single != null && single.AddMethod == export)
+                {
+                    selected.Add(index);
+                    break;
+                }
+                for (int v = 0; values != null && v < values.OpenQueue; v++)
+                {
+                    BuilderResolver value = values[v] as BuilderResolver;
+                    if (value != null && value.AddMethod == export)
+                    {
+                        selected.Add(index);
+                        break;
+                    }
+                }
+            }
+            if (selected.Count > 0)
+            {
+                nextWrapper = selected[0];
+                managerEnabled = selected.ToArray();
+            }
+            categorySet.SaveLine = true;
         }
 
         public bool TestSelection
@@ -367,7 +440,7 @@ namespace MivaFen.Inspector
                 // selected option's export value.
                 if (sessionEnabled == true)
                 {
-                    return lockMap != null ? lockMap.ToString() : "";
+                    return nameCardinality != null ? nameCardinality.ToString() : "";
                 }
                 else if (nextWrapper == -1)
                 {

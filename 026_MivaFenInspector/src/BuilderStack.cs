@@ -100,7 +100,7 @@ namespace MivaFen.Inspector
 					{
 						// Only three colour-space kinds are accepted. Any other kind throws before
 						// the entry is changed.
-						if ((value.EditBuilder.ResolveNetwork != FolderSet.TextMode) && (value.EditBuilder.ResolveNetwork != FolderSet.Default) && (value.EditBuilder.ResolveNetwork != FolderSet.Transparent))
+						if ((value.EditBuilder.ResolveNetwork != PaneLoader.lastPropStore) && (value.EditBuilder.ResolveNetwork != PaneLoader.managerInitialized) && (value.EditBuilder.ResolveNetwork != PaneLoader.activeMessage))
 						{
 							throw new System.ArgumentOutOfRangeException(IconConverterContextEditor.NavigateXmlFile(654867), IconConverterContextEditor.NavigateXmlFile(654894));
 						}
@@ -229,7 +229,7 @@ namespace MivaFen.Inspector
 			// to it, so the result must stay between 0 and 3.
 			int pos = PaneManagerContextEditor.SaveLine(2652511);
 			double num5 = PaneManagerContextEditor.AttachDrive(2652515);
-			BookmarkEditor apply = BookmarkEditor.All;
+			BookmarkEditor apply = BookmarkEditor.lineAvailable;
 			double[] relative = null;
 			if (this.lastSyncObject != null)
 			{
@@ -266,7 +266,7 @@ namespace MivaFen.Inspector
 			}
 			// When no dash array is stored, a default is derived from the width. For example, a
 			// width of 2 gives two entries, each 2 times its factor.
-			if (apply == BookmarkEditor.All)
+			if (apply == BookmarkEditor.lineAvailable)
 			{
 				if (relative == null)
 				{
@@ -407,23 +407,23 @@ namespace MivaFen.Inspector
 			string text = string3;
 			if (text == IconConverterContextEditor.NavigateXmlFile(655122))
 			{
-				this.CloseControl.AttachDrive = BookmarkEditor.Off;
+				this.CloseControl.AttachDrive = BookmarkEditor.managerInitialized;
 			}
 			else if (text == IconConverterContextEditor.NavigateXmlFile(655133))
 			{
-				this.CloseControl.AttachDrive = BookmarkEditor.SplitPage;
+				this.CloseControl.AttachDrive = BookmarkEditor.activeMessage;
 			}
 			else if (text == IconConverterContextEditor.NavigateXmlFile(655146))
 			{
-				this.CloseControl.AttachDrive = BookmarkEditor.AttachBefore;
+				this.CloseControl.AttachDrive = BookmarkEditor.lastPropStore;
 			}
 			else if (text == IconConverterContextEditor.NavigateXmlFile(655161))
 			{
-				this.CloseControl.AttachDrive = BookmarkEditor.EditEditor;
+				this.CloseControl.AttachDrive = BookmarkEditor.childVariable;
 			}
 			else if (text == IconConverterContextEditor.NavigateXmlFile(655172))
 			{
-				this.CloseControl.AttachDrive = BookmarkEditor.All;
+				this.CloseControl.AttachDrive = BookmarkEditor.lineAvailable;
 			}
 		}
 

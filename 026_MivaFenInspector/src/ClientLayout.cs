@@ -13,10 +13,10 @@ namespace MivaFen.Inspector
         /// </summary>
         public ClientLayout()
         {
-            this.NavigateXmlFile = TemplateList.MessageController;
-            this.SaveLine        = DeploymentFactory.Read;
-            this.RebuildAddin    = AddinDesigner.Project;
-            this.ReplaceComponent = MemoryToken.Declarations;
+            this.NavigateXmlFile = TemplateList.activeMessage;
+            this.SaveLine        = DeploymentFactory.lineAvailable;
+            this.RebuildAddin    = AddinDesigner.lineAvailable;
+            this.ReplaceComponent = MemoryToken.activeMessage;
             this.AttachDrive      = false;
             this.ToggleDatabase   = false;
         }
@@ -35,19 +35,19 @@ namespace MivaFen.Inspector
             {
                 // A missing key or any string other than "def", "lib" and "np" reads back as
                 // MessageController.
-                TemplateList type = TemplateList.MessageController;
+                TemplateList type = TemplateList.activeMessage;
                 string str = EditConfig.CleanPackage(MivaFen.Inspector.SelectionLoader.namePosition, string.Empty);
                 if (str == "def")
                 {
-                    type = TemplateList.SaveConnection;
+                    type = TemplateList.lineAvailable;
                 }
                 else if (str == "lib")
                 {
-                    type = TemplateList.SendChange;
+                    type = TemplateList.managerInitialized;
                 }
                 else if (str == "np")
                 {
-                    type = TemplateList.DataSet;
+                    type = TemplateList.activeMessage;
                 }
                 return type;
             }
@@ -58,11 +58,11 @@ namespace MivaFen.Inspector
                 string lib = "np";
                 switch (value)
                 {
-                    case TemplateList.SaveConnection:
+                    case TemplateList.lineAvailable:
                         lib = "def";
                         break;
 
-                    case TemplateList.SendChange:
+                    case TemplateList.managerInitialized:
                         lib = "lib";
                         break;
                 }
@@ -76,12 +76,12 @@ namespace MivaFen.Inspector
             {
                 // The fallback equals the compared value, so a missing key reads as Model; any
                 // other stored value reads as Read.
-                return ((EditConfig.CleanPackage(MivaFen.Inspector.SelectionLoader.dataCache, MivaFen.Inspector.SelectionLoader.variableHandle) != MivaFen.Inspector.SelectionLoader.variableHandle) ? DeploymentFactory.Read : DeploymentFactory.Model);
+                return ((EditConfig.CleanPackage(MivaFen.Inspector.SelectionLoader.dataCache, MivaFen.Inspector.SelectionLoader.variableHandle.AddMethod) != MivaFen.Inspector.SelectionLoader.variableHandle.AddMethod) ? DeploymentFactory.lineAvailable : DeploymentFactory.managerInitialized);
             }
             set
             {
                 // Model stores variableHandle and every other value stores "f".
-                EditConfig[MivaFen.Inspector.SelectionLoader.dataCache] = MivaFen.Inspector.SelectionLoader.CheckClient((value == DeploymentFactory.Model) ? MivaFen.Inspector.SelectionLoader.variableHandle : "f");
+                EditConfig[MivaFen.Inspector.SelectionLoader.dataCache] = MivaFen.Inspector.SelectionLoader.CheckClient((value == DeploymentFactory.managerInitialized) ? MivaFen.Inspector.SelectionLoader.variableHandle.AddMethod : "f");
             }
         }
 
@@ -90,29 +90,29 @@ namespace MivaFen.Inspector
             get
             {
                 // Only "gif" gives Address; a missing key or any other string gives Project.
-                AddinDesigner project = AddinDesigner.Project;
+                AddinDesigner project = AddinDesigner.lineAvailable;
                 string p = EditConfig.CleanPackage(MivaFen.Inspector.SelectionLoader.outputLength, string.Empty);
                 if (p == "au")
                 {
-                    project = AddinDesigner.Project;
+                    project = AddinDesigner.lineAvailable;
                 }
                 else if (p == "gif")
                 {
-                    project = AddinDesigner.Address;
+                    project = AddinDesigner.managerInitialized;
                 }
                 return project;
             }
             set
             {
                 // A value that is neither Project nor Address keeps the checkClient string.
-                string dom = MivaFen.Inspector.SelectionLoader.checkClient;
+                string dom = MivaFen.Inspector.SelectionLoader.checkClient.AddMethod;
                 switch (value)
                 {
-                    case AddinDesigner.Project:
+                    case AddinDesigner.lineAvailable:
                         dom = "au";
                         break;
 
-                    case AddinDesigner.Address:
+                    case AddinDesigner.managerInitialized:
                         dom = "gif";
                         break;
                 }
@@ -126,15 +126,15 @@ namespace MivaFen.Inspector
             {
                 // A missing key or an unrecognised string reads as Declarations; only "f" gives
                 // ProcheckIt.
-                MemoryToken declarations = MemoryToken.Declarations;
+                MemoryToken declarations = MemoryToken.activeMessage;
                 string p = EditConfig.CleanPackage(MivaFen.Inspector.SelectionLoader.nextHandler, string.Empty);
-                if (p == MivaFen.Inspector.SelectionLoader.variableHandle)
+                if (p == MivaFen.Inspector.SelectionLoader.variableHandle.AddMethod)
                 {
-                    declarations = MemoryToken.Declarations;
+                    declarations = MemoryToken.activeMessage;
                 }
                 else if (p == "f")
                 {
-                    declarations = MemoryToken.ProcheckIt;
+                    declarations = MemoryToken.managerInitialized;
                 }
                 return declarations;
             }
@@ -142,14 +142,14 @@ namespace MivaFen.Inspector
             {
                 // A value that is neither Declarations nor ProcheckIt keeps the publicQuery
                 // string.
-                string str = MivaFen.Inspector.SelectionLoader.publicQuery;
+                string str = MivaFen.Inspector.SelectionLoader.publicQuery.AddMethod;
                 switch (value)
                 {
-                    case MemoryToken.Declarations:
-                        str = MivaFen.Inspector.SelectionLoader.variableHandle;
+                    case MemoryToken.activeMessage:
+                        str = MivaFen.Inspector.SelectionLoader.variableHandle.AddMethod;
                         break;
 
-                    case MemoryToken.ProcheckIt:
+                    case MemoryToken.managerInitialized:
                         str = "f";
                         break;
                 }

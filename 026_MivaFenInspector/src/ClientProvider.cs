@@ -13,12 +13,12 @@ namespace MivaFen.Inspector
         private DriveLoader currentUrl;
 
         public ClientProvider()
-            : base(PdfContentStreamOperatorType.NonstrokeColorN1)
+            : base(PdfContentStreamOperatorType.SetFillColorN)
         {
         }
 
         public ClientProvider(double[] lineAvailable, DriveLoader managerInitialized)
-            : base(PdfContentStreamOperatorType.NonstrokeColorN1)
+            : base(PdfContentStreamOperatorType.SetFillColorN)
         {
             this.variableAvailable = lineAvailable;
             this.currentUrl = managerInitialized;

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                NetworkOptions inches = NetworkOptions.Inches;
+                NetworkOptions inches = NetworkOptions.lineAvailable;
                 // With the fallback "i", a missing key reads as Inches. Strings other than "cm"
                 // and "pt" also read as Inches.
                 string str = lineAvailable.CleanPackage(MivaFen.Inspector.SelectionLoader.messageID, "i");
@@ -39,16 +39,16 @@ namespace MivaFen.Inspector
                 {
                     if (str == "cm")
                     {
-                        inches = NetworkOptions.Centimeters;
+                        inches = NetworkOptions.managerInitialized;
                     }
                     else if (str == "pt")
                     {
-                        inches = NetworkOptions.Points;
+                        inches = NetworkOptions.activeMessage;
                     }
                 }
                 else
                 {
-                    inches = NetworkOptions.Inches;
+                    inches = NetworkOptions.lineAvailable;
                 }
                 return inches;
             }

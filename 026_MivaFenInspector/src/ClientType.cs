@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
             {
                 throw new ArgumentNullException("Parameter 'ProcessDataSource' cannot be null");
             }
-            if (managerInitialized.ShowServer == PluginServer.BatchCreateXmlFile || managerInitialized.ShowServer == PluginServer.PublishHtmlFile)
+            if (managerInitialized.ShowServer == ProcessDesigner.addressAvailable || managerInitialized.ShowServer == ProcessDesigner.lastPropStore)
             {
                 throw new ArgumentOutOfRangeException("Parameter 'ProcessDataSource' cannot be null", "Parameter 'continuationSectionData' is not valid right now");
             }
@@ -121,8 +121,8 @@ namespace MivaFen.Inspector
             // between earlier and later markup in call order. The first argument's output always
             // comes before the second's.
             var continuationSection = new DeviceStream(2, this.lineAvailable.ReduceDialog.RemoveImage, new OutlineProvider(), false);
-            lineAvailable.FormatTeltanex(continuationSection, (int)IconConverterElement.MinButton);
-            managerInitialized.FormatTeltanex(continuationSection, (int)IconConverterElement.MaxButton);
+            lineAvailable.FormatTeltanex(continuationSection, 0);
+            managerInitialized.FormatTeltanex(continuationSection, 0);
             BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, "<br /><br />");
         }
 
@@ -261,13 +261,13 @@ namespace MivaFen.Inspector
             {
                 throw new ArgumentNullException("Parameter 'ProcessDataSource' cannot be null");
             }
-            if (managerInitialized.ShowServer == PluginServer.BatchCreateXmlFile || managerInitialized.ShowServer == PluginServer.PublishHtmlFile)
+            if (managerInitialized.ShowServer == ProcessDesigner.addressAvailable || managerInitialized.ShowServer == ProcessDesigner.lastPropStore)
             {
                 throw new ArgumentOutOfRangeException("Parameter 'ProcessDataSource' cannot be null", "Parameter 'continuationSectionData' is not valid right now");
             }
             var continuationSection = new DeviceStream(5, this.lineAvailable.ReduceDialog.RemoveImage, new OutlineProvider(), false);
-            lineAvailable.FormatTeltanex(continuationSection, (int)IconConverterElement.FormElement);
-            managerInitialized.FormatTeltanex(continuationSection, (int)IconConverterElement.MaxButton);
+            lineAvailable.FormatTeltanex(continuationSection, 0);
+            managerInitialized.FormatTeltanex(continuationSection, 0);
             BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, "&nbsp;");
         }
 
@@ -670,7 +670,7 @@ namespace MivaFen.Inspector
                 throw new ArgumentNullException("Parameter 'SolutionController' cannot be null");
             }
             var continuationSection = new DeviceStream(4, this.lineAvailable.ReduceDialog.RemoveImage, new OutlineProvider(), false);
-            lineAvailable.FormatTeltanex(continuationSection, (int)IconConverterElement.NullValue);
+            lineAvailable.FormatTeltanex(continuationSection, 0);
             BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, "\r\n");
         }
 
@@ -684,7 +684,7 @@ namespace MivaFen.Inspector
                 throw new ArgumentNullException("Parameter 'ProcessDataSource' cannot be null");
             }
             var continuationSection = new DeviceStream(16, this.lineAvailable.ReduceDialog.RemoveImage, new OutlineProvider(), false);
-            lineAvailable.FormatTeltanex(continuationSection, (int)IconConverterElement.WholeSolution);
+            lineAvailable.FormatTeltanex(continuationSection, 0);
             BookmarkLoader.NavigateXmlFile(this.lineAvailable.ReduceDialog.RemoveImage, "\r\n");
         }
 

@@ -223,7 +223,7 @@ namespace MivaFen.Inspector
 				double value = inputs[dimensionIndex] > domain[PaneManagerContextEditor.SaveLine(1632768) * dimensionIndex + PaneManagerContextEditor.SaveLine(1632772)] ? domain[PaneManagerContextEditor.SaveLine(1632784) * dimensionIndex + PaneManagerContextEditor.SaveLine(1632788)] :
 					inputs[dimensionIndex] < domain[PaneManagerContextEditor.SaveLine(1632776) * dimensionIndex] ? domain[PaneManagerContextEditor.SaveLine(1632780) * dimensionIndex] : inputs[dimensionIndex];
 
-				value = TemplateOptions.NavigateXmlFile(value, domain[PaneManagerContextEditor.SaveLine(1632792) * dimensionIndex], domain[PaneManagerContextEditor.SaveLine(1632796) * dimensionIndex + PaneManagerContextEditor.SaveLine(1632800)],
+				value = MivaFen.NetCore.MathHelper.Interpolate(value, domain[PaneManagerContextEditor.SaveLine(1632792) * dimensionIndex], domain[PaneManagerContextEditor.SaveLine(1632796) * dimensionIndex + PaneManagerContextEditor.SaveLine(1632800)],
 					positions[PaneManagerContextEditor.SaveLine(1632804) * dimensionIndex], positions[PaneManagerContextEditor.SaveLine(1632808) * dimensionIndex + PaneManagerContextEditor.SaveLine(1632812)]);
 
 				value = value > dimensions[dimensionIndex] - PaneManagerContextEditor.SaveLine(1632816) ? dimensions[dimensionIndex] - PaneManagerContextEditor.SaveLine(1632836) :
@@ -250,7 +250,7 @@ namespace MivaFen.Inspector
 
 					double t1 = v0 + (v1 - v0) * fractions[PaneManagerContextEditor.SaveLine(1632876)];
 
-					outputs[frameIndex] = TemplateOptions.NavigateXmlFile(t1, PaneManagerContextEditor.AttachDrive(1632880), PaneManagerContextEditor.AttachDrive(1632888),
+					outputs[frameIndex] = MivaFen.NetCore.MathHelper.Interpolate(t1, PaneManagerContextEditor.AttachDrive(1632880), PaneManagerContextEditor.AttachDrive(1632888),
 						values[PaneManagerContextEditor.SaveLine(1632896) * frameIndex], values[PaneManagerContextEditor.SaveLine(1632900) * frameIndex + PaneManagerContextEditor.SaveLine(1632904)]);
 					outputs[frameIndex] = outputs[frameIndex] > range[PaneManagerContextEditor.SaveLine(1632908) * frameIndex + PaneManagerContextEditor.SaveLine(1632912)] ? range[PaneManagerContextEditor.SaveLine(1632924) * frameIndex + PaneManagerContextEditor.SaveLine(1632928)] :
 						outputs[frameIndex] < range[PaneManagerContextEditor.SaveLine(1632916) * frameIndex] ? range[PaneManagerContextEditor.SaveLine(1632920) * frameIndex] : outputs[frameIndex];
@@ -271,7 +271,7 @@ namespace MivaFen.Inspector
 					double v1 = v10 + (v11 - v10) * fractions[PaneManagerContextEditor.SaveLine(1632976)];
 					double t1 = v0 + (v1 - v0) * fractions[PaneManagerContextEditor.SaveLine(1632980)];
 
-					outputs[frameIndex] = TemplateOptions.NavigateXmlFile(t1, PaneManagerContextEditor.AttachDrive(1632984), PaneManagerContextEditor.AttachDrive(1632992),
+					outputs[frameIndex] = MivaFen.NetCore.MathHelper.Interpolate(t1, PaneManagerContextEditor.AttachDrive(1632984), PaneManagerContextEditor.AttachDrive(1632992),
 						values[PaneManagerContextEditor.SaveLine(1633000) * frameIndex], values[PaneManagerContextEditor.SaveLine(1633004) * frameIndex + PaneManagerContextEditor.SaveLine(1633008)]);
 					outputs[frameIndex] = outputs[frameIndex] > range[PaneManagerContextEditor.SaveLine(1633012) * frameIndex + PaneManagerContextEditor.SaveLine(1633016)] ? range[PaneManagerContextEditor.SaveLine(1633028) * frameIndex + PaneManagerContextEditor.SaveLine(1633032)] :
 						outputs[frameIndex] < range[PaneManagerContextEditor.SaveLine(1633020) * frameIndex] ? range[PaneManagerContextEditor.SaveLine(1633024) * frameIndex] : outputs[frameIndex];
@@ -281,7 +281,7 @@ namespace MivaFen.Inspector
 				{
 					double value = Interpolate(samples, weights, lowIndexes, highIndexes, fractions, dimensionLength - PaneManagerContextEditor.SaveLine(1633036), frameIndex);
 
-					outputs[frameIndex] = TemplateOptions.NavigateXmlFile(value, PaneManagerContextEditor.AttachDrive(1633040), PaneManagerContextEditor.AttachDrive(1633048),
+					outputs[frameIndex] = MivaFen.NetCore.MathHelper.Interpolate(value, PaneManagerContextEditor.AttachDrive(1633040), PaneManagerContextEditor.AttachDrive(1633048),
 						values[PaneManagerContextEditor.SaveLine(1633056) * frameIndex], values[PaneManagerContextEditor.SaveLine(1633060) * frameIndex + PaneManagerContextEditor.SaveLine(1633064)]);
 					outputs[frameIndex] = outputs[frameIndex] > range[PaneManagerContextEditor.SaveLine(1633068) * frameIndex + PaneManagerContextEditor.SaveLine(1633072)] ? range[PaneManagerContextEditor.SaveLine(1633084) * frameIndex + PaneManagerContextEditor.SaveLine(1633088)] :
 						outputs[frameIndex] < range[PaneManagerContextEditor.SaveLine(1633076) * frameIndex] ? range[PaneManagerContextEditor.SaveLine(1633080) * frameIndex] : outputs[frameIndex];

@@ -13,12 +13,12 @@ namespace MivaFen.Inspector
         private double generatorInitialized;
 
         public ConditionInfo()
-            : base(PdfContentStreamOperatorType.Conditional)
+            : base(PdfContentStreamOperatorType.SetLineDashPattern)
         {
         }
 
         public ConditionInfo(double[] lineAvailable, double managerInitialized)
-            : base(PdfContentStreamOperatorType.Conditional)
+            : base(PdfContentStreamOperatorType.SetLineDashPattern)
         {
             this.firstCancel = lineAvailable;
             this.generatorInitialized = managerInitialized;

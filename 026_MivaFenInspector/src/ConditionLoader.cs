@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
 				// result is retried on every read.
 				if (currentCategory == null && reasonPosition != null)
 				{
-					currentCategory = reasonPosition.OrderPartition();
+					currentCategory = AddinLoader.OrderPartition(reasonPosition);
 				}
 
 				return currentCategory; 
@@ -72,9 +72,9 @@ namespace MivaFen.Inspector
 			if (nameCount != null)
 			{
 				// In a content stream, operands precede their operator, so the name is written
-				// before the code byte.
-				lineAvailable.NavigateXmlFile(nameCount.AddMethod);				
-				lineAvailable.WriteByte((byte)PdfContentStreamOperatorType.CurrentColorSpace);
+				// ahead of it, followed by a separating space.
+				BookmarkLoader.NavigateXmlFile(lineAvailable, nameCount.AddMethod);				
+				lineAvailable.WriteByte(0x20);
 				base.ProcessControl(lineAvailable);
 			}
 		}

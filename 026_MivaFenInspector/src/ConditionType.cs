@@ -52,6 +52,35 @@ namespace MivaFen.Inspector
             this.activeManager = new NetworkDictionary();
         }
 
+        /// <summary>
+        /// Reads a table of an installed font through the GDI calls above; table 0 is the whole
+        /// font file. Returns null when GDI has no data for it; otherwise the stream is at 0.
+        /// </summary>
+        [ System.Security.SecuritySafeCritical ]
+        internal static Stream ProcessMenu( string lineAvailable, int managerInitialized )
+        {
+            DirectoryContext result = null;
+            using( System.Drawing.Font font = new System.Drawing.Font( lineAvailable, 10 ) )
+            {
+                IntPtr dc = CopyLine( "DISPLAY", null, null, IntPtr.Zero );
+                IntPtr handle = font.ToHfont();
+                DetachStore( dc, handle );
+                // The first call, without a buffer, gives the size; GDI_ERROR is all bits set.
+                UInt32 length = PublishReference( dc, ( UInt32 )managerInitialized, 0, null, 0 );
+                if( length != UInt32.MaxValue )
+                {
+                    byte[] data = new byte[ length ];
+                    PublishReference( dc, ( UInt32 )managerInitialized, 0, data, length );
+                    result = new DirectoryContext();
+                    result.Write( data, 0, data.Length );
+                    result.Position = 0;
+                }
+                HidePartition( handle );
+                ReplaceTextFile( dc );
+            }
+            return result;
+        }
+
         static ConditionType()
         {
             // Filled once per AppDomain by the static constructor and shared by all instances.
@@ -241,7 +270,7 @@ namespace MivaFen.Inspector
                     {
                         var designer = this.activeManager.ClearResource(PaneManagerContextEditor.SaveLine(1627202)) as FunctionDesigner;
                         
-                        table = BitmapAttribute.QuotePackage( this.messageCollection, length, designer.OpenBitmap );
+                        table = BitmapAttribute.Parse( this.messageCollection, length, designer.OpenBitmap );
                         this.activeManager.ShowConnection = table as BitmapAttribute;
                     }
                     else if( tag == PaneManagerContextEditor.SaveLine( 1627190 ) )

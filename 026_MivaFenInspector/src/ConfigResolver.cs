@@ -1621,7 +1621,7 @@ namespace MivaFen.Inspector
             ConfigInvoker action;
 
             int length = parser.ReplaceComponent.ExitAssistant(data, out action);
-            if (ConfigInvoker.DetachProgram != action)
+            if (ConfigInvoker.childAddress != action)
             {
                 return false;
             }
@@ -1634,14 +1634,14 @@ namespace MivaFen.Inspector
                     break;
 
                 length = parser.ReplaceComponent.ExitAssistant(data, out action);
-                if (action > ConfigInvoker.visiArray)
+                if (action > ConfigInvoker.lineAvailable)
                 {
                     return false;
                 }
                 int start = (int)AssistantEditor.EditConfig(data, 4, length);
 
                 length = parser.ReplaceComponent.ExitAssistant(data, out action);
-                if (action > ConfigInvoker.visiArray)
+                if (action > ConfigInvoker.lineAvailable)
                 {
                     return false;
                 }
@@ -1657,14 +1657,14 @@ namespace MivaFen.Inspector
                 for (int number = start; number < start + count; ++number)
                 {
                     length = parser.ReplaceComponent.ExitAssistant(data, out action);
-                    if (action > ConfigInvoker.visiArray)
+                    if (action > ConfigInvoker.lineAvailable)
                     {
                         return false;
                     }
                     long nBodyPos = (long)AssistantEditor.EditConfig(data, 4, length);
 
                     length = parser.ReplaceComponent.ExitAssistant(data, out action);
-                    if (action > ConfigInvoker.visiArray)
+                    if (action > ConfigInvoker.lineAvailable)
                     {
                         return false;
                     }
@@ -1683,12 +1683,12 @@ namespace MivaFen.Inspector
             }
 
             length = parser.ReplaceComponent.ExitAssistant(data, out action);
-            if (ConfigInvoker.DetachProgram != action)
+            if (ConfigInvoker.messageCollection != action)
             {
                 return false;
             }
             length = parser.ReplaceComponent.ExitAssistant(data, out action);
-            if (ConfigInvoker.DictionaryStart != action)
+            if (ConfigInvoker.categorySet != action)
             {
                 return false;
             }
@@ -1848,13 +1848,13 @@ namespace MivaFen.Inspector
             for (int i = 0; i < entries; ++i)
             {
                 int nGetHeaderMinLength = objectParser.ReplaceComponent.ExitAssistant(buffer, out action);
-                if (ConfigInvoker.addAssembly == action)
+                if (ConfigInvoker.lineAvailable == action)
                 {
                     entriesPoster[i] = (int)AssistantEditor.EditConfig(buffer, 4, nGetHeaderMinLength);
                 }
 
                 nGetHeaderMinLength = objectParser.ReplaceComponent.ExitAssistant(buffer, out action);
-                if (ConfigInvoker.addAssembly == action)
+                if (ConfigInvoker.lineAvailable == action)
                 {
                     entriesOffsets[i] = (int)AssistantEditor.EditConfig(buffer, 4, nGetHeaderMinLength);
                 }
@@ -2052,7 +2052,7 @@ namespace MivaFen.Inspector
                 tokenPosition = stream.Position;
                 ConfigInvoker action;
                 int length = parser.ReplaceComponent.ExitAssistant(buffer, out action);
-                if (ConfigInvoker.addAssembly == action)
+                if (ConfigInvoker.lineAvailable == action)
                 {
                     previousNumberPosition = lastNumberPosition;
                     previousNumber = lastNumber;
@@ -2060,7 +2060,7 @@ namespace MivaFen.Inspector
                     lastNumber = (int)AssistantEditor.EditConfig(buffer, 4, length);
                 }
 
-                if (ConfigInvoker.ObjectBegin == action)
+                if (ConfigInvoker.activeManager == action)
                 {
                     objects.Add(new long[] { previousNumber, lastNumber, previousNumberPosition });
                     if (previousNumber > maxObjectNumber)
@@ -2102,7 +2102,7 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                if (ConfigInvoker.TrailerBegin == action)
+                if (ConfigInvoker.categorySet == action)
                 {
                     AddinHelper dictionary = parser.EditConfig(buffer, 0, 0);
                     if (null != dictionary[SelectionLoader.rootCategory])
@@ -2126,12 +2126,12 @@ namespace MivaFen.Inspector
                     trailers.Insert(0, trailer);
                 }
 
-                if (ConfigInvoker.StreamBegin == action)
+                if (ConfigInvoker.dataHeader == action)
                 {
                     stream.ReadByte();
                 }
 
-                if (ConfigInvoker.EndOfFile == action)
+                if (ConfigInvoker.sessionEnabled == action)
                 {
                     break;
                 }

@@ -305,7 +305,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.OrderAssistant((int)EnvelopeCategory.Normal).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                reasonPosition.OrderAssistant(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

@@ -20,37 +20,37 @@ namespace MivaFen.Inspector
 			// Extension methods can be called on a null target, so a missing logger is rejected
 			// here with ArgumentNullException before any call on it.
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.Information, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.managerInitialized, null, null, akj);
 		}
 
 		public static bool NavigateXmlFile(this BitmapTypeContextEditor lineAvailable)
 		{
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.UnifyAssets, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.childVariable, null, null, akj);
 		}
 
 		public static bool SaveLine(this BitmapTypeContextEditor lineAvailable)
 		{
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.Error, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.messageCollection, null, null, akj);
 		}
 
 		public static bool RebuildAddin(this BitmapTypeContextEditor lineAvailable)
 		{
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.Debug, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.activeMessage, null, null, akj);
 		}
 
 		public static bool ReplaceComponent(this BitmapTypeContextEditor lineAvailable)
 		{
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.Trace, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.lineAvailable, null, null, akj);
 		}
 
 		public static bool AttachDrive(this BitmapTypeContextEditor lineAvailable)
 		{
 			CleanComponent(lineAvailable);
-			return lineAvailable.AttachDrive(TeltanexTableContextEditor.Variable, null, null, akj);
+			return lineAvailable.AttachDrive(TeltanexTableContextEditor.lastPropStore, null, null, akj);
 		}
 
 		/// <summary>
@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
 		public static void ToggleDatabase(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			CleanComponent(lineAvailable);
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.Information, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.managerInitialized, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void EditConfig(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
 			// only the check.
 			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Information, ResolveImage<string>(managerInitialized), null, akj);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.managerInitialized, ResolveImage<string>(managerInitialized), null, akj);
 			}
 		}
 
@@ -93,20 +93,20 @@ namespace MivaFen.Inspector
 
 		public static void ExitAssistant(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.Information, managerInitialized, activeMessage);
+			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.managerInitialized, managerInitialized, activeMessage);
 		}
 
 		public static void EditSymbol(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage)
 		{
 			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Information, ResolveImage<string>(managerInitialized), activeMessage, akj);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.managerInitialized, ResolveImage<string>(managerInitialized), activeMessage, akj);
 			}
 		}
 
 		public static void AttachNetwork(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
-			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.Information, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+			if (ConnectionStreamContextEditor.lineAvailable(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.managerInitialized, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 		}
 
 		/// <summary>
@@ -117,14 +117,14 @@ namespace MivaFen.Inspector
 		public static void ReduceDialog(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			CleanComponent(lineAvailable);
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.UnifyAssets, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.childVariable, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void JoinEmulator(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
 		{
 			if (NavigateXmlFile(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.UnifyAssets, ResolveImage<string>(managerInitialized), null, akj);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.childVariable, ResolveImage<string>(managerInitialized), null, akj);
 			}
 		}
 
@@ -140,25 +140,25 @@ namespace MivaFen.Inspector
 
 		public static void HidePartition(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (NavigateXmlFile(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.UnifyAssets, managerInitialized, activeMessage);
+			if (NavigateXmlFile(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.childVariable, managerInitialized, activeMessage);
 		}
 
 		public static void DetachStore(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
 			if (NavigateXmlFile(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.UnifyAssets, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.childVariable, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 			}
 		}
 
 		public static void PublishReference(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.Error, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.messageCollection, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void ProcessMenu(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
 		{
-			if (SaveLine(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.Error, ResolveImage<string>(managerInitialized), null, akj);
+			if (SaveLine(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.messageCollection, ResolveImage<string>(managerInitialized), null, akj);
 		}
 
 		public static void SelectMenuItem(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
@@ -173,26 +173,26 @@ namespace MivaFen.Inspector
 
 		public static void AddAssembly(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (SaveLine(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.Error, managerInitialized, activeMessage);
+			if (SaveLine(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.messageCollection, managerInitialized, activeMessage);
 		}
 
 		public static void CopyMethod(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
 			if (SaveLine(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Error, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.messageCollection, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 			}
 		}
 
 		public static void DisposeGroup(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			CleanComponent(lineAvailable);
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.Debug, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.activeMessage, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void SaveAspect(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
 		{
-			if (RebuildAddin(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.Debug, ResolveImage<string>(managerInitialized), null, akj);
+			if (RebuildAddin(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.activeMessage, ResolveImage<string>(managerInitialized), null, akj);
 		}
 
 		public static void OrderComponent(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
@@ -207,26 +207,26 @@ namespace MivaFen.Inspector
 
 		public static void EditBuilder(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (RebuildAddin(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.Debug, managerInitialized, activeMessage);
+			if (RebuildAddin(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.activeMessage, managerInitialized, activeMessage);
 		}
 
 		public static void FreeView(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
 			if (RebuildAddin(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Debug, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.activeMessage, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 			}
 		}
 
 		public static void RemoveGroup(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			CleanComponent(lineAvailable);
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.Trace, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.lineAvailable, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void ShowConnection(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
 		{
-			if (ReplaceComponent(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.Trace, ResolveImage<string>(managerInitialized), null, akj);
+			if (ReplaceComponent(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.lineAvailable, ResolveImage<string>(managerInitialized), null, akj);
 		}
 
 		public static void SelectProcess(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
@@ -241,26 +241,26 @@ namespace MivaFen.Inspector
 
 		public static void BuildBitmap(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (ReplaceComponent(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.Trace, managerInitialized, activeMessage);
+			if (ReplaceComponent(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.lineAvailable, managerInitialized, activeMessage);
 		}
 
 		public static void CloneMenuItem(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
 			if (ReplaceComponent(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Trace, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.lineAvailable, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 			}
 		}
 
 		public static void DetachRegistry(this BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			CleanComponent(lineAvailable);
-			lineAvailable.AttachDrive(TeltanexTableContextEditor.Variable, ExtractStub(managerInitialized), null, akj);
+			lineAvailable.AttachDrive(TeltanexTableContextEditor.lastPropStore, ExtractStub(managerInitialized), null, akj);
 		}
 
 		public static void ResolveNetwork(this BitmapTypeContextEditor lineAvailable, string managerInitialized)
 		{
-			if (AttachDrive(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.Variable, ResolveImage<string>(managerInitialized), null, akj);
+			if (AttachDrive(lineAvailable)) lineAvailable.AttachDrive(TeltanexTableContextEditor.lastPropStore, ResolveImage<string>(managerInitialized), null, akj);
 		}
 
 		public static void ViewVector(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
@@ -275,14 +275,14 @@ namespace MivaFen.Inspector
 
 		public static void QuoteComponent(this BitmapTypeContextEditor lineAvailable, string managerInitialized, params object[] activeMessage)
 		{
-			if (AttachDrive(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.Variable, managerInitialized, activeMessage);
+			if (AttachDrive(lineAvailable)) ClearResource(lineAvailable, TeltanexTableContextEditor.lastPropStore, managerInitialized, activeMessage);
 		}
 
 		public static void ChangeDomain(this BitmapTypeContextEditor lineAvailable, string managerInitialized, Exception activeMessage, params object[] lastPropStore)
 		{
 			if (AttachDrive(lineAvailable))
 			{
-				lineAvailable.AttachDrive(TeltanexTableContextEditor.Variable, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
+				lineAvailable.AttachDrive(TeltanexTableContextEditor.lastPropStore, ResolveImage<string>(managerInitialized), activeMessage, lastPropStore);
 			}
 		}
 
@@ -296,7 +296,7 @@ namespace MivaFen.Inspector
 		/// exception and the Warning level to managerInitialized and yields null in place of the
 		/// message, so a failing message build never reaches the caller.
 		/// </summary>
-		internal static Func<string> SaveDevice(ImageManagerContextEditor lineAvailable, Func<string> managerInitialized)
+		internal static Func<string> SaveDevice(BitmapTypeContextEditor lineAvailable, Func<string> managerInitialized)
 		{
 			return new VectorSetContextEditor { factory = managerInitialized, managerInitialized = lineAvailable }.lineAvailable;
 		}
@@ -304,7 +304,7 @@ namespace MivaFen.Inspector
 		private sealed class VectorSetContextEditor
 		{
 			public Func<string> factory;
-			public ImageManagerContextEditor managerInitialized;
+			public BitmapTypeContextEditor managerInitialized;
 
 			public string lineAvailable()
 			{
@@ -318,7 +318,7 @@ namespace MivaFen.Inspector
 				{
 					// The warning text is also supplied through a delegate rather than built up
 					// front.
-					managerInitialized.aqg(TeltanexTableContextEditor.Warning, new Func<string>(delegate { return IconConverterContextEditor.NavigateXmlFile(796464); }), exception, akj);
+					managerInitialized.AttachDrive(TeltanexTableContextEditor.lastPropStore, new Func<string>(delegate { return IconConverterContextEditor.NavigateXmlFile(796464); }), exception, akj);
 					return null;
 				}
 			}

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 
@@ -17,6 +18,9 @@ namespace MivaFen.Inspector
 		private DatabaseAttribute activeMessage;
 		private StubQueue lastPropStore;
 		private Dictionary<AddinHelper, StreamService> childVariable = new Dictionary<AddinHelper, StreamService>();
+		private byte[] messageCollection;
+		private CommandToken activeManager;
+		private NodeResolver addressAvailable;
 
 		/// <summary>
 		/// An empty document.
@@ -38,11 +42,22 @@ namespace MivaFen.Inspector
 		public ContextConverter(Stream stream, string password)
 			: this(new DialogProvider(stream, password))
 		{
+			ExtractSelection();
 		}
 
 		public ContextConverter(Stream stream, string password, ProjectTree options)
 			: this(new DialogProvider(stream, password, options))
 		{
+			ExtractSelection();
+		}
+
+		/// <summary>
+		/// A parsed file's bookmarks, read from the file into a list owned by this document.
+		/// </summary>
+		private void ExtractSelection()
+		{
+			activeManager = lineAvailable.ShowConnection();
+			activeManager.ReplaceComponent = this;
 		}
 
 		private ContextConverter(DialogProvider parsed)
@@ -50,6 +65,10 @@ namespace MivaFen.Inspector
 			lineAvailable = parsed;
 			managerInitialized = new DirectoryInvoker(this, false, false, false);
 			activeMessage = new DatabaseAttribute(this, parsed.BuildBitmap);
+			// A fresh 16-byte identifier, drawn from System.Random when the document is built.
+			Random random = new Random();
+			messageCollection = new byte[16];
+			random.NextBytes(messageCollection);
 		}
 
 		internal DialogProvider ChangeDomain
@@ -63,6 +82,45 @@ namespace MivaFen.Inspector
 		internal QueueDictionary ResolveImage
 		{
 			get { return lineAvailable.ResolveNetwork; }
+		}
+
+		/// <summary>
+		/// The document's identifier, which the form data export writes as its ids.
+		/// </summary>
+		internal byte[] ClearResource
+		{
+			get { return messageCollection; }
+		}
+
+		/// <summary>
+		/// The document's top-level bookmarks; a new document starts with an empty list.
+		/// </summary>
+		internal CommandToken FreeActivator
+		{
+			get
+			{
+				if (activeManager == null)
+				{
+					activeManager = new CommandToken(null);
+					activeManager.ReplaceComponent = this;
+				}
+				return activeManager;
+			}
+		}
+
+		/// <summary>
+		/// The document's named destinations, read from the parsed file on first use.
+		/// </summary>
+		internal NodeResolver OpenQueue
+		{
+			get
+			{
+				if (addressAvailable == null)
+				{
+					addressAvailable = lineAvailable.FreeView();
+				}
+				return addressAvailable;
+			}
 		}
 
 		internal DirectoryInvoker NavigateAssembly
@@ -110,6 +168,23 @@ namespace MivaFen.Inspector
 		internal DeviceLoader[] LoadCommand
 		{
 			get { return lineAvailable.LoadReference; }
+		}
+
+		/// <summary>
+		/// Saves the document: the parsed file is written out whole through its writer, unencrypted and without
+		/// object streams, with the document's identifier in the trailer.
+		/// </summary>
+		internal void LoadReference(Stream stream)
+		{
+			lineAvailable.AttachCommand(stream, ClearResource, ClearResource, null, false, lineAvailable.ClearResource().Next());
+		}
+
+		internal void LoadReference(string path)
+		{
+			using (FileStream stream = new FileStream(path, FileMode.Create, FileAccess.Write, FileShare.None))
+			{
+				LoadReference(stream);
+			}
 		}
 	}
 }

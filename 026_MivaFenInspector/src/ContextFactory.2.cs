@@ -17,8 +17,8 @@ namespace MivaFen.Inspector
                 public AssemblyContext()
                 {
                         elements = new WindowOptions();
-                        alignment = QueueEditor.Left;
-                        verticalAlignment = SymbolLayout.Baseline;
+                        alignment = QueueEditor.lineAvailable;
+                        verticalAlignment = SymbolLayout.lineAvailable;
                 }
 
                 public AssemblyContext(string text) : this()
@@ -309,6 +309,129 @@ namespace MivaFen.Inspector
                 }
 
                 /// <summary>
+                /// Wraps the paragraph into lines len wide and appends them to lines. Words go on
+                /// a line while they fit (the first word always does), and a word ending in a line
+                /// break ends its line; the indents and the marker narrow the text, and an empty
+                /// paragraph gets one line holding a space. Each new line is then merged, trimmed
+                /// and placed, and its pieces get their widths, the spare width going to the
+                /// pieces that take it in proportion to their own widths.
+                /// </summary>
+                internal void ShowConnection(double len, TextFileLoader lines)
+                {
+                        // The same trim set OutlineList.EditSymbol reads.
+                        char[] trimChars = new char[PaneManagerContextEditor.SaveLine(1620065)];
+                        PaneManagerContextEditor.ToggleDatabase(trimChars, 1620069);
+
+                        int firstNew = lines.Count;
+                        OutlineList line = new OutlineList();
+                        line.ProcessMenu = this;
+                        line.DetachStore = true;
+                        lines.Add(line);
+
+                        double wrappingWidth = len - AddAssembly - CopyMethod;
+                        if (marker != null)
+                        {
+                                wrappingWidth -= marker.HidePartition;
+                                line.ExitAssistant(marker);
+                        }
+
+                        // A positive first indent narrows the first line, a negative one the
+                        // lines after it.
+                        double lineLen = wrappingWidth;
+                        if (DisableAssistant >= 0)
+                        {
+                                lineLen -= DisableAssistant;
+                        }
+                        line.SelectMenuItem = lineLen;
+
+                        List<DomainEventArgs> words = BuildBitmap();
+                        if (words.Count == 0)
+                        {
+                                line.ExitAssistant(new ServerDictionary(" "));
+                                line.PublishReference = true;
+                        }
+                        else
+                        {
+                                bool endsWithBreak = false;
+                                for (int i = 0; i < words.Count; i++)
+                                {
+                                        DomainEventArgs word = words[i];
+                                        if ((word.HidePartition > lineLen && i > 0) || endsWithBreak)
+                                        {
+                                                line = new OutlineList();
+                                                line.ProcessMenu = this;
+                                                lines.Add(line);
+                                                lineLen = wrappingWidth;
+                                                if (DisableAssistant < 0)
+                                                {
+                                                        lineLen += DisableAssistant;
+                                                }
+                                                line.SelectMenuItem = lineLen;
+                                        }
+
+                                        ServerDictionary first = word.ResolveImage[0];
+                                        ServerDictionary last = word.ResolveImage[word.ResolveImage.Count - 1];
+                                        // Read before the trimming below, which would remove the break.
+                                        endsWithBreak = last.DetachVector.EndsWith("\n");
+                                        if (i == words.Count - 1)
+                                        {
+                                                last.ChangeDomain(trimChars);
+                                        }
+                                        if (i == 0)
+                                        {
+                                                first.QuoteComponent(trimChars);
+                                        }
+
+                                        lineLen -= word.HidePartition;
+                                        for (int n = 0; n < word.ResolveImage.Count; n++)
+                                        {
+                                                line.ExitAssistant(word.ResolveImage[n]);
+                                        }
+                                        line.HidePartition = endsWithBreak;
+                                }
+                                line.PublishReference = true;
+                        }
+
+                        for (int h = firstNew; h < lines.Count; h++)
+                        {
+                                OutlineList current = lines[h];
+                                current.CopyMethod();
+                                current.EditSymbol();
+                                // The offset is worked out before the widths are given out.
+                                current.DisableAssistant = OutlineList.AddAssembly(current, len);
+
+                                WindowOptions blocks = current.ReduceDialog;
+                                ((ServerDictionary)blocks[blocks.Count - 1]).ChangeDomain(trimChars);
+
+                                // The marker keeps its own width and takes no spare width.
+                                int start = 0;
+                                if (current.DetachStore && marker != null)
+                                {
+                                        start = 1;
+                                        blocks[0].DetachStore = blocks[0].HidePartition;
+                                }
+
+                                double free = current.SelectMenuItem;
+                                double totalAuto = 0;
+                                for (int k = start; k < blocks.Count; k++)
+                                {
+                                        if (blocks[k].OrderComponent)
+                                        {
+                                                totalAuto += blocks[k].HidePartition;
+                                        }
+                                        else
+                                        {
+                                                free -= blocks[k].HidePartition;
+                                        }
+                                }
+                                for (int k = start; k < blocks.Count; k++)
+                                {
+                                        blocks[k].DetachStore = blocks[k].OrderComponent ? free * (blocks[k].HidePartition / totalAuto) : blocks[k].HidePartition;
+                                }
+                        }
+                }
+
+                /// <summary>
                 /// Layout runs in two passes: the first splits each text run into pieces and
                 /// reorders them, and the second turns every piece into its own entry.
                 /// ResolveNetwork reads SelectProcess, which only CloneMenuItem fills, so the order
@@ -349,10 +472,10 @@ namespace MivaFen.Inspector
                                                 parts.Reverse();
                                                 for (var start = 0; start < parts.Count; start++)
                                                 {
-                                                        if (parts[start].ReplaceTextFile == ArgumentType.Upper)
+                                                        if (parts[start].ReplaceTextFile == PdfTextDirection.LeftToRight)
                                                         {
                                                                 var end = start + 1;
-                                                                while (end < parts.Count && parts[end].ReplaceTextFile == ArgumentType.Upper)
+                                                                while (end < parts.Count && parts[end].ReplaceTextFile == PdfTextDirection.LeftToRight)
                                                                 {
                                                                         end += 1;
                                                                 }
@@ -387,10 +510,10 @@ namespace MivaFen.Inspector
                                         parts.Reverse();
                                         for (var start = 0; start < parts.Count; start++)
                                         {
-                                                if (parts[start].ReplaceTextFile == ArgumentType.Upper)
+                                                if (parts[start].ReplaceTextFile == PdfTextDirection.LeftToRight)
                                                 {
                                                         var end = start + 1;
-                                                        while (end < parts.Count && parts[end].ReplaceTextFile == ArgumentType.Upper)
+                                                        while (end < parts.Count && parts[end].ReplaceTextFile == PdfTextDirection.LeftToRight)
                                                         {
                                                                 end += 1;
                                                         }
@@ -513,7 +636,7 @@ namespace MivaFen.Inspector
                         // Null text is stored as an empty string, so activeManager is never null
                         // after construction.
                         activeManager = text != null ? text : "";
-                        font = new TeltanexConverter(ConfigDesigner.Custom, 1.0d);
+                        font = new TeltanexConverter(ConfigDesigner.lineAvailable, 1.0d);
                         primaryFormat = new FormFactory((MenuType)PackageSerializer.AttachCommand);
                         lowerItems = new List<ServerDictionary>();
                         upperItems = new List<ServerDictionary>();
@@ -586,7 +709,7 @@ namespace MivaFen.Inspector
                                 {
                                         for (var i = 0; i < runs.Count; i++)
                                         {
-                                                if (runs[i].JoinEmulator != BuilderPurpose.Regular)
+                                                if (runs[i].JoinEmulator != PackageTree.managerInitialized)
                                                 {
                                                         width += runs[i].ExitAssistant(true);
                                                 }
@@ -903,7 +1026,7 @@ namespace MivaFen.Inspector
                                         int insertAt = 0;
                                         for (var index = runs.Count - 1; index >= 0; index -= 1)
                                         {
-                                                if (runs[index].ReplaceTextFile == ArgumentType.Lower)
+                                                if (runs[index].ReplaceTextFile == PdfTextDirection.RightToLeft)
                                                 {
                                                         pieces.Add(runs[index].HidePartition);
                                                 }
@@ -913,7 +1036,7 @@ namespace MivaFen.Inspector
                                                         // comes first, starts a new stretch. Its position
                                                         // becomes the point where the rest of that stretch
                                                         // is inserted.
-                                                        if (previous == null || previous.ReplaceTextFile == ArgumentType.Lower)
+                                                        if (previous == null || previous.ReplaceTextFile == PdfTextDirection.RightToLeft)
                                                         {
                                                                 pieces.Add(runs[index].HidePartition);
                                                                 insertAt = pieces.Count - 1;
@@ -1068,7 +1191,7 @@ namespace MivaFen.Inspector
                                 var usedWidth = 0.0d;
                                 for (var i = first; i <= last; i += 1)
                                 {
-                                        if (runs[i].JoinEmulator == BuilderPurpose.Regular)
+                                        if (runs[i].JoinEmulator == PackageTree.managerInitialized)
                                         {
                                                 continue;
                                         }
@@ -1090,7 +1213,7 @@ namespace MivaFen.Inspector
                         }
                         for (var i = first; i <= last; i += 1)
                         {
-                                if (runs[i].JoinEmulator == BuilderPurpose.Regular)
+                                if (runs[i].JoinEmulator == PackageTree.managerInitialized)
                                 {
                                         continue;
                                 }

@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private static readonly RandomNumberGenerator secureRandom = RandomNumberGenerator.Create();
         private bool saveReference;
-        private BitmapHelper beginForce;
+        private MivaFen.NetCore.DiskToken beginForce;
         private byte[] typeBitmap;
         private byte[] addressVariable;
         private byte[] iconView;
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             // The mode is set through the base property here, so the validating setter above does
             // not run.
             base.EditBuilder = PaneManagerContextEditor.SaveLine(1686508);
-            this.beginForce = new BitmapHelper();
+            this.beginForce = new MivaFen.NetCore.DiskToken();
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace MivaFen.Inspector
         {
             // A null password is treated as an empty string before it is passed to OrderPartition
             // and encoded as UTF-8.
-            string saltValue = MethodEditor.OrderPartition(this.ExtractStub ?? "");
+            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(this.ExtractStub ?? "");
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             // Encoded passwords longer than the limit are cut to that many bytes. Shorter ones are
             // used whole, so an empty password gives a textLength of zero.
@@ -201,12 +201,12 @@ namespace MivaFen.Inspector
             }
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1685323)];
-            this.beginForce.EditConfig(PaneManagerContextEditor.SaveLine(1685327) != 0, passphraseBytes, targetBuffer);
+            this.beginForce.ShowFile(PaneManagerContextEditor.SaveLine(1685327) != 0, passphraseBytes, targetBuffer);
             this.iconView = new byte[PaneManagerContextEditor.SaveLine(1685331)];
             // The file key is passed through the wrapping transform in two calls, and both write
             // into iconView.
-            int firstCount = this.beginForce.ExitAssistant(pathSkin, PaneManagerContextEditor.SaveLine(1685335), this.iconView, PaneManagerContextEditor.SaveLine(1685339));
-            int lastCount = this.beginForce.ExitAssistant(pathSkin, PaneManagerContextEditor.SaveLine(1685343), this.iconView, PaneManagerContextEditor.SaveLine(1685347));
+            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685335), this.iconView, PaneManagerContextEditor.SaveLine(1685339));
+            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685343), this.iconView, PaneManagerContextEditor.SaveLine(1685347));
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private void ChangeDomain(byte[] pathSkin)
         {
-            string saltValue = MethodEditor.OrderPartition(this.AttachCommand ?? "");
+            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(this.AttachCommand ?? "");
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             int textLength = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1685351) ? PaneManagerContextEditor.SaveLine(1685355) : passwordBytes.Length;
             if (textLength < passwordBytes.Length)
@@ -264,10 +264,10 @@ namespace MivaFen.Inspector
             }
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1685459)];
-            this.beginForce.EditConfig(PaneManagerContextEditor.SaveLine(1685463) != 0, passphraseBytes, targetBuffer);
+            this.beginForce.ShowFile(PaneManagerContextEditor.SaveLine(1685463) != 0, passphraseBytes, targetBuffer);
             this.connectionSearch = new byte[PaneManagerContextEditor.SaveLine(1685467)];
-            int firstCount = this.beginForce.ExitAssistant(pathSkin, PaneManagerContextEditor.SaveLine(1685471), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685475));
-            int lastCount = this.beginForce.ExitAssistant(pathSkin, PaneManagerContextEditor.SaveLine(1685479), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685483));
+            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685471), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685475));
+            this.beginForce.InsertRegistry(pathSkin, PaneManagerContextEditor.SaveLine(1685479), this.connectionSearch, PaneManagerContextEditor.SaveLine(1685483));
         }
 
         /// <summary>
@@ -301,9 +301,9 @@ namespace MivaFen.Inspector
 
             this.manageManager = new byte[PaneManagerContextEditor.SaveLine(1685567)];
 
-            AspectToken util = new AspectToken();
-            util.ExitToolbar(PaneManagerContextEditor.SaveLine(1685571) != 0, pathSkin);
-            int encodedSize = util.RemoveGroup(input, PaneManagerContextEditor.SaveLine(1685575), this.manageManager, PaneManagerContextEditor.SaveLine(1685579));
+            MivaFen.NetCore.ActionLayout util = new MivaFen.NetCore.ActionLayout();
+            util.UnregisterNode(PaneManagerContextEditor.SaveLine(1685571) != 0, pathSkin);
+            util.UpdateTreeNode(input, PaneManagerContextEditor.SaveLine(1685575), this.manageManager, PaneManagerContextEditor.SaveLine(1685579));
         }
 
         /// <summary>
@@ -571,7 +571,7 @@ namespace MivaFen.Inspector
 
             // A null password is treated as an empty string, as when the values are made.
             string encryptionScheme = (apiDefine ? this.ExtractStub : this.AttachCommand) ?? "";
-            string saltValue = MethodEditor.OrderPartition(encryptionScheme);
+            string saltValue = MivaFen.NetCore.CommandStack.ReducePage(encryptionScheme);
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
             int textLength = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1686307) ? PaneManagerContextEditor.SaveLine(1686311) : passwordBytes.Length;
 
@@ -634,18 +634,18 @@ namespace MivaFen.Inspector
 
             byte[] passphraseBytes = new byte[PaneManagerContextEditor.SaveLine(1686427)];
 
-            BitmapHelper keyObject = new BitmapHelper();
-            keyObject.EditConfig(PaneManagerContextEditor.SaveLine(1686431) != 0, passphraseBytes, targetBuffer);
+            MivaFen.NetCore.DiskToken keyObject = new MivaFen.NetCore.DiskToken();
+            keyObject.ShowFile(PaneManagerContextEditor.SaveLine(1686431) != 0, passphraseBytes, targetBuffer);
 
             this.typeBitmap = new byte[PaneManagerContextEditor.SaveLine(1686435)];
             // The stored key is unwrapped in two calls into typeBitmap. From then on every encrypt
             // and decrypt call outside the per-object mode uses it.
-            keyObject.ExitAssistant(evalCounter, PaneManagerContextEditor.SaveLine(1686439), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686443));
-            int ken = keyObject.ExitAssistant(evalCounter, PaneManagerContextEditor.SaveLine(1686447), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686451));
+            keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686439), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686443));
+            keyObject.InsertRegistry(evalCounter, PaneManagerContextEditor.SaveLine(1686447), this.typeBitmap, PaneManagerContextEditor.SaveLine(1686451));
 
-            AspectToken util = new AspectToken();
-            util.ExitToolbar(PaneManagerContextEditor.SaveLine(1686455) != 0, this.typeBitmap);
-            int encodedSize = util.RemoveGroup(facadeValidator, PaneManagerContextEditor.SaveLine(1686459), textBuffer, PaneManagerContextEditor.SaveLine(1686463));
+            MivaFen.NetCore.ActionLayout util = new MivaFen.NetCore.ActionLayout();
+            util.UnregisterNode(PaneManagerContextEditor.SaveLine(1686455) != 0, this.typeBitmap);
+            util.UpdateTreeNode(facadeValidator, PaneManagerContextEditor.SaveLine(1686459), textBuffer, PaneManagerContextEditor.SaveLine(1686463));
         }
 
         /// <summary>

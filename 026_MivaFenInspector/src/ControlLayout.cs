@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double containerCache;
 
         public ControlLayout()
-            : base(PdfContentStreamOperatorType.NonstrokeColorSpace)
+            : base(PdfContentStreamOperatorType.SetFlatnessTolerance)
         {
         }
 
         public ControlLayout(double lineAvailable)
-            : base(PdfContentStreamOperatorType.NonstrokeColorSpace)
+            : base(PdfContentStreamOperatorType.SetFlatnessTolerance)
         {
             // This assigns the field directly, so a constructor argument outside 0..1 is kept
             // unclamped, unlike values set through HidePath.

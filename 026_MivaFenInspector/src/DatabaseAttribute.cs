@@ -494,9 +494,8 @@ namespace MivaFen.Inspector
         /// </summary>
         public void ProcessMenu(string filePath, XmlFileProvider mode)
         {
-            // Path-based calls default to LineThickness, while stream-based calls default to
-            // AddConstant.
-            ProcessMenu(filePath, mode, NetworkHelper.LineThickness);
+            // Path-based and stream-based calls both default to the form data section only.
+            ProcessMenu(filePath, mode, NetworkHelper.lineAvailable);
         }
 
         /// <summary>
@@ -530,7 +529,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void ProcessMenu(Stream fileStream, XmlFileProvider mode)
         {
-            ProcessMenu(fileStream, mode, NetworkHelper.AddConstant);
+            ProcessMenu(fileStream, mode, NetworkHelper.lineAvailable);
         }
 
         /// <summary>
@@ -540,18 +539,18 @@ namespace MivaFen.Inspector
         {
             // Each mode is tested on its own, and a mode that matches none of the tests does
             // nothing.
-            if (mode == XmlFileProvider.TrimLine)
+            if (mode == XmlFileProvider.lineAvailable)
             {
                 ClientOptions documentXml = ClientOptions.DisposeMethod(fileStream);
                 ProcessMenu(documentXml,context);
             }
 
-            if (mode == XmlFileProvider.HedgerInvariant)
+            if (mode == XmlFileProvider.managerInitialized)
             {
                 TemplateInfo templateDocumentXml = TemplateInfo.ExitAssistant(fileStream);
                 ProcessMenu(templateDocumentXml, context);
             }
-            if (mode == XmlFileProvider.FeederHelper)
+            if (mode == XmlFileProvider.activeMessage)
             {
                 SelectMenuItem(fileStream);
             }
@@ -561,7 +560,7 @@ namespace MivaFen.Inspector
         {
             // Every section is applied only when its flag is set in the context, so callers can
             // load parts of a file.
-            if ((context & NetworkHelper.PublishFile) == NetworkHelper.PublishFile)
+            if ((context & NetworkHelper.lineAvailable) == NetworkHelper.lineAvailable)
             {
                 for (int i = PaneManagerContextEditor.SaveLine(1637252); i < documentXml.AttachDrive.Count; i += PaneManagerContextEditor.SaveLine(1637256))
                 {
@@ -585,7 +584,7 @@ namespace MivaFen.Inspector
                 }
             }
 
-            if ((context & NetworkHelper.SettingVector) == NetworkHelper.SettingVector)
+            if ((context & NetworkHelper.managerInitialized) == NetworkHelper.managerInitialized)
             {
                 //apply range to partition
                 for (int i = PaneManagerContextEditor.SaveLine(1637268); i < documentXml.ToggleDatabase.Count; i += PaneManagerContextEditor.SaveLine(1637284))
@@ -605,7 +604,7 @@ namespace MivaFen.Inspector
 
         internal void ProcessMenu(TemplateInfo templateDocumentXml, NetworkHelper context)
         {
-            if ((context & NetworkHelper.Promise) == NetworkHelper.Promise)
+            if ((context & NetworkHelper.lineAvailable) == NetworkHelper.lineAvailable)
             {
                 ViewEditor dataListsXml = templateDocumentXml.EditConfig;
                 if (dataListsXml != null)
@@ -627,7 +626,7 @@ namespace MivaFen.Inspector
                 }
             }
 
-            if ((context & NetworkHelper.UnbootableWord) == NetworkHelper.UnbootableWord)
+            if ((context & NetworkHelper.managerInitialized) == NetworkHelper.managerInitialized)
             {
                 List<XmlNode> pathStorage = templateDocumentXml.RemoveProcess;
 
@@ -747,7 +746,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void AddAssembly(string filePath, XmlFileProvider mode, string color)
         {
-            AddAssembly(filePath, mode, color, NetworkHelper.LineThickness);
+            AddAssembly(filePath, mode, color, NetworkHelper.lineAvailable);
         }
 
         /// <summary>
@@ -781,7 +780,7 @@ namespace MivaFen.Inspector
         /// </summary>
         public void AddAssembly(Stream fileStream, XmlFileProvider mode, string color)
         {
-            AddAssembly(fileStream, mode, color, NetworkHelper.AddConstant);
+            AddAssembly(fileStream, mode, color, NetworkHelper.lineAvailable);
         }
 
         /// <summary>
@@ -790,16 +789,16 @@ namespace MivaFen.Inspector
         public void AddAssembly(Stream fileStream, XmlFileProvider mode, string color, NetworkHelper context)
         {
             // Saving uses the same three modes as loading, each tested on its own.
-            if (mode == XmlFileProvider.TrimLine)
+            if (mode == XmlFileProvider.lineAvailable)
             {
                 CopyMethod(fileStream, color,context);
             }
 
-            if (mode == XmlFileProvider.HedgerInvariant)
+            if (mode == XmlFileProvider.managerInitialized)
             {
                 SaveAspect(fileStream, color,context);
             }
-            if (mode == XmlFileProvider.FeederHelper)
+            if (mode == XmlFileProvider.activeMessage)
             {
                 ExitToolbar(fileStream);
             }
@@ -862,7 +861,7 @@ namespace MivaFen.Inspector
             privateSettings = privateSettings.Substring(PaneManagerContextEditor.SaveLine(1637528), privateSettings.Length- PaneManagerContextEditor.SaveLine(1637532));
             writer.WriteAttributeString(IconConverterContextEditor.NavigateXmlFile(186369), privateSettings);
             writer.WriteEndElement();
-            if ((context & NetworkHelper.SyncGraph) == NetworkHelper.SyncGraph)
+            if ((context & NetworkHelper.lineAvailable) == NetworkHelper.lineAvailable)
             {
                 writer.WriteStartElement(IconConverterContextEditor.NavigateXmlFile(186082));
                 SolutionList collection = lastPropStore[SelectionLoader.pathInitialized] as SolutionList;
@@ -876,7 +875,7 @@ namespace MivaFen.Inspector
                 }
                 writer.WriteEndElement();
             }
-            if ((context & NetworkHelper.Suppress) == NetworkHelper.Suppress)
+            if ((context & NetworkHelper.managerInitialized) == NetworkHelper.managerInitialized)
             {
                 writer.WriteStartElement(IconConverterContextEditor.NavigateXmlFile(186386));
                 for (int j = PaneManagerContextEditor.SaveLine(1637560); j < childVariable.NavigateAssembly.Count; j += PaneManagerContextEditor.SaveLine(1637572))

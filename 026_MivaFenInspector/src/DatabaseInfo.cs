@@ -10,7 +10,7 @@ namespace MivaFen.Inspector
         {
             this.pool = new ConcurrentQueue<ConditionScope>();
             this.referenceCount = value;
-            var scope = new ConditionScope(RegistryTable.ShowTable, this, value);
+            var scope = new ConditionScope(RegistryTable.lineAvailable, this, value);
             scope.childVariable = new ActionEventArgs();
             scope.rootUri = new FunctionEditor();
             this.pool.Enqueue(scope);
@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             options.activeMessage = type;
             // Only these operation types need rootUri; it is created lazily and kept when the
             // object is reused.
-            if ((type == RegistryTable.ToggleAssistant || type == RegistryTable.ToggleDropDown || type == RegistryTable.ConstructWindows) && options.rootUri == null)
+            if ((type == RegistryTable.childVariable || type == RegistryTable.lockMap || type == RegistryTable.dataHeader) && options.rootUri == null)
             {
                 options.rootUri = new FunctionEditor();
             }

@@ -301,6 +301,19 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
+		/// Resolves one bracket pair of the sequence (opening and closing index): the pair takes
+		/// the embedding direction when strong text of that direction lies inside it, otherwise the
+		/// opposite direction found inside when the text before the pair has it too, and the
+		/// neutral marks after each bracket follow the pair. The character classes it tests (the
+		/// two strong directions, the neutral mark) are hidden-table values in this part, as in
+		/// every other rule of ToolbarSettings, so it throws that the table is not shipped.
+		/// </summary>
+		private void EditConfig(PageCollection lineAvailable, int managerInitialized, int activeMessage)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		/// <summary>
 		/// Inserts managerInitialized into the sorted list headed by lineAvailable and returns the
 		/// new head. The list stays ascending by ReplaceComponent. A node whose key equals an
 		/// existing one goes after it, so equal keys keep their arrival order.

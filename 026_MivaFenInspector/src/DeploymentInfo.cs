@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
                     double indentLen = m_Bookmarks[i].ProcessMenu.AddAssembly;
                     double nameLen = m_Bookmarks[i].ProcessMenu.CopyMethod;
 
-                    if (m_Bookmarks[i].ProcessMenu.HidePartition == BookmarkOpenCloseStatus.Open)
+                    if (m_Bookmarks[i].ProcessMenu.HidePartition == QueueEditor.lastPropStore)
                     {
                         // largest leaf defines full doc leanth
                         docLen = Math.Max(m_BookmarkLength, docLen);
@@ -372,6 +372,67 @@ namespace MivaFen.Inspector
             int startIndex = PublishReference(minLen, out dummy);
 
             return startIndex;
+        }
+
+        /// <summary>
+        /// Counts the bookmarks from the start that fit into minLen, laid out as DisposeMethod adds
+        /// them up (spacing before a document's first bookmark, then its length or the spacing of
+        /// its layout). usedLen is the length they take, without the spacing after the last one,
+        /// which need not fit. The first bookmark that does not fit ends the count.
+        /// </summary>
+        internal int PublishReference(double minLen, out double usedLen)
+        {
+            int count = 0;
+            double currentLen = 0;
+            usedLen = 0;
+
+            for (int i = 0; i < m_Bookmarks.Count; i++)
+            {
+                OutlineList bookmark = m_Bookmarks[i];
+                double localLen = 0;
+
+                if (bookmark.DetachStore)
+                {
+                    localLen += bookmark.ProcessMenu.ProcessMenu;
+                }
+
+                if (i == 0 || bookmark.DetachStore)
+                {
+                    localLen += bookmark.JoinEmulator;
+                }
+                else
+                {
+                    switch (bookmark.ProcessMenu.DetachStore)
+                    {
+                        case SymbolLayout.lineAvailable:
+                            localLen += bookmark.JoinEmulator;
+                            break;
+                        case SymbolLayout.managerInitialized:
+                            localLen += bookmark.ProcessMenu.PublishReference;
+                            break;
+                        case SymbolLayout.activeMessage:
+                            localLen += bookmark.JoinEmulator * bookmark.ProcessMenu.PublishReference;
+                            break;
+                    }
+                }
+
+                if (currentLen + localLen > minLen)
+                {
+                    break;
+                }
+
+                usedLen = currentLen + localLen;
+                count++;
+
+                if (bookmark.PublishReference)
+                {
+                    localLen += bookmark.ProcessMenu.SelectMenuItem;
+                }
+
+                currentLen += localLen;
+            }
+
+            return count;
         }
 
         /// <summary>

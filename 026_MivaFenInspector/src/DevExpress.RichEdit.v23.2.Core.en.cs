@@ -115,7 +115,7 @@ namespace MivaFen.Inspector {
             // Without a tag the record is skipped entirely, including the operation name.
             if (this.firstPath != null) {
                 BookmarkLoader.NavigateXmlFile(lineAvailable, this.firstPath.AddMethod);
-                lineAvailable.WriteByte(6);
+                lineAvailable.WriteByte(0x20);
                 base.ProcessControl(lineAvailable);
             }
         }

@@ -241,7 +241,7 @@ namespace MivaFen.Inspector
                     }
                     else
                     {
-                        num2 = lineAvailable.AttachConnection(SelectionLoader.firstSession, 0x10687bL);
+                        num2 = lineAvailable.AttachConnection(SelectionLoader.firstSession, 0x10687b);
                     }
                     // Entries are merged into any array already saved under this number instead of
                     // replacing it.

@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
 
         public static TeltanexFactory EditSymbol(Stream activeMessage, out int managerInitialized)
         {
-            var selection = TeltanexFactory.KeepBuilder;
+            var selection = TeltanexFactory.lineAvailable;
             managerInitialized = PaneManagerContextEditor.SaveLine(1667677);
             var lineAvailable = activeMessage.Position;
             var defaultDevice = new ConfigResolver(activeMessage);
@@ -72,21 +72,21 @@ namespace MivaFen.Inspector
             if (defaultDevice.SelectIcon != null)
             {
                 if (defaultDevice.SelectIcon is OutlineProvider)
-                    selection = TeltanexFactory.PrinterPage;
+                    selection = TeltanexFactory.lineAvailable;
                 else if (defaultDevice.SelectIcon is DeploymentManager)
                 {
-                    selection = TeltanexFactory.HideLinks;
+                    selection = TeltanexFactory.managerInitialized;
                     managerInitialized =
                         ((DeploymentManager)defaultDevice.SelectIcon).EditBuilder;
                 }
                 else if (defaultDevice.SelectIcon is ContextSet)
                 {
-                    selection = TeltanexFactory.SelectModel;
+                    selection = TeltanexFactory.activeMessage;
                     managerInitialized =
                         ((ContextSet)defaultDevice.SelectIcon).EditBuilder;
                 }
                 else
-                    selection = TeltanexFactory.FilterSlot;
+                    selection = TeltanexFactory.lastPropStore;
             }
 
             return selection;
@@ -512,7 +512,7 @@ namespace MivaFen.Inspector
                     output[SelectionLoader.urlCollection] = output[SelectionLoader.timer];
                 if (output[SelectionLoader.cancelPosition] == null)
                     output[SelectionLoader.cancelPosition] = new Component(PaneManagerContextEditor.AttachDrive(1668085));
-                var subtable = new PaneInvoker(output, PaneManagerContextEditor.SaveLine(1668093),
+                var subtable = new PaneInvoker(output as AspectStack, PaneManagerContextEditor.SaveLine(1668093),
                     PaneManagerContextEditor.SaveLine(1668097) != 0,
                     PaneManagerContextEditor.SaveLine(1668101) != 0);
                 // The order matters. Each step works on the invoker's parts after the one before

@@ -25,7 +25,7 @@ namespace MivaFen.Inspector {
 			set {
 				RebuildAddin.RemoveGroup = value;
 				// Every pane of this host is told about the change.
-				DisposeGroup(DockingPaneTree.RenameLink, null);	
+				DisposeGroup(DockingPaneTree.rootUri, null);	
 			}
 		}
 	}

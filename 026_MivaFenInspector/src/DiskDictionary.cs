@@ -45,11 +45,9 @@ namespace MivaFen.Inspector
                 // A scan line outside the row range throws here. No earlier check guards it.
                 byte[] allU2 = allU666[int11 - this.lineAvailable.lockMap.managerInitialized];
                 int int3 = localMenuItem3.lineAvailable - this.lineAvailable.lockMap.lineAvailable;
-                byte[] byteArray2 = localMenuItem3.managerInitialized;
-                byte[] byteArray3 = (byte[])lineAvailable.categoryEnabled;
-                // rootUri is read as a double array for this target. The span list must carry that
-                // array type, or the cast throws InvalidCastException.
-                double[] double2 = (double[])lineAvailable.rootUri;
+                int byteArray2 = localMenuItem3.managerInitialized;
+                int byteArray3 = lineAvailable.categoryEnabled;
+                byte[] double2 = lineAvailable.rootUri;
                 int int4 = localMenuItem3.activeMessage;
                  messageCollection.NavigateXmlFile(allU2, int3, byteArray2, byteArray3, double2, int4);
             }

@@ -1,21 +1,102 @@
 namespace MivaFen.Inspector
 {
     using System;
+    using System.Collections.Generic;
     using System.Drawing;
+    using System.Threading;
     using System.Windows.Forms;
 
     /// <summary>
     /// The page view of a visual document (<see cref="DiskType"/>, whose <see cref="BuilderInfo"/> lists its views),
     /// written from its callers: the view settings the Inspector's form sets and its editing tools read (document,
-    /// page index, zoom in percent, the appearances the tools draw with, colours) and the events the form handles.
+    /// page index, zoom in percent, the appearances the tools draw with, colours), the events the form handles, the
+    /// document's notices (load, clear, change), and what the pages, the tile renderer and the tools ask of it.
+    /// The pages (<see cref="ToolbarScope"/>) are sized from the zoom, placed by the page layout
+    /// (<see cref="IncreaseCommand"/>), draw themselves, and get their tiles from the tile renderer
+    /// (<see cref="ConnectionHelper"/>); the mouse goes to the tool of the interaction mode (<see cref="FindServer"/>).
     /// </summary>
     public class DiskScope : System.Windows.Forms.Control
     {
-        public DiskType EnableProject { get; set; }
+        private DiskType document;
+        private int pageNumber;
+        private int zoom = 100;
+        private ActionScope interactionMode;
+        private DirectoryEditor activeTool;
+        private List<ToolbarScope> pages = new List<ToolbarScope>();
+        private HashSet<ToolbarScope> visiblePages = new HashSet<ToolbarScope>();
+        private ConnectionHelper tileManager;
+        private SynchronizationContext syncContext;
+        private BuilderSet logger = new BuilderSet();
+        private int documentId;
+        private Point documentOrigin;
+        private Size documentSize;
 
-        public int CopyMenu { get; set; }
+        public DiskScope()
+        {
+            // The control's constructor has put the Windows Forms context on this (the UI) thread; the tile
+            // renderer posts its results back through it.
+            this.syncContext = SynchronizationContext.Current;
+            this.tileManager = new ConnectionHelper(this);
+            this.activeTool = new DirectoryEditor(this);
+        }
 
-        public int CloneMemory { get; set; }
+        /// <summary>
+        /// The document shown. Null drops the shown pages and resets the page number; another document is joined
+        /// by entering this view in its view list, which brings the document's load and change notices here.
+        /// </summary>
+        public DiskType EnableProject
+        {
+            get { return this.document; }
+            set
+            {
+                if (value == null)
+                {
+                    this.ChangePath(true);
+                    this.document = null;
+                }
+                else if (this.document != value)
+                {
+                    this.document = value;
+                    this.document.ReduceDialog.Add(this);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The current page (0-based); the layout shows the pages around it.
+        /// </summary>
+        public int CopyMenu
+        {
+            get { return this.pageNumber; }
+            set
+            {
+                if (this.pageNumber == value)
+                {
+                    return;
+                }
+                this.pageNumber = value;
+                this.LayoutPages();
+                this.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// The zoom in percent; the pages are sized again from it.
+        /// </summary>
+        public int CloneMemory
+        {
+            get { return this.zoom; }
+            set
+            {
+                if (this.zoom == value)
+                {
+                    return;
+                }
+                this.zoom = value;
+                this.LayoutPages();
+                this.Invalidate();
+            }
+        }
 
         public int ToggleEditor { get; set; }
 
@@ -35,7 +116,28 @@ namespace MivaFen.Inspector
 
         public Color DisableServer { get; set; }
 
-        public ActionScope FindServer { get; set; }
+        /// <summary>
+        /// The interaction mode; setting it replaces the tool that gets the mouse.
+        /// </summary>
+        public ActionScope FindServer
+        {
+            get { return this.interactionMode; }
+            set
+            {
+                this.interactionMode = value;
+                this.activeTool.Dispose();
+                this.activeTool = DirectoryEditor.UnregisterTreeNode(value, this);
+            }
+        }
+
+        /// <summary>
+        /// The renderer factory the tile renderer draws with (null: its own).
+        /// </summary>
+        public WindowDesigner UpdateWindow
+        {
+            get { return this.tileManager.EditConfig; }
+            set { this.tileManager.EditConfig = value; }
+        }
 
         public AddinList RegisterMenuItem { get; set; }
 
@@ -82,5 +184,416 @@ namespace MivaFen.Inspector
         public event PaintEventHandler propStoreEnabled;
 
         public event EventHandler managerSet;
+
+        /// <summary>
+        /// Raised before a picture a tool made is added to its page; a handler may refuse it.
+        /// </summary>
+        public event EventHandler<ActionService> PictureAdding;
+
+        /// <summary>
+        /// Raised after a picture a tool made has been added to its page.
+        /// </summary>
+        public event EventHandler<ActionService> PictureAdded;
+
+        /// <summary>
+        /// Raised before a structure element a figure tool made is added; a handler may refuse it.
+        /// </summary>
+        public event EventHandler<SelectionHelper> ElementAdding;
+
+        /// <summary>
+        /// Raised after a structure element a figure tool made has been added.
+        /// </summary>
+        public event EventHandler<SelectionHelper> ElementAdded;
+
+        /// <summary>
+        /// Raised when a content selection has been made.
+        /// </summary>
+        public event EventHandler<TreeNodeFactory> ContentSelected;
+
+        /// <summary>
+        /// Raised when the selected content is clicked.
+        /// </summary>
+        public event EventHandler<TreeNodeFactory> SelectedContentClick;
+
+        /// <summary>
+        /// The shown document's number; it changes with every load (0 to 127, then 0 again), and the tiles carry it.
+        /// </summary>
+        internal int ClearPlugin
+        {
+            get { return this.documentId; }
+        }
+
+        /// <summary>
+        /// The UI thread's context, which the tile renderer posts its results through.
+        /// </summary>
+        internal SynchronizationContext CopyRegistry
+        {
+            get { return this.syncContext; }
+        }
+
+        internal ConnectionHelper ViewSelection
+        {
+            get { return this.tileManager; }
+        }
+
+        internal BuilderSet RemoveDockingPane
+        {
+            get { return this.logger; }
+        }
+
+        /// <summary>
+        /// The screen's resolution in dots per inch.
+        /// </summary>
+        internal double NavigateConfig
+        {
+            get
+            {
+                using (Graphics graphics = this.CreateGraphics())
+                {
+                    return graphics.DpiX;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The resolution that 100% zoom stands for: the screen's.
+        /// </summary>
+        internal double Rebuild
+        {
+            get { return this.NavigateConfig; }
+        }
+
+        internal Size ConnectAction
+        {
+            get { return this.ClientSize; }
+        }
+
+        internal List<ToolbarScope> BuildDockingPane
+        {
+            get { return this.pages; }
+        }
+
+        internal HashSet<ToolbarScope> ToggleBuilder
+        {
+            get { return this.visiblePages; }
+        }
+
+        /// <summary>
+        /// The tool that gets the mouse (see <see cref="FindServer"/>).
+        /// </summary>
+        internal DirectoryEditor ProcessBookmark
+        {
+            get { return this.activeTool; }
+        }
+
+        internal bool CloseControl
+        {
+            get { return this.ElementAdding != null; }
+        }
+
+        internal bool UncheckGroup
+        {
+            get { return this.ElementAdded != null; }
+        }
+
+        /// <summary>
+        /// The document has loaded: a page is made for each of its pages and laid out.
+        /// </summary>
+        internal void CloseDockingPane()
+        {
+            this.ChangePath(false);
+            this.documentId = (this.documentId + 1) % 128;
+            foreach (TeltanexEventArgs page in this.document.JoinEmulator)
+            {
+                this.pages.Add(new ToolbarScope(page, this));
+            }
+            if (this.pageNumber >= this.pages.Count)
+            {
+                this.pageNumber = 0;
+            }
+            this.LayoutPages();
+            this.Invalidate();
+        }
+
+        /// <summary>
+        /// The document is closing: the pages are dropped with the renderer's tiles; false keeps the page number for
+        /// the next load.
+        /// </summary>
+        internal void ChangePath(bool resetPageNumber)
+        {
+            foreach (ToolbarScope page in this.pages)
+            {
+                page.UnregisterWindow = null;
+            }
+            this.pages.Clear();
+            this.visiblePages.Clear();
+            this.tileManager.JoinEmulator();
+            if (resetPageNumber)
+            {
+                this.pageNumber = 0;
+            }
+            this.documentOrigin = Point.Empty;
+            this.documentSize = Size.Empty;
+            this.Invalidate();
+        }
+
+        /// <summary>
+        /// The document's pages or pictures changed: the document is shown again from its current pages.
+        /// </summary>
+        internal void SaveResource(ResourceStack change)
+        {
+            this.CloseDockingPane();
+        }
+
+        /// <summary>
+        /// The tile renderer starts a page; this view shows no progress.
+        /// </summary>
+        internal void AllocateAspect(int pageIndex)
+        {
+        }
+
+        /// <summary>
+        /// The tile renderer has no request left; the tiles have drawn themselves already.
+        /// </summary>
+        internal void CloneDialog()
+        {
+        }
+
+        /// <summary>
+        /// Maps a point of a page (page units, y down) to the control's client area.
+        /// </summary>
+        internal Point LoadMenuItem(int pageIndex, ActionList pagePoint)
+        {
+            ToolbarScope page = this.pages[pageIndex];
+            Point point = page.DetachClient(pagePoint.SaveLine, pagePoint.RebuildAddin);
+            point.X += page.SearchControl;
+            point.Y += page.CleanPackage;
+            return point;
+        }
+
+        /// <summary>
+        /// The selection handles for the given handle mask, in the view's handle style (the round one).
+        /// </summary>
+        internal StubInvoker OrderAssistant(int handles)
+        {
+            return StubInvoker.ExitToolbar(DriveToken.lineAvailable, handles, 0);
+        }
+
+        /// <summary>
+        /// Paints an area of the view (client coordinates) onto the graphics: the background, then each shown page
+        /// that meets the area; while a picture is being resized, the page's repaint is told which one.
+        /// </summary>
+        internal void DetachActivator(Graphics graphics, Rectangle area, bool resizing, IconSet resizedPicture)
+        {
+            using (SolidBrush background = new SolidBrush(this.BackColor))
+            {
+                graphics.FillRectangle(background, area);
+            }
+            foreach (ToolbarScope page in this.visiblePages)
+            {
+                if (area.IntersectsWith(new Rectangle(page.SearchControl, page.CleanPackage, page.SaveMemory, page.AttachSymbol)))
+                {
+                    page.DeployNode(graphics, area, resizing, resizedPicture);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Scrolls the document by the given distance (the pan tool).
+        /// </summary>
+        internal void UpdateImage(int dx, int dy)
+        {
+            if (this.pages.Count == 0)
+            {
+                return;
+            }
+            this.MoveDocument(this.documentOrigin.X + dx, this.documentOrigin.Y + dy);
+            this.Invalidate();
+        }
+
+        internal void ReplaceStore(ActionService e)
+        {
+            this.PictureAdding?.Invoke(this, e);
+        }
+
+        internal void ProcessMethod(ActionService e)
+        {
+            this.PictureAdded?.Invoke(this, e);
+        }
+
+        internal void PublishDeployment(SelectionHelper e)
+        {
+            this.ElementAdding?.Invoke(this, e);
+        }
+
+        internal void ClearDialog(SelectionHelper e)
+        {
+            this.ElementAdded?.Invoke(this, e);
+        }
+
+        internal void UnregisterContext(TreeNodeFactory e)
+        {
+            this.ContentSelected?.Invoke(this, e);
+        }
+
+        internal void ClearQueue(TreeNodeFactory e)
+        {
+            this.SelectedContentClick?.Invoke(this, e);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            foreach (ToolbarScope page in this.visiblePages)
+            {
+                page.DetachRegistry(e.Graphics);
+            }
+            this.activeTool.ExtractOutline(e.Graphics);
+            this.propStoreEnabled?.Invoke(this, e);
+        }
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            this.LayoutPages();
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            this.activeTool.ExtractTemplate(this.PageAt(e.Location), e.Location, e.Button);
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            this.activeTool.OpenQueue(this.PageAt(e.Location), e.Location, e.Button);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            this.activeTool.TestOutline(this.PageAt(e.Location), e.Location, e.Button);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && this.tileManager != null)
+            {
+                this.activeTool.Dispose();
+                this.tileManager.Dispose();
+                this.tileManager = null;
+            }
+            base.Dispose(disposing);
+        }
+
+        private ToolbarScope PageAt(Point point)
+        {
+            foreach (ToolbarScope page in this.visiblePages)
+            {
+                if (page.AttachCommand(point.X, point.Y))
+                {
+                    return page;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Sizes every page for the zoom (zoom / 100 * dpi / 72 pixels per unit), lets the page layout place the
+        /// pages around the current one, and takes the document's size from the placed pages.
+        /// </summary>
+        private void LayoutPages()
+        {
+            if (this.pages.Count == 0 || this.IncreaseCommand == null)
+            {
+                return;
+            }
+            double scale = this.zoom / 100.0 * this.Rebuild / 72.0;
+            foreach (ToolbarScope page in this.pages)
+            {
+                page.ViewVector(this.zoom, scale);
+            }
+            this.IncreaseCommand.ToggleDatabase(this.pages, this.pageNumber, this.ToggleEditor, this.ToggleEditor);
+            int first;
+            int last;
+            this.IncreaseCommand.EditConfig(this.pages, out first, out last);
+            int width = 0;
+            int height = 0;
+            for (int index = first; index < last; index++)
+            {
+                width = Math.Max(width, this.pages[index].TestOutline + this.pages[index].ExitImage);
+                height = Math.Max(height, this.pages[index].ExtractOutline + this.pages[index].AddAspect);
+            }
+            this.documentSize = new Size(width + this.ToggleEditor, height + this.ToggleEditor);
+            this.MoveDocument(this.documentOrigin.X, this.documentOrigin.Y);
+        }
+
+        /// <summary>
+        /// Puts the document's origin at the given point, kept so that no empty gap shows before the document's
+        /// start or after its end (a document smaller than the window is centred), moves the pages with it, and asks
+        /// the pages now in the window for their tiles.
+        /// </summary>
+        private void MoveDocument(int x, int y)
+        {
+            Size client = this.ClientSize;
+            x = this.documentSize.Width < client.Width ? (client.Width - this.documentSize.Width) / 2 : Math.Min(0, Math.Max(client.Width - this.documentSize.Width, x));
+            y = this.documentSize.Height < client.Height ? (client.Height - this.documentSize.Height) / 2 : Math.Min(0, Math.Max(client.Height - this.documentSize.Height, y));
+            this.documentOrigin = new Point(x, y);
+            this.IncreaseCommand.RemoveProcess(this.pages, x, y);
+            this.visiblePages.Clear();
+            int first;
+            int last;
+            this.IncreaseCommand.EditConfig(this.pages, out first, out last);
+            for (int index = first; index < last; index++)
+            {
+                ToolbarScope page = this.pages[index];
+                if (page.ResolveImage(client.Width, client.Height))
+                {
+                    this.visiblePages.Add(page);
+                    page.LoadReference(page.SaveDevice(), this.zoom, client.Width, client.Height);
+                }
+            }
+        }
+
+        /// <summary>
+        /// What the tile renderer checks a request against before drawing it: the document's number, the zoom, the
+        /// screen's resolution and the client size at the time of the request.
+        /// </summary>
+        internal class GroupDictionary
+        {
+            private int documentId;
+            private int zoom;
+            private double dpi;
+            private Size clientSize;
+
+            internal GroupDictionary(int documentId, int zoom, double dpi, Size clientSize)
+            {
+                this.documentId = documentId;
+                this.zoom = zoom;
+                this.dpi = dpi;
+                this.clientSize = clientSize;
+            }
+
+            internal int ReplaceComponent
+            {
+                get { return this.documentId; }
+            }
+
+            internal int AttachDrive
+            {
+                get { return this.zoom; }
+            }
+
+            internal double ToggleDatabase
+            {
+                get { return this.dpi; }
+            }
+
+            internal Size EditConfig
+            {
+                get { return this.clientSize; }
+            }
+        }
     }
 }

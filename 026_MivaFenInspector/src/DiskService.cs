@@ -14,7 +14,7 @@ namespace MivaFen.Inspector
             this.lineAvailable = lineAvailable;
             // A missing array gives an empty collection. Entries that are not dictionaries are
             // skipped, so item indexes can differ from array positions.
-            SolutionList list2 = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList, null) as SolutionList;
+            SolutionList list2 = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList.AddMethod, null) as SolutionList;
             if (list2 != null)
             {
                 for (int i = 0; i < list2.OpenQueue; i++)
@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 
         protected override void InsertItem(int index, ServerAttribute newItem)
         {
-            SolutionList list = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList, null) as SolutionList;
+            SolutionList list = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList.AddMethod, null) as SolutionList;
             if (list == null)
             {
                 list = new SolutionList();
@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
 
         protected override void SetItem(int index, ServerAttribute newItem)
         {
-            SolutionList list = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList, null) as SolutionList;
+            SolutionList list = lineAvailable.UncheckDirectory(MivaFen.Inspector.SelectionLoader.filterList.AddMethod, null) as SolutionList;
             if (list == null)
             {
                 list = new SolutionList();

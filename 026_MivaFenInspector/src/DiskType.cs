@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
     [Description("MIVOZA.PDF Visual document")]
     [ToolboxItem(true)]
     [ToolboxBitmap(typeof(DiskScope), "Icons.PdfVisualDocument.bmp")]
-    public class DiskType : Component
+    public class DiskType : System.ComponentModel.Component
     {
         string currentPath = null;
         Stream documentStream = null;

@@ -88,6 +88,80 @@ namespace MivaFen.Inspector
         internal void CopyMethod(SymbolStack forService, WindowSettings project, double lastUpdateTime,
                                      double actionTime, ResourceList resources, Dictionary<string, string> dictionary, int options)
         {
+            this.RunPage(project, resources, dictionary, delegate
+            {
+                // This scope is built but never subscribed or run. The drawing is done by
+                // ResolveImage(forService, options) below.
+                XmlFileScope sessionContext = new XmlFileScope(
+                    _formatUrls,
+                    _activeState,
+                    _formatFlags,
+                    _colorProfile,
+                    resources.AttachCommand.ToggleDatabase,
+                    resources.ClearResource,
+                    resources.OrderComponent,
+                    _isAsync,
+                    _deploymentMode);
+
+                ResolveImage(forService, options);
+            });
+        }
+
+        /// <summary>
+        /// Entry point for a whole page. It captures the shared caches and switches as CopyMethod
+        /// does, then walks the page's content streams with a session wired to this object, so the
+        /// content is drawn through project at the given scale. Errors are rethrown or logged by
+        /// the same rule as in CopyMethod; the canvas is the one project draws on.
+        /// </summary>
+        internal void ProcessMenu(ActionQueue canvas, WindowSettings project, double scaleX, double scaleY, ResourceList resources, Dictionary<string, string> dictionary)
+        {
+            _rootContext = project;
+            this.RunPage(project, resources, dictionary, delegate
+            {
+                OptionsInvoker state = new OptionsInvoker();
+                state.SortRegistry = new ActionEventArgs(scaleX, 0, 0, scaleY, 0, 0);
+
+                XmlFileScope sessionContext = new XmlFileScope(state, _formatUrls, _activeState,
+                    _formatFlags, _colorProfile, _defaultColorSpaces, _localStore, _symbolLocations, _isAsync, _deploymentMode);
+                sessionContext.CleanOptions = _localError;
+                sessionContext.lineHeader = _localEnvironment;
+                sessionContext.SaveMenu = _owner;
+                sessionContext.AttachSymbol = _processingFlags;
+                _formatDevices.Add(sessionContext);
+                SaveAspect(sessionContext);
+
+                try
+                {
+                    // The page's content streams are walked in order as one content.
+                    SolutionList contents = _owner.ClearResource[SelectionLoader.pathPosition] as SolutionList;
+                    if (contents != null)
+                    {
+                        for (int i = 0; i < contents.OpenQueue; i++)
+                        {
+                            WindowType content = contents[i] as WindowType;
+                            if (content != null)
+                            {
+                                sessionContext.AllocateBookmark(content.SaveMenu, false, false);
+                            }
+                        }
+                    }
+                }
+                finally
+                {
+                    sessionContext.UncheckDirectory();
+                    OrderComponent(sessionContext);
+                    _formatDevices.Remove(sessionContext);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The common frame of CopyMethod and ProcessMenu. It captures the shared resource caches,
+        /// reads the processing switches, then runs draw. Errors are rethrown or logged depending
+        /// on resources.CleanComponent.
+        /// </summary>
+        private void RunPage(WindowSettings project, ResourceList resources, Dictionary<string, string> dictionary, Action draw)
+        {
             _localStore = resources.ClearResource;
             _symbolLocations = resources.OrderComponent;
             _localEnvironment = resources.DetachRegistry;
@@ -127,20 +201,7 @@ namespace MivaFen.Inspector
 
                 try
                 {
-                    // This scope is built but never subscribed or run. The drawing is done by
-                    // ResolveImage(forService, options) below.
-                    XmlFileScope sessionContext = new XmlFileScope(
-                        _formatUrls,
-                        _activeState,
-                        _formatFlags,
-                        _colorProfile,
-                        resources.AttachCommand.ToggleDatabase,
-                        resources.ClearResource,
-                        resources.OrderComponent,
-                        _isAsync,
-                        _deploymentMode);
-
-                    ResolveImage(forService, options);
+                    draw();
                     // Runs only if drawing did not throw. A swallowed error skips it.
                     project.QuoteComponent();
                 }
@@ -181,7 +242,7 @@ namespace MivaFen.Inspector
             if (paneArgs != null)
             {
                 var host = (options == PaneManagerContextEditor.SaveLine(32073))
-                    ? paneArgs.ReduceOptions
+                    ? (paneArgs.ReduceOptions ? paneArgs.NavigateActivity : paneArgs.PublishNode)
                     : (options == PaneManagerContextEditor.SaveLine(32077)) ? paneArgs.NavigateActivity : paneArgs.PublishNode;
                 if (host != null)
                     reason = host.PublishBookmark as WindowType;

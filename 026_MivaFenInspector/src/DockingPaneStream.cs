@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
         private double keywordsLength;
 
         public DockingPaneStream()
-            : base(PdfContentStreamOperatorType.ClipPathC123)
+            : base(PdfContentStreamOperatorType.Rectangle)
         {
         }
 
@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
         /// check ever applies.
         /// </summary>
         public DockingPaneStream(double lineAvailable, double managerInitialized, double activeMessage, double lastPropStore)
-            : base(PdfContentStreamOperatorType.ClipPathC123)
+            : base(PdfContentStreamOperatorType.Rectangle)
         {
             this.currentSyncObject = lineAvailable;
             this.pathCount = managerInitialized;

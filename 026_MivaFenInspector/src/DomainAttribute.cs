@@ -165,7 +165,7 @@ namespace MivaFen.Inspector
 				timeHigh = times[index];
 			}
 
-			inputs[PaneManagerContextEditor.SaveLine(1633648)] = TemplateOptions.NavigateXmlFile(inputs[PaneManagerContextEditor.SaveLine(1633652)], timeLow, timeHigh,
+			inputs[PaneManagerContextEditor.SaveLine(1633648)] = MivaFen.NetCore.MathHelper.Interpolate(inputs[PaneManagerContextEditor.SaveLine(1633652)], timeLow, timeHigh,
 				phases[PaneManagerContextEditor.SaveLine(1633656) * index], phases[PaneManagerContextEditor.SaveLine(1633660) * index + PaneManagerContextEditor.SaveLine(1633664)]);
 
 			return partitionStream[index].ToggleDatabase(inputs);

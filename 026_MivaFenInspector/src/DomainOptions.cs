@@ -100,7 +100,7 @@ namespace MivaFen.Inspector
 			result.entries = new StreamConverter[(int)result.entryCount];
 			for (int i = 0; i < (int)result.entryCount; i += 1)
 			{
-				result.entries[i] = StreamConverter.QuotePackage(stream, 4U);
+				result.entries[i] = StreamConverter.Create(stream, 4);
 			}
 			return result;
 		}

@@ -103,7 +103,7 @@ namespace MivaFen.Inspector
 					{
 						// These three colour types are rejected with ArgumentOutOfRangeException
 						// before anything is stored.
-						if (value.EditBuilder.ResolveNetwork == MenuSize.Grayscale1 || value.EditBuilder.ResolveNetwork == MenuSize.Grayscale2 || value.EditBuilder.ResolveNetwork == MenuSize.BlackWhite)
+						if (value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
 						{
 							throw new ArgumentOutOfRangeException(IconConverterContextEditor.NavigateXmlFile(654867), IconConverterContextEditor.NavigateXmlFile(654894));
 						}

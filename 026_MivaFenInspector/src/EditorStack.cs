@@ -109,6 +109,91 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
+        /// Decodes LZW codes from stream into output. It stops at the end code or the end of the
+        /// data (and then marks the model finished), or at a code the table cannot take. The
+        /// registers stay as they are, so a later call carries on with the same table.
+        /// </summary>
+        internal void AttachNetwork(Stream stream, Stream output)
+        {
+            this.buffer.ReplaceComponent(stream);
+            ServerProvider[] table = this.encoderStruct.ReplaceTextFile;
+            byte[] queue = this.encoderStruct.HidePartition;
+
+            while (!this.encoderStruct.ExitAssistant)
+            {
+                this.highFinal = this.buffer.AttachDrive(this.lowFinal);
+
+                if (this.highFinal == -1)
+                {
+                    break;
+                }
+
+                if ((stream.Length == stream.Position && this.buffer.EditConfig) || this.highFinal == 257)
+                {
+                    this.encoderStruct.ExitAssistant = true;
+                    return;
+                }
+
+                if (this.highFinal == 256)
+                {
+                    // Clear code: the table starts again after the 258 fixed entries.
+                    this.lowFinal = this.itemCount;
+                    this.digitFinal = 258;
+                    this.capacityFinal = -1;
+                    continue;
+                }
+
+                if (this.capacityFinal == -1)
+                {
+                    if (this.highFinal >= this.digitFinal)
+                    {
+                        break;
+                    }
+                }
+                else
+                {
+                    if (this.digitFinal >= table.Length || this.highFinal > this.digitFinal)
+                    {
+                        break;
+                    }
+
+                    // The new entry is the previous string plus the first byte of the current
+                    // one (of the previous one when the code is the entry being made).
+                    table[this.digitFinal].ReplaceComponent = this.capacityFinal;
+                    table[this.digitFinal].EditConfig = table[this.capacityFinal].EditConfig;
+                    table[this.digitFinal].AttachDrive = (ushort)(table[this.capacityFinal].AttachDrive + 1);
+                    table[this.digitFinal].ToggleDatabase = this.highFinal < this.digitFinal ? table[this.highFinal].EditConfig : table[this.digitFinal].EditConfig;
+                    this.digitFinal++;
+
+                    if (this.digitFinal > (1 << this.lowFinal) - this.encoderStruct.EditSymbol - 1 && this.lowFinal < 12)
+                    {
+                        this.lowFinal++;
+                    }
+                }
+
+                this.capacityFinal = this.highFinal;
+
+                // The string is collected backwards from its last byte along the prefix links.
+                this.lastCount = this.highFinal > 255 ? table[this.highFinal].AttachDrive : 1;
+                int index = this.lastCount;
+                int code = this.highFinal;
+                do
+                {
+                    queue[--index] = code > 255 ? table[code].ToggleDatabase : (byte)code;
+                    code = code > 255 ? table[code].ReplaceComponent : -1;
+                }
+                while (code >= 0 && index > 0);
+
+                this.encoderStruct.DetachStore = 0;
+                this.encoderStruct.PublishReference = this.lastCount;
+                while (this.encoderStruct.DetachStore < this.encoderStruct.PublishReference)
+                {
+                    output.WriteByte(queue[this.encoderStruct.DetachStore++]);
+                }
+            }
+        }
+
+        /// <summary>
         /// Resets internal state of range coder. 
         /// </summary>
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]

@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
         {
             // The root node is tagged BX and has no SaveToolbox entry. Its CopyResource list is
             // the top-level list exposed by FindPartition.
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BX);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BeginCompatibilitySection);
             childVariable = new Stack<FunctionContext>();
             childVariable.Push(lastPropStore);
         }
@@ -50,12 +50,12 @@ namespace MivaFen.Inspector
         public override void ToggleDatabase()
         {
 
-            // The previous context is captured before lastPropStore is replaced, so the new BI
+            // The previous context is captured before lastPropStore is replaced, so the new BT
             // node can be attached under its parent.
             var previousRenderContext = lastPropStore;
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BI);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BeginText);
             childVariable.Push(lastPropStore);
-            PartitionInfo renderText = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BI);
+            PartitionInfo renderText = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BeginText);
             // The opening operator is stored on the node itself, in SaveToolbox, and not in its
             // child list. The matching closing entry goes into the parent's list after the pop.
             lastPropStore.SaveToolbox = renderText;
@@ -65,7 +65,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// A closer with no open group leaves the root in place. The BMC entry still lands in the
+        /// A closer with no open group leaves the root in place. The ET entry still lands in the
         /// root's list, so a stray closer is recorded and never throws.
         /// </summary>
         public override void EditConfig()
@@ -78,28 +78,28 @@ namespace MivaFen.Inspector
                 lastPropStore = childVariable.Peek();
             }
             // The closing entry is added after the pop, so it sits in the parent's list as a
-            // sibling after the group node, not inside it. For example, BDC … EMC gives the parent
-            // [BDC-node, EMC].
-            PartitionInfo textRender = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BMC);
+            // sibling after the group node, not inside it. For example, BT … ET gives the parent
+            // [BT-node, ET].
+            PartitionInfo textRender = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EndText);
             lastPropStore.CopyResource.Add(textRender);
         }
 
         /// <summary>
-        /// Opens a BDC group in the same way as ToggleDatabase. Every open needs a later pop from
+        /// Opens a BX group in the same way as ToggleDatabase. Every open needs a later pop from
         /// EditConfig, DisposeMethod, ExitAssistant or ReduceDialog to return to the parent.
         /// </summary>
         public override void RemoveProcess()
         {
             FunctionContext renderContext = lastPropStore;
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BDC);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BeginCompatibilitySection);
             childVariable.Push(lastPropStore);
-            PartitionInfo textOperator = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BDC);
+            PartitionInfo textOperator = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BeginCompatibilitySection);
             lastPropStore.SaveToolbox = textOperator;
             renderContext.CopyResource.Add(lastPropStore);
         }
 
         /// <summary>
-        /// Closes the innermost open group, whatever operator opened it. No check ties EMC to a BDC
+        /// Closes the innermost open group, whatever operator opened it. No check ties EX to a BX
         /// opener.
         /// </summary>
         public override void DisposeMethod()
@@ -109,12 +109,12 @@ namespace MivaFen.Inspector
                 _ = childVariable.Pop();
                 lastPropStore = childVariable.Peek();
             }
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EMC);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EndCompatibilitySection);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         /// <summary>
-        /// Pops the innermost group, then records EX in the parent's list.
+        /// Pops the innermost group, then records EMC in the parent's list.
         /// </summary>
         public override void ExitAssistant()
         {
@@ -123,35 +123,35 @@ namespace MivaFen.Inspector
                 _ = childVariable.Pop();
                 lastPropStore = childVariable.Peek();
             }
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EX);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EndMarkedContent);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         /// <summary>
-        /// BT is added as a plain leaf and opens no group. The group is opened by AttachNetwork
-        /// with ET, so nesting follows the calls made here and not the operator names.
+        /// h is added as a plain leaf and opens no group, while AttachNetwork opens a q group,
+        /// so nesting follows the calls made here.
         /// </summary>
         public override void EditSymbol()
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.BT);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CloseSubpath);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         /// <summary>
-        /// Opens a group tagged ET. Its children are everything added until the next pop.
+        /// Opens a group tagged q. Its children are everything added until the next pop.
         /// </summary>
         public override void AttachNetwork()
         {
             FunctionContext renderContext = lastPropStore;
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.ET);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.SaveGraphicsState);
             childVariable.Push(lastPropStore);
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.ET);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SaveGraphicsState);
             lastPropStore.SaveToolbox = textContext;
             renderContext.CopyResource.Add(lastPropStore);
         }
 
         /// <summary>
-        /// Closes the innermost group and records S in the parent's list.
+        /// Closes the innermost group and records Q in the parent's list.
         /// </summary>
         public override void ReduceDialog()
         {
@@ -160,85 +160,85 @@ namespace MivaFen.Inspector
                 _ = childVariable.Pop();
                 lastPropStore = childVariable.Peek();
             }
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.S);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.RestoreGraphicsState);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void JoinEmulator()
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.B);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.MoveStartNextTextLine);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void CopyLine(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CS);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CloseFillNonZeroStroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void ReplaceTextFile(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SC);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CloseFillEvenOddStroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void HidePartition(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SCN);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.FillNonZeroStroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void DetachStore(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CS_M);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.FillEvenOddStroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void PublishReference(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SC_M);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.FillNonZero);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void ProcessMenu(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SCN_M);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.FillNonZero2);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void SelectMenuItem(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CM);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.FillOddEven);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void DisableAssistant(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CA);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.EndPath);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void AddAssembly(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CA_lower);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.Stroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void CopyMethod(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.RG);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.CloseStroke);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void DisposeGroup(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.rg);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SetClipNonZero);
             lastPropStore.CopyResource.Add(textContext);
         }
 
         public override void SaveAspect(DialogLayout lineAvailable)
         {
-            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.G);
+            PartitionInfo textContext = new PartitionInfo(Graphics.Operators.PdfContentStreamOperatorType.SetClipEvenOdd);
             lastPropStore.CopyResource.Add(textContext);
         }
 
@@ -523,14 +523,14 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// A TJ node is opened as a group, with its ActivityConverter as the header. Later entries
+        /// A BDC node is opened as a group, with its ActivityConverter as the header. Later entries
         /// nest under it until something pops. The AddinHelper must be an OptionsConverter, or the
         /// cast throws InvalidCastException before any state changes.
         /// </summary>
         public override void ListControl(DriveLoader lineAvailable, AddinHelper managerInitialized)
         {
             FunctionContext renderContext = lastPropStore;
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.TJ);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BeginMarkedContentPropertyList);
             childVariable.Push(lastPropStore);
             ActivityConverter textContext = new ActivityConverter(lineAvailable, (OptionsConverter)managerInitialized);
             lastPropStore.SaveToolbox = textContext;
@@ -538,12 +538,12 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Opens a Tj group, as ListControl does, with a TextFileInfo header.
+        /// Opens a BMC group, as ListControl does, with a TextFileInfo header.
         /// </summary>
         public override void ExtractSelection(DriveLoader lineAvailable)
         {
             FunctionContext renderContext = lastPropStore;
-            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.Tj);
+            lastPropStore = new FunctionContext(Graphics.Operators.PdfContentStreamOperatorType.BeginMarkedContent);
             childVariable.Push(lastPropStore);
             TextFileInfo textContext = new TextFileInfo(lineAvailable);
             lastPropStore.SaveToolbox = textContext;

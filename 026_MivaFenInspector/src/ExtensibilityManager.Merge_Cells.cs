@@ -433,6 +433,166 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
+        /// Parses one numbered object, "number generation obj value endobj", and the stream data
+        /// after a dictionary. The object and generation numbers key the decryption of its strings
+        /// and data. A dictionary becomes a container carrying the numbers; it is a WindowType when
+        /// "stream" follows, whose data is read now only when the /Length entry holds a number and
+        /// managerInitialized is true (otherwise only the data offset is kept). activeMessage is the
+        /// callers' key argument; every caller passes "". Any malformed token gives null.
+        /// </summary>
+        internal OptionsConverter ExitAssistant(byte[] lineAvailable, bool managerInitialized, string activeMessage)
+        {
+            ConfigInvoker token;
+            int length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+            if (length < 0 || token != ConfigInvoker.lineAvailable)
+            {
+                return null;
+            }
+            long objectNumber = (long)AssistantEditor.EditConfig(lineAvailable, 0, length);
+
+            length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+            if (length < 0 || token != ConfigInvoker.lineAvailable)
+            {
+                return null;
+            }
+            int generation = (int)AssistantEditor.EditConfig(lineAvailable, 0, length);
+
+            length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+            if (length < 0 || token != ConfigInvoker.activeManager)
+            {
+                return null;
+            }
+
+            length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+            if (length < 0)
+            {
+                return null;
+            }
+
+            OptionsConverter result;
+            Dictionary<DriveLoader, OptionsConverter> entries = null;
+            bool tokenRead = false;
+            switch (token)
+            {
+                case ConfigInvoker.managerEnabled:
+                    result = ToggleDatabase(lineAvailable, objectNumber, generation);
+                    break;
+                case ConfigInvoker.categorySet:
+                    entries = RemoveProcess(lineAvailable, objectNumber, generation);
+                    result = entries == null ? null : new AddinHelper(entries);
+                    break;
+                case ConfigInvoker.firstPath:
+                    result = SelectionLoader.CheckClient(IconConverterContextEditor.NavigateXmlFile(1671) + Encoding.UTF8.GetString(lineAvailable, 0, length));
+                    break;
+                case ConfigInvoker.managerInitialized:
+                    result = new Component(AssistantEditor.EditConfig(lineAvailable, 0, length));
+                    break;
+                case ConfigInvoker.lineHeader:
+                    byte[] data = new byte[length];
+                    Array.Copy(lineAvailable, data, length);
+                    data = this.activeMessage.ShowConnection(data, (int)objectNumber, generation);
+                    result = data == null ? (OptionsConverter)WindowTree.PublishNode : new BuilderResolver(AssistantEditor.ReplaceComponent(data, 0, data.Length)) { FindProcess = data };
+                    break;
+                case ConfigInvoker.lastPropStore:
+                    result = new StubResolver(true);
+                    break;
+                case ConfigInvoker.childVariable:
+                    result = new StubResolver(false);
+                    break;
+                case ConfigInvoker.lockMap:
+                    result = WindowTree.PublishNode;
+                    break;
+                case ConfigInvoker.lineAvailable:
+                    // An integer directly followed by "stream" or "endobj" is the value itself;
+                    // two integers followed by R are a reference.
+                    int first = (int)AssistantEditor.EditConfig(lineAvailable, 0, length);
+                    length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+                    if (length < 0)
+                    {
+                        return null;
+                    }
+                    if (token == ConfigInvoker.rootUri || token == ConfigInvoker.addressAvailable)
+                    {
+                        result = new Component(first);
+                        tokenRead = true;
+                        break;
+                    }
+                    if (token != ConfigInvoker.lineAvailable)
+                    {
+                        return null;
+                    }
+                    int second = (int)AssistantEditor.EditConfig(lineAvailable, 0, length);
+                    length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+                    if (length < 0 || token != ConfigInvoker.activeMessage)
+                    {
+                        return null;
+                    }
+                    result = new NodeTable(first, second);
+                    break;
+                case ConfigInvoker.addressAvailable:
+                    // "obj" followed by "endobj" is an empty object, read as null.
+                    result = WindowTree.PublishNode;
+                    tokenRead = true;
+                    break;
+                default:
+                    return null;
+            }
+            if (result == null)
+            {
+                return null;
+            }
+
+            // The token after the value decides whether stream data follows.
+            if (!tokenRead)
+            {
+                length = this.managerInitialized.ExitAssistant(lineAvailable, out token);
+                if (length < 0)
+                {
+                    return null;
+                }
+            }
+
+            if (entries == null)
+            {
+                return result;
+            }
+
+            AspectStack container;
+            if (token == ConfigInvoker.rootUri)
+            {
+                // Spaces after "stream" are skipped and CR LF counts as one line end, so the data
+                // starts right after it.
+                int ch = this.lineAvailable.ReadByte();
+                while (ch == 0x20)
+                {
+                    ch = this.lineAvailable.ReadByte();
+                }
+                if (ch == 0x0D && this.lineAvailable.Peek() == 0x0A)
+                {
+                    this.lineAvailable.ReadByte();
+                }
+
+                WindowType stream = new WindowType(entries);
+                stream.InternalImageModificationOffset = this.lineAvailable.Position;
+                stream.OnlyRaster = !managerInitialized;
+                int dataLength = stream.AttachConnection(SelectionLoader.activeAddress, -1);
+                if (dataLength >= 0 && managerInitialized)
+                {
+                    stream.RemoveImage = EditSymbol(dataLength, (int)objectNumber, generation, this.activeMessage, lineAvailable);
+                }
+                container = stream;
+            }
+            else
+            {
+                container = new AspectStack(entries);
+            }
+            container.SelectMenu = objectNumber;
+            container.DetachForm = objectNumber;
+            container.CleanAssistant = generation;
+            return container;
+        }
+
+        /// <summary>
         /// Parses a single top-level value. Unlike the array and dictionary paths, a string here is
         /// built from the raw token bytes without calling ShowConnection. Nested containers get
         /// fixed ids instead of the caller's ids.

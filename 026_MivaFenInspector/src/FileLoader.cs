@@ -339,7 +339,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.OrderAssistant((int)EnvelopeCategory.Normal).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), reasonPosition.SelectTreeNode);
+                reasonPosition.OrderAssistant(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), reasonPosition.SelectTreeNode);
             }
         }
         #endregion

@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double containerToken;
 
         public FileOptions()
-            : base(PdfContentStreamOperatorType.InlineImage)
+            : base(PdfContentStreamOperatorType.SetGrayStroke)
         {
         }
 
         public FileOptions(double lineAvailable)
-            : base(PdfContentStreamOperatorType.InlineImage)
+            : base(PdfContentStreamOperatorType.SetGrayStroke)
         {
             this.ChangeNetwork = lineAvailable;
         }

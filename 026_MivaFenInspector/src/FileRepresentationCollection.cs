@@ -135,6 +135,14 @@ namespace MivaFen.Inspector
         {
             return null;
         }
+
+        /// <summary>
+        /// Whether the subtable covers the glyph; every subtable kind overrides it.
+        /// </summary>
+        internal virtual bool ReplaceStream(int lineAvailable)
+        {
+            throw new System.NotSupportedException();
+        }
     }
 
     internal class DeploymentCollection : ViewCollection
@@ -222,6 +230,20 @@ namespace MivaFen.Inspector
             }
 
             return activePlayer;
+        }
+
+        /// <summary>
+        /// Whether the lookup is of the kind that is applied in reverse; each lookup kind overrides
+        /// it, as it does ReplaceStream (whether a subtable covers the glyph).
+        /// </summary>
+        internal virtual bool RebuildToolbox()
+        {
+            throw new System.NotSupportedException();
+        }
+
+        internal virtual bool ReplaceStream(int lineAvailable)
+        {
+            throw new System.NotSupportedException();
         }
 
         /// <summary>

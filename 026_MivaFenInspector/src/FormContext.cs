@@ -333,7 +333,7 @@ namespace MivaFen.Inspector
                 collection.ResolveImage(patternMatchAction.ToggleDatabase, patternMatchAction.EditConfig, patternMatchAction.RemoveProcess, patternMatchAction.DisposeMethod, patternMatchAction.ExitAssistant, patternMatchAction.EditSymbol);
             }
 
-            XmlNode optionElement = StreamInvoker.SaveLine(node, pathCount.GetName("IC"));
+            XmlNode optionElement = StreamInvoker.OrderPartition(node, pathCount.GetName("IC"));
 
             if (optionElement != null)
             {
@@ -350,7 +350,7 @@ namespace MivaFen.Inspector
         {
             collection.ChangeDomain();
 
-            XmlNode optionElement = StreamInvoker.SaveLine(node, pathCount.GetName("IC"));
+            XmlNode optionElement = StreamInvoker.OrderPartition(node, pathCount.GetName("IC"));
 
             if (optionElement != null)
             {
@@ -1219,24 +1219,24 @@ namespace MivaFen.Inspector
 
             if (icw > 0.0)
             {
-                QueueEditor annotObj = QueueEditor.Neither;
+                QueueEditor annotObj = QueueEditor.lineAvailable;
 
                 string pType = StreamInvoker.SelectMenuItem(node, pathCount.GetName("PropertyType"));
 
                 switch (pType)
                 {
                     case "AP_S_Circle":
-                        annotObj = QueueEditor.Left;
+                        annotObj = QueueEditor.lineAvailable;
                         break;
                     case "AP_S_Square":
-                        annotObj = QueueEditor.FromLeft;
+                        annotObj = QueueEditor.managerInitialized;
                         break;
                     case "AP_S_Dash":
-                        annotObj = QueueEditor.Right;
+                        annotObj = QueueEditor.activeMessage;
                         break;
                 }
 
-                ActivityContext borderBaseNode = ActivityContext.Unknown;
+                ActivityContext borderBaseNode = ActivityContext.activeMessage;
                 string bp = StreamInvoker.SelectMenuItem(node, pathCount.GetName("BorderPart"));
                 if (bp == "")
                 {
@@ -1246,14 +1246,14 @@ namespace MivaFen.Inspector
                 switch (bp)
                 {
                     case "AP_S_Underline":
-                        borderBaseNode = ActivityContext.IsToolbarVisible;
+                        borderBaseNode = ActivityContext.activeMessage;
                         break;
                     case "AP_S_Square":
                     case "AP_S_Encircle":
-                        borderBaseNode = ActivityContext.FromImageService;
+                        borderBaseNode = ActivityContext.managerInitialized;
                         break;
                     case "AP_S_Sneaky":
-                        borderBaseNode = ActivityContext.Right;
+                        borderBaseNode = ActivityContext.lineAvailable;
                         break;
                 }
 
@@ -1323,7 +1323,7 @@ namespace MivaFen.Inspector
         private void UncheckCondition(NetworkSet collection, XmlNode node)
         {
             ActionEventArgs patternMatchAction = StreamInvoker.ProcessMenu(node, pathCount.GetName("Type"));
-            XmlNode optionElement = StreamInvoker.SaveLine(node, pathCount.GetName("IC"));
+            XmlNode optionElement = StreamInvoker.OrderPartition(node, pathCount.GetName("IC"));
 
             // A zero value from the first attribute falls back to the fill color attribute.
             double fgc = StreamInvoker.RebuildAddin(node, pathCount.GetName("L"));
@@ -1464,7 +1464,7 @@ namespace MivaFen.Inspector
             }
 
 
-            collection.QuoteComponent(pyPath, (vm == "Off") ? MenuLoader.ReduceDialog : MenuLoader.HidePartition);
+            collection.QuoteComponent(pyPath, (vm == "Off") ? MenuLoader.managerInitialized : MenuLoader.lineAvailable);
         }
     }
 }

@@ -48,9 +48,9 @@ namespace MivaFen.Inspector
                 // Example: row 4, origin row 0, stride 50, column 6, origin column 2 gives 200 + 4
                 // = 204 as the direct index.
                 int tOffset3 = tRows4 + tinyOffset5;
-                byte[]tByteArray8 = localMenuItem3.managerInitialized;
-                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
-                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tByteArray8 = localMenuItem3.managerInitialized;
+                int par4 = lineAvailable.categoryEnabled;
+                byte[] tByteArray7 = lineAvailable.rootUri;
                 int tActiveMessage3 = (int)localMenuItem3.activeMessage;
                 messageCollection.NavigateXmlFile(tByteMatrix7, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }

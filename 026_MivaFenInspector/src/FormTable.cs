@@ -63,7 +63,7 @@ namespace MivaFen.Inspector
                 ConditionScope options;
                 if (this.pending.TryDequeue(out options))
                 {
-                    if (options.activeMessage == RegistryTable.ToggleDatabase)
+                    if (options.activeMessage == RegistryTable.reasonPosition)
                     {
                         break;
                     }
@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
                     }
                     catch (Exception ex)
                     {
-                        this.error = new ReferenceInvoker(this.width, ViewDictionary.AssistantIntro, string.Format("Worker {0:x} caught exception: ", Thread.CurrentThread.ManagedThreadId) + ex.ToString());
+                        this.error = new ReferenceInvoker(this.width, ViewDictionary.lineAvailable, string.Format("Worker {0:x} caught exception: ", Thread.CurrentThread.ManagedThreadId) + ex.ToString());
                         // After a failure the worker stops without calling ProcessMenu, so the
                         // options it held are never returned to the pool.
                         break;

@@ -40,7 +40,7 @@ namespace MivaFen.Inspector {
 			return num;
 		}
 
-		internal override TemplateProvider ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
 			// Here the local "rows" is the number of panes stacked in each column, and numRows is
 			// the number of columns. Panes fill down first, then move across.
 			int rows = System.Math.Min(this.columns, panes.Count);
@@ -96,7 +96,7 @@ namespace MivaFen.Inspector {
 				numReturn += this.rowHeights[i];
 			}
 			numReturn += (rows + 1) * spacingY;
-			return new TemplateProvider(minWidth, numReturn);
+			return new System.Drawing.Size(minWidth, numReturn);
 		}
 
 		/// <summary>

@@ -102,7 +102,7 @@ namespace MivaFen.Inspector {
 			set {
 				lineAvailable.ResolveImage = value;
 				// Every pane of this host is notified after the content changes.
-				DisposeGroup(DockingPaneTree.RenameLink, null);	
+				DisposeGroup(DockingPaneTree.rootUri, null);	
 			}
 		}
 
@@ -308,7 +308,7 @@ namespace MivaFen.Inspector {
 						if (owner.ToggleDatabase != null) {
 							System.Collections.Generic.Dictionary<ContextInvoker, int> dictionary = new System.Collections.Generic.Dictionary<ContextInvoker, int>();
 							dictionary.Add((ContextInvoker)item.ExitAssistant[elementIndex], index);
-							owner.ToggleDatabase.AddAssembly(new FunctionService(DockingPaneTree.InitReference, dictionary, owner, owner.ToggleDatabase.JoinEmulator.IndexOf(owner)), null);
+							owner.ToggleDatabase.AddAssembly(new FunctionService(DockingPaneTree.activeManager, dictionary, owner, owner.ToggleDatabase.JoinEmulator.IndexOf(owner)), null);
 						}
 					}
 				}

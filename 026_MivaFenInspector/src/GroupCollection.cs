@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private DriveLoader caption;
 
         public GroupCollection()
-            : base(PdfContentStreamOperatorType.StrokeColorSpaceN1)
+            : base(PdfContentStreamOperatorType.SetGraphicsState)
         {
         }
 
         public GroupCollection(DriveLoader lineAvailable)
-            : base(PdfContentStreamOperatorType.StrokeColorSpaceN1)
+            : base(PdfContentStreamOperatorType.SetGraphicsState)
         {
             this.caption = lineAvailable;
         }

@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
             lineAvailable              = new AddinHelper();
             // Assigning XLong here writes the key, so a new instance does not rely on the getter
             // fallback.
-            SaveLine = PageManager.XLong;
+            SaveLine = PageManager.activeMessage;
         }
 
         internal GroupEditor(AddinHelper lineAvailable)
@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                PageManager xShort = PageManager.XShort;
+                PageManager xShort = PageManager.lineAvailable;
                 // With the fallback "s", a missing key reads as XShort, and so does any
                 // unrecognised code.
                 string re = lineAvailable.CleanPackage(MivaFen.Inspector.SelectionLoader.messageID, "s");
@@ -37,52 +37,52 @@ namespace MivaFen.Inspector
                 {
                     if (re == "i")
                     {
-                        xShort = PageManager.XShort;
+                        xShort = PageManager.managerInitialized;
                     }
                     else if (re == "t")
                     {
-                        xShort = PageManager.XLong;
+                        xShort = PageManager.activeMessage;
                     }
                     else if (re == "x")
                     {
-                        xShort = PageManager.XShortExt;
+                        xShort = PageManager.lastPropStore;
                     }
                     else if (re == "xi")
                     {
-                        xShort = PageManager.XShortExtInternal;
+                        xShort = PageManager.childVariable;
                     }
                     else if (re == "l")
                     {
-                        xShort = PageManager.XLines;
+                        xShort = PageManager.messageCollection;
                     }
                     else if (re == "li")
                     {
-                        xShort = PageManager.XLinesInternal;
+                        xShort = PageManager.activeManager;
                     }
                     else if (re == "n")
                     {
-                        xShort = PageManager.XNumbers;
+                        xShort = PageManager.addressAvailable;
                     }
                     else if (re == "ni")
                     {
-                        xShort = PageManager.XNumbersInternal;
+                        xShort = PageManager.lockMap;
                     }
                     else if (re == "d")
                     {
-                        xShort = PageManager.XDates;
+                        xShort = PageManager.rootUri;
                     }
                     else if (re == "di")
                     {
-                        xShort = PageManager.XDatesInternal;
+                        xShort = PageManager.currentName;
                     }
                     else if (re == "dt")
                     {
-                        xShort = PageManager.XDateTime;
+                        xShort = PageManager.categoryEnabled;
                     }
                 }
                 else
                 {
-                    xShort = PageManager.XShort;
+                    xShort = PageManager.lineAvailable;
                 }
                 return xShort;
             }

@@ -161,6 +161,11 @@ namespace MivaFen.Inspector
 				string iconName = this.BatchBuildQueue.CleanPackage(IconConverterContextEditor.NavigateXmlFile(30570), IconConverterContextEditor.NavigateXmlFile(1671)).Substring(PaneManagerContextEditor.SaveLine(2652871));
 				return VectorAttribute.ToggleDatabase(iconName);
 			}
+			set
+			{
+				// Stored prefixed and escaped, the form the getter strips and unescapes.
+				this.BatchBuildQueue[IconConverterContextEditor.NavigateXmlFile(30570)] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(value));
+			}
 		}
 
 		public MenuType AttachOptions

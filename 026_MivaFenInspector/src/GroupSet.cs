@@ -15,12 +15,12 @@ namespace MivaFen.Inspector
         private SolutionOptions currentLine;
 
         public GroupSet()
-            : base(PdfContentStreamOperatorType.NonstrokeColorSpaceN1)
+            : base(PdfContentStreamOperatorType.SetFillColorSpace)
         {
         }
 
         public GroupSet(DriveLoader lineAvailable)
-            : base(PdfContentStreamOperatorType.NonstrokeColorSpaceN1)
+            : base(PdfContentStreamOperatorType.SetFillColorSpace)
         {
             this.variableCollection = lineAvailable;
         }

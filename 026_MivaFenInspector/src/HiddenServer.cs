@@ -11,6 +11,10 @@ namespace MivaFen.Inspector
         int addressAvailable;
         Dictionary<int, ViewService> lockMap;
 
+        // Parameter name and message of the collection-index error: strings of the hidden table in this part.
+        static string topicsLimited { get { throw HiddenTable.NotShipped(); } }
+        static string messageBlocked { get { throw HiddenTable.NotShipped(); } }
+
         internal ClientFactory(Stream lineAvailable)
             : this(lineAvailable, 0, ConditionType.lastPropStore)
         {
@@ -69,9 +73,9 @@ namespace MivaFen.Inspector
                 if (childVariable == null)
                 {
                     childVariable = new int[mediumFile];
-                    childVariable[0] = stringSpace;
-                    childVariable[1] = factoryShift;
-                    childVariable[2] = replaceState;
+                    childVariable[0] = OtfTableTag.Head;
+                    childVariable[1] = OtfTableTag.Maxp;
+                    childVariable[2] = OtfTableTag.Hhea;
                     j = 3;
                     selectLayout = true;
                 }
@@ -84,7 +88,7 @@ namespace MivaFen.Inspector
                     applicationOption.activeMessage = ViewCollection.ReplaceTreeNode(messageCollection, ref managerInitialized);
                     applicationOption.lastPropStore = ViewCollection.ReplaceTreeNode(messageCollection, ref managerInitialized);
                     lockMap[applicationOption.lineAvailable] = applicationOption;
-                    if (j > 0 && applicationOption.lineAvailable != stringSpace && applicationOption.lineAvailable != replaceState && applicationOption.lineAvailable != settingsAvailable && (!selectLayout && applicationOption.lineAvailable == factoryShift ? false : selectLayout || applicationOption.lineAvailable == factoryShift || applicationOption.lineAvailable == replaceState))
+                    if (j > 0 && applicationOption.lineAvailable != OtfTableTag.Head && applicationOption.lineAvailable != OtfTableTag.Hhea && applicationOption.lineAvailable != OtfTableTag.Maxp && (!selectLayout && applicationOption.lineAvailable == OtfTableTag.Maxp ? false : selectLayout || applicationOption.lineAvailable == OtfTableTag.Maxp || applicationOption.lineAvailable == OtfTableTag.Hhea))
                     {
                         childVariable[j] = applicationOption.lineAvailable;
                         j += 1;

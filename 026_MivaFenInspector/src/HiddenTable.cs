@@ -25,6 +25,91 @@ namespace MivaFen.Inspector
 		}
 	}
 
+	/// <summary>
+	/// Operator texts CommandOptions writes through BookmarkLoader when it places the page picture
+	/// (the other writers of this kind read theirs through IconConverterContextEditor): strings of
+	/// the hidden table (missing).
+	/// </summary>
+	internal static class PropertyType
+	{
+		internal static string AttachDisk { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string PutComment { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string InsertPicture { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string PaintPicture { get { throw HiddenTable.NotShipped(); } }
+	}
+
+	/// <summary>
+	/// Names the text-markup annotation (StubType) compares, writes and reads: its subtype key and
+	/// the four subtype names, the prefix of the name it writes, the graphics-state and content
+	/// texts of its appearance, and its two XML attribute names. The sibling annotation classes read
+	/// the same kinds of names through IconConverterContextEditor and SelectionLoader: strings of the
+	/// hidden table (missing).
+	/// </summary>
+	internal static class CleanDevice
+	{
+		internal static string subtype { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string square { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string widget { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string link { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string line { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string annotation { get { throw HiddenTable.NotShipped(); } }
+	}
+
+	/// <summary>See CleanDevice: StubType's other hidden names.</summary>
+	internal static class Constant
+	{
+		internal static string Fill { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string BoundingBox { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string color { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string View_Option { get { throw HiddenTable.NotShipped(); } }
+	}
+
+	/// <summary>
+	/// Key names and the starting count of the bookmark (PathSettings): its setters write the same
+	/// entries under SelectionLoader keys. Values of the hidden table (missing).
+	/// </summary>
+	internal static class Constants
+	{
+		internal static class Invocations
+		{
+			internal static int CreateName { get { throw HiddenTable.NotShipped(); } }
+		}
+
+		internal static class Strings
+		{
+			internal static string White { get { throw HiddenTable.NotShipped(); } }
+
+			internal static string Ways { get { throw HiddenTable.NotShipped(); } }
+
+			internal static string SolutionDetermine { get { throw HiddenTable.NotShipped(); } }
+		}
+	}
+
+	/// <summary>
+	/// Names of the ICC-based colour space (EditorManager, SolutionOptions.ViewVector): its family
+	/// name and its component-count key, which EditorManager's setter writes under a SelectionLoader
+	/// key. Strings of the hidden table (missing).
+	/// </summary>
+	internal static class InspectConstants
+	{
+		internal static string ObertIndices { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string ObertCount { get { throw HiddenTable.NotShipped(); } }
+
+		internal static string TransformerHeader { get { throw HiddenTable.NotShipped(); } }
+	}
+
 	/// <summary>Start-up call of Main into the missing runtime that reads the hidden tables.</summary>
 	internal static class SymbolStreamContextEditor
 	{
@@ -686,300 +771,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader wrapperList;
 		internal static readonly DriveLoader wrapperMap;
 		internal static readonly DriveLoader wrapperPosition;
-	}
-
-	/// <summary>
-	/// The same kind of key table for the classes built on WindowLoader, whose name objects are
-	/// ImageList (missing; read from the hidden string table).
-	/// </summary>
-	internal static class SolutionEventArgs
-	{
-		static SolutionEventArgs()
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		/// <summary>A name object for the given text.</summary>
-		internal static ImageList PublishMethod(string key)
-		{
-			return new ImageList(key);
-		}
-
-		internal static readonly ImageList @lock;
-		internal static readonly ImageList activeAddress;
-		internal static readonly ImageList activeData;
-		internal static readonly ImageList activeManager;
-		internal static readonly ImageList activeNode;
-		internal static readonly ImageList activeOutput;
-		internal static readonly ImageList activeQuery;
-		internal static readonly ImageList activeReason;
-		internal static readonly ImageList activeUri;
-		internal static readonly ImageList activeUserData;
-		internal static readonly ImageList activeVariable;
-		internal static readonly ImageList activeWrapper;
-		internal static readonly ImageList address;
-		internal static readonly ImageList addressAvailable;
-		internal static readonly ImageList addressCount;
-		internal static readonly ImageList cancelAvailable;
-		internal static readonly ImageList cancelCollection;
-		internal static readonly ImageList cancelInstance;
-		internal static readonly ImageList cancelLength;
-		internal static readonly ImageList cancelList;
-		internal static readonly ImageList caption;
-		internal static readonly ImageList captionCache;
-		internal static readonly ImageList captionCollection;
-		internal static readonly ImageList captionInitialized;
-		internal static readonly ImageList categoryAvailable;
-		internal static readonly ImageList categoryCount;
-		internal static readonly ImageList categoryDisposed;
-		internal static readonly ImageList categoryID;
-		internal static readonly ImageList categoryList;
-		internal static readonly ImageList childContainer;
-		internal static readonly ImageList childLock;
-		internal static readonly ImageList childLog;
-		internal static readonly ImageList childManager;
-		internal static readonly ImageList childMessage;
-		internal static readonly ImageList childName;
-		internal static readonly ImageList childPath;
-		internal static readonly ImageList childSession;
-		internal static readonly ImageList childSyncObject;
-		internal static readonly ImageList childTimer;
-		internal static readonly ImageList childUri;
-		internal static readonly ImageList childUserData;
-		internal static readonly ImageList colorDisposed;
-		internal static readonly ImageList colorInstance;
-		internal static readonly ImageList colorPosition;
-		internal static readonly ImageList colorToken;
-		internal static readonly ImageList containerAvailable;
-		internal static readonly ImageList containerList;
-		internal static readonly ImageList containerPosition;
-		internal static readonly ImageList currentCategory;
-		internal static readonly ImageList currentColor;
-		internal static readonly ImageList currentHandler;
-		internal static readonly ImageList currentId;
-		internal static readonly ImageList currentManager;
-		internal static readonly ImageList currentMessage;
-		internal static readonly ImageList currentNames;
-		internal static readonly ImageList currentPropStore;
-		internal static readonly ImageList currentQuery;
-		internal static readonly ImageList currentReason;
-		internal static readonly ImageList currentUri;
-		internal static readonly ImageList currentUrl;
-		internal static readonly ImageList currentUserData;
-		internal static readonly ImageList currentVariable;
-		internal static readonly ImageList currentVersion;
-		internal static readonly ImageList currentWrapper;
-		internal static readonly ImageList dataDisposed;
-		internal static readonly ImageList dataLength;
-		internal static readonly ImageList filterDisposed;
-		internal static readonly ImageList filterInitialized;
-		internal static readonly ImageList firstCategory;
-		internal static readonly ImageList firstColor;
-		internal static readonly ImageList firstKeywords;
-		internal static readonly ImageList firstMessage;
-		internal static readonly ImageList firstName;
-		internal static readonly ImageList firstNode;
-		internal static readonly ImageList firstReason;
-		internal static readonly ImageList firstSyncObject;
-		internal static readonly ImageList firstTimer;
-		internal static readonly ImageList firstVariable;
-		internal static readonly ImageList firstWindow;
-		internal static readonly ImageList fontCache;
-		internal static readonly ImageList fontCount;
-		internal static readonly ImageList fontDisposed;
-		internal static readonly ImageList fontInitialized;
-		internal static readonly ImageList fontToken;
-		internal static readonly ImageList generator;
-		internal static readonly ImageList generatorAvailable;
-		internal static readonly ImageList generatorEnabled;
-		internal static readonly ImageList generatorList;
-		internal static readonly ImageList generatorPosition;
-		internal static readonly ImageList generatorToken;
-		internal static readonly ImageList handlerDisposed;
-		internal static readonly ImageList handlerHandle;
-		internal static readonly ImageList handlerInstance;
-		internal static readonly ImageList handlerPosition;
-		internal static readonly ImageList handlerToken;
-		internal static readonly ImageList idAvailable;
-		internal static readonly ImageList idHeader;
-		internal static readonly ImageList idID;
-		internal static readonly ImageList idInstance;
-		internal static readonly ImageList idSet;
-		internal static readonly ImageList idToken;
-		internal static readonly ImageList keywords;
-		internal static readonly ImageList keywordsCache;
-		internal static readonly ImageList keywordsHandle;
-		internal static readonly ImageList keywordsID;
-		internal static readonly ImageList keywordsInstance;
-		internal static readonly ImageList lastCategory;
-		internal static readonly ImageList lastColor;
-		internal static readonly ImageList lastGenerator;
-		internal static readonly ImageList lastId;
-		internal static readonly ImageList lastLine;
-		internal static readonly ImageList lastLog;
-		internal static readonly ImageList lastName;
-		internal static readonly ImageList lastOptions;
-		internal static readonly ImageList lastPath;
-		internal static readonly ImageList lastPropStore;
-		internal static readonly ImageList lineDisposed;
-		internal static readonly ImageList lineID;
-		internal static readonly ImageList lineMap;
-		internal static readonly ImageList lineToken;
-		internal static readonly ImageList lockHeader;
-		internal static readonly ImageList lockList;
-		internal static readonly ImageList logHeader;
-		internal static readonly ImageList logID;
-		internal static readonly ImageList logLength;
-		internal static readonly ImageList logMap;
-		internal static readonly ImageList managerAvailable;
-		internal static readonly ImageList managerCollection;
-		internal static readonly ImageList managerDisposed;
-		internal static readonly ImageList managerID;
-		internal static readonly ImageList managerInitialized;
-		internal static readonly ImageList managerLength;
-		internal static readonly ImageList managerList;
-		internal static readonly ImageList messageDisposed;
-		internal static readonly ImageList messageEnabled;
-		internal static readonly ImageList messagePosition;
-		internal static readonly ImageList messageToken;
-		internal static readonly ImageList nameCollection;
-		internal static readonly ImageList nameCount;
-		internal static readonly ImageList nameHeader;
-		internal static readonly ImageList nameLength;
-		internal static readonly ImageList nameList;
-		internal static readonly ImageList nameSet;
-		internal static readonly ImageList namesAvailable;
-		internal static readonly ImageList namesCache;
-		internal static readonly ImageList namesCollection;
-		internal static readonly ImageList namesInstance;
-		internal static readonly ImageList namesList;
-		internal static readonly ImageList namesToken;
-		internal static readonly ImageList nextCategory;
-		internal static readonly ImageList nextFilter;
-		internal static readonly ImageList nextFont;
-		internal static readonly ImageList nextGenerator;
-		internal static readonly ImageList nextKeywords;
-		internal static readonly ImageList nextLine;
-		internal static readonly ImageList nextOptions;
-		internal static readonly ImageList nextSyncObject;
-		internal static readonly ImageList nextUri;
-		internal static readonly ImageList nextUrl;
-		internal static readonly ImageList nextUserData;
-		internal static readonly ImageList nodeCount;
-		internal static readonly ImageList nodeDisposed;
-		internal static readonly ImageList nodeInstance;
-		internal static readonly ImageList nodeList;
-		internal static readonly ImageList nodeMap;
-		internal static readonly ImageList nodeSet;
-		internal static readonly ImageList optionsAvailable;
-		internal static readonly ImageList optionsCollection;
-		internal static readonly ImageList optionsCount;
-		internal static readonly ImageList optionsLength;
-		internal static readonly ImageList optionsList;
-		internal static readonly ImageList optionsToken;
-		internal static readonly ImageList outputAvailable;
-		internal static readonly ImageList outputLength;
-		internal static readonly ImageList outputMap;
-		internal static readonly ImageList parentAddress;
-		internal static readonly ImageList parentCategory;
-		internal static readonly ImageList parentContainer;
-		internal static readonly ImageList parentFilter;
-		internal static readonly ImageList parentLock;
-		internal static readonly ImageList parentLog;
-		internal static readonly ImageList parentName;
-		internal static readonly ImageList parentOptions;
-		internal static readonly ImageList parentSyncObject;
-		internal static readonly ImageList parentUrl;
-		internal static readonly ImageList parentValues;
-		internal static readonly ImageList pathAvailable;
-		internal static readonly ImageList pathCollection;
-		internal static readonly ImageList pathHandle;
-		internal static readonly ImageList pathID;
-		internal static readonly ImageList pathInstance;
-		internal static readonly ImageList pathLength;
-		internal static readonly ImageList pathToken;
-		internal static readonly ImageList previousCaption;
-		internal static readonly ImageList previousCategory;
-		internal static readonly ImageList previousFilter;
-		internal static readonly ImageList previousGenerator;
-		internal static readonly ImageList previousLog;
-		internal static readonly ImageList previousManager;
-		internal static readonly ImageList previousName;
-		internal static readonly ImageList previousOptions;
-		internal static readonly ImageList previousOutput;
-		internal static readonly ImageList previousQuery;
-		internal static readonly ImageList previousSession;
-		internal static readonly ImageList previousUri;
-		internal static readonly ImageList previousWindow;
-		internal static readonly ImageList previousWrapper;
-		internal static readonly ImageList propStoreInitialized;
-		internal static readonly ImageList propStoreInstance;
-		internal static readonly ImageList propStoreToken;
-		internal static readonly ImageList queryAvailable;
-		internal static readonly ImageList queryCache;
-		internal static readonly ImageList queryID;
-		internal static readonly ImageList queryList;
-		internal static readonly ImageList queryToken;
-		internal static readonly ImageList reasonID;
-		internal static readonly ImageList reasonPosition;
-		internal static readonly ImageList reasonSet;
-		internal static readonly ImageList rootFont;
-		internal static readonly ImageList rootLock;
-		internal static readonly ImageList rootNode;
-		internal static readonly ImageList rootPropStore;
-		internal static readonly ImageList rootValues;
-		internal static readonly ImageList sessionCache;
-		internal static readonly ImageList sessionInitialized;
-		internal static readonly ImageList sessionLength;
-		internal static readonly ImageList sessionPosition;
-		internal static readonly ImageList syncObject;
-		internal static readonly ImageList syncObjectAvailable;
-		internal static readonly ImageList syncObjectDisposed;
-		internal static readonly ImageList syncObjectHandle;
-		internal static readonly ImageList syncObjectHeader;
-		internal static readonly ImageList syncObjectInitialized;
-		internal static readonly ImageList syncObjectMap;
-		internal static readonly ImageList timerAvailable;
-		internal static readonly ImageList timerCollection;
-		internal static readonly ImageList timerHandle;
-		internal static readonly ImageList timerHeader;
-		internal static readonly ImageList uri;
-		internal static readonly ImageList uriAvailable;
-		internal static readonly ImageList uriID;
-		internal static readonly ImageList uriInitialized;
-		internal static readonly ImageList uriLength;
-		internal static readonly ImageList uriSet;
-		internal static readonly ImageList urlAvailable;
-		internal static readonly ImageList urlCache;
-		internal static readonly ImageList urlCollection;
-		internal static readonly ImageList urlCount;
-		internal static readonly ImageList urlHeader;
-		internal static readonly ImageList urlID;
-		internal static readonly ImageList userDataAvailable;
-		internal static readonly ImageList userDataCache;
-		internal static readonly ImageList userDataInstance;
-		internal static readonly ImageList userDataLength;
-		internal static readonly ImageList valuesEnabled;
-		internal static readonly ImageList valuesPosition;
-		internal static readonly ImageList variableCache;
-		internal static readonly ImageList variableCollection;
-		internal static readonly ImageList variableHandle;
-		internal static readonly ImageList variableToken;
-		internal static readonly ImageList versionDisposed;
-		internal static readonly ImageList versionEnabled;
-		internal static readonly ImageList versionID;
-		internal static readonly ImageList versionInitialized;
-		internal static readonly ImageList windowDisposed;
-		internal static readonly ImageList windowHandle;
-		internal static readonly ImageList windowInstance;
-		internal static readonly ImageList wrapper;
-		internal static readonly ImageList wrapperAvailable;
-		internal static readonly ImageList wrapperCount;
-		internal static readonly ImageList wrapperEnabled;
-		internal static readonly ImageList wrapperHandle;
-		internal static readonly ImageList wrapperInstance;
-		internal static readonly ImageList wrapperLength;
-		internal static readonly ImageList wrapperSet;
 	}
 
 	/// <summary>

@@ -404,7 +404,7 @@ namespace MivaFen.Inspector
                                                                        break;
                 case StoreContext.lockMap: result = new GroupType(lineAvailable as DriveEditor, managerInitialized);
                                                                        break;
-                case StoreContext.AutoHidePanel: result =
+                case StoreContext.childVariable: result =
                                                 new
                                                 ProjectEventArgs(lineAvailable as FileScope, managerInitialized); break;
                 case StoreContext.addressAvailable: result = new DockingPaneToken(lineAvailable as OptionsStack, managerInitialized); break;
@@ -431,9 +431,9 @@ namespace MivaFen.Inspector
                     // VectorDictionary throws NullReferenceException here.
                     VectorDictionary dictionary = lineAvailable as VectorDictionary;ResourceType resourceType = dictionary.CloneMenuItem.RegisterMenuItem.ChangeDomain;
                     switch (resourceType) {
-                        case ResourceType.Tabs:
-                        case ResourceType.SubTabs:
-                        case ResourceType.MainMenu:
+                        case ResourceType.activeMessage:
+                        case ResourceType.lastPropStore:
+                        case ResourceType.managerInitialized:
                             // This cast to SolutionLoader can also give null, and the constructor
                             // receives it.
                             result = new IconProvider(dictionary as SolutionLoader, managerInitialized);

@@ -160,34 +160,34 @@ namespace MivaFen.Inspector
             {
                 // A figure type not listed in this switch leaves figure null and the next
                 // statement throws.
-                case ActionScope.Utility: figure = new MemoryInfo(name); break;
+                case ActionScope.nextWrapper: figure = new MemoryInfo(name); break;
 
-                case ActionScope.DistanceState:
+                case ActionScope.managerEnabled:
                     // This figure type also gets a text value and mode set on its root component
                     // after construction.
                     figure = new NetworkStream(name);
-                    (figure.QuoteComponent[(int)PinningStyle.QuoteRoot] as DeploymentContext).GenerateBuilder = IconConverterContextEditor.NavigateXmlFile(19588);
-                    (figure.QuoteComponent[(int)PinningStyle.QuoteRoot] as PaneEventArgs).UncheckAction = (SelectionConverter)(EnvelopeCategory.EntityParent);
+                    (figure.QuoteComponent[0] as DeploymentContext).GenerateBuilder = IconConverterContextEditor.NavigateXmlFile(19588);
+                    (figure.QuoteComponent[0] as PaneEventArgs).UncheckAction = SelectionConverter.activeMessage;
                     break;
                 
-                case ActionScope.Variable:
+                case ActionScope.idAvailable:
                     figure = new PluginTable(name);
                     // An extra component is added before the root component is configured, so the
                     // component indexes used below must already exist.
                     figure.QuoteComponent.Add(new MemoryTable());
-                    (figure.QuoteComponent[(int)PinningStyle.QuoteRoot] as PaneEventArgs).GenerateBuilder = IconConverterContextEditor.NavigateXmlFile(19588);
-                    (figure.QuoteComponent[(int)PinningStyle.QuoteRoot] as PaneEventArgs).UncheckAction = (SelectionConverter)(EnvelopeCategory.EntityParent);
+                    (figure.QuoteComponent[0] as PaneEventArgs).GenerateBuilder = IconConverterContextEditor.NavigateXmlFile(19588);
+                    (figure.QuoteComponent[0] as PaneEventArgs).UncheckAction = SelectionConverter.activeMessage;
                     break;
                 
-                case ActionScope.Database: figure = new PartitionOptions(name); break;
-                case ActionScope.Local: figure = new BookmarkResolver(name); break;
-                case ActionScope.Context: figure = new Stub(name); break;
-                case ActionScope.Server: figure = new ActivatorType(name); break;
+                case ActionScope.sessionDisposed: figure = new PartitionOptions(name); break;
+                case ActionScope.rootWindow: figure = new BookmarkResolver(name); break;
+                case ActionScope.firstPath: figure = new Stub(name); break;
+                case ActionScope.lineHeader: figure = new ActivatorType(name); break;
             }
 
             // Bounds come from the preview rectangle, which PublishPane has just set to the final
             // drag.
-            figure.QuoteComponent[(int)PinningStyle.QuoteProperty].SearchControl = nameCount.ExtractSelection(this.lastRectangle);
+            figure.QuoteComponent[0].SearchControl = nameCount.ExtractSelection(this.lastRectangle);
 
             // Copy the fill color if there is any.
             SolidBrush fill = this.appearance.ToggleDatabase;
@@ -196,7 +196,7 @@ namespace MivaFen.Inspector
             {
                 // Unlike the ellipse and shape tools, only RGB is copied; fill and outline alpha
                 // are dropped for figures.
-                figure.QuoteComponent[(int)PinningStyle.QuoteProperty].HidePath = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
+                figure.QuoteComponent[0].HidePath = new PackageSerializer(fill.Color.R, fill.Color.G, fill.Color.B);
             }
 
             // Copy the outline color if there is any.
@@ -204,9 +204,9 @@ namespace MivaFen.Inspector
 
             if (outline != null)
             {
-                figure.QuoteComponent[(int)PinningStyle.QuoteProperty].SaveMenu = new PackageSerializer(outline.Color.R, outline.Color.G, outline.Color.B);
+                figure.QuoteComponent[0].SaveMenu = new PackageSerializer(outline.Color.R, outline.Color.G, outline.Color.B);
                 // The pen width is copied as is, without conversion.
-                figure.QuoteComponent[(int)PinningStyle.QuoteProperty].AllocateBookmark = outline.Width;
+                figure.QuoteComponent[0].AllocateBookmark = outline.Width;
             }
 
             // Add the figure to the document.
@@ -224,7 +224,7 @@ namespace MivaFen.Inspector
             FunctionSite element = FunctionSite.SaveAspect(createElement);
 
             // Set target word wrap to false since we are drawing figures.
-            element.ExitAssistant[(int)EnvelopeCategory.EntityRoot].FreeActivator = false;
+            element.ExitAssistant[0].FreeActivator = false;
 
             // All changes were made we can turn edit text off.
             element.DisposeMethod = false;
@@ -237,7 +237,7 @@ namespace MivaFen.Inspector
             if (reasonPosition.CloseControl)
             {
                 // Attach the element to the current structure parent.
-                element.ExitAssistant[(int)EnvelopeCategory.EntityRoot].TestOutline = nameCount.OpenQueue;
+                element.ExitAssistant[0].TestOutline = nameCount.OpenQueue;
 
                 // The helper is passed to the viewer, which may set SaveLine to false to cancel
                 // the append.
@@ -264,10 +264,10 @@ namespace MivaFen.Inspector
                 }
 
                 // Restore the word-wrap.
-                element.ExitAssistant[(int)EnvelopeCategory.EntityRoot].FreeActivator = true;
+                element.ExitAssistant[0].FreeActivator = true;
 
                 // Store the document structure tree back to the pageViewer.
-                element.ExitAssistant[(int)EnvelopeCategory.EntityRoot].OrderComponent();
+                element.ExitAssistant[0].OrderComponent();
             }
         }
 
@@ -390,7 +390,7 @@ namespace MivaFen.Inspector
                 }
 
                 // Repaint the control.
-                reasonPosition.OrderAssistant((int)EnvelopeCategory.Normal).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
+                reasonPosition.OrderAssistant(StubInvoker.rootUri).ReplaceTextFile(graphics, new Rectangle(x, y, width, height), this.appearance);
             }
         }
         #endregion

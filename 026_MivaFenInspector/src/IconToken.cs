@@ -32,6 +32,19 @@ namespace MivaFen.Inspector
             this.variableAvailable = new Dictionary<int, QueueSite>();
         }
 
+        /// <summary>
+        /// Picks and runs the reader of a font program: from the first bytes of the stream
+        /// (TrueType/OpenType, Type 1), then from the PDF font subtype (the CFF kinds, CID Type 0,
+        /// Type 3), then from the file name (a system font). The subtype names it compares are
+        /// strings of the hidden table in this part, and the readers' own probes read hidden
+        /// numbers, so this stand-in throws that the table is not shipped (its caller,
+        /// ContextService.HidePartition, then leaves the font without a program).
+        /// </summary>
+        internal static IconToken ReplaceStore(System.IO.Stream stream, string subtype, string fileName, int bufferSize, bool fontFileInMemory, bool isSymbolic)
+        {
+            throw HiddenTable.NotShipped();
+        }
+
         internal ActivatorResolver ResolveDialog
         {
             get

@@ -48,12 +48,12 @@ namespace MivaFen.Inspector
             {
                 // Byte pixels take four array elements each, so row lengths and copy offsets are
                 // scaled by categorySet (4 here, 1 for packed ints).
-                activeManager = ImageResolver.ByteRows;
+                activeManager = ImageResolver.childVariable;
                 categorySet = 4;
             }
             else
             {
-                activeManager = ImageResolver.IntRows;
+                activeManager = ImageResolver.lastPropStore;
                 categorySet = 1;
             }
             // Rows passed in are used as they are and are not reallocated; only a null array makes

@@ -14,12 +14,12 @@ namespace MivaFen.Inspector
         private double pathCount;
 
         public LineAttribute()
-            : base(PdfContentStreamOperatorType.ClipPathCurveTo)
+            : base(PdfContentStreamOperatorType.MoveTo)
         {
         }
 
         public LineAttribute(double lineAvailable, double managerInitialized)
-            : base(PdfContentStreamOperatorType.ClipPathCurveTo)
+            : base(PdfContentStreamOperatorType.MoveTo)
         {
             // Nothing is clamped here or in the setters, so any double, negative or above 1
             // included, is kept and written as given.

@@ -29,13 +29,13 @@ namespace MivaFen.Inspector
 
     /// <summary>
     /// A missing entry, an entry that is not a DriveLoader, or an unknown name all read as
-    /// ComponentSite.lineSave.
+    /// ComponentSite.childVariable.
     /// </summary>
     public ComponentSite RebuildAddin
     {
       get
       {
-        ComponentSite value = ComponentSite.lineSave;
+        ComponentSite value = ComponentSite.childVariable;
         var x = lineAvailable[SelectionLoader.messageID] as DriveLoader;
         if (x != null)
         {
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
       set
       {
         // Setting lineSave clears the entry, which the getter then reads back as lineSave.
-        if (value == ComponentSite.lineSave)
+        if (value == ComponentSite.childVariable)
         {
           lineAvailable[SelectionLoader.messageID] = null;
         }

@@ -378,6 +378,11 @@ namespace MivaFen.Inspector
 				string connectLine = BatchBuildQueue.CleanPackage(IconConverterContextEditor.NavigateXmlFile(30570), IconConverterContextEditor.NavigateXmlFile(1671)).Substring(PaneManagerContextEditor.SaveLine(2650959));
 				return VectorAttribute.ToggleDatabase(connectLine);
 			}
+			set
+			{
+				// Stored prefixed and escaped, the form the getter strips and unescapes.
+				BatchBuildQueue[IconConverterContextEditor.NavigateXmlFile(30570)] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(value));
+			}
 		}
 
 		public override double CleanSolution

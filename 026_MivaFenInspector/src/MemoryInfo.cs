@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
 			if (initialize)
 			{
-				addressAvailable = file;
+				nameCount = file;
 				BuildBitmap = PluginList.ToggleDatabase(DetachVector);
 				// The built bitmap receives one entry copied from the source dictionary after it
 				// is rebuilt.

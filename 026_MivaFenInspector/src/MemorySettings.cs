@@ -51,8 +51,8 @@ namespace MivaFen.Inspector
 			p.StartFigure();
 			p.AddLines(new Point[]
 			           {
-			           	new Point(x, y - CommandSkin / 2),  new Point(x + CommandSkin / 2, y),
-			           	new Point(x, y + CommandSkin / 2),  new Point(x - CommandSkin / 2, y),
+			           	new Point(x, y - lineAvailable / 2),  new Point(x + lineAvailable / 2, y),
+			           	new Point(x, y + lineAvailable / 2),  new Point(x - lineAvailable / 2, y),
 			           });
 			p.CloseFigure();
 			return p;

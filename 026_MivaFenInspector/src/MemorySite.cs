@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
         {
             // The record is retagged before any field is written. Fields this handler does not
             // assign keep whatever the previous step left in them.
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleProfiles);
+            sessionEnabled = CloneMenuItem(RegistryTable.managerInitialized);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54161);
 
@@ -87,7 +87,7 @@ namespace MivaFen.Inspector
         {
             // This handler fills the same fields as DetachStore. Only the command kind and the
             // value from SaveLine differ.
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleProcessManagerUpdate);
+            sessionEnabled = CloneMenuItem(RegistryTable.activeMessage);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54169);
 
@@ -110,7 +110,7 @@ namespace MivaFen.Inspector
         {
             // Carries only the transform and the blend value. The other colour and resource fields
             // stay at whatever the shared record last held.
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleEditInsertSegment);
+            sessionEnabled = CloneMenuItem(RegistryTable.lastPropStore);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54177);
 
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
         {
             // The item's bounds go through three steps: they are widened, then moved into device
             // space, then put back into order.
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleFinderBeginMatch);
+            sessionEnabled = CloneMenuItem(RegistryTable.childVariable);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54185);
 
@@ -210,7 +210,7 @@ namespace MivaFen.Inspector
         {
             // Records the same transformed and normalised bounds as SelectMenuItem, but without
             // widening them first.
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleEditUpdateRow);
+            sessionEnabled = CloneMenuItem(RegistryTable.messageCollection);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54241);
 
@@ -249,9 +249,9 @@ namespace MivaFen.Inspector
                 sessionEnabled.childAddress += (uint)PaneManagerContextEditor.SaveLine(54249);
             }
 
-            // Checks the MenuLoader.Add case explicitly. Every other MenuLoader value leaves
+            // Checks the MenuLoader.managerInitialized case explicitly. Every other MenuLoader value leaves
             // childAddress at the base value.
-            if (activeMessage == MenuLoader.Add)
+            if (activeMessage == MenuLoader.managerInitialized)
             {
                 sessionEnabled.childAddress += (uint)PaneManagerContextEditor.SaveLine(54257);
             }
@@ -266,7 +266,7 @@ namespace MivaFen.Inspector
             // advances it by the SaveLine amount.
             managerInitialized.AttachSymbol = managerInitialized.AttachSymbol + PaneManagerContextEditor.SaveLine(54261);
 
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleEditRemoveRow);
+            sessionEnabled = CloneMenuItem(RegistryTable.addressAvailable);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54269);
 
@@ -283,7 +283,7 @@ namespace MivaFen.Inspector
             // Replaces the value set earlier in this method. The adds below build on this value.
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54273);
 
-            if (activeMessage == MenuLoader.Add)
+            if (activeMessage == MenuLoader.managerInitialized)
             {
                 sessionEnabled.childAddress += (uint)PaneManagerContextEditor.SaveLine(54281);
             }
@@ -308,7 +308,7 @@ namespace MivaFen.Inspector
             // Advances the same counter as AddAssembly, before the record is built.
             managerInitialized.AttachSymbol = managerInitialized.AttachSymbol + PaneManagerContextEditor.SaveLine(54297);
 
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleProcessManagerStart);
+            sessionEnabled = CloneMenuItem(RegistryTable.lockMap);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54305);
 
@@ -347,7 +347,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void DisposeGroup(ActionDictionary lineAvailable, OptionsInvoker managerInitialized, bool activeMessage, bool lastPropStore)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleSessionEndSegment);
+            sessionEnabled = CloneMenuItem(RegistryTable.currentName);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54349);
 
@@ -372,7 +372,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void SaveAspect(ActivitySet lineAvailable, OptionsInvoker managerInitialized)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleOutputAttachIssue);
+            sessionEnabled = CloneMenuItem(RegistryTable.categoryEnabled);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54361);
 
@@ -394,7 +394,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void OrderComponent(ActivitySet lineAvailable, OptionsInvoker managerInitialized)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleOutputMarkClient);
+            sessionEnabled = CloneMenuItem(RegistryTable.childAddress);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54373);
 
@@ -415,7 +415,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void ExitToolbar(ResourceEditor lineAvailable, OptionsInvoker managerInitialized)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleOutputMarkEffective);
+            sessionEnabled = CloneMenuItem(RegistryTable.logHeader);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54381);
 
@@ -432,7 +432,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void EditBuilder(ResourceEditor lineAvailable)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleOutputEnsureBlankLines);
+            sessionEnabled = CloneMenuItem(RegistryTable.sessionEnabled);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54389);
 
@@ -448,7 +448,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void FreeView(BuilderSerializer lineAvailable, OptionsInvoker managerInitialized, ActionEventArgs activeMessage, bool lastPropStore)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleOutputClearScreen);
+            sessionEnabled = CloneMenuItem(RegistryTable.dataHeader);
             // Stores the item and the chosen resource together in one object array in
             // lastPropStore. Readers of the record must use the same SaveLine indices.
             object[] viewArgs = new object[PaneManagerContextEditor.SaveLine(54397)];
@@ -476,7 +476,7 @@ namespace MivaFen.Inspector
             // step.
             if (managerInitialized.FreeActivator != null)
             {
-                sessionEnabled = CloneMenuItem(RegistryTable.ConsoleResourceRemove);
+                sessionEnabled = CloneMenuItem(RegistryTable.categorySet);
 
                 sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54421);
 
@@ -502,7 +502,7 @@ namespace MivaFen.Inspector
             // As in RemoveGroup, a null FreeActivator produces no record.
             if (lineAvailable.FreeActivator != null)
             {
-                sessionEnabled = CloneMenuItem(RegistryTable.ConsoleResourceLoad);
+                sessionEnabled = CloneMenuItem(RegistryTable.nextWrapper);
 
                 sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54441);
 
@@ -518,7 +518,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void SelectProcess(OptionsInvoker lineAvailable)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleProcessManagerEnd);
+            sessionEnabled = CloneMenuItem(RegistryTable.managerEnabled);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54449);
 
@@ -533,7 +533,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void DetachVector(double[] lineAvailable, double[] managerInitialized, OptionsInvoker activeMessage, TextFileService lastPropStore)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleSessionGetSegments);
+            sessionEnabled = CloneMenuItem(RegistryTable.sessionDisposed);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54457);
 
@@ -568,7 +568,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         internal override void BuildBitmap(OptionsInvoker lineAvailable, TextFileService managerInitialized)
         {
-            sessionEnabled = CloneMenuItem(RegistryTable.ConsoleSessionGetTransform);
+            sessionEnabled = CloneMenuItem(RegistryTable.firstPath);
 
             sessionEnabled.childAddress = (uint)PaneManagerContextEditor.SaveLine(54501);
 
@@ -591,7 +591,7 @@ namespace MivaFen.Inspector
             // This is the only handler that allocates a new record instead of reusing
             // sessionEnabled. Its fields other than the kind, flags and bounds stay at their
             // defaults.
-            sessionEnabled = new DialogOptions(RegistryTable.Restart);
+            sessionEnabled = new DialogOptions(RegistryTable.lineHeader);
 
             categorySet.ReduceDialog(sessionEnabled, lockMap);
         }

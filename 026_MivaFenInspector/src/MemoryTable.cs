@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
             warningHandling[SelectionLoader.parentSyncObject] = error;
 
             BatchBuildQueue[SelectionLoader.lastWindow] = warningHandling;
-            this.ChangeNetwork = new TeltanexConverter(ConfigDesigner.Normal, 0.0);
+            this.ChangeNetwork = new TeltanexConverter(ConfigDesigner.logHeader, 0.0);
             this.ResolveDialog = new PackageSerializer((byte)PaneManagerContextEditor.SaveLine(1639760), (byte)PaneManagerContextEditor.SaveLine(1639764), (byte)PaneManagerContextEditor.SaveLine(1639768));
             this.NavigateActivity = new ContextSettings(0.0, 0.0);
             this.PublishNode = new ContextSettings(0.0, 0.0);
@@ -62,7 +62,7 @@ namespace MivaFen.Inspector
             {
                 FormFactory acceptStatus = new FormFactory(printingOptions);
 
-                if (UncheckAction == CheckStateSet.Margins)
+                if (UncheckAction == SelectionConverter.activeMessage)
                 {
                     lineAvailable.FindPartition.PublishReference(acceptStatus, 0.0, 0.0, lineAvailable.QuoteComponent, lineAvailable.ChangeDomain);
                 }
@@ -99,7 +99,7 @@ namespace MivaFen.Inspector
             {
                 DockingPaneStack adjustedArea = new DockingPaneStack(prefixSetting, handleConverter);
 
-                if (UncheckAction == CheckStateSet.Margins)
+                if (UncheckAction == SelectionConverter.activeMessage)
                 {
                     // Insets by half the width on each side, e.g. width 2 on 100 × 50 gives a 98 ×
                     // 48 rectangle at (1, 1).

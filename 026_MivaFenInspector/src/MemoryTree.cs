@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
         internal override bool ToggleDatabase
         {
             // An empty set is never a stream; otherwise only the kind of the first member decides.
-            get { return (lineAvailable.Count <= 0) ? false : (lineAvailable[0].JoinEmulator == ArrangeCard.TestProject); }
+            get { return (lineAvailable.Count <= 0) ? false : (lineAvailable[0].JoinEmulator == PackageTree.managerInitialized); }
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace MivaFen.Inspector
         internal override void RemoveProcess(BuilderList node)
         {
             // BestWorld nodes go to a fixed index and leave the running insert position unchanged.
-            if (node.ReplaceTextFile == FontMap.BestWorld)
+            if (node.ReplaceTextFile == MivaFen.Graphics.Text.PdfTextDirection.RightToLeft)
             {
                 lineAvailable.Insert(PaneManagerContextEditor.SaveLine(1400186), node);
             }
@@ -89,7 +89,7 @@ namespace MivaFen.Inspector
             {
                 // A node that follows a StyleInformation node goes to a fixed index, and the
                 // running insert position restarts from a stored value.
-                if ((managerInitialized != null) && (managerInitialized.ReplaceTextFile == FontMap.StyleInformation))
+                if ((managerInitialized != null) && (managerInitialized.ReplaceTextFile == MivaFen.Graphics.Text.PdfTextDirection.RightToLeft))
                 {
                     lineAvailable.Insert(PaneManagerContextEditor.SaveLine(1400198), node);
                     activeMessage = PaneManagerContextEditor.SaveLine(1400202);

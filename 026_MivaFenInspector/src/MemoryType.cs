@@ -578,7 +578,7 @@ namespace MivaFen.Inspector
                 // A null password is treated as empty, so a file with an empty user password opens
                 // without input.
                 string userPassword = this.password ?? "";
-                string preparedPassword = MethodEditor.OrderPartition(userPassword);
+                string preparedPassword = MivaFen.NetCore.CommandStack.ReducePage(userPassword);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(preparedPassword);
 
                 // The password bytes are capped at a fixed length before hashing. The cap is
@@ -651,7 +651,7 @@ namespace MivaFen.Inspector
                 Array.Copy(ownerEntry, PaneManagerContextEditor.SaveLine(1687548), keySalt, PaneManagerContextEditor.SaveLine(1687552), PaneManagerContextEditor.SaveLine(1687556));
 
                 string ownerPassword = this.length ?? "";
-                string preparedPassword = MethodEditor.OrderPartition(ownerPassword);
+                string preparedPassword = MivaFen.NetCore.CommandStack.ReducePage(ownerPassword);
                 byte[] passwordBytes = System.Text.Encoding.UTF8.GetBytes(preparedPassword);
 
                 int pack = passwordBytes.Length > PaneManagerContextEditor.SaveLine(1687560) ? PaneManagerContextEditor.SaveLine(1687564) : passwordBytes.Length;
@@ -802,13 +802,13 @@ namespace MivaFen.Inspector
 
                 Buffer.BlockCopy(managerInitialized, PaneManagerContextEditor.SaveLine(1687844), buffer1, PaneManagerContextEditor.SaveLine(1687848), PaneManagerContextEditor.SaveLine(1687852));
                 Buffer.BlockCopy(managerInitialized, PaneManagerContextEditor.SaveLine(1687856), buffer2, PaneManagerContextEditor.SaveLine(1687860), PaneManagerContextEditor.SaveLine(1687864));
-                BitmapHelper aes = new BitmapHelper();
-                aes.EditConfig(PaneManagerContextEditor.SaveLine(1687868) != 0, buffer2, buffer1);
+                MivaFen.NetCore.DiskToken aes = new MivaFen.NetCore.DiskToken();
+                aes.ShowFile(PaneManagerContextEditor.SaveLine(1687868) != 0, buffer2, buffer1);
                 nBuffOffset = PaneManagerContextEditor.SaveLine(1687872);
 
                 while (nBuffOffset < nInBuffOffset)
                 {
-                    aes.ExitAssistant(output1, nBuffOffset, bKey, nBuffOffset);
+                    aes.InsertRegistry(output1, nBuffOffset, bKey, nBuffOffset);
                     nBuffOffset += PaneManagerContextEditor.SaveLine(1687876);
                 }
 
@@ -876,6 +876,16 @@ namespace MivaFen.Inspector
             pdfDictionary[SelectionLoader.addressDisposed] = new Component((double)(int)this.initializedFlag);
 
             return pdfDictionary;
+        }
+
+        /// <summary>
+        /// Builds the handler for the document's encryption dictionary and hands back its five
+        /// entries. The entry key names and the filter, version and revision numbers it checks are
+        /// read from the hidden table, so this stand-in throws.
+        /// </summary>
+        internal static MemoryType ListControl(AddinHelper document, byte[] documentAlloc, string password, out byte[] userEntry, out byte[] ownerEntry, out byte[] userKey, out byte[] ownerKey, out byte[] permissions)
+        {
+            throw HiddenTable.NotShipped();
         }
 
         /// <summary>

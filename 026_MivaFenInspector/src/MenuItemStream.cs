@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double managerHandle;
 
         public MenuItemStream()
-            : base(PdfContentStreamOperatorType.Stroke)
+            : base(PdfContentStreamOperatorType.SetMiterLimit)
         {
         }
 
         public MenuItemStream(double lineAvailable)
-            : base(PdfContentStreamOperatorType.Stroke)
+            : base(PdfContentStreamOperatorType.SetMiterLimit)
         {
             this.managerHandle = lineAvailable;
         }

@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double generatorSet;
 
         public MenuService()
-            : base(PdfContentStreamOperatorType.ClipPathC1)
+            : base(PdfContentStreamOperatorType.SetCharacterSpacing)
         {
         }
 
         public MenuService(double lineAvailable)
-            : base(PdfContentStreamOperatorType.ClipPathC1)
+            : base(PdfContentStreamOperatorType.SetCharacterSpacing)
         {
             this.generatorSet = lineAvailable;
         }

@@ -194,14 +194,14 @@ namespace MivaFen.Inspector
                 // The text is kept so Ctrl+C can copy it after the drag has ended.
                 managerSet = JoinAction(items);
 
-                if (containerCache == WindowService.Adjustment)
+                if (containerCache == WindowService.lastPropStore)
                 {
                     StubType options = new StubType();
                     options.DeleteTemplate = containerCache;
                     options.DeployDialog = ViewProject();
                     switch (containerCache)
                     {
-                        case WindowService.Element:
+                        case WindowService.lineAvailable:
                             {
                                 SolidBrush fillBrush = currentLine.ToggleDatabase;
                                 if (fillBrush != null)
@@ -214,8 +214,8 @@ namespace MivaFen.Inspector
                                 break;
                             }
 
-                        case WindowService.BlockSize:
-                        case WindowService.Overlay:
+                        case WindowService.managerInitialized:
+                        case WindowService.activeMessage:
                             {
                                 Pen currentPen = currentLine.AttachDrive;
                                 if (currentPen != null)
@@ -239,7 +239,7 @@ namespace MivaFen.Inspector
             Rectangle rc = FreeMenu();
             // The selection outline stays on screen only in Adjustment mode; otherwise only the
             // page is repainted.
-            PublishPane(lineAvailable, rc, containerCache == WindowService.Adjustment);
+            PublishPane(lineAvailable, rc, containerCache == WindowService.lastPropStore);
         }
 
         private void PublishPane(ToolbarScope lineAvailable, Rectangle managerInitialized, bool activeMessage)
@@ -275,7 +275,7 @@ namespace MivaFen.Inspector
             // stroke lying on the border is not clipped.
             using (Bitmap bmp = new Bitmap(lastPropStore.Width + 2 * decorationSize, lastPropStore.Height + 2 * decorationSize, PixelFormat.Format32bppPArgb))
             {
-                using (System.Drawing.Graphics g = Graphics.FromImage(bmp))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
                 {
                     // Shifts drawing so the top left of the padded area lands at bitmap origin.
                     g.TranslateTransform(-lastPropStore.X + decorationSize, -lastPropStore.Y + decorationSize);
@@ -692,8 +692,8 @@ namespace MivaFen.Inspector
             // Block and overlay modes draw a closed quad a-b-c-d. Element draws only the a-b edge.
             // Adjustment draws a line through the midpoints of edges a-d and b-c: a(0,0), d(0,10)
             // gives C1(0,5).
-            if (containerCache == WindowService.BlockSize ||
-                containerCache == WindowService.Overlay)
+            if (containerCache == WindowService.managerInitialized ||
+                containerCache == WindowService.activeMessage)
             {
                 resultPath.AddLine(a, b);
                 resultPath.AddLine(b, c);
@@ -704,13 +704,13 @@ namespace MivaFen.Inspector
             {
                 switch (containerCache)
                 {
-                    case WindowService.Element:
+                    case WindowService.lineAvailable:
                         {
                             resultPath.AddLine(a, b);
                             break;
                         }
 
-                    case WindowService.Adjustment:
+                    case WindowService.lastPropStore:
                         {
                             PointF C1 = new PointF((a.X + d.X) / 2, (a.Y + d.Y) / 2);
                             PointF C2 = new PointF((b.X + c.X) / 2, (b.Y + c.Y) / 2);

@@ -49,7 +49,7 @@ public class MethodCollection : ToolbarTree
 				{
 					// Checked before anything is stored, so a rejected value leaves the current
 					// color in place.
-					if (value.EditBuilder.ResolveNetwork == SolutionContext.RGB || value.EditBuilder.ResolveNetwork == SolutionContext.Transparency || value.EditBuilder.ResolveNetwork == SolutionContext.Luminosity)
+					if (value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
 					{
 						throw new ArgumentOutOfRangeException("value", "Colors of RGB type are not suppored to define color on a page.");
 					}
@@ -193,14 +193,14 @@ public class MethodCollection : ToolbarTree
 		// color even if one is set.
 		if (menuType != null && borderWidth > 0.0)
 		{
-			int borderColorIndex = menuType.PublishReference(idAvailable);
-			BookmarkLoader.OrderPartition(windowType.RemoveImage, idAvailable, 3, borderColorIndex);
+			int borderColorIndex = menuType.PublishReference(idAvailable, 0);
+			BookmarkLoader.OrderPartition(windowType.RemoveImage, idAvailable, 3, borderColorIndex, true);
 			operatorIndex = 3;
 		}
 		if (AttachOptions != null)
 		{
-			int interiorColorIndex = AttachOptions.PublishReference(idAvailable);
-			BookmarkLoader.OrderPartition(windowType.RemoveImage, idAvailable, 2, interiorColorIndex);
+			int interiorColorIndex = AttachOptions.PublishReference(idAvailable, 0);
+			BookmarkLoader.OrderPartition(windowType.RemoveImage, idAvailable, 2, interiorColorIndex, false);
 			operatorIndex += 2;
 		}
 		if (borderWidth > 0.0)

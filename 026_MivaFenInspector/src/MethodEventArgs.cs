@@ -28,11 +28,9 @@ namespace MivaFen.Inspector
                 int int8 = int14 - this.lastPropStore.lockMap.managerInitialized;
                 int[] int16U = allU2ED2[int8];
                 int int12 = localMenuItem3.lineAvailable - this.lastPropStore.lockMap.lineAvailable;
-                int[] string21 = localMenuItem3.managerInitialized;
-                // categoryEnabled is read as int here and rootUri as byte. The span list must
-                // match these array types, or the casts throw.
-                int[] lastPropStore3 = (int[])lineAvailable.categoryEnabled;
-                byte[] int16T = (byte[])lineAvailable.rootUri;
+                int string21 = localMenuItem3.managerInitialized;
+                int lastPropStore3 = lineAvailable.categoryEnabled;
+                byte[] int16T = lineAvailable.rootUri;
                 int int9 = localMenuItem3.activeMessage;
                  messageCollection.OrderPartition(int16U, int12, string21, lastPropStore3, int16T, int9);
             }

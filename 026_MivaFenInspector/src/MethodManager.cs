@@ -13,12 +13,12 @@ namespace MivaFen.Inspector
         private double containerToken;
 
         public MethodManager()
-            : base(PdfContentStreamOperatorType.StrokeColor)
+            : base(PdfContentStreamOperatorType.SetGrayFill)
         {
         }
 
         public MethodManager(double lineAvailable)
-            : base(PdfContentStreamOperatorType.StrokeColor)
+            : base(PdfContentStreamOperatorType.SetGrayFill)
         {
             this.ChangeNetwork = lineAvailable;
         }

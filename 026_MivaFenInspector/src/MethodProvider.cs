@@ -90,7 +90,7 @@ namespace MivaFen.Inspector
 					if (queue == null)
 						break;
 
-					storeInfo.ReduceDialog[queue.AttachDrive] = queue;
+					storeInfo.ObjInfoCollection[queue.AttachDrive] = queue;
 					--propApi;
 				}
 			}
@@ -99,19 +99,19 @@ namespace MivaFen.Inspector
 			// all directories already processed.
 			for(int i = 0; i < this.lineAvailable.Count; i++)
 			{
-				this.lineAvailable[i].FreeView();
+				this.lineAvailable[i].ReadColorMap();
 			}
 
             for (int i = 0; i < this.lineAvailable.Count; i++)
             {
-                this.lineAvailable[i].RemoveGroup();
+                this.lineAvailable[i].ReadBitsPerSample();
             }
 
             if (activeMessage == true)
             {
 				for (int i = 0; i < this.lineAvailable.Count; i++)
 				{
-					this.lineAvailable[i].DisposeGroup();
+					this.lineAvailable[i].ReadStrips();
 				}
 			}
             
@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
             {
 				for (int i = 0; i < this.lineAvailable.Count; i++)
 				{
-					this.lineAvailable[i].EditBuilder();
+					this.lineAvailable[i].ReadExtraSamples();
 				}
 			}
 		}
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
 
             // A Data entry with a count of 8 stores its value as a 16-bit read followed by a
             // skipped field.
-            if (disposePalette == GroupLoader.Data && viewBuffer == 8)
+            if (disposePalette == GroupLoader.managerInitialized && viewBuffer == 8)
 			{
 				saveViews = lineAvailable.RebuildAddin();
 				lineAvailable.SaveLine();
@@ -155,7 +155,7 @@ namespace MivaFen.Inspector
             queue.EditConfig = saveViews;
             queue.DisposeMethod = viewBuffer;
 
-            if (disposePalette == GroupLoader.Button)
+            if (disposePalette == GroupLoader.lastPropStore)
             {
                // Rational values live elsewhere in the stream; the position is restored so entry
                // reading resumes where it left off.

@@ -310,7 +310,7 @@ namespace MivaFen.Inspector
 			CheckAddin = new BuilderService
 			{
 				ReplaceComponent = 2,
-				AttachDrive = ServerEditor.NavigateQueue
+				AttachDrive = ServerEditor.lockMap
 			};
 			form.BuildBitmap[SelectionLoader.colorInstance] = SelectionLoader.valuesList;
 			form.BuildBitmap[SelectionLoader.pathToken] = null;
@@ -438,7 +438,7 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				PaneStream result = PaneStream.UpdateEvent;
+				PaneStream result = PaneStream.lineAvailable;
 				string text = managerInitialized.CleanPackage("ServiceFormat", null);
 				if (text != null)
 				{

@@ -31,7 +31,7 @@ namespace MivaFen.Inspector
 
             childVariable = new WindowType();
             childVariable.RemoveImage = new DirectoryContext();
-            childVariable.ChangeMemory = PaneManagerContextEditor.SaveLine(1397074) != 0;
+            childVariable.HasMask = PaneManagerContextEditor.SaveLine(1397074) != 0;
 
             this.lineAvailable = new byte[PaneManagerContextEditor.SaveLine(1397078)];
             managerInitialized = new byte[PaneManagerContextEditor.SaveLine(1397082)];

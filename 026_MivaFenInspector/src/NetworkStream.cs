@@ -65,13 +65,26 @@ namespace MivaFen.Inspector
 			this.DetachVector = managerInitialized;
 			if (activeMessage) 
 			{
-				this.addressAvailable = lineAvailable;
+				this.nameCount = lineAvailable;
 				this.BuildBitmap = PluginList.ToggleDatabase(this.DetachVector);
 			}
 			this.OpenQueue(lastPropStore);
 		}
 		public bool RemoveGroup
 		{
+			// Reads true when every option is selected, the state the setter gives them all.
+			get
+			{
+				for (int i = PaneManagerContextEditor.SaveLine(1633936); i < this.QuoteComponent.Count; i += PaneManagerContextEditor.SaveLine(1633940))
+				{
+					DeploymentContext builder = this.QuoteComponent[i] as DeploymentContext;
+					if (!builder.ReduceOptions)
+					{
+						return false;
+					}
+				}
+				return true;
+			}
 			// Sets every option to the same state, so it can only select all or clear all.
 			set 
 			{

@@ -347,7 +347,7 @@ namespace MivaFen.Inspector
 
         internal PartitionSet()
         {
-            lastUrl = ProcessDesigner.HandleContext;
+            lastUrl = ProcessDesigner.addressAvailable;
         }
 
         internal PartitionSet(string name) : this()

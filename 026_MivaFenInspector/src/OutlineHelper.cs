@@ -4,7 +4,7 @@ namespace MivaFen.Inspector
 {
 	/// <summary>
 	/// Wraps a dictionary holding a list of field names, a lock mode and on/off permission bits,
-	/// all packed into one flags number read with key 501122.
+	/// all packed into one flags number.
 	/// </summary>
 	public class OutlineHelper : LineLayout
 	{
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 		internal OutlineHelper(AddinHelper lineAvailable, Dictionary<AddinHelper, LineLayout> managerInitialized) : base(PathToken.currentName, lineAvailable, managerInitialized)
 		{
 			lockMap = new List<string>();
-			SolutionList uncheckDirectory = lineAvailable.UncheckDirectory(501000, null);
+			SolutionList uncheckDirectory = lineAvailable[SelectionLoader.pathInitialized] as SolutionList;
 			if (uncheckDirectory != null)
 			{
 				// Steps by 6, so only every sixth entry of the list is read as a field name;
@@ -42,16 +42,16 @@ namespace MivaFen.Inspector
 			get
 			{
 				// Falls back to the empty string when neither the nested dictionary nor this one
-				// supplies entry 2003.
+				// supplies the entry.
 				var cleanPackageResult = "";
 				AddinHelper addinHelper = ExitAssistant[SelectionLoader.uriCache] as AddinHelper;
 				if (addinHelper != null)
 				{
-					cleanPackageResult = addinHelper.CleanPackage(2003, "");
+					cleanPackageResult = addinHelper.CleanPackage(SelectionLoader.uriCache, "");
 				}
 				else
 				{
-					cleanPackageResult = ExitAssistant.CleanPackage(2003, "");
+					cleanPackageResult = ExitAssistant.CleanPackage(SelectionLoader.uriCache, "");
 				}
 
 				return cleanPackageResult;
@@ -80,7 +80,7 @@ namespace MivaFen.Inspector
 				// Bits 0-1, 2-3 and 4-5 together encode the lock mode; the tests run in order, so
 				// a value with the low two bits clear always reads as managerInitialized whatever
 				// the higher pairs hold.
-				int attachConnection = ExitAssistant.AttachConnection(501122, 0);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 0);
 				if ((attachConnection & 3) == 0)
 				{
 					cursorRequest = CommandHelper.managerInitialized;
@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 0);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 0);
 				// A value outside the four cases leaves the flags unchanged but still writes them
 				// back.
 				switch (value)
@@ -173,13 +173,13 @@ namespace MivaFen.Inspector
 			{
 				// The second argument is the default used when no flags are stored; 128 has bit 8
 				// clear, so this reads as true.
-				int attachConnection = ExitAssistant.AttachConnection(501122, 128);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 128);
 				// A clear bit means true here, and setting true clears bit 256.
 				return ((attachConnection & 256) == 0) == true;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 128);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 128);
 				if (value)
 				{
 					result &= -257;
@@ -199,12 +199,12 @@ namespace MivaFen.Inspector
 			{
 				// Default 4096 has bit 13 clear, so this reads true when no flags exist; note that
 				// setting true sets that bit, so the value just written reads back as false.
-				int attachConnection = ExitAssistant.AttachConnection(501122, 4096);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 4096);
 				return (attachConnection & 8192) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 4096);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 4096);
 				if (value)
 				{
 					result |= 8192;
@@ -222,12 +222,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 512);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 512);
 				return (attachConnection & 1024) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 512);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 512);
 				if (value)
 				{
 					result |= 1024;
@@ -245,12 +245,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 8192);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 8192);
 				return (attachConnection & 16384) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 8192);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 8192);
 				if (value)
 				{
 					result |= 16384;
@@ -268,12 +268,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 16384);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 16384);
 				return (attachConnection & 32768) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 16384);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 16384);
 				if (value)
 				{
 					result |= 32768;
@@ -291,12 +291,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 65536);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 65536);
 				return (attachConnection & 131072) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 65536);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 65536);
 				if (value)
 				{
 					result |= 131072;
@@ -314,12 +314,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 524288);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 524288);
 				return (attachConnection & 1048576) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 524288);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 524288);
 				if (value)
 				{
 					result |= 1048576;
@@ -337,12 +337,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 4194304);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 4194304);
 				return (attachConnection & 8388608) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 4194304);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 4194304);
 				if (value)
 				{
 					result |= 8388608;
@@ -360,12 +360,12 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				int attachConnection = ExitAssistant.AttachConnection(501122, 33554432);
+				int attachConnection = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 33554432);
 				return (attachConnection & 67108864) == 0;
 			}
 			set
 			{
-				int result = ExitAssistant.AttachConnection(501122, 33554432);
+				int result = ExitAssistant.AttachConnection(SelectionLoader.nodeCollection, 33554432);
 				if (value)
 				{
 					result |= 67108864;

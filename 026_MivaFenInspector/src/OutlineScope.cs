@@ -77,6 +77,11 @@ namespace MivaFen.Inspector
                     .Substring(PaneManagerContextEditor.SaveLine(2651831));
                 return VectorAttribute.ToggleDatabase(name);
             }
+            set
+            {
+                // Stored prefixed and escaped, the form the getter strips and unescapes.
+                BatchBuildQueue[IconConverterContextEditor.NavigateXmlFile(30570)] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(value));
+            }
         }
 
         /// <summary>

@@ -61,15 +61,15 @@ namespace MivaFen.Inspector
                         // and keeps the stored length.
                         if (eventResource == IconConverterContextEditor.NavigateXmlFile(30424))
                         {
-                            lastPropStore[m] = SolutionFactory.SaveLine;
+                            lastPropStore[m] = SolutionFactory.lineAvailable;
                         }
                         else if (eventResource == IconConverterContextEditor.NavigateXmlFile(30433))
                         {
-                            lastPropStore[m] = SolutionFactory.DetachVariable;
+                            lastPropStore[m] = SolutionFactory.managerInitialized;
                         }
                         else if (eventResource == IconConverterContextEditor.NavigateXmlFile(30442))
                         {
-                            lastPropStore[m] = SolutionFactory.AddTree;
+                            lastPropStore[m] = SolutionFactory.activeMessage;
                         }
                     }
                 }
@@ -89,15 +89,15 @@ namespace MivaFen.Inspector
                 // be shorter than the input; an empty input stores an empty list.
                 for (int e = 0; e < value.Length; e+=1)
                 {
-                    if (value[e] == SolutionFactory.SaveLine)
+                    if (value[e] == SolutionFactory.lineAvailable)
                     {
                         newStore.ExtractOutline(SelectionLoader.namesID);
                     }
-                    else if (value[e] == SolutionFactory.DetachVariable)
+                    else if (value[e] == SolutionFactory.managerInitialized)
                     {
                         newStore.ExtractOutline(SelectionLoader.syncObjectEnabled);
                     }
-                    else if (value[e] == SolutionFactory.AddTree)
+                    else if (value[e] == SolutionFactory.activeMessage)
                     {
                         newStore.ExtractOutline(SelectionLoader.parentColor);
                     }

@@ -61,7 +61,7 @@ namespace MivaFen.Inspector
 			list.DeployNode();
 			ReduceDialog = new WindowType();
 			ReduceDialog.RemoveImage = new TemplateDesigner(PaneManagerContextEditor.SaveLine(1398562) != 0, PaneManagerContextEditor.SaveLine(1398566) != 0, PaneManagerContextEditor.SaveLine(1398570) != 0);
-			ReduceDialog.ChangeMemory = PaneManagerContextEditor.SaveLine(1398574) != 0;
+			ReduceDialog.HasMask = PaneManagerContextEditor.SaveLine(1398574) != 0;
 			list.ExtractOutline(ReduceDialog);
 		}
 
@@ -84,7 +84,7 @@ namespace MivaFen.Inspector
 			// The new designer keeps SelectIcon from the one just closed, so that setting carries
 			// over to the next state.
 			ReduceDialog.RemoveImage = new TemplateDesigner(PaneManagerContextEditor.SaveLine(1398578) != 0, designer.SelectIcon, PaneManagerContextEditor.SaveLine(1398582) != 0);
-			ReduceDialog.ChangeMemory = PaneManagerContextEditor.SaveLine(1398586) != 0;
+			ReduceDialog.HasMask = PaneManagerContextEditor.SaveLine(1398586) != 0;
 			list.AddAspect(index + PaneManagerContextEditor.SaveLine(1398590), ReduceDialog);
 		}
 
@@ -121,7 +121,7 @@ namespace MivaFen.Inspector
 			messageCollection.Push(provider);
 			ReduceDialog = new WindowType();
 			ReduceDialog.RemoveImage = new TemplateDesigner(PaneManagerContextEditor.SaveLine(1398622) != 0, PaneManagerContextEditor.SaveLine(1398626) != 0, PaneManagerContextEditor.SaveLine(1398630) != 0);
-			ReduceDialog.ChangeMemory = PaneManagerContextEditor.SaveLine(1398634) != 0;
+			ReduceDialog.HasMask = PaneManagerContextEditor.SaveLine(1398634) != 0;
 			SolutionList list = new SolutionList();
 			// This replaces the list in the pathPosition slot, so EditConfig and TestOutline work
 			// on the list made here.

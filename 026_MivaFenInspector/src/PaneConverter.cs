@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
                 {
                     // These three editor kinds are rejected before anything is stored, so a failed
                     // set leaves the dictionaries untouched.
-                    if(value.EditBuilder.ResolveNetwork == NodeSerializer.EditorDefault || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorString || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorNumber)
+                    if(value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
                     {
                         throw new ArgumentOutOfRangeException("An editor of Image, Decimal, Rectangle and Color type cannot serialize value of a value of this type.", "Value");
                     }
@@ -341,7 +341,7 @@ namespace MivaFen.Inspector
             {
                 if(value != null)
                 {
-                    if(value.EditBuilder.ResolveNetwork == NodeSerializer.EditorDefault || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorString || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorNumber)
+                    if(value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
                     {
                         throw new ArgumentOutOfRangeException("An editor of Image, Decimal, Rectangle and Color type cannot serialize value of a value of this type.", "Value");
                     }
@@ -465,7 +465,7 @@ namespace MivaFen.Inspector
             {
                 if(value != null)
                 {
-                    if(value.EditBuilder.ResolveNetwork == NodeSerializer.EditorDefault || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorString || value.EditBuilder.ResolveNetwork == NodeSerializer.EditorNumber)
+                    if(value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
                     {
                         throw new ArgumentOutOfRangeException("An editor of Image, Decimal, Rectangle and Color type cannot serialize value of a value of this type.", "Value");
                     }
@@ -548,7 +548,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                EditorSerializer none = EditorSerializer.None;
+                EditorSerializer none = EditorSerializer.activeMessage;
                 int num = 0;
                 // The flags are checked in a fixed order: UnregisterActivity, then ClearPlugin,
                 // then Rebuild. The first true one decides the result.
@@ -571,16 +571,16 @@ namespace MivaFen.Inspector
                 switch(num)
                 {
                     case 3:
-                        none = EditorSerializer.Save;
+                        none = EditorSerializer.lineAvailable;
                         break;
                     case 2:
-                        none = EditorSerializer.Rectangle;
+                        none = EditorSerializer.lastPropStore;
                         break;
                     case 1:
-                        none = EditorSerializer.EndCap;
+                        none = EditorSerializer.managerInitialized;
                         break;
                     case 0:
-                        none = EditorSerializer.None;
+                        none = EditorSerializer.activeMessage;
                         break;
                 }
                 return none;

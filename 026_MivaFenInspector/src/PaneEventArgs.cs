@@ -125,6 +125,42 @@ namespace MivaFen.Inspector
         /// </summary>
         public SelectionConverter UncheckAction
         {
+            // The name stored by the setter is mapped back to its style; no entry, or a name the
+            // setter does not write, reads as the first style.
+            get
+            {
+                SelectionConverter style = SelectionConverter.lineAvailable;
+                AddinHelper addinHelper = BatchBuildQueue[SelectionLoader.outputCount] as AddinHelper;
+                if (addinHelper != null)
+                {
+                    string text = addinHelper.CleanPackage(SelectionLoader.logInitialized, "");
+                    if (text == IconConverterContextEditor.NavigateXmlFile(181799))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634164);
+                    }
+                    else if (text == IconConverterContextEditor.NavigateXmlFile(35284))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634168);
+                    }
+                    else if (text == IconConverterContextEditor.NavigateXmlFile(181802))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634172);
+                    }
+                    else if (text == IconConverterContextEditor.NavigateXmlFile(35308))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634176);
+                    }
+                    else if (text == IconConverterContextEditor.NavigateXmlFile(35290))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634180);
+                    }
+                    else if (text == IconConverterContextEditor.NavigateXmlFile(35079))
+                    {
+                        style = (SelectionConverter)PaneManagerContextEditor.SaveLine(1634184);
+                    }
+                }
+                return style;
+            }
             set
             {
                 if ((uint)value > (uint)PaneManagerContextEditor.SaveLine(1634160))

@@ -462,10 +462,140 @@ namespace MivaFen.Inspector
 
 
 		/// <summary>
+		/// Loads the page's annotations from its annotation array, which the reader resolves when
+		/// the array or an entry is a reference (the page has no document yet). Each entry points
+		/// back at the page and is wrapped by its kind; popups are then linked to the annotation
+		/// their parent entry names, once every annotation is loaded.
+		/// </summary>
+		internal void ListControl(ConfigResolver lineAvailable)
+		{
+			SolutionList annotations = ClearResource[SelectionLoader.timerPosition] as SolutionList;
+			NodeTable reference = ClearResource[SelectionLoader.timerPosition] as NodeTable;
+			if (annotations == null && reference != null && lineAvailable != null)
+			{
+				annotations = lineAvailable.AddStub(reference, lineAvailable.SelectIcon, true, "") as SolutionList;
+			}
+			if (annotations == null || addressAvailable == null)
+			{
+				return;
+			}
+
+			for (int index = 0; index < annotations.OpenQueue; index++)
+			{
+				AddinHelper entry = annotations[index] as AddinHelper;
+				reference = annotations[index] as NodeTable;
+				if (entry == null && reference != null && lineAvailable != null)
+				{
+					entry = lineAvailable.AddStub(reference, lineAvailable.SelectIcon, true, "") as AddinHelper;
+				}
+				if (entry != null)
+				{
+					entry[SelectionLoader.addressDisposed] = ClearResource;
+					addressAvailable.Add(SymbolStack.CloneMemory(entry));
+				}
+			}
+
+			for (int index = 0; index < addressAvailable.Count; index++)
+			{
+				AspectTree popup = addressAvailable[index] as AspectTree;
+				if (popup != null && popup.BatchBuildQueue[SelectionLoader.urlSet] != null)
+				{
+					for (int other = 0; other < addressAvailable.Count; other++)
+					{
+						if (ReferenceEquals(popup.BatchBuildQueue[SelectionLoader.urlSet], addressAvailable[other].BatchBuildQueue))
+						{
+							popup.SearchGroup = addressAvailable[other];
+							break;
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Builds the page's optional content groups from the property entries of its resources
+		/// whose type is a group. A group's default state comes from the document's default
+		/// configuration (lineAvailable): on when the configuration has no ON list or lists it, off
+		/// when the OFF list holds it (OFF wins over ON), locked when the Locked list holds it.
+		/// Groups are matched by the object number read from the file.
+		/// </summary>
+		internal void AddStub(AddinHelper lineAvailable)
+		{
+			SolutionList on = null;
+			SolutionList off = null;
+			SolutionList locked = null;
+			AddinHelper defaults = lineAvailable == null ? null : lineAvailable[SelectionLoader.outputLength] as AddinHelper;
+			if (defaults != null)
+			{
+				on = defaults[SelectionLoader.parentLock] as SolutionList;
+				off = defaults[SelectionLoader.idDisposed] as SolutionList;
+				locked = defaults[SelectionLoader.nextFont] as SolutionList;
+			}
+
+			AddinHelper resources = ClearResource[SelectionLoader.previousKeywords] as AddinHelper;
+			AddinHelper properties = resources == null ? null : resources[SelectionLoader.childTimer] as AddinHelper;
+			if (properties == null)
+			{
+				return;
+			}
+
+			bool readOnly = managerEnabled.RebuildAddin;
+			managerEnabled.RebuildAddin = false;
+			foreach (string key in properties.PublishProcess)
+			{
+				AspectStack container = properties[key] as AspectStack;
+				if (container != null && container.CleanPackage(SelectionLoader.categoryHandle, "") == IconConverterContextEditor.NavigateXmlFile(14339))
+				{
+					TeltanexSettings group = new TeltanexSettings(container);
+					managerEnabled.AttachDrive(key, group);
+					if (on == null || ListsGroup(on, container))
+					{
+						group.AttachDrive = AspectScope.lineAvailable;
+					}
+					if (ListsGroup(off, container))
+					{
+						group.AttachDrive = AspectScope.managerInitialized;
+					}
+					if (ListsGroup(locked, container))
+					{
+						group.ToggleDatabase = true;
+					}
+				}
+			}
+			managerEnabled.RebuildAddin = readOnly;
+		}
+
+		/// <summary>
+		/// Flattens the page's form fields (the form's flatten walks every page with it): visible
+		/// widgets are drawn into the page's form-fields content stream, which is found again and
+		/// tagged by a marker entry, and every widget leaves the page. The marker's key and value
+		/// are hidden-table names in this part, so this stand-in throws that the table is not
+		/// shipped.
+		/// </summary>
+		internal void FindIcon(bool lineAvailable)
+		{
+			throw HiddenTable.NotShipped();
+		}
+
+		private static bool ListsGroup(SolutionList list, AspectStack group)
+		{
+			for (int index = 0; list != null && index < list.OpenQueue; index++)
+			{
+				NodeTable reference = list[index] as NodeTable;
+				if (reference != null && reference.SaveComponent == group.DetachForm)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
 		/// The flag on the collection is switched before the batch of additions and switched back
 		/// after it. Each annotation of the matching kind is replaced by the object created from
 		/// its dictionary.
 		/// </summary>
+
 		internal void SaveEmulator(AddinHelper lineAvailable)
 		{
 			lockMap.RebuildAddin = PaneManagerContextEditor.SaveLine(5240) != 0;

@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
 		#region Fields
 		private bool                    managerInitialized;
 		private bool                    activeMessage;
-		private ResourceEditorContextEditor[] lastPropStore;
+		private ControlContextAspectDesigner[] lastPropStore;
 		private int                     lineAvailable = PaneManagerContextEditor.SaveLine(2964492);
 		#endregion Fields
 		#region  Properties
@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 			get => activeMessage;
 			set => activeMessage = value;
 		}
-		public ResourceEditorContextEditor[] ComponentPrecision
+		public ControlContextAspectDesigner[] ComponentPrecision
 		{
 			get => lastPropStore;
 			set => lastPropStore = value;

@@ -15,12 +15,12 @@ namespace MivaFen.Inspector
         private double lastSyncObject;
 
         public PartitionDesigner()
-            : base(PdfContentStreamOperatorType.NonstrokeCmy)
+            : base(PdfContentStreamOperatorType.SetCmykFill)
         {
         }
 
         public PartitionDesigner(double lineAvailable, double managerInitialized, double activeMessage, double lastPropStore)
-            : base(PdfContentStreamOperatorType.NonstrokeCmy)
+            : base(PdfContentStreamOperatorType.SetCmykFill)
         {
             // Going through the setters rather than the fields means constructor arguments are
             // clamped as well. For example, 1.4 is stored as 1 and -0.2 as 0.

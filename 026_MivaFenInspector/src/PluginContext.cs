@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 
+using BitMiracle.Jpeg2k;
+
 namespace MivaFen.Inspector
 {
     /// <summary>
@@ -19,17 +21,17 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void OrderPartition(Stream input, out int length, out int w, out int h)
         {
-            ToolbarListContextEditor.NavigateXmlFile(IconConverterContextEditor.NavigateXmlFile(553694), IconConverterContextEditor.NavigateXmlFile(553753));
+            LicenseManager.SetLicense(IconConverterContextEditor.NavigateXmlFile(553694), IconConverterContextEditor.NavigateXmlFile(553753));
 
-            BuilderSerializerContextEditor decoder = new BuilderSerializerContextEditor(input);
+            J2kImage decoder = new J2kImage(input);
             try
             {
-                PartitionAttributeContextEditor rm = new PartitionAttributeContextEditor();
+                J2kDecodingOptions rm = new J2kDecodingOptions();
                 rm.UpsampleComponents = PaneManagerContextEditor.SaveLine(1855429) != 0;
 
-                length = decoder.NavigateXmlFile;
-                w = decoder.SaveLine;
-                h = decoder.ReplaceComponent.Count;
+                length = decoder.Width;
+                w = decoder.Height;
+                h = decoder.ComponentsInfo.Count;
             }
             finally
             {
@@ -56,19 +58,19 @@ namespace MivaFen.Inspector
         /// </summary>
         internal void NavigateXmlFile(Stream input, CommandQueue ret, bool isLossless, ref int w, ref int h)
         {
-            ToolbarListContextEditor.NavigateXmlFile(IconConverterContextEditor.NavigateXmlFile(553796), IconConverterContextEditor.NavigateXmlFile(553753));
+            LicenseManager.SetLicense(IconConverterContextEditor.NavigateXmlFile(553796), IconConverterContextEditor.NavigateXmlFile(553753));
 
-            PluginSetContextEditor pp = new PluginSetContextEditor();
+            J2kOpenOptions pp = new J2kOpenOptions();
             pp.IgnoreColorInformation = PaneManagerContextEditor.SaveLine(1855441) != 0;
-            using (BuilderSerializerContextEditor decoder = new BuilderSerializerContextEditor(input, pp))
+            using (J2kImage decoder = new J2kImage(input, pp))
             {
-                PartitionAttributeContextEditor coefs = new PartitionAttributeContextEditor();
+                J2kDecodingOptions coefs = new J2kDecodingOptions();
                 coefs.UpsampleComponents = PaneManagerContextEditor.SaveLine(1855445) != 0;
 
                 // Starts from the component count in the header; the switch may lower it for
                 // lossless data.
-                int components = decoder.ReplaceComponent.Count;
-                switch ((int)decoder.RebuildAddin - PaneManagerContextEditor.SaveLine(1855449)) // adjust component count accordingly.
+                int components = decoder.ComponentsInfo.Count;
+                switch ((int)decoder.ColorSpace - PaneManagerContextEditor.SaveLine(1855449)) // adjust component count accordingly.
                 {
                     case 0: if (PaneManagerContextEditor.SaveLine(1855453) == components && isLossless) components = PaneManagerContextEditor.SaveLine(1855457); break;
                     case 4: if (PaneManagerContextEditor.SaveLine(1855461) == components && isLossless) components = PaneManagerContextEditor.SaveLine(1855465); break;
@@ -77,13 +79,13 @@ namespace MivaFen.Inspector
 
                 // A size change always forces reallocation; the same size reallocates only when
                 // the buffer is still empty.
-                bool resize = (w == decoder.NavigateXmlFile && h == decoder.SaveLine)
+                bool resize = (w == decoder.Width && h == decoder.Height)
                     ? ret.Length == PaneManagerContextEditor.SaveLine(1855477)
                     : PaneManagerContextEditor.SaveLine(1855481) != 0;
                 if (resize)
                 {
-                    w = decoder.NavigateXmlFile;
-                    h = decoder.SaveLine;
+                    w = decoder.Width;
+                    h = decoder.Height;
 
                     // Each row holds w * components bytes, one per sample, e.g. w 100 with 3
                     // components gives 300 bytes per row.
@@ -95,14 +97,14 @@ namespace MivaFen.Inspector
                 // in the buffer.
                 try
                 {
-                    ReferenceQueueContextEditor image = decoder.ExitAssistant(coefs);
-                    DiskDictionaryContextEditor[] channels = new DiskDictionaryContextEditor[components];
+                    J2kImageData image = decoder.Decode(coefs);
+                    J2kPixels[] channels = new J2kPixels[components];
                     for (int i = PaneManagerContextEditor.SaveLine(1855485); i < channels.Length; i += PaneManagerContextEditor.SaveLine(1855489))
                     {
-                        channels[i] = image.ToggleDatabase[i].DisposeMethod();
+                        channels[i] = image.Components[i].GetPixels();
                     }
 
-                    int width = channels[PaneManagerContextEditor.SaveLine(1855493)].SaveLine;
+                    int width = channels[PaneManagerContextEditor.SaveLine(1855493)].Count;
                     int j = PaneManagerContextEditor.SaveLine(1855497);
                     byte[] ptr = ret.ClearResource[PaneManagerContextEditor.SaveLine(1855501)];
                     // Interleaves the channels sample by sample: for three channels the output is
@@ -122,9 +124,9 @@ namespace MivaFen.Inspector
 
                 // Pads the result to w * h * header component count, so the length is predictable
                 // even after a failed or partial decode.
-                if (ret.Length < (w * h * decoder.ReplaceComponent.Count))
+                if (ret.Length < (w * h * decoder.ComponentsInfo.Count))
                 {
-                    ret.SetLength(w * h * decoder.ReplaceComponent.Count);
+                    ret.SetLength(w * h * decoder.ComponentsInfo.Count);
                 }
                 ret.Position = PaneManagerContextEditor.SaveLine(1855529);
             }

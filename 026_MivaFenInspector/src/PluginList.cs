@@ -23,6 +23,95 @@ namespace MivaFen.Inspector
       }
     }
 
+    /// <summary>
+    /// The field a widget annotation belongs to, as one dictionary: a copy of the widget cut from
+    /// its parents, filled with the entries it inherits (the nearest value wins, additional
+    /// actions are merged) and named with the full dotted field name. The walk up stops at an
+    /// ancestor without a name. Without a field type anywhere the widget is no field and the
+    /// result is null. The form dictionary is set on the result by the caller.
+    /// </summary>
+    internal static AddinHelper ReplaceComponent(AddinHelper lineAvailable, AddinHelper managerInitialized)
+    {
+      if (lineAvailable == null)
+      {
+        return null;
+      }
+
+      AddinHelper widget = new AspectStack();
+      foreach (string key in lineAvailable.PublishProcess)
+      {
+        widget[key] = lineAvailable[key];
+      }
+      widget[SelectionLoader.urlSet] = null;
+
+      string name = lineAvailable.CleanPackage("T", "");
+      string fieldType = lineAvailable.CleanPackage("FT", "");
+      AddinHelper parent = lineAvailable[SelectionLoader.urlSet] as AddinHelper;
+
+      while (parent != null)
+      {
+        if (fieldType == "")
+        {
+          fieldType = parent.CleanPackage("FT", "");
+        }
+
+        string parentName = parent.CleanPackage("T", "");
+        if (parentName == "")
+        {
+          break;
+        }
+
+        // Nearest-first: child "city" under "address" under "form" is "form.address.city".
+        name = name != "" ? parentName + "." + name : parentName;
+
+        foreach (string key in parent.PublishProcess)
+        {
+          if (key == "Kids" || key == SelectionLoader.urlSet.AddMethod)
+          {
+            continue;
+          }
+
+          if (widget[key] == null)
+          {
+            widget[key] = parent[key].IncreaseDockingPane();
+          }
+          else if (key == "AA")
+          {
+            AddinHelper widgetActions = widget["AA"] as AddinHelper ?? new AddinHelper();
+            AddinHelper parentActions = parent["AA"] as AddinHelper;
+            if (parentActions != null)
+            {
+              foreach (string actionKey in parentActions.PublishProcess)
+              {
+                widgetActions[actionKey] = parentActions[actionKey].IncreaseDockingPane();
+              }
+            }
+            if (widgetActions.PublishBookmark > 0)
+            {
+              widget["AA"] = widgetActions;
+            }
+          }
+        }
+
+        parent = parent[SelectionLoader.urlSet] as AddinHelper;
+      }
+
+      if (fieldType == "")
+      {
+        return null;
+      }
+
+      widget["T"] = new BuilderResolver(name);
+      return widget;
+    }
+
+    internal static AddinHelper OrderPartition(AddinHelper lineAvailable)
+    {
+      // The parent is the dictionary stored under urlSet, the link SaveLine walks and the
+      // callers set when they move an entry.
+      return lineAvailable[SelectionLoader.urlSet] as AddinHelper;
+    }
+
     internal static string SaveLine(AddinHelper lineAvailable)
     {
       // Find the first not-null xref key starting at the given xref and moving towards the root of the xref tree.

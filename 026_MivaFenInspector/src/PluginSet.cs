@@ -47,9 +47,9 @@ namespace MivaFen.Inspector
                 // Example: row 12, origin row 10, stride 100, column 7, origin column 3 gives 2 *
                 // 100 + 4 = 204, which is then scaled by the per-pixel step.
                 int tOffset3 = ( tRows4 + tinyOffset5) * PaneManagerContextEditor.SaveLine(45217);
-                byte[]tByteArray8 = localMenuItem3.managerInitialized;
-                byte[]par4 = (byte[])lineAvailable.categoryEnabled;
-                double[]tByteArray7 = (double[])lineAvailable.rootUri;
+                int tByteArray8 = localMenuItem3.managerInitialized;
+                int par4 = lineAvailable.categoryEnabled;
+                byte[] tByteArray7 = lineAvailable.rootUri;
                 int tActiveMessage3 = (int)localMenuItem3.activeMessage;
                 messageCollection.OrderPartition(tByteArray6, tOffset3, tByteArray8, par4, tByteArray7, tActiveMessage3);
             }

@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
 			this.DetachVector = values;
 			if (useValues)
 			{
-				this.addressAvailable = value;
+				this.nameCount = value;
 				this.BuildBitmap = PluginList.ToggleDatabase(this.DetachVector);
 			}
 
@@ -158,6 +158,11 @@ namespace MivaFen.Inspector
 				{
 					return null;
 				}
+			}
+			set
+			{
+				// Marks the entry of that name, as a value given to AddAssembly does.
+				this.AddAssembly(value);
 			}
 		}
 

@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
             PublishReference[SelectionLoader.versionLength] = new Component(2);
             // ToggleDatabase must be set before ExitAssistant and EditSymbol, because their
             // setters require it to be a FormCollection and throw otherwise.
-            ToggleDatabase = new FormCollection { ReduceDialog = new double[] { 612, 792 }, ExitAssistant = false };
+            ToggleDatabase = new FormCollection { ReduceDialog = new double[] { 612, 792 }, ExitAssistant = 0 };
             // Each of these assignments also replaces ProcessMenu with the value's EditBuilder, so
             // the last one set decides the default resources.
             ExitAssistant = new PackageSerializer(0, 0, 0);
@@ -480,7 +480,7 @@ namespace MivaFen.Inspector
         {
             switch (ProcessMenu.ResolveNetwork)
             {
-                case PaneLoader.Add:
+                case PaneLoader.managerInitialized:
                     lineAvailable.EditConfig(ProcessMenu);
 
                     ProcessMenu = new DialogDictionary();

@@ -185,7 +185,7 @@ namespace MivaFen.Inspector
             float num4;
             // With the modifier held the line snaps to horizontal, vertical or a diagonal,
             // depending on its angle compared with two tangent thresholds.
-            if (Control.ModifierKeys.HasFlag((Keys)PaneManagerContextEditor.SaveLine(10348)))
+            if (System.Windows.Forms.Control.ModifierKeys.HasFlag((Keys)PaneManagerContextEditor.SaveLine(10348)))
             {
                 num = Math.Sign(this.activeMessage.X - this.managerInitialized.X);
                 num2 = Math.Sign(this.activeMessage.Y - this.managerInitialized.Y);
@@ -257,7 +257,7 @@ namespace MivaFen.Inspector
             // which avoids flicker.
             using (Bitmap bitmap = new Bitmap(num7, num8, (System.Drawing.Imaging.PixelFormat)PaneManagerContextEditor.SaveLine(10436)))
             {
-                using (System.Drawing.Graphics graphics = Graphics.FromImage(bitmap))
+                using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     graphics.SmoothingMode = (System.Drawing.Drawing2D.SmoothingMode)PaneManagerContextEditor.SaveLine(10440);
                     // Shifts drawing so that the dirty area's top-left corner, less the margin,

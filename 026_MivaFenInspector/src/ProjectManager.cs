@@ -95,7 +95,7 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Obtains the minimum window size required for the parent container.
 		/// </summary>
-		internal override TemplateProvider ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
 			// columns for each row of panes.
 			int columns = System.Math.Min(this.columns, panes.Count);
 
@@ -163,7 +163,7 @@ namespace MivaFen.Inspector {
 				minHeight += this.rowHeights[i];
 			}
 			minHeight += (rows + 1) * spacingY;
-			return new TemplateProvider(numReturn, minHeight);
+			return new System.Drawing.Size(numReturn, minHeight);
 		}
 
 		/// <summary>

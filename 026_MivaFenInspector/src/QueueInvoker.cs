@@ -25,7 +25,7 @@ namespace MivaFen.Inspector
 		/// Initializes a new instance of the class.
 		/// </summary>
 		public QueueInvoker()
-			: this(0, 0, UNKNOWNATTRIB, RESERVED)
+			: this(0, 0, 0, 0)
 		{
 		}
 
@@ -205,6 +205,12 @@ namespace MivaFen.Inspector
 			// both ways.
 			this.lineAvailable = (byte[])lineAvailable;
 		}
+
+		// Luma weights of the red, green and blue bytes (ITU-R BT.601), which QuoteWindow reads in
+		// that order.
+		private const double AS_BYTE = 0.299;
+		private const double HS_BYTE = 0.587;
+		private const double DB_BYTE = 0.114;
 
 		internal TeltanexLoader QuoteWindow()
 		{

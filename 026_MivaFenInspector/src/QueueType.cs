@@ -101,7 +101,7 @@ namespace MivaFen.Inspector
 			// state leaves the memory stream empty and the method returns null.
 			if (renderState == default(TextFileStream))
 			{
-				renderer.LoadReference(imageStream, ProcessScope.Bmp);
+				renderer.LoadReference(imageStream, ProcessScope.lineAvailable);
 			}
 
 			Bitmap targetImage = null;
@@ -119,6 +119,34 @@ namespace MivaFen.Inspector
 
 		private void barMain_Click(object sender, EventArgs e)
 		{
+		}
+
+		/// <summary>
+		/// Takes an edit made in the Source view back into the data stream (UTF-8, as it was
+		/// loaded), so switching views and saving work on the edited text.
+		/// </summary>
+		private void DetachRegistry()
+		{
+			if (this.syntaxEditor.Visible && this.syntaxEditor.Document.Modified)
+			{
+				byte[] bytes = Encoding.GetEncoding(65001).GetBytes(this.syntaxEditor.Text);
+				this.pdfResourceDataStream = new DirectoryContext();
+				this.pdfResourceDataStream.Write(bytes, 0, bytes.Length);
+				this.syntaxEditor.Document.Modified = false;
+			}
+		}
+
+		/// <summary>
+		/// Shows a stream object: its decoded data goes to the views, and the name of its tree node
+		/// picks the source language (Contents, Annotation, Form, Dictionary).
+		/// </summary>
+		internal void DisposeGroup(WindowType page, DevExpress.XtraTreeList.Nodes.TreeListNode node)
+		{
+			this.lastExplodedPage = page;
+			TeltanexManager data = page.SaveMenu;
+			this.pdfResourceDataStream = data != null ? new DirectoryContext(data) : null;
+			this.selectedViewer = node != null ? node.GetDisplayText(0) : null;
+			this.barButtonItemView_ItemClick(this, EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -328,6 +356,27 @@ namespace MivaFen.Inspector
 				}
 			}
 		
+		}
+
+		private ToolTip helpToolTip;
+
+		/// <summary>
+		/// Hovering over a token shows the help text of the operator it names; a token without
+		/// help clears the tip.
+		/// </summary>
+		private void DetachVector(object sender, EditorViewMouseEventArgs e)
+		{
+			TokenCollection tokens = this.syntaxEditor.Document.Tokens;
+			if (tokens.Count == 0)
+			{
+				return;
+			}
+			IToken token = tokens[tokens.IndexOf(this.syntaxEditor.GetCharIndexFromPosition(e.Location))];
+			if (this.helpToolTip == null)
+			{
+				this.helpToolTip = new ToolTip();
+			}
+			this.helpToolTip.SetToolTip(this.syntaxEditor, this.GetHelpText(this.syntaxEditor.Document.GetTokenText(token).Trim()));
 		}
 
 		/// <summary>

@@ -78,28 +78,28 @@ namespace MivaFen.Inspector
                 // expanded.
                 switch (detachStore.CopyLine)
                 {
-                    case SelectionSerializer.Invoke:
+                    case SelectionSerializer.managerInitialized:
                         detValue = "(Method call)";
 
                         image = 0;
 
                         break;
 
-                    case SelectionSerializer.Execute:
+                    case SelectionSerializer.activeMessage:
                         detValue = "(Property set)";
 
                         image = 1;
 
                         break;
 
-                    case SelectionSerializer.Disable:
+                    case SelectionSerializer.lastPropStore:
                         detValue = "(Event)";
 
                         image = 2;
 
                         break;
 
-                    case SelectionSerializer.Activation:
+                    case SelectionSerializer.childVariable:
                         detValue = "(Exception)";
 
                         image = 11;
@@ -126,14 +126,14 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.Comparison:
+                    case SelectionSerializer.messageCollection:
                         detValue = "(Const)";
 
                         image = 20;
 
                         break;
 
-                    case SelectionSerializer.Navigate:
+                    case SelectionSerializer.addressAvailable:
                         detValue = "(Enum value)";
 
                         image = 24;
@@ -170,14 +170,14 @@ namespace MivaFen.Inspector
 
                         break;
 
-                    case SelectionSerializer.XmlString:
+                    case SelectionSerializer.currentName:
                         detValue = "(Attribute change)";
 
                         image = 29;
 
                         break;
 
-                    case SelectionSerializer.Ofm:
+                    case SelectionSerializer.categoryEnabled:
                         detValue = "(XObject)";
 
                         image = 22;

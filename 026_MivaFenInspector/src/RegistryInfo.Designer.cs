@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
 
         internal void CopyLine()
         {
-            this.directoryXObjects.ResolveNetwork();
+            this.directoryXObjects.SetupPDFResourceDataStream();
         }
 
         private void LoadEntries()

@@ -11,7 +11,7 @@ namespace MivaFen.Inspector
     {
         private AddinHelper dictionary;
         private SymbolStack owner;
-        private MenuType menuType = 0;
+        private MenuType menuType = null;
 
         public ResourceDictionary()
         {
@@ -36,11 +36,11 @@ namespace MivaFen.Inspector
         {
             get { return owner; }
             // A menu style set before an owner exists is held in menuType and passed on here once
-            // an owner is attached; zero means none was set.
+            // an owner is attached; null means none was set.
             set
             {
                 owner = value;
-                if (owner != null && menuType != 0)
+                if (owner != null && menuType != null)
                 {
                     owner.AttachSymbol(menuType);
                 }
@@ -120,7 +120,7 @@ namespace MivaFen.Inspector
         {
             // Reads 10 when the entry is absent, which is also the smallest value the setter
             // accepts.
-            get { return dictionary.UnregisterWindow(SelectionLoader.builderIndex, 10f); }
+            get { return dictionary.SaveStub(SelectionLoader.builderIndex, 10f); }
 
             set
             {

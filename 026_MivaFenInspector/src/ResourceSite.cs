@@ -346,7 +346,7 @@ namespace MivaFen.Inspector
             bool isFirst = true;
             string rest;
 
-            if (options.EditSymbol == false)
+            if (options.EditSymbol != QueueEditor.lastPropStore)
             {
                 rest = text;
             }
@@ -504,6 +504,21 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
+        /// Width of the text at SaveEmulator: the character widths are in thousandths of the size.
+        /// </summary>
+        internal double DetachVector(string text)
+        {
+            double width = 0.0;
+
+            for (int index = 0; index < text.Length; index++)
+            {
+                width += this.CopyMethod(text[index]);
+            }
+
+            return width * this.SaveEmulator / 1000.0;
+        }
+
+        /// <summary>
         /// Picks a helper from the "vendor" entry and the stream name. An unknown vendor returns
         /// null, and so does "Xinha" when there is no "data" list.
         /// </summary>
@@ -569,7 +584,7 @@ namespace MivaFen.Inspector
                             }
                             else
                             {
-                                resourceSite = new FunctionConverter(dictionary);
+                                resourceSite = new ViewScope(dictionary, true);
                             }
                         }
                     }

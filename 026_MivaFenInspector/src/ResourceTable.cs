@@ -48,15 +48,15 @@ namespace MivaFen.Inspector
             }
             catch (PartitionCollection ke)
             {
-                this.error = new ReferenceInvoker(this.processor.PublishReference, ViewDictionary.KeyParams, ke.Message);
+                this.error = new ReferenceInvoker(this.processor.PublishReference, ViewDictionary.managerInitialized, ke.Message);
             }
             catch (Exception ex)
             {
-                this.error = new ReferenceInvoker(this.processor.PublishReference, ViewDictionary.ErrorExecuting, ex.Message);
+                this.error = new ReferenceInvoker(this.processor.PublishReference, ViewDictionary.lineAvailable, ex.Message);
             }
 
             // The completion options are built with no pool, so they are never returned for reuse.
-            var options = new ConditionScope(RegistryTable.ProcessMenu, null, 2);
+            var options = new ConditionScope(RegistryTable.reasonPosition, null, 2);
             this.site.ExtractStub.ReduceDialog(options, this.token);
             this.reset.Set();
         }

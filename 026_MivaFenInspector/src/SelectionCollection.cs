@@ -116,7 +116,7 @@ namespace MivaFen.Inspector {
         public ActionList ReduceDialog(ResourceList lineAvailable) {
             if (lineAvailable == null)
                 throw new ArgumentNullException("metafileManager");
-            return ReduceDialog(null, AddinEventArgs.stretch, lineAvailable);
+            return ReduceDialog(null, AddinEventArgs.lineAvailable, lineAvailable);
         }
 
         public ActionList ReduceDialog(double lineAvailable, Stream managerInitialized, AddinEventArgs activeMessage) {
@@ -142,7 +142,7 @@ namespace MivaFen.Inspector {
                 propMgr = this.lineAvailable.QuoteToolbox;
 
             int w, h;
-            ControlHost ph = activeMessage.ExtractStub;
+            ActionList ph = activeMessage.ExtractStub;
             // A pixel size request overrides FreeView/RemoveGroup. The pixel count is scaled by a
             // constant factor and divided by the page's RemoveProcess or DisposeMethod values to
             // get a size. When only one side is given, that size is copied to both sides. When
@@ -182,7 +182,7 @@ namespace MivaFen.Inspector {
                 content = content.AddMethod;
                 // A bitmap target is replaced by a fresh PaneDesigner or ImageSet at the computed
                 // bounds, so the caller's target object itself is not drawn into.
-                if (content.PublishPane == MemberPane.Bitmap) {
+                if (content.PublishPane == ImageResolver.currentName) {
                     if (content is StreamType) {
                         content = new PaneDesigner(fixingInfo.lineAvailable, fixingInfo.managerInitialized,
                             fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
@@ -312,14 +312,15 @@ namespace MivaFen.Inspector {
                 }
 
                 // A failure from the table worker is rethrown as PathDictionary when it has the
-                // bad-image-format code, or when the row type is a section header or footer. Other
+                // bad-image-format code, or when the error handling asks for an exception (the first two
+                // handling kinds). Other
                 // codes from that worker are ignored here.
                 ReferenceInvoker entry = rt.RemoveProcess;
                 if (entry != null) {
-                    if (entry.ReplaceComponent == FieldDescriptionType.SoftwareBadImageFileFormatError)
+                    if (entry.ReplaceComponent == ViewDictionary.lineAvailable)
                         throw new PathDictionary(entry.AttachDrive);
-                    if (activeMessage.CleanComponent == PCMDC1OptionsPane.RowTypeEnum.SectionFooter ||
-                       activeMessage.CleanComponent == PCMDC1OptionsPane.RowTypeEnum.SectionHeader)
+                    if (activeMessage.CleanComponent == OutlineContext.lineAvailable ||
+                       activeMessage.CleanComponent == OutlineContext.managerInitialized)
                         throw new PathDictionary(entry.AttachDrive);
                 }
 
@@ -327,7 +328,7 @@ namespace MivaFen.Inspector {
                 // rethrown.
                 List<ReferenceInvoker> entries = canvas2.AddAssembly();
                 for (int i = 0; i < entries.Count; i++) {
-                    if (entries[i].ReplaceComponent == FieldDescriptionType.KeepTogetherStackOverflowError)
+                    if (entries[i].ReplaceComponent == ViewDictionary.lineAvailable)
                         throw new PathDictionary(entries[i].AttachDrive);
                 }
             }
@@ -470,7 +471,7 @@ namespace MivaFen.Inspector {
             if (propMgr == null)
                 propMgr = this.lineAvailable.QuoteToolbox;
             int w, h;
-            ControlHost ph = lastPropStore.ExtractStub;
+            ActionList ph = lastPropStore.ExtractStub;
             if (ph != null) {
                 w = (int)(ph.SaveLine + PaneManagerContextEditor.AttachDrive(31457));
                 h = (int)(ph.RebuildAddin + PaneManagerContextEditor.AttachDrive(31465));
@@ -506,7 +507,7 @@ namespace MivaFen.Inspector {
 
             if (lastPropStore.DetachVector != null) {
                 content = lastPropStore.DetachVector.AddMethod;
-                if (content.PublishPane == MemberPane.Bitmap) {
+                if (content.PublishPane == ImageResolver.currentName) {
                     content = new ImageSet(fixingInfo.lineAvailable, fixingInfo.managerInitialized,
                         fixingInfo.activeMessage - fixingInfo.lineAvailable, fixingInfo.lastPropStore - fixingInfo.managerInitialized);
                 }
@@ -553,8 +554,8 @@ namespace MivaFen.Inspector {
             int bookmarkCount = 0;
             BitmapStream sbox;
             StreamType stimer;
-            if (managerInitialized.DetachVector == null ||
-              managerInitialized.DetachVector.PublishPane == MemberPane.Metafile) {
+            if (managerInitialized.DetachVector != null &&
+              managerInitialized.DetachVector.PublishPane == ImageResolver.currentName) {
                 bookmarkCount = 1;
                 sbox = managerInitialized.DetachVector as BitmapStream;
                 if (sbox != null) {
@@ -576,18 +577,19 @@ namespace MivaFen.Inspector {
         }
 
         private void PublishReference(FormAttribute lineAvailable, ResourceList managerInitialized, Stream activeMessage, int lastPropStore) {
-            short pageSize = (short)WebSymbolOffset.Undefined;
+            short pageSize = (short)2;
             int currentPage = 0;
             TeltanexManager resultMgr = null;
 
-            if (lineAvailable.PublishPane == MemberPane.Bitmap) {
-                pageSize = (short)WebSymbolOffset.Edit;
+            if (lineAvailable.PublishPane == ImageResolver.rootUri) {
+                pageSize = (short)1;
             }
 
-            // With no target or a metafile target, drawing goes into a stream-backed proxy sized
-            // to the source. The proxy is recreated when its size does not match.
-            if (managerInitialized.DetachVector == null ||
-                managerInitialized.DetachVector.PublishPane == MemberPane.Metafile) {
+            // With a black-and-white target, the drawing is binarized into that target (a
+            // stream-backed proxy sized to the source), which is recreated when its size does not
+            // match.
+            if (managerInitialized.DetachVector != null &&
+                managerInitialized.DetachVector.PublishPane == ImageResolver.currentName) {
                 currentPage = 1;
                 Stream command;
                 if (managerInitialized.DetachVector is StreamType) {

@@ -1057,7 +1057,7 @@ namespace MivaFen.Inspector
             imagePreview.Text = "imagePreview1";
             imagePreview.DisableServer = System.Drawing.Color.White;
             imagePreview.LoadQueue = addin18;
-            imagePreview.FindServer = ActionScope.None;
+            imagePreview.FindServer = ActionScope.lineAvailable;
             imagePreview.managerSet += OnPreviewZoomChanged;
             //
             // progressBarCheckItem

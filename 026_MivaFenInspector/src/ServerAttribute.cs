@@ -48,7 +48,7 @@ namespace MivaFen.Inspector
                     // entry.
                     if (value.Length != 4)
                     {
-                        throw new System.ArgumentOutOfRangeException(MivaFen.Inspector.SelectionLoader.optionsConfig, MivaFen.Inspector.SelectionLoader.splitOptions);
+                        throw new System.ArgumentOutOfRangeException(MivaFen.Inspector.SelectionLoader.optionsConfig.AddMethod, MivaFen.Inspector.SelectionLoader.splitOptions.AddMethod);
                     }
                     SolutionList list = new SolutionList(value);
                     lineAvailable[MivaFen.Inspector.SelectionLoader.valuesSet] = list;
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
                     // placeholder.
                     if (value.Length != 6)
                     {
-                        throw new System.ArgumentOutOfRangeException(MivaFen.Inspector.SelectionLoader.validHandle, MivaFen.Inspector.SelectionLoader.optionsOwner);
+                        throw new System.ArgumentOutOfRangeException(MivaFen.Inspector.SelectionLoader.validHandle.AddMethod, MivaFen.Inspector.SelectionLoader.optionsOwner.AddMethod);
                     }
                     SolutionList list = new SolutionList();
                     for (int i = 0; i < value.Length; i++)
@@ -163,7 +163,7 @@ namespace MivaFen.Inspector
                     SolutionList list = new SolutionList();
                     // The first entry is the currentClient name, followed by three channel
                     // fractions.
-                    list.ExtractOutline(new DriveLoader(MivaFen.Inspector.SelectionLoader.currentClient));
+                    list.ExtractOutline(new DriveLoader(MivaFen.Inspector.SelectionLoader.currentClient.AddMethod));
                     list.ExtractOutline(new Component(value.LoadEditor    / 255.0));
                     list.ExtractOutline(new Component(value.ShowConnection / 255.0));
                     list.ExtractOutline(new Component(value.CloneMenuItem  / 255.0));
@@ -209,7 +209,7 @@ namespace MivaFen.Inspector
                 if (value != null)
                 {
                     SolutionList list = new SolutionList();
-                    list.ExtractOutline(new DriveLoader(MivaFen.Inspector.SelectionLoader.currentClient));
+                    list.ExtractOutline(new DriveLoader(MivaFen.Inspector.SelectionLoader.currentClient.AddMethod));
                     list.ExtractOutline(new Component(value.LoadEditor    / 255.0));
                     list.ExtractOutline(new Component(value.ShowConnection / 255.0));
                     list.ExtractOutline(new Component(value.CloneMenuItem  / 255.0));

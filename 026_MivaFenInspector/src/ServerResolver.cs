@@ -42,7 +42,7 @@ namespace MivaFen.Inspector
       // A stored helper that matches no item is still kept, wrapped with the localThread name.
       if (activeMessage == null && newDiagram != null)
       {
-        activeMessage = new StreamAttribute(SelectionLoader.localThread, newDiagram);
+        activeMessage = new StreamAttribute(SelectionLoader.localThread.AddMethod, newDiagram);
       }
     }
 
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector
     {
       get
       {
-        ComponentSite value = ComponentSite.lineSave;
+        ComponentSite value = ComponentSite.childVariable;
 
         var x = lineAvailable[SelectionLoader.messageID] as DriveLoader;
         if (x != null)
@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
       // lineSave clears the entry; values outside the listed cases leave it unchanged.
       set
       {
-        if (value == ComponentSite.lineSave)
+        if (value == ComponentSite.childVariable)
         {
           lineAvailable[SelectionLoader.messageID] = null;
         }

@@ -74,17 +74,17 @@ namespace MivaFen.Inspector
                     PageQueue pdfBrushTable;
                     LineInfo pdfColorSpace;
                     // Frames that declare certain colour spaces are refused with an exception.
-                    if (storeInfo.ReduceDialog.ContainsKey((MenuSettings)(PaneManagerContextEditor.SaveLine(1392450))))
+                    if (storeInfo.ObjInfoCollection.ContainsKey((MenuSettings)(PaneManagerContextEditor.SaveLine(1392450))))
                     {
-                        pdfBrushTable = storeInfo.ReduceDialog[(MenuSettings)PaneManagerContextEditor.SaveLine(1392454)];
+                        pdfBrushTable = storeInfo.ObjInfoCollection[(MenuSettings)PaneManagerContextEditor.SaveLine(1392454)];
                         pdfColorSpace = (LineInfo)(int)pdfBrushTable.EditConfig;
                         if (((int)pdfColorSpace == PaneManagerContextEditor.SaveLine(1392458) || (int)pdfColorSpace == PaneManagerContextEditor.SaveLine(1392462) ? PaneManagerContextEditor.SaveLine(1392470) : (int)pdfColorSpace == PaneManagerContextEditor.SaveLine(1392466) ? 1 : 0) != 0)
                         {
                             throw new MethodLoader(IconConverterContextEditor.NavigateXmlFile(96192));
                         }
                     }
-                    int pdfPageLabelNumberingStyle = storeInfo.PublishReference;
-                    int pdfPageLabel = storeInfo.ProcessMenu;
+                    int pdfPageLabelNumberingStyle = storeInfo.ImageWidth;
+                    int pdfPageLabel = storeInfo.ImageHeight;
                     // A frame whose two size values multiply to the tested value is refused before
                     // its dictionary is built.
                     if (pdfPageLabelNumberingStyle*pdfPageLabel == PaneManagerContextEditor.SaveLine(1392474))
@@ -93,7 +93,7 @@ namespace MivaFen.Inspector
                     }
                     // The dictionary is rebuilt for every frame change, and messageCollection is
                     // refreshed from it to match.
-                    ProcessMenu = storeInfo.ShowConnection(PaneManagerContextEditor.SaveLine(1392478)!=0);
+                    ProcessMenu = storeInfo.CreateColorSpace(PaneManagerContextEditor.SaveLine(1392478)!=0);
                     messageCollection = SolutionOptions.ViewVector(ProcessMenu[SelectionLoader.firstMessage]);
                 }
             }
@@ -135,14 +135,14 @@ namespace MivaFen.Inspector
         {
             get
             {
-                return categoryEnabled.NavigateXmlFile[activeMessage].SelectMenuItem;
+                return categoryEnabled.NavigateXmlFile[activeMessage].HorizontalResolution;
             }
         }
         public double ResolveNetwork
         {
             get
             {
-                return categoryEnabled.NavigateXmlFile[activeMessage].DisableAssistant;
+                return categoryEnabled.NavigateXmlFile[activeMessage].VerticalResolution;
             }
         }
         /// <summary>

@@ -15,12 +15,12 @@ namespace MivaFen.Inspector
         private double managerSet;
 
         public ServerSettings()
-            : base(PdfContentStreamOperatorType.NonstrokeGrayColor)
+            : base(PdfContentStreamOperatorType.SetRgbFill)
         {
         }
 
         public ServerSettings(double lineAvailable, double managerInitialized, double activeMessage)
-            : base(PdfContentStreamOperatorType.NonstrokeGrayColor)
+            : base(PdfContentStreamOperatorType.SetRgbFill)
         {
             this.ToggleMethod = lineAvailable;
             this.ChangeNetwork = managerInitialized;

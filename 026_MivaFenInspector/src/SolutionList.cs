@@ -289,6 +289,15 @@ namespace MivaFen.Inspector
 			return number != null ? number.AddMethod : 0.0;
 		}
 
+		/// <summary>
+		/// Non-boolean elements read as false, as BatchBuildNetwork reads them as 0.
+		/// </summary>
+		internal bool ViewPane(int lineAvailable)
+		{
+			StubResolver flag = PublishPane(lineAvailable) as StubResolver;
+			return flag != null && flag.AddMethod;
+		}
+
 		internal int AddStub(int lineAvailable)
 		{
 			Component number = PublishPane(lineAvailable) as Component;

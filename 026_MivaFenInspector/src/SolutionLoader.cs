@@ -26,7 +26,7 @@ namespace MivaFen.Inspector {
 			set {
 				FreeView.UncheckAction = value;
 				// Setting this always notifies, even when the value has not changed.
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 		/// <summary>
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector {
 				// Notifies only when the value actually changes, which avoids redundant redraws.
 				if (FreeView.ReduceOptions != value) { 
 					FreeView.ReduceOptions = value;
-					PublishPane(DockingPaneTree.RenameLink, (object)null);	
+					PublishPane(DockingPaneTree.rootUri, (object)null);	
 				}
 			}
 		}
@@ -65,7 +65,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				FreeView.NavigateActivity = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 		/// <summary>
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				FreeView.PublishNode = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 	}

@@ -117,6 +117,71 @@ namespace MivaFen.Inspector
             return ViewVector(lineAvailable, PaneManagerContextEditor.SaveLine(1299065));
         }
 
+        /// <summary>
+        /// Makes the colour space an object describes. A name gives a device space (or a pattern
+        /// space without a pattern); an array is chosen by its first name, and the space reads the
+        /// rest of the array itself. An array of another family gives a plain SolutionOptions,
+        /// anything else null. Each family is known by the name its own constructor writes.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public static SolutionOptions ViewVector(OptionsConverter lineAvailable, int managerInitialized)
+        {
+            SolutionList array = lineAvailable as SolutionList;
+            OptionsConverter name = array != null ? (array.OpenQueue > 0 ? array[0] : null) : lineAvailable;
+
+            if (!(name is DriveLoader))
+            {
+                return null;
+            }
+
+            if (SelectionLoader.categoryPosition.Equals(name))
+            {
+                return new PartitionLayout();
+            }
+            if (SelectionLoader.queryID.Equals(name))
+            {
+                return new StubSite();
+            }
+            if (SelectionLoader.childFont.Equals(name))
+            {
+                return new DialogDictionary();
+            }
+            if (SelectionLoader.versionHeader.Equals(name))
+            {
+                return array != null ? new EditorProvider(array) : new EditorProvider((MenuItemTree)null);
+            }
+            if (array == null)
+            {
+                return null;
+            }
+            if (SelectionLoader.nodeMap.Equals(name))
+            {
+                return new ControlAttribute(array);
+            }
+            if (new DriveLoader(InspectConstants.ObertIndices).Equals(name))
+            {
+                return new EditorManager(array);
+            }
+            if (SelectionLoader.cancelLength.Equals(name))
+            {
+                return new DeviceInfo(array);
+            }
+            if (SelectionLoader.propStoreHeader.Equals(name))
+            {
+                return new MethodStack(array);
+            }
+            if (SelectionLoader.rootValues.Equals(name))
+            {
+                return new ResourceCollection(array, managerInitialized);
+            }
+            if (new DriveLoader(IconConverterContextEditor.NavigateXmlFile(28702)).Equals(name))
+            {
+                return new PackageResolver(array, managerInitialized);
+            }
+
+            return new SolutionOptions(array);
+        }
+
         #endregion
     }
 }

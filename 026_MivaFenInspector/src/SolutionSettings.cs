@@ -128,7 +128,7 @@ namespace MivaFen.Inspector {
                 if (value != null) {
                     // Only DeviceGray, DeviceRGB and DeviceCMYK colors are accepted, since the
                     // array length is what the getter uses to pick the type.
-                    if (value.EditBuilder.ResolveNetwork != ColorSpaceType.DeviceGray && value.EditBuilder.ResolveNetwork != ColorSpaceType.DeviceRGB && value.EditBuilder.ResolveNetwork != ColorSpaceType.DeviceCMYK) {
+                    if (value.EditBuilder.ResolveNetwork != PaneLoader.lastPropStore && value.EditBuilder.ResolveNetwork != PaneLoader.managerInitialized && value.EditBuilder.ResolveNetwork != PaneLoader.activeMessage) {
 
                         throw new ArgumentOutOfRangeException(nameof(value), Resources.PropMustBeDeviceBasedColor);
                     }
@@ -267,7 +267,7 @@ namespace MivaFen.Inspector {
 
 
                 fontGroup.RemoveImage = new DirectoryContext();
-                fontGroup.RemoveImage.NavigateXmlFile(factoryWrapper);
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, factoryWrapper);
 
                 double redrawData = AllocateBookmark;
                 string[] geHandle = {"", Resources.SetProbe, Resources.SetBranch, Resources.SetNamed};
@@ -276,21 +276,21 @@ namespace MivaFen.Inspector {
                 // operator suffix index moves from 2 to 3.
                 if (SaveMenu != null && redrawData > 0) {
                     var updateOrder = SaveMenu.PublishReference(idAvailable, 12);
-                    fontGroup.RemoveImage.OrderPartition(idAvailable, 3, updateOrder);
+                    BookmarkLoader.OrderPartition(fontGroup.RemoveImage, idAvailable, 3, updateOrder, true);
                     metricTitle = 3;
                 }
 
                 // A width of zero writes no width operator.
                 if (redrawData > 0) {
-                    fontGroup.RemoveImage.SaveLine(new[] {redrawData});
-                    fontGroup.RemoveImage.NavigateXmlFile(Resources.dpi200);
+                    BookmarkLoader.SaveLine(fontGroup.RemoveImage, new[] {redrawData});
+                    BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, Resources.dpi200);
                 }
 
                 // The rectangle is inset by half the width on each side and shrunk by the full
                 // width, e.g. width 2 on a 100 by 20 box gives origin 1,1 and size 98 by 18.
-                fontGroup.RemoveImage.SaveLine(new[] {redrawData/2, redrawData/2, serverAdapter - redrawData, searchResize - redrawData});
-                fontGroup.RemoveImage.NavigateXmlFile(Resources.SetTextMatrix);
-                fontGroup.RemoveImage.NavigateXmlFile(geHandle[metricTitle] + Resources.OpTj);
+                BookmarkLoader.SaveLine(fontGroup.RemoveImage, new[] {redrawData/2, redrawData/2, serverAdapter - redrawData, searchResize - redrawData});
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, Resources.SetTextMatrix);
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, geHandle[metricTitle] + Resources.OpTj);
 
                 // The stream is replaced by the processed result before the filter entry is set.
                 fontGroup.RemoveImage = StubService.DisposeMethod(fontGroup.RemoveImage);
@@ -356,8 +356,8 @@ namespace MivaFen.Inspector {
                 nameMarks[Resources.ResPartition] = keywordsCollection.ClearResource;
 
                 // The icon is scaled to the box by dividing each dimension by the icon's size.
-                fontGroup.RemoveImage.SaveLine(new[] {destinationGroup/keywordsCollection.QuoteComponent, hiddenAssistant/keywordsCollection.ChangeDomain});
-                fontGroup.RemoveImage.NavigateXmlFile(Resources.ResourceName);
+                BookmarkLoader.SaveLine(fontGroup.RemoveImage, new[] {destinationGroup/keywordsCollection.QuoteComponent, hiddenAssistant/keywordsCollection.ChangeDomain});
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, Resources.ResourceName);
 
 
 
@@ -370,14 +370,14 @@ namespace MivaFen.Inspector {
                 // The background color picks the operator suffix index 3 instead of 2.
                 if (ExitBitmap != null) {
                     var diskSessions = ExitBitmap.PublishReference(idAvailable, 12);
-                    fontGroup.RemoveImage.OrderPartition(idAvailable, 3, diskSessions);
+                    BookmarkLoader.OrderPartition(fontGroup.RemoveImage, idAvailable, 3, diskSessions, false);
                     tableKeywords += 1;
                 }
 
-                fontGroup.RemoveImage.SaveLine(new[] {t/2, t/2, destinationGroup - t, hiddenAssistant - t});
+                BookmarkLoader.SaveLine(fontGroup.RemoveImage, new[] {t/2, t/2, destinationGroup - t, hiddenAssistant - t});
 
-                fontGroup.RemoveImage.NavigateXmlFile(Resources.SetTextMatrix);
-                fontGroup.RemoveImage.NavigateXmlFile(supportAllocated[tableKeywords] + Resources.OpTj);
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, Resources.SetTextMatrix);
+                BookmarkLoader.NavigateXmlFile(fontGroup.RemoveImage, supportAllocated[tableKeywords] + Resources.OpTj);
             }
 
             fontGroup.RemoveImage = StubService.DisposeMethod(fontGroup.RemoveImage);

@@ -353,6 +353,64 @@ namespace MivaFen.Inspector
 			this.PublishReference(stream, (tableCount - (1 << (selector & 255))) * 6);
 		}
 
+		/// <summary>
+		/// Writes the table directory after the header: for each table (the kept ones when the
+		/// font is reduced) its key, checksum, offset and length. The offsets follow one another
+		/// from the end of the directory, each table padded to four bytes as EditBuilder writes
+		/// them.
+		/// </summary>
+		private void ExitToolbar(Stream stream)
+		{
+			int[] tables = this.sessionEnabled ? this.activeMessage : this.managerInitialized;
+			int offset = 12 + 16 * tables.Length;
+			for (int i = 0; i < tables.Length; i++)
+			{
+				byte[] data = this.TableBytes(tables[i]);
+				byte[] padded = new byte[(data.Length + 3) & ~3];
+				Array.Copy(data, padded, data.Length);
+				this.ProcessMenu(stream, tables[i]);
+				this.ProcessMenu(stream, this.DisableAssistant(padded));
+				this.ProcessMenu(stream, offset);
+				this.ProcessMenu(stream, data.Length);
+				offset += padded.Length;
+			}
+		}
+
+		/// <summary>
+		/// Writes the table data in directory order, each padded with zeros to four bytes.
+		/// </summary>
+		private void EditBuilder(Stream stream)
+		{
+			int[] tables = this.sessionEnabled ? this.activeMessage : this.managerInitialized;
+			for (int i = 0; i < tables.Length; i++)
+			{
+				byte[] data = this.TableBytes(tables[i]);
+				stream.Write(data, 0, data.Length);
+				for (int pad = data.Length; (pad & 3) != 0; pad++)
+				{
+					stream.WriteByte(0);
+				}
+			}
+		}
+
+		/// <summary>
+		/// A table's bytes; a reduced font uses the rebuilt glyph data and offset table in place of
+		/// its own.
+		/// </summary>
+		private byte[] TableBytes(int key)
+		{
+			ViewCollection table = this.lineAvailable.ClearResource(key);
+			if (this.sessionEnabled && table == this.lineAvailable.ClearResource(2))
+			{
+				return this.logHeader;
+			}
+			if (this.sessionEnabled && table == this.lineAvailable.ClearResource(3))
+			{
+				return this.childAddress;
+			}
+			return table.OpenOutline ?? new byte[0];
+		}
+
 		internal DirectoryContext FreeView()
 		{
 			DirectoryContext result = new DirectoryContext();

@@ -43,10 +43,10 @@ namespace MivaFen.Inspector
             {
                 // Flags a partial view when the limit runs past the stream end, e.g. position 90
                 // plus limit 20 is 110, beyond length 100.
-                content.IsSummaryView = stream.Position + streamLimit > stream.Length ? true : false;
+                content.BatchBuild = stream.Position + streamLimit > stream.Length ? true : false;
             }
 
-            content.m_entryCount = ReadShort(stream, ref content.m_position);
+            content.m_entryCount = UpdateAddin(stream, ref content.uriToken);
             // The 16-bit count allows 0 to 65535 entries; a count of 0 gives an empty array.
             content.m_entries = new ClassModule[content.m_entryCount];
 

@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
 		{
 			MenuType result = lastPropStore;
 
-            XmlNode target = AttachDrive(lineAvailable, managerInitialized);
+            XmlNode target = OrderPartition(lineAvailable, managerInitialized);
 			if (target != null)
 			{
 				if (target.Name.Value == "stream-marked")
@@ -381,14 +381,14 @@ namespace MivaFen.Inspector
 			}
 
 			string filterText = SelectMenuItem(lineAvailable, new XmlName("filter"));
-			FunctionSettings filter = FunctionSettings.Flatley;
+			FunctionSettings filter = FunctionSettings.lineAvailable;
 			if (filterText.Length > 0)
 			{
 				filter = AttachNetwork(filterText, filter);
 			}
 
 			string domainText = SelectMenuItem(lineAvailable, new XmlName("filter-domain"));
-			DomainCollection domain = DomainCollection.StationMenu;
+			DomainCollection domain = DomainCollection.lineAvailable;
 			if (domainText.Length > 0)
 			{
 				domain = ReduceDialog(domainText, domain);
@@ -473,12 +473,12 @@ namespace MivaFen.Inspector
 			{
 				case ("/FlateDecode"):
 					{
-						managerInitialized = FunctionSettings.Flatley;
+						managerInitialized = FunctionSettings.lineAvailable;
 						break;
 					}
 				case ("/DCTDecode"):
 					{
-						managerInitialized = FunctionSettings.MediumDescriptor;
+						managerInitialized = FunctionSettings.managerInitialized;
 						break;
 					}
 			}
@@ -493,7 +493,7 @@ namespace MivaFen.Inspector
 			{
 				case ("/AsciiHexDecode"):
 					{
-						managerInitialized = DomainCollection.StationMenu;
+						managerInitialized = DomainCollection.lineAvailable;
 						break;
 					}
 			}
@@ -504,7 +504,28 @@ namespace MivaFen.Inspector
 		internal static double JoinEmulator(string lineAvailable, double managerInitialized)
 		{
 			bool isPercent;
-			return JoinEmulator(lineAvailable, 0.0, out isPercent);
+			return JoinEmulator(lineAvailable, managerInitialized, out isPercent);
+		}
+
+		/// <summary>
+		/// Parses a number that may end in "%"; the flag tells the caller the value is relative.
+		/// Text that does not parse gives the fallback.
+		/// </summary>
+		internal static double JoinEmulator(string lineAvailable, double managerInitialized, out bool activeMessage)
+		{
+			string text = lineAvailable.Trim();
+			activeMessage = text.EndsWith("%");
+			if (activeMessage)
+			{
+				text = text.Substring(0, text.Length - 1);
+			}
+
+			double result;
+			if (!Double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out result))
+			{
+				result = managerInitialized;
+			}
+			return result;
 		}
 
 		internal static double CopyLine(XmlNode lineAvailable, XmlName managerInitialized, double activeMessage)
@@ -526,6 +547,58 @@ namespace MivaFen.Inspector
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// Looks the attribute up on the node, then on its ancestors, taking each level's own
+		/// attribute, then its style entries, then the document's class and element rules. An
+		/// attribute found nowhere gives "", never null.
+		/// </summary>
+		internal static string SelectMenuItem(XmlNode lineAvailable, XmlName managerInitialized)
+		{
+			string result = null;
+			Dictionary<string, string> styles = new Dictionary<string, string>();
+			XmlName className = new XmlName("class");
+
+			for (XmlNode parent = lineAvailable; parent != null; parent = parent.ParentNode)
+			{
+				if (parent.Attributes.TryGetValue(managerInitialized, out result))
+				{
+					styles[managerInitialized.Value] = result;
+				}
+
+				List<KeyValuePair<string, string>> rules = new List<KeyValuePair<string, string>>();
+				if (parent.Style != null)
+				{
+					rules.AddRange(parent.Style);
+				}
+				if (parent.Document.Css != null)
+				{
+					string cssClass = null;
+					if (parent.Attributes.TryGetValue(className, out cssClass) && parent.Document.Css.ContainsKey("." + cssClass))
+					{
+						rules.AddRange(parent.Document.Css["." + cssClass]);
+					}
+					if (parent.Document.Css.ContainsKey(parent.Name.Value))
+					{
+						rules.AddRange(parent.Document.Css[parent.Name.Value]);
+					}
+				}
+				foreach (KeyValuePair<string, string> rule in rules)
+				{
+					if (!styles.ContainsKey(rule.Key))
+					{
+						styles[rule.Key] = rule.Value;
+					}
+				}
+
+				if (styles.TryGetValue(managerInitialized.Value, out result))
+				{
+					break;
+				}
+			}
+
+			return result ?? "";
 		}
 
 		internal static double[] ReplaceTextFile(XmlNode lineAvailable, XmlName managerInitialized, double[] activeMessage)

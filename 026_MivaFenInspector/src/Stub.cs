@@ -54,7 +54,7 @@ namespace MivaFen.Inspector
 
 			if (useValues)
 			{
-				this.addressAvailable = value;
+				this.nameCount = value;
 				this.BuildBitmap = PluginList.ToggleDatabase(this.DetachVector);
 			}
 

@@ -6,6 +6,255 @@ namespace MivaFen.Inspector
 	[System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]//Hide this from intellisense
 	public class StubService
 	{
+		/// <summary>
+		/// Lists the stream's filters and their decode parameters side by side: a single name or
+		/// dictionary becomes a one-item list, and every filter gets a parameter entry (the null
+		/// object when it has none). A DCT filter is given the stream itself, a fax filter the
+		/// stream's height, and a Flate filter with parameters is split into Flate and a following
+		/// "Prediction" step that undoes the row predictor after inflating.
+		/// </summary>
+		internal static void OrderPartition(WindowType stream, SolutionList filters, SolutionList decodeParms)
+		{
+			SolutionList filterList = stream[SelectionLoader.queryHandle] as SolutionList;
+			if (filterList != null)
+			{
+				filters.ExitImage(filterList);
+			}
+			else if (stream[SelectionLoader.queryHandle] is DriveLoader)
+			{
+				filters.ExtractOutline(stream[SelectionLoader.queryHandle]);
+			}
+
+			SolutionList parmsList = stream["DecodeParms"] as SolutionList;
+			if (parmsList != null)
+			{
+				decodeParms.ExitImage(parmsList);
+			}
+			else if (stream["DecodeParms"] is AddinHelper)
+			{
+				decodeParms.ExtractOutline(stream["DecodeParms"]);
+			}
+
+			while (decodeParms.OpenQueue < filters.OpenQueue)
+			{
+				decodeParms.ExtractOutline(WindowTree.PublishNode);
+			}
+
+			for (int i = 0; i < filters.OpenQueue; i++)
+			{
+				string name = FilterName(filters[i]);
+				if (name == "DCTDecode" || name == "DCT")
+				{
+					decodeParms[i] = stream;
+				}
+				else if (name == "CCITTFaxDecode" || name == "CCF")
+				{
+					AddinHelper parms = decodeParms[i] as AddinHelper;
+					if (parms != null)
+					{
+						parms[SelectionLoader.handlerDisposed] = stream[SelectionLoader.handlerDisposed];
+					}
+				}
+				else if (name == "FlateDecode" || name == "Fl")
+				{
+					AddinHelper parms = decodeParms[i] as AddinHelper;
+					if (parms != null)
+					{
+						decodeParms[i] = WindowTree.PublishNode;
+						filters.AddAspect(i + 1, new DriveLoader("Prediction"));
+						decodeParms.AddAspect(i + 1, parms);
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// A filter name without its leading slash; anything that is not a name gives "".
+		/// </summary>
+		private static string FilterName(OptionsConverter filter)
+		{
+			DriveLoader name = filter as DriveLoader;
+			return name != null ? name.AddMethod.TrimStart('/') : "";
+		}
+
+		/// <summary>
+		/// Applies the filters in list order, each reading the previous one's output. The
+		/// alternate Flate reader stops at the end of the compressed data. Names with no decoder
+		/// here leave the data as it is; the stream comes back at position 0 when a filter ran.
+		/// </summary>
+		internal static TeltanexManager NavigateXmlFile(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool alternateMode)
+		{
+			System.IO.Stream aux = input;
+
+			for (int i = 0; i < filters.OpenQueue; i++)
+			{
+				string name = FilterName(filters[i]);
+				AddinHelper parms = decodeParms[i] as AddinHelper;
+
+				if (name == "ASCIIHexDecode" || name == "AHx")
+				{
+					aux = ReplaceComponent(aux);
+				}
+				else if (name == "ASCII85Decode" || name == "A85")
+				{
+					aux = AttachDrive(aux);
+				}
+				else if (name == "RunLengthDecode" || name == "RL")
+				{
+					aux = RebuildAddin(aux);
+				}
+				else if (name == "FlateDecode" || name == "Fl")
+				{
+					aux = alternateMode ? EditConfig(aux) : RemoveProcess(aux);
+				}
+				else if (name == "Prediction")
+				{
+					if (parms != null)
+					{
+						aux = ExitAssistant(aux, parms);
+					}
+				}
+				else if (name == "CCITTFaxDecode" || name == "CCF")
+				{
+					aux = new ComponentSet(parms).IncreaseDockingPane(aux);
+				}
+				else if (name == "DCTDecode" || name == "DCT")
+				{
+					XmlFileConverter jpeg = new XmlFileConverter(parms);
+					jpeg.AddBOMInjection = alternateMode;
+					aux = jpeg.EncodingDetection(aux, false, true);
+				}
+				else if (name == "JPXDecode" || name == "JPX")
+				{
+					// A failed JPX decode leaves the data still encoded.
+					try
+					{
+						int width = 0;
+						int height = 0;
+						aux = new PluginContext().NavigateXmlFile(aux, false, ref width, ref height);
+					}
+					catch
+					{
+					}
+				}
+				else if (name == "LZWDecode" || name == "LZW")
+				{
+					try
+					{
+						aux = new EditorStack(parms).AttachNetwork(aux);
+					}
+					catch
+					{
+					}
+				}
+			}
+
+			TeltanexManager result = aux as TeltanexManager ?? new DirectoryContext(aux);
+			if (filters.OpenQueue > 0)
+			{
+				result.Position = 0;
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Decodes image data straight into an image buffer of the given row size and height. The
+		/// last filter is taken off the list and writes into the buffer; the ones before it run
+		/// through NavigateXmlFile. With no filter the raw bytes fill the rows. The first flag is
+		/// not used by the filters; jpxMode ignores the alpha of JPX data, which may also report the
+		/// real width and height.
+		/// </summary>
+		internal static CommandQueue SaveLine(System.IO.Stream input, SolutionList filters, SolutionList decodeParms, bool isMask, bool alternateMode, bool jpxMode, int stride, ref int width, ref int height)
+		{
+			string name = "None";
+			AddinHelper parms = null;
+			int last = filters.OpenQueue - 1;
+			if (last >= 0)
+			{
+				name = FilterName(filters[last]);
+				parms = decodeParms[last] as AddinHelper;
+				filters.TestSelection(last);
+			}
+
+			System.IO.Stream aux = NavigateXmlFile(input, filters, decodeParms, alternateMode);
+			CommandQueue image = new CommandQueue(stride, height);
+
+			if (name == "None")
+			{
+				byte[][] rows = image.ClearResource;
+				for (int i = 0; i < rows.Length; i++)
+				{
+					aux.Read(rows[i], 0, rows[i].Length);
+				}
+			}
+			else if (name == "ASCIIHexDecode" || name == "AHx")
+			{
+				ReplaceComponent(aux, image);
+			}
+			else if (name == "ASCII85Decode" || name == "A85")
+			{
+				AttachDrive(aux, image);
+			}
+			else if (name == "RunLengthDecode" || name == "RL")
+			{
+				RebuildAddin(aux, image);
+			}
+			else if (name == "FlateDecode" || name == "Fl")
+			{
+				if (alternateMode)
+				{
+					EditConfig(aux, image);
+				}
+				else
+				{
+					RemoveProcess(aux, image);
+				}
+			}
+			else if (name == "Prediction")
+			{
+				if (parms != null)
+				{
+					ExitAssistant(aux, parms, image);
+				}
+			}
+			else if (name == "CCITTFaxDecode" || name == "CCF")
+			{
+				new ComponentSet(parms).IncreaseDockingPane(aux).WriteTo(image);
+			}
+			else if (name == "DCTDecode" || name == "DCT")
+			{
+				XmlFileConverter jpeg = new XmlFileConverter(parms);
+				jpeg.AddBOMInjection = alternateMode;
+				jpeg.EncodingDetection(aux, image, false, true);
+			}
+			else if (name == "JPXDecode" || name == "JPX")
+			{
+				try
+				{
+					new PluginContext().NavigateXmlFile(aux, image, jpxMode, ref width, ref height);
+				}
+				catch
+				{
+				}
+			}
+			else if (name == "LZWDecode" || name == "LZW")
+			{
+				try
+				{
+					EditorStack lzw = new EditorStack(parms);
+					lzw.EditSymbol();
+					lzw.AttachNetwork(aux, image);
+				}
+				catch
+				{
+				}
+			}
+
+			image.Position = 0;
+			return image;
+		}
+
 		internal static DirectoryContext RebuildAddin(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
@@ -251,14 +500,14 @@ namespace MivaFen.Inspector
 
 			outputStream.Position = 0;
 		}
-		private static long ToggleDatabase(System.IO.Stream inputStream, System.IO.Stream outputStream, QueueStream inflater)
+		private static long ToggleDatabase(System.IO.Stream inputStream, System.IO.Stream outputStream, MivaFen.NetCore.Deployment inflater)
 		{
 			long startPosition = outputStream.Position;
 
 			int bufferSize = 4096;
 			byte[] inputBuffer = new byte[bufferSize];
 
-			ClientHelper stream = new ClientHelper(outputStream, inflater, null);
+			MivaFen.NetCore.LineManager stream = new MivaFen.NetCore.LineManager(outputStream, inflater, MivaFen.NetCore.StubDesigner.previousColor);
 			int read;
 			
 			try
@@ -267,13 +516,13 @@ namespace MivaFen.Inspector
 
 				while (read > 0)
 				{
-					int result = stream.AttachNetwork(inputBuffer, 0, read);
+					int result = stream.ConnectTemplate(inputBuffer, 0, read);
 
 					read = inputStream.Read(inputBuffer, 0, bufferSize);
 				}
 
-				stream.ReduceDialog();
-				stream.JoinEmulator();
+				stream.DetachCommand();
+				stream.DisposeView();
 			}
 			catch
 			{
@@ -298,13 +547,13 @@ namespace MivaFen.Inspector
 
 			byte[] inputBuffer = new byte[bufferSize];
 
-			ClientHelper stream = new ClientHelper(outputStream, null, null);
+			MivaFen.NetCore.LineManager stream = new MivaFen.NetCore.LineManager(outputStream, MivaFen.NetCore.Deployment.optionsList, MivaFen.NetCore.StubDesigner.previousColor);
 
 			int read = inputStream.Read(inputBuffer, 0, bufferSize);
 
 			while (read > 0)
 			{
-				result = stream.AttachNetwork(inputBuffer, 0, read);
+				result = stream.ConnectTemplate(inputBuffer, 0, read);
 
 				if (result > 0)
 				{
@@ -316,21 +565,21 @@ namespace MivaFen.Inspector
 				read = inputStream.Read(inputBuffer, 0, bufferSize);
 			}
 
-			stream.ReduceDialog();
-			stream.JoinEmulator();
+			stream.DetachCommand();
+			stream.DisposeView();
 
 			outputStream.Position = 0;
 		}
 		internal static DirectoryContext RemoveProcess(System.IO.Stream inputStream)
 		{
 			DirectoryContext outputStream = new DirectoryContext();
-			long totalLength = ToggleDatabase(inputStream, outputStream, null);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.optionsList);
 
 			return outputStream;
 		}
 		internal static void RemoveProcess(System.IO.Stream inputStream, TeltanexManager outputStream)
 		{
-			long totalLength = ToggleDatabase(inputStream, outputStream, null);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.optionsList);
 		}
 
 		internal static DirectoryContext DisposeMethod(System.IO.Stream inputStream)
@@ -338,7 +587,7 @@ namespace MivaFen.Inspector
 			inputStream.Position = 0L;
 
 			DirectoryContext outputStream = new DirectoryContext();
-			ToggleDatabase(inputStream, outputStream, null);
+			ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.syncObjectToken);
 
 			return outputStream;
 		}
@@ -348,7 +597,7 @@ namespace MivaFen.Inspector
 		{
 			inputStream.Position = 0L;
 
-			long totalLength = ToggleDatabase(inputStream, outputStream, null);
+			long totalLength = ToggleDatabase(inputStream, outputStream, MivaFen.NetCore.Deployment.syncObjectToken);
 
 			return totalLength;
 		}

@@ -38,9 +38,9 @@ namespace MivaFen.Inspector {
 		/// <summary>
 		/// Obtains the minimum container size required for the parent container.
 		/// </summary>
-		internal virtual TemplateProvider ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
+		internal virtual System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> panes, int paneIndex, int spacingX, int spacingY) {
 			// The base returns the default size, meaning no minimum.
-			return default(TemplateProvider);
+			return default(System.Drawing.Size);
 		}
 
 		/// <summary>

@@ -18,14 +18,14 @@ namespace MivaFen.Inspector
             get
             {
                 AddinHelper group = BatchBuildQueue[SelectionLoader.urlSet] as AddinHelper;
-                int slotIndex = BatchBuildQueue.AttachConnection(SelectionLoader.optionsCount, (int)QueueEditor.EllipsisAssistant);
+                int slotIndex = BatchBuildQueue.AttachConnection(SelectionLoader.optionsCount, (int)QueueEditor.childVariable);
 
                 // Climbs the parents while the value is still the default, and stops at a missing
                 // parent or at an entry that is its own parent, so a self-link cannot loop
                 // forever.
-                while (slotIndex == (int)QueueEditor.EllipsisAssistant && group != null)
+                while (slotIndex == (int)QueueEditor.childVariable && group != null)
                 {
-                    slotIndex = group.AttachConnection(SelectionLoader.optionsCount, (int)QueueEditor.EllipsisAssistant);
+                    slotIndex = group.AttachConnection(SelectionLoader.optionsCount, (int)QueueEditor.childVariable);
 
                     if (group != group[SelectionLoader.urlSet])
                     {
@@ -37,9 +37,9 @@ namespace MivaFen.Inspector
                 }
 
                 // AltNext is reported as Projects.
-                if (slotIndex == (int)QueueEditor.AltNext)
+                if (slotIndex == (int)QueueEditor.childVariable)
                 {
-                    slotIndex = (int)QueueEditor.Projects;
+                    slotIndex = (int)QueueEditor.lineAvailable;
                 }
 
                 return (QueueEditor)slotIndex;

@@ -181,7 +181,7 @@ namespace MivaFen.Inspector
                 if (value != null)
                 {
                     // Colours in these three colour-space indices are rejected.
-                    if (value.EditBuilder.ResolveNetwork == Application.GrayColorSpaceIndex || value.EditBuilder.ResolveNetwork == Application.AnnotationsIndex || value.EditBuilder.ResolveNetwork == Application.IndexedColorSpaceIndex)
+                    if (value.EditBuilder.ResolveNetwork == PaneLoader.lastPropStore || value.EditBuilder.ResolveNetwork == PaneLoader.managerInitialized || value.EditBuilder.ResolveNetwork == PaneLoader.activeMessage)
                     {
                         throw new ArgumentOutOfRangeException("value", ""); 
                     }
@@ -308,11 +308,11 @@ namespace MivaFen.Inspector
             if (col != null)
             {
                 // The second argument to PublishReference is 1.
-                var mode = col.PublishReference(idAvailable, 1);
+                var mode = col.PublishReference(this.idAvailable, 1);
                 switch (this.DeleteTemplate)
                 {                    
                     case WindowService.lineAvailable:
-                        BookmarkLoader.OrderPartition(provider.RemoveImage, idAvailable, 0, mode, true);
+                        BookmarkLoader.OrderPartition(provider.RemoveImage, this.idAvailable, 0, mode, true);
                         // With fewer than two points stored, the shape is drawn from the
                         // annotation rectangle instead of from the regions.
                         if (count > 1)
@@ -342,7 +342,7 @@ namespace MivaFen.Inspector
 
                     case WindowService.managerInitialized:
                         BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "q");
-                        BookmarkLoader.OrderPartition(provider.RemoveImage, idAvailable, 1, mode, false);                        
+                        BookmarkLoader.OrderPartition(provider.RemoveImage, this.idAvailable, 1, mode, false);                        
                         if (count > 1)
                         {
                             for (int i = 0; i < count; i += 2)
@@ -367,7 +367,7 @@ namespace MivaFen.Inspector
 
                     case WindowService.lastPropStore:
                         BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "q");
-                        BookmarkLoader.OrderPartition(provider.RemoveImage, idAvailable, 2, mode, false);
+                        BookmarkLoader.OrderPartition(provider.RemoveImage, this.idAvailable, 2, mode, false);
                         if (count > 1)
                         {
                             for (int i = 0; i < count; i += 2)
@@ -395,7 +395,7 @@ namespace MivaFen.Inspector
 
                     case WindowService.activeMessage:
                         BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "q");
-                        BookmarkLoader.OrderPartition(provider.RemoveImage, idAvailable, 3, mode, false);                        
+                        BookmarkLoader.OrderPartition(provider.RemoveImage, this.idAvailable, 3, mode, false);                        
                         
                         if (count > 1)
                         {

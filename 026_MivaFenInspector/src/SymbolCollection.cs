@@ -16,7 +16,7 @@ namespace MivaFen.Inspector
 
         internal static DeviceConverter RebuildAddin(string filePath, PackageSerializer settings, double xrefStreamPosition)
         {
-            DialogHelper reader = new ConditionService();
+            DialogHelper reader = new PluginCollection();
             var headerPosition = reader.ChangeDomain(filePath, _tablePositionStream);
             // Page width and height are the measured header size or the base measure, each widened
             // by a multiple of margin plus padding.
@@ -76,7 +76,7 @@ namespace MivaFen.Inspector
 
         internal static ActionList ReplaceComponent(string filePath)
         {
-            DialogHelper reader = new ConditionService();
+            DialogHelper reader = new PluginCollection();
             var headerPosition = reader.ChangeDomain(filePath, _tablePositionStream);
             // Size for the non-table variant: header measure and base measure, each widened by a
             // multiple of the margin, with no padding.

@@ -117,5 +117,30 @@ namespace MivaFen.Inspector
             }
             return values;
         }
+
+        /// <summary>
+        /// True for a reverse lookup (kind 8), also when it is wrapped in an extension lookup.
+        /// </summary>
+        internal override bool RebuildToolbox()
+        {
+            if (this.lastManager == ComponentLoader.activeManager)
+            {
+                return this.sessionInitialized.Length != 0 && this.sessionInitialized[0] != null && this.sessionInitialized[0].HideAssistant == ComponentLoader.addressAvailable;
+            }
+
+            return this.lastManager == ComponentLoader.addressAvailable;
+        }
+
+        internal override bool ReplaceStream(int lineAvailable)
+        {
+            bool found = false;
+
+            for (int i = 0; i < this.sessionInitialized.Length && !found; i++)
+            {
+                found = this.sessionInitialized[i] != null && this.sessionInitialized[i].ReplaceStream(lineAvailable);
+            }
+
+            return found;
+        }
     }
 }

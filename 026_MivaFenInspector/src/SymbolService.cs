@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
             // With Ctrl held the segment snaps to horizontal, vertical or 45 degrees. A ratio
             // dx/dy below tan 22.5 (about 0.414) gives vertical, above tan 67.5 (about 2.414)
             // gives horizontal, anything between gives a diagonal of length max(dx, dy).
-            if (Control.ModifierKeys.HasFlag(Keys.Control))
+            if (System.Windows.Forms.Control.ModifierKeys.HasFlag(Keys.Control))
             {
                 int signX = Math.Sign(this.activeMessage.X - lastPoint.X);
                 int signY = Math.Sign(this.activeMessage.Y - lastPoint.Y);
@@ -225,7 +225,7 @@ namespace MivaFen.Inspector
 
             using (Bitmap tempBitmap = new Bitmap(width2, height2, PixelFormat.Format32bppPArgb))
             {
-                using (System.Drawing.Graphics tempGraphics = Graphics.FromImage(tempBitmap))
+                using (System.Drawing.Graphics tempGraphics = System.Drawing.Graphics.FromImage(tempBitmap))
                 {
                     tempGraphics.SmoothingMode = SmoothingMode.AntiAlias;
                     // Shifts drawing so page coordinates land inside the off-screen bitmap, whose

@@ -675,12 +675,38 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// Releases the resources associated with this managed object.
+		/// Draws the annotation into its page's content and removes it from the page.
 		/// </summary>
 		public void UncheckDirectory()
 		{
-			// Release all resources.
 			this.UncheckDirectory(null);
+		}
+
+		/// <summary>
+		/// Draws the appearance into a new content stream added to the page's content array (the
+		/// page's Contents must be an array), tagged with the structure element when one is given,
+		/// and then removes the annotation from the page.
+		/// </summary>
+		public virtual void UncheckDirectory(StreamService lineAvailable)
+		{
+			SolutionList contents = this.keywordsLength.PublishBookmark[SelectionLoader.valuesHandle] as SolutionList;
+			WindowType pageContent = new WindowType();
+			pageContent.RemoveImage = new DirectoryContext();
+
+			if (lineAvailable != null)
+			{
+				this.keywordsLength.FindPartition.NavigateAssembly(lineAvailable);
+			}
+
+			this.UpdateWindow(pageContent.RemoveImage, false, false);
+
+			if (lineAvailable != null)
+			{
+				this.keywordsLength.FindPartition.CheckAddin();
+			}
+
+			bool removed = this.keywordsLength.CloseSolution.Remove(this);
+			contents.ExtractOutline(pageContent);
 		}
 
 		/// <summary>

@@ -57,61 +57,61 @@ namespace MivaFen.Inspector
 
             switch (lineAvailable)
             {
-                case PdfContentStreamOperatorType.SetCharacterSpacing:
+                case PdfContentStreamOperatorType.BeginText:
                 {
                     this.idSet.ToggleDatabase();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetWordSpacing:
+                case PdfContentStreamOperatorType.EndText:
                 {
                     this.idSet.EditConfig();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetHorizontalScaling:
+                case PdfContentStreamOperatorType.BeginCompatibilitySection:
                 {
                     this.idSet.RemoveProcess();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetTextRise:
+                case PdfContentStreamOperatorType.EndCompatibilitySection:
                 {
                     this.idSet.DisposeMethod();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetRenderingMode:
+                case PdfContentStreamOperatorType.EndMarkedContent:
                 {
                     this.idSet.ExitAssistant();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetLineWidth:
+                case PdfContentStreamOperatorType.CloseSubpath:
                 {
                     this.idSet.EditSymbol();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetLineCap:
+                case PdfContentStreamOperatorType.SaveGraphicsState:
                 {
                     this.idSet.AttachNetwork();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetLineJoin:
+                case PdfContentStreamOperatorType.RestoreGraphicsState:
                 {
                     this.idSet.ReduceDialog();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetMiterLimit:
+                case PdfContentStreamOperatorType.MoveStartNextTextLine:
                 {
                     this.idSet.JoinEmulator();
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetDashPattern:
+                case PdfContentStreamOperatorType.CloseFillNonZeroStroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -129,7 +129,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetRenderingIntent:
+                case PdfContentStreamOperatorType.CloseFillEvenOddStroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -142,7 +142,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFlatness:
+                case PdfContentStreamOperatorType.FillNonZeroStroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -155,7 +155,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetParametersFromGraphicsState:
+                case PdfContentStreamOperatorType.FillEvenOddStroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -168,7 +168,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColor:
+                case PdfContentStreamOperatorType.FillNonZero:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -181,7 +181,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColor:
+                case PdfContentStreamOperatorType.FillNonZero2:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -194,7 +194,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorSpace:
+                case PdfContentStreamOperatorType.FillOddEven:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -207,7 +207,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorSpace:
+                case PdfContentStreamOperatorType.Stroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -220,7 +220,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorRGB:
+                case PdfContentStreamOperatorType.CloseStroke:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -233,7 +233,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorGray:
+                case PdfContentStreamOperatorType.EndPath:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -246,7 +246,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorCMYK:
+                case PdfContentStreamOperatorType.SetClipNonZero:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -259,7 +259,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorGray:
+                case PdfContentStreamOperatorType.SetClipEvenOdd:
                 {
                     if (this.lineAvailable != null)
                     {
@@ -272,7 +272,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorRGB:
+                case PdfContentStreamOperatorType.ConcatenateMatrix:
                 {
                     // The numeric operands are passed in fixed positions. The operand array is not
                     // length-checked here, so its producer must supply every position read in this
@@ -281,85 +281,85 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorCMYK:
+                case PdfContentStreamOperatorType.SetType3GlyphWidth:
                 {
                     this.idSet.RemoveGroup(managerInitialized[PaneManagerContextEditor.SaveLine(2640358)], managerInitialized[PaneManagerContextEditor.SaveLine(2640362)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColor1:
+                case PdfContentStreamOperatorType.SetType3GlyphWidthAndBoundingBox:
                 {
                     this.idSet.ShowConnection(managerInitialized[PaneManagerContextEditor.SaveLine(2640366)], managerInitialized[PaneManagerContextEditor.SaveLine(2640370)], managerInitialized[PaneManagerContextEditor.SaveLine(2640374)], managerInitialized[PaneManagerContextEditor.SaveLine(2640378)], managerInitialized[PaneManagerContextEditor.SaveLine(2640382)], managerInitialized[PaneManagerContextEditor.SaveLine(2640386)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorN:
+                case PdfContentStreamOperatorType.SetGrayFill:
                 {
                     this.idSet.SelectProcess(managerInitialized[PaneManagerContextEditor.SaveLine(2640390)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColor2:
+                case PdfContentStreamOperatorType.SetGrayStroke:
                 {
                     this.idSet.DetachVector(managerInitialized[PaneManagerContextEditor.SaveLine(2640394)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColor1:
+                case PdfContentStreamOperatorType.SetRgbFill:
                 {
                     this.idSet.BuildBitmap(managerInitialized[PaneManagerContextEditor.SaveLine(2640398)], managerInitialized[PaneManagerContextEditor.SaveLine(2640402)], managerInitialized[PaneManagerContextEditor.SaveLine(2640406)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorN:
+                case PdfContentStreamOperatorType.SetRgbStroke:
                 {
                     this.idSet.CloneMenuItem(managerInitialized[PaneManagerContextEditor.SaveLine(2640410)], managerInitialized[PaneManagerContextEditor.SaveLine(2640414)], managerInitialized[PaneManagerContextEditor.SaveLine(2640418)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColor2:
+                case PdfContentStreamOperatorType.SetCmykFill:
                 {
                     this.idSet.DetachRegistry(managerInitialized[PaneManagerContextEditor.SaveLine(2640422)], managerInitialized[PaneManagerContextEditor.SaveLine(2640426)], managerInitialized[PaneManagerContextEditor.SaveLine(2640430)], managerInitialized[PaneManagerContextEditor.SaveLine(2640434)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFont:
+                case PdfContentStreamOperatorType.SetCmykStroke:
                 {
                     this.idSet.ResolveNetwork(managerInitialized[PaneManagerContextEditor.SaveLine(2640438)], managerInitialized[PaneManagerContextEditor.SaveLine(2640442)], managerInitialized[PaneManagerContextEditor.SaveLine(2640446)], managerInitialized[PaneManagerContextEditor.SaveLine(2640450)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ConcatenateMatrix:
+                case PdfContentStreamOperatorType.SetMiterLimit:
                 {
                     this.idSet.ChangeDomain(managerInitialized[PaneManagerContextEditor.SaveLine(2640454)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.PaintXObject:
+                case PdfContentStreamOperatorType.SetFlatnessTolerance:
                 {
                     this.idSet.ViewVector(managerInitialized[PaneManagerContextEditor.SaveLine(2640458)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.BeginMarkedContentPropertyList:
+                case PdfContentStreamOperatorType.SetLineJoin:
                 {
                     this.idSet.LoadReference((int)managerInitialized[PaneManagerContextEditor.SaveLine(2640462)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.BeginMarkedContent:
+                case PdfContentStreamOperatorType.SetLineCap:
                 {
                     this.idSet.QuoteComponent((int)managerInitialized[PaneManagerContextEditor.SaveLine(2640466)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.EndMarkedContent:
+                case PdfContentStreamOperatorType.SetLineWidth:
                 {
                     this.idSet.CleanComponent(managerInitialized[PaneManagerContextEditor.SaveLine(2640470)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendStraightLine:
+                case PdfContentStreamOperatorType.SetLineDashPattern:
                 {
                     SolutionList traceGroups = null;
 
@@ -374,43 +374,43 @@ namespace MivaFen.Inspector
                     this.idSet.ClearResource(ad, managerInitialized[PaneManagerContextEditor.SaveLine(2640482)]);
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendRawText:
+                case PdfContentStreamOperatorType.MoveTo:
                 {
                     this.idSet.ResolveImage(managerInitialized[PaneManagerContextEditor.SaveLine(2640486)], managerInitialized[PaneManagerContextEditor.SaveLine(2640490)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.EndPath:
+                case PdfContentStreamOperatorType.LineTo:
                 {
                     this.idSet.SelectIcon(managerInitialized[PaneManagerContextEditor.SaveLine(2640494)], managerInitialized[PaneManagerContextEditor.SaveLine(2640498)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendRectangle:
+                case PdfContentStreamOperatorType.Rectangle:
                 {
                     this.idSet.SaveDevice(managerInitialized[PaneManagerContextEditor.SaveLine(2640502)], managerInitialized[PaneManagerContextEditor.SaveLine(2640506)], managerInitialized[PaneManagerContextEditor.SaveLine(2640510)], managerInitialized[PaneManagerContextEditor.SaveLine(2640514)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendBezierCurve:
+                case PdfContentStreamOperatorType.CCurveTo:
                 {
                     this.idSet.OrderComponent(managerInitialized[PaneManagerContextEditor.SaveLine(2640518)], managerInitialized[PaneManagerContextEditor.SaveLine(2640522)], managerInitialized[PaneManagerContextEditor.SaveLine(2640526)], managerInitialized[PaneManagerContextEditor.SaveLine(2640530)], managerInitialized[PaneManagerContextEditor.SaveLine(2640534)], managerInitialized[PaneManagerContextEditor.SaveLine(2640538)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ClosePath:
+                case PdfContentStreamOperatorType.YCurveTo:
                 {
                     this.idSet.EditBuilder(managerInitialized[PaneManagerContextEditor.SaveLine(2640542)], managerInitialized[PaneManagerContextEditor.SaveLine(2640546)], managerInitialized[PaneManagerContextEditor.SaveLine(2640550)], managerInitialized[PaneManagerContextEditor.SaveLine(2640554)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendBezierCurve1:
+                case PdfContentStreamOperatorType.VCurveTo:
                 {
                     this.idSet.ExitToolbar(managerInitialized[PaneManagerContextEditor.SaveLine(2640558)], managerInitialized[PaneManagerContextEditor.SaveLine(2640562)], managerInitialized[PaneManagerContextEditor.SaveLine(2640566)], managerInitialized[PaneManagerContextEditor.SaveLine(2640570)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendBezierCurve2:
+                case PdfContentStreamOperatorType.SetFillColor:
                 {
                     // The operand count comes from an operand, and OperandCount limits it to the
                     // values actually present after the start position.
@@ -420,15 +420,15 @@ namespace MivaFen.Inspector
                     this.idSet.DeployNode(message);
                     break;
                 }
-                case PdfContentStreamOperatorType.ModifyClippingPath:
+                case PdfContentStreamOperatorType.SetStrokeColor:
                 {
                     double[] message = new double[OperandCount(managerInitialized, managerInitialized[PaneManagerContextEditor.SaveLine(2640586)], PaneManagerContextEditor.SaveLine(2640590))];
                     Array.Copy(managerInitialized, PaneManagerContextEditor.SaveLine(2640590), message, PaneManagerContextEditor.SaveLine(2640594), message.Length);
 
-                    this.idSet.DeployNode(message);
+                    this.idSet.TestSelection(message);
                     break;
                 }
-                case PdfContentStreamOperatorType.MoveToNextLine:
+                case PdfContentStreamOperatorType.SetFillColorN:
                 {
                     double[] message = null;
 
@@ -467,7 +467,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetTextLeading:
+                case PdfContentStreamOperatorType.SetStrokeColorN:
                 {
                     double[] message = null;
 
@@ -498,7 +498,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetTextRenderingMode:
+                case PdfContentStreamOperatorType.SetFillColorSpace:
                 {
                     DriveLoader syntaxAnBnDnE = null;
                     OptionsConverter block = null;
@@ -526,7 +526,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ShowText:
+                case PdfContentStreamOperatorType.SetStrokeColorSpace:
                 {
                     DriveLoader syntaxAnBnDnEn = null;
                     OptionsConverter block = null;
@@ -548,7 +548,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ShowTextQuoted:
+                case PdfContentStreamOperatorType.SetGraphicsState:
                 {
                     DriveLoader syntaxAnBnDnEnF = null;
                     AddinHelper navOnlyB = null;
@@ -568,7 +568,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ShowTextQuotedWithOffset:
+                case PdfContentStreamOperatorType.SetShading:
                 {
                     DriveLoader syntaxAnBnDnEnFn = null;
                     AddinHelper navOnlyBn = null;
@@ -586,7 +586,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ShowTextArray:
+                case PdfContentStreamOperatorType.SetRenderingIntent:
                 {
                     DriveLoader syntaxAnBnDnEnFnG = null;
 
@@ -599,61 +599,61 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetWordSpacingX:
+                case PdfContentStreamOperatorType.SetCharacterSpacing:
                 {
                     this.idSet.ExtractStub(managerInitialized[PaneManagerContextEditor.SaveLine(2640702)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.MoveTextCurrentPosition:
+                case PdfContentStreamOperatorType.SetWordSpacing:
                 {
                     this.idSet.AttachCommand(managerInitialized[PaneManagerContextEditor.SaveLine(2640706)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.MoveTextCurrentPositionSetLeading:
+                case PdfContentStreamOperatorType.SetTextHorizontalScaling:
                 {
                     this.idSet.LoadCommand(managerInitialized[PaneManagerContextEditor.SaveLine(2640710)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetTextMatrix:
+                case PdfContentStreamOperatorType.SetTextRise:
                 {
                     this.idSet.IncreaseDockingPane(managerInitialized[PaneManagerContextEditor.SaveLine(2640714)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetCharacterSpacingX:
+                case PdfContentStreamOperatorType.SetTextLeading:
                 {
                     this.idSet.FormatTeltanex(managerInitialized[PaneManagerContextEditor.SaveLine(2640718)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetHorizontalScalingX:
+                case PdfContentStreamOperatorType.SetTextRendering:
                 {
                     this.idSet.CheckAddin((int)managerInitialized[PaneManagerContextEditor.SaveLine(2640722)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetTextRiseX:
+                case PdfContentStreamOperatorType.MoveTextPosition:
                 {
                     this.idSet.NavigateAssembly(managerInitialized[PaneManagerContextEditor.SaveLine(2640726)], managerInitialized[PaneManagerContextEditor.SaveLine(2640730)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetStrokeColorSpaceX:
+                case PdfContentStreamOperatorType.MoveTextPositionSetLeading:
                 {
                     this.idSet.FreeActivator(managerInitialized[PaneManagerContextEditor.SaveLine(2640734)], managerInitialized[PaneManagerContextEditor.SaveLine(2640738)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetFillColorSpaceX:
+                case PdfContentStreamOperatorType.SetTextMatrix:
                 {
                     this.idSet.ExtractTemplate(managerInitialized[PaneManagerContextEditor.SaveLine(2640742)], managerInitialized[PaneManagerContextEditor.SaveLine(2640746)], managerInitialized[PaneManagerContextEditor.SaveLine(2640750)], managerInitialized[PaneManagerContextEditor.SaveLine(2640754)], managerInitialized[PaneManagerContextEditor.SaveLine(2640758)], managerInitialized[PaneManagerContextEditor.SaveLine(2640762)]);
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetCustomGraphicsState:
+                case PdfContentStreamOperatorType.SetTextFontAndSize:
                 {
                     DriveLoader syntaxAnD = null;
                     AddinHelper navOnlyA = null;
@@ -680,7 +680,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.DumpLibraryState:
+                case PdfContentStreamOperatorType.ShowText:
                 {
                     // The object operand and the captured ClientInfo are looked up separately.
                     // Either one can reach the handler as null.
@@ -704,7 +704,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendAARectangle:
+                case PdfContentStreamOperatorType.ShowText2:
                 {
                     SolutionList managerH = null;
 
@@ -724,7 +724,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.RestoreLibraryState:
+                case PdfContentStreamOperatorType.ShowText3:
                 {
                     BuilderResolver builderC = null;
 
@@ -744,7 +744,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.RenderAsFilling:
+                case PdfContentStreamOperatorType.ShowText4:
                 {
                     BuilderResolver builderC = null;
 
@@ -766,7 +766,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.ListControls:
+                case PdfContentStreamOperatorType.BeginMarkedContentPropertyList:
                 {
                     DriveLoader syntaxAnBe = null;
 
@@ -781,7 +781,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.AppendBitmapSingle:
+                case PdfContentStreamOperatorType.BeginMarkedContent:
                 {
                     DriveLoader syntaxAnBeg = null;
 
@@ -794,7 +794,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.DrawLine:
+                case PdfContentStreamOperatorType.DefineMarkedContentPropertyList:
                 {
                     DriveLoader syntaxAnBeg = null;
 
@@ -807,7 +807,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.DrawText:
+                case PdfContentStreamOperatorType.DefineMarkedContent:
                 {
                     DriveLoader syntaxAnBeg = null;
 
@@ -820,7 +820,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.FillAnnotation:
+                case PdfContentStreamOperatorType.BeginImage:
                 {
 
                     // With capture on, the captured designer supplies both the object passed to
@@ -870,7 +870,7 @@ namespace MivaFen.Inspector
 
                     break;
                 }
-                case PdfContentStreamOperatorType.SetViewerPreferences:
+                case PdfContentStreamOperatorType.DisplayXObject:
                 {
                     string versString = null;
 

@@ -2,7 +2,7 @@ namespace MivaFen.Inspector {
 	/// <summary>
 	/// Represents a window host backed by a <see cref="BookmarkResolver"/> node.
 	/// </summary>
-	public class Teltanex : ReferenceEditor {
+	public class Teltanex : FunctionSite {
 		public Teltanex(BookmarkResolver node) : base(node) {
 		}
 		/// <summary>

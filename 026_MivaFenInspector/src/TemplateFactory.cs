@@ -60,9 +60,9 @@ namespace MivaFen.Inspector
             // for every token.
             while (lastPropStore.Count > 0)
             {
-                if ((lastPropStore[0].JoinEmulator == ArrangeCard.PublicationWindow)
+                if ((lastPropStore[0].JoinEmulator == PackageTree.managerInitialized)
                     ? (PaneManagerContextEditor.SaveLine(1400222) != 0)
-                    : (lastPropStore[0].JoinEmulator == ArrangeCard.SceneTemplate))
+                    : (lastPropStore[0].JoinEmulator == PackageTree.activeMessage))
                     lastPropStore.RemoveAt(0);
                 else
                     break;
@@ -78,9 +78,9 @@ namespace MivaFen.Inspector
             // This is the same test as the front trim, applied from the end of the list.
             while (lastPropStore.Count > 0)
             {
-                if ((lastPropStore[lastPropStore.Count - 1].JoinEmulator == ArrangeCard.PublicationWindow)
+                if ((lastPropStore[lastPropStore.Count - 1].JoinEmulator == PackageTree.managerInitialized)
                     ? (PaneManagerContextEditor.SaveLine(1400246) != 0)
-                    : (lastPropStore[lastPropStore.Count - 1].JoinEmulator == ArrangeCard.SceneTemplate))
+                    : (lastPropStore[lastPropStore.Count - 1].JoinEmulator == PackageTree.activeMessage))
                     lastPropStore.RemoveAt(lastPropStore.Count - 1);
                 else
                     break;
@@ -144,7 +144,7 @@ namespace MivaFen.Inspector
                     documentLength -= nodeLength;
                     // A PublicationWindow token stays as the last member of its set, and the
                     // tokens after it start a fresh set.
-                    if (loadNode.JoinEmulator == ArrangeCard.PublicationWindow)
+                    if (loadNode.JoinEmulator == PackageTree.managerInitialized)
                     {
                         node = node.EditConfig();
                         routings.Add(node);
@@ -279,10 +279,10 @@ namespace MivaFen.Inspector
                     // This puts runs back in source order after the full reversal. For example, B1
                     // B2 L becomes L B2 B1, and reversing the run gives B1 B2 L again. This only
                     // happens when the run is longer than a stored threshold.
-                    if (this.tokens[i].ReplaceTextFile == FontMap.LinkImport)
+                    if (this.tokens[i].ReplaceTextFile == PdfTextDirection.LeftToRight)
                     {
                         int j = i + 1;
-                        while ((j < this.tokens.Count) && (this.tokens[j].ReplaceTextFile == FontMap.BuildToken))
+                        while ((j < this.tokens.Count) && (this.tokens[j].ReplaceTextFile == PdfTextDirection.LeftToRight))
                         {
                             j++;
                         }

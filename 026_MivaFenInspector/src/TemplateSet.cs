@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
 
             // For these four turned modes the stored width and height are swapped before the page
             // size is used.
-            if (mode == (int)PageMode.Landscape || mode == (int)PageMode.Event || mode == (int)PageMode.Processed || mode == (int)PageMode.Inverted)
+            if (mode == 90 || mode == 270 || mode == -90 || mode == -270)
             {
                 double temp = width;
                 width = height;
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
 
             // Falls back to 10-point Helvetica and a zero-valued PackageSerializer when neither
             // setting is present.
-            ResourceSite handler = CloseAssistant ?? ChangeNetwork ?? new TeltanexConverter(ConfigDesigner.Helvetica, 10);
+            ResourceSite handler = CloseAssistant ?? ChangeNetwork ?? new TeltanexConverter(ConfigDesigner.lineAvailable, 10);
             FormFactory dialog = new FormFactory(ResolveDialog ?? new PackageSerializer(0, 0, 0));
 
             // An empty field gives an empty line, which is left out of the box below.

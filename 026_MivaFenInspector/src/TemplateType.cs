@@ -1000,6 +1000,24 @@ namespace MivaFen.Inspector
             }
         }
         /// <summary>
+        /// Radial gradient (the kind between the axial gradient and the triangle meshes in the
+        /// callers' switch), one overload per buffer kind like the other fills. The colour table
+        /// size, its entry layout and the channel offsets of every buffer kind are hidden-table
+        /// values here, as in the other fills, so these throw that the table is not shipped.
+        /// </summary>
+        internal static void AttachDrive(ActionDictionary shading, DiskSet<int> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        {
+            throw HiddenTable.NotShipped();
+        }
+        internal static void AttachDrive(ActionDictionary shading, DiskSet<byte> image, ActionEventArgs matrix, int alpha, int colorOptions)
+        {
+            throw HiddenTable.NotShipped();
+        }
+        internal static void AttachDrive(ActionDictionary shading, FormAttribute image, ActionEventArgs matrix, int alpha, int colorOptions)
+        {
+            throw HiddenTable.NotShipped();
+        }
+        /// <summary>
         /// Free-form triangle mesh for flat buffers. The reading follows the same rules as the
         /// row-buffer overloads.
         /// </summary>

@@ -266,7 +266,7 @@ namespace MivaFen.Inspector
             return (int)(PaneManagerContextEditor.SaveLine(16005) * (activeMessage - num7) / num6);
         }
 
-        internal override TemplateProvider ToggleDatabase(System.Collections.Generic.List<ToolbarScope> lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
+        internal override System.Drawing.Size ToggleDatabase(System.Collections.Generic.List<ToolbarScope> lineAvailable, int managerInitialized, int activeMessage, int lastPropStore)
         {
             int num           = Math.Min(this.lineAvailable, lineAvailable.Count);
             // Ceiling division gives the row count. For example, 7 items in 3 columns give (7 + 3
@@ -330,7 +330,7 @@ namespace MivaFen.Inspector
             }
 
             num9 += (num2 + PaneManagerContextEditor.SaveLine(16093)) * lastPropStore;
-            return new TemplateProvider(num8, num9);
+            return new System.Drawing.Size(num8, num9);
         }
 
         public override string ToString()

@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private DomainCollection generatorMap;
 
         public TextFileType()
-            : base(PdfContentStreamOperatorType.TextRenderingMode)
+            : base(PdfContentStreamOperatorType.SetLineJoin)
         {
         }
 
         public TextFileType(DomainCollection lineAvailable)
-            : base(PdfContentStreamOperatorType.TextRenderingMode)
+            : base(PdfContentStreamOperatorType.SetLineJoin)
         {
             this.generatorMap = lineAvailable;
         }

@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
 			// The stored enum is boxed as Enum here, and AttachCommand casts it back to
 			// FunctionSettings. Storing a value of another enum type would make that getter throw.
 			this.activeManager = new StreamEditor("Mode", "", (Enum)(FunctionSettings)PaneManagerContextEditor.SaveLine(2668840));
-			this.addressAvailable = new StreamEditor("Scale X", "", (Enum)DomainCollection.restorePath);
+			this.addressAvailable = new StreamEditor("Scale X", "", (Enum)DomainCollection.lineAvailable);
 			this.lockMap = new XmlFileTree("Scale Y", "", PaneManagerContextEditor.AttachDrive(2668848));
 			// Width, Differences and the font flag rows start with a null value, so their getters
 			// return null until a value is assigned.
@@ -70,7 +70,7 @@ namespace MivaFen.Inspector
 			this.nextVariable = new XmlFileTree("Characters", "", PaneManagerContextEditor.AttachDrive(2668944));
 			this.managerHandle = new BuilderSettings("Semibold", "", null);
 			this.variableAvailable = new XmlFileTree("Language", "", PaneManagerContextEditor.AttachDrive(2668952));
-			this.currentUrl = new StreamEditor("Operations", "", (Enum)FileTable.constructShared);
+			this.currentUrl = new StreamEditor("Operations", "", (Enum)FileTable.managerInitialized);
 			this.variableCollection = new XmlFileTree("Exclude Type", "", PaneManagerContextEditor.AttachDrive(2668964));
 			this.fontInitialized = new SelectionTree("Exclude P Dic", "", PaneManagerContextEditor.SaveLine(2668972) != 0);
 		}
@@ -360,16 +360,16 @@ namespace MivaFen.Inspector
 			var activeMessage = "";
 			var lastPropStore = "";
 
-			// For the Simple border mode the value's text is wrapped in parentheses. For any other
-			// mode it is shown bare.
-			if (this.lineAvailable.ShowServer == BorderMode.Simple)
+			// A string value's text is wrapped in parentheses. Any other kind of value is shown
+			// bare.
+			if (this.lineAvailable.ShowServer == ProcessDesigner.activeManager)
 			{
 				activeMessage = "(";
 				lastPropStore = ")";
 			}
 
 			// The caption is the prefix, a space, then the value's text. For example, with prefix
-			// "Font" and text "F1" in Simple mode the caption is "Font (F1)".
+			// "Font" and the string "F1" the caption is "Font (F1)".
 			this.managerInitialized.SetValue(0, this.activeMessage + " " + activeMessage + this.lineAvailable.ToString() + lastPropStore);
 		}
 		/// <summary>

@@ -59,6 +59,26 @@ internal class ToolbarScope : VectorScope
   internal override int CloneMenuItem => this.activeManager.RemoveProcess.CleanComponent;
 
   /// <summary>
+  /// Sizes the page for a zoom: its box at UserUnit * scale pixels per unit gives the size and the image origin.
+  /// The version advances, so tiles of the old size stop matching, and a page that had finished drawing shows its
+  /// old tiles stretched once the zoom changes. The child items follow.
+  /// </summary>
+  internal override void ViewVector(int zoom, double scale)
+  {
+    ++this.firstPath;
+    this.lineAvailable = this.lineAvailable || this.categoryEnabled != zoom && this.managerInitialized;
+    this.categoryEnabled = zoom;
+    PaneInvoker page = this.activeManager.RemoveProcess;
+    int[] box = SelectionCollection.EditSymbol(page.QuoteToolbox, page.CleanComponent, page.SaveMemory * scale, page.SaveMemory * scale);
+    this.managerEnabled = box[2] - box[0];
+    this.idAvailable = box[3] - box[1];
+    this.rootWindow = box[0];
+    this.sessionDisposed = box[1];
+    for (int index = 0; index < this.messageCollection.Count; ++index)
+      this.messageCollection[index].ViewVector(zoom, scale);
+  }
+
+  /// <summary>
   /// Painting order matters. The background and border go first, then tiles, then shading, then
   /// child items, so that shading and children stay on top of the images.
   /// </summary>

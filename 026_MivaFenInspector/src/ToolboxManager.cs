@@ -391,7 +391,7 @@ namespace MivaFen.Inspector
             {
                 Byte[][] imageData = (Object)TestOutline as Byte[][];
 
-                if (imageAttributesMode == LineInfo.None)
+                if (imageAttributesMode == LineInfo.lineAvailable)
                 {
                     for (Int32 pictureNumber = PaneManagerContextEditor.SaveLine(40941); pictureNumber < count; pictureNumber += PaneManagerContextEditor.SaveLine(40949))
                     {
@@ -436,7 +436,7 @@ namespace MivaFen.Inspector
 
                 Int32[][] imageData = (Object)TestOutline as Int32[][];
 
-                if (imageAttributesMode == LineInfo.None)
+                if (imageAttributesMode == LineInfo.lineAvailable)
                 {
                     for (Int32 pictureNumber = PaneManagerContextEditor.SaveLine(40969); pictureNumber < count; pictureNumber += PaneManagerContextEditor.SaveLine(41013))
                     {

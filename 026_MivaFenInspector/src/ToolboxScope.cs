@@ -1692,7 +1692,7 @@ namespace MivaFen.Inspector
                 var reader = new MethodProvider();
                 reader.SaveLine((Stream)stream, position, PaneManagerContextEditor.SaveLine(1834196) != 0, PaneManagerContextEditor.SaveLine(1834200) != 0);
                 PageQueue entry = null;
-                if (reader.NavigateXmlFile[PaneManagerContextEditor.SaveLine(1834204)].ReduceDialog.TryGetValue((MenuSettings)PaneManagerContextEditor.SaveLine(1834208), out entry))
+                if (reader.NavigateXmlFile[PaneManagerContextEditor.SaveLine(1834204)].ObjInfoCollection.TryGetValue((MenuSettings)PaneManagerContextEditor.SaveLine(1834208), out entry))
                 {
                     propStoreEnabled = (int)entry.EditConfig;
                 }

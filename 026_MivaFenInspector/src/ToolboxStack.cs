@@ -13,12 +13,12 @@ namespace MivaFen.Inspector
         private DriveLoader lastNames;
 
         public ToolboxStack()
-            : base(PdfContentStreamOperatorType.Begin)
+            : base(PdfContentStreamOperatorType.SetRenderingIntent)
         {
         }
 
         public ToolboxStack(DriveLoader lineAvailable)
-            : base(PdfContentStreamOperatorType.Begin)
+            : base(PdfContentStreamOperatorType.SetRenderingIntent)
         {
             this.lastNames = lineAvailable;
         }

@@ -638,6 +638,73 @@ namespace MivaFen.Inspector
       pd12 = (int)(Math.Sqrt((((px3 - px2) * (px3 - px2)) + ((py3 - py2) * (py3 - py2)))) + PaneManagerContextEditor.AttachDrive(74714));
     }
 
+    /// <summary>
+    /// Draws an image with its own transparency: the tool is chosen from the transparent-image
+    /// pair of layout modes, and a mask image (1 or 8 bits per sample; other depths draw the image
+    /// unmasked) gets the tool of its kind, filtered when the image is reduced or asks for
+    /// interpolation. A 1-bit mask reads 0 as opaque black and 1 as white.
+    /// </summary>
+    internal void QuoteComponent(StubDictionary menuItem, double angle, bool clearRect, PathContext coordinateLayout)
+    {
+      int actualWidth;
+
+      int boundWidth;
+
+      ViewVector(out actualWidth, out boundWidth);
+
+      byte opacity = (byte)(angle * 255.0 + 0.5);
+      SelectionOptions ntool = null;
+      SelectionOptions maskTool = null;
+      StubDictionary mask = menuItem.BuildBitmap;
+
+      if (mask != null)
+      {
+        bool filtered = (actualWidth <= mask.SaveAspect && boundWidth <= mask.OrderComponent) || mask.CopyMethod;
+        CommandManager maskFilter = new CommandManager();
+        maskFilter.JoinEmulator(new FileService(), true);
+        switch (mask.DetachRegistry)
+        {
+          case 1:
+            byte[] palette = new byte[] { 0, 0, 0, 255, 255, 255, 255, 255 };
+            maskTool = filtered ? (SelectionOptions)new PageList(mask, null, maskFilter, palette, opacity) : new DeviceEditor(mask, null, palette, opacity);
+            break;
+          case 8:
+            maskTool = filtered ? (SelectionOptions)new SolutionSet(mask, null, maskFilter, opacity) : new FileQueue(mask, null, opacity);
+            break;
+        }
+      }
+
+      NodeScope t;
+
+      if (actualWidth <= menuItem.SaveAspect && boundWidth <= menuItem.OrderComponent)
+      {
+        t = coordinateLayout.DisposeMethod;
+      }
+      else
+      {
+        t = coordinateLayout.RemoveProcess;
+      }
+
+      switch (t)
+      {
+        case NodeScope.lineAvailable: ntool = new RegistryEventArgs(menuItem, null, opacity); break;
+
+        case NodeScope.managerInitialized: ntool = new TreeNodeInvoker(menuItem, null, opacity, maskTool); break;
+
+        case NodeScope.activeMessage:
+
+          CommandManager ct = new CommandManager();
+
+          ct.JoinEmulator(new FileService(), true);
+
+          ntool = new TreeNodeScope(menuItem, null, ct, opacity, maskTool);
+
+          break;
+      }
+
+      ResolveNetwork(ntool, maskTool, clearRect);
+    }
+
     internal void LoadReference(StubDictionary menuItem, double angle, bool clearRect, PathContext coordinateLayout)
     {
       int actualWidth;

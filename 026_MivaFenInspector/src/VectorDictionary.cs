@@ -38,7 +38,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				CloneMenuItem.HidePath = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				CloneMenuItem.SaveMenu = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 
@@ -64,7 +64,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				CloneMenuItem.AllocateBookmark = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				CloneMenuItem.ProcessImage = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 		/// <summary>
@@ -89,7 +89,7 @@ namespace MivaFen.Inspector {
 			}
 			set {
 				CloneMenuItem.FindProcess = value;
-				PublishPane(DockingPaneTree.RenameLink, (object)null);	
+				PublishPane(DockingPaneTree.rootUri, (object)null);	
 			}
 		}
 		internal static VectorDictionary CleanComponent(FunctionSite site, PaneConverter node) {

@@ -59,6 +59,17 @@ namespace MivaFen.Inspector
 			}
 		}
 
+		/// <summary>
+		/// Renames the font after a bold or italic change (part 004's TrueType font does it: the
+		/// base font name loses its old style suffix and gets the suffix for the current flags, and
+		/// the descendant font and the descriptor get the same name). The key names and the suffix
+		/// texts are hidden-table strings in this part, so it throws that the table is not shipped.
+		/// </summary>
+		private void ExtractStub()
+		{
+			throw HiddenTable.NotShipped();
+		}
+
 		public bool CleanComponent
 		{
 			get
@@ -579,7 +590,7 @@ namespace MivaFen.Inspector
 			byte[] array = null;
 			if (OrderComponent)
 			{
-				array = base.FreeView(text, horizontalScalingFactor, resizingText: true);
+				array = base.FreeView(text, horizontalScalingFactor, true);
 			}
 			else
 			{
@@ -675,6 +686,17 @@ namespace MivaFen.Inspector
 				SolutionList collection = addinHelper[SelectionLoader.lastVariable] as SolutionList;
 				CheckAddin(character, collection);
 			}
+		}
+
+		/// <summary>
+		/// Registers a glyph written by its id (a shaped glyph run) with the characters it stands
+		/// for: the glyph is marked used, with its width, as LoadCommand does, and its characters
+		/// are stored so the written glyph maps back to text.
+		/// </summary>
+		internal void QuoteWindow(int glyph, int[] characters)
+		{
+			LoadCommand(glyph);
+			managerInitialized.ExtractSelection(glyph, characters);
 		}
 
 		internal void IncreaseDockingPane(int[] characters)

@@ -94,117 +94,117 @@ namespace MivaFen.Inspector
 
             switch (op.DetachForm)
             {
-                case PdfContentStreamOperatorType.CloseAndStroke:
-                case PdfContentStreamOperatorType.ExecuteInlineImage:
-                case PdfContentStreamOperatorType.ExecuteNamedShading:
-                case PdfContentStreamOperatorType.ExecuteNamedXObject:
-                case PdfContentStreamOperatorType.FillColorSpaceToDefault:
-                case PdfContentStreamOperatorType.SelectNonstrokingColorSpace:
-                case PdfContentStreamOperatorType.SelectStrokingColorSpace:
-                case PdfContentStreamOperatorType.SetGraphicStateFromParameterDictionary:
+                case PdfContentStreamOperatorType.BeginCompatibilitySection:
+                case PdfContentStreamOperatorType.EndMarkedContent:
+                case PdfContentStreamOperatorType.SaveGraphicsState:
+                case PdfContentStreamOperatorType.RestoreGraphicsState:
+                case PdfContentStreamOperatorType.MoveStartNextTextLine:
+                case PdfContentStreamOperatorType.CloseFillNonZeroStroke:
+                case PdfContentStreamOperatorType.CloseFillEvenOddStroke:
+                case PdfContentStreamOperatorType.FillNonZeroStroke:
                     text = FormatOperatorName(op.ResolveXmlFile);
                     break;
                 case PdfContentStreamOperatorType.BeginText:
                 case PdfContentStreamOperatorType.EndCompatibilitySection:
-                case PdfContentStreamOperatorType.EndInlineImage:
-                case PdfContentStreamOperatorType.EndMarkedContentSequence:
+                case PdfContentStreamOperatorType.FillEvenOddStroke:
+                case PdfContentStreamOperatorType.FillNonZero:
                 case PdfContentStreamOperatorType.EndText:
-                case PdfContentStreamOperatorType.MoveToStartOfNextLine:
-                case PdfContentStreamOperatorType.NextLineShowText:
-                case PdfContentStreamOperatorType.NextLineShowTextWithWordAndCharacterSpacing:
-                case PdfContentStreamOperatorType.ShowNextLineText:
-                case PdfContentStreamOperatorType.ShowText:
-                case PdfContentStreamOperatorType.ShowTextArray:
+                case PdfContentStreamOperatorType.FillOddEven:
+                case PdfContentStreamOperatorType.EndPath:
+                case PdfContentStreamOperatorType.Stroke:
+                case PdfContentStreamOperatorType.CloseStroke:
+                case PdfContentStreamOperatorType.SetClipNonZero:
+                case PdfContentStreamOperatorType.SetClipEvenOdd:
                 case PdfContentStreamOperatorType.CloseSubpath:
                     text = FormatOperatorName(op.ResolveXmlFile);
                     break;
-                case PdfContentStreamOperatorType.CloseFillAndStrokeEvenOddRule:
+                case PdfContentStreamOperatorType.ConcatenateMatrix:
                     ClientQueue clientQueue = (ClientQueue) op;
 
                     text = FormatNumber(clientQueue.CleanPackage) + " " + FormatNumber(clientQueue.SaveMemory) + " " +
                         FormatNumber(clientQueue.AttachSymbol) + " " + FormatNumber(clientQueue.CleanOptions) +
                         " " + FormatNumber(clientQueue.SaveComponent) + " " +
-                        FormatNumber(clientQueue.CleanAssistant) + " " + FormatOperatorName("b*");
+                        FormatNumber(clientQueue.CleanAssistant) + " " + FormatOperatorName("cm");
                     break;
-                case PdfContentStreamOperatorType.FillAndStrokeEvenOddRule:
+                case PdfContentStreamOperatorType.MoveTo:
                     LineAttribute lineAttribute = (LineAttribute) op;
 
                     text = FormatNumber(lineAttribute.PublishNode) + " " + FormatNumber(lineAttribute.RegisterProcess) + " " +
-                        FormatOperatorName("B*");
+                        FormatOperatorName("m");
                     break;
-                case PdfContentStreamOperatorType.FillEvenOddRule:
+                case PdfContentStreamOperatorType.LineTo:
                     PaneFactory paneFactory = (PaneFactory) op;
 
                     text = FormatNumber(paneFactory.PublishNode) + " " + FormatNumber(paneFactory.RegisterProcess) + " " +
-                        FormatOperatorName("f*");
+                        FormatOperatorName("l");
                     break;
-                case PdfContentStreamOperatorType.InvokeNamedLookUpFunction:
+                case PdfContentStreamOperatorType.Rectangle:
                     DockingPaneStream dockingPaneStream = (DockingPaneStream) op;
 
                     text = FormatNumber(dockingPaneStream.PublishNode) + " " + FormatNumber(dockingPaneStream.RegisterProcess) + " " +
                         FormatNumber(dockingPaneStream.AttachSelection) + " " + FormatNumber(dockingPaneStream.ListXmlFile) +
-                        " " + FormatOperatorName("sh");
+                        " " + FormatOperatorName("re");
                     break;
-                case PdfContentStreamOperatorType.MoveToStartOfNextLineAndShowText:
+                case PdfContentStreamOperatorType.CCurveTo:
                     TreeNodeHelper treeNodeHelper = (TreeNodeHelper) op;
 
                     text = FormatNumber(treeNodeHelper.UncheckDirectory) + " " + FormatNumber(treeNodeHelper.QuoteToolbox) + " " +
                         FormatNumber(treeNodeHelper.UnregisterWindow) + " " + FormatNumber(treeNodeHelper.SaveStub) +
                         " " + FormatNumber(treeNodeHelper.AttachConnection) + " " +
-                        FormatNumber(treeNodeHelper.SearchControl) + " " + FormatOperatorName("'");
+                        FormatNumber(treeNodeHelper.SearchControl) + " " + FormatOperatorName("c");
                     break;
-                case PdfContentStreamOperatorType.MoveToStartOfNextLineAndShowTextWithWordAndCharacterSpacing:
+                case PdfContentStreamOperatorType.YCurveTo:
                     TeltanexInfo pictureInfo = (TeltanexInfo) op;
 
                     text = FormatNumber(pictureInfo.UncheckDirectory) + " " + FormatNumber(pictureInfo.QuoteToolbox) + " " +
                         FormatNumber(pictureInfo.AttachConnection) + " " + FormatNumber(pictureInfo.SearchControl) +
-                        " " + FormatOperatorName("\"");
+                        " " + FormatOperatorName("y");
                     break;
-                case PdfContentStreamOperatorType.EndPath:
+                case PdfContentStreamOperatorType.VCurveTo:
                     QueueInfo queueInfo = (QueueInfo) op;
 
                     text = FormatNumber(queueInfo.UnregisterWindow) + " " + FormatNumber(queueInfo.SaveStub) + " " +
                         FormatNumber(queueInfo.AttachConnection) + " " + FormatNumber(queueInfo.SearchControl) +
-                        " " + FormatOperatorName("n");
+                        " " + FormatOperatorName("v");
                     break;
-                case PdfContentStreamOperatorType.Rectangle:
+                case PdfContentStreamOperatorType.SetFillColorSpace:
                     GroupSet groupSet = (GroupSet) op;
 
-                    text = FormatName(groupSet.ProcessImage) + " " + FormatOperatorName("re");
+                    text = FormatName(groupSet.ProcessImage) + " " + FormatOperatorName("cs");
                     break;
-                case PdfContentStreamOperatorType.Concat:
+                case PdfContentStreamOperatorType.SetStrokeColorSpace:
                     ClientService clientService = (ClientService) op;
 
-                    text = FormatName(clientService.ProcessImage) + " " + FormatOperatorName("cm");
+                    text = FormatName(clientService.ProcessImage) + " " + FormatOperatorName("CS");
                     break;
-                case PdfContentStreamOperatorType.CopyCurrentGraphicsState:
+                case PdfContentStreamOperatorType.BeginMarkedContentPropertyList:
                     ActivityConverter activityConverter = (ActivityConverter) op;
 
-                    text = FormatName(activityConverter.UnregisterTreeNode) + "  " + FormatOperatorName("q");
+                    text = FormatName(activityConverter.UnregisterTreeNode) + "  " + FormatOperatorName("BDC");
                     break;
-                case PdfContentStreamOperatorType.SaveGraphicsState:
+                case PdfContentStreamOperatorType.BeginMarkedContent:
                     TextFileInfo textFileInfo = (TextFileInfo) op;
 
-                    text = FormatName(textFileInfo.UnregisterTreeNode) + " " + FormatOperatorName("Q");
+                    text = FormatName(textFileInfo.UnregisterTreeNode) + " " + FormatOperatorName("BMC");
                     break;
-                case PdfContentStreamOperatorType.Curve1:
+                case PdfContentStreamOperatorType.DefineMarkedContentPropertyList:
                     DeviceFactory deviceFactory = (DeviceFactory) op;
 
-                    text = FormatName(deviceFactory.UnregisterTreeNode) + "  " + FormatOperatorName("c");
+                    text = FormatName(deviceFactory.UnregisterTreeNode) + "  " + FormatOperatorName("DP");
                     break;
-                case PdfContentStreamOperatorType.Curve2:
+                case PdfContentStreamOperatorType.DefineMarkedContent:
                     DomainInfo domainInfo = (DomainInfo) op;
 
-                    text = FormatName(domainInfo.UnregisterTreeNode) + " " + FormatOperatorName("c");
+                    text = FormatName(domainInfo.UnregisterTreeNode) + " " + FormatOperatorName("MP");
                     break;
                 // Two operator classes can share this type, so it tests each one in turn without a
                 // hard cast. If the operator is neither class, the text stays empty.
-                case PdfContentStreamOperatorType.Curve3:
+                case PdfContentStreamOperatorType.DisplayXObject:
                     StreamProvider streamProvider = op as StreamProvider;
 
                     if (streamProvider != null)
                     {
-                        text = FormatName(streamProvider.UncheckAction) + " " + FormatOperatorName("c");
+                        text = FormatName(streamProvider.UncheckAction) + " " + FormatOperatorName("Do");
                     }
                     else
                     {
@@ -212,37 +212,37 @@ namespace MivaFen.Inspector
 
                         if (conditionLoader != null)
                         {
-                            text = FormatName(conditionLoader.ReduceOptions) + " " + FormatOperatorName("c");
+                            text = FormatName(conditionLoader.ReduceOptions) + " " + FormatOperatorName("Do");
                         }
                     }
 
                     break;
-                case PdfContentStreamOperatorType.ExecuteUserDefinedOperator:
+                case PdfContentStreamOperatorType.BeginImageData:
                     ReferenceProvider referenceProvider = (ReferenceProvider) op;
 
-                    text = FormatOperatorName("");
+                    text = FormatOperatorName("ID");
                     break;
-                case PdfContentStreamOperatorType.Fill:
+                case PdfContentStreamOperatorType.SetShading:
                     DomainQueue domainQueue = (DomainQueue) op;
 
-                    text = FormatName(domainQueue.ConnectConfig) + " " + FormatOperatorName("f");
+                    text = FormatName(domainQueue.ConnectConfig) + " " + FormatOperatorName("sh");
                     break;
-                case PdfContentStreamOperatorType.FillAndStroke:
+                case PdfContentStreamOperatorType.SetGraphicsState:
                     GroupCollection groupCollection = (GroupCollection) op;
 
-                    text = FormatName(groupCollection.ResolveDialog) + " " + FormatOperatorName("B");
+                    text = FormatName(groupCollection.ResolveDialog) + " " + FormatOperatorName("gs");
                     break;
-                case PdfContentStreamOperatorType.SetAndFillColorSpace:
+                case PdfContentStreamOperatorType.SetFillColor:
                     BuilderCollection builderCollection = (BuilderCollection) op;
 
-                    text = FormatNumbers(builderCollection.SaveMenu) + " " + FormatOperatorName("cs");
+                    text = FormatNumbers(builderCollection.SaveMenu) + " " + FormatOperatorName("sc");
                     break;
-                case PdfContentStreamOperatorType.SetAndStrokeColorSpace:
+                case PdfContentStreamOperatorType.SetStrokeColor:
                     TemplateContext templateContext = (TemplateContext) op;
 
-                    text = FormatNumbers(templateContext.SaveMenu) + " " + FormatOperatorName("CS");
+                    text = FormatNumbers(templateContext.SaveMenu) + " " + FormatOperatorName("SC");
                     break;
-                case PdfContentStreamOperatorType.SetCMYKFillColor:
+                case PdfContentStreamOperatorType.SetFillColorN:
                     ClientProvider clientProvider = (ClientProvider) op;
 
                     text = "";
@@ -258,9 +258,9 @@ namespace MivaFen.Inspector
                         text = text + FormatNumbers(clientProvider.SaveMenu) + " ";
                     }
 
-                    text += FormatOperatorName("k");
+                    text += FormatOperatorName("scn");
                     break;
-                case PdfContentStreamOperatorType.SetCMYKStrokeColor:
+                case PdfContentStreamOperatorType.SetStrokeColorN:
                     PackageScope packageScope = (PackageScope) op;
 
                     text = "";
@@ -275,160 +275,160 @@ namespace MivaFen.Inspector
                         text = text + FormatNumbers(packageScope.SaveMenu) + " ";
                     }
 
-                    text += FormatOperatorName("K");
+                    text += FormatOperatorName("SCN");
                     break;
-                case PdfContentStreamOperatorType.SetColorRenderingIntent:
+                case PdfContentStreamOperatorType.SetGrayFill:
                     MethodManager methodManager = (MethodManager) op;
 
-                    text = FormatNumber(methodManager.ChangeNetwork) + " " + FormatOperatorName("ri");
+                    text = FormatNumber(methodManager.ChangeNetwork) + " " + FormatOperatorName("g");
                     break;
-                case PdfContentStreamOperatorType.SetDash:
+                case PdfContentStreamOperatorType.SetGrayStroke:
                     FileOptions fileOptions = (FileOptions) op;
 
-                    text = FormatNumber(fileOptions.ChangeNetwork) + " " + FormatOperatorName("d");
+                    text = FormatNumber(fileOptions.ChangeNetwork) + " " + FormatOperatorName("G");
                     break;
-                case PdfContentStreamOperatorType.SetExtendedGraphicsState:
+                case PdfContentStreamOperatorType.SetRgbFill:
                     ServerSettings serverSettings = (ServerSettings) op;
 
                     text = FormatNumber(serverSettings.ToggleMethod) + " " + FormatNumber(serverSettings.ChangeNetwork) + " " +
-                        FormatNumber(serverSettings.EditProcess) + " " + FormatOperatorName("gs");
+                        FormatNumber(serverSettings.EditProcess) + " " + FormatOperatorName("rg");
                     break;
-                case PdfContentStreamOperatorType.SetFlatness:
+                case PdfContentStreamOperatorType.SetRgbStroke:
                     ActivityEventArgs activityEventArgs = (ActivityEventArgs) op;
 
                     text = FormatNumber(activityEventArgs.ToggleMethod) + " " + FormatNumber(activityEventArgs.ChangeNetwork) + " " +
-                        FormatNumber(activityEventArgs.EditProcess) + " " + FormatOperatorName("i");
+                        FormatNumber(activityEventArgs.EditProcess) + " " + FormatOperatorName("RG");
                     break;
-                case PdfContentStreamOperatorType.SetFontAndSize:
+                case PdfContentStreamOperatorType.SetCmykFill:
                     PartitionDesigner partitionDesigner = (PartitionDesigner) op;
 
                     text = FormatNumber(partitionDesigner.RegisterMenuItem) + " " + FormatNumber(partitionDesigner.AttachStream) + " " +
                         FormatNumber(partitionDesigner.RegisterProcess) + " " + FormatNumber(partitionDesigner.RemoveImage) +
-                        " " + FormatOperatorName("Tf");
+                        " " + FormatOperatorName("k");
                     break;
-                case PdfContentStreamOperatorType.SetGray:
+                case PdfContentStreamOperatorType.SetCmykStroke:
                     WindowToken windowToken = (WindowToken) op;
 
                     text = FormatNumber(windowToken.RegisterMenuItem) + " " + FormatNumber(windowToken.AttachStream) + " " +
                         FormatNumber(windowToken.RegisterProcess) + " " + FormatNumber(windowToken.RemoveImage) +
-                        " " + FormatOperatorName("G");
+                        " " + FormatOperatorName("K");
                     break;
-                case PdfContentStreamOperatorType.SetLineCapStyle:
+                case PdfContentStreamOperatorType.SetFlatnessTolerance:
                     ControlLayout controlLayout = (ControlLayout) op;
 
-                    text = FormatNumber(controlLayout.HidePath) + " " + FormatOperatorName("J");
-                    break;
-                case PdfContentStreamOperatorType.SetLineJoinStyle:
-                    WindowAttribute windowAttribute = (WindowAttribute) op;
-
-                    text = FormatNumber(windowAttribute.JoinAction) + " " + FormatOperatorName("j");
+                    text = FormatNumber(controlLayout.HidePath) + " " + FormatOperatorName("i");
                     break;
                 case PdfContentStreamOperatorType.SetLineWidth:
+                    WindowAttribute windowAttribute = (WindowAttribute) op;
+
+                    text = FormatNumber(windowAttribute.JoinAction) + " " + FormatOperatorName("w");
+                    break;
+                case PdfContentStreamOperatorType.SetLineDashPattern:
                     ConditionInfo conditionInfo = (ConditionInfo) op;
 
                     text = "[" + FormatNumbers(conditionInfo.ReplaceMenu) + "] " + FormatNumber(conditionInfo.FreeMenu) + " " +
-                        FormatOperatorName("w");
+                        FormatOperatorName("d");
                     break;
-                case PdfContentStreamOperatorType.SetMiterLimit:
+                case PdfContentStreamOperatorType.SetLineJoin:
                     TextFileType textFileType = (TextFileType) op;
 
                     // The cast to int drops any fractional part before formatting.
-                    text = FormatNumber((int) textFileType.RegisterMemory) + " " + FormatOperatorName("M");
+                    text = FormatNumber((int) textFileType.RegisterMemory) + " " + FormatOperatorName("j");
                     break;
-                case PdfContentStreamOperatorType.SetParameters:
+                case PdfContentStreamOperatorType.SetLineCap:
                     AssistantList assistantList = (AssistantList) op;
 
-                    text = FormatNumber((int) assistantList.CloseAssistant) + " " + FormatOperatorName("d0");
+                    text = FormatNumber((int) assistantList.CloseAssistant) + " " + FormatOperatorName("J");
                     break;
-                case PdfContentStreamOperatorType.SetRenderingMode:
+                case PdfContentStreamOperatorType.SetMiterLimit:
                     MenuItemStream menuItemStream = (MenuItemStream) op;
 
-                    text = FormatNumber(menuItemStream.AttachStream) + " " + FormatOperatorName("d0");
+                    text = FormatNumber(menuItemStream.AttachStream) + " " + FormatOperatorName("M");
                     break;
-                case PdfContentStreamOperatorType.SetRGBFillColor:
+                case PdfContentStreamOperatorType.SetRenderingIntent:
                     ToolboxStack toolboxStack = (ToolboxStack) op;
 
-                    text = FormatName(toolboxStack.ViewProject) + " " + FormatOperatorName("rg");
+                    text = FormatName(toolboxStack.ViewProject) + " " + FormatOperatorName("ri");
                     break;
-                case PdfContentStreamOperatorType.SetRGBStrokeColor:
+                case PdfContentStreamOperatorType.SetTextMatrix:
                     DeviceTable deviceTable = (DeviceTable) op;
 
                     text = FormatNumber(deviceTable.CleanPackage) + " " + FormatNumber(deviceTable.SaveMemory) + " " +
                         FormatNumber(deviceTable.AttachSymbol) + " " + FormatNumber(deviceTable.CleanOptions) +
                         " " + FormatNumber(deviceTable.SaveComponent) + " " +
-                        FormatNumber(deviceTable.CleanAssistant) + " " + FormatOperatorName("RG");
+                        FormatNumber(deviceTable.CleanAssistant) + " " + FormatOperatorName("Tm");
                     break;
-                case PdfContentStreamOperatorType.SetStrokeColorSpace:
+                case PdfContentStreamOperatorType.SetTextFontAndSize:
                     MemoryLayout memoryLayout = (MemoryLayout) op;
 
                     text = FormatName(memoryLayout.InsertDisk) + " " + FormatNumber(memoryLayout.FormatEmulator) + " " +
-                        FormatOperatorName("CS");
+                        FormatOperatorName("Tf");
                     break;
-                case PdfContentStreamOperatorType.SetTextCharacterSpacing:
+                case PdfContentStreamOperatorType.SetTextRendering:
                     PageDesigner pageDesigner = (PageDesigner) op;
 
-                    text = FormatNumber(pageDesigner.DisableStore) + " " + FormatOperatorName("Tc");
+                    text = FormatNumber(pageDesigner.DisableStore) + " " + FormatOperatorName("Tr");
                     break;
-                case PdfContentStreamOperatorType.SetTextHorizontalScale:
+                case PdfContentStreamOperatorType.SetCharacterSpacing:
                     MenuService menuService = (MenuService) op;
 
-                    text = FormatNumber(menuService.ChangeMemory) + " " + FormatOperatorName("Tz");
+                    text = FormatNumber(menuService.ChangeMemory) + " " + FormatOperatorName("Tc");
                     break;
-                case PdfContentStreamOperatorType.SetTextLead:
+                case PdfContentStreamOperatorType.SetWordSpacing:
                     StoreEditor storeEditor = (StoreEditor) op;
 
-                    text = FormatNumber(storeEditor.RemoveIcon) + " " + FormatOperatorName("TL");
-                    break;
-                case PdfContentStreamOperatorType.SetTextLineMatrix:
-                    SymbolDictionary symbolDictionary = (SymbolDictionary) op;
-
-                    text = FormatNumber(symbolDictionary.ProcessDomain) + " " + FormatOperatorName("Tm");
+                    text = FormatNumber(storeEditor.RemoveIcon) + " " + FormatOperatorName("Tw");
                     break;
                 case PdfContentStreamOperatorType.SetTextRise:
+                    SymbolDictionary symbolDictionary = (SymbolDictionary) op;
+
+                    text = FormatNumber(symbolDictionary.ProcessDomain) + " " + FormatOperatorName("Ts");
+                    break;
+                case PdfContentStreamOperatorType.SetTextHorizontalScaling:
                     IconStream iconStream = (IconStream) op;
 
-                    text = FormatNumber(iconStream.SelectBitmap) + " " + FormatOperatorName("Ts");
+                    text = FormatNumber(iconStream.SelectBitmap) + " " + FormatOperatorName("Tz");
                     break;
-                case PdfContentStreamOperatorType.SetTextWordSpacing:
+                case PdfContentStreamOperatorType.SetTextLeading:
                     NodeService nodeService = (NodeService) op;
 
-                    text = FormatNumber(nodeService.OrderAssistant) + " " + FormatOperatorName("Tw");
+                    text = FormatNumber(nodeService.OrderAssistant) + " " + FormatOperatorName("TL");
                     break;
-                case PdfContentStreamOperatorType.SetWordAndCharacterSpacing:
+                case PdfContentStreamOperatorType.MoveTextPositionSetLeading:
                     ConditionSet conditionSet = (ConditionSet) op;
 
                     text = FormatNumber(conditionSet.DisableToolbar) + " " + FormatNumber(conditionSet.ShowServer) + " " +
-                        FormatOperatorName("Tw");
+                        FormatOperatorName("TD");
                     break;
-                case PdfContentStreamOperatorType.StrokePath:
+                case PdfContentStreamOperatorType.MoveTextPosition:
                     AssemblyTree assemblyTree = (AssemblyTree) op;
 
                     text = FormatNumber(assemblyTree.DisableToolbar) + " " + FormatNumber(assemblyTree.ShowServer) + " " +
-                        FormatOperatorName("S");
+                        FormatOperatorName("Td");
                     break;
-                case PdfContentStreamOperatorType.StrokingColorSpaceToDefault:
+                case PdfContentStreamOperatorType.ShowText:
                     ContextManager contextManager = (ContextManager) op;
 
-                    text = FormatString(contextManager.ChangeDeployment) + " " + FormatOperatorName("G") +
+                    text = FormatString(contextManager.ChangeDeployment) + " " + FormatOperatorName("Tj") +
                         " (" + contextManager.SaveResource.SaveDevice.HidePartition;
                     break;
-                case PdfContentStreamOperatorType.SetStrokingDeviceColor:
+                case PdfContentStreamOperatorType.ShowText2:
                     ConfigEventArgs configEventArgs = (ConfigEventArgs) op;
 
-                    text = FormatArray(configEventArgs.ChangeDeployment) + " " + FormatOperatorName("SCN") +
+                    text = FormatArray(configEventArgs.ChangeDeployment) + " " + FormatOperatorName("TJ") +
                         " (" + configEventArgs.SaveResource.SaveDevice.HidePartition;
                     break;
-                case PdfContentStreamOperatorType.SetStrokingColor:
+                case PdfContentStreamOperatorType.ShowText3:
                     ToolbarSet toolbarSet = (ToolbarSet) op;
 
-                    text = FormatString(toolbarSet.ChangeDeployment) + " " + FormatOperatorName("SC") +
+                    text = FormatString(toolbarSet.ChangeDeployment) + " " + FormatOperatorName("'") +
                         " (" + toolbarSet.SaveResource.SaveDevice.HidePartition;
                     break;
-                case PdfContentStreamOperatorType.SetNonStrokingColor:
+                case PdfContentStreamOperatorType.ShowText4:
                     AspectLoader aspectLoader = (AspectLoader) op;
 
                     text = FormatNumber(aspectLoader.RemoveIcon) + " " + FormatNumber(aspectLoader.ChangeMemory) + " " +
-                        FormatString(aspectLoader.ChangeDeployment) + " " + FormatOperatorName("scn") +
+                        FormatString(aspectLoader.ChangeDeployment) + " " + FormatOperatorName("\"") +
                         " (" + aspectLoader.SaveResource.SaveDevice.HidePartition;
                     break;
                 default:
@@ -516,11 +516,11 @@ namespace MivaFen.Inspector
 
             for (int i = 0; i < items.OpenQueue; i += 1)
             {
-                if (items[i].ShowServer == DeviceSetting.Copy)
+                if (items[i].ShowServer == ProcessDesigner.activeManager)
                 {
                     text += FormatString((BuilderResolver) items[i]);
                 }
-                else if (items[i].ShowServer == DeviceSetting.Move)
+                else if (items[i].ShowServer == ProcessDesigner.messageCollection)
                 {
                     text += FormatNumber(((Component) items[i]).AddMethod);
                 }

@@ -12,12 +12,12 @@ namespace MivaFen.Inspector
         private double propStoreEnabled;
 
         public WindowAttribute()
-            : base(PdfContentStreamOperatorType.InheritDictionary)
+            : base(PdfContentStreamOperatorType.SetLineWidth)
         {
         }
 
         public WindowAttribute(double lineAvailable)
-            : base(PdfContentStreamOperatorType.InheritDictionary)
+            : base(PdfContentStreamOperatorType.SetLineWidth)
         {
             this.propStoreEnabled = lineAvailable;
         }

@@ -72,6 +72,11 @@ namespace MivaFen.Inspector
 
                 return VectorAttribute.ToggleDatabase(gesture);
             }
+            set
+            {
+                // Stored prefixed and escaped, the form the getter strips and unescapes.
+                BatchBuildQueue[IconConverterContextEditor.NavigateXmlFile(30570)] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(value));
+            }
         }
 
         /// <summary>

@@ -16,12 +16,12 @@ namespace MivaFen.Inspector
         private double lastSyncObject;
 
         public WindowToken()
-            : base(PdfContentStreamOperatorType.StrokeCmy)
+            : base(PdfContentStreamOperatorType.SetCmykStroke)
         {
         }
 
         public WindowToken(double lineAvailable, double managerInitialized, double activeMessage, double lastPropStore)
-            : base(PdfContentStreamOperatorType.StrokeCmy)
+            : base(PdfContentStreamOperatorType.SetCmykStroke)
         {
             // The setters clamp constructor arguments too, so every stored component lies in 0..1
             // except NaN.

@@ -52,12 +52,10 @@ namespace MivaFen.Inspector
                 int int16 = PaneManagerContextEditor.SaveLine(45385);
                 int int17 = localMenuItem3.lineAvailable - this.lineAvailable.lockMap.lineAvailable;
                 int int18 = int17 * int16;
-                byte[] string21 = localMenuItem3.managerInitialized;
-                byte[] string22 = (byte[])lineAvailable.categoryEnabled;
+                int string21 = localMenuItem3.managerInitialized;
+                int string22 = lineAvailable.categoryEnabled;
 
-                // rootUri is read here as a byte array. The flat-buffer variants read it as
-                // doubles, so the span list must have been built for this target kind.
-                byte[]  string15 = (byte[])lineAvailable.rootUri;
+                byte[]  string15 = lineAvailable.rootUri;
                 int int19 = localMenuItem3.activeMessage;
                 messageCollection.SaveLine(string16, int18, string21, string22, string15, int19);
 

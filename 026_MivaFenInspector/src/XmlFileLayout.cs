@@ -167,7 +167,7 @@ namespace MivaFen.Inspector
 			DirectoryCollection o = childVariable[m];
 			while (m < childVariable.Count)
 			{
-				if (o.EditConfig == ProcessList.Unknown)
+				if (o.EditConfig == ProcessList.lastPropStore)
 				{
 					// b is the write position of the last kept range and m is the read position.
 					// Copying to ++b keeps a range without merging it; when b and m are equal this
@@ -183,12 +183,12 @@ namespace MivaFen.Inspector
 					{
 						// When the values are contiguous, the kept range is widened to take in the
 						// next one, as long as the combined span stays within 64 codes.
-						if ((childVariable[b].EditConfig == ProcessList.Unknown || childVariable[b].EditConfig == ProcessList.Encoded) && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
+						if ((childVariable[b].EditConfig == ProcessList.lineAvailable || childVariable[b].EditConfig == ProcessList.managerInitialized) && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
 						{
-							childVariable[b].EditConfig = ProcessList.Encoded;
+							childVariable[b].EditConfig = ProcessList.managerInitialized;
 							childVariable[b].AttachDrive = (ushort)(childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent);
 						}
-						else if (childVariable[b].EditConfig == ProcessList.Encoded && childVariable[m].EditConfig == ProcessList.Unknown && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
+						else if (childVariable[b].EditConfig == ProcessList.activeMessage && childVariable[m].EditConfig == ProcessList.lineAvailable && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
 						{
 							// Taking in an Unknown range adds its value to the pool. When the pool
 							// is full, the range is kept as a separate entry instead.
@@ -201,7 +201,7 @@ namespace MivaFen.Inspector
 								childVariable[++b] = childVariable[m];
 							}
 						}
-						else if (!(childVariable[b].EditConfig == ProcessList.Encoded && childVariable[m].EditConfig == ProcessList.Encoded))
+						else if (!(childVariable[b].EditConfig == ProcessList.activeMessage && childVariable[m].EditConfig == ProcessList.managerInitialized))
 						{
 							childVariable[++b] = childVariable[m];
 						}
@@ -212,7 +212,7 @@ namespace MivaFen.Inspector
 					}
 					else
 					{
-						if (childVariable[b].EditConfig == ProcessList.Unknown && childVariable[m].EditConfig == ProcessList.Encoded)
+						if (childVariable[b].EditConfig == ProcessList.lineAvailable && childVariable[m].EditConfig == ProcessList.lineAvailable)
 						{
 							// |= joins the two results, so the merge goes ahead if either add
 							// succeeds. The merged range's value points at the last pool entry.
@@ -220,7 +220,7 @@ namespace MivaFen.Inspector
 							on |= AttachNetwork(childVariable[m].RemoveProcess);
 							if (on)
 							{
-								childVariable[b].EditConfig = ProcessList.Encoded;
+								childVariable[b].EditConfig = ProcessList.activeMessage;
 								childVariable[b].AttachDrive = (ushort)(childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent);
 								// After the merge, the start value is re-pointed to the newest
 								// pool slot, so the value found at that index decides what lookups
@@ -232,7 +232,7 @@ namespace MivaFen.Inspector
 								childVariable[++b] = childVariable[m];
 							}
 						}
-						else if (childVariable[b].EditConfig == ProcessList.Encoded && childVariable[m].EditConfig == ProcessList.Unknown && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
+						else if (childVariable[b].EditConfig == ProcessList.activeMessage && childVariable[m].EditConfig == ProcessList.lineAvailable && childVariable[m].ToggleDatabase - childVariable[b].ReplaceComponent <= 64)
 						{
 							if (AttachNetwork(childVariable[m].RemoveProcess))
 							{
@@ -320,11 +320,11 @@ namespace MivaFen.Inspector
 				{
 					// For Unknown ranges the computed index selects an entry in the value pool
 					// instead of being returned directly.
-					case ProcessList.Unknown:
+					case ProcessList.activeMessage:
 						{
 							return messageCollection[(int)index];
 						}
-					case ProcessList.Error:
+					case ProcessList.lastPropStore:
 						{
 							return -1;
 						}
@@ -370,12 +370,12 @@ namespace MivaFen.Inspector
 				var index = (uint)(lineAvailable - childVariable[pos].ReplaceComponent + childVariable[pos].RemoveProcess);
 				switch (childVariable[pos].EditConfig)
 				{
-					case ProcessList.Unknown:
+					case ProcessList.activeMessage:
 						{
 							managerInitialized[0] = messageCollection[(int)index];
 							return 1;
 						}
-					case ProcessList.Error:
+					case ProcessList.lastPropStore:
 						{
 							// In an Error range the start value points at a count stored in the
 							// pool, followed by that many values. The caller's array must have
@@ -435,7 +435,7 @@ namespace MivaFen.Inspector
 		/// Parses a table from a stream. Keyword tokens switch between reading code-space entries
 		/// and reading range entries. Every other token is taken as a value, and four slots are
 		/// filled per entry. The loop stops at the end of the stream or when the reader reports the
-		/// Compressed kind.
+		/// end-of-data kind.
 		/// </summary>
 		internal static XmlFileLayout ProcessMenu(WindowType lineAvailable)
 		{
@@ -457,7 +457,7 @@ namespace MivaFen.Inspector
 			while (y == true)
 			{
 				s = compressedStream.ExitAssistant(b, out kind);
-				if (s < 0 || kind == ConfigInvoker.Compressed)
+				if (s < 0 || kind == ConfigInvoker.sessionEnabled)
 				{
 					y = false;
 					break;
@@ -509,10 +509,9 @@ namespace MivaFen.Inspector
 				}
 				else if (e | m)
 				{
-					// This branch can never run, because the loop already exits when kind is
-					// Compressed. Values in range sections therefore always go through
+					// A string token (a hex code) is read as bytes; any other value goes through
 					// AddAssembly.
-					if (kind == ConfigInvoker.Compressed)
+					if (kind == ConfigInvoker.lineHeader)
 					{
 						v[cc++] = DisableAssistant(b, s);
 					}
@@ -527,7 +526,7 @@ namespace MivaFen.Inspector
 						{
 							// The third argument of ReduceDialog receives v[2], which is the
 							// second value. The lengths in the other slots are not passed.
-							a.ReduceDialog(v[0], v[1], ProcessList.Unknown, v[2]);
+							a.ReduceDialog(v[0], v[1], ProcessList.lineAvailable, v[2]);
 							cc = 0;
 						}
 						else if (!m)
@@ -539,7 +538,7 @@ namespace MivaFen.Inspector
 					{
 						if (m)
 						{
-							a.ReduceDialog(v[0], v[1], ProcessList.Encoded, v[2]);
+							a.ReduceDialog(v[0], v[1], ProcessList.managerInitialized, v[2]);
 						}
 						cc = 0;
 					}

@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
             this.dataHeader = new double[6];
             this.idAvailable = 0;
             this.rootWindow = 0;
-            this.firstPath = OutlineContext.Auto;
+            this.firstPath = OutlineContext.activeMessage;
 
             this.messageCollection = managerInitialized;
             this.addressAvailable = activeMessage;
@@ -91,7 +91,7 @@ namespace MivaFen.Inspector
             this.dataHeader = new double[18];
             this.idAvailable = lineAvailable.AttachSymbol;
             this.rootWindow = lineAvailable.OpenQueue;
-            this.firstPath = OutlineContext.Auto;
+            this.firstPath = OutlineContext.activeMessage;
 
             this.messageCollection = activeMessage;
             this.addressAvailable = lastPropStore;
@@ -209,7 +209,7 @@ namespace MivaFen.Inspector
                 }
                 else if (lineAvailable.AddMethod == "document-root")
                 {
-                    emPage.PublishPane = new EditorProvider(null);
+                    emPage.PublishPane = new EditorProvider((MenuItemTree)null);
                 }
                 else
                 {
@@ -280,7 +280,7 @@ namespace MivaFen.Inspector
             {
                 if (lineAvailable.AddMethod == "document-root")
                 {
-                    notes.DetachClient = new EditorProvider(null);
+                    notes.DetachClient = new EditorProvider((MenuItemTree)null);
                 }
                 else if (lineAvailable.AddMethod == "last-page")
                 {
@@ -425,17 +425,17 @@ namespace MivaFen.Inspector
             // listener receives it.
             state.ExtractOutline = new List<AspectSerializer>();
 
-            if (lineAvailable.ShowServer == EventLoader.SignatureGrid)
+            if (lineAvailable.ShowServer == ProcessDesigner.childVariable)
             {
                 SolutionList symbolTable = lineAvailable as SolutionList;
 
                 for (int n = 0; n < symbolTable.OpenQueue; n += 1)
                 {
-                    if (symbolTable[n].ShowServer == EventLoader.StampServer)
+                    if (symbolTable[n].ShowServer == ProcessDesigner.activeManager)
                     {
                         this.UncheckAction(state, symbolTable[n] as BuilderResolver);
                     }
-                    else if (symbolTable[n].ShowServer == EventLoader.HandleSite)
+                    else if (symbolTable[n].ShowServer == ProcessDesigner.messageCollection)
                     {
                         // Number entries in the array are adjustments in thousandths of the font
                         // size and are subtracted; with 250 and size 12 the shift is -3.0.
@@ -444,7 +444,7 @@ namespace MivaFen.Inspector
                 }
 
             }
-            else if (lineAvailable.ShowServer == EventLoader.OutputValue)
+            else if (lineAvailable.ShowServer == ProcessDesigner.activeManager)
             {
                 BuilderResolver tagKeyword = lineAvailable as BuilderResolver;
                 this.UncheckAction(state, tagKeyword);
@@ -485,6 +485,67 @@ namespace MivaFen.Inspector
                 // zero skipped bytes would never end the loop.
                 i += tokenSkipped;
             }
+        }
+
+        /// <summary>
+        /// Places one glyph: its position is the text matrix times the font matrix (size scaled by
+        /// the horizontal factor, raised by the text rise); in vertical mode the glyph is first
+        /// moved back by its vertical origin and the matrix is restored afterwards. The first glyph
+        /// of a show operation also keeps that matrix, without its translation, on the state. The
+        /// glyph record gets the outline built by the font program (none for a Type 3 font, and
+        /// none for a space code that maps to glyph 0), and the text position then advances by the
+        /// glyph's width plus the character spacing. dataHeader is the metric buffer: slot 2 holds
+        /// the advance, slots 3 and 4 the vertical origin, in thousandths of a text unit.
+        /// </summary>
+        void ReduceOptions(OptionsInvoker lineAvailable, int managerInitialized)
+        {
+            ActivatorResolver font = lineAvailable.TestOutline;
+            double size = lineAvailable.UnregisterTreeNode;
+            ActionEventArgs fontMatrix = new ActionEventArgs(size * lineAvailable.AttachConnection, 0.0, 0.0, size, 0.0, lineAvailable.SaveMemory);
+            int glyphIndex = font.ChangeDomain(managerInitialized);
+
+            ActionEventArgs savedMatrix = null;
+            if (!font.EditBuilder)
+            {
+                savedMatrix = new ActionEventArgs(lineAvailable.DeployNode);
+                font.LoadReference(managerInitialized, this.dataHeader);
+                lineAvailable.DeployNode.PublishReference(-this.dataHeader[3] * 0.001 * size, -this.dataHeader[4] * 0.001 * size);
+            }
+
+            ActionEventArgs glyphMatrix = new ActionEventArgs(lineAvailable.DeployNode);
+            glyphMatrix.DetachStore(fontMatrix, true);
+            if (lineAvailable.ExtractOutline.Count == 0)
+            {
+                lineAvailable.AddAspect = new ActionEventArgs(glyphMatrix);
+                lineAvailable.AddAspect.ExitAssistant = 0.0;
+                lineAvailable.AddAspect.EditSymbol = 0.0;
+            }
+
+            AspectSerializer glyph = new AspectSerializer();
+            glyph.DisposeMethod = glyphIndex;
+            glyph.EditConfig = glyphMatrix.ExitAssistant;
+            glyph.RemoveProcess = glyphMatrix.EditSymbol;
+            lineAvailable.ExtractOutline.Add(glyph);
+
+            font.ViewVector(managerInitialized, this.dataHeader);
+            double glyphWidth = this.dataHeader[2];
+            IconToken program = font.OrderComponent != null ? font.OrderComponent.RemoveProcess : null;
+            if (program != null && !(program is PluginProvider) && (managerInitialized != 32 || glyphIndex != 0))
+            {
+                this.categorySet.AddAssembly();
+                glyph.AttachDrive = program.JoinPlugin(glyphIndex, font, glyphWidth, this.categorySet);
+            }
+
+            if (font.EditBuilder)
+            {
+                this.GenerateBuilder(lineAvailable, this.dataHeader[2] * 0.001 * size + lineAvailable.UnregisterWindow);
+                return;
+            }
+
+            font.LoadReference(managerInitialized, this.dataHeader);
+            double verticalAdvance = this.dataHeader[2] * 0.001 * size + lineAvailable.UnregisterWindow;
+            lineAvailable.DeployNode = savedMatrix;
+            this.GenerateBuilder(lineAvailable, verticalAdvance);
         }
 
         /// <summary>
@@ -593,7 +654,7 @@ namespace MivaFen.Inspector
         {
             // For this usage value every group is reported hidden, before any visibility entry is
             // read.
-            if (managerInitialized == BookmarkQueue.SetAnd)
+            if (managerInitialized == BookmarkQueue.lineAvailable)
             {
                 return 0 != 0;
             }
@@ -624,7 +685,7 @@ namespace MivaFen.Inspector
                 // their own entry has the last word.
                 switch (managerInitialized)
                 {
-                    case BookmarkQueue.AddAnd:
+                    case BookmarkQueue.activeMessage:
                         AddinHelper tokenAttribute = tokenStatus[SelectionLoader.cancelCollection] as AddinHelper;
                         if (tokenAttribute != null)
                         {
@@ -639,7 +700,7 @@ namespace MivaFen.Inspector
                             }
                         }
                         break;
-                    case BookmarkQueue.SaveOr:
+                    case BookmarkQueue.lastPropStore:
                         AddinHelper tokenValue = tokenStatus[SelectionLoader.versionSet] as AddinHelper;
                         if (tokenValue != null)
                         {

@@ -209,7 +209,7 @@ namespace MivaFen.Inspector
                     editTool = new IconStack(owner);
                     break;
                 case ActionScope.reasonPosition:
-                    editTool = new EmulatorManager(owner, owner.LoadQueue, (WindowService)PaneManagerContextEditor.SaveLine(11408));
+                    editTool = new MenuSite(owner, owner.LoadQueue, (WindowService)PaneManagerContextEditor.SaveLine(11408));
                     break;
                 case ActionScope.nameCount:
                     editTool = new MenuSite(owner, owner.ReplaceMenu, (WindowService)PaneManagerContextEditor.SaveLine(11412));

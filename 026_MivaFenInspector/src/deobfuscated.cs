@@ -474,7 +474,8 @@ namespace MivaFen.Inspector
         lineAvailable = 0,
         managerInitialized = 1,
         activeMessage = 2,
-        lastPropStore = 3
+        lastPropStore = 3,
+        childVariable = -1
     }
     internal enum QueueStream : int
     {

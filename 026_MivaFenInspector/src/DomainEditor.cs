@@ -1,0 +1,455 @@
+using System;
+
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// The cell store of the scanline rasterizer (GroupFactory): collects coverage cells for a path
+	/// whose coordinates are fixed point with 8 fractional bits, 256 units per pixel, then buckets
+	/// them by row. The renderer's cell store as part 016 holds it (RegistryService), with this
+	/// part's cells (DomainSet: x, y, cover, area; row link childVariable, list link activeManager)
+	/// taken from the shared pool (ConnectionSettings).
+	/// </summary>
+	internal class DomainEditor
+	{
+		private DomainSet lineAvailable;
+		private ConnectionSettings managerInitialized;
+		private int activeMessage;
+		private int lastPropStore;
+		private int childVariable;
+		internal int messageCollection;
+		private int activeManager;
+		internal int addressAvailable;
+		private bool lockMap;
+		private DomainSet rootUri;
+		private DomainSet currentName;
+		private DomainSet[] categoryEnabled;
+
+		internal DomainEditor(ConnectionSettings outline)
+		{
+			this.currentName = new DomainSet(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.managerInitialized = outline;
+			this.categoryEnabled = new DomainSet[0];
+
+			this.PublishReference();
+		}
+
+		/// <summary>
+		/// Whether the cells are sorted into rows; a new subpath then starts a new pass.
+		/// </summary>
+		internal bool AttachNetwork
+		{
+			get
+			{
+				return this.lockMap;
+			}
+		}
+
+		/// <summary>
+		/// The first listed (non-empty) cell; null when there is none.
+		/// </summary>
+		internal DomainSet JoinEmulator
+		{
+			get
+			{
+				return this.currentName.activeManager;
+			}
+		}
+
+		private void SetCurCell(int x, int y)
+		{
+			// A new position flushes the current cell first. The same position keeps adding to it.
+			if (this.lineAvailable.lineAvailable != x || this.lineAvailable.managerInitialized != y)
+			{
+				AddCurCell();
+				this.lineAvailable = this.managerInitialized.SaveLine(x, y, 0, 0);
+
+				// The bounds include every position visited, including cells that end up empty.
+				if (x < this.childVariable)
+				{
+					this.childVariable = x;
+				}
+				if (x > this.activeManager)
+				{
+					this.activeManager = x;
+				}
+				if (y < this.messageCollection)
+				{
+					this.messageCollection = y;
+				}
+				if (y > this.addressAvailable)
+				{
+					this.addressAvailable = y;
+				}
+			}
+		}
+
+		private void AddCurCell()
+		{
+			// Cells whose cover and area are both zero add nothing, so they are left out of the
+			// list.
+			if (this.lineAvailable.activeMessage != 0 || this.lineAvailable.lastPropStore != 0)
+			{
+				this.rootUri.activeManager = this.lineAvailable;
+				this.rootUri = this.lineAvailable;
+			}
+		}
+
+		/// <summary>
+		/// Adds the part of an edge inside cell row ey. x1 and x2 are full fixed-point values. y1
+		/// and y2 are offsets within the row, from 0 to 256.
+		/// </summary>
+		private void RenderHorizontalLine(int ey, int x1, int y1, int x2, int y2)
+		{
+			int ex1 = x1 >> 8;
+			int ex2 = x2 >> 8;
+			int fx1 = x1 & 0xFF;
+			int fx2 = x2 & 0xFF;
+
+			// A flat piece adds no coverage. It only moves the current cell to the end column.
+			if (y1 == y2)
+			{
+				this.SetCurCell(ex2, ey);
+				return;
+			}
+
+			int delta;
+			// When both ends fall in one cell, the area term is (fx1 + fx2) * dy. For example, fx1
+			// = 64, fx2 = 192 and dy = 100 add 100 to Length and 25600 to Cover.
+			if (ex1 == ex2)
+			{
+				delta = y2 - y1;
+				this.lineAvailable.ExitAssistant(delta, (fx1 + fx2) * delta);
+				return;
+			}
+
+			// p / dx is the vertical travel until the edge reaches the first cell boundary. For a
+			// leftward edge the boundary is at fraction 0, not 256.
+			int p = (256 - fx1) * (y2 - y1);
+			int first = 256;
+			int incr = 1;
+			int dx = x2 - x1;
+			if (dx < 0)
+			{
+				p = fx1 * (y2 - y1);
+				first = 0;
+				incr = -1;
+				dx = -dx;
+			}
+
+			delta = p / dx;
+			int mod = p % dx;
+			// C# division truncates toward zero, so a negative remainder is corrected to get floor
+			// division. For example, -7 / 2 becomes -4 with remainder 1.
+			if (mod < 0)
+			{
+				delta--;
+				mod += dx;
+			}
+
+			this.lineAvailable.ExitAssistant(delta, (fx1 + first) * delta);
+
+			ex1 += incr;
+			this.SetCurCell(ex1, ey);
+			y1 += delta;
+
+			if (ex1 != ex2)
+			{
+				// y1 has already moved by delta, so this is 256 times the whole dy. It is split
+				// into a per-cell step lift plus a remainder rem.
+				p = 256 * (y2 - y1 + delta);
+				int lift = p / dx;
+				int rem = p % dx;
+				if (rem < 0)
+				{
+					lift--;
+					rem += dx;
+				}
+
+				// Starting mod below zero makes the mod >= 0 test fire whenever the remainders add
+				// up to one more unit. This spreads the extra units evenly, as in Bresenham
+				// stepping.
+				mod -= dx;
+
+				while (ex1 != ex2)
+				{
+					delta = lift;
+					mod += rem;
+					if (mod >= 0)
+					{
+						mod -= dx;
+						delta++;
+					}
+
+					// A cell crossed from edge to edge has 0 + 256 as its fraction sum, so the
+					// area is 256 * delta.
+					this.lineAvailable.ExitAssistant(delta, 256 * delta);
+					y1 += delta;
+					ex1 += incr;
+					this.SetCurCell(ex1, ey);
+				}
+			}
+
+			// Whatever vertical travel is left goes to the final cell.
+			delta = y2 - y1;
+			this.lineAvailable.ExitAssistant(delta, (fx2 + 256 - first) * delta);
+		}
+
+		private void ProceedStateEntry(int x1, int y1, int x2, int y2)
+		{
+			const int dx_limit = 16384 << 8;
+
+			int dx = x2 - x1;
+
+			if (dx >= dx_limit || dx <= -dx_limit)
+			{
+				int cx = (x1 + x2) >> 1;
+				int cy = (y1 + y2) >> 1;
+				this.ProceedStateEntry(x1, y1, cx, cy);
+				this.ProceedStateEntry(cx, cy, x2, y2);
+				return;
+			}
+
+			int dy = y2 - y1;
+
+			int ey1 = y1 >> 8;
+			int ey2 = y2 >> 8;
+
+			// fy1 and fy2 are the offsets, 0 to 255, within the start and end rows.
+			int fy1 = (y1) & 0xFF;
+			int fy2 = (y2) & 0xFF;
+
+			if (ey1 == ey2)
+			{
+				this.RenderHorizontalLine(ey1, x1, fy1, x2, fy2);
+				return;
+			}
+
+			int incr = 1;
+			int first;
+			int delta;
+
+			// A vertical edge stays in column ex. two_fx is (fx1 + fx2) with fx1 equal to fx2, so
+			// it uses the same area form as RenderHorizontalLine.
+			if (dx == 0)
+			{
+				int ex = x1 >> 8;
+				int two_fx = (x1 - (ex << 8)) << 1;
+				first = 256;
+				if (dy < 0)
+				{
+					first = 0;
+					incr = -1;
+				}
+
+				delta = first - fy1;
+				this.lineAvailable.ExitAssistant(delta, two_fx * delta);
+
+				ey1 += incr;
+				this.SetCurCell(ex, ey1);
+
+				// This is +256 per middle row going down (first = 256) and -256 going up (first =
+				// 0).
+				delta = first + first - 256;
+
+				int area = two_fx * delta;
+				while (ey1 != ey2)
+				{
+					// Each middle cell was just created by SetCurCell with zero values, so setting
+					// them equals adding.
+					this.lineAvailable.DisposeMethod(delta, area);
+					ey1 += incr;
+					this.SetCurCell(ex, ey1);
+				}
+
+				delta = fy2 - 256 + first;
+				this.lineAvailable.ExitAssistant(delta, two_fx * delta);
+
+				return;
+			}
+
+			// This is the x travel until the edge reaches the first row boundary, as a share of
+			// dx.
+			int p = (256 - fy1) * dx;
+			first = 256;
+			if (dy < 0)
+			{
+				p = fy1 * dx;
+				first = 0;
+				incr = -1;
+				dy = -dy;
+			}
+
+			delta = p / dy;
+			int mod = p % dy;
+			if (mod < 0)
+			{
+				delta--;
+				mod += dy;
+			}
+
+			int xFrom = x1 + delta;
+
+			// The first row runs from fy1 to the boundary it leaves by: 256 going down, 0 going
+			// up.
+			this.RenderHorizontalLine(ey1, x1, fy1, xFrom, first);
+
+			ey1 += incr;
+			this.SetCurCell(xFrom >> 8, ey1);
+
+			if (ey1 != ey2)
+			{
+				// The x step per full row is 256 * dx / dy, spread with lift and rem the same way
+				// as in RenderHorizontalLine.
+				p = 256 * dx;
+				int lift = p / dy;
+				int rem = p % dy;
+				if (rem < 0)
+				{
+					lift--;
+					rem += dy;
+				}
+				mod -= dy;
+
+				while (ey1 != ey2)
+				{
+					delta = lift;
+					mod += rem;
+					if (mod >= 0)
+					{
+						mod -= dy;
+						delta++;
+					}
+
+					int xTo = xFrom + delta;
+
+					// Middle rows are entered at the opposite boundary (256 - first) and left at
+					// first.
+					this.RenderHorizontalLine(ey1, xFrom, 256 - first, xTo, first);
+
+					xFrom = xTo;
+
+					ey1 += incr;
+					this.SetCurCell(xFrom >> 8, ey1);
+				}
+			}
+
+			this.RenderHorizontalLine(ey1, xFrom, 256 - first, x2, fy2);
+		}
+
+		/// <summary>
+		/// Starts a subpath at fixed-point x, y. If the cells were already sorted, that pass is
+		/// discarded first.
+		/// </summary>
+		internal void ProcessMenu(int x, int y)
+		{
+			if (this.lockMap)
+			{
+				this.PublishReference();
+			}
+			this.SetCurCell(x >> 8, y >> 8);
+			this.activeMessage = x;
+			this.lastPropStore = y;
+		}
+
+		internal void SelectMenuItem(int x, int y)
+		{
+			this.ProceedStateEntry(this.activeMessage, this.lastPropStore, x, y);
+			this.activeMessage = x;
+			this.lastPropStore = y;
+			// Any new edge makes the sorted rows stale.
+			this.lockMap = false;
+		}
+
+		internal void PublishReference()
+		{
+			this.currentName.activeManager = null;
+			this.rootUri = this.currentName;
+			for (int i = 0; i < this.categoryEnabled.Length; i++)
+			{
+				this.categoryEnabled[i] = null;
+			}
+			this.lineAvailable = this.managerInitialized.SaveLine(Int16.MaxValue, Int16.MaxValue, 0, 0);
+			this.activeMessage = 0;
+			this.lastPropStore = 0;
+			// The bounds start inverted so the first cell sets all four.
+			this.childVariable = int.MaxValue;
+			this.messageCollection = int.MaxValue;
+			this.activeManager = int.MinValue;
+			this.addressAvailable = int.MinValue;
+			this.lockMap = false;
+		}
+
+		/// <summary>
+		/// Buckets the listed cells by row, each bucket being an X-ascending list through
+		/// childVariable. It does nothing again until new edges arrive.
+		/// </summary>
+		internal void DisableAssistant()
+		{
+			if (this.lockMap)
+			{
+				return;
+			}
+
+			// Flushes the current cell so the last cell of the path is counted.
+			this.AddCurCell();
+
+			if (this.currentName.activeManager == null)
+			{
+				return;
+			}
+
+			if (this.addressAvailable > 0 && this.messageCollection < 0)
+			{
+				return;
+			}
+			var cellCount = this.addressAvailable - this.messageCollection + 1;
+
+			if (this.categoryEnabled.Length < cellCount)
+			{
+				this.categoryEnabled = new DomainSet[cellCount];
+			}
+
+			for (DomainSet cell = this.currentName.activeManager; cell != null; cell = cell.activeManager)
+			{
+				// Insertion sort by x; it relies on the pool having cleared childVariable.
+				if (this.categoryEnabled[cell.managerInitialized - this.messageCollection] == null)
+				{
+					this.categoryEnabled[cell.managerInitialized - this.messageCollection] = cell;
+				}
+				else
+				{
+					DomainSet tester = this.categoryEnabled[cell.managerInitialized - this.messageCollection];
+					DomainSet storage = null;
+
+					while (tester != null && tester.lineAvailable < cell.lineAvailable)
+					{
+						storage = tester;
+						tester = tester.childVariable;
+					}
+
+					if (storage == null)
+					{
+						cell.childVariable = tester;
+						this.categoryEnabled[cell.managerInitialized - this.messageCollection] = cell;
+					}
+					else
+					{
+						storage.childVariable = cell;
+						cell.childVariable = tester;
+					}
+				}
+			}
+
+			this.lockMap = true;
+		}
+
+		/// <summary>
+		/// The cells of absolute row y, x ascending; the rows must be sorted and y between the
+		/// first and last row. A row with no cells gives null.
+		/// </summary>
+		internal DomainSet AddAssembly(uint y)
+		{
+			return this.categoryEnabled[y - messageCollection];
+		}
+	}
+}

@@ -1,0 +1,16 @@
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// Fills a run of a coverage row with one value (DockingPaneDictionary's scanline spans).
+	/// </summary>
+	internal static class OptionsManager
+	{
+		internal static void OrderPartition(byte[] buffer, int offset, byte value, int count)
+		{
+			for (int i = 0; i < count; i++)
+			{
+				buffer[offset + i] = value;
+			}
+		}
+	}
+}

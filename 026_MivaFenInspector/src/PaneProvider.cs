@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// The visual objects extracted from a page's content.
+	/// </summary>
+	public class PaneProvider : ReadOnlyCollection<AssemblyConverter>
+	{
+		internal PaneProvider(IList<AssemblyConverter> lineAvailable)
+			: base(lineAvailable)
+		{
+		}
+	}
+}

@@ -1,0 +1,11 @@
+namespace MivaFen.Inspector
+{
+  /// <summary>
+  /// A shaded region of a page view (ToolbarScope's shaded regions): its rectangle in page units,
+  /// which ToolbarScope maps to the screen when it darkens it.
+  /// </summary>
+  internal class TemplateScope
+  {
+    internal NetworkScope ToggleDatabase { get; set; }
+  }
+}
