@@ -76,56 +76,56 @@ namespace MivaFen.Inspector {
         private AspectStack LoadReference() {
             int lineAvailable = (int) this.lineAvailable;
 
-            // Each block of 256 font kinds shares one set of metrics, so kinds 0 to 255 use
-            // segment 0 and kinds 256 to 511 use segment 1.
-            int segment = lineAvailable / 256;
+            // Each block of 4 font kinds (regular, bold, italic, bold italic of one font) shares
+            // one set of metrics, so kinds 0 to 3 use segment 0 and kinds 4 to 7 use segment 1.
+            int segment = lineAvailable / 4;
 
             // font descriptor
             AddinHelper copied = new AddinHelper();
             // The descriptor is built before the table that holds it, and it is stored under the
             // session key.
-            copied[SelectionLoader.firstVariable] = new BuilderResolver(PaneStack.managerInitialized[segment][10]);
+            copied[SelectionLoader.firstVariable] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][3]);
 
             AspectStack segmentTable = new AspectStack();
             segmentTable[SelectionLoader.categoryHandle] = SelectionLoader.log;
-            segmentTable[SelectionLoader.activeVersion] = new DriveLoader(PaneStack.lineAvailable[lineAvailable]);
-            segmentTable[SelectionLoader.nodeCollection] = new Component((double) PaneStack.childVariable[segment]);
-            segmentTable[SelectionLoader.previousHandler] = new PartitionSet(PaneStack.messageCollection[segment]);
-            segmentTable[SelectionLoader.nextCategory] = new Component(PaneStack.activeManager[segment][5]);
-            segmentTable[SelectionLoader.messageCount] = new Component(PaneStack.activeManager[segment][6]);
-            segmentTable[SelectionLoader.syncObjectHandle] = new Component(PaneStack.activeManager[segment][7]);
-            segmentTable[SelectionLoader.timerLength] = new Component(PaneStack.activeManager[segment][8]);
-            segmentTable[SelectionLoader.lastGenerator] = new Component(PaneStack.activeManager[segment][9]);
-            segmentTable[SelectionLoader.keywordsAvailable] = new Component(PaneStack.activeManager[segment][10]);
-            segmentTable[SelectionLoader.categoryList] = new Component(PaneStack.activeManager[segment][11]);
-            segmentTable[SelectionLoader.lockAvailable] = new Component(PaneStack.activeManager[segment][12]);
-            segmentTable[SelectionLoader.childSyncObject] = new Component(PaneStack.activeManager[segment][13]);
-            segmentTable[SelectionLoader.previousCancel] = new Component(PaneStack.activeManager[segment][14]);
-            segmentTable[SelectionLoader.lineSet] = new Component(PaneStack.activeManager[segment][15]);
+            segmentTable[SelectionLoader.activeVersion] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
+            segmentTable[SelectionLoader.nodeCollection] = new Component((double) MivaFen.NetCore.StubType.wrapperToken[segment]);
+            segmentTable[SelectionLoader.previousHandler] = new PartitionSet(MivaFen.NetCore.StubType.windowToken[segment]);
+            segmentTable[SelectionLoader.nextCategory] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][0]);
+            segmentTable[SelectionLoader.messageCount] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][1]);
+            segmentTable[SelectionLoader.syncObjectHandle] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][2]);
+            segmentTable[SelectionLoader.timerLength] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][3]);
+            segmentTable[SelectionLoader.lastGenerator] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][4]);
+            segmentTable[SelectionLoader.keywordsAvailable] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][5]);
+            segmentTable[SelectionLoader.categoryList] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][6]);
+            segmentTable[SelectionLoader.lockAvailable] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][7]);
+            segmentTable[SelectionLoader.childSyncObject] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][8]);
+            segmentTable[SelectionLoader.previousCancel] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][9]);
+            segmentTable[SelectionLoader.lineSet] = new Component(MivaFen.NetCore.StubType.sessionCollection[segment][10]);
             segmentTable[SelectionLoader.session] = copied;
 
             // system information
             AddinHelper style = new AddinHelper();
-            style[SelectionLoader.variableDisposed] = new BuilderResolver(PaneStack.managerInitialized[segment][0]);
-            style[SelectionLoader.uriAvailable] = new BuilderResolver(PaneStack.managerInitialized[segment][1]);
-            style[SelectionLoader.syncObjectInitialized] = new PartitionSet(PaneStack.managerInitialized[segment][2]);
+            style[SelectionLoader.variableDisposed] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][0]);
+            style[SelectionLoader.uriAvailable] = new BuilderResolver(MivaFen.NetCore.StubType.optionsList[segment][1]);
+            style[SelectionLoader.syncObjectInitialized] = new PartitionSet(MivaFen.NetCore.StubType.optionsList[segment][2]);
 
             // descendant font
             AspectStack segmentTable2 = new AspectStack();
             segmentTable2[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             segmentTable2[SelectionLoader.messageID] = SelectionLoader.keywordsList;
-            segmentTable2[SelectionLoader.nextKeywords] = new DriveLoader(PaneStack.lineAvailable[lineAvailable]);
+            segmentTable2[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
             segmentTable2[SelectionLoader.versionToken] = style;
             segmentTable2[SelectionLoader.log] = segmentTable;
-            segmentTable2[SelectionLoader.lastVariable] = new PartitionSet(PaneStack.lastPropStore[segment]);
+            segmentTable2[SelectionLoader.lastVariable] = new PartitionSet(MivaFen.NetCore.StubType.timerSet[segment]);
             segmentTable2[SelectionLoader.containerLength] = new Component(333.333344f);
 
             // composite font
             AspectStack segmentTable3 = new AspectStack();
             segmentTable3[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             segmentTable3[SelectionLoader.messageID] = SelectionLoader.propStoreDisposed;
-            segmentTable3[SelectionLoader.windowID] = new DriveLoader(PaneStack.activeMessage[segment]);
-            segmentTable3[SelectionLoader.nextKeywords] = new DriveLoader(PaneStack.lineAvailable[lineAvailable]);
+            segmentTable3[SelectionLoader.windowID] = new DriveLoader(MivaFen.NetCore.StubType.lockToken[segment]);
+            segmentTable3[SelectionLoader.nextKeywords] = new DriveLoader(MivaFen.NetCore.StubType.syncObjectToken[lineAvailable]);
             SolutionList structureHandle = new SolutionList();
             // The descendant font is the single entry of the array, which QuoteComponent reads
             // back as element 0.
@@ -189,10 +189,10 @@ namespace MivaFen.Inspector {
         // returns the line height for the font size
         internal override double DisposeGroup {
             get {
-                int segment = ((int) lineAvailable) / 256;
-                // The value comes from the same metrics slot as the lineSet entry, scaled from
-                // thousandths of the font size; at size 10 a value of 880 gives 8.8.
-                return SaveEmulator * PaneStack.activeManager[segment][12] / 1000;
+                int segment = ((int) lineAvailable) / 4;
+                // The value is the font's cap height, scaled from thousandths of the font size;
+                // at size 10 a value of 880 gives 8.8.
+                return SaveEmulator * MivaFen.NetCore.StubType.sessionCollection[segment][4] / 1000;
             }
         }
 

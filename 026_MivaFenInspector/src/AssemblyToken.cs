@@ -23,11 +23,11 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// This holds only when the last token is a content stream; an empty list gives false.
+        /// This holds only when the last token is a line break; an empty list gives false.
         /// </summary>
         internal override bool ToggleDatabase =>
             lineAvailable.Count > 0 && lineAvailable[lineAvailable.Count - 1].JoinEmulator ==
-            PackageType.ContentStream;
+            PackageTree.managerInitialized;
 
         internal override NodeSet EditConfig()
         {

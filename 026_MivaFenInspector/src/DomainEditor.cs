@@ -15,9 +15,9 @@ namespace MivaFen.Inspector
 		private ConnectionSettings managerInitialized;
 		private int activeMessage;
 		private int lastPropStore;
-		private int childVariable;
+		internal int childVariable;
 		internal int messageCollection;
-		private int activeManager;
+		internal int activeManager;
 		internal int addressAvailable;
 		private bool lockMap;
 		private DomainSet rootUri;
@@ -41,6 +41,17 @@ namespace MivaFen.Inspector
 			get
 			{
 				return this.lockMap;
+			}
+		}
+
+		/// <summary>
+		/// Whether any cell position was set since the last reset (the bounds are then valid).
+		/// </summary>
+		internal bool ReduceDialog
+		{
+			get
+			{
+				return this.childVariable != int.MaxValue;
 			}
 		}
 

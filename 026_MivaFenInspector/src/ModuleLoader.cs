@@ -704,7 +704,7 @@ namespace MivaFen.Inspector
 
 		internal PluginProvider()
 		{
-			managerEnabled = DialogScope.MovePane;
+			managerEnabled = DialogScope.childVariable;
 			generatorID = new ActionEventArgs();
 			lastOptions = new double[2]
 			{

@@ -1,5 +1,3 @@
-using System.Collections.Generic;
-
 namespace MivaFen.Inspector
 {
 	/// <summary>
@@ -30,22 +28,28 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The corner points of all its fragments (each fragment's AddAssembly), in fragment order;
-		/// CopyLine counts how many of them fall inside the clip region.
+		/// The four corners of the link's text, as a text line's corners: the first fragment's
+		/// corners 0 and 3, the last fragment's corners 1 and 2 (copies); CopyLine counts how many of
+		/// them fall inside the clip region. No fragments give no corners.
 		/// </summary>
 		public ActionList[] ToggleDatabase
 		{
 			get
 			{
-				List<ActionList> corners = new List<ActionList>();
-				if (this.managerInitialized != null)
+				if (this.managerInitialized == null || this.managerInitialized.Count == 0)
 				{
-					for (int i = 0; i < this.managerInitialized.Count; i++)
-					{
-						corners.AddRange(this.managerInitialized[i].AddAssembly);
-					}
+					return new ActionList[0];
 				}
-				return corners.ToArray();
+
+				AddinResolver first = this.managerInitialized[0];
+				AddinResolver last = this.managerInitialized[this.managerInitialized.Count - 1];
+				return new ActionList[]
+				{
+					new ActionList(first.AddAssembly[0]),
+					new ActionList(last.AddAssembly[1]),
+					new ActionList(last.AddAssembly[2]),
+					new ActionList(first.AddAssembly[3])
+				};
 			}
 		}
 	}

@@ -437,7 +437,7 @@ namespace MivaFen.Inspector {
                 Method resultMgr;
                 resultMgr = new Method(context);
 
-                this.activeMessage.SelectMenuItem(lineAvailable, resultMgr, 100.0, 100.0, managerInitialized, bookmarks, activeMessage);
+                this.activeMessage.CopyMethod(lineAvailable, resultMgr, 100.0, 100.0, managerInitialized, bookmarks, activeMessage);
 
                 AddinLayout result;
                 result = new AddinLayout(resultMgr.SelectIcon);

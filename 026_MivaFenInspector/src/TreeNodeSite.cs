@@ -887,6 +887,150 @@ namespace MivaFen.Inspector
     }
 
     /// <summary>
+    /// Tiles a rendered pattern cell over the current clip. The tiles go into a surface the size
+    /// of the clip, which is then copied here through the clip mask with the pattern's opacity;
+    /// an empty clip draws nothing. When the cell's box equals one step and the pattern matrix
+    /// only scales or turns by a quarter, the tiles sit on a whole-pixel grid; otherwise each tile
+    /// is placed at its transformed origin. A non-zero fill colour recolours the cell's opaque
+    /// pixels first (uncoloured patterns).
+    /// </summary>
+    internal void SelectIcon(ResourceEditor pattern, double opacity)
+    {
+      TreeNodeCollection fp = m_canvasBuilderStack.Peek();
+      PartitionAttribute bounds = fp.icon.lineAvailable;
+      if (bounds.ReplaceComponent == 0 || bounds.AttachDrive == 0)
+      {
+        return;
+      }
+
+      FormAttribute tile = pattern.EditSymbol;
+      double[] bbox = pattern.DisposeMethod;
+      double xStep = pattern.JoinEmulator;
+      double yStep = pattern.CopyLine;
+      ActionEventArgs matrix = new ActionEventArgs(m_movePosition);
+      matrix.DetachStore(pattern.ReplaceTextFile, true);
+
+      bool integerGrid = bbox[0] == 0.0 && bbox[1] == 0.0 && bbox[2] == xStep && bbox[3] == yStep && (matrix.DisposeGroup() || matrix.SaveAspect());
+      double[] tileRect = matrix.SelectProcess(bbox[0], bbox[1], bbox[2], bbox[3]);
+      double tileWidth = tileRect[2] - tileRect[0];
+      double tileHeight = tileRect[3] - tileRect[1];
+      int stepX = (int)tileWidth;
+      int stepY = (int)tileHeight;
+      if (stepX == 0)
+      {
+        stepX = 1;
+      }
+      if (stepY == 0)
+      {
+        stepY = 1;
+      }
+
+      // The clip is mapped back into pattern space; the index range is widened by the cell box
+      // so partly visible tiles are included.
+      ActionEventArgs inverse = new ActionEventArgs(matrix);
+      inverse.HidePartition();
+      double[] area = inverse.SelectProcess(bounds.lineAvailable, bounds.managerInitialized, bounds.activeMessage, bounds.lastPropStore);
+      int firstColumn = (int)Math.Floor((area[0] - bbox[2]) / xStep);
+      int lastColumn = (int)Math.Ceiling((area[2] - bbox[0]) / xStep);
+      int firstRow = (int)Math.Floor((area[1] - bbox[3]) / yStep);
+      int lastRow = (int)Math.Ceiling((area[3] - bbox[1]) / yStep);
+      if (integerGrid)
+      {
+        int originX = (int)(matrix.ExitAssistant + 0.5);
+        int originY = (int)(matrix.EditSymbol + 0.5);
+        firstColumn = Math.Min(firstColumn, GridIndex(bounds.lineAvailable, originX, stepX, false));
+        lastColumn = Math.Max(lastColumn, GridIndex(bounds.activeMessage, originX, stepX, true));
+        firstRow = Math.Min(firstRow, GridIndex(bounds.managerInitialized, originY, stepY, false));
+        lastRow = Math.Max(lastRow, GridIndex(bounds.lastPropStore, originY, stepY, true));
+      }
+
+      double offsetX = tileRect[0] - matrix.ExitAssistant;
+      double offsetY = tileRect[1] - matrix.EditSymbol;
+      int width = bounds.ReplaceComponent;
+      int height = bounds.AttachDrive;
+      FormAttribute target = m_formAttribute.DetachRegistry(0, 0, width, height);
+      TreeNodeSite tileDraw = new TreeNodeSite(target, m_actualWidth, m_actualHeight, m_canvasProvider.lineAvailable);
+      if (pattern.HidePartition != 0)
+      {
+        tile.EditBuilder(pattern.HidePartition);
+      }
+
+      // A first tile starting inside the clip gets one more column (row) before it.
+      if ((int)(matrix.ExitAssistant + firstColumn * tileWidth + 0.5) - bounds.lineAvailable > 0)
+      {
+        firstColumn--;
+      }
+      if ((int)(matrix.EditSymbol + firstRow * tileHeight + 0.5) - bounds.managerInitialized > 0)
+      {
+        firstRow--;
+      }
+
+      for (int column = firstColumn; column <= lastColumn; column++)
+      {
+        for (int row = firstRow; row <= lastRow; row++)
+        {
+          int left;
+          int top;
+          if (integerGrid)
+          {
+            left = (int)(matrix.ExitAssistant + column * tileWidth + 0.5) - bounds.lineAvailable;
+            top = (int)(matrix.EditSymbol + row * tileHeight + 0.5) - bounds.managerInitialized;
+          }
+          else
+          {
+            double x = column * xStep;
+            double y = row * yStep;
+            matrix.CopyMethod(ref x, ref y);
+            left = (int)(x + offsetX + 0.5) - bounds.lineAvailable;
+            top = (int)(y + offsetY + 0.5) - bounds.managerInitialized;
+          }
+          // Tiles wholly outside the target are skipped; partly visible ones are cropped on the
+          // source side at the left or top and on the target side at the right or bottom.
+          if (left + tile.SelectIcon < 0 || left >= width || top + tile.SaveDevice < 0 || top >= height)
+          {
+            continue;
+          }
+          int sourceX = left < 0 ? -left : 0;
+          int destX = left < 0 ? 0 : left;
+          int copyWidth = left < 0 ? tile.SelectIcon + left : tile.SelectIcon;
+          if (destX + copyWidth > width)
+          {
+            copyWidth = width - destX;
+          }
+          int sourceY = top < 0 ? -top : 0;
+          int destY = top < 0 ? 0 : top;
+          int copyHeight = tile.SaveDevice - sourceY;
+          if (destY + copyHeight > height)
+          {
+            copyHeight = height - destY;
+          }
+          tileDraw.ResolveImage(tile, sourceX, sourceY, copyWidth, copyHeight, destX, destY, null, 0);
+        }
+      }
+
+      MenuItemTable mask = fp.icon.managerInitialized;
+      if (mask != null)
+      {
+        mask.SaveAspect((byte)(255.0 * opacity + 0.5));
+      }
+      ResolveImage(target, 0, 0, target.SelectIcon, target.SaveDevice, bounds.lineAvailable, bounds.managerInitialized, mask, 0);
+    }
+
+    /// <summary>
+    /// The grid cell holding a clip edge. Integer division truncates toward zero, so one is taken
+    /// off on the negative side; for the exclusive upper edge also when the edge is on the origin.
+    /// </summary>
+    private static int GridIndex(int edge, int origin, int step, bool upperEdge)
+    {
+      int index = (edge - origin) / step;
+      if (upperEdge ? edge <= origin : edge < origin)
+      {
+        index--;
+      }
+      return index;
+    }
+
+    /// <summary>
     /// Uses the input's own bounds and form size, with no group surface and a fixed base depth.
     /// </summary>
     internal void ResolveImage(FormAttribute inputNode, int deltaWidth, int deltaHeight)

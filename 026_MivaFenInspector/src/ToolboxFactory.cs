@@ -1,0 +1,40 @@
+namespace MivaFen.Inspector
+{
+	/// <summary>
+	/// The stroker of GroupFactory's stroke path: the pen's line join, line cap, miter limit and
+	/// width, over the source points (ToolbarManager) and the outline points it builds (QueueTable).
+	/// DirectoryAttribute runs it over a path.
+	/// </summary>
+	internal class ToolboxFactory
+	{
+		private ToolbarManager lineAvailable;
+		private QueueTable managerInitialized;
+
+		internal ToolboxFactory(ToolbarManager lineAvailable, QueueTable managerInitialized)
+		{
+			this.lineAvailable = lineAvailable;
+			this.managerInitialized = managerInitialized;
+		}
+
+		/// <summary>Line join.</summary>
+		internal DomainCollection ChangeDomain { get; set; }
+
+		/// <summary>Line cap.</summary>
+		internal FunctionSettings QuoteComponent { get; set; }
+
+		/// <summary>Miter limit.</summary>
+		internal float ResolveNetwork { get; set; }
+
+		/// <summary>Line width.</summary>
+		internal float DetachRegistry { get; set; }
+
+		/// <summary>
+		/// Empties the source points and the outline before the next path.
+		/// </summary>
+		internal void ClearResource()
+		{
+			lineAvailable.RebuildAddin();
+			managerInitialized.RebuildAddin();
+		}
+	}
+}
