@@ -21,16 +21,12 @@ namespace MivaFen.Inspector
 		private ToolbarManager pool;
 
 		/// <summary>
-		/// The only caller builds the flattener before it has a pool (pool null), so the curve is
-		/// flattened only once a pool is given; EditConfig always gives one.
+		/// The only caller builds the flattener before it has a pool (pool null); the curve is
+		/// flattened by EditConfig, which gives the pool.
 		/// </summary>
 		internal BookmarkStack(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, ToolbarManager pool)
 		{
 			this.points = new List<BuilderStream>();
-			if (pool != null)
-			{
-				EditConfig(x1, y1, x2, y2, x3, y3, x4, y4, scale, pool);
-			}
 		}
 
 		/// <summary>

@@ -44,11 +44,11 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The fragment's text; "" when there is no fragment.
+		/// The fragment's text.
 		/// </summary>
 		public override string ToString()
 		{
-			return lineAvailable == null ? "" : lineAvailable.ToString();
+			return lineAvailable.ToString();
 		}
 	}
 }

@@ -101,7 +101,7 @@ namespace MivaFen.Inspector
                         byte[] endObj = new byte[] { (byte)'e', (byte)'n', (byte)'d', (byte)'o', (byte)'b', (byte)'j' };
                         int limit = endObj.Length;
                         stream.Read(buffer, 0, limit);
-                        while (!StartsWith(buffer, endStream, limit) && !StartsWith(buffer, endObj, limit))
+                        while (!VectorAttribute.SaveLine(buffer, 0, endStream, 0, limit) && !VectorAttribute.SaveLine(buffer, 0, endObj, 0, limit))
                         {
                             int next = stream.ReadByte();
                             if (-1 == next)
@@ -114,16 +114,6 @@ namespace MivaFen.Inspector
             }
 
             return streamDict;
-        }
-
-        private static bool StartsWith(byte[] data, byte[] text, int count)
-        {
-            for (int i = 0; i < count; i++)
-            {
-                if (data[i] != text[i])
-                    return false;
-            }
-            return true;
         }
 
         private OptionsConverter ResolveEntry(OptionsConverter value, Stack<OptionsConverter> pending)

@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
 
 			int delta;
 			// When both ends fall in one cell, the area term is (fx1 + fx2) * dy. For example, fx1
-			// = 64, fx2 = 192 and dy = 100 add 100 to Length and 25600 to Cover.
+			// = 64, fx2 = 192 and dy = 100 add 100 to the cover and 25600 to the area.
 			if (ex1 == ex2)
 			{
 				delta = y2 - y1;

@@ -4,7 +4,8 @@ namespace MivaFen.Inspector
   {
     /// <summary>
     /// Index of the last item written: trailing space items are left out, so a line that ends
-    /// in spaces is measured and justified without them (-1 for a line of spaces only).
+    /// in spaces is measured and justified without them (-1 for a line of spaces only); as 033's
+    /// DialogTree.FindXmlFile.
     /// </summary>
     internal virtual int ExitAssistant
     {

@@ -3,10 +3,11 @@ using System;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// The document information dictionary of a parsed file (DialogProvider.DetachStore), as the XMP
-    /// writer StubQueue reads it: title, author, subject, keywords, creator, producer and the two
-    /// dates. The entry names are keys this part reads from its hidden table, and the callers show
-    /// none of them, so each value throws that the table is not shipped.
+    /// The document information dictionary of a parsed file (DialogProvider.DetachStore; as 002's
+    /// PdfDocumentInformation), as the XMP writer StubQueue reads it: title, author, subject,
+    /// keywords, creator, producer and the two dates. The entry names are keys this part reads from
+    /// its hidden table, and the callers show none of them, so each value throws that the table is
+    /// not shipped.
     /// </summary>
     public class OptionsService
     {

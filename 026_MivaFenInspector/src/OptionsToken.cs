@@ -3,9 +3,9 @@ using System.Collections.Generic;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// A form XObject drawn on the page: its name (SelectProcess), size (DetachVector by
-	/// BuildBitmap), the visual objects it holds (CloneMenuItem) and its corners as drawn
-	/// (DetachRegistry).
+	/// A form XObject drawn on the page (as 002's PdfFormXObjectVisualObject): its name
+	/// (SelectProcess), size (DetachVector by BuildBitmap), the visual objects it holds
+	/// (CloneMenuItem) and its corners as drawn (DetachRegistry).
 	/// </summary>
 	public class OptionsToken : AssemblyConverter
 	{

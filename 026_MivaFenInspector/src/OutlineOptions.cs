@@ -3,7 +3,8 @@ using System;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// A color of the calibrated RGB space DeviceInfo: red, green and blue, each from 0 to 1.
+	/// A color of the calibrated RGB space DeviceInfo (as 002's PdfCalRgbColor): red, green and
+	/// blue, each from 0 to 1.
 	/// </summary>
 	public class OutlineOptions : MenuType
 	{

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The visual objects extracted from a page's content.
+	/// The visual objects extracted from a page's content (as 002's PdfVisualObjectCollection).
 	/// </summary>
 	public class PaneProvider : ReadOnlyCollection<AssemblyConverter>
 	{

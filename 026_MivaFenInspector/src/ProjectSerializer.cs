@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The read-only hex view of QueueType's "Binary" viewer: each line shows the offset, sixteen
+	/// The read-only hex view of QueueType's "Tree" viewer: each line shows the offset, sixteen
 	/// bytes in hex and the same bytes as characters (a dot where the byte is not printable), with a
 	/// scroll bar over the lines.
 	/// </summary>

@@ -144,7 +144,7 @@ namespace MivaFen.Inspector
 		{
 			this.lastExplodedPage = page;
 			TeltanexManager data = page.SaveMenu;
-			this.pdfResourceDataStream = data != null ? new DirectoryContext(data) : null;
+			this.pdfResourceDataStream = data != null ? new DirectoryContext(data) : new DirectoryContext();
 			this.selectedViewer = node != null ? node.GetDisplayText(0) : null;
 			this.barButtonItemView_ItemClick(this, EventArgs.Empty);
 		}

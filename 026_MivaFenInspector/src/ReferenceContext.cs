@@ -25,9 +25,7 @@ namespace MivaFen.Inspector
                 BuildBitmap = metrics.SplitPane,
                 ClearResource = metrics.ToggleTemplate,
                 ResolveImage = metrics.ResolveTextFile,
-                ChangeDomain = metrics.FindAssembly,
-                encodingScheme = metrics.UncheckToolbar,
-                weight = metrics.FindDirectory
+                ChangeDomain = metrics.FindAssembly
             };
             foreach (var width in metrics.OpenResource)
             {

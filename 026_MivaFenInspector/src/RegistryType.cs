@@ -30,17 +30,12 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// The four corners of the link's text, as a text line's corners: the first fragment's
 		/// corners 0 and 3, the last fragment's corners 1 and 2 (copies); CopyLine counts how many of
-		/// them fall inside the clip region. No fragments give no corners.
+		/// them fall inside the clip region. Like a text line's corners, it needs at least one fragment.
 		/// </summary>
 		public ActionList[] ToggleDatabase
 		{
 			get
 			{
-				if (this.managerInitialized == null || this.managerInitialized.Count == 0)
-				{
-					return new ActionList[0];
-				}
-
 				AddinResolver first = this.managerInitialized[0];
 				AddinResolver last = this.managerInitialized[this.managerInitialized.Count - 1];
 				return new ActionList[]

@@ -3,8 +3,9 @@ using System;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// One named asset of a rich media annotation (the items of TextFileSettings): a file
-    /// specification whose embedded file holds the asset's data, named by the file name.
+    /// One named asset of a rich media annotation (the items of TextFileSettings; as 002's
+    /// PdfRichMediaAsset): a file specification whose embedded file holds the asset's data, named
+    /// by the file name.
     /// </summary>
     public class StreamAttribute
     {

@@ -9,12 +9,9 @@ namespace MivaFen.Inspector
     /// </summary>
     internal class SymbolEditor : DirectoryEditor
     {
-        private bool formFields;
-
         internal SymbolEditor(DiskScope owner, bool formFields)
             : base(owner)
         {
-            this.formFields = formFields;
         }
     }
 }

@@ -4,15 +4,12 @@ namespace MivaFen.Inspector
 {
     /// <summary>
     /// The metrics of a Type 1 font as its metrics file gives them (PFM: PageTree, AFM:
-    /// ReferenceContext), which EmulatorInvoker turns into the font and descriptor dictionaries.
+    /// ReferenceContext), which EmulatorInvoker turns into the font and descriptor dictionaries
+    /// (as 002's DatabaseLayout).
     /// </summary>
     internal class TreeNode
     {
         private Dictionary<int, double> widths = new Dictionary<int, double>();
-
-        /// <summary>Encoding scheme and weight, as the AFM file names them (PFM gives neither).</summary>
-        internal string encodingScheme;
-        internal string weight;
 
         /// <summary>Font name.</summary>
         internal string AddAssembly { get; set; }
@@ -56,25 +53,14 @@ namespace MivaFen.Inspector
         internal double ChangeDomain { get; set; }
 
         /// <summary>
-        /// The descriptor flags: fixed pitch (bit 1), standard-encoded (bit 6) or not (bit 3), italic
-        /// (bit 7, negative angle), small caps (bit 18, a name with "Caps" or ending in "SC") and bold
-        /// (bit 19, weight "Bold").
+        /// The descriptor flags (fixed pitch, standard-encoded or not, italic, small caps, bold). Their
+        /// bit values and the encoding and weight names they test are numbers and strings this part
+        /// reads from its hidden table (PageTree reads its own through it), so it throws that the
+        /// table is not shipped.
         /// </summary>
         internal int QuoteComponent
         {
-            get
-            {
-                int flags = 0;
-                if (ExitToolbar) flags |= 1 << 0;
-                if (encodingScheme == "AdobeStandardEncoding" || encodingScheme == "StandardEncoding")
-                    flags |= 1 << 5;
-                else
-                    flags |= 1 << 2;
-                if (OrderComponent < 0) flags |= 1 << 6;
-                if (AddAssembly.IndexOf("Caps") >= 0 || AddAssembly.EndsWith("SC")) flags |= 1 << 17;
-                if (weight == "Bold") flags |= 1 << 18;
-                return flags;
-            }
+            get { throw HiddenTable.NotShipped(); }
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// The items of a path.
+	/// The items of a path (as 002's PdfPathItemCollection).
 	/// </summary>
 	public class TreeNodeType : ReadOnlyCollection<SelectionInvoker>
 	{
