@@ -246,11 +246,9 @@ namespace ActiproSoftware.SyntaxEditor
             syncing = true;
             try
             {
-                bool modified = document.Modified;
                 base.Text = document.Text;
                 Colour();
                 document.UpdateOutlining();
-                document.Modified = modified;
             }
             finally { syncing = false; }
         }

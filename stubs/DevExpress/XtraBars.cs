@@ -260,17 +260,19 @@ namespace DevExpress.XtraBars
             {
                 if (down == value) return;
                 down = value;
-                Update(l => { if (l is ToolStripButton b) b.Checked = value; else if (l is ToolStripMenuItem m) m.Checked = value; });
+                Update(l => SetChecked(l, value));
                 OnDownChanged();
             }
         }
 
         protected virtual void OnDownChanged() { }
 
+        static void SetChecked(ToolStripItem link, bool value) { if (link is ToolStripButton button) button.Checked = value; else if (link is ToolStripMenuItem menuItem) menuItem.Checked = value; }
+
         internal override ToolStripItem CreateToolStripItem(bool inMenu)
         {
             var link = base.CreateToolStripItem(inMenu);
-            if (link is ToolStripButton button) button.Checked = down; else ((ToolStripMenuItem)link).Checked = down;
+            SetChecked(link, down);
             return link;
         }
     }

@@ -341,20 +341,21 @@ namespace DevExpress.XtraTreeList
                 foreach (var column in Columns.VisibleColumns)
                 {
                     int width = TextRenderer.MeasureText(g, column.Caption ?? "", Font).Width + 8;
-                    foreach (var node in VisibleNodes())
+                    foreach (var node in VisibleNodes(View.Nodes.Count > 0 ? View.Nodes[0] : null))
                     {
                         int extra = column.VisibleIndex == 0 ? node.ViewNode.Bounds.X + 4 : 8;
                         width = Math.Max(width, TextRenderer.MeasureText(g, node.GetDisplayText(column), Font).Width + extra);
                     }
-                    column.Width = Math.Max(column.MinWidth, width);
+                    column.Width = width;
                 }
             }
             Relayout();
         }
 
-        IEnumerable<TreeListNode> VisibleNodes()
+        /// <summary>The nodes whose parents are all expanded, from the first one on.</summary>
+        IEnumerable<TreeListNode> VisibleNodes(TreeNode first)
         {
-            for (var node = View.Nodes.Count > 0 ? View.Nodes[0] : null; node != null; node = node.NextVisibleNode)
+            for (var node = first; node != null; node = node.NextVisibleNode)
             {
                 var found = Find(node);
                 if (found != null) yield return found;
@@ -380,15 +381,8 @@ namespace DevExpress.XtraTreeList
         {
             var visible = Columns.VisibleColumns;
             if (OptionsView.AutoWidth && visible.Count > 0 && column == visible[visible.Count - 1])
-                return Math.Max(column.MinWidth, View.ClientSize.Width - ColumnLeftOfLast(visible));
+                return Math.Max(column.MinWidth, View.ClientSize.Width - ColumnLeft(column));
             return column.Width;
-        }
-
-        int ColumnLeftOfLast(List<TreeListColumn> visible)
-        {
-            int x = 0;
-            for (int i = 0; i < visible.Count - 1; i++) x += visible[i].Width;
-            return x;
         }
 
         TreeListColumn ColumnAt(int x)
@@ -416,10 +410,10 @@ namespace DevExpress.XtraTreeList
         {
             using (var cache = new GraphicsCache(g))
             {
-                foreach (var node in VisibleNodes())
+                foreach (var node in VisibleNodes(View.TopNode))
                 {
                     var row = node.ViewNode.Bounds;
-                    if (row.Bottom < 0 || row.Top > indicator.Height) continue;
+                    if (row.Top > indicator.Height) break;
                     var bounds = new Rectangle(0, row.Y, indicator.Width, row.Height);
                     var current = node;
                     Action defaultDraw = () =>
@@ -450,15 +444,16 @@ namespace DevExpress.XtraTreeList
                 var indentArgs = new CustomDrawNodeIndentEventArgs(cache, indent, node, null);
                 CustomDrawNodeIndent?.Invoke(this, indentArgs);
                 var rowRule = FormatRules.FirstOrDefault(r => r.ApplyToRow && r.Column != null && r.Rule != null && r.Rule.IsFit(node.GetValue(r.Column)));
-                foreach (var column in Columns.VisibleColumns)
+                var visible = Columns.VisibleColumns;
+                foreach (var column in visible)
                 {
-                    int left = column.VisibleIndex == 0 || column == Columns.VisibleColumns[0] ? e.Bounds.X : ColumnLeft(column);
+                    int left = column.VisibleIndex == 0 || column == visible[0] ? e.Bounds.X : ColumnLeft(column);
                     int right = ColumnLeft(column) + CellWidth(column);
                     var cell = new Rectangle(left, e.Bounds.Y, Math.Max(0, right - left), e.Bounds.Height);
                     var rule = rowRule ?? FormatRules.FirstOrDefault(r => !r.ApplyToRow && r.Column == column && r.Rule != null && r.Rule.IsFit(node.GetValue(column)));
                     Color cellBack = !focused && rule != null && rule.Rule.Appearance.Options.UseBackColor ? rule.Rule.Appearance.BackColor : back;
                     Color cellFore = !focused && rule != null && rule.Rule.Appearance.Options.UseForeColor ? rule.Rule.Appearance.ForeColor : fore;
-                    using (var brush = new SolidBrush(cellBack)) g.FillRectangle(brush, cell);
+                    cache.FillRectangle(cache.GetSolidBrush(cellBack), cell);
                     var flags = TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix
                         | (Appearance.Row.TextOptions.WordWrap == WordWrap.Wrap ? TextFormatFlags.WordBreak : TextFormatFlags.EndEllipsis);
                     TextRenderer.DrawText(g, node.GetDisplayText(column), View.Font, cell, cellFore, flags);
@@ -542,7 +537,7 @@ namespace DevExpress.XtraTreeList
             View.Focus();
         }
 
-        internal void RaiseCellValueChanged(TreeListNode node, TreeListColumn column, object value)
+        internal void RaiseCellValueChanged(TreeListNode node, object value)
         {
             node.RefreshText();
             CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(node, value));
@@ -639,11 +634,10 @@ namespace DevExpress.XtraTreeList.Nodes
         {
             if (columnIndex >= values.Length) Array.Resize(ref values, columnIndex + 1);
             values[columnIndex] = value;
-            var column = columnIndex < TreeList.Columns.Count ? TreeList.Columns[columnIndex] : null;
-            TreeList.RaiseCellValueChanged(this, column, value);
+            TreeList.RaiseCellValueChanged(this, value);
         }
 
-        public string GetDisplayText(TreeListColumn column) { return Convert.ToString(GetValue(column), CultureInfo.CurrentCulture) ?? ""; }
+        public string GetDisplayText(TreeListColumn column) { return GetDisplayText(column.AbsoluteIndex); }
 
         public string GetDisplayText(int columnIndex) { return Convert.ToString(GetValue(columnIndex), CultureInfo.CurrentCulture) ?? ""; }
 
@@ -761,7 +755,6 @@ namespace DevExpress.XtraTreeList.Columns
 
         internal TreeListColumnCollection(TreeList treeList) { this.treeList = treeList; }
 
-        internal int Count { get { return columns.Count; } }
         public TreeListColumn this[int index] { get { return columns[index]; } }
 
         internal List<TreeListColumn> VisibleColumns { get { return columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList(); } }
