@@ -13,11 +13,11 @@ namespace MivaFen.Inspector
         {
             this.SaveEmulator = obtainedWidth;
 
-            TreeNode ws;
+            MivaFen.NetCore.DatabaseLayout ws;
             
             if (inspectMode)
             {
-                ws = ReferenceContext.OrderPartition(stream);
+                ws = MivaFen.NetCore.ProjectQueue.ReducePage(stream);
             }
             else
             {
@@ -88,34 +88,34 @@ namespace MivaFen.Inspector
             return new EmulatorInvoker(stream, PaneManagerContextEditor.SaveLine(1390890) != 0, informationStream, informationFrame, readDefiningFile);
         }
 
-        private AspectStack LoadConfig(TreeNode treeNode, Stream informationStream)
+        private AspectStack LoadConfig(MivaFen.NetCore.DatabaseLayout treeNode, Stream informationStream)
         {
             this.comRegister = new double[PaneManagerContextEditor.SaveLine(1390894)];
 
             int velocityValue = PaneManagerContextEditor.SaveLine(1390898);
             for (; velocityValue < PaneManagerContextEditor.SaveLine(1390906); velocityValue += PaneManagerContextEditor.SaveLine(1390902))
             {
-                if (treeNode.LoadReference.ContainsKey(velocityValue))
+                if (treeNode.OpenResource.ContainsKey(velocityValue))
                 {
-                    this.comRegister[velocityValue] = treeNode.LoadReference[velocityValue];
+                    this.comRegister[velocityValue] = treeNode.OpenResource[velocityValue];
                 }
                 else
                 {
-                    this.comRegister[velocityValue] = treeNode.ChangeDomain;
+                    this.comRegister[velocityValue] = treeNode.FindAssembly;
                 }
             }
 
             AspectStack returnValue = new AspectStack();
 
             returnValue[SelectionLoader.categoryHandle] = SelectionLoader.log;
-            returnValue[SelectionLoader.activeVersion] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.AddAssembly));
-            returnValue[SelectionLoader.lastGenerator] = new Component(treeNode.DetachVector);
-            returnValue[SelectionLoader.messageCount] = new Component(treeNode.CloneMenuItem);
-            returnValue[SelectionLoader.syncObjectHandle] = new Component(treeNode.DetachRegistry);
-            returnValue[SelectionLoader.nextCategory] = new Component(treeNode.OrderComponent);
-            returnValue[SelectionLoader.categoryList] = new Component(treeNode.ViewVector);
-            returnValue[SelectionLoader.previousHandler] = new SolutionList(treeNode.FreeView);
-            returnValue[SelectionLoader.nodeCollection] = new Component((double)treeNode.QuoteComponent);
+            returnValue[SelectionLoader.activeVersion] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
+            returnValue[SelectionLoader.lastGenerator] = new Component(treeNode.IncreaseIcon);
+            returnValue[SelectionLoader.messageCount] = new Component(treeNode.DisposeStore);
+            returnValue[SelectionLoader.syncObjectHandle] = new Component(treeNode.SearchSolution);
+            returnValue[SelectionLoader.nextCategory] = new Component(treeNode.GenerateStore);
+            returnValue[SelectionLoader.categoryList] = new Component(treeNode.FreeOptions);
+            returnValue[SelectionLoader.previousHandler] = new SolutionList(treeNode.PublishPackage);
+            returnValue[SelectionLoader.nodeCollection] = new Component((double)treeNode.DeployAddin);
 
             if (informationStream != null)
             {
@@ -136,8 +136,8 @@ namespace MivaFen.Inspector
 
             fontValue[SelectionLoader.categoryHandle] = SelectionLoader.optionsInitialized;
             fontValue[SelectionLoader.messageID] = SelectionLoader.rootData;
-            fontValue[SelectionLoader.nextKeywords] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.AddAssembly));
-            fontValue[SelectionLoader.variableList] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.AddAssembly));
+            fontValue[SelectionLoader.nextKeywords] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
+            fontValue[SelectionLoader.variableList] = new DriveLoader(IconConverterContextEditor.NavigateXmlFile(1671) + VectorAttribute.AttachDrive(treeNode.EnableForm));
             fontValue[SelectionLoader.windowID] = SelectionLoader.parentTimer;
             fontValue[SelectionLoader.activePath] = new Component(PaneManagerContextEditor.AttachDrive(1390926));
             fontValue[SelectionLoader.captionMap] = new Component(PaneManagerContextEditor.AttachDrive(1390934));
