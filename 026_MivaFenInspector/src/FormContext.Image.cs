@@ -31,66 +31,39 @@ namespace MivaFen.Inspector
             {
                 double bmpWidth = bmp.AttachNetwork, bmpHeight = bmp.ReduceDialog;
 
-                string str;
-                if (node.Attributes.TryGetValue(pathCount.GetName("preserveAspectRatio"), out str) && str != null)
+                bool meet;
+                string align = AspectRatioAlign(node, out meet);
+                if (align != "none" && align != "")
                 {
-                    string[] parts = str.Split(new char[] { ' ' });
-                    string align = "none";
-                    string meetOrSlice = "meet";
-                    if (parts.Length >= 3)
-                    {
-                        align = parts[1].Trim();
-                        meetOrSlice = parts[2].Trim();
-                    }
-                    else if (parts.Length == 2)
-                    {
-                        if (parts[0].Trim() == "defer")
-                        {
-                            align = parts[1].Trim();
-                        }
-                        else
-                        {
-                            align = parts[0].Trim();
-                            meetOrSlice = parts[1].Trim();
-                        }
-                    }
-                    else if (parts.Length == 1)
-                    {
-                        align = parts[0].Trim();
-                    }
+                    double imageRatio = bmpWidth / bmpHeight;
+                    double viewPortRatio = width / height;
 
-                    if (align != "none" && align != "")
+                    // The image is fitted on the axis where it is relatively larger ("meet")
+                    // or smaller ("slice"); the other axis gets the spare room.
+                    if (meet == (viewPortRatio > imageRatio))
                     {
-                        double imageRatio = bmpWidth / bmpHeight;
-                        double viewPortRatio = width / height;
-
-                        // The image is fitted on the axis where it is relatively larger ("meet")
-                        // or smaller ("slice"); the other axis gets the spare room.
-                        if ((meetOrSlice == "meet") == (viewPortRatio > imageRatio))
+                        graphHeight = height;
+                        graphWidth = graphHeight * imageRatio;
+                        if (align.StartsWith("xMid"))
                         {
-                            graphHeight = height;
-                            graphWidth = graphHeight * imageRatio;
-                            if (align.StartsWith("xMid"))
-                            {
-                                collection.SelectIcon((width - graphWidth) / 2, 0);
-                            }
-                            else if (align.StartsWith("xMax"))
-                            {
-                                collection.SelectIcon(width - graphWidth, 0);
-                            }
+                            collection.SelectIcon((width - graphWidth) / 2, 0);
                         }
-                        else
+                        else if (align.StartsWith("xMax"))
                         {
-                            graphWidth = width;
-                            graphHeight = graphWidth / imageRatio;
-                            if (align.EndsWith("YMid"))
-                            {
-                                collection.SelectIcon(0, (height - graphHeight) / 2);
-                            }
-                            else if (align.EndsWith("YMax"))
-                            {
-                                collection.SelectIcon(0, height - graphHeight);
-                            }
+                            collection.SelectIcon(width - graphWidth, 0);
+                        }
+                    }
+                    else
+                    {
+                        graphWidth = width;
+                        graphHeight = graphWidth / imageRatio;
+                        if (align.EndsWith("YMid"))
+                        {
+                            collection.SelectIcon(0, (height - graphHeight) / 2);
+                        }
+                        else if (align.EndsWith("YMax"))
+                        {
+                            collection.SelectIcon(0, height - graphHeight);
                         }
                     }
                 }

@@ -49,28 +49,8 @@ namespace MivaFen.Inspector
                 double yDiff = StreamInvoker.JoinEmulator(mins[3], 0.0) - StreamInvoker.JoinEmulator(mins[1], 0.0);
                 if (xDiff > 0 && yDiff > 0)
                 {
-                    string align = "none";
-                    bool meet = true;
-                    string preserveAspectRatio;
-                    if (node.Attributes.TryGetValue(pathCount.GetName("preserveAspectRatio"), out preserveAspectRatio) && preserveAspectRatio != null)
-                    {
-                        string[] parts = preserveAspectRatio.Split(new char[] { ' ' });
-                        if (parts.Length >= 3)
-                        {
-                            align = parts[1].Trim();
-                            meet = parts[2].Trim() == "meet";
-                        }
-                        else if (parts.Length == 2)
-                        {
-                            align = parts[0].Trim() == "defer" ? parts[1].Trim() : parts[0].Trim();
-                            meet = parts[0].Trim() == "defer" || parts[1].Trim() == "meet";
-                        }
-                        else
-                        {
-                            align = parts[0].Trim();
-                        }
-                    }
-
+                    bool meet;
+                    string align = AspectRatioAlign(node, out meet);
                     if (align == "none" || align == "")
                     {
                         collection.SaveDevice(width / xDiff, height / yDiff);
@@ -92,6 +72,37 @@ namespace MivaFen.Inspector
             }
 
             return new ActionList(width, height);
+        }
+
+        /// <summary>
+        /// The element's preserveAspectRatio (shared by the nested drawing and the image element): its
+        /// align part, "none" when the attribute is not given, a leading "defer" skipped; meet tells
+        /// "meet" (also when not given) from "slice".
+        /// </summary>
+        private string AspectRatioAlign(XmlNode node, out bool meet)
+        {
+            string align = "none";
+            meet = true;
+            string preserveAspectRatio;
+            if (node.Attributes.TryGetValue(pathCount.GetName("preserveAspectRatio"), out preserveAspectRatio) && preserveAspectRatio != null)
+            {
+                string[] parts = preserveAspectRatio.Split(new char[] { ' ' });
+                if (parts.Length >= 3)
+                {
+                    align = parts[1].Trim();
+                    meet = parts[2].Trim() == "meet";
+                }
+                else if (parts.Length == 2)
+                {
+                    align = parts[0].Trim() == "defer" ? parts[1].Trim() : parts[0].Trim();
+                    meet = parts[0].Trim() == "defer" || parts[1].Trim() == "meet";
+                }
+                else
+                {
+                    align = parts[0].Trim();
+                }
+            }
+            return align;
         }
 
         /// <summary>
