@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
 		}
 	}
 
-	/// <summary>Reader of numbers and byte runs from the hidden table (missing).</summary>
+	/// <summary>Reader of numbers from the hidden table (missing).</summary>
 	internal static class PaneScopeAspectDesigner
 	{
 		internal static int HideSolution(int offset)
@@ -127,22 +127,7 @@ namespace MivaFen.Inspector
 			throw HiddenTable.NotShipped();
 		}
 
-		internal static double ReduceAspect(int offset)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static void SplitBookmark(Array destination, int offset)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
 		internal static float Publish(int offset)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static long OrderPackage(int offset)
 		{
 			throw HiddenTable.NotShipped();
 		}
@@ -209,9 +194,7 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader activeSyncObject;
 		internal static readonly DriveLoader activeUrl;
 		internal static readonly DriveLoader activeUserData;
-		internal static readonly DriveLoader activeVariable;
 		internal static readonly DriveLoader activeVersion;
-		internal static readonly DriveLoader activeWindow;
 		internal static readonly DriveLoader activeWrapper;
 		internal static readonly DriveLoader address;
 		internal static readonly DriveLoader addressAvailable;
@@ -222,24 +205,18 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader addressInstance;
 		internal static readonly DriveLoader addressList;
 		internal static readonly DriveLoader addressMap;
-		internal static readonly DriveLoader addressPosition;
 		internal static readonly DriveLoader addressToken;
 		internal static readonly DriveLoader builderIndex;
 		internal static readonly DriveLoader cancelCollection;
 		internal static readonly DriveLoader cancelEnabled;
 		internal static readonly DriveLoader cancelHandle;
 		internal static readonly DriveLoader cancelHeader;
-		internal static readonly DriveLoader cancelID;
 		internal static readonly DriveLoader cancelInstance;
 		internal static readonly DriveLoader cancelLength;
 		internal static readonly DriveLoader cancelList;
 		internal static readonly DriveLoader cancelPosition;
-		internal static readonly DriveLoader cancelSet;
 		internal static readonly DriveLoader cancelToken;
-		internal static readonly DriveLoader caption;
 		internal static readonly DriveLoader captionAvailable;
-		internal static readonly DriveLoader captionCache;
-		internal static readonly DriveLoader captionCollection;
 		internal static readonly DriveLoader captionDisposed;
 		internal static readonly DriveLoader captionHandle;
 		internal static readonly DriveLoader captionHeader;
@@ -248,10 +225,8 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader captionLength;
 		internal static readonly DriveLoader captionList;
 		internal static readonly DriveLoader captionMap;
-		internal static readonly DriveLoader captionToken;
 		internal static readonly DriveLoader categoryCollection;
 		internal static readonly DriveLoader categoryCount;
-		internal static readonly DriveLoader categoryEnabled;
 		internal static readonly DriveLoader categoryHandle;
 		internal static readonly DriveLoader categoryHeader;
 		internal static readonly DriveLoader categoryID;
@@ -259,13 +234,11 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader categoryInstance;
 		internal static readonly DriveLoader categoryList;
 		internal static readonly DriveLoader categoryPosition;
-		internal static readonly DriveLoader categorySet;
 		internal static readonly DriveLoader categoryToken;
 		internal static readonly DriveLoader checkClient;
 		internal static readonly DriveLoader childAddress;
 		internal static readonly DriveLoader childCaption;
 		internal static readonly DriveLoader childCategory;
-		internal static readonly DriveLoader childContainer;
 		internal static readonly DriveLoader childFont;
 		internal static readonly DriveLoader childHandler;
 		internal static readonly DriveLoader childLock;
@@ -286,45 +259,34 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader colorInstance;
 		internal static readonly DriveLoader colorSet;
 		internal static readonly DriveLoader colorToken;
-		internal static readonly DriveLoader containerCache;
 		internal static readonly DriveLoader containerCollection;
-		internal static readonly DriveLoader containerCount;
 		internal static readonly DriveLoader containerEnabled;
 		internal static readonly DriveLoader containerHeader;
 		internal static readonly DriveLoader containerInitialized;
 		internal static readonly DriveLoader containerLength;
-		internal static readonly DriveLoader containerList;
 		internal static readonly DriveLoader containerMap;
 		internal static readonly DriveLoader containerSet;
-		internal static readonly DriveLoader containerToken;
 		internal static readonly DriveLoader currentAddress;
-		internal static readonly DriveLoader currentCategory;
 		internal static readonly DriveLoader currentClient;
 		internal static readonly DriveLoader currentData;
 		internal static readonly DriveLoader currentFilter;
 		internal static readonly DriveLoader currentGenerator;
 		internal static readonly DriveLoader currentId;
 		internal static readonly DriveLoader currentKeywords;
-		internal static readonly DriveLoader currentLine;
 		internal static readonly DriveLoader currentLog;
-		internal static readonly DriveLoader currentManager;
 		internal static readonly DriveLoader currentName;
 		internal static readonly DriveLoader currentNode;
 		internal static readonly DriveLoader currentOutput;
 		internal static readonly DriveLoader currentQuery;
 		internal static readonly DriveLoader currentReason;
 		internal static readonly DriveLoader currentSession;
-		internal static readonly DriveLoader currentSyncObject;
 		internal static readonly DriveLoader currentTimer;
-		internal static readonly DriveLoader currentUrl;
 		internal static readonly DriveLoader currentValues;
 		internal static readonly DriveLoader dataCache;
 		internal static readonly DriveLoader dataDisposed;
 		internal static readonly DriveLoader dataEnabled;
-		internal static readonly DriveLoader dataHeader;
 		internal static readonly DriveLoader dataInstance;
 		internal static readonly DriveLoader dataLength;
-		internal static readonly DriveLoader defaultUILogic;
 		internal static readonly DriveLoader filterCache;
 		internal static readonly DriveLoader filterCollection;
 		internal static readonly DriveLoader filterCount;
@@ -336,7 +298,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader filterList;
 		internal static readonly DriveLoader filterSet;
 		internal static readonly DriveLoader firstAddress;
-		internal static readonly DriveLoader firstCancel;
 		internal static readonly DriveLoader firstCaption;
 		internal static readonly DriveLoader firstCategory;
 		internal static readonly DriveLoader firstContainer;
@@ -344,16 +305,11 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader firstHandler;
 		internal static readonly DriveLoader firstLine;
 		internal static readonly DriveLoader firstLock;
-		internal static readonly DriveLoader firstLog;
-		internal static readonly DriveLoader firstManager;
 		internal static readonly DriveLoader firstMessage;
 		internal static readonly DriveLoader firstName;
-		internal static readonly DriveLoader firstOptions;
-		internal static readonly DriveLoader firstPath;
 		internal static readonly DriveLoader firstPropStore;
 		internal static readonly DriveLoader firstQuery;
 		internal static readonly DriveLoader firstSession;
-		internal static readonly DriveLoader firstSyncObject;
 		internal static readonly DriveLoader firstUrl;
 		internal static readonly DriveLoader firstUserData;
 		internal static readonly DriveLoader firstValues;
@@ -366,7 +322,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader fontDisposed;
 		internal static readonly DriveLoader fontEnabled;
 		internal static readonly DriveLoader fontHandle;
-		internal static readonly DriveLoader fontInitialized;
 		internal static readonly DriveLoader fontLength;
 		internal static readonly DriveLoader fontMap;
 		internal static readonly DriveLoader fontSet;
@@ -376,24 +331,14 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader generatorCount;
 		internal static readonly DriveLoader generatorEnabled;
 		internal static readonly DriveLoader generatorID;
-		internal static readonly DriveLoader generatorInitialized;
-		internal static readonly DriveLoader generatorInstance;
 		internal static readonly DriveLoader generatorLength;
-		internal static readonly DriveLoader generatorList;
-		internal static readonly DriveLoader generatorMap;
 		internal static readonly DriveLoader generatorPosition;
-		internal static readonly DriveLoader generatorSet;
 		internal static readonly DriveLoader handlerAvailable;
 		internal static readonly DriveLoader handlerCache;
 		internal static readonly DriveLoader handlerCollection;
 		internal static readonly DriveLoader handlerDisposed;
-		internal static readonly DriveLoader handlerHandle;
-		internal static readonly DriveLoader handlerHeader;
-		internal static readonly DriveLoader handlerID;
 		internal static readonly DriveLoader handlerLength;
 		internal static readonly DriveLoader handlerList;
-		internal static readonly DriveLoader handlerSet;
-		internal static readonly DriveLoader idAvailable;
 		internal static readonly DriveLoader idCache;
 		internal static readonly DriveLoader idCollection;
 		internal static readonly DriveLoader idCount;
@@ -406,10 +351,8 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader idSet;
 		internal static readonly DriveLoader keywordsAvailable;
 		internal static readonly DriveLoader keywordsCache;
-		internal static readonly DriveLoader keywordsCollection;
 		internal static readonly DriveLoader keywordsEnabled;
 		internal static readonly DriveLoader keywordsID;
-		internal static readonly DriveLoader keywordsLength;
 		internal static readonly DriveLoader keywordsList;
 		internal static readonly DriveLoader keywordsSet;
 		internal static readonly DriveLoader keywordsToken;
@@ -417,25 +360,18 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader lastCaption;
 		internal static readonly DriveLoader lastData;
 		internal static readonly DriveLoader lastGenerator;
-		internal static readonly DriveLoader lastHandler;
 		internal static readonly DriveLoader lastLine;
 		internal static readonly DriveLoader lastLog;
 		internal static readonly DriveLoader lastMessage;
-		internal static readonly DriveLoader lastNames;
 		internal static readonly DriveLoader lastNode;
 		internal static readonly DriveLoader lastOptions;
 		internal static readonly DriveLoader lastOutput;
 		internal static readonly DriveLoader lastQuery;
 		internal static readonly DriveLoader lastSession;
-		internal static readonly DriveLoader lastSyncObject;
-		internal static readonly DriveLoader lastUrl;
 		internal static readonly DriveLoader lastUserData;
 		internal static readonly DriveLoader lastVariable;
 		internal static readonly DriveLoader lastWindow;
 		internal static readonly DriveLoader lineCollection;
-		internal static readonly DriveLoader lineCount;
-		internal static readonly DriveLoader lineDisposed;
-		internal static readonly DriveLoader lineHeader;
 		internal static readonly DriveLoader lineSet;
 		internal static readonly DriveLoader lineToken;
 		internal static readonly DriveLoader localThread;
@@ -443,7 +379,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader lockCache;
 		internal static readonly DriveLoader lockCollection;
 		internal static readonly DriveLoader lockHandle;
-		internal static readonly DriveLoader lockID;
 		internal static readonly DriveLoader lockList;
 		internal static readonly DriveLoader lockMap;
 		internal static readonly DriveLoader lockToken;
@@ -463,15 +398,12 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader managerCache;
 		internal static readonly DriveLoader managerCollection;
 		internal static readonly DriveLoader managerCount;
-		internal static readonly DriveLoader managerEnabled;
-		internal static readonly DriveLoader managerHandle;
 		internal static readonly DriveLoader managerID;
 		internal static readonly DriveLoader managerInitialized;
 		internal static readonly DriveLoader managerInstance;
 		internal static readonly DriveLoader managerLength;
 		internal static readonly DriveLoader managerMap;
 		internal static readonly DriveLoader managerPosition;
-		internal static readonly DriveLoader managerSet;
 		internal static readonly DriveLoader messageAvailable;
 		internal static readonly DriveLoader messageCount;
 		internal static readonly DriveLoader messageEnabled;
@@ -481,7 +413,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader messageInitialized;
 		internal static readonly DriveLoader messageInstance;
 		internal static readonly DriveLoader messageList;
-		internal static readonly DriveLoader nameCount;
 		internal static readonly DriveLoader nameDisposed;
 		internal static readonly DriveLoader nameInitialized;
 		internal static readonly DriveLoader nameInstance;
@@ -489,25 +420,21 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader nameMap;
 		internal static readonly DriveLoader namePosition;
 		internal static readonly DriveLoader nameSet;
-		internal static readonly DriveLoader nameToken;
 		internal static readonly DriveLoader namesCache;
 		internal static readonly DriveLoader namesDisposed;
 		internal static readonly DriveLoader namesHeader;
 		internal static readonly DriveLoader namesID;
-		internal static readonly DriveLoader namesInitialized;
 		internal static readonly DriveLoader namesInstance;
 		internal static readonly DriveLoader namesPosition;
 		internal static readonly DriveLoader namesSet;
 		internal static readonly DriveLoader namesToken;
 		internal static readonly DriveLoader nextCancel;
 		internal static readonly DriveLoader nextCategory;
-		internal static readonly DriveLoader nextFilter;
 		internal static readonly DriveLoader nextFont;
 		internal static readonly DriveLoader nextHandler;
 		internal static readonly DriveLoader nextId;
 		internal static readonly DriveLoader nextKeywords;
 		internal static readonly DriveLoader nextLine;
-		internal static readonly DriveLoader nextMessage;
 		internal static readonly DriveLoader nextName;
 		internal static readonly DriveLoader nextNode;
 		internal static readonly DriveLoader nextPath;
@@ -515,11 +442,8 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader nextSession;
 		internal static readonly DriveLoader nextTimer;
 		internal static readonly DriveLoader nextUrl;
-		internal static readonly DriveLoader nextValues;
-		internal static readonly DriveLoader nextVariable;
 		internal static readonly DriveLoader nextVersion;
 		internal static readonly DriveLoader nextWindow;
-		internal static readonly DriveLoader nextWrapper;
 		internal static readonly DriveLoader node;
 		internal static readonly DriveLoader nodeAvailable;
 		internal static readonly DriveLoader nodeCollection;
@@ -530,7 +454,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader nodeInitialized;
 		internal static readonly DriveLoader nodeLength;
 		internal static readonly DriveLoader nodeMap;
-		internal static readonly DriveLoader nodeSet;
 		internal static readonly DriveLoader nodeToken;
 		internal static readonly DriveLoader optionsConfig;
 		internal static readonly DriveLoader optionsCount;
@@ -538,7 +461,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader optionsHandle;
 		internal static readonly DriveLoader optionsHeader;
 		internal static readonly DriveLoader optionsInitialized;
-		internal static readonly DriveLoader optionsInstance;
 		internal static readonly DriveLoader optionsOwner;
 		internal static readonly DriveLoader optionsPosition;
 		internal static readonly DriveLoader optionsSet;
@@ -548,7 +470,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader outputDisposed;
 		internal static readonly DriveLoader outputEnabled;
 		internal static readonly DriveLoader outputID;
-		internal static readonly DriveLoader outputInstance;
 		internal static readonly DriveLoader outputLength;
 		internal static readonly DriveLoader outputList;
 		internal static readonly DriveLoader outputSet;
@@ -557,7 +478,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader parentCategory;
 		internal static readonly DriveLoader parentColor;
 		internal static readonly DriveLoader parentContainer;
-		internal static readonly DriveLoader parentData;
 		internal static readonly DriveLoader parentFilter;
 		internal static readonly DriveLoader parentHandler;
 		internal static readonly DriveLoader parentKeywords;
@@ -579,7 +499,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader parentVariable;
 		internal static readonly DriveLoader parentWrapper;
 		internal static readonly DriveLoader pathCollection;
-		internal static readonly DriveLoader pathCount;
 		internal static readonly DriveLoader pathID;
 		internal static readonly DriveLoader pathInitialized;
 		internal static readonly DriveLoader pathInstance;
@@ -592,12 +511,10 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader previousCancel;
 		internal static readonly DriveLoader previousCaption;
 		internal static readonly DriveLoader previousColor;
-		internal static readonly DriveLoader previousData;
 		internal static readonly DriveLoader previousFilter;
 		internal static readonly DriveLoader previousFont;
 		internal static readonly DriveLoader previousHandler;
 		internal static readonly DriveLoader previousKeywords;
-		internal static readonly DriveLoader previousManager;
 		internal static readonly DriveLoader previousNames;
 		internal static readonly DriveLoader previousNode;
 		internal static readonly DriveLoader previousOptions;
@@ -609,9 +526,7 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader previousVariable;
 		internal static readonly DriveLoader previousWindow;
 		internal static readonly DriveLoader previousWrapper;
-		internal static readonly DriveLoader propStoreCollection;
 		internal static readonly DriveLoader propStoreDisposed;
-		internal static readonly DriveLoader propStoreEnabled;
 		internal static readonly DriveLoader propStoreHeader;
 		internal static readonly DriveLoader propStoreLength;
 		internal static readonly DriveLoader propStoreList;
@@ -633,9 +548,7 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader reasonCache;
 		internal static readonly DriveLoader reasonCollection;
 		internal static readonly DriveLoader reasonCount;
-		internal static readonly DriveLoader reasonDisposed;
 		internal static readonly DriveLoader reasonInitialized;
-		internal static readonly DriveLoader reasonPosition;
 		internal static readonly DriveLoader reasonSet;
 		internal static readonly DriveLoader reasonToken;
 		internal static readonly DriveLoader rootCategory;
@@ -648,42 +561,33 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader rootLine;
 		internal static readonly DriveLoader rootLock;
 		internal static readonly DriveLoader rootLog;
-		internal static readonly DriveLoader rootName;
 		internal static readonly DriveLoader rootNames;
 		internal static readonly DriveLoader rootNode;
 		internal static readonly DriveLoader rootOutput;
 		internal static readonly DriveLoader rootPropStore;
 		internal static readonly DriveLoader rootQuery;
-		internal static readonly DriveLoader rootSyncObject;
 		internal static readonly DriveLoader rootUri;
 		internal static readonly DriveLoader rootValues;
 		internal static readonly DriveLoader rootVersion;
-		internal static readonly DriveLoader rootWindow;
 		internal static readonly DriveLoader rootWrapper;
 		internal static readonly DriveLoader session;
-		internal static readonly DriveLoader sessionDisposed;
-		internal static readonly DriveLoader sessionEnabled;
 		internal static readonly DriveLoader sessionHeader;
 		internal static readonly DriveLoader sessionInitialized;
 		internal static readonly DriveLoader sessionLength;
 		internal static readonly DriveLoader sessionPosition;
 		internal static readonly DriveLoader sessionSet;
 		internal static readonly DriveLoader splitOptions;
-		internal static readonly DriveLoader syncObject;
 		internal static readonly DriveLoader syncObjectAvailable;
 		internal static readonly DriveLoader syncObjectCollection;
 		internal static readonly DriveLoader syncObjectCount;
 		internal static readonly DriveLoader syncObjectEnabled;
 		internal static readonly DriveLoader syncObjectHandle;
-		internal static readonly DriveLoader syncObjectHeader;
 		internal static readonly DriveLoader syncObjectInitialized;
 		internal static readonly DriveLoader syncObjectMap;
 		internal static readonly DriveLoader syncObjectSet;
 		internal static readonly DriveLoader timer;
 		internal static readonly DriveLoader timerAvailable;
-		internal static readonly DriveLoader timerCollection;
 		internal static readonly DriveLoader timerCount;
-		internal static readonly DriveLoader timerDisposed;
 		internal static readonly DriveLoader timerHandle;
 		internal static readonly DriveLoader timerHeader;
 		internal static readonly DriveLoader timerLength;
@@ -705,7 +609,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader urlCount;
 		internal static readonly DriveLoader urlDisposed;
 		internal static readonly DriveLoader urlEnabled;
-		internal static readonly DriveLoader urlInitialized;
 		internal static readonly DriveLoader urlLength;
 		internal static readonly DriveLoader urlList;
 		internal static readonly DriveLoader urlMap;
@@ -716,7 +619,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader userDataDisposed;
 		internal static readonly DriveLoader userDataHeader;
 		internal static readonly DriveLoader userDataInitialized;
-		internal static readonly DriveLoader userDataInstance;
 		internal static readonly DriveLoader userDataMap;
 		internal static readonly DriveLoader userDataPosition;
 		internal static readonly DriveLoader validHandle;
@@ -731,11 +633,8 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader valuesPosition;
 		internal static readonly DriveLoader valuesSet;
 		internal static readonly DriveLoader variable;
-		internal static readonly DriveLoader variableAvailable;
-		internal static readonly DriveLoader variableCollection;
 		internal static readonly DriveLoader variableDisposed;
 		internal static readonly DriveLoader variableHandle;
-		internal static readonly DriveLoader variableHeader;
 		internal static readonly DriveLoader variableID;
 		internal static readonly DriveLoader variableInitialized;
 		internal static readonly DriveLoader variableInstance;
@@ -756,17 +655,14 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader windowCollection;
 		internal static readonly DriveLoader windowHandle;
 		internal static readonly DriveLoader windowID;
-		internal static readonly DriveLoader windowInitialized;
 		internal static readonly DriveLoader windowInstance;
 		internal static readonly DriveLoader windowLength;
 		internal static readonly DriveLoader windowMap;
-		internal static readonly DriveLoader windowSet;
 		internal static readonly DriveLoader windowToken;
 		internal static readonly DriveLoader wrapperCollection;
 		internal static readonly DriveLoader wrapperCount;
 		internal static readonly DriveLoader wrapperHandle;
 		internal static readonly DriveLoader wrapperID;
-		internal static readonly DriveLoader wrapperInitialized;
 		internal static readonly DriveLoader wrapperInstance;
 		internal static readonly DriveLoader wrapperList;
 		internal static readonly DriveLoader wrapperMap;
@@ -1043,23 +939,6 @@ namespace MivaFen.Inspector
 	}
 
 	/// <summary>
-	/// Makes the packed four-part tags the part compares and writes (missing). Each call takes its four
-	/// parts from the hidden table, so the members throw like the table.
-	/// </summary>
-	internal static class StubLayout
-	{
-		internal static uint AttachDrive(uint firstContainer, uint activeAddress, uint userDataDisposed, uint currentNode)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static uint ToggleDatabase(uint firstContainer, uint activeAddress, uint userDataDisposed, uint currentNode)
-		{
-			throw HiddenTable.NotShipped();
-		}
-	}
-
-	/// <summary>
 	/// Character classes (flags per class, the class of a code point, range tests) that the text and name
 	/// readers ask about (missing). The class numbers and ranges the callers pass come from the hidden table,
 	/// and the table of classes is kept with it, so the members throw.
@@ -1067,21 +946,6 @@ namespace MivaFen.Inspector
 	internal static class PackageTable
 	{
 		internal static int AttachDrive(int firstContainer)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static bool ExitAssistant(DirectoryScope firstContainer)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static int NavigateXmlFile(uint firstContainer, int activeAddress)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static int OrderPartition(int firstContainer, int activeAddress)
 		{
 			throw HiddenTable.NotShipped();
 		}
@@ -1097,11 +961,6 @@ namespace MivaFen.Inspector
 		}
 
 		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed, int currentNode, int addressSet, int queryHeader, int addressMap)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		internal static bool RebuildAddin(int firstContainer, int activeAddress, int userDataDisposed, int currentNode, int addressSet, int queryHeader, int addressMap, int timer, int managerInstance)
 		{
 			throw HiddenTable.NotShipped();
 		}

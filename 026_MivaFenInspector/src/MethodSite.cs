@@ -1,14 +1,13 @@
 namespace MivaFen.Inspector
 {
 	/// <summary>
-	/// One match of a text search (MethodInvoker.HidePartition): the matched text, the text around it,
-	/// and the fragments of the match and of the context before and after it.
+	/// One match of a text search (MethodInvoker.HidePartition): the matched text and the fragments
+	/// of the match and of the context before and after it. The texts of the context, which the search
+	/// passes in too, are read by no caller and not kept.
 	/// </summary>
 	public sealed class MethodSite
 	{
 		private string lineAvailable;
-		private string managerInitialized;
-		private string activeMessage;
 		private ProjectQueue lastPropStore;
 		private ProjectQueue childVariable;
 		private ProjectQueue messageCollection;
@@ -16,8 +15,6 @@ namespace MivaFen.Inspector
 		internal MethodSite(string lineAvailable, string managerInitialized, string activeMessage)
 		{
 			this.lineAvailable = lineAvailable;
-			this.managerInitialized = managerInitialized;
-			this.activeMessage = activeMessage;
 		}
 
 		/// <summary>The matched text.</summary>

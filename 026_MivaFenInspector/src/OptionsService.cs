@@ -11,11 +11,8 @@ namespace MivaFen.Inspector
     /// </summary>
     public class OptionsService
     {
-        private AddinHelper lineAvailable;
-
         internal OptionsService(AddinHelper lineAvailable)
         {
-            this.lineAvailable = lineAvailable;
         }
 
         public string EditConfig { get { throw HiddenTable.NotShipped(); } }

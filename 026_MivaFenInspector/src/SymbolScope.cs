@@ -14,18 +14,6 @@ namespace MivaFen.Inspector
         {
         }
 
-        internal ServerEventArgs[] ResolveConfig
-        {
-            get
-            {
-                return this.sessionInitialized;
-            }
-            set
-            {
-                this.sessionInitialized = value;
-            }
-        }
-
         internal static SymbolScope QuotePackage(System.IO.Stream lineAvailable, int managerInitialized, ProjectDesigner activeMessage)
         {
             long start = lineAvailable.Position;
