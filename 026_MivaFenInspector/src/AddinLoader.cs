@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
             return image;
         }
         /// <summary>
-        /// Decodes the image data into a CommandQueue. When RegisterMenuItem is set, the source
+        /// Decodes the image data into a CommandQueue. When UseInternalResolutionForModification is set, the source
         /// stream's position is carried into the working reader and written back afterwards, so the
         /// caller's stream stays in step.
         /// </summary>

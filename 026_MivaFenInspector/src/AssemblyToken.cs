@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
 
         internal override void RemoveProcess(BuilderList lineAvailable)
         {
-            // Tokens of kind RespondWarrant are always appended at the end.
+            // Left-to-right tokens are always appended at the end.
             if (lineAvailable.ReplaceTextFile == MivaFen.Graphics.Text.PdfTextDirection.LeftToRight)
             {
                 this.lineAvailable.Add(lineAvailable);

@@ -223,7 +223,7 @@ namespace MivaFen.Inspector
 
             BuilderResolver single = DetachVector[SelectionLoader.parentVariable] as BuilderResolver;
             SolutionList values = DetachVector[SelectionLoader.parentVariable] as SolutionList;
-            System.Collections.Generic.List<int> selected = new System.Collections.Generic.List<int>();
+            List<int> selected = new List<int>();
             for (int index = 0; index < categorySet.Count; index++)
             {
                 string export = categorySet[index].ReplaceComponent;
@@ -436,7 +436,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                // When sessionEnabled is true the raw value in lockMap is returned, not the
+                // When sessionEnabled is true the raw value in nameCardinality is returned, not the
                 // selected option's export value.
                 if (sessionEnabled == true)
                 {

@@ -146,7 +146,7 @@ namespace MivaFen.Inspector
         /// </summary>
         private void QuoteComponent(byte[] pathSkin)
         {
-            // A null password is treated as an empty string before it is passed to OrderPartition
+            // A null password is treated as an empty string before it is passed to CommandStack.ReducePage
             // and encoded as UTF-8.
             string saltValue = MivaFen.NetCore.CommandStack.ReducePage(this.ExtractStub ?? "");
             byte[] passwordBytes = Encoding.UTF8.GetBytes(saltValue);
