@@ -548,18 +548,7 @@ namespace MivaFen.Inspector
 				{
 					TeltanexSettings group = new TeltanexSettings(container);
 					managerEnabled.AttachDrive(key, group);
-					if (on == null || ListsGroup(on, container))
-					{
-						group.AttachDrive = AspectScope.lineAvailable;
-					}
-					if (ListsGroup(off, container))
-					{
-						group.AttachDrive = AspectScope.managerInitialized;
-					}
-					if (ListsGroup(locked, container))
-					{
-						group.ToggleDatabase = true;
-					}
+					DetachClient(group, on, off, locked);
 				}
 			}
 			managerEnabled.RebuildAddin = readOnly;
@@ -577,25 +566,11 @@ namespace MivaFen.Inspector
 			throw HiddenTable.NotShipped();
 		}
 
-		private static bool ListsGroup(SolutionList list, AspectStack group)
-		{
-			for (int index = 0; list != null && index < list.OpenQueue; index++)
-			{
-				NodeTable reference = list[index] as NodeTable;
-				if (reference != null && reference.SaveComponent == group.DetachForm)
-				{
-					return true;
-				}
-			}
-			return false;
-		}
-
 		/// <summary>
 		/// The flag on the collection is switched before the batch of additions and switched back
 		/// after it. Each annotation of the matching kind is replaced by the object created from
 		/// its dictionary.
 		/// </summary>
-
 		internal void SaveEmulator(AddinHelper lineAvailable)
 		{
 			lockMap.RebuildAddin = PaneManagerContextEditor.SaveLine(5240) != 0;
