@@ -92,7 +92,7 @@ namespace MivaFen.Inspector
 		{
 			double result = 0.0;
 
-			string text = SelectMenuItem(lineAvailable, managerInitialized);
+			string text = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, managerInitialized);
 
 			if (!String.IsNullOrEmpty(text))
 			{
@@ -361,7 +361,7 @@ namespace MivaFen.Inspector
 		internal static void EditSymbol(XmlNode lineAvailable, XmlName managerInitialized, XmlName activeMessage, NetworkScope lastPropStore, out DockingPaneStack childVariable, out FormFactory messageCollection)
 		{
 			MenuType color = null;
-			string colorText = SelectMenuItem(lineAvailable, managerInitialized);
+			string colorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, managerInitialized);
 			if (colorText.StartsWith("stream"))
 			{
 				color = EditConfig(lineAvailable, managerInitialized, lastPropStore, null);
@@ -373,35 +373,35 @@ namespace MivaFen.Inspector
 
 			// The color space, filter, domain, predictor and decode values are applied only when a
 			// color part is built.
-			string colorSpaceText = SelectMenuItem(lineAvailable, new XmlName("color-space"));
+			string colorSpaceText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("color-space"));
 			double colorSpace = 0.0;
 			if (colorSpaceText.Length > 0)
 			{
 				colorSpace = JoinEmulator(colorSpaceText, colorSpace);
 			}
 
-			string filterText = SelectMenuItem(lineAvailable, new XmlName("filter"));
+			string filterText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("filter"));
 			FunctionSettings filter = FunctionSettings.lineAvailable;
 			if (filterText.Length > 0)
 			{
 				filter = AttachNetwork(filterText, filter);
 			}
 
-			string domainText = SelectMenuItem(lineAvailable, new XmlName("filter-domain"));
+			string domainText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("filter-domain"));
 			DomainCollection domain = DomainCollection.lineAvailable;
 			if (domainText.Length > 0)
 			{
 				domain = ReduceDialog(domainText, domain);
 			}
 
-			string predictorText = SelectMenuItem(lineAvailable, new XmlName("predictor"));
+			string predictorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("predictor"));
 			double predictor = 0.0;
 			if (predictorText.Length > 0)
 			{
 				double.TryParse(predictorText, NumberStyles.Float, CultureInfo.InvariantCulture, out predictor);
 			}
 
-			string decodeText = SelectMenuItem(lineAvailable, new XmlName("decode"));
+			string decodeText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("decode"));
 			double[] decode = null;
 			if (decodeText.Length > 0)
 			{
@@ -421,7 +421,7 @@ namespace MivaFen.Inspector
 			}
 
 			MenuType mask = PackageSerializer.AttachCommand;
-			string maskText = SelectMenuItem(lineAvailable, activeMessage);
+			string maskText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, activeMessage);
 			if (maskText.StartsWith("stream"))
 			{
 				mask = EditConfig(lineAvailable, activeMessage, lastPropStore, null);
@@ -433,7 +433,7 @@ namespace MivaFen.Inspector
 
 			// An absent or zero compression factor removes the mask. Text that does not parse
 			// counts as 100, so the mask is kept.
-			string factorText = SelectMenuItem(lineAvailable, new XmlName("compression-factor"));
+			string factorText = MivaFen.NetCore.AssistantManager.OrderDockingPane(lineAvailable, new XmlName("compression-factor"));
 			double factor = 0.0;
 			if (factorText.Length > 0)
 			{
@@ -547,58 +547,6 @@ namespace MivaFen.Inspector
 			}
 
 			return result;
-		}
-
-		/// <summary>
-		/// Looks the attribute up on the node, then on its ancestors, taking each level's own
-		/// attribute, then its style entries, then the document's class and element rules. An
-		/// attribute found nowhere gives "", never null.
-		/// </summary>
-		internal static string SelectMenuItem(XmlNode lineAvailable, XmlName managerInitialized)
-		{
-			string result = null;
-			Dictionary<string, string> styles = new Dictionary<string, string>();
-			XmlName className = new XmlName("class");
-
-			for (XmlNode parent = lineAvailable; parent != null; parent = parent.ParentNode)
-			{
-				if (parent.Attributes.TryGetValue(managerInitialized, out result))
-				{
-					styles[managerInitialized.Value] = result;
-				}
-
-				List<KeyValuePair<string, string>> rules = new List<KeyValuePair<string, string>>();
-				if (parent.Style != null)
-				{
-					rules.AddRange(parent.Style);
-				}
-				if (parent.Document.Css != null)
-				{
-					string cssClass = null;
-					if (parent.Attributes.TryGetValue(className, out cssClass) && parent.Document.Css.ContainsKey("." + cssClass))
-					{
-						rules.AddRange(parent.Document.Css["." + cssClass]);
-					}
-					if (parent.Document.Css.ContainsKey(parent.Name.Value))
-					{
-						rules.AddRange(parent.Document.Css[parent.Name.Value]);
-					}
-				}
-				foreach (KeyValuePair<string, string> rule in rules)
-				{
-					if (!styles.ContainsKey(rule.Key))
-					{
-						styles[rule.Key] = rule.Value;
-					}
-				}
-
-				if (styles.TryGetValue(managerInitialized.Value, out result))
-				{
-					break;
-				}
-			}
-
-			return result ?? "";
 		}
 
 		internal static double[] ReplaceTextFile(XmlNode lineAvailable, XmlName managerInitialized, double[] activeMessage)
