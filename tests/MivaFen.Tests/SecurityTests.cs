@@ -33,7 +33,7 @@ namespace MivaFen.Tests
             if (kind.StartsWith("AES256")) handler.KeySize = 256;
             if (kind == "AES256-R6") ((PdfAesSecurityHandler)handler).UseEnhancedPasswordValidation = true;
             handler.UserPassword = "user";
-            handler.OwnerPassword = "owner";
+            handler.OwnerPassword = "owner7";
             handler.EnablePrint = false;
             handler.EnableContentExtraction = false;
             return handler;
@@ -56,7 +56,7 @@ namespace MivaFen.Tests
             // Nothing of the page text is readable in the file itself.
             Assert.DoesNotContain("Quarterly", System.Text.Encoding.ASCII.GetString(pdf));
 
-            foreach (string password in new[] { "user", "owner" })
+            foreach (string password in new[] { "user", "owner7" })
             {
                 PdfFixedDocument opened = new PdfFixedDocument(new MemoryStream(pdf), password);
                 Assert.Contains(Secret, Text(opened));
@@ -75,7 +75,7 @@ namespace MivaFen.Tests
             PdfEncryptor.EncryptFile(new MemoryStream(PlainPdf()), encrypted, Handler("AES256"));
             encrypted.Position = 0;
             MemoryStream decrypted = new MemoryStream();
-            PdfEncryptor.DecryptFile(encrypted, "owner", decrypted);
+            PdfEncryptor.DecryptFile(encrypted, "owner7", decrypted);
 
             Assert.DoesNotContain("/Encrypt", System.Text.Encoding.ASCII.GetString(decrypted.ToArray()));
             PdfFixedDocument doc = new PdfFixedDocument(new MemoryStream(decrypted.ToArray()));

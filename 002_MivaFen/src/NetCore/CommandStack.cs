@@ -54,15 +54,15 @@ namespace MivaFen.NetCore
     throw new ArgumentException("Password contains prohibited characters.");
 
    // Check bidirectional rules
-   bool ltr = OpenDomain(password, TreeNodeService.reasonPosition);
-   bool rtl = OpenDomain(password, TreeNodeService.syncObjectID);
+   bool rtl = OpenDomain(password, TreeNodeService.reasonPosition);
+   bool ltr = OpenDomain(password, TreeNodeService.syncObjectID);
 
    // A password may hold left-to-right or right-to-left characters but never both.
    if (ltr && rtl)
     throw new ArgumentException("Password contains an invalid combination or LTR and RTL characters.");
-   else if (ltr)
+   else if (rtl)
    {
-    // A password with left-to-right characters must both start and end with one. An empty password
+    // A password with right-to-left characters must both start and end with one. An empty password
     // never reaches here, since it holds no such character.
     if (!(OpenDomain(password[0], TreeNodeService.reasonPosition) && OpenDomain(password[password.Length - 1], TreeNodeService.reasonPosition)))
      throw new ArgumentException("Password contains an invalid combination or LTR and RTL characters.");

@@ -168,7 +168,7 @@ namespace MivaFen.NetCore
         };
 
         // Table D.1 Characters with bidirectional property "R" or "AL" (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] syncObjectID =
+        internal static readonly char[][] reasonPosition =
         {
             new[] { '\u05BE' }, new[] { '\u05C0' }, new[] { '\u05C3' }, new[] { '\u05D0', '\u05EA' },
             new[] { '\u05F0', '\u05F4' }, new[] { '\u061B' }, new[] { '\u061F' }, new[] { '\u0621', '\u063A' },
@@ -182,7 +182,7 @@ namespace MivaFen.NetCore
         };
 
         // Table D.2 Characters with bidirectional property "L" (RFC 3454); each entry is one code point or an inclusive range.
-        internal static readonly char[][] reasonPosition =
+        internal static readonly char[][] syncObjectID =
         {
             new[] { '\u0041', '\u005A' }, new[] { '\u0061', '\u007A' }, new[] { '\u00AA' }, new[] { '\u00B5' },
             new[] { '\u00BA' }, new[] { '\u00C0', '\u00D6' }, new[] { '\u00D8', '\u00F6' }, new[] { '\u00F8', '\u0220' },
