@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.LLY = System.Math.Min(y1, y2);
 			reasonHeader.URX = System.Math.Max(x1, x2);
 			reasonHeader.URY = System.Math.Max(y1, y2);
-			reasonHeader.DisplayItem = path;
+			reasonHeader.DisplayItem = path.Deploy();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			if (flag)
 			{
@@ -158,7 +158,7 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader.LLY = System.Math.Min(y1, y2);
 			this.reasonHeader.URX = System.Math.Max(x1, x2);
 			this.reasonHeader.URY = System.Math.Max(y1, y2);
-			this.reasonHeader.DisplayItem = path;
+			this.reasonHeader.DisplayItem = path.Deploy();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.ColorSpace = state.FillColorSpace;
 			this.reasonHeader.Color = state.FillColor;
@@ -188,7 +188,7 @@ namespace MivaFen.Render.Uwp
 			state.ClipDepth++;
 			this.reasonHeader = RebuildActivity(PdfRenderCommand.ClipPath);
 			this.reasonHeader.Flags = 0u;
-			this.reasonHeader.DisplayItem = path;
+			this.reasonHeader.DisplayItem = path.Deploy();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.ColorSpace = state.FillColorSpace;
 			this.reasonHeader.Color = state.FillColor;
@@ -218,7 +218,7 @@ namespace MivaFen.Render.Uwp
 			state.ClipDepth++;
 			reasonHeader = RebuildActivity(PdfRenderCommand.ClipStrokePath);
 			reasonHeader.Flags = 0u;
-			reasonHeader.DisplayItem = path;
+			reasonHeader.DisplayItem = path.Deploy();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			reasonHeader.ColorSpace = state.StrokeColorSpace;
 			reasonHeader.Color = state.StrokeColor;

@@ -17,7 +17,7 @@ namespace MivaFen.Rendering.Tests
     public class RenderingTests
     {
         // Pages of 200 x 100 points: a red filled rectangle, a blue stroked one, Helvetica and DejaVu
-        // text and a green PNG image, saved and read back.
+        // text, a green PNG image, a yellow ellipse outlined in blue and a black line, saved and read back.
         static PdfFixedDocument Drawn(int pages = 1)
         {
             var doc = new PdfFixedDocument();
@@ -33,6 +33,8 @@ namespace MivaFen.Rendering.Tests
                 using (var ttf = File.OpenRead(TestFiles.DejaVuSans))
                     g.DrawString("DejaVu Жж", new PdfUnicodeTrueTypeFont(ttf, 20, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 10, 60);
                 g.DrawImage(new PdfPngImage(new MemoryStream(TestFiles.Png(4, 4, 0, 200, 0))), 150, 10, 40, 40);
+                g.DrawEllipse(new PdfPen(new PdfRgbColor(0, 0, 255), 2), new PdfBrush(new PdfRgbColor(255, 255, 0)), 160, 84, 30, 12);
+                g.DrawLine(new PdfPen(new PdfRgbColor(0, 0, 0), 2), 100, 90, 150, 90);
             }
             var ms = new MemoryStream();
             doc.Save(ms);
@@ -177,6 +179,23 @@ namespace MivaFen.Rendering.Tests
             for (int y = 0; y < 30; y++)
                 for (int x = 0; x < 100; x++)
                     Assert.Equal((uint)whole.GetPixel(30 + x, 20 + y) & 0xFFFFFF, (uint)tile[y * 100 + x] & 0xFFFFFF);
+        }
+
+        // With RenderThreadCount set the parsed commands are queued for the render threads; the
+        // shapes and the image come out as the default render draws them. (Rows 56..81 hold the
+        // text, whose glyphs are antialiased a little differently where the threads' tiles meet,
+        // as in a tile above.)
+        [Fact]
+        public void ThreadedRenderGivesTheDefaultPixels()
+        {
+            PdfPage page = Drawn().Pages[0];
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { RenderThreadCount = 2 });
+            SKBitmap whole = RenderPng(page, 72), threaded = SKBitmap.Decode(png.ToArray());
+
+            foreach (int y in Enumerable.Range(0, 100).Where(y => y < 56 || y >= 82))
+                for (int x = 0; x < 200; x++)
+                    Assert.Equal(whole.GetPixel(x, y), threaded.GetPixel(x, y));
         }
 
         // A one-page PDF written by hand: the page content and, from object 5 on, more objects.
