@@ -99,6 +99,24 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
         }
 
         [Fact]
+        public void PageRendersIntoAGray8Surface()
+        {
+            // Also the surface PdfPageRenderer draws a black-and-white page into; GDI+ draws it in a
+            // BGRA copy turned into grey by luminance at the end.
+            var doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            page.Width = 200;
+            page.Height = 100;
+            page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
+            var renderer = new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
+            var gray = renderer.CreateRenderingSurface<PdfGray8RenderingSurface>(72, 72);
+            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, gray));
+
+            Assert.Equal(54, gray.Bitmap[30 * 200 + 40]);   // red's luma, as Skia draws it
+            Assert.Equal(255, gray.Bitmap[80 * 200 + 150]);
+        }
+
+        [Fact]
         public void HalfTransparentFillBlendsWithTheBackground()
         {
             Action<PdfGraphics> draw = g =>

@@ -117,9 +117,10 @@ namespace Mivoza.Graphics.Gdi
 			this.snapToGrid = snapRectanglesToGrid;
 			this.colorBuffer = new byte[4];
 
-			// GDI+ under libgdiplus draws no 24-bit layout, so an RGB or BGR surface is drawn in an opaque
-			// BGRA copy (which needs no premultiplying) that PostProcessRenderingSurface writes back.
-			packedSurface = renderingSurface.EditToolbar == 3 ? (PdfByteRenderingSurface)renderingSurface : null;
+			// GDI+ under libgdiplus draws no 24-bit or 8-bit grey layout, so an RGB, BGR or Gray8 surface (also
+			// the one PdfPageRenderer draws a black-and-white page into) is drawn in an opaque BGRA copy
+			// (which needs no premultiplying) that PostProcessRenderingSurface writes back.
+			packedSurface = renderingSurface.EditToolbar < 4 ? (PdfByteRenderingSurface)renderingSurface : null;
 			if (packedSurface != null)
 			{
 				renderingSurface = CreatePreferredSurface(packedSurface.X, packedSurface.Y, packedSurface.Width, packedSurface.Height);
@@ -171,18 +172,23 @@ namespace Mivoza.Graphics.Gdi
 				currentSurface.ConvertFromBgra();
 		}
 
-		// Copies 3-byte RGB (or BGR) pixels to opaque BGRA, or back.
+		// Copies 3-byte RGB (or BGR) or 1-byte grey pixels to opaque BGRA, or back. A grey byte is read as
+		// all three channels and written back as the BT.709 luminance Skia gives its Gray8 surfaces.
 		private static unsafe void CopyPacked(PdfByteRenderingSurface packed, PdfRenderingSurface bgraSurface, bool toBgra)
 		{
 			byte[] p = packed.Bitmap;
-			int r = packed.Type == PdfRenderingSurfaceType.BgrByte ? 2 : 0, b = 2 - r;
+			int n = packed.EditToolbar, r = packed.Type == PdfRenderingSurfaceType.BgrByte ? 2 : 0, g = n / 2, b = n - 1 - r;
 			GCHandle handle;
 			byte* bgra = (byte*)bgraSurface.Pin(out handle);
-			for (int i = 0, j = 0, count = 3 * packed.Width * packed.Height; i < count; i += 3, j += 4)
+			for (int i = 0, j = 0, count = n * packed.Width * packed.Height; i < count; i += n, j += 4)
 			{
 				if (toBgra)
 				{
-					bgra[j] = p[i + b]; bgra[j + 1] = p[i + 1]; bgra[j + 2] = p[i + r]; bgra[j + 3] = 255;
+					bgra[j] = p[i + b]; bgra[j + 1] = p[i + g]; bgra[j + 2] = p[i + r]; bgra[j + 3] = 255;
+				}
+				else if (n == 1)
+				{
+					p[i] = (byte)(0.2126 * bgra[j + 2] + 0.7152 * bgra[j + 1] + 0.0722 * bgra[j] + 0.5);
 				}
 				else
 				{
@@ -955,7 +961,7 @@ namespace Mivoza.Graphics.Gdi
 		private PdfMatrix currentMatrix;
 		private PdfMatrix pageMatrix;
 		private PdfRenderingSurface currentSurface;
-		// The RGB or BGR page surface drawn in an opaque BGRA copy (see Init), null for the other surfaces.
+		// The RGB, BGR or grey page surface drawn in an opaque BGRA copy (see Init), null for the other surfaces.
 		private PdfByteRenderingSurface packedSurface;
 		private Bitmap currentBitmap;
 		private Graphics currentGraphics;
