@@ -3,10 +3,8 @@ namespace MivaFen.View
 	using System;
 	using System.Threading;
 
-	using org.pdfclown.documents;
 	using MivaFen.Rendering;
 	using MivaFen.Rendering.Core;
-	using MivaFen.Uwp;
 
 	#region <<---<<  PageContentProcessor  >>--->>
 

@@ -3,7 +3,6 @@ namespace MivaFen.View
 	using System;
 	using System.Collections.Generic;
 
-	using org.pdfclown.documents;
 	using MivaFen.Rendering;
 
 	#region <<---<<  PageRenderListCache  >>--->>
