@@ -1,6 +1,7 @@
 using System;
 using MivaFen.View.Annotations;
 using MivaFen.View.Forms;
+using MivaFen.View.Wpf;
 
 namespace MivaFen.View
 {
@@ -50,12 +51,20 @@ namespace MivaFen.View
         }
 
         /// <summary>
-        /// Gets or sets the page rotation in degrees.
+        /// Gets or sets the page rotation in degrees. Setting it tells the document, when the page is
+        /// in one, that the page's layout changed, so the views lay the pages out and redraw it.
         /// </summary>
         public int Rotation
         {
             get { return page.Rotation; }
-            set { page.Rotation = value; }
+            set
+            {
+                page.Rotation = value;
+                if (document != null)
+                {
+                    document.ProcessDocumentChange(new ConfigService(AssemblySet.variableInstance, this, document.Pages.IndexOf(this)), null);
+                }
+            }
         }
 
         /// <summary>
