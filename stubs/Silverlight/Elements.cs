@@ -248,7 +248,10 @@ namespace System.Windows
             }
             try
             {
-                result = Convert.ChangeType(value, underlying ?? type, CultureInfo.InvariantCulture);
+                // Silverlight writes a double with 15 significant digits and a float with 7, not in round-trip form.
+                result = type == typeof(string) && (value is double || value is float)
+                    ? ((IFormattable)value).ToString(value is double ? "G15" : "G7", CultureInfo.InvariantCulture)
+                    : Convert.ChangeType(value, underlying ?? type, CultureInfo.InvariantCulture);
                 return true;
             }
             catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
