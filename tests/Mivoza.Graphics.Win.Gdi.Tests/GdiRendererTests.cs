@@ -81,18 +81,25 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
             }
         }
 
-        [Fact]
-        public void PageRendersIntoAThreeByteRgbSurface()
+        // Renders a 200 x 100 page with a red rectangle (10..70 x 10..50) at 72 dpi into a surface of kind T.
+        static T RenderRedRectangleInto<T>() where T : PdfRenderingSurface, new()
         {
-            // The 24-bit surface PdfDocumentRenderer makes by default; GDI+ draws it in a BGRA copy.
             var doc = new PdfFixedDocument();
             PdfPage page = doc.Pages.Add();
             page.Width = 200;
             page.Height = 100;
             page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
             var renderer = new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
-            var rgb = renderer.CreateRenderingSurface<PdfRgbRenderingSurface>(72, 72);
-            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, rgb));
+            var surface = renderer.CreateRenderingSurface<T>(72, 72);
+            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, surface));
+            return surface;
+        }
+
+        [Fact]
+        public void PageRendersIntoAThreeByteRgbSurface()
+        {
+            // The 24-bit surface PdfDocumentRenderer makes by default; GDI+ draws it in a BGRA copy.
+            var rgb = RenderRedRectangleInto<PdfRgbRenderingSurface>();
 
             Assert.Equal(new byte[] { 255, 0, 0 }, new ArraySegment<byte>(rgb.Bitmap, (30 * 200 + 40) * 3, 3));
             Assert.Equal(new byte[] { 255, 255, 255 }, new ArraySegment<byte>(rgb.Bitmap, (80 * 200 + 150) * 3, 3));
@@ -103,14 +110,7 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
         {
             // Also the surface PdfPageRenderer draws a black-and-white page into; GDI+ draws it in a
             // BGRA copy turned into grey by luminance at the end.
-            var doc = new PdfFixedDocument();
-            PdfPage page = doc.Pages.Add();
-            page.Width = 200;
-            page.Height = 100;
-            page.Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 60, 40);
-            var renderer = new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() };
-            var gray = renderer.CreateRenderingSurface<PdfGray8RenderingSurface>(72, 72);
-            renderer.ConvertPageToImage(new PdfRendererSettings(72, 72, gray));
+            var gray = RenderRedRectangleInto<PdfGray8RenderingSurface>();
 
             Assert.Equal(54, gray.Bitmap[30 * 200 + 40]);   // red's luma, as Skia draws it
             Assert.Equal(255, gray.Bitmap[80 * 200 + 150]);
