@@ -6,8 +6,8 @@ using System.Linq;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Doubly linked collection of GroupList nodes. A node's activeMessage is its previous link,
-    /// managerInitialized its next link and lineAvailable the list that owns it; first is the head.
+    /// Doubly linked collection of GroupList nodes. A node's left is its previous link,
+    /// right its next link and parent the list that owns it; first is the head.
     /// </summary>
     internal class SymbolSerializer : ICollection
     {
@@ -159,7 +159,7 @@ namespace MivaFen.Inspector
             {
                 // The next node has to be read before DetachStore clears the links of the current
                 // one.
-                GroupList next = node.DisposeMethod;
+                GroupList next = node.Right;
                 DetachStore(node);
                 node = next;
             }
@@ -174,20 +174,20 @@ namespace MivaFen.Inspector
         #region Private Methods
 
         /// <summary>
-        /// Both of newNode's links are set from node before node.managerInitialized is overwritten.
+        /// Both of newNode's links are set from node before node.right is overwritten.
         /// The old successor, if there is one, is pointed back at newNode.
         /// </summary>
         private void JoinEmulator(GroupList node, GroupList newNode)
         {
-            newNode.activeMessage = node;
-            newNode.managerInitialized = node.managerInitialized;
-            newNode.lineAvailable = this;
-            if (node.managerInitialized != null)
+            newNode.left = node;
+            newNode.right = node.right;
+            newNode.parent = this;
+            if (node.right != null)
             {
-                node.managerInitialized.activeMessage = newNode;
+                node.right.left = newNode;
             }
 
-            node.managerInitialized = newNode;
+            node.right = newNode;
             version = version + PaneManagerContextEditor.SaveLine(84);
             count = count + PaneManagerContextEditor.SaveLine(88);
         }
@@ -198,15 +198,15 @@ namespace MivaFen.Inspector
         /// </summary>
         private void CopyLine(GroupList node, GroupList newNode)
         {
-            newNode.managerInitialized = node;
-            newNode.activeMessage = node.activeMessage;
-            newNode.lineAvailable = this;
-            if (node.activeMessage != null)
+            newNode.right = node;
+            newNode.left = node.left;
+            newNode.parent = this;
+            if (node.left != null)
             {
-                node.activeMessage.managerInitialized = newNode;
+                node.left.right = newNode;
             }
 
-            node.activeMessage = newNode;
+            node.left = newNode;
             if (first == node)
             {
                 first = newNode;
@@ -222,16 +222,16 @@ namespace MivaFen.Inspector
         /// </summary>
         private void ReplaceTextFile(GroupList node)
         {
-            GroupList previous = node.activeMessage;
-            GroupList next = node.managerInitialized;
+            GroupList previous = node.left;
+            GroupList next = node.right;
             if (previous != null)
             {
-                previous.managerInitialized = next;
+                previous.right = next;
             }
 
             if (next != null)
             {
-                next.activeMessage = previous;
+                next.left = previous;
             }
 
             if (first == node)
@@ -246,7 +246,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Returns the last node reached by following DisposeMethod from the head, or null when the
+        /// Returns the last node reached by following Right from the head, or null when the
         /// list is empty.
         /// </summary>
         private GroupList HidePartition()
@@ -256,7 +256,7 @@ namespace MivaFen.Inspector
             while (node != null)
             {
                 last = node;
-                node = node.DisposeMethod;
+                node = node.Right;
             }
 
             return last;
@@ -264,9 +264,9 @@ namespace MivaFen.Inspector
 
         private void DetachStore(GroupList node)
         {
-            node.lineAvailable = null;
-            node.managerInitialized = null;
-            node.activeMessage = null;
+            node.parent = null;
+            node.right = null;
+            node.left = null;
         }
 
         /// <summary>
@@ -274,9 +274,9 @@ namespace MivaFen.Inspector
         /// </summary>
         private void PublishReference(GroupList node)
         {
-            node.lineAvailable = this;
-            node.managerInitialized = null;
-            node.activeMessage = null;
+            node.parent = this;
+            node.right = null;
+            node.left = null;
             first = node;
             version = version + PaneManagerContextEditor.SaveLine(108);
             count = count + PaneManagerContextEditor.SaveLine(112);
@@ -300,7 +300,7 @@ namespace MivaFen.Inspector
                 Int32 position = index;
                 index = position + PaneManagerContextEditor.SaveLine(116);
                 target[position] = node;
-                node = node.DisposeMethod;
+                node = node.Right;
             }
         }
 
@@ -376,14 +376,14 @@ namespace MivaFen.Inspector
 
                 index = index + PaneManagerContextEditor.SaveLine(2976870);
                 // On the first step the walk starts at the head; every later step follows the
-                // current node's DisposeMethod link.
+                // current node's Right link.
                 if (index == PaneManagerContextEditor.SaveLine(2976874))
                 {
                     current = owner.ReplaceComponent;
                 }
                 else
                 {
-                    current = current.DisposeMethod;
+                    current = current.Right;
                 }
 
                 return index < owner.Count;
