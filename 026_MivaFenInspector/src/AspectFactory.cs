@@ -29,13 +29,13 @@ namespace MivaFen.Inspector
 
             if ((int)this.managerInitialized.ClearWindow.currentCategory == PaneManagerContextEditor.SaveLine(81085)
                 ? PaneManagerContextEditor.SaveLine(81089) != 0
-                : this.managerInitialized.GenerateBuilder.activeMessage != null)
+                : this.managerInitialized.GenerateBuilder.values != null)
             {
                 // The unsigned cast sends negative indices down the same path as large ones, so
                 // both go through ReplaceComponent on GenerateBuilder.
                 if ((uint)lineAvailable > (uint)PaneManagerContextEditor.SaveLine(81093))
                 {
-                    lineAvailable = this.managerInitialized.GenerateBuilder.ReplaceComponent(
+                    lineAvailable = this.managerInitialized.GenerateBuilder.Lookup(
                                         (ushort)lineAvailable);
                     // A result matching this sentinel means no entry could be mapped, and the
                     // empty expression is returned without reading any code.

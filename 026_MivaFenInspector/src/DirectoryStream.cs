@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
 			short xMax = RegistryLayout.EditConfig(stream, this.buffer);
 			short yMax = RegistryLayout.EditConfig(stream, this.buffer);
 
-			ActionList[] phantomPoints = new ActionList[PaneManagerContextEditor.SaveLine(1069275)]
+			ActionList[] phantomPoints = new ActionList[]
 					{
 						new ActionList(),
 						new ActionList(),

@@ -216,7 +216,7 @@ namespace MivaFen.Inspector
 
             if ((currentName.currentCategory == PaneManagerContextEditor.SaveLine(80013)) == false)
             {
-                JoinAction = (int)sessionEnabled.lastPropStore + 1;
+                JoinAction = (int)sessionEnabled.maxIndex + 1;
             }
             else
             {
@@ -706,20 +706,20 @@ namespace MivaFen.Inspector
 
             if (managerInitialized > 2)
             {
-                sessionEnabled.lineAvailable = (uint)RegistryLayout.OrderPartition(lineAvailable);
-                sessionEnabled.managerInitialized = new ushort[JoinAction];
-                sessionEnabled.managerInitialized[0] = 0;
+                sessionEnabled.count = (uint)RegistryLayout.OrderPartition(lineAvailable);
+                sessionEnabled.keys = new ushort[JoinAction];
+                sessionEnabled.keys[0] = 0;
 
-                if ((int)sessionEnabled.lineAvailable == 0)
+                if ((int)sessionEnabled.count == 0)
                 {
                     num0 = 1;
 
                     for (; num0 < JoinAction; num0 += 1)
                     {
-                        sessionEnabled.managerInitialized[num0] = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
+                        sessionEnabled.keys[num0] = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
                     }
                 }
-                else if ((int)sessionEnabled.lineAvailable == 1 || (int)sessionEnabled.lineAvailable == 2)
+                else if ((int)sessionEnabled.count == 1 || (int)sessionEnabled.count == 2)
                 {
                     num0 = 1;
 
@@ -729,7 +729,7 @@ namespace MivaFen.Inspector
 
                         int num2;
 
-                        if ((int)sessionEnabled.lineAvailable == 2)
+                        if ((int)sessionEnabled.count == 2)
                         {
                             num2 = RegistryLayout.ToggleDatabase(lineAvailable, this.lineAvailable);
                         }
@@ -745,7 +745,7 @@ namespace MivaFen.Inspector
 
                         for (int num3 = 0; num0 < JoinAction && num3 <= num2; num3 += 1, num0 += 1, num1 = (ushort)(num1 + 1))
                         {
-                            sessionEnabled.managerInitialized[num0] = num1;
+                            sessionEnabled.keys[num0] = num1;
                         }
                     }
                 }
@@ -753,20 +753,20 @@ namespace MivaFen.Inspector
             else
             {
                 sessionEnabled = new AssistantDictionary();
-                sessionEnabled.lineAvailable = (uint)managerInitialized;
-                sessionEnabled.managerInitialized = new ushort[JoinAction];
+                sessionEnabled.count = (uint)managerInitialized;
+                sessionEnabled.keys = new ushort[JoinAction];
 
                 if (managerInitialized == 0)
                 {
-                    Array.Copy(VectorOptions.lineAvailable, 0, sessionEnabled.managerInitialized, 0, Math.Min(JoinAction, VectorOptions.lineAvailable.Length));
+                    Array.Copy(VectorOptions.lineAvailable, 0, sessionEnabled.keys, 0, Math.Min(JoinAction, VectorOptions.lineAvailable.Length));
                 }
                 else if (managerInitialized == 1)
                 {
-                    Array.Copy(VectorOptions.managerInitialized, 0, sessionEnabled.managerInitialized, 0, Math.Min(JoinAction, VectorOptions.managerInitialized.Length));
+                    Array.Copy(VectorOptions.managerInitialized, 0, sessionEnabled.keys, 0, Math.Min(JoinAction, VectorOptions.managerInitialized.Length));
                 }
                 else if (managerInitialized == 2)
                 {
-                    Array.Copy(VectorOptions.activeMessage, 0, sessionEnabled.managerInitialized, 0, Math.Min(JoinAction, VectorOptions.activeMessage.Length));
+                    Array.Copy(VectorOptions.activeMessage, 0, sessionEnabled.keys, 0, Math.Min(JoinAction, VectorOptions.activeMessage.Length));
                 }
             }
 
@@ -782,17 +782,17 @@ namespace MivaFen.Inspector
 
             for (int num1 = 0; num1 < JoinAction; num1 += 1)
             {
-                if (lineAvailable.managerInitialized[num1] > num0) num0 = lineAvailable.managerInitialized[num1];
+                if (lineAvailable.keys[num1] > num0) num0 = lineAvailable.keys[num1];
             }
 
-            lineAvailable.activeMessage = new ushort[num0 + 1];
+            lineAvailable.values = new ushort[num0 + 1];
 
             for (int num2 = JoinAction - 1; (num2 < 0) == false; num2 -= 1)
             {
-                lineAvailable.activeMessage[lineAvailable.managerInitialized[num2]] = (ushort)num2;
+                lineAvailable.values[lineAvailable.keys[num2]] = (ushort)num2;
             }
 
-            lineAvailable.lastPropStore = num0;
+            lineAvailable.maxIndex = num0;
         }
 
         private void AttachStream(Stream lineAvailable, int managerInitialized)
@@ -822,7 +822,7 @@ namespace MivaFen.Inspector
                         if (num0 < JoinAction)
                         {
                             dataHeader.childVariable[num2] = (ushort)num0;
-                            dataHeader.lastPropStore[num2] = sessionEnabled.managerInitialized[num0];
+                            dataHeader.lastPropStore[num2] = sessionEnabled.keys[num0];
                         }
                     }
                 }
@@ -852,7 +852,7 @@ namespace MivaFen.Inspector
                             if (num12 < JoinAction && num2 < 256)
                             {
                                 dataHeader.childVariable[num2] = (ushort)num12;
-                                dataHeader.lastPropStore[num2] = sessionEnabled.managerInitialized[num12];
+                                dataHeader.lastPropStore[num2] = sessionEnabled.keys[num12];
                             }
                         }
                     }
@@ -876,7 +876,7 @@ namespace MivaFen.Inspector
 
                         for (int num20 = 0; num20 < JoinAction; num20 += 1)
                         {
-                            if (sessionEnabled.managerInitialized[num20] == num16)
+                            if (sessionEnabled.keys[num20] == num16)
                             {
                                 dataHeader.childVariable[num2] = (ushort)num20;
                                 break;
@@ -910,7 +910,7 @@ namespace MivaFen.Inspector
 
                     if (num17 > (uint)0)
                     {
-                        num19 = sessionEnabled.ReplaceComponent(num17);
+                        num19 = sessionEnabled.Lookup(num17);
                     }
 
                     if (num19 > (uint)0)
@@ -1068,7 +1068,7 @@ namespace MivaFen.Inspector
         internal string FindProcess(ushort lineAvailable)
         {
             string num0 = null;
-            ushort num1 = sessionEnabled.managerInitialized[lineAvailable];
+            ushort num1 = sessionEnabled.keys[lineAvailable];
 
             if (num1 > 390)
             {
@@ -1118,13 +1118,13 @@ namespace MivaFen.Inspector
 
         internal int HidePath(int lineAvailable)
         {
-            if (sessionEnabled.managerInitialized != null && lineAvailable >= 0 && lineAvailable <= 255)
+            if (sessionEnabled.keys != null && lineAvailable >= 0 && lineAvailable <= 255)
             {
                 int num2 = VectorOptions.lastPropStore[lineAvailable];
 
                 for (int num3 = 0; num3 < JoinAction; num3 += 1)
                 {
-                    if (sessionEnabled.managerInitialized[num3] == num2)
+                    if (sessionEnabled.keys[num3] == num2)
                     {
                         return num3;
                     }
