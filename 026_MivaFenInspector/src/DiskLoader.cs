@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
             get { return blockStart; }
         }
 
-        public override long ToggleDatabase
+        public override long ValueMax
         {
             get { return blockLength; }
         }
@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
             blockLength -= count;
         }
 
-        public override void EditConfig(long offset, long size)
+        public override void AlterCache(long offset, long size)
         {
             if (offset > blockLength)
             {
@@ -78,14 +78,14 @@ namespace MivaFen.Inspector
             var tailLength = blockLength - size - headLength;
             var tailStart = blockStart + offset + size;
             // When both pieces are kept, this block shrinks to the head and the tail goes to
-            // lineAvailable as a new block. Otherwise only one piece survives.
+            // parent as a new block. Otherwise only one piece survives.
             if (headLength > PaneManagerContextEditor.SaveLine(456)
                 ? tailLength > PaneManagerContextEditor.SaveLine(460)
                 : PaneManagerContextEditor.SaveLine(464) != 0)
             {
                 blockStart = headStart;
                 blockLength = headLength;
-                this.lineAvailable.AttachDrive(this, new DiskLoader(tailStart, tailLength));
+                this.parent.AttachDrive(this, new DiskLoader(tailStart, tailLength));
             }
             else if (headLength > PaneManagerContextEditor.SaveLine(468))
             {

@@ -21,7 +21,7 @@ public class PageService : ContextEditor
     /// Decodes a one-byte buffer. If the decoded string is not longer than the SaveLine threshold,
     /// a fallback character is returned instead.
     /// </summary>
-    public virtual char ToChar(byte value)
+    public virtual char NavigateXmlFile(byte value)
     {
         byte[] bytes = new byte[PaneManagerContextEditor.SaveLine(24)];
         bytes[PaneManagerContextEditor.SaveLine(28)] = value;
@@ -36,7 +36,7 @@ public class PageService : ContextEditor
     /// Encodes a one-character array. If the encoding produces no bytes, a fallback byte is
     /// returned.
     /// </summary>
-    public virtual byte ToByte(char value)
+    public virtual byte SaveLine(char value)
     {
         char[] chars = new char[PaneManagerContextEditor.SaveLine(44)];
         chars[PaneManagerContextEditor.SaveLine(48)] = value;
