@@ -215,7 +215,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader cancelLength;
 		internal static readonly DriveLoader cancelList;
 		internal static readonly DriveLoader cancelPosition;
-		internal static readonly DriveLoader cancelSet;
 		internal static readonly DriveLoader cancelToken;
 		internal static readonly DriveLoader captionAvailable;
 		internal static readonly DriveLoader captionDisposed;
@@ -340,7 +339,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader handlerDisposed;
 		internal static readonly DriveLoader handlerLength;
 		internal static readonly DriveLoader handlerList;
-		internal static readonly DriveLoader idAvailable;
 		internal static readonly DriveLoader idCache;
 		internal static readonly DriveLoader idCollection;
 		internal static readonly DriveLoader idCount;
@@ -571,7 +569,6 @@ namespace MivaFen.Inspector
 		internal static readonly DriveLoader rootUri;
 		internal static readonly DriveLoader rootValues;
 		internal static readonly DriveLoader rootVersion;
-		internal static readonly DriveLoader rootWindow;
 		internal static readonly DriveLoader rootWrapper;
 		internal static readonly DriveLoader session;
 		internal static readonly DriveLoader sessionHeader;
