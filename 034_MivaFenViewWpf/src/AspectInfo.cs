@@ -10,7 +10,7 @@ namespace MivaFen.View.Wpf
     /// <summary>
     /// Pans the thumbnail strip while the left button is held, passing the offset of each move.
     /// </summary>
-    internal class AspectInfo : TreeNodeOptions
+    internal class AspectInfo : InteractionAssistant
     {
         private PdfThumbnailsView thumbnailsView;
         private bool isPanning;
@@ -25,13 +25,13 @@ namespace MivaFen.View.Wpf
         }
 
         /// <inheritdoc />
-        internal override bool EnableDockingPane(Point point, MouseButton button)
+        internal override bool CanHandleMouse(Point point, MouseButton button)
         {
             return true;
         }
 
         /// <inheritdoc />
-        internal override void BuildReference(StoreLayout layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseDown(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             if (button == MouseButton.Left)
             {
@@ -42,7 +42,7 @@ namespace MivaFen.View.Wpf
         }
 
         /// <inheritdoc />
-        internal override void CleanStore(StoreLayout layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseMove(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             if (this.isPanning)
             {
@@ -50,13 +50,13 @@ namespace MivaFen.View.Wpf
                 // (10,10) to (15,8) pans by (5,-2).
                 double deltaX = viewPoint.X - this.lastPoint.X;
                 double deltaY = viewPoint.Y - this.lastPoint.Y;
-                this.thumbnailsView.ShowXmlFile(deltaX, deltaY);
+                this.thumbnailsView.TogglePlugin(deltaX, deltaY);
                 this.lastPoint = viewPoint;
             }
         }
 
         /// <inheritdoc />
-        internal override void HideControl(StoreLayout layout, Point viewPoint, Point pagePoint, MouseButton button)
+        internal override void OnMouseUp(GroupSerializer layout, Point viewPoint, Point pagePoint, MouseButton button)
         {
             // Any button release ends panning.
             this.isPanning = false;

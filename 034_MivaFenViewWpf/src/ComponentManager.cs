@@ -24,7 +24,7 @@ namespace MivaFen.View.Wpf
 				ResourceManager result;
 				if (object.ReferenceEquals(ComponentManager.resourceMan, null))
 				{
-					ResourceManager temp = new ResourceManager(ActionList.ShowStub(5981), typeof(ComponentManager).Assembly);
+					ResourceManager temp = new ResourceManager(ConfigStub.GetParam(5981), typeof(ComponentManager).Assembly);
 					ComponentManager.resourceMan = temp;
 					result = ComponentManager.resourceMan;
 				}

@@ -61,7 +61,7 @@ namespace MivaFen.View.Wpf
         {
             // The format string is read from the packed resource at offset 1 and receives time and
             // index as its arguments.
-            return String.Format(null, PackageInvoker.SearchEditor(1), time, index);
+            return String.Format(null, ConfigStub.GetParam(1), time, index);
         }
         #endregion
     }

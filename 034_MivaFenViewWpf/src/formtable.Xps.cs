@@ -7,12 +7,12 @@ using System.Windows.Media.Imaging;
 namespace MivaFen.View.Wpf
 {
     /// <summary>
-    /// Shares one OutlineContext per image source among the images that show it, matched by source
+    /// Shares one ComponentSet per image source among the images that show it, matched by source
     /// address rather than by object.
     /// </summary>
     internal static class FormTable
     {
-        private static readonly Dictionary<SourceKey, OutlineContext> contexts = new Dictionary<SourceKey, OutlineContext>();
+        private static readonly Dictionary<SourceKey, ComponentSet> contexts = new Dictionary<SourceKey, ComponentSet>();
         private static readonly Dictionary<SourceKey, HashSet<Image>> imageUsers = new Dictionary<SourceKey, HashSet<Image>>();
 
         public static void FindCondition(ImageSource source, Image image)
@@ -38,7 +38,7 @@ namespace MivaFen.View.Wpf
             }
         }
 
-        public static void InsertAspect(ImageSource source, OutlineContext context)
+        public static void InsertAspect(ImageSource source, ComponentSet context)
         {
             SourceKey key = new SourceKey(source);
             FormTable.contexts[key] = context;
@@ -56,10 +56,10 @@ namespace MivaFen.View.Wpf
         /// <summary>
         /// Returns null when no context was stored for the source.
         /// </summary>
-        public static OutlineContext Get(ImageSource source)
+        public static ComponentSet Get(ImageSource source)
         {
             SourceKey key = new SourceKey(source);
-            OutlineContext outlineContext;
+            ComponentSet outlineContext;
             FormTable.contexts.TryGetValue(key, out outlineContext);
             return outlineContext;
         }

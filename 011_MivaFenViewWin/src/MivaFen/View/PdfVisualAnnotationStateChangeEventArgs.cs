@@ -21,25 +21,25 @@ namespace MivaFen.View
 		{
 			_textAnnotation = textAnnotation;
 			_allowStateChange = true;
-			// Stays Unknown when RegisterGroup matches neither branch or the lookup returns null.
-			_oldState = PdfTextAnnotationState.Unknown;
+			// Stays NoState when RebuildOptions matches neither branch or the lookup returns null.
+			_oldState = PdfTextAnnotationState.NoState;
 
 			// The previous state is taken from whatever the parent returns for this group, not
 			// from the text annotation itself.
-			if (textAnnotation.RegisterGroup == (Win.DatabaseDesigner.ConnectActivity(397)))
+			if (textAnnotation.RebuildOptions == (Wpf.ConfigStub.GetParam(397)))
 			{
-				PdfVisualTextAnnotation stateAnnotation = markupAnnotation.DeleteOptions();
+				PdfVisualTextAnnotation stateAnnotation = markupAnnotation.SortConnection();
 
 
-				// A null result leaves OldState as Unknown.
+				// A null result leaves OldState as NoState.
 				if (stateAnnotation != null)
 				{
 					_oldState = stateAnnotation.State;
 				}
 			}
-			else if (textAnnotation.RegisterGroup == (Win.DatabaseDesigner.ConnectActivity(410)))
+			else if (textAnnotation.RebuildOptions == (Wpf.ConfigStub.GetParam(410)))
 			{
-				PdfVisualTextAnnotation stateAnnotation = markupAnnotation.InsertComponent();
+				PdfVisualTextAnnotation stateAnnotation = markupAnnotation.ListActivator();
 
 				if (stateAnnotation != null)
 				{

@@ -19,7 +19,7 @@ namespace MivaFen.View
             visualAnnotation = annotation;
         }
 
-        public PdfVisualAnnotation VisualAnnotation
+        public virtual PdfVisualAnnotation VisualAnnotation
         {
             get { return visualAnnotation; }
         }
