@@ -59,8 +59,8 @@ namespace MivaFen.View.Wpf
         [DebuggerHidden]
         public override string ToString()
         {
-            // The format string is read from the packed resource at offset 1 and receives time and
-            // index as its arguments.
+            // The format string is hidden string 1, which receives time and index as its arguments;
+            // its table is not shipped, so the stand-in throws.
             return String.Format(null, ConfigStub.GetParam(1), time, index);
         }
         #endregion
