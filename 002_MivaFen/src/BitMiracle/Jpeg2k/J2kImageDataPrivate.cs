@@ -10,11 +10,11 @@ namespace BitMiracle.Jpeg2k
 	/// </summary>
 	internal class J2kImageDataPrivate
 	{
-		private readonly ax image;
+		private readonly Image image;
 		private bool encoded;
 		private ReadOnlyCollection<J2kImageComponent> imageComponents;
 
-		public J2kImageDataPrivate(ax image)
+		public J2kImageDataPrivate(Image image)
 		{
 			J2kUtils.CheckLicense();
 			this.image = image;
@@ -85,7 +85,7 @@ namespace BitMiracle.Jpeg2k
 		{
 			// The decoder is picked from the first four bytes; each importer then reads the stream
 			// from its start again.
-			ax decoded = GetDecoder(input).Invoke(input, importOptions);
+			Image decoded = GetDecoder(input).Invoke(input, importOptions);
 			return new J2kImageData(new J2kImageDataPrivate(decoded));
 		}
 
@@ -148,7 +148,7 @@ namespace BitMiracle.Jpeg2k
 		/// The stream must be seekable, because the sniffed header is rewound. The formats are
 		/// tried in order and the first match wins.
 		/// </summary>
-		private static Func<Stream, J2kImportOptions, ax> GetDecoder(Stream stream)
+		private static Func<Stream, J2kImportOptions, Image> GetDecoder(Stream stream)
 		{
 			byte[] header = new byte[4];
 			stream.Read(header, 0, header.Length);

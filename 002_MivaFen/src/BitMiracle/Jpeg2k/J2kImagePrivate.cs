@@ -35,7 +35,7 @@ namespace BitMiracle.Jpeg2k
 			Initialize(fileStream, openOptions);
 		}
 
-		public al Codec
+		public CodecFormat Codec
 		{
 			get
 			{
@@ -207,7 +207,7 @@ namespace BitMiracle.Jpeg2k
 		/// The steps run in order: colour normalisation, then precision, then upsampling, then RGB
 		/// conversion. Precision is applied before upsampling changes the components.
 		/// </summary>
-		private static J2kImageData GetImageData(ax image, bool result, J2kDecodingOptions decodingOptions)
+		private static J2kImageData GetImageData(Image image, bool result, J2kDecodingOptions decodingOptions)
 		{
 			if (!result)
 			{
@@ -234,31 +234,31 @@ namespace BitMiracle.Jpeg2k
 			return new J2kImageData(new J2kImageDataPrivate(image));
 		}
 
-		private static void NormalizeColorSpace(ax image, bool forceRgbColorSpace)
+		private static void NormalizeColorSpace(Image image, bool forceRgbColorSpace)
 		{
 			// Three components where the first has equal values in asr and ass, and the second has
 			// asr other than 1, are treated as Sycc. Any image with two or fewer components
 			// becomes Gray.
-			if (image.atk != aq.Sycc && image.atj == 3 && image.atl[0].asr == image.atl[0].ass &&
+			if (image.atk != Jpeg2k.ColorSpace.Sycc && image.atj == 3 && image.atl[0].asr == image.atl[0].ass &&
 				image.atl[1].asr != 1)
 			{
-				image.atk = aq.Sycc;
+				image.atk = Jpeg2k.ColorSpace.Sycc;
 			}
 			else if (image.atj <= 2)
 			{
-				image.atk = aq.Gray;
+				image.atk = Jpeg2k.ColorSpace.Gray;
 			}
 
-			if (image.atk == aq.Sycc)
+			if (image.atk == Jpeg2k.ColorSpace.Sycc)
 			{
 				kk.hce(image);
 			}
-			else if (image.atk == aq.Cmyk && forceRgbColorSpace)
+			else if (image.atk == Jpeg2k.ColorSpace.Cmyk && forceRgbColorSpace)
 			{
 				// CMYK is converted only when RGB output is forced.
 				kk.hcf(image);
 			}
-			else if (image.atk == aq.Eycc)
+			else if (image.atk == Jpeg2k.ColorSpace.Eycc)
 			{
 				kk.hcg(image);
 			}
@@ -271,7 +271,7 @@ namespace BitMiracle.Jpeg2k
 			}
 		}
 
-		private static void SetComponentPrecision(ax image, J2kImageComponentPrecision[] precisions)
+		private static void SetComponentPrecision(Image image, J2kImageComponentPrecision[] precisions)
 		{
 			for (int i = 0; i < image.atj; i++)
 			{

@@ -7,7 +7,7 @@ namespace BitMiracle.Jpeg2k
 	internal class J2kLogger
 	{
 		private string name;
-		private readonly jr log;
+		private readonly ILogger log;
 
 		public J2kLogger(string name)
 		{
@@ -28,7 +28,7 @@ namespace BitMiracle.Jpeg2k
 			}
 		}
 
-		private jr Log
+		private ILogger Log
 		{
 			get
 			{

@@ -33,7 +33,7 @@ namespace BitMiracle.Jpeg2k
 		}
 	}
 	/// <summary>
-	/// Thin wrapper over a kq instance created in the constructor. Every property and decode call
+	/// Thin wrapper over a J2kImagePrivate instance created in the constructor. Every property and decode call
 	/// reads from that instance, and Dispose releases it, so the object cannot be used after
 	/// disposal.
 	/// </summary>
@@ -41,7 +41,7 @@ namespace BitMiracle.Jpeg2k
 	public class J2kImage:IDisposable
 	{
 		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
-		readonly kq image;
+		readonly J2kImagePrivate image;
 		// Creates new instance of  class by reading given file. Default options are used when reading the file (see  constructor for details).
 		//     fileName: path to file that specifies JPEG2000 image
 		public J2kImage (string fileName):
@@ -54,7 +54,7 @@ namespace BitMiracle.Jpeg2k
 		public J2kImage (string fileName, J2kOpenOptions options) {
 			// The wrapped instance is created once here and is readonly. Every other member
 			// depends on it being set.
-			image = new kq (fileName, options);
+			image = new J2kImagePrivate (fileName, options);
 		}
 		// Creates new instance of  class by reading the stream contents. Default options are used when reading the stream (see  constructor for details).
 		//     stream: input stream from where to read the file
@@ -66,9 +66,9 @@ namespace BitMiracle.Jpeg2k
 		//     stream: input stream from where to read the file
 		//     options: options for opening the file
 		public J2kImage (Stream stream, J2kOpenOptions options) {
-			// The caller keeps ownership of the stream. Whether kq reads it eagerly or later is
+			// The caller keeps ownership of the stream. Whether J2kImagePrivate reads it eagerly or later is
 			// not visible here, so the stream should stay open until this object is done.
-			image = new kq (stream, options);
+			image = new J2kImagePrivate (stream, options);
 		}
 		// Image width
 		/// <summary>
@@ -76,7 +76,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public int Width {
 			get {
-				return image.ioy;
+				return image.Width;
 			}
 		}
 		// Image height
@@ -85,7 +85,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public int Height {
 			get {
-				return image.ioz;
+				return image.Height;
 			}
 		}
 		// Image color space
@@ -94,7 +94,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public J2kColorSpace ColorSpace {
 			get {
-				return image.ipa;
+				return image.ColorSpace;
 			}
 		}
 		// Collection of /  structs that hold information about image components
@@ -103,7 +103,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public ReadOnlyCollection<J2kImageComponentInfo> ComponentsInfo {
 			get {
-				return image.ipb;
+				return image.Components;
 			}
 		}
 		// Width of tile
@@ -112,7 +112,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public int TileWidth {
 			get {
-				return image.ipc;
+				return image.TileWidth;
 			}
 		}
 		// Height of tile
@@ -121,7 +121,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public int TileHeight {
 			get {
-				return image.ipd;
+				return image.TileHeight;
 			}
 		}
 		// Number of image tiles
@@ -130,7 +130,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public int TileCount {
 			get {
-				return image.ipe;
+				return image.TileCount;
 			}
 		}
 		// Default tile information.
@@ -139,7 +139,7 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public J2kTileInfo DefaultTileInfo {
 			get {
-				return image.ipf;
+				return image.TileInfo;
 			}
 		}
 		// Releases all resources used by  object
@@ -162,7 +162,7 @@ namespace BitMiracle.Jpeg2k
 		//     options: Decoding options
 		public J2kImageData DecodeTile (int tileIndex, J2kDecodingOptions options)
 		{
-			return image.hfg(tileIndex, options);
+			return image.DecodeTile(tileIndex, options);
 		}
 		// Decodes whole image with default decoding options
 		public J2kImageData Decode ()
@@ -173,7 +173,7 @@ namespace BitMiracle.Jpeg2k
 		//     options: Decoding options
 		public J2kImageData Decode (J2kDecodingOptions options)
 		{
-			return image.hfh(options);
+			return image.Decode(options);
 		}
 		// Decodes arbitrary rectangle on the image with specified decoding options. Note: If the rectangles overlaps tiles, it will decode all overlaped tiles. Some image options like rescaling don't work in this modus because the tile is not complete.
 		//     left: Left coordinate of the rectangle
@@ -183,7 +183,7 @@ namespace BitMiracle.Jpeg2k
 		//     options: Decoding options
 		public J2kImageData DecodeArea (int left, int top, int width, int height, J2kDecodingOptions options)
 		{
-			return image.hfi(left, top, width, height, options);
+			return image.DecodeArea(left, top, width, height, options);
 		}
 	}
 	/// <summary>
@@ -347,45 +347,45 @@ namespace BitMiracle.Jpeg2k
 		}
 	}
 	/// <summary>
-	/// Wraps a kp instance. The static FromImage methods create new data, while Encode and Save
+	/// Wraps a J2kImageDataPrivate instance. The static FromImage methods create new data, while Encode and Save
 	/// forward to that same instance.
 	/// </summary>
 	[ComVisible (false)]
 	public class J2kImageData
 	{
-		readonly kp data;
-		internal J2kImageData (kp a)
+		readonly J2kImageDataPrivate data;
+		internal J2kImageData (J2kImageDataPrivate a)
 		{
 			data = a;
 		}
 		// Left coordinate of area covered by this image data
 		public int Left {
 			get {
-				return Data.ior;
+				return Data.X;
 			}
 		}
 		// Top coordinate of area covered by this image data
 		public int Top {
 			get {
-				return Data.ios;
+				return Data.Y;
 			}
 		}
 		// Width of area covered by this image data
 		public int Width {
 			get {
-				return Data.iot;
+				return Data.Width;
 			}
 		}
 		// Height of area covered by this image data
 		public int Height {
 			get {
-				return Data.iou;
+				return Data.Height;
 			}
 		}
 		// Color space of this image data
 		public J2kColorSpace ColorSpace {
 			get {
-				return Data.iov;
+				return Data.ColorSpace;
 			}
 		}
 		// Collection of /  objects that hold image data for each component
@@ -394,11 +394,11 @@ namespace BitMiracle.Jpeg2k
 		/// </summary>
 		public ReadOnlyCollection<J2kImageComponent> Components {
 			get {
-				return Data.iow;
+				return Data.Components;
 			}
 		}
 		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
-		internal kp Data {
+		internal J2kImageDataPrivate Data {
 			get {
 				return data;
 			}
@@ -411,7 +411,7 @@ namespace BitMiracle.Jpeg2k
 		}
 		public static J2kImageData FromImage (string fileName, J2kImportOptions options)
 		{
-			return kp.heg(fileName, options);
+			return J2kImageDataPrivate.Import(fileName, options);
 		}
 		// Imports image from specified file using default options
 		//     stream: stream with specified image
@@ -421,7 +421,7 @@ namespace BitMiracle.Jpeg2k
 		}
 		public static J2kImageData FromImage (Stream stream, J2kImportOptions options)
 		{
-			return kp.heh(stream, options);
+			return J2kImageDataPrivate.Import(stream, options);
 		}
 		// Encodes image into JPEG2000 file using default endoing options
 		//     fileName: Target file name
@@ -434,7 +434,7 @@ namespace BitMiracle.Jpeg2k
 		//     options: Encoding options
 		public void Encode (string fileName, J2kEncodingOptions options)
 		{
-			Data.hei(fileName, options);
+			Data.Encode(fileName, options);
 		}
 		// Encodes image into JPEG2000 stream using default endoing options
 		//     stream: Target stream
@@ -447,17 +447,17 @@ namespace BitMiracle.Jpeg2k
 		//     options: Encoding options
 		public void Encode (Stream stream, J2kEncodingOptions options)
 		{
-			Data.hej(stream, options);
+			Data.Encode(stream, options);
 		}
 		// Saves image in specified format into specified output file. If  argument is set to /  encoding will occur with default settings. If you need to specify encoding settings use appropriate Encode methods.
 		public void Save (string fileName, J2kOutputFormat format)
 		{
-			Data.hek(fileName, format);
+			Data.Save(fileName, format);
 		}
 		// Saves image in specified format into specified output stream. If argument is set to /  encoding will occur with default settings. If you need to specify encoding settings use appropriate Encode methods.
 		public void Save (Stream stream, J2kOutputFormat format)
 		{
-			Data.hel(stream, format);
+			Data.Save(stream, format);
 		}
 	}
 	[ComVisible (false)]
@@ -604,27 +604,27 @@ namespace BitMiracle.Jpeg2k
 	public class J2kTileInfo
 	{
 		[DebuggerBrowsable (DebuggerBrowsableState.Never)]
-		readonly ks tileInfo;
-		internal J2kTileInfo (ks a)
+		readonly J2kTileInfoPrivate tileInfo;
+		internal J2kTileInfo (J2kTileInfoPrivate a)
 		{
 			tileInfo = a;
 		}
 		// Get the information about tile coding techinuqes that was used while encoding the tile
 		public J2kTileCodingStyle CodingStyle {
 			get {
-				return tileInfo.iph;
+				return tileInfo.CodingStyle;
 			}
 		}
 		// Progression ordering preset for tile coding technique
 		public J2kProgressionOrder ProgressionOrder {
 			get {
-				return tileInfo.ipi;
+				return tileInfo.ProgressionOrder;
 			}
 		}
 		// Get the number of quality layers for tile
 		public int QualityLayerCount {
 			get {
-				return tileInfo.ipj;
+				return tileInfo.LayerCount;
 			}
 		}
 	}

@@ -11,29 +11,29 @@ namespace BitMiracle.Jpeg2k
 	{
 	    private static readonly J2kLogger Log = new J2kLogger("OpenJpegCodecWrapper");
 		private bool disposed;
-		private be bufferedStream;
-		private ax image;
-		private readonly al codec;
+		private CodecStream bufferedStream;
+		private Image image;
+		private readonly CodecFormat codec;
 		private am decoder;
 
 		public OpenJpegCodecWrapper(Stream stream, J2kOpenOptions openOptions, int threadsCount)
 		{
-			if (CreateDecoder(stream, al.J2k, openOptions, threadsCount))
+			if (CreateDecoder(stream, CodecFormat.J2k, openOptions, threadsCount))
 			{
-				codec = al.J2k;
+				codec = CodecFormat.J2k;
 				return;
 			}
 
-			if (CreateDecoder(stream, al.Jp2, openOptions, threadsCount))
+			if (CreateDecoder(stream, CodecFormat.Jp2, openOptions, threadsCount))
 			{
-				codec = al.Jp2;
+				codec = CodecFormat.Jp2;
 				return;
 			}
 
 			throw new J2kException("Unsupported JPEG 2000 codec.");
 		}
 
-		public al Codec
+		public CodecFormat Codec
 		{
 			get
 			{
@@ -41,7 +41,7 @@ namespace BitMiracle.Jpeg2k
 			}
 		}
 
-		public ax Image
+		public Image Image
 		{
 			get
 			{
@@ -108,7 +108,7 @@ namespace BitMiracle.Jpeg2k
 			return Decoder.amu(bufferedStream, image);
 		}
 
-		private bool CreateDecoder(Stream stream, al codec, J2kOpenOptions openOptions, int threadsCount)
+		private bool CreateDecoder(Stream stream, CodecFormat codec, J2kOpenOptions openOptions, int threadsCount)
 		{
 			if (bufferedStream != null)
 			{
@@ -117,12 +117,12 @@ namespace BitMiracle.Jpeg2k
 
 			WrappedStream wrapped = new WrappedStream(stream);
 			wrapped.alj(0L);
-			bufferedStream = new be(wrapped, WrappedStream.BufferSize, true);
+			bufferedStream = new CodecStream(wrapped, WrappedStream.BufferSize, true);
 
 			return InitDecoder(codec, openOptions, threadsCount);
 		}
 
-		private bool InitDecoder(al codec, J2kOpenOptions openOptions, int threadsCount)
+		private bool InitDecoder(CodecFormat codec, J2kOpenOptions openOptions, int threadsCount)
 		{
 			// A decoder left over from a failed attempt is not disposed before it is replaced.
 			Decoder = am.amn(codec);
@@ -136,7 +136,7 @@ namespace BitMiracle.Jpeg2k
 				Decoder.amq(threadsCount);
 			}
 
-			at parameters = new at
+			DecompressionParameters parameters = new DecompressionParameters
 			{
 				ard = (uint)openOptions.ResolutionLevelsToDiscard,
 				are = (uint)openOptions.QualityLayersToKeep,

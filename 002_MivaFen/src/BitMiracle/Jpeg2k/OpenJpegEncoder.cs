@@ -6,7 +6,7 @@ namespace BitMiracle.Jpeg2k
 	{
 	    private static readonly J2kLogger Log = new J2kLogger("J2kProducer");
 
-		public void Encode(ax image, Stream output, J2kEncodingOptions options)
+		public void Encode(Image image, Stream output, J2kEncodingOptions options)
 		{
 			// Messages from the encoder are sent to the log before it is set up.
 			using (am encoder = GetEncoder(options.Codec))
@@ -15,7 +15,7 @@ namespace BitMiracle.Jpeg2k
 				encoder.aml(new au.lt(WarningHandler), null);
 				encoder.amm(new au.lt(ErrorHandler), null);
 
-				ar encodingParams = GetEncoderParams(image, options);
+				CompressionParameters encodingParams = GetEncoderParams(image, options);
 				if (!encoder.anb(encodingParams, image))
 				{
 					throw new J2kException("Can not encode the image data. Failed to setup encoder.");
@@ -23,7 +23,7 @@ namespace BitMiracle.Jpeg2k
 
 				// The final false argument differs from the decoder's buffered stream, where it is
 				// true.
-				using (be buffered = new be(new WrappedStream(output), WrappedStream.BufferSize, false))
+				using (CodecStream buffered = new CodecStream(new WrappedStream(output), WrappedStream.BufferSize, false))
 				{
 					if (!encoder.anc(image, buffered))
 					{
@@ -47,23 +47,23 @@ namespace BitMiracle.Jpeg2k
 		{
 			if (codec == default(J2kCodec))
 			{
-				return am.ana(al.J2k);
+				return am.ana(CodecFormat.J2k);
 			}
 
 			if (codec == J2kCodec.Jp2)
 			{
-				return am.ana(al.Jp2);
+				return am.ana(CodecFormat.Jp2);
 			}
 
 			throw new J2kException("Can not encode the image data. Unsupported output codec.");
 		}
 
-		private static ar GetEncoderParams(ax image, J2kEncodingOptions options)
+		private static CompressionParameters GetEncoderParams(Image image, J2kEncodingOptions options)
 		{
-			ar result = new ar();
+			CompressionParameters result = new CompressionParameters();
 			// Fewer than three components turns the flag off; three or more turns it on.
 			result.aqw =  ((image.atj < 3)? ((char)0): ((char)1));
-			result.apr = ((bc)options.ProgressionOrder);
+			result.apr = ((ProgressionOrder)options.ProgressionOrder);
 			result.apx = options.ResolutionLevelCount;
 			result.apy = options.InitialCodeBlockWidth;
 			result.apz = options.InitialCodeBlockHeight;
@@ -77,7 +77,7 @@ namespace BitMiracle.Jpeg2k
 			return result;
 		}
 
-		private static void SetInitialPrecintSizes(ar encodingParams, J2kEncodingOptions options)
+		private static void SetInitialPrecintSizes(CompressionParameters encodingParams, J2kEncodingOptions options)
 		{
 			if (options.InitialPrecintSizes == null)
 			{
@@ -107,7 +107,7 @@ namespace BitMiracle.Jpeg2k
 			encodingParams.aqe = initialPrecintSizes.Length / 2;
 		}
 
-		private static void SetCompressionQuality(ar encodingParams, J2kEncodingOptions options)
+		private static void SetCompressionQuality(CompressionParameters encodingParams, J2kEncodingOptions options)
 		{
 			// The default mode puts each value into the rate list; FixedQuality puts it into the
 			// distortion list. Either way apu counts the layers.
@@ -141,7 +141,7 @@ namespace BitMiracle.Jpeg2k
 			throw new J2kException(message);
 		}
 
-		private static void SetTilingOptions(ar encodingParams, J2kEncodingOptions options)
+		private static void SetTilingOptions(CompressionParameters encodingParams, J2kEncodingOptions options)
 		{
 			if (!options.ProduceTiledImage)
 			{
@@ -155,7 +155,7 @@ namespace BitMiracle.Jpeg2k
 			encodingParams.apk = options.TileHeight;
 		}
 
-		private static void VerifyEncodingParams(ar encodingParams)
+		private static void VerifyEncodingParams(CompressionParameters encodingParams)
 		{
 			if (encodingParams.apl != 0 || encodingParams.apm != 0 || encodingParams.apn != 0)
 			{
@@ -194,7 +194,7 @@ namespace BitMiracle.Jpeg2k
 
 			for (uint i = 0; i < encodingParams.apt; i++)
 			{
-				if (encodingParams.aps[i].avc == bc.Unknown)
+				if (encodingParams.aps[i].avc == ProgressionOrder.Unknown)
 				{
 					Log.Error("Unrecognized progression order {Order}", (int)encodingParams.aps[i].avc);
 				}
