@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using MivaFen;
 using MivaFen.Content;
+using MivaFen.Content.Analyzers;
 using MivaFen.Graphics;
 using Xunit;
 
@@ -98,6 +99,27 @@ namespace MivaFen.Tests
         {
             PdfVisualImage image = Assert.Single(new PdfContentExtractor(DrawnPage()).ExtractImages(false));
             Assert.Throws<System.InvalidOperationException>(() => image.Save(new MemoryStream(), PdfVisualImageSaveFormat.Png));
+        }
+
+        // Records the operators a content analysis is handed, with the visual objects of extended information.
+        private class OperatorLog : PdfPageContentAnalysis
+        {
+            internal readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+            public override void AnalyzeFillNonZeroOperator(PdfPathVisualObject path) => Seen.Add("f " + path.Brush.Color.GetType().Name);
+            public override void AnalyzeShowTextOperator(Core.Cos.PdfCosString cosText, PdfTextVisualObject text) => Seen.Add("Tj " + text.TextFragment.Text);
+            public override void AnalyzeShowText2Operator(Core.Cos.PdfCosArray cosText, PdfTextVisualObject text) => Seen.Add("TJ " + text.TextFragment.Text);
+            public override void AnalyzeDisplayImageXObjectOperator(Core.Cos.PdfCosName id, Core.Cos.PdfCosStream image, PdfImageVisualObject visual) => Seen.Add("Do " + visual.Image.Width);
+        }
+
+        [Fact]
+        public void ContentAnalysisIsHandedThePageOperatorsInOrder()
+        {
+            OperatorLog log = new OperatorLog { EnableExtendedOperatorInformation = true };
+            new PdfPageContentAnalyzer(DrawnPage()).RunAnalysis(log);
+
+            Assert.Equal(new[] { "Hello brave world", "Second line here" }, log.Seen.Where(s => s.StartsWith("T")).Select(s => s.Substring(3)).ToArray());
+            Assert.Equal("f PdfRgbColor", Assert.Single(log.Seen, s => s.StartsWith("f ")));
+            Assert.Equal("Do 2", log.Seen.Last());
         }
     }
 }
