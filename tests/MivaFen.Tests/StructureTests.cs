@@ -46,6 +46,10 @@ namespace MivaFen.Tests
 
             var chapter = new PdfOutlineItem { Title = "Chapter", Destination = new PdfPageDirectDestination { Page = second, Top = 100 } };
             chapter.Items.Add(new PdfOutlineItem { Title = "Web", Action = new PdfUriAction("https://example.invalid/") });
+            var toggle = new PdfSetOptionalContentGroupStateAction();
+            toggle.AddState("Toggle");
+            toggle.AddOptionalContentGroup(layer);
+            chapter.Items.Add(new PdfOutlineItem { Title = "Notes on/off", Action = toggle });
             doc.Outline.Add(chapter);
             doc.PageLabelingRanges.Add(new PdfPageLabelingRange { DocumentPageNumber = 1, LabelPageNumber = 3, Prefix = "A-", PageLabelNumberStyle = PdfPageLabelNumberStyle.LowercaseRoman });
             doc.ViewerPreferences = new PdfViewerPreferences { HideToolbar = true, DisplayDocumentTitle = true, NumberOfCopies = 2 };
@@ -71,7 +75,9 @@ namespace MivaFen.Tests
             var destination = Assert.IsType<PdfPageDirectDestination>(loadedChapter.Destination);
             Assert.Same(loaded.Pages[1], destination.Page);
             Assert.Equal(100, destination.Top);
-            Assert.Equal("https://example.invalid/", Assert.IsType<PdfUriAction>(Assert.Single(loadedChapter.Items).Action).URI);
+            Assert.Equal("https://example.invalid/", Assert.IsType<PdfUriAction>(loadedChapter.Items[0].Action).URI);
+            var state = (Core.Cos.PdfCosArray)Assert.IsType<PdfSetOptionalContentGroupStateAction>(loadedChapter.Items[1].Action).CosAction[Core.PdfNames.State];
+            Assert.Equal("/Toggle Notes", state[0] + " " + ((Core.Cos.PdfCosDictionary)state[1])[Core.PdfNames.Name]);
 
             var labels = Assert.Single(loaded.PageLabelingRanges);
             Assert.Equal((1, 3, "A-", PdfPageLabelNumberStyle.LowercaseRoman), (labels.DocumentPageNumber, labels.LabelPageNumber, labels.Prefix, labels.PageLabelNumberStyle));

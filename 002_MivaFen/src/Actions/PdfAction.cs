@@ -138,6 +138,8 @@ namespace MivaFen.Actions
                     action          = new PdfNamedAction( cosAction );
                 else if ( actionType == "/GoTo3DView" )
                     action          = new PdfGoTo3DViewAction( cosAction );
+                else if ( actionType == "/SetOCGState" )
+                    action          = new PdfSetOptionalContentGroupStateAction( cosAction, null );
             }
 
             return action;

@@ -26,4 +26,15 @@ namespace MivaFen.Graphics.OptionalContent {
         AlwaysVisible = 1,
         NeverVisible = 2,
     }
+
+    /// <summary>
+    /// How the states of several groups combine into one visibility result.
+    /// </summary>
+    public enum PdfOptionalContentVisibilityPolicy
+    {
+        AllOn = 0,
+        AnyOn = 1,
+        AnyOff = 2,
+        AllOff = 3,
+    }
 }
