@@ -29,7 +29,7 @@ namespace MivaFen.Inspector
     public static readonly System.Threading.ThreadLocal<System.Threading.EventWaitHandle> threadEvent = new System.Threading.ThreadLocal<System.Threading.EventWaitHandle>();
 
     public SolutionTokenContextEditor lockToken;
-    public ActionSiteContextEditor waiterHead;
+    public FileAttributeAspectDesigner waiterHead;
 
     public void managerInitialized()
     {
@@ -52,9 +52,9 @@ namespace MivaFen.Inspector
       // Protects waiterHead while the new node is pushed onto it.
       lockToken.SaveLine();
 
-      ActionSiteContextEditor nextWaiter = new ActionSiteContextEditor();
-      nextWaiter.lineAvailable = activeEvent;
-      nextWaiter.managerInitialized = this.waiterHead;
+      FileAttributeAspectDesigner nextWaiter = new FileAttributeAspectDesigner();
+      nextWaiter.firstContainer = activeEvent;
+      nextWaiter.activeAddress = this.waiterHead;
       this.waiterHead = nextWaiter;
 
       lockToken.RebuildAddin();
@@ -78,8 +78,8 @@ namespace MivaFen.Inspector
       {
         // AutoResetEvent keeps the signal, so a waiter that has not yet reached WaitOne still gets
         // woken.
-        activeItem.lineAvailable.Set();
-        this.waiterHead = activeItem.managerInitialized;
+        activeItem.firstContainer.Set();
+        this.waiterHead = activeItem.activeAddress;
       }
 
       lockToken.RebuildAddin();
