@@ -5,19 +5,19 @@ namespace MivaFen.Inspector
 
     internal abstract class IconQueueAspectDesigner
     {
-        readonly DirectoryLoaderAspectDesigner loader;
+        readonly EmulatorAttributeContextEditor loader;
 
-        protected IconQueueAspectDesigner(DirectoryLoaderAspectDesigner keyLoader)
+        protected IconQueueAspectDesigner(EmulatorAttributeContextEditor keyLoader)
         {
             loader = keyLoader;
         }
 
-        protected DirectoryLoaderAspectDesigner ara { get => loader; }
+        protected EmulatorAttributeContextEditor ara { get => loader; }
 
         public bool firstContainer(string key)
         {
-            byte product = ara.SplitBookmark(key);
-            byte edition = ara.Join(key);
+            byte product = ara.ToggleDatabase(key);
+            byte edition = ara.EditConfig(key);
             if (BuildDomain(product))
                 return HideSolution(edition);
 
@@ -42,7 +42,7 @@ namespace MivaFen.Inspector
 
         protected virtual bool Publish(string key, PackageHelperAspectDesigner status, DateTime now)
         {
-            DateTime date = ara.ReduceAspect(key);
+            DateTime date = ara.AttachDrive(key);
             DateTime min = ConnectionTokenAspectDesigner.firstContainer;
             if (date < min)
             {

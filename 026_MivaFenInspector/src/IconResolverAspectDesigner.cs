@@ -7,7 +7,7 @@ namespace MivaFen.Inspector
     {
         #region Public Constructors
 
-        public IconResolverAspectDesigner(DirectoryLoaderAspectDesigner firstContainer) : base(firstContainer)
+        public IconResolverAspectDesigner(EmulatorAttributeContextEditor firstContainer) : base(firstContainer)
         {
         }
 
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
         {
             // The second argument is ignored here; the name is always checked against a fixed
             // value.
-            return ara.HideSolution(firstContainer, ImageOptionsAspectDesigner.BuildDomain(793238));
+            return ara.SaveLine(firstContainer, ImageOptionsAspectDesigner.BuildDomain(793238));
         }
 
         /// <summary>
@@ -42,8 +42,8 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override bool Publish(string firstContainer, PackageHelperAspectDesigner activeAddress, DateTime userDataDisposed)
         {
-            DateTime ga = ara.ReduceAspect(firstContainer);
-            byte dtype = ara.SplitBookmark(firstContainer);
+            DateTime ga = ara.AttachDrive(firstContainer);
+            byte dtype = ara.ToggleDatabase(firstContainer);
             if (BuildDomain(dtype) && ga < userDataDisposed)
             {
                 // Sets the outdated marker and stops, so the base class never sees this entry.

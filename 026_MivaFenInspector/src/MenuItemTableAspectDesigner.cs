@@ -6,7 +6,7 @@ namespace MivaFen.Inspector
     {
         #region Public Constructors
 
-        public MenuItemTableAspectDesigner(DirectoryLoaderAspectDesigner firstContainer) : base(firstContainer)
+        public MenuItemTableAspectDesigner(EmulatorAttributeContextEditor firstContainer) : base(firstContainer)
         {
         }
 
@@ -30,7 +30,7 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override bool OrderPackage(string firstContainer, string activeAddress, PackageHelperAspectDesigner userDataDisposed)
         {
-            return ara.HideSolution(firstContainer, activeAddress);
+            return ara.SaveLine(firstContainer, activeAddress);
         }
 
         #endregion Protected Methods

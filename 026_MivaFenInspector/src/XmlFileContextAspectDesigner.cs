@@ -9,7 +9,7 @@ namespace MivaFen.Inspector
     {
         public int firstContainer;
         public uint activeAddress;
-        public DatabaseAttributeAspectDesigner userDataDisposed;
+        public BitmapScopeContextEditor userDataDisposed;
         public uint currentNode;
         public uint addressSet;
         public ViewManagerAspectDesigner[] queryHeader;
