@@ -131,17 +131,6 @@ namespace MivaFen.Inspector
 		{
 			throw HiddenTable.NotShipped();
 		}
-
-		internal static double ReduceAspect(int offset)
-		{
-			throw HiddenTable.NotShipped();
-		}
-
-		/// <summary>Fills the given array (of numbers or bytes) from the hidden table.</summary>
-		internal static void SplitBookmark(Array array, int offset)
-		{
-			throw HiddenTable.NotShipped();
-		}
 	}
 
 	/// <summary>
