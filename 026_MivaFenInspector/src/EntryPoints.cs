@@ -22,7 +22,7 @@ namespace MivaFen.Inspector
 
         public bool apv { get; set; }
 
-        public string apw { get; set; } = TextFileTokenDomainLoader.CloneDialog(712558);
+        public string apw { get; set; } = IconConverterContextEditor.NavigateXmlFile(712558);
 
         #endregion
     }
@@ -58,7 +58,7 @@ namespace MivaFen.Inspector
         public uint filterCache;
         public uint wrapperEnabled;
         public uint currentQuery;
-        public byte[] uriCount = new byte[ConfigSetDomainLoader.ReplaceFile(2742454)];
+        public byte[] uriCount = new byte[PaneManagerContextEditor.SaveLine(2742454)];
 
         #endregion
 

@@ -15,8 +15,8 @@ namespace MivaFen.Inspector {
 
 		private bool detached;
 
-		private readonly byte[] firstBuffer = new byte[ConfigSetDomainLoader.ReplaceFile(2690486)];
-		private readonly byte[] secondBuffer = new byte[ConfigSetDomainLoader.ReplaceFile(2690490)];
+		private readonly byte[] firstBuffer = new byte[PaneManagerContextEditor.SaveLine(2690486)];
+		private readonly byte[] secondBuffer = new byte[PaneManagerContextEditor.SaveLine(2690490)];
 
 		internal FormSettings() {
 		}
