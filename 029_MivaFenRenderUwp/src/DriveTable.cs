@@ -18,7 +18,7 @@ namespace MivaFen.Render.Uwp
 		private double _hlvInitialError;
 		private double _hlvMaximalError;
 		private int _numberOfPadVertices;
-		private List<QueueHelper> _sqnGlobalPathList;
+		private List<FileStream> _sqnGlobalPathList;
 		private ToolbarInfo _pickPool;
 
 		internal DriveTable(double sourceWidth,
@@ -32,7 +32,7 @@ namespace MivaFen.Render.Uwp
 						   double hlvInitialError,
 						   ToolbarInfo pickPool)
 		{
-			_sqnGlobalPathList = new List<QueueHelper>();
+			_sqnGlobalPathList = new List<FileStream>();
 		}
 
 		internal void VxgInitializePath()
@@ -78,8 +78,8 @@ namespace MivaFen.Render.Uwp
 
 				while (sqnIndex < _sqnGlobalPathList.Count)
 				{
-					_sqnGlobalPathList[sqnIndex].lastItem = _sqnGlobalPathList[sqnIndex].lastItem / hlvInitialError;
-					_sqnGlobalPathList[sqnIndex].sourceWidthItem = _sqnGlobalPathList[sqnIndex].sourceWidthItem / hlvInitialError;
+					_sqnGlobalPathList[sqnIndex].x1 = _sqnGlobalPathList[sqnIndex].x1 / hlvInitialError;
+					_sqnGlobalPathList[sqnIndex].y1 = _sqnGlobalPathList[sqnIndex].y1 / hlvInitialError;
 					sqnIndex++;
 				}
 			}
@@ -97,9 +97,9 @@ namespace MivaFen.Render.Uwp
 			// Returns 0 once every point is read, 1 for the first point and 2 for later ones.
 			if (_numberOfPadVertices >= _sqnGlobalPathList.Count)
 				return 0;
-			QueueHelper localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
-			sourceWidth = localPathItem.lastItem;
-			sourceHeight = localPathItem.sourceWidthItem;
+			FileStream localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
+			sourceWidth = localPathItem.x1;
+			sourceHeight = localPathItem.y1;
 			if (_numberOfPadVertices == 1)
 				return 1;
 			return 2;
@@ -114,10 +114,10 @@ namespace MivaFen.Render.Uwp
 		{
 			if (_numberOfPadVertices >= _sqnGlobalPathList.Count)
 				return 0;
-			QueueHelper localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
-			sourceWidth = localPathItem.lastItem;
-			sourceHeight = localPathItem.sourceWidthItem;
-			sized = localPathItem.hlvSegment;
+			FileStream localPathItem = _sqnGlobalPathList[_numberOfPadVertices++];
+			sourceWidth = localPathItem.x1;
+			sourceHeight = localPathItem.y1;
+			sized = localPathItem.operatorFlag;
 			if (_numberOfPadVertices == 1)
 				return 1;
 			return 2;

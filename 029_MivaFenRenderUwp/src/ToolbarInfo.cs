@@ -1,39 +1,39 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Same reuse scheme as DeploymentResolver, applied to QueueHelper. The head node from
+    /// Same reuse scheme as DeploymentResolver, applied to FileStream. The head node from
     /// initialize is never handed out.
     /// </summary>
     internal class ToolbarInfo
     {
-		private QueueHelper _init;
-		private QueueHelper _itailn;
+		private FileStream _init;
+		private FileStream _itailn;
 
 		internal ToolbarInfo()
 		{
 			initialize();
 		}
 
-		internal QueueHelper UpdateImage(double lastx,
+		internal FileStream UpdateImage(double lastx,
 										  double lasty,
 										  int radingHlvSegment)
 		{
-			QueueHelper result = this._itailn.hlvNext;
+			FileStream result = this._itailn.nextPath;
 			if (result == null)
 			{
 				result =
-				  new QueueHelper(lastx,
+				  new FileStream(lastx,
 																  lasty, radingHlvSegment);
-				this._itailn.hlvNext = result;
+				this._itailn.nextPath = result;
 			}
 			else
 			{
-				result.lastItem = lastx;
-				result.sourceWidthItem = lasty;
-				result.hlvSegment = radingHlvSegment;
+				result.x1 = lastx;
+				result.y1 = lasty;
+				result.operatorFlag = radingHlvSegment;
 			}
 
-			this._itailn = this._itailn.hlvNext;
+			this._itailn = this._itailn.nextPath;
 
 			return result;
 		}
@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 		{
 			_init =
 			  _itailn =
-				new QueueHelper(0, 0, 0);
+				new FileStream(0, 0, 0);
 		}
 	}
 }
