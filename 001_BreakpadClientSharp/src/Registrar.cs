@@ -19,7 +19,7 @@ namespace BreakpadClientSharp {
             if (BreakpadClient == IntPtr.Zero)
                 throw new FileNotFoundException("Native BreakpadClient.dll not present", bc);
             var aread = GetFunction<dInitialise>(BreakpadClient, "Initialise");
-            aread(dumpFolder, callback);
+            aread(dumpFolder, RegisteredCallback = callback);
         }
 
         /// <summary>
@@ -88,5 +88,8 @@ namespace BreakpadClientSharp {
         }
 
         static IntPtr BreakpadClient = IntPtr.Zero;
+
+        // Holds the delegate passed to native code so it stays alive while the library may call it.
+        static dCallback RegisteredCallback;
     }
 }
