@@ -32,9 +32,9 @@ namespace MivaFen.Actions
                 {
                     PdfAction pdfAction = PdfAction.CreateAction( action );
 
-                    // Uses the loop index of the array, so a skipped entry can make this index run
-                    // past Count and throw. An unrecognized action is stored as a null item.
-                    base.InsertItem( index, pdfAction );
+                    // Appends at the current count, so skipped entries leave no gaps. An
+                    // unrecognized action is stored as a null item.
+                    base.InsertItem( Count, pdfAction );
                 }
             }
         }
@@ -70,7 +70,17 @@ namespace MivaFen.Actions
         //------------------------------------------------------------------
         protected override void SetItem( int index, PdfAction action )
         {
+            PdfAction oldAction = this[ index ];
+
             base.SetItem( index, action );
+
+            int position = oldAction != null ? cosArray.IndexOf( oldAction.CosAction ) : -1;
+
+            if ( position != -1 )
+            {
+                cosArray.Remove( oldAction.CosAction );
+                cosArray.Insert( position, action.CosAction );
+            }
         }
 
         //-------------------------------------------------
