@@ -91,7 +91,8 @@ namespace MivaFen.Actions
                 else
                     {
                     // Short scripts get a fresh raw buffer; the FlateDecode filter set by an
-                    // earlier long value is not removed here.
+                    // earlier long value is removed here.
+                    js[PdfNames.Filter] = null;
                     js.InternalStream = new PdfBlockStream();
                     js.InternalStream.Write(bytes, 0, bytes.Length);
                     }
