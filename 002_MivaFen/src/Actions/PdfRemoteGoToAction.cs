@@ -99,9 +99,13 @@ namespace MivaFen.Actions
                     }
                 else
                     {
-                    // When there is no file specification dictionary, only a direct /UF entry is
-                    // read, not a direct /F string.
+                    // When there is no file specification dictionary, a direct /UF entry is
+                    // read, and a direct /F string is used when /UF is empty.
                     path = CosAction.GetKeyValueAsString(PdfNames.UF, "");
+                    if (path == "")
+                        {
+                        path = CosAction.GetKeyValueAsString(PdfNames.F, "");
+                        }
                     }
                 return path;
                 }
