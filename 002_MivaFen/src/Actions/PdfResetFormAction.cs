@@ -61,16 +61,20 @@ namespace MivaFen.Actions
                 {
                 if (value == null)
                     {
-                    // Setting null removes /Fields but leaves the cached list, so the getter still
-                    // returns the old names.
+                    // Setting null removes /Fields and empties the list.
                     CosAction[PdfNames.Fields] = null;
+                    fields = new List<string>();
                     return;
                     }
 
                 fields = value;
                 PdfCosArray array = (CosAction[PdfNames.Fields] as PdfCosArray);
-                // The names are written only when a /Fields array already exists; otherwise only
-                // the in-memory list changes.
+                // A /Fields array is created when none exists, then filled with the names.
+                if (array == null)
+                    {
+                    array = new PdfCosArray();
+                    CosAction[PdfNames.Fields] = array;
+                    }
                 if (array != null)
                     {
                     array.Clear();
