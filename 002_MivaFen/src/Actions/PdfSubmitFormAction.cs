@@ -167,17 +167,22 @@ namespace MivaFen.Actions
                 }
             set
                 {
-                // Setting null removes /Fields but leaves the cached list as it was.
+                // Setting null removes /Fields and empties the list.
                 if (value == null)
                     {
                     CosAction[PdfNames.Fields] = null;
+                    fields = new List<string>();
                     return;
                     }
 
                 fields = value;
                 PdfCosArray array = (CosAction[PdfNames.Fields] as PdfCosArray);
-                // Names are written only into an existing /Fields array; when there is none, only
-                // the list is kept.
+                // Names are written into the /Fields array, which is created when there is none.
+                if (array == null)
+                    {
+                    array = new PdfCosArray();
+                    CosAction[PdfNames.Fields] = array;
+                    }
                 if (array != null)
                     {
                     array.Clear();
