@@ -33,7 +33,7 @@ namespace MivaFen.Annotations
                     {
                         Pdf3DCrossSection caSection = new Pdf3DCrossSection(caDict);
 
-                        this.Add(caSection);
+                        this.Items.Add(caSection);
                     }
                 }
             }
