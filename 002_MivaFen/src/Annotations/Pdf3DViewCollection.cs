@@ -29,7 +29,7 @@ namespace MivaFen.Annotations
 				if (viewDictionary != null)
 				{
 					Pdf3DView view = new Pdf3DView(viewDictionary);
-					this.Add(view);
+					this.Items.Add(view);
 				}
 			}
 		}
