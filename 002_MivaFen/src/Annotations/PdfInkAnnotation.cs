@@ -309,7 +309,7 @@ namespace MivaFen.Annotations
                         PdfCosArray path = inklist[i] as PdfCosArray;
                         if (path != null)
                         {
-                            for (int j = 0; j < path.Length; j += 2)
+                            for (int j = 0; j + 1 < path.Length; j += 2)
                             {
                                 double x = path.GetElementAsNumber(j);
                                 double y = path.GetElementAsNumber(j + 1);
@@ -462,9 +462,8 @@ namespace MivaFen.Annotations
                             }
 
                             // Pairs after the first are line-to segments. An odd trailing number
-                            // is never read by this loop because j+1 must also be in range only
-                            // when the length is even.
-                            for (int j = 2; j < pathArray.Length; j += 2)
+                            // is never read by this loop because j+1 must also be in range.
+                            for (int j = 2; j + 1 < pathArray.Length; j += 2)
                             {
                                 double px = (pathArray[j] - smr.LLX);
                                 double py = (pathArray[j + 1] - smr.LLY);
