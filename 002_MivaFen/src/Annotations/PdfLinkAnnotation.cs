@@ -274,7 +274,7 @@ namespace MivaFen.Annotations
 					throw new ArgumentOutOfRangeException("BorderWidth");
 				}
 
-				if (value != BorderWidth)
+				if (value != BorderWidth || !(JoinVector[PdfNames.BS] is PdfCosDictionary))
 				{
 					// Get border style
 					PdfCosDictionary borderStyle = JoinVector[PdfNames.BS] as PdfCosDictionary;
