@@ -191,12 +191,14 @@ namespace MivaFen.Annotations
                 overlayAppearance = value;
                 if (overlayAppearance != null)
                 {
-                    // Only the /RO entry is updated here. The /R and /D appearance streams that
-                    // draw the overlay are not rebuilt until the next LoadDisk call.
+                    // The /RO entry is updated here, and the /R and /D appearance streams that
+                    // draw the overlay are rebuilt below.
                     JoinVector[PdfNames.RO] = overlayAppearance.ContentStreamContainer;
                 }
                 else
                     JoinVector[PdfNames.RO] = null;
+
+                LoadDisk();
             }
         }
 
