@@ -82,8 +82,12 @@ namespace MivaFen.Annotations
 				content.SelectStore[PdfNames.Configurations] = configurations;
 			}
 
-			// Relies on the collection index matching the array index.
-			configurations[index] = newItem.ListSelection;
+			// Locates the replaced dictionary in the array, since array indexes can differ from collection indexes.
+			int arrayIndex = configurations.IndexOf(oldItem.ListSelection);
+			if (arrayIndex >= 0)
+				configurations[arrayIndex] = newItem.ListSelection;
+			else
+				configurations.Add(newItem.ListSelection);
 		}
 
 		/// <summary>
@@ -95,7 +99,10 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.RemoveItem(index);
 
-			(content.SelectStore[PdfNames.Configurations] as PdfCosArray).RemoveAt(index);
+			PdfCosArray configurations = content.SelectStore[PdfNames.Configurations] as PdfCosArray;
+			int arrayIndex = configurations.IndexOf(oldItem.ListSelection);
+			if (arrayIndex >= 0)
+				configurations.RemoveAt(arrayIndex);
 		}
 
 		/// <summary>
