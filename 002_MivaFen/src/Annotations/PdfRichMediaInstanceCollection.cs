@@ -82,8 +82,16 @@ namespace MivaFen.Annotations
 				configuration.ListSelection[PdfNames.Instances] = instances;
 			}
 
-			// Relies on the collection index matching the array index.
-			instances[index] = newItem.SelectStore;
+			// Finds the replaced dictionary in the array, since array indexes can differ from collection indexes.
+			int arrayIndex = instances.IndexOf(oldItem.SelectStore);
+			if (arrayIndex >= 0)
+			{
+				instances[arrayIndex] = newItem.SelectStore;
+			}
+			else
+			{
+				instances.Add(newItem.SelectStore);
+			}
 		}
 
 		/// <summary>
@@ -95,7 +103,12 @@ namespace MivaFen.Annotations
 			var oldItem = Items[index];
 			base.RemoveItem(index);
 
-			(configuration.ListSelection[PdfNames.Instances] as PdfCosArray).RemoveAt(index);
+			PdfCosArray instances = configuration.ListSelection[PdfNames.Instances] as PdfCosArray;
+			int arrayIndex = instances.IndexOf(oldItem.SelectStore);
+			if (arrayIndex >= 0)
+			{
+				instances.RemoveAt(arrayIndex);
+			}
 		}
 
 		/// <summary>
