@@ -191,6 +191,7 @@ namespace MivaFen.Content
                             }
 
                             pdfCosArray.Insert(num2, pdfCosStream);
+                            num = num2;
                             num2 = -1;
                             // The buffer is emptied so the next run starts fresh.
                             pdfBlockStream.SetLength(0L);
@@ -216,6 +217,24 @@ namespace MivaFen.Content
                     num++;
                 }
                 while (num < pdfCosArray.Length);
+
+                if (pdfBlockStream.Position > 0L)
+                {
+                    pdfBlockStream.Position = 0L;
+                    pdfContentParser.JoinVector = new PdfBlockStream();
+                    pdfContentParser.ParseContent(pdfBlockStream, true, true);
+                    pdfContentParser.JoinVector.Position = 0L;
+                    var pdfCosStream2 = new PdfCosStream();
+                    pdfCosStream2[PdfNames.Filter] = PdfNames.FlateDecode;
+                    pdfCosStream2.InternalStream = SymbolQueue.ViewAddin(pdfContentParser.JoinVector);
+                    while (num3 > 0)
+                    {
+                        pdfCosArray.RemoveAt(num2);
+                        num3--;
+                    }
+
+                    pdfCosArray.Insert(num2, pdfCosStream2);
+                }
             }
         }
 
