@@ -81,7 +81,7 @@ namespace MivaFen.Content
 
 		internal string GetXmlDefinition()
 		{
-			return string.Format(CultureInfo.InvariantCulture, "<Bates start=\"{0}\" ndigits=\"{1}\" prefix=\"{2}\" suffix=\"{3}\"/>", m_StartNumber, m_NumberOfDigits, m_Prefix, m_Suffix);
+			return string.Format(CultureInfo.InvariantCulture, "<Bates start=\"{0}\" ndigits=\"{1}\" prefix=\"{2}\" suffix=\"{3}\"/>", m_StartNumber, m_NumberOfDigits, System.Security.SecurityElement.Escape(m_Prefix), System.Security.SecurityElement.Escape(m_Suffix));
 		}
 
 		internal string FormatNumber(int index)
