@@ -852,7 +852,7 @@ namespace MivaFen.Content
             {
                 cStrippedByte = previousUrl.SelectStore.ReadByte();
 
-                if (previousUrl.SelectStore.Peek() == '\n')
+                if ((cStrippedByte == '\r') && (previousUrl.SelectStore.Peek() == '\n'))
                 {
                     cStrippedByte = previousUrl.SelectStore.ReadByte();
                 }
