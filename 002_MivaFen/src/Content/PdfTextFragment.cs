@@ -339,6 +339,8 @@ namespace MivaFen.Content
             PdfTextFragment res = new PdfTextFragment();
             res.PostScriptFontName = postScriptFontName;
             res.FontSize = fontSize;
+            res.TransformedFontSize = transformedFontSize;
+            res.ViewAddin = fontDict;
             res.Pen = pen;
             res.Brush = brush;
             List<PdfTextGlyph> gl = new List<PdfTextGlyph>();
