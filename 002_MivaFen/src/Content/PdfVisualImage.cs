@@ -391,7 +391,7 @@ namespace MivaFen.Content
 			} else {
 				TiffEncoder e = new TiffEncoder(m_Width, m_Height, source);
 				e.BitsPerComponent = m_BitsPerComponent;
-				switch (m_ColorSpace.Type) {
+				switch (in_colorSpaceType) {
 					case PdfColorSpaceType.Rgb:
 					case PdfColorSpaceType.CalRgb:
 						e.PhotometricInterpretation = 2;
