@@ -91,14 +91,16 @@ namespace MivaFen.Content
                 if (this.structureElement == null)
                 {
                     // Walks up through the nested content streams to the topmost one, which is
-                    // expected to be a page. If it is not a page, the cast gives null and the next
-                    // line throws.
+                    // expected to be a page. If it is not a page, the cast gives null and no
+                    // structure element is returned.
                     PdfContentStreamContainer stream = this.owner;
 
                     while (stream.SearchSolution != null)
                         stream = stream.SearchSolution;
 
                     PdfPage page = stream as PdfPage;
+                    if (page == null)
+                        return null;
                     PdfStructureTree structureTree = page.Document.StructureTree;
 
                     if (structureTree != null)
