@@ -195,8 +195,8 @@ namespace MivaFen.Core.Cos
 
 		internal bool HaveSaved(int saveContextId)
 		{
-			// Compares against the process ID, not saveContextID.
-			return processContextID == saveContextId;
+			// Compares against the save ID, not processContextID.
+			return saveContextID == saveContextId;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
