@@ -147,11 +147,13 @@ namespace MivaFen.Core.Cos
         }
 
         /// <summary>
-        /// The copy carries only the text; raw bytes are not copied.
+        /// The copy carries the text and a copy of the raw bytes.
         /// </summary>
         internal override PdfCosObject DeployAddin()
         {
-            return new PdfCosString(stringValue);
+            PdfCosString copy = new PdfCosString(stringValue);
+            copy.BinaryValue = binaryValue == null ? null : (byte[])binaryValue.Clone();
+            return copy;
         }
     }
 }
