@@ -131,6 +131,7 @@ namespace MivaFen.Core.Encodings
                             {
                                 char ch = (char)PdfAdobeGlyphList.LookupGlyphCode(glyphName.Value.Substring(1));
                                 encoding.DetachCommand(code, ch.ToString());
+                                code++;
                             }
                         }
                     }
