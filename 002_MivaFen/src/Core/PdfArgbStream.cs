@@ -89,9 +89,9 @@ namespace MivaFen.Core
 
 			int retCount = (int)Math.Min(this.buffer.Length * this.size - this.position, count);
 
-			// The source offset is the element index, not a byte offset, because BlockCopy takes a
+			// The source offset is the byte position, because BlockCopy takes a
 			// byte offset in the int array.
-			System.Buffer.BlockCopy(this.buffer, (int)this.position / this.size, buffer, offset, retCount);
+			System.Buffer.BlockCopy(this.buffer, (int)this.position, buffer, offset, retCount);
 			this.position += retCount;
 			return retCount;
 		}
@@ -99,8 +99,8 @@ namespace MivaFen.Core
 		public override int ReadByte()
 		{
 			if (this.position == this.buffer.Length * this.size) return -1;
-			// Indexes the int array by byte position and returns the whole int, not a single byte.
-			return this.buffer[this.position++];
+			// Reads a single byte of the int array at the byte position.
+			return System.Buffer.GetByte(this.buffer, (int)this.position++);
 		}
 
 		public override void Write(byte[] buffer, int offset, int count)
@@ -150,11 +150,11 @@ namespace MivaFen.Core
 		/// <returns></returns>
 		public override int Peek()
 		{
-			// Compares against the element count, not the byte length that the other members use.
-			if (this.position == this.buffer.Length)
+			// Compares against the byte length that the other members use.
+			if (this.position == this.buffer.Length * this.size)
 				return -1;
 			else
-				return this.buffer[this.position];
+				return System.Buffer.GetByte(this.buffer, (int)this.position);
 		}
 
 		public override void WriteTo(System.IO.Stream stream)
