@@ -44,9 +44,8 @@ public class PdfImageStream : PdfStream {
     /// by both. Only the position is independent.
     /// </summary>
     internal PdfImageStream (PdfImageStream stream) {
-        // This assumes the source strips are each Length bytes, which holds when the source has
-        // one strip.
-        this.strideSet = (int) stream.Length;
+        // The strip size is taken from the source so the offset arithmetic matches its strips.
+        this.strideSet = stream.strideSet;
         this.height = stream.height;
         strips = stream.strips;
         position = 0;
@@ -204,8 +203,8 @@ public class PdfImageStream : PdfStream {
     public override void Write (byte[] buffer, int offset, int count) {
         // Writes are limited by strip capacity, not by length, so bytes beyond length can be
         // written but stay unreadable until SetLength.
-        if ((position + count) > (strips.Length * strideSet)) {
-            count = (int) ((strips.Length * strideSet) - position);
+        if ((position + count) > StripCapacity ()) {
+            count = (int) (StripCapacity () - position);
         }
 
         if (count <= 0)
@@ -234,13 +233,21 @@ public class PdfImageStream : PdfStream {
         position += count;
     }
 
+    private long StripCapacity () {
+        long capacity = 0;
+        foreach (byte[] strip in strips) {
+            capacity += strip.Length;
+        }
+        return capacity;
+    }
+
     /// <summary>
     /// Writes the byte to the current stream.
     /// </summary>
     /// <param name="value">The byte to be written to the current stream.</param>
     public override void WriteByte (byte value) {
         // Past capacity the byte is dropped, but the position still advances.
-        if (position < (strips.Length * strideSet) ) {
+        if (position < StripCapacity ()) {
             int index = (int) (position / strideSet);
             int indexStrideOffset = (int) (position - index * strideSet);
             strips[index][indexStrideOffset] = value;
@@ -280,7 +287,7 @@ public class PdfImageStream : PdfStream {
             position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            position = length - offset;
+            position = length + offset;
             break;
         }
 
