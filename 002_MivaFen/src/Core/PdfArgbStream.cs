@@ -130,8 +130,7 @@ namespace MivaFen.Core
 					this.position += offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					// An End offset is subtracted, so a positive value moves back from the end.
-					this.position = this.buffer.Length * this.size - offset;
+					this.position = this.buffer.Length * this.size + offset;
 					break;
 			}
 

@@ -142,10 +142,8 @@ public class PdfMemoryStream : PdfStream {
 
         if (bytesToCopy > 0) {
             System.Buffer.BlockCopy (buffer, offset, this.buffer, (int) position, bytesToCopy);
-            // This advances by the requested count, not by bytesToCopy. So a write truncated at
-            // the end leaves position beyond Length, and ReadByte's end check then no longer
-            // matches.
-            position += count;
+            // This advances by bytesToCopy, so a write truncated at the end leaves position at Length.
+            position += bytesToCopy;
         }
     }
 
@@ -197,7 +195,7 @@ public class PdfMemoryStream : PdfStream {
             position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            position = buffer.Length - offset;
+            position = buffer.Length + offset;
             break;
         }
 
