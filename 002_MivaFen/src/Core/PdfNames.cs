@@ -1316,7 +1316,7 @@ namespace MivaFen.Core
             nameTable.Add("/Group", Group);
             nameTable.Add("/GTS_PDFA1", GTS_PDFA1);
             nameTable.Add("/GTS_PDFX", GTS_PDFX);
-            nameTable.Add("/GTS_PdfXVersion", GTS_PDFXVersion);
+            nameTable.Add("/GTS_PDFXVersion", GTS_PDFXVersion);
             nameTable.Add("/H", H);
             nameTable.Add("/H2", H2);
             nameTable.Add("/H3", H3);
@@ -1342,8 +1342,8 @@ namespace MivaFen.Core
             nameTable.Add("/ICCBased", ICCBased);
             nameTable.Add("/ID", ID);
             nameTable.Add("/Identity", Identity);
-            nameTable.Add("/IdentityH", IdentityH);
-            nameTable.Add("/IdentityV", IdentityV);
+            nameTable.Add("/Identity-H", IdentityH);
+            nameTable.Add("/Identity-V", IdentityV);
             nameTable.Add("/IF", IF);
             nameTable.Add("/Image", Image);
             nameTable.Add("/ImageB", ImageB);
@@ -1505,7 +1505,7 @@ namespace MivaFen.Core
             nameTable.Add("/PatternType", PatternType);
             nameTable.Add("/PC", PC);
             nameTable.Add("/PDF", PDF);
-            nameTable.Add("/PdfDocEncoding", PdfDocEncoding);
+            nameTable.Add("/PDFDocEncoding", PdfDocEncoding);
             nameTable.Add("/Perceptual", Perceptual);
             nameTable.Add("/Perms", Perms);
             nameTable.Add("/Pg", Pg);
