@@ -465,7 +465,7 @@ namespace MivaFen.Core.Security
                         destinationStream.Write(result, 0, result.Length);
                 }
             }
-            while (len >= buffer.Length);
+            while (len > 0);
 
             // final block
             byte[] finalResult = cipher.ListSelection();
@@ -512,7 +512,7 @@ namespace MivaFen.Core.Security
                             bufferStream.Write(result, 0, result.Length);
                     }
                 }
-                while (len >= buffer.Length);
+                while (len > 0);
 
                 // final block
                 byte[] finalResult = cipher.ListSelection();
