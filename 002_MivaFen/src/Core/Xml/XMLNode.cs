@@ -241,7 +241,7 @@ namespace MivaFen.Core.Xml
 						string[] keyValue;
 						for (int i = 0; i < properties.Length; i++)
 						{
-							keyValue = properties[i].Split(new char[] { ':' });
+							keyValue = properties[i].Split(new char[] { ':' }, 2);
 
 							propertyName = keyValue[0].Trim();
 
