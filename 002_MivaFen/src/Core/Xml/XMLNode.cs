@@ -235,7 +235,7 @@ namespace MivaFen.Core.Xml
 						style = new Dictionary<string, string>();
 
 						// "color: red; width:1" gives {color: red, width: 1}. A non-empty piece
-						// without a colon throws, as in the CSS parsing.
+						// without a colon is skipped, as in the CSS parsing.
 						string[] properties = styleValue.Split(new char[] { ';' });
 						string propertyName = "";
 						string[] keyValue;
@@ -245,7 +245,7 @@ namespace MivaFen.Core.Xml
 
 							propertyName = keyValue[0].Trim();
 
-							if (propertyName != "")
+							if (propertyName != "" && keyValue.Length > 1)
 							{
 								style[propertyName] = keyValue[1].Trim();
 							}

@@ -161,15 +161,14 @@ namespace MivaFen.Core.Xml
 
 						for (int i = 0; i < properties.Length; i++)
 						{
-							keyValue = properties[i].Split(new char[] { ':' });
+							keyValue = properties[i].Split(new char[] { ':' }, 2);
 
 							propertyName = keyValue[0].Trim();
 
-							if (propertyName != "")
+							if (propertyName != "" && keyValue.Length > 1)
 							{
 								// A repeated property keeps its last value. A non-empty piece
-								// without a colon has no keyValue[1] and throws
-								// IndexOutOfRangeException.
+								// without a colon is skipped.
 								styles[propertyName] = keyValue[1].Trim();
 							}
 						}
