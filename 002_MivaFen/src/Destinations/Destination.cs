@@ -359,7 +359,7 @@ namespace MivaFen.Destinations
 
                 // A node reached twice is skipped, which stops cycles in the Kids links from
                 // looping forever.
-                if (node != null && !visited.Add(node))
+                if (node == null || !visited.Add(node))
                     continue;
 
                 PdfCosArray namesArray = node[PdfNames.Names] as PdfCosArray;
@@ -394,8 +394,8 @@ namespace MivaFen.Destinations
                     // are collected in document order.
                     for (int i = kidsArray.Length - 1; i >= 0; i--)
                     {
-                        // A kid that is not a dictionary is pushed as null and fails when its
-                        // entries are read after popping.
+                        // A kid that is not a dictionary is pushed as null and skipped after
+                        // popping.
                         PdfCosDictionary temp = kidsArray[i] as PdfCosDictionary;
 
                         pending.Push(temp);
@@ -419,6 +419,7 @@ namespace MivaFen.Destinations
             if (IndexOf(newItem) == -1)
             {
                 base.InsertItem(index, newItem);
+                _dictionary = null;
 
                 if (string.IsNullOrEmpty(newItem.Name))
                 {
@@ -445,6 +446,7 @@ namespace MivaFen.Destinations
         protected override void SetItem(int index, PdfNamedDestination newItem)
         {
             base.SetItem(index, newItem);
+            _dictionary = null;
             // Replacement keeps the pair layout by overwriting both slots of the pair at that
             // index.
             _names[index * 2] = newItem.NameObject;
@@ -458,6 +460,7 @@ namespace MivaFen.Destinations
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
+            _dictionary = null;
             // The value slot is removed first; removing the key first would shift the value down
             // to 2i and the second removal would take the next pair's key.
             _names.RemoveAt(index * 2 + 1);
@@ -471,10 +474,11 @@ namespace MivaFen.Destinations
         {
             _names.Clear();
             base.ClearItems();
+            _dictionary = null;
         }
 
         /// <summary>
-        /// Bubble sort by ordinal-culture comparison of names, swapping items through the indexer
+        /// Bubble sort by ordinal comparison of names, swapping items through the indexer
         /// so the name/value array is reordered in step.
         /// </summary>
         internal void Sort()
@@ -492,9 +496,9 @@ namespace MivaFen.Destinations
 
                 for (int i = 0; i < this.Count - 1; i++)
                 {
-                    // Null names make this comparison throw; equal names keep their relative
+                    // Null names sort first; equal names keep their relative
                     // order.
-                    if (names[i].CompareTo(names[i + 1]) > 0)
+                    if (string.CompareOrdinal(names[i], names[i + 1]) > 0)
                     {
                         string name = names[i];
                         names[i] = names[i + 1];
@@ -529,8 +533,8 @@ namespace MivaFen.Destinations
             {
                 PdfNamedDestination result = null;
 
-                // Lookup uses the dictionary only when it was built at load; items added later are
-                // not in it and are not found by name.
+                // Lookup uses the dictionary only when it was built at load and the collection has
+                // not changed since.
                 if (_dictionary != null) //_haveDuplicateNames
                 {
                     if (_dictionary.ContainsKey(name))
