@@ -49,8 +49,8 @@ namespace MivaFen.DigitalSignatures.Asn1
             }
 
             // This writes out a partly filled final byte. When the bit count is a multiple of 8,
-            // leftoverBits is back at 8, so an extra zero byte is also added.
-            if (leftoverBits > 0)
+            // leftoverBits is back at 8 and no extra byte is added.
+            if (leftoverBits < 8)
             {
                 result.Add(currentByte);
             }
@@ -65,7 +65,7 @@ namespace MivaFen.DigitalSignatures.Asn1
             this.derEncoded = new byte[length];
             this.derEncoded[0] = (byte)this.tag;
             Array.Copy(lengthBytes, 0, this.derEncoded, 1, lengthBytes.Length);
-            this.derEncoded[1 + lengthBytes.Length] = (byte)leftoverBits;
+            this.derEncoded[1 + lengthBytes.Length] = (byte)(leftoverBits % 8);
             Array.Copy(this.value, 0, this.derEncoded, 1 + lengthBytes.Length + 1, this.value.Length);
             this.isObjectEncoded = true;
         }
