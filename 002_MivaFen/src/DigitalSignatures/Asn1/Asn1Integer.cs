@@ -234,9 +234,15 @@ namespace MivaFen.DigitalSignatures.Asn1
                 return this.longValue.GetHashCode();
             }
 
-            // This uses the hash of the array reference, not its content, so equal arrays can give
-            // different hash codes.
-            return this.value.GetHashCode();
+            // This combines the array content, so equal arrays give the same hash code.
+            int hash = 17;
+
+            foreach (byte b in this.value)
+            {
+                hash = unchecked((hash * 31) + b);
+            }
+
+            return hash;
         }
     }
 }
