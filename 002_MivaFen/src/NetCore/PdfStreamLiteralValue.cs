@@ -151,7 +151,7 @@ namespace MivaFen.NetCore
 
 			// Produces a PDF date such as D:20200102030405+05'30', with the offset in apostrophe
 			// form.
-			string dateString = "D:" + date.ToString("yyyyMMddHHmmss");
+			string dateString = "D:" + date.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
 			TimeSpan span = NodeStream.ReducePage(date);
 
@@ -207,7 +207,7 @@ namespace MivaFen.NetCore
 					{
 						// Only the full 14-digit form parses. Shorter dates and bad offsets are
 						// swallowed, and MinValue is returned.
-						result = DateTime.ParseExact(str, "yyyyMMddHHmmss", null);
+						result = DateTime.ParseExact(str, "yyyyMMddHHmmss", CultureInfo.InvariantCulture);
 
 						int tzh = sign * int.Parse(timeZone.Substring(0, 2));
 						int tzm = sign * int.Parse(timeZone.Substring(2, 2));

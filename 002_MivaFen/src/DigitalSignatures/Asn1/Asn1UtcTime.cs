@@ -16,9 +16,10 @@ namespace MivaFen.DigitalSignatures.Asn1
 
             this.dateTime = time;
 
-            // The time is formatted as given, with no UTC conversion, and then given the suffix Z.
+            // A local time is converted to UTC; other times are formatted as given, then given the suffix Z.
             // Seconds are always present.
-            string value = time.ToString("yyMMddHHmmss") + "Z";
+            DateTime utcTime = time.Kind == DateTimeKind.Local ? time.ToUniversalTime() : time;
+            string value = utcTime.ToString("yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + "Z";
 
             byte[] bytes = Encoding.ASCII.GetBytes(value);
 
@@ -92,7 +93,7 @@ namespace MivaFen.DigitalSignatures.Asn1
         /// <returns>String representation.</returns>
         public override string ToString()
         {
-            return this.dateTime.ToString("yyMMddHHmmss") + "Z";
+            return this.dateTime.ToString("yyMMddHHmmss", System.Globalization.CultureInfo.InvariantCulture) + "Z";
         }
     }
 }
