@@ -413,7 +413,7 @@ namespace MivaFen.DigitalSignatures
             }
 
             Asn1Sequence algorithmIdentifier = signerInfo[2] as Asn1Sequence;
-            if (algorithmIdentifier == null || algorithmIdentifier.Count != 2)
+            if (algorithmIdentifier == null || algorithmIdentifier.Count < 1 || algorithmIdentifier.Count > 2)
             {
                 return digestAlgorithm;
             }
