@@ -996,7 +996,7 @@ namespace MivaFen.DigitalSignatures
         if (certificate != null)
         {
           // Set the name of signer(certificate subject).
-          Name = certificate.GetNameInfo(System.Security.Cryptography.X509Certificates.X509NameType.EmailName, false);
+          Name = certificate.GetNameInfo(System.Security.Cryptography.X509Certificates.X509NameType.SimpleName, false);
         }
       }
     }
