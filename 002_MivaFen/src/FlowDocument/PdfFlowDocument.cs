@@ -1156,6 +1156,7 @@ namespace MivaFen.FlowDocument
                 var tocStructureElement = new PdfStructureElement("TOC");
                 var structureStack = new Stack<PdfStructureElement>();
                 structureStack.Push(tocStructureElement);
+                var levelStack = new Stack<int>();
 
                 formattedContent = new PdfFormattedContent();
                 for (var i = 0; i < m_headings.Count; ++i)
@@ -1165,8 +1166,8 @@ namespace MivaFen.FlowDocument
                     {
                         PdfStructureElement linkStructureElement = null;
 
-                        // This keeps the tag tree nested like the headings. Each step up in level
-                        // pops one nested TOC element off the stack. A nested TOC element is
+                        // This keeps the tag tree nested like the headings. A step up in level
+                        // pops the nested TOC elements opened at that level or deeper. A nested TOC element is
                         // pushed under the current TOCI only when the next heading goes deeper.
                         // The Link element is shared by the title block and the page-number block,
                         // so both tag as one link.
@@ -1176,9 +1177,10 @@ namespace MivaFen.FlowDocument
                             {
                                 if (m_headings[i].Level < m_headings[i - 1].Level)
                                 {
-                                    for (var j = m_headings[i - 1].Level - m_headings[i].Level; j > 0; j--)
+                                    while (levelStack.Count > 0 && levelStack.Peek() >= m_headings[i].Level)
                                     {
                                         structureStack.Pop();
+                                        levelStack.Pop();
                                     }
                                 }
                             }
@@ -1202,6 +1204,7 @@ namespace MivaFen.FlowDocument
                                 {
                                     var childrenStructureelement = new PdfStructureElement("TOC");
                                     structureStack.Push(childrenStructureelement);
+                                    levelStack.Push(m_headings[i].Level);
                                     tocIStructureElement.AppendChild(childrenStructureelement);
                                 }
                             }
