@@ -117,11 +117,12 @@ namespace MivaFen.FlowDocument
                 widthForContentHeight = width;
                 double overflow = 0;
                 PdfVisualRectangle[] bounds = new PdfVisualRectangle[] { new PdfVisualRectangle(), new PdfVisualRectangle(), new PdfVisualRectangle() };
-                // Resetting the counter first makes the layout run count as a first attempt, so an
-                // oversized graphic can still report full size.
-                InsertActivator();
+                // Counting the layout run as a later attempt keeps an oversized graphic at its
+                // full size, so the outer box holds the block's full need.
+                int savedLock = _lock;
+                _lock = 1;
                 int state = ProcessRegistry(0, 0, width, infinity, bounds, ref overflow);
-                _lock = 0;
+                _lock = savedLock;
                 contentHeight = bounds[2].Height;
             }
             return contentHeight;
