@@ -516,6 +516,13 @@ namespace MivaFen.FlowDocument
 				}
 
 				int rowIndex;
+				if (this.headerTable != null)
+				{
+					for (rowIndex = 0; rowIndex < this.headerTable.Rows.Count; rowIndex++)
+					{
+						table1.HeaderRows.Add(this.headerTable.Rows[rowIndex].CloseNode());
+					}
+				}
 				// Rows are cloned through CloseNode so that the two tables do not share row
 				// objects with this one.
 				for (rowIndex = 0; rowIndex <= this.lastLayoutRow; rowIndex++)
@@ -539,6 +546,14 @@ namespace MivaFen.FlowDocument
 				{
 					table2.InnerMargins = new PdfFlowContentMargins(this.InnerMargins);
 					table2.InnerMargins.Top = 0d;
+				}
+
+				if (this.headerTable != null)
+				{
+					for (rowIndex = 0; rowIndex < this.headerTable.Rows.Count; rowIndex++)
+					{
+						table2.HeaderRows.Add(this.headerTable.Rows[rowIndex].CloseNode());
+					}
 				}
 
 				for (rowIndex = this.lastLayoutRow + 1; rowIndex < this.layoutRows.Count; rowIndex++)
@@ -1078,6 +1093,8 @@ namespace MivaFen.FlowDocument
 						this.columnsWidths[i] = autoWidth;
 					}
 				}
+
+				totalWidth = width;
 			}
 			
 			return totalWidth;
