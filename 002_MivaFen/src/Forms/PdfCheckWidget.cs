@@ -249,8 +249,8 @@ namespace MivaFen.Forms
             }
             set
             {
-                // This check runs on the current export value, not on the incoming one.
-                if (this.exportValue == null || this.exportValue.Length == 0)
+                // This check runs on the incoming export value.
+                if (value == null || value.Length == 0)
                     throw new ArgumentException("ExportValue cannot be null or an empty string for a check widget.");
 
                 // With no option index, the on-state entry in /N is renamed to match the new
