@@ -514,7 +514,7 @@ namespace MivaFen.Forms
 
         protected virtual void SetFieldDefaultValue(object value)
         {
-            if (value != this.Value)
+            if (value != this.DefaultValue)
             {
                 var selectedItem = value != null ? value.ToString() : "";
 
@@ -717,11 +717,11 @@ namespace MivaFen.Forms
         {
             if (context.DetachCommand != long.MaxValue) // reset
             {
-                // In reset mode the mask is applied as is, so Export reads a set bit 3 as true
-                // even though that bit is NoExport.
+                // In reset mode the mask is applied as is; bit 3 is NoExport, so a set bit 3
+                // makes Export false.
                 this.ReadOnly = (context.DetachCommand & 0x00000001L) == 0x00000001L;
                 this.Required = (context.DetachCommand & 0x00000002L) == 0x00000002L;
-                this.Export = (context.DetachCommand & 0x00000004L) == 0x00000004L;
+                this.Export = (context.DetachCommand & 0x00000004L) != 0x00000004L;
             }
             else
             {
@@ -729,14 +729,14 @@ namespace MivaFen.Forms
                 {
                     this.ReadOnly = (context.DisposeView & 0x00000001L) == 0x00000001L;
                     this.Required = (context.DisposeView & 0x00000002L) == 0x00000002L;
-                    this.Export = (context.DisposeView & 0x00000004L) == 0x00000004L;
+                    this.Export = (context.DisposeView & 0x00000004L) != 0x00000004L;
                 }
 
                 if (context.ExitTreeNode != long.MaxValue) // and inverted
                 {
                     this.ReadOnly = !((context.ExitTreeNode & 0x00000001L) == 0x00000001L);
                     this.Required = !((context.ExitTreeNode & 0x00000002L) == 0x00000002L);
-                    this.Export = !((context.ExitTreeNode & 0x00000004L) == 0x00000004L);
+                    this.Export = (context.ExitTreeNode & 0x00000004L) == 0x00000004L;
                 }
             }
         }
