@@ -152,6 +152,9 @@ namespace MivaFen.Forms
 
 						if (found)
 						{
+							if (i < fieldParts.Count - 1)
+								continue;
+
 							MenuCollection.ReducePage(parent);
 
 							PdfCosDictionary kidsParent = MenuCollection.ReducePage(fieldParts[i]);
@@ -166,9 +169,8 @@ namespace MivaFen.Forms
 								dic[PdfNames.Parent] = parent;
 							}
 
-							// The first matching level absorbs all kids of the incoming part and
-							// ends the merge, so deeper parts are attached through those kids
-							// rather than walked further.
+							// The last part, once matched, absorbs all kids of the incoming part
+							// and ends the merge; matched higher levels are walked through.
 							return;
 						}
 						else
@@ -490,9 +492,8 @@ namespace MivaFen.Forms
 				}
 
 				XmlNode parent = nodes[i].ParentNode;
-				// With no value children the node's own name is not added here, so the name is
-				// built from its ancestors only.
-				string fullName = isValue ? nodes[i].Name.LocalName : "";
+				// The node's own name, or its xfdf:original attribute, is the last part of the name.
+				string fullName = nodes[i].Attributes.ContainsKey(xfdfOriginal) ? "" + nodes[i].Attributes[xfdfOriginal] : nodes[i].Name.LocalName;
 
 				// Prefixes ancestor names up to the root, joined by dots; an xfdf:original
 				// attribute supplies a name that was not usable as an element name. For
