@@ -146,15 +146,15 @@ namespace MivaFen.Forms
 			{
 				if (context.DisposeView != long.MaxValue)
 				{
-				Sort = (context.DetachCommand & 524288) == 524288 ? true : false;
-				CommitOnSelectionChange = (context.DetachCommand & 67108864) == 67108864 ? true : false;
+				Sort = (context.DisposeView & 524288) == 524288 ? true : false;
+				CommitOnSelectionChange = (context.DisposeView & 67108864) == 67108864 ? true : false;
 				}
 				if (context.ExitTreeNode != long.MaxValue)
 				{
 					// This branch inverts the result, so a set bit clears the property and a clear
 					// bit sets it.
-					Sort = (context.DetachCommand & 524288) == 524288 ? false : true;
-					CommitOnSelectionChange = (context.DetachCommand & 67108864) == 67108864 ? false : true;
+					Sort = (context.ExitTreeNode & 524288) == 524288 ? false : true;
+					CommitOnSelectionChange = (context.ExitTreeNode & 67108864) == 67108864 ? false : true;
 				}
 			}
 		}
@@ -580,8 +580,13 @@ namespace MivaFen.Forms
 						selectedIndexes = null;
 					}
                 }
-				// With a null value, /I and /V are cleared, but selectedIndex and selectedIndexes
-				// keep their old values.
+                else
+                {
+                    selectedIndex = -1;
+                    selectedIndexes = null;
+                }
+				// With a null value, /I and /V are cleared along with selectedIndex and
+				// selectedIndexes.
 				DisposeView[PdfNames.I] = valueArray;
 				DisposeView[PdfNames.V] = selectedArray;
 
@@ -682,12 +687,12 @@ namespace MivaFen.Forms
 				{
 					// A value that isn't listed is kept only when edit is set; either way the
 					// index is set to -1.
+					CurrentSelectedIndex = -1;
 					if (edit)
 					{	
 						isUnlistedValue = true;
 						base.SetFieldValue(value);
 					}
-					CurrentSelectedIndex = -1;
 				}
 			}
 		}
