@@ -369,6 +369,7 @@ namespace MivaFen.Forms
                 if (mk[Core.PdfNames.I] is Core.Cos.PdfCosStream i)
                 {
                     this.icon = new Graphics.PdfFormXObject(i);
+                    this.iconSize = new Graphics.PdfSize(this.icon.Width, this.icon.Height);
                 }
             }
         }
@@ -436,9 +437,16 @@ namespace MivaFen.Forms
 
             var caption = Caption;
 
-            // Without a field font or a caption, only the background and frame are written.
+            // Without a field font or a caption, no text is written; an icon, if any, is drawn
+            // centred.
             if (Font == null || string.IsNullOrEmpty(caption))
             {
+                if (this.icon != null && IconLayout != PdfPushButtonIconLayout.NoIcon && this.iconSize.Width > 0 && this.iconSize.Height > 0)
+                {
+                    target.Graphics.DrawFormXObject(this.icon, (target.Width - this.iconSize.Width) / 2, (target.Height - this.iconSize.Height) / 2, this.iconSize.Width, this.iconSize.Height);
+                }
+
+                target.Graphics.CompressAndClose();
                 return;
             }
 
@@ -631,7 +639,7 @@ namespace MivaFen.Forms
                 }
             }
 
-            // IconOnly skips the text block entirely; BT was already written above.
+            // IconOnly skips the caption text; BT was already written above and ET follows.
             if (IconLayout != PdfPushButtonIconLayout.IconOnly)
             {
                 NetCore.OutlineConverter.SelectStore(target.Graphics.InsertPath.InternalStream, new[] { tX, tY });
@@ -644,8 +652,9 @@ namespace MivaFen.Forms
                 target.Graphics.InsertPath.InternalStream.Write(b, 0, b.Length);
 
                 NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, " Tj\n");
-                NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "ET\n");
             }
+
+            NetCore.OutlineConverter.OpenDomain(target.Graphics.InsertPath.InternalStream, "ET\n");
 
             // This closes the graphics of target; once it returns, nothing else can be drawn into
             // this appearance.
