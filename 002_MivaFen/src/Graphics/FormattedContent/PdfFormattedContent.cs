@@ -140,7 +140,15 @@ namespace MivaFen.Graphics.FormattedContent
                     throw new InvalidOperationException("The ParagraphHeights property can be read after the Wrap method has been called with a specific width.");
                 }
 
-                double[] paragraphHeights = new double[paragraphs.Count];
+                // A part returned by SplitByBox has lines but no paragraphs, so slots are also
+                // counted from the lines.
+                int lineSlotCount = 0;
+                for (int i = 0; i < lines.Count; i++)
+                {
+                    if (lines[i].ContainsParagraphStart || i == 0) { lineSlotCount++; }
+                }
+
+                double[] paragraphHeights = new double[Math.Max(paragraphs.Count, lineSlotCount)];
                 int paragraphIndex = -1;
 
                 // This follows the same rules as Height, but sums each paragraph into its own slot
