@@ -67,9 +67,9 @@ namespace MivaFen.Graphics.OptionalContent
                         PdfOptionalContentDisplayTreeNodeCollection tempNodeCollection = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, cosOCGList);
                         // If the leading array parses to nothing, it adds no node and leaves no
                         // error.
-                        if (tempNodeCollection.Count > 0)
+                        for (int j = 0; j < tempNodeCollection.Count; j++)
                         {
-                            this.nodes.Add(tempNodeCollection[0]);
+                            this.nodes.Add(tempNodeCollection[j]);
                         }
                     }
                 }
