@@ -232,12 +232,12 @@ namespace MivaFen
         /// <summary>
         /// Rebuilds a display tree from an Order array. References are matched to this document's
         /// groups by original object number, strings become label nodes, and nested arrays become
-        /// children of the node added last.
+        /// children of the node added last, or labelled subtrees when they start with a string.
         /// </summary>
-        private void ResetPageNumbers(PdfOptionalContentDisplayTreeNode node, PdfCosArray order)
+        private void ResetPageNumbers(PdfOptionalContentDisplayTreeNode node, PdfCosArray order, int start = 0)
         {
             PdfOptionalContentDisplayTreeNode target = node;
-            for (int i = 0; i < order.Length; i++)
+            for (int i = start; i < order.Length; i++)
             {
                 PdfCosIndirectReference or = order[i] as PdfCosIndirectReference;
                 if (or != null)
@@ -264,9 +264,20 @@ namespace MivaFen
                         PdfCosArray ca = order[i] as PdfCosArray;
                         if (ca != null)
                         {
-                            // A nested array attaches to the most recent node added at this level,
-                            // or to the parent when none has been added yet.
-                            ResetPageNumbers(target, ca);
+                            // An array starting with a label is a labelled subtree of this level.
+                            // Any other nested array attaches to the most recent node added at this
+                            // level, or to the parent when none has been added yet.
+                            PdfCosString label = ca.Length > 0 ? ca[0] as PdfCosString : null;
+                            if (label != null)
+                            {
+                                PdfOptionalContentDisplayTreeNode labelNode = new PdfOptionalContentDisplayTreeNode(label.Value);
+                                node.Nodes.Add(labelNode);
+                                ResetPageNumbers(labelNode, ca, 1);
+                            }
+                            else
+                            {
+                                ResetPageNumbers(target, ca);
+                            }
                         }
                     }
                 }

@@ -55,7 +55,9 @@ namespace MivaFen.Graphics.OptionalContent
                 {
                     // Because tempNode is never reset, every later array also replaces the
                     // children of that same node, so only the last array is kept.
-                    if (tempNode != null) // tempNode has already been created by one of the OCGs or the label
+                    // An array starting with a label is a labelled subtree of its own, so it is
+                    // added below as a sibling instead of as children of tempNode.
+                    if (tempNode != null && !(cosArray.Length > 0 && cosArray[0] is PdfCosString)) // tempNode has already been created by one of the OCGs or the label
                     {
                         tempNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, cosOCGList);
                     }

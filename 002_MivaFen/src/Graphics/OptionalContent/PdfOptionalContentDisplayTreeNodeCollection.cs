@@ -61,10 +61,22 @@ namespace MivaFen.Graphics.OptionalContent
 
                 PdfCosArray cosNodes = cosOptionalContentDisplayTreeNodeCollection[i] as PdfCosArray;
                 // Skips arrays that are already enclosing this one, which breaks reference cycles.
-                // An array with no preceding node is dropped.
-                if (cosNodes != null && currentNode != null && !ContainsArray(enclosingArrays, cosNodes)) // don't add nodes if a string hasn't been parsed (i.e. the node doesn't exist)
+                // An array starting with a label is a labelled subtree added to this collection.
+                // Any other array with no preceding node is dropped.
+                if (cosNodes != null && !ContainsArray(enclosingArrays, cosNodes))
                 {
-                    currentNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosNodes, optionalContentGroupList, enclosingArrays);
+                    if (cosNodes.Length > 0 && cosNodes[0] is PdfCosString)
+                    {
+                        PdfOptionalContentDisplayTreeNodeCollection labelledNodes = new PdfOptionalContentDisplayTreeNodeCollection(cosNodes, optionalContentGroupList, enclosingArrays);
+                        foreach (PdfOptionalContentDisplayTreeNode labelledNode in labelledNodes)
+                        {
+                            currentNodeCollection.Add(labelledNode);
+                        }
+                    }
+                    else if (currentNode != null) // don't add nodes if a string hasn't been parsed (i.e. the node doesn't exist)
+                    {
+                        currentNode.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosNodes, optionalContentGroupList, enclosingArrays);
+                    }
                 }
             }
 
