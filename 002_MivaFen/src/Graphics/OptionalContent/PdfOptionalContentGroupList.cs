@@ -33,7 +33,7 @@ namespace MivaFen.Graphics.OptionalContent
             for (int i = 0; i < this.cosOCGArray.Length; i++)
             {
                 // Non-dictionary entries are skipped. This can shift positions between the list
-                // and the array, and lookups by index rely on those positions matching.
+                // and the array.
                 PdfCosDictionary cosOCG = this.cosOCGArray[i] as PdfCosDictionary;
                 if (cosOCG != null)
                 {
@@ -92,15 +92,29 @@ namespace MivaFen.Graphics.OptionalContent
         protected override void SetItem(int index, PdfOptionalContentGroup newItem)
         {
             // Base first
+            var oldCosOCG = this[index].CosOCG;
             base.SetItem(index, newItem);
-            this.cosOCGArray[index] = newItem.CosOCG;
+            int cosIndex = this.cosOCGArray.IndexOf(oldCosOCG);
+            if (cosIndex != -1)
+            {
+                this.cosOCGArray[cosIndex] = newItem.CosOCG;
+            }
+            else
+            {
+                this.cosOCGArray.Add(newItem.CosOCG);
+            }
         }
 
         // Remove Element
         protected override void RemoveItem(int index)
         {
+            var oldCosOCG = this[index].CosOCG;
             base.RemoveItem(index);
-            this.cosOCGArray.RemoveAt(index);
+            int cosIndex = this.cosOCGArray.IndexOf(oldCosOCG);
+            if (cosIndex != -1)
+            {
+                this.cosOCGArray.RemoveAt(cosIndex);
+            }
         }
 
         // Clear
@@ -115,12 +129,14 @@ namespace MivaFen.Graphics.OptionalContent
         {
             PdfOptionalContentGroup ret = null;
 
-            // Finds a group by the position of its dictionary in the array. That position is used
-            // as the list index, so it is only correct while the two stay aligned.
-            int index = this.cosOCGArray.IndexOf(cosOCG);
-            if (index != -1)
+            // Finds a group by comparing its dictionary with the given object.
+            foreach (PdfOptionalContentGroup ocg in this)
             {
-                ret = this[index];
+                if (object.Equals(ocg.CosOCG, cosOCG))
+                {
+                    ret = ocg;
+                    break;
+                }
             }
 
             return ret;
