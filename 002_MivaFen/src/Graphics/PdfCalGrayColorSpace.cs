@@ -405,7 +405,7 @@ namespace MivaFen.Graphics
 		{
 			// Rounds to the nearest index: gray 0.5 gives 128. Clamping keeps the lookup inside 0
 			// to 255 for out-of-range input.
-			int num = (int)(color[0] * 255.0 + 0.5);
+			int num = (int)(color[colorOffset] * 255.0 + 0.5);
 			if (num > 255)
 			{
 				num = 255;
@@ -423,7 +423,7 @@ namespace MivaFen.Graphics
 
 		internal override void DetachCommand(double[] color, int colorOffset, double[] gray, int grayOffset)
 		{
-			int num = (int)(color[0] * 255.0 + 0.5);
+			int num = (int)(color[colorOffset] * 255.0 + 0.5);
 
 			if (num > 255)
 			{
