@@ -162,7 +162,7 @@ namespace MivaFen.Graphics
         {
             StringBuilder builder = new StringBuilder();
             // Nine digits stay below 10^9, which fits in an int. A value of zero leaves the loop
-            // body unrun, so only the leading "0" is returned.
+            // body unrun, so only the zero padding is returned.
             int val_ = int.Parse(originalData);
             while (val_ != 0)
             {
@@ -173,8 +173,8 @@ namespace MivaFen.Graphics
                 builder.Insert(0, rootLock[rem]);
             }
 
-            // A "0" is always prepended ahead of the base-32 digits.
-            return "0" + builder.ToString();
+            // The base-32 digits are left-padded with "0" to six characters.
+            return builder.ToString().PadLeft(6, '0');
         }
         #endregion
 
