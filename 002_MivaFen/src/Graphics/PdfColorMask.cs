@@ -64,8 +64,8 @@ namespace MivaFen.Graphics
 					result = new PdfCosArray();
 					for (int i = 0; i < maxLength; i++)
 					{
-						result.Add(new PdfCosNumber(colComp1[i]));
-						result.Add(new PdfCosNumber(colComp2[i]));
+						result.Add(new PdfCosNumber(System.Math.Min(colComp1[i], colComp2[i])));
+						result.Add(new PdfCosNumber(System.Math.Max(colComp1[i], colComp2[i])));
 					}
 				}
 			}
