@@ -22,9 +22,8 @@ namespace MivaFen.Graphics
       {
         throw new ArgumentNullException("colorSpace", "colorSpace cannot be null");
       }
-      // Starts with one component whatever the colorant count, so BatchBuildMemory can disagree
-      // with ColorComponentCount until the components are set.
-      colorComponents = new double[1];
+      // Starts with one component per colorant name.
+      colorComponents = new double[colorSpace.ColorantNames.Count];
     }
 
     /// <summary>
