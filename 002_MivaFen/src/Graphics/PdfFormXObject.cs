@@ -166,7 +166,7 @@ namespace MivaFen.Graphics
                                                       width,
                                                       height,
                                                       0,
-                                                      PdfFlipDirection.HorizontalFlip);
+                                                      PdfFlipDirection.VerticalFlip);
                     break;
 
                 case PdfImageOrientation.LeftTop:
