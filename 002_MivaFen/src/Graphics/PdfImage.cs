@@ -572,6 +572,8 @@ namespace MivaFen.Graphics
             {
                 InsertRegistry[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceCMYK;
             }
+
+            colorSpace = PdfColorSpace.CreateFromCosColorSpace(InsertRegistry[Core.PdfNames.ColorSpace]);
         }
 
         public override int Width
