@@ -37,9 +37,9 @@ namespace MivaFen.Graphics
             {
                 PdfIndexedColorSpace colorSpace = this.ColorSpace as PdfIndexedColorSpace;
 
-                // The check tests the current index rather than the incoming value, so the value
-                // being assigned is not the one bounded.
-                if (this.colorIndex < 0 || this.colorIndex >= colorSpace.ColorCount)
+                // The check tests the incoming value against the number of colors in the color
+                // space.
+                if (value < 0 || value >= colorSpace.ColorCount)
                 {
                     throw new ArgumentOutOfRangeException("ColorIndex", "ColorIndex cannot be less than 0 or greater than number of colors defined in the colorspace.");
                 }
