@@ -419,9 +419,9 @@ namespace MivaFen.Graphics
                                     color[j] = colorTable[i * nativeComponentCount + j] / 255.0;
                                 }
 
-                                // Each entry is written at a stride of nativeComponentCount, while
-                                // the buffer is sized by destinationComponentCount.
-                                this.baseColorSpace.DetachCommand(color, 0, this.colorsForIndex, i * nativeComponentCount);
+                                // Each entry is written at a stride of destinationComponentCount,
+                                // matching the buffer size.
+                                this.baseColorSpace.DetachCommand(color, 0, this.colorsForIndex, i * destinationComponentCount);
                             }
 
                             break;
@@ -464,6 +464,17 @@ namespace MivaFen.Graphics
         {
             int colorIndex = (int)color[colorOffset];
             int componentCount = this.baseColorSpace.ColorComponentCount;
+            PdfDeviceNColorSpace deviceNColorSpace = this.baseColorSpace as PdfDeviceNColorSpace;
+            PdfSeparationColorSpace separationColorSpace = this.baseColorSpace as PdfSeparationColorSpace;
+
+            if (deviceNColorSpace != null)
+            {
+                componentCount = deviceNColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
+            else if (separationColorSpace != null)
+            {
+                componentCount = separationColorSpace.AlternateColorSpace.ColorComponentCount;
+            }
 
             // The bound is computed in long so that a large index cannot overflow int. An invalid
             // index leaves the output untouched.
@@ -474,7 +485,7 @@ namespace MivaFen.Graphics
 
             for (int i = componentCount, j = 0; j < i; j++)
             {
-                // Lookups stride by the base component count, so each index reads its own run of
+                // Lookups stride by the stored component count, so each index reads its own run of
                 // values from colorsForIndex.
                 alternateColor[alternateColorOffset + j] = this.colorsForIndex[i * colorIndex + j];
             }
