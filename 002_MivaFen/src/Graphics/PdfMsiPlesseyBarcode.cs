@@ -121,10 +121,13 @@ namespace MivaFen.Graphics
 				{
 					result[0] = '0';
 				}
+				else if (checksum % 11 == 1)
+				{
+					// A remainder of 1 gives a check value of 10, which is written as two digits.
+					result = new char[] { '1', '0' };
+				}
 				else
 				{
-					// A remainder of 1 gives '0' + 10, which is ':' and not a digit. Mod 11 has
-					// that possible outcome.
 					result[0] = (char) ('0' + 11 - checksum % 11);
 				}
 				return result;
