@@ -99,6 +99,7 @@ namespace MivaFen.Graphics
                 // again.
                 formXObject.InternalStream = (arrContentStreams[0] as PdfCosStream).InternalStream;
                 formXObject[PdfNames.Filter] = (arrContentStreams[0] as PdfCosStream)[PdfNames.Filter];
+                formXObject[PdfNames.DecodeParms] = (arrContentStreams[0] as PdfCosStream)[PdfNames.DecodeParms];
             }
 
             PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
