@@ -17,7 +17,7 @@ namespace MivaFen.Graphics
         public PdfPatternPen(PdfPatternPen pen)
             : base(pen)
         {
-            
+            m_uncoloredPatternPenColor = pen.m_uncoloredPatternPenColor;
         }
 
         public override PdfColor Color 
