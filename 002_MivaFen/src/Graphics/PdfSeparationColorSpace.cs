@@ -168,10 +168,11 @@ namespace MivaFen.Graphics
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset)
 		{
-			// The lookup is keyed on color[0]. A hit copies the three cached bytes into rgb.
-			if (rgbCache.ContainsKey(color[0]))
+			// The lookup is keyed on color[colorOffset]. A hit copies the three cached bytes into rgb.
+			double tint = color[colorOffset];
+			if (rgbCache.ContainsKey(tint))
 			{
-				byte[] c = rgbCache[color[0]];
+				byte[] c = rgbCache[tint];
 				rgb[rgbOffset] = c[0];
 				rgb[rgbOffset + 1] = c[1];
 				rgb[rgbOffset + 2] = c[2];
@@ -182,12 +183,12 @@ namespace MivaFen.Graphics
 				// separate copy of the bytes is cached, so later writes to rgb do not alter the
 				// cache.
 				byte[] c = new byte[3];
-				double[] d = tintTransform.Calculate(color);
+				double[] d = tintTransform.Calculate(new double[] { tint });
 				alternateColorSpace.ConvertToRgb(d, 0, rgb, rgbOffset);
 				c[0] = rgb[rgbOffset];
 				c[1] = rgb[rgbOffset + 1];
 				c[2] = rgb[rgbOffset + 2];
-				rgbCache[color[0]] = c;
+				rgbCache[tint] = c;
 			}
 		}
 
