@@ -429,6 +429,7 @@ namespace MivaFen.Graphics
 			int faceIndex = (int)fontFace;
 			if (faceIndex < 100)
 			{
+				innerFont = null;
 				fontDictionary = new PdfCosDictionaryContainer();
 				fontDictionary[PdfNames.Type] = PdfNames.Font;
 				fontDictionary[PdfNames.Subtype] = PdfNames.Type1;
