@@ -40,6 +40,15 @@ namespace MivaFen.Graphics
         {
             this.IncreaseIcon = fontDictionary;
             var descriptor = IncreaseIcon[PdfNames.FontDescriptor] as PdfCosDictionary;
+            if (descriptor == null)
+            {
+                var descFonts = IncreaseIcon[PdfNames.DescendantFonts] as PdfCosArray;
+                var descFont = descFonts != null ? descFonts[0] as PdfCosDictionary : null;
+                if (descFont != null)
+                {
+                    descriptor = descFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                }
+            }
             if (descriptor != null)
             {
                 var fontFile = descriptor[PdfNames.FontFile2] as PdfCosStream;
@@ -671,7 +680,19 @@ namespace MivaFen.Graphics
                 }
 
                 StringBuilder sb = new StringBuilder("<");
-                if (useKerning && text.Length > 1)
+                if (this.trueTypeFont == null)
+                {
+                    byte[] encoded = this.encoding.UpdateFile(text);
+                    for (int i = 0; i < encoded.Length; i++)
+                    {
+                        if (encoded[i] == (byte)' ')
+                        {
+                            sb.Append(shiftString);
+                        }
+                        sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}", encoded[i]);
+                    }
+                }
+                else if (useKerning && text.Length > 1)
                 {
                     int firstIndex = this.trueTypeFont.AllocateBookmark(text[0]);
                     sb.AppendFormat(CultureInfo.InvariantCulture, "{0:X02}{1:X02}", (firstIndex >> 8) & 0xFF, firstIndex & 0xFF);
