@@ -33,14 +33,14 @@ namespace MivaFen.Graphics
 			string barcodeText = GetDataForChecksum();
 
 			// "91" numbers are grouped in fours; others in a 3, 5, then fours layout. Both use
-			// fixed offsets, so the check-digit text must be long enough for every Substring.
+			// fixed offsets; the 3, 5 layout ends after its fifth group for the shorter length.
 			if (barcodeText.StartsWith("91"))
 			{
 				return barcodeText.Substring(0, 4) + " " + barcodeText.Substring(4, 4) + " " + barcodeText.Substring(8, 4) + " " + barcodeText.Substring(12, 4) + " " + barcodeText.Substring(16, 4) + " " + barcodeText.Substring(20);
 			}
 			else
 			{
-				return barcodeText.Substring(0, 3) + " " + barcodeText.Substring(3, 5) + " " + barcodeText.Substring(8, 4) + " " + barcodeText.Substring(12, 4) + " " + barcodeText.Substring(16, 4) + " " + barcodeText.Substring(20, 4) + " " + barcodeText.Substring(24, 4) + " " + barcodeText.Substring(28);
+				return barcodeText.Substring(0, 3) + " " + barcodeText.Substring(3, 5) + " " + barcodeText.Substring(8, 4) + " " + barcodeText.Substring(12, 4) + " " + barcodeText.Substring(16, 4) + " " + (barcodeText.Length > 24 ? barcodeText.Substring(20, 4) + " " + barcodeText.Substring(24, 4) + " " + barcodeText.Substring(28) : barcodeText.Substring(20));
 			}
 		}
 
