@@ -279,7 +279,7 @@ namespace MivaFen.Graphics.Svg
             {
                 case "svg":
                     // root element
-                    size = RenderSvg(graphics, node);
+                    size = RenderSvg(graphics, node, size);
                     break;
                 case "g":
                     // group element
@@ -413,10 +413,10 @@ namespace MivaFen.Graphics.Svg
             }
         }
 
-        private PdfSize RenderSvg(PdfGraphics graphics, XmlNode node)
+        private PdfSize RenderSvg(PdfGraphics graphics, XmlNode node, PdfSize size)
         {
-            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), 0);
-            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), 0);
+            double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), size.Width);
+            double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), size.Height);
 
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0, 0, width, height);
@@ -1011,12 +1011,20 @@ namespace MivaFen.Graphics.Svg
 
                 if ((dString[i] >= '0') && (dString[i] <= '9'))
                 {
-                    collectNumber = true;
-                    decValue = decValue * 10 + (dString[i] - 48);
-
-                    if (decimalPoint == true)
+                    if (((comId == 'A') || (comId == 'a')) && (collectNumber == false) && (decimalPoint == false) && (useExponent == false) && ((posData % 7 == 3) || (posData % 7 == 4)))
                     {
-                        decDiv = decDiv * 10;
+                        AppendNumber(ref data, ref posData, dString[i] - 48);
+                        sign = 1;
+                    }
+                    else
+                    {
+                        collectNumber = true;
+                        decValue = decValue * 10 + (dString[i] - 48);
+
+                        if (decimalPoint == true)
+                        {
+                            decDiv = decDiv * 10;
+                        }
                     }
                 }
 
