@@ -161,7 +161,7 @@ namespace MivaFen.Imaging {
 											byte[][] strips = imageStream.Strips;
 											for (int stripIndex = 0; stripIndex < strips.Length; stripIndex++) {
 												for (int offset = 0; offset < strips[stripIndex].Length; offset += 4) {
-													strips[stripIndex][offset] = 0xFF;
+													strips[stripIndex][offset + 3] = 0xFF;
 												}
 											}
 										}
@@ -544,7 +544,7 @@ namespace MivaFen.Imaging {
 								image = null;
 								break;
 						}
-						if (alignStride) {
+						if (alignStride && image != null && (image.BitsPerComponent == 2 || image.BitsPerComponent == 4)) {
 							image = AlignRows(image);
 						}
 						break;
@@ -622,7 +622,7 @@ namespace MivaFen.Imaging {
 								break;
 						}
 						if (hasMask) {
-							image = ExpandIndexed8ToRgba(image, palette);
+							image = image.BitsPerComponent == 1 ? ExpandIndexed1ToRgba(image, palette) : ExpandIndexed8ToRgba(image, palette);
 						}
 						else {
 							image.Palette = palette;
@@ -1011,9 +1011,9 @@ namespace MivaFen.Imaging {
 			PdfImageStream imageStream = image.ImageStream as PdfImageStream;
 			byte[] strip = imageStream.Strips[0];
 			for (int i = 0; i < strip.Length; i += 4) {
-				if (strip[i] >= chromaKeyMask[0] && strip[i] <= chromaKeyMask[3]
-					&& strip[i + 1] >= chromaKeyMask[1] && strip[i + 1] <= chromaKeyMask[4]
-					&& strip[i + 2] >= chromaKeyMask[2] && strip[i + 2] <= chromaKeyMask[5]) {
+				if (strip[i] >= chromaKeyMask[0] && strip[i] <= chromaKeyMask[1]
+					&& strip[i + 1] >= chromaKeyMask[2] && strip[i + 1] <= chromaKeyMask[3]
+					&& strip[i + 2] >= chromaKeyMask[4] && strip[i + 2] <= chromaKeyMask[5]) {
 					strip[i + 3] = 0;
 				}
 			}
