@@ -114,19 +114,42 @@ namespace MivaFen.LogicalStructure
             }
 
             newItem = PackageResolver.AttachToolbar(newItem, true);
-            m_cosArray[index] = new PdfCosName(newItem);
+            if (m_cosArray == null)
+            {
+                m_cosName = new PdfCosName(newItem);
+            }
+            else
+            {
+                m_cosArray[index] = new PdfCosName(newItem);
+            }
         }
 
         protected override void RemoveItem(int index)
         {
             base.RemoveItem(index);
-            m_cosArray.RemoveAt(index);
+            if (m_cosArray == null)
+            {
+                m_cosArray = new PdfCosArray();
+                m_cosName = null;
+            }
+            else
+            {
+                m_cosArray.RemoveAt(index);
+            }
         }
 
         protected override void ClearItems()
         {
             base.ClearItems();
-            m_cosArray.Clear();
+            if (m_cosArray == null)
+            {
+                m_cosArray = new PdfCosArray();
+                m_cosName = null;
+            }
+            else
+            {
+                m_cosArray.Clear();
+            }
         }
         #endregion
     }
