@@ -11,10 +11,15 @@ namespace MivaFen.LogicalStructure
     public class PdfStructureElementAttributeCollection : Collection<PdfStructureElementAttribute>
     {
         /// <summary>
-        /// This PDF array mirrors the list item for item; each override below changes both at the
-        /// same index.
+        /// This PDF array mirrors the list item for item after any entries it held when loaded;
+        /// each override below changes both at matching indexes.
         /// </summary>
         private PdfCosArray dictionary;
+
+        /// <summary>
+        /// The number of array entries that precede the list items.
+        /// </summary>
+        private int offset;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="PdfStructureElementAttributeCollection"/> class.
@@ -31,8 +36,9 @@ namespace MivaFen.LogicalStructure
         internal PdfStructureElementAttributeCollection(PdfCosArray other)
         {
             // Items already in the given array are not loaded into the list, so a loaded
-            // collection starts empty while its array is not, and the two indexes can differ.
+            // collection starts empty while its array is not; list indexes follow those entries.
             dictionary = other;
+            offset = other.Length;
         }
 
         internal PdfCosObject OpenDomain
@@ -52,8 +58,8 @@ namespace MivaFen.LogicalStructure
         {
             base.InsertItem(index, newItem);
 
-            // The index applies to the list and to the array alike, so both keep the same order.
-            dictionary.Insert(index, newItem.CosDictionary);
+            // The index applies to the list and, after the preceding entries, to the array, so both keep the same order.
+            dictionary.Insert(offset + index, newItem.CosDictionary);
         }
 
         /// <summary>
@@ -65,7 +71,7 @@ namespace MivaFen.LogicalStructure
         {
             base.SetItem(index, newItem);
 
-            dictionary[index] = newItem.CosDictionary;
+            dictionary[offset + index] = newItem.CosDictionary;
         }
 
         /// <summary>
@@ -76,7 +82,7 @@ namespace MivaFen.LogicalStructure
         {
             base.RemoveItem(index);
 
-            dictionary.RemoveAt(index);
+            dictionary.RemoveAt(offset + index);
         }
 
         /// <summary>
@@ -89,6 +95,7 @@ namespace MivaFen.LogicalStructure
             // Clearing the list also empties the underlying array, so an element using it loses
             // all its attributes.
             dictionary.Clear();
+            offset = 0;
         }
     }
 }
