@@ -35,9 +35,16 @@ namespace MivaFen.LogicalStructure
 
             for (int i = 0; i < other.Length; i++)
             {
-                // Each array entry is taken as a dictionary; a non-dictionary entry is passed as
-                // null to the element constructor.
-                PdfStructureElement item = new PdfStructureElement(other[i] as PdfCosDictionary, document);
+                // Each array entry is taken as a dictionary; a non-dictionary entry is removed from
+                // the array, so the list and the array keep the same indexes.
+                PdfCosDictionary element = other[i] as PdfCosDictionary;
+                if (element == null)
+                {
+                    other.RemoveAt(i--);
+                    continue;
+                }
+
+                PdfStructureElement item = new PdfStructureElement(element, document);
                 // Calls the base insert directly, because the array already holds these entries
                 // and the override would insert them a second time.
                 base.InsertItem(i, item);

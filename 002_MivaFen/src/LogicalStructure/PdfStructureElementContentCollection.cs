@@ -39,6 +39,8 @@ namespace MivaFen.LogicalStructure
                 var content = PdfStructureElement.BatchBuildMemory(parent, cosArray[index], document);
                 if (content != null)
                     base.InsertItem(index, content);
+                else
+                    cosArray.RemoveAt(index--);
             }
         }
 
