@@ -216,6 +216,12 @@ namespace MivaFen.LogicalStructure
         /// </summary>
         internal void ConnectTemplate()
         {
+            if (parentTree == null)
+            {
+                parentTree = new ComponentStream();
+                cosDictionary[PdfNames.ParentTree] = parentTree.CosDictionary;
+            }
+
             var nextKey = UpdateFile;
             foreach (var entry in objectReferences)
             {
