@@ -95,6 +95,7 @@ namespace MivaFen.NetCore
 				}
 				catch
 				{
+					throw;
 				}
 
 				if (imageStream.Length < (width * height * image.ComponentsInfo.Count))
