@@ -69,13 +69,13 @@ namespace MivaFen.NetCore
 			}
 
 			XmlName maskname = new XmlName("mask");
-			if (node.Attributes.ContainsKey(maskname) == true)
+			if ((result != null) && (node.Attributes.ContainsKey(maskname) == true))
 			{
 				result.Attributes[maskname] = node.Attributes[maskname];
 			}
 
 			XmlName transformname = new XmlName("transform");
-			if (node.Attributes.ContainsKey(transformname) == true)
+			if ((result != null) && (node.Attributes.ContainsKey(transformname) == true))
 			{
 				result.Attributes[transformname] = node.Attributes[transformname];
 			}
@@ -360,8 +360,8 @@ namespace MivaFen.NetCore
 			XmlNode result = null;
 
 			XmlName idname = new XmlName("id");
-			string id = null;
-			if (node.Attributes.TryGetValue(attrName, out id) == true)
+			string id = OrderDockingPane(node, attrName);
+			if (string.IsNullOrEmpty(id) == false)
 			{
 				if (id.StartsWith("url(") == true)
 				{
@@ -483,10 +483,10 @@ namespace MivaFen.NetCore
 		/// </summary>
 		private static PdfColor ShowFile(XmlNode node, PdfVisualRectangle boundingBox)
 		{
-			double x1 = DisposeView(node, new XmlName("x1"), 0);
-			double y1 = DisposeView(node, new XmlName("y1"), 0);
-			double x2 = DisposeView(node, new XmlName("x2"), 1);
-			double y2 = DisposeView(node, new XmlName("y2"), 1);
+			double x1 = ReadFraction(node, new XmlName("x1"), 0);
+			double y1 = ReadFraction(node, new XmlName("y1"), 0);
+			double x2 = ReadFraction(node, new XmlName("x2"), 1);
+			double y2 = ReadFraction(node, new XmlName("y2"), 1);
 
 			string gradientUnits = "objectBoundingBox";
 			// A failed TryGetValue sets gradientUnits to null, so the default has to be reassigned
@@ -523,14 +523,25 @@ namespace MivaFen.NetCore
 		}
 
 
+		/// <summary>
+		/// Reads a length attribute, turning a percentage such as "50%" into 0.5.
+		/// </summary>
+		private static double ReadFraction(XmlNode node, XmlName attrName, double defaultValue)
+		{
+			bool isPercents;
+			double value = DisposeView(node, attrName, defaultValue, out isPercents);
+			return isPercents == true ? value / 100.0 : value;
+		}
+
+
 		private static PdfColor ClearConnection(XmlNode node, PdfVisualRectangle boundingBox)
 		{
-			double cx = DisposeView(node, new XmlName("cx"), 0);
-			double cy = DisposeView(node, new XmlName("cy"), 0);
-			double r = DisposeView(node, new XmlName("r"), 0.5);
+			double cx = ReadFraction(node, new XmlName("cx"), 0.5);
+			double cy = ReadFraction(node, new XmlName("cy"), 0.5);
+			double r = ReadFraction(node, new XmlName("r"), 0.5);
 
-			double fx = DisposeView(node, new XmlName("fx"), 1);
-			double fy = DisposeView(node, new XmlName("fy"), 1);
+			double fx = ReadFraction(node, new XmlName("fx"), cx);
+			double fy = ReadFraction(node, new XmlName("fy"), cy);
 
 			string gradientUnits = "objectBoundingBox";
 			if (node.Attributes.TryGetValue(new XmlName("gradientUnits"), out gradientUnits) == false)
@@ -540,10 +551,11 @@ namespace MivaFen.NetCore
 
 			if (gradientUnits == "objectBoundingBox")
 			{
-				cx = boundingBox.Left + boundingBox.Left * cx;
-				cy = boundingBox.Top + boundingBox.Top * cy;
-				r = boundingBox.Left + boundingBox.Width * r;
-				fx = boundingBox.Top + boundingBox.Height * fx;
+				cx = boundingBox.Left + boundingBox.Width * cx;
+				cy = boundingBox.Top + boundingBox.Height * cy;
+				r = boundingBox.Width * r;
+				fx = boundingBox.Left + boundingBox.Width * fx;
+				fy = boundingBox.Top + boundingBox.Height * fy;
 			}
 
 			PdfFunction function = ViewAddin(node);
@@ -1616,7 +1628,20 @@ namespace MivaFen.NetCore
 						string[] parts = transforms[i + 1].Trim().Split(new char[] { ' ', ',', }, StringSplitOptions.RemoveEmptyEntries);
 						double angle = 0;
 						bool isAngle = double.TryParse(parts[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out angle);
-						result.Rotate(angle);
+						if (parts.Length > 2)
+						{
+							double rcx = 0;
+							double rcy = 0;
+							double.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out rcx);
+							double.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out rcy);
+							result.Translate(rcx, rcy);
+							result.Rotate(angle);
+							result.Translate(-rcx, -rcy);
+						}
+						else
+						{
+							result.Rotate(angle);
+						}
 					}
 					else if (functionType == "scale")
 					{
