@@ -79,8 +79,23 @@ namespace MivaFen.NetCore
 
             byte[] infoHeaderRest = reader.ReadBytes(24);
 
+            int compression = BitConverter.ToInt32(infoHeaderRest, 0);
+
+            bool is565 = false;
+
+            if ((compression == 3) && (bitCount == 16))
+            {
+                stream.Seek(54, SeekOrigin.Begin);
+
+                int redMask = reader.ReadInt32();
+
+                is565 = reader.ReadInt32() == 0x07E0;
+            }
+
             if ((bitCount == 1) || (bitCount == 4) || (bitCount == 8))
             {
+                stream.Seek(14 + (long)headerSize, SeekOrigin.Begin);
+
                 int numOfColors = (int)Math.Pow(2.0, bitCount);
 
                 colorTable = new byte[numOfColors * 3];
@@ -107,6 +122,14 @@ namespace MivaFen.NetCore
                 {
                     throw new BmpDecodeException("Invalid bitmap image.");
                 }
+            }
+
+            //RLE8 and RLE4 pixel data is expanded to uncompressed rows first
+            if ((compression == 1) || (compression == 2))
+            {
+                stream = ExpandRunLength(stream, offset);
+
+                offset = 0;
             }
                         
             stream.Seek(offset, SeekOrigin.Begin);
@@ -199,7 +222,7 @@ namespace MivaFen.NetCore
 
                             readBytesCount = stream.Read(rowBuffer, 0, rowSize);
 
-                            //Convert X1R5G5B5 16-bit little-endian input to 24-bit RGB output
+                            //Convert X1R5G5B5 or R5G6B5 16-bit little-endian input to 24-bit RGB output
                             for (int x = 0; x < this.width; x ++)
                             {
                                 int k = 2 * x;
@@ -208,9 +231,18 @@ namespace MivaFen.NetCore
 
                                 int tempValue = rowBuffer[k] + ((int)rowBuffer[k + 1]) * 256;
                                 
-                                outputBuffer[j] = (byte)(((int)(tempValue & 0x7C00) >> 10) / 31.0 * 255.0);
-                                outputBuffer[j + 1] = (byte)(((int)(tempValue & 0x3E0) >> 5) / 31.0 * 255.0);
-                                outputBuffer[j + 2] = (byte)(((int)(tempValue & 0x1F)) / 31.0 * 255.0);
+                                if (is565)
+                                {
+                                    outputBuffer[j] = (byte)(((int)(tempValue & 0xF800) >> 11) / 31.0 * 255.0);
+                                    outputBuffer[j + 1] = (byte)(((int)(tempValue & 0x7E0) >> 5) / 63.0 * 255.0);
+                                    outputBuffer[j + 2] = (byte)(((int)(tempValue & 0x1F)) / 31.0 * 255.0);
+                                }
+                                else
+                                {
+                                    outputBuffer[j] = (byte)(((int)(tempValue & 0x7C00) >> 10) / 31.0 * 255.0);
+                                    outputBuffer[j + 1] = (byte)(((int)(tempValue & 0x3E0) >> 5) / 31.0 * 255.0);
+                                    outputBuffer[j + 2] = (byte)(((int)(tempValue & 0x1F)) / 31.0 * 255.0);
+                                }
                             }
 
                             imageStream.Write(outputBuffer, 0, outputBuffer.Length);
@@ -294,6 +326,69 @@ namespace MivaFen.NetCore
                         break;
                     }
             }
+        }
+
+        /// <summary>
+        /// Expands RLE8 or RLE4 pixel data into rows padded to 4 bytes, bottom row first, as an
+        /// uncompressed bitmap stores them. Pixels that a delta skips keep index 0.
+        /// </summary>
+        private MemoryStream ExpandRunLength(Stream stream, int offset)
+        {
+            int rowSize = (int)(((long)this.width * bitCount + 31) / 32 * 4);
+
+            byte[] pixels = new byte[(long)rowSize * height];
+
+            stream.Seek(offset, SeekOrigin.Begin);
+
+            int x = 0;
+            int y = 0;
+            int count = 0;
+            int value = 0;
+
+            while ((y < height) && ((count = stream.ReadByte()) >= 0) && ((value = stream.ReadByte()) >= 0))
+            {
+                //Escapes: 0 ends the line, 1 ends the bitmap, 2 moves right and up by the next two bytes
+                if ((count == 0) && (value < 3))
+                {
+                    if (value == 1)
+                    {
+                        break;
+                    }
+
+                    x = (value == 0) ? 0 : x + stream.ReadByte();
+                    y = (value == 0) ? y + 1 : y + stream.ReadByte();
+                    continue;
+                }
+
+                //A run repeats value count times; an absolute block copies the next value pixels, padded
+                //to a 2-byte boundary. A 4-bit byte holds two pixels, high nibble first
+                int length = (count > 0) ? count : value;
+                int data = value;
+
+                for (int i = 0; i < length; i++, x++)
+                {
+                    if ((count == 0) && ((bitCount == 8) || (i % 2 == 0)))
+                    {
+                        data = stream.ReadByte();
+                    }
+
+                    int index = (bitCount == 8) ? data : ((i % 2 == 0) ? data >> 4 : data & 0x0F);
+
+                    if ((x < this.width) && (index >= 0))
+                    {
+                        int k = y * rowSize + ((bitCount == 8) ? x : x / 2);
+
+                        pixels[k] = (byte)((bitCount == 8) ? index : ((x % 2 == 0) ? (pixels[k] & 0x0F) | (index << 4) : (pixels[k] & 0xF0) | index));
+                    }
+                }
+
+                if ((count == 0) && ((((bitCount == 8) ? length : (length + 1) / 2) % 2) != 0))
+                {
+                    stream.ReadByte();
+                }
+            }
+
+            return new MemoryStream(pixels);
         }
 
         internal PdfCosStream ShowFile()
