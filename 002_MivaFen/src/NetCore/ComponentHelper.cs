@@ -164,7 +164,7 @@ internal class ComponentHelper : PdfStream {
             Position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            Position = sessionCollection.Length - offset;
+            Position = sessionCollection.Length + offset;
             break;
         }
         return Position;
