@@ -232,7 +232,8 @@ namespace MivaFen.NetCore
                         switch (bitDepth)
                         {
                             case 4:
-                                for (int index1 = 0; index1 < width * height; index1 = index1 + 2)
+                                for (int row = 0; row < height; row++)
+                                for (int index1 = 0; index1 < width; index1 = index1 + 2)
                                 {
                                     int pair_index = imageData.ReadByte();
 
@@ -249,7 +250,10 @@ namespace MivaFen.NetCore
 
                                     i1 = pair_index & 0x0F;
 
-                                    if (i1 >= 0 && i1 < alpha_palette.Length)
+                                    if (index1 + 1 >= width)
+                                    {
+                                    }
+                                    else if (i1 >= 0 && i1 < alpha_palette.Length)
                                     {
                                         decoded_alpha_data.WriteByte(alpha_palette[i1]);
                                     }
@@ -345,11 +349,11 @@ namespace MivaFen.NetCore
 								alpha = buffer[i * (number_of_colors + 1) + number_of_colors];
 								break;
 							case 16:
-								//the two bytes of the 16-bit alpha value are averaged
-								byte lo_byte = buffer[i * (number_of_colors + 1) * 16 / 8 + number_of_colors * 16 / 8];
-								byte hi_byte = buffer[i * (number_of_colors + 1) * 16 / 8 + number_of_colors * 16 / 8 + 1];
+								//the high byte of the big-endian 16-bit alpha value is used
+								byte hi_byte = buffer[i * (number_of_colors + 1) * 16 / 8 + number_of_colors * 16 / 8];
+								byte lo_byte = buffer[i * (number_of_colors + 1) * 16 / 8 + number_of_colors * 16 / 8 + 1];
 
-								alpha = (byte)((lo_byte + hi_byte) / 2);
+								alpha = hi_byte;
 
 								break;
 						}
