@@ -237,13 +237,13 @@ namespace MivaFen.NetCore
 
                 if (string.CompareOrdinal(name, mediaBox) < 0)
                 {
-                    ((PdfCosString)limits[0]).Value = name;
+                    limits[0] = new PdfCosString(name);
                     limits.MayContainReferences = true;
 
                 }
                 if (string.CompareOrdinal(name, cropBox) > 0)
                 {
-                    ((PdfCosString)limits[1]).Value = name;
+                    limits[1] = new PdfCosString(name);
                     limits.MayContainReferences = true;
 
                 }
