@@ -226,16 +226,14 @@ namespace MivaFen.NetCore
 
 					last_a = suffix[code];
 
-					if (next_free > 4096)
-					{
-						break;
-					}
-
 					stack[stack_index++] = suffix[code];
 
-					prefix[next_free] = first_code;
-					suffix[next_free] = last_a;
-					next_free++;
+					if (next_free < 4096)
+					{
+						prefix[next_free] = first_code;
+						suffix[next_free] = last_a;
+						next_free++;
+					}
 
 					if (next_free == (read_mask + 1) && (next_free < 4096))
 					{
@@ -248,6 +246,7 @@ namespace MivaFen.NetCore
 
 				stack_index--;
 				uncompressed_stream.WriteByte((byte)stack[stack_index]);
+				stream_index++;
 			}
 
 			if (interlaced)
