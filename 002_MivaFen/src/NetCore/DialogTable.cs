@@ -119,7 +119,7 @@ internal class DialogTable : PdfStream {
             Position += offset;
             break;
         case System.IO.SeekOrigin.End:
-            Position = windowToken - offset;
+            Position = windowToken + offset;
             break;
         }
         return Position;
