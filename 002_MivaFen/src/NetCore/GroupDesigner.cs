@@ -28,9 +28,9 @@ namespace MivaFen.NetCore
 				name = this.syncObjectToken.Substring(startIndex, endIndex - startIndex);
 			}
 			var widths = ReadWidths(reader, (long)header.valuesList, header.outputMap, header.propStoreCount);
-			// Fixed pitch when the low bit of that header byte is set or the two header widths are
+			// Fixed pitch when the low bit of that header byte is clear or the two header widths are
 			// equal.
-			var unregisterNode = (header.syncObjectID & 1) == 1 || header.syncObjectCache == header.lastNode;
+			var unregisterNode = (header.syncObjectID & 1) == 0 || header.syncObjectCache == header.lastNode;
 			var documentInformation = new DatabaseLayout()
 			{
 				EnableForm = name,
