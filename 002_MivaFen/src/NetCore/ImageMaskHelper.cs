@@ -56,6 +56,10 @@ namespace MivaFen.NetCore
 					{
 						alphaMaskStream.WriteByte(alphaByte);
 					}
+					else
+					{
+						alphaMaskStream.WriteByte(0);
+					}
 				}
 				// The stream is replaced and Length is recomputed, because the rewritten data can
 				// differ in size from the original.
