@@ -19,18 +19,21 @@ namespace MivaFen.NetCore
 
             byte[] inputBytes = data;
             
+            byte[] result = new byte[(inputBytes.Length + 1) / 2];
+
             if (inputBytes.Length % 2 == 1)
             {
-                inputBytes = new byte[data.Length + 1];
+                int last = inputBytes.Length - 1;
 
-                inputBytes[0] = 48;
+                if ((inputBytes[last] < 48) || (inputBytes[last] > 57))
+                {
+                    throw new PdfBarcodeException("Data can not be encoded using DataMatrix Numeric encoding because it contains an invalid character in position " + last.ToString());
+                }
 
-                Array.Copy(data, 0, inputBytes, 1, data.Length);
+                result[result.Length - 1] = (byte)(inputBytes[last] + 1);
             }
-                        
-            byte[] result = new byte[inputBytes.Length / 2];
 
-            for (int i = 0; i < result.Length; i ++)
+            for (int i = 0; i < inputBytes.Length / 2; i ++)
             {
                 if ((inputBytes[2 * i] < 48) || (inputBytes[2 * i] > 57))
                 {
