@@ -752,9 +752,10 @@ namespace MivaFen.NetCore
             double secondHeight = Math.Abs(y1 - y0);
 
             PdfCosStream storeData = InsertRegistry(annotation, aTableName);
+            PdfCosDictionary parent = aTableName[PdfNames.P] as PdfCosDictionary;
             // A zero-width or zero-height Rect would give a degenerate clip and scale, so nothing
             // is drawn for it.
-            if (storeData != null && SecondWidth > 0 && secondHeight > 0)
+            if (storeData != null && parent != null && SecondWidth > 0 && secondHeight > 0)
             {
                 // adjust Form matrix and build-in cm operator
                 double[] calcMatrix = null;
@@ -817,7 +818,6 @@ namespace MivaFen.NetCore
                 OutlineConverter.OpenDomain(stream, " Q\n");
 
                 // add to xobject of form properties
-                PdfCosDictionary parent = aTableName[PdfNames.P] as PdfCosDictionary;
                 PdfCosDictionary resources = parent[PdfNames.Resources] as PdfCosDictionary;
                 // Page resources can be inherited through the page tree, so a Resources entry on
                 // the nearest ancestor page-tree node is reused. A new dictionary is created on
