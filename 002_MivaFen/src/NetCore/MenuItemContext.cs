@@ -66,8 +66,11 @@ namespace MivaFen.NetCore
                 }
                 else
                 {
-                    // A lead byte in the last position has no second byte, so reading data[i + 1]
-                    // throws IndexOutOfRangeException.
+                    // A lead byte in the last position has no second byte, so it is dropped.
+                    if (i + 1 >= data.Length)
+                    {
+                        break;
+                    }
                     glyph.AttachToolbar = (data[i] << 8) + data[i + 1];
                     glyph.CloseNode = 2;
                     glyph.Text = new string(InsertRegistry(glyph.AttachToolbar));
