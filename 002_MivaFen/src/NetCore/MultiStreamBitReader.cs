@@ -52,9 +52,10 @@ namespace MivaFen.NetCore
 			}
 			else  // Data to be read begins with buffer and ends in further bytes of the stream
 			{
-                // Returns -1 only when there is no continuation stream. With one present, the
-                // request is assumed to be satisfiable.
-                if (bitCount > (stream.Length - this.stream.Position) * 8 + bitsInBuffer && extraStream == null)
+                // Returns -1 when the primary stream and the continuation stream (if any) together
+                // cannot satisfy the request.
+                if (bitCount > (stream.Length - this.stream.Position) * 8 + bitsInBuffer
+                    + (extraStream != null ? (extraStream.Length - extraStream.Position) * 8 : 0))
                     return -1; //not enough bits to read
 
 				result = buffer & ((1 << bitsInBuffer) - 1);
