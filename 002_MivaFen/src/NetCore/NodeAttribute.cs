@@ -507,7 +507,7 @@ namespace MivaFen.NetCore
                     if (kidDictionary != null)
                     {
                         kidsArray[i] = kidDictionary;
-                        this.GenerateStore(kidDictionary as PdfCosDictionaryContainer);
+                        this.LoadOriginalPageNumbers(kidDictionary as PdfCosDictionaryContainer);
                     }
                 }
                 
