@@ -198,10 +198,10 @@ namespace MivaFen.NetCore
 									PdfCosArray descendantFonts = currentFont[PdfNames.DescendantFonts] as PdfCosArray;
 									if (descendantFonts != null)
 									{
-										currentFont = descendantFonts[0] as PdfCosDictionary;
-										if (currentFont != null)
+										PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+										if (descendantFont != null)
 										{
-											descriptor = currentFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+											descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
 										}
 									}
 								}
