@@ -112,6 +112,20 @@ namespace MivaFen.NetCore
 			PdfCosArray redactedArray = RedactString(graphicsState, context, operand, 0.0);
 			if (redactedArray != null)
 			{
+				// ' and " move to the next line first, and " sets the spacings, which the base
+				// handler has already put in the state.
+				if (op != PdfContentStreamOperatorType.ShowText)
+				{
+					OutlineConverter.OpenDomain(outputStream, "\n");
+					if (op == PdfContentStreamOperatorType.ShowText4)
+					{
+						OutlineConverter.SelectStore(outputStream, graphicsState.WordSpacing);
+						OutlineConverter.OpenDomain(outputStream, "Tw ");
+						OutlineConverter.SelectStore(outputStream, graphicsState.CharacterSpacing);
+						OutlineConverter.OpenDomain(outputStream, "Tc ");
+					}
+					OutlineConverter.OpenDomain(outputStream, "T*\n");
+				}
 				ViewTree writer = new ViewTree(0, outputStream, new ViewSite(), false);
 				redactedArray.Save(writer, 0L);
 				// The rewritten string is always emitted as a TJ array, whatever text operator it
