@@ -225,7 +225,7 @@ namespace MivaFen.NetCore
             if ((0 <= h3) && (h3 < SyllableCount) && ((h3 % TrailCount) == 0))
             {
                 var h4 = second - TrailBase;
-                if ((0 <= h4) && (h4 <= TrailCount))
+                if ((0 < h4) && (h4 < TrailCount))
                 {
                     return (first + h4);
                 }
