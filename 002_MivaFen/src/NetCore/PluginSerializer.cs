@@ -17,8 +17,8 @@ namespace MivaFen.NetCore
 
 		public PluginSerializer(byte syncObjectToken, byte optionsList, byte lockToken, byte timerSet, byte wrapperToken, byte windowToken, byte sessionCollection, byte nodeToken)
 		{
-			this.syncObjectToken = optionsList;
-			this.optionsList = syncObjectToken;
+			this.syncObjectToken = syncObjectToken;
+			this.optionsList = optionsList;
 			this.lockToken = lockToken;
 			this.timerSet = timerSet;
 			this.wrapperToken = wrapperToken;
