@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -57,7 +58,7 @@ namespace MivaFen.NetCore
 							metrics.FindDirectory = tokens[1];
 							break;
 						case "FontBBox":
-							metrics.PublishPackage = new double[4] { double.Parse(tokens[1]), double.Parse(tokens[2]), double.Parse(tokens[3]), double.Parse(tokens[4]) };
+							metrics.PublishPackage = new double[4] { double.Parse(tokens[1], CultureInfo.InvariantCulture), double.Parse(tokens[2], CultureInfo.InvariantCulture), double.Parse(tokens[3], CultureInfo.InvariantCulture), double.Parse(tokens[4], CultureInfo.InvariantCulture) };
 							break;
 						case "EncodingScheme":
 							metrics.UncheckToolbar = tokens[1];
@@ -66,31 +67,31 @@ namespace MivaFen.NetCore
 							metrics.ListLine = tokens[1];
 							break;
 						case "CapHeight":
-							metrics.IncreaseIcon = double.Parse(tokens[1]);
+							metrics.IncreaseIcon = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "XHeight":
-							metrics.SplitPane = double.Parse(tokens[1]);
+							metrics.SplitPane = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Ascender":
-							metrics.DisposeStore = double.Parse(tokens[1]);
+							metrics.DisposeStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "Descender":
-							metrics.SearchSolution = double.Parse(tokens[1]);
+							metrics.SearchSolution = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdHW":
-							metrics.FormatVector = double.Parse(tokens[1]);
+							metrics.FormatVector = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "StdVW":
-							metrics.FreeOptions = double.Parse(tokens[1]);
+							metrics.FreeOptions = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "UnderlinePosition":
-							metrics.UpdateTreeNode = double.Parse(tokens[1]);
+							metrics.UpdateTreeNode = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "UnderlineThickness":
-							metrics.CopyOutline = double.Parse(tokens[1]);
+							metrics.CopyOutline = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "ItalicAngle":
-							metrics.GenerateStore = double.Parse(tokens[1]);
+							metrics.GenerateStore = double.Parse(tokens[1], CultureInfo.InvariantCulture);
 							break;
 						case "IsFixedPitch":
 							metrics.UnregisterNode = tokens[1] == "true";
@@ -144,7 +145,7 @@ namespace MivaFen.NetCore
 					}
 					else if (token == "WX")
 					{
-						double width = double.Parse(tokens[i + 1]);
+						double width = double.Parse(tokens[i + 1], CultureInfo.InvariantCulture);
 						metrics.OpenResource[currentChar] = width;
 						exitLoop = true;
 					}
