@@ -134,8 +134,8 @@ namespace MivaFen.NetCore {
 			else if (op == PdfContentStreamOperatorType.BeginText) {
 				
 				this.insideText = true;
-				// A new text object starts with the text matrix set from the current CTM.
-				currentState.Tm = new PdfMatrix(currentState.CTM);
+				// A new text object starts with the text matrix set to identity.
+				currentState.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText) {
 				
