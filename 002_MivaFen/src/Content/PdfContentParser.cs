@@ -841,7 +841,7 @@ namespace MivaFen.Content
         {
             if (imageDictionary == null)
             {
-                imageDictionary = previousUrl.ShowFile(workBuffer, 0, 0);
+                imageDictionary = previousUrl.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
             }
 
             // Exactly one whitespace character follows the data marker, or CR followed by LF; it

@@ -153,7 +153,7 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.BeginImage)
             {
-                PdfCosDictionary imageInfo = previousUrl.ShowFile(workBuffer, 0, 0);
+                PdfCosDictionary imageInfo = previousUrl.ShowFile(workBuffer, 0, 0) ?? new PdfCosDictionary();
                 PdfVisualImage image = new PdfVisualImage();
                 image.ImageID = null;
                 PdfPoint[] corners = new PdfPoint[] {      new PdfPoint(0, 0),

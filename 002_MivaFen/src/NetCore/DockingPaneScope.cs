@@ -398,7 +398,7 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.BeginImage)
             {
-                PdfCosDictionary imageDictionary = previousUrl.ShowFile(workBuffer, 0L, 0);
+                PdfCosDictionary imageDictionary = previousUrl.ShowFile(workBuffer, 0L, 0) ?? new PdfCosDictionary();
                 PdfVisualImage image = new PdfVisualImage();
                 image.ImageID = null;
 

@@ -183,7 +183,11 @@ namespace MivaFen.NetCore
 
         internal PdfCosDictionary ShowFile(byte[] buffer, long bufferLength, int originalGenerationNumber)
         {
-            return new PdfCosDictionary(this.ClearConnection(buffer, bufferLength, originalGenerationNumber));
+            Dictionary<PdfCosName, PdfCosObject> entries = this.ClearConnection(buffer, bufferLength, originalGenerationNumber);
+            if (entries == null)
+                return null;
+
+            return new PdfCosDictionary(entries);
         }
 
 
