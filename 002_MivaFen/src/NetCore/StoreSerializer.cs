@@ -238,7 +238,7 @@ namespace MivaFen.NetCore
 
         var constructed = (tag & 0x20) != 0;
 
-        // Only the tag number is kept here, so class bits play no part in choosing the type below.
+        // Only the tag number is kept here; class bits are checked separately for primitives below.
         var type = (Asn1Tag)(tag & 0x1F);
 
         if (constructed)
@@ -266,6 +266,7 @@ namespace MivaFen.NetCore
         }
         else
         {
+          if ((tag & 0xC0) == 0)
           switch (type)
           {
             case Asn1Tag.Null:
