@@ -83,12 +83,8 @@ namespace MivaFen.NetCore {
 					mm.Write(extension, 0, extension.Length);
 				}
 
-				// If FinishEncryption throws, the result holds only the encrypted data, without a
-				// final block.
-				try {
-					byte[] dummy = FinishEncryption();
-					mm.Write(dummy, 0, dummy.Length);
-				} catch { }
+				byte[] dummy = FinishEncryption();
+				mm.Write(dummy, 0, dummy.Length);
 				// The result is the data output followed by the final block.
 				return mm.ToArray();
 			}
