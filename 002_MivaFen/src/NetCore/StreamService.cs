@@ -284,10 +284,10 @@ namespace MivaFen.NetCore
                         }
 
                         // A trailing adjustment has no glyph to carry it, so it is applied to the
-                        // line matrix directly, scaled by size/1000.
+                        // line matrix directly, scaled by size/1000 and the horizontal scaling.
                         if (pendingAdjustment != 0.0d)
                         {
-                            textState.Tlm.Translate(-pendingAdjustment * textState.FontSize / 1000.0, 0.0);
+                            textState.Tlm.Translate(-pendingAdjustment * textState.FontSize / 1000.0 * textState.HorizontalScaling, 0.0);
                         }
                     }
                 }
@@ -421,8 +421,9 @@ namespace MivaFen.NetCore
             }
 
             // The line matrix moves by the end of the last glyph, start plus width, times
-            // size/1000, before filtering, so text outside the rectangle still advances the pen.
-            state.Tlm.Translate(advance * scale, 0.0d);
+            // size/1000 and the horizontal scaling, before filtering, so text outside the
+            // rectangle still advances the pen.
+            state.Tlm.Translate(advance * scale * state.HorizontalScaling, 0.0d);
             if (options != null)
             {
                 if (options.SelectStore != null)
