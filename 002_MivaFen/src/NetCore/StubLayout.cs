@@ -244,12 +244,12 @@ namespace MivaFen.NetCore
 
         internal void BatchBuildDialog(Stream output, bool toImageStream)
         {
-            int bytesPerPixel = componentCount == 3 && convertCmyk ? 4 : componentCount;
+            int bytesPerPixel = componentCount;
             if (toImageStream)
             {
                 byte[] pixel = new byte[bytesPerPixel];
                 byte[] data = ((object)output as PdfImageStream).Strips[0];
-                if (convertCmyk)
+                if (convertCmyk && componentCount == 4)
                 {
                     double red = 0d;
                     double green = 0d;
