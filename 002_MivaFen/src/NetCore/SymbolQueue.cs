@@ -780,6 +780,10 @@ namespace MivaFen.NetCore
                             case 8:
                             valueComponent = buffer[pos];
                             break;
+
+                            case 16:
+                            valueComponent = (buffer[pos << 1] << 8) | buffer[(pos << 1) + 1];
+                            break;
                         }
 
                         //value for full addition with the previous component
@@ -810,6 +814,13 @@ namespace MivaFen.NetCore
                             case 8:
                             {
                                 temp[pos] = (byte)b;
+                                break;
+                            }
+
+                            case 16:
+                            {
+                                temp[pos << 1] = (byte)(b >> 8);
+                                temp[(pos << 1) + 1] = (byte)b;
                                 break;
                             }
                         }
@@ -900,7 +911,8 @@ namespace MivaFen.NetCore
                     break;
                 }
 
-                output.Write(temp, 0, cdLength);
+                if(type >= 0)
+                    output.Write(temp, 0, cdLength);
 
                 // A short read means the data has run out. That last row is written with any bytes
                 // left over from the previous row after the part that was read.
