@@ -26,6 +26,8 @@ namespace MivaFen.NetCore
         private byte[] childMessage;
         private uint[] activeGenerator;
         private uint[] filterCollection;
+        // Set once any strip has an alpha value below 255; the soft mask is kept only then.
+        private bool alphaZero;
 
         /// <summary>
         /// Constructor - creates a new TIFF frame instance.
@@ -759,7 +761,7 @@ namespace MivaFen.NetCore
                     break;
             }
 
-            if ((smaskStream != null && smaskStream.Length > 0) || (this.syncObjectToken && this.filterCollection != null))
+            if ((smaskStream != null && this.alphaZero) || (this.syncObjectToken && this.filterCollection != null))
             {
                 PdfCosStream smaskImage = null;
 
@@ -803,8 +805,6 @@ namespace MivaFen.NetCore
             int rgbLength = 0;
             int width = this.DisposeGroup;
 
-            bool alphaZero = false;
-
             if (tiffColorSpace == DirectoryProvider.lockToken)
             {
                 bytesLength = activeGenerator.Length * width;
@@ -834,11 +834,6 @@ namespace MivaFen.NetCore
                 }
 
                 targetStream.Write(outbytes, 0, outbytes.Length);
-            }
-
-            if (!alphaZero)
-            {
-                alphaStream.SetLength(0);
             }
 
             return targetStream;
@@ -939,6 +934,11 @@ namespace MivaFen.NetCore
 
                             if (this.filterCollection != null)
                             {
+                                if (outbuffer.Length < decodedCount)
+                                {
+                                    outbuffer = new byte[decodedCount];
+                                }
+
                                 outcount = 0;
 
                                 for (int j = 0; j < decodedCount; j += 4)
@@ -1039,6 +1039,7 @@ namespace MivaFen.NetCore
                             d = 4;
                             break;
                         default:
+                            d = 1;
                             break;
                     }
 
@@ -1097,6 +1098,11 @@ namespace MivaFen.NetCore
 
                             if (this.filterCollection != null)
                             {
+                                if (outbuffer.Length < decodedCount)
+                                {
+                                    outbuffer = new byte[decodedCount];
+                                }
+
                                 outcount = 0;
                                 for (int j = 0; j < decodedCount; j += 4)
                                 {
@@ -1198,7 +1204,7 @@ namespace MivaFen.NetCore
             byte[] buffer = new byte[1048576];
             byte[] outbuffer = new byte[1048576];
             int outcount = 0;
-            byte[] outbuffer2 = new byte[90000];
+            byte[] outbuffer2 = new byte[1048576];
 
             MemoryStream outstm = new MemoryStream(outbuffer2);
             LineManager encoder = new LineManager(outstm, Deployment.syncObjectToken, StubDesigner.previousColor);
