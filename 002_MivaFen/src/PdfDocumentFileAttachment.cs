@@ -33,10 +33,10 @@ namespace MivaFen {
             name = new PdfCosString();
             this.fileSpecification = new FileSpecification(dictionary);
             // These setters create the EF dictionary and stream if the loaded spec lacks them, and
-            // they overwrite any dates read from the file.
+            // they fill in only dates the file does not store.
             DateTime now = DateTime.Now;
-            CreationDate = now;
-            ModifyDate = now;
+            if(CreationDate == DateTime.MinValue) CreationDate = now;
+            if(ModifyDate == DateTime.MinValue) ModifyDate = now;
         }
         public PdfDocumentFileAttachment(byte[] fileData) : this() {
             Payload = fileData;
