@@ -1193,6 +1193,10 @@ namespace MivaFen
         /// </summary>
         public void EndSave()
         {
+            if (structureTree != null)
+            {
+                structureTree.ConnectTemplate();
+            }
             FlushForm();
             FlushOutlines();
             FlushPageMetadata();
@@ -2179,7 +2183,7 @@ namespace MivaFen
             if (ocproperties != null)
             {
                 optionalContentProperties = new PdfOptionalContentProperties(ocproperties);
-                for (int i = 0; i < pages.Count; i++)
+                for (int i = 0; pages != null && i < pages.Count; i++)
                 {
                     PdfCosDictionary resources = pages[i].CosDictionary[PdfNames.Resources] as PdfCosDictionary;
                     if (resources != null)
