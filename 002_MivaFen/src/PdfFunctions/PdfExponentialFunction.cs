@@ -191,7 +191,8 @@ namespace MivaFen.PdfFunctions
             var c0 = C0;
             if (c0 == null)
             {
-                // A missing C0 or C1 becomes an array of zeros of the output length.
+                // A missing C0 becomes an array of zeros and a missing C1 an array of ones, of the
+                // output length.
                 c0 = new double[outputs];
             }
 
@@ -199,6 +200,10 @@ namespace MivaFen.PdfFunctions
             if (c1 == null)
             {
                 c1 = new double[outputs];
+                for (int k = 0; k < c1.Length; k++)
+                {
+                    c1[k] = 1;
+                }
             }
 
             var range = Range;
