@@ -35,7 +35,7 @@ namespace MivaFen.PdfFunctions
                     var function = PdfFunction.CreateFromCosFunction(currentValue);
                     // base.InsertItem is called directly so loading does not write back entries
                     // that the array already holds.
-                    base.InsertItem(i, function);
+                    base.InsertItem(Count, function);
                 }
             }
         }
