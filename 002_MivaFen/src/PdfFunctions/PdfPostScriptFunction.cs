@@ -329,7 +329,7 @@ namespace MivaFen.PdfFunctions
                                     stack.PushNumber(Math.Cos((number * Math.PI) / 180d));
                                     break;
                                 case "cvi":
-                                    stack.PushNumber(stack.PopNumber());
+                                    stack.PushNumber((int)stack.PopNumber());
                                     break;
                                 case "cvr":
                                     stack.PushNumber(stack.PopNumber());
@@ -811,6 +811,7 @@ namespace MivaFen.PdfFunctions
                 stack.PushNumber(x);
             }
 
+            ParseProgram();
             Execute(program, stack);
 
             for (int i = outputCortege - 1; i >= 0; i--)
