@@ -471,6 +471,7 @@ namespace MivaFen.PdfFunctions
                     if (newStream != null)
                     {
                         this.Samples = newStream;
+                        this.samplesCache = null;
                         this.Range = newRange;
                         if (newDecode != null)
                         {
