@@ -130,6 +130,11 @@ namespace MivaFen
                     stream = SymbolQueue.ViewAddin(stream);
                     jsStream[PdfNames.Filter] = PdfNames.FlateDecode;
                 }
+                else
+                {
+                    jsStream = new PdfCosStream();
+                    this.jsAction[PdfNames.JS] = jsStream;
+                }
 
                 jsStream.InternalStream = stream;
             }
@@ -227,8 +232,11 @@ namespace MivaFen
                 for (int i = 0; i < csKids.Length; ++i)
                 {
                     PdfCosDictionary kid = csKids[i] as PdfCosDictionary;
-                    // A kid that is not a dictionary is passed on as null.
-                    this.CollectNames(target, kid, visited);
+                    // A kid that is not a dictionary is skipped.
+                    if (kid != null)
+                    {
+                        this.CollectNames(target, kid, visited);
+                    }
                 }
             }
         }
@@ -244,7 +252,8 @@ namespace MivaFen
                 {
                     // With no name, a key is built from the current ticks plus the new count, so
                     // two items added in the same tick still get different keys.
-                    this.namesArray.Insert(index * 2, new PdfCosString(DateTime.Now.Ticks.ToString() + this.Count.ToString()));
+                    newItem.SelectStore = new PdfCosString(DateTime.Now.Ticks.ToString() + this.Count.ToString());
+                    this.namesArray.Insert(index * 2, newItem.SelectStore);
                 }
                 else
                 {
@@ -275,7 +284,7 @@ namespace MivaFen
         }
 
         /// <summary>
-        /// Bubble-sorts the blocks by Name with ordinal-aware CompareTo. The swaps go through the
+        /// Bubble-sorts the blocks by Name in ordinal order. The swaps go through the
         /// indexer, so namesArray is reordered too. Names must not be null.
         /// </summary>
         internal void AttachToolbar()
@@ -287,7 +296,7 @@ namespace MivaFen
                 sorted = true;
                 for (int i = 0; i < this.Count - 1; ++i)
                 {
-                    if (this[i].Name.CompareTo(this[i + 1].Name) > 0)
+                    if (string.CompareOrdinal(this[i].Name, this[i + 1].Name) > 0)
                     {
                         PdfJavaScriptBlock temp = this[i];
                         this[i] = this[i + 1];
