@@ -382,8 +382,8 @@ namespace MivaFen
             {
                 int count = options.GetKeyValueAsInteger("/Count", 0);
                 // /Count keeps its sign so the open or closed state of the parent is preserved; 0
-                // counts as closed, so 0 becomes -1.
-                if (count > 0)
+                // counts as open, so 0 becomes 1.
+                if (count >= 0)
                 {
                     ++count;
                 }
