@@ -92,10 +92,22 @@ namespace MivaFen
         /// </exception>
         protected override void SetItem(int index, PdfOutputIntent newItem)
         {
+            int cosIndex = CosIndexOf(this[index].CosDictionary);
             base.SetItem(index, newItem);
-            // Replaces the array slot at the same index so both lists stay aligned; no duplicate
+            // Replaces the array slot that held the old item's dictionary; no duplicate
             // check is made here.
-            cosArray[index] = newItem.CosDictionary;
+            if (cosIndex != -1)
+                cosArray[cosIndex] = newItem.CosDictionary;
+        }
+
+        private int CosIndexOf(PdfCosDictionary cosDictionary)
+        {
+            for (int i = 0; i < cosArray.Length; i++)
+            {
+                if (ReferenceEquals(cosArray[i], cosDictionary))
+                    return i;
+            }
+            return -1;
         }
 
         #endregion protected virtual void SetItem(int index, PdfOutputIntent newItem)
@@ -111,10 +123,12 @@ namespace MivaFen
         /// </exception>
         protected override void RemoveItem(int index)
         {
-            // The base call validates the index first, so an out-of-range index throws before the
+            // The indexer validates the index first, so an out-of-range index throws before the
             // array is touched.
+            int cosIndex = CosIndexOf(this[index].CosDictionary);
             base.RemoveItem(index);
-            cosArray.RemoveAt(index);
+            if (cosIndex != -1)
+                cosArray.RemoveAt(cosIndex);
         }
 
         #endregion protected virtual void RemoveItem(int index)
