@@ -619,6 +619,20 @@ namespace MivaFen
 			{
 				var contentsArray = ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
+				// A single stream or reference is wrapped in an array, as BatchBuildProcess does.
+				if (contentsArray == null)
+				{
+					var contents = ContentStreamContainer[PdfNames.Contents];
+					contentsArray = new PdfCosArray();
+
+					if (contents is PdfCosStream || contents is PdfCosIndirectReference)
+					{
+						contentsArray.Add(contents);
+					}
+
+					ContentStreamContainer[PdfNames.Contents] = contentsArray;
+				}
+
 				for (int i = 0; i < contentsArray.Length; i++)
 				{
 					var candidate = contentsArray[i] as PdfCosStream;
