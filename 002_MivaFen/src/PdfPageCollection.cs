@@ -142,13 +142,19 @@ namespace MivaFen
 			{
 				throw new InvalidOperationException("Page already belongs to a document.");
 			}
-			// Replacing a page writes the new dictionary into the root Kids at the same index, so
-			// this assumes the root holds pages directly.
+			// Replacing a page writes the new dictionary into the Kids of the old page's parent,
+			// at the old page's position, which may be a nested node.
+			PdfPage oldPage = base[index];
 			base.SetItem(index, newItem);
-			PdfCosArray kids = pagesDictionary[PdfNames.Kids] as PdfCosArray;
-			kids[index] = newItem.ContentStreamContainer;
-			newItem.ContentStreamContainer[PdfNames.Parent] = pagesDictionary;
-			pagesDictionary[PdfNames.Count] = new PdfCosNumber(kids.Length);
+			PdfCosDictionary parent = oldPage.ContentStreamContainer[PdfNames.Parent] as PdfCosDictionary;
+			if (parent == null)
+			{
+				parent = pagesDictionary;
+			}
+			PdfCosArray kids = parent[PdfNames.Kids] as PdfCosArray;
+			kids[kids.IndexOf(oldPage.ContentStreamContainer)] = newItem.ContentStreamContainer;
+			newItem.ContentStreamContainer[PdfNames.Parent] = parent;
+			pagesDictionary[PdfNames.Count] = new PdfCosNumber(Count);
 			newItem.Document = document;
 		}
 
