@@ -83,6 +83,21 @@ namespace MivaFen
                 cosDocCatalog[PdfNames.PageLabels] = labels;
             }
 
+            if (labels != null && create && labels[PdfNames.Kids] is PdfCosArray)
+            {
+                // A tree with /Kids is rewritten as a single root /Nums holding the current ranges.
+                labels = new PdfCosDictionaryContainer();
+                cosDocCatalog[PdfNames.PageLabels] = labels;
+                var flatNums = new PdfCosArray();
+                foreach (var item in this)
+                {
+                    flatNums.Insert(flatNums.Length, new PdfCosNumber(item.DocumentPageNumber));
+                    flatNums.Insert(flatNums.Length, item.CosDictionary);
+                }
+
+                labels[PdfNames.Nums] = flatNums;
+            }
+
             if (labels != null)
             {
                 nums = labels[PdfNames.Nums] as PdfCosArray;
@@ -115,8 +130,8 @@ namespace MivaFen
                 throw new System.ArgumentNullException("PageLabelingRange");
             }
 
-            base.InsertItem(index, newItem);
             var nums = GetNums(true);
+            base.InsertItem(index, newItem);
             // Each item takes two slots, key then value, so item 3 sits at slots 6 and 7.
             nums.Insert(2 * index, new PdfCosNumber(newItem.DocumentPageNumber));
             nums.Insert(2 * index + 1, newItem.CosDictionary);
