@@ -470,7 +470,7 @@ namespace MivaFen
             FindXmlNamespace(xmpNode, "pdfuaid", "http://www.aiim.org/pdfua/ns/id/", nameCache);
 
             //part
-            XmlNode partNode = SetupMetadataPropertyField(xmpNode, "pdfuaid:part", m_pdfaPart, nameCache);
+            XmlNode partNode = SetupMetadataPropertyField(xmpNode, "pdfuaid:part", "1", nameCache);
         }
 
         /// <summary>
