@@ -47,9 +47,15 @@ namespace MivaFen.Portfolios
 
             var now = DateTime.Now;
 
-            // Loaded items have their stored dates replaced with the current time.
-            CreationDate = now;
-            ModifyDate = now;
+            // Loaded items keep their stored dates; a missing date is set to the current time.
+            if (CreationDate == DateTime.MinValue)
+            {
+                CreationDate = now;
+            }
+            if (ModifyDate == DateTime.MinValue)
+            {
+                ModifyDate = now;
+            }
         }
 
         internal PdfPortfolioItem(byte[] data)
