@@ -264,13 +264,14 @@ namespace MivaFen.Redaction
                             {
                                 contents.RemoveAt(startIdx);
                             }
-                            // The array shrinks by noFilterStreamCount - 1, yet idx is not moved
-                            // back. For example, with streams A, B and C joined, the new stream
-                            // goes at A's index, and idx, which already points past it, can skip
-                            // or revisit items.
+                            // The array shrinks by noFilterStreamCount - 1, so idx is moved back
+                            // to the new stream. For example, with streams A, B and C joined, the
+                            // new stream goes at A's index and the current stream is visited next.
                             contents.Insert(startIdx, st);
+                            idx = startIdx;
                             startIdx = -1;
                             streamCache.SetLength(0);
+                            streamCache.Position = 0;
                         }
                         else
                         {
@@ -290,6 +291,24 @@ namespace MivaFen.Redaction
                         }
                     }
                     idx++;
+                }
+
+                if (streamCache.Position > 0)
+                {
+                    streamCache.Position = 0;
+                    args.CloneResource = new PdfBlockStream();
+                    args.ParseContent(streamCache, true, true);
+                    args.CloneResource.Position = 0;
+                    PdfCosStream joined = new PdfCosStream();
+                    joined[PdfNames.Filter] = PdfNames.FlateDecode;
+                    joined.InternalStream = SymbolQueue.ViewAddin(args.CloneResource);
+                    for (; noFilterStreamCount > 0; noFilterStreamCount--)
+                    {
+                        contents.RemoveAt(startIdx);
+                    }
+                    contents.Insert(startIdx, joined);
+                    startIdx = -1;
+                    streamCache.SetLength(0);
                 }
             }
 
