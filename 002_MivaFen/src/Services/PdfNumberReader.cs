@@ -68,9 +68,9 @@ namespace MivaFen.Services
 		/// <param name="buffer">Buffer.</param>
 		public static double ReadFixed(Stream stream, byte[] buffer)
 		{
-			// This is unsigned 16.16, so 0x00018000 reads as 1.5. Dividing the unsigned value
-			// means negative Fixed values are not produced.
-			return (float)ReadUInt(stream, buffer) / (1 << 16);
+			// This is signed 16.16, so 0x00018000 reads as 1.5. Dividing the signed value
+			// means negative Fixed values are produced.
+			return (double)ReadInt(stream, buffer) / (1 << 16);
 		}
 
 		/// <summary>

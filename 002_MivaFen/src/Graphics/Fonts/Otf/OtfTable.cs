@@ -107,14 +107,13 @@ namespace MivaFen.Graphics.Fonts.Otf
 		}
 
 		/// <summary>
-		/// A 16.16 value, divided by 65536: 0x00018000 gives 1.5. The value is treated as unsigned,
-		/// so negative fixed values are not sign-extended.
+		/// A signed 16.16 value, divided by 65536: 0x00018000 gives 1.5 and 0xFFFF8000 gives -0.5.
 		/// </summary>
 		internal static double ReadFixed(Stream stream, ref bool valid)
 		{
-			uint longD = ReadUInt32(stream, ref valid);
+			int longD = (int)ReadUInt32(stream, ref valid);
 
-			return (float)(long)longD / (1 << 16);
+			return (double)longD / (1 << 16);
 		}
 
 		internal static ushort ReadUInt16(Stream stream, ref bool valid)
