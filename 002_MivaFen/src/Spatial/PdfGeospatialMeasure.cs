@@ -264,7 +264,7 @@ namespace MivaFen.Spatial
 					PdfCosArray;
 				if (pdfCosArray != null)
 				{
-					if (pdfCosArray.Length > 0)
+					if (pdfCosArray.Length > 1)
 					{
 						string elementAsString =
 							pdfCosArray.GetElementAsString(1);
@@ -369,7 +369,7 @@ namespace MivaFen.Spatial
 					PdfCosArray;
 				if (pdfCosArray != null)
 				{
-					if (pdfCosArray.Length > 0)
+					if (pdfCosArray.Length > 2)
 					{
 						string elementAsString =
 							pdfCosArray.GetElementAsString(2);
