@@ -17,9 +17,8 @@ namespace MivaFen.Spatial
             cosNumberFormats = new PdfCosArray();
         }
         /// <summary>
-        /// Wraps an existing array and adds only its dictionary elements. Because index i keeps
-        /// counting past skipped elements, a non-dictionary entry before the end can make the
-        /// insert index exceed the item count.
+        /// Wraps an existing array and adds only its dictionary elements. Each dictionary is
+        /// appended at the end of the collection.
         /// </summary>
         internal PdfNumberFormatCollection(PdfCosArray array)
         {
@@ -35,7 +34,7 @@ namespace MivaFen.Spatial
 						PdfNumberFormat(pdfCosDictionary);
                     // Calls base.InsertItem directly so that the array being read is not written
                     // back into.
-                    base.InsertItem(i, numberFormat);
+                    base.InsertItem(Count, numberFormat);
                 }
                 i++;
             }
@@ -73,9 +72,19 @@ namespace MivaFen.Spatial
         protected override void SetItem(int index, PdfNumberFormat
 			viewport)
         {
-            // Only the managed list is replaced here; the COS array keeps the old dictionary at
-            // this index.
+            // The old dictionary is replaced in the COS array at its own position.
+            PdfNumberFormat oldFormat = base[index];
+            int cosIndex = cosNumberFormats.IndexOf(oldFormat.OpenDomain);
             base.SetItem(index, viewport);
+            if (cosIndex == -1)
+            {
+                cosIndex = cosNumberFormats.Length;
+            }
+            else
+            {
+                cosNumberFormats.Remove(oldFormat.OpenDomain);
+            }
+            cosNumberFormats.Insert(cosIndex, viewport.OpenDomain);
         }
         /// <summary>
         /// Removes the item in this collection at the specified index.
