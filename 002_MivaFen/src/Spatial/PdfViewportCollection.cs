@@ -30,8 +30,7 @@ namespace MivaFen.Spatial
             this.syncObjectToken = array;
 
             // Reading uses the base insert so the array is not written back into itself. Entries
-            // that are not dictionaries are skipped, but i still counts them, so a skipped entry
-            // makes later indices go past the list's count and the insert throws.
+            // that are not dictionaries are skipped, and each viewport is appended at the end of the list.
             for(int i = 0; i < array.Length; i ++)
             {
                 PdfCosDictionary viewportDictionary = array[i] as PdfCosDictionary;
@@ -39,7 +38,7 @@ namespace MivaFen.Spatial
                 if(viewportDictionary != null)
                 {
                     PdfViewport viewport = new PdfViewport(viewportDictionary);
-                    base.InsertItem(i, viewport);
+                    base.InsertItem(this.Count, viewport);
                 }
             }
         }
@@ -74,9 +73,17 @@ namespace MivaFen.Spatial
         /// <param name="viewport">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PdfViewport viewport)
         {
-            // Only the list changes here. The array keeps the old viewport's dictionary at this
-            // index.
+            // The old viewport's dictionary is replaced in the array at its own position.
+            int arrayIndex = this.syncObjectToken.IndexOf(this[index].AttachToolbar);
             base.SetItem(index, viewport);
+            if(arrayIndex == -1)
+            {
+                this.syncObjectToken.Add(viewport.AttachToolbar);
+            }
+            else
+            {
+                this.syncObjectToken[arrayIndex] = viewport.AttachToolbar;
+            }
         }
 
         /// <summary>
