@@ -137,6 +137,8 @@ namespace MivaFen.Standards
 			// The XObject visit set is cleared on every run, so that a formatter that is reused by
 			// ShowFile checks each XObject again.
 			this.visitedXObjects.Clear();
+			this.hasRgbOutputProfile = false;
+			this.hasCmykOutputProfile = false;
 			// Attachments and optional content are rejected only for PDF/A-1. PDF/A-2 and PDF/A-3
 			// skip both checks.
 			if (this.format == PdfAFormat.PdfA1b)
