@@ -41,7 +41,10 @@ namespace MivaFen.Transforms
 								PdfCosStream convertedImageStream = this.ConvertImage(image);
 								// Replaces the entry in the shared XObject dictionary, so every
 								// later use of this image ID on the page draws the gray version.
-								xobject[imageOperator.ImageID] = convertedImageStream;
+								if (convertedImageStream != null)
+								{
+									xobject[imageOperator.ImageID] = convertedImageStream;
+								}
 							}
 						}
 					}
@@ -135,6 +138,11 @@ namespace MivaFen.Transforms
 						indexB = !indexB;
 					}
 				}
+			}
+			else
+			{
+				// Other bit depths are not converted; the caller keeps the original image.
+				return null;
 			}
 			// Rewind so the wrapped stream is read from the first gray byte.
 			output.Position = 0;

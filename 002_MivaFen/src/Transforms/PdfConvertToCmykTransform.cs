@@ -408,6 +408,11 @@ namespace MivaFen.Transforms
 			else
 			{
 				PdfVisualImage image = PdfImageDecoder.ReducePage(imageStream);
+				// Other depths are not converted; the original image is kept.
+				if (image.BitsPerComponent != 8)
+				{
+					return imageStream;
+				}
 				imageStream = CreateCmykImage(image, compress);
 				imageStream[PdfNames.SMask] = softMask;
 			}
@@ -425,8 +430,7 @@ namespace MivaFen.Transforms
 		}
 
 		/// <summary>
-		/// Only 8-bit sources are converted. For any other depth the stream stays empty, yet the
-		/// dictionary still declares 8-bit CMYK at the original size.
+		/// Only 8-bit sources are converted; ConvertImageToCmyk keeps images of any other depth.
 		/// </summary>
 		private PdfCosStream CreateCmykImage(PdfVisualImage image, bool compress)
 		{

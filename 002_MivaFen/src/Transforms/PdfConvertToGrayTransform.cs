@@ -371,10 +371,13 @@ namespace MivaFen.Transforms
 			}
 			else
 			{
-				// Every other color space is decoded to pixels and rebuilt as a new 8-bit
-				// DeviceGray image.
+				// An 8-bit image in any other color space is decoded to pixels and rebuilt as a
+				// new 8-bit DeviceGray image; other depths keep the original image.
 				PdfVisualImage visualImage = PdfImageDecoder.ReducePage(image);
-				image = CreateGrayImage(visualImage, compress);
+				if (visualImage.BitsPerComponent == 8)
+				{
+					image = CreateGrayImage(visualImage, compress);
+				}
 			}
 			return image;
 		}
