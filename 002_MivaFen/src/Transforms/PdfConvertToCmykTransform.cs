@@ -117,7 +117,7 @@ namespace MivaFen.Transforms
 				{
 					colorSpace = cachedColorSpaces[colorSpaceName];
 				}
-				else if (colorSpaceName.Value == "/DeviceRGB" || colorSpaceName.Value == "/DeviceCMYK" || colorSpaceName.Value == "/DeviceGray")
+				else if (colorSpaceName.Value == "/DeviceRGB" || colorSpaceName.Value == "/DeviceCMYK" || colorSpaceName.Value == "/DeviceGray" || colorSpaceName.Value == "/Pattern")
 				{
 					colorSpace = PdfColorSpace.CreateFromCosColorSpace(colorSpaceName);
 				}
@@ -325,6 +325,8 @@ namespace MivaFen.Transforms
 						PdfCosStream cmykImageStream = ConvertImageToCmyk(imageStream, imageColorSpace, false);
 						pdfBeginImageDataOperator.ImageData = (cmykImageStream.DecodedStream as PdfBlockStream).ToArray();
 						pdfBeginImageDataOperator.ImageDictionary[PdfNames.ColorSpace] = cmykImageStream[PdfNames.ColorSpace];
+						pdfBeginImageDataOperator.ImageDictionary[PdfNames.BitsPerComponent] = cmykImageStream[PdfNames.BitsPerComponent];
+						pdfBeginImageDataOperator.ImageDictionary[PdfNames.Filter] = cmykImageStream[PdfNames.Filter];
 					}
 				}
 			}

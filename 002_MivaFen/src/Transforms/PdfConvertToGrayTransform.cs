@@ -287,6 +287,8 @@ namespace MivaFen.Transforms
 							// The dictionary entry is replaced together with the data, so that the
 							// image's color space matches the rewritten bytes.
 							beginImageDataOperator.ImageDictionary[PdfNames.ColorSpace] = grayImage[PdfNames.ColorSpace];
+							beginImageDataOperator.ImageDictionary[PdfNames.BitsPerComponent] = grayImage[PdfNames.BitsPerComponent];
+							beginImageDataOperator.ImageDictionary[PdfNames.Filter] = grayImage[PdfNames.Filter];
 						}
 					}
 				}

@@ -131,9 +131,9 @@ namespace MivaFen.Transforms
                 {
                     colorSpace = cSpaces[colorSpaceId];
                 }
-                else if (colorSpaceId.Value == "/DeviceRGB" || colorSpaceId.Value == "/DeviceCMYK" || colorSpaceId.Value == "/DeviceGray")
+                else if (colorSpaceId.Value == "/DeviceRGB" || colorSpaceId.Value == "/DeviceCMYK" || colorSpaceId.Value == "/DeviceGray" || colorSpaceId.Value == "/Pattern")
                 {
-                    // Device colour space names need no resource lookup.
+                    // Device colour space names and the bare Pattern space need no resource lookup.
                     colorSpace = PdfColorSpace.CreateFromCosColorSpace(colorSpaceId);
                 }
                 else
@@ -331,6 +331,8 @@ namespace MivaFen.Transforms
                         // The colour space entry is replaced together with the data, so the
                         // dictionary describes the new RGB samples.
                         imagedataOp.ImageDictionary[PdfNames.ColorSpace] = rgbImage[PdfNames.ColorSpace];
+                        imagedataOp.ImageDictionary[PdfNames.BitsPerComponent] = rgbImage[PdfNames.BitsPerComponent];
+                        imagedataOp.ImageDictionary[PdfNames.Filter] = rgbImage[PdfNames.Filter];
                     }
                 }
             }
