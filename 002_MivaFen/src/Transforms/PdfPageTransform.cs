@@ -56,7 +56,12 @@ namespace MivaFen.Transforms
                 // Forms and patterns have no Contents array; the container stream itself is parsed
                 // as the single content stream.
                 contents = new PdfCosArray();
-                contents.Add(Context.ContentStreamContainer);
+                // A page whose Contents entry is a single stream parses that stream.
+                PdfCosStream singleStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                if (singleStream != null)
+                    contents.Add(singleStream);
+                else
+                    contents.Add(Context.ContentStreamContainer);
             }
 
             if (contents != null)
