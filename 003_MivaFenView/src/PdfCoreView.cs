@@ -188,9 +188,9 @@ namespace MivaFen.View
                             // Each page is centered in its cell. Column widths and row heights are
                             // the largest page in that column or row.
                             visualPages[pageNumber].Left = start + (pageLayoutColumnWidths[iy] - visualPages[pageNumber].Width) / 2;
-                            start += pageLayoutColumnWidths[iy] + horizontalPageSpacing;
                             visualPages[pageNumber].Top = top + (pageLayoutRowHeights[ix] - visualPages[pageNumber].Height) / 2;
                         }
+                        start += pageLayoutColumnWidths[iy] + horizontalPageSpacing;
                     }
                     top += pageLayoutRowHeights[ix] + verticalPageSpacing;
                 }
@@ -1317,7 +1317,7 @@ namespace MivaFen.View
 
         /// <summary>
         /// Commits a zoom: it clears isZoomInProgress so ContentRendering can rebuild tiles at the
-        /// new zoom. It uses the scroller without a null check.
+        /// new zoom. The scroller is updated only when one is set.
         /// </summary>
         private void ZoomTimer_Tick(object sender, object e)
         {
@@ -1331,7 +1331,8 @@ namespace MivaFen.View
 
             InvalidateMeasure();
             // Only the vertical offset is pushed to the scroller here.
-            scroller.ChangeView(null, viewRectangleLocation.Y, null, true);
+            if (scroller != null)
+                scroller.ChangeView(null, viewRectangleLocation.Y, null, true);
         }
         private void ScrollTimer_Tick(object sender, object e)
         {
