@@ -22,16 +22,16 @@ namespace MivaFen.View
         }
 
         public static readonly DependencyProperty ZoomProperty =
-            DependencyProperty.Register(nameof(Zoom), typeof(double), typeof(PdfDocumentView), new PropertyMetadata(null, OnZoomChanged));
+            DependencyProperty.Register(nameof(Zoom), typeof(double), typeof(PdfDocumentView), new PropertyMetadata(default(double), OnZoomChanged));
 
         public static readonly DependencyProperty ZoomModeProperty =
-            DependencyProperty.Register(nameof(ZoomMode), typeof(PdfZoomMode), typeof(PdfDocumentView), new PropertyMetadata(null, OnZoomModeChanged));
+            DependencyProperty.Register(nameof(ZoomMode), typeof(PdfZoomMode), typeof(PdfDocumentView), new PropertyMetadata(default(PdfZoomMode), OnZoomModeChanged));
 
         public static readonly DependencyProperty PageNumberProperty =
-            DependencyProperty.Register(nameof(PageNumber), typeof(int), typeof(PdfDocumentView), new PropertyMetadata(null, OnPageNumberChanged));
+            DependencyProperty.Register(nameof(PageNumber), typeof(int), typeof(PdfDocumentView), new PropertyMetadata(default(int), OnPageNumberChanged));
 
         public static DependencyProperty FitWidthOnDoubleClickProperty =
-            DependencyProperty.Register(nameof(FitWidthOnDoubleClick), typeof(bool), typeof(PdfDocumentView), new PropertyMetadata(null, OnFitWidthOnDoubleClickChanged));
+            DependencyProperty.Register(nameof(FitWidthOnDoubleClick), typeof(bool), typeof(PdfDocumentView), new PropertyMetadata(default(bool), OnFitWidthOnDoubleClickChanged));
 
 
         public double Zoom
@@ -63,8 +63,8 @@ namespace MivaFen.View
             get => document;
             set
             {
-                // The document is always stored, but it only reaches the page view if the template
-                // has already been applied.
+                // The document is always stored. It reaches the page view now if the template has
+                // already been applied, otherwise when the template is applied.
                 if (document != value)
                 {
                     document = value;
@@ -95,9 +95,10 @@ namespace MivaFen.View
                 // The page view gets the scroller even when it is null, so it must handle having
                 // no scroller.
                 pdfPageView.Scroller = pdfScroller;
-                // This is the only value the template step copies across. Zoom, ZoomMode and
-                // PageNumber set before this point stay only on this control.
+                // This value and the document are the only ones the template step copies across.
+                // Zoom, ZoomMode and PageNumber set before this point stay only on this control.
                 pdfPageView.FitWidthOnDoubleClick = FitWidthOnDoubleClick;
+                pdfPageView.Document = document;
             }
         }
 
@@ -122,7 +123,7 @@ namespace MivaFen.View
             var control = d as PdfDocumentView;
 
             // Changes made before the template is applied are kept on the property but are not
-            // passed on here. OnApplyTemplate only copies FitWidthOnDoubleClick across.
+            // passed on here. OnApplyTemplate only copies FitWidthOnDoubleClick and the document across.
             if (control.pdfPageView != null)
             {
                 // Switching to Custom first makes an explicit zoom override any fit mode. The
