@@ -196,6 +196,9 @@ namespace MivaFen.View
         {
             PageContentProcessor processor = state as PageContentProcessor;
             processor.PageCompleted -= OnPageProcessingCompleted;
+            PageContentProcessor currentProcessor;
+            if (processingPages.TryGetValue(processor.Page, out currentProcessor) && currentProcessor != processor)
+                return;
             processingPages.Remove(processor.Page);
 
             if (interestedViewers.ContainsKey(processor.Page))
