@@ -97,7 +97,7 @@ namespace MivaFen.View
                     TileRenderer runningRenderer = runningRenderers[tile.ID];
                     // A running render at the same zoom is kept; one at a stale zoom is cancelled
                     // and replaced.
-                    if (runningRenderer.Tile.Zoom != zoom)
+                    if (runningRenderer.Tile.Zoom != zoom || runningRenderer.Cancelled)
                     {
                         runningRenderer.CancelRendering();
                         runningRenderers.Remove(tile.ID);
@@ -133,7 +133,9 @@ namespace MivaFen.View
         {
             TileRenderer renderer = (TileRenderer)state;
             renderer.TileRenderingCompleted -= OnTileRenderingCompleted;
-            runningRenderers.Remove(renderer.Tile.Definition.ID);
+            TileRenderer current;
+            if (runningRenderers.TryGetValue(renderer.Tile.Definition.ID, out current) && current == renderer)
+                runningRenderers.Remove(renderer.Tile.Definition.ID);
 
             if (!renderer.Cancelled)
             {
