@@ -248,7 +248,17 @@ namespace MivaFen.Actions
 
         protected override void SetItem(int index, PdfAction action)
         {
+            PdfAction oldAction = this[index];
+
             base.SetItem(index, action);
+
+            int cosIndex = cosArray.IndexOf(oldAction.CosAction);
+
+            if (cosIndex != -1)
+            {
+                cosArray.Remove(oldAction.CosAction);
+                cosArray.Insert(cosIndex, action.CosAction);
+            }
         }
 
         protected override void RemoveItem(int index)
