@@ -36,10 +36,10 @@ namespace MivaFen.Actions
 
                 if (script != "")
                 {
-                    byte[] contentBuffer = Encoding.BigEndianUnicode.GetBytes("\u00FE\u00FF" + script);
+                    byte[] contentBuffer = Encoding.BigEndianUnicode.GetBytes("\uFEFF" + script);
 
-                    // The prefix adds 4 bytes and each script character adds 2. A 30-character
-                    // script gives exactly 64 bytes and is stored uncompressed, while 31
+                    // The prefix adds 2 bytes and each script character adds 2. A 31-character
+                    // script gives exactly 64 bytes and is stored uncompressed, while 32
                     // characters give 66 bytes and take the FlateDecode branch.
                     if (contentBuffer.Length > 64)
                     {
@@ -79,7 +79,7 @@ namespace MivaFen.Actions
 
             set
             {
-                // Null is treated as an empty script, which still gets the 4-byte prefix and is
+                // Null is treated as an empty script, which still gets the 2-byte prefix and is
                 // stored uncompressed.
                 if (value == null)
                 {
@@ -94,7 +94,7 @@ namespace MivaFen.Actions
                     CosAction[PdfNames.JS] = cosStream;
                 }
 
-                byte[] contentBuffer = Encoding.BigEndianUnicode.GetBytes("\u00FE\u00FF" + value);
+                byte[] contentBuffer = Encoding.BigEndianUnicode.GetBytes("\uFEFF" + value);
 
                 if (contentBuffer.Length > 64)
                 {
