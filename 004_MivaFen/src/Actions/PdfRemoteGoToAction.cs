@@ -112,9 +112,9 @@ namespace MivaFen.Actions
 				}
 				else
 				{
-					// Without a file specification dictionary, UF is read from the action
-					// dictionary itself.
-					result = this.CosAction.GetKeyValueAsString(PdfNames.UF, "");
+					// Without a file specification dictionary, F is read as a plain string from
+					// the action dictionary itself.
+					result = this.CosAction.GetKeyValueAsString(PdfNames.F, "");
 				}
 
 				return result;
