@@ -63,6 +63,7 @@ namespace MivaFen.Actions
 				if(value == null)
 				{
 					this.CosAction[PdfNames.Fields] = null;
+					this.fields = new List<string>();
 
 					return;
 				}
