@@ -117,11 +117,11 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // A missing /D or unrecognised name, including /XD, reads as explicit
-                // deactivation.
+                // A missing /D reads as /PI; an unrecognised name, including /XD, reads as
+                // explicit deactivation.
                 Pdf3DDeactivationMode mode = Pdf3DDeactivationMode.ExplicitDeactivation;
 
-                string dName = OpenDomain.GetKeyValueAsString("/D", "");
+                string dName = OpenDomain.GetKeyValueAsString("/D", "/PI");
 
                 if (dName == "/PC")
                 {
@@ -221,10 +221,8 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // A missing /NP reads as true, while the public constructor sets this to false, so
-                // a freshly wrapped dictionary and a new instance differ until the entry is
-                // written.
-                return this.OpenDomain.GetKeyValueAsBool("/NP", true);
+                // A missing /NP reads as false, the value the public constructor writes.
+                return this.OpenDomain.GetKeyValueAsBool("/NP", false);
             }
 
             set

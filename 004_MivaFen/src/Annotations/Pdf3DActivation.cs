@@ -108,9 +108,9 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // An absent D, XD, or any other unrecognised name reads as ExplicitDeactivation.
+                // An absent D reads as PageInvisible. XD, or any other unrecognised name, reads as ExplicitDeactivation.
                 Pdf3DDeactivationMode deactivationMode = Pdf3DDeactivationMode.ExplicitDeactivation;
-                string modeName = OpenNode.NavigateControl(@"D", @"");
+                string modeName = OpenNode.NavigateControl(@"D", @"PageInvisible");
                 if (modeName == @"PC")
                 {
                     deactivationMode = Pdf3DDeactivationMode.PageClose;
@@ -212,9 +212,9 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // An absent NP reads as true. The public constructor writes false, so new
+                // An absent NP reads as false. The public constructor writes false, so new
                 // instances report false.
-                return OpenNode.FindForm(@"NP", true);
+                return OpenNode.FindForm(@"NP", false);
             }
 
             set
