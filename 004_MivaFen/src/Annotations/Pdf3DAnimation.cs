@@ -71,9 +71,9 @@ namespace MivaFen.Annotations
 
             set
             {
-                // The name is the enum member's text with a leading underscore; for example,
-                // Linear is written as "_Linear".
-                versionCache[Core.PdfNames.Subtype] = new PdfCosName(@"_" + value.ToString());
+                // The name is the enum member's text; for example,
+                // Linear is written as "Linear".
+                versionCache[Core.PdfNames.Subtype] = new PdfCosName(value.ToString());
             }
         }
 
