@@ -48,7 +48,7 @@ namespace MivaFen.Annotations
             if (cosNodes == null)
             {
                 cosNodes = new PdfCosArray();
-                versionCache[Core.PdfNames.Saturation] = cosNodes;
+                versionCache[Core.PdfNames.SA] = cosNodes;
             }
 
             // A section whose dictionary is already in the array is ignored, so the same node is
