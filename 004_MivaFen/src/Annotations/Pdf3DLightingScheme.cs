@@ -97,9 +97,9 @@ namespace MivaFen.Annotations
 
             set
             {
-                // The name is the enum member's text with a leading underscore; for example, Day
-                // is written as "_Day".
-                versionCache[Core.PdfNames.Subtype] = new PdfCosName(@"_" + value.ToString());
+                // The name is the enum member's text; for example, Day
+                // is written as "Day".
+                versionCache[Core.PdfNames.Subtype] = new PdfCosName(value.ToString());
             }
         }
     }
