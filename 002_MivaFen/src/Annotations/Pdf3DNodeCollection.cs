@@ -20,15 +20,15 @@ namespace MivaFen.Annotations
             PdfCosArray nodeList = dictionary.GetKeyValueAsArray("/NA", null);
             if (nodeList != null)
             {
-                // base.Add is used so loading does not run InsertItem and add each dictionary to
-                // the array again.
+                // Items.Add is used so loading does not run InsertItem, which skips dictionaries
+                // already in the array.
                 for (int i = 0; i < nodeList.Length; i++)
                 {
                     PdfCosDictionary domain = nodeList[i] as PdfCosDictionary;
                     if (domain != null)
                     {
                         Pdf3DNode node = new Pdf3DNode(domain);
-                        base.Add(node);
+                        this.Items.Add(node);
                     }
                 }
             }

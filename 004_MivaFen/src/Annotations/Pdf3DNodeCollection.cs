@@ -35,7 +35,7 @@ namespace MivaFen.Annotations
                     if (annotation != null)
                     {
                         Pdf3DNode node = new Pdf3DNode(annotation);
-                        this.Add(node);
+                        this.Items.Add(node);
                     }
                 }
             }
