@@ -168,7 +168,7 @@ namespace MivaFen.Annotations
                 // Any name not listed below leaves the result as Solid.
                 Pdf3DRenderingMode result = Pdf3DRenderingMode.Solid;
 
-                string astNode = cosDictionary.NavigateControl(PdfNames.S, PdfNames.Solid);
+                string astNode = cosDictionary.NavigateControl(PdfNames.Subtype, PdfNames.Solid);
 
                 if (astNode == PdfNames.Solid)
                 {
