@@ -24,7 +24,7 @@ namespace MivaFen.Annotations
                 {
                     Pdf3DView menuItem = new Pdf3DView(menuItemDictionary);
 
-                    this.Add(menuItem);
+                    base.InsertItem(this.Count, menuItem);
                 }
             }
         }
