@@ -188,7 +188,7 @@ namespace MivaFen.Annotations
         /// </summary>
         public string FileName
         {
-            get { return FS.OrderMenuItem; }
+            get { return FS != null ? FS.OrderMenuItem : null; }
             set
             {
                 if (value != FileName)
@@ -203,7 +203,7 @@ namespace MivaFen.Annotations
         /// </summary>
         public int Size
         {
-            get { return Payload.Length; }
+            get { byte[] payload = Payload; return payload != null ? payload.Length : 0; }
         }
 
         /// <summary>
@@ -213,7 +213,7 @@ namespace MivaFen.Annotations
         {
             get
             {
-                return FS.QuoteSolution;
+                return FS != null ? FS.QuoteSolution : null;
             }
             set
             {
