@@ -365,7 +365,7 @@ namespace MivaFen.Annotations
             {
                 // Splitting on '/' drops the slash from the font name, and the slash is added back
                 // when the name is taken.
-                string[] toks = da.Split(new char[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] toks = da.Split(new char[] { ' ', '/', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 // The loop never breaks, so if DA has several Tf operators, the first one in the
                 // string is the one kept.
                 for (int index = toks.Length - 1; index >= 0; index--)

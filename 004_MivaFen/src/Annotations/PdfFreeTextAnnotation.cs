@@ -465,7 +465,7 @@ namespace MivaFen.Annotations
                 // Splitting on '/' as well as spaces leaves the font name without its slash. The
                 // name used for lookup is a fixed prefix plus the token two places before the
                 // operator.
-                string[] tokens = defaultAppearance.Split(new[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] tokens = defaultAppearance.Split(new[] { ' ', '/', '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries);
                 // The loop has no break, so when the operator appears more than once, the
                 // occurrence nearest the start wins. A size that fails to parse stays 0.
                 for (int i = tokens.Length - 1; i >= 0; i--)
