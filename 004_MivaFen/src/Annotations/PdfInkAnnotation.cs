@@ -162,6 +162,8 @@ namespace MivaFen.Annotations
 				double y1 = value.Top - base.VisualRectangle.Top;
 
 				PdfPoint[][] pts = this.Points;
+				if (pts == null)
+					return;
 				for (int index_a = 0; index_a < pts.Length; index_a++)
 				{
 					for (int index_b = 0; index_b < pts[index_a].Length; index_b++)
@@ -394,18 +396,18 @@ namespace MivaFen.Annotations
 			double[] matrix = PdfMatrix.GetFormMatrixFromMediaRectAndRotation(bbox, r_angle);
 			cos_template[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-			double color_width = ink.Width;
+			double color_width = ink != null ? ink.Width : 0;
 
 			// With no colour or a zero width, nothing is drawn, but the empty appearance still
 			// replaces the old one.
-			if (ink.Color != null && color_width > 0)
+			if (ink != null && ink.Color != null && color_width > 0)
 			{
 				int color_len = ink.Color.WritePoints(doubleBuffer, 0);
 				StreamHelper.WriteLevelImage(cos_template.InternalStream, doubleBuffer, 0, color_len, true);
 
 				StreamHelper.SendZones(cos_template.InternalStream, new[] { color_width });
 				StreamHelper.WriteLine(cos_template.InternalStream, "");
-				StreamHelper.WriteLine(cos_template.InternalStream, "S");
+				StreamHelper.WriteLine(cos_template.InternalStream, "w");
 
 				//set dash pattern if border is dashed
 				if (ink.Style == PdfAnnotationBorderStyle.Dashed)
@@ -524,7 +526,7 @@ namespace MivaFen.Annotations
 							{
 								xtw.WriteString(string.Format(
 									CultureInfo.InvariantCulture,
-									"{0},{1}",
+									index_b > 0 ? ";{0},{1}" : "{0},{1}",
 									new object[] { numbers[2 * index_b + 0],
 									numbers[2 * index_b + 1] }));
 							}
