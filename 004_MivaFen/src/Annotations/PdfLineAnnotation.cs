@@ -44,13 +44,18 @@ namespace MivaFen.Annotations
 
             PdfCosDictionary bs = aDict[PdfNames.BS] as PdfCosDictionary;
 
-            // bs is only created when the dictionary has a BS entry or a C entry; otherwise Line
-            // stays null.
+            // bs is created from a BS entry or a C entry; otherwise a default border is used, so
+            // Line is not null.
             if (bs != null || aDict[PdfNames.C] != null)
             {
                 // Wraps an existing BS dictionary, or starts a default border when only C is
                 // present.
                 this.bs = bs != null ? new PdfAnnotationBorder(bs) : new PdfAnnotationBorder();
+                this.bs.Container = this;
+            }
+            else
+            {
+                this.bs = new PdfAnnotationBorder();
                 this.bs.Container = this;
             }
 		}
@@ -197,7 +202,7 @@ namespace MivaFen.Annotations
                         d[PdfNames.LE] = le;
                     }
 
-                    le[0] = new PdfCosName("/" + value);
+                    le[0] = new PdfCosName(value.ToString());
 
                     //Update internal bits.
                     UpdateAppearance(true);
@@ -254,7 +259,7 @@ namespace MivaFen.Annotations
                         d[PdfNames.LE] = le;
                     }
 
-                    le[1] = new PdfCosName("/" + value);
+                    le[1] = new PdfCosName(value.ToString());
 
                     //Update internal bits.
                     UpdateAppearance(true);
@@ -613,7 +618,7 @@ namespace MivaFen.Annotations
 			// The index is 2 when a stroke colour is written, plus 1 when an interior colour is
 			// written. It picks the painting operator appended after the line path, and index 0
 			// appends none.
-			string[] ops = new string[] { "", "B", "f", "B" };
+			string[] ops = new string[] { "", "f", "S", "B" };
 			int opsIdx = 0;
 
 			if (bs.Color != null && sw > 0)
