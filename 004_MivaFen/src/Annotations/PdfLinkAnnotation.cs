@@ -310,6 +310,8 @@ namespace MivaFen.Annotations
                     ActionDictionary.NavigateMenuItem(apStream.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, w - borderWidth, h - borderWidth });
                     ActionDictionary.OpenNode(apStream.InternalStream, PdfPredefinedOperators.re);
                 }
+
+                ActionDictionary.OpenNode(apStream.InternalStream, PdfPredefinedOperators.S);
             }
 
             // The Filter entry below declares FlateDecode, so it must stay paired with this call
@@ -747,6 +749,9 @@ namespace MivaFen.Annotations
 
                         if (node.ChildNodes.Count > 0) {
                             XmlNode child = node.ChildNodes[0];
+                            if (child.Name.Value == "dest" && child.ChildNodes.Count > 0) {
+                                child = child.ChildNodes[0];
+                            }
                             PdfCosObject destination = ReadXfdfDestination(child, nameCache);
                             action.CosAction[PdfNames.Dest] = destination;
                         }
@@ -759,8 +764,8 @@ namespace MivaFen.Annotations
                         (action as PdfRemoteGoToAction).NewWindow = stringValue == "true";
 
                         for (int i = 0; i < node.ChildNodes.Count; i++) {
-                            if (node.ChildNodes[i].Name.Value == "dest") {
-                                PdfCosObject destination = ReadXfdfDestination(node.ChildNodes[i], nameCache);
+                            if (node.ChildNodes[i].Name.Value == "dest" && node.ChildNodes[i].ChildNodes.Count > 0) {
+                                PdfCosObject destination = ReadXfdfDestination(node.ChildNodes[i].ChildNodes[0], nameCache);
                                 action.CosAction[PdfNames.Dest] = destination;
                             }
 
