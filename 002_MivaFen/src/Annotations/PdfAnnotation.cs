@@ -646,6 +646,7 @@ namespace MivaFen.Annotations
                 else
                 {
                     this.cosDictionary.RemoveKey("/BS");
+                    LoadDisk();
                 }
             }
         }

@@ -139,6 +139,11 @@ namespace MivaFen.Annotations
 				double deltaY = value.Top - base.VisualRectangle.Top;
 
 				PdfPoint[] points = this.Points;
+				if (points == null)
+				{
+					return;
+				}
+
 				for (int i = 0; i < points.Length; i++)
 				{
 					points[i].X = points[i].X + deltaX;
@@ -235,6 +240,8 @@ namespace MivaFen.Annotations
 				else
 				{
 					this.GenerateTreeNode.EnableSymbol(FunctionResolver.OpenNode(23860));
+
+					PublishPartition(true);
 				}
 			}
 		}
