@@ -60,6 +60,9 @@ namespace MivaFen.Annotations
 
                 // sync version cache
                 configurationsArray.Add(newItem.NavigateMenuItem);
+                for (int i = configurationsArray.Length - 1; i > index; i--)
+                    configurationsArray[i] = configurationsArray[i - 1];
+                configurationsArray[index] = newItem.NavigateMenuItem;
             }
 
             return;
