@@ -58,7 +58,7 @@ namespace MivaFen.Annotations
                 base.InsertItem(index, newItem);
 
                 // sync version cache
-                instancesArray.Add(newItem.OrderMenuItem);
+                instancesArray.Insert(index, newItem.OrderMenuItem);
             }
 
             return;
