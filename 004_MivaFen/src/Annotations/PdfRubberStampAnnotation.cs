@@ -623,9 +623,9 @@ namespace MivaFen.Annotations
 
         protected override Boolean WriteXFDFStartElement(XmlWriter xtw)
         {
-            // The XFDF element name for rubber stamps is "rubbstamp". Returning true means an
+            // The XFDF element name for rubber stamps is "stamp". Returning true means an
             // element was started.
-            xtw.WriteStartElement("rubbstamp");
+            xtw.WriteStartElement("stamp");
             return true;
         }
 
