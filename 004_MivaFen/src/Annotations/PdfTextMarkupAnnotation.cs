@@ -553,7 +553,7 @@ namespace MivaFen.Annotations
                             }
                             else
                             {
-                                PdfString.AddLatin1Chars(appearanceFormXObject.InternalStream, " 0 ");
+                                PdfString.AddLatin1Chars(appearanceFormXObject.InternalStream, " 0 0 ");
                                 PdfString.AddLatin1Chars(appearanceFormXObject.InternalStream, PdfConst.MoveTo);
                                 bool flag = true;
                                 double stepWidth = 2;
