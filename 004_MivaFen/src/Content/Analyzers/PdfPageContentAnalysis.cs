@@ -67,7 +67,16 @@ namespace MivaFen.Content.Analyzers
                 // XObjects and tiling patterns, whose operators live in their own stream, go
                 // through the same loop.
                 contentStreams = new PdfCosArray();
-                contentStreams.Add(Context.ContentStreamContainer);
+                PdfCosStream singleContentStream = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+                if (singleContentStream != null)
+                {
+                    // A page whose Contents is one stream has that stream wrapped instead.
+                    contentStreams.Add(singleContentStream);
+                }
+                else
+                {
+                    contentStreams.Add(Context.ContentStreamContainer);
+                }
             }
 
             if (contentStreams != null)
