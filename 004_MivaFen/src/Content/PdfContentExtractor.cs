@@ -1100,6 +1100,7 @@ namespace MivaFen.Content
 				return;
 			}
 
+			List<Int32> origin = null;
 			if ((options & PdfTextSearchOptions.CaseSensitiveSearch) == 0)
 			{
 				haystack = haystack.ToLower();
@@ -1109,9 +1110,10 @@ namespace MivaFen.Content
 			if ((options & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
 			{
 				// normalize char to remove diacritics (IgnoreNonSpacingMark normalizations)
-				haystack = haystack.Normalize(NormalizationForm.FormKD);
 				Regex regex = new Regex(@"[^a-zA-Z0-9 ]+", RegexOptions.IgnoreCase);
-				haystack = regex.Replace(haystack, "");
+				origin = new List<Int32>();
+				haystack = NormalizeWithOrigin(haystack, regex, origin);
+				needle = regex.Replace(needle.Normalize(NormalizationForm.FormKD), "");
 			}
 
 			int locus = haystack.IndexOf(needle);
@@ -1140,13 +1142,30 @@ namespace MivaFen.Content
 					// The needle is reported rather than the haystack slice, so in a
 					// case-insensitive search the result text is the lowercased needle.
 					matches.Add(needle);
-					indexes.Add(locus);
+					indexes.Add(origin != null ? origin[locus] : locus);
 				}
 
 				// Searching goes on after the end of the previous occurrence, so overlapping
 				// occurrences are not reported. "aa" in "aaa" gives one match, at 0.
 				locus = haystack.IndexOf(needle, locus + needle.Length);
 			}
+		}
+
+		private static String NormalizeWithOrigin(String text, Regex regex, List<Int32> origin)
+		{
+			StringBuilder builder = new StringBuilder();
+			for (int i = 0; i < text.Length; i++)
+			{
+				int count = (char.IsHighSurrogate(text[i]) && i + 1 < text.Length && char.IsLowSurrogate(text[i + 1])) ? 2 : 1;
+				string part = regex.Replace(text.Substring(i, count).Normalize(NormalizationForm.FormKD), "");
+				for (int k = 0; k < part.Length; k++)
+				{
+					origin.Add(i);
+				}
+				builder.Append(part);
+				i += count - 1;
+			}
+			return builder.ToString();
 		}
 
 		private PdfTextFragmentCollection GetPrefixFragments(PdfTextFragmentCollection fragments, Int32 fragmentNumber, Int32 index, Int32 length)
