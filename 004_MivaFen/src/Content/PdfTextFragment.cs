@@ -504,8 +504,9 @@ namespace MivaFen.Content
 
 			PdfTextFragment fragment = new PdfTextFragment(container);
 
-			// Only font name, size, pen, brush and glyphs are passed on. The direction flag keeps
-			// its constructor default, so corners are laid out left to right.
+			// Only font name, size, direction, pen, brush and glyphs are passed on. The direction
+			// flag is copied, so corners are laid out in this fragment's direction.
+			fragment.SplitTeltanex = rightToLeft;
 			fragment.PostScriptFontName = postScriptFontName;
 			fragment.FontSize = fontSize;
 
