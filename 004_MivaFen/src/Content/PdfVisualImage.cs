@@ -463,7 +463,15 @@ namespace MivaFen.Content
                 }
             }
 
-            switch (_bitsPerComponent)
+            // Bits per pixel as in DrawPixels, so 8-bit RGB gives 24 and 8-bit CMYK gives 32.
+            int bits = 1;
+
+            if (!_isImageMask && _colorSpace != null)
+            {
+                bits = _bitsPerComponent * _colorSpace.ColorComponentCount;
+            }
+
+            switch (bits)
             {
                 case 1:
                     // Any nonzero picked value sets every bit.
@@ -766,7 +774,7 @@ namespace MivaFen.Content
                     break;
                 case PdfColorSpaceType.Gray:
                 case PdfColorSpaceType.CalGray:
-                    tiffEncoder.PhotometricInterpretation = 0;
+                    tiffEncoder.PhotometricInterpretation = 1;
                     break;
                 case PdfColorSpaceType.Indexed:
 
