@@ -281,5 +281,17 @@ namespace MivaFen.Rendering.Tests
                 Renderer(BrokenPage()).ConvertPageToImage(new MemoryStream(), PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { ErrorHandling = PdfRenderingErrorHandling.ThrowException }));
             Assert.Contains("Rectangle", thrown.Message);
         }
+
+        [Fact]
+        public void FunctionsCalculateWithDefaultC1AndTheirOwnProgram()
+        {
+            // A type 2 function without C1 blends C0 (0) to the default C1 (1): x^1 at 0.25 is 0.25.
+            var exponential = new MivaFen.PdfFunctions.PdfExponentialFunction { Domain = new double[] { 0, 1 }, Exponent = 1 };
+            Assert.Equal(0.25, exponential.Calculate(new double[] { 0.25 })[0], 6);
+
+            // A type 4 function made from its program text; cvi truncates 0.7 + 3 to 3.
+            var postScript = new MivaFen.PdfFunctions.PdfPostScriptFunction(Encoding.ASCII.GetBytes("{ 3 add cvi }")) { Domain = new double[] { 0, 1 }, Range = new double[] { 0, 10 } };
+            Assert.Equal(3, postScript.Calculate(new double[] { 0.7 })[0]);
+        }
     }
 }

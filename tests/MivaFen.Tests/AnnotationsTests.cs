@@ -74,5 +74,62 @@ namespace MivaFen.Tests
             Assert.Equal("data.bin", attachment.FileName);
             Assert.Equal(new byte[] { 0x55, 0x33, 0x44, 0 }, ((Pdf3DAnnotation)loaded[19]).Stream.Content);
         }
+
+        [Fact]
+        public void RichMediaRemoveAfterInsertAtFrontKeepsTheOtherEntry()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfRichMediaAnnotation media = Add(doc.Pages.Add(), new PdfRichMediaAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(200, 400, 160, 90));
+            PdfRichMediaConfiguration flash = new PdfRichMediaConfiguration { MediaType = PdfRichMediaType.Flash };
+            media.RichMediaContent.Configurations.Add(flash);
+            media.RichMediaContent.Configurations.Insert(0, new PdfRichMediaConfiguration { MediaType = PdfRichMediaType.Video });
+            media.RichMediaContent.Configurations.RemoveAt(0);
+            flash.Instances.Add(new PdfRichMediaInstance { MediaType = PdfRichMediaType.Flash });
+            flash.Instances.Insert(0, new PdfRichMediaInstance { MediaType = PdfRichMediaType.Video });
+            flash.Instances.RemoveAt(0);
+
+            PdfRichMediaConfiguration loaded = Assert.Single(((PdfRichMediaAnnotation)SaveAndLoad(doc).Pages[0].Annotations[0]).RichMediaContent.Configurations);
+            Assert.Equal(PdfRichMediaType.Flash, loaded.MediaType);
+            Assert.Equal(PdfRichMediaType.Flash, Assert.Single(loaded.Instances).MediaType);
+        }
+
+        [Fact]
+        public void ThreeDViewsNodesAndCrossSectionsSurviveSaveAndLoad()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            Pdf3DView view = new Pdf3DView { ExternalName = "Front" };
+            view.Nodes.Add(new Pdf3DNode { Name = "Wheel" });
+            view.CrossSections.Add(new Pdf3DCrossSection());
+            Pdf3DStream stream = new Pdf3DStream { Format = Pdf3DStreamFormat.U3D, Content = new byte[] { 0x55, 0x33, 0x44, 0 } };
+            stream.Views.Add(view);
+            Add(page, new Pdf3DAnnotation(), a => { a.Stream = stream; a.VisualRectangle = new PdfVisualRectangle(20, 500, 160, 90); });
+
+            Pdf3DView loaded = Assert.Single(((Pdf3DAnnotation)SaveAndLoad(doc).Pages[0].Annotations[0]).Stream.Views);
+            Assert.Equal("Front", loaded.ExternalName);
+            Assert.Equal("Wheel", Assert.Single(loaded.Nodes).Name);
+            Assert.Single(loaded.CrossSections);
+        }
+
+        [Fact]
+        public void LoadedInkWithOddPathAndFreeTextWithLineBrokenAppearanceStringOpen()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            Add(page, new PdfInkAnnotation(), a => a.Points = new[] { Triangle });
+            Add(page, new PdfFreeTextAnnotation(), a => a.VisualRectangle = new PdfVisualRectangle(20, 280, 200, 30));
+            MemoryStream ms = new MemoryStream();
+            doc.Save(ms);
+            // Same-length edits keep the cross-reference offsets: the ink path loses its last
+            // number, and the DA string breaks its line after the font operator.
+            string text = System.Text.Encoding.Latin1.GetString(ms.ToArray());
+            text = text.Replace("350  412  ]", "350       ]").Replace("12 Tf ", "12 Tf\n");
+            PdfFixedDocument loaded = new PdfFixedDocument(new MemoryStream(System.Text.Encoding.Latin1.GetBytes(text)));
+
+            PdfInkAnnotation ink = (PdfInkAnnotation)loaded.Pages[0].Annotations[0];
+            ink.CreateAppearance(true);
+            Assert.Equal(2, ink.Points[0].Length);
+            Assert.Equal(12, ((PdfFreeTextAnnotation)loaded.Pages[0].Annotations[1]).Font.Size);
+        }
     }
 }

@@ -153,5 +153,23 @@ namespace MivaFen.Tests
             Assert.Equal("400638133393", ean.Data);
             Assert.Throws<ArgumentOutOfRangeException>(() => new PdfCode39Barcode { Data = "abc" });
         }
+
+        [Fact]
+        public void CheckedBarcodesDrawEveryAllowedValue()
+        {
+            // Code 32 always encodes six base-32 symbols, whatever the size of the value.
+            Assert.Equal(Modules(new PdfCode32Barcode { Data = "00000001" }).Length, Modules(new PdfCode32Barcode { Data = "99999999" }).Length);
+            // MSI "6": its weighted sum 12 leaves 1, so the check value 10 is written as "10".
+            Assert.Equal(Modules(new PdfMsiPlesseyBarcode { Data = "610", EnableCheckSum = false }), Modules(new PdfMsiPlesseyBarcode { Data = "6" }));
+            // A 21-digit USPS tracking number that does not start with 91.
+            Assert.NotEmpty(DrawnBars(new PdfUspsPicBarcode { Data = "420221539101026837331" }));
+        }
+
+        [Fact]
+        public void DataMatrixOddDigitCountEncodesTheGivenDigits()
+        {
+            // Digits alone take the numeric scheme: "12", "34" as pairs and "5" as a single ASCII digit, as ASCII encodes them.
+            Assert.Equal(Matrix(new PdfDataMatrixBarcode { Data = "12345", DataEncoding = DataMatrixEncoding.Auto }), Matrix(new PdfDataMatrixBarcode { Data = "12345" }));
+        }
     }
 }

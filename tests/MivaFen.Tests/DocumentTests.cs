@@ -89,5 +89,54 @@ namespace MivaFen.Tests
             Assert.ThrowsAny<PdfException>(() => new PdfFixedDocument(cut));
             Assert.ThrowsAny<PdfException>(() => new PdfFixedDocument(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("not a pdf at all"))));
         }
+
+        [Fact]
+        public void ShortScriptReplacingALongOneReadsBack()
+        {
+            PdfJavaScriptBlock block = new PdfJavaScriptBlock(new string(' ', 40) + "app.alert('long');");
+            block.SourceCode = "app.alert(1);";
+            Assert.Equal("app.alert(1);", block.SourceCode);
+        }
+
+        // A file whose page tree has an intermediate node (root Kids: [node(100, 200), 300]) and
+        // whose page labels are a number tree with a child node.
+        internal static PdfFixedDocument NestedTrees()
+        {
+            string[] objects = {
+                "<< /Type /Catalog /Pages 2 0 R /PageLabels << /Kids [<< /Limits [0 0] /Nums [0 << /S /r >>] >>] >> >>",
+                "<< /Type /Pages /Kids [3 0 R 6 0 R] /Count 3 >>",
+                "<< /Type /Pages /Parent 2 0 R /Kids [4 0 R 5 0 R] /Count 2 >>",
+                "<< /Type /Page /Parent 3 0 R /MediaBox [0 0 100 100] >>",
+                "<< /Type /Page /Parent 3 0 R /MediaBox [0 0 200 200] >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] >>" };
+            System.Text.StringBuilder pdf = new System.Text.StringBuilder("%PDF-1.4\n");
+            System.Text.StringBuilder xref = new System.Text.StringBuilder("0000000000 65535 f \n");
+            for (int i = 0; i < objects.Length; i++)
+            {
+                xref.Append(pdf.Length.ToString("D10") + " 00000 n \n");
+                pdf.Append((i + 1) + " 0 obj\n" + objects[i] + "\nendobj\n");
+            }
+            int start = pdf.Length;
+            pdf.Append("xref\n0 " + (objects.Length + 1) + "\n" + xref + "trailer\n<< /Size " + (objects.Length + 1) + " /Root 1 0 R >>\nstartxref\n" + start + "\n%%EOF\n");
+            return new PdfFixedDocument(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(pdf.ToString())));
+        }
+
+        [Fact]
+        public void ReplacedPageInANestedPageTreeKeepsTheOthers()
+        {
+            PdfFixedDocument doc = NestedTrees();
+            doc.Pages[1] = new PdfPage { Width = 400 };
+
+            Assert.Equal(new double[] { 100, 400, 300 }, ExtractionTests.Reload(doc).Pages.Select(p => p.Width).ToArray());
+        }
+
+        [Fact]
+        public void LabelingRangeAddsToALabelTreeWithChildNodes()
+        {
+            PdfFixedDocument doc = NestedTrees();
+            doc.PageLabelingRanges.Add(new PdfPageLabelingRange { DocumentPageNumber = 2, LabelPageNumber = 1, PageLabelNumberStyle = PdfPageLabelNumberStyle.Arabic });
+
+            Assert.Equal(new[] { 0, 2 }, ExtractionTests.Reload(doc).PageLabelingRanges.Select(r => r.DocumentPageNumber).ToArray());
+        }
     }
 }

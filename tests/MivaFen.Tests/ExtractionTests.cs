@@ -121,5 +121,19 @@ namespace MivaFen.Tests
             Assert.Equal("f PdfRgbColor", Assert.Single(log.Seen, s => s.StartsWith("f ")));
             Assert.Equal("Do 2", log.Seen.Last());
         }
+
+        [Fact]
+        public void SearchResultFragmentGivesItsEmbeddedFont()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            using (FileStream ttf = File.OpenRead("/usr/share/fonts/truetype/dejavu/DejaVuSans.ttf"))
+            {
+                doc.Pages.Add().Graphics.DrawString("Grüße Ωμέγα", new PdfUnicodeTrueTypeFont(ttf, 14, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 40, 60);
+            }
+            PdfTextFragment match = Assert.Single(new PdfContentExtractor(Reload(doc).Pages[0]).SearchText("ωμέγα")[0].TextFragments);
+
+            Assert.Equal("Ωμέγα", match.Text);
+            Assert.NotEmpty(match.GetEmbeddedFontData());
+        }
     }
 }

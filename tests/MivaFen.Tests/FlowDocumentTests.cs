@@ -111,5 +111,52 @@ namespace MivaFen.Tests
             Assert.Throws<System.ArgumentOutOfRangeException>(() => new PdfFlowHeadingContent(new PdfFormattedContent("x")) { Level = 9 });
             Assert.Throws<System.ArgumentNullException>(() => doc.GenerateTableOfContents(null));
         }
+
+        [Fact]
+        public void TheSplitOffPartGivesItsParagraphHeights()
+        {
+            var content = new PdfFormattedContent(string.Concat(Enumerable.Repeat("Flowing words fill the box line after line. ", 20)));
+            PdfFormattedContent part = content.SplitByBox(200, 60);
+            Assert.Equal(part.Height, Assert.Single(part.ParagraphHeights), 6);
+        }
+
+        [Fact]
+        public void TaggedContentsPageFollowsHeadingsThatSkipALevel()
+        {
+            PdfFlowDocument doc = new PdfFlowDocument(new PdfFlowDocumentDefaults { EnableAutomaticTagging = true });
+            doc.AddContent(Heading("Alpha", 1));
+            doc.AddContent(Heading("Alpha detail", 3));
+            doc.AddContent(Heading("Beta", 1));
+            doc.GenerateTableOfContents(new PdfFlowDocumentTOCSettings { GenerateContentsPage = true });
+
+            string contents = new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractText();
+            Assert.Matches(@"^\s*Alpha\s+2\s+Alpha detail\s+2\s+Beta\s+2\s*$", contents);
+        }
+
+        [Fact]
+        public void TableInACellKeepsItsHeaderRowsOnEveryPage()
+        {
+            PdfFlowTableContent inner = new PdfFlowTableContent(2);
+            inner.HeaderRows.AddRowWithCells("Name", "Value");
+            for (int i = 0; i < 120; i++)
+            {
+                inner.Rows.AddRowWithCells("item" + i, i.ToString());
+            }
+            PdfFlowTableCompositeCell cell = new PdfFlowTableCompositeCell();
+            cell.Content.Add(inner);
+            PdfFlowTableRow row = new PdfFlowTableRow();
+            row.Cells.Add(new PdfFlowTableStringCell("left"));
+            row.Cells.Add(cell);
+            PdfFlowTableContent outer = new PdfFlowTableContent(2);
+            outer.Rows.Add(row);
+            PdfFlowDocument doc = new PdfFlowDocument();
+            doc.AddContent(outer);
+
+            string[] pages = ExtractionTests.Reload(doc).Pages.Select(p => new PdfContentExtractor(p).ExtractText()).ToArray();
+
+            Assert.True(pages.Length >= 2);
+            Assert.All(pages, text => Assert.Single(Regex.Matches(text, "Name Value")));
+            Assert.Equal(120, pages.Sum(text => Regex.Matches(text, "item\\d+").Count));
+        }
     }
 }

@@ -134,5 +134,35 @@ namespace MivaFen.Tests
             Assert.Equal("42", total.Text);
             Assert.Throws<System.ArgumentException>(() => total.Widgets.Add(new PdfCheckBoxWidget()));
         }
+
+        [Fact]
+        public void XmlDataWithAnEmptyFieldClearsIt()
+        {
+            MemoryStream data = new MemoryStream();
+            CreateForm(fill: false).Form.ExportData(data, PdfFormDataFormat.XML, "form.pdf");
+
+            PdfFixedDocument filled = CreateForm();
+            data.Position = 0;
+            filled.Form.ImportData(data, PdfFormDataFormat.XML);
+            Assert.Equal("", ((PdfTextBoxField)filled.Form.Fields["name"]).Text ?? "");
+        }
+
+        [Fact]
+        public void FieldsUnderOneParentNameKeepTheirKindAndValue()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            foreach (string name in new[] { "person.name.first", "person.name.last" })
+            {
+                PdfTextBoxField field = new PdfTextBoxField(name);
+                field.Widgets[0].VisualRectangle = new PdfVisualRectangle(50, 50, 200, 20);
+                page.Fields.Add(field);
+                field.Text = name;
+            }
+
+            PdfFieldCollection loaded = Load(Save(doc)).Form.Fields;
+            Assert.Equal(2, loaded.Count);
+            Assert.Equal("person.name.last", Assert.IsType<PdfTextBoxField>(loaded["person.name.last"]).Text);
+        }
     }
 }

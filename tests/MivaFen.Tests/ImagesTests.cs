@@ -146,5 +146,100 @@ namespace MivaFen.Tests
         {
             Assert.Null(PdfImage.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("not an image at all"))));
         }
+
+        [Fact]
+        public void ColorKeyMaskHidesOnlyTheKeyedPixelsWhenDecodedForSpeed()
+        {
+            // Two RGB pixels; the key [5 15 150 250 0 255] covers the first one only.
+            var image = new Core.Cos.PdfCosStream();
+            image[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(2);
+            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
+            image[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(8);
+            image[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceRGB;
+            image[Core.PdfNames.Mask] = new Core.Cos.PdfCosArray(5, 15, 150, 250, 0, 255);
+            image.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 10, 200, 30, 200, 10, 30 }));
+
+            var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
+            byte[] rgba = ((Core.PdfImageStream)decoded.ImageStream).Strips[0];
+            Assert.Equal(new byte[] { 0, 255 }, new[] { rgba[3], rgba[7] });
+        }
+
+        [Fact]
+        public void TiffAlphaOverSeveralStripsStaysInTheSoftMask()
+        {
+            // 1x2 RGBA TIFF (ExtraSamples 2), one row per strip: one row opaque, the other
+            // transparent, in both orders.
+            foreach (byte first in new byte[] { 0, 255 })
+            {
+                byte second = (byte)(255 - first);
+                MemoryStream ms = new MemoryStream();
+                BinaryWriter w = new BinaryWriter(ms);
+                int entries = 11, ifd = 8, bps = ifd + 2 + entries * 12 + 4, offsets = bps + 8, counts = offsets + 8, data = counts + 8;
+                w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
+                w.Write((short)entries);
+                void Tag(int tag, int type, int count, int value)
+                {
+                    w.Write((short)tag); w.Write((short)type); w.Write(count);
+                    if (type == 3 && count == 1) { w.Write((short)value); w.Write((short)0); } else w.Write(value);
+                }
+                Tag(256, 3, 1, 1); Tag(257, 3, 1, 2); Tag(258, 3, 4, bps); Tag(259, 3, 1, 1); Tag(262, 3, 1, 2); Tag(273, 4, 2, offsets);
+                Tag(277, 3, 1, 4); Tag(278, 3, 1, 1); Tag(279, 4, 2, counts); Tag(284, 3, 1, 1); Tag(338, 3, 1, 2);
+                w.Write(0);
+                w.Write((short)8); w.Write((short)8); w.Write((short)8); w.Write((short)8);
+                w.Write(data); w.Write(data + 4); w.Write(4); w.Write(4);
+                w.Write(new byte[] { 255, 0, 0, first, 0, 0, 255, second });
+                ms.Position = 0;
+
+                PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
+                Assert.Equal(new byte[] { 255, 0, 0, 0, 0, 255 }, Bytes(image));
+                Assert.Equal(new byte[] { first, second }, Bytes(image.Mask));
+            }
+        }
+
+        [Fact]
+        public void BmpRunLengthAnd565PixelsAreRead()
+        {
+            // RLE4 (compression 2): bottom row indices 1, 2, top row 3, 0. 16-bit 5-6-5 bitfields (compression 3): red, green.
+            byte[] rle = TestImages.Bmp(2, 4, new byte[64], new byte[] { 2, 0x12, 0, 0 }, new byte[] { 2, 0x30, 0, 0, 0, 1 });
+            byte[] rgb565 = TestImages.Bmp(1, 16, new byte[] { 0, 0xF8, 0, 0, 0xE0, 0x07, 0, 0, 0x1F, 0, 0, 0 }, new byte[] { 0x00, 0xF8, 0xE0, 0x07 });
+            rle[30] = 2;
+            rgb565[30] = 3;
+
+            PdfVisualImage[] extracted = DrawSaveAndExtract(new PdfBmpImage(new MemoryStream(rle)), new PdfBmpImage(new MemoryStream(rgb565)))
+                .OrderBy(v => v.ImageCorners[0].X).ToArray();
+
+            Assert.Equal(new byte[] { 0x30, 0x12 }, Bytes(extracted[0]));
+            Assert.Equal(new byte[] { 255, 0, 0, 0, 255, 0 }, Bytes(extracted[1]));
+        }
+
+        [Fact]
+        public void GifWhoseCodeTableFillsUpDecodes()
+        {
+            // 64 x 64 pixels of index 1, one literal code each and no clear code before the end code, so the code table reaches 4096 entries.
+            MemoryStream lzw = new MemoryStream();
+            int bits = 0, count = 0, size = 3, next = 6;
+            for (int i = 0; i < 4096; i++)
+            {
+                bits |= 1 << count;
+                for (count += size; count >= 8; count -= 8, bits >>= 8) lzw.WriteByte((byte)bits);
+                if (i > 0 && next < 4096 && ++next == 1 << size && next < 4096) size++;
+            }
+            bits |= 5 << count;
+            for (count += size; count > 0; count -= 8, bits >>= 8) lzw.WriteByte((byte)bits);
+            // The helper's header and image descriptor, then the data in sub-blocks of up to 255 bytes.
+            byte[] header = TestImages.Gif(64, 64, new byte[0]);
+            MemoryStream gif = new MemoryStream();
+            gif.Write(header, 0, header.Length - 4);
+            byte[] data = lzw.ToArray();
+            for (int at = 0; at < data.Length; at += 255)
+            {
+                gif.WriteByte((byte)Math.Min(255, data.Length - at));
+                gif.Write(data, at, Math.Min(255, data.Length - at));
+            }
+            gif.Write(new byte[] { 0, 0x3B });
+            gif.Position = 0;
+
+            Assert.Equal(Enumerable.Repeat((byte)1, 4096), Bytes(Assert.Single(DrawSaveAndExtract(new PdfGifImage(gif)))));
+        }
     }
 }

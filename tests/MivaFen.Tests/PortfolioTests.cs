@@ -57,5 +57,31 @@ namespace MivaFen.Tests
             Assert.Equal("text/csv", csv.MimeType);
             Assert.Equal(new byte[] { 0, 1, 2, 255 }, loaded.FileAttachments["blob.bin"].Payload);
         }
+
+        [Fact]
+        public void LoadedItemsKeepTheirStoredDates()
+        {
+            PdfPortfolio portfolio = new PdfPortfolio();
+            PdfPortfolioItem item = Item("old.txt", "old", null);
+            item.CreationDate = new System.DateTime(2020, 1, 2, 12, 0, 0);
+            item.ModifyDate = new System.DateTime(2021, 3, 4, 12, 0, 0);
+            portfolio.Items.Add(item);
+
+            PdfPortfolioItem loaded = Assert.Single(new PdfPortfolio(new MemoryStream(ExtractionTests.Save(portfolio))).Items);
+            Assert.Equal(new System.DateTime(2020, 1, 2), loaded.CreationDate.Date);
+            Assert.Equal(new System.DateTime(2021, 3, 4), loaded.ModifyDate.Date);
+        }
+
+        [Fact]
+        public void FileAttachmentDatesSurviveLoading()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.FileAttachments.Add(new PdfDocumentFileAttachment(new byte[] { 1 }) { FileName = "old.bin", CreationDate = new System.DateTime(2001, 2, 3, 4, 5, 6), ModifyDate = new System.DateTime(2002, 3, 4, 5, 6, 7) });
+
+            PdfDocumentFileAttachment loaded = ExtractionTests.Reload(ExtractionTests.Reload(doc)).FileAttachments["old.bin"];
+            Assert.Equal(new System.DateTime(2001, 2, 3, 4, 5, 6), loaded.CreationDate);
+            Assert.Equal(new System.DateTime(2002, 3, 4, 5, 6, 7), loaded.ModifyDate);
+        }
     }
 }

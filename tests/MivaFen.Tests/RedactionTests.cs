@@ -71,5 +71,40 @@ namespace MivaFen.Tests
             redactor.BeginRedaction();
             Assert.Throws<InvalidOperationException>(() => redactor.ApplyRedaction());
         }
+
+        [Fact]
+        public void RedactedNextLineTextKeepsItsLine()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            PdfContentStream content = new PdfContentStream(page.Graphics);
+            // The cm undoes the page's visual flip. Lines at baselines 700, 680, 660 and 640 (visual
+            // y 92, 112, 132 and 152); the second is shown with ' and the third with ", spacings 0 and 1.
+            content.WriteBytes(System.Text.Encoding.ASCII.GetBytes("q 1 0 0 -1 0 792 cm BT "));
+            content.SetTextFontAndSize(new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), 12);
+            content.WriteBytes(System.Text.Encoding.ASCII.GetBytes("50 700 Td 20 TL (First line) Tj (Second secret) ' 0 1 (Third secret) \" (Fourth line) ' ET Q"));
+            page = ExtractionTests.Reload(doc).Pages[0];
+
+            PdfContentRedactor redactor = new PdfContentRedactor(page);
+            redactor.BeginRedaction();
+            // "secret" starts at x 94 on the second line and, with the spacing, near x 87 on the third.
+            redactor.RedactArea(new PdfVisualRectangle(93, 100, 40, 14), new PdfRgbColor(0, 0, 0));
+            redactor.RedactArea(new PdfVisualRectangle(86, 120, 45, 14), new PdfRgbColor(0, 0, 0));
+            redactor.ApplyRedaction();
+
+            Assert.Equal(new[] { "First line", "Second", "Third", "Fourth line" }, new PdfContentExtractor(Reload(page)).ExtractTextLines().Select(l => l.Text.Trim()).ToArray());
+        }
+
+        [Fact]
+        public void TextDrawnOnALoadedPageIsRedactedToo()
+        {
+            PdfPage page = ExtractionTests.DrawnPage();
+            page.Graphics.DrawString("Late note", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(new PdfRgbColor(0, 0, 0)), 300, 400);
+            new PdfContentRedactor(page).RedactArea(new PdfVisualRectangle(295, 385, 80, 20), new PdfRgbColor(0, 0, 0));
+
+            string text = new PdfContentExtractor(Reload(page)).ExtractText();
+            Assert.DoesNotContain("Late", text);
+            Assert.Contains("Hello brave world", text);
+        }
     }
 }

@@ -252,5 +252,22 @@ namespace MivaFen.Tests
             Assert.True(token.VerifySignatureForData(signed, out X509Certificate2 signer));
             Assert.Equal(TimeStampAuthority.Thumbprint, signer.Thumbprint);
         }
+
+        [Fact]
+        public void Sha256SignatureWithoutAlgorithmParametersReportsItsDigest()
+        {
+            // The /Contents of a signed file replaced by a .NET CMS, whose SHA-256 identifier has no parameters.
+            byte[] pdf = Sign(new PdfCmsDigitalSignature());
+            (byte[] signed, _) = SignedParts(pdf);
+            SignedCms cms = new SignedCms(new ContentInfo(signed), detached: true);
+            cms.ComputeSignature(new CmsSigner(Certificate) { DigestAlgorithm = new Oid("2.16.840.1.101.3.4.2.1") });
+            string text = Encoding.Latin1.GetString(pdf);
+            Match range = Regex.Match(text, @"/ByteRange\s*\[\s*\d+\s+(\d+)\s+(\d+)");
+            int start = int.Parse(range.Groups[1].Value) + 1, length = int.Parse(range.Groups[2].Value) - start - 1;
+            text = text.Remove(start, length).Insert(start, Convert.ToHexString(cms.Encode()).PadRight(length, '0'));
+
+            PdfSignatureField loaded = (PdfSignatureField)new PdfFixedDocument(new MemoryStream(Encoding.Latin1.GetBytes(text))).Form.Fields["signature"];
+            Assert.Equal(PdfDigitalSignatureDigestAlgorithm.Sha256, loaded.Signature.SignatureDigestAlgorithm);
+        }
     }
 }

@@ -106,5 +106,111 @@ namespace MivaFen.Tests
             loaded.PageLabelingRanges.Clear();
             Assert.Empty(Reload(loaded).PageLabelingRanges);
         }
+
+        [Fact]
+        public void LabelledLayerGroupsKeepTheirPlaceInTheLayerTree()
+        {
+            var doc = new PdfFixedDocument();
+            var page = doc.Pages.Add();
+            doc.OptionalContentProperties = new PdfOptionalContentProperties();
+            var groups = new[] { "A", "B", "C" }.Select(name => new PdfOptionalContentGroup { Name = name }).ToArray();
+            foreach (var group in groups)
+            {
+                page.Graphics.BeginOptionalContentGroup(group);
+                page.Graphics.EndOptionalContentGroup();
+            }
+            // A with the child group Inner [B], then the top-level group Outer [C].
+            var a = new PdfOptionalContentDisplayTreeNode(groups[0]);
+            var inner = new PdfOptionalContentDisplayTreeNode("Inner");
+            inner.Nodes.Add(new PdfOptionalContentDisplayTreeNode(groups[1]));
+            a.Nodes.Add(inner);
+            var outer = new PdfOptionalContentDisplayTreeNode("Outer");
+            outer.Nodes.Add(new PdfOptionalContentDisplayTreeNode(groups[2]));
+            doc.OptionalContentProperties.DisplayTree.Nodes.Add(a);
+            doc.OptionalContentProperties.DisplayTree.Nodes.Add(outer);
+
+            // Loaded, and appended to a document that has layers of its own.
+            var merged = new PdfFixedDocument { OptionalContentProperties = new PdfOptionalContentProperties() };
+            var saved = new MemoryStream();
+            doc.Save(saved);
+            merged.AppendFile(new MemoryStream(saved.ToArray()));
+            foreach (var nodes in new[] { Reload(doc).OptionalContentProperties.DisplayTree.Nodes, merged.OptionalContentProperties.DisplayTree.Nodes })
+            {
+                Assert.Equal(new[] { "A", "Outer" }, nodes.Select(n => n.Group != null ? n.Group.Name : n.Label));
+                Assert.Equal("Inner", Assert.Single(nodes[0].Nodes).Label);
+                Assert.Equal("B", Assert.Single(nodes[0].Nodes[0].Nodes).Group.Name);
+                Assert.Equal("C", Assert.Single(nodes[1].Nodes).Group.Name);
+            }
+        }
+
+        [Fact]
+        public void DocumentDatesAreGregorianUnderAThaiCulture()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+            try
+            {
+                var created = new System.DateTime(2026, 1, 2, 3, 4, 5);
+                var doc = new PdfFixedDocument();
+                doc.Pages.Add();
+                doc.DocumentInformation = new PdfDocumentInformation { CreationDate = created };
+                var saved = new MemoryStream();
+                doc.Save(saved);
+                // The Thai calendar counts this year as 2569; a PDF date is always Gregorian.
+                Assert.Contains("D:20260102030405", System.Text.Encoding.Latin1.GetString(saved.ToArray()));
+                saved.Position = 0;
+                Assert.Equal(created, new PdfFixedDocument(saved).DocumentInformation.CreationDate);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ActionScriptsAndFieldListsReachTheSavedFile()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            var script = new PdfJavaScriptAction { Script = "app.alert('a script long enough to be compressed');" };
+            script.Script = "app.beep();";
+            var submit = new PdfSubmitFormAction { Url = "https://example.invalid/submit" };
+            submit.Fields = new System.Collections.Generic.List<string> { "name", "total" };
+            doc.Outline.Add(new PdfOutlineItem { Title = "Beep", Action = script });
+            doc.Outline.Add(new PdfOutlineItem { Title = "Send", Action = submit });
+
+            var loaded = Reload(doc);
+
+            Assert.Equal("app.beep();", Assert.IsType<PdfJavaScriptAction>(loaded.Outline[0].Action).Script);
+            Assert.Equal(new[] { "name", "total" }, Assert.IsType<PdfSubmitFormAction>(loaded.Outline[1].Action).Fields);
+        }
+
+        [Fact]
+        public void LoadedTreeWithAStrayKidAndNoParentTreeTakesAFigure()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.StructureTree = new PdfStructureTree();
+            var root = new PdfStructureElement(PdfStandardStructureTypes.Document);
+            doc.StructureTree.StructureElements = root;
+            root.AppendChild(new PdfStructureElement(PdfStandardStructureTypes.Paragraph));
+            root.AppendChild(new PdfStructureElement(PdfStandardStructureTypes.Paragraph));
+            var loaded = Reload(doc);
+            // A file whose tree has no parent tree and a null among the root's kids.
+            var treeRoot = (Core.Cos.PdfCosDictionary)loaded.CosDictionary[Core.PdfNames.StructTreeRoot];
+            treeRoot[Core.PdfNames.ParentTree] = null;
+            ((Core.Cos.PdfCosArray)((Core.Cos.PdfCosDictionary)treeRoot[Core.PdfNames.K])[Core.PdfNames.K]).Insert(0, new Core.Cos.PdfCosNull());
+
+            var loadedRoot = (PdfStructureElement)loaded.StructureTree.StructureElements;
+            var figure = new PdfStructureElement(PdfStandardStructureTypes.Figure);
+            loadedRoot.AppendChild(figure);
+            var image = new PdfPngImage(new MemoryStream(TestFiles.Png(2, 2, 255, 0, 0)));
+            loaded.Pages[0].Graphics.DrawImage(image, 10, 10, 20, 20);
+            loaded.StructureTree.MapObjectReference(image, figure);
+
+            var kids = (PdfStructureElementContentCollection)((PdfStructureElement)Reload(loaded).StructureTree.StructureElements).Children;
+            Assert.Equal(new[] { PdfStandardStructureTypes.Paragraph, PdfStandardStructureTypes.Paragraph, PdfStandardStructureTypes.Figure },
+                kids.Select(k => ((PdfStructureElement)k).Type).ToArray());
+        }
     }
 }

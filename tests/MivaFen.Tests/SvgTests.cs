@@ -52,5 +52,32 @@ namespace MivaFen.Tests
             Assert.Equal("", new PdfContentExtractor(removed).ExtractText().Trim());
             Assert.Throws<ArgumentNullException>(() => PdfBatesNumber.WriteBatesNumber(doc, null, new PdfBatesNumberAppearance()));
         }
+
+        [Fact]
+        public void BatesNumberWrittenOnALoadedPageIsRemovedAgain()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawString("Body", new PdfStandardFont(PdfStandardFontFace.Helvetica, 12), new PdfBrush(new PdfRgbColor(0, 0, 0)), 50, 50);
+            var loaded = StructureTests.Reload(doc);
+            PdfBatesNumber.WriteBatesNumber(loaded, new PdfBatesNumberProvider { Prefix = "B" }, new PdfBatesNumberAppearance());
+
+            PdfBatesNumber.RemoveBatesNumber(loaded.Pages[0]);
+            Assert.Equal("Body", new PdfContentExtractor(StructureTests.Reload(loaded).Pages[0]).ExtractText().Trim());
+        }
+
+        [Fact]
+        public void SvgGradientNamedInAStyleFillsTheShape()
+        {
+            // A use whose target is missing draws nothing; the rectangle takes its gradient from the style attribute.
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' xmlns:xlink='http://www.w3.org/1999/xlink' width='100' height='100'>"
+                + "<defs><linearGradient id='g' x2='100%' y2='0%'><stop offset='0' stop-color='red'/><stop offset='1' stop-color='blue'/></linearGradient></defs>"
+                + "<use xlink:href='#missing' transform='translate(5,5)'/>"
+                + "<rect x='10' y='10' width='80' height='80' style='fill:url(#g)'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 200, 200);
+
+            var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
+            Assert.Contains(paths, p => p.Brush != null && p.Brush.Color is PdfPatternColor);
+        }
     }
 }

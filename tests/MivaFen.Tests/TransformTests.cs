@@ -4,6 +4,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using MivaFen.Content;
 using MivaFen.Core;
+using MivaFen.Core.Cos;
 using MivaFen.Graphics;
 using MivaFen.Graphics.Operators;
 using MivaFen.Transforms;
@@ -94,6 +95,33 @@ namespace MivaFen.Tests
             ms.Position = 0;
             Assert.Equal(new[] { "text", "text", "text" }, TestFiles.PageTexts(ms));
             Assert.Throws<ArgumentNullException>(() => new PdfResourceOptimizer(null));
+        }
+
+        [Fact]
+        public void TransformReadsASingleContentStreamAndKeepsAnImageItCannotConvert()
+        {
+            var doc = new PdfFixedDocument();
+            var g = doc.Pages.Add().Graphics;
+            g.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 100, 100);
+            g.DrawImage(new PdfRawImage(new MemoryStream(new byte[24])) { Width = 2, Height = 2, ColorSpace = new PdfRgbColorSpace(), BitsPerComponent = 16 }, 10, 200, 100, 100);
+            var loaded = StructureTests.Reload(doc);
+            // Contents as one stream rather than an array, as many files store it.
+            var streams = (PdfCosArray)loaded.Pages[0].CosDictionary[PdfNames.Contents];
+            var joined = new MemoryStream();
+            for (int i = 0; i < streams.Length; i++)
+            {
+                ((PdfCosStream)streams[i]).DecodedStream.CopyTo(joined);
+                joined.WriteByte(10);
+            }
+            joined.Position = 0;
+            loaded.Pages[0].CosDictionary[PdfNames.Contents] = new PdfCosStream { InternalStream = new PdfBlockStream(joined) };
+            new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(new PdfConvertImagesToGrayTransform());
+            var page = StructureTests.Reload(loaded).Pages[0];
+            Assert.Contains(new PdfContentExtractor(page).ExtractContentStreamOperators(), op => op is PdfSetFillColorOperator);
+            // The 16-bit RGB image is not converted, so it stays as it was.
+            var image = new PdfContentExtractor(page).ExtractImages(false).Single();
+            Assert.IsType<PdfRgbColorSpace>(image.ColorSpace);
+            Assert.Equal(16, image.BitsPerComponent);
         }
     }
 }
