@@ -92,22 +92,12 @@ namespace MivaFen
         /// </exception>
         protected override void SetItem(int index, PdfOutputIntent newItem)
         {
-            int cosIndex = CosIndexOf(this[index].CosDictionary);
+            int cosIndex = cosArray.IndexOf(this[index].CosDictionary);
             base.SetItem(index, newItem);
             // Replaces the array slot that held the old item's dictionary; no duplicate
             // check is made here.
             if (cosIndex != -1)
                 cosArray[cosIndex] = newItem.CosDictionary;
-        }
-
-        private int CosIndexOf(PdfCosDictionary cosDictionary)
-        {
-            for (int i = 0; i < cosArray.Length; i++)
-            {
-                if (ReferenceEquals(cosArray[i], cosDictionary))
-                    return i;
-            }
-            return -1;
         }
 
         #endregion protected virtual void SetItem(int index, PdfOutputIntent newItem)
@@ -125,7 +115,7 @@ namespace MivaFen
         {
             // The indexer validates the index first, so an out-of-range index throws before the
             // array is touched.
-            int cosIndex = CosIndexOf(this[index].CosDictionary);
+            int cosIndex = cosArray.IndexOf(this[index].CosDictionary);
             base.RemoveItem(index);
             if (cosIndex != -1)
                 cosArray.RemoveAt(cosIndex);

@@ -78,8 +78,7 @@ namespace MivaFen.Actions
 
             if ( position != -1 )
             {
-                cosArray.Remove( oldAction.CosAction );
-                cosArray.Insert( position, action.CosAction );
+                cosArray[ position ] = action.CosAction;
             }
         }
 

@@ -73,18 +73,16 @@ namespace MivaFen.Spatial
 			viewport)
         {
             // The old dictionary is replaced in the COS array at its own position.
-            PdfNumberFormat oldFormat = base[index];
-            int cosIndex = cosNumberFormats.IndexOf(oldFormat.OpenDomain);
+            int cosIndex = cosNumberFormats.IndexOf(base[index].OpenDomain);
             base.SetItem(index, viewport);
             if (cosIndex == -1)
             {
-                cosIndex = cosNumberFormats.Length;
+                cosNumberFormats.Add(viewport.OpenDomain);
             }
             else
             {
-                cosNumberFormats.Remove(oldFormat.OpenDomain);
+                cosNumberFormats[cosIndex] = viewport.OpenDomain;
             }
-            cosNumberFormats.Insert(cosIndex, viewport.OpenDomain);
         }
         /// <summary>
         /// Removes the item in this collection at the specified index.
