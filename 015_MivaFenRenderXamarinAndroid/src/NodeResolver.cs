@@ -61,11 +61,11 @@ namespace MivaFen.Render.Xamarin.Android
         }
         internal static int UpdateQueue(int X, int Y)
         {
-            // Y below 128 is doubled and multiplied, otherwise doubled and screened, so the two
-            // halves meet near the middle.
+            // Y below 128 is doubled and multiplied, otherwise doubled less 255 and screened, so
+            // the two halves meet near the middle.
             int R = Y << 1;
             if (Y <= 127) return EditComponent(X, R); // HalvingDivideFP8 
-            else return PrintDockingPane(X, R);
+            else return PrintDockingPane(X, R - 255);
         }
         internal static int FindCommand(int X, int Y)
         {
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     // Below 64 a polynomial stands in for the square root so small X stays
                     // accurate in integers.
-                    T = EditComponent((EditComponent(((X << 4) - 12), X) + 4), X);
+                    T = EditComponent((EditComponent(((X << 4) - 3060), X) + 1020), X);
                 }
                 else
                 {

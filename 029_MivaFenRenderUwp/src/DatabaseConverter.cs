@@ -75,8 +75,8 @@ namespace MivaFen.Render.Uwp
 
         internal static Int32 FreePane(Int32 timer, Int32 nextContainer)
         {
-            // Doubles the second value, then uses multiply for 127 and below and screen above
-            // that. This is the hard-light split.
+            // Doubles the second value, then uses multiply for 127 and below and screen with the
+            // doubled value less 255 above that. This is the hard-light split.
             Int32 temp = nextContainer << 1;
 
             if (nextContainer <= 0x7F)
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Uwp
             }
             else
             {
-                return InsertAssembly(timer, temp);
+                return InsertAssembly(timer, temp - 255);
             }
         }
 
@@ -140,7 +140,7 @@ namespace MivaFen.Render.Uwp
                 // uses a real square root. Soft light needs this curve.
                 if (timer < 64)
                 {
-                    temp = AllocateTreeNode((AllocateTreeNode(((timer << 4) - 12), timer) + 4), timer);
+                    temp = AllocateTreeNode((AllocateTreeNode(((timer << 4) - 3060), timer) + 1020), timer);
                 }
                 else
                 {
