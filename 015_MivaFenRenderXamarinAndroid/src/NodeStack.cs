@@ -12,7 +12,7 @@ namespace MivaFen.Render.Xamarin.Android
 
         internal override void DeployMenuItem(int x, int y, byte[] buffer, int offset)
         {
-            RegisterResource(x, y, 1, buffer, 0);
+            RegisterResource(x, y, 1, buffer, offset);
         }
 
         internal override void RegisterResource(int x, int y, int count, byte[] buffer, int offset)
