@@ -81,7 +81,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             byte[][] targetBitmap = this.renderer.Bitmap;
 
-            this.nodeAvailable.LoadCommand(targetBitmap[y - this.renderer.Bounds.Y1], (x - this.renderer.Bounds.X1) << 1, count, this.gray8Buffer, bitmapoffset << 1, maskBitmap, maskoffset);
+            this.nodeAvailable.LoadCommand(targetBitmap[y - this.renderer.Bounds.Y1], (x - this.renderer.Bounds.X1) << 1, count, this.gray8Buffer, 0, maskBitmap, maskoffset);
         }
 
         internal override void RemoveAssistant(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface sourceMask, int skipMaskRows)
@@ -344,7 +344,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             byte[][] targetBitmap = this.stripSurface.Bitmap;
 
-            this.nodeAvailable.RebuildConfig(targetBitmap[y - this.stripSurface.Bounds.Y1], (x - this.stripSurface.Bounds.X1) * 3, count, this.rgb32Buffer, bitmapoffset << 2, maskBitmap, maskoffset);
+            this.nodeAvailable.RebuildConfig(targetBitmap[y - this.stripSurface.Bounds.Y1], (x - this.stripSurface.Bounds.X1) * 3, count, this.rgb32Buffer, 0, maskBitmap, maskoffset);
         }
 
         internal override void RemoveAssistant(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface sourceMask, int skipMaskRows)
@@ -466,7 +466,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             byte[] targetBitmap = this.byteSurface.Bitmap;
 
-            this.nodeAvailable.AllocateProcess(targetBitmap, (((y - this.byteSurface.Bounds.Y1) * this.byteSurface.Width) + (x - this.byteSurface.Bounds.X1)) << 2, count, this.rgb32Buffer, bitmapoffset << 2, maskBitmap, maskoffset);
+            this.nodeAvailable.AllocateProcess(targetBitmap, (((y - this.byteSurface.Bounds.Y1) * this.byteSurface.Width) + (x - this.byteSurface.Bounds.X1)) << 2, count, this.rgb32Buffer, 0, maskBitmap, maskoffset);
         }
 
         internal override void RemoveAssistant(PdfRenderingSurface sourceSurface, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface sourceMask, int skipMaskRows)
