@@ -733,7 +733,7 @@ namespace MivaFen.Render.Xamarin.Android
 			var stack = new TreeNodeInvoker[niu * 2];
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new TreeNodeInvoker();
-			if (!trigAux.DisableComponent(stack, 0, stack.Length, transform, conversionOptions))
+			if (!trigAux.DisableComponent(stack, 0, niu, transform, conversionOptions))
 				return;
 			int state = 0;
 			for (;;)
@@ -768,7 +768,7 @@ namespace MivaFen.Render.Xamarin.Android
 			var stack = new TreeNodeInvoker[niu * 2];
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new TreeNodeInvoker();
-			if (!trigAux.DisableComponent(stack, 0, stack.Length, transform, conversionOptions))
+			if (!trigAux.DisableComponent(stack, 0, niu, transform, conversionOptions))
 				return;
 			int state = 0;
 			for (;;)
@@ -1405,7 +1405,7 @@ namespace MivaFen.Render.Xamarin.Android
 			var stack = new TreeNodeInvoker[niu * 2];
 			for (int i = 0; i < stack.Length; i++)
 				stack[i] = new TreeNodeInvoker();
-			if (!trigAux.DisableComponent(stack, 0, stack.Length, transform, conversionOptions))
+			if (!trigAux.DisableComponent(stack, 0, niu, transform, conversionOptions))
 				return;
 			int state = 0;
 			for (;;)

@@ -829,7 +829,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new ControlDictionary();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -877,7 +877,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new ControlDictionary();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -1115,7 +1115,7 @@ namespace Mivoza.Graphics.Win.Gdi
             {
                 vertices[i] = new ControlDictionary();
             }
-            if (!reader.DisconnectOutline(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.DisconnectOutline(vertices, 0, vertsPerRow, matrix, renderingIntent))
             {
                 return;
             }

@@ -631,7 +631,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}
@@ -675,7 +675,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}
@@ -1278,7 +1278,7 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				rows[i] = new MeshVertex();
 			}
-			if (!meshReader.ReadVertices(rows, 0, rows.Length, transform, renderingIntent))
+			if (!meshReader.ReadVertices(rows, 0, verticesPerRow, transform, renderingIntent))
 			{
 				return;
 			}

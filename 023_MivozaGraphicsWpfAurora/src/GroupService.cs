@@ -1632,14 +1632,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		#endregion
 
 		/// <summary>
-		/// Reads the first two rows. The buffer grows by doubling from ColorTableSize up to the
-		/// total, so a short stream fails before a large array is made. For 1000 vertices per row:
-		/// 256, 512, 1024, 2000.
+		/// Reads the first row into a buffer of two rows. The buffer grows by doubling from
+		/// ColorTableSize up to the row, so a short stream fails before a large array is made. For
+		/// 1000 vertices per row: 256, 512, 1000, then 2000.
 		/// </summary>
 		private static DeviceToken[] ReadFirstRows(ConfigSite shadingReader, int verticesPerRow, PdfMatrix transform, int conversionMode)
 		{
 			// Grow the buffer only as vertex data is actually present in the stream.
-			int total = verticesPerRow * 2;
+			int total = verticesPerRow;
 			DeviceToken[] points = new DeviceToken[0];
 			while (points.Length < total)
 			{
@@ -1651,12 +1651,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				for (int i = read; i < size; i++)
 					points[i] = new DeviceToken();
 
-				// Returns null when the stream holds fewer than two full rows, so no partial row
-				// is drawn.
+				// Returns null when the stream holds less than a full row, so no partial row is
+				// drawn.
 				if (!shadingReader.RemoveDevice(points, read, size - read, transform, conversionMode))
 					return null;
 			}
 
+			Array.Resize(ref points, total * 2);
+			for (int i = total; i < points.Length; i++)
+				points[i] = new DeviceToken();
 			return points;
 		}
 

@@ -733,7 +733,7 @@ namespace MivaFen.Render.Uwp
 				vertices[index] = new TeltanexFactory();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, vertices.Length, matrix, intent))
+			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
@@ -787,7 +787,7 @@ namespace MivaFen.Render.Uwp
 				vertices[index] = new TeltanexFactory();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, vertices.Length, matrix, intent))
+			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
@@ -1505,7 +1505,7 @@ namespace MivaFen.Render.Uwp
 				vertices[index] = new TeltanexFactory();
 			}
 
-			if (!reader.ResolveControl(vertices, 0, vertices.Length, matrix, intent))
+			if (!reader.ResolveControl(vertices, 0, verticesPerRow, matrix, intent))
 			{
 				return;
 			}
