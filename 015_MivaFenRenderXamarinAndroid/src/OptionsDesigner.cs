@@ -595,7 +595,14 @@ namespace MivaFen.Render.Xamarin.Android
 
             if ((i_found = FindPattern(buffer, 0, length, StoreLoader.SelectSymbol(44766))) != -1)
             {
-                double[] ArrayList = ReadNumberArray(buffer, i_found + StoreLoader.SelectSymbol(44766).Length, length, '[', ']');
+                int bboxOffset = i_found + StoreLoader.SelectSymbol(44766).Length;
+                while (bboxOffset < length && (buffer[bboxOffset] == ' ' || buffer[bboxOffset] == '\r' || buffer[bboxOffset] == '\n'))
+                {
+                    ++bboxOffset;
+                }
+
+                bool braces = bboxOffset < length && buffer[bboxOffset] == '{';
+                double[] ArrayList = ReadNumberArray(buffer, bboxOffset, length, braces ? '{' : '[', braces ? '}' : ']');
 
                 if (ArrayList.Length >= 4)
                 {
