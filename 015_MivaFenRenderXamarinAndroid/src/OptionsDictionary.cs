@@ -279,6 +279,8 @@ namespace MivaFen.Render.Xamarin.Android
                 settings.RenderGraphics = true;
 
                 // Annotations are drawn only when InternalContext.Data is null.
+                try
+                {
                 if (settings.InternalContext.Data == null)
                 {
                     for (int i = 0; i < this.page.Annotations.Count; i++)
@@ -338,11 +340,15 @@ namespace MivaFen.Render.Xamarin.Android
                     }
                 }
 
+                }
+                finally
+                {
                 settings.RenderText = renderText;
                 settings.RenderImages = renderImages;
                 settings.RenderGraphics = renderGraphics;
 
                 renderer.RemoveTreeNode();
+                }
             }
             catch (PdfInvalidPageContentException)
             {
@@ -776,8 +782,8 @@ namespace MivaFen.Render.Xamarin.Android
                     {
                         // A transparency group with Normal blend also converts the box for the
                         // older engine. This is not done again when the conversion already
-                        // happened above for a non-Normal blend.
-                        if (p.BlendMode == PdfBlendMode.Normal && !this.isNextGenEngine)
+                        // happened above for a non-Normal blend or a soft mask.
+                        if (p.BlendMode == PdfBlendMode.Normal && p.OrderDrive == null && !this.isNextGenEngine)
                         {
                             ImageContext.DisconnectPage(xformMatrix, dbbox);
                         }

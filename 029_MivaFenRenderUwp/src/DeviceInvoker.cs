@@ -286,61 +286,66 @@ internal class DeviceInvoker
             bool renderGraphics = settings.RenderGraphics;
             // The render-text, render-images and render-graphics switches are forced on while
             // appearance streams are drawn, so annotations appear in full whatever the page
-            // settings are. The saved values are put back after the loop.
+            // settings are. The saved values are put back after the loop, also when it stops
+            // early or an annotation fails.
             settings.RenderText = true;
             settings.RenderImages = true;
             settings.RenderGraphics = true;
-            // Annotations are drawn only when InternalContext.Data is null.
-            if(settings.InternalContext.Data == null)
+            try
             {
-                bool visible;
-                for(int j = 0; j < ((global::System.Collections.ObjectModel.Collection<PdfAnnotation>)(object)page.Annotations).Count; j++)
+                // Annotations are drawn only when InternalContext.Data is null.
+                if(settings.InternalContext.Data == null)
                 {
-                    if(stopped)
+                    bool visible;
+                    for(int j = 0; j < ((global::System.Collections.ObjectModel.Collection<PdfAnnotation>)(object)page.Annotations).Count; j++)
                     {
-                        return;
-                    }
+                        if(stopped)
+                        {
+                            return;
+                        }
 
-                    visible = true;
-                    // An annotation with an optional-content dictionary is drawn only if the
-                    // parser reports that content as visible for the current layer target.
-                    PdfCosDictionary optionalContent = page.Annotations[j].CosDictionary[PdfNames.OC] as PdfCosDictionary;
-                    if(optionalContent != (PdfCosDictionary)null)
-                    {
-                        visible = parser.ExitAssistant(optionalContent, settings.LayerRenderTarget);
-                    }
+                        visible = true;
+                        // An annotation with an optional-content dictionary is drawn only if the
+                        // parser reports that content as visible for the current layer target.
+                        PdfCosDictionary optionalContent = page.Annotations[j].CosDictionary[PdfNames.OC] as PdfCosDictionary;
+                        if(optionalContent != (PdfCosDictionary)null)
+                        {
+                            visible = parser.ExitAssistant(optionalContent, settings.LayerRenderTarget);
+                        }
 
-                    if(!visible)
-                    {
-                        continue;
-                    }
-
-                    // Widgets follow the form-field switch and their own visibility. Other
-                    // annotations follow the annotation switch and their Hidden and Invisible
-                    // flags.
-                    if(page.Annotations[j].Type == PdfAnnotationType.Widget)
-                    {
-                        if((page.Annotations[j] as PdfFieldWidget).Visibility == PdfFieldWidgetVisibility.Hidden || !settings.RenderFormFields)
+                        if(!visible)
                         {
                             continue;
                         }
-                    }
-                    else if(!settings.RenderAnnotations || page.Annotations[j].Hidden || page.Annotations[j].Invisible)
-                    {
-                        continue;
-                    }
 
-                    // -1 selects each widget's current checked state and places the appearance at
-                    // its page position.
-                    DrawAnnotationAppearance(page.Annotations[j], -1);
+                        // Widgets follow the form-field switch and their own visibility. Other
+                        // annotations follow the annotation switch and their Hidden and Invisible
+                        // flags.
+                        if(page.Annotations[j].Type == PdfAnnotationType.Widget)
+                        {
+                            if((page.Annotations[j] as PdfFieldWidget).Visibility == PdfFieldWidgetVisibility.Hidden || !settings.RenderFormFields)
+                            {
+                                continue;
+                            }
+                        }
+                        else if(!settings.RenderAnnotations || page.Annotations[j].Hidden || page.Annotations[j].Invisible)
+                        {
+                            continue;
+                        }
+
+                        // -1 selects each widget's current checked state and places the appearance at
+                        // its page position.
+                        DrawAnnotationAppearance(page.Annotations[j], -1);
+                    }
                 }
-
+            }
+            finally
+            {
                 settings.RenderText = renderText;
                 settings.RenderImages = renderImages;
                 settings.RenderGraphics = renderGraphics;
+                device.EditToolbar();
             }
-
-            device.EditToolbar();
         }
         catch(PdfInvalidPageContentException)
         {
