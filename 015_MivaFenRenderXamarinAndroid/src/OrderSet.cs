@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.pixelBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xff);
 			}
 
-			this.propStoreHeader.DisableClient(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+			this.propStoreHeader.DisableClient(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
 		internal override void OpenTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -136,7 +136,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			byte[][] destRows = this.surface.Bitmap;
 
-			this.propStoreHeader.OpenDisk(destRows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+			this.propStoreHeader.OpenDisk(destRows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void OpenTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)

@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
             byte[][] xx = this.clip.Bitmap;
 
             // The filler holds two bytes per pixel, but the target offset stays in pixels.
-            this.pathInstance.UnregisterClient(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, offset * 2, mask, maskOffset);
+            this.pathInstance.UnregisterClient(xx[y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
