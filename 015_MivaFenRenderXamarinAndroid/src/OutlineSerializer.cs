@@ -96,8 +96,9 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			// Raw values map linearly onto the decode range; with 8 bits, coordinateMax is 255, so
 			// raw 255 gives xMax and raw 0 gives xMin.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+			double max = bitsPerCoordinate == 32 ? uint.MaxValue : coordinateMax;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / max;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / max;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int colorParameter)
@@ -112,9 +113,16 @@ namespace MivaFen.Render.Xamarin.Android
 
 			byte[] rgb = new byte[3];
 
-			// Only the last function is applied to the decoded values.
-			if (functions.Length != 0)
-				color = functions[functions.Length - 1].Calculate(color);
+			// A single function yields all components; an array gives one function per component.
+			if (functions.Length == 1)
+				color = functions[0].Calculate(color);
+			else if (functions.Length > 1)
+			{
+				double t = color[0];
+				color = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					color[i] = functions[i].Calculate(new double[] { t })[0];
+			}
 
 			colorSpace.ConvertToRgb(color, 0, rgb, 0, colorParameter);
 

@@ -66,8 +66,8 @@ namespace Mivoza.Graphics.Win.Gdi
 			if (shading.Functions.Length != 0)
 				componentCount = 1;
 
-			// A 32-bit shift would wrap to 1 << 0, so the width is special-cased; with -1, x
-			// becomes xMin - raw * (xMax - xMin).
+			// A 32-bit shift would wrap to 1 << 0, so the width is special-cased; -1 is read as
+			// unsigned, 2^32 - 1.
 			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponent = (1 << bitsPerComponent) - 1;
 
@@ -106,15 +106,15 @@ namespace Mivoza.Graphics.Win.Gdi
 		}
 		void ReadCoordinates(ref double x, ref double y)
 		{
-			double rawX = ((double)reader.ReadBits(bitsPerCoordinate));
-			double rawY = ((double)reader.ReadBits(bitsPerCoordinate));
+			double rawX = ((double)(uint)reader.ReadBits(bitsPerCoordinate));
+			double rawY = ((double)(uint)reader.ReadBits(bitsPerCoordinate));
 
 			// Maps the raw range onto Decode, e.g. 8 bits, raw 255, Decode 0..100 gives 100.
 			x = xMin + (rawX * (xMax - xMin))
-				/ maxCoordinate;
+				/ (uint)maxCoordinate;
 
 			y = yMin + (rawY * (yMax - yMin))
-				/ maxCoordinate;
+				/ (uint)maxCoordinate;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -132,9 +132,16 @@ namespace Mivoza.Graphics.Win.Gdi
 
 			byte[] data = new byte[3];
 
-			// Only the last function is applied.
-			if (functions.Length != 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(components, 0, data, 0, pixelCount);
 

@@ -455,8 +455,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Maps the raw integer linearly onto the Decode range. For example, with 8 bits, raw
             // 255 gives maxX and raw 0 gives minX.
-            x = minX + (reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue);
-            y = minY + (reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue);
+            x = minX + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue);
+            y = minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -472,11 +472,20 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length != 0)
+            // One function gives all components from the decoded parametric value; an array
+            // gives one function per component.
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated, and it receives the single decoded
-                // parametric value.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (index = 0; index < functions.Length; index += 1)
+                {
+                    components[index] = functions[index].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -69,7 +69,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             }
 
             // At 32 bits, 1 << 32 would wrap to 1 << 0 in C#, so the all-ones value is written as
-            // -1 instead; the coordinate decode then divides by -1.
+            // -1 instead; the coordinate decode reads it as unsigned, 2^32 - 1.
             activeValues = this.queryToken == 32 ? -1 : (1 << this.queryToken) - 1;
             parentNames = (1 << dataInitialized) - 1;
 
@@ -113,8 +113,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // Coordinates are scaled into the Decode x and y ranges using the full range of the
             // coordinate bit width.
-            queryToken = queryCount + reasonSet.ReadBits(this.queryToken) * (managerEnabled - queryCount) / activeValues;
-            dataInitialized = filterLength + reasonSet.ReadBits(this.queryToken) * (handlerMap - filterLength) / activeValues;
+            queryToken = queryCount + (uint)reasonSet.ReadBits(this.queryToken) * (managerEnabled - queryCount) / (uint)activeValues;
+            dataInitialized = filterLength + (uint)reasonSet.ReadBits(this.queryToken) * (handlerMap - filterLength) / (uint)activeValues;
         }
 
         private void RegisterPackage(ref double queryToken, ref double dataInitialized, ref double currentNames, int nextTimer)
@@ -131,10 +131,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             byte[] rgb = new byte[3];
 
-            if (firstTimer.Length != 0)
+            // One function gives all values; an array gives one function per colour component.
+            if (firstTimer.Length == 1)
             {
-                // Only the last function in the array is applied to the decoded values.
-                values = firstTimer[firstTimer.Length - 1].Calculate(values);
+                values = firstTimer[0].Calculate(values);
+            }
+            else if (firstTimer.Length != 0)
+            {
+                double[] input = values;
+                values = new double[8];
+                for (lastPackage = 0; lastPackage < firstTimer.Length; lastPackage++)
+                {
+                    values[lastPackage] = firstTimer[lastPackage].Calculate(input)[0];
+                }
             }
 
             rootOutput.ConvertToRgb(values, 0, rgb, 0, nextTimer);

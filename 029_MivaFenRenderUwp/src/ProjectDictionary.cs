@@ -81,8 +81,8 @@ namespace MivaFen.Render.Uwp
 
 
 
-            // At 32 bits the shift would wrap, so -1 stands in for the all-ones mask; as an int
-            // divisor it flips the sign of decoded coordinates.
+            // At 32 bits the shift would wrap, so -1 stands in for the all-ones mask; read as
+            // unsigned it is 2^32 - 1.
             nodeMap = (this.keywordsToken == 32) ? -1 : (1 << this.keywordsToken) - 1;
             // Largest component code, e.g. 8 bits gives 255, used to scale codes into the Decode
             // range.
@@ -129,8 +129,8 @@ namespace MivaFen.Render.Uwp
         private void CopyDevice(ref double keywordsToken, ref double idInitialized)
         {
             // Maps a code linearly onto the Decode range: 8 bits, range 0 to 10, code 51 gives 2.
-            keywordsToken = childGenerator + ((previousUri.ReadBits(this.keywordsToken) * (filterCollection - childGenerator)) / nodeMap);
-            idInitialized = optionsList + ((previousUri.ReadBits(this.keywordsToken) * (rootCategory - optionsList)) / nodeMap);
+            keywordsToken = childGenerator + (((uint)previousUri.ReadBits(this.keywordsToken) * (filterCollection - childGenerator)) / (uint)nodeMap);
+            idInitialized = optionsList + (((uint)previousUri.ReadBits(this.keywordsToken) * (rootCategory - optionsList)) / (uint)nodeMap);
         }
 
         private void FormatMemory(ref double keywordsToken, ref double idInitialized, ref double pathAvailable, int handler)
@@ -145,10 +145,19 @@ namespace MivaFen.Render.Uwp
 
             var jumpTrigger = new byte[3];
 
-            if (previousManager.Length != 0)
+            // One function gives all components; an array gives one function per component.
+            if (previousManager.Length == 1)
             {
-                // Only the last function is applied to the components.
-                components = previousManager[previousManager.Length - 1].Calculate(components);
+                components = previousManager[0].Calculate(components);
+            }
+            else if (previousManager.Length != 0)
+            {
+                var input = components;
+                components = new double[8];
+                for (int i = 0; i < previousManager.Length; i++)
+                {
+                    components[i] = previousManager[i].Calculate(input)[0];
+                }
             }
 
             // The count passed in comes from the caller, not from the component count read above.
