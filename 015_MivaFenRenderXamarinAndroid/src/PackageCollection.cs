@@ -102,16 +102,22 @@ namespace MivaFen.Render.Xamarin.Android
 			nextGenerator.URY += halfWidth;
 			double x1 = 0;
 			double y1 = 0;
-			// Only two opposite corners are transformed. Min and max then reorder them, so a
+			// All four corners are transformed. Min and max then reorder them, so a
 			// flipping CTM (for example y scaled by -1) still gives LLX <= URX and LLY <= URY.
 			state.CTM.TransformPoint(nextGenerator.LLX, nextGenerator.LLY, out x1, out y1);
 			double x2 = 0;
 			double y2 = 0;
 			state.CTM.TransformPoint(nextGenerator.URX, nextGenerator.URY, out x2, out y2);
-			nextGenerator.LLX = Math.Min(x1, x2);
-			nextGenerator.LLY = Math.Min(y1, y2);
-			nextGenerator.URX = Math.Max(x1, x2);
-			nextGenerator.URY = Math.Max(y1, y2);
+			double x3 = 0;
+			double y3 = 0;
+			state.CTM.TransformPoint(nextGenerator.LLX, nextGenerator.URY, out x3, out y3);
+			double x4 = 0;
+			double y4 = 0;
+			state.CTM.TransformPoint(nextGenerator.URX, nextGenerator.LLY, out x4, out y4);
+			nextGenerator.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			nextGenerator.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			nextGenerator.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			nextGenerator.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			nextGenerator.DisplayItem = path;
 			nextGenerator.CTM.UpdateFrom(state.CTM);
 			if (markFlag) nextGenerator.Flags = 1;
@@ -152,10 +158,16 @@ namespace MivaFen.Render.Xamarin.Android
 			double x2 = 0;
 			double y2 = 0;
 			state.CTM.TransformPoint(nextGenerator.URX, nextGenerator.URY, out x2, out y2);
-			nextGenerator.LLX = Math.Min(x1, x2);
-			nextGenerator.LLY = Math.Min(y1, y2);
-			nextGenerator.URX = Math.Max(x1, x2);
-			nextGenerator.URY = Math.Max(y1, y2);
+			double x3 = 0;
+			double y3 = 0;
+			state.CTM.TransformPoint(nextGenerator.LLX, nextGenerator.URY, out x3, out y3);
+			double x4 = 0;
+			double y4 = 0;
+			state.CTM.TransformPoint(nextGenerator.URX, nextGenerator.LLY, out x4, out y4);
+			nextGenerator.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			nextGenerator.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			nextGenerator.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			nextGenerator.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			nextGenerator.DisplayItem = path;
 			nextGenerator.CTM.UpdateFrom(state.CTM);
 			nextGenerator.ColorSpace = state.FillColorSpace;
