@@ -1,6 +1,6 @@
 namespace MivaFen.Render.Xamarin.Android
 {
-	class PageDictionary
+	partial class PageDictionary
 	{
 		internal string EnableMenu { get; set; }
 
