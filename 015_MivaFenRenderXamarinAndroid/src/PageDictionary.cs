@@ -122,6 +122,8 @@ internal partial class PageDictionary
 
 		while (nextIndex < m_EntryRanges.Count)
 		{
+			next = m_EntryRanges[nextIndex];
+
 			if (next.RebuildToolbar == NodeDictionary.cancelEnabled)
 			{
 				m_EntryRanges[++index] = m_EntryRanges[nextIndex];
@@ -161,9 +163,9 @@ internal partial class PageDictionary
 					{
 						bool boolean1 = ValueFound(m_EntryRanges[index].NavigateRegistry);
 
-						boolean1 |= ValueFound(m_EntryRanges[nextIndex].NavigateRegistry);
+						boolean1 &= ValueFound(m_EntryRanges[nextIndex].NavigateRegistry);
 
-						if (!boolean1)
+						if (boolean1)
 						{
 							m_EntryRanges[index].RebuildToolbar = NodeDictionary.containerCache;
 							m_EntryRanges[index].ExtractDisk = (ushort)(m_EntryRanges[nextIndex].EnableMenu - m_EntryRanges[index].QuoteSolution);
@@ -176,7 +178,7 @@ internal partial class PageDictionary
 					}
 					else if (m_EntryRanges[index].RebuildToolbar == NodeDictionary.containerCache && m_EntryRanges[nextIndex].RebuildToolbar == NodeDictionary.versionCache && m_EntryRanges[nextIndex].EnableMenu - m_EntryRanges[index].QuoteSolution <= (ushort)(16384 - 1))
 					{
-						if (!ValueFound(m_EntryRanges[nextIndex].NavigateRegistry))
+						if (ValueFound(m_EntryRanges[nextIndex].NavigateRegistry))
 						{
 							m_EntryRanges[index].ExtractDisk = (ushort)(m_EntryRanges[nextIndex].EnableMenu - m_EntryRanges[index].QuoteSolution);
 						}
