@@ -774,7 +774,7 @@ namespace MivaFen.Render.Xamarin.Android
 			var val7 = stack.OpenImage();
 
 			path.BatchBuildProject(val1, 0, val2, val3, val4, 0);
-			path.BatchBuildProject(val5, 0, val6, 0, val7, 0);
+			path.BatchBuildProject(val5, 0, val6, -val3, val7, 0);
 
 			stack.CheckBookmark();
 		}
@@ -831,7 +831,7 @@ namespace MivaFen.Render.Xamarin.Android
 			// In hflex1, the second curve's dy2 is chosen so that the flex returns to the starting
 			// y.
 			path.BatchBuildProject(val1, val2, val3, val4, val5, 0);
-			path.BatchBuildProject(val6, 0, val7, val8, val9, 0);
+			path.BatchBuildProject(val6, 0, val7, val8, val9, -(val2 + val4 + val8));
 
 			stack.CheckBookmark();
 		}
