@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			
 			this.nodeCache.JoinImage(this.surface.Bitmap, ((y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1)) << 1,
-				length, this.buffer, offset << 1, mask, maskOffset);
+				length, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void FindCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, 
