@@ -58,8 +58,8 @@ namespace MivaFen.Render.Xamarin.Android
 				componentCount = 1;
 			}
 
-			// With 32 bits the shift would wrap, so -1 is kept here; as an int it divides
-			// coordinates by -1 rather than by 2^32-1.
+			// With 32 bits the shift would wrap, so -1 is kept here; ReadCoordinates reads it as
+			// unsigned, which divides coordinates by 2^32-1.
 			maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 			PdfCosArray decodeArray = cosStream[PdfNames.Decode] as PdfCosArray;
@@ -94,8 +94,8 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			// Maps the raw sample linearly onto the decode range, e.g. with 8 bits the raw value
 			// 255 gives xMax and 0 gives xMin.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -110,9 +110,21 @@ namespace MivaFen.Render.Xamarin.Android
 			byte[] rgb = new byte[3];
 			if (functions.Length != 0)
 			{
-				// Only the last function is applied; its output replaces the decoded components
-				// before the RGB conversion.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function yields all components; otherwise each function yields one
+				// component. The output replaces the decoded components before the RGB conversion.
+				if (functions.Length == 1)
+				{
+					components = functions[0].Calculate(components);
+				}
+				else
+				{
+					double[] outputs = new double[functions.Length];
+					for (int functionIndex = 0; functionIndex < functions.Length; functionIndex++)
+					{
+						outputs[functionIndex] = functions[functionIndex].Calculate(components)[0];
+					}
+					components = outputs;
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
