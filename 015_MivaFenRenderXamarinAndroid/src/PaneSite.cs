@@ -66,7 +66,7 @@ namespace MivaFen.Render.Xamarin.Android
                 }
             }
 
-            this.generatorCount.SelectSymbol(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1), length, spanBuffer, colorOffset * 2, covers, coverOffset);
+            this.generatorCount.SelectSymbol(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1), length, spanBuffer, 0, covers, coverOffset);
         }
 
         internal override void CloneLine(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -99,7 +99,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int row = 0; row < height; row++)
             {
-                this.generatorCount.SelectSymbol(surface.Bitmap, ((row + targetY - surface.Bounds.Y1) * surface.Width) + (targetX - surface.Bounds.X1), width, sourceBitmap, (((row + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 2, maskBitmap, (row * maskStride) + maskX);
+                this.generatorCount.SelectSymbol(surface.Bitmap, ((row + targetY - surface.Bounds.Y1) * surface.Width) + (targetX - surface.Bounds.X1), width, sourceBitmap, (((row + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 2, maskBitmap, ((row + sourceY - source.Bounds.Y1) * maskStride) + maskX);
             }
         }
     }

@@ -72,9 +72,8 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 
-			// Scratch data still holds gray and alpha pairs, so the source offset is currentData *
-			// 2.
-			this.pathInstance.UnregisterClient(this.versionID.Bitmap, (lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1), colorInitialized, this.lastData, currentData * 2, pathInstance, firstOptions);
+			// Scratch data holds gray and alpha pairs from index 0, so it is read from there.
+			this.pathInstance.UnregisterClient(this.versionID.Bitmap, (lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1), colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
 		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
