@@ -56,8 +56,8 @@ namespace MivaFen.Render.Xamarin.Android
         private void ParseCommands(byte[] commands, ExtensibleGraphicPath path)
         {
             int position = 0;
-            // An unknown command byte matches no case and leaves position unchanged, so this loop
-            // would never end; a truncated command reads past the array and throws.
+            // An unknown command byte stops parsing; a truncated command reads past the array and
+            // throws.
             while (position < commands.Length)
             {
                 double x, y;
@@ -95,6 +95,9 @@ namespace MivaFen.Render.Xamarin.Android
                         path.SaveReference();
                         position += 1;
                         break;
+
+                    default:
+                        return;
                 }
             }
         }
