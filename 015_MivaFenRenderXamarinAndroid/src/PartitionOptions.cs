@@ -140,9 +140,8 @@ namespace MivaFen.Render.Xamarin.Android
         /// <returns>Blended color value.</returns>
         internal static int CloneLine(int value, int factor)
         {
-            // The factor is doubled, so 0..127 gives 0..254 for multiply and 128..255 gives
-            // 256..510 for screen. The screen branch can therefore exceed the [0..255] range of
-            // the other inputs.
+            // The factor is doubled, so 0..127 gives 0..254 for multiply, and 128..255 gives
+            // 256..510, less 255, for screen.
             int length = factor << 1;
             if (factor <= 127)
             {
@@ -150,7 +149,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             else
             {
-                return ToggleView(value, length);
+                return ToggleView(value, length - 255);
             }
         }
 
@@ -236,7 +235,7 @@ namespace MivaFen.Render.Xamarin.Android
 					// A polynomial stands in for sqrt at low backdrops. (16B - 12) * B + 4, times
 					// B, scaled by /255 steps, tracks the soft-light D(B) curve where integer sqrt
 					// is coarse.
-					adjusted = ConnectStub(ConnectStub((backdrop << 4) - 12, backdrop) + 4, backdrop);
+					adjusted = ConnectStub(ConnectStub((backdrop << 4) - (12 * 255), backdrop) + (4 * 255), backdrop);
 				}
 				else
 				{
