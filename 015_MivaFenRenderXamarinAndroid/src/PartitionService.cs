@@ -794,7 +794,7 @@ namespace MivaFen.Render.Xamarin.Android
                 vertex[t] = new PluginToken();
             }
 
-            if (!reader.FindSolution(vertex, 0, vertex.Length, matrix, renderingIntent))
+            if (!reader.FindSolution(vertex, 0, lineWeight, matrix, renderingIntent))
             {
                 return;
             }
@@ -849,7 +849,7 @@ namespace MivaFen.Render.Xamarin.Android
                 vertex[t] = new PluginToken();
             }
 
-            if (!reader.FindSolution(vertex, 0, vertex.Length, matrix, renderingIntent))
+            if (!reader.FindSolution(vertex, 0, lineWeight, matrix, renderingIntent))
             {
                 return;
             }
@@ -1604,7 +1604,7 @@ namespace MivaFen.Render.Xamarin.Android
                 vertex[t] = new PluginToken();
             }
 
-            if (!reader.FindSolution(vertex, 0, vertex.Length, matrix, renderingIntent))
+            if (!reader.FindSolution(vertex, 0, lineWeight, matrix, renderingIntent))
             {
                 return;
             }
