@@ -35,6 +35,7 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				default:
 					_mask2 = 255;
+					_bufferbytes = image.Width;
 					break;
 			}
 		}
