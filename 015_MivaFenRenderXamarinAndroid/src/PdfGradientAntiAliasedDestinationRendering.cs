@@ -47,9 +47,9 @@ namespace MivaFen.Render.Xamarin.Android
 				colorBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				colorBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			// The source offset is colorOffset * 4, but the buffer was filled from index 0, so
-			// this lines up only when colorOffset is zero.
-			nextColor.DisconnectPage(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, colorBuffer, colorOffset * 4, covers, coverOffset);
+			// The buffer was filled from index 0, so the source offset is zero
+			// whatever colorOffset is.
+			nextColor.DisconnectPage(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, colorBuffer, 0, covers, coverOffset);
 		}
 
 		/// <summary>
@@ -123,7 +123,7 @@ namespace MivaFen.Render.Xamarin.Android
 				colorBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				colorBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			nextColor.HidePackage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, colorBuffer, colorOffset * 4, covers, coverOffset);
+			nextColor.HidePackage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, colorBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ResolveReference(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
@@ -213,7 +213,7 @@ namespace MivaFen.Render.Xamarin.Android
 				colorBuffer[2 * i + 1] = alpha;
 				i++;
 			}
-			nextColor.CopyClient(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, colorBuffer, colorOffset * 2, covers, coverOffset);
+			nextColor.CopyClient(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, colorBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ResolveReference(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
@@ -284,7 +284,7 @@ namespace MivaFen.Render.Xamarin.Android
 				colorBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				colorBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			nextColor.DisconnectPage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, length, colorBuffer, colorOffset * 4, covers, coverOffset);
+			nextColor.DisconnectPage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, length, colorBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ResolveReference(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
