@@ -151,7 +151,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 		internal override void SortContext(System.IO.Stream stream)
 		{
-			stream.Write(bitmap, 0, Width * Height);
+			stream.Write(bitmap, 0, Width * Height * 2);
 			return;
 		}
 
