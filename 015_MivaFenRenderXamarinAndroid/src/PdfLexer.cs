@@ -333,7 +333,7 @@ namespace MivaFen.Render.Xamarin.Android
 						{
 							case -1:
 								buffer[length++] = (byte)'#';
-								buffer[length++] = (byte)first;
+								if (length < buffer.Length) buffer[length++] = (byte)first;
 								done = true;
                                 break;
                             case '0':
@@ -366,7 +366,7 @@ namespace MivaFen.Render.Xamarin.Android
                                 break;
                             default:
 								buffer[length++] = (byte)'#';
-								buffer[length++] = (byte)first;
+								if (length < buffer.Length) buffer[length++] = (byte)first;
 								isHex = false;
                                 break;
                         }
@@ -379,7 +379,7 @@ namespace MivaFen.Render.Xamarin.Android
 							{
 								case -1:
 									buffer[length++] = (byte)'#';
-									buffer[length++] = (byte)first;
+									if (length < buffer.Length) buffer[length++] = (byte)first;
 									done = true;
                                     break;
                                 case '0':
@@ -412,8 +412,8 @@ namespace MivaFen.Render.Xamarin.Android
                                     break;
                                 default:
 									buffer[length++] = (byte)'#';
-									buffer[length++] = (byte)first;
-									buffer[length++] = (byte)second;
+									if (length < buffer.Length) buffer[length++] = (byte)first;
+									if (length < buffer.Length) buffer[length++] = (byte)second;
                                     break;
                             }
 						}
@@ -441,7 +441,7 @@ namespace MivaFen.Render.Xamarin.Android
 		internal int ReadLiteralString(byte[] buffer)
 		{
 			var position = 0;
-			var length = 0;
+			var length = -1;
 			int depth = 1;
 			int octal = 0;
 			int value = 0;
@@ -552,6 +552,8 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 
+			if (length == -1)
+				length = position;
 			return length;
 		}
 
@@ -562,7 +564,7 @@ namespace MivaFen.Render.Xamarin.Android
 		internal int ReadHexString(byte[] buffer)
 		{
 			int position = 0;
-			int length = 0;
+			int length = -1;
 			bool hasHigh = false;
 			int high = 0;
 
@@ -617,6 +619,8 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 
+			if (length == -1)
+				length = position;
 			return length;
 		}
 

@@ -493,7 +493,7 @@ namespace MivaFen.Render.Uwp {
         /// </summary>
         internal Int32 ExtractResource(byte[] buffer) {
             Int32 count = 0;
-            Int32 length = 0;
+            Int32 length = -1;
             Int32 code;
             // Depth starts at 1 for the opening parenthesis already consumed; nested pairs are
             // kept in the text.
@@ -609,8 +609,8 @@ namespace MivaFen.Render.Uwp {
                 }
             }
 
-            // When the buffer fills before the string ends, length stays 0.
-            return length;
+            // When the buffer fills before the string ends, the bytes read are returned.
+            return length == -1 ? count : length;
         }
 
         /// <summary>
@@ -619,7 +619,7 @@ namespace MivaFen.Render.Uwp {
         /// </summary>
         internal Int32 Allocate(byte[] buffer) {
             Int32 count = 0;
-            Int32 length = 0;
+            Int32 length = -1;
             bool hasHigh = false;
             int high = 0;
 
@@ -676,8 +676,8 @@ namespace MivaFen.Render.Uwp {
                 }
             }
 
-            // As with literal strings, a full buffer before '>' returns 0.
-            return length;
+            // As with literal strings, a full buffer before '>' returns the bytes read.
+            return length == -1 ? count : length;
         }
 
         /// <summary>

@@ -522,7 +522,7 @@ namespace MivaFen.NetCore
   /// </summary>
   internal int ClearConnection(byte[] syncObjectToken)
   {
-   int x = 0, y = 0, takeList = 1, z = 0, b = 0;
+   int x = 0, y = -1, takeList = 1, z = 0, b = 0;
 
    while (x < syncObjectToken.Length)
    {
@@ -663,7 +663,7 @@ namespace MivaFen.NetCore
     }
    }
 
-   return y;
+   return y == -1 ? x : y;
   }
 
   /// <summary>
@@ -673,7 +673,7 @@ namespace MivaFen.NetCore
   /// </summary>
   internal int ViewAddin(byte[] syncObjectToken)
   {
-   int x = 0, y = 0, z = 0;
+   int x = 0, y = -1, z = 0;
    bool takeList = false;
    int b = 0;
 
@@ -723,7 +723,7 @@ namespace MivaFen.NetCore
     }
    }
 
-   return y;
+   return y == -1 ? x : y;
   }
 
   /// <summary>
