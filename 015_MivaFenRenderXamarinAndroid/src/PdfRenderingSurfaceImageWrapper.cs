@@ -35,11 +35,11 @@ namespace MivaFen.Render.Xamarin.Android
 			byte val = 0;
 
 			// bgr to rgb
-			for (int i = offset; i < offset + length - 2; i+=3)
+			for (int i = offset; i < offset + length; i++)
 			{
-				val = buffer[i];
-				buffer[i] = buffer[i + 2];
-				buffer[i + 2] = val;
+				int p = (int)streamPosition + i - offset;
+				val = surface.Bitmap[p - p % 3 + 2 - p % 3];
+				buffer[i] = val;
 			}
 
 			streamPosition += length;
@@ -74,17 +74,18 @@ namespace MivaFen.Render.Xamarin.Android
 			// from source byte 6.
 			int surfacePos = (int)(streamPosition / 4) * 3;
 
-			// Writes whole pixels, so a count that is not a multiple of 4 still writes 4 bytes on
-			// the last step.
+			// Writes one byte per step, so a count that is not a multiple of 4 writes exactly
+			// the requested bytes.
 			while (count > 0)
 			{
-				buffer[offset] = surface.Bitmap[surfacePos + 2];
-				buffer[offset + 1] = surface.Bitmap[surfacePos + 1];
-				buffer[offset + 2] = surface.Bitmap[surfacePos];
-				buffer[offset + 3] = 255;
-				surfacePos += 3;
-				count -= 4;
-				offset += 4;
+				int c = (int)((streamPosition + length - count) % 4);
+				buffer[offset] = c == 3 ? (byte)255 : surface.Bitmap[surfacePos + 2 - c];
+				if (c == 3)
+				{
+					surfacePos += 3;
+				}
+				count--;
+				offset++;
 			}
 
 			streamPosition += length;
