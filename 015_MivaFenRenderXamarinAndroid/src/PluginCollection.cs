@@ -68,7 +68,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 			this.nodeCache.ShowDomain(this.surface.Bitmap, (y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1),
-				length, this.buffer, offset << 1, mask, maskOffset);
+				length, this.buffer, 0, mask, maskOffset);
 
 		}
 
