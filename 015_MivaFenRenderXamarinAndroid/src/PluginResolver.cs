@@ -50,7 +50,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			
 			// Destination offsets step by 3 bytes per pixel and source offsets by 4.
-			variableCollection.DetachCondition(surface.Bitmap[y-surface.Bounds.Y1],(x1-surface.Bounds.X1)*3,packed,tempBuffer, index << 2,alpha,alphaOffset);
+			variableCollection.DetachCondition(surface.Bitmap[y-surface.Bounds.Y1],(x1-surface.Bounds.X1)*3,packed,tempBuffer, 0,alpha,alphaOffset);
 			
 		}
 
