@@ -44,7 +44,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			this.lockCache.JoinDrive(surface.Bitmap,
 					   ((y - surface.Bounds.Y1) * surface.captionSet + (x - surface.Bounds.X1)) * 4, count,
-					   pixelBuffer, pixelOffset * 4, mask, maskOffset);
+					   pixelBuffer, 0, mask, maskOffset);
 		}
 
         internal override void ProcessCommand(PdfRenderingSurface source, int sourceX, int sourceY,
