@@ -42,9 +42,10 @@ namespace MivaFen.Render.Xamarin.Android
 					this.bytesPerRow = (image.Width + 1) / 2;
 					break;
 				default:
-					// For 8 bits and above, bytesPerRow stays 0, so every row indexes the same
-					// first row.
+					// For 8 bits, each pixel takes a whole byte, so a row is as many bytes as the
+					// image is wide.
 					this.pixelMask = 0xff;
+					this.bytesPerRow = image.Width;
 					break;
 			}
 		}
