@@ -86,7 +86,7 @@ namespace MivaFen.Render.Xamarin.Android
                 componentCount = 1;
             }
 
-            // With 32 bits the shift would wrap, so the divisor becomes -1; other widths give 2^n
+            // With 32 bits the shift would wrap, so -1 is stored and read back as unsigned 2^32 - 1; other widths give 2^n
             // - 1, e.g. 8 bits gives 255.
             maxCoordinate = (bitsPerCoordinate == 32) ? -1 : (1 << bitsPerCoordinate) - 1;
             maxComponent = (1 << bitsPerComponent) - 1;
@@ -134,8 +134,8 @@ namespace MivaFen.Render.Xamarin.Android
         {
             // Maps the raw integer 0..maxCoordinate linearly onto xMin..xMax; with 8 bits, raw 255
             // gives xMax and raw 0 gives xMin.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
@@ -149,11 +149,21 @@ namespace MivaFen.Render.Xamarin.Android
 
             var rgb = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated; its output replaces the decoded inputs
+                // A single function's output replaces the decoded inputs
                 // before colour conversion.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per colour component; each yields that component's value.
+                var outputs = new double[8];
+                for (int j = 0; j < functions.Length && j < outputs.Length; j++)
+                {
+                    outputs[j] = functions[j].Calculate(components)[0];
+                }
+                components = outputs;
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorComponentCount);
