@@ -253,6 +253,11 @@ namespace MivaFen.Render.Xamarin.Android
 
         private void ResetPath()
         {
+            if (nextLine != null)
+            {
+                firstFont(nextLine, graphicsState.Peek() as PdfRenderingGraphicsState, childQuery, false);
+                nextLine = null;
+            }
             childWindow.RemoveDrive();
         }
 
@@ -320,11 +325,10 @@ namespace MivaFen.Render.Xamarin.Android
                             }
                         }
                     }
-                    // The section's own visibility is pushed. The live flag is ANDed with the flag
-                    // that was active before, so a visible section inside a hidden one stays
-                    // hidden.
-                    managerHandle.Push(visible);
+                    // The live flag is ANDed with the flag that was active before, so a visible
+                    // section inside a hidden one stays hidden. The combined flag is pushed.
                     cancelMap = visible && cancelMap;
+                    managerHandle.Push(cancelMap);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContentWithPropertyListDictionary)
@@ -348,7 +352,7 @@ namespace MivaFen.Render.Xamarin.Android
                         managerHandle.Pop();
                     }
                     // The restored flag is just the new top entry; an empty stack means visible.
-                    // The pushed entries are not ANDed with the outer ones.
+                    // The pushed entries already include the outer sections.
                     cancelMap = managerHandle.Count > 0 ? managerHandle.Peek() : true;
                 }
             }
@@ -669,8 +673,8 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     uriToken(childWindow, graphicsState.Peek() as PdfRenderingGraphicsState, false);
 
-                    // While content is hidden, a pending clip is neither applied nor cleared. It
-                    // carries over to the next painting operator. The path itself is still reset.
+                    // While content is hidden, ResetPath applies the pending clip before the path
+                    // itself is reset.
                     if (nextLine != null)
                     {
                         firstFont(nextLine, graphicsState.Peek() as PdfRenderingGraphicsState, childQuery, false);
