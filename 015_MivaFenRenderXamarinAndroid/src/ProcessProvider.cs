@@ -108,8 +108,8 @@ namespace MivaFen.Render.Xamarin.Android
         {
             // Linear map from grid value to range: with 8 bits, a raw 255 gives xMax and 0 gives
             // xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxGridVertex;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxGridVertex;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxGridVertex;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxGridVertex;
         }
 
         void DecodeColor(ref double r, ref double g, ref double b, int componentCount)
@@ -127,8 +127,20 @@ namespace MivaFen.Render.Xamarin.Android
             // convert the color equivalent
             if (functions.Length != 0)
             {
-                // Only the last function in the array is applied to the decoded values.
-                comp = functions[functions.Length - 1].Calculate(comp);
+                // A single function yields all components; otherwise each function yields one.
+                if (functions.Length == 1)
+                {
+                    comp = functions[0].Calculate(comp);
+                }
+                else
+                {
+                    double[] input = comp;
+                    comp = new double[8];
+                    for (int i = 0; i < functions.Length && i < comp.Length; i++)
+                    {
+                        comp[i] = functions[i].Calculate(input)[0];
+                    }
+                }
             }
             // The converter gets the count passed in, not the count read from the stream.
             colorSpace.ConvertToRgb(comp, 0, rgb, 0, componentCount);
