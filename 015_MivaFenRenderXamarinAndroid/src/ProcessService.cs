@@ -52,7 +52,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 			this.nodeCache.ReduceOutline(this.surface.Bitmap, ((y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1)) * 3,
-				length, buffer, offset << 2, mask, maskOffset);
+				length, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void FindCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, 
@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// The destination is stepped by three per pixel, the source by four.
 				this.nodeCache.ReduceOutline(this.surface.Bitmap, ((i + y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1)) * 3,
-					width, drawArea, ((i + sourceY - source.Bounds.Y1)*source.Width + sourceX) << 2, maskRef, i*maskInc + drawOffset);
+					width, drawArea, ((i + sourceY - source.Bounds.Y1)*source.Width + (sourceX - source.Bounds.X1)) << 2, maskRef, i*maskInc + drawOffset);
 			}
 		}
 	}
