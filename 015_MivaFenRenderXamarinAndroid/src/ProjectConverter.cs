@@ -56,13 +56,13 @@ namespace MivaFen.Render.Xamarin.Android
                     ba = (byte)(255 - sa);
                     // Overlay chooses its form by the backdrop: 2*Cd < ad selects the multiply
                     // form (2*Cs*Cd + the two transparency terms), otherwise the screen form. The
-                    // test uses the straight channel against the alpha. The multiply branch has no
+                    // test uses the premultiplied channel against the alpha. The multiply branch has no
                     // +255 rounding term but the screen branch does. In the screen branch the
                     // subtraction can go below zero or above 65280 at extremes, and the byte cast
                     // keeps only the low 8 bits.
-                    dr = (byte)((2 * dr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
-                    dg = (byte)((2 * dg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
-                    db = (byte)((2 * db < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
+                    dr = (byte)((2 * odr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
+                    dg = (byte)((2 * odg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
+                    db = (byte)((2 * odb < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
                     // Alpha union again, computed last because both branches above need the old
                     // ida.
                     ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
@@ -106,9 +106,9 @@ namespace MivaFen.Render.Xamarin.Android
                     odb = (byte)((db * ida + 255) >> 8);
                     bp = (byte)(255 - ida);
                     ba = (byte)(255 - sa);
-                    dr = (byte)((2 * dr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
-                    dg = (byte)((2 * dg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
-                    db = (byte)((2 * db < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
+                    dr = (byte)((2 * odr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
+                    dg = (byte)((2 * odg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
+                    db = (byte)((2 * odb < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
                     ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
                     // Blends
                     lockHeader[lastVariable + j] = (ida << 24) + (dr << 16) + (dg << 8) + db;
@@ -153,9 +153,9 @@ namespace MivaFen.Render.Xamarin.Android
                     odb = (byte)((db * ida + 255) >> 8);
                     bp = (byte)(255 - ida);
                     ba = (byte)(255 - sa);
-                    dr = (byte)((2 * dr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
-                    dg = (byte)((2 * dg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
-                    db = (byte)((2 * db < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
+                    dr = (byte)((2 * odr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
+                    dg = (byte)((2 * odg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
+                    db = (byte)((2 * odb < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
                     ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
                     // Blends
                     lockHeader[lastVariable + (4 * j) + 0] = dr;
@@ -199,9 +199,9 @@ namespace MivaFen.Render.Xamarin.Android
                     odb = (byte)((db * ida + 255) >> 8);
                     bp = (byte)(255 - ida);
                     ba = (byte)(255 - sa);
-                    dr = (byte)((2 * dr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
-                    dg = (byte)((2 * dg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
-                    db = (byte)((2 * db < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
+                    dr = (byte)((2 * odr < ida) ? ((2 * cdr * odr + cdr * bp + odr * ba) >> 8) : ((cdr * (255 + ida) + odr * (255 + sa) - 2 * odr * cdr - ida * sa + 255) >> 8));
+                    dg = (byte)((2 * odg < ida) ? ((2 * cdg * odg + cdg * bp + odg * ba) >> 8) : ((cdg * (255 + ida) + odg * (255 + sa) - 2 * odg * cdg - ida * sa + 255) >> 8));
+                    db = (byte)((2 * odb < ida) ? ((2 * cdb * odb + cdb * bp + odb * ba) >> 8) : ((cdb * (255 + ida) + odb * (255 + sa) - 2 * odb * cdb - ida * sa + 255) >> 8));
                     ida = (byte)(sa + ida - ((sa * ida + 255) >> 8));
                     // Blends
                     lockHeader[lastVariable + (4 * j) + 0] = dr;

@@ -58,16 +58,16 @@ namespace MivaFen.Render.Uwp
                         // The channel goes to the multiply branch when the backdrop is below half
                         // of its own alpha, that is Dc < Da/2. For an opaque backdrop, 127
                         // multiplies while 128 screens.
-                        result_r = (byte)(2 * back_r < back_a ?
+                        result_r = (byte)(2 * nova_red < back_a ?
 
                            (2 * opacity_r * nova_red + opacity_r * back_tmp + nova_red * temp_src) >> 8
                            : ((opacity_r * (255 + back_a) + nova_red * (255 + src_a) - 2 * nova_red * opacity_r - back_a * src_a + 255) >> 8));
 
-                        result_g = (byte)(2 * back_g < back_a ?
+                        result_g = (byte)(2 * nova_green < back_a ?
                                 (2 * opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src) >> 8
                                 : ((opacity_g * (255 + back_a) + nova_green * (255 + src_a) - 2 * nova_green * opacity_g - back_a * src_a + 255) >> 8));
 
-                        result_b = (byte)(2 * back_b < back_a ?
+                        result_b = (byte)(2 * nova_blank < back_a ?
                                 (2 * opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src) >> 8
                                 : ((opacity_b * (255 + back_a) + nova_blank * (255 + src_a) - 2 * nova_blank * opacity_b - back_a * src_a + 255) >> 8));
 
@@ -127,15 +127,15 @@ namespace MivaFen.Render.Uwp
                         int temp_src = 255 - src_a;
                         int back_tmp = 255 - back_a;
 
-                        result_r = (byte)(2 * back_r < back_a ?
+                        result_r = (byte)(2 * nova_red < back_a ?
                             (2 * opacity_r * nova_red + opacity_r * back_tmp + nova_red * temp_src) >> 8
                            : ((opacity_r * (255 + back_a) + nova_red * (255 + src_a) - 2 * nova_red * opacity_r - back_a * src_a + 255) >> 8));
 
-                        result_g = (byte)(2 * back_g < back_a ?
+                        result_g = (byte)(2 * nova_green < back_a ?
                                 (2 * opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src) >> 8
                                : ((opacity_g * (255 + back_a) + nova_green * (255 + src_a) - 2 * nova_green * opacity_g - back_a * src_a + 255) >> 8));
 
-                        result_b = (byte)(2 * back_b < back_a ?
+                        result_b = (byte)(2 * nova_blank < back_a ?
                            (2 * opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src) >> 8
                            : ((opacity_b * (255 + back_a) + nova_blank * (255 + src_a) - 2 * nova_blank * opacity_b - back_a * src_a + 255) >> 8));
 
@@ -192,16 +192,16 @@ namespace MivaFen.Render.Uwp
                         int temp_src = 255 - src_a;
                         int back_tmp = 255 - back_a;
 
-                        result_r = (byte)(2 * back_r < back_a ?
+                        result_r = (byte)(2 * nova_red < back_a ?
 
                            (2 * opacity_r * nova_red + opacity_r * back_tmp + nova_red * temp_src) >> 8
                            : ((opacity_r * (255 + back_a) + nova_red * (255 + src_a) - 2 * nova_red * opacity_r - back_a * src_a + 255) >> 8));
 
-                        result_g = (byte)(2 * back_g < back_a ?
+                        result_g = (byte)(2 * nova_green < back_a ?
                                 (2 * opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src) >> 8
                                 : ((opacity_g * (255 + back_a) + nova_green * (255 + src_a) - 2 * nova_green * opacity_g - back_a * src_a + 255) >> 8));
 
-                        result_b = (byte)(2 * back_b < back_a ?
+                        result_b = (byte)(2 * nova_blank < back_a ?
                                 (2 * opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src) >> 8
                                 : ((opacity_b * (255 + back_a) + nova_blank * (255 + src_a) - 2 * nova_blank * opacity_b - back_a * src_a + 255) >> 8));
 
@@ -259,15 +259,15 @@ namespace MivaFen.Render.Uwp
                         int temp_src = 255 - src_a;
                         int back_tmp = 255 - back_a;
 
-                        result_r = (byte)(2 * back_r < back_a ?
+                        result_r = (byte)(2 * nova_red < back_a ?
                             (2 * opacity_r * nova_red + opacity_r * back_tmp + nova_red * temp_src) >> 8
                            : ((opacity_r * (255 + back_a) + nova_red * (255 + src_a) - 2 * nova_red * opacity_r - back_a * src_a + 255) >> 8));
 
-                        result_g = (byte)(2 * back_g < back_a ?
+                        result_g = (byte)(2 * nova_green < back_a ?
                                 (2 * opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src) >> 8
                                : ((opacity_g * (255 + back_a) + nova_green * (255 + src_a) - 2 * nova_green * opacity_g - back_a * src_a + 255) >> 8));
 
-                        result_b = (byte)(2 * back_b < back_a ?
+                        result_b = (byte)(2 * nova_blank < back_a ?
                            (2 * opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src) >> 8
                            : ((opacity_b * (255 + back_a) + nova_blank * (255 + src_a) - 2 * nova_blank * opacity_b - back_a * src_a + 255) >> 8));
 
