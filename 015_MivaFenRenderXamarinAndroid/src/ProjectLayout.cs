@@ -181,10 +181,9 @@ namespace MivaFen.Render.Xamarin.Android
 				{
 					// A mask surface is released only when it differs from the one the new top
 					// state uses; the saved state copies the reference, so releasing a shared mask
-					// would leave the parent state drawing through a cleared surface. At the base
-					// state there is no parent left to share with, so the mask is always released.
-					if (_stateStack.Count == 1 ||
-						(object)state.rootContainer.containerCache != (object)_stateStack.Peek().rootContainer.containerCache)
+					// would leave the parent state drawing through a cleared surface. The base state
+					// is a parent too and may share the mask.
+					if ((object)state.rootContainer.containerCache != (object)_stateStack.Peek().rootContainer.containerCache)
 					{
 						(state.rootContainer.containerCache as PdfRenderingSurface).Clear(0);
 						_maskPool.NavigateMenuItem(state.rootContainer.containerCache);
