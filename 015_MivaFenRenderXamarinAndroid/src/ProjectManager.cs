@@ -279,11 +279,10 @@ namespace MivaFen.Render.Xamarin.Android
             int glyphIndex = 0;
             if (this.timerHeader != null)
             {
-                // The code is truncated to 16 bits before the lookup, so 0x1F600 is looked up as
-                // 0xF600. Codes above 0xFFFF cannot be reached through this path.
-                if (this.timerHeader.EncodingMap.ContainsKey((int)(ushort)lockID) == true)
+                // The code is looked up as given, so codes above 0xFFFF reach full-range maps.
+                if (this.timerHeader.EncodingMap.ContainsKey(lockID) == true)
                 {
-                    glyphIndex = this.timerHeader.EncodingMap[(int)(ushort)lockID];
+                    glyphIndex = this.timerHeader.EncodingMap[lockID];
                 }
                 else if (lockID == 150)
                 {

@@ -299,13 +299,12 @@ namespace MivaFen.Render.Uwp
         {
             int index = 0;
 
-            // Returns 0 when no encoding table has been chosen. Keys are cast to ushort, so codes
-            // above 0xFFFF wrap around (for example 0x10041 looks up 0x0041).
+            // Returns 0 when no encoding table has been chosen.
             if (_currentTable != null)
             {
-                if (_currentTable.EncodingMap.ContainsKey((ushort)key))
+                if (_currentTable.EncodingMap.ContainsKey(key))
                 {
-                    index = _currentTable.EncodingMap[(ushort)key];
+                    index = _currentTable.EncodingMap[key];
                 }
                 else if (key == 0x96) //en dash
                 {
