@@ -368,13 +368,13 @@ namespace MivaFen.Render.Xamarin.Android
 			if (stroke != null)
 			{
 				// stroking
-				double tmp = this.currentMatrix.M11;
+				double tmp = Math.Abs(this.currentMatrix.M11);
 
-				// M11 is used as the stroke scale. When it is almost zero, as under a 90-degree
-				// rotation, M12 is used instead, so the stroke width does not collapse to zero.
+				// The magnitude of M11 is used as the stroke scale. When it is almost zero, as under a 90-degree
+				// rotation, that of M12 is used instead, so the stroke width does not collapse to zero.
 				if (tmp < 1E-4)
 				{
-					tmp = this.currentMatrix.M12;
+					tmp = Math.Abs(this.currentMatrix.M12);
 				}
 
 				this.scanlineRasterizer.PublishProcess(this.pathConverter, stroke, this.currentMatrix, tmp, false, false);
@@ -732,7 +732,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
 					maskThumb = new QueueInfo(image, null, (byte)(opacity * 255.0 + 0.5), maskThumb1);
-					maskThumb = new ContextEventArgs(image, null, (byte)(opacity * 255.0 + 0.5));
 					break;
 				case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
 					ServerResolver ce = new ServerResolver();
