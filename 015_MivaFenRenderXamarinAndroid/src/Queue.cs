@@ -283,10 +283,6 @@ namespace MivaFen.Render.Xamarin.Android {
 			if(firstCell.childWrapper == null) {
 				return;
 			}
-			// Leaves the cells unsorted when the y range spans both negative and positive rows.
-			if(childColor > 0 && propStoreHeader < 0) {
-				return;
-			}
 			// One bucket per row from min to max y. For example, min 10 and max 14 give 5 rows.
 			int rowCount = childColor - propStoreHeader + 1;
 			if(sortedRows.Length < rowCount) {
