@@ -421,7 +421,7 @@ namespace MivaFen.Render.Xamarin.Android
             int num = QuoteOptions(lockHeader);
             // if we didn't find a unicode code point we might have a symbol font
             // with a unicode code point in the private range. So check for them.
-            if (num == 0)
+            if (num == 0 && lockHeader < 0x1000)
             {
                 // Example: code 0x41 is retried as 0xF041.
                 num = QuoteOptions(0xF000 + lockHeader);
