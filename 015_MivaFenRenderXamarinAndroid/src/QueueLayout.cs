@@ -65,8 +65,8 @@ namespace MivaFen.Render.Xamarin.Android
                 PdfColor[4 * i + 1] = (byte)((spritePixels[spriteX + i] >> 8) & 0xFF);
                 PdfColor[4 * i + 2] = (byte)((spritePixels[spriteX + i] >> 0) & 0xFF);
             }
-            // PdfColor was filled from index 0, but it is read from spriteX*4 onward.
-            manager.FormatComponent(_data.Bitmap[y - _data.Bounds.Y1], (x - _data.Bounds.X1) * 4, cx, PdfColor, spriteX * 4, mask, maskX);
+            // PdfColor was filled from index 0, and it is read from index 0 onward.
+            manager.FormatComponent(_data.Bitmap[y - _data.Bounds.Y1], (x - _data.Bounds.X1) * 4, cx, PdfColor, 0, mask, maskX);
         }
 
         internal override void ToggleBookmark(PdfRenderingSurface source, int x, int y, int cx, int cy, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -106,7 +106,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Source rows are offset by source.Bounds.Y1 and destination rows by this
                 // surface's Y1.
-                manager.FormatComponent(_data.Bitmap[i + destY - _data.Bounds.Y1], (destX - _data.Bounds.X1) * 4, cx, data[i + y - source.Bounds.Y1], x * 4, maskdata[i * k], maskstart);
+                manager.FormatComponent(_data.Bitmap[i + destY - _data.Bounds.Y1], (destX - _data.Bounds.X1) * 4, cx, data[i + y - source.Bounds.Y1], (x - source.Bounds.X1) * 4, maskdata[i * k], maskstart);
             }
         }
 
