@@ -64,7 +64,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			for (int i = 0; i < surfaceHeight; ++i)
 			{
-				activeCancel.FreeDialog(this.surface.Bitmap, (i + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1), surfaceWidth, srcPixels, (i + surfaceMinimumY - surface.Bounds.Y1) * surface.Width + surfaceMinimumX, mk, i * smw + st);
+				activeCancel.FreeDialog(this.surface.Bitmap, (i + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1), surfaceWidth, srcPixels, (i + surfaceMinimumY - surface.Bounds.Y1) * surface.Width + (surfaceMinimumX - surface.Bounds.X1), mk, i * smw + st);
 			}
 		}
 	}
@@ -267,7 +267,7 @@ namespace MivaFen.Render.Xamarin.Android
 				endX * transform, endY * transform
 			);
 
-			if (transform > 1)
+			if (transform != 0)
 			{
 				var k = 0;
 

@@ -72,7 +72,7 @@ namespace MivaFen.Inspector
 			{
 				// Source and destination rows are both shifted by their own lockMap origins, so
 				// the two buffers may start at different positions.
-				this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
+				this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[row + activeManager - this.lineAvailable.lockMap.managerInitialized], (messageCollection - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45197), lastPropStore, sourceRows[row + activeMessage - lineAvailable.lockMap.managerInitialized], (managerInitialized - lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45201), maskRows[row * maskStep], maskOffset);
 			}
 		}
 	}

@@ -127,7 +127,7 @@ namespace MivaFen.Inspector
             {
                 // The destination column is passed unscaled, while the source column is scaled.
                 // The two buffers use different per-pixel steps.
-                this.messageCollection.NavigateXmlFile(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * managerInitialized, allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.NavigateXmlFile(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], messageCollection - this.lineAvailable.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45673) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

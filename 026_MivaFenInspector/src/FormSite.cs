@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
             {
                 // The destination offset is unscaled, but the source offset is scaled. The source
                 // buffer keeps its colour layout while the target holds one byte per pixel.
-                this.messageCollection.NavigateXmlFile(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + managerInitialized), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.messageCollection.NavigateXmlFile(this.lineAvailable.TestOutline, (managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45973) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }

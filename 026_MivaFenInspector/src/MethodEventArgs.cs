@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
             {
                 // The source column managerInitialized is passed as is, because int rows need no
                 // per-pixel scaling.
-                this.messageCollection.OrderPartition(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized, allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.OrderPartition(this.lastPropStore.TestOutline[iakte2 + activeManager - this.lastPropStore.lockMap.managerInitialized], messageCollection - this.lastPropStore.lockMap.lineAvailable, lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], managerInitialized - lineAvailable.lockMap.lineAvailable, allU666O[iakte2 * int11], activ2K);
 
 
             }

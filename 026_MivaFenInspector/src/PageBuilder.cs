@@ -275,7 +275,7 @@ namespace MivaFen.Inspector
                 // Source and target can therefore sit in different regions.
                 messageCollection.RebuildAddin(image.TestOutline, ((row + targetY - image.lockMap.managerInitialized) * image.SelectIcon
                     + (targetX - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46373), width, sourceData,
-                    ((row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + sourceX) * PaneManagerContextEditor.SaveLine(46377),
+                    ((row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + (sourceX - source.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46377),
                     maskData, row * maskStride + maskStart);
             }
         }

@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
             // buffer's lockMap origin and stride.
             for (managerInitializedJ = PaneManagerContextEditor.SaveLine(45325); managerInitializedJ < childVariable; managerInitializedJ += PaneManagerContextEditor.SaveLine(45337))
             {
-                this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + managerInitialized), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
+                this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45329) * ((managerInitializedJ + activeManager - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (messageCollection - this.lineAvailable.lockMap.lineAvailable)), lastPropStore, managerInitializedG, PaneManagerContextEditor.SaveLine(45333) * ((managerInitializedJ + activeMessage - lineAvailable.lockMap.managerInitialized) * lineAvailable.SelectIcon + (managerInitialized - lineAvailable.lockMap.lineAvailable)), managerInitializedK, managerInitializedJ * managerInitializedKG + managerInitializedI);
             }
         }
     }}

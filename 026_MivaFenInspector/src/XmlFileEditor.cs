@@ -141,7 +141,7 @@ namespace MivaFen.Inspector
                 // The destination row comes from activeManager and the source row from
                 // activeMessage, each made relative to its own lockMap. Mask columns start at
                 // activ2K, which is the source column unless the fill row replaced it.
-                this.messageCollection.SaveLine(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * managerInitialized, allU666O[iakte2 * int11], activ2K);
+                this.messageCollection.SaveLine(allU666[iakte2 + activeManager - this.lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45505) * (messageCollection - this.lineAvailable.lockMap.lineAvailable), lastPropStore, allU0ED2[iakte2 + activeMessage - lineAvailable.lockMap.managerInitialized], PaneManagerContextEditor.SaveLine(45509) * (managerInitialized - lineAvailable.lockMap.lineAvailable), allU666O[iakte2 * int11], activ2K);
 
 
             }

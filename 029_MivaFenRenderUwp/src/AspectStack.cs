@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Mask rows follow the output lines, starting at di, which is sourceX or 0.
-                this.pathInstance.ConnectDatabase(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX, cvs[u * k], di);
+                this.pathInstance.ConnectDatabase(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], x - this.clip.Bounds.X1, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, cvs[u * k], di);
             }
         }
     }

@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
       for (int j = 0; j < height; j++)
       {
         this.pathInstance.ConnectDatabase(this.surface.Bitmap, (j + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1),
-            width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + sourceX,
+            width, bitmap, (j + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1),
             maskBitmap, j * maskWidth + maskOffsetX);
       }
     }

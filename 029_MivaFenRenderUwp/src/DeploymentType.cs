@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
             byte[][] w = this.ggc.Bitmap;
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.EnableClient(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX * 2, cvs[u * k], di);
+                this.pathInstance.EnableClient(w[u + y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

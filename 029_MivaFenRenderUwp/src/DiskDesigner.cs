@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Destination is addressed at three bytes per pixel, while the source is read at
 				// four bytes per pixel.
-				this.pathInstance.ToggleView(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + lastData) * 4, stub, (j * width) + anotherData);
+				this.pathInstance.ToggleView(this.versionID.Bitmap, ((j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1)) * 3, reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 4, stub, (j * width) + anotherData);
 			}
 		}
 	}

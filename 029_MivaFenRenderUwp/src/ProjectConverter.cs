@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // The source has two bytes per pixel, so sourceX is doubled; the target is not.
-                this.pathInstance.UnregisterClient(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], sourceX * 2, cvs[u * k], di);
+                this.pathInstance.UnregisterClient(w[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1), width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, cvs[u * k], di);
             }
         }
     }

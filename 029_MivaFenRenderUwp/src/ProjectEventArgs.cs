@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             for (int u = 0; u < height; u++)
             {
                 // Source offsets step in fours and target offsets in threes.
-                this.pathInstance.ToggleView(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], sourceX * 4, cvs[u * k], di);
+                this.pathInstance.ToggleView(this.clip.Bitmap[u + y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, width, bitmap[u + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, cvs[u * k], di);
             }
         }
     }

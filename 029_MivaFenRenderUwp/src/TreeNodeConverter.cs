@@ -109,7 +109,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// Source rows are read at two bytes per pixel using the source surface's bounds
 				// and width.
-				this.pathInstance.UnregisterClient(this.versionID.Bitmap, (j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1), reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + lastData) * 2, stub, (j * width) + anotherData);
+				this.pathInstance.UnregisterClient(this.versionID.Bitmap, (j + firstOptions - this.versionID.Bounds.Y1) * this.versionID.Width + (pathInstance - this.versionID.Bounds.X1), reasonHeader, src, ((j + colorInitialized - versionID.Bounds.Y1) * versionID.Width + (lastData - versionID.Bounds.X1)) * 2, stub, (j * width) + anotherData);
 			}
 		}
 	}
