@@ -37,6 +37,7 @@ namespace MivaFen.Render.Xamarin.Android
                 default: 
 
                     this.versionCache = 255;
+                    this.containerCache = versionCache.Width;
                     break;
             }
 		}
