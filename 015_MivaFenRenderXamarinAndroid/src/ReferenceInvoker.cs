@@ -52,7 +52,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 
 			this.nodeCache.ConnectForm(this.surface.Bitmap, ((y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1)) << 2,
-				length, this.buffer, offset << 2, mask, maskOffset);
+				length, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void FindCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, 
