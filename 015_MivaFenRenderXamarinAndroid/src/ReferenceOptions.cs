@@ -84,6 +84,8 @@ namespace MivaFen.Render.Xamarin.Android
 							offset += 1;
 							break;
 						}
+					default:
+						return;
 				}
 			}
 		}
