@@ -38,8 +38,8 @@ namespace MivaFen.Render.Xamarin.Android
 				spanBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				spanBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			// The staging buffer starts at index 0, so this only lines up when colorOffset is 0.
-			this.keywordsList.EditActivator(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.firstHandler + (x - surface.Bounds.X1)) * 3, length, spanBuffer, colorOffset * 4, covers, coverOffset);
+			// The staging buffer starts at index 0, so it is read from index 0.
+			this.keywordsList.EditActivator(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.firstHandler + (x - surface.Bounds.X1)) * 3, length, spanBuffer, 0, covers, coverOffset);
 		}
 		internal override void IncreaseAspect(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
 		{

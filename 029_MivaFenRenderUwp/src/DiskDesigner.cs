@@ -46,8 +46,8 @@ namespace MivaFen.Render.Uwp
 				this.lastData[4 * i + 2] = (byte)((reasonHeader[currentData + i]) & 0xFF);
 			}
 
-			// Scratch samples are four bytes wide, so the source offset is currentData * 4.
-			this.pathInstance.ToggleView(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, currentData * 4, pathInstance, firstOptions);
+			// The scratch samples were written from index 0, so they are read from there.
+			this.pathInstance.ToggleView(this.versionID.Bitmap, ((lastData - this.versionID.Bounds.Y1) * this.versionID.Width + (versionID - this.versionID.Bounds.X1)) * 3, colorInitialized, this.lastData, 0, pathInstance, firstOptions);
 		}
 
 		internal override void Allocate(Rendering.RenderingSurfaces.PdfRenderingSurface versionID, int lastData, int colorInitialized, int reasonHeader, int currentData, int pathInstance, int firstOptions, Rendering.RenderingSurfaces.IMaskRenderingSurface userDataAvailable, int childContainer)
