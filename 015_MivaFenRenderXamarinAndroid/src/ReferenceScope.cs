@@ -687,7 +687,6 @@ namespace MivaFen.Render.Xamarin.Android
 				break;
 				case PdfRendererImageScalingMode.Bilinear:
 				vis = new ComponentType(currentWindow, null, (byte)(managerLength * 255 + 0.5), mask);
-				vis = new ToolbarQueue(currentWindow, null, (byte)(managerLength * 255 + 0.5));
 				break;
 				case PdfRendererImageScalingMode.Bicubic:
 				XmlFileType uo = new XmlFileType();
