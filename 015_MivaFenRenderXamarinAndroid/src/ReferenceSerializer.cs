@@ -109,9 +109,9 @@ namespace MivaFen.Render.Xamarin.Android
 		#region ToggleDisk(Stream stream)
 		internal override void ToggleDisk(Stream stream)
 		{
-			// Writes Width * Height bytes, which is only the first half of the two-byte-per-pixel
+			// Writes Width * Height * 2 bytes, the whole two-byte-per-pixel
 			// array.
-			stream.Write(bitmap, 0, Width * Height);
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 		#endregion
 
