@@ -61,10 +61,9 @@ namespace MivaFen.Render.Xamarin.Android
                 this.lineBuffer[4 * index + 2] = (byte)((colors[colorOffset + index]) & 255);        // b
             }
 
-            // Uses the same flat addressing as spans. The buffer is filled from 0 but read at
-            // colorOffset*4.
+            // Uses the same flat addressing as spans. The buffer is filled from 0 and read from 0.
             this.generatorCount.RemoveDevice(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4,
-                count, this.lineBuffer, colorOffset * 4, mask, maskOffset);
+                count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
@@ -100,7 +99,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int row = 0; row < height; row++)
             {
                 this.generatorCount.RemoveDevice(this.surface.Bitmap, ((row + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1)) * 4,
-                    width, bitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBytes, row * rowStep + maskStart);
+                    width, bitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBytes, row * rowStep + maskStart);
             }
         }
 

@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, offset * 4, mask, maskOffset);
+            this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
 
             for (int u = 0; u < height; u++)
             {
-                this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, cvs, u * k + di);
+                this.pathInstance.ConnectDatabase(this.clip.Bitmap, ((u + y - this.clip.Bounds.Y1) * this.clip.Width + (x - this.clip.Bounds.X1)) * 4, width, bitmap, ((u + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, cvs, u * k + di);
             }
         }
     }
