@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             // The curve was subdivided at the scaled size so that large magnifications get finer
             // steps. The points are then divided back to the original coordinates.
-            if(scale > 1)
+            if(scale != 0 && scale != 1)
             {
                 for(int i = 0; i < this.points.Count; i++)
                 {

@@ -31,14 +31,14 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Works on the curve scaled up so the fixed tolerances act at the finer scale; results are
-		/// divided back only when scale exceeds 1.
+		/// divided back for any scale but 0.
 		/// </summary>
 		internal void EditConfig(double x1, double y1, double x2, double y2, double x3, double y3, double x4, double y4, double scale, ToolbarManager pool)
 		{
 			this.pool = pool;
 			this.points.Clear();
 			Bezier(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-			if (scale > 1d)
+			if (scale != 0d)
 			{
 				for (int i = 0; i < this.points.Count; i++)
 				{

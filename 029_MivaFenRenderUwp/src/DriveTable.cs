@@ -71,8 +71,8 @@ namespace MivaFen.Render.Uwp
 							  idc * hlvInitialError,
 							  idd * hlvInitialError);
 
-			// Points are divided back to input scale only when the factor exceeds 1.
-			if (hlvInitialError > 1.0f)
+			// Points are divided back to input scale for any factor but 0.
+			if (hlvInitialError != 0.0f)
 			{
 				int sqnIndex = 0;
 
