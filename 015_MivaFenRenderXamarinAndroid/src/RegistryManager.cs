@@ -116,20 +116,26 @@ namespace MivaFen.Render.Xamarin.Android
             nameHandle.URY += lineWidth;
 
             double x1 = 0, y1 = 0;
-            // Only two opposite corners are transformed, so under rotation or skew the resulting
-            // box covers the two mapped corners rather than the whole rotated rectangle.
+            // All four corners are transformed, so under rotation or skew the resulting
+            // box covers the whole rotated rectangle.
             r.CTM.TransformPoint(nameHandle.LLX, nameHandle.LLY, ref x1, ref y1);
 
             double x2 = 0, y2 = 0;
             r.CTM.TransformPoint(nameHandle.URX, nameHandle.URY, ref x2, ref y2);
 
+            double x3 = 0, y3 = 0;
+            r.CTM.TransformPoint(nameHandle.LLX, nameHandle.URY, ref x3, ref y3);
+
+            double x4 = 0, y4 = 0;
+            r.CTM.TransformPoint(nameHandle.URX, nameHandle.LLY, ref x4, ref y4);
+
             // Min and max reorder the corners, because a flipping matrix such as a negative y
             // scale can swap lower and upper.
-            nameHandle.LLX = System.Math.Min(x1, x2);
-            nameHandle.LLY = System.Math.Min(y1, y2);
+            nameHandle.LLX = System.Math.Min(System.Math.Min(x1, x2), System.Math.Min(x3, x4));
+            nameHandle.LLY = System.Math.Min(System.Math.Min(y1, y2), System.Math.Min(y3, y4));
 
-            nameHandle.URX = System.Math.Max(x1, x2);
-            nameHandle.URY = System.Math.Max(y1, y2);
+            nameHandle.URX = System.Math.Max(System.Math.Max(x1, x2), System.Math.Max(x3, x4));
+            nameHandle.URY = System.Math.Max(System.Math.Max(y1, y2), System.Math.Max(y3, y4));
 
             nameHandle.DisplayItem = p;
             nameHandle.CTM.UpdateFrom(r.CTM);
@@ -188,11 +194,17 @@ namespace MivaFen.Render.Xamarin.Android
             double x2 = 0, y2 = 0;
             r.CTM.TransformPoint(this.nameHandle.URX, this.nameHandle.URY, ref x2, ref y2);
 
-            this.nameHandle.LLX = System.Math.Min(x1, x2);
-            this.nameHandle.LLY = System.Math.Min(y1, y2);
+            double x3 = 0, y3 = 0;
+            r.CTM.TransformPoint(this.nameHandle.LLX, this.nameHandle.URY, ref x3, ref y3);
 
-            this.nameHandle.URX = System.Math.Max(x1, x2);
-            this.nameHandle.URY = System.Math.Max(y1, y2);
+            double x4 = 0, y4 = 0;
+            r.CTM.TransformPoint(this.nameHandle.URX, this.nameHandle.LLY, ref x4, ref y4);
+
+            this.nameHandle.LLX = System.Math.Min(System.Math.Min(x1, x2), System.Math.Min(x3, x4));
+            this.nameHandle.LLY = System.Math.Min(System.Math.Min(y1, y2), System.Math.Min(y3, y4));
+
+            this.nameHandle.URX = System.Math.Max(System.Math.Max(x1, x2), System.Math.Max(x3, x4));
+            this.nameHandle.URY = System.Math.Max(System.Math.Max(y1, y2), System.Math.Max(y3, y4));
 
             this.nameHandle.DisplayItem = p;
             this.nameHandle.CTM.UpdateFrom(r.CTM);
