@@ -376,11 +376,6 @@ namespace MivaFen.Render.Xamarin.Android
                 return;
             }
 
-            if (this.maxy > 0 && this.miny < 0)
-            {
-                return;
-            }
-
             int count = (this.maxy - this.miny + 1);
             // Buckets only grow; a reused array relies on ExtractRegistry having cleared it.
             if (this.pendingHead.Length < count) // alloc buckets
