@@ -73,7 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
         }
 
         /// <summary>
-        /// m is doubled, so m up to 127 multiplies and above 127 screens, with m = 128 used as 256.
+        /// m is doubled, so m up to 127 multiplies and above 127 screens by 2m - 255.
         /// </summary>
         internal static int UpdateStream(int c, int m)
         {
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Xamarin.Android
             }
             else
             {
-                return DisableQueue(c, m2);
+                return DisableQueue(c, m2 - 255);
             }
         }
 
@@ -143,7 +143,7 @@ namespace MivaFen.Render.Xamarin.Android
                 if (c < 64)
                 {
                     // For dark colours a polynomial is used instead of the square root.
-                    ma = SaveReference(SaveReference((c << 4) - 12, c) + 4, c);
+                    ma = SaveReference(SaveReference((c << 4) - 3060, c) + 1020, c);
                 }
                 else
                 {
