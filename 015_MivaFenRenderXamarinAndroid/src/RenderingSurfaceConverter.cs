@@ -180,7 +180,7 @@ namespace MivaFen.Render.Xamarin.Android
 					// Gray becomes pure black ink with C, M and Y left at zero, and alpha in the
 					// fifth byte.
 					targetPixels[5 * x] = targetPixels[5 * x + 1] = targetPixels[5 * x + 2] = 0;
-					targetPixels[5 * x + 3] = sourceLine[2 * x];
+					targetPixels[5 * x + 3] = (byte)(255 - sourceLine[2 * x]);
 					targetPixels[5 * x + 4] = sourceLine[2 * x + 1];
 				}
 
