@@ -258,13 +258,13 @@ namespace MivaFen.Render.Xamarin.Android
                 }
 
                 // The clip surface of the popped state goes back to the pool only when nothing
-                // still refers to it. That is the case when the root is all that remains or the
-                // new top uses a different surface. If the parent shares the surface, it stays in
+                // still refers to it. That is the case when the new top uses a different
+                // surface. If the parent shares the surface, it stays in
                 // use. A surface is cleared to zero before it is reused, so the next clip starts
                 // empty.
                 if (state.currentHandler.activeTimer != null)
                 {
-                    if (stateStack.Count == 1 || state.currentHandler.activeTimer != stateStack.Peek().currentHandler.activeTimer)
+                    if (state.currentHandler.activeTimer != stateStack.Peek().currentHandler.activeTimer)
                     {
                         (state.currentHandler.activeTimer as PdfRenderingSurface).Clear(0);
                         surfacePool.JoinImage(state.currentHandler.activeTimer);
@@ -413,12 +413,12 @@ namespace MivaFen.Render.Xamarin.Android
             double strokeScale = 1d;
             if (stroke != null)
             {
-                // Uses M11 as the line width scale. When it is almost zero, as under a 90-degree
-                // rotation, M12 carries the scale instead.
-                double lineScale = matrix.M11;
+                // Uses the magnitude of M11 as the line width scale. When it is almost zero, as
+                // under a 90-degree rotation, the magnitude of M12 carries the scale instead.
+                double lineScale = System.Math.Abs(matrix.M11);
                 if (lineScale < 0.0001)
                 {
-                    lineScale = matrix.M12;
+                    lineScale = System.Math.Abs(matrix.M12);
                 }
                 strokeScale = rasterizer.FindToolbar(flattener, stroke, matrix, lineScale, false, false);
             }
