@@ -73,14 +73,14 @@ namespace MivaFen.Render.Xamarin.Android
         internal static int NavigateRegistry(int backdrop, int source)
         {
             // source*2 covers 0..254 for the lower half and 256..510 for the upper half. The upper
-            // branch therefore passes values above 255 on to RebuildToolbar.
+            // branch therefore subtracts 255 before passing the value on to RebuildToolbar.
             int bit = source << 1;
             if (source <= 0x7F)
             {
                 return EnableMenu(backdrop, bit);
             }
 
-            return RebuildToolbar(backdrop, bit);
+            return RebuildToolbar(backdrop, bit - 0xFF);
         }
 
         internal static int RemoveStream(int backdrop, int source)
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Xamarin.Android
             if (backdrop < 0x40)
             {
                 // Below 0x40 a polynomial in backdrop replaces the square root.
-                a = EnableMenu(EnableMenu((backdrop << 4) - 0x0C, backdrop) + 0x04, backdrop);
+                a = EnableMenu(EnableMenu((backdrop << 4) - 0x0C * 0xFF, backdrop) + 0x04 * 0xFF, backdrop);
             }
             else
             {
