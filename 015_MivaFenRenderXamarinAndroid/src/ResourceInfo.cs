@@ -131,9 +131,9 @@ namespace MivaFen.Render.Xamarin.Android
         /// <see cref = "PdfRenderingSurface.WriteToStream" />
         internal override void DeleteWindow(Stream stream)
         {
-            // Writes only imgWid*imgHei bytes, which is half of the interleaved gray-and-alpha
+            // Writes imgWid*imgHei*2 bytes, which is the whole interleaved gray-and-alpha
             // buffer.
-            stream.Write(bitmap, 0, imgWid * imgHei);
+            stream.Write(bitmap, 0, imgWid * imgHei * 2);
         }
 
         /// <since>3.2.3</since>
