@@ -44,7 +44,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			this.lockCache.JoinDrive(surface.Bitmap[y - surface.Bounds.Y1],
 						  (x - surface.Bounds.X1) * 4, count,
-						  pixelBuffer, pixelOffset * 4, mask, maskOffset);
+						  pixelBuffer, 0, mask, maskOffset);
 		}
         internal override void ProcessCommand(PdfRenderingSurface source, int sourceX, int sourceY,
 													int width, int height,
@@ -77,7 +77,7 @@ namespace MivaFen.Render.Xamarin.Android
 				this.lockCache.JoinDrive(surface.Bitmap[j + targetY - surface.Bounds.Y1],
 								  (targetX - surface.Bounds.X1) * 4, width,
 								  rawBytes[j + sourceY - source.Bounds.Y1],
-								  sourceX * 4, maskRawBytes[j * maskpCA], maskpB);
+								  (sourceX - source.Bounds.X1) * 4, maskRawBytes[j * maskpCA], maskpB);
 			}
 		}
 	}
