@@ -42,9 +42,8 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[4 * i + 1] = (byte)((pixels[pixelOffset + i] & 0xFF00) >> 8);
 				buffer[4 * i + 2] = (byte)((pixels[pixelOffset + i] & 255) >> 0);
 			}
-			// The buffer is filled from index 0, yet is read from pixelOffset * 4, so the two
-			// match only when pixelOffset is 0.
-			categoryID.PublishDevice(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, buffer, pixelOffset * 4, mask, maskOffset);
+			// The buffer is filled from index 0 and is read from index 0.
+			categoryID.PublishDevice(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -74,7 +73,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// The mask row is row * maskRowStep, so an unmasked copy always reads row 0 of the
 				// opaque mask.
-				categoryID.PublishDevice(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 4, width, sourceBitmap[row + sourceY - source.Bounds.Y1], sourceX * 4, maskBitmap[row * maskRowStep], maskOffset);
+				categoryID.PublishDevice(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 4, width, sourceBitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskBitmap[row * maskRowStep], maskOffset);
 			}
 		}
 	}
