@@ -62,8 +62,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             byte[][] bitmap = targetSurface.Bitmap;
-            // Source offset j*2 assumes the packed row starts at j, while it is filled from 0.
-            activeCancel.NavigateMenuItem(bitmap[y - targetSurface.Bounds.Y1], (x - targetSurface.Bounds.X1) * 2, count, lineBuffer, j * 2, mask, mOffset);
+            // The packed row starts at index 0 of the line buffer.
+            activeCancel.NavigateMenuItem(bitmap[y - targetSurface.Bounds.Y1], (x - targetSurface.Bounds.X1) * 2, count, lineBuffer, 0, mask, mOffset);
         }
 
         internal override void NavigateRegistry(PdfRenderingSurface dest, int i, int j, int k, int l, int m, int n, Rendering.RenderingSurfaces.IMaskRenderingSurface maskSurface, int width)

@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[2 * u + 1] = alpha;
             }
 
-            this.pathInstance.EnableClient(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, offset * 2, mask, maskOffset);
+            this.pathInstance.EnableClient(this.ggc.Bitmap[y - this.ggc.Bounds.Y1], (x - this.ggc.Bounds.X1) * 2, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
