@@ -733,9 +733,9 @@ namespace MivaFen.Render.Xamarin.Android
             var dxf = stack.TestToolbar();
             var dxg = stack.TestToolbar();
             // hflex: the first curve ends at the height raised by its middle control point and the
-            // second returns to that line; only the fourth value moves vertically.
+            // second returns to the start height; only the fourth value moves vertically.
             path.ExtractConnection(dxa, 0, dxb, dxc, dxd, 0);
-            path.ExtractConnection(dye, 0, dxf, 0, dxg, 0);
+            path.ExtractConnection(dye, 0, dxf, -dxc, dxg, 0);
             stack.ShowForm();
         }
 
@@ -758,8 +758,8 @@ namespace MivaFen.Render.Xamarin.Android
 
             var dxf = stack.TestToolbar();
 
-            var dx6 = 0d;
-            var dy6 = 0d;
+            var dx6 = -sumX;
+            var dy6 = -sumY;
 
             // Example: deltas summing to (40, 3) put the final value on x and end with y of zero
             // relative offset.
@@ -791,7 +791,7 @@ namespace MivaFen.Render.Xamarin.Android
             var dxf = stack.TestToolbar();
 
             path.ExtractConnection(dxa, dya, dxb, dyb, dxc, 0);
-            path.ExtractConnection(dxd, 0, dxe, dye, dxf, 0);
+            path.ExtractConnection(dxd, 0, dxe, dye, dxf, -(dya + dyb + dye));
 
             stack.ShowForm();
         }

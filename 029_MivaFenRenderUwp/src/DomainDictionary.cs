@@ -628,7 +628,7 @@ namespace MivaFen.Render.Uwp
 			double x5 = stack.CopyDeployment();
 			double x6 = stack.CopyDeployment();
 			path.PublishReference(x, 0.0, x2, y2, x3, 0.0);
-			path.PublishReference(x4, 0.0, x5, 0.0, x6, 0.0);
+			path.PublishReference(x4, 0.0, x5, -y2, x6, 0.0);
 			stack.AddMenu();
 		}
 
@@ -647,8 +647,8 @@ namespace MivaFen.Render.Uwp
 			double sumX = x + x2 + x3 + x4 + x5;
 			double sumY = y + y2 + y3 + y4 + y5;
 			double last = stack.CopyDeployment();
-			double x6 = 0.0;
-			double y6 = 0.0;
+			double x6 = -sumX;
+			double y6 = -sumY;
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				x6 = last;
@@ -674,7 +674,7 @@ namespace MivaFen.Render.Uwp
 			double y5 = stack.CopyDeployment();
 			double x6 = stack.CopyDeployment();
 			path.PublishReference(x, y, x2, y2, x3, 0.0);
-			path.PublishReference(x4, 0.0, x5, y5, x6, 0.0);
+			path.PublishReference(x4, 0.0, x5, y5, x6, -(y + y2 + y5));
 			stack.AddMenu();
 		}
 

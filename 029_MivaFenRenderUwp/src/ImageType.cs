@@ -605,7 +605,7 @@ namespace MivaFen.Render.Uwp
 			var dx5 = cmdStack.CopyDeployment();
 			var dx6 = cmdStack.CopyDeployment();
 			graphicPath.PublishReference(dx1, 0, dx2, dy2, dx3, 0);
-			graphicPath.PublishReference(dx4, 0, dx5, 0, dx6, 0);
+			graphicPath.PublishReference(dx4, 0, dx5, -dy2, dx6, 0);
 			cmdStack.AddMenu();
 		}
 		/// <summary>
@@ -623,6 +623,8 @@ namespace MivaFen.Render.Uwp
 			//get Relative Up/Low Location
 			w = m[0] + m[2] + m[4] + m[6] + m[8];
 			loc = m[1] + m[3] + m[5] + m[7] + m[9];
+			gvx = -w;
+			gvy = -loc;
 			if (Math.Abs(w) > Math.Abs(loc))
 				gvx = wid;
 			else
@@ -644,7 +646,7 @@ namespace MivaFen.Render.Uwp
 			var Dyc1 = cmdStack.CopyDeployment();
 			var DabsX = cmdStack.CopyDeployment();
 			graphicPath.PublishReference(Dxa, Dya, Dxb, Dyb, Dxc, 0);
-			graphicPath.PublishReference(Dyc, 0, Dxc1, Dyc1, DabsX, 0);
+			graphicPath.PublishReference(Dyc, 0, Dxc1, Dyc1, DabsX, -(Dya + Dyb + Dyc1));
 
 			cmdStack.AddMenu();
 		}
