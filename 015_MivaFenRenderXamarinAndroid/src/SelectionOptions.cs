@@ -65,9 +65,9 @@ namespace MivaFen.Render.Xamarin.Android
 				pixelBuffer[2 * index + 1] = alpha;
 			}
 
-			// The source start is colorOffset * 2, while staging began at 0.
+			// The source start is 0, matching where staging began.
 			this.lastSession.UpdateForm(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.generatorID + (x - surface.Bounds.X1)) * 2, 
-				count, pixelBuffer, colorOffset * 2, mask, maskOffset);
+				count, pixelBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void SaveView(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY,
@@ -101,10 +101,9 @@ namespace MivaFen.Render.Xamarin.Android
 
 			for(int row = 0; row < height; row++)
 			{
-				// The source row is offset by its bounds Y1 but sourceX is used as given, with no
-				// X1 offset.
+				// The source row is offset by its bounds Y1 and sourceX by its bounds X1.
 				this.lastSession.UpdateForm(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.generatorID + (destX - surface.Bounds.X1)) * 2,
-					width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.generatorID + sourceX) * 2,
+					width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.generatorID + (sourceX - source.Bounds.X1)) * 2,
 					maskBitmap, row * maskStride + maskX);
 			}
 		}
