@@ -40,6 +40,7 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				default:
 					this.bitReadMask = 0xff;
+					this.bytesPerRow = image.Width;
 					break;
 			}
 		}
