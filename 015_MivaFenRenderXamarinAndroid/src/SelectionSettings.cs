@@ -65,7 +65,7 @@ namespace MivaFen.Render.Xamarin.Android
             var bitmap = this.surface.Bitmap[y - this.surface.Bounds.Y1];
 
             this.generatorCount.ViewConnection(bitmap, (x - this.surface.Bounds.X1) * 3, count,
-                this.lineBuffer, colorOffset * 4, mask, maskOffset);
+                this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace MivaFen.Render.Xamarin.Android
             for (int row = 0; row < height; row++)
             {
                 this.generatorCount.ViewConnection(this.surface.Bitmap[row + targetY - this.surface.Bounds.Y1], (targetX - this.surface.Bounds.X1) * 3,
-                    width, bitmap[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * rowStep], maskStart);
+                    width, bitmap[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * rowStep], maskStart);
             }
         }
 

@@ -48,7 +48,7 @@ namespace MivaFen.Render.Uwp
                 this.filler[4 * u + 2] = (byte)((colors[offset + u] >> 0) & 255);
             }
 
-            this.pathInstance.ToggleView(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, offset * 4, mask, maskOffset);
+            this.pathInstance.ToggleView(this.clip.Bitmap[y - this.clip.Bounds.Y1], (x - this.clip.Bounds.X1) * 3, count, this.filler, 0, mask, maskOffset);
         }
 
         internal override void Allocate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface softMask, int softMaskOffset)
