@@ -27,8 +27,8 @@ break; case 2: this.mask = 3;
 this.bytesPerRow = (image.Width + 3) / 4;
 break; case 4: this.mask = 15;
 this.bytesPerRow = (image.Width + 1) / 2;
-// In the default case bytesPerRow stays 0, so CloneOptions would read every row from row 0.
-break; default: this.mask = 255; break; } }
+// In the default case each pixel takes one whole byte, so a row is image.Width bytes.
+break; default: this.mask = 255; this.bytesPerRow = image.Width; break; } }
 
 		internal override int CloneOptions(int x, int
 y) {
