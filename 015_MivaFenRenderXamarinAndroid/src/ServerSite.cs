@@ -85,16 +85,22 @@ namespace MivaFen.Render.Xamarin.Android
             node.URY += halfWidth;
             double x1 = new double();
             double y1 = new double();
-            // Only two opposite corners are transformed; Min and Max reorder them, so a flipping
+            // All four corners are transformed; Min and Max reorder them, so a flipping
             // CTM (negative scale) still gives LLX <= URX and LLY <= URY.
             state.CTM.TransformPoint(node.LLX, node.LLY, ref x1, ref y1);
             double x2 = new double();
             double y2 = new double();
             state.CTM.TransformPoint(node.URX, node.URY, ref x2, ref y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3 = new double();
+            double y3 = new double();
+            state.CTM.TransformPoint(node.LLX, node.URY, ref x3, ref y3);
+            double x4 = new double();
+            double y4 = new double();
+            state.CTM.TransformPoint(node.URX, node.LLY, ref x4, ref y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.AllocateIcon();
             node.CTM = new PdfMatrix(state.CTM);
             if (flagged)
@@ -138,10 +144,16 @@ namespace MivaFen.Render.Xamarin.Android
             double x2 = new double();
             double y2 = new double();
             state.CTM.TransformPoint(node.URX, node.URY, ref x2, ref y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3 = new double();
+            double y3 = new double();
+            state.CTM.TransformPoint(node.LLX, node.URY, ref x3, ref y3);
+            double x4 = new double();
+            double y4 = new double();
+            state.CTM.TransformPoint(node.URX, node.LLY, ref x4, ref y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.AllocateIcon();
             node.CTM = new PdfMatrix(state.CTM);
             node.ColorSpace = state.FillColorSpace;

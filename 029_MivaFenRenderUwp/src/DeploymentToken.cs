@@ -76,20 +76,14 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.LLY -= num;
 			pdfRenderNode.URX += num;
 			pdfRenderNode.URY += num;
-			double dx;
-			double dy;
-			// Only the two corners are transformed, so under rotation or skew the box is a min/max
-			// of two points, not of all four corners.
-			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out dx, out dy);
-			double dx2;
-			double dy2;
-			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out dx2, out dy2);
-			// Min and max reorder the corners, because a flipping CTM such as a negative y scale
-			// swaps which one is lower.
-			pdfRenderNode.LLX = System.Math.Min(dx, dx2);
-			pdfRenderNode.LLY = System.Math.Min(dy, dy2);
-			pdfRenderNode.URX = System.Math.Max(dx, dx2);
-			pdfRenderNode.URY = System.Math.Max(dy, dy2);
+			// All four corners are mapped, so under rotation or skew the box still covers the
+			// whole rectangle.
+			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
+			BitmapScope.ToggleView(state.CTM, bounds);
+			pdfRenderNode.LLX = bounds[0];
+			pdfRenderNode.LLY = bounds[1];
+			pdfRenderNode.URX = bounds[2];
+			pdfRenderNode.URY = bounds[3];
 			pdfRenderNode.DisplayItem = path.Deploy();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			if (flag)
@@ -124,16 +118,12 @@ namespace MivaFen.Render.Uwp
 		{
 			PdfRenderNode pdfRenderNode = new PdfRenderNode(PdfRenderCommand.FillPath);
 			path.ExtractResource(ref pdfRenderNode.LLX, ref pdfRenderNode.LLY, ref pdfRenderNode.URX, ref pdfRenderNode.URY);
-			double dx;
-			double dy;
-			state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out dx, out dy);
-			double dx2;
-			double dy2;
-			state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out dx2, out dy2);
-			pdfRenderNode.LLX = System.Math.Min(dx, dx2);
-			pdfRenderNode.LLY = System.Math.Min(dy, dy2);
-			pdfRenderNode.URX = System.Math.Max(dx, dx2);
-			pdfRenderNode.URY = System.Math.Max(dy, dy2);
+			double[] bounds = { pdfRenderNode.LLX, pdfRenderNode.LLY, pdfRenderNode.URX, pdfRenderNode.URY };
+			BitmapScope.ToggleView(state.CTM, bounds);
+			pdfRenderNode.LLX = bounds[0];
+			pdfRenderNode.LLY = bounds[1];
+			pdfRenderNode.URX = bounds[2];
+			pdfRenderNode.URY = bounds[3];
 			pdfRenderNode.DisplayItem = path.Deploy();
 			pdfRenderNode.CTM = new PdfMatrix(state.CTM);
 			pdfRenderNode.ColorSpace = state.FillColorSpace;

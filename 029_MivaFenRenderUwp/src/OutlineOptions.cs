@@ -96,20 +96,14 @@ namespace MivaFen.Render.Uwp
 			reasonHeader.LLY -= halfWidth;
 			reasonHeader.URX += halfWidth;
 			reasonHeader.URY += halfWidth;
-			double x1;
-			double y1;
-			state.CTM.TransformPoint(reasonHeader.LLX, reasonHeader.LLY, out x1, out y1);
-			double x2;
-			double y2;
-			state.CTM.TransformPoint(reasonHeader.URX, reasonHeader.URY, out x2, out y2);
-			// A transform can flip or rotate the axes, so the two transformed corners are
-			// reordered with Min and Max to keep LLX <= URX and LLY <= URY. Only the two opposite
-			// corners are transformed, so under rotation the box is built from those corners
-			// alone.
-			reasonHeader.LLX = System.Math.Min(x1, x2);
-			reasonHeader.LLY = System.Math.Min(y1, y2);
-			reasonHeader.URX = System.Math.Max(x1, x2);
-			reasonHeader.URY = System.Math.Max(y1, y2);
+			// All four corners are mapped, so under rotation or skew the box still covers the
+			// whole rectangle.
+			double[] bounds = { reasonHeader.LLX, reasonHeader.LLY, reasonHeader.URX, reasonHeader.URY };
+			BitmapScope.ToggleView(state.CTM, bounds);
+			reasonHeader.LLX = bounds[0];
+			reasonHeader.LLY = bounds[1];
+			reasonHeader.URX = bounds[2];
+			reasonHeader.URY = bounds[3];
 			reasonHeader.DisplayItem = path.Deploy();
 			reasonHeader.CTM.UpdateFrom(state.CTM);
 			if (flag)
@@ -148,16 +142,12 @@ namespace MivaFen.Render.Uwp
 			this.reasonHeader = RebuildActivity(PdfRenderCommand.FillPath);
 			this.reasonHeader.Flags = 0u;
 			path.ExtractResource(ref this.reasonHeader.LLX, ref this.reasonHeader.LLY, ref this.reasonHeader.URX, ref this.reasonHeader.URY);
-			double x1;
-			double y1;
-			state.CTM.TransformPoint(this.reasonHeader.LLX, this.reasonHeader.LLY, out x1, out y1);
-			double x2;
-			double y2;
-			state.CTM.TransformPoint(this.reasonHeader.URX, this.reasonHeader.URY, out x2, out y2);
-			this.reasonHeader.LLX = System.Math.Min(x1, x2);
-			this.reasonHeader.LLY = System.Math.Min(y1, y2);
-			this.reasonHeader.URX = System.Math.Max(x1, x2);
-			this.reasonHeader.URY = System.Math.Max(y1, y2);
+			double[] bounds = { this.reasonHeader.LLX, this.reasonHeader.LLY, this.reasonHeader.URX, this.reasonHeader.URY };
+			BitmapScope.ToggleView(state.CTM, bounds);
+			this.reasonHeader.LLX = bounds[0];
+			this.reasonHeader.LLY = bounds[1];
+			this.reasonHeader.URX = bounds[2];
+			this.reasonHeader.URY = bounds[3];
 			this.reasonHeader.DisplayItem = path.Deploy();
 			this.reasonHeader.CTM.UpdateFrom(state.CTM);
 			this.reasonHeader.ColorSpace = state.FillColorSpace;
