@@ -166,9 +166,9 @@ namespace MivaFen.Render.Xamarin.Android
                     else if (segments[dstSegmentIndex].ListMenuItem == ActionType.reasonCount && segments[segmentIndex].ListMenuItem == ActionType.reasonCount)
                     {
                         bool saved = SaveReference(segments[dstSegmentIndex].BuildAspect);
-                        saved |= SaveReference(segments[segmentIndex].BuildAspect);
+                        saved &= SaveReference(segments[segmentIndex].BuildAspect);
 
-                        if (!saved)
+                        if (saved)
                         {
                             segments[dstSegmentIndex].ListMenuItem = ActionType.lastCaption;
                             segments[dstSegmentIndex].IncreaseRegistry = (ushort)(segments[segmentIndex].BuildDomain - segments[dstSegmentIndex].UpdateDialog);
@@ -181,7 +181,7 @@ namespace MivaFen.Render.Xamarin.Android
                     }
                     //end add 'single' segment
                     //compress single --> random
-                    else if ((segments[dstSegmentIndex].ListMenuItem == ActionType.lastCaption && segments[segmentIndex].ListMenuItem == ActionType.reasonCount) && segments[segmentIndex].BuildDomain - segments[dstSegmentIndex].UpdateDialog <= 16383 && !SaveReference(segments[segmentIndex].BuildAspect))
+                    else if ((segments[dstSegmentIndex].ListMenuItem == ActionType.lastCaption && segments[segmentIndex].ListMenuItem == ActionType.reasonCount) && segments[segmentIndex].BuildDomain - segments[dstSegmentIndex].UpdateDialog <= 16383 && SaveReference(segments[segmentIndex].BuildAspect))
                     {
                         segments[dstSegmentIndex].IncreaseRegistry = (ushort)(segments[segmentIndex].BuildDomain - segments[dstSegmentIndex].UpdateDialog);
                     }
