@@ -36,9 +36,10 @@ namespace MivaFen.Render.Xamarin.Android
 					this.bitMask = 15;
 					this.bytesPerRow = (image.Width + 1) >> 1;
 					break;
-				// For 8 bits bytesPerRow stays 0, so every lookup reads from row 0.
+				// For 8 bits each pixel takes one whole byte.
 				default:
 					this.bitMask = 255;
+					this.bytesPerRow = image.Width;
 					break;
 			}
 		}
