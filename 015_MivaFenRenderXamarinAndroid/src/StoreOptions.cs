@@ -343,7 +343,7 @@ namespace MivaFen.Render.Xamarin.Android
         internal int GetCharacterCode(int unicode)
         {
             int retVal = GetGlyphCharacterCode(unicode);
-            if (retVal == 0)
+            if (retVal == 0 && unicode < 4096)
                 retVal = GetGlyphCharacterCode(61440 + unicode);
             if (retVal == 0 && unicode == 8943)
                 retVal = GetGlyphCharacterCode(8230);
