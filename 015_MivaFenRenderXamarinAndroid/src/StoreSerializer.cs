@@ -35,8 +35,8 @@ namespace MivaFen.Render.Xamarin.Android {
 				rowBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
 			}
 			// The row buffer starts at 0 and length is at most one span, so the source offset
-			// colorOffset * 4 is only in range when colorOffset is 0.
-			propStoreHeader.FreeConfig(surface.Bitmap,((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3,length,rowBuffer,colorOffset * 4,covers,coverOffset);
+			// is 0.
+			propStoreHeader.FreeConfig(surface.Bitmap,((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3,length,rowBuffer,0,covers,coverOffset);
 		}
 
 		internal override void OpenTextFile(PdfRenderingSurface source,int sourceX,int sourceY,int width,int height,int destinationX,int destinationY,IMaskRenderingSurface mask,int maskOffset) {
