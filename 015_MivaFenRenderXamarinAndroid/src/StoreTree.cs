@@ -500,7 +500,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 			int headerLength = this.ReadHeader(stream, header);
 
-			byte[] body = new byte[256000];
+			byte[] body = new byte[Math.Max(256000, (int)(stream.Length - stream.Position))];
 
 			int bodyLength = this.ReadBody(stream, body);
 
@@ -513,8 +513,8 @@ namespace MivaFen.Render.Xamarin.Android
 				}
 			}
 
-			body = this.Decrypt(body, offset, bodyLength, 55665, 4);
-			bodyLength -= 4;
+			body = this.Decrypt(body, offset, bodyLength - offset, 55665, 4);
+			bodyLength -= offset + 4;
 
 			this.ParseHeader(header, headerLength);
 
@@ -838,7 +838,14 @@ namespace MivaFen.Render.Xamarin.Android
 
 			if (index != -1)
 			{
-				double[] values = this.ReadArray(header, index + TemplateDesigner.OpenNode(44766).Length, length, '[', ']');
+				int boxStart = index + TemplateDesigner.OpenNode(44766).Length;
+				while (boxStart < length && (header[boxStart] == 32 || header[boxStart] == 13 || header[boxStart] == 10))
+				{
+					boxStart++;
+				}
+
+				bool braces = boxStart < length && header[boxStart] == '{';
+				double[] values = this.ReadArray(header, boxStart, length, braces ? '{' : '[', braces ? '}' : ']');
 
 				if (values.Length >= 4)
 				{

@@ -469,7 +469,7 @@ namespace MivaFen.Render.Uwp
             var dataBefore = new byte[16 * 1024]; //16K should be more than sufficient
             int wrPos = ReadHeader(fileStream, dataBefore);
 
-            var data = new byte[256000];
+            var data = new byte[Math.Max(256000, (int)(fileStream.Length - fileStream.Position))];
             int dataLen = ReadEncryptedPart(fileStream, data);
 
             int j = 0;
@@ -481,8 +481,8 @@ namespace MivaFen.Render.Uwp
                     j = 6;
                 }
             }
-            data = DecryptBytes(data, j, dataLen, 55665, 4);
-            dataLen = dataLen - 4;
+            data = DecryptBytes(data, j, dataLen - j, 55665, 4);
+            dataLen = dataLen - j - 4;
 
             ParseEncoding(dataBefore, wrPos);
             Decrypt(data, dataLen);
@@ -784,7 +784,10 @@ namespace MivaFen.Render.Uwp
             i = FindPattern(data, 0, count, "/FontBBox");
             if (i != -1)
             {
-                kids = ReadArray(data, i + "/FontBBox".Length, count, '[', ']');
+                int k = i + "/FontBBox".Length;
+                while (k < count && (data[k] == 32 || data[k] == 13 || data[k] == 10)) k++;
+                bool braces = k < count && data[k] == '{';
+                kids = ReadArray(data, k, count, braces ? '{' : '[', braces ? '}' : ']');
                 if (kids.Length >= 4)
                 {
                     _boundingBox = new BoundingBox(kids[0], kids[1], kids[2], kids[3]);
