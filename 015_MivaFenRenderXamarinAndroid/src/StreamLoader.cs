@@ -67,8 +67,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
             rows = this.surface.Bitmap;
             offset = 2 * (x - this.surface.Bounds.X1);
-            // The source offset is 2 * pixelOffset, but the buffer above was filled from index 0.
-            this.nodeCache.JoinImage(rows[y - this.surface.Bounds.Y1], offset, count, this.rowBuffer, 2 * pixelOffset, mask, maskOffset);
+            // The source offset is 0, since the buffer above was filled from index 0.
+            this.nodeCache.JoinImage(rows[y - this.surface.Bounds.Y1], offset, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void FindCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
