@@ -295,10 +295,11 @@ namespace MivaFen.Render.Xamarin.Android
                     sr = lineInstance[variableCollection + 2 * i];
                     sa = lineInstance[variableCollection + 2 * i + 1];
 
-                    // Here only alpha is scaled by coverage. The gray value is left as read,
-                    // unlike the colour variants in this class.
+                    // Gray and alpha are both scaled by coverage, as in the colour variants in
+                    // this class.
                     if (previousReason[childReason + i] < 255)
                     {
+                        sr = (byte)((sr * previousReason[childReason + i] + 255) >> 8);
                         sa = (byte)((sa * previousReason[childReason + i] + 255) >> 8);
                     }
 
@@ -329,9 +330,10 @@ namespace MivaFen.Render.Xamarin.Android
                     sa = (byte)((lineInstance >> 8) & 0xff);
                     sr = (byte)((lineInstance) & 0xff);
 
-                    // Only alpha is scaled by coverage, as in the per-pixel gray variant.
+                    // Gray and alpha are scaled by coverage, as in the per-pixel gray variant.
                     if (variableCollection[previousReason + i] < 255)
                     {
+                        sr = (byte)((sr * variableCollection[previousReason + i] + 255) >> 8);
                         sa = (byte)((sa * variableCollection[previousReason + i] + 255) >> 8);
                     }
 
