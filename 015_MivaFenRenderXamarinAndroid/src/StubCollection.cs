@@ -67,9 +67,9 @@ namespace MivaFen.Render.Xamarin.Android
 						// 128+128-64=192.
 						sa = (byte)(s + sa - ((s * sa + 0xff) >> 8));
 
-						// The channels are stored back as the premultiplied blend result, not
-						// divided by the new alpha.
-						handlerID[wrapperHandle + i] = (sa << 24) | (sr << 16) | (sg << 8) | sb;
+						// The channels are divided by the new alpha so they are stored back as
+						// straight ARGB, matching how the backdrop is read.
+						handlerID[wrapperHandle + i] = (sa << 24) | (Math.Min(0xff, sr * 0xff / sa) << 16) | (Math.Min(0xff, sg * 0xff / sa) << 8) | Math.Min(0xff, sb * 0xff / sa);
 					}
 				}
 			}
@@ -127,7 +127,7 @@ namespace MivaFen.Render.Xamarin.Android
 						sb = (byte)((Math.Max(salt * sa, sb1 * s) + salt * bar + sb1 * sar + 0xff) >> 8);
 						sa = (byte)(s + sa - ((s * sa + 0xff) >> 8));
 
-						handlerID[wrapperHandle + i] = (sa << 24) | (sr << 16) | (sg << 8) | sb;
+						handlerID[wrapperHandle + i] = (sa << 24) | (Math.Min(0xff, sr * 0xff / sa) << 16) | (Math.Min(0xff, sg * 0xff / sa) << 8) | Math.Min(0xff, sb * 0xff / sa);
 					}
 				}
 			}
@@ -178,9 +178,9 @@ namespace MivaFen.Render.Xamarin.Android
 						sb = (byte)((Math.Max(dt * sa, sb1 * s) + dt * bar + sb1 * sar + 0xff) >> 8);
 						sa = (byte)(s + sa - ((s * sa + 0xff) >> 8));
 
-						handlerID[wrapperHandle + 4 * i] = sr;
-						handlerID[wrapperHandle + 4 * i + 1] = sg;
-						handlerID[wrapperHandle + 4 * i + 2] = sb;
+						handlerID[wrapperHandle + 4 * i] = (byte)Math.Min(0xff, sr * 0xff / sa);
+						handlerID[wrapperHandle + 4 * i + 1] = (byte)Math.Min(0xff, sg * 0xff / sa);
+						handlerID[wrapperHandle + 4 * i + 2] = (byte)Math.Min(0xff, sb * 0xff / sa);
 						handlerID[wrapperHandle + 4 * i + 3] = sa;
 					}
 				}
@@ -235,9 +235,9 @@ namespace MivaFen.Render.Xamarin.Android
 						sb = (byte)((Math.Max(salt * sa, sb1 * s) + salt * bar + sb1 * sar + 0xff) >> 8);
 						sa = (byte)(s + sa - ((s * sa + 0xff) >> 8));
 
-						handlerID[wrapperHandle + 4 * i] = sr;
-						handlerID[wrapperHandle + 4 * i + 1] = sg;
-						handlerID[wrapperHandle + 4 * i + 2] = sb;
+						handlerID[wrapperHandle + 4 * i] = (byte)Math.Min(0xff, sr * 0xff / sa);
+						handlerID[wrapperHandle + 4 * i + 1] = (byte)Math.Min(0xff, sg * 0xff / sa);
+						handlerID[wrapperHandle + 4 * i + 2] = (byte)Math.Min(0xff, sb * 0xff / sa);
 						handlerID[wrapperHandle + 4 * i + 3] = sa;
 
 					}
@@ -479,7 +479,7 @@ namespace MivaFen.Render.Xamarin.Android
 						sb = (byte)((Math.Max(d * sa, sa1 * s) + d * bar + sa1 * sar + 0xff) >> 8);
 						sa = (byte)(s + sa - ((s * sa + 0xff) >> 8));
 
-						handlerID[wrapperHandle + 2 * i] = sb;
+						handlerID[wrapperHandle + 2 * i] = (byte)Math.Min(0xff, sb * 0xff / sa);
 						handlerID[wrapperHandle + 2 * i + 1] = sa;
 
 					}
@@ -523,7 +523,7 @@ namespace MivaFen.Render.Xamarin.Android
 						sb = (byte)((Math.Max(d1 * sa, sa1 * d) + d1 * bar + sa1 * sar + 0xff) >> 8);
 						sa = (byte)(d + sa - ((d * sa + 0xff) >> 8));
 
-						handlerID[wrapperHandle + 2 * i] = sb;
+						handlerID[wrapperHandle + 2 * i] = (byte)Math.Min(0xff, sb * 0xff / sa);
 						handlerID[wrapperHandle + 2 * i + 1] = sa;
 					}
 				}

@@ -51,14 +51,14 @@ namespace MivaFen.Render.Uwp
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
                         // Lighten term: max(Cs*ad, Cd*as) + Cs*(255-ad) + Cd*(255-as), all scaled
                         // by 1/256. Each product is at most about 65025, so the sum fits in an
-                        // int. The result stays premultiplied and is stored as is.
+                        // int. The result is divided back by the new alpha when it is stored.
                         destRed = (byte)(System.Math.Max(premultSrcRed * destAlpha, premultDestRed * srcAlpha) + premultSrcRed * invDestAlpha + premultDestRed * invSrcAlpha + 255 >> 8);
                         destGreen = (byte)(System.Math.Max(premultSrcGreen * destAlpha, premultDestGreen * srcAlpha) + premultSrcGreen * invDestAlpha + premultDestGreen * invSrcAlpha + 255 >> 8);
                         destBlue = (byte)(System.Math.Max(premultSrcBlue * destAlpha, premultDestBlue * srcAlpha) + premultSrcBlue * invDestAlpha + premultDestBlue * invSrcAlpha + 255 >> 8);
                         // The union of the two alphas, computed as as + ad - as*ad/255. For
                         // example, 128 and 128 give 256 - 64 = 192.
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
+                        destination[destinationOffset + i] = (destAlpha << 24) + (System.Math.Min(255, destRed * 255 / destAlpha) << 16) + (System.Math.Min(255, destGreen * 255 / destAlpha) << 8) + System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                 }
             }
@@ -101,7 +101,7 @@ namespace MivaFen.Render.Uwp
                         destGreen = (byte)(System.Math.Max(premultSrcGreen * destAlpha, premultDestGreen * srcAlpha) + premultSrcGreen * invDestAlpha + premultDestGreen * invSrcAlpha + 255 >> 8);
                         destBlue = (byte)(System.Math.Max(premultSrcBlue * destAlpha, premultDestBlue * srcAlpha) + premultSrcBlue * invDestAlpha + premultDestBlue * invSrcAlpha + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + i] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
+                        destination[destinationOffset + i] = (destAlpha << 24) + (System.Math.Min(255, destRed * 255 / destAlpha) << 16) + (System.Math.Min(255, destGreen * 255 / destAlpha) << 8) + System.Math.Min(255, destBlue * 255 / destAlpha);
                     }
                 }
             }
@@ -144,9 +144,9 @@ namespace MivaFen.Render.Uwp
                         destGreen = (byte)(System.Math.Max(premultSrcGreen * destAlpha, premultDestGreen * srcAlpha) + premultSrcGreen * invDestAlpha + premultDestGreen * invSrcAlpha + 255 >> 8);
                         destBlue = (byte)(System.Math.Max(premultSrcBlue * destAlpha, premultDestBlue * srcAlpha) + premultSrcBlue * invDestAlpha + premultDestBlue * invSrcAlpha + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + 4 * i] = destRed;
-                        destination[destinationOffset + 4 * i + 1] = destGreen;
-                        destination[destinationOffset + 4 * i + 2] = destBlue;
+                        destination[destinationOffset + 4 * i] = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destination[destinationOffset + 4 * i + 1] = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destination[destinationOffset + 4 * i + 2] = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                         destination[destinationOffset + 4 * i + 3] = destAlpha;
                     }
                 }
@@ -190,9 +190,9 @@ namespace MivaFen.Render.Uwp
                         destGreen = (byte)(System.Math.Max(premultSrcGreen * destAlpha, premultDestGreen * srcAlpha) + premultSrcGreen * invDestAlpha + premultDestGreen * invSrcAlpha + 255 >> 8);
                         destBlue = (byte)(System.Math.Max(premultSrcBlue * destAlpha, premultDestBlue * srcAlpha) + premultSrcBlue * invDestAlpha + premultDestBlue * invSrcAlpha + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + 4 * i] = destRed;
-                        destination[destinationOffset + 4 * i + 1] = destGreen;
-                        destination[destinationOffset + 4 * i + 2] = destBlue;
+                        destination[destinationOffset + 4 * i] = (byte)System.Math.Min(255, destRed * 255 / destAlpha);
+                        destination[destinationOffset + 4 * i + 1] = (byte)System.Math.Min(255, destGreen * 255 / destAlpha);
+                        destination[destinationOffset + 4 * i + 2] = (byte)System.Math.Min(255, destBlue * 255 / destAlpha);
                         destination[destinationOffset + 4 * i + 3] = destAlpha;
                     }
                 }
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Uwp
                         // The union of the two alphas, as in the four-channel version, written
                         // after the grey value so that the grey blend uses the old alpha.
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + 2 * i] = destGray;
+                        destination[destinationOffset + 2 * i] = (byte)System.Math.Min(255, destGray * 255 / destAlpha);
                         destination[destinationOffset + 2 * i + 1] = destAlpha;
                     }
                 }
@@ -403,7 +403,7 @@ namespace MivaFen.Render.Uwp
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
                         destGray = (byte)(System.Math.Max(premultSrcGray * destAlpha, premultDestGray * srcAlpha) + premultSrcGray * invDestAlpha + premultDestGray * invSrcAlpha + 255 >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
-                        destination[destinationOffset + 2 * i] = destGray;
+                        destination[destinationOffset + 2 * i] = (byte)System.Math.Min(255, destGray * 255 / destAlpha);
                         destination[destinationOffset + 2 * i + 1] = destAlpha;
                     }
                 }
