@@ -310,8 +310,8 @@ namespace MivaFen.Render.Xamarin.Android
         }
         /// <summary>
         /// Grey-with-alpha source (grey at even bytes, alpha at odd bytes) onto a one-byte grey
-        /// destination treated as opaque. ia holds the grey and ib the alpha. Only the alpha is
-        /// scaled by the mask, unlike the colour overloads in this class.
+        /// destination treated as opaque. ia holds the grey and ib the alpha. Both are scaled by
+        /// the mask, as in the colour overloads in this class.
         /// </summary>
         internal override void AttachSelection(Byte[] destinationBuf, Int32 destinationOffset, Int32 length, Byte[] laer, Int32 layerOffset, Byte[] layer, Int32 layerOffset1)
         {
@@ -327,6 +327,7 @@ namespace MivaFen.Render.Xamarin.Android
                         ib = laer[layerOffset + 2 * index + 1];
                         if (layer[layerOffset1 + index] < 255)
                         {
+                            ia = (Byte)(((ia * layer[layerOffset1 + index]) + 255) >> 8);
                             ib = (Byte)(((ib * layer[layerOffset1 + index]) + 255) >> 8);
                         }
                         if (ib != 0)
@@ -362,6 +363,7 @@ namespace MivaFen.Render.Xamarin.Android
                         db = destinationBuf[destinationOffset + index];
                         if (layer[layerOffset + index] < 255)
                         {
+                            ia = (Byte)(((ia * layer[layerOffset + index]) + 255) >> 8);
                             ib = (Byte)(((ib * layer[layerOffset + index]) + 255) >> 8);
                         }
                         if (ib != 0)

@@ -344,7 +344,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// The source is grey-with-alpha, two bytes per pixel, and the destination is one opaque
-        /// grey byte per pixel. Only alpha is mask-scaled here, not the grey value.
+        /// grey byte per pixel. The grey value and alpha are both mask-scaled here.
         /// </summary>
         internal override void UnregisterClient(byte[] versionID, int lastData, int colorInitialized, byte[] reasonHeader, int currentData,
                         byte[] pathInstance, int firstOptions)
@@ -363,6 +363,7 @@ namespace MivaFen.Render.Uwp
 
                         if (pathInstance[firstOptions + index] < 255)
                         {
+                            d = (byte)(((d * pathInstance[firstOptions + index]) + 255) >> 8);
                             g = (byte)(((g * pathInstance[firstOptions + index]) + 255) >> 8);
                         }
 
@@ -406,6 +407,7 @@ namespace MivaFen.Render.Uwp
 
                         if (currentData[pathInstance + index] < 255)
                         {
+                            bnumber = (byte)(((bnumber * currentData[pathInstance + index]) + 255) >> 8);
                             g = (byte)(((g * currentData[pathInstance + index]) + 255) >> 8);
                         }
 
