@@ -84,7 +84,7 @@ namespace MivaFen.Render.Xamarin.Android
 		{
 			// Cells with zero area and zero cover add nothing to coverage, so they are dropped
 			// instead of linked.
-			if(currentCell.cancelEnabled != 0 || currentCell.containerCache != 0)
+			if((currentCell.cancelEnabled != 0 || currentCell.containerCache != 0) && currentCell != lastCell)
 			{
 				lastCell.optionsMap = currentCell;
 				lastCell = currentCell;
@@ -333,6 +333,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				sortedRows = new PathInvoker[rowCount];
 			}
+			System.Array.Clear(sortedRows, 0, sortedRows.Length);
 			{
 				PathInvoker next, previous;
 				PathInvoker cell = headCell.optionsMap;
@@ -340,6 +341,7 @@ namespace MivaFen.Render.Xamarin.Android
 				{
 					if(sortedRows[cell.rootContainer - activeCancel] == null)
 					{
+						cell.outputList = null;
 						sortedRows[cell.rootContainer - activeCancel] = cell;
 					}
 					else
