@@ -42,7 +42,7 @@ namespace MivaFen.Render.Xamarin.Android
             // Coordinates are scaled up before splitting and scaled back below, so a larger scale
             // yields proportionally finer segments in the original units.
             LoadDomain(windowCount * rootGenerator, logSet * rootGenerator, activeLog * rootGenerator, userDataPosition * rootGenerator, generatorToken * rootGenerator, valuesMap * rootGenerator, containerEnabled * rootGenerator, nameCount * rootGenerator);
-            if (rootGenerator > 1.0)
+            if (rootGenerator != 1.0)
             {
                 for (int i = 0; i < this.generatorToken.Count; i++)
                 {
