@@ -140,19 +140,21 @@ internal class StubService : BuilderManager
 		this.fontHeader.URX += hw;
 		this.fontHeader.URY += hw;
 
-		double llx, lly, urx, ury;
+		double llx, lly, urx, ury, ulx, uly, lrx, lry;
 
-		// Only two opposite corners are mapped, so under rotation or skew the box comes from those
-		// two points alone.
+		// All four corners are mapped, so under rotation or skew the box still covers the whole
+		// path.
 		wrapperHandle.CTM.TransformPoint(this.fontHeader.LLX, this.fontHeader.LLY, out llx, out lly);
 		wrapperHandle.CTM.TransformPoint(this.fontHeader.URX, this.fontHeader.URY, out urx, out ury);
+		wrapperHandle.CTM.TransformPoint(this.fontHeader.LLX, this.fontHeader.URY, out ulx, out uly);
+		wrapperHandle.CTM.TransformPoint(this.fontHeader.URX, this.fontHeader.LLY, out lrx, out lry);
 
 		// Reordered because a flipping CTM can swap the corners; with y scaled by -1, lly 5 and
 		// ury 15 map to -5 and -15, giving LLY -15 and URY -5.
-		this.fontHeader.LLX = Math.Min(llx, urx);
-		this.fontHeader.LLY = Math.Min(lly, ury);
-		this.fontHeader.URX = Math.Max(llx, urx);
-		this.fontHeader.URY = Math.Max(lly, ury);
+		this.fontHeader.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+		this.fontHeader.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+		this.fontHeader.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+		this.fontHeader.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 		this.fontHeader.DisplayItem = handlerID;
 
@@ -207,15 +209,17 @@ internal class StubService : BuilderManager
 			ref this.fontHeader.URX,
 			ref this.fontHeader.URY);
 
-		double llx, lly, urx, ury;
+		double llx, lly, urx, ury, ulx, uly, lrx, lry;
 
 		wrapperHandle.CTM.TransformPoint(this.fontHeader.LLX, this.fontHeader.LLY, out llx, out lly);
 		wrapperHandle.CTM.TransformPoint(this.fontHeader.URX, this.fontHeader.URY, out urx, out ury);
+		wrapperHandle.CTM.TransformPoint(this.fontHeader.LLX, this.fontHeader.URY, out ulx, out uly);
+		wrapperHandle.CTM.TransformPoint(this.fontHeader.URX, this.fontHeader.LLY, out lrx, out lry);
 
-		this.fontHeader.LLX = Math.Min(llx, urx);
-		this.fontHeader.LLY = Math.Min(lly, ury);
-		this.fontHeader.URX = Math.Max(llx, urx);
-		this.fontHeader.URY = Math.Max(lly, ury);
+		this.fontHeader.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+		this.fontHeader.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+		this.fontHeader.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+		this.fontHeader.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 		this.fontHeader.DisplayItem = handlerID;
 
