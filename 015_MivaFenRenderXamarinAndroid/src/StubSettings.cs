@@ -269,8 +269,8 @@ internal partial class StubSettings : PdfContentParser
                     // The stack holds one entry per open marked-content section, so EMC can
                     // restore the enclosing visibility. The AND keeps content inside a hidden
                     // section hidden even if the inner section is visible.
-                    this.managerHeader.Push(drawStream);
                     this.reasonList = drawStream & this.reasonList;
+                    this.managerHeader.Push(this.reasonList);
                 }
             }
             else if (op == PdfContentStreamOperatorType.MarkedContentStart)
@@ -994,14 +994,13 @@ internal partial class StubSettings : PdfContentParser
             }
             else if (op == PdfContentStreamOperatorType.InineImage)
             {
+                // Inline image data is read from the content stream itself, so this runs even when
+                // the image is not drawn.
+                PdfVisualImage analysis4 = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.wrapperMap);
                 if (!this.reasonList)
                 {
                     return;
                 }
-
-                // Inline image data is read from the content stream itself, so this runs even when
-                // the image is not drawn.
-                PdfVisualImage analysis4 = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.wrapperMap);
                 if (analysis4 != null)
                 {
                     if (analysis4.ImageStream != null)

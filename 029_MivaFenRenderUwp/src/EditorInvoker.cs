@@ -815,11 +815,13 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.BeginImage)
 			{
+				// The image data is read from the content stream itself, so this runs even when
+				// the image is not drawn.
+				PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, timerToken);
 				if (!childContainer)
 				{
 					return;
 				}
-				PdfVisualImage inlineImage = HandleInlineImage(context as PdfContentStreamContainer, (PdfCosDictionary)null, true, timerToken);
 				if (inlineImage != null && inlineImage.ImageStream != null)
 				{
 					if (inlineImage.IsImageMask)
