@@ -393,8 +393,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
             while ((glyphFlags & 0x20) != 0);
 
-            // These values are declared outside the loop, so a component without its own offset or
-            // scale flag reuses the previous component's values.
+            // These values are reset for each component, so a component without its own offset or
+            // scale flag uses the identity placement.
             double xBefore = 1;
             double scale01By = 0;
             double scale10By = 0;
@@ -405,6 +405,12 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 glyph = components[j];
                 int nextGlyphIndex = glyph.GlyphIndex;
+                xBefore = 1;
+                scale01By = 0;
+                scale10By = 0;
+                yBefore = 1;
+                moveByX = 0;
+                moveByY = 0;
 
                 if ((glyph.Flags & 0x2) == 0x2) // ARGS_ARE_XY_VALUE
                 {
