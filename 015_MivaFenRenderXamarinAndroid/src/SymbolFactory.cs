@@ -79,9 +79,12 @@ namespace MivaFen.Render.Xamarin.Android
                         // Alpha is combined with the same formula, so it can only grow. Two alphas
                         // of 128 give 192.
                         Da = (byte)(Sa + Da - ((Sa * Da + 0xFF) >> 8));
+                        Dr = (byte)System.Math.Min(255, Dr * 255 / Da);
+                        Dg = (byte)System.Math.Min(255, Dg * 255 / Da);
+                        Db = (byte)System.Math.Min(255, Db * 255 / Da);
 
-                        // The premultiplied result is stored back in the packed layout. The next
-                        // blend reads it as straight colour and multiplies by alpha again.
+                        // The result, divided back by its alpha, is stored as straight colour in
+                        // the packed layout, which is what the next blend reads.
                         reasonCount[nextNames + i] = (Da << 24) + (Dr << 16) + (Dg << 8) + Db;
                     }
                 }
@@ -136,6 +139,9 @@ namespace MivaFen.Render.Xamarin.Android
                         Dg = (byte)(cg + dg - ((cg * dg + 0xFF) >> 8));
                         Db = (byte)(cb + db - ((cb * db + 0xFF) >> 8));
                         Da = (byte)(Sa + Da - ((Sa * Da + 0xFF) >> 8));
+                        Dr = (byte)System.Math.Min(255, Dr * 255 / Da);
+                        Dg = (byte)System.Math.Min(255, Dg * 255 / Da);
+                        Db = (byte)System.Math.Min(255, Db * 255 / Da);
 
                         reasonCount[nextNames + i] = (Da << 24) + (Dr << 16) + (Dg << 8) + Db;
                     }
@@ -190,6 +196,9 @@ namespace MivaFen.Render.Xamarin.Android
                         Dg = (byte)(cg + dg - ((cg * dg + 0xFF) >> 8));
                         Db = (byte)(cb + db - ((cb * db + 0xFF) >> 8));
                         Da = (byte)(Sa + Da - ((Sa * Da + 0xFF) >> 8));
+                        Dr = (byte)System.Math.Min(255, Dr * 255 / Da);
+                        Dg = (byte)System.Math.Min(255, Dg * 255 / Da);
+                        Db = (byte)System.Math.Min(255, Db * 255 / Da);
 
                         reasonCount[nextNames + 4 * i] = Dr;
                         reasonCount[nextNames + 4 * i + 1] = Dg;
@@ -246,6 +255,9 @@ namespace MivaFen.Render.Xamarin.Android
                         Dg = (byte)(cg + dg - ((cg * dg + 0xFF) >> 8));
                         Db = (byte)(cb + db - ((cb * db + 0xFF) >> 8));
                         Da = (byte)(Sa + Da - ((Sa * Da + 0xFF) >> 8));
+                        Dr = (byte)System.Math.Min(255, Dr * 255 / Da);
+                        Dg = (byte)System.Math.Min(255, Dg * 255 / Da);
+                        Db = (byte)System.Math.Min(255, Db * 255 / Da);
 
                         reasonCount[nextNames + 4 * i] = Dr;
                         reasonCount[nextNames + 4 * i + 1] = Dg;

@@ -58,8 +58,7 @@ namespace MivaFen.Render.Uwp
                             db = (byte)(versionID[lastData + i] & 0xff);
 
                             // The destination is premultiplied by its own alpha before screening.
-                            // The result is written back without being un-premultiplied, so stored
-                            // colour gets darker when destination alpha is below 255.
+                            // The result is divided back by the new alpha before it is written.
                             pr = (byte)((dr * da + 255) >> 8);
                             pg = (byte)((dg * da + 255) >> 8);
                             pb = (byte)((db * da + 255) >> 8);
@@ -72,6 +71,9 @@ namespace MivaFen.Render.Uwp
                             // Alpha uses the same union formula, so it never decreases and reaches
                             // 255 once either side is opaque.
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(255, dr * 255 / da);
+                            dg = (byte)System.Math.Min(255, dg * 255 / da);
+                            db = (byte)System.Math.Min(255, db * 255 / da);
 
                             // Packs the bytes back into ARGB. With da at 128 or more, da << 24
                             // goes past int.MaxValue and the stored int comes out negative, which
@@ -129,6 +131,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(ssg + pg - ((ssg * pg + 0xff) >> 8));
                             db = (byte)(ssb + pb - ((ssb * pb + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(255, dr * 255 / da);
+                            dg = (byte)System.Math.Min(255, dg * 255 / da);
+                            db = (byte)System.Math.Min(255, db * 255 / da);
 
                             versionID[lastData + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
                         }
@@ -182,6 +187,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(ssg + pg - ((ssg * pg + 0xff) >> 8));
                             db = (byte)(ssb + pb - ((ssb * pb + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(255, dr * 255 / da);
+                            dg = (byte)System.Math.Min(255, dg * 255 / da);
+                            db = (byte)System.Math.Min(255, db * 255 / da);
 
                             versionID[lastData + 4 * i] = dr;
                             versionID[lastData + 4 * i + 1] = dg;
@@ -238,6 +246,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(ssg + pg - ((ssg * pg + 0xff) >> 8));
                             db = (byte)(ssb + pb - ((ssb * pb + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(255, dr * 255 / da);
+                            dg = (byte)System.Math.Min(255, dg * 255 / da);
+                            db = (byte)System.Math.Min(255, db * 255 / da);
 
                             versionID[lastData + 4 * i] = dr;
                             versionID[lastData + 4 * i + 1] = dg;
