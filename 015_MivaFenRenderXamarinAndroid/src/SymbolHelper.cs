@@ -63,7 +63,7 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			else if (propStoreHandle == null && mask == null)
 			{
-				propStoreHandle = new byte[length];
+				propStoreHandle = new byte[capacity];
 			}
 			lastX = int.MaxValue-15;
 			this.minX = minX;

@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
 			}
 			else if (rootUri != null ? PaneManagerContextEditor.SaveLine(51529) != 0 : buffer == null)
 			{
-				rootUri = new byte[length];
+				rootUri = new byte[capacity];
 			}
 			lastX = PaneManagerContextEditor.SaveLine(51533);
 			startX = minX;

@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
       }
       else if (variable == null && maskSurface == null)
       {
-        variable = new byte[needed];
+        variable = new byte[this.capacity];
       }
       this.lastX = Int32.MaxValue - 15;
       this.originX = minX;
