@@ -753,10 +753,10 @@ namespace MivaFen.Render.Xamarin.Android
 					PdfTransparencyGroup group = formXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (group != null)
 					{
-						// With a group and normal blending the bbox is mapped here; the earlier
-						// branch already mapped it for non-normal blend or a soft mask, so each
-						// case maps it once.
-						if (graphicsState.BlendMode == PdfBlendMode.Normal && this.buildingMentalImage == false)
+						// With a group, normal blending and no soft mask the bbox is mapped here;
+						// the earlier branch already mapped it for non-normal blend or a soft mask,
+						// so each case maps it once.
+						if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.SplitTreeNode == null && this.buildingMentalImage == false)
 						{
 							ConfigScope.ReduceOutline(matrix, bbox);
 						}

@@ -769,9 +769,9 @@ internal class DeviceInvoker
                 PdfTransparencyGroup transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
                 if(transparencyGroup != (PdfTransparencyGroup)null)
                 {
-                    // With a transparency group and normal blending, the older engine transforms
-                    // the box here instead.
-                    if(state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+                    // With a transparency group, normal blending and no soft mask, the older
+                    // engine transforms the box here instead.
+                    if(state.BlendMode == PdfBlendMode.Normal && state.PublishActivity == (GraphicSoftMask)null && !nextGenEngine)
                     {
                         BitmapScope.ToggleView(formMatrix, bbox);
                     }
