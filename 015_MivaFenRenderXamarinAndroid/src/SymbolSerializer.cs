@@ -385,8 +385,8 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			while ((flags & OtfCompositedScale.MoreComposite) != 0);
 
-			// These values carry over from one component to the next when a later one sets no
-			// scale or offset.
+			// The offsets carry over from one component to the next when a later one sets none;
+			// scale and skew start from identity for each component.
 			double xScale = 1;
 			double scale01 = 0;
 			double scale10 = 0;
@@ -400,6 +400,10 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				sGlyph = parts[i];
 				int glyphIndex = sGlyph.GlyphIndex;
+				xScale = 1;
+				scale01 = 0;
+				scale10 = 0;
+				yScale = 1;
 
 				if ((sGlyph.Flags & OtfCompositedScale.ArgsAreXy) == 2)
 				{
