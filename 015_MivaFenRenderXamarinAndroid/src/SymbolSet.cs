@@ -49,14 +49,13 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Swaps the first and third bytes of each pixel, so stored B,G,R,A comes out as
                 // R,G,B,A.
-                buffer[offset]=surface.Bitmap[outputAvailable + 2];
-                buffer[offset + 1]=surface.Bitmap[outputAvailable + 1];
-                buffer[offset + 2]=surface.Bitmap[outputAvailable];
-                buffer[offset + 3]=surface.Bitmap[outputAvailable + 3];
+                int k=(int)(outputAvailable % 4);
+                long src=outputAvailable - k + (k == 0 ? 2 : k == 2 ? 0 : k);
+                buffer[offset]=surface.Bitmap[src];
 
-                count-=4;
-                offset+=4;
-                outputAvailable+=4;
+                count-=1;
+                offset+=1;
+                outputAvailable+=1;
             }
 
             return read;
