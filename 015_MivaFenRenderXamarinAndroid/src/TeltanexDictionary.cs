@@ -631,10 +631,10 @@ namespace MivaFen.Render.Xamarin.Android
 					PdfTransparencyGroup transparencyGroup = xObject.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null)
 					{
-						// A group with the normal blend mode was not transformed above, so the
-						// older engine transforms it here instead. This keeps the box from being
-						// transformed twice.
-						if (state.BlendMode == PdfBlendMode.NormalCompatible && !nextGenEngine)
+						// A group with the normal blend mode and no soft mask was not transformed
+						// above, so the older engine transforms it here instead. This keeps the
+						// box from being transformed twice.
+						if (state.BlendMode == PdfBlendMode.NormalCompatible && state.ConnectStub == null && !nextGenEngine)
 							PathDictionary.SelectQueue(transform, boundingBox);
 						BeginTransparencyGroup(boundingBox, initialState, transparencyGroup);
 					}
