@@ -357,6 +357,12 @@ namespace MivaFen.Render.Xamarin.Android
 			{
                 glyphComponent = components[i];
                 len = glyphComponent.GlyphIndex;
+                matxScaleX = 1.0;
+                matxZeroScrollX = 0.0;
+                matxZeroScrollY = 0.0;
+                matxScaleY = 1.0;
+                matxAllowsX = 0.0;
+                matxAllowsY = 0.0;
                 if ((glyphComponent.Flags & ArgsAreXyValues) == ArgsAreXyValues)
 				{
 					matxAllowsX = glyphComponent.Argument1;
