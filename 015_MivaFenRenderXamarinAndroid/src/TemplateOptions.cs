@@ -40,7 +40,7 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[4 * i + 1] = (byte)((pixels[pixelOffset + i] & 0xFF00) >> 8);
 				buffer[4 * i + 2] = (byte)((pixels[pixelOffset + i] & 255) >> 0);
 			}
-			categoryID.FreeBitmap(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, buffer, pixelOffset * 4, mask, maskOffset);
+			categoryID.FreeBitmap(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				// The target is three-byte and the source four-byte, hence the different scale
 				// factors.
-				categoryID.FreeBitmap(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 3, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBitmap, row * maskStride + maskOffset);
+				categoryID.FreeBitmap(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 3, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX - source.Bounds.X1) * 4, maskBitmap, row * maskStride + maskOffset);
 			}
 		}
 	}
