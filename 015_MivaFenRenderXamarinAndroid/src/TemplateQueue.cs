@@ -333,9 +333,10 @@ namespace MivaFen.Render.Xamarin.Android
 					sagray = fontHeader[pathCount + 2 * i];
 					sa = fontHeader[pathCount + 2 * i + 1];
 
-					// Only alpha is scaled by the mask here, not the gray value.
+					// Gray and alpha are both scaled by the mask here.
 					if (idPosition[activeOptions + i] < 255)
 					{
+						sagray = (byte)(((sagray * idPosition[activeOptions + i]) + 0xff) >> 8);
 						sa = (byte)(((sa * idPosition[activeOptions + i]) + 0xff) >> 8);
 					}
 
@@ -371,6 +372,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 					if (pathCount[idPosition + i] < 255)
 					{
+						sagray = (byte)(((sagray * pathCount[idPosition + i]) + 0xff) >> 8);
 						sa = (byte)(((sa * pathCount[idPosition + i]) + 0xff) >> 8);
 					}
 
