@@ -33,7 +33,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		private bool rootVersion;
-		private PdfMatrix optionsAvailable = new PdfMatrix();
+		private PdfMatrix optionsAvailable;
 
 		/// <summary>
 		/// A shared scratch buffer for tokens, so a token longer than 1024 bytes is split across

@@ -32,7 +32,6 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         internal Type1EmbeddedFont()
         {
-            fontMatrix = new PdfMatrix();
             digit = new byte[1024];
             skipTable = new int[256];
             lenIV = 4;
