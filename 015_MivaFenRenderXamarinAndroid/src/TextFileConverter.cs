@@ -45,9 +45,9 @@ namespace MivaFen.Render.Xamarin.Android
                 buffer[4 * i + 1] = (byte)((pixels[offset + i] >> 8) & 0xff);
                 buffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xff);
             }
-            // The source offset is offset * 4 into the scratch buffer, although the loop fills it
+            // The source offset is 0 into the scratch buffer, since the loop fills it
             // from index 0.
-            this.lastSession.IncreaseControl(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, buffer, offset * 4, mask, maskOffset);
+            this.lastSession.IncreaseControl(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, buffer, 0, mask, maskOffset);
         }
 
         internal override void SaveView(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 // Source rows are indexed from the source's own top bound; source and destination
                 // X offsets are in bytes, 4 per pixel.
-                this.lastSession.IncreaseControl(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskStep], maskX);
+                this.lastSession.IncreaseControl(surface.Bitmap[row + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskStep], maskX);
             }
         }
     }
