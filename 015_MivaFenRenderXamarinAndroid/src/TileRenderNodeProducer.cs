@@ -304,6 +304,7 @@ namespace MivaFen.Render.Xamarin.Android
 			this.currentNode.CTM.UpdateFrom (state.CTM);
 			this.currentNode.Flags = stroking ? 8u : 0u;
 			this.currentNode.Alpha = stroking ? state.StrokeAlpha : state.FillAlpha;
+			this.currentNode.BlendMode = state.BlendMode;
 			this.currentNode.SoftMask = state.SplitTreeNode;
 			this.tileRenderer.FindDisk (this.currentNode, this.settings);
 		}

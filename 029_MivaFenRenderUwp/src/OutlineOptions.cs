@@ -342,6 +342,7 @@ namespace MivaFen.Render.Uwp
 			}
 			node.Flags = flags;
 			this.reasonHeader.Alpha = (isStroke ? state.StrokeAlpha : state.FillAlpha);
+			this.reasonHeader.BlendMode = state.BlendMode;
 			this.reasonHeader.SoftMask = state.PublishActivity;
 			this.tileRenderer.SelectBitmap(this.reasonHeader, this.settings);
 		}
