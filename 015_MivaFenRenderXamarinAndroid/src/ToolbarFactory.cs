@@ -163,9 +163,9 @@ namespace MivaFen.Render.Xamarin.Android
 		{
             // The raw value is mapped linearly onto the decode range. For example, with 8 bits and
             // a range of 0 to 100, raw 51 gives 51 * 100 / 255 = 20.
-            x = this.m_MinX + this.m_StreamReader.ReadBits(this.m_BitsPerCoordinate) * (this.m_MaxX - this.m_MinX) / this.m_MaxCoordinateValue;
+            x = this.m_MinX + (uint)this.m_StreamReader.ReadBits(this.m_BitsPerCoordinate) * (this.m_MaxX - this.m_MinX) / (uint)this.m_MaxCoordinateValue;
             
-            y = this.m_MinY + this.m_StreamReader.ReadBits(this.m_BitsPerCoordinate) * (this.m_MaxY - this.m_MinY) / this.m_MaxCoordinateValue;
+            y = this.m_MinY + (uint)this.m_StreamReader.ReadBits(this.m_BitsPerCoordinate) * (this.m_MaxY - this.m_MinY) / (uint)this.m_MaxCoordinateValue;
 		}
           
         private void ReadColor(ref double r, ref double g, ref double b, int conversionFlags)
@@ -181,8 +181,20 @@ namespace MivaFen.Render.Xamarin.Android
             byte[] values = new byte[3];
             if (this.m_Functions.Length != 0)
             {
-                // The function output replaces the parametric value as the colour components.
-                c = this.m_Functions[this.m_Functions.Length - 1].Calculate(c);
+                // A single function yields all components; several functions yield one component each.
+                if (this.m_Functions.Length == 1)
+                {
+                    c = this.m_Functions[0].Calculate(c);
+                }
+                else
+                {
+                    double[] outputs = new double[this.m_Functions.Length];
+                    for (i = 0; i < this.m_Functions.Length; i++)
+                    {
+                        outputs[i] = this.m_Functions[i].Calculate(c)[0];
+                    }
+                    c = outputs;
+                }
             }
 
             this.m_ColorSpace.ConvertToRgb(c, 0, values, 0, conversionFlags);
