@@ -71,7 +71,7 @@ internal class ToolbarInvoker
 
 	/// <summary>
 	/// Source of 127 or less multiplies by twice the source; above that it screens with twice the
-	/// source.
+	/// source minus 255.
 	/// </summary>
 	internal static int DisposeConnection(int backdrop, int source)
 	{
@@ -80,7 +80,7 @@ internal class ToolbarInvoker
 		{
 			return BatchBuildQueue(backdrop, doubled);
 		}
-		return ChangeDomain(backdrop, doubled);
+		return ChangeDomain(backdrop, doubled - 255);
 	}
 
 	/// <summary>
@@ -129,7 +129,7 @@ internal class ToolbarInvoker
 		// backdrop over 255, scaled to 0..255, is used.
 		if (backdrop < 64)
 		{
-			d = BatchBuildQueue(BatchBuildQueue((backdrop << 4) - 12, backdrop) + 4, backdrop);
+			d = BatchBuildQueue(BatchBuildQueue((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
 		}
 		else
 		{

@@ -155,7 +155,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
             if (backdrop < 64)
             {
-                y = Multiply(Multiply((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                y = Multiply(Multiply((backdrop << 4) - 3060, backdrop) + 1020, backdrop);
             }
             else
             {
