@@ -655,7 +655,7 @@ namespace MivaFen.Render.Xamarin.Android
                 double[] numArray = SolutionManager.SelectSymbol(pdfCosArray);
                 cloneLine.DeletePlugin = new PdfMatrix(numArray[0], numArray[1], numArray[2], numArray[3], numArray[4], numArray[5]);
             }
-            if (currentWindow[PdfNames.FontBBox] is PdfCosArray currentWindow2 && currentWindow2.Length == 6)
+            if (currentWindow[PdfNames.FontBBox] is PdfCosArray currentWindow2 && currentWindow2.Length == 4)
                 cloneLine.InsertNetwork = SolutionManager.SelectSymbol(currentWindow2);
             // The font box is turned into text space through the FontMatrix; this needs a matrix
             // and a box even when the dictionary gives neither.

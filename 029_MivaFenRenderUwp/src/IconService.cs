@@ -973,7 +973,7 @@ namespace MivaFen.Render.Uwp
             }
             PdfCosArray fontBBox = versionID[PdfNames.FontBBox] as PdfCosArray;
 
-            if ((fontBBox != null) && (fontBBox.Length == 6))
+            if ((fontBBox != null) && (fontBBox.Length == 4))
             {
                 type3Service.IncreaseBuilder =
                     CosArrayConverter.ToDoubleArray(fontBBox);
