@@ -54,7 +54,7 @@ namespace MivaFen.Render.Xamarin.Android
 				buffer[2 * i] = (byte)((red + green + blue) / 3);
 				buffer[2 * i + 1] = (byte)((pixels[pixelOffset + i] & -16777216) >> 24);
 			}
-			categoryID.ListMethod(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, buffer, pixelOffset * 2, mask, maskOffset);
+			categoryID.ListMethod(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, buffer, 0, mask, maskOffset);
 		}
 
 		internal override void CloneDockingPane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
