@@ -330,7 +330,7 @@ namespace MivaFen.Render.Xamarin.Android
 					}
 				}
 
-				int n = Math.Min(containerCache, lastGenerator - versionCache - columnIndex);
+				int n = Math.Min(containerCache, lastGenerator - versionCache);
 
 				for (; columnIndex < n; columnIndex++)
 				{
@@ -388,7 +388,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				AttachPartition(columnStart, address - rowStart - rows, columns, rows, this.cancelEnabled);
 
-				int rowIndex = 0;
+				int rowIndex = rows - 1;
 
 				while (true)
 				{
@@ -421,7 +421,7 @@ namespace MivaFen.Render.Xamarin.Android
 						break;
 					}
 
-					rowIndex++;
+					rowIndex--;
 				}
 
 				gray /= weightSum;
@@ -478,6 +478,7 @@ namespace MivaFen.Render.Xamarin.Android
 					return;
 				default:
 					this.versionCache = 0xFF;
+					this.containerCache = lastGenerator;
 					return;
 			}
 		}
