@@ -213,7 +213,7 @@ namespace MivaFen.Render.Xamarin.Android
 					// The popped state's mask surface is cleared and handed back only when the new
 					// top state does not share it. Handing back a shared surface would wipe the
 					// mask still in use.
-					if (logDisposed.Count == 1 || featureSet.childReason.uriLength != logDisposed.Peek().childReason.uriLength)
+					if (featureSet.childReason.uriLength != logDisposed.Peek().childReason.uriLength)
 					{
 						(featureSet.childReason.uriLength as PdfRenderingSurface).Clear(0);
 						optionsID.UpdateWindow(featureSet.childReason.uriLength);
@@ -643,7 +643,6 @@ namespace MivaFen.Render.Xamarin.Android
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					posterBlendAlpha = new ComponentManager(rootSyncObject, null, (byte)(childReason * 255.0 + 0.5), cmsNamedColorProfileOffset);
-					posterBlendAlpha = new Directory(rootSyncObject, null, (byte)(childReason * 255.0 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					StreamStream cmskMipProfileEnd;
@@ -1193,7 +1192,7 @@ namespace MivaFen.Render.Xamarin.Android
 				replacePattern_Tile.SetColorForOpaquePixels(rootSyncObject.ArgbFill);
 			}
 
-			// The tile positions in this method are not shifted by the clip's top-left corner,
+			// The initial tile check in this method is not shifted by the clip's top-left corner,
 			// unlike the method above.
 			int idxTmp = (int)(replacePattern_Matrix.TX + horScreenStep1 * insertItemHeight - 0 + 0.5);
 
@@ -1224,7 +1223,7 @@ namespace MivaFen.Render.Xamarin.Android
 			{
 				for (int hs = horScreenStep1; hs <= horScreenStep2; ++hs)
 				{
-					idxTmp = (int)(replacePattern_Matrix.TX + hs * insertItemHeight - 0 + 0.5);
+					idxTmp = (int)(replacePattern_Matrix.TX + hs * insertItemHeight + 0.5) - blendProcTemplate.X1;
 					if (idxTmp + rootSyncObject.Tile.Bounds.Width < 0 || idxTmp >= blendProcTemplate.Width)
 					{
 						continue;
@@ -1248,7 +1247,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 					for (int vs = verScreenStep1; vs <= verScreenStep2; ++vs)
 					{
-						idyTmp = (int)(replacePattern_Matrix.TY + vs * logMenu - 0 + 0.5);
+						idyTmp = (int)(replacePattern_Matrix.TY + vs * logMenu + 0.5) - blendProcTemplate.Y1;
 						if (idyTmp + rootSyncObject.Tile.Bounds.Height < 0)
 						{
 							continue;
