@@ -74,9 +74,9 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             byte[][] bits = this.surface.Bitmap;
-            // The destination column is not doubled here, but the offset into lineBuffer still is,
-            // since that buffer holds gray and alpha pairs.
-            this.keywordsList.Clean(bits[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, colorOffset * 2, mask, maskOffset);
+            // The destination column is not doubled here, and lineBuffer is read from its start,
+            // since that buffer holds gray and alpha pairs filled from index zero.
+            this.keywordsList.Clean(bits[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
