@@ -911,7 +911,13 @@ namespace MivaFen.Render.Xamarin.Android
 
             if (idx != -1)
             {
-                double[] values = ToggleBitmap(keywordsInstance, idx + PaneStream.ListDevice(44766).Length, valuesID, '[', ']');
+                int bboxStart = idx + PaneStream.ListDevice(44766).Length;
+                while (bboxStart < valuesID && (keywordsInstance[bboxStart] == ' ' || keywordsInstance[bboxStart] == '\r' || keywordsInstance[bboxStart] == '\n'))
+                {
+                    bboxStart++;
+                }
+                bool bboxBraces = bboxStart < valuesID && keywordsInstance[bboxStart] == '{';
+                double[] values = ToggleBitmap(keywordsInstance, bboxStart, valuesID, bboxBraces ? '{' : '[', bboxBraces ? '}' : ']');
 
                 if (values.Length >= 4)
                 {
