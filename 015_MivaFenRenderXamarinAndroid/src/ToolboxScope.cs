@@ -209,7 +209,7 @@ namespace MivaFen.Render.Xamarin.Android {
                 // A clip mask surface is cleared and returned to the cache only when the state
                 // below does not share it. Otherwise the restored state would lose its mask.
                 if (state.nextReason.captionPosition != null) {
-                    if (childReason.Count == 1 || state.nextReason.captionPosition != childReason.Peek().nextReason.captionPosition) {
+                    if (state.nextReason.captionPosition != childReason.Peek().nextReason.captionPosition) {
                         ((PdfRenderingSurface)state.nextReason.captionPosition).Clear((byte)0);
                         categoryCache.ClearMenu(state.nextReason.captionPosition);
                     }
@@ -597,7 +597,6 @@ namespace MivaFen.Render.Xamarin.Android {
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     iA = new DriveInfo(lastNode, null, (byte)((nextReason * 255) + 0.5), mask);
-                    iA = new ControlCollection(lastNode, null, (byte)((nextReason * 255) + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     MenuTable imageFilter = new MenuTable();
