@@ -55,10 +55,9 @@ namespace MivaFen.Render.Xamarin.Android
 				this.buffer[4 * i + 2] = (byte)(colors[offset + i] & 0xFF);
 			}
 
-			// The buffer is filled from index 0, but it is read from offset * 4, so the two only
-			// line up when offset is zero.
+			// The buffer is filled from index 0, and it is read from index 0 as well.
 			this.idPosition.ExtractActivator(this.surface.Bitmap[y - this.surface.Bounds.Y1],
-				(x - this.surface.Bounds.X1) * 4, count, this.buffer, offset * 4,
+				(x - this.surface.Bounds.X1) * 4, count, this.buffer, 0,
 				mask, maskOffset);
 
 		}
