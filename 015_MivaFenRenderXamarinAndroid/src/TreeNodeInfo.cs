@@ -81,7 +81,7 @@ namespace MivaFen.Render.Xamarin.Android
         private void AddCurrentCell()
         {
             // Cells with zero cover and area never enter the list.
-            if (currentCell.logInitialized != 0 || currentCell.userDataHandle != 0)
+            if (currentCell != lastCell && (currentCell.logInitialized != 0 || currentCell.userDataHandle != 0))
             {
                 lastCell.addressInstance = currentCell;
                 lastCell = currentCell;
@@ -333,20 +333,18 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 return;
             }
-            if (nextPropStore > 0 && nodeAvailable < 0)
-            {
-                return;
-            }
             // The row array only grows and is otherwise reused.
             int rowCount = nextPropStore - nodeAvailable + 1;
             if (sortedRows.Length < rowCount)
             {
                 sortedRows = new ContextStream[rowCount];
             }
+            Array.Clear(sortedRows, 0, sortedRows.Length);
             for (ContextStream cell = headCell.addressInstance; cell != null; cell = cell.addressInstance)
             {
                 if (sortedRows[cell.valuesID - nodeAvailable] == null)
                 {
+                    cell.namesPosition = null;
                     sortedRows[cell.valuesID - nodeAvailable] = cell;
                     continue;
                 }

@@ -98,7 +98,7 @@ namespace MivaFen.Inspector
 		{
 			// Cells whose cover and area are both zero add nothing, so they are left out of the
 			// list.
-			if (this.lineAvailable.activeMessage != 0 || this.lineAvailable.lastPropStore != 0)
+			if (this.lineAvailable != this.rootUri && (this.lineAvailable.activeMessage != 0 || this.lineAvailable.lastPropStore != 0))
 			{
 				this.rootUri.activeManager = this.lineAvailable;
 				this.rootUri = this.lineAvailable;
@@ -409,22 +409,20 @@ namespace MivaFen.Inspector
 				return;
 			}
 
-			if (this.addressAvailable > 0 && this.messageCollection < 0)
-			{
-				return;
-			}
 			var cellCount = this.addressAvailable - this.messageCollection + 1;
 
 			if (this.categoryEnabled.Length < cellCount)
 			{
 				this.categoryEnabled = new DomainSet[cellCount];
 			}
+			Array.Clear(this.categoryEnabled, 0, this.categoryEnabled.Length);
 
 			for (DomainSet cell = this.currentName.activeManager; cell != null; cell = cell.activeManager)
 			{
-				// Insertion sort by x; it relies on the pool having cleared childVariable.
+				// Insertion sort by x; a row's first cell drops the row link of an earlier sort.
 				if (this.categoryEnabled[cell.managerInitialized - this.messageCollection] == null)
 				{
+					cell.childVariable = null;
 					this.categoryEnabled[cell.managerInitialized - this.messageCollection] = cell;
 				}
 				else

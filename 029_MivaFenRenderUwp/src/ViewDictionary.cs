@@ -77,7 +77,7 @@ namespace MivaFen.Render.Uwp
         private void RemoveSymbol()
         {
             // Cells with zero cover and zero area are dropped instead of being linked in.
-            if ((currentCell.captionEnabled != 0) || (currentCell.valuesMap != 0))
+            if ((currentCell != lastCell) && ((currentCell.captionEnabled != 0) || (currentCell.valuesMap != 0)))
             {
                 lastCell.windowLength = currentCell;
                 lastCell = currentCell;
@@ -338,14 +338,13 @@ namespace MivaFen.Render.Uwp
             RemoveSymbol();
             if (cellList.windowLength == null)
                 return;
-            if ((keywordsList > 0) && (cancelMap < 0))
-                return;
             // One slot for each row from the minimum to the maximum row, inclusive.
             int len = (int)(keywordsList - cancelMap + 1);
             if (rows.Length < len)
             {
                 rows = new ComponentLayout[len];
             }
+            Array.Clear(rows, 0, rows.Length);
             ComponentLayout linkP = cellList.windowLength;
             ComponentLayout linkC;
             while (linkP != null)
@@ -353,6 +352,7 @@ namespace MivaFen.Render.Uwp
                 // Insertion sort into each row's list, keyed by column, through containerID.
                 if (rows[linkP.nextContainer - cancelMap] == null)
                 {
+                    linkP.containerID = null;
                     rows[linkP.nextContainer - cancelMap] = linkP;
                 }
                 else
