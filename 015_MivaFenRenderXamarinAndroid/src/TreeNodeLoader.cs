@@ -41,7 +41,7 @@ namespace MivaFen.Render.Xamarin.Android
                 this.buffer[4 * index + 2] = (byte)((colors[offset + index]) & 0xff);
             }
 
-            this.addressInstance.AddMenu(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, width, this.buffer, offset * 4, covers, coversOffset);
+            this.addressInstance.AddMenu(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, width, this.buffer, 0, covers, coversOffset);
         }
 
         internal override void ReduceVector(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y,
@@ -72,7 +72,7 @@ namespace MivaFen.Render.Xamarin.Android
 
             for (int row = 0; row < height; row++)
             {
-                this.addressInstance.AddMenu(this.surface.Bitmap, ((row + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBitmap, row * maskRowStep + maskOffset);
+                this.addressInstance.AddMenu(this.surface.Bitmap, ((row + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBitmap, row * maskRowStep + maskOffset);
             }
         }
     }

@@ -373,7 +373,7 @@ namespace MivaFen.Inspector
             {
                 messageCollection.OrderPartition(image.TestOutline, (row + targetY - image.lockMap.managerInitialized) * image.SelectIcon +
                     (targetX - image.lockMap.lineAvailable), width, sourceData,
-                    (row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + sourceX,
+                    (row + sourceY - source.lockMap.managerInitialized) * source.SelectIcon + sourceX - source.lockMap.lineAvailable,
                     maskData, row * maskStride + maskStart);
             }
         }
@@ -478,7 +478,7 @@ namespace MivaFen.Inspector
             {
                 messageCollection.RebuildAddin(planes.TestOutline[row + targetY - planes.lockMap.managerInitialized],
                     (targetX - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46241), width,
-                    sourceData[row + sourceY - source.lockMap.managerInitialized], sourceX * PaneManagerContextEditor.SaveLine(46245),
+                    sourceData[row + sourceY - source.lockMap.managerInitialized], (sourceX - source.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46245),
                     maskData[row * maskStride], maskStart);
             }
         }
