@@ -253,6 +253,7 @@ namespace MivaFen.Render.Xamarin.Android
 		private void ResetPath()
 		{
 			currentPath.RemoveClient();
+			clipPath = null;
 		}
 
 		/// <summary>
@@ -300,8 +301,8 @@ namespace MivaFen.Render.Xamarin.Android
 					bool value = true;
 
 					// Only a tag followed by a properties name can switch visibility; any other
-					// marked-content sequence pushes true so the matching end still pops one
-					// entry.
+					// marked-content sequence keeps the enclosing visibility so the matching end
+					// still pops one entry.
 					if (objectOperands.Count > 1)
 					{
 						PdfCosName tag = objectOperands[0] as PdfCosName;
@@ -319,7 +320,7 @@ namespace MivaFen.Render.Xamarin.Android
 						}
 					}
 
-					optionalContentStack.Push(value);
+					optionalContentStack.Push(value && isContentVisible);
 
 					// Visibility combines with the enclosing state, so hidden content stays hidden
 					// inside a visible nested group.

@@ -194,6 +194,7 @@ namespace MivaFen.Render.Uwp
 		private void FindBuilder()
 		{
 			categoryCollection.SelectLine();
+			nextVersion = null;
 		}
 
 		public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors)
@@ -222,8 +223,9 @@ namespace MivaFen.Render.Uwp
 				if (firstOptions != PdfLayerRenderTarget.AllContent)
 				{
 					bool flag = true;
-					// Only "/OC <name>" sequences are checked against layers. Any other BDC pushes
-					// true, so the matching EMC still pops a value that pairs with this one.
+					// Only "/OC <name>" sequences are checked against layers. Any other BDC keeps
+					// the enclosing visibility, so the matching EMC still pops a value that pairs
+					// with this one.
 					if (objectOperands.Count > 1)
 					{
 						PdfCosName tagName = objectOperands[0] as PdfCosName;
@@ -240,10 +242,10 @@ namespace MivaFen.Render.Uwp
 							}
 						}
 					}
-					userDataAvailable.Push(flag);
 					// Visibility combines with the enclosing level, so a visible layer inside a
-					// hidden one stays hidden.
+					// hidden one stays hidden. The combined value is pushed.
 					childContainer = flag & childContainer;
+					userDataAvailable.Push(childContainer);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
@@ -264,7 +266,8 @@ namespace MivaFen.Render.Uwp
 				{
 					userDataAvailable.Pop();
 				}
-				// After EMC, visibility is taken from the top entry alone.
+				// After EMC, visibility is taken from the top entry, which already includes the
+				// enclosing levels.
 				childContainer = userDataAvailable.Count > 0 ? userDataAvailable.Peek() : true;
 			}
 			if (op == PdfContentStreamOperatorType.SaveGraphicsState || op == PdfContentStreamOperatorType.SaveGraphicsState2)
