@@ -444,9 +444,6 @@ namespace MivaFen.Render.Xamarin.Android
 				d = j * i;
 				l = (1 - j) * i;
 
-				if (!a.QuoteXmlFile(b, l, i, pathList))
-					return;
-
 				SymbolDictionary[] m = new SymbolDictionary[3];
 				for (int n = 1; n < i; ++n)
 				{
@@ -457,6 +454,9 @@ namespace MivaFen.Render.Xamarin.Android
 					m[2] = b[l + n];
 					ReduceSymbol(lastHandler, variable, m);
 				}
+
+				if (!a.QuoteXmlFile(b, d, i, pathList))
+					return;
 
 				j = 1 - j;
 			}
