@@ -122,8 +122,8 @@ namespace MivaFen.Render.Xamarin.Android
         {
             // Maps the raw value linearly onto [minX, maxX]; with 8 bits and Decode 0..100, a read
             // of 255 gives 100 and 51 gives 20.
-            x = this.minX + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / this.maxCoordinateValue;
-            y = this.minY + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / this.maxCoordinateValue;
+            x = this.minX + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (uint)this.maxCoordinateValue;
+            y = this.minY + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -141,8 +141,20 @@ namespace MivaFen.Render.Xamarin.Android
             // apply function
             if (this.functions.Length != 0)
             {
-                // Only the last function is applied.
-                values = this.functions[this.functions.Length - 1].Calculate(values);
+                // A single function yields all components; several functions yield one component each.
+                if (this.functions.Length == 1)
+                {
+                    values = this.functions[0].Calculate(values);
+                }
+                else
+                {
+                    double[] outputs = new double[this.functions.Length];
+                    for (int f = 0; f < this.functions.Length; ++f)
+                    {
+                        outputs[f] = this.functions[f].Calculate(values)[0];
+                    }
+                    values = outputs;
+                }
             }
 
             this.colorSpace.ConvertToRgb(values, 0, rgb, 0, count);
