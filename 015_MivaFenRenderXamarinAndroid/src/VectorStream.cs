@@ -403,8 +403,8 @@ namespace MivaFen.Render.Xamarin.Android
 
         /// <summary>
         /// Gray-with-alpha source (2 bytes per pixel: gray, then alpha) over a one-byte gray
-        /// destination treated as opaque. Only alpha is scaled by the mask here, unlike the colour
-        /// overloads, which also scale the colour channels.
+        /// destination treated as opaque. Gray and alpha are both scaled by the mask here, as in
+        /// the colour overloads.
         /// </summary>
         internal override void ShowDomain(byte[] versionCache, int currentHandler, int activeTimer, byte[] optionsCount, int sessionSet, byte[] nodeCache, int lastWrapper)
         {
@@ -425,6 +425,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                         if (nodeCache[lastWrapper + i] < 255)
                         {
+                            red1 = (byte)((red1 * nodeCache[lastWrapper + i] + 0xFF) >> 8);
                             alpha1 = (byte)((alpha1 * nodeCache[lastWrapper + i] + 0xFF) >> 8);
                         }
 
@@ -466,6 +467,7 @@ namespace MivaFen.Render.Xamarin.Android
 
                         if (sessionSet[nodeCache + i] < 255)
                         {
+                            red1 = (byte)((red1 * sessionSet[nodeCache + i] + 0xFF) >> 8);
                             alpha1 = (byte)((alpha1 * sessionSet[nodeCache + i] + 0xFF) >> 8);
                         }
 
