@@ -43,13 +43,13 @@ namespace MivaFen.Render.Xamarin.Android
                 buffer[4 * i + 1] = (byte)((pixels[offset + i] >> 8) & 0xFF);
                 buffer[4 * i + 2] = (byte)((pixels[offset + i]) & 0xFF);
             }
-            // The unpacked pixels are written from buffer index 0, but the source offset passed
-            // here is offset × 4, so they line up only when offset is 0.
+            // The unpacked pixels are written from buffer index 0, and the source offset passed
+            // here is 0, so they are read from the same place.
             nextWrapper.ChangeStream(surface.Bitmap,
                 ((y - surface.Bounds.Y1) * surface.userDataHeader + x - surface.Bounds.X1) * 4,
                 count,
                 buffer,
-                offset * 4,
+                0,
                 mask,
                 maskOffset);
         }
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.Android
                     ((y + destY - surface.Bounds.Y1) * surface.userDataHeader + destX - surface.Bounds.X1) * 4,
                     width,
                     src,
-                    ((y + sourceY - source.Bounds.Y1) * source.userDataHeader + sourceX) * 4,
+                    ((y + sourceY - source.Bounds.Y1) * source.userDataHeader + sourceX - source.Bounds.X1) * 4,
                     msk_src,
                     y * msk_stride + msk_y);
             }
