@@ -53,8 +53,8 @@ namespace MivaFen.Render.Xamarin.Android
 			}
 			for (int row = 0; row < height; row++)
 			{
-				// The source offset subtracts only source.Bounds.Y1 and not X1.
-				this.keywordsList.UncheckDisk(surface.Bitmap, (row + destY - surface.Bounds.Y1) * surface.firstHandler + (destX - surface.Bounds.X1), width, sourceBitmap, (row + sourceY - source.Bounds.Y1) * source.firstHandler + sourceX, covers, row * coverStride + coverStart);
+				// The source offset subtracts both source.Bounds.Y1 and X1.
+				this.keywordsList.UncheckDisk(surface.Bitmap, (row + destY - surface.Bounds.Y1) * surface.firstHandler + (destX - surface.Bounds.X1), width, sourceBitmap, (row + sourceY - source.Bounds.Y1) * source.firstHandler + (sourceX - source.Bounds.X1), covers, row * coverStride + coverStart);
 			}
 		}
 	}
