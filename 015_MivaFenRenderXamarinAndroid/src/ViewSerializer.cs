@@ -56,16 +56,16 @@ namespace MivaFen.Render.Xamarin.Android
 
                         // If 2*Dc < Da, the dark half multiplies: 2*Sc*Dc plus the uncovered
                         // terms. Otherwise the light half screens, using Sc(1+Da) + Dc(1+Sa) -
-                        // 2ScDc - SaDa. The comparison uses the unpremultiplied dst channel
+                        // 2ScDc - SaDa. The comparison uses the premultiplied dst channel
                         // against dst_a. For example, Dc = 100 with Da = 255 takes the multiply
                         // branch. Only the screen branch adds the +0xFF rounding bias.
-                        byte res_r = (byte)(((2 * dst_r < dst_a) ?
+                        byte res_r = (byte)(((2 * pre_dst_r < dst_a) ?
                             2 * pre_src_r * pre_dst_r + pre_src_r * inv_dst_a + pre_dst_r * inv_src_a :
                             pre_src_r * (0xFF + dst_a) + pre_dst_r * (0xFF + src_a) - 2 * pre_dst_r * pre_src_r - dst_a * src_a + 0xFF) >> 8);
-                        byte res_g = (byte)(((2 * dst_g < dst_a) ?
+                        byte res_g = (byte)(((2 * pre_dst_g < dst_a) ?
                             2 * pre_src_g * pre_dst_g + pre_src_g * inv_dst_a + pre_dst_g * inv_src_a :
                             pre_src_g * (0xFF + dst_a) + pre_dst_g * (0xFF + src_a) - 2 * pre_dst_g * pre_src_g - dst_a * src_a + 0xFF) >> 8);
-                        byte res_b = (byte)(((2 * dst_b < dst_a) ?
+                        byte res_b = (byte)(((2 * pre_dst_b < dst_a) ?
                             2 * pre_src_b * pre_dst_b + pre_src_b * inv_dst_a + pre_dst_b * inv_src_a :
                             pre_src_b * (0xFF + dst_a) + pre_dst_b * (0xFF + src_a) - 2 * pre_dst_b * pre_src_b - dst_a * src_a + 0xFF) >> 8);
                         // Alpha is always combined source-over, whichever branch each channel
@@ -123,13 +123,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte inv_dst_a = (byte)(0xFF - dst_a);
                         byte inv_src_a = (byte)(0xFF - src_a);
 
-                        byte res_r = (byte)(((2 * dst_r < dst_a) ?
+                        byte res_r = (byte)(((2 * pre_dst_r < dst_a) ?
                             2 * pre_src_r * pre_dst_r + pre_src_r * inv_dst_a + pre_dst_r * inv_src_a :
                             pre_src_r * (0xFF + dst_a) + pre_dst_r * (0xFF + src_a) - 2 * pre_dst_r * pre_src_r - dst_a * src_a + 0xFF) >> 8);
-                        byte res_g = (byte)(((2 * dst_g < dst_a) ?
+                        byte res_g = (byte)(((2 * pre_dst_g < dst_a) ?
                             2 * pre_src_g * pre_dst_g + pre_src_g * inv_dst_a + pre_dst_g * inv_src_a :
                             pre_src_g * (0xFF + dst_a) + pre_dst_g * (0xFF + src_a) - 2 * pre_dst_g * pre_src_g - dst_a * src_a + 0xFF) >> 8);
-                        byte res_b = (byte)(((2 * dst_b < dst_a) ?
+                        byte res_b = (byte)(((2 * pre_dst_b < dst_a) ?
                             2 * pre_src_b * pre_dst_b + pre_src_b * inv_dst_a + pre_dst_b * inv_src_a :
                             pre_src_b * (0xFF + dst_a) + pre_dst_b * (0xFF + src_a) - 2 * pre_dst_b * pre_src_b - dst_a * src_a + 0xFF) >> 8);
                         byte res_a = (byte)(src_a + dst_a - ((src_a * dst_a + 0xFF) >> 8));
@@ -185,13 +185,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte inv_dst_a = (byte)(0xFF - dst_a);
                         byte inv_src_a = (byte)(0xFF - src_a);
 
-                        byte res_r = (byte)(((2 * dst_r < dst_a) ?
+                        byte res_r = (byte)(((2 * pre_dst_r < dst_a) ?
                             2 * pre_src_r * pre_dst_r + pre_src_r * inv_dst_a + pre_dst_r * inv_src_a :
                             pre_src_r * (0xFF + dst_a) + pre_dst_r * (0xFF + src_a) - 2 * pre_dst_r * pre_src_r - dst_a * src_a + 0xFF) >> 8);
-                        byte res_g = (byte)(((2 * dst_g < dst_a) ?
+                        byte res_g = (byte)(((2 * pre_dst_g < dst_a) ?
                             2 * pre_src_g * pre_dst_g + pre_src_g * inv_dst_a + pre_dst_g * inv_src_a :
                             pre_src_g * (0xFF + dst_a) + pre_dst_g * (0xFF + src_a) - 2 * pre_dst_g * pre_src_g - dst_a * src_a + 0xFF) >> 8);
-                        byte res_b = (byte)(((2 * dst_b < dst_a) ?
+                        byte res_b = (byte)(((2 * pre_dst_b < dst_a) ?
                             2 * pre_src_b * pre_dst_b + pre_src_b * inv_dst_a + pre_dst_b * inv_src_a :
                             pre_src_b * (0xFF + dst_a) + pre_dst_b * (0xFF + src_a) - 2 * pre_dst_b * pre_src_b - dst_a * src_a + 0xFF) >> 8);
                         byte res_a = (byte)(src_a + dst_a - ((src_a * dst_a + 0xFF) >> 8));
@@ -248,13 +248,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte inv_dst_a = (byte)(0xFF - dst_a);
                         byte inv_src_a = (byte)(0xFF - src_a);
 
-                        byte res_r = (byte)(((2 * dst_r < dst_a) ?
+                        byte res_r = (byte)(((2 * pre_dst_r < dst_a) ?
                             2 * pre_src_r * pre_dst_r + pre_src_r * inv_dst_a + pre_dst_r * inv_src_a :
                             pre_src_r * (0xFF + dst_a) + pre_dst_r * (0xFF + src_a) - 2 * pre_dst_r * pre_src_r - dst_a * src_a + 0xFF) >> 8);
-                        byte res_g = (byte)(((2 * dst_g < dst_a) ?
+                        byte res_g = (byte)(((2 * pre_dst_g < dst_a) ?
                             2 * pre_src_g * pre_dst_g + pre_src_g * inv_dst_a + pre_dst_g * inv_src_a :
                             pre_src_g * (0xFF + dst_a) + pre_dst_g * (0xFF + src_a) - 2 * pre_dst_g * pre_src_g - dst_a * src_a + 0xFF) >> 8);
-                        byte res_b = (byte)(((2 * dst_b < dst_a) ?
+                        byte res_b = (byte)(((2 * pre_dst_b < dst_a) ?
                             2 * pre_src_b * pre_dst_b + pre_src_b * inv_dst_a + pre_dst_b * inv_src_a :
                             pre_src_b * (0xFF + dst_a) + pre_dst_b * (0xFF + src_a) - 2 * pre_dst_b * pre_src_b - dst_a * src_a + 0xFF) >> 8);
                         byte res_a = (byte)(src_a + dst_a - ((src_a * dst_a + 0xFF) >> 8));
