@@ -87,10 +87,10 @@ namespace MivaFen.Render.Xamarin.Android
 
             var bitmap = this.surface.Bitmap[y - this.surface.Bounds.Y1];
 
-            // The source offset is colorOffset*2 but the buffer was filled from 0, so only
-            // colorOffset 0 reads the converted pixels.
+            // The buffer was filled from 0, so the converted pixels are read from source
+            // offset 0.
             this.generatorCount.ResolvePage(bitmap, (x - this.surface.Bounds.X1) * 2,
-                count, this.lineBuffer, colorOffset * 2, mask, maskOffset);
+                count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         /// <summary>
