@@ -350,6 +350,8 @@ namespace MivaFen.Render.Xamarin.Android
             }
 
             AddCurrentCell();
+            // Later edges accumulate into a fresh cell, so a committed cell is never linked twice.
+            currentCell = cellPool.ResolvePage(currentCell.currentWindow, currentCell.managerLength, 0, 0);
 
             if (cellList.keywords == null)
             {
@@ -367,6 +369,7 @@ namespace MivaFen.Render.Xamarin.Android
             {
                 sortedRows = new FunctionProvider[rowCount];
             }
+            Array.Clear(sortedRows, 0, sortedRows.Length);
 
             {
                 FunctionProvider next, previous;
@@ -375,6 +378,7 @@ namespace MivaFen.Render.Xamarin.Android
                 {
                     if (sortedRows[cell.managerLength - generatorCount] == null)
                     {
+                        cell.colorSet = null;
                         sortedRows[cell.managerLength - generatorCount] = cell;
                     }
                     else
