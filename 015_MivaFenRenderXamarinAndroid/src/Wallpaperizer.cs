@@ -66,7 +66,7 @@ namespace MivaFen.Render.Xamarin.Android
           }
         }
 
-        for (int end = Math.Min(width, this.currentName - startX - j); j < end; j++)
+        for (int end = Math.Min(width, this.currentName - startX); j < end; j++)
         {
           column = startX + j;
           offset = row * this.angle + column / this.priorityBit;
@@ -131,7 +131,7 @@ namespace MivaFen.Render.Xamarin.Android
         rows = (limit - weightStartY + this.queryMap - 1) / this.queryMap;
         // Rows are requested from the bottom up, matching the flipped row order.
         this.SplitTemplate(firstColumn, this.generatorDisposed - firstRow - rows, columns, rows, this.input);
-        iy = 0;
+        iy = rows - 1;
 
         while (true)
         {
@@ -157,7 +157,7 @@ namespace MivaFen.Render.Xamarin.Android
 
           if (weightStartY >= limit) break;
 
-          iy++;
+          iy--;
         }
 
         // totalWeight must be nonzero here, or the division throws.

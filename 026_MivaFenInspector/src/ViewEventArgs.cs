@@ -61,7 +61,7 @@ namespace MivaFen.Inspector {
 
                 int sectorToken;
                 // Stops at the image width; the columns after that repeat the last value read.
-                for (sectorToken = Math.Min(activeMessage, currentSyncObject - lineAvailable - indexHandle); indexHandle < sectorToken; indexHandle += PaneManagerContextEditor.SaveLine(48741)) {
+                for (sectorToken = Math.Min(activeMessage, currentSyncObject - lineAvailable); indexHandle < sectorToken; indexHandle += PaneManagerContextEditor.SaveLine(48741)) {
                     gzipAction = lineAvailable + indexHandle;
                     wordIndex = ruleCollector * logHeader + gzipAction / childAddress;
                     // The position inside the byte picks the shift; earlier samples sit in the
