@@ -655,7 +655,7 @@ namespace MivaFen.Render.Xamarin.Android
 			AssemblyInfo[] vertices = new AssemblyInfo[verticesPerRow * 2];
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new AssemblyInfo();
-			if (reader.RemoveFunction(vertices, 0, vertices.Length, matrix, conversionMode) == false)
+			if (reader.RemoveFunction(vertices, 0, verticesPerRow, matrix, conversionMode) == false)
 				return;
 
 			int row = 0; // 0 or 1
@@ -696,7 +696,7 @@ namespace MivaFen.Render.Xamarin.Android
 			AssemblyInfo[] vertices = new AssemblyInfo[verticesPerRow * 2];
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new AssemblyInfo();
-			if (reader.RemoveFunction(vertices, 0, vertices.Length, matrix, conversionMode) == false)
+			if (reader.RemoveFunction(vertices, 0, verticesPerRow, matrix, conversionMode) == false)
 				return;
 
 			int row = 0; // 0 or 1
@@ -1309,7 +1309,7 @@ namespace MivaFen.Render.Xamarin.Android
 			AssemblyInfo[] vertices = new AssemblyInfo[verticesPerRow * 2];
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new AssemblyInfo();
-			if (reader.RemoveFunction(vertices, 0, vertices.Length, matrix, conversionMode) == false)
+			if (reader.RemoveFunction(vertices, 0, verticesPerRow, matrix, conversionMode) == false)
 				return;
 
 			int row = 0; // 0 or 1
