@@ -56,9 +56,8 @@ namespace MivaFen.Render.Xamarin.Android
 				spanBuffer[2 * i] = (byte)((red + green + blue) / 3);
 				spanBuffer[2 * i + 1] = alpha;
 			}
-			// The colors are packed from spanBuffer index 0, but the read starts at colorOffset *
-			// 2, so this only lines up when colorOffset is 0.
-			this.keywordsList.FormatMethod(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.firstHandler + (x - surface.Bounds.X1)) * 2, length, spanBuffer, colorOffset * 2, covers, coverOffset);
+			// The colors are packed from spanBuffer index 0, and the read starts there too.
+			this.keywordsList.FormatMethod(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.firstHandler + (x - surface.Bounds.X1)) * 2, length, spanBuffer, 0, covers, coverOffset);
 		}
 		internal override void IncreaseAspect(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
 		{
