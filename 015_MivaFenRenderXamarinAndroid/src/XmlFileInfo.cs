@@ -103,8 +103,8 @@ namespace MivaFen.Render.Xamarin.Android
 
         internal override void ClearSelection(System.IO.Stream output)
         {
-            // Writes Width * Height bytes, which is half of the two-byte-per-pixel buffer.
-            output.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the whole two-byte-per-pixel buffer.
+            output.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool RebuildActivator(int width, int height)

@@ -106,7 +106,7 @@ namespace MivaFen.Render.Uwp
         }
         internal override void ReduceComponent(Stream stream)
         {
-            stream.Write(bitmap, 0, Width * Height);
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
         internal override bool SortImage(int x, int y)
         {
