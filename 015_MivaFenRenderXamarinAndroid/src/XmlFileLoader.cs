@@ -527,7 +527,7 @@ namespace MivaFen.Render.Xamarin.Android
 		}
 
 		/// <summary>
-		/// Multiplies or screens x with 2 * y depending on y.
+		/// Multiplies x with 2 * y or screens it with 2 * y - 255 depending on y.
 		/// </summary>
 		internal static int SearchAssistant(int x, int y)
 		{
@@ -535,7 +535,7 @@ namespace MivaFen.Render.Xamarin.Android
 			if (y <= 127)
 				return AddinType.InsertTreeNode(x, yy);
 			else
-				return AddinType.ProcessCommand(x, yy);
+				return AddinType.ProcessCommand(x, yy - 255);
 		}
 
 		/// <summary>
@@ -583,7 +583,7 @@ namespace MivaFen.Render.Xamarin.Android
 				// For x < 64 a cubic polynomial replaces the square root, so the floating-point
 				// Math.Sqrt path runs only for brighter values.
 				if (x < 64)// speeds up and provides enough precision
-					yy = AddinType.InsertTreeNode(AddinType.InsertTreeNode((x << 4) - 12, x) + 4, x);
+					yy = AddinType.InsertTreeNode(AddinType.InsertTreeNode((x << 4) - 3060, x) + 1020, x);
 				else
 					yy = (int)Math.Sqrt((double)(255 * x));
 
