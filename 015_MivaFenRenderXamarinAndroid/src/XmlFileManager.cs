@@ -80,6 +80,7 @@ namespace MivaFen.Render.Xamarin.Android
                 // Any other depth is read with the full 8-bit mask.
                 default:
                     currentWindow = 0xFF;
+                    currentMessage = visualImage.Width;
                     break;
             }
         }
