@@ -299,7 +299,7 @@ namespace MivaFen.Render.Xamarin.Android {
 		/// </summary>
 		internal int DetachContext(int unicode) {
 			int glyphIndex = UpdateImage(unicode);
-			if (glyphIndex == 0) {
+			if (glyphIndex == 0 && unicode < 0x1000) {
 				glyphIndex = UpdateImage((0xF000 + unicode)); // Microsoft recommended
 			}
 			if (glyphIndex == 0) {

@@ -283,7 +283,7 @@ namespace MivaFen.Render.Uwp
             // example 0x41 becomes 0xF041), then U+2026 for U+22EF. A result of 0 means no glyph
             // was found at any step.
             int value = ExitAssistant(key);
-            if (value == 0)
+            if (value == 0 && key < 0x1000)
             {
                 value = ExitAssistant(0xF000 + key);
             }
