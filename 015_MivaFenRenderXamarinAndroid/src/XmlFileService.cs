@@ -318,6 +318,12 @@ namespace MivaFen.Render.Xamarin.Android
 			for (int i = 0; i < components.Count; i++)
 			{
 				component = components[i];
+				scaleX = 1.0;
+				scale01 = 0.0;
+				scale10 = 0.0;
+				scaleY = 1.0;
+				offsetX = 0.0;
+				offsetY = 0.0;
 				int componentIndex = component.GlyphIndex;
 				// With flag 2 set, the arguments are an x and y offset.
 				if ((component.Flags & 2) == 2)
@@ -339,8 +345,8 @@ namespace MivaFen.Render.Xamarin.Android
 					scale10 = component.Scale10;
 					scaleY = component.YScale;
 				}
-				// Scale and offset values carry over from the previous component unless this
-				// component's flags set them again.
+				// Scale and offset values start from identity for each component and are set
+				// only by this component's flags.
 				PdfMatrix pdfMatrix = new PdfMatrix(scaleX, scale01, scale10, scaleY, offsetX, offsetY);
 				if (transform != null)
 				{

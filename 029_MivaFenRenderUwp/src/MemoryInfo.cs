@@ -285,16 +285,16 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 			while ((componentFlags & 0x20) != 0);
-			double scaleX = 1.0;
-			double scale01 = 0.0;
-			double scale10 = 0.0;
-			double scaleY = 1.0;
-			double offsetX = 0.0;
-			double offsetY = 0.0;
 			for (int i = 0; i < components.Count; i++)
 			{
 				component = components[i];
 				int childIndex = component.GlyphIndex;
+				double scaleX = 1.0;
+				double scale01 = 0.0;
+				double scale10 = 0.0;
+				double scaleY = 1.0;
+				double offsetX = 0.0;
+				double offsetY = 0.0;
 				// Flag 0x02 means the arguments are X/Y offsets.
 				if ((component.Flags & 2) == 2)
 				{
