@@ -285,7 +285,7 @@ namespace MivaFen.Render.Xamarin.Android
 						colorSet[destY * currentMessage + destX++] = v;
 					}
 				}
-				var actualDestCount = Math.Min(currentMessage, lastSyncObject - currentWindow - destX);
+				var actualDestCount = Math.Min(currentMessage, lastSyncObject - currentWindow);
 				for (; destX < actualDestCount; destX++)
 				{
 					x = currentWindow + destX;
@@ -341,7 +341,7 @@ namespace MivaFen.Render.Xamarin.Android
 				// at height - iyf - rowCount.
 				DisableMenu(ixf, valuesCollection - iyf - rowCount, columnCount, rowCount, this.caption);
 
-				Int32 offset = 0;
+				Int32 offset = (rowCount - 1) * columnCount;
 				for (; ; )
 				{
 					Int32 r = table[iyf2];
@@ -365,7 +365,7 @@ namespace MivaFen.Render.Xamarin.Android
 					{
 						break;
 					}
-					offset += columnCount;
+					offset -= columnCount;
 				}
 				b /= div;
 				// Negative weights can push the sum outside 0..255.
@@ -424,6 +424,7 @@ namespace MivaFen.Render.Xamarin.Android
 
 				default:
 					this.currentWindow = 255;
+					this.currentMessage = lastSyncObject;
 					break;
 			}
 		}
