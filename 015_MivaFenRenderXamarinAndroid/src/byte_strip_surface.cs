@@ -162,10 +162,9 @@ namespace MivaFen.Render.Xamarin.Android
                     buffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
                 }
 
-                // The pixels are staged from buffer index 0, yet colorOffset * 4 is passed as the
-                // start, so this only lines up when colorOffset is 0.
+                // The pixels are staged from buffer index 0, so the staged run is read from index 0.
                 this.activeCancel.OrderMenuItem(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count,
-                    buffer, colorOffset * 4, alpha, alphaOffset);
+                    buffer, 0, alpha, alphaOffset);
             }
 
             internal override void NavigateRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
@@ -323,10 +322,9 @@ namespace MivaFen.Render.Xamarin.Android
                     buffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
                 }
 
-                // The pixels are staged from buffer index 0, yet colorOffset * 4 is passed as the
-                // start, so this only lines up when colorOffset is 0.
+                // The pixels are staged from buffer index 0, so the staged run is read from index 0.
                 this.activeCancel.FreeDialog(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4,
-                    count, buffer, colorOffset * 4, alpha, alphaOffset);
+                    count, buffer, 0, alpha, alphaOffset);
             }
 
             internal override void NavigateRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
@@ -456,10 +454,9 @@ namespace MivaFen.Render.Xamarin.Android
                         buffer[2 * i + 1] = colorAlpha;
                     }
                 }
-                // The pixels are staged from buffer index 0, yet colorOffset * 2 is passed as the
-                // start, so this only lines up when colorOffset is 0.
+                // The pixels are staged from buffer index 0, so the staged run is read from index 0.
                 this.activeCancel.OpenNode(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count,
-                    buffer, colorOffset * 2, alpha, alphaOffset);
+                    buffer, 0, alpha, alphaOffset);
             }
 
             internal override void NavigateRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
@@ -559,7 +556,7 @@ namespace MivaFen.Render.Xamarin.Android
                 }
 
                 this.activeCancel.OrderMenuItem(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3,
-                    count, buffer, colorOffset * 4, alpha, alphaOffset);
+                    count, buffer, 0, alpha, alphaOffset);
             }
 
             internal override void NavigateRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
