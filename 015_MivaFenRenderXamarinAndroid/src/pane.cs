@@ -74,13 +74,13 @@ namespace MivaFen.Render.Xamarin.Android
                         byte v = (byte)(255 - a);
                         byte u = (byte)(255 - sa);
 
-                        // The branch is chosen by comparing twice the unpremultiplied destination
+                        // The branch is chosen by comparing twice the premultiplied destination
                         // channel with its alpha. The multiply side adds 2 * psr * pr to the
                         // single-coverage terms. The other side is the screen-style complement,
                         // which subtracts a * sa. Both sides are then rescaled by >> 8.
-                        r = (byte)(((2 * r < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
-                        g = (byte)(((2 * g < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
-                        b = (byte)(((2 * b < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
+                        r = (byte)(((2 * pr < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
+                        g = (byte)(((2 * pg < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
+                        b = (byte)(((2 * pb < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
 
                         // Coverage union: sa + a - sa*a/255.
                         a = (byte)(sa + a - ((sa * a + 255) >> 8));
@@ -147,11 +147,11 @@ namespace MivaFen.Render.Xamarin.Android
                         byte v = (byte)(255 - a);
                         byte u = (byte)(255 - sa);
 
-                        // Same two-branch blend as the row version, chosen by 2 * destination
-                        // channel against destination alpha.
-                        r = (byte)(((2 * r < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
-                        g = (byte)(((2 * g < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
-                        b = (byte)(((2 * b < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
+                        // Same two-branch blend as the row version, chosen by 2 * premultiplied
+                        // destination channel against destination alpha.
+                        r = (byte)(((2 * pr < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
+                        g = (byte)(((2 * pg < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
+                        b = (byte)(((2 * pb < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 255) >> 8));
                         handlerDisposed[logID + i] = (a << 24) + (r << 16) + (g << 8) + b;
@@ -217,11 +217,11 @@ namespace MivaFen.Render.Xamarin.Android
                         byte v = (byte)(255 - a);
                         byte u = (byte)(255 - sa);
 
-                        // The branch test uses the raw destination byte and alpha, while the blend
-                        // terms use the premultiplied values.
-                        r = (byte)(((2 * r < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
-                        g = (byte)(((2 * g < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
-                        b = (byte)(((2 * b < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
+                        // The branch test compares the premultiplied destination byte with alpha,
+                        // and the blend terms use the premultiplied values.
+                        r = (byte)(((2 * pr < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
+                        g = (byte)(((2 * pg < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
+                        b = (byte)(((2 * pb < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 255) >> 8));
                         handlerDisposed[logID + 4 * i] = r;
@@ -286,9 +286,9 @@ namespace MivaFen.Render.Xamarin.Android
                         byte v = (byte)(255 - a);
                         byte u = (byte)(255 - sa);
 
-                        r = (byte)(((2 * r < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
-                        g = (byte)(((2 * g < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
-                        b = (byte)(((2 * b < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
+                        r = (byte)(((2 * pr < a) ? (2 * psr * pr + psr * v + pr * u) : (psr * (255 + a) + pr * (255 + sa) - 2 * pr * psr - a * sa + 255)) >> 8);
+                        g = (byte)(((2 * pg < a) ? (2 * psg * pg + psg * v + pg * u) : (psg * (255 + a) + pg * (255 + sa) - 2 * pg * psg - a * sa + 255)) >> 8);
+                        b = (byte)(((2 * pb < a) ? (2 * psb * pb + psb * v + pb * u) : (psb * (255 + a) + pb * (255 + sa) - 2 * pb * psb - a * sa + 255)) >> 8);
 
                         a = (byte)(sa + a - ((sa * a + 255) >> 8));
 
