@@ -88,6 +88,9 @@ namespace MivaFen.Render.Xamarin.Android
 							path.ResolveDialog();
 							position++;
 							break;
+
+						default:
+							return;
 					}
 				}
 			}
