@@ -210,11 +210,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				// The soft mask of the last popped state goes back to the pool only when the state
 				// now on top does not share it. A shared mask is still in use and must not be
-				// cleared. When only the bottom state remains, the mask is always released.
+				// cleared. The same rule holds when only the bottom state remains.
 				if (state.uriCache.handlerInitialized != null)
 				{
-					if (stateStack.Count == 1 ||
-					    state.uriCache.handlerInitialized != stateStack.Peek().uriCache.handlerInitialized)
+					if (state.uriCache.handlerInitialized != stateStack.Peek().uriCache.handlerInitialized)
 					{
 						(state.uriCache.handlerInitialized as PdfRenderingSurface).Clear(0);
 
@@ -736,7 +735,6 @@ namespace MivaFen.Render.Xamarin.iOS
 				case PdfRendererImageScalingMode.Bilinear:
 				{
 					sampler = new SolutionEventArgs(image, null, (byte) (opacity * 255 + 0.5), maskSampler);
-					sampler = new DeploymentInfo(image, null, (byte) (opacity * 255 + 0.5));
 				}
 					break;
 
