@@ -804,7 +804,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double y4 = nodeInitialized.ReplaceFile();
 
             nextData.DisposeServer(x1, 0, y1, x2, y2, 0);
-            nextData.DisposeServer(x3, 0, x4, 0, y4, 0);
+            nextData.DisposeServer(x3, 0, x4, -x2, y4, 0);
 
             nodeInitialized.BatchBuildTreeNode();
         }
@@ -823,14 +823,14 @@ namespace MivaFen.Render.Xamarin.iOS
             double y5 = nodeInitialized.ReplaceFile();
 
             // The final point moves along whichever axis changed more over the five deltas. For
-            // example, sumX 10 and sumY 3 put the last operand on x and leave y at 0.
+            // example, sumX 10 and sumY 3 put the last operand on x and move y by -3.
             double sumX = x1 + x2 + x3 + x4 + x5;
             double sumY = y1 + y2 + y3 + y4 + y5;
 
             double pX = nodeInitialized.ReplaceFile();
 
-            double xAdvance = 0d;
-            double yAdvance = 0d;
+            double xAdvance = -sumX;
+            double yAdvance = -sumY;
 
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
@@ -863,7 +863,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double x5 = nodeInitialized.ReplaceFile();
 
             nextData.DisposeServer(x1, y1, x2, y2, x3, 0);
-            nextData.DisposeServer(y3, 0, x4, y4, x5, 0);
+            nextData.DisposeServer(y3, 0, x4, y4, x5, -(y1 + y2 + y4));
 
             nodeInitialized.BatchBuildTreeNode();
         }
