@@ -118,7 +118,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// last kept entry and each kept entry is copied down over the slot at ++actualEntryIndex.
 		/// Merging needs codes adjacent (end + 1 == next start) and, for a sequential merge, values
 		/// adjacent too. Example: [10..12 -&gt; 100] and [13..15 -&gt; 103] become [10..15 -&gt;
-		/// 100]. Entries past actualEntryIndex are left in the list as they are.
+		/// 100]. Entries past actualEntryIndex are removed from the list at the end.
 		/// </summary>
 		internal void NavigateAction()
 		{
@@ -136,9 +136,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (; nextEntryIndex < _subTables.Count; ++nextEntryIndex)
 			{
-				// This test reads the next captured before the loop, so it always looks at the
-				// entry at index 1, not the one being visited.
-				if (next.LoadDialog == ClientLayout.parentQuery)
+				// This test looks at the entry being visited.
+				if (_subTables[nextEntryIndex].LoadDialog == ClientLayout.parentQuery)
 				{
 					//Keep next as is, continue.
 					_subTables[++actualEntryIndex] = _subTables[nextEntryIndex];
@@ -202,11 +201,11 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (_subTables[actualEntryIndex].LoadDialog == 0 && _subTables[nextEntryIndex].LoadDialog == 0)
 						{
 							int completeLength = _crackData.Count;
-							// Non-short-circuit & so both values are appended even if the first
-							// append fails. Note the negation: the merge happens only when both
-							// appends fail, and otherwise the entry is kept separate.
-							if (!CheckActivator(_subTables[actualEntryIndex].FindClient) &
-								!CheckActivator(_subTables[nextEntryIndex].FindClient))
+							// Non-short-circuit & so both appends are attempted even if the first
+							// append fails. The merge happens only when both appends succeed,
+							// and otherwise the entry is kept separate.
+							if (CheckActivator(_subTables[actualEntryIndex].FindClient) &
+								CheckActivator(_subTables[nextEntryIndex].FindClient))
 							{
 								_subTables[actualEntryIndex].LoadDialog = ClientLayout.filterInitialized;
 								_subTables[actualEntryIndex].DisposeDialog = (ushort)
@@ -230,10 +229,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						{
 							if (_subTables[nextEntryIndex].BatchBuildAction - _subTables[actualEntryIndex].EnableToolbar <= 0x3FFF)
 							{
-								// Here the sense is the reverse of the earlier branch: a
-								// successful append keeps the next entry separate, and a failed
-								// append extends the current one.
-								if (CheckActivator(_subTables[nextEntryIndex].FindClient))
+								// As in the earlier branch: a failed append keeps the next entry
+								// separate, and a successful append extends the current one.
+								if (!CheckActivator(_subTables[nextEntryIndex].FindClient))
 								{
 									//add a new entry
 									_subTables[++actualEntryIndex] = _subTables[nextEntryIndex];
@@ -256,6 +254,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				//add a new entry
 				_subTables[++actualEntryIndex] = _subTables[nextEntryIndex];
 			}
+			_subTables.RemoveRange(actualEntryIndex + 1, _subTables.Count - actualEntryIndex - 1);
 		}
 
 		/// <summary>

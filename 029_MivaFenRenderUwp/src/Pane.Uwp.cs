@@ -112,11 +112,10 @@ namespace MivaFen.Render.Uwp
       currentData.Sort(XmlFileInfo.RemoveProject);
 
       int i = 0;
-      XmlFileInfo next = currentData[1];
 
       for (int h = 1; h < currentData.Count; h++)
       {
-        if (next.ExtractResource == Drive.reasonHeader)
+        if (currentData[h].ExtractResource == Drive.reasonHeader)
         {
           // only add range
           currentData[++i] = currentData[h];
@@ -176,7 +175,7 @@ namespace MivaFen.Render.Uwp
         {
           if (currentData[i].ExtractResource == Drive.versionID && currentData[h].ExtractResource == Drive.versionID)
           {
-            if (!(SelectLine((ushort)currentData[i].Allocate) | SelectLine((ushort)currentData[h].Allocate)))
+            if (SelectLine((ushort)currentData[i].Allocate) & SelectLine((ushort)currentData[h].Allocate))
             {
               currentData[i].ExtractResource = Drive.colorInitialized;
               currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
@@ -194,7 +193,7 @@ namespace MivaFen.Render.Uwp
           {
             if (currentData[h].RegisterView - currentData[i].HideRegistry <= 0x3FFF)
             {
-              if (!SelectLine((ushort)currentData[h].Allocate))
+              if (SelectLine((ushort)currentData[h].Allocate))
               {
                 currentData[i].RebuildActivity = (ushort)(currentData[h].RegisterView - currentData[i].HideRegistry);
                 continue;
@@ -209,6 +208,7 @@ namespace MivaFen.Render.Uwp
           currentData[++i] = currentData[h];
         }
       }
+      currentData.RemoveRange(i + 1, currentData.Count - i - 1);
     }
 
 
