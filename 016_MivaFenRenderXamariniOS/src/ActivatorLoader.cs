@@ -30,8 +30,8 @@ namespace MivaFen.Render.Xamarin.iOS
         /// </summary>
         void AttachNode(Stream previousMessage, uint[] firstColor, int generatorList, GlyphDefinition queryInstance, PdfMatrix nextCategory, ExtensibleGraphicPath managerCollection)
         {
-            // The check allows the last index, but the next line then reads one entry beyond it.
-            if (generatorList < 0 || generatorList >= firstColor.Length)
+            // The check leaves room for the entry after the index, which the next lines read.
+            if (generatorList < 0 || generatorList >= firstColor.Length - 1)
             {
                 return;
             }
@@ -347,7 +347,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     matrix.Multiply(queryInstance);
                 }
 
-                if ((gliph >= 0) && (gliph < firstColor.Length))
+                if ((gliph >= 0) && (gliph < firstColor.Length - 1))
                 {
                     // The set holds glyphs on the current composite chain, so a component that
                     // refers back to an ancestor is skipped rather than looping forever.
