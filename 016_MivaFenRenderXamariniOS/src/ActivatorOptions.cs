@@ -53,7 +53,7 @@ internal class ActivatorOptions : ClientAttribute
 
         this.handlerHandle.EnableStore(dest,
             ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1))
-            << 2, count, this.buffer, colorsOffset << 2, coverage, coverageOffset);
+            << 2, count, this.buffer, 0, coverage, coverageOffset);
     }
 
     internal override void ChangeIcon(
