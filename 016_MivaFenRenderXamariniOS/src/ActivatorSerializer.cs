@@ -780,7 +780,7 @@ namespace MivaFen.Render.Xamarin.iOS
             var dx5 = wrapperHeader.AddMemory();
             var dx6 = wrapperHeader.AddMemory();
             syncObjectCollection.ListEditor(dx1, 0d, dx2, dy2, dx3, 0d);
-            syncObjectCollection.ListEditor(dx4, 0d, dx5, 0d, dx6, 0d);
+            syncObjectCollection.ListEditor(dx4, 0d, dx5, -dy2, dx6, 0d);
             wrapperHeader.ClearDockingPane();
         }
 
@@ -803,8 +803,8 @@ namespace MivaFen.Render.Xamarin.iOS
             var sumX = dx1 + dx2 + dx3 + dx4 + dx5;
             var sumY = dy1 + dy2 + dy3 + dy4 + dy5;
             var d6 = wrapperHeader.AddMemory();
-            var dx6 = 0d;
-            var dy6 = 0d;
+            var dx6 = -sumX;
+            var dy6 = -sumY;
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = d6;
@@ -833,7 +833,7 @@ namespace MivaFen.Render.Xamarin.iOS
             var dy5 = wrapperHeader.AddMemory();
             var dx6 = wrapperHeader.AddMemory();
             syncObjectCollection.ListEditor(dx1, dy1, dx2, dy2, dx3, 0d);
-            syncObjectCollection.ListEditor(dx4, 0d, dx5, dy5, dx6, 0d);
+            syncObjectCollection.ListEditor(dx4, 0d, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             wrapperHeader.ClearDockingPane();
         }
 
