@@ -87,7 +87,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double x;
 			double y;
 
-			// Only the two corners are transformed, then min and max are taken, so a flipping CTM
+			// All four corners are transformed, then min and max are taken, so a flipping CTM
 			// still gives LLX <= URX and LLY <= URY.
 			digest.CTM.TransformPoint(node.LLX, node.LLY, out x, out y);
 
@@ -96,10 +96,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			digest.CTM.TransformPoint(node.URX, node.URY, out x1, out y1);
 
-			node.LLX = System.Math.Min(x, x1);
-			node.LLY = System.Math.Min(y, y1);
-			node.URX = System.Math.Max(x, x1);
-			node.URY = System.Math.Max(y, y1);
+			double x2, y2, x3, y3;
+
+			digest.CTM.TransformPoint(node.LLX, node.URY, out x2, out y2);
+			digest.CTM.TransformPoint(node.URX, node.LLY, out x3, out y3);
+
+			node.LLX = System.Math.Min(System.Math.Min(x, x1), System.Math.Min(x2, x3));
+			node.LLY = System.Math.Min(System.Math.Min(y, y1), System.Math.Min(y2, y3));
+			node.URX = System.Math.Max(System.Math.Max(x, x1), System.Math.Max(x2, x3));
+			node.URY = System.Math.Max(System.Math.Max(y, y1), System.Math.Max(y2, y3));
 
 			node.DisplayItem = path.Connect();
 			node.CTM = new PdfMatrix(digest.CTM);
@@ -151,10 +156,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			digest.CTM.TransformPoint(node.URX, node.URY, out x1, out y1);
 
-			node.LLX = System.Math.Min(x, x1);
-			node.LLY = System.Math.Min(y, y1);
-			node.URX = System.Math.Max(x, x1);
-			node.URY = System.Math.Max(y, y1);
+			double x2, y2, x3, y3;
+
+			digest.CTM.TransformPoint(node.LLX, node.URY, out x2, out y2);
+			digest.CTM.TransformPoint(node.URX, node.LLY, out x3, out y3);
+
+			node.LLX = System.Math.Min(System.Math.Min(x, x1), System.Math.Min(x2, x3));
+			node.LLY = System.Math.Min(System.Math.Min(y, y1), System.Math.Min(y2, y3));
+			node.URX = System.Math.Max(System.Math.Max(x, x1), System.Math.Max(x2, x3));
+			node.URY = System.Math.Max(System.Math.Max(y, y1), System.Math.Max(y2, y3));
 
 			node.DisplayItem = path.Connect();
 			node.CTM = new PdfMatrix(digest.CTM);
