@@ -200,6 +200,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 int centerY = (y1 + y2) >> 1;
                 RenderLine(x1, y1, centerX, centerY);
                 RenderLine(centerX, centerY, x2, y2);
+                return;
             }
 
             dy = y2 - y1;
@@ -358,7 +359,6 @@ namespace MivaFen.Render.Xamarin.iOS
             // be lost.
             AddCurrentCell();
             if (firstCell.childSession == null) { return; }
-            if (variableLength > 0 && filterID < 0) { return; }
 
             // One slot per row from the minimum to the maximum y; cell y minus the minimum indexes
             // the slot.
