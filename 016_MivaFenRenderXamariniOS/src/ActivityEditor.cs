@@ -183,6 +183,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					_ranges[++destIndex] = _ranges[srcIndex];
 				}
 			}
+			_ranges.RemoveRange(destIndex + 1, _ranges.Count - destIndex - 1);
 		}
 
 		// Reads a character code from the input by means of the code space ranges.
