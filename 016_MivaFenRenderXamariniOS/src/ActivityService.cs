@@ -81,7 +81,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         for (j = 0; j < this.size; j++)
                         {
-                            sum += this.tableBase[j * subpixel_scale + i] = (short)(this.tableBase[j * subpixel_scale + i] * scale + 0.5);
+                            sum += this.tableBase[j * subpixel_scale + i] = (short)Math.Round(this.tableBase[j * subpixel_scale + i] * scale, MidpointRounding.AwayFromZero);
                         }
 
                         scaleError = sum - limit;
