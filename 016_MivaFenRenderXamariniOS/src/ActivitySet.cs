@@ -69,13 +69,13 @@ namespace MivaFen.Render.Xamarin.iOS
                         var dIa = (byte)(255 - dA);
                         var dIc = (byte)(255 - dM);
 
-                        // The branch tests 2*d < Da using the raw destination channel. The dark
+                        // The branch tests 2*d < Da using the premultiplied destination channel. The dark
                         // side is 2*s*d + s*(1-Da) + d*(1-Sa). The light side is s*(1+Da) +
                         // d*(1+Sa) - 2*s*d - Sa*Da. The dark branch adds no +0xff rounding, so it
                         // truncates.
-                        dB = (byte)(((2 * dB < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff)) >> 8);
-                        dC = (byte)(((2 * dC < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff)) >> 8);
-                        dD = (byte)(((2 * dD < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff)) >> 8);
+                        dB = (byte)(((2 * dE < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff)) >> 8);
+                        dC = (byte)(((2 * dF < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff)) >> 8);
+                        dD = (byte)(((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff)) >> 8);
 
                         // Result alpha is Sa + Da - Sa*Da, the same union as in the normal mode.
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
@@ -138,9 +138,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         var dIa = (byte)(255 - dA);
                         var dIc = (byte)(255 - dM);
 
-                        dB = (byte)((2 * dB < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff) >> 8);
-                        dC = (byte)((2 * dC < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff) >> 8);
-                        dD = (byte)((2 * dD < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
+                        dB = (byte)((2 * dE < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff) >> 8);
+                        dC = (byte)((2 * dF < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff) >> 8);
+                        dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
 
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
 
@@ -203,9 +203,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         // As in the packed case, only the dark branch omits the +0xff rounding, so
                         // the two sides round differently.
-                        dB = (byte)((2 * dB < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dP) - 2 * dE * dQ - dA * dP + 0xff) >> 8);
-                        dC = (byte)((2 * dC < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dP) - 2 * dF * dR - dA * dP + 0xff) >> 8);
-                        dD = (byte)((2 * dD < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dP) - 2 * dG * dS - dA * dP + 0xff) >> 8);
+                        dB = (byte)((2 * dE < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dP) - 2 * dE * dQ - dA * dP + 0xff) >> 8);
+                        dC = (byte)((2 * dF < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dP) - 2 * dF * dR - dA * dP + 0xff) >> 8);
+                        dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dP) - 2 * dG * dS - dA * dP + 0xff) >> 8);
 
                         dA = (byte)(dP + dA - ((dP * dA + 0xff) >> 8));
 
@@ -270,9 +270,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         var dIa = (byte)(255 - dA);
                         var dIc = (byte)(255 - dM);
 
-                        dB = (byte)((2 * dB < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff) >> 8);
-                        dC = (byte)((2 * dC < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff) >> 8);
-                        dD = (byte)((2 * dD < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
+                        dB = (byte)((2 * dE < dA ? 2 * dQ * dE + dQ * dIa + dE * dIc : dQ * (255 + dA) + dE * (255 + dM) - 2 * dE * dQ - dA * dM + 0xff) >> 8);
+                        dC = (byte)((2 * dF < dA ? 2 * dR * dF + dR * dIa + dF * dIc : dR * (255 + dA) + dF * (255 + dM) - 2 * dF * dR - dA * dM + 0xff) >> 8);
+                        dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
 
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
 
