@@ -264,6 +264,12 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 glyph = glyphs[j];
                 i = glyph.GlyphIndex;
+                a = 1;
+                b = 0;
+                c = 0;
+                d = 1;
+                e = 0;
+                f = 0;
                 if ((glyph.Flags & 0x0002) == 0x0002)//ARGS_ARE_XY_VALUES
                 {
                     e = glyph.Argument1;
