@@ -2,14 +2,8 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Xamarin.iOS
 {
-    internal class AddinAttribute
+    internal partial class AddinAttribute
     {
-        internal string DeleteDisk { get; set; }
-        internal bool PrintWindow { get; set; }
-        internal List<DeviceOptions> CheckMenuItem { get; }
-        internal List<OutlineAttribute> UpdateConfig { get; }
-        internal List<ushort> DeleteMenu { get; }
-
         /// <summary>
         /// Builds a new, fully populated instance on every call.
         /// </summary>
