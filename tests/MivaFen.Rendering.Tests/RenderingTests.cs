@@ -293,5 +293,109 @@ namespace MivaFen.Rendering.Tests
             var postScript = new MivaFen.PdfFunctions.PdfPostScriptFunction(Encoding.ASCII.GetBytes("{ 3 add cvi }")) { Domain = new double[] { 0, 1 }, Range = new double[] { 0, 10 } };
             Assert.Equal(3, postScript.Calculate(new double[] { 0.7 })[0]);
         }
+
+        // The compatible surface of a Gray8 surface holds grey and alpha, two bytes a pixel; a
+        // page rendered into it and saved raw gives both bytes of every pixel.
+        [Fact]
+        public void PageSavedRawFromGrayAlphaSurfaceHasEveryPixel()
+        {
+            var grayAlpha = (PdfByteRenderingSurface)new PdfGray8RenderingSurface(1, 1).CreateCompatibleSurface(0, 0, 100, 100);
+            var raw = new MemoryStream();
+            Renderer(RawPage("", "")).ConvertPageToImage(raw, PdfPageImageFormat.Raw, new PdfRendererSettings(72, 72, grayAlpha));
+
+            Assert.Equal(100 * 100 * 2, grayAlpha.Bitmap.Length);
+            Assert.Equal(grayAlpha.Bitmap, raw.ToArray());
+        }
+
+        // A lattice mesh (type 5) of two rows, 32-bit coordinates at 1/4 and 3/4 of Decode 0..100
+        // and one function per RGB component: the square 25..75 is blue.
+        [Fact]
+        public void LatticeMeshShadingDrawsItsTwoRows()
+        {
+            var mesh = new StringBuilder();
+            foreach (var (x, y) in new[] { (0x40, 0x40), (0xC0, 0x40), (0x40, 0xC0), (0xC0, 0xC0) })
+                mesh.Append((char)x).Append('\0', 3).Append((char)y).Append('\0', 3).Append('\xFF');
+            string F(int c) => "<< /FunctionType 2 /Domain [0 1] /C0 [" + c + "] /C1 [" + c + "] /N 1 >>";
+            SKBitmap bmp = RenderPng(RawPage("/Sh0 sh", "/Shading << /Sh0 5 0 R >>",
+                Stream("/ShadingType 5 /ColorSpace /DeviceRGB /BitsPerCoordinate 32 /BitsPerComponent 8 /VerticesPerRow 2 /Decode [0 100 0 100 0 1] /Function [" + F(0) + F(0) + F(1) + "]", mesh.ToString())), 72);
+
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(50, 50));
+            Assert.Equal(new SKColor(255, 255, 255), bmp.GetPixel(10, 10));
+        }
+
+        // A page with the layers /Off and /On (off and on for viewing), rendered for viewing.
+        static SKBitmap RenderLayers(string content)
+        {
+            PdfPage page = RawPage(content, "/Properties << /Off 5 0 R /On 6 0 R >>",
+                "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>",
+                "<< /Type /OCG /Name (On) /Usage << /View << /ViewState /ON >> >> >>");
+            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
+            return SKBitmap.Decode(png.ToArray());
+        }
+
+        // Layers that are on stay hidden inside one that is off, also after an inner one ends; a
+        // clip set in hidden content does not clip what follows.
+        [Fact]
+        public void HiddenLayerHidesNestedLayersAndLeavesNoClip()
+        {
+            SKBitmap nested = RenderLayers("/OC /Off BDC /OC /On BDC /OC /On BDC EMC 0 0 1 rg 10 10 30 30 re f EMC EMC /OC /On BDC 1 0 0 rg 60 60 30 30 re f EMC");
+            Assert.Equal(new SKColor(255, 255, 255), nested.GetPixel(25, 75));
+            Assert.Equal(new SKColor(255, 0, 0), nested.GetPixel(75, 25));
+
+            SKBitmap clipped = RenderLayers("/OC /Off BDC 0 0 10 10 re W f EMC 0 0 1 rg 10 10 30 30 re f 1 0 0 rg 60 60 30 30 re f");
+            Assert.Equal(new SKColor(0, 0, 255), clipped.GetPixel(25, 75));
+            Assert.Equal(new SKColor(255, 0, 0), clipped.GetPixel(75, 25));
+        }
+
+        // The data of a hidden inline image (grey samples 40 and 128, the first being "(") is
+        // skipped, not read as operators: the red square after it is drawn.
+        [Fact]
+        public void InlineImageInHiddenLayerIsSkippedWithItsData()
+        {
+            SKBitmap bmp = RenderLayers("/OC /Off BDC q 20 0 0 20 10 10 cm BI /W 2 /H 1 /CS /G /BPC 8 ID (\x80 EI Q EMC 1 0 0 rg 60 60 30 30 re f");
+            Assert.Equal(new SKColor(255, 0, 0), bmp.GetPixel(75, 25));
+        }
+
+        // A TrueType font whose encoding names a character it lacks (U+1041): the retry at
+        // 0xF000 + code for symbol fonts must not wrap to 0x0041 and draw an 'A'.
+        [Fact]
+        public void CharacterMissingFromTrueTypeFontIsNotDrawnAsAnother()
+        {
+            string ttf = Encoding.Latin1.GetString(File.ReadAllBytes(TestFiles.DejaVuSans));
+            PdfPage page = RawPage("BT /F1 72 Tf 10 20 Td (A) Tj ET", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /TrueType /BaseFont /DejaVuSans /FirstChar 65 /LastChar 65 /Widths [684] /Encoding << /Differences [65 /uni1041] >> /FontDescriptor 6 0 R >>",
+                "<< /Type /FontDescriptor /FontName /DejaVuSans /Flags 32 /FontBBox [-1021 -463 1793 1232] /ItalicAngle 0 /Ascent 928 /Descent -236 /CapHeight 729 /StemV 80 /FontFile2 7 0 R >>",
+                Stream("", ttf));
+
+            // The font's .notdef glyph is an empty box; an 'A' would put its legs and bar inside it.
+            Assert.Equal(0, DarkPixels(RenderPng(page, 72), 20, 38, 44, 88));
+        }
+
+        // A CFF glyph: from (10, 60) an hflex bumps up 40 units and comes back to the start
+        // height at x 130, then the outline goes down 60, left 120 and closes. The box under the
+        // start line is only whole if the flex returns to that height.
+        [Fact]
+        public void CffHflexReturnsToItsStartHeight()
+        {
+            byte[] cff =
+            {
+                1, 0, 4, 1, 0, 1, 1, 1, 2, (byte)'F',        // header, Name INDEX
+                0, 1, 1, 1, 5, 28, 0, 23, 17,                // Top DICT INDEX: CharStrings at 23
+                0, 0, 0, 0,                                  // String and Global Subr INDEX
+                0, 2, 1, 1, 2, 22, 14,                       // CharStrings INDEX: .notdef, space
+                149, 199, 21,                                // 10 60 rmoveto
+                159, 159, 179, 159, 159, 159, 159, 12, 34,   // 20 20 40 20 20 20 20 hflex
+                139, 79, 5, 251, 12, 139, 5, 14,             // 0 -60 rlineto -120 0 rlineto endchar
+            };
+            PdfPage page = RawPage("BT /F1 500 Tf 10 20 Td ( ) Tj ET", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /F /FirstChar 32 /LastChar 32 /Widths [500] /FontDescriptor 6 0 R >>",
+                "<< /Type /FontDescriptor /FontName /F /Flags 32 /FontBBox [0 0 200 200] /ItalicAngle 0 /Ascent 200 /Descent 0 /CapHeight 200 /StemV 80 /FontFile3 7 0 R >>",
+                Stream("/Subtype /Type1C", Encoding.Latin1.GetString(cff)));
+            SKBitmap bmp = RenderPng(page, 72);
+
+            Assert.Equal(new SKColor(0, 0, 0), bmp.GetPixel(45, 72));   // glyph point (70, 15)
+        }
     }
 }
