@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
       for (; j < mappings.Count; ++j)
       {
         next = mappings[j];
-        if (second.NavigateComponent == AssistantContext.reasonPosition)
+        if (next.NavigateComponent == AssistantContext.reasonPosition)
         {
           mappings[i = i + 1] = mappings[j];
         }
@@ -170,6 +170,7 @@ namespace MivaFen.Render.Xamarin.iOS
           }
         }
       }
+      mappings.RemoveRange(i + 1, mappings.Count - i - 1);
     }
 
     internal int AllocatePath(byte[] data, int offset, out int length)
