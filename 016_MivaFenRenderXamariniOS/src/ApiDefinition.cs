@@ -507,7 +507,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			int alphaProduct = sourceAlpha * destAlpha;
 			// The division by sourceColor happens only in the second branch, so the first branch
 			// returns the plain cross terms.
-			return (byte)((sourceTerm + destTerm <= alphaProduct
+			return (byte)((sourceColor == 0 || sourceTerm + destTerm <= alphaProduct
 				? sourceColor * inverseDestAlpha + destColor * inverseSourceAlpha
 				: sourceAlpha * (sourceTerm + destTerm - alphaProduct) / sourceColor + sourceColor * inverseDestAlpha + destColor * inverseSourceAlpha + 255) >> 8);
 		}
