@@ -53,9 +53,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.pixelBuffer[4 * i + 2] = (byte)((colors[colorOffset + i] >> 0) & 0xff);
 			}
 
-			// The source offset is colorOffset times four because pixelBuffer holds four bytes per
+			// The source offset is zero because pixelBuffer is filled from its start, four bytes per
 			// color entry.
-			this.timerMap.OrderServer(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 4, length, this.pixelBuffer, colorOffset * 4, covers, coverOffset);
+			this.timerMap.OrderServer(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 4, length, this.pixelBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ListNetwork(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
