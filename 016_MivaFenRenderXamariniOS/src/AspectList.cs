@@ -77,9 +77,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			// CopyLine
 			var func3 = m_surface.Bitmap;
-			// The source offset passed is startPos doubled, although the buffer was filled from
-			// zero, so a nonzero startPos reads past the converted pixels.
-			m_lineReader.RegisterDeployment(func3[posY - m_surface.Bounds.Y1], (posX - m_surface.Bounds.X1) << 1, width, m_lineBuffer, startPos << 1, mask, maskOffset);
+			// The buffer was filled from zero, so the converted pixels are read from offset zero.
+			m_lineReader.RegisterDeployment(func3[posY - m_surface.Bounds.Y1], (posX - m_surface.Bounds.X1) << 1, width, m_lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void RenderImage(PdfRenderingSurface image, int srcX, int srcY, int width, int height, int destx, int desty, IMaskRenderingSurface maskImage, int mask_data)
@@ -113,7 +112,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (int y = 0; y < height; y++)
 			{
-				m_lineReader.RegisterDeployment(func[y + desty - m_surface.Bounds.Y1], (destx - m_surface.Bounds.X1) << 1, width, image_data[y + srcY - image.Bounds.Y1], srcX << 1, mask_data2[y * bits_per_pixel], mask_offset);
+				m_lineReader.RegisterDeployment(func[y + desty - m_surface.Bounds.Y1], (destx - m_surface.Bounds.X1) << 1, width, image_data[y + srcY - image.Bounds.Y1], srcX << 1, mask_data2[(y + srcY - image.Bounds.Y1) * bits_per_pixel], mask_offset);
 			}
 		}
 	}
