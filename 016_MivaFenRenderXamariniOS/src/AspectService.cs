@@ -71,6 +71,7 @@ namespace MivaFen.Render.Xamarin.iOS
             // This height comes from the hhea values before any OS/2 fallback below, so it never
             // reflects the fallback.
             TestImage = (short)(addressPosition - handlerPosition + hheaTable.LineGap);
+            uriHeader = (short)(addressPosition - handlerPosition + hheaTable.LineGap);
             var os2Table = otfFont.Os2Table;
             // OS/2 metrics are used only when hhea gives both ascender and descender as zero and
             // an OS/2 table exists.
@@ -93,8 +94,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             }
             nodeInstance = (short)hheaTable.AdvanceWidthMax;
-            // uriHeader is assigned only in the fallback branches above, so outside them this
-            // copies whatever it already held.
+            // uriHeader comes from hhea, or from the fallback branches above when they apply.
             optionsInitialized = uriHeader;
             var postTable = otfFont.PostTable;
             if (postTable != null)
