@@ -252,7 +252,7 @@ namespace MivaFen.Render.Xamarin.iOS
 							}
 						}
 						
-						visibilityStack.Push(isVisible);
+						visibilityStack.Push(isVisible && isContentVisible);
 						// Visibility is ANDed with the enclosing content, so a visible group
 						// nested inside a hidden one still stays hidden.
 						isContentVisible = isVisible && isContentVisible;
