@@ -11,6 +11,12 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 			}
 
+			private static byte UnpremultiplyChannel(int value, int alpha)
+			{
+				int result = (value * 255 + alpha / 2) / alpha;
+				return (byte)(result > 255 ? 255 : result);
+			}
+
 			/// <summary>
 			/// Source and destination are packed ARGB ints, with alpha in bits 24 to 31.
 			/// </summary>
@@ -49,14 +55,17 @@ namespace MivaFen.Render.Xamarin.iOS
 								byte srcInv = (byte)(255 - srcA);
 								byte dstInv = (byte)(255 - dstA);
 								// Sp * Dp + Sp * (1 - Da) + Dp * (1 - Sa) on premultiplied values,
-								// which is the multiply blend. The channels are written back as
-								// computed, without dividing by the new alpha.
+								// which is the multiply blend. The channels are divided by the new
+								// alpha before they are written back.
 								dstR = (byte)((int)srcPr * (int)dstPr + (int)srcPr * (int)dstInv + (int)dstPr * (int)srcInv + 255 >> 8);
 								dstG = (byte)((int)srcPg * (int)dstPg + (int)srcPg * (int)dstInv + (int)dstPg * (int)srcInv + 255 >> 8);
 								dstB = (byte)((int)srcPb * (int)dstPb + (int)srcPb * (int)dstInv + (int)dstPb * (int)srcInv + 255 >> 8);
 								// Union of the two alphas, Sa + Da - Sa * Da. For example, 128 and
 								// 128 give 256 - 64 = 192.
 								dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+								dstR = UnpremultiplyChannel(dstR, dstA);
+								dstG = UnpremultiplyChannel(dstG, dstA);
+								dstB = UnpremultiplyChannel(dstB, dstA);
 							}
 							else
 							{
@@ -109,6 +118,9 @@ namespace MivaFen.Render.Xamarin.iOS
 								dstG = (byte)((int)srcPg * (int)dstPg + (int)srcPg * (int)dstInv + (int)dstPg * (int)srcInv + 255 >> 8);
 								dstB = (byte)((int)srcPb * (int)dstPb + (int)srcPb * (int)dstInv + (int)dstPb * (int)srcInv + 255 >> 8);
 								dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+								dstR = UnpremultiplyChannel(dstR, dstA);
+								dstG = UnpremultiplyChannel(dstG, dstA);
+								dstB = UnpremultiplyChannel(dstB, dstA);
 							}
 							else
 							{
@@ -161,6 +173,9 @@ namespace MivaFen.Render.Xamarin.iOS
 								dstG = (byte)((int)srcPg * (int)dstPg + (int)srcPg * (int)dstInv + (int)dstPg * (int)srcInv + 255 >> 8);
 								dstB = (byte)((int)srcPb * (int)dstPb + (int)srcPb * (int)dstInv + (int)dstPb * (int)srcInv + 255 >> 8);
 								dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+								dstR = UnpremultiplyChannel(dstR, dstA);
+								dstG = UnpremultiplyChannel(dstG, dstA);
+								dstB = UnpremultiplyChannel(dstB, dstA);
 							}
 							else
 							{
@@ -215,6 +230,9 @@ namespace MivaFen.Render.Xamarin.iOS
 								dstG = (byte)((int)srcPg * (int)dstPg + (int)srcPg * (int)dstInv + (int)dstPg * (int)srcInv + 255 >> 8);
 								dstB = (byte)((int)srcPb * (int)dstPb + (int)srcPb * (int)dstInv + (int)dstPb * (int)srcInv + 255 >> 8);
 								dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+								dstR = UnpremultiplyChannel(dstR, dstA);
+								dstG = UnpremultiplyChannel(dstG, dstA);
+								dstB = UnpremultiplyChannel(dstB, dstA);
 							}
 							else
 							{
@@ -402,13 +420,14 @@ namespace MivaFen.Render.Xamarin.iOS
 							byte srcPgray = (byte)((int)srcGray * (int)srcA + 255 >> 8);
 							byte dstGray = destination[destinationOffset + 2 * i];
 							byte dstA = destination[destinationOffset + 2 * i + 1];
-							// The destination gray is used as stored, without premultiplying by
-							// its own alpha.
-							byte dstPgray = dstGray;
+							// The destination gray is premultiplied by its own alpha before the
+							// blend.
+							byte dstPgray = (byte)((int)dstGray * (int)dstA + 255 >> 8);
 							byte srcInv = (byte)(255 - srcA);
 							byte dstInv = (byte)(255 - dstA);
 							dstGray = (byte)((int)srcPgray * (int)dstPgray + (int)srcPgray * (int)dstInv + (int)dstPgray * (int)srcInv + 255 >> 8);
 							dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+							dstGray = UnpremultiplyChannel(dstGray, dstA);
 							destination[destinationOffset + 2 * i] = dstGray;
 							destination[destinationOffset + 2 * i + 1] = dstA;
 						}
@@ -436,11 +455,12 @@ namespace MivaFen.Render.Xamarin.iOS
 							byte srcPgray = (byte)((int)srcGray * (int)srcA + 255 >> 8);
 							byte dstGray = destination[destinationOffset + 2 * i];
 							byte dstA = destination[destinationOffset + 2 * i + 1];
-							byte dstPgray = dstGray;
+							byte dstPgray = (byte)((int)dstGray * (int)dstA + 255 >> 8);
 							byte srcInv = (byte)(255 - srcA);
 							byte dstInv = (byte)(255 - dstA);
 							dstGray = (byte)((int)srcPgray * (int)dstPgray + (int)srcPgray * (int)dstInv + (int)dstPgray * (int)srcInv + 255 >> 8);
 							dstA = (byte)((int)srcA + (int)dstA - ((int)srcA * (int)dstA + 255 >> 8));
+							dstGray = UnpremultiplyChannel(dstGray, dstA);
 							destination[destinationOffset + 2 * i] = dstGray;
 							destination[destinationOffset + 2 * i + 1] = dstA;
 						}

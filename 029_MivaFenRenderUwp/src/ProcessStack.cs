@@ -82,6 +82,9 @@ namespace MivaFen.Render.Uwp
                             // The union of the two alphas is a + b - a*b. For 128 over 128 this is
                             // 128 + 128 - 64 = 192, and the result never exceeds 255.
                             result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
+                            result_r = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                            result_g = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                            result_b = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         }
 
                         else
@@ -156,6 +159,9 @@ namespace MivaFen.Render.Uwp
                             result_g = (byte)((opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src + 255) >> 8);
                             result_b = (byte)((opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src + 255) >> 8);
                             result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
+                            result_r = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                            result_g = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                            result_b = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         }
 
                         else
@@ -228,6 +234,9 @@ namespace MivaFen.Render.Uwp
                             result_g = (byte)((opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src + 255) >> 8);
                             result_b = (byte)((opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src + 255) >> 8);
                             result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
+                            result_r = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                            result_g = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                            result_b = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         }
 
                         else
@@ -297,6 +306,9 @@ namespace MivaFen.Render.Uwp
                             result_g = (byte)((opacity_g * nova_green + opacity_g * back_tmp + nova_green * temp_src + 255) >> 8);
                             result_b = (byte)((opacity_b * nova_blank + opacity_b * back_tmp + nova_blank * temp_src + 255) >> 8);
                             result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
+                            result_r = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                            result_g = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                            result_b = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         }
 
                         else
@@ -555,7 +567,7 @@ namespace MivaFen.Render.Uwp
                         // Alpha union a + b - a*b, the same as the colour overloads.
                         result_a = (byte)(src_r + (back_a - ((src_r * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j * 2] = result_r;
+                        frame[frameOffset + j * 2] = (byte)System.Math.Min(255, result_r * 255 / result_a);
                         frame[frameOffset + j * 2 + 1] = result_a;
                     }
                 }
@@ -598,7 +610,7 @@ namespace MivaFen.Render.Uwp
                         result_r = (byte)(opacity_r * src_r + opacity_r * back_tmp + src_r * temp_src + 255 >> 8);
                         result_a = (byte)(src_g + (back_a - ((src_g * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j * 2] = result_r;
+                        frame[frameOffset + j * 2] = (byte)System.Math.Min(255, result_r * 255 / result_a);
                         frame[frameOffset + j * 2 + 1] = result_a;
                     }
                 }
