@@ -70,7 +70,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			var bytes = this.surface.Bitmap;
 
 			this.filterID.SavePartition(bytes[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2,
-			count, this.buffer, pixelsOffset * 2, mask, maskOffset);
+			count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void SearchTreeNode(PdfRenderingSurface source, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskY)
