@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 grayAlphaBuffer[2 * i + 1] = alpha;
             }
 
-            this.childPath.AttachDevice(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1), count, grayAlphaBuffer, offset * 2, mask, maskOffset);
+            this.childPath.AttachDevice(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1), count, grayAlphaBuffer, 0, mask, maskOffset);
         }
 
         internal override void AddMemory(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
@@ -94,7 +94,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int y = 0; y < height; y++)
             {
                 // The source offset is doubled because each pixel occupies two bytes.
-                this.childPath.AttachDevice(surface.Bitmap, ((y + destinationY - surface.Bounds.Y1) * surface.Width) + (destinationX - surface.Bounds.X1), width, sourceBitmap, (((y + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 2, maskBitmap, (y * maskStride) + maskX);
+                this.childPath.AttachDevice(surface.Bitmap, ((y + destinationY - surface.Bounds.Y1) * surface.Width) + (destinationX - surface.Bounds.X1), width, sourceBitmap, (((y + sourceY - source.Bounds.Y1) * source.Width) + (sourceX - source.Bounds.X1)) * 2, maskBitmap, (y * maskStride) + maskX);
             }
         }
 	}
