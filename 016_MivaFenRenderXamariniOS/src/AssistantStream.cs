@@ -117,7 +117,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         public static AssistantStream operator --(AssistantStream scan)
         {
-            if (scan.rest <= scan.modulusY)
+            if (scan.rest <= scan.modulusY - scan.increment)
             {
                 scan.rest += scan.increment;
                 scan.bitmapY--;

@@ -89,7 +89,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         public static StoreScope RemoveImage(StoreScope lockInstance)
         {
-            if (lockInstance.versionList <= lockInstance.childSession)
+            if (lockInstance.versionList <= lockInstance.childSession - lockInstance.lockInstance)
             {
                 lockInstance.versionList += lockInstance.lockInstance;
                 lockInstance.parentColor--;
