@@ -500,7 +500,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// get compressed bits per component
 			this.bitsPerComponent = image.BitsPerComponent;
 			// Indexes are packed several to a byte, for example 4 per byte at 2 bits. At 8 bits
-			// this value is 1 and rowLength keeps its default from the switch.
+			// this value is 1 and a row takes one byte per pixel.
 			this.componentsPerByte = 8 / this.bitsPerComponent;
 
 			switch (this.bitsPerComponent)
@@ -524,6 +524,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				default:
 					this.mask = 0xff;
+					this.rowLength = image.Width;
 					break;
 			}
 		}
