@@ -70,7 +70,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (s <= 127)
 				return FastMul255 (b, l_Double);
 
-			return BlendScreen (b, l_Double);
+			return BlendScreen (b, l_Double - 255);
 		}
 
 		internal static int BlendColorDodge (int b, int s)
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// Below 64, about a quarter of 255, a cubic replaces the square root, which is
 			// truncated.
 			if (b < 64)
-				l_Value = FastMul255 (FastMul255 ((b << 4) - 12, b) + 4, b);
+				l_Value = FastMul255 (FastMul255 ((b << 4) - 12 * 255, b) + 4 * 255, b);
 			else
 				l_Value = (int)Math.Sqrt (255.0 * b);
 
