@@ -172,11 +172,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         double stateContext = ((Convert.ToDouble(((delegateContext == 0) ? 1 : delegateContext)))) / 255;
                         if ((((propStoreHeader[parentData + die] < 255))))
                         {
-                            // This overwrites connection, the shared source alpha. A later pixel
-                            // with partial coverage then scales the already-reduced value rather
-                            // than the original colour's alpha. Target for later pixels is still
-                            // derived from this reduced value, since it is computed from
-                            // connection at the top of each iteration.
+                            // This overwrites connection, the shared source alpha, for this pixel
+                            // only. It is decoded again from handlerCollection once the pixel has
+                            // been written, so later pixels start from the original colour's alpha.
                             connection = (byte)(((connection * propStoreHeader[parentData + die]) + 255) >> 8);
                         }
 
@@ -230,6 +228,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         connectionContext = (byte)((option * 255) + .5);
                         delegateContext = (byte)(connection + delegateContext - (((connection * delegateContext) + 255) >> 8));
                         keywordsAvailable[lastUserData + die] = ((delegateContext << 24) + (listenerContext << 16) + (factoryContext << 8) + connectionContext);
+                        connection = ((byte)(((handlerCollection >> 24) & 255)));
                     }
                 }
             }
@@ -370,8 +369,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         if ((((propStoreHeader[parentData + die] < 255))))
                         {
                             // As in the int-buffer solid-colour overload, connection is
-                            // overwritten here, so the coverage scaling accumulates across pixels
-                            // that have partial coverage.
+                            // overwritten here and decoded again after the pixel is written.
                             connection = (byte)(((connection * propStoreHeader[parentData + die]) + 255) >> 8);
                         }
 
@@ -428,6 +426,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         keywordsAvailable[lastUserData + 4 * die + 1] = factoryContext;
                         keywordsAvailable[lastUserData + 4 * die + 2] = connectionContext;
                         keywordsAvailable[lastUserData + 4 * die + 3] = delegateContext;
+                        connection = ((byte)(((handlerCollection >> 24) & 255)));
                     }
                 }
             }
