@@ -76,7 +76,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			byte[][] renderingSurfaceBitmap = this.renderingSurface.Bitmap;
 			this.wrapperAvailable.AddConnection(renderingSurfaceBitmap[y - this.renderingSurface.Bounds.Y1],
-							x - this.renderingSurface.Bounds.X1, count, this.buffer, colorsOffset * 2,
+							x - this.renderingSurface.Bounds.X1, count, this.buffer, 0,
 							alpha, alphaOffset);
 		}
 
