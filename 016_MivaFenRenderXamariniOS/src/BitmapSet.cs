@@ -56,10 +56,10 @@ namespace MivaFen.Render.Xamarin.iOS
                 _pixels[4 * i + 2] = (byte)(colors[offset + i] & 0xff);
             }
 
-            // The scratch buffer starts at index 0, yet the source offset passed is offset * 4, so
-            // the data read begins offset pixels into it.
+            // The scratch buffer is filled from index 0, so the source offset passed is 0 and
+            // the data read begins at its first pixel.
             syncObjectSet.BatchBuildLine(_renderingSurface.Bitmap[y - _renderingSurface.Bounds.Y1],
-                (x - _renderingSurface.Bounds.X1) * 4, length, _pixels, offset * 4, mask, maskOffset);
+                (x - _renderingSurface.Bounds.X1) * 4, length, _pixels, 0, mask, maskOffset);
         }
 
         internal override void ReplaceFile(PdfRenderingSurface source, int sourceX, int sourceY, int length,
