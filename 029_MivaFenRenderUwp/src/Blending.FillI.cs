@@ -54,18 +54,17 @@ namespace MivaFen.Render.Uwp
 
                         // If the combined product does not exceed sd*A, only the two uncovered
                         // terms are kept. Otherwise the excess is divided by the source channel,
-                        // which is never zero here, because a zero channel gives a zero product
-                        // and takes the first branch. The +255 then >>8 rescales the result to a
-                        // byte.
-                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                        // so a zero channel takes the first branch. The +255 then >>8 rescales the
+                        // result to a byte.
+                        R = (byte)((rA == 0 || (sasAxR + sRxasd) <= sasdxsA
                             ? (rA * aA + R * asd)
                             : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
 
-                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                        G = (byte)((gA == 0 || (sasAxG + sGxasd) <= sasdxsA
                             ? (gA * aA + G * asd)
                             : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
 
-                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                        B = (byte)((bA == 0 || (sasAxB + sBxasd) <= sasdxsA
                             ? (bA * aA + B * asd)
                             : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
 
@@ -124,15 +123,15 @@ namespace MivaFen.Render.Uwp
                         int sasAxB = blue * A;
                         int sasdxsA = sd * A;
 
-                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                        R = (byte)((red == 0 || (sasAxR + sRxasd) <= sasdxsA
                             ? (red * aA + R * asd)
                             : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
 
-                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                        G = (byte)((green == 0 || (sasAxG + sGxasd) <= sasdxsA
                             ? (green * aA + G * asd)
                             : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
 
-                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                        B = (byte)((blue == 0 || (sasAxB + sBxasd) <= sasdxsA
                             ? (blue * aA + B * asd)
                             : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
 
@@ -190,15 +189,15 @@ namespace MivaFen.Render.Uwp
                         int sasAxB = bA * A;
                         int sasdxsA = sd * A;
 
-                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                        R = (byte)((rA == 0 || (sasAxR + sRxasd) <= sasdxsA
                                 ? (rA * aA + R * asd)
                                 : sd * (sasAxR + sRxasd - sasdxsA) / rA + rA * aA + R * asd + 255) >> 8);
 
-                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                        G = (byte)((gA == 0 || (sasAxG + sGxasd) <= sasdxsA
                                 ? (gA * aA + G * asd)
                                 : sd * (sasAxG + sGxasd - sasdxsA) / gA + gA * aA + G * asd + 255) >> 8);
 
-                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                        B = (byte)((bA == 0 || (sasAxB + sBxasd) <= sasdxsA
                                 ? (bA * aA + B * asd)
                                 : sd * (sasAxB + sBxasd - sasdxsA) / bA + bA * aA + B * asd + 255) >> 8);
 
@@ -257,15 +256,15 @@ namespace MivaFen.Render.Uwp
                         int sasAxB = blue * A;
                         int sasdxsA = sd * A;
 
-                        R = (byte)(((sasAxR + sRxasd) <= sasdxsA
+                        R = (byte)((red == 0 || (sasAxR + sRxasd) <= sasdxsA
                                 ? (red * aA + R * asd)
                                 : sd * (sasAxR + sRxasd - sasdxsA) / red + red * aA + R * asd + 255) >> 8);
 
-                        G = (byte)(((sasAxG + sGxasd) <= sasdxsA
+                        G = (byte)((green == 0 || (sasAxG + sGxasd) <= sasdxsA
                                 ? (green * aA + G * asd)
                                 : sd * (sasAxG + sGxasd - sasdxsA) / green + green * aA + G * asd + 255) >> 8);
 
-                        B = (byte)(((sasAxB + sBxasd) <= sasdxsA
+                        B = (byte)((blue == 0 || (sasAxB + sBxasd) <= sasdxsA
                                 ? (blue * aA + B * asd)
                                 : sd * (sasAxB + sBxasd - sasdxsA) / blue + blue * aA + B * asd + 255) >> 8);
 
@@ -531,7 +530,7 @@ namespace MivaFen.Render.Uwp
                         int sasAxR = R * A;
                         int sasdxsA = sd * A;
 
-                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                        s = (byte)(((R == 0 || (sasAxR + sRxasd) <= sasdxsA ?
                                 (R * aA + s * asd) :
                                 sd * (sasAxR + sRxasd - sasdxsA) / R + R * aA + s * asd + 255) >> 8));
 
@@ -580,7 +579,7 @@ namespace MivaFen.Render.Uwp
                         int sasAxR = gray * A;
                         int sasdxsA = sd * A;
 
-                        s = (byte)((((sasAxR + sRxasd) <= sasdxsA ?
+                        s = (byte)(((gray == 0 || (sasAxR + sRxasd) <= sasdxsA ?
                                 (gray * aA + s * asd) :
                                 sd * (sasAxR + sRxasd - sasdxsA) / gray + gray * aA + s * asd + 255) >> 8));
 

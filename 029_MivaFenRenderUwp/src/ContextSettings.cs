@@ -57,17 +57,15 @@ namespace MivaFen.Render.Uwp
 
 						// If source term plus destination term is at or below the product of the
 						// alphas, the result is plain source-over without the burn part. Otherwise
-						// the burn part divides by the source channel. That channel is non-zero
-						// here, because a zero channel makes the left side destination*alpha,
-						// which is at most the alpha product. The +255 rounds the >>8 back into
-						// byte range.
-						destinationRed = ( byte ) ( ( crdr + dbm <= alpha
+						// the burn part divides by the source channel, so a zero channel takes the
+						// first branch. The +255 rounds the >>8 back into byte range.
+						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
 							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
-						destinationGreen = ( byte ) ( ( cbdb + dgm <= alpha
+						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
 							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
-						destinationBlue = ( byte ) ( ( csda + drm <= alpha
+						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
 						// Union of alphas: sa + da - sa*da/255, rounded. For example, 128 and 128
@@ -118,13 +116,13 @@ namespace MivaFen.Render.Uwp
 						int crdr = destinationBlueMul * sourceAlpha;
 						int alpha = sourceAlphaMul * sourceAlpha;
 
-						destinationRed = ( byte ) ( ( crdr + dbm <= alpha
+						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
 							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
-						destinationGreen = ( byte ) ( ( cbdb + dgm <= alpha
+						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
 							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
-						destinationBlue = ( byte ) ( ( csda + drm <= alpha
+						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
@@ -172,13 +170,13 @@ namespace MivaFen.Render.Uwp
 						int crdr = destinationBlueMul * sourceAlpha;
 						int alpha = sourceAlphaMul * sourceAlpha;
 
-						destinationRed = ( byte ) ( ( crdr + dbm <= alpha
+						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
 							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
-						destinationGreen = ( byte ) ( ( cbdb + dgm <= alpha
+						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
 							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
-						destinationBlue = ( byte ) ( ( csda + drm <= alpha
+						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
@@ -228,13 +226,13 @@ namespace MivaFen.Render.Uwp
 						int crdr = destinationBlueMul * sourceAlpha;
 						int alpha = sourceAlphaMul * sourceAlpha;
 
-						destinationRed = ( byte ) ( ( crdr + dbm <= alpha
+						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
 							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
-						destinationGreen = ( byte ) ( ( cbdb + dgm <= alpha
+						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
 							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
-						destinationBlue = ( byte ) ( ( csda + drm <= alpha
+						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
 							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
@@ -477,7 +475,7 @@ namespace MivaFen.Render.Uwp
 						int ddm = destinationAlpha * sourceAlphaMul;
 						int cdsa = destinationAlphaMul * sourceAlpha;
 						int alpha = sourceAlphaMul * sourceAlpha;
-						destinationAlpha = ( byte ) ( ( cdsa + ddm <= alpha
+						destinationAlpha = ( byte ) ( ( destinationAlphaMul == 0 || cdsa + ddm <= alpha
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
 							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
 						// Computed after the colour step, because the colour step must use the old
@@ -522,7 +520,7 @@ namespace MivaFen.Render.Uwp
 						int cdsa = destinationAlphaMul * sa;
 						int alpha = sourceAlphaMul * sa;
 
-						destinationAlpha = ( byte ) ( ( cdsa + ddm <= alpha
+						destinationAlpha = ( byte ) ( ( destinationAlphaMul == 0 || cdsa + ddm <= alpha
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
 							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
 						// Alpha is updated only after the gray value, because the gray formula
