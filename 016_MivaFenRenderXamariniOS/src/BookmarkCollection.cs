@@ -40,10 +40,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     cellMask = 0xf;
                     rowLength = (image.Width + 1) / 2;
                     break;
-                // For 8 bits rowLength is left at 0, so every row reads from the first row of
-                // data.
+                // For 8 bits each pixel takes one whole byte, so a row is as long as the width.
                 default:
                     cellMask = 0xff;
+                    rowLength = image.Width;
                     break;
             }
         }
