@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 (y - this._surface.Bounds.Y1) * this._surface.Width + (x - this._surface.Bounds.X1),
                 length,
                 this._bs,
-                colorIndex * 2,
+                0,
                 alpha,
                 alphaIndex);
         }
