@@ -686,6 +686,10 @@ namespace MivaFen.Render.Xamarin.iOS
 					fontInfo.NavigateToolbar = ActionTable.ViewDrive(ConfigStream.SplitClient(477));
 				}
 			}
+			if (fontInfo.ExtractDockingPane == null)
+			{
+				return null;
+			}
 			fontInfo.DisableTreeNode = fontInfo.ExtractDockingPane.FindClient;
 
 			if ((int)fontKind == 0 || fontKind == NetworkInvoker.filterInitialized)

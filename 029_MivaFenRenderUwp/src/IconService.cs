@@ -779,6 +779,8 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
+            if (dataContext.ClearPlugin == null) return null;
+
             dataContext.Deploy = dataContext.ClearPlugin.Allocate;
 
             if (type == 0 || type == DeploymentProvider.colorInitialized)
