@@ -831,7 +831,14 @@ namespace MivaFen.Render.Xamarin.iOS
 			lineInitialized = DisableTemplate(parentReason, 0, sessionEnabled, PageSerializer.UpdateCommand(44766));
 			if (lineInitialized != -1)
 			{
-				double[] containerAvailable = IncreaseDomain(parentReason, lineInitialized + PageSerializer.UpdateCommand(44766).Length, sessionEnabled, '[', ']');
+				int bboxStart = lineInitialized + PageSerializer.UpdateCommand(44766).Length;
+				int bboxScan = bboxStart;
+				while (bboxScan < sessionEnabled && (parentReason[bboxScan] == 32 || parentReason[bboxScan] == 13 || parentReason[bboxScan] == 10))
+				{
+					bboxScan++;
+				}
+				bool bboxBraced = bboxScan < sessionEnabled && parentReason[bboxScan] == '{';
+				double[] containerAvailable = IncreaseDomain(parentReason, bboxStart, sessionEnabled, bboxBraced ? '{' : '[', bboxBraced ? '}' : ']');
 				if (containerAvailable.Length >= 4)
 				{
 					keywordsInitialized = new BoundingBox(containerAvailable[0], containerAvailable[1], containerAvailable[2], containerAvailable[3]);
