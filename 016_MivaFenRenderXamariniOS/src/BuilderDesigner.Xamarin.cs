@@ -308,9 +308,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 
                 
                 // Annotation appearances are always drawn with text, images and graphics turned
-                // on, whatever the page settings say. The caller's flags are put back only after
-                // the loop finishes. If the loop returns early on a stop, or throws, the forced
-                // values stay in place.
+                // on, whatever the page settings say. The caller's flags are put back when the
+                // loop finishes, returns early on a stop, or throws.
                 bool oldRTText = settings.RenderText;
                 bool oldRTImages = settings.RenderImages;
                 bool oldRTGraphics = settings.RenderGraphics;
@@ -318,6 +317,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 // When InternalContext.Data is set, annotations are skipped entirely.
                 if (settings.InternalContext.Data == null)
                 {
@@ -360,13 +361,15 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                     }
                     
+                }
+                }
+                finally
+                {
                     settings.RenderText = oldRTText;
                     settings.RenderImages = oldRTImages;
                     settings.RenderGraphics = oldRTGraphics;
+                    device.ClearConfig();
                 }
-
-                
-                device.ClearConfig();
                 
             }
             catch (PdfInvalidPageContentException)
