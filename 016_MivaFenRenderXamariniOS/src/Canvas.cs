@@ -471,8 +471,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         internal override void ToggleDatabase(Stream stream)
         {
-            // Writes only Width * Height bytes, which is half of the two-byte-per-pixel buffer.
-            stream.Write(bitmap, 0, Width * Height);
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool QuoteDockingPane(int width, int height)
