@@ -831,7 +831,7 @@ namespace MivaFen.Render.Xamarin.iOS
             var dx7 = stack.IncreasePlugin();
 
             rootPath.BuildDatabase(dx1, 0, dx2, dx3, dx4, 0);
-            rootPath.BuildDatabase(dx5, 0, dx6, 0, dx7, 0);
+            rootPath.BuildDatabase(dx5, 0, dx6, -dx3, dx7, 0);
 
             stack.DisableOutline();
         }
@@ -864,9 +864,11 @@ namespace MivaFen.Render.Xamarin.iOS
             if (Math.Abs(y) > Math.Abs(x))
             {
                 dx6 = d6;
+                dy6 = -x;
             }
             else
             {
+                dx6 = -y;
                 dy6 = d6;
             }
 
@@ -890,7 +892,7 @@ namespace MivaFen.Render.Xamarin.iOS
             var dx6 = stack.IncreasePlugin();
 
             rootPath.BuildDatabase(dx1, dy1, dx2, dy2, dx3, 0);
-            rootPath.BuildDatabase(dx4, 0, dx5, dy5, dx6, 0);
+            rootPath.BuildDatabase(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.DisableOutline();
         }
