@@ -44,9 +44,9 @@ namespace MivaFen.Render.Xamarin.iOS
         internal void SetClipMask(IMaskRenderingSurface mask, int width, int bitmapX, int bitmapY, int yOffset)
         {
             this.mask = mask;
-            this.bitmapX = width;
-            this.bitmapY = bitmapX;
-            this.width = bitmapY;
+            this.bitmapX = bitmapX;
+            this.bitmapY = bitmapY;
+            this.width = width;
             this.yOffset = yOffset;
         }
     }
