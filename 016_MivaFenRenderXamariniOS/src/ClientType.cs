@@ -234,6 +234,12 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (this.threadCount == 0)
 				this.threadCount = 1;
 
+			bool renderText = settings.RenderText;
+
+			bool renderImages = settings.RenderImages;
+
+			bool renderGraphics = settings.RenderGraphics;
+
 			try
 			{
 				NodeProvider parser = new NodeProvider(this.resourceCache, this.pageIndex, this.errors, this.buffer, settings.LayerRenderTarget, settings.RemoveDisk, this.asyncMode, this.threadCount);
@@ -261,15 +267,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					this.activeParsers.Remove(parser);
 				}
 
-				bool renderText = settings.RenderText;
-
-				bool renderImages = settings.RenderImages;
-
-				bool renderGraphics = settings.RenderGraphics;
-
 				// Annotations and form fields are always drawn in full, whatever the text, image
-				// and graphics filters are. The filters are restored only when the loop finishes
-				// normally; an early return on cancel leaves them set to true.
+				// and graphics filters are. The filters are restored, and the end of parsing is
+				// reported, when this method leaves.
 				settings.RenderText = true;
 
 				settings.RenderImages = true;
@@ -328,14 +328,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 					}
 
-					settings.RenderText = renderText;
-
-					settings.RenderImages = renderImages;
-
-					settings.RenderGraphics = renderGraphics;
 				}
-
-				renderer.RegisterActivator();
 			}
 			catch (PdfInvalidPageContentException)
 			{
@@ -360,6 +353,16 @@ namespace MivaFen.Render.Xamarin.iOS
 				PdfRenderingError error = new PdfRenderingError(this.pageIndex, PdfRenderingErrorType.GenericError, ex.Message);
 
 				this.errors.Add(error);
+			}
+			finally
+			{
+				settings.RenderText = renderText;
+
+				settings.RenderImages = renderImages;
+
+				settings.RenderGraphics = renderGraphics;
+
+				renderer.RegisterActivator();
 			}
 		}
 
@@ -816,7 +819,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					{
 						// A transparency group needs its bounds in device space, unless this was
 						// already done above for a non-Normal blend or a soft mask.
-						if (state.BlendMode == PdfBlendMode.Normal && !this.nativeTransform)
+						if (state.BlendMode == PdfBlendMode.Normal && state.BuildSymbol == null && !this.nativeTransform)
 						{
 							OptionsInvoker.EditAction(matrix, bbox);
 						}
