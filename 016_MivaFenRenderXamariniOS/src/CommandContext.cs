@@ -106,8 +106,8 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             // Scales the raw integer linearly into the decode range: with 8 bits (max 255), raw
             // 128 and x range 0 to 100, x becomes about 50.2.
-            x = xMin + reader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/coordinateMax;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/(uint)coordinateMax;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
