@@ -353,10 +353,11 @@ namespace MivaFen.Render.Xamarin.iOS
                         d = cancelPosition[idCache + i * 2];
                         c = cancelPosition[idCache + i * 2 + 1];
 
-                        // Only the alpha is scaled by the mask here. The grey value d stays
-                        // unscaled, unlike the colour overloads.
+                        // The grey value d is scaled by the mask along with the alpha, as in the
+                        // colour overloads.
                         if (timerMap[handlerCache + i] < 255)
                         {
+                            d = (byte)((d * timerMap[handlerCache + i] + 0xFF) >> 8);
                             c = (byte)((c * timerMap[handlerCache + i] + 0xFF) >> 8);
                         }
 
@@ -399,6 +400,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         if (idCache[timerMap + i] < 255)
                         {
+                            d = (byte)((d * idCache[timerMap + i] + 0xFF) >> 8);
                             c = (byte)((c * idCache[timerMap + i] + 0xFF) >> 8);
                         }
 
