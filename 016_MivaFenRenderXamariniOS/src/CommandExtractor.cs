@@ -109,21 +109,14 @@ namespace MivaFen.Render.Xamarin.iOS
             m_nodeCommand.URX += lineWidth;
             m_nodeCommand.URY += lineWidth;
             
-            double minX = 0;
-            double minY = 0;
-            // Only the two opposite corners are transformed. Min and Max then reorder them,
-            // because a mirroring CTM can put the transformed lower-left corner above or right of
-            // the upper-right one.
-            state.CTM.TransformPoint (m_nodeCommand.LLX, m_nodeCommand.LLY, ref minX, ref minY);
-            
-            double maxX = 0;
-            double maxY = 0;
-            state.CTM.TransformPoint (m_nodeCommand.URX, m_nodeCommand.URY, ref maxX, ref maxY);
-            
-            m_nodeCommand.LLX = Math.Min (minX, maxX);
-            m_nodeCommand.LLY = Math.Min (minY, maxY);
-            m_nodeCommand.URX = Math.Max (minX, maxX);
-            m_nodeCommand.URY = Math.Max (minY, maxY);
+            // All four corners are mapped, so under rotation or skew the box still covers the
+            // whole rectangle.
+            double[] bounds = { m_nodeCommand.LLX, m_nodeCommand.LLY, m_nodeCommand.URX, m_nodeCommand.URY };
+            MemoryType.NavigateTemplate (state.CTM, bounds);
+            m_nodeCommand.LLX = bounds[0];
+            m_nodeCommand.LLY = bounds[1];
+            m_nodeCommand.URX = bounds[2];
+            m_nodeCommand.URY = bounds[3];
                         
             m_nodeCommand.Data = path;
             m_nodeCommand.CTM.UpdateFrom (state.CTM);
@@ -169,21 +162,17 @@ namespace MivaFen.Render.Xamarin.iOS
             m_nodeCommand = CreateCommand (PdfRenderCommand.FillPath);
             m_nodeCommand.Flags = 0;
             // Fill bounds use the path outline without line-width padding, then get the same
-            // corner transform and reordering as strokes.
+            // corner transform as strokes.
             path.GetBounds (ref m_nodeCommand.LLX, ref m_nodeCommand.LLY, ref m_nodeCommand.URX, ref m_nodeCommand.URY);
             
-            double minX = 0;
-            double minY = 0;
-            state.CTM.TransformPoint (m_nodeCommand.LLX, m_nodeCommand.LLY, ref minX, ref minY);
-            
-            double maxX = 0;
-            double maxY = 0;
-            state.CTM.TransformPoint (m_nodeCommand.URX, m_nodeCommand.URY, ref maxX, ref maxY);
-            
-            m_nodeCommand.LLX = Math.Min (minX, maxX);
-            m_nodeCommand.LLY = Math.Min (minY, maxY);
-            m_nodeCommand.URX = Math.Max (minX, maxX);
-            m_nodeCommand.URY = Math.Max (minY, maxY);
+            // All four corners are mapped, so under rotation or skew the box still covers the
+            // whole rectangle.
+            double[] bounds = { m_nodeCommand.LLX, m_nodeCommand.LLY, m_nodeCommand.URX, m_nodeCommand.URY };
+            MemoryType.NavigateTemplate (state.CTM, bounds);
+            m_nodeCommand.LLX = bounds[0];
+            m_nodeCommand.LLY = bounds[1];
+            m_nodeCommand.URX = bounds[2];
+            m_nodeCommand.URY = bounds[3];
             
             m_nodeCommand.Data = path;
             m_nodeCommand.CTM.UpdateFrom (state.CTM);
@@ -365,6 +354,7 @@ namespace MivaFen.Render.Xamarin.iOS
             m_nodeCommand.CTM.UpdateFrom (state.CTM);
             m_nodeCommand.Flags = stroking? (uint)8 : (uint)0;
             m_nodeCommand.Alpha = stroking? state.StrokeAlpha : state.FillAlpha;
+            m_nodeCommand.BlendMode = state.BlendMode;
             m_nodeCommand.SoftMask = state.ClipMask;
             m_renderer.ProcessCommand (m_nodeCommand, m_rendererSettings);
         }
