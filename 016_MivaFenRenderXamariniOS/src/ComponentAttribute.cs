@@ -398,8 +398,8 @@ path)
 			}
 			while ((flags & MoreComponents) != 0);
 
-			// These values are declared outside the loop. A component that sets no scale or offset
-			// reuses the previous component's values instead of the identity.
+			// These values are declared outside the loop. Each component starts again from the
+			// identity before its own scale and offset are applied.
 			double
 			xScale = 1;
 			
@@ -424,6 +424,18 @@ path)
 			for (i = 0; i < compositeGlyphs.Count; i++)
 			{
 				s = compositeGlyphs[i];
+
+				xScale = 1;
+
+				scale01 = 0;
+
+				scale10 = 0;
+
+				yScale = 1;
+
+				arg1 = 0;
+
+				arg2 = 0;
 
 				int
 				t = s.GlyphIndex;
