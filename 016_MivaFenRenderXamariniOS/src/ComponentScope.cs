@@ -55,7 +55,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			this.wrapperAvailable.BuildXmlFile(this.renderingSurface.Bitmap[y - this.renderingSurface.Bounds.Y1],
-							(x - this.renderingSurface.Bounds.X1) * 3, count, this.buffer, colorsOffset * 4,
+							(x - this.renderingSurface.Bounds.X1) * 3, count, this.buffer, 0,
 							alpha, alphaOffset);
 		}
 
