@@ -124,9 +124,18 @@ namespace MivaFen.Render.Xamarin.iOS
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length > 1)
             {
-                co = functions[functions.Length - 1].Calculate(co);
+                double[] outputs = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    outputs[i] = functions[i].Calculate(co)[0];
+                }
+                co = outputs;
+            }
+            else if (functions.Length > 0)
+            {
+                co = functions[0].Calculate(co);
             }
 
             // The rgb buffer is bytes, so each channel is divided by 255 below to give a value

@@ -44,8 +44,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 componentCount = 1;
             }
 
-            // At 32 bits the shift overflows, so -1 is stored; as a divisor it flips the sign of
-            // the coordinate offset. Example: 8 bits gives 255.
+            // At 32 bits the shift overflows, so -1 is stored; read as unsigned it is the 32-bit
+            // maximum. Example: 8 bits gives 255.
             coordinateMaxValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
             componentMaxValue = (1 << bitsPerComponent) - 1;
 
@@ -87,8 +87,8 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             // Maps the raw integer linearly onto Decode's range: with 8 bits, raw 255 gives xMax
             // and raw 0 gives xMin.
-            x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMaxValue;
-            y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMaxValue;
+            x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMaxValue;
+            y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorComponentCount)
@@ -102,8 +102,15 @@ namespace MivaFen.Render.Xamarin.iOS
             }
 
             var rgb = new byte[3];
-            if (functions.Length > 0)
-                decodedComponent = functions[functions.Length - 1].Calculate(decodedComponent);
+            if (functions.Length > 1)
+            {
+                var outputs = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    outputs[i] = functions[i].Calculate(decodedComponent)[0];
+                decodedComponent = outputs;
+            }
+            else if (functions.Length > 0)
+                decodedComponent = functions[0].Calculate(decodedComponent);
             colorSpace.ConvertToRgb(decodedComponent, 0, rgb, 0, colorComponentCount);
             r = rgb[0] / 255.0;
             g = rgb[1] / 255.0;
