@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			this.wrapperAvailable.ViewProject(this.renderingSurface.Bitmap,
 							((y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.keywordsMap + (x - this.renderingSurface.Bounds.X1)) * 2,
-							count, this.buffer, colorsOffset * 2, alpha, alphaOffset);
+							count, this.buffer, 0, alpha, alphaOffset);
 		}
 
 		internal override void SortProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskX)
