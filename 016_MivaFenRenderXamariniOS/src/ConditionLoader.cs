@@ -43,7 +43,7 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             // With Bounds X1=5, Y1=10, containerToken=100, x=7 and y=12, the byte offset is
             // (2*100+2)*4 = 808.
-            this.nextCaption.JoinStream(this.targetSurface.Bitmap, ((y - this.targetSurface.Bounds.Y1) * this.targetSurface.containerToken + (x - this.targetSurface.Bounds.X1)) * 4, count, this.pixelBuffer, colorOffset * 4, alpha, alphaOffset);
+            this.nextCaption.JoinStream(this.targetSurface.Bitmap, ((y - this.targetSurface.Bounds.Y1) * this.targetSurface.containerToken + (x - this.targetSurface.Bounds.X1)) * 4, count, this.pixelBuffer, 0, alpha, alphaOffset);
         }
 
         internal override void CheckXmlFile(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskIndex)
