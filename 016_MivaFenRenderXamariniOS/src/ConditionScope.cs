@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.spanBuffer[4 * i + 1] = (byte)((colors[colorsOffset + i] >> 8) & 0xff);
                 this.spanBuffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 0xff);
             }
-            this.captionCollection.QuoteCommand(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.outputHeader + (x - this.surface.Bounds.X1)) * 4, length, this.spanBuffer, colorsOffset * 4, mask, maskOffset);
+            this.captionCollection.QuoteCommand(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.outputHeader + (x - this.surface.Bounds.X1)) * 4, length, this.spanBuffer, 0, mask, maskOffset);
         }
 
         internal override void FindToolbox(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
