@@ -104,7 +104,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         internal override void PrintControl(Stream output)
         {
-            output.Write(bitmap, 0, Width * Height);
+            output.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool OrderForm(int width, int height)
