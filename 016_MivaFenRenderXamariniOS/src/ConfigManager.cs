@@ -722,8 +722,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				groups[i] = new GroupCollection();
 			}
 
-			// Reads the first two rows. If the data runs out here, nothing is drawn.
-			if (!solution.FreeBookmark(groups, 0, groups.Length, matrix, stripWidth))
+			// Reads the first row. If the data runs out here, nothing is drawn.
+			if (!solution.FreeBookmark(groups, 0, vertexCost, matrix, stripWidth))
 			{
 				return;
 			}
@@ -773,7 +773,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				groups[i] = new GroupCollection();
 			}
 
-			if (!solution.FreeBookmark(groups, 0, groups.Length, matrix, stripWidth))
+			if (!solution.FreeBookmark(groups, 0, vertexCost, matrix, stripWidth))
 			{
 				return;
 			}
@@ -1412,7 +1412,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				groups[i] = new GroupCollection();
 			}
 
-			if (!solution.FreeBookmark(groups, 0, groups.Length, matrix, stripWidth))
+			if (!solution.FreeBookmark(groups, 0, vertexCost, matrix, stripWidth))
 			{
 				return;
 			}
