@@ -839,7 +839,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			var dx6 = keywordsAvailable.ToggleToolbox();
 
 			lastUserData.DetachDialog(dx1, 0, dx2, dy2, dx3, 0);
-			lastUserData.DetachDialog(dx4, 0, dx5, 0, dx6, 0);
+			lastUserData.DetachDialog(dx4, 0, dx5, -dy2, dx6, 0);
 
 			keywordsAvailable.DisableTemplate();
 		}
@@ -867,9 +867,11 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (Math.Abs(sum1) > Math.Abs(sum2))
 			{
 				dx6 = d;
+				dy6 = -sum2;
 			}
 			else
 			{
+				dx6 = -sum1;
 				dy6 = d;
 			}
 
@@ -893,7 +895,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			var dx6 = keywordsAvailable.ToggleToolbox();
 
 			lastUserData.DetachDialog(dx1, dy1, dx2, dy2, dx3, 0);
-			lastUserData.DetachDialog(dx4, 0, dx5, dy5, dx6, 0);
+			lastUserData.DetachDialog(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
 			keywordsAvailable.DisableTemplate();
 		}
