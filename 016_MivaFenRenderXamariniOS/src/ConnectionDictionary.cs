@@ -84,14 +84,14 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Hard light: source up to 127 multiplies with twice the source, higher values screen with
-        /// twice the source. Source 200 gives doubled 400, beyond the byte range, before the screen
-        /// step.
+        /// twice the source minus 255. Source 200 gives doubled 400, which the screen step receives
+        /// as 145.
         /// </summary>
         internal static int FindClient(int backdrop, int source)
         {
             var doubled = source << 1;
             if (source <= 127) return BatchBuildAction(backdrop, doubled);
-            return LoadDialog(backdrop, doubled);
+            return LoadDialog(backdrop, doubled - 255);
         }
 
         /// <summary>
@@ -134,7 +134,7 @@ namespace MivaFen.Render.Xamarin.iOS
             // For backdrops under 64 a polynomial built from rounded multiplies replaces the
             // square root.
             if (backdrop < 64)
-                adjusted = BatchBuildAction(BatchBuildAction((backdrop << 4) - 12, backdrop) + 4,
+                adjusted = BatchBuildAction(BatchBuildAction((backdrop << 4) - 12 * 255, backdrop) + 4 * 255,
                     backdrop);
             else
                 adjusted = (int) Math.Sqrt(255*backdrop);
