@@ -211,6 +211,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     for (; num10 < list.Count; num10++)
                     {
                         otfCompositeGlyph = list[num10];
+                        num4 = 1.0;
+                        num5 = 0.0;
+                        num6 = 0.0;
+                        num7 = 1.0;
+                        num8 = 0.0;
+                        num9 = 0.0;
                         int num11 = otfCompositeGlyph.GlyphIndex;
                         if ((otfCompositeGlyph.Flags & 2) == 2)
                         {
