@@ -42,11 +42,11 @@ namespace MivaFen.Render.Xamarin.iOS
             this.lineTolerance = 4;
 
             // Coordinates are scaled by z before flattening, so the fixed tolerances apply in
-            // scaled units and a larger z yields more points. Only for z above 1 are the results
-            // divided back.
+            // scaled units and a larger z yields more points. For any nonzero z other than 1 the
+            // results are divided back.
             DisconnectPartition(x * z, y * z, xMedian * z, yMedian * z, xNormal * z, yNormal * z, xNormalMedian * z, yNormalMedian * z);
 
-            if (z > 1)
+            if (z != 0 && z != 1)
             {
                 for (int index = 0; index < points.Count; index++)
                 {
