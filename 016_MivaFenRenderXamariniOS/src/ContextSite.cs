@@ -479,7 +479,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx3 = stack.AddConnection();
             double dx4 = stack.AddConnection();
             double dx5 = stack.AddConnection();
-            double dx6 = stack.AddConnection(); path.HideMethod(dx1, 0, dx2, dy2, dx3, 0); path.HideMethod(dx4, 0, dx5, 0, dx6, 0); stack.PrintCondition();
+            double dx6 = stack.AddConnection(); path.HideMethod(dx1, 0, dx2, dy2, dx3, 0); path.HideMethod(dx4, 0, dx5, -dy2, dx6, 0); stack.PrintCondition();
         }
         void Flex1(ActivityTree stack, ExtensibleGraphicPath path)
         {
@@ -494,13 +494,15 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx5 = stack.AddConnection();
             double dy5 = stack.AddConnection();
             // Flex1 ends on either the x or the y axis, whichever moved further in total, e.g.
-            // sumX 30 and sumY -10 put the last operand into dx6 with dy6 at 0.
+            // sumX 30 and sumY -10 put the last operand into dx6 with dy6 at 10.
             double sumX = dx1 + dx2 + dx3 + dx4 + dx5; double sumY = dy1 + dy2 + dy3 + dy4 + dy5; double last = stack.AddConnection(); double dx6 = 0; double dy6 = 0; if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = last;
+                dy6 = -sumY;
             }
             else 
             {
+                dx6 = -sumX;
                 dy6 = last;
             }
             path.HideMethod(dx1, dy1, dx2, dy2, dx3, dy3); path.HideMethod(dx4, dy4, dx5, dy5, dx6, dy6); stack.PrintCondition();
@@ -515,7 +517,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx4 = stack.AddConnection();
             double dx5 = stack.AddConnection();
             double dy5 = stack.AddConnection();
-            double dx6 = stack.AddConnection(); path.HideMethod(dx1, dy1, dx2, dy2, dx3, 0); path.HideMethod(dx4, 0, dx5, dy5, dx6, 0); stack.PrintCondition();
+            double dx6 = stack.AddConnection(); path.HideMethod(dx1, dy1, dx2, dy2, dx3, 0); path.HideMethod(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5)); stack.PrintCondition();
         }
         void EndChar(int fontDictIndex, ActivityTree stack, ref int stemCount, ExtensibleGraphicPath path)
         {
