@@ -63,8 +63,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
             byte[][] bmp = bitmap.Bitmap;
 
-            // The source offset is color_position * 2, and the buffer was filled from index 0.
-            childPath.LoadConfig(bmp[y - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 2, numSpans, buffer, (color_position * 2), solid_span, solid_span_position);
+            // The source offset is 0 because the buffer was filled from index 0.
+            childPath.LoadConfig(bmp[y - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 2, numSpans, buffer, 0, solid_span, solid_span_position);
         }
 
         internal override void AddMemory(Rendering.RenderingSurfaces.PdfRenderingSurface outputBitmap, int left, int top, int numSpans, int rows, int x, int destTop, Rendering.RenderingSurfaces.IMaskRenderingSurface maskBitmap, int mask_position)
