@@ -454,8 +454,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Looks the code up in the active Unicode table. The code is cut to 16 bits first, so
-		/// 65601 looks up 65. Returns zero when no table is set or the code is not mapped.
+		/// Looks the code up in the active Unicode table. The code is used at its full width, so
+		/// 65601 looks up 65601. Returns zero when no table is set or the code is not mapped.
 		/// </summary>
 		internal virtual int FormatCondition(int code)
 		{
@@ -463,9 +463,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			
 			if(this.reasonToken != null)
 			{
-				if(this.reasonToken.EncodingMap.ContainsKey((int)(ushort)code) == true)
+				if(this.reasonToken.EncodingMap.ContainsKey(code) == true)
 				{
-					returnValue = this.reasonToken.EncodingMap[(int)(ushort)code];
+					returnValue = this.reasonToken.EncodingMap[code];
 				}
 				else if(code == 150)
 				{
