@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int row = 0; row < height; row++)
 			{
-				parentData.DisposeResource(surface.Bitmap, (row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1), width, bitmap, (row + sourceY - source.Bounds.Y1) * source.Width + sourceX, covers, row * maskStride + maskX);
+				parentData.DisposeResource(surface.Bitmap, (row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1), width, bitmap, (row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), covers, row * maskStride + maskX);
 			}
 		}
 	}
