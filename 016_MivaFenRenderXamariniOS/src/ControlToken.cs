@@ -407,9 +407,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             HideBuilder(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
 
-            // Points are divided back only when scale is above 1; otherwise they stay in the
-            // coordinates used for subdivision.
-            if (scale > 1)
+            // Points are divided back whenever a scale other than 1 was applied, so the output is
+            // in the caller's coordinates.
+            if (scale != 1 && scale != 0)
             {
                 for (int i = 0; i < this.points.Count; i++)
                 {
