@@ -66,7 +66,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			// CopyLine
-			m_lineReader.RegisterDeployment(m_surface.Bitmap, ((posY - m_surface.Bounds.Y1) * m_surface.Width + (posX - m_surface.Bounds.X1)) << 1, width, m_lineBuffer, startPos << 1, mask, maskOffset);
+			m_lineReader.RegisterDeployment(m_surface.Bitmap, ((posY - m_surface.Bounds.Y1) * m_surface.Width + (posX - m_surface.Bounds.X1)) << 1, width, m_lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void RenderImage(PdfRenderingSurface image, int srcX, int srcY, int width, int height, int destx, int desty, IMaskRenderingSurface maskImage, int mask_data)
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (var index = 0; index < height; index++)
 			{
-				m_lineReader.RegisterDeployment(m_surface.Bitmap, ((index + desty - m_surface.Bounds.Y1) * m_surface.Width + (destx - m_surface.Bounds.X1)) << 1, width, buffer, ((index + srcY - image.Bounds.Y1) * image.Width + srcX) << 1, mask_data2, index * mask_offset + mask_start);
+				m_lineReader.RegisterDeployment(m_surface.Bitmap, ((index + desty - m_surface.Bounds.Y1) * m_surface.Width + (destx - m_surface.Bounds.X1)) << 1, width, buffer, ((index + srcY - image.Bounds.Y1) * image.Width + srcX) << 1, mask_data2, (index + srcY - image.Bounds.Y1) * mask_offset + mask_start);
 			}
 		}
 	}
