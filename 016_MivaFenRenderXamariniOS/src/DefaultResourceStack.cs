@@ -38,7 +38,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             this.colorMap = new PdfMatrix();
             // Two (min, max) pairs of 0 to 1, so each component passes through unchanged.
-            this.decodeValues = new double[4] { 0, 0, 1, 1 };
+            this.decodeValues = new double[4] { 0, 1, 0, 1 };
 
             this.fontStreams = new Dictionary<int, PdfStream>();
 
