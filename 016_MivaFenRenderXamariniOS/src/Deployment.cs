@@ -365,10 +365,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     }
 
-                    visibilityStack.Push(visible);
                     // A hidden outer sequence keeps inner content hidden even when the inner group
                     // is visible.
                     isContentVisible = visible && isContentVisible;
+                    visibilityStack.Push(isContentVisible);
                 }
                 return;
             }
