@@ -70,7 +70,7 @@ internal class DeploymentEventArgs : AssistantTable
 
         }
         byte[][] destBitmap = this.keywordsAvailable.Bitmap;
-        this.parentData.ReduceDialog(destBitmap[lastUserData - this.keywordsAvailable.Bounds.Y1], (keywordsAvailable - this.keywordsAvailable.Bounds.X1) * 2, namesCount, this.lastUserData, propStoreHeader * 2, parentData, filterID);
+        this.parentData.ReduceDialog(destBitmap[lastUserData - this.keywordsAvailable.Bounds.Y1], (keywordsAvailable - this.keywordsAvailable.Bounds.X1) * 2, namesCount, this.lastUserData, 0, parentData, filterID);
     }
 
     internal override void ToggleToolbox(PdfRenderingSurface keywordsAvailable, int lastUserData, int namesCount, int handlerCollection, int propStoreHeader, int parentData, int filterID, IMaskRenderingSurface nodeHeader, int nextWrapper)
