@@ -130,10 +130,11 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			if (clipEnabled)
 			{
-				// When the cell store asks for it, all state is reset before a new subpath begins.
+				// When the cell store asks for it, the cells and path state are reset before a new subpath begins.
 				if (reasonAvailable.AllocateEditor)
 				{
-					HideGroup();
+					reasonAvailable.DisposeAspect();
+					pathState = PathState.Initial;
 				}
 
 				if (pathState == PathState.Started)
