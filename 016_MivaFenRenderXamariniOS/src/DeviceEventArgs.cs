@@ -150,7 +150,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (x < 64)
             {
-                d = inverse_div_table(inverse_div_table((x << 4) - 12, x) + 4, x);
+                d = inverse_div_table(inverse_div_table((x << 4) - 12 * 255, x) + 4 * 255, x);
             }
             else
             {
