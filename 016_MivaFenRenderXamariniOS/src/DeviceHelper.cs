@@ -239,6 +239,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 OtfCompositeGlyph component = components[i];
                 otfComponentGlyph = component;
                 glyphIndex = otfComponentGlyph.GlyphIndex;
+                scaleX = 1.0;
+                scale01 = 0.0;
+                scale10 = 0.0;
+                scaleY = 1.0;
+                offsetX = 0.0;
+                offsetY = 0.0;
 
                 if ((otfComponentGlyph.Flags & 2) == 2)
                 {
