@@ -412,10 +412,11 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte eEventType;
 						byte grayValue = idCount[previousKeywords + 2*i];
 						eEventType = idCount[previousKeywords + 2*i + 1];
-						// Only source alpha is scaled by coverage; the grey value stays unscaled,
-						// unlike the colour variants.
+						// Grey and source alpha are both scaled by coverage, as in the colour
+						// variants.
 						if (logInitialized[variablePosition + i] < 255)
 						{
+							grayValue = (byte) ((grayValue*logInitialized[variablePosition + i] + 255) >> 8);
 							eEventType = (byte) ((eEventType*logInitialized[variablePosition + i] + 255) >> 8);
 						}
 						if (eEventType != 0)
@@ -453,6 +454,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte grayValue = (byte) (idCount & 255);
 						if (previousKeywords[logInitialized + i] < 255)
 						{
+							grayValue = (byte) ((grayValue*previousKeywords[logInitialized + i] + 255) >> 8);
 							eEventType = (byte) ((eEventType*previousKeywords[logInitialized + i] + 255) >> 8);
 						}
 						if (eEventType != 0)
