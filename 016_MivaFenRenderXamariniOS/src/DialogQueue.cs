@@ -956,7 +956,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dx6 = stack.OpenContext();
 
 			path.RemoveTemplate(dx1, 0, dx2, dy2, dx3, 0);
-			path.RemoveTemplate(dx4, 0, dx5, 0, dx6, 0);
+			path.RemoveTemplate(dx4, 0, dx5, -dy2, dx6, 0);
 			
 			stack.RemoveDirectory();
 		}
@@ -979,11 +979,12 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			double lastDelta = stack.OpenContext();
 
-			double dx6 = 0;
-			double dy6 = 0;
+			double dx6 = -x;
+			double dy6 = -y;
 
-			// The last endpoint delta lies on the axis where the five summed deltas moved further.
-			// For example, sums x=100 and y=10 put it on x, leaving the y delta at 0.
+			// The last endpoint delta lies on the axis where the five summed deltas moved further;
+			// the other axis returns to the start. For example, sums x=100 and y=10 put it on x,
+			// with a y delta of -10.
 			if (Math.Abs(x) > Math.Abs(y))
 			{
 				dx6 = lastDelta;
@@ -1012,7 +1013,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dx6 = stack.OpenContext();
 
 			path.RemoveTemplate(dx1, dy1, dx2, dy2, dx3, 0);
-			path.RemoveTemplate(dx4, 0, dx5, dy5, dx6, 0);
+			path.RemoveTemplate(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.RemoveDirectory();
 		}
 
