@@ -31,6 +31,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				default:
 					ncomp = 255;
+					Nh = ct_imgW;
 					break;
 			}
 		}
