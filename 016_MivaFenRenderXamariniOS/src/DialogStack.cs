@@ -468,9 +468,9 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			// Uses a new node instead of the shared one, so it is not overwritten by any later
 			// call.
-			idCount = new PdfRenderNode (PdfRenderCommand.ParseComplete);
+			var completeNode = new PdfRenderNode (PdfRenderCommand.ParseComplete);
 
-			target.BatchBuildToolbox (idCount, settings);
+			target.BatchBuildToolbox (completeNode, settings);
 		}
 	}
 }
