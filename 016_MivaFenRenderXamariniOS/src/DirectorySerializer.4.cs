@@ -2,14 +2,8 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Xamarin.iOS
 {
-	internal class DirectorySerializer
+	internal partial class DirectorySerializer
 	{
-		internal string InsertProject { get; set; }
-		internal bool FindToolbox { get; set; }
-		internal List<RegistryLayout> SplitDatabase { get; } = new List<RegistryLayout>();
-		internal List<ProcessAttribute> FindPath { get; } = new List<ProcessAttribute>();
-		internal List<ushort> RegisterDatabase { get; } = new List<ushort>();
-
 		static DirectorySerializer FindOptions()
 		{
 			var applyString = new DirectorySerializer();
