@@ -120,20 +120,21 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			// Entries are sorted with ProcessAttribute.FindToolbox so that adjacent entries can be
 			// merged below. index marks the last kept entry, and each entry at i is either folded
-			// into it or copied to ++index. The list keeps its length, so any slots past index are
-			// left as they were.
+			// into it or copied to ++index. The slots past index are removed at the end.
 			this.lastWrapper.Sort(ProcessAttribute.FindToolbox);
 
 			int index = 0;
 
 			int i = 1;
-			// node is read once at i = 1 and is not refreshed as i advances, so the first test
-			// always looks at that entry's InsertProject. If there is only one entry, the early
+			// node is read at i = 1 and refreshed as i advances, so the first test always looks
+			// at the current entry's InsertProject. If there is only one entry, the early
 			// return above avoids the index being out of range.
 			ProcessAttribute node = this.lastWrapper[i];
 
 			while (i < this.lastWrapper.Count)
 			{
+				node = this.lastWrapper[i];
+
 				if (node.InsertProject == TreeNodeConverter.variableToken)
 				{
 					this.lastWrapper[++index] = this.lastWrapper[i];
@@ -189,10 +190,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							bool firstAdded = this.ExitFunction(this.lastWrapper[index].DeploySymbol);
 							bool secondAdded = this.ExitFunction(this.lastWrapper[i].DeploySymbol);
 
-							// This branch is entered only when both appends returned false, which
-							// means the table was already full. If neither append failed, the two
-							// entries are kept apart.
-							if (!(firstAdded || secondAdded))
+							// This branch is entered only when both appends returned true. If
+							// either append failed, the two entries are kept apart.
+							if (firstAdded && secondAdded)
 							{
 								this.lastWrapper[index].InsertProject = TreeNodeConverter.filterLength;
 								this.lastWrapper[index].SplitServer = (ushort)(this.lastWrapper[i].CheckQueue - this.lastWrapper[index].RebuildBitmap);
@@ -205,9 +205,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 						else if (((this.lastWrapper[index].InsertProject == TreeNodeConverter.filterLength) && (this.lastWrapper[i].InsertProject == TreeNodeConverter.uriCount)) && ((this.lastWrapper[i].CheckQueue - this.lastWrapper[index].RebuildBitmap) <= 16383))
 						{
-							// This branch widens the span when the append fails, which is the
-							// reverse of the test above.
-							if (!this.ExitFunction(this.lastWrapper[i].DeploySymbol))
+							// This branch widens the span only when the append succeeds, the
+							// same as the test above.
+							if (this.ExitFunction(this.lastWrapper[i].DeploySymbol))
 							{
 								this.lastWrapper[index].SplitServer = (ushort)(this.lastWrapper[i].CheckQueue - this.lastWrapper[index].RebuildBitmap);
 							}
@@ -229,6 +229,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				i++;
 			}
+
+			this.lastWrapper.RemoveRange(index + 1, this.lastWrapper.Count - index - 1);
 		}
 
 		/// <summary>
