@@ -60,12 +60,15 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte opMixAlphaSource = (byte)(255 - unpackedAlpha);
 
                     // Overlay blending mode.
-                    unpackedRedDest = (byte)((2 * unpackedRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedGreenDest = (byte)((2 * unpackedGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedBlueDest = (byte)((2 * unpackedBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    // Result alpha is the union as + ab - as*ab. Channels are written back without
-                    // un-premultiplying, so later reads of this pixel premultiply again.
+                    unpackedRedDest = (byte)((2 * blendRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedGreenDest = (byte)((2 * blendGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedBlueDest = (byte)((2 * blendBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    // Result alpha is the union as + ab - as*ab. Channels are un-premultiplied by
+                    // the result alpha before being written back.
                     unpackedAlphaDest = (byte)(unpackedAlpha + unpackedAlphaDest - (unpackedAlpha * unpackedAlphaDest + 255 >> 8));
+                    unpackedRedDest = (byte)System.Math.Min(255, (unpackedRedDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedGreenDest = (byte)System.Math.Min(255, (unpackedGreenDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedBlueDest = (byte)System.Math.Min(255, (unpackedBlueDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
                     // Int arithmetic is unchecked, so alpha values of 128 and above shift into the
                     // sign bit and wrap silently.
                     nameInstance[queryInstance + i] = (unpackedAlphaDest << 24) + (unpackedRedDest << 16) + (unpackedGreenDest << 8) + (unpackedBlueDest);
@@ -111,10 +114,13 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte opMixAlphaSource = (byte)(255 - unpackedAlpha);
 
                     // Overlay blending mode.
-                    unpackedRedDest = (byte)((2 * unpackedRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedGreenDest = (byte)((2 * unpackedGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedBlueDest = (byte)((2 * unpackedBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedRedDest = (byte)((2 * blendRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedGreenDest = (byte)((2 * blendGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedBlueDest = (byte)((2 * blendBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
                     unpackedAlphaDest = (byte)(unpackedAlpha + unpackedAlphaDest - (unpackedAlpha * unpackedAlphaDest + 255 >> 8));
+                    unpackedRedDest = (byte)System.Math.Min(255, (unpackedRedDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedGreenDest = (byte)System.Math.Min(255, (unpackedGreenDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedBlueDest = (byte)System.Math.Min(255, (unpackedBlueDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
                     nameInstance[queryInstance + i] = (unpackedAlphaDest << 24) + (unpackedRedDest << 16) + (unpackedGreenDest << 8) + (unpackedBlueDest);
                 }
             }
@@ -158,10 +164,13 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte opMixAlphaSource = (byte)(255 - unpackedAlpha);
 
                     // Overlay blending mode.
-                    unpackedRedDest = (byte)((2 * unpackedRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedGreenDest = (byte)((2 * unpackedGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedBlueDest = (byte)((2 * unpackedBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedRedDest = (byte)((2 * blendRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedGreenDest = (byte)((2 * blendGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedBlueDest = (byte)((2 * blendBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
                     unpackedAlphaDest = (byte)(unpackedAlpha + unpackedAlphaDest - (unpackedAlpha * unpackedAlphaDest + 255 >> 8));
+                    unpackedRedDest = (byte)System.Math.Min(255, (unpackedRedDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedGreenDest = (byte)System.Math.Min(255, (unpackedGreenDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedBlueDest = (byte)System.Math.Min(255, (unpackedBlueDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
                     nameInstance[queryInstance + 4 * i + 0] = unpackedRedDest;
                     nameInstance[queryInstance + 4 * i + 1] = unpackedGreenDest;
                     nameInstance[queryInstance + 4 * i + 2] = unpackedBlueDest;
@@ -207,10 +216,13 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte opMixAlphaSource = (byte)(255 - unpackedAlpha);
 
                     // Overlay blending mode.
-                    unpackedRedDest = (byte)((2 * unpackedRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedGreenDest = (byte)((2 * unpackedGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
-                    unpackedBlueDest = (byte)((2 * unpackedBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedRedDest = (byte)((2 * blendRedDest < unpackedAlphaDest ? 2 * alphaSource * blendRedDest + alphaSource * opMixAlphaDest + blendRedDest * opMixAlphaSource : alphaSource * (255 + unpackedAlphaDest) + blendRedDest * (255 + unpackedAlpha) - 2 * blendRedDest * alphaSource - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedGreenDest = (byte)((2 * blendGreenDest < unpackedAlphaDest ? 2 * blendRed * blendGreenDest + blendRed * opMixAlphaDest + blendGreenDest * opMixAlphaSource : blendRed * (255 + unpackedAlphaDest) + blendGreenDest * (255 + unpackedAlpha) - 2 * blendGreenDest * blendRed - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
+                    unpackedBlueDest = (byte)((2 * blendBlueDest < unpackedAlphaDest ? 2 * blendGreen * blendBlueDest + blendGreen * opMixAlphaDest + blendBlueDest * opMixAlphaSource : blendGreen * (255 + unpackedAlphaDest) + blendBlueDest * (255 + unpackedAlpha) - 2 * blendBlueDest * blendGreen - unpackedAlphaDest * unpackedAlpha + 255) >> 8);
                     unpackedAlphaDest = (byte)(unpackedAlpha + unpackedAlphaDest - (unpackedAlpha * unpackedAlphaDest + 255 >> 8));
+                    unpackedRedDest = (byte)System.Math.Min(255, (unpackedRedDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedGreenDest = (byte)System.Math.Min(255, (unpackedGreenDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
+                    unpackedBlueDest = (byte)System.Math.Min(255, (unpackedBlueDest * 255 + unpackedAlphaDest / 2) / unpackedAlphaDest);
                     nameInstance[queryInstance + 4 * i + 0] = unpackedRedDest;
                     nameInstance[queryInstance + 4 * i + 1] = unpackedGreenDest;
                     nameInstance[queryInstance + 4 * i + 2] = unpackedBlueDest;

@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
                         // Alpha union a + b - a*b.
                         result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j] = (result_a << 24) | (result_r << 16) | (result_g << 8) | result_b;
+                        frame[frameOffset + j] = (result_a << 24) | (System.Math.Min(255, result_r * 255 / result_a) << 16) | (System.Math.Min(255, result_g * 255 / result_a) << 8) | System.Math.Min(255, result_b * 255 / result_a);
                     }
                 }
             }
@@ -141,7 +141,7 @@ namespace MivaFen.Render.Uwp
 
                         result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j] = (result_a << 24) | (result_r << 16) | (result_g << 8) | result_b;
+                        frame[frameOffset + j] = (result_a << 24) | (System.Math.Min(255, result_r * 255 / result_a) << 16) | (System.Math.Min(255, result_g * 255 / result_a) << 8) | System.Math.Min(255, result_b * 255 / result_a);
                     }
                 }
             }
@@ -207,9 +207,9 @@ namespace MivaFen.Render.Uwp
 
                         result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j * 4] = result_r;
-                        frame[frameOffset + j * 4 + 1] = result_g;
-                        frame[frameOffset + j * 4 + 2] = result_b;
+                        frame[frameOffset + j * 4] = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                        frame[frameOffset + j * 4 + 1] = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                        frame[frameOffset + j * 4 + 2] = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         frame[frameOffset + j * 4 + 3] = result_a;
                     }
                 }
@@ -273,9 +273,9 @@ namespace MivaFen.Render.Uwp
 
                         result_a = (byte)(src_a + (back_a - ((src_a * back_a + 255) >> 8)));
 
-                        frame[frameOffset + j * 4] = result_r;
-                        frame[frameOffset + j * 4 + 1] = result_g;
-                        frame[frameOffset + j * 4 + 2] = result_b;
+                        frame[frameOffset + j * 4] = (byte)System.Math.Min(255, result_r * 255 / result_a);
+                        frame[frameOffset + j * 4 + 1] = (byte)System.Math.Min(255, result_g * 255 / result_a);
+                        frame[frameOffset + j * 4 + 2] = (byte)System.Math.Min(255, result_b * 255 / result_a);
                         frame[frameOffset + j * 4 + 3] = result_a;
                     }
                 }
