@@ -44,10 +44,11 @@ namespace MivaFen.Render.Xamarin.iOS
             // down by the same factor, which keeps the ratio between them.
             if (num * num2 > generatorHeader)
             {
-                // num is reassigned on this line, so the next line divides by a product built from
-                // the reduced num, not the original.
-                num = num * generatorHeader / (num * num2);
-                num2 = num2 * generatorHeader / (num * num2);
+                // The product is taken once before either axis is reduced, so both lines divide by
+                // the original product.
+                double num3 = num * num2;
+                num = num * generatorHeader / num3;
+                num2 = num2 * generatorHeader / num3;
             }
             if (num < 1.0)
             {

@@ -29,11 +29,12 @@ namespace MivaFen.Inspector {
             double imageGenerate = lastPropStore.AttachDrive.AttachNetwork;
             double whiteRef = lastPropStore.AttachDrive.ReduceDialog;
 
-            // When the area product exceeds the limit, both factors shrink; the second uses the
-            // already reduced first, so it shrinks by a smaller ratio.
+            // When the area product exceeds the limit, both factors shrink by the same ratio,
+            // taken from the product before either is reduced.
             if (imageGenerate * whiteRef > firstPath) {
-                imageGenerate = imageGenerate * firstPath / (imageGenerate * whiteRef);
-                whiteRef = whiteRef * firstPath / (imageGenerate * whiteRef);
+                double areaProduct = imageGenerate * whiteRef;
+                imageGenerate = imageGenerate * firstPath / areaProduct;
+                whiteRef = whiteRef * firstPath / areaProduct;
             }
 
             // A factor below 1 would mean enlarging, where the filter needs no more than one tap
