@@ -80,7 +80,7 @@ namespace MivaFen.Render.Xamarin.iOS
         }
         /// <summary>
         /// Hard-light style split. A source of 127 or less multiplies by 2*source. Above 127 it
-        /// screens with 2*source, for example 200 becomes 400, which PrintCondition consumes.
+        /// screens with 2*source - 255, for example 200 becomes 145, which PrintCondition consumes.
         /// </summary>
         internal static int FindView(int backdrop, int source)
         {
@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.iOS
             if (source <= 127)
                 return AddConnection(backdrop, value);
             else
-                return PrintCondition(backdrop, value);
+                return PrintCondition(backdrop, value - 255);
         }
         /// <summary>
         /// Color-dodge style. A backdrop of 0 always stays 0, and the result saturates to 255 once
@@ -136,7 +136,7 @@ namespace MivaFen.Render.Xamarin.iOS
             int value;
 
             if (backdrop < 64)
-                value = AddConnection(AddConnection((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                value = AddConnection(AddConnection((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             else
                 value = (int)Math.Sqrt((double)(255 * backdrop));
 
@@ -150,8 +150,8 @@ namespace MivaFen.Render.Xamarin.iOS
             CleanQueue(sourceRed, sourceGreen, sourceBlue, backdropRed, backdropGreen, backdropBlue, out red, out green, out blue);
         }
         /// <summary>
-        /// Takes the source saturation onto the backdrop first, then restores the backdrop
-        /// luminosity.
+        /// Hue: moves the source to the backdrop luminosity first, then applies the backdrop
+        /// saturation.
         /// </summary>
         internal static void AddMethod(int backdropRed, int backdropGreen, int backdropBlue, int sourceRed, int sourceGreen, int sourceBlue, out int red, out int green, out int blue)
         {
