@@ -53,8 +53,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.buffer[2 * i + 1] = alpha;
             }
             byte[][] bitmap = this.surface.Bitmap;
-            // As in the colour path, the buffer starts at 0 but is read from pixelOffset * 2.
-            this.variableCount.NavigateActivity(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, pixelOffset * 2, coverage, coverageOffset);
+            // The converted pixels start at index 0 of the buffer, so they are read from 0.
+            this.variableCount.NavigateActivity(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, coverage, coverageOffset);
         }
         
         internal override void NavigateComponent(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
