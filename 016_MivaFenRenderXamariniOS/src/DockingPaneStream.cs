@@ -116,13 +116,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
         private void ReadCoordinates(ref double x, ref double y)
         {
-            double rx = (double)m_Reader.ReadBits(m_BitsPerCoordinate);
-            double ry = (double)m_Reader.ReadBits(m_BitsPerCoordinate);
+            double rx = (double)(uint)m_Reader.ReadBits(m_BitsPerCoordinate);
+            double ry = (double)(uint)m_Reader.ReadBits(m_BitsPerCoordinate);
 
             // Raw values map linearly onto the decode range, e.g. 16 bits, raw 65535, range 0 to
             // 100 gives 100.
-            x = m_xmin + (rx) * (m_xmax - m_xmin) / m_CoordinateMaxValue;
-            y = m_ymin + (ry) * (m_ymax - m_ymin) / m_CoordinateMaxValue;
+            x = m_xmin + (rx) * (m_xmax - m_xmin) / (double)(uint)m_CoordinateMaxValue;
+            y = m_ymin + (ry) * (m_ymax - m_ymin) / (double)(uint)m_CoordinateMaxValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int num_of_comps)
@@ -142,8 +142,20 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (m_Functions.Length > 0)
             {
-                // Only the last function is applied to the decoded components.
-                ccomponents = m_Functions[m_Functions.Length - 1].Calculate(ccomponents);
+                // One function maps to all components; several functions give one component each.
+                if (m_Functions.Length == 1)
+                {
+                    ccomponents = m_Functions[0].Calculate(ccomponents);
+                }
+                else
+                {
+                    double[] outputs = new double[m_Functions.Length];
+                    for (int f = 0; f < m_Functions.Length; f++)
+                    {
+                        outputs[f] = m_Functions[f].Calculate(ccomponents)[0];
+                    }
+                    ccomponents = outputs;
+                }
             }
 
             m_ColorSpace.ConvertToRgb(ccomponents, 0, components, 0, num_of_comps);
