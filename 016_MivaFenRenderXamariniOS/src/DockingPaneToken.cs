@@ -36,7 +36,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.pixelBuffer[(4 * i) + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xff);
                 this.pixelBuffer[(4 * i) + 2] = (byte)(colors[colorOffset + i] & 0xff);
             }
-            this.filterID.DeployResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.pixelBuffer, colorOffset * 4, covers, coverOffset);
+            this.filterID.DeployResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.pixelBuffer, 0, covers, coverOffset);
         }
         internal override void SearchTreeNode(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
         {
