@@ -112,9 +112,16 @@ namespace MivaFen.Render.Xamarin.iOS
             }
 
             byte[] rgb = new byte[3];
-            // Only the last function is applied to the decoded components.
-            if (functions.Length > 0)
-                comp = functions[functions.Length - 1].Calculate(comp);
+            // A single function yields all components; otherwise each function yields one component.
+            if (functions.Length == 1)
+                comp = functions[0].Calculate(comp);
+            else if (functions.Length > 1)
+            {
+                var input = comp;
+                comp = new double[System.Math.Max(8, functions.Length)];
+                for (var i = 0; i < functions.Length; i++)
+                    comp[i] = functions[i].Calculate(input)[0];
+            }
             colorSpace.ConvertToRgb(comp, 0, rgb, 0, colorMode);
             // Scales each byte channel to 0 to 1, e.g. 255 becomes 1.0.
             red = rgb[0] / 255d;
