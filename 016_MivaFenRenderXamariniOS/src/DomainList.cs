@@ -62,9 +62,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             byte[][] bmp = bitmap.Bitmap;
 
-            // The destination offset is x - X1 unscaled, but the source offset is color_position *
-            // 2.
-            childPath.AttachDevice(bmp[y - bitmap.Bounds.Y1], x - bitmap.Bounds.X1, numSpans, buffer, (color_position * 2), solid_span, solid_span_position);
+            // The destination offset is x - X1 unscaled, and the source offset is zero because the
+            // buffer is filled from its start.
+            childPath.AttachDevice(bmp[y - bitmap.Bounds.Y1], x - bitmap.Bounds.X1, numSpans, buffer, 0, solid_span, solid_span_position);
         }
 
         internal override void AddMemory(Rendering.RenderingSurfaces.PdfRenderingSurface outputBitmap, int left, int top, int numSpans, int rows, int x, int destTop, Rendering.RenderingSurfaces.IMaskRenderingSurface maskBitmap, int mask_position)
