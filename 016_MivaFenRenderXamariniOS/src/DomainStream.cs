@@ -241,12 +241,13 @@ namespace MivaFen.Render.Xamarin.iOS
 					bool renderGraphics = settings.RenderGraphics;
 
 					// Annotations render with text, images and graphics all on, whatever the page
-					// settings say. The caller's values are restored after the loop, but not if it
-					// returns early on cancel.
+					// settings say. The caller's values are restored afterwards on every path out.
 					settings.RenderText = true;
 					settings.RenderImages = true;
 					settings.RenderGraphics = true;
 
+					try
+					{
 					if (settings.InternalContext.Data == null)
 					{
 						bool annotRendered;
@@ -277,6 +278,10 @@ namespace MivaFen.Render.Xamarin.iOS
 								}
 							}
 						}
+					}
+					}
+					finally
+					{
 						settings.RenderText = renderText;
 						settings.RenderImages = renderImages;
 						settings.RenderGraphics = renderGraphics;
@@ -697,7 +702,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				// These four values form an inverted box, with minimum greater than maximum, so
 				// nothing can be drawn and the form is skipped before any state is pushed.
-				if ((bbox[0] == 32768) && (bbox[1] == 32768) && (bbox[2] == -32768) && (bbox[3] == -32768))
+				if ((bbox.Length >= 4) && (bbox[0] == 32768) && (bbox[1] == 32768) && (bbox[2] == -32768) && (bbox[3] == -32768))
 				{
 					return;
 				}
@@ -715,7 +720,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					PdfTransparencyGroup transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null)
 					{
-						if (state.BlendMode == PdfBlendMode.Normal && m_isNextGenEngine == false)
+						if (state.BlendMode == PdfBlendMode.Normal && state.ClearRegistry == null && m_isNextGenEngine == false)
 						{
 							MenuItemLoader.OrderPage(matrix, bbox);
 						}

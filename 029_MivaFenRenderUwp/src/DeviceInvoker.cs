@@ -747,7 +747,7 @@ internal class DeviceInvoker
             double[] bbox = CosArrayConverter.ToDoubleArray(bboxArray);
             // A box returned in this inverted layout, with lower values above upper ones, is
             // treated as empty and the form is not drawn.
-            if(bbox[0] == 32768.0 && bbox[1] == 32768.0 && bbox[2] == -32768.0 && bbox[3] == -32768.0)
+            if(bbox.Length >= 4 && bbox[0] == 32768.0 && bbox[1] == 32768.0 && bbox[2] == -32768.0 && bbox[3] == -32768.0)
             {
                 return;
             }
