@@ -38,6 +38,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 					return;
 				default:
 					this.mask = 255;
+					this.stride = this.activeContainer;
 					return;
 			}
 		}
