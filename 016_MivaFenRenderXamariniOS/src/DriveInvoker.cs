@@ -137,7 +137,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				if (previousReason.ExtractImage)
 				{
+					PdfFillMode savedFillMode = fillMode;
 					JoinLine();
+					fillMode = savedFillMode;
+					clipEnabled = true;
 				}
 
 				if (pathState == PathState.Open)
