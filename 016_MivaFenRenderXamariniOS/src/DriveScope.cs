@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 capacity = sizeNewx;
             }
-            else if (lastUrl == null && mask == null)
+            else if (mask == null && (lastUrl == null || lastUrl.Length < sizeNewx))
             {
                 lastUrl = new byte[sizeNewx];
             }
