@@ -686,7 +686,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dx5 = stack.RebuildTextFile();
 			double dx6 = stack.RebuildTextFile();
 			path.EditIcon(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.EditIcon(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.EditIcon(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			stack.RegisterAssembly();
 		}
 
@@ -712,9 +712,11 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = d6;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = d6;
 			}
 			path.EditIcon(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -734,7 +736,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dy5 = stack.RebuildTextFile();
 			double dx6 = stack.RebuildTextFile();
 			path.EditIcon(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.EditIcon(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.EditIcon(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.RegisterAssembly();
 		}
 
