@@ -70,6 +70,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         path.CloneActivator();
                         position = position + 1;
                         break;
+                    // An unknown byte stops decoding, and the remaining bytes are ignored.
+                    default:
+                        return;
                 }
             }
         }
