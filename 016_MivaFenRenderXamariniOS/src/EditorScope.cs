@@ -42,21 +42,21 @@ namespace MivaFen.Render.Xamarin.iOS
 							bBlueComponent = (byte) (activeNames[colorHeader + i] >> 16 & 255);
 							cCyanComponent = (byte) (activeNames[colorHeader + i] >> 8 & 255);
 							dDecimalPoint = (byte) (activeNames[colorHeader + i] & 255);
-							// Exclusion on premultiplied values: src + dst - 2*min(src*dstA,
-							// dst*srcA)/255. Example: src 100, dst 200, alphas 255 give
-							// 100+200-((2*25500+255)>>8) = 300-200 = 100.
+							// Exclusion on premultiplied values: src + dst - 2*src*dst/255.
+							// Example: src 100, dst 200, alphas 255 give
+							// 100+200-((2*20000+255)>>8) = 300-157 = 143.
 							bBlueComponent =
 								(byte)
 									(fFragmentIdentity + bBlueComponent -
-									 ((2*Math.Min(fFragmentIdentity*aAlphaComponent, bBlueComponent*eEventType) + 255) >> 8));
+									 ((2*fFragmentIdentity*bBlueComponent + 255) >> 8));
 							cCyanComponent =
 								(byte)
 									(gGreenComponent + cCyanComponent -
-									 ((2*Math.Min(gGreenComponent*aAlphaComponent, cCyanComponent*eEventType) + 255) >> 8));
+									 ((2*gGreenComponent*cCyanComponent + 255) >> 8));
 							dDecimalPoint =
 								(byte)
 									(hHueValue + dDecimalPoint -
-									 ((2*Math.Min(hHueValue*aAlphaComponent, dDecimalPoint*eEventType) + 255) >> 8));
+									 ((2*hHueValue*dDecimalPoint + 255) >> 8));
 							// Result alpha follows the same union rule as darken: srcA + dstA -
 							// srcA*dstA/255.
 							aAlphaComponent = (byte) (eEventType + aAlphaComponent - ((eEventType*aAlphaComponent + 255) >> 8));
@@ -108,15 +108,15 @@ namespace MivaFen.Render.Xamarin.iOS
 							bBlueComponent =
 								(byte)
 									(fFragmentIdentity + bBlueComponent -
-									 ((2*Math.Min(fFragmentIdentity*aAlphaComponent, bBlueComponent*eEventType) + 255) >> 8));
+									 ((2*fFragmentIdentity*bBlueComponent + 255) >> 8));
 							cCyanComponent =
 								(byte)
 									(gGreenComponent + cCyanComponent -
-									 ((2*Math.Min(gGreenComponent*aAlphaComponent, cCyanComponent*eEventType) + 255) >> 8));
+									 ((2*gGreenComponent*cCyanComponent + 255) >> 8));
 							dDecimalPoint =
 								(byte)
 									(hHueValue + dDecimalPoint -
-									 ((2*Math.Min(hHueValue*aAlphaComponent, dDecimalPoint*eEventType) + 255) >> 8));
+									 ((2*hHueValue*dDecimalPoint + 255) >> 8));
 							aAlphaComponent = (byte) (eEventType + aAlphaComponent - ((eEventType*aAlphaComponent + 255) >> 8));
 							activeNames[colorHeader + i] = (aAlphaComponent << 24) + (bBlueComponent << 16) + (cCyanComponent << 8) +
 							                                dDecimalPoint;
@@ -166,15 +166,15 @@ namespace MivaFen.Render.Xamarin.iOS
 							bBlueComponent =
 								(byte)
 									(fFragmentIdentity + bBlueComponent -
-									 ((2*Math.Min(fFragmentIdentity*aAlphaComponent, bBlueComponent*eEventType) + 255) >> 8));
+									 ((2*fFragmentIdentity*bBlueComponent + 255) >> 8));
 							cCyanComponent =
 								(byte)
 									(gGreenComponent + cCyanComponent -
-									 ((2*Math.Min(gGreenComponent*aAlphaComponent, cCyanComponent*eEventType) + 255) >> 8));
+									 ((2*gGreenComponent*cCyanComponent + 255) >> 8));
 							dDecimalPoint =
 								(byte)
 									(hHueValue + dDecimalPoint -
-									 ((2*Math.Min(hHueValue*aAlphaComponent, dDecimalPoint*eEventType) + 255) >> 8));
+									 ((2*hHueValue*dDecimalPoint + 255) >> 8));
 							aAlphaComponent = (byte) (eEventType + aAlphaComponent - ((eEventType*aAlphaComponent + 255) >> 8));
 							activeNames[colorHeader + 4*i] = bBlueComponent;
 							activeNames[colorHeader + 4*i + 1] = cCyanComponent;
@@ -226,15 +226,15 @@ namespace MivaFen.Render.Xamarin.iOS
 							bBlueComponent =
 								(byte)
 									(fFragmentIdentity + bBlueComponent -
-									 ((2*Math.Min(fFragmentIdentity*aAlphaComponent, bBlueComponent*eEventType) + 255) >> 8));
+									 ((2*fFragmentIdentity*bBlueComponent + 255) >> 8));
 							cCyanComponent =
 								(byte)
 									(gGreenComponent + cCyanComponent -
-									 ((2*Math.Min(gGreenComponent*aAlphaComponent, cCyanComponent*eEventType) + 255) >> 8));
+									 ((2*gGreenComponent*cCyanComponent + 255) >> 8));
 							dDecimalPoint =
 								(byte)
 									(hHueValue + dDecimalPoint -
-									 ((2*Math.Min(hHueValue*aAlphaComponent, dDecimalPoint*eEventType) + 255) >> 8));
+									 ((2*hHueValue*dDecimalPoint + 255) >> 8));
 							aAlphaComponent = (byte) (eEventType + aAlphaComponent - ((eEventType*aAlphaComponent + 255) >> 8));
 							activeNames[colorHeader + 4*i] = bBlueComponent;
 							activeNames[colorHeader + 4*i + 1] = cCyanComponent;
