@@ -40,8 +40,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.buffer[4 * i + 1] = (byte)(pixels[pixelOffset + i] >> 8 & 255);
                 this.buffer[4 * i + 2] = (byte)(pixels[pixelOffset + i] & 255);
             }
-            // The buffer is filled from index 0, yet it is read from pixelOffset * 4.
-            this.variableCount.ExitOptions(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, pixelOffset * 4, coverage, coverageOffset);
+            // The buffer is filled from index 0 and is read from index 0.
+            this.variableCount.ExitOptions(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, coverage, coverageOffset);
         }
         
         internal override void NavigateComponent(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             for (int i = 0; i < height; i++)
             {
-                this.variableCount.ExitOptions(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[i * maskRowStep], maskX);
+                this.variableCount.ExitOptions(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, bitmap[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[i * maskRowStep], maskX);
             }
         }
         
