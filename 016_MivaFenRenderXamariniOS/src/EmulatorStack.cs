@@ -191,6 +191,12 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 component = components[componentIndex];
                 glyphIndex = component.GlyphIndex;
+                scaleX = 1.0;
+                scale01 = 0;
+                scale10 = 0;
+                scaleY = 1.0;
+                offsetX = 0;
+                offsetY = 0;
                 if ((component.Flags & 2) == 2)
                 {
                     offsetX = component.Argument1;
