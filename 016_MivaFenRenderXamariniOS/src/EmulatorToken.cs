@@ -103,17 +103,19 @@ namespace MivaFen.Render.Xamarin.iOS
             rootQuery.LLY -= k;
             rootQuery.URX += k;
             rootQuery.URY += k;
-            double x0, y0, x1, y1;
-            // Only the two opposite corners are transformed. With a scale-by-2 matrix,
+            double x0, y0, x1, y1, x2, y2, x3, y3;
+            // All four corners are transformed. With a scale-by-2 matrix,
             // (8,8)-(22,22) becomes (16,16)-(44,44).
             syncObjectCollection.CTM.TransformPoint(rootQuery.LLX, rootQuery.LLY, out x0, out y0);
             syncObjectCollection.CTM.TransformPoint(rootQuery.URX, rootQuery.URY, out x1, out y1);
+            syncObjectCollection.CTM.TransformPoint(rootQuery.LLX, rootQuery.URY, out x2, out y2);
+            syncObjectCollection.CTM.TransformPoint(rootQuery.URX, rootQuery.LLY, out x3, out y3);
             // Min and max re-sort the corners, so a mirroring matrix still yields lower-left below
             // upper-right.
-            rootQuery.LLX = Math.Min(x0, x1);
-            rootQuery.LLY = Math.Min(y0, y1);
-            rootQuery.URX = Math.Max(x0, x1);
-            rootQuery.URY = Math.Max(y0, y1);
+            rootQuery.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+            rootQuery.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+            rootQuery.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+            rootQuery.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
             rootQuery.DisplayItem = wrapperHeader;
             rootQuery.CTM.UpdateFrom(syncObjectCollection.CTM);
             // Bit 1 marks the boolean passed in. Every other bit stays clear for strokes.
@@ -157,13 +159,15 @@ namespace MivaFen.Render.Xamarin.iOS
             this.rootQuery.Flags = 0;
             // Fill bounds are not widened, unlike stroke bounds, because a fill has no line width.
             wrapperHeader.JoinMenu(ref this.rootQuery.LLX, ref this.rootQuery.LLY, ref this.rootQuery.URX, ref this.rootQuery.URY);
-            double x0, y0, x1, y1;
+            double x0, y0, x1, y1, x2, y2, x3, y3;
             syncObjectCollection.CTM.TransformPoint(this.rootQuery.LLX, this.rootQuery.LLY, out x0, out y0);
             syncObjectCollection.CTM.TransformPoint(this.rootQuery.URX, this.rootQuery.URY, out x1, out y1);
-            this.rootQuery.LLX = Math.Min(x0, x1);
-            this.rootQuery.LLY = Math.Min(y0, y1);
-            this.rootQuery.URX = Math.Max(x0, x1);
-            this.rootQuery.URY = Math.Max(y0, y1);
+            syncObjectCollection.CTM.TransformPoint(this.rootQuery.LLX, this.rootQuery.URY, out x2, out y2);
+            syncObjectCollection.CTM.TransformPoint(this.rootQuery.URX, this.rootQuery.LLY, out x3, out y3);
+            this.rootQuery.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+            this.rootQuery.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+            this.rootQuery.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+            this.rootQuery.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
             this.rootQuery.DisplayItem = wrapperHeader;
             this.rootQuery.CTM.UpdateFrom(syncObjectCollection.CTM);
             this.rootQuery.ColorSpace = syncObjectCollection.FillColorSpace;
