@@ -33,6 +33,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				default:
 					mask = 255;
+					pixelsPerByte = 1;
+					nh = (image.Width*npec + 7)/8;
 					break;
 			}
 		}
@@ -40,7 +42,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal override int ReplaceVector(int x, int y)
 		{
 			var idata = ((PdfImageStream) lineHandle.ImageStream).Strips[0];
-			int i = y*nh + x/pixelsPerByte;
+			int i = y*nh + x*npec/8;
 			int j = x%pixelsPerByte;
 			int k = (pixelsPerByte - 1 - j)*npec;
 			return (idata[i] >> k) & mask;
