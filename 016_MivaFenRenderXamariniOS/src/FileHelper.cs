@@ -43,8 +43,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     valuesID = (pdfImage.Width + 1) / 2;
                     break;
                 default:
-                    // valuesID stays 0 here, so for 8-bit data every row maps to the same bytes.
+                    // One byte per sample, so a row spans Width bytes.
                     versionAvailable = 255;
+                    valuesID = pdfImage.Width;
                     break;
             }
         }
