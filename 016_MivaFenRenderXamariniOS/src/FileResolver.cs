@@ -854,7 +854,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int ChangeIcon(byte[] buffer)
         {
             int outResult = 0;
-            int markerResult = 0;
+            int markerResult = buffer.Length;
             int parenCount = 1;
             int octalValue = 0;
 
@@ -1011,7 +1011,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int AttachControl(byte[] buffer)
         {
             int index = 0;
-            int extracted = 0;
+            int extracted = buffer.Length;
             bool bLeft = false;
             int outValue = 0;
 
