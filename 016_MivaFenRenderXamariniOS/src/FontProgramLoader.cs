@@ -755,7 +755,7 @@ namespace MivaFen.Render.Xamarin.iOS
             string fontSubtype = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
 
             LoadFontProgram(fontImageList, fontDescriptor, fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""), fontSubtype, true, fontSubstitution);
-            FontData fd = fontImageList.FontDataTable.FontData;
+            FontData fd = fontImageList.FontDataTable != null ? fontImageList.FontDataTable.FontData : null;
 
             if (fd == null)
             {
