@@ -273,7 +273,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					// A value is pushed even when the tag or resource is not recognised, so every
 					// end-marked-content operator has an entry to pop.
-					groupLayerStates.Push( exec );
+					groupLayerStates.Push( exec & renderContents );
 					// A hidden parent keeps its children hidden, whatever their own state.
 					renderContents = exec & renderContents;
 				}
@@ -1077,7 +1077,6 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			else if ( op == PdfContentStreamOperatorType.MoveNextLineAndShowText )
 			{
-				if ( renderContents )
 				{
 					// start new line
 					PdfRenderingGraphicsState currentGraphicsState = graphicsState.Peek() as PdfRenderingGraphicsState;
@@ -1086,12 +1085,14 @@ namespace MivaFen.Render.Xamarin.iOS
 					currentGraphicsState.Tm = new PdfMatrix( currentGraphicsState.Tlm );
 					currentGraphicsState.GlyphDisplayCtxTm = new PdfMatrix( currentGraphicsState.Tlm );
 
-					ShowText( objectOperands[ 0 ] );
+					if ( renderContents )
+					{
+						ShowText( objectOperands[ 0 ] );
+					}
 				}
 			}
 			else if ( op == PdfContentStreamOperatorType.SetSpacingMoveNextLineShowText )
 			{
-				if ( renderContents )
 				{
 					PdfRenderingGraphicsState currentGraphicsState = graphicsState.Peek() as PdfRenderingGraphicsState;
 					// Spacing is set before the line move and text, so these glyphs already use
@@ -1104,7 +1105,10 @@ namespace MivaFen.Render.Xamarin.iOS
 					currentGraphicsState.Tm = new PdfMatrix( currentGraphicsState.Tlm );
 					currentGraphicsState.GlyphDisplayCtxTm = new PdfMatrix( currentGraphicsState.Tlm );
 
-					ShowText( objectOperands[ 0 ] );
+					if ( renderContents )
+					{
+						ShowText( objectOperands[ 0 ] );
+					}
 				}
 			}
 			else if ( !Enum.IsDefined( typeof( PdfContentStreamOperatorType ), op ) )

@@ -952,27 +952,27 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText3)
 			{
+				PdfRenderingGraphicsState textState8 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				textState8.Tlm.Translate(0.0, -textState8.TextLeading);
+				textState8.Tm = new PdfMatrix(textState8.Tlm);
+				textState8.UncheckOptions = new PdfMatrix(textState8.Tlm);
 				if (childContainer)
 				{
-					PdfRenderingGraphicsState textState8 = (PdfRenderingGraphicsState)graphicsState.Peek();
-					textState8.Tlm.Translate(0.0, -textState8.TextLeading);
-					textState8.Tm = new PdfMatrix(textState8.Tlm);
-					textState8.UncheckOptions = new PdfMatrix(textState8.Tlm);
 					ClearFunction(objectOperands[0]);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText4)
 			{
+				PdfRenderingGraphicsState textState9 = (PdfRenderingGraphicsState)graphicsState.Peek();
+				// The " operator sets word spacing and then character spacing before moving to
+				// the next line and showing the string.
+				textState9.WordSpacing = doubleOperands[1];
+				textState9.CharacterSpacing = doubleOperands[2];
+				textState9.Tlm.Translate(0.0, -textState9.TextLeading);
+				textState9.Tm = new PdfMatrix(textState9.Tlm);
+				textState9.UncheckOptions = new PdfMatrix(textState9.Tlm);
 				if (childContainer)
 				{
-					PdfRenderingGraphicsState textState9 = (PdfRenderingGraphicsState)graphicsState.Peek();
-					// The " operator sets word spacing and then character spacing before moving to
-					// the next line and showing the string.
-					textState9.WordSpacing = doubleOperands[1];
-					textState9.CharacterSpacing = doubleOperands[2];
-					textState9.Tlm.Translate(0.0, -textState9.TextLeading);
-					textState9.Tm = new PdfMatrix(textState9.Tlm);
-					textState9.UncheckOptions = new PdfMatrix(textState9.Tlm);
 					ClearFunction(objectOperands[0]);
 				}
 			}
