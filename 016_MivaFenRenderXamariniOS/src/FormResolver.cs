@@ -512,7 +512,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int IncreasePlugin(byte[] buffer)
         {
             int nb = 0;
-            int end = 0;
+            int end = buffer.Length;
             int parLevel = 1;
             int characterCode = 0;
             int b = 0;
@@ -655,7 +655,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int DisableOutline(byte[] buffer)
         {
             int nb = 0;
-            int end = 0;
+            int end = buffer.Length;
             bool firstBraket = false;
             int lastByte = 0;
             int b;
