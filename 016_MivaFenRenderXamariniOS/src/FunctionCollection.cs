@@ -36,8 +36,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			// adjust size so that the total pixel number is not bigger than ctx_pageSize
 			if (RWU1*RWU1Y > ctx_pageSize)
 			{
-				RWU1 = RWU1*ctx_pageSize/(RWU1*RWU1Y);
-				RWU1Y = RWU1Y*ctx_pageSize/(RWU1*RWU1Y);
+				double RWU1XY = RWU1*RWU1Y;
+				RWU1 = RWU1*ctx_pageSize/RWU1XY;
+				RWU1Y = RWU1Y*ctx_pageSize/RWU1XY;
 			}
 			if (RWU1 < 1)
 				RWU1 = 1;
