@@ -57,7 +57,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 (left - _surface.Bounds.X1) * 3,
                 width,
                 _pictureWithColor,
-                pixelStart * 4,
+                0,
                 mask,
                 maskStart);
         }
