@@ -47,9 +47,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 buffer[4 * i + 2] = (byte)((colors[color_position + i]) & 0xff);
             }
 
-            // The source offset is color_position * 4, but the buffer was filled from index 0, so
-            // it lines up only when color_position is 0.
-            childPath.CheckClient(bitmap.Bitmap[y - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 4, numSpans, buffer, (color_position * 4), solid_span, solid_span_position);
+            // The buffer was filled from index 0, so the source offset is 0.
+            childPath.CheckClient(bitmap.Bitmap[y - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 4, numSpans, buffer, 0, solid_span, solid_span_position);
         }
 
         internal override void AddMemory(Rendering.RenderingSurfaces.PdfRenderingSurface outputBitmap, int left, int top, int numSpans, int rows, int x, int destTop, Rendering.RenderingSurfaces.IMaskRenderingSurface maskBitmap, int mask_position)
