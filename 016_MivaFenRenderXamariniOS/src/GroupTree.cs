@@ -105,8 +105,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		internal override void DisconnectImage(Stream previousOutput)
 		{
-			// Writes only the first Width*Height bytes of a buffer that holds two bytes per pixel.
-			previousOutput.Write(bitmap, 0, Width * Height);
+			// Writes all Width*Height*2 bytes of a buffer that holds two bytes per pixel.
+			previousOutput.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool HideReference(int previousOutput, int activeLock)
