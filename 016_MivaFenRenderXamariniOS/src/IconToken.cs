@@ -94,7 +94,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
 
                 // the gradation of the pixels
-                for (ux = System.Math.Min(width, weWidth - xStart - xTemp); xTemp < ux; xTemp++)
+                for (ux = System.Math.Min(width, weWidth - xStart); xTemp < ux; xTemp++)
                 {
                     // For xStart 95, width 8 and weWidth 100, pixels 95 to 99 are read and the
                     // last 3 slots repeat pixel 99.
