@@ -448,7 +448,7 @@ namespace MivaFen.Render.Xamarin.iOS {
                 double[] bbox = RegistryOptions.ToggleOptions(bboxArray);
                 // This sentinel BBox is returned as a whole: the form is skipped and nothing is
                 // drawn.
-                if (bbox[0] == 32768 && bbox[1] == 32768 && bbox[2] == -32768 && bbox[3] == -32768) {
+                if (bbox.Length >= 4 && bbox[0] == 32768 && bbox[1] == 32768 && bbox[2] == -32768 && bbox[3] == -32768) {
                     return;
                 }
                 // Forms whose BBox has fewer than four numbers are skipped entirely, with no save,
@@ -456,8 +456,9 @@ namespace MivaFen.Render.Xamarin.iOS {
                 if (bbox.Length >= 4) {
                     GraphicPath rect = this.CreateRectanglePath(bbox);
                     // With a non-Normal blend mode or a soft mask, the old engine maps the BBox
-                    // into device space here. A transparency group with the Normal blend mode does
-                    // so below instead, so the BBox is transformed at most once on these paths.
+                    // into device space here. A transparency group with the Normal blend mode and
+                    // no soft mask does so below instead, so the BBox is transformed at most once
+                    // on these paths.
                     if (graphicsState.BlendMode != PdfBlendMode.Normal || graphicsState.SaveAddin != null) {
                         if (!this.nextGenEngine) {
                             ComponentEditor.ResolveCommand(formMatrix, bbox);
@@ -465,7 +466,7 @@ namespace MivaFen.Render.Xamarin.iOS {
                     }
                     PdfTransparencyGroup group = form.TransparencyGroup as PdfTransparencyGroup;
                     if (group != null) {
-                        if (graphicsState.BlendMode == PdfBlendMode.Normal && !this.nextGenEngine) {
+                        if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.SaveAddin == null && !this.nextGenEngine) {
                             ComponentEditor.ResolveCommand(formMatrix, bbox);
                         }
                         this.BeginGroup(bbox, state, group);
