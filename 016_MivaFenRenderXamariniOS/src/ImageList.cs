@@ -357,7 +357,7 @@ for(int index=0; index<childId; index++)
 }}}
 /// <summary>
 /// Gray plus alpha destination, two bytes per pixel. Unlike the colour variants there is no
-/// empty-destination branch, so the stored gray is used unchanged as the premultiplied value.
+/// empty-destination branch, so the stored gray is premultiplied by its alpha before blending.
 /// </summary>
 internal override void DisconnectForm(byte[] nodeInitialized, int nextData, int childId, byte[] 
 sessionLength, int containerSet, byte[] syncObjectSet, int userDataHeader)
@@ -375,7 +375,7 @@ for(int index=0; index<childId; index++)
 	        srcGrayPre=(byte) ((srcGray * srcAlpha + 255)>>8);
             dstGray=nodeInitialized[nextData + 2 * index];
             dstAlpha=nodeInitialized[nextData + 2 * index + 1];
-            dstGrayPre = dstGray;
+            dstGrayPre=(byte) ((dstGray * dstAlpha + 255)>>8);
             byte invSrcAlpha=(byte)(255 -srcAlpha);byte invDstAlpha=(byte)(255 -dstAlpha);
             dstGray=(byte) ((srcGrayPre * dstGrayPre + srcGrayPre * (255 - dstAlpha) + dstGrayPre * invSrcAlpha + 255)>>8);
             // Union alpha, as in the colour routines.
@@ -404,7 +404,7 @@ for(int index=0; index<childId; index++)
 	        srcGrayPre=(byte) ((srcGray * srcAlpha + 255)>>8);
             dstGray=nodeInitialized[nextData + 2 * index];
             dstAlpha=nodeInitialized[nextData + 2 * index + 1];
-            dstGrayPre = dstGray;
+            dstGrayPre=(byte) ((dstGray * dstAlpha + 255)>>8);
             byte invSrcAlpha=(byte)(255 -srcAlpha);byte invDstAlpha=(byte)(255 -dstAlpha);
             dstGray=(byte) ((srcGrayPre * dstGrayPre + srcGrayPre * (255 - dstAlpha) + dstGrayPre * invSrcAlpha + 255)>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha*dstAlpha + 255)>>8));
