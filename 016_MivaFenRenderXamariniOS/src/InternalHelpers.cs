@@ -469,7 +469,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		internal override void NavigateEditor(Stream stream)
 		{
-			stream.Write(bitmap, 0, Width * Height);
+			stream.Write(bitmap, 0, Width * Height << 1);
 		}
 
 		internal override bool NavigateAction(int width, int height)
