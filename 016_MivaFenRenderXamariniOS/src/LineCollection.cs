@@ -270,6 +270,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 				// Annotations and form fields are drawn only when the internal context carries no
 				// data.
 				if (settings.InternalContext.Data == null)
@@ -319,6 +321,10 @@ namespace MivaFen.Render.Xamarin.iOS
 						annotationIndex++;
 					}
 
+				}
+				}
+				finally
+				{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
