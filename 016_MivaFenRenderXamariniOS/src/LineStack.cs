@@ -307,22 +307,26 @@ namespace MivaFen.Render.Xamarin.iOS
 				// annotations are always rendered with text, images and graphics enabled
 				bool renderText = settings.RenderText;
 				// Annotations and form fields are always drawn with text, images and graphics on,
-				// whatever the page settings are. The original flags are put back only after the
-				// loop finishes, so the early return on cancellation leaves them forced to true.
+				// whatever the page settings are. The original flags are put back after the
+				// loop finishes, and also before the early return on cancellation.
 				bool renderImages = settings.RenderImages;
 				bool renderGraphics = settings.RenderGraphics;
-				settings.RenderText = true;
-				settings.RenderImages = true;
-				settings.RenderGraphics = true;
 
 				// Annotations are drawn only when InternalContext.Data is null. The settings are
 				// restored inside this block because they are only changed for that case.
 				if (settings.InternalContext.Data == null)
 				{
+					settings.RenderText = true;
+					settings.RenderImages = true;
+					settings.RenderGraphics = true;
+
 					for (int i = 0; i < page.Annotations.Count; i++)
 					{
 						if (cancelled == true)
 						{
+							settings.RenderText = renderText;
+							settings.RenderImages = renderImages;
+							settings.RenderGraphics = renderGraphics;
 							return;
 						}
 
