@@ -48,7 +48,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// The destination offset steps 3 bytes per pixel while the source offset steps 4,
 			// because alpha is not written to the RGB row.
 			this.filterID.DeployResource(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3,
-			count, this.buffer, pixelsOffset * 4, mask, maskOffset);
+			count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void SearchTreeNode(PdfRenderingSurface source, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskY)
