@@ -604,9 +604,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             readPointer = sessionCount[activePath + 2 * layoutTotal];
                             lastPath = sessionCount[activePath + 2 * layoutTotal + 1];
 
-                            // The target grey is used as stored, with no premultiply by target
-                            // alpha. The formula reads it as an already premultiplied value.
-                            scopeFactory = readPointer;
+                            // The target grey is premultiplied by its own alpha, using the same
+                            // rounding as the source.
+                            scopeFactory = (byte)((short)readPointer * (short)lastPath + 255 >> 8);
                             // Computes Gs*Gd + Gs*(1-ad) + Gd*(1-as). Here the (1-ad) factor is
                             // taken from the target alpha, unlike the opaque grey-only overloads.
                             byte decodingSession = (byte)(255 - sortBox);
@@ -656,7 +656,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             readPointer = sessionCount[activePath + 2 * layoutTotal];
                             lastPath = sessionCount[activePath + 2 * layoutTotal + 1];
 
-                            scopeFactory = readPointer;
+                            scopeFactory = (byte)((short)readPointer * (short)lastPath + 255 >> 8);
                             byte decodingSession = (byte)(255 - sortBox);
                             byte sortCallback = (byte)(255 - lastPath);
                             readPointer = (byte)((short)boundCallback * (short)scopeFactory + (short)boundCallback * (short)sortCallback + (short)scopeFactory * (short)decodingSession + 255 >> 8);

@@ -556,9 +556,8 @@ namespace MivaFen.Render.Uwp
                         byte back_r = frame[frameOffset + j * 2];
                         byte back_a = frame[frameOffset + j * 2 + 1];
 
-                        // The backdrop grey is used without premultiplying by back_a, unlike the
-                        // colour overloads.
-                        src_g = back_r;
+                        // The backdrop grey is premultiplied by back_a, as in the colour overloads.
+                        src_g = (byte)((back_r * back_a + 255) >> 8);
 
                         int temp_src = 255 - src_r;
                         int back_tmp = 255 - back_a;
@@ -602,7 +601,7 @@ namespace MivaFen.Render.Uwp
                         byte back_r = frame[frameOffset + j * 2];
                         byte back_a = frame[frameOffset + j * 2 + 1];
 
-                        src_r = back_r;
+                        src_r = (byte)((back_r * back_a + 255) >> 8);
 
                         int temp_src = 255 - src_g;
                         int back_tmp = 255 - back_a;
