@@ -220,7 +220,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// use. It is cleared to 0 before being pooled.
 				if (tos.syncObjectCollection.urlCount != null)
 				{
-					if (m_StateStack.Count == 1 || tos.syncObjectCollection.urlCount != m_StateStack.Peek().syncObjectCollection.urlCount)
+					if (tos.syncObjectCollection.urlCount != m_StateStack.Peek().syncObjectCollection.urlCount)
 					{
 						(tos.syncObjectCollection.urlCount as PdfRenderingSurface).Clear(0);
 						m_MaskSurfacePool.AttachDevice(tos.syncObjectCollection.urlCount);
@@ -358,9 +358,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Uses M11 as the stroke scale. When it is near zero, as under a 90 degree
 				// rotation, M12 is used instead.
-				var scale = m_DeviceMatrix.M11;
+				var scale = Math.Abs(m_DeviceMatrix.M11);
 				if (scale < 0.0001)
-					scale = m_DeviceMatrix.M12;
+					scale = Math.Abs(m_DeviceMatrix.M12);
 
 				mfactor = m_WorldRenderer.HideDatabase(m_WorldRasterizer, pen, m_DeviceMatrix, scale, false, false);
 			}
@@ -654,7 +654,6 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					back = new ActionInfo(image, null, (byte)(opacity * 255 + 0.5), mask);
-					back = new MethodStream(image, null, (byte)(opacity * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					var bicubicFilter = new EditorDesigner();
