@@ -103,7 +103,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (pathToken <= 127)
                 return CheckQueue(uriCount, backgroundOpacity2);
-            return InsertProject(uriCount, backgroundOpacity2);
+            return InsertProject(uriCount, backgroundOpacity2 - 255);
         }
 
         /// <summary>
@@ -159,7 +159,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // square root of 255*a is used.
                 if (uriCount < 64)
                 {
-                    g = CheckQueue(CheckQueue((uriCount << 4) - 12, uriCount) + 4, uriCount);
+                    g = CheckQueue(CheckQueue((uriCount << 4) - 3060, uriCount) + 1020, uriCount);
                 }
                 else
                 {
