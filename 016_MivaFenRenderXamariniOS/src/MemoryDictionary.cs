@@ -184,7 +184,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // for the parent.
                 if (state.urlDisposed.keywordsMap != null)
                 {
-                    if (stateStack.Count == 1 || (object)state.urlDisposed.keywordsMap != (object)stateStack.Peek().urlDisposed.keywordsMap)
+                    if ((object)state.urlDisposed.keywordsMap != (object)stateStack.Peek().urlDisposed.keywordsMap)
                     {
                         (state.urlDisposed.keywordsMap as PdfRenderingSurface).Clear(0);
                         maskCache.CheckVector(state.urlDisposed.keywordsMap);
@@ -311,8 +311,8 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // Line width is scaled by M11. When M11 is near zero, for example under a 90
                 // degree rotation, M12 is used instead.
-                double lineScale = transform.M11;
-                if (lineScale < 0.0001) lineScale = transform.M12;
+                double lineScale = Math.Abs(transform.M11);
+                if (lineScale < 0.0001) lineScale = Math.Abs(transform.M12);
                 bestFit = rasterizer.ChangePane(pathFlattener, stroke, transform, lineScale, false, false);
             }
             else
@@ -602,7 +602,6 @@ namespace MivaFen.Render.Xamarin.iOS
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     tbInfo = new ReferenceInvoker(image, null, (byte)(opacity * 255.0 + 0.5), mtbInfo);
-                    tbInfo = new BuilderAttribute(image, null, (byte)(opacity * 255.0 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     var optLevel = new IconAttribute();

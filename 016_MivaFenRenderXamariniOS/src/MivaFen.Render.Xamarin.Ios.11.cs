@@ -292,8 +292,8 @@ namespace MivaFen.Render.Xamarin.iOS
       if (stroke != null) {
        // Stroke width scale comes from M11, or from M12 when M11 is near zero, as it is for a 90
        // degree rotation.
-       double expansion = transform.M11;
-       if (expansion < 0.0001) expansion = transform.M12;
+       double expansion = Math.Abs(transform.M11);
+       if (expansion < 0.0001) expansion = Math.Abs(transform.M12);
        rasterizer.ReduceMenuItem(pathFlattener, stroke, transform, expansion, false, false);
       }
       else {
