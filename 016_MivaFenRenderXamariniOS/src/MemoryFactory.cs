@@ -144,6 +144,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			while(i < rootManager.Count)
 			{
+				cranges2 = rootManager[i];
+
 				if(cranges2.BuildBuilder == SolutionDictionary.lineList)
 				{
 					rootManager[++a] = rootManager[i];

@@ -162,12 +162,9 @@ namespace MivaFen.Inspector
 			childVariable.Sort(DirectoryCollection.DisposeMethod);
 			int b = 0;
 			int m = 0;
-			// o is read once here and never changes, so the Unknown test below always looks at the
-			// first sorted entry and not at the current one.
-			DirectoryCollection o = childVariable[m];
 			while (m < childVariable.Count)
 			{
-				if (o.EditConfig == ProcessList.lastPropStore)
+				if (childVariable[m].EditConfig == ProcessList.lastPropStore)
 				{
 					// b is the write position of the last kept range and m is the read position.
 					// Copying to ++b keeps a range without merging it; when b and m are equal this
