@@ -8,7 +8,7 @@ namespace MivaFen.Render.Xamarin.iOS
 	/// Holds one font variant's character-to-glyph tables: the packed ranges in FreeDomain and the
 	/// extra glyph codes in CleanTemplate.
 	/// </summary>
-	class MemoryScope
+	partial class MemoryScope
 	{
 		internal string AddIcon { get; set; }
 
