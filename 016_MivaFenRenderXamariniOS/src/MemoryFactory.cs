@@ -204,7 +204,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					{
 						if(rootManager[a].BuildBuilder == SolutionDictionary.wrapperPosition && rootManager[i].BuildBuilder == SolutionDictionary.wrapperPosition)
 						{
-							if(ConnectDevice(rootManager[a].IncreasePlugin) | ConnectDevice(rootManager[i].IncreasePlugin))
+							if(!(ConnectDevice(rootManager[a].IncreasePlugin) & ConnectDevice(rootManager[i].IncreasePlugin)))
 							{
 								rootManager[++a] = rootManager[i];
 							}
@@ -219,7 +219,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						{
 							if(rootManager[i].FormatImage - rootManager[a].RemoveForm <= 0x3fff)
 							{
-								if(!ConnectDevice(rootManager[i].IncreasePlugin))
+								if(ConnectDevice(rootManager[i].IncreasePlugin))
 								{
 									rootManager[a].SortIcon = (ushort)(rootManager[i].FormatImage - rootManager[a].RemoveForm);
 								}
@@ -246,6 +246,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				i++;
 			}
+
+			rootManager.RemoveRange(a + 1, rootManager.Count - a - 1);
 		}
 
 		internal int FormatStub(byte[] wrapperPosition, int managerHeader, out int nodeAvailable)

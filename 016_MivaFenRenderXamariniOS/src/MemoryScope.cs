@@ -107,11 +107,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
             int j = 0;
             int i = 1;
-            var item1 = m_charSegments[i];
 
             for (; i < m_charSegments.Count; i++)
             {
-                if (item1.InsertMenu == RegistryTable.handlerCollection)
+                if (m_charSegments[i].InsertMenu == RegistryTable.handlerCollection)
                 {
                     m_charSegments[++j] = m_charSegments[i];
                     continue;
@@ -167,7 +166,7 @@ namespace MivaFen.Render.Xamarin.iOS
                                 var res1 = AddMapData(m_charSegments[j].ToggleToolbox);
                                 var res2 = AddMapData(m_charSegments[i].ToggleToolbox);
 
-                                if (!(res1 || res2))
+                                if (res1 && res2)
                                 {
                                     m_charSegments[j].InsertMenu = RegistryTable.namesCount;
                                     m_charSegments[j].SortVector = (ushort)(m_charSegments[i].AddIcon - m_charSegments[j].CloneClient);
@@ -186,7 +185,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             {
                                 if ((m_charSegments[i].AddIcon - m_charSegments[j].CloneClient) <= 16383)
                                 {
-                                    if (!AddMapData(m_charSegments[i].ToggleToolbox))
+                                    if (AddMapData(m_charSegments[i].ToggleToolbox))
                                     {
                                         m_charSegments[j].SortVector = (ushort)(m_charSegments[i].AddIcon - m_charSegments[j].CloneClient);
                                         continue;
@@ -208,6 +207,8 @@ namespace MivaFen.Render.Xamarin.iOS
                     continue;
                 }
             }
+
+            m_charSegments.RemoveRange(j + 1, m_charSegments.Count - j - 1);
         }
 
         internal int GetSegByteLength(byte[] charCodes, int startIndex, out int charCodeLength)
