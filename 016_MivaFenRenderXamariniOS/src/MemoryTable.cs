@@ -720,7 +720,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int index = 0; index < _nodes.Length; index++)
                 _nodes[index] = new TreeNodeScope();
 
-            if (!_patches.DeployTreeNode(_nodes, 0, _nodes.Length, matrix, colorOptions))
+            if (!_patches.DeployTreeNode(_nodes, 0, _vertex_per_row, matrix, colorOptions))
                 return;
 
             int _node_row = 0;
@@ -763,7 +763,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int index = 0; index < _nodes.Length; index++)
                 _nodes[index] = new TreeNodeScope();
 
-            if (!_patches.DeployTreeNode(_nodes, 0, _nodes.Length, matrix, colorOptions))
+            if (!_patches.DeployTreeNode(_nodes, 0, _vertex_per_row, matrix, colorOptions))
                 return;
 
             int _node_row = 0;
@@ -1402,7 +1402,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int index = 0; index < _nodes.Length; index++)
                 _nodes[index] = new TreeNodeScope();
 
-            if (!_patches.DeployTreeNode(_nodes, 0, _nodes.Length, matrix, colorOptions))
+            if (!_patches.DeployTreeNode(_nodes, 0, _vertex_per_row, matrix, colorOptions))
                 return;
 
             int _node_row = 0;
