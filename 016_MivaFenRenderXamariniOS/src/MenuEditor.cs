@@ -45,7 +45,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 buffer[4 * i + 2] = (byte)((colors[color_position + i]) & 0xff);
             }
 
-            childPath.CheckClient(bitmap.Bitmap, ((y - bitmap.Bounds.Y1) * bitmap.Width + (x - bitmap.Bounds.X1)) * 4, numSpans, buffer, (color_position * 4), solid_span, solid_span_position);
+            childPath.CheckClient(bitmap.Bitmap, ((y - bitmap.Bounds.Y1) * bitmap.Width + (x - bitmap.Bounds.X1)) * 4, numSpans, buffer, 0, solid_span, solid_span_position);
         }
 
         internal override void AddMemory(Rendering.RenderingSurfaces.PdfRenderingSurface outputBitmap, int left, int top, int numSpans, int rows, int x, int destTop, Rendering.RenderingSurfaces.IMaskRenderingSurface maskBitmap, int mask_position)
