@@ -323,7 +323,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     for (int i = 0; i < page.Annotations.Count; i++)
                     {
                         if (cancelled)
+                        {
+                            settings.RenderText = renderText;
+                            settings.RenderImages = renderImages;
+                            settings.RenderGraphics = renderGraphics;
                             return;
+                        }
 
                         var visible = true;
 
@@ -362,11 +367,11 @@ namespace MivaFen.Render.Xamarin.iOS
                             RenderAnnotation(page.Annotations[i], -1);
                         }
                     }
-                    //restore flags
-                    settings.RenderText = renderText;
-                    settings.RenderImages = renderImages;
-                    settings.RenderGraphics = renderGraphics;
                 }
+                //restore flags
+                settings.RenderText = renderText;
+                settings.RenderImages = renderImages;
+                settings.RenderGraphics = renderGraphics;
 
                 //complete parsing
                 renderer.ViewTreeNode();
@@ -782,7 +787,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     {
                         // The BBox is transformed here only when the branch above did not already
                         // do it.
-                        if (state.BlendMode == PdfBlendMode.NoGroup)
+                        if (state.BlendMode == PdfBlendMode.NoGroup && state.FindLine == null)
                         {
                             if (!this.nextGenEngine)
                             {
