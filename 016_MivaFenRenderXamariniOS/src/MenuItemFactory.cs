@@ -23,15 +23,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -79,15 +79,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -766,7 +766,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new RegistryService();
             }
 
-            if (!reader.CloseStub(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.CloseStub(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -828,7 +828,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new RegistryService();
             }
 
-            if (!reader.CloseStub(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.CloseStub(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -1163,15 +1163,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -1634,7 +1634,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new RegistryService();
             }
 
-            if (!reader.CloseStub(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.CloseStub(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }

@@ -21,15 +21,15 @@ namespace Mivoza.Graphics.Win.Gdi
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double domainXMin = domain.GetElementAsNumber(0);
-            double domainXMax = domain.GetElementAsNumber(1);
-            double domainYMin = domain.GetElementAsNumber(2);
-            double domainYMax = domain.GetElementAsNumber(3);
+            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -69,15 +69,15 @@ namespace Mivoza.Graphics.Win.Gdi
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double domainXMin = domain.GetElementAsNumber(0);
-            double domainXMax = domain.GetElementAsNumber(1);
-            double domainYMin = domain.GetElementAsNumber(2);
-            double domainYMax = domain.GetElementAsNumber(3);
+            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -314,15 +314,15 @@ namespace Mivoza.Graphics.Win.Gdi
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-            if (domain == null || domain.Length < 4) 
+            if (domain != null && domain.Length < 4) 
             {
                 return;
             }
 
-            double domainXMin = domain.GetElementAsNumber(0);
-            double domainXMax = domain.GetElementAsNumber(1);
-            double domainYMin = domain.GetElementAsNumber(2);
-            double domainYMax = domain.GetElementAsNumber(3);
+            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;

@@ -50,15 +50,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (shading_matrix == null)
 				return;
 
-			// Domain holds [xmin xmax ymin ymax]; with fewer than four entries nothing is drawn.
+			// Domain holds [xmin xmax ymin ymax] and defaults to [0 1 0 1]; with fewer than four
+			// entries nothing is drawn.
 			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array == null) || (array.Length < 4))
+			if ((array != null) && (array.Length < 4))
 				return;
 
-			double xmin = array.GetElementAsNumber(0);
-			double xmax = array.GetElementAsNumber(1);
-			double ymin = array.GetElementAsNumber(2);
-			double ymax = array.GetElementAsNumber(3);
+			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
+			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
+			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
+			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -107,13 +108,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return;
 
 			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array == null) || (array.Length < 4))
+			if ((array != null) && (array.Length < 4))
 				return;
 
-			double xmin = array.GetElementAsNumber(0);
-			double xmax = array.GetElementAsNumber(1);
-			double ymin = array.GetElementAsNumber(2);
-			double ymax = array.GetElementAsNumber(3);
+			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
+			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
+			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
+			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -1062,13 +1063,13 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			PdfCosArray array =
 				shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array == null) || (array.Length < 4))
+			if ((array != null) && (array.Length < 4))
 				return;
 
-			double xmin = array.GetElementAsNumber(0);
-			double xmax = array.GetElementAsNumber(1);
-			double ymin = array.GetElementAsNumber(2);
-			double ymax = array.GetElementAsNumber(3);
+			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
+			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
+			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
+			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;

@@ -64,15 +64,15 @@ namespace MivaFen.Render.Uwp
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -116,15 +116,15 @@ namespace MivaFen.Render.Uwp
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -1085,15 +1085,15 @@ namespace MivaFen.Render.Uwp
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1;
 
 			int width = surface.Width;
 			int height = surface.Height;
