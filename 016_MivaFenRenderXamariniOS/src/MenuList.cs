@@ -217,10 +217,11 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// <summary>
 		/// With recreatePaths set, a fresh path object is made each time, so a path handed to a
 		/// callback stays intact. Without it, the single path and its start item are rewound for
-		/// reuse.
+		/// reuse. A clip still pending, as one set in hidden content, is dropped.
 		/// </summary>
 		private void ResetPath()
 		{
+			pendingClipPath = null;
 			if (recreatePaths)
 			{
 				GraphicPathItem item = new GraphicPathItem();
@@ -278,8 +279,8 @@ namespace MivaFen.Render.Xamarin.iOS
 								visible = IsContentVisible(propertyResource, layerTarget);
 							}
 						}
-						visibilityStack.Push(visible);
 						isVisible = (visible && isVisible);
+						visibilityStack.Push(isVisible);
 					}
 				}
 				else if (op == (PdfContentStreamOperatorType)4345155)
@@ -301,7 +302,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						visibilityStack.Pop();
 					}
 					// This restores the value stored by the enclosing begin marker. For a
-					// properties marker that value is the group's own result, not the ANDed one.
+					// properties marker that value is the ANDed result.
 					isVisible = ((visibilityStack.Count > 0) ? visibilityStack.Peek() : true);
 				}
 				// Save: the new top is a copy of the current state, taken from the pool when one
@@ -684,7 +685,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				else if (op == (PdfContentStreamOperatorType)83)
 				{
-					// Painting is skipped while hidden, and a pending clip is then kept for later.
+					// Painting is skipped while hidden, and a pending clip is then dropped.
 					// The path is reset in either case, so segments never carry over to the next
 					// path.
 					if (isVisible)
@@ -1504,7 +1505,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				else if (type == ContextInvoker.GeneratePackage(3105))
 				{
 					// A single group dictionary is treated as a one-element array. Entries that
-					// are not dictionaries are passed on as null.
+					// are not dictionaries are skipped.
 					PdfCosArray groups = properties[PdfNames.OCGs] as PdfCosArray;
 					if (groups == null)
 					{
@@ -1517,11 +1518,16 @@ namespace MivaFen.Render.Xamarin.iOS
 					}
 					if (groups != null)
 					{
-						bool[] states = new bool[groups.Length];
+						List<bool> groupStates = new List<bool>();
 						for (int i = 0; i < groups.Length; i++)
 						{
-							states[i] = IsGroupVisible(groups[i] as PdfCosDictionary, target);
+							PdfCosDictionary entry = groups[i] as PdfCosDictionary;
+							if (entry != null)
+							{
+								groupStates.Add(IsGroupVisible(entry, target));
+							}
 						}
+						bool[] states = groupStates.ToArray();
 						// The policies are all-on, any-on (the default), none-on and not-all-on.
 						// An unknown policy leaves the result visible.
 						string policy = properties.GetKeyValueAsString(PdfNames.P, ContextInvoker.GeneratePackage(3116));

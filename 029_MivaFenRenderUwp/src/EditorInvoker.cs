@@ -1409,12 +1409,17 @@ namespace MivaFen.Render.Uwp
 					}
 					if (groups != null)
 					{
-						bool[] array = new bool[groups.Length];
+						List<bool> states = new List<bool>();
 						for (int i = 0; i < groups.Length; i++)
 						{
-							// An entry that is not a dictionary reaches ProcessTreeNode as null.
-							array[i] = ProcessTreeNode(groups[i] as PdfCosDictionary, target);
+							// An entry that is not a dictionary is skipped.
+							PdfCosDictionary group = groups[i] as PdfCosDictionary;
+							if (group != null)
+							{
+								states.Add(ProcessTreeNode(group, target));
+							}
 						}
+						bool[] array = states.ToArray();
 						// The default policy is AnyOn. AllOff is the negation of AnyOn, and AnyOff
 						// the negation of AllOn. An empty array gives AllOn true, AnyOn false,
 						// AllOff true and AnyOff false.
