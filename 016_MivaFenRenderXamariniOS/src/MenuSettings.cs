@@ -10,6 +10,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		private byte[] _buffer = null;
 		private DriveCollection _font = null;
 		private double[] _transientArray = null;
+		private int _subrDepth = 0;
 
 		internal MenuSettings(DriveCollection font)
 		{
@@ -814,7 +815,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 var y3 = stack.ListNetwork();
 
                 context.SortOptions(y, 0, x, yy, xx, 0);
-                context.SortOptions(_, 0, __, 0, y3, 0);
+                context.SortOptions(_, 0, __, -yy, y3, 0);
             }
 
             stack.SortDevice();
@@ -845,8 +846,13 @@ namespace MivaFen.Render.Xamarin.iOS
 				if (Math.Abs(cx) > Math.Abs(cy))
 				{
 					dx = dx6;
+					dy = -cy;
 				}
-				else dy = dx6;
+				else
+				{
+					dx = -cx;
+					dy = dx6;
+				}
 
 				context.SortOptions(x1, y1, x2, y2, x3, y3);
 				context.SortOptions(x4, y4, x5, y5, dx, dy);
@@ -869,7 +875,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 var xy = stack.ListNetwork();
 
                 context.SortOptions(y, x, yy, xx, _, 0);
-                context.SortOptions(__, 0, y3, x1, xy, 0);
+                context.SortOptions(__, 0, y3, x1, xy, -(x + xx + x1));
             }
 
             stack.SortDevice();
@@ -880,9 +886,17 @@ namespace MivaFen.Render.Xamarin.iOS
             var callIndex = (int)stack.FormatSolution();
             var subrCharStringData = _font.ReplaceNetwork(fontIndex, callIndex, true);
 
-            if (subrCharStringData != null)
+            if (subrCharStringData != null && _subrDepth < 10)
             {
-                ExecuteCharString(subrCharStringData, fontIndex, stack, ref path, context);
+                _subrDepth++;
+                try
+                {
+                    ExecuteCharString(subrCharStringData, fontIndex, stack, ref path, context);
+                }
+                finally
+                {
+                    _subrDepth--;
+                }
             }
         }
 
@@ -891,9 +905,17 @@ namespace MivaFen.Render.Xamarin.iOS
             var callIndex = (int)stack.FormatSolution();
             var subrCharStringData = _font.ExtractDisk(callIndex, true);
 
-            if (subrCharStringData != null)
+            if (subrCharStringData != null && _subrDepth < 10)
             {
-                ExecuteCharString(subrCharStringData, fontIndex, stack, ref path, context);
+                _subrDepth++;
+                try
+                {
+                    ExecuteCharString(subrCharStringData, fontIndex, stack, ref path, context);
+                }
+                finally
+                {
+                    _subrDepth--;
+                }
             }
         }
 
