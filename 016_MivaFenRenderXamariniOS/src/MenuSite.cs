@@ -81,7 +81,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		private void AddCurrentCell()
 		{
 			// Cells with zero area and zero cover add nothing to coverage and are dropped.
-			if (this.currentCell.rootQuery != 0 || this.currentCell.urlCount != 0)
+			if (this.currentCell != this.lastCell && (this.currentCell.rootQuery != 0 || this.currentCell.urlCount != 0))
 			{
 				this.lastCell.firstId = this.currentCell;
 				this.lastCell = this.currentCell;
@@ -183,6 +183,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				int midY = y1 + y2 >> 1;
 				this.RenderLine(x1, y1, midX, midY);
 				this.RenderLine(midX, midY, x2, y2);
+				return;
 			}
 			int dy = y2 - y1;
 			int cellY1 = y1 >> 8;
@@ -338,7 +339,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			if (this.userDataCount > 0 && this.childPath < 0)
+			if ((long)this.userDataCount - this.childPath + 1 > int.MaxValue)
 			{
 				return;
 			}
