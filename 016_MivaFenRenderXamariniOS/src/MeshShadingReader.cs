@@ -113,8 +113,8 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             // Maps a raw value linearly into the decode range: with 8 bits the maximum is 255, so
             // 0 gives xMin and 255 gives xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -130,8 +130,20 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (functions.Length != 0)
             {
-                // Only the last function is applied to the input.
-                input = functions[functions.Length - 1].Calculate(input);
+                // A single function yields all components; otherwise each function yields one.
+                if (functions.Length == 1)
+                {
+                    input = functions[0].Calculate(input);
+                }
+                else
+                {
+                    double[] output = new double[functions.Length];
+                    for (int index = 0; index < functions.Length; index++)
+                    {
+                        output[index] = functions[index].Calculate(input)[0];
+                    }
+                    input = output;
+                }
             }
 
             colorSpace.ConvertToRgb(input, 0, rgb, 0, pixelCount);
