@@ -181,7 +181,7 @@ namespace MivaFen.Render.Xamarin.iOS
         transp = states.Pop();
        }
        if (transp.reasonLength.categoryAvailable != null) {
-        if (states.Count == 1 || transp.reasonLength.categoryAvailable != states.Peek().reasonLength.categoryAvailable) {
+        if (transp.reasonLength.categoryAvailable != states.Peek().reasonLength.categoryAvailable) {
              (transp.reasonLength.categoryAvailable as MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface).Clear(0);
              maskCache.ExtractPlugin(transp.reasonLength.categoryAvailable);
         }
@@ -540,7 +540,6 @@ namespace MivaFen.Render.Xamarin.iOS
         break;
        case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
         transp = new AssemblySet(image, null, (byte)(opacity * 255 + 0.5), transp2);
-        transp = new StreamManager(image, null, (byte)(opacity * 255 + 0.5));
         break;
        case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
         ActionType StrokeMode2 = new ActionType();
