@@ -165,6 +165,7 @@ namespace MivaFen.Render.Xamarin.iOS
             AspectOptions aspectOptions = this.optionsInstance[num2];
             for (; num2 < this.optionsInstance.Count; num2++)
             {
+                aspectOptions = this.optionsInstance[num2];
                 if (aspectOptions.EditPage == PathContext.userDataEnabled)
                 {
                     this.optionsInstance[++num] = this.optionsInstance[num2];
@@ -200,7 +201,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // entries (Count - 2).
                         if (this.optionsInstance[num].EditPage == PathContext.syncObjectCollection && this.optionsInstance[num2].EditPage == PathContext.syncObjectCollection)
                         {
-                            if (!(this.ListRegistry(this.optionsInstance[num].SplitDirectory) | this.ListRegistry(this.optionsInstance[num2].SplitDirectory)))
+                            if (this.ListRegistry(this.optionsInstance[num].SplitDirectory) && this.ListRegistry(this.optionsInstance[num2].SplitDirectory))
                             {
                                 this.optionsInstance[num].EditPage = PathContext.categoryToken;
                                 this.optionsInstance[num].RebuildPackage = (ushort)(this.optionsInstance[num2].AttachView - this.optionsInstance[num].ChangeDatabase);
@@ -214,7 +215,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // while the span limit allows it.
                         if (this.optionsInstance[num].EditPage == PathContext.categoryToken && this.optionsInstance[num2].EditPage == PathContext.syncObjectCollection && this.optionsInstance[num2].AttachView - this.optionsInstance[num].ChangeDatabase <= 16383)
                         {
-                            if (!this.ListRegistry(this.optionsInstance[num2].SplitDirectory))
+                            if (this.ListRegistry(this.optionsInstance[num2].SplitDirectory))
                             {
                                 this.optionsInstance[num].RebuildPackage = (ushort)(this.optionsInstance[num2].AttachView - this.optionsInstance[num].ChangeDatabase);
                                 continue;
@@ -230,6 +231,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     this.optionsInstance[++num] = this.optionsInstance[num2];
                 }
             }
+            this.optionsInstance.RemoveRange(num + 1, this.optionsInstance.Count - num - 1);
         }
 
         /// <summary>
