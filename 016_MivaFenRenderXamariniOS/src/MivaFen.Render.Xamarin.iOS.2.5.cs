@@ -467,9 +467,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             // The destination offset is in bytes, four per pixel, measured from the strip's left
             // edge X1. The row index is measured from the strip's top Y1, so x and y must lie
-            // inside surface.Bounds. The source offset colorsOffset * 4 is applied to rowBuffer,
-            // yet rowBuffer was filled from index 0.
-            base.timerMap.OrderServer(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, length, rowBuffer, colorsOffset * 4, coverage, coverageOffset);
+            // inside surface.Bounds. The source offset into rowBuffer is 0, since rowBuffer was
+            // filled from index 0.
+            base.timerMap.OrderServer(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, length, rowBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void ListNetwork(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width,
@@ -567,8 +567,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 g = (byte)((colors[colorsOffset + i] >> 8) & 0xff);
                 b = (byte)((colors[colorsOffset + i] >> 0) & 0xff);
 
-                // Each gray pixel takes two bytes, gray first and then alpha, which matches the
-                // offset colorsOffset * 2 below. The 131072-byte buffer holds 65536 pixels.
+                // Each gray pixel takes two bytes, gray first and then alpha, filled from index 0
+                // to match the source offset 0 below. The 131072-byte buffer holds 65536 pixels.
                 rowBuffer[2 * i + 0] = (byte)((r + g + b) / 3);
                 rowBuffer[2 * i + 1] = a;
             }
@@ -576,7 +576,7 @@ namespace MivaFen.Render.Xamarin.iOS
             byte[][] repData = surface.Bitmap;
             // Gray surfaces use one destination unit per pixel, so x is not multiplied here,
             // unlike the four-byte color path.
-            base.timerMap.UnregisterClient(repData[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, rowBuffer, colorsOffset * 2, coverage, coverageOffset);
+            base.timerMap.UnregisterClient(repData[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, rowBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void ListNetwork(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width,
