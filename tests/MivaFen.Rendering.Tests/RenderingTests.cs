@@ -397,5 +397,72 @@ namespace MivaFen.Rendering.Tests
 
             Assert.Equal(new SKColor(0, 0, 0), bmp.GetPixel(45, 72));   // glyph point (70, 15)
         }
+
+        // A Type 0 font with no Encoding gives no font, and the page goes on: the blue square
+        // after its text is drawn.
+        [Fact]
+        public void Type0FontWithoutEncodingLeavesRestOfPageDrawn()
+        {
+            string ttf = Encoding.Latin1.GetString(File.ReadAllBytes(TestFiles.DejaVuSans));
+            PdfPage page = RawPage("BT /F1 20 Tf 10 20 Td <0024> Tj ET 0 0 1 rg 50 50 40 40 re f", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /Type0 /BaseFont /DejaVuSans /DescendantFonts [6 0 R] >>",
+                "<< /Type /Font /Subtype /CIDFontType2 /BaseFont /DejaVuSans /CIDSystemInfo << /Registry (Adobe) /Ordering (Identity) /Supplement 0 >> /FontDescriptor 7 0 R >>",
+                "<< /Type /FontDescriptor /FontName /DejaVuSans /Flags 32 /FontBBox [-1021 -463 1793 1232] /ItalicAngle 0 /Ascent 928 /Descent -236 /CapHeight 729 /StemV 80 /FontFile2 8 0 R >>",
+                Stream("", ttf));
+
+            Assert.Equal(new SKColor(0, 0, 255), RenderPng(page, 72).GetPixel(70, 30));
+        }
+
+        // A form with an empty BBox is not drawn; the red square after it is.
+        [Fact]
+        public void FormWithEmptyBBoxLeavesTheRestOfThePage()
+        {
+            SKBitmap bmp = RenderPng(RawPage("/Fm0 Do 1 0 0 rg 60 60 30 30 re f", "/XObject << /Fm0 5 0 R >>",
+                Stream("/Type /XObject /Subtype /Form /BBox []", "0 0 1 rg 0 0 50 50 re f")), 72);
+
+            Assert.Equal(new SKColor(255, 0, 0), bmp.GetPixel(75, 25));
+        }
+
+        // A ' in a hidden layer still moves to the next line: the visible H after it is drawn
+        // two lines down, at baseline 10, not one line down.
+        [Fact]
+        public void HiddenNextLineShowStillMovesTheLine()
+        {
+            PdfPage page = RawPage("BT /F1 30 Tf 40 TL 10 90 Td /OC /Off BDC (H) ' EMC (H) ' ET", "/Properties << /Off 5 0 R >> /Font << /F1 6 0 R >>",
+                "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>");
+            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
+            SKBitmap bmp = SKBitmap.Decode(png.ToArray());
+
+            Assert.Equal(0, DarkPixels(bmp, 0, 0, 100, 55));
+            Assert.NotEqual(0, DarkPixels(bmp, 0, 60, 100, 95));
+        }
+
+        // A function-based shading without Domain uses [0 1 0 1], here scaled by its Matrix to
+        // the whole page.
+        [Fact]
+        public void FunctionShadingWithoutDomainUsesTheUnitSquare()
+        {
+            SKBitmap bmp = RenderPng(RawPage("/Sh0 sh", "/Shading << /Sh0 5 0 R >>",
+                "<< /ShadingType 1 /ColorSpace /DeviceRGB /Matrix [100 0 0 100 0 0] /Function 6 0 R >>",
+                Stream("/FunctionType 4 /Domain [0 1 0 1] /Range [0 1 0 1 0 1]", "{pop pop 0 0 1}")), 72);
+
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(50, 50));
+        }
+
+        // A membership dictionary whose group list holds null besides a group that is on: the
+        // null is skipped and the square is drawn.
+        [Fact]
+        public void LayerMembershipWithNullEntryIsDrawn()
+        {
+            PdfPage page = RawPage("/OC /M BDC 1 0 0 rg 60 60 30 30 re f EMC", "/Properties << /M << /Type /OCMD /OCGs [5 0 R null] >> >>",
+                "<< /Type /OCG /Name (On) /Usage << /View << /ViewState /ON >> >> >>");
+            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
+
+            Assert.Equal(new SKColor(255, 0, 0), SKBitmap.Decode(png.ToArray()).GetPixel(75, 25));
+        }
     }
 }
