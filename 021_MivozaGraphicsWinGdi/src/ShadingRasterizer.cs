@@ -19,17 +19,17 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain != null && domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
 
-            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
-            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
-            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
-            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
+            double domainXMin = domain.GetElementAsNumber(0);
+            double domainXMax = domain.GetElementAsNumber(1);
+            double domainYMin = domain.GetElementAsNumber(2);
+            double domainYMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -67,17 +67,17 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain != null && domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
 
-            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
-            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
-            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
-            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
+            double domainXMin = domain.GetElementAsNumber(0);
+            double domainXMax = domain.GetElementAsNumber(1);
+            double domainYMin = domain.GetElementAsNumber(2);
+            double domainYMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -312,17 +312,17 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain != null && domain.Length < 4) 
+            if (domain.Length < 4) 
             {
                 return;
             }
 
-            double domainXMin = domain != null ? domain.GetElementAsNumber(0) : 0;
-            double domainXMax = domain != null ? domain.GetElementAsNumber(1) : 1;
-            double domainYMin = domain != null ? domain.GetElementAsNumber(2) : 0;
-            double domainYMax = domain != null ? domain.GetElementAsNumber(3) : 1;
+            double domainXMin = domain.GetElementAsNumber(0);
+            double domainXMax = domain.GetElementAsNumber(1);
+            double domainYMin = domain.GetElementAsNumber(2);
+            double domainYMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;

@@ -69,15 +69,15 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
-			double minX = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double maxX = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double minY = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double maxY = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double minX = domain.GetElementAsNumber(0);
+			double maxX = domain.GetElementAsNumber(1);
+			double minY = domain.GetElementAsNumber(2);
+			double maxY = domain.GetElementAsNumber(3);
 			int width = ((PdfRenderingSurface)surface).Width;
 			int height = ((PdfRenderingSurface)surface).Height;
 			double[] point = new double[2];
@@ -110,15 +110,15 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
-			double minX = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double maxX = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double minY = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double maxY = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double minX = domain.GetElementAsNumber(0);
+			double maxX = domain.GetElementAsNumber(1);
+			double minY = domain.GetElementAsNumber(2);
+			double maxY = domain.GetElementAsNumber(3);
 			int width = ((PdfRenderingSurface)surface).Width;
 			int height = ((PdfRenderingSurface)surface).Height;
 			double[] point = new double[2];
@@ -929,15 +929,15 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
-			double minX = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double maxX = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double minY = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double maxY = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double minX = domain.GetElementAsNumber(0);
+			double maxX = domain.GetElementAsNumber(1);
+			double minY = domain.GetElementAsNumber(2);
+			double maxY = domain.GetElementAsNumber(3);
 			int width = (int)surface.Width;
 			int height = (int)surface.Height;
 			double[] point = new double[2];

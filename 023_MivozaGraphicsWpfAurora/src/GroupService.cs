@@ -52,14 +52,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			// Domain holds [xmin xmax ymin ymax] and defaults to [0 1 0 1]; with fewer than four
 			// entries nothing is drawn.
-			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array != null) && (array.Length < 4))
+			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (array.Length < 4)
 				return;
 
-			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
-			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
-			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
-			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
+			double xmin = array.GetElementAsNumber(0);
+			double xmax = array.GetElementAsNumber(1);
+			double ymin = array.GetElementAsNumber(2);
+			double ymax = array.GetElementAsNumber(3);
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -107,14 +107,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			if (shading_matrix == null)
 				return;
 
-			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array != null) && (array.Length < 4))
+			PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (array.Length < 4)
 				return;
 
-			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
-			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
-			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
-			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
+			double xmin = array.GetElementAsNumber(0);
+			double xmax = array.GetElementAsNumber(1);
+			double ymin = array.GetElementAsNumber(2);
+			double ymax = array.GetElementAsNumber(3);
 
 			int width = surface.Width;
 			int height = surface.Height;
@@ -1062,14 +1062,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return;
 
 			PdfCosArray array =
-				shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((array != null) && (array.Length < 4))
+				shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (array.Length < 4)
 				return;
 
-			double xmin = array != null ? array.GetElementAsNumber(0) : 0;
-			double xmax = array != null ? array.GetElementAsNumber(1) : 1;
-			double ymin = array != null ? array.GetElementAsNumber(2) : 0;
-			double ymax = array != null ? array.GetElementAsNumber(3) : 1;
+			double xmin = array.GetElementAsNumber(0);
+			double xmax = array.GetElementAsNumber(1);
+			double ymin = array.GetElementAsNumber(2);
+			double ymax = array.GetElementAsNumber(3);
 
 			int width = surface.Width;
 			int height = surface.Height;
