@@ -142,15 +142,17 @@ namespace MivaFen.Render.Xamarin.iOS
                                 var f2 = (byte) ((255 - sA));
 
                                 // The three products sum to at most 255*255, so the shifted result
-                                // fits a byte. The result stays premultiplied while the copy
-                                // branch writes straight colour, so the two branches store
-                                // channels in different forms.
+                                // fits a byte. The result is divided back by the new alpha, so both
+                                // branches store straight colour.
                                 B = (byte) ((ax*bx) + (ax*f1) + (bx*f2) + 255 >> 8);
                                 C = (byte) ((ay*by) + (ay*f1) + (by*f2) + 255 >> 8);
                                 D = (byte) ((az*bz) + (az*f1) + (bz*f2) + 255 >> 8);
                                 // Union of alphas, sA + dA - sA*dA. Example: sA 128 and dA 128
                                 // give 128 + 128 - 64 = 192.
                                 A = (byte) ((sA + dA - (sA*dA + 255 >> 8)));
+                                B = (byte)System.Math.Min(255, (B * 255 + A / 2) / A);
+                                C = (byte)System.Math.Min(255, (C * 255 + A / 2) / A);
+                                D = (byte)System.Math.Min(255, (D * 255 + A / 2) / A);
                             }
                             else
                             {
@@ -222,6 +224,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             C = (byte) ((ay*by) + (ay*f1) + (by*f2) + 255 >> 8);
                             D = (byte) ((az*bz) + (az*f1) + (bz*f2) + 255 >> 8);
                             A = (byte) ((sA + dA - (sA*dA + 255 >> 8)));
+                            B = (byte)System.Math.Min(255, (B * 255 + A / 2) / A);
+                            C = (byte)System.Math.Min(255, (C * 255 + A / 2) / A);
+                            D = (byte)System.Math.Min(255, (D * 255 + A / 2) / A);
                         }
                         else
                         {
@@ -289,6 +294,9 @@ namespace MivaFen.Render.Xamarin.iOS
                                 C = (byte) ((ay*by) + (ay*f1) + (by*f2) + 255 >> 8);
                                 D = (byte) ((az*bz) + (az*f1) + (bz*f2) + 255 >> 8);
                                 A = (byte) ((sA + dA - (sA*dA + 255 >> 8)));
+                                B = (byte)System.Math.Min(255, (B * 255 + A / 2) / A);
+                                C = (byte)System.Math.Min(255, (C * 255 + A / 2) / A);
+                                D = (byte)System.Math.Min(255, (D * 255 + A / 2) / A);
                             }
                             else
                             {
@@ -358,6 +366,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             C = (byte) ((ay*by) + (ay*f1) + (by*f2) + 255 >> 8);
                             D = (byte) ((az*bz) + (az*f1) + (bz*f2) + 255 >> 8);
                             A = (byte) ((sA + dA - (sA*dA + 255 >> 8)));
+                            B = (byte)System.Math.Min(255, (B * 255 + A / 2) / A);
+                            C = (byte)System.Math.Min(255, (C * 255 + A / 2) / A);
+                            D = (byte)System.Math.Min(255, (D * 255 + A / 2) / A);
                         }
                         else
                         {
@@ -606,15 +617,26 @@ namespace MivaFen.Render.Xamarin.iOS
                             // term and the new alpha need the old value.
                             byte dA = destination[dest_offset + 2*i + 1];
 
-                            var f1 = (byte) ((255 - sG));
-                            var f2 = (byte) ((255 - dA));
+                            if (dA != 0)
+                            {
+                                // The destination grey is premultiplied by dA, as in the four-channel
+                                // paths; a transparent destination takes the source as is.
+                                dB = (byte) (dB*dA + 255 >> 8);
 
-                            // Here the destination grey is multiplied without being premultiplied
-                            // by dA, unlike the four-channel paths.
-                            B = (byte) ((sR*dB) + (sR*f2) + (f1*dB) + 255 >> 8);
-                            // New alpha is the union of source and destination alpha; it
-                            // overwrites dA only after B has used the old value.
-                            dA = (byte) ((sG + dA - (sG*dA + 255 >> 8)));
+                                var f1 = (byte) ((255 - sG));
+                                var f2 = (byte) ((255 - dA));
+
+                                B = (byte) ((sR*dB) + (sR*f2) + (f1*dB) + 255 >> 8);
+                                // New alpha is the union of source and destination alpha; it
+                                // overwrites dA only after B has used the old value.
+                                dA = (byte) ((sG + dA - (sG*dA + 255 >> 8)));
+                                B = (byte)System.Math.Min(255, (B * 255 + dA / 2) / dA);
+                            }
+                            else
+                            {
+                                B = sA;
+                                dA = sG;
+                            }
 
                             destination[dest_offset + 2*i + 0] = B;
                             destination[dest_offset + 2*i + 1] = dA;
@@ -652,11 +674,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         var dB = (byte) destination[dest_offset + 2*i + 0];
                         byte dA = destination[dest_offset + 2*i + 1];
 
-                        var f1 = (byte) ((255 - sG));
-                        var f2 = (byte) ((255 - dA));
+                        if (dA != 0)
+                        {
+                            dB = (byte) (dB*dA + 255 >> 8);
 
-                        B = (byte) ((sR*dB) + (sR*f2) + (f1*dB) + 255 >> 8);
-                        dA = (byte) ((sG + dA - (sG*dA + 255 >> 8)));
+                            var f1 = (byte) ((255 - sG));
+                            var f2 = (byte) ((255 - dA));
+
+                            B = (byte) ((sR*dB) + (sR*f2) + (f1*dB) + 255 >> 8);
+                            dA = (byte) ((sG + dA - (sG*dA + 255 >> 8)));
+                            B = (byte)System.Math.Min(255, (B * 255 + dA / 2) / dA);
+                        }
+                        else
+                        {
+                            B = sA;
+                            dA = sG;
+                        }
 
                         destination[dest_offset + 2*i + 0] = B;
                         destination[dest_offset + 2*i + 1] = dA;

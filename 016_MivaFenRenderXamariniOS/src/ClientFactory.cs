@@ -96,6 +96,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // Alpha union: as + ab - as*ab. For example, 128 and 128 give
                             // 128+128-64 = 192. The result never exceeds 255.
                             a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                            g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                            b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
                         }
                         else
                         {
@@ -178,6 +181,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             b = (byte)(((sB * backB + sB * vendSource + backB * hideVA + 0xFF) >> 8) & 0xFF);
 
                             a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                            g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                            b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
                         }
                         else
                         {
@@ -263,6 +269,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // The destination alpha grows by the union rule and never falls below
                             // either input.
                             a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                            g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                            b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
                         }
                         else
                         {
@@ -343,6 +352,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             b = (byte)(((sB * backB + sB * vendSource + backB * hideVA + 0xFF) >> 8) & 0xFF);
 
                             a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                            g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                            b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
                         }
                         else
                         {
@@ -627,16 +639,25 @@ namespace MivaFen.Render.Xamarin.iOS
                         sR = (byte)((vR * vA + 0xFF) >> 8);
                         r = activeValues[urlDisposed + 2 * i];
                         a = activeValues[urlDisposed + 2 * i + 1];
-                        sVA = r;
+                        if (a != 0)
+                        {
+                            sVA = (byte)((r * a + 0xFF) >> 8);
 
-                        var hideVA = (byte)(0xFF - vA);
-                        // The stored backdrop alpha is used in the blend, but the backdrop gray is
-                        // not premultiplied by it, unlike the RGBA paths.
-                        var vendSource = (byte)(0xFF - a);
+                            var hideVA = (byte)(0xFF - vA);
+                            // The backdrop gray is premultiplied by the stored backdrop alpha, as in
+                            // the RGBA paths.
+                            var vendSource = (byte)(0xFF - a);
 
-                        r = (byte)(((sR * sVA + sR * vendSource + sVA * hideVA + 0xFF) >> 8) & 0xFF);
-                        // The backdrop alpha is updated by the same union rule used for RGBA.
-                        a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)(((sR * sVA + sR * vendSource + sVA * hideVA + 0xFF) >> 8) & 0xFF);
+                            // The backdrop alpha is updated by the same union rule used for RGBA.
+                            a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        }
+                        else
+                        {
+                            r = vR;
+                            a = vA;
+                        }
 
                         activeValues[urlDisposed + 2 * i] = r;
                         activeValues[urlDisposed + 2 * i + 1] = a;
@@ -675,13 +696,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         sR = (byte)((vR * vA + 0xFF) >> 8);
                         r = activeValues[urlDisposed + 2 * i];
                         a = activeValues[urlDisposed + 2 * i + 1];
-                        sVA = r;
+                        if (a != 0)
+                        {
+                            sVA = (byte)((r * a + 0xFF) >> 8);
 
-                        var hideVA = (byte)(0xFF - vA);
-                        var vendSource = (byte)(0xFF - a);
+                            var hideVA = (byte)(0xFF - vA);
+                            var vendSource = (byte)(0xFF - a);
 
-                        r = (byte)(((sR * sVA + sR * vendSource + sVA * hideVA + 0xFF) >> 8) & 0xFF);
-                        a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)(((sR * sVA + sR * vendSource + sVA * hideVA + 0xFF) >> 8) & 0xFF);
+                            a = (byte)((vA + a - ((vA * a + 0xFF) >> 8)) & 0xFF);
+                            r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        }
+                        else
+                        {
+                            r = vR;
+                            a = vA;
+                        }
 
                         activeValues[urlDisposed + 2 * i] = r;
                         activeValues[urlDisposed + 2 * i + 1] = a;

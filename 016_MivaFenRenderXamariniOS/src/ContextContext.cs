@@ -94,6 +94,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // Result alpha is Sa + Da - Sa*Da. With Sa = 128 and Da = 128: 128 +
                             // 128 - 64 = 192.
                             dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                            dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                            dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
                         }
                         else
                         {
@@ -103,9 +106,8 @@ namespace MivaFen.Render.Xamarin.iOS
                             dA = dM;
                         }
 
-                        // The channels are written back as computed, while the inputs were
-                        // unpremultiplied and had to be premultiplied first. Code that reads this
-                        // buffer depends on that convention.
+                        // The channels are written back unpremultiplied, like the inputs, which
+                        // had to be premultiplied first.
                         previousOutput[activeLock + posX] = (dA << 24) + (dB << 16) + (dC << 8) + dD;
                     }
                 }
@@ -170,6 +172,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dD = (byte)((dR * dG + dR * dIc + dG * dIa + 0xff) >> 8);
 
                             dA = (byte)(dH + dA - ((dH * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                            dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                            dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
                         }
                         else
                         {
@@ -251,6 +256,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dD = (byte)((dS * dG + dS * dIc + dG * dIa + 0xff) >> 8);
 
                             dA = (byte)(dP + dA - ((dP * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                            dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                            dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
                         }
                         else
                         {
@@ -327,6 +335,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dD = (byte)((dR * dG + dR * dIc + dG * dIa + 0xff) >> 8);
 
                             dA = (byte)(dH + dA - ((dH * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                            dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                            dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
                         }
                         else
                         {
@@ -581,17 +592,25 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         dB = previousOutput[activeLock + 2 * posX];
                         dA = previousOutput[activeLock + 2 * posX + 1];
-                        // The destination gray is used unpremultiplied as d in the blend, unlike
-                        // the colour overloads, which first scale it by destination alpha.
-                        dC = dB;
+                        if (dA != 0)
+                        {
+                            // The destination gray is scaled by destination alpha before it is
+                            // used as d in the blend, as in the colour overloads.
+                            dC = (byte)((dB * dA + 0xff) >> 8);
 
-                        var dIa = (byte)(255 - dE);
-                        var dIc = (byte)(255 - dA);
+                            var dIa = (byte)(255 - dE);
+                            var dIc = (byte)(255 - dA);
 
-                        dB = (byte)((dF * dC + dF * dIc + dC * dIa + 0xff) >> 8);
-                        // Result alpha is Sa + Da - Sa*Da, so a transparent destination ends up
-                        // with exactly the masked source alpha.
-                        dA = (byte)(dE + dA - ((dE * dA + 0xff) >> 8));
+                            dB = (byte)((dF * dC + dF * dIc + dC * dIa + 0xff) >> 8);
+                            // Result alpha is Sa + Da - Sa*Da.
+                            dA = (byte)(dE + dA - ((dE * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        }
+                        else
+                        {
+                            dB = dD;
+                            dA = dE;
+                        }
 
                         previousOutput[activeLock + 2 * posX] = dB;
                         previousOutput[activeLock + 2 * posX + 1] = dA;
@@ -627,12 +646,21 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte dF = (byte)((dE * dD + 0xff) >> 8);
                         dB = previousOutput[activeLock + 2 * posX];
                         dA = previousOutput[activeLock + 2 * posX + 1];
-                        dC = dB;
-                        var dIa = (byte)(255 - dD);
-                        var dIc = (byte)(255 - dA);
+                        if (dA != 0)
+                        {
+                            dC = (byte)((dB * dA + 0xff) >> 8);
+                            var dIa = (byte)(255 - dD);
+                            var dIc = (byte)(255 - dA);
 
-                        dB = (byte)((dF * dC + dF * dIc + dC * dIa + 0xff) >> 8);
-                        dA = (byte)(dD + dA - ((dD * dA + 0xff) >> 8));
+                            dB = (byte)((dF * dC + dF * dIc + dC * dIa + 0xff) >> 8);
+                            dA = (byte)(dD + dA - ((dD * dA + 0xff) >> 8));
+                            dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        }
+                        else
+                        {
+                            dB = dE;
+                            dA = dD;
+                        }
                         previousOutput[activeLock + 2 * posX] = dB;
                         previousOutput[activeLock + 2 * posX + 1] = dA;
                     }

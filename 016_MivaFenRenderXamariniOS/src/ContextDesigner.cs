@@ -84,6 +84,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							// 256 - 64 = 192. The result never exceeds 255 because the subtracted
 							// product covers the overlap.
 							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+							dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 						}
 						else
 						{
@@ -151,6 +154,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte)((srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca + 0xFF) >> 8);
 							dstR = (byte)((srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca + 0xFF) >> 8);
 							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+							dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 						}
 						else
 						{
@@ -216,6 +222,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte)((srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca + 0xFF) >> 8);
 							dstR = (byte)((srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca + 0xFF) >> 8);
 							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+							dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 						}
 						else
 						{
@@ -282,6 +291,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte)((srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca + 0xFF) >> 8);
 							dstR = (byte)((srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca + 0xFF) >> 8);
 							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+							dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 						}
 						else
 						{
@@ -514,15 +526,23 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte dstR = messageAvailable[fontAvailable + (i * 2)];
 						byte dstA = messageAvailable[fontAvailable + (i * 2) + 1];
 
-						// The target value is used without premultiplying by its alpha, unlike the
-						// colour variants.
-						byte cpreR = dstR;
+						if (dstA != 0)
+						{
+							// The target value is premultiplied by its alpha, as in the colour variants.
+							byte cpreR = (byte)((dstR * dstA + 0xFF) >> 8);
 
-						byte Xsrca = (byte)(0xFF - srcA);
-						byte Xdsta = (byte)(0xFF - dstA);
+							byte Xsrca = (byte)(0xFF - srcA);
+							byte Xdsta = (byte)(0xFF - dstA);
 
-						dstR = (byte)((srcpreR * cpreR + srcpreR * Xdsta + cpreR * Xsrca + 0xFF) >> 8);
-						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstR = (byte)((srcpreR * cpreR + srcpreR * Xdsta + cpreR * Xsrca + 0xFF) >> 8);
+							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
+						}
+						else
+						{
+							dstR = srcR;
+							dstA = srcA;
+						}
 
 						messageAvailable[fontAvailable + (i * 2)] = dstR;
 						messageAvailable[fontAvailable + (i * 2) + 1] = dstA;
@@ -557,13 +577,22 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte dstR = messageAvailable[fontAvailable + (i * 2)];
 						byte dstA = messageAvailable[fontAvailable + (i * 2) + 1];
 
-						byte cpreR = dstR;
+						if (dstA != 0)
+						{
+							byte cpreR = (byte)((dstR * dstA + 0xFF) >> 8);
 
-						byte Xsrca = (byte)(0xFF - srcA);
-						byte Xdsta = (byte)(0xFF - dstA);
+							byte Xsrca = (byte)(0xFF - srcA);
+							byte Xdsta = (byte)(0xFF - dstA);
 
-						dstR = (byte)((srcpreR * cpreR + srcpreR * Xdsta + cpreR * Xsrca + 0xFF) >> 8);
-						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstR = (byte)((srcpreR * cpreR + srcpreR * Xdsta + cpreR * Xsrca + 0xFF) >> 8);
+							dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+							dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
+						}
+						else
+						{
+							dstR = srcR;
+							dstA = srcA;
+						}
 
 						messageAvailable[fontAvailable + (i * 2)] = dstR;
 						messageAvailable[fontAvailable + (i * 2) + 1] = dstA;

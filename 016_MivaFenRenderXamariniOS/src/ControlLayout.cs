@@ -79,6 +79,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							// Source-over alpha: a + b - a*b; e.g. 128 over 128 gives 256 - 64 =
 							// 192.
 							aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							rval = (byte)System.Math.Min(0xFF, (rval * 0xFF + aval / 2) / aval);
+							gval = (byte)System.Math.Min(0xFF, (gval * 0xFF + aval / 2) / aval);
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
 						}
 						else
 						{
@@ -88,8 +91,7 @@ namespace MivaFen.Render.Xamarin.iOS
 							aval = asrc;
 						}
 
-						// The result is stored premultiplied when the destination had alpha, but
-						// unpremultiplied in the empty-destination branch.
+						// The result is stored unpremultiplied in both branches.
 						optionsToken[variableHandle + i] = ((aval) << 24) + ((rval) << 16) + ((gval) << 8) + bval;
 					}
 				}
@@ -144,6 +146,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							gval = (byte)((gsrc * gdest + gsrc * notAdest + gdest * notAsrc + 0xFF) >> 8);
 							bval = (byte)((bsrc * bdest + bsrc * notAdest + bdest * notAsrc + 0xFF) >> 8);
 							aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							rval = (byte)System.Math.Min(0xFF, (rval * 0xFF + aval / 2) / aval);
+							gval = (byte)System.Math.Min(0xFF, (gval * 0xFF + aval / 2) / aval);
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
 						}
 						else
 						{
@@ -207,6 +212,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							gval = (byte)((gsrc * gdest + gsrc * notAdest + gdest * notAsrc + 0xFF) >> 8);
 							bval = (byte)((bsrc * bdest + bsrc * notAdest + bdest * notAsrc + 0xFF) >> 8);
 							aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							rval = (byte)System.Math.Min(0xFF, (rval * 0xFF + aval / 2) / aval);
+							gval = (byte)System.Math.Min(0xFF, (gval * 0xFF + aval / 2) / aval);
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
 						}
 						else
 						{
@@ -272,6 +280,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							gval = (byte)((gsrc * gdest + gsrc * notAdest + gdest * notAsrc + 0xFF) >> 8);
 							bval = (byte)((bsrc * bdest + bsrc * notAdest + bdest * notAsrc + 0xFF) >> 8);
 							aval = (byte)((aSrc + aval) - ((aSrc * aval + 0xFF) >> 8));
+							rval = (byte)System.Math.Min(0xFF, (rval * 0xFF + aval / 2) / aval);
+							gval = (byte)System.Math.Min(0xFF, (gval * 0xFF + aval / 2) / aval);
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
 						}
 						else
 						{
@@ -505,18 +516,26 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte bval = optionsToken[variableHandle + 2 * i];
 						byte aval = optionsToken[variableHandle + 2 * i + 1];
 
-						byte bdest = bval;
+						// As in the packed and RGBA overloads, the destination value is premultiplied
+						// by its alpha, and an empty destination takes the source as it is.
+						if (aval != 0)
+						{
+							byte bdest = (byte)((bval * aval + 0xFF) >> 8);
 
 
-						byte notAsrc = (byte)(255 - asrc);
-						byte Imagecolorelements = (byte)(255 - aval);
+							byte notAsrc = (byte)(255 - asrc);
+							byte Imagecolorelements = (byte)(255 - aval);
 
-						// Unlike the packed and RGBA overloads, the destination value is not
-						// premultiplied by its alpha and there is no special case for destination
-						// alpha zero.
-						bval = (byte)((bsrc * bdest + bsrc * Imagecolorelements + bdest * notAsrc + 0xFF) >> 8);
+							bval = (byte)((bsrc * bdest + bsrc * Imagecolorelements + bdest * notAsrc + 0xFF) >> 8);
 
-						aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
+						}
+						else
+						{
+							bval = blue;
+							aval = asrc;
+						}
 
 						optionsToken[variableHandle + 2 * i] = bval;
 						optionsToken[variableHandle + 2 * i + 1] = aval;
@@ -553,13 +572,22 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte bval = optionsToken[variableHandle + 2 * i];
 						byte aval = optionsToken[variableHandle + 2 * i + 1];
 
-						byte bdest = bval;
+						if (aval != 0)
+						{
+							byte bdest = (byte)((bval * aval + 0xFF) >> 8);
 
-						byte notAsrc = (byte)(255 - asrc);
-						byte Imagecolorelements = (byte)(255 - aval);
+							byte notAsrc = (byte)(255 - asrc);
+							byte Imagecolorelements = (byte)(255 - aval);
 
-						bval = (byte)((bsrc * bdest + bsrc * Imagecolorelements + bdest * notAsrc + 0xFF) >> 8);
-						aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							bval = (byte)((bsrc * bdest + bsrc * Imagecolorelements + bdest * notAsrc + 0xFF) >> 8);
+							aval = (byte)((asrc + aval) - ((asrc * aval + 0xFF) >> 8));
+							bval = (byte)System.Math.Min(0xFF, (bval * 0xFF + aval / 2) / aval);
+						}
+						else
+						{
+							bval = blue;
+							aval = asrc;
+						}
 
 						optionsToken[variableHandle + 2 * i] = bval;
 						optionsToken[variableHandle + 2 * i + 1] = aval;

@@ -89,6 +89,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // + 128 - 64 = 192, and the product term never exceeds 255, so the
                             // result stays within a byte.
                             dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstRed = (byte)System.Math.Min(0xFF, (dstRed * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(0xFF, (dstGreen * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(0xFF, (dstBlue * 0xFF + dstAlpha / 2) / dstAlpha);
                         }
                         else
                         {
@@ -170,6 +173,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstBlue = (byte)((srcPremBlue * dstPremBlue + srcPremBlue * invDstAlpha + dstPremBlue * invSrcAlpha + 0xFF) >> 8);
 
                             dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstRed = (byte)System.Math.Min(0xFF, (dstRed * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(0xFF, (dstGreen * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(0xFF, (dstBlue * 0xFF + dstAlpha / 2) / dstAlpha);
                         }
                         else
                         {
@@ -247,6 +253,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstBlue = (byte)((srcPremBlue * dstPremBlue + srcPremBlue * invDstAlpha + dstPremBlue * invSrcAlpha + 0xFF) >> 8);
 
                             dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstRed = (byte)System.Math.Min(0xFF, (dstRed * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(0xFF, (dstGreen * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(0xFF, (dstBlue * 0xFF + dstAlpha / 2) / dstAlpha);
                         }
                         else
                         {
@@ -326,6 +335,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstBlue = (byte)((srcPremBlue * dstPremBlue + srcPremBlue * invDstAlpha + dstPremBlue * invSrcAlpha + 0xFF) >> 8);
 
                             dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstRed = (byte)System.Math.Min(0xFF, (dstRed * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstGreen = (byte)System.Math.Min(0xFF, (dstGreen * 0xFF + dstAlpha / 2) / dstAlpha);
+                            dstBlue = (byte)System.Math.Min(0xFF, (dstBlue * 0xFF + dstAlpha / 2) / dstAlpha);
                         }
                         else
                         {
@@ -589,20 +601,27 @@ namespace MivaFen.Render.Xamarin.iOS
                     {
                         srcPremGray = (byte)((srcGray * srcAlpha + 0xFF) >> 8);
 
-                        // The target gray is used as read, with no multiply by the target alpha,
-                        // unlike the colour targets that carry alpha.
+                        // The target gray is multiplied by the target alpha, as in the colour
+                        // targets that carry alpha; a transparent target takes the source as is.
                         dstGray = wrapperHeader[syncObjectCollection + 2 * i];
                         dstAlpha = wrapperHeader[syncObjectCollection + 2 * i + 1];
-                        origGray = dstGray;
+                        if (dstAlpha != 0)
+                        {
+                            origGray = (byte)((dstGray * dstAlpha + 0xFF) >> 8);
 
-                        byte invSrcAlpha = (byte)(0xFF - srcAlpha);
-                        byte invDstAlpha = (byte)(0xFF - dstAlpha);
+                            byte invSrcAlpha = (byte)(0xFF - srcAlpha);
+                            byte invDstAlpha = (byte)(0xFF - dstAlpha);
 
-                        dstGray = (byte)((srcPremGray * origGray + srcPremGray * invDstAlpha + origGray * invSrcAlpha + 0xFF) >> 8);
-                        // Same alpha union as the colour paths. There is no branch for a zero
-                        // target alpha here, so a transparent target goes through the general
-                        // formula.
-                        dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstGray = (byte)((srcPremGray * origGray + srcPremGray * invDstAlpha + origGray * invSrcAlpha + 0xFF) >> 8);
+                            // Same alpha union as the colour paths.
+                            dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstGray = (byte)System.Math.Min(0xFF, (dstGray * 0xFF + dstAlpha / 2) / dstAlpha);
+                        }
+                        else
+                        {
+                            dstGray = srcGray;
+                            dstAlpha = srcAlpha;
+                        }
 
                         wrapperHeader[syncObjectCollection + 2 * i] = dstGray;
                         wrapperHeader[syncObjectCollection + 2 * i + 1] = dstAlpha;
@@ -642,13 +661,22 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         dstGray = wrapperHeader[syncObjectCollection + 2 * i];
                         dstAlpha = wrapperHeader[syncObjectCollection + 2 * i + 1];
-                        origGray = dstGray;
+                        if (dstAlpha != 0)
+                        {
+                            origGray = (byte)((dstGray * dstAlpha + 0xFF) >> 8);
 
-                        byte invSrcAlpha = (byte)(0xFF - srcAlpha);
-                        byte invDstAlpha = (byte)(0xFF - dstAlpha);
+                            byte invSrcAlpha = (byte)(0xFF - srcAlpha);
+                            byte invDstAlpha = (byte)(0xFF - dstAlpha);
 
-                        dstGray = (byte)((srcPremGray * origGray + srcPremGray * invDstAlpha + origGray * invSrcAlpha + 0xFF) >> 8);
-                        dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstGray = (byte)((srcPremGray * origGray + srcPremGray * invDstAlpha + origGray * invSrcAlpha + 0xFF) >> 8);
+                            dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xFF) >> 8));
+                            dstGray = (byte)System.Math.Min(0xFF, (dstGray * 0xFF + dstAlpha / 2) / dstAlpha);
+                        }
+                        else
+                        {
+                            dstGray = srcGray;
+                            dstAlpha = srcAlpha;
+                        }
 
                         wrapperHeader[syncObjectCollection + 2 * i] = dstGray;
                         wrapperHeader[syncObjectCollection + 2 * i + 1] = dstAlpha;

@@ -62,6 +62,9 @@ for(int index=0; index<childId; index++)
             // Union alpha Sa + Da - Sa*Da. For 128 and 128 this gives 256 - ((16384+255)>>8) = 256
             // - 64 = 192.
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed = (byte)System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen = (byte)System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue = (byte)System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             }
             else
             {
@@ -70,8 +73,7 @@ for(int index=0; index<childId; index++)
                 dstBlue=srcBlue;
                 dstAlpha=srcAlpha;
             }
-            // The blended channels are written back in premultiplied form. Only the
-            // empty-destination branch stores straight colour.
+            // The channels are written back as straight colour in both branches.
             nodeInitialized[nextData + index] = (dstAlpha<<24) + (dstRed<<16) + (dstGreen<<8) + dstBlue;
         }
 	}
@@ -111,6 +113,9 @@ for(int index=0; index<childId; index++)
             dstGreen=(byte) ((srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * invSrcAlpha + 255)>>8);
             dstBlue=(byte) ((srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * invSrcAlpha + 255)>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed = (byte)System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen = (byte)System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue = (byte)System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             }
             else
             {
@@ -157,6 +162,9 @@ for(int index=0; index<childId; index++)
             dstGreen=(byte) ((srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * invSrcAlpha + 255)>>8);
             dstBlue=(byte) ((srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * invSrcAlpha + 255)>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed = (byte)System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen = (byte)System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue = (byte)System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             }
             else
             {
@@ -206,6 +214,9 @@ for(int index=0; index<childId; index++)
             dstGreen=(byte) ((srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * invSrcAlpha + 255)>>8);
             dstBlue=(byte) ((srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * invSrcAlpha + 255)>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed = (byte)System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen = (byte)System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue = (byte)System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             }
             else
             {
@@ -380,6 +391,7 @@ for(int index=0; index<childId; index++)
             dstGray=(byte) ((srcGrayPre * dstGrayPre + srcGrayPre * (255 - dstAlpha) + dstGrayPre * invSrcAlpha + 255)>>8);
             // Union alpha, as in the colour routines.
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha*dstAlpha + 255)>>8));
+            dstGray = (byte)System.Math.Min(255, (dstGray * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + 2 * index] = dstGray;
 nodeInitialized[nextData + 2 * index + 1]= dstAlpha;
         }
@@ -408,6 +420,7 @@ for(int index=0; index<childId; index++)
             byte invSrcAlpha=(byte)(255 -srcAlpha);byte invDstAlpha=(byte)(255 -dstAlpha);
             dstGray=(byte) ((srcGrayPre * dstGrayPre + srcGrayPre * (255 - dstAlpha) + dstGrayPre * invSrcAlpha + 255)>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha*dstAlpha + 255)>>8));
+            dstGray = (byte)System.Math.Min(255, (dstGray * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + 2 * index] = dstGray;
 nodeInitialized[nextData + 2 * index + 1]= dstAlpha;
         }

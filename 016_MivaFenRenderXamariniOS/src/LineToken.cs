@@ -96,6 +96,9 @@ namespace MivaFen.Render.Xamarin.iOS
                                 // For example as = 255 and ad = 128 give 255 + 128 - 128 = 255,
                                 // and 100 with 100 gives 200 - 39 = 161.
                                 activeEnd = (byte)(boundCallback + activeEnd - ((short)boundCallback * (short)activeEnd + 255 >> 8));
+                                fontControl = (byte)System.Math.Min(255, (fontControl * 255 + activeEnd / 2) / activeEnd);
+                                lastPath = (byte)System.Math.Min(255, (lastPath * 255 + activeEnd / 2) / activeEnd);
+                                scopeFactory = (byte)System.Math.Min(255, (scopeFactory * 255 + activeEnd / 2) / activeEnd);
                             }
                             else
                             {
@@ -178,6 +181,9 @@ namespace MivaFen.Render.Xamarin.iOS
                                 lastPath = (byte)((short)databaseName * (short)nextPointer + (short)databaseName * (short)breadthProcessor + (short)nextPointer * (short)toggleCell + 255 >> 8);
                                 scopeFactory = (byte)((short)sortBox * (short)tailPointer + (short)sortBox * (short)breadthProcessor + (short)tailPointer * (short)toggleCell + 255 >> 8);
                                 activeEnd = (byte)(boundCallback + activeEnd - ((short)boundCallback * (short)activeEnd + 255 >> 8));
+                                fontControl = (byte)System.Math.Min(255, (fontControl * 255 + activeEnd / 2) / activeEnd);
+                                lastPath = (byte)System.Math.Min(255, (lastPath * 255 + activeEnd / 2) / activeEnd);
+                                scopeFactory = (byte)System.Math.Min(255, (scopeFactory * 255 + activeEnd / 2) / activeEnd);
                             }
                             else
                             {
@@ -256,6 +262,9 @@ namespace MivaFen.Render.Xamarin.iOS
                                 lastPath = (byte)((short)databaseName * (short)nextPointer + (short)databaseName * (short)splitControl + (short)nextPointer * (short)toggleCell + 255 >> 8);
                                 scopeFactory = (byte)((short)sortBox * (short)tailPointer + (short)sortBox * (short)splitControl + (short)tailPointer * (short)toggleCell + 255 >> 8);
                                 activeEnd = (byte)(boundCallback + activeEnd - ((short)boundCallback * (short)activeEnd + 255 >> 8));
+                                fontControl = (byte)System.Math.Min(255, (fontControl * 255 + activeEnd / 2) / activeEnd);
+                                lastPath = (byte)System.Math.Min(255, (lastPath * 255 + activeEnd / 2) / activeEnd);
+                                scopeFactory = (byte)System.Math.Min(255, (scopeFactory * 255 + activeEnd / 2) / activeEnd);
                             }
                             else
                             {
@@ -334,6 +343,9 @@ namespace MivaFen.Render.Xamarin.iOS
                                 lastPath = (byte)((short)databaseName * (short)nextPointer + (short)databaseName * (short)breadthProcessor + (short)nextPointer * (short)toggleCell + 255 >> 8);
                                 scopeFactory = (byte)((short)sortBox * (short)tailPointer + (short)sortBox * (short)breadthProcessor + (short)tailPointer * (short)toggleCell + 255 >> 8);
                                 activeEnd = (byte)(boundCallback + activeEnd - ((short)boundCallback * (short)activeEnd + 255 >> 8));
+                                fontControl = (byte)System.Math.Min(255, (fontControl * 255 + activeEnd / 2) / activeEnd);
+                                lastPath = (byte)System.Math.Min(255, (lastPath * 255 + activeEnd / 2) / activeEnd);
+                                scopeFactory = (byte)System.Math.Min(255, (scopeFactory * 255 + activeEnd / 2) / activeEnd);
                             }
                             else
                             {
@@ -616,6 +628,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             // line, because that line still needs the old target alpha in
                             // sortCallback.
                             lastPath = (byte)((short)sortBox + (short)lastPath - ((short)sortBox * (short)lastPath + 255 >> 8));
+                            readPointer = (byte)System.Math.Min(255, (readPointer * 255 + lastPath / 2) / lastPath);
 
                             sessionCount[activePath + 2 * layoutTotal] = readPointer;
                             sessionCount[activePath + 2 * layoutTotal + 1] = lastPath;
@@ -661,6 +674,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             byte sortCallback = (byte)(255 - lastPath);
                             readPointer = (byte)((short)boundCallback * (short)scopeFactory + (short)boundCallback * (short)sortCallback + (short)scopeFactory * (short)decodingSession + 255 >> 8);
                             lastPath = (byte)((short)sortBox + (short)lastPath - ((short)sortBox * (short)lastPath + 255 >> 8));
+                            readPointer = (byte)System.Math.Min(255, (readPointer * 255 + lastPath / 2) / lastPath);
 
                             sessionCount[activePath + 2 * layoutTotal] = readPointer;
                             sessionCount[activePath + 2 * layoutTotal + 1] = lastPath;

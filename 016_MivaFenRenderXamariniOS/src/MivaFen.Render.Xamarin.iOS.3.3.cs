@@ -8,6 +8,12 @@ namespace MivaFen.Render.Xamarin.iOS
     {
         public RegistryResolver() { }
 
+        private static byte Unpremultiply(byte c, byte a)
+        {
+            int v = (c * 0xff + (a >> 1)) / a;
+            return (byte)(v > 0xff ? 0xff : v);
+        }
+
         /// <summary>
         /// Blends a row of packed ARGB source ints onto packed ARGB destination ints. The coverage
         /// mask holds one byte per pixel, and pixels with zero coverage are never touched.
@@ -61,6 +67,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // Union of the two coverages. At 128 over 128 this gives
                             // 128+128-((16384+255)>>8) = 256-64 = 192.
                             dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                            dstR = Unpremultiply(dstR, dstA);
+                            dstG = Unpremultiply(dstG, dstA);
+                            dstB = Unpremultiply(dstB, dstA);
                         }
                         else
                         {
@@ -117,6 +126,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstR = (byte)((preR * bkR + preR * invDstA + bkR * invSrcA + 0xff) >> 8);
                             dstG = (byte)((preG * bkG + preG * invDstA + bkG * invSrcA + 0xff) >> 8); dstB = (byte)((preB * bkB + preB * invDstA + bkB * invSrcA + 0xff) >> 8);
                             dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                            dstR = Unpremultiply(dstR, dstA);
+                            dstG = Unpremultiply(dstG, dstA);
+                            dstB = Unpremultiply(dstB, dstA);
                         }
                         else
                         {
@@ -169,6 +181,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstG = (byte)((preG * bkG + preG * invDstA + bkG * invSrcA + 0xff) >> 8);
                             dstB = (byte)((preB * bkB + preB * invDstA + bkB * invSrcA + 0xff) >> 8);
                             dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                            dstR = Unpremultiply(dstR, dstA);
+                            dstG = Unpremultiply(dstG, dstA);
+                            dstB = Unpremultiply(dstB, dstA);
                         }
                         else
                         {
@@ -225,6 +240,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             dstG = (byte)((preG * bkG + preG * invDstA + bkG * invSrcA + 0xff) >> 8);
                             dstB = (byte)((preB * bkB + preB * invDstA + bkB * invSrcA + 0xff) >> 8);
                             dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                            dstR = Unpremultiply(dstR, dstA);
+                            dstG = Unpremultiply(dstG, dstA);
+                            dstB = Unpremultiply(dstB, dstA);
                         }
                         else
                         {
@@ -424,14 +442,12 @@ namespace MivaFen.Render.Xamarin.iOS
                         preGray = (byte)((srcGray * srcA + 0xff) >> 8);
                         byte dstGray = syncObjectCollection[nodeInitialized + (i * 2) + 0];
                         byte dstA = syncObjectCollection[nodeInitialized + (i * 2) + 1];
-                        // The grey backdrop is used without premultiplying by destination alpha,
-                        // unlike the ARGB paths, and it has no separate branch for a transparent
-                        // destination.
-                        byte bkGray = dstGray;
+                        byte bkGray = (byte)((dstGray * dstA + 0xff) >> 8);
                         byte invSrcA = (byte)(0xff - srcA);
                         byte invDstA = (byte)(0xff - dstA);
                         dstGray = (byte)((preGray * bkGray + preGray * invDstA + bkGray * invSrcA + 0xff) >> 8);
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                        dstGray = Unpremultiply(dstGray, dstA);
                         syncObjectCollection[nodeInitialized + (i * 2) + 0] = dstGray;
                         syncObjectCollection[nodeInitialized + (i * 2) + 1] = dstA;
                     }
@@ -463,11 +479,12 @@ namespace MivaFen.Render.Xamarin.iOS
                         preGray = (byte)((srcGray * srcA + 0xff) >> 8);
                         byte dstGray = syncObjectCollection[nodeInitialized + (i * 2) + 0];
                         byte dstA = syncObjectCollection[nodeInitialized + (i * 2) + 1];
-                        byte bkGray = dstGray;
+                        byte bkGray = (byte)((dstGray * dstA + 0xff) >> 8);
                         byte invSrcA = (byte)(0xff - srcA);
                         byte invDstA = (byte)(0xff - dstA);
                         dstGray = (byte)((preGray * bkGray + preGray * invDstA + bkGray * invSrcA + 0xff) >> 8);
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xff) >> 8));
+                        dstGray = Unpremultiply(dstGray, dstA);
                         syncObjectCollection[nodeInitialized + (i * 2) + 0] = dstGray;
                         syncObjectCollection[nodeInitialized + (i * 2) + 1] = dstA;
                     }

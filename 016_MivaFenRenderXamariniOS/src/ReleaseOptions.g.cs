@@ -45,6 +45,9 @@ namespace MivaFen.Render.Xamarin.iOS
                c = (byte)((((m * f) + (m * y) + (f * x)) + 255) >> 8);
                            d = (byte)((((n * g) + (n * y) + (g * x)) + 255) >> 8);
                a = (byte)(h + a - ((a * h + 255) >> 8));
+               b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+               c = (byte)System.Math.Min(255, (c * 255 + a / 2) / a);
+               d = (byte)System.Math.Min(255, (d * 255 + a / 2) / a);
                         }
                         else
                         {
@@ -107,6 +110,9 @@ namespace MivaFen.Render.Xamarin.iOS
                c = (byte)((((m * f) + (m * y) + (f * x)) + 255) >> 8);
                            d = (byte)((((n * g) + (n * y) + (g * x)) + 255) >> 8);
                a = (byte)(h + a - ((a * h + 255) >> 8));
+               b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+               c = (byte)System.Math.Min(255, (c * 255 + a / 2) / a);
+               d = (byte)System.Math.Min(255, (d * 255 + a / 2) / a);
                         }
                         else
                         {
@@ -166,6 +172,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     c = (byte)((((m * f) + (m * y) + (f * x)) + 255) >> 8);
                             d = (byte)((((n * g) + (n * y) + (g * x)) + 255) >> 8);
                     a = (byte)(h + a - ((a * h + 255) >> 8));
+                    b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+                    c = (byte)System.Math.Min(255, (c * 255 + a / 2) / a);
+                    d = (byte)System.Math.Min(255, (d * 255 + a / 2) / a);
                 }
                 else
                 {
@@ -231,6 +240,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     c = (byte)((((m * f) + (m * y) + (f * x)) + 255) >> 8);
                             d = (byte)((((n * g) + (n * y) + (g * x)) + 255) >> 8);
                     a = (byte)(h + a - ((a * h + 255) >> 8));
+                    b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+                    c = (byte)System.Math.Min(255, (c * 255 + a / 2) / a);
+                    d = (byte)System.Math.Min(255, (d * 255 + a / 2) / a);
                 }
                 else
                 {
@@ -447,12 +459,21 @@ namespace MivaFen.Render.Xamarin.iOS
                 byte b = userDataAvailable[childUrl + (2 * o)];
                 byte a = userDataAvailable[childUrl + (2 * o) + 1];
 
-                byte c = b;
+                        if (a != 0)
+                        {
+                byte c = (byte)(((b * a) + 255) >> 8);
                         byte x = (byte)(255 - i);
                 byte y = (byte)(255 - a);
 
                         b = (byte)((((j * c) + (j * y) + (c * x)) + 255) >> 8);
                 a = (byte)(i + a - ((a * i + 255) >> 8));
+               b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+                        }
+                        else
+                        {
+                            b = h;
+                            a = i;
+                        }
 
                 userDataAvailable[childUrl + (2 * o)] = b;
                 userDataAvailable[childUrl + (2 * o) + 1] = a;
@@ -490,12 +511,21 @@ namespace MivaFen.Render.Xamarin.iOS
                 b = userDataAvailable[childUrl + (2 * o)];
                         a = userDataAvailable[childUrl + (2 * o) + 1];
 
-                byte c = b;
+                        if (a != 0)
+                        {
+                byte c = (byte)(((b * a) + 255) >> 8);
                         byte x = (byte)(255 - j);
                 byte y = (byte)(255 - a);
 
                         b = (byte)((((l * c) + (l * y) + (c * x)) + 255) >> 8);
                 a = (byte)(j + a - ((a * j + 255) >> 8));
+               b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+                        }
+                        else
+                        {
+                            b = k;
+                            a = j;
+                        }
 
                 userDataAvailable[childUrl + (2 * o)] = b;
                 userDataAvailable[childUrl + (2 * o) + 1] = a;

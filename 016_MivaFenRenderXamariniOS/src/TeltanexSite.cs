@@ -80,6 +80,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     // Union of alphas, a + b - a*b; e.g. 128 over 128 gives 128 + 128 - 64 = 192.
                     dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dR = (byte)System.Math.Min(0xFF, (dR * 0xFF + dA / 2) / dA);
+                    dG = (byte)System.Math.Min(0xFF, (dG * 0xFF + dA / 2) / dA);
+                    dB = (byte)System.Math.Min(0xFF, (dB * 0xFF + dA / 2) / dA);
                 }
 
                 // Repacked with alpha at bits 24-31; a dA of 128 or more sets the sign bit of the
@@ -143,6 +146,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     dG = (byte)((srcG * dstG + srcG * dstAa + dstG * srcAa + 0xFF) >> 8);
                     dB = (byte)((srcB * dstB + srcB * dstAa + dstB * srcAa + 0xFF) >> 8);
                     dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dR = (byte)System.Math.Min(0xFF, (dR * 0xFF + dA / 2) / dA);
+                    dG = (byte)System.Math.Min(0xFF, (dG * 0xFF + dA / 2) / dA);
+                    dB = (byte)System.Math.Min(0xFF, (dB * 0xFF + dA / 2) / dA);
                 }
 
                 timerList[reasonLength + i] = (dA << 24) + (dR << 16) + (dG << 8) + dB;
@@ -201,6 +207,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     dG = (byte)((srcG * dstG + srcG * dstAa + dstG * srcAa + 0xFF) >> 8);
                     dB = (byte)((srcB * dstB + srcB * dstAa + dstB * srcAa + 0xFF) >> 8);
                     dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dR = (byte)System.Math.Min(0xFF, (dR * 0xFF + dA / 2) / dA);
+                    dG = (byte)System.Math.Min(0xFF, (dG * 0xFF + dA / 2) / dA);
+                    dB = (byte)System.Math.Min(0xFF, (dB * 0xFF + dA / 2) / dA);
                 }
 
                 timerList[reasonLength + 4 * i] = dR;
@@ -262,6 +271,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     dG = (byte)((srcG * dstG + srcG * dstAa + dstG * srcAa + 0xFF) >> 8);
                     dB = (byte)((srcB * dstB + srcB * dstAa + dstB * srcAa + 0xFF) >> 8);
                     dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dR = (byte)System.Math.Min(0xFF, (dR * 0xFF + dA / 2) / dA);
+                    dG = (byte)System.Math.Min(0xFF, (dG * 0xFF + dA / 2) / dA);
+                    dB = (byte)System.Math.Min(0xFF, (dB * 0xFF + dA / 2) / dA);
                 }
 
                 timerList[reasonLength + 4 * i] = dR;
@@ -485,14 +497,22 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int dv = (byte)(timerList[reasonLength + 2 * i]);
                 int da = (byte)(timerList[reasonLength + 2 * i + 1]);
-
-                byte srcAa = (byte)(0xFF - sA);
-                byte dstAa = (byte)(0xFF - da);
-                // Target value is used as read here, without being multiplied by its own alpha,
-                // unlike the colour overloads.
-                dV = (byte)((srcV * dv + srcV * dstAa + dv * srcAa + 0xFF) >> 8);
-                // Resulting alpha is the union of source and target alpha.
-                dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                if (dA == 0)
+                {
+                    dV = sV;
+                    dA = sA;
+                }
+                else
+                {
+                    // Target value is multiplied by its own alpha, as in the colour overloads.
+                    dv = (byte)((dv * (da) + 0xFF) >> 8);
+                    byte srcAa = (byte)(0xFF - sA);
+                    byte dstAa = (byte)(0xFF - da);
+                    dV = (byte)((srcV * dv + srcV * dstAa + dv * srcAa + 0xFF) >> 8);
+                    // Resulting alpha is the union of source and target alpha.
+                    dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dV = (byte)System.Math.Min(0xFF, (dV * 0xFF + dA / 2) / dA);
+                }
 
                 timerList[reasonLength + 2 * i] = dV;
                 timerList[reasonLength + 2 * i + 1] = dA;
@@ -532,11 +552,20 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int dv = (byte)(timerList[reasonLength + 2 * i]);
                 int da = (byte)(timerList[reasonLength + 2 * i + 1]);
-
-                byte srcAa = (byte)(0xFF - sA);
-                byte dstAa = (byte)(0xFF - da);
-                dV = (byte)((srcV * dv + srcV * dstAa + dv * srcAa + 0xFF) >> 8);
-                dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                if (dA == 0)
+                {
+                    dV = sV;
+                    dA = sA;
+                }
+                else
+                {
+                    dv = (byte)((dv * (da) + 0xFF) >> 8);
+                    byte srcAa = (byte)(0xFF - sA);
+                    byte dstAa = (byte)(0xFF - da);
+                    dV = (byte)((srcV * dv + srcV * dstAa + dv * srcAa + 0xFF) >> 8);
+                    dA = (byte)(sA + dA - ((sA * dA + 0xFF) >> 8));
+                    dV = (byte)System.Math.Min(0xFF, (dV * 0xFF + dA / 2) / dA);
+                }
 
                 timerList[reasonLength + 2 * i] = dV;
                 timerList[reasonLength + 2 * i + 1] = dA;

@@ -79,6 +79,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // Union of the two alphas, as + ab - as * ab. Example: 128 and 128
                             // give 128 + 128 - 64 = 192.
                             resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         }
                         else
                         {
@@ -92,9 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             resultColor_a = cv_a;
                         }
 
-                        // The written result channels are premultiplied when the backdrop was
-                        // opaque enough to blend, but unpremultiplied on the transparent-backdrop
-                        // path.
+                        // The written result channels are unpremultiplied on both paths.
                         destination[destinationOffset + 4 * i] = resultColor_r;
                         destination[destinationOffset + 4 * i + 1] = resultColor_g;
                         destination[destinationOffset + 4 * i + 2] = resultColor_b;
@@ -160,6 +161,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             resultColor_b = (byte)((hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a + 255) >> 8); // 255 for rounding
 
                             resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         }
                         else
                         {
@@ -234,6 +238,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             resultColor_b = (byte)((hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a + 255) >> 8); // 255 for rounding
 
                             resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         }
                         else
                         {
@@ -306,6 +313,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             resultColor_b = (byte)((hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a + 255) >> 8); // 255 for rounding
 
                             resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                            resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         }
                         else
                         {
@@ -548,20 +558,32 @@ namespace MivaFen.Render.Xamarin.iOS
                         // source gray premultiplied by its alpha
                         byte hc_l = (byte)((cv_l * cv_a + 255) >> 8);
 
-                        // Unlike the RGBA paths there is no transparent-backdrop branch, and the
-                        // backdrop gray is used as stored, without being premultiplied by its
-                        // alpha.
+                        // As in the RGBA paths, the backdrop gray is premultiplied by its alpha, and
+                        // a transparent backdrop takes the source as it is.
                         byte existingColor_l = destination[destinationOffset + 2 * i];
                         byte existingColor_a = destination[destinationOffset + 2 * i + 1];
 
-                        byte inverse_cv_a = (byte)(255 - cv_a);
-                        byte inverse_existing_a = (byte)(255 - existingColor_a);
+                        byte resultColor_l, resultColor_a;
 
-                        // compute: cs * cb + cs * (1 - ab) + cb * (1 - as)
-                        byte resultColor_l = (byte)((hc_l * existingColor_l + hc_l * inverse_existing_a + existingColor_l * inverse_cv_a + 255) >> 8); // 255 for rounding
+                        if (existingColor_a != 0)
+                        {
+                            existingColor_l = (byte)((existingColor_l * existingColor_a + 255) >> 8);
 
-                        // Union of the two alphas, as + ab - as * ab, on the 0 to 255 scale.
-                        byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            byte inverse_cv_a = (byte)(255 - cv_a);
+                            byte inverse_existing_a = (byte)(255 - existingColor_a);
+
+                            // compute: cs * cb + cs * (1 - ab) + cb * (1 - as)
+                            resultColor_l = (byte)((hc_l * existingColor_l + hc_l * inverse_existing_a + existingColor_l * inverse_cv_a + 255) >> 8); // 255 for rounding
+
+                            // Union of the two alphas, as + ab - as * ab, on the 0 to 255 scale.
+                            resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_l = (byte)System.Math.Min(255, (resultColor_l * 255 + resultColor_a / 2) / resultColor_a);
+                        }
+                        else
+                        {
+                            resultColor_l = cv_l;
+                            resultColor_a = cv_a;
+                        }
 
                         destination[destinationOffset + 2 * i] = resultColor_l;
                         destination[destinationOffset + 2 * i + 1] = resultColor_a;
@@ -597,18 +619,29 @@ namespace MivaFen.Render.Xamarin.iOS
                         // source gray premultiplied by its alpha
                         byte hc_l = (byte)((cv_l * cv_a + 255) >> 8);
 
-                        // The stored gray is used as is; there is no separate transparent-backdrop
-                        // branch here.
                         byte existingColor_l = destination[destinationOffset + 2 * i];
                         byte existingColor_a = destination[destinationOffset + 2 * i + 1];
 
-                        byte inverse_cv_a = (byte)(255 - cv_a);
-                        byte inverse_existing_a = (byte)(255 - existingColor_a);
+                        byte resultColor_l, resultColor_a;
 
-                        // compute: cs * cb + cs * (1 - ab) + cb * (1 - as)
-                        byte resultColor_l = (byte)((hc_l * existingColor_l + hc_l * inverse_existing_a + existingColor_l * inverse_cv_a + 255) >> 8); // 255 for rounding
+                        if (existingColor_a != 0)
+                        {
+                            existingColor_l = (byte)((existingColor_l * existingColor_a + 255) >> 8);
 
-                        byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            byte inverse_cv_a = (byte)(255 - cv_a);
+                            byte inverse_existing_a = (byte)(255 - existingColor_a);
+
+                            // compute: cs * cb + cs * (1 - ab) + cb * (1 - as)
+                            resultColor_l = (byte)((hc_l * existingColor_l + hc_l * inverse_existing_a + existingColor_l * inverse_cv_a + 255) >> 8); // 255 for rounding
+
+                            resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                            resultColor_l = (byte)System.Math.Min(255, (resultColor_l * 255 + resultColor_a / 2) / resultColor_a);
+                        }
+                        else
+                        {
+                            resultColor_l = cv_l;
+                            resultColor_a = cv_a;
+                        }
 
                         destination[destinationOffset + 2 * i] = resultColor_l;
                         destination[destinationOffset + 2 * i + 1] = resultColor_a;

@@ -79,6 +79,9 @@ namespace MivaFen.Render.Uwp
 						// Union of alphas, as + ad - as*ad. For example as=128 and ad=128 give 256
 						// - 64 = 192.
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 					}
 					else
 					{
@@ -150,6 +153,9 @@ namespace MivaFen.Render.Uwp
 						destinationGreen = (byte)((temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha + 255) >> 8);
 						destinationBlue = (byte)((temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha + 255) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 					}
 					else
 					{
@@ -222,6 +228,9 @@ namespace MivaFen.Render.Uwp
 						destinationGreen = (byte)((temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha + 255) >> 8);
 						destinationBlue = (byte)((temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha + 255) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 					}
 					else
 					{
@@ -294,6 +303,9 @@ namespace MivaFen.Render.Uwp
 						destinationGreen = (byte)((temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha + 255) >> 8);
 						destinationBlue = (byte)((temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha + 255) >> 8);
 						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 					}
 					else
 					{
@@ -559,9 +571,8 @@ namespace MivaFen.Render.Uwp
 
 
 		/// <summary>
-		/// Gray+alpha source onto a gray+alpha destination, both 2 bytes per pixel. This overload
-		/// always blends and has no transparent-destination shortcut. The destination gray is used
-		/// as read, not premultiplied.
+		/// Gray+alpha source onto a gray+alpha destination, both 2 bytes per pixel. A fully
+		/// transparent destination takes the source as it is.
 		/// </summary>
 		internal override void IncreaseFunction(byte[] destinationBuffer, int destinationStartIndex, int width, byte[] sourceBuffer, int sourceStartIndex, byte[] maskPixelBuffer, int maskStartIndex)
 		{
@@ -592,15 +603,24 @@ namespace MivaFen.Render.Uwp
 					destinationAlpha = destinationBuffer[destinationStartIndex + (i * 2 + 1)];
 
 
-					temp1 = destinationGray;
+					if (destinationAlpha != 0)
+					{
+						temp1 = (byte)((destinationGray * destinationAlpha + 255) >> 8);
 
-					var negativeSourceAlpha = 255 - sourceAlpha;
-					var negativeDestinationAlpha = 255 - destinationAlpha;
+						var negativeSourceAlpha = 255 - sourceAlpha;
+						var negativeDestinationAlpha = 255 - destinationAlpha;
 
-					destinationGray = (byte)((sourceGray8 * temp1 + sourceGray8 * negativeDestinationAlpha + temp1 * negativeSourceAlpha + 255) >> 8);
-					// The alpha union matches the colour overloads. For example as=255 gives 255
-					// whatever ad is.
-					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationGray = (byte)((sourceGray8 * temp1 + sourceGray8 * negativeDestinationAlpha + temp1 * negativeSourceAlpha + 255) >> 8);
+						// The alpha union matches the colour overloads. For example as=255 gives 255
+						// whatever ad is.
+						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationGray = (byte)System.Math.Min(255, destinationGray * 255 / destinationAlpha);
+					}
+					else
+					{
+						destinationGray = sourceBuffer[sourceStartIndex + (i * 2)];
+						destinationAlpha = sourceAlpha;
+					}
 
 
 					destinationBuffer[destinationStartIndex + (i * 2)] = destinationGray;
@@ -643,13 +663,22 @@ namespace MivaFen.Render.Uwp
 					destinationAlpha = destinationBuffer[destinationStartIndex + (i * 2 + 1)];
 
 
-					temp1 = destinationGray;
+					if (destinationAlpha != 0)
+					{
+						temp1 = (byte)((destinationGray * destinationAlpha + 255) >> 8);
 
-					var negativeSourceAlpha = 255 - sourceAlpha;
-					var negativeDestinationAlpha = 255 - destinationAlpha;
+						var negativeSourceAlpha = 255 - sourceAlpha;
+						var negativeDestinationAlpha = 255 - destinationAlpha;
 
-					destinationGray = (byte)((premultipliedGray * temp1 + premultipliedGray * negativeDestinationAlpha + temp1 * negativeSourceAlpha + 255) >> 8);
-					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationGray = (byte)((premultipliedGray * temp1 + premultipliedGray * negativeDestinationAlpha + temp1 * negativeSourceAlpha + 255) >> 8);
+						destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+						destinationGray = (byte)System.Math.Min(255, destinationGray * 255 / destinationAlpha);
+					}
+					else
+					{
+						destinationGray = sourceGray8;
+						destinationAlpha = sourceAlpha;
+					}
 
 
 					destinationBuffer[destinationStartIndex + (i * 2)] = destinationGray;

@@ -59,6 +59,9 @@ namespace MivaFen.Render.Uwp
                     charR = (byte)((interpolatedB * alphaB + interpolatedB * baseAlpha + alphaB * invAlpha + 0xff) >> 8);
                     // Alpha union, same as the difference blend.
                     charA = (byte)(maskA + charA - ((maskA * charA + 0xff) >> 8));
+                    charB = (byte)System.Math.Min(255, charB * 255 / charA);
+                    charG = (byte)System.Math.Min(255, charG * 255 / charA);
+                    charR = (byte)System.Math.Min(255, charR * 255 / charA);
                 }
 
                 else
@@ -117,6 +120,9 @@ namespace MivaFen.Render.Uwp
                     charG = (byte)((interpolatedG * alphaG + interpolatedG * baseAlpha + alphaG * invAlpha + 0xff) >> 8);
                     charR = (byte)((interpolatedB * alphaB + interpolatedB * baseAlpha + alphaB * invAlpha + 0xff) >> 8);
                     charA = (byte)(maskA + charA - ((maskA * charA + 0xff) >> 8));
+                    charB = (byte)System.Math.Min(255, charB * 255 / charA);
+                    charG = (byte)System.Math.Min(255, charG * 255 / charA);
+                    charR = (byte)System.Math.Min(255, charR * 255 / charA);
                 }
 
                 else
@@ -172,6 +178,9 @@ namespace MivaFen.Render.Uwp
                     charG = (byte)((interpolatedG * alphaG + interpolatedG * baseAlpha + alphaG * invAlpha + 0xff) >> 8);
                     charR = (byte)((interpolatedB * alphaB + interpolatedB * baseAlpha + alphaB * invAlpha + 0xff) >> 8);
                     charA = (byte)(maskA + charA - ((maskA * charA + 0xff) >> 8));
+                    charB = (byte)System.Math.Min(255, charB * 255 / charA);
+                    charG = (byte)System.Math.Min(255, charG * 255 / charA);
+                    charR = (byte)System.Math.Min(255, charR * 255 / charA);
                 }
 
                 else
@@ -229,6 +238,9 @@ namespace MivaFen.Render.Uwp
                     charG = (byte)((interpolatedG * alphaG + interpolatedG * baseAlpha + alphaG * invAlpha + 0xff) >> 8);
                     charR = (byte)((interpolatedB * alphaB + interpolatedB * baseAlpha + alphaB * invAlpha + 0xff) >> 8);
                     charA = (byte)(maskA + charA - ((maskA * charA + 0xff) >> 8));
+                    charB = (byte)System.Math.Min(255, charB * 255 / charA);
+                    charG = (byte)System.Math.Min(255, charG * 255 / charA);
+                    charR = (byte)System.Math.Min(255, charR * 255 / charA);
                 }
 
                 else
@@ -418,12 +430,20 @@ namespace MivaFen.Render.Uwp
                 maskA = (byte)(childSession[firstId + channelY * 2]);
                 charA = (byte)(childSession[firstId + channelY * 2 + 1]);
 
-                charR = maskA;
-                // Uses the stored gray without premultiplying it by its alpha, unlike the
-                // four-channel overloads.
-                maskA = (byte)((layered * charR + layered * (255 - charA) + charR * (255 - maskR) + 0xff) >> 8);
-                // Destination alpha becomes the union of source and destination alpha.
-                charA = (byte)(maskR + charA - ((maskR * charA + 0xff) >> 8));
+                if (charA != 0)
+                {
+                    // Premultiplies the stored gray by its alpha, as the four-channel overloads do.
+                    charR = (byte)((maskA * charA + 0xff) >> 8);
+                    maskA = (byte)((layered * charR + layered * (255 - charA) + charR * (255 - maskR) + 0xff) >> 8);
+                    // Destination alpha becomes the union of source and destination alpha.
+                    charA = (byte)(maskR + charA - ((maskR * charA + 0xff) >> 8));
+                    maskA = (byte)System.Math.Min(255, maskA * 255 / charA);
+                }
+                else
+                {
+                    maskA = charG;
+                    charA = maskR;
+                }
 
                 childSession[firstId + channelY * 2] = maskA;
                 childSession[firstId + channelY * 2 + 1] = charA;
@@ -452,9 +472,18 @@ namespace MivaFen.Render.Uwp
                 maskA = (byte)(childSession[firstId + channelY * 2]);
                 charA = (byte)(childSession[firstId + channelY * 2 + 1]);
 
-                charR = maskA;
-                maskA = (byte)((layered * charR + layered * (255 - charA) + charR * (255 - maskR) + 0xff) >> 8);
-                charA = (byte)(maskR + charA - ((maskR * charA + 0xff) >> 8));
+                if (charA != 0)
+                {
+                    charR = (byte)((maskA * charA + 0xff) >> 8);
+                    maskA = (byte)((layered * charR + layered * (255 - charA) + charR * (255 - maskR) + 0xff) >> 8);
+                    charA = (byte)(maskR + charA - ((maskR * charA + 0xff) >> 8));
+                    maskA = (byte)System.Math.Min(255, maskA * 255 / charA);
+                }
+                else
+                {
+                    maskA = charG;
+                    charA = maskR;
+                }
 
                 childSession[firstId + channelY * 2] = maskA;
                 childSession[firstId + channelY * 2 + 1] = charA;

@@ -70,11 +70,13 @@ namespace MivaFen.Render.Uwp
 
                             // Union alpha is as + ad - as*ad, as in the Lighten class.
                             a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                            g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                            b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
                         }
                         else
                         {
-                            // The copied colour is unpremultiplied while the blended branch stores
-                            // premultiplied values. Both are written to the same buffer.
+                            // Straight source colour, like the blended result after its divide.
                             r1 = r0;
                             g1 = g0;
                             b1 = b0;
@@ -144,6 +146,9 @@ namespace MivaFen.Render.Uwp
                             b1 = (byte)(((b3 * b2) + (b3 * ia1) + (b2 * ia3) + 0xff) >> 8);
 
                             a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                            g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                            b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
                         }
                         else
                         {
@@ -214,6 +219,9 @@ namespace MivaFen.Render.Uwp
                             b1 = (byte)(((b3 * b2) + (b3 * ia1) + (b2 * ia3) + 0xff) >> 8);
 
                             a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                            g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                            b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
                         }
                         else
                         {
@@ -285,6 +293,9 @@ namespace MivaFen.Render.Uwp
                             b1 = (byte)(((b3 * b2) + (b3 * ia1) + (b2 * ia3) + 0xff) >> 8);
 
                             a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                            g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                            b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
                         }
                         else
                         {
@@ -526,14 +537,22 @@ namespace MivaFen.Render.Uwp
 
                         r1 = nameMap[currentHandler + 2 * index];
                         a1 = nameMap[currentHandler + 2 * index + 1];
-                        // The destination grey goes into the blend without being multiplied by a1,
-                        // unlike the four-channel overloads and the Lighten grey-with-alpha
-                        // overload, which premultiply by the destination alpha.
-                        r2 = r1;
+                        if (a1 != 0)
+                        {
+                            // The destination grey is premultiplied by a1, as in the four-channel
+                            // overloads.
+                            r2 = (byte)((r1 * a1 + 0xff) >> 8);
 
-                        r1 = (byte)(((r3 * r2) + (r3 * (0xff - a1)) + (r2 * (0xff - a3)) + 0xff) >> 8);
-                        // Alpha is the union of source and destination, as+ad-as*ad.
-                        a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)(((r3 * r2) + (r3 * (0xff - a1)) + (r2 * (0xff - a3)) + 0xff) >> 8);
+                            // Alpha is the union of source and destination, as+ad-as*ad.
+                            a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        }
+                        else
+                        {
+                            r1 = pathMap[handlerList + 2 * index];
+                            a1 = a3;
+                        }
 
                         nameMap[currentHandler + 2 * index] = r1;
                         nameMap[currentHandler + 2 * index + 1] = a1;
@@ -571,12 +590,20 @@ namespace MivaFen.Render.Uwp
 
                         r1 = nameMap[currentHandler + 2 * index];
                         a1 = nameMap[currentHandler + 2 * index + 1];
-                        // As in the buffer overload, the destination grey is not premultiplied by
-                        // a1 before the blend.
-                        r4 = r1;
+                        if (a1 != 0)
+                        {
+                            // As in the buffer overload, the destination grey is premultiplied by a1.
+                            r4 = (byte)((r1 * a1 + 0xff) >> 8);
 
-                        r1 = (byte)(((r2 * r4) + (r2 * (0xff - a1)) + (r4 * (0xff - a2)) + 0xff) >> 8);
-                        a1 = (byte)(a2 + a1 - ((a2 * a1 + 0xff) >> 8));
+                            r1 = (byte)(((r2 * r4) + (r2 * (0xff - a1)) + (r4 * (0xff - a2)) + 0xff) >> 8);
+                            a1 = (byte)(a2 + a1 - ((a2 * a1 + 0xff) >> 8));
+                            r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        }
+                        else
+                        {
+                            r1 = r3;
+                            a1 = a2;
+                        }
 
                         nameMap[currentHandler + 2 * index] = r1;
                         nameMap[currentHandler + 2 * index + 1] = a1;

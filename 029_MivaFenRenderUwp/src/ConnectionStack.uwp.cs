@@ -87,6 +87,9 @@ namespace MivaFen.Render.Uwp
                             // Alpha is the union sa + da - sa*da. For example, 128 + 128 - ((16384
                             // + 255) >> 8 = 64) = 192.
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)System.Math.Min(0xFF, r * 0xFF / a);
+                            g = (byte)System.Math.Min(0xFF, g * 0xFF / a);
+                            b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
                         }
                         else
                         {
@@ -166,6 +169,9 @@ namespace MivaFen.Render.Uwp
                             g = (byte)((src_pg * cr + src_pg * rga + cr * tmp + 0xFF) >> 8);
                             b = (byte)((src_pb * cg + src_pb * rga + cg * tmp + 0xFF) >> 8);
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)System.Math.Min(0xFF, r * 0xFF / a);
+                            g = (byte)System.Math.Min(0xFF, g * 0xFF / a);
+                            b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
                         }
                         else
                         {
@@ -236,6 +242,9 @@ namespace MivaFen.Render.Uwp
                             g = (byte)((src_pg * cr + src_pg * rga + cr * tmp + 0xFF) >> 8);
                             b = (byte)((src_pb * cg + src_pb * rga + cg * tmp + 0xFF) >> 8);
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)System.Math.Min(0xFF, r * 0xFF / a);
+                            g = (byte)System.Math.Min(0xFF, g * 0xFF / a);
+                            b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
                         }
                         else
                         {
@@ -312,6 +321,9 @@ namespace MivaFen.Render.Uwp
                             g = (byte)((src_pg * cr + src_pg * rga + cr * tmp + 0xFF) >> 8);
                             b = (byte)((src_pb * cg + src_pb * rga + cg * tmp + 0xFF) >> 8);
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)System.Math.Min(0xFF, r * 0xFF / a);
+                            g = (byte)System.Math.Min(0xFF, g * 0xFF / a);
+                            b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
                         }
                         else
                         {
@@ -590,15 +602,24 @@ namespace MivaFen.Render.Uwp
                             // alpha) term and the alpha union below.
                             _a = lockInstance[firstCancel + 2 * index + 1];
 
-                            cr = r;
+                            if (_a != 0)
+                            {
+                                cr = (byte)((r * _a + 0xFF) >> 8);
 
-                            tmp = (byte)(255 - sa);
-                            byte rga = (byte)(0xFF - _a);
-                            r = (byte)((sr * cr + sr * rga + cr * tmp + 0xFF) >> 8);
-                            // The new alpha is the union of source and destination alpha. It is
-                            // computed after the colour because the colour step still needs the
-                            // old destination alpha.
-                            _a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+                                tmp = (byte)(255 - sa);
+                                byte rga = (byte)(0xFF - _a);
+                                r = (byte)((sr * cr + sr * rga + cr * tmp + 0xFF) >> 8);
+                                // The new alpha is the union of source and destination alpha. It is
+                                // computed after the colour because the colour step still needs the
+                                // old destination alpha.
+                                _a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+                                r = (byte)System.Math.Min(0xFF, r * 0xFF / _a);
+                            }
+                            else
+                            {
+                                r = versionList[parentColor + 2 * index];
+                                _a = sa;
+                            }
 
                             lockInstance[firstCancel + 2 * index] = r;
                             lockInstance[firstCancel + 2 * index + 1] = _a;
@@ -645,12 +666,21 @@ namespace MivaFen.Render.Uwp
                         r = lockInstance[firstCancel + 2 * index];
                         _a = lockInstance[firstCancel + 2 * index + 1];
 
-                        cr = r;
+                        if (_a != 0)
+                        {
+                            cr = (byte)((r * _a + 0xFF) >> 8);
 
-                        tmp = (byte)(255 - sa);
-                        byte rga = (byte)(0xFF - _a);
-                        r = (byte)((pr * cr + pr * rga + cr * tmp + 0xFF) >> 8);
-                        _a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+                            tmp = (byte)(255 - sa);
+                            byte rga = (byte)(0xFF - _a);
+                            r = (byte)((pr * cr + pr * rga + cr * tmp + 0xFF) >> 8);
+                            _a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+                            r = (byte)System.Math.Min(0xFF, r * 0xFF / _a);
+                        }
+                        else
+                        {
+                            r = sr;
+                            _a = sa;
+                        }
 
                         lockInstance[firstCancel + 2 * index] = r;
                         lockInstance[firstCancel + 2 * index + 1] = _a;

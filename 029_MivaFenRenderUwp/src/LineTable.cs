@@ -65,6 +65,9 @@ namespace MivaFen.Render.Uwp
                             // Union of the two coverages. For example, 128 and 128 give 128 + 128
                             // - 64 = 192.
                             dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                            dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                            dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
                         }
                         else
                         {
@@ -125,6 +128,9 @@ namespace MivaFen.Render.Uwp
                             dstG = (byte)(srcPremG * dstPremG + srcPremG * dstInvA + dstPremG * srcInvA + 255 >> 8);
                             dstB = (byte)(srcPremB * dstPremB + srcPremB * dstInvA + dstPremB * srcInvA + 255 >> 8);
                             dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                            dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                            dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
                         }
                         else
                         {
@@ -180,6 +186,9 @@ namespace MivaFen.Render.Uwp
                             dstG = (byte)(srcPremG * dstPremG + srcPremG * dstInvA + dstPremG * srcInvA + 255 >> 8);
                             dstB = (byte)(srcPremB * dstPremB + srcPremB * dstInvA + dstPremB * srcInvA + 255 >> 8);
                             dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                            dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                            dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
                         }
                         else
                         {
@@ -241,6 +250,9 @@ namespace MivaFen.Render.Uwp
                             dstG = (byte)(srcPremG * dstPremG + srcPremG * dstInvA + dstPremG * srcInvA + 255 >> 8);
                             dstB = (byte)(srcPremB * dstPremB + srcPremB * dstInvA + dstPremB * srcInvA + 255 >> 8);
                             dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+                            dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+                            dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
                         }
                         else
                         {

@@ -91,6 +91,9 @@ namespace MivaFen.Render.Uwp
 						// The alpha union is sa + da - sa*da. For example, 128 and 128 give 256 -
 						// 64 = 192, and 0xFF on either side gives 0xFF.
 						_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+						_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+						_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+						_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 					}
 					else
 					{
@@ -168,6 +171,9 @@ namespace MivaFen.Render.Uwp
 						_b = (byte)((t3 * b1 + t3 * ia + b1 * novo + 0xFF) >> 8);
 
 						_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+						_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+						_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+						_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 					}
 					else
 					{
@@ -245,6 +251,9 @@ namespace MivaFen.Render.Uwp
 						_b = (byte)((t3 * b1 + t3 * ia + b1 * novo + 0xFF) >> 8);
 
 						_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+						_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+						_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+						_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 					}
 					else
 					{
@@ -321,6 +330,9 @@ namespace MivaFen.Render.Uwp
 						_b = (byte)((t3 * b1 + t3 * ia + b1 * novo + 0xFF) >> 8);
 
 						_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+						_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+						_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+						_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 					}
 					else
 					{
@@ -581,17 +593,26 @@ namespace MivaFen.Render.Uwp
 					_l = topOffset[scopeSession + 2 * _i];
 					_a = topOffset[scopeSession + 2 * _i + 1];
 
-					lg = _l;
-					// inverted alpha values        
-					novo = (byte)(0xFF - ln);
+					if (_a != 0)
+					{
+						lg = (byte)((_l * _a + 0xFF) >> 8);
+						// inverted alpha values        
+						novo = (byte)(0xFF - ln);
 
-					ia = (byte)(0xFF - _a);
+						ia = (byte)(0xFF - _a);
 
-					_l = (byte)((ll * lg + ll * ia + lg * novo + 0xFF) >> 8);
+						_l = (byte)((ll * lg + ll * ia + lg * novo + 0xFF) >> 8);
 
-					// The destination alpha is updated with the same union rule as the colour
-					// modes. It is written after the gray value, which needed the old alpha in ia.
-					_a = (byte)(ln + _a - ((ln * _a + 0xFF) >> 8));
+						// The destination alpha is updated with the same union rule as the colour
+						// modes. It is written after the gray value, which needed the old alpha in ia.
+						_a = (byte)(ln + _a - ((ln * _a + 0xFF) >> 8));
+						_l = (byte)System.Math.Min(0xFF, _l * 0xFF / _a);
+					}
+					else
+					{
+						_l = t1;
+						_a = ln;
+					}
 					topOffset[scopeSession + 2 * _i] = (_l);
 					topOffset[scopeSession + 2 * _i + 1] = (_a);
 				}
@@ -626,15 +647,24 @@ namespace MivaFen.Render.Uwp
 					_l = topOffset[scopeSession + 2 * _i];
 					_a = topOffset[scopeSession + 2 * _i + 1];
 
-					lg = _l;
-					// inverted alpha values        
-					novo = (byte)(0xFF - t1);
+					if (_a != 0)
+					{
+						lg = (byte)((_l * _a + 0xFF) >> 8);
+						// inverted alpha values        
+						novo = (byte)(0xFF - t1);
 
-					ia = (byte)(0xFF - _a);
+						ia = (byte)(0xFF - _a);
 
-					_l = (byte)((ll * lg + ll * ia + lg * novo + 0xFF) >> 8);
+						_l = (byte)((ll * lg + ll * ia + lg * novo + 0xFF) >> 8);
 
-					_a = (byte)(t1 + _a - ((t1 * _a + 0xFF) >> 8));
+						_a = (byte)(t1 + _a - ((t1 * _a + 0xFF) >> 8));
+						_l = (byte)System.Math.Min(0xFF, _l * 0xFF / _a);
+					}
+					else
+					{
+						_l = ln;
+						_a = t1;
+					}
 					topOffset[scopeSession + 2 * _i] = (_l);
 					topOffset[scopeSession + 2 * _i + 1] = (_a);
 				}

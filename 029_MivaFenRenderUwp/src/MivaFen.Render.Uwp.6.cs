@@ -587,6 +587,9 @@ namespace MivaFen.Render.Uwp
                                 d = (byte) ((n*g + n*mDash + g*gDash + 0xFF) >> 8);
                                 // Alpha union, computed the same way as in the darkening blend.
                                 a = (byte) (h + a - ((h*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                                c = (byte)System.Math.Min(0xFF, c * 0xFF / a);
+                                d = (byte)System.Math.Min(0xFF, d * 0xFF / a);
                             }
                             else
                             {
@@ -656,6 +659,9 @@ namespace MivaFen.Render.Uwp
                                 c = (byte) ((n*f + n*mDash + f*gDash + 0xFF) >> 8);
                                 d = (byte) ((o*g + o*mDash + g*gDash + 0xFF) >> 8);
                                 a = (byte) (h + a - ((h*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                                c = (byte)System.Math.Min(0xFF, c * 0xFF / a);
+                                d = (byte)System.Math.Min(0xFF, d * 0xFF / a);
                             }
                             else
                             {
@@ -728,6 +734,9 @@ namespace MivaFen.Render.Uwp
                                 c = (byte) ((m*f + m*mDash + f*gDash + 0xFF) >> 8);
                                 d = (byte) ((n*g + n*mDash + g*gDash + 0xFF) >> 8);
                                 a = (byte) (h + a - ((h*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                                c = (byte)System.Math.Min(0xFF, c * 0xFF / a);
+                                d = (byte)System.Math.Min(0xFF, d * 0xFF / a);
                             }
                             else
                             {
@@ -799,6 +808,9 @@ namespace MivaFen.Render.Uwp
                                 c = (byte) ((n*f + n*mDash + f*gDash + 0xFF) >> 8);
                                 d = (byte) ((o*g + o*mDash + g*gDash + 0xFF) >> 8);
                                 a = (byte) (h + a - ((h*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                                c = (byte)System.Math.Min(0xFF, c * 0xFF / a);
+                                d = (byte)System.Math.Min(0xFF, d * 0xFF / a);
                             }
                             else
                             {
@@ -1031,8 +1043,8 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// Grey-with-alpha target and source, both 2 bytes per pixel, grey first. Here the backdrop
-        /// grey is not weighted by its alpha before multiplying, while its alpha still feeds mDash.
+        /// Grey-with-alpha target and source, both 2 bytes per pixel, grey first. The backdrop grey
+        /// is weighted by its alpha before multiplying, and its alpha also feeds mDash.
         /// </summary>
         internal override void DeleteSelection(byte[] uriDisposed, int childFilter, int addressDisposed,
             byte[] wrapperLength, int outputCount, byte[] nextVariable, int filterPosition)
@@ -1064,14 +1076,23 @@ namespace MivaFen.Render.Uwp
                             b = uriDisposed[childFilter + 2*g];
                             a = uriDisposed[childFilter + 2*g + 1];
 
-                            c = b;
+                            if (a != 0)
+                            {
+                                c = (byte) ((b*a + 0xFF) >> 8);
 
-                            var gDash = (byte) (0xFF - d);
-                            var mDash = (byte) (0xFF - a);
+                                var gDash = (byte) (0xFF - d);
+                                var mDash = (byte) (0xFF - a);
 
-                            b = (byte) ((f*c + f*mDash + c*gDash + 0xFF) >> 8);
-                            // Alpha union, as elsewhere. For example, 128 over 128 gives 192.
-                            a = (byte) (d + a - ((d*a + 0xFF) >> 8));
+                                b = (byte) ((f*c + f*mDash + c*gDash + 0xFF) >> 8);
+                                // Alpha union, as elsewhere. For example, 128 over 128 gives 192.
+                                a = (byte) (d + a - ((d*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                            }
+                            else
+                            {
+                                b = e;
+                                a = d;
+                            }
 
                             uriDisposed[childFilter + 2*g] = b;
                             uriDisposed[childFilter + 2*g + 1] = a;
@@ -1113,13 +1134,22 @@ namespace MivaFen.Render.Uwp
                             b = uriDisposed[childFilter + 2*f];
                             a = uriDisposed[childFilter + 2*f + 1];
 
-                            c = b;
+                            if (a != 0)
+                            {
+                                c = (byte) ((b*a + 0xFF) >> 8);
 
-                            var gDash = (byte) (0xFF - d);
-                            var mDash = (byte) (0xFF - a);
+                                var gDash = (byte) (0xFF - d);
+                                var mDash = (byte) (0xFF - a);
 
-                            b = (byte) ((g*c + g*mDash + c*gDash + 0xFF) >> 8);
-                            a = (byte) (d + a - ((d*a + 0xFF) >> 8));
+                                b = (byte) ((g*c + g*mDash + c*gDash + 0xFF) >> 8);
+                                a = (byte) (d + a - ((d*a + 0xFF) >> 8));
+                                b = (byte)System.Math.Min(0xFF, b * 0xFF / a);
+                            }
+                            else
+                            {
+                                b = e;
+                                a = d;
+                            }
 
                             uriDisposed[childFilter + 2*f] = b;
                             uriDisposed[childFilter + 2*f + 1] = a;

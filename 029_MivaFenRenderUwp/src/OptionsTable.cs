@@ -61,6 +61,9 @@ namespace MivaFen.Render.Uwp
 							// Result alpha is the union sa + da - sa*da/255, the same rule used in
 							// the other blends.
 							db = (byte)(((qa) + (db) - ((((qa) * (db)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / db);
+							de = (byte)System.Math.Min(255, de * 255 / db);
+							df = (byte)System.Math.Min(255, df * 255 / db);
 						}
 						else
 						{
@@ -125,6 +128,9 @@ namespace MivaFen.Render.Uwp
 							df = ((byte)((((qi * dqlb) + (qi * di) + (di * qldb)) + 0xff) >> 8));
 
 							db = (byte)(((qa) + (db) - ((((qa) * (db)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / db);
+							de = (byte)System.Math.Min(255, de * 255 / db);
+							df = (byte)System.Math.Min(255, df * 255 / db);
 						}
 						else
 						{
@@ -185,6 +191,9 @@ namespace MivaFen.Render.Uwp
 							df = ((byte)((((qi * dqlb) + (qi * di) + (di * qldb)) + 0xff) >> 8));
 
 							db = (byte)(((qa) + (db) - ((((qa) * (db)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / db);
+							de = (byte)System.Math.Min(255, de * 255 / db);
+							df = (byte)System.Math.Min(255, df * 255 / db);
 						}
 						else
 						{
@@ -252,6 +261,9 @@ namespace MivaFen.Render.Uwp
 							df = ((byte)((((qi * dqlb) + (qi * di) + (di * qldb)) + 0xff) >> 8));
 
 							db = (byte)(((qa) + (db) - ((((qa) * (db)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / db);
+							de = (byte)System.Math.Min(255, de * 255 / db);
+							df = (byte)System.Math.Min(255, df * 255 / db);
 						}
 						else
 						{
@@ -493,18 +505,26 @@ namespace MivaFen.Render.Uwp
 						dd = logCollection[childUrl + 2 * i];
 						da = logCollection[childUrl + 2 * i + 1];
 
-						var dm = dd;
+						if (0 != da)
+						{
+							var dm = (byte)((((dd * da) + 0xff) >> 8));
 
-						byte qldb = (byte)(255 - qa);
-						// Because destination alpha is real here, the s*(1-da) term can be
-						// non-zero. For a transparent destination (da=0), the result reduces to
-						// the premultiplied source grey.
-						byte dqlb = (byte)(255 - da);
+							byte qldb = (byte)(255 - qa);
+							// Because destination alpha is real here, the s*(1-da) term can be
+							// non-zero.
+							byte dqlb = (byte)(255 - da);
 
-						dd = ((byte)(((dmb * (int)(dm)) + (dmb * dqlb) + (dm * qldb) + 0xff) >> 8));
+							dd = ((byte)(((dmb * (int)(dm)) + (dmb * dqlb) + (dm * qldb) + 0xff) >> 8));
 
-						// Result alpha is the union sa + da - sa*da/255.
-						da = (byte)(((qa) + (da) - ((((qa) * (da)) + 0xff) >> 8)));
+							// Result alpha is the union sa + da - sa*da/255.
+							da = (byte)(((qa) + (da) - ((((qa) * (da)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / da);
+						}
+						else
+						{
+							dd = qk;
+							da = qa;
+						}
 
 						logCollection[childUrl + 2 * i] = dd;
 						logCollection[childUrl + 2 * i + 1] = da;
@@ -542,14 +562,23 @@ namespace MivaFen.Render.Uwp
 						dd = logCollection[childUrl + 2 * i];
 						da = logCollection[childUrl + 2 * i + 1];
 
-						var dm = dd;
+						if (0 != da)
+						{
+							var dm = (byte)((((dd * da) + 0xff) >> 8));
 
-						byte qldb = (byte)(255 - qa);
-						byte dqlb = (byte)(255 - da);
+							byte qldb = (byte)(255 - qa);
+							byte dqlb = (byte)(255 - da);
 
-						dd = ((byte)(((dmb * (int)(dm)) + (dmb * dqlb) + (dm * qldb) + 0xff) >> 8));
+							dd = ((byte)(((dmb * (int)(dm)) + (dmb * dqlb) + (dm * qldb) + 0xff) >> 8));
 
-						da = (byte)(((qa) + (da) - ((((qa) * (da)) + 0xff) >> 8)));
+							da = (byte)(((qa) + (da) - ((((qa) * (da)) + 0xff) >> 8)));
+							dd = (byte)System.Math.Min(255, dd * 255 / da);
+						}
+						else
+						{
+							dd = qk;
+							da = qa;
+						}
 
 						logCollection[childUrl + 2 * i] = dd;
 						logCollection[childUrl + 2 * i + 1] = da;

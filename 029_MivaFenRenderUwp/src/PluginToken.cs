@@ -72,6 +72,9 @@ namespace MivaFen.Render.Uwp
                     // Result alpha is the union sa + da − sa·da/255. Example: 128 and 128 give 256
                     // − 64 = 192. The sum stays within 0–255.
                     b8 = (byte)(b + b8 - ((b * b8 + 255) >> 8));
+                    b9 = (byte)System.Math.Min(255, b9 * 255 / b8);
+                    b10 = (byte)System.Math.Min(255, b10 * 255 / b8);
+                    b11 = (byte)System.Math.Min(255, b11 * 255 / b8);
                 }
                 else
                 {
@@ -134,6 +137,9 @@ namespace MivaFen.Render.Uwp
                     b10 = (byte)((b6 * b13 + b6 * b16 + b13 * b15 + 255) >> 8);
                     b11 = (byte)((b7 * b14 + b7 * b16 + b14 * b15 + 255) >> 8);
                     b8 = (byte)(b4 + b8 - ((b4 * b8 + 255) >> 8));
+                    b9 = (byte)System.Math.Min(255, b9 * 255 / b8);
+                    b10 = (byte)System.Math.Min(255, b10 * 255 / b8);
+                    b11 = (byte)System.Math.Min(255, b11 * 255 / b8);
                 }
                 else
                 {
@@ -196,6 +202,9 @@ namespace MivaFen.Render.Uwp
                     b2 = (byte)((num7 * num10 + num7 * num13 + num10 * num12 + 255) >> 8);
                     b3 = (byte)((num8 * num11 + num8 * num13 + num11 * num12 + 255) >> 8);
                     b4 = (byte)(num5 + b4 - ((num5 * b4 + 255) >> 8));
+                    b = (byte)System.Math.Min(255, b * 255 / b4);
+                    b2 = (byte)System.Math.Min(255, b2 * 255 / b4);
+                    b3 = (byte)System.Math.Min(255, b3 * 255 / b4);
                 }
                 else
                 {
@@ -257,6 +266,9 @@ namespace MivaFen.Render.Uwp
                     b5 = (byte)((num4 * num8 + num4 * num11 + num8 * num10 + 255) >> 8);
                     b6 = (byte)((num5 * num9 + num5 * num11 + num9 * num10 + 255) >> 8);
                     num6 = (byte)(num2 + num6 - ((num2 * num6 + 255) >> 8));
+                    b4 = (byte)System.Math.Min(255, b4 * 255 / num6);
+                    b5 = (byte)System.Math.Min(255, b5 * 255 / num6);
+                    b6 = (byte)System.Math.Min(255, b6 * 255 / num6);
                 }
                 else
                 {
@@ -478,14 +490,22 @@ namespace MivaFen.Render.Uwp
                 byte num2 = (byte)((num * b + 255) >> 8);
                 byte b2 = parentLine[childLock + 2 * i];
                 byte num3 = parentLine[childLock + 2 * i + 1];
-                byte num4 = b2;
-                byte num5 = (byte)(255 - b);
-                byte b3 = (byte)(255 - num3);
-                // The destination grey is used as stored, not premultiplied by its alpha. The (255
-                // − da) term adds source weight where the destination is transparent.
-                b2 = (byte)((num2 * num4 + num2 * b3 + num4 * num5 + 255) >> 8);
-                // Alpha union, same rule as the colour overloads: sa + da − sa·da/255.
-                num3 = (byte)(b + num3 - ((b * num3 + 255) >> 8));
+                if (num3 != 0)
+                {
+                    byte num4 = (byte)((b2 * num3 + 255) >> 8);
+                    byte num5 = (byte)(255 - b);
+                    byte b3 = (byte)(255 - num3);
+                    // The destination grey is premultiplied by its own alpha before mixing.
+                    b2 = (byte)((num2 * num4 + num2 * b3 + num4 * num5 + 255) >> 8);
+                    // Alpha union, same rule as the colour overloads: sa + da − sa·da/255.
+                    num3 = (byte)(b + num3 - ((b * num3 + 255) >> 8));
+                    b2 = (byte)System.Math.Min(255, b2 * 255 / num3);
+                }
+                else
+                {
+                    b2 = num;
+                    num3 = b;
+                }
                 parentLine[childLock + 2 * i] = b2;
                 parentLine[childLock + 2 * i + 1] = num3;
             }
@@ -519,11 +539,20 @@ namespace MivaFen.Render.Uwp
                 byte num = (byte)((b * b2 + 255) >> 8);
                 byte b3 = parentLine[childLock + 2 * i];
                 byte num2 = parentLine[childLock + 2 * i + 1];
-                byte num3 = b3;
-                byte num4 = (byte)(255 - b2);
-                byte b4 = (byte)(255 - num2);
-                b3 = (byte)((num * num3 + num * b4 + num3 * num4 + 255) >> 8);
-                num2 = (byte)(b2 + num2 - ((b2 * num2 + 255) >> 8));
+                if (num2 != 0)
+                {
+                    byte num3 = (byte)((b3 * num2 + 255) >> 8);
+                    byte num4 = (byte)(255 - b2);
+                    byte b4 = (byte)(255 - num2);
+                    b3 = (byte)((num * num3 + num * b4 + num3 * num4 + 255) >> 8);
+                    num2 = (byte)(b2 + num2 - ((b2 * num2 + 255) >> 8));
+                    b3 = (byte)System.Math.Min(255, b3 * 255 / num2);
+                }
+                else
+                {
+                    b3 = b;
+                    num2 = b2;
+                }
                 parentLine[childLock + 2 * i] = b3;
                 parentLine[childLock + 2 * i + 1] = num2;
             }

@@ -77,6 +77,9 @@ namespace MivaFen.Render.Uwp
 								// Union of coverages, a + b - a*b. Example: 128 and 128 give 256 -
 								// 64 = 192.
 								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								r = (byte)System.Math.Min(0xff, r * 0xff / a);
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+								b = (byte)System.Math.Min(0xff, b * 0xff / a);
 							}
 							else
 							{
@@ -145,6 +148,9 @@ namespace MivaFen.Render.Uwp
 								b = (byte)((b_L * b_C + b_L * t2 + b_C * t1 + 0xff) >> 8);
 
 								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								r = (byte)System.Math.Min(0xff, r * 0xff / a);
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+								b = (byte)System.Math.Min(0xff, b * 0xff / a);
 							}
 							else
 							{
@@ -208,6 +214,9 @@ namespace MivaFen.Render.Uwp
 								b = (byte)((b_L * b_C + b_L * t2 + b_C * t1 + 0xff) >> 8);
 
 								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								r = (byte)System.Math.Min(0xff, r * 0xff / a);
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+								b = (byte)System.Math.Min(0xff, b * 0xff / a);
 							}
 							else
 							{
@@ -275,6 +284,9 @@ namespace MivaFen.Render.Uwp
 								b = (byte)((b_L * b_C + b_L * t2 + b_C * t1 + 0xff) >> 8);
 
 								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								r = (byte)System.Math.Min(0xff, r * 0xff / a);
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+								b = (byte)System.Math.Min(0xff, b * 0xff / a);
 							}
 							else
 							{
@@ -518,18 +530,25 @@ namespace MivaFen.Render.Uwp
 						if(a_S != 0)
 						{
 							g_L = (byte)((g_S * a_S + 0xff) >> 8);
-							// The destination gray is used without being premultiplied by its
-							// alpha, unlike the RGBA overloads; it still reads the dest alpha for
-							// t2 and for the new alpha.
+							// The destination gray is premultiplied by its alpha, as in the RGBA overloads.
 							g = dest[destOffset + 2 * i + 0];
 							a = dest[destOffset + 2 * i + 1];
-							g_C = g;
+							if(a != 0)
+							{
+								g_C = (byte)((g * a + 0xff) >> 8);
 																					
-							int t1 = a_S ^ 0xff;
-							int t2 = a ^ 0xff;
+								int t1 = a_S ^ 0xff;
+								int t2 = a ^ 0xff;
 
-							g = (byte)((g_L * g_C + g_L * t2 + g_C * t1 + 0xff) >> 8);
-							a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								g = (byte)((g_L * g_C + g_L * t2 + g_C * t1 + 0xff) >> 8);
+								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+							}
+							else
+							{
+								g = g_S;
+								a = a_S;
+							}
 
 							dest[destOffset + 2 * i + 0] = g;
 							dest[destOffset + 2 * i + 1] = a;
@@ -566,13 +585,22 @@ namespace MivaFen.Render.Uwp
 							g_L = (byte)((g_S * a_S + 0xff) >> 8);
 							g = dest[destOffset + 2 * i + 0];
 							a = dest[destOffset + 2 * i + 1];
-							g_C = g;
+							if(a != 0)
+							{
+								g_C = (byte)((g * a + 0xff) >> 8);
 																					
-							int t1 = a_S ^ 0xff;
-							int t2 = a ^ 0xff;
+								int t1 = a_S ^ 0xff;
+								int t2 = a ^ 0xff;
 
-							g = (byte)((g_L * g_C + g_L * t2 + g_C * t1 + 0xff) >> 8);
-							a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								g = (byte)((g_L * g_C + g_L * t2 + g_C * t1 + 0xff) >> 8);
+								a = (byte)(a_S + a - ((a_S * a + 0xff) >> 8));
+								g = (byte)System.Math.Min(0xff, g * 0xff / a);
+							}
+							else
+							{
+								g = g_S;
+								a = a_S;
+							}
 
 							dest[destOffset + 2 * i + 0] = g;
 							dest[destOffset + 2 * i + 1] = a;

@@ -75,9 +75,8 @@ namespace MivaFen.Render.Uwp
                         byte_blue_bottomPixel_a = (byte)((byte_blue * byte_alpha + 255) >> 8);
 
                         // Each blended channel is top*bottom + top*(1 - bottom alpha) + bottom*(1
-                        // - top alpha), all in premultiplied terms. The result is written back
-                        // without dividing by the new alpha, so the stored channels stay
-                        // premultiplied.
+                        // - top alpha), all in premultiplied terms. The result is divided by the
+                        // new alpha before it is written back.
                         int byte_inv_alpha_topPixel = 255 - byte_alpha_topPixel;
                         int byte_inv_alpha_bottomPixel = 255 - byte_alpha;
 
@@ -89,6 +88,9 @@ namespace MivaFen.Render.Uwp
                         // ((16384 + 255) >> 8) = 256 - 64 = 192. Two 255s give 255 + 255 - 255 =
                         // 255, so the byte never overflows.
                         byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha - ((byte_alpha_topPixel * byte_alpha + 255) >> 8));
+                        byte_red = (byte)System.Math.Min(255, byte_red * 255 / byte_alpha);
+                        byte_green = (byte)System.Math.Min(255, byte_green * 255 / byte_alpha);
+                        byte_blue = (byte)System.Math.Min(255, byte_blue * 255 / byte_alpha);
                     }
                     else
                     {
@@ -170,6 +172,9 @@ namespace MivaFen.Render.Uwp
                         byte_blue = (byte)((byte_blue_topPixel_a * byte_blue_bottomPixel_a + byte_blue_topPixel_a * byte_inv_alpha_bottomPixel + byte_blue_bottomPixel_a * byte_inv_alpha_topPixel + 255) >> 8);
 
                         byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha - ((byte_alpha_topPixel * byte_alpha + 255) >> 8));
+                        byte_red = (byte)System.Math.Min(255, byte_red * 255 / byte_alpha);
+                        byte_green = (byte)System.Math.Min(255, byte_green * 255 / byte_alpha);
+                        byte_blue = (byte)System.Math.Min(255, byte_blue * 255 / byte_alpha);
                     }
                     else
                     {
@@ -246,6 +251,9 @@ namespace MivaFen.Render.Uwp
                         byte_blue = (byte)((byte_blue_topPixel_a * byte_blue_bottomPixel_a + byte_blue_topPixel_a * byte_inv_alpha_bottomPixel + byte_blue_bottomPixel_a * byte_inv_alpha_topPixel + 255) >> 8);
 
                         byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha_bottomPixel - ((byte_alpha_topPixel * byte_alpha_bottomPixel + 255) >> 8));
+                        byte_red = (byte)System.Math.Min(255, byte_red * 255 / byte_alpha);
+                        byte_green = (byte)System.Math.Min(255, byte_green * 255 / byte_alpha);
+                        byte_blue = (byte)System.Math.Min(255, byte_blue * 255 / byte_alpha);
                     }
                     else
                     {
@@ -324,6 +332,9 @@ namespace MivaFen.Render.Uwp
                         byte_blue = (byte)((byte_blue_topPixel_a * byte_blue_bottomPixel_a + byte_blue_topPixel_a * byte_inv_alpha_bottomPixel + byte_blue_bottomPixel_a * byte_inv_alpha_topPixel + 255) >> 8);
 
                         byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha_bottomPixel - ((byte_alpha_topPixel * byte_alpha_bottomPixel + 255) >> 8));
+                        byte_red = (byte)System.Math.Min(255, byte_red * 255 / byte_alpha);
+                        byte_green = (byte)System.Math.Min(255, byte_green * 255 / byte_alpha);
+                        byte_blue = (byte)System.Math.Min(255, byte_blue * 255 / byte_alpha);
                     }
                     else
                     {
@@ -565,8 +576,8 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Gray-alpha destination, two bytes per pixel (gray, then alpha), with a gray-alpha
-        /// source. Unlike the colour overloads there is no branch for a zero destination alpha, so
-        /// the blend formula runs for every pixel.
+        /// source. As in the colour overloads, a zero destination alpha takes the straight top
+        /// gray and alpha.
         /// </summary>
         internal override void HideToolbox(byte[] dataDisposed, int generatorToken, int messageEnabled, byte[] lockList, int generatorPosition, byte[] childValues, int childName)
         {
@@ -597,12 +608,22 @@ namespace MivaFen.Render.Uwp
                     byte_gray_grayPixel = dataDisposed[generatorToken + (i<<1)];
                     byte_alpha = dataDisposed[generatorToken + (i<<1)+1];
 
-                    // The destination gray is used as read, without premultiplying by its alpha,
-                    // before the three-term sum is computed.
-                    byte_gray_grayPixel = (byte)((byte_gray_grayPixel_a * byte_gray_grayPixel + byte_gray_grayPixel_a * (255 - byte_alpha) + byte_gray_grayPixel * (255 - byte_alpha_grayPixel) + 255) >> 8);
+                    if (byte_alpha != 0)
+                    {
+                        // The destination gray is premultiplied by its alpha before the three-term sum is
+                        // computed.
+                        byte_gray_grayPixel = (byte)((byte_gray_grayPixel * byte_alpha + 255) >> 8);
+                        byte_gray_grayPixel = (byte)((byte_gray_grayPixel_a * byte_gray_grayPixel + byte_gray_grayPixel_a * (255 - byte_alpha) + byte_gray_grayPixel * (255 - byte_alpha_grayPixel) + 255) >> 8);
 
-                    // Alpha union a + b - a*b, the same as in the colour overloads.
-                    byte_alpha = (byte)(byte_alpha_grayPixel + byte_alpha - ((byte_alpha_grayPixel * byte_alpha + 255) >> 8));
+                        // Alpha union a + b - a*b, the same as in the colour overloads.
+                        byte_alpha = (byte)(byte_alpha_grayPixel + byte_alpha - ((byte_alpha_grayPixel * byte_alpha + 255) >> 8));
+                        byte_gray_grayPixel = (byte)System.Math.Min(255, byte_gray_grayPixel * 255 / byte_alpha);
+                    }
+                    else
+                    {
+                        byte_gray_grayPixel = byte_gray;
+                        byte_alpha = byte_alpha_grayPixel;
+                    }
 
 
                     dataDisposed[generatorToken + (i<<1)] = byte_gray_grayPixel;
@@ -645,9 +666,19 @@ namespace MivaFen.Render.Uwp
                 byte_gray_grayPixel = dataDisposed[generatorToken + (i<<1)];
                 byte_alpha = dataDisposed[generatorToken + (i<<1)+1];
 
-                byte_gray_grayPixel = (byte)((byte_gray_grayPixel_a * byte_gray_grayPixel + byte_gray_grayPixel_a * (255 - byte_alpha) + byte_gray_grayPixel * (255 - byte_alpha_grayPixel) + 255) >> 8);
+                if (byte_alpha != 0)
+                {
+                    byte_gray_grayPixel = (byte)((byte_gray_grayPixel * byte_alpha + 255) >> 8);
+                    byte_gray_grayPixel = (byte)((byte_gray_grayPixel_a * byte_gray_grayPixel + byte_gray_grayPixel_a * (255 - byte_alpha) + byte_gray_grayPixel * (255 - byte_alpha_grayPixel) + 255) >> 8);
 
-                byte_alpha = (byte)(byte_alpha_grayPixel + byte_alpha - ((byte_alpha_grayPixel * byte_alpha + 255) >> 8));
+                    byte_alpha = (byte)(byte_alpha_grayPixel + byte_alpha - ((byte_alpha_grayPixel * byte_alpha + 255) >> 8));
+                    byte_gray_grayPixel = (byte)System.Math.Min(255, byte_gray_grayPixel * 255 / byte_alpha);
+                }
+                else
+                {
+                    byte_gray_grayPixel = byte_gray_a;
+                    byte_alpha = byte_alpha_grayPixel;
+                }
 
                 dataDisposed[generatorToken + (i<<1)] = byte_gray_grayPixel;
                 dataDisposed[generatorToken + (i<<1)+1] = byte_alpha;

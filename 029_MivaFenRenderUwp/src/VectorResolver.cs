@@ -68,14 +68,17 @@ internal class VectorResolver : StoreTable
                         var invSrcAlpha = (byte)(0xff - Ab);
                         var invDstAlpha = (byte)(0xff - A);
                         // Premultiplied multiply: Cs*Cd + Cs*(1-ad) + Cd*(1-as), each term scaled
-                        // by 255 and shifted back by 8. The result is written without being
-                        // unpremultiplied.
+                        // by 255 and shifted back by 8. The result is unpremultiplied by the new
+                        // alpha before it is written.
                         R = (byte)(Rs * Rd + Rs * invDstAlpha + Rd * invSrcAlpha + 255 >> 8);
                         G = (byte)(Gs * Gd + Gs * invDstAlpha + Gd * invSrcAlpha + 255 >> 8);
                         B = (byte)(Bs * Bd + Bs * invDstAlpha + Bd * invSrcAlpha + 255 >> 8);
                         // Source-over alpha: as + ad - as*ad. For example as=128, ad=128 gives 256
                         // - ((16384+255)>>8) = 256 - 64 = 192.
                         A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                        R = (byte)System.Math.Min(255, R * 255 / A);
+                        G = (byte)System.Math.Min(255, G * 255 / A);
+                        B = (byte)System.Math.Min(255, B * 255 / A);
                     }
 
                     else
@@ -151,6 +154,9 @@ internal class VectorResolver : StoreTable
                         G = (byte)(Gs * Gd + Gs * invDstAlpha + Gd * invSrcAlpha + 255 >> 8);
                         B = (byte)(Bs * Bd + Bs * invDstAlpha + Bd * invSrcAlpha + 255 >> 8);
                         A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                        R = (byte)System.Math.Min(255, R * 255 / A);
+                        G = (byte)System.Math.Min(255, G * 255 / A);
+                        B = (byte)System.Math.Min(255, B * 255 / A);
                     }
 
                     else
@@ -223,6 +229,9 @@ internal class VectorResolver : StoreTable
                         // Destination alpha combines by source-over, the same rule as the packed
                         // overload.
                         Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                        Rd = (byte)System.Math.Min(255, Rd * 255 / Ad);
+                        Gd = (byte)System.Math.Min(255, Gd * 255 / Ad);
+                        Bd = (byte)System.Math.Min(255, Bd * 255 / Ad);
                     }
 
                     else
@@ -297,6 +306,9 @@ internal class VectorResolver : StoreTable
                         G = (byte)(Gs * Gs1 + Gs * invDstAlpha + Gs1 * invSrcAlpha + 255 >> 8);
                         B = (byte)(Bs * Bs1 + Bs * invDstAlpha + Bs1 * invSrcAlpha + 255 >> 8);
                         A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                        R = (byte)System.Math.Min(255, R * 255 / A);
+                        G = (byte)System.Math.Min(255, G * 255 / A);
+                        B = (byte)System.Math.Min(255, B * 255 / A);
                     }
 
                     else
