@@ -32,8 +32,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 		}
 
 		/// <summary>
-		/// Unpacks each ARGB colour into rowBuffer starting at 0, yet passes colorOffset * 4 as the
-		/// start, so the two agree only when colorOffset is 0.
+		/// Unpacks each ARGB colour into rowBuffer starting at 0, and passes 0 as the start.
 		/// </summary>
 		internal override void RebuildAddin(int x, int y, int count, int[] colors, int colorOffset, byte[] covers, int coverOffset) {
 			for (int i = 0; i < count; i++) {
@@ -45,7 +44,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 				rowBuffer[4 * i + 2] = (byte) (colors[colorOffset + i] & 255);
 			}
 			this.nextCategory.FindView(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4,
-			                 count, rowBuffer, colorOffset * 4, covers, coverOffset);
+			                 count, rowBuffer, 0, covers, coverOffset);
 		}
 
 		/// <summary>
@@ -73,7 +72,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			}
 			for (int row = 0; row < height; row++) {
 				this.nextCategory.FindView(surface.Bitmap[row + y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4,
-				                 width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4,
+				                 width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4,
 				                 maskRows[row * maskRowStep], maskX);
 			}
 		}
@@ -136,7 +135,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			}
 			rows = surface.Bitmap;
 			this.nextCategory.OrderImage(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2,
-			                 count, rowBuffer, colorOffset * 2, covers, coverOffset);
+			                 count, rowBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void RebuildTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
@@ -160,7 +159,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			rows = surface.Bitmap;
 			for (int row = 0; row < height; row++) {
 				this.nextCategory.OrderImage(rows[row + y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2,
-				                 width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 2,
+				                 width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2,
 				                 maskRows[row * maskRowStep], maskX);
 			}
 		}
@@ -209,7 +208,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			}
 			for (int row = 0; row < height; row++) {
 				this.nextCategory.FindView(surface.Bitmap[row + y - surface.Bounds.Y1], x - surface.Bounds.X1, width,
-				                 sourceRows[row + sourceY - source.Bounds.Y1], sourceX, maskRows[row * maskRowStep], maskX);
+				                 sourceRows[row + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRows[row * maskRowStep], maskX);
 			}
 		}
 	}
@@ -245,7 +244,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 				rowBuffer[4 * i + 2] = (byte) (colors[colorOffset + i] & 255);
 			}
 			this.nextCategory.NavigateTemplate(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3,
-			                 count, rowBuffer, colorOffset * 4, covers, coverOffset);
+			                 count, rowBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void RebuildTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
@@ -267,7 +266,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			for (int row = 0; row < height; row++) {
 				// Target columns step by 3 bytes and source columns by 4 bytes.
 				this.nextCategory.NavigateTemplate(surface.Bitmap[row + y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3,
-				                 width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4,
+				                 width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4,
 				                 maskRows[row * maskRowStep], maskX);
 			}
 		}
@@ -346,7 +345,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 				}
 			}
 			this.nextCategory.EditConnection(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)
-			                 , count, rowBuffer, colorOffset * 2, covers, coverOffset);
+			                 , count, rowBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void RebuildTextFile(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
@@ -370,7 +369,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 			}
 			for (int row = 0; row < height; row++) {
 				this.nextCategory.EditConnection(this.surface.Bitmap, (row + y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)
-				                 , width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBitmap, row * maskStride + maskX);
+				                 , width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskStride + maskX);
 			}
 		}
 	}
@@ -538,7 +537,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 		private void AddCurrentCell() {
 			// Cells with zero cover and zero area contribute nothing, so they are left out of the
 			// list.
-			if (currentCell.firstColor != 0 || currentCell.lastNames != 0) {
+			if (currentCell != tailCell && (currentCell.firstColor != 0 || currentCell.lastNames != 0)) {
 				tailCell.lastPath = currentCell;
 				tailCell = currentCell;
 			}
@@ -642,6 +641,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 				int centerY = y1 + y2 >> 1;
 				RenderLine(x1, y1, centerX, centerY);
 				RenderLine(centerX, centerY, x2, y2);
+				return;
 			}
 			dy = y2 - y1;
 			cellY1 = y1 >> 8;
@@ -766,21 +766,20 @@ namespace MivaFen.Render.Xamarin.iOS {
 			AddCurrentCell();
 			if (headCell.lastPath == null)
 				return;
-			// These early returns leave the sorted flag false.
-			if (childGenerator > 0 && nextCategory < 0)
-				return;
 			// The row table is sized to cover every row from the minimum to the maximum y, and it
 			// only grows.
 			int rowCount = childGenerator - nextCategory + 1;
 			if (rows.Length < rowCount)
 				rows = new DirectoryContext [rowCount];
+			Array.Clear(rows, 0, rows.Length);
 			{
 				DirectoryContext next, previous;
 				DirectoryContext cell = headCell.lastPath;
 				for (; cell != null; cell = cell.lastPath) {
-					if (rows[cell.activeLock - nextCategory] == null)
+					if (rows[cell.activeLock - nextCategory] == null) {
+						cell.rootSession = null;
 						rows[cell.activeLock - nextCategory] = cell;
-					else {
+					} else {
 						previous = null;
 						next = rows[cell.activeLock - nextCategory];
 						// Inserts the cell into its row list in ascending x, linked through

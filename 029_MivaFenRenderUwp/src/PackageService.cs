@@ -160,6 +160,7 @@ var midX = parentLine + currentUrl >> 1;
 var midY = childLock + filterSet >> 1;
 FreeReference(parentLine, childLock, midX, midY);
 FreeReference(midX,midY,currentUrl,filterSet);
+return;
 }
 var delta = filterSet - childLock;
 var yStart = childLock >> 8;
