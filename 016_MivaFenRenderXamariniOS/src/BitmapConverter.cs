@@ -413,7 +413,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int ExtractReference(int managerCache)
 		{
 			int glyphIndex = CleanDatabase(managerCache);
-			if (glyphIndex == 0)
+			if (glyphIndex == 0 && managerCache < 4096)
 			{
 				glyphIndex = CleanDatabase(61440 + managerCache);
 			}
@@ -425,8 +425,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Looks up a glyph in the chosen cmap subtable, casting the code to ushort. Codes above
-		/// 65535 wrap, so 65536 looks up 0. Codes 150 and 151 fall back to 8211 and 8212 when they
+		/// Looks up a glyph in the chosen cmap subtable, using the code at its full width, so
+		/// 65536 looks up 65536. Codes 150 and 151 fall back to 8211 and 8212 when they
 		/// are absent. Returns 0 when there is no subtable.
 		/// </summary>
 		internal virtual int CleanDatabase(int managerCache)
@@ -434,9 +434,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			int result = 0;
 			if (categoryInitialized != null)
 			{
-				if (categoryInitialized.EncodingMap.ContainsKey((ushort)managerCache))
+				if (categoryInitialized.EncodingMap.ContainsKey(managerCache))
 				{
-					result = categoryInitialized.EncodingMap[(ushort)managerCache];
+					result = categoryInitialized.EncodingMap[managerCache];
 				}
 				else if (managerCache == 150)
 				{

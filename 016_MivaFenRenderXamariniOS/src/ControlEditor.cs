@@ -440,7 +440,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			int glyphIndex = this.FormatCondition(code);
 			
-			if(glyphIndex == 0)
+			if(glyphIndex == 0 && code < 4096)
 			{
 				glyphIndex = this.FormatCondition(61440 + code);
 			}

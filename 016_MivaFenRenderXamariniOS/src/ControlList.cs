@@ -419,7 +419,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			int result = FreeResource(messageHandle);
 
-			if (result == 0)
+			if (result == 0 && messageHandle < 4096)
 			{
 				result = FreeResource(61440 + messageHandle);
 			}
@@ -442,9 +442,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (generatorSet != null)
 			{
-				if (generatorSet.EncodingMap.ContainsKey((UInt16)messageHandle))
+				if (generatorSet.EncodingMap.ContainsKey(messageHandle))
 				{
-					result = generatorSet.EncodingMap[(UInt16)messageHandle];
+					result = generatorSet.EncodingMap[messageHandle];
 				}
 				else if (messageHandle == 150)
 				{

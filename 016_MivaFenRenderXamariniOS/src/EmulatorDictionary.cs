@@ -424,7 +424,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int ListClient(int previousMessage)
 		{
 			int value = this.AddDialog(previousMessage);
-			if (value == 0)
+			if (value == 0 && previousMessage < 4096)
 			{
 				// When no direct mapping exists, the code is retried at 0xF000 plus the code, the
 				// private-use range where symbol fonts place their glyphs. For example, code 0x41
@@ -445,17 +445,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		/// <summary>
 		/// Returns 0 when no Unicode table has been selected or the code is not mapped. Callers
-		/// treat 0 as not found. The code is cast to ushort, so values above 0xFFFF wrap onto lower
-		/// keys.
+		/// treat 0 as not found. The code is looked up at its full width, so values above 0xFFFF
+		/// keep their own keys.
 		/// </summary>
 		internal virtual int AddDialog(int previousMessage)
 		{
 			int firstColor = 0;
 			if (this.uriDisposed != null)
 			{
-				if (this.uriDisposed.EncodingMap.ContainsKey((ushort)previousMessage))
+				if (this.uriDisposed.EncodingMap.ContainsKey(previousMessage))
 				{
-					firstColor = this.uriDisposed.EncodingMap[(ushort)previousMessage];
+					firstColor = this.uriDisposed.EncodingMap[previousMessage];
 				}
 				else if (previousMessage == 0x96)
 				{

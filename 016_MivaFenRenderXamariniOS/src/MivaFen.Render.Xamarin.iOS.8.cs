@@ -190,7 +190,7 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             Int32 glyphIndex = TestFile(charCode);
 
-            if (glyphIndex == 0)
+            if (glyphIndex == 0 && charCode < 4096)
             {
                 glyphIndex = TestFile((61440 + charCode));
             }
@@ -209,12 +209,11 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (nodeHandle != null)
             {
-                // The cast to UInt16 keeps only the low 16 bits, so 61440 + charCode above 65535
-                // wraps around, e.g. 65601 looks up 65. Codes beyond the 16-bit range cannot be
-                // reached here.
-                if (nodeHandle.EncodingMap.ContainsKey((Int32)(UInt16)charCode))
+                // The code is looked up as given, so codes beyond the 16-bit range can be
+                // reached through a full-range table.
+                if (nodeHandle.EncodingMap.ContainsKey(charCode))
                 {
-                    glyphIndex = nodeHandle.EncodingMap[(Int32)(UInt16)charCode];
+                    glyphIndex = nodeHandle.EncodingMap[charCode];
                 }
                 else if (charCode == 150)
                 {

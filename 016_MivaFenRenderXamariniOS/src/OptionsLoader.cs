@@ -459,7 +459,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int ReplaceContext(int activeValues)
         {
             int glyphIndex = this.RebuildControl(activeValues);
-            if (glyphIndex == 0)
+            if (glyphIndex == 0 && activeValues < 4096)
             {
                 // Some fonts place their glyphs at 61440 plus the code rather than at the code
                 // itself, so a miss is retried at the offset position.
@@ -476,8 +476,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Returns 0 when there is no map or no entry. Callers treat 0 as "not found", so a glyph
-        /// that is really at index 0 looks like a miss. The code is cast to ushort, so values above
-        /// 65535 wrap around. For example, 65601 is looked up as 65.
+        /// that is really at index 0 looks like a miss. The code is used at its full width, so
+        /// 65601 is looked up as 65601.
         /// </summary>
         internal virtual int RebuildControl(int activeValues)
         {
@@ -486,9 +486,9 @@ namespace MivaFen.Render.Xamarin.iOS
             // With no character map selected, every code maps to 0.
             if (this.wrapperToken != null)
             {
-                if (this.wrapperToken.EncodingMap.ContainsKey((ushort)activeValues))
+                if (this.wrapperToken.EncodingMap.ContainsKey(activeValues))
                 {
-                    glyphIndex = this.wrapperToken.EncodingMap[(ushort)activeValues];
+                    glyphIndex = this.wrapperToken.EncodingMap[activeValues];
                 }
                 else if (activeValues == 150)
                 {

@@ -416,7 +416,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int CleanVector(int wrapperMap)
 		{
 			int glyphIndex = SavePane(wrapperMap);
-			if (glyphIndex == 0)
+			if (glyphIndex == 0 && wrapperMap < 4096)
 			{
 				// Symbol fonts often map their codes into the U+F000 to U+F0FF range, so a miss is
 				// retried there. For example, code 0x41 is tried again as 0xF041.
@@ -438,14 +438,14 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		internal virtual int SavePane(int wrapperMap)
 		{
-			// Returns 0 when there is no table or no match. The cast to ushort wraps codes above
-			// 0xFFFF, so 0x1F600 is looked up as 0xF600.
+			// Returns 0 when there is no table or no match. Codes above 0xFFFF are looked up as
+			// given, so 0x1F600 is looked up as 0x1F600.
 			int result = 0;
 			if (nextLog != null)
 			{
-				if (nextLog.EncodingMap.ContainsKey((ushort)wrapperMap))
+				if (nextLog.EncodingMap.ContainsKey(wrapperMap))
 				{
-					result = nextLog.EncodingMap[(ushort)wrapperMap];
+					result = nextLog.EncodingMap[wrapperMap];
 				}
 				else if (wrapperMap == 150)
 				{

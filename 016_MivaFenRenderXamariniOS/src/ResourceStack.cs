@@ -451,7 +451,7 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             int chromaticRow = this.DeployControl(nodeInitialized);
 
-            if (chromaticRow == 0)
+            if (chromaticRow == 0 && nodeInitialized < 0x1000)
             {
                 // Symbol fonts often place their glyphs in the private-use range starting at
                 // U+F000. For example, code 0x41 is retried as 0xF041.
@@ -470,8 +470,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Looks the code up in the chosen cmap. Returns 0 when no cmap is selected or the code is
-        /// absent. The code is cast to ushort, so codes above 0xFFFF wrap. For example, 0x1F600 is
-        /// looked up as 0xF600.
+        /// absent. The code is used at its full width. For example, 0x1F600 is looked up as
+        /// 0x1F600.
         /// </summary>
         internal virtual int DeployControl(int nodeInitialized)
         {
@@ -479,9 +479,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (this.cancelHeader != null)
             {
-                if (this.cancelHeader.EncodingMap.ContainsKey((ushort)nodeInitialized))
+                if (this.cancelHeader.EncodingMap.ContainsKey(nodeInitialized))
                 {
-                    chromaticRow = this.cancelHeader.EncodingMap[(ushort)nodeInitialized];
+                    chromaticRow = this.cancelHeader.EncodingMap[nodeInitialized];
                 }
                 else if (nodeInitialized == 150)
                 {

@@ -407,7 +407,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int PublishImage(int activeNames)
         {
             int num = ExtractView(activeNames);
-            if (num == 0)
+            if (num == 0 && activeNames < 4096)
             {
                 num = ExtractView(61440 + activeNames);
             }
@@ -423,9 +423,9 @@ namespace MivaFen.Render.Xamarin.iOS
             int result = 0;
             if (nameMap != null)
             {
-                if (nameMap.EncodingMap.ContainsKey((ushort)activeNames))
+                if (nameMap.EncodingMap.ContainsKey(activeNames))
                 {
-                    result = nameMap.EncodingMap[(ushort)activeNames];
+                    result = nameMap.EncodingMap[activeNames];
                 }
                 else if (activeNames == 150)
                 {

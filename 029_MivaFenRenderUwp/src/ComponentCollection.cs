@@ -313,7 +313,7 @@ namespace MivaFen.Render.Uwp
         {
             int glyphIndex = this.EnableAssistant(charCode);
 
-            if (glyphIndex == 0)
+            if (glyphIndex == 0 && charCode < 0x1000)
             {
                 glyphIndex = this.EnableAssistant(0xF000 + charCode);
             }
@@ -332,11 +332,9 @@ namespace MivaFen.Render.Uwp
 
             if (this.Cmaps != null)
             {
-                // The cast keeps only the low 16 bits, so codes of 0x10000 and above wrap; for
-                // example 0x10041 is looked up as 0x41.
-                if (this.Cmaps.EncodingMap.ContainsKey((ushort)charCode))
+                if (this.Cmaps.EncodingMap.ContainsKey(charCode))
                 {
-                    index = this.Cmaps.EncodingMap[(ushort)charCode];
+                    index = this.Cmaps.EncodingMap[charCode];
                 }
                 else
                 {

@@ -224,7 +224,7 @@ namespace MivaFen.Render.Uwp
 		{
 			int index = this.AllocateTemplate(captionEnabled);
 
-			if (index == 0)
+			if (index == 0 && captionEnabled < 0x1000)
 			{
 				index = this.AllocateTemplate(0xF000 + captionEnabled);
 			}
@@ -247,10 +247,9 @@ namespace MivaFen.Render.Uwp
 			// With no chosen map, every code resolves to 0.
 			if (this.parentVariable != null)
 			{
-				// The cast to ushort drops bits above 16, so 0x10041 is looked up as 0x0041.
-				if (this.parentVariable.EncodingMap.ContainsKey((ushort)captionEnabled))
+				if (this.parentVariable.EncodingMap.ContainsKey(captionEnabled))
 				{
-					index = this.parentVariable.EncodingMap[(ushort)captionEnabled];
+					index = this.parentVariable.EncodingMap[captionEnabled];
 				}
 				else if (captionEnabled == 0x96)
 				{

@@ -412,7 +412,7 @@ namespace MivaFen.Render.Uwp
 		internal int ExtractMethod(int previousKeywords)
 		{
 			int num = ProcessIcon(previousKeywords);
-			if (num == 0)
+			if (num == 0 && previousKeywords < 4096)
 			{
 				num = ProcessIcon(61440 + previousKeywords);
 			}
@@ -432,9 +432,9 @@ namespace MivaFen.Render.Uwp
 			int result = 0;
 			if (idPosition != null)
 			{
-				if (idPosition.EncodingMap.ContainsKey((ushort)previousKeywords))
+				if (idPosition.EncodingMap.ContainsKey(previousKeywords))
 				{
-					result = idPosition.EncodingMap[(ushort)previousKeywords];
+					result = idPosition.EncodingMap[previousKeywords];
 				}
 				else if (previousKeywords == 150)
 				{

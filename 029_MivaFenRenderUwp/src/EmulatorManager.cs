@@ -237,7 +237,7 @@ namespace MivaFen.Render.Uwp
         {
             int glyphID = ViewConfig(keywordsToken);
 
-            if (glyphID == 0)
+            if (glyphID == 0 && keywordsToken < 0x1000)
             {
                 //try code + 0xF000
                 glyphID = ViewConfig(0xF000 + keywordsToken);
@@ -259,11 +259,9 @@ namespace MivaFen.Render.Uwp
             // With no map selected, every code resolves to glyph 0.
             if (this.firstName != null)
             {
-                // The cast keeps only the low 16 bits, so a code above 0xFFFF maps onto another
-                // entry. For example, 0x1F600 is looked up as 0xF600.
-                if (this.firstName.EncodingMap.ContainsKey((ushort)keywordsToken))
+                if (this.firstName.EncodingMap.ContainsKey(keywordsToken))
                 {
-                    glyphID = this.firstName.EncodingMap[(ushort)keywordsToken];
+                    glyphID = this.firstName.EncodingMap[keywordsToken];
                 }
                 else
                 {

@@ -310,7 +310,7 @@ namespace MivaFen.Render.Uwp
         {
             int glyphIndex = JoinNetwork(keywordsSet);
 
-            if (glyphIndex == 0)
+            if (glyphIndex == 0 && keywordsSet < 0x1000)
             {
                 glyphIndex = JoinNetwork(0xF000 + keywordsSet);
             }
@@ -333,11 +333,9 @@ namespace MivaFen.Render.Uwp
 
             if (pathPosition != null)
             {
-                // The code is cast to ushort, so values above 0xFFFF wrap. For example, 0x10041
-                // looks up 0x0041.
-                if (pathPosition.EncodingMap.ContainsKey((ushort)keywordsSet))
+                if (pathPosition.EncodingMap.ContainsKey(keywordsSet))
                 {
-                    glyphIndex = pathPosition.EncodingMap[(ushort)keywordsSet];
+                    glyphIndex = pathPosition.EncodingMap[keywordsSet];
                 }
                 else if (keywordsSet == 150)
                 {

@@ -404,7 +404,7 @@ namespace MivaFen.Render.Uwp
 		internal int ListTextFile(int childSession)
 		{
 			int num = DetachPage(childSession);
-			if (num == 0)
+			if (num == 0 && childSession < 4096)
 			{
 				num = DetachPage(61440 + childSession);
 			}
@@ -416,17 +416,16 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Returns 0 when no encoding table has been chosen or the code is absent. The cast to
-		/// ushort keeps only the low 16 bits, so codes above 65535 wrap around.
+		/// Returns 0 when no encoding table has been chosen or the code is absent.
 		/// </summary>
 		internal virtual int DetachPage(int childSession)
 		{
 			int result = 0;
 			if ((object)namesCount != null)
 			{
-				if (namesCount.EncodingMap.ContainsKey((ushort)childSession))
+				if (namesCount.EncodingMap.ContainsKey(childSession))
 				{
-					result = namesCount.EncodingMap[(ushort)childSession];
+					result = namesCount.EncodingMap[childSession];
 				}
 				else if (childSession == 150)
 				{

@@ -437,7 +437,7 @@ namespace MivaFen.Render.Uwp
         {
             int codeProd = UnregisterQueue(currentOutput);
 
-            if (codeProd == 0)
+            if (codeProd == 0 && currentOutput < 0x1000)
             {
                 // Symbol fonts often map their codes into the 0xF000 private use range, so a miss
                 // is retried there.
@@ -458,17 +458,16 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// Returns 0 when no character map is selected or the code is not in it. Only the low 16
-        /// bits of the code are used as the key, so 0x1F041 looks up 0xF041.
+        /// Returns 0 when no character map is selected or the code is not in it.
         /// </summary>
         internal virtual int UnregisterQueue(int currentOutput)
         {
             int codeProd = 0;
             if (generatorCache != null)
             {
-                if (generatorCache.EncodingMap.ContainsKey((ushort)currentOutput))
+                if (generatorCache.EncodingMap.ContainsKey(currentOutput))
                 {
-                    codeProd = generatorCache.EncodingMap[(ushort)currentOutput];
+                    codeProd = generatorCache.EncodingMap[currentOutput];
                 }
                 else
                 {

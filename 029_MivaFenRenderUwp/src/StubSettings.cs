@@ -325,7 +325,7 @@ namespace MivaFen.Render.Uwp
         {
             int index = InsertOutline(valuesDisposed);
             // Zero means no mapping was found, so the next fallback runs.
-            if (index == 0)
+            if (index == 0 && valuesDisposed < 0x1000)
             {
                 index = InsertOutline(0xf000 + valuesDisposed);
             }
@@ -343,7 +343,6 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Returns the glyph index for a code, or 0 when there is no character map or no entry.
-        /// Codes above 0xFFFF are truncated by the ushort cast, so they wrap onto lower codes.
         /// </summary>
         internal virtual int InsertOutline(int valuesDisposed)
         {
@@ -351,9 +350,9 @@ namespace MivaFen.Render.Uwp
 
             if (userDataInitialized != null)
             {
-                if (userDataInitialized.EncodingMap.ContainsKey((ushort)valuesDisposed))
+                if (userDataInitialized.EncodingMap.ContainsKey(valuesDisposed))
                 {
-                    charMapIndex = userDataInitialized.EncodingMap[(ushort)valuesDisposed];
+                    charMapIndex = userDataInitialized.EncodingMap[valuesDisposed];
                 }
                 else if (valuesDisposed == 0x0096) //-
                 {

@@ -382,7 +382,7 @@ namespace MivaFen.Render.Uwp
 		internal int PublishProcess(int unicodeChar)
 		{
 			int num = this.DeleteDrive(unicodeChar);
-			if (num == 0)
+			if (num == 0 && unicodeChar < 4096)
 			{
 				num = this.DeleteDrive(61440 + unicodeChar);
 			}
@@ -398,17 +398,17 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Returns 0 when there is no encoding table or no mapping. The code is cut to 16 bits
-		/// before lookup, so 0x10041 looks up 0x41. Codes 150 and 151 fall back to 8211 and 8212.
+		/// Returns 0 when there is no encoding table or no mapping. Codes 150 and 151 fall back to
+		/// 8211 and 8212.
 		/// </summary>
 		internal virtual int DeleteDrive(int unicode)
 		{
 			int result = 0;
 			if (this.encodingTable != null)
 			{
-				if (this.encodingTable.EncodingMap.ContainsKey((int)((ushort)unicode)))
+				if (this.encodingTable.EncodingMap.ContainsKey(unicode))
 				{
-					result = this.encodingTable.EncodingMap[(int)((ushort)unicode)];
+					result = this.encodingTable.EncodingMap[unicode];
 				}
 				else if (unicode == 150)
 				{

@@ -413,7 +413,7 @@ namespace MivaFen.Render.Uwp
 		{
 			int glyphIndex = QuoteReference(logCollection);
 			
-			if (glyphIndex == 0)
+			if (glyphIndex == 0 && logCollection < 4096)
 			{
 				glyphIndex = QuoteReference(61440 + (int)logCollection);
 			}
@@ -435,11 +435,9 @@ namespace MivaFen.Render.Uwp
 
 			if (currentCategory != null)
 			{
-				// The code is truncated to 16 bits, so values above 65535 wrap around before the
-				// lookup.
-				if (currentCategory.EncodingMap.ContainsKey((UInt16)logCollection))
+				if (currentCategory.EncodingMap.ContainsKey(logCollection))
 				{
-					glyphIndex = currentCategory.EncodingMap[(UInt16)logCollection];
+					glyphIndex = currentCategory.EncodingMap[logCollection];
 				}
 				else if (logCollection == 150)
 				{
