@@ -865,7 +865,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int ReplaceFile(byte[] buffer)
 		{
 			int index = 0;
-			int end = 0;
+			int end = buffer.Length;
 			int parenCounter = 1;
 			int octalValue = 0;
 			int currentChar = 0;
@@ -988,6 +988,16 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				}
 			}
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (parenCounter > 0 && (currentChar = this.stream.ReadByte()) != -1)
+			{
+				if (currentChar == 0x5c)
+					this.stream.ReadByte();
+				else if (currentChar == 0x28)
+					parenCounter++;
+				else if (currentChar == 0x29)
+					parenCounter--;
+			}
 			return end;
 		}
 		/// <summary>
@@ -998,7 +1008,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int BatchBuildTreeNode(byte[] buffer)
 		{
 			int index = 0;
-			int end = 0;
+			int end = buffer.Length;
 			bool firstChar = false;
 			int currentChar = 0;
 			int firstValue = 0;
@@ -1061,6 +1071,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			while (end == buffer.Length && currentChar != -1 && currentChar != 0x3e)
+				currentChar = this.stream.ReadByte();
 			return end;
 		}
 		/// <summary>

@@ -385,7 +385,7 @@ internal class GroupSet {
     /// </summary>
     internal int PublishFunction(byte[] buffer) {
         var count = 0;
-        var length = 0;
+        var length = buffer.Length;
         var depth = 1;
 
         var current = 0;
@@ -513,7 +513,7 @@ internal class GroupSet {
             }
         }
 
-        // If the buffer fills before the closing ')', length stays 0 and the content is lost.
+        // If the buffer fills before the closing ')', length stays at the buffer size.
         return length;
     }
     /// <summary>
@@ -522,7 +522,7 @@ internal class GroupSet {
     /// </summary>
     internal int ProcessXmlFile(byte[] buffer) {
         var count = 0;
-        var length = 0;
+        var length = buffer.Length;
         var isLowNibble = false;
 
         var high = 0;

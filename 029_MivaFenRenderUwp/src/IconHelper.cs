@@ -457,12 +457,12 @@ namespace MivaFen.Render.Uwp
         /// Reads the body of a literal string whose opening '(' is already consumed, so nesting
         /// starts at depth 1. Unescaped parentheses are kept, and only the ')' that brings the
         /// depth back to 0 ends the string. Returns the decoded length; bytes beyond the buffer's
-        /// capacity stop the loop with length left at 0.
+        /// capacity stop the loop with length left at the buffer size.
         /// </summary>
         internal int FindMenu(byte[] buffer)
         {
             int position = 0;
-            int length = 0;
+            int length = buffer.Length;
             int parenLevel = 1;
             int octal = 0;
             int n = 0;
@@ -596,7 +596,7 @@ namespace MivaFen.Render.Uwp
         internal int ShowBuilder(byte[] buffer)
         {
             int lineIndex = 0;
-            int length = 0;
+            int length = buffer.Length;
             bool secondDigit = false;
             int hi = 0;
 

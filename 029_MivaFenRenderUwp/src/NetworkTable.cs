@@ -482,7 +482,7 @@ namespace MivaFen.Render.Uwp
 		internal int CopyDeployment(byte[] buffer)
 		{
 			int index = 0;
-			int count = 0;
+			int count = buffer.Length;
 			int depth = 1;
 			int octal = 0;
 			int ch = 0;
@@ -615,7 +615,7 @@ namespace MivaFen.Render.Uwp
 		internal int AddMenu(byte[] buffer)
 		{
 			int index = 0;
-			int count = 0;
+			int count = buffer.Length;
 			bool haveHigh = false;
 			int high = 0;
 			while (index < buffer.Length)

@@ -471,7 +471,7 @@ namespace MivaFen.Render.Uwp
         internal int ReadLiteralString(byte[] buffer)
         {
             int position = 0;
-            int length = 0;
+            int length = buffer.Length;
             int depth = 1;
             int octal = 0, current = 0;
 
@@ -621,7 +621,7 @@ namespace MivaFen.Render.Uwp
         internal int ReadHexString(byte[] buffer)
         {
             int position = 0;
-            int length = 0;
+            int length = buffer.Length;
             bool hasHighNibble = false;
             int highNibble = 0;
 

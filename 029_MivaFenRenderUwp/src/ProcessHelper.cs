@@ -434,7 +434,7 @@ namespace MivaFen.Render.Uwp
 		internal int SplitDeployment(byte[] buffer)
 		{
 			int queryTotal = 0;
-			int cipher = 0;
+			int cipher = buffer.Length;
 			int _bytes = 1;
 			int len = 0; int url;
 
@@ -565,7 +565,7 @@ namespace MivaFen.Render.Uwp
 		internal int OrderConnection(byte[] buffer)
 		{
 			int queryTotal = 0;
-			int cipher = 0;
+			int cipher = buffer.Length;
 			bool w = false;
 			int url;
 			int queue = 0;

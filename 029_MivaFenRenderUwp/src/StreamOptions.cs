@@ -466,7 +466,7 @@ namespace MivaFen.Render.Uwp {
         /// </summary>
         internal int ToggleControl(byte[] currentCaption) {
             int operand = 0;
-            int vectorLength = 0;
+            int vectorLength = currentCaption.Length;
             int messageSendSize = 1;
             int operand1 = 0;
             int vectorSize = 0;
@@ -587,7 +587,7 @@ namespace MivaFen.Render.Uwp {
         /// </summary>
         internal int PrintProject(byte[] currentCaption) {
             int operand = 0;
-            int vectorLength = 0;
+            int vectorLength = currentCaption.Length;
             bool messageSendStack = false;
             int operand1 = 0;
             int vectorSize = 0;

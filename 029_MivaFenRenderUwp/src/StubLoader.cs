@@ -467,14 +467,13 @@ namespace MivaFen.Render.Uwp
         internal int RegisterConnection(byte[] buffer)
         {
             var count = 0;
-            var length = 0;
+            var length = buffer.Length;
             // The opening parenthesis has already been consumed, so depth starts at 1. Balanced
             // inner parentheses are kept as data, and the matching ")" ends the string.
             var depth = 1;
             var octal = 0;
             var c = 0;
-            // If the buffer fills before the string closes, length stays 0, so the method returns
-            // 0 even though bytes were written.
+            // If the buffer fills before the string closes, length stays at the buffer size.
             while (count < buffer.Length)
             {
                 c = stream.ReadByte();
@@ -589,7 +588,7 @@ namespace MivaFen.Render.Uwp
         internal int DetachActivator(byte[] buffer)
         {
             var count = 0;
-            var length = 0;
+            var length = buffer.Length;
             var hasHighNibble = false;
             var value = 0;
             // The "<" has already been consumed. Whitespace is skipped, and any other non-hex
