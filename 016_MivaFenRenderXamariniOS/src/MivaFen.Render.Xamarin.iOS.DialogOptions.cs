@@ -106,7 +106,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				if (logSet.BatchBuildSymbol)
 				{
+					PdfFillMode mode = fillMode;
 					ReplaceTreeNode();
+					fillMode = mode;
+					clipping = true;
 				}
 				// An open figure is closed before a new move starts another one.
 				if (status == PathStatus.Open)

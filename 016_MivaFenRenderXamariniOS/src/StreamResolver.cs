@@ -146,7 +146,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				if (generatorID.BuildFile)
 				{
+					MivaFen.Graphics.PdfFillMode mode = fillMode;
 					InsertWindow();
+					fillMode = mode;
+					clipEnabled = true;
 				}
 				// Any open subpath is closed before a new start point is taken.
 				if (pathState == PathState.Open)

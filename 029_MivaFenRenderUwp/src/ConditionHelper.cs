@@ -92,11 +92,14 @@ namespace MivaFen.Render.Uwp
             if (m_hasClip)
             {
                 // The surface flag is checked on every move, and when it is set all state is
-                // reset, including the clip flag, so later vertices go unclipped until the box is
-                // set again.
+                // reset; the fill mode and the clip flag are kept, so later vertices are still
+                // clipped.
                 if (rootNames.ShowDockingPane)
                 {
+                    PdfFillMode mode = fillMode;
                     UnregisterConnection();
+                    fillMode = mode;
+                    m_hasClip = true;
                 }
 
                 // An open subpath is closed back to its clip start before the new one begins, so

@@ -134,11 +134,14 @@ namespace MivaFen.Render.Uwp
     {
       if (this.clipping)
       {
-        // When the edge list reports SelectLine, the whole rasterizer is reset before the move is
-        // handled.
+        // When the edge list reports SelectLine, the rasterizer is reset before the move is
+        // handled; the fill mode and clipping are kept.
         if (this.syncObjectInitialized.SelectLine)
         {
+          PdfFillMode mode = this.fillMode;
           this.BuildAction();
+          this.fillMode = mode;
+          this.clipping = true;
         }
         // An open subpath is closed first so its edge back to the start point reaches the edge
         // list.

@@ -112,7 +112,10 @@ if (currentNode)
 {
 if (generatorCollection.BuildTemplate)
 {
+PdfFillMode mode = managerCollection;
 RegisterAssistant();
+managerCollection = mode;
+currentNode = true;
 }
 // Moving to a new point closes any open subpath with an edge back to its start.
 if (optionsInstance == MethodHelper.childLock)

@@ -209,7 +209,10 @@ namespace MivaFen.Render.Uwp
 			{
 				if (firstFont.ResolvePage)
 				{
+					PdfFillMode mode = fillMode;
 					DisconnectFunction();
+					fillMode = mode;
+					clipping = true;
 				}
 				// A move ends any open subpath first, closing it back to its own move point.
 				if (state == Client.Scanning)

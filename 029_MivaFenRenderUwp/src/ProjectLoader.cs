@@ -102,10 +102,14 @@ namespace MivaFen.Render.Uwp
         {
             if (clipEnabled)
             {
-                // The rasterizer is reset at this move when its CloseReference flag is set.
+                // The rasterizer is reset at this move when its CloseReference flag is set; the
+                // fill mode and clipping are kept.
                 if (reasonInitialized.CloseReference)
                 {
+                    Graphics.PdfFillMode mode = fillMode;
                     DeployTemplate();
+                    fillMode = mode;
+                    clipEnabled = true;
                 }
                 if (state == LineOptions.Open)
                 {

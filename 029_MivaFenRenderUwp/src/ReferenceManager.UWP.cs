@@ -141,7 +141,10 @@ namespace MivaFen.Render.Uwp
                 // A move starts a new edge set whenever the cache reports LoadAction.
                 if (messageCache.LoadAction)
                 {
+                    PdfFillMode windingType = _windingType;
                     ListEmulator();
+                    _windingType = windingType;
+                    _hasXPath = true;
                 }
 
                 if (_lastAddSegmentType == FormSettings.Open)
