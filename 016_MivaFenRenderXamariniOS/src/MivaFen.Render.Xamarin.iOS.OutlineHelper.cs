@@ -42,7 +42,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				buffer[4 * i + 1] = (byte)(color >> 8 & 255);
 				buffer[4 * i + 2] = (byte)(color & 255);
 			}
-			managerCollection.CloseBookmark(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.nodeCount + (x - surface.Bounds.X1)) * 3, count, buffer, colorOffset * 4, covers, coverOffset);
+			managerCollection.CloseBookmark(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.nodeCount + (x - surface.Bounds.X1)) * 3, count, buffer, 0, covers, coverOffset);
 		}
 
 		internal override void PrintWindow(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int row = 0; row < height; row++)
 			{
 				// Destination stride is 3 bytes per pixel, source stride is 4.
-				managerCollection.CloseBookmark(surface.Bitmap, ((row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1)) * 3, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.nodeCount + sourceX) * 4, maskPixels, row * maskStride + maskX);
+				managerCollection.CloseBookmark(surface.Bitmap, ((row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1)) * 3, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.nodeCount + (sourceX - source.Bounds.X1)) * 4, maskPixels, row * maskStride + maskX);
 			}
 		}
 	}
