@@ -58,7 +58,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				buffer[2 * i] = (byte)((red + green + blue) / 3);
 				buffer[2 * i + 1] = alpha;
 			}
-			managerCollection.GenerateRegistry(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.nodeCount + (x - surface.Bounds.X1)) * 2, count, buffer, colorOffset * 2, covers, coverOffset);
+			managerCollection.GenerateRegistry(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.nodeCount + (x - surface.Bounds.X1)) * 2, count, buffer, 0, covers, coverOffset);
 		}
 
 		internal override void PrintWindow(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
@@ -86,7 +86,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int row = 0; row < height; row++)
 			{
 				// Source rows are read with the same 2-byte stride as the destination.
-				managerCollection.GenerateRegistry(surface.Bitmap, ((row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1)) * 2, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.nodeCount + sourceX) * 2, maskPixels, row * maskStride + maskX);
+				managerCollection.GenerateRegistry(surface.Bitmap, ((row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1)) * 2, width, sourcePixels, ((row + sourceY - source.Bounds.Y1) * source.nodeCount + (sourceX - source.Bounds.X1)) * 2, maskPixels, row * maskStride + maskX);
 			}
 		}
 	}
