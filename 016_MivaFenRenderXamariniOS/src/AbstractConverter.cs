@@ -100,7 +100,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				                              destX - surface.Bounds.X1) << 2,
 				                              width, sourceBitmap,
 				                              ((run + sourceY - source.Bounds.Y1) *
-				                              source.Width + sourceX) << 2,
+				                              source.Width + sourceX - source.Bounds.X1) << 2,
 				                              maskBytes, (run * maskStride + maskStart));
 		}
 	}
@@ -207,7 +207,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				                              destX - surface.Bounds.X1) << 1,
 				                              width, sourceBitmap,
 				                              ((run + sourceY - source.Bounds.Y1) *
-				                              source.Width + sourceX) << 1,
+				                              source.Width + sourceX - source.Bounds.X1) << 1,
 				                              maskBytes, (run * maskStride + maskStart));
 		}
 	}
@@ -317,7 +317,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				                               surface.Bounds.X1), width,
 				                               sourceBitmap,
 				                               ((run + sourceY - source.Bounds.Y1) *
-				                               source.Width + sourceX) << 1, maskBytes,
+				                               source.Width + sourceX - source.Bounds.X1) << 1, maskBytes,
 				                               (run * maskStride + maskStart));
 		}
 	}
@@ -407,7 +407,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				                             destX - surface.Bounds.X1) * 3,
 				                             width, sourceBitmap,
 				                             ((run + sourceY - source.Bounds.Y1) *
-				                             source.Width + sourceX) * 4, maskBytes,
+				                             source.Width + sourceX - source.Bounds.X1) * 4, maskBytes,
 				                             (run * maskStride + maskStart));
 		}
 	}

@@ -92,7 +92,7 @@ internal class ActivatorOptions : ClientAttribute
             this.handlerHandle.EnableStore(this.surface.Bitmap,
                 (((i + destinationY - this.surface.Bounds.Y1) * this.surface.Width) +
                  (destinationX - this.surface.Bounds.X1)) << 2, width, src,
-                (((i + sourceY - source.Bounds.Y1) * source.Width) + sourceX) << 2, mask,
+                (((i + sourceY - source.Bounds.Y1) * source.Width) + (sourceX - source.Bounds.X1)) << 2, mask,
                 (i*stride) + srcOffset);
         }
     }

@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The destination offset uses 3 bytes per pixel and the source offset uses 4,
                 // because the source surface is read as 32-bit.
-                this.captionCollection.UpdateWindow(this.surface.Bitmap, (((i + destinationY) - this.surface.Bounds.Y1) * this.surface.outputHeader + (destinationX - this.surface.Bounds.X1)) * 3, width, sourceBitmap, (((i + sourceY) - source.Bounds.Y1) * source.outputHeader + sourceX) * 4, maskBytes, i * maskStride + maskStart);
+                this.captionCollection.UpdateWindow(this.surface.Bitmap, (((i + destinationY) - this.surface.Bounds.Y1) * this.surface.outputHeader + (destinationX - this.surface.Bounds.X1)) * 3, width, sourceBitmap, (((i + sourceY) - source.Bounds.Y1) * source.outputHeader + (sourceX - source.Bounds.X1)) * 4, maskBytes, i * maskStride + maskStart);
             }
         }
     }

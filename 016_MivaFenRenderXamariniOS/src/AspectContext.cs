@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Rows are blended one at a time because source and destination differ in width
 				// and origin.
-				this.timerMap.OrderServer(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, (((row + sourceY - source.Bounds.Y1) * source.Width) + sourceX) * 4, maskBits, (row * maskStride) + maskX);
+				this.timerMap.OrderServer(this.surface.Bitmap, (((row + destY - this.surface.Bounds.Y1) * this.surface.Width) + (destX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, (((row + sourceY - source.Bounds.Y1) * source.Width) + (sourceX - source.Bounds.X1)) * 4, maskBits, (row * maskStride) + maskX);
 			}
 		}
 	}

@@ -112,7 +112,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (int y = 0; y < height; y++)
 			{
-				m_lineReader.RegisterDeployment(func[y + desty - m_surface.Bounds.Y1], (destx - m_surface.Bounds.X1) << 1, width, image_data[y + srcY - image.Bounds.Y1], srcX << 1, mask_data2[(y + srcY - image.Bounds.Y1) * bits_per_pixel], mask_offset);
+				m_lineReader.RegisterDeployment(func[y + desty - m_surface.Bounds.Y1], (destx - m_surface.Bounds.X1) << 1, width, image_data[y + srcY - image.Bounds.Y1], (srcX - image.Bounds.X1) << 1, mask_data2[(y + srcY - image.Bounds.Y1) * bits_per_pixel], mask_offset);
 			}
 		}
 	}

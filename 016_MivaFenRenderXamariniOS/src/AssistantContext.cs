@@ -105,7 +105,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int j = 0; j < height; j++)
 			{
 				this.filterID.SavePartition(dstBytes2[j + dstY - this.surface.Bounds.Y1], (dstX - this.surface.Bounds.X1) * 2,
-				width, dstBytes[j + srcY - source.Bounds.Y1], srcX * 2, maskBytes[j * skip], maskBytesOffset);
+				width, dstBytes[j + srcY - source.Bounds.Y1], (srcX - source.Bounds.X1) * 2, maskBytes[j * skip], maskBytesOffset);
 			}
 		}
 	}

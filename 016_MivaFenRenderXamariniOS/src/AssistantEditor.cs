@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Mask rows are indexed by row with the source width as stride, starting at
 				// sourceX.
-				this.childPath.CheckClient(this.surface.Bitmap, (row + targetY - this.surface.Bounds.Y1) * this.surface.Width + targetX - this.surface.Bounds.X1, length, sourcePixels, (row + sourceY - source.Bounds.Y1) * source.Width + sourceX, maskPixels, row * maskStride + maskX);
+				this.childPath.CheckClient(this.surface.Bitmap, (row + targetY - this.surface.Bounds.Y1) * this.surface.Width + targetX - this.surface.Bounds.X1, length, sourcePixels, (row + sourceY - source.Bounds.Y1) * source.Width + sourceX - source.Bounds.X1, maskPixels, row * maskStride + maskX);
 			}
 		}
 	}

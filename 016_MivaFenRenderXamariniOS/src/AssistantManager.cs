@@ -76,7 +76,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int row = 0; row < height; row++)
             {
-                this.filterID.CheckConnection(this.surface.Bitmap, (row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBytes, ((row + sourceY - source.Bounds.Y1) * maskStride) + maskX);
+                this.filterID.CheckConnection(this.surface.Bitmap, (row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBytes, ((row + sourceY - source.Bounds.Y1) * maskStride) + maskX);
             }
         }
     }

@@ -116,7 +116,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.wrapperAvailable.AddConnection(renderingSurfaceBitmap[(i + y) - this.renderingSurface.Bounds.Y1],
 								x - this.renderingSurface.Bounds.X1, width,
-								sourceBitmap[(i + sourceY) - source.Bounds.Y1], sourceX * 2,
+								sourceBitmap[(i + sourceY) - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2,
 								maskBitmap[i * maskStep], maskOffset);
 			}
 		}

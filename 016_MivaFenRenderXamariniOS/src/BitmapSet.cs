@@ -97,7 +97,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 syncObjectSet.BatchBuildLine(_renderingSurface.Bitmap[i + destY - _renderingSurface.Bounds.Y1],
                     (destX - _renderingSurface.Bounds.X1) * 4, length, sourceBitmap[i + sourceY - source.Bounds.Y1],
-                    sourceX * 4, maskBitmap[i * srcIncrement], sourceOffset);
+                    (sourceX - source.Bounds.X1) * 4, maskBitmap[i * srcIncrement], sourceOffset);
             }
         }
     }

@@ -112,7 +112,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     (t + y - this._surface.Bounds.Y1) * this._surface.Width + (x - this._surface.Bounds.X1),
                     xLength,
                     contentRenderingBuffer,
-                    ((t + py - surface.Bounds.Y1) * surface.Width + px) * 2,
+                    ((t + py - surface.Bounds.Y1) * surface.Width + (px - surface.Bounds.X1)) * 2,
                     maskRenderingBuffer,
                     t * maskBufferOffset2 + maskBufferOffset1);
             }

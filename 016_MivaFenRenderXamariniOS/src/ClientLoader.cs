@@ -87,7 +87,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     clipLeft - _surface.Bounds.X1,
                     width,
                     dataBitmaps[dataBitmap + dataTop - dataSurface.Bounds.Y1],
-                    dataLeft,
+                    dataLeft - dataSurface.Bounds.X1,
                     clipBitmaps[dataBitmap * clipOffset],
                     clipBitmap
                 );

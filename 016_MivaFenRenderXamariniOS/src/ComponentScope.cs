@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.wrapperAvailable.BuildXmlFile(this.renderingSurface.Bitmap[(i + y) - this.renderingSurface.Bounds.Y1],
 								(x - this.renderingSurface.Bounds.X1) * 3, width,
-								sourceBitmap[(i + sourceY) - source.Bounds.Y1], sourceX * 4,
+								sourceBitmap[(i + sourceY) - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4,
 								maskBitmap[i * maskStep], maskOffset);
 			}
 		}

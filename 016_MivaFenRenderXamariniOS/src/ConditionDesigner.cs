@@ -110,7 +110,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.wrapperAvailable.ViewProject(this.renderingSurface.Bitmap,
 								((i + y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.keywordsMap + (x - this.renderingSurface.Bounds.X1)) * 2,
 								width, sourceBitmap,
-								((i + sourceY - source.Bounds.Y1) * source.keywordsMap + sourceX) * 2,
+								((i + sourceY - source.Bounds.Y1) * source.keywordsMap + (sourceX - source.Bounds.X1)) * 2,
 								maskBitmap, i * maskStride + maskOffset);
 			}
 		}

@@ -74,7 +74,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int row = 0; row < height; row++)
             {
-                this.nextCaption.JoinStream(this.targetSurface.Bitmap, ((row + destY - this.targetSurface.Bounds.Y1) * this.targetSurface.containerToken + (destX - this.targetSurface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.containerToken + sourceX) * 4, maskBytes, row * maskStride + maskOffset);
+                this.nextCaption.JoinStream(this.targetSurface.Bitmap, ((row + destY - this.targetSurface.Bounds.Y1) * this.targetSurface.containerToken + (destX - this.targetSurface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.containerToken + (sourceX - source.Bounds.X1)) * 4, maskBytes, row * maskStride + maskOffset);
             }
         }
 

@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 maskBytes = (mask as PdfGray8RenderingSurface).Bitmap;
             for (int i = 0; i < height; i++)
             {
-                this.captionCollection.QuoteCommand(this.surface.Bitmap, (((i + destinationY) - this.surface.Bounds.Y1) * this.surface.outputHeader + (destinationX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, (((i + sourceY) - source.Bounds.Y1) * source.outputHeader + sourceX) * 4, maskBytes, i * maskStride + maskStart);
+                this.captionCollection.QuoteCommand(this.surface.Bitmap, (((i + destinationY) - this.surface.Bounds.Y1) * this.surface.outputHeader + (destinationX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, (((i + sourceY) - source.Bounds.Y1) * source.outputHeader + (sourceX - source.Bounds.X1)) * 4, maskBytes, i * maskStride + maskStart);
             }
         }
     }

@@ -120,7 +120,7 @@ namespace MivaFen.Render.Xamarin.iOS
             byte[][] targetBitmap = this.outputBitmap.Bitmap;
             for (int y = 0; y < height; y++)
             {
-                this.queryAvailable.RemoveAddin(targetBitmap[y + targetY - this.outputBitmap.Bounds.Y1], (targetX - this.outputBitmap.Bounds.X1) * 2, width, sourceBitmap[y + sourceY - surface.Bounds.Y1], sourceX * 2, maskBitmap[y * maskRowStep], maskStart);
+                this.queryAvailable.RemoveAddin(targetBitmap[y + targetY - this.outputBitmap.Bounds.Y1], (targetX - this.outputBitmap.Bounds.X1) * 2, width, sourceBitmap[y + sourceY - surface.Bounds.Y1], (sourceX - surface.Bounds.X1) * 2, maskBitmap[y * maskRowStep], maskStart);
             }
         }
     }

@@ -100,7 +100,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The source column is left * 2 because the source surface also uses two bytes per
                 // pixel.
-                childPath.LoadConfig(bmp[y + destTop - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 2, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], left * 2, mask_bytes[y * maskStride], dest_position);
+                childPath.LoadConfig(bmp[y + destTop - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 2, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], (left - outputBitmap.Bounds.X1) * 2, mask_bytes[y * maskStride], dest_position);
             }
         }
     }

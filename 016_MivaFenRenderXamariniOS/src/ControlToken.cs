@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
             }
 
-            this.queryAvailable.UpdateEmulator(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.lineBuffer, colorOffset * 4, covers, coverOffset);
+            this.queryAvailable.UpdateEmulator(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.lineBuffer, 0, covers, coverOffset);
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The mask index moves by maskStride per row starting at maskStart; when there is
                 // no mask both are 0, so every row reads the same all-255 row.
-                this.queryAvailable.UpdateEmulator(this.surface.Bitmap, ((row + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1)) * 3, width, sourceBits, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBits, row * maskStride + maskStart);
+                this.queryAvailable.UpdateEmulator(this.surface.Bitmap, ((row + targetY - this.surface.Bounds.Y1) * this.surface.Width + (targetX - this.surface.Bounds.X1)) * 3, width, sourceBits, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBits, row * maskStride + maskStart);
             }
         }
     }

@@ -98,7 +98,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (var index = 0; index < height; index++)
 			{
-				m_lineReader.RegisterDeployment(m_surface.Bitmap, ((index + desty - m_surface.Bounds.Y1) * m_surface.Width + (destx - m_surface.Bounds.X1)) << 1, width, buffer, ((index + srcY - image.Bounds.Y1) * image.Width + srcX) << 1, mask_data2, (index + srcY - image.Bounds.Y1) * mask_offset + mask_start);
+				m_lineReader.RegisterDeployment(m_surface.Bitmap, ((index + desty - m_surface.Bounds.Y1) * m_surface.Width + (destx - m_surface.Bounds.X1)) << 1, width, buffer, ((index + srcY - image.Bounds.Y1) * image.Width + (srcX - image.Bounds.X1)) << 1, mask_data2, (index + srcY - image.Bounds.Y1) * mask_offset + mask_start);
 			}
 		}
 	}

@@ -80,7 +80,7 @@ namespace MivaFen.Render.Xamarin.iOS
                           (t + y - this._surface.Bounds.Y1) * this._surface.Width + (x - this._surface.Bounds.X1),
                           xLength,
                           contentRenderingBuffer,
-                          (t + py - surface.Bounds.Y1) * surface.Width + px,
+                          (t + py - surface.Bounds.Y1) * surface.Width + (px - surface.Bounds.X1),
                           maskRenderingBuffer,
                           t * maskBufferOffset2 + maskBufferOffset1);
             }

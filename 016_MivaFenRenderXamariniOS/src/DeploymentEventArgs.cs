@@ -101,7 +101,7 @@ internal class DeploymentEventArgs : AssistantTable
         {
             // Mask rows are indexed by line number i, while source and destination rows are
             // shifted by their own Bounds.Y1.
-            this.parentData.ReduceDialog(destBitmap[i + filterID - this.keywordsAvailable.Bounds.Y1], (parentData - this.keywordsAvailable.Bounds.X1) * 2, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], lastUserData * 2, mask[i * k], w);
+            this.parentData.ReduceDialog(destBitmap[i + filterID - this.keywordsAvailable.Bounds.Y1], (parentData - this.keywordsAvailable.Bounds.X1) * 2, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], (lastUserData - keywordsAvailable.Bounds.X1) * 2, mask[i * k], w);
         }
     }
 }

@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // otherwise.
                 syncObjectSet.BatchBuildLine(_renderingSurface.Bitmap[i + destY - _renderingSurface.Bounds.Y1],
                     (destX - _renderingSurface.Bounds.X1), length, sourceBitmap[i + sourceY -
-                    source.Bounds.Y1], sourceX, maskBitmap[i * srcIncrement], sourceOffset);
+                    source.Bounds.Y1], sourceX - source.Bounds.X1, maskBitmap[i * srcIncrement], sourceOffset);
             }
         }
     }

@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.iOS
             byte[][] targetBitmap = this.surface.Bitmap;
             for (int i = 0; i < height; i++)
             {
-                this.variableCount.NavigateActivity(targetBitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX * 2, maskRows[i * maskRowStep], maskX);
+                this.variableCount.NavigateActivity(targetBitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, bitmap[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskRows[i * maskRowStep], maskX);
             }
         }
         

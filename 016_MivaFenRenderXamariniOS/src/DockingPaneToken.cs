@@ -62,7 +62,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int row = 0; row < height; row++)
             {
-                this.filterID.DeployResource(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 3, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBytes, (row * maskStride) + maskX);
+                this.filterID.DeployResource(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 3, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBytes, (row * maskStride) + maskX);
             }
         }
     }

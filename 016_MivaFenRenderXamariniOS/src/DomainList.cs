@@ -102,7 +102,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The source column is left * 2 for the two-byte source, while the destination
                 // column is in single bytes.
-                childPath.AttachDevice(bmp[y + destTop - bitmap.Bounds.Y1], x - bitmap.Bounds.X1, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], left * 2, mask_bytes[y * maskStride], dest_position);
+                childPath.AttachDevice(bmp[y + destTop - bitmap.Bounds.Y1], x - bitmap.Bounds.X1, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], (left - outputBitmap.Bounds.X1) * 2, mask_bytes[y * maskStride], dest_position);
             }
         }
     }

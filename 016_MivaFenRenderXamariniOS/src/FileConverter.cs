@@ -57,7 +57,7 @@ internal class FileConverter : AssistantTable
         }
         for (int i = 0; i < propStoreHeader; i++)
         {
-            this.parentData.DisposeResource(this.handlerCollection.Bitmap[i + filterID - this.handlerCollection.Bounds.Y1], parentData - this.handlerCollection.Bounds.X1, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], lastUserData, mask[i * k], w);
+            this.parentData.DisposeResource(this.handlerCollection.Bitmap[i + filterID - this.handlerCollection.Bounds.Y1], parentData - this.handlerCollection.Bounds.X1, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], lastUserData - keywordsAvailable.Bounds.X1, mask[i * k], w);
         }
     }
 }

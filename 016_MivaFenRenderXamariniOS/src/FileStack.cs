@@ -77,7 +77,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.wrapperAvailable.ToggleControl(this.renderingSurface.Bitmap[(i + y) - this.renderingSurface.Bounds.Y1],
 								x - this.renderingSurface.Bounds.X1, width,
-								sourceBitmap[(i + sourceY) - source.Bounds.Y1], sourceX,
+								sourceBitmap[(i + sourceY) - source.Bounds.Y1], sourceX - source.Bounds.X1,
 								maskBitmap[i * maskStep], maskOffset);
 			}
 		}

@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     (clipLeft - _surface.Bounds.X1) * 3,
                     width,
                     dataBitmaps[dataBitmap + dataTop - dataSurface.Bounds.Y1],
-                    dataLeft * 4,
+                    (dataLeft - dataSurface.Bounds.X1) * 4,
                     clipBitmaps[dataBitmap * clipOffset],
                     clipBitmap);
             }

@@ -82,7 +82,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int y = 0; y < rows; y++)
             {
-                childPath.CheckClient(bitmap.Bitmap[y + destTop - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 4, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], left * 4, mask_bytes[y * maskStride], dest_position);
+                childPath.CheckClient(bitmap.Bitmap[y + destTop - bitmap.Bounds.Y1], (x - bitmap.Bounds.X1) * 4, numSpans, dest_rgba[y + top - outputBitmap.Bounds.Y1], (left - outputBitmap.Bounds.X1) * 4, mask_bytes[y * maskStride], dest_position);
             }
         }
     }

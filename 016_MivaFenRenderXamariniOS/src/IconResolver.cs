@@ -61,7 +61,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.nextData.ConnectComponent(this.surface.Bitmap,
 					(c + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1),
-					width, valueBitmap, (c + sourceY - source.Bounds.Y1) * source.Width + sourceX, valueMask, (c + sourceY - source.Bounds.Y1) * maskLen + maskOffset);
+					width, valueBitmap, (c + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), valueMask, (c + sourceY - source.Bounds.Y1) * maskLen + maskOffset);
 			}
 		}
 	}

@@ -82,7 +82,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int j = 0; j < height; j++)
 			{
 				this.filterID.DeployResource(this.surface.Bitmap[j + dstY - this.surface.Bounds.Y1], (dstX - this.surface.Bounds.X1) * 3,
-				width, dstBytes[j + srcY - source.Bounds.Y1], srcX * 4, maskBytes[j * skip], maskBytesOffset);
+				width, dstBytes[j + srcY - source.Bounds.Y1], (srcX - source.Bounds.X1) * 4, maskBytes[j * skip], maskBytesOffset);
 			}
 		}
 	}

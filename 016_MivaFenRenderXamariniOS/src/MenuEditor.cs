@@ -79,7 +79,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // Each row offset is worked out from its own surface's width, so the source and
                 // destination widths may differ.
-                childPath.CheckClient(bitmap.Bitmap, ((y + destTop - bitmap.Bounds.Y1) * bitmap.Width + (x - bitmap.Bounds.X1)) * 4, numSpans, dest_rgba, ((y + top - outputBitmap.Bounds.Y1) * outputBitmap.Width + left) * 4, mask_bytes, y * maskStride + dest_position);
+                childPath.CheckClient(bitmap.Bitmap, ((y + destTop - bitmap.Bounds.Y1) * bitmap.Width + (x - bitmap.Bounds.X1)) * 4, numSpans, dest_rgba, ((y + top - outputBitmap.Bounds.Y1) * outputBitmap.Width + (left - outputBitmap.Bounds.X1)) * 4, mask_bytes, y * maskStride + dest_position);
             }
         }
     }

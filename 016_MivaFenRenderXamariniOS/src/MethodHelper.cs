@@ -57,7 +57,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int row = 0; row < height; row++)
 			{
-				syncObjectSet.BatchBuildLine(surface.Bitmap, (row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1), width, bitmap, (row + sourceY - source.Bounds.Y1) * source.Width + sourceX, maskBitmap, (row + sourceY - source.Bounds.Y1) * maskStride + maskOffset);
+				syncObjectSet.BatchBuildLine(surface.Bitmap, (row + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1), width, bitmap, (row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), maskBitmap, (row + sourceY - source.Bounds.Y1) * maskStride + maskOffset);
 			}
 		}
 	}

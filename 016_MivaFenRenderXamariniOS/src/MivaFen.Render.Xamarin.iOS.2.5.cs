@@ -505,9 +505,9 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int i = 0; i < height; i++)
             {
                 // Source rows are taken relative to the source's own Y1, and the source byte
-                // offset is sourceX * 4 with no subtraction of the source's X1.
+                // offset is measured from the source's own X1, times 4.
                 base.timerMap.OrderServer(surface.Bitmap[i + destY - surface.Bounds.Y1], (destX - surface.Bounds.X1) * 4, width,
-                    repDataP[i + sourceY - source.Bounds.Y1], sourceX * 4, AlphaPlane[i * AlphaPlaneBPP], repDataOfs);
+                    repDataP[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, AlphaPlane[i * AlphaPlaneBPP], repDataOfs);
             }
         }
     }
@@ -609,7 +609,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (int i = 0; i < height; i++)
             {
                 base.timerMap.UnregisterClient(repData[i + destY - surface.Bounds.Y1], destX - surface.Bounds.X1, width,
-                    repDataP[i + sourceY - source.Bounds.Y1], sourceX * 2, AlphaPlane[i * AlphaPlaneBPP], repDataOfs);
+                    repDataP[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, AlphaPlane[i * AlphaPlaneBPP], repDataOfs);
             }
         }
     }

@@ -56,7 +56,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int row = 0; row < height; row++)
 			{
-				managerCollection.RemoveGroup(surface.Bitmap, (row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1), width, sourcePixels, (row + sourceY - source.Bounds.Y1) * source.nodeCount + sourceX, maskPixels, row * maskStride + maskX);
+				managerCollection.RemoveGroup(surface.Bitmap, (row + destinationY - surface.Bounds.Y1) * surface.nodeCount + (destinationX - surface.Bounds.X1), width, sourcePixels, (row + sourceY - source.Bounds.Y1) * source.nodeCount + (sourceX - source.Bounds.X1), maskPixels, (row + sourceY) * maskStride + maskX);
 			}
 		}
 	}

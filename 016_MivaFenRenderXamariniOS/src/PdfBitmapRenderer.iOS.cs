@@ -913,7 +913,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			int x = (left - this.surface.Bounds.X1) * 4;
 
-			this.managerCollection.RemoveGroup(this.surface.Bitmap[top - this.surface.Bounds.Y1], x, count, this.lineBuffer, pixelOffset * 4, mask, maskOffset);
+			this.managerCollection.RemoveGroup(this.surface.Bitmap[top - this.surface.Bounds.Y1], x, count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void PrintWindow(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
@@ -949,7 +949,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Source and destination rows are both located through their own Bounds, so the
 				// two surfaces may have different origins.
-				this.managerCollection.RemoveGroup(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, srcBuffer[i + sourceY - source.Bounds.Y1], sourceX * 4, maskBuffer[i * maskBytePerPixel], firstLine);
+				this.managerCollection.RemoveGroup(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, srcBuffer[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskBuffer[i * maskBytePerPixel], firstLine);
 			}
 		}
 
@@ -1025,7 +1025,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			int x = (left - this.surface.Bounds.X1) * 2;
 
-			this.managerCollection.GenerateRegistry(bitmap[y], x, count, this.lineBuffer, pixelOffset * 2, mask, maskOffset);
+			this.managerCollection.GenerateRegistry(bitmap[y], x, count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void PrintWindow(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
@@ -1058,7 +1058,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			byte[][] bitmap = this.surface.Bitmap;
 			for (int i = 0; i < height; i++)
 			{
-				this.managerCollection.GenerateRegistry(bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, srcBuffer[i + sourceY - source.Bounds.Y1], sourceX * 2, maskBuffer[i * maskBytePerPixel], firstLine);
+				this.managerCollection.GenerateRegistry(bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, srcBuffer[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskBuffer[i * maskBytePerPixel], firstLine);
 			}
 		}
 	}

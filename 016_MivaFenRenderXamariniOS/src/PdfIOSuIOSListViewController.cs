@@ -336,7 +336,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// the page.
 				this.managerCollection.ResolveVector (this.previousMessage.Bitmap [i + cancelHandle-this.previousMessage.Bounds.Y1],
 				    (managerCollection-this.previousMessage.Bounds.X1)*4, queryInstance,
-		sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor*4, maskRows [i * maskStep], rebuildSymbol);
+		sourceRows [i + generatorList-previousMessage.Bounds.Y1], (firstColor-previousMessage.Bounds.X1)*4, maskRows [i * maskStep], rebuildSymbol);
 			}
 		}
 
@@ -449,7 +449,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			for (int i = 0; i < nextCategory; i++) {
 				this.managerCollection.AttachNode (referenceColumns [i + cancelHandle - this.previousMessage.Bounds.Y1], (managerCollection - this.previousMessage.Bounds.X1) * 2, queryInstance,
-		sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor*2, maskRows [i * maskStep], rebuildSymbol);
+		sourceRows [i + generatorList-previousMessage.Bounds.Y1], (firstColor-previousMessage.Bounds.X1)*2, maskRows [i * maskStep], rebuildSymbol);
 			}
 		}
 
@@ -557,7 +557,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// destination column is unscaled.
 				this.managerCollection.ShowVector (referenceColumns [i + cancelHandle - this.previousMessage.Bounds.Y1],
 				    managerCollection - this.previousMessage.Bounds.X1, queryInstance,
-		sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor*2, maskRows [i * maskStep], rebuildSymbol);
+		sourceRows [i + generatorList-previousMessage.Bounds.Y1], (firstColor-previousMessage.Bounds.X1)*2, maskRows [i * maskStep], rebuildSymbol);
 			}
 		}
 
@@ -631,7 +631,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int i = 0; i < nextCategory; i++) {
 				this.managerCollection.ResolveVector (this.queryInstance.Bitmap [i + cancelHandle-this.queryInstance.Bounds.Y1],
 				    managerCollection-this.queryInstance.Bounds.X1, queryInstance,
-				sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor, maskRows [i * maskStep], rebuildSymbol);
+				sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor-previousMessage.Bounds.X1, maskRows [i * maskStep], rebuildSymbol);
 			}
 		}
 	}
@@ -717,7 +717,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// source rows keep four bytes per pixel.
 				this.managerCollection.ProcessAction (this.previousMessage.Bitmap [i + cancelHandle-this.previousMessage.Bounds.Y1],
 				    (managerCollection-this.previousMessage.Bounds.X1)*3, queryInstance,
-		sourceRows [i + generatorList-previousMessage.Bounds.Y1], firstColor*4, maskRows [i * maskStep], rebuildSymbol);
+		sourceRows [i + generatorList-previousMessage.Bounds.Y1], (firstColor-previousMessage.Bounds.X1)*4, maskRows [i * maskStep], rebuildSymbol);
 			}
 		}
 	}
@@ -857,7 +857,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// source column is added before doubling.
 				this.managerCollection.AttachNode (this.previousMessage.Bitmap,
 		((i + cancelHandle - this.previousMessage.Bounds.Y1) * this.previousMessage.Width + (managerCollection - this.previousMessage.Bounds.X1)) * 2, queryInstance,
-		sourceBitmap, ((i + generatorList - previousMessage.Bounds.Y1) * previousMessage.Width + firstColor) * 2, maskBitmap, i * maskStride + rebuildSymbol);
+		sourceBitmap, ((i + generatorList - previousMessage.Bounds.Y1) * previousMessage.Width + (firstColor - previousMessage.Bounds.X1)) * 2, maskBitmap, i * maskStride + rebuildSymbol);
 			}
 		}
 

@@ -196,7 +196,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int y = 0; y < height; y++)
             {
-                userDataCount.CloseForm(surface.Bitmap, ((y + targetY - surface.Bounds.Y1) * surface.cancelSet) + (targetX - surface.Bounds.X1), width, lines, ((y + sourceY - source.Bounds.Y1) * source.cancelSet) + sourceX, alphaLine, (y * stride) + offsety);
+                userDataCount.CloseForm(surface.Bitmap, ((y + targetY - surface.Bounds.Y1) * surface.cancelSet) + (targetX - surface.Bounds.X1), width, lines, ((y + sourceY - source.Bounds.Y1) * source.cancelSet) + (sourceX - source.Bounds.X1), alphaLine, (y * stride) + offsety);
             }
         }
     }

@@ -77,7 +77,7 @@ internal class RegistrySet : ClientAttribute
             this.handlerHandle.EnableStore(this.surface.Bitmap,
                 (i + destinationY - this.surface.Bounds.Y1) * this.surface.Width +
                 (destinationX - this.surface.Bounds.X1), width, src,
-                (i + sourceY - source.Bounds.Y1) * source.Width + sourceX, mask,
+                (i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), mask,
                 (i*stride) + srcOffset);
         }
     }

@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The destination row is i + yOffset and the source row is i +
                 // yRenderingSurfaceOffset, each relative to its own surface's Bounds.
-                this.nextVersion.ResolveLine(this.renderingSurface.Bitmap[i + yOffset - this.renderingSurface.Bounds.Y1], xOffset - this.renderingSurface.Bounds.X1, width, rs[i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1], xRenderingSurfaceOffset, m[i * inc], xOffsetCalc);
+                this.nextVersion.ResolveLine(this.renderingSurface.Bitmap[i + yOffset - this.renderingSurface.Bounds.Y1], xOffset - this.renderingSurface.Bounds.X1, width, rs[i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1], xRenderingSurfaceOffset - renderingSurface.Bounds.X1, m[i * inc], xOffsetCalc);
             }
         }
     }

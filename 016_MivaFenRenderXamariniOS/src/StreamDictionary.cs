@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			for (var i = 0; i < height; i++)
-				parentFilter.PrintTeltanex(this.targetSurface.Bitmap[i + targetY - this.targetSurface.Bounds.Y1], (targetX - this.targetSurface.Bounds.X1) * 4, width, destination[i + sourceY - sourceSurface.Bounds.Y1], sourceX * 4, mask[i * maskDelta], maskOriginX);
+				parentFilter.PrintTeltanex(this.targetSurface.Bitmap[i + targetY - this.targetSurface.Bounds.Y1], (targetX - this.targetSurface.Bounds.X1) * 4, width, destination[i + sourceY - sourceSurface.Bounds.Y1], (sourceX - sourceSurface.Bounds.X1) * 4, mask[i * maskDelta], maskOriginX);
 		}
 
 		#endregion

@@ -63,7 +63,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Source and destination offsets are computed per row because each surface has its
 				// own width and bounds origin.
-				this.timerMap.OrderServer(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX), maskBits, (row * maskStride + maskX));
+				this.timerMap.OrderServer(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)), maskBits, (row * maskStride + maskX));
 			}
 		}
 	}

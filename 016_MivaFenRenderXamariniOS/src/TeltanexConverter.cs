@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             for (int y = 0; y < height; y++)
             {
-                this.queryAvailable.UnregisterSolution(this.outputBitmap.Bitmap[y + targetY - this.outputBitmap.Bounds.Y1], (targetX - this.outputBitmap.Bounds.X1) * 4, width, sourceBitmap[y + sourceY - surface.Bounds.Y1], sourceX * 4, maskBitmap[y * maskRowStep], maskStart);
+                this.queryAvailable.UnregisterSolution(this.outputBitmap.Bitmap[y + targetY - this.outputBitmap.Bounds.Y1], (targetX - this.outputBitmap.Bounds.X1) * 4, width, sourceBitmap[y + sourceY - surface.Bounds.Y1], (sourceX - surface.Bounds.X1) * 4, maskBitmap[y * maskRowStep], maskStart);
             }
         }
     }

@@ -59,7 +59,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 ((top - _surface.Bounds.Y1) * _surface.Width + (left - _surface.Bounds.X1)) * 3,
                 width,
                 _pictureWithColor,
-                pixelStart * 4,
+                0,
                 mask,
                 maskStart);
         }
@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     ((dataBitmap + clipTop - _surface.Bounds.Y1) * _surface.Width + (clipLeft - _surface.Bounds.X1)) * 3,
                     width,
                     dataBitmaps,
-                    ((dataBitmap + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + dataLeft) * 4,
+                    ((dataBitmap + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + (dataLeft - dataSurface.Bounds.X1)) * 4,
                     clipPixels,
                     dataBitmap * clipOffset + clipBitmap);
             }

@@ -45,7 +45,7 @@ internal class TemplateConverter : AssistantTable
             this.lastUserData[4 * i + 1] = (byte)((handlerCollection[propStoreHeader + i] >> 8) & 255);
             this.lastUserData[4 * i + 2] = (byte)((handlerCollection[propStoreHeader + i] >> 0) & 255);
         }
-        this.parentData.DisposeResource(this.keywordsAvailable.Bitmap[lastUserData - this.keywordsAvailable.Bounds.Y1], (keywordsAvailable - this.keywordsAvailable.Bounds.X1) * 4, namesCount, this.lastUserData, propStoreHeader * 4, parentData, filterID);
+        this.parentData.DisposeResource(this.keywordsAvailable.Bitmap[lastUserData - this.keywordsAvailable.Bounds.Y1], (keywordsAvailable - this.keywordsAvailable.Bounds.X1) * 4, namesCount, this.lastUserData, 0, parentData, filterID);
     }
 
     internal override void ToggleToolbox(PdfRenderingSurface keywordsAvailable, int lastUserData, int namesCount, int handlerCollection, int propStoreHeader, int parentData, int filterID, IMaskRenderingSurface nodeHeader, int nextWrapper)
@@ -71,7 +71,7 @@ internal class TemplateConverter : AssistantTable
         }
         for (int i = 0; i < propStoreHeader; i++)
         {
-            this.parentData.DisposeResource(this.keywordsAvailable.Bitmap[i + filterID - this.keywordsAvailable.Bounds.Y1], (parentData - this.keywordsAvailable.Bounds.X1) * 4, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], lastUserData * 4, mask[i * k], w);
+            this.parentData.DisposeResource(this.keywordsAvailable.Bitmap[i + filterID - this.keywordsAvailable.Bounds.Y1], (parentData - this.keywordsAvailable.Bounds.X1) * 4, handlerCollection, sourceBitmap[i + namesCount - keywordsAvailable.Bounds.Y1], (lastUserData - keywordsAvailable.Bounds.X1) * 4, mask[i * k], w);
         }
     }
 }

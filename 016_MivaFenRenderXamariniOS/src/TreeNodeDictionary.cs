@@ -123,7 +123,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     (i + yOffset - this.renderingSurface.Bounds.Y1) * this.renderingSurface.Width + (xOffset - this.renderingSurface.Bounds.X1),
                     width,
                     rs,
-                    ((i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1) * renderingSurface.Width + xRenderingSurfaceOffset) * 2,
+                    ((i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1) * renderingSurface.Width + (xRenderingSurfaceOffset - renderingSurface.Bounds.X1)) * 2,
                     m,
                     i * widthCalc + xOffsetCalc);
             }

@@ -121,7 +121,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // sourceOffset.
                 syncObjectSet.NavigateProcess(bitmap[i + destY - _renderingSurface.Bounds.Y1], 
                     destX - _renderingSurface.Bounds.X1, length, sourceBitmap[i + sourceY - source.Bounds.Y1],
-                    sourceX * 2, maskBitmap[i * srcIncrement], sourceOffset);
+                    (sourceX - source.Bounds.X1) * 2, maskBitmap[i * srcIncrement], sourceOffset);
             }
         }
     }

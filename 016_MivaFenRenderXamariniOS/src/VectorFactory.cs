@@ -63,7 +63,7 @@ internal class VectorFactory : MenuContext
 
         for (int y = 0; y < height; y++)
         {
-            this.nextData.ConnectComponent(inputContext.Bitmap[y + destY - inputContext.Bounds.Y1], destX - inputContext.Bounds.X1, width, maskBitmap[y + maskY - mask.Bounds.Y1], maskX, instanceBitmap[y * maskStep], maskOffsetX);
+            this.nextData.ConnectComponent(inputContext.Bitmap[y + destY - inputContext.Bounds.Y1], destX - inputContext.Bounds.X1, width, maskBitmap[y + maskY - mask.Bounds.Y1], maskX - mask.Bounds.X1, instanceBitmap[y * maskStep], maskOffsetX);
         }
     }
 }

@@ -58,13 +58,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 red = (byte)(pixels[pixelOffset + i] >> 16 & 255);
                 green = (byte)(pixels[pixelOffset + i] >> 8 & 255);
                 blue = (byte)(pixels[pixelOffset + i] & 255);
-                // Writes start at index 0, yet pixelOffset * 2 is passed as the source offset
-                // below. The two match only when pixelOffset is 0.
+                // Writes start at index 0, so 0 is passed as the source offset below.
                 lineBuffer[2 * i] = (byte)((red + green + blue) / 3);
                 lineBuffer[2 * i + 1] = alpha;
             }
 
-            windowCache.IncreaseDatabase(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.syncObjectMap + (x - surface.Bounds.X1)) * 2, count, lineBuffer, pixelOffset * 2, mask, maskOffset);
+            windowCache.IncreaseDatabase(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.syncObjectMap + (x - surface.Bounds.X1)) * 2, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void CloseEmulator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -95,9 +94,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int row = 0; row < height; row++)
             {
-                // The source offset adds sourceX without subtracting source.Bounds.X1, whereas the
-                // destination offset subtracts surface.Bounds.X1.
-                windowCache.IncreaseDatabase(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.syncObjectMap + (destX - surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.syncObjectMap + sourceX) * 2, maskBitmap, row * maskStride + maskX);
+                // The source offset subtracts source.Bounds.X1 from sourceX, as the destination
+                // offset subtracts surface.Bounds.X1.
+                windowCache.IncreaseDatabase(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.syncObjectMap + (destX - surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.syncObjectMap + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskStride + maskX);
             }
         }
     }

@@ -85,7 +85,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 left - _surface.Bounds.X1,
                 width,
                 _pictureWithColor,
-                pixelStart * 2,
+                0,
                 mask,
                 maskStart);
         }
@@ -126,7 +126,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     clipLeft - _surface.Bounds.X1,
                     width,
                     dataBitmaps[y + dataTop - dataSurface.Bounds.Y1],
-                    dataLeft * 2,
+                    (dataLeft - dataSurface.Bounds.X1) * 2,
                     clipBitmaps[y * clipOffset],
                     clipBitmap);
             }

@@ -39,13 +39,13 @@ namespace MivaFen.Render.Xamarin.iOS
 			for (int i = 0; i < keywordsMap; i++)
 			{
 				// Unpacks ARGB into R, G, B, A byte order. For example, 0x80FF0000 becomes FF 00
-				// 00 80. That is why the source offset below is valuesLength * 4.
+				// 00 80. The bytes start at index 0, so the source offset below is 0.
 				this.urlDisposed[4 * i + 3] = (byte)(versionSet[valuesLength + i] >> 24 & 0xFF);
 				this.urlDisposed[4 * i] = (byte)(versionSet[valuesLength + i] >> 16 & 0xFF);
 				this.urlDisposed[4 * i + 1] = (byte)(versionSet[valuesLength + i] >> 8 & 0xFF);
 				this.urlDisposed[4 * i + 2] = (byte)(versionSet[valuesLength + i] & 0xFF);
 			}
-			this.nextData.CopyPackage(this.activeValues.Bitmap[urlDisposed - this.activeValues.Bounds.Y1], (activeValues - this.activeValues.Bounds.X1) * 3, keywordsMap, this.urlDisposed, valuesLength * 4, nextData, variable);
+			this.nextData.CopyPackage(this.activeValues.Bitmap[urlDisposed - this.activeValues.Bounds.Y1], (activeValues - this.activeValues.Bounds.X1) * 3, keywordsMap, this.urlDisposed, 0, nextData, variable);
 		}
 
 		internal override void OpenContext(PdfRenderingSurface activeValues, int urlDisposed, int keywordsMap, int versionSet, int valuesLength, int nextData, int variable, IMaskRenderingSurface handlerInstance, int namesSet)
@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int j = 0; j < valuesLength; j++)
 			{
-				this.nextData.CopyPackage(this.activeValues.Bitmap[j + variable - this.activeValues.Bounds.Y1], (nextData - this.activeValues.Bounds.X1) * 3, versionSet, sourceBitmap[j + keywordsMap - activeValues.Bounds.Y1], urlDisposed * 4, mask[j * maskRowStep], maskOffset);
+				this.nextData.CopyPackage(this.activeValues.Bitmap[j + variable - this.activeValues.Bounds.Y1], (nextData - this.activeValues.Bounds.X1) * 3, versionSet, sourceBitmap[j + keywordsMap - activeValues.Bounds.Y1], (urlDisposed - activeValues.Bounds.X1) * 4, mask[j * maskRowStep], maskOffset);
 			}
 		}
 	}
@@ -165,7 +165,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.urlDisposed[2 * i] = (byte)((red + green + blue) / 3);
 				this.urlDisposed[2 * i + 1] = alpha;
 			}
-			this.nextData.CheckVector(this.activeValues.Bitmap, ((urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1)) * 2, keywordsMap, this.urlDisposed, valuesLength * 2, nextData, variable);
+			this.nextData.CheckVector(this.activeValues.Bitmap, ((urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1)) * 2, keywordsMap, this.urlDisposed, 0, nextData, variable);
 		}
 
 		internal override void OpenContext(PdfRenderingSurface activeValues, int urlDisposed, int keywordsMap, int versionSet, int valuesLength, int nextData, int variable, IMaskRenderingSurface handlerInstance, int namesSet)
@@ -192,7 +192,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int j = 0; j < valuesLength; j++)
 			{
-				this.nextData.CheckVector(this.activeValues.Bitmap, ((j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1)) * 2, versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + urlDisposed) * 2, mask, j * maskStride + maskOffset);
+				this.nextData.CheckVector(this.activeValues.Bitmap, ((j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1)) * 2, versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + (urlDisposed - activeValues.Bounds.X1)) * 2, mask, j * maskStride + maskOffset);
 			}
 		}
 	}
@@ -250,7 +250,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.urlDisposed[2 * i] = (byte)((red + green + blue) / 3);
 				this.urlDisposed[2 * i + 1] = alpha;
 			}
-			this.nextData.TestLine(this.activeValues.Bitmap, (urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1), keywordsMap, this.urlDisposed, valuesLength * 2, nextData, variable);
+			this.nextData.TestLine(this.activeValues.Bitmap, (urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1), keywordsMap, this.urlDisposed, 0, nextData, variable);
 		}
 
 		internal override void OpenContext(PdfRenderingSurface activeValues, int urlDisposed, int keywordsMap, int versionSet, int valuesLength, int nextData, int variable, IMaskRenderingSurface handlerInstance, int namesSet)
@@ -276,7 +276,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int j = 0; j < valuesLength; j++)
 			{
-				this.nextData.TestLine(this.activeValues.Bitmap, (j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1), versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + urlDisposed) * 2, mask, j * maskStride + maskOffset);
+				this.nextData.TestLine(this.activeValues.Bitmap, (j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1), versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + (urlDisposed - activeValues.Bounds.X1)) * 2, mask, j * maskStride + maskOffset);
 			}
 		}
 	}
@@ -319,7 +319,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.urlDisposed[4 * i + 1] = (byte)(versionSet[valuesLength + i] >> 8 & 0xFF);
 				this.urlDisposed[4 * i + 2] = (byte)(versionSet[valuesLength + i] & 0xFF);
 			}
-			this.nextData.CopyPackage(this.activeValues.Bitmap, ((urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1)) * 3, keywordsMap, this.urlDisposed, valuesLength * 4, nextData, variable);
+			this.nextData.CopyPackage(this.activeValues.Bitmap, ((urlDisposed - this.activeValues.Bounds.Y1) * this.activeValues.Width + (activeValues - this.activeValues.Bounds.X1)) * 3, keywordsMap, this.urlDisposed, 0, nextData, variable);
 		}
 
 		internal override void OpenContext(PdfRenderingSurface activeValues, int urlDisposed, int keywordsMap, int versionSet, int valuesLength, int nextData, int variable, IMaskRenderingSurface handlerInstance, int namesSet)
@@ -347,7 +347,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			for (int j = 0; j < valuesLength; j++)
 			{
-				this.nextData.CopyPackage(this.activeValues.Bitmap, ((j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1)) * 3, versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + urlDisposed) * 4, mask, j * maskStride + maskOffset);
+				this.nextData.CopyPackage(this.activeValues.Bitmap, ((j + variable - this.activeValues.Bounds.Y1) * this.activeValues.Width + (nextData - this.activeValues.Bounds.X1)) * 3, versionSet, sourceBitmap, ((j + keywordsMap - activeValues.Bounds.Y1) * activeValues.Width + (urlDisposed - activeValues.Bounds.X1)) * 4, mask, j * maskStride + maskOffset);
 			}
 		}
 	}

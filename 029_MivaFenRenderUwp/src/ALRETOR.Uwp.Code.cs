@@ -1078,7 +1078,7 @@ namespace MivaFen.Render.Uwp
                         (destinationX - surface.Bounds.X1) << 1,
                         width,
                         sourceBitmap[row + sourceY - source.Bounds.Y1],
-                        sourceX << 1,
+                        (sourceX - source.Bounds.X1) << 1,
                         mask[row * mask_col_stride],
                         mask_row_index
                         );
@@ -1188,7 +1188,7 @@ namespace MivaFen.Render.Uwp
                         destinationX - surface.Bounds.X1,
                         width,
                         sourceBitmap[row + sourceY - source.Bounds.Y1],
-                        sourceX << 1,
+                        (sourceX - source.Bounds.X1) << 1,
                         mask[row * mask_col_stride],
                         mask_row_index
                         );

@@ -44,7 +44,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Builds gray and alpha pairs in the scratch line and writes them through the coverage
-        /// bytes. Source pairs are addressed with colorOffset * 2.
+        /// bytes. Source pairs are read from index 0, where they are written.
         /// </summary>
         internal override void BuildReference(int x, int y, int length, int[] colors, int colorOffset, byte[] coverage, int coverageOffset)
         {
@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[2 * i + 1] = alpha;
             }
 
-            activeGenerator.DisposeStore(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, lineBuffer, colorOffset * 2, coverage, coverageOffset);
+            activeGenerator.DisposeStore(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void BuildStream(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
@@ -97,7 +97,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source surface is read at two bytes per pixel, hence the * 2, while the
                 // destination index is per pixel.
-                activeGenerator.DisposeStore(surface.Bitmap, (i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskLine, i * maskWidth + maskX);
+                activeGenerator.DisposeStore(surface.Bitmap, (i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskLine, i * maskWidth + maskX);
             }
         }
     }

@@ -73,12 +73,12 @@ namespace MivaFen.Render.Uwp
                 gray = (r + g + b) / 3;
 
                 // Pixels are written from index 0 while the source is read at offset, which is why
-                // offset * 2 is passed on below.
+                // 0 is passed on below.
                 _buffer[2 * i] = (byte)gray;
                 _buffer[2 * i + 1] = a;
             }
 
-            this.captionSet.FindTeltanex(_bitmap.Bitmap[y - _bitmap.Bounds.Y1], x - _bitmap.Bounds.X1, count, _buffer, offset * 2, alpha, alphaOffset);
+            this.captionSet.FindTeltanex(_bitmap.Bitmap[y - _bitmap.Bounds.Y1], x - _bitmap.Bounds.X1, count, _buffer, 0, alpha, alphaOffset);
         }
         #endregion [. void render(int x, int y, int count, int[] bitmap, int offset, byte[] alpha, int alphaOffset) .]
 
@@ -118,7 +118,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Source column is doubled for the two-byte pixel, but the mask is read at
                 // sourceX, one byte per pixel.
-                this.captionSet.FindTeltanex(destinationBitmap[i + y - this._bitmap.Bounds.Y1], x - this._bitmap.Bounds.X1, width, sourceBitmap[i + sourceY - source.Bounds.Y1], sourceX * 2,
+                this.captionSet.FindTeltanex(destinationBitmap[i + y - this._bitmap.Bounds.Y1], x - this._bitmap.Bounds.X1, width, sourceBitmap[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2,
                        maskBitmap[i * stride], alphaStride);
             }
         }

@@ -41,8 +41,8 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[4 * i + 2] = (byte)((uint)colors[colorOffset + i] & 0xFFU);
             }
             // The target is stepped three bytes per pixel and the source four, e.g. x 10 maps to
-            // byte 30 in the target and colorOffset 10 maps to byte 40 in the source.
-            wrapperAvailable.CheckLine(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            // byte 30 in the target; the source is read from byte 0, where it was written.
+            wrapperAvailable.CheckLine(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PrintActivity(PdfRenderingSurface source, int sourceX, int sourceY, int alpha, int rowCount, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source is read four bytes per pixel while the target is written three bytes
                 // per pixel.
-                wrapperAvailable.CheckLine(surface.Bitmap[i + targetY - surface.Bounds.Y1], (targetX - surface.Bounds.X1) * 3, alpha, sourceRows[i + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[i * maskStep], maskX);
+                wrapperAvailable.CheckLine(surface.Bitmap[i + targetY - surface.Bounds.Y1], (targetX - surface.Bounds.X1) * 3, alpha, sourceRows[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[i * maskStep], maskX);
             }
         }
     }

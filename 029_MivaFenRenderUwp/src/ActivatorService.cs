@@ -35,9 +35,9 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[(4 * i) + 1] = (byte)((pixels[pixelOffset + i] >> 8) & 0xff);
                 lineBuffer[(4 * i) + 2] = (byte)((pixels[pixelOffset + i]) & 0xff);
             }
-            // Source pixels are four bytes wide and destination pixels are three, hence the
-            // different multipliers on the two offsets.
-            this.childValues.DisconnectCommand(surface.Bitmap[y - surface.Bounds.Y1], ((x - surface.Bounds.X1) * 3), count, lineBuffer, pixelOffset * 4, coverage, coverageOffset);
+            // Source pixels are four bytes wide and destination pixels are three; the source is
+            // read from index 0, where it was written.
+            this.childValues.DisconnectCommand(surface.Bitmap[y - surface.Bounds.Y1], ((x - surface.Bounds.X1) * 3), count, lineBuffer, 0, coverage, coverageOffset);
         }
         internal override void ConnectIcon(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
         {
@@ -66,7 +66,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source is read with four bytes per pixel, matching the layout of the line
                 // buffer.
-                this.childValues.DisconnectCommand(surface.Bitmap[i + y - surface.Bounds.Y1], ((x - surface.Bounds.X1) * 3), width, sourceRows[i + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[i * maskStep], maskX);
+                this.childValues.DisconnectCommand(surface.Bitmap[i + y - surface.Bounds.Y1], ((x - surface.Bounds.X1) * 3), width, sourceRows[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[i * maskStep], maskX);
             }
         }
     }

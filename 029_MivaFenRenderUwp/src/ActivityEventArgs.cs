@@ -67,9 +67,9 @@ namespace MivaFen.Render.Uwp
                 this.nextLine[2 * i + 1] = r;
             }
 
-            // The destination is in pixels while the scratch source offset is in bytes
-            // (userDataToken * 2).
-            this.lastReason.LoadDrive(this.activeCategory.Bitmap, (nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1), manager, this.nextLine, userDataToken * 2, lastReason, captionMap);
+            // The destination is in pixels; the scratch source is read from index 0, where it was
+            // written.
+            this.lastReason.LoadDrive(this.activeCategory.Bitmap, (nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1), manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -97,7 +97,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < userDataToken; i++)
             {
                 // The destination offset is in pixels and the source offset is doubled into bytes.
-                this.lastReason.LoadDrive(this.activeCategory.Bitmap, (i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1), idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + nextLine) * 2, mask, i * maskInc + stripMaskIndex);
+                this.lastReason.LoadDrive(this.activeCategory.Bitmap, (i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1), idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + (nextLine - activeCategory.Bounds.X1)) * 2, mask, i * maskInc + stripMaskIndex);
             }
         }
     }

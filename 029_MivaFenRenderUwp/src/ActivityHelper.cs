@@ -65,7 +65,7 @@ namespace MivaFen.Render.Uwp
             }
 
             byte[][] rasterLine = this.surface.Bitmap;
-            this.uriList.BuildStub(rasterLine[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, colorOffset * 2, coverage, coverageOffset);
+            this.uriList.BuildStub(rasterLine[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PublishFunction(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -100,7 +100,7 @@ namespace MivaFen.Render.Uwp
             byte[][] rasterLine = this.surface.Bitmap;
             for (int r = 0; r < height; r++)
             {
-                this.uriList.BuildStub(rasterLine[r + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, ga[r + sourceY - source.Bounds.Y1], sourceX * 2, a[r * alpha], y);
+                this.uriList.BuildStub(rasterLine[r + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, ga[r + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, a[r * alpha], y);
             }
         }
 

@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
                     (h + destY - this.itemSurface.Bounds.Y1) * this.itemSurface.Width + (destX - this.itemSurface.Bounds.X1),
                     width,
                     cArray,
-                    (h + sourceY - surface.Bounds.Y1) * surface.Width + sourceX,
+                    (h + sourceY - surface.Bounds.Y1) * surface.Width + (sourceX - surface.Bounds.X1),
                     mArray,
                     h * widthTemp + maskTemp);
 

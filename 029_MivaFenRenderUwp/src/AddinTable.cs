@@ -74,10 +74,10 @@ namespace MivaFen.Render.Uwp
       }
 
       // Destination and source rows are both shifted by their own surface's Y1 origin. Source
-      // columns start at sourceX.
+      // columns start at sourceX less the source's X1.
       for (int i = 0; i < height; i++)
         childFilter.SelectNode(surface.Bitmap[i + y - surface.Bounds.Y1], x - surface.Bounds.X1, width,
-                      w[i + sourceY - source.Bounds.Y1], sourceX, mw[i * p], fi);
+                      w[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, mw[i * p], fi);
     }
 
     #endregion

@@ -44,9 +44,9 @@ namespace MivaFen.Render.Uwp
                 deviceName[(4 * i) + 2] = (byte)((windowEnabled[activeTimer + i] >> 0) & 0xFF);
             }
 
-            // The destination offset uses a step of 3 and the source offset a step of 4. Mixing
-            // these up would misalign every pixel after the first.
-            this.activeGenerator.ToggleDockingPane(firstInstance.Bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 3, query, deviceName, activeTimer * 4, activeGenerator, optionsList);
+            // The destination offset uses a step of 3; the source is read from index 0, where it was
+            // written.
+            this.activeGenerator.ToggleDockingPane(firstInstance.Bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 3, query, deviceName, 0, activeGenerator, optionsList);
         }
 
         internal override void BuildStream(Rendering.RenderingSurfaces.PdfRenderingSurface childSession, int firstId, int query, int windowEnabled, int activeTimer, int activeGenerator, int optionsList, Rendering.RenderingSurfaces.IMaskRenderingSurface logEnabled, int currentValues)
@@ -77,7 +77,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The destination row is scaled by 3 bytes per pixel and the 32-bit source row by
                 // 4.
-                this.activeGenerator.ToggleDockingPane(firstInstance.Bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 3, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], firstId * 4, componentList[i * maskRowStep], maskOffset);
+                this.activeGenerator.ToggleDockingPane(firstInstance.Bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 3, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], (firstId - childSession.Bounds.X1) * 4, componentList[i * maskRowStep], maskOffset);
             }
         }
     }

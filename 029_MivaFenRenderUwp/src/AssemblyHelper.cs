@@ -55,9 +55,8 @@ namespace MivaFen.Render.Uwp
 				lineBuffer[2 * i] = (byte)((r + g + b) / 3);
 				lineBuffer[2 * i + 1] = a;
 			}
-			// The source offset is pixelOffset * 2 although lineBuffer was filled from index 0, so
-			// it only lines up when pixelOffset is 0.
-			this.filterSet.UncheckTeltanex(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.lineInstance + (x - surface.Bounds.X1)) * 2, width, lineBuffer, pixelOffset * 2, coverage, coverageOffset);
+			// lineBuffer was filled from index 0, so the source offset is 0.
+			this.filterSet.UncheckTeltanex(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.lineInstance + (x - surface.Bounds.X1)) * 2, width, lineBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void DisableReference(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskIndex)
@@ -80,7 +79,7 @@ namespace MivaFen.Render.Uwp
 			else ms = (mask as PdfGray8RenderingSurface).Bitmap;
 			for (int i = 0; i < height; i++)
 			{
-				this.filterSet.UncheckTeltanex(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.lineInstance + (destX - surface.Bounds.X1)) * 2, width, s, ((i + sourceY - source.Bounds.Y1) * source.lineInstance + sourceX) * 2, ms, i * maskStride + maskOffset);
+				this.filterSet.UncheckTeltanex(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.lineInstance + (destX - surface.Bounds.X1)) * 2, width, s, ((i + sourceY - source.Bounds.Y1) * source.lineInstance + (sourceX - source.Bounds.X1)) * 2, ms, i * maskStride + maskOffset);
 			}
 		}
 

@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Source and destination are both indexed in ints per pixel, so the offsets are
                 // not scaled.
-                activeGenerator.PublishDatabase(surface.Bitmap, (i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, bsp, (i + sourceY - source.Bounds.Y1) * source.Width + sourceX, currentMaskLocal, i * currentMaskLocalWidth + currentBitmapLocalX);
+                activeGenerator.PublishDatabase(surface.Bitmap, (i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1), width, bsp, (i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1), currentMaskLocal, i * currentMaskLocalWidth + currentBitmapLocalX);
             }
         }
     }

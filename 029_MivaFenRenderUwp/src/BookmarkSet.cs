@@ -70,16 +70,14 @@ namespace MivaFen.Render.Uwp
                 r = (byte)((pixels[pixelsOffset + i] >> 8) & 0xFF);
                 g = (byte)((pixels[pixelsOffset + i]) & 0xFF);
 
-                // The buffer is filled from index 0, yet it is passed with offset pixelsOffset *
-                // 2, so the pixels reach the blender in the right place only when pixelsOffset is
-                // 0.
+                // The buffer is filled from index 0, so it is passed with offset 0.
                 buffer[2 * i] = (byte)((a + r + g) / 3);
 
                 buffer[(2 * i) + 1] = b;
             }
 
             bitmap = surface.Bitmap;
-            this.nextReason.ConnectView(bitmap[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, pixelsOffset * 2, mask, maskOffset);
+            this.nextReason.ConnectView(bitmap[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 0, mask, maskOffset);
         }
 
         internal override void DetachActivator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface maskSurface, int maskY)
@@ -118,7 +116,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < height; i++)
             {
                 // The source column is doubled because the source also holds two bytes per pixel.
-                this.nextReason.ConnectView(pixelBitmap[i + destinationY - surface.Bounds.Y1], destinationX - surface.Bounds.X1, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX * 2, fillBitmap[i * step], orgstartX);
+                this.nextReason.ConnectView(pixelBitmap[i + destinationY - surface.Bounds.Y1], destinationX - surface.Bounds.X1, width, bitmap[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, fillBitmap[i * step], orgstartX);
             }
         }
 

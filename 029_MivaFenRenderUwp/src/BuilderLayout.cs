@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
                 RGBDscanLine[4 * i + 1] = (byte)((fLUT[fColIndex + i] >> 8) & 0xFF); // G
                 RGBDscanLine[4 * i + 2] = (byte)((fLUT[fColIndex + i] >> 0) & 0xFF); // B
             }
-            addressLength.LoadPath(this.uwpBitmapSurface.Bitmap, ((rowy - this.uwpBitmapSurface.Bounds.Y1) * this.uwpBitmapSurface.pathID + BMaskWidth - this.uwpBitmapSurface.Bounds.X1) * 4, nWidth, RGBDscanLine, fColIndex * 4, bmprow, n);
+            addressLength.LoadPath(this.uwpBitmapSurface.Bitmap, ((rowy - this.uwpBitmapSurface.Bounds.Y1) * this.uwpBitmapSurface.pathID + BMaskWidth - this.uwpBitmapSurface.Bounds.X1) * 4, nWidth, RGBDscanLine, 0, bmprow, n);
         }
 
         internal override void ListDisk(PdfRenderingSurface background, int rowCompositeRun, int width, int maskFirstChanged, int bulletOffset, int pixelCount, int colorCount, IMaskRenderingSurface mask, int maskGroupCount)
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
             for (int rowCounter = 0; rowCounter < bulletOffset; rowCounter++)
             {
                 // The mask offset advances one backdrop stride per row when a mask is present.
-                addressLength.LoadPath(this.uwpBitmapSurface.Bitmap, ((rowCounter + colorCount - this.uwpBitmapSurface.Bounds.Y1) * this.uwpBitmapSurface.pathID + pixelCount - this.uwpBitmapSurface.Bounds.X1) * 4, maskFirstChanged, backdrop, ((rowCounter + width - background.Bounds.Y1) * background.pathID + rowCompositeRun) * 4, bulletRow, rowCounter * pixelOffset + rowOfBulletCount);
+                addressLength.LoadPath(this.uwpBitmapSurface.Bitmap, ((rowCounter + colorCount - this.uwpBitmapSurface.Bounds.Y1) * this.uwpBitmapSurface.pathID + pixelCount - this.uwpBitmapSurface.Bounds.X1) * 4, maskFirstChanged, backdrop, ((rowCounter + width - background.Bounds.Y1) * background.pathID + rowCompositeRun - background.Bounds.X1) * 4, bulletRow, rowCounter * pixelOffset + rowOfBulletCount);
             }
         }
     }

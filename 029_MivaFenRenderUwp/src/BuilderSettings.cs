@@ -101,7 +101,7 @@ namespace MivaFen.Render.Uwp
             for (int row = 0; row < height; row++)
             {
                 // Both sides use two bytes per pixel with their own widths.
-                this.timerList.ShowDirectory(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBitmap, row * maskRowStep + maskStart);
+                this.timerList.ShowDirectory(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskRowStep + maskStart);
             }
         }
         #endregion

@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
                 RGBDscanLine[4 * i + 1] = (byte)((fLUT[fColIndex + i] >> 8) & 0xFF); // G
                 RGBDscanLine[4 * i + 2] = (byte)((fLUT[fColIndex + i] >> 0) & 0xFF); // B
             }
-            addressLength.DisableProject(this.uwpBitmapSurface.Bitmap[rowy - this.uwpBitmapSurface.Bounds.Y1], (BMaskWidth - this.uwpBitmapSurface.Bounds.X1) * 3, nWidth, RGBDscanLine, fColIndex * 4, bmprow, n);
+            addressLength.DisableProject(this.uwpBitmapSurface.Bitmap[rowy - this.uwpBitmapSurface.Bounds.Y1], (BMaskWidth - this.uwpBitmapSurface.Bounds.X1) * 3, nWidth, RGBDscanLine, 0, bmprow, n);
         }
 
         internal override void ListDisk(PdfRenderingSurface background, int rowCompositeRun, int width, int maskFirstChanged, int bulletOffset, int pixelCount, int colorCount, IMaskRenderingSurface mask, int maskGroupCount)
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Uwp
                 // The destination row comes from colorCount, the backdrop row from width and the
                 // backdrop column from rowCompositeRun, with the parameter names not matching
                 // their roles.
-                addressLength.DisableProject(this.uwpBitmapSurface.Bitmap[rowCounter + colorCount - this.uwpBitmapSurface.Bounds.Y1], (pixelCount - this.uwpBitmapSurface.Bounds.X1) * 3, maskFirstChanged, backdrop[rowCounter + width - background.Bounds.Y1], rowCompositeRun * 4, bulletRow[rowCounter * arrayIndex], rowOfBulletCount);
+                addressLength.DisableProject(this.uwpBitmapSurface.Bitmap[rowCounter + colorCount - this.uwpBitmapSurface.Bounds.Y1], (pixelCount - this.uwpBitmapSurface.Bounds.X1) * 3, maskFirstChanged, backdrop[rowCounter + width - background.Bounds.Y1], (rowCompositeRun - background.Bounds.X1) * 4, bulletRow[rowCounter * arrayIndex], rowOfBulletCount);
             }
         }
     }

@@ -65,9 +65,8 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[2 * i + 1] = alpha;
             }
 
-            // The scratch line is filled from index 0, yet colorOffset * 2 is passed as its start.
-            // The two agree only when colorOffset is 0.
-            activeGenerator.CleanOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, lineBuffer, colorOffset * 2, coverage, coverageOffset);
+            // The scratch line is filled from index 0, so 0 is passed as its start.
+            activeGenerator.CleanOptions(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void BuildStream(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
@@ -101,7 +100,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source offset is doubled for two bytes per pixel. The mask is indexed per
                 // pixel and is not doubled.
-                activeGenerator.CleanOptions(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 2, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskLine, i * maskWidth + maskX);
+                activeGenerator.CleanOptions(surface.Bitmap, ((i + destY - surface.Bounds.Y1) * surface.Width + (destX - surface.Bounds.X1)) * 2, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskLine, i * maskWidth + maskX);
             }
         }
     }

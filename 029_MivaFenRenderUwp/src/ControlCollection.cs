@@ -57,9 +57,8 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[(2 * i) + 1] = alpha;
             }
             rows = surface.Bitmap;
-            // The source offset is pixelOffset * 2, but the buffer was filled from index 0, so
-            // only a zero pixelOffset lines the two up.
-            this.childValues.BuildMemory(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1), count, lineBuffer, pixelOffset * 2, coverage, coverageOffset);
+            // The buffer was filled from index 0, so the source offset is 0.
+            this.childValues.BuildMemory(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1), count, lineBuffer, 0, coverage, coverageOffset);
         }
         internal override void ConnectIcon(Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
         {
@@ -89,7 +88,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < height; i++)
             {
                 // The source x is doubled because the source surface stores two bytes per pixel.
-                this.childValues.BuildMemory(rows[i + y - surface.Bounds.Y1], (x - surface.Bounds.X1), width, sourceRows[i + sourceY - source.Bounds.Y1], (sourceX * 2), maskRows[i * maskStep], maskX);
+                this.childValues.BuildMemory(rows[i + y - surface.Bounds.Y1], (x - surface.Bounds.X1), width, sourceRows[i + sourceY - source.Bounds.Y1], ((sourceX - source.Bounds.X1) * 2), maskRows[i * maskStep], maskX);
             }
         }
     }

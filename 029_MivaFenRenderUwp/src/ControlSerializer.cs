@@ -51,7 +51,7 @@ namespace MivaFen.Render.Uwp
 
             // The source is stepped at 4 bytes and the destination at 3, so both strides must stay
             // in step.
-            this.lastReason.DisconnectProject(this.activeCategory.Bitmap[nextLine - this.activeCategory.Bounds.Y1], (activeCategory - this.activeCategory.Bounds.X1) * 3, manager, this.nextLine, userDataToken * 4, lastReason, captionMap);
+            this.lastReason.DisconnectProject(this.activeCategory.Bitmap[nextLine - this.activeCategory.Bounds.Y1], (activeCategory - this.activeCategory.Bounds.X1) * 3, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < userDataToken; i++)
             {
                 // The destination column is multiplied by 3 and the source column by 4.
-                this.lastReason.DisconnectProject(this.activeCategory.Bitmap[i + captionMap - this.activeCategory.Bounds.Y1], (lastReason - this.activeCategory.Bounds.X1) * 3, idToken, source[i + manager - activeCategory.Bounds.Y1], nextLine * 4, mask[i * maskInc], stripMaskIndex);
+                this.lastReason.DisconnectProject(this.activeCategory.Bitmap[i + captionMap - this.activeCategory.Bounds.Y1], (lastReason - this.activeCategory.Bounds.X1) * 3, idToken, source[i + manager - activeCategory.Bounds.Y1], (nextLine - activeCategory.Bounds.X1) * 4, mask[i * maskInc], stripMaskIndex);
             }
         }
     }

@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
 
             for (int r = 0; r < height; r++)
             {
-                this.uriList.ChangePage(this.surface.Bitmap[r + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceBitmap[r + sourceY - source.Bounds.Y1], sourceX, a[r * inc], y);
+                this.uriList.ChangePage(this.surface.Bitmap[r + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceBitmap[r + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, a[r * inc], y);
             }
         }
 

@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
                 buffer[(2 * i) + 1] = b;
             }
 
-            this.nextReason.CloseEmulator(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, count, buffer, pixelsOffset * 2, mask, maskOffset);
+            this.nextReason.CloseEmulator(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, count, buffer, 0, mask, maskOffset);
         }
 
         internal override void DetachActivator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface maskSurface, int maskY)
@@ -104,7 +104,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Both the source and the destination are flat arrays at two bytes per pixel; for
                 // example, with width 100, row 3 and column 5 start at byte (3*100+5)*2 = 610.
-                this.nextReason.CloseEmulator(surface.Bitmap, ((i + destinationY - surface.Bounds.Y1) * surface.Width + (destinationX - surface.Bounds.X1)) * 2, width, bitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, fillBitmap, i * maskWidth + orgstartX);
+                this.nextReason.CloseEmulator(surface.Bitmap, ((i + destinationY - surface.Bounds.Y1) * surface.Width + (destinationX - surface.Bounds.X1)) * 2, width, bitmap, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, fillBitmap, i * maskWidth + orgstartX);
             }
         }
 

@@ -54,11 +54,10 @@ namespace MivaFen.Render.Uwp
 				this.rowBuffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xFF);
 			}
 
-			// The row buffer was filled from index 0, but offset*4 is passed as its start, so this
-			// only lines up when offset is zero.
+			// The row buffer was filled from index 0, so 0 is passed as its start.
 			this.uriList.ChangePage(this.surface.Bitmap,
 				((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4,
-				count, this.rowBuffer, offset * 4,
+				count, this.rowBuffer, 0,
 				mask, maskOffset
 			);
 		}
@@ -97,7 +96,7 @@ namespace MivaFen.Render.Uwp
 				this.uriList.ChangePage(this.surface.Bitmap,
 					((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 4,
 					width,
-					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4,
+					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4,
 					maskBits, row * maskStride + maskStart);
 			}
 		}

@@ -73,7 +73,7 @@ namespace MivaFen.Render.Uwp
 
             byte[][] arr = surface.Bitmap;
 
-            messageList.JoinDeployment(arr[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, Width, readIndex * 2, message, location);
+            messageList.JoinDeployment(arr[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, Width, 0, message, location);
         }
 
         internal override void CopyDeployment(PdfRenderingSurface src, int x, int y, int width, int height, int dstX, int dstY, IMaskRenderingSurface mask, int opacity)
@@ -112,7 +112,7 @@ namespace MivaFen.Render.Uwp
 
             for (int i = 0; i < height; i++)
             {
-                messageList.JoinDeployment(arr[i + dstY - surface.Bounds.Y1], dstX - surface.Bounds.X1, width, srcdata[i + y - src.Bounds.Y1], x * 2, maskdata[i * maskWidth], maskX);
+                messageList.JoinDeployment(arr[i + dstY - surface.Bounds.Y1], dstX - surface.Bounds.X1, width, srcdata[i + y - src.Bounds.Y1], (x - src.Bounds.X1) * 2, maskdata[i * maskWidth], maskX);
             }
         }
     }

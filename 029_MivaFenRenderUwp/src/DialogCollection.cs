@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < height; i++)
             {
                 // Offsets stay in whole pixels because the bitmap holds one int per pixel.
-                this.nextReason.ChangeGroup(surface.Bitmap[i + destinationY - surface.Bounds.Y1], destinationX - surface.Bounds.X1, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX, fillBitmap[i * step], orgstartX);
+                this.nextReason.ChangeGroup(surface.Bitmap[i + destinationY - surface.Bounds.Y1], destinationX - surface.Bounds.X1, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, fillBitmap[i * step], orgstartX);
             }
         }
 

@@ -60,7 +60,7 @@ namespace MivaFen.Render.Uwp {
             }
 
             this.categoryID.OrderTextFile(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)),
-                    count, grayBuffer, pixelOffset * 2, coverage, coverageOffset);
+                    count, grayBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void FindMenu(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskX) {
@@ -91,7 +91,7 @@ namespace MivaFen.Render.Uwp {
                         (((l + targetY) - surface.Bounds.Y1) * surface.Width
                                 + (targetX - surface.Bounds.X1)),
                         width, sourcePixelMap,
-                        ((((l + sourceY) - source.Bounds.Y1) * source.Width + sourceX) * 2), maskPixelMap,
+                        ((((l + sourceY) - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2), maskPixelMap,
                         (l * maskMapXFactor + maskMapWidth));
             }
         }

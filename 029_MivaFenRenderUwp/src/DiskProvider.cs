@@ -54,9 +54,8 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[2 * i] = (byte)((red + green + blue) / 3);
                 lineBuffer[2 * i + 1] = alpha;
             }
-            // The converted buffer is read with two bytes per pixel, so the colour offset is
-            // doubled.
-            wrapperAvailable.ResolveSymbol(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, lineBuffer, colorOffset * 2, coverage, coverageOffset);
+            // The converted buffer is read from index 0, where it was written.
+            wrapperAvailable.ResolveSymbol(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PrintActivity(PdfRenderingSurface source, int sourceX, int sourceY, int alpha, int rowCount, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -84,7 +83,7 @@ namespace MivaFen.Render.Uwp
             for (int i = 0; i < rowCount; i++)
             {
                 // The source is read at two bytes per pixel, the same layout as the target.
-                wrapperAvailable.ResolveSymbol(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 2, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskData, i * maskStride + maskX);
+                wrapperAvailable.ResolveSymbol(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 2, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskData, i * maskStride + maskX);
             }
         }
     }

@@ -95,7 +95,7 @@ namespace MivaFen.Render.Uwp
             // by the plain row count.
             for (int row = 0; row < height; row++)
             {
-                this.timerList.SplitResource(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[row * maskRowStep], maskStart);
+                this.timerList.SplitResource(this.surface.Bitmap[row + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[row * maskRowStep], maskStart);
             }
         }
         #endregion

@@ -56,10 +56,9 @@ namespace MivaFen.Render.Uwp {
                 this.lineBuffer[2 * i + 1] = alpha;
             }
 
-            // The source offset is offset*2 into lineBuffer, but the buffer was filled from index
-            // 0, so the two match only when offset is 0.
+            // lineBuffer was filled from index 0, so the source offset is 0.
             this.activeHandler.ChangeAspect(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.wrapperMap + (x - this.surface.Bounds.X1)) * 2,
-                count, this.lineBuffer, offset * 2, mask, maskOffset);
+                count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void NavigateAssembly(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
@@ -84,7 +83,7 @@ namespace MivaFen.Render.Uwp {
 
             for (int i = 0; i < height; i++) {
                 this.activeHandler.ChangeAspect(this.surface.Bitmap, ((i + y - this.surface.Bounds.Y1) * this.surface.wrapperMap + (x - this.surface.Bounds.X1)) * 2,
-                    width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.wrapperMap + sourceX) * 2,
+                    width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.wrapperMap + (sourceX - source.Bounds.X1)) * 2,
                     maskBitmap, i * maskStride + maskStart);
             }
         }

@@ -48,9 +48,8 @@ namespace MivaFen.Render.Uwp
                 this.rowBuffer[4 * k + 2] = (byte)((pixels[offset + k] >> 0) & 0xff);
             }
 
-            // The buffer is filled from index 0, but offset * 4 is passed as the start, so the two
-            // only match when offset is 0.
-            this.messageList.SaveAddin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, offset * 4, mask, maskOffset);
+            // The buffer is filled from index 0, so 0 is passed as the start.
+            this.messageList.SaveAddin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         override internal void CopyDeployment(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -83,7 +82,7 @@ namespace MivaFen.Render.Uwp
 
             for (int y = 0; y < height; y++)
             {
-                this.messageList.SaveAddin(this.surface.Bitmap[y + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, kMap[y + sourceY - source.Bounds.Y1], sourceX * 4, aMap[y * kInc], kPixelWidth);
+                this.messageList.SaveAddin(this.surface.Bitmap[y + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, kMap[y + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, aMap[y * kInc], kPixelWidth);
             }
         }
     }

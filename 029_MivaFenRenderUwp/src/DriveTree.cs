@@ -40,7 +40,7 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[4 * i + 1] = (byte)((uint)(colors[colorOffset + i] >> 8) & 0xFFU);
                 lineBuffer[4 * i + 2] = (byte)((uint)colors[colorOffset + i] & 0xFFU);
             }
-            wrapperAvailable.CheckLine(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, length, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            wrapperAvailable.CheckLine(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PrintActivity(PdfRenderingSurface source, int sourceX, int sourceY, int alpha, int rowCount, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source is read four bytes per pixel and the target written three bytes per
                 // pixel, so the offsets scale differently.
-                wrapperAvailable.CheckLine(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 3, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskData, i * maskStride + maskX);
+                wrapperAvailable.CheckLine(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 3, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskData, i * maskStride + maskX);
             }
         }
     }

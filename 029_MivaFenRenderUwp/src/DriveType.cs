@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
             for (int row = 0; row < height; row++)
             {
                 // The mask offset is sourceX, not maskX, so the mask is read at the source column.
-                this.timerList.SplitResource(bitmap[row + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX, maskRows[row * maskRowStep], maskStart);
+                this.timerList.SplitResource(bitmap[row + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRows[row * maskRowStep], maskStart);
             }
         }
         #endregion

@@ -66,7 +66,7 @@ namespace MivaFen.Render.Uwp
                 Width[(2 * i) + 1] = alpha;
             }
 
-            messageList.JoinDeployment(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, Width, readIndex * 2, message, location);
+            messageList.JoinDeployment(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, Width, 0, message, location);
         }
 
         internal override void CopyDeployment(PdfRenderingSurface src, int x, int y, int width, int height, int dstX, int dstY, IMaskRenderingSurface mask, int opacity)
@@ -98,7 +98,7 @@ namespace MivaFen.Render.Uwp
 
             for (int i = 0; i < height; i++)
             {
-                messageList.JoinDeployment(surface.Bitmap, (i + dstY - surface.Bounds.Y1) * surface.Width + (dstX - surface.Bounds.X1), width, srcdata, ((i + y - src.Bounds.Y1) * src.Width + x) * 2, maskdata, i * maskWidth + maskX);
+                messageList.JoinDeployment(surface.Bitmap, (i + dstY - surface.Bounds.Y1) * surface.Width + (dstX - surface.Bounds.X1), width, srcdata, ((i + y - src.Bounds.Y1) * src.Width + (x - src.Bounds.X1)) * 2, maskdata, i * maskWidth + maskX);
             }
         }
     }

@@ -67,9 +67,8 @@ namespace MivaFen.Render.Uwp
                 deviceName[(2 * i) + 1] = alpha;
             }
             bitmap = firstInstance.Bitmap;
-            // The source offset is activeTimer * 2 because the scratch buffer uses 2 bytes per
-            // pixel.
-            this.activeGenerator.CleanOptions(bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 2, query, deviceName, activeTimer * 2, activeGenerator, optionsList);
+            // The scratch buffer is read from index 0, where it was written.
+            this.activeGenerator.CleanOptions(bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 2, query, deviceName, 0, activeGenerator, optionsList);
         }
 
         internal override void BuildStream(Rendering.RenderingSurfaces.PdfRenderingSurface childSession, int firstId, int query, int windowEnabled, int activeTimer, int activeGenerator, int optionsList, Rendering.RenderingSurfaces.IMaskRenderingSurface logEnabled, int currentValues)
@@ -103,7 +102,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source row is also read at firstId * 2, so the source surface is taken to
                 // have 2 bytes per pixel as well.
-                this.activeGenerator.CleanOptions(bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 2, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], firstId * 2, componentList[i * maskRowStep], maskOffset);
+                this.activeGenerator.CleanOptions(bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 2, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], (firstId - childSession.Bounds.X1) * 2, componentList[i * maskRowStep], maskOffset);
             }
         }
     }

@@ -43,8 +43,8 @@ namespace MivaFen.Render.Uwp
                 pixelBuffer[4 * i + 2] = (byte)((pixels[pixelOffset + i]) & 0xff);
             }
 
-            // The target offset counts 3 bytes per pixel while the source offset counts 4.
-            cancelMap.HideBookmark(target.Bitmap, 3 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1), count, pixelBuffer, pixelOffset * 4, coverage, coverageOffset);
+            // The target offset counts 3 bytes per pixel; the source is read from index 0.
+            cancelMap.HideBookmark(target.Bitmap, 3 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1), count, pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void FreePane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
 
             // The source image is 4 bytes per pixel, so its offset uses 4 while the target uses 3.
             for (int j = 0; j < height; j++)
-                cancelMap.HideBookmark(target.Bitmap, 3 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1), width, sourcePixels, 4 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX), maskPixels, j * maskStride + maskStart);
+                cancelMap.HideBookmark(target.Bitmap, 3 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1), width, sourcePixels, 4 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX - source.Bounds.X1), maskPixels, j * maskStride + maskStart);
         }
     }
 }

@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
                 _tempData[4 * i + 2] = (byte)(colors[srcOffset + i] & 0xff);
             }
 
-            addressCache.OpenDatabase(_destination.Bitmap, ((y - _destination.Bounds.Y1) * _destination.handlerMap + (x - _destination.Bounds.X1)) * 3, numPixels, _tempData, srcOffset * 4, clipData, clipOffset);
+            addressCache.OpenDatabase(_destination.Bitmap, ((y - _destination.Bounds.Y1) * _destination.handlerMap + (x - _destination.Bounds.X1)) * 3, numPixels, _tempData, 0, clipData, clipOffset);
         }
 
 
@@ -87,7 +87,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source offset is in bytes at four per pixel, while the destination offset
                 // uses three.
-                addressCache.OpenDatabase(_destination.Bitmap, ((y + destY - _destination.Bounds.Y1) * _destination.handlerMap + (destX - _destination.Bounds.X1)) * 3, width, srcData, ((y + dy - src.Bounds.Y1) * src.handlerMap + dx) * 4, clipData, y * sw + sx);
+                addressCache.OpenDatabase(_destination.Bitmap, ((y + destY - _destination.Bounds.Y1) * _destination.handlerMap + (destX - _destination.Bounds.X1)) * 3, width, srcData, ((y + dy - src.Bounds.Y1) * src.handlerMap + (dx - src.Bounds.X1)) * 4, clipData, y * sw + sx);
             }
         }
     }

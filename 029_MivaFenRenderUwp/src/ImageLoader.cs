@@ -42,14 +42,13 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[4 * i + 2] = (byte)((colors[colorsOffset + i]) & 255);
             }
 
-            this.previousUri.FormatProject(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, lineBuffer, colorsOffset * 4, mask, maskOffset);
+            this.previousUri.FormatProject(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void CloseServer(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
         {
             byte[][] mask_bm = ((source as PdfStripRenderingSurface<byte>).Bitmap);
-            // With a mask present, the mask row is read from the same column sourceX as the
-            // source.
+            // With a mask present, the mask row is read from column sourceX.
             int mask_y = sourceX;
             int data_shift = 0;
             byte[][] data_bm;
@@ -79,7 +78,7 @@ namespace MivaFen.Render.Uwp
                     (destX - surface.Bounds.X1) * 3,
                     width,
                     mask_bm[i + sourceY - source.Bounds.Y1],
-                    sourceX * 4,
+                    (sourceX - source.Bounds.X1) * 4,
                     data_bm[i * data_shift],
                     mask_y);
             }

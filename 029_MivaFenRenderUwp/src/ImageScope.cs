@@ -57,7 +57,7 @@ namespace MivaFen.Render.Uwp
             {
                 // maskStep of 0 pins every row to the single mask row; source and target x are in
                 // whole pixels.
-                wrapperAvailable.ConnectPlugin(surface.Bitmap[i + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, alpha, sourceRows[i + sourceY - source.Bounds.Y1], sourceX, maskRows[i * maskStep], maskX);
+                wrapperAvailable.ConnectPlugin(surface.Bitmap[i + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, alpha, sourceRows[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRows[i * maskStep], maskX);
             }
         }
     }

@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
                 this.wrapperSet[4 * i + 1] = (byte)((firstLine[keywordsHeader + i] >> 8) & 0xff);
                 this.wrapperSet[4 * i + 2] = (byte)(firstLine[keywordsHeader + i] & 0xff);
             }
-            this.filterSet.EditTreeNode(this.dataHeader.Bitmap[wrapperSet - this.dataHeader.Bounds.Y1], (dataHeader - this.dataHeader.Bounds.X1) * 4, variableHandle, this.wrapperSet, keywordsHeader * 4, filterSet, lineInstance);
+            this.filterSet.EditTreeNode(this.dataHeader.Bitmap[wrapperSet - this.dataHeader.Bounds.Y1], (dataHeader - this.dataHeader.Bounds.X1) * 4, variableHandle, this.wrapperSet, 0, filterSet, lineInstance);
         }
 
         internal override void DisableReference(PdfRenderingSurface dataHeader, int wrapperSet, int variableHandle, int firstLine, int keywordsHeader, int filterSet, int lineInstance, IMaskRenderingSurface propStoreHeader, int wrapper)
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
 
             for (int j = 0; j < keywordsHeader; j++)
             {
-                this.filterSet.EditTreeNode(this.dataHeader.Bitmap[j + lineInstance - this.dataHeader.Bounds.Y1], (filterSet - this.dataHeader.Bounds.X1) * 4, firstLine, mask_bitmap[j + variableHandle - dataHeader.Bounds.Y1], wrapperSet * 4, maskBitmap[j * mask_stride_multi], mask_x);
+                this.filterSet.EditTreeNode(this.dataHeader.Bitmap[j + lineInstance - this.dataHeader.Bounds.Y1], (filterSet - this.dataHeader.Bounds.X1) * 4, firstLine, mask_bitmap[j + variableHandle - dataHeader.Bounds.Y1], (wrapperSet - dataHeader.Bounds.X1) * 4, maskBitmap[j * mask_stride_multi], mask_x);
             }
         }
     }

@@ -56,8 +56,8 @@ namespace MivaFen.Render.Uwp
                 this.nextLine[4 * i + 2] = (byte)((idToken[userDataToken + i] >> 0) & 0xFF);
             }
 
-            // The source offset is scaled by 4 because the scratch buffer holds 4 bytes per pixel.
-            this.lastReason.JoinTemplate(this.activeCategory.Bitmap[nextLine - this.activeCategory.Bounds.Y1], (activeCategory - this.activeCategory.Bounds.X1) * 4, manager, this.nextLine, userDataToken * 4, lastReason, captionMap);
+            // The scratch buffer is read from index 0, where it was written.
+            this.lastReason.JoinTemplate(this.activeCategory.Bitmap[nextLine - this.activeCategory.Bounds.Y1], (activeCategory - this.activeCategory.Bounds.X1) * 4, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Destination row tracks captionMap and source row tracks manager, each shifted by
                 // its own surface's Y1.
-                this.lastReason.JoinTemplate(this.activeCategory.Bitmap[i + captionMap - this.activeCategory.Bounds.Y1], (lastReason - this.activeCategory.Bounds.X1) * 4, idToken, source[i + manager - activeCategory.Bounds.Y1], nextLine * 4, mask[i * maskInc], stripMaskIndex);
+                this.lastReason.JoinTemplate(this.activeCategory.Bitmap[i + captionMap - this.activeCategory.Bounds.Y1], (lastReason - this.activeCategory.Bounds.X1) * 4, idToken, source[i + manager - activeCategory.Bounds.Y1], (nextLine - activeCategory.Bounds.X1) * 4, mask[i * maskInc], stripMaskIndex);
             }
         }
     }

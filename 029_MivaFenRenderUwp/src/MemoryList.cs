@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
 				this.childUrl[4 * a + 2] = (byte)((addressList[nameInstance + a]) & 0xff);
 			}
 			this.timerHandle.ExtractDirectory(this.logCollection.Bitmap[childUrl - this.logCollection.Bounds.Y1], (logCollection - this.logCollection.Bounds.X1) * 4, keywordsEnabled, this.childUrl,
-				nameInstance * 4, timerHandle, currentGenerator);
+				0, timerHandle, currentGenerator);
 		}
 
 		internal override void BatchBuildEmulator(PdfRenderingSurface logCollection, int childUrl, int keywordsEnabled, int addressList, int nameInstance, int timerHandle, int currentGenerator,
@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 
 			for (int f = 0; f < nameInstance; f++)
 				this.timerHandle.ExtractDirectory(this.logCollection.Bitmap[f + currentGenerator - this.logCollection.Bounds.Y1], (timerHandle - this.logCollection.Bounds.X1) * 4,
-					addressList, a[f + keywordsEnabled - logCollection.Bounds.Y1], childUrl * 4, d[f * c], b);
+					addressList, a[f + keywordsEnabled - logCollection.Bounds.Y1], (childUrl - logCollection.Bounds.X1) * 4, d[f * c], b);
 		}
 	}
 }

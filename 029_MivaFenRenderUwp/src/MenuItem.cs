@@ -66,7 +66,7 @@ namespace MivaFen.Render.Uwp
                 this.firstCancel[2 * i + 1] = alpha;
             }
 
-            this.childFilter.ToggleAction(this.lockInstance.Bitmap, ((firstCancel - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (lockInstance - this.lockInstance.Bounds.X1)) * 2, childSession, this.firstCancel, parentColor * 2, childFilter, windowInstance);
+            this.childFilter.ToggleAction(this.lockInstance.Bitmap, ((firstCancel - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (lockInstance - this.lockInstance.Bounds.X1)) * 2, childSession, this.firstCancel, 0, childFilter, windowInstance);
         }
 
         internal override void ExtractDrive(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface lockInstance, int firstCancel, int childSession, int versionList, int parentColor, int childFilter, int windowInstance, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface activeName, int currentQuery)
@@ -96,7 +96,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Destination and source rows each use their own surface bounds and stride, and
                 // both offsets are in bytes, hence the factor 2.
-                this.childFilter.ToggleAction(this.lockInstance.Bitmap, ((j + windowInstance - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (childFilter - this.lockInstance.Bounds.X1)) * 2, versionList, source, ((j + childSession - lockInstance.Bounds.Y1) * lockInstance.windowInstance + firstCancel) * 2, mask, j * maskStride + maskOffset);
+                this.childFilter.ToggleAction(this.lockInstance.Bitmap, ((j + windowInstance - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (childFilter - this.lockInstance.Bounds.X1)) * 2, versionList, source, ((j + childSession - lockInstance.Bounds.Y1) * lockInstance.windowInstance + (firstCancel - lockInstance.Bounds.X1)) * 2, mask, j * maskStride + maskOffset);
             }
         }
 

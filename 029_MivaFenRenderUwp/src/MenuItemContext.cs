@@ -62,9 +62,8 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[2 * i + 1] = alpha;
             }
             byte[][] rows = surface.Bitmap;
-            // The colour offset is doubled because the converted buffer is read with the two-byte
-            // layout.
-            wrapperAvailable.Disable(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, lineBuffer, colorOffset * 2, coverage, coverageOffset);
+            // The converted buffer is read from index 0, where it was written.
+            wrapperAvailable.Disable(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PrintActivity(PdfRenderingSurface source, int sourceX, int sourceY, int alpha, int rowCount, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -97,7 +96,7 @@ namespace MivaFen.Render.Uwp
             {
                 // maskStep is 0 without a mask, so every row reuses mask row 0; sourceX is doubled
                 // for the two-byte source pixels.
-                wrapperAvailable.Disable(targetRows[i + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, alpha, sourceRows[i + sourceY - source.Bounds.Y1], sourceX * 2, maskRows[i * maskStep], maskX);
+                wrapperAvailable.Disable(targetRows[i + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, alpha, sourceRows[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskRows[i * maskStep], maskX);
             }
         }
     }

@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
             }
 
             // The destination uses the same flat formula applied to the span's start point.
-            this.lastReason.JoinTemplate(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 4, manager, this.nextLine, userDataToken * 4, lastReason, captionMap);
+            this.lastReason.JoinTemplate(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 4, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Mask index is i * maskInc + stripMaskIndex, which assumes the mask has the same
                 // Width as the source.
-                this.lastReason.JoinTemplate(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 4, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + nextLine) * 4, mask, i * maskInc + stripMaskIndex);
+                this.lastReason.JoinTemplate(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 4, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + (nextLine - activeCategory.Bounds.X1)) * 4, mask, i * maskInc + stripMaskIndex);
             }
         }
     }

@@ -43,7 +43,7 @@ namespace MivaFen.Render.Uwp
                 Width[(4 * i) + 2] = (byte)(converters[readIndex + i] & 0xff);
             }
 
-            messageList.CloseConfig(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, Width, readIndex * 4, message, location);
+            messageList.CloseConfig(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, Width, 0, message, location);
         }
 
         internal override void CopyDeployment(PdfRenderingSurface src, int x, int y, int width, int height, int dstX, int dstY, IMaskRenderingSurface mask, int opacity)
@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
 
             for (int i = 0; i < height; i++)
             {
-                messageList.CloseConfig(surface.Bitmap, ((i + dstY - surface.Bounds.Y1) * surface.Width + (dstX - surface.Bounds.X1)) * 3, width, srcdata, ((i + y - src.Bounds.Y1) * src.Width + x) * 4, maskdata, i * maskWidth + maskX);
+                messageList.CloseConfig(surface.Bitmap, ((i + dstY - surface.Bounds.Y1) * surface.Width + (dstX - surface.Bounds.X1)) * 3, width, srcdata, ((i + y - src.Bounds.Y1) * src.Width + (x - src.Bounds.X1)) * 4, maskdata, i * maskWidth + maskX);
             }
         }
     }

@@ -42,7 +42,7 @@ namespace MivaFen.Render.Uwp
                 pixelBuffer[4 * i + 2] = (byte)((pixels[pixelOffset + i]) & 0xff);
             }
 
-            cancelMap.DisableNode(target.Bitmap, (int)(4 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1)), count, pixelBuffer, pixelOffset * 4, coverage, coverageOffset);
+            cancelMap.DisableNode(target.Bitmap, (int)(4 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1)), count, pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void FreePane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -68,7 +68,7 @@ namespace MivaFen.Render.Uwp
                 maskPixels = (mask as PdfGray8RenderingSurface).Bitmap;
 
             for (int j = 0; j < height; j++)
-                cancelMap.DisableNode(target.Bitmap, (int)(4 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1)), width, sourcePixels, (int)(4 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX)), maskPixels, j * maskStride + maskStart);
+                cancelMap.DisableNode(target.Bitmap, (int)(4 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1)), width, sourcePixels, (int)(4 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX - source.Bounds.X1)), maskPixels, j * maskStride + maskStart);
         }
     }
 }

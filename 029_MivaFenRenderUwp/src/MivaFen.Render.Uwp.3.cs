@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
             }
             for (int row = 0; row < nameInstance; row++)
             {
-                this.timerHandle.ExtractDirectory(this.addressList.Bitmap[row + currentGenerator - this.addressList.Bounds.Y1], timerHandle - this.addressList.Bounds.X1, addressList, sourceRows[row + keywordsEnabled - logCollection.Bounds.Y1], childUrl, maskRows[row * maskRowStep], maskOffset);
+                this.timerHandle.ExtractDirectory(this.addressList.Bitmap[row + currentGenerator - this.addressList.Bounds.Y1], timerHandle - this.addressList.Bounds.X1, addressList, sourceRows[row + keywordsEnabled - logCollection.Bounds.Y1], childUrl - logCollection.Bounds.X1, maskRows[row * maskRowStep], maskOffset);
             }
         }
     }
@@ -105,9 +105,8 @@ namespace MivaFen.Render.Uwp
                 this.childUrl[4 * i + 1] = (byte)((addressList[nameInstance + i] >> 8) & 255);
                 this.childUrl[4 * i + 2] = (byte)((addressList[nameInstance + i]) & 255);
             }
-            // The source offset is multiplied by 4 because the converted buffer holds bytes at the
-            // same pixel positions.
-            this.timerHandle.ExtractDirectory(this.logCollection.Bitmap, ((childUrl - this.logCollection.Bounds.Y1) * this.logCollection.Width + (logCollection - this.logCollection.Bounds.X1)) * 4, keywordsEnabled, this.childUrl, nameInstance * 4, timerHandle, currentGenerator);
+            // The converted buffer is read from index 0, where it was written.
+            this.timerHandle.ExtractDirectory(this.logCollection.Bitmap, ((childUrl - this.logCollection.Bounds.Y1) * this.logCollection.Width + (logCollection - this.logCollection.Bounds.X1)) * 4, keywordsEnabled, this.childUrl, 0, timerHandle, currentGenerator);
         }
         internal override void BatchBuildEmulator(PdfRenderingSurface logCollection, int childUrl, int keywordsEnabled, int addressList, int nameInstance, int timerHandle, int currentGenerator, IMaskRenderingSurface addressCache, int filterCollection)
         {
@@ -133,7 +132,7 @@ namespace MivaFen.Render.Uwp
             }
             for (int row = 0; row < nameInstance; row++)
             {
-                this.timerHandle.ExtractDirectory(this.logCollection.Bitmap, ((row + currentGenerator - this.logCollection.Bounds.Y1) * this.logCollection.Width + (timerHandle - this.logCollection.Bounds.X1)) * 4, addressList, source, ((row + keywordsEnabled - logCollection.Bounds.Y1) * logCollection.Width + childUrl) * 4, mask, row * maskStride + maskOffset);
+                this.timerHandle.ExtractDirectory(this.logCollection.Bitmap, ((row + currentGenerator - this.logCollection.Bounds.Y1) * this.logCollection.Width + (timerHandle - this.logCollection.Bounds.X1)) * 4, addressList, source, ((row + keywordsEnabled - logCollection.Bounds.Y1) * logCollection.Width + (childUrl - logCollection.Bounds.X1)) * 4, mask, row * maskStride + maskOffset);
             }
         }
     }
@@ -258,7 +257,10 @@ namespace MivaFen.Render.Uwp
                 // previous contour never joins the new one.
                 if (logInstance.DeleteMemory)
                 {
+                    PdfFillMode mode = addressCache;
                     ShowPackage();
+                    addressCache = mode;
+                    optionsInitialized = true;
                 }
                 if (containerMap == QueueEventArgs.childUrl)
                 {
@@ -861,7 +863,7 @@ namespace MivaFen.Render.Uwp
             }
             for (int row = 0; row < nameInstance; row++)
             {
-                this.timerHandle.ExtractDirectory(this.addressList.Bitmap, (row + currentGenerator - this.addressList.Bounds.Y1) * this.addressList.Width + (timerHandle - this.addressList.Bounds.X1), addressList, source, (row + keywordsEnabled - logCollection.Bounds.Y1) * logCollection.Width + childUrl, mask, row * maskStride + maskOffset);
+                this.timerHandle.ExtractDirectory(this.addressList.Bitmap, (row + currentGenerator - this.addressList.Bounds.Y1) * this.addressList.Width + (timerHandle - this.addressList.Bounds.X1), addressList, source, (row + keywordsEnabled - logCollection.Bounds.Y1) * logCollection.Width + (childUrl - logCollection.Bounds.X1), mask, row * maskStride + maskOffset);
             }
         }
     }

@@ -467,7 +467,7 @@ namespace MivaFen.Render.Uwp
             }
             byte[][] rows;
             rows = surface.Bitmap;
-            lockMap.CloneCondition(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, offset * 2, coverage, coverageOffset);
+            lockMap.CloneCondition(rows[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void GenerateTreeNode(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -500,7 +500,7 @@ namespace MivaFen.Render.Uwp
             for (int row = 0; row < height; row++)
             {
                 // The source start is sourceX * 2 because each gray pixel takes two bytes.
-                lockMap.CloneCondition(destRows[row + destY - surface.Bounds.Y1], destX - surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 2, maskRows[row * maskRowStep], maskStart);
+                lockMap.CloneCondition(destRows[row + destY - surface.Bounds.Y1], destX - surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskRows[row * maskRowStep], maskStart);
             }
         }
     }
@@ -547,7 +547,7 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[4 * index + 1] = (byte)(pixels[offset + index] >> 8 & 0xFF);
                 lineBuffer[4 * index + 2] = (byte)(pixels[offset + index] & 0xFF);
             }
-            lockMap.DeleteLine(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.syncObjectInitialized + (x - surface.Bounds.X1)) * 4, count, lineBuffer, offset * 4, coverage, coverageOffset);
+            lockMap.DeleteLine(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.syncObjectInitialized + (x - surface.Bounds.X1)) * 4, count, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void GenerateTreeNode(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -579,7 +579,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Both the destination and source offsets use the flat-array formula from
                 // CheckServer, with four bytes per pixel.
-                lockMap.DeleteLine(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.syncObjectInitialized + (destX - surface.Bounds.X1)) * 4, width, sourceBytes, ((row + sourceY - source.Bounds.Y1) * source.syncObjectInitialized + sourceX) * 4, maskBytes, row * maskRowStep + maskStart);
+                lockMap.DeleteLine(surface.Bitmap, ((row + destY - surface.Bounds.Y1) * surface.syncObjectInitialized + (destX - surface.Bounds.X1)) * 4, width, sourceBytes, ((row + sourceY - source.Bounds.Y1) * source.syncObjectInitialized + (sourceX - source.Bounds.X1)) * 4, maskBytes, row * maskRowStep + maskStart);
             }
         }
     }

@@ -102,7 +102,7 @@ namespace MivaFen.Render.Uwp
             for (int row = 0; row < height; row++)
             {
                 // The destination counts one byte per pixel and the source two.
-                this.timerList.DisconnectActivity(this.surface.Bitmap, (row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBitmap, row * maskRowStep + maskStart);
+                this.timerList.DisconnectActivity(this.surface.Bitmap, (row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1), width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskRowStep + maskStart);
             }
         }
         #endregion

@@ -99,7 +99,7 @@ namespace MivaFen.Render.Uwp {
             byte[][] pixelMap = surface.Bitmap;
             for (int l = 0; l < height; l++) {
                 this.categoryID.ExitEditor(pixelMap[(l + targetY) - surface.Bounds.Y1], (targetX - surface.Bounds.X1) * 2,
-                        width, sourcePixelMap[(l + sourceY) - source.Bounds.Y1], sourceX * 2, maskPixelMap[l * maskMapXFactor], maskMapWidth);
+                        width, sourcePixelMap[(l + sourceY) - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskPixelMap[l * maskMapXFactor], maskMapWidth);
             }
         }
 	 }

@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
                 this.firstCancel[2 * i + 1] = alpha;
             }
 
-            this.childFilter.ShowSymbol(this.lockInstance.Bitmap, (firstCancel - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (lockInstance - this.lockInstance.Bounds.X1), childSession, this.firstCancel, parentColor * 2, childFilter, windowInstance);
+            this.childFilter.ShowSymbol(this.lockInstance.Bitmap, (firstCancel - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (lockInstance - this.lockInstance.Bounds.X1), childSession, this.firstCancel, 0, childFilter, windowInstance);
         }
 
         internal override void ExtractDrive(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface lockInstance, int firstCancel, int childSession, int versionList, int parentColor, int childFilter, int windowInstance, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface activeName, int currentQuery)
@@ -91,7 +91,7 @@ namespace MivaFen.Render.Uwp
             for (int j = 0; j < parentColor; j++)
             {
                 // Only the source offset is doubled; the destination offset is not.
-                this.childFilter.ShowSymbol(this.lockInstance.Bitmap, (j + windowInstance - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (childFilter - this.lockInstance.Bounds.X1), versionList, source, ((j + childSession - lockInstance.Bounds.Y1) * lockInstance.windowInstance + firstCancel) * 2, mask, j * maskStride + maskOffset);
+                this.childFilter.ShowSymbol(this.lockInstance.Bitmap, (j + windowInstance - this.lockInstance.Bounds.Y1) * this.lockInstance.windowInstance + (childFilter - this.lockInstance.Bounds.X1), versionList, source, ((j + childSession - lockInstance.Bounds.Y1) * lockInstance.windowInstance + (firstCancel - lockInstance.Bounds.X1)) * 2, mask, j * maskStride + maskOffset);
             }
         }
     }

@@ -64,7 +64,7 @@ namespace MivaFen.Render.Uwp
                 _tempData[2 * i + 1] = a;
             }
 
-            addressCache.DeployCondition(_destination.Bitmap, (y - _destination.Bounds.Y1) * _destination.handlerMap + (x - _destination.Bounds.X1), numPixels, _tempData, srcOffset * 2, clipData, clipOffset);
+            addressCache.DeployCondition(_destination.Bitmap, (y - _destination.Bounds.Y1) * _destination.handlerMap + (x - _destination.Bounds.X1), numPixels, _tempData, 0, clipData, clipOffset);
         }
 
         internal override void InsertAction(PdfRenderingSurface src, int dx, int dy, int width, int height, int destX, int destY, IMaskRenderingSurface maskingSurface, int maskOffset)
@@ -100,7 +100,7 @@ namespace MivaFen.Render.Uwp
             for (int y = 0; y < height; y++)
             {
                 // The source offset is in bytes, at two bytes per source pixel.
-                addressCache.DeployCondition(_destination.Bitmap, (y + destY - _destination.Bounds.Y1) * _destination.handlerMap + (destX - _destination.Bounds.X1), width, srcData, ((y + dy - src.Bounds.Y1) * src.handlerMap + dx) * 2, clipData, y * sw + sx);
+                addressCache.DeployCondition(_destination.Bitmap, (y + destY - _destination.Bounds.Y1) * _destination.handlerMap + (destX - _destination.Bounds.X1), width, srcData, ((y + dy - src.Bounds.Y1) * src.handlerMap + (dx - src.Bounds.X1)) * 2, clipData, y * sw + sx);
             }
         }
     }

@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
             byte[][] bitmap = this.surface.Bitmap;
             for (int row = 0; row < height; row++)
             {
-                this.timerList.DisconnectActivity(bitmap[row + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], sourceX * 2, maskRows[row * maskRowStep], maskStart);
+                this.timerList.DisconnectActivity(bitmap[row + destY - this.surface.Bounds.Y1], destX - this.surface.Bounds.X1, width, sourceRows[row + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskRows[row * maskRowStep], maskStart);
             }
         }
         #endregion

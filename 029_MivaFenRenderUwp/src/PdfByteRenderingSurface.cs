@@ -51,9 +51,8 @@ namespace MivaFen.Render.Uwp
 				_linepack[4 * x + 2] = (byte)(color & 0xFF);
 			}
 
-			// The source offset is requestoffset * 4, but _linepack is filled from index 0. The
-			// two only line up when requestoffset is 0, which is what RenderSpans passes.
-			Blender.BlendRgba(_target.Bitmap, (requestx - _target.Bounds.X1 + (requesty - _target.Bounds.Y1) * _target.Stride) * 4, requestlength, _linepack, requestoffset * 4, mask, maskoffset);
+			// _linepack is filled from index 0, so it is read from there.
+			Blender.BlendRgba(_target.Bitmap, (requestx - _target.Bounds.X1 + (requesty - _target.Bounds.Y1) * _target.Stride) * 4, requestlength, _linepack, 0, mask, maskoffset);
 		}
 
 		internal override void CopySurface(PdfRenderingSurface source, int sourcex, int sourcey, int width, int height, int targetx, int targety, IMaskRenderingSurface mask, int maskoffset)
@@ -84,7 +83,7 @@ namespace MivaFen.Render.Uwp
 
 			for (int row = 0; row < height; row++)
 			{
-				Blender.BlendRgba(_target.Bitmap, (targetx - _target.Bounds.X1 + (row + targety - _target.Bounds.Y1) * _target.Stride) * 4, width, sourcebits, ((row + sourcey - source.Bounds.Y1) * source.Stride + sourcex) * 4, maskbits, row * maskstride + maskx);
+				Blender.BlendRgba(_target.Bitmap, (targetx - _target.Bounds.X1 + (row + targety - _target.Bounds.Y1) * _target.Stride) * 4, width, sourcebits, ((row + sourcey - source.Bounds.Y1) * source.Stride + sourcex - source.Bounds.X1) * 4, maskbits, row * maskstride + maskx);
 			}
 		}
 	}
@@ -143,9 +142,8 @@ namespace MivaFen.Render.Uwp
 				_linepack[2 * x + 1] = a;
 			}
 
-			// Only the source offset is doubled here, because the target offset is passed in
-			// pixels.
-			Blender.BlendGrayAlpha(_target.Bitmap, requestx - _target.Bounds.X1 + (requesty - _target.Bounds.Y1) * _target.Stride, requestlength, _linepack, requestoffset * 2, mask, maskoffset);
+			// The target offset is passed in pixels; _linepack is read from index 0.
+			Blender.BlendGrayAlpha(_target.Bitmap, requestx - _target.Bounds.X1 + (requesty - _target.Bounds.Y1) * _target.Stride, requestlength, _linepack, 0, mask, maskoffset);
 		}
 
 		internal override void CopySurface(PdfRenderingSurface source, int sourcex, int sourcey, int width, int height, int targetx, int targety, IMaskRenderingSurface mask, int maskoffset)
@@ -172,7 +170,7 @@ namespace MivaFen.Render.Uwp
 
 			for (int row = 0; row < height; row++)
 			{
-				Blender.BlendGrayAlpha(_target.Bitmap, targetx - _target.Bounds.X1 + (row + targety - _target.Bounds.Y1) * _target.Stride, width, sourcebits, ((row + sourcey - source.Bounds.Y1) * source.Stride + sourcex) * 2, maskbits, row * maskstride + maskx);
+				Blender.BlendGrayAlpha(_target.Bitmap, targetx - _target.Bounds.X1 + (row + targety - _target.Bounds.Y1) * _target.Stride, width, sourcebits, ((row + sourcey - source.Bounds.Y1) * source.Stride + sourcex - source.Bounds.X1) * 2, maskbits, row * maskstride + maskx);
 			}
 		}
 	}

@@ -106,7 +106,7 @@ namespace MivaFen.Render.Uwp
 			{
 				// The destination x is doubled to a byte offset because each pixel takes two
 				// bytes.
-				childValues.HideToolbox( sBmp[j + dstY - surface.Bounds.Y1], ( dstX - surface.Bounds.X1 ) << 1, width, bmp1[j + srcY - source.Bounds.Y1], srcX << 1, bmp[j * bmpInc], x1 );
+				childValues.HideToolbox( sBmp[j + dstY - surface.Bounds.Y1], ( dstX - surface.Bounds.X1 ) << 1, width, bmp1[j + srcY - source.Bounds.Y1], ( srcX - source.Bounds.X1 ) << 1, bmp[j * bmpInc], x1 );
 			}
 		}
 	}

@@ -77,7 +77,7 @@ namespace MivaFen.Render.Uwp {
                     this.currentCaption.Bitmap[row + childSession - this.currentCaption.Bounds.Y1],
                     4 * (containerCount - this.currentCaption.Bounds.X1),
                     keywordsInstance, x[row + filterInitialized - currentCaption.Bounds.Y1],
-                    filterCount * 4, alp[row*delta], coverage);
+                    (filterCount - currentCaption.Bounds.X1) * 4, alp[row*delta], coverage);
             }
         }
     }

@@ -62,9 +62,8 @@ namespace MivaFen.Render.Uwp
             }
 
             dest_bm = surface.Bitmap;
-            // The colour offset is doubled to match the two-byte pixels in lineBuffer, so
-            // colorsOffset+count must stay within 65536.
-            this.previousUri.QuoteNode(dest_bm[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, colorsOffset * 2, mask, maskOffset);
+            // lineBuffer is read from index 0, where it was written.
+            this.previousUri.QuoteNode(dest_bm[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void CloseServer(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
@@ -101,7 +100,7 @@ namespace MivaFen.Render.Uwp
                     destX - surface.Bounds.X1,
                     width,
                     mask_bm[i + sourceY - source.Bounds.Y1],
-                    sourceX * 2,
+                    (sourceX - source.Bounds.X1) * 2,
                     data_bm[i * data_shift],
                     mask_y);
             }

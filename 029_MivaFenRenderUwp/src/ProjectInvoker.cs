@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
 				this.dataSet[2 * i] = (byte)((int)(b2 + b3 + b4) / 3);
 				this.dataSet[2 * i + 1] = b;
 			}
-			this.keywordsInitialized.ListPlugin(this.optionsList.Bitmap[dataSet - this.optionsList.Bounds.Y1], (optionsList - this.optionsList.Bounds.X1) * 2, childOptions, this.dataSet, pathAvailable * 2, keywordsInitialized, rootVariable);
+			this.keywordsInitialized.ListPlugin(this.optionsList.Bitmap[dataSet - this.optionsList.Bounds.Y1], (optionsList - this.optionsList.Bounds.X1) * 2, childOptions, this.dataSet, 0, keywordsInitialized, rootVariable);
 		}
 		internal override void DeletePane(PdfRenderingSurface optionsList, int dataSet, int childOptions, int wrapperEnabled, int pathAvailable, int keywordsInitialized, int rootVariable, IMaskRenderingSurface cancelInitialized, int syncObjectHandle)
 		{
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Uwp
 				byte[][] array2 = this.optionsList.Bitmap;
 				for (int j = 0; j < pathAvailable; j++)
 				{
-					this.keywordsInitialized.ListPlugin(array2[j + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 2, wrapperEnabled, bitmap[j + childOptions - optionsList.Bounds.Y1], dataSet * 2, array[j * num2], num);
+					this.keywordsInitialized.ListPlugin(array2[j + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 2, wrapperEnabled, bitmap[j + childOptions - optionsList.Bounds.Y1], (dataSet - optionsList.Bounds.X1) * 2, array[j * num2], num);
 				}
 				return;
 			}
@@ -80,7 +80,7 @@ namespace MivaFen.Render.Uwp
 			byte[][] array3 = this.optionsList.Bitmap;
 			for (int k = 0; k < pathAvailable; k++)
 			{
-				this.keywordsInitialized.ListPlugin(array3[k + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 2, wrapperEnabled, bitmap[k + childOptions - optionsList.Bounds.Y1], dataSet * 2, bitmap2[k * num2], num);
+				this.keywordsInitialized.ListPlugin(array3[k + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 2, wrapperEnabled, bitmap[k + childOptions - optionsList.Bounds.Y1], (dataSet - optionsList.Bounds.X1) * 2, bitmap2[k * num2], num);
 			}
 		}
 		private DomainManager optionsList;

@@ -39,7 +39,7 @@ namespace MivaFen.Render.Uwp
 				this.dataSet[4 * i + 1] = (byte)(wrapperEnabled[pathAvailable + i] >> 8 & 255);
 				this.dataSet[4 * i + 2] = (byte)(wrapperEnabled[pathAvailable + i] & 255);
 			}
-			this.keywordsInitialized.DisposeQueue(this.optionsList.Bitmap[dataSet - this.optionsList.Bounds.Y1], (optionsList - this.optionsList.Bounds.X1) * 4, childOptions, this.dataSet, pathAvailable * 4, keywordsInitialized, rootVariable);
+			this.keywordsInitialized.DisposeQueue(this.optionsList.Bitmap[dataSet - this.optionsList.Bounds.Y1], (optionsList - this.optionsList.Bounds.X1) * 4, childOptions, this.dataSet, 0, keywordsInitialized, rootVariable);
 		}
 		internal override void DeletePane(PdfRenderingSurface optionsList, int dataSet, int childOptions, int wrapperEnabled, int pathAvailable, int keywordsInitialized, int rootVariable, IMaskRenderingSurface cancelInitialized, int syncObjectHandle)
 		{
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Uwp
 			}
 			for (int j = 0; j < pathAvailable; j++)
 			{
-				this.keywordsInitialized.DisposeQueue(this.optionsList.Bitmap[j + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 4, wrapperEnabled, bitmap[j + childOptions - optionsList.Bounds.Y1], dataSet * 4, array[j * num2], num);
+				this.keywordsInitialized.DisposeQueue(this.optionsList.Bitmap[j + rootVariable - this.optionsList.Bounds.Y1], (keywordsInitialized - this.optionsList.Bounds.X1) * 4, wrapperEnabled, bitmap[j + childOptions - optionsList.Bounds.Y1], (dataSet - optionsList.Bounds.X1) * 4, array[j * num2], num);
 			}
 		}
 		private PdfStripRenderingSurface<byte> optionsList;

@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
             }
 
             // The destination is stepped by 3 and the scratch source by 4.
-            this.lastReason.DisconnectProject(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 3, manager, this.nextLine, userDataToken * 4, lastReason, captionMap);
+            this.lastReason.DisconnectProject(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 3, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -79,7 +79,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The destination column is multiplied by 3 and the source by 4, each against its
                 // own surface's Width.
-                this.lastReason.DisconnectProject(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 3, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + nextLine) * 4, mask, i * maskInc + stripMaskIndex);
+                this.lastReason.DisconnectProject(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 3, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + (nextLine - activeCategory.Bounds.X1)) * 4, mask, i * maskInc + stripMaskIndex);
             }
         }
     }

@@ -71,10 +71,10 @@ namespace MivaFen.Render.Uwp
 
             for (int i = 0; i < height; ++i)
             {
-                // Int pixels need no scaling, so sourceX is both the pixel offset and the mask
-                // offset.
+                // Int pixels need no scaling: the pixel offset is sourceX less the source's X1, and
+                // the mask offset is sourceX.
                 this.captionSet.OpenOutline(_bitmap.Bitmap[i + y - this._bitmap.Bounds.Y1], x - this._bitmap.Bounds.X1, width,
-                    inputBitmap[i + sourceY - source.Bounds.Y1], sourceX, alpha[i * stride], alphaStride);
+                    inputBitmap[i + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, alpha[i * stride], alphaStride);
             }
         }
         #endregion [. void AttachStore(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) .]

@@ -46,7 +46,7 @@ this.childLock[(4 * colorEnableEntityContext) + 1] = (byte)((filterSet[nextName 
 this.childLock[(4 * colorEnableEntityContext) + 2] = (byte)(filterSet[nextName + colorEnableEntityContext] & 0xFF);
 colorEnableEntityContext = colorEnableEntityContext + 1;
 }
-this.nextReason.QuotePlugin(this.parentLine.Bitmap, ((childLock - this.parentLine.Bounds.Y1) * this.parentLine.Width + (parentLine - this.parentLine.Bounds.X1)) * 3, currentUrl, this.childLock, nextName * 4, nextReason, optionsCache);
+this.nextReason.QuotePlugin(this.parentLine.Bitmap, ((childLock - this.parentLine.Bounds.Y1) * this.parentLine.Width + (parentLine - this.parentLine.Bounds.X1)) * 3, currentUrl, this.childLock, 0, nextReason, optionsCache);
 }
 internal override void DetachActivator(PdfRenderingSurface parentLine, int childLock, int currentUrl, int filterSet, int nextName, int nextReason, int optionsCache, IMaskRenderingSurface managerCollection, int lineID)
 {
@@ -77,7 +77,7 @@ var colorEnableCleanArray = 0;
 while (colorEnableCleanArray < nextName)
 {
 // The source surface uses 4 bytes per pixel and the destination uses 3.
-this.nextReason.QuotePlugin(this.parentLine.Bitmap, ((colorEnableCleanArray + optionsCache - this.parentLine.Bounds.Y1 ) * this.parentLine.Width + (nextReason - this.parentLine.Bounds.X1)) * 3, filterSet, sBitmap, ((colorEnableCleanArray + currentUrl - parentLine.Bounds.Y1) * parentLine.Width + childLock) * 4, maskBitmap, colorEnableCleanArray * lineWidth + colorEnable);
+this.nextReason.QuotePlugin(this.parentLine.Bitmap, ((colorEnableCleanArray + optionsCache - this.parentLine.Bounds.Y1 ) * this.parentLine.Width + (nextReason - this.parentLine.Bounds.X1)) * 3, filterSet, sBitmap, ((colorEnableCleanArray + currentUrl - parentLine.Bounds.Y1) * parentLine.Width + (childLock - parentLine.Bounds.X1)) * 4, maskBitmap, colorEnableCleanArray * lineWidth + colorEnable);
 colorEnableCleanArray = colorEnableCleanArray + 1;
 }
 }

@@ -44,7 +44,7 @@ namespace MivaFen.Render.Uwp
 				this.lineBuffer[4 * i + 1] = (byte)((handler[nodeMap + i] >> 8) & 0xFF);
 				this.lineBuffer[4 * i + 2] = (byte)((handler[nodeMap + i]) & 0xFF);
 			}
-			this.wrapperAvailable.ConnectPlugin(this.surface.Bitmap[idInitialized - this.surface.Bounds.Y1], (keywordsToken - this.surface.Bounds.X1) * 4, pathAvailable, this.lineBuffer, nodeMap * 4, wrapperAvailable, childGenerator);
+			this.wrapperAvailable.ConnectPlugin(this.surface.Bitmap[idInitialized - this.surface.Bounds.Y1], (keywordsToken - this.surface.Bounds.X1) * 4, pathAvailable, this.lineBuffer, 0, wrapperAvailable, childGenerator);
 		}
 
 		internal override void PrintActivity(PdfRenderingSurface keywordsToken, int idInitialized, int pathAvailable, int handler, int nodeMap, int wrapperAvailable, int childGenerator, IMaskRenderingSurface filterCollection, int optionsList)
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
 			// 0 otherwise.
 			for (int i = 0; i < nodeMap; i++)
 			{
-				this.wrapperAvailable.ConnectPlugin(this.surface.Bitmap[i + childGenerator - this.surface.Bounds.Y1], (wrapperAvailable - this.surface.Bounds.X1) * 4, handler, sMask[i + pathAvailable - keywordsToken.Bounds.Y1], idInitialized * 4, scan[i * smOffset], smStride);
+				this.wrapperAvailable.ConnectPlugin(this.surface.Bitmap[i + childGenerator - this.surface.Bounds.Y1], (wrapperAvailable - this.surface.Bounds.X1) * 4, handler, sMask[i + pathAvailable - keywordsToken.Bounds.Y1], (idInitialized - keywordsToken.Bounds.X1) * 4, scan[i * smOffset], smStride);
 			}
 		}
 	}

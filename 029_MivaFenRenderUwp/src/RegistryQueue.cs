@@ -71,9 +71,8 @@ namespace MivaFen.Render.Uwp
             }
 
             var bitmap = this.activeCategory.Bitmap;
-            // The source offset userDataToken * 2 counts bytes in the 2-byte-per-pixel scratch
-            // buffer.
-            this.lastReason.LoadDrive(bitmap[nextLine - this.activeCategory.Bounds.Y1], activeCategory - this.activeCategory.Bounds.X1, manager, this.nextLine, userDataToken * 2, lastReason, captionMap);
+            // The scratch buffer is read from index 0, where it was written.
+            this.lastReason.LoadDrive(bitmap[nextLine - this.activeCategory.Bounds.Y1], activeCategory - this.activeCategory.Bounds.X1, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -106,7 +105,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source column nextLine is doubled into a byte offset, while the destination
                 // column stays in pixels.
-                this.lastReason.LoadDrive(target[i + captionMap - this.activeCategory.Bounds.Y1], lastReason - this.activeCategory.Bounds.X1, idToken, source[i + manager - activeCategory.Bounds.Y1], nextLine * 2, mask[i * maskInc], stripMaskIndex);
+                this.lastReason.LoadDrive(target[i + captionMap - this.activeCategory.Bounds.Y1], lastReason - this.activeCategory.Bounds.X1, idToken, source[i + manager - activeCategory.Bounds.Y1], (nextLine - activeCategory.Bounds.X1) * 2, mask[i * maskInc], stripMaskIndex);
             }
         }
     }

@@ -67,8 +67,8 @@ namespace MivaFen.Render.Uwp
                 this.nextLine[2 * i + 1] = r;
             }
 
-            // The source offset userDataToken * 2 counts bytes in the scratch buffer.
-            this.lastReason.IncreaseFunction(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 2, manager, this.nextLine, userDataToken * 2, lastReason, captionMap);
+            // The scratch buffer is read from index 0, where it was written.
+            this.lastReason.IncreaseFunction(this.activeCategory.Bitmap, ((nextLine - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (activeCategory - this.activeCategory.Bounds.X1)) * 2, manager, this.nextLine, 0, lastReason, captionMap);
         }
 
         internal override void JoinToolbox(PdfRenderingSurface activeCategory, int nextLine, int manager, int idToken, int userDataToken, int lastReason, int captionMap, IMaskRenderingSurface idAvailable, int managerHandle)
@@ -99,7 +99,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Both destination and source offsets are doubled into bytes; the source uses its
                 // own Width and Y1.
-                this.lastReason.IncreaseFunction(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 2, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + nextLine) * 2, mask, i * maskInc + stripMaskIndex);
+                this.lastReason.IncreaseFunction(this.activeCategory.Bitmap, ((i + captionMap - this.activeCategory.Bounds.Y1) * this.activeCategory.Width + (lastReason - this.activeCategory.Bounds.X1)) * 2, idToken, source, ((i + manager - activeCategory.Bounds.Y1) * activeCategory.Width + (nextLine - activeCategory.Bounds.X1)) * 2, mask, i * maskInc + stripMaskIndex);
             }
         }
     }

@@ -64,7 +64,7 @@ namespace MivaFen.Render.Uwp
 
             for (int i = 0; i < height; i++)
             {
-                messageList.SaveAddin(surface.Bitmap[i + dstY - surface.Bounds.Y1], dstX - surface.Bounds.X1, width, srcdata[i + y - src.Bounds.Y1], x, maskdata[i * maskWidth], maskX);
+                messageList.SaveAddin(surface.Bitmap[i + dstY - surface.Bounds.Y1], dstX - surface.Bounds.X1, width, srcdata[i + y - src.Bounds.Y1], x - src.Bounds.X1, maskdata[i * maskWidth], maskX);
             }
         }
     }

@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
 				((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2,
 				count,
 				this.rowBuffer,
-				offset * 2,
+				0,
 				mask, maskOffset
 			);
 		}
@@ -114,7 +114,7 @@ namespace MivaFen.Render.Uwp
 				this.uriList.BuildStub(this.surface.Bitmap,
 					((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 2,
 					width,
-					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2,
+					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2,
 					maskBits, row * maskStride + maskStart);
 			}
 		}

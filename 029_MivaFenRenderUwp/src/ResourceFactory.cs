@@ -90,7 +90,7 @@ namespace MivaFen.Render.Uwp
             for (int row = 0; row < height; row++)
             {
                 // Source and destination offsets each use their own surface width and bounds.
-                this.timerList.SplitResource(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBitmap, row * maskRowStep + maskStart);
+                this.timerList.SplitResource(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBitmap, row * maskRowStep + maskStart);
             }
         }
         #endregion

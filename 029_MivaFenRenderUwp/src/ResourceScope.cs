@@ -73,7 +73,7 @@ namespace MivaFen.Render.Uwp
                           (x - renderingSurface.Bounds.X1) * 2,
                           count,
                           spanColors,
-                          scanLineOffset * 2,
+                          0,
                           maskLine,
                           snapToMask);
         }
@@ -123,7 +123,7 @@ namespace MivaFen.Render.Uwp
                               (renderingSurfaceX - this.renderingSurface.Bounds.X1) * 2,
                               opacityWidth,
                               source[y + opacityY - renderingSurface.Bounds.Y1],
-                              opacityX * 2,
+                              (opacityX - renderingSurface.Bounds.X1) * 2,
                               mask[y * sourceOffsetY],
                               sourceStride);
             }

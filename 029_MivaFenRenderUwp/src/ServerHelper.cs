@@ -52,7 +52,7 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[4 * a + 2] = (byte)((colors[colorOffset + a]) & 255);
             }
 
-            this.uriList.ChangePage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            this.uriList.ChangePage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PublishFunction(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
 
             for (int r = 0; r < height; r++)
             {
-                this.uriList.ChangePage(this.surface.Bitmap[r + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, rgba[r + sourceY - source.Bounds.Y1], sourceX * 4, a[r * inc], y);
+                this.uriList.ChangePage(this.surface.Bitmap[r + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4, width, rgba[r + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, a[r * inc], y);
             }
         }
 

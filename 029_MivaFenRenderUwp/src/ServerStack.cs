@@ -45,8 +45,8 @@ namespace MivaFen.Render.Uwp
             }
 
             // The source is read as four bytes per pixel while the destination is written at three
-            // bytes per pixel; the buffer starts at 0, so a nonzero pixelsOffset shifts the read.
-            this.nextReason.QuotePlugin(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, buffer, pixelsOffset * 4, mask, maskOffset);
+            // bytes per pixel; the buffer starts at 0, so it is read from 0.
+            this.nextReason.QuotePlugin(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, buffer, 0, mask, maskOffset);
         }
 
         internal override void DetachActivator(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface maskSurface, int maskY)
@@ -81,7 +81,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The source image holds four bytes per pixel, hence sourceX * 4, while the
                 // destination column is multiplied by 3.
-                this.nextReason.QuotePlugin(surface.Bitmap[i + destinationY - surface.Bounds.Y1], (destinationX - surface.Bounds.X1) * 3, width, bitmap[i + sourceY - source.Bounds.Y1], sourceX * 4, fillBitmap[i * step], orgstartX);
+                this.nextReason.QuotePlugin(surface.Bitmap[i + destinationY - surface.Bounds.Y1], (destinationX - surface.Bounds.X1) * 3, width, bitmap[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, fillBitmap[i * step], orgstartX);
             }
         }
 

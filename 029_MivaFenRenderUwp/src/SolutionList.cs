@@ -45,9 +45,8 @@ namespace MivaFen.Render.Uwp
                 pixelBuffer[4 * i + 2] = (byte)((pixels[pixelOffset + i]) & 0xff);
             }
 
-            // The source offset is scaled by 4 because pixelBuffer holds bytes, but it is filled
-            // from index 0, so it only lines up when pixelOffset is 0.
-            cancelMap.DisableNode(target.Bitmap[y - target.Bounds.Y1], (x - target.Bounds.X1) * 4, count, pixelBuffer, pixelOffset * 4, coverage, coverageOffset);
+            // pixelBuffer is filled from index 0, so it is read from there.
+            cancelMap.DisableNode(target.Bitmap[y - target.Bounds.Y1], (x - target.Bounds.X1) * 4, count, pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void FreePane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -76,7 +75,7 @@ namespace MivaFen.Render.Uwp
 
 
             for (int j = 0; j < height; j++)
-                cancelMap.DisableNode(target.Bitmap[j + destY - target.Bounds.Y1], (destX - target.Bounds.X1) * 4, width, sourceRows[j + sourceY - source.Bounds.Y1], sourceX * 4, maskRows[j * maskStep], maskStart);
+                cancelMap.DisableNode(target.Bitmap[j + destY - target.Bounds.Y1], (destX - target.Bounds.X1) * 4, width, sourceRows[j + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskRows[j * maskStep], maskStart);
 
         }
     }

@@ -56,7 +56,7 @@ namespace MivaFen.Render.Uwp {
                 // Bounds are subtracted so page coordinates become indices into the surface's own
                 // arrays.
                 this.categoryID.SplitBuilder(surface.Bitmap[(l + targetY) - surface.Bounds.Y1], (targetX - surface.Bounds.X1),
-                        width, sourcePixelMap[(l + sourceY) - source.Bounds.Y1], sourceX, maskPixelMap[l * maskMapXFactor], maskMapWidth);
+                        width, sourcePixelMap[(l + sourceY) - source.Bounds.Y1], (sourceX - source.Bounds.X1), maskPixelMap[l * maskMapXFactor], maskMapWidth);
             }
         }
 	}

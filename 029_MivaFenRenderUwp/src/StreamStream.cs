@@ -63,12 +63,12 @@ namespace MivaFen.Render.Uwp
 				this.rowBuffer[2 * i + 1] = alpha;
 			}
 
-			// The destination is a pixel index while the source start offset*2 is a byte offset
-			// into the row buffer.
+			// The destination is a pixel index; the row buffer is read from its start, where it was
+			// filled.
 			this.uriList.ChangePartition(this.surface.Bitmap,
 				(y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
 				count, this.rowBuffer,
-				offset * 2,
+				0,
 				mask, maskOffset
 			);
 		}
@@ -107,7 +107,7 @@ namespace MivaFen.Render.Uwp
 				this.uriList.ChangePartition(this.surface.Bitmap,
 					(row + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1),
 					width,
-					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2,
+					sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2,
 					maskBits,
 					row * maskStride + maskStart);
 			}

@@ -56,7 +56,7 @@ namespace MivaFen.Render.Uwp
             }
 
             for (int j = 0; j < height; j++)
-                cancelMap.DisableNode(dest.Bitmap[j + destY - dest.Bounds.Y1], destX - dest.Bounds.X1, width, sourceRows[j + sourceY - source.Bounds.Y1], sourceX, maskRows[j * maskStep], maskStart);
+                cancelMap.DisableNode(dest.Bitmap[j + destY - dest.Bounds.Y1], destX - dest.Bounds.X1, width, sourceRows[j + sourceY - source.Bounds.Y1], sourceX - source.Bounds.X1, maskRows[j * maskStep], maskStart);
 
         }
     }

@@ -62,7 +62,7 @@ namespace MivaFen.Render.Uwp
                     pixelBuffer[2 * i + 1] = (byte)alpha;
                 }
             }
-            cancelMap.CheckToolbox(target.Bitmap, 2 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1), count, pixelBuffer, pixelOffset * 2, coverage, coverageOffset);
+            cancelMap.CheckToolbox(target.Bitmap, 2 * ((int)(y - target.Bounds.Y1) * target.Width + x - target.Bounds.X1), count, pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void FreePane(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
@@ -87,7 +87,7 @@ namespace MivaFen.Render.Uwp
             // The source is also gray with alpha, so its offset is scaled by 2 just like the
             // target's.
             for (int j = 0; j < height; j++)
-                cancelMap.CheckToolbox(target.Bitmap, 2 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1), width, sourcePixels, 2 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX), maskPixels, j * maskStride + maskStart);
+                cancelMap.CheckToolbox(target.Bitmap, 2 * ((int)(j + destY - target.Bounds.Y1) * target.Width + destX - target.Bounds.X1), width, sourcePixels, 2 * ((int)(j + sourceY - source.Bounds.Y1) * source.Width + sourceX - source.Bounds.X1), maskPixels, j * maskStride + maskStart);
         }
     }
 }

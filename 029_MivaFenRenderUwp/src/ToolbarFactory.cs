@@ -70,7 +70,7 @@ namespace MivaFen.Render.Uwp
                 this.rowBuffer[2 * k + 1] = (byte)a;
             }
 
-            this.messageList.OrderPane(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, offset * 2, mask, maskOffset);
+            this.messageList.OrderPane(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         override internal void CopyDeployment(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -102,7 +102,7 @@ namespace MivaFen.Render.Uwp
 
             for (int y = 0; y < height; y++)
             {
-                this.messageList.OrderPane(this.surface.Bitmap[y + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, kMap[y + sourceY - source.Bounds.Y1], sourceX * 2, aMap[y * kInc], kPixelWidth);
+                this.messageList.OrderPane(this.surface.Bitmap[y + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 2, width, kMap[y + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, aMap[y * kInc], kPixelWidth);
             }
         }
     }

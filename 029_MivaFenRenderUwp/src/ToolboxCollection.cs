@@ -46,7 +46,7 @@ namespace MivaFen.Render.Uwp
                 deviceName[(4 * i) + 2] = (byte)((windowEnabled[activeTimer + i] >> 0) & 0xFF);
             }
 
-            this.activeGenerator.PublishDatabase(firstInstance.Bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 4, query, deviceName, activeTimer * 4, activeGenerator, optionsList);
+            this.activeGenerator.PublishDatabase(firstInstance.Bitmap[firstId - firstInstance.Bounds.Y1], (childSession - firstInstance.Bounds.X1) * 4, query, deviceName, 0, activeGenerator, optionsList);
         }
 
         internal override void BuildStream(Rendering.RenderingSurfaces.PdfRenderingSurface childSession, int firstId, int query, int windowEnabled, int activeTimer, int activeGenerator, int optionsList, Rendering.RenderingSurfaces.IMaskRenderingSurface logEnabled, int currentValues)
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Destination and source rows are made relative to each bitmap's Y1, and the X
                 // offsets are scaled by 4 bytes per pixel.
-                this.activeGenerator.PublishDatabase(firstInstance.Bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 4, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], firstId * 4, componentList[i * maskRowStep], maskOffset);
+                this.activeGenerator.PublishDatabase(firstInstance.Bitmap[i + optionsList - firstInstance.Bounds.Y1], (activeGenerator - firstInstance.Bounds.X1) * 4, windowEnabled, currentTable[i + query - childSession.Bounds.Y1], (firstId - childSession.Bounds.X1) * 4, componentList[i * maskRowStep], maskOffset);
             }
         }
     }

@@ -55,7 +55,7 @@ namespace MivaFen.Render.Uwp
                           (x - renderingSurface.Bounds.X1) * 4,
                           count,
                           spanColors,
-                          scanLineOffset * 4,
+                          0,
                           maskLine,
                           snapToMask);
         }
@@ -104,7 +104,7 @@ namespace MivaFen.Render.Uwp
                               (renderingSurfaceX - this.renderingSurface.Bounds.X1) * 4,
                               opacityWidth,
                               source[y + opacityY - renderingSurface.Bounds.Y1],
-                              opacityX * 4,
+                              (opacityX - renderingSurface.Bounds.X1) * 4,
                               mask[y * sourceOffsetY],
                               sourceStride);
             }

@@ -46,8 +46,8 @@ namespace MivaFen.Render.Uwp
                 buffer[4 * i + 2] = (byte)(src[srcIndex + i] & 0xFF);
             }
 
-            // The source offset is 4 * srcIndex even though the buffer was filled from position 0.
-            generatorCount.EditView(surface.Bitmap[y - surface.Bounds.Y1], 4 * (x - surface.Bounds.X1), count, buffer, 4 * srcIndex, msk, maskIndex);
+            // The buffer was filled from position 0, so the source offset is 0.
+            generatorCount.EditView(surface.Bitmap[y - surface.Bounds.Y1], 4 * (x - surface.Bounds.X1), count, buffer, 0, msk, maskIndex);
         }
 
         internal override void Join(PdfRenderingSurface bmp, int x, int y, int sw, int sh, int sx, int sy, IMaskRenderingSurface msk, int mw)
@@ -78,7 +78,7 @@ namespace MivaFen.Render.Uwp
 
             for (var j = 0; j < sh; j++)
             {
-                generatorCount.EditView(surface.Bitmap[j + sy - surface.Bounds.Y1], 4 * (sx - surface.Bounds.X1), sw, src[j + y - bmp.Bounds.Y1], 4 * x, mska[j * pstep], boff);
+                generatorCount.EditView(surface.Bitmap[j + sy - surface.Bounds.Y1], 4 * (sx - surface.Bounds.X1), sw, src[j + y - bmp.Bounds.Y1], 4 * (x - bmp.Bounds.X1), mska[j * pstep], boff);
             }
         }
     }
@@ -141,7 +141,7 @@ namespace MivaFen.Render.Uwp
             }
 
             var dst = surface.Bitmap;
-            generatorCount.DetachMethod(dst[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 2 * index, msk, moff);
+            generatorCount.DetachMethod(dst[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 0, msk, moff);
         }
 
         internal override void Join(PdfRenderingSurface bmp, int x, int y, int sw, int sh, int sx, int sy, IMaskRenderingSurface msk, int mw)
@@ -173,7 +173,7 @@ namespace MivaFen.Render.Uwp
             var dst = surface.Bitmap;
             for (var j = 0; j < sh; j++)
             {
-                generatorCount.DetachMethod(dst[j + sy - surface.Bounds.Y1], sx - surface.Bounds.X1, sw, src[j + y - bmp.Bounds.Y1], 2 * x, mska[j * pstep], boff);
+                generatorCount.DetachMethod(dst[j + sy - surface.Bounds.Y1], sx - surface.Bounds.X1, sw, src[j + y - bmp.Bounds.Y1], 2 * (x - bmp.Bounds.X1), mska[j * pstep], boff);
             }
         }
     }

@@ -39,7 +39,7 @@ namespace MivaFen.Render.Uwp
                 lineBuffer[4 * i + 1] = (byte)((uint)(colors[colorOffset + i] >> 8) & 0xFFU);
                 lineBuffer[4 * i + 2] = (byte)((uint)colors[colorOffset + i] & 0xFFU);
             }
-            wrapperAvailable.ConnectPlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, lineBuffer, colorOffset * 4, coverage, coverageOffset);
+            wrapperAvailable.ConnectPlugin(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, length, lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void PrintActivity(PdfRenderingSurface source, int sourceX, int sourceY, int alpha, int rowCount, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -70,7 +70,7 @@ namespace MivaFen.Render.Uwp
             {
                 // Source offsets use source.Width and the target offsets use surface.Width, so the
                 // two surfaces may differ in width.
-                wrapperAvailable.ConnectPlugin(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 4, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskData, i * maskStride + maskX);
+                wrapperAvailable.ConnectPlugin(surface.Bitmap, ((i + targetY - surface.Bounds.Y1) * surface.Width + (targetX - surface.Bounds.X1)) * 4, alpha, sourceData, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskData, i * maskStride + maskX);
             }
         }
     }

@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
                 this.wrapperSet[4 * i + 1] = (byte)((firstLine[keywordsHeader + i] >> 8) & 0xff);
                 this.wrapperSet[4 * i + 2] = (byte)(firstLine[keywordsHeader + i] & 0xff);
             }
-            this.filterSet.EditTreeNode(this.dataHeader.Bitmap, ((wrapperSet - this.dataHeader.Bounds.Y1) * this.dataHeader.lineInstance + (dataHeader - this.dataHeader.Bounds.X1)) * 4, variableHandle, this.wrapperSet, keywordsHeader * 4, filterSet, lineInstance);
+            this.filterSet.EditTreeNode(this.dataHeader.Bitmap, ((wrapperSet - this.dataHeader.Bounds.Y1) * this.dataHeader.lineInstance + (dataHeader - this.dataHeader.Bounds.X1)) * 4, variableHandle, this.wrapperSet, 0, filterSet, lineInstance);
         }
 
         internal override void DisableReference(PdfRenderingSurface dataHeader, int wrapperSet, int variableHandle, int firstLine, int keywordsHeader, int filterSet, int lineInstance, IMaskRenderingSurface propStoreHeader, int wrapper)
@@ -80,7 +80,7 @@ namespace MivaFen.Render.Uwp
             {
                 // The mask index is j times the row stride plus mask_x, counted in mask bytes, one
                 // per pixel, with no factor of 4.
-                this.filterSet.EditTreeNode(this.dataHeader.Bitmap, ((j + lineInstance - this.dataHeader.Bounds.Y1) * this.dataHeader.lineInstance + (filterSet - this.dataHeader.Bounds.X1)) * 4, firstLine, mask_bitmap, ((j + variableHandle - dataHeader.Bounds.Y1) * dataHeader.lineInstance + wrapperSet) * 4, maskBitmap, j * mask_stride_multi + mask_x);
+                this.filterSet.EditTreeNode(this.dataHeader.Bitmap, ((j + lineInstance - this.dataHeader.Bounds.Y1) * this.dataHeader.lineInstance + (filterSet - this.dataHeader.Bounds.X1)) * 4, firstLine, mask_bitmap, ((j + variableHandle - dataHeader.Bounds.Y1) * dataHeader.lineInstance + (wrapperSet - dataHeader.Bounds.X1)) * 4, maskBitmap, j * mask_stride_multi + mask_x);
             }
         }
     }
