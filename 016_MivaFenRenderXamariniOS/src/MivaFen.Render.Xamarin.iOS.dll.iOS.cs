@@ -462,9 +462,10 @@ namespace MivaFen.Render.Xamarin.iOS {
 		}
 		
 		internal override void PublishTreeNode(System.IO.Stream stream) {
-			// Writes Width * Height bytes, which is only half of the two-byte-per-pixel buffer.
-			stream.Write(this.bitmap, 0, (this.Width 
-							* this.Height));
+			// Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+			stream.Write(this.bitmap, 0, ((this.Width 
+							* this.Height) 
+							* 2));
 		}
 		
 		internal override bool ExtractDeployment(int width, int height) {

@@ -102,9 +102,8 @@ namespace MivaFen.Render.Uwp
 
 		internal override void SplitTemplate(System.IO.Stream template)
 		{
-			// Writes Width * Height bytes, which is half the buffer since each pixel takes two
-			// bytes.
-			template.Write(this.bitmap, 0, Width * Height);
+			// Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+			template.Write(this.bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool LoadDeployment(int width, int height)

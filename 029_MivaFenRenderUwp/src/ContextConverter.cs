@@ -319,9 +319,8 @@ namespace MivaFen.Render.Uwp
 		
 		internal override void InsertDialog(System.IO.Stream stream)
 		{
-			// Only Width*Height bytes are written, which is half the interleaved grey/alpha
-			// buffer.
-			stream.Write(bitmap, 0, Width * Height);
+			// Width*Height*2 bytes are written, the whole interleaved grey/alpha buffer.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool SelectCommand(int width,int height)

@@ -88,9 +88,8 @@ namespace MivaFen.Render.Uwp
 
 		internal override void OpenFunction(System.IO.Stream logCollection)
 		{
-			// Writes Width * Height bytes, which is only the first half of the two-byte-per-pixel
-			// buffer.
-			logCollection.Write(bitmap, 0, Width * Height);
+			// Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+			logCollection.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool SelectIcon(int logCollection, int childUrl)

@@ -137,9 +137,8 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		internal override void ToggleCondition(Stream writeStream)
 		{
-			// Writes Width * Height bytes from a buffer that holds two bytes per pixel, so only
-			// the first half of the interleaved data goes out.
-			writeStream.Write(bitmap, 0, Width * Height);
+			// Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+			writeStream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		/// <summary>

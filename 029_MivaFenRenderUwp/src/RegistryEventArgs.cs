@@ -106,9 +106,8 @@ namespace MivaFen.Render.Uwp
 
         internal override void RegisterOutline(Stream stream)
         {
-            // Writes Width * Height bytes, which is half the buffer, since each pixel takes two
-            // bytes.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         /// <summary>

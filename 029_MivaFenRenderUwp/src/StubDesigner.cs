@@ -133,9 +133,8 @@ namespace MivaFen.Render.Uwp
         /// <param name="stream">Stream to copy bitmap data from.</param>
         internal override void QuoteResource(Stream stream)
         {
-            // Writes Width * Height bytes, which is half of the two-byte-per-pixel buffer,
-            // starting from the beginning.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the gray and alpha pair of every pixel.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool BatchBuildComponent(int width, int height)
