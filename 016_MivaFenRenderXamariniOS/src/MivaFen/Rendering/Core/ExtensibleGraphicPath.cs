@@ -74,7 +74,7 @@ namespace MivaFen.Rendering.Core
         {
             get
             {
-                return points[pointsCount - 2];
+                return points[pointsStart + pointsCount - 2];
             }
         }
 
@@ -82,7 +82,7 @@ namespace MivaFen.Rendering.Core
         {
             get
             {
-                return points[pointsCount - 1];
+                return points[pointsStart + pointsCount - 1];
             }
         }
 
@@ -120,14 +120,14 @@ namespace MivaFen.Rendering.Core
         }
 
         /// <summary>
-        /// Grows by one fixed step at most and moves the live window to index 0. This discards any
-        /// free slots before the start.
+        /// Grows by at least one fixed step, more when the request needs it, and moves the live
+        /// window to index 0. This discards any free slots before the start.
         /// </summary>
         private void EnsureCapacity(int extraPoints, int extraOperators)
         {
             if (pointsStart + pointsCount + extraPoints > points.Length)
             {
-                double[] newPoints = new double[points.Length + 8192];
+                double[] newPoints = new double[Math.Max(points.Length + 8192, pointsCount + extraPoints)];
                 Buffer.BlockCopy(points, pointsStart * 8, newPoints, 0, pointsCount * 8);
                 points = newPoints;
                 pointsStart = 0;
@@ -135,7 +135,7 @@ namespace MivaFen.Rendering.Core
 
             if (operatorsStart + operatorsCount + extraOperators > operators.Length)
             {
-                byte[] newOperators = new byte[operators.Length + 4096];
+                byte[] newOperators = new byte[Math.Max(operators.Length + 4096, operatorsCount + extraOperators)];
                 Buffer.BlockCopy(operators, operatorsStart, newOperators, 0, operatorsCount);
                 operators = newOperators;
                 operatorsStart = 0;
@@ -183,7 +183,7 @@ namespace MivaFen.Rendering.Core
         internal override void ClosePath()
         {
             EnsureCapacity(0, 1);
-            operators[operatorsCount++] = 5;
+            operators[operatorsStart + operatorsCount++] = 5;
         }
 
         internal void SetMoveOffset(double offsetX, double offsetY)
@@ -195,9 +195,9 @@ namespace MivaFen.Rendering.Core
         internal void MoveTo(double x, double y)
         {
             EnsureCapacity(2, 1);
-            points[pointsCount++] = x;
-            points[pointsCount++] = y;
-            operators[operatorsCount++] = 0;
+            points[pointsStart + pointsCount++] = x;
+            points[pointsStart + pointsCount++] = y;
+            operators[operatorsStart + operatorsCount++] = 0;
         }
 
         /// <summary>
@@ -208,10 +208,10 @@ namespace MivaFen.Rendering.Core
         {
             if (operatorsCount > 0)
             {
-                if (operators[operatorsCount - 1] == 0)
+                if (operators[operatorsStart + operatorsCount - 1] == 0)
                 {
-                    points[pointsCount - 2] = x;
-                    points[pointsCount - 1] = y;
+                    points[pointsStart + pointsCount - 2] = x;
+                    points[pointsStart + pointsCount - 1] = y;
                     return;
                 }
             }
@@ -231,9 +231,9 @@ namespace MivaFen.Rendering.Core
         internal void LineTo(double x, double y)
         {
             EnsureCapacity(2, 1);
-            points[pointsCount++] = x;
-            points[pointsCount++] = y;
-            operators[operatorsCount++] = 1;
+            points[pointsStart + pointsCount++] = x;
+            points[pointsStart + pointsCount++] = y;
+            operators[operatorsStart + operatorsCount++] = 1;
         }
 
         internal void RelativeLineTo(double dx, double dy)
@@ -244,33 +244,33 @@ namespace MivaFen.Rendering.Core
         internal void CurveTo(double x1, double y1, double x2, double y2, double x3, double y3)
         {
             EnsureCapacity(6, 1);
-            points[pointsCount++] = x1;
-            points[pointsCount++] = y1;
-            points[pointsCount++] = x2;
-            points[pointsCount++] = y2;
-            points[pointsCount++] = x3;
-            points[pointsCount++] = y3;
-            operators[operatorsCount++] = 2;
+            points[pointsStart + pointsCount++] = x1;
+            points[pointsStart + pointsCount++] = y1;
+            points[pointsStart + pointsCount++] = x2;
+            points[pointsStart + pointsCount++] = y2;
+            points[pointsStart + pointsCount++] = x3;
+            points[pointsStart + pointsCount++] = y3;
+            operators[operatorsStart + operatorsCount++] = 2;
         }
 
         internal void CurveToV(double x2, double y2, double x3, double y3)
         {
             EnsureCapacity(4, 1);
-            points[pointsCount++] = x2;
-            points[pointsCount++] = y2;
-            points[pointsCount++] = x3;
-            points[pointsCount++] = y3;
-            operators[operatorsCount++] = 3;
+            points[pointsStart + pointsCount++] = x2;
+            points[pointsStart + pointsCount++] = y2;
+            points[pointsStart + pointsCount++] = x3;
+            points[pointsStart + pointsCount++] = y3;
+            operators[operatorsStart + operatorsCount++] = 3;
         }
 
         internal void CurveToY(double x1, double y1, double x3, double y3)
         {
             EnsureCapacity(4, 1);
-            points[pointsCount++] = x1;
-            points[pointsCount++] = y1;
-            points[pointsCount++] = x3;
-            points[pointsCount++] = y3;
-            operators[operatorsCount++] = 4;
+            points[pointsStart + pointsCount++] = x1;
+            points[pointsStart + pointsCount++] = y1;
+            points[pointsStart + pointsCount++] = x3;
+            points[pointsStart + pointsCount++] = y3;
+            operators[operatorsStart + operatorsCount++] = 4;
         }
 
         /// <summary>
