@@ -190,10 +190,12 @@ namespace MivaFen.Rendering.Core
             double[] newPoints = new double[points.Length + path.PointsCount];
             Buffer.BlockCopy(points, 0, newPoints, 0, points.Length * 8);
             Buffer.BlockCopy(path.Points, path.PointsStart * 8, newPoints, points.Length * 8, path.PointsCount * 8);
+            pointsCount = points.Length - pointsStart + path.PointsCount;
             points = newPoints;
             byte[] newOperators = new byte[operators.Length + path.Operators.Length];
             Buffer.BlockCopy(operators, 0, newOperators, 0, operators.Length);
             Buffer.BlockCopy(path.Operators, path.OperatorsStart, newOperators, operators.Length, path.OperatorsCount);
+            operatorsCount = operators.Length - operatorsStart + path.OperatorsCount;
             operators = newOperators;
         }
 
