@@ -278,13 +278,13 @@ namespace MivaFen.Rendering.Core
         {
             List<PdfFunction> functionList = new List<PdfFunction>();
             GraphicShading shading = new GraphicShading(cosShading);
-            cosShading.GetKeyValueAsNumber(PdfNames.ShadingType, -1);
+            shading.Type = (int)cosShading.GetKeyValueAsNumber(PdfNames.ShadingType, shading.Type);
             if (cosShading[PdfNames.ColorSpace] == null)
             {
                 return null;
             }
-            // The type argument reaches only the colour space, so Type keeps the value 2 set in
-            // the constructor.
+            // The type argument reaches only the colour space; Type comes from the ShadingType
+            // entry, or keeps the value 2 set in the constructor when that entry is absent.
             shading.ColorSpace = PdfColorSpace.CreateFromCosColorSpace(cosShading[PdfNames.ColorSpace], type);
             PdfCosArray array = cosShading[PdfNames.Background] as PdfCosArray;
             if (array != null)
