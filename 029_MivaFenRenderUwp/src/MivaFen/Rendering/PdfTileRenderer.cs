@@ -70,6 +70,7 @@ namespace MivaFen.Rendering
             // This dictionary may be shared by several renderers. Pattern tiles are stored and
             // reused through it, and Reset clears it for every renderer that shares it.
             this.renderingCache = renderingCache;
+            renderNodeProvider = new PdfRenderNode.PdfRenderNodeProvider();
             transformation = new PdfMatrix();
             
             this.threadID = threadID;
