@@ -192,9 +192,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             {
                                 if (a == 0)
                                 {
-                                    // A fully transparent int pixel only has its alpha set to 255;
-                                    // its RGB is kept, unlike the byte path, which turns it white.
-                                    line[i] = unchecked((int)0xFF000000) + (line[i] & 0x00FFFFFF);
+                                    // A fully transparent int pixel becomes opaque white, as in
+                                    // the byte path.
+                                    line[i] = unchecked((int)0xFFFFFFFF);
                                 }
                                 else
                                 {

@@ -106,7 +106,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
             {
                 // Runs only when RebuildAssembly is set. Each partly transparent pixel is flattened onto
                 // white and made opaque. For example, a = 128 and r = 0 gives (0 + 128·255) >> 8 =
-                // 127. A fully transparent pixel only gets alpha 255 and keeps its colour bits.
+                // 127. A fully transparent pixel becomes opaque white.
                 for (int i = 0; i < bitmap.Length; i++)
                 {
                     var a = (byte)(bitmap[i] >> 24);
@@ -114,7 +114,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                     {
                         if (a == 0)
                         {
-                            bitmap[i] = (int)(unchecked((int)0xff000000) + (bitmap[i] & 0x00ffffff));
+                            bitmap[i] = unchecked((int)0xffffffff);
                         }
                         else
                         {

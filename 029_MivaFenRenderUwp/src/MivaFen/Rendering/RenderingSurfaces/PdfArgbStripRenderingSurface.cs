@@ -191,9 +191,9 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             {
                                 if (a == 0)
                                 {
-                                    // A zero-alpha packed pixel keeps its RGB bits and only gets
-                                    // alpha 255, while the byte path forces it to white.
-                                    line[x] = unchecked((int)0xFF000000) + (line[x] & 0xFFFFFF);
+                                    // A zero-alpha packed pixel becomes opaque white, as in the
+                                    // byte path.
+                                    line[x] = unchecked((int)0xFFFFFFFF);
                                 }
                                 else
                                 {
