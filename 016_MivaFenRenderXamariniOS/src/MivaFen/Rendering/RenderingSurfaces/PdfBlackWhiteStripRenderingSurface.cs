@@ -119,8 +119,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		internal override bool OrderForm(int width, int height)
 		{
 			byte[][] bitmap = Bitmap;
-            // Width is taken from this.Width, not from the width parameter.
-            int byteWidth = (this.Width + 7) / 8;
+            // Width is taken from the width parameter.
+            int byteWidth = (width + 7) / 8;
 			return !(bitmap.Length < height || bitmap[0].Length < byteWidth);
 		}
 

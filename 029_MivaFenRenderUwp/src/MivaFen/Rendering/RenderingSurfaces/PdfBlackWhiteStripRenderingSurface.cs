@@ -114,8 +114,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
         internal override bool SortImage(int x, int y)
         {
             byte[][] bitmap = Bitmap;
-            int stride = (Width + 7) >> 3;
-            // For this layout the check is on the row stride, not on x.
+            int stride = (x + 7) >> 3;
+            // For this layout the check is on the row stride of x.
             return !(bitmap.Length < y || bitmap[0].Length < stride);
         }
 
