@@ -63,7 +63,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 		internal override void ExitGroup(int x, int y, int width, int height)
 		{
-			Bounds = new BoundingBox(x, y, x + Width, y + Height);
+			Bounds = new BoundingBox(x, y, x + width, y + height);
 			var sourceBitmap = new T[height][];
 			for (int i = 0; i < height; i++)
 			{

@@ -67,12 +67,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		public T[][] Bitmap => bitmap as T[][];
 
 		/// <summary>
-		/// Bounds keep the current Width and Height, not the width and height passed in, which size
-		/// only the new rows.
+		/// Bounds take the width and height passed in, which also size the new rows.
 		/// </summary>
 		internal override void UnregisterStub(int x, int y, int width, int height)
 		{
-			Bounds = new Core.BoundingBox(x, y, x + Width, y + Height);
+			Bounds = new Core.BoundingBox(x, y, x + width, y + height);
 
 			// Each row is width * pixelSize elements, e.g. 100 pixels at 3 bytes gives 300 bytes
 			// per row.
