@@ -48,9 +48,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					y = height - 1;
 				}
 				index = RegisterToolbar (x, nameToken.Height - y - 1);
-				// Palette bytes are R, G, B, A; alpha comes from the palette entry with no opacity
-				// scaling.
-				previousMessage [firstColor] = (keywordsID [4 * index + 3] << 24) + (keywordsID [4 * index + 0] << 16) + (keywordsID [4 * index + 1] << 8) + keywordsID [4 * index + 2];
+				// Palette bytes are R, G, B, A; alpha comes from the palette entry scaled by the
+				// opacity.
+				previousMessage [firstColor] = (keywordsID [4 * index + 3] * this.containerEnabled / 255 << 24) + (keywordsID [4 * index + 0] << 16) + (keywordsID [4 * index + 1] << 8) + keywordsID [4 * index + 2];
 				++firstColor;
 
 				this.childId = ActivatorInfo.AddConnection (this.childId);

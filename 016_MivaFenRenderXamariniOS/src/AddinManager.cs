@@ -59,8 +59,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 // Rows are read bottom-up: y = 0 reads the last stored row.
                 int ind = ReplaceStub(x, this.firstGenerator.Height - y - 1);
 
-                // Bytes 0 to 2 go to bits 16, 8 and 0, and byte 3 goes to the top 8 bits.
-                buffer[index] = (_palette[4 * ind + 3] << 24) + (_palette[4 * ind] << 16) + (_palette[4 * ind + 1] << 8) + _palette[4 * ind + 2];
+                // Bytes 0 to 2 go to bits 16, 8 and 0, and byte 3, scaled by the opacity, goes
+                // to the top 8 bits.
+                buffer[index] = (_palette[4 * ind + 3] * addressToken / 255 << 24) + (_palette[4 * ind] << 16) + (_palette[4 * ind + 1] << 8) + _palette[4 * ind + 2];
 
                 index++;
                 this.nodeDisposed = ToolboxToken.ReplaceFile(this.nodeDisposed);

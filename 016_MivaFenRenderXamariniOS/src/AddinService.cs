@@ -66,9 +66,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				if (g >= b)
 					g = b - 1;
 				c = GenerateDeployment(f, rootSession.Height - g - 1);
-				// Alpha comes from the palette's fourth byte and is not scaled by the opacity
-				// byte.
-				activeValues[urlDisposed] = (PaletteValue(c, 3) << 24) + (PaletteValue(c, 0) << 16) + (PaletteValue(c, 1) << 8)
+				// Alpha comes from the palette's fourth byte and is scaled by the opacity byte.
+				activeValues[urlDisposed] = (PaletteValue(c, 3) * nameEnabled / 255 << 24) + (PaletteValue(c, 0) << 16) + (PaletteValue(c, 1) << 8)
 					+ PaletteValue(c, 2);
 				urlDisposed++;
 				session = NetworkContext.OpenContext(session);

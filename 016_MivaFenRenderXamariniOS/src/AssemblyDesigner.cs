@@ -65,7 +65,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// Rows are flipped because the source is stored bottom-up.
 				var i1 = this.SelectTextFile(_imgX, this.windowHeader.Height - _imgY - 1);
 
-				pixels[offset] = (this.palette[(i1 * 4) + 3] << 24) +
+				pixels[offset] = (this.palette[(i1 * 4) + 3] * this.rootData / 255 << 24) +
 										   (this.palette[i1 * 4] << 16) +
 										   (this.palette[(i1 * 4) + 1] << 8) +
 										   (this.palette[(i1 * 4) + 2]);

@@ -4,7 +4,7 @@ using MivaFen.Content;
 namespace MivaFen.Render.Xamarin.iOS
 {
 	/// <summary>
-	/// Nearest-neighbour RGBA sampler. Global opacity is not applied.
+	/// Nearest-neighbour RGBA sampler. Alpha is scaled by the global opacity.
 	/// </summary>
 	internal class AssemblyProvider : AddinTable
 	{
@@ -46,7 +46,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// Bottom-up row, with a stride of 4.
 				int offset = ((previousAddress.Height - row - 1) * width + column) * propStorePosition;
 				// RGBA is repacked as ARGB.
-				previousOutput[activeLock] = (strip[offset + 3] << 24) + (strip[offset] << 16) + (strip[offset + 1] << 8) + strip[offset + 2];
+				previousOutput[activeLock] = (strip[offset + 3] * outputInstance / 255 << 24) + (strip[offset] << 16) + (strip[offset + 1] << 8) + strip[offset + 2];
 				activeLock++;
 				variableHeader = DriveInvoker.RebuildTextFile(variableHeader);
 				rootSession--;

@@ -42,8 +42,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				// Rows are stored bottom-up at 4 bytes per pixel. With width 10, height 5, imgY 0
 				// and imgX 2, the offset is (4*10+2)*4 = 168.
 				int offset = ((rootSession.Height - imgY - 1) * imgWidth + imgX) * reasonHeader;
-				// Byte 3 goes to the top byte and bytes 0..2 fill the lower three.
-				activeValues[urlDisposed] = (data[offset + 3] << 24) + (data[offset] << 16) + (data[offset + 1] << 8) + data[offset + 2];
+				// Byte 3, scaled by the opacity, goes to the top byte and bytes 0..2 fill the
+				// lower three.
+				activeValues[urlDisposed] = (data[offset + 3] * nameEnabled / 255 << 24) + (data[offset] << 16) + (data[offset + 1] << 8) + data[offset + 2];
 				++urlDisposed;
 				session = NetworkContext.OpenContext(session);
 			} while (--valuesLength > 0);

@@ -50,8 +50,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 				// Rows are read in reverse order, and the pixel index is multiplied by the bytes
 				// per pixel.
 				var index = ((this.activeVariable.Height - row - 1) * width + column) * this.syncObjectEnabled;
-				// Bytes 0, 1 and 2 go to bits 16, 8 and 0, and byte 3 is alpha.
-				pixels[offset] = (int)((int)data[index + 3] << 24) +
+				// Bytes 0, 1 and 2 go to bits 16, 8 and 0, and byte 3, scaled by the opacity, is
+				// alpha.
+				pixels[offset] = (int)((int)data[index + 3] * this.fontDisposed / 255 << 24) +
 				                 ((int)data[index] << 16) + ((int)data[index + 1] << 8) +
 				                 (int)data[index + 2];
 				offset++;

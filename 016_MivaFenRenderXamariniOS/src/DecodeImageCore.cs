@@ -181,10 +181,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     bitMask = 15;
                     rowStride = (image.Width + 1) / 2;
                     break;
-                // For 8 bits rowStride stays zero, so FreeNode only reads row 0 unless it is
-                // overridden.
+                // For 8 bits a row takes one byte per pixel.
                 default:
                     bitMask = 255;
+                    rowStride = image.Width;
                     break;
             }
         }
@@ -460,8 +460,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 // Rows are flipped as in the other samplers, since storage is bottom-up.
                 colorIndex = FreeNode(column, currentNames.Height - row - 1);
                 // Palette entries are stored as red, green, blue, alpha and are packed here as
-                // ARGB.
-                pixels[offset] = (palette[colorIndex * 4 + 3] << 24) + (palette[colorIndex * 4] << 16) + (palette[colorIndex * 4 + 1] << 8)
+                // ARGB, the alpha scaled by the opacity.
+                pixels[offset] = (palette[colorIndex * 4 + 3] * userDataMap / 255 << 24) + (palette[colorIndex * 4] << 16) + (palette[colorIndex * 4 + 1] << 8)
                     + palette[colorIndex * 4 + 2];
                 offset++;
                 lastCategory = PartitionQueue.FormatDirectory(lastCategory);

@@ -66,9 +66,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				// Rows are flipped: y of 0 reads the bottom row, height - 1 the top.
 				index = ReplaceVector(x, lineHandle.Height - y - 1);
 
-				// Packs the four bytes at index into one int as byte 3 in the top bits, then bytes
-				// 0, 1 and 2; e.g. bytes 10,20,30,40 give 0x280A141E.
-				wrapperHeader[syncObjectCollection] = (nextFont[(4 * index) + 3] << 24) | (nextFont[4 * index + 0] << 16) | (nextFont[(4 * index) + 1] << 8) | (nextFont[(4 * index) + 2]);
+				// Packs the four bytes at index into one int as byte 3, scaled by the opacity, in
+				// the top bits, then bytes 0, 1 and 2; e.g. bytes 10,20,30,40 at full opacity give
+				// 0x280A141E.
+				wrapperHeader[syncObjectCollection] = (nextFont[(4 * index) + 3] * nameDisposed / 255 << 24) | (nextFont[4 * index + 0] << 16) | (nextFont[(4 * index) + 1] << 8) | (nextFont[(4 * index) + 2]);
 				++syncObjectCollection;
 
 				idCount = AddinFactory.AddMemory(idCount);

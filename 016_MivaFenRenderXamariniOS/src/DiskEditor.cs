@@ -4,7 +4,8 @@ using MivaFen.Content;
 namespace MivaFen.Render.Xamarin.iOS
 {
 	/// <summary>
-	/// Nearest-neighbour palette sampler. There is no half-pixel shift and no opacity is applied.
+	/// Nearest-neighbour palette sampler. There is no half-pixel shift, and the alpha is scaled by
+	/// the opacity.
 	/// </summary>
 	internal class DiskEditor : AddinTable
 	{
@@ -58,9 +59,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				// The row is flipped because the data is stored bottom-up.
 				int paletteIndex = CloseContext(column, previousAddress.Height - row - 1);
 
-				// Palette bytes are in R, G, B, A order and are repacked as ARGB. Opacity is not
-				// applied.
-				previousOutput[activeLock] = (nameAvailable[4 * paletteIndex + 3] << 24) + (nameAvailable[4 * paletteIndex] << 16) + (nameAvailable[4 * paletteIndex + 1] << 8) + nameAvailable[4 * paletteIndex + 2];
+				// Palette bytes are in R, G, B, A order and are repacked as ARGB. The alpha is
+				// scaled by the opacity.
+				previousOutput[activeLock] = (nameAvailable[4 * paletteIndex + 3] * outputInstance / 255 << 24) + (nameAvailable[4 * paletteIndex] << 16) + (nameAvailable[4 * paletteIndex + 1] << 8) + nameAvailable[4 * paletteIndex + 2];
 
 				activeLock++;
 				variableHeader = DriveInvoker.RebuildTextFile(variableHeader);

@@ -51,8 +51,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 // 4 = 168.
                 ind = ((this.firstGenerator.Height - y - 1) * sourceWidth + x) * this.queryHeader;
 
-                // Same packing as palette entries: bytes 0 to 2 at bits 16, 8, 0, byte 3 on top.
-                buffer[index] = (data[ind + 3] << 24) + (data[ind] << 16) + (data[ind + 1] << 8) + data[ind + 2];
+                // Bytes 0 to 2 at bits 16, 8, 0, byte 3 scaled by the opacity on top.
+                buffer[index] = (data[ind + 3] * addressToken / 255 << 24) + (data[ind] << 16) + (data[ind + 1] << 8) + data[ind + 2];
 
                 index++;
                 this.nodeDisposed = ToolboxToken.ReplaceFile(this.nodeDisposed);

@@ -483,10 +483,11 @@ namespace MivaFen.Render.Xamarin.iOS
 					mask = 15;
 					bytesPerRow = (image.Width + 1) / 2;
 					break;
-				// At 8 bits or more, bytesPerRow stays 0 and pixelsPerByte is 1 at 8 bits. Above 8
-				// bits, pixelsPerByte is 0, and the division in the lookup would fail.
+				// At 8 bits a row takes one byte per pixel and pixelsPerByte is 1. Above 8 bits,
+				// pixelsPerByte is 0, and the division in the lookup would fail.
 				default:
 					mask = 255;
+					bytesPerRow = image.Width;
 					break;
 			}
 		}
@@ -578,8 +579,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				int entry = 4 * index;
 				if (entry >= 0 && entry + 3 < palette.Length)
 				{
-					// Palette entries are stored R, G, B, A and are packed into ARGB.
-					pixels[offset] = ((palette[entry + 3] << 24) + (palette[entry] << 16) + (palette[entry + 1] << 8) + palette[entry + 2]);
+					// Palette entries are stored R, G, B, A and are packed into ARGB, the alpha
+					// scaled by the constant opacity.
+					pixels[offset] = ((palette[entry + 3] * fontSet / 255 << 24) + (palette[entry] << 16) + (palette[entry + 1] << 8) + palette[entry + 2]);
 				}
 				else
 				{
@@ -637,9 +639,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					row = height - 1;
 				}
 				position = ((cancelDisposed.Height - row - 1) * width + column) * lastReason;
-				// Source bytes are R, G, B, A, reordered into ARGB. The constant opacity is not
-				// applied here.
-				pixels[offset] = ((data[position + 3] << 24) + (data[position] << 16) + (data[position + 1] << 8) + data[position + 2]);
+				// Source bytes are R, G, B, A, reordered into ARGB. The alpha is scaled by the
+				// constant opacity using / 255, as in the bilinear RGBA path.
+				pixels[offset] = ((data[position + 3] * fontSet / 255 << 24) + (data[position] << 16) + (data[position + 1] << 8) + data[position + 2]);
 				offset++;
 				activeCancel = DialogEventArgs.ListNetwork(activeCancel);
 				count--;

@@ -33,7 +33,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 d = ((variableToken.Height - y1 - 1) * imgW + x1) * base.sessionLength;
 
-                buffer[offset] = (imgData[d + 3] << 24) + (imgData[d] << 16) + (imgData[d + 1] << 8) + imgData[d + 2];
+                buffer[offset] = (imgData[d + 3] * keywordsInitialized / 255 << 24) + (imgData[d] << 16) + (imgData[d + 1] << 8) + imgData[d + 2];
 
                 offset++;
                 dataSet = LineService.ViewMethod(dataSet);

@@ -53,8 +53,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				// Row index is flipped so image row 0 is read from the bottom.
 				paletteIndex = DeleteTreeNode(sampleX, session.Height - sampleY - 1);
-				// Packs the palette entry as ARGB from bytes stored R, G, B, A.
-				wrapperPosition[managerHeader] = (idEnabled[4 * paletteIndex + 3] << 24) + (idEnabled[4 * paletteIndex] << 16) + (idEnabled[4 * paletteIndex + 1] << 8) + idEnabled[4 * paletteIndex + 2];
+				// Packs the palette entry as ARGB from bytes stored R, G, B, A, the alpha scaled
+				// by the opacity.
+				wrapperPosition[managerHeader] = (idEnabled[4 * paletteIndex + 3] * keywordsInstance / 255 << 24) + (idEnabled[4 * paletteIndex] << 16) + (idEnabled[4 * paletteIndex + 1] << 8) + idEnabled[4 * paletteIndex + 2];
 				managerHeader++;
 				lineCollection = TreeNodeSite.IncreasePlugin(lineCollection);
 			}while (--rootManager > 0);

@@ -59,8 +59,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				// The row is flipped because the source rows are stored bottom-up.
 				index = AllocateReference(column, propStoreCollection.Height - row - 1);
 				// Each palette entry is 4 bytes: bytes 0 to 2 become red, green and blue, and byte
-				// 3 becomes alpha.
-				wrapperMap[rootLog] = (versionInstance[4 * index + 3] << 24) + (versionInstance[4 * index] << 16) + (versionInstance[4 * index + 1] << 8) + versionInstance[4 * index + 2];
+				// 3, scaled by the opacity, becomes alpha.
+				wrapperMap[rootLog] = (versionInstance[4 * index + 3] * currentVariable / 255 << 24) + (versionInstance[4 * index] << 16) + (versionInstance[4 * index + 1] << 8) + versionInstance[4 * index + 2];
 				rootLog++;
 				lineCollection = AddinOptions.CheckXmlFile(lineCollection);
 				managerPosition--;

@@ -5,8 +5,7 @@ using MivaFen.Core;
 namespace MivaFen.Render.Xamarin.iOS
 {
     /// <summary>
-    /// Nearest-pixel sampler for 4-byte pixels. It copies the stored alpha directly and does not
-    /// apply opacity.
+    /// Nearest-pixel sampler for 4-byte pixels. It scales the stored alpha by the opacity.
     /// </summary>
     internal class ServerStack : ImageToken
     {
@@ -50,7 +49,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
                 // The row is flipped because the data is stored bottom-up.
                 num = ((handlerHeader.Height - num5 - 1) * width + num4) * dataInitialized;
-                raster[offset] = (array[num + 3] << 24) + (array[num] << 16) + (array[num + 1] << 8) + array[num + 2];
+                raster[offset] = (array[num + 3] * lockPosition / 255 << 24) + (array[num] << 16) + (array[num + 1] << 8) + array[num + 2];
                 offset++;
                 nextData = DriveDesigner.ChangeIcon(nextData);
                 length--;

@@ -5,7 +5,7 @@ using MivaFen.Core;
 namespace MivaFen.Render.Xamarin.iOS
 {
 	/// <summary>
-	/// Nearest-neighbour sampler for 4-byte RGBA images, copying source alpha unchanged.
+	/// Nearest-neighbour sampler for 4-byte RGBA images, scaling source alpha by the opacity.
 	/// </summary>
 	internal class TeltanexTable: ReferenceType
 	{
@@ -45,8 +45,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					sampleY = height - 1;
 				}
 				offset = ((session.Height - sampleY - 1) * width + sampleX) * propStoreSet;
-				// Source bytes are R, G, B, A; output is packed ARGB with no alpha scaling.
-				wrapperPosition[managerHeader] = (pixels[offset + 3] << 24) + (pixels[offset] << 16) + (pixels[offset + 1] << 8) + pixels[offset + 2];
+				// Source bytes are R, G, B, A; output is packed ARGB with alpha scaled by the
+				// opacity.
+				wrapperPosition[managerHeader] = (pixels[offset + 3] * keywordsInstance / 255 << 24) + (pixels[offset] << 16) + (pixels[offset + 1] << 8) + pixels[offset + 2];
 				managerHeader++;
 				lineCollection = TreeNodeSite.IncreasePlugin(lineCollection);
 			}while (--rootManager > 0);

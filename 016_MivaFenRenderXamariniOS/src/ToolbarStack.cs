@@ -43,10 +43,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 // Rows are flipped and lastId (4) gives bytes per pixel.
                 idx = ((parentKeywords.Height - ty - 1)*sw + tx) * lastId;
-                // Source bytes are ordered red, green, blue, alpha and repacked as ARGB; opacity
-                // is not applied here.
+                // Source bytes are ordered red, green, blue, alpha and repacked as ARGB; alpha is
+                // scaled by the opacity.
                 nameInstance[queryInstance] =
-                    (bits[idx + 3] << 24) |
+                    (bits[idx + 3] * propStoreHeader / 255 << 24) |
                     (bits[idx] << 16) |
                     (bits[idx + 1] << 8) |
                     (bits[idx + 2]);

@@ -38,8 +38,9 @@ namespace MivaFen.Render.Uwp
 				// Rows are flipped. E.g. width 10, height 5, px 2, py 0 gives ((4 * 10) + 2) * 4 =
 				// 168.
 				int index = ((idCount.Height - py - 1) * width + px) * userDataHandle;
-				// Source byte 3 goes to the top byte; bytes 0 to 2 follow in order.
-				pixels[offset] = (data[index + 3] << 24) + (data[index] << 16) + (data[index + 1] << 8) + data[index + 2];
+				// Source byte 3, scaled by the opacity, goes to the top byte; bytes 0 to 2 follow
+				// in order.
+				pixels[offset] = (data[index + 3] * propStoreCount / 255 << 24) + (data[index] << 16) + (data[index + 1] << 8) + data[index + 2];
 				offset++;
 				nodeCollection = DeviceDesigner.Allocate(nodeCollection);
 				count--;

@@ -46,8 +46,9 @@ namespace MivaFen.Render.Uwp
 				// Rows are flipped: py = 0 reads the last image row. The base lookup always
 				// returns entry 0.
 				int index = this.SplitAssistant(px, idCount.Height - py - 1);
-				// Palette byte 3 fills the top byte; bytes 0, 1, 2 fill the lower three.
-				pixels[offset] = (timerToken[4 * index + 3] << 24) + (timerToken[4 * index] << 16) + (timerToken[4 * index + 1] << 8) + timerToken[4 * index + 2];
+				// Palette byte 3, scaled by the opacity, fills the top byte; bytes 0, 1, 2 fill the
+				// lower three.
+				pixels[offset] = (timerToken[4 * index + 3] * propStoreCount / 255 << 24) + (timerToken[4 * index] << 16) + (timerToken[4 * index + 1] << 8) + timerToken[4 * index + 2];
 				offset++;
 				nodeCollection = DeviceDesigner.Allocate(nodeCollection);
 				count--;
