@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			else if (parentAddress == null && mask == null)
 			{
-				parentAddress = new byte[size];
+				parentAddress = new byte[capacity];
 			}
 			lastX = 2147483632;
 			originX = minX;

@@ -67,7 +67,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // a surface.
                 if (pathCache == null && mask == null)
                 {
-                    pathCache = new byte[num];
+                    pathCache = new byte[this.capacity];
                 }
             }
             // A sentinel far from any real x, so the first pixel of a line never matches lastX + 1

@@ -71,7 +71,7 @@ namespace MivaFen.Render.Xamarin.iOS
             else if ((this._text == null) && (surface == null))
             {
                 // A previous masked call may have left _text null even though its size is enough.
-                this._text = new byte[i];
+                this._text = new byte[this._max_x];
             }
 
             this._spans_cap = 2147483632;

@@ -50,7 +50,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if ((keywordsInitialized == null) && (mask == null))
 			{
-				keywordsInitialized = new byte[length];
+				keywordsInitialized = new byte[capacity];
 			}
 			// This sentinel keeps the first pixel from ever counting as lastX + 1, so it always
 			// opens a new span.

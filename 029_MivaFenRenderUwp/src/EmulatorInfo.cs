@@ -72,7 +72,7 @@ namespace MivaFen.Render.Uwp
             }
             else if (keywordsInitialized == null && maskRenderingSurface == null)
             {
-                keywordsInitialized = new byte[neededSpansCount];
+                keywordsInitialized = new byte[this.maxX];
             }
 
             this.fillCap = int.MaxValue - 15;

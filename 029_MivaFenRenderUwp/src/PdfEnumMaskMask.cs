@@ -125,7 +125,7 @@ namespace MivaFen.Render.Uwp
             }
             else if (previousLine == null && mask == null)
             {
-                previousLine = new byte[length];
+                previousLine = new byte[allocatedLength];
             }
 
             lastLocalX = 2147483632;
