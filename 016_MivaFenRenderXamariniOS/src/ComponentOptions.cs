@@ -40,8 +40,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.lastNames = ((previousOutput.Width + 1) / 2);
 				break;
 			default:
-				// Depth 8 sets no row stride, so lastNames stays 0.
+				// Depth 8 takes one byte per pixel in a row.
 				this.previousOutput = 255;
+				this.lastNames = previousOutput.Width;
 				break;
 			}
 		}

@@ -312,6 +312,7 @@ namespace MivaFen.Render.Xamarin.iOS {
         // for depth 8.
         default:
           this.userDataAvailable = 255;
+          this.sessionToken = userDataAvailable.Width;
           return;
       }
     }

@@ -42,6 +42,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     break;
                 default:
                     versionAvailable = 255;
+                    valuesID = pdfImage.Width;
                     break;
             }
         }

@@ -39,8 +39,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.lastNames = ((previousOutput.Width + 1) / 2);
 				break;
 			default:
-				// At depth 8 the row stride stays 0.
+				// At depth 8 a row takes one byte per pixel.
 				this.previousOutput = 255;
+				this.lastNames = previousOutput.Width;
 				break;
 			}
 		}

@@ -36,6 +36,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     break;
                 default:
                     this.nameInstance = 255;
+                    this.childFont = nameInstance.Width;
                     break;
             }
         }

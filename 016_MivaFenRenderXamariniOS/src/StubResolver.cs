@@ -35,10 +35,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     this.uriCount = 15;
                     this.filterLength = (uriCount.Width + 1) / 2;
                     return;
-                // At 8 bits filterLength keeps its default of 0, so a row stride must come from
-                // elsewhere.
+                // At 8 bits a row takes one byte per sample.
                 default:
                     this.uriCount = 255;
+                    this.filterLength = uriCount.Width;
                     return;
             }
         }

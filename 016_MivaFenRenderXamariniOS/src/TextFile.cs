@@ -39,6 +39,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			default:
 				this.bitMask = 255;
+				this.bytesPerRow = previousMessage.Width;
 				return;
 			}
 		}

@@ -29,6 +29,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				default:
 					this.mask = 0xFF;
+					this.stride = this.imageWidth;
 					break;
 			}
 		}
@@ -493,6 +494,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				default:
 					this.mask = 0xFF;
+					this.stride = image.Width;
 					break;
 			}
 		}

@@ -41,6 +41,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     break;
                 default:
                     step = 255;
+                    firstTileIndex = vi.Width;
                     break;
             }
         }

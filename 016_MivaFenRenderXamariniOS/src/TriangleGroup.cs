@@ -701,10 +701,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				bitMask = 15;
 				rowStride = (image.Width + 1) / 2;
 				break;
-			// rowStride is left at 0 here, so CheckStore finds rows only through the default
-			// case's own indexing.
+			// At 8 bits a row takes one byte per pixel.
 			default:
 				bitMask = 255;
+				rowStride = image.Width;
 				break;
 			}
 		}

@@ -27,6 +27,7 @@ namespace MivaFen.Render.Uwp
 					if (bitsPerComponent != 4)
 					{
 						this.filterCollection = 255;
+						this.totalObjects = layer.Width;
 					}
 					else
 					{

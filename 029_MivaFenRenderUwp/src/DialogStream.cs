@@ -27,8 +27,8 @@ namespace MivaFen.Render.Uwp
                 case 0x1: this.bitMask = 1; this.rowStride = (addressPosition + 7) / 8; break;
                 case 0x2: this.bitMask = 3; this.rowStride = (addressPosition + 3) / 4; break;
                 case 0x4: this.bitMask = 15; this.rowStride = (addressPosition + 1) / 2; break;
-                // For 8 bits rowStride keeps its default, so it relies on a value set elsewhere.
-                default: this.bitMask = 255; break;
+                // For 8 bits a row takes one byte per pixel.
+                default: this.bitMask = 255; this.rowStride = addressPosition; break;
             }
         }
 

@@ -35,10 +35,10 @@ namespace MivaFen.Render.Uwp
 				this.filterCollection = 15;
 				this.totalObjects = (this.appTicketagentProvider + 1) / 2;
 				break;
-			// Any other depth is read as one byte per pixel, but totalObjects then stays zero, so
-			// every row maps onto row zero.
+			// Any other depth is read as one byte per pixel, so a row takes the width in bytes.
 			default:
 				this.filterCollection = 255;
+				this.totalObjects = this.appTicketagentProvider;
 				break;
 			}
 		}

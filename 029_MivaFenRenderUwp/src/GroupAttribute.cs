@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
     {
       wrapperAvailable = 1;
       bitsPerComponent = image.BitsPerComponent;
-      // bytesPerRow is set only for 1, 2 and 4 bits; at 8 bits it stays 0, so y is ignored.
+      // bytesPerRow rounds up for 1, 2 and 4 bits; at 8 bits it is the width.
       pixelsPerByte = 8 / bitsPerComponent;
 
       switch (bitsPerComponent)
@@ -39,6 +39,7 @@ namespace MivaFen.Render.Uwp
           break;
         default:
           valueMask = 255;
+          bytesPerRow = image.Width;
           break;
       }
     }

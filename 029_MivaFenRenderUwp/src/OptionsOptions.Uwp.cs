@@ -55,6 +55,7 @@ namespace MivaFen.Render.Uwp
 					break;
 				default:
 					this.dataDisposed = 255;
+					this.messageEnabled = fontHandle;
 					break;
 			}
 

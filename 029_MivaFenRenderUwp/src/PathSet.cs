@@ -20,7 +20,7 @@ namespace MivaFen.Render.Uwp
       wrapperAvailable = 1;
 
       bitsPerComponent = image.BitsPerComponent;
-      // Assumes bitsPerComponent divides 8; with 8 this is 1 and bytesPerRow stays 0.
+      // Assumes bitsPerComponent divides 8; with 8 this is 1 and a row is one byte per pixel.
       pixelsPerByte = 8 / bitsPerComponent;
 
       switch (bitsPerComponent)
@@ -40,6 +40,7 @@ namespace MivaFen.Render.Uwp
           break;
         default:
           valueMask = 255;
+          bytesPerRow = previousValues;
           break;
       }
     }

@@ -602,6 +602,7 @@ internal class AssemblyOptions : AssistantTable
                 break;
             default:
                 this.versionID = 0xFF;
+                this.colorInitialized = versionID.Width;
                 break;
         }
     }

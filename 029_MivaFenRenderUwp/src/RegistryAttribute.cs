@@ -17,8 +17,8 @@ namespace MivaFen.Render.Uwp
         private int bitsPerComponent;
 
         /// <summary>
-        /// Only 1, 2 and 4 bits per component get a row stride; other depths leave bytesPerRow at
-        /// zero.
+        /// At 1, 2 and 4 bits per component rows are padded to whole bytes; other depths take one
+        /// byte per pixel.
         /// </summary>
         internal RegistryAttribute(PdfVisualImage image, ConfigProvider mapper, byte[] palette, byte alpha)
             : base(image, mapper, palette, alpha)
@@ -44,6 +44,7 @@ namespace MivaFen.Render.Uwp
                     break;
                 default:
                     this.bitMask = 0xff;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }

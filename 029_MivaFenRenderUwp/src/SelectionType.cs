@@ -45,6 +45,7 @@ internal class SelectionType : TreeNodeStream
 
 			default:
 				keywordsToken = 0xff;
+				pathAvailable = paletteStream.Width;
 				break;
 		}
 	}

@@ -9,8 +9,8 @@ namespace MivaFen.Render.Uwp
 			outputCache = 1;
 
 			bitsPerComponent = image.BitsPerComponent;
-			// Only 1, 2, 4 and 8 bits divide a byte evenly; for 8 bits the stride is left to the
-			// base class.
+			// Only 1, 2, 4 and 8 bits divide a byte evenly; for 8 bits a row takes one byte per
+			// pixel.
 			pixelsPerByte = 8 / bitsPerComponent;
 			switch (bitsPerComponent)
 			{
@@ -29,6 +29,7 @@ namespace MivaFen.Render.Uwp
 					break;
 				default:
 					componentMask = 0xFF;
+					stride = propStoreAvailable;
 					break;
 			}
 		}

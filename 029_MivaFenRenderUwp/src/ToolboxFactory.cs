@@ -22,8 +22,7 @@ namespace MivaFen.Render.Uwp
             filterEnabled = 1;
 
             sessionLength = keywordsSet.BitsPerComponent;
-            // The number of samples in one byte. For depths other than 1, 2 or 4, the row stride
-            // wrapperCollection stays zero.
+            // The number of samples in one byte.
             this.handlerInstance = 8 / sessionLength;
             switch (sessionLength)
             {
@@ -40,8 +39,9 @@ namespace MivaFen.Render.Uwp
                     this.wrapperCollection = (keywordsSet.Width + 1) / 2;
                     break;
                 default:
-                    // For other depths the mask is a full byte, and the row stride is not set.
+                    // For other depths the mask is a full byte, and a row takes one byte per sample.
                     this.keywordsSet = 255;
+                    this.wrapperCollection = keywordsSet.Width;
                     break;
             }
         }

@@ -47,6 +47,7 @@ internal class ToolboxTree : Aspect
 
 			default:
 				keywordsToken = 0xff;
+				pathAvailable = this.previousUri;
 				break;
 		}
 	}
