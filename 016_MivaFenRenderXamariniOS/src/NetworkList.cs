@@ -94,7 +94,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal static int RebuildTextFile(int a, int b)
 		{
 			int o = b << 1;
-			return b <= 0x7f ? ShowQueue(a, o) : RebuildAddin(a, o);
+			return b <= 0x7f ? ShowQueue(a, o) : RebuildAddin(a, o - 0xff);
 		}
 
 		/// <summary>
@@ -154,7 +154,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// Below 0x40 a polynomial is used in place of the square root.
 			if (src < 0x40)
 			{
-				y = ShowQueue(ShowQueue((src << 4) - 12, src) + 4, src);
+				y = ShowQueue(ShowQueue((src << 4) - 12 * 0xff, src) + 4 * 0xff, src);
 			}
 			else
 			{
