@@ -75,7 +75,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 ((top - _surface.Bounds.Y1) * _surface.Width + (left - _surface.Bounds.X1)) * 2,
                 width,
                 _pictureWithColor,
-                pixelStart * 2,
+                0,
                 mask,
                 maskStart);
         }
@@ -113,7 +113,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     ((dataBitmap + clipTop - _surface.Bounds.Y1) * _surface.Width + (clipLeft - _surface.Bounds.X1)) * 2,
                     width,
                     dataBitmaps,
-                    ((dataBitmap + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + dataLeft) * 2,
+                    ((dataBitmap + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + (dataLeft - dataSurface.Bounds.X1)) * 2,
                     clipBitmaps,
                     dataBitmap * clipOffset + clipBitmap);
             }

@@ -47,7 +47,7 @@ namespace MivaFen.Render.Uwp
 				this.firstMessage[ 2 * i + 1 ] = a4;
 			}
 			this.addressCache.AllocateControl( this.parentMessage.Bitmap[ firstMessage - this.parentMessage.Bounds.Y1 ],
-				( parentMessage - this.parentMessage.Bounds.X1 ) * 2, previousUrl, this.firstMessage, namesList * 2, addressCache, handlerMap );
+				( parentMessage - this.parentMessage.Bounds.X1 ) * 2, previousUrl, this.firstMessage, 0, addressCache, handlerMap );
 		}
 		internal override void InsertAction(PdfRenderingSurface parentMessage, int firstMessage, int previousUrl, int firstLine, int namesList, int addressCache, int handlerMap, IMaskRenderingSurface timerHandle, int filterCollection)
 		{
