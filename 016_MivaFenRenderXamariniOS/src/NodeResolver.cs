@@ -74,7 +74,7 @@ internal class NodeResolver : ClientAttribute
 
         this.handlerHandle.TestAction(dest,
             (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1),
-            count, this.buffer, colorsOffset*2, coverage, coverageOffset);
+            count, this.buffer, 0, coverage, coverageOffset);
     }
 
     internal override void ChangeIcon(
@@ -114,7 +114,7 @@ internal class NodeResolver : ClientAttribute
             // times source width, plus sourceX.
             this.handlerHandle.TestAction(this.surface.Bitmap,
                 (i + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1),
-                width, src, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, mask,
+                width, src, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, mask,
                 (i*stride) + srcOffset);
         }
     }
