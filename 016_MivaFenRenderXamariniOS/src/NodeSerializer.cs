@@ -52,7 +52,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 ((y - this._surface.Bounds.Y1) * this._surface.Width + (x - this._surface.Bounds.X1)) * 3,
                 length,
                 this._buf,
-                colorIndex * 4,
+                0,
                 alpha,
                 alphaIndex);
         }
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Xamarin.iOS
                                   ((t + y - this._surface.Bounds.Y1) * this._surface.Width + (x - this._surface.Bounds.X1)) * 3,
                                   xLength,
                                   contentRenderingBuffer,
-                                  ((t + py - surface.Bounds.Y1) * surface.Width + px) * 4,
+                                  ((t + py - surface.Bounds.Y1) * surface.Width + (px - surface.Bounds.X1)) * 4,
                                   maskRenderingBuffer,
                                   t * maskBufferOffset2 + maskBufferOffset1);
             }
