@@ -73,7 +73,7 @@ internal class OptionsToken : ClientAttribute
         byte[][] dest = this.surface.Bitmap;
 
         this.handlerHandle.TestAction(dest[y - this.surface.Bounds.Y1],
-            x - this.surface.Bounds.X1, count, this.buffer, colorsOffset*2, coverage, coverageOffset);
+            x - this.surface.Bounds.X1, count, this.buffer, 0, coverage, coverageOffset);
     }
 
     internal override void ChangeIcon(
@@ -114,7 +114,7 @@ internal class OptionsToken : ClientAttribute
         {
             // The source offset doubles sourceX because each pixel occupies two bytes.
             this.handlerHandle.TestAction(dest[i + destinationY - this.surface.Bounds.Y1], destinationX - this.surface.Bounds.X1,
-                width, src[i + sourceY - source.Bounds.Y1], sourceX*2, mask[i*stride], srcOffset);
+                width, src[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1)*2, mask[i*stride], srcOffset);
         }
     }
 }
