@@ -268,6 +268,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				int annotationIndex = 0;
 
+				try
+				{
 				while (annotationIndex < this.page.Annotations.Count)
 				{
 					if (this.isStopped)
@@ -303,10 +305,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					++annotationIndex;
 				}
-
+				}
+				finally
+				{
 				renderSettings.RenderText = renderText;
 				renderSettings.RenderImages = renderImages;
 				renderSettings.RenderGraphics = renderGraphics;
+				}
 			}
 			catch (PdfInvalidPageContentException)
 			{
@@ -712,7 +717,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					{
 						// With a transparency group and normal blending, the box transform is
 						// applied here instead, so it happens only once.
-						if (state.BlendMode == PdfBlendMode.Normal && !this.nextGenEngine)
+						if (state.BlendMode == PdfBlendMode.Normal && state.QuoteContext == null && !this.nextGenEngine)
 							FormEventArgs.NavigateFile(transform, bbox);
 
 						this.OnTransparencyGroupStart(bbox, formState, transparencyGroup);
