@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			byte[][] renderingSurfaceBitmap = this.renderingSurface.Bitmap;
 			this.wrapperAvailable.ViewProject(renderingSurfaceBitmap[y - this.renderingSurface.Bounds.Y1],
-							(x - this.renderingSurface.Bounds.X1) * 2, count, this.buffer, colorsOffset * 2,
+							(x - this.renderingSurface.Bounds.X1) * 2, count, this.buffer, 0,
 							alpha, alphaOffset);
 
 		}
@@ -121,7 +121,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.wrapperAvailable.ViewProject(renderingSurfaceBitmap[(i + y) - this.renderingSurface.Bounds.Y1],
 								(x - this.renderingSurface.Bounds.X1) * 2, width,
-								sourceBitmap[(i + sourceY) - source.Bounds.Y1], sourceX * 2,
+								sourceBitmap[(i + sourceY) - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2,
 								maskBitmap[i * maskStep], maskOffset);
 			}
 		}
