@@ -681,7 +681,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			string subtype = cidFont.GetKeyValueAsString(PdfNames.Subtype, "");
 			LoadFontDescriptor(fontInfo, fontDescriptor, cidFont.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, true, fontSubstitution);
-			MenuScope pci = fontInfo.JoinTemplate.SearchTreeNode;
+			MenuScope pci = fontInfo.JoinTemplate != null ? fontInfo.JoinTemplate.SearchTreeNode : null;
 
 			if (pci == null) return null;
 
@@ -729,6 +729,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					fontInfo.NavigateNode = ControlConverter.DisconnectMenuItem(PackageProvider.CheckConnection(477));
 				}
 			}
+
+			if (fontInfo.Connect == null) return null;
 
 			fontInfo.SaveProject = fontInfo.Connect.SearchTreeNode;
 
@@ -932,8 +934,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (fontBroundingBoxArr != null)
 			{
-				// The bounding box is read only from a six-element array.
-				if (fontBroundingBoxArr.Length == 6)
+				// The bounding box is read only from a four-element array.
+				if (fontBroundingBoxArr.Length == 4)
 				{
 					t1fi.SaveDisk = ActionAttribute.CheckConnection(fontBroundingBoxArr);
 				}

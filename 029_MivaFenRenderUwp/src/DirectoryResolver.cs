@@ -801,8 +801,10 @@ namespace MivaFen.Render.Uwp
             }
 
 
-            // ExitPlugin is dereferenced without a check, so an /Encoding that is neither a name
-            // nor a stream fails here.
+            // An /Encoding that is neither a name nor a stream leaves ExitPlugin null; such a font
+            // is not loaded.
+            if (fontInfo.ExitPlugin == null) { return null; }
+
             fontInfo.FindSymbol = fontInfo.ExitPlugin.FindMenu;
 
             // For these program kinds the same map is read again, and the result replaces the

@@ -780,6 +780,9 @@ namespace MivaFen.Render.Uwp
 			//Mapping of char codes to CID and then CIDToGIDMap is used
 			//
 
+			if (result.InsertGroup == null)
+				return null;
+
 			result.SelectBitmap = result.InsertGroup.CloseServer;
 
 			// For these face types the map is read again from a new decoded stream and replaces

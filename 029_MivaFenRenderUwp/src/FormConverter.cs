@@ -777,8 +777,13 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 
-			// Assumes an encoding has been set above; an Encoding that is neither a name nor a
-			// stream leaves it null and this line throws.
+			// An Encoding that is neither a name nor a stream leaves no map; such a font is not
+			// loaded.
+			if (glyphData.ExtractDockingPane == null)
+			{
+				return null;
+			}
+
 			glyphData.RegisterAssembly = glyphData.ExtractDockingPane.DeletePane;
 
 			if (swap_platform_encoding == ControlDesigner.optionsList || swap_platform_encoding == ControlDesigner.childOptions)

@@ -728,6 +728,11 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
+            if(font.TestControl == null)
+            {
+                return null;
+            }
+
             font.SplitTreeNode = font.TestControl.CopyDeployment;
 
             if(selectedCMapPlatform == TeltanexInfo.keywordsSet || selectedCMapPlatform == TeltanexInfo.wrapperCollection)

@@ -248,7 +248,12 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }
-            // This line expects encodingCMaps to have been set by one of the branches above.
+            // A font whose Encoding set no map in the branches above is not loaded.
+            if (fontNameInfo.encodingCMaps == null)
+            {
+                return null;
+            }
+
             fontNameInfo.encodingToGidMap = fontNameInfo.encodingCMaps.CidMap;
             if (outlineType == FontOutlineType.TrueType || outlineType == FontOutlineType.OpenType)
             {

@@ -1012,6 +1012,11 @@ namespace MivaFen.Render.Uwp
 
 			}
 
+			if (fontInfo.CloneControl == null)
+			{
+				return null;
+			}
+
 			fontInfo.OrderConnection = fontInfo.CloneControl.BuildStream;
 
 			//use Encoding to map cid code to glyph index
