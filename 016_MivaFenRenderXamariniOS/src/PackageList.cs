@@ -56,7 +56,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 ((top - _surface.Bounds.Y1) * _surface.Width + (left - _surface.Bounds.X1)) * 4,
                 width,
                 _pictureWithColor,
-                pixelStart * 4,
+                0,
                 mask,
                 maskStart);
         }
@@ -95,7 +95,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     ((dataPixel + clipTop - _surface.Bounds.Y1) * _surface.Width + (clipLeft - _surface.Bounds.X1)) * 4,
                     width,
                     dataBitmaps,
-                    ((dataPixel + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + dataLeft) * 4,
+                    ((dataPixel + dataTop - dataSurface.Bounds.Y1) * dataSurface.Width + (dataLeft - dataSurface.Bounds.X1)) * 4,
                     clipPixels,
                     dataPixel * clipOffset + clipBitmap);
             }
