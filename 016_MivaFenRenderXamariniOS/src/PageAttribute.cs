@@ -63,6 +63,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 							// Alpha union, a + b - a*b. For example, 128 and 128 give 256 -
 							// ((16384+255)>>8) = 256 - 64 = 192.
 							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+							dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+							dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 						} else {
 							dstR = srcR;
 							dstG = srcG;
@@ -121,6 +124,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 							dstG = (byte)(preSrcG * preDstG + preSrcG * invDstA + preDstG * invSrcA + 0xff >> 8);
 							dstB = (byte)(preSrcB * preDstB + preSrcB * invDstA + preDstB * invSrcA + 0xff >> 8);
 							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+							dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+							dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 						} else {
 							dstR = srcR;
 							dstG = srcG;
@@ -177,6 +183,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 							dstG = (byte)(preSrcG * preDstG + preSrcG * invDstA + preDstG * invSrcA + 0xff >> 8);
 							dstB = (byte)(preSrcB * preDstB + preSrcB * invDstA + preDstB * invSrcA + 0xff >> 8);
 							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+							dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+							dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 						} else {
 							dstR = srcR;
 							dstG = srcG;
@@ -236,6 +245,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 							dstG = (byte)(preSrcG * preDstG + preSrcG * invDstA + preDstG * invSrcA + 0xff >> 8);
 							dstB = (byte)(preSrcB * preDstB + preSrcB * invDstA + preDstB * invSrcA + 0xff >> 8);
 							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+							dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+							dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 						} else {
 							dstR = srcR;
 							dstG = srcG;
@@ -446,15 +458,21 @@ namespace MivaFen.Render.Xamarin.iOS {
 						dstGray = dest[destOffset + (i << 1)];
 						dstA = dest[destOffset + (i << 1) + 1];
 
-						outGray = dstGray;
+						if (dstA != 0) {
+							outGray = (byte)((dstGray * dstA + 255) >> 8);
 
-						byte invSrcA = (byte)(255 - srcA);
-						// A transparent destination makes invDstA 255. The source's contribution
-						// then dominates the result.
-						byte invDstA = (byte)(255 - dstA);
+							byte invSrcA = (byte)(255 - srcA);
+							// A nearly transparent destination makes invDstA close to 255. The
+							// source's contribution then dominates the result.
+							byte invDstA = (byte)(255 - dstA);
 
-						dstGray = (byte)(preSrcGray * outGray + preSrcGray * invDstA + outGray * invSrcA + 0xff >> 8);
-						dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstGray = (byte)(preSrcGray * outGray + preSrcGray * invDstA + outGray * invSrcA + 0xff >> 8);
+							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
+						} else {
+							dstGray = srcGray;
+							dstA = srcA;
+						}
 
 						dest[destOffset + (i << 1)] = dstGray;
 						dest[destOffset + (i << 1) + 1] = dstA;
@@ -486,13 +504,19 @@ namespace MivaFen.Render.Xamarin.iOS {
 						dstGray = dest[destOffset + (i << 1)];
 						dstA = dest[destOffset + (i << 1) + 1];
 
-						outGray = dstGray;
+						if (dstA != 0) {
+							outGray = (byte)((dstGray * dstA + 255) >> 8);
 
-						byte invSrcA = (byte)(255 - srcA);
-						byte invDstA = (byte)(255 - dstA);
+							byte invSrcA = (byte)(255 - srcA);
+							byte invDstA = (byte)(255 - dstA);
 
-						dstGray = (byte)(preSrcGray * outGray + preSrcGray * invDstA + outGray * invSrcA + 0xff >> 8);
-						dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstGray = (byte)(preSrcGray * outGray + preSrcGray * invDstA + outGray * invSrcA + 0xff >> 8);
+							dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+							dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
+						} else {
+							dstGray = srcGray;
+							dstA = srcA;
+						}
 
 						dest[destOffset + (i << 1)] = dstGray;
 						dest[destOffset + (i << 1) + 1] = dstA;

@@ -461,17 +461,24 @@ namespace MivaFen.Render.Uwp
                         srcPremGray = (byte)(srcGray * srcA + 255 >> 8);
                         dstGray = currentCaption[filterCount + 2 * x];
                         dstA = currentCaption[filterCount + 2 * x + 1];
-                        // The destination grey is used as stored, without multiplying by its
-                        // alpha, unlike the four-channel overloads. There is also no separate
-                        // branch for a zero destination alpha. With dstA 0 the multiply term still
-                        // adds srcPrem*dstGray, and dstInvA 255 adds the source term.
-                        dstPremGray = dstGray;
-                        byte srcInvA = (byte)(255 - srcA);
-                        byte dstInvA = (byte)(255 - dstA);
-                        dstGray = (byte)(srcPremGray * dstPremGray + srcPremGray * dstInvA + dstPremGray * srcInvA + 255 >> 8);
-                        // Union of coverages, the same as in the colour overloads. For example,
-                        // 255 with any destination alpha gives 255.
-                        dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        // The destination grey is multiplied by its alpha, as in the four-channel
+                        // overloads; a fully transparent destination takes the straight source.
+                        if (dstA != 0)
+                        {
+                            dstPremGray = (byte)(dstGray * dstA + 255 >> 8);
+                            byte srcInvA = (byte)(255 - srcA);
+                            byte dstInvA = (byte)(255 - dstA);
+                            dstGray = (byte)(srcPremGray * dstPremGray + srcPremGray * dstInvA + dstPremGray * srcInvA + 255 >> 8);
+                            // Union of coverages, the same as in the colour overloads. For example,
+                            // 255 with any destination alpha gives 255.
+                            dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstGray = (byte)System.Math.Min(255, dstGray * 255 / dstA);
+                        }
+                        else
+                        {
+                            dstGray = srcGray;
+                            dstA = srcA;
+                        }
                         currentCaption[filterCount + 2 * x] = dstGray;
                         currentCaption[filterCount + 2 * x + 1] = dstA;
                     }
@@ -504,11 +511,20 @@ namespace MivaFen.Render.Uwp
                         srcPremGray = (byte)(srcGray * srcA + 255 >> 8);
                         dstGray = currentCaption[filterCount + 2 * x];
                         dstA = currentCaption[filterCount + 2 * x + 1];
-                        dstPremGray = dstGray;
-                        byte srcInvA = (byte)(255 - srcA);
-                        byte dstInvA = (byte)(255 - dstA);
-                        dstGray = (byte)(srcPremGray * dstPremGray + srcPremGray * dstInvA + dstPremGray * srcInvA + 255 >> 8);
-                        dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        if (dstA != 0)
+                        {
+                            dstPremGray = (byte)(dstGray * dstA + 255 >> 8);
+                            byte srcInvA = (byte)(255 - srcA);
+                            byte dstInvA = (byte)(255 - dstA);
+                            dstGray = (byte)(srcPremGray * dstPremGray + srcPremGray * dstInvA + dstPremGray * srcInvA + 255 >> 8);
+                            dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                            dstGray = (byte)System.Math.Min(255, dstGray * 255 / dstA);
+                        }
+                        else
+                        {
+                            dstGray = srcGray;
+                            dstA = srcA;
+                        }
                         currentCaption[filterCount + 2 * x] = dstGray;
                         currentCaption[filterCount + 2 * x + 1] = dstA;
                     }

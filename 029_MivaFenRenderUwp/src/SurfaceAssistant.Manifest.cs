@@ -85,6 +85,9 @@ namespace MivaFen.Render.Uwp
                                 // Alpha union: as + ad - as*ad. For example, 128 and 128 give 128
                                 // + 128 - ((16384 + 255) >> 8) = 256 - 64 = 192.
                                 dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstRed = (System.Byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                                dstGreen = (System.Byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                                dstBlue = (System.Byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
                             }
                             else
                             {
@@ -159,6 +162,9 @@ namespace MivaFen.Render.Uwp
                                 dstGreen = (System.Byte)(srcGreenPm * dstGreenPm + srcGreenPm * dstInverse + dstGreenPm * srcInverse + 255 >> 8);
                                 dstBlue = (System.Byte)(srcBluePm * dstBluePm + srcBluePm * dstInverse + dstBluePm * srcInverse + 255 >> 8);
                                 dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstRed = (System.Byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                                dstGreen = (System.Byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                                dstBlue = (System.Byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
                             }
                             else
                             {
@@ -233,6 +239,9 @@ namespace MivaFen.Render.Uwp
                                 dstGreen = (System.Byte)(srcGreenPm * dstGreenPm + srcGreenPm * dstInverse + dstGreenPm * srcInverse + 255 >> 8);
                                 dstBlue = (System.Byte)(srcBluePm * dstBluePm + srcBluePm * dstInverse + dstBluePm * srcInverse + 255 >> 8);
                                 dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstRed = (System.Byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                                dstGreen = (System.Byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                                dstBlue = (System.Byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
                             }
                             else
                             {
@@ -305,6 +314,9 @@ namespace MivaFen.Render.Uwp
                                 dstGreen = (System.Byte)(srcGreenPm * dstGreenPm + srcGreenPm * dstInverse + dstGreenPm * srcInverse + 255 >> 8);
                                 dstBlue = (System.Byte)(srcBluePm * dstBluePm + srcBluePm * dstInverse + dstBluePm * srcInverse + 255 >> 8);
                                 dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstRed = (System.Byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+                                dstGreen = (System.Byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+                                dstBlue = (System.Byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
                             }
                             else
                             {
@@ -574,14 +586,23 @@ namespace MivaFen.Render.Uwp
                             // The destination alpha is read per pixel here, unlike the opaque gray
                             // overloads, so dstInverse varies.
                             dstAlpha = destination[destinationOffset + 2 * index + 1];
-                            dstGrayPm = dstGray;
-                            System.Byte srcInverse = (System.Byte)(255 - srcAlpha);
-                            System.Byte dstInverse = (System.Byte)(255 - dstAlpha);
-                            dstGray = (System.Byte)(srcGrayPm * dstGrayPm + srcGrayPm * dstInverse + dstGrayPm * srcInverse + 255 >> 8);
-                            // The union alpha is computed from the masked source alpha and the old
-                            // destination alpha. This must come after the gray line, which still
-                            // needs the old dstInverse.
-                            dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                            if (dstAlpha != 0)
+                            {
+                                dstGrayPm = (System.Byte)(dstGray * dstAlpha + 255 >> 8);
+                                System.Byte srcInverse = (System.Byte)(255 - srcAlpha);
+                                System.Byte dstInverse = (System.Byte)(255 - dstAlpha);
+                                dstGray = (System.Byte)(srcGrayPm * dstGrayPm + srcGrayPm * dstInverse + dstGrayPm * srcInverse + 255 >> 8);
+                                // The union alpha is computed from the masked source alpha and the old
+                                // destination alpha. This must come after the gray line, which still
+                                // needs the old dstInverse.
+                                dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstGray = (System.Byte)System.Math.Min(255, dstGray * 255 / dstAlpha);
+                            }
+                            else
+                            {
+                                dstGray = srcGray;
+                                dstAlpha = srcAlpha;
+                            }
                             destination[destinationOffset + 2 * index] = dstGray;
                             destination[destinationOffset + 2 * index + 1] = dstAlpha;
                         }
@@ -620,13 +641,22 @@ namespace MivaFen.Render.Uwp
                             srcGrayPm = (System.Byte)(srcGray * srcAlpha + 255 >> 8);
                             dstGray = destination[destinationOffset + 2 * index];
                             dstAlpha = destination[destinationOffset + 2 * index + 1];
-                            dstGrayPm = dstGray;
-                            System.Byte srcInverse = (System.Byte)(255 - srcAlpha);
-                            System.Byte dstInverse = (System.Byte)(255 - dstAlpha);
-                            dstGray = (System.Byte)(srcGrayPm * dstGrayPm + srcGrayPm * dstInverse + dstGrayPm * srcInverse + 255 >> 8);
-                            // This must follow the gray line because that line uses dstInverse
-                            // from the old destination alpha. For example, 128 over 128 gives 192.
-                            dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                            if (dstAlpha != 0)
+                            {
+                                dstGrayPm = (System.Byte)(dstGray * dstAlpha + 255 >> 8);
+                                System.Byte srcInverse = (System.Byte)(255 - srcAlpha);
+                                System.Byte dstInverse = (System.Byte)(255 - dstAlpha);
+                                dstGray = (System.Byte)(srcGrayPm * dstGrayPm + srcGrayPm * dstInverse + dstGrayPm * srcInverse + 255 >> 8);
+                                // This must follow the gray line because that line uses dstInverse
+                                // from the old destination alpha. For example, 128 over 128 gives 192.
+                                dstAlpha = (System.Byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+                                dstGray = (System.Byte)System.Math.Min(255, dstGray * 255 / dstAlpha);
+                            }
+                            else
+                            {
+                                dstGray = srcGray;
+                                dstAlpha = srcAlpha;
+                            }
                             destination[destinationOffset + 2 * index] = dstGray;
                             destination[destinationOffset + 2 * index + 1] = dstAlpha;
                         }

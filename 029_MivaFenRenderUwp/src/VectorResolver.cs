@@ -588,14 +588,23 @@ internal class VectorResolver : StoreTable
                     // source-over alpha update.
                     Ad = keywordsToken[idInitialized + (i * 2) + 1];
 
-                    byte R = s;
+                    if (Ad != 0)
+                    {
+                        byte R = (byte)(s * Ad + 255 >> 8);
 
-                    var invSrcAlpha = (byte)(0xff - A);
-                    var invDstAlpha = (byte)(0xff - Ad);
-                    s = (byte)(Rd * R + Rd * invDstAlpha + R * invSrcAlpha + 255 >> 8);
-                    // The grey value uses the old destination alpha, so that value must be
-                    // computed before Ad is replaced.
-                    Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                        var invSrcAlpha = (byte)(0xff - A);
+                        var invDstAlpha = (byte)(0xff - Ad);
+                        s = (byte)(Rd * R + Rd * invDstAlpha + R * invSrcAlpha + 255 >> 8);
+                        // The grey value uses the old destination alpha, so that value must be
+                        // computed before Ad is replaced.
+                        Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                        s = (byte)System.Math.Min(255, s * 255 / Ad);
+                    }
+                    else
+                    {
+                        s = Rb;
+                        Ad = A;
+                    }
 
                     keywordsToken[idInitialized + (i * 2)] = s;
                     keywordsToken[idInitialized + (i * 2) + 1] = Ad;
@@ -640,12 +649,21 @@ internal class VectorResolver : StoreTable
                     s = keywordsToken[idInitialized + i * 2];
                     Ad = keywordsToken[idInitialized + (i * 2) + 1];
 
-                    byte R = s;
+                    if (Ad != 0)
+                    {
+                        byte R = (byte)(s * Ad + 255 >> 8);
 
-                    var invSrcAlpha = (byte)(0xff - A);
-                    var invDstAlpha = (byte)(0xff - Ad);
-                    s = (byte)(Rd * R + Rd * invDstAlpha + R * invSrcAlpha + 255 >> 8);
-                    Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                        var invSrcAlpha = (byte)(0xff - A);
+                        var invDstAlpha = (byte)(0xff - Ad);
+                        s = (byte)(Rd * R + Rd * invDstAlpha + R * invSrcAlpha + 255 >> 8);
+                        Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                        s = (byte)System.Math.Min(255, s * 255 / Ad);
+                    }
+                    else
+                    {
+                        s = Rb;
+                        Ad = A;
+                    }
 
                     keywordsToken[idInitialized + (i * 2)] = s;
                     keywordsToken[idInitialized + (i * 2) + 1] = Ad;
