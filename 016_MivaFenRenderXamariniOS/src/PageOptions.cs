@@ -151,11 +151,14 @@ namespace MivaFen.Render.Xamarin.iOS
 				MoveTo(x, y);
 				return;
 			}
-			// A true PublishBitmap triggers a full reset, which also turns clipping off before the
-			// point is handled.
+			// A true PublishBitmap triggers a full reset; the fill mode is kept and clipping is
+			// turned back on before the point is handled.
 			if (sessionInitialized.PublishBitmap)
 			{
+				PdfFillMode mode = fillMode;
 				UpdateIcon();
+				fillMode = mode;
+				clipping = true;
 			}
 			if (state == PathState.Open)
 			{
