@@ -591,6 +591,8 @@ namespace MivaFen.Render.Xamarin.iOS
                             i += 1;
                             break;
                         }
+                    default:
+                        return;
                 }
             }
         }

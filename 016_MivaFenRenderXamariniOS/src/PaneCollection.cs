@@ -107,6 +107,8 @@ namespace MivaFen.Render.Xamarin.iOS
                         // Closepath carries no operands, so only the opcode byte is consumed.
                         position++;
                         break;
+                    default:
+                        return;
                 }
             }
         }

@@ -77,6 +77,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					case 104:
 						urlDisposed.OpenPlugin(); i += 1;
 						break;
+					default:
+						return;
 				}
 			}
 		}

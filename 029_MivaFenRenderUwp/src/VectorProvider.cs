@@ -58,8 +58,7 @@ namespace MivaFen.Render.Uwp
             {
                 byte command = outline[position];
 
-                // A byte matching none of these commands leaves the position unchanged, so the
-                // loop never ends.
+                // A byte matching none of these commands stops decoding.
                 switch (command)
                 {
                     // moveto
@@ -100,6 +99,8 @@ namespace MivaFen.Render.Uwp
                         path.JoinDomain();
                         position += 1;
                         break;
+                    default:
+                        return;
                 }
             }
         }
