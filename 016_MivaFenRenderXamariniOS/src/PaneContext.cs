@@ -69,9 +69,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			var destination = this.targetSurface.Bitmap;
 
-			// As in the colour version, the read starts at colorOffset * 2 while the buffer was
-			// filled from index 0.
-			parentFilter.UncheckTemplate(destination[y - this.targetSurface.Bounds.Y1], (x - this.targetSurface.Bounds.X1) * 2, length, this.pixelBuffer, colorOffset * 2, mask, maskOffset);
+			// The buffer was filled from index 0, so the read starts at index 0.
+			parentFilter.UncheckTemplate(destination[y - this.targetSurface.Bounds.Y1], (x - this.targetSurface.Bounds.X1) * 2, length, this.pixelBuffer, 0, mask, maskOffset);
 		}
 
 		// handle alpha mask using each gray pixel as alpha and premultiplied with source alpha
@@ -102,7 +101,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			var source = this.targetSurface.Bitmap;
 
 			for (var i = 0; i < height; i++)
-				parentFilter.UncheckTemplate(source[i + targetY - this.targetSurface.Bounds.Y1], (targetX - this.targetSurface.Bounds.X1) * 2, width, destination[i + sourceY - sourceSurface.Bounds.Y1], sourceX * 2, mask[i * maskDelta], maskOriginX);
+				parentFilter.UncheckTemplate(source[i + targetY - this.targetSurface.Bounds.Y1], (targetX - this.targetSurface.Bounds.X1) * 2, width, destination[i + sourceY - sourceSurface.Bounds.Y1], (sourceX - sourceSurface.Bounds.X1) * 2, mask[i * maskDelta], maskOriginX);
 		}
 
 		#endregion
