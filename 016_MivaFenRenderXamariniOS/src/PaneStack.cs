@@ -111,7 +111,7 @@ internal class PaneStack
 
         if (source > 127)
         {
-            return EnableComponent(backdrop, doubled);
+            return EnableComponent(backdrop, doubled - 255);
         }
         else
         {
@@ -166,7 +166,7 @@ internal class PaneStack
             {
                 // Below 64, d is a cubic in bg built from nested scaled products. Otherwise it is
                 // the square root of 255*bg, so bg 255 gives 255.
-                d = BatchBuildActivator((BatchBuildActivator(((bg << 4) - 12), bg) + 4), bg);
+                d = BatchBuildActivator((BatchBuildActivator(((bg << 4) - 3060), bg) + 1020), bg);
             }
             else
             {
