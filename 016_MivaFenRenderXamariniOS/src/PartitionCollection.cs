@@ -291,10 +291,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             visibilityStack.Pop();
                         }
 
-                        // After the pop, visibility comes from the new top entry alone, not from
-                        // an AND over every enclosing entry. An extra EMC on an empty stack simply
-                        // yields visible.
-                        isVisible = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
+                        // After the pop, visibility is the AND over every remaining enclosing
+                        // entry. An extra EMC on an empty stack simply yields visible.
+                        isVisible = visibilityStack.All(v => v);
                     }
                 }
 
