@@ -111,7 +111,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				if (this.lastWrapper.JoinToolbar)
 				{
+					PdfFillMode mode = this.fillMode;
 					this.DisconnectClient();
+					this.fillMode = mode;
+					this.clipping = true;
 				}
 				if (this.status == PartitionScope.PathStatus.Open)
 				{
