@@ -94,8 +94,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			// Here Domain carries four numbers: xmin, xmax, ymin, ymax. With fewer than four,
 			// nothing is drawn.
-			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosArray == null || cosArray.Length < 4)
+			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosArray.Length < 4)
 				return;
 
 			double shead = cosArray.GetElementAsNumber(0);
@@ -141,8 +141,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			var resulting = ResolveQueue(shading, matrix);
 			if (resulting == null)
 				return;
-			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosArray == null || cosArray.Length < 4)
+			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosArray.Length < 4)
 				return;
 			double shead = cosArray.GetElementAsNumber(0);
 			double stail = cosArray.GetElementAsNumber(1);
@@ -1039,8 +1039,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (resulting == null)
 				return;
 
-			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosArray == null || cosArray.Length < 4)
+			var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosArray.Length < 4)
 				return;
 
 			double shead = cosArray.GetElementAsNumber(0);

@@ -59,8 +59,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (_matrix == null)
 				return;
 
-            PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((_domain == null) || (_domain.Length < 4))
+            PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_domain.Length < 4)
                 return;
 
             double _domain_x_min = _domain.GetElementAsNumber(0);
@@ -112,8 +112,8 @@ namespace MivaFen.Render.Xamarin.iOS
             if (_matrix == null)
                 return;
 
-            PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if ((_domain == null) || (_domain.Length < 4))
+            PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_domain.Length < 4)
                 return;
 
             double _domain_x_min = _domain.GetElementAsNumber(0);
@@ -1015,8 +1015,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (_matrix == null)
 				return;
 
-			PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if ((_domain == null) || (_domain.Length < 4))
+			PdfCosArray _domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (_domain.Length < 4)
 				return;
 
 			double _domain_x_min = _domain.GetElementAsNumber(0);
