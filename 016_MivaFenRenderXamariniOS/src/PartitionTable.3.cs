@@ -19,14 +19,14 @@ namespace MivaFen.Render.Xamarin.iOS
             }
 
             PdfCosArray array = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (array == null || array.Length < 4)
+            if (array != null && array.Length < 4)
             {
                 return;
             }
-            double xMin = array.GetElementAsNumber(0);
-            double xMax = array.GetElementAsNumber(1);
-            double yMin = array.GetElementAsNumber(2);
-            double yMax = array.GetElementAsNumber(3);
+            double xMin = array != null ? array.GetElementAsNumber(0) : 0;
+            double xMax = array != null ? array.GetElementAsNumber(1) : 1;
+            double yMin = array != null ? array.GetElementAsNumber(2) : 0;
+            double yMax = array != null ? array.GetElementAsNumber(3) : 1;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -446,7 +446,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 vertices[i] = new ToolbarDesigner();
             }
-            if (!editor.HideGroup(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!editor.HideGroup(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
