@@ -49,6 +49,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							// Alpha union, a + b - a*b. For example, srcA 128 and dstA 128 give
 							// 128 + 128 - ((16384 + 255) >> 8 = 64) = 192.
 							dstA = (byte) (srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+							dstR = (byte) System.Math.Min(0xff, dstR*0xff/dstA);
+							dstG = (byte) System.Math.Min(0xff, dstG*0xff/dstA);
+							dstB = (byte) System.Math.Min(0xff, dstB*0xff/dstA);
 						}
 						else
 						{
@@ -110,6 +113,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte) ((srcPg*dstPg + srcPg*invDstA + dstPg*invSrcA + 0xff) >> 8);
 							dstB = (byte) ((srcPb*dstPb + srcPb*invDstA + dstPb*invSrcA + 0xff) >> 8);
 							dstA = (byte) (srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+							dstR = (byte) System.Math.Min(0xff, dstR*0xff/dstA);
+							dstG = (byte) System.Math.Min(0xff, dstG*0xff/dstA);
+							dstB = (byte) System.Math.Min(0xff, dstB*0xff/dstA);
 						}
 						else
 						{
@@ -166,6 +172,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte) ((srcPg*dstPg + srcPg*invDstA + dstPg*invSrcA + 0xff) >> 8);
 							dstB = (byte) ((srcPb*dstPb + srcPb*invDstA + dstPb*invSrcA + 0xff) >> 8);
 							dstA = (byte) (srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+							dstR = (byte) System.Math.Min(0xff, dstR*0xff/dstA);
+							dstG = (byte) System.Math.Min(0xff, dstG*0xff/dstA);
+							dstB = (byte) System.Math.Min(0xff, dstB*0xff/dstA);
 						}
 						else
 						{
@@ -226,6 +235,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							dstG = (byte) ((srcPg*dstPg + srcPg*invDstA + dstPg*invSrcA + 0xff) >> 8);
 							dstB = (byte) ((srcPb*dstPb + srcPb*invDstA + dstPb*invSrcA + 0xff) >> 8);
 							dstA = (byte)(srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+							dstR = (byte) System.Math.Min(0xff, dstR*0xff/dstA);
+							dstG = (byte) System.Math.Min(0xff, dstG*0xff/dstA);
+							dstB = (byte) System.Math.Min(0xff, dstB*0xff/dstA);
 						}
 						else
 						{
@@ -412,8 +424,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Blends grey with alpha into grey with alpha. The destination grey is used as it is,
-		/// without being multiplied by its own alpha, unlike the four-channel paths.
+		/// Blends grey with alpha into grey with alpha. The destination grey is multiplied by its
+		/// own alpha before blending, as in the four-channel paths.
 		/// </summary>
 		internal override void EnableDialog(byte[] dest, int destOffset, int count,
 			byte[] source, int sourceOffset, byte[] mask, int maskOffset)
@@ -434,7 +446,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						srcPremul = (byte) ((srcGray*srcA + 0xff) >> 8);
 						dstGray = dest[destOffset + 2*x];
 						dstA = dest[destOffset + 2*x + 1];
-						dstPremul = dstGray;
+						dstPremul = (byte) ((dstGray*dstA + 0xff) >> 8);
 
 						var invSrcA = (byte) (0xff - srcA);
 						var invDstA = (byte) (0xff - dstA);
@@ -442,6 +454,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						// The same alpha union as the colour paths, so the result is at least the
 						// larger of the two alphas.
 						dstA = (byte) (srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+						dstGray = (byte) System.Math.Min(0xff, dstGray*0xff/dstA);
 
 						dest[destOffset + 2*x] = dstGray;
 						dest[destOffset + 2*x + 1] = dstA;
@@ -475,12 +488,13 @@ namespace MivaFen.Render.Xamarin.iOS
 						srcPremul = (byte) ((srcGray*srcA + 0xff) >> 8);
 						dstGray = dest[destOffset + 2*x];
 						dstA = dest[destOffset + 2*x + 1];
-						dstPremul = dstGray;
+						dstPremul = (byte) ((dstGray*dstA + 0xff) >> 8);
 
 						var invSrcA = (byte) (0xff - srcA);
 						var invDstA = (byte) (0xff - dstA);
 						dstGray = (byte) ((srcPremul*dstPremul + srcPremul*invDstA + dstPremul*invSrcA + 0xff) >> 8);
 						dstA = (byte) (srcA + dstA - ((srcA*dstA + 0xff) >> 8));
+						dstGray = (byte) System.Math.Min(0xff, dstGray*0xff/dstA);
 
 						dest[destOffset + 2*x] = dstGray;
 						dest[destOffset + 2*x + 1] = dstA;
