@@ -311,11 +311,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 bool renderGraphics = settings.RenderGraphics;
 
                 // Text, images and graphics are forced on while annotations are drawn. The
-                // previous values are put back after the annotation loop.
+                // previous values are put back after the annotation loop, also after an exception.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
-
+                try
+                {
                 // Annotations and form fields are drawn only when the internal context carries no
                 // Data.
                 if (settings.InternalContext.Data == null) //always force re-render on null context.
@@ -368,10 +369,14 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                     }
                 }
+                }
+                finally
+                {
                 //restore flags
                 settings.RenderText = renderText;
                 settings.RenderImages = renderImages;
                 settings.RenderGraphics = renderGraphics;
+                }
 
                 //complete parsing
                 renderer.ViewTreeNode();

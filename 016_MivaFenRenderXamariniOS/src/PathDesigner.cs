@@ -254,11 +254,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				bool renderGraphics = settings.RenderGraphics;
 				// Text, image and graphics filters are forced on while annotations render, so
 				// appearance streams draw in full even when page content was filtered. The saved
-				// flags are put back only when the annotation loop finishes; a cancel return or an
-				// exception leaves them forced on.
+				// flags are put back on every exit from this step.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 				// Annotations are drawn only when no InternalContext.Data is set.
 				if (settings.InternalContext.Data == null)
 				{
@@ -301,6 +302,10 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 						index++;
 					}
+				}
+				}
+				finally
+				{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
@@ -705,7 +710,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					MivaFen.Graphics.PdfTransparencyGroup group = form.TransparencyGroup as MivaFen.Graphics.PdfTransparencyGroup;
 					if (group != null)
 					{
-						if (state.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal )
+						if (state.BlendMode == MivaFen.Graphics.PdfBlendMode.Normal && state.ReplaceClient == null)
 						{
 							if (!nextGenEngine)
 							{
