@@ -570,8 +570,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// The result is clamped to the range 0 to _length. SeekOrigin.End subtracts offset from
-        /// _length, so a positive offset moves back toward the start.
+        /// The result is clamped to the range 0 to _length. SeekOrigin.End adds offset to
+        /// _length, so a negative offset moves back toward the start.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
         {
@@ -584,7 +584,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     _position += offset;
                     break;
                 case SeekOrigin.End:
-                    _position = _length - offset;
+                    _position = _length + offset;
                     break;
             }
 

@@ -677,9 +677,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					position = position + offset;
 					break;
 				case SeekOrigin.End:
-					// Offset is subtracted from length, so a positive offset counts back from the
+					// Offset is added to length, so a negative offset counts back from the
 					// end.
-					position = length - offset;
+					position = length + offset;
 					break;
 			}
 

@@ -99,9 +99,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					this.m_Position += offset;
 					break;
 				case SeekOrigin.End:
-					// End subtracts offset from Length, so a positive offset moves back from the
+					// End adds offset to Length, so a negative offset moves back from the
 					// end.
-					this.m_Position = this.m_Length - offset;
+					this.m_Position = this.m_Length + offset;
 					break;
 			}
 

@@ -106,7 +106,7 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// SeekOrigin.End subtracts the offset, so a positive offset moves back from the end; the
+        /// SeekOrigin.End adds the offset, so a negative offset moves back from the end; the
         /// result is always clamped into 0..m_Size.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
@@ -115,7 +115,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 case SeekOrigin.Begin: m_Offset = offset; break;
                 case SeekOrigin.Current: m_Offset += offset; break;
-                case SeekOrigin.End: m_Offset = m_Size - offset; break;
+                case SeekOrigin.End: m_Offset = m_Size + offset; break;
             }
 
             if (m_Offset < 0)

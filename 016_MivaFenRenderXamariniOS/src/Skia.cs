@@ -548,9 +548,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     handlerCollection = handlerCollection + offset;
                     break;
                 case SeekOrigin.End:
-                    // For End, a positive offset moves back from the end. The result is then
+                    // For End, a negative offset moves back from the end. The result is then
                     // clamped to [0, namesCount].
-                    handlerCollection = namesCount - offset;
+                    handlerCollection = namesCount + offset;
                     break;
             }
 

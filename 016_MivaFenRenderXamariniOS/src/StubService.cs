@@ -126,9 +126,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 
 				case SeekOrigin.End:
-					// Measures from the end without negating offset, so a positive offset moves
-					// back toward the start.
-					position = length - offset;
+					// Adds offset to the length, so a negative offset moves back toward the
+					// start.
+					position = length + offset;
 					break;
 			}
 			// The position is always kept within 0 to the length.

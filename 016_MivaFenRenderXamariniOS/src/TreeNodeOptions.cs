@@ -90,9 +90,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     variableToken += offset;
                     break;
                 case System.IO.SeekOrigin.End:
-                    // From End, a positive offset moves backwards from the length, the opposite of
-                    // Stream's usual sign.
-                    variableToken = filterLength - offset;
+                    // From End, a negative offset moves backwards from the length, as Stream
+                    // expects.
+                    variableToken = filterLength + offset;
                     break;
             }
 

@@ -102,7 +102,7 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// For SeekOrigin.End the offset is subtracted from the length, so a positive offset moves
+        /// For SeekOrigin.End the offset is added to the length, so a negative offset moves
         /// back from the end. The result is clamped to the range 0 to Length.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
@@ -116,7 +116,7 @@ namespace MivaFen.Inspector
                     this.lastPropStore += offset;
                     break;
                 case SeekOrigin.End:
-                    this.lastPropStore = this.activeMessage - offset;
+                    this.lastPropStore = this.activeMessage + offset;
                     break;
             }
 

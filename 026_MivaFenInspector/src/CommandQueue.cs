@@ -249,7 +249,7 @@ namespace MivaFen.Inspector
                     lastPropStore += offset;
                     break;
                 case SeekOrigin.End:
-                    lastPropStore = activeMessage - offset;
+                    lastPropStore = activeMessage + offset;
                     break;
             }
 

@@ -300,9 +300,9 @@ namespace MivaFen.Inspector
                     lastPropStore += offset;
                     break;
                 case SeekOrigin.End:
-                    // For End the offset is subtracted, so a positive offset moves back from the
+                    // For End the offset is added, so a negative offset moves back from the
                     // end; the result is then clamped to the range 0 to length.
-                    lastPropStore = activeMessage - offset;
+                    lastPropStore = activeMessage + offset;
                     break;
             }
 

@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
                 }
                 case SeekOrigin.End:
                 {
-                    _position = _buffer.Length - offset;
+                    _position = _buffer.Length + offset;
                     break;
                 }
             }

@@ -189,7 +189,7 @@ namespace MivaFen.Inspector
             switch (origin)
             {
                 case SeekOrigin.End:
-                    Position = lockMap.Length - offset;
+                    Position = lockMap.Length + offset;
                     break;
                 case SeekOrigin.Current:
                     Position = Position + offset;

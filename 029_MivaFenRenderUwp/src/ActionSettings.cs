@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// The End origin subtracts the offset, so a positive offset moves back from the end.
+        /// The End origin adds the offset, so a negative offset moves back from the end.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
         {
@@ -121,7 +121,7 @@ namespace MivaFen.Render.Uwp
                     handler += offset;
                     break;
                 case SeekOrigin.End:
-                    handler = pathAvailable - offset;
+                    handler = pathAvailable + offset;
                     break;
             }
 

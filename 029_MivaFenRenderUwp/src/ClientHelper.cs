@@ -310,9 +310,8 @@ namespace MivaFen.Render.Uwp
 
         internal override void DisconnectMenuItem(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes from the start of the interleaved buffer, which is half
-            // of it, so grey and alpha bytes are both in the output.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the grey and alpha pair of every pixel.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool DeleteVector(int width, int height)
@@ -622,7 +621,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Unlike the Position setter, Seek clamps into the range 0 to length in both directions;
-        /// End counts backwards, so offset 10 gives length - 10.
+        /// End adds the offset, so offset -10 gives length - 10.
         /// </summary>
         public override long Seek(long offset, System.IO.SeekOrigin origin)
         {
@@ -637,7 +636,7 @@ namespace MivaFen.Render.Uwp
                     break;
 
                 case System.IO.SeekOrigin.End:
-                    position = length - offset;
+                    position = length + offset;
                     break;
             }
 

@@ -86,7 +86,7 @@ namespace MivaFen.Render.Uwp
             {
                 case System.IO.SeekOrigin.Begin: filterSet = offset; break;
                 case System.IO.SeekOrigin.Current: filterSet += offset; break;
-                case System.IO.SeekOrigin.End: filterSet = currentUrl - offset; break;
+                case System.IO.SeekOrigin.End: filterSet = currentUrl + offset; break;
             }
 
             // The result is always clamped to the range 0 to Length.

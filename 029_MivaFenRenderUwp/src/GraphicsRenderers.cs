@@ -187,9 +187,9 @@ namespace MivaFen.Render.Uwp
 					wrapperCache += offset;
 					break;
 				case SeekOrigin.End:
-					// For End, the offset counts backwards from the end. The result is clamped to
+					// For End, the offset is added to the end. The result is clamped to
 					// the range 0..Length.
-					wrapperCache = nextTimer - offset;
+					wrapperCache = nextTimer + offset;
 					break;
 			}
 

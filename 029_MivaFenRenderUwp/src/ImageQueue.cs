@@ -73,8 +73,8 @@ namespace MivaFen.Render.Uwp
 					reasonHeader += offset;
 					break;
 				case System.IO.SeekOrigin.End:
-					// From End the offset is subtracted, so a positive value moves backwards.
-					reasonHeader = (long)colorInitialized - offset;
+					// From End the offset is added, so a negative value moves backwards.
+					reasonHeader = (long)colorInitialized + offset;
 					break;
 			}
 

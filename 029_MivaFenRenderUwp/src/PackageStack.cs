@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// From End the offset is subtracted, so a positive offset moves back from the end. Any
+		/// From End the offset is added, so a negative offset moves back from the end. Any
 		/// result is clamped to [0, dataSize].
 		/// </summary>
 		public override long Seek(long offset, SeekOrigin origin)
@@ -122,7 +122,7 @@ namespace MivaFen.Render.Uwp
 					position += offset;
 					break;
 				case SeekOrigin.End:
-					position = dataSize - offset;
+					position = dataSize + offset;
 					break;
 			}
 

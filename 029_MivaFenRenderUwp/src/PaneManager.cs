@@ -42,7 +42,7 @@ namespace MivaFen.Render.Uwp
 		public override void Flush() { }
 
 		/// <summary>
-		/// Seeking from End subtracts the offset, so a positive offset moves back from the end; any
+		/// Seeking from End adds the offset, so a negative offset moves back from the end; any
 		/// result is clamped to the range 0 to Length.
 		/// </summary>
 		public override long Seek(long offset, System.IO.SeekOrigin origin)
@@ -56,7 +56,7 @@ namespace MivaFen.Render.Uwp
 					pathMap += offset;
 					break;
 				case SeekOrigin.End:
-					pathMap = containerInstance - offset;
+					pathMap = containerInstance + offset;
 					break;
 			}
 

@@ -109,9 +109,9 @@ namespace MivaFen.Render.Uwp
 					this.position += offset;
 					break;
 				case SeekOrigin.End:
-					// The offset from End is subtracted, so a positive offset moves back from the
+					// The offset from End is added, so a negative offset moves back from the
 					// end.
-					this.position = this.length - offset;
+					this.position = this.length + offset;
 					break;
 			}
 
