@@ -55,10 +55,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             var bitmap = _renderingSurface.Bitmap;
 
-            // The destination is in three-byte units, while the scratch offset is in four-byte
-            // units.
+            // The destination is in three-byte units; the scratch buffer was filled from index 0.
             syncObjectSet.ResolveServer(bitmap[y - _renderingSurface.Bounds.Y1], (x - _renderingSurface.Bounds.X1) * 3, length,
-                _pixels, offset * 4, mask, maskOffset);
+                _pixels, 0, mask, maskOffset);
         }
 
         internal override void ReplaceFile(PdfRenderingSurface source, int sourceX, int sourceY, int length,
@@ -94,7 +93,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // column scales differ.
                 syncObjectSet.ResolveServer(_renderingSurface.Bitmap[i + destY - _renderingSurface.Bounds.Y1], 
                     (destX - _renderingSurface.Bounds.X1) * 3, length, sourceBitmap[i + sourceY - source.Bounds.Y1],
-                    sourceX * 4, maskBitmap[i * srcIncrement], sourceOffset);
+                    (sourceX - source.Bounds.X1) * 4, maskBitmap[i * srcIncrement], sourceOffset);
             }
         }
     }
