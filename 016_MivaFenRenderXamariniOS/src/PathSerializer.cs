@@ -226,8 +226,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					}
 					// Content is visible only when this group and every enclosing group are
 					// visible.
-					this.optionalContentStack.Push(beginOC);
 					this.contentVisible = beginOC && this.contentVisible;
+					this.optionalContentStack.Push(this.contentVisible);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.BeginMarkedContentSequence)

@@ -239,7 +239,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                     }
 
-                    nodeAvailable.Push(c);
+                    nodeAvailable.Push(c & sessionEnabled);
                     // Content stays hidden while an enclosing layer is hidden, even if this layer
                     // is visible.
                     sessionEnabled = c & sessionEnabled;

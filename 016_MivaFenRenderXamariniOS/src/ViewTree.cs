@@ -256,7 +256,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			                    }
 		                    }
 		                    
-		                    this.visibilityStack.Push(state);
+		                    this.visibilityStack.Push(state && this.contentVisible);
 		                    // Visibility is combined with the enclosing state, so hidden outer
 		                    // content stays hidden even when an inner group is visible.
 		                    this.contentVisible = state && this.contentVisible;

@@ -274,7 +274,7 @@ namespace MivaFen.Render.Uwp
 					// Each BDC pushes its own visibility, but the current drawing flag is ANDed
 					// with the enclosing one. Content nested inside a hidden group stays hidden
 					// even if its own group is on.
-					keywordsList.Push(value);
+					keywordsList.Push(value && childUserData);
 					childUserData = (value && childUserData);
 				}
 			}

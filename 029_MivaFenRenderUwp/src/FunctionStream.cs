@@ -255,7 +255,7 @@ namespace MivaFen.Render.Uwp
 							}
 						}
 
-						this.filterCollection.Push(layerState);
+						this.filterCollection.Push(layerState && this.optionsList);
 						this.optionsList = layerState && this.optionsList;
 					}
 				}

@@ -108,7 +108,7 @@ namespace MivaFen.Render.Uwp
                         }
                     }
 
-                    visibilityStates.Push(proceedExecution);
+                    visibilityStates.Push(proceedExecution && isVisible);
                     // Visibility nests: content inside a hidden section stays hidden even if its
                     // own layer is on.
                     isVisible = proceedExecution && isVisible;
