@@ -55,6 +55,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				default:
 				{
 					this.activeValues = 255;
+					this.urlDisposed = 1;
+					this.keywordsMap = activeValues.Width;
 					break;
 				}
 			}

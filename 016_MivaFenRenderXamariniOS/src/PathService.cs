@@ -56,9 +56,11 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				default:
 				{
-					// Any other depth is treated as one byte per sample with no packed row stride
-					// set.
+					// Any other depth is treated as one byte per sample, one byte per pixel in a
+					// row.
 					this.activeValues = 255;
+					this.urlDisposed = 1;
+					this.keywordsMap = activeValues.Width;
 					break;
 				}
 			}
