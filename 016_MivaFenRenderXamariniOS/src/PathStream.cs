@@ -52,7 +52,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				(x - callback.Bounds.X1) * 3,
 				length,
 				renderedWord,
-				pixelOffset * 4,
+				0,
 				covers,
 				coverOffset
 			);
@@ -87,7 +87,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					(x - callback.Bounds.X1) * 3,
 					width,
 					bits[h + sourceY - source.Bounds.Y1],
-					sourceX * 4,
+					(sourceX - source.Bounds.X1) * 4,
 					maskBits[h * maskHeightLoop],
 					columnX
 				);
@@ -158,7 +158,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				((y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1)) * 2,
 				length,
 				renderedWord,
-				pixelOffset * 2,
+				0,
 				covers,
 				coverOffset
 			);
@@ -191,7 +191,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					((h + y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1)) * 2,
 					width,
 					bits,
-					((h + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2,
+					((h + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2,
 					maskBits,
 					h * rowLen + columnX
 				);
@@ -261,7 +261,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				(y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1),
 				length,
 				renderedWord,
-				pixelOffset * 2,
+				0,
 				covers,
 				coverOffset
 			);
@@ -290,7 +290,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					(h + y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1),
 					width,
 					bits,
-					((h + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2,
+					((h + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2,
 					maskBits,
 					h * rowLen + columnX
 				);
@@ -343,7 +343,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				((y - callback.Bounds.Y1) * w + (x - callback.Bounds.X1)) * 3,
 				length,
 				renderedWord,
-				pixelOffset * 4,
+				0,
 				covers,
 				coverOffset
 			);
@@ -372,7 +372,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					((h + y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1)) * 3,
 					width,
 					bits,
-					((h + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4,
+					((h + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4,
 					maskBits,
 					h * rowLen + columnX
 				);
@@ -584,7 +584,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					(h + y - callback.Bounds.Y1) * callback.Width + (x - callback.Bounds.X1),
 					width,
 					bits,
-					(h + sourceY - source.Bounds.Y1) * source.Width + sourceX,
+					(h + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1),
 					maskBits,
 					h * rowLen + columnX
 				);
@@ -735,11 +735,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			this.points.Clear();
 			this.distanceTolerance = 0.25;
 			this.flatnessTolerance = 4d;
-			// Works on the curve scaled up so the fixed tolerances act at the finer scale; results
-			// are divided back only when scale exceeds 1, so a scale below 1 leaves points in
-			// scaled units.
+			// Works on the curve scaled so the fixed tolerances act at that scale; results are
+			// divided back by any non-zero scale other than 1, so points return to original units.
 			Bezier(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-			if (scale > 1d)
+			if (scale != 1d && scale != 0d)
 			{
 				int i = 0;
 				while (i < this.points.Count)

@@ -98,9 +98,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 providersManager * value2
                 );
 
-            // Results are only divided back when the scale enlarged the curve; at a scale of 1 or
-            // below, vertices stay in scaled coordinates.
-            if (value2 > 1.0)
+            // Results are divided back by any non-zero scale other than 1, so vertices return to
+            // path coordinates.
+            if (value2 != 1.0 && value2 != 0.0)
             {
                 for (Int32 value = 0; value < this.interactivityFactory.Count; ++value)
                 {

@@ -27,8 +27,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
         /// <summary>
         /// Coordinates are multiplied by uriID before subdividing, so the flatness tolerances act
-        /// in scaled space. The points are divided back only when uriID &gt; 1. Points come from
-        /// pathCache, so it must be non-null here.
+        /// in scaled space. The points are divided back for any non-zero uriID other than 1.
+        /// Points come from pathCache, so it must be non-null here.
         /// </summary>
         internal void RebuildAddin(double previousOutput, double activeLock, double lastNames, double firstColor, double rootSession, double nextCategory, double lastPath, double childGenerator, double uriID, RegistryStream pathCache)
         {
@@ -46,7 +46,7 @@ namespace MivaFen.Render.Xamarin.iOS
             ResolveReference(previousOutput * uriID, activeLock * uriID, lastNames * uriID, firstColor * uriID, rootSession * uriID, nextCategory * uriID, lastPath * uriID, childGenerator * uriID);
 
             
-            if (uriID > 1)
+            if (uriID != 1 && uriID != 0)
             {
                 for (int i = 0; i < this.rootSession.Count; i++)
                 {

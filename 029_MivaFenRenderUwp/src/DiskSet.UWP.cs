@@ -42,9 +42,9 @@ namespace MivaFen.Render.Uwp
             _cosms = 0.25f;
             _cosmd = 4.0f;
             // Points are scaled by sina before flattening, so the tolerances apply in scaled
-            // units. They are scaled back only when sina is above 1.
+            // units. They are scaled back for any non-zero sina other than 1.
             LoadAction(x * sina, y * sina, x1 * sina, y1 * sina, x2 * sina, y2 * sina, x3 * sina, y3 * sina);
-            if (sina > 1)
+            if (sina != 1 && sina != 0)
             {
                 for (int i = 0; i < _valueList.Count; i++)
                 {

@@ -47,9 +47,9 @@ namespace MivaFen.Render.Uwp
 
 
 			// Subdivision works in scaled coordinates so the flatness tolerances track output
-			// resolution; the points are scaled back afterwards. Scales of 1 or less are never
-			// undone.
-			if (approximationScale > 1.0)
+			// resolution; the points are scaled back afterwards for any non-zero scale other
+			// than 1.
+			if (approximationScale != 1.0 && approximationScale != 0.0)
 			{
 				for (int i = 0; i < m_statesList.Count; ++i)
 				{

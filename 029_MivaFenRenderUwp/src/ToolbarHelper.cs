@@ -56,7 +56,7 @@ namespace MivaFen.Render.Uwp
                         x4 * scale, y4 * scale);
 
             // scale the points back
-            if (scale > 1)
+            if (scale != 1 && scale != 0)
             {
                 for (int i = 0; i < this.points.Count; i++)
                 {
