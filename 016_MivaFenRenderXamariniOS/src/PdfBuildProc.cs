@@ -50,7 +50,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             // Offsets are in bytes, 4 per pixel, relative to the surface bounds. Example: for xx =
             // 10 with X1 = 4, the write starts at byte 24.
-            messageCollection.SaveCommand(surface.Bitmap[yy - surface.Bounds.Y1], 4 * (xx - surface.Bounds.X1), pwidth, colors, 4 * bufferStart, ctrlAlpha, ctrlAlphaStart);
+            messageCollection.SaveCommand(surface.Bitmap[yy - surface.Bounds.Y1], 4 * (xx - surface.Bounds.X1), pwidth, colors, 0, ctrlAlpha, ctrlAlphaStart);
         }
 
         internal override void InsertNode(PdfRenderingSurface source, int sourceX, int sourceY, int pWidth, int pHeight, int targetX, int targetY, IMaskRenderingSurface maskSrf, int maskStart)
@@ -85,7 +85,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int jj = 0; jj < pHeight; jj++)
             {
-                messageCollection.SaveCommand(surface.Bitmap[jj + targetY - surface.Bounds.Y1], 4 * (targetX - surface.Bounds.X1), pWidth, bitmap[jj + sourceY - source.Bounds.Y1], sourceX * 4, maskBytes[jj * maskStep], maskOffset);
+                messageCollection.SaveCommand(surface.Bitmap[jj + targetY - surface.Bounds.Y1], 4 * (targetX - surface.Bounds.X1), pWidth, bitmap[jj + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4, maskBytes[jj * maskStep], maskOffset);
             }
         }
     }
@@ -151,7 +151,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             // Greyscale rows use 2 bytes per pixel for the source, but the destination offset is
             // given in pixels.
-            messageCollection.AttachNetwork(surface.Bitmap[yy - surface.Bounds.Y1], xx - surface.Bounds.X1, pWidth, colors, 2 * bufferStart, ctrlAlpha, ctrlAlphaStart);
+            messageCollection.AttachNetwork(surface.Bitmap[yy - surface.Bounds.Y1], xx - surface.Bounds.X1, pWidth, colors, 0, ctrlAlpha, ctrlAlphaStart);
         }
 
         internal override void InsertNode(PdfRenderingSurface source, int sourceX, int sourceY, int pWidth, int pHeight, int targetX, int targetY, IMaskRenderingSurface maskSrf, int maskStart)
@@ -185,7 +185,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int jj = 0; jj < pHeight; jj++)
             {
-                messageCollection.AttachNetwork(target[jj + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, pWidth, bitmap[jj + sourceY - source.Bounds.Y1], sourceX * 2, maskBytes[jj * maskStep], maskOffset);
+                messageCollection.AttachNetwork(target[jj + targetY - surface.Bounds.Y1], targetX - surface.Bounds.X1, pWidth, bitmap[jj + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 2, maskBytes[jj * maskStep], maskOffset);
             }
         }
 
