@@ -103,14 +103,19 @@ namespace MivaFen.Render.Xamarin.iOS
 			double deviceM2MURX;
 			double deviceM2MURY;
 			state.CTM.TransformPoint(nextNode.URX, nextNode.URY, out deviceM2MURX, out deviceM2MURY);
+			double deviceM2MULX;
+			double deviceM2MULY;
+			state.CTM.TransformPoint(nextNode.LLX, nextNode.URY, out deviceM2MULX, out deviceM2MULY);
+			double deviceM2MLRX;
+			double deviceM2MLRY;
+			state.CTM.TransformPoint(nextNode.URX, nextNode.LLY, out deviceM2MLRX, out deviceM2MLRY);
 
-			// Only two corners are transformed, then sorted with min and max, because a flip or a
-			// 180 degree turn can put the mapped lower-left corner above or right of the
-			// upper-right one.
-			nextNode.LLX = Math.Min(deviceM2MLLX, deviceM2MURX);
-			nextNode.LLY = Math.Min(deviceM2MLLY, deviceM2MURY);
-			nextNode.URX = Math.Max(deviceM2MLLX, deviceM2MURX);
-			nextNode.URY = Math.Max(deviceM2MLLY, deviceM2MURY);
+			// All four corners are transformed, then sorted with min and max, because a flip or a
+			// rotation can put a mapped corner above or right of another one.
+			nextNode.LLX = Math.Min(Math.Min(deviceM2MLLX, deviceM2MURX), Math.Min(deviceM2MULX, deviceM2MLRX));
+			nextNode.LLY = Math.Min(Math.Min(deviceM2MLLY, deviceM2MURY), Math.Min(deviceM2MULY, deviceM2MLRY));
+			nextNode.URX = Math.Max(Math.Max(deviceM2MLLX, deviceM2MURX), Math.Max(deviceM2MULX, deviceM2MLRX));
+			nextNode.URY = Math.Max(Math.Max(deviceM2MLLY, deviceM2MURY), Math.Max(deviceM2MULY, deviceM2MLRY));
 
 			nextNode.DisplayItem = path.DisableTreeNode();
 			nextNode.CTM = new PdfMatrix(state.CTM);
@@ -159,11 +164,17 @@ namespace MivaFen.Render.Xamarin.iOS
 			double deviceM2MURX;
 			double deviceM2MURY;
 			state.CTM.TransformPoint(nextNode.URX, nextNode.URY, out deviceM2MURX, out deviceM2MURY);
+			double deviceM2MULX;
+			double deviceM2MULY;
+			state.CTM.TransformPoint(nextNode.LLX, nextNode.URY, out deviceM2MULX, out deviceM2MULY);
+			double deviceM2MLRX;
+			double deviceM2MLRY;
+			state.CTM.TransformPoint(nextNode.URX, nextNode.LLY, out deviceM2MLRX, out deviceM2MLRY);
 
-			nextNode.LLX = Math.Min(deviceM2MLLX, deviceM2MURX);
-			nextNode.LLY = Math.Min(deviceM2MLLY, deviceM2MURY);
-			nextNode.URX = Math.Max(deviceM2MLLX, deviceM2MURX);
-			nextNode.URY = Math.Max(deviceM2MLLY, deviceM2MURY);
+			nextNode.LLX = Math.Min(Math.Min(deviceM2MLLX, deviceM2MURX), Math.Min(deviceM2MULX, deviceM2MLRX));
+			nextNode.LLY = Math.Min(Math.Min(deviceM2MLLY, deviceM2MURY), Math.Min(deviceM2MULY, deviceM2MLRY));
+			nextNode.URX = Math.Max(Math.Max(deviceM2MLLX, deviceM2MURX), Math.Max(deviceM2MULX, deviceM2MLRX));
+			nextNode.URY = Math.Max(Math.Max(deviceM2MLLY, deviceM2MURY), Math.Max(deviceM2MULY, deviceM2MLRY));
 
 			nextNode.DisplayItem = path.DisableTreeNode();
 			nextNode.CTM = new PdfMatrix(state.CTM);

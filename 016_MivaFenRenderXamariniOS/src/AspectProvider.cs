@@ -85,16 +85,18 @@ namespace MivaFen.Render.Xamarin.iOS
             pdfRenderNode.LLY -= num;
             pdfRenderNode.URX += num;
             pdfRenderNode.URY += num;
-            // Only two opposite corners are transformed, so under rotation or skew the result can
-            // be smaller than the true device-space bounds of the stroke.
+            // All four corners are transformed, so under rotation or skew the result still covers
+            // the device-space bounds of the stroke.
             lastUserData.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out var x, out var y);
             lastUserData.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out var x2, out var y2);
+            lastUserData.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out var x3, out var y3);
+            lastUserData.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out var x4, out var y4);
             // Min and max reorder the corners, since a flipping matrix (for example a negative y
             // scale) can swap low and high after the transform.
-            pdfRenderNode.LLX = Math.Min(x, x2);
-            pdfRenderNode.LLY = Math.Min(y, y2);
-            pdfRenderNode.URX = Math.Max(x, x2);
-            pdfRenderNode.URY = Math.Max(y, y2);
+            pdfRenderNode.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+            pdfRenderNode.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+            pdfRenderNode.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+            pdfRenderNode.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
             // The path is cloned so that later edits to the live path do not change this recorded
             // command.
             pdfRenderNode.DisplayItem = keywordsAvailable.CloneStub();
@@ -138,10 +140,12 @@ namespace MivaFen.Render.Xamarin.iOS
             // Fill bounds are not grown, because a fill does not extend past the path.
             lastUserData.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out var x, out var y);
             lastUserData.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out var x2, out var y2);
-            pdfRenderNode.LLX = Math.Min(x, x2);
-            pdfRenderNode.LLY = Math.Min(y, y2);
-            pdfRenderNode.URX = Math.Max(x, x2);
-            pdfRenderNode.URY = Math.Max(y, y2);
+            lastUserData.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out var x3, out var y3);
+            lastUserData.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out var x4, out var y4);
+            pdfRenderNode.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+            pdfRenderNode.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+            pdfRenderNode.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+            pdfRenderNode.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
             pdfRenderNode.DisplayItem = keywordsAvailable.CloneStub();
             pdfRenderNode.CTM = new PdfMatrix(lastUserData.CTM);
             pdfRenderNode.ColorSpace = lastUserData.FillColorSpace;

@@ -110,12 +110,18 @@ namespace MivaFen.Render.Xamarin.iOS
             double x2;
             double y2;
             state.CTM.TransformPoint(this.nameSet.URX, this.nameSet.URY, out x2, out y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.nameSet.LLX, this.nameSet.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.nameSet.URX, this.nameSet.LLY, out x4, out y4);
             // After transforming, the corners are re-sorted with Min and Max. A flip or rotation
             // in the CTM can swap them, and the node must keep LLX <= URX and LLY <= URY.
-            this.nameSet.LLX = Math.Min(x1, x2);
-            this.nameSet.LLY = Math.Min(y1, y2);
-            this.nameSet.URX = Math.Max(x1, x2);
-            this.nameSet.URY = Math.Max(y1, y2);
+            this.nameSet.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.nameSet.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.nameSet.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.nameSet.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.nameSet.DisplayItem = path;
             this.nameSet.CTM.UpdateFrom(state.CTM);
             // Bit 1 carries the caller's flag.
@@ -161,10 +167,16 @@ namespace MivaFen.Render.Xamarin.iOS
             double x2;
             double y2;
             state.CTM.TransformPoint(this.nameSet.URX, this.nameSet.URY, out x2, out y2);
-            this.nameSet.LLX = Math.Min(x1, x2);
-            this.nameSet.LLY = Math.Min(y1, y2);
-            this.nameSet.URX = Math.Max(x1, x2);
-            this.nameSet.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.nameSet.LLX, this.nameSet.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.nameSet.URX, this.nameSet.LLY, out x4, out y4);
+            this.nameSet.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.nameSet.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.nameSet.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.nameSet.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.nameSet.DisplayItem = path;
             this.nameSet.CTM.UpdateFrom(state.CTM);
             this.nameSet.ColorSpace = state.FillColorSpace;

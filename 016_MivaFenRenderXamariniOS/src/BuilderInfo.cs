@@ -110,20 +110,23 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			double llX = 0, llY = 0;
 			double urX = 0, urY = 0;
+			double ulX = 0, ulY = 0;
+			double lrX = 0, lrY = 0;
 
-			// Only the two corners are transformed. Under rotation or skew the mapped box does not
-			// cover the other two corners, so the bounds hold exactly only for scale and
-			// translation matrices.
+			// All four corners are transformed, so under rotation or skew the mapped box still
+			// covers the whole rectangle.
 			nextData.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, ref llX, ref llY);
 			nextData.CTM.TransformPoint(renderNode.URX, renderNode.URY, ref urX, ref urY);
+			nextData.CTM.TransformPoint(renderNode.LLX, renderNode.URY, ref ulX, ref ulY);
+			nextData.CTM.TransformPoint(renderNode.URX, renderNode.LLY, ref lrX, ref lrY);
 
 			// Min and max reorder the corners because a flipping matrix, such as the usual y
 			// inversion, can swap lower and upper; for example ll (0,10) and ur (5,0) become (0,0)
 			// and (5,10).
-			renderNode.LLX = Math.Min(llX, urX);
-			renderNode.LLY = Math.Min(llY, urY);
-			renderNode.URX = Math.Max(llX, urX);
-			renderNode.URY = Math.Max(llY, urY);
+			renderNode.LLX = Math.Min(Math.Min(llX, urX), Math.Min(ulX, lrX));
+			renderNode.LLY = Math.Min(Math.Min(llY, urY), Math.Min(ulY, lrY));
+			renderNode.URX = Math.Max(Math.Max(llX, urX), Math.Max(ulX, lrX));
+			renderNode.URY = Math.Max(Math.Max(llY, urY), Math.Max(ulY, lrY));
 
 			renderNode.DisplayItem = nodeInitialized.SortContext();
 
@@ -178,14 +181,18 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			double llX = 0, llY = 0;
 			double urX = 0, urY = 0;
+			double ulX = 0, ulY = 0;
+			double lrX = 0, lrY = 0;
 
 			nextData.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, ref llX, ref llY);
 			nextData.CTM.TransformPoint(renderNode.URX, renderNode.URY, ref urX, ref urY);
+			nextData.CTM.TransformPoint(renderNode.LLX, renderNode.URY, ref ulX, ref ulY);
+			nextData.CTM.TransformPoint(renderNode.URX, renderNode.LLY, ref lrX, ref lrY);
 
-			renderNode.LLX = Math.Min(llX, urX);
-			renderNode.LLY = Math.Min(llY, urY);
-			renderNode.URX = Math.Max(llX, urX);
-			renderNode.URY = Math.Max(llY, urY);
+			renderNode.LLX = Math.Min(Math.Min(llX, urX), Math.Min(ulX, lrX));
+			renderNode.LLY = Math.Min(Math.Min(llY, urY), Math.Min(ulY, lrY));
+			renderNode.URX = Math.Max(Math.Max(llX, urX), Math.Max(ulX, lrX));
+			renderNode.URY = Math.Max(Math.Max(llY, urY), Math.Max(ulY, lrY));
 
 			renderNode.DisplayItem = nodeInitialized.SortContext();
 

@@ -107,20 +107,25 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			double x = 0;
 			double y = 0;
-			// Only two opposite corners are mapped, so the box is exact only for transforms
-			// without rotation or skew.
+			// All four corners are mapped, so the box also holds under rotation or skew.
 			state.CTM.TransformPoint(lastRenderNode.LLX, lastRenderNode.LLY, out x, out y);
 
 			double x1 = 0;
 			double y1 = 0;
 			state.CTM.TransformPoint(lastRenderNode.URX, lastRenderNode.URY, out x1, out y1);
+			double x2 = 0;
+			double y2 = 0;
+			state.CTM.TransformPoint(lastRenderNode.LLX, lastRenderNode.URY, out x2, out y2);
+			double x3 = 0;
+			double y3 = 0;
+			state.CTM.TransformPoint(lastRenderNode.URX, lastRenderNode.LLY, out x3, out y3);
 
 			// Min and Max put the corners back in order when the transform flips an axis. For
 			// example, a y scale of -1 maps 10 and 20 to -10 and -20, so LLY becomes -20.
-			lastRenderNode.LLX = System.Math.Min(x, x1);
-			lastRenderNode.LLY = System.Math.Min(y, y1);
-			lastRenderNode.URX = System.Math.Max(x, x1);
-			lastRenderNode.URY = System.Math.Max(y, y1);
+			lastRenderNode.LLX = System.Math.Min(System.Math.Min(x, x1), System.Math.Min(x2, x3));
+			lastRenderNode.LLY = System.Math.Min(System.Math.Min(y, y1), System.Math.Min(y2, y3));
+			lastRenderNode.URX = System.Math.Max(System.Math.Max(x, x1), System.Math.Max(x2, x3));
+			lastRenderNode.URY = System.Math.Max(System.Math.Max(y, y1), System.Math.Max(y2, y3));
 
 			lastRenderNode.DisplayItem = path;
 
@@ -173,11 +178,17 @@ namespace MivaFen.Render.Xamarin.iOS
 			double x1 = 0;
 			double y1 = 0;
 			state.CTM.TransformPoint(lastRenderNode.URX, lastRenderNode.URY, out x1, out y1);
+			double x2 = 0;
+			double y2 = 0;
+			state.CTM.TransformPoint(lastRenderNode.LLX, lastRenderNode.URY, out x2, out y2);
+			double x3 = 0;
+			double y3 = 0;
+			state.CTM.TransformPoint(lastRenderNode.URX, lastRenderNode.LLY, out x3, out y3);
 
-			lastRenderNode.LLX = System.Math.Min(x, x1);
-			lastRenderNode.LLY = System.Math.Min(y, y1);
-			lastRenderNode.URX = System.Math.Max(x, x1);
-			lastRenderNode.URY = System.Math.Max(y, y1);
+			lastRenderNode.LLX = System.Math.Min(System.Math.Min(x, x1), System.Math.Min(x2, x3));
+			lastRenderNode.LLY = System.Math.Min(System.Math.Min(y, y1), System.Math.Min(y2, y3));
+			lastRenderNode.URX = System.Math.Max(System.Math.Max(x, x1), System.Math.Max(x2, x3));
+			lastRenderNode.URY = System.Math.Max(System.Math.Max(y, y1), System.Math.Max(y2, y3));
 
 			lastRenderNode.DisplayItem = path;
 

@@ -93,13 +93,15 @@ internal class ConditionEventArgs : DirectoryQueue
 
         state.CTM.TransformPoint(newState.LLX, newState.LLY, out var x1, out var y1);
         state.CTM.TransformPoint(newState.URX, newState.URY, out var x2, out var y2);
+        state.CTM.TransformPoint(newState.LLX, newState.URY, out var x3, out var y3);
+        state.CTM.TransformPoint(newState.URX, newState.LLY, out var x4, out var y4);
 
-        // Only two opposite corners are transformed, so min and max keep the box ordered even when
-        // the CTM flips an axis; corners of a rotated box are not covered.
-        newState.LLX = Math.Min(x1, x2);
-        newState.LLY = Math.Min(y1, y2);
-        newState.URX = Math.Max(x1, x2);
-        newState.URY = Math.Max(y1, y2);
+        // All four corners are transformed, so min and max keep the box ordered even when
+        // the CTM flips an axis, and a rotated box is covered.
+        newState.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+        newState.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+        newState.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+        newState.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
         newState.DisplayItem = path.InsertOutline();
         newState.CTM = new Graphics.PdfMatrix(state.CTM);
@@ -143,11 +145,13 @@ internal class ConditionEventArgs : DirectoryQueue
 
         state.CTM.TransformPoint(newState.LLX, newState.LLY, out var x1, out var y1);
         state.CTM.TransformPoint(newState.URX, newState.URY, out var x2, out var y2);
+        state.CTM.TransformPoint(newState.LLX, newState.URY, out var x3, out var y3);
+        state.CTM.TransformPoint(newState.URX, newState.LLY, out var x4, out var y4);
 
-        newState.LLX = Math.Min(x1, x2);
-        newState.LLY = Math.Min(y1, y2);
-        newState.URX = Math.Max(x1, x2);
-        newState.URY = Math.Max(y1, y2);
+        newState.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+        newState.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+        newState.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+        newState.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
         newState.DisplayItem = path.InsertOutline();
         newState.CTM = new Graphics.PdfMatrix(state.CTM);

@@ -89,17 +89,23 @@ namespace MivaFen.Render.Xamarin.iOS
 
             double llx;
             double lly;
-            // Only two opposite corners are transformed, so with rotation or skew the box is not
+            // All four corners are transformed, so with rotation or skew the box is still
             // the full transformed extent.
             activeLock.CTM.TransformPoint(node.LLX, node.LLY, out llx, out lly);
             double urx;
             double ury;
             activeLock.CTM.TransformPoint(node.URX, node.URY, out urx, out ury);
+            double ulx;
+            double uly;
+            activeLock.CTM.TransformPoint(node.LLX, node.URY, out ulx, out uly);
+            double lrx;
+            double lry;
+            activeLock.CTM.TransformPoint(node.URX, node.LLY, out lrx, out lry);
             // Min and max reorder the corners, because a flip in the CTM can swap them.
-            node.LLX = Math.Min(llx, urx);
-            node.LLY = Math.Min(lly, ury);
-            node.URX = Math.Max(llx, urx);
-            node.URY = Math.Max(lly, ury);
+            node.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            node.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            node.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            node.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             node.DisplayItem = previousOutput.ClosePane();
             node.CTM = new PdfMatrix(activeLock.CTM);
@@ -154,10 +160,16 @@ namespace MivaFen.Render.Xamarin.iOS
             double urx;
             double ury;
             activeLock.CTM.TransformPoint(node.URX, node.URY, out urx, out ury);
-            node.LLX = Math.Min(llx, urx);
-            node.LLY = Math.Min(lly, ury);
-            node.URX = Math.Max(llx, urx);
-            node.URY = Math.Max(lly, ury);
+            double ulx;
+            double uly;
+            activeLock.CTM.TransformPoint(node.LLX, node.URY, out ulx, out uly);
+            double lrx;
+            double lry;
+            activeLock.CTM.TransformPoint(node.URX, node.LLY, out lrx, out lry);
+            node.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            node.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            node.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            node.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             node.DisplayItem = previousOutput.ClosePane();
             node.CTM = new PdfMatrix(activeLock.CTM);

@@ -105,17 +105,23 @@ namespace MivaFen.Render.Xamarin.iOS
 			versionSet.URY += num;
 			double x;
 			double y;
-			// Only two opposite corners are transformed. The min/max that follows puts the box
-			// back in order when the CTM flips an axis, but a rotated CTM gives a box that may not
-			// cover the whole stroke.
+			// All four corners are transformed. The min/max that follows puts the box
+			// back in order when the CTM flips an axis, and a rotated CTM still gives a box that
+			// covers the whole stroke.
 			urlDisposed.CTM.TransformPoint(versionSet.LLX, versionSet.LLY, out x, out y);
 			double x2;
 			double y2;
 			urlDisposed.CTM.TransformPoint(versionSet.URX, versionSet.URY, out x2, out y2);
-			versionSet.LLX = Math.Min(x, x2);
-			versionSet.LLY = Math.Min(y, y2);
-			versionSet.URX = Math.Max(x, x2);
-			versionSet.URY = Math.Max(y, y2);
+			double x3;
+			double y3;
+			urlDisposed.CTM.TransformPoint(versionSet.LLX, versionSet.URY, out x3, out y3);
+			double x4;
+			double y4;
+			urlDisposed.CTM.TransformPoint(versionSet.URX, versionSet.LLY, out x4, out y4);
+			versionSet.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			versionSet.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			versionSet.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			versionSet.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			versionSet.DisplayItem = activeValues;
 			versionSet.CTM.UpdateFrom(urlDisposed.CTM);
 			if (keywordsMap)
@@ -159,10 +165,16 @@ namespace MivaFen.Render.Xamarin.iOS
 			double x2;
 			double y2;
 			urlDisposed.CTM.TransformPoint(this.versionSet.URX, this.versionSet.URY, out x2, out y2);
-			this.versionSet.LLX = Math.Min(x, x2);
-			this.versionSet.LLY = Math.Min(y, y2);
-			this.versionSet.URX = Math.Max(x, x2);
-			this.versionSet.URY = Math.Max(y, y2);
+			double x3;
+			double y3;
+			urlDisposed.CTM.TransformPoint(this.versionSet.LLX, this.versionSet.URY, out x3, out y3);
+			double x4;
+			double y4;
+			urlDisposed.CTM.TransformPoint(this.versionSet.URX, this.versionSet.LLY, out x4, out y4);
+			this.versionSet.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			this.versionSet.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			this.versionSet.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			this.versionSet.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			this.versionSet.DisplayItem = activeValues;
 			this.versionSet.CTM.UpdateFrom(urlDisposed.CTM);
 			this.versionSet.ColorSpace = urlDisposed.FillColorSpace;

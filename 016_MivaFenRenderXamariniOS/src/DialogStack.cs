@@ -111,12 +111,16 @@ namespace MivaFen.Render.Xamarin.iOS
 			state.CTM.TransformPoint(idCount.LLX, idCount.LLY, ref lowerX, ref lowerY);
 			double upperX = default(double), upperY = default(double);
 			state.CTM.TransformPoint(idCount.URX, idCount.URY, ref upperX, ref upperY);
-			// Only two corners are transformed and then ordered, so a CTM with rotation or skew
-			// gives an approximate box.
-			idCount.LLX = Math.Min(lowerX, upperX);
-			idCount.LLY = Math.Min(lowerY, upperY);
-			idCount.URX = Math.Max(lowerX, upperX);
-			idCount.URY = Math.Max(lowerY, upperY);
+			double upperLeftX = default(double), upperLeftY = default(double);
+			state.CTM.TransformPoint(idCount.LLX, idCount.URY, ref upperLeftX, ref upperLeftY);
+			double lowerRightX = default(double), lowerRightY = default(double);
+			state.CTM.TransformPoint(idCount.URX, idCount.LLY, ref lowerRightX, ref lowerRightY);
+			// All four corners are transformed and then ordered, so a CTM with rotation or skew
+			// still gives a covering box.
+			idCount.LLX = Math.Min(Math.Min(lowerX, upperX), Math.Min(upperLeftX, lowerRightX));
+			idCount.LLY = Math.Min(Math.Min(lowerY, upperY), Math.Min(upperLeftY, lowerRightY));
+			idCount.URX = Math.Max(Math.Max(lowerX, upperX), Math.Max(upperLeftX, lowerRightX));
+			idCount.URY = Math.Max(Math.Max(lowerY, upperY), Math.Max(upperLeftY, lowerRightY));
 
 			idCount.DisplayItem = path;
 
@@ -167,10 +171,14 @@ namespace MivaFen.Render.Xamarin.iOS
 			state.CTM.TransformPoint(idCount.LLX, idCount.LLY, ref lowerX, ref lowerY);
 			double upperX = default(double), upperY = default(double);
 			state.CTM.TransformPoint(idCount.URX, idCount.URY, ref upperX, ref upperY);
-			idCount.LLX = Math.Min(lowerX, upperX);
-			idCount.LLY = Math.Min(lowerY, upperY);
-			idCount.URX = Math.Max(lowerX, upperX);
-			idCount.URY = Math.Max(lowerY, upperY);
+			double upperLeftX = default(double), upperLeftY = default(double);
+			state.CTM.TransformPoint(idCount.LLX, idCount.URY, ref upperLeftX, ref upperLeftY);
+			double lowerRightX = default(double), lowerRightY = default(double);
+			state.CTM.TransformPoint(idCount.URX, idCount.LLY, ref lowerRightX, ref lowerRightY);
+			idCount.LLX = Math.Min(Math.Min(lowerX, upperX), Math.Min(upperLeftX, lowerRightX));
+			idCount.LLY = Math.Min(Math.Min(lowerY, upperY), Math.Min(upperLeftY, lowerRightY));
+			idCount.URX = Math.Max(Math.Max(lowerX, upperX), Math.Max(upperLeftX, lowerRightX));
+			idCount.URY = Math.Max(Math.Max(lowerY, upperY), Math.Max(upperLeftY, lowerRightY));
 
 			idCount.DisplayItem = path;
 

@@ -115,18 +115,24 @@ namespace MivaFen.Render.Xamarin.iOS
             // extract path bounds in device space
             double X1;
             double Y1;
-            // Only the lower-left and upper-right corners are mapped into device space.
+            // All four corners are mapped into device space.
             state.CTM.TransformPoint(node.LLX, node.LLY, out X1, out Y1);
             double X2;
             double Y2;
             state.CTM.TransformPoint(node.URX, node.URY, out X2, out Y2);
+            double X3;
+            double Y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out X3, out Y3);
+            double X4;
+            double Y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out X4, out Y4);
             // Min and max re-sort the mapped corners, because a CTM that flips an axis swaps them.
             // For example, a y flip maps LLY 8 and URY 22 to -8 and -22, which gives LLY -22 and
             // URY -8.
-            node.LLX = Math.Min(X1, X2);
-            node.LLY = Math.Min(Y1, Y2);
-            node.URX = Math.Max(X1, X2);
-            node.URY = Math.Max(Y1, Y2);
+            node.LLX = Math.Min(Math.Min(X1, X2), Math.Min(X3, X4));
+            node.LLY = Math.Min(Math.Min(Y1, Y2), Math.Min(Y3, Y4));
+            node.URX = Math.Max(Math.Max(X1, X2), Math.Max(X3, X4));
+            node.URY = Math.Max(Math.Max(Y1, Y2), Math.Max(Y3, Y4));
             // add path to node
             node.DisplayItem = path.AddToolbox();
             node.CTM = new MivaFen.Graphics.PdfMatrix(state.CTM);
@@ -182,10 +188,16 @@ namespace MivaFen.Render.Xamarin.iOS
             double X2;
             double Y2;
             state.CTM.TransformPoint(node.URX, node.URY, out X2, out Y2);
-            node.LLX = Math.Min(X1, X2);
-            node.LLY = Math.Min(Y1, Y2);
-            node.URX = Math.Max(X1, X2);
-            node.URY = Math.Max(Y1, Y2);
+            double X3;
+            double Y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out X3, out Y3);
+            double X4;
+            double Y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out X4, out Y4);
+            node.LLX = Math.Min(Math.Min(X1, X2), Math.Min(X3, X4));
+            node.LLY = Math.Min(Math.Min(Y1, Y2), Math.Min(Y3, Y4));
+            node.URX = Math.Max(Math.Max(X1, X2), Math.Max(X3, X4));
+            node.URY = Math.Max(Math.Max(Y1, Y2), Math.Max(Y3, Y4));
             // add path to node
             node.DisplayItem = path.AddToolbox();
             node.CTM = new MivaFen.Graphics.PdfMatrix(state.CTM);

@@ -85,18 +85,22 @@ namespace MivaFen.Render.Xamarin.iOS
             node.URX += halfWidth;
             node.URY += halfWidth;
 
-            // Only the two corners are transformed. Min and max are then taken because the CTM may
-            // flip either axis.
+            // All four corners are transformed. Min and max are then taken because the CTM may
+            // flip or rotate either axis.
             double x1, y1;
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = path.PublishTextFile();
             node.CTM = new PdfMatrix(state.CTM);
@@ -147,11 +151,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = path.PublishTextFile();
             node.CTM = new PdfMatrix(state.CTM);

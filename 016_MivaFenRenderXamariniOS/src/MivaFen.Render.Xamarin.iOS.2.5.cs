@@ -75,8 +75,8 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             global::MivaFen.Rendering.Core.PdfRenderNode strokePathNode = new global::MivaFen.Rendering.Core.PdfRenderNode(global::MivaFen.Rendering.Core.PdfRenderCommand.StrokePath);
             // The bounding box starts in path space, grows by half the line width so the stroke's
-            // outer edge is covered, and is only then moved to device space. Only two corners are
-            // transformed, so under rotation or skew the box need not enclose the stroke.
+            // outer edge is covered, and is only then moved to device space. All four corners are
+            // transformed, so under rotation or skew the box still encloses the stroke.
             path.FormatSolution(ref strokePathNode.LLX, ref strokePathNode.LLY, ref strokePathNode.URX, ref strokePathNode.URY);
 
             // With a line width of 4, each side grows by 2: a box from 0,0 to 10,10 becomes -2,-2
@@ -91,13 +91,17 @@ namespace MivaFen.Render.Xamarin.iOS
             graphicsState.CTM.TransformPoint(strokePathNode.LLX, strokePathNode.LLY, out llx, out lly);
             double urx, ury;
             graphicsState.CTM.TransformPoint(strokePathNode.URX, strokePathNode.URY, out urx, out ury);
+            double ulx, uly;
+            graphicsState.CTM.TransformPoint(strokePathNode.LLX, strokePathNode.URY, out ulx, out uly);
+            double lrx, lry;
+            graphicsState.CTM.TransformPoint(strokePathNode.URX, strokePathNode.LLY, out lrx, out lry);
 
             // Min and Max put the corners back in order, because a CTM that flips an axis, such as
             // a negative y scale, swaps lower and upper.
-            strokePathNode.LLX = global::System.Math.Min(llx, urx);
-            strokePathNode.LLY = global::System.Math.Min(lly, ury);
-            strokePathNode.URX = global::System.Math.Max(llx, urx);
-            strokePathNode.URY = global::System.Math.Max(lly, ury);
+            strokePathNode.LLX = global::System.Math.Min(global::System.Math.Min(llx, urx), global::System.Math.Min(ulx, lrx));
+            strokePathNode.LLY = global::System.Math.Min(global::System.Math.Min(lly, ury), global::System.Math.Min(uly, lry));
+            strokePathNode.URX = global::System.Math.Max(global::System.Math.Max(llx, urx), global::System.Math.Max(ulx, lrx));
+            strokePathNode.URY = global::System.Math.Max(global::System.Math.Max(lly, ury), global::System.Math.Max(uly, lry));
 
             strokePathNode.DisplayItem = path.AddRegistry();
             strokePathNode.CTM = new global::MivaFen.Graphics.PdfMatrix(graphicsState.CTM);
@@ -141,11 +145,15 @@ namespace MivaFen.Render.Xamarin.iOS
             graphicsState.CTM.TransformPoint(fillPathNode.LLX, fillPathNode.LLY, out llx, out lly);
             double urx, ury;
             graphicsState.CTM.TransformPoint(fillPathNode.URX, fillPathNode.URY, out urx, out ury);
+            double ulx, uly;
+            graphicsState.CTM.TransformPoint(fillPathNode.LLX, fillPathNode.URY, out ulx, out uly);
+            double lrx, lry;
+            graphicsState.CTM.TransformPoint(fillPathNode.URX, fillPathNode.LLY, out lrx, out lry);
 
-            fillPathNode.LLX = global::System.Math.Min(llx, urx);
-            fillPathNode.LLY = global::System.Math.Min(lly, ury);
-            fillPathNode.URX = global::System.Math.Max(llx, urx);
-            fillPathNode.URY = global::System.Math.Max(lly, ury);
+            fillPathNode.LLX = global::System.Math.Min(global::System.Math.Min(llx, urx), global::System.Math.Min(ulx, lrx));
+            fillPathNode.LLY = global::System.Math.Min(global::System.Math.Min(lly, ury), global::System.Math.Min(uly, lry));
+            fillPathNode.URX = global::System.Math.Max(global::System.Math.Max(llx, urx), global::System.Math.Max(ulx, lrx));
+            fillPathNode.URY = global::System.Math.Max(global::System.Math.Max(lly, ury), global::System.Math.Max(uly, lry));
 
             fillPathNode.DisplayItem = path.AddRegistry();
             fillPathNode.CTM = new global::MivaFen.Graphics.PdfMatrix(graphicsState.CTM);

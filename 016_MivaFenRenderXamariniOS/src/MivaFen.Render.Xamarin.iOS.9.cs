@@ -104,14 +104,18 @@ namespace MivaFen.Render.Xamarin.iOS
 
             double urx, ury;
             uriCache.CTM.TransformPoint(this.cancelPosition.URX, this.cancelPosition.URY, out urx, out ury);
+            double ulx, uly;
+            uriCache.CTM.TransformPoint(this.cancelPosition.LLX, this.cancelPosition.URY, out ulx, out uly);
+            double lrx, lry;
+            uriCache.CTM.TransformPoint(this.cancelPosition.URX, this.cancelPosition.LLY, out lrx, out lry);
 
-            // Only two opposite corners are transformed, then reordered with Min and Max, so a
-            // flip or 180-degree turn still yields LL at or below UR; under rotation by other
-            // angles the other two corners are not included in the box.
-            this.cancelPosition.LLX = System.Math.Min(llx, urx);
-            this.cancelPosition.LLY = System.Math.Min(lly, ury);
-            this.cancelPosition.URX = System.Math.Max(llx, urx);
-            this.cancelPosition.URY = System.Math.Max(lly, ury);
+            // All four corners are transformed, then reordered with Min and Max, so a
+            // flip or a rotation by any angle still yields a box with LL at or below UR that
+            // covers all four corners.
+            this.cancelPosition.LLX = System.Math.Min(System.Math.Min(llx, urx), System.Math.Min(ulx, lrx));
+            this.cancelPosition.LLY = System.Math.Min(System.Math.Min(lly, ury), System.Math.Min(uly, lry));
+            this.cancelPosition.URX = System.Math.Max(System.Math.Max(llx, urx), System.Math.Max(ulx, lrx));
+            this.cancelPosition.URY = System.Math.Max(System.Math.Max(lly, ury), System.Math.Max(uly, lry));
 
             this.cancelPosition.DisplayItem = managerCache;
             this.cancelPosition.CTM.UpdateFrom(uriCache.CTM);
@@ -160,11 +164,15 @@ namespace MivaFen.Render.Xamarin.iOS
 
             double urx, ury;
             uriCache.CTM.TransformPoint(this.cancelPosition.URX, this.cancelPosition.URY, out urx, out ury);
+            double ulx, uly;
+            uriCache.CTM.TransformPoint(this.cancelPosition.LLX, this.cancelPosition.URY, out ulx, out uly);
+            double lrx, lry;
+            uriCache.CTM.TransformPoint(this.cancelPosition.URX, this.cancelPosition.LLY, out lrx, out lry);
 
-            this.cancelPosition.LLX = System.Math.Min(llx, urx);
-            this.cancelPosition.LLY = System.Math.Min(lly, ury);
-            this.cancelPosition.URX = System.Math.Max(llx, urx);
-            this.cancelPosition.URY = System.Math.Max(lly, ury);
+            this.cancelPosition.LLX = System.Math.Min(System.Math.Min(llx, urx), System.Math.Min(ulx, lrx));
+            this.cancelPosition.LLY = System.Math.Min(System.Math.Min(lly, ury), System.Math.Min(uly, lry));
+            this.cancelPosition.URX = System.Math.Max(System.Math.Max(llx, urx), System.Math.Max(ulx, lrx));
+            this.cancelPosition.URY = System.Math.Max(System.Math.Max(lly, ury), System.Math.Max(uly, lry));
 
             this.cancelPosition.DisplayItem = managerCache;
             this.cancelPosition.CTM.UpdateFrom(uriCache.CTM);

@@ -122,16 +122,17 @@ namespace MivaFen.Render.Xamarin.iOS
             currentNode.URX += d;
             currentNode.URY += d;
 
-            // Only two opposite corners are transformed. Under a rotation or a flip they can swap
-            // or cross, so the Min and Max below put the box back in order. Under rotation the box
-            // does not cover the other two corners.
+            // All four corners are transformed. Under a rotation or a flip they can swap
+            // or cross, so the Min and Max below put the box back in order.
             state.CTM.TransformPoint(currentNode.LLX, currentNode.LLY, out double llx, out double lly);
             state.CTM.TransformPoint(currentNode.URX, currentNode.URY, out double urx, out double ury);
+            state.CTM.TransformPoint(currentNode.LLX, currentNode.URY, out double ulx, out double uly);
+            state.CTM.TransformPoint(currentNode.URX, currentNode.LLY, out double lrx, out double lry);
 
-            currentNode.LLX = Math.Min(llx, urx);
-            currentNode.LLY = Math.Min(lly, ury);
-            currentNode.URX = Math.Max(llx, urx);
-            currentNode.URY = Math.Max(lly, ury);
+            currentNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            currentNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            currentNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            currentNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             currentNode.DisplayItem = path;
 
@@ -193,11 +194,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
             state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out double llx, out double lly);
             state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out double urx, out double ury);
+            state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out double ulx, out double uly);
+            state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out double lrx, out double lry);
 
-            this.currentNode.LLX = Math.Min(llx, urx);
-            this.currentNode.LLY = Math.Min(lly, ury);
-            this.currentNode.URX = Math.Max(llx, urx);
-            this.currentNode.URY = Math.Max(lly, ury);
+            this.currentNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            this.currentNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            this.currentNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            this.currentNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             this.currentNode.DisplayItem = path;
 

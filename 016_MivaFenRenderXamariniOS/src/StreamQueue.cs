@@ -106,17 +106,19 @@ namespace MivaFen.Render.Xamarin.iOS
             firstColor.URX += bgx;
             firstColor.URY += bgx;
 
-            double llx, lly, urx, ure;
+            double llx, lly, urx, ure, ulx, uly, lrx, lry;
 
             gstate.CTM.TransformPoint(firstColor.LLX, firstColor.LLY, out llx, out lly);
             gstate.CTM.TransformPoint(firstColor.URX, firstColor.URY, out urx, out ure);
+            gstate.CTM.TransformPoint(firstColor.LLX, firstColor.URY, out ulx, out uly);
+            gstate.CTM.TransformPoint(firstColor.URX, firstColor.LLY, out lrx, out lry);
 
             // A CTM with flips or rotation can swap the corners, so min and max restore lower-left
             // and upper-right order.
-            firstColor.LLX = Math.Min(llx, urx);
-            firstColor.LLY = Math.Min(lly, ure);
-            firstColor.URX = Math.Max(llx, urx);
-            firstColor.URY = Math.Max(lly, ure);
+            firstColor.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            firstColor.LLY = Math.Min(Math.Min(lly, ure), Math.Min(uly, lry));
+            firstColor.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            firstColor.URY = Math.Max(Math.Max(lly, ure), Math.Max(uly, lry));
 
             firstColor.DisplayItem = path;
             firstColor.CTM.UpdateFrom(gstate.CTM);
@@ -157,15 +159,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
             path.RebuildAddin(ref firstColor.LLX, ref firstColor.LLY, ref firstColor.URX, ref firstColor.URY);
 
-            double llx, lly, urx, ure;
+            double llx, lly, urx, ure, ulx, uly, lrx, lry;
 
             gstate.CTM.TransformPoint(firstColor.LLX, firstColor.LLY, out llx, out lly);
             gstate.CTM.TransformPoint(firstColor.URX, firstColor.URY, out urx, out ure);
+            gstate.CTM.TransformPoint(firstColor.LLX, firstColor.URY, out ulx, out uly);
+            gstate.CTM.TransformPoint(firstColor.URX, firstColor.LLY, out lrx, out lry);
 
-            firstColor.LLX = Math.Min(llx, urx);
-            firstColor.LLY = Math.Min(lly, ure);
-            firstColor.URX = Math.Max(llx, urx);
-            firstColor.URY = Math.Max(lly, ure);
+            firstColor.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            firstColor.LLY = Math.Min(Math.Min(lly, ure), Math.Min(uly, lry));
+            firstColor.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            firstColor.URY = Math.Max(Math.Max(lly, ure), Math.Max(uly, lry));
 
             firstColor.DisplayItem = path;
             firstColor.CTM.UpdateFrom(gstate.CTM);

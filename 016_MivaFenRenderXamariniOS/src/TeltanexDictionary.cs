@@ -109,18 +109,20 @@ namespace MivaFen.Render.Xamarin.iOS
 			handlerCollection.URY += halfLineWidth;
 
 			// records bounds in device space
-			Double x1, y1, x2, y2;
+			Double x1, y1, x2, y2, x3, y3, x4, y4;
 
-			// Only two opposite corners are transformed, so under a rotation or skew the resulting
-			// box is the box of those two points, not of all four corners.
+			// All four corners are transformed, so under a rotation or skew the resulting
+			// box is the box of all four corners.
 			state.CTM.TransformPoint (handlerCollection.LLX, handlerCollection.LLY, out x1, out y1);
 			state.CTM.TransformPoint (handlerCollection.URX, handlerCollection.URY, out x2, out y2);
+			state.CTM.TransformPoint (handlerCollection.LLX, handlerCollection.URY, out x3, out y3);
+			state.CTM.TransformPoint (handlerCollection.URX, handlerCollection.LLY, out x4, out y4);
 			// Min and Max reorder the corners because a flipping CTM, such as a negative y scale,
 			// can map the lower-left corner above or to the right of the upper-right one.
-			handlerCollection.LLX = Math.Min (x1, x2);
-			handlerCollection.LLY = Math.Min (y1, y2);
-			handlerCollection.URX = Math.Max (x1, x2);
-			handlerCollection.URY = Math.Max (y1, y2);
+			handlerCollection.LLX = Math.Min (Math.Min (x1, x2), Math.Min (x3, x4));
+			handlerCollection.LLY = Math.Min (Math.Min (y1, y2), Math.Min (y3, y4));
+			handlerCollection.URX = Math.Max (Math.Max (x1, x2), Math.Max (x3, x4));
+			handlerCollection.URY = Math.Max (Math.Max (y1, y2), Math.Max (y3, y4));
 
 			handlerCollection.DisplayItem = path;
 
@@ -170,14 +172,16 @@ namespace MivaFen.Render.Xamarin.iOS
 			path.InsertMenu (ref this.handlerCollection.LLX, ref this.handlerCollection.LLY, ref this.handlerCollection.URX, ref this.handlerCollection.URY);
 
 			// records bounds in device space
-			Double x1, y1, x2, y2;
+			Double x1, y1, x2, y2, x3, y3, x4, y4;
 
 			state.CTM.TransformPoint (this.handlerCollection.LLX, this.handlerCollection.LLY, out x1, out y1);
 			state.CTM.TransformPoint (this.handlerCollection.URX, this.handlerCollection.URY, out x2, out y2);
-			this.handlerCollection.LLX = Math.Min (x1, x2);
-			this.handlerCollection.LLY = Math.Min (y1, y2);
-			this.handlerCollection.URX = Math.Max (x1, x2);
-			this.handlerCollection.URY = Math.Max (y1, y2);
+			state.CTM.TransformPoint (this.handlerCollection.LLX, this.handlerCollection.URY, out x3, out y3);
+			state.CTM.TransformPoint (this.handlerCollection.URX, this.handlerCollection.LLY, out x4, out y4);
+			this.handlerCollection.LLX = Math.Min (Math.Min (x1, x2), Math.Min (x3, x4));
+			this.handlerCollection.LLY = Math.Min (Math.Min (y1, y2), Math.Min (y3, y4));
+			this.handlerCollection.URX = Math.Max (Math.Max (x1, x2), Math.Max (x3, x4));
+			this.handlerCollection.URY = Math.Max (Math.Max (y1, y2), Math.Max (y3, y4));
 
 			this.handlerCollection.DisplayItem = path;
 

@@ -177,18 +177,20 @@ namespace MivaFen.Render.Xamarin.iOS
             this.queryInstance.URX += lineWidth;
             this.queryInstance.URY += lineWidth;
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
 
             state.CTM.TransformPoint(this.queryInstance.LLX, this.queryInstance.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.queryInstance.URX, this.queryInstance.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.queryInstance.LLX, this.queryInstance.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.queryInstance.URX, this.queryInstance.LLY, out x4, out y4);
 
             // After transformation the corners may swap (rotation or flip), so min/max rebuilds a
-            // proper box. Only two corners are mapped, so under rotation the box may not cover the
+            // proper box. All four corners are mapped, so under rotation the box covers the
             // whole shape.
-            this.queryInstance.LLX = Math.Min(x1, x2);
-            this.queryInstance.LLY = Math.Min(y1, y2);
-            this.queryInstance.URX = Math.Max(x1, x2);
-            this.queryInstance.URY = Math.Max(y1, y2);
+            this.queryInstance.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.queryInstance.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.queryInstance.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.queryInstance.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.queryInstance.DisplayItem = path;
             this.queryInstance.CTM.UpdateFrom(state.CTM);
@@ -233,15 +235,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
             path.SortQueue(ref this.queryInstance.LLX, ref this.queryInstance.LLY, ref this.queryInstance.URX, ref  this.queryInstance.URY);
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
 
             state.CTM.TransformPoint(this.queryInstance.LLX, this.queryInstance.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.queryInstance.URX, this.queryInstance.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.queryInstance.LLX, this.queryInstance.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.queryInstance.URX, this.queryInstance.LLY, out x4, out y4);
 
-            this.queryInstance.LLX = Math.Min(x1, x2);
-            this.queryInstance.LLY = Math.Min(y1, y2);
-            this.queryInstance.URX = Math.Max(x1, x2);
-            this.queryInstance.URY = Math.Max(y1, y2);
+            this.queryInstance.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.queryInstance.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.queryInstance.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.queryInstance.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.queryInstance.DisplayItem = path;
             this.queryInstance.CTM.UpdateFrom(state.CTM);

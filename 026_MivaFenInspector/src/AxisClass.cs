@@ -173,16 +173,19 @@ namespace MivaFen.Inspector {
             name.dataHeader += number;
             name.categorySet += number;
             Double begin, end;
-            // Two opposite corners are mapped through the current transform separately, and the
+            // All four corners are mapped through the current transform separately, and the
             // min and max of the results below rebuild an axis-aligned box, which stays correct
             // when the transform rotates or flips the box.
             managerInitialized.SortRegistry.CopyMethod(name.logHeader, name.sessionEnabled, out begin, out end);
             Double number2, end2;
             managerInitialized.SortRegistry.CopyMethod(name.dataHeader, name.categorySet, out number2, out end2);
-            name.logHeader = Math.Min(begin, number2);
-            name.sessionEnabled = Math.Min(end, end2);
-            name.dataHeader = Math.Max(begin, number2);
-            name.categorySet = Math.Max(end, end2);
+            Double number3, end3, number4, end4;
+            managerInitialized.SortRegistry.CopyMethod(name.logHeader, name.categorySet, out number3, out end3);
+            managerInitialized.SortRegistry.CopyMethod(name.dataHeader, name.sessionEnabled, out number4, out end4);
+            name.logHeader = Math.Min(Math.Min(begin, number2), Math.Min(number3, number4));
+            name.sessionEnabled = Math.Min(Math.Min(end, end2), Math.Min(end3, end4));
+            name.dataHeader = Math.Max(Math.Max(begin, number2), Math.Max(number3, number4));
+            name.categorySet = Math.Max(Math.Max(end, end2), Math.Max(end3, end4));
             name.lastPropStore = lineAvailable.ResolveNetwork();
             name.childVariable = new ActionEventArgs(managerInitialized.SortRegistry);
             // The flag is set only when requested; otherwise the entry keeps its default flags.
@@ -222,10 +225,13 @@ namespace MivaFen.Inspector {
             managerInitialized.SortRegistry.CopyMethod(name.logHeader, name.sessionEnabled, out begin, out end);
             Double number, end2;
             managerInitialized.SortRegistry.CopyMethod(name.dataHeader, name.categorySet, out number, out end2);
-            name.logHeader = Math.Min(begin, number);
-            name.sessionEnabled = Math.Min(end, end2);
-            name.dataHeader = Math.Max(begin, number);
-            name.categorySet = Math.Max(end, end2);
+            Double number3, end3, number4, end4;
+            managerInitialized.SortRegistry.CopyMethod(name.logHeader, name.categorySet, out number3, out end3);
+            managerInitialized.SortRegistry.CopyMethod(name.dataHeader, name.sessionEnabled, out number4, out end4);
+            name.logHeader = Math.Min(Math.Min(begin, number), Math.Min(number3, number4));
+            name.sessionEnabled = Math.Min(Math.Min(end, end2), Math.Min(end3, end4));
+            name.dataHeader = Math.Max(Math.Max(begin, number), Math.Max(number3, number4));
+            name.categorySet = Math.Max(Math.Max(end, end2), Math.Max(end3, end4));
             name.lastPropStore = lineAvailable.ResolveNetwork();
             name.childVariable = new ActionEventArgs(managerInitialized.SortRegistry);
             name.messageCollection = managerInitialized.DetachClient;

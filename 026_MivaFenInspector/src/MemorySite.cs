@@ -148,19 +148,21 @@ namespace MivaFen.Inspector
 
             double mintop, minleft, maxbottom, maxright;
 
-            // Only the first and opposite corners go through the transform, one CopyMethod call
-            // each.
+            // All four corners go through the transform, one CopyMethod call each.
             managerInitialized.SortRegistry.CopyMethod(sessionEnabled.logHeader, sessionEnabled.sessionEnabled, out mintop, out minleft);
             managerInitialized.SortRegistry.CopyMethod(sessionEnabled.dataHeader, sessionEnabled.categorySet, out maxbottom, out maxright);
+            double othertop, otherleft, otherbottom, otherright;
+            managerInitialized.SortRegistry.CopyMethod(sessionEnabled.logHeader, sessionEnabled.categorySet, out othertop, out otherleft);
+            managerInitialized.SortRegistry.CopyMethod(sessionEnabled.dataHeader, sessionEnabled.sessionEnabled, out otherbottom, out otherright);
 
             // A transform can flip an axis, so a transformed first corner may end up past the
             // opposite one. Taking min and max keeps logHeader/sessionEnabled as the smaller edges
             // and dataHeader/categorySet as the larger ones. For example, a flip that sends 9 to
             // 50 and 21 to 38 is stored as 38 to 50.
-            sessionEnabled.logHeader = System.Math.Min(mintop, maxbottom);
-            sessionEnabled.sessionEnabled = System.Math.Min(minleft, maxright);
-            sessionEnabled.dataHeader = System.Math.Max(mintop, maxbottom);
-            sessionEnabled.categorySet = System.Math.Max(minleft, maxright);
+            sessionEnabled.logHeader = System.Math.Min(System.Math.Min(mintop, maxbottom), System.Math.Min(othertop, otherbottom));
+            sessionEnabled.sessionEnabled = System.Math.Min(System.Math.Min(minleft, maxright), System.Math.Min(otherleft, otherright));
+            sessionEnabled.dataHeader = System.Math.Max(System.Math.Max(mintop, maxbottom), System.Math.Max(othertop, otherbottom));
+            sessionEnabled.categorySet = System.Math.Max(System.Math.Max(minleft, maxright), System.Math.Max(otherleft, otherright));
 
             sessionEnabled.lastPropStore = lineAvailable;
 
@@ -220,11 +222,14 @@ namespace MivaFen.Inspector
 
             managerInitialized.SortRegistry.CopyMethod(sessionEnabled.logHeader, sessionEnabled.sessionEnabled, out mintop, out minleft);
             managerInitialized.SortRegistry.CopyMethod(sessionEnabled.dataHeader, sessionEnabled.categorySet, out maxbottom, out maxright);
+            double othertop, otherleft, otherbottom, otherright;
+            managerInitialized.SortRegistry.CopyMethod(sessionEnabled.logHeader, sessionEnabled.categorySet, out othertop, out otherleft);
+            managerInitialized.SortRegistry.CopyMethod(sessionEnabled.dataHeader, sessionEnabled.sessionEnabled, out otherbottom, out otherright);
 
-            sessionEnabled.logHeader = System.Math.Min(mintop, maxbottom);
-            sessionEnabled.sessionEnabled = System.Math.Min(minleft, maxright);
-            sessionEnabled.dataHeader = System.Math.Max(mintop, maxbottom);
-            sessionEnabled.categorySet = System.Math.Max(minleft, maxright);
+            sessionEnabled.logHeader = System.Math.Min(System.Math.Min(mintop, maxbottom), System.Math.Min(othertop, otherbottom));
+            sessionEnabled.sessionEnabled = System.Math.Min(System.Math.Min(minleft, maxright), System.Math.Min(otherleft, otherright));
+            sessionEnabled.dataHeader = System.Math.Max(System.Math.Max(mintop, maxbottom), System.Math.Max(othertop, otherbottom));
+            sessionEnabled.categorySet = System.Math.Max(System.Math.Max(minleft, maxright), System.Math.Max(otherleft, otherright));
 
             sessionEnabled.lastPropStore = lineAvailable;
 

@@ -94,17 +94,23 @@ namespace MivaFen.Render.Uwp {
             this.nextCategory.URY += halfWidth;
             double x1;
             double y1;
-            // Only two opposite corners are transformed, and Min/Max put them back in order. This
-            // is exact for scaling and translation, but under rotation or skew the result need not
-            // cover the other two corners.
+            // All four corners are transformed, and Min/Max put them back in order. This
+            // holds for scaling and translation, and under rotation or skew the result still
+            // covers all four corners.
             state.CTM.TransformPoint(this.nextCategory.LLX, this.nextCategory.LLY, out x1, out y1);
             double x2;
             double y2;
             state.CTM.TransformPoint(this.nextCategory.URX, this.nextCategory.URY, out x2, out y2);
-            this.nextCategory.LLX = Math.Min(x1, x2);
-            this.nextCategory.LLY = Math.Min(y1, y2);
-            this.nextCategory.URX = Math.Max(x1, x2);
-            this.nextCategory.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.nextCategory.LLX, this.nextCategory.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.nextCategory.URX, this.nextCategory.LLY, out x4, out y4);
+            this.nextCategory.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.nextCategory.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.nextCategory.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.nextCategory.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.nextCategory.DisplayItem = path;
             this.nextCategory.CTM.UpdateFrom(state.CTM);
             // Flag bit 1 carries the caller's flag for strokes.
@@ -149,10 +155,16 @@ namespace MivaFen.Render.Uwp {
             double x2;
             double y2;
             state.CTM.TransformPoint(this.nextCategory.URX, this.nextCategory.URY, out x2, out y2);
-            this.nextCategory.LLX = Math.Min(x1, x2);
-            this.nextCategory.LLY = Math.Min(y1, y2);
-            this.nextCategory.URX = Math.Max(x1, x2);
-            this.nextCategory.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(this.nextCategory.LLX, this.nextCategory.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(this.nextCategory.URX, this.nextCategory.LLY, out x4, out y4);
+            this.nextCategory.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.nextCategory.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.nextCategory.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.nextCategory.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             this.nextCategory.DisplayItem = path;
             this.nextCategory.CTM.UpdateFrom(state.CTM);
             this.nextCategory.ColorSpace = state.FillColorSpace;

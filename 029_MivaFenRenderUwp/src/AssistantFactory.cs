@@ -99,13 +99,17 @@ namespace MivaFen.Render.Uwp
             wrapperSet.CTM.TransformPoint(spanHeader.LLX, spanHeader.LLY, out llx, out lly);
             double urx, ury;
             wrapperSet.CTM.TransformPoint(spanHeader.URX, spanHeader.URY, out urx, out ury);
+            double ulx, uly;
+            wrapperSet.CTM.TransformPoint(spanHeader.LLX, spanHeader.URY, out ulx, out uly);
+            double lrx, lry;
+            wrapperSet.CTM.TransformPoint(spanHeader.URX, spanHeader.LLY, out lrx, out lry);
 
-            // Only two corners are transformed, and min and max reorder them so a flipping matrix
-            // still gives LLX <= URX and LLY <= URY.
-            spanHeader.LLX = Math.Min(llx, urx);
-            spanHeader.LLY = Math.Min(lly, ury);
-            spanHeader.URX = Math.Max(llx, urx);
-            spanHeader.URY = Math.Max(lly, ury);
+            // All four corners are transformed, and min and max reorder them so a flipping or
+            // rotating matrix still gives LLX <= URX and LLY <= URY.
+            spanHeader.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            spanHeader.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            spanHeader.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            spanHeader.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             spanHeader.DisplayItem = dataHeader.ReduceMethod();
             spanHeader.CTM = new PdfMatrix(wrapperSet.CTM);
@@ -155,11 +159,15 @@ namespace MivaFen.Render.Uwp
             wrapperSet.CTM.TransformPoint(spanHeader.LLX, spanHeader.LLY, out llx, out lly);
             double urx, ury;
             wrapperSet.CTM.TransformPoint(spanHeader.URX, spanHeader.URY, out urx, out ury);
+            double ulx, uly;
+            wrapperSet.CTM.TransformPoint(spanHeader.LLX, spanHeader.URY, out ulx, out uly);
+            double lrx, lry;
+            wrapperSet.CTM.TransformPoint(spanHeader.URX, spanHeader.LLY, out lrx, out lry);
 
-            spanHeader.LLX = Math.Min(llx, urx);
-            spanHeader.LLY = Math.Min(lly, ury);
-            spanHeader.URX = Math.Max(llx, urx);
-            spanHeader.URY = Math.Max(lly, ury);
+            spanHeader.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            spanHeader.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            spanHeader.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            spanHeader.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
             spanHeader.DisplayItem = dataHeader.ReduceMethod();
             spanHeader.CTM = new PdfMatrix(wrapperSet.CTM);

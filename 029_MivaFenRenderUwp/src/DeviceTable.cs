@@ -109,17 +109,21 @@ namespace MivaFen.Render.Uwp
 
             // convert coordinates to device
             double x2, y2;
-            // Only two opposite corners are transformed, then ordered with Min and Max so that a
+            // All four corners are transformed, then ordered with Min and Max so that a
             // flipping CTM (negative scale) still yields LLX <= URX and LLY <= URY. Under rotation
-            // or shear the other two corners are not included, so the box may not cover the whole
+            // or shear all four corners are included, so the box covers the whole
             // transformed shape.
             state.CTM.TransformPoint(activeKeywords.LLX, activeKeywords.LLY, out x2, out y2);
             double x3, y3;
             state.CTM.TransformPoint(activeKeywords.URX, activeKeywords.URY, out x3, out y3);
-            activeKeywords.LLX = Math.Min(x2, x3);
-            activeKeywords.LLY = Math.Min(y2, y3);
-            activeKeywords.URX = Math.Max(x2, x3);
-            activeKeywords.URY = Math.Max(y2, y3);
+            double x4, y4;
+            state.CTM.TransformPoint(activeKeywords.LLX, activeKeywords.URY, out x4, out y4);
+            double x5, y5;
+            state.CTM.TransformPoint(activeKeywords.URX, activeKeywords.LLY, out x5, out y5);
+            activeKeywords.LLX = Math.Min(Math.Min(x2, x3), Math.Min(x4, x5));
+            activeKeywords.LLY = Math.Min(Math.Min(y2, y3), Math.Min(y4, y5));
+            activeKeywords.URX = Math.Max(Math.Max(x2, x3), Math.Max(x4, x5));
+            activeKeywords.URY = Math.Max(Math.Max(y2, y3), Math.Max(y4, y5));
 
             // DisplayItem holds the path itself, and the CTM is copied into the node's own matrix
             // with UpdateFrom rather than shared.
@@ -177,10 +181,14 @@ namespace MivaFen.Render.Uwp
             state.CTM.TransformPoint(activeKeywords.LLX, activeKeywords.LLY, out x2, out y2);
             double x3, y3;
             state.CTM.TransformPoint(activeKeywords.URX, activeKeywords.URY, out x3, out y3);
-            activeKeywords.LLX = Math.Min(x2, x3);
-            activeKeywords.LLY = Math.Min(y2, y3);
-            activeKeywords.URX = Math.Max(x2, x3);
-            activeKeywords.URY = Math.Max(y2, y3);
+            double x4, y4;
+            state.CTM.TransformPoint(activeKeywords.LLX, activeKeywords.URY, out x4, out y4);
+            double x5, y5;
+            state.CTM.TransformPoint(activeKeywords.URX, activeKeywords.LLY, out x5, out y5);
+            activeKeywords.LLX = Math.Min(Math.Min(x2, x3), Math.Min(x4, x5));
+            activeKeywords.LLY = Math.Min(Math.Min(y2, y3), Math.Min(y4, y5));
+            activeKeywords.URX = Math.Max(Math.Max(x2, x3), Math.Max(x4, x5));
+            activeKeywords.URY = Math.Max(Math.Max(y2, y3), Math.Max(y4, y5));
 
             activeKeywords.DisplayItem = path;
             activeKeywords.CTM.UpdateFrom(state.CTM);

@@ -117,16 +117,18 @@ namespace MivaFen.Render.Uwp
             pathInitialized.URX += extraWidth;
             pathInitialized.URY += extraWidth;
 
-            // Only the two corners are transformed, and Min/Max reorders them. A CTM that flips an
+            // All four corners are transformed, and Min/Max reorders them. A CTM that flips an
             // axis (for example y to -y) would otherwise leave LL above UR.
-            double ax, ay, bx, by;
+            double ax, ay, bx, by, cx, cy, dx, dy;
             context.CTM.TransformPoint(pathInitialized.LLX, pathInitialized.LLY, out ax, out ay);
             context.CTM.TransformPoint(pathInitialized.URX, pathInitialized.URY, out bx, out by);
+            context.CTM.TransformPoint(pathInitialized.LLX, pathInitialized.URY, out cx, out cy);
+            context.CTM.TransformPoint(pathInitialized.URX, pathInitialized.LLY, out dx, out dy);
 
-            pathInitialized.LLX = Math.Min(ax, bx);
-            pathInitialized.LLY = Math.Min(ay, by);
-            pathInitialized.URX = Math.Max(ax, bx);
-            pathInitialized.URY = Math.Max(ay, by);
+            pathInitialized.LLX = Math.Min(Math.Min(ax, bx), Math.Min(cx, dx));
+            pathInitialized.LLY = Math.Min(Math.Min(ay, by), Math.Min(cy, dy));
+            pathInitialized.URX = Math.Max(Math.Max(ax, bx), Math.Max(cx, dx));
+            pathInitialized.URY = Math.Max(Math.Max(ay, by), Math.Max(cy, dy));
 
             pathInitialized.DisplayItem = path;
             pathInitialized.CTM.UpdateFrom(context.CTM);
@@ -174,14 +176,16 @@ namespace MivaFen.Render.Uwp
             path.FormatDomain(ref pathInitialized.LLX, ref pathInitialized.LLY, ref pathInitialized.URX, ref pathInitialized.URY);
 
             //calculate bounds
-            double ax, ay, bx, by;
+            double ax, ay, bx, by, cx, cy, dx, dy;
             context.CTM.TransformPoint(pathInitialized.LLX, pathInitialized.LLY, out ax, out ay);
             context.CTM.TransformPoint(pathInitialized.URX, pathInitialized.URY, out bx, out by);
+            context.CTM.TransformPoint(pathInitialized.LLX, pathInitialized.URY, out cx, out cy);
+            context.CTM.TransformPoint(pathInitialized.URX, pathInitialized.LLY, out dx, out dy);
 
-            pathInitialized.LLX = Math.Min(ax, bx);
-            pathInitialized.LLY = Math.Min(ay, by);
-            pathInitialized.URX = Math.Max(ax, bx);
-            pathInitialized.URY = Math.Max(ay, by);
+            pathInitialized.LLX = Math.Min(Math.Min(ax, bx), Math.Min(cx, dx));
+            pathInitialized.LLY = Math.Min(Math.Min(ay, by), Math.Min(cy, dy));
+            pathInitialized.URX = Math.Max(Math.Max(ax, bx), Math.Max(cx, dx));
+            pathInitialized.URY = Math.Max(Math.Max(ay, by), Math.Max(cy, dy));
 
             pathInitialized.DisplayItem = path;
             pathInitialized.CTM.UpdateFrom(context.CTM);

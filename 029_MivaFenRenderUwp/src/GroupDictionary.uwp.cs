@@ -128,15 +128,17 @@ namespace MivaFen.Render
             currentNode.URX += d;
             currentNode.URY += d;
 
-            double l, b, r, t;
+            double l, b, r, t, l2, t2, r2, b2;
 
             state.CTM.TransformPoint(currentNode.LLX, currentNode.LLY, out l, out b);
             state.CTM.TransformPoint(currentNode.URX, currentNode.URY, out r, out t);
+            state.CTM.TransformPoint(currentNode.LLX, currentNode.URY, out l2, out t2);
+            state.CTM.TransformPoint(currentNode.URX, currentNode.LLY, out r2, out b2);
 
-            currentNode.LLX = Math.Min(l, r);
-            currentNode.LLY = Math.Min(b, t);
-            currentNode.URX = Math.Max(l, r);
-            currentNode.URY = Math.Max(b, t);
+            currentNode.LLX = Math.Min(Math.Min(l, r), Math.Min(l2, r2));
+            currentNode.LLY = Math.Min(Math.Min(b, t), Math.Min(t2, b2));
+            currentNode.URX = Math.Max(Math.Max(l, r), Math.Max(l2, r2));
+            currentNode.URY = Math.Max(Math.Max(b, t), Math.Max(t2, b2));
 
             currentNode.DisplayItem = path;
 
@@ -189,15 +191,17 @@ namespace MivaFen.Render
 
             path.ShowCommand(ref this.currentNode.LLX, ref this.currentNode.LLY, ref this.currentNode.URX, ref this.currentNode.URY);
 
-            double l, b, r, t;
+            double l, b, r, t, l2, t2, r2, b2;
 
             state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out l, out b);
             state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out r, out t);
+            state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out l2, out t2);
+            state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out r2, out b2);
 
-            this.currentNode.LLX = Math.Min(l, r);
-            this.currentNode.LLY = Math.Min(b, t);
-            this.currentNode.URX = Math.Max(l, r);
-            this.currentNode.URY = Math.Max(b, t);
+            this.currentNode.LLX = Math.Min(Math.Min(l, r), Math.Min(l2, r2));
+            this.currentNode.LLY = Math.Min(Math.Min(b, t), Math.Min(t2, b2));
+            this.currentNode.URX = Math.Max(Math.Max(l, r), Math.Max(l2, r2));
+            this.currentNode.URY = Math.Max(Math.Max(b, t), Math.Max(t2, b2));
 
             this.currentNode.DisplayItem = path;
 

@@ -94,16 +94,18 @@ namespace MivaFen.Render.Uwp
       command.LLY -= offset;
       command.URX += offset;
       command.URY += offset;
-      double LLX, LLY, URX, URY;
+      double LLX, LLY, URX, URY, ULX, ULY, LRX, LRY;
       state.CTM.TransformPoint(command.LLX, command.LLY, out LLX, out LLY); // in device space
       state.CTM.TransformPoint(command.URX, command.URY, out URX, out URY);
-      // Both corners are transformed separately and then reordered with Min and Max, because a
-      // flipping or negative-scale CTM can swap them. Rotation is not covered: only two corners
-      // are mapped, so a rotated box can be narrower than the true device extent.
-      command.LLX = Math.Min(LLX, URX);
-      command.LLY = Math.Min(LLY, URY);
-      command.URX = Math.Max(LLX, URX);
-      command.URY = Math.Max(LLY, URY);
+      state.CTM.TransformPoint(command.LLX, command.URY, out ULX, out ULY);
+      state.CTM.TransformPoint(command.URX, command.LLY, out LRX, out LRY);
+      // All four corners are transformed separately and then reordered with Min and Max, because a
+      // flipping or negative-scale CTM can swap them. Rotation is covered too, since all four
+      // corners are mapped.
+      command.LLX = Math.Min(Math.Min(LLX, URX), Math.Min(ULX, LRX));
+      command.LLY = Math.Min(Math.Min(LLY, URY), Math.Min(ULY, LRY));
+      command.URX = Math.Max(Math.Max(LLX, URX), Math.Max(ULX, LRX));
+      command.URY = Math.Max(Math.Max(LLY, URY), Math.Max(ULY, LRY));
 
       command.DisplayItem = path.PrintLine();
       command.CTM = new PdfMatrix(state.CTM);
@@ -146,13 +148,15 @@ namespace MivaFen.Render.Uwp
     {
       var command = new PdfRenderNode(PdfRenderCommand.FillPath);
       path.PrintDeployment(ref command.LLX, ref command.LLY, ref command.URX, ref command.URY); // in path space
-      double LLX, LLY, URX, URY;
+      double LLX, LLY, URX, URY, ULX, ULY, LRX, LRY;
       state.CTM.TransformPoint(command.LLX, command.LLY, out LLX, out LLY); // in device space
       state.CTM.TransformPoint(command.URX, command.URY, out URX, out URY);
-      command.LLX = Math.Min(LLX, URX);
-      command.LLY = Math.Min(LLY, URY);
-      command.URX = Math.Max(LLX, URX);
-      command.URY = Math.Max(LLY, URY);
+      state.CTM.TransformPoint(command.LLX, command.URY, out ULX, out ULY);
+      state.CTM.TransformPoint(command.URX, command.LLY, out LRX, out LRY);
+      command.LLX = Math.Min(Math.Min(LLX, URX), Math.Min(ULX, LRX));
+      command.LLY = Math.Min(Math.Min(LLY, URY), Math.Min(ULY, LRY));
+      command.URX = Math.Max(Math.Max(LLX, URX), Math.Max(ULX, LRX));
+      command.URY = Math.Max(Math.Max(LLY, URY), Math.Max(ULY, LRY));
 
       command.DisplayItem = path.PrintLine();
       command.CTM = new PdfMatrix(state.CTM);

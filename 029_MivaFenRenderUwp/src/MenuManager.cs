@@ -104,16 +104,18 @@ namespace MivaFen.Render.Uwp
             previousReason.URX += lineWidth;
             previousReason.URY += lineWidth;
 
-            // Only two opposite corners are transformed, so under a rotation or skew the box can
-            // be smaller than the true transformed bounds.
+            // All four corners are transformed, so under a rotation or skew the box still
+            // covers the true transformed bounds.
             state.CTM.TransformPoint(previousReason.LLX, previousReason.LLY, out var llxT, out var llyT);
             state.CTM.TransformPoint(previousReason.URX, previousReason.URY, out var urxT, out var uryT);
+            state.CTM.TransformPoint(previousReason.LLX, previousReason.URY, out var ulxT, out var ulyT);
+            state.CTM.TransformPoint(previousReason.URX, previousReason.LLY, out var lrxT, out var lryT);
             // Min and max reorder the corners, since a flip in the CTM can put the transformed
             // lower-left above or right of the upper-right.
-            previousReason.LLX = Math.Min(llxT, urxT);
-            previousReason.LLY = Math.Min(llyT, uryT);
-            previousReason.URX = Math.Max(llxT, urxT);
-            previousReason.URY = Math.Max(llyT, uryT);
+            previousReason.LLX = Math.Min(Math.Min(llxT, urxT), Math.Min(ulxT, lrxT));
+            previousReason.LLY = Math.Min(Math.Min(llyT, uryT), Math.Min(ulyT, lryT));
+            previousReason.URX = Math.Max(Math.Max(llxT, urxT), Math.Max(ulxT, lrxT));
+            previousReason.URY = Math.Max(Math.Max(llyT, uryT), Math.Max(ulyT, lryT));
 
             previousReason.DisplayItem = path;
             previousReason.CTM.UpdateFrom(state.CTM);
@@ -165,10 +167,12 @@ namespace MivaFen.Render.Uwp
 			path.ExtractPath(ref this.previousReason.LLX, ref this.previousReason.LLY, ref this.previousReason.URX, ref this.previousReason.URY);
 			state.CTM.TransformPoint(this.previousReason.LLX, this.previousReason.LLY, out var llxT, out var llyT);
 			state.CTM.TransformPoint(this.previousReason.URX, this.previousReason.URY, out var urxT, out var uryT);
-			this.previousReason.LLX = Math.Min(llxT, urxT);
-			this.previousReason.LLY = Math.Min(llyT, uryT);
-			this.previousReason.URX = Math.Max(llxT, urxT);
-			this.previousReason.URY = Math.Max(llyT, uryT);
+			state.CTM.TransformPoint(this.previousReason.LLX, this.previousReason.URY, out var ulxT, out var ulyT);
+			state.CTM.TransformPoint(this.previousReason.URX, this.previousReason.LLY, out var lrxT, out var lryT);
+			this.previousReason.LLX = Math.Min(Math.Min(llxT, urxT), Math.Min(ulxT, lrxT));
+			this.previousReason.LLY = Math.Min(Math.Min(llyT, uryT), Math.Min(ulyT, lryT));
+			this.previousReason.URX = Math.Max(Math.Max(llxT, urxT), Math.Max(ulxT, lrxT));
+			this.previousReason.URY = Math.Max(Math.Max(llyT, uryT), Math.Max(ulyT, lryT));
 
 			this.previousReason.DisplayItem = path;
 			this.previousReason.CTM.UpdateFrom(state.CTM);

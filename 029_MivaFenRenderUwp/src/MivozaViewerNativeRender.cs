@@ -85,15 +85,19 @@ namespace MivaFen.Render.Uwp
             node.URX += halfWidth;
             node.URY += halfWidth;
             double x1, y1;
-            // Only the lower-left and upper-right corners are transformed. Min and Max then
+            // All four corners are transformed. Min and Max then
             // reorder them, so a CTM that flips an axis still yields LL below and left of UR.
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.OrderEmulator();
             node.CTM = new PdfMatrix(state.CTM);
             if (setFlag)
@@ -127,17 +131,21 @@ namespace MivaFen.Render.Uwp
         internal override void UncheckOptions(ExtensibleGraphicPath path, PdfRenderingGraphicsState state, PdfFillMode fillMode, bool setFlag)
         {
             PdfRenderNode node = new PdfRenderNode(PdfRenderCommand.FillPath);
-            // Fill bounds get no stroke widening. Otherwise this follows the same two-corner
+            // Fill bounds get no stroke widening. Otherwise this follows the same four-corner
             // transform and reordering as the stroke case.
             path.ListMemory(ref node.LLX, ref node.LLY, ref node.URX, ref node.URY);
             double x1, y1;
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.OrderEmulator();
             node.CTM = new PdfMatrix(state.CTM);
             node.ColorSpace = state.FillColorSpace;

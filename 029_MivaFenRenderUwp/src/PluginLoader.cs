@@ -92,16 +92,22 @@ namespace MivaFen.Render.Uwp
 
             double x1;
             double y1;
-            // Only two opposite corners are transformed. Min and max are then taken because a
+            // All four corners are transformed. Min and max are then taken because a
             // flipping CTM can swap them; a y-flip maps LLY above URY.
             state.CTM.TransformPoint(vRenderNode.LLX, vRenderNode.LLY, out x1, out y1);
             double x2;
             double y2;
             state.CTM.TransformPoint(vRenderNode.URX, vRenderNode.URY, out x2, out y2);
-            vRenderNode.LLX = Math.Min(x1, x2);
-            vRenderNode.LLY = Math.Min(y1, y2);
-            vRenderNode.URX = Math.Max(x1, x2);
-            vRenderNode.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(vRenderNode.LLX, vRenderNode.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(vRenderNode.URX, vRenderNode.LLY, out x4, out y4);
+            vRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            vRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            vRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            vRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             vRenderNode.DisplayItem = path.DeployEditor();
             vRenderNode.CTM = new PdfMatrix(state.CTM);
@@ -146,10 +152,16 @@ namespace MivaFen.Render.Uwp
             double x2;
             double y2;
             state.CTM.TransformPoint(vRenderNode.URX, vRenderNode.URY, out x2, out y2);
-            vRenderNode.LLX = Math.Min(x1, x2);
-            vRenderNode.LLY = Math.Min(y1, y2);
-            vRenderNode.URX = Math.Max(x1, x2);
-            vRenderNode.URY = Math.Max(y1, y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(vRenderNode.LLX, vRenderNode.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(vRenderNode.URX, vRenderNode.LLY, out x4, out y4);
+            vRenderNode.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            vRenderNode.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            vRenderNode.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            vRenderNode.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             vRenderNode.DisplayItem = path.DeployEditor();
             vRenderNode.CTM = new PdfMatrix(state.CTM);

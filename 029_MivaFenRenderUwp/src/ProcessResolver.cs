@@ -78,18 +78,24 @@ namespace MivaFen.Render.Uwp
 			pdfRenderNode.URY += num;
 			double x;
 			double y;
-			// Only two opposite corners are transformed, so under rotation or skew the box may not
-			// cover the whole transformed shape.
+			// All four corners are transformed, so under rotation or skew the box still
+			// covers the whole transformed shape.
 			dataSet.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out x, out y);
 			double x2;
 			double y2;
 			dataSet.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
+			double x3;
+			double y3;
+			dataSet.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			dataSet.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
 			// Min and max reorder the corners, because a flipping matrix can swap lower-left and
 			// upper-right.
-			pdfRenderNode.LLX = Math.Min(x, x2);
-			pdfRenderNode.LLY = Math.Min(y, y2);
-			pdfRenderNode.URX = Math.Max(x, x2);
-			pdfRenderNode.URY = Math.Max(y, y2);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			pdfRenderNode.DisplayItem = optionsList;
 			pdfRenderNode.CTM = new PdfMatrix(dataSet.CTM);
 			if (childOptions)
@@ -133,10 +139,16 @@ namespace MivaFen.Render.Uwp
 			double x2;
 			double y2;
 			dataSet.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x2, out y2);
-			pdfRenderNode.LLX = Math.Min(x, x2);
-			pdfRenderNode.LLY = Math.Min(y, y2);
-			pdfRenderNode.URX = Math.Max(x, x2);
-			pdfRenderNode.URY = Math.Max(y, y2);
+			double x3;
+			double y3;
+			dataSet.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x3, out y3);
+			double x4;
+			double y4;
+			dataSet.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x4, out y4);
+			pdfRenderNode.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			pdfRenderNode.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			pdfRenderNode.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			pdfRenderNode.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			pdfRenderNode.DisplayItem = optionsList;
 			pdfRenderNode.CTM = new PdfMatrix(dataSet.CTM);
 			pdfRenderNode.ColorSpace = dataSet.FillColorSpace;

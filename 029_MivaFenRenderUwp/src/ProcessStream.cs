@@ -99,13 +99,15 @@ namespace MivaFen.Render.Uwp
 
 			state.CTM.TransformPoint( lockList.LLX, lockList.LLY, out var tllx, out var tlly );
 			state.CTM.TransformPoint( lockList.URX, lockList.URY, out var turx, out var tury );
+			state.CTM.TransformPoint( lockList.LLX, lockList.URY, out var tulx, out var tuly );
+			state.CTM.TransformPoint( lockList.URX, lockList.LLY, out var tlrx, out var tlry );
 
-			// Only two corners are transformed, so under a rotation or skew the box may not cover
-			// the whole shape; min and max only put the two corners back in order after a flip.
-			lockList.LLX = Math.Min( tllx, turx );
-			lockList.LLY = Math.Min( tlly, tury );
-			lockList.URX = Math.Max( tllx, turx );
-			lockList.URY = Math.Max( tlly, tury );
+			// All four corners are transformed, so under a rotation or skew the box covers
+			// the whole shape; min and max put the corners back in order after a flip.
+			lockList.LLX = Math.Min( Math.Min( tllx, turx ), Math.Min( tulx, tlrx ) );
+			lockList.LLY = Math.Min( Math.Min( tlly, tury ), Math.Min( tuly, tlry ) );
+			lockList.URX = Math.Max( Math.Max( tllx, turx ), Math.Max( tulx, tlrx ) );
+			lockList.URY = Math.Max( Math.Max( tlly, tury ), Math.Max( tuly, tlry ) );
 
 			lockList.DisplayItem = path;
 			lockList.CTM.UpdateFrom( state.CTM );
@@ -158,11 +160,13 @@ namespace MivaFen.Render.Uwp
 
 			state.CTM.TransformPoint( lockList.LLX, lockList.LLY, out var tllx, out var tlly );
 			state.CTM.TransformPoint( lockList.URX, lockList.URY, out var turx, out var tury );
+			state.CTM.TransformPoint( lockList.LLX, lockList.URY, out var tulx, out var tuly );
+			state.CTM.TransformPoint( lockList.URX, lockList.LLY, out var tlrx, out var tlry );
 
-			lockList.LLX = Math.Min( tllx, turx );
-			lockList.LLY = Math.Min( tlly, tury );
-			lockList.URX = Math.Max( tllx, turx );
-			lockList.URY = Math.Max( tlly, tury );
+			lockList.LLX = Math.Min( Math.Min( tllx, turx ), Math.Min( tulx, tlrx ) );
+			lockList.LLY = Math.Min( Math.Min( tlly, tury ), Math.Min( tuly, tlry ) );
+			lockList.URX = Math.Max( Math.Max( tllx, turx ), Math.Max( tulx, tlrx ) );
+			lockList.URY = Math.Max( Math.Max( tlly, tury ), Math.Max( tuly, tlry ) );
 
 			lockList.DisplayItem = path;
 			lockList.CTM.UpdateFrom( state.CTM );

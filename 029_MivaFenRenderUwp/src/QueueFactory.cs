@@ -80,11 +80,15 @@ namespace MivaFen.Render.Desktop
             State.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, out llx, out lly);
             double urx, ury;
             State.CTM.TransformPoint(renderNode.URX, renderNode.URY, out urx, out ury);
+            double ulx, uly;
+            State.CTM.TransformPoint(renderNode.LLX, renderNode.URY, out ulx, out uly);
+            double lrx, lry;
+            State.CTM.TransformPoint(renderNode.URX, renderNode.LLY, out lrx, out lry);
 
-            renderNode.LLX = Math.Min(llx, urx);
-            renderNode.LLY = Math.Min(lly, ury);
-            renderNode.URX = Math.Max(llx, urx);
-            renderNode.URY = Math.Max(lly, ury);
+            renderNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            renderNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            renderNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            renderNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 
 
 
@@ -132,10 +136,14 @@ namespace MivaFen.Render.Desktop
             State.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, out llx, out lly);
             double urx, ury;
             State.CTM.TransformPoint(renderNode.URX, renderNode.URY, out urx, out ury);
-            renderNode.LLX = Math.Min(llx, urx);
-            renderNode.LLY = Math.Min(lly, ury);
-            renderNode.URX = Math.Max(llx, urx);
-            renderNode.URY = Math.Max(lly, ury);
+            double ulx, uly;
+            State.CTM.TransformPoint(renderNode.LLX, renderNode.URY, out ulx, out uly);
+            double lrx, lry;
+            State.CTM.TransformPoint(renderNode.URX, renderNode.LLY, out lrx, out lry);
+            renderNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            renderNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            renderNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            renderNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
             renderNode.DisplayItem = path.ConnectAspect();
             renderNode.CTM = new PdfMatrix(State.CTM);
             renderNode.ColorSpace = State.FillColorSpace;

@@ -213,16 +213,20 @@ namespace MivaFen.Render.Uwp
             node.URX += halfWidth;
             node.URY += halfWidth;
 
-            // Only two opposite corners are mapped, and Min/Max reorders them so LLX <= URX and
+            // All four corners are mapped, and Min/Max reorders them so LLX <= URX and
             // LLY <= URY still hold after a flip or a negative scale in the CTM.
             double x1, y1;
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             // The bounds above are in device space while the node also keeps the CTM, so the
             // renderer can transform the geometry itself.
@@ -269,10 +273,14 @@ namespace MivaFen.Render.Uwp
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3, y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4, y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = path.RemoveVector();
             node.CTM = new PdfMatrix(state.CTM);

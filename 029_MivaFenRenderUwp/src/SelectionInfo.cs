@@ -84,14 +84,16 @@ namespace MivaFen.Render.Uwp
 			double lw = idInitialized.LineWidth / 2.0;
 			n.LLX -= lw; n.LLY -= lw; n.URX += lw; n.URY += lw;
 
-			double tllx, tlly, turx, tury;
-			// Only the two corners are transformed, so under rotation or skew the box comes from
-			// those two points alone; Min and Max reorder them when the CTM flips an axis.
+			double tllx, tlly, turx, tury, tulx, tuly, tlrx, tlry;
+			// All four corners are transformed, so under rotation or skew the box covers
+			// all of them; Min and Max reorder them when the CTM flips an axis.
 			idInitialized.CTM.TransformPoint(n.LLX, n.LLY, out tllx, out tlly);
 			idInitialized.CTM.TransformPoint(n.URX, n.URY, out turx, out tury);
+			idInitialized.CTM.TransformPoint(n.LLX, n.URY, out tulx, out tuly);
+			idInitialized.CTM.TransformPoint(n.URX, n.LLY, out tlrx, out tlry);
 
-			n.LLX = Math.Min(tllx, turx); n.LLY = Math.Min(tlly, tury);
-			n.URX = Math.Max(tllx, turx); n.URY = Math.Max(tlly, tury);
+			n.LLX = Math.Min(Math.Min(tllx, turx), Math.Min(tulx, tlrx)); n.LLY = Math.Min(Math.Min(tlly, tury), Math.Min(tuly, tlry));
+			n.URX = Math.Max(Math.Max(tllx, turx), Math.Max(tulx, tlrx)); n.URY = Math.Max(Math.Max(tlly, tury), Math.Max(tuly, tlry));
 
 			n.DisplayItem = keywordsToken.PublishTemplate();
 			n.CTM = new PdfMatrix(idInitialized.CTM);
@@ -128,11 +130,13 @@ namespace MivaFen.Render.Uwp
 			var n = new PdfRenderNode(PdfRenderCommand.FillPath);
 			keywordsToken.ShowCommand(ref n.LLX, ref n.LLY, ref n.URX, ref n.URY);
 
-			double tllx, tlly, turx, tury;
+			double tllx, tlly, turx, tury, tulx, tuly, tlrx, tlry;
 			idInitialized.CTM.TransformPoint(n.LLX, n.LLY, out tllx, out tlly);
 			idInitialized.CTM.TransformPoint(n.URX, n.URY, out turx, out tury);
-			n.LLX = Math.Min(tllx, turx); n.LLY = Math.Min(tlly, tury);
-			n.URX = Math.Max(tllx, turx); n.URY = Math.Max(tlly, tury);
+			idInitialized.CTM.TransformPoint(n.LLX, n.URY, out tulx, out tuly);
+			idInitialized.CTM.TransformPoint(n.URX, n.LLY, out tlrx, out tlry);
+			n.LLX = Math.Min(Math.Min(tllx, turx), Math.Min(tulx, tlrx)); n.LLY = Math.Min(Math.Min(tlly, tury), Math.Min(tuly, tlry));
+			n.URX = Math.Max(Math.Max(tllx, turx), Math.Max(tulx, tlrx)); n.URY = Math.Max(Math.Max(tlly, tury), Math.Max(tuly, tlry));
 
 			n.DisplayItem = keywordsToken.PublishTemplate();
 			n.CTM = new PdfMatrix(idInitialized.CTM);

@@ -98,19 +98,25 @@ namespace MivaFen.Render.Uwp
 
             double x1;
             double y1;
-            // Only the two opposite corners are transformed, and Min/Max then reorder them, so a
+            // All four corners are transformed, and Min/Max then reorder them, so a
             // matrix that flips an axis still gives LLX <= URX and LLY <= URY.
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 
             double x2;
             double y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
 
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = path.AllocateBookmark();
             node.CTM = new PdfMatrix(state.CTM);
@@ -167,12 +173,18 @@ namespace MivaFen.Render.Uwp
             double x2;
             double y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            double x3;
+            double y3;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            double x4;
+            double y4;
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
 
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = path.AllocateBookmark();
             node.CTM = new PdfMatrix(state.CTM);

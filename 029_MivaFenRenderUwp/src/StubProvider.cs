@@ -98,12 +98,18 @@ namespace MivaFen.Render.Uwp
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(filterSet.URX, filterSet.URY, out x2, out y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(filterSet.LLX, filterSet.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(filterSet.URX, filterSet.LLY, out x4, out y4);
 			// The matrix can flip or rotate the box, so the corners are sorted again after
 			// transforming.
-			filterSet.LLX = Math.Min(x, x2);
-			filterSet.LLY = Math.Min(y, y2);
-			filterSet.URX = Math.Max(x, x2);
-			filterSet.URY = Math.Max(y, y2);
+			filterSet.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			filterSet.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			filterSet.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			filterSet.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			filterSet.DisplayItem = path;
 			filterSet.CTM.UpdateFrom(state.CTM);
 			if (flag)
@@ -147,10 +153,16 @@ namespace MivaFen.Render.Uwp
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(this.filterSet.URX, this.filterSet.URY, out x2, out y2);
-			this.filterSet.LLX = Math.Min(x, x2);
-			this.filterSet.LLY = Math.Min(y, y2);
-			this.filterSet.URX = Math.Max(x, x2);
-			this.filterSet.URY = Math.Max(y, y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(this.filterSet.LLX, this.filterSet.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(this.filterSet.URX, this.filterSet.LLY, out x4, out y4);
+			this.filterSet.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			this.filterSet.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			this.filterSet.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			this.filterSet.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			this.filterSet.DisplayItem = path;
 			this.filterSet.CTM.UpdateFrom(state.CTM);
 			this.filterSet.ColorSpace = state.FillColorSpace;

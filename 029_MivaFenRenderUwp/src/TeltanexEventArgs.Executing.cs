@@ -105,13 +105,19 @@ namespace MivaFen.Render.Uwp
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(versionList.URX, versionList.URY, out x2, out y2);
-			// Only two corners are transformed, so Min/Max reorders them after a flip or a
-			// negative scale. Under rotation or skew the box is not the full image of the
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(versionList.LLX, versionList.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(versionList.URX, versionList.LLY, out x4, out y4);
+			// All four corners are transformed, so Min/Max reorders them after a flip or a
+			// negative scale. Under rotation or skew the box is still the full image of the
 			// rectangle.
-			versionList.LLX = Math.Min(x, x2);
-			versionList.LLY = Math.Min(y, y2);
-			versionList.URX = Math.Max(x, x2);
-			versionList.URY = Math.Max(y, y2);
+			versionList.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			versionList.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			versionList.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			versionList.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			versionList.DisplayItem = path;
 			versionList.CTM.UpdateFrom(state.CTM);
 			if (flagged)
@@ -156,10 +162,16 @@ namespace MivaFen.Render.Uwp
 			double x2;
 			double y2;
 			state.CTM.TransformPoint(this.versionList.URX, this.versionList.URY, out x2, out y2);
-			this.versionList.LLX = Math.Min(x, x2);
-			this.versionList.LLY = Math.Min(y, y2);
-			this.versionList.URX = Math.Max(x, x2);
-			this.versionList.URY = Math.Max(y, y2);
+			double x3;
+			double y3;
+			state.CTM.TransformPoint(this.versionList.LLX, this.versionList.URY, out x3, out y3);
+			double x4;
+			double y4;
+			state.CTM.TransformPoint(this.versionList.URX, this.versionList.LLY, out x4, out y4);
+			this.versionList.LLX = Math.Min(Math.Min(x, x2), Math.Min(x3, x4));
+			this.versionList.LLY = Math.Min(Math.Min(y, y2), Math.Min(y3, y4));
+			this.versionList.URX = Math.Max(Math.Max(x, x2), Math.Max(x3, x4));
+			this.versionList.URY = Math.Max(Math.Max(y, y2), Math.Max(y3, y4));
 			this.versionList.DisplayItem = path;
 			this.versionList.CTM.UpdateFrom(state.CTM);
 			this.versionList.ColorSpace = state.FillColorSpace;

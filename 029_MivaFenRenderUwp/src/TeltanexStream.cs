@@ -79,15 +79,19 @@ namespace MivaFen.Render.Uwp {
             sp.LLX -= c; sp.LLY -= c;
             sp.URX += c; sp.URY += c;
             double xT, yT;
-            // Only two opposite corners are transformed, and Min/Max reorder them, so a flipping
+            // All four corners are transformed, and Min/Max reorder them, so a flipping
             // CTM such as a negative y scale still gives LLX <= URX and LLY <= URY.
             filterCount.CTM.TransformPoint(sp.LLX, sp.LLY, out xT, out yT);
             double xT1, yT1;
             filterCount.CTM.TransformPoint(sp.URX, sp.URY, out xT1, out yT1);
-            sp.LLX = Math.Min(xT, xT1);
-            sp.LLY = Math.Min(yT, yT1);
-            sp.URX = Math.Max(xT, xT1);
-            sp.URY = Math.Max(yT, yT1);
+            double xT2, yT2;
+            filterCount.CTM.TransformPoint(sp.LLX, sp.URY, out xT2, out yT2);
+            double xT3, yT3;
+            filterCount.CTM.TransformPoint(sp.URX, sp.LLY, out xT3, out yT3);
+            sp.LLX = Math.Min(Math.Min(xT, xT1), Math.Min(xT2, xT3));
+            sp.LLY = Math.Min(Math.Min(yT, yT1), Math.Min(yT2, yT3));
+            sp.URX = Math.Max(Math.Max(xT, xT1), Math.Max(xT2, xT3));
+            sp.URY = Math.Max(Math.Max(yT, yT1), Math.Max(yT2, yT3));
             sp.DisplayItem = currentCaption.DisableComponent();
             sp.CTM = new PdfMatrix(filterCount.CTM);
             if (filterInitialized)
@@ -127,10 +131,14 @@ namespace MivaFen.Render.Uwp {
             filterCount.CTM.TransformPoint(fp.LLX, fp.LLY, out xT, out yT);
             double xT1, yT1;
             filterCount.CTM.TransformPoint(fp.URX, fp.URY, out xT1, out yT1);
-            fp.LLX = Math.Min(xT, xT1);
-            fp.LLY = Math.Min(yT, yT1);
-            fp.URX = Math.Max(xT, xT1);
-            fp.URY = Math.Max(yT, yT1);
+            double xT2, yT2;
+            filterCount.CTM.TransformPoint(fp.LLX, fp.URY, out xT2, out yT2);
+            double xT3, yT3;
+            filterCount.CTM.TransformPoint(fp.URX, fp.LLY, out xT3, out yT3);
+            fp.LLX = Math.Min(Math.Min(xT, xT1), Math.Min(xT2, xT3));
+            fp.LLY = Math.Min(Math.Min(yT, yT1), Math.Min(yT2, yT3));
+            fp.URX = Math.Max(Math.Max(xT, xT1), Math.Max(xT2, xT3));
+            fp.URY = Math.Max(Math.Max(yT, yT1), Math.Max(yT2, yT3));
             fp.DisplayItem = currentCaption.DisableComponent();
             fp.CTM = new PdfMatrix(filterCount.CTM);
             fp.ColorSpace = filterCount.FillColorSpace;

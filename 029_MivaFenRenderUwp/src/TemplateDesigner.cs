@@ -90,18 +90,24 @@ namespace MivaFen.Render.Uwp
             windowEnabled.URY += val;
             double childSession1;
             double firstId1;
-            // Only two opposite corners are transformed, so under rotation or skew the box is not
+            // All four corners are transformed, so under rotation or skew the box is
             // the true bounds of the rotated rectangle.
             firstId.CTM.TransformPoint(windowEnabled.LLX, windowEnabled.LLY, out childSession1, out firstId1);
             double query1;
             double windowEnabled1;
             firstId.CTM.TransformPoint(windowEnabled.URX, windowEnabled.URY, out query1, out windowEnabled1);
+            double x3;
+            double y3;
+            firstId.CTM.TransformPoint(windowEnabled.LLX, windowEnabled.URY, out x3, out y3);
+            double x4;
+            double y4;
+            firstId.CTM.TransformPoint(windowEnabled.URX, windowEnabled.LLY, out x4, out y4);
             // Min and max reorder the corners, since a flipping CTM can put the transformed
             // lower-left above or right of the upper-right.
-            windowEnabled.LLX = Math.Min(childSession1, query1);
-            windowEnabled.LLY = Math.Min(firstId1, windowEnabled1);
-            windowEnabled.URX = Math.Max(childSession1, query1);
-            windowEnabled.URY = Math.Max(firstId1, windowEnabled1);
+            windowEnabled.LLX = Math.Min(Math.Min(childSession1, query1), Math.Min(x3, x4));
+            windowEnabled.LLY = Math.Min(Math.Min(firstId1, windowEnabled1), Math.Min(y3, y4));
+            windowEnabled.URX = Math.Max(Math.Max(childSession1, query1), Math.Max(x3, x4));
+            windowEnabled.URY = Math.Max(Math.Max(firstId1, windowEnabled1), Math.Max(y3, y4));
             windowEnabled.DisplayItem = childSession;
             windowEnabled.CTM.UpdateFrom(firstId.CTM);
             if (query)
@@ -142,10 +148,16 @@ namespace MivaFen.Render.Uwp
             double query1;
             double windowEnabled1;
             firstId.CTM.TransformPoint(this.windowEnabled.URX, this.windowEnabled.URY, out query1, out windowEnabled1);
-            this.windowEnabled.LLX = Math.Min(childSession1, query1);
-            this.windowEnabled.LLY = Math.Min(firstId1, windowEnabled1);
-            this.windowEnabled.URX = Math.Max(childSession1, query1);
-            this.windowEnabled.URY = Math.Max(firstId1, windowEnabled1);
+            double x3;
+            double y3;
+            firstId.CTM.TransformPoint(this.windowEnabled.LLX, this.windowEnabled.URY, out x3, out y3);
+            double x4;
+            double y4;
+            firstId.CTM.TransformPoint(this.windowEnabled.URX, this.windowEnabled.LLY, out x4, out y4);
+            this.windowEnabled.LLX = Math.Min(Math.Min(childSession1, query1), Math.Min(x3, x4));
+            this.windowEnabled.LLY = Math.Min(Math.Min(firstId1, windowEnabled1), Math.Min(y3, y4));
+            this.windowEnabled.URX = Math.Max(Math.Max(childSession1, query1), Math.Max(x3, x4));
+            this.windowEnabled.URY = Math.Max(Math.Max(firstId1, windowEnabled1), Math.Max(y3, y4));
             this.windowEnabled.DisplayItem = childSession;
             this.windowEnabled.CTM.UpdateFrom(firstId.CTM);
             this.windowEnabled.ColorSpace = firstId.FillColorSpace;

@@ -94,18 +94,24 @@ namespace MivaFen.Render.Uwp
 
             double viewComponent;
             double addInstance;
-            // Only two opposite corners are transformed. Min and max then reorder them, because a
+            // All four corners are transformed. Min and max then reorder them, because a
             // flip or negative scale in the CTM can swap which corner is lower-left.
             firstId.CTM.TransformPoint(activeGenerator.LLX, activeGenerator.LLY, out viewComponent, out addInstance);
 
             double metaEvent;
             double toolbarDock;
             firstId.CTM.TransformPoint(activeGenerator.URX, activeGenerator.URY, out metaEvent, out toolbarDock);
+            double x3;
+            double y3;
+            firstId.CTM.TransformPoint(activeGenerator.LLX, activeGenerator.URY, out x3, out y3);
+            double x4;
+            double y4;
+            firstId.CTM.TransformPoint(activeGenerator.URX, activeGenerator.LLY, out x4, out y4);
 
-            activeGenerator.LLX = Math.Min(viewComponent, metaEvent);
-            activeGenerator.LLY = Math.Min(addInstance, toolbarDock);
-            activeGenerator.URX = Math.Max(viewComponent, metaEvent);
-            activeGenerator.URY = Math.Max(addInstance, toolbarDock);
+            activeGenerator.LLX = Math.Min(Math.Min(viewComponent, metaEvent), Math.Min(x3, x4));
+            activeGenerator.LLY = Math.Min(Math.Min(addInstance, toolbarDock), Math.Min(y3, y4));
+            activeGenerator.URX = Math.Max(Math.Max(viewComponent, metaEvent), Math.Max(x3, x4));
+            activeGenerator.URY = Math.Max(Math.Max(addInstance, toolbarDock), Math.Max(y3, y4));
 
             activeGenerator.DisplayItem = childSession.OrderConnection();
             activeGenerator.CTM = new PdfMatrix(firstId.CTM);
@@ -155,11 +161,17 @@ namespace MivaFen.Render.Uwp
             double mutexName;
             double documentItem;
             firstId.CTM.TransformPoint(activeGenerator.URX, activeGenerator.URY, out mutexName, out documentItem);
+            double x3;
+            double y3;
+            firstId.CTM.TransformPoint(activeGenerator.LLX, activeGenerator.URY, out x3, out y3);
+            double x4;
+            double y4;
+            firstId.CTM.TransformPoint(activeGenerator.URX, activeGenerator.LLY, out x4, out y4);
 
-            activeGenerator.LLX = Math.Min(logEnabled, mutexName);
-            activeGenerator.LLY = Math.Min(tabMenus, documentItem);
-            activeGenerator.URX = Math.Max(logEnabled, mutexName);
-            activeGenerator.URY = Math.Max(tabMenus, documentItem);
+            activeGenerator.LLX = Math.Min(Math.Min(logEnabled, mutexName), Math.Min(x3, x4));
+            activeGenerator.LLY = Math.Min(Math.Min(tabMenus, documentItem), Math.Min(y3, y4));
+            activeGenerator.URX = Math.Max(Math.Max(logEnabled, mutexName), Math.Max(x3, x4));
+            activeGenerator.URY = Math.Max(Math.Max(tabMenus, documentItem), Math.Max(y3, y4));
 
             activeGenerator.DisplayItem = childSession.OrderConnection();
             activeGenerator.CTM = new PdfMatrix(firstId.CTM);
