@@ -106,8 +106,8 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             // With an 8-bit coordinate, minX 0 and maxX 100, a raw 255 gives 100 and a raw 0 gives
             // 0.
-            x = minX + (double)bitReader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (double)coordinateMaxValue;
-            y = minY + (double)bitReader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (double)coordinateMaxValue;
+            x = minX + (double)(uint)bitReader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (double)(uint)coordinateMaxValue;
+            y = minY + (double)(uint)bitReader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (double)(uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionArgument)
@@ -120,10 +120,20 @@ namespace MivaFen.Render.Xamarin.iOS
                 value[i] = componentMin[i] + (double)bitReader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)componentMaxValue;
             }
             var array = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied.
-                value = functions[functions.Length - 1].Calculate(value);
+                // A single function yields all color components.
+                value = functions[0].Calculate(value);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per color component, each giving one output.
+                var input = value;
+                value = new double[functions.Length > 8 ? functions.Length : 8];
+                for (int i = 0; i < functions.Length; i++)
+                {
+                    value[i] = functions[i].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(value, 0, array, 0, conversionArgument);
             // Converts each 0 to 255 byte to 0.0 to 1.0; 255 gives 1.0.

@@ -108,8 +108,8 @@ namespace MivaFen.Inspector
             // Maps a raw code linearly into [min, max]. A raw value of 0 gives activeManager, and
             // a raw value equal to childVariable gives addressAvailable. Both coordinates are read
             // with the coordinate bit count, x before y, because each read consumes the stream.
-            lineAvailable = activeManager + sessionEnabled.AttachDrive(this.lineAvailable) * (addressAvailable - activeManager) / childVariable;
-            managerInitialized = lockMap + sessionEnabled.AttachDrive(this.lineAvailable) * (rootUri - lockMap) / childVariable;
+            lineAvailable = activeManager + (uint)sessionEnabled.AttachDrive(this.lineAvailable) * (addressAvailable - activeManager) / (uint)childVariable;
+            managerInitialized = lockMap + (uint)sessionEnabled.AttachDrive(this.lineAvailable) * (rootUri - lockMap) / (uint)childVariable;
         }
         private void ProcessMenu(ref double lineAvailable, ref double managerInitialized, ref double activeMessage, int lastPropStore)
         {

@@ -113,8 +113,8 @@ namespace MivaFen.Render.Uwp
         {
             // Scales a raw integer into the Decode range, e.g. 8-bit value 255 with range 0..100
             // gives 100.
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -129,10 +129,20 @@ namespace MivaFen.Render.Uwp
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied.
-                result = functions[functions.Length - 1].Calculate(result);
+                // A single function gives all components.
+                result = functions[0].Calculate(result);
+            }
+            else if (functions.Length > 1)
+            {
+                // One function per component, each giving one output.
+                double[] input = result;
+                result = new double[0x8];
+                for (i = 0; i < functions.Length; ++i)
+                {
+                    result[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(result, 0, rgb, 0, count);

@@ -51,8 +51,8 @@ namespace MivaFen.Render.Uwp
 			{
 				return false;
 			}
-			// With functions, each vertex carries a single parametric value that the last function
-			// expands into colour components.
+			// With functions, each vertex carries a single parametric value that the function, or one
+			// function per component, expands into colour components.
 			if (sh.Functions.Length > 0)
 			{
 				numComponents = 1;
@@ -96,8 +96,8 @@ namespace MivaFen.Render.Uwp
 		{
 			// Maps the raw integer onto the decode range: raw 0 gives x0, raw maxCoord gives x1,
 			// 128 of 255 lands about halfway.
-			dataDisposed = x0 + (reader.ReadBits(bitsPerCoordinate) * (x1 - x0)) / maxCoord;
-			generatorToken = y0 + (reader.ReadBits(bitsPerCoordinate) * (y1 - y0)) / maxCoord;
+			dataDisposed = x0 + ((uint)reader.ReadBits(bitsPerCoordinate) * (x1 - x0)) / (uint)maxCoord;
+			generatorToken = y0 + ((uint)reader.ReadBits(bitsPerCoordinate) * (y1 - y0)) / (uint)maxCoord;
 		}
 
 		void AddXmlFile(ref double dataDisposed, ref double generatorToken, ref double messageEnabled, int lockList)
@@ -109,11 +109,21 @@ namespace MivaFen.Render.Uwp
 				color[i] = c0[i] + (reader.ReadBits(bitsPerComponent) * (c1[i] - c0[i])) / maxColor;
 			}
 			byte[] outc = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied, and its result replaces the decoded
+				// A single function gives all components, and its result replaces the decoded
 				// components before RGB conversion.
-				color = functions[functions.Length - 1].Calculate(color);
+				color = functions[0].Calculate(color);
+			}
+			else if (functions.Length > 1)
+			{
+				// One function per component, each giving one output.
+				double[] input = color;
+				color = new double[8];
+				for (i = 0; i < functions.Length; i++)
+				{
+					color[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(color, 0, outc, 0, lockList);
 			// RGB bytes are scaled to 0..1, so 255 becomes 1.0.

@@ -104,8 +104,8 @@ namespace MivaFen.Render.Uwp
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Maps a raw code to its range: with 8 bits, code 255 gives maxX and 0 gives minX.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxFractionDecCoords;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxFractionDecCoords;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxFractionDecCoords;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxFractionDecCoords;
 
 		}
 
@@ -123,8 +123,15 @@ namespace MivaFen.Render.Uwp
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length != 0)
-				comp = functions[functions.Length - 1].Calculate(comp);
+			if (functions.Length == 1)
+				comp = functions[0].Calculate(comp);
+			else if (functions.Length != 0)
+			{
+				double[] input = comp;
+				comp = new double[8];
+				for (compOffset = 0; compOffset < functions.Length; compOffset++)
+					comp[compOffset] = functions[compOffset].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(comp, 0, rgb, 0, count);
 

@@ -127,8 +127,8 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         private void TestPane(ref double valuesDisposed, ref double activeTimer)
         {
-            valuesDisposed = rootData + variableDisposed.ReadBits(this.valuesDisposed) * (colorInitialized - rootData) / timerCollection;
-            activeTimer = previousNode + variableDisposed.ReadBits(this.valuesDisposed) * (urlMap - previousNode) / timerCollection;
+            valuesDisposed = rootData + (uint)variableDisposed.ReadBits(this.valuesDisposed) * (colorInitialized - rootData) / (uint)timerCollection;
+            activeTimer = previousNode + (uint)variableDisposed.ReadBits(this.valuesDisposed) * (urlMap - previousNode) / (uint)timerCollection;
         }
 
         /// <summary>
@@ -148,8 +148,15 @@ namespace MivaFen.Render.Uwp
 
             byte[] rgb = new byte[3];
 
-            if (addressToken.Length != 0)
-                components = addressToken[addressToken.Length - 1].Calculate(components);
+            if (addressToken.Length == 1)
+                components = addressToken[0].Calculate(components);
+            else if (addressToken.Length != 0)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (component = 0; component < addressToken.Length; component++)
+                    components[component] = addressToken[component].Calculate(input)[0];
+            }
 
             // The converter writes the three RGB bytes; the component count passed is the caller's
             // argument, not the field.

@@ -111,8 +111,8 @@ namespace MivaFen.Render.Uwp
         {
             // Linear mapping from raw bits to the decode range, e.g. raw 128 of 255 in [0, 10]
             // gives about 5.02.
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int componentCount)
@@ -126,8 +126,15 @@ namespace MivaFen.Render.Uwp
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
-                x = functions[functions.Length - 1].Calculate(x);
+            if (functions.Length == 1)
+                x = functions[0].Calculate(x);
+            else if (functions.Length != 0)
+            {
+                double[] input = x;
+                x = new double[8];
+                for (i = 0; i < functions.Length; ++i)
+                    x[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(x, 0, rgb, 0, componentCount);
 

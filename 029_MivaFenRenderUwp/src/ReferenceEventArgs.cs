@@ -97,8 +97,8 @@ namespace MivaFen.Render.Uwp {
 			{
 			// Maps the raw value linearly from 0..maxCoordinate onto the Decode range. For
 			// example, with 8 bits, 255 gives maxX and 0 gives minX.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinate;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinate;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinate;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinate;
 			}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)
@@ -110,10 +110,20 @@ namespace MivaFen.Render.Uwp {
 				components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponent;
 				}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 				{
-				// Only the last function in the array is evaluated.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function gives all components.
+				components = functions[0].Calculate(components);
+				}
+			else if (functions.Length != 0)
+				{
+				// One function per component, each giving one output.
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					{
+					components[i] = functions[i].Calculate(input)[0];
+					}
 				}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, pixelCount);
 			red = rgb[0] / 255.0;

@@ -121,12 +121,12 @@ namespace MivaFen.Render.Uwp
 		/// </summary>
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinateValue;
 		}
 
 		/// <summary>
-		/// Decodes the components, runs them through the last function if any, and converts to RGB
+		/// Decodes the components, runs them through the function or functions if any, and converts to RGB
 		/// in 0 to 1. The buffer has 8 slots, matching the component limit checked at setup.
 		/// </summary>
 		private void ReadColor(ref double red, ref double green, ref double blue, int conversionOption)
@@ -138,9 +138,18 @@ namespace MivaFen.Render.Uwp
 				components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionOption);
 			red = (double)((int)rgb[0]) / 255.0;

@@ -95,8 +95,8 @@ namespace MivaFen.Render.Uwp
 		{
 			// Maps the raw integer linearly onto the Decode range. For example, 32768 out of 65535
 			// on a range of 0..100 gives about 50.0.
-			x = _xMin + _reader.ReadBits(_bitsPerCoordinate) * (_xMax - _xMin) / _maxCoordinate;
-			y = _yMin + _reader.ReadBits(_bitsPerCoordinate) * (_yMax - _yMin) / _maxCoordinate;
+			x = _xMin + (uint)_reader.ReadBits(_bitsPerCoordinate) * (_xMax - _xMin) / (uint)_maxCoordinate;
+			y = _yMin + (uint)_reader.ReadBits(_bitsPerCoordinate) * (_yMax - _yMin) / (uint)_maxCoordinate;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int componentCount)
@@ -107,8 +107,15 @@ namespace MivaFen.Render.Uwp
 				components[i] = _decodeMin[i] + _reader.ReadBits(_bitsPerComponent) * (_decodeMax[i] - _decodeMin[i]) / _maxComponent;
 			}
 			byte[] rgb = new byte[3];
-			if (_functions.Length > 0)
-				components = _functions[_functions.Length - 1].Calculate(components);
+			if (_functions.Length == 1)
+				components = _functions[0].Calculate(components);
+			else if (_functions.Length > 1)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (int i = 0; i < _functions.Length; i++)
+					components[i] = _functions[i].Calculate(input)[0];
+			}
 			_colorSpace.ConvertToRgb(components, 0, rgb, 0, componentCount);
 			r = rgb[0] / 255.0;
 			g = rgb[1] / 255.0;

@@ -105,8 +105,8 @@ namespace MivaFen.Render.Uwp {
         {
             // Maps a raw value linearly onto its decode range. With 8 bits and a range of 0 to
             // 100, raw 51 gives 20 and raw 255 gives 100.
-            x = this.decodeXMin + this.sr.ReadBits(this.bitsPerCoordinate) * (this.decodeXMax - this.decodeXMin) / this.coordMax;
-            y = this.decodeYMin + this.sr.ReadBits(this.bitsPerCoordinate) * (this.decodeYMax - this.decodeYMin) / this.coordMax;
+            x = this.decodeXMin + (uint)this.sr.ReadBits(this.bitsPerCoordinate) * (this.decodeXMax - this.decodeXMin) / (uint)this.coordMax;
+            y = this.decodeYMin + (uint)this.sr.ReadBits(this.bitsPerCoordinate) * (this.decodeYMax - this.decodeYMin) / (uint)this.coordMax;
         }
         private void CreateBrush(out double r, out double g, out double b, int n)
         {
@@ -121,9 +121,16 @@ namespace MivaFen.Render.Uwp {
 
             byte[] clr = new byte[3];
 
-            // Only the last function in the array is applied.
-            if (this.funcCount > 0)
-                comps = this.funcs[this.funcCount - 1].Calculate(comps);
+            // A single function gives all components; an array gives one function per component.
+            if (this.funcCount == 1)
+                comps = this.funcs[0].Calculate(comps);
+            else if (this.funcCount > 1)
+            {
+                double[] input = comps;
+                comps = new double[8];
+                for (i = 0; i < this.funcCount; i++)
+                    comps[i] = this.funcs[i].Calculate(input)[0];
+            }
 
             this.cs.ConvertToRgb(comps, 0, clr, 0, n);
 

@@ -58,8 +58,8 @@ namespace MivaFen.Render.Uwp
 			{
 				componentCount = 1;
 			}
-			// A 32-bit width would overflow the shift, so -1 is used; the divide in
-			// ReadCoordinates then flips the sign instead of scaling. Example: 8 bits gives 255.
+			// A 32-bit width would overflow the shift, so -1 is used; ReadCoordinates reads it
+			// unsigned, as the largest 32-bit value. Example: 8 bits gives 255.
 			maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponent = (1 << bitsPerComponent) - 1;
 			PdfCosArray decode = stream[PdfNames.Decode] as PdfCosArray;
@@ -97,8 +97,8 @@ namespace MivaFen.Render.Uwp
 		{
 			// Maps the raw integer linearly onto the decode range. Example: 8 bits, value 128,
 			// range 0..100 gives about 50.2.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinate;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinate;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinate;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor(
@@ -112,10 +112,20 @@ namespace MivaFen.Render.Uwp
 					   (componentMax[i] - componentMin[i]) / maxComponent;
 			}
 			var rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function in the array is applied to the components.
-				components = functions[functions.Length - 1].Calculate(components);
+				// A single function gives all the components.
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// One function per component, each giving one output.
+				var input = components;
+				components = new double[8];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = rgb[0] / 255d;
