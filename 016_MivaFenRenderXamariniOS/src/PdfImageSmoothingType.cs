@@ -263,6 +263,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 default:
 
                     this._valueMask = 0xff;
+                    this._stride = _sourceWidth;
 
                     break;
             }
@@ -797,6 +798,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 default:
 
                     this._valueMask = 255;
+                    this._stride = sourceImage.Width;
 
                     break;
             }
@@ -1393,6 +1395,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 default:
 
                     this._valueMask = 255;
+                    this._stride = sourceImage.Width;
 
                     break;
             }
@@ -1414,7 +1417,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
     /// <summary>
     /// Nearest-neighbour sampler for palette images. The palette colour is copied without blending,
-    /// and _maskBackValue is not applied.
+    /// and its alpha is scaled by _maskBackValue.
     /// </summary>
     class IndexedNearestSampler : ImageSampler
     {
@@ -1475,7 +1478,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 // Packs the palette entry as ARGB, with byte 3 as alpha and bytes 0, 1 and 2 as
                 // red, green and blue.
-                data[offset] = (_decodeMask[4 * decodeBitOffset + 3] << 24) + (_decodeMask[4 * decodeBitOffset] << 16) + (_decodeMask[4 * decodeBitOffset + 1] << 8) + _decodeMask[4 * decodeBitOffset + 2];
+                data[offset] = (_decodeMask[4 * decodeBitOffset + 3] * _maskBackValue / 255 << 24) + (_decodeMask[4 * decodeBitOffset] << 16) + (_decodeMask[4 * decodeBitOffset + 1] << 8) + _decodeMask[4 * decodeBitOffset + 2];
                 offset++;
                 _queue = ClientService.SearchTreeNode(_queue);
             }
