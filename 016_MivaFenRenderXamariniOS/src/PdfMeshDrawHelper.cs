@@ -78,9 +78,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -148,9 +148,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -871,7 +871,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new ProcessSet();
             }
 
-            if (!meshReader.SplitFunction(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!meshReader.SplitFunction(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -927,7 +927,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new ProcessSet();
             }
 
-            if (!meshReader.SplitFunction(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!meshReader.SplitFunction(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -1249,9 +1249,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1764,7 +1764,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 vertices[i] = new ProcessSet();
             }
 
-            if (!meshReader.SplitFunction(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!meshReader.SplitFunction(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
