@@ -97,11 +97,15 @@ namespace MivaFen.Render.Xamarin.iOS
 			graphicsState.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out x0, out y0);
 			double x1, y1;
 			graphicsState.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out x1, out y1);
+			double x2, y2;
+			graphicsState.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out x2, out y2);
+			double x3, y3;
+			graphicsState.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out x3, out y3);
 
-			this.currentNode.LLX = Math.Min(x0, x1);
-			this.currentNode.LLY = Math.Min(y0, y1);
-			this.currentNode.URX = Math.Max(x0, x1);
-			this.currentNode.URY = Math.Max(y0, y1);
+			this.currentNode.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+			this.currentNode.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+			this.currentNode.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+			this.currentNode.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
 			this.currentNode.DisplayItem = path;
 			this.currentNode.CTM.UpdateFrom(graphicsState.CTM);
@@ -146,11 +150,15 @@ namespace MivaFen.Render.Xamarin.iOS
 			graphicsState.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out x0, out y0);
 			double x1, y1;
 			graphicsState.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out x1, out y1);
+			double x2, y2;
+			graphicsState.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out x2, out y2);
+			double x3, y3;
+			graphicsState.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out x3, out y3);
 
-			this.currentNode.LLX = Math.Min(x0, x1);
-			this.currentNode.LLY = Math.Min(y0, y1);
-			this.currentNode.URX = Math.Max(x0, x1);
-			this.currentNode.URY = Math.Max(y0, y1);
+			this.currentNode.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+			this.currentNode.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+			this.currentNode.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+			this.currentNode.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
 			this.currentNode.DisplayItem = path;
 			this.currentNode.CTM.UpdateFrom(graphicsState.CTM);
