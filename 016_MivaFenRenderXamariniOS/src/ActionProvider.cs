@@ -380,10 +380,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Line scale is taken from M11. When that is near zero, as in a 90-degree
 				// rotation, M12 is used instead.
-				double lineScale = currentMatrix.M11;
+				double lineScale = System.Math.Abs(currentMatrix.M11);
 
 				if (lineScale < 0.0001)
-					lineScale = currentMatrix.M12;
+					lineScale = System.Math.Abs(currentMatrix.M12);
 
 				coverage = rasterizer.SearchToolbar(pathFlattener, stroke, currentMatrix, lineScale, false, false);
 			}
@@ -1216,9 +1216,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			}
 
-			// Adjust changes the layer mask itself, so the opacity stays on it after this call.
+			// Adjust works on a copy of the layer mask, so the opacity does not stay on it after this call.
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 
@@ -1517,6 +1518,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 

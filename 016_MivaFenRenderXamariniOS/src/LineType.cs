@@ -999,7 +999,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			// Scales the clip mask by the pattern's alpha factor before the composed tile surface
 			// is copied back through it. For example mFactor 0.5 gives 128.
 			if (externalMask != null)
+			{
+				externalMask = externalMask.Merge(externalMask, new BoundingBox());
 				externalMask.Adjust((byte)(255 * mFactor + 0.5));
+			}
 
 			// Tiles are first drawn onto a private surface the size of the destination box, then
 			// copied onto the page once through the clip mask.
@@ -1209,7 +1212,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			if (externalMask != null)
+			{
+				externalMask = externalMask.Merge(externalMask, new BoundingBox());
 				externalMask.Adjust((byte)(255 * mFactor + 0.5));
+			}
 
 			TestControl(m_PatternSurface, 0, 0, m_PatternSurface.Width, m_PatternSurface.Height, dstbb.X1, dstbb.Y1, externalMask, 0);
 		}

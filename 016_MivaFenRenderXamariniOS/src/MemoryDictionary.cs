@@ -932,8 +932,9 @@ namespace MivaFen.Render.Xamarin.iOS
             
             if (mask != null)
             {
-                // Opacity is applied by changing the alpha of the state's clip mask object before
+                // Opacity is applied by changing the alpha of a copy of the state's clip mask before
                 // the final copy.
+                mask = mask.Merge(mask, new BoundingBox());
                 mask.Adjust((byte)(255.0 * opacity + 0.5));
             }
             
@@ -1131,6 +1132,7 @@ namespace MivaFen.Render.Xamarin.iOS
             
             if (mask != null)
             {
+                mask = mask.Merge(mask, new BoundingBox());
                 mask.Adjust((byte)(255.0 * opacity + 0.5));
             }
             

@@ -805,8 +805,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
        }
       }
-      // This changes the shared clip mask of the top state in place.
-      if (transpMask != null) transpMask.Adjust((byte) (255*opacity + 0.5));
+      // This changes a copy, so the shared clip mask of the top state stays as it is.
+      if (transpMask != null) { transpMask = transpMask.Merge(transpMask, new MivaFen.Rendering.Core.BoundingBox()); transpMask.Adjust((byte) (255*opacity + 0.5)); }
       ExtractEmulator(tempCanvas, 0, 0, tempCanvas.categoryCount, tempCanvas.filterPosition, bounds.X1, bounds.Y1, transpMask, 0);
      }
 
@@ -911,7 +911,7 @@ namespace MivaFen.Render.Xamarin.iOS
         }
        }
       }
-      if (clip != null) clip.Adjust((byte) (255*opacity + 0.5));
+      if (clip != null) { clip = clip.Merge(clip, new MivaFen.Rendering.Core.BoundingBox()); clip.Adjust((byte) (255*opacity + 0.5)); }
       ExtractEmulator(tempCanvas, 0, 0, tempCanvas.categoryCount, tempCanvas.filterPosition, bounds.X1, bounds.Y1, clip, 0);
      }
 

@@ -199,8 +199,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// returned to.
 			if (renderingState.previousCancel.valuesID != null)
 			{
-				if (renderingStateStack.Count == 1 ||
-					renderingState.previousCancel.valuesID != renderingStateStack.Peek().previousCancel.valuesID)
+				if (renderingState.previousCancel.valuesID != renderingStateStack.Peek().previousCancel.valuesID)
 				{
 					(renderingState.previousCancel.valuesID as PdfRenderingSurface).Clear(0);
 					maskPool.EnableDialog(renderingState.previousCancel.valuesID);
@@ -322,9 +321,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// Line width scales by M11, or by M12 when M11 is near zero. With a 90° rotation
 				// M11 is 0, so M12 carries the scale.
-				double lineScale = this.transform.M11;
+				double lineScale = System.Math.Abs(this.transform.M11);
 				if (lineScale < 0.0001)
-					lineScale = this.transform.M12;
+					lineScale = System.Math.Abs(this.transform.M12);
 
 				rasterizer.OpenProject(pathFlattener, strokeContext, this.transform, lineScale, false, false);
 			}
@@ -981,10 +980,14 @@ namespace MivaFen.Render.Xamarin.iOS
 					}
 			}
 
-			// The clip mask is scaled by the fill alpha so that the composite carries the
+			// A copy of the clip mask (a merge over no area copies it; Extract of the same bounds
+			// returns the mask itself) is scaled by the fill alpha so that the composite carries the
 			// pattern's transparency. With no mask, alpha is not applied.
 			if (patternAlpha != null)
+			{
+				patternAlpha = patternAlpha.Merge(patternAlpha, new BoundingBox());
 				patternAlpha.Adjust((byte)(255 * alpha + 0.5));
+			}
 
 			DrawSurface(temp, 0, 0, temp.Width, temp.Height, renderingMask.X1, renderingMask.Y1, patternAlpha, 0);
 		}
@@ -1094,12 +1097,12 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (tilingPattern.ArgbFill != 0)
 				tile.SetColorForOpaquePixels(tilingPattern.ArgbFill);
 
-			int x = (int)(originalPatternMatrix.TX + minTileX * tileWidth - 0.0 + 0.5);
+			int x = (int)(originalPatternMatrix.TX + minTileX * tileWidth + 0.5) - renderingMask.X1;
 
 			if (x > 0)
 				minTileX -= 1;
 
-			int y = (int)(originalPatternMatrix.TY + minTileY * tileHeight - 0.0 + 0.5);
+			int y = (int)(originalPatternMatrix.TY + minTileY * tileHeight + 0.5) - renderingMask.Y1;
 
 			if (y > 0)
 				minTileY -= 1;
@@ -1110,7 +1113,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				for (int i = minTileX; i <= maxTileX; i++)
 				{
-					x = (int)(originalPatternMatrix.TX + i * tileWidth - 0.0 + 0.5);
+					x = (int)(originalPatternMatrix.TX + i * tileWidth + 0.5) - renderingMask.X1;
 
 					if (x + tilingPattern.Tile.Bounds.Width >= 0)
 					{
@@ -1138,7 +1141,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 							for (int j = minTileY; j <= maxTileY; j++)
 							{
-								y = (int)(originalPatternMatrix.TY + j * tileHeight - 0.0 + 0.5);
+								y = (int)(originalPatternMatrix.TY + j * tileHeight + 0.5) - renderingMask.Y1;
 
 								if (y + tilingPattern.Tile.Bounds.Height >= 0)
 								{
@@ -1247,7 +1250,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			if (patternAlpha != null)
+			{
+				patternAlpha = patternAlpha.Merge(patternAlpha, new BoundingBox());
 				patternAlpha.Adjust((byte)(255 * alpha + 0.5));
+			}
 
 			DrawSurface(temp, 0, 0, temp.Width, temp.Height, renderingMask.X1, renderingMask.Y1, patternAlpha, 0);
 		}

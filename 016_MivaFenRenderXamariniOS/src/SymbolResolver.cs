@@ -227,11 +227,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				poppedContext = userDataHeader.Pop();
 			}
 			// The popped clip mask is cleared and handed back only when the context below does not
-			// share it, or when only the root is left; a shared mask is still in use below and
-			// must stay intact.
+			// share it; a shared mask is still in use below and must stay intact, the root's too.
 			if (poppedContext.nextData.childId != null)
 			{
-				if (userDataHeader.Count == 1 || poppedContext.nextData.childId != userDataHeader.Peek().nextData.childId)
+				if (poppedContext.nextData.childId != userDataHeader.Peek().nextData.childId)
 				{
 					PdfRenderingSurface renderingSurface = poppedContext.nextData.childId as PdfRenderingSurface;
 					renderingSurface.Clear(0);
@@ -366,10 +365,10 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// The line scale is taken from M11, falling back to M12 when M11 is about zero, as
 				// with a 90-degree rotation, so the width does not collapse to zero.
-				double lineWidth = sessionLength.M11;
+				double lineWidth = Math.Abs(sessionLength.M11);
 				if (lineWidth < 0.0001)
 				{
-					lineWidth = sessionLength.M12;
+					lineWidth = Math.Abs(sessionLength.M12);
 				}
 				lineScale = rootNames.SelectVector(logID, stroke, sessionLength, lineWidth, false, false);
 			}
@@ -1020,6 +1019,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255 * alpha + 0.5));
 			}
 			DeployEmulator(surface, 0, 0, surface.Width, surface.Height, clipBounds.X1, clipBounds.Y1, mask, 0);
@@ -1244,6 +1244,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255 * alpha + 0.5));
 			}
 			DeployEmulator(surface, 0, 0, surface.Width, surface.Height, clipBounds.X1, clipBounds.Y1, mask, 0);

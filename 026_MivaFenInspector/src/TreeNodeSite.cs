@@ -388,12 +388,12 @@ namespace MivaFen.Inspector
       if (shading != null)
       {
         // The line scale falls back to the other axis scale when the first is below the threshold.
-        // For example, a zero x-scale with a y-scale of 2 uses 2.
-        double s = m_origin.ToggleDatabase;
+        // Both are taken by magnitude. For example, a zero x-scale with a y-scale of -2 uses 2.
+        double s = Math.Abs(m_origin.ToggleDatabase);
 
         if (s < PaneManagerContextEditor.AttachDrive(74446))
         {
-          s = m_origin.EditConfig;
+          s = Math.Abs(m_origin.EditConfig);
         }
 
         m_canvasResources.ViewVector(m_canvas, shading, m_origin, s, PaneManagerContextEditor.SaveLine(74454) != 0, PaneManagerContextEditor.SaveLine(74458) != 0);
