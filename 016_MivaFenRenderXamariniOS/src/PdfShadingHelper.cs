@@ -134,8 +134,8 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // Maps the raw integer linearly onto the Decode range. Example: with 8 bits, raw
                 // 255 gives maxX and raw 0 gives minX.
-                x = this.minX + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / this.maxCoordinate;
-                y = this.minY + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / this.maxCoordinate;
+                x = this.minX + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / this.maxCoordinate;
+                y = this.minY + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / this.maxCoordinate;
             }
 
             private void ReadColor(ref double red, ref double green, ref double blue, int pointsPerLine)
@@ -150,11 +150,20 @@ namespace MivaFen.Render.Xamarin.iOS
                     i++;
                 }
                 byte[] rgb = new byte[3];
-                if (this.functions.Length != 0)
+                if (this.functions.Length == 1)
                 {
-                    // Only the last function is evaluated, on the single parametric value read
-                    // above.
-                    components = this.functions[this.functions.Length - 1].Calculate(components);
+                    // A single function is evaluated on the single parametric value read above.
+                    components = this.functions[0].Calculate(components);
+                }
+                else if (this.functions.Length > 1)
+                {
+                    // One function per colour component, each giving that component's value.
+                    double[] outputs = new double[Math.Max(8, this.functions.Length)];
+                    for (int f = 0; f < this.functions.Length; f++)
+                    {
+                        outputs[f] = this.functions[f].Calculate(components)[0];
+                    }
+                    components = outputs;
                 }
                 this.colorSpace.ConvertToRgb(components, 0, rgb, 0, pointsPerLine);
                 red = rgb[0] / 255.0;
