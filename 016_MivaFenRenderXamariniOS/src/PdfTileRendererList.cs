@@ -120,15 +120,17 @@ namespace MivaFen.Render.Xamarin.iOS
             nameSet.URX += lineCapSquareHalfDelta;
             nameSet.URY += lineCapSquareHalfDelta;
 
-            // Only two opposite corners are transformed. Min and max then reorder them, so a CTM
+            // All four corners are transformed. Min and max then reorder them, so a CTM
             // that flips an axis still gives LL below and left of UR.
             gs.CTM.TransformPoint(nameSet.LLX, nameSet.LLY, out double x1, out double y1);
             gs.CTM.TransformPoint(nameSet.URX, nameSet.URY, out double x2, out double y2);
+            gs.CTM.TransformPoint(nameSet.LLX, nameSet.URY, out double x3, out double y3);
+            gs.CTM.TransformPoint(nameSet.URX, nameSet.LLY, out double x4, out double y4);
 
-            nameSet.LLX = Math.Min(x1, x2);
-            nameSet.LLY = Math.Min(y1, y2);
-            nameSet.URX = Math.Max(x1, x2);
-            nameSet.URY = Math.Max(y1, y2);
+            nameSet.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            nameSet.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            nameSet.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            nameSet.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             nameSet.DisplayItem = path;
 
@@ -180,11 +182,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
             gs.CTM.TransformPoint(nameSet.LLX, nameSet.LLY, out double x1, out double y1);
             gs.CTM.TransformPoint(nameSet.URX, nameSet.URY, out double x2, out double y2);
+            gs.CTM.TransformPoint(nameSet.LLX, nameSet.URY, out double x3, out double y3);
+            gs.CTM.TransformPoint(nameSet.URX, nameSet.LLY, out double x4, out double y4);
 
-            nameSet.LLX = Math.Min(x1, x2);
-            nameSet.LLY = Math.Min(y1, y2);
-            nameSet.URX = Math.Max(x1, x2);
-            nameSet.URY = Math.Max(y1, y2);
+            nameSet.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            nameSet.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            nameSet.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            nameSet.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             nameSet.DisplayItem = path;
 
