@@ -35,9 +35,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			operators [2] = (byte)MGraphicsPath.MGraphicsPathPointType.Line;
 			operators [3] = (byte)MGraphicsPath.MGraphicsPathPointType.Line;
 
-			// The last operator also closes the subpath, which joins the final corner back to the
-			// first.
-			operators [4] = (byte)(MGraphicsPath.MGraphicsPathPointType.Line | MGraphicsPath.MGraphicsPathPointType.CloseSubpath);
+			// The last operator closes the subpath and takes no point, which joins the final corner
+			// back to the first.
+			operators [4] = CLOSE_PATH;
 
 			this.operatorsCount = 5;
 			this.operatorsStart = 0;

@@ -104,15 +104,17 @@ namespace MivaFen.Render.Xamarin.iOS
 			nextVersion.URY += lw2;
 
 			// transform bbox
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 			renderingGraphicsState.CTM.TransformPoint (nextVersion.LLX, nextVersion.LLY, out x1, out y1);
 			renderingGraphicsState.CTM.TransformPoint (nextVersion.URX, nextVersion.URY, out x2, out y2);
+			renderingGraphicsState.CTM.TransformPoint (nextVersion.LLX, nextVersion.URY, out x3, out y3);
+			renderingGraphicsState.CTM.TransformPoint (nextVersion.URX, nextVersion.LLY, out x4, out y4);
 			// Min and Max put the corners back in order after the transform, because the CTM may
 			// flip an axis. With a y-flip, the transformed LLY can end up above URY.
-			nextVersion.LLX = Math.Min (x1, x2);
-			nextVersion.LLY = Math.Min (y1, y2);
-			nextVersion.URX = Math.Max (x1, x2);
-			nextVersion.URY = Math.Max (y1, y2);
+			nextVersion.LLX = Math.Min (Math.Min (x1, x2), Math.Min (x3, x4));
+			nextVersion.LLY = Math.Min (Math.Min (y1, y2), Math.Min (y3, y4));
+			nextVersion.URX = Math.Max (Math.Max (x1, x2), Math.Max (x3, x4));
+			nextVersion.URY = Math.Max (Math.Max (y1, y2), Math.Max (y3, y4));
 
 			nextVersion.DisplayItem = graphicPath;
 
@@ -160,13 +162,15 @@ namespace MivaFen.Render.Xamarin.iOS
 			graphicPath.NavigateAssembly (ref nextVersion.LLX, ref nextVersion.LLY, ref nextVersion.URX, ref nextVersion.URY);
 
 			// transform bbox
-			double x1, y1, x2, y2;
+			double x1, y1, x2, y2, x3, y3, x4, y4;
 			renderingGraphicsState.CTM.TransformPoint (nextVersion.LLX, nextVersion.LLY, out x1, out y1);
 			renderingGraphicsState.CTM.TransformPoint (nextVersion.URX, nextVersion.URY, out x2, out y2);
-			nextVersion.LLX = Math.Min (x1, x2);
-			nextVersion.LLY = Math.Min (y1, y2);
-			nextVersion.URX = Math.Max (x1, x2);
-			nextVersion.URY = Math.Max (y1, y2);
+			renderingGraphicsState.CTM.TransformPoint (nextVersion.LLX, nextVersion.URY, out x3, out y3);
+			renderingGraphicsState.CTM.TransformPoint (nextVersion.URX, nextVersion.LLY, out x4, out y4);
+			nextVersion.LLX = Math.Min (Math.Min (x1, x2), Math.Min (x3, x4));
+			nextVersion.LLY = Math.Min (Math.Min (y1, y2), Math.Min (y3, y4));
+			nextVersion.URX = Math.Max (Math.Max (x1, x2), Math.Max (x3, x4));
+			nextVersion.URY = Math.Max (Math.Max (y1, y2), Math.Max (y3, y4));
 
 			nextVersion.DisplayItem = graphicPath;
 
@@ -514,13 +518,13 @@ namespace MivaFen.Render.Xamarin.iOS
 			this.pointsCount = this.points.Length;
 			this.pointsStart = 0;
 
-			// The first point starts a subpath. The last operator also closes it, so the outline
-			// is a closed rectangle.
+			// The first point starts a subpath and three lines follow. The last operator closes it
+			// and takes no point, so the outline is a closed rectangle.
 			this.operators [0] = (int)PathPointType.Move;
 			this.operators [1] = (int)PathPointType.Line;
 			this.operators [2] = (int)PathPointType.Line;
 			this.operators [3] = (int)PathPointType.Line;
-			this.operators [4] = (int)PathPointType.Line | (int)PathPointType.CloseSubpath;
+			this.operators [4] = CLOSE_PATH;
 			this.operatorsCount = 5;
 			this.operatorsStart = 0;
 		}
