@@ -999,6 +999,16 @@ namespace MivaFen.Render.Xamarin.iOS
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (parenCount > 0 && (i = _stream.ReadByte()) != -1)
+            {
+                if (i == '\\')
+                    _stream.ReadByte();
+                else if (i == '(')
+                    parenCount++;
+                else if (i == ')')
+                    parenCount--;
+            }
             return markerResult;
         }
 
@@ -1071,6 +1081,10 @@ namespace MivaFen.Render.Xamarin.iOS
                         continue;
                 }
             }
+
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (int ch = 0; extracted == buffer.Length && ch != -1 && ch != '>'; )
+                ch = _stream.ReadByte();
 
             return extracted;
         }

@@ -644,6 +644,16 @@ namespace MivaFen.Render.Xamarin.iOS
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (parLevel > 0 && (b = stream.ReadByte()) != -1)
+            {
+                if (b == '\\')
+                    stream.ReadByte();
+                else if (b == '(')
+                    parLevel++;
+                else if (b == ')')
+                    parLevel--;
+            }
             return end;
         }
 
@@ -729,6 +739,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (b = 0; end == buffer.Length && b != -1 && b != '>'; )
+                b = stream.ReadByte();
             return end;
         }
 

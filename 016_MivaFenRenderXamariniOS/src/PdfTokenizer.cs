@@ -397,7 +397,7 @@ namespace MivaFen.Render.Xamarin.iOS
         /// </summary>
         internal int ReadLiteralString(byte[] buffer)
         {
-            int counter = 0, litDepth = 0, parCount = 1, foundValue = 0, prevValue = 0;
+            int counter = 0, litDepth = -1, parCount = 1, foundValue = 0, prevValue = 0;
 
             while (counter < buffer.Length)
             {
@@ -505,6 +505,24 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             }
 
+            if (litDepth < 0)
+            {
+                // The buffer is full; the rest of the string is read up to its balancing ')'.
+                while (parCount > 0)
+                {
+                    prevValue = this.stream.ReadByte();
+                    if (prevValue == -1)
+                        break;
+                    if (prevValue == '\\')
+                        this.stream.ReadByte();
+                    else if (prevValue == '(')
+                        parCount++;
+                    else if (prevValue == ')')
+                        parCount--;
+                }
+                litDepth = counter;
+            }
+
             return litDepth;
         }
 
@@ -515,7 +533,7 @@ namespace MivaFen.Render.Xamarin.iOS
         /// </summary>
         internal int ReadHexString(byte[] buffer)
         {
-            int counter = 0, litDepth = 0, foundValue = 0, prevValue = 0;
+            int counter = 0, litDepth = -1, foundValue = 0, prevValue = 0;
             bool flag = false;
 
             while (counter < buffer.Length)
@@ -569,6 +587,15 @@ namespace MivaFen.Render.Xamarin.iOS
                     default:
                         break;
                 }
+            }
+
+            if (litDepth < 0)
+            {
+                // The buffer is full; the rest of the string is read up to '>'.
+                do
+                    prevValue = this.stream.ReadByte();
+                while (prevValue != -1 && prevValue != '>');
+                litDepth = counter;
             }
 
             return litDepth;

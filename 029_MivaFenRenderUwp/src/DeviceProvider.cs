@@ -609,6 +609,16 @@ namespace MivaFen.Render.Uwp {
                 }
             }
 
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (length == -1 && depth > 0 && (character = this.stream.ReadByte()) != -1) {
+                if (character == 0x5C)
+                    this.stream.ReadByte();
+                else if (character == 0x28)
+                    depth++;
+                else if (character == 0x29)
+                    depth--;
+            }
+
             // When the buffer fills before the string ends, the bytes read are returned.
             return length == -1 ? count : length;
         }
@@ -675,6 +685,10 @@ namespace MivaFen.Render.Uwp {
                         break;
                 }
             }
+
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (Int32 character = 0; length == -1 && character != -1 && character != 0x3E; )
+                character = this.stream.ReadByte();
 
             // As with literal strings, a full buffer before '>' returns the bytes read.
             return length == -1 ? count : length;

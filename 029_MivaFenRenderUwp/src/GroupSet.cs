@@ -512,6 +512,16 @@ internal class GroupSet {
                     break;
             }
         }
+        // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+        while (depth > 0 && (current = stream.ReadByte()) != -1)
+        {
+            if (current == 92)
+                stream.ReadByte();
+            else if (current == 40)
+                depth++;
+            else if (current == 41)
+                depth--;
+        }
 
         // If the buffer fills before the closing ')', length stays at the buffer size.
         return length;
@@ -581,6 +591,10 @@ internal class GroupSet {
                     break;
             }
         }
+
+        // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+        for (var current = 0; length == buffer.Length && current != -1 && current != 62; )
+            current = stream.ReadByte();
 
         return length;
     }

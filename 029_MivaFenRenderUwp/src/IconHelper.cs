@@ -584,6 +584,17 @@ namespace MivaFen.Render.Uwp
                 }
             }
 
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (parenLevel > 0 && (n = this.stream.ReadByte()) != -1)
+            {
+                if (n == '\\')
+                    this.stream.ReadByte();
+                else if (n == '(')
+                    parenLevel++;
+                else if (n == ')')
+                    parenLevel--;
+            }
+
             return length;
         }
 
@@ -651,6 +662,10 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }
+
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (int d = 0; length == buffer.Length && d != -1 && d != 0x3e; )
+                d = this.stream.ReadByte();
 
             return length;
         }

@@ -606,6 +606,16 @@ namespace MivaFen.Render.Uwp
 						break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (depth > 0 && (ch = this.stream.ReadByte()) != -1)
+			{
+				if (ch == '\\')
+					this.stream.ReadByte();
+				else if (ch == '(')
+					depth++;
+				else if (ch == ')')
+					depth--;
+			}
 			return count;
 		}
 		/// <summary>
@@ -666,6 +676,9 @@ namespace MivaFen.Render.Uwp
 						break;
 				};
 			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (int ch = 0; count == buffer.Length && ch != -1 && ch != '>'; )
+				ch = this.stream.ReadByte();
 			return count;
 		}
 		/// <summary>

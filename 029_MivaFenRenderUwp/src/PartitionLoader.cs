@@ -611,6 +611,16 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (depth > 0 && (current = this.stream.ReadByte()) != -1)
+            {
+                if (current == '\\')
+                    this.stream.ReadByte();
+                else if (current == '(')
+                    depth++;
+                else if (current == ')')
+                    depth--;
+            }
             return length;
         }
 
@@ -687,6 +697,9 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (int current = 0; length == buffer.Length && current != -1 && current != '>'; )
+                current = this.stream.ReadByte();
             return length;
         }
 

@@ -559,6 +559,17 @@ namespace MivaFen.Render.Uwp
 				buffer[queryTotal++] = (byte)url;
 			}
 
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (_bytes > 0 && (url = m_InputStream.ReadByte()) != -1)
+			{
+				if (url == '\\')
+					m_InputStream.ReadByte();
+				else if (url == '(')
+					_bytes++;
+				else if (url == ')')
+					_bytes--;
+			}
+
 			return cipher;
 		}
 
@@ -633,6 +644,9 @@ namespace MivaFen.Render.Uwp
 				cipher = queryTotal;
 				queryTotal = buffer.Length;
 			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (url = 0; cipher == buffer.Length && url != -1 && url != '>'; )
+				url = m_InputStream.ReadByte();
 			return cipher;
 		}
 

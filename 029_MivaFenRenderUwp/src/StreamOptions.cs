@@ -577,6 +577,15 @@ namespace MivaFen.Render.Uwp {
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (messageSendSize > 0 && (vectorSize = this.currentCaption.ReadByte()) != -1) {
+                if (vectorSize == '\\')
+                    this.currentCaption.ReadByte();
+                else if (vectorSize == '(')
+                    messageSendSize++;
+                else if (vectorSize == ')')
+                    messageSendSize--;
+            }
             return (vectorLength);
         }
         /// <summary>
@@ -638,6 +647,9 @@ namespace MivaFen.Render.Uwp {
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            while (vectorLength == currentCaption.Length && vectorSize != -1 && vectorSize != '>')
+                vectorSize = this.currentCaption.ReadByte();
             return (vectorLength);
         }
         /// <summary>

@@ -572,6 +572,17 @@ namespace MivaFen.Render.Uwp
                         buffer[count++] = (byte) c;
                         break;
                 }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (depth > 0 && (c = stream.ReadByte()) != -1)
+            {
+                if (c == '\\')
+                    stream.ReadByte();
+                else if (c == '(')
+                    depth++;
+                else if (c == ')')
+                    depth--;
+            }
+
             }
 
             return length;
@@ -653,6 +664,10 @@ namespace MivaFen.Render.Uwp
                         hasHighNibble = !hasHighNibble;
                         break;
                 }
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (var c = 0; length == buffer.Length && c != -1 && c != '>'; )
+                c = stream.ReadByte();
+
             }
 
             return length;

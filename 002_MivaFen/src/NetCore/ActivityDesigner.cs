@@ -663,6 +663,17 @@ namespace MivaFen.NetCore
     }
    }
 
+   // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+   while (y == -1 && takeList > 0 && (b = this.syncObjectToken.ReadByte()) != -1)
+   {
+    if (b == '\\')
+     this.syncObjectToken.ReadByte();
+    else if (b == '(')
+     takeList++;
+    else if (b == ')')
+     takeList--;
+   }
+
    return y == -1 ? x : y;
   }
 
@@ -721,6 +732,11 @@ namespace MivaFen.NetCore
        break;
       }
     }
+   }
+
+   // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+   while (y == -1 && (b = this.syncObjectToken.ReadByte()) != -1 && b != '>')
+   {
    }
 
    return y == -1 ? x : y;
