@@ -569,7 +569,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int FindClient (byte[] buffer)
 		{
 			int length = 0;
-			int result = 0;
+			int result = buffer.Length;
 			int depth = 1;
 			int code = 0;
 			int value = 0;
@@ -671,6 +671,15 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (depth > 0 && (value = this.stream.ReadByte ()) != -1) {
+				if (value == 0x5C)
+					this.stream.ReadByte ();
+				else if (value == 0x28)
+					depth++;
+				else if (value == 0x29)
+					depth--;
+			}
 			return result;
 		}
 
@@ -682,7 +691,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		internal int OpenAddin (byte[] buffer)
 		{
 			int length = 0;
-			int result = 0;
+			int result = buffer.Length;
 			bool highSet = false;
 			int high = 0;
 			while (length < buffer.Length) {
@@ -737,6 +746,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				}
 			}
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (int value = 0; result == buffer.Length && value != -1 && value != 0x3e; )
+				value = this.stream.ReadByte ();
 			return result;
 		}
 
