@@ -174,10 +174,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				// A popped state's clip surface is cleared and handed back to the factory pool
 				// only when the parent does not share the same object. Releasing a shared one
-				// would corrupt the parent's clip. The last remaining level always owns its
-				// surface.
+				// would corrupt the parent's clip. The same rule applies when the parent is the
+				// base level.
 				if (lgs.nodeInitialized.categoryToken != null) {
-					if (_stack.Count == 1 || (object)lgs.nodeInitialized.categoryToken != (object)_stack.Peek ().nodeInitialized.categoryToken) {
+					if ((object)lgs.nodeInitialized.categoryToken != (object)_stack.Peek ().nodeInitialized.categoryToken) {
 						(lgs.nodeInitialized.categoryToken as PdfRenderingSurface).Clear (0);
 						_factory.AllocateDirectory (lgs.nodeInitialized.categoryToken);
 					}
@@ -296,11 +296,11 @@ namespace MivaFen.Render.Xamarin.iOS
 			BoundingBox box;
 
 			if (penContext != null) {
-				// The stroke width is taken from the horizontal scale. For a 90-degree rotation
-				// M11 is near zero, so M12 is used instead.
-				double strokeWidth = _localMatrix.M11;
+				// The stroke width is taken from the size of the horizontal scale. For a 90-degree
+				// rotation M11 is near zero, so M12 is used instead.
+				double strokeWidth = Math.Abs (_localMatrix.M11);
 				if (strokeWidth < 0.0001)
-					strokeWidth = _localMatrix.M12;
+					strokeWidth = Math.Abs (_localMatrix.M12);
 				_brush.SelectDirectory (_pen, penContext, _localMatrix, strokeWidth, false, false);
 			}
 			else {
@@ -557,7 +557,6 @@ namespace MivaFen.Render.Xamarin.iOS
 				break;
 			case PdfRendererImageScalingMode.Bilinear:
 				source = new DriveCollection (image, null, (byte)(alpha * 255.0 + 0.5), maskSource);
-				source = new StubSite (image, null, (byte)(alpha * 255.0 + 0.5));
 				break;
 			case PdfRendererImageScalingMode.Bicubic:
 				ActivityService filter = new ActivityService ();
@@ -975,9 +974,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			PdfMatrix itm = new PdfMatrix (matrix);
 			itm.Invert ();
 
-			// Unlike ApplyShading, the clip box is measured from the device origin here. Tile
-			// offsets in the precise loop are not shifted by boundingBox.X1/Y1, so tiles line up
-			// with the surface origin.
+			// Unlike ApplyShading, the clip box is measured from the device origin here.
 			double[] bbr = itm.TransformRectangle (0, 0, boundingBox.X2, boundingBox.Y2);
 
 			int x_start = (int)Math.Floor ((bbr [0] - shading.Bbox [2]) / shading.XStep);
@@ -1024,12 +1021,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				tileSurface.SetColorForOpaquePixels (shading.ArgbFill);
 			}
 
-			// Same extra-column rule as ApplyShading, but measured from the origin rather than
-			// from the clip box's left and top edges.
-			int dst_y = (int)(matrix.TX + x_start * dx + 0.5);
+			// Same extra-column rule as ApplyShading, also measured from the clip box's left and
+			// top edges.
+			int dst_y = (int)(matrix.TX + x_start * dx + 0.5) - boundingBox.X1;
 			if (dst_y > 0)
 				x_start--;
-			int dst_x = (int)(matrix.TY + y_start * dy + 0.5);
+			int dst_x = (int)(matrix.TY + y_start * dy + 0.5) - boundingBox.Y1;
 			if (dst_x > 0)
 				y_start--;
 
@@ -1037,7 +1034,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (precise) {
 				for (int x = x_start; x <= x_end; x++) {
-					dst_y = (int)(matrix.TX + x * dx + 0.5);
+					dst_y = (int)(matrix.TX + x * dx + 0.5) - boundingBox.X1;
 
 					if (dst_y + shading.Tile.Bounds.Width >= 0 && dst_y < boundingBox.Width) {
 						int src_y;
@@ -1057,7 +1054,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 
 						for (int y = y_start; y <= y_end; y++) {
-							dst_x = (int)(matrix.TY + y * dy + 0.5);
+							dst_x = (int)(matrix.TY + y * dy + 0.5) - boundingBox.Y1;
 
 							if (dst_x + shading.Tile.Bounds.Height >= 0 && dst_x < boundingBox.Height) {
 								int src_x;
