@@ -743,7 +743,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			LoadFontProgram(font, descriptor, cidFont.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, true, substitution);
 
-			ActivatorConverter face = font.RegisterNode.PrintWindow;
+			ActivatorConverter face = font.RegisterNode == null ? null : font.RegisterNode.PrintWindow;
 
 			if (face == null)
 			{
@@ -798,6 +798,11 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					font.ExtractTeltanex = AddinAttribute.QuoteStream(StoreList.ChangeDomain(477));
 				}
+			}
+
+			if (font.SaveTreeNode == null)
+			{
+				return null;
 			}
 
 			font.AllocateAssembly = font.SaveTreeNode.PrintWindow;
