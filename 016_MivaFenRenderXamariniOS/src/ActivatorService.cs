@@ -34,7 +34,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     // mask/256 with a rounding bias: sa 200 and mask 128 give (25600 + 255) >> 8 =
                     // 100.
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     // When the scaled alpha is zero, the blend would leave the destination
                     // unchanged, so it is skipped.
                     if (sa != 0)
@@ -87,7 +92,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     // Same mask scaling as the per-pixel overload, done again for each pixel
                     // because the mask changes along the row while the colour does not.
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     if (sa != 0)
                     {
                         da = (byte)((destination[destinationOffset + index] >> 24) & 0xff);
@@ -129,7 +139,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     sa = source[sourceOffset + 4 * index + 3];
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     if (sa != 0)
                     {
                         dr = destination[destinationOffset + 4 * index];
@@ -175,7 +190,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     sb = (byte)((color) & 0xff);
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     if (sa != 0)
                     {
                         dr = destination[destinationOffset + 4 * index];
@@ -221,7 +241,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     sa = source[sourceOffset + 4 * index + 3];
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     if (sa != 0)
                     {
                         // The destination has three bytes per pixel and the source four, so the
@@ -265,7 +290,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     sb = (byte)((color) & 0xff);
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sr = (byte)((sr * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                        sb = (byte)((sb * mask[maskOffset + index] + 0xff) >> 8);
+                    }
                     if (sa != 0)
                     {
                         dr = destination[destinationOffset + 3 * index];
@@ -306,7 +336,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     sa = source[sourceOffset + 2 * index + 1];
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                    }
 
                     if (sa != 0)
                     {
@@ -339,7 +372,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     sg = (byte)((color) & 0xff);
 
                     if (mask[maskOffset + index] < 255)
+                    {
                         sa = (byte)((sa * mask[maskOffset + index] + 0xff) >> 8);
+                        sg = (byte)((sg * mask[maskOffset + index] + 0xff) >> 8);
+                    }
 
                     if (sa != 0)
                     {

@@ -37,6 +37,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (handlerHandle[queryHeader + i] < 255)
 					{
 						ad = (byte)(((ad * handlerHandle[queryHeader + i]) + 255) >> 8);
+						rd = (byte)(((rd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						gd = (byte)(((gd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						bd = (byte)(((bd * handlerHandle[queryHeader + i]) + 255) >> 8);
 					}
 
 					// A source whose alpha rounds to zero cannot change the target, so the pixel
@@ -94,6 +97,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (currentCaption[handlerHandle + i] < 255)
 					{
 						ad = (byte)(((ad * currentCaption[handlerHandle + i]) + 255) >> 8);
+						rd = (byte)(((rd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						gd = (byte)(((gd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						bd = (byte)(((bd * currentCaption[handlerHandle + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)
@@ -139,6 +145,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (handlerHandle[queryHeader + i] < 255)
 					{
 						ad = (byte)(((ad * handlerHandle[queryHeader + i]) + 255) >> 8);
+						rd = (byte)(((rd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						gd = (byte)(((gd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						bd = (byte)(((bd * handlerHandle[queryHeader + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)
@@ -186,6 +195,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (currentCaption[handlerHandle + i] < 255)
 					{
 						ad = (byte)(((ad * currentCaption[handlerHandle + i]) + 255) >> 8);
+						rd = (byte)(((rd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						gd = (byte)(((gd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						bd = (byte)(((bd * currentCaption[handlerHandle + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)
@@ -235,6 +247,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (handlerHandle[queryHeader + i] < 255)
 					{
 						ad = (byte)(((ad * handlerHandle[queryHeader + i]) + 255) >> 8);
+						rd = (byte)(((rd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						gd = (byte)(((gd * handlerHandle[queryHeader + i]) + 255) >> 8);
+						bd = (byte)(((bd * handlerHandle[queryHeader + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)
@@ -280,6 +295,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (currentCaption[handlerHandle + i] < 255)
 					{
 						ad = (byte)(((ad * currentCaption[handlerHandle + i]) + 255) >> 8);
+						rd = (byte)(((rd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						gd = (byte)(((gd * currentCaption[handlerHandle + i]) + 255) >> 8);
+						bd = (byte)(((bd * currentCaption[handlerHandle + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)
@@ -324,6 +342,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (handlerHandle[queryHeader + i] < 255)
 					{
 						ak = (byte)(((ak * handlerHandle[queryHeader + i]) + 255) >> 8);
+						ad = (byte)(((ad * handlerHandle[queryHeader + i]) + 255) >> 8);
 					}
 
 					if (ak != 0)
@@ -361,6 +380,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (currentCaption[handlerHandle + i] < 255)
 					{
 						ad = (byte)(((ad * currentCaption[handlerHandle + i]) + 255) >> 8);
+						ak = (byte)(((ak * currentCaption[handlerHandle + i]) + 255) >> 8);
 					}
 
 					if (ad != 0)

@@ -422,8 +422,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 	}
 	/// <summary>
-	/// Hard light blend. Unlike the other two blends, the mask here scales only source alpha, never
-	/// source colour. There are extra overloads for a 3-byte target and a grey target.
+	/// Hard light blend. As in the other two blends, the mask here scales source alpha and source
+	/// colour alike. There are extra overloads for a 3-byte target and a grey target.
 	/// </summary>
 	internal class SolutionOptions : ContextResolver
 	{
@@ -443,11 +443,14 @@ namespace MivaFen.Render.Xamarin.iOS
 					srcG = (byte)((versionSet[valuesLength + i] >> 8) & 0xFF);
 					srcB = (byte)((versionSet[valuesLength + i] >> 0) & 0xFF);
 
-					// Only srcAlpha is scaled by the mask, so the colour channels enter the
-					// formula at their unmasked values.
+					// The mask scales srcAlpha and the colour channels alike, so the colour
+					// channels enter the formula on the same scale as srcAlpha.
 					if (nextData[variable + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * nextData[variable + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * nextData[variable + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * nextData[variable + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * nextData[variable + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -500,6 +503,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (valuesLength[nextData + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * valuesLength[nextData + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -545,6 +551,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (nextData[variable + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * nextData[variable + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * nextData[variable + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * nextData[variable + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * nextData[variable + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -594,6 +603,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (valuesLength[nextData + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * valuesLength[nextData + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -647,6 +659,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (nextData[variable + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * nextData[variable + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * nextData[variable + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * nextData[variable + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * nextData[variable + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -696,6 +711,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (valuesLength[nextData + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcG = (byte)((srcG * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcB = (byte)((srcB * valuesLength[nextData + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -742,6 +760,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (nextData[variable + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * nextData[variable + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * nextData[variable + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)
@@ -781,6 +800,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (valuesLength[nextData + i] < 0xFF)
 					{
 						srcAlpha = (byte)((srcAlpha * valuesLength[nextData + i] + 0xFF) >> 8);
+						srcR = (byte)((srcR * valuesLength[nextData + i] + 0xFF) >> 8);
 					}
 
 					if (srcAlpha != 0)

@@ -35,9 +35,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     // Premult premult
                     if (managerCollection[cancelHandle + i] < 255)
                     {
-                        // Only alpha takes the coverage, so a partly covered pixel blends less
-                        // strongly but keeps its source colour values.
+                        // Alpha and colour take the coverage alike, so a partly covered pixel
+                        // blends less strongly.
                         sa = (byte)((sa * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sr = (byte)((sr * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sg = (byte)((sg * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sb = (byte)((sb * managerCollection[cancelHandle + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -57,9 +60,8 @@ namespace MivaFen.Render.Xamarin.iOS
                     n = sa * ca;
                     // Hard light picks its branch from the source: the multiply branch runs when
                     // 2*s < sa, otherwise the screen branch. Unlike exclusion, this branch has no
-                    // + 255 rounding. Source colour channels are not scaled by coverage here, only
-                    // alpha is, so the branch test compares an unscaled colour against the scaled
-                    // alpha.
+                    // + 255 rounding. Source colour channels are scaled by coverage like alpha, so
+                    // the branch test compares colour and alpha on the same scale.
                     cr = (byte)(((2 * sr < sa) ? 2 * sr * cr + sr * invSa + cr * invSc
                         : n - 2 * (ca - cr) * (sa - sr) + sr * invSa + cr * invSc + 255) >> 8);
                     cg = (byte)(((2 * sg < sa) ? 2 * sg * cg + sg * invSa + cg * invSc
@@ -103,6 +105,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (nextCategory[managerCollection + i] < 255)
                     {
                         sa = (byte)((sa * nextCategory[managerCollection + i] + 255) >> 8);
+                        sr = (byte)((sr * nextCategory[managerCollection + i] + 255) >> 8);
+                        sg = (byte)((sg * nextCategory[managerCollection + i] + 255) >> 8);
+                        sb = (byte)((sb * nextCategory[managerCollection + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -156,6 +161,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (managerCollection[cancelHandle + i] < 255)
                     {
                         sa = (byte)((sa * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sr = (byte)((sr * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sg = (byte)((sg * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sb = (byte)((sb * managerCollection[cancelHandle + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -217,6 +225,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (nextCategory[managerCollection + i] < 255)
                     {
                         sa = (byte)((sa * nextCategory[managerCollection + i] + 255) >> 8);
+                        sr = (byte)((sr * nextCategory[managerCollection + i] + 255) >> 8);
+                        sg = (byte)((sg * nextCategory[managerCollection + i] + 255) >> 8);
+                        sb = (byte)((sb * nextCategory[managerCollection + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -280,6 +291,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (managerCollection[cancelHandle + i] < 255)
                     {
                         sa = (byte)((sa * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sr = (byte)((sr * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sg = (byte)((sg * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sb = (byte)((sb * managerCollection[cancelHandle + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -342,6 +356,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (nextCategory[managerCollection + i] < 255)
                     {
                         sa = (byte)((sa * nextCategory[managerCollection + i] + 255) >> 8);
+                        sr = (byte)((sr * nextCategory[managerCollection + i] + 255) >> 8);
+                        sg = (byte)((sg * nextCategory[managerCollection + i] + 255) >> 8);
+                        sb = (byte)((sb * nextCategory[managerCollection + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -400,6 +417,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (managerCollection[cancelHandle + i] < 255)
                     {
                         sa = (byte)((sa * managerCollection[cancelHandle + i] + 255) >> 8);
+                        sr = (byte)((sr * managerCollection[cancelHandle + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent
@@ -449,6 +467,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (nextCategory[managerCollection + i] < 255)
                     {
                         sa = (byte)((sa * nextCategory[managerCollection + i] + 255) >> 8);
+                        sr = (byte)((sr * nextCategory[managerCollection + i] + 255) >> 8);
                     }
 
                     // Skip if input source color is fully transparent

@@ -40,6 +40,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // Coverage scaled with +255 before >>8 as a fast divide by 255. For
                             // example, sa 200 and mask 128 give (25600+255)>>8 = 100.
                             sa = (byte)(((sa * rootId[captionID + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootId[captionID + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootId[captionID + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootId[captionID + i]) + 255) >> 8);
                         }
                         // Coverage this small rounds sa to zero, and such pixels are skipped
                         // rather than blended.
@@ -98,6 +101,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootManager[rootId + i] < 255)
                         {
                             sa = (byte)(((sa * rootManager[rootId + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootManager[rootId + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootManager[rootId + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootManager[rootId + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -138,6 +144,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootId[captionID + i] < 255)
                         {
                             sa = (byte)(((sa * rootId[captionID + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootId[captionID + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootId[captionID + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootId[captionID + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -181,6 +190,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootManager[rootId + i] < 255)
                         {
                             sa = (byte)(((sa * rootManager[rootId + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootManager[rootId + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootManager[rootId + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootManager[rootId + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -225,6 +237,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootId[captionID + i] < 255)
                         {
                             sa = (byte)(((sa * rootId[captionID + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootId[captionID + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootId[captionID + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootId[captionID + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -267,6 +282,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootManager[rootId + i] < 255)
                         {
                             sa = (byte)(((sa * rootManager[rootId + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootManager[rootId + i]) + 255) >> 8);
+                            sg = (byte)(((sg * rootManager[rootId + i]) + 255) >> 8);
+                            sb = (byte)(((sb * rootManager[rootId + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -307,6 +325,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootId[captionID + i] < 255)
                         {
                             sa = (byte)(((sa * rootId[captionID + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootId[captionID + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -344,6 +363,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (rootManager[rootId + i] < 255)
                         {
                             sa = (byte)(((sa * rootManager[rootId + i]) + 255) >> 8);
+                            sr = (byte)(((sr * rootManager[rootId + i]) + 255) >> 8);
                         }
                         if (sa != 0)
                         {

@@ -1,9 +1,9 @@
 namespace MivaFen.Render.Xamarin.iOS
 {
 	/// <summary>
-	/// Hard-light blend over premultiplied pixels. Unlike difference, a partial mask scales only
-	/// the source alpha. The colour channels are used unscaled, so the source is no longer
-	/// premultiplied against the masked alpha.
+	/// Hard-light blend over premultiplied pixels. As in difference, a partial mask scales the
+	/// source alpha and colour channels alike, so the source stays premultiplied against the
+	/// masked alpha.
 	/// </summary>
 	class PackageDesigner : ViewTable
 	{
@@ -26,6 +26,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (parentFilter[logToken + i] < 255)
 					{
 						cS = (byte)((cS * parentFilter[logToken + i] + 255) >> 8);
+						f = (byte)((f * parentFilter[logToken + i] + 255) >> 8);
+						g = (byte)((g * parentFilter[logToken + i] + 255) >> 8);
+						h = (byte)((h * parentFilter[logToken + i] + 255) >> 8);
 					}
 					if (cS != 0)
 					{
@@ -79,6 +82,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (optionsCollection[parentFilter + i] < 255)
 					{
 						B_o = (byte)((B_o * optionsCollection[parentFilter + i] + 255) >> 8);
+						cB_o = (byte)((cB_o * optionsCollection[parentFilter + i] + 255) >> 8);
+						b = (byte)((b * optionsCollection[parentFilter + i] + 255) >> 8);
+						H = (byte)((H * optionsCollection[parentFilter + i] + 255) >> 8);
 					}
 					if (B_o != 0)
 					{
@@ -121,6 +127,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (parentFilter[logToken + i] < 255)
 					{
 						B_o = (byte)((B_o * parentFilter[logToken + i] + 255) >> 8);
+						f = (byte)((f * parentFilter[logToken + i] + 255) >> 8);
+						g = (byte)((g * parentFilter[logToken + i] + 255) >> 8);
+						h = (byte)((h * parentFilter[logToken + i] + 255) >> 8);
 					}
 					if (B_o != 0)
 					{
@@ -167,6 +176,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (optionsCollection[parentFilter + i] < 255)
 					{
 						B_o = (byte)((B_o * optionsCollection[parentFilter + i] + 255) >> 8);
+						cB_o = (byte)((cB_o * optionsCollection[parentFilter + i] + 255) >> 8);
+						b = (byte)((b * optionsCollection[parentFilter + i] + 255) >> 8);
+						H = (byte)((H * optionsCollection[parentFilter + i] + 255) >> 8);
 					}
 					if (B_o != 0)
 					{
@@ -218,6 +230,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (parentFilter[logToken + i] < 255)
 						{
 							B_o = (byte)((B_o * parentFilter[logToken + i] + 255) >> 8);
+							h = (byte)((h * parentFilter[logToken + i] + 255) >> 8);
+							d = (byte)((d * parentFilter[logToken + i] + 255) >> 8);
+							Z = (byte)((Z * parentFilter[logToken + i] + 255) >> 8);
 						}
 						if (B_o != 0)
 						{
@@ -249,8 +264,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// A single packed colour is hard-lit onto 3-byte opaque pixels. Only the source alpha is
-		/// masked.
+		/// A single packed colour is hard-lit onto 3-byte opaque pixels. The source alpha and
+		/// colour are masked alike.
 		/// </summary>
 		internal override void AttachServer(byte[] sessionCount, int activePath, int filterInitialized, int parentQuery, byte[] optionsCollection, int parentFilter)
 		{
@@ -269,6 +284,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (optionsCollection[parentFilter + i] < 255)
 						{
 							B_o = (byte)((B_o * optionsCollection[parentFilter + i] + 255) >> 8);
+							cB_o = (byte)((cB_o * optionsCollection[parentFilter + i] + 255) >> 8);
+							d = (byte)((d * optionsCollection[parentFilter + i] + 255) >> 8);
+							Z = (byte)((Z * optionsCollection[parentFilter + i] + 255) >> 8);
 						}
 						if (B_o != 0)
 						{
@@ -317,6 +335,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (parentFilter[logToken + i] < 255)
 						{
 							d = (byte)((d * parentFilter[logToken + i] + 255) >> 8);
+							Z = (byte)((Z * parentFilter[logToken + i] + 255) >> 8);
 						}
 						if (d != 0)
 						{
@@ -354,6 +373,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (optionsCollection[parentFilter + i] < 255)
 						{
 							cB = (byte)((cB * optionsCollection[parentFilter + i] + 255) >> 8);
+							d = (byte)((d * optionsCollection[parentFilter + i] + 255) >> 8);
 						}
 						if (cB != 0)
 						{

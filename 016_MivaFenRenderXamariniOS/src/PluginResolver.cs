@@ -4,9 +4,8 @@ using CoreGraphics;
 namespace MivaFen.Render.Xamarin.iOS
 {
     /// <summary>
-    /// Hard-light blend for packed, RGBA, RGB and gray destinations. Unlike the exclusion routines,
-    /// coverage scales only the source alpha, so colour channels enter the formula at full
-    /// strength.
+    /// Hard-light blend for packed, RGBA, RGB and gray destinations. As in the exclusion routines,
+    /// coverage scales the source alpha and colour channels together.
     /// </summary>
     internal class PluginResolver : GroupQueue
     {
@@ -39,12 +38,14 @@ namespace MivaFen.Render.Xamarin.iOS
                         srcRed = (byte)((nextVersion[addressMap + index] >> 16) & 255);
                         srcGreen = (byte)((nextVersion[addressMap + index] >> 8) & 255);
                         srcBlue = (byte)(nextVersion[addressMap + index] & 255);
-                        // Only alpha is reduced here, while red, green and blue stay as read. The
-                        // branch test 2*s < Sa therefore compares unscaled colour against scaled
-                        // alpha.
+                        // Coverage reduces alpha, red, green and blue alike, so the branch test
+                        // 2*s < Sa compares colour and alpha on the same scale.
                         if (filterID[childSession + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * filterID[childSession + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * filterID[childSession + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * filterID[childSession + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * filterID[childSession + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -76,8 +77,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Hard light with a single packed source colour. Coverage scales only its alpha for each
-        /// pixel.
+        /// Hard light with a single packed source colour. Coverage scales its alpha and colour for
+        /// each pixel.
         /// </summary>
         internal override void UpdateFile(int[] uriCollection, int containerCache, int filterInitialized,
         int nextVersion, byte[] addressMap, int filterID)
@@ -103,6 +104,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (addressMap[filterID + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * addressMap[filterID + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * addressMap[filterID + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * addressMap[filterID + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * addressMap[filterID + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -153,6 +157,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (filterID[childSession + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * filterID[childSession + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * filterID[childSession + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * filterID[childSession + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * filterID[childSession + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -205,6 +212,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (addressMap[filterID + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * addressMap[filterID + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * addressMap[filterID + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * addressMap[filterID + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * addressMap[filterID + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -261,6 +271,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (filterID[childSession + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * filterID[childSession + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * filterID[childSession + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * filterID[childSession + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * filterID[childSession + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -312,6 +325,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (addressMap[filterID + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * addressMap[filterID + index]) + 255) >> 8);
+                            srcRed = (byte)(((srcRed * addressMap[filterID + index]) + 255) >> 8);
+                            srcGreen = (byte)(((srcGreen * addressMap[filterID + index]) + 255) >> 8);
+                            srcBlue = (byte)(((srcBlue * addressMap[filterID + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -357,6 +373,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (filterID[childSession + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * filterID[childSession + index]) + 255) >> 8);
+                            srcGray = (byte)(((srcGray * filterID[childSession + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)
@@ -397,6 +414,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         if (addressMap[filterID + index] < 255)
                         {
                             srcAlpha = (byte)(((srcAlpha * addressMap[filterID + index]) + 255) >> 8);
+                            srcGray = (byte)(((srcGray * addressMap[filterID + index]) + 255) >> 8);
                         }
 
                         if (srcAlpha != 0)

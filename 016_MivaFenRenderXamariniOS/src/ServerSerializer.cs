@@ -43,6 +43,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						// Scales alpha by mask with +255 then >>8 standing in for a division by
 						// 255; e.g. alpha 200, mask 128 gives (25600+255)>>8 = 100.
 						hostOpacity = ((Byte)((hostOpacity * childPath[firstId + iterator] + 0x00FF) >> 8));
+						hostRed = ((Byte)((hostRed * childPath[firstId + iterator] + 0x00FF) >> 8));
+						hostGreen = ((Byte)((hostGreen * childPath[firstId + iterator] + 0x00FF) >> 8));
+						hostBlue = ((Byte)((hostBlue * childPath[firstId + iterator] + 0x00FF) >> 8));
 					}
 
 					// After masking, an alpha of zero would add nothing, so the destination pixel
@@ -107,6 +110,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (address[childPath + iterator] < 255)
 					{
 						hostOpacity = ((Byte)((hostOpacity * address[childPath + iterator] + 0x00FF) >> 8));
+						hostRed = ((Byte)((hostRed * address[childPath + iterator] + 0x00FF) >> 8));
+						hostGreen = ((Byte)((hostGreen * address[childPath + iterator] + 0x00FF) >> 8));
+						hostBlue = ((Byte)((hostBlue * address[childPath + iterator] + 0x00FF) >> 8));
 					}
 
 					if (hostOpacity != 0)
@@ -154,6 +160,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (childPath[firstId+iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostGreen = (Byte)((hostGreen * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostBlue = (Byte)((hostBlue * childPath[firstId + iterator] + 0x00FF) >> 8);
 					}
 					if (hostOpacity != 0)
 					{
@@ -207,6 +216,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (address[childPath + iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * address[childPath + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * address[childPath + iterator] + 0x00FF) >> 8);
+						hostGreen = (Byte)((hostGreen * address[childPath + iterator] + 0x00FF) >> 8);
+						hostBlue = (Byte)((hostBlue * address[childPath + iterator] + 0x00FF) >> 8);
 					}
 					if (hostOpacity != 0)
 					{
@@ -262,6 +274,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (childPath[firstId + iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostGreen = (Byte)((hostGreen * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostBlue = (Byte)((hostBlue * childPath[firstId + iterator] + 0x00FF) >> 8);
 					}
 
 					if (hostOpacity != 0)
@@ -311,6 +326,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (address[childPath + iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * address[childPath + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * address[childPath + iterator] + 0x00FF) >> 8);
+						hostGreen = (Byte)((hostGreen * address[childPath + iterator] + 0x00FF) >> 8);
+						hostBlue = (Byte)((hostBlue * address[childPath + iterator] + 0x00FF) >> 8);
 					}
 					if (hostOpacity != 0)
 					{
@@ -357,6 +375,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (childPath[firstId + iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * childPath[firstId + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * childPath[firstId + iterator] + 0x00FF) >> 8);
 					}
 
 					if (hostOpacity != 0)
@@ -398,6 +417,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (address[childPath + iterator] < 255)
 					{
 						hostOpacity = (Byte)((hostOpacity * address[childPath + iterator] + 0x00FF) >> 8);
+						hostRed = (Byte)((hostRed * address[childPath + iterator] + 0x00FF) >> 8);
 					}
 					if (hostOpacity != 0)
 					{

@@ -46,7 +46,12 @@ internal class StoreStack : MethodStack
                 // full coverage return alpha unchanged, for example (255 * 128 + 255) >> 8 = 128.
                 // A clip of exactly 255 skips the multiply.
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 // After clip scaling a transparent source would add nothing, so the destination
                 // read and write are skipped.
@@ -108,7 +113,12 @@ internal class StoreStack : MethodStack
                 db = (byte)(color & 0xff);
 
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (da != 0)
                 {
@@ -159,7 +169,12 @@ internal class StoreStack : MethodStack
                 da = cbytes[sourceOffset + 4 * i + 3];
 
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (da != 0)
                 {
@@ -214,7 +229,12 @@ internal class StoreStack : MethodStack
                 db = (byte)(color & 0xff);
 
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (da != 0)
                 {
@@ -270,7 +290,12 @@ internal class StoreStack : MethodStack
                 da = cbytes[sourceOffset + 4 * i + 3];
 
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (da != 0)
                 {
@@ -322,7 +347,12 @@ internal class StoreStack : MethodStack
                 db = (byte)(color & 0xff);
 
                 if (clips[clipOffset + i] < 255)
+                {
                     da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                    dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    dg = (byte)((dg * clips[clipOffset + i] + 0xff) >> 8);
+                    db = (byte)((db * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (da != 0)
                 {
@@ -369,7 +399,10 @@ internal class StoreStack : MethodStack
 
                 // The clip scales the alpha byte, which is held in dr here.
                 if (clips[clipOffset + i] < 255)
+                {
                     dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    da = (byte)((da * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (dr != 0)
                 {
@@ -410,7 +443,10 @@ internal class StoreStack : MethodStack
                 cb = (byte)(color & 0xff);
 
                 if (clips[clipOffset + i] < 255)
+                {
                     dr = (byte)((dr * clips[clipOffset + i] + 0xff) >> 8);
+                    cb = (byte)((cb * clips[clipOffset + i] + 0xff) >> 8);
+                }
 
                 if (dr != 0)
                 {

@@ -25,10 +25,13 @@ namespace MivaFen.Render.Xamarin.iOS
                     s_r = (Byte)(previousOptions[lastCategory + i] >> 16 & 255);
                     s_g = (Byte)(previousOptions[lastCategory + i] >> 8 & 255);
                     s_b = (Byte)(previousOptions[lastCategory + i] & 255);
-                    // Only source alpha is scaled by coverage here, not its color channels.
+                    // Source alpha and its color channels are scaled by coverage alike here.
                     if (queryEnabled[managerAvailable + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * queryEnabled[managerAvailable + i] + 255) >> 8);
                     }
                     // A transparent source leaves the destination as it was.
                     if (sFilter != 0)
@@ -75,6 +78,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (lastCategory[queryEnabled + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * lastCategory[queryEnabled + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {
@@ -114,6 +120,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (queryEnabled[managerAvailable + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * queryEnabled[managerAvailable + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {
@@ -156,6 +165,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (lastCategory[queryEnabled + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * lastCategory[queryEnabled + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {
@@ -199,6 +211,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (queryEnabled[managerAvailable + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * queryEnabled[managerAvailable + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {
@@ -242,6 +257,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (lastCategory[queryEnabled + i] < 255)
                     {
                         sFilter = (Byte)((sFilter * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_r = (Byte)((s_r * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_g = (Byte)((s_g * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_b = (Byte)((s_b * lastCategory[queryEnabled + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {
@@ -279,6 +297,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (queryEnabled[managerAvailable + i] < 255)
                     {
                         s_Filter = (Byte)((s_Filter * queryEnabled[managerAvailable + i] + 255) >> 8);
+                        sFilter = (Byte)((sFilter * queryEnabled[managerAvailable + i] + 255) >> 8);
                     }
                     if (s_Filter != 0)
                     {
@@ -313,6 +332,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // Coverage scales sFilter, which is the gray value, and sFilter is then
                         // used as the alpha in the blend.
                         sFilter = (Byte)((sFilter * lastCategory[queryEnabled + i] + 255) >> 8);
+                        s_Filter = (Byte)((s_Filter * lastCategory[queryEnabled + i] + 255) >> 8);
                     }
                     if (sFilter != 0)
                     {

@@ -33,6 +33,9 @@ namespace MivaFen.Render.Uwp
                             // >> 8 = 128. A mask of exactly 255 skips this step and leaves the
                             // alpha unchanged.
                             ca = (byte)((ca * timerList[currentOutput + index] + 255) >> 8);
+                            cr = (byte)((cr * timerList[currentOutput + index] + 255) >> 8);
+                            cg = (byte)((cg * timerList[currentOutput + index] + 255) >> 8);
+                            cb = (byte)((cb * timerList[currentOutput + index] + 255) >> 8);
                         }
                         // A mask byte or scaled alpha of zero leaves the page pixel untouched, not
                         // rewritten.
@@ -94,6 +97,9 @@ namespace MivaFen.Render.Uwp
                         if (handlerList[timerList + index] < 255)
                         {
                             ca = (byte)((ca * handlerList[timerList + index] + 255) >> 8);
+                            cr = (byte)((cr * handlerList[timerList + index] + 255) >> 8);
+                            cg = (byte)((cg * handlerList[timerList + index] + 255) >> 8);
+                            cb = (byte)((cb * handlerList[timerList + index] + 255) >> 8);
                         }
                         if (ca != 0)
                         {
@@ -141,6 +147,9 @@ namespace MivaFen.Render.Uwp
                         if (timerList[currentOutput + index] < 255)
                         {
                             ca = (byte)((ca * timerList[currentOutput + index] + 255) >> 8);
+                            cr = (byte)((cr * timerList[currentOutput + index] + 255) >> 8);
+                            cg = (byte)((cg * timerList[currentOutput + index] + 255) >> 8);
+                            cb = (byte)((cb * timerList[currentOutput + index] + 255) >> 8);
                         }
                         if (ca != 0)
                         {
@@ -192,6 +201,9 @@ namespace MivaFen.Render.Uwp
                         if (handlerList[timerList + index] < 255)
                         {
                             ca = (byte)((ca * handlerList[timerList + index] + 255) >> 8);
+                            cr = (byte)((cr * handlerList[timerList + index] + 255) >> 8);
+                            cg = (byte)((cg * handlerList[timerList + index] + 255) >> 8);
+                            cb = (byte)((cb * handlerList[timerList + index] + 255) >> 8);
                         }
                         if (ca != 0)
                         {
@@ -249,6 +261,9 @@ namespace MivaFen.Render.Uwp
                         if (timerList[currentOutput + index] < 255)
                         {
                             sa = (byte)((sa * timerList[currentOutput + index] + 255) >> 8);
+                            cr = (byte)((cr * timerList[currentOutput + index] + 255) >> 8);
+                            cg = (byte)((cg * timerList[currentOutput + index] + 255) >> 8);
+                            cb = (byte)((cb * timerList[currentOutput + index] + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -296,6 +311,9 @@ namespace MivaFen.Render.Uwp
                         if (handlerList[timerList + index] < 255)
                         {
                             sa = (byte)((sa * handlerList[timerList + index] + 255) >> 8);
+                            cr = (byte)((cr * handlerList[timerList + index] + 255) >> 8);
+                            cg = (byte)((cg * handlerList[timerList + index] + 255) >> 8);
+                            cb = (byte)((cb * handlerList[timerList + index] + 255) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -339,6 +357,7 @@ namespace MivaFen.Render.Uwp
                         if (timerList[currentOutput + index] < 255)
                         {
                             ca = (byte)((ca * timerList[currentOutput + index] + 255) >> 8);
+                            cr = (byte)((cr * timerList[currentOutput + index] + 255) >> 8);
                         }
                         if (ca != 0)
                         {
@@ -379,6 +398,7 @@ namespace MivaFen.Render.Uwp
                         if (handlerList[timerList + index] < 255)
                         {
                             ca = (byte)((ca * handlerList[timerList + index] + 255) >> 8);
+                            cr = (byte)((cr * handlerList[timerList + index] + 255) >> 8);
                         }
                         if (ca != 0)
                         {

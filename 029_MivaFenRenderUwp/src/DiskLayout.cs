@@ -32,12 +32,14 @@ namespace MivaFen.Render.Uwp
 					green2 = (Byte)((firstLine[keywordsHeader + i] >> 8) & 255);
 					blue2 = (Byte)((firstLine[keywordsHeader + i]) & 255);
 					
-					// Unlike darken, only the source alpha is scaled by coverage. The colour
-					// channels keep their unmasked values when the 2*Cs < As test and the products
-					// are computed.
+					// The source alpha and colour channels are scaled by coverage alike, before
+					// the 2*Cs < As test and the products are computed.
 					if (filterSet[lineInstance + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * filterSet[lineInstance + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * filterSet[lineInstance + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * filterSet[lineInstance + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * filterSet[lineInstance + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -98,6 +100,9 @@ namespace MivaFen.Render.Uwp
 					if (keywordsHeader[filterSet + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -148,6 +153,9 @@ namespace MivaFen.Render.Uwp
 					if (filterSet[lineInstance + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * filterSet[lineInstance + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * filterSet[lineInstance + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * filterSet[lineInstance + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * filterSet[lineInstance + i]) + 255) >> 8);
 					}
 
 					if (alpha2 != 0)
@@ -200,6 +208,9 @@ namespace MivaFen.Render.Uwp
 					if (keywordsHeader[filterSet + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -254,6 +265,9 @@ namespace MivaFen.Render.Uwp
 					if (filterSet[lineInstance + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * filterSet[lineInstance + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * filterSet[lineInstance + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * filterSet[lineInstance + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * filterSet[lineInstance + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -308,6 +322,9 @@ namespace MivaFen.Render.Uwp
 					if (keywordsHeader[filterSet + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						red2 = (Byte)(((red2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						green2 = (Byte)(((green2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						blue2 = (Byte)(((blue2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -351,11 +368,12 @@ namespace MivaFen.Render.Uwp
 					gray2 = firstLine[keywordsHeader + (i << 1)];
 					alpha2 = firstLine[keywordsHeader + (i << 1) + 1];
 					
-					// Only alpha takes the coverage; grey is used unscaled in the branch test and
-					// the formula.
+					// Alpha and grey take the coverage alike, before the branch test and the
+					// formula.
 					if (filterSet[lineInstance + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * filterSet[lineInstance + i]) + 255) >> 8);
+						gray2 = (Byte)(((gray2 * filterSet[lineInstance + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)
@@ -403,6 +421,7 @@ namespace MivaFen.Render.Uwp
 					if (keywordsHeader[filterSet + i] < 255)
 					{
 						alpha2 = (Byte)(((alpha2 * keywordsHeader[filterSet + i]) + 255) >> 8);
+						gray2 = (Byte)(((gray2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 					}
 				
 					if (alpha2 != 0)

@@ -36,6 +36,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         // Scaled alpha can round down to zero. The pixel is then left as it was
                         // rather than blended with no weight.
@@ -97,6 +100,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -145,6 +151,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -194,6 +203,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -246,6 +258,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -292,6 +307,9 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
+                            sg = (byte)((sg * cm[cm_index + i] + 0xFF) >> 8);
+                            sr = (byte)((sr * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -336,6 +354,7 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {
@@ -374,6 +393,7 @@ namespace MivaFen.Render.Uwp
                         if (cm[cm_index + i] < 255)
                         {
                             sa = (byte)((sa * cm[cm_index + i] + 0xFF) >> 8);
+                            sb = (byte)((sb * cm[cm_index + i] + 0xFF) >> 8);
                         }
                         if (sa != 0)
                         {

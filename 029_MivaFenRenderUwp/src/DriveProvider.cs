@@ -1,7 +1,7 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Hard-light blend. Here the mask scales only the source alpha, not the source colours. Keep
+    /// Hard-light blend. Here the mask scales the source alpha and the source colours alike. Keep
     /// the overloads consistent with one another if this changes.
     /// </summary>
     internal class DriveProvider : RegistryLayout
@@ -27,6 +27,9 @@ namespace MivaFen.Render.Uwp
                     if (nextReason[optionsCache + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextReason[optionsCache + loop] + 255) >> 8);
+                        r = (byte)((r * nextReason[optionsCache + loop] + 255) >> 8);
+                        g = (byte)((g * nextReason[optionsCache + loop] + 255) >> 8);
+                        b = (byte)((b * nextReason[optionsCache + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -76,6 +79,9 @@ namespace MivaFen.Render.Uwp
                     if (nextName[nextReason + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextName[nextReason + loop] + 255) >> 8);
+                        r = (byte)((r * nextName[nextReason + loop] + 255) >> 8);
+                        g = (byte)((g * nextName[nextReason + loop] + 255) >> 8);
+                        b = (byte)((b * nextName[nextReason + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -119,6 +125,9 @@ namespace MivaFen.Render.Uwp
                     if (nextReason[optionsCache + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextReason[optionsCache + loop] + 255) >> 8);
+                        r = (byte)((r * nextReason[optionsCache + loop] + 255) >> 8);
+                        g = (byte)((g * nextReason[optionsCache + loop] + 255) >> 8);
+                        b = (byte)((b * nextReason[optionsCache + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -165,6 +174,9 @@ namespace MivaFen.Render.Uwp
                     if (nextName[nextReason + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextName[nextReason + loop] + 255) >> 8);
+                        r = (byte)((r * nextName[nextReason + loop] + 255) >> 8);
+                        g = (byte)((g * nextName[nextReason + loop] + 255) >> 8);
+                        b = (byte)((b * nextName[nextReason + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -213,6 +225,9 @@ namespace MivaFen.Render.Uwp
                     if (nextReason[optionsCache + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextReason[optionsCache + loop] + 255) >> 8);
+                        r = (byte)((r * nextReason[optionsCache + loop] + 255) >> 8);
+                        g = (byte)((g * nextReason[optionsCache + loop] + 255) >> 8);
+                        b = (byte)((b * nextReason[optionsCache + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -258,6 +273,9 @@ namespace MivaFen.Render.Uwp
                     if (nextName[nextReason + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextName[nextReason + loop] + 255) >> 8);
+                        r = (byte)((r * nextName[nextReason + loop] + 255) >> 8);
+                        g = (byte)((g * nextName[nextReason + loop] + 255) >> 8);
+                        b = (byte)((b * nextName[nextReason + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -300,6 +318,7 @@ namespace MivaFen.Render.Uwp
                     if (nextReason[optionsCache + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextReason[optionsCache + loop] + 255) >> 8);
+                        gray = (byte)((gray * nextReason[optionsCache + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
@@ -337,6 +356,7 @@ namespace MivaFen.Render.Uwp
                     if (nextName[nextReason + loop] < 255)                //0 - do not draw, 255 - Normal
                     {
                         sa = (byte)((sa * nextName[nextReason + loop] + 255) >> 8);
+                        gray = (byte)((gray * nextName[nextReason + loop] + 255) >> 8);
                     }
 
                     if (sa != 0)
