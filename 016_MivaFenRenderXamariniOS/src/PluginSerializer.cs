@@ -66,6 +66,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						d = (byte)((Math.Max(srcB * a, g * dstA) + srcB * negatedAlpha + g * negatedInvertAlpha + 0xFF) >> 8);
 						// Union of alphas, as in the dodge routines.
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
+						c = (byte)Math.Min(0xFF, (c * 0xFF + a / 2) / a);
+						d = (byte)Math.Min(0xFF, (d * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + i] = (a << 24) + (b << 16) + (c << 8) + d;
 					}
@@ -121,6 +124,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						c = (byte)((Math.Max(srcG * a, f * dstA) + srcG * negatedAlpha + f * negatedInvertAlpha + 0xFF) >> 8);
 						d = (byte)((Math.Max(srcB * a, g * dstA) + srcB * negatedAlpha + g * negatedInvertAlpha + 0xFF) >> 8);
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
+						c = (byte)Math.Min(0xFF, (c * 0xFF + a / 2) / a);
+						d = (byte)Math.Min(0xFF, (d * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + i] = (a << 24) + (b << 16) + (c << 8) + d;
 					}
@@ -175,6 +181,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						c = (byte)((Math.Max(srcG * a, f * dstA) + srcG * negatedAlpha + f * negatedInvertAlpha + 0xFF) >> 8);
 						d = (byte)((Math.Max(srcB * a, g * dstA) + srcB * negatedAlpha + g * negatedInvertAlpha + 0xFF) >> 8);
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
+						c = (byte)Math.Min(0xFF, (c * 0xFF + a / 2) / a);
+						d = (byte)Math.Min(0xFF, (d * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + 4 * i] = b;
 						timerList[reasonLength + 4 * i + 1] = c;
@@ -232,6 +241,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						c = (byte)((Math.Max(srcG * a, f * dstA) + srcG * negatedAlpha + f * negatedInvertAlpha + 0xFF) >> 8);
 						d = (byte)((Math.Max(srcB * a, g * dstA) + srcB * negatedAlpha + g * negatedInvertAlpha + 0xFF) >> 8);
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
+						c = (byte)Math.Min(0xFF, (c * 0xFF + a / 2) / a);
+						d = (byte)Math.Min(0xFF, (d * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + 4 * i] = b;
 						timerList[reasonLength + 4 * i + 1] = c;
@@ -479,6 +491,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						// Alpha is updated only after the colour line, which still needs the
 						// original target alpha.
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + 2 * i] = b;
 						timerList[reasonLength + 2 * i + 1] = a;
@@ -524,6 +537,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 						b = (byte)((Math.Max(srcR * a, c * dstA) + srcR * negatedAlpha + c * negatedInvertAlpha + 0xFF) >> 8);
 						a = (byte)(dstA + a - ((dstA * a + 0xFF) >> 8));
+						b = (byte)Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
 						timerList[reasonLength + 2 * i] = b;
 						timerList[reasonLength + 2 * i + 1] = a;
