@@ -475,8 +475,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
         internal override void AttachAction(Stream outputStream)
         {
-            // Writes width*height bytes, which is half of the two-bytes-per-pixel buffer.
-            outputStream.Write(this.bitmap, 0, this.previousKeywords * this.filterSet);
+            // Writes width*height*2 bytes, the whole two-bytes-per-pixel buffer.
+            outputStream.Write(this.bitmap, 0, this.previousKeywords * this.filterSet * 2);
         }
 
         internal override bool SelectEditor(int width, int height)
@@ -614,7 +614,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// The result is clamped to the range 0..length whatever the origin. For SeekOrigin.End,
-        /// offset is subtracted, so a positive offset moves backwards from the end.
+        /// offset is added, so a negative offset moves backwards from the end.
         /// </summary>
         public override long Seek(long offset, SeekOrigin origin)
         {
@@ -627,7 +627,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     position += offset;
                     break;
                 case SeekOrigin.End:
-                    position = lenght - offset;
+                    position = lenght + offset;
                     break;
             }
 
@@ -703,7 +703,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal static int FindFile(int a, int alpha)
         {
             int aa = alpha << 1;
-            return (alpha <= 127) ? NavigateComponent(a, aa) : EnableToolbox(a, aa);
+            return (alpha <= 127) ? NavigateComponent(a, aa) : EnableToolbox(a, aa - 255);
         }
 
         internal static int BatchBuildServer(int a, int b)
@@ -783,7 +783,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // For small a a polynomial stands in for the square root; from 64 up the code uses
                 // the exact Math.Sqrt(255*a).
-                t = NavigateComponent(NavigateComponent((a << 4) - 12, a) + 4, a);
+                t = NavigateComponent(NavigateComponent((a << 4) - 3060, a) + 1020, a);
             }
             else
             {

@@ -161,7 +161,7 @@ namespace MivaFen.Render.Xamarin.iOS
         /// <param name="mask">Stream to write the data to.</param>
         internal override void SortGroup(Stream mask)
         {
-            mask.Write(this.bitmap, 0, categoryCount * filterPosition);
+            mask.Write(this.bitmap, 0, categoryCount * filterPosition * 2);
         }
 
         internal override bool ShowNode(int width, int height)
