@@ -1346,12 +1346,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			int left = (int) (matrix.TX + firstColumn * cellWidth - 0.0 + 0.5);
+			int left = (int) (matrix.TX + firstColumn * cellWidth + 0.5) - clip.X1;
 
 			if (left > 0)
 				firstColumn--;
 
-			int top = (int) (matrix.TY + firstRow * cellHeight - 0.0 + 0.5);
+			int top = (int) (matrix.TY + firstRow * cellHeight + 0.5) - clip.Y1;
 
 			if (top > 0)
 				firstRow--;
@@ -1362,7 +1362,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				for (int column = firstColumn; column <= lastColumn; column++)
 				{
-					left = (int) (matrix.TX + column * cellWidth - 0.0 + 0.5);
+					left = (int) (matrix.TX + column * cellWidth + 0.5) - clip.X1;
 
 					if (left + pattern.Tile.Bounds.Width < 0 || left >= clip.Width)
 						continue;
@@ -1393,7 +1393,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					for (int row = firstRow; row <= lastRow; row++)
 					{
-						top = (int) (matrix.TY + row * cellHeight - 0.0 + 0.5);
+						top = (int) (matrix.TY + row * cellHeight + 0.5) - clip.Y1;
 
 						if (top + pattern.Tile.Bounds.Height < 0)
 							continue;

@@ -1042,9 +1042,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			var revmx = new PdfMatrix(mx);
 			revmx.Invert();
-			// Unlike ShowPartition, this range starts from 0,0, and the tile offsets below are not
-			// shifted by dstbb.X1 and Y1, so tiles are placed in surface coordinates starting at
-			// the origin.
+			// Unlike ShowPartition, this range starts from 0,0.
 			var dr = revmx.TransformRectangle(0, 0, dstbb.X2, dstbb.Y2);
 			int minXIdx = (int)System.Math.Floor((dr[0] - pattern.Bbox[2]) / pattern.XStep);
 			int maxXIdx = (int)System.Math.Ceiling((dr[2] - pattern.Bbox[0]) / pattern.XStep);
@@ -1091,11 +1089,11 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (pattern.ArgbFill != 0)
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 
-			// Offsets here are not taken relative to dstbb.X1, unlike ShowPartition.
-			int toffx = (int)(mx.TX + (minXIdx * pwidth) - 0 + 0.5);
+			// Offsets here are taken relative to dstbb.X1, as in ShowPartition.
+			int toffx = (int)(mx.TX + (minXIdx * pwidth) + 0.5) - dstbb.X1;
 			if (toffx > 0)
 				minXIdx--;
-			int toffy = (int)(mx.TY + (minYIdx * pheight) - 0 + 0.5);
+			int toffy = (int)(mx.TY + (minYIdx * pheight) + 0.5) - dstbb.Y1;
 			if (toffy > 0)
 				minYIdx--;
 
@@ -1104,7 +1102,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				for (int x = minXIdx; x <= maxXIdx; x++)
 				{
-					toffx = (int)(mx.TX + (x * pwidth) - 0 + 0.5);
+					toffx = (int)(mx.TX + (x * pwidth) + 0.5) - dstbb.X1;
 
 					if (toffx + pattern.Tile.Bounds.Width < 0)
 						continue;
@@ -1129,7 +1127,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					for (int y = minYIdx; y <= maxYIdx; y++)
 					{
-						toffy = (int)(mx.TY + (y * pheight) - 0 + 0.5);
+						toffy = (int)(mx.TY + (y * pheight) + 0.5) - dstbb.Y1;
 
 						if (toffy + pattern.Tile.Bounds.Height < 0)
 							continue;

@@ -1014,11 +1014,10 @@ namespace MivaFen.Render.Xamarin.iOS
             MemoryDictionary newRenderer = new MemoryDictionary(newSurface, this.rendererOption, this.surfaceOption, spanFiller.activeValues);
             if (pattern.ArgbFill != 0) tileSurface.SetColorForOpaquePixels(pattern.ArgbFill);
             
-            // Positions here are measured from the surface origin, not from bound.X1 and bound.Y1
-            // as in TestDrive.
-            int cellXOrigin = (int)(patternMatrix.TX + i1 * width - 0.0 + 0.5);
+            // Positions here are measured from bound.X1 and bound.Y1, as in TestDrive.
+            int cellXOrigin = (int)(patternMatrix.TX + i1 * width + 0.5) - bound.X1;
             if (cellXOrigin > 0) i1--;
-            int cellYOrigin = (int)(patternMatrix.TY + j1 * height - 0.0 + 0.5);
+            int cellYOrigin = (int)(patternMatrix.TY + j1 * height + 0.5) - bound.Y1;
             if (cellYOrigin > 0) j1--;
             
             IMaskRenderingSurface mask = state.urlDisposed.urlDisposed;
@@ -1027,7 +1026,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 for (int i = i1; i <= i2; i++)
                 {
-                    cellXOrigin = (int)(patternMatrix.TX + i * width - 0.0 + 0.5);
+                    cellXOrigin = (int)(patternMatrix.TX + i * width + 0.5) - bound.X1;
                     if (cellXOrigin + pattern.Tile.Bounds.Width < 0) continue;
                     if (cellXOrigin >= bound.Width) continue;
                     
@@ -1049,7 +1048,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     
                     for (int j = j1; j <= j2; j++)
                     {
-                        cellYOrigin = (int)(patternMatrix.TY + j * height - 0.0 + 0.5);
+                        cellYOrigin = (int)(patternMatrix.TY + j * height + 0.5) - bound.Y1;
                         if (cellYOrigin + pattern.Tile.Bounds.Height < 0) continue;
                         if (cellYOrigin >= bound.Height) continue;
                         

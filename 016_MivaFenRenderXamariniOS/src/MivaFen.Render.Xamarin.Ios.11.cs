@@ -866,14 +866,14 @@ namespace MivaFen.Render.Xamarin.iOS
 
       if (pattern.ArgbFill != 0) tile.SetColorForOpaquePixels(pattern.ArgbFill);
 
-      int left = (int)(matrix.TX + firstColumn*cellWidth + 0.5);
+      int left = (int)(matrix.TX + firstColumn*cellWidth + 0.5) - bounds.X1;
       if (left > 0) firstColumn--;
-      int top = (int)(matrix.TY + firstRow*cellHeight + 0.5);
+      int top = (int)(matrix.TY + firstRow*cellHeight + 0.5) - bounds.Y1;
       if (top > 0) firstRow--;
       MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface clip = args.reasonLength.reasonLength;
       for (int column = firstColumn; column <= lastColumn; column++) {
        if (isTransformed) {
-        left = (int)(matrix.TX + column*cellWidth + 0.5);
+        left = (int)(matrix.TX + column*cellWidth + 0.5) - bounds.X1;
         if (left + pattern.Tile.Bounds.Width < 0 || left >= bounds.Width) continue;
         int srcX = left < 0 ? -left : 0;
         int dstX = left < 0 ? 0 : left;
@@ -881,7 +881,7 @@ namespace MivaFen.Render.Xamarin.iOS
         if (dstX + copyWidth > bounds.Width) copyWidth = bounds.Width - dstX;
 
         for (int row = firstRow; row <= lastRow; row++) {
-         top = (int)(matrix.TY + row*cellHeight + 0.5);
+         top = (int)(matrix.TY + row*cellHeight + 0.5) - bounds.Y1;
          if (top + pattern.Tile.Bounds.Height < 0 || top >= bounds.Height) continue;
          int srcY = top < 0 ? -top : 0;
          int dstY = top < 0 ? 0 : top;

@@ -193,8 +193,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     // The mask surface is released only when the state below does not share it, so
                     // a surface inherited through GsSave is not cleared while an outer state still
                     // uses it.
-                    if (this.states.Count == 1 ||
-                        !ReferenceEquals(st.managerHeader.nodeAvailable, this.states.Peek().managerHeader.nodeAvailable))
+                    if (!ReferenceEquals(st.managerHeader.nodeAvailable, this.states.Peek().managerHeader.nodeAvailable))
                     {
                         (st.managerHeader.nodeAvailable as PdfRenderingSurface).Clear(0);
                         this.storageManager.DisposeImage(st.managerHeader.nodeAvailable);
@@ -323,9 +322,9 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // The stroke scale comes from M11, or from M12 when M11 is near zero as for a 90
                 // degree rotation.
-                double scale = this.currentTransformationMatrix.M11;
+                double scale = Math.Abs(this.currentTransformationMatrix.M11);
                 if (scale < 0.0001)
-                    scale = this.currentTransformationMatrix.M12;
+                    scale = Math.Abs(this.currentTransformationMatrix.M12);
                 this.pathRenderContext.EnableStream(this.colorLookupTable, strokeContext, this.currentTransformationMatrix, scale, false, false);
             }
             else
@@ -628,7 +627,6 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 case PdfRendererImageScalingMode.Bilinear:
                     imageShader = new AspectStream(image, null, (byte)(opacity * 255 + 0.5), maskShader);
-                    imageShader = new TeltanexTable(image, null, (byte)(opacity * 255 + 0.5));
                     break;
 
 
@@ -1028,10 +1026,13 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             }
 
-            // The opacity is applied to the state's mask before the scratch surface is composited
-            // through it.
+            // The opacity is applied to a copy of the state's mask before the scratch surface is
+            // composited through it.
             if (lastMaskSurface != null)
+            {
+                lastMaskSurface = lastMaskSurface.Merge(lastMaskSurface, new BoundingBox());
                 lastMaskSurface.Adjust((byte)(255 * opacityFactor + 0.5));
+            }
             this.FillShade(maskSurface, 0, 0, maskSurface.captionID, maskSurface.categoryDisposed, clipBounds.X1, clipBounds.Y1, lastMaskSurface, 0);
         }
 
@@ -1129,13 +1130,13 @@ namespace MivaFen.Render.Xamarin.iOS
             int x;
             int y;
 
-            // Here tile positions are not shifted by the clip box origin in this step path.
-            x = (int)(patternMatrix.TX + minI * tileWidth - 0 + 0.5);
+            // Here tile positions are made relative to the clip box origin in this step path.
+            x = (int)(patternMatrix.TX + minI * tileWidth + 0.5) - clipBounds.X1;
 
             if (x > 0)
                 minI--;
 
-            y = (int)(patternMatrix.TY + minJ * tileHeight - 0 + 0.5);
+            y = (int)(patternMatrix.TY + minJ * tileHeight + 0.5) - clipBounds.Y1;
 
             if (y > 0)
                 minJ--;
@@ -1146,7 +1147,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 for (int i = minI; i <= maxI; i++)
                 {
-                    x = (int)(patternMatrix.TX + i * tileWidth - 0 + 0.5);
+                    x = (int)(patternMatrix.TX + i * tileWidth + 0.5) - clipBounds.X1;
 
                     if (x + pattern.Tile.Bounds.Width < 0)
                         continue;
@@ -1176,7 +1177,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     for (int j = minJ; j <= maxJ; j++)
                     {
-                        y = (int)(patternMatrix.TY + j * tileHeight - 0 + 0.5);
+                        y = (int)(patternMatrix.TY + j * tileHeight + 0.5) - clipBounds.Y1;
 
                         if (y + pattern.Tile.Bounds.Height < 0)
                             continue;
@@ -1282,7 +1283,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
             // The opacity factor is applied only when the state has a mask.
             if (lastMaskSurface != null)
+            {
+                lastMaskSurface = lastMaskSurface.Merge(lastMaskSurface, new BoundingBox());
                 lastMaskSurface.Adjust((byte)(255 * opacityFactor + 0.5));
+            }
 
             this.FillShade(maskSurface, 0, 0, maskSurface.captionID, maskSurface.categoryDisposed, clipBounds.X1, clipBounds.Y1, lastMaskSurface, 0);
         }

@@ -1120,12 +1120,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			int x = (int)(patternMatrix.TX + firstColumn * stepX + 0.5);
+			int x = (int)(patternMatrix.TX + firstColumn * stepX + 0.5) - clipBounds.X1;
 			if (x > 0)
 			{
 				firstColumn--;
 			}
-			int y = (int)(patternMatrix.TY + firstRow * stepY + 0.5);
+			int y = (int)(patternMatrix.TY + firstRow * stepY + 0.5) - clipBounds.Y1;
 			if (y > 0)
 			{
 				firstRow--;
@@ -1137,7 +1137,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				for (int column = firstColumn; column <= lastColumn; column++)
 				{
-					x = (int)(patternMatrix.TX + column * stepX + 0.5);
+					x = (int)(patternMatrix.TX + column * stepX + 0.5) - clipBounds.X1;
 					if (x + tile.Bounds.Width >= 0 && x < clipBounds.Width)
 					{
 						if (x < 0)
@@ -1159,7 +1159,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 						for (int row = firstRow; row <= lastRow; row++)
 						{
-							y = (int)(patternMatrix.TY + row * stepY + 0.5);
+							y = (int)(patternMatrix.TY + row * stepY + 0.5) - clipBounds.Y1;
 							if (y + tile.Bounds.Height >= 0 && y < clipBounds.Height)
 							{
 								if (y < 0)

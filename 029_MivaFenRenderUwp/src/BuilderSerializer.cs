@@ -208,9 +208,9 @@ namespace MivaFen.Render.Uwp
 				if (oldGS.colorInitialized.cancelInitialized != null)
 				{
 					// A clip mask is handed back only when the state below does not hold the same
-					// mask object. Otherwise that state would lose its clip. When only the base
-					// state remains, the mask is always handed back.
-					if (graphicsStack.Count == 1 || !ReferenceEquals(oldGS.colorInitialized.cancelInitialized, graphicsStack.Peek().colorInitialized.cancelInitialized))
+					// mask object. Otherwise that state would lose its clip. This holds for the base
+					// state too.
+					if (!ReferenceEquals(oldGS.colorInitialized.cancelInitialized, graphicsStack.Peek().colorInitialized.cancelInitialized))
 					{
 						(oldGS.colorInitialized.cancelInitialized as PdfRenderingSurface).Clear(0);
 
@@ -363,11 +363,11 @@ namespace MivaFen.Render.Uwp
 			{
 				// Line width scale is taken from M11. When M11 is near zero, as under a 90°
 				// rotation, M12 is used instead.
-				double expansion = DeviceTransform.M11;
+				double expansion = Math.Abs(DeviceTransform.M11);
 
 				if (expansion < 0.0001)
 				{
-					expansion = DeviceTransform.M12;
+					expansion = Math.Abs(DeviceTransform.M12);
 				}
 
 				rasterizer.HideProject(pathFlattener, strokeContext, DeviceTransform, expansion, false, false);
@@ -710,7 +710,6 @@ namespace MivaFen.Render.Uwp
 				case PdfRendererImageScalingMode.Bilinear:
 					{
 						helper = new PageManager(pdfImage, null, (byte)(blackWhiteRatio * 255 + 0.5), helper2);
-						helper = new NodeResolver(pdfImage, null, (byte)(blackWhiteRatio * 255 + 0.5));
 
 						break;
 					}
@@ -1107,8 +1106,9 @@ namespace MivaFen.Render.Uwp
 
 			if (shadingMask != null)
 			{
-				// Pattern alpha is applied to the state mask before the final composite. An alpha
+				// Pattern alpha is applied to a copy of the state mask before the final composite. An alpha
 				// of 0.5 gives 128.
+				shadingMask = shadingMask.Merge(shadingMask, new BoundingBox());
 				shadingMask.Adjust((byte) (255 * alpha + 0.5));
 			}
 
@@ -1213,12 +1213,12 @@ namespace MivaFen.Render.Uwp
 				patternSurface.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			int tile_x0 = ((int)(patternMatrix.TX + startx * xstepDev - 0.0 + 0.5));
+			int tile_x0 = ((int)(patternMatrix.TX + startx * xstepDev + 0.5) - gsBounds.X1);
 
 			if (tile_x0 > 0)
 				startx--;
 
-			int tile_y0 = ((int)(patternMatrix.TY + starty * ystepDev - 0.0 + 0.5));
+			int tile_y0 = ((int)(patternMatrix.TY + starty * ystepDev + 0.5) - gsBounds.Y1);
 
 			if (tile_y0 > 0)
 				starty--;
@@ -1229,7 +1229,7 @@ namespace MivaFen.Render.Uwp
 			{
 				for (int x = startx; x <= endx; x++)
 				{
-					tile_x0 = ((int)(patternMatrix.TX + x * xstepDev - 0.0 + 0.5));
+					tile_x0 = ((int)(patternMatrix.TX + x * xstepDev + 0.5) - gsBounds.X1);
 
 					if (tile_x0 + pattern.Tile.Bounds.Width < 0) continue;
 					if (tile_x0 >= gsBounds.Width) continue;
@@ -1255,7 +1255,7 @@ namespace MivaFen.Render.Uwp
 
 					for (int y = starty; y <= endy; y++)
 					{
-						tile_y0 = ((int)(patternMatrix.TY + y * ystepDev - 0.0 + 0.5));
+						tile_y0 = ((int)(patternMatrix.TY + y * ystepDev + 0.5) - gsBounds.Y1);
 
 						if (tile_y0 + pattern.Tile.Bounds.Height < 0) continue;
 						if (tile_y0 >= gsBounds.Height) continue;
@@ -1348,6 +1348,7 @@ namespace MivaFen.Render.Uwp
 
 			if (shadingMask != null)
 			{
+				shadingMask = shadingMask.Merge(shadingMask, new BoundingBox());
 				shadingMask.Adjust((byte) (255 * alpha + 0.5));
 			}
 

@@ -172,7 +172,7 @@ namespace MivaFen.Render.Uwp
                 // the parent.
                 var layer = context.handlerInstance.wrapperCollection;
                 if (layer != null &&
-                    (_contextStack.Count == 1 || !ReferenceEquals(layer, _contextStack.Peek().handlerInstance.wrapperCollection)))
+                    !ReferenceEquals(layer, _contextStack.Peek().handlerInstance.wrapperCollection))
                 {
                     (layer as PdfRenderingSurface).Clear(0);
                     _surfacePool.OrderPane(layer);
@@ -300,10 +300,10 @@ namespace MivaFen.Render.Uwp
             {
                 // The line width scale is taken from M11. When M11 is almost zero, as under a 90
                 // degree rotation, M12 is used instead.
-                double lineScale = _CTM.M11;
+                double lineScale = System.Math.Abs(_CTM.M11);
                 if (lineScale < 0.0001)
                 {
-                    lineScale = _CTM.M12;
+                    lineScale = System.Math.Abs(_CTM.M12);
                 }
                 scale = _rasterizer.SelectPane(_pathFlattener, strokeContext, _CTM, lineScale, false, false);
             }
@@ -614,7 +614,6 @@ namespace MivaFen.Render.Uwp
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     converter = new DatabaseSettings(image, null, opacity, maskConverter);
-                    converter = new BitmapAttribute(image, null, opacity);
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     {
@@ -768,8 +767,8 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Tiles are first copied into a surface the size of the clip, and that surface is
-        /// composited once through the soft mask. The clip origin or the device origin anchors the
-        /// tile grid, depending on relativeToClip.
+        /// composited once through the soft mask. The covered area starts at the clip origin or
+        /// at the device origin, depending on relativeToClip.
         /// </summary>
         private void FillTilingPattern(GraphicPattern pattern, double alpha, bool relativeToClip)
         {
@@ -887,12 +886,12 @@ namespace MivaFen.Render.Uwp
 
             // If the first tile starts inside the area, one more column or row is added before it,
             // so no gap is left at the left or top edge.
-            int left = (int)(patternMatrix.TX + firstColumn * tileWidth + 0.5) - originX;
+            int left = (int)(patternMatrix.TX + firstColumn * tileWidth + 0.5) - clip.X1;
             if (left > 0)
             {
                 firstColumn--;
             }
-            int top = (int)(patternMatrix.TY + firstRow * tileHeight + 0.5) - originY;
+            int top = (int)(patternMatrix.TY + firstRow * tileHeight + 0.5) - clip.Y1;
             if (top > 0)
             {
                 firstRow--;
@@ -905,7 +904,7 @@ namespace MivaFen.Render.Uwp
             {
                 for (int column = firstColumn; column <= lastColumn; column++)
                 {
-                    left = (int)(patternMatrix.TX + column * tileWidth + 0.5) - originX;
+                    left = (int)(patternMatrix.TX + column * tileWidth + 0.5) - clip.X1;
                     // Tiles wholly outside the clip are skipped. Tiles that are partly outside are
                     // cropped, with the source offset by the amount cut off and the width or
                     // height shortened to fit.
@@ -933,7 +932,7 @@ namespace MivaFen.Render.Uwp
 
                     for (int row = firstRow; row <= lastRow; row++)
                     {
-                        top = (int)(patternMatrix.TY + row * tileHeight + 0.5) - originY;
+                        top = (int)(patternMatrix.TY + row * tileHeight + 0.5) - clip.Y1;
                         if (top + tile.Bounds.Height < 0 || top >= clip.Height)
                         {
                             continue;
@@ -1026,6 +1025,7 @@ namespace MivaFen.Render.Uwp
             // applied in this step.
             if (softMask != null)
             {
+                softMask = softMask.Merge(softMask, new BoundingBox());
                 softMask.Adjust((byte)(255d * alpha + 0.5));
             }
 

@@ -212,7 +212,7 @@ namespace MivaFen.Render.Uwp
 					// A clip mask is released only when the parent doesn't share that same mask
 					// object. Otherwise the parent would be left holding a cleared, pooled
 					// surface.
-					if (stateStack.Count == 1 || (object)optionsNode.firstId.query != (object)stateStack.Peek().firstId.query)
+					if ((object)optionsNode.firstId.query != (object)stateStack.Peek().firstId.query)
 					{
 						(optionsNode.firstId.query as PdfRenderingSurface).Clear(0);
 						maskPool.CleanOptions(optionsNode.firstId.query);
@@ -335,10 +335,10 @@ namespace MivaFen.Render.Uwp
 			if (stroke != null)
 			{
 				// matrix scaling factor is M11
-				double resolution = currentMatrix.M11;
+				double resolution = Math.Abs(currentMatrix.M11);
 				// If M11 is close to zero, as with a 90 degree rotation, the scale is read from
 				// M12.
-				if (resolution < 0.0001) resolution = currentMatrix.M12;
+				if (resolution < 0.0001) resolution = Math.Abs(currentMatrix.M12);
 
 				pmildChange = rasterizer.SelectBitmap(pathFlattener, stroke, currentMatrix, resolution, false, false);
 			}
@@ -628,7 +628,6 @@ namespace MivaFen.Render.Uwp
 				break;
 			case PdfRendererImageScalingMode.Bilinear:
 				renderer = new OptionsLoader(image, null, (byte)(opacity * 255.0 + 0.5), maskRenderer);
-				renderer = new ImageHelper(image, null, (byte)(opacity * 255.0 + 0.5));
 				break;
 			case PdfRendererImageScalingMode.Bicubic:
 				AssistantStream randomImageStream = new AssistantStream();
@@ -969,7 +968,10 @@ namespace MivaFen.Render.Uwp
 			// The mask's opacity is adjusted just before the final composite, so it scales the
 			// whole tiled area.
 			if (filling != null)
+			{
+				filling = filling.Merge(filling, new BoundingBox());
 				filling.Adjust((byte)(255 * opacity + 0.5));
+			}
 			DisposeEmulator(tmp, 0, 0, tmp.Width, tmp.Height, clip.X1, clip.Y1, filling, 0);
 		}
 
@@ -1048,13 +1050,13 @@ namespace MivaFen.Render.Uwp
 			if (tilingPattern.ArgbFill != 0)
 				pattern.SetColorForOpaquePixels(tilingPattern.ArgbFill);
 
-			// Here the tile origin is tested against 0, not against clip.X1, so the extra column
-			// on the left is decided in absolute surface coordinates.
-			int ix = (int)(mtx.TX + i1 * w - 0 + 0.5);
+			// Here the tile origin is tested against clip.X1, so the extra column on the left is
+			// decided relative to the clip box.
+			int ix = (int)(mtx.TX + i1 * w + 0.5) - clip.X1;
 			if (ix > 0)
 				i1--;
 
-			int iy = (int)(mtx.TY + j1 * h - 0 + 0.5);
+			int iy = (int)(mtx.TY + j1 * h + 0.5) - clip.Y1;
 			if (iy > 0)
 				j1--;
 
@@ -1064,9 +1066,9 @@ namespace MivaFen.Render.Uwp
 			{
 				for (int i = i1; i <= i2; i++)
 				{
-					// Tile offsets in this method are not shifted by clip.X1/Y1, so tiles are
-					// placed relative to the temporary surface's origin.
-					ix = (int)(mtx.TX + i * w - 0 + 0.5);
+					// Tile offsets are shifted by clip.X1/Y1, because the temporary surface is
+					// drawn at the clip origin.
+					ix = (int)(mtx.TX + i * w + 0.5) - clip.X1;
 
 					if (ix + tilingPattern.Tile.Bounds.Width < 0 || ix >= clip.Width)
 						continue;
@@ -1093,7 +1095,7 @@ namespace MivaFen.Render.Uwp
 
 					for (int j = j1; j <= j2; j++)
 					{
-						iy = (int)(mtx.TY + j * h - 0 + 0.5);
+						iy = (int)(mtx.TY + j * h + 0.5) - clip.Y1;
 
 						if (iy + tilingPattern.Tile.Bounds.Height < 0 || iy >= clip.Height)
 							continue;
@@ -1180,7 +1182,10 @@ namespace MivaFen.Render.Uwp
 			}
 
 			if (filling != null)
+			{
+				filling = filling.Merge(filling, new BoundingBox());
 				filling.Adjust((byte)(255 * opacity + 0.5));
+			}
 			DisposeEmulator(tmp, 0, 0, tmp.Width, tmp.Height, clip.X1, clip.Y1, filling, 0);
 		}
 

@@ -194,7 +194,7 @@ namespace MivaFen.Render.Uwp
 				// returning a shared mask would clear the parent's clip.
 				if (restoredState.generatorToken.messageEnabled != null)
 				{
-					if ((this.states.Count == 1) || (restoredState.generatorToken.messageEnabled != this.states.Peek().generatorToken.messageEnabled))
+					if (restoredState.generatorToken.messageEnabled != this.states.Peek().generatorToken.messageEnabled)
 					{
 						(restoredState.generatorToken.messageEnabled as PdfRenderingSurface).Clear(0);
 						this.maskPool.HideToolbox(restoredState.generatorToken.messageEnabled);
@@ -343,10 +343,10 @@ namespace MivaFen.Render.Uwp
 			{
 				// The stroke width scale comes from M11. When that is near zero, as under a
 				// 90-degree rotation, M12 is used instead so strokes do not vanish.
-				var strokeMatrix = this.renderTransform.M11;
+				var strokeMatrix = Math.Abs(this.renderTransform.M11);
 				if (strokeMatrix < 0.0001)
 				{
-					strokeMatrix = this.renderTransform.M12;
+					strokeMatrix = Math.Abs(this.renderTransform.M12);
 				}
 				this.rasterizer.ReplaceActivator(this.flattener, stroke, this.renderTransform, strokeMatrix, false, false);
 			}
@@ -670,7 +670,6 @@ namespace MivaFen.Render.Uwp
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					info = new ControlList(image, null, (byte)((opacity * 255.0) + 0.5), mask);
-					info = new ActivityManager(image, null, (byte)((opacity * 255.0) + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					DriveType context2 = new DriveType();
@@ -1083,6 +1082,7 @@ namespace MivaFen.Render.Uwp
 			// mask, opacity has no effect here.
 			if (maskRenderingSurface != null)
 			{
+				maskRenderingSurface = maskRenderingSurface.Merge(maskRenderingSurface, new BoundingBox());
 				maskRenderingSurface.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 
@@ -1207,13 +1207,13 @@ namespace MivaFen.Render.Uwp
 			}
 
 			// NOTE: getting offsets of first row in visible area.
-			int ax = (int)(transform.TX + (tileXIndex1 * width) - 0 + 0.5);
+			int ax = (int)(transform.TX + (tileXIndex1 * width) + 0.5) - clipBounds.X1;
 			if (ax > 0)
 			{
 				tileXIndex1--;
 			}
 
-			int ay = (int)(transform.TY + (tileYIndex1 * height) - 0 + 0.5);
+			int ay = (int)(transform.TY + (tileYIndex1 * height) + 0.5) - clipBounds.Y1;
 			if (ay > 0)
 			{
 				tileYIndex1--;
@@ -1226,7 +1226,7 @@ namespace MivaFen.Render.Uwp
 			{
 				for (int ty1 = tileXIndex1; ty1 <= tileXIndex2; ty1++)
 				{
-					ax = (int)(transform.TX + (ty1 * width) - 0 + 0.5);
+					ax = (int)(transform.TX + (ty1 * width) + 0.5) - clipBounds.X1;
 
 					if ((ax + pattern.Tile.Bounds.Width < 0) || (ax >= clipBounds.Width))
 					{
@@ -1255,7 +1255,7 @@ namespace MivaFen.Render.Uwp
 
 					for (int ty2 = tileYIndex1; ty2 <= tileYIndex2; ty2++)
 					{
-						ay = (int)(transform.TY + (ty2 * height) - 0 + 0.5);
+						ay = (int)(transform.TY + (ty2 * height) + 0.5) - clipBounds.Y1;
 
 						if ((ay + pattern.Tile.Bounds.Height < 0) || (ay >= clipBounds.Height))
 						{
@@ -1357,6 +1357,7 @@ namespace MivaFen.Render.Uwp
 
 			if (maskRenderingSurface != null)
 			{
+				maskRenderingSurface = maskRenderingSurface.Merge(maskRenderingSurface, new BoundingBox());
 				maskRenderingSurface.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 

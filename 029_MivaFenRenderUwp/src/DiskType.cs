@@ -151,9 +151,9 @@ namespace MivaFen.Render.Uwp
 				state = states.Pop();
 			}
 			// The popped clip's mask is cleared and handed back to the pool only when no parent
-			// still refers to it: either only the bottom state is left, or the new top holds a
+			// still refers to it, that is when the new top, the bottom state included, holds a
 			// different mask.
-			if (state.syncObject.nextTimer != null && (states.Count == 1 || state.syncObject.nextTimer != states.Peek().syncObject.nextTimer)) {
+			if (state.syncObject.nextTimer != null && state.syncObject.nextTimer != states.Peek().syncObject.nextTimer) {
 				(state.syncObject.nextTimer as PdfRenderingSurface).Clear(0);
 				maskPool.BuildStub(state.syncObject.nextTimer);
 			}
@@ -261,9 +261,9 @@ namespace MivaFen.Render.Uwp
 			if (stroke != null) {
 				// The stroke scale comes from M11, or from M12 when M11 is near zero, as under a
 				// 90-degree rotation.
-				double scale = transform.M11;
+				double scale = Math.Abs(transform.M11);
 				if (scale < 0.0001) {
-					scale = transform.M12;
+					scale = Math.Abs(transform.M12);
 				}
 				coverage = rasterizer.ResolveGroup(flattener, stroke, transform, scale, false, false);
 			}
@@ -502,7 +502,6 @@ namespace MivaFen.Render.Uwp
 				break;
 			case PdfRendererImageScalingMode.Bilinear:
 				source = new RegistryLayout(image, null, (byte)(opacity * 255.0 + 0.5), maskSource);
-				source = new VectorAttribute(image, null, (byte)(opacity * 255.0 + 0.5));
 				break;
 			case PdfRendererImageScalingMode.Bicubic:
 			{
@@ -821,6 +820,7 @@ namespace MivaFen.Render.Uwp
 			}
 			// Pattern opacity is applied through the clip mask before the final composite.
 			if (mask != null) {
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 			CopyCommand(target, 0, 0, target.Width, target.Height, bounds.X1, bounds.Y1, mask, 0);
@@ -897,18 +897,18 @@ namespace MivaFen.Render.Uwp
 			if (pattern.ArgbFill != 0) {
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
-			int left = (int)(matrix.TX + firstColumn * tileWidth + 0.5);
+			int left = (int)(matrix.TX + firstColumn * tileWidth + 0.5) - bounds.X1;
 			if (left > 0) {
 				firstColumn--;
 			}
-			int top = (int)(matrix.TY + firstRow * tileHeight + 0.5);
+			int top = (int)(matrix.TY + firstRow * tileHeight + 0.5) - bounds.Y1;
 			if (top > 0) {
 				firstRow--;
 			}
 			IMaskRenderingSurface mask = state.syncObject.syncObject;
 			if (integerGrid) {
 				for (int column = firstColumn; column <= lastColumn; column++) {
-					left = (int)(matrix.TX + column * tileWidth + 0.5);
+					left = (int)(matrix.TX + column * tileWidth + 0.5) - bounds.X1;
 					if (left + tile.Bounds.Width < 0 || left >= bounds.Width) {
 						continue;
 					}
@@ -929,7 +929,7 @@ namespace MivaFen.Render.Uwp
 						copyWidth = bounds.Width - destX;
 					}
 					for (int row = firstRow; row <= lastRow; row++) {
-						top = (int)(matrix.TY + row * tileHeight + 0.5);
+						top = (int)(matrix.TY + row * tileHeight + 0.5) - bounds.Y1;
 						if (top + tile.Bounds.Height < 0 || top >= bounds.Height) {
 							continue;
 						}
@@ -1004,6 +1004,7 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 			if (mask != null) {
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 			CopyCommand(target, 0, 0, target.Width, target.Height, bounds.X1, bounds.Y1, mask, 0);

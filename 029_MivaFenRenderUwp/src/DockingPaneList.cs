@@ -188,13 +188,13 @@ namespace MivaFen.Render.Uwp
                 }
 
                 // A mask surface is copied by reference into nested states. It goes back to the
-                // pool only when the state now on top does not share it, or when only the base
-                // state is left.
+                // pool only when the state now on top does not share it, the base state
+                // included.
                 if (deviceState.firstCancel.childSession != null)
                 {
                     // The surface is cleared before it returns to the pool, so whoever reuses it
                     // starts from a blank mask.
-                    if (this.deviceStates.Count == 1 || deviceState.firstCancel.childSession != this.deviceStates.Peek().firstCancel.childSession)
+                    if (deviceState.firstCancel.childSession != this.deviceStates.Peek().firstCancel.childSession)
                     {
                         ((PdfRenderingSurface)deviceState.firstCancel.childSession).Clear(0);
                         this.frameHelper.ToggleAction(deviceState.firstCancel.childSession);
@@ -317,9 +317,9 @@ namespace MivaFen.Render.Uwp
                 // A stroke is flattened without the matrix, so the line width has to be scaled
                 // here. M11 is used as the scale, and M12 replaces it when M11 is near zero, which
                 // happens under a 90 degree rotation.
-                double expansion = this.currentMatrix.M11;
+                double expansion = Math.Abs(this.currentMatrix.M11);
                 if (expansion < 0.0001)
-                    expansion = this.currentMatrix.M12;
+                    expansion = Math.Abs(this.currentMatrix.M12);
 
                 this.rasterizer.SaveEmulator(this.flattener, stroke, this.currentMatrix, expansion, false, false);
             }
@@ -640,7 +640,6 @@ namespace MivaFen.Render.Uwp
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     imageInvoker = new ProcessManager(image, null, (byte)((alpha * 255) + 0.5), maskInvoker);
-                    imageInvoker = new AssemblyInvoker(image, null, (byte)((alpha * 255) + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     OptionsStack colorKeyWorkList = new OptionsStack();
@@ -1017,7 +1016,10 @@ namespace MivaFen.Render.Uwp
             // The pattern alpha is put into the clip mask before the final copy, so transparency
             // and clipping are applied in one pass.
             if (deviceMask != null)
+            {
+                deviceMask = deviceMask.Merge(deviceMask, new BoundingBox());
                 deviceMask.Adjust((byte)((alpha * 255) + 0.5));
+            }
 
             // The composed tiles are placed at the clip box's corner, because the temporary
             // surface starts at that corner.
@@ -1106,12 +1108,12 @@ namespace MivaFen.Render.Uwp
             }
 
             double x0_tmp = tileCurrentMatrix.TX + startI * tileWidth - 0;
-            int x0_tmp_pixel = (int)(x0_tmp + 0.5) - 0;
+            int x0_tmp_pixel = (int)(x0_tmp + 0.5) - initialBounds.X1;
             if (x0_tmp_pixel > 0)
                 startI--;
 
             double y0_tmp = tileCurrentMatrix.TY + startJ * tileHeight - 0;
-            int y0_tmp_pixel = (int)(y0_tmp + 0.5) - 0;
+            int y0_tmp_pixel = (int)(y0_tmp + 0.5) - initialBounds.Y1;
             if (y0_tmp_pixel > 0)
                 startJ--;
 
@@ -1128,7 +1130,7 @@ namespace MivaFen.Render.Uwp
                 for (int i = startI; i <= endI; i++)
                 {
                     x0_tmp = tileCurrentMatrix.TX + i * tileWidth - 0;
-                    x0_tmp_pixel = (int)(x0_tmp + 0.5) - 0;
+                    x0_tmp_pixel = (int)(x0_tmp + 0.5) - initialBounds.X1;
                     if (x0_tmp_pixel + pattern.Tile.Bounds.Width < 0)
                         continue;
                     else if (x0_tmp_pixel >= initialBounds.Width)
@@ -1151,7 +1153,7 @@ namespace MivaFen.Render.Uwp
                     for (int j = startJ; j <= endJ; j++)
                     {
                         y0_tmp = tileCurrentMatrix.TY + j * tileHeight - 0;
-                        y0_tmp_pixel = (int)(y0_tmp + 0.5) - 0;
+                        y0_tmp_pixel = (int)(y0_tmp + 0.5) - initialBounds.Y1;
                         if ((y0_tmp_pixel + pattern.Tile.Bounds.Height < 0) || (y0_tmp_pixel >= initialBounds.Height))
                             continue;
                         if (y0_tmp_pixel < 0)
@@ -1230,7 +1232,10 @@ namespace MivaFen.Render.Uwp
             }
 
             if (deviceMask != null)
+            {
+                deviceMask = deviceMask.Merge(deviceMask, new BoundingBox());
                 deviceMask.Adjust((byte)((alpha * 255) + 0.5));
+            }
 
             this.SplitStub(tmpTile, 0, 0, tmpTile.windowInstance, tmpTile.activeName, initialBounds.X1, initialBounds.Y1, deviceMask, 0);
         }

@@ -236,7 +236,7 @@ namespace MivaFen.Render.Uwp
 
 				if (laneData.childLock.currentUrl != null)
 				{
-					if (stateStack.Count == 1 || (object) laneData.childLock.currentUrl != (object) stateStack.Peek().childLock.currentUrl)
+					if ((object) laneData.childLock.currentUrl != (object) stateStack.Peek().childLock.currentUrl)
 					{
 						var groupSurface = laneData.childLock.currentUrl as PdfRenderingSurface;
 
@@ -385,11 +385,11 @@ namespace MivaFen.Render.Uwp
 			{
 				// M11 is used as the scale for the stroke width. If M11 is near zero, as in a
 				// 90-degree rotation, M12 is used instead.
-				var fillScaling = currentTransform.M11;
+				var fillScaling = System.Math.Abs(currentTransform.M11);
 
 				if (fillScaling < 0.0001)
 				{
-					fillScaling = currentTransform.M12;
+					fillScaling = System.Math.Abs(currentTransform.M12);
 				}
 
 				opacity = rasterizer.LoadPackage(pathBuilder, fill, currentTransform, fillScaling, false, false);
@@ -694,7 +694,6 @@ namespace MivaFen.Render.Uwp
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					newTemplate = new PaneInfo(image, null, (byte) (strokeAlpha * 0xff + 0.5), outlineTemplate);
-					newTemplate = new ProcessProvider(image, null, (byte) (strokeAlpha * 0xff + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					var componentInfo = new ComponentInfo();
@@ -1049,6 +1048,7 @@ namespace MivaFen.Render.Uwp
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte) (0xff * opacity + 0.5));
 			}
 
@@ -1138,8 +1138,8 @@ namespace MivaFen.Render.Uwp
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			if ((int) (transform.TX + (x1 * subSurfaceWidth) - 0 + 0.5) > 0) x1--;
-			if ((int) (transform.TY + (y1 * subSurfaceHeight) - 0 + 0.5) > 0) y1--;
+			if ((int) (transform.TX + (x1 * subSurfaceWidth) + 0.5) - outline.X1 > 0) x1--;
+			if ((int) (transform.TY + (y1 * subSurfaceHeight) + 0.5) - outline.Y1 > 0) y1--;
 
 			var mask = laneData.childLock.childLock;
 
@@ -1147,7 +1147,7 @@ namespace MivaFen.Render.Uwp
 			{
 				for (var x = x1; x <= x2; x++)
 				{
-					var xStepOffset = (int) (transform.TX + (x*subSurfaceWidth) - 0 + 0.5);
+					var xStepOffset = (int) (transform.TX + (x*subSurfaceWidth) + 0.5) - outline.X1;
 
 					if ((xStepOffset + tile.Bounds.Width < 0) || (xStepOffset >= outline.Width)) continue;
 
@@ -1170,7 +1170,7 @@ namespace MivaFen.Render.Uwp
 
 					for (var y = y1; y <= y2; y++)
 					{
-						var yStepOffset = (int) (transform.TY + (y*subSurfaceHeight) - 0 + 0.5);
+						var yStepOffset = (int) (transform.TY + (y*subSurfaceHeight) + 0.5) - outline.Y1;
 
 						if ((yStepOffset + tile.Bounds.Height < 0) || (yStepOffset >= outline.Height)) continue;
 
@@ -1253,6 +1253,7 @@ namespace MivaFen.Render.Uwp
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte) (0xff * opacity + 0.5));
 			}
 

@@ -212,12 +212,10 @@ namespace MivaFen.Render.Uwp
 
                 // A new state is copied from its parent, so parent and child can share the same
                 // mask surface. The popped mask is cleared and returned to the pool only when the
-                // state now on top does not reference it, or when only the base state remains.
+                // state now on top does not reference it, the base state included.
                 if (_restored.childUrl.keywordsEnabled != null)
                 {
-                    if (stateStack.Count == 1
-                        ||
-                        _restored.childUrl.keywordsEnabled != (object)stateStack.Peek().childUrl.keywordsEnabled)
+                    if (_restored.childUrl.keywordsEnabled != (object)stateStack.Peek().childUrl.keywordsEnabled)
                     {
                         ((PdfRenderingSurface)_restored.childUrl.keywordsEnabled).Clear(0);
                         maskPool.UpdateImage(_restored.childUrl.keywordsEnabled);
@@ -357,10 +355,10 @@ namespace MivaFen.Render.Uwp
             {
                 // The width factor comes from M11. When M11 is near zero, as in a 90-degree
                 // rotation, M12 carries the scale instead.
-                double _strokeWidth = currentMatrix.M11;
+                double _strokeWidth = System.Math.Abs(currentMatrix.M11);
 
                 if (_strokeWidth < 0.0001)
-                    _strokeWidth = currentMatrix.M12;
+                    _strokeWidth = System.Math.Abs(currentMatrix.M12);
                 _strokeAlpha = rasterizer.PrintControl(pathFlattener, stroke, currentMatrix,
                     _strokeWidth, false, false);
             }
@@ -686,7 +684,6 @@ namespace MivaFen.Render.Uwp
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     _image = new CommandOptions(image, null, (byte)(opacity * 255 + 0.5), _mask);
-                    _image = new SymbolCollection(image, null, (byte)(opacity * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     TemplateProvider _resampleParams = new TemplateProvider();
@@ -1081,7 +1078,10 @@ namespace MivaFen.Render.Uwp
             // The clip mask's alpha is scaled by the pattern opacity before the final blend. For
             // example, opacity 0.5 gives 128.
             if (_oldMask != null)
+            {
+                _oldMask = _oldMask.Merge(_oldMask, new BoundingBox());
                 _oldMask.Adjust((byte)(255 * opacity + 0.5));
+            }
             AddCommand(_tileTarget, 0, 0, _tileTarget.Width, _tileTarget.Height, _clipRectangle.X1, _clipRectangle.Y1, _oldMask, 0);
         }
 
@@ -1127,8 +1127,7 @@ namespace MivaFen.Render.Uwp
 
             _inverted.Invert();
 
-            // This variant maps the rectangle from the surface origin to the clip's far corner,
-            // and places tiles relative to the surface origin rather than the clip origin.
+            // This variant maps the rectangle from the surface origin to the clip's far corner.
             double[] _inverseClipBounds = _inverted.TransformRectangle(0, 0, _clipRectangle.X2, _clipRectangle.Y2);
 
             int _startx = (int)System.Math.Floor((_inverseClipBounds[0] - pattern.Bbox[2]) / pattern.XStep);
@@ -1181,13 +1180,13 @@ namespace MivaFen.Render.Uwp
                 _tileBitmap.SetColorForOpaquePixels(pattern.ArgbFill);
             }
 
-            // Tile positions here are not shifted by the clip box origin.
-            int _curTileX = (int)(_effectiveMatrix.TX + _startx * _tileWidth - 0 + 0.5);
+            // Tile positions here are shifted by the clip box origin.
+            int _curTileX = (int)(_effectiveMatrix.TX + _startx * _tileWidth + 0.5) - _clipRectangle.X1;
 
             if (_curTileX > 0)
                 _startx--;
 
-            int _curTileY = (int)(_effectiveMatrix.TY + _starty * _tileHeight - 0 + 0.5);
+            int _curTileY = (int)(_effectiveMatrix.TY + _starty * _tileHeight + 0.5) - _clipRectangle.Y1;
 
             if (_curTileY > 0)
                 _starty--;
@@ -1200,7 +1199,7 @@ namespace MivaFen.Render.Uwp
             {
                 for (int _i = _startx; _i <= _endx; _i++)
                 {
-                    _curTileX = (int)(_effectiveMatrix.TX + _i * _tileWidth - 0 + 0.5);
+                    _curTileX = (int)(_effectiveMatrix.TX + _i * _tileWidth + 0.5) - _clipRectangle.X1;
 
                     if (_curTileX + pattern.Tile.Bounds.Width >= 0
                         && _curTileX < _clipRectangle.Width)
@@ -1223,7 +1222,7 @@ namespace MivaFen.Render.Uwp
 
                         for (int _j = _starty; _j <= _endy; _j++)
                         {
-                            _curTileY = (int)(_effectiveMatrix.TY + _j * _tileHeight - 0 + 0.5);
+                            _curTileY = (int)(_effectiveMatrix.TY + _j * _tileHeight + 0.5) - _clipRectangle.Y1;
 
                             if (_curTileY + pattern.Tile.Bounds.Height >= 0
                                 && _curTileY < _clipRectangle.Height)
@@ -1313,7 +1312,10 @@ namespace MivaFen.Render.Uwp
             }
 
             if (_oldMask != null)
+            {
+                _oldMask = _oldMask.Merge(_oldMask, new BoundingBox());
                 _oldMask.Adjust((byte)(255 * opacity + 0.5));
+            }
             AddCommand(_tileTarget, 0, 0, _tileTarget.Width, _tileTarget.Height, _clipRectangle.X1, _clipRectangle.Y1, _oldMask, 0);
         }
     }

@@ -195,7 +195,7 @@ namespace MivaFen.Render.Uwp
                 }
                 if (state.lastData.colorInitialized != null)
                 {
-                    if (firstOptions.Count == 1 || state.lastData.colorInitialized != firstOptions.Peek().lastData.colorInitialized)
+                    if (state.lastData.colorInitialized != firstOptions.Peek().lastData.colorInitialized)
                     {
                         var surface = state.lastData.colorInitialized as MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface;
                         surface.Clear(0);
@@ -321,10 +321,10 @@ namespace MivaFen.Render.Uwp
             double strokeWidth = 1;
             if (context != null)
             {
-                double a = reasonHeader.M11;
+                double a = System.Math.Abs(reasonHeader.M11);
                 if (a < 0.0001)
                 {
-                    a = reasonHeader.M12;
+                    a = System.Math.Abs(reasonHeader.M12);
                 }
                 strokeWidth = uriInstance.CloneIcon(wrapperToken, context, reasonHeader, a, false, false);
             }
@@ -596,7 +596,6 @@ namespace MivaFen.Render.Uwp
                     break;
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bilinear:
                     imgRenderer = new MenuItemDesigner(image, null, (byte)((alpha * 255) + 0.5), imgMaskRenderer);
-                    imgRenderer = new ClientTree(image, null, (byte)((alpha * 255) + 0.5));
                     break;
                 case MivaFen.Rendering.PdfRendererImageScalingMode.Bicubic:
                     StubAttribute dummy = new StubAttribute();
@@ -986,6 +985,7 @@ namespace MivaFen.Render.Uwp
 
             if (mask != null)
             {
+                mask = mask.Merge(mask, new MivaFen.Rendering.Core.BoundingBox());
                 mask.Adjust((byte)(alpha * 255 + 0.5));
             }
             EditView(tmp, 0, 0, tmp.Width, tmp.Height, shfArea.X1, shfArea.Y1, mask, 0);
@@ -1103,9 +1103,9 @@ namespace MivaFen.Render.Uwp
                 tileSurface.SetColorForOpaquePixels(pattern.ArgbFill);
             }
 
-            int xpos = (int)(matrix.TX + startx * strokeWidth - 0 + 0.5);
+            int xpos = (int)(matrix.TX + startx * strokeWidth + 0.5) - shfArea.X1;
             if (xpos > 0) startx--;
-            int ypos = (int)(matrix.TY + starty * lineCap - 0 + 0.5);
+            int ypos = (int)(matrix.TY + starty * lineCap + 0.5) - shfArea.Y1;
             if (ypos > 0) starty--;
 
             int destX, destY;
@@ -1114,7 +1114,7 @@ namespace MivaFen.Render.Uwp
             {
                 for (int j = startx; j <= endx; ++j)
                 {
-                    xpos = (int)(matrix.TX + j * strokeWidth - 0 + 0.5);
+                    xpos = (int)(matrix.TX + j * strokeWidth + 0.5) - shfArea.X1;
 
                     if (xpos + pattern.Tile.Bounds.Width < 0)
                     {
@@ -1147,7 +1147,7 @@ namespace MivaFen.Render.Uwp
 
                     for (int i = starty; i <= endy; ++i)
                     {
-                        ypos = (int)(matrix.TY + i * lineCap - 0 + 0.5);
+                        ypos = (int)(matrix.TY + i * lineCap + 0.5) - shfArea.Y1;
                         if (ypos + pattern.Tile.Bounds.Height < 0)
                         {
                             continue;
@@ -1259,6 +1259,7 @@ namespace MivaFen.Render.Uwp
 
             if (mask != null)
             {
+                mask = mask.Merge(mask, new MivaFen.Rendering.Core.BoundingBox());
                 mask.Adjust((byte)(alpha * 255 + 0.5));
             }
             EditView(tmp, 0, 0, tmp.Width, tmp.Height, shfArea.X1, shfArea.Y1, mask, 0);

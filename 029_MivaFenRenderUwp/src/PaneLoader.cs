@@ -229,7 +229,7 @@ namespace MivaFen.Render.Uwp
                 // must stay intact.
                 if (entry.nextContainer.valuesMap != null)
                 {
-                    if (windowLength.Count == 1 || entry.nextContainer.valuesMap != windowLength.Peek().nextContainer.valuesMap)
+                    if (entry.nextContainer.valuesMap != windowLength.Peek().nextContainer.valuesMap)
                     {
                         (entry.nextContainer.valuesMap as PdfRenderingSurface).Clear(0);
                         generatorSet.CheckToolbox(entry.nextContainer.valuesMap);
@@ -353,10 +353,10 @@ namespace MivaFen.Render.Uwp
             {
                 // The stroke width scale comes from M11. When that is near zero, as under a 90
                 // degree rotation, M12 is used instead.
-                double lineWidth = this.captionEnabled.M11;
+                double lineWidth = Math.Abs(this.captionEnabled.M11);
                 if (lineWidth < 0.0001)
                 {
-                    lineWidth = this.captionEnabled.M12;
+                    lineWidth = Math.Abs(this.captionEnabled.M12);
                 }
                 flatness = windowCollection.DetachDeployment(uriList, nextContainer, this.captionEnabled, lineWidth, false, false);
             }
@@ -655,7 +655,6 @@ namespace MivaFen.Render.Uwp
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     imageSource = new ProcessCollection(timer, null, (byte)(nextContainer * 255 + 0.5), maskSource);
-                    imageSource = new Emulator(timer, null, (byte)(nextContainer * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     DriveStack imageSelection = new DriveStack();
@@ -1040,6 +1039,7 @@ namespace MivaFen.Render.Uwp
             // composite.
             if (mask != null)
             {
+                mask = mask.Merge(mask, new BoundingBox());
                 mask.Adjust((byte)(255 * nextContainer + 0.5));
             }
             // The temporary surface is placed back at the clip's top-left corner.
@@ -1140,12 +1140,12 @@ namespace MivaFen.Render.Uwp
             {
                 tile.SetColorForOpaquePixels(timer.ArgbFill);
             }
-            int startX = (int)(patternMatrix.TX + firstColumn * tileWidth + 0.5);
+            int startX = (int)(patternMatrix.TX + firstColumn * tileWidth + 0.5) - drawIn.X1;
             if (startX > 0)
             {
                 --firstColumn;
             }
-            int startY = (int)(patternMatrix.TY + firstRow * tileHeight + 0.5);
+            int startY = (int)(patternMatrix.TY + firstRow * tileHeight + 0.5) - drawIn.Y1;
             if (startY > 0)
             {
                 --firstRow;
@@ -1155,7 +1155,7 @@ namespace MivaFen.Render.Uwp
             {
                 for (int column = firstColumn; column <= lastColumn; ++column)
                 {
-                    int x = (int)(patternMatrix.TX + column * tileWidth + 0.5);
+                    int x = (int)(patternMatrix.TX + column * tileWidth + 0.5) - drawIn.X1;
                     if (x + timer.Tile.Bounds.Width >= 0 && x < drawIn.Width)
                     {
                         int srcX;
@@ -1179,7 +1179,7 @@ namespace MivaFen.Render.Uwp
                         }
                         for (int row = firstRow; row <= lastRow; ++row)
                         {
-                            int y = (int)(patternMatrix.TY + row * tileHeight + 0.5);
+                            int y = (int)(patternMatrix.TY + row * tileHeight + 0.5) - drawIn.Y1;
                             if (y + timer.Tile.Bounds.Height >= 0 && y < drawIn.Height)
                             {
                                 int srcY;
@@ -1271,6 +1271,7 @@ namespace MivaFen.Render.Uwp
             }
             if (mask != null)
             {
+                mask = mask.Merge(mask, new BoundingBox());
                 mask.Adjust((byte)(255 * nextContainer + 0.5));
             }
             AttachFile(pdfRenderingSurface, 0, 0, pdfRenderingSurface.Width, pdfRenderingSurface.Height, drawIn.X1, drawIn.Y1, mask, 0);

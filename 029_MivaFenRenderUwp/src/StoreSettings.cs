@@ -213,7 +213,7 @@ namespace MivaFen.Render.Uwp
 					// The popped state's mask surface is cleared and returned to the pool only
 					// when the new top state does not hold the same instance. A shared surface
 					// stays live for the parent.
-					if (stateStack.Count == 1 || (object)item.firstMessage.previousUrl != (object)stateStack.Peek().firstMessage.previousUrl)
+					if ((object)item.firstMessage.previousUrl != (object)stateStack.Peek().firstMessage.previousUrl)
 					{
 						((PdfRenderingSurface)item.firstMessage.previousUrl).Clear(0);
 						maskPool.AllocateControl(item.firstMessage.previousUrl);
@@ -325,10 +325,10 @@ namespace MivaFen.Render.Uwp
 			{
 				// M11 is taken as the line-width scale. For a 90 degree rotation M11 is near 0, so
 				// M12 is used. For example, [0 2; -2 0] gives 2.
-				double lineWidth = currentMatrix.M11;
+				double lineWidth = Math.Abs(currentMatrix.M11);
 				if (lineWidth < 0.0001)
 				{
-					lineWidth = currentMatrix.M12;
+					lineWidth = Math.Abs(currentMatrix.M12);
 				}
 				rasterizer.FreeProject(flattener, contextStroke, currentMatrix, lineWidth, false, false);
 			}
@@ -609,7 +609,6 @@ namespace MivaFen.Render.Uwp
 				break;
 			case PdfRendererImageScalingMode.Bilinear:
 				brush = new ServerCollection(image, null, (byte)(fillOpacity * 255.0 + 0.5), mask);
-				brush = new ViewLoader(image, null, (byte)(fillOpacity * 255.0 + 0.5));
 				break;
 			case PdfRendererImageScalingMode.Bicubic:
 			{
@@ -971,10 +970,11 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			// The state's mask is scaled by fill opacity before the final composite, so opacity is
+			// A copy of the state's mask is scaled by fill opacity before the final composite, so opacity is
 			// applied once to the whole tiled area rather than per tile.
 			if (originalMask != null)
 			{
+				originalMask = originalMask.Merge(originalMask, new BoundingBox());
 				originalMask.Adjust((byte)(255.0 * fillOpacity + 0.5));
 			}
 			GeneratePane(tempRenderingSurface, 0, 0, tempRenderingSurface.handlerMap, tempRenderingSurface.timerHandle, currentClipBounds.X1, currentClipBounds.Y1, originalMask, 0);
@@ -1008,7 +1008,6 @@ namespace MivaFen.Render.Uwp
 			PdfMatrix inverseMatrix2 = new PdfMatrix(patternMatrix);
 			inverseMatrix2.Invert();
 			// Here the inverse-mapped area runs from the surface origin to the clip's far corner.
-			// Tile positions are computed without subtracting the clip origin.
 			double[] clipBounds = inverseMatrix2.TransformRectangle(0.0, 0.0, currentClipBounds.X2, currentClipBounds.Y2);
 			int i1 = (int)Math.Floor((clipBounds[0] - pattern.Bbox[2]) / pattern.XStep);
 			int i2 = (int)Math.Ceiling((clipBounds[2] - pattern.Bbox[0]) / pattern.XStep);
@@ -1063,14 +1062,13 @@ namespace MivaFen.Render.Uwp
 			{
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
-			// The "- 0.0" leaves the value unchanged. This is the same rounding as CloneAssistant
-			// but without the clip offset.
-			int startX = (int)(patternMatrix.TX + (double)i1 * width - 0.0 + 0.5);
+			// This is the same rounding and clip offset as CloneAssistant.
+			int startX = (int)(patternMatrix.TX + (double)i1 * width + 0.5) - currentClipBounds.X1;
 			if (startX > 0)
 			{
 				i1--;
 			}
-			int startY = (int)(patternMatrix.TY + (double)j1 * height - 0.0 + 0.5);
+			int startY = (int)(patternMatrix.TY + (double)j1 * height + 0.5) - currentClipBounds.Y1;
 			if (startY > 0)
 			{
 				j1--;
@@ -1080,7 +1078,7 @@ namespace MivaFen.Render.Uwp
 			{
 				for (int i = i1; i <= i2; i++)
 				{
-					startX = (int)(patternMatrix.TX + (double)i * width - 0.0 + 0.5);
+					startX = (int)(patternMatrix.TX + (double)i * width + 0.5) - currentClipBounds.X1;
 					if (startX + pattern.Tile.Bounds.Width >= 0 && startX < currentClipBounds.Width)
 					{
 						int tileStartX;
@@ -1104,7 +1102,7 @@ namespace MivaFen.Render.Uwp
 						}
 						for (int j = j1; j <= j2; j++)
 						{
-							startY = (int)(patternMatrix.TY + (double)j * height - 0.0 + 0.5);
+							startY = (int)(patternMatrix.TY + (double)j * height + 0.5) - currentClipBounds.Y1;
 							if (startY + pattern.Tile.Bounds.Height >= 0 && startY < currentClipBounds.Height)
 							{
 								int tileStartY;
@@ -1193,6 +1191,7 @@ namespace MivaFen.Render.Uwp
 			}
 			if (originalMask != null)
 			{
+				originalMask = originalMask.Merge(originalMask, new BoundingBox());
 				originalMask.Adjust((byte)(255.0 * fillOpacity + 0.5));
 			}
 			GeneratePane(tempRenderingSurface, 0, 0, tempRenderingSurface.handlerMap, tempRenderingSurface.timerHandle, currentClipBounds.X1, currentClipBounds.Y1, originalMask, 0);

@@ -199,9 +199,9 @@ namespace MivaFen.Render.Uwp
 				state = stateStack.Pop();
 			}
 			// A group surface is cleared and handed back to the pool only when the parent state
-			// does not share it; a shared surface is kept because the parent still draws on it.
-			// When only the bottom state remains, it is always released.
-			if (state.activeTimer.currentContainer != null && (stateStack.Count <= 1 || state.activeTimer.currentContainer != stateStack.Peek().activeTimer.currentContainer))
+			// does not share it; a shared surface is kept because the parent still draws on it,
+			// the bottom state included.
+			if (state.activeTimer.currentContainer != null && state.activeTimer.currentContainer != stateStack.Peek().activeTimer.currentContainer)
 			{
 				(state.activeTimer.currentContainer as PdfRenderingSurface).Clear(0);
 				maskPool.ProcessImage(state.activeTimer.currentContainer);
@@ -323,12 +323,11 @@ namespace MivaFen.Render.Uwp
 			if (stroke != null)
 			{
 				// Line widths are scaled by M11. When M11 is close to zero, as with a 90-degree
-				// rotation, M12 is used in its place. A negative M11 also falls below the
-				// threshold.
-				double scale = currentMatrix.M11;
+				// rotation, M12 is used in its place. Signs are ignored.
+				double scale = Math.Abs(currentMatrix.M11);
 				if (scale < 0.0001)
 				{
-					scale = currentMatrix.M12;
+					scale = Math.Abs(currentMatrix.M12);
 				}
 				rasterizer.FindControl(pathConverter, stroke, currentMatrix, scale, false, false);
 			}
@@ -591,7 +590,6 @@ namespace MivaFen.Render.Uwp
 				break;
 			case PdfRendererImageScalingMode.Bilinear:
 				sampler = new AssemblySettings(image, null, (byte)(255.0 * opacity + 0.5), maskSampler);
-				sampler = new ResourceSet(image, null, (byte)(255.0 * opacity + 0.5));
 				break;
 			case PdfRendererImageScalingMode.Bicubic:
 			{
@@ -924,10 +922,11 @@ namespace MivaFen.Render.Uwp
 					}
 				}
 			}
-			// The clip mask is scaled by the opacity before the composite. This changes the mask
-			// held by the state.
+			// A copy of the clip mask is scaled by the opacity before the composite. The mask
+			// held by the state is not changed.
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 			DeployContext(target, 0, 0, target.rootData, target.colorInitialized, clip.X1, clip.Y1, mask, 0);
@@ -1019,12 +1018,12 @@ namespace MivaFen.Render.Uwp
 			{
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
-			int tileX = (int)(matrix.TX + (double)firstColumn * tileWidth - 0.0 + 0.5);
+			int tileX = (int)(matrix.TX + (double)firstColumn * tileWidth + 0.5) - clip.X1;
 			if (tileX > 0)
 			{
 				firstColumn--;
 			}
-			int tileY = (int)(matrix.TY + (double)firstRow * tileHeight - 0.0 + 0.5);
+			int tileY = (int)(matrix.TY + (double)firstRow * tileHeight + 0.5) - clip.Y1;
 			if (tileY > 0)
 			{
 				firstRow--;
@@ -1034,7 +1033,7 @@ namespace MivaFen.Render.Uwp
 			{
 				for (int column = firstColumn; column <= lastColumn; column++)
 				{
-					tileX = (int)(matrix.TX + (double)column * tileWidth - 0.0 + 0.5);
+					tileX = (int)(matrix.TX + (double)column * tileWidth + 0.5) - clip.X1;
 					if (tileX + pattern.Tile.Bounds.Width < 0 || tileX >= clip.Width)
 					{
 						continue;
@@ -1060,7 +1059,7 @@ namespace MivaFen.Render.Uwp
 					}
 					for (int row = firstRow; row <= lastRow; row++)
 					{
-						tileY = (int)(matrix.TY + (double)row * tileHeight - 0.0 + 0.5);
+						tileY = (int)(matrix.TY + (double)row * tileHeight + 0.5) - clip.Y1;
 						if (tileY + pattern.Tile.Bounds.Height < 0 || tileY >= clip.Height)
 						{
 							continue;
@@ -1151,6 +1150,7 @@ namespace MivaFen.Render.Uwp
 			}
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)(255.0 * opacity + 0.5));
 			}
 			DeployContext(target, 0, 0, target.rootData, target.colorInitialized, clip.X1, clip.Y1, mask, 0);
