@@ -38,11 +38,12 @@ namespace MivaFen.Render.Xamarin.iOS
 					this.bitMask = (1 << 4) - 1;
 					this.rowStride = (image.Width + 1) / 2;
 					break;
-				// With 8 bits there is one pixel per byte and rowStride stays 0, so only row 0 is
-				// ever read; bit depths other than 1, 2, 4 or 8 make the divide or shift
+				// With 8 bits there is one pixel per byte, so rowStride equals the width; bit
+				// depths other than 1, 2, 4 or 8 make the divide or shift
 				// misbehave.
 				default:
 					this.bitMask = 0xFF;
+					this.rowStride = image.Width;
 					break;
 
 			}
