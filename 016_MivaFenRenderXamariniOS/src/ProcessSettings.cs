@@ -699,6 +699,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			EnableDialog(fontProgram, fontDescriptor, dictionary.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, true, fontSubstitution);
 
 
+			if (fontProgram.GenerateMenuItem == null) return null;
+
 			var cc = fontProgram.GenerateMenuItem.ChangeIcon;
 
 			if (cc == null) return null;
@@ -743,8 +745,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			}
 
-			// Reading ChangeIcon here requires an encoding to have been set above; a font with no
-			// Encoding leaves AddWindow null.
+			// A font with no Encoding leaves AddWindow null and is not loaded.
+			if (fontProgram.AddWindow == null) return null;
+
 			fontProgram.CopyFile = fontProgram.AddWindow.ChangeIcon;
 
 			if (sde == ServerConverter.developerModeClick || sde == ServerConverter.valuesID)
@@ -999,7 +1002,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			var bbox = dictionary[PdfNames.FontBBox] as PdfCosArray;
 
-			if (bbox != null && bbox.Length == 6)
+			if (bbox != null && bbox.Length == 4)
 			{
 				font3Program.HideActivity = PackageStack.TestAction(bbox);
 			}

@@ -842,6 +842,11 @@ namespace MivaFen.Render.Uwp
                 #endregion 
             }
 
+            if (keywordsPathControl.EnableAspect == null)
+            {
+                return null;
+            }
+
             keywordsPathControl.PublishTemplate = keywordsPathControl.EnableAspect.PrintActivity;
 
             // Runs only for the two font kinds that address glyphs directly, reading the map again
@@ -1081,7 +1086,7 @@ namespace MivaFen.Render.Uwp
 
             if (fontBBoxArray != null)
             {
-                if (fontBBoxArray.Length == 6)
+                if (fontBBoxArray.Length == 4)
                 {
                     font.CheckDatabase = OutlineDesigner.Disable(fontBBoxArray);
                 }

@@ -730,6 +730,11 @@ namespace MivaFen.Render.Uwp
         }
       }
 
+      if (updateTreeNode.ConnectDeployment == null)
+      {
+        return null;
+      }
+
       updateTreeNode.OrderEmulator = updateTreeNode.ConnectDeployment.GenerateTreeNode;
 
       if (addressingAssistant == PageInfo.currentOutput || addressingAssistant == PageInfo.versionHeader)
@@ -946,7 +951,7 @@ namespace MivaFen.Render.Uwp
       }
 
       PdfCosArray fontBBox = currentOutput[PdfNames.FontBBox] as PdfCosArray;
-      if (fontBBox != null && fontBBox.Length == 6)
+      if (fontBBox != null && fontBBox.Length == 4)
       {
         type3FontImpl.SortDevice = ComponentType.CloneCondition(fontBBox);
       }

@@ -676,6 +676,11 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }
+            if (result.SortPackage == null)
+            {
+                return null;
+            }
+
             result.ConnectAspect = result.SortPackage.JoinToolbox;
             // For scope activeCategory or manager the map is read again with ReadUShort, replacing
             // the table read above.
@@ -842,7 +847,7 @@ namespace MivaFen.Render.Uwp
                 pathLayout.ListDialog = new PdfMatrix(matrix[0], matrix[1], matrix[2], matrix[3], matrix[4], matrix[5]);
             }
 
-            if (activeCategory[PdfNames.FontBBox] is PdfCosArray fontBBox && fontBBox.Length == 6)
+            if (activeCategory[PdfNames.FontBBox] is PdfCosArray fontBBox && fontBBox.Length == 4)
             {
                 pathLayout.ReduceTreeNode = DirectoryDictionary.LoadDrive(fontBBox);
             }
