@@ -23,6 +23,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// The stream length is one bit per pixel, with each row padded to whole bytes. For
 			// example, a width of 10 gives 2 bytes per row.
 			log=(surface.fontList+7)/8*surface.optionsCache;
+			rowStride=(int) ((surface.fontList+7)/8);
 		}
 
 		internal int LoadDeployment
