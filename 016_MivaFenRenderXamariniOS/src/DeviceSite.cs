@@ -240,10 +240,11 @@ namespace MivaFen.Render.Xamarin.iOS
                                 }
                             }
                         }
+                        display = display && enableOcOject;
                         ocgStack.Push(display);
                         // Visibility is ANDed with the enclosing state, so a visible group nested
                         // inside a hidden one stays hidden.
-                        enableOcOject = display && enableOcOject;
+                        enableOcOject = display;
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BeginMarkedContentSequence) //BMC
@@ -1594,8 +1595,8 @@ namespace MivaFen.Render.Xamarin.iOS
                         string policy = optag.GetKeyValueAsString(PdfNames.P, "/AnyOn");
                         switch (policy)
                         {
-                            // With an empty group list, AllOn gives true, AnyOn false, AnyOff true
-                            // and AllOff false.
+                            // With an empty group list, AllOn gives true, AnyOn false, AnyOff false
+                            // and AllOff true.
                             case "/AllOn":
                                 display = true;
                                 for (int i = 0; i < checks.Length; i++)
@@ -1613,20 +1614,20 @@ namespace MivaFen.Render.Xamarin.iOS
                             // AnyOff is true when at least one group is off, that is, when not
                             // every group is on.
                             case "/AnyOff":
-                                display = false;
-                                for (int i = 0; i < checks.Length; i++)
-                                {
-                                    display = display || checks[i];
-                                }
-                                display = !display;
-                                break;
-                            // AllOff is true when at least one group is on, that is, when not
-                            // every group is off.
-                            case "/AllOff":
                                 display = true;
                                 for (int i = 0; i < checks.Length; i++)
                                 {
                                     display = display && checks[i];
+                                }
+                                display = !display;
+                                break;
+                            // AllOff is true when no group is on, that is, when every group is
+                            // off.
+                            case "/AllOff":
+                                display = false;
+                                for (int i = 0; i < checks.Length; i++)
+                                {
+                                    display = display || checks[i];
                                 }
                                 display = !display;
                                 break;

@@ -247,11 +247,12 @@ namespace MivaFen.Render.Xamarin.iOS
                                 }
                             }
                         }
-                        _OptionalContentSequenceVisibility.Push(visible);
                         // Visibility is combined with the enclosing sequence, so a hidden outer
                         // layer also hides everything nested inside it, whatever the inner layer
                         // says.
-                        _IsOptionalContentSequenceActive = visible && _IsOptionalContentSequenceActive;
+                        visible = visible && _IsOptionalContentSequenceActive;
+                        _OptionalContentSequenceVisibility.Push(visible);
+                        _IsOptionalContentSequenceActive = visible;
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
@@ -1534,7 +1535,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                         // The policy defaults to AnyOn. For example, with one group on and one
                         // off, AllOn and AllOff are false, while AnyOn and AnyOff are true. With
-                        // an empty array, AllOn and AnyOff are true. An unrecognised policy leaves
+                        // an empty array, AllOn and AllOff are true. An unrecognised policy leaves
                         // the result true.
                         string policy = ocDict.GetKeyValueAsString(PdfNames.P, PdfLayerVisibilityPolicy.AnyOn);
                         if (policy == PdfLayerVisibilityPolicy.AllOn)
@@ -1555,19 +1556,19 @@ namespace MivaFen.Render.Xamarin.iOS
                         }
                         else if (policy == PdfLayerVisibilityPolicy.AnyOff)
                         {
-                            visibility = false;
+                            visibility = true;
                             for (int i = 0; i < ocVisibilityArray.Length; i++)
                             {
-                                visibility = visibility || ocVisibilityArray[i];
+                                visibility = visibility && ocVisibilityArray[i];
                             }
                             visibility = !visibility;
                         }
                         else if (policy == PdfLayerVisibilityPolicy.AllOff)
                         {
-                            visibility = true;
+                            visibility = false;
                             for (int i = 0; i < ocVisibilityArray.Length; i++)
                             {
-                                visibility = visibility && ocVisibilityArray[i];
+                                visibility = visibility || ocVisibilityArray[i];
                             }
                             visibility = !visibility;
                         }

@@ -289,11 +289,12 @@ namespace MivaFen.Render.Xamarin.iOS
 							}
 						}
 
+						isContentVisible = isContentVisible && m_isOptionalContentVisible;
 						m_numberOfGraphicsStateRestores.Push(isContentVisible);
 						// Visibility is combined with AND so hidden content stays hidden inside
-						// nested visible groups. The EMC branch instead takes the top of the
-						// stack, not the AND of all entries.
-						m_isOptionalContentVisible = isContentVisible && m_isOptionalContentVisible;
+						// nested visible groups. The stack holds that combined value, since the
+						// EMC branch takes the top of the stack.
+						m_isOptionalContentVisible = isContentVisible;
 					}
 
 				}
@@ -1697,7 +1698,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 
 						// The visibility policy defaults to AnyOn when P is absent. An empty list
-						// gives AllOn true, AnyOn false, AnyOff true and AllOff false.
+						// gives AllOn true, AnyOn false, AnyOff false and AllOff true.
 						string policy = propertiesDictionary.GetKeyValueAsString(PdfNames.P, "AnyOn");
 
 						switch (policy)
@@ -1724,11 +1725,11 @@ namespace MivaFen.Render.Xamarin.iOS
 								break;
 							case "AnyOff":
 								{
-									isContentVisible = false;
+									isContentVisible = true;
 
 									for (int i = 0; i < oCGs.Length; i++)
 									{
-										isContentVisible = isContentVisible || oCGs[i];
+										isContentVisible = isContentVisible && oCGs[i];
 									}
 
 									isContentVisible = !isContentVisible;
@@ -1737,11 +1738,11 @@ namespace MivaFen.Render.Xamarin.iOS
 								break;
 							case "AllOff":
 								{
-									isContentVisible = true;
+									isContentVisible = false;
 
 									for (int i = 0; i < oCGs.Length; i++)
 									{
-										isContentVisible = isContentVisible && oCGs[i];
+										isContentVisible = isContentVisible || oCGs[i];
 									}
 
 									isContentVisible = !isContentVisible;

@@ -270,10 +270,11 @@ namespace MivaFen.Render.Xamarin.iOS
                             }
                         }
 
+                        isVisible = isVisible & m_VisibleByOptionalContentGroup;
                         m_VisibleByOptionalContentGroupStack.Push(isVisible);
                         // Visibility is ANDed with the current flag, so content nested inside a
                         // hidden group stays hidden even when its own group is visible.
-                        m_VisibleByOptionalContentGroup = isVisible & m_VisibleByOptionalContentGroup;
+                        m_VisibleByOptionalContentGroup = isVisible;
                     }
                 }
                 else if ((int)op == 4345155)

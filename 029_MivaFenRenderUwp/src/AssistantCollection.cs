@@ -257,10 +257,11 @@ namespace MivaFen.Render.Uwp
 								}
 							}
 						}
+						isVisible &= this.isContentVisible;
 						this.visibilityStack.Push(isVisible);
 						// Visibility is combined with AND, so content inside a hidden layer stays
 						// hidden even if an inner layer is visible.
-						this.isContentVisible &= isVisible;
+						this.isContentVisible = isVisible;
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BMC)

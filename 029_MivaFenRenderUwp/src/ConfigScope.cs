@@ -238,8 +238,9 @@ namespace MivaFen.Render.Uwp
 					}
 					// Each BDC pushes its own visibility. Effective visibility is ANDed with the
 					// enclosing state, so a hidden parent hides all its children.
+					visibility = visibility && currentLayerIsVisible;
 					layerStack.Push(visibility);
-					currentLayerIsVisible = visibility && currentLayerIsVisible;
+					currentLayerIsVisible = visibility;
 					return;
 				}
 			}

@@ -240,11 +240,12 @@ namespace MivaFen.Render.Uwp
                         }
                     }
 
+                    visible = visible & this.managerHandle;
                     this.idAvailable.Push(visible);
 
                     // Visibility is ANDed with the current state, so content nested inside a
                     // hidden group stays hidden even if its own group is on.
-                    this.managerHandle = visible & this.managerHandle;
+                    this.managerHandle = visible;
                 }
             }
             else if (op == PdfContentStreamOperatorType.BMC)

@@ -288,10 +288,11 @@ namespace MivaFen.Render.Uwp
                         }
                     }
 
+                    visible &= m_visibility;
                     m_visibilityStack.Push(visible);
                     // Visibility is ANDed with the enclosing state, so a hidden outer layer keeps
                     // nested content hidden.
-                    m_visibility &= visible;
+                    m_visibility = visible;
                 }
 
                 return;

@@ -305,11 +305,12 @@ namespace MivaFen.Render.Uwp
 								}
 							}
 						}
+						visible = visible && currentValues;
 						logEnabled.Push(visible);
 						// Visibility nests: content is drawn only if this layer and every
 						// enclosing one are visible. For example, a visible group inside a hidden
 						// group stays hidden.
-						currentValues = (visible && currentValues);
+						currentValues = visible;
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BeginMarkedContentProperty)

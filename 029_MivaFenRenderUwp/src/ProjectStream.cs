@@ -264,10 +264,11 @@ namespace MivaFen.Render.Uwp
                             }
                         }
                     }
+                    stackVisible &= _visibile;
                     _visibilityStack.Push(stackVisible);
                     // Visibility is combined with AND, so content inside a hidden layer stays
                     // hidden even when an inner layer is on.
-                    _visibile &= stackVisible;
+                    _visibile = stackVisible;
                 }
 
             }
