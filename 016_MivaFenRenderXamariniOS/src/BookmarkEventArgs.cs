@@ -642,7 +642,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			LoadFontDescriptor(fontInfo, fontDescriptor, cidFont.GetKeyValueAsString(PdfNames.BaseFont, ""), subtypeKey, true, substitution);
 
-			ControlEditor font = fontInfo.BuildSymbol.FindClient;
+			ControlEditor font = fontInfo.BuildSymbol != null ? fontInfo.BuildSymbol.FindClient : null;
 			if (font == null)
 			{
 				return null;

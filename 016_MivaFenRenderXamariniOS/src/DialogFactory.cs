@@ -692,7 +692,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             LoadFontDescriptor(font, fontDescriptor, cidFont.GetKeyValueAsString(PdfNames.BaseFont, ""), subType, true, fontSubstitution);
 
-            AddinLoader fontProgram = font.CloseTextFile.NavigateComponent;
+            AddinLoader fontProgram = font.CloseTextFile != null ? font.CloseTextFile.NavigateComponent : null;
             // Substitution may leave no usable program; the composite font is then dropped.
             if (fontProgram == null) { return null; }
 
@@ -737,8 +737,10 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             }
 
-            // RegisterPlugin must be set by this point; an encoding that is neither a name nor a
-            // stream leaves it null and this line fails.
+            // An encoding that is neither a name nor a stream leaves RegisterPlugin null; such a
+            // font is not loaded.
+            if (font.RegisterPlugin == null) { return null; }
+
             font.HideAspect = font.RegisterPlugin.NavigateComponent;
 
             // For these program types the map is read again with a reader helper, replacing the

@@ -742,7 +742,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     }
                     else if (cmapName.Value == "Identity-V")
                     {
-                        fontImageList.FontEncoding = FontEncodingFactory.CreateEncoding(true, 2);
+                        fontImageList.FontEncoding = FontEncodingFactory.CreateEncoding(false, 2);
                     }
                 }
 
@@ -806,6 +806,11 @@ namespace MivaFen.Render.Xamarin.iOS
                         }break;
                 }
 
+            }
+
+            if (fontImageList.FontEncoding == null)
+            {
+                return null;
             }
 
             fontImageList.LookupTable = fontImageList.FontEncoding.LookupTable;

@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			SaveLine(nextCaption, widthPage, wrapperMap.GetKeyValueAsString(PdfNames.BaseFont, ""), nextPath3, true, windowPosition);
 
-            var nextPath2 = nextCaption.CloneNode.CheckXmlFile as PaneService;
+            var nextPath2 = nextCaption.CloneNode != null ? nextCaption.CloneNode.CheckXmlFile as PaneService : null;
 
 						// Could not load file
 						if (nextPath2 == null) return null;
@@ -130,6 +130,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					nextCaption.UpdateView = ContextDictionary.JoinActivator(SymbolLoader.DisableDevice(477));
                 }
             }
+
+            if (nextCaption.SortRegistry == null) return null;
 
             // Build maps for CIDToGIDMap
             nextCaption.RebuildMethod = nextCaption.SortRegistry.CheckXmlFile;

@@ -616,7 +616,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				string registry = systemInfo.GetKeyValueAsString(PdfNames.Registry, "");
 				string ordering = systemInfo.GetKeyValueAsString(PdfNames.Ordering, "");
-				collection = registry + "-" + ordering;
+				int supplement = (int)systemInfo.GetKeyValueAsNumber(PdfNames.Supplement, 0);
+				collection = registry + "-" + ordering + "-" + supplement.ToString();
 			}
 
 			// Identity names map 2-byte codes straight to CIDs. The boolean selects horizontal or
@@ -650,7 +651,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					}
 					else if (cmapName.Value == "Identity-V")
 					{
-						font.NavigateRegistry = MemoryFactory.AttachDeployment(true, 2);
+						font.NavigateRegistry = MemoryFactory.AttachDeployment(false, 2);
 					}
 				}
 				
@@ -663,7 +664,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			string subType = cidFont.GetKeyValueAsString(PdfNames.Subtype, "");
 			LoadFontDescriptor(font, descriptor, cidFont.GetKeyValueAsString(PdfNames.BaseFont, ""), subType, true, substitution);
-			ImageProvider fontFile = font.BuildDatabase.IncreasePlugin;
+			ImageProvider fontFile = font.BuildDatabase != null ? font.BuildDatabase.IncreasePlugin : null;
 
 			if (fontFile == null)
 				return null;
@@ -711,6 +712,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					font.JoinActivity = MemoryFactory.SelectStub("Identity-H");
 				}
 			}
+
+			if (font.NavigateRegistry == null)
+				return null;
 
 			font.UncheckImage = font.NavigateRegistry.IncreasePlugin;
 
@@ -913,8 +917,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				PdfCosArray boundingBox = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
 				if (boundingBox != null)
 				{
-					// The bounding box is replaced only when the array has six elements.
-					if (boundingBox.Length == 6)
+					// The bounding box is replaced only when the array has four elements.
+					if (boundingBox.Length == 4)
 					{
 						type3Font.BatchBuildComponent = CommandSite.QuoteComponent(boundingBox);
 					}

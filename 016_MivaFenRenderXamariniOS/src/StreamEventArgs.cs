@@ -741,7 +741,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			string subtype = cidFontDict.GetKeyValueAsString(PdfNames.Subtype, "");
 			LoadFontDescriptor(cmap_info, font_dict_sec, cidFontDict.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, true, substitution);
-			font = cmap_info.DetachActivity.AllocateSymbol;
+			font = cmap_info.DetachActivity != null ? cmap_info.DetachActivity.AllocateSymbol : null;
 
 			if (font == null)
 			{
@@ -789,8 +789,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			}
 
-			// This step assumes that an encoding was set above; a font whose Encoding is missing
-			// or of another type leaves this unset.
+			// A font whose Encoding is missing or of another type has no code map and is not loaded.
+			if (cmap_info.IncreaseSolution == null)
+			{
+				return null;
+			}
+
 			cmap_info.ShowNetwork = cmap_info.IncreaseSolution.AllocateSymbol;
 
 			if (map_resolution == IconFactory.nameInstance || map_resolution == IconFactory.childFont)
