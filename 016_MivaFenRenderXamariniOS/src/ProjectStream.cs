@@ -80,10 +80,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
             bitmap = _renderingSurface.Bitmap;
 
-            // The data begins offset * 2 bytes into the scratch buffer, not at 0, even though the
-            // conversion filled it from 0.
+            // The data begins at 0 in the scratch buffer, matching where the conversion filled
+            // it.
             syncObjectSet.DisconnectForm(bitmap[y - _renderingSurface.Bounds.Y1],
-                (x - _renderingSurface.Bounds.X1) * 2, length, _pixels, offset * 2, mask, maskOffset);
+                (x - _renderingSurface.Bounds.X1) * 2, length, _pixels, 0, mask, maskOffset);
         }
 
         internal override void ReplaceFile(PdfRenderingSurface source, int sourceX, int sourceY, int length,
@@ -124,7 +124,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 // column stays in pixels.
                 syncObjectSet.DisconnectForm(bitmap[i + destY - _renderingSurface.Bounds.Y1],
                     (destX - _renderingSurface.Bounds.X1) * 2, length, sourceBitmap[i + sourceY - source.Bounds.Y1],
-                    sourceX * 2, maskBitmap[i * srcIncrement], sourceOffset);
+                    (sourceX - source.Bounds.X1) * 2, maskBitmap[i * srcIncrement], sourceOffset);
             }
         }
     }
