@@ -34,6 +34,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 default:
                     this.valueMask = 255;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }

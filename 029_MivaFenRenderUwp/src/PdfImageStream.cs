@@ -170,6 +170,7 @@ namespace MivaFen.Render.Uwp
                     break;
                 default:
                     nClrBits = 255;
+                    nStride = childOutput;
                     return;
             }
         }
@@ -783,6 +784,7 @@ namespace MivaFen.Render.Uwp
                     break;
                 default:
                     cmask = 255;
+                    nStride = pImage.Width;
                     return;
             }
         }
