@@ -881,10 +881,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     if (transGroup != null)
                     {
-                        // A transparency group under normal blending needs the device-space box
-                        // too. Under non-normal blending it was already transformed above and must
+                        // A transparency group under normal blending and no soft mask needs the device-space box
+                        // too. Otherwise it was already transformed above and must
                         // not be transformed twice.
-                        if (rgs.BlendMode == PdfBlendMode.Normal && pagePositionCancel == false)
+                        if (rgs.BlendMode == PdfBlendMode.Normal && rgs.NavigateMemory == null && pagePositionCancel == false)
                         {
                             TemplateInfo.CopyPackage(xfMatrix, bbox);
                         }

@@ -240,10 +240,11 @@ namespace MivaFen.Render.Xamarin.iOS {
 
 				// Annotations and fields are always drawn with text, images and graphics enabled,
 				// whatever the caller chose for page content. The caller's flags are put back
-				// afterwards; an exception in the loop skips that restore.
+				// afterwards, also when the loop throws.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try {
 
 				for ( int i = 0; i < this.lastWrapper.Annotations.Count; i++ ) {
 
@@ -271,9 +272,11 @@ namespace MivaFen.Render.Xamarin.iOS {
 					this.CloseStub( this.lastWrapper.Annotations[i] );
 				}
 
+				} finally {
 				settings.RenderText = renderText;
 				settings.RenderImages = renderImages;
 				settings.RenderGraphics = renderGraphics;
+				}
 			}
 			catch ( PdfInvalidPageContentException ) {
 
@@ -630,7 +633,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 
 					if ( group != null ) {
 
-						if ( state.BlendMode == PdfBlendMode.Normal && this.variableToken == false ) {
+						if ( state.BlendMode == PdfBlendMode.Normal && state.ClearActivator == null && this.variableToken == false ) {
 
 							ViewInfo.UpdateWindow( m_AppearanceMatrix, quad );
 						}

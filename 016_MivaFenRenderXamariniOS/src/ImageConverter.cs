@@ -170,14 +170,15 @@ namespace MivaFen.Render.Xamarin.iOS {
                     this.activeParsers.Remove(page);
                 }
                 // Text, image and graphics drawing are forced on while annotations are drawn, and
-                // the caller's settings are restored afterwards. An exception or a cancel return
-                // skips the restore.
+                // the caller's settings are restored afterwards, also after an exception or a cancel
+                // return.
                 bool text = settings.RenderText;
                 bool images = settings.RenderImages;
                 bool graphics = settings.RenderGraphics;
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
+                try {
                 bool ok;
                 for (int i = 0; i < this.pdfPage.Annotations.Count; i++) {
                     if (this.cancelled) {
@@ -196,9 +197,11 @@ namespace MivaFen.Render.Xamarin.iOS {
                         this.RenderAnnotation(this.pdfPage.Annotations[i]);
                     }
                 }
+                } finally {
                 settings.RenderText = text;
                 settings.RenderImages = images;
                 settings.RenderGraphics = graphics;
+                }
             } catch (PdfInvalidPageContentException) {
                 if (settings.ErrorHandling == PdfRenderingErrorHandling.Default || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors) {
                     throw;

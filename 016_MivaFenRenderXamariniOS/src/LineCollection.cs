@@ -748,7 +748,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					PdfTransparencyGroup group = form.TransparencyGroup as PdfTransparencyGroup;
 					if (group != null)
 					{
-						if (state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+						if (state.BlendMode == PdfBlendMode.Normal && state.GenerateGroup == null && !nextGenEngine)
 						{
 							ToolbarEditor.DeployResource(matrix, bbox);
 						}

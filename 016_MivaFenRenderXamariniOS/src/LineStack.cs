@@ -307,8 +307,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				// annotations are always rendered with text, images and graphics enabled
 				bool renderText = settings.RenderText;
 				// Annotations and form fields are always drawn with text, images and graphics on,
-				// whatever the page settings are. The original flags are put back after the
-				// loop finishes, and also before the early return on cancellation.
+				// whatever the page settings are. The original flags are put back on every exit
+				// from the loop, an early return on cancellation or an exception included.
 				bool renderImages = settings.RenderImages;
 				bool renderGraphics = settings.RenderGraphics;
 
@@ -319,7 +319,8 @@ namespace MivaFen.Render.Xamarin.iOS
 					settings.RenderText = true;
 					settings.RenderImages = true;
 					settings.RenderGraphics = true;
-
+					try
+					{
 					for (int i = 0; i < page.Annotations.Count; i++)
 					{
 						if (cancelled == true)
@@ -365,10 +366,14 @@ namespace MivaFen.Render.Xamarin.iOS
 						}
 					}
 
+					}
+					finally
+					{
 					// restore renderer draw options
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
+					}
 				}
 
 				// execute any pending or unfinished rendering operations if any
@@ -939,7 +944,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					if (group != null)
 					{
 						// group blending needs clip to bbox in case no blend mode is set but group xobject is created
-						if (state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+						if (state.BlendMode == PdfBlendMode.Normal && state.SearchDrive == null && !nextGenEngine)
 						{
 							TreeNodeStack.InsertBookmark(formMatrix, bbox);
 						}

@@ -309,10 +309,12 @@ private void RebuildContext(MethodLayout renderingTarget, double dpiX, double dp
 				// render annotations
 				bool gstf = settings.RenderText; bool gsti = settings.RenderImages; bool gstg = settings.RenderGraphics;
 				// Text, image and graphics rendering are forced on for annotations so their
-				// appearances draw in full. The caller's flags are put back once the loop
-				// completes.
+				// appearances draw in full. The caller's flags are put back once the block
+				// is left.
 				settings.RenderText = true; settings.RenderImages = true; settings.RenderGraphics = true;
 
+				try
+				{
 				if (settings.InternalContext.Data == null)
 				{
 					for (int i = 0; i < this.managerCollection.Annotations.Count; i++)
@@ -346,6 +348,10 @@ private void RebuildContext(MethodLayout renderingTarget, double dpiX, double dp
 						}
 					}
 
+				}
+				}
+				finally
+				{
 					settings.RenderText = gstf; settings.RenderImages = gsti; settings.RenderGraphics = gstg;
 				}
 				renderingTarget.DisposeTextFile();
@@ -774,7 +780,7 @@ private void DisposeTextFile(PathSerializer hm)
                     PdfTransparencyGroup nscsGroup = xobj.TransparencyGroup as PdfTransparencyGroup;
                     if (nscsGroup != null)
                     {
-                        if (state.BlendMode == PdfBlendMode.Normal && !this.nextCategory)
+                        if (state.BlendMode == PdfBlendMode.Normal && state.ToggleGroup == null && !this.nextCategory)
                             DatabaseToken.ProcessAction(matrix, bbox);
 
                         this.FreeToolbar(bbox, rgs, nscsGroup);

@@ -267,10 +267,12 @@ namespace MivaFen.Render.Xamarin.iOS
 				bool graphics = settings.RenderGraphics;
 				// Annotation appearances are drawn with text, images and graphics forced on,
 				// whatever the page filters say. The saved values are put back once the annotation
-				// loop finishes.
+				// block is left.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 				if (settings.InternalContext.Data == null)
 				{
 					for (int i = 0; i < page.Annotations.Count; i++)
@@ -292,6 +294,10 @@ namespace MivaFen.Render.Xamarin.iOS
 							DrawAnnotation(page.Annotations[i], -1);
 						}
 					}
+				}
+				}
+				finally
+				{
 					settings.RenderText = text;
 					settings.RenderImages = images;
 					settings.RenderGraphics = graphics;
@@ -673,10 +679,10 @@ namespace MivaFen.Render.Xamarin.iOS
 					PdfTransparencyGroup group = form.TransparencyGroup as PdfTransparencyGroup;
 					if (group != null)
 					{
-						// For a transparency group with normal blending the same transform is
+						// For a transparency group with normal blending and no soft mask the same transform is
 						// applied here instead. It is never applied twice, because the branch
 						// above only runs when the blend mode is not normal or a soft mask is set.
-						if (state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+						if (state.BlendMode == PdfBlendMode.Normal && state.ReduceDrive == null && !nextGenEngine)
 						{
 							ProjectType.SplitPlugin(formMatrix, bbox);
 						}

@@ -239,10 +239,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 bool renderImages = settings.RenderImages;
                 bool renderGraphics = settings.RenderGraphics;
                 // Annotation appearances are always drawn in full regardless of the caller's text,
-                // image and graphics filters; the caller's values are put back after the loop.
+                // image and graphics filters; the caller's values are put back when the loop is left.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
+                try
+                {
                 if (settings.InternalContext.Data == null)
                 {
                     for (int annotationIndex = 0; annotationIndex < page.Annotations.Count; annotationIndex++)
@@ -274,6 +276,10 @@ namespace MivaFen.Render.Xamarin.iOS
                                 }
                         }
                     }
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -682,7 +688,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     PdfTransparencyGroup transparencyGroup = form.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                     {
-                        if (state.BlendMode == PdfBlendMode.Normal && (!nextGenEngine))
+                        if (state.BlendMode == PdfBlendMode.Normal && state.EnablePlugin == null && (!nextGenEngine))
                         {
                             MemoryType.NavigateTemplate(formMatrix, rectangle);
                         }

@@ -294,14 +294,16 @@ namespace MivaFen.Render.Uwp
           activeParsers.Remove(pluginStack);
         }
         // Annotations and fields are always drawn with text, images and graphics enabled. The
-        // caller's three flags are restored after the loop. An early return on stop or an
-        // exception skips that restore, so the flags stay true in those cases.
+        // caller's three flags are restored when the block is left, also on an early return on
+        // stop or an exception.
         bool renderText = settings.RenderText;
         bool renderImages = settings.RenderImages;
         bool renderGraphics = settings.RenderGraphics;
         settings.RenderText = true;
         settings.RenderImages = true;
         settings.RenderGraphics = true;
+        try
+        {
         
         // When InternalContext.Data is set, no annotations or fields are drawn at all.
         if (settings.InternalContext.Data == null)
@@ -356,6 +358,10 @@ namespace MivaFen.Render.Uwp
               RenderAnnotationAppearance(page.Annotations[annotationIndex], -1);
             }
           }
+        }
+        }
+        finally
+        {
           settings.RenderText = renderText;
           settings.RenderImages = renderImages;
           settings.RenderGraphics = renderGraphics;
@@ -751,7 +757,7 @@ namespace MivaFen.Render.Uwp
           PdfTransparencyGroup pdfTransparencyGroup = pdfFormXObject.TransparencyGroup as PdfTransparencyGroup;
           if (pdfTransparencyGroup != null)
           {
-            if (state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+            if (state.BlendMode == PdfBlendMode.Normal && state.NavigatePage == null && !nextGenEngine)
             {
               PackageStack.SearchRegistry(pdfMatrix, bbox);
             }

@@ -263,6 +263,8 @@ namespace MivaFen.Render.Uwp
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 
 				if (settings.InternalContext.Data == null)
 				{
@@ -299,6 +301,10 @@ namespace MivaFen.Render.Uwp
 						}
 					}
 
+				}
+				}
+				finally
+				{
 					settings.RenderText = old_render_texts;
 					settings.RenderImages = old_render_images;
 					settings.RenderGraphics = old_render_graphics;
@@ -735,7 +741,7 @@ namespace MivaFen.Render.Uwp
 					var xobjectTransGroup = formMatrix.TransparencyGroup as PdfTransparencyGroup;
 					if (xobjectTransGroup != null)
 					{
-						if (renderingState.BlendMode == PdfBlendMode.Normal && !m_uwpColors)
+						if (renderingState.BlendMode == PdfBlendMode.Normal && renderingState.SortProject == null && !m_uwpColors)
 							BuilderTable.CheckLine(xobjectCTM, d_bbox);
 
 						RenderTransparencyGroup(d_bbox, renderingState, xobjectTransGroup);

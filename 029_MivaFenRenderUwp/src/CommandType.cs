@@ -254,6 +254,7 @@ namespace MivaFen.Render.Uwp {
                 rendererSettings.RenderText = true;
                 rendererSettings.RenderImages = true;
                 rendererSettings.RenderGraphics = true;
+                try {
 
                 if (rendererSettings.InternalContext.Data == null) {
                     bool render;
@@ -298,6 +299,8 @@ namespace MivaFen.Render.Uwp {
                         }
                     }
 
+                }
+                } finally {
                     rendererSettings.RenderText = text;
                     rendererSettings.RenderImages = images;
                     rendererSettings.RenderGraphics = graphics;
@@ -676,7 +679,7 @@ namespace MivaFen.Render.Uwp {
                     var tGroup = formXObj.TransparencyGroup as PdfTransparencyGroup;
 
                     if (tGroup != null) {
-                        if (gs.BlendMode == PdfBlendMode.Normal && !this.isNextGen) {
+                        if (gs.BlendMode == PdfBlendMode.Normal && gs.HideRegistry == null && !this.isNextGen) {
                             // clip to bounding box, might be un-empty path
                             AddinLoader.CleanActivator(finalMatrix, bbox);
                         }

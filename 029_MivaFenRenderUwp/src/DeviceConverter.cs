@@ -249,6 +249,8 @@ namespace MivaFen.Render.Uwp
                 rendererSettings.RenderText = true;
                 rendererSettings.RenderImages = true;
                 rendererSettings.RenderGraphics = true;
+                try
+                {
 
                 for (int i = 0; i < _page.Annotations.Count; i++)
                 {
@@ -287,11 +289,15 @@ namespace MivaFen.Render.Uwp
                     }
                 }
 
-                // These flags are restored only on the normal path. An exception or an early
-                // return on cancel leaves them forced to true.
+                }
+                finally
+                {
+                // These flags are restored on every path, also after an exception or an early
+                // return on cancel.
                 rendererSettings.RenderText = oldRenderText;
                 rendererSettings.RenderImages = oldRenderImages;
                 rendererSettings.RenderGraphics = oldRenderGraphics;
+                }
             }
             catch (Core.Exceptions.PdfInvalidPageContentException)
             {
@@ -672,10 +678,10 @@ namespace MivaFen.Render.Uwp
 
                     if (group != null)
                     {
-                        // The bbox is transformed here only for a Normal blend mode. The
-                        // non-Normal case was already transformed above, and doing it twice would
+                        // The bbox is transformed here only for a Normal blend mode and no soft mask. The
+                        // other cases were already transformed above, and doing it twice would
                         // move the box twice.
-                        if (renderingState.BlendMode == PdfBlendMode.Normal && !_isVectorRendering)
+                        if (renderingState.BlendMode == PdfBlendMode.Normal && renderingState.NavigateEditor == null && !_isVectorRendering)
                         {
                             oldCTM.PrintDirectory(bbox);
                         }

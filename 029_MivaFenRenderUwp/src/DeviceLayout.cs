@@ -450,6 +450,8 @@ namespace MivaFen.Render.Uwp
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
+                try
+                {
 
                 if (settings.Data == null)
                 {
@@ -493,9 +495,12 @@ namespace MivaFen.Render.Uwp
                         }
                     }
 
-                    // The saved flags are restored only on this path. When settings.Data is set,
-                    // or when the method returns early after a stop, the forced values stay in the
-                    // settings.
+                }
+                }
+                finally
+                {
+                    // The saved flags are restored on every path, also when settings.Data is set
+                    // or when the method returns early after a stop.
                     settings.RenderText = oldRenderText;
                     settings.RenderImages = oldRenderImages;
                     settings.RenderGraphics = oldRenderGraphics;
@@ -825,9 +830,9 @@ namespace MivaFen.Render.Uwp
 
                     if (transparencyGroup != null)
                     {
-                        // When the blend mode is not Normal, the BBox was already transformed
+                        // When the blend mode is not Normal or a soft mask is set, the BBox was already transformed
                         // above, so it is not transformed a second time.
-                        if (state.BlendMode == PdfBlendMode.Normal && _usePalazzo == false)
+                        if (state.BlendMode == PdfBlendMode.Normal && state.AttachActivator == null && _usePalazzo == false)
                         {
                             ImageAttribute.NavigateMethod(xFromMatrix, bbox);
                         }

@@ -295,8 +295,8 @@ namespace MivaFen.Render.Uwp
                 }
 
                 // Annotations are drawn with text, images and graphics all on, regardless of the
-                // page settings; the saved values are put back only after the annotation loop
-                // finishes, not on an early return or an exception.
+                // page settings; the saved values are put back when the annotation block
+                // is left, also on an early return or an exception.
                 bool restoreText = settings.RenderText;
                 bool restoreImages = settings.RenderImages;
                 bool restoreGraphics = settings.RenderGraphics;
@@ -304,6 +304,8 @@ namespace MivaFen.Render.Uwp
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
+                try
+                {
 
                 if (settings.InternalContext.Data == null)
                 {
@@ -349,6 +351,10 @@ namespace MivaFen.Render.Uwp
                         }
                     }
 
+                }
+                }
+                finally
+                {
                     settings.RenderText = restoreText;
                     settings.RenderImages = restoreImages;
                     settings.RenderGraphics = restoreGraphics;
@@ -829,9 +835,9 @@ namespace MivaFen.Render.Uwp
                     PdfTransparencyGroup group = subFormXObj.TransparencyGroup as PdfTransparencyGroup;
                     if (group != null)
                     {
-                        // Transparency groups under normal blending also need the mapped bbox on
+                        // Transparency groups under normal blending and no soft mask also need the mapped bbox on
                         // the old engine; the next generation engine keeps it in form space.
-                        if (parentState.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+                        if (parentState.BlendMode == PdfBlendMode.Normal && parentState.OrderComponent == null && !nextGenEngine)
                         {
                             TreeNodeStack.QuotePlugin(matrtix, bboxCoordinates);
                         }

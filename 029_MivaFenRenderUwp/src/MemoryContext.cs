@@ -227,6 +227,8 @@ namespace MivaFen.Render.Uwp
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
+				try
+				{
 				// The saved flags are put back only on this branch; an early return on stop, or an
 				// exception, leaves all three set to true.
 				if (settings.Data == null)
@@ -275,6 +277,10 @@ namespace MivaFen.Render.Uwp
 						}
 					}
 
+				}
+				}
+				finally
+				{
 					settings.RenderText = fortext;
 					settings.RenderImages = forimages;
 					settings.RenderGraphics = forgraphics;
@@ -729,7 +735,7 @@ namespace MivaFen.Render.Uwp
 					PdfTransparencyGroup transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null)
 					{
-						if (state.BlendMode == PdfBlendMode.Normal && !this.nextGenEngine)
+						if (state.BlendMode == PdfBlendMode.Normal && state.DisconnectNode == null && !this.nextGenEngine)
 						{
 							CommandStream.OpenDatabase(matrix, bboxArr);
 						}

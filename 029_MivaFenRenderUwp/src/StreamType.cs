@@ -291,14 +291,16 @@ namespace MivaFen.Render.Uwp
                 }
 
                 // The text, image and graphics switches are forced on while annotation appearances
-                // are drawn, so those switches filter only page content. They are restored after
-                // the loop.
+                // are drawn, so those switches filter only page content. They are restored when
+                // the block is left.
                 bool renderText = activeEncoding.RenderText;
                 bool renderImages = activeEncoding.RenderImages;
                 bool renderGraphics = activeEncoding.RenderGraphics;
                 activeEncoding.RenderText = true;
                 activeEncoding.RenderImages = true;
                 activeEncoding.RenderGraphics = true;
+                try
+                {
                 // Annotations are drawn only when Data is null.
                 if (activeEncoding.Data == null)
                 {
@@ -334,6 +336,10 @@ namespace MivaFen.Render.Uwp
                         i++;
                     }
 
+                }
+                }
+                finally
+                {
                     activeEncoding.RenderText = renderText;
                     activeEncoding.RenderImages = renderImages;
                     activeEncoding.RenderGraphics = renderGraphics;
@@ -791,7 +797,7 @@ namespace MivaFen.Render.Uwp
                     var transGroup = form.TransparencyGroup as PdfTransparencyGroup;
                     if (transGroup != null)
                     {
-                        if (synchronousInvoker.BlendMode == PdfBlendMode.Normal && outputID == false)
+                        if (synchronousInvoker.BlendMode == PdfBlendMode.Normal && synchronousInvoker.AddProject == null && outputID == false)
                         {
                             ComponentDesigner.ExitDeployment(inferiorCTM, bbox);
                         }
