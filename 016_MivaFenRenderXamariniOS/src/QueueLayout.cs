@@ -106,10 +106,7 @@ namespace MivaFen.Render.Xamarin.iOS
             if (matrix == null)
                 return;
 			
-			PdfCosArray cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			
-            if (cosArray == null)
-                return;
+			PdfCosArray cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			
 			if (cosArray.Length < 4)
                 return;
@@ -154,9 +151,7 @@ namespace MivaFen.Render.Xamarin.iOS
             if (matrix == null)
                 return;
 
-            var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosArray == null)
-                return;
+            var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             if (cosArray.Length < 4)
                 return;
@@ -789,7 +784,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (var i = 0; i < vs.Length; i++)
                 vs[i] = new OptionsStack();
 
-            if (!fPainter.ProcessCondition(vs, 0, vs.Length, transform, renderingIntent))
+            if (!fPainter.ProcessCondition(vs, 0, (int)verticesPerRow, transform, renderingIntent))
                 return;
 			
 			var currAddress = 0;
@@ -845,7 +840,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (var i = 0; i < vs.Length; i++)
                 vs[i] = new OptionsStack();
 
-            if (!fPainter.ProcessCondition(vs, 0, vs.Length, transform, renderingIntent))
+            if (!fPainter.ProcessCondition(vs, 0, (int) verticesPerRow, transform, renderingIntent))
                 return;
 
             var currAddress = 0;
@@ -1144,9 +1139,7 @@ namespace MivaFen.Render.Xamarin.iOS
             if (matrix == null)
                 return;
 
-            var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosArray == null)
-                return;
+            var cosArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             if (cosArray.Length < 4)
                 return;
@@ -1552,7 +1545,7 @@ namespace MivaFen.Render.Xamarin.iOS
             for (var i = 0; i < vs.Length; i++)
                 vs[i] = new OptionsStack();
 
-            if (!fPainter.ProcessCondition(vs, 0, vs.Length, transform, renderingIntent))
+            if (!fPainter.ProcessCondition(vs, 0, (int)verticesPerRow, transform, renderingIntent))
                 return;
 
 

@@ -55,8 +55,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -96,8 +96,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -617,7 +617,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				vertices[i] = new ComponentInfo();
 			}
-			if (!reader.OrderTemplate(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.OrderTemplate(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -661,7 +661,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				vertices[i] = new ComponentInfo();
 			}
-			if (!reader.OrderTemplate(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.OrderTemplate(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -909,8 +909,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1270,7 +1270,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				vertices[i] = new ComponentInfo();
 			}
-			if (!reader.OrderTemplate(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.OrderTemplate(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}

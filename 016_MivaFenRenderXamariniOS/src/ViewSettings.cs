@@ -291,8 +291,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -336,8 +336,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -931,7 +931,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 p_s[i] = new NetworkSettings();
             }
 
-            if (!p0.UpdateTemplate(p_s, 0, p_s.Length, nextPath, managerPosition))
+            if (!p0.UpdateTemplate(p_s, 0, p_t, nextPath, managerPosition))
             {
                 return;
             }
@@ -982,7 +982,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 p_s[i] = new NetworkSettings();
             }
 
-            if (!p0.UpdateTemplate(p_s, 0, p_s.Length, nextPath, managerPosition))
+            if (!p0.UpdateTemplate(p_s, 0, p_t, nextPath, managerPosition))
             {
                 return;
             }
@@ -1021,8 +1021,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = wrapperMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1429,7 +1429,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 p_s[i] = new NetworkSettings();
             }
 
-            if (!p0.UpdateTemplate(p_s, 0, p_s.Length, nextPath, managerPosition))
+            if (!p0.UpdateTemplate(p_s, 0, p_t, nextPath, managerPosition))
             {
                 return;
             }

@@ -90,9 +90,10 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            // Domain must give four numbers: xmin, xmax, ymin and ymax. Without them nothing is
-            // drawn.
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            // Domain gives four numbers: xmin, xmax, ymin and ymax, [0 1 0 1] when it is missing.
+            // With fewer nothing is drawn.
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -152,7 +153,8 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -880,8 +882,8 @@ namespace MivaFen.Render.Uwp
                 vertices[i] = new SolutionContext();
             }
 
-            // The first fill loads both halves. Any failure before the loop draws nothing.
-            if (!tree.ShowStub(vertices, 0, vertices.Length, transform, options))
+            // The first fill loads the first half. Any failure before the loop draws nothing.
+            if (!tree.ShowStub(vertices, 0, verticesPerRow, transform, options))
             {
                 return;
             }
@@ -947,7 +949,7 @@ namespace MivaFen.Render.Uwp
                 vertices[i] = new SolutionContext();
             }
 
-            if (!tree.ShowStub(vertices, 0, vertices.Length, transform, options))
+            if (!tree.ShowStub(vertices, 0, verticesPerRow, transform, options))
             {
                 return;
             }
@@ -1296,7 +1298,8 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1770,8 +1773,8 @@ namespace MivaFen.Render.Uwp
                 vertices[i] = new SolutionContext();
             }
 
-            // Both rows must load before any cell can be drawn.
-            if (!tree.ShowStub(vertices, 0, vertices.Length, transform, options))
+            // The first row must load before any cell can be drawn.
+            if (!tree.ShowStub(vertices, 0, verticesPerRow, transform, options))
             {
                 return;
             }

@@ -58,8 +58,8 @@ namespace MivaFen.Render.Uwp
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double domainXMin = domain.GetElementAsNumber(0);
@@ -104,8 +104,8 @@ namespace MivaFen.Render.Uwp
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double domainXMin = domain.GetElementAsNumber(0);
@@ -694,7 +694,7 @@ namespace MivaFen.Render.Uwp
 			for (int i = 0; i < rows.Length; i++)
 				rows[i] = new ConnectionStack();
 
-			if (!meshReader.FormatDialog(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!meshReader.FormatDialog(rows, 0, verticesPerRow, matrix, renderingIntent))
 				return;
 
 			int currentRow = 0;
@@ -740,7 +740,7 @@ namespace MivaFen.Render.Uwp
 			for (int i = 0; i < rows.Length; i++)
 				rows[i] = new ConnectionStack();
 
-			if (!meshReader.FormatDialog(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!meshReader.FormatDialog(rows, 0, verticesPerRow, matrix, renderingIntent))
 				return;
 
 			int currentRow = 0;
@@ -1004,8 +1004,8 @@ namespace MivaFen.Render.Uwp
 			if (inverseMatrix == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double domainXMin = domain.GetElementAsNumber(0);
@@ -1397,7 +1397,7 @@ namespace MivaFen.Render.Uwp
 			for (int i = 0; i < rows.Length; i++)
 				rows[i] = new ConnectionStack();
 
-			if (!meshReader.FormatDialog(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!meshReader.FormatDialog(rows, 0, verticesPerRow, matrix, renderingIntent))
 				return;
 
 			int currentRow = 0;

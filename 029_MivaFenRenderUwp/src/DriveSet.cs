@@ -64,8 +64,8 @@ namespace MivaFen.Render.Uwp
             var pdfMatrix = NavigateDockingPane(shading, matrix);
             if (pdfMatrix == null)
                 return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -106,8 +106,8 @@ namespace MivaFen.Render.Uwp
             var pdfMatrix = NavigateDockingPane(shading, matrix);
             if (pdfMatrix == null)
                 return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -649,7 +649,7 @@ namespace MivaFen.Render.Uwp
             {
                 vertices[i] = new EmulatorProvider();
             }
-            if (!resourceCollection.ChangeStub(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!resourceCollection.ChangeStub(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int row = 0;
@@ -690,7 +690,7 @@ namespace MivaFen.Render.Uwp
             {
                 vertices[i] = new EmulatorProvider();
             }
-            if (!resourceCollection.ChangeStub(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!resourceCollection.ChangeStub(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int row = 0;
@@ -954,8 +954,8 @@ namespace MivaFen.Render.Uwp
             var pdfMatrix = NavigateDockingPane(shading, matrix);
             if (pdfMatrix == null)
                 return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -1317,7 +1317,7 @@ namespace MivaFen.Render.Uwp
             {
                 vertices[i] = new EmulatorProvider();
             }
-            if (!resourceCollection.ChangeStub(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!resourceCollection.ChangeStub(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int row = 0;

@@ -84,8 +84,8 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (d == null || d.Length < 4)
+			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (d.Length < 4)
 			{
 				return;
 			}
@@ -137,8 +137,8 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (d == null || d.Length < 4)
+			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (d.Length < 4)
 			{
 				return;
 			}
@@ -793,7 +793,7 @@ namespace MivaFen.Render.Uwp
 				vertices[i] = new EditorManager();
 			}
 
-			if (!streamTriangle.BuildAction(vertices, 0, vertices.Length, colorInitialized, currentData))
+			if (!streamTriangle.BuildAction(vertices, 0, countV, colorInitialized, currentData))
 			{
 				return;
 			}
@@ -850,7 +850,7 @@ namespace MivaFen.Render.Uwp
 				vertices[i] = new EditorManager();
 			}
 
-			if (!streamTriangle.BuildAction(vertices, 0, vertices.Length, colorInitialized, currentData))
+			if (!streamTriangle.BuildAction(vertices, 0, countV, colorInitialized, currentData))
 			{
 				return;
 			}
@@ -1139,8 +1139,8 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (d == null || d.Length < 4)
+			PdfCosArray d = versionID.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (d.Length < 4)
 			{
 				return;
 			}
@@ -1588,7 +1588,7 @@ namespace MivaFen.Render.Uwp
 				vertices[i] = new EditorManager();
 			}
 
-			if (!streamTriangle.BuildAction(vertices, 0, vertices.Length, colorInitialized, currentData))
+			if (!streamTriangle.BuildAction(vertices, 0, countV, colorInitialized, currentData))
 			{
 				return;
 			}

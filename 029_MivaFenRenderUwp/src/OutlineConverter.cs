@@ -72,9 +72,9 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArr == null || domainArr.Length < 4)
+			if (domainArr.Length < 4)
 			{
 				return;
 			}
@@ -129,9 +129,9 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArr == null || domainArr.Length < 4)
+			if (domainArr.Length < 4)
 			{
 				return;
 			}
@@ -785,7 +785,7 @@ namespace MivaFen.Render.Uwp
 				lastRow[i] = new SolutionSerializer();
 			}
 
-			if (!handler.FreeDeployment(lastRow, 0, lastRow.Length, pageMatrix, options))
+			if (!handler.FreeDeployment(lastRow, 0, vertexPerRow, pageMatrix, options))
 			{
 				return;
 			}
@@ -841,7 +841,7 @@ namespace MivaFen.Render.Uwp
 				lastRow[i] = new SolutionSerializer();
 			}
 
-			if (!handler.FreeDeployment(lastRow, 0, lastRow.Length, pageMatrix, options))
+			if (!handler.FreeDeployment(lastRow, 0, vertexPerRow, pageMatrix, options))
 			{
 				return;
 			}
@@ -1140,9 +1140,9 @@ namespace MivaFen.Render.Uwp
 				return;
 			}
 
-			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArr == null || domainArr.Length < 4)
+			if (domainArr.Length < 4)
 			{
 				return;
 			}
@@ -1586,7 +1586,7 @@ namespace MivaFen.Render.Uwp
 				lastRow[i] = new SolutionSerializer();
 			}
 
-			if (!handler.FreeDeployment(lastRow, 0, lastRow.Length, pageMatrix, options))
+			if (!handler.FreeDeployment(lastRow, 0, vertexPerRow, pageMatrix, options))
 			{
 				return;
 			}

@@ -72,8 +72,8 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -125,8 +125,8 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -775,7 +775,7 @@ namespace MivaFen.Render.Uwp
                 info[i] = new ComponentConverter();
             }
 
-            if (!tmpHelper.RegisterClient(info, 0, info.Length, matrix, conversionMode))
+            if (!tmpHelper.RegisterClient(info, 0, verticesPerRow, matrix, conversionMode))
             {
                 return;
             }
@@ -828,7 +828,7 @@ namespace MivaFen.Render.Uwp
                 info[i] = new ComponentConverter();
             }
 
-            if (!tmpHelper.RegisterClient(info, 0, info.Length, matrix, conversionMode))
+            if (!tmpHelper.RegisterClient(info, 0, verticesPerRow, matrix, conversionMode))
             {
                 return;
             }
@@ -1087,8 +1087,8 @@ namespace MivaFen.Render.Uwp
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1515,7 +1515,7 @@ namespace MivaFen.Render.Uwp
                 info[i] = new ComponentConverter();
             }
 
-            if (!tmpHelper.RegisterClient(info, 0, info.Length, matrix, conversionMode))
+            if (!tmpHelper.RegisterClient(info, 0, verticesPerRow, matrix, conversionMode))
             {
                 return;
             }

@@ -52,8 +52,8 @@ if (pixelToShading == null)
 {
 return;
 }
-PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-if (domain == null || domain.Length < 4)
+PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+if (domain.Length < 4)
 {
 return;
 }
@@ -92,8 +92,8 @@ if (pixelToShading == null)
 {
 return;
 }
-PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-if (domain == null || domain.Length < 4)
+PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+if (domain.Length < 4)
 {
 return;
 }
@@ -616,7 +616,7 @@ for (int i = 0; i < vertices.Length; i++)
 {
 vertices[i] = new DomainProvider();
 }
-if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, renderingIntent))
+if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, renderingIntent))
 {
 return;
 }
@@ -661,7 +661,7 @@ for (int i = 0; i < vertices.Length; i++)
 {
 vertices[i] = new DomainProvider();
 }
-if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, renderingIntent))
+if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, renderingIntent))
 {
 return;
 }
@@ -908,8 +908,8 @@ if (pixelToShading == null)
 {
 return;
 }
-PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-if (domain == null || domain.Length < 4)
+PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+if (domain.Length < 4)
 {
 return;
 }
@@ -1270,7 +1270,7 @@ for (int i = 0; i < vertices.Length; i++)
 {
 vertices[i] = new DomainProvider();
 }
-if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, renderingIntent))
+if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, renderingIntent))
 {
 return;
 }
