@@ -37,9 +37,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.bytesPerRow = (previousMessage.Width + 1) / 2;
 				return;
 
-			// With 8 bits, bytesPerRow stays 0, so every offset reads from the first row.
+			// With 8 bits, each pixel fills one whole byte.
 			default:
 				this.bitMask = 255;
+				this.bytesPerRow = previousMessage.Width;
 				return;
 			}
 		}
