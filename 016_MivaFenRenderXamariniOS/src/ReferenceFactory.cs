@@ -50,7 +50,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.pixelBuffer[2 * i] = (byte)((red + green + blue) / 3);
                 this.pixelBuffer[(2 * i) + 1] = alpha;
             }
-            this.filterID.SavePartition(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, length, this.pixelBuffer, colorOffset * 2, covers, coverOffset);
+            this.filterID.SavePartition(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, length, this.pixelBuffer, 0, covers, coverOffset);
         }
         internal override void SearchTreeNode(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
         {
@@ -76,7 +76,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             for (int row = 0; row < height; row++)
             {
-                this.filterID.SavePartition(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2, maskBytes, (row * maskStride) + maskX);
+                this.filterID.SavePartition(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2, maskBytes, (row * maskStride) + maskX);
             }
         }
     }
