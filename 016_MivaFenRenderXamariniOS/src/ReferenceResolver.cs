@@ -841,7 +841,7 @@ namespace MivaFen.Render.Xamarin.iOS
             OrderImage(queueRoot, cleanOutline, previousOutput.GetKeyValueAsString(PdfNames.BaseFont, ""), firstLevel, true, firstColor);
 
             DialogManager rebuildTextFile;
-            rebuildTextFile = queueRoot.EditIcon.RebuildTextFile;
+            rebuildTextFile = queueRoot.EditIcon != null ? queueRoot.EditIcon.RebuildTextFile : null;
 
             if (rebuildTextFile == null)
             {
@@ -893,6 +893,11 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     queueRoot.PrintDatabase = ActivityEditor.DisconnectCondition(AddinLayout.EditConnection(477));
                 }
+            }
+
+            if (queueRoot.NavigateDrive == null)
+            {
+                return null;
             }
 
             queueRoot.ClosePane = queueRoot.NavigateDrive.RebuildTextFile;
