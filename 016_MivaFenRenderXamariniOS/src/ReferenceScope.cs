@@ -68,7 +68,7 @@ internal class ReferenceScope : MenuContext
 
         var bitmap = this.inputContext.Bitmap[y - this.inputContext.Bounds.Y1];
 
-        this.nextData.CheckVector(bitmap, (leftX - this.inputContext.Bounds.X1) * 2, width, tempRow, maskX * 2, nextData, nextDataX);
+        this.nextData.CheckVector(bitmap, (leftX - this.inputContext.Bounds.X1) * 2, width, tempRow, 0, nextData, nextDataX);
     }
 
     internal override void OpenContext(PdfRenderingSurface mask, int maskX, int maskY, int width, int height, int destX, int destY, IMaskRenderingSurface instance, int index)
@@ -104,7 +104,7 @@ internal class ReferenceScope : MenuContext
 
         for (int y = 0; y < height; y++)
         {
-            this.nextData.CheckVector(bitmap[y + destY - this.inputContext.Bounds.Y1], (destX - this.inputContext.Bounds.X1) * 2, width, maskBitmap[y + maskY - mask.Bounds.Y1], maskX * 2, instanceBitmap[y * maskStep], maskOffsetX);
+            this.nextData.CheckVector(bitmap[y + destY - this.inputContext.Bounds.Y1], (destX - this.inputContext.Bounds.X1) * 2, width, maskBitmap[y + maskY - mask.Bounds.Y1], (maskX - mask.Bounds.X1) * 2, instanceBitmap[y * maskStep], maskOffsetX);
         }
     }
 }
