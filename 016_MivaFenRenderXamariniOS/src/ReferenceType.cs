@@ -59,8 +59,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -103,8 +103,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -641,7 +641,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				rows[i] = new MenuItemTree();
 			}
-			if (!vertexReader.OpenContext(rows, 0, rows.Length, transform, colorConversion))
+			if (!vertexReader.OpenContext(rows, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
@@ -685,7 +685,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				rows[i] = new MenuItemTree();
 			}
-			if (!vertexReader.OpenContext(rows, 0, rows.Length, transform, colorConversion))
+			if (!vertexReader.OpenContext(rows, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
@@ -933,8 +933,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1302,7 +1302,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				rows[i] = new MenuItemTree();
 			}
-			if (!vertexReader.OpenContext(rows, 0, rows.Length, transform, colorConversion))
+			if (!vertexReader.OpenContext(rows, 0, verticesPerRow, transform, colorConversion))
 			{
 				return;
 			}
