@@ -101,6 +101,10 @@ namespace MivaFen.Render.Xamarin.iOS
                                 this.tableBase[idx * subpixel_scale + i] += (short)dir;
                                 scaleError += dir;
                             }
+                            else if (maxCount < this.size)
+                            {
+                                maxCount++;
+                            }
                         }
                     }
                 }

@@ -79,12 +79,16 @@ namespace MivaFen.Render.Xamarin.iOS
                         for (j = 0; j < count; j++)
                         {
                             inc = !inc;
-                            // j is always 0 here, so k is the middle tap whichever way inc points.
+                            // k starts at the middle tap and moves out while the tried tap is full.
                             uint k = inc ? resultAssistant / 2 + j / 2 : resultAssistant / 2 - j / 2;
                             if (resultDevice[k * CompactColor + i] < BrightColor)
                             {
                                 resultDevice[k * CompactColor + i] += (short)incValue;
                                 total += incValue;
+                            }
+                            else if (count < resultAssistant)
+                            {
+                                count++;
                             }
                         }
                     }

@@ -69,9 +69,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 
 					sum -= 16384;
 					var increment = sum > 0 ? -1 : 1;
-					// count is at most 1 and l / 2 is then 0, so each pass moves only the centre
-					// tap one unit toward 16384 before the sum is rechecked. A rounded sum of
-					// 16386 gives increment -1.
+					// count starts at 1 and l / 2 is then 0, so each pass moves only the centre
+					// tap one unit toward 16384 (the next tap out when the centre is full) before
+					// the sum is rechecked. A rounded sum of 16386 gives increment -1.
 					var count = (this.diameter == 0u || sum == 0) ? 0u : 1u;
 					for (var l = 0u; l < count; l += 1U) {
 						flip ^= 1;
@@ -79,6 +79,8 @@ namespace MivaFen.Render.Xamarin.iOS {
 						if (this.weights[index * 256u + i] < 16384) {
 							this.weights[index * 256u + i] += (short)increment;
 							sum += increment;
+						} else if (count < this.diameter) {
+							count++;
 						}
 					}
 				}

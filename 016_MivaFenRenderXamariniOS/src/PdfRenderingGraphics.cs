@@ -611,8 +611,8 @@ namespace MivaFen.Render.Xamarin.iOS
                     sum -= queryInstance;
 
                     int delta = sum > 0 ? -1 : 1;
-                    // At most one weight is nudged per pass; the outer loop repeats until the sum
-                    // is exact.
+                    // At most one weight is nudged per pass (the next tap out when the centre is
+                    // full); the outer loop repeats until the sum is exact.
                     int count = (diameter == 0) || (sum == 0) ? 0 : 1;
 
                     for (uint edge = 0; edge < count; edge++)
@@ -628,6 +628,10 @@ namespace MivaFen.Render.Xamarin.iOS
                         {
                             weights[(y * rootCaption) + x] += (short)delta;
                             sum += delta;
+                        }
+                        else if (count < diameter)
+                        {
+                            count++;
                         }
                     }
                 }

@@ -91,7 +91,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     // kernel stays roughly symmetric.
                     uint index = 0 != direction ? (urlSet / 2) + (tap / 2) : (urlSet / 2) - (tap / 2);
                     if (wrapper[(index * optionsCollection) + position] >= activePath)
+                    {
+                        // Move on to the next tap out from the centre.
+                        if (adjustCount < urlSet)
+                            adjustCount++;
                         continue;
+                    }
                     wrapper[(index * optionsCollection) + position] += (short)step;
                     sum += step;
                 }

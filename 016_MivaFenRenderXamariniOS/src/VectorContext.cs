@@ -90,15 +90,16 @@ namespace MivaFen.Render.Xamarin.iOS
                     }
 
                     // get jCounter - center point: if tileQty is odd, get bigger center point else get smaller center point
-                    for (jCounter = 0; jCounter < (tileNodes != 0 && intensity != 0 ? 1 : 0); jCounter++)
+                    int count = tileNodes != 0 && intensity != 0 ? 1 : 0;      // grows while the tried tile is full
+                    for (jCounter = 0; jCounter < count; jCounter++)
                     {
                         uint tile;       // processed tile
 
                         // get nextTile - swap from center to left and right adding 1 + idx.
                         prev_direction ^= 1;     // reverse direction
 
-                        // The loop body runs at most once, with jCounter 0, so the tile is always
-                        // tileNodes / 2; with 4 tiles that is tile 2.
+                        // The first pass, with jCounter 0, takes tile tileNodes / 2; with 4 tiles that
+                        // is tile 2.
                         tile = (prev_direction != 0) ? tileNodes / 2 + jCounter / 2 : tileNodes / 2 - jCounter / 2;
 
                         if (nodeAvailable[tile * logValue + iCounter] < variableHandle)
@@ -106,6 +107,8 @@ namespace MivaFen.Render.Xamarin.iOS
                             nodeAvailable[tile * logValue + iCounter] += (short)direction;
                             intensity += direction;
                         }
+                        else if (count < tileNodes)
+                            count++;
                     }
 
                     continue;       // check this ratio again

@@ -875,7 +875,7 @@ namespace MivaFen.Render.Uwp
                         sum += previousLine[j * NodeAttribute.queryHeader + i];
                     }
                     // The loop repeats until the sum matches exactly. Each pass adjusts at most
-                    // one tap by ±1.
+                    // one tap by ±1, the next one out when the centre tap is full.
                     if (sum == NodeAttribute.filterCount)
                     {
                         break;
@@ -889,7 +889,8 @@ namespace MivaFen.Render.Uwp
                     }
                     sum -= NodeAttribute.filterCount;
                     int step = sum > 0 ? -1 : 1;
-                    for (j = 0; j < (timerID == 0 || sum == 0 ? 0 : 1); j++)
+                    int count = timerID == 0 || sum == 0 ? 0 : 1;
+                    for (j = 0; j < count; j++)
                     {
                         toggle ^= 1;
                         uint k = toggle != 0 ? timerID / 2 + j / 2 : timerID / 2 - j / 2;
@@ -897,6 +898,10 @@ namespace MivaFen.Render.Uwp
                         {
                             previousLine[k * NodeAttribute.queryHeader + i] += (short)step;
                             sum += step;
+                        }
+                        else if (count < timerID)
+                        {
+                            count++;
                         }
                     }
                 }

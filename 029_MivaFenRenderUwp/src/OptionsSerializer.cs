@@ -43,7 +43,8 @@ namespace MivaFen.Render.Uwp
                         nSum += pResampleRangeH[i * fx_scale + dwChannel] = (short)(pResampleRangeH[i * fx_scale + dwChannel] * factor + 0.5);
                     nSum -= PRECISION;
                     int iDropDir = nSum > 0 ? -1 : 1;
-                    for (uint i = 0; i < ((dwSubFilters != 0 && nSum != 0) ? 1 : 0); i++)
+                    int nCount = (dwSubFilters != 0 && nSum != 0) ? 1 : 0;
+                    for (uint i = 0; i < nCount; i++)
                     {
                         iPinDropDir = iPinDropDir == 1 ? 0 : 1;
                         uint dwPinItem = iPinDropDir != 0 ? dwSubFilters / 2 + i / 2 : dwSubFilters / 2 - i / 2;
@@ -52,6 +53,8 @@ namespace MivaFen.Render.Uwp
                             pResampleRangeH[dwPinItem * fx_scale + dwChannel] += (short)iDropDir;
                             nSum += iDropDir;
                         }
+                        else if (nCount < dwSubFilters)
+                            nCount++;
                     }
                 }
             }

@@ -68,8 +68,9 @@ namespace MivaFen.Render.Uwp
 
                     sum -= firstCancel;
                     int increment = ((sum > 0) ? (-1) : 1);
-                    // At most one tap moves by one unit per pass, so the outer loop repeats until
-                    // the sum is exact; flip alternates which side of the middle tap is tried.
+                    // At most one tap moves by one unit per pass (the next tap out when the middle
+                    // one is full), so the outer loop repeats until the sum is exact; flip
+                    // alternates which side of the middle tap is tried.
                     int adjustCount = (activeName != 0 && sum != 0) ? 1 : 0;
                     for (uint i = 0u; i < adjustCount; i++)
                     {
@@ -79,6 +80,10 @@ namespace MivaFen.Render.Uwp
                         {
                             childName[index * parentColor + column] += (short)increment;
                             sum += increment;
+                        }
+                        else if (adjustCount < activeName)
+                        {
+                            adjustCount++;
                         }
                     }
                 }
