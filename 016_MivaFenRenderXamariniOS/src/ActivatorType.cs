@@ -83,7 +83,7 @@ namespace MivaFen.Render.Xamarin.iOS
         private void AddCurrentCell()
         {
             // Cells with zero cover and zero area add nothing, so they are never linked.
-            if (currentCell.nextVersion != 0 || currentCell.filterInitialized != 0)
+            if (currentCell != lastCell && (currentCell.nextVersion != 0 || currentCell.filterInitialized != 0))
             {
                 lastCell.childSession = currentCell;
                 lastCell = currentCell;
@@ -367,6 +367,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 sortedRows = new DeviceQueue[rowCount];
             }
+            Array.Clear(sortedRows, 0, sortedRows.Length);
             DeviceQueue next, previous, cell = firstCell.childSession;
 
             // Insertion sort per row by x through the row link; a cell whose x equals an existing
@@ -375,6 +376,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 if (sortedRows[cell.containerCache - filterID] == null)
                 {
+                    cell.addressMap = null;
                     sortedRows[cell.containerCache - filterID] = cell;
                 }
                 else

@@ -171,7 +171,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		private void AddCurrentCell ()
 		{
 			// Cells with zero cover and zero area are not linked, so they are dropped.
-			if (currentCell.sessionLength != 0 || currentCell.childId != 0) {
+			if (currentCell != lastCell && (currentCell.sessionLength != 0 || currentCell.childId != 0)) {
 				lastCell.userDataHeader = currentCell;
 				lastCell = currentCell;
 			}
@@ -400,23 +400,22 @@ namespace MivaFen.Render.Xamarin.iOS
 			// no cells were added
 			if (cellList.userDataHeader == null)
 				return;
-			// invalid state
-			if (valuesEnabled > 0 && syncObjectSet < 0)
-				return;
 
 			int range = valuesEnabled - syncObjectSet + 1;
 			// Grows only; ConnectDeployment clears it for reuse. Example: min y 10 and max y 14
 			// need 5 rows.
 			if (rows.Length < range)
 				rows = new ProcessStack[range];
+			Array.Clear (rows, 0, rows.Length);
 
 			{
 				ProcessStack live, oldLive;
 				ProcessStack cell = cellList.userDataHeader;
 				for(;cell != null; cell = cell.userDataHeader) {
-					if (rows [cell.nextData - syncObjectSet] == null)
+					if (rows [cell.nextData - syncObjectSet] == null) {
+						cell.containerSet = null;
 						rows [cell.nextData - syncObjectSet] = cell;
-					else {
+					} else {
 						// find the cell in front of it
 						oldLive = null;
 						live = rows [cell.nextData - syncObjectSet];

@@ -349,10 +349,12 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				this.sortedRows = new BookmarkResolver[rowCount];
 			}
+			Array.Clear(this.sortedRows, 0, this.sortedRows.Length);
 			for (BookmarkResolver cell = this.headCell.firstId; cell != null; cell = cell.firstId)
 			{
 				if (this.sortedRows[cell.syncObjectCollection - this.childPath] == null)
 				{
+					cell.address = null;
 					this.sortedRows[cell.syncObjectCollection - this.childPath] = cell;
 				}
 				else

@@ -208,6 +208,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 int cy = (y1 + y2) >> 1;
                 this.ProceedStateEntry(x1, y1, cx, cy);
                 this.ProceedStateEntry(cx, cy, x2, y2);
+                return;
             }
 
             int dy = y2 - y1;
@@ -354,6 +355,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
         internal void ConnectLine(int x, int y)
         {
+            if (this._sorted)
+            {
+                // The previous sort linked cells through Next and filled the row buckets, and
+                // flushed the current cell into the list, so those are cleared before adding edges.
+                for (StubInvoker cell = this._sorted_cells.prev_gap; cell != null; cell = cell.prev_gap)
+                {
+                    cell.Next = null;
+                }
+                Array.Clear(this._sorted_y, 0, this._sorted_y.Length);
+                this._cur_cell = this._outline.Create(this._cur_cell.X, this._cur_cell.Y, 0, 0);
+            }
             this.ProceedStateEntry(this._last_x, this._last_y, x, y);
             this._last_x = x;
             this._last_y = y;
@@ -401,7 +413,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 return;
             }
 
-            if (this.max_y > 0 && this.min_y < 0)
+            if (this.max_y < this.min_y)
             {
                 return;
             }

@@ -101,7 +101,7 @@ internal class TextFileScope
     {
         // A cell whose two accumulated values are both zero never joins the list, so the 32767
         // placeholder is never listed.
-        if (keywordsAvailable.handlerCollection != 0 || keywordsAvailable.namesCount != 0)
+        if (keywordsAvailable != outputInitialized && (keywordsAvailable.handlerCollection != 0 || keywordsAvailable.namesCount != 0))
         {
             outputInitialized.filterID = keywordsAvailable;
             outputInitialized = keywordsAvailable;
@@ -393,17 +393,13 @@ internal class TextFileScope
         {
             return;
         }
-        // Rows spanning both signs are left unsorted, so PublishBitmap stays false.
-        if (nodeHeader > 0 && parentData < 0)
-        {
-            return;
-        }
         int rowCount = nodeHeader - parentData + 1;
         // The row table only grows; its index is y - parentData.
         if (generator.Length < rowCount)
         {
             generator = new ConfigEventArgs[rowCount];
         }
+        System.Array.Clear(generator, 0, generator.Length);
         ConfigEventArgs next = wrapperEnabled.filterID;
         while (next != null)
         {
@@ -411,6 +407,7 @@ internal class TextFileScope
             if (generator[next.lastUserData - parentData] == null)
             {
 
+                next.propStoreHeader = null;
                 generator[next.lastUserData - parentData] = next;
             }
             else

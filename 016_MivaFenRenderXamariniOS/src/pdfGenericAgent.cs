@@ -524,7 +524,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		private void ExtractDeployment()
 		{
 			// Cells with zero cover and zero area never join the list.
-			if (activeValues.versionSet != 0 || activeValues.keywordsMap != 0)
+			if (activeValues != lastUrl && (activeValues.versionSet != 0 || activeValues.keywordsMap != 0))
 			{
 				lastUrl.variable = activeValues;
 				lastUrl = activeValues;
@@ -800,21 +800,19 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				return;
 			}
-			if (handlerInstance > 0 && nextData < 0)
-			{
-				return;
-			}
 			// The row table only ever grows. IncreaseTextFile clears it for reuse.
 			int rowCount = handlerInstance - nextData + 1;
 			if (addressCount.Length < rowCount)
 			{
 				addressCount = new PathScope[rowCount];
 			}
+			System.Array.Clear(addressCount, 0, addressCount.Length);
 			PathScope cell = variableAvailable.variable;
 			while (cell != null)
 			{
 				if (addressCount[cell.urlDisposed - nextData] == null)
 				{
+					cell.valuesLength = null;
 					addressCount[cell.urlDisposed - nextData] = cell;
 				}
 				else

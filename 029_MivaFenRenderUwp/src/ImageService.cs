@@ -69,7 +69,7 @@ namespace MivaFen.Render.Uwp {
         private void RecordCell()
         {
             // A cell with zero cover and zero area adds nothing, so it is never recorded.
-            if (currentCell.generatorAvailable != 0 || currentCell.cancelInitialized != 0)
+            if (currentCell != tailCell && (currentCell.generatorAvailable != 0 || currentCell.cancelInitialized != 0))
             {
                 tailCell.colorHandle = currentCell;
                 tailCell = currentCell;
@@ -341,20 +341,18 @@ namespace MivaFen.Render.Uwp {
             {
                 return;
             }
-            if (valuesList > 0 && categoryID < 0)
-            {
-                return;
-            }
             // Row table size; for example y from 3 to 7 needs 5 entries.
             int autoInfluenceNumLevels = valuesList - categoryID + 1;
             if (rowCells.Length < autoInfluenceNumLevels)
             {
                 rowCells = new WindowSet[autoInfluenceNumLevels];
             }
+            Array.Clear(rowCells, 0, rowCells.Length);
             for (WindowSet zelda = headCell.colorHandle; zelda != null; zelda = zelda.colorHandle)
             {
                 if (rowCells[zelda.colorInitialized - categoryID] == null)
                 {
+                    zelda.firstNames = null;
                     rowCells[zelda.colorInitialized - categoryID] = zelda;
                 }
                 else

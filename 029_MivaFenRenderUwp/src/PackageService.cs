@@ -67,7 +67,7 @@ managerCollection = childLock;
 }
 private void SplitCondition()
 {
-if (parentLine.filterSet != 0 || parentLine.currentUrl != 0) //non-empty line?
+if (parentLine != captionLength && (parentLine.filterSet != 0 || parentLine.currentUrl != 0)) //non-empty line?
 {
 captionLength.optionsCache = parentLine; //add line to current list of lines
 captionLength = parentLine; //add line to the tail fo currentline list
@@ -302,10 +302,6 @@ if (reasonPosition.optionsCache == null)
 {
 return; // no path, don't initialize list
 }
-if (managerCollection > 0 && nextReason < 0)
-{
-return;
-}
 // There is one bucket per row from the lowest to the highest row. The array only grows, and
 // CleanXmlFile clears reused entries.
 var listSize = managerCollection - nextReason + 1;
@@ -313,12 +309,14 @@ if (filterHeader.Length < listSize)
 {
 filterHeader = new ServerTable[listSize];
 }
+Array.Clear(filterHeader, 0, filterHeader.Length);
 // bin sort by yTop to get y list
 for (var curLine = reasonPosition.optionsCache; curLine != null; curLine = curLine.optionsCache)
 {
 // insert by xLeft into line list
 if (filterHeader[curLine.childLock - nextReason] == null)
 {
+curLine.nextName = null;
 filterHeader[curLine.childLock - nextReason] = curLine;
 }
 else
