@@ -51,7 +51,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			this.wrapperAvailable.ToggleControl(this.renderingSurface.Bitmap,
 							((y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.keywordsMap + (x - this.renderingSurface.Bounds.X1)) * 4,
-							count, this.buffer, colorsOffset * 4, alpha, alphaOffset);
+							count, this.buffer, 0, alpha, alphaOffset);
 		}
 
 		internal override void SortProcess(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskX)
@@ -86,7 +86,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.wrapperAvailable.ToggleControl(this.renderingSurface.Bitmap,
 								((i + y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.keywordsMap + (x - this.renderingSurface.Bounds.X1)) * 4,
 								width, sourceBitmap,
-								((i + sourceY - source.Bounds.Y1) * source.keywordsMap + sourceX) * 4,
+								((i + sourceY - source.Bounds.Y1) * source.keywordsMap + (sourceX - source.Bounds.X1)) * 4,
 								maskBitmap, i * maskStride + maskOffset);
 			}
 		}
