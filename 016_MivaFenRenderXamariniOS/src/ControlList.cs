@@ -507,7 +507,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					// empty table
 					if (AttachStream[i] != null)
 					{
-						if (AttachStream[i].Encoding == Core.Encodings.PdfFontEncoding.MicrosoftSymbol)
+						if (AttachStream[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
 						{
 							// windows, unicode full repertoire
 							if (AttachStream[i].PlatformID == 3 && AttachStream[i].EncodingID == 10 ||
@@ -531,7 +531,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					// empty table
 					if (AttachStream[i] != null)
 					{
-						if (AttachStream[i].Encoding == Core.Encodings.PdfFontEncoding.MicrosoftSymbol)
+						if (AttachStream[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
 						{
 							if (AttachStream[i].EncodingMap.Count > 0)
 							{

@@ -496,7 +496,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					// Scans from the last subtable backwards. It takes the first non-empty Unicode
 					// table among (3,10) and (0,4), the full-range subtables.
-					if (SelectComponent[num] != null && SelectComponent[num].Encoding == PdfFontEncoding.AdobeUnicode && (SelectComponent[num].PlatformID == 3 && SelectComponent[num].EncodingID == 10 || (SelectComponent[num].PlatformID == 0 && SelectComponent[num].EncodingID == 4)) && SelectComponent[num].EncodingMap.Count > 0)
+					if (SelectComponent[num] != null && SelectComponent[num].Encoding == PdfFontEncoding.Unicode && (SelectComponent[num].PlatformID == 3 && SelectComponent[num].EncodingID == 10 || (SelectComponent[num].PlatformID == 0 && SelectComponent[num].EncodingID == 4)) && SelectComponent[num].EncodingMap.Count > 0)
 					{
 						nextLog = SelectComponent[num];
 						return;
@@ -507,7 +507,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				// qualifies, nextLog keeps its current value.
 				for (int num2 = SelectComponent.Length - 1; num2 >= 0; num2--)
 				{
-					if (SelectComponent[num2] != null && SelectComponent[num2].Encoding == PdfFontEncoding.AdobeUnicode && SelectComponent[num2].EncodingMap.Count > 0)
+					if (SelectComponent[num2] != null && SelectComponent[num2].Encoding == PdfFontEncoding.Unicode && SelectComponent[num2].EncodingMap.Count > 0)
 					{
 						nextLog = SelectComponent[num2];
 						break;

@@ -534,7 +534,7 @@ namespace MivaFen.Render.Xamarin.iOS
         internal int EnableMemory(int uc)
         {
             int code = SaveAspect(uc);
-            if (code == 0)
+            if (code == 0 && uc < 0x1000)
             {
                 code = SaveAspect(0xf000 + uc);
             }
@@ -554,10 +554,9 @@ namespace MivaFen.Render.Xamarin.iOS
             int code = 0;
             if (valuesDisposed != null)
             {
-                // Codes are cut to 16 bits, so characters above U+FFFF collide with lower ones.
-                if (valuesDisposed.EncodingMap.ContainsKey((ushort)uc))
+                if (valuesDisposed.EncodingMap.ContainsKey(uc))
                 {
-                    code = valuesDisposed.EncodingMap[(ushort)uc];
+                    code = valuesDisposed.EncodingMap[uc];
                 }
                 else if (uc == 0x0096)
                 {
@@ -622,7 +621,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     if (RegisterTreeNode[i] != null)
                     {
-                        if (RegisterTreeNode[i].Encoding == PdfFontEncoding.AdobeCustom)
+                        if (RegisterTreeNode[i].Encoding == PdfFontEncoding.Unicode)
                         {
                             // Windows platform, Unicode full repertoire
                             if (!((RegisterTreeNode[i].PlatformID == 3) && (RegisterTreeNode[i].EncodingID == 10)))
@@ -647,7 +646,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     if (RegisterTreeNode[i] != null)
                     {
-                        if (RegisterTreeNode[i].Encoding == PdfFontEncoding.AdobeCustom)
+                        if (RegisterTreeNode[i].Encoding == PdfFontEncoding.Unicode)
                         {
                             if (RegisterTreeNode[i].EncodingMap.Count > 0)
                             {

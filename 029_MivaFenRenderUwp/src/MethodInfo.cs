@@ -399,10 +399,10 @@ namespace MivaFen.Render.Uwp
                 {
                     if (CleanResource[i] != null)
                     {
-                        if (CleanResource[i].Encoding == Core.Encodings.PdfFontEncoding.WinAnsiEncoding)
+                        if (CleanResource[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
                         {
                             // && binds tighter than ||, so this reads as (platform 3, encoding 10)
-                            // or (platform 0, encoding 4). Both checks also need the WinAnsi
+                            // or (platform 0, encoding 4). Both checks also need the Unicode
                             // encoding and a non-empty map.
                             if (CleanResource[i].PlatformID == 3 && CleanResource[i].EncodingID == 10 || CleanResource[i].PlatformID == 0 && CleanResource[i].EncodingID == 4)
                             {
@@ -417,13 +417,13 @@ namespace MivaFen.Render.Uwp
                 }
 
                 // Second pass, reached only when no table matched the platform/encoding pair. It
-                // takes the last non-empty WinAnsi table of any platform. If none qualifies,
+                // takes the last non-empty Unicode table of any platform. If none qualifies,
                 // pathPosition keeps its earlier value.
                 for (int i = CleanResource.Length - 1; i >= 0; i--)
                 {
                     if (CleanResource[i] != null)
                     {
-                        if (CleanResource[i].Encoding == Core.Encodings.PdfFontEncoding.WinAnsiEncoding)
+                        if (CleanResource[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
                         {
                             if (CleanResource[i].EncodingMap.Count > 0)
                             {

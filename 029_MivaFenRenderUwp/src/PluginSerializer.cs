@@ -467,7 +467,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Scans tables from last to first and prefers a difference-mapping table with platform 3,
+		/// Scans tables from last to first and prefers a Unicode table with platform 3,
 		/// encoding 10 or platform 0, encoding 4. The first non-empty match wins.
 		/// </summary>
 		internal void HideDirectory()
@@ -479,7 +479,7 @@ namespace MivaFen.Render.Uwp
 				{
 					if (SearchQueue[i] != null)
 					{
-						if (SearchQueue[i].Encoding != Encodings.PdfFontEncoding.DifferenceMapping)
+						if (SearchQueue[i].Encoding != Encodings.PdfFontEncoding.Unicode)
 						{
 							continue;
 						}
@@ -505,11 +505,11 @@ namespace MivaFen.Render.Uwp
 						}
 					}
 				}
-				// If no preferred table has entries, the last non-empty difference-mapping table
+				// If no preferred table has entries, the last non-empty Unicode table
 				// is used. If none qualifies, namesCount keeps its earlier value.
 				for (i = SearchQueue.Length - 1; i >= 0; i--)
 				{
-					if (SearchQueue[i] != null && SearchQueue[i].Encoding == Encodings.PdfFontEncoding.DifferenceMapping && SearchQueue[i].EncodingMap.Count > 0)
+					if (SearchQueue[i] != null && SearchQueue[i].Encoding == Encodings.PdfFontEncoding.Unicode && SearchQueue[i].EncodingMap.Count > 0)
 					{
 						namesCount = SearchQueue[i];
 						break;

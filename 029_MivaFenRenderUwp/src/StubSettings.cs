@@ -414,7 +414,7 @@ namespace MivaFen.Render.Uwp
                 for (int i = ListDirectory.Length - 1; i >= 0; i--)
                 {
                     if (ListDirectory[i] != null && 
-                        ListDirectory[i].Encoding == Core.Encodings.PdfFontEncoding.MicrosoftUnicode)
+                        ListDirectory[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
                     {
                         if ((ListDirectory[i].PlatformID == 3 && 
                             ListDirectory[i].EncodingID == 10) || 
@@ -434,7 +434,7 @@ namespace MivaFen.Render.Uwp
 
                 for (int i = ListDirectory.Length - 1; i >= 0; i--)
                 {
-                    if (ListDirectory[i] != null && ListDirectory[i].Encoding == Core.Encodings.PdfFontEncoding.MicrosoftUnicode)
+                    if (ListDirectory[i] != null && ListDirectory[i].Encoding == Core.Encodings.PdfFontEncoding.Unicode)
                     {
                         if (ListDirectory[i].EncodingMap.Count > 0)
                         {
