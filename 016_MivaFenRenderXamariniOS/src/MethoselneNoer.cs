@@ -46,6 +46,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (parentData[filterID + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*parentData[filterID + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*parentData[filterID + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*parentData[filterID + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*parentData[filterID + i] + 255) >> 8);
                     }
 
                     // A source that is transparent after coverage scaling cannot change the
@@ -114,11 +117,13 @@ namespace MivaFen.Render.Xamarin.iOS
                     srcG = (byte) (((int) (((uint) handlerCollection) >> 8) & 0xFF));
                     srcB = (byte) (((int) (((uint) handlerCollection) >> 0) & 0xFF));
 
-                    // Coverage scales only the alpha of the solid colour; its colour channels stay
-                    // unchanged.
+                    // Coverage scales the alpha and the colour channels of the solid colour.
                     if (propStoreHeader[parentData + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*propStoreHeader[parentData + i] + 255) >> 8);
                     }
 
                     if (srcA != 0)
@@ -176,6 +181,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (parentData[filterID + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*parentData[filterID + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*parentData[filterID + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*parentData[filterID + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*parentData[filterID + i] + 255) >> 8);
                     }
 
                     if (srcA != 0)
@@ -236,6 +244,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (propStoreHeader[parentData + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*propStoreHeader[parentData + i] + 255) >> 8);
                     }
 
                     if (srcA != 0)
@@ -293,6 +304,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (parentData[filterID + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*parentData[filterID + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*parentData[filterID + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*parentData[filterID + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*parentData[filterID + i] + 255) >> 8);
                     }
 
                     if (srcA != 0)
@@ -350,6 +364,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (propStoreHeader[parentData + i] < 255)
                     {
                         srcA = (byte) ((((int) srcA)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcR = (byte) ((((int) srcR)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcG = (byte) ((((int) srcG)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcB = (byte) ((((int) srcB)*propStoreHeader[parentData + i] + 255) >> 8);
                     }
 
                     if (srcA != 0)
@@ -399,6 +416,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     {
                         // Coverage scales the alpha byte, which is held in srcB.
                         srcB = (byte) ((((int) srcB)*parentData[filterID + i] + 255) >> 8);
+                        srcA = (byte) ((((int) srcA)*parentData[filterID + i] + 255) >> 8);
                     }
 
                     if (srcB != 0)
@@ -442,6 +460,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     if (propStoreHeader[parentData + i] < 255)
                     {
                         srcB = (byte) ((((int) srcB)*propStoreHeader[parentData + i] + 255) >> 8);
+                        srcA = (byte) ((((int) srcA)*propStoreHeader[parentData + i] + 255) >> 8);
                     }
 
                     if (srcB != 0)

@@ -34,13 +34,16 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte sg = (byte)((previousGenerator[firstHandler + i] >> 8) & 0xFF);
 						byte sb = (byte)((previousGenerator[firstHandler + i] & 0xFF));
 
-						// Only alpha is scaled by partial coverage; colour channels are used as
-						// stored. A full 0xFF mask skips the multiply, so opaque pixels keep their
+						// Partial coverage scales alpha and the colour channels alike, so colours
+						// never exceed alpha. A full 0xFF mask skips the multiply, so opaque pixels keep their
 						// exact alpha. Example: sa 200 with mask 128 gives (25600 + 255) >> 8 =
 						// 100.
 						if (syncObjectAvailable[syncObjectToken + i] < 0xFF)
 						{
 							sa = (byte)(((sa * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sr = (byte)(((sr * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sg = (byte)(((sg * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sb = (byte)(((sb * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
 						}
 
 						// A source that becomes fully transparent after coverage would add
@@ -87,8 +90,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					if (firstHandler[syncObjectAvailable + i] != 0)
 					{
-						// Unpacking stays inside the loop because partial coverage overwrites sa,
-						// so every pixel must start again from the unscaled alpha.
+						// Unpacking stays inside the loop because partial coverage overwrites sa and the colours,
+						// so every pixel must start again from the unscaled values.
 						byte sa = (byte)((previousGenerator >> 24) & 0xFF);
 						byte sr = (byte)((previousGenerator >> 16) & 0xFF);
 						byte sg = (byte)((previousGenerator >> 8) & 0xFF);
@@ -97,6 +100,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (firstHandler[syncObjectAvailable + i] < 0xFF)
 						{
 							sa = (byte)(((sa * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sr = (byte)(((sr * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sg = (byte)(((sg * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sb = (byte)(((sb * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -142,6 +148,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (syncObjectAvailable[syncObjectToken + i] < 0xFF)
 						{
 							sa = (byte)(((sa * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sr = (byte)(((sr * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sg = (byte)(((sg * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sb = (byte)(((sb * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -193,6 +202,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (firstHandler[syncObjectAvailable + i] < 0xFF)
 						{
 							sa = (byte)(((sa * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sr = (byte)(((sr * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sg = (byte)(((sg * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sb = (byte)(((sb * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -245,6 +257,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (syncObjectAvailable[syncObjectToken + i] < 0xFF)
 						{
 							sa = (byte)(((sa * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sr = (byte)(((sr * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sg = (byte)(((sg * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sb = (byte)(((sb * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -293,6 +308,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (firstHandler[syncObjectAvailable + i] < 0xFF)
 						{
 							sa = (byte)(((sa * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sr = (byte)(((sr * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sg = (byte)(((sg * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sb = (byte)(((sb * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -338,6 +356,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (syncObjectAvailable[syncObjectToken + i] < 0xFF)
 						{
 							sa = (byte)(((sa * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
+							sr = (byte)(((sr * syncObjectAvailable[syncObjectToken + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)
@@ -376,6 +395,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						if (firstHandler[syncObjectAvailable + i] < 0xFF)
 						{
 							sa = (byte)(((sa * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
+							sr = (byte)(((sr * firstHandler[syncObjectAvailable + i]) + 255) >> 8);
 						}
 
 						if (sa != 0)

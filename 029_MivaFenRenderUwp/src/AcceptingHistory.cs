@@ -415,6 +415,9 @@ namespace MivaFen.Render.Uwp
 						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -464,13 +467,16 @@ namespace MivaFen.Render.Uwp
 					if (currentData[pathInstance + num_mob_wire_code] != 0)
 					{
 						// Re-read per pixel because coverage scaling below overwrites the source
-						// alpha.
+						// colour and alpha.
 						var_pent = unchecked((byte)((reasonHeader >> 24) & 0xFF)); var_tune = unchecked((byte)((reasonHeader >> 16) & 0xFF));
 						var_third = unchecked((byte)((reasonHeader >> 8) & 0xFF)); var_speak = unchecked((byte)(reasonHeader & 0xFF));
 
 						if (currentData[pathInstance + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -518,6 +524,9 @@ namespace MivaFen.Render.Uwp
 						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -566,6 +575,9 @@ namespace MivaFen.Render.Uwp
 						if (currentData[pathInstance + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -617,6 +629,9 @@ namespace MivaFen.Render.Uwp
 						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -667,6 +682,9 @@ namespace MivaFen.Render.Uwp
 						if (currentData[pathInstance + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_third = unchecked((byte)((var_third * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_speak = unchecked((byte)((var_speak * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -715,6 +733,7 @@ namespace MivaFen.Render.Uwp
 						if (pathInstance[firstOptions + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * pathInstance[firstOptions + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)
@@ -755,6 +774,7 @@ namespace MivaFen.Render.Uwp
 						if (currentData[pathInstance + num_mob_wire_code] < 255)
 						{
 							var_pent = unchecked((byte)((var_pent * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
+							var_tune = unchecked((byte)((var_tune * currentData[pathInstance + num_mob_wire_code] + 255) >> 8));
 						}
 
 						if (var_pent != 0)

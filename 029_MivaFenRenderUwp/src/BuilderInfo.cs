@@ -2,8 +2,8 @@
 namespace MivaFen.Render.Uwp
 {
     /// <summary>
-    /// Hard-light blend. Unlike the other two modes, the mask scales only the source alpha and
-    /// leaves the source color channels unscaled.
+    /// Hard-light blend. As in the other two modes, the mask scales the source alpha and the
+    /// source color channels.
     /// </summary>
     internal class BuilderInfo : PageSite
     {
@@ -25,9 +25,12 @@ namespace MivaFen.Render.Uwp
                     rl = (byte)(captionEnabled[containerID + i] & 0xFF);
                     if (cancelMap[windowLength + i] < 255)
                     {
-                        // Only alpha is scaled. The 2*bl < al test below compares the raw color
-                        // against the covered alpha.
+                        // Alpha and color are scaled alike, so the 2*bl < al test below compares
+                        // the covered color against the covered alpha.
                         al = (byte)((al * cancelMap[windowLength + i] + 255) >> 8);
+                        bl = (byte)((bl * cancelMap[windowLength + i] + 255) >> 8);
+                        gl = (byte)((gl * cancelMap[windowLength + i] + 255) >> 8);
+                        rl = (byte)((rl * cancelMap[windowLength + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -69,6 +72,9 @@ namespace MivaFen.Render.Uwp
                     if (containerID[cancelMap + i] < 255)
                     {
                         al = (byte)((al * containerID[cancelMap + i] + 255) >> 8);
+                        bl = (byte)((bl * containerID[cancelMap + i] + 255) >> 8);
+                        gl = (byte)((gl * containerID[cancelMap + i] + 255) >> 8);
+                        rl = (byte)((rl * containerID[cancelMap + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -104,6 +110,9 @@ namespace MivaFen.Render.Uwp
                     if (cancelMap[windowLength + i] < 255)
                     {
                         al = (byte)((al * cancelMap[windowLength + i] + 255) >> 8);
+                        bl = (byte)((bl * cancelMap[windowLength + i] + 255) >> 8);
+                        gl = (byte)((gl * cancelMap[windowLength + i] + 255) >> 8);
+                        rl = (byte)((rl * cancelMap[windowLength + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -142,6 +151,9 @@ namespace MivaFen.Render.Uwp
                     if (containerID[cancelMap + i] < 255)
                     {
                         al = (byte)((al * containerID[cancelMap + i] + 255) >> 8);
+                        bl = (byte)((bl * containerID[cancelMap + i] + 255) >> 8);
+                        gl = (byte)((gl * containerID[cancelMap + i] + 255) >> 8);
+                        rl = (byte)((rl * containerID[cancelMap + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -187,6 +199,9 @@ namespace MivaFen.Render.Uwp
                     if (cancelMap[windowLength + i] < 255)
                     {
                         al = (byte)((al * cancelMap[windowLength + i] + 255) >> 8);
+                        bl = (byte)((bl * cancelMap[windowLength + i] + 255) >> 8);
+                        gl = (byte)((gl * cancelMap[windowLength + i] + 255) >> 8);
+                        rl = (byte)((rl * cancelMap[windowLength + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -231,6 +246,9 @@ namespace MivaFen.Render.Uwp
                     if (containerID[cancelMap + i] < 255)
                     {
                         al = (byte)((al * containerID[cancelMap + i] + 255) >> 8);
+                        bl = (byte)((bl * containerID[cancelMap + i] + 255) >> 8);
+                        gl = (byte)((gl * containerID[cancelMap + i] + 255) >> 8);
+                        rl = (byte)((rl * containerID[cancelMap + i] + 255) >> 8);
                     }
                     if (al != 0)
                     {
@@ -273,6 +291,7 @@ namespace MivaFen.Render.Uwp
                         if (cancelMap[windowLength + i] < 255)
                         {
                             al = (byte)((al * cancelMap[windowLength + i] + 255) >> 8);
+                            bl = (byte)((bl * cancelMap[windowLength + i] + 255) >> 8);
                         }
                         if (al != 0)
                         {
@@ -308,6 +327,7 @@ namespace MivaFen.Render.Uwp
                         if (containerID[cancelMap + i] < 255)
                         {
                             al = (byte)((al * containerID[cancelMap + i] + 255) >> 8);
+                            bl = (byte)((bl * containerID[cancelMap + i] + 255) >> 8);
                         }
                         if (al != 0)
                         {

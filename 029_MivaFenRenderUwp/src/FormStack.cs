@@ -41,6 +41,9 @@ namespace MivaFen.Render.Uwp
 						if (addressCache[handlerMap + i] < 255)
 						{
 							sr = (Byte)((sr * addressCache[handlerMap + i] + 0xff) >> 8);
+							sg = (Byte)((sg * addressCache[handlerMap + i] + 0xff) >> 8);
+							sb = (Byte)((sb * addressCache[handlerMap + i] + 0xff) >> 8);
+							sa = (Byte)((sa * addressCache[handlerMap + i] + 0xff) >> 8);
 						}
 						
 						// Alpha that rounds to zero after scaling contributes nothing, so the
@@ -79,28 +82,30 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Same as the packed overload, but for a single colour. Its top byte is scaled by each
-		/// mask entry, so it is re-read on every pixel before scaling, while the three lower bytes
-		/// are read once.
+		/// Same as the packed overload, but for a single colour. All four bytes are scaled by each
+		/// mask entry, so they are re-read on every pixel before scaling.
 		/// </summary>
 		internal override void RebuildCondition(Int32[] parentMessage, Int32 firstMessage, Int32 previousUrl, Int32 firstLine, Byte[] namesList, Int32 addressCache)
 		{
 			unchecked
 			{
 				Byte da, dr, dg, db, rr, rg, rb;
-				Byte sg = (Byte)((firstLine >> 16) & 0xff);
-				Byte sb = (Byte)((firstLine >> 8) & 0xff);
-				Byte sa = (Byte)((firstLine) & 0xff);
 
 				for (int i = 0; i < (previousUrl); i++)
 				{
 					if (namesList[addressCache + i] != 0)
 					{
 						Byte sr = (Byte)((firstLine >> 24) & 0xff);
+						Byte sg = (Byte)((firstLine >> 16) & 0xff);
+						Byte sb = (Byte)((firstLine >> 8) & 0xff);
+						Byte sa = (Byte)((firstLine) & 0xff);
 
 						if (namesList[addressCache + i] < 255)
 						{
 							sr = (Byte)((sr * namesList[addressCache + i] + 0xff) >> 8);
+							sg = (Byte)((sg * namesList[addressCache + i] + 0xff) >> 8);
+							sb = (Byte)((sb * namesList[addressCache + i] + 0xff) >> 8);
+							sa = (Byte)((sa * namesList[addressCache + i] + 0xff) >> 8);
 						}
 
 						if (sr != 0)
@@ -147,9 +152,11 @@ namespace MivaFen.Render.Uwp
 
 						if (addressCache[handlerMap + i] < 255)
 						{
-							// Only the source alpha is scaled by coverage. The colour channels
-							// stay as stored.
+							// The source alpha and colour channels are scaled by coverage.
 							sa = (Byte)((sa * addressCache[handlerMap + i] + 0xff) >> 8);
+							sr = (Byte)((sr * addressCache[handlerMap + i] + 0xff) >> 8);
+							sg = (Byte)((sg * addressCache[handlerMap + i] + 0xff) >> 8);
+							sb = (Byte)((sb * addressCache[handlerMap + i] + 0xff) >> 8);
 						}
 
 						if (sa != 0)
@@ -190,19 +197,21 @@ namespace MivaFen.Render.Uwp
 			{
 				Byte da, dr, dg, db, rr, rg, rb;
 
-				Byte sg = (Byte)((firstLine >> 16) & 0xff);
-				Byte sb = (Byte)((firstLine >> 8) & 0xff);
-				Byte sa = (Byte)((firstLine) & 0xff);
-
 				for (int i = 0; i < (previousUrl); i++)
 				{
 					if (namesList[addressCache + i] != 0)
 					{
 						Byte sr = (Byte)((firstLine >> 24) & 0xff);
+						Byte sg = (Byte)((firstLine >> 16) & 0xff);
+						Byte sb = (Byte)((firstLine >> 8) & 0xff);
+						Byte sa = (Byte)((firstLine) & 0xff);
 
 						if (namesList[addressCache + i] < 255)
 						{
 							sr = (Byte)((sr * namesList[addressCache + i] + 0xff) >> 8);
+							sg = (Byte)((sg * namesList[addressCache + i] + 0xff) >> 8);
+							sb = (Byte)((sb * namesList[addressCache + i] + 0xff) >> 8);
+							sa = (Byte)((sa * namesList[addressCache + i] + 0xff) >> 8);
 						}
 
 						if (sr != 0)
@@ -252,6 +261,9 @@ namespace MivaFen.Render.Uwp
 						if (addressCache[handlerMap + i] < 255)
 						{
 							sa = (Byte)((sa * addressCache[handlerMap + i] + 0xff) >> 8);
+							sr = (Byte)((sr * addressCache[handlerMap + i] + 0xff) >> 8);
+							sg = (Byte)((sg * addressCache[handlerMap + i] + 0xff) >> 8);
+							sb = (Byte)((sb * addressCache[handlerMap + i] + 0xff) >> 8);
 						}
 
 						if (sa != 0)
@@ -300,6 +312,9 @@ namespace MivaFen.Render.Uwp
 						if (namesList[addressCache + i] < 255)
 						{
 							sa = (Byte)((sa * namesList[addressCache + i] + 0xff) >> 8);
+							sr = (Byte)((sr * namesList[addressCache + i] + 0xff) >> 8);
+							sg = (Byte)((sg * namesList[addressCache + i] + 0xff) >> 8);
+							sb = (Byte)((sb * namesList[addressCache + i] + 0xff) >> 8);
 						}
 
 						if (sa != 0)
@@ -344,6 +359,7 @@ namespace MivaFen.Render.Uwp
 						if (addressCache[handlerMap + i] < 255)
 						{
 							sa = (Byte)((sa * addressCache[handlerMap + i] + 0xff) >> 8);
+							sr = (Byte)((sr * addressCache[handlerMap + i] + 0xff) >> 8);
 						}
 						
 						if (sa != 0)
@@ -381,6 +397,7 @@ namespace MivaFen.Render.Uwp
 						if (namesList[addressCache + i] < 255)
 						{
 							sa = (Byte)((sa * namesList[addressCache + i] + 0xff) >> 8);
+							sr = (Byte)((sr * namesList[addressCache + i] + 0xff) >> 8);
 						}
 
 						if (sa != 0)
