@@ -62,23 +62,26 @@ namespace MivaFen.Render.Xamarin.iOS
 						// d*(1-sa) for dark target channels. Otherwise it uses the complementary
 						// form, s*(1+da) + d*(1+sa) - 2*s*d - sa*da, on premultiplied values. Only
 						// the second branch adds 255 for rounding before the shift.
-						dstB = (byte)(((2 * dstB < dstA) ?
+						dstB = (byte)(((2 * dstpreB < dstA) ?
 							(2 * srcpreB * dstpreB + srcpreB * Xdsta + dstpreB * Xsrca) :
 							(srcpreB * (0xFF + dstA) + dstpreB * (0xFF + srcA) - 2 * dstpreB * srcpreB - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstG = (byte)(((2 * dstG < dstA) ?
+						dstG = (byte)(((2 * dstpreG < dstA) ?
 							(2 * srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca) :
 							(srcpreG * (0xFF + dstA) + dstpreG * (0xFF + srcA) - 2 * dstpreG * srcpreG - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstR = (byte)(((2 * dstR < dstA) ?
+						dstR = (byte)(((2 * dstpreR < dstA) ?
 							(2 * srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca) :
 							(srcpreR * (0xFF + dstA) + dstpreR * (0xFF + srcA) - 2 * dstpreR * srcpreR - dstA * srcA + 0xFF))
 							>> 8);
 						// Alpha union, as in the first class, e.g. 255 with any target alpha gives
 						// 255.
 						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+						dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+						dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 
 						messageAvailable[fontAvailable + i] = ((int)dstA << 24) + ((int)dstB << 16) + ((int)dstG << 8) + dstR;
 					}
@@ -125,22 +128,25 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte Xsrca = (byte)(0xFF - srcA);
 						byte Xdsta = (byte)(0xFF - dstA);
 
-						dstB = (byte)(((2 * dstB < dstA) ?
+						dstB = (byte)(((2 * dstpreB < dstA) ?
 							(2 * srcpreB * dstpreB + srcpreB * Xdsta + dstpreB * Xsrca) :
 							(srcpreB * (0xFF + dstA) + dstpreB * (0xFF + srcA) - 2 * dstpreB * srcpreB - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstG = (byte)(((2 * dstG < dstA) ?
+						dstG = (byte)(((2 * dstpreG < dstA) ?
 							(2 * srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca) :
 							(srcpreG * (0xFF + dstA) + dstpreG * (0xFF + srcA) - 2 * dstpreG * srcpreG - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstR = (byte)(((2 * dstR < dstA) ?
+						dstR = (byte)(((2 * dstpreR < dstA) ?
 							(2 * srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca) :
 							(srcpreR * (0xFF + dstA) + dstpreR * (0xFF + srcA) - 2 * dstpreR * srcpreR - dstA * srcA + 0xFF))
 							>> 8);
 
 						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+						dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+						dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 
 						messageAvailable[fontAvailable + i] = ((int)dstA << 24) + ((int)dstB << 16) + ((int)dstG << 8) + dstR;
 					}
@@ -187,22 +193,25 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte Xsrca = (byte)(0xFF - srcA);
 						byte Xdsta = (byte)(0xFF - dstA);
 
-						dstB = (byte)(((2 * dstB < dstA) ?
+						dstB = (byte)(((2 * dstpreB < dstA) ?
 							(2 * srcpreB * dstpreB + srcpreB * Xdsta + dstpreB * Xsrca) :
 							(srcpreB * (0xFF + dstA) + dstpreB * (0xFF + srcA) - 2 * dstpreB * srcpreB - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstG = (byte)(((2 * dstG < dstA) ?
+						dstG = (byte)(((2 * dstpreG < dstA) ?
 							(2 * srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca) :
 							(srcpreG * (0xFF + dstA) + dstpreG * (0xFF + srcA) - 2 * dstpreG * srcpreG - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstR = (byte)(((2 * dstR < dstA) ?
+						dstR = (byte)(((2 * dstpreR < dstA) ?
 							(2 * srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca) :
 							(srcpreR * (0xFF + dstA) + dstpreR * (0xFF + srcA) - 2 * dstpreR * srcpreR - dstA * srcA + 0xFF))
 							>> 8);
 
 						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+						dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+						dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 
 						messageAvailable[fontAvailable + (i * 4)] = dstB;
 						messageAvailable[fontAvailable + (i * 4) + 1] = dstG;
@@ -252,22 +261,25 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte Xsrca = (byte)(0xFF - srcA);
 						byte Xdsta = (byte)(0xFF - dstA);
 
-						dstB = (byte)(((2 * dstB < dstA) ?
+						dstB = (byte)(((2 * dstpreB < dstA) ?
 							(2 * srcpreB * dstpreB + srcpreB * Xdsta + dstpreB * Xsrca) :
 							(srcpreB * (0xFF + dstA) + dstpreB * (0xFF + srcA) - 2 * dstpreB * srcpreB - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstG = (byte)(((2 * dstG < dstA) ?
+						dstG = (byte)(((2 * dstpreG < dstA) ?
 							(2 * srcpreG * dstpreG + srcpreG * Xdsta + dstpreG * Xsrca) :
 							(srcpreG * (0xFF + dstA) + dstpreG * (0xFF + srcA) - 2 * dstpreG * srcpreG - dstA * srcA + 0xFF))
 							>> 8);
 
-						dstR = (byte)(((2 * dstR < dstA) ?
+						dstR = (byte)(((2 * dstpreR < dstA) ?
 							(2 * srcpreR * dstpreR + srcpreR * Xdsta + dstpreR * Xsrca) :
 							(srcpreR * (0xFF + dstA) + dstpreR * (0xFF + srcA) - 2 * dstpreR * srcpreR - dstA * srcA + 0xFF))
 							>> 8);
 
 						dstA = (byte)((srcA) + (dstA) - ((srcA * dstA + 0xFF) >> 8));
+						dstB = (byte)System.Math.Min(0xFF, (dstB * 0xFF + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(0xFF, (dstG * 0xFF + dstA / 2) / dstA);
+						dstR = (byte)System.Math.Min(0xFF, (dstR * 0xFF + dstA / 2) / dstA);
 
 						messageAvailable[fontAvailable + (i * 4)] = dstB;
 						messageAvailable[fontAvailable + (i * 4) + 1] = dstG;

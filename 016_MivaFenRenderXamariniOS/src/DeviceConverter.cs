@@ -105,8 +105,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         d = (byte)(timerID[currentVersion + rootColor] & 0xff);
 
                         // These are the destination colours premultiplied by the destination
-                        // alpha. The unpremultiplied b, c and d are still needed for the branch
-                        // tests.
+                        // alpha.
                         l = (byte)((b * a + 0xff) >> 8);
                         m = (byte)((c * a + 0xff) >> 8);
                         n = (byte)((d * a + 0xff) >> 8);
@@ -117,25 +116,28 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte childContainer = (byte)(0xff - a);
                         byte rootUri = (byte)(0xff - e);
 
-                        // The test 2 * b < a picks the overlay branch per channel from the
+                        // The test 2 * l < a picks the overlay branch per channel from the
                         // destination colour. The dark side is 2*S*D + S*(1-Da) + D*(1-Sa). The
                         // light side is the screen-style form. Both sums are up to about 255 * 255
                         // * 3 in int arithmetic, and they are brought back to a byte by >> 8.
-                        b = (byte)((((2 * b < a) ?
+                        b = (byte)((((2 * l < a) ?
                             (2 * i * l + i * childContainer + l * rootUri) :
                             (i * (0xff + a) + l * (0xff + e) - 2 * l * i - a * e + 0xff))) >> 8);
 
-                        c = (byte)((((2 * c < a) ?
+                        c = (byte)((((2 * m < a) ?
                             (2 * j * m + j * childContainer + m * rootUri) :
                             (j * (0xff + a) + m * (0xff + e) - 2 * m * j - a * e + 0xff))) >> 8);
 
-                        d = (byte)((((2 * d < a) ?
+                        d = (byte)((((2 * n < a) ?
                             (2 * k * n + k * childContainer + n * rootUri) :
                             (k * (0xff + a) + n * (0xff + e) - 2 * n * k - a * e + 0xff))) >> 8);
 
                         // The result alpha is Sa + Da - Sa*Da, the usual union of coverages. For
                         // example, 128 over 128 gives 256 - 64 = 192.
                         a = (byte)(e + a - ((e * a + 0xff) >> 8));
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                        c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                        d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
 
                         // The result is repacked in the same alpha-high layout it was read from.
                         timerID[currentVersion + rootColor] =
@@ -193,19 +195,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte childContainer = (byte)(0xff - a);
                         byte rootUri = (byte)(0xff - e);
 
-                        b = (byte)((((2 * b < a) ?
+                        b = (byte)((((2 * l < a) ?
                             (2 * i * l + i * childContainer + l * rootUri) :
                             (i * (0xff + a) + l * (0xff + e) - 2 * l * i - a * e + 0xff))) >> 8);
 
-                        c = (byte)((((2 * c < a) ?
+                        c = (byte)((((2 * m < a) ?
                             (2 * j * m + j * childContainer + m * rootUri) :
                             (j * (0xff + a) + m * (0xff + e) - 2 * m * j - a * e + 0xff))) >> 8);
 
-                        d = (byte)((((2 * d < a) ?
+                        d = (byte)((((2 * n < a) ?
                             (2 * k * n + k * childContainer + n * rootUri) :
                             (k * (0xff + a) + n * (0xff + e) - 2 * n * k - a * e + 0xff))) >> 8);
 
                         a = (byte)(e + a - ((e * a + 0xff) >> 8));
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                        c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                        d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
 
                         timerID[currentVersion + rootColor] =
                             (a << 24) + (b << 16) + (c << 8) + d;
@@ -264,19 +269,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte childContainer = (byte)(0xff - a);
                         byte rootUri = (byte)(0xff - h);
 
-                        b = (byte)((((2 * b < a) ?
+                        b = (byte)((((2 * e < a) ?
                             (2 * l * e + l * childContainer + e * rootUri) :
                             (l * (0xff + a) + e * (0xff + h) - 2 * e * l - a * h + 0xff))) >> 8);
 
-                        c = (byte)((((2 * c < a) ?
+                        c = (byte)((((2 * f < a) ?
                             (2 * m * f + m * childContainer + f * rootUri) :
                             (m * (0xff + a) + f * (0xff + h) - 2 * f * m - a * h + 0xff))) >> 8);
 
-                        d = (byte)((((2 * d < a) ?
+                        d = (byte)((((2 * g < a) ?
                             (2 * n * g + n * childContainer + g * rootUri) :
                             (n * (0xff + a) + g * (0xff + h) - 2 * g * n - a * h + 0xff))) >> 8);
 
                         a = (byte)(h + a - ((h * a + 0xff) >> 8));
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                        c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                        d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
 
                         // All four bytes are rewritten in place, with alpha kept at offset 3.
                         timerID[currentVersion + (rootColor * 4)] = b;
@@ -334,19 +342,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte childContainer = (byte)(0xff - a);
                         byte rootUri = (byte)(0xff - h);
 
-                        b = (byte)((((2 * b < a) ?
+                        b = (byte)((((2 * e < a) ?
                             (2 * l * e + l * childContainer + e * rootUri) :
                             (l * (0xff + a) + e * (0xff + h) - 2 * e * l - a * h + 0xff))) >> 8);
 
-                        c = (byte)((((2 * c < a) ?
+                        c = (byte)((((2 * f < a) ?
                             (2 * m * f + m * childContainer + f * rootUri) :
                             (m * (0xff + a) + f * (0xff + h) - 2 * f * m - a * h + 0xff))) >> 8);
 
-                        d = (byte)((((2 * d < a) ?
+                        d = (byte)((((2 * g < a) ?
                             (2 * n * g + n * childContainer + g * rootUri) :
                             (n * (0xff + a) + g * (0xff + h) - 2 * g * n - a * h + 0xff))) >> 8);
 
                         a = (byte)(h + a - ((h * a + 0xff) >> 8));
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                        c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                        d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
 
                         timerID[currentVersion + (rootColor * 4)] = b;
                         timerID[currentVersion + (rootColor * 4) + 1] = c;

@@ -48,24 +48,22 @@ namespace MivaFen.Render.Xamarin.iOS
 							byte dg = (byte)((queryPosition[lastFont + i] >> 8) & 0xFF);
 							byte db = (byte)((queryPosition[lastFont + i] & 0xFF));
 
-							// The destination is premultiplied by its own alpha before mixing. The
-							// branch test below still uses the unpremultiplied dr against da.
+							// The destination is premultiplied by its own alpha before mixing.
 							byte r2 = (byte)((dr * da + 255) >> 8);
 							byte g2 = (byte)((dg * da + 255) >> 8);
 							byte b2 = (byte)((db * da + 255) >> 8);
 
 							byte invda = (byte)(255 - da);
 							byte invsa = (byte)(255 - sa);
-							// The branch test uses the destination's original channel value, so
-							// this reading must stay before dr is overwritten. Each of dg and db
-							// likewise reads its own old value in the same statement that replaces
-							// it.
-							dr = (byte)((2 * dr < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
-							dg = (byte)((2 * dg < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
-							db = (byte)((2 * db < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
+							dr = (byte)((2 * r2 < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
+							dg = (byte)((2 * g2 < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
+							db = (byte)((2 * b2 < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
 							// Alpha is updated only after all three colour channels, because every
 							// colour formula reads the old da.
 							da = (byte)(sa + da - ((sa * da + 255) >> 8));
+							dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+							dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+							db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 
 							queryPosition[lastFont + i] = ((da << 24) | (dr << 16) | (dg << 8) | db);
 						}
@@ -113,10 +111,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
 							byte invda = (byte)(255 - da);
 							byte invsa = (byte)(255 - sa);
-							dr = (byte)((2 * dr < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
-							dg = (byte)((2 * dg < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
-							db = (byte)((2 * db < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
+							dr = (byte)((2 * r2 < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
+							dg = (byte)((2 * g2 < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
+							db = (byte)((2 * b2 < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
 							da = (byte)(sa + da - ((sa * da + 255) >> 8));
+							dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+							dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+							db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 
 							queryPosition[lastFont + i] = ((da << 24) | (dr << 16) | (dg << 8) | db);
 						}
@@ -164,10 +165,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
 							byte invda = (byte)(255 - da);
 							byte invsa = (byte)(255 - sa);
-							dr = (byte)((2 * dr < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
-							dg = (byte)((2 * dg < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
-							db = (byte)((2 * db < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
+							dr = (byte)((2 * r2 < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
+							dg = (byte)((2 * g2 < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
+							db = (byte)((2 * b2 < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
 							da = (byte)(sa + da - ((sa * da + 255) >> 8));
+							dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+							dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+							db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 
 							// The result goes back in the same RGBA order it was read in.
 							queryPosition[lastFont + (i << 2)] = dr;
@@ -219,10 +223,13 @@ namespace MivaFen.Render.Xamarin.iOS
 
 							byte invda = (byte)(255 - da);
 							byte invsa = (byte)(255 - sa);
-							dr = (byte)((2 * dr < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
-							dg = (byte)((2 * dg < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
-							db = (byte)((2 * db < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
+							dr = (byte)((2 * r2 < da ? 2 * r1 * r2 + r1 * invda + r2 * invsa : r1 * (255 + da) + r2 * (255 + sa) - 2 * r2 * r1 - da * sa + 255) >> 8);
+							dg = (byte)((2 * g2 < da ? 2 * g1 * g2 + g1 * invda + g2 * invsa : g1 * (255 + da) + g2 * (255 + sa) - 2 * g2 * g1 - da * sa + 255) >> 8);
+							db = (byte)((2 * b2 < da ? 2 * b1 * b2 + b1 * invda + b2 * invsa : b1 * (255 + da) + b2 * (255 + sa) - 2 * b2 * b1 - da * sa + 255) >> 8);
 							da = (byte)(sa + da - ((sa * da + 255) >> 8));
+							dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+							dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+							db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 
 							queryPosition[lastFont + (i << 2)] = dr;
 							queryPosition[lastFont + (i << 2) + 1] = dg;

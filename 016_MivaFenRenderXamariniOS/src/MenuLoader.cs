@@ -74,18 +74,21 @@ namespace MivaFen.Render.Xamarin.iOS
                         int ae = (byte)(255 - cs_alpha);
 
                         //overlay
-                        c_blue = (byte)(((2 * c_blue < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
-                        // The branch is picked from the unpremultiplied destination channel
+                        c_blue = (byte)(((2 * aa < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
+                        // The branch is picked from the premultiplied destination channel
                         // against its own alpha (2 * c < c_alpha). It is not picked from the
                         // source, so swapping the roles changes the result. The sums stay well
                         // inside int range before the shift.
-                        c_green = (byte)(((2 * c_green < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
-                        c_red = (byte)(((2 * c_red < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
+                        c_green = (byte)(((2 * ab < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
+                        c_red = (byte)(((2 * ac < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
 
                         // This is the union of the two alphas, a + b - a*b/255. For example, 128
                         // and 128 give 256 - ((16384 + 255) >> 8) = 256 - 64 = 192. It never
                         // exceeds 255.
                         cs_a = (byte)(cs_alpha + c_alpha - ((cs_alpha * c_alpha + 255) >> 8));
+                        c_blue = System.Math.Min(255, (c_blue * 255 + cs_a / 2) / cs_a);
+                        c_green = System.Math.Min(255, (c_green * 255 + cs_a / 2) / cs_a);
+                        c_red = System.Math.Min(255, (c_red * 255 + cs_a / 2) / cs_a);
 
                         //final color
                         previousMessage[firstColor + id] = (cs_a << 24) + (c_blue << 16) + (c_green << 8) + c_red;
@@ -142,13 +145,16 @@ namespace MivaFen.Render.Xamarin.iOS
                         int ae = (byte)(255 - cs_alpha);
 
                         //overlay
-                        c_blue = (byte)(((2 * c_blue < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
-                        c_green = (byte)(((2 * c_green < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
-                        c_red = (byte)(((2 * c_red < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
+                        c_blue = (byte)(((2 * aa < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
+                        c_green = (byte)(((2 * ab < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
+                        c_red = (byte)(((2 * ac < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
 
                         // Union alpha, as in the per-pixel kernel. For example, 255 with any
                         // destination alpha gives 255.
                         cs_a = (byte)(cs_alpha + c_alpha - ((cs_alpha * c_alpha + 255) >> 8));
+                        c_blue = System.Math.Min(255, (c_blue * 255 + cs_a / 2) / cs_a);
+                        c_green = System.Math.Min(255, (c_green * 255 + cs_a / 2) / cs_a);
+                        c_red = System.Math.Min(255, (c_red * 255 + cs_a / 2) / cs_a);
 
                         //final color
                         previousMessage[firstColor + id] = (cs_a << 24) + (c_blue << 16) + (c_green << 8) + c_red;
@@ -207,12 +213,15 @@ namespace MivaFen.Render.Xamarin.iOS
                         int ae = (byte)(255 - cs_alpha);
 
                         //overlay
-                        c_blue = (byte)(((2 * c_blue < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
-                        c_green = (byte)(((2 * c_green < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
-                        c_red = (byte)(((2 * c_red < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
+                        c_blue = (byte)(((2 * aa < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
+                        c_green = (byte)(((2 * ab < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
+                        c_red = (byte)(((2 * ac < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
 
                         // Union alpha of source and destination, written back as the fourth byte.
                         cs_a = (byte)(cs_alpha + c_alpha - ((cs_alpha * c_alpha + 255) >> 8));
+                        c_blue = System.Math.Min(255, (c_blue * 255 + cs_a / 2) / cs_a);
+                        c_green = System.Math.Min(255, (c_green * 255 + cs_a / 2) / cs_a);
+                        c_red = System.Math.Min(255, (c_red * 255 + cs_a / 2) / cs_a);
 
                             //final color
 
@@ -271,11 +280,14 @@ namespace MivaFen.Render.Xamarin.iOS
                         int ae = (byte)(255 - cs_alpha);
 
                         //overlay
-                        c_blue = (byte)(((2 * c_blue < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
-                        c_green = (byte)(((2 * c_green < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
-                        c_red = (byte)(((2 * c_red < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
+                        c_blue = (byte)(((2 * aa < c_alpha) ? 2 * cs_blue * aa + cs_blue * ad + aa * ae : cs_blue * (255 + c_alpha) + aa * (255 + cs_alpha) - 2 * aa * cs_blue - c_alpha * cs_alpha + 255) >> 8);
+                        c_green = (byte)(((2 * ab < c_alpha) ? 2 * cs_green * ab + cs_green * ad + ab * ae : cs_green * (255 + c_alpha) + ab * (255 + cs_alpha) - 2 * ab * cs_green - c_alpha * cs_alpha + 255) >> 8);
+                        c_red = (byte)(((2 * ac < c_alpha) ? 2 * cs_red * ac + cs_red * ad + ac * ae : cs_red * (255 + c_alpha) + ac * (255 + cs_alpha) - 2 * ac * cs_red - c_alpha * cs_alpha + 255) >> 8);
 
                         cs_a = (byte)(cs_alpha + c_alpha - ((cs_alpha * c_alpha + 255) >> 8));
+                        c_blue = System.Math.Min(255, (c_blue * 255 + cs_a / 2) / cs_a);
+                        c_green = System.Math.Min(255, (c_green * 255 + cs_a / 2) / cs_a);
+                        c_red = System.Math.Min(255, (c_red * 255 + cs_a / 2) / cs_a);
 
                         //final color
 

@@ -51,17 +51,20 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         var invSA = (byte)(0xff - da);
                         var invSRC = (byte)(0xff - sa);
-                        // Multiply branch when the straight destination is below half its alpha.
+                        // Multiply branch when the premultiplied destination is below half its alpha.
                         // Otherwise screen is expanded as sr*(255+da) + dar*(255+sa) - 2*dar*sr -
                         // da*sa. The screen branch can go negative in intermediate terms but is
                         // within 0..65535 before the shift for valid inputs.
-                        r = (byte)((2 * dr < da ? sr * da2 + sr * invSA + dar * invSRC :
+                        r = (byte)((da2 < da ? sr * da2 + sr * invSA + dar * invSRC :
                                               sr * (0xff + da) + dar * (0xff + sa) - da2 * sr - da * sa + 0xff) >> 8);
-                        g = (byte)((2 * dg < da ? sg * dag2 + sg * invSA + dag * invSRC :
+                        g = (byte)((dag2 < da ? sg * dag2 + sg * invSA + dag * invSRC :
                                                  sg * (0xff + da) + dag * (0xff + sa) - dag2 * sg - da * sa + 0xff) >> 8);
-                        b = (byte)((2 * db < da ? sb * dab2 + sb * invSA + dab * invSRC :
+                        b = (byte)((dab2 < da ? sb * dab2 + sb * invSA + dab * invSRC :
                                                  sb * (0xff + da) + dab * (0xff + sa) - dab2 * sb - da * sa + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
@@ -110,13 +113,16 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         var invSA = (byte)(0xff - da);
                         var invSRC = (byte)(0xff - sa);
-                        r = (byte)((2 * dr < da ? sr * da2 + sr * invSA + dar * invSRC :
+                        r = (byte)((da2 < da ? sr * da2 + sr * invSA + dar * invSRC :
                                               sr * (0xff + da) + dar * (0xff + sa) - da2 * sr - da * sa + 0xff) >> 8);
-                        g = (byte)((2 * dg < da ? sg * dag2 + sg * invSA + dag * invSRC :
+                        g = (byte)((dag2 < da ? sg * dag2 + sg * invSA + dag * invSRC :
                                                  sg * (0xff + da) + dag * (0xff + sa) - dag2 * sg - da * sa + 0xff) >> 8);
-                        b = (byte)((2 * db < da ? sb * dab2 + sb * invSA + dab * invSRC :
+                        b = (byte)((dab2 < da ? sb * dab2 + sb * invSA + dab * invSRC :
                                                  sb * (0xff + da) + dab * (0xff + sa) - dab2 * sb - da * sa + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
@@ -164,13 +170,16 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         var invSA = (byte)(0xff - da);
                         var invSRC = (byte)(0xff - sa);
-                        r = (byte)((2 * dr < da ? sr * da2 + sr * invSA + dar * invSRC :
+                        r = (byte)((da2 < da ? sr * da2 + sr * invSA + dar * invSRC :
                                               sr * (0xff + da) + dar * (0xff + sa) - da2 * sr - da * sa + 0xff) >> 8);
-                        g = (byte)((2 * dg < da ? sg * dag2 + sg * invSA + dag * invSRC :
+                        g = (byte)((dag2 < da ? sg * dag2 + sg * invSA + dag * invSRC :
                                                  sg * (0xff + da) + dag * (0xff + sa) - dag2 * sg - da * sa + 0xff) >> 8);
-                        b = (byte)((2 * db < da ? sb * dab2 + sb * invSA + dab * invSRC :
+                        b = (byte)((dab2 < da ? sb * dab2 + sb * invSA + dab * invSRC :
                                                  sb * (0xff + da) + dab * (0xff + sa) - dab2 * sb - da * sa + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x * 4] = r;
                         activeNames[colorHeader + x * 4 + 1] = g;
@@ -221,13 +230,16 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         var invSA = (byte)(0xff - da);
                         var invSRC = (byte)(0xff - sa);
-                        r = (byte)((2 * dr < da ? sr * da2 + sr * invSA + dar * invSRC :
+                        r = (byte)((da2 < da ? sr * da2 + sr * invSA + dar * invSRC :
                                               sr * (0xff + da) + dar * (0xff + sa) - da2 * sr - da * sa + 0xff) >> 8);
-                        g = (byte)((2 * dg < da ? sg * dag2 + sg * invSA + dag * invSRC :
+                        g = (byte)((dag2 < da ? sg * dag2 + sg * invSA + dag * invSRC :
                                                  sg * (0xff + da) + dag * (0xff + sa) - dag2 * sg - da * sa + 0xff) >> 8);
-                        b = (byte)((2 * db < da ? sb * dab2 + sb * invSA + dab * invSRC :
+                        b = (byte)((dab2 < da ? sb * dab2 + sb * invSA + dab * invSRC :
                                                  sb * (0xff + da) + dab * (0xff + sa) - dab2 * sb - da * sa + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x * 4] = r;
                         activeNames[colorHeader + x * 4 + 1] = g;

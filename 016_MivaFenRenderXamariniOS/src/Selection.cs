@@ -56,27 +56,27 @@ namespace MivaFen.Render.Xamarin.iOS
                         // compute:
                         //    2 * cb < ab  =>  2 * cs * cb + cs * (1 - ab) + cb * (1 - as)
                         //    otherwise    =>  cs * (1 + ab) + cb * (1 + as) - 2 * cs * cb - ab * as
-                        byte resultColor_r = (byte)((2 * existingColor_r < existingColor_a
+                        byte resultColor_r = (byte)((2 * co_r < existingColor_a
                             ? 2 * hc_r * co_r + hc_r * inverse_existing_a + co_r * inverse_cv_a
                             : hc_r * (255 + existingColor_a) + co_r * (255 + cv_a) - 2 * co_r * hc_r - existingColor_a * cv_a + 255) >> 8);
 
-                        // The branch is chosen on the unpremultiplied backdrop channel against its
-                        // alpha, while the products use premultiplied values. The rounding 255 is
+                        // The branch is chosen on the premultiplied backdrop channel against its
+                        // alpha, as the products use premultiplied values. The rounding 255 is
                         // added only in the second branch.
-                        byte resultColor_g = (byte)((2 * existingColor_g < existingColor_a
+                        byte resultColor_g = (byte)((2 * co_g < existingColor_a
                             ? 2 * hc_g * co_g + hc_g * inverse_existing_a + co_g * inverse_cv_a
                             : hc_g * (255 + existingColor_a) + co_g * (255 + cv_a) - 2 * co_g * hc_g - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_b = (byte)((2 * existingColor_b < existingColor_a
+                        byte resultColor_b = (byte)((2 * co_b < existingColor_a
                             ? 2 * hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a
                             : hc_b * (255 + existingColor_a) + co_b * (255 + cv_a) - 2 * co_b * hc_b - existingColor_a * cv_a + 255) >> 8);
 
                         // Union of the two alphas. Example: 255 and any backdrop alpha give 255.
                         byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
 
-                        destination[destinationOffset + 4 * i] = resultColor_r;
-                        destination[destinationOffset + 4 * i + 1] = resultColor_g;
-                        destination[destinationOffset + 4 * i + 2] = resultColor_b;
+                        destination[destinationOffset + 4 * i] = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                        destination[destinationOffset + 4 * i + 1] = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                        destination[destinationOffset + 4 * i + 2] = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         destination[destinationOffset + 4 * i + 3] = resultColor_a;
                     }
                 }
@@ -129,21 +129,24 @@ namespace MivaFen.Render.Xamarin.iOS
                         // compute:
                         //    2 * cb < ab  =>  2 * cs * cb + cs * (1 - ab) + cb * (1 - as)
                         //    otherwise    =>  cs * (1 + ab) + cb * (1 + as) - 2 * cs * cb - ab * as
-                        byte resultColor_r = (byte)((2 * existingColor_r < existingColor_a
+                        byte resultColor_r = (byte)((2 * co_r < existingColor_a
                             ? 2 * hc_r * co_r + hc_r * inverse_existing_a + co_r * inverse_cv_a
                             : hc_r * (255 + existingColor_a) + co_r * (255 + cv_a) - 2 * co_r * hc_r - existingColor_a * cv_a + 255) >> 8);
 
                         // The conditional chooses the overlay branch per channel, so each channel
                         // may take a different formula.
-                        byte resultColor_g = (byte)((2 * existingColor_g < existingColor_a
+                        byte resultColor_g = (byte)((2 * co_g < existingColor_a
                             ? 2 * hc_g * co_g + hc_g * inverse_existing_a + co_g * inverse_cv_a
                             : hc_g * (255 + existingColor_a) + co_g * (255 + cv_a) - 2 * co_g * hc_g - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_b = (byte)((2 * existingColor_b < existingColor_a
+                        byte resultColor_b = (byte)((2 * co_b < existingColor_a
                             ? 2 * hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a
                             : hc_b * (255 + existingColor_a) + co_b * (255 + cv_a) - 2 * co_b * hc_b - existingColor_a * cv_a + 255) >> 8);
 
                         byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                        resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                        resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                        resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
 
                         // The packed result has the sign bit set whenever result alpha is 128 or
                         // more.
@@ -199,19 +202,22 @@ namespace MivaFen.Render.Xamarin.iOS
                         // compute:
                         //    2 * cb < ab  =>  2 * cs * cb + cs * (1 - ab) + cb * (1 - as)
                         //    otherwise    =>  cs * (1 + ab) + cb * (1 + as) - 2 * cs * cb - ab * as
-                        byte resultColor_r = (byte)((2 * existingColor_r < existingColor_a
+                        byte resultColor_r = (byte)((2 * co_r < existingColor_a
                             ? 2 * hc_r * co_r + hc_r * inverse_existing_a + co_r * inverse_cv_a
                             : hc_r * (255 + existingColor_a) + co_r * (255 + cv_a) - 2 * co_r * hc_r - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_g = (byte)((2 * existingColor_g < existingColor_a
+                        byte resultColor_g = (byte)((2 * co_g < existingColor_a
                             ? 2 * hc_g * co_g + hc_g * inverse_existing_a + co_g * inverse_cv_a
                             : hc_g * (255 + existingColor_a) + co_g * (255 + cv_a) - 2 * co_g * hc_g - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_b = (byte)((2 * existingColor_b < existingColor_a
+                        byte resultColor_b = (byte)((2 * co_b < existingColor_a
                             ? 2 * hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a
                             : hc_b * (255 + existingColor_a) + co_b * (255 + cv_a) - 2 * co_b * hc_b - existingColor_a * cv_a + 255) >> 8);
 
                         byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
+                        resultColor_r = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                        resultColor_g = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                        resultColor_b = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
 
                         // Packed back as 0xAARRGGBB; alpha of 128 or more gives a negative int.
                         destination[destinationOffset + i] = (resultColor_a << 24) + (resultColor_r << 16) + (resultColor_g << 8) + resultColor_b;
@@ -265,24 +271,24 @@ namespace MivaFen.Render.Xamarin.iOS
                         // compute:
                         //    2 * cb < ab  =>  2 * cs * cb + cs * (1 - ab) + cb * (1 - as)
                         //    otherwise    =>  cs * (1 + ab) + cb * (1 + as) - 2 * cs * cb - ab * as
-                        byte resultColor_r = (byte)((2 * existingColor_r < existingColor_a
+                        byte resultColor_r = (byte)((2 * co_r < existingColor_a
                             ? 2 * hc_r * co_r + hc_r * inverse_existing_a + co_r * inverse_cv_a
                             : hc_r * (255 + existingColor_a) + co_r * (255 + cv_a) - 2 * co_r * hc_r - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_g = (byte)((2 * existingColor_g < existingColor_a
+                        byte resultColor_g = (byte)((2 * co_g < existingColor_a
                             ? 2 * hc_g * co_g + hc_g * inverse_existing_a + co_g * inverse_cv_a
                             : hc_g * (255 + existingColor_a) + co_g * (255 + cv_a) - 2 * co_g * hc_g - existingColor_a * cv_a + 255) >> 8);
 
-                        byte resultColor_b = (byte)((2 * existingColor_b < existingColor_a
+                        byte resultColor_b = (byte)((2 * co_b < existingColor_a
                             ? 2 * hc_b * co_b + hc_b * inverse_existing_a + co_b * inverse_cv_a
                             : hc_b * (255 + existingColor_a) + co_b * (255 + cv_a) - 2 * co_b * hc_b - existingColor_a * cv_a + 255) >> 8);
 
                         byte resultColor_a = (byte)(cv_a + existingColor_a - ((cv_a * existingColor_a + 255) >> 8));
 
                         // Written in R, G, B, A byte order, unlike the packed source.
-                        destination[destinationOffset + 4 * i] = resultColor_r;
-                        destination[destinationOffset + 4 * i + 1] = resultColor_g;
-                        destination[destinationOffset + 4 * i + 2] = resultColor_b;
+                        destination[destinationOffset + 4 * i] = (byte)System.Math.Min(255, (resultColor_r * 255 + resultColor_a / 2) / resultColor_a);
+                        destination[destinationOffset + 4 * i + 1] = (byte)System.Math.Min(255, (resultColor_g * 255 + resultColor_a / 2) / resultColor_a);
+                        destination[destinationOffset + 4 * i + 2] = (byte)System.Math.Min(255, (resultColor_b * 255 + resultColor_a / 2) / resultColor_a);
                         destination[destinationOffset + 4 * i + 3] = resultColor_a;
                     }
                 }

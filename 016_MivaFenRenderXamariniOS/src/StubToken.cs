@@ -67,8 +67,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						backG = (byte)((activeValues[urlDisposed + i] >> 8) & 0xFF);
 						backB = (byte)(activeValues[urlDisposed + i] & 0xFF);
 
-						// The backdrop is premultiplied here. The straight backdrop value is still
-						// used for the branch test below.
+						// The backdrop is premultiplied here.
 						premR = (byte)((backrR * backA + 0xFF) >> 8);
 						premG = (byte)((backG * backA + 0xFF) >> 8);
 						premB = (byte)((backB * backA + 0xFF) >> 8);
@@ -77,14 +76,17 @@ namespace MivaFen.Render.Xamarin.iOS
 						var toHidevA = (byte)(0xFF - vA);
 
 						// 2*b < ab picks the darkening half, 2*s*b plus the non-overlap terms.
-						// Otherwise the screen-like half is used. The test compares straight color
+						// Otherwise the screen-like half is used. The test compares premultiplied color
 						// against alpha, so with full alpha it splits at 128.
-						backrR = (byte)((2 * backrR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
-						backG = (byte)((2 * backG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
-						backB = (byte)((2 * backB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
+						backrR = (byte)((2 * premR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
+						backG = (byte)((2 * premG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
+						backB = (byte)((2 * premB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
 
 						// Alpha union, as in every path that has a destination alpha.
 						backA = (byte)((vA + backA - ((vA * backA + 0xFF) >> 8)) & 0xFF);
+						backrR = (byte)System.Math.Min(0xFF, (backrR * 0xFF + backA / 2) / backA);
+						backG = (byte)System.Math.Min(0xFF, (backG * 0xFF + backA / 2) / backA);
+						backB = (byte)System.Math.Min(0xFF, (backB * 0xFF + backA / 2) / backA);
 
 						activeValues[urlDisposed + i] = (((backA << 24) + (backrR << 16) + (backG << 8) + backB));
 					}
@@ -150,11 +152,14 @@ namespace MivaFen.Render.Xamarin.iOS
 						var toHideVA = (byte)(0xFF - backA);
 						var toHidevA = (byte)(0xFF - vA);
 
-						backR = (byte)((2 * backR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
-						backG = (byte)((2 * backG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
-						backB = (byte)((2 * backB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
+						backR = (byte)((2 * premR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
+						backG = (byte)((2 * premG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
+						backB = (byte)((2 * premB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
 
 						backA = (byte)((vA + backA - ((vA * backA + 0xFF) >> 8)) & 0xFF);
+						backR = (byte)System.Math.Min(0xFF, (backR * 0xFF + backA / 2) / backA);
+						backG = (byte)System.Math.Min(0xFF, (backG * 0xFF + backA / 2) / backA);
+						backB = (byte)System.Math.Min(0xFF, (backB * 0xFF + backA / 2) / backA);
 
 						activeValues[urlDisposed + i] = (((backA << 24) + (backR << 16) + (backG << 8) + backB));
 					}
@@ -219,13 +224,16 @@ namespace MivaFen.Render.Xamarin.iOS
 						var toHideVA = (byte)(0xFF - backA);
 						var toHidevA = (byte)(0xFF - vA);
 
-						// The branch tests the straight backdrop channel against the backdrop
-						// alpha, while the arithmetic uses the premultiplied premR.
-						backR = (byte)((2 * backR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
-						backG = (byte)((2 * backG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
-						backB = (byte)((2 * backB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
+						// The branch tests the premultiplied backdrop channel against the backdrop
+						// alpha, as the arithmetic uses premR.
+						backR = (byte)((2 * premR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
+						backG = (byte)((2 * premG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
+						backB = (byte)((2 * premB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
 
 						backA = (byte)((vA + backA - ((vA * backA + 0xFF) >> 8)) & 0xFF);
+						backR = (byte)System.Math.Min(0xFF, (backR * 0xFF + backA / 2) / backA);
+						backG = (byte)System.Math.Min(0xFF, (backG * 0xFF + backA / 2) / backA);
+						backB = (byte)System.Math.Min(0xFF, (backB * 0xFF + backA / 2) / backA);
 
 						activeValues[urlDisposed + 4 * i] = backR;
 						activeValues[urlDisposed + 4 * i + 1] = backG;
@@ -292,11 +300,14 @@ namespace MivaFen.Render.Xamarin.iOS
 						var toHideVA = (byte)(0xFF - backA);
 						var toHidevA = (byte)(0xFF - vA);
 
-						backR = (byte)((2 * backR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
-						backG = (byte)((2 * backG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
-						backB = (byte)((2 * backB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
+						backR = (byte)((2 * premR < backA ? (2 * sR * premR + sR * toHideVA + premR * toHidevA) : (sR * (0xFF + backA) + premR * (0xFF + vA) - 2 * premR * sR - backA * vA + 0xFF)) >> 8);
+						backG = (byte)((2 * premG < backA ? (2 * sG * premG + sG * toHideVA + premG * toHidevA) : (sG * (0xFF + backA) + premG * (0xFF + vA) - 2 * premG * sG - backA * vA + 0xFF)) >> 8);
+						backB = (byte)((2 * premB < backA ? (2 * sB * premB + sB * toHideVA + premB * toHidevA) : (sB * (0xFF + backA) + premB * (0xFF + vA) - 2 * premB * sB - backA * vA + 0xFF)) >> 8);
 
 						backA = (byte)((vA + backA - ((vA * backA + 0xFF) >> 8)) & 0xFF);
+						backR = (byte)System.Math.Min(0xFF, (backR * 0xFF + backA / 2) / backA);
+						backG = (byte)System.Math.Min(0xFF, (backG * 0xFF + backA / 2) / backA);
+						backB = (byte)System.Math.Min(0xFF, (backB * 0xFF + backA / 2) / backA);
 
 						activeValues[urlDisposed + 4 * i] = backR;
 						activeValues[urlDisposed + 4 * i + 1] = backG;

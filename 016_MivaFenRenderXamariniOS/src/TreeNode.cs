@@ -49,13 +49,16 @@ for(int index=0; index<childId; index++)
             byte invDstAlpha=(byte)(255 -dstAlpha);byte invSrcAlpha=(byte)(255 -srcAlpha);
             // Overlay picks its branch per channel. When 2*Dc < Da it multiplies: 2*Sc*Dc +
             // Sc*(1-Da) + Dc*(1-Sa). Otherwise it screens: Sc*(1+Da) + Dc*(1+Sa) - 2*Sc*Dc -
-            // Da*Sa. The test uses the straight destination channel against its alpha.
-            dstRed=(byte) ((2 * dstRed < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
-            dstGreen=(byte) ((2 * dstGreen < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
-            dstBlue=(byte) ((2 * dstBlue < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
+            // Da*Sa. The test uses the premultiplied destination channel against its alpha.
+            dstRed=(byte) ((2 * dstRedPre < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
+            dstGreen=(byte) ((2 * dstGreenPre < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
+            dstBlue=(byte) ((2 * dstBluePre < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
             // Union alpha Sa + Da - Sa*Da, computed after the channels because those formulas need
             // the original destination alpha.
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed=(byte) System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen=(byte) System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue=(byte) System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + index] = (dstAlpha<<24) + (dstRed<<16) + (dstGreen<<8) + dstBlue;
         }
 	}
@@ -90,11 +93,14 @@ for(int index=0; index<childId; index++)
             dstGreenPre=(byte) ((dstGreen * dstAlpha + 255)>>8);
             dstBluePre=(byte) ((dstBlue * dstAlpha + 255)>>8);
             byte invDstAlpha=(byte)(255 -dstAlpha);byte invSrcAlpha=(byte)(255 -srcAlpha);
-            dstRed=(byte) ((2 * dstRed < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
-            dstGreen=(byte) ((2 * dstGreen < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
-            dstBlue=(byte) ((2 * dstBlue < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
+            dstRed=(byte) ((2 * dstRedPre < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
+            dstGreen=(byte) ((2 * dstGreenPre < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
+            dstBlue=(byte) ((2 * dstBluePre < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
            
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed=(byte) System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen=(byte) System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue=(byte) System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + index] = (dstAlpha<<24) + (dstRed<<16) + (dstGreen<<8) + dstBlue;
         }
 	}
@@ -128,10 +134,13 @@ for(int index=0; index<childId; index++)
             dstGreenPre=(byte) ((dstGreen * dstAlpha + 255)>>8);
             dstBluePre=(byte) ((dstBlue * dstAlpha + 255)>>8);
             byte invDstAlpha=(byte)(255 -dstAlpha);byte invSrcAlpha=(byte)(255 -srcAlpha);
-            dstRed=(byte) ((2 * dstRed < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
-            dstGreen=(byte) ((2 * dstGreen < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
-            dstBlue=(byte) ((2 * dstBlue < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
+            dstRed=(byte) ((2 * dstRedPre < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
+            dstGreen=(byte) ((2 * dstGreenPre < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
+            dstBlue=(byte) ((2 * dstBluePre < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed=(byte) System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen=(byte) System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue=(byte) System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + 4 * index] = dstRed;
             nodeInitialized[nextData + 4 * index + 1] = dstGreen;
             nodeInitialized[nextData + 4 * index + 2] = dstBlue;
@@ -167,10 +176,13 @@ for(int index=0; index<childId; index++)
             dstGreenPre=(byte) ((dstGreen * dstAlpha + 255)>>8);
             dstBluePre=(byte) ((dstBlue * dstAlpha + 255)>>8);
             byte invDstAlpha=(byte)(255 -dstAlpha);byte invSrcAlpha=(byte)(255 -srcAlpha);
-            dstRed=(byte) ((2 * dstRed < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
-            dstGreen=(byte) ((2 * dstGreen < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
-            dstBlue=(byte) ((2 * dstBlue < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
+            dstRed=(byte) ((2 * dstRedPre < (dstAlpha) ? (2 * srcRedPre * dstRedPre + srcRedPre * (255 - dstAlpha) + dstRedPre * (invSrcAlpha)) : (srcRedPre * (255 + dstAlpha) + dstRedPre * (255 + srcAlpha) - 2 * dstRedPre * srcRedPre - dstAlpha * srcAlpha + 255))>>8);
+            dstGreen=(byte) ((2 * dstGreenPre < (dstAlpha) ? (2 * srcGreenPre * dstGreenPre + srcGreenPre * (255 - dstAlpha) + dstGreenPre * (invSrcAlpha)) : (srcGreenPre * (255 + dstAlpha) + dstGreenPre * (255 + srcAlpha) - 2 * dstGreenPre * srcGreenPre - dstAlpha * srcAlpha + 255))>>8);
+            dstBlue=(byte) ((2 * dstBluePre < (dstAlpha) ? (2 * srcBluePre * dstBluePre + srcBluePre * (255 - dstAlpha) + dstBluePre * (invSrcAlpha)) : (srcBluePre * (255 + dstAlpha) + dstBluePre * (255 + srcAlpha) - 2 * dstBluePre * srcBluePre - dstAlpha * srcAlpha + 255))>>8);
             dstAlpha=(byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255)>>8));
+            dstRed=(byte) System.Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+            dstGreen=(byte) System.Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+            dstBlue=(byte) System.Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
             nodeInitialized[nextData + 4 * index] = dstRed;
             nodeInitialized[nextData + 4 * index + 1] = dstGreen;
             nodeInitialized[nextData + 4 * index + 2] = dstBlue;

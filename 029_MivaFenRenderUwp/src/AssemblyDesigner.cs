@@ -68,18 +68,21 @@ namespace MivaFen.Render.Uwp
 						s2_ia = (byte)(255 - s2_a);
 						s1_ia = (byte)(255 - s1_a);
 
-						// The branch tests the straight target channel against half its alpha,
+						// The branch tests the premultiplied target channel against half its alpha,
 						// which is the overlay switch between multiply and screen. The terms with
 						// s2_ia and s1_ia add each colour where the other layer is uncovered. In
 						// the else branch the intermediate can go negative or past 65535 before
 						// the shift, and the byte cast keeps only the low 8 bits.
-						s2_r = (byte)((2 * s2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
-						s2_g = (byte)((2 * s2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
-						s2_b = (byte)((2 * s2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
+						s2_r = (byte)((2 * t2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
+						s2_g = (byte)((2 * t2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
+						s2_b = (byte)((2 * t2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
 
 						// Source-over alpha union: a + b - a*b. For example, 128 and 128 give 256
 						// - 64 = 192.
 						s2_a = (byte)(s1_a + s2_a - ((s1_a * s2_a + 255) >> 8));
+						s2_r = (byte)System.Math.Min(255, s2_r * 255 / s2_a);
+						s2_g = (byte)System.Math.Min(255, s2_g * 255 / s2_a);
+						s2_b = (byte)System.Math.Min(255, s2_b * 255 / s2_a);
 
 						// Repacking with + rather than | is fine because each field fits in 8
 						// bits. An alpha of 128 or more sets the sign bit of the int.
@@ -137,11 +140,14 @@ namespace MivaFen.Render.Uwp
 						s2_ia = (byte)(255 - s2_a);
 						s1_ia = (byte)(255 - s1_a);
 
-						s2_r = (byte)((2 * s2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
-						s2_g = (byte)((2 * s2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
-						s2_b = (byte)((2 * s2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
+						s2_r = (byte)((2 * t2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
+						s2_g = (byte)((2 * t2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
+						s2_b = (byte)((2 * t2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
 
 						s2_a = (byte)(s1_a + s2_a - ((s1_a * s2_a + 255) >> 8));
+						s2_r = (byte)System.Math.Min(255, s2_r * 255 / s2_a);
+						s2_g = (byte)System.Math.Min(255, s2_g * 255 / s2_a);
+						s2_b = (byte)System.Math.Min(255, s2_b * 255 / s2_a);
 
 						captionPosition[syncObject + i] = (s2_a << 24) + (s2_r << 16) + (s2_g << 8) + s2_b;
 					}
@@ -193,11 +199,14 @@ namespace MivaFen.Render.Uwp
 						s2_ia = (byte)(255 - s2_a);
 						s1_ia = (byte)(255 - s1_a);
 
-						s2_r = (byte)((2 * s2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
-						s2_g = (byte)((2 * s2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
-						s2_b = (byte)((2 * s2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
+						s2_r = (byte)((2 * t2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
+						s2_g = (byte)((2 * t2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
+						s2_b = (byte)((2 * t2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
 
 						s2_a = (byte)(s1_a + s2_a - ((s1_a * s2_a + 255) >> 8));
+						s2_r = (byte)System.Math.Min(255, s2_r * 255 / s2_a);
+						s2_g = (byte)System.Math.Min(255, s2_g * 255 / s2_a);
+						s2_b = (byte)System.Math.Min(255, s2_b * 255 / s2_a);
 
 						captionPosition[syncObject + 4 * i + 0] = s2_r;
 						captionPosition[syncObject + 4 * i + 1] = s2_g;
@@ -251,11 +260,14 @@ namespace MivaFen.Render.Uwp
 						s2_ia = (byte)(255 - s2_a);
 						s1_ia = (byte)(255 - s1_a);
 
-						s2_r = (byte)((2 * s2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
-						s2_g = (byte)((2 * s2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
-						s2_b = (byte)((2 * s2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
+						s2_r = (byte)((2 * t2_r < s2_a ? 2 * t1_r * t2_r + t1_r * s2_ia + t2_r * s1_ia : t1_r * (255 + s2_a) + t2_r * (255 + s1_a) - 2 * t2_r * t1_r - s2_a * s1_a + 255) >> 8);
+						s2_g = (byte)((2 * t2_g < s2_a ? 2 * t1_g * t2_g + t1_g * s2_ia + t2_g * s1_ia : t1_g * (255 + s2_a) + t2_g * (255 + s1_a) - 2 * t2_g * t1_g - s2_a * s1_a + 255) >> 8);
+						s2_b = (byte)((2 * t2_b < s2_a ? 2 * t1_b * t2_b + t1_b * s2_ia + t2_b * s1_ia : t1_b * (255 + s2_a) + t2_b * (255 + s1_a) - 2 * t2_b * t1_b - s2_a * s1_a + 255) >> 8);
 
 						s2_a = (byte)(s1_a + s2_a - ((s1_a * s2_a + 255) >> 8));
+						s2_r = (byte)System.Math.Min(255, s2_r * 255 / s2_a);
+						s2_g = (byte)System.Math.Min(255, s2_g * 255 / s2_a);
+						s2_b = (byte)System.Math.Min(255, s2_b * 255 / s2_a);
 
 						captionPosition[syncObject + 4 * i + 0] = s2_r;
 						captionPosition[syncObject + 4 * i + 1] = s2_g;

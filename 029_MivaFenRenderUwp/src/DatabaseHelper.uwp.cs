@@ -71,18 +71,21 @@ namespace MivaFen.Render.Uwp
                             cg = (byte)(((Value)(b) * (ARGB)(a) + 0xFF) >> 8);
                             byte rga = (byte)(0xFF - a);
                             byte rga1 = (byte)(0xFF - src_ca);
-                            // The test compares the raw destination channel with half its alpha.
+                            // The test compares the premultiplied destination channel with half its alpha.
                             // The second branch can go below zero before the shift, so the
                             // subtractions rely on the operands being ints rather than bytes. For
                             // example, with src=128, sa=255, dst=255 and a=255, the first branch
                             // is not taken, giving (128*510 + 255*510 - 2*255*128 - 65025 + 255)
                             // >> 8 = 255.
-                            r = (byte)(((2 * r < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
-                            g = (byte)(((2 * g < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
-                            b = (byte)(((2 * b < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
+                            r = (byte)(((2 * f < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
+                            g = (byte)(((2 * cr < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
+                            b = (byte)(((2 * cg < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
                             // Alpha combines as the union sa + da - sa*da, the same as in the
                             // other blend mode.
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)Math.Min(255, r * 255 / a);
+                            g = (byte)Math.Min(255, g * 255 / a);
+                            b = (byte)Math.Min(255, b * 255 / a);
 
                             lockInstance[firstCancel + index] = (a << 24) + (r << 16) + (g << 8) + b;
                         }
@@ -146,10 +149,13 @@ namespace MivaFen.Render.Uwp
                             int temp0 = (255 - a);
                             int temp1 = (255 - src_ca);
 
-                            r = (byte)(((2 * r < a) ? 2 * src_cr * f + src_cr * temp0 + f * temp1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
-                            g = (byte)(((2 * g < a) ? 2 * src_cg * cr + src_cg * temp0 + cr * temp1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
-                            b = (byte)(((2 * b < a) ? 2 * src_cb * cg + src_cb * temp0 + cg * temp1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
+                            r = (byte)(((2 * f < a) ? 2 * src_cr * f + src_cr * temp0 + f * temp1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
+                            g = (byte)(((2 * cr < a) ? 2 * src_cg * cr + src_cg * temp0 + cr * temp1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
+                            b = (byte)(((2 * cg < a) ? 2 * src_cb * cg + src_cb * temp0 + cg * temp1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)Math.Min(255, r * 255 / a);
+                            g = (byte)Math.Min(255, g * 255 / a);
+                            b = (byte)Math.Min(255, b * 255 / a);
                             lockInstance[firstCancel + index] = (a << 24) + (r << 16) + (g << 8) + b;
                         }
                     }
@@ -205,11 +211,14 @@ namespace MivaFen.Render.Uwp
                             byte rga = (byte)(0xFF - a);
                             byte rga1 = (byte)(0xFF - src_ca);
 
-                            r = (byte)(((2 * r < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
-                            g = (byte)(((2 * g < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
-                            b = (byte)(((2 * b < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
+                            r = (byte)(((2 * f < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
+                            g = (byte)(((2 * cr < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
+                            b = (byte)(((2 * cg < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
 
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)Math.Min(255, r * 255 / a);
+                            g = (byte)Math.Min(255, g * 255 / a);
+                            b = (byte)Math.Min(255, b * 255 / a);
 
                             lockInstance[firstCancel + 4 * index] = r;
                             lockInstance[firstCancel + 4 * index + 1] = g;
@@ -269,10 +278,13 @@ namespace MivaFen.Render.Uwp
                             byte rga = (byte)(0xFF - a);
                             byte rga1 = (byte)(0xFF - src_ca);
 
-                            r = (byte)(((2 * r < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
-                            g = (byte)(((2 * g < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
-                            b = (byte)(((2 * b < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
+                            r = (byte)(((2 * f < a) ? 2 * src_cr * f + src_cr * rga + f * rga1 : src_cr * (0xFF + a) + f * (0xFF + src_ca) - 2 * f * src_cr - a * src_ca + 0xFF) >> 8);
+                            g = (byte)(((2 * cr < a) ? 2 * src_cg * cr + src_cg * rga + cr * rga1 : src_cg * (0xFF + a) + cr * (0xFF + src_ca) - 2 * cr * src_cg - a * src_ca + 0xFF) >> 8);
+                            b = (byte)(((2 * cg < a) ? 2 * src_cb * cg + src_cb * rga + cg * rga1 : src_cb * (0xFF + a) + cg * (0xFF + src_ca) - 2 * cg * src_cb - a * src_ca + 0xFF) >> 8);
                             a = (byte)(src_ca + a - ((src_ca * a + 0xFF) >> 8));
+                            r = (byte)Math.Min(255, r * 255 / a);
+                            g = (byte)Math.Min(255, g * 255 / a);
+                            b = (byte)Math.Min(255, b * 255 / a);
 
                             lockInstance[firstCancel + 4 * index] = r;
                             lockInstance[firstCancel + 4 * index + 1] = g;

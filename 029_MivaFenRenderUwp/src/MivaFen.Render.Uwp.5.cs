@@ -60,16 +60,19 @@ namespace MivaFen.Render.Uwp
                     // Dst channel under half of dst alpha takes the multiply branch (2*Sc*Dc plus
                     // the two non-overlapping terms), otherwise the screen branch; testing the
                     // destination channel makes this overlay, not soft-light. Inputs here are
-                    // premultiplied, so the test compares dr against da, not against 0xFF.
-                    dr = (byte) ((2 * dr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
+                    // premultiplied, so the test compares pdr against da, not against 0xFF.
+                    dr = (byte) ((2 * pdr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
                       : psr * (0xFF + da) + pdr * (0xFF + sa) - 2 * pdr * psr - da * sa + 0xFF) >> 8);
-                    dg = (byte) ((2 * dg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
+                    dg = (byte) ((2 * pdg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
                       : psg * (0xFF + da) + pdg * (0xFF + sa) - 2 * pdg * psg - da * sa + 0xFF) >> 8);
-                    db = (byte) ((2 * db < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
+                    db = (byte) ((2 * pdb < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
                       : psb * (0xFF + da) + pdb * (0xFF + sa) - 2 * pdb * psb - da * sa + 0xFF) >> 8);
                     // Union alpha Sa + Da - Sa*Da. Example: sa=0x80, da=0x80 gives
                     // 0x80+0x80-(0x4000+0xFF>>8)=0x100-0x40=0xC0.
                     da = (byte) (sa + da - (sa * da + 0xFF >> 8));
+                    dr = (byte) System.Math.Min(0xFF, dr * 0xFF / da);
+                    dg = (byte) System.Math.Min(0xFF, dg * 0xFF / da);
+                    db = (byte) System.Math.Min(0xFF, db * 0xFF / da);
                     // The shifts are added, not ORed; each channel is a byte, so the fields never
                     // overlap. An alpha of 0x80 or more makes the stored int negative, which is
                     // fine because it is read back with masks.
@@ -119,13 +122,16 @@ namespace MivaFen.Render.Uwp
                     var pdb = (byte) (db * da + 0xFF >> 8);
                     byte invDa = (byte) (0xFF - da);
                     byte invSa = (byte) (0xFF - sa);
-                    dr = (byte) ((2 * dr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
+                    dr = (byte) ((2 * pdr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
                       : psr * (0xFF + da) + pdr * (0xFF + sa) - 2 * pdr * psr - da * sa + 0xFF) >> 8);
-                    dg = (byte) ((2 * dg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
+                    dg = (byte) ((2 * pdg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
                       : psg * (0xFF + da) + pdg * (0xFF + sa) - 2 * pdg * psg - da * sa + 0xFF) >> 8);
-                    db = (byte) ((2 * db < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
+                    db = (byte) ((2 * pdb < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
                       : psb * (0xFF + da) + pdb * (0xFF + sa) - 2 * pdb * psb - da * sa + 0xFF) >> 8);
                     da = (byte) (sa + da - (sa * da + 0xFF >> 8));
+                    dr = (byte) System.Math.Min(0xFF, dr * 0xFF / da);
+                    dg = (byte) System.Math.Min(0xFF, dg * 0xFF / da);
+                    db = (byte) System.Math.Min(0xFF, db * 0xFF / da);
                     destination[destOffset + i] = (da << 0x18) + (dr << 0x10) + (dg << 0x8) + db;
                   }
                 }
@@ -173,13 +179,16 @@ namespace MivaFen.Render.Uwp
                     var pdb = (byte) (db * da + 0xFF >> 8);
                     byte invDa = (byte) (0xFF - da);
                     byte invSa = (byte) (0xFF - sa);
-                    dr = (byte) ((2 * dr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
+                    dr = (byte) ((2 * pdr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
                       : psr * (0xFF + da) + pdr * (0xFF + sa) - 2 * pdr * psr - da * sa + 0xFF) >> 8);
-                    dg = (byte) ((2 * dg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
+                    dg = (byte) ((2 * pdg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
                       : psg * (0xFF + da) + pdg * (0xFF + sa) - 2 * pdg * psg - da * sa + 0xFF) >> 8);
-                    db = (byte) ((2 * db < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
+                    db = (byte) ((2 * pdb < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
                       : psb * (0xFF + da) + pdb * (0xFF + sa) - 2 * pdb * psb - da * sa + 0xFF) >> 8);
                     da = (byte) (sa + da - (sa * da + 0xFF >> 8));
+                    dr = (byte) System.Math.Min(0xFF, dr * 0xFF / da);
+                    dg = (byte) System.Math.Min(0xFF, dg * 0xFF / da);
+                    db = (byte) System.Math.Min(0xFF, db * 0xFF / da);
                     destination[destOffset + 0x4 * i] = dr;
                     destination[destOffset + 0x4 * i + 0x1] = dg;
                     destination[destOffset + 0x4 * i + 0x2] = db;
@@ -225,13 +234,16 @@ namespace MivaFen.Render.Uwp
                     var pdb = (byte) (db * da + 0xFF >> 8);
                     byte invDa = (byte) (0xFF - da);
                     byte invSa = (byte) (0xFF - sa);
-                    dr = (byte) ((2 * dr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
+                    dr = (byte) ((2 * pdr < da ? 2 * psr * pdr + psr * invDa + pdr * invSa
                       : psr * (0xFF + da) + pdr * (0xFF + sa) - 2 * pdr * psr - da * sa + 0xFF) >> 8);
-                    dg = (byte) ((2 * dg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
+                    dg = (byte) ((2 * pdg < da ? 2 * psg * pdg + psg * invDa + pdg * invSa
                       : psg * (0xFF + da) + pdg * (0xFF + sa) - 2 * pdg * psg - da * sa + 0xFF) >> 8);
-                    db = (byte) ((2 * db < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
+                    db = (byte) ((2 * pdb < da ? 2 * psb * pdb + psb * invDa + pdb * invSa
                       : psb * (0xFF + da) + pdb * (0xFF + sa) - 2 * pdb * psb - da * sa + 0xFF) >> 8);
                     da = (byte) (sa + da - (sa * da + 0xFF >> 8));
+                    dr = (byte) System.Math.Min(0xFF, dr * 0xFF / da);
+                    dg = (byte) System.Math.Min(0xFF, dg * 0xFF / da);
+                    db = (byte) System.Math.Min(0xFF, db * 0xFF / da);
                     destination[destOffset + 0x4 * i] = dr;
                     destination[destOffset + 0x4 * i + 0x1] = dg;
                     destination[destOffset + 0x4 * i + 0x2] = db;

@@ -48,15 +48,18 @@ namespace MivaFen.Render.Uwp
                     byte num7 = (byte)(255 - b);
                     // Branch rule: if twice the stored destination channel is below its alpha,
                     // multiply, 2·s·d + s·(255 − da) + d·(255 − sa). Otherwise screen, s·(255 +
-                    // da) + d·(255 + sa) − 2·s·d − da·sa. The comparison uses the unpremultiplied
+                    // da) + d·(255 + sa) − 2·s·d − da·sa. The comparison uses the premultiplied
                     // destination channel against destination alpha. The multiply branch adds no
                     // rounding 255 before >> 8.
-                    b9 = (byte)(((2 * b9 < b8) ? (2 * b5 * num3 + b5 * num6 + num3 * num7) : (b5 * (255 + b8) + num3 * (255 + b) - 2 * num3 * b5 - b8 * b + 255)) >> 8);
-                    num = (byte)(((2 * num < b8) ? (2 * b6 * num4 + b6 * num6 + num4 * num7) : (b6 * (255 + b8) + num4 * (255 + b) - 2 * num4 * b6 - b8 * b + 255)) >> 8);
-                    num2 = (byte)(((2 * num2 < b8) ? (2 * b7 * num5 + b7 * num6 + num5 * num7) : (b7 * (255 + b8) + num5 * (255 + b) - 2 * num5 * b7 - b8 * b + 255)) >> 8);
+                    b9 = (byte)(((2 * num3 < b8) ? (2 * b5 * num3 + b5 * num6 + num3 * num7) : (b5 * (255 + b8) + num3 * (255 + b) - 2 * num3 * b5 - b8 * b + 255)) >> 8);
+                    num = (byte)(((2 * num4 < b8) ? (2 * b6 * num4 + b6 * num6 + num4 * num7) : (b6 * (255 + b8) + num4 * (255 + b) - 2 * num4 * b6 - b8 * b + 255)) >> 8);
+                    num2 = (byte)(((2 * num5 < b8) ? (2 * b7 * num5 + b7 * num6 + num5 * num7) : (b7 * (255 + b8) + num5 * (255 + b) - 2 * num5 * b7 - b8 * b + 255)) >> 8);
                     // Alpha union as in normal blending. It is computed after the channels because
                     // they read the old destination alpha.
                     b8 = (byte)(b + b8 - ((b * b8 + 255) >> 8));
+                    b9 = (byte)System.Math.Min(255, b9 * 255 / b8);
+                    num = (byte)System.Math.Min(255, num * 255 / b8);
+                    num2 = (byte)System.Math.Min(255, num2 * 255 / b8);
                     parentLine[childLock + i] = (b8 << 24) + (b9 << 16) + (num << 8) + num2;
                 }
             }
@@ -98,10 +101,13 @@ namespace MivaFen.Render.Uwp
                     byte num5 = (byte)((num2 * b8 + 255) >> 8);
                     byte num6 = (byte)(255 - b8);
                     byte num7 = (byte)(255 - b);
-                    b9 = (byte)(((2 * b9 < b8) ? (2 * b5 * num3 + b5 * num6 + num3 * num7) : (b5 * (255 + b8) + num3 * (255 + b) - 2 * num3 * b5 - b8 * b + 255)) >> 8);
-                    num = (byte)(((2 * num < b8) ? (2 * b6 * num4 + b6 * num6 + num4 * num7) : (b6 * (255 + b8) + num4 * (255 + b) - 2 * num4 * b6 - b8 * b + 255)) >> 8);
-                    num2 = (byte)(((2 * num2 < b8) ? (2 * b7 * num5 + b7 * num6 + num5 * num7) : (b7 * (255 + b8) + num5 * (255 + b) - 2 * num5 * b7 - b8 * b + 255)) >> 8);
+                    b9 = (byte)(((2 * num3 < b8) ? (2 * b5 * num3 + b5 * num6 + num3 * num7) : (b5 * (255 + b8) + num3 * (255 + b) - 2 * num3 * b5 - b8 * b + 255)) >> 8);
+                    num = (byte)(((2 * num4 < b8) ? (2 * b6 * num4 + b6 * num6 + num4 * num7) : (b6 * (255 + b8) + num4 * (255 + b) - 2 * num4 * b6 - b8 * b + 255)) >> 8);
+                    num2 = (byte)(((2 * num5 < b8) ? (2 * b7 * num5 + b7 * num6 + num5 * num7) : (b7 * (255 + b8) + num5 * (255 + b) - 2 * num5 * b7 - b8 * b + 255)) >> 8);
                     b8 = (byte)(b + b8 - ((b * b8 + 255) >> 8));
+                    b9 = (byte)System.Math.Min(255, b9 * 255 / b8);
+                    num = (byte)System.Math.Min(255, num * 255 / b8);
+                    num2 = (byte)System.Math.Min(255, num2 * 255 / b8);
                     parentLine[childLock + i] = (b8 << 24) + (b9 << 16) + (num << 8) + num2;
                 }
             }
@@ -148,10 +154,13 @@ namespace MivaFen.Render.Uwp
                 byte b7 = (byte)(255 - num9);
                 byte b8 = (byte)(255 - num5);
                 // Each branch result is cast to byte separately, then stored.
-                b = ((2 * b < num9) ? ((byte)((2 * num6 * b4 + num6 * b7 + b4 * b8) >> 8)) : ((byte)((num6 * (255 + num9) + b4 * (255 + num5) - 2 * b4 * num6 - num9 * num5 + 255) >> 8)));
-                b2 = ((2 * b2 < num9) ? ((byte)((2 * num7 * b5 + num7 * b7 + b5 * b8) >> 8)) : ((byte)((num7 * (255 + num9) + b5 * (255 + num5) - 2 * b5 * num7 - num9 * num5 + 255) >> 8)));
-                b3 = ((2 * b3 < num9) ? ((byte)((2 * num8 * b6 + num8 * b7 + b6 * b8) >> 8)) : ((byte)((num8 * (255 + num9) + b6 * (255 + num5) - 2 * b6 * num8 - num9 * num5 + 255) >> 8)));
+                b = ((2 * b4 < num9) ? ((byte)((2 * num6 * b4 + num6 * b7 + b4 * b8) >> 8)) : ((byte)((num6 * (255 + num9) + b4 * (255 + num5) - 2 * b4 * num6 - num9 * num5 + 255) >> 8)));
+                b2 = ((2 * b5 < num9) ? ((byte)((2 * num7 * b5 + num7 * b7 + b5 * b8) >> 8)) : ((byte)((num7 * (255 + num9) + b5 * (255 + num5) - 2 * b5 * num7 - num9 * num5 + 255) >> 8)));
+                b3 = ((2 * b6 < num9) ? ((byte)((2 * num8 * b6 + num8 * b7 + b6 * b8) >> 8)) : ((byte)((num8 * (255 + num9) + b6 * (255 + num5) - 2 * b6 * num8 - num9 * num5 + 255) >> 8)));
                 num9 = (byte)(num5 + num9 - ((num5 * num9 + 255) >> 8));
+                b = (byte)System.Math.Min(255, b * 255 / num9);
+                b2 = (byte)System.Math.Min(255, b2 * 255 / num9);
+                b3 = (byte)System.Math.Min(255, b3 * 255 / num9);
                 parentLine[childLock + 4 * i] = b;
                 parentLine[childLock + 4 * i + 1] = b2;
                 parentLine[childLock + 4 * i + 2] = b3;
@@ -198,10 +207,13 @@ namespace MivaFen.Render.Uwp
                 byte b7 = (byte)((b3 * b4 + 255) >> 8);
                 byte b8 = (byte)(255 - b4);
                 byte b9 = (byte)(255 - num2);
-                b = ((2 * b < b4) ? ((byte)((2 * num6 * b5 + num6 * b8 + b5 * b9) >> 8)) : ((byte)((num6 * (255 + b4) + b5 * (255 + num2) - 2 * b5 * num6 - b4 * num2 + 255) >> 8)));
-                b2 = ((2 * b2 < b4) ? ((byte)((2 * num7 * b6 + num7 * b8 + b6 * b9) >> 8)) : ((byte)((num7 * (255 + b4) + b6 * (255 + num2) - 2 * b6 * num7 - b4 * num2 + 255) >> 8)));
-                b3 = ((2 * b3 < b4) ? ((byte)((2 * num8 * b7 + num8 * b8 + b7 * b9) >> 8)) : ((byte)((num8 * (255 + b4) + b7 * (255 + num2) - 2 * b7 * num8 - b4 * num2 + 255) >> 8)));
+                b = ((2 * b5 < b4) ? ((byte)((2 * num6 * b5 + num6 * b8 + b5 * b9) >> 8)) : ((byte)((num6 * (255 + b4) + b5 * (255 + num2) - 2 * b5 * num6 - b4 * num2 + 255) >> 8)));
+                b2 = ((2 * b6 < b4) ? ((byte)((2 * num7 * b6 + num7 * b8 + b6 * b9) >> 8)) : ((byte)((num7 * (255 + b4) + b6 * (255 + num2) - 2 * b6 * num7 - b4 * num2 + 255) >> 8)));
+                b3 = ((2 * b7 < b4) ? ((byte)((2 * num8 * b7 + num8 * b8 + b7 * b9) >> 8)) : ((byte)((num8 * (255 + b4) + b7 * (255 + num2) - 2 * b7 * num8 - b4 * num2 + 255) >> 8)));
                 b4 = (byte)(num2 + b4 - ((num2 * b4 + 255) >> 8));
+                b = (byte)System.Math.Min(255, b * 255 / b4);
+                b2 = (byte)System.Math.Min(255, b2 * 255 / b4);
+                b3 = (byte)System.Math.Min(255, b3 * 255 / b4);
                 parentLine[childLock + 4 * i] = b;
                 parentLine[childLock + 4 * i + 1] = b2;
                 parentLine[childLock + 4 * i + 2] = b3;

@@ -64,15 +64,18 @@ namespace MivaFen.Render.Uwp
 						byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
 						byte invDstAlpha = (byte)(255 - dstAlpha);
 						byte invSrcAlpha = (byte)(255 - srcAlpha);
-						// The branch is picked on the straight destination value: below half its
+						// The branch is picked on the premultiplied destination value: below half its
 						// alpha it multiplies, otherwise it screens. Results are truncated to a
 						// byte by the cast.
-						dstRed = (byte)((2 * dstRed < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstGreen = (byte)((2 * dstGreen < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstBlue = (byte)((2 * dstBlue < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstRed = (byte)((2 * dstRedPremul < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstGreen = (byte)((2 * dstGreenPremul < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstBlue = (byte)((2 * dstBluePremul < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
 						// Result alpha is the union of coverage, a + b - a*b/255; for 128 and 128
 						// that is 256 - 64 = 192.
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+						dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+						dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+						dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 						// Addition works as bitwise OR here because every field is a byte in its
 						// own lane.
 						dest[destOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
@@ -127,10 +130,13 @@ namespace MivaFen.Render.Uwp
 						byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
 						byte invDstAlpha = (byte)(255 - dstAlpha);
 						byte invSrcAlpha = (byte)(255 - srcAlpha);
-						dstRed = (byte)((2 * dstRed < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstGreen = (byte)((2 * dstGreen < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstBlue = (byte)((2 * dstBlue < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstRed = (byte)((2 * dstRedPremul < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstGreen = (byte)((2 * dstGreenPremul < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstBlue = (byte)((2 * dstBluePremul < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+						dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+						dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+						dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 						dest[destOffset + i] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
 					}
 				}
@@ -183,10 +189,13 @@ namespace MivaFen.Render.Uwp
 						byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
 						byte invDstAlpha = (byte)(255 - dstAlpha);
 						byte invSrcAlpha = (byte)(255 - srcAlpha);
-						dstRed = (byte)((2 * dstRed < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstGreen = (byte)((2 * dstGreen < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstBlue = (byte)((2 * dstBlue < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstRed = (byte)((2 * dstRedPremul < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstGreen = (byte)((2 * dstGreenPremul < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstBlue = (byte)((2 * dstBluePremul < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+						dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+						dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+						dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 						dest[destOffset + 4 * i] = dstRed;
 						dest[destOffset + 4 * i + 1] = dstGreen;
 						dest[destOffset + 4 * i + 2] = dstBlue;
@@ -242,10 +251,13 @@ namespace MivaFen.Render.Uwp
 						byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
 						byte invDstAlpha = (byte)(255 - dstAlpha);
 						byte invSrcAlpha = (byte)(255 - srcAlpha);
-						dstRed = (byte)((2 * dstRed < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstGreen = (byte)((2 * dstGreen < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
-						dstBlue = (byte)((2 * dstBlue < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstRed = (byte)((2 * dstRedPremul < dstAlpha) ? (2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha >> 8) : ((srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstGreen = (byte)((2 * dstGreenPremul < dstAlpha) ? (2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha >> 8) : ((srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8));
+						dstBlue = (byte)((2 * dstBluePremul < dstAlpha) ? (2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha >> 8) : ((srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8));
 						dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+						dstRed = (byte)System.Math.Min(255, dstRed * 255 / dstAlpha);
+						dstGreen = (byte)System.Math.Min(255, dstGreen * 255 / dstAlpha);
+						dstBlue = (byte)System.Math.Min(255, dstBlue * 255 / dstAlpha);
 						dest[destOffset + 4 * i] = dstRed;
 						dest[destOffset + 4 * i + 1] = dstGreen;
 						dest[destOffset + 4 * i + 2] = dstBlue;

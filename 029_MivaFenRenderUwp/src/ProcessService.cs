@@ -65,19 +65,22 @@ namespace MivaFen.Render.Uwp
 					// The low branch applies when 2*Cd < ad. The other branch computes Cs(1+ad) +
 					// Cd(1+as) - 2CsCd - as*ad, scaled by 255. The rounding term of 255 is added
 					// only in that second branch.
-					destinationRed = (byte)((2 * destinationRed < destinationAlpha
+					destinationRed = (byte)((2 * temp4 < destinationAlpha
 						? 2 * temp1 * temp4 + temp1 * negativeDestinationAlpha + temp4 * negativeSourceAlpha
 						: temp1 * (255 + destinationAlpha) + temp4 * (255 + sourceAlpha) - 2 * temp4 * temp1 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationGreen = (byte)((2 * destinationGreen < destinationAlpha
+					destinationGreen = (byte)((2 * temp5 < destinationAlpha
 						? 2 * temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha
 						: temp2 * (255 + destinationAlpha) + temp5 * (255 + sourceAlpha) - 2 * temp5 * temp2 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationBlue = (byte)((2 * destinationBlue < destinationAlpha
+					destinationBlue = (byte)((2 * temp6 < destinationAlpha
 						? 2 * temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha
 						: temp3 * (255 + destinationAlpha) + temp6 * (255 + sourceAlpha) - 2 * temp6 * temp3 - destinationAlpha * sourceAlpha + 255) >> 8);
 
 					// Alpha is combined only after all three colour channels, because each
 					// channel's branch test needs the original destinationAlpha.
 					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+					destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+					destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+					destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 
 					// Packs ARGB the same way as BitmapLoader, so the high bit may make the stored
 					// int negative.
@@ -132,17 +135,20 @@ namespace MivaFen.Render.Uwp
 					var negativeDestinationAlpha = 255 - destinationAlpha;
 					var negativeSourceAlpha = 255 - sourceAlpha;
 
-					destinationRed = (byte)((2 * destinationRed < destinationAlpha
+					destinationRed = (byte)((2 * temp4 < destinationAlpha
 						? 2 * temp1 * temp4 + temp1 * negativeDestinationAlpha + temp4 * negativeSourceAlpha
 						: temp1 * (255 + destinationAlpha) + temp4 * (255 + sourceAlpha) - 2 * temp4 * temp1 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationGreen = (byte)((2 * destinationGreen < destinationAlpha
+					destinationGreen = (byte)((2 * temp5 < destinationAlpha
 						? 2 * temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha
 						: temp2 * (255 + destinationAlpha) + temp5 * (255 + sourceAlpha) - 2 * temp5 * temp2 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationBlue = (byte)((2 * destinationBlue < destinationAlpha
+					destinationBlue = (byte)((2 * temp6 < destinationAlpha
 						? 2 * temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha
 						: temp3 * (255 + destinationAlpha) + temp6 * (255 + sourceAlpha) - 2 * temp6 * temp3 - destinationAlpha * sourceAlpha + 255) >> 8);
 
 					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+					destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+					destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+					destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 
 					destinationBuffer[destinationStartIndex + i] = (destinationAlpha << 24) + (destinationRed << 16) + (destinationGreen << 8) + destinationBlue;
 				}
@@ -201,17 +207,20 @@ namespace MivaFen.Render.Uwp
 
 					// The branch test reads destinationRed before it is reassigned. Reordering the
 					// test after the assignment would change the result.
-					destinationRed = (byte)((2 * destinationRed < destinationAlpha
+					destinationRed = (byte)((2 * temp4 < destinationAlpha
 						? 2 * temp1 * temp4 + temp1 * negativeDestinationAlpha + temp4 * negativeSourceAlpha
 						: temp1 * (255 + destinationAlpha) + temp4 * (255 + sourceAlpha) - 2 * temp4 * temp1 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationGreen = (byte)((2 * destinationGreen < destinationAlpha
+					destinationGreen = (byte)((2 * temp5 < destinationAlpha
 						? 2 * temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha
 						: temp2 * (255 + destinationAlpha) + temp5 * (255 + sourceAlpha) - 2 * temp5 * temp2 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationBlue = (byte)((2 * destinationBlue < destinationAlpha
+					destinationBlue = (byte)((2 * temp6 < destinationAlpha
 						? 2 * temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha
 						: temp3 * (255 + destinationAlpha) + temp6 * (255 + sourceAlpha) - 2 * temp6 * temp3 - destinationAlpha * sourceAlpha + 255) >> 8);
 
 					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+					destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+					destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+					destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 
 					destinationBuffer[destinationStartIndex + (i * 4)] = destinationRed;
 					destinationBuffer[destinationStartIndex + (i * 4 + 1)] = destinationGreen;
@@ -266,17 +275,20 @@ namespace MivaFen.Render.Uwp
 					var negativeDestinationAlpha = 255 - destinationAlpha;
 					var negativeSourceAlpha = 255 - sourceAlpha;
 
-					destinationRed = (byte)((2 * destinationRed < destinationAlpha
+					destinationRed = (byte)((2 * temp4 < destinationAlpha
 						? 2 * temp1 * temp4 + temp1 * negativeDestinationAlpha + temp4 * negativeSourceAlpha
 						: temp1 * (255 + destinationAlpha) + temp4 * (255 + sourceAlpha) - 2 * temp4 * temp1 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationGreen = (byte)((2 * destinationGreen < destinationAlpha
+					destinationGreen = (byte)((2 * temp5 < destinationAlpha
 						? 2 * temp2 * temp5 + temp2 * negativeDestinationAlpha + temp5 * negativeSourceAlpha
 						: temp2 * (255 + destinationAlpha) + temp5 * (255 + sourceAlpha) - 2 * temp5 * temp2 - destinationAlpha * sourceAlpha + 255) >> 8);
-					destinationBlue = (byte)((2 * destinationBlue < destinationAlpha
+					destinationBlue = (byte)((2 * temp6 < destinationAlpha
 						? 2 * temp3 * temp6 + temp3 * negativeDestinationAlpha + temp6 * negativeSourceAlpha
 						: temp3 * (255 + destinationAlpha) + temp6 * (255 + sourceAlpha) - 2 * temp6 * temp3 - destinationAlpha * sourceAlpha + 255) >> 8);
 
 					destinationAlpha = (byte)(sourceAlpha + destinationAlpha - ((sourceAlpha * destinationAlpha + 255) >> 8));
+					destinationRed = (byte)System.Math.Min(255, destinationRed * 255 / destinationAlpha);
+					destinationGreen = (byte)System.Math.Min(255, destinationGreen * 255 / destinationAlpha);
+					destinationBlue = (byte)System.Math.Min(255, destinationBlue * 255 / destinationAlpha);
 
 					destinationBuffer[destinationStartIndex + (i * 4)] = destinationRed;
 					destinationBuffer[destinationStartIndex + (i * 4 + 1)] = destinationGreen;

@@ -58,18 +58,21 @@ namespace MivaFen.Render.Uwp
 							byte invDstAlpha = (byte)(255 - dstAlpha);
 							byte invSrcAlpha = (byte)(255 - srcAlpha);
 							// Overlay picks its branch from the destination, not the source. A
-							// channel under half of its alpha (2 * dstC < dstAlpha) gets the
+							// channel under half of its alpha (2 * dstP < dstAlpha) gets the
 							// multiply form; the rest get the screen form. Both terms also carry
 							// the parts where only one layer is covered (src * (255 - dstAlpha)
 							// and dst * (255 - srcAlpha)). Each sum is at most about 255 * 255 *
 							// 2, so it fits in int before the >> 8.
-							dstC1 = (byte)(((2 * dstC1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC2 = (byte)(((2 * dstC2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC3 = (byte)(((2 * dstC3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC1 = (byte)(((2 * dstP1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC2 = (byte)(((2 * dstP2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC3 = (byte)(((2 * dstP3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
 							// Union of coverages: a + b - a * b / 255. For example, 128 and 128
 							// give 256 - 64 = 192. The result never exceeds 255 when both inputs
 							// are bytes.
 							dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+							dstC1 = (byte)System.Math.Min(255, dstC1 * 255 / dstAlpha);
+							dstC2 = (byte)System.Math.Min(255, dstC2 * 255 / dstAlpha);
+							dstC3 = (byte)System.Math.Min(255, dstC3 * 255 / dstAlpha);
 							// Alpha at 128 or above sets the sign bit once the sum is narrowed to
 							// int. The bit pattern still matches the layout that is read above.
 							lineSet[colorInitialized + pixel] = (int)((dstAlpha << 24) + (dstC1 << 16) + ((long)dstC2 << 8) + dstC3);
@@ -115,10 +118,13 @@ namespace MivaFen.Render.Uwp
 							byte dstP3 = (byte)(dstC3 * dstAlpha + 255 >> 8);
 							byte invDstAlpha = (byte)(255 - dstAlpha);
 							byte invSrcAlpha = (byte)(255 - srcAlpha);
-							dstC1 = (byte)(((2 * dstC1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC2 = (byte)(((2 * dstC2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC3 = (byte)(((2 * dstC3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC1 = (byte)(((2 * dstP1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC2 = (byte)(((2 * dstP2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC3 = (byte)(((2 * dstP3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
 							dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
+							dstC1 = (byte)System.Math.Min(255, dstC1 * 255 / dstAlpha);
+							dstC2 = (byte)System.Math.Min(255, dstC2 * 255 / dstAlpha);
+							dstC3 = (byte)System.Math.Min(255, dstC3 * 255 / dstAlpha);
 							lineSet[colorInitialized + pixel] = (int)((dstAlpha << 24) + (dstC1 << 16) + ((long)dstC2 << 8) + dstC3);
 						}
 					}
@@ -162,10 +168,13 @@ namespace MivaFen.Render.Uwp
 							var dstP3 = (byte)((dstC3 * dstAlpha + 255) >> 8);
 							var invDstAlpha = (byte)(255 - dstAlpha);
 							var invSrcAlpha = (byte)(255 - srcAlpha);
-							dstC1 = (byte)(((2 * dstC1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC2 = (byte)(((2 * dstC2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC3 = (byte)(((2 * dstC3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC1 = (byte)(((2 * dstP1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC2 = (byte)(((2 * dstP2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC3 = (byte)(((2 * dstP3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
 							dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
+							dstC1 = (byte)System.Math.Min(255, dstC1 * 255 / dstAlpha);
+							dstC2 = (byte)System.Math.Min(255, dstC2 * 255 / dstAlpha);
+							dstC3 = (byte)System.Math.Min(255, dstC3 * 255 / dstAlpha);
 							lineSet[colorInitialized + 4 * pixel] = dstC1;
 							lineSet[colorInitialized + 4 * pixel + 1] = dstC2;
 							lineSet[colorInitialized + 4 * pixel + 2] = dstC3;
@@ -211,10 +220,13 @@ namespace MivaFen.Render.Uwp
 							var dstP3 = (byte)((dstC3 * dstAlpha + 255) >> 8);
 							var invDstAlpha = (byte)(255 - dstAlpha);
 							var invSrcAlpha = (byte)(255 - srcAlpha);
-							dstC1 = (byte)(((2 * dstC1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC2 = (byte)(((2 * dstC2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
-							dstC3 = (byte)(((2 * dstC3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC1 = (byte)(((2 * dstP1 < dstAlpha) ? (2 * srcP1 * dstP1 + srcP1 * invDstAlpha + dstP1 * invSrcAlpha) : (srcP1 * (255 + dstAlpha) + dstP1 * (255 + srcAlpha) - 2 * dstP1 * srcP1 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC2 = (byte)(((2 * dstP2 < dstAlpha) ? (2 * srcP2 * dstP2 + srcP2 * invDstAlpha + dstP2 * invSrcAlpha) : (srcP2 * (255 + dstAlpha) + dstP2 * (255 + srcAlpha) - 2 * dstP2 * srcP2 - dstAlpha * srcAlpha + 255)) >> 8);
+							dstC3 = (byte)(((2 * dstP3 < dstAlpha) ? (2 * srcP3 * dstP3 + srcP3 * invDstAlpha + dstP3 * invSrcAlpha) : (srcP3 * (255 + dstAlpha) + dstP3 * (255 + srcAlpha) - 2 * dstP3 * srcP3 - dstAlpha * srcAlpha + 255)) >> 8);
 							dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
+							dstC1 = (byte)System.Math.Min(255, dstC1 * 255 / dstAlpha);
+							dstC2 = (byte)System.Math.Min(255, dstC2 * 255 / dstAlpha);
+							dstC3 = (byte)System.Math.Min(255, dstC3 * 255 / dstAlpha);
 							lineSet[colorInitialized + 4 * pixel] = dstC1;
 							lineSet[colorInitialized + 4 * pixel + 1] = dstC2;
 							lineSet[colorInitialized + 4 * pixel + 2] = dstC3;

@@ -58,18 +58,21 @@ internal class TemplateService : StoreTable
                     // Overlay on premultiplied values: when the destination is dark, 2*Cs*Cd +
                     // Cs*(1-ad) + Cd*(1-as); otherwise the screen form Cs*(1+ad) + Cd*(1+as) -
                     // 2*Cs*Cd - as*ad. Each is scaled by 255 and shifted by 8.
-                    R = (byte)((2 * R < A
+                    R = (byte)((2 * Rd < A
                         ? 2 * Rs * Rd + Rs * R1 + Rd * R2
                         : Rs * (0xff + A) + Rd * (0xff + Ab) - 2 * Rd * Rs - A * Ab + 0xff) >> 8);
-                    G = (byte)((2 * G < A
+                    G = (byte)((2 * Gd < A
                         ? 2 * Gs * Gd + Gs * R1 + Gd * R2
                         : Gs * (0xff + A) + Gd * (0xff + Ab) - 2 * Gd * Gs - A * Ab + 0xff) >> 8);
-                    B = (byte)((2 * B < A
+                    B = (byte)((2 * Bd < A
                         ? 2 * Bs * Bd + Bs * R1 + Bd * R2
                         : Bs * (0xff + A) + Bd * (0xff + Ab) - 2 * Bd * Bs - A * Ab + 0xff) >> 8);
                     // Source-over alpha, computed only after all three channels have been blended,
                     // because the channel formulas use the old destination alpha.
                     A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                    R = (byte)System.Math.Min(255, R * 255 / A);
+                    G = (byte)System.Math.Min(255, G * 255 / A);
+                    B = (byte)System.Math.Min(255, B * 255 / A);
 
                     keywordsToken[idInitialized + i] = (A << 24) + (R << 16) + (G << 8) + B;
                 }
@@ -122,16 +125,19 @@ internal class TemplateService : StoreTable
                     byte Bd = (byte)(B * A + 255 >> 8);
                     var R1 = (byte)(0xff - A);
                     var R2 = (byte)(0xff - Ab);
-                    R = (byte)((2 * R < A
+                    R = (byte)((2 * Rd < A
                         ? 2 * Rs * Rd + Rs * R1 + Rd * R2
                         : Rs * (0xff + A) + Rd * (0xff + Ab) - 2 * Rd * Rs - A * Ab + 0xff) >> 8);
-                    G = (byte)((2 * G < A
+                    G = (byte)((2 * Gd < A
                         ? 2 * Gs * Gd + Gs * R1 + Gd * R2
                         : Gs * (0xff + A) + Gd * (0xff + Ab) - 2 * Gd * Gs - A * Ab + 0xff) >> 8);
-                    B = (byte)((2 * B < A
+                    B = (byte)((2 * Bd < A
                         ? 2 * Bs * Bd + Bs * R1 + Bd * R2
                         : Bs * (0xff + A) + Bd * (0xff + Ab) - 2 * Bd * Bs - A * Ab + 0xff) >> 8);
                     A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                    R = (byte)System.Math.Min(255, R * 255 / A);
+                    G = (byte)System.Math.Min(255, G * 255 / A);
+                    B = (byte)System.Math.Min(255, B * 255 / A);
 
                     keywordsToken[idInitialized + i] = (A << 24) + (R << 16) + (G << 8) + B;
                 }
@@ -186,16 +192,19 @@ internal class TemplateService : StoreTable
                     var R2 = (byte)(0xff - A);
                     // The branch tests the unpremultiplied destination channel against its alpha
                     // before Rd is overwritten with the blend result.
-                    Rd = (byte)((2 * Rd < Ad
+                    Rd = (byte)((2 * Rd1 < Ad
                         ? 2 * Rs * Rd1 + Rs * R1 + Rd1 * R2
                         : Rs * (0xff + Ad) + Rd1 * (0xff + A) - 2 * Rd1 * Rs - Ad * A + 0xff) >> 8);
-                    Gd = (byte)((2 * Gd < Ad
+                    Gd = (byte)((2 * Gd1 < Ad
                         ? 2 * Gs * Gd1 + Gs * R1 + Gd1 * R2
                         : Gs * (0xff + Ad) + Gd1 * (0xff + A) - 2 * Gd1 * Gs - Ad * A + 0xff) >> 8);
-                    Bd = (byte)((2 * Bd < Ad
+                    Bd = (byte)((2 * Bd1 < Ad
                         ? 2 * Bs * Bd1 + Bs * R1 + Bd1 * R2
                         : Bs * (0xff + Ad) + Bd1 * (0xff + A) - 2 * Bd1 * Bs - Ad * A + 0xff) >> 8);
                     Ad = (byte)(A + Ad - (A * Ad + 255 >> 8));
+                    Rd = (byte)System.Math.Min(255, Rd * 255 / Ad);
+                    Gd = (byte)System.Math.Min(255, Gd * 255 / Ad);
+                    Bd = (byte)System.Math.Min(255, Bd * 255 / Ad);
 
                     keywordsToken[idInitialized + i * 4] = Rd;
                     keywordsToken[idInitialized + i * 4 + 1] = Gd;
@@ -248,16 +257,19 @@ internal class TemplateService : StoreTable
                     byte Bd = (byte)(B * A + 255 >> 8);
                     var R1 = (byte)(0xff - A);
                     var R2 = (byte)(0xff - Ab);
-                    R = (byte)((2 * R < A
+                    R = (byte)((2 * Rd < A
                         ? 2 * Rs * Rd + Rs * R1 + Rd * R2
                         : Rs * (0xff + A) + Rd * (0xff + Ab) - 2 * Rd * Rs - A * Ab + 0xff) >> 8);
-                    G = (byte)((2 * G < A
+                    G = (byte)((2 * Gd < A
                         ? 2 * Gs * Gd + Gs * R1 + Gd * R2
                         : Gs * (0xff + A) + Gd * (0xff + Ab) - 2 * Gd * Gs - A * Ab + 0xff) >> 8);
-                    B = (byte)((2 * B < A
+                    B = (byte)((2 * Bd < A
                         ? 2 * Bs * Bd + Bs * R1 + Bd * R2
                         : Bs * (0xff + A) + Bd * (0xff + Ab) - 2 * Bd * Bs - A * Ab + 0xff) >> 8);
                     A = (byte)(Ab + A - (Ab * A + 255 >> 8));
+                    R = (byte)System.Math.Min(255, R * 255 / A);
+                    G = (byte)System.Math.Min(255, G * 255 / A);
+                    B = (byte)System.Math.Min(255, B * 255 / A);
 
                     keywordsToken[idInitialized + i * 4] = R;
                     keywordsToken[idInitialized + i * 4 + 1] = G;
