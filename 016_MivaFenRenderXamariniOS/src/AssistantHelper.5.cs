@@ -333,6 +333,9 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			if (previousMessage != 8211) {
 				switch (previousMessage) {
+				case 8212:
+					previousMessage = 151;
+					break;
 				case 8216:
 					previousMessage = 145;
 					break;

@@ -113,7 +113,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Maps a few Unicode punctuation code points to single-byte codes 145 to 150, for example
+		/// Maps a few Unicode punctuation code points to single-byte codes 145 to 151, for example
 		/// 8217 to 146. All other values are returned unchanged.
 		/// </summary>
 		internal override int TestFile(int parentReason)
@@ -122,6 +122,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				switch (parentReason)
 				{
+				case 8212:
+					parentReason = 151;
+					break;
 				case 8216:
 					parentReason = 145;
 					break;

@@ -339,6 +339,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			if (windowList == 0x2013) {
 				windowList = 0x96;
+			} else if (windowList == 0x2014) {
+				windowList = 0x97;
 			} else if (windowList == 0x2018) {
 				windowList = 0x91;
 			} else if (windowList == 0x2019) {

@@ -384,9 +384,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Maps typographic punctuation to the single-byte codes used for these fonts: en dash
-        /// U+2013 (8211) becomes 150, the single quotes U+2018/U+2019 (8216/8217) become 145/146,
+        /// U+2013 (8211) becomes 150, em dash U+2014 (8212) 151, the single quotes U+2018/U+2019 (8216/8217) become 145/146,
         /// and the double quotes U+201C/U+201D (8220/8221) become 147/148. Any other value is
-        /// returned unchanged, so 65 stays 65, and code points above 255 outside these five are not
+        /// returned unchanged, so 65 stays 65, and code points above 255 outside these six are not
         /// folded.
         /// </summary>
         internal override int FreeResource(int messageHandle)
@@ -395,6 +395,9 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 case 8211:
                     messageHandle = 150;
+                    break;
+                case 8212:
+                    messageHandle = 151;
                     break;
                 case 8216:
                     messageHandle = 145;

@@ -107,7 +107,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Maps the Unicode en dash and curly quotes to their single-byte codes: 8211 to 150, 8216
+		/// Maps the Unicode en and em dashes and curly quotes to their single-byte codes: 8211 to
+		/// 150, 8212 to 151, 8216
 		/// to 145, 8217 to 146, 8220 to 147 and 8221 to 148. Any other value is returned unchanged,
 		/// including values above 255.
 		/// </summary>
@@ -117,6 +118,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				case 8211:
 					activeValues=150;
+					break;
+				case 8212:
+					activeValues=151;
 					break;
 				case 8216:
 					activeValues=145;

@@ -114,10 +114,10 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Remaps five Unicode code points to their single-byte positions and returns every other
-        /// value unchanged. For example, 8216 becomes 145, 8221 becomes 148 and 8211 becomes 150.
+        /// Remaps six Unicode code points to their single-byte positions and returns every other
+        /// value unchanged. For example, 8216 becomes 145, 8221 becomes 148 and 8211 becomes 150 and 8212 becomes 151.
         /// Nothing here checks that the result fits in 0-255, so a code above 255 that is not one
-        /// of these five is passed through as is.
+        /// of these six is passed through as is.
         /// </summary>
         internal override int FormatCondition(int sessionCount)
         {
@@ -125,6 +125,10 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 case 8211:
                     sessionCount = 150;
+                    break;
+
+                case 8212:
+                    sessionCount = 151;
                     break;
 
                 case 8216:

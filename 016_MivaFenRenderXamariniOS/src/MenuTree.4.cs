@@ -217,6 +217,8 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 case 8211:
                     return 150;
+                case 8212:
+                    return 151;
                 case 8216:
                     return 145;
                 case 8217:

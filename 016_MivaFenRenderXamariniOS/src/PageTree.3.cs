@@ -158,8 +158,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			switch (messageAvailable)
 			{
-				// Curly single and double quotes and the en dash map to their single-byte codes
-				// 145 to 150; any other value passes through unchanged.
+				// Curly single and double quotes and the en and em dashes map to their single-byte
+				// codes 145 to 151; any other value passes through unchanged.
 				case 8216:
 					messageAvailable = 145;
 					break;
@@ -174,6 +174,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				case 8211:
 					messageAvailable = 150;
+					break;
+				case 8212:
+					messageAvailable = 151;
 					break;
 				// Codes 8218 and 8219 are matched on purpose but left unchanged, so they fall
 				// through like any unmapped value.

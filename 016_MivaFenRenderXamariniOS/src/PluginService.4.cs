@@ -569,6 +569,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				case 8211:
 					valueID = 150;
 					break;
+				case 8212:
+					valueID = 151;
+					break;
 				case 8216:
 					valueID = 145;
 					break;

@@ -363,8 +363,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Maps five Unicode punctuation code points to single-byte codes and leaves every other
-        /// value unchanged. U+2013 (8211) becomes 150, U+2018 and U+2019 become 145 and 146, and
+        /// Maps six Unicode punctuation code points to single-byte codes and leaves every other
+        /// value unchanged. U+2013 (8211) and U+2014 (8212) become 150 and 151, U+2018 and U+2019 become 145 and 146, and
         /// U+201C and U+201D become 147 and 148.
         /// </summary>
         internal override int SavePane(int wrapperMap)
@@ -373,6 +373,9 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 case 8211:
                     return 150;
+
+                case 8212:
+                    return 151;
 
                 case 8216:
                     return 145;

@@ -153,8 +153,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Maps Unicode dash and typographic quotes to single-byte codes: 8211 (en dash) becomes
-		/// 150, 8216/8217 become 145/146 and 8220/8221 become 147/148. Any other code is returned
+		/// Maps Unicode dashes and typographic quotes to single-byte codes: 8211/8212 (en/em
+		/// dash) become 150/151, 8216/8217 become 145/146 and 8220/8221 become 147/148. Any other code is returned
 		/// unchanged.
 		/// </summary>
 		internal override int DeployControl(int nodeInitialized)
@@ -167,6 +167,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				switch (nodeInitialized)
 				{
+					case 8212:
+						nodeInitialized = 151;
+						break;
 					case 8216:
 						nodeInitialized = 145;
 						break;

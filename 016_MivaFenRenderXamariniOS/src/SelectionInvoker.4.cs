@@ -117,8 +117,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Typographic quotes and the en dash become their single-byte codes 0x91 to 0x94 and 0x96,
-        /// which are the Windows-1252 positions. Any other value, including the em dash, is
+        /// Typographic quotes and the en and em dashes become their single-byte codes 0x91 to 0x94,
+        /// 0x96 and 0x97, which are the Windows-1252 positions. Any other value is
         /// returned unchanged. For example, 8217 (right single quote) becomes 0x92.
         /// </summary>
         internal override int GenerateRegistry(int previousOutput)
@@ -143,6 +143,10 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 case 8211: // – (en-dash)
                     previousOutput = 0x96;
+                    break;
+
+                case 8212: // — (em-dash)
+                    previousOutput = 0x97;
                     break;
             }
 

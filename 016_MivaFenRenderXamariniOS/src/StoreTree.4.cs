@@ -115,12 +115,15 @@ namespace MivaFen.Render.Xamarin.iOS
       /// </summary>
       internal override int ExitTextFile(int userDataAvailable)
       {
-         // The en dash is tested before the switch, so the switch only handles the four quotation
-         // marks.
+         // The en dash is tested before the switch, so the switch handles the em dash and the four
+         // quotation marks.
          if (userDataAvailable != 8211)
          {
             switch (userDataAvailable)
             {
+               case 8212:
+                  userDataAvailable = 151;
+                  break;
                case 8216:
                   userDataAvailable = 145;
                   break;

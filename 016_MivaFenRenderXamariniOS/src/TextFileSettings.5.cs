@@ -175,9 +175,9 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// Folds five Unicode punctuation code points into their single-byte WinAnsi slots: 8216
+		/// Folds six Unicode punctuation code points into their single-byte WinAnsi slots: 8216
 		/// and 8217 (single quotes) become 145 and 146, 8220 and 8221 (double quotes) become 147
-		/// and 148, and 8211 (en dash) becomes 150. Every other value is returned unchanged, so
+		/// and 148, 8211 (en dash) becomes 150 and 8212 (em dash) 151. Every other value is returned unchanged, so
 		/// callers get an index below 256 only if they passed one in.
 		/// </summary>
 		internal override int CleanDatabase(int managerCache)
@@ -198,6 +198,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					break;
 				case 8211:
 					managerCache = 150;
+					break;
+				case 8212:
+					managerCache = 151;
 					break;
 			}
 			return managerCache;

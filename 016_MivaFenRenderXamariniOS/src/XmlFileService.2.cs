@@ -111,7 +111,8 @@ namespace MivaFen.Render.Xamarin.iOS
         /// <summary>
         /// Maps typographic punctuation to the single-byte codes the font uses. 8216 and 8217 are
         /// the single quotes and become 145 and 146. 8220 and 8221 are the double quotes and become
-        /// 147 and 148. 8211 is the en dash and becomes 150. Any other value is returned unchanged.
+        /// 147 and 148. 8211 and 8212 are the en and em dashes and become 150 and 151. Any other
+        /// value is returned unchanged.
         /// </summary>
         internal override int CheckPane(int uriCollection)
         {
@@ -131,6 +132,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     break;
                 case 8211:
                     uriCollection = 150;
+                    break;
+                case 8212:
+                    uriCollection = 151;
                     break;
                 // 8218 and 8219 have explicit cases but fall through with their value unchanged,
                 // the same as an unlisted character.

@@ -352,7 +352,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Remaps the Unicode curly quotes and en dash to their Windows-1252 single-byte codes. For
+		/// Remaps the Unicode curly quotes and en and em dashes to their Windows-1252 single-byte codes. For
 		/// example, 8216 (U+2018) becomes 145 (0x91), and 8211 (U+2013) becomes 150. Every other
 		/// code is returned unchanged.
 		/// </summary>
@@ -374,6 +374,9 @@ namespace MivaFen.Render.Uwp
 				break;
 			case 8211:
 				uriEnabled = 150;
+				break;
+			case 8212:
+				uriEnabled = 151;
 				break;
 			}
 			return uriEnabled;

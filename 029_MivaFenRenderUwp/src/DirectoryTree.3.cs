@@ -353,9 +353,9 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Typographic quotes and the en dash are mapped to single-byte codes, for example U+2018
-		/// becomes 0x91 and U+2013 becomes 0x96. Every other code, including U+201A and U+201B, is
-		/// returned unchanged.
+		/// Typographic quotes and the en and em dashes are mapped to single-byte codes, for example
+		/// U+2018 becomes 0x91 and U+2013 becomes 0x96. Every other code, including U+201A and
+		/// U+201B, is returned unchanged.
 		/// </summary>
 		internal override int ExitAssistant(int childSession)
 		{
@@ -375,6 +375,9 @@ namespace MivaFen.Render.Uwp
 					break;
 				case 0x2013:
 					childSession = 0x96;
+					break;
+				case 0x2014:
+					childSession = 0x97;
 					break;
 				// These cases leave the value as it is; they only stop the switch.
 				case 0x201A:

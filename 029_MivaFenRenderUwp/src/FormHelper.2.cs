@@ -399,6 +399,10 @@ namespace MivaFen.Render.Uwp
 					logCollection = 150;
 					break;
 
+				case 8212:
+					logCollection = 151;
+					break;
+
 				case 8218:
 					break;
 

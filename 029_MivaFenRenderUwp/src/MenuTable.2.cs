@@ -378,7 +378,7 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// Converts the Unicode code points of the en dash and the four curly quotes to their
+        /// Converts the Unicode code points of the en and em dashes and the four curly quotes to their
         /// WinAnsi byte codes. For example, 8216 (U+2018) becomes 145 (0x91).
         /// </summary>
         internal override int InsertOutline(int valuesDisposed)
@@ -389,6 +389,10 @@ namespace MivaFen.Render.Uwp
                 // is 145 here but 113 in the maps.
                 case 8211:
                     valuesDisposed = 150; // endash
+                    break;
+
+                case 8212:
+                    valuesDisposed = 151; // emdash
                     break;
 
                 case 8216:
