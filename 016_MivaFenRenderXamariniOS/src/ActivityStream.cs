@@ -65,6 +65,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				// Union of the two coverages, a + b - a*b. For example, 128 and 128 give 128 + 128
 				// - 64 = 192. Fully opaque on either side stays 255.
 				alpha = (byte)(alpha2 + alpha - ((alpha2 * alpha + 0xff) >> 8));
+				red0 = (byte)System.Math.Min(0xff, (red0 * 0xff + alpha / 2) / alpha);
+				green0 = (byte)System.Math.Min(0xff, (green0 * 0xff + alpha / 2) / alpha);
+				blue0 = (byte)System.Math.Min(0xff, (blue0 * 0xff + alpha / 2) / alpha);
 
 				// An alpha of 128 or more sets the sign bit of the packed int; the bits still
 				// match the ARGB layout that was read in.
@@ -120,6 +123,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				green0 = (byte)((Math.Max (green1 * alpha, green0 * alpha2) + green1 * notAlpha + green0 * notAlpha2 + 0xff) >> 8);
 				blue0 = (byte)((Math.Max (blue1 * alpha, blue0 * alpha2) + blue1 * notAlpha + blue0 * notAlpha2 + 0xff) >> 8);
 				alpha = (byte)(alpha2 + alpha - ((alpha2 * alpha + 0xff) >> 8));
+				red0 = (byte)System.Math.Min(0xff, (red0 * 0xff + alpha / 2) / alpha);
+				green0 = (byte)System.Math.Min(0xff, (green0 * 0xff + alpha / 2) / alpha);
+				blue0 = (byte)System.Math.Min(0xff, (blue0 * 0xff + alpha / 2) / alpha);
 
 				versionAvailable [previousCancel + i] = (alpha << 24) + (red0 << 16) + (green0 << 8) + blue0;
 			}

@@ -57,14 +57,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
                             // Max(mr*a, premultiplied dest*sa) picks the lighter colour where both
                             // layers overlap. The other terms add each layer where the other is
-                            // absent, and +255 >>8 rescales. The result stays premultiplied, and
-                            // it is stored as is without dividing by the new alpha.
+                            // absent, and +255 >>8 rescales. The result is premultiplied, so it is
+                            // divided by the new alpha before it is stored.
                             r = (byte)((Math.Max((mr * a), ((premultiplesr) * sa)) + (mr * inversesa) + (premultiplesr * inversedsa) + 255) >> 8);
                             g = (byte)((Math.Max((mg * a), ((premultiplesg) * sa)) + (mg * inversesa) + (premultiplesg * inversedsa) + 255) >> 8);
                             b = (byte)((Math.Max((mb * a), ((premultiplesb) * sa)) + (mb * inversesa) + (premultiplesb * inversedsa) + 255) >> 8);
 
                             // Source-over alpha. For example, sa 255 with any a gives 255.
                             a = (byte)(sa + a - ((sa * a + 255) >> 8));
+                            r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                            g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                            b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                             wrapperPosition[managerHeader + i] = ((a << 24) + (r << 16) + (g << 8) + b);
                         }
@@ -117,6 +120,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             b = (byte)((Math.Max((mb * a), ((premultiplesb) * sa)) + (mb * inversesa) + (premultiplesb * inversedsa) + 255) >> 8);
 
                             a = (byte)(sa + a - ((sa * a + 255) >> 8));
+                            r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                            g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                            b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                             wrapperPosition[managerHeader + i] = ((a << 24) + (r << 16) + (g << 8) + b);
                         }
@@ -166,6 +172,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             b = (byte)((Math.Max((mb * a), ((premultiplesb) * sa)) + (mb * inversesa) + (premultiplesb * inversedsa) + 255) >> 8);
 
                             a = (byte)(sa + a - ((sa * a + 255) >> 8));
+                            r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                            g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                            b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                             wrapperPosition[managerHeader + 4 * i] = r; ;
                             wrapperPosition[managerHeader + 4 * i + 1] = g; ;
@@ -215,6 +224,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             b = (byte)((Math.Max((mb * a), ((premultiplesb) * sa)) + (mb * inversesa) + (premultiplesb * inversedsa) + 255) >> 8);
 
                             a = (byte)(sa + a - ((sa * a + 255) >> 8));
+                            r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                            g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                            b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                             wrapperPosition[managerHeader + 4 * i] = r; ;
                             wrapperPosition[managerHeader + 4 * i + 1] = g; ;

@@ -76,6 +76,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         b = (byte)((Math.Max(sb * da, dab * sa) + sb * invSA + dab * invSRC + 0xff) >> 8);
                         // Union of the two alphas, sa + da - sa*da/255, so 128 over 128 gives 192.
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         // Repacks into the same ARGB layout. When a is 128 or more the sum sets
                         // the sign bit, which is the expected bit pattern in an int.
@@ -128,6 +131,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)((Math.Max(sg * da, dag * sa) + sg * invSA + dag * invSRC + 0xff) >> 8);
                         b = (byte)((Math.Max(sb * da, dab * sa) + sb * invSA + dab * invSRC + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
@@ -176,6 +182,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)((Math.Max(sg * da, dag * sa) + sg * invSA + dag * invSRC + 0xff) >> 8);
                         b = (byte)((Math.Max(sb * da, dab * sa) + sb * invSA + dab * invSRC + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x * 4] = r;
                         activeNames[colorHeader + x * 4 + 1] = g;
@@ -227,6 +236,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)((Math.Max(sg * da, dag * sa) + sg * invSA + dag * invSRC + 0xff) >> 8);
                         b = (byte)((Math.Max(sb * da, dab * sa) + sb * invSA + dab * invSRC + 0xff) >> 8);
                         a = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                        r = (byte)System.Math.Min(0xff, (r * 0xff + a / 2) / a);
+                        g = (byte)System.Math.Min(0xff, (g * 0xff + a / 2) / a);
+                        b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
 
                         activeNames[colorHeader + x * 4] = r;
                         activeNames[colorHeader + x * 4 + 1] = g;

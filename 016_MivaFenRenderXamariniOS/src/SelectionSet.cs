@@ -58,7 +58,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstPg = (byte)((dstG * dstA + 255) >> 8);
                         dstPb = (byte)((dstB * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstR = (byte)Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA); dstG = (byte)Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA); dstB = (byte)Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA); }
 
                         // Each component is at most 255, so the shifted sum does not carry between
                         // fields. An alpha of 128 or more sets bit 31, and the int goes negative.
@@ -105,7 +105,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstPg = (byte)((dstG * dstA + 255) >> 8);
                         dstPb = (byte)((dstB * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstR = (byte)Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA); dstG = (byte)Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA); dstB = (byte)Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA); }
 
                         wrapperMap[rootLog + index] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
                     }
@@ -150,7 +150,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstPg = (byte)((dstG * dstA + 255) >> 8);
                         dstPb = (byte)((dstB * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstR = (byte)Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA); dstG = (byte)Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA); dstB = (byte)Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA); }
 
                         wrapperMap[rootLog + 4 * index] = dstR;
                         wrapperMap[rootLog + 4 * index + 1] = dstG;
@@ -197,7 +197,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstPg = (byte)((dstG * dstA + 255) >> 8);
                         dstPb = (byte)((dstB * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstR = (byte)((Math.Max(srcPr * dstA, dstPr * srcA) + srcPr * invDstA + dstPr * invSrcA + 255) >> 8); dstG = (byte)((Math.Max(srcPg * dstA, dstPg * srcA) + srcPg * invDstA + dstPg * invSrcA + 255) >> 8); dstB = (byte)((Math.Max(srcPb * dstA, dstPb * srcA) + srcPb * invDstA + dstPb * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstR = (byte)Math.Min(255, (dstR * 255 + (dstA >> 1)) / dstA); dstG = (byte)Math.Min(255, (dstG * 255 + (dstA >> 1)) / dstA); dstB = (byte)Math.Min(255, (dstB * 255 + (dstA >> 1)) / dstA); }
 
                         wrapperMap[rootLog + 4 * index] = dstR;
                         wrapperMap[rootLog + 4 * index + 1] = dstG;
@@ -362,7 +362,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstA = wrapperMap[rootLog + 2 * index + 1];
                         dstPGray = (byte)((dstGray * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstGray = (byte)((Math.Max(srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstGray = (byte)((Math.Max(srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstGray = (byte)Math.Min(255, (dstGray * 255 + (dstA >> 1)) / dstA); }
 
                         wrapperMap[rootLog + 2 * index] = dstGray;
                         wrapperMap[rootLog + 2 * index + 1] = dstA;
@@ -397,7 +397,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         dstA = wrapperMap[rootLog + 2 * index + 1];
                         dstPGray = (byte)((dstGray * dstA + 255) >> 8);
 
-                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstGray = (byte)((Math.Max(srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); }
+                        { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); dstGray = (byte)((Math.Max(srcPGray * dstA, dstPGray * srcA) + srcPGray * invDstA + dstPGray * invSrcA + 255) >> 8); dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8)); dstGray = (byte)Math.Min(255, (dstGray * 255 + (dstA >> 1)) / dstA); }
 
                         wrapperMap[rootLog + 2 * index] = dstGray;
                         wrapperMap[rootLog + 2 * index + 1] = dstA;

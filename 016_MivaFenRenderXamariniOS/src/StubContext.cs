@@ -50,14 +50,17 @@ namespace MivaFen.Render.Xamarin.iOS
                         Byte tmp3 = (Byte)(255 - a);
                         Byte tmp4 = (Byte)(255 - a3);
                         // Lighten combine: max(Cs*ad, Cd*as) + Cs*(1-ad) + Cd*(1-as), in 0..65025
-                        // units, then shifted back to a byte. The result stays premultiplied and
-                        // is not divided back by alpha.
+                        // units, then shifted back to a byte. The result is then divided back by the
+                        // new alpha.
                         r = (Byte)(Math.Max(ir * a, ia * a3) + ir * tmp3 + ia * tmp4 + 255 >> 8);
                         g = (Byte)(Math.Max(ig * a, ir2 * a3) + ig * tmp3 + ir2 * tmp4 + 255 >> 8);
                         b = (Byte)(Math.Max(ib * a, ig2 * a3) + ib * tmp3 + ig2 * tmp4 + 255 >> 8);
                         // Result alpha by the "over" rule, as + ad - as*ad; for example 128 and
                         // 128 give 256 - 65 = 191.
                         a = (Byte)((a3 + a) - ((a3 * a + 255) >> 8));
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
                         activeValues[urlDisposed + i] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
                 }
@@ -102,6 +105,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (Byte)(Math.Max(ig * a, ir2 * a3) + ig * tmp3 + ir2 * tmp4 + 255 >> 8);
                         b = (Byte)(Math.Max(ib * a, ig2 * a3) + ib * tmp3 + ig2 * tmp4 + 255 >> 8);
                         a = (Byte)((a3 + a) - ((a3 * a + 255) >> 8));
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
                         activeValues[urlDisposed + i] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
                 }
@@ -147,6 +153,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (Byte)(Math.Max(ig * a, ir2 * a3) + ig * tmp3 + ir2 * tmp4 + 255 >> 8);
                         b = (Byte)(Math.Max(ib * a, ig2 * a3) + ib * tmp3 + ig2 * tmp4 + 255 >> 8);
                         a = (Byte)((a3 + a) - ((a3 * a + 255) >> 8));
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
                         activeValues[urlDisposed + 4 * i] = r;
                         activeValues[urlDisposed + 4 * i + 1] = g;
                         activeValues[urlDisposed + 4 * i + 2] = b;
@@ -194,6 +203,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (Byte)(Math.Max(ig * a, ir2 * a3) + ig * tmp3 + ir2 * tmp4 + 255 >> 8);
                         b = (Byte)(Math.Max(ib * a, ig2 * a3) + ib * tmp3 + ig2 * tmp4 + 255 >> 8);
                         a = (Byte)((a3 + a) - ((a3 * a + 255) >> 8));
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
                         activeValues[urlDisposed + 4 * i] = r;
                         activeValues[urlDisposed + 4 * i + 1] = g;
                         activeValues[urlDisposed + 4 * i + 2] = b;
@@ -393,6 +405,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // Alpha by the "over" rule; this must come after the grey line, which
                         // still needs the old destination alpha.
                         a2 = (Byte)((v + a2) - ((v * a2 + 255) >> 8));
+                        a = (byte)System.Math.Min(255, (a * 255 + a2 / 2) / a2);
                         activeValues[urlDisposed + 2 * i] = a;
                         activeValues[urlDisposed + 2 * i + 1] = a2;
                     }
@@ -431,6 +444,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // Alpha is updated only after the grey value uses the old destination
                         // alpha.
                         a2 = (Byte)((z + a2) - ((z * a2 + 255) >> 8));
+                        a = (byte)System.Math.Min(255, (a * 255 + a2 / 2) / a2);
                         activeValues[urlDisposed + 2 * i] = a;
                         activeValues[urlDisposed + 2 * i + 1] = a2;
                     }

@@ -88,6 +88,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						// 128+128-64 = 192. The result never exceeds 255, so the byte cast does
 						// not wrap.
 						destinationAlpha = (byte)(maskAlpha + destinationAlpha - ((maskAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, (destinationRed * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, (destinationGreen * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, (destinationBlue * 255 + destinationAlpha / 2) / destinationAlpha);
 
 						// Alpha goes in the top byte (A, R, G, B from high to low). Alpha of 128
 						// or more makes the int negative. This is harmless because the channel
@@ -152,6 +155,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						destinationBlue = (byte)(Math.Max(totalBlue * destinationAlpha, translucentBlue * maskAlpha) + (totalBlue * srcInverseAlpha) + (translucentBlue * maskInverseAlpha) + 255 >> 8);
 
 						destinationAlpha = (byte)(maskAlpha + destinationAlpha - ((maskAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, (destinationRed * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, (destinationGreen * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, (destinationBlue * 255 + destinationAlpha / 2) / destinationAlpha);
 
 						sessionCount[activePath + i] = (destinationAlpha << 24) + (destinationRed << 16) + (destinationGreen << 8) + (destinationBlue);
 					}
@@ -210,6 +216,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						destinationBlue = (byte)(Math.Max(totalBlue * destinationAlpha, translucentBlue * maskAlpha) + (totalBlue * srcInverseAlpha) + (translucentBlue * maskInverseAlpha) + 255 >> 8);
 
 						destinationAlpha = (byte)(maskAlpha + destinationAlpha - ((maskAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, (destinationRed * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, (destinationGreen * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, (destinationBlue * 255 + destinationAlpha / 2) / destinationAlpha);
 
 						sessionCount[activePath + 4 * i] = destinationRed;
 						sessionCount[activePath + 4 * i + 1] = destinationGreen;
@@ -271,6 +280,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						destinationBlue = (byte)(Math.Max(totalBlue * destinationAlpha, translucentBlue * maskAlpha) + (totalBlue * srcInverseAlpha) + (translucentBlue * maskInverseAlpha) + 255 >> 8);
 
 						destinationAlpha = (byte)(maskAlpha + destinationAlpha - ((maskAlpha * destinationAlpha + 255) >> 8));
+						destinationRed = (byte)System.Math.Min(255, (destinationRed * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationGreen = (byte)System.Math.Min(255, (destinationGreen * 255 + destinationAlpha / 2) / destinationAlpha);
+						destinationBlue = (byte)System.Math.Min(255, (destinationBlue * 255 + destinationAlpha / 2) / destinationAlpha);
 
 						sessionCount[activePath + 4 * i] = destinationRed;
 						sessionCount[activePath + 4 * i + 1] = destinationGreen;
@@ -526,6 +538,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 						// Same union as the colour paths: m + Da - m*Da/255.
 						srcAlpha = (byte)(maskAlpha + srcAlpha - ((maskAlpha * srcAlpha + 255) >> 8));
+						dstValue = (byte)System.Math.Min(255, (dstValue * 255 + srcAlpha / 2) / srcAlpha);
 
 						sessionCount[activePath + 2 * i] = dstValue;
 						sessionCount[activePath + 2 * i + 1] = srcAlpha;
@@ -572,6 +585,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						                  255 >> 8);
 
 						srcAlpha = (byte)(maskAlpha + srcAlpha - ((maskAlpha * srcAlpha + 255) >> 8));
+						dstValue = (byte)System.Math.Min(255, (dstValue * 255 + srcAlpha / 2) / srcAlpha);
 
 						sessionCount[activePath + 2 * i] = dstValue;
 						sessionCount[activePath + 2 * i + 1] = srcAlpha;

@@ -68,14 +68,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         // Lighten on premultiplied values: max(Sc * dA, Dc * sA) + Sc * (1 - dA) +
                         // Dc * (1 - sA), all over 255. Each term is at most 255 * 255, and the sum
-                        // stays within an int. The result is written back without dividing by the
-                        // new alpha, so the destination receives a premultiplied colour.
+                        // stays within an int. The result is divided by the new alpha before it is
+                        // written back.
                         previousR = (byte) (((Math.Max(lightedR * previousA, previousLightedR * a) + lightedR * previousInvA + previousLightedR * invA + 0xff) >> 8));
                         previousG = (byte) (((Math.Max(lightedG * previousA, previousLightedG * a) + lightedG * previousInvA + previousLightedG * invA + 0xff) >> 8));
                         previousB = (byte) (((Math.Max(lightedB * previousA, previousLightedB * a) + lightedB * previousInvA + previousLightedB * invA + 0xff) >> 8));
                         // Source-over alpha. It is computed after the colour channels because
                         // those channels still need the old previousA.
                         previousA = (byte) (a + previousA - (((a * previousA) + 0xff) >> 8));
+                        previousR = (byte)System.Math.Min(0xff, (previousR * 0xff + previousA / 2) / previousA);
+                        previousG = (byte)System.Math.Min(0xff, (previousG * 0xff + previousA / 2) / previousA);
+                        previousB = (byte)System.Math.Min(0xff, (previousB * 0xff + previousA / 2) / previousA);
 
                         previousOutput[outputOffset + i] = (previousA << 24) + (previousR << 16) + (previousG << 8) + (previousB << 0);
                     }
@@ -133,6 +136,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         previousG = (byte) (((Math.Max(lightedG * previousA, previousLightedG * a) + lightedG * previousInvA + previousLightedG * invA + 0xff) >> 8));
                         previousB = (byte) (((Math.Max(lightedB * previousA, previousLightedB * a) + lightedB * previousInvA + previousLightedB * invA + 0xff) >> 8));
                         previousA = (byte) (a + previousA - (((a * previousA) + 0xff) >> 8));
+                        previousR = (byte)System.Math.Min(0xff, (previousR * 0xff + previousA / 2) / previousA);
+                        previousG = (byte)System.Math.Min(0xff, (previousG * 0xff + previousA / 2) / previousA);
+                        previousB = (byte)System.Math.Min(0xff, (previousB * 0xff + previousA / 2) / previousA);
 
                         previousOutput[outputOffset + i] = (previousA << 24) + (previousR << 16) + (previousG << 8) + (previousB << 0);
                     }
@@ -188,6 +194,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         previousG = (byte) (((Math.Max(lightedG * previousA, previousLightedG * a) + lightedG * previousInvA + previousLightedG * invA + 0xff) >> 8));
                         previousB = (byte) (((Math.Max(lightedB * previousA, previousLightedB * a) + lightedB * previousInvA + previousLightedB * invA + 0xff) >> 8));
                         previousA = (byte) (a + previousA - (((a * previousA) + 0xff) >> 8));
+                        previousR = (byte)System.Math.Min(0xff, (previousR * 0xff + previousA / 2) / previousA);
+                        previousG = (byte)System.Math.Min(0xff, (previousG * 0xff + previousA / 2) / previousA);
+                        previousB = (byte)System.Math.Min(0xff, (previousB * 0xff + previousA / 2) / previousA);
 
                         previousOutput[outputOffset + (4 * i) + 0] = previousR;
                         previousOutput[outputOffset + (4 * i) + 1] = previousG;
@@ -247,6 +256,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         previousG = (byte) (((Math.Max(lightedG * previousA, previousLightedG * a) + lightedG * previousInvA + previousLightedG * invA + 0xff) >> 8));
                         previousB = (byte) (((Math.Max(lightedB * previousA, previousLightedB * a) + lightedB * previousInvA + previousLightedB * invA + 0xff) >> 8));
                         previousA = (byte) (a + previousA - (((a * previousA) + 0xff) >> 8));
+                        previousR = (byte)System.Math.Min(0xff, (previousR * 0xff + previousA / 2) / previousA);
+                        previousG = (byte)System.Math.Min(0xff, (previousG * 0xff + previousA / 2) / previousA);
+                        previousB = (byte)System.Math.Min(0xff, (previousB * 0xff + previousA / 2) / previousA);
 
                         previousOutput[outputOffset + (4 * i) + 0] = previousR;
                         previousOutput[outputOffset + (4 * i) + 1] = previousG;

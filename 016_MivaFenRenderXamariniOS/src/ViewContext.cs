@@ -71,6 +71,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             // and 128 give 128 + 128 - 64 = 192. It is computed after the colour
                             // channels because they still need the old destination alpha.
                             prevA = (byte)(rsA + prevA - (rsA * prevA + 255 >> 8));
+                            prevR = (byte)System.Math.Min(255, (prevR * 255 + prevA / 2) / prevA);
+                            prevG = (byte)System.Math.Min(255, (prevG * 255 + prevA / 2) / prevA);
+                            prevB = (byte)System.Math.Min(255, (prevB * 255 + prevA / 2) / prevA);
                             // Adding the shifted fields gives the same result as OR-ing them,
                             // because each one fits in its own byte. An alpha of 128 or more makes
                             // the stored int negative.
@@ -123,6 +126,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             prevG = (byte)(Math.Max(rsG * prevA, tmpR * clipA) + rsG * pA + tmpR * qA + 255 >> 8);
                             prevB = (byte)(Math.Max(rsB * prevA, tmpG * clipA) + rsB * pA + tmpG * qA + 255 >> 8);
                             prevA = (byte)(clipA + prevA - (clipA * prevA + 255 >> 8));
+                            prevR = (byte)System.Math.Min(255, (prevR * 255 + prevA / 2) / prevA);
+                            prevG = (byte)System.Math.Min(255, (prevG * 255 + prevA / 2) / prevA);
+                            prevB = (byte)System.Math.Min(255, (prevB * 255 + prevA / 2) / prevA);
                             previousMessage[firstColor + pixel] = (prevA << 24) + (prevR << 16) + (prevG << 8) + prevB;
                         }
                     }
@@ -169,6 +175,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             prevG = (byte)(Math.Max(tmpR * prevA, rsR * rsA) + tmpR * pA + rsR * qA + 255 >> 8);
                             prevB = (byte)(Math.Max(tmpG * prevA, rsG * rsA) + tmpG * pA + rsG * qA + 255 >> 8);
                             prevA = (byte)(rsA + prevA - (rsA * prevA + 255 >> 8));
+                            prevR = (byte)System.Math.Min(255, (prevR * 255 + prevA / 2) / prevA);
+                            prevG = (byte)System.Math.Min(255, (prevG * 255 + prevA / 2) / prevA);
+                            prevB = (byte)System.Math.Min(255, (prevB * 255 + prevA / 2) / prevA);
                             previousMessage[firstColor + 4 * pixel] = prevR;
                             previousMessage[firstColor + 4 * pixel + 1] = prevG;
                             previousMessage[firstColor + 4 * pixel + 2] = prevB;
@@ -219,6 +228,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             prevG = (byte)(Math.Max(rsG * prevA, tmpR * clipA) + rsG * pA + tmpR * qA + 255 >> 8);
                             prevB = (byte)(Math.Max(rsB * prevA, tmpG * clipA) + rsB * pA + tmpG * qA + 255 >> 8);
                             prevA = (byte)(clipA + prevA - (clipA * prevA + 255 >> 8));
+                            prevR = (byte)System.Math.Min(255, (prevR * 255 + prevA / 2) / prevA);
+                            prevG = (byte)System.Math.Min(255, (prevG * 255 + prevA / 2) / prevA);
+                            prevB = (byte)System.Math.Min(255, (prevB * 255 + prevA / 2) / prevA);
                             previousMessage[firstColor + 4 * pixel] = prevR;
                             previousMessage[firstColor + 4 * pixel + 1] = prevG;
                             previousMessage[firstColor + 4 * pixel + 2] = prevB;

@@ -66,6 +66,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						// 128 and 128 give 128 + 128 − 64 = 192, and 255 and 255 give 510 − 255 =
 						// 255. The byte operands widen to int, so the product cannot overflow.
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstRed = (byte)Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+						dstGreen = (byte)Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+						dstBlue = (byte)Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
 						// Alpha shifted to bit 24 can make the int negative, but the bits are
 						// kept. Because the four fields never overlap, the additions act as a
 						// bitwise OR.
@@ -115,6 +118,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						dstGreen = (byte)((int)(Math.Max((int)srcGreenPre * (int)dstAlpha, (int)dstGreenPre * (int)srcAlpha) + srcGreenPre * dstInvAlpha + dstGreenPre * srcInvAlpha + 255) >> 8);
 						dstBlue = (byte)((int)(Math.Max((int)srcBluePre * (int)dstAlpha, (int)dstBluePre * (int)srcAlpha) + srcBluePre * dstInvAlpha + dstBluePre * srcInvAlpha + 255) >> 8);
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstRed = (byte)Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+						dstGreen = (byte)Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+						dstBlue = (byte)Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
 						messageHandle[idLength + i] = (int)((int)dstAlpha << 24) + ((int)dstRed << 16) + ((int)dstGreen << 8) + (int)dstBlue;
 					}
 				}
@@ -159,6 +165,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						dstGreen = (byte)((int)(Math.Max((int)srcGreenPre * (int)dstAlpha, (int)dstGreenPre * (int)srcAlpha) + srcGreenPre * dstInvAlpha + dstGreenPre * srcInvAlpha + 255) >> 8);
 						dstBlue = (byte)((int)(Math.Max((int)srcBluePre * (int)dstAlpha, (int)dstBluePre * (int)srcAlpha) + srcBluePre * dstInvAlpha + dstBluePre * srcInvAlpha + 255) >> 8);
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstRed = (byte)Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+						dstGreen = (byte)Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+						dstBlue = (byte)Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
 						messageHandle[idLength + 4 * index] = dstRed;
 						messageHandle[idLength + 4 * index + 1] = dstGreen;
 						messageHandle[idLength + 4 * index + 2] = dstBlue;
@@ -204,6 +213,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						dstGreen = (byte)((int)(Math.Max((int)srcGreenPre * (int)dstAlpha, (int)dstGreenPre * (int)srcAlpha) + srcGreenPre * dstInvAlpha + dstGreenPre * srcInvAlpha + 255) >> 8);
 						dstBlue = (byte)((int)(Math.Max((int)srcBluePre * (int)dstAlpha, (int)dstBluePre * (int)srcAlpha) + srcBluePre * dstInvAlpha + dstBluePre * srcInvAlpha + 255) >> 8);
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstRed = (byte)Math.Min(255, (dstRed * 255 + dstAlpha / 2) / dstAlpha);
+						dstGreen = (byte)Math.Min(255, (dstGreen * 255 + dstAlpha / 2) / dstAlpha);
+						dstBlue = (byte)Math.Min(255, (dstBlue * 255 + dstAlpha / 2) / dstAlpha);
 						messageHandle[idLength + 4 * i] = dstRed;
 						messageHandle[idLength + 4 * i + 1] = dstGreen;
 						messageHandle[idLength + 4 * i + 2] = dstBlue;
@@ -392,6 +404,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte srcInvAlpha = (byte)(255 - srcAlpha);
 						dstGray = (byte)((int)(Math.Max((int)srcGrayPre * (int)dstAlpha, (int)dstGrayPre * (int)srcAlpha) + srcGrayPre * dstInvAlpha + dstGrayPre * srcInvAlpha + 255) >> 8);
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstGray = (byte)Math.Min(255, (dstGray * 255 + dstAlpha / 2) / dstAlpha);
 						messageHandle[idLength + 2 * index] = dstGray;
 						messageHandle[idLength + 2 * index + 1] = dstAlpha;
 					}
@@ -426,6 +439,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte srcInvAlpha = (byte)(255 - srcAlpha);
 						dstGray = (byte)((int)(Math.Max((int)srcGrayPre * (int)dstAlpha, (int)dstGrayPre * (int)srcAlpha) + srcGrayPre * dstInvAlpha + dstGrayPre * srcInvAlpha + 255) >> 8);
 						dstAlpha = (byte)((int)srcAlpha + dstAlpha - ((int)(srcAlpha * dstAlpha + 255) >> 8));
+						dstGray = (byte)Math.Min(255, (dstGray * 255 + dstAlpha / 2) / dstAlpha);
 						messageHandle[idLength + 2 * i] = dstGray;
 						messageHandle[idLength + 2 * i + 1] = dstAlpha;
 					}

@@ -61,7 +61,7 @@ namespace MivaFen.Render.Uwp
 					    // The numerator is at most 255*255*2 plus 255, so it fits in an int. A
 					    // pixel is usually drawn with a single byte per channel, though, so the
 					    // cast to byte wraps any sum above 255 after the shift. The result is
-					    // premultiplied-scale, yet it is stored as the channel value.
+					    // premultiplied-scale, so it is divided by the new alpha before it is stored.
 					    dr = (byte)((Math.Max(msr*da, msr1*sa1) + msr*da_invert + msr1*sa1_invert + 0xff) >> 8);
 					    dg = (byte)((Math.Max(msg*da, msg1*sa1) + msg*da_invert + msg1*sa1_invert + 0xff) >> 8);
 					    db = (byte)((Math.Max(msb*da, msb1*sa1) + msb*da_invert + msb1*sa1_invert + 0xff) >> 8);
@@ -69,6 +69,9 @@ namespace MivaFen.Render.Uwp
                         // Union alpha a + b - a*b in 0..255. Example: sa1=128, da=128 gives
                         // 128+128-64 = 192.
                         da = (byte)(sa1 + da - ((sa1*da + 0xff) >> 8));
+                        dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                        dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                        db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
                         timer[nextContainer + i] = (da << 24) +
 									 (dr << 16) +
@@ -124,6 +127,9 @@ namespace MivaFen.Render.Uwp
 					    db = (byte)((Math.Max(msb*da, msb1*sa1) + msb*da_invert + msb1*sa1_invert + 0xff) >> 8);
 
                         da = (byte)(sa1 + da - ((sa1*da + 0xff) >> 8));
+                        dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                        dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                        db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
                         timer[nextContainer + i] = (da << 24) +
 									 (dr << 16) +
@@ -178,6 +184,9 @@ namespace MivaFen.Render.Uwp
 					    db = (byte)((Math.Max(msb*da, msb1*sa1) + msb*da_invert + msb1*sa1_invert + 0xff) >> 8);
 
                         da = (byte)(sa1 + da - ((sa1*da + 0xff) >> 8));
+                        dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                        dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                        db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
                         timer[nextContainer + 4 * i] = dr;
                         timer[nextContainer + 4 * i + 1] = dg;
@@ -232,6 +241,9 @@ namespace MivaFen.Render.Uwp
 					    db = (byte)((Math.Max(msb*da, msb1*sa1) + msb*da_invert + msb1*sa1_invert + 0xff) >> 8);
 
                         da = (byte)(sa1 + da - ((sa1*da + 0xff) >> 8));
+                        dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                        dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                        db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
                         timer[nextContainer + 4 * i] = dr;
                         timer[nextContainer + 4 * i + 1] = dg;

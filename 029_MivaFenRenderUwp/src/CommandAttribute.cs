@@ -64,12 +64,15 @@ namespace MivaFen.Render.Uwp
 
                             // Max term covers the overlap. The other two add source where the
                             // destination is empty and destination where the source is empty.
-                            // Results stay premultiplied.
+                            // Results are divided back by the new alpha.
                             red = (Byte)((Math.Max(gAlpha * alpha, alpha1 * sAlpha) + gAlpha * gAlpha1 + alpha1 * gAlpha2 + 255) >> 8);
                             green = (Byte)((Math.Max(gRed * alpha, alpha2 * sAlpha) + gRed * gAlpha1 + alpha2 * gAlpha2 + 255) >> 8);
                             blue = (Byte)((Math.Max(gGreen * alpha, alpha3 * sAlpha) + gGreen * gAlpha1 + alpha3 * gAlpha2 + 255) >> 8);
                             // Alpha union with rounding. Example: 128 and 128 give 256 - 64 = 192.
                             alpha = (Byte)(sAlpha + alpha - ((sAlpha * alpha + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha);
+                            green = (Byte)Math.Min(255, green * 255 / alpha);
+                            blue = (Byte)Math.Min(255, blue * 255 / alpha);
 
                             parentLine[childLock + i] = (alpha << 24) + (red << 16) + (green << 8) + blue;
                         }
@@ -132,6 +135,9 @@ namespace MivaFen.Render.Uwp
                             green = (Byte)((Math.Max(gRed * alpha, alpha2 * sAlpha) + gRed * alpha1ComplementaryAlpha + alpha2 * colorSourceComplementaryAlpha + 255) >> 8);
                             blue = (Byte)((Math.Max(gGreen * alpha, alpha3 * sAlpha) + gGreen * alpha1ComplementaryAlpha + alpha3 * colorSourceComplementaryAlpha + 255) >> 8);
                             alpha = (Byte)(sAlpha + alpha - ((sAlpha * alpha + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha);
+                            green = (Byte)Math.Min(255, green * 255 / alpha);
+                            blue = (Byte)Math.Min(255, blue * 255 / alpha);
 
                             parentLine[childLock + i] = (alpha << 24) + (red << 16) + (green << 8) + blue;
                         }
@@ -191,6 +197,9 @@ namespace MivaFen.Render.Uwp
                             green = (Byte)((Math.Max(gRed * alpha, alpha2 * sAlpha) + gRed * colorDestComplementaryAlpha + alpha2 * colorSourceComplementaryAlpha + 255) >> 8);
                             red = (Byte)((Math.Max(gGreen * alpha, alpha3 * sAlpha) + gGreen * colorDestComplementaryAlpha + alpha3 * colorSourceComplementaryAlpha + 255) >> 8);
                             alpha = (Byte)(sAlpha + alpha - ((sAlpha * alpha + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha);
+                            green = (Byte)Math.Min(255, green * 255 / alpha);
+                            blue = (Byte)Math.Min(255, blue * 255 / alpha);
 
                             parentLine[childLock + 4 * i] = blue;
                             parentLine[childLock + 4 * i + 1] = green;
@@ -254,6 +263,9 @@ namespace MivaFen.Render.Uwp
                             green = (Byte)((Math.Max(gRed * alpha, alpha2 * sAlpha) + gRed * colorDestComplementaryAlpha + alpha2 * colorSourceComplementaryAlpha + 255) >> 8);
                             red = (Byte)((Math.Max(gGreen * alpha, alpha3 * sAlpha) + gGreen * colorDestComplementaryAlpha + alpha3 * colorSourceComplementaryAlpha + 255) >> 8);
                             alpha = (Byte)(sAlpha + alpha - ((sAlpha * alpha + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha);
+                            green = (Byte)Math.Min(255, green * 255 / alpha);
+                            blue = (Byte)Math.Min(255, blue * 255 / alpha);
 
                             parentLine[childLock + 4 * i] = blue;
                             parentLine[childLock + 4 * i + 1] = green;
@@ -519,6 +531,7 @@ namespace MivaFen.Render.Uwp
                             // Union alpha, written after gray so the old destination alpha is
                             // still in use while gray is computed.
                             alpha2 = (Byte)(srcAlpha + alpha2 - ((srcAlpha * alpha2 + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha2);
 
                             parentLine[childLock + 2 * i] = red;
                             parentLine[childLock + 2 * i + 1] = alpha2;
@@ -568,6 +581,7 @@ namespace MivaFen.Render.Uwp
 
                             red = (Byte)((Math.Max(grayAlpha * alpha2, red * dAlpha) + grayAlpha * grayComplementaryAlpha + red * srcGrayComplementaryAlpha + 255) >> 8);
                             alpha2 = (Byte)(dAlpha + alpha2 - ((dAlpha * alpha2 + 255) >> 8));
+                            red = (Byte)Math.Min(255, red * 255 / alpha2);
 
                             parentLine[childLock + 2 * i] = red;
                             parentLine[childLock + 2 * i + 1] = alpha2;

@@ -74,9 +74,10 @@ namespace MivaFen.Render.Uwp
                             // Union of coverages: as + ab - as*ab. E.g. 128 and 128 give
                             // 128+128-64 = 192.
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                            dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                            db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
-                            // The result is stored premultiplied; it is not divided back by the
-                            // new alpha.
                             destination[destinationOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
                         }
                     }
@@ -132,6 +133,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(((Math.Max(psg * da, dg * sa) + psg * daSaturated + dg * saSaturated + 0xff) >> 8));
                             db = (byte)(((Math.Max(psb * da, db * sa) + psb * daSaturated + db * saSaturated + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+                            dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                            db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
                             destination[destinationOffset + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
                         }
@@ -187,6 +191,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(((Math.Max(sg * da, dg * sa) + sg * daSaturated + dg * saSaturated + 0xff) >> 8));
                             dr = (byte)(((Math.Max(sb * da, dr * sa) + sb * daSaturated + dr * saSaturated + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            db = (byte)System.Math.Min(0xff, db * 0xff / da);
+                            dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                            dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
 
                             // set
                             destination[destinationOffset + i * 4 + 0] = db;
@@ -248,6 +255,9 @@ namespace MivaFen.Render.Uwp
                             dg = (byte)(((Math.Max(psg * da, dg * sa) + psg * daSaturated + dg * saSaturated + 0xff) >> 8));
                             dr = (byte)(((Math.Max(psb * da, dr * sa) + psb * daSaturated + dr * saSaturated + 0xff) >> 8));
                             da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
+                            db = (byte)System.Math.Min(0xff, db * 0xff / da);
+                            dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+                            dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
 
                             // set
                             destination[destinationOffset + i * 4 + 0] = db;

@@ -103,6 +103,9 @@ namespace MivaFen.Render.Uwp
                             // 128 gives 256 - ((16384 + 255) >> 8) = 256 - 64 = 192. 255 over
                             // anything stays 255.
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
+                            sourceGreen = (byte)Math.Min(255, sourceGreen * 255 / sourceAlpha);
+                            sourceRed = (byte)Math.Min(255, sourceRed * 255 / sourceAlpha);
 
                             // The channels are repacked in the same bit layout they were read
                             // from. If alpha is 0x80 or above, the shift sets the sign bit of the
@@ -177,6 +180,9 @@ namespace MivaFen.Render.Uwp
                             sourceRed = (byte)((Math.Max(temporaryRed * sourceAlpha, temporarySourceRed * temporaryBrushAlpha) + (temporaryRed * sumAlpha) + (temporarySourceRed * differenceBrushAlpha) + 0xFF) >> 8);
 
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
+                            sourceGreen = (byte)Math.Min(255, sourceGreen * 255 / sourceAlpha);
+                            sourceRed = (byte)Math.Min(255, sourceRed * 255 / sourceAlpha);
 
                             syncObjectInstance[containerInitialized + i] = (sourceAlpha << 24) | (sourceBlue << 16) | (sourceGreen << 8) | sourceRed;
                         }
@@ -248,6 +254,9 @@ namespace MivaFen.Render.Uwp
                             sourceRed = (byte)((Math.Max(temporaryRed * sourceAlpha, temporarySourceRed * temporaryBrushAlpha) + (temporaryRed * sumAlpha) + (temporarySourceRed * differenceBrushAlpha) + 0xFF) >> 8);
 
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
+                            sourceGreen = (byte)Math.Min(255, sourceGreen * 255 / sourceAlpha);
+                            sourceRed = (byte)Math.Min(255, sourceRed * 255 / sourceAlpha);
 
                             // The write-back order matches the read order, so the byte layout is
                             // preserved.
@@ -321,6 +330,9 @@ namespace MivaFen.Render.Uwp
                             sourceRed = (byte)((Math.Max(temporaryRed * sourceAlpha, temporarySourceRed * temporaryBrushAlpha) + (temporaryRed * sumAlpha) + (temporarySourceRed * differenceBrushAlpha) + 0xFF) >> 8);
 
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
+                            sourceGreen = (byte)Math.Min(255, sourceGreen * 255 / sourceAlpha);
+                            sourceRed = (byte)Math.Min(255, sourceRed * 255 / sourceAlpha);
 
                             syncObjectInstance[containerInitialized + (4 * i)] = sourceBlue;
                             syncObjectInstance[containerInitialized + (4 * i) + 1] = sourceGreen;
@@ -620,6 +632,7 @@ namespace MivaFen.Render.Uwp
                             // Same alpha union as the colour versions. For example, brush alpha
                             // 100 over destination alpha 0 gives 100 + 0 - ((0 + 255) >> 8) = 100.
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
 
                             syncObjectInstance[containerInitialized + (2 * i)] = sourceBlue;
                             syncObjectInstance[containerInitialized + (2 * i) + 1] = sourceAlpha;
@@ -672,6 +685,7 @@ namespace MivaFen.Render.Uwp
                             sourceBlue = (byte)((Math.Max(temporaryBlue * sourceAlpha, temporaryAlpha * temporaryBrushAlpha) + (temporaryBlue * sumAlpha) + (temporaryAlpha * differenceBrushAlpha) + 0xFF) >> 8);
 
                             sourceAlpha = (byte)(temporaryBrushAlpha + sourceAlpha - (((temporaryBrushAlpha * sourceAlpha) + 0xFF) >> 8));
+                            sourceBlue = (byte)Math.Min(255, sourceBlue * 255 / sourceAlpha);
 
                             syncObjectInstance[containerInitialized + (2 * i)] = sourceBlue;
                             syncObjectInstance[containerInitialized + (2 * i) + 1] = sourceAlpha;

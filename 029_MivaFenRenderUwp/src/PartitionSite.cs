@@ -63,6 +63,9 @@ namespace MivaFen.Render.Uwp
 						// Union alpha is fa + a - fa*a/256. For example, 128 and 128 give 256 - 64
 						// = 192. This is never below either input.
 						a = (byte)(fa + a - ((fa * a + 0xff) >> 8));
+						r = (byte)System.Math.Min(0xff, r * 0xff / a);
+						g = (byte)System.Math.Min(0xff, g * 0xff / a);
+						bb = (byte)System.Math.Min(0xff, bb * 0xff / a);
 						dst[dst_offset + i] = (a << 24) + (r << 16) + (g << 8) + bb;
 					}
 				}
@@ -108,6 +111,9 @@ namespace MivaFen.Render.Uwp
 						g = (byte)(Math.Max(cg * a, ag * fa) + cg * inv_aa + ag * inv_fa + 0xff >> 8);
 						bb = (byte)(Math.Max(cb * a, ab * fa) + cb * inv_aa + ab * inv_fa + 0xff >> 8);
 						a = (byte)(fa + a - ((fa * a + 0xff) >> 8));
+						r = (byte)System.Math.Min(0xff, r * 0xff / a);
+						g = (byte)System.Math.Min(0xff, g * 0xff / a);
+						bb = (byte)System.Math.Min(0xff, bb * 0xff / a);
 						dst[dst_offset + i] = (a << 24) + (r << 16) + (g << 8) + bb;
 					}
 				}
@@ -150,6 +156,9 @@ namespace MivaFen.Render.Uwp
 						g = (byte)(Math.Max(cg * a, ag * fa) + cg * inv_aa + ag * inv_fa + 0xff >> 8);
 						r = (byte)(Math.Max(cr * a, ar * fa) + cr * inv_aa + ar * inv_fa + 0xff >> 8);
 						a = (byte)(fa + a - ((fa * a + 0xff) >> 8));
+						bb = (byte)System.Math.Min(0xff, bb * 0xff / a);
+						g = (byte)System.Math.Min(0xff, g * 0xff / a);
+						r = (byte)System.Math.Min(0xff, r * 0xff / a);
 						dst[dst_offset + 4 * i + 0] = bb;
 						dst[dst_offset + 4 * i + 1] = g;
 						dst[dst_offset + 4 * i + 2] = r;
@@ -195,6 +204,9 @@ namespace MivaFen.Render.Uwp
 						g = (byte)(Math.Max(cg * a, ag * fa) + cg * inv_aa + ag * inv_fa + 0xff >> 8);
 						bb = (byte)(Math.Max(cb * a, ab * fa) + cb * inv_aa + ab * inv_fa + 0xff >> 8);
 						a = (byte)(fa + a - ((fa * a + 0xff) >> 8));
+						r = (byte)System.Math.Min(0xff, r * 0xff / a);
+						g = (byte)System.Math.Min(0xff, g * 0xff / a);
+						bb = (byte)System.Math.Min(0xff, bb * 0xff / a);
 						dst[dst_offset + 4 * i + 0] = r;
 						dst[dst_offset + 4 * i + 1] = g;
 						dst[dst_offset + 4 * i + 2] = bb;

@@ -73,6 +73,9 @@ internal class ReferenceTree : TeltanexSettings
 					// Union of the two coverages. For srcA = dstA = 128, this is 128 + 128 -
 					// ((16384+255)>>8 = 64) = 192. The result never exceeds 255.
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+					dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+					dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
 					keywordsSet[handlerInstance + i] = ((int)dstA << 24) |
 													   ((int)dstR << 16) |
@@ -138,6 +141,9 @@ internal class ReferenceTree : TeltanexSettings
 					dstG = (byte)(((Math.Max(preSrcG * dstA, preDstG * srcA) + (preSrcG * i1) + (preDstG * i2) + 255) >> 8));
 					dstB = (byte)(((Math.Max(preSrcB * dstA, preDstB * srcA) + (preSrcB * i1) + (preDstB * i2) + 255) >> 8));
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+					dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+					dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
 					keywordsSet[handlerInstance + i] = ((int)dstA << 24) |
 													   ((int)dstR << 16) |
@@ -199,6 +205,9 @@ internal class ReferenceTree : TeltanexSettings
 					dstG = (byte)(((Math.Max(preSrcG * dstA, preDstG * srcA) + (preSrcG * i1) + (preDstG * i2) + 255) >> 8));
 					dstB = (byte)(((Math.Max(preSrcB * dstA, preDstB * srcA) + (preSrcB * i1) + (preDstB * i2) + 255) >> 8));
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+					dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+					dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
 					keywordsSet[handlerInstance + (i << 2)] = dstR;
 					keywordsSet[handlerInstance + (i << 2) + 1] = dstG;
@@ -259,6 +268,9 @@ internal class ReferenceTree : TeltanexSettings
 					dstG = (byte)(((Math.Max(preSrcG * dstA, preDstG * srcA) + (preSrcG * i1) + (preDstG * i2) + 255) >> 8));
 					dstB = (byte)(((Math.Max(preSrcB * dstA, preDstB * srcA) + (preSrcB * i1) + (preDstB * i2) + 255) >> 8));
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
+					dstG = (byte)System.Math.Min(255, dstG * 255 / dstA);
+					dstB = (byte)System.Math.Min(255, dstB * 255 / dstA);
 
 					keywordsSet[handlerInstance + (i << 2)] = dstR;
 					keywordsSet[handlerInstance + (i << 2) + 1] = dstG;
@@ -528,6 +540,7 @@ internal class ReferenceTree : TeltanexSettings
 					// fits in a byte.
 					dstR = (byte)(((Math.Max(preSrcV * dstA, preDstR * srcA) + (preSrcV * i1) + (preDstR * i2) + 255) >> 8));
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
 
 					keywordsSet[handlerInstance + (i << 1)] = dstR;
 					keywordsSet[handlerInstance + (i << 1) + 1] = dstA;
@@ -576,6 +589,7 @@ internal class ReferenceTree : TeltanexSettings
 
 					dstR = (byte)(((Math.Max(preSrcV * dstA, preDstR * srcA) + (preSrcV * i1) + (preDstR * i2) + 255) >> 8));
 					dstA = (byte)(srcA + dstA - (((srcA * dstA) + 255) >> 8));
+					dstR = (byte)System.Math.Min(255, dstR * 255 / dstA);
 
 					keywordsSet[handlerInstance + (i << 1)] = dstR;
 					keywordsSet[handlerInstance + (i << 1) + 1] = dstA;

@@ -75,6 +75,9 @@ namespace MivaFen.Render.Uwp
                         // Alpha union Sa + Da − Sa·Da. For example, 128 and 128 give 256 − ((16384
                         // + 255) >> 8) = 256 − 64 = 192.
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
+                        dstR = (byte)System.Math.Min(0xFF, dstR * 0xFF / dstA);
+                        dstG = (byte)System.Math.Min(0xFF, dstG * 0xFF / dstA);
+                        dstB = (byte)System.Math.Min(0xFF, dstB * 0xFF / dstA);
 
                         lineSet[colorInitialized + i] = (dstA << 24) | (dstR << 16) | (dstG << 8) | dstB;
                     }
@@ -136,6 +139,9 @@ namespace MivaFen.Render.Uwp
                         dstB = (byte)((Math.Max(srcAb * dstA, dstAb * srcA) + srcAb * srcInverseAlpha + dstAb * dstInverseAlpha + 0xFF) >> 8);
 
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
+                        dstR = (byte)System.Math.Min(0xFF, dstR * 0xFF / dstA);
+                        dstG = (byte)System.Math.Min(0xFF, dstG * 0xFF / dstA);
+                        dstB = (byte)System.Math.Min(0xFF, dstB * 0xFF / dstA);
 
                         lineSet[colorInitialized + i] = (dstA << 24) | (dstR << 16) | (dstG << 8) | dstB;
                     }
@@ -194,6 +200,9 @@ namespace MivaFen.Render.Uwp
                         // channels have used the old value. Moving this line earlier would change
                         // the colour results.
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
+                        dstR = (byte)System.Math.Min(0xFF, dstR * 0xFF / dstA);
+                        dstG = (byte)System.Math.Min(0xFF, dstG * 0xFF / dstA);
+                        dstB = (byte)System.Math.Min(0xFF, dstB * 0xFF / dstA);
 
                         lineSet[colorInitialized + (4 * i)] = dstR;
                         lineSet[colorInitialized + (4 * i) + 1] = dstG;
@@ -252,6 +261,9 @@ namespace MivaFen.Render.Uwp
                         dstB = (byte)((Math.Max(srcAb * dstA, dstAb * srcA) + srcAb * srcInverseAlpha + dstAb * dstInverseAlpha + 0xFF) >> 8);
 
                         dstA = (byte)(srcA + dstA - ((srcA * dstA + 0xFF) >> 8));
+                        dstR = (byte)System.Math.Min(0xFF, dstR * 0xFF / dstA);
+                        dstG = (byte)System.Math.Min(0xFF, dstG * 0xFF / dstA);
+                        dstB = (byte)System.Math.Min(0xFF, dstB * 0xFF / dstA);
 
                         lineSet[colorInitialized + (4 * i)] = dstR;
                         lineSet[colorInitialized + (4 * i) + 1] = dstG;

@@ -62,8 +62,7 @@ namespace MivaFen.Render.Uwp
 
 							// Math.Max(srcPremul*da, dstPremul*sa) is the lighten term, and the
 							// other two terms carry each side where the other is transparent. The
-							// colours written back stay premultiplied and are not divided by the
-							// new alpha.
+							// colours are divided by the new alpha before they are written back.
 							dr = (Byte)((Math.Max(rsr * da, rr * sr) + (rsr * inv_da) + (rr * inv_sr) + 0xff) >> 8);
 							dg = (Byte)((Math.Max(rsg * da, rg * sr) + (rsg * inv_da) + (rg * inv_sr) + 0xff) >> 8);
 							db = (Byte)((Math.Max(rsb * da, rb * sr) + (rsb * inv_da) + (rb * inv_sr) + 0xff) >> 8);
@@ -178,6 +177,9 @@ namespace MivaFen.Render.Uwp
 							db = (Byte)((Math.Max(rsb * da, rb * ssa) + (rsb * inv_da) + (rb * inv_sa) + 0xff) >> 8);
 
 							da = (Byte)(ssa + da - ((ssa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 							// Colours are written as premultiplied values, and alpha is written
 							// last as the union.
 							parentMessage[firstMessage + 4 * i] = dr;
@@ -236,6 +238,9 @@ namespace MivaFen.Render.Uwp
 							db = (Byte)((Math.Max(rsb * da, rb * ssa) + (rsb * inv_da) + (rb * inv_sa) + 0xff) >> 8);
 
 							da = (Byte)(ssa + da - ((ssa * da + 0xff) >> 8));
+							dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+							dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+							db = (byte)System.Math.Min(0xff, db * 0xff / da);
 							parentMessage[firstMessage + 4 * i] = dr;
 							parentMessage[firstMessage + 4 * i + 1] = dg;
 							parentMessage[firstMessage + 4 * i + 2] = db;

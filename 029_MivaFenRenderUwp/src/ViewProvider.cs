@@ -70,8 +70,8 @@ namespace MivaFen.Render.Uwp
 
                         // This is premultiplied Lighten: max(Cs*ad, Cd*as) + Cs*(1-ad) +
                         // Cd*(1-as). Where the destination is opaque (ia=0), only the max term and
-                        // the source-uncovered term remain. The result is written back still
-                        // premultiplied and is not divided by the new alpha.
+                        // the source-uncovered term remain. The result is divided by the new alpha
+                        // before it is written back.
                         r1 = (byte)(((Math.Max((r3 * a1), (r2 * a3)) + (r3 * ia) + (r2 * ia3) + 0xff) >> 8));
                         g1 = (byte)(((Math.Max((g3 * a1), (g2 * a3)) + (g3 * ia) + (g2 * ia3) + 0xff) >> 8));
                         b1 = (byte)(((Math.Max((b3 * a1), (b2 * a3)) + (b3 * ia) + (b2 * ia3) + 0xff) >> 8));
@@ -80,6 +80,9 @@ namespace MivaFen.Render.Uwp
                         // Union alpha is as + ad - as*ad. For example 128 and 128 give 256 -
                         // ((16384+255)>>8 = 64) = 192, which always stays within 0..255.
                         a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                        r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                        b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
 
                         // The result is repacked with shifts and additions, so r1, g1 and b1 stay
                         // below 256 and do not carry into the next field.
@@ -144,6 +147,9 @@ namespace MivaFen.Render.Uwp
                         b1 = (byte)(((Math.Max((b3 * a1), (b2 * a3)) + (b3 * ia) + (b2 * ia3) + 0xff) >> 8));
 
                         a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                        r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                        b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
 
                         nameMap[currentHandler + index] = (a1 << 24) + (r1 << 16) + (g1 << 8) + b1;
                     }
@@ -203,6 +209,9 @@ namespace MivaFen.Render.Uwp
                         b1 = (byte)(((Math.Max((b3 * a1), (b2 * a3)) + (b3 * ia) + (b2 * ia3) + 0xff) >> 8));
 
                         a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                        r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                        b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
 
                         nameMap[currentHandler + 4 * index] = r1;
                         nameMap[currentHandler + 4 * index + 1] = g1;
@@ -264,6 +273,9 @@ namespace MivaFen.Render.Uwp
                         b1 = (byte)(((Math.Max((b3 * a1), (b2 * a3)) + (b3 * ia) + (b2 * ia3) + 0xff) >> 8));
 
                         a1 = (byte)(a3 + a1 - ((a3 * a1 + 0xff) >> 8));
+                        r1 = (byte)System.Math.Min(0xff, r1 * 0xff / a1);
+                        g1 = (byte)System.Math.Min(0xff, g1 * 0xff / a1);
+                        b1 = (byte)System.Math.Min(0xff, b1 * 0xff / a1);
 
                         nameMap[currentHandler + 4 * index] = r1;
                         nameMap[currentHandler + 4 * index + 1] = g1;
