@@ -350,9 +350,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					// The mask is cleared to zero and handed to the pool only when the entry now
 					// on top does not hold the same mask object, so a mask still in use below is
-					// left alone. Once only the base entry remains, the mask is always released.
+					// left alone, including when only the base entry remains.
 					// Clearing first means a mask taken from the pool later starts empty.
-					if ((this.stateStack.Count == 1) || (object)graphicsStackEntry.lastFont.activeSyncObject != (object)this.stateStack.Peek().lastFont.activeSyncObject)
+					if ((object)graphicsStackEntry.lastFont.activeSyncObject != (object)this.stateStack.Peek().lastFont.activeSyncObject)
 					{
 						((PdfRenderingSurface)graphicsStackEntry.lastFont.activeSyncObject).Clear(0);
 						this.maskPool.RegisterDatabase(graphicsStackEntry.lastFont.activeSyncObject);
@@ -506,14 +506,14 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (strokeContext != null)
 			{
-				// The stroke width passed to the rasterizer comes from M11, falling back to M12
-				// when M11 is near zero or negative. Example: a 90 degree rotation scaled by 2 has
+				// The stroke width passed to the rasterizer comes from |M11|, falling back to |M12|
+				// when |M11| is near zero. Example: a 90 degree rotation scaled by 2 has
 				// M11 = 0 and M12 = 2, giving width 2.
-				double width = this.effectiveMatrix.M11;
+				double width = System.Math.Abs(this.effectiveMatrix.M11);
 
 				if (width < 0.0001)
 				{
-					width = this.effectiveMatrix.M12;
+					width = System.Math.Abs(this.effectiveMatrix.M12);
 				}
 
 				this.rasterizer.ClearActivity(this.pathConverter, strokeContext, this.effectiveMatrix, width, false, false);
@@ -872,7 +872,6 @@ namespace MivaFen.Render.Xamarin.iOS
 				case PdfRendererImageScalingMode.Bilinear:
 					{
 						graphic = new DomainHelper(image, null, (byte)(opacity * 255 + 0.5), mask);
-						graphic = new AddinList(image, null, (byte)(opacity * 255 + 0.5));
 					}
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
@@ -1365,6 +1364,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			// opacity 0.5 gives (byte)(127.5 + 0.5) = 128.
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)((255 * opacity) + 0.5));
 			}
 
@@ -1485,14 +1485,14 @@ namespace MivaFen.Render.Xamarin.iOS
 				tile.SetColorForOpaquePixels(pattern.ArgbFill);
 			}
 
-			int x = (int)((matrix.TX + (smallestIttirationNumberY * x_step) - 0 + 0.5)) + 0;
+			int x = (int)((matrix.TX + (smallestIttirationNumberY * x_step) + 0.5)) - imageBounds.X1;
 
 			if (x > 0)
 			{
 				smallestIttirationNumberY--;
 			}
 
-			int y = (int)((matrix.TY + (smallestIttirationNumberX * y_step) - 0 + 0.5)) + 0;
+			int y = (int)((matrix.TY + (smallestIttirationNumberX * y_step) + 0.5)) - imageBounds.Y1;
 
 			if (y > 0)
 			{
@@ -1513,7 +1513,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				for (int j = smallestIttirationNumberY; j <= higherIttirationNumberY; j++)
 				{
 					{
-						x = (int)((matrix.TX + (j * x_step) - 0 + 0.5)) + 0;
+						x = (int)((matrix.TX + (j * x_step) + 0.5)) - imageBounds.X1;
 
 						if (x + pattern.Tile.Bounds.Width < 0 || x >= imageBounds.Width)
 						{
@@ -1542,7 +1542,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					for (int i = smallestIttirationNumberX; i <= higherIttirationNumberX; i++)
 					{
 						{
-							y = (int)((matrix.TY + (i * y_step) - 0 + 0.5)) + 0;
+							y = (int)((matrix.TY + (i * y_step) + 0.5)) - imageBounds.Y1;
 
 							if (y + pattern.Tile.Bounds.Height < 0 || y >= imageBounds.Height)
 							{
@@ -1640,6 +1640,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (mask != null)
 			{
+				mask = mask.Merge(mask, new BoundingBox());
 				mask.Adjust((byte)((255 * opacity) + 0.5));
 			}
 
