@@ -91,15 +91,14 @@ namespace MivaFen.Render.Xamarin.iOS
         {
             int two_x = nextData << 1;
             // Overlay-style split: the lower half multiplies with 2*nextData, the upper half
-            // screens with it. two_x can reach 510 here, which SplitBookmark still handles
-            // linearly.
+            // screens with 2*nextData - 255, which keeps its input within 0..255.
             if (nextData <= 127)
             {
                 return BuildPage(nodeInitialized, two_x);
             }
             else
             {
-                return SplitBookmark(nodeInitialized, two_x);
+                return SplitBookmark(nodeInitialized, two_x - 255);
             }
         }
 
@@ -160,7 +159,7 @@ namespace MivaFen.Render.Xamarin.iOS
             // square root on the 0..255 scale is used.
             if (nodeInitialized < (64))
             {
-                xx_y = BuildPage(BuildPage((nodeInitialized << 4) - 12, nodeInitialized) + 4, nodeInitialized);
+                xx_y = BuildPage(BuildPage((nodeInitialized << 4) - (12 * 255), nodeInitialized) + (4 * 255), nodeInitialized);
             }
             else
             {

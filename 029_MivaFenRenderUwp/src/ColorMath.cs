@@ -90,12 +90,12 @@ namespace MivaFen.Render.Uwp
         {
             int doubleSource = source << 1;
 
-            // Below mid-grey multiply by twice the source; above it screen with twice the source,
-            // passed without subtracting 255.
+            // Below mid-grey multiply by twice the source; above it screen with twice the source
+            // less 255.
             if (source <= 0x7f)
                 return MultiplyDiv255(backdrop, doubleSource);
             else
-                return Screen(backdrop, doubleSource);
+                return Screen(backdrop, doubleSource - 255);
         }
 
         internal static int ColorDodge(int backdrop, int source)
@@ -136,7 +136,7 @@ namespace MivaFen.Render.Uwp
             // Dark backdrops use a polynomial in fixed point; others use sqrt(255*b): b 128 ->
             // 180.
             if (backdrop < 0x40)
-                adjusted = MultiplyDiv255(MultiplyDiv255((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                adjusted = MultiplyDiv255(MultiplyDiv255((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             else
                 adjusted = (int)Math.Sqrt(0xff * backdrop);
 

@@ -142,7 +142,7 @@ namespace MivaFen.Render.Uwp
             int b;
             if (64 > backdrop)
             {
-                b = OrderStore(OrderStore((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                b = OrderStore(OrderStore((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else
             {

@@ -73,12 +73,12 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Hard light: multiply below the midpoint and screen above it, with the source doubled;
-        /// e.g. a source of 200 gives 400, which exceeds 255.
+        /// above the midpoint 255 is taken off, e.g. a source of 200 screens with 145.
         /// </summary>
         internal static int PrintActivity(int backdrop, int source)
         {
             int m = source << 1;
-            return source <= 127 ? PublishFile(backdrop, m) : ShowCommand(backdrop, m);
+            return source <= 127 ? PublishFile(backdrop, m) : ShowCommand(backdrop, m - 255);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Uwp
 
                 if (backdrop < 64)
                 {
-                    t = PublishFile(PublishFile((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                    t = PublishFile(PublishFile((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
                 }
                 else
                 {

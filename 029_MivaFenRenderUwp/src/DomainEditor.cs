@@ -88,7 +88,7 @@ namespace MivaFen.Render.Uwp
             }
 			else
             {
-                return RegisterView(pixel, scale);
+                return RegisterView(pixel, scale - 255);
             }
 		}
 
@@ -148,7 +148,7 @@ namespace MivaFen.Render.Uwp
 				if (level < 64)
 				{
 					// Below 64 a polynomial stands in for the square root used at line 659.
-					i = RebuildActivity(RebuildActivity((level<<4) - 12, level) + 4, level);
+					i = RebuildActivity(RebuildActivity((level<<4) - 12 * 255, level) + 4 * 255, level);
 				}
 				else
 				{

@@ -49,11 +49,11 @@ internal static int FreeQueue(int first, int second) {
 return (((first + second) - NavigateEditor(first, second))); }
 /// <summary>
 /// Hard light: sources up to 127 multiply the backdrop by twice the source, higher ones screen with
-/// it, so 127 and 128 meet near the midpoint.
+/// it less 255, so 127 and 128 meet near the midpoint.
 /// </summary>
 internal static int JoinToolbox(int backdrop, int source) {
 int doubled; doubled = source << 1; if (source <= 127) { return (NavigateEditor(backdrop, doubled)); }
-return FreeQueue(backdrop, doubled); }
+return FreeQueue(backdrop, doubled - 255); }
 /// <summary>
 /// Colour dodge on 0..255 values: a zero backdrop stays 0, and once the backdrop reaches the
 /// inverted source the result saturates at 255.
@@ -77,7 +77,7 @@ return (ClientType.userDataLength - ((((backdrop << 1) * ClientType.userDataLeng
 internal static int ExtractSelection(int backdrop, int source) {
 int root; if (source < 128) { return (backdrop - NavigateEditor(NavigateEditor(ClientType.userDataLength - (source << 1), backdrop), ClientType.userDataLength - backdrop)); }
 if (backdrop < 64) {
-root = NavigateEditor(NavigateEditor((backdrop << 4) - 12, backdrop) + 4, backdrop);
+root = NavigateEditor(NavigateEditor((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
 } else {
 root = (int)System.Math.Sqrt(ClientType.userDataLength * (double)backdrop);
 } return backdrop + NavigateEditor((source << 1) - ClientType.userDataLength, root - backdrop);

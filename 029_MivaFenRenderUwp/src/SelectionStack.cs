@@ -92,7 +92,7 @@ namespace MivaFen.Render.Uwp
             }
             else
             {
-                return ProcessPath(a, n);
+                return ProcessPath(a, n - 255);
             }
         }
 
@@ -154,7 +154,7 @@ namespace MivaFen.Render.Uwp
 
                 if (a < 0x40)
                 {
-                    a1 = IncreaseTreeNode(IncreaseTreeNode((a << 4) - 12, a) + 4, a);
+                    a1 = IncreaseTreeNode(IncreaseTreeNode((a << 4) - 12 * 255, a) + 4 * 255, a);
                 }
                 else
                 {

@@ -87,7 +87,7 @@ namespace MivaFen.Render.Uwp
             }
             else
             {
-                return ClearConfig(sc, srcover);
+                return ClearConfig(sc, srcover - 255);
             }
         }
 
@@ -138,11 +138,11 @@ namespace MivaFen.Render.Uwp
             }
 
             int temp;
-            // Under 64 the target is ((16d - 12) * d / 255 + 4) * d / 255; above that it is 255 *
+            // Under 64 the target is ((16d - 3060) * d / 255 + 1020) * d / 255; above that it is 255 *
             // sqrt(d / 255), written as sqrt(255 * d).
             if (d < 0x40)
             {
-                temp = FormatSolution(FormatSolution(((d << 4) - 12), d) + 4, d);
+                temp = FormatSolution(FormatSolution(((d << 4) - 12 * 255), d) + 4 * 255, d);
             }
             else
             {

@@ -86,7 +86,7 @@ namespace MivaFen.Render.Uwp
 			if (source <= 127)
 				return RebuildResource(backdrop, t);
 			else
-				return ReplaceAspect(backdrop, t);
+				return ReplaceAspect(backdrop, t - 255);
 		}
 
 		/// <summary>
@@ -125,7 +125,7 @@ namespace MivaFen.Render.Uwp
 				return backdrop - RebuildResource(RebuildResource(255 - (source << 1), backdrop), 255 - backdrop);
 			int t;
 			if (backdrop < 64)
-				t = RebuildResource(RebuildResource((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				t = RebuildResource(RebuildResource((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
 			else
 				t = (int)System.Math.Sqrt(255 * backdrop);
 			return backdrop + RebuildResource((source << 1) - 255, t - backdrop);

@@ -80,7 +80,7 @@ namespace MivaFen.Render.Uwp
       {
         return ToggleControl(backdrop, result);
       }
-      return ConnectEditor(backdrop, result);
+      return ConnectEditor(backdrop, result - 255);
     }
 
     internal static int ProcessXmlFile(int backdrop, int source)
@@ -123,7 +123,7 @@ namespace MivaFen.Render.Uwp
         {
           // Below 64 a polynomial stands in for the square root; above it the value is
           // sqrt(255*backdrop), so 255 maps to 255.
-          result = ToggleControl(ToggleControl((backdrop << 4) - 12, backdrop) + 4, backdrop);
+          result = ToggleControl(ToggleControl((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
         }
         else
         {
