@@ -82,10 +82,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 // Alpha uses the same union formula, so the result is at least as opaque as either
                 // input.
                 ca = (byte)(sa + da - ((sa * da + 255) >> 8));
+                cr = (byte)System.Math.Min(255, (cr * 255 + ca / 2) / ca);
+                cg = (byte)System.Math.Min(255, (cg * 255 + ca / 2) / ca);
+                cb = (byte)System.Math.Min(255, (cb * 255 + ca / 2) / ca);
 
-                // The result is written back premultiplied, while the destination was read as
-                // straight colour and premultiplied above. Repeated passes therefore darken pixels
-                // whose alpha is below 255.
+                // The result is divided back by the new alpha, as the destination was read as
+                // straight colour and premultiplied above.
                 sessionCount[activePath + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb;
             }
         }
@@ -152,6 +154,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 cg = (byte)(psg + pdg - ((psg * pdg + 255) >> 8));
                 cb = (byte)(psb + pdb - ((psb * pdb + 255) >> 8));
                 ca = (byte)(sa + da - ((sa * da + 255) >> 8));
+                cr = (byte)System.Math.Min(255, (cr * 255 + ca / 2) / ca);
+                cg = (byte)System.Math.Min(255, (cg * 255 + ca / 2) / ca);
+                cb = (byte)System.Math.Min(255, (cb * 255 + ca / 2) / ca);
 
                 sessionCount[activePath + i] = (ca << 24) + (cr << 16) + (cg << 8) + cb; 
 
@@ -219,6 +224,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 cg = (byte)(psg + pdg - ((psg * pdg + 255) >> 8));
                 cr = (byte)(psr + pdr - ((psr * pdr + 255) >> 8));
                 ca = (byte)(sa + da - ((sa * da + 255) >> 8));
+                cb = (byte)System.Math.Min(255, (cb * 255 + ca / 2) / ca);
+                cg = (byte)System.Math.Min(255, (cg * 255 + ca / 2) / ca);
+                cr = (byte)System.Math.Min(255, (cr * 255 + ca / 2) / ca);
 
                 sessionCount[activePath + 4 * i + 0] = cr;
                 sessionCount[activePath + 4 * i + 1] = cg;
@@ -289,6 +297,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 cg = (byte)(psg + pdg - ((psg * pdg + 255) >> 8));
                 cr = (byte)(psr + pdr - ((psr * pdr + 255) >> 8));
                 ca = (byte)(sa + da - ((sa * da + 255) >> 8));
+                cb = (byte)System.Math.Min(255, (cb * 255 + ca / 2) / ca);
+                cg = (byte)System.Math.Min(255, (cg * 255 + ca / 2) / ca);
+                cr = (byte)System.Math.Min(255, (cr * 255 + ca / 2) / ca);
 
                 sessionCount[activePath + 4 * i + 0] = cr;
                 sessionCount[activePath + 4 * i + 1] = cg;

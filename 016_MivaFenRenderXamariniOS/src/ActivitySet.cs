@@ -79,6 +79,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                         // Result alpha is Sa + Da - Sa*Da, the same union as in the normal mode.
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
+                        dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                        dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
 
                         previousOutput[activeLock + posX] = (dA << 24) + (dB << 16) + (dC << 8) + dD;
                     }
@@ -143,6 +146,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
 
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
+                        dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                        dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
 
                         previousOutput[activeLock + posX] = (dA << 24) + (dB << 16) + (dC << 8) + dD;
                     }
@@ -208,6 +214,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dP) - 2 * dG * dS - dA * dP + 0xff) >> 8);
 
                         dA = (byte)(dP + dA - ((dP * dA + 0xff) >> 8));
+                        dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                        dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
 
                         previousOutput[activeLock + 4 * posX] = dB;
                         previousOutput[activeLock + 4 * posX + 1] = dC;
@@ -275,6 +284,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         dD = (byte)((2 * dG < dA ? 2 * dS * dG + dS * dIa + dG * dIc : dS * (255 + dA) + dG * (255 + dM) - 2 * dG * dS - dA * dM + 0xff) >> 8);
 
                         dA = (byte)(dM + dA - ((dM * dA + 0xff) >> 8));
+                        dB = (byte)System.Math.Min(0xff, (dB * 0xff + dA / 2) / dA);
+                        dC = (byte)System.Math.Min(0xff, (dC * 0xff + dA / 2) / dA);
+                        dD = (byte)System.Math.Min(0xff, (dD * 0xff + dA / 2) / dA);
 
                         previousOutput[activeLock + 4 * posX] = dB;
                         previousOutput[activeLock + 4 * posX + 1] = dC;

@@ -64,8 +64,10 @@ namespace MivaFen.Render.Xamarin.iOS
                 // Alpha uses the same union formula, so coverage only grows. Example: 128 and 128
                 // give 192.
                 dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
-                // Channels are written back still premultiplied, unlike the straight values read
-                // from the destination.
+                dstRed = (byte)System.Math.Min(0xff, (dstRed * 0xff + dstAlpha / 2) / dstAlpha);
+                dstGreen = (byte)System.Math.Min(0xff, (dstGreen * 0xff + dstAlpha / 2) / dstAlpha);
+                dstBlue = (byte)System.Math.Min(0xff, (dstBlue * 0xff + dstAlpha / 2) / dstAlpha);
+                // Channels are written back straight, like the values read from the destination.
                 destination[destinationOffset + count] = ((dstAlpha << 24) | (dstRed << 16) | (dstGreen << 8) | (dstBlue));
             }
         }
@@ -110,6 +112,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 dstGreen = (byte) (srcPremGreen + dstPremGreen - ((srcPremGreen * dstPremGreen + 0xff) >> 8));
                 dstBlue = (byte) (srcPremBlue + dstPremBlue - ((srcPremBlue * dstPremBlue + 0xff) >> 8));
                 dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
+                dstRed = (byte)System.Math.Min(0xff, (dstRed * 0xff + dstAlpha / 2) / dstAlpha);
+                dstGreen = (byte)System.Math.Min(0xff, (dstGreen * 0xff + dstAlpha / 2) / dstAlpha);
+                dstBlue = (byte)System.Math.Min(0xff, (dstBlue * 0xff + dstAlpha / 2) / dstAlpha);
                 destination[destinationOffset + count] = ((dstAlpha << 24) | (dstRed << 16) | (dstGreen << 8) | (dstBlue));
             }
         }
@@ -154,6 +159,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 dstGreen = (byte) (srcPremGreen + dstPremGreen - ((srcPremGreen * dstPremGreen + 0xff) >> 8));
                 dstBlue = (byte) (srcPremBlue + dstPremBlue - ((srcPremBlue * dstPremBlue + 0xff) >> 8));
                 dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
+                dstRed = (byte)System.Math.Min(0xff, (dstRed * 0xff + dstAlpha / 2) / dstAlpha);
+                dstGreen = (byte)System.Math.Min(0xff, (dstGreen * 0xff + dstAlpha / 2) / dstAlpha);
+                dstBlue = (byte)System.Math.Min(0xff, (dstBlue * 0xff + dstAlpha / 2) / dstAlpha);
                 destination[destinationOffset + (4 * count)] = dstRed;
                 destination[destinationOffset + (4 * count) + 1] = dstGreen;
                 destination[destinationOffset + (4 * count) + 2] = dstBlue;
@@ -200,6 +208,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 dstGreen = (byte) (srcPremGreen + dstPremGreen - ((srcPremGreen * dstPremGreen + 0xff) >> 8));
                 dstBlue = (byte) (srcPremBlue + dstPremBlue - ((srcPremBlue * dstPremBlue + 0xff) >> 8));
                 dstAlpha = (byte) (srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 0xff) >> 8));
+                dstRed = (byte)System.Math.Min(0xff, (dstRed * 0xff + dstAlpha / 2) / dstAlpha);
+                dstGreen = (byte)System.Math.Min(0xff, (dstGreen * 0xff + dstAlpha / 2) / dstAlpha);
+                dstBlue = (byte)System.Math.Min(0xff, (dstBlue * 0xff + dstAlpha / 2) / dstAlpha);
                 destination[destinationOffset + (4 * count)] = dstRed;
                 destination[destinationOffset + (4 * count) + 1] = dstGreen;
                 destination[destinationOffset + (4 * count) + 2] = dstBlue;

@@ -60,8 +60,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     // Resulting alpha uses the same union rule, so an opaque source or destination
                     // gives 255.
                     a = (byte)(h + a - (h * a + 0xff >> 8));
-                    // The stored colour stays premultiplied; it is not divided back by the new
-                    // alpha.
+                    b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                    c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                    d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
+                    // The stored colour is divided back by the new alpha.
                     activeValues[urlDisposed + p] = (a << 24) + (b << 16) + (c << 8) + (d << 0);
                 }
             }
@@ -109,6 +111,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     c = (byte)(m + f - (m * f + 0xff >> 8));
                     d = (byte)(n + g - (n * g + 0xff >> 8));
                     a = (byte)(h + a - (h * a + 0xff >> 8));
+                    b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                    c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                    d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
                     activeValues[urlDisposed + p] = (a << 24) + (b << 16) + (c << 8) + (d << 0);
                 }
             }
@@ -153,6 +158,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     c = (byte)(m + f - (m * f + 0xff >> 8));
                     d = (byte)(n + g - (n * g + 0xff >> 8));
                     a = (byte)(h + a - (h * a + 0xff >> 8));
+                    b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                    c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                    d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
                     activeValues[urlDisposed + 4 * p + 0] = b;
                     activeValues[urlDisposed + 4 * p + 1] = c;
                     activeValues[urlDisposed + 4 * p + 2] = d;
@@ -199,6 +207,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     c = (byte)(m + f - (m * f + 0xff >> 8));
                     d = (byte)(n + g - (n * g + 0xff >> 8));
                     a = (byte)(h + a - (h * a + 0xff >> 8));
+                    b = (byte)System.Math.Min(0xff, (b * 0xff + a / 2) / a);
+                    c = (byte)System.Math.Min(0xff, (c * 0xff + a / 2) / a);
+                    d = (byte)System.Math.Min(0xff, (d * 0xff + a / 2) / a);
                     activeValues[urlDisposed + 4 * p + 0] = b;
                     activeValues[urlDisposed + 4 * p + 1] = c;
                     activeValues[urlDisposed + 4 * p + 2] = d;

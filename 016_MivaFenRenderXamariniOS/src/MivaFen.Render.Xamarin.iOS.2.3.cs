@@ -89,7 +89,7 @@ namespace MivaFen.Render.Xamarin.iOS {
 								db = (byte)((previousOutput [activeLock + x] >> 0) & 255);
 								
 								// Premultiplies the destination by its own alpha. The result is
-								// written back in this premultiplied form.
+								// divided back by the new alpha before it is written.
 								dr = (byte)((dr * da + 255) >> 8);
 								dg = (byte)((dg * da + 255) >> 8);
 								db = (byte)((db * da + 255) >> 8);
@@ -103,6 +103,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 								// Alpha uses the same union formula, so the resulting coverage is
 								// never less than either input's coverage.
 								da = (byte)((sa + da - ((sa * da + 255) >> 8)));
+								dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+								dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+								db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 								
 								previousOutput [activeLock + x] = (int)(((int)da << 24) | (dr << 16) | (dg << 8) | (db << 0));
 							}
@@ -157,6 +160,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 								dg = (byte)((sg + dg - ((sg * dg + 255) >> 8)));
 								db = (byte)((sb + db - ((sb * db + 255) >> 8)));
 								da = (byte)((sa + da - ((sa * da + 255) >> 8)));
+								dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+								dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+								db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 								
 								previousOutput [activeLock + x] = (int)(((int)da << 24) | (dr << 16) | (dg << 8) | (db << 0));
 							}
@@ -211,6 +217,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 								dg = (byte)((sg + dg - ((sg * dg + 255) >> 8)));
 								db = (byte)((sb + db - ((sb * db + 255) >> 8)));
 								da = (byte)((sa + da - ((sa * da + 255) >> 8)));
+								dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+								dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+								db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 								
 								previousOutput [activeLock + 4 * x + 0] = db;
 								previousOutput [activeLock + 4 * x + 1] = dg;
@@ -269,6 +278,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 								dg = (byte)((sg + dg - ((sg * dg + 255) >> 8)));
 								db = (byte)((sb + db - ((sb * db + 255) >> 8)));
 								da = (byte)((sa + da - ((sa * da + 255) >> 8)));
+								dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+								dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+								db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
 								
 								previousOutput [activeLock + 4 * x + 0] = dr;
 								previousOutput [activeLock + 4 * x + 1] = dg;

@@ -56,7 +56,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         b = (byte)((nodeInitialized[nextData + i] >> 0) & 0xFF);
 
                         // The destination is premultiplied by its own alpha before screening, and
-                        // the result is stored without dividing the alpha back out.
+                        // the result is divided by the new alpha before it is stored.
                         int command1 = (r * a + 0xFF) >> 8;
                         int command2 = (g * a + 0xFF) >> 8;
                         int command3 = (b * a + 0xFF) >> 8;
@@ -67,6 +67,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)(player + command2 - ((player * command2 + 0xFF) >> 8));
                         b = (byte)(mapX + command3 - ((mapX * command3 + 0xFF) >> 8));
                         a = (byte)(mass + a - ((mass * a + 0xFF) >> 8));
+                        r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                        b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
                         nodeInitialized[nextData + i] = (a << 24) | (r << 16) | (g << 8) | b;
                     }
@@ -119,6 +122,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)(player + command2 - ((player * command2 + 0xFF) >> 8));
                         b = (byte)(mapX + command3 - ((mapX * command3 + 0xFF) >> 8));
                         a = (byte)(mass + a - ((mass * a + 0xFF) >> 8));
+                        r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                        b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
                         nodeInitialized[nextData + i] = (a << 24) | (r << 16) | (g << 8) | b;
                     }
@@ -171,6 +177,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)(player + command2 - ((player * command2 + 0xFF) >> 8));
                         b = (byte)(mapX + command3 - ((mapX * command3 + 0xFF) >> 8));
                         a = (byte)(mass + a - ((mass * a + 0xFF) >> 8));
+                        r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                        b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
                         nodeInitialized[nextData + 4 * i] = r;
                         nodeInitialized[nextData + 4 * i + 1] = g;
@@ -222,6 +231,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         g = (byte)(player + command2 - ((player * command2 + 0xFF) >> 8));
                         b = (byte)(mapX + command3 - ((mapX * command3 + 0xFF) >> 8));
                         a = (byte)(mass + a - ((mass * a + 0xFF) >> 8));
+                        r = (byte)System.Math.Min(0xFF, (r * 0xFF + a / 2) / a);
+                        g = (byte)System.Math.Min(0xFF, (g * 0xFF + a / 2) / a);
+                        b = (byte)System.Math.Min(0xFF, (b * 0xFF + a / 2) / a);
 
                         nodeInitialized[nextData + 4 * i] = r;
                         nodeInitialized[nextData + 4 * i + 1] = g;

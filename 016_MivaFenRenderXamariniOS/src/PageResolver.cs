@@ -156,6 +156,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 						dstG = (byte)(preSrcG + preDstG - (preSrcG * preDstG + 255 >> 8));
 						dstB = (byte)(preSrcB + preDstB - (preSrcB * preDstB + 255 >> 8));
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+						dstR = (byte)System.Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+						dstB = (byte)System.Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 
 						dest[destOffset + (i << 2)] = dstR;
 						dest[destOffset + (i << 2) + 1] = dstG;
@@ -207,6 +210,9 @@ namespace MivaFen.Render.Xamarin.iOS {
 						dstG = (byte)(preSrcG + preDstG - (preSrcG * preDstG + 255 >> 8));
 						dstB = (byte)(preSrcB + preDstB - (preSrcB * preDstB + 255 >> 8));
 						dstA = (byte)(srcA + dstA - (srcA * dstA + 0xff >> 8));
+						dstR = (byte)System.Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+						dstG = (byte)System.Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+						dstB = (byte)System.Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 
 						dest[destOffset + (i << 2)] = dstR;
 						dest[destOffset + (i << 2) + 1] = dstG;

@@ -59,6 +59,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             Dg = (byte)(Pg + Qg - ((Pg * Qg + 255) >> 8));
                             Db = (byte)(Pb + Qb - ((Pb * Qb + 255) >> 8));
                             Da = (byte)(Sa + Da - ((Sa * Da + 255) >> 8));
+                            Dr = (byte)System.Math.Min(255, (Dr * 255 + Da / 2) / Da);
+                            Dg = (byte)System.Math.Min(255, (Dg * 255 + Da / 2) / Da);
+                            Db = (byte)System.Math.Min(255, (Db * 255 + Da / 2) / Da);
                             destination[destinationOffset + i] = (Da << 24) + (Dr << 16) + (Dg << 8) + Db;
                         }
                     }
@@ -106,6 +109,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             Dg = (byte)(Pg + Qg - ((Pg * Qg + 255) >> 8));
                             Db = (byte)(Pb + Qb - ((Pb * Qb + 255) >> 8));
                             Da = (byte)(Sa + Da - ((Sa * Da + 255) >> 8));
+                            Dr = (byte)System.Math.Min(255, (Dr * 255 + Da / 2) / Da);
+                            Dg = (byte)System.Math.Min(255, (Dg * 255 + Da / 2) / Da);
+                            Db = (byte)System.Math.Min(255, (Db * 255 + Da / 2) / Da);
                             destination[destinationOffset + i] = (Da << 24) + (Dr << 16) + (Dg << 8) + Db;
                         }
                     }
@@ -153,6 +159,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             Dg = (byte)(Pg + Qg - ((Pg * Qg + 255) >> 8));
                             Db = (byte)(Pb + Qb - ((Pb * Qb + 255) >> 8));
                             Da = (byte)(Sa + Da - ((Sa * Da + 255) >> 8));
+                            Dr = (byte)System.Math.Min(255, (Dr * 255 + Da / 2) / Da);
+                            Dg = (byte)System.Math.Min(255, (Dg * 255 + Da / 2) / Da);
+                            Db = (byte)System.Math.Min(255, (Db * 255 + Da / 2) / Da);
                             destination[destinationOffset + 4 * i] = Dr;
                             destination[destinationOffset + 4 * i + 1] = Dg;
                             destination[destinationOffset + 4 * i + 2] = Db;
@@ -203,6 +212,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             Dg = (byte)(Pg + Qg - ((Pg * Qg + 255) >> 8));
                             Db = (byte)(Pb + Qb - ((Pb * Qb + 255) >> 8));
                             Da = (byte)(Sa + Da - ((Sa * Da + 255) >> 8));
+                            Dr = (byte)System.Math.Min(255, (Dr * 255 + Da / 2) / Da);
+                            Dg = (byte)System.Math.Min(255, (Dg * 255 + Da / 2) / Da);
+                            Db = (byte)System.Math.Min(255, (Db * 255 + Da / 2) / Da);
                             destination[destinationOffset + 4 * i] = Dr;
                             destination[destinationOffset + 4 * i + 1] = Dg;
                             destination[destinationOffset + 4 * i + 2] = Db;

@@ -51,22 +51,25 @@ namespace MivaFen.Render.Xamarin.iOS
                     // is the weight the destination keeps where the source is transparent.
                     byte a1 = (byte)(255 - da);
                     byte mi = (byte)(255 - m);
-                    // The branch is picked by comparing the straight destination value with half
+                    // The branch is picked by comparing the premultiplied destination value with half
                     // its alpha. Both branches work on premultiplied values. For example, with
                     // da=255, dr=64, sr=200 and m=255, the test 128 < 255 takes the first branch:
                     // psr=200, pdr=64, a1=0 and mi=0, so the result is (2*200*64) >> 8 = 100.
-                    dr = (byte)(((2 * dr < da
+                    dr = (byte)(((2 * pdr < da
                         ? 2 * psr * pdr + psr * a1 + pdr * mi
                         : psr * (0xFF + da) + pdr * (0xFF + m) - 2 * pdr * psr - da * m + 255)) >> 8);
-                    dg = (byte)(((2 * dg < da
+                    dg = (byte)(((2 * pdg < da
                         ? 2 * psg * pdg + psg * a1 + pdg * mi
                         : psg * (0xFF + da) + pdg * (0xFF + m) - 2 * pdg * psg - da * m + 255)) >> 8);
-                    db = (byte)(((2 * db < da
+                    db = (byte)(((2 * pdb < da
                         ? 2 * psb * pdb + psb * a1 + pdb * mi
                         : psb * (0xFF + da) + pdb * (0xFF + m) - 2 * pdb * psb - da * m + 255)) >> 8);
                     // The result alpha is m + da - m*da/255. For example, m=128 and da=128 gives
                     // 128+128-64 = 192.
                     da = (byte)(m + da - ((m * da + 255) >> 8));
+                    dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+                    dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+                    db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
                     // When da is 128 or more, da << 24 gives a negative int, which is the expected
                     // packing. Using + gives the same result as | here because the four byte
                     // fields never overlap.
@@ -104,16 +107,19 @@ namespace MivaFen.Render.Xamarin.iOS
                     pdb = (byte)((db * da + 255) >> 8);
                     byte a1 = (byte)(255 - da);
                     byte mi = (byte)(255 - m);
-                    dr = (byte)(((2 * dr < da
+                    dr = (byte)(((2 * pdr < da
                         ? 2 * psr * pdr + psr * a1 + pdr * mi
                         : psr * (0xFF + da) + pdr * (0xFF + m) - 2 * pdr * psr - da * m + 255)) >> 8);
-                    dg = (byte)(((2 * dg < da
+                    dg = (byte)(((2 * pdg < da
                         ? 2 * psg * pdg + psg * a1 + pdg * mi
                         : psg * (0xFF + da) + pdg * (0xFF + m) - 2 * pdg * psg - da * m + 255)) >> 8);
-                    db = (byte)(((2 * db < da
+                    db = (byte)(((2 * pdb < da
                         ? 2 * psb * pdb + psb * a1 + pdb * mi
                         : psb * (0xFF + da) + pdb * (0xFF + m) - 2 * pdb * psb - da * m + 255)) >> 8);
                     da = (byte)(m + da - ((m * da + 255) >> 8));
+                    dr = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+                    dg = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+                    db = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
                     dst[dstOffset + i] = (da << 24) + (dr << 16)
                         + (dg << 8) + db;
                 }
@@ -148,19 +154,19 @@ namespace MivaFen.Render.Xamarin.iOS
                     pdb = (byte)((db * da + 255) >> 8);
                     byte a1 = (byte)(255 - da);
                     byte mi = (byte)(255 - m);
-                    dr = (byte)(((2 * dr < da
+                    dr = (byte)(((2 * pdr < da
                         ? 2 * psr * pdr + psr * a1 + pdr * mi
                         : psr * (0xFF + da) + pdr * (0xFF + m) - 2 * pdr * psr - da * m + 255)) >> 8);
-                    dg = (byte)(((2 * dg < da
+                    dg = (byte)(((2 * pdg < da
                         ? 2 * psg * pdg + psg * a1 + pdg * mi
                         : psg * (0xFF + da) + pdg * (0xFF + m) - 2 * pdg * psg - da * m + 255)) >> 8);
-                    db = (byte)(((2 * db < da
+                    db = (byte)(((2 * pdb < da
                         ? 2 * psb * pdb + psb * a1 + pdb * mi
                         : psb * (0xFF + da) + pdb * (0xFF + m) - 2 * pdb * psb - da * m + 255)) >> 8);
                     da = (byte)(m + da - ((m * da + 255) >> 8));
-                    dst[dstOffset + 4 * i + 0] = dr;
-                    dst[dstOffset + 4 * i + 1] = dg;
-                    dst[dstOffset + 4 * i + 2] = db;
+                    dst[dstOffset + 4 * i + 0] = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+                    dst[dstOffset + 4 * i + 1] = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+                    dst[dstOffset + 4 * i + 2] = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
                     dst[dstOffset + 4 * i + 3] = da;
                 }
         }
@@ -194,19 +200,19 @@ namespace MivaFen.Render.Xamarin.iOS
                     pdb = (byte)((db * da + 255) >> 8);
                     byte a1 = (byte)(255 - da);
                     byte mi = (byte)(255 - m);
-                    dr = (byte)(((2 * dr < da
+                    dr = (byte)(((2 * pdr < da
                         ? 2 * psr * pdr + psr * a1 + pdr * mi
                         : psr * (0xFF + da) + pdr * (0xFF + m) - 2 * pdr * psr - da * m + 255)) >> 8);
-                    dg = (byte)(((2 * dg < da
+                    dg = (byte)(((2 * pdg < da
                         ? 2 * psg * pdg + psg * a1 + pdg * mi
                         : psg * (0xFF + da) + pdg * (0xFF + m) - 2 * pdg * psg - da * m + 255)) >> 8);
-                    db = (byte)(((2 * db < da
+                    db = (byte)(((2 * pdb < da
                         ? 2 * psb * pdb + psb * a1 + pdb * mi
                         : psb * (0xFF + da) + pdb * (0xFF + m) - 2 * pdb * psb - da * m + 255)) >> 8);
                     da = (byte)(m + da - ((m * da + 255) >> 8));
-                    dst[dstOffset + 4 * i + 0] = dr;
-                    dst[dstOffset + 4 * i + 1] = dg;
-                    dst[dstOffset + 4 * i + 2] = db;
+                    dst[dstOffset + 4 * i + 0] = (byte)System.Math.Min(255, (dr * 255 + da / 2) / da);
+                    dst[dstOffset + 4 * i + 1] = (byte)System.Math.Min(255, (dg * 255 + da / 2) / da);
+                    dst[dstOffset + 4 * i + 2] = (byte)System.Math.Min(255, (db * 255 + da / 2) / da);
                     dst[dstOffset + 4 * i + 3] = da;
                 }
         }

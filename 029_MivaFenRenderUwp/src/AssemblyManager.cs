@@ -75,6 +75,9 @@ namespace MivaFen.Render.Uwp
 
 					// Same alpha union as the colour channels: sa + da - sa*da.
 					_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+					_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+					_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+					_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 
 					topOffset[scopeSession + _i] = ((_a << 24) + (_r << 16) + (_g << 8) + _b);
 				}
@@ -140,6 +143,9 @@ namespace MivaFen.Render.Uwp
 					_b = (byte)(t3 + b1 - ((t3 * b1 + 0xFF) >> 8));
 
 					_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+					_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+					_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+					_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 
 					topOffset[scopeSession + _i] = ((_a << 24) + (_r << 16) + (_g << 8) + _b);
 				}
@@ -202,6 +208,9 @@ namespace MivaFen.Render.Uwp
 					_b = (byte)(t3 + b1 - ((t3 * b1 + 0xFF) >> 8));
 
 					_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+					_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+					_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+					_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 
 					topOffset[scopeSession + 4 * _i] = (_r);
 					topOffset[scopeSession + 4 * _i + 1] = (_g);
@@ -268,6 +277,9 @@ namespace MivaFen.Render.Uwp
 					_b = (byte)(t3 + b1 - ((t3 * b1 + 0xFF) >> 8));
 
 					_a = (byte)(sa + _a - ((sa * _a + 0xFF) >> 8));
+					_r = (byte)System.Math.Min(0xFF, _r * 0xFF / _a);
+					_g = (byte)System.Math.Min(0xFF, _g * 0xFF / _a);
+					_b = (byte)System.Math.Min(0xFF, _b * 0xFF / _a);
 
 					topOffset[scopeSession + 4 * _i] = (_r);
 					topOffset[scopeSession + 4 * _i + 1] = (_g);

@@ -65,8 +65,11 @@ namespace MivaFen.Render.Uwp
 						// The alpha channel uses the same union as the colours, so coverage can
 						// only raise destination alpha.
 						da = (byte)(ta + da - ((ta * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
-						// The result stays premultiplied and is written back in place; da is
+						// The result is divided by the new alpha and written back in place; da is
 						// shifted into the top byte, so an alpha above 127 makes the int negative,
 						// and this is expected.
 						activeCategory[nextLine + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
@@ -118,6 +121,9 @@ namespace MivaFen.Render.Uwp
 						dg = (byte)(g + tg - ((g * tg + 0xff) >> 8));
 						db = (byte)(b + tb - ((b * tb + 0xff) >> 8));
 						da = (byte)(ta + da - ((ta * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						activeCategory[nextLine + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 					}
@@ -167,6 +173,9 @@ namespace MivaFen.Render.Uwp
 						dg = (byte)(g + tg - ((g * tg + 0xff) >> 8));
 						db = (byte)(b + tb - ((b * tb + 0xff) >> 8));
 						da = (byte)(ta + da - ((ta * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						activeCategory[nextLine + 4*i] = dr;
 						activeCategory[nextLine + 4*i + 1] = dg;
@@ -220,6 +229,9 @@ namespace MivaFen.Render.Uwp
 						dg = (byte)(g + tg - ((g * tg + 0xff) >> 8));
 						db = (byte)(b + tb - ((b * tb + 0xff) >> 8));
 						da = (byte)(ta + da - ((ta * da + 0xff) >> 8));
+						dr = (byte)System.Math.Min(0xff, dr * 0xff / da);
+						dg = (byte)System.Math.Min(0xff, dg * 0xff / da);
+						db = (byte)System.Math.Min(0xff, db * 0xff / da);
 
 						activeCategory[nextLine + 4 * i] = dr;
 						activeCategory[nextLine + 4 * i + 1] = dg;

@@ -65,7 +65,7 @@ namespace MivaFen.Render.Uwp
                 originPixelGreen = (byte)((destination[destinationOffset + i] >> 8) & 0xff);
                 originPixelBlue = (byte)((destination[destinationOffset + i]) & 0xff);
                 // The destination is stored unpremultiplied. It is premultiplied by its own alpha
-                // here and is not divided back before the write.
+                // here and divided back by the new alpha before the write.
                 destinationPixelRed = (byte)((originPixelRed * originPixelAlpha + 0xff) >> 8);
                 destinationPixelGreen = (byte)((originPixelGreen * originPixelAlpha + 0xff) >> 8);
                 destinationPixelBlue = (byte)((originPixelBlue * originPixelAlpha + 0xff) >> 8);
@@ -78,6 +78,9 @@ namespace MivaFen.Render.Uwp
                 // destination alpha. With glyphAlpha 128 and destination alpha 128, it is 256 - 64
                 // = 192.
                 originPixelAlpha = (byte)(glyphAlpha + originPixelAlpha - ((glyphAlpha * originPixelAlpha + 0xff) >> 8));
+                originPixelRed = (byte)System.Math.Min(0xff, originPixelRed * 0xff / originPixelAlpha);
+                originPixelGreen = (byte)System.Math.Min(0xff, originPixelGreen * 0xff / originPixelAlpha);
+                originPixelBlue = (byte)System.Math.Min(0xff, originPixelBlue * 0xff / originPixelAlpha);
                 // Alpha is shifted into the top byte of a signed int, so an alpha of 128 or more
                 // gives a negative value. Readers mask with 0xff after shifting, which keeps this
                 // lossless.
@@ -135,6 +138,9 @@ namespace MivaFen.Render.Uwp
                 originPixelGreen = (byte)(premultiplyGreen + destinationPixelGreen - ((premultiplyGreen * destinationPixelGreen + 0xff) >> 8));
                 originPixelBlue = (byte)(premultiplyBlue + destinationPixelBlue - ((premultiplyBlue * destinationPixelBlue + 0xff) >> 8));
                 originPixelAlpha = (byte)(glyphAlpha + originPixelAlpha - ((glyphAlpha * originPixelAlpha + 0xff) >> 8));
+                originPixelRed = (byte)System.Math.Min(0xff, originPixelRed * 0xff / originPixelAlpha);
+                originPixelGreen = (byte)System.Math.Min(0xff, originPixelGreen * 0xff / originPixelAlpha);
+                originPixelBlue = (byte)System.Math.Min(0xff, originPixelBlue * 0xff / originPixelAlpha);
                 destination[destinationOffset + i] = (originPixelAlpha << 24) + (originPixelRed << 16) + (originPixelGreen << 8) + originPixelBlue;
             }
         }
@@ -190,6 +196,9 @@ namespace MivaFen.Render.Uwp
                 originPixelGreen = (byte)(premultiplyGreen + destinationPixelGreen - ((premultiplyGreen * destinationPixelGreen + 0xff) >> 8));
                 originPixelBlue = (byte)(premultiplyBlue + destinationPixelBlue - ((premultiplyBlue * destinationPixelBlue + 0xff) >> 8));
                 originPixelAlpha = (byte)(glyphAlpha + originPixelAlpha - ((glyphAlpha * originPixelAlpha + 0xff) >> 8));
+                originPixelRed = (byte)System.Math.Min(0xff, originPixelRed * 0xff / originPixelAlpha);
+                originPixelGreen = (byte)System.Math.Min(0xff, originPixelGreen * 0xff / originPixelAlpha);
+                originPixelBlue = (byte)System.Math.Min(0xff, originPixelBlue * 0xff / originPixelAlpha);
                 // All four bytes are written back, including the unioned alpha, in the same R, G,
                 // B, A order that was read.
                 destination[destinationOffset + 4 * i] = originPixelRed;
@@ -247,6 +256,9 @@ namespace MivaFen.Render.Uwp
                 originPixelGreen = (byte)(premultiplyGreen + destinationPixelGreen - ((premultiplyGreen * destinationPixelGreen + 0xff) >> 8));
                 originPixelBlue = (byte)(premultiplyBlue + destinationPixelBlue - ((premultiplyBlue * destinationPixelBlue + 0xff) >> 8));
                 originPixelAlpha = (byte)(glyphAlpha + originPixelAlpha - ((glyphAlpha * originPixelAlpha + 0xff) >> 8));
+                originPixelRed = (byte)System.Math.Min(0xff, originPixelRed * 0xff / originPixelAlpha);
+                originPixelGreen = (byte)System.Math.Min(0xff, originPixelGreen * 0xff / originPixelAlpha);
+                originPixelBlue = (byte)System.Math.Min(0xff, originPixelBlue * 0xff / originPixelAlpha);
                 destination[destinationOffset + 4 * i] = originPixelRed;
                 destination[destinationOffset + 4 * i + 1] = originPixelGreen;
                 destination[destinationOffset + 4 * i + 2] = originPixelBlue;

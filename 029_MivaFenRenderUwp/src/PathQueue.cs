@@ -78,6 +78,9 @@ namespace MivaFen.Render.Uwp
                 // The output alpha is the union of the two alphas, computed with the same screen
                 // formula.
                 firstAggregate = (byte)(startHashed + firstAggregate - ((startHashed * firstAggregate + 255) >> 8));
+                deltaTotals = (byte)System.Math.Min(255, deltaTotals * 255 / firstAggregate);
+                poolTaskState = (byte)System.Math.Min(255, poolTaskState * 255 / firstAggregate);
+                roseHover = (byte)System.Math.Min(255, roseHover * 255 / firstAggregate);
 
                 // When the alpha is 128 or more the shift sets the sign bit. The bit pattern is
                 // still exact, because the four fields never overlap.
@@ -135,6 +138,9 @@ namespace MivaFen.Render.Uwp
                 poolTaskState = (byte)(actionableScores + mapUpdate - ((actionableScores * mapUpdate + 255) >> 8));
                 roseHover = (byte)(inputState + cleanupMemo - ((inputState * cleanupMemo + 255) >> 8));
                 firstAggregate = (byte)(startHashed + firstAggregate - ((startHashed * firstAggregate + 255) >> 8));
+                deltaTotals = (byte)System.Math.Min(255, deltaTotals * 255 / firstAggregate);
+                poolTaskState = (byte)System.Math.Min(255, poolTaskState * 255 / firstAggregate);
+                roseHover = (byte)System.Math.Min(255, roseHover * 255 / firstAggregate);
 
                 presetsShaders[humanTrackers + yeast] = (firstAggregate << 24) + (deltaTotals << 16) + (poolTaskState << 8) + roseHover;
             }
@@ -193,6 +199,9 @@ namespace MivaFen.Render.Uwp
                 deltaTotals = (byte)(inputState + maximumMixin - ((inputState * maximumMixin + 255) >> 8));
                 roseHover = (byte)(poolTaskState + unifiedMerged - ((poolTaskState * unifiedMerged + 255) >> 8));
                 firstAggregate = (byte)(startHashed + firstAggregate - ((startHashed * firstAggregate + 255) >> 8));
+                cleanupMemo = (byte)System.Math.Min(255, cleanupMemo * 255 / firstAggregate);
+                deltaTotals = (byte)System.Math.Min(255, deltaTotals * 255 / firstAggregate);
+                roseHover = (byte)System.Math.Min(255, roseHover * 255 / firstAggregate);
 
                 fatigueHash[signageContent + (yeast << 2)] = cleanupMemo;
                 fatigueHash[signageContent + (yeast << 2) + 1] = deltaTotals;
@@ -251,6 +260,9 @@ namespace MivaFen.Render.Uwp
                 poolTaskState = (byte)(actionableScores + mapUpdate - ((actionableScores * mapUpdate + 255) >> 8));
                 roseHover = (byte)(inputState + cleanupMemo - ((inputState * cleanupMemo + 255) >> 8));
                 firstAggregate = (byte)(startHashed + firstAggregate - ((startHashed * firstAggregate + 255) >> 8));
+                deltaTotals = (byte)System.Math.Min(255, deltaTotals * 255 / firstAggregate);
+                poolTaskState = (byte)System.Math.Min(255, poolTaskState * 255 / firstAggregate);
+                roseHover = (byte)System.Math.Min(255, roseHover * 255 / firstAggregate);
 
                 fatigueHash[signageContent + (yeast << 2)] = deltaTotals;
                 fatigueHash[signageContent + (yeast << 2) + 1] = poolTaskState;

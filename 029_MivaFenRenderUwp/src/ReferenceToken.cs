@@ -74,8 +74,11 @@ namespace MivaFen.Render.Uwp
 						// Alpha is merged with the same formula, which is the union of the two
 						// coverages. The result is never less than either input alpha.
 						la = (byte) (sa + la - (((sa * la) + 255) >> 8));
+						lr = (byte) System.Math.Min(255, lr * 255 / la);
+						lg = (byte) System.Math.Min(255, lg * 255 / la);
+						lb = (byte) System.Math.Min(255, lb * 255 / la);
 
-						// The screened premultiplied channels are packed back with alpha in the
+						// The screened channels, divided back by la, are packed with alpha in the
 						// top byte. la is at most 255, so the shifted sum fits in an int.
 						nameMap[currentHandler + i] = (la << 24) + (lr << 16) + (lg << 8) + lb;
 					}
@@ -132,6 +135,9 @@ namespace MivaFen.Render.Uwp
 						lg = (byte) (height + width - ((((height * width) + 255) >> 8)));
 						lb = (byte) (index + psi - ((((index * psi) + 255) >> 8)));
 						la = (byte) (a + la - (((a * la) + 255) >> 8));
+						lr = (byte) System.Math.Min(255, lr * 255 / la);
+						lg = (byte) System.Math.Min(255, lg * 255 / la);
+						lb = (byte) System.Math.Min(255, lb * 255 / la);
 
 						nameMap[currentHandler + i] = (la << 24) + (lr << 16) + (lg << 8) + lb;
 					}
@@ -186,6 +192,9 @@ namespace MivaFen.Render.Uwp
 						lg = (byte) (height + width - ((((height * width) + 255) >> 8)));
 						lb = (byte) (index + psi - ((((index * psi) + 255) >> 8)));
 						la = (byte) (sa + la - (((sa * la) + 255) >> 8));
+						lr = (byte) System.Math.Min(255, lr * 255 / la);
+						lg = (byte) System.Math.Min(255, lg * 255 / la);
+						lb = (byte) System.Math.Min(255, lb * 255 / la);
 
 						nameMap[currentHandler + (4 * i) + 0] = lr;
 						nameMap[currentHandler + (4 * i) + 1] = lg;
@@ -242,6 +251,9 @@ namespace MivaFen.Render.Uwp
 						lg = (byte) (height + width - ((((height * width) + 255) >> 8)));
 						lb = (byte) (index + psi - ((((index * psi) + 255) >> 8)));
 						la = (byte) (a2 + la - (((a2 * la) + 255) >> 8));
+						lr = (byte) System.Math.Min(255, lr * 255 / la);
+						lg = (byte) System.Math.Min(255, lg * 255 / la);
+						lb = (byte) System.Math.Min(255, lb * 255 / la);
 
 						nameMap[currentHandler + (4 * i) + 0] = lr;
 						nameMap[currentHandler + (4 * i) + 1] = lg;

@@ -70,8 +70,11 @@ namespace MivaFen.Render.Uwp
 
 						// The alpha union uses the same screen formula.
 						s1_a = (byte)(s2_a + s1_a - ((s2_a * s1_a + 255) >> 8));
+						s1_r = (byte)System.Math.Min(255, s1_r * 255 / s1_a);
+						s1_g = (byte)System.Math.Min(255, s1_g * 255 / s1_a);
+						s1_b = (byte)System.Math.Min(255, s1_b * 255 / s1_a);
 
-						// The result is stored as premultiplied colour, while the target was read
+						// The result is divided back by the new alpha, as the target was read
 						// as straight colour and multiplied by its alpha. Repacking with + is
 						// valid because every field fits in 8 bits.
 						captionPosition[syncObject + i] = (s1_a << 24) + (s1_r << 16) + (s1_g << 8) + s1_b;
@@ -131,6 +134,9 @@ namespace MivaFen.Render.Uwp
 						s1_b = (byte)(st_b + dt_b - ((st_b * dt_b + 255) >> 8));
 
 						s1_a = (byte)(s2_a + s1_a - ((s2_a * s1_a + 255) >> 8));
+						s1_r = (byte)System.Math.Min(255, s1_r * 255 / s1_a);
+						s1_g = (byte)System.Math.Min(255, s1_g * 255 / s1_a);
+						s1_b = (byte)System.Math.Min(255, s1_b * 255 / s1_a);
 
 						captionPosition[syncObject + i] = (s1_a << 24) + (s1_r << 16) + (s1_g << 8) + s1_b;
 					}
@@ -187,6 +193,9 @@ namespace MivaFen.Render.Uwp
 						s1_b = (byte)(st_b + dt_b - ((st_b * dt_b + 0xff) >> 8));
 
 						s1_a = (byte)(s2_a + s1_a - ((s2_a * s1_a + 0xff) >> 8));
+						s1_r = (byte)System.Math.Min(255, s1_r * 255 / s1_a);
+						s1_g = (byte)System.Math.Min(255, s1_g * 255 / s1_a);
+						s1_b = (byte)System.Math.Min(255, s1_b * 255 / s1_a);
 
 						captionPosition[syncObject + 4 * i + 0] = s1_r;
 						captionPosition[syncObject + 4 * i + 1] = s1_g;
@@ -245,6 +254,9 @@ namespace MivaFen.Render.Uwp
 						s1_b = (byte)(st_b + dt_b - ((st_b * dt_b + 0xff) >> 8));
 
 						s1_a = (byte)(s2_a + s1_a - ((s2_a * s1_a + 0xff) >> 8));
+						s1_r = (byte)System.Math.Min(255, s1_r * 255 / s1_a);
+						s1_g = (byte)System.Math.Min(255, s1_g * 255 / s1_a);
+						s1_b = (byte)System.Math.Min(255, s1_b * 255 / s1_a);
 
 						captionPosition[syncObject + 4 * i + 0] = s1_r;
 						captionPosition[syncObject + 4 * i + 1] = s1_g;

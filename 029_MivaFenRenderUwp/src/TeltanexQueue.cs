@@ -71,11 +71,14 @@ namespace MivaFen.Render.Uwp
                 // Union of coverages, the same screen formula applied to alpha; 128 over 128 gives
                 // 256 - 64 = 192.
                 parDstA = (byte)(parSrcA + parDstA - (parSrcA * parDstA + 0xff >> 8));
+                parSrcR = (byte)System.Math.Min(0xff, parSrcR * 0xff / parDstA);
+                parSrcG = (byte)System.Math.Min(0xff, parSrcG * 0xff / parDstA);
+                parSrcB = (byte)System.Math.Min(0xff, parSrcB * 0xff / parDstA);
 
 
 
-                // The written colour stays premultiplied, while the read at the top of the loop
-                // premultiplies again, so repeated passes over a pixel darken it.
+                // The written colour is divided back by the new alpha, as the read at the top of
+                // the loop premultiplies it again.
                 pixOrigin[startIndex + i] = (int)(((uint)parDstA << 24) + ((uint)parSrcR << 16) + ((uint)parSrcG << 8) + ((uint)parSrcB));
             }
         }
@@ -133,6 +136,9 @@ namespace MivaFen.Render.Uwp
                 parSrcB = (byte)(parSrcB + parDstB - (parSrcB * parDstB + 0xff >> 8));
 
                 parDstA = (byte)(parSrcA + parDstA - (parSrcA * parDstA + 0xff >> 8));
+                parSrcR = (byte)System.Math.Min(0xff, parSrcR * 0xff / parDstA);
+                parSrcG = (byte)System.Math.Min(0xff, parSrcG * 0xff / parDstA);
+                parSrcB = (byte)System.Math.Min(0xff, parSrcB * 0xff / parDstA);
 
 
 
@@ -192,6 +198,9 @@ namespace MivaFen.Render.Uwp
                 parSrcB = (byte)(parSrcB + parDstB - (parSrcB * parDstB + 0xff >> 8));
 
                 parDstA = (byte)(parSrcA + parDstA - (parSrcA * parDstA + 0xff >> 8));
+                parSrcR = (byte)System.Math.Min(0xff, parSrcR * 0xff / parDstA);
+                parSrcG = (byte)System.Math.Min(0xff, parSrcG * 0xff / parDstA);
+                parSrcB = (byte)System.Math.Min(0xff, parSrcB * 0xff / parDstA);
 
 
 
@@ -258,6 +267,9 @@ namespace MivaFen.Render.Uwp
                 parSrcB = (byte)(parSrcB + parDstB - (parSrcB * parDstB + 0xff >> 8));
 
                 parDstA = (byte)(parSrcA + parDstA - (parSrcA * parDstA + 0xff >> 8));
+                parSrcR = (byte)System.Math.Min(0xff, parSrcR * 0xff / parDstA);
+                parSrcG = (byte)System.Math.Min(0xff, parSrcG * 0xff / parDstA);
+                parSrcB = (byte)System.Math.Min(0xff, parSrcB * 0xff / parDstA);
 
 
 

@@ -81,6 +81,9 @@ namespace MivaFen.Render.Uwp
                         // Alpha combines by the same rule, so a fully opaque source or destination
                         // yields 255.
                         called = (byte)( rs + called - ( ( rs * called + 255 ) >> 8 ) );
+                        cdest = (byte)System.Math.Min( 255, cdest * 255 / called );
+                        cgreen = (byte)System.Math.Min( 255, cgreen * 255 / called );
+                        cblue = (byte)System.Math.Min( 255, cblue * 255 / called );
 
                         // The shifts rebuild the packed ARGB value in the byte order it was read.
                         dataList[nodeInitialized + i] = ( called << 24 ) | ( cdest << 16 ) | ( cgreen << 8 ) | cblue;
@@ -142,6 +145,9 @@ namespace MivaFen.Render.Uwp
                             cgreen = (byte)(ag + grenorg - ((ag * grenorg + 255) >> 8));
                             cblue = (byte)(ab + blueorg - ((ab * blueorg + 255) >> 8));
                             called = (byte)(rs + called - ((rs * called + 255) >> 8));
+                            cdest = (byte)System.Math.Min(255, cdest * 255 / called);
+                            cgreen = (byte)System.Math.Min(255, cgreen * 255 / called);
+                            cblue = (byte)System.Math.Min(255, cblue * 255 / called);
 
                             dataList[nodeInitialized + i] = (called << 24) | (cdest << 16) | (cgreen << 8) | cblue;
                         }
@@ -203,6 +209,9 @@ namespace MivaFen.Render.Uwp
                         cgreen = (byte)(ag + grenorg - ((ag * grenorg + 255) >> 8));
                         cblue = (byte)(ab + blueorg - ((ab * blueorg + 255) >> 8));
                         called = (byte)(rs + called - ((rs * called + 255) >> 8));
+                        cdest = (byte)System.Math.Min(255, cdest * 255 / called);
+                        cgreen = (byte)System.Math.Min(255, cgreen * 255 / called);
+                        cblue = (byte)System.Math.Min(255, cblue * 255 / called);
 
                         // The result is written back in the same R, G, B, A order it was read.
                         dataList[nodeInitialized + 4 * i] = cdest;
@@ -266,6 +275,9 @@ namespace MivaFen.Render.Uwp
                             cgreen = (byte)(ag + grenorg - ((ag * grenorg + 255) >> 8));
                             cblue = (byte)(ab + blueorg - ((ab * blueorg + 255) >> 8));
                             called = (byte)(rs + called - ((rs * called + 255) >> 8));
+                            cdest = (byte)System.Math.Min(255, cdest * 255 / called);
+                            cgreen = (byte)System.Math.Min(255, cgreen * 255 / called);
+                            cblue = (byte)System.Math.Min(255, cblue * 255 / called);
 
                             dataList[nodeInitialized + 4 * i] = cdest;
                             dataList[nodeInitialized + 4 * i + 1] = cgreen;
