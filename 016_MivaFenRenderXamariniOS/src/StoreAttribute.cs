@@ -35,9 +35,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     this.sessionCount = 0xf;
                     this.filterInitialized = (childLine + 1) / 2;
                     break;
-                // At 8 bits the stride keeps the base value; only the mask is set here.
+                // At 8 bits each pixel fills one byte, so the stride equals the width.
                 default:
                     this.sessionCount = 0xff;
+                    this.filterInitialized = childLine;
                     break;
             }
         }
