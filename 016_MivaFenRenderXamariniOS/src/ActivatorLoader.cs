@@ -295,8 +295,7 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             while ((flags & 0x20) != 0);
 
-            // These values are declared outside the loop, so a component with no scale or offset
-            // of its own reuses the previous component's values.
+            // These values are reset for each component.
             double scaleX = 1d;
             double scale01 = 0d;
             double scale10 = 0d;
@@ -313,6 +312,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 otfCompositeGlyph = compositeGlyphs[i];
 
                 gliph = otfCompositeGlyph.GlyphIndex;
+                scaleX = 1d; scale01 = 0d; scale10 = 0d; scaleY = 1d; argument1 = 0d; argument2 = 0d;
 
                 // Bit 0x02 marks the arguments as an x,y offset; otherwise they are point numbers
                 // and the offset is not applied.

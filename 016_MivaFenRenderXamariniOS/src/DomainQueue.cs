@@ -270,8 +270,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			} while((flags & (1 << 5)) != 0);
 
-			// These values carry over between components: a component without offsets or scale
-			// reuses the previous component's values.
+			// These values are reset for each component.
 			double xScale = 1.0;
 			double scale10 = 0.0;
 			double scale01 = 0.0;
@@ -284,9 +283,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				glyph = glyphs[i];
 
 				int tableIndex = glyph.GlyphIndex;
+				xScale = 1.0; scale10 = 0.0; scale01 = 0.0; yScale = 1.0; xOffset = 0.0; yOffset = 0.0;
 
 				// Bit 1 means the arguments are X and Y offsets; point-matching arguments are not
-				// supported and leave the offset unchanged.
+				// supported and leave the offset at 0.
 				if((glyph.Flags & (1 << 1)) == (1 << 1))
 				{
 					xOffset = (double)glyph.Argument1;

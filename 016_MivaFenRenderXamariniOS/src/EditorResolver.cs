@@ -282,12 +282,12 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             } while ((flags & (ushort)OtfCompositeGlyphFlags.MoreComponents) != 0);
 
-            // The transform values carry over from one component to the next; a component that
-            // sets no scale or offset reuses the previous component's values.
+            // These values are reset for each component.
             double reqX = 1, reqY01 = 0, reqX10 = 0, reqY = 1, reqArg1 = 0, reqArg2 = 0;
             foreach (OtfCompositeGlyph otf in components)
             {
                 int index = otf.GlyphIndex;
+                reqX = 1; reqY01 = 0; reqX10 = 0; reqY = 1; reqArg1 = 0; reqArg2 = 0;
 
                 if ((otf.Flags & (ushort)OtfCompositeGlyphFlags.ArgsAreXyValues) == (ushort)OtfCompositeGlyphFlags.ArgsAreXyValues)
                 {

@@ -290,8 +290,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 }
             } while ((flags & 0x20) != 0);      // More components have a non zero value at this bit.
 
-            // These values are not reset per component, so a component without its own offset or
-            // scale keeps the previous component's.
+            // These values are reset for each component.
             double m0 = 1, m1 = 0, m2 = 0, m3 = 1, m4 = 0, m5 = 0;
 
             int currentGlyph;
@@ -302,6 +301,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 glyph = g;
 
                 currentGlyph = glyph.GlyphIndex;
+                m0 = 1; m1 = 0; m2 = 0; m3 = 1; m4 = 0; m5 = 0;
 
                 if ((glyph.Flags & 0x2) == 0x2)
                 {

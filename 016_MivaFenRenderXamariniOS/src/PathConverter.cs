@@ -228,8 +228,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			} while ((flags & 0x20) != 0);
 
-			// These values carry over from one component to the next unless a later component
-			// overwrites them.
+			// These values are reset for each component.
 			double a = 1.0, aBottom = 0, bTop = 0, bottom = 1.0;
 			double xOffset = 0.0, yOffset = 0.0;
 			int index;
@@ -237,9 +236,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				compglyph = components[c];
 				index = compglyph.GlyphIndex;
+				a = 1.0; aBottom = 0; bTop = 0; bottom = 1.0; xOffset = 0.0; yOffset = 0.0;
 
-				// Bit 2 means the arguments are X/Y offsets. Without it, the previous offsets are
-				// kept.
+				// Bit 2 means the arguments are X/Y offsets. Without it, the offsets stay 0.
 				if ((compglyph.Flags & 2) == 2)
 				{
 					xOffset = compglyph.Argument1;

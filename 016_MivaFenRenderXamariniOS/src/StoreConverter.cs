@@ -270,6 +270,13 @@ namespace MivaFen.Render.Xamarin.iOS
 				glyph = comGlyph;
 				glyphIndex = glyph.GlyphIndex;
 
+				scaleX = 1;
+				scale01 = 0;
+				scale10 = 0;
+				scaleY = 1;
+				transX = 0;
+				transY = 0;
+
 				if((glyph.Flags & 0x0002) == 0x0002)
 				{
 					transX = glyph.Argument1;

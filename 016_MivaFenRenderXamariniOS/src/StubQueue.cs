@@ -273,8 +273,8 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 glyph = glyphs[i];
                 glyphId = glyph.GlyphIndex;
-                // Offsets and scales keep their values from the previous component when a record
-                // does not set them.
+                scaleX = 1; scaleXY = 0; scaleYX = 0; scaleY = 1; dx = 0; dy = 0;
+                // Offsets and scales start from their defaults for each component.
                 if ((glyph.Flags & 0x0002) == 0x0002) // ARGS_ARE_XY_VALUES_
                 {
                     //Arg1 and Arg2 are X and Y offsets

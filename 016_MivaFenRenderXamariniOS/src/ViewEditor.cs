@@ -229,8 +229,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			}
 			while ((flags & 32) != 0);
-			// Scale and offset persist across components, so a component without its own values
-			// reuses the previous one's.
+			// These values are reset for each component.
 			double scaleX = 1.0;
 			double scale01 = 0.0;
 			double scale10 = 0.0;
@@ -242,6 +241,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				component = components[k];
 				componentIndex = component.GlyphIndex;
+				scaleX = 1.0; scale01 = 0.0; scale10 = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
 				if ((component.Flags & 2) == 2)
 				{
 					offsetX = (double)component.Argument1;

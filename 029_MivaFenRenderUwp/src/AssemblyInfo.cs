@@ -206,7 +206,7 @@ namespace MivaFen.Render.Uwp
                 }
             } while ((flags & 0x0020) != 0); // flag.moreComponents
 
-            // Transform values carry over between components when a later one lacks that field.
+            // These values are reset for each component.
             double xScale = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -219,6 +219,7 @@ namespace MivaFen.Render.Uwp
             {
                 component = components[componentIndex];
                 glyphIndex = component.GlyphIndex;
+                xScale = 1; scale01 = 0; scale10 = 0; yScale = 1; offsetX = 0; offsetY = 0;
                 if ((component.Flags & 0x0002) == 0x0002) // XY values
                 {
                     offsetX = component.Argument1;

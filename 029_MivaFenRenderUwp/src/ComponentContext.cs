@@ -257,8 +257,7 @@ namespace MivaFen.Render.Uwp
 
             } while ((flags & 0x0020) != 0);
 
-            // Scale and offset values persist across components: a component without its own
-            // offset or scale reuses the previous one's.
+            // These values are reset for each component.
             double XScale = 1d;
             double scale01 = 0d;
             double scale10 = 0d;
@@ -273,6 +272,7 @@ namespace MivaFen.Render.Uwp
                     component = components[i];
                 }
                 glyphIndex = component.GlyphIndex;
+                XScale = 1d; scale01 = 0d; scale10 = 0d; YScale = 1d; xoffs = 0d; yoffs = 0d;
 
                 // Flag 0x0002 means the arguments are x/y offsets rather than point numbers.
                 if ((component.Flags & 0x0002) == 0x0002)

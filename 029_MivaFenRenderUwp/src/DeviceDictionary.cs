@@ -237,6 +237,7 @@ namespace MivaFen.Render.Uwp{
 			{
 				cg = cgs[i];
 				gl = cg.GlyphIndex;
+				a = 1; b = 0; c = 0; d = 1; xTrans = 0; yTrans = 0;
 				// Bit 2 treats the arguments as an X and Y offset.
 				if((cg.Flags & 2) == 2)
 				{
@@ -257,8 +258,7 @@ namespace MivaFen.Render.Uwp{
 					c = cg.Scale10;
 					d = cg.YScale;
 				}
-				// a, b, c, d and the offsets keep their values from the previous component when
-				// this one's flags do not set them.
+				// a, b, c, d and the offsets keep their defaults when this one's flags do not set them.
 				var cm = new PdfMatrix(a, b, c, d, xTrans, yTrans);
 				if(matrix != null)
 				{

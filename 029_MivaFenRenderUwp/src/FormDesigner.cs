@@ -228,6 +228,7 @@ namespace MivaFen.Render.Uwp
 			{
 				component = components[componentIndex];
 				int glyphIndex = component.GlyphIndex;
+				scaleX = 1.0; scale01 = 0.0; scale10Value = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
 				if ((component.Flags & 2) == 2)
 				{
 					offsetX = (double)component.Argument1;

@@ -200,8 +200,7 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 			while ((componentFlags & 32) != 0);
-			// These transform values carry over between components unless a later component sets
-			// them again.
+			// These values are reset for each component.
 			double scaleX = 1.0;
 			double scale01 = 0.0;
 			double scale10 = 0.0;
@@ -213,6 +212,7 @@ namespace MivaFen.Render.Uwp
 			while (i < list.Count) {
 				otfCompositeGlyph = list[i];
 				glyphIndex = otfCompositeGlyph.GlyphIndex;
+				scaleX = 1.0; scale01 = 0.0; scale10 = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
 				// Bit 2 means the arguments are x/y offsets. Without it they are left unused.
 				if ((otfCompositeGlyph.Flags & 2) == 2) {
 					offsetX = (double)otfCompositeGlyph.Argument1;

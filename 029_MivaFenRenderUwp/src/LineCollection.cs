@@ -308,8 +308,7 @@ namespace MivaFen.Render.Uwp
 				}
 			} while ((flags & 32) != 0);
 
-			// These values are declared outside the loop, so a component without its own scale or
-			// offset reuses the previous component's values.
+			// These values are reset for each component.
 			double xx = 1, xy = 0, yx = 0, yy = 1, dx = 0, dy = 0;
 			int componentIndex;
 
@@ -318,6 +317,7 @@ namespace MivaFen.Render.Uwp
 				component = components[i];
 
 				componentIndex = component.GlyphIndex;
+				xx = 1; xy = 0; yx = 0; yy = 1; dx = 0; dy = 0;
 
 				if ((component.Flags & 2) == 2)
 				{

@@ -260,8 +260,7 @@ namespace MivaFen.Render.Uwp
             }
             while ((flags & 0x0020) != 0);
 
-            // These values are declared outside the loop. A component that lacks a flag keeps the
-            // offsets or scales of the component before it.
+            // These values are reset for each component.
             double xScale1 = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -276,6 +275,7 @@ namespace MivaFen.Render.Uwp
                 glyph = components[k];
 
                 int glyphIndex = glyph.GlyphIndex;
+                xScale1 = 1; scale01 = 0; scale10 = 0; yScale1 = 1; xOffset1 = 0; yOffset1 = 0;
 
                 // With 0x0002 set, the arguments are x and y offsets.
                 if ((glyph.Flags & 0x0002) == 0x0002)

@@ -285,6 +285,7 @@ namespace MivaFen.Render.Uwp
             {
                 comGlyph = compGlyphs[i];
                 glyphIndex = comGlyph.GlyphIndex;
+                XScale = 1; Scale01 = 0; Scale10 = 0; YScale = 1; defaultXDelta = 0; defaultYDelta = 0;
 
                 if ((comGlyph.Flags & 0x0002) == 0x0002)
                 {

@@ -300,8 +300,7 @@ namespace MivaFen.Render.Uwp
             }
             while ((flags & OtfGlyphFlags.MoreComponents) != 0); // while
 
-            // These matrix values are declared outside the loop, so a component without its own
-            // offset or scale reuses the previous component's values.
+            // These values are reset for each component.
             double m_a = 1;
             double m_b = 0;
             double m_c = 0;
@@ -316,6 +315,7 @@ namespace MivaFen.Render.Uwp
                 subGlyph = sortableList[index];
 
                 sgi = subGlyph.GlyphIndex;
+                m_a = 1; m_b = 0; m_c = 0; m_d = 1; m_e = 0; m_f = 0;
 
                 if ((subGlyph.Flags & OtfGlyphFlags.ArgsAreXY) == OtfGlyphFlags.ArgsAreXY)
                 {

@@ -255,8 +255,7 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 			while ((num & 0x20) != 0);
-			// Scale and offset carry over from earlier components when a later one does not set
-			// them.
+			// These values are reset for each component.
 			double xScale = 1.0;
 			double scale01 = 0.0;
 			double scale10 = 0.0;
@@ -269,6 +268,7 @@ namespace MivaFen.Render.Uwp
 				OtfCompositeGlyph glyph9 = list[i];
 				otfComponentGlyph = glyph9;
 				int index = otfComponentGlyph.GlyphIndex;
+				xScale = 1.0; scale01 = 0.0; scale10 = 0.0; yScale = 1.0; dx = 0.0; dy = 0.0;
 				// Arguments are used as x/y offsets only when bit 2 is set.
 				if ((otfComponentGlyph.Flags & 2) == 2)
 				{
