@@ -60,9 +60,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 // dr*(255-sa) are kept. Otherwise an extra term sa*(excess)/sr is added and the
                 // sum is rounded up. The result is shifted by 8 to divide by roughly 256. The same
                 // rule applies to green and blue below.
-                dr = (byte)(((p6 + p3 <= p9) ? sr * p1 + dr * p2 : sa * (p6 + p3 - p9) / sr + sr * p1 + dr * p2 + 0xFF) >> 8);
-                dg = (byte)(((p7 + p4 <= p9) ? sg * p1 + dg * p2 : sa * (p7 + p4 - p9) / sg + sg * p1 + dg * p2 + 0xFF) >> 8);
-                db = (byte)(((p8 + p5 <= p9) ? sb * p1 + db * p2 : sa * (p8 + p5 - p9) / sb + sb * p1 + db * p2 + 0xFF) >> 8);
+                dr = (byte)(((sr == 0 || p6 + p3 <= p9) ? sr * p1 + dr * p2 : System.Math.Min(sa * (p6 + p3 - p9) / sr + sr * p1 + dr * p2 + 0xFF, 0xffff)) >> 8);
+                dg = (byte)(((sg == 0 || p7 + p4 <= p9) ? sg * p1 + dg * p2 : System.Math.Min(sa * (p7 + p4 - p9) / sg + sg * p1 + dg * p2 + 0xFF, 0xffff)) >> 8);
+                db = (byte)(((sb == 0 || p8 + p5 <= p9) ? sb * p1 + db * p2 : System.Math.Min(sa * (p8 + p5 - p9) / sb + sb * p1 + db * p2 + 0xFF, 0xffff)) >> 8);
                 // The new alpha is the union of both alphas, sa + da - sa*da/255. For example,
                 // sa=128 and da=128 give 256 - 64 = 192.
                 da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
@@ -166,9 +166,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 var p7 = sg * da;
                 var p8 = sb * da;
                 var p9 = sa * da;
-                dr = (byte)(((p6 + p3 <= p9) ? sr * p1 + dr * p2 : sa * (p6 + p3 - p9) / sr + sr * p1 + dr * p2 + 0xFF) >> 8);
-                dg = (byte)(((p7 + p4 <= p9) ? sg * p1 + dg * p2 : sa * (p7 + p4 - p9) / sg + sg * p1 + dg * p2 + 0xFF) >> 8);
-                db = (byte)(((p8 + p5 <= p9) ? sb * p1 + db * p2 : sa * (p8 + p5 - p9) / sb + sb * p1 + db * p2 + 0xFF) >> 8);
+                dr = (byte)(((sr == 0 || p6 + p3 <= p9) ? sr * p1 + dr * p2 : System.Math.Min(sa * (p6 + p3 - p9) / sr + sr * p1 + dr * p2 + 0xFF, 0xffff)) >> 8);
+                dg = (byte)(((sg == 0 || p7 + p4 <= p9) ? sg * p1 + dg * p2 : System.Math.Min(sa * (p7 + p4 - p9) / sg + sg * p1 + dg * p2 + 0xFF, 0xffff)) >> 8);
+                db = (byte)(((sb == 0 || p8 + p5 <= p9) ? sb * p1 + db * p2 : System.Math.Min(sa * (p8 + p5 - p9) / sb + sb * p1 + db * p2 + 0xFF, 0xffff)) >> 8);
                 da = (byte)(sa + da - ((sa * da + 0xff) >> 8));
                 destination[destinationOffset + (i * 4)] = dr;
                 destination[destinationOffset + (i * 4) + 1] = dg;
@@ -446,7 +446,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 var p3 = dv * sva;
                 var p5 = sv * dva;
                 var p9 = sva * dva;
-                dv = (byte)(((p5 + p3 <= p9) ? sv * p1 + dv * p2 : sva * (p5 + p3 - p9) / sv + sv * p1 + dv * p2 + 0xFF) >> 8);
+                dv = (byte)(((sv == 0 || p5 + p3 <= p9) ? sv * p1 + dv * p2 : System.Math.Min(sva * (p5 + p3 - p9) / sv + sv * p1 + dv * p2 + 0xFF, 0xffff)) >> 8);
                 // The alpha is combined as a union, sva + dva - sva*dva/255, and written to the
                 // second byte.
                 dva = (byte)(sva + dva - ((sva * dva + 0xff) >> 8));
@@ -482,7 +482,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 var p3 = dv * sva;
                 var p5 = sv * dva;
                 var p9 = sva * dva;
-                dv = (byte)(((p5 + p3 <= p9) ? sv * p1 + dv * p2 : sva * (p5 + p3 - p9) / sv + sv * p1 + dv * p2 + 0xFF) >> 8);
+                dv = (byte)(((sv == 0 || p5 + p3 <= p9) ? sv * p1 + dv * p2 : System.Math.Min(sva * (p5 + p3 - p9) / sv + sv * p1 + dv * p2 + 0xFF, 0xffff)) >> 8);
                 dva = (byte)(sva + dva - ((sva * dva + 0xff) >> 8));
 
                 destination[destinationOffset + (i * 2)] = dv;

@@ -91,12 +91,11 @@ namespace MivaFen.Render.Xamarin.iOS
                 int srda = sa * ca;
 
                 // If Sc*Da + Dc*Sa <= Sa*Da, only Sc*(1-Da) + Dc*(1-Sa) remains. Otherwise the
-                // burn term Sa*(Sc*Da + Dc*Sa - Sa*Da)/Sc is added. When the destination colour
-                // never exceeds its alpha, sr = 0 always takes the first branch, so the division
-                // is not reached.
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
-                cg = (byte)(ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : (sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF)) >> 8);
-                cb = (byte)(ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : (sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF)) >> 8);
+                // burn term Sa*(Sc*Da + Dc*Sa - Sa*Da)/Sc is added, clamped to 0xffff. A zero
+                // sr takes the first branch, so the division is not reached.
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
+                cg = (byte)(sg == 0 || ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : System.Math.Min(sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF), 0xffff) >> 8);
+                cb = (byte)(sb == 0 || ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : System.Math.Min(sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF), 0xffff) >> 8);
                 // Alpha is the union Sa + Da - Sa*Da. For example, 128 and 128 give 256 -
                 // ((16384+255)>>8) = 192.
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
@@ -165,9 +164,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int srda = sa * ca;
 
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
-                cg = (byte)(ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : (sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF)) >> 8);
-                cb = (byte)(ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : (sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF)) >> 8);
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
+                cg = (byte)(sg == 0 || ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : System.Math.Min(sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF), 0xffff) >> 8);
+                cb = (byte)(sb == 0 || ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : System.Math.Min(sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF), 0xffff) >> 8);
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
                             
                 messageAvailable[fontAvailable + i] = ((ca << 24) + (cr << 16) + (cg << 8) + cb);
@@ -233,9 +232,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int srda = sa * ca;
 
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
-                cg = (byte)(ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : (sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF)) >> 8);
-                cb = (byte)(ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : (sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF)) >> 8);
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
+                cg = (byte)(sg == 0 || ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : System.Math.Min(sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF), 0xffff) >> 8);
+                cb = (byte)(sb == 0 || ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : System.Math.Min(sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF), 0xffff) >> 8);
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
                             
                 // The destination is written back in the same byte order it was read in.
@@ -301,9 +300,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int srda = sa * ca;
 
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
-                cg = (byte)(ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : (sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF)) >> 8);
-                cb = (byte)(ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : (sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF)) >> 8);
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
+                cg = (byte)(sg == 0 || ssg + csg <= srda ? (sg * cpa + cg * spa) >> 8 : System.Math.Min(sa * (ssg + csg - srda) / sg + (sg * cpa + cg * spa + 0xFF), 0xffff) >> 8);
+                cb = (byte)(sb == 0 || ssb + csb <= srda ? (sb * cpa + cb * spa) >> 8 : System.Math.Min(sa * (ssb + csb - srda) / sb + (sb * cpa + cb * spa + 0xFF), 0xffff) >> 8);
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
            
                 messageAvailable[fontAvailable + (4 * i) + 0] = cr;
@@ -610,7 +609,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int srda = sa * ca;
 
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
                 // Alpha is the union Sa + Da - Sa*Da, written back next to the grey value.
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
 
@@ -666,7 +665,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int srda = sa * ca;
 
-                cr = (byte)(ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : (sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF)) >> 8);
+                cr = (byte)(sr == 0 || ssr + csr <= srda ? (sr * cpa + cr * spa) >> 8 : System.Math.Min(sa * (ssr + csr - srda) / sr + (sr * cpa + cr * spa + 0xFF), 0xffff) >> 8);
                 ca = (byte)(sa + ca - ((sa * ca + 0xFF) >> 8));
 
                 messageAvailable[fontAvailable + (2 * i) + 0] = cr;

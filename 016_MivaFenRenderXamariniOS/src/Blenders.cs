@@ -616,9 +616,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         // In the other branch sc+da >= sa*da/... with sc_b > 0 guaranteed, since
                         // a zero source channel always takes the first branch;
                         // adding 255 before >>8 rounds the 0..65025 scale back to 0..255.
-                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 255) >> 8);
-                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 255) >> 8);
-                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 255) >> 8);
+                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : System.Math.Min(sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 255, 0xffff)) >> 8);
+                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : System.Math.Min(sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 255, 0xffff)) >> 8);
+                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : System.Math.Min(sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 255, 0xffff)) >> 8);
 
                         // Result alpha is the union sa + da - sa*da/255 in integers; e.g. 128 and
                         // 128 give 128+128-64 = 192.
@@ -670,9 +670,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         int sco_r = sc_r * d_a;
                         int sa_dc = sc_a * d_a;
 
-                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 0xff) >> 8);
-                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 0xff) >> 8);
-                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 0xff) >> 8);
+                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : System.Math.Min(sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 0xff, 0xffff)) >> 8);
+                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : System.Math.Min(sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 0xff, 0xffff)) >> 8);
+                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : System.Math.Min(sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 0xff, 0xffff)) >> 8);
 
                         d_a = (byte)(sc_a + d_a - (sc_a * d_a + 0xff >> 8));
 
@@ -717,9 +717,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         int sco_r = sc_r * d_a;
                         int sa_dc = sc_a * d_a;
 
-                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 255) >> 8);
-                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 255) >> 8);
-                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 255) >> 8);
+                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : System.Math.Min(sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 255, 0xffff)) >> 8);
+                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : System.Math.Min(sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 255, 0xffff)) >> 8);
+                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : System.Math.Min(sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 255, 0xffff)) >> 8);
 
                         d_a = (byte)(sc_a + d_a - (sc_a * d_a + 0xff >> 8));
 
@@ -769,9 +769,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         int sco_r = sc_r * d_a;
                         int sa_dc = sc_a * d_a;
 
-                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 0xff) >> 8);
-                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 0xff) >> 8);
-                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 0xff) >> 8);
+                        d_b = (byte)(((sc_b == 0 || sco_b + dc_b <= sa_dc) ? sc_b * d_a_inv + d_b * sc_a_inv : System.Math.Min(sc_a * (sco_b + dc_b - sa_dc) / sc_b + sc_b * d_a_inv + d_b * sc_a_inv + 0xff, 0xffff)) >> 8);
+                        d_g = (byte)(((sc_g == 0 || sco_g + dc_g <= sa_dc) ? sc_g * d_a_inv + d_g * sc_a_inv : System.Math.Min(sc_a * (sco_g + dc_g - sa_dc) / sc_g + sc_g * d_a_inv + d_g * sc_a_inv + 0xff, 0xffff)) >> 8);
+                        d_r = (byte)(((sc_r == 0 || sco_r + dc_r <= sa_dc) ? sc_r * d_a_inv + d_r * sc_a_inv : System.Math.Min(sc_a * (sco_r + dc_r - sa_dc) / sc_r + sc_r * d_a_inv + d_r * sc_a_inv + 0xff, 0xffff)) >> 8);
 
                         d_a = (byte)(sc_a + d_a - (sc_a * d_a + 0xff >> 8));
 
@@ -997,7 +997,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         int sco = sc_r * d_a;
                         int sa_dc = sc_a * d_a;
 
-                        d = (byte)(((sc_r == 0 || sco + dc <= sa_dc) ? sc_r * d_a_inv + d * sc_a_inv : sc_a * (sco + dc - sa_dc) / sc_r + sc_r * d_a_inv + d * sc_a_inv + 255) >> 8);
+                        d = (byte)(((sc_r == 0 || sco + dc <= sa_dc) ? sc_r * d_a_inv + d * sc_a_inv : System.Math.Min(sc_a * (sco + dc - sa_dc) / sc_r + sc_r * d_a_inv + d * sc_a_inv + 255, 0xffff)) >> 8);
                         // Alpha union in integers, same as the 32-bit variant.
                         d_a = (byte)(sc_a + d_a - (sc_a * d_a + 0xff >> 8));
 
@@ -1037,7 +1037,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         int sco = sc_r * d_a;
                         int sa_dc = sc_a * d_a;
 
-                        d = (byte)(((sc_r == 0 || sco + dc <= sa_dc) ? sc_r * d_a_inv + d * sc_a_inv : sc_a * (sco + dc - sa_dc) / sc_r + sc_r * d_a_inv + d * sc_a_inv + 0xff) >> 8);
+                        d = (byte)(((sc_r == 0 || sco + dc <= sa_dc) ? sc_r * d_a_inv + d * sc_a_inv : System.Math.Min(sc_a * (sco + dc - sa_dc) / sc_r + sc_r * d_a_inv + d * sc_a_inv + 0xff, 0xffff)) >> 8);
                         d_a = (byte)(sc_a + d_a - (sc_a * d_a + 0xff >> 8));
 
                         previousOutput[activeLock + 2 * i] = d;

@@ -177,9 +177,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					    // Da) plus the destination term weighted by (255 − Sa). Otherwise an extra
 					    // Sa·(Sc·Da + Dc·Sa − Sa·Da)/Sc term is added. Every term is on a 255·255
 					    // scale, and "+ 255 >> 8" brings it back to 0–255.
-					    red = (byte)((dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255) >> 8);
-					    green = (byte)((dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255) >> 8);
-					    blue = (byte)((dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255) >> 8);
+					    red = (byte)((sourceRed == 0 || dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : System.Math.Min(sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255, 0xffff)) >> 8);
+					    green = (byte)((sourceGreen == 0 || dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : System.Math.Min(sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255, 0xffff)) >> 8);
+					    blue = (byte)((sourceBlue == 0 || dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : System.Math.Min(sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255, 0xffff)) >> 8);
 					    // Result alpha is the union Sa + Da − Sa·Da/255. For example, 128 and 128
 					    // give 128 + 128 − ((16384 + 255) >> 8) = 192. It must be computed after
 					    // the colour channels, because they read the old destination alpha.
@@ -244,9 +244,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					    int dstAlbhaRate = sourceAlpha * alpha;
 
-					    red = (byte)((dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255) >> 8);
-					    green = (byte)((dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255) >> 8);
-					    blue = (byte)((dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255) >> 8);
+					    red = (byte)((sourceRed == 0 || dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : System.Math.Min(sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255, 0xffff)) >> 8);
+					    green = (byte)((sourceGreen == 0 || dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : System.Math.Min(sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255, 0xffff)) >> 8);
+					    blue = (byte)((sourceBlue == 0 || dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : System.Math.Min(sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255, 0xffff)) >> 8);
 					    alpha = (byte)(sourceAlpha + alpha - ((sourceAlpha * alpha + 255) >> 8));
 					    
 						wrapperHeader[syncObjectCollection + i] = (alpha << 24) + (red << 16) + (green << 8) + blue;
@@ -307,9 +307,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					    int dstAlbhaRate = sourceAlpha * alpha;
 
-					    red = (byte)((dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255) >> 8);
-					    green = (byte)((dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255) >> 8);
-					    blue = (byte)((dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255) >> 8);
+					    red = (byte)((sourceRed == 0 || dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : System.Math.Min(sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255, 0xffff)) >> 8);
+					    green = (byte)((sourceGreen == 0 || dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : System.Math.Min(sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255, 0xffff)) >> 8);
+					    blue = (byte)((sourceBlue == 0 || dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : System.Math.Min(sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255, 0xffff)) >> 8);
 					    alpha = (byte)(sourceAlpha + alpha - ((sourceAlpha * alpha + 255) >> 8));
 
 						wrapperHeader[syncObjectCollection + 4 * i] = red;
@@ -369,9 +369,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					    int dstAlbhaRate = sourceAlpha * alpha;
 
-					    red = (byte)((dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255) >> 8);
-					    green = (byte)((dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255) >> 8);
-					    blue = (byte)((dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255) >> 8);
+					    red = (byte)((sourceRed == 0 || dstRed + srcRed <= dstAlbhaRate ? sourceRed * sourceInverseAlpha + red * inverseCoverage : System.Math.Min(sourceAlpha * (dstRed + srcRed - dstAlbhaRate) / sourceRed + sourceRed * sourceInverseAlpha + red * inverseCoverage + 255, 0xffff)) >> 8);
+					    green = (byte)((sourceGreen == 0 || dstGreen + srcGreen <= dstAlbhaRate ? sourceGreen * sourceInverseAlpha + green * inverseCoverage : System.Math.Min(sourceAlpha * (dstGreen + srcGreen - dstAlbhaRate) / sourceGreen + sourceGreen * sourceInverseAlpha + green * inverseCoverage + 255, 0xffff)) >> 8);
+					    blue = (byte)((sourceBlue == 0 || dstBlue + srcBlue <= dstAlbhaRate ? sourceBlue * sourceInverseAlpha + blue * inverseCoverage : System.Math.Min(sourceAlpha * (dstBlue + srcBlue - dstAlbhaRate) / sourceBlue + sourceBlue * sourceInverseAlpha + blue * inverseCoverage + 255, 0xffff)) >> 8);
 					    alpha = (byte)(sourceAlpha + alpha - ((sourceAlpha * alpha + 255) >> 8));
 						
 						wrapperHeader[syncObjectCollection + 4 * i] = red;
@@ -648,7 +648,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					    int dstAlbhaRate = sourceAlpha * alpha;
 
-					    value = (byte)((dstValue + srcValue <= dstAlbhaRate ? sourceValue * sourceInverseAlpha + value * inverseCoverage : sourceAlpha * (dstValue + srcValue - dstAlbhaRate) / sourceValue + sourceValue * sourceInverseAlpha + value * inverseCoverage + 255) >> 8);
+					    value = (byte)((sourceValue == 0 || dstValue + srcValue <= dstAlbhaRate ? sourceValue * sourceInverseAlpha + value * inverseCoverage : System.Math.Min(sourceAlpha * (dstValue + srcValue - dstAlbhaRate) / sourceValue + sourceValue * sourceInverseAlpha + value * inverseCoverage + 255, 0xffff)) >> 8);
 						// Same alpha union as the colour paths, computed after the value so the
 						// value uses the old destination alpha.
 						alpha = (byte)(sourceAlpha + alpha - ((sourceAlpha * alpha + 255) >> 8));
@@ -699,7 +699,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 					    int dstAlbhaRate = sourceAlpha * alpha;
 
-					    value = (byte)((dstValue + srcValue <= dstAlbhaRate ? sourceValue * sourceInverseAlpha + value * inverseCoverage : sourceAlpha * (dstValue + srcValue - dstAlbhaRate) / sourceValue + sourceValue * sourceInverseAlpha + value * inverseCoverage + 255) >> 8);
+					    value = (byte)((sourceValue == 0 || dstValue + srcValue <= dstAlbhaRate ? sourceValue * sourceInverseAlpha + value * inverseCoverage : System.Math.Min(sourceAlpha * (dstValue + srcValue - dstAlbhaRate) / sourceValue + sourceValue * sourceInverseAlpha + value * inverseCoverage + 255, 0xffff)) >> 8);
 						alpha = (byte)(sourceAlpha + alpha - ((sourceAlpha * alpha + 255) >> 8));
 
 						wrapperHeader[syncObjectCollection + 2 * i] = value;

@@ -73,8 +73,8 @@ namespace MivaFen.Render.Xamarin.iOS
                     // weighted colours are kept. Otherwise the excess, scaled by alpha and divided
                     // by the source channel, is added with a rounding bias. The division needs the
                     // source channel to be nonzero there.
-                    b = (byte) (((dbm + sbm) <= dama ? r * sa + b * sp : alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255) >> 8);
-                    c = (byte) (((dcm + scm) <= dama ? g * sa + c * sp : alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255) >> 8);
+                    b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
+                    c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
                     d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
                     // Union of alphas in 8-bit form. With 128 and 128, 128+128-((16384+255)>>8)
                     // gives 192.
@@ -131,8 +131,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int dama = alpha * a;
 
-                b = (byte) (((dbm + sbm) <= dama ? r * sa + b * sp : alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255) >> 8);
-                c = (byte) (((dcm + scm) <= dama ? g * sa + c * sp : alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255) >> 8);
+                b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
+                c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
                 d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
                 a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                 destination[destinationOffset + i] = (a << 24) | (b << 16) | (c << 8) | (d);
@@ -187,8 +187,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     int dama = alpha * a;
 
-                    b = (byte) (((dbm + sbm) <= dama ? r * sa + b * sp : alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255) >> 8);
-                    c = (byte) (((dcm + scm) <= dama ? g * sa + c * sp : alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255) >> 8);
+                    b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
+                    c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
                     d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
                     a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                     destination[destinationOffset + 4 * i] = b;
@@ -246,8 +246,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int dama = alpha * a;
 
-                b = (byte) (((dbm + sbm) <= dama ? r * sa + b * sp : alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255) >> 8);
-                c = (byte) (((dcm + scm) <= dama ? g * sa + c * sp : alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255) >> 8);
+                b = (byte) ((r == 0 || (dbm + sbm) <= dama ? r * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / r + r * sa + b * sp + 255, 0xffff)) >> 8);
+                c = (byte) ((g == 0 || (dcm + scm) <= dama ? g * sa + c * sp : System.Math.Min(alpha * (dcm + scm - dama) / g + g * sa + c * sp + 255, 0xffff)) >> 8);
                 d = (byte) (((ddm + sdm) <= dama ? b2 * sa + d * sp : alpha * (ddm + sdm - dama) / b2 + b2 * sa + d * sp + 255) >> 8);
                 a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                 destination[destinationOffset + 4 * i] = b;
@@ -504,7 +504,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     int dama = alpha * a;
 
-                    b = (byte) (((dbm + sbm) <= dama ? g * sa + b * sp : alpha * (dbm + sbm - dama) / g + g * sa + b * sp + 255) >> 8);
+                    b = (byte) ((g == 0 || (dbm + sbm) <= dama ? g * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / g + g * sa + b * sp + 255, 0xffff)) >> 8);
                     a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                     destination[destinationOffset + 2 * i] = b;
                     destination[destinationOffset + 2 * i + 1] = a;
@@ -550,7 +550,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 int dama = alpha * a;
 
-                b = (byte) (((dbm + sbm) <= dama ? g * sa + b * sp : alpha * (dbm + sbm - dama) / g + g * sa + b * sp + 255) >> 8);
+                b = (byte) ((g == 0 || (dbm + sbm) <= dama ? g * sa + b * sp : System.Math.Min(alpha * (dbm + sbm - dama) / g + g * sa + b * sp + 255, 0xffff)) >> 8);
                 a = (byte) (alpha + a - ((alpha * a + 0xFF) >> 8));
                 destination[destinationOffset + 2 * i] = b;
                 destination[destinationOffset + 2 * i + 1] = a;

@@ -53,9 +53,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             int srcGreenScaled = srcGreen * destAlpha;
                             int srcBlueScaled = srcBlue * destAlpha;
                             int alphaProduct = srcAlpha * destAlpha;
-                            destRed = (byte)(srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255 >> 8);
-                            destGreen = (byte)(srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255 >> 8);
-                            destBlue = (byte)(srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255 >> 8);
+                            destRed = (byte)(srcRed == 0 || srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff) >> 8);
+                            destGreen = (byte)(srcGreen == 0 || srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff) >> 8);
+                            destBlue = (byte)(srcBlue == 0 || srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff) >> 8);
                             // Result alpha is sa+da-sa*da in bytes. For example, 128 and 128 give
                             // 256-64 = 192, and 255 and 255 give 255, so the value always fits in
                             // a byte.
@@ -99,9 +99,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         int srcGreenScaled = srcGreen * destAlpha;
                         int srcBlueScaled = srcBlue * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destRed = (byte)(srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255 >> 8);
-                        destGreen = (byte)(srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255 >> 8);
-                        destBlue = (byte)(srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255 >> 8);
+                        destRed = (byte)(srcRed == 0 || srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff) >> 8);
+                        destGreen = (byte)(srcGreen == 0 || srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff) >> 8);
+                        destBlue = (byte)(srcBlue == 0 || srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + index] = (destAlpha << 24) + (destRed << 16) + (destGreen << 8) + destBlue;
                     }
@@ -143,9 +143,9 @@ namespace MivaFen.Render.Xamarin.iOS
                             int srcGreenScaled = srcGreen * destAlpha;
                             int srcBlueScaled = srcBlue * destAlpha;
                             int alphaProduct = srcAlpha * destAlpha;
-                            destRed = (byte)(srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255 >> 8);
-                            destGreen = (byte)(srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255 >> 8);
-                            destBlue = (byte)(srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255 >> 8);
+                            destRed = (byte)(srcRed == 0 || srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff) >> 8);
+                            destGreen = (byte)(srcGreen == 0 || srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff) >> 8);
+                            destBlue = (byte)(srcBlue == 0 || srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff) >> 8);
                             destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                             destination[destinationOffset + 4 * index + 0] = destRed;
                             destination[destinationOffset + 4 * index + 1] = destGreen;
@@ -189,9 +189,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         int srcGreenScaled = srcGreen * destAlpha;
                         int srcBlueScaled = srcBlue * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destRed = (byte)(srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255 >> 8);
-                        destGreen = (byte)(srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255 >> 8);
-                        destBlue = (byte)(srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255 >> 8);
+                        destRed = (byte)(srcRed == 0 || srcRedScaled + destRedScaled <= alphaProduct ? srcRed * invDestAlpha + destRed * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcRedScaled + destRedScaled - alphaProduct) / srcRed + srcRed * invDestAlpha + destRed * invSrcAlpha + 255, 0xffff) >> 8);
+                        destGreen = (byte)(srcGreen == 0 || srcGreenScaled + destGreenScaled <= alphaProduct ? srcGreen * invDestAlpha + destGreen * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGreenScaled + destGreenScaled - alphaProduct) / srcGreen + srcGreen * invDestAlpha + destGreen * invSrcAlpha + 255, 0xffff) >> 8);
+                        destBlue = (byte)(srcBlue == 0 || srcBlueScaled + destBlueScaled <= alphaProduct ? srcBlue * invDestAlpha + destBlue * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcBlueScaled + destBlueScaled - alphaProduct) / srcBlue + srcBlue * invDestAlpha + destBlue * invSrcAlpha + 255, 0xffff) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + 4 * index + 0] = destRed;
                         destination[destinationOffset + 4 * index + 1] = destGreen;
@@ -393,7 +393,7 @@ namespace MivaFen.Render.Xamarin.iOS
                             int destGrayScaled = destGray * srcAlpha;
                             int srcGrayScaled = srcGray * destAlpha;
                             int alphaProduct = srcAlpha * destAlpha;
-                            destGray = (byte)(srcGrayScaled + destGrayScaled <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha >> 8 : srcAlpha * (srcGrayScaled + destGrayScaled - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255 >> 8);
+                            destGray = (byte)(srcGray == 0 || srcGrayScaled + destGrayScaled <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGrayScaled + destGrayScaled - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff) >> 8);
                             destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                             destination[destinationOffset + 2 * index + 0] = destGray;
                             destination[destinationOffset + 2 * index + 1] = destAlpha;
@@ -430,7 +430,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         int destGrayScaled = destGray * srcAlpha;
                         int srcGrayScaled = srcGray * destAlpha;
                         int alphaProduct = srcAlpha * destAlpha;
-                        destGray = (byte)(srcGrayScaled + destGrayScaled <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha >> 8 : srcAlpha * (srcGrayScaled + destGrayScaled - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255 >> 8);
+                        destGray = (byte)(srcGray == 0 || srcGrayScaled + destGrayScaled <= alphaProduct ? srcGray * invDestAlpha + destGray * invSrcAlpha >> 8 : System.Math.Min(srcAlpha * (srcGrayScaled + destGrayScaled - alphaProduct) / srcGray + srcGray * invDestAlpha + destGray * invSrcAlpha + 255, 0xffff) >> 8);
                         destAlpha = (byte)(srcAlpha + destAlpha - (srcAlpha * destAlpha + 255 >> 8));
                         destination[destinationOffset + 2 * index + 0] = destGray;
                         destination[destinationOffset + 2 * index + 1] = destAlpha;

@@ -64,11 +64,11 @@ namespace MivaFen.Render.Xamarin.iOS
 				alphaProduct = srcA * dstA;
 				// The division by the source channel is reached only when s*Da + d*Sa > Sa*Da.
 				// With Sa > 0 that needs s > 0 or d > 0, so a zero source channel with a nonzero
-				// destination channel divides by zero. The byte cast keeps only the low 8 bits of
-				// values over 65535.
-				dstR = (byte)((((srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : ((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff)) >> 8);
-				dstG = (byte)((((srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : ((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff)) >> 8);
-				dstB = (byte)((((srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : ((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff)) >> 8);
+				// destination channel takes the first branch instead of dividing. Values over 65535
+				// are clamped before the byte cast.
+				dstR = (byte)(((srcR == 0 || (srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : System.Math.Min((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstG = (byte)(((srcG == 0 || (srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : System.Math.Min((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstB = (byte)(((srcB == 0 || (srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : System.Math.Min((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff, 0xffff)) >> 8);
 				// Output alpha is a + b - ab/255, rounded up by the + 255; 128 over 128 gives 128
 				// + 128 - 64 = 192.
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
@@ -118,9 +118,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				srcTermG = srcG * dstA;
 				srcTermB = srcB * dstA;
 				alphaProduct = srcA * dstA;
-				dstR = (byte)((((srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : ((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff)) >> 8);
-				dstG = (byte)((((srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : ((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff)) >> 8);
-				dstB = (byte)((((srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : ((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff)) >> 8);
+				dstR = (byte)(((srcR == 0 || (srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : System.Math.Min((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstG = (byte)(((srcG == 0 || (srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : System.Math.Min((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstB = (byte)(((srcB == 0 || (srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : System.Math.Min((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff, 0xffff)) >> 8);
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
 				destination[destinationOffset + i] = (dstA << 0x18) + (dstR << 0x10) + (dstG << 8) + dstB;
 			}
@@ -170,9 +170,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				srcTermG = srcG * dstA;
 				srcTermB = srcB * dstA;
 				alphaProduct = srcA * dstA;
-				dstR = (byte)((((srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : ((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff)) >> 8);
-				dstG = (byte)((((srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : ((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff)) >> 8);
-				dstB = (byte)((((srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : ((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff)) >> 8);
+				dstR = (byte)(((srcR == 0 || (srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : System.Math.Min((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstG = (byte)(((srcG == 0 || (srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : System.Math.Min((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstB = (byte)(((srcB == 0 || (srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : System.Math.Min((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff, 0xffff)) >> 8);
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
 				destination[destinationOffset + (i << 2)] = dstR;
 				destination[destinationOffset + ((i * 4) + 1)] = dstG;
@@ -222,9 +222,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				srcTermG = srcG * dstA;
 				srcTermB = srcB * dstA;
 				alphaProduct = srcA * dstA;
-				dstR = (byte)((((srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : ((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff)) >> 8);
-				dstG = (byte)((((srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : ((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff)) >> 8);
-				dstB = (byte)((((srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : ((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff)) >> 8);
+				dstR = (byte)(((srcR == 0 || (srcTermR + dstTermR) <= alphaProduct) ? ((srcR * invDstA) + (dstR * invSrcA)) : System.Math.Min((((srcA * ((srcTermR + dstTermR) - alphaProduct)) / srcR) + (srcR * invDstA)) + (dstR * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstG = (byte)(((srcG == 0 || (srcTermG + dstTermG) <= alphaProduct) ? ((srcG * invDstA) + (dstG * invSrcA)) : System.Math.Min((((srcA * ((srcTermG + dstTermG) - alphaProduct)) / srcG) + (srcG * invDstA)) + (dstG * invSrcA) + 0xff, 0xffff)) >> 8);
+				dstB = (byte)(((srcB == 0 || (srcTermB + dstTermB) <= alphaProduct) ? ((srcB * invDstA) + (dstB * invSrcA)) : System.Math.Min((((srcA * ((srcTermB + dstTermB) - alphaProduct)) / srcB) + (srcB * invDstA)) + (dstB * invSrcA) + 0xff, 0xffff)) >> 8);
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
 				destination[destinationOffset + (i << 2)] = dstR;
 				destination[destinationOffset + ((i * 4) + 1)] = dstG;
@@ -442,7 +442,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				dstTerm = dstGray * srcA;
 				srcTerm = srcGray * dstA;
 				alphaProduct = srcA * dstA;
-				dstGray = (byte)((((srcTerm + dstTerm) <= alphaProduct) ? ((srcGray * invDstA) + (dstGray * invSrcA)) : ((((srcA * ((srcTerm + dstTerm) - alphaProduct)) / srcGray) + (srcGray * invDstA)) + (dstGray * invSrcA) + 0xff)) >> 8);
+				dstGray = (byte)(((srcGray == 0 || (srcTerm + dstTerm) <= alphaProduct) ? ((srcGray * invDstA) + (dstGray * invSrcA)) : System.Math.Min((((srcA * ((srcTerm + dstTerm) - alphaProduct)) / srcGray) + (srcGray * invDstA)) + (dstGray * invSrcA) + 0xff, 0xffff)) >> 8);
 				// The destination alpha is updated after the grey value, because the grey formula
 				// needs the old alpha.
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
@@ -478,7 +478,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				dstTerm = dstGray * srcA;
 				srcTerm = srcGray * dstA;
 				alphaProduct = srcA * dstA;
-				dstGray = (byte)((((srcTerm + dstTerm) <= alphaProduct) ? ((srcGray * invDstA) + (dstGray * invSrcA)) : ((((srcA * ((srcTerm + dstTerm) - alphaProduct)) / srcGray) + (srcGray * invDstA)) + (dstGray * invSrcA) + 0xff)) >> 8);
+				dstGray = (byte)(((srcGray == 0 || (srcTerm + dstTerm) <= alphaProduct) ? ((srcGray * invDstA) + (dstGray * invSrcA)) : System.Math.Min((((srcA * ((srcTerm + dstTerm) - alphaProduct)) / srcGray) + (srcGray * invDstA)) + (dstGray * invSrcA) + 0xff, 0xffff)) >> 8);
 				dstA = (byte)(srcA + dstA - ((((srcA * dstA) + 0xff)) >> 8));
 				destination[destinationOffset + (i << 1)] = dstGray;
 				destination[destinationOffset + ((i * 2) + 1)] = dstA;

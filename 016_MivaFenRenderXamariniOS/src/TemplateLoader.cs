@@ -44,11 +44,11 @@ namespace MivaFen.Render.Xamarin.iOS
 							// When the summed source and destination products reach no further
 							// than the alpha product, only the uncovered terms are kept; otherwise
 							// the burn term divides by the source channel, which is not zero here
-							// because a zero channel gives zero and takes the first branch. The
+							// because a zero channel takes the first branch. The
 							// sum plus 255 is shifted by 8 to scale back to a byte.
-							b = (byte)(((au + ai <= aa) ? f * ac + b * ay : e * (au + ai - aa) / f + (f * ac + b * ay) + 255) >> 8);
-							c = (byte)(((aw + ag <= aa) ? g * ac + c * ay : e * (aw + ag - aa) / g + (g * ac + c * ay) + 255) >> 8);
-							d = (byte)(((av + af <= aa) ? h * ac + d * ay : e * (av + af - aa) / h + (h * ac + d * ay) + 255) >> 8);
+							b = (byte)(((f == 0 || au + ai <= aa) ? f * ac + b * ay : System.Math.Min(e * (au + ai - aa) / f + (f * ac + b * ay) + 255, 0xffff)) >> 8);
+							c = (byte)(((g == 0 || aw + ag <= aa) ? g * ac + c * ay : System.Math.Min(e * (aw + ag - aa) / g + (g * ac + c * ay) + 255, 0xffff)) >> 8);
+							d = (byte)(((h == 0 || av + af <= aa) ? h * ac + d * ay : System.Math.Min(e * (av + af - aa) / h + (h * ac + d * ay) + 255, 0xffff)) >> 8);
 							// Result alpha is union coverage s + a - s*a, e.g. 128 and 128 give
 							// 256 - 64 = 192.
 							a = (byte)(e + a - ((e * a + 255) >> 8));
@@ -89,9 +89,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						int av = h * a;
 						int aa = e * a;
 
-						b = (byte)(((au + ai <= aa) ? f * ac + b * ay : e * (au + ai - aa) / f + (f * ac + b * ay) + 255) >> 8);
-						c = (byte)(((aw + ag <= aa) ? g * ac + c * ay : e * (aw + ag - aa) / g + (g * ac + c * ay) + 255) >> 8);
-						d = (byte)(((av + af <= aa) ? h * ac + d * ay : e * (av + af - aa) / h + (h * ac + d * ay) + 255) >> 8);
+						b = (byte)(((f == 0 || au + ai <= aa) ? f * ac + b * ay : System.Math.Min(e * (au + ai - aa) / f + (f * ac + b * ay) + 255, 0xffff)) >> 8);
+						c = (byte)(((g == 0 || aw + ag <= aa) ? g * ac + c * ay : System.Math.Min(e * (aw + ag - aa) / g + (g * ac + c * ay) + 255, 0xffff)) >> 8);
+						d = (byte)(((h == 0 || av + af <= aa) ? h * ac + d * ay : System.Math.Min(e * (av + af - aa) / h + (h * ac + d * ay) + 255, 0xffff)) >> 8);
 						a = (byte)(e + a - ((e * a + 255) >> 8));
 						uriCollection [containerCache + i] = (a << 24) + (b << 16) + (c << 8) + d;
 					}
@@ -130,9 +130,9 @@ namespace MivaFen.Render.Xamarin.iOS
 							int av = h * a;
 							int aa = e * a;
 
-							b = (byte)(((au + ai <= aa) ? f * ac + b * ay : e * (au + ai - aa) / f + (f * ac + b * ay) + 255) >> 8);
-							c = (byte)(((aw + ag <= aa) ? g * ac + c * ay : e * (aw + ag - aa) / g + (g * ac + c * ay) + 255) >> 8);
-							d = (byte)(((av + af <= aa) ? h * ac + d * ay : e * (av + af - aa) / h + (h * ac + d * ay) + 255) >> 8);
+							b = (byte)(((f == 0 || au + ai <= aa) ? f * ac + b * ay : System.Math.Min(e * (au + ai - aa) / f + (f * ac + b * ay) + 255, 0xffff)) >> 8);
+							c = (byte)(((g == 0 || aw + ag <= aa) ? g * ac + c * ay : System.Math.Min(e * (aw + ag - aa) / g + (g * ac + c * ay) + 255, 0xffff)) >> 8);
+							d = (byte)(((h == 0 || av + af <= aa) ? h * ac + d * ay : System.Math.Min(e * (av + af - aa) / h + (h * ac + d * ay) + 255, 0xffff)) >> 8);
 							a = (byte)(e + a - ((e * a + 255) >> 8));
 							uriCollection [containerCache + 4 * i] = b;
 							uriCollection [containerCache + 4 * i + 1] = c;
@@ -171,9 +171,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						int av = h * a;
 						int aa = e * a;
 
-						b = (byte)(((au + ai <= aa) ? f * ac + b * ay : e * (au + ai - aa) / f + (f * ac + b * ay) + 255) >> 8);
-						c = (byte)(((aw + ag <= aa) ? g * ac + c * ay : e * (aw + ag - aa) / g + (g * ac + c * ay) + 255) >> 8);
-						d = (byte)(((av + af <= aa) ? h * ac + d * ay : e * (av + af - aa) / h + (h * ac + d * ay) + 255) >> 8);
+						b = (byte)(((f == 0 || au + ai <= aa) ? f * ac + b * ay : System.Math.Min(e * (au + ai - aa) / f + (f * ac + b * ay) + 255, 0xffff)) >> 8);
+						c = (byte)(((g == 0 || aw + ag <= aa) ? g * ac + c * ay : System.Math.Min(e * (aw + ag - aa) / g + (g * ac + c * ay) + 255, 0xffff)) >> 8);
+						d = (byte)(((h == 0 || av + af <= aa) ? h * ac + d * ay : System.Math.Min(e * (av + af - aa) / h + (h * ac + d * ay) + 255, 0xffff)) >> 8);
 						a = (byte)(e + a - ((e * a + 255) >> 8));
 						uriCollection [containerCache + 4 * i] = b;
 						uriCollection [containerCache + 4 * i + 1] = c;
@@ -359,7 +359,7 @@ namespace MivaFen.Render.Xamarin.iOS
 							int af = d * a;
 							int aa = c * a;
 
-							b = (byte)(((af + ai <= aa) ? d * ac + b * ay : c * (af + ai - aa) / d + (d * ac + b * ay) + 255) >> 8);
+							b = (byte)(((d == 0 || af + ai <= aa) ? d * ac + b * ay : System.Math.Min(c * (af + ai - aa) / d + (d * ac + b * ay) + 255, 0xffff)) >> 8);
 							// Alpha is updated after the colour, because the colour formula uses
 							// the old destination alpha.
 							a = (byte)(c + a - ((c * a + 255) >> 8));
@@ -396,7 +396,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						int af = d * a;
 						int aa = c * a;
 
-						b = (byte)(((af + ai <= aa) ? d * ac + b * ay : c * (af + ai - aa) / d + (d * ac + b * ay) + 255) >> 8);
+						b = (byte)(((d == 0 || af + ai <= aa) ? d * ac + b * ay : System.Math.Min(c * (af + ai - aa) / d + (d * ac + b * ay) + 255, 0xffff)) >> 8);
 						a = (byte)(c + a - ((c * a + 255) >> 8));
 						uriCollection [containerCache + 2 * i] = b;
 						uriCollection [containerCache + 2 * i + 1] = a;

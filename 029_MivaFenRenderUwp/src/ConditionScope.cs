@@ -59,9 +59,9 @@ namespace MivaFen.Render.Uwp
                     // When the sum stays within the alpha product only the non-overlap terms are
                     // kept; otherwise the excess is scaled and divided by the source channel. The
                     // +0xFF and >>8 approximate division by 255.
-                    r = (byte)(((DstRa + SrcRa <= DstA ? (sourceRed * iA) + (r * iSourceAlpha) : (sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iA) + (r * iSourceAlpha) + 0xFF)) >> 8));
-                    g = (byte)(((DstGa + SrcGa <= DstA ? (sourceGreen * iA) + (g * iSourceAlpha) : (sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iA) + (g * iSourceAlpha) + 0xFF)) >> 8));
-                    b = (byte)(((DstBa + SrcBa <= DstA ? (sourceBlue * iA) + (b * iSourceAlpha) : (sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iA) + (b * iSourceAlpha) + 0xFF)) >> 8));
+                    r = (byte)(((sourceRed == 0 || DstRa + SrcRa <= DstA ? (sourceRed * iA) + (r * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iA) + (r * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                    g = (byte)(((sourceGreen == 0 || DstGa + SrcGa <= DstA ? (sourceGreen * iA) + (g * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iA) + (g * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                    b = (byte)(((sourceBlue == 0 || DstBa + SrcBa <= DstA ? (sourceBlue * iA) + (b * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iA) + (b * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                     // Union alpha in integer form: 128 and 128 give 128 + 128 - ((16384 + 255) >>
                     // 8) = 256 - 64 = 192.
                     a = (byte)(sourceAlpha + a - ((sourceAlpha * a + 0xFF) >> 8));
@@ -118,9 +118,9 @@ namespace MivaFen.Render.Uwp
                 int DstBa = sourceBlue * chnialpha;
                 int DstA = sourceAlpha * chnialpha;
 
-                chnibr = (byte)(((DstRa + SrcRa <= DstA ? (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) : (sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) + 0xFF)) >> 8));
-                chnibg = (byte)(((DstGa + SrcGa <= DstA ? (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) : (sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) + 0xFF)) >> 8));
-                chnibb = (byte)(((DstBa + SrcBa <= DstA ? (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) : (sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) + 0xFF)) >> 8));
+                chnibr = (byte)(((sourceRed == 0 || DstRa + SrcRa <= DstA ? (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                chnibg = (byte)(((sourceGreen == 0 || DstGa + SrcGa <= DstA ? (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                chnibb = (byte)(((sourceBlue == 0 || DstBa + SrcBa <= DstA ? (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                 // Kept as int and shifted into the top byte; alpha never exceeds 255 because a + b
                 // - ab/255 stays within range for byte inputs.
                 chnialpha = sourceAlpha + chnialpha - ((sourceAlpha * chnialpha + 0xFF) >> 8);
@@ -173,9 +173,9 @@ namespace MivaFen.Render.Uwp
                     int DstBa = sourceBlue * a;
                     int DstA = sourceAlpha * a;
 
-                    r = (byte)(((DstRa + SrcRa <= DstA ? (sourceRed * iA) + (r * iSourceAlpha) : (sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iA) + (r * iSourceAlpha) + 0xFF)) >> 8));
-                    g = (byte)(((DstGa + SrcGa <= DstA ? (sourceGreen * iA) + (g * iSourceAlpha) : (sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iA) + (g * iSourceAlpha) + 0xFF)) >> 8));
-                    b = (byte)(((DstBa + SrcBa <= DstA ? (sourceBlue * iA) + (b * iSourceAlpha) : (sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iA) + (b * iSourceAlpha) + 0xFF)) >> 8));
+                    r = (byte)(((sourceRed == 0 || DstRa + SrcRa <= DstA ? (sourceRed * iA) + (r * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iA) + (r * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                    g = (byte)(((sourceGreen == 0 || DstGa + SrcGa <= DstA ? (sourceGreen * iA) + (g * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iA) + (g * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                    b = (byte)(((sourceBlue == 0 || DstBa + SrcBa <= DstA ? (sourceBlue * iA) + (b * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iA) + (b * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                     a = (byte)(sourceAlpha + a - ((sourceAlpha * a + 0xFF) >> 8));
 
                     channelCaps[channelCapsIndex + 4 * rowIndex] = r;
@@ -232,9 +232,9 @@ namespace MivaFen.Render.Uwp
                 int DstBa = sourceBlue * chnialpha;
                 int DstA = sourceAlpha * chnialpha;
 
-                chnibr = (byte)(((DstRa + SrcRa <= DstA ? (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) : (sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) + 0xFF)) >> 8));
-                chnibg = (byte)(((DstGa + SrcGa <= DstA ? (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) : (sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) + 0xFF)) >> 8));
-                chnibb = (byte)(((DstBa + SrcBa <= DstA ? (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) : (sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) + 0xFF)) >> 8));
+                chnibr = (byte)(((sourceRed == 0 || DstRa + SrcRa <= DstA ? (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstRa + SrcRa - DstA) / sourceRed + (sourceRed * iBackdropAlpha) + (chnibr * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                chnibg = (byte)(((sourceGreen == 0 || DstGa + SrcGa <= DstA ? (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstGa + SrcGa - DstA) / sourceGreen + (sourceGreen * iBackdropAlpha) + (chnibg * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
+                chnibb = (byte)(((sourceBlue == 0 || DstBa + SrcBa <= DstA ? (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstBa + SrcBa - DstA) / sourceBlue + (sourceBlue * iBackdropAlpha) + (chnibb * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                 chnialpha = (byte)(sourceAlpha + chnialpha - ((sourceAlpha * chnialpha + 0xFF) >> 8));
 
                 channelCaps[channelCapsIndex + 4 * rowIndex] = chnibr;
@@ -475,7 +475,7 @@ namespace MivaFen.Render.Uwp
                     int DstRa = sourceValue * backdropAlpha;
                     int DstA = sourceAlpha * backdropAlpha;
 
-                    backdrop = (byte)(((DstRa + SrcRa <= DstA ? (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) : (sourceAlpha * (DstRa + SrcRa - DstA) / sourceValue + (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) + 0xFF)) >> 8));
+                    backdrop = (byte)(((sourceValue == 0 || DstRa + SrcRa <= DstA ? (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) : System.Math.Min(sourceAlpha * (DstRa + SrcRa - DstA) / sourceValue + (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                     // The alpha is updated after the value because the value formula needs the
                     // backdrop alpha it had before this blend.
                     backdropAlpha = (byte)(sourceAlpha + backdropAlpha - ((sourceAlpha * backdropAlpha + 0xFF) >> 8));
@@ -518,7 +518,7 @@ namespace MivaFen.Render.Uwp
                     int DstRa = sourceValue * backdropAlpha;
                     int DstA = rowPixelAlpha * backdropAlpha;
 
-                    backdrop = (byte)(((DstRa + SrcRa <= DstA ? (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) : (rowPixelAlpha * (DstRa + SrcRa - DstA) / sourceValue + (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) + 0xFF)) >> 8));
+                    backdrop = (byte)(((sourceValue == 0 || DstRa + SrcRa <= DstA ? (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) : System.Math.Min(rowPixelAlpha * (DstRa + SrcRa - DstA) / sourceValue + (sourceValue * iBackdropAlpha) + (backdrop * iSourceAlpha) + 0xFF, 0xffff)) >> 8));
                     backdropAlpha = (byte)(rowPixelAlpha + backdropAlpha - ((rowPixelAlpha * backdropAlpha + 0xFF) >> 8));
                     
                     connectionList[connectionListIndex + 2 * rowIndex] = backdrop;

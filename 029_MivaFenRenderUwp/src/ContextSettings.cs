@@ -61,13 +61,13 @@ namespace MivaFen.Render.Uwp
 						// first branch. The +255 rounds the >>8 back into byte range.
 						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
-							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255, 0xffff ) ) >> 8 );
 						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
-							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255, 0xffff ) ) >> 8 );
 						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
-							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						// Union of alphas: sa + da - sa*da/255, rounded. For example, 128 and 128
 						// give 256 - (16384+255>>8) = 256 - 64 = 192.
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
@@ -118,13 +118,13 @@ namespace MivaFen.Render.Uwp
 
 						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
-							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255, 0xffff ) ) >> 8 );
 						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
-							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255, 0xffff ) ) >> 8 );
 						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
-							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
 						keywordsSet[ handlerInstance + i ] = ( sourceAlpha << 24 ) + ( destinationRed << 16 ) + ( destinationGreen << 8 ) + destinationBlue;
 					}
@@ -172,13 +172,13 @@ namespace MivaFen.Render.Uwp
 
 						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
-							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255, 0xffff ) ) >> 8 );
 						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
-							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255, 0xffff ) ) >> 8 );
 						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
-							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
 						keywordsSet[ handlerInstance + 4 * i ] = destinationRed;
 						keywordsSet[ handlerInstance + 4 * i + 1 ] = destinationGreen;
@@ -228,13 +228,13 @@ namespace MivaFen.Render.Uwp
 
 						destinationRed = ( byte ) ( ( destinationBlueMul == 0 || crdr + dbm <= alpha
 							? destinationBlueMul * dsa + destinationRed * ssa
-							: sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( crdr + dbm - alpha ) / destinationBlueMul + destinationBlueMul * dsa + destinationRed * ssa + 255, 0xffff ) ) >> 8 );
 						destinationGreen = ( byte ) ( ( destinationGreenMul == 0 || cbdb + dgm <= alpha
 							? destinationGreenMul * dsa + destinationGreen * ssa
-							: sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cbdb + dgm - alpha ) / destinationGreenMul + destinationGreenMul * dsa + destinationGreen * ssa + 255, 0xffff ) ) >> 8 );
 						destinationBlue = ( byte ) ( ( destinationRedMul == 0 || csda + drm <= alpha
 							? destinationRedMul * dsa + destinationBlue * ssa
-							: sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( csda + drm - alpha ) / destinationRedMul + destinationRedMul * dsa + destinationBlue * ssa + 255, 0xffff ) ) >> 8 );
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
 						keywordsSet[ handlerInstance + 4 * i ] = destinationRed;
 						keywordsSet[ handlerInstance + 4 * i + 1 ] = destinationGreen;
@@ -477,7 +477,7 @@ namespace MivaFen.Render.Uwp
 						int alpha = sourceAlphaMul * sourceAlpha;
 						destinationAlpha = ( byte ) ( ( destinationAlphaMul == 0 || cdsa + ddm <= alpha
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
-							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255, 0xffff ) ) >> 8 );
 						// Computed after the colour step, because the colour step must use the old
 						// destination alpha.
 						sourceAlpha = ( byte ) ( sourceAlphaMul + sourceAlpha - ( sourceAlphaMul * sourceAlpha + 255 >> 8 ) );
@@ -522,7 +522,7 @@ namespace MivaFen.Render.Uwp
 
 						destinationAlpha = ( byte ) ( ( destinationAlphaMul == 0 || cdsa + ddm <= alpha
 							? destinationAlphaMul * dsa + destinationAlpha * ssa
-							: sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255 ) >> 8 );
+							: System.Math.Min( sourceAlphaMul * ( cdsa + ddm - alpha ) / destinationAlphaMul + destinationAlphaMul * dsa + destinationAlpha * ssa + 255, 0xffff ) ) >> 8 );
 						// Alpha is updated only after the gray value, because the gray formula
 						// reads the previous alpha.
 						sa = ( byte ) ( sourceAlphaMul + sa - ( sourceAlphaMul * sa + 255 >> 8 ) );

@@ -81,9 +81,9 @@ namespace MivaFen.Render.Uwp
                         // srcAlpha*destAlpha, the result is the plain cross-weighted sum.
                         // Otherwise an extra term is added: srcAlpha times the excess, divided by
                         // the source channel.
-                        pixelRed = (Byte)(((sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : ((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelBlue = (Byte)(((sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : ((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelRed = (Byte)(((sourceRed == 0 || sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelBlue = (Byte)(((sourceBlue == 0 || sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         // Alpha union a+b-ab: source 100 over destination 200 gives
                         // 100+200-((20000+255)>>8) = 300-79 = 221.
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));
@@ -151,9 +151,9 @@ namespace MivaFen.Render.Uwp
                         sourceGreenTmp = sourceGreen * pixelAlpha;
                         sourceBlueTmp = sourceBlue * pixelAlpha;
                         pixelAlphaTmp = sourceAlpha * pixelAlpha;
-                        pixelRed = (Byte)(((sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : ((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelBlue = (Byte)(((sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : ((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelRed = (Byte)(((sourceRed == 0 || sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelBlue = (Byte)(((sourceBlue == 0 || sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));
                         keywordsToken[keywordsIndex + i] = (Int32)((pixelAlpha << 24) + (pixelRed << 16) + (pixelGreen << 8) + pixelBlue);
                     }
@@ -219,9 +219,9 @@ namespace MivaFen.Render.Uwp
                         sourceGreenTmp = sourceGreen * pixelAlpha;
                         sourceBlueTmp = sourceBlue * pixelAlpha;
                         pixelAlphaTmp = sourceAlpha * pixelAlpha;
-                        pixelRed = (Byte)(((sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : ((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelBlue = (Byte)(((sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : ((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelRed = (Byte)(((sourceRed == 0 || sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelBlue = (Byte)(((sourceBlue == 0 || sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));
                         // Written back in the same R,G,B,A order and at the same four offsets that
                         // were read.
@@ -289,9 +289,9 @@ namespace MivaFen.Render.Uwp
                         sourceGreenTmp = sourceGreen * pixelAlpha;
                         sourceBlueTmp = sourceBlue * pixelAlpha;
                         pixelAlphaTmp = sourceAlpha * pixelAlpha;
-                        pixelRed = (Byte)(((sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : ((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
-                        pixelBlue = (Byte)(((sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : ((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelRed = (Byte)(((sourceRed == 0 || sourceRedTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceRedTmp + pixelRedTmp - pixelAlphaTmp) / sourceRed) + (sourceRed * oneMinusSourceAlpha + pixelRed * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelGreenTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelGreenTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
+                        pixelBlue = (Byte)(((sourceBlue == 0 || sourceBlueTmp + pixelBlueTmp <= pixelAlphaTmp) ? (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceBlueTmp + pixelBlueTmp - pixelAlphaTmp) / sourceBlue) + (sourceBlue * oneMinusSourceAlpha + pixelBlue * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));
                         keywordsToken[keywordsIndex + (4 * i)] = pixelRed;
                         keywordsToken[keywordsIndex + (4 * i) + 1] = pixelGreen;
@@ -585,7 +585,7 @@ namespace MivaFen.Render.Uwp
                         pixelRedTmp = pixelGreen * sourceAlpha;
                         sourceGreenTmp = sourceGreen * pixelAlpha;
                         pixelAlphaTmp = sourceAlpha * pixelAlpha;
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelRedTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelRedTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         // Alpha is combined only after the grey value, because the grey formula
                         // needs the old destination alpha.
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));
@@ -637,7 +637,7 @@ namespace MivaFen.Render.Uwp
                         pixelRedTmp = pixelGreen * sourceAlpha;
                         sourceGreenTmp = sourceGreen * pixelAlpha;
                         pixelAlphaTmp = sourceAlpha * pixelAlpha;
-                        pixelGreen = (Byte)(((sourceGreenTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : ((sourceAlpha * (sourceGreenTmp + pixelRedTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255)) >> 8);
+                        pixelGreen = (Byte)(((sourceGreen == 0 || sourceGreenTmp + pixelRedTmp <= pixelAlphaTmp) ? (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) : System.Math.Min((sourceAlpha * (sourceGreenTmp + pixelRedTmp - pixelAlphaTmp) / sourceGreen) + (sourceGreen * oneMinusSourceAlpha + pixelGreen * oneMinusPixelAlpha) + 255, 0xffff)) >> 8);
                         // Same union as the buffer form; for example, source 255 over any
                         // destination alpha gives 255.
                         pixelAlpha = (Byte)(sourceAlpha + pixelAlpha - ((sourceAlpha * pixelAlpha + 255) >> 8));

@@ -57,9 +57,9 @@ internal class SolutionDictionary : NodeDesigner
                     // second branch. The first branch truncates. For example, with sA = dA = 255,
                     // src = dst = 100: 51000 <= 65025, so the result is 0. With src = dst = 200:
                     // 255*36975/200 = 47143, plus 255, then >> 8 gives 185.
-                    dstR = (byte)((srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255) >> 8);
-                    dstG = (byte)((srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255) >> 8);
-                    dstB = (byte)((srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    dstR = (byte)((srcR == 0 || srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+                    dstG = (byte)((srcG == 0 || srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+                    dstB = (byte)((srcB == 0 || srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
                     // Union of alphas with rounding. For example, 128 and 128 give 256 - 64 = 192.
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
@@ -109,9 +109,9 @@ internal class SolutionDictionary : NodeDesigner
                     int srcBDstA = srcB * dstA;
                     int srcADstA = srcA * dstA;
 
-                    dstR = (byte)((srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255) >> 8);
-                    dstG = (byte)((srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255) >> 8);
-                    dstB = (byte)((srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    dstR = (byte)((srcR == 0 || srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+                    dstG = (byte)((srcG == 0 || srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+                    dstB = (byte)((srcB == 0 || srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
                     destination[destinationOffset + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
@@ -164,9 +164,9 @@ internal class SolutionDictionary : NodeDesigner
                     int srcBDstA = srcB * dstA;
                     int srcADstA = srcA * dstA;
 
-                    dstR = (byte)((srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255) >> 8);
-                    dstG = (byte)((srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255) >> 8);
-                    dstB = (byte)((srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    dstR = (byte)((srcR == 0 || srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+                    dstG = (byte)((srcG == 0 || srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+                    dstB = (byte)((srcB == 0 || srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
                     destination[destinationOffset + 4 * i] = dstR;
@@ -218,9 +218,9 @@ internal class SolutionDictionary : NodeDesigner
                     int srcBDstA = srcB * dstA;
                     int srcADstA = srcA * dstA;
 
-                    dstR = (byte)((srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255) >> 8);
-                    dstG = (byte)((srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255) >> 8);
-                    dstB = (byte)((srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255) >> 8);
+                    dstR = (byte)((srcR == 0 || srcRDstA + dstRSrcA <= srcADstA ? srcR * invDstA + dstR * invSrcA : System.Math.Min(srcA * (srcRDstA + dstRSrcA - srcADstA) / srcR + srcR * invDstA + dstR * invSrcA + 255, 0xffff)) >> 8);
+                    dstG = (byte)((srcG == 0 || srcGDstA + dstGSrcA <= srcADstA ? srcG * invDstA + dstG * invSrcA : System.Math.Min(srcA * (srcGDstA + dstGSrcA - srcADstA) / srcG + srcG * invDstA + dstG * invSrcA + 255, 0xffff)) >> 8);
+                    dstB = (byte)((srcB == 0 || srcBDstA + dstBSrcA <= srcADstA ? srcB * invDstA + dstB * invSrcA : System.Math.Min(srcA * (srcBDstA + dstBSrcA - srcADstA) / srcB + srcB * invDstA + dstB * invSrcA + 255, 0xffff)) >> 8);
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
                     destination[destinationOffset + 4 * i] = dstR;
@@ -458,7 +458,7 @@ internal class SolutionDictionary : NodeDesigner
                     int srcGrayDstA = srcGray * dstA;
                     int srcADstA = srcA * dstA;
 
-                    dstGray = (byte)((srcGrayDstA + dstGraySrcA <= srcADstA ? srcGray * invDstA + dstGray * invSrcA : srcA * (srcGrayDstA + dstGraySrcA - srcADstA) / srcGray + srcGray * invDstA + dstGray * invSrcA + 255) >> 8);
+                    dstGray = (byte)((srcGray == 0 || srcGrayDstA + dstGraySrcA <= srcADstA ? srcGray * invDstA + dstGray * invSrcA : System.Math.Min(srcA * (srcGrayDstA + dstGraySrcA - srcADstA) / srcGray + srcGray * invDstA + dstGray * invSrcA + 255, 0xffff)) >> 8);
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
                     destination[destinationOffset + 2 * i] = dstGray;
@@ -498,7 +498,7 @@ internal class SolutionDictionary : NodeDesigner
                     int srcGrayDstA = srcGray * dstA;
                     int srcADstA = srcA * dstA;
 
-                    dstGray = (byte)((srcGrayDstA + dstGraySrcA <= srcADstA ? srcGray * invDstA + dstGray * invSrcA : srcA * (srcGrayDstA + dstGraySrcA - srcADstA) / srcGray + srcGray * invDstA + dstGray * invSrcA + 255) >> 8);
+                    dstGray = (byte)((srcGray == 0 || srcGrayDstA + dstGraySrcA <= srcADstA ? srcGray * invDstA + dstGray * invSrcA : System.Math.Min(srcA * (srcGrayDstA + dstGraySrcA - srcADstA) / srcGray + srcGray * invDstA + dstGray * invSrcA + 255, 0xffff)) >> 8);
                     dstA = (byte)(srcA + dstA - ((srcA * dstA + 255) >> 8));
 
                     destination[destinationOffset + 2 * i] = dstGray;

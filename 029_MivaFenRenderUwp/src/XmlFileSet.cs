@@ -69,9 +69,9 @@ namespace MivaFen.Render.Uwp
                 // When the summed alpha-weighted products stay at or below the alpha product, the
                 // channel is only the cross-weighted sum. Otherwise an extra term divided by the
                 // same channel is added. The >> 8 brings the 16-bit product back to a byte.
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : (destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255)) >> 8));
-                sourceG = (byte)(((tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : (destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255)) >> 8));
-                sourceB = (byte)(((tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : (destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationR == 0 || tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : System.Math.Min(destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
+                sourceG = (byte)(((destinationG == 0 || tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : System.Math.Min(destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255, 0xffff)) >> 8));
+                sourceB = (byte)(((destinationB == 0 || tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : System.Math.Min(destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255, 0xffff)) >> 8));
                 // Result alpha is a + b - a*b/255, rounded. For example, 100 and 200 give 300 -
                 // ((20000 + 255) >> 8) = 300 - 79 = 221.
                 sourceA = (byte)(destinationA + sourceA - ((destinationA * sourceA + 255) >> 8));
@@ -126,9 +126,9 @@ namespace MivaFen.Render.Uwp
                 int tDSG = destinationB * sourceA;
                 int tDA = sEnabled * sourceA;
 
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : (sEnabled * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255)) >> 8));
-                sourceG = (byte)(((tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : (sEnabled * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255)) >> 8));
-                sourceB = (byte)(((tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : (sEnabled * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationR == 0 || tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : System.Math.Min(sEnabled * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
+                sourceG = (byte)(((destinationG == 0 || tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : System.Math.Min(sEnabled * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255, 0xffff)) >> 8));
+                sourceB = (byte)(((destinationB == 0 || tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : System.Math.Min(sEnabled * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255, 0xffff)) >> 8));
                 sourceA = (byte)(sEnabled + sourceA - ((sEnabled * sourceA + 255) >> 8));
 
                 currentOutput[containerEnabled + x] = (sourceA << 24) + (sourceR << 16) + (sourceG << 8) + sourceB;
@@ -183,9 +183,9 @@ namespace MivaFen.Render.Uwp
                 int tDSG = destinationB * sourceA;
                 int tDA = destinationA * sourceA;
 
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : (destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255)) >> 8));
-                sourceG = (byte)(((tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : (destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255)) >> 8));
-                sourceB = (byte)(((tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : (destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationR == 0 || tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : System.Math.Min(destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
+                sourceG = (byte)(((destinationG == 0 || tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : System.Math.Min(destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255, 0xffff)) >> 8));
+                sourceB = (byte)(((destinationB == 0 || tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : System.Math.Min(destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255, 0xffff)) >> 8));
                 sourceA = (byte)(destinationA + sourceA - ((destinationA * sourceA + 255) >> 8));
 
                 currentOutput[containerEnabled + (4 * x)] = sourceB;
@@ -238,9 +238,9 @@ namespace MivaFen.Render.Uwp
                 int tDSG = destinationB * sourceA;
                 int tDA = destinationA * sourceA;
 
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : (destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255)) >> 8));
-                sourceG = (byte)(((tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : (destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255)) >> 8));
-                sourceB = (byte)(((tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : (destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationR == 0 || tDSA + tSA <= tDA ? (destinationR * iSA + sourceR * iDA) : System.Math.Min(destinationA * (tDSA + tSA - tDA) / destinationR + destinationR * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
+                sourceG = (byte)(((destinationG == 0 || tDSB + tSB <= tDA ? (destinationG * iSA + sourceG * iDA) : System.Math.Min(destinationA * (tDSB + tSB - tDA) / destinationG + destinationG * iSA + sourceG * iDA + 255, 0xffff)) >> 8));
+                sourceB = (byte)(((destinationB == 0 || tDSG + tSG <= tDA ? (destinationB * iSA + sourceB * iDA) : System.Math.Min(destinationA * (tDSG + tSG - tDA) / destinationB + destinationB * iSA + sourceB * iDA + 255, 0xffff)) >> 8));
                 sourceA = (byte)(destinationA + sourceA - ((destinationA * sourceA + 255) >> 8));
 
                 currentOutput[containerEnabled + (4 * x)] = sourceB;
@@ -472,7 +472,7 @@ namespace MivaFen.Render.Uwp
                 int tDSA = destinationA * sourceA;
                 int tDA = destinationR * sourceA;
 
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationA * iSA + sourceR * iDA) : (destinationR * (tDSA + tSA - tDA) / destinationA + destinationA * iSA + sourceR * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationA == 0 || tDSA + tSA <= tDA ? (destinationA * iSA + sourceR * iDA) : System.Math.Min(destinationR * (tDSA + tSA - tDA) / destinationA + destinationA * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
                 // Result alpha uses the same a + b - a*b/255 rounding as the colour overloads and
                 // is stored in the second byte.
                 sourceA = (byte)(destinationR + sourceA - ((destinationR * sourceA + 255) >> 8));
@@ -518,7 +518,7 @@ namespace MivaFen.Render.Uwp
                 int tDSA = destinationA * sourceA;
                 int tDA = destinationR * sourceA;
 
-                sourceR = (byte)(((tDSA + tSA <= tDA ? (destinationA * iSA + sourceR * iDA) : (destinationR * (tDSA + tSA - tDA) / destinationA + destinationA * iSA + sourceR * iDA + 255)) >> 8));
+                sourceR = (byte)(((destinationA == 0 || tDSA + tSA <= tDA ? (destinationA * iSA + sourceR * iDA) : System.Math.Min(destinationR * (tDSA + tSA - tDA) / destinationA + destinationA * iSA + sourceR * iDA + 255, 0xffff)) >> 8));
                 sourceA = (byte)(destinationR + sourceA - ((destinationR * sourceA + 255) >> 8));
 
                 currentOutput[containerEnabled + (2 * x)] = sourceR;
