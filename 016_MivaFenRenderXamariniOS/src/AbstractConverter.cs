@@ -177,7 +177,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			                              ((y - surface.Bounds.Y1) *
 			                              surface.Width + x -
 			                              surface.Bounds.X1) << 1, count,
-			                              buffer, colorsOffset << 1,
+			                              buffer, 0,
 			                              mask, maskOffset);
 		}
 
@@ -276,13 +276,13 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 			}
 			#endregion
-			// The destination offset counts single bytes, while the buffer offset is scaled by two
-			// for each value and alpha pair.
+			// The destination offset counts single bytes; the buffer is read from 0, where it was
+			// filled.
 			syncObjectSet.NavigateProcess (surface.Bitmap,
 			                               (y - surface.Bounds.Y1) *
 			                               surface.Width + x -
 			                               surface.Bounds.X1, count,
-			                               buffer, colorsOffset << 1,
+			                               buffer, 0,
 			                               mask, maskOffset);
 		}
 

@@ -288,12 +288,11 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 
 			// The destination offset is in bytes, four per pixel, relative to the surface's left
-			// edge; the source offset is scaled by four because it indexes the staging buffer, not
-			// the packed int array.
+			// edge; the staging buffer is read from 0, where it was filled.
 			this.managerCollection.ResolveVector (
 			    this.previousMessage.Bitmap [firstColor-this.previousMessage.Bounds.Y1],
 			    (previousMessage-this.previousMessage.Bounds.X1)*4, generatorList, this.firstColor,
-			    nextCategory * 4, managerCollection, cancelHandle);
+			    0, managerCollection, cancelHandle);
 		}
 
 		internal override void AddConnection (PdfRenderingSurface previousMessage, int firstColor, int generatorList, int queryInstance, int nextCategory, int managerCollection, int cancelHandle, IMaskRenderingSurface addressID, int reasonList)
@@ -411,9 +410,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			var referenceColumns = this.previousMessage.Bitmap;
 
-			// The source offset is doubled because each staged pixel occupies two bytes.
+			// The staging buffer is read from 0, where it was filled.
 			this.managerCollection.AttachNode (referenceColumns [firstColor - this.previousMessage.Bounds.Y1], (previousMessage - this.previousMessage.Bounds.X1) * 2, generatorList,
-			    this.firstColor, nextCategory * 2, managerCollection, cancelHandle);
+			    this.firstColor, 0, managerCollection, cancelHandle);
 		}
 
 		internal override void AddConnection (PdfRenderingSurface previousMessage, int firstColor, int generatorList, int queryInstance, int nextCategory, int managerCollection, int cancelHandle, IMaskRenderingSurface addressID, int reasonList)
@@ -517,10 +516,10 @@ namespace MivaFen.Render.Xamarin.iOS
            
 			var referenceColumns = this.previousMessage.Bitmap;
 
-			// The destination column is in single-byte units but the source offset in two-byte
-			// units, because the staged data carries grey and alpha pairs.
+			// The destination column is in single-byte units; the staged grey and alpha pairs are
+			// read from 0, where they were filled.
 			this.managerCollection.ShowVector (referenceColumns [firstColor - this.previousMessage.Bounds.Y1], previousMessage - this.previousMessage.Bounds.X1,
-			    generatorList, this.firstColor, nextCategory * 2, managerCollection, cancelHandle);
+			    generatorList, this.firstColor, 0, managerCollection, cancelHandle);
 		}
 
 		internal override void AddConnection (PdfRenderingSurface previousMessage, int firstColor, int generatorList, int queryInstance, int nextCategory, int managerCollection, int cancelHandle, IMaskRenderingSurface addressID, int reasonList)
@@ -673,7 +672,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			for (int i = 0; i < generatorList; i++) {
 				// Staging still keeps four bytes per pixel with alpha last, even though the
-				// destination stores three; the source offset below is therefore scaled by four.
+				// destination stores three; it is read from index 0, where it was filled.
 				this.firstColor [4 * i + 3] = (byte)((queryInstance [nextCategory + i] >> 24) & 0xff);
 				this.firstColor [4 * i] = (byte)((queryInstance [nextCategory + i] >> 16) & 0xff);
 				this.firstColor [4 * i + 1] = (byte)((queryInstance [nextCategory + i] >> 8) & 0xff);
@@ -682,7 +681,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			this.managerCollection.ProcessAction (this.previousMessage.Bitmap [firstColor-this.previousMessage.Bounds.Y1],
 				        (previousMessage-this.previousMessage.Bounds.X1)*3, generatorList, this.firstColor,
-				  nextCategory * 4, managerCollection, cancelHandle);
+				  0, managerCollection, cancelHandle);
 		}
 
 		internal override void AddConnection (PdfRenderingSurface previousMessage, int firstColor, int generatorList, int queryInstance, int nextCategory, int managerCollection, int cancelHandle, IMaskRenderingSurface addressID, int reasonList)
@@ -818,7 +817,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			this.managerCollection.AttachNode (this.previousMessage.Bitmap,
 				((firstColor - this.previousMessage.Bounds.Y1) * this.previousMessage.Width + (previousMessage - this.previousMessage.Bounds.X1)) * 2, generatorList,
-				       this.firstColor, nextCategory * 2, managerCollection, cancelHandle);
+				       this.firstColor, 0, managerCollection, cancelHandle);
 		}
 
 		internal override void AddConnection (PdfRenderingSurface previousMessage, int firstColor, int generatorList, int queryInstance, int nextCategory, int managerCollection, int cancelHandle, IMaskRenderingSurface addressID, int reasonList)

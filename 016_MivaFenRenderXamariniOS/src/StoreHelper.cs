@@ -36,7 +36,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.pixelBuffer[(4 * i) + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xff);
                 this.pixelBuffer[(4 * i) + 2] = (byte)(colors[colorOffset + i] & 0xff);
             }
-            this.filterID.UpdateFile(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, length, this.pixelBuffer, colorOffset * 4, covers, coverOffset);
+            this.filterID.UpdateFile(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, length, this.pixelBuffer, 0, covers, coverOffset);
         }
         internal override void SearchTreeNode(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
         {
@@ -60,7 +60,7 @@ namespace MivaFen.Render.Xamarin.iOS
             }
             for (int row = 0; row < height; row++)
             {
-                this.filterID.UpdateFile(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4, maskBytes, (row * maskStride) + maskX);
+                this.filterID.UpdateFile(this.surface.Bitmap, ((row + destinationY - this.surface.Bounds.Y1) * this.surface.Width + (destinationX - this.surface.Bounds.X1)) * 4, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBytes, (row * maskStride) + maskX);
             }
         }
     }

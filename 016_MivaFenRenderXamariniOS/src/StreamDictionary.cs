@@ -51,9 +51,8 @@ namespace MivaFen.Render.Xamarin.iOS
 				this.pixelBuffer[(4 * i) + 2] = (Byte)(colors[colorOffset + i] & 0xFF);
 			}
 
-			// The buffer is filled from index 0, yet the read starts at colorOffset * 4, so the
-			// data lines up only when colorOffset is 0.
-			parentFilter.PrintTeltanex(this.targetSurface.Bitmap[y - this.targetSurface.Bounds.Y1], (x - this.targetSurface.Bounds.X1) * 4, length, this.pixelBuffer, colorOffset * 4, mask, maskOffset);
+			// The buffer is filled from index 0, so the read starts at 0 too.
+			parentFilter.PrintTeltanex(this.targetSurface.Bitmap[y - this.targetSurface.Bounds.Y1], (x - this.targetSurface.Bounds.X1) * 4, length, this.pixelBuffer, 0, mask, maskOffset);
 		}
 
 		// handle alpha mask using each cgray pixel as premultiplied alpha

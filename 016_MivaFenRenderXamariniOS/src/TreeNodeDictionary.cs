@@ -76,7 +76,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.color[2 * i + 1] = a;
             }
 
-            this.nextVersion.ToggleOptions(this.renderingSurface.Bitmap, (y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.Width + (xCoverage - this.renderingSurface.Bounds.X1), invLength, this.color, bufferIndex * 2, color, colorIndex);
+            this.nextVersion.ToggleOptions(this.renderingSurface.Bitmap, (y - this.renderingSurface.Bounds.Y1) * this.renderingSurface.Width + (xCoverage - this.renderingSurface.Bounds.X1), invLength, this.color, 0, color, colorIndex);
         }
 
         internal override void SplitDirectory(

@@ -79,10 +79,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             bitmap = _renderingSurface.Bitmap;
 
-            // The destination column is unscaled while the source offset is offset * 2, in
-            // two-byte units.
+            // The destination column is unscaled; the buffer is read from 0, where it was filled.
             syncObjectSet.NavigateProcess(bitmap[y - _renderingSurface.Bounds.Y1], x - _renderingSurface.Bounds.X1, length,
-                _pixels, offset * 2, mask, maskOffset);
+                _pixels, 0, mask, maskOffset);
         }
 
         internal override void ReplaceFile(PdfRenderingSurface source, int sourceX, int sourceY, int length,

@@ -386,8 +386,8 @@ namespace MivaFen.Render.Uwp
         /// <param name="stream">The stream to write generated surface.</param>
         internal override void IncreaseWindow(System.IO.Stream stream)
         {
-            // This writes width*height bytes, which is half the 2-byte-per-pixel bitmap.
-            stream.Write(bitmap, 0, activeUrl * pathEnabled);
+            // This writes width*height*2 bytes, the whole 2-byte-per-pixel bitmap.
+            stream.Write(bitmap, 0, activeUrl * pathEnabled * 2);
         }
 
         /// <summary>
@@ -801,10 +801,9 @@ namespace MivaFen.Render.Uwp
         internal static int ReducePackage(int backdrop, int source)
         {
             // The source is doubled, and values at or below 127 take the multiply path while
-            // larger ones take the screen path. A doubled source above 255 reaches the screen path
-            // with a value outside 0..255, so the result is not bounded by the multiply's range.
+            // larger ones take the screen path with the doubled source less 255.
             int tp = source << 1;
-            return source <= 255 >> 1 ? OrderConnection(backdrop, tp) : FindGroup(backdrop, tp);
+            return source <= 255 >> 1 ? OrderConnection(backdrop, tp) : FindGroup(backdrop, tp - 255);
         }
 
         internal static int ExitToolbox(int backdrop, int source)
@@ -842,7 +841,7 @@ namespace MivaFen.Render.Uwp
                     // For backdrops under 0x40, tp is built as a polynomial in the backdrop from
                     // nested multiplies. Above that, tp is sqrt(255*backdrop). Example: backdrop
                     // 100 gives (int)sqrt(25500) = 159.
-                    tp = OrderConnection(OrderConnection((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                    tp = OrderConnection(OrderConnection((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
                 }
                 else
                 {
@@ -1041,7 +1040,7 @@ namespace MivaFen.Render.Uwp
 
             byte[][] tmpBitmap = surface.Bitmap;
             this.outputDisposed.CheckProcess(tmpBitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) << 1,
-                count, lineBuffer, colorOffset << 1, mask, maskOffset);
+                count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void ReducePackage(PdfRenderingSurface source, int sourceX, int sourceY, int width,
@@ -1153,7 +1152,7 @@ namespace MivaFen.Render.Uwp
 
             byte[][] tmpBitmap = surface.Bitmap;
             this.outputDisposed.SavePath(tmpBitmap[y - surface.Bounds.Y1], x - surface.Bounds.X1,
-                count, lineBuffer, colorOffset << 1, mask, maskOffset);
+                count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void ReducePackage(PdfRenderingSurface source, int sourceX, int sourceY, int width,

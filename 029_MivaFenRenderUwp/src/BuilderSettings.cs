@@ -70,8 +70,8 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 2 + 0] = (byte)((red + green + blue) / 3);
                 this.lineBuffer[i * 2 + 1] = alpha;
             }
-            // The buffer is read from pixelOffset * 2 but filled from 0, so pixelOffset must be 0.
-            this.timerList.ShowDirectory(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.lineBuffer, pixelOffset * 2, mask, maskOffset);
+            // The buffer is filled from 0, so it is read from 0.
+            this.timerList.ShowDirectory(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)

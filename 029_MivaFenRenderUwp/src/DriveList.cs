@@ -74,9 +74,8 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 2 + 1] = alpha;
             }
             byte[][] rows = this.surface.Bitmap;
-            // The buffer is filled from index 0 but read from pixelOffset * 2, so pixelOffset must
-            // be 0 for the right bytes to be used.
-            this.timerList.ShowDirectory(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, pixelOffset * 2, mask, maskOffset);
+            // The buffer is filled from index 0, so it is read from 0.
+            this.timerList.ShowDirectory(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)

@@ -71,9 +71,9 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 2 + 0] = (byte)((red + green + blue) / 3);
                 this.lineBuffer[i * 2 + 1] = alpha;
             }
-            // The destination offset is unscaled, but the source start is pixelOffset * 2 from a
-            // buffer filled at 0, so pixelOffset must be 0.
-            this.timerList.DisconnectActivity(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.lineBuffer, pixelOffset * 2, mask, maskOffset);
+            // The destination offset is unscaled; the buffer was filled at 0, so the source start
+            // is 0.
+            this.timerList.DisconnectActivity(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)

@@ -65,9 +65,9 @@ namespace MivaFen.Render.Uwp {
             }
 
             byte[][] pixelMap = surface.Bitmap;
-            // The buffer is filled from index 0, but it is read from pixelOffset*2.
+            // The buffer is filled from index 0, so it is read from 0.
             this.categoryID.ExitEditor(pixelMap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2,
-                    count, grayBuffer, pixelOffset * 2, coverage, coverageOffset);
+                    count, grayBuffer, 0, coverage, coverageOffset);
         }
 
         /// <summary>

@@ -58,8 +58,8 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 4 + 1] = (byte)((pixels[pixelOffset + i] >> 8) & 0xff);
                 this.lineBuffer[i * 4 + 2] = (byte)((pixels[pixelOffset + i] >> 0) & 0xff);
             }
-            // The buffer is filled from 0 but read from pixelOffset * 4, so pixelOffset must be 0.
-            this.timerList.CleanSymbol(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.lineBuffer, pixelOffset * 4, mask, maskOffset);
+            // The buffer is filled from 0, so it is read from 0.
+            this.timerList.CleanSymbol(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)

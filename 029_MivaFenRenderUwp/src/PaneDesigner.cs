@@ -75,9 +75,8 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 2 + 1] = alpha;
             }
             byte[][] bitmap = this.surface.Bitmap;
-            // The source start is pixelOffset * 2 though the buffer was filled from 0, so
-            // pixelOffset must be 0.
-            this.timerList.DisconnectActivity(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, pixelOffset * 2, mask, maskOffset);
+            // The buffer was filled from 0, so the source start is 0.
+            this.timerList.DisconnectActivity(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)

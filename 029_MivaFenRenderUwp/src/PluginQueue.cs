@@ -62,14 +62,13 @@ namespace MivaFen.Render.Uwp
 				g = (byte)( ( pixels[offset + i] >> 8 ) & 0xFF );
 				b = (byte)( ( pixels[offset + i] ) & 0xFF );
 
-				// Pixels go into the buffer from index zero, yet offset << 1 is passed as the
-				// start below.
+				// Pixels go into the buffer from index zero, so 0 is passed as the start below.
 				buffer[( i << 1 )] = (byte)( ( r + g + b ) / 3 );
 				buffer[( i << 1 ) + 1] = a;
 			}
 
 			bmp = surface.Bitmap;
-			childValues.HideToolbox( bmp[y - surface.Bounds.Y1], ( x - surface.Bounds.X1 ) << 1, n, buffer, offset << 1, mask, maskOffset );
+			childValues.HideToolbox( bmp[y - surface.Bounds.Y1], ( x - surface.Bounds.X1 ) << 1, n, buffer, 0, mask, maskOffset );
 		}
 
 		internal override void ConnectIcon( PdfRenderingSurface source, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskX )

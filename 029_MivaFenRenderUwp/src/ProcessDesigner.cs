@@ -42,7 +42,7 @@ namespace MivaFen.Render.Uwp {
                             this.currentCaption.Bitmap[filterCount - this.currentCaption.Bounds.Y1],
                             4 * (currentCaption - this.currentCaption.Bounds.X1),
                             filterInitialized,
-                            this.filterCount, queryHeader * 4,
+                            this.filterCount, 0,
                             containerCount, childSession);
         }
         internal override void ToggleControl(PdfRenderingSurface currentCaption,

@@ -59,9 +59,8 @@ namespace MivaFen.Render.Uwp
                 this.lineBuffer[i * 4 + 1] = (byte)((pixels[pixelOffset + i] >> 8) & 0xff);
                 this.lineBuffer[i * 4 + 2] = (byte)((pixels[pixelOffset + i] >> 0) & 0xff);
             }
-            // Source read starts at pixelOffset * 4 while the buffer starts at 0, so pixelOffset
-            // must be 0.
-            this.timerList.SplitResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.lineBuffer, pixelOffset * 4, mask, maskOffset);
+            // The buffer starts at 0, so the source read starts at 0.
+            this.timerList.SplitResource(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void LoadRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskX)
