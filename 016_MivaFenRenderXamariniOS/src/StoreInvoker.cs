@@ -99,12 +99,11 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Writes only Width * Height bytes, which is the first half of the interleaved grey and
-        /// alpha buffer.
+        /// Writes Width * Height * 2 bytes, which is the whole interleaved grey and alpha buffer.
         /// </summary>
         internal override void ClearClient(Stream syncObjectCollection)
         {
-            syncObjectCollection.Write(bitmap, 0, Width * Height);
+            syncObjectCollection.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool DeployToolbar(int width, int height)
