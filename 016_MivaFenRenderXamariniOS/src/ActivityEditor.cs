@@ -96,7 +96,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			Pane srcEntry = _ranges[srcIndex];
 			for (; srcIndex < _ranges.Count; srcIndex++)
 			{
-				if (srcEntry.RebuildAddin == ActivatorDictionary.firstColor)
+				if (_ranges[srcIndex].RebuildAddin == ActivatorDictionary.firstColor)
 				{
 					_ranges[++destIndex] = _ranges[srcIndex];
 					continue;
@@ -150,7 +150,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						// is a one to one mapping in both candidate entries?
 						if (_ranges[destIndex].RebuildAddin == ActivatorDictionary.previousOutput && _ranges[srcIndex].RebuildAddin == ActivatorDictionary.previousOutput)
 						{
-							if (!(ResolveReference(_ranges[destIndex].RebuildTextFile) | ResolveReference(_ranges[srcIndex].RebuildTextFile)))
+							if (ResolveReference(_ranges[destIndex].RebuildTextFile) && ResolveReference(_ranges[srcIndex].RebuildTextFile))
 							{
 								// turn into one to n mapping
 								_ranges[destIndex].RebuildAddin = ActivatorDictionary.lastNames;
@@ -165,7 +165,7 @@ namespace MivaFen.Render.Xamarin.iOS
 						{
 							if (_ranges[srcIndex].ShowQueue - _ranges[destIndex].SplitStore <= 0x3FFF)
 							{
-								if (!ResolveReference(_ranges[srcIndex].RebuildTextFile))
+								if (ResolveReference(_ranges[srcIndex].RebuildTextFile))
 								{
 									_ranges[destIndex].ProcessDockingPane = (ushort)(_ranges[srcIndex].ShowQueue - _ranges[destIndex].SplitStore);
 									continue;

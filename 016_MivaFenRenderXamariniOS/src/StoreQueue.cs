@@ -139,7 +139,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			ControlOptions next = cmaps[j];
 			while (j < cmaps.Count)
 			{
-				if (next.FormatSolution != BitmapTable.cancelPosition)
+				if (cmaps[j].FormatSolution != BitmapTable.cancelPosition)
 				{
 					if (cmaps[i].ReduceDeployment + 1 == cmaps[j].ReduceActivity)
 					{
@@ -194,7 +194,7 @@ namespace MivaFen.Render.Xamarin.iOS
 							{
 								if (cmaps[j].FormatSolution == BitmapTable.managerCache)
 								{
-									if (!(AddPMapEntry(cmaps[i].ListNetwork) | AddPMapEntry(cmaps[j].ListNetwork)))
+									if (AddPMapEntry(cmaps[i].ListNetwork) && AddPMapEntry(cmaps[j].ListNetwork))
 									{
 										cmaps[i].FormatSolution = BitmapTable.handlerInitialized;
 										cmaps[i].SelectDevice = (UInt16)(cmaps[j].ReduceDeployment - cmaps[i].ReduceActivity);
@@ -212,7 +212,7 @@ namespace MivaFen.Render.Xamarin.iOS
 								{
 									if (cmaps[j].ReduceDeployment - cmaps[i].ReduceActivity <= 16383)
 									{
-										if (!AddPMapEntry(cmaps[j].ListNetwork))
+										if (AddPMapEntry(cmaps[j].ListNetwork))
 										{
 											cmaps[i].SelectDevice = (UInt16)(cmaps[j].ReduceDeployment - cmaps[i].ReduceActivity);
 
@@ -238,6 +238,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
 				j++;
 			}
+
+			cmaps.RemoveRange(i + 1, cmaps.Count - i - 1);
 		}
 
 		/// <summary>

@@ -138,7 +138,7 @@ namespace MivaFen.Render.Uwp
 
             for (; currentIndex < _mMaps.Count; currentIndex++)
             {
-                if (currentMap.AddEmulator == PartitionDictionary.keywordsInstance)
+                if (_mMaps[currentIndex].AddEmulator == PartitionDictionary.keywordsInstance)
                 {
                     _mMaps[++previosIndex] = _mMaps[currentIndex];
                     continue;
@@ -197,7 +197,7 @@ namespace MivaFen.Render.Uwp
                         if (_mMaps[currentIndex].AddEmulator == PartitionDictionary.currentCaption)
                         {
                             // try to compact mappings
-                            if (!(AddOnebyteMapping(_mMaps[previosIndex].ToggleControl) | AddOnebyteMapping(_mMaps[currentIndex].ToggleControl)))
+                            if (AddOnebyteMapping(_mMaps[previosIndex].ToggleControl) && AddOnebyteMapping(_mMaps[currentIndex].ToggleControl))
                             {
                                 _mMaps[previosIndex].AddEmulator = PartitionDictionary.filterInitialized;
                                 _mMaps[previosIndex].EditClient = (ushort)(_mMaps[currentIndex].JoinIcon - _mMaps[previosIndex].SaveIcon);
@@ -216,7 +216,7 @@ namespace MivaFen.Render.Uwp
                         {
                             if (_mMaps[currentIndex].JoinIcon - _mMaps[previosIndex].SaveIcon <= 16383)
                             {
-                                if (!AddOnebyteMapping(_mMaps[currentIndex].ToggleControl))
+                                if (AddOnebyteMapping(_mMaps[currentIndex].ToggleControl))
                                 {
                                     _mMaps[previosIndex].EditClient = (ushort)(_mMaps[currentIndex].JoinIcon - _mMaps[previosIndex].SaveIcon);
                                     continue;
@@ -236,6 +236,8 @@ namespace MivaFen.Render.Uwp
 
                 _mMaps[++previosIndex] = _mMaps[currentIndex];
             }
+
+            _mMaps.RemoveRange(previosIndex + 1, _mMaps.Count - previosIndex - 1);
         }
         
         internal int ReadSymbol(byte[] buf, int bufOffset, out int symbolLength)

@@ -145,7 +145,7 @@ namespace MivaFen.Render.Uwp
 
 			for (; i < this.m_Mappings.Count; i++)
 			{
-				if (tempCidmap1.m_Type == VectorStack.filterSet)
+				if (this.m_Mappings[i].m_Type == VectorStack.filterSet)
 					this.m_Mappings[++p] = this.m_Mappings[i];
 				else if (this.m_Mappings[p].m_CodeEnd + 1 == this.m_Mappings[i].m_CodeStart)
 				{
@@ -204,7 +204,7 @@ namespace MivaFen.Render.Uwp
 						{
 							if (this.m_Mappings[i].m_Type == default(VectorStack))
 							{
-								if (!this.AddLookupTableEntry(this.m_Mappings[p].m_Offset) & !this.AddLookupTableEntry(this.m_Mappings[i].m_Offset))
+								if (this.AddLookupTableEntry(this.m_Mappings[p].m_Offset) && this.AddLookupTableEntry(this.m_Mappings[i].m_Offset))
 								{
 									this.m_Mappings[p].m_Type = VectorStack.currentUrl;
 									this.m_Mappings[p].m_CodeRange = (ushort)(this.m_Mappings[i].m_CodeEnd - this.m_Mappings[p].m_CodeStart);
@@ -222,7 +222,7 @@ namespace MivaFen.Render.Uwp
 							{
 								if (this.m_Mappings[i].m_CodeEnd - this.m_Mappings[p].m_CodeStart <= 16383)
 								{
-									if (!this.AddLookupTableEntry(this.m_Mappings[i].m_Offset))
+									if (this.AddLookupTableEntry(this.m_Mappings[i].m_Offset))
 									{
 										this.m_Mappings[p].m_CodeRange = (ushort)(this.m_Mappings[i].m_CodeEnd - this.m_Mappings[p].m_CodeStart);
 										continue;
@@ -240,6 +240,7 @@ namespace MivaFen.Render.Uwp
 					this.m_Mappings[++p] = this.m_Mappings[i];
 				}
 			}
+			this.m_Mappings.RemoveRange(p + 1, this.m_Mappings.Count - p - 1);
 		}
 
 		/// <summary>

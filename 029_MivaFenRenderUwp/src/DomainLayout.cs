@@ -102,7 +102,7 @@ namespace MivaFen.Render.Uwp
             FormTable nextRange = cleanStub[next];
             for (; next < cleanStub.Count; ++next)
             {
-                if (nextRange.ConnectEditor == OutlineInfo.wrapperCache)
+                if (cleanStub[next].ConnectEditor == OutlineInfo.wrapperCache)
                 {
                     cleanStub[++dest] = cleanStub[next];
                     continue;
@@ -133,7 +133,7 @@ namespace MivaFen.Render.Uwp
                 {
                     if (cleanStub[dest].ConnectEditor == OutlineInfo.captionPosition && cleanStub[next].ConnectEditor == OutlineInfo.captionPosition)
                     {
-                        if (!(ResolvePage(cleanStub[dest].PublishFunction) | ResolvePage(cleanStub[next].PublishFunction)))
+                        if (ResolvePage(cleanStub[dest].PublishFunction) && ResolvePage(cleanStub[next].PublishFunction))
                         {
                             cleanStub[dest].ConnectEditor = OutlineInfo.nextTimer;
                             cleanStub[dest].ListAspect = (ushort)(cleanStub[next].ToggleControl - cleanStub[dest].ChangeConfig);
@@ -143,7 +143,7 @@ namespace MivaFen.Render.Uwp
                             cleanStub[++dest] = cleanStub[next];
                     }
                     else if ((cleanStub[dest].ConnectEditor == OutlineInfo.nextTimer) && (cleanStub[next].ConnectEditor == OutlineInfo.captionPosition) && (cleanStub[next].ToggleControl - cleanStub[dest].ChangeConfig <= 0x3FFF) &&
-                        !ResolvePage(cleanStub[next].PublishFunction))
+                        ResolvePage(cleanStub[next].PublishFunction))
                     {
                         cleanStub[dest].ListAspect = (ushort)(cleanStub[next].ToggleControl - cleanStub[dest].ChangeConfig);
                     }
@@ -151,6 +151,7 @@ namespace MivaFen.Render.Uwp
                         cleanStub[++dest] = cleanStub[next];
                 }
             }
+            cleanStub.RemoveRange(dest + 1, cleanStub.Count - dest - 1);
         }
 
         internal int SelectCommand(byte[] captionPosition, int syncObject, out int nextTimer)

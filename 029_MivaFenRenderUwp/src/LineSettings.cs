@@ -127,7 +127,7 @@ namespace MivaFen.Render.Uwp
 
             for (; srcIndex < pathAvailable.Count; srcIndex++)
             {
-                if (srcMap.RemoveStub == ReferenceLoader.wrapperEnabled)
+                if (pathAvailable[srcIndex].RemoveStub == ReferenceLoader.wrapperEnabled)
                     pathAvailable[++destIndex] = pathAvailable[srcIndex];
                 else if (pathAvailable[destIndex].InsertProject + 1 == pathAvailable[srcIndex].PublishEditor)
                 {
@@ -190,9 +190,9 @@ namespace MivaFen.Render.Uwp
                             if (pathAvailable[srcIndex].RemoveStub == ReferenceLoader.optionsList)
                             {
                                 //the src range is optionsList mapped
-                                bool dataAdded = ListAddin(pathAvailable[destIndex].DeletePane) |
+                                bool dataAdded = ListAddin(pathAvailable[destIndex].DeletePane) &&
                                                     ListAddin(pathAvailable[srcIndex].DeletePane);
-                                if (!dataAdded)
+                                if (dataAdded)
                                 {
                                     pathAvailable[destIndex].RemoveStub = ReferenceLoader.childOptions;
                                     pathAvailable[destIndex].TestComponent = (ushort)(pathAvailable[srcIndex].InsertProject - pathAvailable[destIndex].PublishEditor);
@@ -214,7 +214,7 @@ namespace MivaFen.Render.Uwp
                                 //the src range is optionsList mapped
                                 if ((pathAvailable[srcIndex].InsertProject - pathAvailable[destIndex].PublishEditor) <= 16383)
                                 {
-                                    if (!ListAddin(pathAvailable[srcIndex].DeletePane))
+                                    if (ListAddin(pathAvailable[srcIndex].DeletePane))
                                     {
                                         pathAvailable[destIndex].TestComponent = (ushort)(pathAvailable[srcIndex].InsertProject - pathAvailable[destIndex].PublishEditor);
                                     }
@@ -233,6 +233,7 @@ namespace MivaFen.Render.Uwp
                 else
                     pathAvailable[++destIndex] = pathAvailable[srcIndex];
             }
+            pathAvailable.RemoveRange(destIndex + 1, pathAvailable.Count - destIndex - 1);
         }
         internal int ChangeDeployment(byte[] optionsList, int dataSet, out int childOptions)
         {

@@ -157,7 +157,7 @@ namespace MivaFen.Render.Uwp
             // compares current with next range, merges if possible, and deletes the next one
             for (; index < this.cids.Count; index++)
             {
-                if (rangeB.IncreaseServer == AssistantSite.generatorAvailable)
+                if (this.cids[index].IncreaseServer == AssistantSite.generatorAvailable)
                 {
                     this.cids[++indexer] = this.cids[index];
                     continue;
@@ -256,6 +256,7 @@ namespace MivaFen.Render.Uwp
                     this.cids[++indexer] = this.cids[index];
                 }
             }
+            this.cids.RemoveRange(indexer + 1, this.cids.Count - indexer - 1);
         }
 
         /// <summary>

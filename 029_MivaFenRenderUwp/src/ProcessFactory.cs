@@ -129,7 +129,7 @@ namespace MivaFen.Render.Uwp
 			//Merge ranges whenever possible.
 			for (int i = 1; i < outputCount.Count; i++)
 			{
-				if ((RedoActivity.ClearConfig == ConnectionCollection.wrapperLength) || (outputCount[idx].FormatSolution + 1 != outputCount[i].ChangeMenuItem))
+				if ((outputCount[i].ClearConfig == ConnectionCollection.wrapperLength) || (outputCount[idx].FormatSolution + 1 != outputCount[i].ChangeMenuItem))
 				{
 					outputCount[++idx] = outputCount[i];
 					continue;
@@ -169,7 +169,7 @@ namespace MivaFen.Render.Uwp
 
 				if ((outputCount[idx].ClearConfig == ConnectionCollection.uriDisposed) && (outputCount[i].ClearConfig == ConnectionCollection.uriDisposed))
 				{
-					if ((LoadContext(outputCount[idx].SplitDeployment) | LoadContext(outputCount[i].SplitDeployment)) == false)
+					if (LoadContext(outputCount[idx].SplitDeployment) && LoadContext(outputCount[i].SplitDeployment))
 					{
 						outputCount[idx].ClearConfig = ConnectionCollection.addressDisposed;
 						outputCount[idx].NavigateAction = (ushort)(outputCount[i].FormatSolution - outputCount[idx].ChangeMenuItem);
@@ -186,7 +186,7 @@ namespace MivaFen.Render.Uwp
 				{
 					if ((outputCount[i].ClearConfig == ConnectionCollection.uriDisposed) && (((outputCount[i].FormatSolution - outputCount[idx].ChangeMenuItem)) <= 16383))
 					{
-						if (LoadContext(outputCount[i].SplitDeployment) == false)
+						if (LoadContext(outputCount[i].SplitDeployment))
 							outputCount[idx].NavigateAction = (ushort)(outputCount[i].FormatSolution - outputCount[idx].ChangeMenuItem);
 						else
 							outputCount[++idx] = outputCount[i];
@@ -200,6 +200,7 @@ namespace MivaFen.Render.Uwp
 
 				outputCount[++idx] = outputCount[i];
 			}
+			outputCount.RemoveRange(idx + 1, outputCount.Count - idx - 1);
 		}
 
 		internal int DisconnectStream(byte[] uriDisposed, int childFilter, out int addressDisposed)

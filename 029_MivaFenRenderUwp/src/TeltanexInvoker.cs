@@ -162,7 +162,7 @@ namespace MivaFen.Render.Uwp
 			for (; j < nameEnabled.Count; j++)
 			{
 				// generation rule for r1 is save
-				if (r1.ViewPage == RegistryDesigner.nameInitialized)
+				if (nameEnabled[j].ViewPage == RegistryDesigner.nameInitialized)
 				{
 					nameEnabled[++i] = nameEnabled[j];
 					continue;
@@ -222,7 +222,7 @@ namespace MivaFen.Render.Uwp
 						if (nameEnabled[i].ViewPage == RegistryDesigner.uriEnabled
 							&& nameEnabled[j].ViewPage == RegistryDesigner.uriEnabled)
 						{
-							if (!(TestView(nameEnabled[i].CloseQueue) | TestView(nameEnabled[j].CloseQueue)))
+							if (TestView(nameEnabled[i].CloseQueue) && TestView(nameEnabled[j].CloseQueue))
 							{
 								nameEnabled[i].ViewPage = RegistryDesigner.messageSet;
 								nameEnabled[i].NavigateEmulator = (ushort)(nameEnabled[j].TestConnection - nameEnabled[i].SaveFile);
@@ -242,7 +242,7 @@ namespace MivaFen.Render.Uwp
 						{
 							if (nameEnabled[j].TestConnection - nameEnabled[i].SaveFile <= 0x3FFF)
 							{
-								if (!TestView(nameEnabled[j].CloseQueue))
+								if (TestView(nameEnabled[j].CloseQueue))
 								{
 									nameEnabled[i].NavigateEmulator = (ushort)(nameEnabled[j].TestConnection - nameEnabled[i].SaveFile);
 									continue;
@@ -263,6 +263,7 @@ namespace MivaFen.Render.Uwp
 					nameEnabled[++i] = nameEnabled[j];
 				}
 			}
+			nameEnabled.RemoveRange(i + 1, nameEnabled.Count - i - 1);
 		}
 
 		/// <summary>

@@ -106,7 +106,7 @@ namespace MivaFen.Render.Uwp
 			while (i < this.ranges.Count)
 			{
 				// If blank then continue.
-				if (dbsrt.ClosePage == MethodCollection.variableSet)
+				if (this.ranges[i].ClosePage == MethodCollection.variableSet)
 				{
 					this.ranges[++newsize] = this.ranges[i];
 					++i;
@@ -193,8 +193,8 @@ namespace MivaFen.Render.Uwp
 				{
 					if (this.ranges[i].ClosePage == MethodCollection.rootPath)
 					{
-						if ((this.AddIndex(this.ranges[newsize].CloseServer) |
-							this.AddIndex(this.ranges[i].CloseServer)) == false)
+						if ((this.AddIndex(this.ranges[newsize].CloseServer) &&
+							this.AddIndex(this.ranges[i].CloseServer)) == true)
 						{
 							// Change to "D9".
 							this.ranges[newsize].ClosePage = MethodCollection.wrapperMap;
@@ -227,7 +227,7 @@ namespace MivaFen.Render.Uwp
 						if ((this.ranges[i].OrderStore - this.ranges[newsize].ShowPage) <= 16383)
 						{
 							// Add index.
-							if (this.AddIndex(this.ranges[i].CloseServer) == false)
+							if (this.AddIndex(this.ranges[i].CloseServer) == true)
 							{
 								// New value is last estimate.
 								this.ranges[newsize].ConnectProject = (ushort)(this.ranges[i].OrderStore - this.ranges[newsize].ShowPage);
@@ -249,6 +249,7 @@ namespace MivaFen.Render.Uwp
 				++i;
 				continue;
 			}
+			this.ranges.RemoveRange(newsize + 1, this.ranges.Count - newsize - 1);
 		}
 
 		internal int HideEmulator(byte[] data, int offset, out int length)

@@ -119,7 +119,7 @@ namespace MivaFen.Render.Uwp
 			PluginDictionary rootUri2 = this.rootUri[index1];
 			while (index1 < this.rootUri.Count)
 			{
-				if (rootUri2.FindGroup == ServerInfo.cancelDisposed)
+				if (this.rootUri[index1].FindGroup == ServerInfo.cancelDisposed)
 				{
 					this.rootUri[++largerScope] = this.rootUri[index1];
 				}
@@ -154,7 +154,7 @@ namespace MivaFen.Render.Uwp
 					}
 					else if (this.rootUri[largerScope].FindGroup == ServerInfo.dataList && this.rootUri[index1].FindGroup == ServerInfo.dataList)
 					{
-						if (!(this.QuoteTreeNode(this.rootUri[largerScope].ReducePackage) | this.QuoteTreeNode(this.rootUri[index1].ReducePackage)))
+						if (this.QuoteTreeNode(this.rootUri[largerScope].ReducePackage) && this.QuoteTreeNode(this.rootUri[index1].ReducePackage))
 						{
 							this.rootUri[largerScope].FindGroup = ServerInfo.cancelMap;
 							this.rootUri[largerScope].AddFunction = (ushort) (this.rootUri[index1].OrderConnection - this.rootUri[largerScope].EnableBuilder);
@@ -167,7 +167,7 @@ namespace MivaFen.Render.Uwp
 					}
 					else if (this.rootUri[largerScope].FindGroup == ServerInfo.cancelMap && this.rootUri[index1].FindGroup == ServerInfo.dataList && this.rootUri[index1].OrderConnection - this.rootUri[largerScope].EnableBuilder <= 16383)
 					{
-						if (!this.QuoteTreeNode(this.rootUri[index1].ReducePackage))
+						if (this.QuoteTreeNode(this.rootUri[index1].ReducePackage))
 						{
 							this.rootUri[largerScope].AddFunction = (ushort) (this.rootUri[index1].OrderConnection - this.rootUri[largerScope].EnableBuilder);
 						}
@@ -187,6 +187,7 @@ namespace MivaFen.Render.Uwp
 				}
 				++index1;
 			}
+			this.rootUri.RemoveRange(largerScope + 1, this.rootUri.Count - largerScope - 1);
 		}
 
 		internal int ListActivity(byte[] dataList, int nodeInitialized, out int cancelMap)
