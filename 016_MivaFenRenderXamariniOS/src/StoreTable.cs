@@ -56,7 +56,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 this.color[4 * i + 2] = (byte)(buffer[bufferIndex + i] & 0xFF);
             }
 
-            this.nextVersion.ResolveCommand(this.renderingSurface.Bitmap[y - this.renderingSurface.Bounds.Y1], (xCoverage - this.renderingSurface.Bounds.X1) * 3, invLength, this.color, bufferIndex * 4, color, colorIndex);
+            this.nextVersion.ResolveCommand(this.renderingSurface.Bitmap[y - this.renderingSurface.Bounds.Y1], (xCoverage - this.renderingSurface.Bounds.X1) * 3, invLength, this.color, 0, color, colorIndex);
         }
 
         internal override void SplitDirectory(
@@ -99,7 +99,7 @@ namespace MivaFen.Render.Xamarin.iOS
             {
                 // Source rows hold 4 bytes per pixel, hence xRenderingSurfaceOffset * 4.
                 // Destination rows hold 3 bytes per pixel, hence the * 3.
-                this.nextVersion.ResolveCommand(this.renderingSurface.Bitmap[i + yOffset - this.renderingSurface.Bounds.Y1], (xOffset - this.renderingSurface.Bounds.X1) * 3, width, rs[i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1], xRenderingSurfaceOffset * 4, m[i * inc], xOffsetCalc);
+                this.nextVersion.ResolveCommand(this.renderingSurface.Bitmap[i + yOffset - this.renderingSurface.Bounds.Y1], (xOffset - this.renderingSurface.Bounds.X1) * 3, width, rs[i + yRenderingSurfaceOffset - renderingSurface.Bounds.Y1], (xRenderingSurfaceOffset - renderingSurface.Bounds.X1) * 4, m[i * inc], xOffsetCalc);
             }
         }
     }
