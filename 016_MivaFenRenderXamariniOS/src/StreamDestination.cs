@@ -836,6 +836,8 @@ class StreamDesigner
 
 			part = compParts [j];
 
+			xc = 1; xy = 0; yx = 0; yc = 1; dx = 0; dy = 0;
+
 			int 
 			glyphIndex = part.GlyphIndex;
 			
