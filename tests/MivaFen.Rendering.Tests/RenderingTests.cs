@@ -464,5 +464,45 @@ namespace MivaFen.Rendering.Tests
 
             Assert.Equal(new SKColor(255, 0, 0), SKBitmap.Decode(png.ToArray()).GetPixel(75, 25));
         }
+
+        // A tile renderer made with a shared rendering cache walks the render list as one made
+        // without it does: the red rectangle is drawn into the tile (image x 30..130, y 20..70).
+        [Fact]
+        public void TileRendererWithSharedCacheDrawsTheTile()
+        {
+            PdfPage page = Drawn().Pages[0];
+            PdfRenderList list = Renderer(page).ConvertPageToRenderList(new PdfRendererSettings(72, 72));
+            var tile = new int[100 * 50];
+            var tiles = new PdfTileRenderer(0, 1, new System.Collections.Generic.Dictionary<object, object>()) { GraphicRenderer = new SkiaRenderer() };
+            tiles.RenderTile(0, tile, new MivaFen.Rendering.Core.BoundingBox(0, 0, 200, 100), page.MediaBox, 0, 30, 20, 100, 50, 1, 1, list, new PdfRendererSettings(72, 72));
+            tiles.GraphicRenderer.PostProcessRenderingSurface();
+
+            Assert.Equal(0xFF0000u, (uint)tile[10 * 100 + 10] & 0xFFFFFF);
+        }
+
+        // A grey strip surface saved as a black-and-white TIFF through settings that hold a
+        // narrower black-and-white strip surface: that one cannot hold the rows, so a new one
+        // of the grey size is made.
+        [Fact]
+        public void NarrowBlackWhiteStripSurfaceIsReplacedWhenSaving()
+        {
+            var gray = new PdfGray8StripRenderingSurface(200, 100);
+            gray.Clear(255, 255, 255, 255);
+            var settings = new PdfRendererSettings(72, 72, new PdfBlackWhiteStripRenderingSurface(8, 100));
+            var tiff = new MemoryStream();
+            gray.Save(tiff, settings, PdfPageImageFormat.Tiff);
+
+            Assert.Equal((200, 100), TiffPages(tiff.ToArray()).Select(p => (p.Width, p.Height)).Single());
+        }
+
+        // A strip surface made for a page of 200 x 100 points at 72 dpi has the page's size.
+        [Fact]
+        public void StripSurfaceMadeForAPageHasItsSize()
+        {
+            var strip = Renderer(Drawn().Pages[0]).CreateRenderingSurface<PdfRgbaStripRenderingSurface<byte>>(72, 72);
+
+            Assert.Equal((200, 100), (strip.Width, strip.Height));
+            Assert.Equal(100, strip.Bitmap.Length);
+        }
     }
 }
