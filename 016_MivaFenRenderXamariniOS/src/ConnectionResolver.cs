@@ -64,22 +64,22 @@ namespace MivaFen.Render.Xamarin.iOS
 
                             byte decodingSession = (byte)(255 - activeEnd);
                             byte invertFilter = (byte)(255 - boundCallback);
-                            // If 2*Cd < ad, the result is 2*Cs*Cd + Cs*(1-ad) + Cd*(1-as).
+                            // If 2*Cd < ad (Cd premultiplied), the result is 2*Cs*Cd + Cs*(1-ad) + Cd*(1-as).
                             // Otherwise it is the screen-like branch Cs*(1+ad) + Cd*(1+as) -
                             // 2*Cs*Cd - as*ad. The whole expression is computed in int because 2 *
                             // 255 * 255 exceeds a short. The first branch adds no 255 before the
                             // shift, so it rounds down rather than up.
-                            fontControl = (byte)((2 * fontControl < activeEnd
+                            fontControl = (byte)((2 * readPointer < activeEnd
                                 ? 2 * decimalState * readPointer + decimalState * decodingSession + readPointer * invertFilter
                                 : decimalState * (255 + activeEnd) + readPointer * (255 + boundCallback) -
                                   2 * readPointer * decimalState - activeEnd * boundCallback + 255) >> 8);
 
-                            lastPath = (byte)((2 * lastPath < activeEnd
+                            lastPath = (byte)((2 * nextPointer < activeEnd
                                 ? 2 * databaseName * nextPointer + databaseName * decodingSession + nextPointer * invertFilter
                                 : databaseName * (255 + activeEnd) + nextPointer * (255 + boundCallback) -
                                   2 * nextPointer * databaseName - activeEnd * boundCallback + 255) >> 8);
 
-                            scopeFactory = (byte)((2 * scopeFactory < activeEnd
+                            scopeFactory = (byte)((2 * tailPointer < activeEnd
                                 ? 2 * sortBox * tailPointer + sortBox * decodingSession + tailPointer * invertFilter
                                 : sortBox * (255 + activeEnd) + tailPointer * (255 + boundCallback) -
                                   2 * tailPointer * sortBox - activeEnd * boundCallback + 255) >> 8);
@@ -148,17 +148,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
                             byte decodingSession = (byte)(255 - activeEnd);
                             byte invertFilter = (byte)(255 - boundCallback);
-                            fontControl = (byte)((2 * fontControl < activeEnd
+                            fontControl = (byte)((2 * readPointer < activeEnd
                                 ? 2 * decimalState * readPointer + decimalState * decodingSession + readPointer * invertFilter
                                 : decimalState * (255 + activeEnd) + readPointer * (255 + boundCallback) -
                                   2 * readPointer * decimalState - activeEnd * boundCallback + 255) >> 8);
 
-                            lastPath = (byte)((2 * lastPath < activeEnd
+                            lastPath = (byte)((2 * nextPointer < activeEnd
                                 ? 2 * databaseName * nextPointer + databaseName * decodingSession + nextPointer * invertFilter
                                 : databaseName * (255 + activeEnd) + nextPointer * (255 + boundCallback) -
                                   2 * nextPointer * databaseName - activeEnd * boundCallback + 255) >> 8);
 
-                            scopeFactory = (byte)((2 * scopeFactory < activeEnd
+                            scopeFactory = (byte)((2 * tailPointer < activeEnd
                                 ? 2 * sortBox * tailPointer + sortBox * decodingSession + tailPointer * invertFilter
                                 : sortBox * (255 + activeEnd) + tailPointer * (255 + boundCallback) -
                                   2 * tailPointer * sortBox - activeEnd * boundCallback + 255) >> 8);
@@ -225,17 +225,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
                             byte decodingSession = (byte)(255 - activeEnd);
                             byte invertFilter = (byte)(255 - boundCallback);
-                            fontControl = (byte)((2 * fontControl < activeEnd
+                            fontControl = (byte)((2 * readPointer < activeEnd
                                 ? 2 * decimalState * readPointer + decimalState * decodingSession + readPointer * invertFilter
                                 : decimalState * (255 + activeEnd) + readPointer * (255 + boundCallback) -
                                   2 * readPointer * decimalState - activeEnd * boundCallback + 255) >> 8);
 
-                            lastPath = (byte)((2 * lastPath < activeEnd
+                            lastPath = (byte)((2 * nextPointer < activeEnd
                                 ? 2 * databaseName * nextPointer + databaseName * decodingSession + nextPointer * invertFilter
                                 : databaseName * (255 + activeEnd) + nextPointer * (255 + boundCallback) -
                                   2 * nextPointer * databaseName - activeEnd * boundCallback + 255) >> 8);
 
-                            scopeFactory = (byte)((2 * scopeFactory < activeEnd
+                            scopeFactory = (byte)((2 * tailPointer < activeEnd
                                 ? 2 * sortBox * tailPointer + sortBox * decodingSession + tailPointer * invertFilter
                                 : sortBox * (255 + activeEnd) + tailPointer * (255 + boundCallback) -
                                   2 * tailPointer * sortBox - activeEnd * boundCallback + 255) >> 8);
@@ -301,17 +301,17 @@ namespace MivaFen.Render.Xamarin.iOS
 
                             byte decodingSession = (byte)(255 - activeEnd);
                             byte invertFilter = (byte)(255 - boundCallback);
-                            fontControl = (byte)((2 * fontControl < activeEnd
+                            fontControl = (byte)((2 * readPointer < activeEnd
                                 ? 2 * decimalState * readPointer + decimalState * decodingSession + readPointer * invertFilter
                                 : decimalState * (255 + activeEnd) + readPointer * (255 + boundCallback) -
                                   2 * readPointer * decimalState - activeEnd * boundCallback + 255) >> 8);
 
-                            lastPath = (byte)((2 * lastPath < activeEnd
+                            lastPath = (byte)((2 * nextPointer < activeEnd
                                 ? 2 * databaseName * nextPointer + databaseName * decodingSession + nextPointer * invertFilter
                                 : databaseName * (255 + activeEnd) + nextPointer * (255 + boundCallback) -
                                   2 * nextPointer * databaseName - activeEnd * boundCallback + 255) >> 8);
 
-                            scopeFactory = (byte)((2 * scopeFactory < activeEnd
+                            scopeFactory = (byte)((2 * tailPointer < activeEnd
                                 ? 2 * sortBox * tailPointer + sortBox * decodingSession + tailPointer * invertFilter
                                 : sortBox * (255 + activeEnd) + tailPointer * (255 + boundCallback) -
                                   2 * tailPointer * sortBox - activeEnd * boundCallback + 255) >> 8);

@@ -307,8 +307,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			int destinationRedPremultiplied = destinationRed * destinationAlpha + 255 >> 8;
 			int destinationGreenPremultiplied = destinationGreen * destinationAlpha + 255 >> 8;
 			int destinationBluePremultiplied = destinationBlue * destinationAlpha + 255 >> 8;
-			// The straight destination value is passed too, because Overlay picks its branch by
-			// comparing it with alpha.
+			// The straight destination value is passed too; Overlay picks its branch by
+			// comparing the premultiplied value with alpha.
 			destinationRed = Overlay(destinationRed, destinationRedPremultiplied, destinationAlpha, sourceRedPremultiplied, sourceAlpha);
 			destinationGreen = Overlay(destinationGreen, destinationGreenPremultiplied, destinationAlpha, sourceGreenPremultiplied, sourceAlpha);
 			destinationBlue = Overlay(destinationBlue, destinationBluePremultiplied, destinationAlpha, sourceBluePremultiplied, sourceAlpha);
@@ -324,7 +324,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			int destinationInverse = 255 - destinationAlpha;
 			int sourceInverse = 255 - sourceAlpha;
-			int result = 2 * destination < destinationAlpha
+			int result = 2 * destinationPremultiplied < destinationAlpha
 				? 2 * sourcePremultiplied * destinationPremultiplied + sourcePremultiplied * destinationInverse + destinationPremultiplied * sourceInverse
 				: sourcePremultiplied * (255 + destinationAlpha) + destinationPremultiplied * (255 + sourceAlpha) - 2 * destinationPremultiplied * sourcePremultiplied - destinationAlpha * sourceAlpha + 255;
 			// Sums are products of two 0..255 terms, so the shift by 8 brings them back to one
