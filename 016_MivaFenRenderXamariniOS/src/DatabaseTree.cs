@@ -105,7 +105,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		public static DatabaseTree UpdateOptions(DatabaseTree step)
 		{
 			// Exactly reverses one forward step.
-			if (step.error <= step.remainder)
+			if (step.error <= step.remainder - step.divisor)
 			{
 				step.error += step.divisor;
 				step.value--;

@@ -104,12 +104,11 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Steps the other way, borrowing one from the count when the error term is not above the
-        /// remainder.
+        /// Steps the other way, borrowing one from the count when the forward step carried.
         /// </summary>
         public static MemorySettings CloneNetwork(MemorySettings buffer)
         {
-            if (buffer.indexLocal <= buffer.windowCount)
+            if (buffer.indexLocal <= buffer.windowCount - buffer.counterValue)
             {
                 buffer.indexLocal += buffer.counterValue;
                 buffer.iterationCount--;

@@ -685,7 +685,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			// Reverses ++ exactly: undoes the carry first when one was taken, then removes
 			// remainder and left.
-			if (instance.modulo <= instance.remainder)
+			if (instance.modulo <= instance.remainder - instance.count)
 			{
 				instance.modulo += instance.count;
 				instance.y--;

@@ -86,7 +86,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// </summary>
 		public static PluginConverter ShowActivity(PluginConverter converter)
         {
-            if (converter.error <= converter.remainderStep)
+            if (converter.error <= converter.remainderStep - converter.denominator)
             {
                 converter.error += converter.denominator;
                 converter.value--;

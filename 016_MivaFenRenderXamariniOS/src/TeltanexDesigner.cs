@@ -106,7 +106,7 @@ internal class TeltanexDesigner
     public static TeltanexDesigner UncheckImage(TeltanexDesigner designer)
     {
         // Steps back by one interval, the reverse direction of AttachControl.
-        if (designer.error <= designer.remainder)
+        if (designer.error <= designer.remainder - designer.denominator)
         {
             designer.error += designer.denominator;
             designer.current--;

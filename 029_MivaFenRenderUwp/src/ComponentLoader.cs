@@ -110,7 +110,7 @@ namespace MivaFen.Render.Uwp
         /// </summary>
         public static ComponentLoader PrintPackage(ComponentLoader loader)
         {
-            if (loader.error <= loader.remainder)
+            if (loader.error <= loader.remainder - loader.divisor)
             {
                 loader.error += loader.divisor;
                 loader.value -= 1;

@@ -134,7 +134,7 @@ namespace MivaFen.Render.Uwp
     public static TeltanexEditor operator --(TeltanexEditor iterator)
     {
       // Exact inverse of ++, undoing the carry first.
-      if (iterator.error <= iterator.remainder)
+      if (iterator.error <= iterator.remainder - iterator.divisor)
       {
         iterator.error += iterator.divisor;
         iterator.value--;
