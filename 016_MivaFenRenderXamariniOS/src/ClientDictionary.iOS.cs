@@ -628,8 +628,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dx = dx1 + dx2 + dx3 + dx4 + dx5;
 			double dy = dy1 + dy2 + dy3 + dy4 + dy5;
 			double d6 = processStack.CopyMethod();
-			double dx61 = 0;
-			double dy61 = 0;
+			double dx61 = -dx;
+			double dy61 = -dy;
 
 			// The last point moves along the dominant axis of the summed displacement, e.g. dx 40
 			// and dy 5 apply d6 horizontally.

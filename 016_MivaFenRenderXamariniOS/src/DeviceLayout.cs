@@ -608,7 +608,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double y3 = stack.OpenContext();
             double x4 = stack.OpenContext();
             path.RemoveTemplate(x, 0.0, y, x2, y2, 0.0);
-            path.RemoveTemplate(x3, 0.0, y3, 0.0, x4, 0.0);
+            path.RemoveTemplate(x3, 0.0, y3, -x2, x4, 0.0);
             stack.RemoveDirectory();
         }
 
@@ -629,8 +629,8 @@ namespace MivaFen.Render.Xamarin.iOS
             double sumX = x + x2 + x3 + x4 + x5;
             double sumY = y + y2 + y3 + y4 + y5;
             double last = stack.OpenContext();
-            double y6 = 0.0;
-            double x6 = 0.0;
+            double y6 = -sumY;
+            double x6 = -sumX;
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 x6 = last;
@@ -657,7 +657,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double y4 = stack.OpenContext();
             double x5 = stack.OpenContext();
             path.RemoveTemplate(x, y, x2, y2, x3, 0.0);
-            path.RemoveTemplate(y3, 0.0, x4, y4, x5, 0.0);
+            path.RemoveTemplate(y3, 0.0, x4, y4, x5, -(y + y2 + y4));
             stack.RemoveDirectory();
         }
 

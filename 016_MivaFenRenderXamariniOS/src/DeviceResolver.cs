@@ -636,10 +636,10 @@ namespace MivaFen.Render.Xamarin.iOS
             double dy3 = jEnv.SearchTreeNode();
             double dx4 = jEnv.SearchTreeNode();
 
-            // Seven values make two joined curves, with zeros in the y places of both.
+            // Seven values make two joined curves; the second takes back the first's y change.
             type.IncreaseFunction(dx1, 0.0, dy1, dx2, dy2, 0);
 
-            type.IncreaseFunction(dx3, 0.0, dy3, 0.0, dx4, 0);
+            type.IncreaseFunction(dx3, 0.0, dy3, -dx2, dx4, 0);
             jEnv.FreePane();
         }
 
@@ -661,8 +661,8 @@ namespace MivaFen.Render.Xamarin.iOS
             double x1fff = dx1a + dx1c + dx1e + dx2 + dx4;
             double y1fff = dy1b + dx1d + dx1f + dx3 + dx5;
             double diag = jEnv.SearchTreeNode();
-            double dy6 = 0;
-            double dx6 = 0;
+            double dy6 = -x1fff;
+            double dx6 = -y1fff;
 
             if (Math.Abs(x1fff) > Math.Abs(y1fff))
             {
@@ -693,7 +693,7 @@ namespace MivaFen.Render.Xamarin.iOS
             // Nine values make two curves; the third popped group and the last value land in the
             // second curve.
             type.IncreaseFunction(dx1, dy1, dx2, dy2, dx3, 0.0);
-            type.IncreaseFunction(dy3, 0.0, dx4, dy4, de, 0.0);
+            type.IncreaseFunction(dy3, 0.0, dx4, dy4, de, -(dy1 + dy2 + dy4));
             jEnv.FreePane();
         }
 

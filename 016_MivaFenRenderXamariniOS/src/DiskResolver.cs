@@ -691,7 +691,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double f6 = stack.SortProcess();
 
 			path.CloseMemory(f0, 0, f1, f2, f3, 0);
-			path.CloseMemory(f4, 0, f5, 0, f6, 0);
+			path.CloseMemory(f4, 0, f5, -f2, f6, 0);
 
 			stack.ExitOptions();
 		}
@@ -713,8 +713,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			double f10 = f0 + f2 + f4 + f6 + f8;
 			double f11 = f1 + f3 + f5 + f7 + f9;
 			double f12 = stack.SortProcess();
-			double f13 = 0;
-			double f14 = 0;
+			double f13 = -f10;
+			double f14 = -f11;
 
 			if (Math.Abs(f10) > Math.Abs(f11))
 				f13 = f12;
@@ -740,7 +740,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double f8 = stack.SortProcess();
 
 			path.CloseMemory(f0, f1, f2, f3, f4, 0);
-			path.CloseMemory(f5, 0, f6, f7, f8, 0);
+			path.CloseMemory(f5, 0, f6, f7, f8, -(f1 + f3 + f7));
 
 			stack.ExitOptions();
 		}

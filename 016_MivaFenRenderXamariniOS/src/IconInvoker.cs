@@ -723,7 +723,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             extensibleGraphicPath.ListEditor(x1, 0, x2, y2, x3, 0);
 
-            extensibleGraphicPath.ListEditor(y3, 0, x4, 0, y4, 0);
+            extensibleGraphicPath.ListEditor(y3, 0, x4, -y2, y4, 0);
             evaluationStack.ClearDockingPane();
         }
 
@@ -742,8 +742,8 @@ namespace MivaFen.Render.Xamarin.iOS
             double total = x1 + x2 + x3 + x4 + x5;
             double total2 = y1 + y2 + y3 + y4 + y5;
             double delta = evaluationStack.AddMemory();
-            double xVal = 0;
-            double yVal = 0;
+            double xVal = -total;
+            double yVal = -total2;
             if (Math.Abs(total) > Math.Abs(total2))
             {
                 xVal = delta;
@@ -771,7 +771,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double x6 = evaluationStack.AddMemory();
 
             extensibleGraphicPath.ListEditor(x1, y1, x2, y2, x3, 0);
-            extensibleGraphicPath.ListEditor(x4, 0, x5, y5, x6, 0);
+            extensibleGraphicPath.ListEditor(x4, 0, x5, y5, x6, -(y1 + y2 + y5));
 
             evaluationStack.ClearDockingPane();
         }

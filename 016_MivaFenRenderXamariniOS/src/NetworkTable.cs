@@ -680,7 +680,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             // Seven values form two curves, with zeros on the axes that stay fixed.
             nextData.DisposeServer(a, 0, b, c, d, 0);
-            nextData.DisposeServer(e, 0, f, 0, g, 0);
+            nextData.DisposeServer(e, 0, f, -c, g, 0);
             nodeInitialized.BatchBuildTreeNode();
         }
 
@@ -741,9 +741,9 @@ namespace MivaFen.Render.Xamarin.iOS
             y = nodeInitialized.ReplaceFile();
             double z = nodeInitialized.ReplaceFile();
 
-            // Nine values form two curves. Their vertical start and end deltas are fixed at 0.
+            // Nine values form two curves. The vertical start delta is 0 and the end returns to the start y.
             nextData.DisposeServer(a, b, c, d, e, 0);
-            nextData.DisposeServer(f, 0, x, y, z, 0);
+            nextData.DisposeServer(f, 0, x, y, z, -(b + d + y));
             nodeInitialized.BatchBuildTreeNode();
         }
 

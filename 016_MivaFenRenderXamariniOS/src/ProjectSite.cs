@@ -524,7 +524,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		{
 			double dx1 = activeStack.FindClient(); double dx2 = activeStack.FindClient(); double dy2 = activeStack.FindClient(); double dx3 = activeStack.FindClient(); double dx4 = activeStack.FindClient(); double dx5 = activeStack.FindClient(); double dx6 = activeStack.FindClient();
 			glyfData.BuildSymbol(dx1, 0, dx2, dy2, dx3, 0);
-			glyfData.BuildSymbol(dx4, 0, dx5, 0, dx6, 0);
+			glyfData.BuildSymbol(dx4, 0, dx5, -dy2, dx6, 0);
 			activeStack.OpenAddin();
 		}
 
@@ -534,8 +534,8 @@ namespace MivaFen.Render.Xamarin.iOS
 			double w = dx1 + dx2 + dx3 + dx4 + dx5;
 			double h = dy1 + dy2 + dy3 + dy4 + dy5;
 			double d6 = activeStack.FindClient();
-			double dx6final = 0;
-			double dy6final = 0;
+			double dx6final = -w;
+			double dy6final = -h;
 			// The last point varies only along the dominant axis of the total displacement, e.g.
 			// w=30,h=10 puts d6 on x.
 			if (Math.Abs(w) > Math.Abs(h))
@@ -566,7 +566,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dy5 = activeStack.FindClient();
 			double dx6 = activeStack.FindClient();
 
-			glyfData.BuildSymbol(dx4, 0, dx5, dy5, dx6, 0);
+			glyfData.BuildSymbol(dx4, 0, dx5, dy5, dx6, -(dy1a + dy2a + dy5));
 
 			activeStack.OpenAddin();
 		}

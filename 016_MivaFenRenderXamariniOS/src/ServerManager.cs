@@ -700,7 +700,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx6 = stack.ChangeIcon();
 
             path.GenerateMenuItem(dx1, 0, dx2, dy2, dx3, 0);
-            path.GenerateMenuItem(dx4, 0, dx5, 0, dx6, 0);
+            path.GenerateMenuItem(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.AttachControl();
         }
@@ -726,11 +726,11 @@ namespace MivaFen.Render.Xamarin.iOS
             double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 
             // The last operand moves along only one axis, whichever has the larger total travel.
-            // For example, sums of (300, 20) put d6 on x and leave y at 0. On a tie it goes to y.
+            // For example, sums of (300, 20) put d6 on x and y at -20. On a tie it goes to y.
             double d6 = stack.ChangeIcon();
 
-            double dx6 = 0;
-            double dy6 = 0;
+            double dx6 = -sumX;
+            double dy6 = -sumY;
 
             //take the variable that has bigger delta
             if (Math.Abs(sumX) > Math.Abs(sumY))
@@ -764,7 +764,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx6 = stack.ChangeIcon();
 
             path.GenerateMenuItem(dx1, dy1, dx2, dy2, dx3, 0);
-            path.GenerateMenuItem(dx4, 0, dx5, dy5, dx6, 0);
+            path.GenerateMenuItem(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.AttachControl();
         }

@@ -620,7 +620,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double num7 = stack.AddConnection();
 
             path.HideMethod(num1, 0, num2, num3, num4, 0);
-            path.HideMethod(num5, 0, num6, 0, num7, 0);
+            path.HideMethod(num5, 0, num6, -num3, num7, 0);
 
             stack.PrintCondition();
         }
@@ -644,8 +644,8 @@ namespace MivaFen.Render.Xamarin.iOS
             double h = num2 + num4 + num6 + num8 + num10;
             double num11 = stack.AddConnection();
 
-            double dxRelative = 0;
-            double dyRelative = 0;
+            double dxRelative = -w;
+            double dyRelative = -h;
             if (Math.Abs(w) > Math.Abs(h))
             {
                 dxRelative = num11;
@@ -675,7 +675,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double num9 = stack.AddConnection();
 
             path.HideMethod(num1, num2, num3, num4, num5, 0);
-            path.HideMethod(num6, 0, num7, num8, num9, 0);
+            path.HideMethod(num6, 0, num7, num8, num9, -(num2 + num4 + num8));
 
             stack.PrintCondition();
         }

@@ -670,7 +670,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx6 = inputStream.CloseEmulator();
 
             path.ClearDrive(dx1, 0.0, dx2, dy2, dx3, 0.0);
-            path.ClearDrive(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+            path.ClearDrive(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 
             inputStream.ConnectActivity();
         }
@@ -693,8 +693,8 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx = dx1a + dx2a + dx3a + dx4a + dx5a;
             double dy = dy1a + dy2a + dy3a + dy4a + dy5a;
 
-            double dxa = 0;
-            double dyb = 0;
+            double dxa = -dx;
+            double dyb = -dy;
 
             double final = inputStream.CloseEmulator();
 
@@ -726,7 +726,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double dx6 = inputStream.CloseEmulator();
 
             path.ClearDrive(dx1, dy1, dx2, dy2, dx3, 0.0);
-            path.ClearDrive(dx4, 0.0, dx5, dy5, dx6, 0.0);
+            path.ClearDrive(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             inputStream.ConnectActivity();
         }

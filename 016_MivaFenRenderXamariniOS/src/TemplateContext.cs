@@ -843,7 +843,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dy5 = activeNames.LoadConfig();
 
 			colorHeader.UncheckControl(dx1, 0, dx2, dy2, dx3, 0);
-			colorHeader.UncheckControl(dx4, 0, dx5, 0, dy5, 0);
+			colorHeader.UncheckControl(dx4, 0, dx5, -dy2, dy5, 0);
 
 			activeNames.ProcessSymbol();
 		}
@@ -876,10 +876,12 @@ namespace MivaFen.Render.Xamarin.iOS
 			if (Math.Abs(dx) > Math.Abs(dy))
 			{
 				lastDx = lastValue;
+				lastDy = -dy;
 			}
 			else
 			{
 				lastDy = lastValue;
+				lastDx = -dx;
 			}
 			colorHeader.UncheckControl(dx1, dy1, dx2, dy2, dx3, dy3);
 			colorHeader.UncheckControl(dx4, dy4, dx5, dy5, lastDx, lastDy);
@@ -900,7 +902,7 @@ namespace MivaFen.Render.Xamarin.iOS
 			double dx6 = activeNames.LoadConfig();
 
 			colorHeader.UncheckControl(dx1, dy1, dx2, dy2, dx3, 0);
-			colorHeader.UncheckControl(dx4, 0, dx5, dy5, dx6, 0);
+			colorHeader.UncheckControl(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
 			activeNames.ProcessSymbol();
 		}

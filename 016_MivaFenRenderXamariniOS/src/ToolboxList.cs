@@ -866,8 +866,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Seven operands make two curves. Their Y offsets are fixed at zero except the middle
-        /// ones, c and f.
+        /// Seven operands make two curves. Their Y offsets are zero except c, which the second
+        /// curve takes back as -c.
         /// </summary>
         private void EditPage(RegistryToken messageAvailable, ExtensibleGraphicPath fontAvailable)
         {
@@ -887,7 +887,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             fontAvailable.HideAspect(a, 0, b, c, d, 0);
 
-            fontAvailable.HideAspect(e, 0, f, 0, g, 0);
+            fontAvailable.HideAspect(e, 0, f, -c, g, 0);
 
             messageAvailable.FindFile();
         }
@@ -925,9 +925,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             double m = messageAvailable.EnableToolbox();
 
-            double n = 0;
+            double n = -l;
 
-            double v = 0;
+            double v = -k;
 
             if (Math.Abs(l) > Math.Abs(k))
             {
@@ -946,7 +946,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Nine operands make two curves, and the second curve's Y offsets are zero except for h.
+        /// Nine operands make two curves; the second curve's Y offsets are zero except for h and the
+        /// last, which returns to the starting y.
         /// </summary>
         private void GenerateForm(RegistryToken messageAvailable, ExtensibleGraphicPath fontAvailable)
         {
@@ -970,7 +971,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
             fontAvailable.HideAspect(a, b, c, d, e, 0);
 
-            fontAvailable.HideAspect(f, 0, g, h, i, 0);
+            fontAvailable.HideAspect(f, 0, g, h, i, -(b + d + h));
 
             messageAvailable.FindFile();
         }

@@ -620,7 +620,7 @@ namespace MivaFen.Render.Uwp
 			double u = activeCategory.JoinToolbox();
 			double v = activeCategory.JoinToolbox();
 			nextLine.ChangeView(a, 0.0, c, e, locations, 0.0);
-			nextLine.ChangeView(t, 0.0, u, 0.0, v, 0.0);
+			nextLine.ChangeView(t, 0.0, u, -e, v, 0.0);
 			activeCategory.CopyImage();
 		}
 
@@ -646,9 +646,11 @@ namespace MivaFen.Render.Uwp
 			if (Math.Abs(num) > Math.Abs(num2))
 			{
 				num4 = num3;
+				num5 = -num2;
 			}
 			else
 			{
+				num4 = -num;
 				num5 = num3;
 			}
 			nextLine.ChangeView(c, d, e, f, h, t);
@@ -668,7 +670,7 @@ namespace MivaFen.Render.Uwp
 			double num4 = activeCategory.JoinToolbox();
 			double num5 = activeCategory.JoinToolbox();
 			nextLine.ChangeView(c, d, e, f, z, 0.0);
-			nextLine.ChangeView(num2, 0.0, num3, num4, num5, 0.0);
+			nextLine.ChangeView(num2, 0.0, num3, num4, num5, -(d + f + num4));
 			activeCategory.CopyImage();
 		}
 

@@ -584,7 +584,7 @@ namespace MivaFen.Render.Uwp
 			double value6 = parentLine.RegisterConnection();
 			double value7 = parentLine.RegisterConnection();
 			childLock.DisableActivator(value, 0.0, value2, value3, value4, 0.0);
-			childLock.DisableActivator(value5, 0.0, value6, 0.0, value7, 0.0);
+			childLock.DisableActivator(value5, 0.0, value6, -value3, value7, 0.0);
 			parentLine.DetachActivator();
 		}
 
@@ -610,9 +610,11 @@ namespace MivaFen.Render.Uwp
 			if (Math.Abs(num) > Math.Abs(value11))
 			{
 				value13 = value12;
+				value14 = -value11;
 			}
 			else
 			{
+				value13 = -num;
 				value14 = value12;
 			}
 			childLock.DisableActivator(value, value2, value3, value4, value5, value6);
@@ -632,7 +634,7 @@ namespace MivaFen.Render.Uwp
 			double value8 = parentLine.RegisterConnection();
 			double value9 = parentLine.RegisterConnection();
 			childLock.DisableActivator(value, value2, value3, value4, value5, 0.0);
-			childLock.DisableActivator(value6, 0.0, value7, value8, value9, 0.0);
+			childLock.DisableActivator(value6, 0.0, value7, value8, value9, -(value2 + value4 + value8));
 			parentLine.DetachActivator();
 		}
 

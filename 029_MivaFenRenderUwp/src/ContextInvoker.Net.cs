@@ -606,13 +606,13 @@ namespace MivaFen.Render.Uwp
             double dx5 = argsFloat.BuildStream();
             double dy5 = argsFloat.BuildStream();
             gp.HideView(dx1, 0, dx2, dy2, dx3, 0);
-            gp.HideView(dx4, 0, dx5, 0, dy5, 0);
+            gp.HideView(dx4, 0, dx5, -dy2, dy5, 0);
             argsFloat.ToggleToolbar();
         }
 
         /// <summary>
         /// The last point takes d6 on the axis where the total travel of the first five pairs is
-        /// larger, the other axis staying 0; e.g. sums 10 and 3 put d6 in x.
+        /// larger, the other axis returning to the start; e.g. sums 10 and 3 put d6 in x.
         /// </summary>
         private void PrintPartition(TemplateEventArgs argsFloat, ExtensibleGraphicPath gp)
         {
@@ -636,9 +636,11 @@ namespace MivaFen.Render.Uwp
             if (System.Math.Abs(dx6) > System.Math.Abs(dy6))
             {
                 dx7 = d6;
+                dy7 = -dy6;
             }
             else
             {
+                dx7 = -dx6;
                 dy7 = d6;
             }
             gp.HideView(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -658,7 +660,7 @@ namespace MivaFen.Render.Uwp
             double dy5 = argsFloat.BuildStream();
             double d6 = argsFloat.BuildStream();
             gp.HideView(dx1, dy1, dx2, dy2, dx3, 0);
-            gp.HideView(dx4, 0, dx5, dy5, d6, 0);
+            gp.HideView(dx4, 0, dx5, dy5, d6, -(dy1 + dy2 + dy5));
             argsFloat.ToggleToolbar();
         }
 

@@ -608,14 +608,14 @@ namespace MivaFen.Render.Uwp
             double dx5 = stack.BatchBuildEmulator();
             double dx6 = stack.BatchBuildEmulator();
             path.TestDrive(dx1, 0d, dx2, dy2, dx3, 0d);
-            path.TestDrive(dx4, 0d, dx5, 0d, dx6, 0d);
+            path.TestDrive(dx4, 0d, dx5, -dy2, dx6, 0d);
             stack.EditFunction();
         }
 
         /// <summary>
         /// The sixth point's last operand goes to x or y, whichever total displacement over the
         /// first five points is larger. Sums of x = 10 and y = 3 make it dx6, and the other
-        /// coordinate stays 0.
+        /// coordinate returns to the start.
         /// </summary>
         private void Flex1(StreamSerializer stack, ExtensibleGraphicPath path)
         {
@@ -637,9 +637,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = last;
+                dy6 = -sumY;
             }
             else
             {
+                dx6 = -sumX;
                 dy6 = last;
             }
 
@@ -660,7 +662,7 @@ namespace MivaFen.Render.Uwp
             double dy5 = stack.BatchBuildEmulator();
             double dx6 = stack.BatchBuildEmulator();
             path.TestDrive(dx1, dy1, dx2, dy2, dx3, 0d);
-            path.TestDrive(dx4, 0d, dx5, dy5, dx6, 0d);
+            path.TestDrive(dx4, 0d, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.EditFunction();
         }
 

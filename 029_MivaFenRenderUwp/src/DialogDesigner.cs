@@ -660,7 +660,7 @@ namespace MivaFen.Render.Uwp
 			double dx5 = stack.JoinToolbox();
 			double dx6 = stack.JoinToolbox();
 			path.ChangeView(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.ChangeView(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.ChangeView(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			stack.CopyImage();
 		}
 		private void Flex1(ProcessProvider stack, ExtensibleGraphicPath path)
@@ -681,13 +681,15 @@ namespace MivaFen.Render.Uwp
 			double dx6 = 0.0;
 			double dy6 = 0.0;
 			// The final point moves along the axis with the larger total travel; the other
-			// coordinate stays unchanged for the sixth point.
+			// coordinate returns to the start.
 			if (System.Math.Abs(sumDx) > System.Math.Abs(sumDy))
 			{
 				dx6 = lastDelta;
+				dy6 = -sumDy;
 			}
 			else
 			{
+				dx6 = -sumDx;
 				dy6 = lastDelta;
 			}
 			path.ChangeView(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -706,7 +708,7 @@ namespace MivaFen.Render.Uwp
 			double dy5 = stack.JoinToolbox();
 			double dx6 = stack.JoinToolbox();
 			path.ChangeView(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.ChangeView(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.ChangeView(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.CopyImage();
 		}
 		/// <summary>

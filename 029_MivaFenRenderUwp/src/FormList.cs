@@ -652,13 +652,13 @@ namespace MivaFen.Render.Uwp
             double dx4 = nameMap.LoadRegistry();
             double dx5 = nameMap.LoadRegistry();
             currentHandler.ShowBitmap(dx, 0, dy, dx2, width, 0);
-            currentHandler.ShowBitmap(val, 0, dx4, 0, dx5, 0);
+            currentHandler.ShowBitmap(val, 0, dx4, -dx2, dx5, 0);
             nameMap.EditContext();
         }
 
         /// <summary>
         /// The final end point is applied along the axis with the larger total travel, and the
-        /// other coordinate stays at zero.
+        /// other coordinate returns to the start.
         /// </summary>
         private void UncheckStore(QueueEventArgs nameMap, ExtensibleGraphicPath currentHandler)
         {
@@ -680,9 +680,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(y) > Math.Abs(x))
             {
                 dx6 = dx5;
+                dx7 = -x;
             }
             else
             {
+                dx6 = -y;
                 dx7 = dx5;
             }
             currentHandler.ShowBitmap(dx, dy, dx2, width, val, dx4);
@@ -702,7 +704,7 @@ namespace MivaFen.Render.Uwp
             double dy3 = nameMap.LoadRegistry();
             double val2 = nameMap.LoadRegistry();
             currentHandler.ShowBitmap(dx, dy, dx2, width, val, 0);
-            currentHandler.ShowBitmap(dx4, 0, dy2, dy3, val2, 0);
+            currentHandler.ShowBitmap(dx4, 0, dy2, dy3, val2, -(dy + width + dy3));
             nameMap.EditContext();
         }
 

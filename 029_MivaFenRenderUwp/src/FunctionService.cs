@@ -664,7 +664,7 @@ namespace MivaFen.Render.Uwp
             var y3 = opStack.Allocate();
 
             path.PublishReference(a, 0, x1, y1, x2, 0);
-            path.PublishReference(y2, 0, x3, 0, y3, 0);
+            path.PublishReference(y2, 0, x3, -y1, y3, 0);
 
             opStack.RemoveProject();
         }
@@ -694,9 +694,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(result_x) > Math.Abs(result_y))
             {
                 flex_delta_x = diff;
+                flex_delta_y = -result_y;
             }
             else
             {
+                flex_delta_x = -result_x;
                 flex_delta_y = diff;
             }
 
@@ -720,7 +722,7 @@ namespace MivaFen.Render.Uwp
             var x6 = opStack.Allocate();
 
             path.PublishReference(x1, y1, x2, y2, x3, 0);
-            path.PublishReference(y4, 0, x5, y5, x6, 0);
+            path.PublishReference(y4, 0, x5, y5, x6, -(y1 + y2 + y5));
 
             opStack.RemoveProject();
         }

@@ -609,13 +609,13 @@ namespace MivaFen.Render.Uwp
             double dx5 = Characters.DisableReference();
             double dx6 = Characters.DisableReference();
             path.AllocateWindow(dx1, 0, dx2, dy2, dx3, 0);
-            path.AllocateWindow(dx4, 0, dx5, 0, dx6, 0);
+            path.AllocateWindow(dx4, 0, dx5, -dy2, dx6, 0);
             Characters.DisconnectBuilder();
         }
 
         /// <summary>
         /// The last operand applies only to the axis with the larger total displacement of the
-        /// first five points. If X = 30 and Y = 10, d6 becomes dx6 and dy6 stays 0.
+        /// first five points. If X = 30 and Y = 10, d6 becomes dx6 and dy6 is -Y.
         /// </summary>
         private void PublishGroup(BitmapSerializer Characters, ExtensibleGraphicPath path)
         {
@@ -637,9 +637,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(X) > Math.Abs(Y))
             {
                 dx6 = d6;
+                dy6 = -Y;
             }
             else
             {
+                dx6 = -X;
                 dy6 = d6;
             }
             path.AllocateWindow(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -659,7 +661,7 @@ namespace MivaFen.Render.Uwp
             double dy5 = Characters.DisableReference();
             double dx6 = Characters.DisableReference();
             path.AllocateWindow(dx1, dy1, dx2, dy2, dx3, 0);
-            path.AllocateWindow(dx4, 0, dx5, dy5, dx6, 0);
+            path.AllocateWindow(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             Characters.DisconnectBuilder();
         }
 

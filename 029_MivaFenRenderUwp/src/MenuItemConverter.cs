@@ -835,7 +835,7 @@ namespace MivaFen.Render.Uwp
             double dy6 = updateDatabase.GenerateTreeNode();
 
             registerProject.BatchBuildAssistant(dx3, 0, dx4, dx5, dy5, 0);
-            registerProject.BatchBuildAssistant(dx6, 0, dx7, 0, dy6, 0);
+            registerProject.BatchBuildAssistant(dx6, 0, dx7, -dx5, dy6, 0);
 
             updateDatabase.PrintDeployment();
         }
@@ -867,9 +867,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 fd = d6;
+                md = -sumY;
             }
             else
             {
+                fd = -sumX;
                 md = d6;
             }
 
@@ -895,7 +897,7 @@ namespace MivaFen.Render.Uwp
             double dy7 = updateDatabase.GenerateTreeNode();
 
             registerProject.BatchBuildAssistant(dx3, dy3, dx4, dy4, dx5, 0);
-            registerProject.BatchBuildAssistant(dx6, 0, dx7, dy6, dy7, 0);
+            registerProject.BatchBuildAssistant(dx6, 0, dx7, dy6, dy7, -(dy3 + dy4 + dy6));
 
             updateDatabase.PrintDeployment();
         }

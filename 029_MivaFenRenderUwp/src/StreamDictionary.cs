@@ -885,7 +885,7 @@ namespace MivaFen.Render.Uwp
             var activeFilter = nameMap.LoadRegistry();
 
             currentHandler.ShowBitmap(pathMap, 0, handlerList, timerList, parentManager, 0);
-            currentHandler.ShowBitmap(addressList, 0, wrapperEnabled, 0, activeFilter, 0);
+            currentHandler.ShowBitmap(addressList, 0, wrapperEnabled, -timerList, activeFilter, 0);
 
             nameMap.EditContext();
         }
@@ -917,9 +917,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(x) > Math.Abs(y))
             {
                 lockList = outputEnabled;
+                currentOutput = -y;
             }
             else
             {
+                lockList = -x;
                 currentOutput = outputEnabled;
             }
 
@@ -929,7 +931,7 @@ namespace MivaFen.Render.Uwp
             nameMap.EditContext();
         }
         /// <summary>
-        /// Two curves from nine values, the last y offset of each left at zero.
+        /// Two curves from nine values; the second ends back at the starting height.
         /// </summary>
         void TestRegistry(QueueEventArgs nameMap, ExtensibleGraphicPath currentHandler)
         {
@@ -944,7 +946,7 @@ namespace MivaFen.Render.Uwp
             var namesCollection = nameMap.LoadRegistry();
 
             currentHandler.ShowBitmap(pathMap, handlerList, timerList, parentManager, addressList, 0);
-            currentHandler.ShowBitmap(wrapperEnabled, 0, activeFilter, lockCollection, namesCollection, 0);
+            currentHandler.ShowBitmap(wrapperEnabled, 0, activeFilter, lockCollection, namesCollection, -(handlerList + parentManager + lockCollection));
 
             nameMap.EditContext();
         }

@@ -898,7 +898,7 @@ namespace MivaFen.Render.Uwp
             double dy4 = stack.PublishFunction();
             double dx5 = stack.PublishFunction();
             path.DisconnectAspect(dx0, 0.0D, dx1, dx2, dy2, 0.0D);
-            path.DisconnectAspect(dy3, 0.0D, dy4, 0.0D, dx5, 0.0D);
+            path.DisconnectAspect(dy3, 0.0D, dy4, -dx2, dx5, 0.0D);
             stack.ProcessXmlFile();
         }
 
@@ -933,9 +933,11 @@ namespace MivaFen.Render.Uwp
             if (Math.Abs(dx) > Math.Abs(dy))
             {
                 last_argx = last_arg;
+                last_argy = -dy;
             }
             else
             {
+                last_argx = -dx;
                 last_argy = last_arg;
             }
 
@@ -965,7 +967,7 @@ namespace MivaFen.Render.Uwp
             double dx5 = stack.PublishFunction();
             double dy5 = stack.PublishFunction();
             path.DisconnectAspect(dx1, dy1, dx2, dy2, dx3, 0.0D);
-            path.DisconnectAspect(dy3, 0.0D, dx4, dx5, dy5, 0.0D);
+            path.DisconnectAspect(dy3, 0.0D, dx4, dx5, dy5, -(dy1 + dy2 + dx5));
             stack.ProcessXmlFile();
         }
 
