@@ -999,7 +999,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double queueEngine = sessionCount.FindClient();
             double queueSplit = sessionCount.FindClient();
             activePath.BuildSymbol(queueState, 0.0, queuePolicy, queueQueue, queueProp, 0.0);
-            activePath.BuildSymbol(queueClose, 0.0, queueEngine, 0.0, queueSplit, 0.0);
+            activePath.BuildSymbol(queueClose, 0.0, queueEngine, -queueQueue, queueSplit, 0.0);
             sessionCount.OpenAddin();
         }
         /// <summary>
@@ -1026,9 +1026,11 @@ namespace MivaFen.Render.Xamarin.iOS
             if ((System.Math.Abs(sumX) > System.Math.Abs(sumY)))
             {
                 queueX10 = queueAction;
+                queueY10 = -sumY;
             }
             else
             {
+                queueX10 = -sumX;
                 queueY10 = queueAction;
             }
             activePath.BuildSymbol(queueState, queuePolicy, queueQueue, queueProp, queueClose, queueEngine);
@@ -1036,7 +1038,8 @@ namespace MivaFen.Render.Xamarin.iOS
             sessionCount.OpenAddin();
         }
         /// <summary>
-        /// Flex that returns to the starting y: nine operands. The last dy is 0.
+        /// Flex that returns to the starting y: nine operands. The last dy is the negated sum of
+        /// the other dy values.
         /// </summary>
         private void EditDevice(AddinLoader sessionCount, ExtensibleGraphicPath activePath)
         {
@@ -1050,7 +1053,7 @@ namespace MivaFen.Render.Xamarin.iOS
             double queueRequest = sessionCount.FindClient();
             double queueProperty = sessionCount.FindClient();
             activePath.BuildSymbol(queueState, queuePolicy, queueQueue, queueProp, queueClose, 0.0);
-            activePath.BuildSymbol(queueEngine, 0.0, queueSplit, queueRequest, queueProperty, 0.0);
+            activePath.BuildSymbol(queueEngine, 0.0, queueSplit, queueRequest, queueProperty, -(queuePolicy + queueProp + queueRequest));
             sessionCount.OpenAddin();
         }
         /// <summary>
