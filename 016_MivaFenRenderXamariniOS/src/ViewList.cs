@@ -78,7 +78,7 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// </summary>
 		public static ViewList FreeDomain(ViewList line)
 		{
-			if (line.error <= line.remainder)
+			if (line.error <= line.remainder - line.divisor)
 			{
 				line.error += line.divisor;
 				line.value--;
