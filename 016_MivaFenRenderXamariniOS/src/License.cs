@@ -1159,6 +1159,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     wrapperInfo = lineList[rootManager + 2 * resultManager + 1];
                     if (rootId[captionID + resultManager] < 255)
                     {
+                        storageService = (byte)((storageService * rootId[captionID + resultManager] + 0xff) >> 8);
                         wrapperInfo = (byte)((wrapperInfo * rootId[captionID + resultManager] + 0xff) >> 8);
                     }
                     if (wrapperInfo != 0)
@@ -1167,8 +1168,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         byte service_request_invert = (byte)(0xff - socketResponse);
                         byte socket_response_invert = (byte)(0xff - wrapperInfo);
 
-                        // Only the source grey is left unscaled by the mask; the source alpha was
-                        // scaled above.
+                        // The source grey and alpha were both scaled by the mask above.
                         networkPacket = (byte)(System.Math.Min(storageService * socketResponse, networkPacket * wrapperInfo) + storageService * service_request_invert + networkPacket * socket_response_invert + 0xff >> 8);
 
                         wrapperPosition[managerHeader + resultManager] = networkPacket;
@@ -1196,6 +1196,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     selectionAdapter = (byte)((lineList) & 0xff);
                     if (rootManager[rootId + resultManager] < 255)
                     {
+                        selectionAdapter = (byte)((selectionAdapter * rootManager[rootId + resultManager] + 0xff) >> 8);
                         messageDispatcher = (byte)((messageDispatcher * rootManager[rootId + resultManager] + 0xff) >> 8);
                     }
                     if (messageDispatcher != 0)

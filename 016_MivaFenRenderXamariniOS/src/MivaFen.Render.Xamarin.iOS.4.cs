@@ -296,8 +296,8 @@ namespace MivaFen.Render.Xamarin.iOS
 
         /// <summary>
         /// Two-byte gray-plus-alpha source row (gray at +0, alpha at +1) darkened into a one-byte
-        /// gray destination with an implied alpha of 255. Coverage scales only the source alpha,
-        /// not the gray value. With Da=255, the gray value is weighted only inside the min term.
+        /// gray destination with an implied alpha of 255. Coverage scales the gray value and the
+        /// source alpha alike. With Da=255, the gray value is weighted only inside the min term.
         /// </summary>
         internal override void TestLine(byte[] sources, int xa, int maskPitch, byte[] src, int dx, byte[] mask, int maskOffset)
         {
@@ -311,6 +311,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                 if (mask[maskOffset + i] < 255)
                 {
+                    srcValue = ((srcValue * mask[maskOffset + i] + 255) >> 8);
                     srcAlpha = ((srcAlpha * mask[maskOffset + i] + 255) >> 8);
                 }
 
@@ -344,6 +345,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 srcValue = (sourceValue & 0xFF);
                 if (mask[maskOffset + i] < 255)
                 {
+                    srcValue = ((srcValue * mask[maskOffset + i] + 255) >> 8);
                     srcAlpha = ((srcAlpha * mask[maskOffset + i] + 255) >> 8);
                 }
 

@@ -370,10 +370,11 @@ namespace MivaFen.Render.Xamarin.iOS
                         // The first byte is the value and the second is alpha.
                         maskBlue = cursorMap[addressMap + 2 * i];
                         maskAlpha = cursorMap[addressMap + 2 * i + 1];
-                        // Only alpha is scaled by coverage here. The value byte keeps full
-                        // strength, unlike the 3- and 4-channel darken variants.
+                        // The value and alpha are both scaled by coverage, as in the 3- and
+                        // 4-channel darken variants.
                         if (filterID[childSession + i] < 255)
                         {
+                            maskBlue = (byte)(maskBlue * filterID[childSession + i] + 0xff >> 8);
                             maskAlpha = (byte)(maskAlpha * filterID[childSession + i] + 0xff >> 8);
                         }
                         if (maskAlpha != 0)
@@ -410,9 +411,10 @@ namespace MivaFen.Render.Xamarin.iOS
                     {
                         maskAlpha = (byte)(nextVersion >> 8 & 0xff);
                         maskBlue = (byte)(nextVersion & 0xff);
-                        // As in the buffer overload, only alpha is scaled by coverage.
+                        // As in the buffer overload, value and alpha are scaled by coverage.
                         if (addressMap[filterID + i] < 255)
                         {
+                            maskBlue = (byte)(maskBlue * addressMap[filterID + i] + 0xff >> 8);
                             maskAlpha = (byte)(maskAlpha * addressMap[filterID + i] + 0xff >> 8);
                         }
                         if (maskAlpha != 0)

@@ -342,10 +342,10 @@ namespace MivaFen.Render.Uwp
                     {
                         ea = keywordsInstance[queryHeader + 2 * i + 0];
                         al = keywordsInstance[queryHeader + 2 * i + 1];
-                        // Only the alpha is scaled by the mask. The gray value ea stays unscaled,
-                        // and the Min term weights it by fa.
+                        // The gray value ea and the alpha are both scaled by the mask.
                         if (containerCount[childSession + i] < 255)
                         {
+                            ea = (byte)((ea * containerCount[childSession + i] + 0xff) >> 8);
                             al = (byte)((al * containerCount[childSession + i] + 0xff) >> 8);
                         }
                         if (al != 0)
@@ -385,6 +385,7 @@ namespace MivaFen.Render.Uwp
                         ea = (byte)((keywordsInstance) & 0xff);
                         if (queryHeader[containerCount + i] < 255)
                         {
+                            ea = (byte)((ea * queryHeader[containerCount + i] + 0xff) >> 8);
                             al = (byte)((al * queryHeader[containerCount + i] + 0xff) >> 8);
                         }
                         if (al != 0)

@@ -371,7 +371,8 @@ namespace MivaFen.Render.Uwp
                     /// Blend pixel based on the const mask alpha
                     if (lastReason[captionMap + i] < 255)
                     {
-                        // Coverage scales only the source alpha here, not the grey value.
+                        // Coverage scales the grey value and the source alpha here.
+                        dstV = (byte)((dstV * lastReason[captionMap + i] + 255) >> 8);
                         dstA = (byte)((dstA * lastReason[captionMap + i] + 255) >> 8);
                     }
 
@@ -412,8 +413,9 @@ namespace MivaFen.Render.Uwp
                     /// Blend pixel based on the const mask alpha
                     if (userDataToken[lastReason + i] < 255)
                     {
-                        // Only the alpha follows coverage. For example, 255 with mask 100 gives
+                        // Value and alpha follow coverage. For example, 255 with mask 100 gives
                         // (25500 + 255) >> 8 = 100.
+                        dstV = (byte)((dstV * userDataToken[lastReason + i] + 255) >> 8);
                         dstA = (byte)((dstA * userDataToken[lastReason + i] + 255) >> 8);
                     }
 

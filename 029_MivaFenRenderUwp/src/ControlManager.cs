@@ -441,13 +441,13 @@ namespace MivaFen.Render.Uwp
                 {
                     if (recurseverybodyaddresserrors[siArrayLen + i] != 0)
                     {
-                        // Source pixels are 2 bytes: gray first, then alpha. Only the alpha is
-                        // scaled by the mask here, so gray is used as stored while alpha is
-                        // scaled.
+                        // Source pixels are 2 bytes: gray first, then alpha. Both are scaled by
+                        // the mask here.
                         g = valuesCurve[myArg + 2 * i];
                         sg = valuesCurve[myArg + 2 * i + 1];
                         if (recurseverybodyaddresserrors[siArrayLen + i] < 255)
                         {
+                            g = (byte)((g * recurseverybodyaddresserrors[siArrayLen + i] + 255) >> 8);
                             sg = (byte)((sg * recurseverybodyaddresserrors[siArrayLen + i] + 255) >> 8);
                         }
 
@@ -486,6 +486,7 @@ namespace MivaFen.Render.Uwp
 
                         if (visible[start + i] < 255)
                         {
+                            g = (byte)((g * visible[start + i] + 255) >> 8);
                             sg = (byte)((sg * visible[start + i] + 255) >> 8);
                         }
 

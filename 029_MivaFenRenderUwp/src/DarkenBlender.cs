@@ -306,10 +306,10 @@ namespace MivaFen.Render.Uwp
 				srcGray = src[srcOffset + 2 * i];
 				srcA = src[srcOffset + 2 * i + 1];
 
-				// Only alpha is scaled by partial coverage here, unlike the RGB paths, so gray
-				// keeps its value and only its weight drops.
+				// Gray and alpha are both scaled by partial coverage, as in the RGB paths.
 				if (mask[maskOffset + i] < 0xFF)
 				{
+					srcGray = (byte)(srcGray * mask[maskOffset + i] + 0xFF >> 8);
 					srcA = (byte)(srcA * mask[maskOffset + i] + 0xFF >> 8);
 				}
 
@@ -343,6 +343,7 @@ namespace MivaFen.Render.Uwp
 
 				if (mask[maskOffset + i] < 0xFF)
 				{
+					srcGray = (byte)(srcGray * mask[maskOffset + i] + 0xFF >> 8);
 					srcA = (byte)(srcA * mask[maskOffset + i] + 0xFF >> 8);
 				}
 

@@ -342,7 +342,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Single-channel grey target. Each source pixel is 2 bytes: the value first, then the
-        /// alpha. Only the source alpha is masked, because the value is already premultiplied.
+        /// alpha. The value and the source alpha are both masked.
         /// </summary>
         internal override void ChangePartition(byte[] captionPosition, int syncObject, int nextTimer, byte[] wrapperCache, int filterCache, byte[] uriList, int activeQuery)
         {
@@ -363,6 +363,7 @@ namespace MivaFen.Render.Uwp
 
                     if (uriList[activeQuery + i] < 255)
                     {
+                        r2 = (byte)((r2 * uriList[activeQuery + i] + 0xff) >> 8);
                         g2 = (byte)((g2 * uriList[activeQuery + i] + 0xff) >> 8);
                     }
 
@@ -403,6 +404,7 @@ namespace MivaFen.Render.Uwp
 
                     if (filterCache[uriList + i] < 255)
                     {
+                        r2 = (byte) ((r2 * filterCache[uriList + i] + 0xff) >> 8);
                         g2 = (byte) ((g2 * filterCache[uriList + i] + 0xff) >> 8);
                     }
 

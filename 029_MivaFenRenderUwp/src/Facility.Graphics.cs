@@ -478,8 +478,9 @@ namespace MivaFen.Render.Uwp
 				// Fade effect on source is easy: just multiply each component.
 				if (timerList[currentOutput + i] < 255)
 				{
-					// Only the source alpha is scaled by the mask here, and it is what gates the
-					// zero check and weights the blend.
+					// The grey value and the source alpha are scaled by the mask here; the alpha
+					// gates the zero check and weights the blend.
+					dstR = (byte)((dstR * timerList[currentOutput + i] + 0xff) >> 8);
 					dstAPre = (byte)((dstAPre * timerList[currentOutput + i] + 0xff) >> 8);
 				}
 
@@ -535,6 +536,7 @@ namespace MivaFen.Render.Uwp
 				// Fade effect on source is easy: just multiply each component.
 				if (handlerList[timerList + i] < 255)
 				{
+					dstR = (byte)((dstR * handlerList[timerList + i] + 0xff) >> 8);
 					dstAPre = (byte)((dstAPre * handlerList[timerList + i] + 0xff) >> 8);
 				}
 

@@ -434,13 +434,16 @@ namespace MivaFen.Render.Uwp
                 for (var i = 0; i < addressDisposed; i++)
                     if (nextVariable[filterPosition + i] != 0)
                     {
-                        // d is the source grey and c is the source alpha. Only the alpha is scaled
-                        // by the mask here, unlike the colour paths above.
+                        // d is the source grey and c is the source alpha. Both are scaled by the
+                        // mask here, as in the colour paths above.
                         d = wrapperLength[outputCount + 2*i];
                         c = wrapperLength[outputCount + 2*i + 1];
 
                         if (nextVariable[filterPosition + i] < 0xFF)
+                        {
+                            d = (byte) ((d*nextVariable[filterPosition + i] + 0xFF) >> 8);
                             c = (byte) ((c*nextVariable[filterPosition + i] + 0xFF) >> 8);
+                        }
 
                         if (c != 0)
                         {
@@ -478,7 +481,10 @@ namespace MivaFen.Render.Uwp
                         d = (byte) (wrapperLength & 0xFF);
 
                         if (outputCount[nextVariable + i] < 0xFF)
+                        {
+                            d = (byte) ((d*outputCount[nextVariable + i] + 0xFF) >> 8);
                             c = (byte) ((c*outputCount[nextVariable + i] + 0xFF) >> 8);
+                        }
 
                         if (c != 0)
                         {

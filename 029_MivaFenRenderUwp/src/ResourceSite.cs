@@ -340,10 +340,11 @@ namespace MivaFen.Render.Uwp
                 foregroundA = addressList[nameInstance + step * 2 + 1];
                 foregroundR = addressList[nameInstance + step * 2];
 
-                // Only alpha is weighted by coverage here, unlike the colour overloads of this
-                // class.
+                // Value and alpha are weighted by coverage here, as in the colour overloads of
+                // this class.
                 if (timerHandle[currentGenerator + step] < 255)
                 {
+                    foregroundR = (byte)((foregroundR * timerHandle[currentGenerator + step] + 255) >> 8);
                     foregroundA = (byte)((foregroundA * timerHandle[currentGenerator + step] + 255) >> 8);
                 }
 
@@ -382,6 +383,7 @@ namespace MivaFen.Render.Uwp
 
                 if (nameInstance[timerHandle + step] < 255)
                 {
+                    foregroundR = (byte)((foregroundR * nameInstance[timerHandle + step] + 255) >> 8);
                     foregroundA = (byte)((foregroundA * nameInstance[timerHandle + step] + 255) >> 8);
                 }
 

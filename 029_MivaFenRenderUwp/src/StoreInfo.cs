@@ -355,10 +355,11 @@ namespace MivaFen.Render.Uwp
 					gray2 = firstLine[keywordsHeader + (i << 1)];
 					alpha2 = firstLine[keywordsHeader + (i << 1) + 1];
 					
-					// Only alpha is scaled by coverage here; grey is used as read. This differs
-					// from the colour paths, which scale every channel.
+					// Grey and alpha are scaled by coverage here, as in the colour paths, which
+					// scale every channel.
 					if (filterSet[lineInstance + i] < 255)
 					{
+						gray2 = (Byte)(((gray2 * filterSet[lineInstance + i]) + 255) >> 8);
 						alpha2 = (Byte)(((alpha2 * filterSet[lineInstance + i]) + 255) >> 8);
 					}
 				
@@ -402,6 +403,7 @@ namespace MivaFen.Render.Uwp
 					
 					if (keywordsHeader[filterSet + i] < 255)
 					{
+						gray2 = (Byte)(((gray2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 						alpha2 = (Byte)(((alpha2 * keywordsHeader[filterSet + i]) + 255) >> 8);
 					}
 				

@@ -405,8 +405,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Grey with alpha, two bytes per source pixel (value, then alpha), onto a one-byte opaque
-        /// grey destination. Only the alpha is scaled by the mask. The grey value is used unscaled,
-        /// so it is not premultiplied by coverage here.
+        /// grey destination. The grey value and the alpha are both scaled by the mask.
         /// </summary>
         internal override void BuildMemory(byte[] dataDisposed, int generatorToken, int messageEnabled, byte[] lockList,
             int generatorPosition, byte[] childValues, int childName)
@@ -432,6 +431,7 @@ namespace MivaFen.Render.Uwp
 
                         if (childValues[childName + e] < 255)
                         {
+                            d = (byte)((d * childValues[childName + e] + 255) >> 8);
                             c = (byte)((c * childValues[childName + e] + 255) >> 8);
                         }
 
@@ -479,6 +479,7 @@ namespace MivaFen.Render.Uwp
 
                         if (generatorPosition[childValues + e] < 255)
                         {
+                            d = (byte)((d * generatorPosition[childValues + e] + 255) >> 8);
                             c = (byte)((c * generatorPosition[childValues + e] + 255) >> 8);
                         }
 

@@ -307,7 +307,7 @@ namespace MivaFen.Render.Uwp
 
 		/// <summary>
 		/// Grey destination with a grey-alpha source, two bytes per pixel. Here coverage scales
-		/// only the alpha byte, not the grey value.
+		/// the grey value and the alpha byte.
 		/// </summary>
 		internal override void ConnectView(byte[] parentLine, int childLock, int currentUrl, byte[] filterSet, int nextName, byte[] nextReason, int optionsCache)
 		{
@@ -322,6 +322,7 @@ namespace MivaFen.Render.Uwp
 
 					if (mask < 255)
 					{
+						fillR = (byte)((fillR * mask + 255) >> 8);
 						fillA = (byte)((fillA * mask + 255) >> 8);
 					}
 
@@ -340,7 +341,7 @@ namespace MivaFen.Render.Uwp
 		}
 
 		/// <summary>
-		/// Grey destination with one fill: alpha in bits 8..15, grey in bits 0..7; only alpha is
+		/// Grey destination with one fill: alpha in bits 8..15, grey in bits 0..7; both are
 		/// scaled by coverage.
 		/// </summary>
 		internal override void ConnectView(byte[] parentLine, int childLock, int currentUrl, int filterSet, byte[] nextName, int nextReason)
@@ -356,6 +357,7 @@ namespace MivaFen.Render.Uwp
 
 					if (mask < 255)
 					{
+						fillR = (byte)((fillR * mask + 255) >> 8);
 						fillA = (byte)((fillA * mask + 255) >> 8);
 					}
 

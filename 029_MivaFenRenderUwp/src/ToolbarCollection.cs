@@ -357,9 +357,10 @@ namespace MivaFen.Render.Uwp
                     colorV = source[sourceIndex + 2 * i + 0];
                     pathA = source[sourceIndex + 2 * i + 1];
 
-                    // Coverage scales pathA only; colorV is used as read.
+                    // Coverage scales colorV and pathA.
                     if (coverAccumulator[coverIndex + i] < 255)
                     {
+                        colorV = (byte)((colorV * coverAccumulator[coverIndex + i] + 255) >> 8);
                         pathA = (byte)((pathA * coverAccumulator[coverIndex + i] + 255) >> 8);
                     }
 
@@ -400,6 +401,7 @@ namespace MivaFen.Render.Uwp
 
                     if (coverAccumulator[coverIndex + i] < 255)
                     {
+                        colorV = (byte)((colorV * coverAccumulator[coverIndex + i] + 255) >> 8);
                         pathA = (byte)((pathA * coverAccumulator[coverIndex + i] + 255) >> 8);
                     }
 
