@@ -730,7 +730,14 @@ namespace MivaFen.View.Xamarin.Android
 
 			cancellableWorkItem.managerToken -= TileCompled;
 
-			pendingJobs.Remove(cancellableWorkItem.FindControl.keywordsInitialized.CheckStore);
+			int key = cancellableWorkItem.FindControl.keywordsInitialized.CheckStore;
+
+			DomainService currentJob;
+
+			if (pendingJobs.TryGetValue(key, out currentJob) && ReferenceEquals(currentJob, cancellableWorkItem))
+			{
+				pendingJobs.Remove(key);
+			}
 
 			if (!cancellableWorkItem.lineID)
 			{
