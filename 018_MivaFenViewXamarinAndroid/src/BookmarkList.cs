@@ -94,7 +94,7 @@ namespace MivaFen.View.Xamarin.Android
 
         internal void OpenMenuItem(ResourceEditor lastNode)
         {
-            if (nextReason.ContainsKey(lastNode.UnregisterBitmap)) { nextReason.Remove(lastNode.UnregisterBitmap); }
+            if (nextReason.ContainsKey(lastNode.UnregisterBitmap)) { nextReason[lastNode.UnregisterBitmap].lastNode.SelectImage(); nextReason.Remove(lastNode.UnregisterBitmap); }
         }
 
         internal void ResolveDialog()
