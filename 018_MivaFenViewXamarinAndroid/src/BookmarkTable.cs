@@ -135,7 +135,11 @@ namespace MivaFen.View.Xamarin.Android
 			DiskHelper renderer = (DiskHelper)state;
 			renderer.versionHandle -= BuildNetwork;
 
-			pendingRenderers.Remove(renderer.NavigateMenu.activeWindow.UpdateDirectory);
+			DiskHelper current;
+			if (pendingRenderers.TryGetValue(renderer.NavigateMenu.activeWindow.UpdateDirectory, out current) && object.ReferenceEquals(current, renderer))
+			{
+				pendingRenderers.Remove(renderer.NavigateMenu.activeWindow.UpdateDirectory);
+			}
 
 			// Cancelled results are disposed instead of cached, so stale pixels never reach the
 			// view.
