@@ -727,7 +727,8 @@ namespace MivaFen.View.Xamarin.Android
 		{
 			TileRenderJob job = (TileRenderJob)state;
 			job.completed -= new System.Threading.SendOrPostCallback(OnJobCompleted);
-			pendingJobs.Remove(job.Tile.tileInfo.Key);
+			if (pendingJobs.ContainsKey(job.Tile.tileInfo.Key) && pendingJobs[job.Tile.tileInfo.Key] == job)
+				pendingJobs.Remove(job.Tile.tileInfo.Key);
 			if (!job.cancelled)
 			{
 				tileCache.Add(job.Tile);
