@@ -132,7 +132,12 @@ namespace MivaFen.View.Xamarin.Android
         {
             PaneEditor renderer = (PaneEditor)state;
             renderer.timeOutImageHandler -= new System.Threading.SendOrPostCallback(OnTileRendered);
-            renderers.Remove(renderer.ItemRenderer.tile.ImageInternalID);
+            int tileId = renderer.ItemRenderer.tile.ImageInternalID;
+            PaneEditor current;
+            if (renderers.TryGetValue(tileId, out current) && ReferenceEquals(current, renderer))
+            {
+                renderers.Remove(tileId);
+            }
             if (!renderer.cancelled)
             {
                 this.bitmapCache.Update(renderer.ItemRenderer);
