@@ -526,7 +526,9 @@ namespace MivaFen.View.Xamarin.Android
 
 			converter.conversionCompletedCallback -= new System.Threading.SendOrPostCallback(OnConversionCompleted);
 
-			bool r = this.pageToBitmapConverters.Remove(converter.RenderTiledPage.renderTilePageClass.uniqueId);
+			ActionSet current;
+
+			bool r = this.pageToBitmapConverters.TryGetValue(converter.RenderTiledPage.renderTilePageClass.uniqueId, out current) && current == converter && this.pageToBitmapConverters.Remove(converter.RenderTiledPage.renderTilePageClass.uniqueId);
 
 			// Cancelled results are disposed rather than cached, so stale or partial pixels never
 			// reach the view.
