@@ -147,9 +147,13 @@ namespace MivaFen.View.Xamarin.Android
         {
             ConnectionCollection job = (ConnectionCollection)state;
             job.childColor -= this.OnTileRendered;
-            // Removes by key. A cancelled job may finish after its replacement was queued, and
-            // this removal then drops the newer job's entry.
-            this.pendingJobs.Remove(job.PrintFile.valuesMap.ResolveDirectory);
+            // Removes by key only while the entry is still this job. A cancelled job may finish
+            // after its replacement was queued, and the newer job's entry then stays.
+            ConnectionCollection current;
+            if (this.pendingJobs.TryGetValue(job.PrintFile.valuesMap.ResolveDirectory, out current) && object.ReferenceEquals(current, job))
+            {
+                this.pendingJobs.Remove(job.PrintFile.valuesMap.ResolveDirectory);
+            }
             if (!job.queryInitialized)
             {
                 this.tileCache.FreeConfig(job.PrintFile);
