@@ -77,7 +77,7 @@ namespace MivaFen.View.Xamarin.Android {
                 if (renderTasks.ContainsKey(tile.EnableBuilder)) {
                     TeltanexService runningTask = renderTasks[tile.EnableBuilder];
                     // A task at an old zoom is cancelled and dropped at once, so a new task can
-                    // take its key; its late completion then removes the new task's entry too.
+                    // take its key; its late completion leaves the new task's entry in place.
                     if (runningTask.BuildPlugin.namesPosition != zoom) {
                         runningTask.ClearSelection();
                         bool removed = renderTasks.Remove(tile.EnableBuilder);
@@ -108,7 +108,9 @@ namespace MivaFen.View.Xamarin.Android {
         private void UpdateMethod(object state) {
             TeltanexService task = (TeltanexService)state;
             task.nextPropStore -= UpdateMethod;
-            bool removed = renderTasks.Remove(task.BuildPlugin.userDataHandle.EnableBuilder);
+            TeltanexService registered;
+            int key = task.BuildPlugin.userDataHandle.EnableBuilder;
+            bool removed = renderTasks.TryGetValue(key, out registered) && object.ReferenceEquals(registered, task) && renderTasks.Remove(key);
             if (!(task.namesPosition)) {
                 tileCache.RebuildConfig(task.BuildPlugin);
                 view.PublishFile(task.BuildPlugin);
