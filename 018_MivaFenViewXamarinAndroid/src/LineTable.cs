@@ -73,7 +73,9 @@ namespace MivaFen.View.Xamarin.Android
                     visibleHeight = viewHeight - (this.firstHandler - viewTop);
             }
             // A page entirely outside the viewport can produce a zero or negative width here, and
-            // nothing clamps it.
+            // it is clamped to zero.
+            if (visibleWidth < 0) visibleWidth = 0;
+            if (visibleHeight < 0) visibleHeight = 0;
             this.pathDisposed = visibleWidth * visibleHeight / (this.captionToken * this.childFilter);
         }
     }
