@@ -958,7 +958,9 @@ namespace MivaFen.View.Xamarin.Android
         {
             SymbolSerializer finishedRenderer = (SymbolSerializer)userState;
             finishedRenderer.managerHandle -= this.AttachView;
-            bool z = this.renderers.Remove(finishedRenderer.ToggleDrive.lockHeader.CheckDirectory);
+            int finishedKey = finishedRenderer.ToggleDrive.lockHeader.CheckDirectory;
+            SymbolSerializer registered;
+            bool z = this.renderers.TryGetValue(finishedKey, out registered) && registered == finishedRenderer && this.renderers.Remove(finishedKey);
             if (!finishedRenderer.previousQuery)
             {
                 this.tileCache.DisconnectPage(finishedRenderer.ToggleDrive);
