@@ -54,8 +54,7 @@ namespace MivaFen.View.Xamarin.Android
 
 		/// <summary>
 		/// The visible fraction of this page inside the view rectangle, from 0 to 1. A page
-		/// entirely outside can give a negative or zero extent, because the spans are not clamped
-		/// at zero.
+		/// entirely outside gives zero, because negative spans are clamped at zero.
 		/// </summary>
 		internal void ComputeVisibleRatio(double viewLeft, double viewTop, double viewWidth, double viewHeight)
 		{
@@ -95,7 +94,7 @@ namespace MivaFen.View.Xamarin.Android
 			}
 			// For example, a 200x400 page with 100x400 showing gives 0.5. A zero width or height
 			// divides by zero.
-			visibleRatio = visibleWidth * visibleHeight / (width * height);
+			visibleRatio = System.Math.Max(0.0, visibleWidth) * System.Math.Max(0.0, visibleHeight) / (width * height);
 		}
 	}
 }
