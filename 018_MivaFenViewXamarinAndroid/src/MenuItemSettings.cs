@@ -130,7 +130,8 @@ namespace MivaFen.View.Xamarin.Android
         {
             ContextEventArgs thread = (ContextEventArgs)state;
             thread.lineDisposed -= PrintImage;
-            bool b = buildManager.Remove(thread.FindDisk.activeTimer.UncheckPane);
+            ContextEventArgs current;
+            bool b = buildManager.TryGetValue(thread.FindDisk.activeTimer.UncheckPane, out current) && ReferenceEquals(current, thread) && buildManager.Remove(thread.FindDisk.activeTimer.UncheckPane);
             if (!thread.sessionSet)
             {
                 drawCache.ReduceOutline(thread.FindDisk);
