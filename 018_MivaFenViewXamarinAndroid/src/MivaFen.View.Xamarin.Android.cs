@@ -770,7 +770,10 @@ namespace MivaFen.View.Xamarin.Android
 		{
 			TileRenderJob renderJob = (TileRenderJob)state;
 			renderJob.completed -= new SendOrPostCallback (OnRenderCompleted);
-			pendingJobs.Remove (renderJob.TileBitmap.tile.Key);
+			TileRenderJob currentJob;
+			if (pendingJobs.TryGetValue (renderJob.TileBitmap.tile.Key, out currentJob) && currentJob == renderJob) {
+				pendingJobs.Remove (renderJob.TileBitmap.tile.Key);
+			}
 			if (!renderJob.isCancelled) {
 				bitmapCache.Add (renderJob.TileBitmap);
 				view.TestTreeNode (renderJob.TileBitmap);
