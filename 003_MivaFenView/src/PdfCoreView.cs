@@ -603,6 +603,9 @@ namespace MivaFen.View
 
             int visualPageCount = document.Document.Pages.Count;
 
+            if (PageNumber >= visualPageCount)
+                PageNumber = 0;
+
             zoomFactor = ComputeCurrentZoomFactor();
 
             int[] pageImageBounds = null;

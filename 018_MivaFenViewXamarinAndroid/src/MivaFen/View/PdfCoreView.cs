@@ -129,6 +129,10 @@ namespace MivaFen.View
 							EnableImage();
 						}
 					}
+					else
+					{
+						EditView();
+					}
 				}
 			}
 		}
@@ -716,6 +720,10 @@ namespace MivaFen.View
 			EditView();
 
 			int count = document.Document.Pages.Count;
+			if (pageNumber >= count)
+			{
+				pageNumber = 0;
+			}
 			zoom = ComputeZoom();
 			double dpiZoom = zoom * dpi / 100.0;
 			int[] bounds = null;
@@ -1101,10 +1109,11 @@ namespace MivaFen.View
 		//
 		public override bool OnTouchEvent(MotionEvent e)
 		{
-			// The scale detector sees an event only when the gesture detector did not consume it.
+			// Both detectors see every event; the base handler runs only when neither consumed it.
+			bool scaled = scaleGestureDetector.OnTouchEvent(e);
 			if (!gestureDetector.OnTouchEvent(e))
 			{ 
-				if (!scaleGestureDetector.OnTouchEvent(e))
+				if (!scaled)
 				{
 					return base.OnTouchEvent(e);
 				}
