@@ -54,9 +54,7 @@ namespace MivaFen.View
             }
             set
             {
-                // This check reads the current field, not the incoming value, so a negative value
-                // passes and is stored.
-                if (rows < 0)
+                if (value < 0)
                     throw new ArgumentOutOfRangeException("rows cannot be less than zero.");
 
                 rows = value;
@@ -74,7 +72,7 @@ namespace MivaFen.View
             }
             set
             {
-                if (rows < 0)
+                if (value < 0)
                     throw new ArgumentOutOfRangeException("columns cannot be less than zero.");
 
                 columns = value;

@@ -61,7 +61,7 @@ namespace MivaFen.View
 
 			set
 			{
-				if (rowCount < 0)
+				if (value < 0)
 				{
 					throw new ArgumentOutOfRangeException(NetworkOptions.OpenNode(130));
 				}
@@ -84,7 +84,7 @@ namespace MivaFen.View
 
 			set
 			{
-				if (rowCount < 0)
+				if (value < 0)
 				{
 					throw new ArgumentOutOfRangeException(NetworkOptions.OpenNode(191));
 				}
