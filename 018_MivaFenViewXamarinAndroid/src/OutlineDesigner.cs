@@ -112,7 +112,9 @@ namespace MivaFen.View.Xamarin.Android
         {
             TemplateTree task = (TemplateTree)state;
             task.outputInstance -= OnTileRendered;
-            renderTasks.Remove(task.ProcessContext.captionToken.DisposeLine);
+            TemplateTree currentTask;
+            if (renderTasks.TryGetValue(task.ProcessContext.captionToken.DisposeLine, out currentTask) && currentTask == task)
+                renderTasks.Remove(task.ProcessContext.captionToken.DisposeLine);
             if (!task.addressInstance)
             {
                 cache.SaveGroup(task.ProcessContext);
