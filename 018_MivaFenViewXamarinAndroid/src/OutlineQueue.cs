@@ -151,7 +151,10 @@ namespace MivaFen.View.Xamarin.Android
             var renderer = (EditorSerializer )state;
 
             renderer.nameCount -= ExitIcon;
-            bool removed = renderers.Remove(renderer.JoinOptions.activeLog.DeletePage);
+            EditorSerializer  current;
+            bool removed = renderers.TryGetValue(renderer.JoinOptions.activeLog.DeletePage, out current)
+                && object.ReferenceEquals(current, renderer)
+                && renderers.Remove(renderer.JoinOptions.activeLog.DeletePage);
 
             if (!renderer.generatorToken)
             {
