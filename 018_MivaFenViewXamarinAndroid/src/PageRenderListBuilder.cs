@@ -55,7 +55,7 @@ namespace MivaFen.View.Xamarin.Android
         internal void Build(object state)
         {
             // Exceptions are swallowed here so that the completion post below still happens.
-            if (!this.isCancelled) { try { MivaFen.Rendering.PdfRendererSettings rendererSettings = new MivaFen.Rendering.PdfRendererSettings(); rendererSettings.IsViewerContext = true; this.renderList = this.pageRenderer.ConvertPageToRenderList(); } catch (System.Exception) { } }
+            if (!this.isCancelled) { try { MivaFen.Rendering.PdfRendererSettings rendererSettings = new MivaFen.Rendering.PdfRendererSettings(); rendererSettings.IsViewerContext = true; this.renderList = this.pageRenderer.ConvertPageToRenderList(rendererSettings); } catch (System.Exception) { } }
             this.syncContext.Post(this.Completed, this);
         }
 
