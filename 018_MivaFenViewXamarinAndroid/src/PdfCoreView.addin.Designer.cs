@@ -130,7 +130,13 @@ namespace MivaFen.View.Xamarin.Android
 
             rendering_task.reasonHeader -= RemoveStream;
 
-            renderTasks.Remove(rendering_task.AttachDatabase.containerCache.AttachAspect);
+            int page_key = rendering_task.AttachDatabase.containerCache.AttachAspect;
+            DeploymentScope current_task;
+
+            if (renderTasks.TryGetValue(page_key, out current_task) && current_task == rendering_task)
+            {
+                renderTasks.Remove(page_key);
+            }
 
             if (!rendering_task.outputList)
             {
