@@ -168,7 +168,11 @@ namespace MivaFen.View.Xamarin.Android
 			// Unsubscribing keeps the finished renderer from holding a reference to this
 			// controller.
 			renderer.reasonSet -= new SendOrPostCallback(this.OnRenderingComplete);
-			this.backgroundRenderingTasks.Remove(renderer.CloseDisk.PageLayout.DisableAddin);
+			TreeNodeService registered;
+			if (this.backgroundRenderingTasks.TryGetValue(renderer.CloseDisk.PageLayout.DisableAddin, out registered) && registered == renderer)
+			{
+				this.backgroundRenderingTasks.Remove(renderer.CloseDisk.PageLayout.DisableAddin);
+			}
 
 			// Canceled results are released rather than cached, so their bitmaps are freed.
 			if (!renderer.versionHandle)
