@@ -63,7 +63,7 @@ namespace MivaFen.View
 					settings.IsViewerContext = true;
 					// Any exception during conversion is swallowed, leaving renderList unset or
 					// holding its previous value.
-					renderList = pageRenderer.ConvertPageToRenderList();
+					renderList = pageRenderer.ConvertPageToRenderList(settings);
 				}
 				catch (Exception)
 				{

@@ -77,7 +77,7 @@ namespace MivaFen.View.Xamarin.Android
 					rendererSettings.IsViewerContext = true;
 					// On failure renderList stays null, which the callback must treat as no
 					// result.
-					this.renderList = this.renderer.ConvertPageToRenderList();
+					this.renderList = this.renderer.ConvertPageToRenderList(rendererSettings);
 				}
 				catch (Exception)
 				{

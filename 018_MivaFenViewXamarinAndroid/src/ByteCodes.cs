@@ -53,7 +53,7 @@ namespace MivaFen.View.Xamarin.Android
 				{
 					PdfRendererSettings settings = new PdfRendererSettings();
 					settings.IsViewerContext = true;
-					renderList = renderer.ConvertPageToRenderList();
+					renderList = renderer.ConvertPageToRenderList(settings);
 				}
 				catch (Exception) { }
 			}

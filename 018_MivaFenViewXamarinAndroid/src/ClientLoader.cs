@@ -66,10 +66,9 @@ namespace MivaFen.View.Xamarin.Android
             {
                 try
                 {
-                    // The settings object is built but never passed to the conversion call.
                     var settings = new PdfRendererSettings();
                     settings.IsViewerContext = true;
-                    this.renderList = this.renderer.ConvertPageToRenderList();
+                    this.renderList = this.renderer.ConvertPageToRenderList(settings);
                 }
                 catch (Exception)
                 {

@@ -73,7 +73,7 @@ namespace MivaFen.View.Xamarin.Android
                     backgroundSettings.IsViewerContext = true;
                     // If the conversion fails or is skipped, Target stays null, and the callback
                     // must handle that.
-                    this.renderList = this.pageToRenderListConverter.ConvertPageToRenderList();
+                    this.renderList = this.pageToRenderListConverter.ConvertPageToRenderList(backgroundSettings);
 				}
 				catch (Exception exc)
 				{

@@ -73,7 +73,7 @@ namespace MivaFen.View.Xamarin.Android
 
                     // If the run was cancelled before it started, TestToolbar keeps its previous
                     // value, which is null for a fresh instance.
-                    variableCollection = captionPosition.ConvertPageToRenderList();
+                    variableCollection = captionPosition.ConvertPageToRenderList(settings);
                 }
                 catch (Exception) { }
             }

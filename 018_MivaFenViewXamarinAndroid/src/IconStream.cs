@@ -50,7 +50,7 @@ namespace MivaFen.View.Xamarin.Android
 				{
 					PdfRendererSettings settings = new PdfRendererSettings();
 					settings.IsViewerContext = true;
-					renderList = renderer.ConvertPageToRenderList();
+					renderList = renderer.ConvertPageToRenderList(settings);
 				}
 				catch (Exception)
 				{

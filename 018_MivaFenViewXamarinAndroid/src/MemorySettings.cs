@@ -76,7 +76,7 @@ namespace MivaFen.View.Xamarin.Android
 					PdfRendererSettings rendererSettings = new PdfRendererSettings();
 					rendererSettings.IsViewerContext = true;
 
-					this.renderList = this.renderer.ConvertPageToRenderList();
+					this.renderList = this.renderer.ConvertPageToRenderList(rendererSettings);
 				}
 				catch (Exception)
 				{

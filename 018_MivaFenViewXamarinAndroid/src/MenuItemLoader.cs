@@ -106,7 +106,7 @@ namespace MivaFen.View.Xamarin.Android
                     PdfRendererSettings settings = new PdfRendererSettings();
                     settings.IsViewerContext = true;
 
-                    rList = r.ConvertPageToRenderList();
+                    rList = r.ConvertPageToRenderList(settings);
                 }
                 catch (Exception x)
                 {

@@ -66,7 +66,7 @@ namespace MivaFen.View.Xamarin.Android
                 {
                     PdfRendererSettings pdfRendererSettings = new PdfRendererSettings();
                     pdfRendererSettings.IsViewerContext = true;
-                    renderList = this.pageRenderer.ConvertPageToRenderList();
+                    renderList = this.pageRenderer.ConvertPageToRenderList(pdfRendererSettings);
                 }
                 catch (Exception)
                 {

@@ -48,8 +48,8 @@ namespace MivaFen.View.Xamarin.Android {
         internal void ConvertPage(object state) {
             if (cancelled == false) {
                 try {
-                    new PdfRendererSettings().IsViewerContext = true;
-                    renderList = pageRenderer.ConvertPageToRenderList();
+                    PdfRendererSettings settings = new PdfRendererSettings() { IsViewerContext = true };
+                    renderList = pageRenderer.ConvertPageToRenderList(settings);
                 } catch (global::System.Exception) {
 
                 }

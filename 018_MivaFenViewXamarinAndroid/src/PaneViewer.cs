@@ -59,7 +59,7 @@ namespace MivaFen.View.Xamarin.Android
                 {
                     PdfRendererSettings renderSettings = new PdfRendererSettings();
                     renderSettings.IsViewerContext = true;
-                    this.m_RenderList = this.m_Renderer.ConvertPageToRenderList();
+                    this.m_RenderList = this.m_Renderer.ConvertPageToRenderList(renderSettings);
                 }
                 catch (Exception)
                 {

@@ -64,8 +64,8 @@ namespace MivaFen.View.Xamarin.Android {
                 // Conversion errors are swallowed, so the receiver must treat a null render list
                 // as "no result".
                 try {
-                    new MivaFen.Rendering.PdfRendererSettings().IsViewerContext = true;
-                    renderList = renderer.ConvertPageToRenderList();
+                    MivaFen.Rendering.PdfRendererSettings settings = new MivaFen.Rendering.PdfRendererSettings() { IsViewerContext = true };
+                    renderList = renderer.ConvertPageToRenderList(settings);
                 } catch (System.Exception) {
                 }
             }

@@ -41,8 +41,8 @@ namespace MivaFen.View.Xamarin.Android
             {
                 try
                 {
-                    new MivaFen.Rendering.PdfRendererSettings().IsViewerContext = true;
-                    renderList = pageRenderer.ConvertPageToRenderList();
+                    MivaFen.Rendering.PdfRendererSettings settings = new MivaFen.Rendering.PdfRendererSettings() { IsViewerContext = true };
+                    renderList = pageRenderer.ConvertPageToRenderList(settings);
                 }
                 catch (Exception) { }
             }

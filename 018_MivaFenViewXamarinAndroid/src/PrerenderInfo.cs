@@ -66,8 +66,8 @@ namespace MivaFen.View.Xamarin.Android
 			{
 				try
 				{
-					new MivaFen.Rendering.PdfRendererSettings().IsViewerContext = true;
-					renderList = renderer.ConvertPageToRenderList();
+					MivaFen.Rendering.PdfRendererSettings settings = new MivaFen.Rendering.PdfRendererSettings() { IsViewerContext = true };
+					renderList = renderer.ConvertPageToRenderList(settings);
 				}
 				catch (Exception)
 				{

@@ -53,7 +53,7 @@ namespace MivaFen.View.Xamarin.Android
 					pdfRendererSettings.IsViewerContext = true;
 					// If conversion throws or is stopped, renderList keeps its previous value,
 					// which is null on first use.
-					renderList = renderer.ConvertPageToRenderList();
+					renderList = renderer.ConvertPageToRenderList(pdfRendererSettings);
 				}
 				catch (Exception)
 				{

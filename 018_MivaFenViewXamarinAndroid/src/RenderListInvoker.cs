@@ -80,7 +80,7 @@ namespace MivaFen.View.Xamarin.Android
 					pdfRendererSettings.IsViewerContext = true;
 					// Any conversion failure is swallowed and leaves RenderList null, which the
 					// callback must treat like a cancellation.
-					renderList = pageRenderer.ConvertPageToRenderList();
+					renderList = pageRenderer.ConvertPageToRenderList(pdfRendererSettings);
 				}
 				catch (Exception)
 				{

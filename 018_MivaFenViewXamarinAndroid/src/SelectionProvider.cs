@@ -53,8 +53,8 @@ namespace MivaFen.View.Xamarin.Android
             {
                 try
                 {
-                    new PdfRendererSettings().IsViewerContext = true;
-                    renderList = pageRenderer.ConvertPageToRenderList();
+                    PdfRendererSettings settings = new PdfRendererSettings() { IsViewerContext = true };
+                    renderList = pageRenderer.ConvertPageToRenderList(settings);
                 }
                 catch (Exception)
                 {

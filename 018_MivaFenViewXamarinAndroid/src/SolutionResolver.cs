@@ -57,7 +57,7 @@ namespace MivaFen.View.Xamarin.Android
           PdfRendererSettings settings = new PdfRendererSettings();
           settings.IsViewerContext = true;
           // Any exception leaves renderList null rather than reaching the thread pool.
-          renderList = pageRenderer.ConvertPageToRenderList();
+          renderList = pageRenderer.ConvertPageToRenderList(settings);
         }
         catch(Exception){}
       }

@@ -66,8 +66,8 @@ namespace MivaFen.View.Xamarin.Android
             {
                 try
                 {
-                    new PdfRendererSettings().IsViewerContext = true;
-                    this.renderList = this.renderer.ConvertPageToRenderList();
+                    PdfRendererSettings settings = new PdfRendererSettings() { IsViewerContext = true };
+                    this.renderList = this.renderer.ConvertPageToRenderList(settings);
                 }
                 catch (Exception)
                 {

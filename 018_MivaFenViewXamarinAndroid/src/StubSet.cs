@@ -43,11 +43,11 @@ namespace MivaFen.View.Xamarin.Android
       {
         try
         {
-          new PdfRendererSettings()
+          PdfRendererSettings settings = new PdfRendererSettings()
           {
             IsViewerContext = true
           };
-          renderList = renderer.ConvertPageToRenderList();
+          renderList = renderer.ConvertPageToRenderList(settings);
         }
         catch (System.Exception)
         {
