@@ -498,7 +498,9 @@ namespace MivaFen.View.Xamarin.Android
         {
             TileRenderTask tileTask = (TileRenderTask)state;
             tileTask.m_Callback -= this.DrawingComplete;
-            bool removed = this.m_TileTasks.Remove(tileTask.DataTile.m_DrawingTile.TileToken);
+            int tileToken = tileTask.DataTile.m_DrawingTile.TileToken;
+            TileRenderTask registeredTask;
+            bool removed = this.m_TileTasks.TryGetValue(tileToken, out registeredTask) && registeredTask == tileTask && this.m_TileTasks.Remove(tileToken);
 
             if (!tileTask.m_Aborted)
             {
