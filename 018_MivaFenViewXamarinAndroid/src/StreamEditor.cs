@@ -135,7 +135,10 @@ namespace MivaFen.View.Xamarin.Android
 		{
 			BookmarkAttribute job = (BookmarkAttribute)state;
 			job.completed -= OnTileRendered;
-			pendingJobs.Remove(job.Tile.tileInfo.Key);
+			if (pendingJobs.TryGetValue(job.Tile.tileInfo.Key, out BookmarkAttribute current) && ReferenceEquals(current, job))
+			{
+				pendingJobs.Remove(job.Tile.tileInfo.Key);
+			}
 			if (!job.cancelled)
 			{
 				tileCache.Add(job.Tile);
