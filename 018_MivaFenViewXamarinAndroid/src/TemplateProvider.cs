@@ -152,7 +152,9 @@ namespace MivaFen.View.Xamarin.Android
 
 			renderer.callback -= this.AttachControl;
 
-			this.renderers.Remove(renderer.FormatAssembly.token.AddAspect);
+			XmlFileProvider current;
+			if (this.renderers.TryGetValue(renderer.FormatAssembly.token.AddAspect, out current) && ReferenceEquals(current, renderer))
+				this.renderers.Remove(renderer.FormatAssembly.token.AddAspect);
 
 			if (!renderer.cancelled)
 			{
