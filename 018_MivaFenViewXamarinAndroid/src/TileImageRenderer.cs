@@ -136,7 +136,11 @@ namespace MivaFen.View.Xamarin.Android
 		{
 			IconSerializer iconSerializer = (IconSerializer)state;
 			iconSerializer.lastQuery -= OnTileRendered;
-			pendingJobs.Remove(iconSerializer.SplitToolbar.Info.Key);
+			IconSerializer currentJob;
+			if (pendingJobs.TryGetValue(iconSerializer.SplitToolbar.Info.Key, out currentJob) && (object)currentJob == iconSerializer)
+			{
+				pendingJobs.Remove(iconSerializer.SplitToolbar.Info.Key);
+			}
 			if (!iconSerializer.propStoreInitialized)
 			{
 				cache.Add(iconSerializer.SplitToolbar);
