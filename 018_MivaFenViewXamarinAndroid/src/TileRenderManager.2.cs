@@ -83,7 +83,7 @@ namespace MivaFen.View.Xamarin.Android
         private void OnTileRendered(object state)
         {
             // A cancelled tile's bitmap is released rather than cached.
-            MivaFen.View.Xamarin.Android.TileRenderExecutor renderTileExecuter = (MivaFen.View.Xamarin.Android.TileRenderExecutor)state; renderTileExecuter.Completed -= this.OnTileRendered; bool removed = this.executors.Remove(renderTileExecuter.Tile.Position.Key); if (!renderTileExecuter.IsCancelled) { this.tileCache.Add(renderTileExecuter.Tile); this.coreView.RegisterDialog(renderTileExecuter.Tile); } else { renderTileExecuter.Tile.ReleaseBitmap(); }
+            MivaFen.View.Xamarin.Android.TileRenderExecutor renderTileExecuter = (MivaFen.View.Xamarin.Android.TileRenderExecutor)state; renderTileExecuter.Completed -= this.OnTileRendered; MivaFen.View.Xamarin.Android.TileRenderExecutor currentExecutor; bool removed = this.executors.TryGetValue(renderTileExecuter.Tile.Position.Key, out currentExecutor) && object.ReferenceEquals(currentExecutor, renderTileExecuter) && this.executors.Remove(renderTileExecuter.Tile.Position.Key); if (!renderTileExecuter.IsCancelled) { this.tileCache.Add(renderTileExecuter.Tile); this.coreView.RegisterDialog(renderTileExecuter.Tile); } else { renderTileExecuter.Tile.ReleaseBitmap(); }
             renderTileExecuter.Tile = null; if (this.executors.Count == 0) { this.coreView.ReduceDialog(); this.tileCache.RemoveOtherScales(this.coreView.RegisterConfig); }
         }
 
