@@ -112,7 +112,10 @@ namespace MivaFen.View.Xamarin.Android {
         private void OnTileRendered(object state) {
             TileRenderJob job = (TileRenderJob)state;
             job.Completed -= OnTileRendered;
-            activeJobs.Remove(job.Tile.pageTile.Key);
+            TileRenderJob current;
+            if (activeJobs.TryGetValue(job.Tile.pageTile.Key, out current) && current == job) {
+                activeJobs.Remove(job.Tile.pageTile.Key);
+            }
             if (!job.cancelled) {
                 tileCache.Add(job.Tile);
                 view.ClearDevice(job.Tile);
