@@ -111,7 +111,9 @@ namespace MivaFen.View.Xamarin.Android
     {
       var symbolStream = (SymbolStream) state;
       symbolStream.currentLock -= new SendOrPostCallback(UncheckPlugin);
-      pendingRenders.Remove(symbolStream.EnableContext.variable.RemoveWindow);
+      SymbolStream current;
+      if (pendingRenders.TryGetValue(symbolStream.EnableContext.variable.RemoveWindow, out current) && current == symbolStream)
+        pendingRenders.Remove(symbolStream.EnableContext.variable.RemoveWindow);
       if (!symbolStream.timerLength)
       {
         imageCache.EditActivator(symbolStream.EnableContext);

@@ -128,7 +128,8 @@ namespace MivaFen.View.Xamarin.Android
             FormCollection tileThread = (FormCollection)lastNode;
             tileThread.containerCount -= ShowForm;
 
-            bool returnValue = captionPosition.Remove(tileThread.GenerateSymbol.captionPosition.UnregisterBitmap);
+            FormCollection current;
+            bool returnValue = captionPosition.TryGetValue(tileThread.GenerateSymbol.captionPosition.UnregisterBitmap, out current) && current == tileThread && captionPosition.Remove(tileThread.GenerateSymbol.captionPosition.UnregisterBitmap);
             // A cancelled result is disposed rather than cached, so a stale tile never reaches the
             // view.
             if (!tileThread.variableCollection)

@@ -300,7 +300,10 @@ internal class BookmarkToken
         progressEventArgs.nodeList -= OpenMethod; // remove finish event.
 
         // Remove task first
-        _ = tasks.Remove(progressEventArgs.IncreaseDevice.parentValues.InsertSolution);
+        if (tasks.TryGetValue(progressEventArgs.IncreaseDevice.parentValues.InsertSolution, out MethodEventArgs current) && current == progressEventArgs)
+        {
+            _ = tasks.Remove(progressEventArgs.IncreaseDevice.parentValues.InsertSolution);
+        }
 
         // Cancelled results are released instead of cached, so a stale render never reaches the
         // view.

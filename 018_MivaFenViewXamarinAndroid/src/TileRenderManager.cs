@@ -117,7 +117,9 @@ namespace MivaFen.View.Xamarin.Android
         {
             TileRenderJob job = (TileRenderJob)state;
             job.Completed -= OnTileRendered;
-            this.renderJobs.Remove(job.TileBitmap.tile.Key);
+            TileRenderJob current;
+            if (this.renderJobs.TryGetValue(job.TileBitmap.tile.Key, out current) == true && current == job)
+                this.renderJobs.Remove(job.TileBitmap.tile.Key);
 
             // Cancelled results are disposed instead of cached so stale pixels never reach the
             // view.
