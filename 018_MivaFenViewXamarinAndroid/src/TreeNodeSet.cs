@@ -122,7 +122,10 @@ namespace MivaFen.View.Xamarin.Android
     {
       ProjectDictionary job = (ProjectDictionary)state;
       job.sessionDisposed -= OnRenderJobCompleted;
-      bool res = renderJobs.Remove(job.DisposeStub.previousReason.RemoveDrive);
+      ProjectDictionary current;
+      bool res = false;
+      if(renderJobs.TryGetValue(job.DisposeStub.previousReason.RemoveDrive, out current) && current == job)
+        res = renderJobs.Remove(job.DisposeStub.previousReason.RemoveDrive);
 
       // Only uncancelled results reach the cache and the view; cancelled tiles have their bitmap
       // disposed.
