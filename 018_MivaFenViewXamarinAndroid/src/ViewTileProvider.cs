@@ -159,7 +159,11 @@ namespace MivaFen.View.Xamarin.Android
             task.callback -= OnTaskDone;
             // Removal happens before the count check below, so the last finishing task sees an
             // empty dictionary.
-            tasks.Remove(task.Tile.addressCache.TileHash);
+            TileTask registeredTask;
+            if (tasks.TryGetValue(task.Tile.addressCache.TileHash, out registeredTask) && registeredTask == task)
+            {
+                tasks.Remove(task.Tile.addressCache.TileHash);
+            }
             // Cancelled results are released instead of cached, so they never overwrite a newer
             // tile.
             if (!task.cancelled)
