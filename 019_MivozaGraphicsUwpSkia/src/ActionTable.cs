@@ -966,6 +966,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             // primary chooses which half of the buffer holds the previous row (secondary); the
             // other half (dominant) receives the next row.
             int primary = 0;
+            bool leading = true;
             while (true)
             {
                 // For verticesPerRow = 3, primary 0 gives secondary = 0 and dominant = 3, and
@@ -975,10 +976,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
                 // The loop ends only when a row can no longer be decoded. That is how the end of
                 // the mesh data stops rendering.
-                if (!meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
+                if (!leading && !meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
                 {
                     return;
                 }
+
+                leading = false;
 
                 ResourceStream[] vertexList = new ResourceStream[3];
 
@@ -1029,15 +1032,18 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             int primary = 0;
+            bool leading = true;
             while (true)
             {
                 int secondary = primary * verticesPerRow;
                 int dominant = (1 - primary) * verticesPerRow;
 
-                if (!meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
+                if (!leading && !meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
                 {
                     return;
                 }
+
+                leading = false;
 
                 ResourceStream[] vertexList = new ResourceStream[3];
 
@@ -1833,15 +1839,18 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             int primary = 0;
+            bool leading = true;
             while (true)
             {
                 int secondary = primary * verticesPerRow;
                 int dominant = (1 - primary) * verticesPerRow;
 
-                if (!meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
+                if (!leading && !meshDecoder.DecodeBatchData(buffer, dominant, verticesPerRow, matrix, channels))
                 {
                     return;
                 }
+
+                leading = false;
 
                 ResourceStream[] vertexList = new ResourceStream[3];
 
