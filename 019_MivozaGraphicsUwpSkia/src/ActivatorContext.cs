@@ -113,8 +113,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Scales the raw integer into the decode range, e.g. 8 bits with range 0 to 100 maps
             // 255 to 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -129,9 +129,16 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied to the components.
-            if (functions.Length > 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            // A single function yields all components; otherwise each function yields one component.
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                    components[index] = functions[index].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 
