@@ -766,11 +766,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 	        for(int i = 0;;)
 			{
 				int ib = i*verticesPerRow;
-				// ibc is the other row buffer, the one refilled by the next read. i swaps between
-				// 0 and 1 each pass.
+				// ibc is the other row buffer; ib is refilled by the next read once drawn. i swaps
+				// between 0 and 1 each pass.
 				int ibc = (1 - i)*verticesPerRow;
-
-	            if(!provider.ViewPath(vertices, ibc, verticesPerRow, matrix, elc))return;
 
 	            NetworkOptions[] verts = new NetworkOptions[3];
 	            for(int j = 1; j < verticesPerRow; j ++)
@@ -785,6 +783,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	                verts[2] = vertices[ibc + j];
 	                ActivatorEditor.FillTriangle(surface, defaultAlpha, verts);
 	            }
+	            if(!provider.ViewPath(vertices, ib, verticesPerRow, matrix, elc))return;
 	            i = 1 - i;
 	        }
         }
@@ -808,8 +807,6 @@ namespace Mivoza.Graphics.Uwp.Skia
 				int ib = i*verticesPerRow;
 				int ibc = (1 - i)*verticesPerRow;
 
-	            if(!provider.ViewPath(vertices, ibc, verticesPerRow, matrix, elc)) return;
-
 	            NetworkOptions[] verts = new NetworkOptions[3];
 	            for(int j = 1; j < verticesPerRow; j++)
 	            {
@@ -821,6 +818,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	                verts[2] = vertices[ibc + j];
 	                ActivatorEditor.FillTriangle(surface, defaultAlpha, verts);
 	            }
+	            if(!provider.ViewPath(vertices, ib, verticesPerRow, matrix, elc)) return;
 	            i = 1 - i;
 	        }
 		}
@@ -1470,8 +1468,6 @@ namespace Mivoza.Graphics.Uwp.Skia
 				int ib = i*verticesPerRow;
 				int ibc = (1 - i)*verticesPerRow;
 
-	            if(!provider.ViewPath(vertices, ibc, verticesPerRow, matrix, elc))return;
-
 	            NetworkOptions[] verts = new NetworkOptions[3];
 	            for(int j = 1; j < verticesPerRow; j ++)
 	            {
@@ -1483,6 +1479,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	                verts[2] = vertices[ibc + j];
 	                ActivatorEditor.FillTriangle(surface, defaultAlpha, verts);
 	            }
+	            if(!provider.ViewPath(vertices, ib, verticesPerRow, matrix, elc))return;
 	            i = 1 - i;
 	        }
         }
