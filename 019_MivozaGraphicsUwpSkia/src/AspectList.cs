@@ -705,7 +705,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[i] = new ProcessSerializer();
             }
 
-            if (!meshReader.UnregisterConnection(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.UnregisterConnection(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int currentRow = 0;
@@ -753,7 +753,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[i] = new ProcessSerializer();
             }
 
-            if (!meshReader.UnregisterConnection(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.UnregisterConnection(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int currentRow = 0;
@@ -1445,7 +1445,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[i] = new ProcessSerializer();
             }
 
-            if (!meshReader.UnregisterConnection(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.UnregisterConnection(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
 
             int currentRow = 0;

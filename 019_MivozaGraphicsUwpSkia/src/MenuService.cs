@@ -694,7 +694,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 info[i] = new ConfigManager();
             }
-            if (!hostConfiguration.BuildAction(info, 0, info.Length, matrix, options))
+            if (!hostConfiguration.BuildAction(info, 0, verticesPerRow, matrix, options))
             {
                 return;
             }
@@ -741,7 +741,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 info[i] = new ConfigManager();
             }
-            if (!hostConfiguration.BuildAction(info, 0, info.Length, matrix, options))
+            if (!hostConfiguration.BuildAction(info, 0, verticesPerRow, matrix, options))
             {
                 return;
             }
@@ -1394,7 +1394,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 info[i] = new ConfigManager();
             }
-            if (!hostConfiguration.BuildAction(info, 0, info.Length, matrix, options))
+            if (!hostConfiguration.BuildAction(info, 0, verticesPerRow, matrix, options))
             {
                 return;
             }
