@@ -79,7 +79,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 colorComponentCount = 1;
 
             // At 32 bits, 1 << 32 would wrap in C#, so -1 is stored instead. The divisions that
-            // use maxCoordinate then give the wrong sign for 32-bit coordinates.
+            // use maxCoordinate read it as unsigned, which gives 2^32 - 1.
             maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 
             // For example, 8 bits gives 255, which is the divisor that maps raw codes onto the
@@ -134,8 +134,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // For example, with 8 bits and a range of 0 to 100, a raw value of 51 gives 51 * 100 /
             // 255 = 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         /// <summary>
@@ -157,9 +157,17 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] rgbBytes = new byte[3];
 
-            // Only the last function is applied, and its output replaces the decoded values.
-            if (functions.Length > 0)
-                color = functions[functions.Length - 1].Calculate(color);
+            // A single function maps the value to all components; otherwise each function gives
+            // one component.
+            if (functions.Length == 1)
+                color = functions[0].Calculate(color);
+            else if (functions.Length > 1)
+            {
+                double[] input = color;
+                color = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                    color[i] = functions[i].Calculate(input)[0];
+            }
 
             // Channels are converted to bytes and back. For example, 255 becomes 1.0 and 128
             // becomes about 0.502.
