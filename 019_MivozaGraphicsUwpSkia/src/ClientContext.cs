@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // A raw value is mapped linearly onto [min, max]; with 8 bits and x range 0 to 100, a
             // read of 255 gives 100.
-            x = x_min + (str.ReadBits(bpcoor) * (x_max - x_min) / maxval);
-            y = y_min + (str.ReadBits(bpcoor) * (y_max - y_min) / maxval);
+            x = x_min + ((uint)str.ReadBits(bpcoor) * (x_max - x_min) / maxval);
+            y = y_min + ((uint)str.ReadBits(bpcoor) * (y_max - y_min) / maxval);
         }
 
         private void ShowPlugin(ref double r, ref double g, ref double b, int n)
@@ -127,8 +127,20 @@ namespace Mivoza.Graphics.Uwp.Skia
             byte[] pixel = new byte[3];
             if (funcs.Length != 0)
             {
-                // Only the last function is used, and its output replaces the decoded components.
-                comps = funcs[funcs.Length - 1].Calculate(comps);
+                // A single function yields all components; an array of functions yields one each.
+                if (funcs.Length == 1)
+                {
+                    comps = funcs[0].Calculate(comps);
+                }
+                else
+                {
+                    double[] input = comps;
+                    comps = new double[funcs.Length];
+                    for (i = 0; i < funcs.Length; i++)
+                    {
+                        comps[i] = funcs[i].Calculate(input)[0];
+                    }
+                }
             }
             colorSpace.ConvertToRgb(comps, 0, pixel, 0, n);
 
