@@ -432,10 +432,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0Coordinate > r1Coordinate)
 			{
-				// The centre distance is truncated to an int before comparing, so a distance of
-				// 2.9 against a radius difference of 2.5 counts as 2 < 2.5. This marks the end
-				// circle as lying inside the start circle.
-				if ((int)Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
+				// The centre distance is compared against the radius difference. A smaller
+				// distance marks the end circle as lying inside the start circle.
+				if (Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
 				{
 					outsideCircle = true;
 				}
@@ -614,7 +613,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0Coordinate > r1Coordinate)
 			{
-				if ((int)Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
+				if (Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
 				{
 					outsideCircle = true;
 				}
@@ -870,9 +869,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				corners[i] = new CommandInfo();
 			}
 
-			// Fills both rows at the start. Each later pass reads only a single new row into the
+			// Fills the first row at the start. Each later pass reads only a single new row into the
 			// half that is no longer needed.
-			if (controlSite.DisposeControl(corners, 0, corners.Length, ctm, colorOptions) == false)
+			if (controlSite.DisposeControl(corners, 0, verticesPerRow, ctm, colorOptions) == false)
 			{
 				return;
 			}
@@ -931,7 +930,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				corners[i] = new CommandInfo();
 			}
 
-			if (controlSite.DisposeControl(corners, 0, corners.Length, ctm, colorOptions) == false)
+			if (controlSite.DisposeControl(corners, 0, verticesPerRow, ctm, colorOptions) == false)
 			{
 				return;
 			}
@@ -1489,7 +1488,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0Coordinate > r1Coordinate)
 			{
-				if ((int)Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
+				if (Math.Sqrt((x0Coordinate - x1Coordinate) * (x0Coordinate - x1Coordinate) + (y0Coordinate - y1Coordinate) * (y0Coordinate - y1Coordinate)) < r0Coordinate - r1Coordinate)
 				{
 					outsideCircle = true;
 				}
@@ -1719,7 +1718,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				corners[i] = new CommandInfo();
 			}
 
-			if (controlSite.DisposeControl(corners, 0, corners.Length, ctm, colorOptions) == false)
+			if (controlSite.DisposeControl(corners, 0, verticesPerRow, ctm, colorOptions) == false)
 			{
 				return;
 			}
