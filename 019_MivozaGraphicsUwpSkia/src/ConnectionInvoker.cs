@@ -87,8 +87,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = (double)(xmin + nextNode.ReadBits(bitsPerCoordinate) * (xmax - xmin) / maxValueForX);
-            y = (double)(ymin + nextNode.ReadBits(bitsPerCoordinate) * (ymax - ymin) / maxValueForX);
+            x = (double)(xmin + (uint)nextNode.ReadBits(bitsPerCoordinate) * (xmax - xmin) / maxValueForX);
+            y = (double)(ymin + (uint)nextNode.ReadBits(bitsPerCoordinate) * (ymax - ymin) / maxValueForX);
         }
 
         private void ReadColor(ref double k0, ref double k1, ref double k2, int newNCompts)
@@ -101,9 +101,18 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             byte[] rgb = new byte[3];
-            if (childNames.Length > 0)
+            if (childNames.Length == 1)
             {
-                cvalues = childNames[childNames.Length - 1].Calculate(cvalues);
+                cvalues = childNames[0].Calculate(cvalues);
+            }
+            else if (childNames.Length > 1)
+            {
+                double[] input = cvalues;
+                cvalues = new double[8];
+                for (i = 0; i < childNames.Length; i++)
+                {
+                    cvalues[i] = childNames[i].Calculate(input)[0];
+                }
             }
 
             lastHandler.ConvertToRgb(cvalues, 0, rgb, 0, newNCompts);
