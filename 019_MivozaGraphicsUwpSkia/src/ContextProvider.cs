@@ -53,13 +53,20 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
 				return;
+			double xMin = 0.0;
+			double xMax = 1.0;
+			double yMin = 0.0;
+			double yMax = 1.0;
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
-				return;
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			if (domain != null)
+			{
+				if (domain.Length < 4)
+					return;
+				xMin = domain.GetElementAsNumber(0);
+				xMax = domain.GetElementAsNumber(1);
+				yMin = domain.GetElementAsNumber(2);
+				yMax = domain.GetElementAsNumber(3);
+			}
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -90,8 +97,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -570,7 +577,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			ProcessResolver[] vertices = new ProcessResolver[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new ProcessResolver();
-			if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, colorOptions))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -605,7 +612,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			ProcessResolver[] vertices = new ProcessResolver[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new ProcessResolver();
-			if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, colorOptions))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -819,8 +826,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverse = GetInverseShadingMatrix(shading, matrix);
 			if (inverse == null)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -1150,7 +1157,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			ProcessResolver[] vertices = new ProcessResolver[verticesPerRow * 2];
 			for (int index = 0; index < vertices.Length; index++)
 				vertices[index] = new ProcessResolver();
-			if (!reader.LoadReference(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.LoadReference(vertices, 0, verticesPerRow, matrix, colorOptions))
 				return;
 			int currentRow = 0;
 			while (true)
