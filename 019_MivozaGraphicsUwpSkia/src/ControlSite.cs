@@ -95,8 +95,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 		{
 			// Raw values scale linearly into the Decode range: with 8 bits and 0 to 100, 255 gives
 			// 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 		private void ReadColor(ref Double red, ref Double green, ref Double blue, int pixelCount)
 		{
@@ -108,10 +108,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 				componentValues[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponent;
 			}
 			var pixel = new Byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied.
-				componentValues = functions[functions.Length - 1].Calculate(componentValues);
+				componentValues = functions[0].Calculate(componentValues);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				var input = componentValues;
+				componentValues = new Double[8];
+				for (i = 0; i < functions.Length; ++i)
+				{
+					componentValues[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(componentValues, 0, pixel, 0, pixelCount);
 			red = pixel[0] / 255.0;
