@@ -877,8 +877,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         /// <summary>
         /// Lattice mesh on an int strip surface. Vertices come in rows of VerticesPerRow. The
         /// buffer holds two rows, and their roles swap on every pass through flag. Each pass
-        /// refills the half named lastRow and splits every cell between the two rows into two
-        /// triangles. The loop only ends when a row can no longer be read.
+        /// splits every cell between the two rows into two triangles and then refills the half
+        /// named currentRow. The loop only ends when a row can no longer be read.
         /// </summary>
         internal static void AddIcon(MivaFen.Rendering.Core.GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, MivaFen.Graphics.PdfMatrix shadingMatrix, int alpha, int blendMode)
         {
@@ -903,8 +903,6 @@ namespace Mivoza.Graphics.Uwp.Skia
                 currentRow = flag * verticesPerRow;
                 lastRow = (1 - flag) * verticesPerRow;
 
-                if (commandResult.ShowPackage(configurations, lastRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
-
                 // The same three-slot array is reused for both triangles of a cell. Only the third
                 // slot changes between the two calls.
                 ConfigTable[] triangle = new ConfigTable[3];
@@ -922,6 +920,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                     triangle[2] = configurations[lastRow + i];
                     BatchBuildEmulator(surface, alpha, triangle);
                 }
+
+                if (commandResult.ShowPackage(configurations, currentRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
 
                 flag = 1 - flag;
             }
@@ -949,8 +949,6 @@ namespace Mivoza.Graphics.Uwp.Skia
                 currentRow = flag * verticesPerRow;
                 lastRow = (1 - flag) * verticesPerRow;
 
-                if (commandResult.ShowPackage(configurations, lastRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
-
                 ConfigTable[] triangle = new ConfigTable[3];
 
                 for (int i = 1; i < verticesPerRow; i++)
@@ -963,6 +961,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                     triangle[2] = configurations[lastRow + i];
                     BatchBuildEmulator(surface, alpha, triangle);
                 }
+
+                if (commandResult.ShowPackage(configurations, currentRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
 
                 flag = 1 - flag;
             }
@@ -1722,8 +1722,6 @@ namespace Mivoza.Graphics.Uwp.Skia
                 currentRow = flag * verticesPerRow;
                 lastRow = (1 - flag) * verticesPerRow;
 
-                if (commandResult.ShowPackage(configurations, lastRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
-
                 ConfigTable[] triangle = new ConfigTable[3];
 
                 for (int i = 1; i < verticesPerRow; i++)
@@ -1736,6 +1734,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                     triangle[2] = configurations[lastRow + i];
                     BatchBuildEmulator(surface, alpha, triangle);
                 }
+
+                if (commandResult.ShowPackage(configurations, currentRow, verticesPerRow, shadingMatrix, blendMode) == false) return;
 
                 flag = 1 - flag;
             }
