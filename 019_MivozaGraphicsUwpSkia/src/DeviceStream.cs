@@ -642,7 +642,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 vertices[i] = new QueueLoader();
             }
-            if (!groupSite.SelectFile(vertices, 0, vertices.Length, matrix, intent))
+            if (!groupSite.SelectFile(vertices, 0, verticesPerRow, matrix, intent))
             {
                 return;
             }
@@ -686,7 +686,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 vertices[i] = new QueueLoader();
             }
-            if (!groupSite.SelectFile(vertices, 0, vertices.Length, matrix, intent))
+            if (!groupSite.SelectFile(vertices, 0, verticesPerRow, matrix, intent))
             {
                 return;
             }
@@ -1291,7 +1291,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 vertices[i] = new QueueLoader();
             }
-            if (!groupSite.SelectFile(vertices, 0, vertices.Length, matrix, intent))
+            if (!groupSite.SelectFile(vertices, 0, verticesPerRow, matrix, intent))
             {
                 return;
             }
