@@ -103,8 +103,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + (stream.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxVert;
-			y = yMin + (stream.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxVert;
+			x = xMin + ((uint)stream.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxVert;
+			y = yMin + ((uint)stream.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxVert;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int numComp)
@@ -119,9 +119,18 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			byte[] cc = new byte[3];
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				double[] input = components;
+				components = new double[functions.Length];
+				for (int k = 0; k < functions.Length; k++)
+				{
+					components[k] = functions[k].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, cc, 0, numComp);
