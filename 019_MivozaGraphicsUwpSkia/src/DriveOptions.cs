@@ -611,14 +611,17 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
 
             int flag = 0;
+            bool firstPass = true;
             do
             {
-                // index1 is the row read last time, and index2 is the half that is refilled now.
+                // index1 is the row read last time, and index2 is the half that is refilled now,
+                // except on the first pass, which uses the two rows read up front.
                 // The loop ends only when the reader cannot supply a full row.
                 int index1 = flag * Order;
                 int index2 = (1 - flag) * Order;
-                if (!MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
+                if (!firstPass && !MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
                     return;
+                firstPass = false;
                 SolutionStack[] nodes = new SolutionStack[3];
                 // Each cell between the old and new row is split into two triangles. Both share
                 // vertex index1+i and vertex index2+i-1, so nodes[2] is swapped between the two
@@ -650,12 +653,14 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
 
             int flag = 0;
+            bool firstPass = true;
             do
             {
                 int index1 = flag * Order;
                 int index2 = (1 - flag) * Order;
-                if (!MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
+                if (!firstPass && !MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
                     return;
+                firstPass = false;
                 SolutionStack[] nodes = new SolutionStack[3];
                 for (int i = 1; i < Order; i++)
                 {
@@ -1227,12 +1232,14 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
 
             int flag = 0;
+            bool firstPass = true;
             do
             {
                 int index1 = flag * Order;
                 int index2 = (1 - flag) * Order;
-                if (!MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
+                if (!firstPass && !MethodOptions.PublishDockingPane(sourceBlock, index2, Order, transform, conversionMode))
                     return;
+                firstPass = false;
                 SolutionStack[] nodes = new SolutionStack[3];
                 for (int i = 1; i < Order; i++)
                 {
