@@ -87,8 +87,13 @@ namespace Mivoza.Graphics.Uwp.Skia {
 				filteredValue[i] = componentMin[i] + ((reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i])) / maxComponent);
 			}
 			byte[] rgbColor = new byte[3];
-			// Only the last function is applied.
-			if (functions.Length != 0) { filteredValue = functions[functions.Length - 1].Calculate(filteredValue); }
+			// A single function yields all components; an array of functions yields one component each.
+			if (functions.Length == 1) { filteredValue = functions[0].Calculate(filteredValue); }
+			else if (functions.Length > 1) {
+				double[] input = filteredValue;
+				filteredValue = new double[functions.Length > 8 ? functions.Length : 8];
+				for (i = 0; i < functions.Length; i++) { filteredValue[i] = functions[i].Calculate(input)[0]; }
+			}
 			colorSpace.ConvertToRgb(filteredValue, 0, rgbColor, 0, colorComponents);
 			red = rgbColor[0] / 255d;
 			green = rgbColor[1] / 255d;
