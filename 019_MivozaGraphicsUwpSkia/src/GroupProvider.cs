@@ -47,7 +47,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 		/// <param name="C0">Interpolation argument at pix a</param>
 		/// <param name="C1">Interpolation argument at pix b</param>
 		/// <param name="C">Function part value</param>
-		/// <returns>True if Q is in [a, b], false otherwise.</returns>
+		/// <returns>True if Q is in the span from the lower of a, b (included) to the higher (excluded), false otherwise.</returns>
 		private static bool BuildStub(int Q, double a, double b, double C0, double C1, ref double C)
 		{
 			if (a == b)
@@ -57,12 +57,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (a < b)
 			{
-				if (Q < a || Q > b)
+				if (Q < a || Q >= b)
 				{
 					return false;
 				}
 			}
-			else if (Q < b || Q > a)
+			else if (Q < b || Q >= a)
 			{
 				return false;
 			}
@@ -82,15 +82,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain.GetElementAsNumber(0);
-			double x1 = domain.GetElementAsNumber(1);
-			double y0 = domain.GetElementAsNumber(2);
-			double y1 = domain.GetElementAsNumber(3);
+			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
 			int width = surface.Width;
 			int height = surface.Height;
 
@@ -145,15 +145,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain.GetElementAsNumber(0);
-			double x1 = domain.GetElementAsNumber(1);
-			double y0 = domain.GetElementAsNumber(2);
-			double y1 = domain.GetElementAsNumber(3);
+			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
 			int width = surface.Width;
 			int height = surface.Height;
 
@@ -843,7 +843,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				points[i] = new MenuTable();
 			}
 
-			if (!FunctionDrawer.DisconnectFunction(points, 0, points.Length, ctm, fillAlpha))
+			if (!FunctionDrawer.DisconnectFunction(points, 0, pointCount, ctm, fillAlpha))
 			{
 				return;
 			}
@@ -901,7 +901,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				points[i] = new MenuTable();
 			}
 
-			if (!FunctionDrawer.DisconnectFunction(points, 0, points.Length, ctm, fillAlpha))
+			if (!FunctionDrawer.DisconnectFunction(points, 0, pointCount, ctm, fillAlpha))
 			{
 				return;
 			}
@@ -1235,15 +1235,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain.GetElementAsNumber(0);
-			double x1 = domain.GetElementAsNumber(1);
-			double y0 = domain.GetElementAsNumber(2);
-			double y1 = domain.GetElementAsNumber(3);
+			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
+			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
+			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
+			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
 			int width = surface.Width;
 			int height = surface.Height;
 
@@ -1720,7 +1720,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				points[i] = new MenuTable();
 			}
 
-			if (!FunctionDrawer.DisconnectFunction(points, 0, points.Length, ctm, fillAlpha))
+			if (!FunctionDrawer.DisconnectFunction(points, 0, pointCount, ctm, fillAlpha))
 			{
 				return;
 			}

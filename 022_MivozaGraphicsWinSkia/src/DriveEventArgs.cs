@@ -45,12 +45,12 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 			if (startY < endY)
 			{
-				if (scanline < startY || scanline > endY)
+				if (scanline < startY || scanline >= endY)
 				{
 					return false;
 				}
 			}
-			else if (scanline < endY || scanline > startY)
+			else if (scanline < endY || scanline >= startY)
 			{
 				return false;
 			}
@@ -317,7 +317,7 @@ namespace Mivoza.Graphics.Win.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(transform);
 			inverseMatrix.Invert();
 			bool endInsideStart = false;
-			if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				endInsideStart = true;
 			}
@@ -446,7 +446,7 @@ namespace Mivoza.Graphics.Win.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(transform);
 			inverseMatrix.Invert();
 			bool endInsideStart = false;
-			if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				endInsideStart = true;
 			}
@@ -1107,7 +1107,7 @@ namespace Mivoza.Graphics.Win.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(transform);
 			inverseMatrix.Invert();
 			bool endInsideStart = false;
-			if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				endInsideStart = true;
 			}

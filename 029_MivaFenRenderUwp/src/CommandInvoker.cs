@@ -45,9 +45,9 @@ namespace MivaFen.Render.Uwp
         }
 
         /// <summary>
-        /// Finds where scanline y crosses the edge from (x0,y0) to (x1,y1), with both endpoints
-        /// included. Horizontal edges never count as a hit. For example, the edge from (0,0) to
-        /// (10,10) at y = 4 gives x = 4.
+        /// Finds where scanline y crosses the edge from (x0,y0) to (x1,y1), the lower end
+        /// included and the higher one left out. Horizontal edges never count as a hit. For
+        /// example, the edge from (0,0) to (10,10) at y = 4 gives x = 4.
         /// </summary>
         static bool IntersectEdge(int y, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -58,14 +58,14 @@ namespace MivaFen.Render.Uwp
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                 {
                     return false;
                 }
@@ -454,12 +454,11 @@ namespace MivaFen.Render.Uwp
             inverse.Invert();
 
             // Set only when the end circle lies wholly inside the start circle (centre distance
-            // below r0 - r1). The distance is truncated to an int before the comparison, so for
-            // example a distance of 2.9 counts as 2.
+            // below r0 - r1).
             bool innerCircle = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     innerCircle = true;
                 }
@@ -636,7 +635,7 @@ namespace MivaFen.Render.Uwp
             bool innerCircle = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     innerCircle = true;
                 }
@@ -1027,8 +1026,7 @@ namespace MivaFen.Render.Uwp
             int height = surface.Height;
 
             byte[] pixel = new byte[4];
-            // Three slots, because a scanline through a vertex can meet up to three edges. Only
-            // rows with exactly two hits are filled.
+            // Three slots, one for each edge. Only rows with exactly two hits are filled.
             double[] edgeX = new double[3];
             double[] edgeRed = new double[3];
             double[] edgeGreen = new double[3];
@@ -1550,7 +1548,7 @@ namespace MivaFen.Render.Uwp
             bool innerCircle = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     innerCircle = true;
                 }

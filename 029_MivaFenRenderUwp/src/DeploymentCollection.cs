@@ -41,10 +41,10 @@ namespace MivaFen.Render.Uwp
 
 			if (y0 < y1)
 			{
-				if (scanY < y0 || scanY > y1)
+				if (scanY < y0 || scanY >= y1)
 					return false;
 			}
-			else if (scanY < y1 || scanY > y0)
+			else if (scanY < y1 || scanY >= y0)
 				return false;
 
 			intersectionX = x0 + (x1 - x0) * (scanY - y0) / (y1 - y0);
@@ -352,7 +352,7 @@ namespace MivaFen.Render.Uwp
 				double centerDx = radius0X - radius1X;
 				double centerDy = radius0Y - radius1Y;
 
-				if ((int)Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
+				if (Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
 					startContainsEnd = true;
 			}
 
@@ -496,7 +496,7 @@ namespace MivaFen.Render.Uwp
 				double centerDx = radius0X - radius1X;
 				double centerDy = radius0Y - radius1Y;
 
-				if ((int)Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
+				if (Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
 					startContainsEnd = true;
 			}
 
@@ -1216,7 +1216,7 @@ namespace MivaFen.Render.Uwp
 				double centerDx = radius0X - radius1X;
 				double centerDy = radius0Y - radius1Y;
 
-				if ((int)Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
+				if (Math.Sqrt(centerDx * centerDx + centerDy * centerDy) < radius0 - radius1)
 					startContainsEnd = true;
 			}
 

@@ -43,12 +43,12 @@ namespace MivaFen.Render.Uwp
 
             if (startY < endY)
             {
-                if (scanLine < startY || scanLine > endY)
+                if (scanLine < startY || scanLine >= endY)
                     return false;
             }
             else
             {
-                if (scanLine < endY || scanLine > startY)
+                if (scanLine < endY || scanLine >= startY)
                     return false;
             }
 
@@ -323,7 +323,7 @@ namespace MivaFen.Render.Uwp
             PdfMatrix pdfMatrix = new PdfMatrix(matrix);
             pdfMatrix.Invert();
             bool endInsideStart = false;
-            if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
             {
                 endInsideStart = true;
             }
@@ -457,7 +457,7 @@ namespace MivaFen.Render.Uwp
             PdfMatrix pdfMatrix = new PdfMatrix(matrix);
             pdfMatrix.Invert();
             bool endInsideStart = false;
-            if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
             {
                 endInsideStart = true;
             }
@@ -1142,7 +1142,7 @@ namespace MivaFen.Render.Uwp
             bool endInsideStart = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     endInsideStart = true;
                 }

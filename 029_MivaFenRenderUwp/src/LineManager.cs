@@ -40,12 +40,12 @@ namespace MivaFen.Render.Uwp
 
 			if (y1 < y2)
 			{
-				if (scanLine < y1 || scanLine > y2)
+				if (scanLine < y1 || scanLine >= y2)
 				{
 					return false;
 				}
 			}
-			else if (scanLine < y2 || scanLine > y1)
+			else if (scanLine < y2 || scanLine >= y1)
 				{
 					return false;
 				}
@@ -382,7 +382,7 @@ namespace MivaFen.Render.Uwp
 			bool innerEndCircle = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					innerEndCircle = true;
 				}
@@ -527,7 +527,7 @@ namespace MivaFen.Render.Uwp
 			bool innerEndCircle = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					innerEndCircle = true;
 				}
@@ -1313,7 +1313,7 @@ namespace MivaFen.Render.Uwp
 			bool innerEndCircle = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					innerEndCircle = true;
 				}

@@ -57,14 +57,14 @@ namespace MivaFen.Render.Uwp
 			}
 			if (colorInitialized < currentData)
 			{
-				if (versionID < colorInitialized || versionID > currentData)
+				if (versionID < colorInitialized || versionID >= currentData)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (versionID < currentData || versionID > colorInitialized)
+				if (versionID < currentData || versionID >= colorInitialized)
 				{
 					return false;
 				}
@@ -405,7 +405,7 @@ namespace MivaFen.Render.Uwp
 			bool mark = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					mark = true;
 				}
@@ -565,7 +565,7 @@ namespace MivaFen.Render.Uwp
 			bool mark = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					mark = true;
 				}
@@ -1379,7 +1379,7 @@ namespace MivaFen.Render.Uwp
 			bool mark = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					mark = true;
 				}

@@ -49,12 +49,12 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
-			else if (y < y1 || y > y0)
+			else if (y < y1 || y >= y0)
 			{
 				return false;
 			}
@@ -404,7 +404,7 @@ namespace MivaFen.Render.Uwp
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					f = true;
 				}
@@ -562,7 +562,7 @@ namespace MivaFen.Render.Uwp
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					f = true;
 				}
@@ -1379,7 +1379,7 @@ namespace MivaFen.Render.Uwp
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					f = true;
 				}

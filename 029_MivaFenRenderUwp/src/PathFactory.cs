@@ -44,14 +44,14 @@ namespace MivaFen.Render.Uwp
             // Return false if no intersection
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                 {
                     return false;
                 }
@@ -396,7 +396,7 @@ namespace MivaFen.Render.Uwp
             // Check extending
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     extendInside = true;
                 }
@@ -559,7 +559,7 @@ namespace MivaFen.Render.Uwp
             // Check extending
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     extendInside = true;
                 }
@@ -1321,7 +1321,7 @@ namespace MivaFen.Render.Uwp
             // Check extending
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     extendInside = true;
                 }

@@ -33,12 +33,12 @@ return false;
 }
 if (y1 < y2)
 {
-if ((double) y < y1 || (double) y > y2)
+if ((double) y < y1 || (double) y >= y2)
 {
 return false;
 }
 }
-else if ((double) y < y2 || (double) y > y1)
+else if ((double) y < y2 || (double) y >= y1)
 {
 return false;
 }
@@ -296,7 +296,7 @@ int height = surface.Height;
 PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 inverseMatrix.Invert();
 bool endCircleInside = false;
-if (r0 > r1 && (int) System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 {
 endCircleInside = true;
 }
@@ -424,7 +424,7 @@ int height = surface.Height;
 PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 inverseMatrix.Invert();
 bool endCircleInside = false;
-if (r0 > r1 && (int) System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 {
 endCircleInside = true;
 }
@@ -1091,7 +1091,7 @@ int height = surface.Height;
 PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 inverseMatrix.Invert();
 bool endCircleInside = false;
-if (r0 > r1 && (int) System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 {
 endCircleInside = true;
 }
