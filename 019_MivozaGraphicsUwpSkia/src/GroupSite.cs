@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         private void ReadCoordinates(ref double x, ref double y)
         {
             // Maps the raw value linearly onto [xMin, xMax]; with 8 bits, raw 255 gives xMax.
-            x = xMin + ((reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinate);
-            y = yMin + ((reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinate);
+            x = xMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinate);
+            y = yMin + (((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int count)
