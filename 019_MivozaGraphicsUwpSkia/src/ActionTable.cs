@@ -57,14 +57,14 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return false;
             }
 
-            // Both end rows count as inside, so a scanline that passes exactly through a vertex is
-            // reported by both edges that meet there.
-            if (y0 < y1 && (y < y0 || y > y1))
+            // The end row with the smaller y counts as inside and the other does not, so a scanline
+            // through the middle vertex is reported by only one of the edges that meet there.
+            if (y0 < y1 && (y < y0 || y >= y1))
             {
                 return false;
             }
             
-            if (y0 > y1 && (y < y1 || y > y0))
+            if (y0 > y1 && (y < y1 || y >= y0))
             {
                 return false;
             }
@@ -131,11 +131,11 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             // Domain is read as xmin, xmax, ymin, ymax, so fewer than four numbers means nothing
             // is drawn.
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -195,9 +195,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -509,9 +509,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startPointSmaller = false;
             if (r0 > r1)
             {
-                // The distance is truncated to an int before this comparison, so the enclosure
-                // test works in whole units.
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startPointSmaller = true;
                 }
@@ -704,7 +702,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startPointSmaller = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startPointSmaller = true;
                 }
@@ -1127,8 +1125,6 @@ namespace Mivoza.Graphics.Uwp.Skia
             int[][] bitmapArray = surface.Bitmap;
             for (int y = yTop; y <= yBottom; y++)
             {
-                // The arrays hold three entries because a row that passes through a vertex can
-                // meet all three edges.
                 int edgeCount = 0;
 
                 for (int i = 0; i < 3; i++)
@@ -1147,8 +1143,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     }
                 }
 
-                // Only rows that cross exactly two edges have a span. A row that meets a vertex
-                // reports three crossings and is skipped.
+                // Only rows that cross exactly two edges have a span.
                 if (edgeCount != 2)
                 {
                     continue;
@@ -1361,9 +1356,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1616,7 +1611,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startPointSmaller = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startPointSmaller = true;
                 }

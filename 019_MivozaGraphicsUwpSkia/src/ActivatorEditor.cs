@@ -53,20 +53,21 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 		/// <summary>
 		/// Finds where scanline y crosses the edge (x0,y0)-(x1,y1) and writes that x into x.
-		/// Horizontal edges return false, so they never count as a crossing. Both ends are
-		/// inclusive, so a scanline through a vertex can hit two edges at once.
+		/// Horizontal edges return false, so they never count as a crossing. The end with the
+		/// smaller y is inclusive and the other is not, so a scanline through the middle vertex
+		/// hits only one of the edges that meet there.
 		/// </summary>
 		private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1, ref double x)
 		{
 			if (y0 == y1) return false;
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				    return false;
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 				    return false;
 			}
 
@@ -106,8 +107,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix revertedMatrix = GetInverseShadingMatrix(shading, matrix);
             if (revertedMatrix == null) return;
 
-	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-	        if (domain == null) return;
+	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 	        // Four Domain numbers are required; with fewer, the method draws nothing at all.
 	        if (domain.Length < 4) return;
 
@@ -156,8 +156,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 	        if (revertedMatrix == null) return;
 
-	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-	        if (domain == null) return;
+	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 	        if (domain.Length < 4) return;
 
 	        double xMin = domain.GetElementAsNumber(0);
@@ -417,13 +416,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 	        PdfMatrix revertedMatrix = new PdfMatrix(matrix);
 	        revertedMatrix.Invert();
 
-	        // True when the start circle strictly contains the end circle. The distance is
-	        // truncated to an int before the comparison. In that case the smaller root is
-	        // preferred.
+	        // True when the start circle strictly contains the end circle. In that case the
+	        // smaller root is preferred.
 	        bool monoCircle = false;
 	        if (r0 > r1)
 	        {
-	            if ((int) Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
+	            if (Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
 	                monoCircle = true;
 	        }
 
@@ -570,7 +568,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	        bool monoCircle = false;
 	        if (r0 > r1)
 	        {
-	            if ((int) Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
+	            if (Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
 	                monoCircle = true;
 	        }
 
@@ -876,8 +874,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 	        for (int y = sl; y <= sr; y++)
 	        {
-	            // Counts edges crossing this scanline. Up to three can match when the line passes
-	            // exactly through a vertex, which is why the arrays have three slots.
+	            // Counts edges crossing this scanline.
 	            int c = 0;
 	            for (int i = 0; i < 3; i++)
 	            {
@@ -899,8 +896,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	                }
 	            }
 
-	            // Only scanlines with exactly two crossings are filled; a line through a vertex
-	            // that hits three edges is left unpainted.
+	            // Only scanlines with exactly two crossings are filled.
 	            if (c == 2)
 	            {
 	                int sll, sll2;
@@ -1086,8 +1082,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 	        if (revertedMatrix == null) return;
 
-	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-	        if (domain == null) return;
+	        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 	        if (domain.Length < 4) return;
 
 	        double xMin = domain.GetElementAsNumber(0);
@@ -1293,7 +1288,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 	        bool monoCircle = false;
 	        if (r0 > r1)
 	        {
-	            if ((int) Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
+	            if (Math.Sqrt((x0 - x1)*(x0 - x1) + (y0 - y1)*(y0 - y1)) < r0 - r1)
 	                monoCircle = true;
 	        }
 

@@ -47,12 +47,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (startY < endY)
             {
-                if (scanLine < startY || scanLine > endY)
+                if (scanLine < startY || scanLine >= endY)
                 {
                     return false;
                 }
             }
-            else if (scanLine < endY || scanLine > startY)
+            else if (scanLine < endY || scanLine >= startY)
             {
                 return false;
             }
@@ -67,8 +67,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -340,7 +340,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startContainsEnd = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -488,7 +488,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startContainsEnd = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -1034,8 +1034,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -1244,7 +1244,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool startContainsEnd = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }

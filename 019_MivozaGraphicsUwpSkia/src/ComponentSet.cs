@@ -65,8 +65,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 		/// <summary>
 		/// Finds where edge (x0,y0)-(x1,y1) meets horizontal scanline y. Horizontal edges never
-		/// intersect, and both endpoints count as inside, so a vertex lying exactly on the scanline
-		/// is hit by both edges that meet there.
+		/// intersect. The endpoint with the smaller y counts as inside and the other does not, so
+		/// the middle vertex of a triangle is hit by only one of the edges that meet there.
 		/// </summary>
 		private static bool IntersectScanline(int scanline, double x0, double y0, double x1, double y1, ref double x)
 		{
@@ -76,10 +76,10 @@ namespace Mivoza.Graphics.Uwp.Skia
 			}
 			else if (y0 < y1)
 			{
-				if (scanline < y0 || scanline > y1)
+				if (scanline < y0 || scanline >= y1)
 					return false;
 			}
-			else if (scanline < y1 || scanline > y0)
+			else if (scanline < y1 || scanline >= y0)
 				return false;
 
 			// Linear interpolation along the edge. For an edge from (0,0) to (10,10), scanline 4
@@ -102,9 +102,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -155,9 +155,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1040,8 +1040,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 					}
 				}
 
-				// Only spans with exactly two edge crossings are filled. A scanline through a
-				// vertex can yield three crossings, and such a row is then skipped.
+				// Only spans with exactly two edge crossings are filled.
 				if (intersections == 2)
 				{
 					int start;
@@ -1243,9 +1242,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}

@@ -35,12 +35,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return false;
 			if (startY < endY)
 			{
-				if (scanline < startY || scanline > endY)
+				if (scanline < startY || scanline >= endY)
 					return false;
 			}
 			else
 			{
-				if (scanline < endY || scanline > startY)
+				if (scanline < endY || scanline >= startY)
 					return false;
 			}
 			intersectionX = startX + ((endX - startX) * (scanline - startY)) / (endY - startY);
@@ -300,7 +300,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			bool endCircleInside = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
+				if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
 					endCircleInside = true;
 			}
 			int redIndex = 2;
@@ -418,7 +418,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			bool endCircleInside = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
+				if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
 					endCircleInside = true;
 			}
 			int redIndex = 0;
@@ -1004,7 +1004,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			bool endCircleInside = false;
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
+				if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1))
 					endCircleInside = true;
 			}
 			Array bitmap = null;

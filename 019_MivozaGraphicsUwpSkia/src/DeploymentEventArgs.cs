@@ -59,8 +59,9 @@ namespace Mivoza.Graphics.Uwp.Skia
         /// Intersects one triangle edge with the horizontal line y = scanLine and writes the
         /// crossing point into x. It returns false when the edge is horizontal, which also keeps
         /// the division below from dividing by zero. It also returns false when the scan line lies
-        /// outside the edge's vertical span. Both end points count as inside. For example, an edge
-        /// from (0,0) to (10,20) on scan line 5 gives x = 0 + 10 * 5 / 20 = 2.5.
+        /// outside the edge's vertical span. Only the end point with the smaller y counts as
+        /// inside. For example, an edge from (0,0) to (10,20) on scan line 5 gives
+        /// x = 0 + 10 * 5 / 20 = 2.5.
         /// </summary>
         private static bool UpdateImage(int scanLine, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -71,14 +72,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (scanLine < y0 || scanLine > y1)
+                if (scanLine < y0 || scanLine >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanLine < y1 || scanLine > y0)
+                if (scanLine < y1 || scanLine >= y0)
                 {
                     return false;
                 }
@@ -117,8 +118,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         /// <summary>
         /// Function-based shading on an int strip surface. Every pixel is mapped into shading
         /// space, tested against the Domain rectangle and coloured by the shading function. The
-        /// Domain entry must hold four numbers, xmin xmax ymin ymax. A shorter or missing array
-        /// paints nothing. Pixels outside the rectangle keep whatever the buffer already held.
+        /// Domain entry holds four numbers, xmin xmax ymin ymax, [0 1 0 1] when missing; a shorter
+        /// array paints nothing. Pixels outside the rectangle keep whatever the buffer already held.
         /// </summary>
         internal static void BatchBuildIcon(MivaFen.Rendering.Core.GraphicShading shading, MivaFen.Rendering.RenderingSurfaces.PdfStripRenderingSurface<int> surface, MivaFen.Graphics.PdfMatrix matrix, int alpha, int blendMode)
         {
@@ -127,9 +128,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (contextMatrix == null) return;
 
             MivaFen.Core.Cos.PdfCosArray domain =
-               shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+               shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) return;
+            if (domain.Length < 4) return;
 
             double xmin = domain.GetElementAsNumber(0);
             double xmax = domain.GetElementAsNumber(1);
@@ -189,9 +190,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (contextMatrix == null) return;
 
             MivaFen.Core.Cos.PdfCosArray domain =
-              shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+              shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) return;
+            if (domain.Length < 4) return;
 
             double xmin = domain.GetElementAsNumber(0);
             double xmax = domain.GetElementAsNumber(1);
@@ -496,9 +497,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool isOuterCircleInsideInnerCircle = false;
             if (r0 > r1)
             {
-                // The centre distance is truncated to an int before the comparison. For example, a
-                // distance of 2.9 with r0 - r1 = 2.5 compares 2 < 2.5 and sets the flag.
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     isOuterCircleInsideInnerCircle = true;
                 }
@@ -673,7 +672,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool isOuterCircleInsideInnerCircle = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     isOuterCircleInsideInnerCircle = true;
                 }
@@ -1053,9 +1052,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     }
                 }
 
-                // Only lines that cross exactly two edges are painted. A line passing through a
-                // vertex can also be counted by both edges that meet there, giving three
-                // crossings, and such a line is not painted.
+                // Only lines that cross exactly two edges are painted.
                 if (activeRow == 2)
                 {
                     int xmin, xmax, verticalValueMin, verticalValueMax;
@@ -1257,9 +1254,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (contextMatrix == null) return;
 
             MivaFen.Core.Cos.PdfCosArray domain =
-               shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+               shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) return;
+            if (domain.Length < 4) return;
 
             double xmin = domain.GetElementAsNumber(0);
             double xmax = domain.GetElementAsNumber(1);
@@ -1515,7 +1512,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     isOuterCircleInsideInnerCircle = true;
                 }

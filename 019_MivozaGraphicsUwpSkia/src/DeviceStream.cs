@@ -38,12 +38,12 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
             {
                 return false;
             }
@@ -58,8 +58,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -99,8 +99,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -315,7 +315,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix invertedMatrix = new PdfMatrix(matrix);
             invertedMatrix.Invert();
             bool innerCircle = false;
-            if (r > r1 && (int)Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
+            if (r > r1 && Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
             {
                 innerCircle = true;
             }
@@ -446,7 +446,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool innerCircle = false;
             if (r > r1)
             {
-                if ((int)Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
+                if (Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
                 {
                     innerCircle = true;
                 }
@@ -936,8 +936,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1115,7 +1115,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix invertedMatrix = new PdfMatrix(matrix);
             invertedMatrix.Invert();
             bool innerCircle = false;
-            if (r > r1 && (int)Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
+            if (r > r1 && Math.Sqrt((cx - cx1) * (cx - cx1) + (cy - cy1) * (cy - cy1)) < r - r1)
             {
                 innerCircle = true;
             }

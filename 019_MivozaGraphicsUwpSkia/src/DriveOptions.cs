@@ -21,10 +21,10 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverse = GetPixelToDomainMatrix(shading, transform);
             if (inverse == null) return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Without a four-element Domain nothing is drawn here. No default of [0 1 0 1] is
-            // assumed.
-            if (domain == null || domain.Length < 4) return;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // A missing Domain defaults to [0 1 0 1]; with fewer than four numbers nothing is
+            // drawn.
+            if (domain.Length < 4) return;
 
             double d0 = domain.GetElementAsNumber(0);
             double d1 = domain.GetElementAsNumber(1);
@@ -63,8 +63,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverse = GetPixelToDomainMatrix(shading, transform);
             if (inverse == null) return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) return;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) return;
 
             double d0 = domain.GetElementAsNumber(0);
             double d1 = domain.GetElementAsNumber(1);
@@ -289,10 +289,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool flag = false;
             if (d3 > d6)
             {
-                // flag marks a starting circle that fully contains the ending circle, compared
-                // with the centre distance truncated to an int. In that case the smaller root is
-                // preferred, otherwise the larger.
-                if ((int)Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
+                // flag marks a starting circle that fully contains the ending circle. In that
+                // case the smaller root is preferred, otherwise the larger.
+                if (Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
                 {
                     flag = true;
                 }
@@ -430,7 +429,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool flag = false;
             if (d3 > d6)
             {
-                if ((int)Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
+                if (Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
                 {
                     flag = true;
                 }
@@ -731,8 +730,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     SolutionStack O0 = vertices[k];
                     SolutionStack O1 = vertices[(k + 1) % 3];
                     // Edges are visited in the order 0-1, 1-2, 2-0. A horizontal edge is never
-                    // counted, but a row passing exactly through a vertex can hit both edges that
-                    // meet there. ip has three slots for that reason.
+                    // counted.
                     if (IntersectEdge(I, O0.dataList, O0.nodeInitialized, O1.dataList, O1.nodeInitialized, ref ip[count]))
                     {
                         ca[count] = O0.cancelMap + (O1.cancelMap - O0.cancelMap) * (I - O0.nodeInitialized) / (O1.nodeInitialized - O0.nodeInitialized);
@@ -741,8 +739,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                         count++;
                     }
                 }
-                // A span is filled only when exactly two edges are crossed. Rows where the hit
-                // count is 3 (on a vertex) are left unfilled.
+                // A span is filled only when exactly two edges are crossed.
                 if (count == 2)
                 {
                     if (ip[0] < ip[1])
@@ -891,8 +888,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverse = GetPixelToDomainMatrix(shading, transform);
             if (inverse == null) return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) return;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) return;
 
             double d0 = domain.GetElementAsNumber(0);
             double d1 = domain.GetElementAsNumber(1);
@@ -1074,7 +1071,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool flag = false;
             if (d3 > d6)
             {
-                if ((int)Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
+                if (Math.Sqrt((d1 - d4) * (d1 - d4) + (d2 - d5) * (d2 - d5)) < d3 - d6)
                 {
                     flag = true;
                 }
@@ -1416,8 +1413,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 
         /// <summary>
         /// Finds where the edge (x0,y0)-(x1,y1) crosses row line and writes the x value into x.
-        /// Rows at either end are included, so a row through a shared vertex is reported by both
-        /// edges.
+        /// Only the row at the end with the smaller y is included, so a row through the middle
+        /// vertex is reported by one edge only.
         /// </summary>
         private static bool IntersectEdge(int line, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -1426,12 +1423,12 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (y0 == y1) return false;
             if (y0 < y1)
             {
-                if (line < y0 || line > y1)
+                if (line < y0 || line >= y1)
                     return false;
             }
             else
             {
-                if (line < y1 || line > y0)
+                if (line < y1 || line >= y0)
                     return false;
             }
             x = x0 + (x1 - x0) * (line - y0) / (y1 - y0);

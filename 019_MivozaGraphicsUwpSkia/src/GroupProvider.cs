@@ -435,7 +435,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (z0 > z1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
 				{
 					isWay = true;
 				}
@@ -604,7 +604,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (z0 > z1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
 				{
 					isWay = true;
 				}
@@ -1496,7 +1496,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (z0 > z1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < z0 - z1)
 				{
 					isWay = true;
 				}

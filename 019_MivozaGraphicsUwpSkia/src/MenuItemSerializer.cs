@@ -42,14 +42,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (scanline < y0 || scanline > y1)
+                if (scanline < y0 || scanline >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanline < y1 || scanline > y0)
+                if (scanline < y1 || scanline >= y0)
                 {
                     return false;
                 }
@@ -71,9 +71,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -126,9 +126,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -392,7 +392,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int) Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
+                if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -539,7 +539,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int) Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
+                if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -758,7 +758,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 groupResolverArray[i] = new GroupResolver();
             }
 
-            if (!triangleReader.ResolveControl(groupResolverArray, 0, groupResolverArray.Length, transform, conversionMode))
+            if (!triangleReader.ResolveControl(groupResolverArray, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -818,7 +818,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 groupResolverArray[i] = new GroupResolver();
             }
 
-            if (!triangleReader.ResolveControl(groupResolverArray, 0, groupResolverArray.Length,
+            if (!triangleReader.ResolveControl(groupResolverArray, 0, verticesPerRow,
                 transform, conversionMode))
             {
                 return;
@@ -1115,9 +1115,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1342,7 +1342,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int) Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
+                if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -1539,7 +1539,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 groupResolverArray[i] = new GroupResolver();
             }
 
-            if (!triangleReader.ResolveControl(groupResolverArray, 0, groupResolverArray.Length, transform, conversionMode))
+            if (!triangleReader.ResolveControl(groupResolverArray, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }

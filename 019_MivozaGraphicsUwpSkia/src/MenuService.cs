@@ -43,14 +43,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                 {
                     return false;
                 }
@@ -68,8 +68,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_domainArray == null || _domainArray.Length < 4)
+            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_domainArray.Length < 4)
             {
                 return;
             }
@@ -113,8 +113,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_domainArray == null || _domainArray.Length < 4)
+            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_domainArray.Length < 4)
             {
                 return;
             }
@@ -346,7 +346,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool outside_cone = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     outside_cone = true;
                 }
@@ -487,7 +487,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool outside_cone = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     outside_cone = true;
                 }
@@ -1000,8 +1000,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_domainArray == null || _domainArray.Length < 4)
+            PdfCosArray _domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_domainArray.Length < 4)
             {
                 return;
             }
@@ -1202,7 +1202,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool outside_cone = false;
             if (r0 > r1)
             {
-                int dist = (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1));
+                double dist = Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1));
                 if (dist < r0 - r1)
                 {
                     outside_cone = true;
