@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Maps a raw value from 0..coordinateMaxValue onto min..max, e.g. 8-bit 255 gives
             // maxX.
-            x = minX + (reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / coordinateMaxValue);
-            y = minY + (reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / coordinateMaxValue);
+            x = minX + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)coordinateMaxValue);
+            y = minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)coordinateMaxValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

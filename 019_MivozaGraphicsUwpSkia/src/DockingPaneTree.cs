@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Maps the raw integer linearly into the decode range; with 8 bits, 255 maps to xMax
             // and 0 to xMin.
-            x = this.xMin + (this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.coordinateMaxValue;
-            y = this.yMin + (this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.coordinateMaxValue;
+            x = this.xMin + ((uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (uint)this.coordinateMaxValue;
+            y = this.yMin + ((uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (uint)this.coordinateMaxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int pixelFormat)

@@ -76,8 +76,8 @@ namespace Mivoza.Graphics.Uwp.Skia {
 		void ReadCoordinates(ref double x, ref double y) {
 			// Maps the raw integer linearly onto the Decode range, e.g. 8 bits with 0..612 turns
 			// 255 into 612.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int colorComponents) {

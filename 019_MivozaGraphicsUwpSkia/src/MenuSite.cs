@@ -120,9 +120,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 		{
 			// Scales the raw value linearly into the Decode range; e.g. 8 bits with xMin 0, xMax
 			// 100 maps 255 to 100.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax);
 
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)

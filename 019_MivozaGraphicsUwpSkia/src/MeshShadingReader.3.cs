@@ -75,8 +75,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 				this.componentCount = 1;
 			}
 
-			// For 32 bits the shift would overflow, so -1 is stored; ReadBits then yields a result
-			// that is never scaled by the maximum.
+			// For 32 bits the shift would overflow, so -1 is stored; the division reads it as
+			// unsigned, which gives 2^32 - 1.
 			this.maxCoordinateValue = (this.bitsPerCoordinate == 32) ? -1 : ((1 << this.bitsPerCoordinate) - 1);
 			this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 
@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 		{
 			// Maps the raw value linearly onto Decode, e.g. 8 bits, raw 255, range 0 to 100 gives
 			// 100.
-			x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue);
-			y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue);
+			x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue);
+			y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)

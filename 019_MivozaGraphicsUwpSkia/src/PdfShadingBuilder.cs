@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Linear decode: a raw value 0 maps to xMin and maxCoordinate maps to xMax, e.g. 8
             // bits with raw 255 on 0..100 gives 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         /// <summary>

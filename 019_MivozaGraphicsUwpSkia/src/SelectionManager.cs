@@ -100,7 +100,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				colorComponentCount = 1;
 
 			// At 32 bits, 1 << 32 wraps to 1 in C#, so the shift cannot be used to get the
-			// maximum. -1 is stored instead, and dividing by it in ReadCoordinates flips the sign.
+			// maximum. -1 is stored instead; ReadCoordinates reads it unsigned, as 2^32 - 1.
 			maxCoordinate = (this.bitsPerCoordinate == 32) ? -1 : (1 << this.bitsPerCoordinate) - 1;
 			maxComponent = (1 << this.bitsPerComponent) - 1;
 
@@ -154,8 +154,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Get coordinates
-			x = xMin + (double)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + (double)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		/// <summary>

@@ -84,7 +84,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (shading.Functions.Length > 0) colorComponentCount = 1;
 
             // For 32 bits, 1 << 32 wraps in C#, so -1 is stored explicitly. Note that
-            // ReadCoordinates then divides by -1.
+            // ReadCoordinates reads it unsigned, as 2^32 - 1.
             maxCoordinateValue = (bitsPerCoordinate == 32) ? -1 : (1 << bitsPerCoordinate) - 1;
             maxComponentValue = (1 << bitsPerComponent) - 1;
 
@@ -125,9 +125,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             // Maps the raw value linearly into the Decode range; with 8 bits, raw 255 gives xMax
             // and raw 0 gives xMin.
-            x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+            x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
 
-            y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
 

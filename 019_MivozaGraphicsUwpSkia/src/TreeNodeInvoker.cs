@@ -122,8 +122,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // A raw value v maps linearly: XMin + v * (XMax - XMin) / CoordMax, so v = CoordMax
             // gives XMax.
-            x = XMin + Stream.ReadBits(BitsPerCoordinate) * (XMax - XMin) / CoordMax;
-            y = YMin + Stream.ReadBits(BitsPerCoordinate) * (YMax - YMin) / CoordMax;
+            x = XMin + (uint)Stream.ReadBits(BitsPerCoordinate) * (XMax - XMin) / (uint)CoordMax;
+            y = YMin + (uint)Stream.ReadBits(BitsPerCoordinate) * (YMax - YMin) / (uint)CoordMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int ColorComponentCount)

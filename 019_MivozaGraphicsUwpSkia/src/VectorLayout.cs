@@ -76,7 +76,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             // For 32 bits, (1 << 32) - 1 would wrap to 0 because C# masks the shift count. -1 is
-            // used instead; with it the divisor in ReadCoordinates is negative.
+            // used instead; ReadCoordinates reads it unsigned, as 2^32 - 1.
             maxCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
             maxComponent = (1 << bitsPerComponent) - 1;
 
@@ -128,8 +128,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = minX + (reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinate);
-            y = minY + (reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinate);
+            x = minX + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinate);
+            y = minY + ((uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

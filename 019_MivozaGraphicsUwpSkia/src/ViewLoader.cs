@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Uwp.Skia
     private void ReplaceSolution(ref double x, ref double y)
     {
       // Linearly maps the raw code onto the decode range, e.g. 8 bits with code 255 gives xMax.
-      x = xMin + shadingStream.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoord;
-      y = yMin + shadingStream.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoord;
+      x = xMin + (uint)shadingStream.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoord;
+      y = yMin + (uint)shadingStream.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoord;
     }
 
     private void JoinReference(ref double c0, ref double c1, ref double c2, int bitsPerColor)

@@ -90,8 +90,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // This maps the raw value linearly onto the Decode range; for example, with 8 bits,
             // raw 255 gives xMax and raw 0 gives xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMaxValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMaxValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMaxValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue,
