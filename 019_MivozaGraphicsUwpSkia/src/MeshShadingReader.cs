@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Maps the raw code linearly into the Decode range; with 8 bits and range 0 to 100,
             // code 255 gives 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
 
@@ -132,8 +132,18 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (functions.Length > 0)
             {
-                // Only the last function is applied.
-                dd = functions[functions.Length - 1].Calculate(dd);
+                // A single function yields all components; an array yields one component per function.
+                if (functions.Length == 1)
+                {
+                    dd = functions[0].Calculate(dd);
+                }
+                else
+                {
+                    double[] outv = new double[8];
+                    for (i = 0; i < functions.Length && i < 8; i++)
+                        outv[i] = functions[i].Calculate(dd)[0];
+                    dd = outv;
+                }
             }
 
             colorSpace.ConvertToRgb(dd, 0, rgb, 0, colorCount);
