@@ -50,12 +50,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (y1 < y2)
 			{
-				if ((double)y < y1 || (double)y > y2)
+				if ((double)y < y1 || (double)y >= y2)
 				{
 					return false;
 				}
 			}
-			else if ((double)y < y2 || (double)y > y1)
+			else if ((double)y < y2 || (double)y >= y1)
 			{
 				return false;
 			}
@@ -80,15 +80,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -124,15 +124,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -362,7 +362,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 			inverseMatrix.Invert();
 			bool innerCircle = false;
-			if (r0 > r1 && (double)(int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				innerCircle = true;
 			}
@@ -504,7 +504,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 			inverseMatrix.Invert();
 			bool innerCircle = false;
-			if (r0 > r1 && (double)(int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				innerCircle = true;
 			}
@@ -733,7 +733,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[i] = new IconResolver();
 			}
 
-			if (!meshReader.DeployTemplate(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!meshReader.DeployTemplate(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -783,7 +783,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[i] = new IconResolver();
 			}
 
-			if (!meshReader.DeployTemplate(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!meshReader.DeployTemplate(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -1063,15 +1063,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 			}
 
 			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			if (domain != null && domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain.GetElementAsNumber(0);
-			double xMax = domain.GetElementAsNumber(1);
-			double yMin = domain.GetElementAsNumber(2);
-			double yMax = domain.GetElementAsNumber(3);
+			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -1275,7 +1275,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			PdfMatrix inverseMatrix = new PdfMatrix(matrix);
 			inverseMatrix.Invert();
 			bool innerCircle = false;
-			if (r0 > r1 && (double)(int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+			if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 			{
 				innerCircle = true;
 			}
@@ -1488,7 +1488,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[i] = new IconResolver();
 			}
 
-			if (!meshReader.DeployTemplate(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!meshReader.DeployTemplate(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}

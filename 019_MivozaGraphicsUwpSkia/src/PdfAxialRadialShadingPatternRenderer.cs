@@ -40,14 +40,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 			}
 			if (c < e)
 			{
-				if (a < c || a > e)
+				if (a < c || a >= e)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (a < e || a > c)
+				if (a < e || a >= c)
 				{
 					return false;
 				}
@@ -63,8 +63,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				return;
 			}
-			PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (DomainCos == null || DomainCos.Length < 4)
+			PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (DomainCos.Length < 4)
 			{
 				return;
 			}
@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				return;
 			}
-			PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (DomainCos == null || DomainCos.Length < 4)
+			PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (DomainCos.Length < 4)
 			{
 				return;
 			}
@@ -336,7 +336,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			matrixInverted.Invert();
             
 			bool extend = false;
-			if (dR1 > dR2 && (int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
+			if (dR1 > dR2 && Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
 			{
 				extend = true;
 			}
@@ -474,7 +474,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			matrixInverted.Invert();
 
 			bool extend = false;
-			if (dR1 > dR2 && (int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
+			if (dR1 > dR2 && Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
 			{
 				extend = true;
 			}
@@ -672,7 +672,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				NodesinitialV[i] = new VerticesNodes();
 			}
-			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, NodesinitialV.Length, matrix, numOfComp))
+			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, VerticesPerRow, matrix, numOfComp))
 			{
 				return;
 			}
@@ -717,7 +717,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				NodesinitialV[i] = new VerticesNodes();
 			}
-			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, NodesinitialV.Length, matrix, numOfComp))
+			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, VerticesPerRow, matrix, numOfComp))
 			{
 				return;
 			}
@@ -962,9 +962,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 				{
 					return;
 				}
-				PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-				if (DomainCos == null
-					|| DomainCos.Length < 4)
+				PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+				if (DomainCos.Length < 4)
 				{
 					return;
 				}
@@ -1010,9 +1009,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 				{
 					return;
 				}
-				PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-				if (DomainCos == null
-					|| DomainCos.Length < 4)
+				PdfCosArray DomainCos = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+				if (DomainCos.Length < 4)
 				{
 					return;
 				}
@@ -1188,7 +1186,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			matrixInverted.Invert();
             
 			bool extend = false;
-			if (dR1 > dR2 && (int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
+			if (dR1 > dR2 && Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - dy2) * (y1 - dy2)) < dR1 - dR2)
 			{
 				extend = true;
 			}
@@ -1376,7 +1374,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				NodesinitialV[i] = new VerticesNodes();
 			}
-			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, NodesinitialV.Length, matrix, numOfComp))
+			if (!Triangles.RetrieveNextRow(NodesinitialV, 0, VerticesPerRow, matrix, numOfComp))
 			{
 				return;
 			}

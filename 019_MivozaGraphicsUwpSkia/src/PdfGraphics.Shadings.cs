@@ -50,12 +50,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                     return false;
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                     return false;
             }
 
@@ -70,9 +70,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (invtxm is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -119,9 +119,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (invtxm is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -389,7 +389,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool use_closest_cylinder = false;
             if (coords_array[2] > coords_array[5])
             {
-                if ((int)(Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
+                if ((Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
                     (coords_array[1] - coords_array[4]) * (coords_array[1] - coords_array[4]))) < (coords_array[2] - coords_array[5]))
                 {
                     use_closest_cylinder = true;
@@ -544,7 +544,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool use_closest_cylinder = false;
             if (coords_array[2] > coords_array[5])
             {
-                if ((int)(Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
+                if ((Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
                     (coords_array[1] - coords_array[4]) * (coords_array[1] - coords_array[4]))) < (coords_array[2] - coords_array[5]))
                 {
                     use_closest_cylinder = true;
@@ -775,7 +775,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             // load first lattice triangles
-            if (false == ctx.ProcessEmulator(triangleBuffer, 0, triangleBuffer.Length, matrix, intent))
+            if (false == ctx.ProcessEmulator(triangleBuffer, 0, v, matrix, intent))
                 return;
 
             int i = 0; // parity
@@ -824,7 +824,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             // load first lattice triangles
-            if (false == ctx.ProcessEmulator(triangleBuffer, 0, triangleBuffer.Length, matrix, intent))
+            if (false == ctx.ProcessEmulator(triangleBuffer, 0, v, matrix, intent))
                 return;
 
             int i = 0; // parity
@@ -1112,9 +1112,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (invtxm is null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double x0 = domain.GetElementAsNumber(0);
@@ -1349,7 +1349,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool use_closest_cylinder = false;
             if (coords_array[2] > coords_array[5])
             {
-                if ((int)(Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
+                if ((Math.Sqrt((coords_array[0] - coords_array[3]) * (coords_array[0] - coords_array[3]) +
                     (coords_array[1] - coords_array[4]) * (coords_array[1] - coords_array[4]))) < (coords_array[2] - coords_array[5]))
                 {
                     use_closest_cylinder = true;
@@ -1556,7 +1556,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             // load first lattice triangles
-            if (false == ctx.ProcessEmulator(triangleBuffer, 0, triangleBuffer.Length, matrix, intent))
+            if (false == ctx.ProcessEmulator(triangleBuffer, 0, v, matrix, intent))
                 return;
 
             int i = 0; // parity

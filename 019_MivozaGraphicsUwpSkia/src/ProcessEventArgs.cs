@@ -48,12 +48,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (scanY < y0 || scanY > y1)
+                if (scanY < y0 || scanY >= y1)
                 {
                     return false;
                 }
             }
-            else if (scanY < y1 || scanY > y0)
+            else if (scanY < y1 || scanY >= y0)
             {
                 return false;
             }
@@ -77,8 +77,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -130,8 +130,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -390,7 +390,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool includeEqualCircles = false;
             if (r0 > r1) //если начальный круг больше конечного
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
                 {
                     includeEqualCircles = true;
                 }
@@ -546,7 +546,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool includeEqualCircles = false;
             if (r0 > r1) //если начальный круг больше конечного
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
                 {
                     includeEqualCircles = true;
                 }
@@ -773,7 +773,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 shadingTriangleVertices[i] = new SolutionHelper();
             }
-            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, shadingTriangleVertices.Length, patternMatrix, conversionMode))
+            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, verticesPerRow, patternMatrix, conversionMode))
             {
                 return;
             }
@@ -831,7 +831,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 shadingTriangleVertices[i] = new SolutionHelper();
             }
-            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, shadingTriangleVertices.Length, patternMatrix, conversionMode))
+            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, verticesPerRow, patternMatrix, conversionMode))
             {
                 return;
             }
@@ -1136,8 +1136,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -1363,7 +1363,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool includeEqualCircles = false;
             if (r0 > r1) //если начальный круг больше конечного
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1) //если конечный круг вложен в начальный
                 {
                     includeEqualCircles = true;
                 }
@@ -1566,7 +1566,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 shadingTriangleVertices[i] = new SolutionHelper();
             }
-            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, shadingTriangleVertices.Length, patternMatrix, conversionMode))
+            if (!shadingTriangleReader.ProcessDialog(shadingTriangleVertices, 0, verticesPerRow, patternMatrix, conversionMode))
             {
                 return;
             }

@@ -44,10 +44,10 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
             if (y1 < y2)
             {
-                if (scanY < y1 || scanY > y2)
+                if (scanY < y1 || scanY >= y2)
                     return false;
             }
-            else if (scanY < y2 || scanY > y1)
+            else if (scanY < y2 || scanY >= y1)
                 return false;
             intersectionX = x1 + (x2 - x1) * (scanY - y1) / (y2 - y1);
             return true;
@@ -65,8 +65,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -111,8 +111,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -333,7 +333,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = new PdfMatrix(matrix);
             inverseMatrix.Invert();
             bool endCircleInside = false;
-            if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
             {
                 endCircleInside = true;
             }
@@ -447,7 +447,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = new PdfMatrix(matrix);
             inverseMatrix.Invert();
             bool endCircleInside = false;
-            if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
             {
                 endCircleInside = true;
             }
@@ -633,7 +633,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             AspectList[] vertices = new AspectList[verticesPerRow * 2];
             for (int index = 0; index < vertices.Length; ++index)
                 vertices[index] = new AspectList();
-            if (!meshReader.ProcessView(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.ProcessView(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
             int currentRow = 0;
             while (true)
@@ -681,7 +681,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             AspectList[] vertices = new AspectList[verticesPerRow * 2];
             for (int index = 0; index < vertices.Length; ++index)
                 vertices[index] = new AspectList();
-            if (!meshReader.ProcessView(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.ProcessView(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
             int currentRow = 0;
             while (true)
@@ -933,8 +933,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             {
                 return;
             }
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1131,7 +1131,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = new PdfMatrix(matrix);
             inverseMatrix.Invert();
             bool endCircleInside = false;
-            if (r0 > r1 && (int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
             {
                 endCircleInside = true;
             }
@@ -1299,7 +1299,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             AspectList[] vertices = new AspectList[verticesPerRow * 2];
             for (int index = 0; index < vertices.Length; ++index)
                 vertices[index] = new AspectList();
-            if (!meshReader.ProcessView(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!meshReader.ProcessView(vertices, 0, verticesPerRow, matrix, conversionMode))
                 return;
             int currentRow = 0;
             while (true)

@@ -34,12 +34,12 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return false;
             if (variableHandle < keywordsHeader)
             {
-                if (dataHeader < variableHandle || dataHeader > keywordsHeader)
+                if (dataHeader < variableHandle || dataHeader >= keywordsHeader)
                     return false;
             }
             else
             {
-                if (dataHeader < keywordsHeader || dataHeader > variableHandle)
+                if (dataHeader < keywordsHeader || dataHeader >= variableHandle)
                     return false;
             }
             filterSet = wrapperSet + (firstLine - wrapperSet) * (dataHeader - variableHandle) / (keywordsHeader - variableHandle);
@@ -51,8 +51,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix pageName = UncheckTeltanex(dataHeader, variableHandle);
             if (pageName == null)
                 return;
-            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (textElement == null || textElement.Length < 4)
+            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (textElement.Length < 4)
                 return;
             double cbBuffer = textElement.GetElementAsNumber(0);
             double wxWindowID = textElement.GetElementAsNumber(1);
@@ -88,8 +88,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix pageName = UncheckTeltanex(dataHeader, variableHandle);
             if (pageName == null)
                 return;
-            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (textElement == null || textElement.Length < 4)
+            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (textElement.Length < 4)
                 return;
             double cbBuffer = textElement.GetElementAsNumber(0);
             double wxWindowID = textElement.GetElementAsNumber(1);
@@ -292,7 +292,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool cbLowType = false;
             if (className > xType)
             {
-                if ((int)Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
+                if (Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
                     cbLowType = true;
             }
             int cbContent = 2;
@@ -408,7 +408,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool cbLowType = false;
             if (className > xType)
             {
-                if ((int)Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
+                if (Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
                     cbLowType = true;
             }
             int collectType = 0;
@@ -562,7 +562,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             TextFileType[] cbNumeric = new TextFileType[cbBlob * 2];
             for (int cbSymbol = 0; cbSymbol < cbNumeric.Length; cbSymbol++)
                 cbNumeric[cbSymbol] = new TextFileType();
-            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbNumeric.Length, variableHandle, keywordsHeader))
+            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbBlob, variableHandle, keywordsHeader))
                 return;
             int collectedValue = 0;
             while (true)
@@ -596,7 +596,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             TextFileType[] cbNumeric = new TextFileType[cbBlob * 2];
             for (int cbSymbol = 0; cbSymbol < cbNumeric.Length; cbSymbol++)
                 cbNumeric[cbSymbol] = new TextFileType();
-            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbNumeric.Length, variableHandle, keywordsHeader))
+            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbBlob, variableHandle, keywordsHeader))
                 return;
             int collectedValue = 0;
             while (true)
@@ -804,8 +804,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix pageName = UncheckTeltanex(dataHeader, variableHandle);
             if (pageName == null)
                 return;
-            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (textElement == null || textElement.Length < 4)
+            PdfCosArray textElement = dataHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (textElement.Length < 4)
                 return;
             double cbBuffer = textElement.GetElementAsNumber(0);
             double wxWindowID = textElement.GetElementAsNumber(1);
@@ -990,7 +990,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool cbLowType = false;
             if (className > xType)
             {
-                if ((int)Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
+                if (Math.Sqrt((cbBuffer - nameType) * (cbBuffer - nameType) + (wxWindowID - atomExpression) * (wxWindowID - atomExpression)) < className - xType)
                     cbLowType = true;
             }
             Array cbPoints = null;
@@ -1140,7 +1140,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             TextFileType[] cbNumeric = new TextFileType[cbBlob * 2];
             for (int cbSymbol = 0; cbSymbol < cbNumeric.Length; cbSymbol++)
                 cbNumeric[cbSymbol] = new TextFileType();
-            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbNumeric.Length, variableHandle, keywordsHeader))
+            if (!cbLiteral.PublishTeltanex(cbNumeric, 0, cbBlob, variableHandle, keywordsHeader))
                 return;
             int collectedValue = 0;
             while (true)

@@ -37,8 +37,9 @@ namespace Mivoza.Graphics.Uwp.Skia
         }
 
         /// <summary>
-        /// Finds the x at which the edge from (x0, y0) to (x1, y1) crosses the given row, with both
-        /// ends included. For example, the edge (0,0) to (10,10) crosses row 4 at x = 4.
+        /// Finds the x at which the edge from (x0, y0) to (x1, y1) crosses the given row, with the
+        /// end of smaller y included and the other left out. For example, the edge (0,0) to
+        /// (10,10) crosses row 4 at x = 4.
         /// </summary>
         private static bool IntersectEdge(int scanline, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -49,12 +50,12 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y0 < y1)
             {
-                if (scanline < y0 || scanline > y1)
+                if (scanline < y0 || scanline >= y1)
                     return false;
             }
             else
             {
-                if (scanline < y1 || scanline > y0)
+                if (scanline < y1 || scanline >= y0)
                     return false;
             }
 
@@ -71,10 +72,10 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = GetDeviceToShadingMatrix(shading, matrix);
             if (inverseMatrix == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // A function-based shading here needs all four Domain bounds, xmin, xmax, ymin and
-            // ymax. Without them nothing is drawn.
-            if (domain == null || domain.Length < 4)
+            // ymax; a missing Domain is [0 1 0 1]. With fewer than four nothing is drawn.
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -115,8 +116,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = GetDeviceToShadingMatrix(shading, matrix);
             if (inverseMatrix == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -362,11 +363,10 @@ namespace Mivoza.Graphics.Uwp.Skia
             inverseMatrix.Invert();
 
             // When the end circle lies wholly inside the start circle, the smaller root is
-            // preferred; otherwise the larger root is tried first. The distance is truncated to
-            // int before it is compared. For example, centres 3 apart with radii 10 and 5 give 3 <
-            // 5, so the smaller root is used.
+            // preferred; otherwise the larger root is tried first. For example, centres 3 apart with
+            // radii 10 and 5 give 3 < 5, so the smaller root is used.
             bool preferLowerRoot = false;
-            if (r0 > r1 && (int)System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 preferLowerRoot = true;
 
             int redIndex = 2;
@@ -512,7 +512,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = new PdfMatrix(matrix);
             inverseMatrix.Invert();
             bool preferLowerRoot = false;
-            if (r0 > r1 && (int)System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 preferLowerRoot = true;
 
             int redIndex = 0;
@@ -684,9 +684,9 @@ namespace Mivoza.Graphics.Uwp.Skia
         }
 
         /// <summary>
-        /// Reads the first two lattice rows into one array. Row 0 occupies vertices[0 .. n-1] and
-        /// row 1 occupies vertices[n .. 2n-1]. The array grows in doubling chunks, so a short
-        /// stream fails before the full size is allocated.
+        /// Reads the first lattice row into one array that holds two rows: row 0 occupies
+        /// vertices[0 .. n-1], and the caller reads row 1 into vertices[n .. 2n-1]. The array grows
+        /// in doubling chunks, so a short stream fails before the full size is allocated.
         /// </summary>
         private static IconSet[] ReadLatticeRows(BitmapQueue decoder, int verticesPerRow, PdfMatrix matrix, int conversionMode)
         {
@@ -708,7 +708,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                     vertices[i] = new IconSet();
                 // A failed read means the stream ended early or could not be decoded, so no
                 // lattice is drawn.
-                if (!decoder.BatchBuildImage(vertices, filled, chunk, matrix, conversionMode))
+                if (filled < verticesPerRow && !decoder.BatchBuildImage(vertices, filled, Math.Min(chunk, verticesPerRow - filled), matrix, conversionMode))
                     return null;
                 filled += chunk;
             }
@@ -872,8 +872,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                     }
                 }
 
-                // A span is drawn only when exactly two edges cross the row. When a row passes
-                // through a vertex, both edges that meet there report a crossing.
+                // A span is drawn only when exactly two edges cross the row. A row through a vertex
+                // is counted once, as each edge leaves out its end of larger y.
                 if (count == 2)
                 {
                     int left, right, leftEdge, rightEdge;
@@ -1040,8 +1040,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             PdfMatrix inverseMatrix = GetDeviceToShadingMatrix(shading, matrix);
             if (inverseMatrix == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -1235,7 +1235,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             inverseMatrix.Invert();
 
             bool preferLowerRoot = false;
-            if (r0 > r1 && (int)System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+            if (r0 > r1 && System.Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 preferLowerRoot = true;
 
             System.Array bitmap = null;

@@ -83,8 +83,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 		}
 
 		/// <summary>
-		/// Finds where the horizontal scanline y crosses the edge (x0,y0)-(x1,y1). Both end rows
-		/// count as crossing. Example: edge (0,0)-(10,20) at y=5 gives x=2.5.
+		/// Finds where the horizontal scanline y crosses the edge (x0,y0)-(x1,y1). The end row of
+		/// smaller y counts as crossing, the other does not. Example: edge (0,0)-(10,20) at y=5
+		/// gives x=2.5.
 		/// </summary>
 		private static bool OrderDevice(
 			int y,
@@ -107,14 +108,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 				y1)
 			{
 				if (y <
-					y0 || y >
+					y0 || y >=
 					y1)
 					return
 						false;
 			}
 			else if (y <
 				y1 ||
-				y >
+				y >=
 				y0)
 				return
 					false;
@@ -158,11 +159,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 			// Domain is [xmin xmax ymin ymax]. With fewer than four numbers nothing is drawn.
 			PdfCosArray
 				addressLength =
-				shading.CosShading[PdfNames.Domain] as PdfCosArray;
+				shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (addressLength
-				== null ||
-				addressLength.Length < 4)
+			if (addressLength.Length < 4)
 				return;
 
 			double
@@ -291,11 +290,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			PdfCosArray
 				addressLength =
-				shading.CosShading[PdfNames.Domain] as PdfCosArray;
+				shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (addressLength
-				== null ||
-				addressLength.Length < 4)
+			if (addressLength.Length < 4)
 				return;
 
 			double
@@ -958,14 +955,13 @@ namespace Mivoza.Graphics.Uwp.Skia
 				false;
 
 			// This flag is set when the start circle is larger and strictly contains the end
-			// circle. The centre distance is truncated to an int before the comparison. In that
-			// case the smaller root is preferred below.
+			// circle. In that case the smaller root is preferred below.
 			if (frontendOrigin >
 				handoffSize)
 			{
 				double
 					responseExtent =
-					(int) Math.Sqrt(
+					Math.Sqrt(
 						(protocolOrigin -
 							fileOrigin) *
 						(protocolOrigin -
@@ -1347,7 +1343,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			// This is the same containment test as in the integer variant, written inline.
 			if (frontendOrigin >
 				handoffSize)
-				if ((int) Math.Sqrt(
+				if (Math.Sqrt(
 						(protocolOrigin -
 							fileOrigin) *
 						(protocolOrigin -
@@ -1806,11 +1802,11 @@ namespace Mivoza.Graphics.Uwp.Skia
 				transactionScript[onPath] =
 					new ComponentSet();
 
-			// Fills both rows to start. If the data is too short for that, nothing is drawn.
+			// Fills the first row to start. If the data is too short for that, nothing is drawn.
 			if (!matchItem.FormatDialog(
 				transactionScript,
 				0,
-				transactionScript.Length,
+				policyMetrics,
 				transform,
 				conversionMode))
 				return;
@@ -1931,7 +1927,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			if (!matchItem.FormatDialog(
 				transactionScript,
 				0,
-				transactionScript.Length,
+				policyMetrics,
 				transform,
 				conversionMode))
 				return;
@@ -2171,8 +2167,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 					}
 				}
 
-				// Only rows crossed by exactly two edges are filled. A row through a vertex can
-				// meet three edges, and such a row is skipped.
+				// Only rows crossed by exactly two edges are filled. A row through a vertex is
+				// counted once, as each edge leaves out its end row of larger y.
 				if (formList ==
 					2)
 				{
@@ -2648,11 +2644,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			PdfCosArray
 				addressLength =
-				shading.CosShading[PdfNames.Domain] as PdfCosArray;
+				shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (addressLength
-				== null ||
-				addressLength.Length < 4)
+			if (addressLength.Length < 4)
 				return;
 
 			double
@@ -3197,7 +3191,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			{
 				double
 					responseExtent =
-					(int) Math.Sqrt(
+					Math.Sqrt(
 						(protocolOrigin -
 							fileOrigin) *
 						(protocolOrigin -
@@ -3615,7 +3609,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			if (!matchItem.FormatDialog(
 				transactionScript,
 				0,
-				transactionScript.Length,
+				policyMetrics,
 				transform,
 				conversionMode))
 				return;

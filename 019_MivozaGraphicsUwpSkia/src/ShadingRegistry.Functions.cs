@@ -49,7 +49,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			if (y0 < y1)
 			{
 				if (scanline < y0 ||
-					scanline > y1)
+					scanline >= y1)
 				{
 					return false;
 				}
@@ -57,7 +57,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 			else
 			{
 				if (scanline < y1 ||
-					scanline > y0)
+					scanline >= y0)
 				{
 					return false;
 				}
@@ -83,9 +83,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -140,9 +140,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -416,7 +416,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					endInsideStart = true;
 				}
@@ -585,7 +585,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					endInsideStart = true;
 				}
@@ -836,7 +836,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[index] = new ActivatorProvider();
 			}
 
-			if (!meshReader.HideQueue(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!meshReader.HideQueue(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -901,7 +901,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[index] = new ActivatorProvider();
 			}
 
-			if (!meshReader.HideQueue(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!meshReader.HideQueue(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -1222,9 +1222,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1476,7 +1476,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			if (r0 > r1)
 			{
-				if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+				if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
 				{
 					endInsideStart = true;
 				}
@@ -1706,7 +1706,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 				vertices[index] = new ActivatorProvider();
 			}
 
-			if (!meshReader.HideQueue(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!meshReader.HideQueue(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}

@@ -44,14 +44,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (startY < endY)
             {
-                if (row < startY || row > endY)
+                if (row < startY || row >= endY)
                 {
                     return false;
                 }
             }
             else
             {
-                if (row < endY || row > startY)
+                if (row < endY || row >= startY)
                 {
                     return false;
                 }
@@ -71,9 +71,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -123,9 +123,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -363,7 +363,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -517,7 +517,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -743,7 +743,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[index] = new OptionsSettings();
             }
 
-            if (!reader.RegisterAssistant(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.RegisterAssistant(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -799,7 +799,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[index] = new OptionsSettings();
             }
 
-            if (!reader.RegisterAssistant(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.RegisterAssistant(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }
@@ -1077,9 +1077,9 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain is null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1282,7 +1282,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
+                if (Math.Sqrt((x0 - x1) * (x0 - x1) + (y0 - y1) * (y0 - y1)) < r0 - r1)
                 {
                     startContainsEnd = true;
                 }
@@ -1488,7 +1488,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 vertices[index] = new OptionsSettings();
             }
 
-            if (!reader.RegisterAssistant(vertices, 0, vertices.Length, transform, conversionMode))
+            if (!reader.RegisterAssistant(vertices, 0, verticesPerRow, transform, conversionMode))
             {
                 return;
             }

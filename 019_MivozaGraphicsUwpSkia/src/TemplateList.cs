@@ -41,14 +41,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y1 < y2)
             {
-                if (y < y1 | y > y2)
+                if (y < y1 | y >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < y2 | y > y1)
+                if (y < y2 | y >= y1)
                 {
                     return false;
                 }
@@ -66,9 +66,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -118,9 +118,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -399,7 +399,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (rStart > rEnd)
             {
-                if ((int)Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
+                if (Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
                 {
                     drawEnd = true;
                 }
@@ -567,7 +567,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (rStart > rEnd)
             {
-                if ((int)Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
+                if (Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
                 {
                     drawEnd = true;
                 }
@@ -783,7 +783,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 dataPointList[i] = new DatabaseHelper();
             }
 
-            if (reader.CopyOptions(dataPointList, 0, dataPointList.Length, matrix, renderingIntent) == false)
+            if (reader.CopyOptions(dataPointList, 0, verticesPerRow, matrix, renderingIntent) == false)
                 return;
 
             int startIndex = 0;
@@ -835,7 +835,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 dataPointList[i] = new DatabaseHelper();
             }
 
-            if (reader.CopyOptions(dataPointList, 0, dataPointList.Length, matrix, renderingIntent) == false)
+            if (reader.CopyOptions(dataPointList, 0, verticesPerRow, matrix, renderingIntent) == false)
                 return;
 
             int startIndex = 0;
@@ -1109,9 +1109,9 @@ namespace Mivoza.Graphics.Uwp.Skia
             if (inverseMatrix == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -1347,7 +1347,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (rStart > rEnd)
             {
-                if ((int)Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
+                if (Math.Sqrt((xStart - xEnd) * (xStart - xEnd) + (yStart - yEnd) * (yStart - yEnd)) < rStart - rEnd)
                 {
                     drawEnd = true;
                 }
@@ -1546,7 +1546,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 dataPointList[i] = new DatabaseHelper();
             }
 
-            if (reader.CopyOptions(dataPointList, 0, dataPointList.Length, matrix, renderingIntent) == false)
+            if (reader.CopyOptions(dataPointList, 0, verticesPerRow, matrix, renderingIntent) == false)
                 return;
 
             int index1 = 0;

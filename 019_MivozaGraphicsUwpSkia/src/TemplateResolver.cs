@@ -49,14 +49,14 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (y1 < y2)
             {
-                if (scanLine < y1 || scanLine > y2)
+                if (scanLine < y1 || scanLine >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanLine < y2 || scanLine > y1)
+                if (scanLine < y2 || scanLine >= y1)
                 {
                     return false;
                 }
@@ -79,8 +79,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -135,8 +135,8 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -417,7 +417,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool _extendStartCircle = false;
             if (r1 > r2)
             {
-                if ((int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
+                if (Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
                 {
                     _extendStartCircle = true;
                 }
@@ -581,7 +581,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 
             bool _extendStartCircle = false;
-            if (r1 > r2 && (int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
+            if (r1 > r2 && Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
             {
                 _extendStartCircle = true;
             }
@@ -804,7 +804,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 _vertices[i] = new TreeNodeConverter();
             }
 
-            if (!_meshReader.RegisterClient(_vertices, 0, _vertices.Length, matrix, colorFlags))
+            if (!_meshReader.RegisterClient(_vertices, 0, _verticesInRow, matrix, colorFlags))
             {
                 return;
             }
@@ -858,7 +858,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 _vertices[i] = new TreeNodeConverter();
             }
 
-            if (!_meshReader.RegisterClient(_vertices, 0, _vertices.Length, matrix, colorFlags))
+            if (!_meshReader.RegisterClient(_vertices, 0, _verticesInRow, matrix, colorFlags))
             {
                 return;
             }
@@ -1146,8 +1146,8 @@ namespace Mivoza.Graphics.Uwp.Skia
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1379,7 +1379,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool _extendStartCircle = false;
             if (r1 > r2)
             {
-                if ((int)Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
+                if (Math.Sqrt((x1 - x2) * (x1 - x2) + (y1 - y2) * (y1 - y2)) < r1 - r2)
                 {
                     _extendStartCircle = true;
                 }
@@ -1585,7 +1585,7 @@ namespace Mivoza.Graphics.Uwp.Skia
                 _vertices[i] = new TreeNodeConverter();
             }
 
-            if (!_meshReader.RegisterClient(_vertices, 0, _vertices.Length, matrix, colorFlags))
+            if (!_meshReader.RegisterClient(_vertices, 0, _verticesInRow, matrix, colorFlags))
             {
                 return;
             }

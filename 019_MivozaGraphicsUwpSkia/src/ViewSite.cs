@@ -35,8 +35,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             if (y1 == y2) { return false; }
 
-            if (y1 < y2) { if (y < y1 || y > y2) { return false; } }
-            else { if (y < y2 || y > y1) { return false; } }
+            if (y1 < y2) { if (y < y1 || y >= y2) { return false; } }
+            else { if (y < y2 || y >= y1) { return false; } }
 
             x = x1 + ((x2 - x1) * (y - y1) / (y2 - y1));
 
@@ -49,9 +49,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (transform == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -97,9 +97,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (transform == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -332,7 +332,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             inverse.Invert();
 
             bool endCircleInside = false;
-            if (r0 > r1) { if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; } }
+            if (r0 > r1) { if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; } }
 
             int redIndex = 2;
             int greenIndex = 1;
@@ -452,7 +452,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             bool endCircleInside = false;
             if (r0 > r1)
             {
-                if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; }
+                if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; }
             }
 
             int redIndex = 0;
@@ -605,7 +605,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             for (int index = 0; index < vertices.Length; index++) { vertices[index] = new Client(); }
 
-            if (!reader.ChangeStub(vertices, 0, vertices.Length, matrix, colorOptions)) { return; }
+            if (!reader.ChangeStub(vertices, 0, verticesPerRow, matrix, colorOptions)) { return; }
 
             int currentRow = 0;
             int currentOffset;
@@ -651,7 +651,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             for (int index = 0; index < vertices.Length; index++) { vertices[index] = new Client(); }
 
-            if (!reader.ChangeStub(vertices, 0, vertices.Length, matrix, colorOptions)) { return; }
+            if (!reader.ChangeStub(vertices, 0, verticesPerRow, matrix, colorOptions)) { return; }
 
             int currentRow = 0;
             int currentOffset;
@@ -879,9 +879,9 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (transform == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double xMin = domain.GetElementAsNumber(0);
             double xMax = domain.GetElementAsNumber(1);
@@ -1099,7 +1099,7 @@ namespace Mivoza.Graphics.Uwp.Skia
             inverse.Invert();
 
             bool endCircleInside = false;
-            if (r0 > r1) { if ((int)Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; } }
+            if (r0 > r1) { if (Math.Sqrt(((x0 - x1) * (x0 - x1)) + ((y0 - y1) * (y0 - y1))) < (r0 - r1)) { endCircleInside = true; } }
 
             Array bitmap = null;
 
@@ -1260,7 +1260,7 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             for (int index = 0; index < vertices.Length; index++) { vertices[index] = new Client(); }
 
-            if (!reader.ChangeStub(vertices, 0, vertices.Length, matrix, colorOptions)) { return; }
+            if (!reader.ChangeStub(vertices, 0, verticesPerRow, matrix, colorOptions)) { return; }
 
             int currentRow = 0;
             int currentOffset;
