@@ -140,8 +140,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 		{
 			// Linear decode: a raw value v maps to min + v*(max-min)/maxCode, e.g. 8 bits, v=255,
 			// range 0..100 gives 100.
-			x = xMin + bitStreamReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-			y = yMin + bitStreamReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+			x = xMin + (UInt32) bitStreamReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (UInt32) coordinateMax;
+			y = yMin + (UInt32) bitStreamReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (UInt32) coordinateMax;
 		}
 
 
