@@ -117,8 +117,15 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             var rgb = new byte[3];
-            if (functions.Length > 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1)
+            {
+                var outputs = new double[functions.Length];
+                for (var i = 0; i < functions.Length; i++)
+                    outputs[i] = functions[i].Calculate(components)[0];
+                components = outputs;
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 

@@ -129,10 +129,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length != 0)
+			// A single function gives all components; otherwise each function gives one component.
+			if (functions.Length == 1)
 			{
-				// Get color from the last function
-				values = functions[functions.Length - 1].Calculate(values);
+				values = functions[0].Calculate(values);
+			}
+			else if (functions.Length > 1)
+			{
+				double[] outputs = new double[functions.Length];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					outputs[i] = functions[i].Calculate(values)[0];
+				}
+				values = outputs;
 			}
 
 			colorSpace.ConvertToRgb(values, 0, rgb, 0, count);

@@ -125,10 +125,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             var rgb = new byte[3];
 
-            if (this.functions.Length != 0)
+            // A single function gives all components; otherwise each function gives one component.
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied.
-                coordinate = this.functions[this.functions.Length - 1].Calculate(coordinate);
+                coordinate = this.functions[0].Calculate(coordinate);
+            }
+            else if (this.functions.Length > 1)
+            {
+                var outputs = new double[this.functions.Length];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    outputs[i] = this.functions[i].Calculate(coordinate)[0];
+                }
+                coordinate = outputs;
             }
 
             this.colorSpace.ConvertToRgb(coordinate, 0, rgb, 0, pixelFormat);

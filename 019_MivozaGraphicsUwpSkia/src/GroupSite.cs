@@ -121,10 +121,19 @@ namespace Mivoza.Graphics.Uwp.Skia
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
+            // A single function gives all components; otherwise each function gives one component.
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated, with the single parametric value.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] outputs = new double[functions.Length];
+                for (component = 0; component < functions.Length; component++)
+                {
+                    outputs[component] = functions[component].Calculate(components)[0];
+                }
+                components = outputs;
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);

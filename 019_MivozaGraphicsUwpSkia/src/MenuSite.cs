@@ -138,10 +138,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			var dstChars = new byte[3];
 
-			if (functions.Length > 0)
+			// A single function gives all components; otherwise each function gives one component.
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied to the decoded values.
-				num = functions[functions.Length - 1].Calculate(num);
+				num = functions[0].Calculate(num);
+			}
+			else if (functions.Length > 1)
+			{
+				var outputs = new double[functions.Length];
+				for (index = 0; index < functions.Length; index++)
+				{
+					outputs[index] = functions[index].Calculate(num)[0];
+				}
+				num = outputs;
 			}
 
 			colorSpace.ConvertToRgb(num, 0, dstChars, 0, colorComponentCount);

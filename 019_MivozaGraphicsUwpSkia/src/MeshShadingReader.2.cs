@@ -123,9 +123,16 @@ namespace Mivoza.Graphics.Uwp.Skia
                 components[index] = componentMin[index] + (reader.ReadBits(bitsPerComponent) * (componentMax[index] - componentMin[index]) / maxComponent);
 
             byte[] rgb = new byte[3];
-            // Only the last function is applied to the components.
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            // A single function gives all components; otherwise each function gives one component.
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1)
+            {
+                double[] outputs = new double[functions.Length];
+                for (index = 0; index < functions.Length; index++)
+                    outputs[index] = functions[index].Calculate(components)[0];
+                components = outputs;
+            }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionMode);
             red = rgb[0] / 255.0;
             green = rgb[1] / 255.0;

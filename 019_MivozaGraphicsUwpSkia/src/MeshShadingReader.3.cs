@@ -134,10 +134,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			byte[] rgb = new byte[3];
 
-			if (this.functions.Length != 0)
+			// A single function gives all components; otherwise each function gives one component.
+			if (this.functions.Length == 1)
 			{
-				// Only the last function is evaluated.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				components = this.functions[0].Calculate(components);
+			}
+			else if (this.functions.Length > 1)
+			{
+				double[] outputs = new double[this.functions.Length];
+				for (index = 0; index < this.functions.Length; index++)
+				{
+					outputs[index] = this.functions[index].Calculate(components)[0];
+				}
+				components = outputs;
 			}
 
 			// count is passed through unchanged to the colour space conversion.

@@ -159,10 +159,18 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			Byte[] rgb = new Byte[3];
 
-			if (meshFunctions.Length != 0)
+			if (meshFunctions.Length == 1)
 			{
-				// Only the last function in the array is applied.
-				values = meshFunctions[meshFunctions.Length - 1].Calculate(values);
+				values = meshFunctions[0].Calculate(values);
+			}
+			else if (meshFunctions.Length > 1)
+			{
+				Double[] input = values;
+				values = new Double[meshFunctions.Length];
+				for (i = 0; i < meshFunctions.Length; i++)
+				{
+					values[i] = meshFunctions[i].Calculate(input)[0];
+				}
 			}
 
 			meshColorSpace.ConvertToRgb(values, 0, rgb, 0, flag);

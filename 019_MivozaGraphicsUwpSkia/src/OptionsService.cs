@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Uwp.Skia
         {
             // Linear map from 0..max to the Decode range, e.g. 8 bits with range 0..100 turns raw
             // 255 into 100.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -138,10 +138,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] r = new byte[3];
 
-            // Only the last function is applied to the decoded values.
-            if (functions.Length != 0)
+            // A single function gives all components; otherwise each function gives one component.
+            if (functions.Length == 1)
             {
-                values = functions[functions.Length - 1].Calculate(values);
+                values = functions[0].Calculate(values);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] outputs = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    outputs[i] = functions[i].Calculate(values)[0];
+                }
+                values = outputs;
             }
 
             colorSpace.ConvertToRgb(values, 0, r, 0, count);

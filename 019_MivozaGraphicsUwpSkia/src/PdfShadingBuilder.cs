@@ -137,9 +137,16 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] rgbValues = new byte[3];
 
-            // Only the last function is used to map t to colour components.
-            if (functions.Length > 0)
-                values = functions[functions.Length - 1].Calculate(values);
+            // A single function maps t to all colour components; otherwise each function gives one.
+            if (functions.Length == 1)
+                values = functions[0].Calculate(values);
+            else if (functions.Length > 1)
+            {
+                double[] input = values;
+                values = new double[functions.Length];
+                for (int i = 0; i < functions.Length; i++)
+                    values[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(values, 0, rgbValues, 0, nComps);
 

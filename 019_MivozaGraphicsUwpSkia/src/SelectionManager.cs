@@ -179,8 +179,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			byte[] rgb = new byte[3];
 
-			if (functions.Length != 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length > 1)
+			{
+				double[] input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 

@@ -138,8 +138,14 @@ namespace Mivoza.Graphics.Uwp.Skia
                 colorComponents[i] = componentMin[i] + bitReader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
 
             var lrgb = new byte[3];
-            // Only the last function is applied to the decoded values.
-            if (functions.Length > 0) colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+            // A single function gives all components; otherwise each function gives one component.
+            if (functions.Length == 1) colorComponents = functions[0].Calculate(colorComponents);
+            else if (functions.Length > 1)
+            {
+                var input = colorComponents;
+                colorComponents = new double[functions.Length];
+                for (var i = 0; i < functions.Length; i++) colorComponents[i] = functions[i].Calculate(input)[0];
+            }
             colorSpace.ConvertToRgb(colorComponents, 0, lrgb, 0, componentCount);
             red = (double)lrgb[0] / 255;
             green = (double)lrgb[1] / 255;

@@ -139,10 +139,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] values = new byte[3];
 
-            if (Functions.Length > 0)
+            if (Functions.Length == 1)
             {
-                // Only the last function is applied to the values.
-                c = Functions[Functions.Length - 1].Calculate(c);
+                c = Functions[0].Calculate(c);
+            }
+            else if (Functions.Length > 1)
+            {
+                // Each function gives one component.
+                double[] input = c;
+                c = new double[Functions.Length];
+                for (i = 0; i < Functions.Length; i++)
+                {
+                    c[i] = Functions[i].Calculate(input)[0];
+                }
             }
             ColorSpace.ConvertToRgb(c, 0, values, 0, ColorComponentCount);
 

@@ -145,11 +145,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             byte[] data = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated, and its output replaces the decoded
-                // components.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length > 1)
+            {
+                // Each function gives one component.
+                double[] input = components;
+                components = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, data, 0, count);

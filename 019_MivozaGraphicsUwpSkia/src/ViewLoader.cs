@@ -131,10 +131,19 @@ namespace Mivoza.Graphics.Uwp.Skia
 
       byte[] colorComponents = new byte[3];
 
-      if (funcs.Length != 0)
+      if (funcs.Length == 1)
       {
-        // Only the last function is evaluated.
-        s = funcs[funcs.Length - 1].Calculate(s);
+        s = funcs[0].Calculate(s);
+      }
+      else if (funcs.Length > 1)
+      {
+        // Each function gives one component.
+        double[] input = s;
+        s = new double[funcs.Length];
+        for (int i = 0; i < funcs.Length; i++)
+        {
+          s[i] = funcs[i].Calculate(input)[0];
+        }
       }
 
       colorSpace.ConvertToRgb(s, 0, colorComponents, 0, bitsPerColor);

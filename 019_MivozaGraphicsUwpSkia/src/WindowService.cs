@@ -105,8 +105,15 @@ namespace Mivoza.Graphics.Uwp.Skia
                 values[num] = componentMin[num] +
                               reader.ReadBits(bitsPerComponent) * (componentMax[num] - componentMin[num]) / componentMaxValue;
             var colors = new byte[3];
-            if (functions.Length != 0)
-                values = functions[functions.Length - 1].Calculate(values);
+            if (functions.Length == 1)
+                values = functions[0].Calculate(values);
+            else if (functions.Length > 1)
+            {
+                var input = values;
+                values = new double[functions.Length];
+                for (num = 0; num < functions.Length; ++num)
+                    values[num] = functions[num].Calculate(input)[0];
+            }
             colorSpace.ConvertToRgb(values, 0, colors, 0, colorCount);
             red = colors[0] / (double)byte.MaxValue;
             green = colors[1] / (double)byte.MaxValue;
