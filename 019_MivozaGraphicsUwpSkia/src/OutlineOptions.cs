@@ -105,8 +105,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Linear decode, e.g. 16 bits, raw 32767, range 0 to 100 gives about 50.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint) reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint) maxCoordinate;
+			y = yMin + (uint) reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint) maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
@@ -120,8 +120,15 @@ namespace Mivoza.Graphics.Uwp.Skia
 
 			var rgb = new byte[3];
 
-			if (functions.Length != 0)
-				colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+			if (functions.Length == 1)
+				colorComponents = functions[0].Calculate(colorComponents);
+			else if (functions.Length > 1)
+			{
+				var input = colorComponents;
+				colorComponents = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+					colorComponents[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(colorComponents, 0, rgb, 0, colorComponentCount);
 
