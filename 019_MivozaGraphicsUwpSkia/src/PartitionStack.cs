@@ -101,8 +101,8 @@ namespace Mivoza.Graphics.Uwp.Skia
 
         private void ShowDrive(ref double x, ref double y)
         {
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateRange);
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateRange);
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateRange);
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateRange);
         }
 
         private void OpenDockingPane(ref double r, ref double g, ref double b, int count)
@@ -119,7 +119,20 @@ namespace Mivoza.Graphics.Uwp.Skia
 
             if (functions.Length != 0)
             {
-                pOut = functions[functions.Length - 1].Calculate(pOut);
+                if (functions.Length == 1)
+                {
+                    pOut = functions[0].Calculate(pOut);
+                }
+                else
+                {
+                    double[] pIn = pOut;
+                    pOut = new double[8];
+
+                    for (i = 0; i < functions.Length && i < pOut.Length; i++)
+                    {
+                        pOut[i] = functions[i].Calculate(pIn)[0];
+                    }
+                }
             }
 
             colorSpace.ConvertToRgb(pOut, 0, cOut, 0, count);
