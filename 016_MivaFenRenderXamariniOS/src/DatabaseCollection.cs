@@ -709,8 +709,11 @@ namespace MivaFen.Render.Xamarin.iOS
         ++position;
       if (position < end)
       {
-        if ((int) data[position] == (int) openChar)
+        if ((int) data[position] == (int) openChar || data[position] == '{')
+        {
+          closeChar = data[position] == '{' ? '}' : closeChar;
           ++position;
+        }
         do
         {
           position = this.ReadToken(data, position, end, this.tokenBuffer, out tokenLength);

@@ -737,8 +737,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (firstColor < generatorList)
 			{
-				if (previousMessage[firstColor] == queryInstance)
+				if (previousMessage[firstColor] == queryInstance || previousMessage[firstColor] == '{')
 				{
+					nextCategory = previousMessage[firstColor] == '{' ? '}' : nextCategory;
 					firstColor++;
 				}
 

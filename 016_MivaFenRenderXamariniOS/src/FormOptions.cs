@@ -732,8 +732,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			}
 			if (position < length)
 			{
-				if (data[position] == openChar)
+				if (data[position] == openChar || data[position] == '{')
 				{
+					closeChar = data[position] == '{' ? '}' : closeChar;
 					position++;
 				}
 				do

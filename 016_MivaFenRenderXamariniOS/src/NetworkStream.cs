@@ -689,8 +689,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (begin < length)
 			{
-				if (buffer[begin] == openBracket)
+				if (buffer[begin] == openBracket || buffer[begin] == '{')
 				{
+					closeBracket = buffer[begin] == '{' ? '}' : closeBracket;
 					begin++;
 				}
 				do

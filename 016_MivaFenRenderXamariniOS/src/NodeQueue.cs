@@ -865,8 +865,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (managerHeader < nodeAvailable)
             {
-                if (wrapperPosition[managerHeader] == lineList)
+                if (wrapperPosition[managerHeader] == lineList || wrapperPosition[managerHeader] == '{')
                 {
+                    rootManager = wrapperPosition[managerHeader] == '{' ? '}' : rootManager;
                     managerHeader++;
                 }
 

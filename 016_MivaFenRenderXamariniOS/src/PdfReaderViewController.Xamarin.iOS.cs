@@ -743,8 +743,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
 			if (d < namesCount)
 			{
-				if (keywordsAvailable[d] == handlerCollection)
+				if (keywordsAvailable[d] == handlerCollection || keywordsAvailable[d] == '{')
 				{
+					propStoreHeader = keywordsAvailable[d] == '{' ? '}' : propStoreHeader;
 					d++;
 				}
 

@@ -774,8 +774,9 @@ namespace MivaFen.Render.Xamarin.iOS
 			{
 				// The opening delimiter is optional, because a token may start directly with a
 				// number.
-				if (activeValues[urlDisposed] == versionSet)
+				if (activeValues[urlDisposed] == versionSet || activeValues[urlDisposed] == '{')
 				{
+					valuesLength = activeValues[urlDisposed] == '{' ? '}' : valuesLength;
 					urlDisposed++;
 				}
 

@@ -698,8 +698,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (partConfig < toggleActive)
             {
-                if (memoryPosition[partConfig] == nextRevision)
+                if (memoryPosition[partConfig] == nextRevision || memoryPosition[partConfig] == '{')
                 {
+                    logIndex = memoryPosition[partConfig] == '{' ? '}' : logIndex;
                     partConfig++;
                 }
 

@@ -627,8 +627,11 @@ namespace MivaFen.Render.Xamarin.iOS
 				++sessionLength;
 			if (sessionLength < charsetAsh)
 			{
-				if (chData[sessionLength] == p)
+				if (chData[sessionLength] == p || chData[sessionLength] == '{')
+				{
+					p_2 = chData[sessionLength] == '{' ? '}' : p_2;
 					++sessionLength;
+				}
 				do
 				{
 					sessionLength = this.ReadToken(chData, sessionLength, charsetAsh, this.strData, out count);

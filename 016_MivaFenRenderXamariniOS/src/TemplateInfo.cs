@@ -790,8 +790,9 @@ namespace MivaFen.Render.Xamarin.iOS
 
             if (i < length)
             {
-                if (data[i] == open)
+                if (data[i] == open || data[i] == '{')
                 {
+                    close = data[i] == '{' ? '}' : close;
                     i++;
                 }
 

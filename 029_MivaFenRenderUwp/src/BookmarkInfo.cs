@@ -809,8 +809,9 @@ namespace MivaFen.Render.Uwp
 
 			if (syncObject < nextTimer)
 			{
-				if (captionPosition[syncObject] == wrapperCache)
+				if (captionPosition[syncObject] == wrapperCache || captionPosition[syncObject] == '{')
 				{
+					filterCache = captionPosition[syncObject] == '{' ? '}' : filterCache;
 					syncObject++;
 				}
 

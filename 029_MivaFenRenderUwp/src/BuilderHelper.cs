@@ -733,8 +733,9 @@ namespace MivaFen.Render.Uwp
 
             if (position < length)
             {
-                if (data[position] == openDelimiter)
+                if (data[position] == openDelimiter || data[position] == '{')
                 {
+                    closeDelimiter = data[position] == '{' ? '}' : closeDelimiter;
                     position++;
                 }
 

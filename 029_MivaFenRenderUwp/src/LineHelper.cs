@@ -418,7 +418,8 @@ namespace MivaFen.Render.Uwp
 
 			if (nextLine < manager)
 			{
-				if (activeCategory[nextLine] == idToken) ++nextLine;
+				if (activeCategory[nextLine] == '{') userDataToken = '}';
+				if (activeCategory[nextLine] == idToken || activeCategory[nextLine] == '{') ++nextLine;
 				do
 				{
 					nextLine = ListContext(activeCategory, nextLine, manager, this.activeCategory, out addAction);

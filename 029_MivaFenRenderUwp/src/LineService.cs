@@ -867,8 +867,9 @@ namespace MivaFen.Render.Uwp
 
             if (activeTimer < wrapperMap)
             {
-                if (rootPath[activeTimer] == (byte)variableSet)
+                if (rootPath[activeTimer] == (byte)variableSet || rootPath[activeTimer] == (byte)'{')
                 {
+                    idToken = rootPath[activeTimer] == (byte)'{' ? '}' : idToken;
                     activeTimer++;
                 }
 

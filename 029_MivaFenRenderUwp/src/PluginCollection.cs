@@ -826,8 +826,9 @@ namespace MivaFen.Render.Uwp
 
             if (offset < length)
             {
-                if (keywordStart[offset] == s1)
+                if (keywordStart[offset] == s1 || keywordStart[offset] == '{')
                 {
+                    s2 = keywordStart[offset] == '{' ? '}' : s2;
                     offset++;
                 }
 

@@ -798,7 +798,9 @@ namespace MivaFen.Render.Uwp
 
             if (index < length)
             {
-                if ((char)encodedData[index] == openDelimiter)
+                if ((char)encodedData[index] == '{')
+                    closeDelimiter = '}';
+                if ((char)encodedData[index] == openDelimiter || (char)encodedData[index] == '{')
                     ++index;
 
                 do

@@ -806,8 +806,9 @@ namespace MivaFen.Render.Uwp
 
 			if (offset < count)
 			{
-				if (startAddress[offset] == startToken)
+				if (startAddress[offset] == startToken || startAddress[offset] == '{')
 				{
+					endToken = startAddress[offset] == '{' ? '}' : endToken;
 					++offset;
 				}
 

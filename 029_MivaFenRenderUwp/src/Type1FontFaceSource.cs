@@ -437,8 +437,9 @@ namespace MivaFen.Render.Uwp
 
             if (offset < count)
             {
-                if (data[offset] == openning)
+                if (data[offset] == openning || data[offset] == '{')
                 {
+                    closing = data[offset] == '{' ? '}' : closing;
                     offset += 1;
                 }
 
