@@ -321,10 +321,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     dO = firstColor[rootSession + 4 * posX + 1];
                     dP = firstColor[rootSession + 4 * posX + 2];
                     dM = firstColor[rootSession + 4 * posX + 3];
+                    dN = (byte)((dN * dM + 0xff) >> 8);
+                    dO = (byte)((dO * dM + 0xff) >> 8);
+                    dP = (byte)((dP * dM + 0xff) >> 8);
 
                     // Here coverage scales the colour channels as well as alpha, because the
-                    // source channels are used directly as premultiplied values instead of being
-                    // multiplied by alpha afterward.
+                    // source channels are premultiplied by alpha above.
                     if (nextCategory[lastPath + posX] < 255)
                     {
                         dN = (byte)((dN * nextCategory[lastPath + posX] + 0xff) >> 8);
@@ -385,6 +387,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     dN = (byte)((int)((uint)firstColor >> 16) & 0xff);
                     dO = (byte)((int)((uint)firstColor >> 8) & 0xff);
                     dP = (byte)((int)((uint)firstColor & 0xff));
+                    dN = (byte)((dN * dM + 0xff) >> 8);
+                    dO = (byte)((dO * dM + 0xff) >> 8);
+                    dP = (byte)((dP * dM + 0xff) >> 8);
 
                     if (rootSession[nextCategory + posX] < 255)
                     {
@@ -432,6 +437,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     dD = firstColor[rootSession + 2 * posX];
                     dC = firstColor[rootSession + 2 * posX + 1];
+                    dD = (byte)((dD * dC + 0xff) >> 8);
 
                     if (nextCategory[lastPath + posX] < 255)
                     {
@@ -472,6 +478,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     dC = (byte)((firstColor >> 8) & 0xff);
                     dE = (byte)((int)((uint)firstColor & 0xff));
+                    dE = (byte)((dE * dC + 0xff) >> 8);
 
                     if (rootSession[nextCategory + posX] < 255)
                     {

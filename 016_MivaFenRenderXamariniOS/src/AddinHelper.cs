@@ -292,8 +292,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		/// <summary>
 		/// Opaque three-byte target (Cdsta = 255). Here coverage scales all four source channels,
-		/// not only alpha, and the channels are used as they are with no premultiply by source
-		/// alpha.
+		/// not only alpha, and the channels are first premultiplied by source alpha.
 		/// </summary>
 		internal override void AllocateTextFile(byte[] messageAvailable, int fontAvailable, int rootPath, byte[] nameSet, int handlerPosition, byte[] variableCount, int previousKeywords)
 		{
@@ -309,8 +308,11 @@ namespace MivaFen.Render.Xamarin.iOS
 					byte srcG = nameSet[handlerPosition + (i * 4) + 1];
 					byte srcR = nameSet[handlerPosition + (i * 4) + 2];
 					byte srcA = nameSet[handlerPosition + (i * 4) + 3];
+					srcB = (byte)((srcB * srcA + 0xFF) >> 8);
+					srcG = (byte)((srcG * srcA + 0xFF) >> 8);
+					srcR = (byte)((srcR * srcA + 0xFF) >> 8);
 
-					// At full coverage the channels are left exactly as read.
+					// At full coverage the premultiplied channels are left as they are.
 					if (variableCount[previousKeywords + i] < 0xFF)
 					{
 						srcB = (byte)((srcB * variableCount[previousKeywords + i] + 0xFF) >> 8);
@@ -379,6 +381,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					byte srcB = (byte)((nameSet >> 16) & 0xFF);
 					byte srcG = (byte)((nameSet >> 8) & 0xFF);
 					byte srcR = (byte)(nameSet & 0xFF);
+					srcB = (byte)((srcB * srcA + 0xFF) >> 8);
+					srcG = (byte)((srcG * srcA + 0xFF) >> 8);
+					srcR = (byte)((srcR * srcA + 0xFF) >> 8);
 
 					if (handlerPosition[variableCount + i] < 0xFF)
 					{
@@ -441,6 +446,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					byte srcR = nameSet[handlerPosition + (i * 2)];
 					byte srcA = nameSet[handlerPosition + (i * 2) + 1];
+					srcR = (byte)((srcR * srcA + 0xFF) >> 8);
 
 					if (variableCount[previousKeywords + i] < 0xFF)
 					{
@@ -487,6 +493,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					byte srcA = (byte)((nameSet >> 8) & 0xFF);
 					byte srcR = (byte)(nameSet & 0xFF);
+					srcR = (byte)((srcR * srcA + 0xFF) >> 8);
 
 					if (handlerPosition[variableCount + i] < 0xFF)
 					{

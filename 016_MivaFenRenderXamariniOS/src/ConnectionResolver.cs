@@ -329,9 +329,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Image source over a 3-byte opaque colour target. Unlike the other overloads, coverage
-        /// scales all four source bytes, so the colour bytes are treated as already premultiplied
-        /// by the source alpha.
+        /// Image source over a 3-byte opaque colour target. The colour bytes are premultiplied by
+        /// the source alpha and, unlike the other overloads, coverage scales all four source bytes.
         /// </summary>
         internal override void AttachServer(byte[] sessionCount, int activePath, int filterInitialized, byte[] parentQuery, int optionsCollection, byte[] parentFilter, int logToken)
         {
@@ -355,6 +354,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         // The fourth source byte is the alpha. Only that byte decides whether the
                         // pixel is written.
                         databaseName = parentQuery[optionsCollection + 4 * layoutTotal + 3];
+                        ownerFilter = (byte)((short)ownerFilter * (short)databaseName + 255 >> 8);
+                        readPointer = (byte)((short)readPointer * (short)databaseName + 255 >> 8);
+                        sortBox = (byte)((short)sortBox * (short)databaseName + 255 >> 8);
 
                         if (parentFilter[logToken + layoutTotal] < 255)
                         {
@@ -430,6 +432,9 @@ namespace MivaFen.Render.Xamarin.iOS
                         ownerFilter = (byte)(parentQuery >> 16 & 255);
                         fieldMap = (byte)(parentQuery >> 8 & 255);
                         blockList = (byte)(parentQuery & 255);
+                        ownerFilter = (byte)((short)ownerFilter * (short)databaseName + 255 >> 8);
+                        fieldMap = (byte)((short)fieldMap * (short)databaseName + 255 >> 8);
+                        blockList = (byte)((short)blockList * (short)databaseName + 255 >> 8);
 
                         if (optionsCollection[parentFilter + layoutTotal] < 255)
                         {
@@ -490,6 +495,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     {
                         boundCallback = parentQuery[optionsCollection + 2 * layoutTotal];
                         scopeFactory = parentQuery[optionsCollection + 2 * layoutTotal + 1];
+                        boundCallback = (byte)((short)boundCallback * (short)scopeFactory + 255 >> 8);
 
                         if (parentFilter[logToken + layoutTotal] < 255)
                         {
@@ -539,6 +545,7 @@ namespace MivaFen.Render.Xamarin.iOS
                         // overwrites them.
                         scopeFactory = (byte)(parentQuery >> 8 & 255);
                         boundCallback = (byte)(parentQuery & 255);
+                        boundCallback = (byte)((short)boundCallback * (short)scopeFactory + 255 >> 8);
 
                         if (optionsCollection[parentFilter + layoutTotal] < 255)
                         {

@@ -387,10 +387,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     g = activeData[logInstance + (rootColor * 4) + 1];
                     h = activeData[logInstance + (rootColor * 4) + 2];
                     e = activeData[logInstance + (rootColor * 4) + 3];
+                    f = (byte)((f * e + 0xff) >> 8);
+                    g = (byte)((g * e + 0xff) >> 8);
+                    h = (byte)((h * e + 0xff) >> 8);
 
-                    // Here the coverage scales the colour bytes as well as the alpha, unlike the
-                    // 32-bit destinations. The source colours then enter the formulas directly as
-                    // premultiplied values.
+                    // The source colours are premultiplied by alpha above. Here the coverage
+                    // scales the colour bytes as well as the alpha, unlike the 32-bit destinations.
                     if (windowCache[syncObjectMap + rootColor] < 0xff)
                     {
                         f = (byte)((f * windowCache[syncObjectMap + rootColor] + 0xff) >> 8);
@@ -460,6 +462,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     f = (byte)((activeData >> 16) & 0xff);
                     g = (byte)((activeData >> 8) & 0xff);
                     h = (byte)((activeData) & 0xff);
+                    f = (byte)((f * e + 0xff) >> 8);
+                    g = (byte)((g * e + 0xff) >> 8);
+                    h = (byte)((h * e + 0xff) >> 8);
 
                     if (logInstance[windowCache + rootColor] < 0xff)
                     {
@@ -520,9 +525,9 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     e = activeData[logInstance + (rootColor * 2)];
                     h = activeData[logInstance + (rootColor * 2) + 1];
+                    e = (byte)((e * h + 0xff) >> 8);
 
-                    // Both the grey value and the alpha are scaled by coverage, so the grey acts
-                    // as premultiplied in the formula below.
+                    // The grey is premultiplied by alpha above, and both are scaled by coverage.
                     if (windowCache[syncObjectMap + rootColor] < 0xff)
                     {
                         e = (byte)((e * windowCache[syncObjectMap + rootColor] + 0xff) >> 8);
@@ -570,6 +575,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     // the letters used for alpha elsewhere in this class.
                     i = (byte)((activeData >> 8) & 0xff);
                     f = (byte)((activeData) & 0xff);
+                    f = (byte)((f * i + 0xff) >> 8);
 
                     if (logInstance[windowCache + rootColor] < 0xff)
                     {

@@ -247,9 +247,11 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte unpackedG = colorEnabled[rootCaption + 4 * i + 1];
                     byte unpackedB = colorEnabled[rootCaption + 4 * i + 2];
                     byte unpackedAlpha = colorEnabled[rootCaption + 4 * i + 3];
-                    // Here coverage scales the colour channels as well as alpha. Unlike the ARGB
-                    // path, the source channels then enter the formula directly, so the source
-                    // bytes are treated as premultiplied by alpha.
+                    unpackedR = (byte)(unpackedR * unpackedAlpha + 255 >> 8);
+                    unpackedG = (byte)(unpackedG * unpackedAlpha + 255 >> 8);
+                    unpackedB = (byte)(unpackedB * unpackedAlpha + 255 >> 8);
+                    // The source channels are premultiplied by alpha above. Here coverage scales
+                    // the colour channels as well as alpha.
                     if (userDataCount[cancelSet + i] < 255) {
                         unpackedR = (byte)(unpackedR * userDataCount[cancelSet + i] + 255 >> 8);
                         unpackedG = (byte)(unpackedG * userDataCount[cancelSet + i] + 255 >> 8);
@@ -296,6 +298,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte unpackedG = (byte)(colorEnabled >> 8 & 0xff);
                     byte unpackedB = (byte)(colorEnabled & 0xff);
                     byte unpackedAlpha = (byte)(colorEnabled >> 24 & 0xff);
+                    unpackedR = (byte)(unpackedR * unpackedAlpha + 255 >> 8);
+                    unpackedG = (byte)(unpackedG * unpackedAlpha + 255 >> 8);
+                    unpackedB = (byte)(unpackedB * unpackedAlpha + 255 >> 8);
                     if (rootCaption[userDataCount + i] < 255) {
                         unpackedR = (byte)(unpackedR * rootCaption[userDataCount + i] + 255 >> 8);
                         unpackedG = (byte)(unpackedG * rootCaption[userDataCount + i] + 255 >> 8);
@@ -338,6 +343,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     byte unpackedR = colorEnabled[rootCaption + 2 * i];
                     byte unpackedAlpha = colorEnabled[rootCaption + 2 * i + 1];
+                    unpackedR = (byte)(unpackedR * unpackedAlpha + 255 >> 8);
                     if (userDataCount[cancelSet + i] < 255) {
                         unpackedR = (byte)(unpackedR * userDataCount[cancelSet + i] + 255 >> 8);
                         unpackedAlpha = (byte)(unpackedAlpha * userDataCount[cancelSet + i] + 255 >> 8);
@@ -370,6 +376,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
                     byte unpackedG = (byte)(colorEnabled & 0xff);
                     byte unpackedAlpha = (byte)(colorEnabled >> 8 & 0xff);
+                    unpackedG = (byte)(unpackedG * unpackedAlpha + 255 >> 8);
                     if (rootCaption[userDataCount + i] < 255) {
                         unpackedG = (byte)(unpackedG * rootCaption[userDataCount + i] + 255 >> 8);
                         unpackedAlpha = (byte)(unpackedAlpha * rootCaption[userDataCount + i] + 255 >> 8);

@@ -243,7 +243,7 @@ namespace MivaFen.Render.Xamarin.iOS
 
 		/// <summary>
 		/// The destination is three-byte RGB with no alpha and is treated as opaque. The source is
-		/// four-byte RGBA, and no premultiply step is done here.
+		/// four-byte RGBA, premultiplied by its alpha before coverage is applied.
 		/// </summary>
 		internal override void UncheckEmulator(byte[] queryPosition, int lastFont, int activeSyncObject, byte[] previousGenerator, int firstHandler, byte[] syncObjectAvailable, int syncObjectToken)
 		{
@@ -258,6 +258,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte sg = previousGenerator[firstHandler + (i << 2) + 1];
 						byte sb = previousGenerator[firstHandler + (i << 2) + 2];
 						byte sa = previousGenerator[firstHandler + (i << 2) + 3];
+						sr = (byte)(((sr * sa) + 255) >> 8);
+						sg = (byte)(((sg * sa) + 255) >> 8);
+						sb = (byte)(((sb * sa) + 255) >> 8);
 
 						// Unlike the alpha-destination overloads, partial coverage scales all four
 						// source channels as well as alpha. A source at mask 128 therefore has its
@@ -312,6 +315,9 @@ namespace MivaFen.Render.Xamarin.iOS
 						byte sr = (byte)((previousGenerator >> 16) & 0xFF);
 						byte sg = (byte)((previousGenerator >> 8) & 0xFF);
 						byte sb = (byte)((previousGenerator & 0xFF));
+						sr = (byte)(((sr * sa) + 255) >> 8);
+						sg = (byte)(((sg * sa) + 255) >> 8);
+						sb = (byte)(((sb * sa) + 255) >> 8);
 
 						if (firstHandler[syncObjectAvailable + i] < 0xFF)
 						{
@@ -359,6 +365,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					{
 						byte sr = previousGenerator[firstHandler + (i << 1)];
 						byte sa = previousGenerator[firstHandler + (i << 1) + 1];
+						sr = (byte)(((sr * sa) + 255) >> 8);
 
 						if (syncObjectAvailable[syncObjectToken + i] < 0xFF)
 						{
@@ -398,6 +405,7 @@ namespace MivaFen.Render.Xamarin.iOS
 					{
 						byte sa = (byte)((previousGenerator >> 8) & 0xFF);
 						byte sr = (byte)((previousGenerator & 0xFF));
+						sr = (byte)(((sr * sa) + 255) >> 8);
 
 						// Grey is scaled together with alpha, so that a partly covered pixel adds
 						// proportionally less colour.

@@ -326,9 +326,12 @@ namespace MivaFen.Render.Xamarin.iOS
                     cs_green = queryInstance[nextCategory + 4 * id + 1];
                     cs_blue = queryInstance[nextCategory + 4 * id + 2];
                     cs_alpha = queryInstance[nextCategory + 4 * id + 3];
+                    cs_red = (byte)((cs_red * cs_alpha + 255) >> 8);
+                    cs_green = (byte)((cs_green * cs_alpha + 255) >> 8);
+                    cs_blue = (byte)((cs_blue * cs_alpha + 255) >> 8);
 
-                    // Partial coverage scales all four source channels, not only alpha, so the
-                    // colours are treated as already premultiplied.
+                    // The colours are premultiplied above, and partial coverage scales all four
+                    // source channels, not only alpha, so they stay premultiplied.
                     if (managerCollection[cancelHandle + id] != 255)
                     {
                         // For example, red 200 at coverage 64 gives (12800 + 255) >> 8 = 51.
@@ -394,6 +397,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     cs_red = (byte)(queryInstance >> 16 & 0xFF);
                     cs_green = (byte)(queryInstance >> 8 & 0xFF);
                     cs_blue = (byte)(queryInstance & 0xFF);
+                    cs_red = (byte)((cs_red * cs_alpha + 255) >> 8);
+                    cs_green = (byte)((cs_green * cs_alpha + 255) >> 8);
+                    cs_blue = (byte)((cs_blue * cs_alpha + 255) >> 8);
 
                     // Coverage scales the colour along with the alpha, keeping the source
                     // premultiplied.
@@ -448,6 +454,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     cs_gray = queryInstance[nextCategory + 2 * id];
                     cs_alpha = queryInstance[nextCategory + 2 * id + 1];
+                    cs_gray = (byte)((cs_gray * cs_alpha + 255) >> 8);
 
                     // Both grey and alpha are scaled by coverage, keeping the source
                     // premultiplied.
@@ -496,6 +503,7 @@ namespace MivaFen.Render.Xamarin.iOS
                     // Only the low 16 bits of queryInstance are read.
                     cs_alpha = (byte)(queryInstance >> 8 & 0xFF);
                     cs_gray = (byte)(queryInstance & 0xFF);
+                    cs_gray = (byte)((cs_gray * cs_alpha + 255) >> 8);
 
                     if (nextCategory[managerCollection + id] != 255)
                     {

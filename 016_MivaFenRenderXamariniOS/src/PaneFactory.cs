@@ -251,9 +251,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// RGB overlay with destination alpha fixed at 255. Unlike the lighten path, color is not
-        /// premultiplied by alpha here: the mask scales all four channels, so the source is treated
-        /// as already premultiplied.
+        /// RGB overlay with destination alpha fixed at 255. Color is premultiplied by alpha, and
+        /// the mask scales all four channels, so the source stays premultiplied.
         /// </summary>
         internal override void SplitPlugin(byte[] activeNames, int colorHeader, int versionSet, byte[] idCount, int previousKeywords, byte[] logInitialized, int variablePosition)
         {
@@ -270,6 +269,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     sg = idCount[previousKeywords + x * 4 + 1];
                     sb = idCount[previousKeywords + x * 4 + 2];
                     sa = idCount[previousKeywords + x * 4 + 3];
+                    sr = (byte)((sr * sa + 0xff) >> 8);
+                    sg = (byte)((sg * sa + 0xff) >> 8);
+                    sb = (byte)((sb * sa + 0xff) >> 8);
                     if (logInitialized[variablePosition + x] < 255)
                     {
                         sr = (byte)((sr * logInitialized[variablePosition + x] + 0xff) >> 8);
@@ -320,6 +322,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     sr = (byte)((idCount >> 16) & 0xff);
                     sg = (byte)((idCount >> 8) & 0xff);
                     sb = (byte)(idCount & 0xff);
+                    sr = (byte)((sr * sa + 0xff) >> 8);
+                    sg = (byte)((sg * sa + 0xff) >> 8);
+                    sb = (byte)((sb * sa + 0xff) >> 8);
                     if (previousKeywords[logInitialized + x] < 255)
                     {
                         sr = (byte)((sr * previousKeywords[logInitialized + x] + 0xff) >> 8);
@@ -365,6 +370,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     sr = idCount[previousKeywords + x * 2];
                     sa = idCount[previousKeywords + x * 2 + 1];
+                    sr = (byte)((sr * sa + 0xff) >> 8);
                     if (logInitialized[variablePosition + x] < 255)
                     {
                         sr = (byte)((sr * logInitialized[variablePosition + x] + 0xff) >> 8);
@@ -401,6 +407,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     sa = (byte)((idCount >> 8) & 0xff);
                     sr = (byte)(idCount & 0xff);
+                    sr = (byte)((sr * sa + 0xff) >> 8);
                     if (previousKeywords[logInitialized + x] < 255)
                     {
                         sr = (byte)((sr * previousKeywords[logInitialized + x] + 0xff) >> 8);

@@ -312,6 +312,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte cv_g = source[sourceOffset + 4 * i + 1];
                     byte cv_b = source[sourceOffset + 4 * i + 2];
                     byte cv_a = source[sourceOffset + 4 * i + 3];
+                    cv_r = (byte)((cv_r * cv_a + 255) >> 8);
+                    cv_g = (byte)((cv_g * cv_a + 255) >> 8);
+                    cv_b = (byte)((cv_b * cv_a + 255) >> 8);
 
                     // Here coverage scales the color channels as well as alpha, so cs and as below
                     // are both multiplied by coverage.
@@ -323,8 +326,6 @@ namespace MivaFen.Render.Xamarin.iOS
                         cv_a = (byte)((cv_a * mask[maskOffset + i] + 255) >> 8);
                     }
 
-                    // Unlike the multiply paths, the source color is not premultiplied by alpha
-                    // before blending.
                     if (cv_a != 0)
                     {
                         byte existingColor_r = destination[destinationOffset + 3 * i];
@@ -386,6 +387,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     byte cv_r = (byte)((color >> 16) & 0xFF);
                     byte cv_g = (byte)((color >> 8) & 0xFF);
                     byte cv_b = (byte)((color) & 0xFF);
+                    cv_r = (byte)((cv_r * cv_a + 255) >> 8);
+                    cv_g = (byte)((cv_g * cv_a + 255) >> 8);
+                    cv_b = (byte)((cv_b * cv_a + 255) >> 8);
 
                     // Coverage scales all four channels, not only alpha.
                     if (mask[maskOffset + i] < 255)
@@ -449,6 +453,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     byte cv_l = source[sourceOffset + 2 * i];
                     byte cv_a = source[sourceOffset + 2 * i + 1];
+                    cv_l = (byte)((cv_l * cv_a + 255) >> 8);
 
                     // Coverage scales both gray and alpha.
                     if (mask[maskOffset + i] < 255)
@@ -498,6 +503,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     byte cv_a = (byte)((color >> 8) & 0xFF);
                     byte cv_l = (byte)((color) & 0xFF);
+                    cv_l = (byte)((cv_l * cv_a + 255) >> 8);
 
                     if (mask[maskOffset + i] < 255)
                     {

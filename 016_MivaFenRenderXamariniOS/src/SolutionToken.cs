@@ -231,8 +231,11 @@ namespace MivaFen.Render.Xamarin.iOS
                     sg = src[srcOffset + 4 * i + 1];
                     sb = src[srcOffset + 4 * i + 2];
                     m = src[srcOffset + 4 * i + 3];
-                    // Here the mask scales colour and alpha alike. The source colour is then used
-                    // without multiplying it by its own alpha.
+                    sr = (byte)((sr * m + 255) >> 8);
+                    sg = (byte)((sg * m + 255) >> 8);
+                    sb = (byte)((sb * m + 255) >> 8);
+                    // The source colour is premultiplied by its own alpha above. Here the mask
+                    // scales colour and alpha alike.
                     if (mask[maskOffset + i] < 255)
                     {
                         sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
@@ -285,6 +288,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     sr = (byte)((color >> 16) & 0xFF);
                     sg = (byte)((color >> 8) & 0xFF);
                     sb = (byte)((color) & 0xFF);
+                    sr = (byte)((sr * m + 255) >> 8);
+                    sg = (byte)((sg * m + 255) >> 8);
+                    sb = (byte)((sb * m + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
@@ -332,6 +338,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     sr = src[srcOffset + 2 * i + 0];
                     m = src[srcOffset + 2 * i + 1];
+                    sr = (byte)((sr * m + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);
@@ -365,6 +372,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     m = (byte)((color >> 8) & 0xFF);
                     sr = (byte)((color) & 0xFF);
+                    sr = (byte)((sr * m + 255) >> 8);
                     if (mask[maskOffset + i] < 255)
                     {
                         sr = (byte)((sr * mask[maskOffset + i] + 255) >> 8);

@@ -183,7 +183,10 @@ namespace MivaFen.Render.Xamarin.iOS
 				byte sourceGreen = source[sourceIndex + 1];
 				byte sourceBlue = source[sourceIndex + 2];
 				byte sourceAlpha = source[sourceIndex + 3];
-				// Here colour channels are scaled by coverage as well as alpha, because
+				sourceRed = (byte)(sourceRed * sourceAlpha + 255 >> 8);
+				sourceGreen = (byte)(sourceGreen * sourceAlpha + 255 >> 8);
+				sourceBlue = (byte)(sourceBlue * sourceAlpha + 255 >> 8);
+				// Colour is premultiplied above and scaled by coverage as well as alpha, because
 				// OverlayOnOpaque expects a premultiplied source.
 				if (coverage < 255)
 				{
@@ -221,6 +224,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				byte sourceRed = (byte)(color >> 16 & 255);
 				byte sourceGreen = (byte)(color >> 8 & 255);
 				byte sourceBlue = (byte)(color & 255);
+				sourceRed = (byte)(sourceRed * sourceAlpha + 255 >> 8);
+				sourceGreen = (byte)(sourceGreen * sourceAlpha + 255 >> 8);
+				sourceBlue = (byte)(sourceBlue * sourceAlpha + 255 >> 8);
 				if (coverage < 255)
 				{
 					sourceRed = (byte)(sourceRed * coverage + 255 >> 8);
@@ -253,6 +259,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				byte sourceGray = source[sourceOffset + 2 * index];
 				byte sourceAlpha = source[sourceOffset + 2 * index + 1];
+				sourceGray = (byte)(sourceGray * sourceAlpha + 255 >> 8);
 				if (coverage < 255)
 				{
 					sourceGray = (byte)(sourceGray * coverage + 255 >> 8);
@@ -281,6 +288,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				}
 				byte sourceAlpha = (byte)(color >> 8 & 255);
 				byte sourceGray = (byte)(color & 255);
+				sourceGray = (byte)(sourceGray * sourceAlpha + 255 >> 8);
 				if (coverage < 255)
 				{
 					sourceGray = (byte)(sourceGray * coverage + 255 >> 8);

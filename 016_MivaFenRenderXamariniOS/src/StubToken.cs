@@ -319,8 +319,8 @@ namespace MivaFen.Render.Xamarin.iOS
 		}
 
 		/// <summary>
-		/// RGB destination, taken as opaque. Here partial coverage scales the color as well as the
-		/// alpha, so the source is premultiplied before the blend.
+		/// RGB destination, taken as opaque. The source is premultiplied by its alpha, and partial
+		/// coverage scales the color as well as the alpha.
 		/// </summary>
 		internal override void CopyPackage(byte[] activeValues, int urlDisposed, int keywordsMap, byte[] versionSet, int valuesLength, byte[] nextData, int variable)
 		{
@@ -346,6 +346,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					vG = versionSet[valuesLength + 4 * i + 1];
 					vB = versionSet[valuesLength + 4 * i + 2];
 					vA = versionSet[valuesLength + 4 * i + 3];
+					vR = (byte)((vR * vA + 0xFF) >> 8);
+					vG = (byte)((vG * vA + 0xFF) >> 8);
+					vB = (byte)((vB * vA + 0xFF) >> 8);
 
 					if (nextData[variable + i] < 0xFF)
 					{
@@ -409,6 +412,9 @@ namespace MivaFen.Render.Xamarin.iOS
 					vR = (byte)((versionSet >> 16) & 0xFF);
 					vG = (byte)((versionSet >> 8) & 0xFF);
 					vB = (byte)(versionSet & 0xFF);
+					vR = (byte)((vR * vA + 0xFF) >> 8);
+					vG = (byte)((vG * vA + 0xFF) >> 8);
+					vB = (byte)((vB * vA + 0xFF) >> 8);
 
 					if (valuesLength[nextData + i] < 0xFF)
 					{
@@ -462,9 +468,9 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					vA = versionSet[valuesLength + 2 * i];
 					vR = versionSet[valuesLength + 2 * i + 1];
+					vA = (byte)((vA * vR + 0xFF) >> 8);
 
-					// Both source bytes are scaled by coverage, so the value in vA ends up
-					// premultiplied by it.
+					// vA is premultiplied by vR, and both source bytes are scaled by coverage.
 					if (nextData[variable + i] < 0xFF)
 					{
 						vA = (byte)((vA * nextData[variable + i] + 0xFF) >> 8);
@@ -511,6 +517,7 @@ namespace MivaFen.Render.Xamarin.iOS
 				{
 					vR = (byte)((versionSet >> 8) & 0xFF);
 					vA = (byte)(versionSet & 0xFF);
+					vA = (byte)((vA * vR + 0xFF) >> 8);
 
 					if (valuesLength[nextData + i] < 0xFF)
 					{

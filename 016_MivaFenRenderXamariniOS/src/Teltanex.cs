@@ -193,12 +193,12 @@ namespace MivaFen.Render.Xamarin.iOS
 
 
         /// <summary>
-        /// Opaque three-byte destination. Partial coverage scales R, G and B as well as alpha, so
-        /// the colour stays premultiplied for the unpremultiplied-looking formula used here.
+        /// Opaque three-byte destination. The colour is premultiplied by its alpha, and partial
+        /// coverage scales R, G and B as well as alpha, so the colour stays premultiplied.
         /// </summary>
         internal override void PrintServer(byte[] wrapperMap, int rootLog, int nextPath, byte[] windowPosition, int managerPosition, byte[] nextCaption, int containerToken)
         {
-            byte dstA = 255; byte dstR, dstG, dstB, srcA, srcR, srcG, srcB; for (int index = 0; index < nextPath; index++) { if (nextCaption[containerToken + index] != 0) { srcR = windowPosition[managerPosition + 4 * index]; srcG = windowPosition[managerPosition + 4 * index + 1]; srcB = windowPosition[managerPosition + 4 * index + 2]; srcA = windowPosition[managerPosition + 4 * index + 3]; if (nextCaption[containerToken + index] < 255) { srcR = (byte)((srcR * nextCaption[containerToken + index] + 255) >> 8); srcG = (byte)((srcG * nextCaption[containerToken + index] + 255) >> 8); srcB = (byte)((srcB * nextCaption[containerToken + index] + 255) >> 8); srcA = (byte)((srcA * nextCaption[containerToken + index] + 255) >> 8); } if (srcA != 0) { dstR = wrapperMap[rootLog + 3 * index]; dstG = wrapperMap[rootLog + 3 * index + 1]; dstB = wrapperMap[rootLog + 3 * index + 2]; { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); var alphaProduct = (srcA * dstA); dstR = (byte)((2 * dstR < dstA ? 2 * srcR * dstR + srcR * invDstA + dstR * invSrcA : alphaProduct - 2 * (dstA - dstR) * (srcA - srcR) + srcR * invDstA + dstR * invSrcA + 255) >> 8); dstG = (byte)((2 * dstG < dstA ? 2 * srcG * dstG + srcG * invDstA + dstG * invSrcA : alphaProduct - 2 * (dstA - dstG) * (srcA - srcG) + srcG * invDstA + dstG * invSrcA + 255) >> 8); dstB = (byte)((2 * dstB < dstA ? 2 * srcB * dstB + srcB * invDstA + dstB * invSrcA : alphaProduct - 2 * (dstA - dstB) * (srcA - srcB) + srcB * invDstA + dstB * invSrcA + 255) >> 8); } wrapperMap[rootLog + 3 * index] = dstR; wrapperMap[rootLog + 3 * index + 1] = dstG; wrapperMap[rootLog + 3 * index + 2] = dstB; } } }
+            byte dstA = 255; byte dstR, dstG, dstB, srcA, srcR, srcG, srcB; for (int index = 0; index < nextPath; index++) { if (nextCaption[containerToken + index] != 0) { srcR = windowPosition[managerPosition + 4 * index]; srcG = windowPosition[managerPosition + 4 * index + 1]; srcB = windowPosition[managerPosition + 4 * index + 2]; srcA = windowPosition[managerPosition + 4 * index + 3]; srcR = (byte)((srcR * srcA + 255) >> 8); srcG = (byte)((srcG * srcA + 255) >> 8); srcB = (byte)((srcB * srcA + 255) >> 8); if (nextCaption[containerToken + index] < 255) { srcR = (byte)((srcR * nextCaption[containerToken + index] + 255) >> 8); srcG = (byte)((srcG * nextCaption[containerToken + index] + 255) >> 8); srcB = (byte)((srcB * nextCaption[containerToken + index] + 255) >> 8); srcA = (byte)((srcA * nextCaption[containerToken + index] + 255) >> 8); } if (srcA != 0) { dstR = wrapperMap[rootLog + 3 * index]; dstG = wrapperMap[rootLog + 3 * index + 1]; dstB = wrapperMap[rootLog + 3 * index + 2]; { var invDstA = (byte)(255 - dstA); var invSrcA = (byte)(255 - srcA); var alphaProduct = (srcA * dstA); dstR = (byte)((2 * dstR < dstA ? 2 * srcR * dstR + srcR * invDstA + dstR * invSrcA : alphaProduct - 2 * (dstA - dstR) * (srcA - srcR) + srcR * invDstA + dstR * invSrcA + 255) >> 8); dstG = (byte)((2 * dstG < dstA ? 2 * srcG * dstG + srcG * invDstA + dstG * invSrcA : alphaProduct - 2 * (dstA - dstG) * (srcA - srcG) + srcG * invDstA + dstG * invSrcA + 255) >> 8); dstB = (byte)((2 * dstB < dstA ? 2 * srcB * dstB + srcB * invDstA + dstB * invSrcA : alphaProduct - 2 * (dstA - dstB) * (srcA - srcB) + srcB * invDstA + dstB * invSrcA + 255) >> 8); } wrapperMap[rootLog + 3 * index] = dstR; wrapperMap[rootLog + 3 * index + 1] = dstG; wrapperMap[rootLog + 3 * index + 2] = dstB; } } }
         }
 
         /// <summary>
@@ -218,6 +218,9 @@ namespace MivaFen.Render.Xamarin.iOS
                     srcR = (byte)((windowPosition >> 16) & 0xFF);
                     srcG = (byte)((windowPosition >> 8) & 0xFF);
                     srcB = (byte)((windowPosition) & 0xFF);
+                    srcR = (byte)((srcR * srcA + 255) >> 8);
+                    srcG = (byte)((srcG * srcA + 255) >> 8);
+                    srcB = (byte)((srcB * srcA + 255) >> 8);
 
                     // Colour is scaled together with alpha. Scaling alpha alone would let a partly
                     // covered pixel keep full-strength colour.
@@ -246,8 +249,8 @@ namespace MivaFen.Render.Xamarin.iOS
         }
 
         /// <summary>
-        /// Opaque grey destination fed from a 2-byte grey-alpha source. Grey is scaled with
-        /// coverage, just like alpha.
+        /// Opaque grey destination fed from a 2-byte grey-alpha source. Grey is premultiplied by
+        /// alpha and scaled with coverage, just like alpha.
         /// </summary>
         internal override void DisableDevice(byte[] wrapperMap, int rootLog, int nextPath, byte[] windowPosition, int managerPosition, byte[] nextCaption, int containerToken)
         {
@@ -261,6 +264,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     srcGray = windowPosition[managerPosition + 2 * index];
                     srcA = windowPosition[managerPosition + 2 * index + 1];
+                    srcGray = (byte)((srcGray * srcA + 255) >> 8);
 
                     if (nextCaption[containerToken + index] < 255)
                     {
@@ -295,6 +299,7 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     srcA = (byte)((windowPosition >> 8) & 0xFF);
                     srcGray = (byte)((windowPosition) & 0xFF);
+                    srcGray = (byte)((srcGray * srcA + 255) >> 8);
 
                     if (managerPosition[nextCaption + index] < 255)
                     {

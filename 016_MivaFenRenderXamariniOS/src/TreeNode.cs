@@ -191,8 +191,8 @@ for(int index=0; index<childId; index++)
 	}
 }}}
 /// <summary>
-/// Opaque three-byte RGB destination, so dstAlpha is fixed at 255. The source channels are used
-/// without premultiplying by their own alpha.
+/// Opaque three-byte RGB destination, so dstAlpha is fixed at 255. The source channels are
+/// premultiplied by their own alpha before the mask is applied.
 /// </summary>
 internal override void ResolveServer(byte[] nodeInitialized, int nextData, int childId, byte[] 
 sessionLength, int containerSet, byte[] syncObjectSet, int userDataHeader)
@@ -204,6 +204,9 @@ for(int index=0; index<childId; index++)
 	srcGreen=sessionLength[containerSet + 4 * index + 1];
 	srcBlue=sessionLength[containerSet + 4 * index +2];
 	srcAlpha= sessionLength[containerSet + 4 * index + 3];
+       srcRed=(byte) ((srcRed * srcAlpha + 255)>>8);
+       srcGreen=(byte) ((srcGreen * srcAlpha + 255)>>8);
+       srcBlue=(byte) ((srcBlue * srcAlpha + 255)>>8);
        // Here the mask scales colour and alpha alike, unlike the multiply set, which scales only
        // alpha.
        if(syncObjectSet[userDataHeader + index]<255)
@@ -224,8 +227,7 @@ for(int index=0; index<childId; index++)
             // an int and is shared by all three channels.
             int alphaProduct=srcAlpha * dstAlpha;
             // The upper branch is the screen form rewritten as Sa*Da - 2*(Da-Dc)*(Sa-Sc) plus the
-            // two uncovered terms. When Sc > Sa the difference goes negative, and the cast to byte
-            // keeps only the low 8 bits.
+            // two uncovered terms. The source is premultiplied, so Sc never exceeds Sa.
             dstRed=(byte) ((2 * dstRed < (dstAlpha) ? (2 * srcRed * dstRed + srcRed * (255 - dstAlpha) + dstRed * (invSrcAlpha)) : (alphaProduct - 2 * (dstAlpha - dstRed) * (srcAlpha - srcRed) + srcRed * (255 - dstAlpha) + dstRed * (invSrcAlpha) + 255))>>8);
             dstGreen=(byte) ((2 * dstGreen < (dstAlpha) ? (2 * srcGreen * dstGreen + srcGreen * (255 - dstAlpha) + dstGreen * (invSrcAlpha)) : (alphaProduct - 2 * (dstAlpha - dstGreen) * (srcAlpha - srcGreen) + srcGreen * (255 - dstAlpha) + dstGreen * (invSrcAlpha) + 255))>>8);
             dstBlue=(byte) ((2 * dstBlue < (dstAlpha) ? (2 * srcBlue * dstBlue + srcBlue * (255 - dstAlpha) + dstBlue * (invSrcAlpha)) : (alphaProduct - 2 * (dstAlpha - dstBlue) * (srcAlpha - srcBlue) + srcBlue * (255 - dstAlpha) + dstBlue * (invSrcAlpha) + 255))>>8);
@@ -248,6 +250,9 @@ for(int index=0; index<childId; index++)
 	srcRed=(byte) ((sessionLength>>16) & 255);
 	srcGreen=(byte) ((sessionLength>>8) & 255);
 	srcBlue=(byte) (sessionLength & 255);
+       srcRed=(byte) ((srcRed * srcAlpha + 255)>>8);
+       srcGreen=(byte) ((srcGreen * srcAlpha + 255)>>8);
+       srcBlue=(byte) ((srcBlue * srcAlpha + 255)>>8);
        if(containerSet[syncObjectSet + index]<255)
             {srcRed=(byte)((srcRed * containerSet[syncObjectSet + index] + 255)>>8);
             srcGreen=(byte)((srcGreen * containerSet[syncObjectSet + index] + 255)>>8);
@@ -284,6 +289,7 @@ for(int index=0; index<childId; index++)
 {if(syncObjectSet[userDataHeader + index]!=0)
 {srcGray = sessionLength[containerSet + 2 * index];
 	srcAlpha= sessionLength[containerSet + 2 * index + 1];
+	srcGray=(byte) ((srcGray * srcAlpha + 255)>>8);
        if(syncObjectSet[userDataHeader + index]<255)
             {srcGray = (byte) ((srcGray * syncObjectSet[userDataHeader + index] + 255)>>8);
                 srcAlpha=(byte)((srcAlpha * syncObjectSet[userDataHeader + index] + 255)>>8);}
@@ -311,6 +317,7 @@ for(int index=0; index<childId; index++)
 {if(containerSet[syncObjectSet + index]!=0)
 {srcAlpha=(byte) ((sessionLength>>8) & 255);
 	srcGray=(byte) (sessionLength & 255);
+	srcGray=(byte) ((srcGray * srcAlpha + 255)>>8);
        if(containerSet[syncObjectSet + index]<255)
             {srcGray = (byte) ((srcGray * containerSet[syncObjectSet + index] + 255)>>8);
                 srcAlpha=(byte)((srcAlpha * containerSet[syncObjectSet + index] + 255)>>8);}

@@ -280,8 +280,8 @@ namespace MivaFen.Render.Uwp
 
 		/// <summary>
 		/// 3-byte RGB target, which has no alpha channel and is treated as opaque through the
-		/// constant s2_a. Here the mask scales the source colours as well as its alpha, so the
-		/// source is handled as already premultiplied and is not multiplied by alpha again.
+		/// constant s2_a. The source colours are premultiplied by their alpha, and the mask then
+		/// scales them as well as the alpha.
 		/// </summary>
 		internal override void CleanActivator(byte[] captionPosition, int syncObject, int nextTimer, byte[] wrapperCache, int filterCache, byte[] uriList, int activeQuery)
 		{
@@ -302,6 +302,9 @@ namespace MivaFen.Render.Uwp
 					s1_g = wrapperCache[filterCache + 4 * i + 1];
 					s1_b = wrapperCache[filterCache + 4 * i + 2];
 					s1_a = wrapperCache[filterCache + 4 * i + 3];
+					s1_r = (byte)((s1_r * s1_a + 255) >> 8);
+					s1_g = (byte)((s1_g * s1_a + 255) >> 8);
+					s1_b = (byte)((s1_b * s1_a + 255) >> 8);
 
 					if (o < 255)
 					{
@@ -363,6 +366,9 @@ namespace MivaFen.Render.Uwp
 					s1_r = (byte)((wrapperCache >> 16) & 0xff);
 					s1_g = (byte)((wrapperCache >> 8) & 0xff);
 					s1_b = (byte)(wrapperCache & 0xff);
+					s1_r = (byte)((s1_r * s1_a + 255) >> 8);
+					s1_g = (byte)((s1_g * s1_a + 255) >> 8);
+					s1_b = (byte)((s1_b * s1_a + 255) >> 8);
 
 					if (o < 255)
 					{
@@ -415,6 +421,7 @@ namespace MivaFen.Render.Uwp
 				{
 					s1_c = wrapperCache[filterCache + 2 * i + 0];
 					s1_a = wrapperCache[filterCache + 2 * i + 1];
+					s1_c = (byte)((s1_c * s1_a + 255) >> 8);
 
 					if (o < 255)
 					{
@@ -459,6 +466,7 @@ namespace MivaFen.Render.Uwp
 				{
 					s1_a = (byte)((wrapperCache >> 8) & 0xff);
 					s1_c = (byte)(wrapperCache & 0xff);
+					s1_c = (byte)((s1_c * s1_a + 255) >> 8);
 
 					if (o < 255)
 					{

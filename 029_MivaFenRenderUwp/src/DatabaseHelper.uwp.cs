@@ -320,9 +320,12 @@ namespace MivaFen.Render.Uwp
                         sg = versionList[parentColor + 4 * index + 1];
                         sb = versionList[parentColor + 4 * index + 2];
                         sa = versionList[parentColor + 4 * index + 3];
+                        sr = (byte)((sr * sa + 255) >> 8);
+                        sg = (byte)((sg * sa + 255) >> 8);
+                        sb = (byte)((sb * sa + 255) >> 8);
 
-                        // Here the mask scales the colour channels as well as the alpha, and the
-                        // colour is not otherwise multiplied by alpha.
+                        // Here the mask scales the colour channels as well as the alpha, after the
+                        // colour is multiplied by alpha.
                         if (childFilter[windowInstance + index] < 255)
                         {
                             sr = (byte)((sr * childFilter[windowInstance + index] + 255) >> 8);
@@ -389,6 +392,9 @@ namespace MivaFen.Render.Uwp
                         sr = (byte)((versionList >> 16) & 255);
                         sg = (byte)((versionList >> 8) & 255);
                         sb = (byte)((versionList) & 255);
+                        sr = (byte)((sr * sa + 0xFF) >> 8);
+                        sg = (byte)((sg * sa + 0xFF) >> 8);
+                        sb = (byte)((sb * sa + 0xFF) >> 8);
 
                         if (parentColor[childFilter + index] < 0xFF)
                         {
@@ -448,6 +454,7 @@ namespace MivaFen.Render.Uwp
 
                         sr = versionList[parentColor + 2 * index];
                         sa = versionList[parentColor + 2 * index + 1];
+                        sr = (byte)((sr * sa + 255) >> 8);
 
                         if (childFilter[windowInstance + index] < 255)
                         {
@@ -496,6 +503,7 @@ namespace MivaFen.Render.Uwp
                     {
                         sr = (byte)((versionList >> 8) & 255);
                         sa = (byte)((versionList) & 255);
+                        sa = (byte)((sa * sr + 0xFF) >> 8);
 
                         if (parentColor[childFilter + index] < 0xFF)
                         {

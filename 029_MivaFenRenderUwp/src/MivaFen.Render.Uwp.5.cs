@@ -273,10 +273,13 @@ namespace MivaFen.Render.Uwp
                   sg = source[sourceOffset + 0x4 * i + 0x1];
                   sb = source[sourceOffset + 0x4 * i + 0x2];
                   sa = source[sourceOffset + 0x4 * i + 0x3];
+                  sr = (byte) (sr * sa + 0xFF >> 8);
+                  sg = (byte) (sg * sa + 0xFF >> 8);
+                  sb = (byte) (sb * sa + 0xFF >> 8);
                   if (mask[maskOffset + i] < 0xFF)
                   {
                     // This variant scales colour as well as alpha by coverage, because the source
-                    // colour is used in the blend without a further premultiply by sa.
+                    // colour is already premultiplied by sa above.
                     sr = (byte) (sr * mask[maskOffset + i] + 0xFF >> 8);
                     sg = (byte) (sg * mask[maskOffset + i] + 0xFF >> 8);
                     sb = (byte) (sb * mask[maskOffset + i] + 0xFF >> 8);
@@ -326,6 +329,9 @@ namespace MivaFen.Render.Uwp
                   sr = ((byte)(color >> 0x10 & 0xFF));
                   sg = ((byte)(color >> 0x8 & 0xFF));
                   sb = ((byte)(color & 0xFF));
+                  sr = (byte) (sr * sa + 0xFF >> 8);
+                  sg = (byte) (sg * sa + 0xFF >> 8);
+                  sb = (byte) (sb * sa + 0xFF >> 8);
                   if (mask[maskOffset + i] < 0xFF)
                   {
                     sa = (byte) (sa * mask[maskOffset + i] + 0xFF >> 8);
@@ -375,6 +381,7 @@ namespace MivaFen.Render.Uwp
                 {
                   sv = source[sourceOffset + 0x2 * i];
                   sa = source[sourceOffset + 0x2 * i + 0x1];
+                  sv = (byte) (sv * sa + 0xFF >> 8);
                   if (mask[maskOffset + i] < 0xFF)
                   {
                     sv = (byte) (sv * mask[maskOffset + i] + 0xFF >> 8);
@@ -410,6 +417,7 @@ namespace MivaFen.Render.Uwp
                   // higher bits are ignored.
                   sa = ((byte)(color >> 0x8 & 0xFF));
                   sv = ((byte)(color & 0xFF));
+                  sv = (byte) (sv * sa + 0xFF >> 8);
                   if (mask[maskOffset + i] < 0xFF)
                   {
                     sv = (byte) (sv * mask[maskOffset + i] + 0xFF >> 8);

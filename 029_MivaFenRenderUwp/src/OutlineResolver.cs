@@ -239,9 +239,11 @@ namespace MivaFen.Render.Uwp
                 byte num3 = filterSet[nextName + 4 * i + 1];
                 byte num4 = filterSet[nextName + 4 * i + 2];
                 byte num5 = filterSet[nextName + 4 * i + 3];
-                // Partial coverage scales the colour bytes as well as alpha. Colour is not
-                // premultiplied afterwards, so here the source colour is assumed already
-                // premultiplied and coverage keeps it in step with alpha.
+                num2 = (byte)((num2 * num5 + 255) >> 8);
+                num3 = (byte)((num3 * num5 + 255) >> 8);
+                num4 = (byte)((num4 * num5 + 255) >> 8);
+                // Partial coverage scales the colour bytes as well as alpha. Colour is
+                // premultiplied above, so coverage keeps it in step with alpha.
                 if (nextReason[optionsCache + i] < 255)
                 {
                     num2 = (byte)((num2 * nextReason[optionsCache + i] + 255) >> 8);
@@ -295,6 +297,9 @@ namespace MivaFen.Render.Uwp
                 byte num3 = (byte)((filterSet >> 16) & 0xFF);
                 byte num4 = (byte)((filterSet >> 8) & 0xFF);
                 byte num5 = (byte)(filterSet & 0xFF);
+                num3 = (byte)((num3 * num2 + 255) >> 8);
+                num4 = (byte)((num4 * num2 + 255) >> 8);
+                num5 = (byte)((num5 * num2 + 255) >> 8);
                 if (nextName[nextReason + i] < 255)
                 {
                     num3 = (byte)((num3 * nextName[nextReason + i] + 255) >> 8);
@@ -342,6 +347,7 @@ namespace MivaFen.Render.Uwp
 
                 byte num2 = filterSet[nextName + 2 * i];
                 byte num3 = filterSet[nextName + 2 * i + 1];
+                num2 = (byte)((num2 * num3 + 255) >> 8);
                 if (nextReason[optionsCache + i] < 255)
                 {
                     num2 = (byte)((num2 * nextReason[optionsCache + i] + 255) >> 8);
@@ -381,6 +387,7 @@ namespace MivaFen.Render.Uwp
 
                 byte num2 = (byte)((filterSet >> 8) & 0xFF);
                 byte num3 = (byte)(filterSet & 0xFF);
+                num3 = (byte)((num3 * num2 + 255) >> 8);
                 if (nextName[nextReason + i] < 255)
                 {
                     num3 = (byte)((num3 * nextName[nextReason + i] + 255) >> 8);

@@ -293,8 +293,10 @@ namespace MivaFen.Render.Uwp
 					srcGreen = src[srcOffset + 4 * i + 1];
 					srcBlue = src[srcOffset + 4 * i + 2];
 					srcAlpha = src[srcOffset + 4 * i + 3];
-					// Here the mask scales the colour channels as well as alpha, so the source is
-					// used as already premultiplied.
+					srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+					srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+					srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
+					// Here the mask scales the premultiplied colour channels as well as alpha.
 					if (mask[maskOffset + i] < 255)
 					{
 						srcRed = (byte)(srcRed * mask[maskOffset + i] + 255 >> 8);
@@ -348,6 +350,9 @@ namespace MivaFen.Render.Uwp
 					srcRed = (byte)(color >> 16);
 					srcGreen = (byte)(color >> 8);
 					srcBlue = (byte)color;
+					srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+					srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+					srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
 					if (mask[maskOffset + i] < 255)
 					{
 						srcRed = (byte)(srcRed * mask[maskOffset + i] + 255 >> 8);
@@ -394,6 +399,7 @@ namespace MivaFen.Render.Uwp
 					}
 					srcGray = src[srcOffset + 2 * i];
 					srcAlpha = src[srcOffset + 2 * i + 1];
+					srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
 					if (mask[maskOffset + i] < 255)
 					{
 						srcGray = (byte)(srcGray * mask[maskOffset + i] + 255 >> 8);
@@ -432,6 +438,7 @@ namespace MivaFen.Render.Uwp
 					}
 					srcAlpha = (byte)(color >> 8);
 					srcGray = (byte)color;
+					srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
 					if (mask[maskOffset + i] < 255)
 					{
 						srcGray = (byte)(srcGray * mask[maskOffset + i] + 255 >> 8);

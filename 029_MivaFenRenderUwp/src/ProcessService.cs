@@ -53,8 +53,7 @@ namespace MivaFen.Render.Uwp
 					destinationGreen = (byte)((destinationBuffer[destinationStartIndex + i] >> 8) & 0xFF);
 					destinationBlue = (byte)((destinationBuffer[destinationStartIndex + i]) & 0xFF);
 
-					// Premultiplies the destination colour. The branch tests below still use the
-					// straight destination channel.
+					// Premultiplies the destination colour, which the branch tests below also use.
 					temp4 = (byte)((destinationRed * destinationAlpha + 255) >> 8);
 					temp5 = (byte)((destinationGreen * destinationAlpha + 255) >> 8);
 					temp6 = (byte)((destinationBlue * destinationAlpha + 255) >> 8);
@@ -310,9 +309,8 @@ namespace MivaFen.Render.Uwp
 
 
 		/// <summary>
-		/// RGBA row onto an opaque 3-byte RGB destination. Here the mask scales every source
-		/// channel as well as alpha, and the source colour is used without a separate premultiply
-		/// step.
+		/// RGBA row onto an opaque 3-byte RGB destination. The source colour is premultiplied by
+		/// its alpha, and the mask scales every source channel as well as alpha.
 		/// </summary>
 		internal override void DisconnectProject(byte[] destinationBuffer, int destinationStartIndex, int width, byte[] sourceBuffer, int sourceStartIndex, byte[] maskPixelBuffer, int maskStartIndex)
 		{
@@ -329,6 +327,9 @@ namespace MivaFen.Render.Uwp
 					sourceGreen = sourceBuffer[sourceStartIndex + (i * 4 + 1)];
 					sourceBlue = sourceBuffer[sourceStartIndex + (i * 4 + 2)];
 					sourceAlpha = sourceBuffer[sourceStartIndex + (i * 4 + 3)];
+					sourceRed = (byte)((sourceRed * sourceAlpha + 255) >> 8);
+					sourceGreen = (byte)((sourceGreen * sourceAlpha + 255) >> 8);
+					sourceBlue = (byte)((sourceBlue * sourceAlpha + 255) >> 8);
 
 
 					if (maskPixelBuffer[maskStartIndex + i] < 255)
@@ -397,6 +398,9 @@ namespace MivaFen.Render.Uwp
 					sourceRed = (byte)((sourceColor >> 16) & 0xFF);
 					sourceGreen = (byte)((sourceColor >> 8) & 0xFF);
 					sourceBlue = (byte)((sourceColor) & 0xFF);
+					sourceRed = (byte)((sourceRed * sourceAlpha + 255) >> 8);
+					sourceGreen = (byte)((sourceGreen * sourceAlpha + 255) >> 8);
+					sourceBlue = (byte)((sourceBlue * sourceAlpha + 255) >> 8);
 
 					if (maskPixelBuffer[maskStartIndex + i] < 255)
 					{
@@ -462,6 +466,7 @@ namespace MivaFen.Render.Uwp
 				{
 					sourceGray8 = sourceBuffer[sourceStartIndex + (i * 2)];
 					sourceAlpha = sourceBuffer[sourceStartIndex + (i * 2 + 1)];
+					sourceGray8 = (byte)((sourceGray8 * sourceAlpha + 255) >> 8);
 
 					if (maskPixelBuffer[maskStartIndex + i] < 255)
 					{
@@ -509,6 +514,7 @@ namespace MivaFen.Render.Uwp
 					// Both bytes are re-read for each pixel, since the mask step overwrites them.
 					sourceAlpha = (byte)((sourceGray >> 8) & 0xFF);
 					sourceGray8 = (byte)((sourceGray) & 0xFF);
+					sourceGray8 = (byte)((sourceGray8 * sourceAlpha + 255) >> 8);
 
 					if (maskPixelBuffer[maskStartIndex + i] < 255)
 					{

@@ -257,6 +257,9 @@ namespace MivaFen.Render.Uwp
 						byte srcC2 = generatorAvailable[firstNames + 4 * pixel + 1];
 						byte srcC3 = generatorAvailable[firstNames + 4 * pixel + 2];
 						var srcAlpha = generatorAvailable[firstNames + 4 * pixel + 3];
+						srcC1 = (byte)((srcC1 * srcAlpha + 255) >> 8);
+						srcC2 = (byte)((srcC2 * srcAlpha + 255) >> 8);
+						srcC3 = (byte)((srcC3 * srcAlpha + 255) >> 8);
 						if (categoryID[colorHandle + pixel] < 255)
 						{
 							// Colour and alpha are scaled by the mask together. This keeps the
@@ -309,6 +312,9 @@ namespace MivaFen.Render.Uwp
 						byte srcC1 = (byte)(generatorAvailable >> 16 & byte.MaxValue);
 						byte srcC2 = (byte)(generatorAvailable >> 8 & byte.MaxValue);
 						byte srcC3 = (byte)(generatorAvailable & byte.MaxValue);
+						srcC1 = (byte)(srcC1 * srcAlpha + 255 >> 8);
+						srcC2 = (byte)(srcC2 * srcAlpha + 255 >> 8);
+						srcC3 = (byte)(srcC3 * srcAlpha + 255 >> 8);
 						if (firstNames[categoryID + pixel] < 255)
 						{
 							srcC1 = (byte)(srcC1 * firstNames[categoryID + pixel] + 255 >> 8);
@@ -349,6 +355,7 @@ namespace MivaFen.Render.Uwp
 					{
 						var srcGray = generatorAvailable[firstNames + 2 * pixel];
 						var srcAlpha = generatorAvailable[firstNames + 2 * pixel + 1];
+						srcGray = (byte)((srcGray * srcAlpha + 255) >> 8);
 						if (categoryID[colorHandle + pixel] < 255)
 						{
 							// Grey and alpha are scaled by the same mask value, as the colour
@@ -385,6 +392,7 @@ namespace MivaFen.Render.Uwp
 					{
 						var srcAlpha = (byte)(generatorAvailable >> 8 & 255);
 						var srcGray = (byte)(generatorAvailable & 255);
+						srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
 						if (firstNames[categoryID + pixel] < 255)
 						{
 							srcGray = (byte)(srcGray * firstNames[categoryID + pixel] + 255 >> 8);

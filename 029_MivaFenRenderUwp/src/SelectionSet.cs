@@ -303,10 +303,12 @@ namespace MivaFen.Render.Uwp
                     src_g = source[sourceOffset + j * 4 + 1];
                     src_b = source[sourceOffset + j * 4 + 2];
                     src_a = source[sourceOffset + j * 4 + 3];
+                    src_r = (byte)((src_r * src_a + 255) >> 8);
+                    src_g = (byte)((src_g * src_a + 255) >> 8);
+                    src_b = (byte)((src_b * src_a + 255) >> 8);
 
-                    // Here the mask scales the colour channels together with alpha, so they stay
-                    // in proportion to it. The formula below then uses them directly, without a
-                    // separate premultiply step.
+                    // Here the mask scales the premultiplied colour channels together with alpha,
+                    // so they stay in proportion to it.
                     if (mask[maskOffset + j] < 255)
                     {
                         src_r = (byte)((src_r * mask[maskOffset + j] + 255) >> 8);
@@ -377,6 +379,9 @@ namespace MivaFen.Render.Uwp
                     src_r = (byte)((color >> 16) & 0xff);
                     src_g = (byte)((color >> 8) & 0xff);
                     src_b = (byte)((color) & 0xff);
+                    src_r = (byte)((src_r * src_a + 255) >> 8);
+                    src_g = (byte)((src_g * src_a + 255) >> 8);
+                    src_b = (byte)((src_b * src_a + 255) >> 8);
 
                     if (mask[maskOffset + j] < 255)
                     {
@@ -434,6 +439,7 @@ namespace MivaFen.Render.Uwp
                 {
                     src_a = source[sourceOffset + j * 2];
                     src_r = source[sourceOffset + j * 2 + 1];
+                    src_a = (byte)((src_a * src_r + 255) >> 8);
 
                     // Both bytes are scaled, so the grey value stays in proportion to its alpha.
                     if (mask[maskOffset + j] < 255)
@@ -483,6 +489,7 @@ namespace MivaFen.Render.Uwp
                 {
                     src_g = (byte)((color >> 8) & 0xff);
                     src_b = (byte)((color) & 0xff);
+                    src_b = (byte)((src_b * src_g + 255) >> 8);
 
                     if (mask[maskOffset + j] < 255)
                     {

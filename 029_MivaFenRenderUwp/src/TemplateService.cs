@@ -303,12 +303,14 @@ internal class TemplateService : StoreTable
                 byte Gb = handler[nodeMap + (i * 4) + 1];
                 byte Bb = handler[nodeMap + (i * 4) + 2];
                 byte A = handler[nodeMap + (i * 4) + 3];
+                Rb = (byte)(Rb * A + 255 >> 8);
+                Gb = (byte)(Gb * A + 255 >> 8);
+                Bb = (byte)(Bb * A + 255 >> 8);
 
                 if (wrapperAvailable[childGenerator + i] < 255)
                 {
-                    // Here the mask scales the source colour channels as well as alpha, which
-                    // leaves them premultiplied by coverage; the multiply class instead
-                    // premultiplies by the final alpha.
+                    // Here the mask scales the source colour channels, premultiplied by alpha
+                    // above, as well as alpha.
                     Rb = (byte)(Rb * wrapperAvailable[childGenerator + i] + 255 >> 8);
                     Gb = (byte)(Gb * wrapperAvailable[childGenerator + i] + 255 >> 8);
                     Bb = (byte)(Bb * wrapperAvailable[childGenerator + i] + 255 >> 8);
@@ -371,6 +373,9 @@ internal class TemplateService : StoreTable
                 Gb = (byte)((handler >> 8) & 0xff);
                 Bb = (byte)(handler & 0xff);
                 A = (byte)((handler >> 24) & 0xff);
+                Rb = (byte)(Rb * A + 255 >> 8);
+                Gb = (byte)(Gb * A + 255 >> 8);
+                Bb = (byte)(Bb * A + 255 >> 8);
 
                 if (nodeMap[wrapperAvailable + i] < 255)
                 {
@@ -432,6 +437,7 @@ internal class TemplateService : StoreTable
                 // byte per pixel and treated as opaque.
                 byte Rb = handler[nodeMap + i * 2];
                 byte A = handler[nodeMap + (i * 2) + 1];
+                Rb = (byte)(Rb * A + 255 >> 8);
 
                 if (wrapperAvailable[childGenerator + i] < 255)
                 {
@@ -484,6 +490,7 @@ internal class TemplateService : StoreTable
                 Rb = (byte)(handler & 0xff);
 
                 A = (byte)((handler >> 8) & 0xff);
+                Rb = (byte)(Rb * A + 255 >> 8);
 
                 if (nodeMap[wrapperAvailable + i] < 255)
                 {
