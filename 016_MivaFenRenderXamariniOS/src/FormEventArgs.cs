@@ -208,6 +208,11 @@ namespace MivaFen.Render.Xamarin.iOS
 		/// </summary>
 		private void EndPath()
 		{
+			if ( currentPath != null )
+			{
+				clipPath.Invoke( currentPath, graphicsState.Peek() as PdfRenderingGraphicsState, currentClippingFillMode, false );
+				currentPath = null;
+			}
 			path.Clear();
 		}
 

@@ -214,6 +214,11 @@ namespace MivaFen.Render.Xamarin.iOS
 
         void EndPath()
         {
+            if (m_LastClipPath != null)
+            {
+                m_ClipMethodHandler(m_LastClipPath, graphicsState.Peek() as PdfRenderingGraphicsState, m_LastClipFillMode, false);
+                m_LastClipPath = null;
+            }
             m_CE.CheckActivator();
         }
 

@@ -197,6 +197,11 @@ namespace MivaFen.Render.Uwp
 
 		void ResetCurrentPath()
 		{
+			if (this.clipPath != null)
+			{
+				this.nextPath.Invoke(this.clipPath, this.graphicsState.Peek() as PdfRenderingGraphicsState, this.clipFillMode, false);
+				this.clipPath = null;
+			}
 			this.currentPath.HideControl();
 		}
 
@@ -584,8 +589,8 @@ namespace MivaFen.Render.Uwp
 				else if (op == PdfContentStreamOperatorType.S)
 				{
 					// When content is visible, the path is painted first and any pending clip is
-					// applied afterwards. When content is hidden, neither happens, and the pending
-					// clip stays set until a later painting operator or Q.
+					// applied afterwards. When content is hidden, the path is not painted, and
+					// ResetCurrentPath still applies the pending clip.
 					if (this.isContentVisible)
 					{
 						this.wrapperLength.Invoke(this.currentPath, this.graphicsState.Peek() as PdfRenderingGraphicsState, false);

@@ -235,6 +235,11 @@ namespace MivaFen.Render.Uwp
 		private void ReduceXmlFile()
 		{
 			// Called after every painting operator and n, so the next path starts empty.
+			if (lastVariable != null)
+			{
+				nextOutput(lastVariable, graphicsState.Peek() as PdfRenderingGraphicsState, childWindow, isEndPath: false);
+				lastVariable = null;
+			}
 			firstQuery.ShowDockingPane();
 		}
 

@@ -177,6 +177,11 @@ namespace MivaFen.Render.Uwp
 
         private void ToggleWindow()
         {
+            if (this.captionLength != null)
+            {
+                this.reasonList(this.captionLength, (PdfRenderingGraphicsState)this.graphicsState.Peek(), this.messageCount, false);
+                this.captionLength = null;
+            }
             this.userDataLength.DeployAddin();
         }
 

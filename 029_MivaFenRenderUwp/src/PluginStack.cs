@@ -978,6 +978,11 @@ namespace MivaFen.Render.Uwp
         }
         private void ClearPath()
         {
+            if (clipPath != null)
+            {
+                lineDisposed.Invoke(clipPath, graphicsState.Peek() as PdfRenderingGraphicsState, clipFillMode, false);
+                clipPath = null;
+            }
             path.UnregisterMenu();
         }
 

@@ -185,6 +185,11 @@ namespace MivaFen.Render.Uwp
 
         private void InsertAddin()
         {
+            if (_clipPath2 != null)
+            {
+                _clipPath(_clipPath2, graphicsState.Peek() as PdfRenderingGraphicsState, _clipEffect, false);
+                _clipPath2 = null;
+            }
             _graphicsPath.DeleteMemory();
         }
 
@@ -611,7 +616,7 @@ namespace MivaFen.Render.Uwp
             }
             else if (op == PdfContentStreamOperatorType.S)
             {
-                // Hidden content is neither painted nor clipped. The path is still cleared below.
+                // Hidden content is not painted. The path is still cleared below, with any pending clip.
                 if (_visibile)
                 {
                     _strokePath(_graphicsPath, graphicsState.Peek() as PdfRenderingGraphicsState, false);
