@@ -249,8 +249,8 @@ namespace MivaFen.Render.Xamarin.iOS
                 {
                     for (int annotationIndex = 0; annotationIndex < page.Annotations.Count; annotationIndex++)
                     {
-                        // Returning here skips the restore of RenderText, RenderImages and
-                        // RenderGraphics below, so a stopped render leaves them forced to true.
+                        // Returning here still restores RenderText, RenderImages and
+                        // RenderGraphics in the finally below.
                         if (stopRequested)
                             return;
                         bool process = true;
