@@ -504,5 +504,17 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal((200, 100), (strip.Width, strip.Height));
             Assert.Equal(100, strip.Bitmap.Length);
         }
+
+        // A blue triangle of a free-form mesh (type 4) with its middle vertex on row 50: the
+        // scanline through that vertex meets the triangle's edges at two points and is filled.
+        [Fact]
+        public void MeshTriangleFillsTheRowThroughItsMiddleVertex()
+        {
+            string mesh = "\0\x0A\x0A\0\0\xFF" + "\0\x5A\x32\0\0\xFF" + "\0\x0A\x5A\0\0\xFF";
+            SKBitmap bmp = RenderPng(RawPage("/Sh0 sh", "/Shading << /Sh0 5 0 R >>",
+                Stream("/ShadingType 4 /ColorSpace /DeviceRGB /BitsPerCoordinate 8 /BitsPerComponent 8 /BitsPerFlag 8 /Decode [0 255 0 255 0 1 0 1 0 1]", mesh)), 72);
+
+            Assert.Equal(new SKColor(0, 0, 255), bmp.GetPixel(30, 50));
+        }
     }
 }
