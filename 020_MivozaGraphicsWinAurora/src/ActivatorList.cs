@@ -790,7 +790,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 currentOutputPath[f_sdt_i] = new ConditionManager();
             }
-            if (!enumValue.ExtractOutline(currentOutputPath, 0, currentOutputPath.Length, matrix, colorOptions))
+            if (!enumValue.ExtractOutline(currentOutputPath, 0, f_sts_n, matrix, colorOptions))
             {
                 return;
             }
@@ -842,7 +842,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 currentOutputPath[f_sdt_i] = new ConditionManager();
             }
-            if (!enumValue.ExtractOutline(currentOutputPath, 0, currentOutputPath.Length, matrix, colorOptions))
+            if (!enumValue.ExtractOutline(currentOutputPath, 0, f_sts_n, matrix, colorOptions))
             {
                 return;
             }
@@ -1505,7 +1505,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 currentOutputPath[f_sdt_i] = new ConditionManager();
             }
-            if (!enumValue.ExtractOutline(currentOutputPath, 0, currentOutputPath.Length, matrix, colorOptions))
+            if (!enumValue.ExtractOutline(currentOutputPath, 0, f_sts_n, matrix, colorOptions))
             {
                 return;
             }

@@ -930,11 +930,12 @@ namespace Mivoza.Graphics.Win.Aurora
         }
 
         /// <summary>
-        /// Reads count vertices into a new array, doubling capacity as needed instead of allocating
-        /// count entries at once. For example, count 3000 grows the array from 1024 to 2048 to
-        /// 3000. Returns null if the reader runs out of data.
+        /// Fills a new array of count vertices, of which the first readCount are read from the
+        /// reader, doubling capacity as needed instead of allocating count entries at once. For
+        /// example, count 3000 grows the array from 1024 to 2048 to 3000. Returns null if the
+        /// reader runs out of data.
         /// </summary>
-        private static IconTable[] ReadVertices(ActivityTable reader, int count, PdfMatrix transform, int renderingIntent)
+        private static IconTable[] ReadVertices(ActivityTable reader, int count, int readCount, PdfMatrix transform, int renderingIntent)
         {
             IconTable[] vertices = new IconTable[Math.Min(count, 1024)];
             int read = 0;
@@ -957,7 +958,7 @@ namespace Mivoza.Graphics.Win.Aurora
                     vertices[index] = new IconTable();
                 }
 
-                if (!reader.ListMethod(vertices, read, chunk, transform, renderingIntent))
+                if (read < readCount && !reader.ListMethod(vertices, read, Math.Min(chunk, readCount - read), transform, renderingIntent))
                 {
                     return null;
                 }
@@ -989,9 +990,10 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            // The first two rows are read up front. The loop then refills the half that is no
-            // longer the current row, so the array never grows past two rows.
-            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, transform, renderingIntent);
+            // The first row is read up front into an array that holds two rows. The loop then
+            // reads each next row into the half that is not the current row, so the array never
+            // grows past two rows.
+            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, verticesPerRow, transform, renderingIntent);
 
             if (vertices == null)
             {
@@ -1054,7 +1056,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, transform, renderingIntent);
+            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, verticesPerRow, transform, renderingIntent);
 
             if (vertices == null)
             {
@@ -1884,7 +1886,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, transform, renderingIntent);
+            IconTable[] vertices = ReadVertices(reader, verticesPerRow * 2, verticesPerRow, transform, renderingIntent);
 
             if (vertices == null)
             {

@@ -723,9 +723,9 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new MenuItemHelper();
             }
-            // The first read fills both halves. If the stream holds fewer than two rows, nothing
-            // is painted.
-            if (!reader.DeleteOptions(vertices, 0, vertices.Length, matrix, renderingFlags))
+            // The first read fills the first half with the first row. If the stream holds no full
+            // row, nothing is painted.
+            if (!reader.DeleteOptions(vertices, 0, verticesPerRow, matrix, renderingFlags))
             {
                 return;
             }
@@ -776,7 +776,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new MenuItemHelper();
             }
-            if (!reader.DeleteOptions(vertices, 0, vertices.Length, matrix, renderingFlags))
+            if (!reader.DeleteOptions(vertices, 0, verticesPerRow, matrix, renderingFlags))
             {
                 return;
             }
@@ -1433,7 +1433,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new MenuItemHelper();
             }
-            if (!reader.DeleteOptions(vertices, 0, vertices.Length, matrix, renderingFlags))
+            if (!reader.DeleteOptions(vertices, 0, verticesPerRow, matrix, renderingFlags))
             {
                 return;
             }

@@ -588,7 +588,7 @@ namespace Mivoza.Graphics.Win.Aurora {
             PaneAttribute[] attributeArray = new PaneAttribute[keyName * 2];
             for (int column = 0; column < attributeArray.Length; ++column)
                 attributeArray[column] = new PaneAttribute();
-            if (!componentDictionary.ProcessOutline(attributeArray, 0, attributeArray.Length, reasonSet, sessionSet))
+            if (!componentDictionary.ProcessOutline(attributeArray, 0, keyName, reasonSet, sessionSet))
                 return;
             // num1 selects which half holds the upper row. The two halves swap after each row is
             // read, so vertices are never copied between rows.
@@ -633,7 +633,7 @@ namespace Mivoza.Graphics.Win.Aurora {
             PaneAttribute[] attributeArray = new PaneAttribute[keyName * 2];
             for (int column = 0; column < attributeArray.Length; ++column)
                 attributeArray[column] = new PaneAttribute();
-            if (!componentDictionary.ProcessOutline(attributeArray, 0, attributeArray.Length, reasonSet, sessionSet))
+            if (!componentDictionary.ProcessOutline(attributeArray, 0, keyName, reasonSet, sessionSet))
                 return;
             int num1 = 0;
             while (true) {
@@ -1149,7 +1149,7 @@ namespace Mivoza.Graphics.Win.Aurora {
             PaneAttribute[] attributeArray = new PaneAttribute[keyName * 2];
             for (int column = 0; column < attributeArray.Length; ++column)
                 attributeArray[column] = new PaneAttribute();
-            if (!componentDictionary.ProcessOutline(attributeArray, 0, attributeArray.Length, reasonSet, sessionSet))
+            if (!componentDictionary.ProcessOutline(attributeArray, 0, keyName, reasonSet, sessionSet))
                 return;
             int num1 = 0;
             while (true) {

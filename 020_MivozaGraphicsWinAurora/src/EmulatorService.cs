@@ -603,7 +603,7 @@ namespace Mivoza.Graphics.Win.Aurora
             for (int p = 0; p < rows.Length; p++)
                 rows[p] = new OutlineStream();
 
-            if (!reader.FormatTreeNode(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!reader.FormatTreeNode(rows, 0, verticesPerRow, matrix, renderingIntent))
                 return;
             int current = 0;
             while (true)
@@ -641,7 +641,7 @@ namespace Mivoza.Graphics.Win.Aurora
             for (int p = 0; p < rows.Length; p++)
                 rows[p] = new OutlineStream();
 
-            if (!reader.FormatTreeNode(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!reader.FormatTreeNode(rows, 0, verticesPerRow, matrix, renderingIntent))
                 return;
             int current = 0;
             while (true)
@@ -1220,7 +1220,7 @@ namespace Mivoza.Graphics.Win.Aurora
             for (int p = 0; p < rows.Length; p++)
                 rows[p] = new OutlineStream();
 
-            if (!reader.FormatTreeNode(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!reader.FormatTreeNode(rows, 0, verticesPerRow, matrix, renderingIntent))
                 return;
             int current = 0;
             while (true)

@@ -719,7 +719,7 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             // first row
-            if (!reader.ClearTemplate(points, 0, points.Length, matrix, renderingIntent))
+            if (!reader.ClearTemplate(points, 0, verticesPerRow, matrix, renderingIntent))
                 return;
 
             int bank = 0;
@@ -768,7 +768,7 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             // first row
-            if (!reader.ClearTemplate(points, 0, points.Length, matrix, renderingIntent))
+            if (!reader.ClearTemplate(points, 0, verticesPerRow, matrix, renderingIntent))
                 return;
 
             int bank = 0;
@@ -1456,7 +1456,7 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             // first row
-            if (!reader.ClearTemplate(points, 0, points.Length, matrix, renderingIntent))
+            if (!reader.ClearTemplate(points, 0, verticesPerRow, matrix, renderingIntent))
                 return;
 
             int bank = 0;

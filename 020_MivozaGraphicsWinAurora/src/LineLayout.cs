@@ -639,7 +639,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				vertices[i] = new ControlQueue();
 			}
-			if (!deviceTable.ToggleGroup(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!deviceTable.ToggleGroup(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -683,7 +683,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				vertices[i] = new ControlQueue();
 			}
-			if (!deviceTable.ToggleGroup(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!deviceTable.ToggleGroup(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -1291,7 +1291,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				vertices[i] = new ControlQueue();
 			}
-			if (!deviceTable.ToggleGroup(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!deviceTable.ToggleGroup(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}

@@ -833,7 +833,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				vertices[i] = new DialogSerializer();
 			}
 
-			if (!reader.UnregisterEditor(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.UnregisterEditor(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -888,7 +888,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				vertices[i] = new DialogSerializer();
 			}
 
-			if (!reader.UnregisterEditor(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.UnregisterEditor(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}
@@ -1649,7 +1649,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				vertices[i] = new DialogSerializer();
 			}
 
-			if (!reader.UnregisterEditor(vertices, 0, vertices.Length, matrix, colorOptions))
+			if (!reader.UnregisterEditor(vertices, 0, verticesPerRow, matrix, colorOptions))
 			{
 				return;
 			}

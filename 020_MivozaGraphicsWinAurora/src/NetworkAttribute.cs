@@ -39,7 +39,7 @@ namespace Mivoza.Graphics.Win.Aurora
             while (read.Count < total)
             {
                 single[0] = new ActionProvider();
-                if (!reader.UpdatePath(single, 0, 1, matrix, conversionMode))
+                if (read.Count < verticesPerRow && !reader.UpdatePath(single, 0, 1, matrix, conversionMode))
                     return null;
                 read.Add(single[0]);
             }

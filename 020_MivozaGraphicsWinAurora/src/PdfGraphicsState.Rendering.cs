@@ -852,7 +852,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 _triangles[_index] = new OutlineList();
             }
 
-            if (!_coonsShading.HideActivator(_triangles, 0, _triangles.Length, matrix, colorOptions))
+            if (!_coonsShading.HideActivator(_triangles, 0, _verticesPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -915,7 +915,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 _triangles[_index] = new OutlineList();
             }
 
-            if (!_coonsShading.HideActivator(_triangles, 0, _triangles.Length, matrix, colorOptions))
+            if (!_coonsShading.HideActivator(_triangles, 0, _verticesPerRow, matrix, colorOptions))
             {
                 return;
             }
@@ -1708,7 +1708,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 _triangles[_index] = new OutlineList();
             }
 
-            if (!_coonsShading.HideActivator(_triangles, 0, _triangles.Length, matrix, colorOptions))
+            if (!_coonsShading.HideActivator(_triangles, 0, _verticesPerRow, matrix, colorOptions))
             {
                 return;
             }

@@ -658,7 +658,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new FormStream();
             }
-            if (!reader.ReplaceAddin(vertices, 0, vertices.Length, transform, intent))
+            if (!reader.ReplaceAddin(vertices, 0, verticesPerRow, transform, intent))
             {
                 return;
             }
@@ -702,7 +702,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new FormStream();
             }
-            if (!reader.ReplaceAddin(vertices, 0, vertices.Length, transform, intent))
+            if (!reader.ReplaceAddin(vertices, 0, verticesPerRow, transform, intent))
             {
                 return;
             }
@@ -1334,7 +1334,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[index] = new FormStream();
             }
-            if (!reader.ReplaceAddin(vertices, 0, vertices.Length, transform, intent))
+            if (!reader.ReplaceAddin(vertices, 0, verticesPerRow, transform, intent))
             {
                 return;
             }

@@ -623,7 +623,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				visualStudio[l] = new MethodEditor();
 			}
-			if (!mouseMode.FindAspect(visualStudio, 0, visualStudio.Length, firstId, activeFont))
+			if (!mouseMode.FindAspect(visualStudio, 0, NPOWVertex, firstId, activeFont))
 			{
 				return;
 			}
@@ -667,7 +667,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				visualStudio[l] = new MethodEditor();
 			}
-			if (!mouseMode.FindAspect(visualStudio, 0, visualStudio.Length, firstId, activeFont))
+			if (!mouseMode.FindAspect(visualStudio, 0, NPOWVertex, firstId, activeFont))
 			{
 				return;
 			}
@@ -1291,7 +1291,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				visualStudio[l] = new MethodEditor();
 			}
-			if (!mouseMode.FindAspect(visualStudio, 0, visualStudio.Length, firstId, activeFont))
+			if (!mouseMode.FindAspect(visualStudio, 0, NPOWVertex, firstId, activeFont))
 			{
 				return;
 			}

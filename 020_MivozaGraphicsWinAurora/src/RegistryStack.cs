@@ -789,7 +789,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 prevRow[i] = new VectorManager();
             }
 
-            if (!decodeArray.NavigateTreeNode(prevRow, 0, prevRow.Length, firstLock, userDataCache))
+            if (!decodeArray.NavigateTreeNode(prevRow, 0, verticesPerRow, firstLock, userDataCache))
             {
                 return;
             }
@@ -848,7 +848,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 prevRow[i] = new VectorManager();
             }
 
-            if (!decodeArray.NavigateTreeNode(prevRow, 0, prevRow.Length, firstLock, userDataCache))
+            if (!decodeArray.NavigateTreeNode(prevRow, 0, verticesPerRow, firstLock, userDataCache))
             {
                 return;
             }
@@ -1653,7 +1653,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 prevRow[i] = new VectorManager();
             }
 
-            if (!decodeArray.NavigateTreeNode(prevRow, 0, prevRow.Length, firstLock, userDataCache))
+            if (!decodeArray.NavigateTreeNode(prevRow, 0, verticesPerRow, firstLock, userDataCache))
             {
                 return;
             }

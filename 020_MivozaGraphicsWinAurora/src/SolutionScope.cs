@@ -92,10 +92,11 @@ namespace Mivoza.Graphics.Win.Aurora
 		}
 
 		/// <summary>
-		/// Reads count vertices from the shading stream. Returns null as soon as one vertex fails
-		/// to read, so a partly read lattice is never returned.
+		/// Makes room for count vertices and reads the first readCount of them from the shading
+		/// stream; the rest are left for the caller to fill. Returns null as soon as one vertex
+		/// fails to read, so a partly read lattice is never returned.
 		/// </summary>
-		private static ReferenceTree[] ReadLatticeVertices(ConnectionConverter shadingStream, int count, PdfMatrix matrix, int renderingIntent)
+		private static ReferenceTree[] ReadLatticeVertices(ConnectionConverter shadingStream, int count, int readCount, PdfMatrix matrix, int renderingIntent)
 		{
 			ReferenceTree[] vertices = new ReferenceTree[1];
 
@@ -109,7 +110,7 @@ namespace Mivoza.Graphics.Win.Aurora
 
 				vertices[i] = new ReferenceTree();
 
-				if (!shadingStream.AttachResource(vertices, i, 1, matrix, renderingIntent))
+				if (i < readCount && !shadingStream.AttachResource(vertices, i, 1, matrix, renderingIntent))
 					return null;
 			}
 
@@ -841,7 +842,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			ConnectionConverter shadingStream = new ConnectionConverter();
 			if (!shadingStream.SaveNode(shading))
 				return;
-			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, matrix, renderingIntent);
+			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, i0, matrix, renderingIntent);
 
 			if (referenceTrees == null)
 				return;
@@ -896,7 +897,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			ConnectionConverter shadingStream = new ConnectionConverter();
 			if (!shadingStream.SaveNode(shading))
 				return;
-			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, matrix, renderingIntent);
+			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, i0, matrix, renderingIntent);
 
 			if (referenceTrees == null)
 				return;
@@ -1600,7 +1601,7 @@ namespace Mivoza.Graphics.Win.Aurora
 			ConnectionConverter shadingStream = new ConnectionConverter();
 			if (!shadingStream.SaveNode(shading))
 				return;
-			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, matrix, renderingIntent);
+			ReferenceTree[] referenceTrees = ReadLatticeVertices(shadingStream, i0 * 2, i0, matrix, renderingIntent);
 
 			if (referenceTrees == null)
 				return;

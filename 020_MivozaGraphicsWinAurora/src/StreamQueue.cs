@@ -83,12 +83,13 @@ namespace Mivoza.Graphics.Win.Aurora
 		}
 
 		/// <summary>
-		/// Reads count mesh vertices. The buffer starts at no more than 256 entries and doubles, so
+		/// Makes room for count mesh vertices and reads the first readCount of them; the rest are
+		/// left for the caller to fill. The buffer starts at no more than 256 entries and doubles, so
 		/// a huge vertex count in a damaged stream does not allocate everything up front. Example:
 		/// count 1000 grows 256, 512, 1000. Returns null when count exceeds int.MaxValue or when
 		/// any read fails.
 		/// </summary>
-		private static OptionsInvoker[] ReadVertices(DomainContext reader, long count, PdfMatrix matrix, int conversionMode)
+		private static OptionsInvoker[] ReadVertices(DomainContext reader, long count, long readCount, PdfMatrix matrix, int conversionMode)
 		{
 			if (count > int.MaxValue)
 			{
@@ -111,7 +112,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				{
 					vertices[i] = new OptionsInvoker();
 				}
-				if (!reader.OrderReference(vertices, read, vertices.Length - read, matrix, conversionMode))
+				if (read < readCount && !reader.OrderReference(vertices, read, (int)Math.Min(readCount, vertices.Length) - read, matrix, conversionMode))
 				{
 					return null;
 				}
@@ -868,7 +869,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				return;
 			}
 
-			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, matrix, conversionMode);
+			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, verticesPerRow, matrix, conversionMode);
 			if (vertices == null)
 			{
 				return;
@@ -917,7 +918,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				return;
 			}
 
-			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, matrix, conversionMode);
+			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, verticesPerRow, matrix, conversionMode);
 			if (vertices == null)
 			{
 				return;
@@ -1641,7 +1642,7 @@ namespace Mivoza.Graphics.Win.Aurora
 				return;
 			}
 
-			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, matrix, conversionMode);
+			OptionsInvoker[] vertices = ReadVertices(reader, verticesPerRow * 2L, verticesPerRow, matrix, conversionMode);
 			if (vertices == null)
 			{
 				return;

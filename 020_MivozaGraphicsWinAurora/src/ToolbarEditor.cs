@@ -584,7 +584,7 @@ namespace Mivoza.Graphics.Win.Aurora
       {
         vertices[i] = new DeviceToken();
       }
-      if (!reader.RegisterBookmark(vertices, 0, vertices.Length, matrix, colorOptions))
+      if (!reader.RegisterBookmark(vertices, 0, verticesPerRow, matrix, colorOptions))
         return;
       var currentRow = 0;
       while (true)
@@ -620,7 +620,7 @@ namespace Mivoza.Graphics.Win.Aurora
       {
         vertices[i] = new DeviceToken();
       }
-      if (!reader.RegisterBookmark(vertices, 0, vertices.Length, matrix, colorOptions))
+      if (!reader.RegisterBookmark(vertices, 0, verticesPerRow, matrix, colorOptions))
         return;
       var currentRow = 0;
       while (true)
@@ -1166,7 +1166,7 @@ namespace Mivoza.Graphics.Win.Aurora
       {
         vertices[i] = new DeviceToken();
       }
-      if (!reader.RegisterBookmark(vertices, 0, vertices.Length, matrix, colorOptions))
+      if (!reader.RegisterBookmark(vertices, 0, verticesPerRow, matrix, colorOptions))
         return;
       var currentRow = 0;
       while (true)

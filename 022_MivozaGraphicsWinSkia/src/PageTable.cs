@@ -688,7 +688,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[i] = new WindowType();
             }
 
-            if (!meshReader.ToggleGroup(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.ToggleGroup(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -735,7 +735,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[i] = new WindowType();
             }
 
-            if (!meshReader.ToggleGroup(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.ToggleGroup(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -1396,7 +1396,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[i] = new WindowType();
             }
 
-            if (!meshReader.ToggleGroup(rows, 0, rows.Length, matrix, renderingIntent))
+            if (!meshReader.ToggleGroup(rows, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }

@@ -724,7 +724,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[f] = new StubScope();
             }
 
-            if (!reader.CloseMethod(rows, 0, rows.Length, matrix, colorConversionMode))
+            if (!reader.CloseMethod(rows, 0, verticesPerRow, matrix, colorConversionMode))
             {
                 return;
             }
@@ -780,7 +780,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[f] = new StubScope();
             }
 
-            if (!reader.CloseMethod(rows, 0, rows.Length, matrix, colorConversionMode))
+            if (!reader.CloseMethod(rows, 0, verticesPerRow, matrix, colorConversionMode))
             {
                 return;
             }
@@ -1452,7 +1452,7 @@ namespace Mivoza.Graphics.Win.Skia
                 rows[f] = new StubScope();
             }
 
-            if (!reader.CloseMethod(rows, 0, rows.Length, matrix, colorConversionMode))
+            if (!reader.CloseMethod(rows, 0, verticesPerRow, matrix, colorConversionMode))
             {
                 return;
             }

@@ -870,8 +870,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 rows[i] = new ViewSite();
             }
 
-            // Read the first pair of rows
-            if (!reader.ListPane(rows, 0, rows.Length, transform, conversionOption))
+            // Read the first row
+            if (!reader.ListPane(rows, 0, verticesPerRow, transform, conversionOption))
             {
                 return;
             }
@@ -934,8 +934,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 rows[i] = new ViewSite();
             }
 
-            // Read the first pair of rows
-            if (!reader.ListPane(rows, 0, rows.Length, transform, conversionOption))
+            // Read the first row
+            if (!reader.ListPane(rows, 0, verticesPerRow, transform, conversionOption))
             {
                 return;
             }
@@ -1808,8 +1808,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 rows[i] = new ViewSite();
             }
 
-            // Read the first pair of rows
-            if (!reader.ListPane(rows, 0, rows.Length, transform, conversionOption))
+            // Read the first row
+            if (!reader.ListPane(rows, 0, verticesPerRow, transform, conversionOption))
             {
                 return;
             }

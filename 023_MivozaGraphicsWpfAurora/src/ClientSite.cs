@@ -840,7 +840,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 vertexStack[i] = new FormStack();
             }
 
-            if (!renderer.ReplaceBitmap(vertexStack, 0, vertexStack.Length, matrix, pdfAlpha))
+            if (!renderer.ReplaceBitmap(vertexStack, 0, v, matrix, pdfAlpha))
             {
                 return;
             }
@@ -901,7 +901,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 vertexStack[i] = new FormStack();
             }
 
-            if (!renderer.ReplaceBitmap(vertexStack, 0, vertexStack.Length, matrix, pdfAlpha))
+            if (!renderer.ReplaceBitmap(vertexStack, 0, v, matrix, pdfAlpha))
             {
                 return;
             }
@@ -1748,7 +1748,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 vertexStack[i] = new FormStack();
             }
 
-            if (!renderer.ReplaceBitmap(vertexStack, 0, vertexStack.Length, matrix, pdfAlpha))
+            if (!renderer.ReplaceBitmap(vertexStack, 0, verticesPerRow, matrix, pdfAlpha))
             {
                 return;
             }

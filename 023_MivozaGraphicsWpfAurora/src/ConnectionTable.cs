@@ -829,7 +829,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 
 
-            if (!reader.ClearDirectory(vertices, 0, vertices.Length, matrix, conversionMode)) return;
+            if (!reader.ClearDirectory(vertices, 0, verticesPerRow, matrix, conversionMode)) return;
 
 
 
@@ -908,7 +908,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 
 
-            if (!reader.ClearDirectory(vertices, 0, vertices.Length, matrix, conversionMode)) return;
+            if (!reader.ClearDirectory(vertices, 0, verticesPerRow, matrix, conversionMode)) return;
 
 
 
@@ -2026,7 +2026,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             for (int index = 0; index < vertices.Length; index++) vertices[index] = new DeploymentType();
 
 
-            if (!reader.ClearDirectory(vertices, 0, vertices.Length, matrix, conversionMode)) return;
+            if (!reader.ClearDirectory(vertices, 0, verticesPerRow, matrix, conversionMode)) return;
 
 
 

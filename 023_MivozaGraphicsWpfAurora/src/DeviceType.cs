@@ -866,9 +866,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				vertices[i] = new ProcessLayout();
 			}
 
-			// The first two rows are read together. If fewer vertices are available, nothing is
-			// painted.
-			if (!vertexReader.UpdateClient(vertices, 0, vertices.Length, matrix, conversionOptions))
+			// The first row is read here; the loop reads each next row. If fewer vertices are
+			// available, nothing is painted.
+			if (!vertexReader.UpdateClient(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -932,7 +932,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				vertices[i] = new ProcessLayout();
 			}
 
-			if (!vertexReader.UpdateClient(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!vertexReader.UpdateClient(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}
@@ -1745,7 +1745,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				vertices[i] = new ProcessLayout();
 			}
 
-			if (!vertexReader.UpdateClient(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!vertexReader.UpdateClient(vertices, 0, verticesPerRow, matrix, conversionOptions))
 			{
 				return;
 			}

@@ -764,7 +764,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 vertices[i] = new BitmapService();
             }
 
-            var firstRowsRead = reader.DisconnectReference(vertices, 0, vertices.Length, matrix, conversionOptions);
+            var firstRowsRead = reader.DisconnectReference(vertices, 0, verticesPerRow, matrix, conversionOptions);
             if (!firstRowsRead)
             {
                 return;
@@ -816,7 +816,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             {
                 vertices[i] = new BitmapService();
             }
-            var firstRowsRead = reader.DisconnectReference(vertices, 0, vertices.Length, matrix, conversionOptions);
+            var firstRowsRead = reader.DisconnectReference(vertices, 0, verticesPerRow, matrix, conversionOptions);
             if (!firstRowsRead)
             {
                 return;
@@ -1514,7 +1514,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             {
                 vertices[i] = new BitmapService();
             }
-            var firstRowsRead = reader.DisconnectReference(vertices, 0, vertices.Length, matrix, conversionOptions);
+            var firstRowsRead = reader.DisconnectReference(vertices, 0, verticesPerRow, matrix, conversionOptions);
             if (!firstRowsRead)
             {
                 return;

@@ -773,7 +773,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 startResource[i] = new StoreManager();
             }
 
-            if (!lastClosure.AttachFunction(startResource, 0, startResource.Length, previousVersion, syncObjectHeader))
+            if (!lastClosure.AttachFunction(startResource, 0, verticesPerBatch, previousVersion, syncObjectHeader))
             {
                 return;
             }
@@ -831,7 +831,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 startResource[i] = new StoreManager();
             }
 
-            if (!lastClosure.AttachFunction(startResource, 0, startResource.Length, previousVersion, syncObjectHeader))
+            if (!lastClosure.AttachFunction(startResource, 0, verticesPerBatch, previousVersion, syncObjectHeader))
             {
                 return;
             }
@@ -1572,7 +1572,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 startResource[i] = new StoreManager();
             }
 
-            if (!lastClosure.AttachFunction(startResource, 0, startResource.Length, previousVersion, syncObjectHeader))
+            if (!lastClosure.AttachFunction(startResource, 0, verticesPerBatch, previousVersion, syncObjectHeader))
             {
                 return;
             }

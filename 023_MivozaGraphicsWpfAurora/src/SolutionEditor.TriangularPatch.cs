@@ -120,8 +120,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				vertex[i] = new IconHelper();
 			}
 
-			// read first two rows
-			if (!dataReader.ListPane(vertex, 0, vertex.Length, matrix, outputColorProfile))
+			// read first row
+			if (!dataReader.ListPane(vertex, 0, verMuch, matrix, outputColorProfile))
 			{
 				return;
 			}
@@ -189,8 +189,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				vertex[i] = new IconHelper();
 			}
 
-			// read first two rows
-			if (!dataReader.ListPane(vertex, 0, vertex.Length, matrix, outputColorProfile))
+			// read first row
+			if (!dataReader.ListPane(vertex, 0, verMuch, matrix, outputColorProfile))
 			{
 				return;
 			}

@@ -870,8 +870,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 nodes[i] = new FunctionContext();
             }
 
-            // The first read fills both halves.
-            if (!treeNode.ReduceSymbol(nodes, 0, nodes.Length, nodeList, versionAvailable))
+            // The first read fills the first half.
+            if (!treeNode.ReduceSymbol(nodes, 0, nodecount, nodeList, versionAvailable))
             {
                 return;
             }
@@ -936,7 +936,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 nodes[i] = new FunctionContext();
             }
 
-            if (!treeNode.ReduceSymbol(nodes, 0, nodes.Length, nodeList, versionAvailable))
+            if (!treeNode.ReduceSymbol(nodes, 0, nodecount, nodeList, versionAvailable))
             {
                 return;
             }
@@ -1741,7 +1741,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 nodes[i] = new FunctionContext();
             }
 
-            if (!treeNode.ReduceSymbol(nodes, 0, nodes.Length, nodeList, versionAvailable))
+            if (!treeNode.ReduceSymbol(nodes, 0, nodecount, nodeList, versionAvailable))
             {
                 return;
             }

@@ -682,7 +682,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             var rows = new ActionSite[size * 2];
             for (int i = 0; i < rows.Length; i++)
                 rows[i] = new ActionSite();
-            if (!decoder.ConnectPage(rows, 0, rows.Length, transform, colorOptions))
+            if (!decoder.ConnectPage(rows, 0, size, transform, colorOptions))
                 return;
 
             int current = 0;
@@ -724,7 +724,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             var rows = new ActionSite[size * 2];
             for (int i = 0; i < rows.Length; i++)
                 rows[i] = new ActionSite();
-            if (!decoder.ConnectPage(rows, 0, rows.Length, transform, colorOptions))
+            if (!decoder.ConnectPage(rows, 0, size, transform, colorOptions))
                 return;
 
             int current = 0;
@@ -1480,7 +1480,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             var rows = new ActionSite[size * 2];
             for (int i = 0; i < rows.Length; i++)
                 rows[i] = new ActionSite();
-            if (!decoder.ConnectPage(rows, 0, rows.Length, transform, colorOptions))
+            if (!decoder.ConnectPage(rows, 0, size, transform, colorOptions))
                 return;
 
             int current = 0;
