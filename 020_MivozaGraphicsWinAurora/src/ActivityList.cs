@@ -648,9 +648,9 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[k] = new ClientToken();
             }
-            if (!reader.EnablePlugin(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.EnablePlugin(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
-                return; // cannot fill initial rows
+                return; // cannot fill initial row
             }
             for (int row = 0; ; row = 1 - row)
             {				// row indices
@@ -692,9 +692,9 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[k] = new ClientToken();
             }
-            if (!reader.EnablePlugin(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.EnablePlugin(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
-                return; // cannot fill initial rows
+                return; // cannot fill initial row
             }
             for (int row = 0; ; row = 1 - row)
             {				// row indices
@@ -1327,9 +1327,9 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[k] = new ClientToken();
             }
-            if (!reader.EnablePlugin(vertices, 0, vertices.Length, matrix, conversionFlags))
+            if (!reader.EnablePlugin(vertices, 0, verticesPerRow, matrix, conversionFlags))
             {
-                return; // cannot fill initial rows
+                return; // cannot fill initial row
             }
             for (int row = 0; ; row = 1 - row)
             {				// row indices
