@@ -666,7 +666,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[i] = new SelectionOptions();
             }
-            if (!reader.FindRegistry(vertices, 0, vertices.Length, matrix, colorMode))
+            if (!reader.FindRegistry(vertices, 0, verticesPerRow, matrix, colorMode))
                 return;
             int toggle = 0;
             while (true)
@@ -708,7 +708,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[i] = new SelectionOptions();
             }
-            if (!reader.FindRegistry(vertices, 0, vertices.Length, matrix, colorMode))
+            if (!reader.FindRegistry(vertices, 0, verticesPerRow, matrix, colorMode))
                 return;
             int toggle = 0;
             while (true)
@@ -1321,7 +1321,7 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 vertices[i] = new SelectionOptions();
             }
-            if (!reader.FindRegistry(vertices, 0, vertices.Length, matrix, colorMode))
+            if (!reader.FindRegistry(vertices, 0, verticesPerRow, matrix, colorMode))
                 return;
             int toggle = 0;
             while (true)
