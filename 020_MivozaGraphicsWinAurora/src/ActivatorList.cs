@@ -88,10 +88,10 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            // The Domain must hold four numbers: xmin, xmax, ymin, ymax. With fewer than four the
-            // method draws nothing.
-            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (index == null || index.Length < 4)
+            // The Domain holds four numbers: xmin, xmax, ymin, ymax, and defaults to [0 1 0 1]
+            // when absent. With fewer than four the method draws nothing.
+            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (index.Length < 4)
             {
                 return;
             }
@@ -145,8 +145,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (index == null || index.Length < 4)
+            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (index.Length < 4)
             {
                 return;
             }
@@ -1092,8 +1092,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (index == null || index.Length < 4)
+            PdfCosArray index = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (index.Length < 4)
             {
                 return;
             }

@@ -68,7 +68,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return; // no transformation
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -110,7 +111,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return; // no transformation
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -953,7 +955,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return; // no transformation
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

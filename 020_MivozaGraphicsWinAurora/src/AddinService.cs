@@ -59,8 +59,8 @@ namespace Mivoza.Graphics.Win.Aurora
             PdfMatrix function = GetShadingTransform(shading, matrix);
             if (function == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -100,8 +100,8 @@ namespace Mivoza.Graphics.Win.Aurora
             PdfMatrix function = GetShadingTransform(shading, matrix);
             if (function == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -936,8 +936,8 @@ namespace Mivoza.Graphics.Win.Aurora
             PdfMatrix function = GetShadingTransform(shading, matrix);
             if (function == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

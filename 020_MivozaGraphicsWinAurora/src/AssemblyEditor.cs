@@ -88,17 +88,17 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Requires all four domain bounds. A missing or short Domain array skips the whole
-            // shading instead of using defaults.
-            if (domain == null || domain.Length < 4)
+            // A missing Domain defaults to [0 1 0 1]. A short Domain array skips the whole
+            // shading.
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -151,15 +151,15 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -210,15 +210,15 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            if (domain != null && domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain.GetElementAsNumber(0);
-            double xMax = domain.GetElementAsNumber(1);
-            double yMin = domain.GetElementAsNumber(2);
-            double yMax = domain.GetElementAsNumber(3);
+            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
+            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
+            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
+            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
 
             int width = surface.Width;
             int height = surface.Height;
@@ -1380,7 +1380,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            // Load first two rows.
+            // Load first row.
             ActivatorFactory[] gMeshBuilder = LoadLatticeRows(reader, verticesPerRow, matrix, colorConversion);
             if (gMeshBuilder == null)
             {
@@ -1442,7 +1442,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            // Load first two rows.
+            // Load first row.
             ActivatorFactory[] gMeshBuilder = LoadLatticeRows(reader, verticesPerRow, matrix, colorConversion);
             if (gMeshBuilder == null)
             {
@@ -1493,7 +1493,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            // Load first two rows.
+            // Load first row.
             ActivatorFactory[] gMeshBuilder = LoadLatticeRows(reader, verticesPerRow, matrix, colorConversion);
             if (gMeshBuilder == null)
             {
@@ -1525,7 +1525,7 @@ namespace Mivoza.Graphics.Win.Aurora
             }
         }
 
-        // Reads the first two lattice rows vertex by vertex, so storage grows only with the data actually present.
+        // Reads the first lattice row vertex by vertex, so storage grows only with the data actually present.
         private static ActivatorFactory[] LoadLatticeRows(ProjectDictionary reader, int verticesPerRow, PdfMatrix matrix, int colorConversion)
         {
             // Keeps verticesPerRow * 2 from overflowing int. An oversized VerticesPerRow therefore
@@ -1536,16 +1536,16 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             // Vertices are read one at a time into a list instead of allocating 2 * verticesPerRow
-            // up front, so a huge VerticesPerRow with little data allocates only what is actually
-            // read.
-            int total = verticesPerRow * 2;
+            // up front, so a huge VerticesPerRow with little data fails before the two-row array
+            // is allocated. The second row is read by the caller's loop.
+            int total = verticesPerRow;
             List<ActivatorFactory> vertices = new List<ActivatorFactory>();
             ActivatorFactory[] single = new ActivatorFactory[1];
             while (vertices.Count < total)
             {
                 single[0] = new ActivatorFactory();
                 // A one-element buffer lets the row reader fill a single vertex at offset 0. Any
-                // failure discards the partial rows and returns null.
+                // failure discards the partial row and returns null.
                 if (!reader.FormatBuilder(single, 0, 1, matrix, colorConversion))
                 {
                     return null;
@@ -1553,7 +1553,14 @@ namespace Mivoza.Graphics.Win.Aurora
                 vertices.Add(single[0]);
             }
 
-            return vertices.ToArray();
+            ActivatorFactory[] rows = new ActivatorFactory[total * 2];
+            vertices.CopyTo(rows);
+            for (int i = total; i < rows.Length; i++)
+            {
+                rows[i] = new ActivatorFactory();
+            }
+
+            return rows;
         }
 
         // Fills a Gouraud-shaded triangle scan by scan.

@@ -90,12 +90,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-
-            if (domain == null)
-            {
-                return;
-            }
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             // Domain needs four numbers; with fewer the shading is not painted at all.
             if (domain.Length < 4)
@@ -161,12 +156,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-
-            if (domain == null)
-            {
-                return;
-            }
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             if (domain.Length < 4)
             {
@@ -1395,12 +1385,7 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-
-            if (domain == null)
-            {
-                return;
-            }
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
             if (domain.Length < 4)
             {

@@ -75,9 +75,10 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Domain must supply xmin, xmax, ymin, ymax. Without all four nothing is painted.
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // Domain must supply xmin, xmax, ymin, ymax; a missing Domain is [0 1 0 1]. With fewer
+            // than four numbers nothing is painted.
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -124,8 +125,8 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1052,8 +1053,8 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

@@ -67,9 +67,9 @@ namespace Mivoza.Graphics.Win.Aurora {
             PdfMatrix pdfMatrix = ListMethod(container, reasonSet);
             if (pdfMatrix == null)
                 return;
-            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // Domain must hold xmin, xmax, ymin and ymax. If it is shorter, nothing is painted.
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            if (pdfCosArray.Length < 4)
                 return;
             double keyName = pdfCosArray.GetElementAsNumber(0);
             double keyValue = pdfCosArray.GetElementAsNumber(1);
@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Win.Aurora {
             PdfMatrix pdfMatrix = ListMethod(container, reasonSet);
             if (pdfMatrix == null)
                 return;
-            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
                 return;
             double keyName = pdfCosArray.GetElementAsNumber(0);
             double keyValue = pdfCosArray.GetElementAsNumber(1);
@@ -855,8 +855,8 @@ namespace Mivoza.Graphics.Win.Aurora {
             PdfMatrix pdfMatrix = ListMethod(container, reasonSet);
             if (pdfMatrix == null)
                 return;
-            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = container.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
                 return;
             double keyName = pdfCosArray.GetElementAsNumber(0);
             double keyValue = pdfCosArray.GetElementAsNumber(1);

@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverseMatrix is null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double domainMin0 = domain.GetElementAsNumber(0);
             double domainMax0 = domain.GetElementAsNumber(1);
@@ -97,8 +97,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverseMatrix is null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double domainMin0 = domain.GetElementAsNumber(0);
             double domainMax0 = domain.GetElementAsNumber(1);
@@ -867,8 +867,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverseMatrix is null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain is null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double domainMin0 = domain.GetElementAsNumber(0);
             double domainMax0 = domain.GetElementAsNumber(1);

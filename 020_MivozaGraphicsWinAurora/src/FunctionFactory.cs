@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (track == null)
                 return;
-            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (format == null || format.Length < 4)
+            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (format.Length < 4)
                 return;
             double o1 = format.GetElementAsNumber(0);
             double p1 = format.GetElementAsNumber(1);
@@ -100,8 +100,8 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (track == null)
                 return;
-            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (format == null || format.Length < 4)
+            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (format.Length < 4)
                 return;
             double o1 = format.GetElementAsNumber(0);
             double p1 = format.GetElementAsNumber(1);
@@ -1034,8 +1034,8 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (track == null)
                 return;
-            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (format == null || format.Length < 4)
+            PdfCosArray format = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (format.Length < 4)
                 return;
             double o1 = format.GetElementAsNumber(0);
             double p1 = format.GetElementAsNumber(1);

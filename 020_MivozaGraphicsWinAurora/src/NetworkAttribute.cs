@@ -73,8 +73,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverse == null)
                 return;
 
-            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray);
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray) ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverse == null)
                 return;
 
-            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray);
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray) ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);
@@ -953,8 +953,8 @@ namespace Mivoza.Graphics.Win.Aurora
             if (inverse == null)
                 return;
 
-            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray);
-            if ((domain == null) || (domain.Length < 4))
+            PdfCosArray domain = (shading.CosShading[PdfNames.Domain] as PdfCosArray) ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double xMin = domain.GetElementAsNumber(0);

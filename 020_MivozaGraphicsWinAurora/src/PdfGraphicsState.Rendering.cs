@@ -90,8 +90,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
             //domain
-            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_parentRun == null || _parentRun.Length < 4)
+            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_parentRun.Length < 4)
             {
                 return;
             }
@@ -141,8 +141,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
             //domain
-            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_parentRun == null || _parentRun.Length < 4)
+            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_parentRun.Length < 4)
             {
                 return;
             }
@@ -1229,8 +1229,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
             //domain
-            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (_parentRun == null || _parentRun.Length < 4)
+            PdfCosArray _parentRun = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (_parentRun.Length < 4)
             {
                 return;
             }

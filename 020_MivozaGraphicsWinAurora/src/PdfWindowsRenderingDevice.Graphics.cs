@@ -61,9 +61,8 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null ||
-                domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -109,9 +108,8 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null ||
-                domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -945,9 +943,8 @@ namespace Mivoza.Graphics.Win.Aurora
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null ||
-                domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

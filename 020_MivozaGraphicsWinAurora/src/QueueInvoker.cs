@@ -59,8 +59,8 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				return;
 			}
-			PdfCosArray tokenList = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (tokenList == null || tokenList.Length < 4)
+			PdfCosArray tokenList = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (tokenList.Length < 4)
 			{
 				return;
 			}
@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				return;
 			}
-			PdfCosArray tokenList = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (tokenList == null || tokenList.Length < 4)
+			PdfCosArray tokenList = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (tokenList.Length < 4)
 			{
 				return;
 			}
@@ -927,8 +927,8 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				return;
 			}
-			PdfCosArray showTypedText = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (showTypedText == null || showTypedText.Length < 4)
+			PdfCosArray showTypedText = previousWindow.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (showTypedText.Length < 4)
 			{
 				return;
 			}

@@ -63,8 +63,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -117,8 +117,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }
@@ -1201,8 +1201,8 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArray == null || domainArray.Length < 4)
+            PdfCosArray domainArray = nextPropStore.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArray.Length < 4)
             {
                 return;
             }

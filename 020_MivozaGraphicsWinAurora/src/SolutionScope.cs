@@ -130,10 +130,10 @@ namespace Mivoza.Graphics.Win.Aurora
 				return;
 
 			// Here Domain holds four numbers, read as xmin, xmax, ymin and ymax. If it is missing
-			// or shorter than four, nothing is painted.
-			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			// it means [0 1 0 1]; if it is shorter than four, nothing is painted.
+			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (cBbox == null || cBbox.Length < 4)
+			if (cBbox.Length < 4)
 				return;
 
 			double d2 = cBbox.GetElementAsNumber(0);
@@ -190,9 +190,9 @@ namespace Mivoza.Graphics.Win.Aurora
 			if (matrix1 == null)
 				return;
 
-			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (cBbox == null || cBbox.Length < 4)
+			if (cBbox.Length < 4)
 				return;
 
 			double d2 = cBbox.GetElementAsNumber(0);
@@ -1182,9 +1182,9 @@ namespace Mivoza.Graphics.Win.Aurora
 			if (matrix1 == null)
 				return;
 
-			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray cBbox = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (cBbox == null || cBbox.Length < 4)
+			if (cBbox.Length < 4)
 				return;
 
 			double d2 = cBbox.GetElementAsNumber(0);

@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Win.Aurora
 
 		/// <summary>
 		/// Function-based shading on a packed-int strip surface. Each pixel is mapped into shading
-		/// space and coloured only when it lies inside Domain [xmin xmax ymin ymax]. With fewer
-		/// than four Domain numbers nothing is drawn.
+		/// space and coloured only when it lies inside Domain [xmin xmax ymin ymax]. A missing
+		/// Domain means [0 1 0 1]; with fewer than four Domain numbers nothing is drawn.
 		/// </summary>
 		internal static void CheckStub(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix matrix, int alpha, int conversionMode)
 		{
@@ -136,9 +136,9 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			PdfCosArray domain = shading.CosShading[
 				MivaFen.Core.PdfNames.Domain]
-				as PdfCosArray;
+				as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -194,8 +194,8 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			PdfCosArray domain = shading.CosShading[
 				MivaFen.Core.PdfNames.Domain]
-				as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+				as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1204,9 +1204,9 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			PdfCosArray domain = shading.CosShading[
 				MivaFen.Core.PdfNames.Domain]
-				as PdfCosArray;
+				as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}

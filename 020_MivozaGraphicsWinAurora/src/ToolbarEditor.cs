@@ -67,8 +67,8 @@ namespace Mivoza.Graphics.Win.Aurora
       var inverseMatrix = GetInverseShadingMatrix(shading, matrix);
       if (inverseMatrix == null)
         return;
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
       var xMin = domain.GetElementAsNumber(0);
       var xMax = domain.GetElementAsNumber(1);
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Win.Aurora
       var inverseMatrix = GetInverseShadingMatrix(shading, matrix);
       if (inverseMatrix == null)
         return;
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
       var xMin = domain.GetElementAsNumber(0);
       var xMax = domain.GetElementAsNumber(1);
@@ -834,8 +834,8 @@ namespace Mivoza.Graphics.Win.Aurora
       var inverseMatrix = GetInverseShadingMatrix(shading, matrix);
       if (inverseMatrix == null)
         return;
-      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-      if (domain == null || domain.Length < 4)
+      var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+      if (domain.Length < 4)
         return;
       var xMin = domain.GetElementAsNumber(0);
       var xMax = domain.GetElementAsNumber(1);

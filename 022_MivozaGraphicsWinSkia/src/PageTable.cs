@@ -63,7 +63,8 @@ namespace Mivoza.Graphics.Win.Skia
                 return;
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -108,7 +109,8 @@ namespace Mivoza.Graphics.Win.Skia
                 return;
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -998,7 +1000,8 @@ namespace Mivoza.Graphics.Win.Skia
                 return;
             }
 
-            if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

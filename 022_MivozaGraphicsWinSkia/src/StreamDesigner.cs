@@ -85,9 +85,9 @@ namespace Mivoza.Graphics.Win.Skia
 
             if (inverseMatrix == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double domainMinX = domain.GetElementAsNumber(0);
             double domainMaxX = domain.GetElementAsNumber(1);
@@ -134,9 +134,9 @@ namespace Mivoza.Graphics.Win.Skia
 
             if (inverseMatrix == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double domainMinX = domain.GetElementAsNumber(0);
             double domainMaxX = domain.GetElementAsNumber(1);
@@ -1042,9 +1042,9 @@ namespace Mivoza.Graphics.Win.Skia
 
             if (inverseMatrix == null) { return; }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4) { return; }
+            if (domain.Length < 4) { return; }
 
             double domainMinX = domain.GetElementAsNumber(0);
             double domainMaxX = domain.GetElementAsNumber(1);

@@ -90,10 +90,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
 
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 
-            if ((domain == null) || (domain.Length < 4))
+            if (domain.Length < 4)
 
                 return;
 
@@ -172,11 +172,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 
 
-            if ((domain == null) || (domain.Length < 4))
+            if (domain.Length < 4)
 
                 return;
 
@@ -1399,11 +1399,11 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (transform == null) return;
 
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 
 
-            if ((domain == null) || (domain.Length < 4)) return;
+            if (domain.Length < 4) return;
 
 
 

@@ -93,10 +93,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			// The Domain array must hold xmin, xmax, ymin and ymax; without all four nothing is
-			// painted.
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			// The Domain array holds xmin, xmax, ymin and ymax, [0 1 0 1] when missing; a shorter
+			// array paints nothing.
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -153,8 +153,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1287,8 +1287,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}

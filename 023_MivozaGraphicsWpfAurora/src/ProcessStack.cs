@@ -78,9 +78,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (dataPositions == null || dataPositions.Length < 4)
+            if (dataPositions.Length < 4)
             {
                 return;
             }
@@ -133,9 +133,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (dataPositions == null ||  dataPositions.Length < 4)
+            if (dataPositions.Length < 4)
             {
                 return;
             }
@@ -1126,9 +1126,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray dataPositions = dataPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (dataPositions == null || dataPositions.Length < 4)
+            if (dataPositions.Length < 4)
             {
                 return;
             }

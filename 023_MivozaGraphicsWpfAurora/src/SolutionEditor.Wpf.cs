@@ -18,10 +18,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			}
 
 			// read shading domain
-			Pdf.Core.Cos.PdfCosArray domain = shading.CosShading[Pdf.Core.PdfNames.Domain] as Pdf.Core.Cos.PdfCosArray;
+			Pdf.Core.Cos.PdfCosArray domain = shading.CosShading[Pdf.Core.PdfNames.Domain] as Pdf.Core.Cos.PdfCosArray ?? new Pdf.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
 			// check if domain is correct
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}

@@ -102,9 +102,10 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            // Domain must hold four numbers: xmin, xmax, ymin, ymax. With fewer, nothing is drawn.
-            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            // Domain must hold four numbers: xmin, xmax, ymin, ymax; a missing Domain means 0 1 0 1.
+            // With fewer, nothing is drawn.
+            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -160,8 +161,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -1283,8 +1284,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 return;
             }
 
-            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = windowToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }

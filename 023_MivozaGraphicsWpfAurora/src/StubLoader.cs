@@ -21,8 +21,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (matrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             var x0 = domain.GetElementAsNumber(0);
@@ -69,8 +69,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (matrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             var x0 = domain.GetElementAsNumber(0);
@@ -1058,8 +1058,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (matrix == null)
                 return;
 
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             var x0 = domain.GetElementAsNumber(0);
