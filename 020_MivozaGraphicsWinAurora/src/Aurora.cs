@@ -261,12 +261,22 @@ namespace Mivoza.Graphics.Win.Aurora
             // Convert the color components that define a color
             // in the shading's color space to RGB
             var rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
                 // If the shading has a function, then it has
-                // only one color component. We must use
-                // the last function.
-                components = functions[functions.Length - 1].Calculate(components);
+                // only one color component.
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one color
+                // component each.
+                var input = components;
+                components = new double[functions.Length];
+                for (index = 0; index < functions.Length; index++)
+                {
+                    components[index] = functions[index].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
             // The colour space yields bytes 0 to 255, which are scaled to the 0 to 1 range that

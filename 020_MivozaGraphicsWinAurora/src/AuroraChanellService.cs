@@ -204,8 +204,9 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Scales a raw sample linearly onto the Decode range. With 8 bits, 0 maps to xMin and
             // 255 to xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            double maxValue = maxCoordinate == -1 ? uint.MaxValue : (double)maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -226,8 +227,21 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (functions.Length != 0)
             {
-                // Only the last function is evaluated, and its output replaces the decoded values.
-                values = functions[functions.Length - 1].Calculate(values);
+                // A single function yields all components; otherwise each function yields one
+                // component. The outputs replace the decoded values.
+                if (functions.Length == 1)
+                {
+                    values = functions[0].Calculate(values);
+                }
+                else
+                {
+                    double[] results = new double[functions.Length];
+                    for (i = 0; i < functions.Length; i++)
+                    {
+                        results[i] = functions[i].Calculate(values)[0];
+                    }
+                    values = results;
+                }
             }
 
             colorSpace.ConvertToRgb(values, 0, RGB, 0, count);

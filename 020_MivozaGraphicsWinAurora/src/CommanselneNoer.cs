@@ -189,9 +189,16 @@ namespace Mivoza.Graphics.Win.Aurora
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied to the decoded value.
-            if (functions.Length != 0)
-                tempColor = functions[functions.Length - 1].Calculate(tempColor);
+            // One function gives all components; an array gives one component per function.
+            if (functions.Length == 1)
+                tempColor = functions[0].Calculate(tempColor);
+            else if (functions.Length != 0)
+            {
+                double[] input = tempColor;
+                tempColor = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                    tempColor[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(tempColor, 0, rgb, 0, flag);
             r = rgb[0] / 255.0;

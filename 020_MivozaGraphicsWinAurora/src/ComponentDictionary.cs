@@ -108,8 +108,17 @@ class ComponentDictionary
 		}
 
 		byte[] rgb = new byte[3];
-		if (root_user_data.Length > 0)
-			a_comps = root_user_data[root_user_data.Length - 1].Calculate(a_comps);
+		if (root_user_data.Length == 1)
+			a_comps = root_user_data[0].Calculate(a_comps);
+		else if (root_user_data.Length > 1)
+		{
+			double[] input = a_comps;
+			a_comps = new double[root_user_data.Length];
+			for (i = 0; i < root_user_data.Length; i++)
+			{
+				a_comps[i] = root_user_data[i].Calculate(input)[0];
+			}
+		}
 		address_set.ConvertToRgb(a_comps, 0, rgb, 0, id_initialized_arg);
 		previous_font_arg = rgb[0] / 255.0;
 		container_token_arg = rgb[1] / 255.0;

@@ -80,7 +80,7 @@ namespace Mivoza.Graphics.Win.Aurora
             if (this.componentCount > 8)
                 return false;
 
-            // With functions, each vertex carries one value, which the last function maps to
+            // With functions, each vertex carries one value, which the functions map to
             // color.
             if (shading.Functions.Length != 0) this.componentCount = 1;
 
@@ -148,9 +148,19 @@ namespace Mivoza.Graphics.Win.Aurora
 
             var rgb = new Byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length != 0)
+            {
+                var input = components;
+                components = new double[this.functions.Length];
+
+                for (index = 0; index < this.functions.Length; index++)
+                {
+                    components[index] = this.functions[index].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -173,11 +173,21 @@ namespace Mivoza.Graphics.Win.Aurora
 
             byte[] output = new byte[3];
 
-            // With functions, the single decoded value is passed through the last function before
-            // colour conversion.
-            if (this.functions.Length != 0)
+            // With functions, the single decoded value is passed through the functions before
+            // colour conversion: one function gives the whole colour, otherwise function i gives
+            // component i.
+            if (this.functions.Length == 1)
             {
-                values = this.functions[this.functions.Length - 1].Calculate(values);
+                values = this.functions[0].Calculate(values);
+            }
+            else if (this.functions.Length > 1)
+            {
+                double[] input = values;
+                values = new double[this.functions.Length];
+                for (index = 0; index < this.functions.Length; index++)
+                {
+                    values[index] = this.functions[index].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(values, 0, output, 0, colorComponentCount);

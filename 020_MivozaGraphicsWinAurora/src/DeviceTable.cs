@@ -116,10 +116,19 @@ internal class DeviceTable
         
         byte[] rgb = new byte[3];
         
-        if (this.functions.Length > 0)
+        if (this.functions.Length == 1)
         {
-            // Only the last function is evaluated on the decoded components.
-            color = this.functions[this.functions.Length - 1].Calculate(color);
+            color = this.functions[0].Calculate(color);
+        }
+        else if (this.functions.Length > 1)
+        {
+            // Each function gives one component from the decoded value.
+            double[] input = color;
+            color = new double[this.functions.Length];
+            for (i = 0; i < this.functions.Length; i++)
+            {
+                color[i] = this.functions[i].Calculate(input)[0];
+            }
         }
 
         this.colorSpace.ConvertToRgb(color, 0, rgb, 0, count);

@@ -124,10 +124,19 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied to the parametric values.
-                parametricComponents = functions[functions.Length - 1].Calculate(parametricComponents);
+                parametricComponents = functions[0].Calculate(parametricComponents);
+            }
+            else if (functions.Length > 1)
+            {
+                // Each function in the array gives one colour component from the parametric value.
+                double[] input = parametricComponents;
+                parametricComponents = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    parametricComponents[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(parametricComponents, 0, rgb, 0, colorComponentCount);

@@ -133,11 +133,20 @@ namespace Mivoza.Graphics.Win.Aurora
 				components[i] = this.componentMin[i] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (this.functions.Length != 0)
+			if (this.functions.Length == 1)
 			{
-				// Only the last function is applied, and its output replaces the decoded
+				components = this.functions[0].Calculate(components);
+			}
+			else if (this.functions.Length > 1)
+			{
+				// Each function gives one component, and the outputs replace the decoded
 				// components.
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				double[] input = components;
+				components = new double[this.functions.Length];
+				for (int i = 0; i < this.functions.Length; i++)
+				{
+					components[i] = this.functions[i].Calculate(input)[0];
+				}
 			}
 			this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = (double)rgb[0] / 255.0;

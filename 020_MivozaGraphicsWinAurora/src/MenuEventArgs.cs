@@ -228,12 +228,30 @@ namespace Mivoza.Graphics.Win.Aurora
 
 
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 
 			{
 
-				// Only the last function is applied to the values.
-				values = functions[functions.Length - 1].Calculate(values);
+				values = functions[0].Calculate(values);
+
+			}
+
+			else if (functions.Length > 1)
+
+			{
+
+				// Each function gives one component from the values.
+				var input = values;
+
+				values = new double[functions.Length];
+
+				for (index = 0; index < functions.Length; index++)
+
+				{
+
+					values[index] = functions[index].Calculate(input)[0];
+
+				}
 
 			}
 

@@ -147,10 +147,19 @@ namespace Mivoza.Graphics.Win.Aurora
 
             var rgb = new byte[3];
 
-            // Only the last function is applied to the components.
-            if (this.functions.Length != 0)
+            // A single function gives all components; otherwise each function gives one component.
+            if (this.functions.Length == 1)
             {
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length != 0)
+            {
+                var outputs = new double[this.functions.Length];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    outputs[i] = this.functions[i].Calculate(components)[0];
+                }
+                components = outputs;
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

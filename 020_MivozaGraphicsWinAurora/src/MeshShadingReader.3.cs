@@ -134,10 +134,19 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			byte[] ri = new byte[3];
 
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function in the array is evaluated.
-				rgbColor = functions[functions.Length - 1].Calculate(rgbColor);
+				rgbColor = functions[0].Calculate(rgbColor);
+			}
+			else if (functions.Length > 1)
+			{
+				// An array of functions gives one component each.
+				double[] outputs = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					outputs[i] = functions[i].Calculate(rgbColor)[0];
+				}
+				rgbColor = outputs;
 			}
 
 			colorSpace.ConvertToRgb(rgbColor, 0, ri, 0, colorConversion);

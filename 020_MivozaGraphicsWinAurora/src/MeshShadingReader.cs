@@ -123,10 +123,19 @@ namespace Mivoza.Graphics.Win.Aurora
                 array[num] = this.componentMin[num] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[num] - this.componentMin[num]) / (double)this.maxComponentValue;
             }
             byte[] array2 = new byte[3];
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied, and its output replaces the component values.
-                array = this.functions[this.functions.Length - 1].Calculate(array);
+                array = this.functions[0].Calculate(array);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // Each function of an array gives one component, and the outputs replace the component values.
+                double[] array3 = new double[this.functions.Length];
+                for (num = 0; num < this.functions.Length; num++)
+                {
+                    array3[num] = this.functions[num].Calculate(array)[0];
+                }
+                array = array3;
             }
             this.colorSpace.ConvertToRgb(array, 0, array2, 0, count);
             red = (double)array2[0] / 255.0;

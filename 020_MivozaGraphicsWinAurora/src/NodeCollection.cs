@@ -191,11 +191,21 @@ namespace Mivoza.Graphics.Win.Aurora
 
             byte[] byteBuffer = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated, and its output replaces the component
+                // A single function gives all components, and its output replaces the component
                 // values before conversion.
-                doubleBuffer = functions[functions.Length - 1].Calculate(doubleBuffer);
+                doubleBuffer = functions[0].Calculate(doubleBuffer);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component per function.
+                double[] outputBuffer = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    outputBuffer[i] = functions[i].Calculate(doubleBuffer)[0];
+                }
+                doubleBuffer = outputBuffer;
             }
 
             colorSpace.ConvertToRgb(doubleBuffer, 0, byteBuffer, 0, conversionMode);

@@ -99,10 +99,19 @@ namespace Mivoza.Graphics.Win.Aurora
 				components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponent;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function in the array is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				// An array of functions gives one component each.
+				double[] outputs = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					outputs[i] = functions[i].Calculate(components)[0];
+				}
+				components = outputs;
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionOptions);
 			red = rgb[0] / 255d;

@@ -120,10 +120,19 @@ namespace Mivoza.Graphics.Win.Aurora
             }
             var black = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the decoded values.
-                node = functions[functions.Length - 1].Calculate(node);
+                node = functions[0].Calculate(node);
+            }
+            else if (functions.Length != 0)
+            {
+                // Each function of an array gives one component from the decoded values.
+                var outputs = new double[functions.Length];
+                for (i = 0; i < functions.Length; ++i)
+                {
+                    outputs[i] = functions[i].Calculate(node)[0];
+                }
+                node = outputs;
             }
 
             colorSpace.ConvertToRgb(node, 0, black, 0, count);

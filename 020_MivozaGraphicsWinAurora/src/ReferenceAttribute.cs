@@ -123,8 +123,15 @@ namespace Mivoza.Graphics.Win.Aurora
             
             byte[] colDest = new byte[3];
 
-            if (FUNCTIONS.Length > 0)
-                col = FUNCTIONS[FUNCTIONS.Length - 1].Calculate(col);
+            if (FUNCTIONS.Length == 1)
+                col = FUNCTIONS[0].Calculate(col);
+            else if (FUNCTIONS.Length > 1)
+            {
+                double[] outputs = new double[FUNCTIONS.Length];
+                for (i = 0; i < FUNCTIONS.Length; ++i)
+                    outputs[i] = FUNCTIONS[i].Calculate(col)[0];
+                col = outputs;
+            }
 
             COLOR_SPACE.ConvertToRgb(col, 0, colDest, 0, n);
 

@@ -119,10 +119,19 @@ namespace Mivoza.Graphics.Win.Aurora
 			}
 
 			byte[] comp = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function in the array is evaluated.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 1)
+			{
+				// An array of functions gives one component each.
+				double[] outputs = new double[functions.Length];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					outputs[i] = functions[i].Calculate(components)[0];
+				}
+				components = outputs;
 			}
 
 			colorSpace.ConvertToRgb(components, 0, comp, 0, idx);

@@ -206,10 +206,19 @@ namespace Mivoza.Graphics.Win.Aurora
 				colors[i] = this.componentMin[i] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponent;
 			}
 			byte[] buffer = new byte[3];
-			if ((int)this.functions.Length != 0)
+			if ((int)this.functions.Length == 1)
 			{
-				// Only the last function is evaluated, and its output replaces the decoded inputs.
-				colors = this.functions[(int)this.functions.Length - 1].Calculate(colors);
+				colors = this.functions[0].Calculate(colors);
+			}
+			else if ((int)this.functions.Length != 0)
+			{
+				// Each function of an array gives one component, and the outputs replace the decoded inputs.
+				double[] outputs = new double[(int)this.functions.Length];
+				for (i = 0; i < (int)this.functions.Length; i++)
+				{
+					outputs[i] = this.functions[i].Calculate(colors)[0];
+				}
+				colors = outputs;
 			}
 			this.colorSpace.ConvertToRgb(colors, 0, buffer, 0, colorCount);
 			// Converts the 0..255 bytes from the colour space into 0..1, so 255 becomes 1.0.

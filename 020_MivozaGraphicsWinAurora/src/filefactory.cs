@@ -140,10 +140,19 @@ namespace Mivoza.Graphics.Win.Aurora
 			{
 				this.colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			}
+			else if (this.functions.Length == 1)
+			{
+				this.colorSpace.ConvertToRgb(this.functions[0].Calculate(components), 0, rgb, 0, count);
+			}
 			else
 			{
-				// Only the last function is applied to the components.
-				this.colorSpace.ConvertToRgb(this.functions[this.functions.Length - 1].Calculate(components), 0, rgb, 0, count);
+				// An array of functions gives one component each.
+				double[] outputs = new double[this.functions.Length];
+				for (int i = 0; i < this.functions.Length; i++)
+				{
+					outputs[i] = this.functions[i].Calculate(components)[0];
+				}
+				this.colorSpace.ConvertToRgb(outputs, 0, rgb, 0, count);
 			}
 
 			red = rgb[0] / 255.0;

@@ -118,8 +118,15 @@ namespace Mivoza.Graphics.Win.Skia
             }
 
             byte[] nextMessage = new byte[3];
-            if (nodeAvailable.Length != 0)
-                lineAvailable = nodeAvailable[nodeAvailable.Length - 1].Calculate(lineAvailable);
+            if (nodeAvailable.Length == 1)
+                lineAvailable = nodeAvailable[0].Calculate(lineAvailable);
+            else if (nodeAvailable.Length != 0)
+            {
+                double[] input = lineAvailable;
+                lineAvailable = new double[nodeAvailable.Length];
+                for (lastCaption = 0; lastCaption < nodeAvailable.Length; lastCaption++)
+                    lineAvailable[lastCaption] = nodeAvailable[lastCaption].Calculate(input)[0];
+            }
 
             previousId.ConvertToRgb(lineAvailable, 0, nextMessage, 0, keywordsID);
 

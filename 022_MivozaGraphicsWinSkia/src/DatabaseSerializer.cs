@@ -141,9 +141,18 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[functions.Length];
+                for (int i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, numComps);

@@ -95,8 +95,14 @@ namespace Mivoza.Graphics.Win.Skia
 			var components = new double[8];
 			for (i = 0; i < componentCount; i++) components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponent;
 			var rgb = new byte[3];
-			// Only the last function is applied.
-			if (functions.Length != 0) components = functions[functions.Length - 1].Calculate(components);
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1) components = functions[0].Calculate(components);
+			else if (functions.Length != 0)
+			{
+				var input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++) components[i] = functions[i].Calculate(input)[0];
+			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, renderingIntent);
 			r = rgb[0] / 255.0;
 			g = rgb[1] / 255.0;

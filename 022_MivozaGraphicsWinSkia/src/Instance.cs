@@ -491,11 +491,19 @@ namespace Mivoza.Graphics.Win.Skia
             }
             Byte[] rgb = new byte[3];
 
-            if (currentReason.Length != 0)
+            if (currentReason.Length == 1)
             {
-                // Only the last function in the array is evaluated. Its output replaces the raw
-                // components before colour conversion.
-                components = currentReason[currentReason.Length - 1].Calculate(components);
+                components = currentReason[0].Calculate(components);
+            }
+            else if (currentReason.Length != 0)
+            {
+                // An array of functions gives one component each, before colour conversion.
+                Double[] input = components;
+                components = new Double[currentReason.Length];
+                for (currentElementIndex = 0; currentElementIndex < currentReason.Length; currentElementIndex++)
+                {
+                    components[currentElementIndex] = currentReason[currentElementIndex].Calculate(input)[0];
+                }
             }
 
             nextFilter.ConvertToRgb(components, 0, rgb, 0, componentCount);

@@ -130,11 +130,19 @@ namespace Mivoza.Graphics.Win.Skia
 
             var buffer = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated, and its output replaces the component
-                // values.
-                dArray = functions[functions.Length - 1].Calculate(dArray);
+                dArray = functions[0].Calculate(dArray);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = dArray;
+                dArray = new double[functions.Length];
+                for (var i = 0; i < functions.Length; i++)
+                {
+                    dArray[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(dArray, 0, buffer, 0, count);

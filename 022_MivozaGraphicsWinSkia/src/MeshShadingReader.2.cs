@@ -116,10 +116,19 @@ namespace Mivoza.Graphics.Win.Skia
 				values[i] = colorMin[i] + reader.ReadBits(bitsPerComponent) * (colorMax[i] - colorMin[i]) / componentMax;
 
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied to the values.
-				values = functions[functions.Length - 1].Calculate(values);
+				values = functions[0].Calculate(values);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = values;
+				values = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					values[i] = functions[i].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(values, 0, rgb, 0, conversionParameter);

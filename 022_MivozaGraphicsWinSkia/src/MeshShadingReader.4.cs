@@ -110,9 +110,18 @@ namespace Mivoza.Graphics.Win.Skia
 			}
 
 			var rgb = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 0)
+			{
+				var input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -134,10 +134,19 @@ namespace Mivoza.Graphics.Win.Skia
             }
 
             byte[] numArray1 = new byte[3];
-            // Only the last function is applied.
-            if (functions.Length != 0)
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1)
             {
-                numArray = functions[functions.Length - 1].Calculate(numArray);
+                numArray = functions[0].Calculate(numArray);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = numArray;
+                numArray = new double[functions.Length];
+                for (index = 0; index < functions.Length; ++index)
+                {
+                    numArray[index] = functions[index].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(numArray, 0, numArray1, 0, colorCount);

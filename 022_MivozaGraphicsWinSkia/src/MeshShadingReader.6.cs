@@ -97,10 +97,19 @@ namespace Mivoza.Graphics.Win.Skia
 				values[i] = this.componentMin[i] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (this.functions.Length != 0)
+			if (this.functions.Length == 1)
 			{
-				// Only the last function is applied.
-				values = this.functions[this.functions.Length - 1].Calculate(values);
+				values = this.functions[0].Calculate(values);
+			}
+			else if (this.functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = values;
+				values = new double[this.functions.Length];
+				for (int i = 0; i < this.functions.Length; i++)
+				{
+					values[i] = this.functions[i].Calculate(input)[0];
+				}
 			}
 			this.colorSpace.ConvertToRgb(values, 0, rgb, 0, color_components);
 			r = (double)rgb[0] / 255.0;

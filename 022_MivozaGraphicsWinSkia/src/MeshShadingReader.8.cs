@@ -107,8 +107,14 @@ namespace Mivoza.Graphics.Win.Skia
                 components[i] = componentMin[i] + reader.ReadBits(this.bitsPerComponent) * (componentMax[i] - componentMin[i]) / this.maxComponent;
 
             byte[] rgb = new byte[3];
-            // Only the last function is evaluated.
-            if (functions.Length != 0) components = functions[functions.Length - 1].Calculate(components);
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1) components = functions[0].Calculate(components);
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++) components[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
             r = rgb[0] / 255.0;

@@ -155,10 +155,19 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied to the components.
-            if (functions.Length != 0)
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[functions.Length];
+                for (componentIndex = 0; componentIndex < functions.Length; ++componentIndex)
+                {
+                    components[componentIndex] = functions[componentIndex].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -101,8 +101,15 @@ namespace Mivoza.Graphics.Win.Skia
             for (i = 0; i < this.colorComponentCount; i++)
                 components[i] = this.componentMin[i] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / this.maxComponent;
             byte[] rgb = new byte[3];
-            if (this.functions.Length > 0)
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+            if (this.functions.Length == 1)
+                components = this.functions[0].Calculate(components);
+            else if (this.functions.Length > 0)
+            {
+                double[] input = components;
+                components = new double[this.functions.Length];
+                for (i = 0; i < this.functions.Length; i++)
+                    components[i] = this.functions[i].Calculate(input)[0];
+            }
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
             r = rgb[0] / 255d;
             g = rgb[1] / 255d;

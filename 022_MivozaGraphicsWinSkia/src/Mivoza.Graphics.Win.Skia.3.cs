@@ -450,10 +450,19 @@ namespace Mivoza.Graphics.Win.Skia
             }
 
             var rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the parametric value.
-                netFirstColor = functions[functions.Length - 1].Calculate(netFirstColor);
+                netFirstColor = functions[0].Calculate(netFirstColor);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                var input = netFirstColor;
+                netFirstColor = new double[functions.Length];
+                for (y = 0; y < functions.Length; y++)
+                {
+                    netFirstColor[y] = functions[y].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(netFirstColor, 0, rgb, 0, count);

@@ -555,10 +555,19 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] rgb = new byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function in the array is evaluated.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                var input = components;
+                components = new double[this.functions.Length];
+                for (component = 0; component < this.functions.Length; component++)
+                {
+                    components[component] = this.functions[component].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorComponentCount);

@@ -114,10 +114,19 @@ namespace Mivoza.Graphics.Win.Skia
                 array[i] = componentMin[i] + (reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i])) / maxComponent;
             }
             byte[] components = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the decoded value.
-                array = functions[functions.Length - 1].Calculate(array);
+                array = functions[0].Calculate(array);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = array;
+                array = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    array[i] = functions[i].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(array, 0, components, 0, colorComponentCount);
             red = (double)components[0] / 255.0;

@@ -132,9 +132,16 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] colorsRgb = new byte[3];
 
-            // Only the last function is applied to the component values.
-            if (functions.Length > 0)
-                v = functions[functions.Length - 1].Calculate(v);
+            // One function gives all component values; an array gives one function per component.
+            if (functions.Length == 1)
+                v = functions[0].Calculate(v);
+            else if (functions.Length > 0)
+            {
+                double[] input = v;
+                v = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                    v[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(v, 0, colorsRgb, 0, colorCount);
 

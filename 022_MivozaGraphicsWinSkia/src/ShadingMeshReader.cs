@@ -106,10 +106,16 @@ namespace Mivoza.Graphics.Win.Skia {
             }
 
             var rgb = new byte[3];
-            if (functions.Length != 0) {
-                // Only the last function is applied, and its output replaces the decoded
-                // components.
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1) {
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0) {
+                // An array of functions gives one component each.
+                var input = components;
+                components = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++) {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -145,10 +145,19 @@ namespace Mivoza.Graphics.Win.Skia
 
             byte[] rgb = new byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied to the parameter.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = components;
+                components = new double[this.functions.Length];
+                for (index = 0; index < this.functions.Length; index++)
+                {
+                    components[index] = this.functions[index].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, pixelCount);

@@ -115,9 +115,18 @@ namespace Mivoza.Graphics.Win.Skia
 				components[i] = this.componentMin[i] + (reader.ReadBits(this.bitsPerComponent) * (componentMax[i] - this.componentMin[i]) / maxComponent);
 			}
 			var rgbComponents = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				var input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgbComponents, 0, (int)colorComponentCount);
 			r = (double)rgbComponents[0] / 0xFF;

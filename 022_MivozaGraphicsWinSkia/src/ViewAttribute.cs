@@ -160,10 +160,19 @@ namespace Mivoza.Graphics.Win.Skia
 										 (componentMax[i] - componentMin[i]) / maxComponent;
 			}
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied to the component values.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);

@@ -589,10 +589,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				array[num] = componentMin[num] + (double)reader.ReadBits(bitsPerComponent) * (componentMax[num] - componentMin[num]) / (double)componentRange;
 			}
 			byte[] array2 = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied to the decoded components.
-				array = functions[functions.Length - 1].Calculate(array);
+				array = functions[0].Calculate(array);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = array;
+				array = new double[functions.Length];
+				for (num = 0; num < functions.Length; num++)
+				{
+					array[num] = functions[num].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(array, 0, array2, 0, count);
 			// Channels are returned in the 0..1 range.

@@ -120,10 +120,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             byte[] output_rgb = new byte[3];
 
-            // The last function turns the parametric value into colour-space components.
-            if (functions.Length > 0)
+            // One function turns the parametric value into colour-space components; an array of
+            // functions gives one component each.
+            if (functions.Length == 1)
             {
-                input_values = functions[functions.Length - 1].Calculate(input_values);
+                input_values = functions[0].Calculate(input_values);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] parametric_values = input_values;
+                input_values = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    input_values[i] = functions[i].Calculate(parametric_values)[0];
+                }
             }
 
             // The colour space returns bytes, so each channel is divided by 255 to get 0 to 1.

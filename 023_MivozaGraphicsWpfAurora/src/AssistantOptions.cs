@@ -87,10 +87,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				array[i] = this.componentMin[i] + (double)this.bitStreamReader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponentValue;
 			}
 			byte[] array2 = new byte[3];
-			if (this.functions.Length != 0)
+			if (this.functions.Length == 1)
 			{
-				// Only the last function is applied to the decoded values.
-				array = this.functions[this.functions.Length - 1].Calculate(array);
+				array = this.functions[0].Calculate(array);
+			}
+			else if (this.functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = array;
+				array = new double[this.functions.Length];
+				for (int i = 0; i < this.functions.Length; i++)
+				{
+					array[i] = this.functions[i].Calculate(input)[0];
+				}
 			}
 			this.colorSpace.ConvertToRgb(array, 0, array2, 0, format);
 			r = (double)array2[0] / 255.0;

@@ -115,10 +115,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 components[i] = componentLow[i] + reader.ReadBits(bitsPerComponent) * (componentHigh[i] - componentLow[i]) / componentMax;
             }
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the components.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = components;
+                components = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
             red = rgb[0] / 255.0;

@@ -121,11 +121,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 array[i] = this.componentMin[i] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponentValue;
             }
             byte[] array2 = new byte[3];
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied, and its output replaces the decoded values
-                // before RGB conversion.
-                array = this.functions[this.functions.Length - 1].Calculate(array);
+                // A single function's output replaces the decoded values before RGB conversion.
+                array = this.functions[0].Calculate(array);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = array;
+                array = new double[this.functions.Length];
+                for (int i = 0; i < this.functions.Length; i++)
+                {
+                    array[i] = this.functions[i].Calculate(input)[0];
+                }
             }
             this.colorSpace.ConvertToRgb(array, 0, array2, 0, colorCount);
             // RGB bytes become fractions in 0..1, e.g. 255 gives 1.0.

@@ -57,8 +57,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return false;
 			}
 
-			// With functions present each vertex carries a single parametric value, which the last
-			// function expands into colour components.
+			// With functions present each vertex carries a single parametric value, which the
+			// functions expand into colour components.
 			if (shading.Functions.Length != 0)
 			{
 				componentCount = 1;
@@ -122,9 +122,18 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			}
 
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[functions.Length];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

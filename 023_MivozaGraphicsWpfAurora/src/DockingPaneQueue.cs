@@ -125,10 +125,19 @@ internal class DockingPaneQueue
             array[i] = lineID[i] + (double)currentOptions.ReadBits(this.userDataSet) * (rootUri[i] - lineID[i]) / (double)previousLog;
         }
         byte[] array2 = new byte[3];
-        if (previousVersion.Length != 0)
+        if (previousVersion.Length == 1)
         {
-            // Only the last function in the array is applied to the component values.
-            array = previousVersion[previousVersion.Length - 1].Calculate(array);
+            array = previousVersion[0].Calculate(array);
+        }
+        else if (previousVersion.Length != 0)
+        {
+            // An array of functions gives one component value each.
+            double[] input = array;
+            array = new double[previousVersion.Length];
+            for (i = 0; i < previousVersion.Length; i++)
+            {
+                array[i] = previousVersion[i].Calculate(input)[0];
+            }
         }
         childCategory.ConvertToRgb(array, 0, array2, 0, generatorID);
         lastPropStore = (double)(int)array2[0] / 255.0;

@@ -162,11 +162,21 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             byte[] rgb = new byte[3];
 
-            if (this.functions.Length > 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied, and its output replaces the decoded
-                // components before colour conversion.
-                comp = this.functions[this.functions.Length - 1].Calculate(comp);
+                // A single function's output replaces the decoded components before colour
+                // conversion.
+                comp = this.functions[0].Calculate(comp);
+            }
+            else if (this.functions.Length > 1)
+            {
+                // An array of functions gives one component each.
+                double[] input = comp;
+                comp = new double[this.functions.Length];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    comp[i] = this.functions[i].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(comp, 0, rgb, 0, colorComponentCount);

@@ -104,9 +104,15 @@ namespace Mivoza.Graphics.Wpf.Aurora {
                 components[i] = decodeMin[i] + reader.ReadBits(bitsPerComponent) * (decodeMax[i] - decodeMin[i]) / componentMax;
             }
             byte[] rgb = new byte[3];
-            if (functions.Length != 0) {
-                // Only the last function in the array is applied to the components.
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1) {
+                components = functions[0].Calculate(components);
+            } else if (functions.Length != 0) {
+                // An array of functions gives one component each.
+                double[] input = components;
+                components = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++) {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
             // The converter writes whole bytes, so each channel is quantised to one of 256 steps
             // before scaling back to 0..1.

@@ -149,10 +149,20 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
       byte[] rgb = new byte[3];
 
-      if (functions.Length != 0)
+      if (functions.Length == 1)
       {
-        // Only the last function is evaluated, on the decoded parametric value.
-        components = functions[functions.Length - 1].Calculate(components);
+        components = functions[0].Calculate(components);
+      }
+      else if (functions.Length != 0)
+      {
+        // An array of functions gives one component each, all evaluated on the decoded
+        // parametric value.
+        double[] input = components;
+        components = new double[functions.Length];
+        for (i = 0; i < functions.Length; i++)
+        {
+          components[i] = functions[i].Calculate(input)[0];
+        }
       }
 
       colorSpace.ConvertToRgb(components, 0, rgb, 0, count);

@@ -133,9 +133,18 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				components[num] = this.componentMin[num] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[num] - this.componentMin[num]) / (double)this.maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (this.functions.Length != 0)
+			if (this.functions.Length == 1)
 			{
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				components = this.functions[0].Calculate(components);
+			}
+			else if (this.functions.Length != 0)
+			{
+				double[] results = new double[this.functions.Length];
+				for (num = 0; num < this.functions.Length; num++)
+				{
+					results[num] = this.functions[num].Calculate(components)[0];
+				}
+				components = results;
 			}
 			this.colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionMode);
 			// Bytes 0..255 become 0..1, so 255 becomes 1.0.

@@ -912,10 +912,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			byte[] colorComponents = new byte[3];
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function in the array is evaluated.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// Each function in the array gives one colour component.
+				double[] results = new double[functions.Length];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					results[i] = functions[i].Calculate(components)[0];
+				}
+				components = results;
 			}
 
 			colorSpace.ConvertToRgb(components, 0, colorComponents, 0, count);

@@ -114,8 +114,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 components[i] = cMin[i] + dataStream.ReadBits(bitsPerComponent) * (cScale[i] - cMin[i]) / componentMax;
             }
             byte[] rgb = new byte[3];
-            if (functions.Length > 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1) {
+                double[] results = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                    results[i] = functions[i].Calculate(components)[0];
+                components = results;
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, alpha);
             // The converter yields bytes 0..255, which are scaled here to 0..1.

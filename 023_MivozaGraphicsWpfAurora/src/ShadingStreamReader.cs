@@ -115,10 +115,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				array[num] = this._ColorComponentMin[num] + (double)this._StreamReader.ReadBits(this._NumberOfBitsPerComponent) * (this._ColorComponentMax[num] - this._ColorComponentMin[num]) / (double)this._BitsPerComponent;
 			}
 			byte[] array2 = new byte[3];
-			if (this._Functions.Length > 0)
+			if (this._Functions.Length == 1)
 			{
-				// Only the last function in the array is evaluated.
-				array = this._Functions[this._Functions.Length - 1].Calculate(array);
+				array = this._Functions[0].Calculate(array);
+			}
+			else if (this._Functions.Length > 1)
+			{
+				// Each function in the array gives one colour component.
+				double[] results = new double[this._Functions.Length];
+				for (num = 0; num < this._Functions.Length; num++)
+				{
+					results[num] = this._Functions[num].Calculate(array)[0];
+				}
+				array = results;
 			}
 			this._ColorSpace.ConvertToRgb(array, 0, array2, 0, numberOfColorComponents);
 			red = (double)array2[0] / 255.0;

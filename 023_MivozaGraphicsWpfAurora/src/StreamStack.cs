@@ -122,8 +122,15 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			byte[] bytes = new byte[3];
 
-			if (pdfFunctions.Length > 0)
-				vals = pdfFunctions[pdfFunctions.Length - 1].Calculate(vals);
+			if (pdfFunctions.Length == 1)
+				vals = pdfFunctions[0].Calculate(vals);
+			else if (pdfFunctions.Length > 1)
+			{
+				double[] results = new double[pdfFunctions.Length];
+				for (int i = 0; i < pdfFunctions.Length; i++)
+					results[i] = pdfFunctions[i].Calculate(vals)[0];
+				vals = results;
+			}
 
 			colorSpace.ConvertToRgb(vals, 0, bytes, 0, colorComponentCount);
 

@@ -138,10 +138,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 array[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
             }
             byte[] array2 = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated.
-                array = functions[functions.Length - 1].Calculate(array);
+                array = functions[0].Calculate(array);
+            }
+            else if (functions.Length != 0)
+            {
+                // Each function gives one colour component.
+                double[] results = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    results[i] = functions[i].Calculate(array)[0];
+                }
+                array = results;
             }
             colorSpace.ConvertToRgb(array, 0, array2, 0, colorCount);
             red = array2[0] / 255.0;

@@ -139,10 +139,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             byte[] rgba = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function's output is used as the colour.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // Each function's output gives one colour component.
+                double[] results = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    results[i] = functions[i].Calculate(components)[0];
+                }
+                components = results;
             }
 
             colorSpace.ConvertToRgb(components, 0, rgba, 0, nColorComps);

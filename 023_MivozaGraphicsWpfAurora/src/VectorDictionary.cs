@@ -120,10 +120,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				components[i] = componentDecodeMin[i] + (double)reader.ReadBits(bitsPerComponent) * (componentDecodeMax[i] - componentDecodeMin[i]) / (double)componentMax;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is evaluated.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// Each function gives one colour component.
+				double[] results = new double[functions.Length];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					results[i] = functions[i].Calculate(components)[0];
+				}
+				components = results;
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			red = (double)(int)rgb[0] / 255.0;
