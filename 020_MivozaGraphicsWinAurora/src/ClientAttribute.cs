@@ -112,8 +112,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// This maps the raw value linearly: 0 gives xMin and maxCoordinateValue gives xMax.
 			// Example: with 8 bits and a range of 0 to 255, raw 128 gives 128.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -131,8 +131,22 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			if (functions.Length > 0)
 			{
-				// Only the last function is applied.
-				functionsInput = functions[functions.Length - 1].Calculate(functionsInput);
+				// A single function gives all components; otherwise each function gives one component.
+				if (functions.Length == 1)
+				{
+					functionsInput = functions[0].Calculate(functionsInput);
+				}
+				else
+				{
+					double[] functionsOutput = new double[functions.Length];
+
+					for (i = 0; i < functions.Length; i++)
+					{
+						functionsOutput[i] = functions[i].Calculate(functionsInput)[0];
+					}
+
+					functionsInput = functionsOutput;
+				}
 			}
 
 			colorSpace.ConvertToRgb(functionsInput, 0, colorBytes, 0, colorCount);
