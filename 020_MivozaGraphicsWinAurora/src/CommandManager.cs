@@ -69,7 +69,7 @@ namespace Mivoza.Graphics.Win.Aurora
             if (ps.Functions.Length > 0)
             {
                 // A shading with functions carries one parametric value per vertex, so only one
-                // component is read and decoded before the last function maps it to colour
+                // component is read and decoded before the functions map it to colour
                 // components.
                 componentCount = 1;
             }
@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Maps the raw integer linearly into the decode range, e.g. with 8 bits a raw 255
             // gives xmax and 0 gives xmin.
-            x = xmin + reader.ReadBits(coordinateBits) * (xmax - xmin) / maxCoordinate;
-            y = ymin + reader.ReadBits(coordinateBits) * (ymax - ymin) / maxCoordinate;
+            x = xmin + (uint)reader.ReadBits(coordinateBits) * (xmax - xmin) / (uint)maxCoordinate;
+            y = ymin + (uint)reader.ReadBits(coordinateBits) * (ymax - ymin) / (uint)maxCoordinate;
         }
 
         // reads a color
@@ -133,8 +133,17 @@ namespace Mivoza.Graphics.Win.Aurora
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length > 0)
-                c = functions[functions.Length - 1].Calculate(c);
+            if (functions.Length == 1)
+                c = functions[0].Calculate(c);
+            else if (functions.Length > 1)
+            {
+                double t = c[0];
+                c = new double[functions.Length];
+                for (i = 0; i < functions.Length; ++i)
+                {
+                    c[i] = functions[i].Calculate(new double[] { t })[0];
+                }
+            }
             csc.ConvertToRgb(c, 0, rgb, 0, hints);
 
             // Scales the 0..255 RGB bytes to the 0..1 range.
