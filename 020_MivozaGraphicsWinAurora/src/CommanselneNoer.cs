@@ -175,8 +175,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Maps a raw value linearly into the Decode range. With 16 bits, 0 to 100 and a raw
             // value of 32768, x is about 50.0.
-            x = (xMin ) + (reader.ReadBits(bitsPerCoordinate)) * ((xMax) - (xMin)) / coordinateMaxValue;
-            y = (yMin) + (reader.ReadBits(bitsPerCoordinate)) * ((yMax) - (yMin)) / coordinateMaxValue;
+            x = (xMin ) + ((uint)reader.ReadBits(bitsPerCoordinate)) * ((xMax) - (xMin)) / (uint)coordinateMaxValue;
+            y = (yMin) + ((uint)reader.ReadBits(bitsPerCoordinate)) * ((yMax) - (yMin)) / (uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int flag)
