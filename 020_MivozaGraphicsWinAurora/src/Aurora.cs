@@ -238,10 +238,10 @@ namespace Mivoza.Graphics.Win.Aurora
         private void BuildPackage(ref double x, ref double y)
         {
             // Calculate the X coordinate
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateRange;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateRange;
 
             // Calculate the Y coordinate
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateRange;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateRange;
         }
 
         // Read color data

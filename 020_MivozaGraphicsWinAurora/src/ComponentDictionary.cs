@@ -93,8 +93,8 @@ class ComponentDictionary
 	{
 		// Maps the raw integer linearly onto the Decode range: 0 gives output_map and session_set
 		// gives id_enabled. With 8 bits per coordinate and Decode 0..100, a read of 255 gives 100.
-		previous_font_arg = output_map + root_log.ReadBits(previous_font) * (id_enabled - output_map) / session_set;
-		container_token_arg = current_version + root_log.ReadBits(previous_font) * (last_message - current_version) / session_set;
+		previous_font_arg = output_map + (uint)root_log.ReadBits(previous_font) * (id_enabled - output_map) / (uint)session_set;
+		container_token_arg = current_version + (uint)root_log.ReadBits(previous_font) * (last_message - current_version) / (uint)session_set;
 	}
 	
 	private void clean_process(ref double previous_font_arg, ref double container_token_arg, ref double reason_set_arg, int id_initialized_arg)

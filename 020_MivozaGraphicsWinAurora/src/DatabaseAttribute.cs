@@ -157,8 +157,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // The raw value is mapped linearly onto [min, max]. With 8 bits and a range of 0..100,
             // a raw 255 gives 100 and a raw 51 gives 20.
-            x = this.minX + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / this.maxCoordinate;
-            y = this.minY + this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / this.maxCoordinate;
+            x = this.minX + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (uint)this.maxCoordinate;
+            y = this.minY + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (uint)this.maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)

@@ -56,8 +56,8 @@ internal class DeviceTable
             this.componentCount = 1;
         }
         
-        // A 32-bit width would overflow the shift, so -1 is stored; scaling then divides by -1
-        // rather than by 2^32-1. For 8 bits the maximum is 255.
+        // A 32-bit width would overflow the shift, so -1 is stored; scaling reads it unsigned, as
+        // 2^32-1. For 8 bits the maximum is 255.
         this.maxCoordinate = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
         this.maxComponent  = (1 << this.bitsPerComponent) - 1;
         
@@ -101,8 +101,8 @@ internal class DeviceTable
     {
         // Raw value is mapped linearly onto the decode range, e.g. 8 bits, value 255, range 0..100
         // gives 100.
-        x = this.xMin + this.streamReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinate;
-        y = this.yMin + this.streamReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinate;
+        x = this.xMin + (uint)this.streamReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinate;
+        y = this.yMin + (uint)this.streamReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinate;
     }
 
     private void ReadColor(ref double r, ref double g, ref double b, int count)

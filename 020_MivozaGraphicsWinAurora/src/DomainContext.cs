@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // The raw value is mapped linearly onto the decode range; with 8 bits the maximum is
             // 255, so 0 gives xMin, 255 gives xMax and 128 lands near the midpoint.
-            x = xMin + (((reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / coordinateMaxValue));
-            y = yMin + (((reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / coordinateMaxValue));
+            x = xMin + ((((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)coordinateMaxValue));
+            y = yMin + ((((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)coordinateMaxValue));
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)

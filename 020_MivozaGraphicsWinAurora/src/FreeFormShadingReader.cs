@@ -120,8 +120,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// A raw value is scaled linearly across the Decode range. With 8 bits, 0 maps to minX
 			// and 255 maps to maxX.
-			x = this.minX + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)this.maxCoordinateValue;
-			y = this.minY + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)this.maxCoordinateValue;
+			x = this.minX + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)(uint)this.maxCoordinateValue;
+			y = this.minY + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)(uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

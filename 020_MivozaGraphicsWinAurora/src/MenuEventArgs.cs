@@ -196,9 +196,9 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			// This maps the raw value linearly into the Decode range. For example, with 8 bits and
 			// a range of 0 to 100, a raw value of 255 gives 100.
-			x = minX + reader.ReadBits(coordinateBits) * (maxX - minX) / maxCoordinate;
+			x = minX + (uint)reader.ReadBits(coordinateBits) * (maxX - minX) / (uint)maxCoordinate;
 
-			y = minY + reader.ReadBits(coordinateBits) * (maxY - minY) / maxCoordinate;
+			y = minY + (uint)reader.ReadBits(coordinateBits) * (maxY - minY) / (uint)maxCoordinate;
 
 		}
 

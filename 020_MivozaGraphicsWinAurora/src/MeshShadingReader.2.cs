@@ -125,12 +125,12 @@ namespace Mivoza.Graphics.Win.Aurora
         private void ReadCoordinates(ref double x, ref double y)
         {
             x = this.xMin +
-                ((this.reader.ReadBits(this.bitsPerCoordinate)) *
-                 (this.xMax - this.xMin) / this.maxCoordinateValue);
+                (((uint)this.reader.ReadBits(this.bitsPerCoordinate)) *
+                 (this.xMax - this.xMin) / (uint)this.maxCoordinateValue);
 
             y = this.yMin +
-                ((this.reader.ReadBits(this.bitsPerCoordinate)) *
-                 (this.yMax - this.yMin) / this.maxCoordinateValue);
+                (((uint)this.reader.ReadBits(this.bitsPerCoordinate)) *
+                 (this.yMax - this.yMin) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// The raw value is mapped linearly onto the Decode range. For example, with 8 bits,
 			// 255 maps to xMax.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-			y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorConversion)

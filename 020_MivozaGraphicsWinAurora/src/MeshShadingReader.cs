@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Raw values scale linearly into the Decode range. For example, with 8 bits and range
             // 0..100, raw 255 gives 100 and raw 51 gives 20.
-            x = this.minX + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)this.maxCoordinateValue;
-            y = this.minY + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)this.maxCoordinateValue;
+            x = this.minX + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double)this.maxCoordinateValue;
+            y = this.minY + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -173,8 +173,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Raw values are mapped linearly onto the decode range; with 8 bits the maximum is
             // 255, so a raw 255 gives maxX and a raw 0 gives minX.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)

@@ -85,8 +85,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// Raw values map linearly onto the Decode range. With 16 bits, raw 0 gives xMin and
 			// 65535 gives xMax.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int conversionOptions)

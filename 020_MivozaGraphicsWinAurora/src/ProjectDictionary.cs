@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Maps the raw value linearly onto the Decode range, e.g. 128 of 255 over 0..100 gives
             // about 50.2.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int count)

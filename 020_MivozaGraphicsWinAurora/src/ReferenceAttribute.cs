@@ -108,8 +108,8 @@ namespace Mivoza.Graphics.Win.Aurora
         private void ReadCoordinates(ref double x, ref double y)
         {
             // Maps the raw value linearly onto the decode range; with 8 bits, raw 255 gives X_MAX.
-            x = X_MIN + stream.ReadBits(BITS_PER_COORDINATE) * (X_MAX - X_MIN) / MAX_COORD;
-            y = Y_MIN + stream.ReadBits(BITS_PER_COORDINATE) * (Y_MAX - Y_MIN) / MAX_COORD;
+            x = X_MIN + (uint)stream.ReadBits(BITS_PER_COORDINATE) * (X_MAX - X_MIN) / (uint)MAX_COORD;
+            y = Y_MIN + (uint)stream.ReadBits(BITS_PER_COORDINATE) * (Y_MAX - Y_MIN) / (uint)MAX_COORD;
         }
 
         private void ReadColor(ref double c1, ref double c2, ref double c3, int n)

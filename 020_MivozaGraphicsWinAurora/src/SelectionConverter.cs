@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// Raw values scale linearly onto the decode range, e.g. raw 65535 of 16 bits with
 			// range 0..100 gives 100.
-			x = xMin + ((double)reader.ReadBits(bitsPerCoordinate)) * (xMax - xMin) / coordinateMax;
-			y = yMin + ((double)reader.ReadBits(bitsPerCoordinate)) * (yMax - yMin) / coordinateMax;
+			x = xMin + ((double)(uint)reader.ReadBits(bitsPerCoordinate)) * (xMax - xMin) / (uint)coordinateMax;
+			y = yMin + ((double)(uint)reader.ReadBits(bitsPerCoordinate)) * (yMax - yMin) / (uint)coordinateMax;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int idx)

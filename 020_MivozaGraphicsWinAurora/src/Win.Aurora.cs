@@ -193,8 +193,8 @@ namespace Mivoza.Graphics.Win.Aurora
 		{
 			// Maps a raw sample from 0..maxCoordinate linearly onto xMin..xMax. With 8 bits, a raw
 			// value of 255 over a range of 0 to 100 gives 0 + 255 * 100 / 255 = 100.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinate;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinate;
+			x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)(uint)this.maxCoordinate;
+			y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)(uint)this.maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

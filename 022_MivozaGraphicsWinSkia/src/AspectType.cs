@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Maps the raw integer linearly onto the decode range, e.g. 8 bits, raw 255, range 0
             // to 100 gives 100.
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
         {

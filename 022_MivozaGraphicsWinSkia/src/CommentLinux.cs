@@ -149,8 +149,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Scales the raw sample into the Decode range; with 8 bits and a range of 0 to 100,
             // raw 255 gives 100 and raw 51 gives 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
 

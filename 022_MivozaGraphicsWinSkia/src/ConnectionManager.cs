@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Linear decode from the coded range to the Decode range. For example, with 8 bits, a
             // raw value of 255 maps to x_max.
-            valuesCount= nextMessage + variableToken.ReadBits(this.valuesCount)* (captionLength - nextMessage) / lastCaption;
-            handlerCollection = parentHandler + variableToken.ReadBits(this.valuesCount) * (rootQuery - parentHandler) / lastCaption;
+            valuesCount= nextMessage + (uint)variableToken.ReadBits(this.valuesCount)* (captionLength - nextMessage) / (uint)lastCaption;
+            handlerCollection = parentHandler + (uint)variableToken.ReadBits(this.valuesCount) * (rootQuery - parentHandler) / (uint)lastCaption;
         }
 
         private void QuoteMethod(ref double valuesCount, ref double handlerCollection, ref double userDataLength, int keywordsID)

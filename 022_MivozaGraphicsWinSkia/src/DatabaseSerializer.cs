@@ -125,8 +125,8 @@ namespace Mivoza.Graphics.Win.Skia
         /// </summary>
         private void BuildPackage(ref double x, ref double y)
         {
-            x = maxTRCoord + (vBitStreamReader.ReadBits(bitsPerCoordinate) * (minRXCoord - maxTRCoord) / maxVal);
-            y = minRYCoord + (vBitStreamReader.ReadBits(bitsPerCoordinate) * (maxUBCoord - minRYCoord) / maxVal);
+            x = maxTRCoord + ((uint)vBitStreamReader.ReadBits(bitsPerCoordinate) * (minRXCoord - maxTRCoord) / (uint)maxVal);
+            y = minRYCoord + ((uint)vBitStreamReader.ReadBits(bitsPerCoordinate) * (maxUBCoord - minRYCoord) / (uint)maxVal);
         }
 
         private void IncreaseWindow(ref double red, ref double green, ref double blue, int numComps)

@@ -85,8 +85,8 @@ namespace Mivoza.Graphics.Win.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Linear decode: with 8 bits, a raw 255 maps to xMax and a raw 0 to xMin.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int renderingIntent)

@@ -475,8 +475,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Linear map from raw bits to the Decode range. With 8 bits per coordinate, a raw 0
             // gives xmin and a raw 255 gives xmax.
-            x = idSet + userDataCount.ReadBits(outputToken) * (captionID - idSet) / firstPath;
-            y = syncObject + userDataCount.ReadBits(outputToken) * (valuesInitialized - syncObject) / firstPath;
+            x = idSet + (uint)userDataCount.ReadBits(outputToken) * (captionID - idSet) / (uint)firstPath;
+            y = syncObject + (uint)userDataCount.ReadBits(outputToken) * (valuesInitialized - syncObject) / (uint)firstPath;
         }
 
         private void QuoteMenu(ref double red, ref double green, ref double blue, int componentCount)

@@ -63,8 +63,8 @@ namespace Mivoza.Graphics.Win.Skia
 				componentCount = 1;
 			}
 
-			// For 32 bits the shift would overflow; -1 marks that case, making the divisor
-			// negative.
+			// For 32 bits the shift would overflow; -1 marks that case, and the division reads
+			// it as unsigned, which gives 2^32 - 1.
 			coordinateMax = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			componentMax = (1 << bitsPerComponent) - 1;
 
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Win.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// A raw value maps linearly into the Decode range, e.g. 8 bits, raw 255 gives xMax.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int conversionParameter)

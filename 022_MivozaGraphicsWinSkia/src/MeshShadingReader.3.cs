@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Win.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// Scales the raw value linearly, e.g. 8 bits with range 0 to 100 maps 255 to 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -95,8 +95,8 @@ namespace Mivoza.Graphics.Win.Skia
 		private void  ReadCoordinates(ref double x, ref double y)
 		{
 			// read the x, y coordinate
-			x = xMin + (bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue;
-			y = yMin + (bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue;
+			x = xMin + ((uint)bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinateValue;
+			y = yMin + ((uint)bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinateValue;
 		}
 
 		private void  ReadColor(ref double red, ref double green, ref double blue, int colorCount)

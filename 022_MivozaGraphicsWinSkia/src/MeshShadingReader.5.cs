@@ -115,11 +115,11 @@ namespace Mivoza.Graphics.Win.Skia
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) /
-                            maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) /
+                            (uint)maxCoordinateValue;
             y = yMin +
-                           reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) /
-                           maxCoordinateValue;
+                           (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) /
+                           (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -47,8 +47,8 @@ namespace Mivoza.Graphics.Win.Skia
 			{
 				this.componentCount = 1;
 			}
-			// A 32-bit coordinate width yields -1 here, since 1 << 32 wraps in int arithmetic, so
-			// coordinates read at that width scale by a negative divisor.
+			// A 32-bit coordinate width yields -1 here, since 1 << 32 wraps in int arithmetic; the
+			// division reads it as unsigned, which gives 2^32 - 1.
 			this.maxCoordinateValue = ((this.bitsPerCoordinate == 32) ? (-1) : ((1 << this.bitsPerCoordinate) - 1));
 			this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 			PdfCosArray decode = stream[PdfNames.Decode] as PdfCosArray;
@@ -84,8 +84,8 @@ namespace Mivoza.Graphics.Win.Skia
 		{
 			// The raw value is mapped linearly onto [xMin, xMax]; with 8 bits, 255 maps to xMax
 			// and 0 to xMin.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
 		}
 		
 		private void ReadColor(ref double r, ref double g, ref double b, int color_components)

@@ -95,8 +95,8 @@ namespace Mivoza.Graphics.Win.Skia
         void ReadCoordinates(ref double x, ref double y)
         {
             // Raw values are scaled linearly into the Decode range; with 8 bits, 255 maps to xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         void ReadColor(ref double r, ref double g, ref double b, int count)

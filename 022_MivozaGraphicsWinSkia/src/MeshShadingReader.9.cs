@@ -138,8 +138,8 @@ namespace Mivoza.Graphics.Win.Skia
         void ReadCoordinates(ref double x, ref double y)
         {
             // Linear scaling of the raw value; with 8 bits and range 0 to 100, raw 51 gives 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -52,8 +52,8 @@ namespace Mivoza.Graphics.Win.Skia
             if (shading.Functions.Length > 0)
                 this.colorComponentCount = 1;
 
-            // For 32 bits, 1 << 32 wraps in C#, so -1 is used; as an int it makes the divisor in
-            // ReadCoordinates negative.
+            // For 32 bits, 1 << 32 wraps in C#, so -1 is used; ReadCoordinates reads it as
+            // unsigned, which gives 2^32 - 1.
             this.maxCoordinate = (this.bitsPerCoordinate == 32) ? -1 : ((1 << this.bitsPerCoordinate) - 1);
             this.maxComponent = ((1 << this.bitsPerComponent) - 1);
             PdfCosArray decode = shadingStream[PdfNames.Decode] as PdfCosArray;
@@ -90,8 +90,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Linear mapping from the 0 to max integer range onto Decode; with 8 bits a raw 255
             // gives xMax.
-            x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinate);
-            y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinate);
+            x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinate);
+            y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinate);
         }
         private void ReadColor(ref double r, ref double g, ref double b, int count)
         {

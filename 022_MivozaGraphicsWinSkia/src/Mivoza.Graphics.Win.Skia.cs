@@ -538,8 +538,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Maps a raw value linearly onto the Decode range. With 8 bits, a range of 0 to 100
             // and a raw value of 51, x = 51 * 100 / 255 = 20.
-            x = this.xMin + reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / maxCoordinateValue;
-            y = this.yMin + reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / maxCoordinateValue;
+            x = this.xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)maxCoordinateValue;
+            y = this.yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)

@@ -101,8 +101,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Scales a raw value linearly into the Decode range. With 8 bits, a raw value of 255
             // maps to xMax.
-            x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinate;
-            y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinate;
+            x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (uint)maxCoordinate;
+            y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)

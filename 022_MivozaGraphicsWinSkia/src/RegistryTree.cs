@@ -117,8 +117,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Maps the raw integer linearly into the Decode range, e.g. 128 of 255 with range 0 to
             // 100 gives about 50.2.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -81,7 +81,7 @@ namespace Mivoza.Graphics.Win.Skia
                 this.componentCount = 1;
             }
 
-            // At 32 bits the mask is -1 as an int, so coordinate scaling then divides by -1.
+            // At 32 bits the mask is -1 as an int; coordinate scaling reads it as unsigned, 2^32 - 1.
             this.maxCoordinateValue = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
             this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 
@@ -127,8 +127,8 @@ namespace Mivoza.Graphics.Win.Skia
         {
             // Maps a raw value linearly onto the Decode range: with 8 bits and a range of 0 to
             // 100, a raw 255 gives 100.
-            x = this.xMin + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-            y = this.yMin + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+            x = this.xMin + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+            y = this.yMin + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)

@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Win.Skia
 
 		private void ReadCoordinates(ref double x, ref double y)
 		{
-			x = xMin + (reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinate);
-			y = yMin + (reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinate);
+			x = xMin + ((uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate);
+			y = yMin + ((uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate);
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int colorComponentCount)

@@ -144,8 +144,8 @@ namespace Mivoza.Graphics.Win.Skia
 		{
 			// Scales the raw value linearly into the Decode range. For example, with 8 bits, a raw
 			// 255 maps to xMax.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -577,8 +577,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// A raw value is scaled linearly across the Decode range. With 16 bits and x in
 			// 0..1000, a raw 65535 gives 1000.
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)coordinateRange;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)coordinateRange;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateRange;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateRange;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
 		{

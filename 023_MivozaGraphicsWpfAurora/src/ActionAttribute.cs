@@ -103,8 +103,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // Raw samples are mapped linearly onto the Decode range: with 8 bits, 255 maps to xMax
             // and 0 to xMin.
-            x = xMin + bitReader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/maxCoordinateValue;
-            y = yMin + bitReader.ReadBits(bitsPerCoordinate)*(yMax - yMin)/maxCoordinateValue;
+            x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/(uint)maxCoordinateValue;
+            y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate)*(yMax - yMin)/(uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int count)

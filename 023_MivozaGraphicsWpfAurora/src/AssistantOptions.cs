@@ -36,7 +36,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				this.componentCount = 1;
 			}
 			// With 32 bits, 1 << 32 wraps to 1 in C#, so -1 is stored; it is used only as a
-			// divisor, which maps a raw value straight to a negative scale.
+			// divisor, read as unsigned, 2^32 - 1.
 			this.maxCoordinateValue = ((this.bitsPerCoordinate == 32) ? -1 : ((1 << this.bitsPerCoordinate) - 1));
 			this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 			PdfCosArray pdfCosArray = pdfCosStream[PdfNames.Decode] as PdfCosArray;
@@ -75,8 +75,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// Linear map from the raw integer range 0..maxCoordinateValue onto xMin..xMax; with 8
 			// bits, raw 255 gives xMax and raw 0 gives xMin.
-			x = this.xMin + (double)this.bitStreamReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.bitStreamReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (uint)this.bitStreamReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+			y = this.yMin + (uint)this.bitStreamReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int format)

@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // Linear map from 0..coordinateMax onto minX..maxX. For example, raw 128 with 8 bits
             // and a range of 0..510 gives 128 * 510 / 255 = 256.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / coordinateMax;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / coordinateMax;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)coordinateMax;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

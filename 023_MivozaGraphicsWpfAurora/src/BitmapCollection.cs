@@ -70,7 +70,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 this.componentCount = 1;
             }
             // A 32-bit coordinate cannot use the shift (1 << 32 wraps to 1 in C#), so -1 stands
-            // in; as an int that divides to a negative scale. Example: 8 bits gives 255.
+            // in; read as unsigned it is 2^32 - 1. Example: 8 bits gives 255.
             this.maxCoordinateValue = ((this.bitsPerCoordinate == 32) ? (-1) : ((1 << this.bitsPerCoordinate) - 1));
             this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
             PdfCosArray pdfCosArray = pdfCosStream[MivaFen.Core.PdfNames.Decode] as PdfCosArray;
@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // Maps the raw sample linearly onto the Decode range: with 8 bits, xMin 0, xMax 100, a
             // raw 255 gives 100 and 0 gives 0.
-            x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-            y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+            x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+            y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
         }
         
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

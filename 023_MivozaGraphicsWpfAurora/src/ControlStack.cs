@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// The raw value is scaled linearly into the Decode range. For example, 128 of 255 over
 			// 0 to 100 gives about 50.2.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -64,8 +64,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				componentCount = 1;
 			}
 
-			// At 32 bits the shift would wrap, so -1 is used, which as an int divisor flips the
-			// sign of the scaled coordinate.
+			// At 32 bits the shift would wrap, so -1 is used, which the coordinate decode reads
+			// as unsigned, 2^32 - 1.
 			coordinateMax = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			componentMax = (1 << bitsPerComponent) - 1;
 
@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// A raw value of 0 maps to xMin and coordinateMax maps to xMax, e.g. 8 bits, raw 255,
 			// range 0..100 gives 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -112,8 +112,8 @@ internal class DockingPaneQueue
         // Maps a raw coordinate code linearly into the Decode range: a code of 0 gives the first
         // bound and the all-ones code gives the second. With 8 bits, a code of 255 gives firstUrl
         // exactly.
-        lastPropStore = categoryAvailable + (double)currentOptions.ReadBits(this.lastPropStore) * (firstUrl - categoryAvailable) / (double)variableLength;
-        userDataSet = sessionEnabled + (double)currentOptions.ReadBits(this.lastPropStore) * (logCollection - sessionEnabled) / (double)variableLength;
+        lastPropStore = categoryAvailable + (uint)currentOptions.ReadBits(this.lastPropStore) * (firstUrl - categoryAvailable) / (uint)variableLength;
+        userDataSet = sessionEnabled + (uint)currentOptions.ReadBits(this.lastPropStore) * (logCollection - sessionEnabled) / (uint)variableLength;
     }
 
     private void ExitMethod(ref double lastPropStore, ref double userDataSet, ref double nextFilter, int generatorID)

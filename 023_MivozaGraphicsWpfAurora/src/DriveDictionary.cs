@@ -100,8 +100,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
                 this.componentCount = 1;
             }
 
-            // A 32-bit coordinate gives a maximum of -1 instead of an overflowing shift, so
-            // coordinate decoding divides by a negative number at that width.
+            // A 32-bit coordinate gives a maximum of -1 instead of an overflowing shift, which
+            // coordinate decoding reads as unsigned, 2^32 - 1.
             this.maxCoordinateValue = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
             this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 
@@ -146,8 +146,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // A raw value is scaled linearly into its decode range; with 8 bits and range 0 to
             // 100, a reading of 255 gives 100 and 51 gives 20.
-            x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue);
-            y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue);
+            x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue);
+            y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorComponentCount)

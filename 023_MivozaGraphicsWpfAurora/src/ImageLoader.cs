@@ -93,8 +93,8 @@ namespace Mivoza.Graphics.Wpf.Aurora {
         private void ReadCoordinates(ref double x, ref double y) {
             // Maps a raw integer onto the decode range. For example, with 8 bits, a raw 255 gives
             // xMax and a raw 0 gives xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count) {

@@ -133,8 +133,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
     {
       // Packed values scale linearly into the Decode range. For example, with 8 bits the value 255
       // maps to xMax and 0 maps to xMin.
-      x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-      y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+      x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+      y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// Raw values scale linearly into the Decode range: with 8 bits and range 0..100, a raw
 			// 255 gives 100.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
+			y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)

@@ -897,8 +897,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// Maps the raw integer linearly onto the Decode range. With 8 bits the maximum is 255,
 			// so a raw 51 over a range of 0 to 100 gives 20.
-			x = xMin + (reader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/coordinateMax);
-			y = yMin + (reader.ReadBits(bitsPerCoordinate)*(yMax - yMin)/coordinateMax);
+			x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate)*(xMax - xMin)/(uint)coordinateMax);
+			y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate)*(yMax - yMin)/(uint)coordinateMax);
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int count)

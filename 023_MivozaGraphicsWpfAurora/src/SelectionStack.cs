@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         private void IncreaseNode(ref double x, ref double y) {
             // Maps a raw value linearly from 0..coordinateMax onto the two Decode bounds, e.g.
             // with 8 bits, raw 0 gives the first bound and raw 255 gives the second.
-            x = xMin + dataStream.ReadBits(bitsPerCoordinate) * (xScale - xMin) / coordinateMax;
-            y = yMin + dataStream.ReadBits(bitsPerCoordinate) * (yScale - yMin) / coordinateMax;
+            x = xMin + (uint)dataStream.ReadBits(bitsPerCoordinate) * (xScale - xMin) / (uint)coordinateMax;
+            y = yMin + (uint)dataStream.ReadBits(bitsPerCoordinate) * (yScale - yMin) / (uint)coordinateMax;
         }
 
         private void SplitResource(ref double rr, ref double rg, ref double rb, int alpha) {

@@ -103,8 +103,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 		{
 			// The raw value is scaled linearly into [min, max]; with 8 bits, 255 maps to XMax and
 			// 0 maps to XMin.
-			x = this._XMin + (double)this._StreamReader.ReadBits(this._NumberOfBits) * (this._XMax - this._XMin) / (double)this._BitsPerCoordinate;
-			y = this._YMin + (double)this._StreamReader.ReadBits(this._NumberOfBits) * (this._YMax - this._YMin) / (double)this._BitsPerCoordinate;
+			x = this._XMin + (double)(uint)this._StreamReader.ReadBits(this._NumberOfBits) * (this._XMax - this._XMin) / (double)(uint)this._BitsPerCoordinate;
+			y = this._YMin + (double)(uint)this._StreamReader.ReadBits(this._NumberOfBits) * (this._YMax - this._YMin) / (double)(uint)this._BitsPerCoordinate;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int numberOfColorComponents)
 		{

@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		void ReadCoord(ref double x, ref double y)
 		{
-			x = xStart + bitStreamReader.ReadBits(bitsPerCoordinate) * (xEnd - xStart) / xyMaxVal;
-			y = yStart + bitStreamReader.ReadBits(bitsPerCoordinate) * (yEnd - yStart) / xyMaxVal;
+			x = xStart + (uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (xEnd - xStart) / (uint)xyMaxVal;
+			y = yStart + (uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (yEnd - yStart) / (uint)xyMaxVal;
 		}
 
 		void ReadGenericColor(ref double r, ref double g, ref double b, int colorComponentCount)

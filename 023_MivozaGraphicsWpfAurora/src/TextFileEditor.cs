@@ -124,8 +124,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         {
             // Maps the raw integer linearly onto the Decode range; with 8 bits, raw 255 gives maxX
             // and 0 gives minX.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

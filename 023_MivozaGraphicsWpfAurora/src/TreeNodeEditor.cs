@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
         private void ReadCoordinates(ref double x, ref double y)
         {
             // Linear mapping of a raw value. With Decode 0 to 100 and 8 bits, raw 51 gives 20.
-            x = minCoordinateRawValue + ((double)bitStreamReader.ReadBits(this.bitsPerCoordinate) * (maxCoordinateRawValue - minCoordinateRawValue)) / (double)maxCoordinateValue;
-            y = minCoordinateRawValue2 + ((double)bitStreamReader.ReadBits(this.bitsPerCoordinate) * (maxCoordinateRawValue2 - minCoordinateRawValue2)) / (double)maxCoordinateValue;
+            x = minCoordinateRawValue + ((double)(uint)bitStreamReader.ReadBits(this.bitsPerCoordinate) * (maxCoordinateRawValue - minCoordinateRawValue)) / (double)(uint)maxCoordinateValue;
+            y = minCoordinateRawValue2 + ((double)(uint)bitStreamReader.ReadBits(this.bitsPerCoordinate) * (maxCoordinateRawValue2 - minCoordinateRawValue2)) / (double)(uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int nColorComps)
