@@ -131,8 +131,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Maps the raw value linearly into the decode range. Example: 8 bits, raw 255 and
             // range 0..100 give 100.
-            x = this.xMin + ((this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.maxCoordinateValue);
-            y = this.yMin + ((this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.maxCoordinateValue);
+            x = this.xMin + (((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (uint)this.maxCoordinateValue);
+            y = this.yMin + (((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
