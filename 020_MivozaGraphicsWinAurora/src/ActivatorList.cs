@@ -47,9 +47,9 @@ namespace Mivoza.Graphics.Win.Aurora
         /// <summary>
         /// Finds where scanline y crosses the edge (x0,y0)-(x1,y1) and writes the crossing to x.
         /// Horizontal edges return false, which also keeps the division below from using a zero
-        /// denominator. Both end points count as on the edge, so a scanline through a shared vertex
-        /// can report a crossing on both edges that meet there. Example: edge (0,0)-(10,10) and y=4
-        /// give x=4.
+        /// denominator. The lower end point counts as on the edge and the upper one does not, so
+        /// a scanline through a shared vertex crosses only one of the two edges that meet there.
+        /// Example: edge (0,0)-(10,10) and y=4 give x=4.
         /// </summary>
         private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1, ref double x)
         {
@@ -60,12 +60,12 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
             {
                 return false;
             }
@@ -931,8 +931,7 @@ namespace Mivoza.Graphics.Win.Aurora
                         ++f_sdt_num;
                     }
                 }
-                // Only scanlines with exactly two crossings are filled. A scanline through a
-                // vertex where three crossings are counted is skipped.
+                // Only scanlines with exactly two crossings are filled.
                 if (f_sdt_num == 2)
                 {
                     int f_sdt_startIndex, f_sdt_endIndex, f_sdt_i0, f_sdt_i1;

@@ -43,14 +43,14 @@ namespace Mivoza.Graphics.Win.Aurora
             }
             if (y0 < y1)
             {
-                if (line < y0 || line > y1)
+                if (line < y0 || line >= y1)
                 {
                     return false; // line is out of bounds of edge
                 }
             }
             else
             {
-                if (line < y1 || line > y0)
+                if (line < y1 || line >= y0)
                 {
                     return false; // line is out of bounds of edge
                 }

@@ -38,12 +38,12 @@ namespace Mivoza.Graphics.Win.Aurora
                 return false;
             if (y1 < y2)
             {
-                if (row < y1 || row > y2)
+                if (row < y1 || row >= y2)
                     return false;
             }
             else
             {
-                if (row < y2 || row > y1)
+                if (row < y2 || row >= y1)
                     return false;
             }
             x = x1 + (x2 - x1) * (row - y1) / (y2 - y1);

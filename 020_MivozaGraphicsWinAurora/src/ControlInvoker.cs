@@ -53,18 +53,18 @@ namespace Mivoza.Graphics.Win.Aurora
                 return false;
             }
 
-            // Both ends are inclusive, so a row through a shared vertex matches both edges that
-            // meet there.
+            // Only the end of smaller y is inclusive, so a row through the middle vertex matches
+            // just one of the two edges that meet there.
             if (startY < endY)
             {
-                if (scanY < startY || scanY > endY)
+                if (scanY < startY || scanY >= endY)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanY < endY || scanY > startY)
+                if (scanY < endY || scanY >= startY)
                 {
                     return false;
                 }
@@ -1158,8 +1158,7 @@ namespace Mivoza.Graphics.Win.Aurora
                     IconTable start = triangle[edge];
                     IconTable end = triangle[(edge + 1) % 3];
 
-                    // edgeX[crossings] is filled only when the edge meets this row; the three-slot
-                    // arrays cover the case where a row passes exactly through a vertex.
+                    // edgeX[crossings] is filled only when the edge meets this row.
                     if (!CloseView(row, start.activeMessage, start.nextReason, end.activeMessage, end.nextReason, ref edgeX[crossings]))
                     {
                         continue;
@@ -1174,8 +1173,8 @@ namespace Mivoza.Graphics.Win.Aurora
                     crossings++;
                 }
 
-                // Only rows with exactly two crossings form a span. A row through a vertex may
-                // report three crossings and is skipped.
+                // Only rows with exactly two crossings form a span. A row through a vertex is
+                // counted once, as each edge leaves out its end of larger y.
                 if (crossings != 2)
                 {
                     continue;

@@ -51,14 +51,14 @@ namespace Mivoza.Graphics.Win.Aurora
             }
             if (startY < endY)
             {
-                // Both endpoints are inclusive, so a row passing exactly through a vertex hits
-                // both edges that share it.
-                if (row < startY || row > endY)
+                // Only the endpoint of smaller y is inclusive, so a row passing exactly through
+                // the middle vertex hits just one of the two edges that share it.
+                if (row < startY || row >= endY)
                 {
                     return false;
                 }
             }
-            else if (row < endY || row > startY)
+            else if (row < endY || row >= startY)
             {
                 return false;
             }
@@ -840,7 +840,6 @@ namespace Mivoza.Graphics.Win.Aurora
             int width = surface.Width;
             int height = surface.Height;
             byte[] pixel = new byte[4];
-            // Three slots are needed because a row through a vertex can meet all three edges.
             double[] edgeX = new double[3];
             double[] edgeRed = new double[3];
             double[] edgeGreen = new double[3];
@@ -875,8 +874,8 @@ namespace Mivoza.Graphics.Win.Aurora
                         count++;
                     }
                 }
-                // Only rows with exactly two crossings are filled. A row that meets three edges at
-                // a vertex is left unpainted.
+                // Only rows with exactly two crossings are filled. A row through a vertex is
+                // counted once, as each edge leaves out its end of larger y.
                 if (count == 2)
                 {
                     int left, right;

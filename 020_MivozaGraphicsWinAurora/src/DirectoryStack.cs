@@ -47,12 +47,12 @@ namespace Mivoza.Graphics.Win.Aurora {
             // from dividing by zero.
             if (idOn == sessionSet)
                 return false;
-            // The y range check works for edges in either direction, and both endpoints count as
-            // inside.
+            // The y range check works for edges in either direction. Only the endpoint of smaller
+            // y counts as inside, so a row through a vertex is counted once.
             if (idOn < sessionSet) {
-                if (containerToken < idOn || containerToken > sessionSet)
+                if (containerToken < idOn || containerToken >= sessionSet)
                     return false;
-            } else if (containerToken < sessionSet || containerToken > idOn)
+            } else if (containerToken < sessionSet || containerToken >= idOn)
                 return false;
             // Linear interpolation of x along the edge at the row's y.
             idGroup = reasonSet + ((idInitialized - reasonSet) * ((double)containerToken - idOn)) / (sessionSet - idOn);
@@ -709,8 +709,8 @@ namespace Mivoza.Graphics.Win.Aurora {
                         ++num5;
                     }
                 }
-                // A span is drawn only when exactly two edges cross the row. Rows that touch just
-                // a vertex are skipped.
+                // A span is drawn only when exactly two edges cross the row. A row through a
+                // vertex is counted once, as each edge leaves out its end of larger y.
                 if (num5 == 2) {
                     int index3;
                     int index4;

@@ -41,12 +41,12 @@ namespace Mivoza.Graphics.Win.Aurora
 			}
 			if (y0 < y1)
 			{
-				if (row < y0 || row > y1)
+				if (row < y0 || row >= y1)
 				{
 					return false;
 				}
 			}
-			else if (row < y1 || row > y0)
+			else if (row < y1 || row >= y0)
 			{
 				return false;
 			}

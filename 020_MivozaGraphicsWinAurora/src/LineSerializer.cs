@@ -54,14 +54,14 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 				{
 					return false;
 				}

@@ -53,7 +53,7 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (y1 < y2)
             {
-                if (scanline < y1 || scanline > y2)
+                if (scanline < y1 || scanline >= y2)
                 {
                     return false;
                 }
@@ -67,7 +67,7 @@ namespace Mivoza.Graphics.Win.Aurora
             }
             else
             {
-                if (scanline < y2 || scanline > y1)
+                if (scanline < y2 || scanline >= y1)
                 {
                     return false;
                 }

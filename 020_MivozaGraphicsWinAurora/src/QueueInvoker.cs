@@ -39,12 +39,12 @@ namespace Mivoza.Graphics.Win.Aurora
 			}
 			if (firstId < activeFont)
 			{
-				if (previousWindow < firstId || previousWindow > activeFont)
+				if (previousWindow < firstId || previousWindow >= activeFont)
 				{
 					return false;
 				}
 			}
-			else if (previousWindow < activeFont || previousWindow > firstId)
+			else if (previousWindow < activeFont || previousWindow >= firstId)
 			{
 				return false;
 			}

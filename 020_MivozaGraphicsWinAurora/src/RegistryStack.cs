@@ -36,14 +36,14 @@ namespace Mivoza.Graphics.Win.Aurora
 
             if (firstLock < userDataCache)
             {
-                if (nextPropStore < firstLock || nextPropStore > userDataCache)
+                if (nextPropStore < firstLock || nextPropStore >= userDataCache)
                 {
                     return false;
                 }
             }
             else
             {
-                if (nextPropStore < userDataCache || nextPropStore > firstLock)
+                if (nextPropStore < userDataCache || nextPropStore >= firstLock)
                 {
                     return false;
                 }

@@ -64,8 +64,10 @@ namespace Mivoza.Graphics.Win.Aurora
 
 		/// <summary>
 		/// Finds where scanline y crosses the edge (x1,y1)-(x2,y2). Returns false when the edge is
-		/// horizontal or when y lies outside its vertical span; both endpoints count as inside. For
-		/// example, y = 5 on the edge (0,0)-(10,10) gives x = 5.
+		/// horizontal or when y lies outside its vertical span; the lower endpoint counts as inside
+		/// and the upper one does not, so a row through a triangle's middle vertex is counted by
+		/// only one of the two edges meeting there. For example, y = 5 on the edge (0,0)-(10,10)
+		/// gives x = 5.
 		/// </summary>
 		private static bool IntersectEdge(int y, double x1, double y1, double x2, double y2, ref double x)
 		{
@@ -77,12 +79,12 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 					return false;
 			}
 			else
 			{
-				if (y < y2 || y > y1)
+				if (y < y2 || y >= y1)
 					return false;
 			}
 

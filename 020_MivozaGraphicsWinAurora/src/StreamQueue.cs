@@ -55,9 +55,10 @@ namespace Mivoza.Graphics.Win.Aurora
 		/// <summary>
 		/// Finds where the horizontal line at row y crosses the edge from (startX, startY) to
 		/// (endX, endY), writing the crossing into x. Horizontal edges return false, because their
-		/// crossing is undefined and a zero divisor would follow. The y range is inclusive at both
-		/// ends, so a row through a shared vertex can report that vertex for both edges. Example:
-		/// edge (0,0)-(10,10) at y = 4 gives x = 4.
+		/// crossing is undefined and a zero divisor would follow. The y range includes the lower end
+		/// and excludes the upper one, so a row through a triangle's middle vertex reports that
+		/// vertex for only one of the two edges meeting there. Example: edge (0,0)-(10,10) at
+		/// y = 4 gives x = 4.
 		/// </summary>
 		private static bool JoinSymbol(int y, double startX, double startY, double endX, double endY, ref double x)
 		{
@@ -68,12 +69,12 @@ namespace Mivoza.Graphics.Win.Aurora
 
 			if (startY < endY)
 			{
-				if (y < startY || y > endY)
+				if (y < startY || y >= endY)
 				{
 					return false;
 				}
 			}
-			else if (y < endY || y > startY)
+			else if (y < endY || y >= startY)
 			{
 				return false;
 			}
@@ -1014,8 +1015,7 @@ namespace Mivoza.Graphics.Win.Aurora
 					}
 				}
 
-				// Only rows with exactly two edge crossings are filled. A row through a vertex can
-				// report three crossings and is then skipped.
+				// Only rows with exactly two edge crossings are filled.
 				if (crossings == 2)
 				{
 					int leftX;

@@ -48,12 +48,12 @@ namespace Mivoza.Graphics.Win.Aurora
 
       if (startY < endY)
       {
-        if (scanline < startY || scanline > endY)
+        if (scanline < startY || scanline >= endY)
           return false;
       }
       else
       {
-        if (scanline < endY || scanline > startY)
+        if (scanline < endY || scanline >= startY)
           return false;
       }
 

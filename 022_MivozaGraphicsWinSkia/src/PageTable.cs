@@ -41,12 +41,12 @@ namespace Mivoza.Graphics.Win.Skia
 
             if (y1 < y2)
             {
-                if (scanline < y1 || scanline > y2)
+                if (scanline < y1 || scanline >= y2)
                 {
                     return false;
                 }
             }
-            else if (scanline < y2 || scanline > y1)
+            else if (scanline < y2 || scanline >= y1)
             {
                 return false;
             }

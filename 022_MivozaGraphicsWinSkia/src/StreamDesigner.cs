@@ -51,7 +51,7 @@ namespace Mivoza.Graphics.Win.Skia
         }
 
         /// <summary>
-        /// Returns true if line segment AB intersects horizontal line CD.
+        /// Returns true if line segment AB, without its end point of greater y, intersects horizontal line CD.
         /// Also returns horizontal coordinate of the intersection point.
         /// If AB is collinear with CD, then returns false.
         /// </summary>
@@ -67,11 +67,11 @@ namespace Mivoza.Graphics.Win.Skia
 
             if (ay < by)
             {
-                if (y < ay || y > by) { return false; }
+                if (y < ay || y >= by) { return false; }
             }
             else
             {
-                if (y < by || y > ay) { return false; }
+                if (y < by || y >= ay) { return false; }
             }
 
             x = ax + (bx - ax) * (y - ay) / (by - ay);

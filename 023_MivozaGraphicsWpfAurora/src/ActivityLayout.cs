@@ -52,14 +52,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             if (y1 < y2)
             {
-                if (row < y1 || row > y2)
+                if (row < y1 || row >= y2)
                 {
                     return false;
                 }
             }
             else
             {
-                if (row < y2 || row > y1)
+                if (row < y2 || row >= y1)
                 {
                     return false;
                 }

@@ -1223,12 +1223,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             // scanline intersects segment
             if (startY < endY)
             {
-                if (scanline < startY || scanline > endY)
+                if (scanline < startY || scanline >= endY)
                 {
                     return false;
                 }
             }
-            else if (scanline < endY || scanline > startY)
+            else if (scanline < endY || scanline >= startY)
             {
                 return false;
             }

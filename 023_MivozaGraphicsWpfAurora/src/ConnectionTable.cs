@@ -56,7 +56,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             if (y0 < y1)
             {
 
-                if (scanY < y0 || scanY > y1)
+                if (scanY < y0 || scanY >= y1)
 
                     return false;
 
@@ -65,7 +65,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
             else
 
             {
-                if (scanY < y1 || scanY > y0)
+                if (scanY < y1 || scanY >= y0)
 
                     return false;
             }

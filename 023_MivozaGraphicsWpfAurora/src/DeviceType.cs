@@ -50,8 +50,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		/// <summary>
 		/// Finds where horizontal scan line y crosses the segment (x1,y1)-(x2,y2). Horizontal edges
-		/// report no crossing, and both end rows count as inside, so a vertex shared by two edges
-		/// can be hit twice.
+		/// report no crossing. Only the end row with the smaller y counts as inside, so a row through
+		/// the middle vertex of a triangle crosses just one of the two edges that meet there.
 		/// </summary>
 		private static Boolean GetEdgeIntersection(int y, double x1, double y1, double x2, double y2, ref double x)
 		{
@@ -62,14 +62,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (y < y2 || y > y1)
+				if (y < y2 || y >= y1)
 				{
 					return false;
 				}
@@ -1034,8 +1034,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					ProcessLayout start = triangle[edge];
 					ProcessLayout end = triangle[(edge + 1)%3];
 					// Crossings are recorded in edge order. When the scan line passes exactly
-					// through a vertex, both of its edges report it, which can give three hits; in
-					// that case the row is left unpainted.
+					// through the middle vertex, only one of its edges reports it.
 					if (GetEdgeIntersection(y, start.nextValues, start.messageSet, end.nextValues,
 												end.messageSet, ref edgeX[intersectionCount]))
 					{

@@ -54,12 +54,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             }
             else if (startY < endY)
             {
-                if (scanLine < startY || scanLine > endY)
+                if (scanLine < startY || scanLine >= endY)
                 {
                     return false;
                 }
             }
-            else if (scanLine < endY || scanLine > startY)
+            else if (scanLine < endY || scanLine >= startY)
             {
                 return false;
             }

@@ -16,7 +16,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		/// <summary>
 		/// Finds where scanline y crosses the edge (x0,y0)-(x1,y1). Horizontal edges are rejected
-		/// so the interpolation below never divides by zero; both end rows count as crossings.
+		/// so the interpolation below never divides by zero. Only the end row with the smaller y
+		/// counts as a crossing, so a row through a triangle's middle vertex is counted by just one
+		/// of its two edges.
 		/// </summary>
 		private static bool FindEdgeIntersection(int y, double x0, double y0, double x1, double y1, ref double x)
 		{
@@ -25,12 +27,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			if (y0 < y1)
 			{
-				if ((y < y0) || (y > y1))
+				if ((y < y0) || (y >= y1))
 					return false;
 			}
 			else
 			{
-				if ((y < y1) || (y > y0))
+				if ((y < y1) || (y >= y0))
 					return false;
 			}
 
@@ -877,8 +879,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 					}
 				}
 
-				// Exactly two crossings make a span. A row through a vertex can hit three edges,
-				// and that row is skipped.
+				// Exactly two crossings make a span.
 				if (crIndex != 2)
 					continue;
 

@@ -46,12 +46,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
 			}
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 				{
 					return false;
 				}
 			}
-			else if (y < y2 || y > y1)
+			else if (y < y2 || y >= y1)
 			{
 				return false;
 			}

@@ -52,14 +52,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
             if (previousVersion < syncObjectHeader)
             {
-                if (dataPosition < previousVersion || dataPosition > syncObjectHeader)
+                if (dataPosition < previousVersion || dataPosition >= syncObjectHeader)
                 {
                     return false;
                 }
             }
             else
             {
-                if (dataPosition < syncObjectHeader || dataPosition > previousVersion)
+                if (dataPosition < syncObjectHeader || dataPosition >= previousVersion)
                 {
                     return false;
                 }

@@ -292,9 +292,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				// coord numbers
 				int g1 = 0;
 
-				// At most two edges hit a scanline in the normal case. A scanline through a vertex
-				// can hit three, and xp only has room for three, with spans drawn only when
-				// exactly two hit.
+				// xp has room for one crossing per edge. Spans are drawn only when exactly two
+				// edges hit.
 				for (int i = 0; i < 3; i++)
 				{
 					IconHelper cIndex = coords[i];

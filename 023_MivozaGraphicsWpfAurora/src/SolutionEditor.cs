@@ -50,16 +50,16 @@ namespace Mivoza.Graphics.Wpf.Aurora
 				return false;
 			}
 
-			// The y range test is inclusive at both ends, so a scanline through a shared vertex
-			// reports a crossing on both edges that meet there.
+			// The y range test includes the lower end and leaves out the upper one, so a scanline
+			// through a shared vertex reports a crossing on only one of the edges that meet there.
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 				{
 					return false;
 				}
 			}
-			else if (y < y1 || y > y0)
+			else if (y < y1 || y >= y0)
 			{
 				return false;
 			}

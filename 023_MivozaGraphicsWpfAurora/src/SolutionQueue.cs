@@ -52,8 +52,9 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>
         /// Finds where the horizontal line y = windowToken crosses the edge from (childAddress,
         /// nodeList) to (lockCollection, versionAvailable). It writes the crossing x into
-        /// lockHeader and returns true only when the row lies within the edge's y range, ends
-        /// included. Example: for an edge from (0,0) to (10,10), row 5 gives x = 5.
+        /// lockHeader and returns true only when the row lies within the edge's y range, the
+        /// lower end included and the upper one left out. Example: for an edge from (0,0) to
+        /// (10,10), row 5 gives x = 5.
         /// </summary>
         private static bool ShowPage(int windowToken, double childAddress, double nodeList, double lockCollection,
             double versionAvailable, ref double lockHeader)
@@ -69,14 +70,14 @@ namespace Mivoza.Graphics.Wpf.Aurora
             // cases.
             if (nodeList < versionAvailable)
             {
-                if (windowToken < nodeList || windowToken > versionAvailable)
+                if (windowToken < nodeList || windowToken >= versionAvailable)
                 {
                     return false;
                 }
             }
             else
             {
-                if (windowToken < versionAvailable || windowToken > nodeList)
+                if (windowToken < versionAvailable || windowToken >= nodeList)
                 {
                     return false;
                 }

@@ -792,12 +792,12 @@ namespace Mivoza.Graphics.Wpf.Aurora
             // Don't try to interpolate if the edge does not cross the line.
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                     return false;
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                     return false;
             }
 
