@@ -80,17 +80,17 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain != null && domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double x0 = domain.GetElementAsNumber(0);
+			double x1 = domain.GetElementAsNumber(1);
+			double y0 = domain.GetElementAsNumber(2);
+			double y1 = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 
@@ -143,17 +143,17 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain != null && domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double x0 = domain.GetElementAsNumber(0);
+			double x1 = domain.GetElementAsNumber(1);
+			double y0 = domain.GetElementAsNumber(2);
+			double y1 = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 
@@ -1233,17 +1233,17 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain != null && domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double x0 = domain != null ? domain.GetElementAsNumber(0) : 0;
-			double x1 = domain != null ? domain.GetElementAsNumber(1) : 1;
-			double y0 = domain != null ? domain.GetElementAsNumber(2) : 0;
-			double y1 = domain != null ? domain.GetElementAsNumber(3) : 1;
+			double x0 = domain.GetElementAsNumber(0);
+			double x1 = domain.GetElementAsNumber(1);
+			double y0 = domain.GetElementAsNumber(2);
+			double y1 = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 

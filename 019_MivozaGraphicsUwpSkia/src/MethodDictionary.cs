@@ -79,16 +79,16 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+			double xMin = domain.GetElementAsNumber(0);
+			double xMax = domain.GetElementAsNumber(1);
+			double yMin = domain.GetElementAsNumber(2);
+			double yMax = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -123,16 +123,16 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+			double xMin = domain.GetElementAsNumber(0);
+			double xMax = domain.GetElementAsNumber(1);
+			double yMin = domain.GetElementAsNumber(2);
+			double yMax = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];
@@ -1062,16 +1062,16 @@ namespace Mivoza.Graphics.Uwp.Skia
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain != null && domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
 
-			double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-			double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-			double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-			double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+			double xMin = domain.GetElementAsNumber(0);
+			double xMax = domain.GetElementAsNumber(1);
+			double yMin = domain.GetElementAsNumber(2);
+			double yMax = domain.GetElementAsNumber(3);
 			int width = surface.Width;
 			int height = surface.Height;
 			double[] point = new double[2];

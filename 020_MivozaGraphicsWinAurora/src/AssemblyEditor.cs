@@ -87,18 +87,18 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // A missing Domain defaults to [0 1 0 1]. A short Domain array skips the whole
             // shading.
-            if (domain != null && domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+            double xMin = domain.GetElementAsNumber(0);
+            double xMax = domain.GetElementAsNumber(1);
+            double yMin = domain.GetElementAsNumber(2);
+            double yMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -150,16 +150,16 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain != null && domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+            double xMin = domain.GetElementAsNumber(0);
+            double xMax = domain.GetElementAsNumber(1);
+            double yMin = domain.GetElementAsNumber(2);
+            double yMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;
@@ -209,16 +209,16 @@ namespace Mivoza.Graphics.Win.Aurora
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain != null && domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
 
-            double xMin = domain != null ? domain.GetElementAsNumber(0) : 0.0;
-            double xMax = domain != null ? domain.GetElementAsNumber(1) : 1.0;
-            double yMin = domain != null ? domain.GetElementAsNumber(2) : 0.0;
-            double yMax = domain != null ? domain.GetElementAsNumber(3) : 1.0;
+            double xMin = domain.GetElementAsNumber(0);
+            double xMax = domain.GetElementAsNumber(1);
+            double yMin = domain.GetElementAsNumber(2);
+            double yMax = domain.GetElementAsNumber(3);
 
             int width = surface.Width;
             int height = surface.Height;
