@@ -204,9 +204,8 @@ namespace Mivoza.Graphics.Win.Aurora
         {
             // Scales a raw sample linearly onto the Decode range. With 8 bits, 0 maps to xMin and
             // 255 to xMax.
-            double maxValue = maxCoordinate == -1 ? uint.MaxValue : (double)maxCoordinate;
-            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxValue;
-            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
