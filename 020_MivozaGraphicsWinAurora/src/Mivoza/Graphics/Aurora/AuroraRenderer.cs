@@ -822,7 +822,7 @@ namespace Mivoza.Graphics.Aurora
                 _directMatrix.TX -= pattern.X1;
                 _directMatrix.TY -= pattern.Y1;
                 _graphics.SetPageTransform(_directMatrix.M11, _directMatrix.M12, _directMatrix.M21, _directMatrix.M22, _directMatrix.TX, _directMatrix.TY);
-                _graphics.SetViewTransform(_directMatrix.M11, _directMatrix.M12, _directMatrix.M21, _directMatrix.M22, _directMatrix.TX, _directMatrix.TY);
+                _graphics.SetViewTransform(_originDirectMatrix.M11, _originDirectMatrix.M12, _originDirectMatrix.M21, _originDirectMatrix.M22, _originDirectMatrix.TX, _originDirectMatrix.TY);
 
                 _graphics.SetClip(0, 0, pattern.Width, pattern.Height);
 

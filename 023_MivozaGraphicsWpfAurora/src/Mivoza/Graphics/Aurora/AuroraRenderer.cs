@@ -656,7 +656,7 @@ namespace Mivoza.Graphics.Aurora
                 rootUserSpaceToPixelSpaceUnits.TX -= bounds.X1;
                 rootUserSpaceToPixelSpaceUnits.TY -= bounds.Y1;
                 context.AttachEmulator(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
-                context.LoadDisk(rootUserSpaceToPixelSpaceUnits.M11, rootUserSpaceToPixelSpaceUnits.M12, rootUserSpaceToPixelSpaceUnits.M21, rootUserSpaceToPixelSpaceUnits.M22, rootUserSpaceToPixelSpaceUnits.TX, rootUserSpaceToPixelSpaceUnits.TY);
+                context.LoadDisk(rootModelViewInPixels.M11, rootModelViewInPixels.M12, rootModelViewInPixels.M21, rootModelViewInPixels.M22, rootModelViewInPixels.TX, rootModelViewInPixels.TY);
                 context.OpenToolbar(0, 0, bounds.Width, bounds.Height);
                 ns.SoftMaskSurface[threadID] = sfc;
                 ns.SoftMaskBounds[threadID] = bounds;
