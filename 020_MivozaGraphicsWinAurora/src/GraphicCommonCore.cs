@@ -495,7 +495,7 @@ namespace Mivoza.Graphics.Win.Aurora
 		}
 		private static class LinuxNative
 		{
-			private const string lib = "libdl.so";
+			private const string lib = "libdl.so.2";
 			private const int RTLD_LAZY = 1;
 			private const int RTLD_NOW = 2;
 

@@ -233,7 +233,7 @@ namespace Mivoza.Graphics.Win.Aurora
 
         private static class ReferenceStream
         {
-            private const string LibName = ("libdl.so");
+            private const string LibName = ("libdl.so.2");
             private const int RTLD_LAZY = 1;                // Lazy function call binding.
             private const int RTLD_NOW = 2;                 // Immediate function call binding.
 

@@ -268,7 +268,7 @@ namespace Mivoza.Graphics.Win.Aurora
 
     private static class LinuxLibrary
     {
-      const string LibraryName = "libdl.so";
+      const string LibraryName = "libdl.so.2";
 
       const int RtldLazy = 1; // RTLD_LAZY
       const int RtldNow = 2; // RTLD_NOW

@@ -301,7 +301,7 @@ namespace Mivoza.Graphics.Win.Aurora
 
         private static class LinuxNative
         {
-            private const string libDl = "libdl.so";
+            private const string libDl = "libdl.so.2";
 
             private const int LazyBinding = 1;
             private const int ImmediateBinding = 2;

@@ -35,19 +35,19 @@ internal static class VectorScope
 
 	private static class LinuxNative
 	{
-		private const string LibraryName = "libdl.so";
+		private const string LibraryName = "libdl.so.2";
 
 		private const int RtldLazy = 1;
 
 		private const int RtldNow = 2;
 
-		[DllImport("libdl.so", EntryPoint = "dlopen")]
+		[DllImport("libdl.so.2", EntryPoint = "dlopen")]
 		public static extern nint Open(string fileName, int mode);
 
-		[DllImport("libdl.so", EntryPoint = "dlsym")]
+		[DllImport("libdl.so.2", EntryPoint = "dlsym")]
 		public static extern nint Symbol(nint handle, string symbolName);
 
-		[DllImport("libdl.so", EntryPoint = "dlclose")]
+		[DllImport("libdl.so.2", EntryPoint = "dlclose")]
 		public static extern void Close(nint handle);
 
 		public static nint Open(string fileName, bool lazy = true)

@@ -222,7 +222,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
         /// <summary>Native API wrappers for Linux</summary>
         private static class LinuxNative
         {
-            const string LibraryName = "libdl.so"; // Dynamic support
+            const string LibraryName = "libdl.so.2"; // Dynamic support
             const int LazyMode = 1;
             const int NowMode = 2;
 

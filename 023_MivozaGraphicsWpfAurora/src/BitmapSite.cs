@@ -268,7 +268,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         private static class LinuxNative
         {
-            private const string LibraryName = "libdl.so";
+            private const string LibraryName = "libdl.so.2";
             private const int RtldLazy = 0x0001;
             private const int RtldNow = 0x0002;
 

@@ -261,7 +261,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         private static class LinuxType
         {
-            private const string LibraryName = "libdl.so";
+            private const string LibraryName = "libdl.so.2";
             private const int RtldLazy = 1;
             private const int RtldNow = 2;
 

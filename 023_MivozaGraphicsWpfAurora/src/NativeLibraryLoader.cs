@@ -59,7 +59,7 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
         private static class LinuxNative
         {
-            private const string libdl = "libdl.so";
+            private const string libdl = "libdl.so.2";
 
             [DllImport(libdl, EntryPoint = "dlopen")]
             public static extern IntPtr Open(string path, int mode);
