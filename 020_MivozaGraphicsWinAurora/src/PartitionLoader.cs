@@ -262,19 +262,19 @@ namespace Mivoza.Graphics.Win.Aurora
 
 		private static class UnixKey
 		{
-			private const string LibraryName = "libdl.so";
+			private const string LibraryName = "libdl.so.2";
 
 			private const int RtldLazy = 1;
 
 			private const int RtldNow = 2;
 
-			[DllImport("libdl.so", EntryPoint = "dlopen")]
+			[DllImport("libdl.so.2", EntryPoint = "dlopen")]
 			public static extern IntPtr Open(string fileName, int flags);
 
-			[DllImport("libdl.so", EntryPoint = "dlsym")]
+			[DllImport("libdl.so.2", EntryPoint = "dlsym")]
 			public static extern IntPtr GetSymbol(IntPtr handle, string symbol);
 
-			[DllImport("libdl.so", EntryPoint = "dlclose")]
+			[DllImport("libdl.so.2", EntryPoint = "dlclose")]
 			public static extern void Close(IntPtr handle);
 
 			public static IntPtr Open(string fileName, bool lazy = true)
