@@ -176,8 +176,8 @@ namespace Mivoza.Graphics.Win.Gdi
                     dst[5 * i] = 0;
                     dst[5 * i + 1] = 0;
                     dst[5 * i + 2] = 0;
-                    // Copied as-is, with no inversion of the gray value.
-                    dst[5 * i + 3] = src[2 * i];
+                    // Inverted, so white gray gives no ink and black gray gives full K.
+                    dst[5 * i + 3] = (byte)(255 - src[2 * i]);
                     dst[5 * i + 4] = src[2 * i + 1];
                 }
 
