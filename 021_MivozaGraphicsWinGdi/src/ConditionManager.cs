@@ -993,7 +993,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				chartJob[typeColor] = new ProjectAttribute();
 			}
 
-			if (!(generatorToken.UpdatePath(chartJob, 0, chartJob.Length, windowHandle, filterAvailable)))
+			if (!(generatorToken.UpdatePath(chartJob, 0, filterAvailable1, windowHandle, filterAvailable)))
 			{
 				return;
 			}
@@ -1055,7 +1055,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				chartJob[typeColor] = new ProjectAttribute();
 			}
 
-			if (!(generatorToken.UpdatePath(chartJob, 0, chartJob.Length, windowHandle, filterAvailable)))
+			if (!(generatorToken.UpdatePath(chartJob, 0, filterAvailable1, windowHandle, filterAvailable)))
 			{
 				return;
 			}
@@ -1913,7 +1913,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				chartJob[typeColor] = new ProjectAttribute();
 			}
 
-			if (!(generatorToken.UpdatePath(chartJob, 0, chartJob.Length, windowHandle, filterAvailable)))
+			if (!(generatorToken.UpdatePath(chartJob, 0, filterAvailable1, windowHandle, filterAvailable)))
 			{
 				return;
 			}

@@ -688,7 +688,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[i] = new MenuItemList();
             }
 
-            if (!context.CloseMethod(vertices, 0, vertices.Length, childPath, lastMessage)) {
+            if (!context.CloseMethod(vertices, 0, verticesPerRow, childPath, lastMessage)) {
                 return;
             }
 
@@ -741,7 +741,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[i] = new MenuItemList();
             }
 
-            if (!context.CloseMethod(vertices, 0, vertices.Length, childPath, lastMessage)) {
+            if (!context.CloseMethod(vertices, 0, verticesPerRow, childPath, lastMessage)) {
                 return;
             }
 
@@ -1381,7 +1381,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[i] = new MenuItemList();
             }
 
-            if (!context.CloseMethod(vertices, 0, vertices.Length, childPath, lastMessage)) {
+            if (!context.CloseMethod(vertices, 0, verticesPerRow, childPath, lastMessage)) {
                 return;
             }
 

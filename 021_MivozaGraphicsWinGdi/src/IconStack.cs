@@ -748,8 +748,8 @@ namespace Mivoza.Graphics.Win.Gdi
             ConnectionHelper[] vertexes = new ConnectionHelper[2 * verticesPerRow];
             for (int vert = 0; vert < vertexes.Length; vert++)
                 vertexes[vert] = new ConnectionHelper();
-            // The first read fills both rows at once.
-            if (!info.RemoveDeployment(vertexes, 0, vertexes.Length, matrix, colorOptions))
+            // The first read fills only the first row; the loop's first read fills the second.
+            if (!info.RemoveDeployment(vertexes, 0, verticesPerRow, matrix, colorOptions))
                 return;
 
             int currentRow = 0;
@@ -808,7 +808,7 @@ namespace Mivoza.Graphics.Win.Gdi
             ConnectionHelper[] vertexes = new ConnectionHelper[2 * verticesPerRow];
             for (int vert = 0; vert < vertexes.Length; vert++)
                 vertexes[vert] = new ConnectionHelper();
-            if (!info.RemoveDeployment(vertexes, 0, vertexes.Length, matrix, colorOptions))
+            if (!info.RemoveDeployment(vertexes, 0, verticesPerRow, matrix, colorOptions))
                 return;
 
             int currentRow = 0;
@@ -1454,7 +1454,7 @@ namespace Mivoza.Graphics.Win.Gdi
             ConnectionHelper[] vertexes = new ConnectionHelper[2 * verticesPerRow];
             for (int vert = 0; vert < vertexes.Length; vert++)
                 vertexes[vert] = new ConnectionHelper();
-            if (!info.RemoveDeployment(vertexes, 0, vertexes.Length, matrix, colorOptions))
+            if (!info.RemoveDeployment(vertexes, 0, verticesPerRow, matrix, colorOptions))
                 return;
 
             int currentRow = 0;

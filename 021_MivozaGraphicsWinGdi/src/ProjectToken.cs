@@ -776,8 +776,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            // The first two rows are read up front. Rows then alternate between the two halves of
-            // this buffer.
+            // The first row is read up front; the loop's first read fills the second half. Rows
+            // then alternate between the two halves of this buffer.
             ProcessCollection[] vertices = ReadFirstRows(reader, verticesPerRow, matrix, colorOptions);
             if (vertices == null)
             {
@@ -886,9 +886,9 @@ namespace Mivoza.Graphics.Win.Gdi
             for (long i = 0; i < total; i++)
             {
                 vertex[0] = new ProcessCollection();
-                // If the stream ends before the two full rows are read, null is returned and the
-                // caller draws nothing.
-                if (!reader.FormatDisk(vertex, 0, 1, matrix, colorOptions))
+                // Only the first row is read here. If the stream ends before it is read, null is
+                // returned and the caller draws nothing.
+                if (i < verticesPerRow && !reader.FormatDisk(vertex, 0, 1, matrix, colorOptions))
                 {
                     return null;
                 }

@@ -39,9 +39,10 @@ namespace Mivoza.Graphics.Win.Gdi
             return result;
         }
         /// <summary>
-        /// Reads the first two lattice rows, 2 * verticesPerRow vertices, one at a time. For
-        /// example, verticesPerRow = 3 fills slots 0..2 with row 0 and slots 3..5 with row 1. Any
-        /// failed read returns null, so callers never see a half-filled buffer.
+        /// Makes the two-row buffer, 2 * verticesPerRow vertices, and reads the first lattice row
+        /// into it one vertex at a time. For example, verticesPerRow = 3 fills slots 0..2 with row
+        /// 0 and leaves slots 3..5 for the loop to fill with row 1. Any failed read returns null,
+        /// so callers never see a half-filled row.
         /// </summary>
         private static ServerQueue[] ReadFirstRows(NodeService reader, int verticesPerRow, PdfMatrix matrix, int conversionMode)
         {
@@ -53,7 +54,7 @@ namespace Mivoza.Graphics.Win.Gdi
             for (long n = 0; n < total; n++)
             {
                 next[0] = new ServerQueue();
-                if (!reader.UpdateTemplate(next, 0, 1, matrix, conversionMode))
+                if (n < verticesPerRow && !reader.UpdateTemplate(next, 0, 1, matrix, conversionMode))
                     return null;
                 rowList.Add(next[0]);
             }

@@ -801,7 +801,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[x] = new DiskType();
             }
 
-            if (!reader.UnregisterEmulator(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!reader.UnregisterEmulator(vertices, 0, vpr, matrix, conversionMode))
             {
                 return;
             }
@@ -861,7 +861,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[x] = new DiskType();
             }
 
-            if (!reader.UnregisterEmulator(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!reader.UnregisterEmulator(vertices, 0, vpr, matrix, conversionMode))
             {
                 return;
             }
@@ -1633,7 +1633,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 vertices[x] = new DiskType();
             }
 
-            if (!reader.UnregisterEmulator(vertices, 0, vertices.Length, matrix, conversionMode))
+            if (!reader.UnregisterEmulator(vertices, 0, vpr, matrix, conversionMode))
             {
                 return;
             }
