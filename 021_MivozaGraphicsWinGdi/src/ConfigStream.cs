@@ -76,8 +76,8 @@ namespace Mivoza.Graphics.Win.Gdi
 				componentCount = 1;
 			}
 			
-			// At 32 bits the shift would wrap, so -1 is stored instead; a 32-bit width is not
-			// otherwise scaled here.
+			// At 32 bits the shift would wrap, so -1 is stored instead; it is read back as the
+			// unsigned 32-bit maximum when scaling.
 			maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			maxComponentValue = (1 << bitsPerComponent) - 1;
 			
@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Win.Gdi
 		{
 			// Maps the raw value linearly onto the Decode range, e.g. 8 bits with range 0 to 100
 			// turns 255 into 100.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -119,8 +119,8 @@ namespace Mivoza.Graphics.Win.Gdi
     {
       // A raw value is mapped linearly into the Decode range, for example 51 of 255 with xMin 0
       // and xMax 100 gives 20.
-      x = xMin + (bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue);
-      y = yMin + (bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue);
+      x = xMin + ((uint)bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue);
+      y = yMin + ((uint)bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue);
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int functionIndex)

@@ -135,8 +135,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // Maps the raw integer linearly onto the decode range; with 8 bits and Decode 0..100,
             // a raw 255 gives 100 and 51 gives 20.
-            x = decodeXMin + this.data.ReadBits(this.bitsPerCoordinate) * (decodeXMax - decodeXMin) / this.coordinatesMax;
-            y = decodeYMin + this.data.ReadBits(this.bitsPerCoordinate) * (decodeYMax - decodeYMin) / this.coordinatesMax;
+            x = decodeXMin + (uint)this.data.ReadBits(this.bitsPerCoordinate) * (decodeXMax - decodeXMin) / (uint)this.coordinatesMax;
+            y = decodeYMin + (uint)this.data.ReadBits(this.bitsPerCoordinate) * (decodeYMax - decodeYMin) / (uint)this.coordinatesMax;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorSize)

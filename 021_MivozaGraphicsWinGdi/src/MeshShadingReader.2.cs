@@ -92,8 +92,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 componentCount = 1;
             }
 
-            // At 32 bits the shift would wrap, so -1 is used; the divisor in ReadCoordinates is
-            // then negative, so that width depends on how ReadBits returns 32-bit values.
+            // At 32 bits the shift would wrap, so -1 is used; ReadCoordinates reads it as unsigned,
+            // the full 32-bit maximum.
             maxCoordinateValue = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
             maxComponentValue = (1 << bitsPerComponent) - 1;
 
@@ -146,8 +146,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // A raw value maps linearly onto the Decode range, e.g. 8 bits, raw 255, range 0 to
             // 100 gives 100.
-            x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         /// <summary>

@@ -120,8 +120,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // Linear mapping of the raw value onto the decode range. For example, with 8 bits and
             // a range of 0 to 100, a raw value of 255 gives 100.
-            x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue);
-            y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue);
+            x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue);
+            y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

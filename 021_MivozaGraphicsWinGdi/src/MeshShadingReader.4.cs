@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // Maps the raw integer linearly onto the Decode range; with 8 bits and range 0..100, a
             // raw 51 gives 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -110,10 +110,10 @@ namespace Mivoza.Graphics.Win.Gdi
 		{
 			// Maps the raw sample linearly onto the Decode range. With 8 bits, 0 gives xMin and
 			// 255 gives xMax.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax -
-				xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax -
-				yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax -
+				xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax -
+				yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green,

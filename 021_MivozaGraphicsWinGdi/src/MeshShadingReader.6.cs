@@ -186,9 +186,9 @@ namespace Mivoza.Graphics.Win.Gdi
 
             // Maps a raw value from 0..max onto the Decode range; example: raw 512 of max 1023
             // with range 0..100 gives about 50.05.
-            x = this.xMin + reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
+            x = this.xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
 
-            y = this.yMin + reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+            y = this.yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
 
 
 

@@ -81,8 +81,7 @@ namespace Mivoza.Graphics.Win.Gdi
       {
         this.componentCount = 1;
       }
-      // A 32-bit shift would wrap to 1 << 0, so -1 is kept and the divisor becomes -1, not 2^32 -
-      // 1.
+      // A 32-bit shift would wrap to 1 << 0, so -1 is kept; read as unsigned it is 2^32 - 1.
       this.maxCoordinateValue = this.bitsPerCoordinate != 32 ? (1 << this.bitsPerCoordinate) - 1 : -1;
       this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
       PdfCosArray pdfCosArray = pdfDictionary[PdfNames.Decode] as PdfCosArray;
@@ -120,8 +119,8 @@ namespace Mivoza.Graphics.Win.Gdi
     {
       // Maps the raw integer linearly onto the decode range; with 8 bits, 255 gives maxX and 0
       // gives minX.
-      x = this.minX + (double) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double) this.maxCoordinateValue;
-      y = this.minY + (double) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double) this.maxCoordinateValue;
+      x = this.minX + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxX - this.minX) / (double) (uint) this.maxCoordinateValue;
+      y = this.minY + (double) (uint) this.reader.ReadBits(this.bitsPerCoordinate) * (this.maxY - this.minY) / (double) (uint) this.maxCoordinateValue;
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

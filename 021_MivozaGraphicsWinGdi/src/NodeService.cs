@@ -114,8 +114,8 @@ namespace Mivoza.Graphics.Win.Gdi
         /// </summary>
         private void ChangePlugin(ref double lastFont, ref double lastPath)
         {
-            var x = this.userDataCollection.ReadBits(this.lastFont);
-            var y = this.userDataCollection.ReadBits(this.lastFont);
+            var x = (uint)this.userDataCollection.ReadBits(this.lastFont);
+            var y = (uint)this.userDataCollection.ReadBits(this.lastFont);
 
             // Linear map of the raw value into the decode range, e.g. x = 128 with 8 bits and
             // range 0..255 gives 128 * 255 / 255 = 128.

@@ -64,8 +64,8 @@ namespace Mivoza.Graphics.Win.Gdi
 			{
 				this.componentCount = 1;
 			}
-			// At 32 bits the shift would wrap, so -1 stands in; ReadBits is then expected to
-			// return a value the divide still scales by.
+			// At 32 bits the shift would wrap, so -1 stands in; read as unsigned it is the full
+			// 32-bit maximum.
 			this.maxCoordinateValue = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
 			this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
 
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Win.Gdi
 
 		void ReadCoordinates(ref double x, ref double y)
 		{
-			x = this.xMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-			y = this.yMin + this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+			x = this.xMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+			y = this.yMin + (uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
 		}
 
 		void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -48,7 +48,7 @@ namespace Mivoza.Graphics.Win.Gdi
                 componentCount = 1;
 
             // At 32 bits the shift would wrap, so the maximum is taken as -1, the all-ones value
-            // as a signed int.
+            // that ReadCoordinates reads as unsigned.
             maxCoordinate = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
             // For example, 8 bits per component gives a maximum of 255.
             maxComponent = (1 << bitsPerComponent) - 1;
@@ -105,8 +105,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // A raw coordinate of maxCoordinate maps to xMax; for example, with 8 bits, 255 maps
             // to xMax and 0 to xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         PdfColorSpace colorSpace;

@@ -295,11 +295,11 @@ namespace Mivoza.Graphics.Win.Gdi {
 
       // Высчитываем координату x и y
 
-      x = xMin + bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / coordinateMask;
+      x = xMin + (uint)bitReader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMask;
 
       // The raw value is scaled linearly into the Decode range. With 8 bits and xMin 0, xMax 100,
       // a raw 255 gives 100 and a raw 51 gives 20.
-      y = yMin + bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / coordinateMask;
+      y = yMin + (uint)bitReader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMask;
 
     }
 

@@ -63,7 +63,7 @@ namespace Mivoza.Graphics.Win.Gdi
 							componentCount = 1;
 						}
 						// With 32 bits the shift would wrap, so -1 is used as the divisor's bit
-						// pattern; for 8 bits the maximum is 255.
+						// pattern, read as unsigned; for 8 bits the maximum is 255.
 						maxCoordinate = ((bitsPerCoordinate == 32) ? -1 : ((1 << bitsPerCoordinate) - 1));
 						maxComponent = (1 << bitsPerComponent) - 1;
 						PdfCosArray pdfCosArray = pdfCosStream[PdfNames.Decode] as PdfCosArray;
@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Win.Gdi
 		{
 			// A raw value is scaled linearly into the Decode range; with 8 bits, a range of 0 to
 			// 100 and a raw value of 51, x is 20.
-			x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinate;
-			y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinate;
+			x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinate;
+			y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinate;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
 		{

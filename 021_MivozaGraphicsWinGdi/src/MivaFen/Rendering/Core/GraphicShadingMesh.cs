@@ -107,8 +107,8 @@ namespace MivaFen.Rendering.Core
 		{
 			// Scales the raw code onto [xmin, xmax]: with 8 bits, coordMask is 255, so a code of
 			// 255 with xmin 0 and xmax 100 gives 100.
-			x = xmin + (double)stream.ReadBits(bitsPerCoordinate) * (xmax - xmin) / coordMask;
-			y = ymin + (double)stream.ReadBits(bitsPerCoordinate) * (ymax - ymin) / coordMask;
+			x = xmin + (double)(uint)stream.ReadBits(bitsPerCoordinate) * (xmax - xmin) / (uint)coordMask;
+			y = ymin + (double)(uint)stream.ReadBits(bitsPerCoordinate) * (ymax - ymin) / (uint)coordMask;
 		}
 
 		void ReadColor(ref double red, ref double gree, ref double blue, int componentsCount)
