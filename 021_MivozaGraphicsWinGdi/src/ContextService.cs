@@ -777,22 +777,24 @@ namespace Mivoza.Graphics.Win.Gdi
             if (!reader.UncheckImage(shading))
                 return;
 
-            // Both halves are filled at first. Only the first row really seeds the loop, because
-            // the second half is overwritten by the first read of the loop.
+            // Both halves are filled at first, so the first pass triangulates the first two rows
+            // before anything more is read.
             MenuItemLayout[] vertices = ContextService.ReadVertices(reader, verticesPerRow * 2, matrix, conversionMode);
             if (vertices == null)
                 return;
 
             int currentRow = 0;
+            bool nextRowRead = true;
             while (true)
             {
                 int currentOffset = currentRow * verticesPerRow;
                 int nextOffset = (1 - currentRow) * verticesPerRow;
 
                 // The loop stops only when the reader cannot deliver a full next row. Each pass
-                // overwrites the half that is not current.
-                if (!reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
+                // after the first overwrites the half that is not current.
+                if (!nextRowRead && !reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
                     return;
+                nextRowRead = false;
 
                 MenuItemLayout[] triangle = new MenuItemLayout[3];
                 // Each quad between column i-1 and column i is split into two triangles. The
@@ -831,13 +833,15 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
 
             int currentRow = 0;
+            bool nextRowRead = true;
             while (true)
             {
                 int currentOffset = currentRow * verticesPerRow;
                 int nextOffset = (1 - currentRow) * verticesPerRow;
 
-                if (!reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
+                if (!nextRowRead && !reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
                     return;
+                nextRowRead = false;
 
                 MenuItemLayout[] triangle = new MenuItemLayout[3];
                 for (int i = 1; i < verticesPerRow; i++)
@@ -1502,13 +1506,15 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
 
             int currentRow = 0;
+            bool nextRowRead = true;
             while (true)
             {
                 int currentOffset = currentRow * verticesPerRow;
                 int nextOffset = (1 - currentRow) * verticesPerRow;
 
-                if (!reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
+                if (!nextRowRead && !reader.HideConnection(vertices, nextOffset, verticesPerRow, matrix, conversionMode))
                     return;
+                nextRowRead = false;
 
                 MenuItemLayout[] triangle = new MenuItemLayout[3];
                 for (int i = 1; i < verticesPerRow; i++)
