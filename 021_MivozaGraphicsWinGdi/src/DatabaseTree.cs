@@ -91,6 +91,7 @@ namespace Mivoza.Graphics.Win.Gdi
 					GetClampedPixel(source, sourceWidth, sourceHeight, componentCount, sourceX + 1, sourceY + 1, bottomRight);
 					// The last component is treated as alpha. Its blended value sets how much of
 					// the existing pixel survives.
+					destination.GetNthPixel(index, pixel, 0);
 					int value = Bilerp(topLeft[componentCount - 1], topRight[componentCount - 1], bottomLeft[componentCount - 1], bottomRight[componentCount - 1], fractionX, fractionY);
 					int inverseAlpha = 255 - FileSet.DetachOptions(value, alpha);
 					for (int i = 0; i < componentCount; i++)
@@ -136,6 +137,7 @@ namespace Mivoza.Graphics.Win.Gdi
 					GetClampedPixel(source, sourceWidth, sourceHeight, 2, sourceX, sourceY + 1, bottomLeft);
 					GetClampedPixel(source, sourceWidth, sourceHeight, 2, sourceX + 1, sourceY + 1, bottomRight);
 					int sourceAlpha = Bilerp(topLeft[1], topRight[1], bottomLeft[1], bottomRight[1], fractionX, fractionY);
+					destination.GetNthPixel(index, pixel, 0);
 					int inverseAlpha = 255 - FileSet.DetachOptions(sourceAlpha, alpha);
 					int gray = Bilerp(topLeft[0], topRight[0], bottomLeft[0], bottomRight[0], fractionX, fractionY);
 					gray = FileSet.DetachOptions(gray, alpha);
@@ -200,6 +202,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				if (sourceX >= 0 && sourceX < sourceWidth && sourceY >= 0 && sourceY < sourceHeight)
 				{
 					source.GetNthPixel(sourceY * sourceWidth + sourceX, sourcePixel, 0);
+					destination.GetNthPixel(index, pixel, 0);
 					int inverseAlpha = 255 - FileSet.DetachOptions(sourcePixel[1], alpha);
 					int gray = FileSet.DetachOptions(sourcePixel[0], alpha);
 					pixel[0] = (byte)(gray + FileSet.DetachOptions(pixel[0], inverseAlpha));
@@ -358,6 +361,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				if (sourceX >= 0 && sourceX < sourceWidth && sourceY >= 0 && sourceY < sourceHeight)
 				{
 					source.GetNthPixel(sourceY * sourceWidth + sourceX, sourcePixel, 0);
+					destination.GetNthPixel(index, pixel, 0);
 					int inverseAlpha = 255 - sourcePixel[1];
 					pixel[0] = (byte)(sourcePixel[0] + FileSet.DetachOptions(pixel[0], inverseAlpha));
 					pixel[1] = (byte)(sourcePixel[0] + FileSet.DetachOptions(pixel[1], inverseAlpha));
@@ -402,7 +406,7 @@ namespace Mivoza.Graphics.Win.Gdi
 					int i;
 					for (i = 0; i < componentCount - 1; i++)
 					{
-						pixel[i] = (byte)FileSet.HideReference((int)color[i], (int)pixel[i], coverage);
+						pixel[i] = (byte)FileSet.HideReference((int)color[colorOffset + i], (int)pixel[i], coverage);
 					}
 					// The alpha component is pushed toward 255 by coverage, not toward the
 					// colour's alpha.
@@ -443,7 +447,7 @@ namespace Mivoza.Graphics.Win.Gdi
 					int i;
 					for (i = 0; i < componentCount - 1; i++)
 					{
-						pixels[offset + i] = (byte)FileSet.HideReference((int)color[i], (int)pixels[offset + i], coverage);
+						pixels[offset + i] = (byte)FileSet.HideReference((int)color[colorOffset + i], (int)pixels[offset + i], coverage);
 					}
 					pixels[offset + i] = (byte)FileSet.HideReference(255, (int)pixels[offset + i], coverage);
 				}
