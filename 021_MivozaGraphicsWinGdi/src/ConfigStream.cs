@@ -140,10 +140,17 @@ namespace Mivoza.Graphics.Win.Gdi
 
 			byte[] bytes = new byte[3];
 
-			if (functions.Length > 0)
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied.
-				colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+				colorComponents = functions[0].Calculate(colorComponents);
+			}
+			else if (functions.Length > 0)
+			{
+				double[] input = colorComponents;
+				colorComponents = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					colorComponents[i] = functions[i].Calculate(input)[0];
 			}
 
 			colorSpace.ConvertToRgb(colorComponents, 0, bytes, 0, count);

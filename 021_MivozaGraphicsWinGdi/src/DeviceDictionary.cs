@@ -60,8 +60,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (shading.Functions.Length != 0)
                 this.componentCount = 1;
 
-            // At 32 bits the shift would wrap, so -1 stands for the full range; in that case the
-            // scale in ReadCoordinates divides by -1.
+            // At 32 bits the shift would wrap, so -1 stands for the full range; ReadCoordinates
+            // reads it as unsigned, giving the full 32-bit maximum.
             maxCoordinate = (this.bitsPerCoordinate == 32) ? -1 : (1 << this.bitsPerCoordinate) - 1;
             maxComponent = (1 << bitsPerComponent) - 1;
 
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // Maps the raw integer onto the decode range, e.g. 8 bits, raw 255, range 0..100 gives
             // 100.
-            x = this.xMin + reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - xMin) / maxCoordinate;
-            y = this.yMin + reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - yMin) / maxCoordinate;
+            x = this.xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - xMin) / (uint)maxCoordinate;
+            y = this.yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -118,9 +118,17 @@ namespace Mivoza.Graphics.Win.Gdi
 
             byte[] rgb = new byte[3];
 
-            // Only the last function is applied, and its result replaces the component buffer.
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            // A single function gives every component; an array holds one single-output function
+            // per colour component.
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length > 1)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 

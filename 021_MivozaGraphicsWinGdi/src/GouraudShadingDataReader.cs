@@ -133,10 +133,18 @@ namespace Mivoza.Graphics.Win.Gdi
         components[i] = componentMin[i] + (bitReader.ReadBits(this.bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue);
       }
       byte[] rgb = new byte[3];
-      if (functions.Length != 0)
+      if (functions.Length == 1)
       {
-        // The last function maps the single parametric value to the colour space's components.
-        components = functions[functions.Length - 1].Calculate(components);
+        // One function maps the single parametric value to the colour space's components.
+        components = functions[0].Calculate(components);
+      }
+      else if (functions.Length != 0)
+      {
+        // An array holds one function per colour component.
+        double[] input = components;
+        components = new double[8];
+        for (i = 0; i < functions.Length; i++)
+          components[i] = functions[i].Calculate(input)[0];
       }
       colorSpace.ConvertToRgb(components, 0, rgb, 0, functionIndex);
       // The byte channels are scaled to the range 0 to 1.

@@ -150,10 +150,18 @@ namespace Mivoza.Graphics.Win.Gdi
 
             byte[] colors = new byte[3];
 
-            // The function result replaces the decoded values before colour conversion.
-            if (functions.Length != 0)
+            // The function results replace the decoded values before colour conversion: one
+            // function gives all components, an array gives one function per component.
+            if (functions.Length == 1)
             {
-                values = functions[functions.Length - 1].Calculate(values);
+                values = functions[0].Calculate(values);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = values;
+                values = new double[MaxColorComponents];
+                for (i = 0; i < functions.Length; i++)
+                    values[i] = functions[i].Calculate(input)[0];
             }
 
             colorspace.ConvertToRgb(values, 0, colors, 0, colorSize);

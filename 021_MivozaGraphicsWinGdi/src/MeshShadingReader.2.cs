@@ -85,8 +85,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return false;
             }
 
-            // With a function, each vertex carries one parametric value that the last function
-            // maps to color components, so the Decode array holds only one component range.
+            // With a function, each vertex carries one parametric value that the functions map
+            // to color components, so the Decode array holds only one component range.
             if (shading.Functions.Length != 0)
             {
                 componentCount = 1;
@@ -170,10 +170,18 @@ namespace Mivoza.Graphics.Win.Gdi
 
             Byte[] rgb = new Byte[3];
 
-            // The last function produces the color components fed to the color space.
-            if (functions.Length != 0)
+            // One function produces all the color components fed to the color space; an array
+            // holds one function per component.
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                Double[] input = components;
+                components = new Double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);

@@ -137,9 +137,16 @@ namespace Mivoza.Graphics.Win.Gdi
             // Receives the colour space's RGB output as bytes, which are then scaled to 0 to 1.
             byte[] z = new byte[3];
 
-            if(this.functions.Length != 0)
+            if(this.functions.Length == 1)
             {
-                y = functions[functions.Length - 1].Calculate(y);        
+                y = functions[0].Calculate(y);        
+            }
+            else if(this.functions.Length != 0)
+            {
+                double[] input = y;
+                y = new double[8];
+                for(x = 0; x < this.functions.Length; x++)
+                    y[x] = functions[x].Calculate(input)[0];
             }
           
             colorSpace.ConvertToRgb(y, 0, z, 0, count);

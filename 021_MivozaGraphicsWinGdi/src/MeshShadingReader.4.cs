@@ -115,8 +115,15 @@ namespace Mivoza.Graphics.Win.Gdi
                 components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
             }
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
+            }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
             // Scales each byte channel into the 0..1 range.
             red = rgb[0] / 255.0;

@@ -129,9 +129,16 @@ namespace Mivoza.Graphics.Win.Gdi
 			}
 
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				coordinates = functions[functions.Length - 1].Calculate(coordinates);
+				coordinates = functions[0].Calculate(coordinates);
+			}
+			else if (functions.Length != 0)
+			{
+				double[] input = coordinates;
+				coordinates = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					coordinates[i] = functions[i].Calculate(input)[0];
 			}
 
 			colorSpace.ConvertToRgb(coordinates, 0, rgb, 0, count);

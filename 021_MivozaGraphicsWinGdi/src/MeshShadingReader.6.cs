@@ -223,11 +223,21 @@ namespace Mivoza.Graphics.Win.Gdi
 
 
 
-            if (this.functions.Length > 0)
+            if (this.functions.Length == 1)
             {
 
-                // Only the last function in the array is applied to the parametric value.
-                v = this.functions[this.functions.Length - 1].Calculate(v);
+                // One function gives all components from the parametric value.
+                v = this.functions[0].Calculate(v);
+
+            }
+            else if (this.functions.Length > 0)
+            {
+
+                // An array holds one function per colour component.
+                double[] input = v;
+                v = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                    v[i] = this.functions[i].Calculate(input)[0];
 
             }
 

@@ -129,8 +129,15 @@ namespace Mivoza.Graphics.Win.Gdi
       for (int index = 0; index < this.componentCount; ++index)
         input[index] = this.minComponents[index] + (double) this.reader.ReadBits(this.bitsPerComponent) * (this.maxComponents[index] - this.minComponents[index]) / (double) this.maxComponentValue;
       byte[] buf = new byte[3];
-      if (this.functions.Length != 0)
-        input = this.functions[this.functions.Length - 1].Calculate(input);
+      if (this.functions.Length == 1)
+        input = this.functions[0].Calculate(input);
+      else if (this.functions.Length != 0)
+      {
+        double[] values = input;
+        input = new double[8];
+        for (int index = 0; index < this.functions.Length; ++index)
+          input[index] = this.functions[index].Calculate(values)[0];
+      }
       this.colorSpace.ConvertToRgb(input, 0, buf, 0, colorCount);
       // Bytes from the colour space are scaled to 0..1, so 255 becomes 1.0.
       red = (double) buf[0] / (double) byte.MaxValue;

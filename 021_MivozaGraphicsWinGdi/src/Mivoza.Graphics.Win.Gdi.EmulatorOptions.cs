@@ -118,9 +118,16 @@ namespace Mivoza.Graphics.Win.Gdi
 				components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = rgb[0] / 255d;

@@ -139,10 +139,17 @@ namespace Mivoza.Graphics.Win.Gdi
 
             var possibleValues = new byte[3];
 
-            if (this.versionEnabled.Length > 0)
+            // One function gives all components; an array gives one function per component.
+            if (this.versionEnabled.Length == 1)
             {
-                // Only the last function in the array is applied.
-                components = this.versionEnabled[this.versionEnabled.Length - 1].Calculate(components);
+                components = this.versionEnabled[0].Calculate(components);
+            }
+            else if (this.versionEnabled.Length > 0)
+            {
+                var input = components;
+                components = new double[8];
+                for (i = 0; i < this.versionEnabled.Length; i++)
+                    components[i] = this.versionEnabled[i].Calculate(input)[0];
             }
 
             this.lockEnabled.ConvertToRgb(components, 0, possibleValues, 0, propStoreHeader);

@@ -119,10 +119,17 @@ namespace Mivoza.Graphics.Win.Gdi
 				colors[i] = this.componentMin[i] + this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / this.maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (this.functions.Length > 0)
+			// One function gives all components; an array gives one function per component.
+			if (this.functions.Length == 1)
 			{
-				// Only the last function is applied to the decoded values.
-				colors = this.functions[this.functions.Length - 1].Calculate(colors);
+				colors = this.functions[0].Calculate(colors);
+			}
+			else if (this.functions.Length > 0)
+			{
+				double[] input = colors;
+				colors = new double[8];
+				for (i = 0; i < this.functions.Length; i++)
+					colors[i] = this.functions[i].Calculate(input)[0];
 			}
 			this.colorSpace.ConvertToRgb(colors, 0, rgb, 0, count);
 			red = rgb[0] / 255d;

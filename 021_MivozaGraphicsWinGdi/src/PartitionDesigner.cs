@@ -123,10 +123,17 @@ namespace Mivoza.Graphics.Win.Gdi
 
             byte[] rgb = new byte[3];
             PdfFunction[] functions = this.functions;
-            if (functions.Length != 0)
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1)
             {
-                // Only the last function is evaluated.
-                color = functions[functions.Length - 1].Calculate(color);
+                color = functions[0].Calculate(color);
+            }
+            else if (functions.Length != 0)
+            {
+                double[] input = color;
+                color = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                    color[index] = functions[index].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(color, 0, rgb, 0, conversionMode);

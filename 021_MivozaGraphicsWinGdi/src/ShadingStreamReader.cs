@@ -336,12 +336,18 @@ namespace Mivoza.Graphics.Win.Gdi {
 
       byte[] rgb = new byte[3];
 
-      // Если использовались функции то используем последнюю функцию.
+      if (functions.Length == 1) {
 
-      if (functions.Length != 0) {
+        // One function gives all components from the decoded value.
+        colors = functions[0].Calculate(colors);
 
-        // Only the last function is applied to the decoded value.
-        colors = functions[functions.Length - 1].Calculate(colors);
+      } else if (functions.Length != 0) {
+
+        // An array holds one function per colour component.
+        double[] input = colors;
+        colors = new double[8];
+        for (int i = 0; i < functions.Length; i++)
+          colors[i] = functions[i].Calculate(input)[0];
 
       }
 

@@ -119,11 +119,19 @@ namespace Mivoza.Graphics.Win.Gdi
 				components[i] = componentMin[i] + (double)reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)maxComponent;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				// The last function maps the parametric value to colour-space components before
+				// One function maps the parametric value to colour-space components before
 				// conversion.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length > 0)
+			{
+				// An array holds one function per colour component.
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			// Bytes from the colour space are turned into fractions from 0 to 1, so 255 becomes

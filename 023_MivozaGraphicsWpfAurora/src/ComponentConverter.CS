@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 		private void NavigateConnection(ref Double aX, ref Double aY)
 		{
-			aX = this.xMin + this.reader.ReadBits(this.maxBitsPerCoordinate) * (this.xMax - this.xMin) / this.coordinateMaxValue;
-			aY = this.yMin + this.reader.ReadBits(this.maxBitsPerCoordinate) * (this.yMax - this.yMin) / this.coordinateMaxValue;
+			aX = this.xMin + (UInt32)this.reader.ReadBits(this.maxBitsPerCoordinate) * (this.xMax - this.xMin) / (UInt32)this.coordinateMaxValue;
+			aY = this.yMin + (UInt32)this.reader.ReadBits(this.maxBitsPerCoordinate) * (this.yMax - this.yMin) / (UInt32)this.coordinateMaxValue;
 		}
 
 		private void OrderContext(ref Double aR, ref Double aG, ref Double aB, Int32 count)
@@ -119,9 +119,19 @@ namespace Mivoza.Graphics.Wpf.Aurora
 
 			Byte[] output = new Byte[3];
 
-			if (this.functions.Length > 0)
+			if (this.functions.Length == 1)
 			{
-				components = this.functions[this.functions.Length - 1].Calculate(components);
+				components = this.functions[0].Calculate(components);
+			}
+			else if (this.functions.Length > 1)
+			{
+				// An array of functions gives one component each.
+				Double[] input = components;
+				components = new Double[this.functions.Length];
+				for (i = 0; i < this.functions.Length; i++)
+				{
+					components[i] = this.functions[i].Calculate(input)[0];
+				}
 			}
 
 			this.colorSpace.ConvertToRgb(components, 0, output, 0, count);

@@ -126,8 +126,15 @@ namespace MivaFen.Rendering.Core
 			}
 // transform by function, if any
 			byte[] col = new byte[3];	// dst color after [function] transformation
-			if (functions.Length > 0)
-				ff = functions[functions.Length - 1].Calculate(ff);
+			if (functions.Length == 1)
+				ff = functions[0].Calculate(ff);
+			else if (functions.Length > 0)
+			{
+				double[] input = ff;
+				ff = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					ff[i] = functions[i].Calculate(input)[0];
+			}
 			colorSpace.ConvertToRgb(ff, 0, col, 0, componentsCount);
 			red = ((double)col[0]) / 255;
 			gree = ((double)col[1]) / 255;
