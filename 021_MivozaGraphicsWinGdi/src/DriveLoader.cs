@@ -132,8 +132,8 @@ namespace Mivoza.Graphics.Win.Gdi
         {
             // This maps the raw sample linearly onto Decode. With 8 bits, a range of 0 to 100 and
             // a sample of 255, the result is 100.
-            outputToken = idSet + (double)userDataCount.ReadBits(this.outputToken) * (captionID - idSet) / (double)firstPath;
-            idInstance = syncObject + (double)userDataCount.ReadBits(this.outputToken) * (valuesInitialized - syncObject) / (double)firstPath;
+            outputToken = idSet + (double)(uint)userDataCount.ReadBits(this.outputToken) * (captionID - idSet) / (double)(uint)firstPath;
+            idInstance = syncObject + (double)(uint)userDataCount.ReadBits(this.outputToken) * (valuesInitialized - syncObject) / (double)(uint)firstPath;
         }
 
         private void QuoteMenu(ref double outputToken, ref double idInstance, ref double valuesEnabled, int rootUrl)
@@ -150,10 +150,20 @@ namespace Mivoza.Graphics.Win.Gdi
 
             ColorComponent[] rgbValue = new ColorComponent[3];
 
-            if (currentReason.Length > 0)
+            if (currentReason.Length == 1)
             {
-                // Only the last function is applied to the decoded values.
-                components = currentReason[currentReason.Length - 1].Calculate(components);
+                // A single function maps the decoded value to all colour components.
+                components = currentReason[0].Calculate(components);
+            }
+            else if (currentReason.Length > 1)
+            {
+                // One function per colour component, each applied to the decoded value.
+                double[] outputs = new double[8];
+                for (int f = 0; f < currentReason.Length; ++f)
+                {
+                    outputs[f] = currentReason[f].Calculate(components)[0];
+                }
+                components = outputs;
             }
             nextFilter.ConvertToRgb(components, 0, rgbValue, 0, rootUrl);
 
