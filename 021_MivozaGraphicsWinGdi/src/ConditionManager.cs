@@ -100,12 +100,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				return;
 			}
 
-			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray;
-
-			if (generatorToken == null)
-			{
-				return;
-			}
+			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 			// A function-based Domain needs four numbers. Shorter arrays draw nothing.
 			if (generatorToken.Length < 4)
@@ -172,12 +167,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				return;
 			}
 
-			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray;
-
-			if (generatorToken == null)
-			{
-				return;
-			}
+			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 			if (generatorToken.Length < 4)
 			{
@@ -1390,12 +1380,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				return;
 			}
 
-			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray;
-
-			if (generatorToken == null)
-			{
-				return;
-			}
+			var generatorToken = queryEnabled.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
 			if (generatorToken.Length < 4)
 			{

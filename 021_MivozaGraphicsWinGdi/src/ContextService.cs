@@ -95,10 +95,10 @@ namespace Mivoza.Graphics.Win.Gdi
             if (mTmp == null)
                 return;
 
-            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
             // Without four Domain numbers there is no rectangle to test against, so nothing is
             // drawn.
-            if (domainArr == null || domainArr.Length < 4)
+            if (domainArr.Length < 4)
                 return;
 
             double xMin = domainArr.GetElementAsNumber(0);
@@ -147,8 +147,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (mTmp == null)
                 return;
 
-            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArr == null || domainArr.Length < 4)
+            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArr.Length < 4)
                 return;
 
             double xMin = domainArr.GetElementAsNumber(0);
@@ -1108,8 +1108,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (mTmp == null)
                 return;
 
-            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domainArr == null || domainArr.Length < 4)
+            PdfCosArray domainArr = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domainArr.Length < 4)
                 return;
 
             double xMin = domainArr.GetElementAsNumber(0);

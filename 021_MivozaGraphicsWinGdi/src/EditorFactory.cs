@@ -74,8 +74,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) {
+            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) {
                 return;
             }
 
@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) {
+            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) {
                 return;
             }
 
@@ -1004,8 +1004,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) {
+            PdfCosArray domain = uriToken.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) {
                 return;
             }
 

@@ -69,8 +69,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
             {
                 return;
             }
@@ -124,8 +124,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
             {
                 return;
             }
@@ -1142,8 +1142,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            PdfCosArray cosShadingDomain = graphicShad.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
             {
                 return;
             }

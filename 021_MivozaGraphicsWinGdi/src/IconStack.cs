@@ -94,8 +94,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (previous_transform == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double min_x = domain.GetElementAsNumber(0);
@@ -143,8 +143,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (previous_transform == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double min_x = domain.GetElementAsNumber(0);
@@ -1070,8 +1070,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (previous_transform == null)
                 return;
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
 
             double min_x = domain.GetElementAsNumber(0);

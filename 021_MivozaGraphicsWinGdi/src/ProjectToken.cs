@@ -24,10 +24,10 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            // Domain holds [xMin xMax yMin yMax] for the function's input. A shading without all
-            // four values draws nothing.
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            // Domain holds [xMin xMax yMin yMax] for the function's input, [0 1 0 1] if it is
+            // absent. A Domain without all four values draws nothing.
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -83,8 +83,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1252,8 +1252,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

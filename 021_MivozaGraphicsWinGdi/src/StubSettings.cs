@@ -97,10 +97,10 @@ namespace Mivoza.Graphics.Win.Gdi
             if (pixelToDomain == null)
                 return;
 
-            // Domain is read as [xMin xMax yMin yMax]. If it is absent or has fewer than four
-            // numbers, nothing is painted.
-            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            // Domain is read as [xMin xMax yMin yMax], [0 1 0 1] if it is absent. If it has fewer
+            // than four numbers, nothing is painted.
+            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
                 return;
 
             double xMin = cosShadingDomain.GetElementAsNumber(0);
@@ -153,8 +153,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (pixelToDomain == null)
                 return;
 
-            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
                 return;
 
             double xMin = cosShadingDomain.GetElementAsNumber(0);
@@ -1093,8 +1093,8 @@ namespace Mivoza.Graphics.Win.Gdi
             if (pixelToDomain == null)
                 return;
 
-            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosShadingDomain == null || cosShadingDomain.Length < 4)
+            var cosShadingDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosShadingDomain.Length < 4)
                 return;
 
             double xMin = cosShadingDomain.GetElementAsNumber(0);

@@ -76,8 +76,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -131,8 +131,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -1173,8 +1173,8 @@ namespace Mivoza.Graphics.Win.Gdi
                 return;
             }
 
-            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            PdfCosArray cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
