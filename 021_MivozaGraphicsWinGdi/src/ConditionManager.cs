@@ -48,9 +48,9 @@ namespace Mivoza.Graphics.Win.Gdi
 		}
 
 		/// <summary>
-		/// Finds where the edge from (x0, y0) to (x1, y1) crosses row queryEnabled, with both ends
-		/// inclusive. Horizontal edges and rows outside the edge return false. Example: the edge
-		/// (0,0)-(10,10) crosses row 5 at x = 5.
+		/// Finds where the edge from (x0, y0) to (x1, y1) crosses row queryEnabled, with the lower
+		/// end inclusive and the upper one not. Horizontal edges and rows outside the edge return
+		/// false. Example: the edge (0,0)-(10,10) crosses row 5 at x = 5.
 		/// </summary>
 		private static bool JoinToolbox(int queryEnabled, double optionsInitialized, double windowHandle, double lockLength, double filterAvailable, ref double generatorToken)
 		{
@@ -60,7 +60,7 @@ namespace Mivoza.Graphics.Win.Gdi
 			}
 			else if (windowHandle < filterAvailable)
 			{
-				if (queryEnabled >= windowHandle && queryEnabled <= filterAvailable)
+				if (queryEnabled >= windowHandle && queryEnabled < filterAvailable)
 				{
 				}
 				else
@@ -70,7 +70,7 @@ namespace Mivoza.Graphics.Win.Gdi
 			}
 			else
 			{
-				if (queryEnabled >= filterAvailable && queryEnabled <= windowHandle)
+				if (queryEnabled >= filterAvailable && queryEnabled < windowHandle)
 				{
 				}
 				else
@@ -1149,8 +1149,7 @@ namespace Mivoza.Graphics.Win.Gdi
 				int phoneCounter = 0;
 				// Each of the three edges is tested against the row, and the colour at the
 				// crossing point is interpolated along that edge. A span is drawn only when
-				// exactly two edges report a crossing. A row through a vertex where the third edge
-				// also reports one is skipped.
+				// exactly two edges report a crossing.
 				for (int typeColor = 0; typeColor < 3; typeColor++)
 				{
 					ProjectAttribute queueParse = windowHandle[typeColor];

@@ -42,8 +42,8 @@ namespace Mivoza.Graphics.Win.Gdi
 
         /// <summary>
         /// This finds the x where edge (x0,y0)-(x1,y1) crosses scanline y. It returns false for
-        /// horizontal edges and for a y outside the edge's span. Both end points count as inside,
-        /// so a vertex shared by two edges can report two crossings.
+        /// horizontal edges and for a y outside the edge's span. The lower end point counts as
+        /// inside and the upper one does not, so a vertex shared by two edges reports one crossing.
         /// </summary>
         private static bool LoadAspect(int y, double x0, double y0, double x1, double y1,
             ref double x)
@@ -52,12 +52,12 @@ namespace Mivoza.Graphics.Win.Gdi
 
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                     return false;
             }
             else
             {
-                if (y < y1 || y > y0)
+                if (y < y1 || y >= y0)
                     return false;
             }
 
@@ -928,8 +928,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         count++;
                     }
                 }
-                // Rows that only touch a vertex, or that meet three edges at a shared end point,
-                // are skipped rather than guessed.
+                // Rows that only touch a vertex are skipped rather than guessed.
                 if (count != 2)
                     continue;
 

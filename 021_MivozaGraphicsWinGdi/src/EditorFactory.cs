@@ -50,11 +50,11 @@ namespace Mivoza.Graphics.Win.Gdi
             }
 
             if (childPath < lastMessage) {
-                if (uriToken < childPath || uriToken > lastMessage) {
+                if (uriToken < childPath || uriToken >= lastMessage) {
                     return false;
                 }
             } else {
-                if (uriToken < lastMessage || uriToken > childPath) {
+                if (uriToken < lastMessage || uriToken >= childPath) {
                     return false;
                 }
             }

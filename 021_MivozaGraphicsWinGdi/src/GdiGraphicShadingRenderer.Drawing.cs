@@ -45,12 +45,12 @@ namespace Mivoza.Graphics.Win.Gdi
 
             if (startY < endY)
             {
-                if (row < startY || row > endY)
+                if (row < startY || row >= endY)
                 {
                     return false;
                 }
             }
-            else if (row < endY || row > startY)
+            else if (row < endY || row >= startY)
             {
                 return false;
             }

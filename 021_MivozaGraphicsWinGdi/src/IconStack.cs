@@ -51,8 +51,9 @@ namespace Mivoza.Graphics.Win.Gdi
 
         /// <summary>
         /// Finds where the horizontal line at scanY crosses the edge from start to end, writing the
-        /// crossing into intersectX only when it returns true. Both end rows count as inside, so a
-        /// scanline through a shared vertex meets both edges that touch it.
+        /// crossing into intersectX only when it returns true. The lower end row counts as inside
+        /// and the upper one does not, so a scanline through a shared vertex meets only one of the
+        /// edges that touch it.
         /// </summary>
         static bool IntersectEdge(int scanY, double startX, double startY, double endX, double endY, ref double intersectX)
         {
@@ -63,12 +64,12 @@ namespace Mivoza.Graphics.Win.Gdi
 
             if (startY < endY)
             {
-                if (scanY < startY || scanY > endY)
+                if (scanY < startY || scanY >= endY)
                     return false;
             }
             else
             {
-                if (scanY < endY || scanY > startY)
+                if (scanY < endY || scanY >= startY)
                     return false;
             }
 
@@ -902,9 +903,7 @@ namespace Mivoza.Graphics.Win.Gdi
                         limitY++;
                     }
                 }
-                // Only rows where exactly two edges were crossed are filled. When a scanline
-                // passes through a vertex, more than two crossings can be counted and that row is
-                // not drawn.
+                // Only rows where exactly two edges were crossed are filled.
                 if (limitY == 2)
                 {
                     // Orders the two crossings left to right and remembers which colour set

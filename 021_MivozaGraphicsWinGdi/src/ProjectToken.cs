@@ -933,16 +933,16 @@ namespace Mivoza.Graphics.Win.Gdi
                 return false;
             }
 
-            // Both end points are inclusive. At a shared vertex, the line can therefore hit two
-            // edges at once.
+            // The lower end point is inclusive and the upper one is not. At a shared vertex, the
+            // line therefore hits only one of the two edges.
             if (y0 < y1)
             {
-                if (scanline < y0 || scanline > y1)
+                if (scanline < y0 || scanline >= y1)
                 {
                     return false;
                 }
             }
-            else if (scanline < y1 || scanline > y0)
+            else if (scanline < y1 || scanline >= y0)
             {
                 return false;
             }
@@ -1037,8 +1037,7 @@ namespace Mivoza.Graphics.Win.Gdi
                     }
                 }
 
-                // Only rows that cross exactly two edges are filled. A row that touches three
-                // edges at a vertex is skipped.
+                // Only rows that cross exactly two edges are filled.
                 if (count == 2)
                 {
                     int xStart;

@@ -292,11 +292,11 @@ namespace Mivoza.Graphics.Win.Gdi
             if (y0 == y1) return false;
             if (y0 < y1)
             {
-                if (row < y0 || row > y1) return false;
+                if (row < y0 || row >= y1) return false;
             }
             else
             {
-                if (row < y1 || row > y0) return false;
+                if (row < y1 || row >= y0) return false;
             }
             x = x0 + (x1 - x0) * (row - y0) / (y1 - y0);
             return true;

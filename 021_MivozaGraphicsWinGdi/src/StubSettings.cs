@@ -70,15 +70,15 @@ namespace Mivoza.Graphics.Win.Gdi
             if (y0 == y1)
                 return false;
 
-            // Both ends are inclusive, so a scanline through a shared vertex meets two edges
-            // there. With a third edge also crossing, three hits can occur, which is why callers
-            // size edgeX for three and only fill spans with exactly two.
+            // The lower end is inclusive and the upper one is not, so a scanline through a shared
+            // vertex meets only one of the two edges there. Callers fill only spans with exactly
+            // two hits.
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                     return false;
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
                 return false;
 
             // Linear interpolation of x along the edge. For example, from (0,0) to (10,20) at y =

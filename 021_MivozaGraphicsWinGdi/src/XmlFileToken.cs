@@ -44,7 +44,7 @@ namespace Mivoza.Graphics.Win.Gdi
 
             if (y0 < y1)
             {
-                if ((scanline < y0) || (scanline > y1))
+                if ((scanline < y0) || (scanline >= y1))
                 {
                     edgeX = 0;
                     return false;
@@ -52,7 +52,7 @@ namespace Mivoza.Graphics.Win.Gdi
             }
             else
             {
-                if ((scanline < y1) || (scanline > y0))
+                if ((scanline < y1) || (scanline >= y0))
                 {
                     edgeX = 0;
                     return false;
