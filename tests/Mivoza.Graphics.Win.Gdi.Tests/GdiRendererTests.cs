@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text;
 using MivaFen;
 using MivaFen.Graphics;
 using MivaFen.Rendering;
@@ -134,6 +135,41 @@ namespace Mivoza.Graphics.Win.Gdi.Tests
                 Assert.InRange(pixel.R, 126, 129);
                 Assert.InRange(pixel.G, 126, 129);
                 Assert.Equal(255, pixel.B);
+            }
+        }
+
+        // A blue triangle of a free-form mesh (type 4) with its middle vertex on row 50, in a one-page
+        // PDF written by hand: the scanline through that vertex meets the triangle's edges at two
+        // points and is filled.
+        [Fact]
+        public void MeshTriangleFillsTheRowThroughItsMiddleVertex()
+        {
+            string mesh = "\0\x0A\x0A\0\0\xFF" + "\0\x5A\x32\0\0\xFF" + "\0\x0A\x5A\0\0\xFF";
+            string[] objects =
+            {
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] /Contents 4 0 R /Resources << /Shading << /Sh0 5 0 R >> >> >>",
+                "<< /Length 7 >>\nstream\n/Sh0 sh\nendstream",
+                "<< /ShadingType 4 /ColorSpace /DeviceRGB /BitsPerCoordinate 8 /BitsPerComponent 8 /BitsPerFlag 8 /Decode [0 255 0 255 0 1 0 1 0 1] /Length 18 >>\nstream\n" + mesh + "\nendstream",
+            };
+            var pdf = new StringBuilder("%PDF-1.4\n");
+            var xref = new StringBuilder("xref\n0 6\n0000000000 65535 f \n");
+            for (int i = 0; i < objects.Length; i++)
+            {
+                xref.Append(pdf.Length.ToString("D10")).Append(" 00000 n \n");
+                pdf.Append(i + 1).Append(" 0 obj\n").Append(objects[i]).Append("\nendobj\n");
+            }
+            int start = pdf.Length;
+            pdf.Append(xref).Append("trailer\n<< /Size 6 /Root 1 0 R >>\nstartxref\n").Append(start).Append("\n%%EOF\n");
+            PdfPage page = new PdfFixedDocument(new MemoryStream(Encoding.GetEncoding(28591).GetBytes(pdf.ToString()))).Pages[0];
+
+            var png = new MemoryStream();
+            new PdfPageRenderer(page) { GraphicRenderer = new GdiRendererFactory().CreateRenderer() }.ConvertPageToImage(72, png, PdfPageImageFormat.Png);
+            png.Position = 0;
+            using (Bitmap image = new Bitmap(png))
+            {
+                Assert.Equal(Color.FromArgb(255, 0, 0, 255).ToArgb(), image.GetPixel(30, 50).ToArgb());
             }
         }
     }
