@@ -704,6 +704,8 @@ namespace Mivoza.Graphics.Win.Gdi
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+
+                FillTriangle(surface, alpha, vertices);
             }
         }
 
@@ -742,6 +744,8 @@ namespace Mivoza.Graphics.Win.Gdi
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+
+                FillTriangle(surface, alpha, vertices);
             }
         }
 
@@ -1467,6 +1471,8 @@ namespace Mivoza.Graphics.Win.Gdi
                     vertices[1] = vertices[2];
                     vertices[2] = vertex;
                 }
+
+                FillTriangle(surface, alpha, vertices);
             }
         }
 

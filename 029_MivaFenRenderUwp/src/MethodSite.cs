@@ -726,6 +726,8 @@ namespace MivaFen.Render.Uwp
 					vertices[1] = vertices[2];
 					vertices[2] = vertex;
 				}
+
+				ExtractResource(lastData, reasonHeader, vertices);
 			}
 		}
 
@@ -767,6 +769,8 @@ namespace MivaFen.Render.Uwp
 					vertices[1] = vertices[2];
 					vertices[2] = vertex;
 				}
+
+				ExtractResource(lastData, reasonHeader, vertices);
 			}
 		}
 
@@ -1562,6 +1566,8 @@ namespace MivaFen.Render.Uwp
 					vertices[1] = vertices[2];
 					vertices[2] = vertex;
 				}
+
+				ExtractResource(lastData, reasonHeader, vertices);
 			}
 		}
 
