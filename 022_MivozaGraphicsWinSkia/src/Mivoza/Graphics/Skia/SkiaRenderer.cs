@@ -1105,12 +1105,14 @@ namespace Mivoza.Graphics.Skia
 			this.currentMatrix = new PdfMatrix(currentMatrix);
 
 			// If the mask area misses the clip, drawing goes to a no-op canvas with no surface.
-			// SoftMaskSurface for this thread is then not updated, and EndSoftMask uses a null
+			// SoftMaskSurface for this thread is then cleared, and EndSoftMask uses a null
 			// skSurface to detect this case.
 			if(softMaskBbox.Width <= 0 || softMaskBbox.Height <= 0)
 			{
 				this.skSurface = null;
 				this.currentCanvas = new SKNoDrawCanvas(1, 1);
+				mask.SoftMaskSurface[threadId] = null;
+				mask.SoftMaskBounds[threadId] = null;
 			}
 			else
 			{
@@ -1194,6 +1196,7 @@ namespace Mivoza.Graphics.Skia
 			else
 			{
                 this.skSurface.Dispose();
+				renderingSurface.Unpin();
 			}
 			this.currentCanvas = oldCanvas;
 			this.skSurface = oldSkSurface;
