@@ -505,6 +505,20 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(100, strip.Bitmap.Length);
         }
 
+        // An alpha soft mask drawn on the page by its gs, then drawn again (the same mask object)
+        // by a later gs after a cm that moves its box off the page: the red square after it comes
+        // out as it does when the mask's only drawing is the one off the page.
+        [Fact]
+        public void SoftMaskReusedOffThePageDrawsAsItsFirstUseThere()
+        {
+            SKBitmap Render(string content) => RenderPng(RawPage(content, "/ExtGState << /GS0 5 0 R /GS1 6 0 R >>",
+                "<< /ca 1 >>", "<< /SMask << /Type /Mask /S /Alpha /G 7 0 R >> >>",
+                Stream("/Type /XObject /Subtype /Form /BBox [0 0 100 100]", "0 0 50 50 re f")), 72);
+
+            SKBitmap reused = Render("/GS1 gs 1 0 0 1 200 0 cm /GS0 gs 1 0 0 rg -200 0 100 100 re f");
+            Assert.Equal(Render("1 0 0 1 200 0 cm /GS1 gs 1 0 0 rg -200 0 100 100 re f").Pixels, reused.Pixels);
+        }
+
         // A blue triangle of a free-form mesh (type 4) with its middle vertex on row 50: the
         // scanline through that vertex meets the triangle's edges at two points and is filled.
         [Fact]
