@@ -126,10 +126,20 @@ namespace Mivoza.Graphics.Wpf.Skia
 			}
 
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied to the inputs.
-				inputValues = functions[functions.Length - 1].Calculate(inputValues);
+				// A single function maps the inputs to all colour components.
+				inputValues = functions[0].Calculate(inputValues);
+			}
+			else if (functions.Length > 1)
+			{
+				// Each function yields one colour component.
+				double[] outputValues = new double[functions.Length];
+				for (index = 0; index < functions.Length; index++)
+				{
+					outputValues[index] = functions[index].Calculate(inputValues)[0];
+				}
+				inputValues = outputValues;
 			}
 
 			colorSpace.ConvertToRgb(inputValues, 0, rgb, 0, pixelCount);
