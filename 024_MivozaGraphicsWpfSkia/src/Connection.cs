@@ -141,10 +141,21 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
 
             byte[] rgb = new byte[3];
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function is applied to the decoded values.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                // A single function maps the decoded value to all colour components.
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length > 1)
+            {
+                // One function per colour component, each giving one output.
+                double[] outputs = new double[this.functions.Length];
+                for (int j = 0; j < this.functions.Length; j++)
+                {
+                    outputs[j] = this.functions[j].Calculate(components)[0];
+                }
+
+                components = outputs;
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
