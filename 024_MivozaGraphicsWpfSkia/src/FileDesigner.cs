@@ -114,10 +114,10 @@ namespace Mivoza.Graphics.Wpf.Skia
         private void ReadCoordinates (ref double x, ref double y)
         {
             // Получение координат вершины по осям X и Y.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
             // A raw value is mapped linearly. With 8 bits, a range of 0..100 and a raw 255, the
             // result is 100; a raw 0 gives xMin.
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         /// <summary>
