@@ -1187,7 +1187,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                 tempTeltanexs[i] = new TeltanexResolver();
             }
 
-            if (!traceEnv.ConnectContext(tempTeltanexs, 0, tempTeltanexs.Length, matrix, renderingIntent))
+            if (!traceEnv.ConnectContext(tempTeltanexs, 0, vertRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -1247,7 +1247,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                 tempTeltanexs[i] = new TeltanexResolver();
             }
 
-            if (!traceEnv.ConnectContext(tempTeltanexs, 0, tempTeltanexs.Length, matrix, renderingIntent))
+            if (!traceEnv.ConnectContext(tempTeltanexs, 0, vertRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -1307,7 +1307,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                 tempTeltanexs[i] = new TeltanexResolver();
             }
 
-            if (!traceEnv.ConnectContext(tempTeltanexs, 0, tempTeltanexs.Length, matrix, renderingIntent))
+            if (!traceEnv.ConnectContext(tempTeltanexs, 0, vertRow, matrix, renderingIntent))
             {
                 return;
             }
