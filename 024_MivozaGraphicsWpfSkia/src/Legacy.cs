@@ -506,8 +506,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Raw values map linearly onto the Decode range; with 8 bits, max is 255, so 0 gives
             // the minimum and 255 gives the maximum.
-            x = this.minCoordinateX + this.bitStream.ReadBits(this.bitsPerCoordinate) * (this.maxCoordinateX - this.minCoordinateX) / this.max;
-            y = this.minCoordinateY + this.bitStream.ReadBits(this.bitsPerCoordinate) * (this.maxCoordinateY - this.minCoordinateY) / this.max;
+            x = this.minCoordinateX + (uint)this.bitStream.ReadBits(this.bitsPerCoordinate) * (this.maxCoordinateX - this.minCoordinateX) / (uint)this.max;
+            y = this.minCoordinateY + (uint)this.bitStream.ReadBits(this.bitsPerCoordinate) * (this.maxCoordinateY - this.minCoordinateY) / (uint)this.max;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int channels)
@@ -522,11 +522,20 @@ namespace Mivoza.Graphics.Wpf.Skia
                 comps[i] = this.rangeMin[i] + this.bitStream.ReadBits(this.bitsPerComponent) * (this.rangeMax[i] - this.rangeMin[i]) / this.componentsMax;
             }
 
-            if (this.functions.Length > 0)
+            if (this.functions.Length > 1)
             {
-                // Only the last function is applied, and its output replaces the decoded
-                // components.
-                comps = this.functions[this.functions.Length - 1].Calculate(comps);
+                // One function per colour component; each supplies a single output.
+                double[] outputs = new double[this.functions.Length];
+                for (int i = 0; i < this.functions.Length; i++)
+                {
+                    outputs[i] = this.functions[i].Calculate(comps)[0];
+                }
+                comps = outputs;
+            }
+            else if (this.functions.Length > 0)
+            {
+                // The function's output replaces the decoded components.
+                comps = this.functions[0].Calculate(comps);
             }
 
             this.colorSpace.ConvertToRgb(comps, 0, buf, 0, channels);
