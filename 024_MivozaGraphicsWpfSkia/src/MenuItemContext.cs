@@ -717,7 +717,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 				points[i] = new WindowDesigner();
 
 			// get patches data
-			if (!meshSequence.DeleteFunction(points, 0, points.Length, gctm, conversionMode))
+			if (!meshSequence.DeleteFunction(points, 0, vertices_per_row, gctm, conversionMode))
 				return;
 
 			int current_index = 0;
@@ -764,7 +764,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 				points[i] = new WindowDesigner();
 
 			// get patches data
-			if (!meshSequence.DeleteFunction(points, 0, points.Length, gctm, conversionMode))
+			if (!meshSequence.DeleteFunction(points, 0, vertices_per_row, gctm, conversionMode))
 				return;
 
 			int current_index = 0;
@@ -1436,7 +1436,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 				points[i] = new WindowDesigner();
 
 			// get patches data
-			if (!meshSequence.DeleteFunction(points, 0, points.Length, gctm, conversionMode))
+			if (!meshSequence.DeleteFunction(points, 0, vertices_per_row, gctm, conversionMode))
 				return;
 
 			int current_index = 0;
