@@ -114,8 +114,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Linear decode example: with 8 bits, xMin 0 and xMax 100, a raw 255 gives 100 and a
             // raw 51 gives 20.
-            x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)coordinateMax;
-            y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)coordinateMax;
+            x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)coordinateMax;
+            y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)
