@@ -176,8 +176,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Maps the raw value linearly onto the range. Example: 8 bits, raw 255, range 0..100
 			// gives 100.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
 		}
 		
 		// Reads color values from stream.
