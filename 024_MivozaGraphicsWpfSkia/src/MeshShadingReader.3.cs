@@ -116,8 +116,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // A raw value r maps linearly, min + r*(max-min)/(2^bits-1); for example, 8 bits with
             // r=255 gives max.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionMode)
@@ -134,8 +134,22 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             if (functions.Length > 0)
             {
-                // Only the last function is applied to the parameter values.
-                array = functions[functions.Length - 1].Calculate(array);
+                // A single function yields all components; an array yields one component per function.
+                if (functions.Length == 1)
+                {
+                    array = functions[0].Calculate(array);
+                }
+                else
+                {
+                    double[] output = new double[8];
+
+                    for (int j = 0; j < functions.Length; j++)
+                    {
+                        output[j] = functions[j].Calculate(array)[0];
+                    }
+
+                    array = output;
+                }
             }
 
             colorSpace.ConvertToRgb(array, 0, array2, 0, conversionMode);
