@@ -135,8 +135,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Maps a raw value from 0 to max linearly onto min to max. With 8 bits, 255 gives maxX
 			// and 0 gives minX.
-			x = m_minX + ((m_reader.ReadBits (m_bitsPerCoordinate) * (m_maxX - m_minX)) / m_maxCoordinateValue);
-			y = m_minY + ((m_reader.ReadBits (m_bitsPerCoordinate) * (m_maxY - m_minY)) / m_maxCoordinateValue);
+			x = m_minX + (((uint)m_reader.ReadBits (m_bitsPerCoordinate) * (m_maxX - m_minX)) / (uint)m_maxCoordinateValue);
+			y = m_minY + (((uint)m_reader.ReadBits (m_bitsPerCoordinate) * (m_maxY - m_minY)) / (uint)m_maxCoordinateValue);
 		}
 
 		private void ReadColor (ref double red, ref double green, ref double blue, int outputComponentCount)
