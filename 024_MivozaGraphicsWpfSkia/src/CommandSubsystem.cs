@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Scales the raw code linearly into the Decode range: with 8 bits and range 0 to 100,
             // code 255 gives 100.
-            x = xMin + (double)reader.ReadBits(bitsPerCoordinate) *(xMax - xMin) / maxCoordinate;
-            y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) /maxCoordinate;
+            x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) *(xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) /(uint)maxCoordinate;
         }
 
         private void SplitResource(ref double r, ref double g, ref double b, int pixelCount)

@@ -111,8 +111,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// A raw value r maps to min + r * (max - min) / maxCoordinateValue; with 8 bits, range
 			// 0..100 and r = 255, x is 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
 		}
 
 		void ReadColor(ref double r, ref double g, ref double b, int pixelCount)

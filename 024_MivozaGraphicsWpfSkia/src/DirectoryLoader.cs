@@ -114,8 +114,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         private void ReadPoint(ref double x, ref double y)
         {
             // With 8 bits, 0 maps to xMin, 255 to xMax, and 51 to a fifth of the range.
-            x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinate;
-            y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinate;
+            x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinate;
+            y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

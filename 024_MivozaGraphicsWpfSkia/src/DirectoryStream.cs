@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Maps a raw sample linearly into the decode range. Example: 8 bits with a raw value
             // of 255 gives xmax, and 0 gives xmin.
-            x = _xmin + _bitStreamReader.ReadBits(_bitsPositionCoordinate) * (_xmax - _xmin) / _coordinateMaxValue;
-            y = _ymin + _bitStreamReader.ReadBits(_bitsPositionCoordinate) * (_ymax - _ymin) / _coordinateMaxValue;
+            x = _xmin + (uint)_bitStreamReader.ReadBits(_bitsPositionCoordinate) * (_xmax - _xmin) / (uint)_coordinateMaxValue;
+            y = _ymin + (uint)_bitStreamReader.ReadBits(_bitsPositionCoordinate) * (_ymax - _ymin) / (uint)_coordinateMaxValue;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int patchInterpolateColorComponent)

@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Scales the raw value into the decode range, e.g. 16 bits with 0 to 100: raw 65535
 			// gives 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
 		{

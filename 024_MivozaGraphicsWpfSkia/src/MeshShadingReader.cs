@@ -71,8 +71,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Maps the raw value linearly onto the Decode range: 8 bits, raw 255, range 0 to 100
             // gives 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         void ReadColor(ref double red, ref double green, ref double blue, int pixelCount)

@@ -121,8 +121,8 @@ internal class NodeManager
 	{
 		// Maps the raw integer linearly onto the decode range. For 8 bits, a raw value of 255
 		// gives xmax and 0 gives xmin.
-		activeVersion = this.uriLength + ((double)this.dataEnabled.ReadBits(this.activeVersion) * (this.nextVersion - this.uriLength) / this.addressDisposed);
-		currentUri = this.outputHeader + ((double)this.dataEnabled.ReadBits(this.activeVersion) * (this.namesInstance - this.outputHeader) / this.addressDisposed);
+		activeVersion = this.uriLength + ((double)(uint)this.dataEnabled.ReadBits(this.activeVersion) * (this.nextVersion - this.uriLength) / (uint)this.addressDisposed);
+		currentUri = this.outputHeader + ((double)(uint)this.dataEnabled.ReadBits(this.activeVersion) * (this.namesInstance - this.outputHeader) / (uint)this.addressDisposed);
 	}
 
 	private void RebuildPlugin(ref double activeVersion, ref double currentUri, ref double valuesLength, int rootLine)
@@ -139,10 +139,21 @@ internal class NodeManager
 
 		var rgbColor = new byte[3];
 
-		if (this.currentUserData.Length != 0)
+		if (this.currentUserData.Length == 1)
 		{
-			// Only the last function in the array is applied.
-			inRange = this.currentUserData[this.currentUserData.Length - 1].Calculate(inRange);
+			// A single function yields all colour components.
+			inRange = this.currentUserData[0].Calculate(inRange);
+		}
+		else if (this.currentUserData.Length > 1)
+		{
+			// An array holds one single-output function per colour component.
+			var outputs = new double[this.currentUserData.Length];
+			for (var j = 0; j < outputs.Length; j++)
+			{
+				outputs[j] = this.currentUserData[j].Calculate(inRange)[0];
+			}
+
+			inRange = outputs;
 		}
 
 		this.nodeInstance.ConvertToRgb(inRange, 0, rgbColor, 0, rootLine);

@@ -122,8 +122,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Maps the raw integer linearly into the Decode range; with 8 bits, 0 gives xMin and
 			// 255 gives xMax.
-			x = xMin + streamReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / perCoordMaxValue;
-			y = yMin + streamReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / perCoordMaxValue;
+			x = xMin + (uint)streamReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)perCoordMaxValue;
+			y = yMin + (uint)streamReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)perCoordMaxValue;
 		}
 
 

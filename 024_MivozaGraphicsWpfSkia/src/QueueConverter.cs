@@ -97,8 +97,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		private void TestContext(ref double x, ref double y)
 		{
 			// Maps the raw value into the Decode range, e.g. raw 65535 with 16 bits gives maxX.
-			x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinate;
-			y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinate;
+			x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinate;
+			y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinate;
 		}
 
 		private void PrintToolbar(ref double red, ref double green, ref double blue, int colorCount)

@@ -112,8 +112,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Scales raw values into the Decode range, e.g. 8 bits, raw 255, range 0 to 100 gives
             // 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
         }
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
         {

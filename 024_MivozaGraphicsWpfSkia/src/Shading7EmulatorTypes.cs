@@ -133,8 +133,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count)

@@ -82,8 +82,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				componentCount = 1;
 			}
-			// For 32 bits, 1 << 32 would wrap to 1 << 0 in C#, so -1 is used. As a double, though,
-			// this divides by -1.
+			// For 32 bits, 1 << 32 would wrap to 1 << 0 in C#, so -1 is used; the division reads it
+			// as unsigned, which gives 2^32 - 1.
 			maxCoordinate = ((bitsPerCoordinate == 32) ? (-1) : ((1 << bitsPerCoordinate) - 1));
 			maxComponent = (1 << bitsPerComponent) - 1;
 			PdfCosArray pdfCosArray = pdfCosStream[PdfNames.Decode] as PdfCosArray;
@@ -121,8 +121,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Maps a raw value linearly onto the Decode range, e.g. 8 bits, raw 255, range 0..100
 			// gives 100.
-			x = minX + (double)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (double)maxCoordinate;
-			y = minY + (double)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (double)maxCoordinate;
+			x = minX + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (double)(uint)maxCoordinate;
+			y = minY + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (double)(uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)

@@ -122,8 +122,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         {
             // Maps raw 0..decoderLen linearly onto min..max. Example: 16 bits with Decode 0 100
             // turns raw 32768 into about 50.0.
-            xx = xmin + bitStream.ReadBits(bitsPerCoordinate) * (xmax - xmin) / decoderLen;
-            yy = ymin + bitStream.ReadBits(bitsPerCoordinate) * (ymax - ymin) / decoderLen;
+            xx = xmin + (uint)bitStream.ReadBits(bitsPerCoordinate) * (xmax - xmin) / (uint)decoderLen;
+            yy = ymin + (uint)bitStream.ReadBits(bitsPerCoordinate) * (ymax - ymin) / (uint)decoderLen;
         }
 
         private void ReadColor(ref double rr, ref double gg, ref double bb, int numberOfColorComponents)
