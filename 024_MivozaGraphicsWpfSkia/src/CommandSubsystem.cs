@@ -129,8 +129,16 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             byte[] px = new byte[3];
 
-            if (functions.Length > 0)
-                v = functions[functions.Length - 1].Calculate(v);
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1)
+                v = functions[0].Calculate(v);
+            else if (functions.Length > 0)
+            {
+                double[] input = v;
+                v = new double[8];
+                for (k = 0; k < functions.Length; k++)
+                    v[k] = functions[k].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(v, 0, px, 0, pixelCount);
 

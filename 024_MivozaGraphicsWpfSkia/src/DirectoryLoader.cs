@@ -129,10 +129,19 @@ namespace Mivoza.Graphics.Wpf.Skia
                 i++;
             }
             byte[] array2 = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                array = functions[functions.Length - 1].Calculate(array);
+                array = functions[0].Calculate(array);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = array;
+                array = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    array[i] = functions[i].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(array, 0, array2, 0, colorCount);
             red = (double)(int)array2[0] / 255.0;

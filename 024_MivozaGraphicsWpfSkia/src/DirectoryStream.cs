@@ -132,9 +132,16 @@ namespace Mivoza.Graphics.Wpf.Skia
                 cmp[i] = _cmpmin[i] + _bitStreamReader.ReadBits(_bitsPositionColorComponent) * (_cmpmax[i] - _cmpmin[i]) / _colorComponentMaxValue;
             }
             byte[] rgb = new byte[3];
-            // Only the last function is applied.
-            if (_functions.Length > 0)
-                cmp = _functions[_functions.Length - 1].Calculate(cmp);
+            // One function gives all components; an array gives one function per component.
+            if (_functions.Length == 1)
+                cmp = _functions[0].Calculate(cmp);
+            else if (_functions.Length > 0)
+            {
+                double[] input = cmp;
+                cmp = new double[8];
+                for (i = 0; i < _functions.Length; i++)
+                    cmp[i] = _functions[i].Calculate(input)[0];
+            }
 
             _colorSpace.ConvertToRgb(cmp, 0, rgb, 0, patchInterpolateColorComponent);
 

@@ -141,10 +141,20 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
             byte[] rgb = new byte[3];
             // Если функции заданы.
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied, and its output replaces the component buffer.
-                names = functions[functions.Length - 1].Calculate(names);
+                // A single function's output replaces the component buffer.
+                names = functions[0].Calculate(names);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = names;
+                names = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                {
+                    names[index] = functions[index].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(names, 0, rgb, 0, colorComponentCount);
             // The rgb bytes from ConvertToRgb are scaled down to the 0..1 range.

@@ -122,9 +122,17 @@ namespace Mivoza.Graphics.Wpf.Skia
 
 			byte[] rgb = new byte[3];
 
-			// The function output replaces the decoded values before conversion to RGB.
-			if (functions.Length > 0)
-				values = functions[functions.Length - 1].Calculate(values);
+			// The function output replaces the decoded values before conversion to RGB; an array
+			// of functions gives one component each.
+			if (functions.Length == 1)
+				values = functions[0].Calculate(values);
+			else if (functions.Length > 0)
+			{
+				double[] input = values;
+				values = new double[8];
+				for (i = 0; i < functions.Length; i += 1)
+					values[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(values, 0, rgb, 0, colorCount);
 

@@ -70,7 +70,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return false;
             }
-            // With functions, each vertex carries a single value that is fed to the last function.
+            // With functions, each vertex carries a single value that is fed to the functions.
             if (shading.Functions.Length != 0)
             {
                 componentCount = 1;
@@ -127,11 +127,21 @@ namespace Mivoza.Graphics.Wpf.Skia
                 components[i] = componentMins[i] + (double)reader.ReadBits(bitsPerComponent) * (componentMaxs[i] - componentMins[i]) / (double)componentMax;
             }
             byte[] rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
                 // Replaces the decoded value with the function output before the colour space
                 // converts it.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
             // Scales the bytes to the 0..1 range.

@@ -189,9 +189,16 @@ namespace Mivoza.Graphics.Wpf.Skia
 
 			for (i = 0; i < componentCount; i++)
 				c[i] = minComponentValues[i] + reader.ReadBits(bitsPerComponent) * (maxComponentValues[i] - minComponentValues[i]) / maxComponentValue;
-			// Only the last function is applied to the parametric value.
-			if (functions.Length > 0)
-				c = functions[functions.Length - 1].Calculate(c);
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1)
+				c = functions[0].Calculate(c);
+			else if (functions.Length > 0)
+			{
+				double[] input = c;
+				c = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					c[i] = functions[i].Calculate(input)[0];
+			}
 
 			// The RGB bytes are scaled down to 0..1 by dividing by 255.
 			colorSpace.ConvertToRgb(c, 0, rgb, 0, colorComponentCount);

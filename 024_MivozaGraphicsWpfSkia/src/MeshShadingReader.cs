@@ -84,8 +84,14 @@ namespace Mivoza.Graphics.Wpf.Skia
                 components[i] = componentMin[i] + reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / maxComponent;
             }
             byte[] rgb = new byte[3];
-            // Only the last function is applied to the components.
-            if (functions.Length != 0) { components = functions[functions.Length - 1].Calculate(components); }
+            // One function gives all components; an array gives one function per component.
+            if (functions.Length == 1) { components = functions[0].Calculate(components); }
+            else if (functions.Length != 0)
+            {
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++) { components[i] = functions[i].Calculate(input)[0]; }
+            }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, pixelCount);
             red = rgb[0] / 255.0;
             green = rgb[1] / 255.0;

@@ -150,10 +150,19 @@ namespace Mivoza.Graphics.Wpf.Skia
 
 			var color = new byte [3];
 
-			if (m_functions.Length != 0)
+			if (m_functions.Length == 1)
 			{
-				// Only the last function is applied to the component values.
-				values = m_functions [m_functions.Length - 1].Calculate (values);
+				values = m_functions [0].Calculate (values);
+			}
+			else if (m_functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				var input = values;
+				values = new double [8];
+				for (i = 0 ; i < m_functions.Length ; ++i)
+				{
+					values [i] = m_functions [i].Calculate (input) [0];
+				}
 			}
 
 			m_colorSpace.ConvertToRgb (values, 0, color, 0, outputComponentCount);

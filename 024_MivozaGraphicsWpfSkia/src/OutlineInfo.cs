@@ -138,8 +138,16 @@ namespace Mivoza.Graphics.Wpf.Skia
 			}
 
 			byte[] rgb = new byte[3];
-			if (functs.Length > 0)
-				comp = functs[functs.Length - 1].Calculate(comp);
+			// One function gives all components; an array gives one function per component.
+			if (functs.Length == 1)
+				comp = functs[0].Calculate(comp);
+			else if (functs.Length > 0)
+			{
+				double[] input = comp;
+				comp = new double[8];
+				for (Int32 i = 0; i < functs.Length; ++i)
+					comp[i] = functs[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(comp, 0, rgb, 0, nComp);
 			r = (double)rgb[0] / 0xFF;

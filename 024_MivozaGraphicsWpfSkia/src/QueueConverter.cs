@@ -109,8 +109,16 @@ namespace Mivoza.Graphics.Wpf.Skia
 				components[index] = minComponents[index] + reader.ReadBits(bitsPerComponent) * (maxComponents[index] - minComponents[index]) / maxComponent;
 
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
-				components = functions[functions.Length - 1].Calculate(components);
+			// One function gives all components; an array gives one function per component.
+			if (functions.Length == 1)
+				components = functions[0].Calculate(components);
+			else if (functions.Length != 0)
+			{
+				double[] input = components;
+				components = new double[8];
+				for (int index = 0; index < functions.Length; index++)
+					components[index] = functions[index].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = rgb[0] / 255d;

@@ -126,10 +126,19 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
 
             var rgb = new byte[3];
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // An array of functions gives one component each.
+                var input = components;
+                components = new double[8];
+                for (var i = 0; i < functions.Length; i++)
+                {
+                    components[i] = functions[i].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

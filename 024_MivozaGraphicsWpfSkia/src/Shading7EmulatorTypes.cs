@@ -151,10 +151,17 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             var outputRgb = new byte[3];
 
-            // Only the last function is evaluated, turning the parametric value into colour
-            // components.
-            if (functions.Length != 0)
-                components = functions[functions.Length - 1].Calculate(components);
+            // One function turns the parametric value into colour components; an array gives one
+            // function per component.
+            if (functions.Length == 1)
+                components = functions[0].Calculate(components);
+            else if (functions.Length != 0)
+            {
+                var input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
+            }
 
             colorSpace.ConvertToRgb(components, 0, outputRgb, 0, count);
 

@@ -126,8 +126,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		private void ReadCoordinates(ref double x, ref double y)
 		{
 			// A raw value of 0 maps to xMin and the maximum raw value maps to xMax.
-			x = xMin + (double)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)maxCoordinateValue;
-			y = yMin + (double)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)maxCoordinateValue;
+			x = xMin + (double)(uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (double)(uint)maxCoordinateValue;
+			y = yMin + (double)(uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (double)(uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -138,10 +138,19 @@ namespace Mivoza.Graphics.Wpf.Skia
 				components[i] = componentMin[i] + (double)bitReader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)maxComponentValue;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = components;
+				components = new double[8];
+				for (int i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			red = (double)(int)rgb[0] / 255.0;

@@ -135,10 +135,19 @@ namespace Mivoza.Graphics.Wpf.Skia
 				components[i] = componentMin[i] + (double)reader.ReadBits(bitsPerComponent) * (componentMax[i] - componentMin[i]) / (double)maxComponent;
 			}
 			byte[] rgb = new byte[3];
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+				components = functions[0].Calculate(components);
+			}
+			else if (functions.Length != 0)
+			{
+				// An array of functions gives one component each.
+				double[] input = components;
+				components = new double[8];
+				for (i = 0; i < functions.Length; i++)
+				{
+					components[i] = functions[i].Calculate(input)[0];
+				}
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
 			red = (double)(int)rgb[0] / 255.0;

@@ -138,10 +138,19 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                c = functions[functions.Length - 1].Calculate(c);
+                c = functions[0].Calculate(c);
+            }
+            else if (functions.Length > 0)
+            {
+                // An array of functions gives one component each.
+                double[] input = c;
+                c = new double[8];
+                for (j = 0; j < functions.Length; j++)
+                {
+                    c[j] = functions[j].Calculate(input)[0];
+                }
             }
 
             colorSpace.ConvertToRgb(c, 0, rgb, 0, numberOfColorComponents);
