@@ -67,8 +67,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -118,8 +118,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -791,7 +791,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
 
 
-            if (!reader.ClosePage(commands, 0, commands.Length, matrix, conversionFlags))
+            if (!reader.ClosePage(commands, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -843,7 +843,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
 
 
-            if (!reader.ClosePage(commands, 0, commands.Length, matrix, conversionFlags))
+            if (!reader.ClosePage(commands, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
@@ -1112,8 +1112,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1545,7 +1545,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
 
 
-            if (!reader.ClosePage(commands, 0, commands.Length, matrix, conversionFlags))
+            if (!reader.ClosePage(commands, 0, verticesPerRow, matrix, conversionFlags))
             {
                 return;
             }
