@@ -36,8 +36,9 @@ namespace Mivoza.Graphics.Wpf.Skia
         }
 
         /// <summary>
-        /// Finds the x at which scanline y crosses the segment (x0,y0)-(x1,y1), using the inclusive
-        /// y range of the segment. Horizontal segments return false so the caller never divides by
+        /// Finds the x at which scanline y crosses the segment (x0,y0)-(x1,y1), using the y range
+        /// of the segment with the lower end included and the upper end excluded. Horizontal
+        /// segments return false so the caller never divides by
         /// a zero height.
         /// </summary>
         private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1,
@@ -51,12 +52,12 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
             if (y0 < y1)
             {
-                if (y < y0 || y > y1)
+                if (y < y0 || y >= y1)
                 {
                     return false;
                 }
             }
-            else if (y < y1 || y > y0)
+            else if (y < y1 || y >= y0)
             {
                 return false;
             }
@@ -877,8 +878,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 
         }
         /// <summary>
-        /// Allocates room for two rows of the lattice but fills it through single-vertex reads
-        /// until 2*verticesPerRow vertices exist. It returns null if any read fails.
+        /// Allocates room for two rows of the lattice, fills the first row through single-vertex
+        /// reads and leaves empty vertices in the second row. It returns null if any read fails.
         /// </summary>
         private static AssemblyConverter[] ReadFirstRows(NodeManager reader, int verticesPerRow,
             MivaFen.Graphics.PdfMatrix transform, int options)
@@ -887,7 +888,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             // row sizes.
             long count = (long)verticesPerRow << 1;
             List<AssemblyConverter> read = new List<AssemblyConverter>();
-            while (read.Count < count)
+            while (read.Count < verticesPerRow)
             {
                 AssemblyConverter[] vertex = new AssemblyConverter[] { new AssemblyConverter() };
                 if (!reader.ToggleDevice(vertex, 0, 1, transform, options))
@@ -895,6 +896,10 @@ namespace Mivoza.Graphics.Wpf.Skia
                     return null;
                 }
                 read.Add(vertex[0]);
+            }
+            while (read.Count < count)
+            {
+                read.Add(new AssemblyConverter());
             }
             return read.ToArray();
         }
@@ -1059,8 +1064,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             for (int y = firstRow; y <= lastRow; ++y)
             {
                 // count collects crossings with the scanline. Only spans with exactly two
-                // crossings are filled, so scanlines through a vertex shared by two edges, which
-                // give three crossings, are skipped.
+                // crossings are filled; a vertex shared by two edges counts once, because each
+                // edge excludes its upper end.
                 int count = 0;
                 for (int edge = 0; edge < 3; ++edge)
                 {
