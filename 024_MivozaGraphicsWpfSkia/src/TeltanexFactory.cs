@@ -667,7 +667,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				rows[vertex] = new FormOptions();
 			}
-			if (!reader.UpdateClient(rows, 0, rows.Length, matrix, conversionFlags))
+			if (!reader.UpdateClient(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -713,7 +713,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				rows[vertex] = new FormOptions();
 			}
-			if (!reader.UpdateClient(rows, 0, rows.Length, matrix, conversionFlags))
+			if (!reader.UpdateClient(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -1359,7 +1359,7 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				rows[vertex] = new FormOptions();
 			}
-			if (!reader.UpdateClient(rows, 0, rows.Length, matrix, conversionFlags))
+			if (!reader.UpdateClient(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
