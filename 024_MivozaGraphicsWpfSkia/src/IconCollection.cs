@@ -20,9 +20,9 @@ namespace Mivoza.Graphics.Wpf.Skia
                 return;
             }
 
-            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (cosObject == null || cosObject.Length < 4)
+            if (cosObject.Length < 4)
             {
                 return;
             }
@@ -75,9 +75,9 @@ namespace Mivoza.Graphics.Wpf.Skia
                 return;
             }
 
-            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (cosObject == null || cosObject.Length < 4)
+            if (cosObject.Length < 4)
             {
                 return;
             }
@@ -130,9 +130,9 @@ namespace Mivoza.Graphics.Wpf.Skia
                 return;
             }
 
-            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+            var cosObject = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (cosObject == null || cosObject.Length < 4)
+            if (cosObject.Length < 4)
             {
                 return;
             }
@@ -1371,14 +1371,14 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             if (startY < endY)
             {
-                if (scanY < startY || scanY > endY)
+                if (scanY < startY || scanY >= endY)
                 {
                     return false;
                 }
             }
             else
             {
-                if (scanY < endY || scanY > startY)
+                if (scanY < endY || scanY >= startY)
                 {
                     return false;
                 }

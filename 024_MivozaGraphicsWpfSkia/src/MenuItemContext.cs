@@ -57,12 +57,12 @@ namespace Mivoza.Graphics.Wpf.Skia
 
 			if (startY < endY)
 			{
-				if (scanline < startY || scanline > endY)
+				if (scanline < startY || scanline >= endY)
 					return false;
 			}
 			else
 			{
-				if (scanline < endY || scanline > startY)
+				if (scanline < endY || scanline >= startY)
 					return false;
 			}
 
@@ -77,8 +77,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 				return;
 
 			// set shading bounds from cos array
-			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosDomain == null || cosDomain.Length < 4)
+			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosDomain.Length < 4)
 				return;
 
 			double x0 = cosDomain.GetElementAsNumber(0);
@@ -127,8 +127,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 				return;
 
 			// set shading bounds from cos array
-			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosDomain == null || cosDomain.Length < 4)
+			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosDomain.Length < 4)
 				return;
 
 			double x0 = cosDomain.GetElementAsNumber(0);
@@ -1017,8 +1017,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 				return;
 
 			// set shading bounds from cos array
-			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (cosDomain == null || cosDomain.Length < 4)
+			var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (cosDomain.Length < 4)
 				return;
 
 			double x0 = cosDomain.GetElementAsNumber(0);

@@ -41,14 +41,14 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
             if (startY < endY)
             {
-                if (y < startY || y > endY)
+                if (y < startY || y >= endY)
                 {
                     return false;
                 }
             }
             else
             {
-                if (y < endY || y > startY)
+                if (y < endY || y >= startY)
                 {
                     return false;
                 }

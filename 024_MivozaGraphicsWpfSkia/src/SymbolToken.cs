@@ -38,8 +38,7 @@ namespace Mivoza.Graphics.Wpf.Skia
         /// <summary>
         /// Finds the x at which scanline y crosses the segment (x0,y0)-(x1,y1), using the y range
         /// of the segment with the lower end included and the upper end excluded. Horizontal
-        /// segments return false so the caller never divides by
-        /// a zero height.
+        /// segments return false so the caller never divides by a zero height.
         /// </summary>
         private static bool IntersectEdge(int y, double x0, double y0, double x1, double y1,
             ref double x)
@@ -85,10 +84,10 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            // For this type the Domain holds four numbers [xmin xmax ymin ymax]. Shorter or
-            // missing arrays abort the fill.
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            // For this type the Domain holds four numbers [xmin xmax ymin ymax]. A missing
+            // array means [0 1 0 1]; shorter arrays abort the fill.
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -150,8 +149,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1287,8 +1286,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }

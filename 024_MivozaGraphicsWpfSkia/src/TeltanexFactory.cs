@@ -39,12 +39,12 @@ namespace Mivoza.Graphics.Wpf.Skia
 			}
 			if (y1 < y2)
 			{
-				if (row < y1 || row > y2)
+				if (row < y1 || row >= y2)
 				{
 					return false;
 				}
 			}
-			else if (row < y2 || row > y1)
+			else if (row < y2 || row >= y1)
 			{
 				return false;
 			}
@@ -59,8 +59,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -106,8 +106,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -971,8 +971,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}

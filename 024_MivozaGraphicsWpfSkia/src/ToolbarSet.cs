@@ -40,12 +40,12 @@ namespace Mivoza.Graphics.Wpf.Skia
             }
             if (y1 < y2)
             {
-                if (scanline < y1 || scanline > y2)
+                if (scanline < y1 || scanline >= y2)
                 {
                     return false;
                 }
             }
-            else if (scanline < y2 || scanline > y1)
+            else if (scanline < y2 || scanline >= y1)
             {
                 return false;
             }
@@ -60,8 +60,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -102,8 +102,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -351,7 +351,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                     double pointX = column;
                     double pointY = row;
                     inverse.TransformPoint(ref pointX, ref pointY);
-                    double quadB = -2.0 * ((pointX - x0) * (y1 - x0) + (pointY - y0) * (r1 - y0) + r0 * (r1 - r0));
+                    double quadB = -2.0 * ((pointX - x0) * (x1 - x0) + (pointY - y0) * (y1 - y0) + r0 * (r1 - r0));
                     double quadC = (pointX - x0) * (pointX - x0) + (pointY - y0) * (pointY - y0) - r0 * r0;
                     double parameter;
                     int position;
@@ -485,7 +485,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                     double pointX = column;
                     double pointY = row;
                     inverse.TransformPoint(ref pointX, ref pointY);
-                    double quadB = -2.0 * ((pointX - x0) * (y1 - x0) + (pointY - y0) * (r1 - y0) + r0 * (r1 - r0));
+                    double quadB = -2.0 * ((pointX - x0) * (x1 - x0) + (pointY - y0) * (y1 - y0) + r0 * (r1 - r0));
                     double quadC = (pointX - x0) * (pointX - x0) + (pointY - y0) * (pointY - y0) - r0 * r0;
                     double parameter;
                     int position;
@@ -640,7 +640,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 vertices[index] = new DialogDesigner();
             }
-            if (!reader.SaveRegistry(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.SaveRegistry(vertices, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -685,7 +685,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 vertices[index] = new DialogDesigner();
             }
-            if (!reader.SaveRegistry(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.SaveRegistry(vertices, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
@@ -929,8 +929,8 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1182,7 +1182,7 @@ namespace Mivoza.Graphics.Wpf.Skia
                         double pointX = column;
                         double pointY = row;
                         inverse.TransformPoint(ref pointX, ref pointY);
-                        double quadB = -2.0 * ((pointX - x0) * (y1 - x0) + (pointY - y0) * (r1 - y0) + r0 * (r1 - r0));
+                        double quadB = -2.0 * ((pointX - x0) * (x1 - x0) + (pointY - y0) * (y1 - y0) + r0 * (r1 - r0));
                         double quadC = (pointX - x0) * (pointX - x0) + (pointY - y0) * (pointY - y0) - r0 * r0;
                         double parameter;
                         int position;
@@ -1306,7 +1306,7 @@ namespace Mivoza.Graphics.Wpf.Skia
             {
                 vertices[index] = new DialogDesigner();
             }
-            if (!reader.SaveRegistry(vertices, 0, vertices.Length, matrix, renderingIntent))
+            if (!reader.SaveRegistry(vertices, 0, verticesPerRow, matrix, renderingIntent))
             {
                 return;
             }
