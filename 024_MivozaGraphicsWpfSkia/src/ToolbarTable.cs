@@ -149,8 +149,8 @@ namespace Mivoza.Graphics.Wpf.Skia
         /// </summary>
         private void DeletePlugin(ref double activeName, ref double keywordsDisposed)
         {
-            activeName = (lockCount) + previousPath.ReadBits(this.activeName) * (lockID - lockCount) / handlerCollection;
-            keywordsDisposed = (valuesHandle) + previousPath.ReadBits(this.activeName) * (address - valuesHandle) / handlerCollection;
+            activeName = (lockCount) + (uint)previousPath.ReadBits(this.activeName) * (lockID - lockCount) / (uint)handlerCollection;
+            keywordsDisposed = (valuesHandle) + (uint)previousPath.ReadBits(this.activeName) * (address - valuesHandle) / (uint)handlerCollection;
         }
 
         /// <summary>
@@ -169,10 +169,20 @@ namespace Mivoza.Graphics.Wpf.Skia
 
             byte[] rgb = new byte[3];
 
-            if (userDataID.Length > 0)
+            if (userDataID.Length > 1)
             {
-                // Only the last function is applied.
-                inputArrArg = userDataID[userDataID.Length - 1].Calculate(inputArrArg);
+                // One function per colour component.
+                double[] outArr = new double[8];
+                for (int j = 0; j < userDataID.Length; ++j)
+                {
+                    outArr[j] = userDataID[j].Calculate(inputArrArg)[0];
+                }
+                inputArrArg = outArr;
+            }
+            else if (userDataID.Length > 0)
+            {
+                // A single function yields all colour components.
+                inputArrArg = userDataID[0].Calculate(inputArrArg);
             }
 
             nameSet.ConvertToRgb(inputArrArg, 0, rgb, 0, cancelCollection);
