@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Wpf.Skia
 		{
 			// Maps a raw value onto its Decode range; with 8 bits and a range of 0..100, a raw
 			// value of 255 gives 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -131,10 +131,20 @@ namespace Mivoza.Graphics.Wpf.Skia
 
 			byte[] color = new byte[3];
 
-			if (functions.Length > 0)
+			if (functions.Length > 1)
 			{
-				// Only the last function is evaluated.
-				doubleArray = functions[functions.Length - 1].Calculate(doubleArray);
+				// One function per colour component, each giving one output value.
+				double[] output = new double[functions.Length];
+				for (int j = 0; j < functions.Length; j++)
+				{
+					output[j] = functions[j].Calculate(doubleArray)[0];
+				}
+				doubleArray = output;
+			}
+			else if (functions.Length > 0)
+			{
+				// A single function gives all colour components.
+				doubleArray = functions[0].Calculate(doubleArray);
 			}
 
 			colorSpace.ConvertToRgb(doubleArray, 0, color, 0, count);
