@@ -145,10 +145,19 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			byte[] rgb = new byte[3];
 
 
-			if (functions.Length > 0)
+			if (functions.Length > 1)
 			{
-				// Only the last function is applied to the decoded value.
-				decodedColor = functions[functions.Length - 1].Calculate(decodedColor);
+				// One function per color component, each applied to the decoded value.
+				double[] input = (double[])decodedColor.Clone();
+				for (i = 0; i < functions.Length; i++)
+				{
+					decodedColor[i] = functions[i].Calculate(input)[0];
+				}
+			}
+			else if (functions.Length > 0)
+			{
+				// A single function is applied to the decoded value.
+				decodedColor = functions[0].Calculate(decodedColor);
 			}
 			colorSpace.ConvertToRgb(decodedColor, 0, rgb, 0, componentCount);
 
