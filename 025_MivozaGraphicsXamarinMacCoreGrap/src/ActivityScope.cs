@@ -621,7 +621,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < vVertices.Length; i++)
                 vVertices[i] = new DatabaseManager();
 
-            if (!vFilterCollection.DetachPlugin(vVertices, 0, vVertices.Length, messageList, lineMap))
+            if (!vFilterCollection.DetachPlugin(vVertices, 0, vColumns, messageList, lineMap))
                 return;
 
             vRowIndex = 0;
@@ -662,7 +662,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < vVertices.Length; i++)
                 vVertices[i] = new DatabaseManager();
 
-            if (!vFilterCollection.DetachPlugin(vVertices, 0, vVertices.Length, messageList, lineMap))
+            if (!vFilterCollection.DetachPlugin(vVertices, 0, vColumns, messageList, lineMap))
                 return;
 
             vRowIndex = 0;
@@ -1268,7 +1268,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < vVertices.Length; i++)
                 vVertices[i] = new DatabaseManager();
 
-            if (!vFilterCollection.DetachPlugin(vVertices, 0, vVertices.Length, messageList, lineMap))
+            if (!vFilterCollection.DetachPlugin(vVertices, 0, vColumns, messageList, lineMap))
                 return;
 
             vRowIndex = 0;

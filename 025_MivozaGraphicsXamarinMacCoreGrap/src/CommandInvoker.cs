@@ -664,7 +664,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 vertices[i] = new FunctionCollection();
             }
 
-            if (!token.UnregisterDrive(vertices, 0, vertices.Length, matrix, conversionMode)) {
+            if (!token.UnregisterDrive(vertices, 0, verticesPerRow, matrix, conversionMode)) {
                 return;
             }
 
@@ -708,7 +708,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 vertices[i] = new FunctionCollection();
             }
 
-            if (!token.UnregisterDrive(vertices, 0, vertices.Length, matrix, conversionMode)) {
+            if (!token.UnregisterDrive(vertices, 0, verticesPerRow, matrix, conversionMode)) {
                 return;
             }
 
@@ -1344,7 +1344,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 vertices[i] = new FunctionCollection();
             }
 
-            if (!token.UnregisterDrive(vertices, 0, vertices.Length, matrix, conversionMode)) {
+            if (!token.UnregisterDrive(vertices, 0, verticesPerRow, matrix, conversionMode)) {
                 return;
             }
 

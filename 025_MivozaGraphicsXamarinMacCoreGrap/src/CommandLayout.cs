@@ -845,7 +845,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new AddinInfo();
 			}
 
-			if (!info.RegisterMethod(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!info.RegisterMethod(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}
@@ -907,7 +907,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new AddinInfo();
 			}
 
-			if (!info.RegisterMethod(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!info.RegisterMethod(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}
@@ -1727,7 +1727,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new AddinInfo();
 			}
 
-			if (!info.RegisterMethod(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!info.RegisterMethod(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}

@@ -996,8 +996,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
 
             // The buffer holds two rows: indices 0..VerticesPerRow-1 and
-            // VerticesPerRow..2*VerticesPerRow-1. It returns null if the stream ends before both
-            // rows are read.
+            // VerticesPerRow..2*VerticesPerRow-1. Only the first row is read here; it returns null
+            // if the stream ends before that row is read.
             var verticesBlock = ReadFirstRows(verticesBlockReader, verticesPerRow, matrix, scale);
 
             if (verticesBlock == null)
@@ -2079,9 +2079,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         }
 
         /// <summary>
-        /// Reads the first two rows of vertices, one vertex at a time, into a buffer of 2 *
-        /// verticesPerRow. It returns null if the stream ends early, or if doubling the count would
-        /// overflow an int.
+        /// Reads the first row of vertices, one vertex at a time, into a buffer of 2 *
+        /// verticesPerRow; the loop reads each next row into the other half. It returns null if the
+        /// stream ends early, or if doubling the count would overflow an int.
         /// </summary>
         private static DeviceLayout[] ReadFirstRows(ShadingVerticisesBlock reader, int verticesPerRow, PdfMatrix matrix, int scale)
         {
@@ -2098,7 +2098,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             while (vertices.Count < total)
             {
                 var vertex = new DeviceLayout[] { new DeviceLayout() };
-                if (!reader.ReadArrayOfVerticises(vertex, 0, 1, matrix, scale))
+                if (vertices.Count < verticesPerRow && !reader.ReadArrayOfVerticises(vertex, 0, 1, matrix, scale))
                 {
                     return null;
                 }

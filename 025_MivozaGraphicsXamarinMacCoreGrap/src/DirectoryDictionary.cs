@@ -811,7 +811,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new DrawObject();
 			}
 
-			if (!options.GetVertices(vertices, 0, vertices.Length, ctm, smaskType))
+			if (!options.GetVertices(vertices, 0, length, ctm, smaskType))
 				return;
 
 			int pre = 0;
@@ -862,7 +862,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new DrawObject();
 			}
 
-			if (!options.GetVertices(vertices, 0, vertices.Length, ctm, smaskType))
+			if (!options.GetVertices(vertices, 0, length, ctm, smaskType))
 				return;
 
 			int pre = 0;
@@ -1570,7 +1570,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new DrawObject();
 			}
 
-			if (!options.GetVertices(vertices, 0, vertices.Length, ctm, smaskType))
+			if (!options.GetVertices(vertices, 0, length, ctm, smaskType))
 				return;
 
 			int pre = 0;

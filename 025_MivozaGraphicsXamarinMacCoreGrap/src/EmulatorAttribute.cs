@@ -789,7 +789,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 memoryContexts[i] = new MemoryContext();
             }
 
-            if (!renderer.TestCondition(memoryContexts, 0, memoryContexts.Length, addressDisposed, nextOptions))
+            if (!renderer.TestCondition(memoryContexts, 0, VerticesPerRow, addressDisposed, nextOptions))
             {
                 return;
             }
@@ -848,7 +848,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 memoryContexts[i] = new MemoryContext();
             }
 
-            if (!renderer.TestCondition(memoryContexts, 0, memoryContexts.Length, addressDisposed, nextOptions))
+            if (!renderer.TestCondition(memoryContexts, 0, VerticesPerRow, addressDisposed, nextOptions))
             {
                 return;
             }
@@ -1612,7 +1612,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 memoryContexts[i] = new MemoryContext();
             }
 
-            if (!renderer.TestCondition(memoryContexts, 0, memoryContexts.Length, addressDisposed, nextOptions))
+            if (!renderer.TestCondition(memoryContexts, 0, VerticesPerRow, addressDisposed, nextOptions))
             {
                 return;
             }

@@ -834,7 +834,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new CommandSerializer();
 			}
 
-			if (!meshReader.SearchTreeNode(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!meshReader.SearchTreeNode(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}
@@ -893,7 +893,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new CommandSerializer();
 			}
 
-			if (!meshReader.SearchTreeNode(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!meshReader.SearchTreeNode(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}
@@ -1653,7 +1653,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				vertices[i] = new CommandSerializer();
 			}
 
-			if (!meshReader.SearchTreeNode(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!meshReader.SearchTreeNode(vertices, 0, verticesPerRow, transform, conversionMode))
 			{
 				return;
 			}

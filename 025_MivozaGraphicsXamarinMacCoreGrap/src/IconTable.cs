@@ -948,8 +948,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 sectionGroup[optionValue] = new MenuItemAttribute();
             }
 
-            // Fills both rows initially. If the stream ends before that, nothing is painted.
-            if (!visualIndex.ResolveMenu(sectionGroup, 0, sectionGroup.Length, lockHandle, childManager))
+            // Fills the first row initially. If the stream ends before that, nothing is painted.
+            if (!visualIndex.ResolveMenu(sectionGroup, 0, rowVertices, lockHandle, childManager))
             {
                 return;
             }
@@ -1015,7 +1015,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 sectionGroup[optionValue] = new MenuItemAttribute();
             }
 
-            if (!visualIndex.ResolveMenu(sectionGroup, 0, sectionGroup.Length, lockHandle, childManager))
+            if (!visualIndex.ResolveMenu(sectionGroup, 0, rowVertices, lockHandle, childManager))
             {
                 return;
             }
@@ -1836,7 +1836,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 sectionGroup[optionValue] = new MenuItemAttribute();
             }
 
-            if (!visualIndex.ResolveMenu(sectionGroup, 0, sectionGroup.Length, lockHandle, childManager))
+            if (!visualIndex.ResolveMenu(sectionGroup, 0, rowVertices, lockHandle, childManager))
             {
                 return;
             }

@@ -593,7 +593,7 @@ internal class ImageAttribute
         MenuSet[] rows = new MenuSet[verticesPerRow * 2];
         for (int index = 0; index < rows.Length; ++index)
             rows[index] = new MenuSet();
-        if (!reader.CleanToolbox(rows, 0, rows.Length, transform, intent))
+        if (!reader.CleanToolbox(rows, 0, verticesPerRow, transform, intent))
             return;
         int currentRow = 0;
         while (true)
@@ -635,7 +635,7 @@ internal class ImageAttribute
         MenuSet[] rows = new MenuSet[verticesPerRow * 2];
         for (int index = 0; index < rows.Length; ++index)
             rows[index] = new MenuSet();
-        if (!reader.CleanToolbox(rows, 0, rows.Length, transform, intent))
+        if (!reader.CleanToolbox(rows, 0, verticesPerRow, transform, intent))
             return;
         int currentRow = 0;
         while (true)
@@ -1196,7 +1196,7 @@ internal class ImageAttribute
         MenuSet[] rows = new MenuSet[verticesPerRow * 2];
         for (int index = 0; index < rows.Length; ++index)
             rows[index] = new MenuSet();
-        if (!reader.CleanToolbox(rows, 0, rows.Length, transform, intent))
+        if (!reader.CleanToolbox(rows, 0, verticesPerRow, transform, intent))
             return;
         int currentRow = 0;
         while (true)

@@ -779,7 +779,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int point = 0; point < tablePosition.Length; point++)
 				tablePosition[point] = new DialogResolver();
 
-			if (!tableId.AttachServer(tablePosition, 0, tablePosition.Length, optionsSet, logPosition))
+			if (!tableId.AttachServer(tablePosition, 0, verticesPerRow, optionsSet, logPosition))
 				return;
 			int index = 0;
 			int attributeFetched, actionPerformed;
@@ -825,7 +825,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int point = 0; point < tablePosition.Length; point++)
 				tablePosition[point] = new DialogResolver();
 
-			if (!tableId.AttachServer(tablePosition, 0, tablePosition.Length, optionsSet,
+			if (!tableId.AttachServer(tablePosition, 0, verticesPerRow, optionsSet,
 				logPosition))
 				return;
 			int index = 0;
@@ -1483,7 +1483,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int point = 0; point < tablePosition.Length; point++)
 				tablePosition[point] = new DialogResolver();
 
-			if (!tableId.AttachServer(tablePosition, 0, tablePosition.Length, optionsSet, logPosition))
+			if (!tableId.AttachServer(tablePosition, 0, verticesPerRow, optionsSet, logPosition))
 				return;
 			int index = 0;
 			int attributeFetched, actionPerformed;

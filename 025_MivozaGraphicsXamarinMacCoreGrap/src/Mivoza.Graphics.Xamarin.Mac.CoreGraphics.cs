@@ -674,10 +674,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertex.Length; i++)
 				vertex [i] = new BookmarkSite ();
 
-			// The first call reads both rows. Each pass of the loop then refills the older row, so
-			// a strip of triangles is drawn between each pair of adjacent rows. The loop ends only
-			// when a read fails.
-			if (!strips.CloseResource (vertex, 0, vertex.Length, transform, conversionMode))
+			// The first call reads the first row. Each pass of the loop then reads the next row into
+			// the other half, so a strip of triangles is drawn between each pair of adjacent rows.
+			// The loop ends only when a read fails.
+			if (!strips.CloseResource (vertex, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int row = 0;
@@ -720,7 +720,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertex.Length; i++)
 				vertex [i] = new BookmarkSite ();
 
-			if (!strips.CloseResource (vertex, 0, vertex.Length, transform, conversionMode))
+			if (!strips.CloseResource (vertex, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int row = 0;
@@ -1290,7 +1290,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertex.Length; i++)
 				vertex [i] = new BookmarkSite ();
 
-			if (!strips.CloseResource (vertex, 0, vertex.Length, transform, conversionMode))
+			if (!strips.CloseResource (vertex, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int row = 0;

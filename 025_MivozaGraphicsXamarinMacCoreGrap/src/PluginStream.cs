@@ -837,7 +837,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < Vertice.Length; i++)
                 Vertice[i] = new BookmarkEventArgs();
 
-            if (!Shading.DeployProject(Vertice, 0, Vertice.Length, outputAvailable, idID))
+            if (!Shading.DeployProject(Vertice, 0, verticeNumber, outputAvailable, idID))
                 return;
 
             int j = 0;
@@ -891,7 +891,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < Vertice.Length; i++)
                 Vertice[i] = new BookmarkEventArgs();
 
-            if (!Shading.DeployProject(Vertice, 0, Vertice.Length, outputAvailable, idID))
+            if (!Shading.DeployProject(Vertice, 0, verticeNumber, outputAvailable, idID))
                 return;
 
             int j = 0;
@@ -1640,7 +1640,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int i = 0; i < Vertice.Length; i++)
                 Vertice[i] = new BookmarkEventArgs();
 
-            if (!Shading.DeployProject(Vertice, 0, Vertice.Length, outputAvailable, idID))
+            if (!Shading.DeployProject(Vertice, 0, verticeNumber, outputAvailable, idID))
                 return;
 
             int j = 0;

@@ -55,9 +55,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         }
 
         /// <summary>
-        /// Reads vertices one at a time until the buffer holds two rows, giving 2·verticesPerRow
-        /// entries. Returns null as soon as a read fails, so a short stream yields no lattice at
-        /// all.
+        /// Reads the first row one vertex at a time into a buffer of 2·verticesPerRow entries; the
+        /// loop reads each next row into the other half. Returns null as soon as a read fails, so a
+        /// short stream yields no lattice at all.
         /// </summary>
         private static ToolboxOptions[] ReadLatticeRows(OutlineTable reader, int verticesPerRow, PdfMatrix matrix, int renderingIntent)
         {
@@ -67,7 +67,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             while (vertices.Count < vertexCount)
             {
                 vertex[0] = new ToolboxOptions();
-                if (!reader.UncheckControl(vertex, 0, 1, matrix, renderingIntent)) return null;
+                if (vertices.Count < verticesPerRow && !reader.UncheckControl(vertex, 0, 1, matrix, renderingIntent)) return null;
                 vertices.Add(vertex[0]);
             }
             return vertices.ToArray();

@@ -662,7 +662,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				vertices[index] = new ShadingVertex();
 			}
-			if (!reader.ReadVertices(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -707,7 +707,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				vertices[index] = new ShadingVertex();
 			}
-			if (!reader.ReadVertices(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -1347,7 +1347,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				vertices[index] = new ShadingVertex();
 			}
-			if (!reader.ReadVertices(vertices, 0, vertices.Length, matrix, renderingIntent))
+			if (!reader.ReadVertices(vertices, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}

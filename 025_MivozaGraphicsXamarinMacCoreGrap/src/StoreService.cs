@@ -626,7 +626,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new ViewStream();
 			}
-			if (!meshReader.IncreaseToolbox(rows, 0, rows.Length, matrix, conversionMode))
+			if (!meshReader.IncreaseToolbox(rows, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}
@@ -673,7 +673,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new ViewStream();
 			}
-			if (!meshReader.IncreaseToolbox(rows, 0, rows.Length, matrix, conversionMode))
+			if (!meshReader.IncreaseToolbox(rows, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}
@@ -1285,7 +1285,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new ViewStream();
 			}
-			if (!meshReader.IncreaseToolbox(rows, 0, rows.Length, matrix, conversionMode))
+			if (!meshReader.IncreaseToolbox(rows, 0, verticesPerRow, matrix, conversionMode))
 			{
 				return;
 			}

@@ -50,9 +50,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         }
 
         /// <summary>
-        /// Reads the first two mesh rows of a lattice shading, convertValue vertices each, into one
-        /// flat array: row 0 at offset 0 and row 1 at offset convertValue. It returns null when any
-        /// vertex cannot be read, so callers treat a short stream as nothing to draw.
+        /// Reads the first mesh row of a lattice shading, convertValue vertices, into one flat array
+        /// of two rows: row 0 at offset 0, and offset convertValue left for the next row. It returns
+        /// null when any vertex cannot be read, so callers treat a short stream as nothing to draw.
         /// </summary>
         private static DatabaseTree[] ReadVertexRows(ProcessInvoker convertTable, int convertValue, PdfMatrix messageToken, int dataList)
         {
@@ -70,7 +70,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             while (vertices.Count < vertexCount)
             {
                 vertex[0] = new DatabaseTree();
-                if (convertTable.TestPath(vertex, 0, 1, messageToken, dataList) == false)
+                if (vertices.Count < convertValue && convertTable.TestPath(vertex, 0, 1, messageToken, dataList) == false)
                     return null;
                 vertices.Add(vertex[0]);
             }

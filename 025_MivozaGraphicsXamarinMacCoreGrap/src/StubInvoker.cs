@@ -712,7 +712,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new PluginContext();
-			if (!meshReader.EnableView(vertices, 0, vertices.Length, ctm, renderingIntent))
+			if (!meshReader.EnableView(vertices, 0, verticesPerRow, ctm, renderingIntent))
 			{
 				return;
 			}
@@ -779,7 +779,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new PluginContext();
-			if (!meshReader.EnableView(vertices, 0, vertices.Length, ctm, renderingIntent))
+			if (!meshReader.EnableView(vertices, 0, verticesPerRow, ctm, renderingIntent))
 			{
 				return;
 			}
@@ -1470,7 +1470,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new PluginContext();
-			if (!meshReader.EnableView(vertices, 0, vertices.Length, ctm, renderingIntent))
+			if (!meshReader.EnableView(vertices, 0, verticesPerRow, ctm, renderingIntent))
 			{
 				return;
 			}

@@ -713,8 +713,8 @@ internal class SymbolTree
 		{
 			rows[i] = new FormList();
 		}
-		// The first read fills both rows. If it fails, nothing is drawn.
-		if (!networkDesigner.FindImage(rows, 0, rows.Length, transform, renderingIntent))
+		// The first read fills the first row. If it fails, nothing is drawn.
+		if (!networkDesigner.FindImage(rows, 0, verticesPerRow, transform, renderingIntent))
 		{
 			return;
 		}
@@ -769,7 +769,7 @@ internal class SymbolTree
 		{
 			rows[i] = new FormList();
 		}
-		if (!networkDesigner.FindImage(rows, 0, rows.Length, transform, renderingIntent))
+		if (!networkDesigner.FindImage(rows, 0, verticesPerRow, transform, renderingIntent))
 		{
 			return;
 		}
@@ -1415,7 +1415,7 @@ internal class SymbolTree
 		{
 			rows[i] = new FormList();
 		}
-		if (!networkDesigner.FindImage(rows, 0, rows.Length, transform, renderingIntent))
+		if (!networkDesigner.FindImage(rows, 0, verticesPerRow, transform, renderingIntent))
 		{
 			return;
 		}

@@ -665,7 +665,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 array[i] = new MenuInfo();
             }
-            if (!databaseQueue.ChangeStub(array, 0, array.Length, index, resultsDialog))
+            if (!databaseQueue.ChangeStub(array, 0, num, index, resultsDialog))
             {
                 return;
             }
@@ -710,7 +710,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 array[i] = new MenuInfo();
             }
-            if (!databaseQueue.ChangeStub(array, 0, array.Length, index, resultsDialog))
+            if (!databaseQueue.ChangeStub(array, 0, num, index, resultsDialog))
             {
                 return;
             }
@@ -1410,9 +1410,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 rows[i] = new MenuInfo();
             }
-            // The first read fills both halves, so the first two rows are ready before the loop
-            // starts.
-            if (!reader.ChangeStub(rows, 0, rows.Length, matrix, colorOptions))
+            // The first read fills the first half with the first row; the loop reads each next row
+            // into the other half.
+            if (!reader.ChangeStub(rows, 0, verticesPerRow, matrix, colorOptions))
             {
                 return;
             }

@@ -577,7 +577,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int index = 0; index < vertices.Length; index++)
                 vertices[index] = new BookmarkSerializer();
 
-			if (!reader.SplitDialog(vertices, 0, vertices.Length, matrix, colorMode))
+			if (!reader.SplitDialog(vertices, 0, verticesPerRow, matrix, colorMode))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -612,7 +612,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int index = 0; index < vertices.Length; index++)
                 vertices[index] = new BookmarkSerializer();
 
-			if (!reader.SplitDialog(vertices, 0, vertices.Length, matrix, colorMode))
+			if (!reader.SplitDialog(vertices, 0, verticesPerRow, matrix, colorMode))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -1143,7 +1143,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             for (int index = 0; index < vertices.Length; index++)
                 vertices[index] = new BookmarkSerializer();
 
-			if (!reader.SplitDialog(vertices, 0, vertices.Length, matrix, colorMode))
+			if (!reader.SplitDialog(vertices, 0, verticesPerRow, matrix, colorMode))
 				return;
 			int currentRow = 0;
 			while (true)
