@@ -52,8 +52,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (transfer == null)
 				return;
 
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double domainX1 = domain.GetElementAsNumber(0);
@@ -101,8 +101,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (transfer == null)
 				return;
 
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 
 			double domainX1 = domain.GetElementAsNumber(0);
@@ -712,7 +712,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new NetworkHelper();
 
-			if (!pdfX.AddPane(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!pdfX.AddPane(vertices, 0, lvc, matrix, conversionMode))
 				return;
 
 			int flag = 0;
@@ -759,7 +759,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new NetworkHelper();
 
-			if (!pdfX.AddPane(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!pdfX.AddPane(vertices, 0, lvc, matrix, conversionMode))
 				return;
 
 			int flag = 0;
@@ -1044,8 +1044,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (decodeArray == null)
 				return;
 
-			MivaFen.Core.Cos.PdfCosArray decode = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (decode == null || decode.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray decode = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (decode.Length < 4)
 				return;
 
 			double decode0 = decode.GetElementAsNumber(0);
@@ -1463,7 +1463,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; i++)
 				vertices[i] = new NetworkHelper();
 
-			if (!pdfX.AddPane(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!pdfX.AddPane(vertices, 0, lvc, matrix, conversionMode))
 				return;
 
 			int flag = 0;
