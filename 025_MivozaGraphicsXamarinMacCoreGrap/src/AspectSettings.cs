@@ -159,7 +159,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				for (int x = 0; x < sourceWidth; x += blendWidth)
 				{
-					Buffer.BlockCopy(blend, (y % blendHeight) * blendWidth * 4, source, (y * sourceWidth + x) * 4, blendWidth * 4);
+					Buffer.BlockCopy(blend, (y % blendHeight) * blendWidth * 4, source, (y * sourceWidth + x) * 4, Math.Min(blendWidth, sourceWidth - x) * 4);
 				}
 			}
 		}

@@ -214,7 +214,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				int x = 0;
 				while (x < dstWidth)
 				{
-					Buffer.BlockCopy(srcBitmap, i % srcHeight * srcWidth * 4, dstBitmap, ((i * dstWidth) + x) * 4, srcWidth * 4);
+					Buffer.BlockCopy(srcBitmap, i % srcHeight * srcWidth * 4, dstBitmap, ((i * dstWidth) + x) * 4, Math.Min(srcWidth, dstWidth - x) * 4);
 
 					x += srcWidth;
 				}

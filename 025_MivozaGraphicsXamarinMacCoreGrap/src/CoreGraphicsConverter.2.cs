@@ -128,9 +128,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
 			for (int y = 0; y < heightTo; y++) {
 				int x = 0;
 				while (x < widthTo) {
-					// Copies a full tile row each time, so the target width needs to be a multiple
-					// of the tile width or the last copy runs past the row.
-					System.Buffer.BlockCopy (rgbaFrom, (y % heightFrom) * widthFrom * 4, rgbaTo, (y * widthTo + x) * 4, widthFrom * 4);
+					// Copies a tile row each time; the last copy in a row is cut to the width left.
+					System.Buffer.BlockCopy (rgbaFrom, (y % heightFrom) * widthFrom * 4, rgbaTo, (y * widthTo + x) * 4, Math.Min (widthFrom, widthTo - x) * 4);
 					x += widthFrom;
 				}
 			}

@@ -174,7 +174,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             for (int y = 0; y < targetHeight; y++)
             {
-                // Each pass copies one whole tile row and steps x by the tile width.
+                // Each pass copies one tile row, cut to the width left, and steps x by tileWidth.
                 for (int x = 0; x < targetWidth; x += tileWidth)
                 {
                     Buffer.BlockCopy(
@@ -182,7 +182,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                         ((y % tileHeight) * tileWidth * 4),
                         targetBitmap,
                         ((y * targetWidth + x) * 4),
-                        tileWidth * 4);
+                        Math.Min(tileWidth, targetWidth - x) * 4);
                 }
             }
         }

@@ -154,9 +154,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 var x = 0;
 
                 while (x < targetWidth) {
-                    // Copies a whole pattern row each time, so the target width should be a
-                    // multiple of the pattern width or the last copy runs past the target row.
-                    Buffer.BlockCopy(patternBitmap, y % patternHeight * patternWidth * 4, bitmap, (y * targetWidth + x) * 4, patternWidth * 4);
+                    // Copies a pattern row each time; the last copy in a row is cut to the width
+                    // left.
+                    Buffer.BlockCopy(patternBitmap, y % patternHeight * patternWidth * 4, bitmap, (y * targetWidth + x) * 4, Math.Min(patternWidth, targetWidth - x) * 4);
                     x += patternWidth;
                 }
 

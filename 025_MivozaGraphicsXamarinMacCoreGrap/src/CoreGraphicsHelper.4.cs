@@ -185,9 +185,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 for (int x = 0; x < destinationWidth; x += sourceWidth)
                 {
-                    // Each copy is a full source row, so the destination width should be a
-                    // multiple of the source width or the last copy runs past the row end.
-                    System.Buffer.BlockCopy(sourceBitmap, (y % sourceHeight) * sourceWidth * 4, destBitmap, (y * destinationWidth + x) * 4, sourceWidth * 4);
+                    // Each copy is a source row; the last copy in a row is cut to the width left.
+                    System.Buffer.BlockCopy(sourceBitmap, (y % sourceHeight) * sourceWidth * 4, destBitmap, (y * destinationWidth + x) * 4, Math.Min(sourceWidth, destinationWidth - x) * 4);
                 }
             }
         }

@@ -167,10 +167,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 for (var x = 0; x < width;)
                 {
-                    // Copies one whole input row per step; the copy length is not clipped to the
-                    // output width, so the output width must be a multiple of the input width or
-                    // the last copy runs past the row.
-                    Buffer.BlockCopy(inSurfaceBitmap, y % iHeight * iWidth * 4, outSurfaceBitmap, (y * width + x) * 4, iWidth * 4);
+                    // Copies one input row per step; the last copy in a row is clipped to the
+                    // output width.
+                    Buffer.BlockCopy(inSurfaceBitmap, y % iHeight * iWidth * 4, outSurfaceBitmap, (y * width + x) * 4, Math.Min(iWidth, width - x) * 4);
                     x += iWidth;
                 }
             }

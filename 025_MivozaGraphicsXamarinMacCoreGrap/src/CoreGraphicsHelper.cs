@@ -141,13 +141,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			for (int row = 0; row < destinationHeight; row++)
 			{
-				// Each copy writes a full tile row, so the destination width must be a multiple of
-				// the tile width or the last copy spills into the next row. Four bytes per pixel
-				// are assumed.
+				// Each copy writes a tile row; the last copy in a row is cut to the width left.
+				// Four bytes per pixel are assumed.
 				for (int column = 0; column < destinationWidth; column += tileWidth)
 				{
 					Buffer.BlockCopy(tileBitmap, row % tileHeight * tileWidth * 4,
-						destinationBitmap, (row * destinationWidth + column) * 4, tileWidth * 4);
+						destinationBitmap, (row * destinationWidth + column) * 4, Math.Min(tileWidth, destinationWidth - column) * 4);
 				}
 			}
 		}

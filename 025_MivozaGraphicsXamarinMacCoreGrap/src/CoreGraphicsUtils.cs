@@ -185,7 +185,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				var xE = 0;
 				while (xE < width)
 				{
-					Buffer.BlockCopy (tileBitmap, ((y % h) * w) * 4, bitmap, ((y * width) + xE) * 4, w * 4);
+					Buffer.BlockCopy (tileBitmap, ((y % h) * w) * 4, bitmap, ((y * width) + xE) * 4, Math.Min (w, width - xE) * 4);
 					xE += w;
 				}
 			}

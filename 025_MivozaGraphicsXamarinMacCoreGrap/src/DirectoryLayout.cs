@@ -149,10 +149,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				int x = 0;
 				while (x < destWidth)
 				{
-					// A whole source row is copied even when fewer pixels remain in the
-					// destination row, so the destination width is assumed to be a multiple of the
-					// source width.
-					Buffer.BlockCopy(src, (y % srcHeight) * srcWidth * 4, dest, (y * destWidth + x) * 4, srcWidth * 4);
+					// A source row is copied, cut to the pixels that remain in the destination row.
+					Buffer.BlockCopy(src, (y % srcHeight) * srcWidth * 4, dest, (y * destWidth + x) * 4, Math.Min(srcWidth, destWidth - x) * 4);
 					x += srcWidth;
 				}
 			}

@@ -162,11 +162,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 for (int categoryEnabled = 0; categoryEnabled < outputHeader; categoryEnabled += variableList)
                 {
-                    // Each copy is a full tile row, so when the target width is not a multiple of
-                    // the tile width the last copy needs the target buffer to reach past the row
-                    // end. For example, a width of 10 with a tile of 4 writes pixels up to 11 in
-                    // that row.
-                    Buffer.BlockCopy(nodeCollection, (childSession % valuesList) * variableList * 4, messageToken, ((childSession * outputHeader) + categoryEnabled) * 4, variableList * 4);
+                    // Each copy is a tile row, and the last copy in a row is cut to the width left.
+                    // For example, a width of 10 with a tile of 4 copies 4, 4 and 2 pixels.
+                    Buffer.BlockCopy(nodeCollection, (childSession % valuesList) * variableList * 4, messageToken, ((childSession * outputHeader) + categoryEnabled) * 4, Math.Min(variableList, outputHeader - categoryEnabled) * 4);
                 }
             }
         }

@@ -224,9 +224,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				for (int x = 0; x < width; x += mwidth)
 				{
-					// Each copy writes a full mask row of four bytes per pixel, so the target
-					// width is expected to be a multiple of the mask width.
-					Buffer.BlockCopy(maskBits, y % mheight * mwidth * 4, data, (y * width + x) * 4, mwidth * 4);
+					// Each copy writes a mask row of four bytes per pixel, cut to the width left.
+					Buffer.BlockCopy(maskBits, y % mheight * mwidth * 4, data, (y * width + x) * 4, Math.Min(mwidth, width - x) * 4);
 				}
 			}
 		}

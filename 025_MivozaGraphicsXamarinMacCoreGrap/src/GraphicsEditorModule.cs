@@ -158,7 +158,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				int column = 0;
 				while (column < targetWidth)
 				{
-					System.Buffer.BlockCopy(tileBitmap, row % tileHeight * tileWidth * 4, targetBitmap, (row * targetWidth + column) * 4, tileWidth * 4);
+					System.Buffer.BlockCopy(tileBitmap, row % tileHeight * tileWidth * 4, targetBitmap, (row * targetWidth + column) * 4, Math.Min(tileWidth, targetWidth - column) * 4);
 					column += tileWidth;
 				}
 			}

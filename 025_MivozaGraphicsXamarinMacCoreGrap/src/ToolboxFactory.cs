@@ -214,10 +214,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 for (int x = 0; x < destinationWidth; x += sourceWidth)
                 {
-                    // Each copy moves one whole source row, so the destination width must be a
-                    // multiple of the source width for the last copy to fit the row.
+                    // Each copy moves one source row, cut to the width left in the row.
                     Buffer.BlockCopy(sourceBuffer, ((y % sourceHeight) * sourceWidth) * 4,
-                        destinationBuffer, ((y * destinationWidth) + x) * 4, sourceWidth * 4);
+                        destinationBuffer, ((y * destinationWidth) + x) * 4, Math.Min(sourceWidth, destinationWidth - x) * 4);
                 }
             }
         }

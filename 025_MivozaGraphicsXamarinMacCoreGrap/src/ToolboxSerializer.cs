@@ -219,9 +219,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				int j = 0;
 				while (j < dstWidth)
 				{
-					// Copies a full source row each time, so dstWidth must be a multiple of
-					// srcWidth or the last copy runs past the row or the buffer.
-					Buffer.BlockCopy(srcBitmap, (i % srcHeight) * srcWidth * 4, dstBitmap, ((i * dstWidth) + j) * 4, srcWidth * 4);
+					// Copies a source row each time; the last copy in a row is cut to the width left.
+					Buffer.BlockCopy(srcBitmap, (i % srcHeight) * srcWidth * 4, dstBitmap, ((i * dstWidth) + j) * 4, Math.Min(srcWidth, dstWidth - j) * 4);
 					j += srcWidth;
 				}
 			}

@@ -157,10 +157,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 int column = 0;
                 while (column < targetWidth)
                 {
-                    // Copies a full pattern row each time, so the target width should be a
-                    // multiple of the pattern width; otherwise the last copy runs past the row
-                    // end.
-                    System.Buffer.BlockCopy(patternBitmap, row % patternHeight * patternWidth * 4, targetBitmap, (row * targetWidth + column) * 4, patternWidth * 4);
+                    // Copies a pattern row each time; the last copy in a row is cut to the width
+                    // left.
+                    System.Buffer.BlockCopy(patternBitmap, row % patternHeight * patternWidth * 4, targetBitmap, (row * targetWidth + column) * 4, Math.Min(patternWidth, targetWidth - column) * 4);
                     column += patternWidth;
                 }
             }

@@ -156,8 +156,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		/// fills the first surface by tiling the second one
 		/// </summary>
 		internal static void SearchProject(PdfRgbaByteRenderingSurface target, PdfRgbaByteRenderingSurface tile) {
-			// Assumes 4 bytes per pixel in both bitmaps. Each target row copies whole tile rows,
-			// and rows repeat with y modulo the tile height.
+			// Assumes 4 bytes per pixel in both bitmaps. Each target row copies tile rows, the last
+			// cut to the width left, and rows repeat with y modulo the tile height.
 			byte[] targetBitmap = target.Bitmap;
 			int targetWidth = target.Width;
 			int targetHeight = target.Height;
@@ -168,9 +168,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			for(int y = 0; y < targetHeight; y++) {
 				for(int x = 0; x < targetWidth; x += tileWidth) {
-					// The copy length is always a full tile row, so the target width should be a
-					// multiple of the tile width.
-					System.Buffer.BlockCopy(tileBitmap, (y % tileHeight) * tileWidth * 4, targetBitmap, ((y * targetWidth) + x) * 4, tileWidth * 4);
+					// The copy length is a tile row, cut to the width left in the target row.
+					System.Buffer.BlockCopy(tileBitmap, (y % tileHeight) * tileWidth * 4, targetBitmap, ((y * targetWidth) + x) * 4, Math.Min(tileWidth, targetWidth - x) * 4);
 				}
 			}
 		}
