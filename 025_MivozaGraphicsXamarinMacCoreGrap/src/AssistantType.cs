@@ -178,8 +178,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
         /// <summary>
         /// Repeats the source bitmap across the destination at 4 bytes per pixel. Destination row i
-        /// takes source row i % sh, and each copy writes a full source row of sw pixels, starting
-        /// at columns 0, sw, 2*sw and so on.
+        /// takes source row i % sh, and each copy writes a source row of sw pixels, starting at
+        /// columns 0, sw, 2*sw and so on; the last copy in a row is cut to the width left.
         /// </summary>
         internal static void TileSurface(PdfRgbaByteRenderingSurface destination, PdfRgbaByteRenderingSurface source)
         {
@@ -195,7 +195,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 for (int j = 0; j < dw; j += sw)
                 {
-                    System.Buffer.BlockCopy(sProp, (i % sh) * sw * 4, dProp, (i * dw + j) * 4, sw * 4);
+                    System.Buffer.BlockCopy(sProp, (i % sh) * sw * 4, dProp, (i * dw + j) * 4, Math.Min(sw, dw - j) * 4);
                 }
             }
         }
@@ -459,11 +459,18 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] sRGB = new byte[3];
 
-            // Only the last function in the array is evaluated, and its output replaces the
-            // decoded components.
-            if (functions.Length != 0)
+            // A single function yields all components; an array holds one function per
+            // component. The output replaces the decoded components.
+            if (functions.Length == 1)
             {
-                c = functions[functions.Length - 1].Calculate(c);
+                c = functions[0].Calculate(c);
+            }
+            else if (functions.Length > 1)
+            {
+                double[] t = c;
+                c = new double[functions.Length];
+                for (i = 0; i < functions.Length; i++)
+                    c[i] = functions[i].Calculate(t)[0];
             }
 
             colorSpace.ConvertToRgb(c, 0, sRGB, 0, count);
