@@ -647,7 +647,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new BitmapSite();
 			}
-			if (!meshReader.ShowDrive(rows, 0, (int)rows.Length, matrix, conversionFlags))
+			if (!meshReader.ShowDrive(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -696,7 +696,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new BitmapSite();
 			}
-			if (!meshReader.ShowDrive(rows, 0, (int)rows.Length, matrix, conversionFlags))
+			if (!meshReader.ShowDrive(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
@@ -1322,7 +1322,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				rows[i] = new BitmapSite();
 			}
-			if (!meshReader.ShowDrive(rows, 0, (int)rows.Length, matrix, conversionFlags))
+			if (!meshReader.ShowDrive(rows, 0, verticesPerRow, matrix, conversionFlags))
 			{
 				return;
 			}
