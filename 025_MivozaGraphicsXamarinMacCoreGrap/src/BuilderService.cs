@@ -763,7 +763,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DomainContext();
 
-			if (triangles.BatchBuildPage(vertices, 0, vertices.Length, matrix, bytesPerPixel) == false)
+			if (triangles.BatchBuildPage(vertices, 0, verticesPerRow, matrix, bytesPerPixel) == false)
 			{
 				return;
 			}
@@ -813,7 +813,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DomainContext();
 
-			if (triangles.BatchBuildPage(vertices, 0, vertices.Length, matrix, bytesPerPixel) == false)
+			if (triangles.BatchBuildPage(vertices, 0, verticesPerRow, matrix, bytesPerPixel) == false)
 			{
 				return;
 			}
@@ -1543,7 +1543,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			for (int i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DomainContext();
 
-			if (triangles.BatchBuildPage(vertices, 0, vertices.Length, matrix, bytesPerPixel) == false)
+			if (triangles.BatchBuildPage(vertices, 0, verticesPerRow, matrix, bytesPerPixel) == false)
 			{
 				return;
 			}
