@@ -39,12 +39,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             if (messageList < lineMap)
             {
-                if (logPosition < messageList || logPosition > lineMap)
+                if (logPosition < messageList || logPosition >= lineMap)
                     return false;
             }
             else
             {
-                if (logPosition < lineMap || logPosition > messageList)
+                if (logPosition < lineMap || logPosition >= messageList)
                     return false;
             }
 
@@ -58,8 +58,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (vLocalMatrix == null)
                 return;
 
-            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (lm == null || lm.Length < 4)
+            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (lm.Length < 4)
                 return;
 
             double vXMin = lm.GetElementAsNumber(0);
@@ -96,8 +96,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (vLocalMatrix == null)
                 return;
 
-            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (lm == null || lm.Length < 4)
+            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (lm.Length < 4)
                 return;
 
             double vXMin = lm.GetElementAsNumber(0);
@@ -904,8 +904,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (vLocalMatrix == null)
                 return;
 
-            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (lm == null || lm.Length < 4)
+            var lm = logPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (lm.Length < 4)
                 return;
 
             double vXMin = lm.GetElementAsNumber(0);

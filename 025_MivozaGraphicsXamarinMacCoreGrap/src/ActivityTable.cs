@@ -36,10 +36,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (y1 < y2)
 			{
-				if (y < y1 || y > y2)
+				if (y < y1 || y >= y2)
 					return false;
 			}
-			else if (y < y2 || y > y1)
+			else if (y < y2 || y >= y1)
 				return false;
 
 			x = x1 + (x2 - x1) * (y - y1) / (y2 - y1);

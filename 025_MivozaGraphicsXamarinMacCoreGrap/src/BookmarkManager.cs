@@ -37,12 +37,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			}
 			if (startY < endY)
 			{
-				if (row < startY || row > endY)
+				if (row < startY || row >= endY)
 				{
 					return false;
 				}
 			}
-			else if (row < endY || row > startY)
+			else if (row < endY || row >= startY)
 			{
 				return false;
 			}
@@ -57,11 +57,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null)
-			{
-				return;
-			}
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 			if (domain.Length < 4)
 			{
 				return;
@@ -103,11 +99,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null)
-			{
-				return;
-			}
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 			if (domain.Length < 4)
 			{
 				return;
@@ -946,11 +938,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null)
-			{
-				return;
-			}
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 			if (domain.Length < 4)
 			{
 				return;

@@ -57,7 +57,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (i2 > i1)
 			{
-				if (offset < i1 || offset > i2)
+				if (offset < i1 || offset >= i2)
 				{
 					value = 0.0;
 					return false;
@@ -65,7 +65,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			}
 			else
 			{
-				if (offset < i2 || offset > i1)
+				if (offset < i2 || offset >= i1)
 				{
 					value = 0.0;
 					return false;
@@ -85,9 +85,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (transformation == null)
 				return;
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 				return;
 
 			double domainx1 = domainArray.GetElementAsNumber(0);
@@ -134,9 +134,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (transformation == null)
 				return;
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 				return;
 
 			double domainx1 = domainArray.GetElementAsNumber(0);
@@ -1095,9 +1095,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (transformation == null)
 				return;
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || domainArray.Length < 4)
+			if (domainArray.Length < 4)
 				return;
 
 			double domainx1 = domainArray.GetElementAsNumber(0);

@@ -36,12 +36,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return false;
             if (v0 < v1)
             {
-                if (i < v0 || i > v1)
+                if (i < v0 || i >= v1)
                     return false;
             }
             else
             {
-                if (i < v1 || i > v0)
+                if (i < v1 || i >= v0)
                     return false;
             }
             c = c0 + (c1 - c0) * (i - v0) / (v1 - v0);
@@ -53,8 +53,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             PdfMatrix M = CalcMatrix(shading, matrix);
             if (M == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double x0 = domain.GetElementAsNumber(0);
             double x1 = domain.GetElementAsNumber(1);
@@ -91,8 +91,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             PdfMatrix M = CalcMatrix(shading, matrix);
             if (M == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double x0 = domain.GetElementAsNumber(0);
             double x1 = domain.GetElementAsNumber(1);
@@ -601,7 +601,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 vertice[i] = new ShadingVertice();
             }
 
-            if (!shadingData.ReadMeshVertices(vertice, 0, vertice.Length, matrix, colorMatrix))
+            if (!shadingData.ReadMeshVertices(vertice, 0, row, matrix, colorMatrix))
                 return;
             int i0 = 0;
             do
@@ -640,7 +640,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 vertice[i] = new ShadingVertice();
             }
 
-            if (!shadingData.ReadMeshVertices(vertice, 0, vertice.Length, matrix, colorMatrix))
+            if (!shadingData.ReadMeshVertices(vertice, 0, row, matrix, colorMatrix))
                 return;
             int i0 = 0;
             do
@@ -855,8 +855,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             PdfMatrix M = CalcMatrix(shading, matrix);
             if (M == null)
                 return;
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             double x0 = domain.GetElementAsNumber(0);
             double x1 = domain.GetElementAsNumber(1);
@@ -1210,7 +1210,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 vertice[i] = new ShadingVertice();
             }
 
-            if (!shadingData.ReadMeshVertices(vertice, 0, vertice.Length, matrix, colorMatrix))
+            if (!shadingData.ReadMeshVertices(vertice, 0, row, matrix, colorMatrix))
                 return;
             int i0 = 0;
             do

@@ -39,10 +39,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
             }
 
             if (y1 < y2) {
-                if (scanLine < y1 || scanLine > y2) {
+                if (scanLine < y1 || scanLine >= y2) {
                     return false;
                 }
-            } else if (scanLine < y2 || scanLine > y1) {
+            } else if (scanLine < y2 || scanLine >= y1) {
                 return false;
             }
 
@@ -56,8 +56,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) {
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) {
                 return;
             }
 
@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
                 return;
             }
 
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) {
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) {
                 return;
             }
 
@@ -967,7 +967,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
             }
 
             PdfCosArray domain;
-            if ((domain = shading.CosShading[PdfNames.Domain] as PdfCosArray) == null || domain.Length < 4) {
+            if ((domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)).Length < 4) {
                 return;
             }
 

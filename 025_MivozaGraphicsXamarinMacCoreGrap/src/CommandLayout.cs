@@ -48,12 +48,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (y1 < y2)
 			{
-				if (scanY < y1 || scanY > y2)
+				if (scanY < y1 || scanY >= y2)
 				{
 					return false;
 				}
 			}
-			else if (scanY < y2 || scanY > y1)
+			else if (scanY < y2 || scanY >= y1)
 			{
 				return false;
 			}
@@ -71,9 +71,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || (domainArray.Length < 4))
+			if (domainArray.Length < 4)
 			{
 				return;
 			}
@@ -129,9 +129,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || (domainArray.Length < 4))
+			if (domainArray.Length < 4)
 			{
 				return;
 			}
@@ -1235,9 +1235,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domainArray == null || (domainArray.Length < 4))
+			if (domainArray.Length < 4)
 			{
 				return;
 			}

@@ -68,8 +68,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         /// <summary>
         /// Finds where the horizontal line at row y crosses the edge (x1,y1)-(x2,y2), and writes
         /// the crossing into x. Horizontal edges never count, because their own endpoints are found
-        /// by the two neighbouring edges. Both ends are inclusive, so a row that passes exactly
-        /// through a vertex is reported by both edges that meet there.
+        /// by the two neighbouring edges. The lower end is inclusive and the upper end exclusive, so
+        /// a row that passes exactly through a vertex is reported by one of the edges meeting there.
         /// </summary>
         private static bool IntersectScanline(int y, double x1, double y1, double x2, double y2, ref double x)
         {
@@ -83,12 +83,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             // either direction.
             if (y1 < y2)
             {
-                if (y < y1 || y > y2)
+                if (y < y1 || y >= y2)
                 {
                     return false;
                 }
             }
-            else if (y < y2 || y > y1)
+            else if (y < y2 || y >= y1)
             {
                 return false;
             }
@@ -121,9 +121,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             // For this shading the Domain holds four numbers in the order xmin, xmax, ymin, ymax,
             // which is why index 1 is read as x1 and index 2 as y0 below.
-            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (boundBox == null || boundBox.Length < 4)
+            if (boundBox.Length < 4)
             {
                 return;
             }
@@ -188,9 +188,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (boundBox == null || boundBox.Length < 4)
+            if (boundBox.Length < 4)
             {
                 return;
             }
@@ -1173,9 +1173,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                     var device2 = vertexBlock[(i + 1) % 3];
 
                     // Three slots are enough because each edge adds at most one crossing. Only a
-                    // row crossing exactly two edges is filled, so a row that touches just a
-                    // vertex, or meets three crossings because it passes through a vertex shared
-                    // by two edges, is skipped.
+                    // row crossing exactly two edges is filled; the half-open edge test gives a row
+                    // through a vertex exactly two crossings, and a row that touches just a vertex
+                    // is skipped.
                     if (IntersectScanline(index, device1.X, device1.Y, device2.X, device2.Y, ref xl[count]))
                     {
                         // Colour interpolated along the edge at the same fraction used for x. The
@@ -1413,9 +1413,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
 
             // As in the strip version, Domain is read as xmin, xmax, ymin, ymax.
-            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray boundBox = patternShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (boundBox == null || boundBox.Length < 4)
+            if (boundBox.Length < 4)
             {
                 return;
             }

@@ -74,12 +74,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (y0 < y1)
 			{
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 					return false;
 			}
 			else
 			{
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 					return false;
 			}
 
@@ -101,9 +101,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (rMatrix == null)
 				return;
 
-			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double x, y;
@@ -161,9 +161,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (rMatrix == null)
 				return;
 
-			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double x, y;
@@ -1137,9 +1137,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (rMatrix == null)
 				return;
 
-			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = graphicShading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 				return;
 
 			double x, y;

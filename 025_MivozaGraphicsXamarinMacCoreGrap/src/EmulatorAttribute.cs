@@ -39,12 +39,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             if (addressDisposed < nextOptions)
             {
-                if (firstGenerator < addressDisposed || firstGenerator > nextOptions)
+                if (firstGenerator < addressDisposed || firstGenerator >= nextOptions)
                 {
                     return false;
                 }
             }
-            else if (firstGenerator < nextOptions || firstGenerator > addressDisposed)
+            else if (firstGenerator < nextOptions || firstGenerator >= addressDisposed)
             {
                 return false;
             }
@@ -62,9 +62,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -114,9 +114,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1157,9 +1157,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
+            MivaFen.Core.Cos.PdfCosArray domain = firstGenerator.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
 
-            if (domain == null || domain.Length < 4)
+            if (domain.Length < 4)
             {
                 return;
             }

@@ -49,14 +49,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (y1 < y2)
 			{
-				if (scanLine < y1 || scanLine > y2)
+				if (scanLine < y1 || scanLine >= y2)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (scanLine < y2 || scanLine > y1)
+				if (scanLine < y2 || scanLine >= y1)
 				{
 					return false;
 				}
@@ -76,9 +76,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -126,9 +126,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1191,9 +1191,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}

@@ -59,8 +59,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         /// Finds where the edge from (firstValues, lockHandle) to (nextPath, childManager) crosses
         /// the horizontal line y = previousFilter. The crossing x goes into variableDisposed.
         /// Returns false, leaving variableDisposed untouched, when the edge is horizontal or the
-        /// line lies outside its y range. The range test is inclusive at both ends, so a line
-        /// passing exactly through a shared vertex is counted for both edges that meet there.
+        /// line lies outside its y range. The range test includes the lower end only, so a line
+        /// passing exactly through a shared vertex is counted for one of the edges that meet there.
         /// </summary>
         private static bool IncreaseTreeNode(int previousFilter, double firstValues, double lockHandle, double nextPath, double childManager, ref double variableDisposed)
         {
@@ -73,14 +73,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             if (lockHandle < childManager)
             {
-                if (previousFilter < lockHandle || previousFilter > childManager)
+                if (previousFilter < lockHandle || previousFilter >= childManager)
                 {
                     return false;
                 }
             }
             else
             {
-                if (previousFilter < childManager || previousFilter > lockHandle)
+                if (previousFilter < childManager || previousFilter >= lockHandle)
                 {
                     return false;
                 }
@@ -105,10 +105,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            // Domain is required here as [xmin xmax ymin ymax]. When it is missing or has fewer
-            // than four numbers, nothing is painted; no default domain is used.
-            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (seekBehaviour == null || seekBehaviour.Length < 4)
+            // Domain is read here as [xmin xmax ymin ymax], and [0 1 0 1] when it is missing. When
+            // it has fewer than four numbers, nothing is painted.
+            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (seekBehaviour.Length < 4)
             {
                 return;
             }
@@ -170,8 +170,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (seekBehaviour == null || seekBehaviour.Length < 4)
+            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (seekBehaviour.Length < 4)
             {
                 return;
             }
@@ -1125,8 +1125,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             for (int mentionParameter = navigateMention; mentionParameter <= schemaSource; mentionParameter++)
             {
-                // Counts the edges that cross this row. The arrays have three slots because a row
-                // through a vertex is reported by both edges meeting there.
+                // Counts the edges that cross this row. The arrays have three slots, one for each
+                // edge.
                 int bufferPath = 0;
                 for (int gammaPoint = 0; gammaPoint < 3; gammaPoint++)
                 {
@@ -1361,8 +1361,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 return;
             }
 
-            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (seekBehaviour == null || seekBehaviour.Length < 4)
+            PdfCosArray seekBehaviour = previousFilter.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (seekBehaviour.Length < 4)
             {
                 return;
             }

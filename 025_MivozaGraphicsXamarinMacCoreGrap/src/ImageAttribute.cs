@@ -38,10 +38,10 @@ internal class ImageAttribute
             return false;
         if (y0 < y1)
         {
-            if ((double) y < y0 || (double) y > y1)
+            if ((double) y < y0 || (double) y >= y1)
                 return false;
         }
-        else if ((double) y < y1 || (double) y > y0)
+        else if ((double) y < y1 || (double) y >= y0)
             return false;
         x = x0 + (x1 - x0) * ((double) y - y0) / (y1 - y0);
         return true;
@@ -57,8 +57,8 @@ internal class ImageAttribute
         PdfMatrix matrix = ImageAttribute.GetPixelToShadingMatrix(shading, transform);
         if (matrix == null)
             return;
-        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-        if (domain == null || domain.Length < 4)
+        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+        if (domain.Length < 4)
             return;
         double xMin = domain.GetElementAsNumber(0);
         double xMax = domain.GetElementAsNumber(1);
@@ -99,8 +99,8 @@ internal class ImageAttribute
         PdfMatrix matrix = ImageAttribute.GetPixelToShadingMatrix(shading, transform);
         if (matrix == null)
             return;
-        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-        if (domain == null || domain.Length < 4)
+        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+        if (domain.Length < 4)
             return;
         double xMin = domain.GetElementAsNumber(0);
         double xMax = domain.GetElementAsNumber(1);
@@ -863,8 +863,8 @@ internal class ImageAttribute
         PdfMatrix matrix = ImageAttribute.GetPixelToShadingMatrix(shading, transform);
         if (matrix == null)
             return;
-        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-        if (domain == null || domain.Length < 4)
+        PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+        if (domain.Length < 4)
             return;
         double xMin = domain.GetElementAsNumber(0);
         double xMax = domain.GetElementAsNumber(1);

@@ -43,7 +43,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		/// <summary>
 		/// Finds where the edge from (x0,y0) to (x1,y1) crosses the given row and returns that x
 		/// through the ref parameter. Horizontal edges (y0 == y1) and rows outside the edge's y
-		/// span return false, and the span check includes both ends. Example: the edge (0,0)–(10,4)
+		/// span return false, and the span check includes the lower end only. Example: the edge (0,0)–(10,4)
 		/// at row 2 gives x = 5.
 		/// </summary>
 		static bool DeployCommand(int managerMap, double logCache, double optionsSet, double versionHeader,
@@ -53,12 +53,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return false;
 			if (optionsSet < logPosition)
 			{
-				if (managerMap < optionsSet || managerMap > logPosition)
+				if (managerMap < optionsSet || managerMap >= logPosition)
 					return false;
 			}
 			else
 			{
-				if (managerMap < logPosition || managerMap > optionsSet)
+				if (managerMap < logPosition || managerMap >= optionsSet)
 					return false;
 			}
 			// This is a linear interpolation in y. The y0 == y1 check above keeps the divisor
@@ -76,8 +76,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (variableCollection == null)
 				return;
 
-			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (methodCode == null || methodCode.Length < 4)
+			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (methodCode.Length < 4)
 				return;
 
 			double tableId = methodCode.GetElementAsNumber(0);
@@ -134,8 +134,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (variableCollection == null)
 				return;
 
-			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (methodCode == null || methodCode.Length < 4)
+			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (methodCode.Length < 4)
 				return;
 
 			double tableId = methodCode.GetElementAsNumber(0);
@@ -920,9 +920,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 						r.logCache) / (t.logCache - r.logCache);
 					q++;
 				}
-				// Only rows crossed by exactly two edges are filled. A row through a vertex can
-				// report three crossings because the edge span check is inclusive, and such a row
-				// is skipped.
+				// Only rows crossed by exactly two edges are filled. The edge span check is
+				// half-open, so a row through a vertex reports exactly two crossings and is
+				// filled.
 				if (q != 2)
 					continue;
 				int hg, il, jk, kj;
@@ -1080,8 +1080,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (variableCollection == null)
 				return;
 
-			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (methodCode == null || methodCode.Length < 4)
+			PdfCosArray methodCode = managerMap.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (methodCode.Length < 4)
 				return;
 
 			double tableId = methodCode.GetElementAsNumber(0);

@@ -45,9 +45,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 		/// <summary>
 		/// Finds where the horizontal scanline y crosses the edge from (x0,y0) to (x1,y1).
-		/// Horizontal edges never count. Both end rows are inclusive, so a scanline through a
-		/// shared vertex can match two edges. For example, the edge from (0,0) to (10,10) at y = 4
-		/// gives x = 4.
+		/// Horizontal edges never count. The lower end row is inclusive and the upper one is not, so
+		/// a scanline through a shared vertex matches one edge. For example, the edge from (0,0) to
+		/// (10,10) at y = 4 gives x = 4.
 		/// </summary>
 		static private bool IntersectEdge (int y, double x0, double y0, double x1, double y1, ref double x)
 		{
@@ -55,10 +55,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return false;
 
 			if (y0 < y1) {
-				if (y < y0 || y > y1)
+				if (y < y0 || y >= y1)
 					return false;
 			} else {
-				if (y < y1 || y > y0)
+				if (y < y1 || y >= y0)
 					return false;
 			}
 
@@ -75,10 +75,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (mat == null)
 				return;
 
-			// The function-based shading needs all four Domain bounds; with fewer than four,
-			// nothing is drawn.
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			// The function-based shading needs all four Domain bounds, [0 1 0 1] when Domain is
+			// missing; with fewer than four, nothing is drawn.
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber (0);
 			double xMax = domain.GetElementAsNumber (1);
@@ -123,8 +123,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (mat == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber (0);
 			double xMax = domain.GetElementAsNumber (1);
@@ -941,8 +941,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (mat == null)
 				return;
 
-			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading [PdfNames.Domain] as PdfCosArray ?? new PdfCosArray (0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber (0);
 			double xMax = domain.GetElementAsNumber (1);

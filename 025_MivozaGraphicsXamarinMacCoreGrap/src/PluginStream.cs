@@ -48,14 +48,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             if (outputAvailable < idID)
             {
-                if (urlPosition < outputAvailable || urlPosition > idID)
+                if (urlPosition < outputAvailable || urlPosition >= idID)
                 {
                     return false;
                 }
             }
             else
             {
-                if (urlPosition < idID || urlPosition > outputAvailable)
+                if (urlPosition < idID || urlPosition >= outputAvailable)
                 {
                     return false;
                 }
@@ -78,9 +78,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (arrayMatrix == null)
                 return;
 
-            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (DomainArray == null || DomainArray.Length < 4)
+            if (DomainArray.Length < 4)
             {
                 return;
             }
@@ -139,9 +139,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (arrayMatrix == null)
                 return;
 
-            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (DomainArray == null || DomainArray.Length < 4)
+            if (DomainArray.Length < 4)
             {
                 return;
             }
@@ -1196,9 +1196,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (arrayMatrix == null)
                 return;
 
-            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray;
+            PdfCosArray DomainArray = urlPosition.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-            if (DomainArray == null || DomainArray.Length < 4)
+            if (DomainArray.Length < 4)
             {
                 return;
             }

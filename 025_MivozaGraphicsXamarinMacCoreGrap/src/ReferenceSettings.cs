@@ -38,18 +38,19 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         }
 
         /// <summary>
-        /// Finds where the edge from (x0, y0) to (x1, y1) crosses scanline y, with both endpoints
-        /// included. For example, the edge from (0, 0) to (10, 20) at y = 5 gives x = 2.5.
-        /// Horizontal edges return false, so they never contribute a span boundary.
+        /// Finds where the edge from (x0, y0) to (x1, y1) crosses scanline y, with the lower
+        /// endpoint included and the upper one not. For example, the edge from (0, 0) to (10, 20)
+        /// at y = 5 gives x = 2.5. Horizontal edges return false, so they never contribute a span
+        /// boundary.
         /// </summary>
         private static bool TryGetEdgeX(int y, double x0, double y0, double x1, double y1, ref double x)
         {
             if (y0 == y1) return false;
             if (y0 < y1)
             {
-                if (y < y0 || y > y1) return false;
+                if (y < y0 || y >= y1) return false;
             }
-            else if (y < y1 || y > y0) return false;
+            else if (y < y1 || y >= y0) return false;
             x = x0 + (x1 - x0) * (y - y0) / (y1 - y0);
             return true;
         }
@@ -82,9 +83,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             var m = GetPixelToShadingMatrix(shading, matrix);
             if (m == null) return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // A missing /Domain, or one with fewer than four numbers, draws nothing.
-            if (domain == null || domain.Length < 4) return;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // A missing /Domain reads as [0 1 0 1]; one with fewer than four numbers draws nothing.
+            if (domain.Length < 4) return;
             var xMin = domain.GetElementAsNumber(0);
             var xMax = domain.GetElementAsNumber(1);
             var yMin = domain.GetElementAsNumber(2);
@@ -123,8 +124,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             var m = GetPixelToShadingMatrix(shading, matrix);
             if (m == null) return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4) return;
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4) return;
             var xMin = domain.GetElementAsNumber(0);
             var xMax = domain.GetElementAsNumber(1);
             var yMin = domain.GetElementAsNumber(2);
@@ -906,8 +907,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             var m = ReferenceSettings.GetPixelToShadingMatrix(shading, matrix);
             if (m == null)
                 return;
-            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
                 return;
             var xMin = domain.GetElementAsNumber(0);
             var xMax = domain.GetElementAsNumber(1);

@@ -43,14 +43,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			}
 			if (startY < endY)
 			{
-				if (line < startY || line > endY)
+				if (line < startY || line >= endY)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (line < endY || line > startY)
+				if (line < endY || line >= startY)
 				{
 					return false;
 				}
@@ -66,8 +66,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -109,8 +109,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -965,8 +965,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}

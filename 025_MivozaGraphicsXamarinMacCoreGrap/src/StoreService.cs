@@ -41,12 +41,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			}
 			if (startY < endY)
 			{
-				if (y < startY || y > endY)
+				if (y < startY || y >= endY)
 				{
 					return false;
 				}
 			}
-			else if (y < endY || y > startY)
+			else if (y < endY || y >= startY)
 			{
 				return false;
 			}
@@ -61,7 +61,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
 			{
 				return;
 			}
@@ -101,7 +101,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
 			{
 				return;
 			}
@@ -921,7 +921,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!(shading.CosShading[PdfNames.Domain] is PdfCosArray domain) || domain.Length < 4)
+			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
 			{
 				return;
 			}

@@ -92,16 +92,16 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (messageToken == dataList)
                 return false;
 
-            // Both ends are inclusive. A row passing exactly through a shared vertex is therefore
-            // reported by both edges that meet there.
+            // The lower end is inclusive and the upper end is not. A row passing exactly through a
+            // shared vertex is therefore reported by only one of the edges that meet there.
             if (messageToken < dataList)
             {
-                if (fontHeader < messageToken || fontHeader > dataList)
+                if (fontHeader < messageToken || fontHeader >= dataList)
                     return false;
             }
             else
             {
-                if (fontHeader < dataList || fontHeader > messageToken)
+                if (fontHeader < dataList || fontHeader >= messageToken)
                     return false;
             }
 
@@ -121,8 +121,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if ((object)buttonIndex == null)
                 return;
 
-            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (trustManager == null || trustManager.Length < 4)
+            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (trustManager.Length < 4)
                 return;
 
             double domainMinX = trustManager.GetElementAsNumber(0);
@@ -181,8 +181,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if ((object)buttonIndex == null)
                 return;
 
-            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (trustManager == null || trustManager.Length < 4)
+            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (trustManager.Length < 4)
                 return;
 
             double domainMinX = trustManager.GetElementAsNumber(0);
@@ -1215,8 +1215,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if ((object)buttonIndex == null)
                 return;
 
-            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (trustManager == null || trustManager.Length < 4)
+            PdfCosArray trustManager = fontHeader.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (trustManager.Length < 4)
                 return;
 
             double domainMinX = trustManager.GetElementAsNumber(0), domainMaxX = trustManager.GetElementAsNumber(1), domainMinY = trustManager.GetElementAsNumber(2), domainMaxY = trustManager.GetElementAsNumber(3);

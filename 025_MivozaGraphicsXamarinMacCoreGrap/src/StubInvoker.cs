@@ -43,14 +43,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			if (y0 < y1)
 			{
-				if (scanline < y0 || scanline > y1)
+				if (scanline < y0 || scanline >= y1)
 				{
 					return false;
 				}
 			}
 			else
 			{
-				if (scanline < y1 || scanline > y0)
+				if (scanline < y1 || scanline >= y0)
 				{
 					return false;
 				}
@@ -70,9 +70,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -123,9 +123,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1055,9 +1055,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return;
 			}
 
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-			if (domain == null || domain.Length < 4)
+			if (domain.Length < 4)
 			{
 				return;
 			}

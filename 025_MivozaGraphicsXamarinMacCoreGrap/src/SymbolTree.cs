@@ -36,8 +36,8 @@ internal class SymbolTree
 
 	/// <summary>
 	/// Intersects scanline y with the edge (x0,y0)-(x1,y1) and writes the crossing column into x.
-	/// Horizontal edges return false because they have no single crossing. The test is inclusive at
-	/// both ends, so a row through a shared vertex counts for both edges that meet there. For
+	/// Horizontal edges return false because they have no single crossing. The test includes the
+	/// lower end only, so a row through a shared vertex counts for one of the edges there. For
 	/// example, the edge (0,0)-(10,10) at y=4 gives x=4.
 	/// </summary>
 	private static bool UpdateSolution(int y, double x0, double y0, double x1, double y1, ref double x)
@@ -48,12 +48,12 @@ internal class SymbolTree
 		}
 		if (y0 < y1)
 		{
-			if (y < y0 || y > y1)
+			if (y < y0 || y >= y1)
 			{
 				return false;
 			}
 		}
-		else if (y < y1 || y > y0)
+		else if (y < y1 || y >= y0)
 		{
 			return false;
 		}
@@ -64,13 +64,13 @@ internal class SymbolTree
 	/// <summary>
 	/// Function-based shading into a strip of packed ints. Every pixel is mapped into shading space
 	/// and evaluated individually, with no colour table. Pixels outside the Domain rectangle are
-	/// left untouched. Without a Domain array of at least four numbers nothing is drawn.
+	/// left untouched. A missing Domain reads as [0 1 0 1]; one with fewer than four numbers draws nothing.
 	/// </summary>
 	internal static void LoadBitmap(GraphicShading shading, PdfStripRenderingSurface<int> surface, PdfMatrix transform, int alpha, int renderingIntent)
 	{
 		PdfMatrix pixelToShading = SaveOptions(shading, transform);
 		// The Domain array holds xMin, xMax, yMin, yMax in that order.
-		if (pixelToShading != null && shading.CosShading[PdfNames.Domain] is PdfCosArray { Length: >=4 } domain)
+		if (pixelToShading != null && (shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray { Length: >=4 } domain)
 		{
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -119,7 +119,7 @@ internal class SymbolTree
 	internal static void LoadBitmap(GraphicShading shading, PdfStripRenderingSurface<byte> surface, PdfMatrix transform, int alpha, int renderingIntent)
 	{
 		PdfMatrix pixelToShading = SaveOptions(shading, transform);
-		if (pixelToShading != null && shading.CosShading[PdfNames.Domain] is PdfCosArray { Length: >=4 } domain)
+		if (pixelToShading != null && (shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray { Length: >=4 } domain)
 		{
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -1035,7 +1035,7 @@ internal class SymbolTree
 	internal static void LoadBitmap(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha, int renderingIntent)
 	{
 		PdfMatrix pixelToShading = SaveOptions(shading, transform);
-		if (pixelToShading != null && shading.CosShading[PdfNames.Domain] is PdfCosArray { Length: >=4 } domain)
+		if (pixelToShading != null && (shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray { Length: >=4 } domain)
 		{
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);

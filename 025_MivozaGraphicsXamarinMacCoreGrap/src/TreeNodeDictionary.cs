@@ -32,8 +32,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 return;
             }
-            PdfCosArray pdfCosArray = updateMenus.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = updateMenus.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
             {
                 return;
             }
@@ -74,8 +74,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 return;
             }
-            PdfCosArray pdfCosArray = updateMenus.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (pdfCosArray == null || pdfCosArray.Length < 4)
+            PdfCosArray pdfCosArray = updateMenus.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (pdfCosArray.Length < 4)
             {
                 return;
             }
@@ -975,9 +975,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            // Domain must hold xmin, xmax, ymin and ymax. Without all four nothing is painted.
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            // Domain holds xmin, xmax, ymin and ymax, [0 1 0 1] when missing. With fewer than four nothing is painted.
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1632,8 +1632,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         /// Finds where the edge from (lineMap, nextSession) to (nextAddress, rootOutput) crosses
         /// the horizontal line y = searchIndex, and writes that crossing's x into propStoreSet.
         /// Returns false, leaving propStoreSet unchanged, when the edge is horizontal or the row
-        /// lies outside its vertical span. Both endpoints count as inside the span, so a row
-        /// through a shared vertex is matched by both edges that meet there.
+        /// lies outside its vertical span. The lower endpoint counts as inside the span and the
+        /// upper one does not, so a row through a shared vertex is matched by one edge only.
         /// </summary>
         private static bool SplitCommand(int searchIndex, double lineMap, double nextSession, double nextAddress, double rootOutput, ref double propStoreSet)
         {
@@ -1645,12 +1645,12 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
             if (nextAddress < rootOutput)
             {
-                if ((double)searchIndex < nextAddress || (double)searchIndex > rootOutput)
+                if ((double)searchIndex < nextAddress || (double)searchIndex >= rootOutput)
                 {
                     return false;
                 }
             }
-            else if ((double)searchIndex < rootOutput || (double)searchIndex > nextAddress)
+            else if ((double)searchIndex < rootOutput || (double)searchIndex >= nextAddress)
             {
                 return false;
             }

@@ -34,10 +34,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				return false;
 			if (y1 < y2)
 			{
-				if (row < y1 || row > y2)
+				if (row < y1 || row >= y2)
 					return false;
 			}
-			else if (row < y2 || row > y1)
+			else if (row < y2 || row >= y1)
 				return false;
 			x = x1 + (x2 - x1) * (row - y1) / (y2 - y1);
 			return true;
@@ -48,8 +48,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			var inverseMatrix = GetShadingSpaceMatrix(shading, matrix);
 			if (inverseMatrix == null)
 				return;
-			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			var xMin = domain.GetElementAsNumber(0);
 			var xMax = domain.GetElementAsNumber(1);
@@ -84,8 +84,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			var inverseMatrix = GetShadingSpaceMatrix(shading, matrix);
 			if (inverseMatrix == null)
 				return;
-			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			var xMin = domain.GetElementAsNumber(0);
 			var xMax = domain.GetElementAsNumber(1);
@@ -827,8 +827,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			var inverseMatrix = GetShadingSpaceMatrix(shading, matrix);
 			if (inverseMatrix == null)
 				return;
-			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			var xMin = domain.GetElementAsNumber(0);
 			var xMax = domain.GetElementAsNumber(1);
