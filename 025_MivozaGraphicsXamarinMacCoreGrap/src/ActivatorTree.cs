@@ -122,10 +122,10 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Scales the raw value linearly into the Decode range. With 8 bits, raw 255 maps to
 			// xMax and raw 0 maps to xMin.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) *
-				(xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) *
-				(yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void GenerateComponent(ref double red, ref double green, ref double blue, int componentCount)

@@ -101,8 +101,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Maps the raw value linearly onto the Decode range. Example: with 8 bits, raw 255
 			// gives xMax and raw 0 gives xMin.
-			x = xMin + reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-			y = yMin + reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			x = xMin + (uint)reader.ReadBits (bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+			y = yMin + (uint)reader.ReadBits (bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		void ReadColor (ref double r, ref double g, ref double b, int colorComponentCount)
@@ -116,7 +116,19 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			var rgb = new byte[3];
 			if (functions.Length != 0)
 			{
-				var output = functions [functions.Length - 1].Calculate (components);
+				double[] output;
+				if (functions.Length == 1)
+					output = functions [0].Calculate (components);
+				else
+				{
+					output = new double[functions.Length];
+					for (int j = 0; j < functions.Length; j++)
+					{
+						var single = functions [j].Calculate (components);
+						if (single != null && single.Length > 0)
+							output [j] = single [0];
+					}
+				}
 				// Short or null function output is zero-padded so ConvertToRgb always gets at
 				// least 8 values.
 				if (output == null || output.Length < components.Length)

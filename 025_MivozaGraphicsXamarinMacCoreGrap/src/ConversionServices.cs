@@ -404,9 +404,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Raw values are mapped linearly into the Decode range: with 8 bits, xMin 0 and xMax
 			// 100, a raw 255 becomes 100.
-			x = xMin + bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
+			x = xMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
 
-			y = yMin + bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+			y = yMin + (uint)bitReader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -423,9 +423,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			var colorRgbComponents = new byte[3];
 
-			if (functions.Length != 0)
+			if (functions.Length == 1)
 			{
-				colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+				colorComponents = functions[0].Calculate(colorComponents);
+			}
+			else if (functions.Length != 0)
+			{
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = colorComponents;
+				colorComponents = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					colorComponents[i] = functions[i].Calculate(input)[0];
 			}
 
 			colorSpace.ConvertToRgb(colorComponents, 0, colorRgbComponents, 0, count);

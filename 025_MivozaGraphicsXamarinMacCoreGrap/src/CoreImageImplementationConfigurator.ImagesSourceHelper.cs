@@ -231,8 +231,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Linear map of the raw value onto [min, max]. With 8 bits, raw 128 and range 0 to 100
             // gives 128 * 100 / 255, about 50.2.
-            x = minX + reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / maxCoordinateValue;
-            y = minY + reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / maxCoordinateValue;
+            x = minX + (uint)reader.ReadBits(bitsPerCoordinate) * (maxX - minX) / (uint)maxCoordinateValue;
+            y = minY + (uint)reader.ReadBits(bitsPerCoordinate) * (maxY - minY) / (uint)maxCoordinateValue;
         }
 
         //Reads the colour value of a vertex
@@ -248,10 +248,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] result = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                parameters = functions[functions.Length - 1].Calculate(parameters);
+                parameters = functions[0].Calculate(parameters);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = parameters;
+                parameters = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    parameters[i] = functions[i].Calculate(input)[0];
             }
             colorSpace.ConvertToRgb(parameters, 0, result, 0, convertCount);
 

@@ -49,8 +49,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             componentCount = shading.ColorSpace.ColorComponentCount;
             if (componentCount > 8)
                 return false;
-            // With functions present, each vertex carries a single parametric value that the last
-            // function expands into colour components.
+            // With functions present, each vertex carries a single parametric value that the
+            // functions expand into colour components.
             if (shading.Functions.Length > 0)
                 componentCount = 1;
 
@@ -99,8 +99,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps the raw sample linearly into the Decode range, e.g. sample 128 of max 255 with
             // range 0..100 gives about 50.2.
-            x = this.minX + reader.ReadBits(this.coordinateBits) * (this.maxX - this.minX) / this.coordinateMax;
-            y = this.minY + reader.ReadBits(this.coordinateBits) * (this.maxY - this.minY) / this.coordinateMax;
+            x = this.minX + (uint)reader.ReadBits(this.coordinateBits) * (this.maxX - this.minX) / this.coordinateMax;
+            y = this.minY + (uint)reader.ReadBits(this.coordinateBits) * (this.maxY - this.minY) / this.coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -114,9 +114,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
 
             byte[] rgb = new byte[3];
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
             }
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);
             red = rgb[0] / 255d;

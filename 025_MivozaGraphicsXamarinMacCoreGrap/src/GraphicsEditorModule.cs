@@ -393,8 +393,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Maps the raw integer linearly onto the Decode range. With 8 bits and the range 0 to
 			// 100, a raw 255 gives 100 and a raw 51 gives 20.
-			x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.maxCoordinateValue;
-			y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.maxCoordinateValue;
+			x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)(uint)this.maxCoordinateValue;
+			y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)(uint)this.maxCoordinateValue;
 		}
 		private void ReadColor(ref double red, ref double green, ref double blue, int convertCount)
 		{
@@ -406,10 +406,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				array[i] = this.componentMin[i] + (double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i]) / (double)this.maxComponentValue;
 			}
 			byte[] array2 = new byte[3];
-			if (this.functions.Length != 0)
+			if (this.functions.Length == 1)
 			{
-				// Only the last function in the array is applied to the decoded values.
-				array = this.functions[this.functions.Length - 1].Calculate(array);
+				array = this.functions[0].Calculate(array);
+			}
+			else if (this.functions.Length != 0)
+			{
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = array;
+				array = new double[8];
+				for (i = 0; i < this.functions.Length; i++)
+					array[i] = this.functions[i].Calculate(input)[0];
 			}
 			this.colorSpace.ConvertToRgb(array, 0, array2, 0, convertCount);
 			red = (double)array2[0] / 255.0;

@@ -130,8 +130,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps the raw value linearly onto the Decode range: 0 gives xMin, maxCoordinateValue
             // gives xMax.
-            x = this.xMin + ((this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.maxCoordinateValue);
-            y = this.yMin + ((this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.maxCoordinateValue);
+            x = this.xMin + (((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (uint)this.maxCoordinateValue);
+            y = this.yMin + (((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int conversionOption)
@@ -147,10 +147,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the components.
-                components = functions[this.functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, conversionOption);

@@ -114,8 +114,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		/// </summary>
 		private void FormatWindow(ref double x, ref double y)
 		{
-			x = parentW + (bitStreamReader.ReadBits(bitsPerCoordinate) * (double)(parentH - parentW) / valueMask);
-			y = childW + (bitStreamReader.ReadBits(bitsPerCoordinate) * (double)(childH - childW) / valueMask);
+			x = parentW + ((uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (double)(parentH - parentW) / (uint)valueMask);
+			y = childW + ((uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (double)(childH - childW) / (uint)valueMask);
 		}
 
 		private void CheckResource(ref double red, ref double green, ref double blue, int componentCount)
@@ -130,10 +130,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			var rgb = new byte[3];
 
-			// Only the last function is applied to the decoded values.
-			if (firstOption.Length > 0)
+			if (firstOption.Length == 1)
 			{
-				values = firstOption[firstOption.Length - 1].Calculate(values);
+				values = firstOption[0].Calculate(values);
+			}
+			else if (firstOption.Length != 0)
+			{
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = values;
+				values = new double[8];
+				for (i = 0; i < firstOption.Length; i++)
+					values[i] = firstOption[i].Calculate(input)[0];
 			}
 
 			syncObject.ConvertToRgb(values, 0, rgb, 0, componentCount);

@@ -55,8 +55,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			if (graphicShading.Functions.Length > 0)
 				this.numComponents = 1;
 
-			// A 32-bit width cannot be shifted into an int; -1 stands in as the divisor for that
-			// case.
+			// A 32-bit width cannot be shifted into an int; -1 (all bits set) stands in for that
+			// case and is read back as uint.
 			this.maxCoord = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
 			this.maxColor = (1 << this.bitsPerComponent) - 1;
 
@@ -100,8 +100,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Maps the raw value linearly onto the decode range: with 8 bits, raw 255 gives xmax
 			// and raw 0 gives xmin.
-			x = this.xmin + reader.ReadBits(this.bitsPerCoordinate) * (this.xmax - this.xmin) / this.maxCoord;
-			y = this.ymin + reader.ReadBits(this.bitsPerCoordinate) * (this.ymax - this.ymin) / this.maxCoord;
+			x = this.xmin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.xmax - this.xmin) / (uint)this.maxCoord;
+			y = this.ymin + (uint)reader.ReadBits(this.bitsPerCoordinate) * (this.ymax - this.ymin) / (uint)this.maxCoord;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int numComponents)
@@ -117,8 +117,16 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			byte[] rgb = new byte[3];
 
-			if (this.functions.Length > 0)
-				color = this.functions[this.functions.Length - 1].Calculate(color);
+			// A single function gives all components; otherwise each function gives one.
+			if (this.functions.Length == 1)
+				color = this.functions[0].Calculate(color);
+			else if (this.functions.Length != 0)
+			{
+				double[] input = color;
+				color = new double[8];
+				for (i = 0; i < this.functions.Length; i++)
+					color[i] = this.functions[i].Calculate(input)[0];
+			}
 
 			this.colorSpace.ConvertToRgb(color, 0, rgb, 0, numComponents);
 

@@ -121,8 +121,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps a raw value 0..max linearly onto min..max, e.g. 8 bits with value 255 gives
             // xMax.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -137,10 +137,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] color = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // The last function in the array is applied to the components.
-                colorComponents = functions[functions.Length - 1].Calculate(colorComponents);
+                colorComponents = functions[0].Calculate(colorComponents);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = colorComponents;
+                colorComponents = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    colorComponents[i] = functions[i].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(colorComponents, 0, color, 0, count);

@@ -110,8 +110,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps the raw integer linearly onto the Decode range, e.g. 16 bits with raw 32767.5
             // lands near the middle.
-            x = xMin + br.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxSrcCoord;
-            y = yMin + br.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxSrcCoord;
+            x = xMin + (uint)br.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxSrcCoord;
+            y = yMin + (uint)br.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxSrcCoord;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int n)
@@ -124,10 +124,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
             var rgb = new byte[3];
 
-            if (functions.Length != 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                colorComps = functions[functions.Length - 1].Calculate(colorComps);
+                colorComps = functions[0].Calculate(colorComps);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = colorComps;
+                colorComps = new double[8];
+                for (var i = 0; i < functions.Length; i++)
+                    colorComps[i] = functions[i].Calculate(input)[0];
             }
             colorSpace.ConvertToRgb(colorComps, 0, rgb, 0, n);
 

@@ -89,8 +89,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (shading.Functions.Length > 0)
                 componentCount = 1;
 
-            // At 32 bits the shift would overflow, so -1 is used; the decoded value then comes out
-            // as ReadBits output times range over -1.
+            // At 32 bits the shift would overflow, so -1 (all bits set) is used and read back as
+            // uint.
             maximumCoordinate = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
             maximumComponent = (1 << bitsPerComponent) - 1;
 
@@ -142,8 +142,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps the raw integer linearly onto the Decode range; for example, with 8 bits, raw
             // 255 gives maximumX and raw 0 gives minimumX.
-            x = minimumX + (((reader.ReadBits(bitsPerCoordinate) * (maximumX - minimumX)) / maximumCoordinate));
-            y = minimumY + (((reader.ReadBits(bitsPerCoordinate) * (maximumY - minimumY)) / maximumCoordinate));
+            x = minimumX + ((((uint)reader.ReadBits(bitsPerCoordinate) * (maximumX - minimumX)) / (uint)maximumCoordinate));
+            y = minimumY + ((((uint)reader.ReadBits(bitsPerCoordinate) * (maximumY - minimumY)) / (uint)maximumCoordinate));
         }
 
         /// <summary>
@@ -163,10 +163,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             }
 
             byte[] buffer = new byte[3];
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function in the array is applied to the decoded value.
-                decodedColor = functions[functions.Length - 1].Calculate(decodedColor);
+                decodedColor = functions[0].Calculate(decodedColor);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = decodedColor;
+                decodedColor = new double[MaximumComponentCount];
+                for (i = 0; i < functions.Length; i++)
+                    decodedColor[i] = functions[i].Calculate(input)[0];
             }
 
             // Conversion goes through 8-bit channels, so the results are quantised to steps of

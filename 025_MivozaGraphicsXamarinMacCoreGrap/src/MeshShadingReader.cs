@@ -104,8 +104,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
         private void ReadCoordinates(ref double x, ref double y) {
             // A raw value r maps to min + r*(max-min)/maxCoordinate; with 8 bits and range 0..100,
             // r=255 gives 100.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int count) {
@@ -118,9 +118,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics {
 
             var rgb = new byte[3];
 
-            if (functions.Length != 0) {
-                // Only the last function is evaluated.
-                components = functions[functions.Length - 1].Calculate(components);
+            if (functions.Length == 1) {
+                components = functions[0].Calculate(components);
+            } else if (functions.Length != 0) {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (index = 0; index < functions.Length; index++)
+                    components[index] = functions[index].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, count);

@@ -107,8 +107,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Scales a raw value into the decode range; with 8 bits, 128 maps to xmin + 128 *
             // (xmax - xmin) / 255.
-            lineInstance = logInstance + syncObjectEnabled.ReadBits(this.lineInstance) * (timerMap - logInstance) / uriCount;
-            sessionMap = propStoreCollection + syncObjectEnabled.ReadBits(this.lineInstance) * (managerAvailable - propStoreCollection) / uriCount;
+            lineInstance = logInstance + (uint)syncObjectEnabled.ReadBits(this.lineInstance) * (timerMap - logInstance) / (uint)uriCount;
+            sessionMap = propStoreCollection + (uint)syncObjectEnabled.ReadBits(this.lineInstance) * (managerAvailable - propStoreCollection) / (uint)uriCount;
         }
 
         private void ReduceView(ref double lineInstance, ref double sessionMap, ref double versionInitialized, int messageLength)
@@ -120,10 +120,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                 x[i] = nodeID[i] + syncObjectEnabled.ReadBits(this.sessionMap) * (childFilter[i] - nodeID[i]) / firstCancel;
             }
             byte[] rgbColor = new byte[3];
-            // With functions present there is one input component, and only the last function
-            // produces the colour.
-            if (filterHandle.Length > 0)
-                x = filterHandle[filterHandle.Length - 1].Calculate(x);
+            // With functions present there is one input component. A single function gives all
+            // components; otherwise each function gives one.
+            if (filterHandle.Length == 1)
+                x = filterHandle[0].Calculate(x);
+            else if (filterHandle.Length != 0)
+            {
+                double[] input = x;
+                x = new double[8];
+                for (i = 0; i < filterHandle.Length; i++)
+                    x[i] = filterHandle[i].Calculate(input)[0];
+            }
 
             dataID.ConvertToRgb(x, 0, rgbColor, 0, messageLength);
 

@@ -105,8 +105,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Maps the raw value linearly onto the decode range: with 8 bits, 255 maps to xMax and
             // 0 to xMin.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinateValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinateValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinateValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -121,10 +121,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             var rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied to the components.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

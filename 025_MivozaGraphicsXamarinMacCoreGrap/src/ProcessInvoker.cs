@@ -66,8 +66,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
             if (fontHeader.Functions.Length != 0)
                 this.outputHeader = 1;
 
-            // -1 stands for the 32-bit maximum because 1 << 32 cannot be used in int. This relies
-            // on ReadBits returning -1 when all 32 bits are set.
+            // -1 stands for the 32-bit maximum because 1 << 32 cannot be used in int; it and the
+            // raw values are read back as uint.
             this.dataList = this.fontHeader == 32 ? -1 : (1 << this.fontHeader) - 1;
             this.nodeCollection = (1 << this.reasonPosition) - 1;
 
@@ -113,9 +113,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         {
             // Scales the raw sample into the Decode range. With 8 bits and a range of 0 to 100, a
             // raw value of 255 gives 100 and 51 gives 20.
-            fontHeader = this.variableList + ((this.windowCollection.ReadBits(this.fontHeader) * (this.valuesList - this.variableList)) / this.dataList);
+            fontHeader = this.variableList + (((uint)this.windowCollection.ReadBits(this.fontHeader) * (this.valuesList - this.variableList)) / (uint)this.dataList);
 
-            reasonPosition = this.childSession + ((this.windowCollection.ReadBits(this.fontHeader) * (this.categoryEnabled - this.childSession)) / this.dataList);
+            reasonPosition = this.childSession + (((uint)this.windowCollection.ReadBits(this.fontHeader) * (this.categoryEnabled - this.childSession)) / (uint)this.dataList);
         }
 
         void CleanEditor(ref double fontHeader, ref double reasonPosition, ref double messageToken, int outputHeader)
@@ -131,10 +131,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] variableList = new byte[3];
 
-            if (reasonCache.Length != 0)
+            if (reasonCache.Length == 1)
             {
-                // Only the last function is applied.
-                nodeCollection = reasonCache[reasonCache.Length - 1].Calculate(nodeCollection);
+                nodeCollection = reasonCache[0].Calculate(nodeCollection);
+            }
+            else if (reasonCache.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = nodeCollection;
+                nodeCollection = new double[8];
+                for (dataList = 0; dataList < reasonCache.Length; dataList++)
+                    nodeCollection[dataList] = reasonCache[dataList].Calculate(input)[0];
             }
 
             activeFilter.ConvertToRgb(nodeCollection, 0, variableList, 0, outputHeader);

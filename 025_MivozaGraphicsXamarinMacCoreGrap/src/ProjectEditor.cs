@@ -188,8 +188,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		private void ReadCoordinates(ref double x, ref double y) {
 			// Maps a raw value from 0 to the maximum onto the minimum to maximum range. With 8
 			// bits, a raw value of 255 gives xMax and 0 gives xMin.
-			x = xMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin)) / coordinateValueMax;
-			y = yMin + (this.reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin)) / coordinateValueMax;
+			x = xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (xMax - xMin)) / (uint)coordinateValueMax;
+			y = yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate) * (yMax - yMin)) / (uint)coordinateValueMax;
 		}
 
 		/// <summary>
@@ -206,9 +206,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			byte[] rgb = new byte[3];
 
-			if(functions.Length != 0) {
-				// Only the last function is applied.
-				components = functions[functions.Length - 1].Calculate(components);
+			if(functions.Length == 1) {
+				components = functions[0].Calculate(components);
+			} else if(functions.Length != 0) {
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = components;
+				components = new double[8];
+				for(i = 0; i < functions.Length; i++)
+					components[i] = functions[i].Calculate(input)[0];
 			}
 			colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
 			red = rgb[0] / 255.0;

@@ -71,7 +71,7 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 				componentCount = 1;
 
 			// A value of 32 bits cannot be shifted into an int mask, so -1 is used. In
-			// ReadCoordinates that divisor negates the scale.
+			// ReadCoordinates it is read back as uint, all bits set.
 			coordinateMax = bitsPerCoordinate == 32 ? -1 : (1 << bitsPerCoordinate) - 1;
 			componentMax = (1 << bitsPerComponent) - 1;
 
@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Maps the raw integer linearly onto [min, max]. With 8 bits, 255 gives max and 0
 			// gives min.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-			y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
 		}
 
 		void ReadColor(ref double r, ref double g, ref double b, int count)
@@ -132,9 +132,16 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			byte[] buffer = new byte[3];
 
-			// Only the last function is applied.
-			if (functions.Length != 0)
-				values = functions[functions.Length - 1].Calculate(values);
+			// A single function gives all components; otherwise each function gives one.
+			if (functions.Length == 1)
+				values = functions[0].Calculate(values);
+			else if (functions.Length != 0)
+			{
+				double[] input = values;
+				values = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					values[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(values, 0, buffer, 0, count);
 

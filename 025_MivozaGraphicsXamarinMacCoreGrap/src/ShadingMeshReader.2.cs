@@ -111,8 +111,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         private void ReadCoordinates(ref double x, ref double y)
         {
             // Linear map from 0..max to min..max. A raw 255 with 8 bits gives xMax.
-            x = this.xMin + (this.reader.ReadBits(this.bitsPerCoordinate))*(this.xMax - this.xMin)/this.maxCoordinateValue;
-            y = this.yMin + (this.reader.ReadBits(this.bitsPerCoordinate))*(this.yMax - this.yMin)/this.maxCoordinateValue;
+            x = this.xMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate))*(this.xMax - this.xMin)/(uint)this.maxCoordinateValue;
+            y = this.yMin + ((uint)this.reader.ReadBits(this.bitsPerCoordinate))*(this.yMax - this.yMin)/(uint)this.maxCoordinateValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -129,10 +129,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // The last function in the array produces the colour.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < this.functions.Length; i++)
+                    components[i] = this.functions[i].Calculate(input)[0];
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

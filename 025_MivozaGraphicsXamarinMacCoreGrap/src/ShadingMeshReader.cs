@@ -121,8 +121,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         /// </summary>
         private void ReadCoordinates(ref double x, ref double y)
         {
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / maxCoordinate;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / maxCoordinate;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)maxCoordinate;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)maxCoordinate;
         }
 
         private void ReadColor(ref double r, ref double g, ref double b, int colorCount)
@@ -137,10 +137,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
             byte[] rgb = new byte[3];
 
-            if (functions.Length > 0)
+            if (functions.Length == 1)
             {
-                // Only the last function is applied.
-                components = functions[functions.Length - 1].Calculate(components);
+                components = functions[0].Calculate(components);
+            }
+            else if (functions.Length != 0)
+            {
+                // A single function gives all components; otherwise each function gives one.
+                double[] input = components;
+                components = new double[8];
+                for (i = 0; i < functions.Length; i++)
+                    components[i] = functions[i].Calculate(input)[0];
             }
 
             colorSpace.ConvertToRgb(components, 0, rgb, 0, colorCount);

@@ -88,8 +88,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Maps the raw integer linearly onto the Decode range; with 8 bits, 255 maps to xMax
 			// and 0 to xMin.
-			x = this.xMin + (this.bitReader.ReadBits (this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.maxCoordinateValue;
-			y = this.yMin + (this.bitReader.ReadBits (this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.maxCoordinateValue;
+			x = this.xMin + ((uint)this.bitReader.ReadBits (this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (uint)this.maxCoordinateValue;
+			y = this.yMin + ((uint)this.bitReader.ReadBits (this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (uint)this.maxCoordinateValue;
 		}
 
 		private void ReadColor (ref double r, ref double g, ref double b, int count)
@@ -102,9 +102,14 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 					.componentMin [i])) / this.maxComponentValue;
 			}
 			byte[] array2 = new byte[3];
-			if (functions.Length != 0) {
-				// Only the last function is applied to the parametric value.
-				array = functions [functions.Length - 1].Calculate (array);
+			if (functions.Length == 1) {
+				array = functions [0].Calculate (array);
+			} else if (functions.Length != 0) {
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = array;
+				array = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					array [i] = functions [i].Calculate (input)[0];
 			}
 			this.colorSpace.ConvertToRgb (array, 0, array2, 0, count);
 			r = (double)array2 [0] / 255.0;

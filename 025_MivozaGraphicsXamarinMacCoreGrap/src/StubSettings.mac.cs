@@ -115,8 +115,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Scales a raw value onto the Decode range: with 8 bits and range 0 to 100, raw 255
 			// maps to 100.
-			x = cMinX + bitStreamReader.ReadBits(bitsPerCoordinate) * (cMaxX - cMinX) / maxCoord;
-			y = cMinY + bitStreamReader.ReadBits(bitsPerCoordinate) * (cMaxY - cMinY) / maxCoord;
+			x = cMinX + (uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (cMaxX - cMinX) / (uint)maxCoord;
+			y = cMinY + (uint)bitStreamReader.ReadBits(bitsPerCoordinate) * (cMaxY - cMinY) / (uint)maxCoord;
 		}
 
 		private void ReadColor(ref double r, ref double g, ref double b, int _compCount)
@@ -131,9 +131,16 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 
 			byte[] color = new byte[3];
 
-			//apply functions
-			if (functions.Length > 0)
-				comps = functions[functions.Length - 1].Calculate(comps);
+			//apply functions: a single function gives all components; otherwise each gives one
+			if (functions.Length == 1)
+				comps = functions[0].Calculate(comps);
+			else if (functions.Length != 0)
+			{
+				double[] input = comps;
+				comps = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					comps[i] = functions[i].Calculate(input)[0];
+			}
 
 			colorSpace.ConvertToRgb(comps, 0, color, 0, _compCount);
 

@@ -125,11 +125,11 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 		{
 			// Scales the raw integer into [xMin, xMax]. Example: 8 bits, raw 255, range 0..100
 			// gives 100.
-			x = xMin + reader.ReadBits(bitsPerCoordinate) *
-				(xMax - xMin) / coordinateMax;
+			x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(xMax - xMin) / (uint)coordinateMax;
 
-			y = yMin + reader.ReadBits(bitsPerCoordinate) *
-				(yMax - yMin) / coordinateMax;
+			y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) *
+				(yMax - yMin) / (uint)coordinateMax;
 		}
 
 		private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -145,10 +145,17 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 					(componentMaxs[i] - componentMins[i]) / componentMax;
 			}
 			byte[] bytes = new byte[3];
-			// Only the last function is applied.
-			if (functions.Length > 0)
+			if (functions.Length == 1)
 			{
-				values = functions[functions.Length - 1].Calculate(values);
+				values = functions[0].Calculate(values);
+			}
+			else if (functions.Length != 0)
+			{
+				// A single function gives all components; otherwise each function gives one.
+				double[] input = values;
+				values = new double[8];
+				for (i = 0; i < functions.Length; i++)
+					values[i] = functions[i].Calculate(input)[0];
 			}
 
 			colorSpace.ConvertToRgb(values, 0, bytes, 0, colorCount);
