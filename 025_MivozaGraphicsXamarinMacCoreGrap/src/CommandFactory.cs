@@ -47,14 +47,14 @@ internal class CommandFactory
 
         if (startY < endY)
         {
-            if (y < startY || y > endY)
+            if (y < startY || y >= endY)
             {
                 return false;
             }
         }
         else
         {
-            if (y < endY || y > startY)
+            if (y < endY || y >= startY)
             {
                 return false;
             }
@@ -76,15 +76,15 @@ internal class CommandFactory
 
         PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-        if (domainArray == null || domainArray.Length < 4)
+        if (domainArray != null && domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray.GetElementAsNumber(0);
-        double xMax = domainArray.GetElementAsNumber(1);
-        double yMin = domainArray.GetElementAsNumber(2);
-        double yMax = domainArray.GetElementAsNumber(3);
+        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
+        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
+        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
+        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
 
         int width = surface.Width;
         int height = surface.Height;
@@ -131,15 +131,15 @@ internal class CommandFactory
 
         PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-        if (domainArray == null || domainArray.Length < 4)
+        if (domainArray != null && domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray.GetElementAsNumber(0);
-        double xMax = domainArray.GetElementAsNumber(1);
-        double yMin = domainArray.GetElementAsNumber(2);
-        double yMax = domainArray.GetElementAsNumber(3);
+        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
+        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
+        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
+        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
 
         int width = surface.Width;
         int height = surface.Height;
@@ -798,7 +798,7 @@ internal class CommandFactory
             rowVertices[k] = new DialogSet();
         }
 
-        if (!meshReader.SaveTemplate(rowVertices, 0, rowVertices.Length, matrix, colorConversion))
+        if (!meshReader.SaveTemplate(rowVertices, 0, verticesPerRow, matrix, colorConversion))
         {
             return;
         }
@@ -858,7 +858,7 @@ internal class CommandFactory
             rowVertices[k] = new DialogSet();
         }
 
-        if (!meshReader.SaveTemplate(rowVertices, 0, rowVertices.Length, matrix, colorConversion))
+        if (!meshReader.SaveTemplate(rowVertices, 0, verticesPerRow, matrix, colorConversion))
         {
             return;
         }
@@ -1164,15 +1164,15 @@ internal class CommandFactory
 
         PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
 
-        if (domainArray == null || domainArray.Length < 4)
+        if (domainArray != null && domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray.GetElementAsNumber(0);
-        double xMax = domainArray.GetElementAsNumber(1);
-        double yMin = domainArray.GetElementAsNumber(2);
-        double yMax = domainArray.GetElementAsNumber(3);
+        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
+        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
+        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
+        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
 
         int width = surface.Width;
         int height = surface.Height;
@@ -1622,7 +1622,7 @@ internal class CommandFactory
             rowVertices[k] = new DialogSet();
         }
 
-        if (!meshReader.SaveTemplate(rowVertices, 0, rowVertices.Length, matrix, colorConversion))
+        if (!meshReader.SaveTemplate(rowVertices, 0, verticesPerRow, matrix, colorConversion))
         {
             return;
         }
