@@ -381,7 +381,7 @@ internal class SymbolTree
 					inverseTransform.TransformPoint(ref x, ref y);
 					// Coefficients b and c of the quadratic for this pixel. Its solutions are the
 					// t values whose circle passes through the point.
-					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r0 - r1));
+					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
 					double quadraticC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 					double t;
 					if (quadraticA == 0.0)
@@ -523,7 +523,7 @@ internal class SymbolTree
 					double x = column;
 					double y = row;
 					inverseTransform.TransformPoint(ref x, ref y);
-					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r0 - r1));
+					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
 					double quadraticC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 					double t;
 					if (quadraticA == 0.0)
@@ -1277,7 +1277,7 @@ internal class SymbolTree
 					double x = column;
 					double y = row;
 					inverseTransform.TransformPoint(ref x, ref y);
-					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r0 - r1));
+					double quadraticB = -2.0 * ((x - x0) * (x1 - x0) + (y - y0) * (y1 - y0) + r0 * (r1 - r0));
 					double quadraticC = (x - x0) * (x - x0) + (y - y0) * (y - y0) - r0 * r0;
 					double t;
 					if (quadraticA == 0.0)
