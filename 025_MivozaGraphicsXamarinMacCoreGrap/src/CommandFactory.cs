@@ -74,17 +74,17 @@ internal class CommandFactory
             return;
         }
 
-        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-        if (domainArray != null && domainArray.Length < 4)
+        if (domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
-        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
-        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
-        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
+        double xMin = domainArray.GetElementAsNumber(0);
+        double xMax = domainArray.GetElementAsNumber(1);
+        double yMin = domainArray.GetElementAsNumber(2);
+        double yMax = domainArray.GetElementAsNumber(3);
 
         int width = surface.Width;
         int height = surface.Height;
@@ -129,17 +129,17 @@ internal class CommandFactory
             return;
         }
 
-        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-        if (domainArray != null && domainArray.Length < 4)
+        if (domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
-        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
-        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
-        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
+        double xMin = domainArray.GetElementAsNumber(0);
+        double xMax = domainArray.GetElementAsNumber(1);
+        double yMin = domainArray.GetElementAsNumber(2);
+        double yMax = domainArray.GetElementAsNumber(3);
 
         int width = surface.Width;
         int height = surface.Height;
@@ -1162,17 +1162,17 @@ internal class CommandFactory
             return;
         }
 
-        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+        PdfCosArray domainArray = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 
-        if (domainArray != null && domainArray.Length < 4)
+        if (domainArray.Length < 4)
         {
             return;
         }
 
-        double xMin = domainArray != null ? domainArray.GetElementAsNumber(0) : 0;
-        double xMax = domainArray != null ? domainArray.GetElementAsNumber(1) : 1;
-        double yMin = domainArray != null ? domainArray.GetElementAsNumber(2) : 0;
-        double yMax = domainArray != null ? domainArray.GetElementAsNumber(3) : 1;
+        double xMin = domainArray.GetElementAsNumber(0);
+        double xMax = domainArray.GetElementAsNumber(1);
+        double yMin = domainArray.GetElementAsNumber(2);
+        double yMax = domainArray.GetElementAsNumber(3);
 
         int width = surface.Width;
         int height = surface.Height;
