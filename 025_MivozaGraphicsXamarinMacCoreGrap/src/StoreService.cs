@@ -61,7 +61,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -101,7 +102,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -921,7 +923,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
 			{
 				return;
 			}
-			if (!((shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1)) is PdfCosArray domain) || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
