@@ -1140,9 +1140,9 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                     begin1 += step1;
                     begin2 += step2;
                     begin3 += step3;
-                    bgra[red] = (byte)(begin1*255 + 0.5);
+                    bgra[blue] = (byte)(begin1*255 + 0.5);
                     bgra[green] = (byte)(begin2*255 + 0.5);
-                    bgra[blue] = (byte)(begin3*255 + 0.5);
+                    bgra[red] = (byte)(begin3*255 + 0.5);
                     Buffer.BlockCopy(bgra, 0, bitmap[item], x*4, 4);
                 }
             }
