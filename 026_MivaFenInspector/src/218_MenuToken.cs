@@ -108,6 +108,9 @@ namespace MivaFen.Inspector {
           return null;
         }
       }
+      set {
+        Allocate(value);
+      }
     }
     /// <summary>
     /// Write-only; sets the same ExitStub value on every element.
