@@ -143,9 +143,9 @@ namespace MivaFen.Inspector
             viewHeights = new int[viewsCount];
 
             int pagesPerView = viewCount * containerCount;
-            // Rounds up: with 15 pages per view, index 0 gives view 0 and indexes 1 to 15 give
-            // view 1.
-            currentPage = (index + pagesPerView - 1) / pagesPerView;
+            // Rounds down: with 15 pages per view, indexes 0 to 14 give view 0 and indexes 15 to
+            // 29 give view 1.
+            currentPage = index / pagesPerView;
 
             int firstIndex = currentPage * pagesPerView;
             int lastIndex = Math.Min(pages.Count, firstIndex + pagesPerView);
@@ -210,8 +210,8 @@ namespace MivaFen.Inspector
                 fullWidth += containerWidths[container];
             }
 
-            // Gaps sit only between columns, so n columns need n - 1 gaps.
-            fullWidth += (containersInView - 1) * horizontalGap;
+            // Gaps sit before every column and after the last, so n columns need n + 1 gaps.
+            fullWidth += (containersInView + 1) * horizontalGap;
             
             int fullHeight = 0;
 
@@ -221,7 +221,7 @@ namespace MivaFen.Inspector
             }
 
             // Height covers every row of the document, not only the rows on the current view.
-            fullHeight += (viewsCount - 1) * verticalGap;
+            fullHeight += (viewsCount + 1) * verticalGap;
 
             return new DatabaseDictionary(fullWidth, fullHeight);
         }

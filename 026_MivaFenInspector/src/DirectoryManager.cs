@@ -133,7 +133,7 @@ namespace MivaFen.Inspector
                 fullWidth += viewWidths[view];
             }
 
-            fullWidth += (viewsCount - 1) * horizontalGap;
+            fullWidth += (viewsCount + 1) * horizontalGap;
 
             int fullHeight = 0;
 
@@ -142,8 +142,8 @@ namespace MivaFen.Inspector
                 fullHeight += containerHeights[container];
             }
 
-            // Gaps sit only between rows, so n rows need n - 1 gaps.
-            fullHeight += (containersInView - 1) * verticalGap;
+            // Gaps sit before every row and after the last, so n rows need n + 1 gaps.
+            fullHeight += (containersInView + 1) * verticalGap;
 
             return new DatabaseDictionary(fullWidth, fullHeight);
         }

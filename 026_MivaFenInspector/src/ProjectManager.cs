@@ -108,10 +108,9 @@ namespace MivaFen.Inspector {
 
 			// calculate dimensions of pane rectangles
 			int pagesPerRow = this.rows * this.columns;
-			// This rounds up, so an index that falls on a page boundary maps to the page before
-			// it. With 16 per page, index 16 gives page 1 and index 17 gives page 2. DisposeMethod
-			// uses plain division instead.
-			this.currentPage = (paneIndex + pagesPerRow - 1) / pagesPerRow;
+			// Rounds down, as DisposeMethod does: with 16 per page, indexes 0 to 15 give page 0
+			// and indexes 16 to 31 give page 1.
+			this.currentPage = paneIndex / pagesPerRow;
 			int firstPaneIndex = this.currentPage * pagesPerRow;
 			int lastPaneIndex = System.Math.Min(panes.Count, firstPaneIndex + pagesPerRow);
 			// First pass: each column width and each row height is the largest pane in that column
@@ -170,8 +169,7 @@ namespace MivaFen.Inspector {
 		/// Determines whether the frame pane belongs to the current page.
 		/// </summary>
 		internal override bool DisposeMethod(int paneIndex) {
-			// Plain integer division, so this can disagree with the page that ToggleDatabase chose
-			// at page boundaries.
+			// Plain integer division, as in ToggleDatabase, so both agree on the page.
 			return (this.currentPage == (paneIndex / (this.rows * this.columns)));
 		}
 

@@ -122,9 +122,9 @@ namespace MivaFen.View.Layouts
                 this._maxRowHeigths = new int[actualRows];
 
                 int pageCountPerGrid = _rows * _columns;
-                // The grid index is the ceiling of currentPageIndex / pageCountPerGrid. With 4
-                // pages per grid, index 0 gives grid 0 and indices 1..4 give grid 1.
-                _actualPageRowIndex = (currentPageIndex + pageCountPerGrid - 1) / pageCountPerGrid;
+                // The grid index rounds down, as in EditToolbar. With 4 pages per grid, indices
+                // 0..3 give grid 0 and indices 4..7 give grid 1.
+                _actualPageRowIndex = currentPageIndex / pageCountPerGrid;
                 int gridStart = _actualPageRowIndex * pageCountPerGrid;
                 int gridEnd = Math.Min(pages.Count, gridStart + pageCountPerGrid);
 
