@@ -59,9 +59,9 @@ namespace MivaFen.Inspector
         this.activeAddress[PaneScopeAspectDesigner.HideSolution(45356) * _loc_ + PaneScopeAspectDesigner.HideSolution(45360)] = (byte)(currentNode[addressSet + _loc_] >> PaneScopeAspectDesigner.HideSolution(45364) & PaneScopeAspectDesigner.HideSolution(45368));
         this.activeAddress[PaneScopeAspectDesigner.HideSolution(45372) * _loc_ + PaneScopeAspectDesigner.HideSolution(45376)] = (byte)(currentNode[addressSet + _loc_] & PaneScopeAspectDesigner.HideSolution(45380));
       }
-      // The source offset is scaled by the same per-pixel width as the scratch layout, because the
-      // scratch buffer holds the already-unpacked bytes.
-      GroupInformation.AddProcess(this.firstContainer.RemoveToolbar[activeAddress - this.firstContainer.generatorCache.activeAddress], (firstContainer - this.firstContainer.generatorCache.firstContainer) * PaneScopeAspectDesigner.HideSolution(45388), userDataDisposed, this.activeAddress, addressSet * PaneScopeAspectDesigner.HideSolution(45392), queryHeader, addressMap);
+      // The source offset is zero, because the scratch buffer holds the already-unpacked bytes
+      // from its start.
+      GroupInformation.AddProcess(this.firstContainer.RemoveToolbar[activeAddress - this.firstContainer.generatorCache.activeAddress], (firstContainer - this.firstContainer.generatorCache.firstContainer) * PaneScopeAspectDesigner.HideSolution(45388), userDataDisposed, this.activeAddress, 0, queryHeader, addressMap);
     }
     
     /// <summary>

@@ -81,7 +81,7 @@ namespace MivaFen.Inspector
             // array rather than an array per row.
             int tRows3 = PaneManagerContextEditor.SaveLine(45789) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable));
             byte[] tByteArray3 = this.managerInitialized;
-            int tOffset4 = PaneManagerContextEditor.SaveLine(45793) * childVariable;
+            int tOffset4 = 0;
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;

@@ -40,7 +40,7 @@ namespace MivaFen.Inspector
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45109)) * index + (PaneManagerContextEditor.SaveLine(45113))] = (byte)(lastPropStore[childVariable + index] >> (PaneManagerContextEditor.SaveLine(45117)) & (PaneManagerContextEditor.SaveLine(45121)));
 				this.managerInitialized[(PaneManagerContextEditor.SaveLine(45125)) * index + (PaneManagerContextEditor.SaveLine(45129))] = (byte)(lastPropStore[childVariable + index] & (PaneManagerContextEditor.SaveLine(45133)));
 			}
-			this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, childVariable * PaneManagerContextEditor.SaveLine(45145), messageCollection, activeManager);
+			this.messageCollection.OrderPartition(this.lineAvailable.TestOutline[managerInitialized - this.lineAvailable.lockMap.managerInitialized], (lineAvailable - this.lineAvailable.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(45141), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
 		}
 		/// <summary>
 		/// With no mask, one row of a fixed value stands in for every row and its step is set so

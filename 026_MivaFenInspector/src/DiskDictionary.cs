@@ -78,9 +78,9 @@ namespace MivaFen.Inspector
             byte[] all3 = allDella2[cInt4];
             int int3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
             byte[] byteArray2 = this.managerInitialized;
-            // Only the scratch-buffer index is scaled by the pair step. The destination column is
-            // not scaled, which differs from XmlFileEditor.
-            int int6 = PaneManagerContextEditor.SaveLine(45621) * childVariable;
+            // The scratch-buffer index is zero, because the buffer is filled from its start. The
+            // destination column is not scaled, which differs from XmlFileEditor.
+            int int6 = 0;
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;

@@ -80,11 +80,11 @@ namespace MivaFen.Inspector
             int tInt5 = managerInitialized - this.lineAvailable.lockMap.managerInitialized;
             int tRows2 = tInt5 * this.lineAvailable.SelectIcon;
             int tinyOffset3 = lineAvailable - this.lineAvailable.lockMap.lineAvailable;
-            // The destination offset is unscaled, while the scratch index below is scaled by the
-            // pair step.
+            // The destination offset is unscaled, and the scratch index below is zero, because the
+            // scratch buffer is filled from its start.
             int tOffset2 = tRows2 + tinyOffset3;
             byte[] tByteArray2 = this.managerInitialized;
-            int tOffset3 = PaneManagerContextEditor.SaveLine(45941) * childVariable;
+            int tOffset3 = 0;
             byte[] tMessageBox = messageCollection;
             int tByteArray4 = activeMessage;
             int tActiveMessage9 = activeManager;

@@ -242,7 +242,7 @@ namespace MivaFen.Inspector
             }
             messageCollection.RebuildAddin(image.TestOutline, ((y - image.lockMap.managerInitialized) * image.SelectIcon
                 + (x - image.lockMap.lineAvailable)) * PaneManagerContextEditor.SaveLine(46337), count, buffer,
-                valueOffset * PaneManagerContextEditor.SaveLine(46341), alpha, alphaOffset);
+                0, alpha, alphaOffset);
         }
 
         internal override void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,
@@ -446,7 +446,7 @@ namespace MivaFen.Inspector
             }
             messageCollection.RebuildAddin(planes.TestOutline[y - planes.lockMap.managerInitialized],
                 (x - planes.lockMap.lineAvailable) * PaneManagerContextEditor.SaveLine(46185), count, buffer,
-                valueOffset * PaneManagerContextEditor.SaveLine(46189), alpha, alphaOffset);
+                0, alpha, alphaOffset);
         }
 
         internal override void RemoveProcess(FormAttribute source, int sourceX, int sourceY, int width, int height,

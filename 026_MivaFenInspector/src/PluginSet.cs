@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
             }
             // The scratch buffer is read from the start of the copied span, because the source
             // index was already applied while unpacking.
-            this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, PaneManagerContextEditor.SaveLine(45297) * childVariable, messageCollection, activeManager);
+            this.messageCollection.OrderPartition(this.lineAvailable.TestOutline, PaneManagerContextEditor.SaveLine(45293) * ((managerInitialized - this.lineAvailable.lockMap.managerInitialized) * this.lineAvailable.SelectIcon + (lineAvailable - this.lineAvailable.lockMap.lineAvailable)), activeMessage, this.managerInitialized, 0, messageCollection, activeManager);
         }      
         /// <summary>
         /// Copies a block of childVariable rows from another buffer of the same kind. When

@@ -88,9 +88,8 @@ namespace MivaFen.Inspector
             byte[] all3 = allDella2[cInt4];
             int int3 = PaneManagerContextEditor.SaveLine(45449) * (lineAvailable - this.lineAvailable.lockMap.lineAvailable);
             byte[] byteArray2 = this.managerInitialized;
-            // The source index is scaled by the same pair step used when filling the scratch
-            // buffer. Both sides must change together.
-            int int5 = PaneManagerContextEditor.SaveLine(45453) * childVariable;
+            // The source index is zero, because the scratch buffer is filled from its start.
+            int int5 = 0;
             byte[] tMessageBox = messageCollection;
             int dirMenuItem7 = activeMessage;
             int tActiveMessage9 = activeManager;
