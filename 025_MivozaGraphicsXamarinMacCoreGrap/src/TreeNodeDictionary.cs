@@ -1629,13 +1629,13 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
         }
 
         /// <summary>
-        /// Finds where the edge from (lineMap, nextSession) to (nextAddress, rootOutput) crosses
+        /// Finds where the edge from (lineMap, nextAddress) to (nextSession, rootOutput) crosses
         /// the horizontal line y = searchIndex, and writes that crossing's x into propStoreSet.
         /// Returns false, leaving propStoreSet unchanged, when the edge is horizontal or the row
         /// lies outside its vertical span. The lower endpoint counts as inside the span and the
         /// upper one does not, so a row through a shared vertex is matched by one edge only.
         /// </summary>
-        private static bool SplitCommand(int searchIndex, double lineMap, double nextSession, double nextAddress, double rootOutput, ref double propStoreSet)
+        private static bool SplitCommand(int searchIndex, double lineMap, double nextAddress, double nextSession, double rootOutput, ref double propStoreSet)
         {
             // A horizontal edge has no single crossing. Returning here also keeps the division
             // below from dividing by zero.
