@@ -1028,8 +1028,8 @@ namespace Mivoza.Graphics.Xamarin.Mac.CoreGraphics
                     }
                 }
 
-                // Only rows with exactly two crossings are filled. A row through a vertex,
-                // reported by two edges plus the opposite edge, is skipped.
+                // Only rows with exactly two crossings are filled. Each edge leaves out its upper
+                // end, so a row through a vertex still meets the triangle twice or not at all.
                 if (crossings == 2)
                 {
                     int leftX, rightX;
