@@ -125,13 +125,13 @@ internal class ActivatorFactory : MemoryList
         // This test is separate from the one above, so both fields can be filled for one provider.
         if ((packageKind == PaneManagerContextEditor.SaveLine(2636061) || packageKind == PaneManagerContextEditor.SaveLine(2636065) || packageKind == PaneManagerContextEditor.SaveLine(2636069)) ? PaneManagerContextEditor.SaveLine(2636077) != 0 : packageKind == PaneManagerContextEditor.SaveLine(2636073))
         {
-            // The null test here is on PublishPane, but the branch below also reads DetachClient.
-            // When PublishPane is set and DetachClient is null, that read throws.
+            // The null test here is on PublishPane, and the branch below also reads PublishPane.
+            // Both toolbar types are built from PublishPane and FormatTeltanex.
             if (managerInitialized.PublishPane == null ? PaneManagerContextEditor.SaveLine(2636081) != 0 : managerInitialized.FormatTeltanex != null)
             {
-                if ((int)managerInitialized.DetachClient.ResolveNetwork == PaneManagerContextEditor.SaveLine(2636085))
+                if ((int)managerInitialized.PublishPane.ResolveNetwork == PaneManagerContextEditor.SaveLine(2636085))
                 {
-                    lineAvailable.ExitToolbar = new RegistryAttribute(managerInitialized.DetachClient.DisposeGroup(managerInitialized.LoadCommand) as ToolboxLoader, managerInitialized.ExtractSelection);
+                    lineAvailable.ExitToolbar = new RegistryAttribute(managerInitialized.PublishPane.DisposeGroup(managerInitialized.FormatTeltanex) as ToolboxLoader, managerInitialized.ExtractSelection);
                 }
                 else
                 {
