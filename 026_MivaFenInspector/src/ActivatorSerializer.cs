@@ -268,12 +268,18 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Wraps the entries in a dictionary object. A null from the entry parser is passed
-        /// straight into the constructor.
+        /// Wraps the entries in a dictionary object. A null from the entry parser gives a null
+        /// result.
         /// </summary>
         internal QueueType Join(byte[] buffer, long objectNumber, int generation)
         {
             Dictionary<ImageList, WindowLoader> entries = ToggleResource(buffer, objectNumber, generation);
+
+            if (entries == null)
+            {
+                return null;
+            }
+
             return new QueueType(entries);
         }
 
