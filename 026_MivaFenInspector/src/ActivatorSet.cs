@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
       // The source offset uses the source image's width and origin, which can differ from this
       // image's.
       for (int queryHeader2 = PaneScopeAspectDesigner.HideSolution(45568); queryHeader2 < addressSet; queryHeader2 += PaneScopeAspectDesigner.HideSolution(45580))
-        GroupInformation.AddProcess(this.firstContainer.RemoveToolbar, ((queryHeader2 + addressMap - this.firstContainer.generatorCache.activeAddress) * this.firstContainer.timer + (queryHeader - this.firstContainer.generatorCache.firstContainer)) * PaneScopeAspectDesigner.HideSolution(45572), currentNode, byteArray, ((queryHeader2 + userDataDisposed - firstContainer.generatorCache.activeAddress) * firstContainer.timer + activeAddress) * PaneScopeAspectDesigner.HideSolution(45576), byteArray2, queryHeader2 * lengthRowStride + addressSet2);
+        GroupInformation.AddProcess(this.firstContainer.RemoveToolbar, ((queryHeader2 + addressMap - this.firstContainer.generatorCache.activeAddress) * this.firstContainer.timer + (queryHeader - this.firstContainer.generatorCache.firstContainer)) * PaneScopeAspectDesigner.HideSolution(45572), currentNode, byteArray, ((queryHeader2 + userDataDisposed - firstContainer.generatorCache.activeAddress) * firstContainer.timer + (activeAddress - firstContainer.generatorCache.firstContainer)) * PaneScopeAspectDesigner.HideSolution(45576), byteArray2, queryHeader2 * lengthRowStride + addressSet2);
     }
   }
 }
