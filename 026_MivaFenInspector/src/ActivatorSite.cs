@@ -288,10 +288,9 @@ namespace MivaFen.Inspector
 							for (; (length < PaneManagerContextEditor.SaveLine(2645491) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2645495); length -= PaneManagerContextEditor.SaveLine(2645487))
 							{
 								double value = PaneManagerContextEditor.AttachDrive(2645475);
-								// This overload parses with the current culture, unlike the
-								// invariant-culture parses above, so decimal separators can differ
-								// by locale.
-								if (double.TryParse(strings[length], out value))
+								// Parsed with the invariant culture, like the parses above, so
+								// decimal separators do not depend on the locale.
+								if (double.TryParse(strings[length], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 									valuesList.Insert(PaneManagerContextEditor.SaveLine(2645483), value);
 								else
 									break;

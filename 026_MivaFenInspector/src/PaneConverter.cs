@@ -425,7 +425,7 @@ namespace MivaFen.Inspector
                                     for(int j = i - 1; j >= 0; j--)
                                     {
                                         double num14 = 0.0;
-                                        if(double.TryParse(strArray2[j], out num14))
+                                        if(double.TryParse(strArray2[j], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out num14))
                                         {
                                             list.Insert(0, num14);
                                         }
