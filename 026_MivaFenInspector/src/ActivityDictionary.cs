@@ -130,9 +130,18 @@ namespace MivaFen.Inspector
 
 				for (int CopyMethododth = PaneManagerContextEditor.SaveLine(22005); CopyMethododth < CopyMethodyte3; CopyMethododth += PaneManagerContextEditor.SaveLine(22193))
 				{
-					// The byte count returned is not checked, so a short final row still emits
-					// width bytes from stale buffer contents.
-					int StringBldering = lineAvailable.DetachVector.Read(SDistancealue, PaneManagerContextEditor.SaveLine(22009), SDistancealue.Length);
+					// Reads repeat until the row is full; a short final row is padded with zeros.
+					int StringBldering = 0;
+					int readCount;
+					while (StringBldering < SDistancealue.Length && (readCount = lineAvailable.DetachVector.Read(SDistancealue, PaneManagerContextEditor.SaveLine(22009) + StringBldering, SDistancealue.Length - StringBldering)) > 0)
+					{
+						StringBldering += readCount;
+					}
+
+					if (StringBldering < SDistancealue.Length)
+					{
+						System.Array.Clear(SDistancealue, StringBldering, SDistancealue.Length - StringBldering);
+					}
 
 					for (int AddAssemblyern = PaneManagerContextEditor.SaveLine(22013); AddAssemblyern < CopyMethodyte2; AddAssemblyern += PaneManagerContextEditor.SaveLine(22189))
 					{
