@@ -207,7 +207,7 @@ namespace MivaFen.Inspector
             }
             set
             {
-                this.firstContainer[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod("Font" + value.ToString());
+                this.firstContainer[SolutionEventArgs.pathID] = SolutionEventArgs.PublishMethod(value.ToString());
             }
         }
 
