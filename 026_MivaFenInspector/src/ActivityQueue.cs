@@ -84,10 +84,10 @@ namespace MivaFen.Inspector
             string text = ((activeReason != 0 && nodeToken) ? new string(activeReason, PaneScopeAspectDesigner.HideSolution(1294948)) : "");
             string text2 = ((syncObject != 0 && nodeToken) ? new string(syncObject, PaneScopeAspectDesigner.HideSolution(1294952)) : "");
             string text3 = new string((char)PaneScopeAspectDesigner.HideSolution(1294956), PaneScopeAspectDesigner.HideSolution(1294960));
-            // SplitTeltanex returns null when fontMap is off, so indexing it here throws in that
+            // SplitTeltanex returns null when fontMap is off, so the check text stays empty in that
             // state.
             char[] array = SplitTeltanex();
-            string text4 = new string(array[PaneScopeAspectDesigner.HideSolution(1294964)], PaneScopeAspectDesigner.HideSolution(1294968));
+            string text4 = ((array != null) ? new string(array[PaneScopeAspectDesigner.HideSolution(1294964)], PaneScopeAspectDesigner.HideSolution(1294968)) : "");
             // The parts are joined in slot order. Their positions are set by stored indices, so a
             // slot that is never assigned stays null and adds nothing.
             string[] parts = new string[PaneScopeAspectDesigner.HideSolution(1294972)];

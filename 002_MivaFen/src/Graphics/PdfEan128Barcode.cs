@@ -1066,9 +1066,9 @@ namespace MivaFen.Graphics
 			// the symbol is zero.
 			string startText = ((startSymbol != 0 && showStartStopCharacters) ? new string(startSymbol, 1) : "");
 			string text = ((stopSymbol != 0 && showStartStopCharacters) ? new string(stopSymbol, 1) : "");
-			// Indexes the checksum array with no null check, unlike GetBarcodeText, so a null
-			// result throws here.
-			string checkSumText = new string(GetCheckSumSymbols()[0], 1);
+			// As in GetBarcodeText, a disabled checksum adds nothing.
+			char[] array = GetCheckSumSymbols();
+			string checkSumText = ((array != null) ? new string(array[0], 1) : "");
 			// The checksum is added to the data before it is prefixed, so FNC1 and the identifier
 			// are placed before the data and the checksum.
 			return startText + GetDataToEncode(data + checkSumText) + text;

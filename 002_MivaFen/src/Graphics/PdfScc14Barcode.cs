@@ -104,9 +104,9 @@ namespace MivaFen.Graphics
 			// 'ð' is the shift or function symbol that comes before the identifier in the encoded
 			// symbols.
 			var shift = new string('ð', 1);
-			// The checksum is indexed without a null test, which assumes enableCheckSum is still
-			// true.
-			var checksum = new string(GetCheckSumSymbols()[0], 1);
+			// With the checksum disabled there are no checksum symbols, and none is added.
+			var symbols = GetCheckSumSymbols();
+			var checksum = symbols != null ? new string(symbols[0], 1) : "";
 			// Code 128C draws digit pairs, then the Code 128 check symbol.
 			var pairs = GetDataToEncode("01" + data + checksum);
 			return $"{start}{shift}{pairs}{GetFnc1CheckSymbol(pairs)}{stop}";

@@ -104,8 +104,10 @@ namespace MivaFen.Graphics
 			var start = startSymbol == (char) 0 || !showStartStopCharacters ? "" : new string(startSymbol, 1);
 			var stop = stopSymbol == (char) 0 || !showStartStopCharacters ? "" : new string(stopSymbol, 1);
 			var shift = new string('ð', 1);
-			// The symbol string always carries the check digit, even if showCheckSum is off.
-			var checksum = new string(GetCheckSumSymbols()[0], 1);
+			// The symbol string carries the check digit even if showCheckSum is off; with the
+			// checksum disabled there is none to add.
+			var symbols = GetCheckSumSymbols();
+			var checksum = symbols != null ? new string(symbols[0], 1) : "";
 			// Code 128C draws digit pairs, then the Code 128 check symbol.
 			var pairs = GetDataToEncode("00" + data + checksum);
 			return $"{start}{shift}{pairs}{GetFnc1CheckSymbol(pairs)}{stop}";
