@@ -47,7 +47,7 @@ namespace MivaFen.Inspector
         /// <param name="source">Initialize new instance with same content as initial instance.</param>
         internal ActivityTree(ActivityTree source)
         {
-            this.blockSize = (int)source.Length;
+            this.blockSize = source.blockSize;
             this.blockCount = source.blockCount;
             this.blocks = source.blocks;
             this.position = 0;
@@ -226,8 +226,8 @@ namespace MivaFen.Inspector
         /// <param name="count">The maximum number of bytes to write.</param>
         public override void Write(byte[] buffer, int offset, int count)
         {
-            // Writes are clipped to the capacity of all blocks, and the excess is dropped. Write
-            // never changes the length; only SetLength and HideTreeNode do.
+            // Writes are clipped to the capacity of all blocks, and the excess is dropped. Writing
+            // past the current length extends it.
             if (this.position + count > this.blocks.Length * this.blockSize)
             {
                 count = (int)(this.blocks.Length * this.blockSize - this.position);
@@ -263,6 +263,10 @@ namespace MivaFen.Inspector
             }
 
             this.position += count;
+            if (this.position > this.length)
+            {
+                this.length = this.position;
+            }
         }
 
         /// <summary>
@@ -271,15 +275,18 @@ namespace MivaFen.Inspector
         /// <param name="value">The value to write.</param>
         public override void WriteByte(byte value)
         {
-            // A byte beyond capacity is dropped, but the position still advances.
+            // A byte beyond capacity is dropped, and the position does not advance.
             if (this.position < this.blocks.Length * this.blockSize)
             {
                 int firstIndex = (int)(this.position / this.blockSize);
                 int countFromCurrent = (int)(this.position - firstIndex * this.blockSize);
                 this.blocks[firstIndex][countFromCurrent] = value;
+                this.position += 1;
+                if (this.position > this.length)
+                {
+                    this.length = this.position;
+                }
             }
-
-            this.position += 1;
         }
 
         /// <summary>
@@ -316,7 +323,7 @@ namespace MivaFen.Inspector
                     this.position += offset;
                     break;
                 case SeekOrigin.End:
-                    this.position = this.length - offset;
+                    this.position = this.length + offset;
                     break;
             }
 
@@ -381,7 +388,7 @@ namespace MivaFen.Inspector
         internal void ListConfig(Stream source)
         {
             // Copies from the current position until the source returns 0. Capacity clipping
-            // applies, and the length is not updated.
+            // applies, and the length grows to cover the written data.
             byte[] buffer = new byte[814331];
             int count = source.Read(buffer, 0, buffer.Length);
             while (count > 0)

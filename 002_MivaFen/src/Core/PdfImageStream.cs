@@ -201,8 +201,8 @@ public class PdfImageStream : PdfStream {
     /// <param name="offset">The zero-based byte offset in buffer at which to begin copying bytes to the current stream.</param>
     /// <param name="count">The number of bytes to be written to the current stream.</param>
     public override void Write (byte[] buffer, int offset, int count) {
-        // Writes are limited by strip capacity, not by length, so bytes beyond length can be
-        // written but stay unreadable until SetLength.
+        // Writes are limited by strip capacity, not by length; writing past the length extends
+        // it.
         if ((position + count) > StripCapacity ()) {
             count = (int) (StripCapacity () - position);
         }
@@ -231,6 +231,8 @@ public class PdfImageStream : PdfStream {
         }
 
         position += count;
+        if (position > length)
+            length = position;
     }
 
     private long StripCapacity () {
@@ -246,13 +248,15 @@ public class PdfImageStream : PdfStream {
     /// </summary>
     /// <param name="value">The byte to be written to the current stream.</param>
     public override void WriteByte (byte value) {
-        // Past capacity the byte is dropped, but the position still advances.
+        // Past capacity the byte is dropped, and the position does not advance.
         if (position < StripCapacity ()) {
             int index = (int) (position / strideSet);
             int indexStrideOffset = (int) (position - index * strideSet);
             strips[index][indexStrideOffset] = value;
+            position++;
+            if (position > length)
+                length = position;
         }
-        position++;
     }
 
     /// <summary>
