@@ -434,13 +434,17 @@ namespace MivaFen.Inspector {
         int components = this.sessionEnabled;
         bool lowRange = components <= PaneManagerContextEditor.SaveLine(2630173);
         if (lowRange && components == PaneManagerContextEditor.SaveLine(2630177)) {
-          // For this count, the clear starts at an index chosen by whether the first fill byte is
-          // zero.
+          // For this count, the buffer is filled with a byte chosen by whether the first fill
+          // byte is zero.
           byte start = (byte)(this.nextWrapper == 0 ? PaneManagerContextEditor.SaveLine(2630197) : PaneManagerContextEditor.SaveLine(2630193));
-          Array.Clear(data, start, data.Length);
+          for (int i = 0; i < data.Length; i++) {
+            data[i] = start;
+          }
         }
         else if (lowRange && components == PaneManagerContextEditor.SaveLine(2630181)) {
-          Array.Clear(data, this.nextWrapper, data.Length);
+          for (int i = 0; i < data.Length; i++) {
+            data[i] = this.nextWrapper;
+          }
         }
         else if (!lowRange && components == PaneManagerContextEditor.SaveLine(2630185)) {
           // The colour pattern is block-copied once per step, at a byte offset of a multiple of
@@ -449,7 +453,7 @@ namespace MivaFen.Inspector {
           color[PaneManagerContextEditor.SaveLine(2630205)] = this.nextWrapper;
           color[PaneManagerContextEditor.SaveLine(2630209)] = this.managerEnabled;
           color[PaneManagerContextEditor.SaveLine(2630213)] = this.idAvailable;
-          for (int i = PaneManagerContextEditor.SaveLine(2630217); i < data.Length; i += PaneManagerContextEditor.SaveLine(2630233)) {
+          for (int i = PaneManagerContextEditor.SaveLine(2630217); PaneManagerContextEditor.SaveLine(2630225) * i < data.Length; i += PaneManagerContextEditor.SaveLine(2630233)) {
             Buffer.BlockCopy(color, PaneManagerContextEditor.SaveLine(2630221), data, PaneManagerContextEditor.SaveLine(2630225) * i, PaneManagerContextEditor.SaveLine(2630229));
           }
         }
@@ -459,7 +463,7 @@ namespace MivaFen.Inspector {
           color[PaneManagerContextEditor.SaveLine(2630245)] = this.managerEnabled;
           color[PaneManagerContextEditor.SaveLine(2630249)] = this.idAvailable;
           color[PaneManagerContextEditor.SaveLine(2630253)] = this.rootWindow;
-          for (int i = PaneManagerContextEditor.SaveLine(2630257); i < data.Length; i += PaneManagerContextEditor.SaveLine(2630273)) {
+          for (int i = PaneManagerContextEditor.SaveLine(2630257); PaneManagerContextEditor.SaveLine(2630265) * i < data.Length; i += PaneManagerContextEditor.SaveLine(2630273)) {
             Buffer.BlockCopy(color, PaneManagerContextEditor.SaveLine(2630261), data, PaneManagerContextEditor.SaveLine(2630265) * i, PaneManagerContextEditor.SaveLine(2630269));
           }
         }
@@ -534,7 +538,7 @@ namespace MivaFen.Inspector {
       // remainder is handled by the loops below.
       int remain = Math.Min(bit, PaneManagerContextEditor.SaveLine(2630345) - position);
       int fragment = PaneManagerContextEditor.SaveLine(2630349) >> (position & PaneManagerContextEditor.SaveLine(2630353));
-      fragment = fragment << (PaneManagerContextEditor.SaveLine(2630357) - (position + remain) & PaneManagerContextEditor.SaveLine(2630361));
+      fragment = (fragment << (PaneManagerContextEditor.SaveLine(2630357) - (position + remain) & PaneManagerContextEditor.SaveLine(2630361))) & fragment;
       // One fill value clears the masked bits and every other value sets them. Bits outside the
       // span are kept.
       if (this.nextWrapper == PaneManagerContextEditor.SaveLine(2630365)) {

@@ -614,7 +614,7 @@ namespace MivaFen.Content
 			//calculate mask
 			int takeBitCount = System.Math.Min(bitstoClear, (8 - shift));
 			int mask = 255 >> shift;
-			mask <<= (8 - (shift + takeBitCount));
+			mask &= 255 << (8 - (shift + takeBitCount));
 			mask = ~mask;
 			img.Strips[0][bytePosition] = (byte)(b & mask);
 			bytePosition += 1;
