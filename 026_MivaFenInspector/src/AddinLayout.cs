@@ -718,6 +718,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal OptionsInvoker(OptionsInvoker lineAvailable)
         {
+            this.rootUri = new ActionEventArgs();
             this.AttachCommand(lineAvailable);
         }
 
