@@ -694,7 +694,7 @@ namespace MivaFen.Inspector
                             // the expanded pixels come out in the swapped channel order.
                             if (managerInitialized)
                             {
-                                int limit = palette.Length / PaneManagerContextEditor.SaveLine(1077042);
+                                int limit = palette.Length;
                                 for (int i = PaneManagerContextEditor.SaveLine(1077046); i < limit; i += PaneManagerContextEditor.SaveLine(1077058))
                                 {
                                     byte swap = palette[i];
