@@ -128,7 +128,7 @@ namespace MivaFen.Inspector
 		}
 		
 		/// <summary>
-		/// Copies the double's bytes in host order with no reversal, unlike activeManager, which
+		/// Copies the double's bytes in reverse order, matching activeManager, which
 		/// reverses them on read.
 		/// </summary>
 		internal static void messageCollection(byte[] inputAddin, int visualMethod, double currentClientControl)
@@ -138,7 +138,7 @@ namespace MivaFen.Inspector
 			{
 				for (uint i = (uint)0; i < 8; i++)
 				{
-					inputAddin[visualMethod++] = vv[i];
+					inputAddin[visualMethod++] = vv[7 - i];
 				}
 			}
 		}
@@ -168,7 +168,7 @@ namespace MivaFen.Inspector
 		}
 		
 		/// <summary>
-		/// Copies the float's bytes in host order with no reversal, unlike addressAvailable, which
+		/// Copies the float's bytes in reverse order, matching addressAvailable, which
 		/// reverses them on read.
 		/// </summary>
 		internal static void lockMap(byte[] inputAddin, int visualMethod, float currentClientControl)
@@ -178,7 +178,7 @@ namespace MivaFen.Inspector
 			{
 				for (uint i = (uint)0; i < 4; i++)
 				{
-					inputAddin[visualMethod++] = vv[i];
+					inputAddin[visualMethod++] = vv[3 - i];
 				}
 			}
 		}
@@ -491,7 +491,7 @@ namespace MivaFen.Inspector
 			unchecked
 			{
 				// Enough bytes are available in the buffer
-				if (_bufferAvailable >= (uint)InsertMultipleArguments)
+				if (_bufferAvailable >= (ulong)InsertMultipleArguments)
 				{
 					_bufferOffset += InsertMultipleArguments;
 					_bufferAvailable -= (uint)InsertMultipleArguments;
