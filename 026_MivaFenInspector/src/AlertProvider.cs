@@ -168,7 +168,7 @@ namespace MivaFen.Inspector {
                     DatabaseDictionary deviceOption = new DatabaseDictionary((AddinHelper)lineAvailable[i]);
                     // Calls base.InsertItem to bypass the override, so elements already in the
                     // array are not added to it a second time.
-                    base.InsertItem(i, deviceOption);
+                    base.InsertItem(this.Count, deviceOption);
                 }
             }
         }

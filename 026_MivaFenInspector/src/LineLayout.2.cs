@@ -22,9 +22,8 @@ namespace MivaFen.Inspector
 			for (int i = 0; i < lineAvailable.OpenQueue; i++)
 			{
 				AddinHelper componentParent = lineAvailable[i] as AddinHelper;
-				// Entries that are not dictionaries are skipped; the index i still advances, so i
-				// can exceed the wrapper count, which InsertItem would reject once a
-				// non-dictionary entry precedes a dictionary one.
+				// Entries that are not dictionaries are skipped; each wrapper is appended at the
+				// current count.
 				if (componentParent != null)
 				{
 					// Reusing a wrapper already built for the same dictionary keeps one wrapper
@@ -39,7 +38,7 @@ namespace MivaFen.Inspector
 					}
 					// The base insert is used so that building from an existing list does not
 					// write the entries back into the list they came from.
-					base.InsertItem(i, temp);
+					base.InsertItem(this.Count, temp);
 				}
 			}
 		}

@@ -616,7 +616,7 @@ namespace MivaFen.Inspector
                     StreamSettings propObject    = new StreamSettings(container);
                     // Calls the base method directly so that the override does not insert the
                     // dictionary into the list a second time.
-                    base.InsertItem(m, propObject);
+                    base.InsertItem(this.Count, propObject);
                 }
             }
         }

@@ -23,12 +23,11 @@ namespace MivaFen.Inspector
             sessionEnabled = managerInitialized;
             for (int childContainer = PaneManagerContextEditor.SaveLine(1075007); childContainer < managerInitialized.OpenQueue; childContainer += PaneManagerContextEditor.SaveLine(1075011))
             {
-                // Entries that give null are skipped, and the next entry is then inserted at a
-                // position past the end, which the base collection rejects with an exception.
+                // Entries that give null are skipped; each item is appended at the current count.
                 PartitionSite sessionActivity = StreamService.LoadReference(lineAvailable, managerInitialized[childContainer], activeMessage);
                 if (sessionActivity != null)
                 {
-                    base.InsertItem(childContainer, sessionActivity);
+                    base.InsertItem(this.Count, sessionActivity);
                 }
             }
         }
