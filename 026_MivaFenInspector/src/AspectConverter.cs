@@ -68,8 +68,12 @@ namespace MivaFen.Inspector
         public override bool ReplaceComponent(LineService CleanVector)
         {
             VectorTree disposeVector = CleanVector.SelectMenuItem.LoadCommand();
-            // Unlike AttachDrive, this path does not test for -1 before indexing ReplaceNetwork.
+            // Like AttachDrive, this path tests for -1 before indexing ReplaceNetwork.
             int menuXml = ReplaceBitmap.SaveToolbar.UncheckDockingPane(disposeVector.JoinEmulator);
+            if (menuXml == -1)
+            {
+                return false;
+            }
             ConditionTree[] controlXml = ReplaceBitmap.ReplaceNetwork[menuXml];
             for (int advanced = 0; advanced < controlXml.Length; advanced++)
             {
@@ -85,17 +89,17 @@ namespace MivaFen.Inspector
         private bool HidePartition(LineService CleanVector, ConditionTree AssistantManager)
         {
             // A rule with one component has nothing to join, so it becomes a plain one-for-one
-            // replacement; returning false lets the next candidate be tried as well.
-            if (AssistantManager.JoinForm.Length == 1)
+            // replacement; returning true reports the substitution and ends the search.
+            if (AssistantManager.JoinForm.Length == 0)
             {
                 CleanVector.SelectIcon(AssistantManager.FindTeltanex);
-                return false;
+                return true;
             }
             // agregating receives one value from the matcher, and releases receives the matched
             // positions: two leading entries, then one per further component (2 + index), read by
             // DetachStore.
             int[] agregating = new int[1];
-            int[] releases = new int[4];
+            int[] releases = new int[2 + AssistantManager.JoinForm.Length];
             int messageTrigger = 0;
             // A true result here is treated as "no join", and the cursor is moved to
             // messageTrigger before giving up on this rule.
