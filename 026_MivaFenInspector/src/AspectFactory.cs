@@ -896,7 +896,8 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Takes seven values and spreads them over two calls, filling the other positions with
-        /// constants.
+        /// constants; the second curve's y offset is the negated third value, so the flex ends at
+        /// its starting height.
         /// </summary>
         private void AddAssembly(StoreCollection lineAvailable,
             BuilderSerializer managerInitialized)
@@ -915,7 +916,7 @@ namespace MivaFen.Inspector
             managerInitialized.CloneMenuItem(expr, PaneManagerContextEditor.AttachDrive(81989), first, val, z,
                         PaneManagerContextEditor.AttachDrive(81997));
             managerInitialized.CloneMenuItem(first1, PaneManagerContextEditor.AttachDrive(82005),
-                        last, PaneManagerContextEditor.AttachDrive(82013), indexAspects, PaneManagerContextEditor.AttachDrive(82021));
+                        last, -val, indexAspects, PaneManagerContextEditor.AttachDrive(82021));
 
             lineAvailable.DisposeMethod();
         }
@@ -962,7 +963,8 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Takes nine values and fills the rest of the two calls with constants.
+        /// Takes nine values and fills the rest of the two calls with constants, except the last y
+        /// offset, which cancels the other y offsets so the flex ends at its starting height.
         /// </summary>
         private void DisposeGroup(StoreCollection lineAvailable,
             BuilderSerializer managerInitialized)
@@ -982,7 +984,7 @@ namespace MivaFen.Inspector
 
             managerInitialized.CloneMenuItem(expr, left, first, last, indexAspects, PaneManagerContextEditor.AttachDrive(82045));
             managerInitialized.CloneMenuItem(val, PaneManagerContextEditor.AttachDrive(82053),
-                        c, first1, last1, PaneManagerContextEditor.AttachDrive(82061));
+                        c, first1, last1, -(left + last + first1));
 
             lineAvailable.DisposeMethod();
         }
