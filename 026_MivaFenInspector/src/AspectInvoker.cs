@@ -69,6 +69,7 @@ namespace MivaFen.Inspector
 				double value = (lineAvailable[i] > inMinMax[2 * i + 1]) ? inMinMax[2 * i + 1] : (lineAvailable[i] < inMinMax[2 * i]) ? inMinMax[2 * i] : lineAvailable[i];
 				ms.RebuildAddin(value);
 			}
+			HidePartition();
 			PublishReference(managerInitialized, ms);
 
 			for (int i = outDataLength - 1; i >= 0; --i)
