@@ -23,7 +23,7 @@ namespace MivaFen.Inspector
             currentManager = ImageOptionsAspectDesigner.BuildDomain(53272);
             fontMap = true;
 
-            previousVariable[(char)48] = new ComponentAttribute((char)49,-1, new byte[]{ 1});
+            previousVariable[(char)48] = new ComponentAttribute((char)49,0, new byte[]{ 1});
             previousVariable[(char)49] = new ComponentAttribute((char)50,1,new byte[]{ 1});
 
             previousVariable[(char)50] = new ComponentAttribute((char)51,2, new byte[]{ 1});
