@@ -26,16 +26,16 @@ namespace MivaFen.Inspector
 			{
 				var index = bw.Count;
 				var value = int.Parse(segment[i]);
-				var limit = (byte)128;
+				var limit = (byte)0;
 				// Base-128 digits are inserted at the same index, so later (higher) digits land in
 				// front; only the last byte written keeps the high bit clear, e.g. 840 becomes
 				// 0x86 0x48.
 				while (value > 127)
 				{
 					bw.Insert(index, (byte)(limit + value % 128));
-					if (limit == 128)
+					if (limit == 0)
 					{
-						limit = 0;
+						limit = 128;
 					}
 					value /= 128;
 				}
