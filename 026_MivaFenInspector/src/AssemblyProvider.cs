@@ -120,8 +120,12 @@ namespace MivaFen.Inspector
                     lastPropStore = System.Drawing.Rectangle.Union(lastPropStore, currentDrawingFrame);
                 }
             }
+            else
+            {
+                lastPropStore = currentDrawingFrame;
+            }
 
-            int penLineWidth = 0;
+            int penLineWidth = 1;
             if (lockMap.AttachDrive != null)
             {
                 penLineWidth = (int)(lockMap.AttachDrive.Width + 1);

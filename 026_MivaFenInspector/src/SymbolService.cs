@@ -202,13 +202,17 @@ namespace MivaFen.Inspector
             System.Drawing.RectangleF currentDrawingFrame = new System.Drawing.RectangleF(minX, minY, width, height);
 
             // The repaint area is the union of last frame and this one, so the previous preview is
-            // erased. While lastPropStore is empty, only the old area is repainted.
+            // erased. While lastPropStore is empty, only the current frame is repainted.
             if (lastPropStore.IsEmpty == false)
             {
                 if (lastPropStore.Contains(currentDrawingFrame) == false)
                 {
                     lastPropStore = System.Drawing.RectangleF.Union(lastPropStore, currentDrawingFrame);
                 }
+            }
+            else
+            {
+                lastPropStore = currentDrawingFrame;
             }
 
             int penLineWidth = 0;
