@@ -117,7 +117,7 @@ namespace MivaFen.Inspector
             string source = string.Empty;
             if (isBinary)
             {
-                source = @"data:application/octet-stream;base64," + Encoding.GetEncoding("Windows-1252").GetString(bytes) + "\" />";
+                source = @"data:application/octet-stream;base64," + System.Convert.ToBase64String(bytes) + "\" />";
             }
             else
             {
