@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
                                     int position = records[k];
                                     int lookupIndex = records[k + PaneManagerContextEditor.SaveLine(1630247)];
 
-                                    int glyph = position == 0 ? lineAvailable[i] : rule.ConnectMenuItem[position - PaneManagerContextEditor.SaveLine(1630251)];
+                                    int glyph = position == 0 ? lineAvailable[i] : lineAvailable[i + position];
                                     glyph = (ushort)((FormatPlugin.LoadContext.InsertCondition[lookupIndex] as SymbolScope).NavigateGroup(glyph));
 
                                     result.Add((ushort)glyph);

@@ -229,9 +229,7 @@ namespace MivaFen.Inspector
                                             }
 
                                             int lcid = argIndex == 0 ? indexList[i] : 
-                                                checkExpression.ConnectMenuItem[
-                                                    argIndex - 
-                                                        PaneManagerContextEditor.SaveLine(1629735)];
+                                                indexList[i + argIndex];
                                             lcid = (FormatPlugin.LoadContext.
                                                 InsertCondition[subIndex] as SymbolScope).
                                                     NavigateGroup(lcid);
