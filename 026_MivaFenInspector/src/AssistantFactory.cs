@@ -51,6 +51,7 @@ namespace MivaFen.Inspector
 				{
 					m_stream = value;
 					cancelEnabled = ShowEditor();
+					DisableEditor();
 				}
 			}
 		}
@@ -153,10 +154,10 @@ namespace MivaFen.Inspector
 			}
 			if (windowInfo2 == null)
 			{
-				// Falls back to the matrix [0 1 1 0 0 0].
+				// Falls back to the matrix [1 0 0 1 0 0].
 				double[] matrix = new double[6];
-				matrix[1] = 1.0;
-				matrix[2] = 1.0;
+				matrix[0] = 1.0;
+				matrix[3] = 1.0;
 				windowInfo2 = new WindowInfo(matrix);
 			}
 			double num2 = formSet2.ToggleVector("ExtGState", 0.0);
@@ -330,9 +331,9 @@ namespace MivaFen.Inspector
 			{
 				if (s[j] == ' ')
 				{
-					// The word-spacing operator text is inserted inside the hex string before each
-					// space.
-					stringBuilder.Append(text);
+					// The hex string is closed, the word-spacing operator is written, and a new hex
+					// string is opened before each space.
+					stringBuilder.Append("> Tj" + text + " <");
 				}
 				int num3 = s[j];
 				StringBuilder stringBuilder2 = stringBuilder;
