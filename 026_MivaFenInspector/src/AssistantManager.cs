@@ -144,6 +144,7 @@ namespace MivaFen.Inspector
 			NodeCollection val = addressSet[num2];
 			while (num2 < addressSet.Count)
 			{
+				val = addressSet[num2];
 				if ((int)val.Join == PaneScopeAspectDesigner.HideSolution(1885994))
 				{
 					addressSet[num += PaneScopeAspectDesigner.HideSolution(1885998)] = addressSet[num2];
@@ -244,6 +245,7 @@ namespace MivaFen.Inspector
 				}
 				num2 += PaneScopeAspectDesigner.HideSolution(1886126);
 			}
+			addressSet.RemoveRange(num + 1, addressSet.Count - num - 1);
 		}
 
 		/// <summary>
@@ -663,7 +665,7 @@ namespace MivaFen.Inspector
 			}
 			if (text2 == ImageOptionsAspectDesigner.BuildDomain(91551))
 			{
-				return NavigateIcon();
+				return ListConfig();
 			}
 			if (text2 == ImageOptionsAspectDesigner.BuildDomain(647393))
 			{

@@ -252,6 +252,7 @@ namespace MivaFen.Inspector
 				}
 				++m;
 			}
+			childVariable.RemoveRange(b + 1, childVariable.Count - b - 1);
 		}
 
 		/// <summary>
