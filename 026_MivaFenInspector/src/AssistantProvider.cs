@@ -52,8 +52,8 @@ namespace MivaFen.Inspector
                 }
                 return rotation;
             }
-            // Writes "Page" plus the enum name, e.g. FitWidth becomes "PageFitWidth".
-            set { logID[TextFileConverter.filterPosition] = new ImageLayout("Page" + value.ToString()); }
+            // Writes the enum name without its "Fit" prefix, e.g. FitWidth becomes "Width".
+            set { logID[TextFileConverter.filterPosition] = new ImageLayout(value.ToString().Replace("Fit", "")); }
         }
 
         public string[] UnregisterDirectory
