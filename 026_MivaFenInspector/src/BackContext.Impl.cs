@@ -130,9 +130,11 @@ namespace MivaFen.Inspector
                 double x1 = value.Publish - base.InsertContext.Publish;
                 double y1 = value.ReduceAspect - base.InsertContext.ReduceAspect;
 
-                // If no vertex list is stored, UpdateStream returns null, and this loop then fails
-                // on points.Length.
+                // If no vertex list is stored, UpdateStream returns null and there is nothing to
+                // move.
                 OutlineStack[][] points = UpdateStream;
+                if (points == null)
+                    return;
 
                 for (int i = PaneScopeAspectDesigner.HideSolution(2645482); i < points.Length; i += PaneScopeAspectDesigner.HideSolution(2645494))
                 {
@@ -268,9 +270,8 @@ namespace MivaFen.Inspector
             if (lastTimer[SolutionEventArgs.urlCollection] == null)
             {
                 var bounds = DeleteXmlFile;
-                // The && binds tighter than the ||, so the second corner is tested even when no
-                // point was seen.
-                if (firstPoint && !bounds.DetachControl(x1, y1) || !bounds.DetachControl(x2, y2))
+                // Neither corner is tested when no point was seen.
+                if (firstPoint && (!bounds.DetachControl(x1, y1) || !bounds.DetachControl(x2, y2)))
                 {
                     ViewOptions[SolutionEventArgs.timerHandle] = new QueueOptions(new double[] { x1 - PaneScopeAspectDesigner.ReduceAspect(2645714), y1 - PaneScopeAspectDesigner.ReduceAspect(2645726), x2 + PaneScopeAspectDesigner.ReduceAspect(2645738), y2 + PaneScopeAspectDesigner.ReduceAspect(2645750) });
                 }
@@ -353,9 +354,9 @@ namespace MivaFen.Inspector
 
             // Path commands are emitted only when a colour is set and the line width is above the
             // threshold. Otherwise the appearance holds no stroke.
-            double thickness = handlerList.Join;
-            if (handlerList.ToggleResource != null && thickness > PaneScopeAspectDesigner.ReduceAspect(2645834))
+            if (handlerList != null && handlerList.ToggleResource != null && handlerList.Join > PaneScopeAspectDesigner.ReduceAspect(2645834))
             {
+                double thickness = handlerList.Join;
                 int emulatorMap = handlerList.ToggleResource.PrintNetwork(colorMap, PaneScopeAspectDesigner.HideSolution(2645846));
 
                 CommandSettings.AddProcess(configuration.ChangePartition, colorMap, PaneScopeAspectDesigner.HideSolution(2645850), emulatorMap, PaneScopeAspectDesigner.HideSolution(2645854) != 0);
