@@ -49,8 +49,8 @@ namespace MivaFen.Inspector
         internal ConnectionToken(byte[,] pattern)
         {
             this.pattern = pattern;
-            this.patternWidth = pattern.GetLength(1);
-            this.patternHeight = pattern.GetLength(0);
+            this.patternWidth = pattern.GetLength(0);
+            this.patternHeight = pattern.GetLength(1);
         }
 
         internal override void SplitBookmark(NodeSettings source, MemoryDesigner destination)
