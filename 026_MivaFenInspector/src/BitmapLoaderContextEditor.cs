@@ -36,12 +36,6 @@ namespace MivaFen.Inspector
 
 		public virtual long RebuildAddin(object target, long offset, SeekOrigin origin)
 		{
-			// A zero offset returns 0 before the target is checked, so a non-stream target is not
-			// rejected here and the position never moves, whatever the origin.
-			if(offset == 0)
-			{
-				return 0;
-			}
 			var targetStream = target as Stream;
 			if(targetStream == null)
 			{
