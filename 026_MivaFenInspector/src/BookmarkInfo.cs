@@ -108,8 +108,8 @@ namespace MivaFen.Inspector {
 				if (((result != 0) 
 							&& (result != 1))) return 0;
 				// Stop early when nothing was produced (addressMap still equals count) after input
-				// ended or the codec returned 0.
-				if (((this.noMoreInput || (result == 0)) 
+				// ended or the codec returned 1.
+				if (((this.noMoreInput || (result == 1)) 
 							&& (this.codec.addressMap == count))) {
 					break;
 				}
@@ -163,7 +163,7 @@ namespace MivaFen.Inspector {
 		
 		/// <summary>
 		/// Drains remaining codec output to the stream. It does nothing if no codec was created,
-		/// and stops once the codec returns 0 or -1.
+		/// and stops once the codec returns a result other than 0 or 1.
 		/// </summary>
 		internal void UncheckEmulator() {
 			if ((this.codec == null)) return;
@@ -174,8 +174,8 @@ namespace MivaFen.Inspector {
 				this.codec.addressMap = this.workingBuffer.Length;
 				int result = ((this.mode == ResourceSerializer.RootThunk) 
 							? this.codec.Allocate(((ClientSettings)(PaneScopeAspectDesigner.HideSolution(1853556)))) : this.codec.EnablePage(((ClientSettings)(PaneScopeAspectDesigner.HideSolution(1853552)))));
-				if (((result == 0) 
-							|| (result == -1))) return;
+				if (((result != 0) 
+							&& (result != 1))) return;
 				if (((this.workingBuffer.Length - this.codec.addressMap) 
 							> 0)) {
 					this.stream.Write(this.workingBuffer, 0, (this.workingBuffer.Length - this.codec.addressMap));
