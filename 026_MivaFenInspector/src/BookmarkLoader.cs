@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -183,7 +184,7 @@ namespace MivaFen.Inspector
                     // digits are pulled off. The sign is added afterwards from the original value.
                     while ((ulong) valueOn > (ulong) (long) PaneManagerContextEditor.SaveLine(1671519))
                     {
-                        var digit = (byte) (valueOn % PaneManagerContextEditor.SaveLine(1671503));
+                        var digit = (byte) Math.Abs(valueOn % PaneManagerContextEditor.SaveLine(1671503));
                         valueOn /= PaneManagerContextEditor.SaveLine(1671507);
                         yPosition -= PaneManagerContextEditor.SaveLine(1671511);
                         availableFlags[yPosition] = (byte) (digit + PaneManagerContextEditor.SaveLine(1671515));
