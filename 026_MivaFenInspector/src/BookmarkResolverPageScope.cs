@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
                 try
                 {
                     IntPtr publicKeyPtr = IntPtr.Zero;
-                    int num = RebuildPackage(ref propStoreAvailable, ref previousId, ref publicKeyPtr);
+                    int num = RebuildPackage(ref outputMap, ref previousId, ref publicKeyPtr);
                     if (0 == num)
                     {
                         if (IntPtr.Zero == publicKeyPtr)
@@ -143,7 +143,7 @@ namespace MivaFen.Inspector
                         version = "v" + version.Substring(0, version.LastIndexOf('.'));
 
                         IntPtr publicKeyEntryPtr = IntPtr.Zero;
-                        num = publicKey.FormatPackage(version, ref outputMap, out publicKeyEntryPtr);
+                        num = publicKey.FormatPackage(version, ref propStoreAvailable, out publicKeyEntryPtr);
 
                         if (0 == num)
                         {
