@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
 				this.entries = new PdfLowLevelArray();
 			}
 
-			this.associatedFiles = catalog["Trailer"] as PdfLowLevelArray;
+			this.associatedFiles = catalog["AF"] as PdfLowLevelArray;
 
 			// Steps by two because keys and values alternate; i / 2 is the item index.
 			// base.InsertItem is called directly so the overridden InsertItem does not write the
