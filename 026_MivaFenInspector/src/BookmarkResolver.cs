@@ -170,10 +170,10 @@ namespace MivaFen.Inspector
             {
                 if ((lineAvailable.JoinEmulator == PaneManagerContextEditor.RebuildAddin(1634924) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634932))
                 {
-                    this.ShowConnection = (lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634936)) == PaneManagerContextEditor.SaveLine(1634940);
-                    this.TestSelection = (lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634944)) == PaneManagerContextEditor.SaveLine(1634948);
-                    this.SelectProcess = ((lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634952)) == PaneManagerContextEditor.SaveLine(1634956) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634960);
-                    this.QuoteWindow = (lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634964)) == PaneManagerContextEditor.SaveLine(1634968);
+                    this.ShowConnection = (lineAvailable.JoinEmulator & PaneManagerContextEditor.SaveLine(1634936)) == PaneManagerContextEditor.SaveLine(1634940);
+                    this.TestSelection = (lineAvailable.JoinEmulator & PaneManagerContextEditor.SaveLine(1634944)) == PaneManagerContextEditor.SaveLine(1634948);
+                    this.SelectProcess = ((lineAvailable.JoinEmulator & PaneManagerContextEditor.SaveLine(1634952)) == PaneManagerContextEditor.SaveLine(1634956) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634960);
+                    this.QuoteWindow = (lineAvailable.JoinEmulator & PaneManagerContextEditor.SaveLine(1634964)) == PaneManagerContextEditor.SaveLine(1634968);
                 }
 
                 if ((lineAvailable.CopyLine == PaneManagerContextEditor.RebuildAddin(1634972) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634980))
@@ -181,10 +181,10 @@ namespace MivaFen.Inspector
                     // In this branch ShowConnection, TestSelection and QuoteWindow compare the
                     // masked bits against an extra value while SelectProcess does not, the reverse
                     // of the other two branches; keep that pattern when editing.
-                    this.ShowConnection = ((lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634984)) == PaneManagerContextEditor.SaveLine(1634988) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634992);
-                    this.TestSelection = ((lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1634996)) == PaneManagerContextEditor.SaveLine(1635000) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635004);
-                    this.SelectProcess = (lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1635008)) == PaneManagerContextEditor.SaveLine(1635012);
-                    this.QuoteWindow = ((lineAvailable.ReduceDialog & PaneManagerContextEditor.SaveLine(1635016)) == PaneManagerContextEditor.SaveLine(1635020) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635024);
+                    this.ShowConnection = ((lineAvailable.CopyLine & PaneManagerContextEditor.SaveLine(1634984)) == PaneManagerContextEditor.SaveLine(1634988) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1634992);
+                    this.TestSelection = ((lineAvailable.CopyLine & PaneManagerContextEditor.SaveLine(1634996)) == PaneManagerContextEditor.SaveLine(1635000) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635004);
+                    this.SelectProcess = (lineAvailable.CopyLine & PaneManagerContextEditor.SaveLine(1635008)) == PaneManagerContextEditor.SaveLine(1635012);
+                    this.QuoteWindow = ((lineAvailable.CopyLine & PaneManagerContextEditor.SaveLine(1635016)) == PaneManagerContextEditor.SaveLine(1635020) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635024);
                 }
             }
         }

@@ -138,13 +138,13 @@ namespace MivaFen.Inspector
             {
                 if (lineAvailable.JoinEmulator != PaneManagerContextEditor.RebuildAddin(1637744))
                 {
-                    TestSelection = (lineAvailable.ReduceDialog & 0x40) == 0x40;
-                    QuoteWindow = (lineAvailable.ReduceDialog & 0x20) == 0x20;
+                    TestSelection = (lineAvailable.JoinEmulator & 0x40) == 0x40;
+                    QuoteWindow = (lineAvailable.JoinEmulator & 0x20) == 0x20;
                 }
                 if (lineAvailable.CopyLine != PaneManagerContextEditor.RebuildAddin(1637772))
                 {
-                    TestSelection = (lineAvailable.ReduceDialog & 0x40) != 0x40;
-                    QuoteWindow = (lineAvailable.ReduceDialog & 0x20) != 0x20;
+                    TestSelection = (lineAvailable.CopyLine & 0x40) != 0x40;
+                    QuoteWindow = (lineAvailable.CopyLine & 0x20) != 0x20;
                 }
             }
         }

@@ -350,8 +350,7 @@ namespace MivaFen.Inspector
 					PublishProcess = (attribute.JoinEmulator & PaneManagerContextEditor.SaveLine(1640320)) == PaneManagerContextEditor.SaveLine(1640324);
 					PublishBookmark = ((attribute.JoinEmulator & PaneManagerContextEditor.SaveLine(1640328)) == PaneManagerContextEditor.SaveLine(1640332) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640336);
 					EditView = ((attribute.JoinEmulator & PaneManagerContextEditor.SaveLine(1640340)) == PaneManagerContextEditor.SaveLine(1640344) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640348);
-					// This branch tests JoinEmulator but takes the last flag from ReduceDialog.
-					SortRegistry = (attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640352)) == PaneManagerContextEditor.SaveLine(1640356);
+					SortRegistry = (attribute.JoinEmulator & PaneManagerContextEditor.SaveLine(1640352)) == PaneManagerContextEditor.SaveLine(1640356);
 				}
 
 				// This is checked independently, so when both conditions hold it overrides the
@@ -359,11 +358,11 @@ namespace MivaFen.Inspector
 				if ((attribute.CopyLine == PaneManagerContextEditor.RebuildAddin(1640360) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640368))
 				{
 					// Each bit is decoded with inverted sense relative to the first branch.
-					ProcessControl = ((attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640372)) == PaneManagerContextEditor.SaveLine(1640376) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640380);
-					PublishProcess = ((attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640384)) == PaneManagerContextEditor.SaveLine(1640388) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640392);
-					PublishBookmark = (attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640396)) == PaneManagerContextEditor.SaveLine(1640400);
-					EditView = (attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640404)) == PaneManagerContextEditor.SaveLine(1640408);
-					SortRegistry = ((attribute.ReduceDialog & PaneManagerContextEditor.SaveLine(1640412)) == PaneManagerContextEditor.SaveLine(1640416) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640420);
+					ProcessControl = ((attribute.CopyLine & PaneManagerContextEditor.SaveLine(1640372)) == PaneManagerContextEditor.SaveLine(1640376) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640380);
+					PublishProcess = ((attribute.CopyLine & PaneManagerContextEditor.SaveLine(1640384)) == PaneManagerContextEditor.SaveLine(1640388) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640392);
+					PublishBookmark = (attribute.CopyLine & PaneManagerContextEditor.SaveLine(1640396)) == PaneManagerContextEditor.SaveLine(1640400);
+					EditView = (attribute.CopyLine & PaneManagerContextEditor.SaveLine(1640404)) == PaneManagerContextEditor.SaveLine(1640408);
+					SortRegistry = ((attribute.CopyLine & PaneManagerContextEditor.SaveLine(1640412)) == PaneManagerContextEditor.SaveLine(1640416) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1640420);
 				}
 			}
 		}
