@@ -137,8 +137,10 @@ namespace MivaFen.Inspector {
         }
 
         internal override OptionsConverter IncreaseDockingPane() {
-            // The copy takes only the text, so raw bytes set apart from it are not carried over.
-            return new BuilderResolver(_prop);
+            // The copy takes the text and any raw bytes set apart from it.
+            BuilderResolver copy = new BuilderResolver(_prop);
+            copy._rawData = _rawData != null ? (byte[])_rawData.Clone() : null;
+            return copy;
         }
     }
 }
