@@ -71,7 +71,7 @@ using System.ComponentModel;
         {
             get
             {
-                return this.sessionEnabled[this.categorySet - PaneManagerContextEditor.SaveLine(43825)];
+                return this.sessionEnabled[this.dataHeader + this.categorySet - PaneManagerContextEditor.SaveLine(43825)];
             }
         }
 
@@ -79,7 +79,7 @@ using System.ComponentModel;
         {
             get
             {
-                return this.sessionEnabled[this.categorySet - PaneManagerContextEditor.SaveLine(43829)];
+                return this.sessionEnabled[this.dataHeader + this.categorySet - PaneManagerContextEditor.SaveLine(43829)];
             }
         }
 
@@ -128,14 +128,16 @@ using System.ComponentModel;
 
         /// <summary>
         /// Ensures room for the given number of extra coordinates and commands. When space runs
-        /// out, it grows by a fixed step and moves the live data to a fixed offset. This discards
-        /// any free space before the start that SaveAspect relies on.
+        /// out, it grows by a fixed step, or more if the request needs it, and moves the live data
+        /// to a fixed offset. This discards any free space before the start that SaveAspect relies
+        /// on.
         /// </summary>
         private void CopyMethod(int lineAvailable, int managerInitialized)
         {
             if (this.dataHeader + this.categorySet + lineAvailable > this.sessionEnabled.Length)
             {
-                double[] pd = new double[this.sessionEnabled.Length + PaneManagerContextEditor.SaveLine(43917)];
+                double[] pd = new double[Math.Max(this.sessionEnabled.Length + PaneManagerContextEditor.SaveLine(43917),
+                    PaneManagerContextEditor.SaveLine(43933) + this.categorySet + lineAvailable)];
                 // BlockCopy counts bytes, not elements, so the offsets and lengths are scaled by
                 // the element size.
                 Buffer.BlockCopy(this.sessionEnabled, this.dataHeader * PaneManagerContextEditor.SaveLine(43921), pd, PaneManagerContextEditor.SaveLine(43925),
@@ -147,7 +149,8 @@ using System.ComponentModel;
 
             if (this.childAddress + this.logHeader + managerInitialized > this.categoryEnabled.Length)
             {
-                byte[] pt = new byte[this.categoryEnabled.Length + PaneManagerContextEditor.SaveLine(43937)];
+                byte[] pt = new byte[Math.Max(this.categoryEnabled.Length + PaneManagerContextEditor.SaveLine(43937),
+                    PaneManagerContextEditor.SaveLine(43945) + this.logHeader + managerInitialized)];
                 Buffer.BlockCopy(this.categoryEnabled, this.childAddress, pt, PaneManagerContextEditor.SaveLine(43941), this.logHeader);
 
                 this.categoryEnabled = pt;
@@ -216,8 +219,8 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(43997), PaneManagerContextEditor.SaveLine(44001));
 
-            int commandIndex = this.logHeader;
-            this.logHeader = commandIndex + PaneManagerContextEditor.SaveLine(44005);
+            int commandIndex = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44005);
             this.categoryEnabled[commandIndex] = (byte) PaneManagerContextEditor.SaveLine(44009);
         }
 
@@ -238,15 +241,15 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(44013), PaneManagerContextEditor.SaveLine(44017));
 
-            int index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44021);
+            int index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44021);
             this.sessionEnabled[index] = lineAvailable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44025);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44025);
             this.sessionEnabled[index] = managerInitialized;
 
-            index = this.logHeader;
-            this.logHeader = index + PaneManagerContextEditor.SaveLine(44029);
+            index = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44029);
             this.categoryEnabled[index] = (byte) PaneManagerContextEditor.SaveLine(44033);
         }
 
@@ -257,9 +260,9 @@ using System.ComponentModel;
         /// </summary>
         internal void EditBuilder(double lineAvailable, double managerInitialized)
         {
-            if (this.logHeader <= PaneManagerContextEditor.SaveLine(44037) ? PaneManagerContextEditor.SaveLine(44049) != 0 : categoryEnabled[this.logHeader - PaneManagerContextEditor.SaveLine(44041)] == PaneManagerContextEditor.SaveLine(44045)) {
-                this.sessionEnabled[this.categorySet - PaneManagerContextEditor.SaveLine(44053)] = lineAvailable;
-                this.sessionEnabled[this.categorySet - PaneManagerContextEditor.SaveLine(44057)] = managerInitialized;
+            if (this.logHeader <= PaneManagerContextEditor.SaveLine(44037) ? PaneManagerContextEditor.SaveLine(44049) != 0 : categoryEnabled[this.childAddress + this.logHeader - PaneManagerContextEditor.SaveLine(44041)] == PaneManagerContextEditor.SaveLine(44045)) {
+                this.sessionEnabled[this.dataHeader + this.categorySet - PaneManagerContextEditor.SaveLine(44053)] = lineAvailable;
+                this.sessionEnabled[this.dataHeader + this.categorySet - PaneManagerContextEditor.SaveLine(44057)] = managerInitialized;
             }
             else
             {
@@ -281,15 +284,15 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(44069), PaneManagerContextEditor.SaveLine(44073));
 
-            int index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44077);
+            int index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44077);
             this.sessionEnabled[index] = lineAvailable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44081);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44081);
             this.sessionEnabled[index] = managerInitialized;
 
-            index = this.logHeader;
-            this.logHeader = index + PaneManagerContextEditor.SaveLine(44085);
+            index = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44085);
             this.categoryEnabled[index] = (byte) PaneManagerContextEditor.SaveLine(44089);
         }
 
@@ -309,27 +312,27 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(44093), PaneManagerContextEditor.SaveLine(44097));
 
-            int index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44101);
+            int index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44101);
             this.sessionEnabled[index] = lineAvailable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44105);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44105);
             this.sessionEnabled[index] = managerInitialized;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44109);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44109);
             this.sessionEnabled[index] = activeMessage;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44113);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44113);
             this.sessionEnabled[index] = lastPropStore;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44117);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44117);
             this.sessionEnabled[index] = childVariable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44121);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44121);
             this.sessionEnabled[index] = messageCollection;
 
-            index = this.logHeader;
-            this.logHeader = index + PaneManagerContextEditor.SaveLine(44125);
+            index = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44125);
             this.categoryEnabled[index] = (byte) PaneManagerContextEditor.SaveLine(44129);
         }
 
@@ -337,21 +340,21 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(44133), PaneManagerContextEditor.SaveLine(44137));
 
-            int index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44141);
+            int index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44141);
             this.sessionEnabled[index] = lineAvailable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44145);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44145);
             this.sessionEnabled[index] = managerInitialized;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44149);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44149);
             this.sessionEnabled[index] = activeMessage;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44153);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44153);
             this.sessionEnabled[index] = lastPropStore;
 
-            index = this.logHeader;
-            this.logHeader = index + PaneManagerContextEditor.SaveLine(44157);
+            index = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44157);
             this.categoryEnabled[index] = (byte) PaneManagerContextEditor.SaveLine(44161);
         }
 
@@ -359,21 +362,21 @@ using System.ComponentModel;
         {
             this.CopyMethod(PaneManagerContextEditor.SaveLine(44165), PaneManagerContextEditor.SaveLine(44169));
 
-            int index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44173);
+            int index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44173);
             this.sessionEnabled[index] = lineAvailable;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44177);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44177);
             this.sessionEnabled[index] = managerInitialized;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44181);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44181);
             this.sessionEnabled[index] = activeMessage;
-            index = this.categorySet;
-            this.categorySet = index + PaneManagerContextEditor.SaveLine(44185);
+            index = this.dataHeader + this.categorySet;
+            this.categorySet = this.categorySet + PaneManagerContextEditor.SaveLine(44185);
             this.sessionEnabled[index] = lastPropStore;
 
-            index = this.logHeader;
-            this.logHeader = index + PaneManagerContextEditor.SaveLine(44189);
+            index = this.childAddress + this.logHeader;
+            this.logHeader = this.logHeader + PaneManagerContextEditor.SaveLine(44189);
             this.categoryEnabled[index] = (byte) PaneManagerContextEditor.SaveLine(44193);
         }
 
