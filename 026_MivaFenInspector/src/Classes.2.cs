@@ -632,7 +632,7 @@ namespace MivaFen.Inspector
 					int sourceX = logID + column;
 					if ((sourceX < ConfigSetDomainLoader.ReplaceFile (36872)))
 						sourceX = ConfigSetDomainLoader.ReplaceFile (36876);
-					if ((logID < windowCollection ? 1 : 0) == ConfigSetDomainLoader.ReplaceFile (36880))
+					if ((sourceX < windowCollection ? 1 : 0) == ConfigSetDomainLoader.ReplaceFile (36880))
 						sourceX = windowCollection - ConfigSetDomainLoader.ReplaceFile (36884);
 					int index = sourceY * valuesSet + sourceX / cancelEnabled;
 					int position = sourceX % cancelEnabled;
