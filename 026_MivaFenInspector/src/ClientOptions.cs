@@ -49,7 +49,15 @@ namespace MivaFen.Inspector
 		{
 			FileStream stream = new FileStream(lineAvailable, (FileMode)PaneManagerContextEditor.SaveLine(1633824), (FileAccess)PaneManagerContextEditor.SaveLine(1633828), (FileShare)PaneManagerContextEditor.SaveLine(1633832));
 
-			return DisposeMethod(lineAvailable, (Stream)stream);
+			try
+			{
+				return DisposeMethod(lineAvailable, (Stream)stream);
+			}
+			catch
+			{
+				stream.Dispose();
+				throw;
+			}
 		}
 
 		internal static ClientOptions DisposeMethod(Stream lineAvailable)
