@@ -54,8 +54,9 @@ namespace MivaFen.Inspector
             }
             set
             {
-                // Stores the enum member's name as text, produced by string concatenation.
-                lineAvailable[MivaFen.Inspector.SelectionLoader.messageID] = new DriveLoader("" + value);
+                // Stores the unit as the short code that the getter reads back.
+                string code = value == NetworkOptions.managerInitialized ? "cm" : (value == NetworkOptions.activeMessage ? "pt" : "i");
+                lineAvailable[MivaFen.Inspector.SelectionLoader.messageID] = new DriveLoader(code);
             }
         }
 
