@@ -238,7 +238,7 @@ namespace MivaFen.Inspector
 
 			for (int dimensionIndex = PaneManagerContextEditor.SaveLine(1632848); dimensionIndex < dimensionLength; dimensionIndex += PaneManagerContextEditor.SaveLine(1632856))
 			{
-				weights[dimensionIndex] = weights[dimensionIndex - PaneManagerContextEditor.SaveLine(1632852)] * dimensions[dimensionIndex];
+				weights[dimensionIndex] = weights[dimensionIndex - PaneManagerContextEditor.SaveLine(1632852)] * dimensions[dimensionIndex - PaneManagerContextEditor.SaveLine(1632852)];
 			}
 
 			for (int frameIndex = PaneManagerContextEditor.SaveLine(1632860); frameIndex < frameSize; frameIndex += PaneManagerContextEditor.SaveLine(1633092))
