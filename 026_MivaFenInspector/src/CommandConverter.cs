@@ -21,7 +21,7 @@ namespace MivaFen.Inspector
 		/// <summary>
 		/// The order of this table matters to CopyAddin, where the first match wins.
 		/// </summary>
-		public static CommandConverter currentNode = new CommandConverter("DIN A3", 420f, 297f);
+		public static CommandConverter currentNode = new CommandConverter("DIN A3", 297f, 420f);
 		public static CommandConverter addressSet = new CommandConverter("DIN A4", 210f, 297f);
 		public static CommandConverter queryHeader = new CommandConverter("DIN A5", 148f, 210f);
 		public static CommandConverter addressMap = new CommandConverter("DIN A6", 105f, 148f);
