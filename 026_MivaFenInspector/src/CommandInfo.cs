@@ -668,7 +668,7 @@ namespace MivaFen.Inspector {
             bool failed = PaneManagerContextEditor.SaveLine(1080694) != 0;
             while (position < width) {
                 CommandInfo.Code code;
-                if ((ReadModeCode(out code, PaneManagerContextEditor.SaveLine(1080698)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1080702)) {
+                if (runIndex - lineStart > width || (ReadModeCode(out code, PaneManagerContextEditor.SaveLine(1080698)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1080702)) {
                     CompleteLine(context);
                     return PaneManagerContextEditor.SaveLine(1080706) != 0;
                 }
@@ -812,6 +812,10 @@ namespace MivaFen.Inspector {
                     break;
                 case 4:
                     AdvanceReference(ref changingElement);
+                    if (changingElement - code.runLength < position) {
+                        CompleteLine(context);
+                        return PaneManagerContextEditor.SaveLine(1080706) != 0;
+                    }
                     // When the transition lies to the left, the reference index steps back one
                     // run, because the element may now sit behind a transition already passed.
                     AddRun(changingElement - position - code.runLength);
