@@ -148,7 +148,7 @@ namespace MivaFen.Inspector {
 					int pos = digits.Length;
 
 					while ((ulong)value > (ulong)(long)PaneScopeAspectDesigner.HideSolution(1671050)) {
-						byte digit = (byte)(value % PaneScopeAspectDesigner.HideSolution(1671034));
+						byte digit = (byte)System.Math.Abs(value % PaneScopeAspectDesigner.HideSolution(1671034));
 						value /= PaneScopeAspectDesigner.HideSolution(1671038);
 						pos -= PaneScopeAspectDesigner.HideSolution(1671042);
 						digits[pos] = (byte)(digit + PaneScopeAspectDesigner.HideSolution(1671046));
