@@ -553,11 +553,11 @@ namespace MivaFen.Inspector
                     byte empty = (byte)(this.nameSet == 0 ? PaneScopeAspectDesigner.HideSolution(2629692) : PaneScopeAspectDesigner.HideSolution(2629688));
                     // For one-bit pixels the buffer is set to all-clear or all-set bytes according
                     // to whether the first fill component is zero.
-                    Array.Clear(height, (int)empty, height.Length);
+                    for (int k = 0; k < height.Length; k++) height[k] = empty;
                 }
                 else if (bits <= PaneScopeAspectDesigner.HideSolution(2629668) && bits == PaneScopeAspectDesigner.HideSolution(2629676))
                 {
-                    Array.Clear(height, (int)this.nameSet, height.Length);
+                    for (int k = 0; k < height.Length; k++) height[k] = this.nameSet;
                 }
                 else if (bits > PaneScopeAspectDesigner.HideSolution(2629668) && bits == PaneScopeAspectDesigner.HideSolution(2629680))
                 {
@@ -567,7 +567,7 @@ namespace MivaFen.Inspector
                     reader[PaneScopeAspectDesigner.HideSolution(2629708)] = this.colorMap;
                     // Multi-component depths repeat the component bytes once per pixel, stepping
                     // the write offset by the component count times i.
-                    for (int i = PaneScopeAspectDesigner.HideSolution(2629712); i < height.Length; i += PaneScopeAspectDesigner.HideSolution(2629728))
+                    for (int i = PaneScopeAspectDesigner.HideSolution(2629712); i < height.Length / PaneScopeAspectDesigner.HideSolution(2629720); i += PaneScopeAspectDesigner.HideSolution(2629728))
                     {
                         Buffer.BlockCopy(reader, PaneScopeAspectDesigner.HideSolution(2629716), height, PaneScopeAspectDesigner.HideSolution(2629720) * i, PaneScopeAspectDesigner.HideSolution(2629724));
                     }
@@ -580,7 +580,7 @@ namespace MivaFen.Inspector
                     forward[PaneScopeAspectDesigner.HideSolution(2629744)] = this.colorMap;
                     forward[PaneScopeAspectDesigner.HideSolution(2629748)] = this.parentFont;
 
-                    for (int i = PaneScopeAspectDesigner.HideSolution(2629752); i < height.Length; i += PaneScopeAspectDesigner.HideSolution(2629768))
+                    for (int i = PaneScopeAspectDesigner.HideSolution(2629752); i < height.Length / PaneScopeAspectDesigner.HideSolution(2629760); i += PaneScopeAspectDesigner.HideSolution(2629768))
                     {
                         Buffer.BlockCopy(forward, PaneScopeAspectDesigner.HideSolution(2629756), height, PaneScopeAspectDesigner.HideSolution(2629760) * i, PaneScopeAspectDesigner.HideSolution(2629764));
                     }
@@ -692,10 +692,10 @@ namespace MivaFen.Inspector
             layout.SaveActivator[PaneScopeAspectDesigner.HideSolution(2629864)][offset] = precache;
             offset +=PaneScopeAspectDesigner.HideSolution(2629868);
             bitsRemaining -= bitCountToProcess;
-            // Whole middle bytes are written directly with the fill byte.
+            // Whole middle bytes are written directly as all-clear or all-set bytes.
             while ((bitsRemaining < PaneScopeAspectDesigner.HideSolution(2629884) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(2629888))
             {
-                layout.SaveActivator[PaneScopeAspectDesigner.HideSolution(2629872)][offset] = nameSet;
+                layout.SaveActivator[PaneScopeAspectDesigner.HideSolution(2629872)][offset] = (byte)(nameSet == 0 ? 0 : 0xFF);
                 offset +=PaneScopeAspectDesigner.HideSolution(2629876);
                 bitsRemaining -= PaneScopeAspectDesigner.HideSolution(2629880);
             }
