@@ -103,6 +103,11 @@ namespace MivaFen.Inspector
 
                 // Only two holder kinds carry a file name; any other kind reads as an empty string
                 // and ignores writes.
+                if (lastPropStore == null)
+                {
+                    return returnValue;
+                }
+
                 ProcessDesigner kind = lastPropStore.ShowServer;
                 if ((int) kind == PaneManagerContextEditor.SaveLine(1664876))
                 {
@@ -122,6 +127,11 @@ namespace MivaFen.Inspector
                 if (String.IsNullOrEmpty(value))
                 {
                     throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(2036));
+                }
+
+                if (lastPropStore == null)
+                {
+                    return;
                 }
 
                 ProcessDesigner kind = lastPropStore.ShowServer;
