@@ -98,13 +98,13 @@ namespace MivaFen.Inspector
 
         public WindowLoader[] ListConfig()
         {
-            WindowLoader[] caption = new WindowLoader[1];
+            WindowLoader[] caption = new WindowLoader[2];
 
             if (this.mode == 'F')
             {
                 caption[0] = new ImageList(ImageOptionsAspectDesigner.BuildDomain(1671) + this.nameTextEdit.Text);
             }
-            caption[0] = parsedValue;
+            caption[1] = parsedValue;
 
             return caption;
         }
