@@ -183,6 +183,10 @@ namespace MivaFen.Inspector
             if (IndexOf(newItem) == -1)
             {
                 base.InsertItem(index, newItem);
+                if (lookup != null && newItem.DisconnectConnection != null)
+                {
+                    lookup[newItem.DisconnectConnection] = newItem;
+                }
                 if (string.IsNullOrEmpty(newItem.DisconnectConnection))
                 {
                     // An entry without a name gets a key built from the current tick count and the
@@ -199,14 +203,22 @@ namespace MivaFen.Inspector
 
         protected override void SetItem(int index, AddinSite newItem)
         {
+            AddinSite oldItem = base[index];
             base.SetItem(index, newItem);
+            DropName(oldItem);
+            if (lookup != null && newItem.DisconnectConnection != null)
+            {
+                lookup[newItem.DisconnectConnection] = newItem;
+            }
             names[index * 2] = newItem.UnregisterComponent;
             names[index * 2 + 1] = newItem.RegisterResource;
         }
 
         protected override void RemoveItem(int index)
         {
+            AddinSite removed = base[index];
             base.RemoveItem(index);
+            DropName(removed);
             // The value slot is removed before the key slot, because removing the key first would
             // shift the value down to index*2.
             names.EditImage(index * 2 + 1);
@@ -219,6 +231,31 @@ namespace MivaFen.Inspector
             // per-item removals.
             names.AddQueue();
             base.ClearItems();
+            if (lookup != null)
+            {
+                lookup.Clear();
+            }
+        }
+
+        private void DropName(AddinSite item)
+        {
+            AddinSite current;
+            if (lookup == null || item == null || item.DisconnectConnection == null)
+            {
+                return;
+            }
+            if (lookup.TryGetValue(item.DisconnectConnection, out current) && object.ReferenceEquals(current, item))
+            {
+                lookup.Remove(item.DisconnectConnection);
+                for (int i = Count - 1; i >= 0; i--)
+                {
+                    if (base[i].DisconnectConnection == item.DisconnectConnection)
+                    {
+                        lookup[item.DisconnectConnection] = base[i];
+                        break;
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -215,6 +215,7 @@ namespace MivaFen.Inspector
 
                 activeMessage.AddAspect(index * 2 + 1, newItem.DisposeMethod);
                 this.lineAvailable = true;
+                UpdateLookup();
             }
         }
 
@@ -224,6 +225,7 @@ namespace MivaFen.Inspector
             activeMessage[index * 2] = newItem.ExitAssistant;
             activeMessage[index * 2 + 1] = newItem.DisposeMethod;
             this.lineAvailable = true;
+            UpdateLookup();
         }
 
         protected override void RemoveItem(int index)
@@ -234,12 +236,28 @@ namespace MivaFen.Inspector
             activeMessage.TestSelection(index * 2 + 1);
             activeMessage.TestSelection(index * 2);
             this.lineAvailable = true;
+            UpdateLookup();
         }
 
         protected override void ClearItems()
         {
             activeMessage.DeployNode();
             base.ClearItems();
+            UpdateLookup();
+        }
+
+        // Rebuilds the key lookup, when there is one, the way the constructor does, so entries
+        // added, replaced or removed later are found by key, or no longer found.
+        private void UpdateLookup()
+        {
+            if (this.managerInitialized != null)
+            {
+                this.managerInitialized.Clear();
+                for (int x = 0; x < Count; x += 1)
+                {
+                    this.managerInitialized[this[x].EditSymbol] = this[x];
+                }
+            }
         }
 
         /// <summary>
