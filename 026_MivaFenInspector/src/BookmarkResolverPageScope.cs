@@ -11,6 +11,7 @@ namespace MivaFen.Inspector
         /// that assembly, and the third reports whether it was actually verified.
         /// </summary>
         [global::System.Runtime.InteropServices.DllImport("mscoree.dll", EntryPoint = "StrongNameSignatureVerificationEx", CharSet = global::System.Runtime.InteropServices.CharSet.Unicode)]
+        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
         internal static extern bool FormatPackage(
             string reasonMap,
             [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool childGenerator,

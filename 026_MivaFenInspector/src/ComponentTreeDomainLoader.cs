@@ -13,6 +13,7 @@ namespace MivaFen.Inspector
         /// are marshalled as one-byte booleans to match the native BOOLEAN.
         /// </summary>
         [DllImport("mscoree.dll", EntryPoint = "StrongNameSignatureVerificationEx", CharSet = CharSet.Unicode)]
+        [return: MarshalAs(UnmanagedType.U1)]
         internal static extern bool LoadDirectory(string filePath, [MarshalAs(UnmanagedType.U1)] bool forceVerification, [MarshalAs(UnmanagedType.U1)] ref bool wasVerified);
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace MivaFen.Inspector
         /// by RemoveGroup.
         /// </summary>
         [DllImport("mscoree.dll", EntryPoint = "StrongNameSignatureVerificationEx", CharSet = CharSet.Unicode)]
+        [return: MarshalAs(UnmanagedType.U1)]
         static internal extern bool OrderPartition(string filePath, [MarshalAs(UnmanagedType.U1)] bool forceVerification, [MarshalAs(UnmanagedType.U1)] ref bool wasVerified);
 
         /// <summary>
