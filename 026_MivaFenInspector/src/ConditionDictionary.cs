@@ -597,7 +597,7 @@ namespace MivaFen.Inspector
 				}
 
 				// The add-on is drawn last, so it is measured against the final height.
-				UpdateSolution(height - (CopyMenu + IncreaseCommand) * scale, fontHeight);
+				UpdateSolution(height, fontHeight);
 			}
 		}
 
