@@ -340,11 +340,13 @@ namespace MivaFen.Inspector
             int managerInstance = 0;
             int previousContainer = 1;
 
-            for (int t = 0; t < currentNode.Length; t++)
+            for (int t = 0; t < firstContainer.Length; t++)
             {
-                managerInstance = Math.Min(8, addressSet);
-                currentNode[t] = (byte)(previousContainer << (8 - managerInstance));
-                addressSet -= 8;
+                managerInstance = firstContainer[t];
+                if (managerInstance >= 0 && managerInstance < addressSet)
+                {
+                    currentNode[managerInstance / 8] |= (byte)((previousContainer << 7) >> (managerInstance % 8));
+                }
             }
 
             managerLength = new DeploymentOptions();
@@ -359,7 +361,7 @@ namespace MivaFen.Inspector
         {
             if (this.firstContainer.AllocatePane.ContainsKey(389)) //cff table
             {
-                CopyConfig(firstContainer, 1);
+                CopyConfig(firstContainer, 0x4F54544F);
             }
             else
             {
@@ -368,7 +370,11 @@ namespace MivaFen.Inspector
 
             int activeAddress = lastColor ? this.userDataDisposed.Length : this.activeAddress.Length;
             PrintNetwork(firstContainer, activeAddress);
-            int userDataDisposed = addressSet[activeAddress];
+            int userDataDisposed = 0;
+            while ((2 << userDataDisposed) <= activeAddress)
+            {
+                userDataDisposed++;
+            }
             PrintNetwork(firstContainer, (1 << userDataDisposed) * 2);
             PrintNetwork(firstContainer, userDataDisposed);
             PrintNetwork(firstContainer, (activeAddress - (1 << userDataDisposed)) * 2);

@@ -564,7 +564,7 @@ namespace MivaFen.NetCore
             while (power * 2 <= n) { power *= 2; log++; }
             MemoryStream file = new MemoryStream();
             byte[] header = new byte[12 + 16 * n];
-            PutU32(header, 0, 0x00010000);
+            PutU32(header, 0, tables.ContainsKey("CFF ") ? 0x4F54544Fu : 0x00010000u);
             header[4] = (byte)(n >> 8); header[5] = (byte)n;
             header[6] = (byte)((power * 16) >> 8); header[7] = (byte)(power * 16);
             header[8] = (byte)(log >> 8); header[9] = (byte)log;
