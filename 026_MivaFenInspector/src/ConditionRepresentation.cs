@@ -160,7 +160,7 @@ namespace MivaFen.Inspector
     {
         private SolutionList lineAvailable;
         /// <summary>
-        /// Builds one model per store entry at the same index, resolving references through the
+        /// Builds one model per store entry in store order, resolving references through the
         /// store first; entries that resolve to neither are skipped.
         /// </summary>
         internal PartitionStream(SolutionList lineAvailable)
@@ -183,7 +183,7 @@ namespace MivaFen.Inspector
                     ResourceSerializer debugAgent = ResourceSerializer.CopyLine(controlMember);
                     // The base insert is called so that this initial load does not add the entry
                     // back to the store.
-                    base.InsertItem(dataProcessor, debugAgent);
+                    base.InsertItem(Count, debugAgent);
                 }
             }
         }
