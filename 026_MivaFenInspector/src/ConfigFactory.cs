@@ -60,8 +60,9 @@ namespace MivaFen.Inspector {
 		/// </summary>
 		internal void EditSymbol(ManualResetEventSlim lineAvailable) {
 			addressAvailable = lineAvailable;
-			if (childVariable != null) {
-				childVariable.ReplaceTextFile();
+			SelectionCollection currentRenderer = childVariable;
+			if (currentRenderer != null) {
+				currentRenderer.ReplaceTextFile();
 			}
 
 			activeManager = PaneManagerContextEditor.SaveLine(6088) != 0;
