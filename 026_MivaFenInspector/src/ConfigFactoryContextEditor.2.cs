@@ -17,8 +17,8 @@ namespace MivaFen.Inspector
             }
 
             // The layout is a 4-byte tag at the offset, a 4-byte field, 2 bytes of ku, 2 skipped
-            // bytes, then two single bytes. The last byte sits 13 bytes past the start, which is
-            // the size reported.
+            // bytes, then two single bytes. The last byte sits 13 bytes past the start, so the
+            // record is 14 bytes, which is the size reported.
             AddinTreeContextEditor.managerInitialized(lineAvailable, managerInitialized, 0x4A504D43, (uint)0x01000000);
             managerInitialized += 0x4;
 
@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
             managerInitialized += 0x2;
             lineAvailable[managerInitialized++] = (byte)kp.managerInitialized;
             lineAvailable[managerInitialized] = (byte)ks.dataHeader[(int)ku].firstPath;
-            lastPropStore = 0xD;
+            lastPropStore = 0xE;
 
             return PaneManagerContextEditor.SaveLine(2713013) != 0;
         }
@@ -643,9 +643,12 @@ namespace MivaFen.Inspector
 
                         // Before stopping, the block is recorded together with the 4 bytes counted
                         // for every earlier entry that had a zero value.
-                        kt.activeMessage(0x45,
-                            (uint)lineAvailable.logHeader() -
-                            messageCollection, messageCollection);
+                        if (kt != null)
+                        {
+                            kt.activeMessage(0x45,
+                                (uint)lineAvailable.logHeader() -
+                                messageCollection, messageCollection);
+                        }
                         break;
                     }
 
