@@ -106,8 +106,16 @@ namespace MivaFen.Inspector
 			// takes its slot.
 			PaneConverter item = Items[index];
 
+			SolutionList buffer = lineAvailable.DetachVector[SelectionLoader.currentGenerator] as SolutionList;
+			buffer.QuoteWindow(item.BatchBuildQueue);
+			item.BatchBuildQueue[SelectionLoader.urlSet] = null;
 			item.RegisterMenuItem = null;
 			base.SetItem(index, newItem);
+			if (buffer.AttachBitmap(newItem.BatchBuildQueue) == PaneManagerContextEditor.SaveLine(1637028))
+			{
+				buffer.ExtractOutline(newItem.BatchBuildQueue);
+				newItem.BatchBuildQueue[SelectionLoader.urlSet] = (OptionsConverter)lineAvailable.DetachVector;
+			}
 			newItem.RegisterMenuItem = lineAvailable;
 		}
 
@@ -136,6 +144,10 @@ namespace MivaFen.Inspector
 
 		protected override void ClearItems()
 		{
+			while (Count > 0)
+			{
+				RemoveItem(Count - 1);
+			}
 			base.ClearItems();
 
 		}
