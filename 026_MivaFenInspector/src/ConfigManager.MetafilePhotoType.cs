@@ -468,8 +468,8 @@ namespace MivaFen.Inspector
             int count = PaneManagerContextEditor.SaveLine(1802656);
             bool stop = PaneManagerContextEditor.SaveLine(1802660) != 0;
 
-            // The bound is checked only at the top of each pass. An escape pass can write up to
-            // three bytes, so the room left in buffer at that point must cover them.
+            // The bound is checked at the top of each pass. An escape pass can write up to three
+            // bytes, so each byte after the first is written only while buffer has room.
             while (count < buffer.Length)
             {
                 int value = this.stream.ReadByte();
@@ -561,8 +561,11 @@ namespace MivaFen.Inspector
                         {
                             buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802832);
                             count += PaneManagerContextEditor.SaveLine(1802828);
-                            buffer[count] = (byte)first;
-                            count += PaneManagerContextEditor.SaveLine(1802836);
+                            if (count < buffer.Length)
+                            {
+                                buffer[count] = (byte)first;
+                                count += PaneManagerContextEditor.SaveLine(1802836);
+                            }
                             stop = PaneManagerContextEditor.SaveLine(1802840) != 0;
                         }
                         else if (first >= PaneManagerContextEditor.SaveLine(1802772) &&
@@ -577,8 +580,11 @@ namespace MivaFen.Inspector
                             // cleared so that no second digit is read.
                             buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802848);
                             count += PaneManagerContextEditor.SaveLine(1802844);
-                            buffer[count] = (byte)first;
-                            count += PaneManagerContextEditor.SaveLine(1802852);
+                            if (count < buffer.Length)
+                            {
+                                buffer[count] = (byte)first;
+                                count += PaneManagerContextEditor.SaveLine(1802852);
+                            }
                             readSecond = PaneManagerContextEditor.SaveLine(1802856) != 0;
                         }
                     }
@@ -596,8 +602,11 @@ namespace MivaFen.Inspector
                     {
                         buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802848);
                         count += PaneManagerContextEditor.SaveLine(1802844);
-                        buffer[count] = (byte)first;
-                        count += PaneManagerContextEditor.SaveLine(1802852);
+                        if (count < buffer.Length)
+                        {
+                            buffer[count] = (byte)first;
+                            count += PaneManagerContextEditor.SaveLine(1802852);
+                        }
                         readSecond = PaneManagerContextEditor.SaveLine(1802856) != 0;
                     }
 
@@ -613,8 +622,11 @@ namespace MivaFen.Inspector
                             {
                                 buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802916);
                                 count += PaneManagerContextEditor.SaveLine(1802912);
-                                buffer[count] = (byte)first;
-                                count += PaneManagerContextEditor.SaveLine(1802920);
+                                if (count < buffer.Length)
+                                {
+                                    buffer[count] = (byte)first;
+                                    count += PaneManagerContextEditor.SaveLine(1802920);
+                                }
                                 stop = PaneManagerContextEditor.SaveLine(1802924) != 0;
                             }
                             else if (next >= PaneManagerContextEditor.SaveLine(1802868) &&
@@ -628,10 +640,16 @@ namespace MivaFen.Inspector
                                 // following bytes appear in the output as they are.
                                 buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802932);
                                 count += PaneManagerContextEditor.SaveLine(1802928);
-                                buffer[count] = (byte)first;
-                                count += PaneManagerContextEditor.SaveLine(1802936);
-                                buffer[count] = (byte)next;
-                                count += PaneManagerContextEditor.SaveLine(1802940);
+                                if (count < buffer.Length)
+                                {
+                                    buffer[count] = (byte)first;
+                                    count += PaneManagerContextEditor.SaveLine(1802936);
+                                }
+                                if (count < buffer.Length)
+                                {
+                                    buffer[count] = (byte)next;
+                                    count += PaneManagerContextEditor.SaveLine(1802940);
+                                }
                             }
                         }
                         else if (next >= PaneManagerContextEditor.SaveLine(1802876) &&
@@ -648,10 +666,16 @@ namespace MivaFen.Inspector
                         {
                             buffer[count] = (byte)PaneManagerContextEditor.SaveLine(1802932);
                             count += PaneManagerContextEditor.SaveLine(1802928);
-                            buffer[count] = (byte)first;
-                            count += PaneManagerContextEditor.SaveLine(1802936);
-                            buffer[count] = (byte)next;
-                            count += PaneManagerContextEditor.SaveLine(1802940);
+                            if (count < buffer.Length)
+                            {
+                                buffer[count] = (byte)first;
+                                count += PaneManagerContextEditor.SaveLine(1802936);
+                            }
+                            if (count < buffer.Length)
+                            {
+                                buffer[count] = (byte)next;
+                                count += PaneManagerContextEditor.SaveLine(1802940);
+                            }
                         }
                     }
 
