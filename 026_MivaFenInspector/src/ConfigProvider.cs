@@ -31,6 +31,9 @@ AddinHelper style = lineAvailable[SelectionLoader.timerHandle] as AddinHelper;
 if (style != null ? PaneManagerContextEditor.SaveLine(2646979) != 0 : lineAvailable[SelectionLoader.valuesSet] != null) {
 generatorInitialized = style != null ? new ResourceDictionary(style) : new ResourceDictionary();
 generatorInitialized.ReplaceComponent = this;
+} else {
+generatorInitialized = new ResourceDictionary();
+generatorInitialized.ReplaceComponent = this;
 }
 }
 
