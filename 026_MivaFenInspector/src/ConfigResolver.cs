@@ -692,7 +692,7 @@ namespace MivaFen.Inspector
                         {
                             long nPos = img.RemoveImage.Length - findBytes.Length;
 
-                            for (; nPos > 3; nPos -= 4L)
+                            for (; nPos > 3; nPos -= 1L)
                             {
                                 img.RemoveImage.Position = nPos;
                                 img.RemoveImage.Read(prevBytes, 0, prevBytes.Length);
@@ -700,7 +700,7 @@ namespace MivaFen.Inspector
                                 if (VectorAttribute.SaveLine(findBytes, 0, prevBytes, 0, findBytes.Length))
                                     break;
                             }
-                            if (3 <= nPos)
+                            if (3 < nPos)
                                 img.RemoveImage.SetLength(nPos);
                         }
                         else
@@ -1034,9 +1034,10 @@ namespace MivaFen.Inspector
 
                 if (bInRDuplicateModeButPartMode)
                 {
-                    long sessCtlStart = (root as AspectStack).DetachForm;
+                    AspectStack sessCtlPage = root as AspectStack;
                     root = BitmapDesigner.OrderPartition(root);
-                    (root as AspectStack).DetachForm = sessCtlStart;
+                    if (null != sessCtlPage && root is AspectStack)
+                        (root as AspectStack).DetachForm = sessCtlPage.DetachForm;
 
                     SaveEmulator(root, false, false);
 
@@ -1534,7 +1535,7 @@ namespace MivaFen.Inspector
         internal int ExitImage()
         {
             long curPos = stream.Seek(12L, SeekOrigin.Begin);
-            int bytesRead = stream.Read(buffer, 0, 8);
+            int bytesRead = stream.Read(buffer, 0, 4 + 12 + 8);
 
             byte[] bytes = new byte[] { 0, 0, 0, 5, (byte)'c', (byte)'M', (byte)'a', (byte)'P', (byte)'H', (byte)'e', (byte)'A',(byte)'d'};
             int index = VectorAttribute.NavigateXmlFile(buffer, 4, bytes);
@@ -1548,6 +1549,14 @@ namespace MivaFen.Inspector
 
         internal bool DeployNode(byte[] data, long pos, int headerOffset)
         {
+            return DeployNode(data, pos, headerOffset, new HashSet<long>());
+        }
+
+        private bool DeployNode(byte[] data, long pos, int headerOffset, HashSet<long> visited)
+        {
+            if (!visited.Add(pos))
+                return true;
+
             if (TestSelection(data, pos, headerOffset))
             {
                 AddinHelper trailer = trailers[trailers.Count - 1];
@@ -1555,7 +1564,7 @@ namespace MivaFen.Inspector
                 long streamOffset = (long)trailer.UnregisterWindow(IconConverterContextEditor.NavigateXmlFile(496327), 0);
                 if (0 < streamOffset)
                 {
-                    if (!DeployNode(data, streamOffset, headerOffset))
+                    if (!DeployNode(data, streamOffset, headerOffset, visited))
                         return false;
                 }
 
@@ -1565,7 +1574,7 @@ namespace MivaFen.Inspector
                     if (previousOffset == pos || previousOffset >= stream.Length)
                         return true;
 
-                    if (!DeployNode(data, previousOffset, headerOffset))
+                    if (!DeployNode(data, previousOffset, headerOffset, visited))
                         return false;
                 }
 

@@ -1505,13 +1505,23 @@ namespace MivaFen.NetCore
 
         internal bool ListCommand(byte[] tokenBuffer, long offset)
         {
+            return this.ListCommand(tokenBuffer, offset, new HashSet<long>());
+        }
+
+        private bool ListCommand(byte[] tokenBuffer, long offset, HashSet<long> visited)
+        {
+            if (!visited.Add(offset))
+            {
+                return false;
+            }
+
             if (this.ExitVector(tokenBuffer, offset))
             {
                 PdfCosStream trailerStream = this.trailers[this.trailers.Count - 1];
                 var xrefStm = (long)trailerStream.GetKeyValueAsNumber("/XRefStm", -1);
                 if (xrefStm > 0)
                 {
-                    if (!this.ListCommand(tokenBuffer, xrefStm))
+                    if (!this.ListCommand(tokenBuffer, xrefStm, visited))
                     {
                         return false;
                     }
@@ -1524,7 +1534,7 @@ namespace MivaFen.NetCore
                     {
                         return false;
                     }
-                    if (!this.ListCommand(tokenBuffer, prev))
+                    if (!this.ListCommand(tokenBuffer, prev, visited))
                     {
                         return false;
                     }
