@@ -113,7 +113,7 @@ namespace MivaFen.Inspector
             if ((stack != null) && (stack.Owner == null))
             {
                 QueueType queue = stack.Data as QueueType;
-                if (queue.RemoveAction == 0)
+                if ((queue != null) && (queue.RemoveAction == 0))
                 {
                     return;
                 }
@@ -185,7 +185,14 @@ namespace MivaFen.Inspector
                     // space before the dash. For example, "Obj - X" becomes "Obj". Indexed
                     // children are then named "Obj[0]", "Obj[1]" and so on.
                     int separatorIndex = name.IndexOf("-");
-                    name = name.Substring(0, separatorIndex - 1);
+                    if (separatorIndex > 0)
+                    {
+                        name = name.Substring(0, separatorIndex - 1);
+                    }
+                    else if (name.EndsWith("]") && (name.LastIndexOf("[") >= 0))
+                    {
+                        name = name.Substring(0, name.LastIndexOf("["));
+                    }
                     QueueOptions array = tag.Data as QueueOptions;
                     for (int j = 0; j < array.AttachAspect; j+=1)
                     {
