@@ -34,7 +34,7 @@ namespace MivaFen.Inspector
             internal const int nextWrapper = 26;
             internal const int managerEnabled = 27;
             internal const int idAvailable = 28;
-            internal const int rootWindow = 28;
+            internal const int rootWindow = 29;
         }
 
         internal class NetworkToken
