@@ -33,9 +33,9 @@ namespace MivaFen.Inspector
                         // The context wraps the stored dictionary itself, so its changes go
                         // straight to the shared store.
                         ConnectionContext connectionContext = new ConnectionContext(connectionDictionary);
-                        // Add goes through the overridden InsertItem below, which runs the
-                        // AttachBitmap check against the same stored list before inserting.
-                        Add(connectionContext);
+                        // The dictionary is already in the stored list, so only the collection is filled
+                        // here; the overridden InsertItem below is not used.
+                        base.InsertItem(Count, connectionContext);
                     }
                 }
             }

@@ -21,15 +21,15 @@ namespace MivaFen.Inspector
             {
                 // Get data instance
                 AddinHelper linkAddinHelper = lineAvailable[i] as AddinHelper;
-                // Entries that are not AddinHelper instances are skipped. Add then goes through
-                // InsertItem, which runs the AttachBitmap check before inserting.
+                // Entries that are not AddinHelper instances are skipped. The others are already
+                // in the list, so only the collection is filled; InsertItem is not used.
                 if (linkAddinHelper != null)
                 {
                     // Create new instance
                     NetworkConverter printableLink = new NetworkConverter(linkAddinHelper);
 
                     // Add new instance
-                    Add(printableLink);
+                    base.InsertItem(Count, printableLink);
                 }
             }
         }
