@@ -32,14 +32,14 @@ namespace MivaFen.Inspector
                     {
                         // The pixel data lives in unmanaged memory, so each row is copied into a
                         // managed array, masked, and then written back to the same address.
-                        Marshal.Copy(IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector), values, PaneManagerContextEditor.SaveLine(14228), drive.DetachVector);
+                        Marshal.Copy(IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector * sizeof(Int32)), values, PaneManagerContextEditor.SaveLine(14228), drive.DetachVector);
 
                         for (Int32 tag = PaneManagerContextEditor.SaveLine(14232); tag < drive.DetachVector; tag += PaneManagerContextEditor.SaveLine(14240))
                         {
                             values[tag] = values[tag] & PaneManagerContextEditor.SaveLine(14236);
                         }
 
-                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector), drive.DetachVector);
+                        Marshal.Copy(values, PaneManagerContextEditor.SaveLine(14244), IntPtr.Add(drive.QuoteComponent.AttachDrive, beta * drive.DetachVector * sizeof(Int32)), drive.DetachVector);
                     }
                 }
             }
