@@ -211,9 +211,16 @@ namespace MivaFen.Inspector
       {
         for (int index = PaneManagerContextEditor.SaveLine(1234707); index < this.managerInitialized; index += PaneManagerContextEditor.SaveLine(1234751))
         {
-          // The return value is not checked, so a short read leaves stale bytes in the rest of the
-          // row, and the whole buffer is still compressed.
+          // Reading repeats until the whole row is filled, and data that ends early raises an
+          // error.
           int num3 = this.lastPropStore.Read(buffer, PaneManagerContextEditor.SaveLine(1234711), buffer.Length - PaneManagerContextEditor.SaveLine(1234715));
+          while (num3 < buffer.Length - PaneManagerContextEditor.SaveLine(1234715))
+          {
+            int read = this.lastPropStore.Read(buffer, PaneManagerContextEditor.SaveLine(1234711) + num3, buffer.Length - PaneManagerContextEditor.SaveLine(1234715) - num3);
+            if (read <= 0)
+              throw new EndOfStreamException();
+            num3 += read;
+          }
           deflateStream.Write(buffer, PaneManagerContextEditor.SaveLine(1234719), buffer.Length);
           output.Write(deflateBuffer, PaneManagerContextEditor.SaveLine(1234723), (int) memoryStream.Position);
           num += memoryStream.Position;

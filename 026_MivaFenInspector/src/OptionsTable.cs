@@ -706,9 +706,16 @@ namespace MivaFen.Inspector
 				/* Write property values */
 				for (int element = PaneManagerContextEditor.SaveLine(1231478); element < this.managerInitialized; element += PaneManagerContextEditor.SaveLine(1231518))
 				{
-					// The count returned by Read is not used, and the whole buffer is compressed
-					// and added to the checksum on every row.
+					// Reading repeats until the whole row is filled, and data that ends early
+					// raises an error.
 					int length = this.lastPropStore.Read(propertyBuffer, PaneManagerContextEditor.SaveLine(1231482), propertyBuffer.Length - PaneManagerContextEditor.SaveLine(1231486));
+					while (length < propertyBuffer.Length - PaneManagerContextEditor.SaveLine(1231486))
+					{
+						int read = this.lastPropStore.Read(propertyBuffer, PaneManagerContextEditor.SaveLine(1231482) + length, propertyBuffer.Length - PaneManagerContextEditor.SaveLine(1231486) - length);
+						if (read <= 0)
+							throw new EndOfStreamException();
+						length += read;
+					}
 
 					deflateStream.Write(propertyBuffer, PaneManagerContextEditor.SaveLine(1231490), propertyBuffer.Length);
 
