@@ -70,6 +70,7 @@ namespace MivaFen.Inspector
                         lineSpacing = context.lineSpacing;
                         keepTogether = context.keepTogether;
                         marker = context.marker;
+                        direction = context.direction;
                         for (var i = 0; i < context.ReplaceTextFile.Count; i++)
                         {
                                 if (context.ReplaceTextFile[i] != null)
