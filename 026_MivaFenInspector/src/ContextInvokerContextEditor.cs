@@ -19,9 +19,8 @@ namespace MivaFen.Inspector
 			{
 				return (int)left.EditSymbol - (int)right.EditSymbol;
 			}
-			// When the left JoinEmulator is zero, the pair is treated as a tie whatever the right
-			// value holds.
-			if ((short)left.JoinEmulator != 0)
+			// When both JoinEmulator values are equal, the pair is treated as a tie.
+			if ((short)left.JoinEmulator != (short)right.JoinEmulator)
 			{
 				return (short)right.JoinEmulator - (short)left.JoinEmulator;
 			}
