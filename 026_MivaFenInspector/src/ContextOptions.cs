@@ -71,7 +71,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return this.logInitialized.ReplaceStream(lineAvailable);
+            return this.logInitialized != null && this.logInitialized.ReplaceStream(lineAvailable);
         }
 
         public override string ToString()

@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return coverage.ReplaceStream(lineAvailable);
+            return coverage != null && coverage.ReplaceStream(lineAvailable);
         }
     }
 }

@@ -398,7 +398,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return this.containerHeader.ReplaceStream(lineAvailable);
+            return this.containerHeader != null && this.containerHeader.ReplaceStream(lineAvailable);
         }
 
         public override string ToString()
@@ -568,7 +568,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return containerHeader.ReplaceStream(lineAvailable);
+            return containerHeader != null && containerHeader.ReplaceStream(lineAvailable);
         }
 
         public override string ToString()
@@ -712,7 +712,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return categoryHeader.ReplaceStream(lineAvailable);
+            return categoryHeader != null && categoryHeader.ReplaceStream(lineAvailable);
         }
 
         public override string ToString()
@@ -772,7 +772,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return logInitialized.ReplaceStream(lineAvailable);
+            return logInitialized != null && logInitialized.ReplaceStream(lineAvailable);
         }
 
         internal int ReducePage(int lineAvailable)
