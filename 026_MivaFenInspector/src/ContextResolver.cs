@@ -717,7 +717,7 @@ namespace MivaFen.Inspector
                 Int32 bindServerInfoElementResult;
                 // An attribute that is absent or fails to parse leaves the page index at the value
                 // the new token was created with.
-                if (firstContainer.Attributes.TryGetValue(activeAddress.GetName(ImageOptionsAspectDesigner.BuildDomain(15819)), out String defaultDatabaseElementValue))
+                if (firstContainer.Attributes.TryGetValue(activeAddress.GetName(ImageOptionsAspectDesigner.BuildDomain(663456)), out String defaultDatabaseElementValue))
                 {
                     Boolean defaultDatabaseElementResult = Int32.TryParse(defaultDatabaseElementValue, (NumberStyles)PaneScopeAspectDesigner.HideSolution(2648122), CultureInfo.InvariantCulture, out bindServerInfoElementResult);
                     mivaFenInspectorElement.EnablePage = bindServerInfoElementResult;
@@ -756,6 +756,12 @@ namespace MivaFen.Inspector
                     defaultProviderElementResult = Double.TryParse(defaultProviderElementValue, (NumberStyles)PaneScopeAspectDesigner.HideSolution(2648146), CultureInfo.InvariantCulture, out heightElementResult);
                     mivaFenInspectorElement.SplitBookmark = heightElementResult;
                 }
+                if (firstContainer.Attributes.TryGetValue(activeAddress.GetName(ImageOptionsAspectDesigner.BuildDomain(663481)), out defaultProviderElementValue))
+                {
+                    Double zoomElementResult;
+                    defaultProviderElementResult = Double.TryParse(defaultProviderElementValue, (NumberStyles)PaneScopeAspectDesigner.HideSolution(2648146), CultureInfo.InvariantCulture, out zoomElementResult);
+                    mivaFenInspectorElement.BuildFile = zoomElementResult;
+                }
 
                 actionElement = mivaFenInspectorElement.Join;
             }
@@ -782,8 +788,11 @@ namespace MivaFen.Inspector
 					if (usedUseOptionGetOrDefaultElement.ChildNodes.Count > PaneScopeAspectDesigner.HideSolution(2648158))
 					{
 						XmlNode usedOptionGetOrDefaultElement = usedUseOptionGetOrDefaultElement.ChildNodes[PaneScopeAspectDesigner.HideSolution(2648162)];
-						WindowLoader renderServerOptionGetOrDefaultElement = this.SearchDisk(usedOptionGetOrDefaultElement, activeAddress);
-						outlineProviderElement.DetachControl[SolutionEventArgs.nextLine] = renderServerOptionGetOrDefaultElement;
+						if (usedOptionGetOrDefaultElement.ChildNodes.Count > PaneScopeAspectDesigner.HideSolution(2648158))
+						{
+							WindowLoader renderServerOptionGetOrDefaultElement = this.SearchDisk(usedOptionGetOrDefaultElement.ChildNodes[PaneScopeAspectDesigner.HideSolution(2648162)], activeAddress);
+							outlineProviderElement.DetachControl[SolutionEventArgs.nextLine] = renderServerOptionGetOrDefaultElement;
+						}
 					}
 				}
 				else if (usedUseOptionGetOrDefaultElementName == ImageOptionsAspectDesigner.BuildDomain(663536))
@@ -795,9 +804,10 @@ namespace MivaFen.Inspector
 
 					for (Int32 networkOptionGetOrDefaultElement = PaneScopeAspectDesigner.HideSolution(2648166); networkOptionGetOrDefaultElement < usedUseOptionGetOrDefaultElement.ChildNodes.Count; networkOptionGetOrDefaultElement += PaneScopeAspectDesigner.HideSolution(2648170))
 					{
-						if (usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].Name.Value == ImageOptionsAspectDesigner.BuildDomain(663411))
+						if (usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].Name.Value == ImageOptionsAspectDesigner.BuildDomain(663411)
+							&& usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].ChildNodes.Count > PaneScopeAspectDesigner.HideSolution(2648158))
 						{
-							WindowLoader networkOptionGetOrDefaultResult = this.SearchDisk(usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement], activeAddress);
+							WindowLoader networkOptionGetOrDefaultResult = this.SearchDisk(usedUseOptionGetOrDefaultElement.ChildNodes[networkOptionGetOrDefaultElement].ChildNodes[PaneScopeAspectDesigner.HideSolution(2648162)], activeAddress);
 							outlineProviderElement.DetachControl[SolutionEventArgs.nextLine] = networkOptionGetOrDefaultResult;
 						}
 
