@@ -482,9 +482,9 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                // A short read is taken as the end of the stream. An exactly full read goes round
-                // again, and the next read returns zero.
-                if (readSize < inputBuffer.Length)
+                // Only a read of zero bytes is taken as the end of the stream. A short or full
+                // read goes round again.
+                if (readSize <= 0)
                 {
                     break;
                 }
@@ -539,7 +539,7 @@ namespace MivaFen.Inspector
                         }
                     }
 
-                    if (readSize < inputBuffer.Length)
+                    if (readSize <= 0)
                     {
                         break;
                     }
