@@ -932,9 +932,9 @@ namespace MivaFen.Inspector
 
             switch (GenerateImage)
             {
-                case 254:
                 case 100:
-                case 2540:
+                case 254 + 100:
+                case 2540 + 100:
                     p = new QueueOptions(new double[] { (double)PageOrientation.Portrait, 595, DeleteXmlFile.ToggleResource });
                     break;
                 case 2:
@@ -1220,6 +1220,7 @@ namespace MivaFen.Inspector
                     pdInfo.ReduceAspect = u;
                     m = double.TryParse(comps[3], NumberStyles.Float, CultureInfo.InvariantCulture, out l);
                     pdInfo.SplitBookmark = l;
+                    DeleteXmlFile = pdInfo;
 
                     // The page settings are cleared so they are rebuilt from the rectangle later.
                     setInfo = null;
