@@ -347,8 +347,8 @@ namespace MivaFen.Inspector
 								{
 									values1[j] = data1[i * width1 + j] / 255.0;
 								}
-								// The write offset steps by the input width, not by width2.
-								displayHeader.CopyMethod(values1, 0, upperDrive, i * width1);
+								// The write offset steps by the output width, width2.
+								displayHeader.CopyMethod(values1, 0, upperDrive, i * width2);
 							}
 						}
 						break;
