@@ -150,7 +150,8 @@ namespace MivaFen.Inspector {
     }
 
     /// <summary>
-    /// Keeps the collection and the underlying SolutionList in step on insert, remove and clear.
+    /// Keeps the collection and the underlying SolutionList in step on insert, replace, remove
+    /// and clear.
     /// </summary>
     public class DeviceOptions : System.Collections.ObjectModel.Collection<DatabaseDictionary> {
         private SolutionList lineAvailable;
@@ -188,11 +189,17 @@ namespace MivaFen.Inspector {
         }
 
         /// <summary>
-        /// Replacing an item changes only the collection. The array keeps the dictionary it already
-        /// had.
+        /// The old dictionary is replaced in the array at its own position, or the new one added
+        /// when the old one is not there.
         /// </summary>
         protected override void SetItem(int index, DatabaseDictionary viewport) {
+            int arrayIndex = this.lineAvailable.AttachBitmap(base[index].NavigateXmlFile);
             base.SetItem(index, viewport);
+            if (arrayIndex == -1) {
+                this.lineAvailable.ExtractOutline(viewport.NavigateXmlFile);
+            } else {
+                this.lineAvailable[arrayIndex] = viewport.NavigateXmlFile;
+            }
         }
 
         protected override void RemoveItem(int index) {

@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
                 {
                     IconLoader newContentStreamObject = new IconLoader(dictionary);
 
-                    base.InsertItem(i, newContentStreamObject);
+                    base.InsertItem(this.Count, newContentStreamObject);
                 }
             }
         }
@@ -51,12 +51,23 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Only the list is changed here; the PDF array keeps the old item.
+        /// The old item is replaced in both the list and the PDF array.
         /// </summary>
         protected override void SetItem(int index, IconLoader viewport)
         {
+            int arrayIndex = this.firstContainer.SortConfig(base[index].BuildDomain);
+
             // Call base.SetItem
             base.SetItem(index, viewport);
+
+            if (arrayIndex == -1)
+            {
+                this.firstContainer.DisposeOutline(viewport.BuildDomain);
+            }
+            else
+            {
+                this.firstContainer[arrayIndex] = viewport.BuildDomain;
+            }
         }
 
         protected override void RemoveItem(int index)

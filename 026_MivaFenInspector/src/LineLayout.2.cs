@@ -61,12 +61,16 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The replaced entry is not mirrored into the backing list, so after SetItem the two lists
-		/// no longer hold the same entries.
+		/// The replaced entry is also replaced in the backing list, at its own position.
 		/// </summary>
 		protected override void SetItem(int index, LineLayout action)
 		{
+			int position = lineAvailable.AttachBitmap(this[index].ExitAssistant);
 			base.SetItem(index, action);
+			if(position != -1)
+			{
+				lineAvailable[position] = action.ExitAssistant;
+			}
 		}
 
 		protected override void RemoveItem(int index)

@@ -652,9 +652,17 @@ namespace MivaFen.Inspector
         /// <param name="viewport">The replacement object. The value can be null for reference types.</param>
         protected override void SetItem(int index, StreamSettings viewport)
         {
-            // Only the wrapper collection changes here; the underlying list keeps the old
-            // dictionary at this index.
+            // The old dictionary is replaced in the list at its own position.
+            int listIndex = rootArea.AttachBitmap(base[index].ReplaceComponent);
             base.SetItem(index, viewport);
+            if (listIndex == -1)
+            {
+                rootArea.ExtractOutline(viewport.ReplaceComponent);
+            }
+            else
+            {
+                rootArea[listIndex] = viewport.ReplaceComponent;
+            }
         }
 
         /// <summary>
