@@ -85,13 +85,13 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// A value that is empty or only whitespace keeps the dialog open. Otherwise DialogResult
+		/// An editable value that is empty or only whitespace keeps the dialog open. Otherwise DialogResult
 		/// OK closes the modal dialog.
 		/// </summary>
 		private
 		void CleanComponent(object sender, System.EventArgs e)
 		{
-			if (_ValueEdit.Text.Trim() == "")
+			if (Fmt != 'n' && _ValueEdit.Text.Trim() == "")
 			{
 				DialogResult drixResult = DevExpress.XtraEditors.XtraMessageBox.Show(IconConverterContextEditor.NavigateXmlFile(706155), IconConverterContextEditor.NavigateXmlFile(684979), MessageBoxButtons.OK);
 			}
