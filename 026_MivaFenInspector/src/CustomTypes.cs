@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
 		public override void AddAssembly(double[] lineAvailable, int managerInitialized, byte[] activeMessage, int lastPropStore, int childVariable)
 		{
 			// Each component is capped from above before being scaled, so too large an input
-			// cannot wrap around in the byte cast; there is no lower cap.
+			// cannot wrap around in the byte cast; a scaled value below zero is raised to zero.
 			if (lineAvailable[managerInitialized] > PaneManagerContextEditor.AttachDrive(1345094))
 				lineAvailable[managerInitialized] = PaneManagerContextEditor.AttachDrive(1345102);
 			if (lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(1345110)] > PaneManagerContextEditor.AttachDrive(1345114))
@@ -65,9 +65,9 @@ namespace MivaFen.Inspector
 
 			// Each byte is the component times a scale plus an offset, truncated by the byte cast
 			// rather than rounded.
-			activeMessage[lastPropStore] = (byte)(lineAvailable[managerInitialized] * PaneManagerContextEditor.AttachDrive(1345158) + PaneManagerContextEditor.AttachDrive(1345166));
-			activeMessage[lastPropStore + PaneManagerContextEditor.SaveLine(1345174)] = (byte)(lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(1345178)] * PaneManagerContextEditor.AttachDrive(1345182) + PaneManagerContextEditor.AttachDrive(1345190));
-			activeMessage[lastPropStore + PaneManagerContextEditor.SaveLine(1345198)] = (byte)(lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(1345202)] * PaneManagerContextEditor.AttachDrive(1345206) + PaneManagerContextEditor.AttachDrive(1345214));
+			activeMessage[lastPropStore] = (byte)Math.Max(0.0, lineAvailable[managerInitialized] * PaneManagerContextEditor.AttachDrive(1345158) + PaneManagerContextEditor.AttachDrive(1345166));
+			activeMessage[lastPropStore + PaneManagerContextEditor.SaveLine(1345174)] = (byte)Math.Max(0.0, lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(1345178)] * PaneManagerContextEditor.AttachDrive(1345182) + PaneManagerContextEditor.AttachDrive(1345190));
+			activeMessage[lastPropStore + PaneManagerContextEditor.SaveLine(1345198)] = (byte)Math.Max(0.0, lineAvailable[managerInitialized + PaneManagerContextEditor.SaveLine(1345202)] * PaneManagerContextEditor.AttachDrive(1345206) + PaneManagerContextEditor.AttachDrive(1345214));
 		}
 
 		/// <summary>

@@ -94,8 +94,8 @@ namespace MivaFen.Graphics
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset)
 		{
-			// Values above 1 are clamped in place, so the caller's array is modified. Values below
-			// 0 are not clamped here.
+			// Values above 1 are clamped in place, so the caller's array is modified. A scaled value
+			// below 0 is raised to 0.
 			if (color[colorOffset] > 1)
 			{
 				color[colorOffset] = 1;
@@ -110,9 +110,9 @@ namespace MivaFen.Graphics
 			}
 			// Rounds to the nearest byte by adding 0.5 before truncating, e.g. 0.5 * 255 + 0.5 =
 			// 128.0 gives 128, and 1.0 gives 255.5, which becomes 255.
-			rgb[rgbOffset] = (byte)(color[colorOffset] * 255 + 0.5);
-			rgb[rgbOffset + 1] = (byte)(color[colorOffset + 1] * 255 + 0.5);
-			rgb[rgbOffset + 2] = (byte)(color[colorOffset + 2] * 255 + 0.5);
+			rgb[rgbOffset] = (byte)System.Math.Max(0.0, color[colorOffset] * 255 + 0.5);
+			rgb[rgbOffset + 1] = (byte)System.Math.Max(0.0, color[colorOffset + 1] * 255 + 0.5);
+			rgb[rgbOffset + 2] = (byte)System.Math.Max(0.0, color[colorOffset + 2] * 255 + 0.5);
 		}
 
 		internal override void DetachCommand(double[] color, int colorOffset, double[] result, int resultOffset)
