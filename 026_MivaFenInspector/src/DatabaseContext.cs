@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
 
             if (!strict
                     ? PaneManagerContextEditor.SaveLine(1466762) != 0
-                    : (first == PaneManagerContextEditor.SaveLine(1466754) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1466758))
+                    : (firstValue == PaneManagerContextEditor.SaveLine(1466754) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1466758))
             {
                 NavigateXmlFile(settings, first, firstValue);
 
