@@ -854,14 +854,14 @@ namespace MivaFen.Inspector
       double beta = decisionListener.ToggleResource();
 
       visual.QuoteView(tempX, PaneScopeAspectDesigner.ReduceAspect(82180), tempY, firstX, firstY, PaneScopeAspectDesigner.ReduceAspect(82188));
-      visual.QuoteView(secondX, PaneScopeAspectDesigner.ReduceAspect(82196), secondY, PaneScopeAspectDesigner.ReduceAspect(82204), beta, PaneScopeAspectDesigner.ReduceAspect(82212));
+      visual.QuoteView(secondX, PaneScopeAspectDesigner.ReduceAspect(82196), secondY, -firstX, beta, PaneScopeAspectDesigner.ReduceAspect(82212));
 
       decisionListener.ReplaceConnection();
     }
 
     /// <summary>
     /// The larger absolute sum of x or y offsets decides which coordinate of the last point takes
-    /// the popped value; the other keeps its fixed value.
+    /// the popped value; the other returns to the start.
     /// </summary>
     void ClearDomain(PackageAttribute decisionListener, AssistantSettings visual)
     {
@@ -884,8 +884,8 @@ namespace MivaFen.Inspector
 
       double bia = decisionListener.ToggleResource();
 
-      double bit = PaneScopeAspectDesigner.ReduceAspect(82220);
-      double bib = PaneScopeAspectDesigner.ReduceAspect(82228);
+      double bit = -d1ix;
+      double bib = -d1iy;
 
       if (Math.Abs(d1ix) > Math.Abs(d1iy))
       {
@@ -916,7 +916,7 @@ namespace MivaFen.Inspector
       double fourthX = decisionListener.ToggleResource();
 
       visual.QuoteView(tempX, tempY, firstX, firstY, secondX, PaneScopeAspectDesigner.ReduceAspect(82236));
-      visual.QuoteView(secondY, PaneScopeAspectDesigner.ReduceAspect(82244), thirdX, thirdY, fourthX, PaneScopeAspectDesigner.ReduceAspect(82252));
+      visual.QuoteView(secondY, PaneScopeAspectDesigner.ReduceAspect(82244), thirdX, thirdY, fourthX, -(tempY + firstY + thirdY));
 
       decisionListener.ReplaceConnection();
     }
