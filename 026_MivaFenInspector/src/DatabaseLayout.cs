@@ -334,7 +334,7 @@ namespace MivaFen.Inspector
                 if (string.CompareOrdinal(managerInitialized, sToolRole) < PaneManagerContextEditor.SaveLine(2628509))
                 {
                     // Создать страницы между начальной и конечной страницами включительно.
-                    (segmentProperty[PaneManagerContextEditor.SaveLine(2628513)] as BuilderResolver).AddMethod = managerInitialized;
+                    segmentProperty[PaneManagerContextEditor.SaveLine(2628513)] = new BuilderResolver(managerInitialized);
                     // The flag marks the range list as changed when a bound moves.
                     segmentProperty.FreeActivator = PaneManagerContextEditor.SaveLine(2628517) != 0;
                 }
@@ -342,7 +342,7 @@ namespace MivaFen.Inspector
                 if (string.CompareOrdinal(managerInitialized, tsTerminal) > PaneManagerContextEditor.SaveLine(2628521))
                 {
                     // Создать страницы между начальной и конечной страницами включительно.
-                    (segmentProperty[PaneManagerContextEditor.SaveLine(2628525)] as BuilderResolver).AddMethod = managerInitialized;
+                    segmentProperty[PaneManagerContextEditor.SaveLine(2628525)] = new BuilderResolver(managerInitialized);
                     segmentProperty.FreeActivator = PaneManagerContextEditor.SaveLine(2628529) != 0;
                 }
             }
