@@ -30,10 +30,10 @@ namespace MivaFen.Inspector
                     if (firstContainer[o] >= 192 && firstContainer[o] <= 223)
                     {
                         // A lead byte 192 to 223 is combined only with a following byte of 128 to
-                        // 191; for C3 A9 the output is 128 + 64 + 41 = 233.
+                        // 191; for C3 A9 the output is 3 * 64 + 41 = 233.
                         if ((o + 1 < firstContainer.Length) && firstContainer[o + 1] >= 128 && firstContainer[o + 1] <= 191)
                         {
-                            byte y = (byte)(128 + ((firstContainer[o] - 192) * 64 + (firstContainer[o + 1] - 128)));
+                            byte y = (byte)((firstContainer[o] - 192) * 64 + (firstContainer[o + 1] - 128));
                             e.WriteByte(y);
                             o++;
                             x = true;
