@@ -103,11 +103,11 @@ namespace MivaFen.Inspector
         private void NavigateDevice(int firstContainer, int activeAddress)
         {
             // Grows the value store when the front gap, the live values and the requested count
-            // together would pass the array end; the new size adds a fixed amount to the old
-            // length.
+            // together would pass the array end; the new size adds a fixed amount, or the
+            // requested count when that is larger, to the old length.
             if (managerLength + valuesPosition + firstContainer > lastColor.Length)
             {
-                double[] grownValues = new double[lastColor.Length + PaneScopeAspectDesigner.HideSolution(44164)];
+                double[] grownValues = new double[lastColor.Length + Math.Max(PaneScopeAspectDesigner.HideSolution(44164), firstContainer)];
                 // The live values start at managerLength, so the copy begins there and moves only
                 // valuesPosition values, leaving any unused space behind.
                 Buffer.BlockCopy(lastColor, managerLength * PaneScopeAspectDesigner.HideSolution(44168), grownValues, PaneScopeAspectDesigner.HideSolution(44172), valuesPosition * PaneScopeAspectDesigner.HideSolution(44176));
@@ -118,7 +118,7 @@ namespace MivaFen.Inspector
             // offset and lockAvailable as their count.
             if (handler + lockAvailable + activeAddress > userDataID.Length)
             {
-                byte[] grownCodes = new byte[userDataID.Length + PaneScopeAspectDesigner.HideSolution(44184)];
+                byte[] grownCodes = new byte[userDataID.Length + Math.Max(PaneScopeAspectDesigner.HideSolution(44184), activeAddress)];
                 Buffer.BlockCopy(userDataID, handler, grownCodes, PaneScopeAspectDesigner.HideSolution(44188), lockAvailable);
                 userDataID = grownCodes;
                 handler = PaneScopeAspectDesigner.HideSolution(44192);
@@ -485,10 +485,12 @@ namespace MivaFen.Inspector
             double[] joinedValues = new double[lastColor.Length + firstContainer.JoinFile];
             Buffer.BlockCopy(lastColor, PaneScopeAspectDesigner.HideSolution(44720), joinedValues, PaneScopeAspectDesigner.HideSolution(44724), lastColor.Length * PaneScopeAspectDesigner.HideSolution(44728));
             Buffer.BlockCopy(firstContainer.ListConfig, firstContainer.UpdateIcon * PaneScopeAspectDesigner.HideSolution(44732), joinedValues, lastColor.Length * PaneScopeAspectDesigner.HideSolution(44736), firstContainer.JoinFile * PaneScopeAspectDesigner.HideSolution(44740));
+            valuesPosition = lastColor.Length + firstContainer.JoinFile - managerLength;
             lastColor = joinedValues;
             byte[] joinedCodes = new byte[userDataID.Length + firstContainer.NavigateIcon.Length];
             Buffer.BlockCopy(userDataID, PaneScopeAspectDesigner.HideSolution(44744), joinedCodes, PaneScopeAspectDesigner.HideSolution(44748), userDataID.Length);
             Buffer.BlockCopy(firstContainer.NavigateIcon, firstContainer.CheckTeltanex, joinedCodes, userDataID.Length, firstContainer.EditStub);
+            lockAvailable = userDataID.Length + firstContainer.EditStub - handler;
             userDataID = joinedCodes;
         }
 
