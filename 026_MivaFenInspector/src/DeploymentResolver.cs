@@ -341,7 +341,7 @@ namespace MivaFen.Inspector
 			this.DisableStore(left, top, cellWidth, cellHeight * totalCellsCount, DeploymentResolver.reasonPosition, this.cancelSet);
 
 			// create cell for the right-top corner
-			this.DisableStore(left + 8 * (itemCellsCount + 2) * cellWidth, top, cellWidth, cellHeight * totalCellsCount, DeploymentResolver.nameCount, this.cancelSet);
+			this.DisableStore(left + 8 * (itemCellsCount + 3) * cellWidth, top, cellWidth, cellHeight * totalCellsCount, DeploymentResolver.nameCount, this.cancelSet);
 
 			// create row cells and layout items on appropriate places
 			for (int row = 0; row < totalCellsCount; row++)
