@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
                 {
                     ImageType newResource = new ImageType(dictionary);
 
-                    base.InsertItem(i, newResource);
+                    base.InsertItem(this.Count, newResource);
                 }
             }
         }
@@ -48,8 +48,20 @@ namespace MivaFen.Inspector
 
         protected override void SetItem(int index, ImageType viewport)
         {
+            int arrayIndex = this.firstContainer.SortConfig(this[index].Publish);
+
             // Call base.SetItem
             base.SetItem(index, viewport);
+
+            // The old item is replaced in the PDF array at its own position, or the new one added.
+            if (arrayIndex == -1)
+            {
+                this.firstContainer.DisposeOutline(viewport.Publish);
+            }
+            else
+            {
+                this.firstContainer[arrayIndex] = viewport.Publish;
+            }
         }
 
         protected override void RemoveItem(int index)

@@ -61,15 +61,20 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// The replaced entry is also replaced in the backing list, at its own position.
+		/// The replaced entry is replaced in the backing list at its own position, or the new one
+		/// added when the old one is not there.
 		/// </summary>
 		protected override void SetItem(int index, LineLayout action)
 		{
-			int position = lineAvailable.AttachBitmap(this[index].ExitAssistant);
+			int arrayIndex = lineAvailable.AttachBitmap(this[index].ExitAssistant);
 			base.SetItem(index, action);
-			if(position != -1)
+			if(arrayIndex == -1)
 			{
-				lineAvailable[position] = action.ExitAssistant;
+				lineAvailable.ExtractOutline(action.ExitAssistant);
+			}
+			else
+			{
+				lineAvailable[arrayIndex] = action.ExitAssistant;
 			}
 		}
 
