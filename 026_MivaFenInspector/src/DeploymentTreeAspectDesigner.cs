@@ -279,6 +279,8 @@ namespace MivaFen.Inspector {
             while (bitsRead == 0 || bitsRead - bitOffset < count)
             {
                 stream.Read(buffer, 0, 1);
+                if (bitsRead == 0)
+                    buffer[0] &= (byte)(0xFF >> bitOffset);
                 value = FormConverterAspectDesigner.DetachControl(value, 8);
                 value = FormConverterAspectDesigner.ReduceAspect(value, FormConverterAspectDesigner.Publish(buffer[0]));
                 bitsRead += 8;
@@ -361,8 +363,8 @@ namespace MivaFen.Inspector {
                 stream.Seek(-1L, SeekOrigin.Current);
                 int shift = (8 - bitOffset - 1) % BitsPerByte;
                 var mask = (byte)(bit << (shift & 7));
-                // The bit is ORed in: writing 0 over an existing 1 leaves the 1.
-                buffer[0] |= mask;
+                // The old bit is cleared, then the new one is ORed in.
+                buffer[0] = (byte)((buffer[0] & ~(1 << (shift & 7))) | mask);
                 stream.Write(buffer, 0, 1);
                 stream.Seek(-1L, SeekOrigin.Current);
             }
