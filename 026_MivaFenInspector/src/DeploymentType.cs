@@ -154,13 +154,13 @@ namespace MivaFen.Inspector
 
                 case System.Drawing.Drawing2D.DashStyle.DashDot:
                     {
-                        spaces = new double[] { firstContainer.Width * 1, firstContainer.Width, firstContainer.Width, firstContainer.Width };
+                        spaces = new double[] { firstContainer.Width * 3, firstContainer.Width, firstContainer.Width, firstContainer.Width };
                         break;
                     }
 
                 case System.Drawing.Drawing2D.DashStyle.DashDotDot:
                     {
-                        spaces = new double[] { firstContainer.Width * 1, firstContainer.Width, firstContainer.Width, firstContainer.Width, firstContainer.Width, firstContainer.Width };
+                        spaces = new double[] { firstContainer.Width * 3, firstContainer.Width, firstContainer.Width, firstContainer.Width, firstContainer.Width, firstContainer.Width };
                         break;
                     }
 
