@@ -62,7 +62,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return logInitialized.ReplaceStream(lineAvailable);
+            return logInitialized != null && logInitialized.ReplaceStream(lineAvailable);
         }
 
         internal override ushort[] RebuildTreeNode(params ushort[] lineAvailable)

@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
 
         internal override bool ReplaceStream(int lineAvailable)
         {
-            return logInitialized.ReplaceStream(lineAvailable);
+            return logInitialized != null && logInitialized.ReplaceStream(lineAvailable);
         }
 
         internal override ushort[] RebuildTreeNode(params ushort[] lineAvailable)
@@ -94,6 +94,9 @@ namespace MivaFen.Inspector
                         {
                             int[] records = rule.RebuildDirectory;
 
+                            var glyphs = new ushort[l - i];
+                            System.Array.Copy(lineAvailable, i, glyphs, 0, glyphs.Length);
+
                             for (k = 0; k < records.Length; k += PaneManagerContextEditor.SaveLine(1630127))
                             {
                                 int position = records[k];
@@ -102,8 +105,10 @@ namespace MivaFen.Inspector
                                 int glyph = position == 0 ? lineAvailable[i] : rule.ConnectMenuItem[position - PaneManagerContextEditor.SaveLine(1630123)];
                                 glyph = (ushort)((FormatPlugin.LoadContext.InsertCondition[lookupIndex] as SymbolScope).NavigateGroup(glyph));
 
-                                result.Add((ushort)glyph);
+                                glyphs[position] = (ushort)glyph;
                             }
+
+                            result.AddRange(glyphs);
 
                             matched = true;
 

@@ -224,7 +224,7 @@ namespace MivaFen.Inspector
         /// <returns>True / false.</returns>
         internal override bool ReplaceStream(int index)
         {
-            return logInitialized.ReplaceStream(index);
+            return logInitialized != null && logInitialized.ReplaceStream(index);
         }
         
         /// <summary>
