@@ -47,9 +47,8 @@ namespace MivaFen.Inspector
             {
                 double priorWidth = lineAvailable[0];
 
-                // The text and the offsets share one index, and only every second position is
-                // visited.
-                for (int index = 0; index < this.managerInitialized.Length; index += 2)
+                // The text and the offsets share one index, and every position is visited.
+                for (int index = 0; index < this.managerInitialized.Length; index++)
                 {
                     // The glyph metric is scaled by SaveEmulator and divided by 32. For example,
                     // 12 * 64 / 32 gives an advance of 24.
