@@ -233,6 +233,7 @@ namespace MivaFen.Inspector
 
             // DetachPartition is published before the status loop, because DisableServer and
             // IncreaseDeployment may read it.
+            var existingPartition = logFile.DetachPartition;
             logFile.DetachPartition = logType;
 
             i = ConfigSetDomainLoader.ReplaceFile(74397);
@@ -374,9 +375,9 @@ namespace MivaFen.Inspector
                 // shared default table.
                 if (statusIndex[i] == 0 ? ConfigSetDomainLoader.ReplaceFile(74557) != 0 : logType[i] == null)
                 {
-                    if (logFile.DetachPartition != null ? logFile.DetachPartition[i] != null : ConfigSetDomainLoader.ReplaceFile(74561) != 0)
+                    if (existingPartition != null ? existingPartition[i] != null : ConfigSetDomainLoader.ReplaceFile(74561) != 0)
                     {
-                        logType[i] = logFile.DetachPartition[i];
+                        logType[i] = existingPartition[i];
                     }
                     else
                     {
