@@ -43,7 +43,7 @@ namespace MivaFen.Inspector
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public double categorySet;
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
-        public DialogOptions nextWrapper;
+        public volatile DialogOptions nextWrapper;
 
         /// <summary>
         /// New records start with the flags and edges from SaveLine and AttachDrive. Every other
