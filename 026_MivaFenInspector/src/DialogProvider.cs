@@ -1479,9 +1479,12 @@ namespace MivaFen.Inspector
 
         private WindowType DeployNode(DeviceStream activeMessage)
         {
-            // As in AddAspect, the width comes only from the last entry. This version does not
-            // store its own position in that slot first.
+            // The width comes from the largest entry. This version does not store its own
+            // position in the last slot first.
             var maxValue = activeMessage.EditSymbol[activeMessage.EditSymbol.Length - PaneManagerContextEditor.SaveLine(1668769)];
+            foreach (var entry in activeMessage.EditSymbol)
+                if (entry > maxValue)
+                    maxValue = entry;
             var hSize = PaneManagerContextEditor.SaveLine(1668773);
             while (maxValue > PaneManagerContextEditor.SaveLine(1668785))
             {

@@ -1556,9 +1556,11 @@ namespace MivaFen.Core
 
         private PdfCosStream CreateIncrementalXrefStream(ViewTree writer)
         {
-            // The width is taken from the second-to-last slot, on the assumption that it holds the
-            // largest offset in this update. A value of 0 there gives width 0.
+            // The width is taken from the largest offset in this update.
             var maxOffset = writer.UpdateFile[writer.UpdateFile.Length - 2];
+            foreach (var entry in writer.UpdateFile)
+                if (entry > maxOffset)
+                    maxOffset = entry;
             var totalWidth = 0;
 
             for (; maxOffset > 0; maxOffset >>= 8)
