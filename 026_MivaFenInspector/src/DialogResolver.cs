@@ -155,7 +155,7 @@ namespace MivaFen.Inspector
         {
             // Rounds to the nearest level and clamps to 0..255 so the table index stays in range,
             // e.g. 0.5 gives 128 and 1.2 clamps to 255.
-            int quantLevel = (int) (source[0] * 255.0 + 0.5);
+            int quantLevel = (int) (source[sourcePos] * 255.0 + 0.5);
 
             if (quantLevel > 255)
             {
@@ -176,7 +176,7 @@ namespace MivaFen.Inspector
 
         internal override void NavigateDevice(double[] source, int sourcePos, double[] target, int targetPos)
         {
-            int tableIndex = (int) (source[0] * 255.0 + 0.5);
+            int tableIndex = (int) (source[sourcePos] * 255.0 + 0.5);
 
             if (tableIndex > 255)
             {
