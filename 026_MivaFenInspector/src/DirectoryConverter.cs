@@ -179,8 +179,8 @@ namespace MivaFen.Inspector
             return false;
         }
         /// <summary>
-        /// Returns true when no link was found: a missing entry or a DetachAssistant of 0 gives
-        /// addressSet 0 and queryHeader 0.
+        /// Returns true when a link was found: a missing entry gives addressSet 0 and queryHeader 0,
+        /// and a DetachAssistant of 65535 gives queryHeader 0.
         /// </summary>
         internal static bool FormatPackage(NetworkInvoker firstContainer, uint activeAddress, uint userDataDisposed, uint currentNode, out uint addressSet, out uint queryHeader)
         {
@@ -197,7 +197,7 @@ namespace MivaFen.Inspector
             if (e != null)
             {
                 addressSet = e.DetachAssistant;
-                queryHeader = (addressSet == System.UInt16.MinValue) ? 0 : (uint)(int)menuContainer.LoadAction[e.DetachAssistant].ReplaceView;
+                queryHeader = (addressSet == System.UInt16.MaxValue) ? 0 : (uint)(int)menuContainer.LoadAction[e.DetachAssistant].ReplaceView;
             }
             else
             {
@@ -205,7 +205,7 @@ namespace MivaFen.Inspector
                 queryHeader = 0;
             }
 
-            return ((addressSet == 0) ? true : false);
+            return ((e != null && addressSet != System.UInt16.MaxValue) ? true : false);
         }
         /// <summary>
         /// Fills addressSet mapping ReplaceView to LoadAction index. Walks IncreaseWindow back to
@@ -320,7 +320,7 @@ namespace MivaFen.Inspector
             if ((firstContainer.UpdateIcon == PaneScopeAspectDesigner.ReduceAspect(1464725)) == (PaneScopeAspectDesigner.HideSolution(1464733) != 0))
                 for (int i = 0; i < ac; i++)
                 {
-                    if (comps[i].FormatPackage > 0)
+                    if (comps[i].FormatPackage != 0)
                         comps[i].DetachControl += (int)Math.Round(firstContainer.JoinFile * comps[i].FormatPackage);
                 }
         }
