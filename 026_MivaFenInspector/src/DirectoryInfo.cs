@@ -68,7 +68,7 @@ namespace MivaFen.Inspector {
 
                     for (int j = ConfigSetDomainLoader.ReplaceFile(25308); j < d.Length; j += ConfigSetDomainLoader.ReplaceFile(25324)) {
                         d[j] = red;
-                        d[j + ConfigSetDomainLoader.ReplaceFile(25312)] = blue;
+                        d[j + ConfigSetDomainLoader.ReplaceFile(25312)] = green;
                         d[j + ConfigSetDomainLoader.ReplaceFile(25316)] = blue;
                         d[j + ConfigSetDomainLoader.ReplaceFile(25320)] = alpha;
                     }
