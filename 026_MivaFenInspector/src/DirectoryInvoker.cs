@@ -119,19 +119,21 @@ namespace MivaFen.Inspector {
 			}
 		}
 		/// <summary>
-		/// Replaces a pane at the same position in both this collection and the root page list,
-		/// then re-links the page to the root and refreshes the root count.
+		/// Replaces a pane at the same position in this collection and in its page's parent list,
+		/// then re-links the page to that parent and refreshes the root count from the page count.
 		/// </summary>
 		protected override void SetItem(int index, PaneInvoker newItem) {
 			if (newItem.PublishProcess != null) {
 				throw new System.InvalidOperationException(IconConverterContextEditor.NavigateXmlFile(15610));
 			}
 
+			AddinHelper previousPage = this[index].PublishBookmark;
+			AddinHelper parentPage = previousPage[SelectionLoader.urlSet] as AddinHelper ?? managerInitialized;
 			base.SetItem(index, newItem);
-			SolutionList lastPropStore = managerInitialized[SelectionLoader.currentGenerator] as SolutionList;
-			lastPropStore[index] = newItem.ClearResource;
-			newItem.ClearResource[SelectionLoader.urlSet] = managerInitialized;
-			managerInitialized[SelectionLoader.generatorPosition] = new Component((double)lastPropStore.OpenQueue);
+			SolutionList lastPropStore = parentPage[SelectionLoader.currentGenerator] as SolutionList;
+			lastPropStore[lastPropStore.AttachBitmap(previousPage)] = newItem.ClearResource;
+			newItem.ClearResource[SelectionLoader.urlSet] = parentPage;
+			managerInitialized[SelectionLoader.generatorPosition] = new Component((double)Count);
 			newItem.PublishProcess = lineAvailable;
 		}
 		protected override void RemoveItem(int index) {
