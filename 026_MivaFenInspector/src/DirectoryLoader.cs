@@ -36,6 +36,7 @@ namespace MivaFen.Inspector
 
         internal DirectoryLoader(DirectoryLoader firstContainer)
         {
+            this.previousContainer = new ProjectLayout(this);
             this.DisablePane(firstContainer);
         }
         #endregion
