@@ -124,7 +124,7 @@ namespace MivaFen.Inspector
 
 
                                     if ((writeEntry.EditBuilder == PaneManagerContextEditor.AttachDrive(2630705)) == (PaneManagerContextEditor.SaveLine(2630713) != 0))
-                                        writeEntry.RemoveGroup = writeEntry.SaveAspect * PaneManagerContextEditor.SaveLine(2630717) / writeEntry.ExitToolbar;
+                                        writeEntry.RemoveGroup = writeEntry.OrderComponent * PaneManagerContextEditor.SaveLine(2630717) / writeEntry.EditBuilder;
 
                                     // A nested entry gets the same ExitToolbar and EditBuilder as
                                     // its parent, so its derived values are computed on the same
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
 
 
                                         if ((writeEntry.BuildBitmap.EditBuilder == PaneManagerContextEditor.AttachDrive(2630737)) == (PaneManagerContextEditor.SaveLine(2630745) != 0))
-                                            writeEntry.BuildBitmap.RemoveGroup = writeEntry.BuildBitmap.SaveAspect * PaneManagerContextEditor.SaveLine(2630749) / writeEntry.BuildBitmap.ExitToolbar;
+                                            writeEntry.BuildBitmap.RemoveGroup = writeEntry.BuildBitmap.OrderComponent * PaneManagerContextEditor.SaveLine(2630749) / writeEntry.BuildBitmap.EditBuilder;
                                     }
                                     // Entries are appended in the order their operators appear in
                                     // the stream.
@@ -221,7 +221,7 @@ namespace MivaFen.Inspector
 
 
                                 if ((option.EditBuilder == PaneManagerContextEditor.AttachDrive(2630905)) == (PaneManagerContextEditor.SaveLine(2630913) != 0))
-                                    option.RemoveGroup = option.SaveAspect * PaneManagerContextEditor.SaveLine(2630917) / option.ExitToolbar;
+                                    option.RemoveGroup = option.OrderComponent * PaneManagerContextEditor.SaveLine(2630917) / option.EditBuilder;
 
                                 // One byte after the inline object is consumed. When it and the
                                 // next peeked byte both match fixed values, a second byte is
