@@ -26,6 +26,7 @@ namespace MivaFen.Inspector
     private List<long> _PageObjectNumbers;
     private int _PageCount;
     private byte[] _Buffer = new byte[PaneScopeAspectDesigner.HideSolution(1667200)];
+    private HashSet<long> _XrefPositions = new HashSet<long>();
 
     internal DirectorySettings(Stream stream)
     {
@@ -1504,11 +1505,12 @@ namespace MivaFen.Inspector
 
     internal bool DeployPartition(byte[] buffer, long position, int step)
     {
+      this._XrefPositions.Add(position);
       if (this.ReplaceTemplate(buffer, position, step))
       {
         QueueType trailer = this._Trailers[this._Trailers.Count - PaneScopeAspectDesigner.HideSolution(1666045)];
         long previous = (long)trailer.ProcessMemory(ImageOptionsAspectDesigner.BuildDomain(495970), PaneScopeAspectDesigner.ReduceAspect(1666049));
-        if (previous > PaneScopeAspectDesigner.HideSolution(1666057))
+        if (previous > PaneScopeAspectDesigner.HideSolution(1666057) && !this._XrefPositions.Contains(previous))
         {
           if ((this.DeployPartition(buffer, previous, step) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1666061))
           {
