@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
             if (list == null)
             {
                 list = new SolutionList();
-                lineAvailable[MivaFen.Inspector.SelectionLoader.reasonCache] = list;
+                lineAvailable[MivaFen.Inspector.SelectionLoader.filterList] = list;
             }
             // The item is added to the collection and the array only when AttachBitmap returns 4.
             // Otherwise the insert does nothing.
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
             if (list == null)
             {
                 list = new SolutionList();
-                lineAvailable[MivaFen.Inspector.SelectionLoader.optionsDisposed] = list;
+                lineAvailable[MivaFen.Inspector.SelectionLoader.filterList] = list;
             }
             // The collection is updated first, then the array entry at the same index.
             base.SetItem(index, newItem);
@@ -65,7 +65,7 @@ namespace MivaFen.Inspector
             // the array.
             ServerAttribute removedItem = base[index];
             base.RemoveItem(index);
-            SolutionList list = lineAvailable[MivaFen.Inspector.SelectionLoader.optionsDisposed] as SolutionList;
+            SolutionList list = lineAvailable[MivaFen.Inspector.SelectionLoader.filterList] as SolutionList;
             if (list != null)
             {
                 list.QuoteWindow(removedItem.NavigateXmlFile);
@@ -73,7 +73,7 @@ namespace MivaFen.Inspector
                 // list.
                 if (list.OpenQueue == 0)
                 {
-                    lineAvailable[MivaFen.Inspector.SelectionLoader.optionsDisposed] = null;
+                    lineAvailable[MivaFen.Inspector.SelectionLoader.filterList] = null;
                 }
             }
         }
@@ -82,7 +82,7 @@ namespace MivaFen.Inspector
         {
             // Clearing drops the whole array entry along with the items.
             base.ClearItems();
-            lineAvailable[MivaFen.Inspector.SelectionLoader.optionsDisposed] = null;
+            lineAvailable[MivaFen.Inspector.SelectionLoader.filterList] = null;
         }
     }
 }
