@@ -69,7 +69,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override void BuildBitmap(int i, int j, int width, int height)
         {
-            this.lockMap = new PartitionAttribute(i, j, i + this.SelectIcon, j + this.SaveDevice);
+            this.lockMap = new PartitionAttribute(i, j, i + width, j + height);
             var elements = new T[height][];
             for (int k = 0; k < height; k += 1)
             {
