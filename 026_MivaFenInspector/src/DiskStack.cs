@@ -253,7 +253,7 @@ namespace MivaFen.Inspector
                 // for the padding step.
                 for (offset = partLength; offset + 63 < currentDefinition - lastDatabaseAgent; offset = offset + 64)
                 {
-                    this.DetachVector(activeAlpha, offset);
+                    this.DetachVector(activeAlpha, lastDatabaseAgent + offset);
                 }
 
                 bufferIndex = 0;
@@ -265,13 +265,13 @@ namespace MivaFen.Inspector
 
             // Stage whatever is left. With 10 bytes already staged and 70 new bytes, 54 complete
             // the block and 16 are staged here.
-            DetachRegistry(this.idAvailable, bufferIndex, activeAlpha, offset, currentDefinition - lastDatabaseAgent - offset);
+            DetachRegistry(this.idAvailable, bufferIndex, activeAlpha, lastDatabaseAgent + offset, currentDefinition - lastDatabaseAgent - offset);
         }
 
         private Byte[] SelectProcess()
         {
-            Byte[] buffer = new Byte[8];
-            Byte[] buffer1 = new Byte[4];
+            Byte[] buffer = new Byte[16];
+            Byte[] buffer1 = new Byte[8];
 
             BuildBitmap(buffer1, 0, this.managerEnabled, 0, 8);
 
@@ -286,7 +286,7 @@ namespace MivaFen.Inspector
 
             this.ShowConnection(DiskStack.categorySet, 0, paddingLength);
             this.ShowConnection(buffer1, 0, 8);
-            BuildBitmap(buffer, 0, this.nextWrapper, 0, 4);
+            BuildBitmap(buffer, 0, this.nextWrapper, 0, 16);
 
             // Clear the state after finishing so that leftover state cannot carry into a later
             // use.
