@@ -99,9 +99,10 @@ namespace MivaFen.Inspector
             }
             // The path is remembered so HidePartition can tell a save back to the open file apart
             // from a save to another path.
+            Stream openedStream = new FileStream(drivePath, (FileMode)PaneManagerContextEditor.SaveLine(6264), (FileAccess)PaneManagerContextEditor.SaveLine(6268), (FileShare)PaneManagerContextEditor.SaveLine(6272));
+            this.CopyLine(openedStream, picturePath);
             this.currentPath = drivePath;
-            this.documentStream = new FileStream(drivePath, (FileMode)PaneManagerContextEditor.SaveLine(6264), (FileAccess)PaneManagerContextEditor.SaveLine(6268), (FileShare)PaneManagerContextEditor.SaveLine(6272));
-            this.CopyLine(this.documentStream, picturePath);
+            this.documentStream = openedStream;
         }
 
         /// <summary>
