@@ -162,6 +162,8 @@ namespace MivaFen.Inspector
         /// </summary>
         private void RunPage(WindowSettings project, ResourceList resources, Dictionary<string, string> dictionary, Action draw)
         {
+            _rootContext = project;
+            _localTransform = new ActionEventArgs();
             _localStore = resources.ClearResource;
             _symbolLocations = resources.OrderComponent;
             _localEnvironment = resources.DetachRegistry;
