@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Rectangle selection tool: a right press starts, dragging previews, release creates the
+    /// Rectangle selection tool: a left press starts, dragging previews, release creates the
     /// annotation from the covered area.
     /// </summary>
     internal class AssemblyProvider : CommandEditor
@@ -32,7 +32,7 @@ namespace MivaFen.Inspector
 
         internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
-            if (activeMessage == MouseButtons.Right && lineAvailable != null)
+            if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
                 this.containsName = true;
                 this.managerInitialized = managerInitialized;
@@ -51,7 +51,7 @@ namespace MivaFen.Inspector
                     managerInitialized = SortRegistry(managerInitialized);
                 }
 
-                PublishPane(lineAvailable, managerInitialized, false);
+                PublishPane(lineAvailable, managerInitialized, true);
             }
         }
 

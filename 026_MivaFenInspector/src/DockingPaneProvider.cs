@@ -33,7 +33,7 @@ namespace MivaFen.Inspector
 
         internal override void ExtractTemplate(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
-            if (activeMessage == MouseButtons.Right && lineAvailable != null)
+            if (activeMessage == MouseButtons.Left && lineAvailable != null)
             {
                 this.containsName = true;
                 this.managerInitialized = managerInitialized;
@@ -52,7 +52,7 @@ namespace MivaFen.Inspector
                     managerInitialized = SortRegistry(managerInitialized);
                 }
 
-                PublishPane(lineAvailable, managerInitialized, false);
+                PublishPane(lineAvailable, managerInitialized, true);
             }
         }
 
@@ -130,7 +130,7 @@ namespace MivaFen.Inspector
             System.Drawing.Rectangle currentDrawingFrame = new System.Drawing.Rectangle(minX, minY, width, height);
 
             // An empty previous frame means no union is made, so the first preview repaints only
-            // the area of the empty frame.
+            // the area of the current frame.
             if (lastPropStore.IsEmpty == false)
             {
                 if (lastPropStore.Contains(currentDrawingFrame) == false)
@@ -138,8 +138,12 @@ namespace MivaFen.Inspector
                     lastPropStore = System.Drawing.Rectangle.Union(lastPropStore, currentDrawingFrame);
                 }
             }
+            else
+            {
+                lastPropStore = currentDrawingFrame;
+            }
 
-            int penLineWidth = 0;
+            int penLineWidth = 1;
             if (categorySet.AttachDrive != null)
             {
                 penLineWidth = (int)(categorySet.AttachDrive.Width + 1);
