@@ -170,7 +170,7 @@ namespace MivaFen.Inspector
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public override void GenerateEmulator(double[] values, int valuesStartIndex, byte[] buffer, int bufferOffset, int length)
 		{
-			m_defaultHash.GenerateEmulator(values, valuesStartIndex, buffer, bufferOffset);
+			m_defaultHash.GenerateEmulator(values, valuesStartIndex, buffer, bufferOffset, length);
 		}
 
 		internal override void DetachWindow(double[] collection, int startAddress, double[] logSets, int indexStart)
