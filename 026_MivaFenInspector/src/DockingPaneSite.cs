@@ -473,6 +473,18 @@ namespace MivaFen.Inspector
                 // Any string still being matched is emitted before the end code.
                 WriteCode(prefixCode);
                 prefixCode = PaneManagerContextEditor.SaveLine(1854721);
+                // The decoder adds an entry after this code, so the end code follows the width it
+                // will then expect.
+                nextCode = (short)(nextCode + PaneManagerContextEditor.SaveLine(1854861));
+                if (nextCode == PaneManagerContextEditor.SaveLine(1854865))
+                {
+                    WriteCode(PaneManagerContextEditor.SaveLine(1854885));
+                    codeLength = (short)PaneManagerContextEditor.SaveLine(1854889);
+                }
+                else if (nextCode > maxCode)
+                {
+                    codeLength = (short)(codeLength + PaneManagerContextEditor.SaveLine(1854897));
+                }
             }
             WriteCode(PaneManagerContextEditor.SaveLine(1854725));
             if (bitCount > PaneManagerContextEditor.SaveLine(1854729))

@@ -828,6 +828,18 @@ namespace MivaFen.NetCore
             {
                 WriteCode(prefixCode);
                 prefixCode = -1;
+                // The decoder adds an entry after this code, so the end code follows the width it
+                // will then expect.
+                this.nextCode++;
+                if (this.nextCode == MaxDictionaryCode - 1)
+                {
+                    WriteCode(ClearCode);
+                    this.codeBits = InitialCodeBits;
+                }
+                else if (this.nextCode > this.encoderMaxCode)
+                {
+                    this.codeBits++;
+                }
             }
 
             WriteCode(EODCode);
