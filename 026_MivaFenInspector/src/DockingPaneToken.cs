@@ -36,7 +36,7 @@ namespace MivaFen.Inspector
             top = bounds.AttachDrive;
 
             right = bounds.ReplaceComponent + bounds.ToggleDatabase;
-            credential = bounds.AttachDrive + lineAvailable.Height;
+            credential = bounds.AttachDrive + bounds.EditConfig;
 
             ActionList start = ((OptionsStack)this.nameCount).UnregisterWindow;
             ActionList end = ((OptionsStack)this.nameCount).SaveStub;
