@@ -341,9 +341,14 @@ namespace MivaFen.Inspector
 						TemplateResolverContextEditor.RebuildBookmark(tz, tz.sk, tz.ru, IconConverterContextEditor.NavigateXmlFile(776632), arguments);
 						header = activeMessage - PaneManagerContextEditor.SaveLine(2924202);
 					}
-					// The header holds the count minus one, and the adjustment is applied inline
-					// here so that the cursor updates below use the real length.
-					Buffer.BlockCopy(tz.sf, position, lineAvailable, managerInitialized, header += PaneManagerContextEditor.SaveLine(2924206));
+					// The header holds the count minus one, and the adjustment is applied here so
+					// that the cursor updates below use the real length.
+					header += PaneManagerContextEditor.SaveLine(2924206);
+					if (header > remaining)
+					{
+						header = remaining;
+					}
+					Buffer.BlockCopy(tz.sf, position, lineAvailable, managerInitialized, header);
 					managerInitialized += header;
 					activeMessage -= header;
 					position += header;
@@ -354,6 +359,10 @@ namespace MivaFen.Inspector
 					// One header value is skipped and carries no data byte.
 					if (header != PaneManagerContextEditor.SaveLine(2924150))
 					{
+						if (remaining <= 0)
+						{
+							break;
+						}
 						header = -header + PaneManagerContextEditor.SaveLine(2924154);
 						if (activeMessage < header)
 						{
