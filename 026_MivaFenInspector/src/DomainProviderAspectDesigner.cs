@@ -121,7 +121,7 @@ namespace MivaFen.Inspector
             // from the entry already held in ol.addressMap, and no bytes are read for the tile.
             if ((int)cnt == PaneScopeAspectDesigner.HideSolution(2707188)) flag = PaneScopeAspectDesigner.HideSolution(2707192) != 0;
             uint max_len = (uint)PaneScopeAspectDesigner.HideSolution(2707196);
-            byte[] wrk_buf = null;
+            byte[] wrk_buf = new byte[max_len];
             for (uint i = (uint)PaneScopeAspectDesigner.HideSolution(2707200); i < cnt; i += (uint)PaneScopeAspectDesigner.HideSolution(2707244))
             {
                 if (!reasonHeader(i, firstContainer, activeAddress)) return PaneScopeAspectDesigner.HideSolution(2707204) != 0;
@@ -155,8 +155,7 @@ namespace MivaFen.Inspector
                         max_len = buflen;
                     }
 
-                    // If no tile has yet needed more than the starting max_len, the buffer has
-                    // never been allocated and the tile cannot be decoded.
+                    // The buffer starts at the initial max_len size, so it is always present here.
                     if (wrk_buf == null) return PaneScopeAspectDesigner.HideSolution(2707228) != 0;
                     this.kp.activeAddress(wrk_buf);
                     if (!this.kp.managerLength(wrk_buf, buflen))
