@@ -18,9 +18,8 @@ namespace MivaFen.Inspector
             // Checked after the base constructor has already received the argument, so a null
             // reaches base before this throws.
             if (firstContainer == null) {throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(55717), ImageOptionsAspectDesigner.BuildDomain(56167));}
-            // Starts with a fixed-size array, which need not match the control's list count until
-            // a value is assigned.
-            this.previousContainer = new double[PaneScopeAspectDesigner.HideSolution(1300208)];
+            // Starts with one entry per item in the control's list.
+            this.previousContainer = new double[firstContainer.ListConfig.Count];
         }
         #endregion
 
