@@ -64,6 +64,10 @@ namespace MivaFen.Inspector
 			int num5 = binaryReader.ReadInt16();
 			nodeInstance = binaryReader.ReadInt16();
 			byte[] result2 = binaryReader.ReadBytes(24);
+			if (headerSize > 40)
+			{
+				logID.Seek(14L + headerSize, SeekOrigin.Begin);
+			}
 			int num6;
 			if (nodeInstance == 1 || nodeInstance == 4 || nodeInstance == 8)
 			{
@@ -107,10 +111,10 @@ namespace MivaFen.Inspector
 					{
 						int num11 = 4 * j;
 						int num12 = 3 * j;
-						array3[num12] = array2[num11 + 3];
-						array3[num12 + 1] = array2[num11 + 2];
+						array3[num12] = array2[num11 + 2];
+						array3[num12 + 1] = array2[num11 + 1];
 						array3[num12 + 2] = array2[num11];
-						array4[j] = array2[num11 + 1];
+						array4[j] = array2[num11 + 3];
 					}
 					idCache.Write(array3, 0, array3.Length);
 					windowList.Write(array4, 0, array4.Length);
