@@ -305,11 +305,11 @@ namespace MivaFen.Inspector
 					// stride differs from the destination's single byte per pixel.
 					byte srcGray = previousId[outputMap + AssemblyTypePageScope.ToggleSolution(45005) * i];
 					byte srcAlpha = previousId[outputMap + AssemblyTypePageScope.ToggleSolution(45009) * i + AssemblyTypePageScope.ToggleSolution(45013)];
-					// Only alpha is scaled by the mask here. The grey value is not premultiplied
-					// the way the colour overloads premultiply their channels, so this path treats
-					// the source differently.
+					// Grey and alpha are both scaled by the mask here, so the source stays
+					// premultiplied the way the colour overloads premultiply their channels.
 					if (optionsMap[lastUri + i] < AssemblyTypePageScope.ToggleSolution(45017))
 					{
+						srcGray = (byte)(((srcGray * optionsMap[lastUri + i]) + AssemblyTypePageScope.ToggleSolution(45021)) >> AssemblyTypePageScope.ToggleSolution(45025));
 						srcAlpha = (byte)(((srcAlpha * optionsMap[lastUri + i]) + AssemblyTypePageScope.ToggleSolution(45021)) >> AssemblyTypePageScope.ToggleSolution(45025));
 					}
 					if (srcAlpha > (uint)AssemblyTypePageScope.ToggleSolution(45029))
@@ -341,6 +341,7 @@ namespace MivaFen.Inspector
 					byte srcGray = (byte)(previousId & AssemblyTypePageScope.ToggleSolution(45073));
 					if (outputMap[optionsMap + i] < AssemblyTypePageScope.ToggleSolution(45077))
 					{
+						srcGray = (byte)(((srcGray * outputMap[optionsMap + i]) + AssemblyTypePageScope.ToggleSolution(45081)) >> AssemblyTypePageScope.ToggleSolution(45085));
 						srcAlpha = (byte)(((srcAlpha * outputMap[optionsMap + i]) + AssemblyTypePageScope.ToggleSolution(45081)) >> AssemblyTypePageScope.ToggleSolution(45085));
 					}
 					if (srcAlpha > (uint)AssemblyTypePageScope.ToggleSolution(45089))
