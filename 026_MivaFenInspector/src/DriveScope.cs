@@ -118,12 +118,12 @@ namespace MivaFen.Inspector {
       }
       else {
         if ((firstContainer.DeployProject == PaneScopeAspectDesigner.OrderPackage(1637287)) == (PaneScopeAspectDesigner.HideSolution(1637295) != 0)) {
-          ReplaceTemplate = (firstContainer.IncreaseDatabase & PaneScopeAspectDesigner.HideSolution(1637299)) == PaneScopeAspectDesigner.HideSolution(1637303);
-          JoinForm = (firstContainer.IncreaseDatabase & PaneScopeAspectDesigner.HideSolution(1637307)) == PaneScopeAspectDesigner.HideSolution(1637311);
+          ReplaceTemplate = (firstContainer.DeployProject & PaneScopeAspectDesigner.HideSolution(1637299)) == PaneScopeAspectDesigner.HideSolution(1637303);
+          JoinForm = (firstContainer.DeployProject & PaneScopeAspectDesigner.HideSolution(1637307)) == PaneScopeAspectDesigner.HideSolution(1637311);
         }
         if ((firstContainer.InsertBookmark == PaneScopeAspectDesigner.OrderPackage(1637315)) == (PaneScopeAspectDesigner.HideSolution(1637323) != 0)) {
-          ReplaceTemplate = ((firstContainer.IncreaseDatabase & PaneScopeAspectDesigner.HideSolution(1637327)) == PaneScopeAspectDesigner.HideSolution(1637331)) == (PaneScopeAspectDesigner.HideSolution(1637335) != 0);
-          JoinForm = ((firstContainer.IncreaseDatabase & PaneScopeAspectDesigner.HideSolution(1637339)) == PaneScopeAspectDesigner.HideSolution(1637343)) == (PaneScopeAspectDesigner.HideSolution(1637347) != 0);
+          ReplaceTemplate = ((firstContainer.InsertBookmark & PaneScopeAspectDesigner.HideSolution(1637327)) == PaneScopeAspectDesigner.HideSolution(1637331)) == (PaneScopeAspectDesigner.HideSolution(1637335) != 0);
+          JoinForm = ((firstContainer.InsertBookmark & PaneScopeAspectDesigner.HideSolution(1637339)) == PaneScopeAspectDesigner.HideSolution(1637343)) == (PaneScopeAspectDesigner.HideSolution(1637347) != 0);
         }
       }
     }
