@@ -46,14 +46,11 @@ namespace MivaFen.Inspector
 			this.sessionDisposed	= (StoreContext) 0;
 
 			// The border dictionary is rebuilt from the loaded entry when one exists. Otherwise
-			// generatorMap is set up only when the other entry checked here is present.
+			// generatorMap is set up as a new empty dictionary.
 			AddinHelper dictionaryByKey	= info[SelectionLoader.timerHandle] as AddinHelper;
 
-			if (dictionaryByKey != null || info[SelectionLoader.valuesSet] != null)
-			{
-				this.generatorMap					= (dictionaryByKey != null ? new ResourceDictionary(dictionaryByKey) : new ResourceDictionary());
-				this.generatorMap.ReplaceComponent	= this;
-			}
+			this.generatorMap					= (dictionaryByKey != null ? new ResourceDictionary(dictionaryByKey) : new ResourceDictionary());
+			this.generatorMap.ReplaceComponent	= this;
 		}
 
 		/// <summary>
@@ -937,8 +934,8 @@ namespace MivaFen.Inspector
 			{
 				// Empty parts are dropped, and at least two numbers are expected after the split.
 				string[]				positionList	= startText.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
-				bool					nothingChanged	= double.TryParse(positionList[0], System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out var left);
-				bool					grayLevelCorrect= double.TryParse(positionList[1], System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out var top);
+				bool					nothingChanged	= double.TryParse(positionList[0], System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out var left);
+				bool					grayLevelCorrect= double.TryParse(positionList[1], System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out var top);
 
 				SolutionList			managerActive	= this.BatchBuildQueue[SelectionLoader.logMap] as SolutionList;
 
@@ -950,8 +947,8 @@ namespace MivaFen.Inspector
 			if (node.Attributes.TryGetValue(cache.GetName(IconConverterContextEditor.NavigateXmlFile(104538)), out endText) == true)
 			{
 				string[]				positionList	= endText.Split(new char[] {','}, StringSplitOptions.RemoveEmptyEntries);
-				bool					nothingChanged	= double.TryParse(positionList[0], System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out var right);
-				bool					grayLevelCorrect= double.TryParse(positionList[1], System.Globalization.NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out var bottom);
+				bool					nothingChanged	= double.TryParse(positionList[0], System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out var right);
+				bool					grayLevelCorrect= double.TryParse(positionList[1], System.Globalization.NumberStyles.AllowDecimalPoint | System.Globalization.NumberStyles.AllowLeadingSign, System.Globalization.CultureInfo.InvariantCulture, out var bottom);
 				
 				SolutionList			managerActive	= this.BatchBuildQueue[SelectionLoader.logMap] as SolutionList;
 
