@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
 			}
 			if (buttonsRegister == null)
 			{
-				var transformerHeader = obert.AttachConnection(InspectConstants.TransformerHeader, 0);
+				var transformerHeader = obert.AttachConnection(InspectConstants.ObertCount, 0);
 				// Falls back to a default space chosen by component count; any other count leaves
 				// the alternate unset.
 				switch (transformerHeader)
