@@ -674,7 +674,7 @@ namespace MivaFen.Inspector
             }
             if (cropBoxButton.Down)
             {
-                graphics.DrawRectangle(Pens.Red, offset.X, offset.Y, cropBoxRectangle.Width, cropBoxRectangle.Height);
+                graphics.DrawRectangle(Pens.Red, offset.X + cropBoxRectangle.X, offset.Y + cropBoxRectangle.Y, cropBoxRectangle.Width, cropBoxRectangle.Height);
             }
             if (mediaBoxButton.Down)
             {
