@@ -70,8 +70,7 @@ namespace MivaFen.Inspector
 
 			while (reading)
 			{
-				// ReadByte returns -1 at end of stream, which matches none of the frame types
-				// handled here.
+				// ReadByte returns -1 at end of stream, which ends the loop like an end frame.
 				int frameType = stream.ReadByte();
 
 				if (frameType == ConfigSetDomainLoader.ReplaceFile(1219707))
@@ -125,6 +124,10 @@ namespace MivaFen.Inspector
 				else if (frameType == ConfigSetDomainLoader.ReplaceFile(1219715))
 				{
 					reading = ConfigSetDomainLoader.ReplaceFile(1219767) != 0;
+				}
+				else if (frameType < 0)
+				{
+					reading = false;
 				}
 			}
 		}
