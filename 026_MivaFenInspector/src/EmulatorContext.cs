@@ -203,13 +203,13 @@ namespace MivaFen.Inspector
 			this.xmlWriter.WriteAttributeString("StrokeLineCap", EmulatorContext.lineCapNames[(int)state.AddMethod]);
 			this.xmlWriter.WriteAttributeString("OpacityMask", EmulatorContext.maskNames[(int)state.SaveEmulator]);
 
-			if (state.PublishProcess != null && state.PublishProcess.Length > 2)
+			if (state.PublishProcess != null && state.PublishProcess.Length > 0)
 			{
 				string sValue = string.Format(CultureInfo.InvariantCulture, "{0}", state.PublishProcess[0]);
 
-				// Writes the first value and then every odd index. For {a, b, c, d} the result is
-				// "a b d". This only runs when there are more than two values.
-				for (int i = 1; i < state.PublishProcess.Length; i += 2)
+				// Writes every value in order. For {a, b, c, d} the result is
+				// "a b c d". This only runs when there is at least one value.
+				for (int i = 1; i < state.PublishProcess.Length; i++)
 				{
 					sValue += string.Format(CultureInfo.InvariantCulture, " {0}", state.PublishProcess[i]);
 				}
@@ -226,7 +226,7 @@ namespace MivaFen.Inspector
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		internal override void DisableAssistant(BuilderSerializer path, OptionsInvoker state, MenuLoader fill, bool flag)
 		{
-			if (this.options.LoadReference == true || flag == true)
+			if (this.options.LoadReference == true && flag == false)
 				return;
 
 			if (this.options.ResolveNetwork == true && flag == true)
@@ -626,19 +626,19 @@ namespace MivaFen.Inspector
 				switch (pathTypes[j])
 				{
 					case 0:
-						// AppendFormat here takes no culture, so coordinates use the current
-						// culture's decimal separator.
-						sb.AppendFormat("M {0} {1} ", data[dataIndex], data[dataIndex + 1]);
+						// AppendFormat here uses the invariant culture, so coordinates always
+						// use a period as the decimal separator.
+						sb.AppendFormat(CultureInfo.InvariantCulture, "M {0} {1} ", data[dataIndex], data[dataIndex + 1]);
 						cx = data[dataIndex++];
 						cy = data[dataIndex++];
 						break;
 					case 1:
-						sb.AppendFormat("L {0} {1} ", data[dataIndex], data[dataIndex + 1]);
+						sb.AppendFormat(CultureInfo.InvariantCulture, "L {0} {1} ", data[dataIndex], data[dataIndex + 1]);
 						cx = data[dataIndex++];
 						cy = data[dataIndex++];
 						break;
 					case 2:
-						sb.AppendFormat("C {0} {1} {2} {3} {4} {5} ",
+						sb.AppendFormat(CultureInfo.InvariantCulture, "C {0} {1} {2} {3} {4} {5} ",
 							data[dataIndex], data[dataIndex + 1],
 							data[dataIndex + 2], data[dataIndex + 3],
 							data[dataIndex + 4], data[dataIndex + 5]);
@@ -647,7 +647,7 @@ namespace MivaFen.Inspector
 						dataIndex += 6;
 						break;
 					case 3:
-						sb.AppendFormat("C {0} {1} {2} {3} {4} {5} ",
+						sb.AppendFormat(CultureInfo.InvariantCulture, "C {0} {1} {2} {3} {4} {5} ",
 							cx, cy,
 							data[dataIndex], data[dataIndex + 1],
 							data[dataIndex + 2], data[dataIndex + 3]);
@@ -656,7 +656,7 @@ namespace MivaFen.Inspector
 						dataIndex += 4;
 						break;
 					case 4:
-						sb.AppendFormat("C {0} {1} {2} {3} {4} {5} ",
+						sb.AppendFormat(CultureInfo.InvariantCulture, "C {0} {1} {2} {3} {4} {5} ",
 							data[dataIndex], data[dataIndex + 1],
 							data[dataIndex + 2], data[dataIndex + 3],
 							data[dataIndex + 4], data[dataIndex + 5]);
@@ -675,8 +675,8 @@ namespace MivaFen.Inspector
 		static string ResolveImage(ActionEventArgs matrix)
 		{
 			// The output order is ToggleDatabase, EditConfig, RemoveProcess, DisposeMethod,
-			// ExitAssistant, EditSymbol. The values use the current culture.
-			return string.Format("{0},{1},{2},{3},{4},{5}",
+			// ExitAssistant, EditSymbol. The values use the invariant culture.
+			return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},{3},{4},{5}",
 				matrix.ToggleDatabase,
 				matrix.EditConfig,
 				matrix.RemoveProcess,
