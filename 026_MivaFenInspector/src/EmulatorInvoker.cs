@@ -74,7 +74,7 @@ namespace MivaFen.Inspector
             using (Stream stream = new FileStream(parentGenerator, (FileMode)PaneManagerContextEditor.SaveLine(1390862), (FileAccess)PaneManagerContextEditor.SaveLine(1390866), (FileShare)PaneManagerContextEditor.SaveLine(1390870)))
             using (Stream informationStream = new FileStream(massageHook, (FileMode)PaneManagerContextEditor.SaveLine(1390874), (FileAccess)PaneManagerContextEditor.SaveLine(1390878), (FileShare)PaneManagerContextEditor.SaveLine(1390882)))
             {
-                return CloseSolution(stream, informationStream, informationFrame, readDefiningFile);
+                return UnregisterTreeNode(stream, informationStream, informationFrame, readDefiningFile);
             }
         }
 
