@@ -212,11 +212,11 @@ namespace MivaFen.Inspector
 								target.currentNode = (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734495)] << PaneScopeAspectDesigner.HideSolution(2734499);
 								if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2734503))
 								{
-									target.currentNode |= (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734507)] << PaneScopeAspectDesigner.HideSolution(2734511);
+									target.currentNode |= (ulong)(ushort)shorts[PaneScopeAspectDesigner.HideSolution(2734507)] << PaneScopeAspectDesigner.HideSolution(2734511);
 								}
 								if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2734515))
 								{
-									target.currentNode |= (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734519)] << PaneScopeAspectDesigner.HideSolution(2734523);
+									target.currentNode |= (ulong)(ushort)shorts[PaneScopeAspectDesigner.HideSolution(2734519)] << PaneScopeAspectDesigner.HideSolution(2734523);
 								}
 								if (target.userDataDisposed == PaneScopeAspectDesigner.HideSolution(2734527))
 								{
@@ -228,11 +228,11 @@ namespace MivaFen.Inspector
 								target.currentNode = (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734539)] & (ulong)PaneScopeAspectDesigner.HideSolution(2734543);
 								if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2734547))
 								{
-									target.currentNode |= (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734551)] << PaneScopeAspectDesigner.HideSolution(2734555);
+									target.currentNode |= (ulong)(ushort)shorts[PaneScopeAspectDesigner.HideSolution(2734551)] << PaneScopeAspectDesigner.HideSolution(2734555);
 								}
 								if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2734559))
 								{
-									target.currentNode |= (ulong)shorts[PaneScopeAspectDesigner.HideSolution(2734563)] << PaneScopeAspectDesigner.HideSolution(2734567);
+									target.currentNode |= (ulong)(ushort)shorts[PaneScopeAspectDesigner.HideSolution(2734563)] << PaneScopeAspectDesigner.HideSolution(2734567);
 								}
 								if (target.userDataDisposed == PaneScopeAspectDesigner.HideSolution(2734571))
 								{
@@ -416,6 +416,10 @@ namespace MivaFen.Inspector
 				if (lastCount > (uint)PaneScopeAspectDesigner.HideSolution(2734871))
 				{
 					mode = (int)lastCount;
+				}
+				else
+				{
+					mode = 0;
 				}
 				uint nextOffset;
 				// The next directory's offset is read either from the pending field or from the
