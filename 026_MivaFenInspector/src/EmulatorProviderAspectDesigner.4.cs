@@ -521,15 +521,15 @@ namespace MivaFen.Inspector
                     // Each short is cast to ulong before it is shifted, so that shifted elements
                     // land in the upper half of the wide word.
                     target.currentNode = (ulong)data[PaneScopeAspectDesigner.HideSolution(2735763)] << PaneScopeAspectDesigner.HideSolution(2735767);
-                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735771)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735775)] << PaneScopeAspectDesigner.HideSolution(2735779);
-                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735783)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735787)] << PaneScopeAspectDesigner.HideSolution(2735791);
+                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735771)) target.currentNode |= (ulong)(ushort)data[PaneScopeAspectDesigner.HideSolution(2735775)] << PaneScopeAspectDesigner.HideSolution(2735779);
+                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735783)) target.currentNode |= (ulong)(ushort)data[PaneScopeAspectDesigner.HideSolution(2735787)] << PaneScopeAspectDesigner.HideSolution(2735791);
                     if (target.userDataDisposed == PaneScopeAspectDesigner.HideSolution(2735795)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735799)] & (ulong)PaneScopeAspectDesigner.HideSolution(2735803);
                 }
                 else
                 {
                     target.currentNode = (ulong)data[PaneScopeAspectDesigner.HideSolution(2735807)] & (ulong)PaneScopeAspectDesigner.HideSolution(2735811);
-                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735815)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735819)] << PaneScopeAspectDesigner.HideSolution(2735823);
-                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735827)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735831)] << PaneScopeAspectDesigner.HideSolution(2735835);
+                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735815)) target.currentNode |= (ulong)(ushort)data[PaneScopeAspectDesigner.HideSolution(2735819)] << PaneScopeAspectDesigner.HideSolution(2735823);
+                    if (target.userDataDisposed >= PaneScopeAspectDesigner.HideSolution(2735827)) target.currentNode |= (ulong)(ushort)data[PaneScopeAspectDesigner.HideSolution(2735831)] << PaneScopeAspectDesigner.HideSolution(2735835);
                     if (target.userDataDisposed == PaneScopeAspectDesigner.HideSolution(2735839)) target.currentNode |= (ulong)data[PaneScopeAspectDesigner.HideSolution(2735843)] << PaneScopeAspectDesigner.HideSolution(2735847);
                 }
                 return PaneScopeAspectDesigner.HideSolution(2735851) != 0;
