@@ -220,12 +220,15 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Wraps the entries of one dictionary. A failed parse still yields an AddinHelper, built
-        /// from a null map.
+        /// Wraps the entries of one dictionary. A failed parse yields null.
         /// </summary>
         internal AddinHelper EditConfig(byte[] lineAvailable, long managerInitialized, int activeMessage)
         {
             Dictionary<DriveLoader, OptionsConverter> primaryElement = RemoveProcess(lineAvailable, managerInitialized, activeMessage);
+            if (primaryElement == null)
+            {
+                return null;
+            }
             return new AddinHelper(primaryElement);
         }
 
