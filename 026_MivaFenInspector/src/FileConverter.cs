@@ -35,6 +35,7 @@ namespace MivaFen.Inspector
 				index += PaneManagerContextEditor.SaveLine(1866667);
 				if ((index < lineAvailable.sessionEnabled ? 1 : 0) == PaneManagerContextEditor.SaveLine(1866671))
 				{
+					lineAvailable.sessionEnabled <<= 1;
 					i = index;
 					for (; i < lineAvailable.sessionEnabled; i += PaneManagerContextEditor.SaveLine(1866683))
 					{
