@@ -250,14 +250,14 @@ namespace MivaFen.Inspector
 				if (deltaX == 0 ? PaneScopeAspectDesigner.HideSolution(10856) != 0 : (uint)deltaY > (uint)PaneScopeAspectDesigner.HideSolution(10852))
 				{
 					// Draw vertical line.
-					if (deltaX / deltaY < Math.Tan(PaneScopeAspectDesigner.ReduceAspect(10860)))
+					if ((double)deltaX / deltaY < Math.Tan(PaneScopeAspectDesigner.ReduceAspect(10860)))
 					{
-						// Near-vertical: keep x of the previous vertex. deltaX/deltaY is integer
-						// division, so the ratio is truncated before the comparison.
+						// Near-vertical: keep x of the previous vertex. The ratio is computed in
+						// floating point before the comparison.
 						endPoint.X = lastPoint.X;
 					}
 					// Draw horizontal line.
-					else if (deltaX / deltaY > Math.Tan(PaneScopeAspectDesigner.ReduceAspect(10868)))
+					else if ((double)deltaX / deltaY > Math.Tan(PaneScopeAspectDesigner.ReduceAspect(10868)))
 					{
 						// Near-horizontal: keep y of the previous vertex.
 						endPoint.Y = lastPoint.Y;
