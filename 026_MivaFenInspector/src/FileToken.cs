@@ -83,7 +83,7 @@ namespace MivaFen.Inspector
             // Copies no more bytes than remain before Length.
             int copied = (int)Math.Min(values.Length * PaneManagerContextEditor.SaveLine(1670032) - position, count);
 
-            Buffer.BlockCopy(values, (int)position / PaneManagerContextEditor.SaveLine(1670036), buffer, offset, copied);
+            Buffer.BlockCopy(values, (int)position, buffer, offset, copied);
 
             position += copied;
 
@@ -98,7 +98,7 @@ namespace MivaFen.Inspector
             }
             else
             {
-                return values[position++];
+                return Buffer.GetByte(values, (int)position++);
             }
         }
 
@@ -137,7 +137,7 @@ namespace MivaFen.Inspector
                     }
                 case SeekOrigin.End:
                     {
-                        position = values.Length * PaneManagerContextEditor.SaveLine(1670052) - offset;
+                        position = values.Length * PaneManagerContextEditor.SaveLine(1670052) + offset;
                         break;
                     }
             }
@@ -149,7 +149,7 @@ namespace MivaFen.Inspector
 
             if (position > values.Length * PaneManagerContextEditor.SaveLine(1670064))
             {
-                position = values.Length;
+                position = Length;
             }
 
             return position;
@@ -157,12 +157,12 @@ namespace MivaFen.Inspector
 
         public override int Peek()
         {
-            if (position == values.Length)
+            if (position == Length)
             {
                 return PaneManagerContextEditor.SaveLine(1670068);
             }
 
-            return values[position];
+            return Buffer.GetByte(values, (int)position);
         }
 
         public override void WriteTo(Stream stream)
