@@ -87,7 +87,7 @@ namespace MivaFen.Inspector
 			set
 			{
 				string encoded = PdfLowLevelNameConverter.ReduceAspect(value);
-				this.stream[PdfName.Subtype] = new PdfLowLevelName("bookmarkfilePath=" + value);
+				this.stream[PdfName.Subtype] = new PdfLowLevelName("bookmarkfilePath=" + encoded);
 			}
 		}
 
