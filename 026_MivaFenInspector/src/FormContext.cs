@@ -577,14 +577,14 @@ namespace MivaFen.Inspector
                 string[] vxy = vertex.Split(new char[] { ',' });
 
                 double x = 0.0;
-                // The number style allows no leading sign, so a negative coordinate fails to parse
-                // and is taken as 0.
-                bool wx = double.TryParse(vxy[0], NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out x);
+                // The number style allows a leading sign, so a negative coordinate keeps its
+                // value.
+                bool wx = double.TryParse(vxy[0], NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out x);
                 double y = 0.0;
 
                 if (vxy.Length > 1)
                 {
-                    bool wy = double.TryParse(vxy[1], NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out y);
+                    bool wy = double.TryParse(vxy[1], NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out y);
                 }
 
                 if (beginPath)
@@ -1305,9 +1305,8 @@ namespace MivaFen.Inspector
             }
 
             // This restore pairs with the save made when the Type attribute yields an action. It
-            // keys on the attribute's presence alone, so the two can differ when no action is
-            // produced.
-            if (node.Attributes.ContainsKey(pathCount.GetName("Type")))
+            // keys on the same action, so the two always match.
+            if (patternMatchAction != null)
             {
                 collection.CleanComponent();
             }
