@@ -196,7 +196,7 @@ namespace MivaFen.Inspector
 
             _xmlTW.WriteStartElement("PushGraphicsState");
             _xmlTW.WriteAttributeString("Id", JoinFile(r));
-            _xmlTW.WriteAttributeString("State", "{0},{1},{2},0,0");
+            _xmlTW.WriteAttributeString("State", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},0,0", _numUps[0], _numUps[1], _numUps[2]));
             _xmlTW.WriteAttributeString("Element", string.Format(CultureInfo.InvariantCulture, "{0},{1},{2},0,0", _numUps[0], _numUps[1], _numUps[2]));
             _xmlTW.WriteAttributeString("Vec", string.Format(CultureInfo.InvariantCulture, "{0}", con.FindEmulator));
             _xmlTW.WriteAttributeString("Component", string.Format(CultureInfo.InvariantCulture, "{0}", con.UpdatePage));
@@ -324,7 +324,7 @@ namespace MivaFen.Inspector
             }
 
             // 중복성확인
-            if (op.QuoteReference[0] < op.QuoteReference[1] && op.QuoteReference[2] < op.QuoteReference[3])
+            if (op.QuoteReference[0] < op.QuoteReference[2] && op.QuoteReference[1] < op.QuoteReference[3])
             {
                 var rct = itemRotation.InsertProject(op.QuoteReference[0], op.QuoteReference[1], op.QuoteReference[2], op.QuoteReference[3]); ;
 
@@ -431,7 +431,7 @@ namespace MivaFen.Inspector
             r = _itemRotation.InsertProject(r[0], r[1], r[2], r[3]);
             // The new mapping sends the form's source box onto its destination box, composed with
             // the page mapping. It replaces _itemRotation for the operations that follow.
-            ProjectLayout myCtx = UpdateIcon(r, m2);
+            ProjectLayout myCtx = UpdateIcon(r, new double[] { m2[0], m2[1], m2[0] + m2[2], m2[1] + m2[3] });
             myCtx.GenerateForm(_itemRotation);
 
             _itemRotation = myCtx;
