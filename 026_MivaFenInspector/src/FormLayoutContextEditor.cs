@@ -119,7 +119,7 @@ namespace MivaFen.Inspector
 					return zeroResult;
 				}
 
-				for (int i = 0; i < bitCount; i += 8)
+				for (int i = 0; i < bitCount; i += 1)
 				{
 					byte bit = (byte)ControlSerializerContextEditor.EditSymbol(ControlSerializerContextEditor.ExitAssistant(lineAvailable, i), bitCount - 1).CleanComponent();
 
@@ -201,7 +201,7 @@ namespace MivaFen.Inspector
 			while (lineAvailable.ar_ != lineAvailable.aq_)
 			{
 				int amount = Math.Min(32, (int)(lineAvailable.aq_ - lineAvailable.ar_));
-				byte value = (byte)lineAvailable.ToggleDatabase(amount);
+				int value = lineAvailable.ToggleDatabase(amount);
 				activeMessage(value, amount);
 			}
 		}
@@ -298,6 +298,7 @@ namespace MivaFen.Inspector
 			while (bitsRead == 0 || bitsRead - bitOffset < managerInitialized)
 			{
 				stream.Read(buffer, 0, 1);
+				if (bitsRead == 0) buffer[0] &= (byte)(0xFF >> bitOffset);
 				result                        = ControlSerializerContextEditor.ExitAssistant(result, 8);
 				result = ControlSerializerContextEditor.AttachDrive(result, ControlSerializerContextEditor.ReplaceComponent((int)buffer[0]));
 				bitsRead += 8;
@@ -325,7 +326,7 @@ namespace MivaFen.Inspector
 			if (lineAvailable < 0 || lineAvailable > 32) throw new ArgumentOutOfRangeException(IconConverterContextEditor.NavigateXmlFile(787886));
 			if (lineAvailable == 0) return 0;
 			int bitsRead = 0;
-			int result = 0;
+			long result = 0;
 			byte[] buffer = new byte[1];
 
 			// Offset 6 with 4 bits reads two bytes, leaves offset 2, shifts right by 6 to drop the
@@ -355,7 +356,7 @@ namespace MivaFen.Inspector
 				result &= mask;
 			}
 
-			return result;
+			return (int)result;
 		}
 
 		/// <summary>Writes a single bit at the current position</summary>
