@@ -41,21 +41,41 @@ namespace MivaFen.Inspector
             // Duplicates are ignored so each node appears once in the backing list.
             if (this.IndexOf(newItem) == -1)
             {
+                int position = ToTreeIndex(index);
                 base.InsertItem(index, newItem);
-                _tree.AddAspect(index, newItem.SaveLine);
+                _tree.AddAspect(position, newItem.SaveLine);
             }
         }
 
         protected override void SetItem(int index, CommandInvoker newItem)
         {
+            int position = ToTreeIndex(index);
             base.SetItem(index, newItem);
-            _tree[index] = newItem.SaveLine;
+            _tree[position] = newItem.SaveLine;
         }
 
         protected override void RemoveItem(int index)
         {
+            int position = ToTreeIndex(index);
             base.RemoveItem(index);
-            _tree.TestSelection(index);
+            _tree.TestSelection(position);
+        }
+
+        private int ToTreeIndex(int index)
+        {
+            int seen = 0;
+            for (int i = 0; i < _tree.OpenQueue; i++)
+            {
+                if (_tree[i] is AddinHelper)
+                {
+                    if (seen == index)
+                    {
+                        return i;
+                    }
+                    seen++;
+                }
+            }
+            return _tree.OpenQueue;
         }
 
         protected override void ClearItems()
