@@ -143,6 +143,11 @@ namespace MivaFen.Inspector
 				// updates and repaints.
 				if (this.renderBitmap != value)
 				{
+					if (this.renderBitmap != null)
+					{
+						this.renderBitmap.Dispose();
+					}
+
 					this.renderBitmap = value;
 					if (this.renderBitmap != null)
 					{
@@ -1309,6 +1314,17 @@ namespace MivaFen.Inspector
 
 			internal void Complete(Task task)
 			{
+				if (task.IsFaulted)
+				{
+					if (this.closeWaitForm)
+					{
+						FileProvider.CloneDialog.nameInitialized.CloseWaitForm();
+					}
+
+					MessageBox.Show(task.Exception.GetBaseException().Message);
+					return;
+				}
+
 				// The panel receives the document before the structure data. Both are read on the
 				// UI thread after the background load finishes.
 				this.owner.fileInfoRender.EnableToolbar = this.owner.documentReader;
@@ -1343,6 +1359,12 @@ namespace MivaFen.Inspector
 			{
 				FileProvider.CloneDialog.nameInitialized.CloseWaitForm();
 				FileProvider.CloneDialog.Enabled = true;
+				if (task.IsFaulted)
+				{
+					MessageBox.Show(task.Exception.GetBaseException().Message);
+					return;
+				}
+
 				// Assigning through EditImage resizes the canvas, updates the scroll bars and
 				// repaints the control.
 				this.owner.EditImage = this.bitmap;
