@@ -73,16 +73,16 @@ namespace MivaFen.Inspector
     {
 
       base.RemoveItem(index);
-      var s = lineAvailable.RebuildAddin[SelectionLoader.valuesAvailable] as SolutionList;
+      var s = lineAvailable.RebuildAddin[SelectionLoader.categoryHeader] as SolutionList;
       s.TestSelection(index);
     }
 
     /// <summary>
-    /// Clears the entry under valuesAvailable before emptying the items.
+    /// Clears the entry under categoryHeader before emptying the items.
     /// </summary>
     protected override void ClearItems()
     {
-      lineAvailable.RebuildAddin[SelectionLoader.valuesAvailable] = null;
+      lineAvailable.RebuildAddin[SelectionLoader.categoryHeader] = null;
       base.ClearItems();
     }
 
