@@ -88,8 +88,28 @@ namespace MivaFen.Inspector
             }
             set
             {
-                // Stores the enum member's name as text, produced by string concatenation.
-                lineAvailable[MivaFen.Inspector.SelectionLoader.messageID] = new DriveLoader("" + value);
+                // Stores the short code that the getter reads back.
+                lineAvailable[MivaFen.Inspector.SelectionLoader.messageID] = new DriveLoader(ToCode(value));
+            }
+        }
+
+        private static string ToCode(PageManager value)
+        {
+            switch (value)
+            {
+                case PageManager.lineAvailable: return "s";
+                case PageManager.managerInitialized: return "i";
+                case PageManager.activeMessage: return "t";
+                case PageManager.lastPropStore: return "x";
+                case PageManager.childVariable: return "xi";
+                case PageManager.messageCollection: return "l";
+                case PageManager.activeManager: return "li";
+                case PageManager.addressAvailable: return "n";
+                case PageManager.lockMap: return "ni";
+                case PageManager.rootUri: return "d";
+                case PageManager.currentName: return "di";
+                case PageManager.categoryEnabled: return "dt";
+                default: return "" + value;
             }
         }
     }
