@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
 
 		/// <summary>
 		/// Starts a new subpath. With clipping on, an outline marked by AttachNetwork is reset
-		/// first, and an open subpath is closed before the move.
+		/// first, keeping the fill mode and clipping, and an open subpath is closed before the move.
 		/// </summary>
 		internal void DisposeGroup(int x, int y)
 		{
@@ -134,7 +134,10 @@ namespace MivaFen.Inspector
 			{
 				if (idAvailable.AttachNetwork)
 				{
+					MenuLoader mode = fillMode;
 					DisableAssistant();
+					fillMode = mode;
+					clipping = true;
 				}
 				if ((int)status == PaneManagerContextEditor.SaveLine(50817))
 				{
