@@ -584,7 +584,9 @@ namespace MivaFen.Inspector
 					if (item != null)
 					{
 						XmlFileManager entry = new XmlFileManager(item);
-						Add(entry);
+						// The dictionary is already in the stored list, so only the collection is filled
+						// here; the overridden InsertItem below is not used.
+						base.InsertItem(Count, entry);
 					}
 				}
 			}
@@ -599,7 +601,7 @@ namespace MivaFen.Inspector
 			if (list == null)
 			{
 				list = new WindowInfo();
-				owner[TextFileConverter.queryEnabled] = list;
+				owner[TextFileConverter.queryHeader] = list;
 			}
 			if (list.OpenIcon(newItem.CloneDialog) == ConfigSetDomainLoader.ReplaceFile(2410227))
 			{
