@@ -229,6 +229,7 @@ namespace MivaFen.Inspector
 			
 			// Stored before the permission codes are computed, because ProcessMethod and
 			// DetachForm on the handler may read CleanSolution.
+			string[] storedPasswords = fontInfo.CleanSolution;
 			fontInfo.CleanSolution = passwords;
 			
 			i = PaneManagerContextEditor.SaveLine(89142);
@@ -380,9 +381,9 @@ namespace MivaFen.Inspector
 			{
 				if (permissionBits[i] == 0 ? PaneManagerContextEditor.SaveLine(89302) != 0 : passwords[i] == null)
 				{
-					if (fontInfo.CleanSolution != null && fontInfo.CleanSolution[i] != null)
+					if (storedPasswords != null && i < storedPasswords.Length && storedPasswords[i] != null)
 					{
-						passwords[i] = fontInfo.CleanSolution[i];
+						passwords[i] = storedPasswords[i];
 					}
 					else
 					{
