@@ -124,12 +124,12 @@ namespace MivaFen.Inspector
 		/// </summary>
 		public bool childVariable(ActivatorServiceContextEditor lineAvailable, uint managerInitialized)
 		{
-			// entry is taken once before the loop and never reassigned, so every iteration tests
-			// the same entry.
+			// entry is reassigned on every iteration, so each recorded entry is tested in turn.
 			var entry = lastUrl[PaneManagerContextEditor.SaveLine(2728667)];
 			uint index = (uint)PaneManagerContextEditor.SaveLine(2728671);
 			for (; index < childContainer; index += (uint)PaneManagerContextEditor.SaveLine(2728675))
 			{
+				entry = lastUrl[index];
 				if (entry.nr == managerInitialized)
 				{
 					break;
