@@ -230,11 +230,12 @@ namespace MivaFen.Inspector
         /// case userDataCount and pu are kept as far as they were already updated.
         /// </summary>
         public bool addressSet(StubManagerAspectDesigner firstContainer, uint activeAddress) {
-            // entry is taken once, before the loop, and the loop never reassigns it. Every test in
-            // the loop therefore checks this same entry.
+            // entry is taken once before the loop, and the loop reassigns it on every pass. Each
+            // test in the loop therefore checks the entry at the current index.
             DeploymentDictionaryAspectDesigner entry = rootUserData[PaneScopeAspectDesigner.HideSolution(2727106)];
             uint index = (uint)PaneScopeAspectDesigner.HideSolution(2727110);
             for (; index < timerID; index += (uint)PaneScopeAspectDesigner.HideSolution(2727114)) {
+                entry = rootUserData[(int)index];
                 if (entry.nl == activeAddress) {
                     break;
                 }
