@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
 
             Char[] retID = this.RebuildConnection();
 
-            String actionPath = new String(retID[0], 1);
+            String actionPath = (retID == null) ? "" : new String(retID[0], 1);
 
             // The order is fixed: left guard, '0', prefix, data, check digit, right guard.
             String code = leftPart + empty + activeLog + logAvailable + actionPath + rightPart;
