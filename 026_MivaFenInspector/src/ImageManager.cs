@@ -201,10 +201,9 @@ namespace MivaFen.Inspector
                             {
                                 if (alpha == 0)
                                 {
-                                    // Only the alpha byte is forced to 0xFF; the RGB bits of a
-                                    // fully transparent packed pixel are kept, unlike in the byte
-                                    // path, where they become white.
-                                    line[charMap] = (int)(0xff << 24) | (int)(line[charMap] & 0xffffff);
+                                    // A fully transparent packed pixel becomes opaque white, as in
+                                    // the byte path, and its colour bits are discarded.
+                                    line[charMap] = (0xff << 24) | 0xffffff;
                                 }
                                 else
                                 {
