@@ -136,6 +136,7 @@ namespace MivaFen.Inspector
                 stack.Push(d);
             }
 
+            BuildFile();
             Execute(instructions, stack);
 
             for (int i = resultLn - PaneScopeAspectDesigner.HideSolution(1631359); (i < PaneScopeAspectDesigner.HideSolution(1631391) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(1631395); i -= PaneScopeAspectDesigner.HideSolution(1631387))
