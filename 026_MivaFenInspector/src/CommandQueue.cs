@@ -41,7 +41,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal CommandQueue(CommandQueue lineAvailable)
         {
-            this.lineAvailable = (int)lineAvailable.Length;
+            this.lineAvailable = lineAvailable.lineAvailable;
             logHeader = lineAvailable.logHeader;
             // The copy shares the source's buffers, so writes through either stream are seen by
             // both.
@@ -212,20 +212,26 @@ namespace MivaFen.Inspector
             }
 
             lastPropStore += count;
+            if (lastPropStore > activeMessage)
+            {
+                activeMessage = lastPropStore;
+            }
         }
 
         public override void WriteByte(byte value)
         {
-            // Bytes past capacity are dropped, yet the position still advances and may end up past
-            // the length.
+            // Bytes past capacity are dropped, and the position does not advance.
             if (lastPropStore < sessionEnabled.Length * lineAvailable)
             {
                 int currentChunk = (int)(lastPropStore / lineAvailable);
                 int currentOffset = (int)(lastPropStore - currentChunk * lineAvailable);
                 sessionEnabled[currentChunk][currentOffset] = value;
+                lastPropStore++;
+                if (lastPropStore > activeMessage)
+                {
+                    activeMessage = lastPropStore;
+                }
             }
-
-            lastPropStore++;
         }
 
         public override void SetLength(long value)
