@@ -117,6 +117,8 @@ namespace MivaFen.Inspector
                 System.Buffer.BlockCopy(_buffer, 0, newBuffer, 0, length);
 
                 _buffer = newBuffer;
+                if (_position > _buffer.Length)
+                    _position = _buffer.Length;
             }
         }
 

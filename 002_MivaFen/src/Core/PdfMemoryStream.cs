@@ -162,13 +162,15 @@ public class PdfMemoryStream : PdfStream {
     /// </summary>
     /// <param name="value">The new length of the stream.</param>
     public override void SetLength (long value) {
-        // Resizing reallocates and keeps the common prefix. A larger size is zero-filled. Position
-        // is not adjusted, so shrinking can leave it past the end.
+        // Resizing reallocates and keeps the common prefix. A larger size is zero-filled.
+        // Shrinking moves a position past the new end back to it.
         if (value != buffer.Length) {
             byte[] newBuffer = new byte[value];
             int len = Math.Min (buffer.Length, newBuffer.Length);
             System.Buffer.BlockCopy (buffer, 0, newBuffer, 0, len);
             buffer = newBuffer;
+            if (position > buffer.Length)
+                position = buffer.Length;
         }
     }
 
