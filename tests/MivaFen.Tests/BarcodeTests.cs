@@ -60,6 +60,14 @@ namespace MivaFen.Tests
             return Enumerable.Range(0, rows).Select(r => new string(Enumerable.Range(0, n).Select(c => Dark(bars, x0 + (c + 0.5) * d, y0 + (r + 0.5) * d) ? '1' : '0').ToArray())).ToArray();
         }
 
+        // The GS1 barcodes also draw with their checksum off.
+        [Fact]
+        public void Gs1BarcodesDrawWithTheirCheckSumOff()
+        {
+            foreach (PdfBarcode barcode in new PdfBarcode[] { new PdfScc14Barcode { Data = "0061414112345", EnableCheckSum = false }, new PdfSscc18Barcode { Data = "00614141123456789", EnableCheckSum = false }, new PdfEan128Barcode { Data = "(10)ABC123", EnableCheckSum = false } })
+                Assert.NotEmpty(DrawnBars(barcode));
+        }
+
         // Expected modules: the drawn output, each decoded with zbarimg (1D, QR) or dmtxread (DataMatrix) to its value.
         [Fact]
         public void BarcodesDrawTheModulesOfTheirValues()

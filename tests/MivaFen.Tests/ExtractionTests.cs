@@ -135,5 +135,20 @@ namespace MivaFen.Tests
             Assert.Equal("Ωμέγα", match.Text);
             Assert.NotEmpty(match.GetEmbeddedFontData());
         }
+
+        // An OpenType font with CFF outlines is embedded whole, under its own 'OTTO' tag: as TrueType
+        // (0x00010000) readers refuse it and its text is not drawn.
+        [Fact]
+        public void EmbeddedOpenTypeCffFontKeepsItsTag()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            using (FileStream otf = File.OpenRead("/usr/share/fonts/opentype/urw-base35/NimbusSans-Regular.otf"))
+            {
+                doc.Pages.Add().Graphics.DrawString("Hello", new PdfUnicodeTrueTypeFont(otf, 14, true), new PdfBrush(new PdfRgbColor(0, 0, 0)), 40, 60);
+            }
+            byte[] font = new PdfContentExtractor(Reload(doc).Pages[0]).SearchText("Hello")[0].TextFragments[0].GetEmbeddedFontData();
+
+            Assert.Equal("OTTO", System.Text.Encoding.ASCII.GetString(font, 0, 4));
+        }
     }
 }
