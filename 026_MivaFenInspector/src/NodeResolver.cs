@@ -88,13 +88,7 @@ namespace MivaFen.Inspector
             if (managerInitialized)
             {
                 this.managerInitialized = new Dictionary<string, ComponentEditor>();
-
-                // Duplicate keys are not rejected; the last entry with a key is the one kept in
-                // the lookup.
-                for (int x = 0; x < Count; x += 1)
-                {
-                    this.managerInitialized[this[x].EditSymbol] = this[x];
-                }
+                UpdateLookup();
             }
 
             this.lineAvailable = true;
@@ -246,8 +240,9 @@ namespace MivaFen.Inspector
             UpdateLookup();
         }
 
-        // Rebuilds the key lookup, when there is one, the way the constructor does, so entries
-        // added, replaced or removed later are found by key, or no longer found.
+        // Rebuilds the key lookup, when there is one, so entries added, replaced or removed later
+        // are found by key, or no longer found. Duplicate keys are not rejected; the last entry
+        // with a key is the one kept in the lookup.
         private void UpdateLookup()
         {
             if (this.managerInitialized != null)
