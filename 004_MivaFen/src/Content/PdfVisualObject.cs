@@ -86,7 +86,7 @@ namespace MivaFen.Content
 
 					PdfPage page = pdfContentStreamContainer as PdfPage;
 
-					PdfStructureTree structTree = page.Document.StructureTree;
+					PdfStructureTree structTree = page != null ? page.Document.StructureTree : null;
 
 					if (structTree != null)
 					{
