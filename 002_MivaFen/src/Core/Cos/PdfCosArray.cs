@@ -231,8 +231,8 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public void Clear()
 		{
-			// Clear does not set the modified flag, unlike the other mutators.
 			m_objects.Clear();
+			m_mayContainDirectObject = true;
 		}
 
 		/// <summary>

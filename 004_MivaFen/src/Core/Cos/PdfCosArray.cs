@@ -280,8 +280,9 @@ namespace MivaFen.Core.Cos
         /// </summary>
         public void Clear()
         {
-            // Unlike the other removals, this leaves the modified flag unchanged.
+            // Like the other removals, this sets the modified flag.
             elements.Clear();
+            isModified = true;
         }
 
         /// <summary>
