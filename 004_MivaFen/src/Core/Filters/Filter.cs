@@ -599,7 +599,9 @@ namespace MivaFen.Core.Filters {
                         reading = false;
                         break;
                 }
-                output.Write(currentRow, 0, rowLength);
+                if (filterType >= 0){
+                    output.Write(currentRow, 0, rowLength);
+                }
                 if (read < rowLength){
                     reading = false;
                 }
