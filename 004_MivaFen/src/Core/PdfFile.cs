@@ -642,9 +642,10 @@ namespace MivaFen.Core
 				{
 					PdfLinkAnnotation annot = page.Annotations[i] as PdfLinkAnnotation;
 					PdfPageDirectDestination aDest = annot.Destination as PdfPageDirectDestination;
+					PdfGoToAction act = null;
 					if (aDest == null)
 					{
-						PdfGoToAction act = annot.Action as PdfGoToAction;
+						act = annot.Action as PdfGoToAction;
 						if (act != null)
 						{
 							aDest = act.Destination as PdfPageDirectDestination;
@@ -677,7 +678,14 @@ namespace MivaFen.Core
 							{
 								aDest.ExtractDisk[0] = new PdfCosNumber(pgNum);
 								PdfPageNumberDestination newADest = new PdfPageNumberDestination(aDest.ExtractDisk);
-								annot.Destination = newADest;
+								if (act != null)
+								{
+									act.Destination = newADest;
+								}
+								else
+								{
+									annot.Destination = newADest;
+								}
 							}
 						}
 					}
@@ -1388,8 +1396,6 @@ namespace MivaFen.Core
 			string xrefHeader = String.Format(CultureInfo.InvariantCulture, "xref\n0 {0}\n0000000000 65535 f \n", saveHandler.AttachDatabase.Length);
 			ActionDictionary.OpenNode(saveHandler.RemoveStream, xrefHeader);
 
-			ActionDictionary.OpenNode(saveHandler.RemoveStream, "0000000000 00000 n \n");
-
 			for (int i = 1; i < saveHandler.AttachDatabase.Length; ++i)
 			{
 				// Each classic entry must be exactly 20 bytes under the PDF standard: ten digits,
@@ -1474,6 +1480,8 @@ namespace MivaFen.Core
 			}
 
 			ActionDictionary.OpenNode(saveHandler.RemoveStream, "startxref\n");
+			ActionDictionary.OrderMenuItem(saveHandler.RemoveStream, new long[] { xrefPos });
+			ActionDictionary.OpenNode(saveHandler.RemoveStream, "\n");
 
 			if (m_zlibTrailer != null)
 			{
@@ -1481,8 +1489,6 @@ namespace MivaFen.Core
 			}
 
 			ActionDictionary.OpenNode(saveHandler.RemoveStream, "%%EOF");
-			ActionDictionary.OrderMenuItem(saveHandler.RemoveStream, new long[] { xrefPos });
-			ActionDictionary.OpenNode(saveHandler.RemoveStream, "\n");
 		}
 
 		internal CommandConverter IncreaseDeployment(Stream stream, PdfSecurityHandler securityHandler, long padding, int optimizationSize)
