@@ -216,9 +216,10 @@ namespace MivaFen.Core
         {
             // The write limit is the total strip capacity, not Length. For example, one 1000-byte
             // strip at position 900 accepts 300 bytes as 100. Write never changes Length.
-            if (m_position + count > m_strips.Length * m_stripSize)
+            long capacity = GetCapacity();
+            if (m_position + count > capacity)
             {
-                count = (int)(m_strips.Length * m_stripSize - m_position);
+                count = (int)(capacity - m_position);
             }
 
             if (count <= 0)
@@ -258,7 +259,7 @@ namespace MivaFen.Core
         public override void WriteByte(byte value)
         {
             // Bytes beyond the strips' total capacity are dropped.
-            if (m_position < m_strips.Length * m_stripSize)
+            if (m_position < GetCapacity())
             {
                 int stripIndex = (int)(m_position / m_stripSize);
                 int stripOffset = (int)(m_position - stripIndex * m_stripSize);
@@ -381,13 +382,29 @@ namespace MivaFen.Core
         {
             // Pads from the current position to the end of the last strip and leaves the position
             // there. For example, after 700 bytes in a 1000-byte strip, 300 bytes are filled.
-            while (m_position < m_strips.Length * m_stripSize)
+            long capacity = GetCapacity();
+            while (m_position < capacity)
             {
                 int stripIndex = (int)(m_position / m_stripSize);
                 int stripOffset = (int)(m_position - stripIndex * m_stripSize);
                 m_strips[stripIndex][stripOffset] = value;
                 m_position++;
             }
+        }
+
+        /// <summary>
+        /// Gets the total size of all strips in bytes.
+        /// </summary>
+        /// <returns>Sum of the strip lengths.</returns>
+        private long GetCapacity()
+        {
+            long capacity = 0;
+            foreach (byte[] strip in m_strips)
+            {
+                capacity += strip.Length;
+            }
+
+            return capacity;
         }
 
         /// <summary>
