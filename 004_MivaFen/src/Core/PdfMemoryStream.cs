@@ -145,7 +145,7 @@ namespace MivaFen.Core
             }
 
             System.Buffer.BlockCopy(buffer, offset, m_buffer, (int)m_position, remainingLength);
-            m_position += count;
+            m_position += remainingLength;
         }
 
         /// <summary>
@@ -176,6 +176,10 @@ namespace MivaFen.Core
                 // An array obtained earlier from Buffer or ToArray no longer belongs to this
                 // stream after the swap.
                 m_buffer = newBuffer;
+                if (m_position > m_buffer.Length)
+                {
+                    m_position = m_buffer.Length;
+                }
             }
         }
 
