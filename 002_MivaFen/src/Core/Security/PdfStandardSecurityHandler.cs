@@ -325,7 +325,7 @@ namespace MivaFen.Core.Security
             byte[] ownerPasswordBytesR6 = ownerPassword == null ? null : MivaFen.NetCore.SymbolTable.BatchBuildMemory.UpdateFile(ownerPassword);
             if (ownerPasswordBytesR6 == null || ownerPasswordBytesR6.Length == 0)
             {
-                Array.Copy(this.DEFAULT_PADDING, 0, this.encryptedOwnerKeyCommon, 0, 32);
+                Array.Copy(this.encryptedUserKeyCommon, 0, this.encryptedOwnerKeyCommon, 0, 32);
             }
             else
             {

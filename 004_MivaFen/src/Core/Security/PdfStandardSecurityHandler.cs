@@ -372,7 +372,8 @@ this.namePosition = Math.Min((this.messageCount / 8) + 5, 16);
 
 /// <summary>
 /// Pads each password to 32 bytes with the padding table. A 5-byte password fills bytes 0..4 and
-/// the first 27 table bytes fill 5..31. A null or empty password becomes the table alone.
+/// the first 27 table bytes fill 5..31. A null or empty user password becomes the table alone, and
+/// a null or empty owner password takes the padded user password.
 /// </summary>
 private void FreeSelection()
 {
@@ -394,7 +395,7 @@ byte[] owner = nextManager == null ? null : MivaFen.Xamarin.Android.MenuItemSet.
 
 if (owner == null || owner.Length == 0)
 {
-Array.Copy(this._empity_password, 0, this._id_buffer, 0, _km_padding_length);
+Array.Copy(this.fontCache, 0, this._id_buffer, 0, _km_padding_length);
 }
 else
 {
