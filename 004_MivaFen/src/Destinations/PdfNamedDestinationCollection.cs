@@ -214,6 +214,7 @@ namespace MivaFen.Destinations
 				document.Insert(index * 2 + 1, newItem.CosDictionary);
 
 				isSorted = true;
+				table = null;
 			}
 		}
 
@@ -223,6 +224,7 @@ namespace MivaFen.Destinations
 			document[index * 2] = newItem.CosName;
 			document[index * 2 + 1] = newItem.CosDictionary;
 			isSorted = true;
+			table = null;
 		}
 
 		protected override void RemoveItem(int index)
@@ -232,12 +234,14 @@ namespace MivaFen.Destinations
 			document.RemoveAt((index * 2) + 1);
 			document.RemoveAt(index * 2);
 			isSorted = true;
+			table = null;
 		}
 
 		protected override void ClearItems()
 		{
 			document.Clear();
 			base.ClearItems();
+			table = null;
 		}
 
 		#endregion
@@ -276,8 +280,8 @@ namespace MivaFen.Destinations
 			{
 				PdfNamedDestination destination = null;
 
-				// The table is only built at load and only when requested. A name that is not
-				// found gives null.
+				// The table is only built at load and only when requested, and is dropped after an
+				// edit. A name that is not found gives null.
 				if (table != null)
 				{
 					if (table.ContainsKey(name))
