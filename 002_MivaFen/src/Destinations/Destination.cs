@@ -882,8 +882,10 @@ namespace MivaFen.Destinations
             get
             {
                 PdfCosNumber number = CloseNode[0] as PdfCosNumber;
-                // Reading throws when slot 0 does not hold a number, such as a destination whose
-                // page was never set.
+                // A non-number in slot 0, such as a destination whose page was never set, reads
+                // as the value of a new number.
+                if (number == null)
+                    number = new PdfCosNumber();
                 return (int)number.Value;
             }
             set

@@ -23,6 +23,10 @@ namespace MivaFen.Destinations
 				// Element 0 holds the page number. The cast to int drops any fraction.
 				PdfCosNumber pageNumber = this.CosArray[0] as PdfCosNumber;
 
+				// A non-number in element 0 reads as the value of a new number.
+				if (pageNumber == null)
+					pageNumber = new PdfCosNumber();
+
 				return (int)pageNumber.Value;
 			}
 
