@@ -405,9 +405,8 @@ namespace MivaFen.DigitalSignatures
             }
 
             Asn1Sequence digestAlgorithm = signer[2] as Asn1Sequence;
-            // Exactly two elements are required, so an identifier without a parameters element
-            // yields Unknown.
-            if (digestAlgorithm == null || digestAlgorithm.Count != 2)
+            // One or two elements are accepted, since the parameters element is optional.
+            if (digestAlgorithm == null || digestAlgorithm.Count < 1 || digestAlgorithm.Count > 2)
             {
                 return result;
             }
