@@ -402,9 +402,7 @@ namespace MivaFen.FlowDocument
                 }
             }
 
-            // graphics must be a PdfPageGraphics here; any other type makes the cast throw
-            // InvalidCastException.
-            OnAfterContentDraw(((PdfPageGraphics)graphics).RebuildToolbar as PdfPage, layoutRectangles);
+            OnAfterContentDraw(page, layoutRectangles);
         }
 
         internal override void FormatForm(PdfStructureElement parent)
