@@ -1174,18 +1174,28 @@ namespace MivaFen.FlowDocument
                 if (pageContent.EnableFlowDocumentHeader || pageContent.EnableFlowDocumentFooter)
                 {
                     bool markWritingPage = false;
+                    PdfPage writingPage = currentPage;
+                    double writingPosition = verticalPosition;
+                    double writingBottomMargin = pageDefaults.Margins.Bottom;
 
                     if (currentPage == null)
                     {
                         markWritingPage = true;
-                        currentPage = pageContent.Page;
                     }
+
+                    currentPage = pageContent.Page;
 
                     DrawHeaderFooter(pageContent.Page, pageContent.EnableFlowDocumentHeader, pageContent.EnableFlowDocumentFooter);
 
                     if (markWritingPage == true)
                     {
                         currentPage = null;
+                    }
+                    else
+                    {
+                        currentPage = writingPage;
+                        verticalPosition = writingPosition;
+                        pageDefaults.Margins.Bottom = writingBottomMargin;
                     }
                 }
 
@@ -1499,7 +1509,7 @@ namespace MivaFen.FlowDocument
         {
             // An open page is finished first so its PageCompleted event is raised and its graphics
             // compressed before the document is written.
-            if (pageFinished == false)
+            if ((pageFinished == false) && (currentPage != null))
             {
                 FinishPage();
             }
