@@ -445,7 +445,7 @@ namespace MivaFen.FlowDocument
 			{
 				pen = this.Borders.Top;
 			}
-			else if (this.Borders == null && !_bordersSet || this.Borders.Top == null && !this.Borders.NavigateRegistry)
+			else if (this.Borders == null && !_bordersSet || this.Borders != null && this.Borders.Top == null && !this.Borders.NavigateRegistry)
 			{
 				if (this.Row != null && this.Row.Table != null)
 				{
@@ -461,7 +461,7 @@ namespace MivaFen.FlowDocument
 			{
 				pen = this.Borders.Right;
 			}
-			else if (this.Borders == null && !_bordersSet || this.Borders.Right == null && !this.Borders.RemoveStream)
+			else if (this.Borders == null && !_bordersSet || this.Borders != null && this.Borders.Right == null && !this.Borders.RemoveStream)
 			{
 				if (this.Row != null)
 				{
@@ -480,7 +480,7 @@ namespace MivaFen.FlowDocument
 			{
 				pen = this.Borders.Bottom;
 			}
-			else if (this.Borders == null && !_bordersSet || this.Borders.Bottom == null && !this.Borders.SplitTextFile)
+			else if (this.Borders == null && !_bordersSet || this.Borders != null && this.Borders.Bottom == null && !this.Borders.SplitTextFile)
 			{
 				if (this.Row != null)
 				{
@@ -499,7 +499,7 @@ namespace MivaFen.FlowDocument
 			{
 				pen = this.Borders.Left;
 			}
-			else if (this.Borders == null && !_bordersSet || this.Borders.Left == null && !this.Borders.AttachDatabase)
+			else if (this.Borders == null && !_bordersSet || this.Borders != null && this.Borders.Left == null && !this.Borders.AttachDatabase)
 			{
 				if (this.Row != null)
 				{
