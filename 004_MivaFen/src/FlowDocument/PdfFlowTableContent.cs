@@ -680,8 +680,7 @@ namespace MivaFen.FlowDocument
             double num9 = num3 + InnerMargins.Left + InnerMargins.Right + OuterMargins.Left + OuterMargins.Right;
             double num10 = 0.0;
             // Offset of the table's outer box within the available width. With Center, a table
-            // wider than the space is held at least at the left margins instead of being pushed
-            // further left.
+            // wider than the space is held at the left edge instead of being pushed further left.
             switch (horizontalAlign)
             {
                 case PdfGraphicAlign.Near:
@@ -689,9 +688,9 @@ namespace MivaFen.FlowDocument
                     break;
                 case PdfGraphicAlign.Center:
                     num10 = (width - num9) / 2.0;
-                    if (num10 < InnerMargins.Left + OuterMargins.Left)
+                    if (num10 < 0.0)
                     {
-                        num10 = InnerMargins.Left + OuterMargins.Left;
+                        num10 = 0.0;
                     }
                     break;
                 case PdfGraphicAlign.Far:
