@@ -231,6 +231,7 @@ namespace MivaFen.FlowDocument
 		{
 			PdfFlowTableRow clone = new PdfFlowTableRow();
 			clone.EnableRowSplit = breakAllowed;
+			clone.maxHeight = maxHeight;
 			clone.MinHeight = minHeight;
 			clone.Background = background;
 			clone.StructureElement = structureElement;
