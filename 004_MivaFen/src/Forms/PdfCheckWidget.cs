@@ -163,8 +163,8 @@ namespace MivaFen.Forms
 				{
 					String value = mk.NavigateControl("CA", "");
 
-					// The CA entry holds one character, read as a ZapfDingbats code. "8", "F" and
-					// "H" all count as Cross.
+					// The CA entry holds one character, read as a ZapfDingbats code. "8" and "F"
+					// both count as Cross.
 					if (value == "4")
 					{
 						checkStyle = PdfCheckStyle.Check;
@@ -173,7 +173,7 @@ namespace MivaFen.Forms
 					{
 						checkStyle = PdfCheckStyle.Circle;
 					}
-					else if (value == "8" || value == "F" || value == "H")
+					else if (value == "8" || value == "F")
 					{
 						checkStyle = PdfCheckStyle.Cross;
 					}
@@ -185,7 +185,7 @@ namespace MivaFen.Forms
 					{
 						checkStyle = PdfCheckStyle.Square;
 					}
-					else if (value == "s")
+					else if (value == "s" || value == "H")
 					{
 						checkStyle = PdfCheckStyle.Star;
 					}
