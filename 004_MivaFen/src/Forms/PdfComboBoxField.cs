@@ -156,23 +156,23 @@ namespace MivaFen.Forms
 			{
 				if (provider.OpenReference != long.MaxValue)
 				{
-					Editable = (provider.OpenTreeNode & 262144) == 262144;
+					Editable = (provider.OpenReference & 262144) == 262144;
 
-					Sort = (provider.OpenTreeNode & 524288) == 524288;
-					EnableSpellCheck = (provider.OpenTreeNode & 4194304) != 4194304;
+					Sort = (provider.OpenReference & 524288) == 524288;
+					EnableSpellCheck = (provider.OpenReference & 4194304) != 4194304;
 
-					CommitOnSelectionChange = (provider.OpenTreeNode & 67108864) == 67108864;
+					CommitOnSelectionChange = (provider.OpenReference & 67108864) == 67108864;
 
 				}
 				// This runs after the block above, so its results win when both values are set.
 				if (provider.SortContext != long.MaxValue)
 				{
-					Editable = (provider.OpenTreeNode & 262144) != 262144;
+					Editable = (provider.SortContext & 262144) != 262144;
 
-					Sort = (provider.OpenTreeNode & 524288) != 524288;
-					EnableSpellCheck = (provider.OpenTreeNode & 4194304) == 4194304;
+					Sort = (provider.SortContext & 524288) != 524288;
+					EnableSpellCheck = (provider.SortContext & 4194304) == 4194304;
 
-					CommitOnSelectionChange = (provider.OpenTreeNode & 67108864) != 67108864;
+					CommitOnSelectionChange = (provider.SortContext & 67108864) != 67108864;
 				}
 			}
 		}
