@@ -62,8 +62,9 @@ namespace MivaFen.Forms
                 var tempDict = fieldDictionary;
 
                 bool first = true;
+                var visited = new HashSet<PdfCosDictionary>();
 
-                while (true)
+                while (visited.Add(tempDict))
                 {
                     string name = tempDict.GetKeyValueAsString("/T", "");
                     // Only the first dictionary may have an empty /T; a parent with no /T ends the
@@ -122,7 +123,7 @@ namespace MivaFen.Forms
                 while (true)
                 {
                     var parent = dict[PdfNames.Parent] as PdfCosDictionary;
-                    if (parent == null)
+                    if (parent == null || fieldPath.Contains(parent))
                         break;
 
                     dict = parent;

@@ -151,7 +151,7 @@ namespace MivaFen.Forms
         {
             // Returns the Parent chain from the top ancestor down to this field's dictionary,
             // which is always last. The chain stops before a dictionary that holds a Fields array,
-            // and also at a missing or self-referencing Parent.
+            // and also at a missing Parent or one already in the chain.
             get
             {
                 var ret = new List<PdfCosDictionary>();
@@ -163,7 +163,7 @@ namespace MivaFen.Forms
                 while (true)
                 {
                     var parent = current[PdfNames.Parent] as PdfCosDictionary;
-                    if (parent == null || parent == current)
+                    if (parent == null || parent == current || ret.Contains(parent))
                         break;
 
                     current = parent;
