@@ -1033,7 +1033,7 @@ namespace MivaFen.Forms
                     // write border width
                     OperatorWriter.WriteNumbers(appearance.Graphics.Contents.InternalStream, new double[1] { borderWidth });
 
-                    OperatorWriter.WriteString(appearance.Graphics.Contents.InternalStream, "re\n");
+                    OperatorWriter.WriteString(appearance.Graphics.Contents.InternalStream, "w\n");
 
                     // check if border style is dashed
                     if (_style == PdfAnnotationBorderStyle.Dashed)
@@ -1045,7 +1045,6 @@ namespace MivaFen.Forms
                             dashPattern = new double[2] { 3 * borderWidth, 3 * borderWidth };
                         }
 
-                        OperatorWriter.WriteString(appearance.Graphics.Contents.InternalStream, "d");
                         OperatorWriter.WriteString(appearance.Graphics.Contents.InternalStream, "[");
                         OperatorWriter.WriteNumbers(appearance.Graphics.Contents.InternalStream, dashPattern);
                         OperatorWriter.WriteString(appearance.Graphics.Contents.InternalStream, "] 0 d\n");
