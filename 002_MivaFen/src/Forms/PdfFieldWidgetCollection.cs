@@ -109,11 +109,13 @@ namespace MivaFen.Forms {
         /// <param name="index">The zero-based index of the element to replace.</param>
         /// <param name="newItem">The new value for the element at the specified index.</param>
         protected override void SetItem(int index, PdfFieldWidget newItem) {
-            // The replaced widget is detached from the field, but its /Kids and /Parent entries
-            // are left as they are.
-            this.Items[index].Field = null;
-            base.SetItem(index, newItem);
-            newItem.Field = parent;
+            if (newItem == this.Items[index]) {
+                return;
+            }
+            // The new widget is checked and linked before the replaced widget is unlinked from
+            // /Kids, /Parent and its page.
+            InsertItem(index, newItem);
+            RemoveItem(index + 1);
         }
 
         /// <summary>
@@ -140,6 +142,9 @@ namespace MivaFen.Forms {
         /// Removes all elements from the collection.
         /// </summary>
         protected override void ClearItems() {
+            for (int i = Count - 1; i >= 0; i--) {
+                RemoveItem(i);
+            }
             base.ClearItems();
         }
     }

@@ -102,10 +102,11 @@ namespace MivaFen.Forms
         protected override void SetItem(int index, PdfFieldWidget newItem)
         {
             PdfFieldWidget item = base.Items[index];
-            // The replaced widget is unbound before the new one is bound to this field.
-            item.Field = null;
-            base.SetItem(index, newItem);
-            newItem.Field = field;
+            if (newItem == item)
+                return;
+            // The new widget is validated and bound before the replaced widget is removed and unbound.
+            InsertItem(index, newItem);
+            RemoveItem(index + 1);
         }
 
         /// <summary>
@@ -139,6 +140,8 @@ namespace MivaFen.Forms
         /// </summary>
         protected override void ClearItems()
         {
+            for (int i = Count - 1; i >= 0; i--)
+                RemoveItem(i);
             base.ClearItems();
         }
     }
