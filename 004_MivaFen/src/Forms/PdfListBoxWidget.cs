@@ -244,12 +244,12 @@ namespace MivaFen.Forms
                 }
             }
    
-            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "q ");
+            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "BT ");
    
             string colorLine = BatchBuildCondition(appearanceFont, null, color);
 
             ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, colorLine);
-            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "W n ");
+            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, " ");
 
             // The first line is indented by twice the left inset, and never by less than 2 units.
             double x = Math.Max(rectangle[0] * 2, 2);
@@ -258,7 +258,7 @@ namespace MivaFen.Forms
                 ActionSite line = ActionSite.SortContext(ConnectPartition.Items[i].Name, appearanceFont, @field.TextDirection);
 
                 ActionDictionary.NavigateMenuItem(appearance.Graphics.NavigateRegistry.InternalStream, new double[] { x, y });
-                ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "Tj ");
+                ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "Td ");
 
                 bool result = line.SplitTextFile(appearance.Graphics.NavigateRegistry.InternalStream,
                     appearance.Graphics.QuoteSolution, appearance.Graphics.ExtractDisk, 0);
@@ -267,7 +267,7 @@ namespace MivaFen.Forms
                 {
                     double resultWidth = line.RebuildToolbar();
                     ActionDictionary.NavigateMenuItem(appearance.Graphics.NavigateRegistry.InternalStream, new double[] { -resultWidth, 0 });
-                    ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "Tj ");
+                    ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "Td ");
                 }
                 // After the first line, text positions are relative to the previous line. Each
                 // step therefore moves 0 across and one row height down, not to an absolute point.
@@ -275,7 +275,7 @@ namespace MivaFen.Forms
                 y = -Font.Size * gapSpace;
             }
 
-            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "EMC ");
+            ActionDictionary.OpenNode(appearance.Graphics.NavigateRegistry.InternalStream, "ET EMC ");
             appearance.Graphics.CompressAndClose();
         }
 
