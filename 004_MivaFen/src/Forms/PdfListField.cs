@@ -207,6 +207,11 @@ namespace MivaFen.Forms
                         this.selectedIndexes = null;
                     }
                 }
+                else
+                {
+                    this.selectedIndex = -1;
+                    this.selectedIndexes = null;
+                }
 
                 // /V is written as an array even for a single selection. A null argument writes
                 // null to both /I and /V.
@@ -300,13 +305,13 @@ namespace MivaFen.Forms
                         // it is dropped. Either way, no item stays selected.
                         if (!test)
                         {
+                            this.SplitXmlFile = -1;
+
                             if (this.edit)
                             {
                                 this.isUnlistedValue = true;
                                 base.SetFieldValue (value);
                             }
-
-                            this.SplitXmlFile = -1;
                         }
                     }
                 }
