@@ -363,11 +363,11 @@ namespace MivaFen.Forms
 
             if (versionCache.SortContext != long.MaxValue)
             {
-                Multiline = !((versionCache.OpenTreeNode & 0x1000) == 0x1000);
-                Password = !((versionCache.OpenTreeNode & 0x2000) == 0x2000);
-                SpellCheck = (versionCache.OpenTreeNode & 0x400000) == 0x400000;
-                Scroll = (versionCache.OpenTreeNode & 0x800000) == 0x800000;
-                Comb = !((versionCache.OpenTreeNode & 0x1000000) == 0x1000000);
+                Multiline = !((versionCache.SortContext & 0x1000) == 0x1000);
+                Password = !((versionCache.SortContext & 0x2000) == 0x2000);
+                SpellCheck = (versionCache.SortContext & 0x400000) == 0x400000;
+                Scroll = (versionCache.SortContext & 0x800000) == 0x800000;
+                Comb = !((versionCache.SortContext & 0x1000000) == 0x1000000);
             }
         }
 
