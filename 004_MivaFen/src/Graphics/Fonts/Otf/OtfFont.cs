@@ -748,12 +748,18 @@ namespace MivaFen.Graphics.Fonts.Otf
 			double offsetY = 0;
 
 			// Every component record is read before any is drawn, because ResolveBitmap seeks the
-			// shared stream to each component's glyph. The scale and offset variables live outside
-			// this loop, so a component that sets none of them reuses the previous component's
-			// values.
+			// shared stream to each component's glyph. The scale and offset variables are reset
+			// for each component, so a component that sets none of them is drawn without a
+			// transform.
 			for (int i = 0; i < streak.Count; i++)
 			{
 				composite = streak[i];
+				xScale = 1;
+				scale01 = 0;
+				scale10 = 0;
+				yScale = 1;
+				offsetX = 0;
+				offsetY = 0;
 
 				if ((composite.Flags & 0x02) == 0x02) //are x y values
 				{
@@ -788,6 +794,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 		private PdfPath ListRegistry(ushort[] contourEnds, PdfPoint[] points, byte[] flags)
 		{
 			PdfPath path = new PdfPath();
+			double unitsPerEm = headTable.UnitsPerEm;
 
 			double px, py, cx, cy, nx, ny;
 			int endIndex;
@@ -837,9 +844,9 @@ namespace MivaFen.Graphics.Fonts.Otf
 					startIndex--; // this point will be used at the close path.
 				}
 
-				// Coordinates are scaled by 1000/2048 whatever the head table's units per em, e.g.
-				// 1024 becomes 500.
-				path.StartSubpath(px * 1000d / 2048, py * 1000d / 2048); //move to
+				// Coordinates are scaled by 1000 over the head table's units per em, e.g. 1024
+				// becomes 500 when units per em is 2048.
+				path.StartSubpath(px * 1000d / unitsPerEm, py * 1000d / unitsPerEm); //move to
 
 				while (startIndex < endIndex)
 				{
@@ -847,7 +854,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 					flag = (byte)(flags[startIndex] & 0x03);
 					if (flag == 1)
 					{
-						path.AddLineTo(points[startIndex].X * 1000d / 2048, points[startIndex].Y * 1000d / 2048);
+						path.AddLineTo(points[startIndex].X * 1000d / unitsPerEm, points[startIndex].Y * 1000d / unitsPerEm);
 					}
 					else
 					{
@@ -874,7 +881,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 								if (flag == 1)
 								{
 									// On-curve point.
-									path.AttachAspect(nx * 1000d / 2048, ny * 1000d / 2048, ex * 1000d / 2048, ey * 1000d / 2048);
+									path.AttachAspect(nx * 1000d / unitsPerEm, ny * 1000d / unitsPerEm, ex * 1000d / unitsPerEm, ey * 1000d / unitsPerEm);
 									hasNextCoord = true;
 									break;
 								}
@@ -884,7 +891,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 									sx = (nx + ex) / 2;
 									sy = (ny + ey) / 2;
-									path.AttachAspect(nx * 1000d / 2048, ny * 1000d / 2048, sx * 1000d / 2048, sy * 1000d / 2048);
+									path.AttachAspect(nx * 1000d / unitsPerEm, ny * 1000d / unitsPerEm, sx * 1000d / unitsPerEm, sy * 1000d / unitsPerEm);
 									nx = ex;
 									ny = ey;
 								}
@@ -896,7 +903,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 							if (hasNextCoord) continue;  //find next curve
 							// The contour ended on an off-curve point, so it is closed with a
 							// curve back to the start. isClosed then suppresses the closing line.
-							path.AttachAspect(nx * 1000d / 2048, ny * 1000d / 2048, px * 1000d / 2048, py * 1000d / 2048);
+							path.AttachAspect(nx * 1000d / unitsPerEm, ny * 1000d / unitsPerEm, px * 1000d / unitsPerEm, py * 1000d / unitsPerEm);
 							isClosed = false;
 							break; //close path
 						}
@@ -921,15 +928,15 @@ namespace MivaFen.Graphics.Fonts.Otf
 								double sx2 = points[startIndex].X;
 								double sy2 = points[startIndex].Y;
 
-								path.AddBezierTo(ex * 1000d / 2048, ey * 1000d / 2048,
-								px2 * 1000d / 2048, py2 * 1000d / 2048,
-								sx2 * 1000d / 2048, sy2 * 1000d / 2048);
+								path.AddBezierTo(ex * 1000d / unitsPerEm, ey * 1000d / unitsPerEm,
+								px2 * 1000d / unitsPerEm, py2 * 1000d / unitsPerEm,
+								sx2 * 1000d / unitsPerEm, sy2 * 1000d / unitsPerEm);
 							}
 							else
 							{
-								path.AddBezierTo(ex * 1000d / 2048, ey * 1000d / 2048,
-								px2 * 1000d / 2048, py2 * 1000d / 2048,
-								px * 1000d / 2048, py * 1000d / 2048);
+								path.AddBezierTo(ex * 1000d / unitsPerEm, ey * 1000d / unitsPerEm,
+								px2 * 1000d / unitsPerEm, py2 * 1000d / unitsPerEm,
+								px * 1000d / unitsPerEm, py * 1000d / unitsPerEm);
 								isClosed = false;
 								break; //close path
 							}
@@ -938,7 +945,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 				}
 
 				if (isClosed)
-					path.AddLineTo(px * 1000d / 2048, py * 1000d / 2048);
+					path.AddLineTo(px * 1000d / unitsPerEm, py * 1000d / unitsPerEm);
 
 				// Resets from the contour end rather than from startIndex, because endIndex may
 				// have been decremented and startIndex moved back.
