@@ -190,9 +190,9 @@ namespace MivaFen.Graphics.Fonts.Otf
   
                   List<string> customNames = new List<string>();   
                   byte[] buffer = WorkBuffer;   
-                  // Stored names are read one after another until a read clears isValid. That flag
-                  // is the only way this loop ends.
-                  while (table.isValid)   
+                  // Stored names are read one after another until the table end is reached or a
+                  // read clears isValid.
+                  while (table.isValid && (tableLength == 0 || stream.Position < startPosition + tableLength))   
                   {   
                      int nameLength = ClearDirectory(stream, ref table.isValid);   
                      DeleteBitmap(stream, buffer, 0, nameLength, ref table.isValid);   
