@@ -119,7 +119,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 		/// </summary>
 		internal static double DisposeImage(Stream versionCache, ref bool rootContainer)
 		{
-			return OtfTable.QuoteGroup(versionCache, ref rootContainer) / (65536 * 1f);
+			return unchecked((int)OtfTable.QuoteGroup(versionCache, ref rootContainer)) / (65536 * 1f);
 		}
 
 		internal static ushort ToggleEmulator(Stream versionCache, ref bool rootContainer)
