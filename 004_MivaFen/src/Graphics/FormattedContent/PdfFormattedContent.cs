@@ -225,10 +225,16 @@ namespace MivaFen.Graphics.FormattedContent
                     throw new InvalidOperationException(FunctionResolver.OpenNode(89597));
                 }
 
-                // There is one slot per paragraph. Each line that starts a slot advances parI, so
-                // the number of such lines must not exceed the paragraph count. With no lines
-                // every slot stays 0.
-                double[] heights = new double[_paragraphs.Count];
+                // There is one slot per paragraph. A part returned by SplitByBox has lines but no
+                // paragraphs, so slots are also counted from the lines. With no lines every slot
+                // stays 0.
+                int slotCount = 0;
+                for (int i = 0; i < _otherToolbar.Count; i++)
+                {
+                    if (_otherToolbar[i].SplitTeltanex || i == 0) { slotCount++; }
+                }
+
+                double[] heights = new double[Math.Max(_paragraphs.Count, slotCount)];
                 int parI = -1;
 
                 for (int i = 0; i < _otherToolbar.Count; i++)
