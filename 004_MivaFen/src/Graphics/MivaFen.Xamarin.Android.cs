@@ -427,7 +427,7 @@ namespace MivaFen.Graphics
 			this.firstVariable['.'] = new global::MivaFen.Xamarin.Android.PathAttribute('.', (byte)0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
 			this.firstVariable['+'] = new global::MivaFen.Xamarin.Android.PathAttribute('+', (byte)0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
 			this.firstVariable['A'] = new global::MivaFen.Xamarin.Android.PathAttribute('A', (byte)0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-			this.firstVariable['B'] = new global::MivaFen.Xamarin.Android.PathAttribute('B', (byte)0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+			this.firstVariable['B'] = new global::MivaFen.Xamarin.Android.PathAttribute('B', (byte)0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
 		}
 	}
 
