@@ -22,7 +22,7 @@ namespace MivaFen.Graphics.OptionalContent
         /// <summary>
         /// Builds the top-level nodes from an Order array. Dictionaries become group nodes and
         /// strings become label nodes. A nested array becomes the children of the node read before
-        /// it.
+        /// it, unless the array starts with a string.
         /// </summary>
         internal PdfOptionalContentDisplayTree(PdfCosArray cosOrder, PdfOptionalContentGroupList optionalContentGroupsContainer)
             : this()
@@ -61,14 +61,14 @@ namespace MivaFen.Graphics.OptionalContent
                 {
                     // A node that already has children gets them replaced by this array, not
                     // merged.
-                    if (node != null)
+                    if (node != null && !(cosArray.Length > 0 && cosArray[0] is PdfCosString))
                     {
                         node.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, optionalContentGroupsContainer);
                     }
                     else
                     {
-                        // An array that comes before any group or label has no node to attach to,
-                        // so it is parsed as a collection of its own.
+                        // An array that comes before any group or label, or that starts with a
+                        // label, is parsed as a collection of its own.
                         var nodeCollection = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, optionalContentGroupsContainer);
                         
                         if (nodeCollection.Count > 0)
@@ -288,11 +288,19 @@ namespace MivaFen.Graphics.OptionalContent
                 PdfCosArray cosArray = cosOrder[i] as PdfCosArray;
                 if (cosArray != null)
                 {
-                    // An array before any group or label is dropped here. The top-level loader
-                    // keeps the first node of such an array.
-                    if (node != null)
+                    // An array that starts with a label or follows the leading label is parsed on its
+                    // own and its nodes are added here. Any other array before a group or label is
+                    // dropped.
+                    if (node != null && node.Nodes != nodes && !(cosArray.Length > 0 && cosArray[0] is PdfCosString))
                     {
                         node.Nodes = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, optionalContentGroupsContainer);
+                    }
+                    else if (node != null || (cosArray.Length > 0 && cosArray[0] is PdfCosString))
+                    {
+                        foreach (var child in new PdfOptionalContentDisplayTreeNodeCollection(cosArray, optionalContentGroupsContainer))
+                        {
+                            nodes.Add(child);
+                        }
                     }
                 }
             }
