@@ -399,7 +399,7 @@ namespace MivaFen.Graphics
 		/// </summary>
 		internal override void CloseNode()
 		{
-			if (ColorSpace.Type == PdfColorSpaceType.Rgb)
+			if (ColorSpace.Type == PdfColorSpaceType.Rgb && function != null)
 			{
 				function.CloseNode(ColorSpace);
 				ColorSpace = new PdfGrayColorSpace();

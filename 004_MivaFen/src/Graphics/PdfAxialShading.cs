@@ -347,7 +347,7 @@ namespace MivaFen.Graphics
 			// Only RGB shadings are changed. The function receives the RGB colour space before
 			// ColorSpace is switched to gray, so these two steps must keep this order.
 			PdfColorSpaceType type = this.ColorSpace.Type;
-			if (type == PdfColorSpaceType.Rgb)
+			if (type == PdfColorSpaceType.Rgb && this.function != null)
 			{
 				this.function.ExtractDisk(this.ColorSpace);
 
