@@ -173,10 +173,10 @@ namespace MivaFen.Graphics
                 if (ffIndex.Count == 0) parts = new string[] { dataForChecksum };
                 else
                 {
-                    // Boundaries are a leading 0, each marker position and an end position. The
+                    // Boundaries are a leading -1, each marker position and an end position. The
                     // characters strictly between two neighbouring boundaries form one run.
-                    ffIndex.Insert(0, 0);
-                    ffIndex.Add(dataForChecksum.Length - 1);
+                    ffIndex.Insert(0, -1);
+                    ffIndex.Add(dataForChecksum.Length);
 
                     System.Collections.Generic.List<string> partsTemp = new System.Collections.Generic.List<string>();
                     for (int r = 1; r < ffIndex.Count; r++)
@@ -271,7 +271,7 @@ namespace MivaFen.Graphics
             if (ffIndex.Count == 0) parts = new string[] { data };
             else
             {
-                ffIndex.Insert(0, 0);
+                ffIndex.Insert(0, -1);
                 ffIndex.Add(data.Length);
 
                 System.Collections.Generic.List<string> partsTemp = new System.Collections.Generic.List<string>();
