@@ -192,7 +192,7 @@ namespace MivaFen.Graphics
         /// <summary>
         /// Nine decimal digits fit in an int, since 999999999 is below int.MaxValue, and they stay
         /// below 32^6, so there are at most six base-32 digits, built most significant first.
-        /// Example: 123456788 gives 3, 21, 23, 19, 8, 20, which is "3PRM8N", returned as "03PRM8N".
+        /// Example: 123456788 gives 3, 21, 23, 19, 8, 20, which is "3PRM8N", returned as "3PRM8N".
         /// </summary>
         protected override string GetDataToEncode(string originalData)
         {
@@ -213,8 +213,8 @@ namespace MivaFen.Graphics
                 builder.Insert(0, this.variableCache[r]);
             }
 
-            // A single '0' is always prepended. An input of zero skips the loop and returns "0".
-            string result = "0" + builder.ToString();
+            // The result is padded on the left with '0' to six digits. An input of zero skips the loop and returns "000000".
+            string result = builder.ToString().PadLeft(6, '0');
 
             return result;
         }
