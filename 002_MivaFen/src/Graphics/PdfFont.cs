@@ -155,10 +155,11 @@ public abstract class PdfFont
 				num++;
 			}
 		}
+		double textWidth = UnregisterNode(syncObjectToken);
 		syncObjectToken = FindDirectory(syncObjectToken);
 		if (num > 0)
 		{
-			num2 = 1000.0 * (optionsList - UnregisterNode(syncObjectToken)) / (double)num / Size;
+			num2 = 1000.0 * (optionsList - textWidth) / (double)num / Size;
 			string text = string.Format(CultureInfo.InvariantCulture, ")-{0:0.######}( ", num2);
 			syncObjectToken = syncObjectToken.Replace(" ", text);
 		}

@@ -349,17 +349,18 @@ namespace MivaFen.Graphics {
 					spaceCount++;
 				}
 			}
+			double textWidth = this.NavigateDrive(text);
 			text = this.DeleteLine(text);
 			
 			double wordSpaceAdjust = 0;
 			if(spaceCount > 0) {
 				// Spreads the leftover width over the spaces as a TJ number in thousandths of
-				// Size. With width 100, measured 80, 4 spaces and Size 10, this gives 500. Zero
+				// Size. With width 100, measured 80, 4 spaces and Size 10, this gives -500. Zero
 				// spaces skips this and avoids dividing by zero.
-				wordSpaceAdjust = 1000 * (width - this.NavigateDrive(text)) / spaceCount / this.Size;
-				string space = string.Format(System.Globalization.CultureInfo.InvariantCulture, ") {0} (", wordSpaceAdjust);
-				// Each space is removed and replaced by the adjustment number, so the gap comes
-				// only from that number.
+				wordSpaceAdjust = -1000 * (width - textWidth) / spaceCount / this.Size;
+				string space = string.Format(System.Globalization.CultureInfo.InvariantCulture, " ) {0} (", wordSpaceAdjust);
+				// Each space is kept and followed by the adjustment number, so the gap is the
+				// space plus that number.
 				text = text.Replace(" ", space);
 			}
 			text = "(" + text + ")";
