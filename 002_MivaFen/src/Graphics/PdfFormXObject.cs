@@ -173,10 +173,10 @@ namespace MivaFen.Graphics
                     PdfSize result4 = graphics.DrawImage(image,
                                                       width,
                                                       0,
-                                                      width,
                                                       height,
+                                                      width,
                                                       -90,
-                                                      PdfFlipDirection.HorizontalFlip);
+                                                      PdfFlipDirection.VerticalFlip);
                     break;
 
                 case PdfImageOrientation.RightTop:

@@ -136,10 +136,10 @@ namespace MivaFen.Graphics
                     size = m_graphics.DrawImage(image, width, height, width, height, 180);
                     break;
                 case (PdfImageOrientation.BottomLeft):
-                    size = m_graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+                    size = m_graphics.DrawImage(image, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
                     break;
                 case (PdfImageOrientation.LeftTop):
-                    size = m_graphics.DrawImage(image, width, 0, width, height, -90, PdfFlipDirection.HorizontalFlip);
+                    size = m_graphics.DrawImage(image, width, 0, height, width, -90, PdfFlipDirection.VerticalFlip);
                     break;
                 case (PdfImageOrientation.RightTop):
                     // For RightTop and LeftBottom the drawn width and height are swapped, because
