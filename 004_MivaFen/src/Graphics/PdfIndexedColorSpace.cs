@@ -378,7 +378,7 @@ namespace MivaFen.Graphics
                                     c1[y] = cx[(x * cs) + y] / 255.0;
                                 }
 
-                                this.baseColorSpace.AttachAspect(c1, 0, this.transformedColorTable, x * cs);
+                                this.baseColorSpace.AttachAspect(c1, 0, this.transformedColorTable, x * n1);
                             }
 
                             break;
