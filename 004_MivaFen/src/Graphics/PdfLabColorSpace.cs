@@ -192,9 +192,9 @@ namespace MivaFen.Graphics
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override void ConvertToRgb(double[] color, int colorOffset, byte[] rgb, int rgbOffset, int threadID)
         {
-            double l = color[0];
-            double a = color[1];
-            double b = color[2];
+            double l = color[colorOffset];
+            double a = color[colorOffset + 1];
+            double b = color[colorOffset + 2];
             double x;
 
             // Worked example: L=100, a=0, b=0 gives fy, x and fx all equal to 1, so xr, yr and zr
@@ -224,9 +224,9 @@ namespace MivaFen.Graphics
 
         internal override void AttachAspect(double[] color, int colorOffset, double[] result, int resultOffset)
         {
-            double l = color[0];
-            double a = color[1];
-            double b = color[2];
+            double l = color[colorOffset];
+            double a = color[colorOffset + 1];
+            double b = color[colorOffset + 2];
             double x;
             var fy = (l + 16) / 116.0;
             x = fy + (a / 500.0);
