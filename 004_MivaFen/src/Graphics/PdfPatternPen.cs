@@ -30,6 +30,7 @@ namespace MivaFen.Graphics
         public PdfPatternPen(PdfPatternPen pen)
             : base(pen)
         {
+            this.m_paintColor = pen.m_paintColor;
         }
         
         /// <summary>
