@@ -62,9 +62,8 @@ namespace MivaFen.Graphics
 
                 if (barcodeTextPosition == PdfBarcodeTextPosition.Top || barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
                 {
-                    // For top text the quiet zone above is not counted, so the bars start just
-                    // below the text.
-                    y = activeLog + textHeight + 1.0;
+                    // For top text the bars start below the top quiet zone and the text.
+                    y = activeLog + BatchBuildAddin * xDimension + textHeight + 1.0;
                 }
             }
 

@@ -48,7 +48,7 @@ namespace MivaFen.Graphics
 
                 // Top text moves the bars below the text line.
                 if (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
-                    barTop = this.top + textHeight + 1;
+                    barTop = this.top + this.QuietZoneModuleTop * this.xDimension + textHeight + 1;
             }
 
             // background
