@@ -413,6 +413,7 @@ namespace MivaFen.Graphics
 
 			// Enum values below 100 get a plain Type1 dictionary built from the tables.
 			if (fontFaceIndex < 100) {
+				this.fontFaceDesc = null;
 				cosFont = new PdfCosDictionaryContainer ();
 				cosFont [PdfNames.Type] = PdfNames.Font;
 				cosFont [PdfNames.Subtype] = PdfNames.Type1;
