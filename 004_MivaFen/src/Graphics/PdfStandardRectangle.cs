@@ -285,15 +285,11 @@ namespace MivaFen.Graphics
             var r = Math.Min(r1.URX, r2.URX);
             var t = Math.Min(r1.URY, r2.URY);
 
-            // Each axis is collapsed to 0..0 on its own. A pair that is disjoint only in X keeps
-            // its Y overlap. Touching edges (r == lx) keep their coordinates with zero width.
-            if (r < lx)
+            // A pair that is disjoint on either axis gives the empty rectangle 0,0,0,0.
+            // Touching edges (r == lx) keep their coordinates with zero width.
+            if (r < lx || t < ly)
             {
                 lx = r = 0;
-            }
-
-            if (t < ly)
-            {
                 ly = t = 0;
             }
 
