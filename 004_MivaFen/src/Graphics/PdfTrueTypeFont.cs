@@ -675,7 +675,17 @@ namespace MivaFen.Graphics
                     strDelta = string.Format(CultureInfo.InvariantCulture, MivaFen.Xamarin.Android.FunctionResolver.OpenNode(66597), delta);
                 }
                 StringBuilder sb = new StringBuilder(MivaFen.Xamarin.Android.FunctionResolver.OpenNode(25674));
-                if(containerCache && versionCache.Length > 1)
+                if (otfFont == null)
+                {
+                    var bytes = encoding.AttachAspect(versionCache);
+                    for (int i = 0; i < bytes.Length; i++)
+                    {
+                        if (bytes[i] == (byte)' ')
+                            sb.Append(strDelta);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, MivaFen.Xamarin.Android.FunctionResolver.OpenNode(68866), bytes[i]);
+                    }
+                }
+                else if(containerCache && versionCache.Length > 1)
                 {
                     var prevCode = otfFont.EnableImage(Convert.ToInt32(versionCache[0]), this.rootContainer);
                     sb.AppendFormat(CultureInfo.InvariantCulture, MivaFen.Xamarin.Android.FunctionResolver.OpenNode(66545), prevCode >> 8 & 255, prevCode & 255);
