@@ -367,7 +367,6 @@ namespace MivaFen.Graphics
                             ReferenceQueue glyphRecord;
                             if (glyphsTable.ReduceAssistant.TryGetValue((ushort)glyphId, out glyphRecord)) // ok, found glyph in COLR table
                             {
-                                glyph.Graphics.ScaleTransform(1, -1); // flip y-axis
                                 // Layer records are a contiguous run starting at HideDomain. They
                                 // are painted in order, so later layers cover earlier ones.
                                 for (int i = 0; i < glyphRecord.ReplaceAddin; i++)
@@ -378,6 +377,7 @@ namespace MivaFen.Graphics
                                     // glyphDrawn stays false and the bitmap source is tried.
                                     if (layerPath != null)
                                     {
+                                        if (!glyphDrawn) glyph.Graphics.ScaleTransform(1, -1); // flip y-axis
                                         // The low byte is alpha; the next three bytes are passed
                                         // to PdfRgbColor in rising order. For example, 0xFF000080
                                         // gives alpha 128 (about 0.502) with colour bytes 0, 0 and
