@@ -177,7 +177,7 @@ namespace MivaFen.Graphics
             // as a mask painted in the text's fill colour.
             if (coloredGlyph)
             {
-                ActionDictionary.NavigateMenuItem((Stream)graphics.NavigateRegistry.InternalStream, new double[] { size.Width });
+                ActionDictionary.NavigateMenuItem((Stream)graphics.NavigateRegistry.InternalStream, new double[] { size.Width, 0 });
                 ActionDictionary.OpenNode(graphics.NavigateRegistry.InternalStream, "d0");
             }
             else
