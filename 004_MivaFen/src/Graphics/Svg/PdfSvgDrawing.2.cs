@@ -1272,13 +1272,19 @@ namespace MivaFen.Graphics.Svg
 					// ignored.
 					for (int r = 0; r < pointCount - 1; r += 2)
 					{
-						path.StartSubpath(points[r], points[r + 1]);
+						if (r == 0)
+							path.StartSubpath(points[r], points[r + 1]);
+						else
+							path.AddLineTo(points[r], points[r + 1]);
 					}
 					break;
 				case 'm':
 					for (int r = 0; r < pointCount - 1; r += 2)
 					{
-						path.CloneAction(points[r], points[r + 1]);
+						if (r == 0)
+							path.CloneAction(points[r], points[r + 1]);
+						else
+							path.AttachControl(points[r], points[r + 1]);
 					}
 					break;
 				case 'L':
@@ -1296,8 +1302,8 @@ namespace MivaFen.Graphics.Svg
 				case 'H':
 					for (int r = 0; r < pointCount; r++)
 					{
-						// The horizontal form passes 0 for y to AddLineTo.
-						path.AddLineTo(points[r], 0);
+						// The horizontal form keeps the current y for AddLineTo.
+						path.AddLineTo(points[r], path.AttachIcon.Y);
 					}
 					break;
 				case 'h':
@@ -1309,7 +1315,7 @@ namespace MivaFen.Graphics.Svg
 				case 'V':
 					for (int r = 0; r < pointCount; r++)
 					{
-						path.AddLineTo(0, points[r]);
+						path.AddLineTo(path.AttachIcon.X, points[r]);
 					}
 					break;
 				case 'v':
