@@ -61,11 +61,14 @@ namespace MivaFen.Graphics.Svg
                 // The attribute is split on spaces and commas. Its four numbers are read as
                 // minimum X, minimum Y, maximum X and maximum Y, and the spans are maximum minus
                 // minimum.
-                string[] viewXmlFile = value.Split(new char[] { ' ', ',' });
-                bool flagHandle = Double.TryParse(viewXmlFile[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out contextSpan);
-                Double.TryParse(viewXmlFile[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out minTableParameter);
-                bool flagMask = Double.TryParse(viewXmlFile[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out storagePath);
-                bool flagPath = Double.TryParse(viewXmlFile[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out screenSpan);
+                string[] viewXmlFile = value.Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+                if (viewXmlFile.Length >= 4)
+                {
+                    bool flagHandle = Double.TryParse(viewXmlFile[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out contextSpan);
+                    Double.TryParse(viewXmlFile[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out minTableParameter);
+                    bool flagMask = Double.TryParse(viewXmlFile[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out storagePath);
+                    bool flagPath = Double.TryParse(viewXmlFile[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out screenSpan);
+                }
             }
 
             // A width that is missing or not positive falls back to the horizontal span. A
