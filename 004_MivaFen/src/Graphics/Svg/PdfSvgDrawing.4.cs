@@ -54,7 +54,7 @@ using MivaFen.Xamarin.Android;
                 // The code reads indices 0 to 3 without checking the length. A viewBox with fewer
                 // than four parts throws an IndexOutOfRangeException. Values that fail to parse
                 // become 0.
-                string[] svgViewBox = aspectDictionary.Split(new char[]{' ',','});
+                string[] svgViewBox = aspectDictionary.Split(new char[]{' ',','}, StringSplitOptions.RemoveEmptyEntries);
                 double.TryParse(svgViewBox[0],System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out startUpdate);
                 bool sessionVersion = double.TryParse(svgViewBox[1],System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out originalSolution);
                 double.TryParse(svgViewBox[2],System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out searchVersion);
@@ -353,7 +353,7 @@ using MivaFen.Xamarin.Android;
               
             if(aspectDictionary != null)
             {
-                string[] svgViewBox = aspectDictionary.Split(new char[]{' ',','});
+                string[] svgViewBox = aspectDictionary.Split(new char[]{' ',','}, StringSplitOptions.RemoveEmptyEntries);
                 double darkLightResult = 0, removeAssociation = 0, activateSetting = 0, removeRule = 0;
                 
                 double.TryParse(svgViewBox[0],System.Globalization.NumberStyles.Float,System.Globalization.CultureInfo.InvariantCulture,out darkLightResult);
@@ -1126,7 +1126,7 @@ using MivaFen.Xamarin.Android;
                 case 'H':
                     for(int revokeIndex = 0 ; revokeIndex < managerDisposed ; revokeIndex++)
                     {
-                        previousQuery.AddLineTo(pathInitialized[revokeIndex],0);
+                        previousQuery.AddLineTo(pathInitialized[revokeIndex],previousQuery.TestSymbol.Y);
                     }
                     break;
                 case 'h':
@@ -1150,7 +1150,14 @@ using MivaFen.Xamarin.Android;
                 case 'M':
                     for(int drillBit = 0 ; drillBit < managerDisposed - 1 ; drillBit += 2)
                     {
-                        previousQuery.StartSubpath(pathInitialized[drillBit ],	pathInitialized[drillBit + 1 ]);
+                        if(drillBit == 0)
+                        {
+                            previousQuery.StartSubpath(pathInitialized[drillBit ],	pathInitialized[drillBit + 1 ]);
+                        }
+                        else
+                        {
+                            previousQuery.AddLineTo(pathInitialized[drillBit ],	pathInitialized[drillBit + 1 ]);
+                        }
                     }
                     break;
                 case 'm':
@@ -1198,7 +1205,7 @@ using MivaFen.Xamarin.Android;
                 case 'V':
                     for(int followingInt = 0 ; followingInt < managerDisposed ; followingInt++)
                     {
-                        previousQuery.AddLineTo(0,pathInitialized[followingInt]);
+                        previousQuery.AddLineTo(previousQuery.TestSymbol.X,pathInitialized[followingInt]);
                     }
                     break;
                 case 'v':
@@ -1246,8 +1253,8 @@ using MivaFen.Xamarin.Android;
         #region special text showing operators for SVG
         /// <summary>
         /// Draws one text run and returns how far it moved the pen, as width and dy. A transform is
-        /// saved only when it parses to a non-null value, but the restore below checks only that
-        /// the key exists. These two checks have to agree, or the state stack goes out of balance.
+        /// saved only when it parses to a non-null value, and the restore below uses the same
+        /// check. These two checks have to agree, or the state stack goes out of balance.
         /// </summary>
         private PdfSize SortDatabase(PdfGraphics previousQuery, DiskLoader parentMessage, double pathInitialized ,double managerDisposed)
         {
@@ -1268,6 +1275,7 @@ using MivaFen.Xamarin.Android;
             PdfSize originalValue = new PdfSize(0,0);
             // The run's own x and y replace the inherited position. After that, dx and dy are
             // added to it.
+            double inheritedX = pathInitialized;
             pathInitialized = TextFileProvider.ReduceToolbox(parentMessage, addressLength.JoinPlugin("x"), pathInitialized);
             managerDisposed = TextFileProvider.ReduceToolbox(parentMessage, addressLength.JoinPlugin("y"), managerDisposed);
             
@@ -1367,14 +1375,14 @@ using MivaFen.Xamarin.Android;
 
                 double showSort = font.ShowEmulator(parentMessage.ResolveDevice+" ");
 
-                originalValue.Width = deltaX + showSort;
+                originalValue.Width = pathInitialized - inheritedX + showSort;
                 originalValue.Height = deltaY;
                                
                 font.Size = originalSize;
                 font.Underline = false;
                 font.Strikethrough = false;
             }
-            if(parentMessage.HideForm.ContainsKey(addressLength.JoinPlugin("transform")))
+            if(transform != null)
             {
                 previousQuery.RestoreGraphicsState();                    
             }
