@@ -135,6 +135,8 @@ namespace MivaFen.Graphics.Svg
 
                     bool y1_IsValid = double.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x2);
                     bool x2_IsValid = double.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y2);
+                    x2 += x1;
+                    y2 += y1;
                 }
 
             }
@@ -179,6 +181,7 @@ namespace MivaFen.Graphics.Svg
                     this.Graphics.DrawFormXObject(svgDrawing, 0, 0, svgDrawing.Width, svgDrawing.Height);
 
                     graphics = svgDrawing.Graphics;
+                    graphics.TranslateTransform(-x1, -y1);
                     currentSize = new PdfSize(svgDrawing.Width, svgDrawing.Height);
                 }
 
@@ -446,6 +449,8 @@ namespace MivaFen.Graphics.Svg
 
                 double y2 = 0;
                 bool parsedY2 = double.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y2);
+                x2 += x1;
+                y2 += y1;
 
 
                 if ((x2 - x1 > 0) && (y2 - y1 > 0))
@@ -603,6 +608,7 @@ namespace MivaFen.Graphics.Svg
                     {
                         graphics.ScaleTransform(width / (x2 - x1), height / (y2 - y1));
                     }
+                    graphics.TranslateTransform(-x1, -y1);
 
                 }
             }
@@ -791,20 +797,18 @@ namespace MivaFen.Graphics.Svg
             {
                 points = node.Attributes[m_nameCache.GetName("points")];
             }
-            string[] allPoints = points.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] allPoints = points.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
             bool start = true;
-            for (int i = 0; i < allPoints.Length; i++)
+            for (int i = 0; i < allPoints.Length; i += 2)
             {
-                string[] point = allPoints[i].Split(new char[] { ',' });
-
                 double x = 0;
-                bool x0IsValid = double.TryParse(point[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                bool x0IsValid = double.TryParse(allPoints[i], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
 
                 double y = 0;
-                if (point.Length > 1)
+                if (i + 1 < allPoints.Length)
                 {
-                    bool y0IsValid = double.TryParse(point[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                    bool y0IsValid = double.TryParse(allPoints[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                 }
                 if (start)
                 {
@@ -1295,6 +1299,8 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderImage(PdfGraphics graphics, XmlNode node)
         {
+            double x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), 0);
+            double y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), 0);
             double width = AssistantManager.DisposeView(node, m_nameCache.GetName("width"), 1);
             double height = AssistantManager.DisposeView(node, m_nameCache.GetName("height"), 1);
 
@@ -1302,6 +1308,7 @@ namespace MivaFen.Graphics.Svg
             double currImageHeight = height;
 
             graphics.SaveGraphicsState();
+            graphics.TranslateTransform(x, y);
 
             PdfPath clipPath = new PdfPath();
             clipPath.AddRectangle(0, 0, width, height);
@@ -1520,7 +1527,7 @@ namespace MivaFen.Graphics.Svg
 
             PdfSize currentSize = new PdfSize(0, 0);
 
-
+            double startX = x;
             x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), x);
             y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), y);
 
@@ -1531,7 +1538,7 @@ namespace MivaFen.Graphics.Svg
             y = y + dy;
 
             string fontSizeString = AssistantManager.OrderDockingPane(node, m_nameCache.GetName("font-size"));
-            double fontSize = 0;
+            double fontSize = this.m_regularFont.Size;
             if (fontSizeString.Length > 0)
             {
                 fontSize = AssistantManager.DetachCommand(fontSizeString, fontSize);
@@ -1636,7 +1643,7 @@ namespace MivaFen.Graphics.Svg
                 graphics.DrawString(node.Content + " ", appearanceOptions, layoutOptions);
 
                 double textWitdh = font.UnregisterNode(node.Content + " ");
-                currentSize.Width = dx + textWitdh;
+                currentSize.Width = x - startX + textWitdh;
                 currentSize.Height = dy;
 
                 font.Size = initFontSize;
@@ -1645,7 +1652,7 @@ namespace MivaFen.Graphics.Svg
 
             }
 
-            if (node.Attributes.ContainsKey(m_nameCache.GetName("transform")) == true)
+            if (transformation != null)
             {
                 graphics.RestoreGraphicsState();
             }

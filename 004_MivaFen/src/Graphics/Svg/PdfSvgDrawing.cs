@@ -191,8 +191,8 @@ namespace MivaFen.Graphics.Svg
                 {
                     x = SvgUtils.ParseLength(parts[0], 0);
                     y = SvgUtils.ParseLength(parts[1], 0);
-                    x1 = SvgUtils.ParseLength(parts[2], 0);
-                    y1 = SvgUtils.ParseLength(parts[3], 0);
+                    x1 = x + SvgUtils.ParseLength(parts[2], 0);
+                    y1 = y + SvgUtils.ParseLength(parts[3], 0);
                 }
             }
 
@@ -234,6 +234,7 @@ namespace MivaFen.Graphics.Svg
                     var formXObject = new PdfFormXObject(x1 - x, y1 - y);
                     this.Graphics.DrawFormXObject(formXObject, 0, 0, formXObject.Width, formXObject.Height);
                     pageGraphics = formXObject.Graphics;
+                    pageGraphics.TranslateTransform(-x, -y);
                     size = new PdfSize(formXObject.Width, formXObject.Height);
                 }
 
@@ -421,6 +422,8 @@ namespace MivaFen.Graphics.Svg
                     double.TryParse(viewInfo[2], NumberStyles.Float, CultureInfo.InvariantCulture, out x1);
                     double y1 = 0;
                     double.TryParse(viewInfo[3], NumberStyles.Float, CultureInfo.InvariantCulture, out y1);
+                    x1 += x3;
+                    y1 += y3;
                     if (x1 - x3 > 0 && y1 - y3 > 0)
                     {
                         var backgroundWidth = x1 - x3;
@@ -538,6 +541,7 @@ namespace MivaFen.Graphics.Svg
                             //stretch
                             pdfGraphics.ScaleTransform(width / (x1 - x3), height / (y1 - y3));
                         }
+                        pdfGraphics.TranslateTransform(-x3, -y3);
                     }
                 }
             }
@@ -665,17 +669,16 @@ namespace MivaFen.Graphics.Svg
             {
                 points = node.Attributes[this.xmlNameCache.GetName("points")];
             }
-            string[] pointArray = points.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] pointArray = points.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             bool firstPoint = true;
-            for (int i = 0; i < pointArray.Length; ++i)
+            for (int i = 0; i < pointArray.Length; i += 2)
             {
-                string[] ptS = pointArray[i].Split(new char[] { ',' });
                 double x = 0;
-                bool b1 = double.TryParse(ptS[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
+                bool b1 = double.TryParse(pointArray[i], NumberStyles.Float, CultureInfo.InvariantCulture, out x);
                 double y = 0;
-                if (ptS.Length > 1)
+                if (i + 1 < pointArray.Length)
                 {
-                    bool b2 = double.TryParse(ptS[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
+                    bool b2 = double.TryParse(pointArray[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out y);
                 }
                 if (firstPoint)
                 {
@@ -814,7 +817,7 @@ namespace MivaFen.Graphics.Svg
             x = x + dx;
             y = y + dy;
             string fontSizeValue = SvgUtils.GetInheritedAttribute(node, this.xmlNameCache.GetName("font-size"));
-            double fontSize = 0;
+            double fontSize = this.GetMergedFont(node).Size;
             if (fontSizeValue.Length > 0)
             {
                 fontSize = SvgUtils.ParseLength(fontSizeValue, fontSize);
@@ -1391,12 +1394,15 @@ namespace MivaFen.Graphics.Svg
 
         private void RenderImageElementG(PdfGraphics pdfGraphics, XmlNode imageElement)
         {
+            double x = SvgUtils.GetLength(imageElement, this.xmlNameCache.GetName("x"), 0);
+            double y = SvgUtils.GetLength(imageElement, this.xmlNameCache.GetName("y"), 0);
             double width = SvgUtils.GetLength(imageElement, this.xmlNameCache.GetName("width"), 1);
             double height = SvgUtils.GetLength(imageElement, this.xmlNameCache.GetName("height"), 1);
             double viewportWidth = width;
             double viewportHeight = height;
 
             pdfGraphics.SaveGraphicsState();
+            pdfGraphics.TranslateTransform(x, y);
 
             var clip = new PdfPath();
             //clip to root size
