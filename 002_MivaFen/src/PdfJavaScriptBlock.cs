@@ -34,12 +34,13 @@ namespace MivaFen
             this.SourceCode = javaScript;
         }
         /// <summary>
-        /// Wraps an existing action, but always into a fresh dictionary; only /JS is copied over,
-        /// so other keys of jsDictionary are not kept.
+        /// Wraps an existing action: the block works on jsDictionary itself, so edits reach the
+        /// dictionary in the name tree and its other keys are kept.
         /// </summary>
         internal PdfJavaScriptBlock(PdfCosDictionary jsDictionary)
             : this()
         {
+            this.jsAction = jsDictionary;
             PdfCosObject jsObject = jsDictionary[PdfNames.JS];
 
             // A missing /JS entry gets an empty stream, so the script reads back as empty rather

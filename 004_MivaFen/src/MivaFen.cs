@@ -240,8 +240,8 @@ public class PdfJavaScriptBlock
 
     internal PdfJavaScriptBlock(MivaFen.Core.Cos.PdfCosDictionary cosDictionary): this()
     {
-        // Only the JS entry is read from the given dictionary; the block keeps the new action
-        // dictionary created by this().
+        // The block works on the given action dictionary, replacing the one created by this().
+        this.cosDictionary = cosDictionary;
         MivaFen.Core.Cos.PdfCosObject jsObject = cosDictionary[MivaFen.Core.PdfNames.JS];
         MivaFen.Core.Cos.PdfCosString jsString = jsObject as MivaFen.Core.Cos.PdfCosString;
         // JS may be missing, a string or a stream; each case ends with a stream under JS, so the
@@ -319,6 +319,8 @@ public class PdfJavaScriptBlock
                 jsStream = MivaFen.Core.Filters.Filter.RemoveStream(jsStream);
                 stream[MivaFen.Core.PdfNames.Filter] = MivaFen.Core.PdfNames.FlateDecode;
             }
+            else
+                stream[MivaFen.Core.PdfNames.Filter] = null;
 
             stream.InternalStream = jsStream;
         }
@@ -415,10 +417,12 @@ public class PdfJavaScriptBlockCollection : System.Collections.ObjectModel.Colle
         {
             base.InsertItem(index, newItem);
 
-            // The generated name goes only into the names array; the block's own NameString is
-            // left as it was.
+            // A generated name is stored on the block and in the names array.
             if (System.String.IsNullOrEmpty(newItem.Name))
-                this.namesArray.Insert(index * 2, new MivaFen.Core.Cos.PdfCosString(System.DateTime.Now.Ticks.ToString() + this.Count.ToString()));
+            {
+                newItem.NameString = new MivaFen.Core.Cos.PdfCosString(System.DateTime.Now.Ticks.ToString() + this.Count.ToString());
+                this.namesArray.Insert(index * 2, newItem.NameString);
+            }
             else
                 this.namesArray.Insert(index * 2, newItem.NameString);
 
