@@ -1547,7 +1547,7 @@ namespace MivaFen
       }
 
       // Each page runs BatchBuildCondition before the catalog updates.
-      for (int i = 0; i < this.pageCollection.Count; i++)
+      for (int i = 0; this.pageCollection != null && i < this.pageCollection.Count; i++)
       {
         this.pageCollection[i].BatchBuildCondition();
       }
