@@ -770,6 +770,7 @@ namespace MivaFen.PdfFunctions
                     throw new ArgumentNullException("Stream", "Stream cannot be null.");
 
                 (InsertPath as PdfCosStream).Stream = value;
+                this.program = null;
             }
         }
 

@@ -40,6 +40,7 @@ namespace MivaFen.PdfFunctions
 				}
 
 				(EnableMenu as PdfCosStream).Stream = value;
+				instructions = null;
 			}
 		}
 
@@ -96,6 +97,7 @@ namespace MivaFen.PdfFunctions
 				stack.Push(i);
 			}
 
+			ParseProgram();
 			Execute(instructions, stack);
 
 			for(counter = n - 1; counter >= 0; --counter)
@@ -381,7 +383,7 @@ namespace MivaFen.PdfFunctions
 									case 'i':
 										if(op == "cvi")
 										{
-											stack.Push(stack.Pop());
+											stack.Push((int)stack.Pop());
 										}
 
 										break;
