@@ -288,7 +288,17 @@ namespace MivaFen
 				// order on every pass.
 				foreach (PdfPage page in pages)
 				{
-					this.InsertIntoPageTree(base.Count, page.CosDictionary);
+					if (base.Count == 0)
+					{
+						PdfCosArray kids = pagesDictionary[PdfNames.Kids] as PdfCosArray;
+						kids.Add(page.ContentStreamContainer);
+						page.ContentStreamContainer[PdfNames.Parent] = this.pagesDictionary;
+						this.pagesDictionary[PdfNames.Count] = new PdfCosNumber(kids.Length);
+					}
+					else
+					{
+						this.InsertIntoPageTree(base.Count, page.CosDictionary);
+					}
 					base.InsertItem(base.Count, page);
 				}
 			}
@@ -326,8 +336,8 @@ namespace MivaFen
 
 				foreach (PdfPage page in pages)
 				{
-					this.InsertIntoPageTree(newIndex, page.CosDictionary);
 					base.InsertItem(newIndex, page);
+					this.InsertIntoPageTree(newIndex, page.CosDictionary);
 					newIndex++;
 				}
 			}

@@ -209,15 +209,16 @@ namespace MivaFen
 				throw new InvalidOperationException("PDF page is already associated with another PDF document.");
 			}
 
-			// The container is written to the same index in the root Kids, which assumes the root
-			// Kids lines up one-to-one with this collection. Count is then rewritten from the Kids
-			// length.
+			// The container takes the old page's place in the old page's parent Kids, so the
+			// tree shape and every Count stay the same.
+			PdfPage oldItem = this[index];
+
 			base.SetItem(index, newItem);
 
-			PdfCosArray pageList = rootContainer_[PdfNames.Kids] as PdfCosArray;
-			pageList[index] = newItem.ContentStreamContainer;
-			newItem.ContentStreamContainer[PdfNames.Parent] = rootContainer_;
-			rootContainer_[PdfNames.Count] = new PdfCosNumber(pageList.Length);
+			PdfCosDictionary parentContainer = oldItem.ContentStreamContainer[PdfNames.Parent] as PdfCosDictionary;
+			PdfCosArray pageList = parentContainer[PdfNames.Kids] as PdfCosArray;
+			pageList[pageList.IndexOf(oldItem.ContentStreamContainer)] = newItem.ContentStreamContainer;
+			newItem.ContentStreamContainer[PdfNames.Parent] = parentContainer;
 
 			newItem.Document = document_;
 		}
@@ -228,11 +229,6 @@ namespace MivaFen
 		/// <param name="index">Index of item to remove.</param>
 		protected override void RemoveItem(int index)
 		{
-			if (this[index].Graphics == null)
-			{
-				throw new InvalidOperationException("Removing the last PDF page is not allowed.");
-			}
-
 			PdfPage page = this[index];
 
 			// Remove all fields.
@@ -388,7 +384,17 @@ namespace MivaFen
 				// Then add them to the end of the list.
 				foreach (var page in pages)
 				{
-					InsertPageContainer(Count, page.ContentStreamContainer);
+					if (Count == 0)
+					{
+						PdfCosArray rootKids = rootContainer_[PdfNames.Kids] as PdfCosArray;
+						rootKids.Add(page.ContentStreamContainer);
+						page.ContentStreamContainer[PdfNames.Parent] = rootContainer_;
+						rootContainer_[PdfNames.Count] = new PdfCosNumber(rootKids.Length);
+					}
+					else
+					{
+						InsertPageContainer(Count, page.ContentStreamContainer);
+					}
 					base.InsertItem(Count, page);
 				}
 			}
@@ -430,8 +436,8 @@ namespace MivaFen
 				// Then insert them before the stopping page.
 				foreach (var page in pages)
 				{
-					InsertPageContainer(newIndex, page.ContentStreamContainer);
 					base.InsertItem(newIndex, page);
+					InsertPageContainer(newIndex, page.ContentStreamContainer);
 					newIndex++;
 				}
 			}
