@@ -75,11 +75,11 @@ namespace MivaFen
 		public static readonly PdfPageSize Legal = new PdfPageSize("Legal", 612, 1008);
 		public static readonly PdfPageSize Tabloid = new PdfPageSize("Tabloid", 792, 1224);
 		/// <summary>
-		/// Ledger and Statement hold the same dimensions, so Statement can never be returned by
-		/// GetPredefinedPageSize, because Ledger is tested first.
+		/// Ledger holds the dimensions of Tabloid turned to landscape, and Statement is 5.5 x 8.5
+		/// inches in portrait.
 		/// </summary>
 		public static readonly PdfPageSize Ledger = new PdfPageSize("Ledger", 1224, 792);
-		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 1224, 792);
+		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 396, 612);
 		public static readonly PdfPageSize Folio = new PdfPageSize("Folio", 612, 936);
 		public static readonly PdfPageSize Executive = new PdfPageSize("Executive", 540, 720);
 		public static readonly PdfPageSize Quarto = new PdfPageSize("Quarto", 610, 780);
@@ -193,7 +193,7 @@ namespace MivaFen
 		public static PdfPageSize GetPredefinedPageSize(double width, double height)
 		{
 			// The first match in this fixed order wins. Reordering the checks changes the result
-			// wherever two entries lie within Delta of each other, such as Ledger and Statement.
+			// wherever two entries lie within Delta of each other.
 			if (PdfPageSize.A0.IsMatch(width, height, Delta))
 			{
 				return PdfPageSize.A0;
