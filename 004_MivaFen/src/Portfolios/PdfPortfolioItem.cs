@@ -51,11 +51,17 @@ namespace MivaFen.Portfolios
 				this.itemAttributes = new PdfPortfolioItemAttributes(collectionItemDict);
 			}
 
-			// Both dates are set to the loading time, replacing the values read from the
-			// parameters.
+			// A date is set to the loading time only when the parameters hold no value for it.
 			var now = DateTime.Now;
-			this.CreationDate = now;
-			this.ModifyDate = now;
+			if (this.CreationDate == DateTime.MinValue)
+			{
+				this.CreationDate = now;
+			}
+
+			if (this.ModifyDate == DateTime.MinValue)
+			{
+				this.ModifyDate = now;
+			}
 
 		}
 
