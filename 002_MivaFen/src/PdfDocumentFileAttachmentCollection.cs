@@ -136,22 +136,26 @@ namespace MivaFen {
             base.ClearItems();
         }
         /// <summary>
-        /// Names are first rewritten through the symbol table, then bubble-sorted in ordinal order
-        /// as name trees require; each swap goes through SetItem, which keeps names in step.
+        /// Names are bubble-sorted in ordinal order of their symbol-table form, as name trees
+        /// require, without rewriting them; each swap goes through SetItem, which keeps names in step.
         /// </summary>
         internal void SortByName() {
             bool sorted = false;
             SymbolTable symbolTable = SymbolTable.BatchBuildMemory;
+            string[] keys = new string[Count];
             for(int i = 0; i < Count; i++) {
-                this[i].Name.Value = symbolTable.ConnectTemplate(symbolTable.UpdateFile(this[i].Name.Value));
+                keys[i] = symbolTable.ConnectTemplate(symbolTable.UpdateFile(this[i].Name.Value));
             }
             while(!sorted) {
                 sorted = true;
                 for(int i = 0; i < Count - 1; i++) {
-                    if(string.CompareOrdinal(this[i].Name.Value, this[i + 1].Name.Value) > 0) {
+                    if(string.CompareOrdinal(keys[i], keys[i + 1]) > 0) {
                         PdfDocumentFileAttachment pdfDocumentFileAttachment = this[i];
                         this[i] = this[i + 1];
                         this[i + 1] = pdfDocumentFileAttachment;
+                        string key = keys[i];
+                        keys[i] = keys[i + 1];
+                        keys[i + 1] = key;
                         sorted = false;
                     }
                 }

@@ -182,16 +182,17 @@ namespace MivaFen.Portfolios
 
         #region ..events..
         /// <summary>
-        /// Rewrites every key and then sorts the items by ordinal key comparison, since name tree
-        /// keys must be in sorted order.
+        /// Sorts the items by ordinal comparison of their keys in the standard encoding, since name
+        /// tree keys must be in sorted order; the keys themselves are left as they are.
         /// </summary>
         internal void AttachToolbar()
         {
             var cache = SymbolTable.BatchBuildMemory;
 
+            string[] keys = new string[Count];
             for (int i = 0; i < Count; i++)
             {
-                this[i].CloseNode.Value = cache.ConnectTemplate(cache.UpdateFile(this[i].CloseNode.Value));
+                keys[i] = cache.ConnectTemplate(cache.UpdateFile(this[i].CloseNode.Value));
             }
 
             bool done = false;
@@ -204,11 +205,14 @@ namespace MivaFen.Portfolios
 
                 for (int i = 0; i < Count - 1; i++)
                 {
-                    if (string.CompareOrdinal(this[i].CloseNode.Value, this[i + 1].CloseNode.Value) > 0)
+                    if (string.CompareOrdinal(keys[i], keys[i + 1]) > 0)
                     {
                         var tmp = this[i];
                         this[i] = this[i + 1];
                         this[i + 1] = tmp;
+                        var tmpKey = keys[i];
+                        keys[i] = keys[i + 1];
+                        keys[i + 1] = tmpKey;
                         done = false;
                     }
                 }

@@ -166,9 +166,10 @@ namespace MivaFen.Portfolios
 			PdfEncodingStandard standardEncoding = PdfEncodingStandard.Default;
 
 			// Convert names to strings.
+			string[] keys = new string[this.Count];
 			for (int i = 0; i < this.Count; i++)
 			{
-				this[i].FileNameObject.Value = standardEncoding.Decode(standardEncoding.Encode(this[i].FileNameObject.Value));
+				keys[i] = standardEncoding.Decode(standardEncoding.Encode(this[i].FileNameObject.Value));
 			}
 
 			// Simple bubble sort.
@@ -179,11 +180,15 @@ namespace MivaFen.Portfolios
 				for (int i = 0; i < this.Count - 1; i++)
 				{
 					// Ordinal comparison goes by UTF-16 code unit, so "B" sorts before "a".
-					if (string.CompareOrdinal(this[i].FileNameObject.Value, this[i + 1].FileNameObject.Value) > 0)
+					if (string.CompareOrdinal(keys[i], keys[i + 1]) > 0)
 					{
 						PdfPortfolioItem temp = this[i];
 						this[i] = this[i + 1];
 						this[i + 1] = temp;
+
+						string tempKey = keys[i];
+						keys[i] = keys[i + 1];
+						keys[i + 1] = tempKey;
 
 						sorted = false;
 					}
