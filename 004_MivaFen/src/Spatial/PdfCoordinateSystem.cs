@@ -54,11 +54,11 @@ namespace MivaFen.Spatial
             PdfCosName pdfCosName = versionCache[PdfNames.Type] as PdfCosName;
             if (pdfCosName != null)
             {
-                if (pdfCosName.Value == "Proj")
+                if (pdfCosName.Value == "/GEOGCS")
                 {
                     result = new PdfGeographicCoordinateSystem(versionCache);
                 }
-                else if (pdfCosName.Value == "PROJCS")
+                else if (pdfCosName.Value == "/PROJCS")
                 {
                     result = new PdfProjectedCoordinateSystem(versionCache);
                 }
