@@ -301,11 +301,10 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.GetKeyValueAsBool("/O", false);
+				return cosNumberFormat.GetKeyValueAsString("/O", "/S") == "/P";
 			}
 			set
 			{
-                // The getter reads O as a boolean, while this setter writes the names P or S.
                 cosNumberFormat[PdfNames.O] = value
 					? PdfNames.P : PdfNames.S;
 			}

@@ -202,7 +202,7 @@ namespace MivaFen.Spatial
 
         public bool DisplayMeasureUnitAsPrefix
         {
-            get { return versionCache.FindForm("O", false); }
+            get { return versionCache.NavigateControl("O", "S") == "P"; }
             set
             {
                 versionCache[PdfNames.O] = ((!value) ? PdfNames.S : PdfNames.P);
