@@ -204,6 +204,10 @@ namespace MivaFen.Transforms
 					output.WriteByte(gray);
 				}
 			}
+			else
+			{
+				return null;
+			}
 			output.Position = 0;
 
 			PdfCosStream convertedStream = new PdfCosStream(image.CosStream.Objects)

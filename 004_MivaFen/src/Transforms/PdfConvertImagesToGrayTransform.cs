@@ -61,7 +61,8 @@ namespace MivaFen.Transforms
                                     // This replaces the entry in the resource dictionary itself,
                                     // so every later use of this ID with the same resources draws
                                     // the gray image.
-                                    xobjects[displayImageXObject.ImageID] = grayStream;
+                                    if (grayStream != null)
+                                        xobjects[displayImageXObject.ImageID] = grayStream;
 
                                 }
 
@@ -194,6 +195,10 @@ namespace MivaFen.Transforms
                     }
                 }
             }
+            else
+            {
+                return null;
+            }
 
             // The stream is rewound so that the filter reads the gray data from the start.
             pdfStream.Position = 0;
@@ -262,6 +267,10 @@ namespace MivaFen.Transforms
 
                     pdfStream.WriteByte(targetComponent);
                 }
+            }
+            else
+            {
+                return null;
             }
 
             pdfStream.Position = 0;
