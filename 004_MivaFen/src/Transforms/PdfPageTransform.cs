@@ -100,7 +100,15 @@ namespace MivaFen.Transforms
 			if (contents == null)
 			{
 				contents = new PdfCosArray();
-				contents.Add(this.Context.ContentStreamContainer);
+				PdfCosStream singleContent = this.context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+				if (singleContent != null)
+				{
+					contents.Add(singleContent);
+				}
+				else
+				{
+					contents.Add(this.Context.ContentStreamContainer);
+				}
 			}
 
 			if (contents != null)
