@@ -147,11 +147,11 @@ namespace MivaFen.Xamarin.Android
 				{
 					int length = bytes.Length;
 
-					// For negative input number % 10 is negative; the byte cast then yields a
-					// wrong digit character.
+					// For negative input number % 10 is negative, so its magnitude is taken
+					// before the byte cast.
 					while (number != 0)
 					{
-						byte digit = (byte)(number % 10);
+						byte digit = (byte)System.Math.Abs(number % 10);
 						number /= 10;
 						length--;
 
