@@ -33,7 +33,7 @@ namespace MivaFen.Xamarin.Android
 
 		internal override uint NavigateDialog(ushort code, ushort firstCode)
 		{
-			if ((code - firstCode) >= values.Length)
+			if (code < firstCode || (code - firstCode) >= values.Length)
 			{
 				return 0;
 			}
