@@ -133,7 +133,7 @@ namespace MivaFen.Xamarin.Android
 					this.Position += offset;
 					break;
 				case SeekOrigin.End:
-					this.Position = (length - offset);
+					this.Position = (length + offset);
 					break;
 			}
 
