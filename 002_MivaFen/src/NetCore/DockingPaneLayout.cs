@@ -289,7 +289,7 @@ namespace MivaFen.NetCore
 			// Control-point distance for a unit circle, 4/3 * (1 - cos h) / sin h. For a 90 degree
 			// segment this is about 0.5523. The result is an absolute value, so the branches below
 			// supply the sign for the sweep direction.
-			double favoriteValue = (double)(System.Math.Abs(1.3333333333333333 * (1 - System.Math.Cos(nodeInstance)) / System.Math.Sin(nodeInstance)));
+			double favoriteValue = nodeInstance == 0 ? 0 : (double)(System.Math.Abs(1.3333333333333333 * (1 - System.Math.Cos(nodeInstance)) / System.Math.Sin(nodeInstance)));
 			for (int connectSubset = 0; connectSubset < nodeToken; connectSubset++)
 			{
 				double commandDomain = syncObjectToken + lockToken / 2d;
@@ -773,7 +773,7 @@ namespace MivaFen.NetCore
 				valuesInstance = sessionCollection / childMessage;
 			}
 			double nodeInstance = timerSet / 2, favoriteValue = wrapperToken / 2;
-			double queueInstance = (double)(valuesInstance * System.Math.PI / 360), allocateObject = (double)(System.Math.Abs(1.3333333333333333 * (1 - System.Math.Cos(queueInstance)) / System.Math.Sin(queueInstance)));
+			double queueInstance = (double)(valuesInstance * System.Math.PI / 360), allocateObject = queueInstance == 0 ? 0 : (double)(System.Math.Abs(1.3333333333333333 * (1 - System.Math.Cos(queueInstance)) / System.Math.Sin(queueInstance)));
 			bool showSite = true;
 			for (int dialogSize = 0; dialogSize < childMessage; dialogSize++)
 			{

@@ -338,7 +338,7 @@ namespace MivaFen.Xamarin.Android
             //calculate segment mid point
             double a = (double)(tempSweepAngle * Math.PI / 360);
             //calculate spread
-            double spread = (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
+            double spread = a == 0 ? 0 : (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
 
             for (int i = 0; i < sweeps; i++)
             {
@@ -1188,7 +1188,7 @@ namespace MivaFen.Xamarin.Android
             //calculate segment mid point
             double a = (double)(tempInsertAngle * Math.PI / 360);
             //calculate spread
-            double spread = (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
+            double spread = a == 0 ? 0 : (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
 
             bool first = true;
 
@@ -1334,7 +1334,7 @@ namespace MivaFen.Xamarin.Android
             //calculate segment mid point
             double a = (double)(tempInsertAngle * Math.PI / 360);
             //calculate spread
-            double spread = (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
+            double spread = a == 0 ? 0 : (double)Math.Abs(4.0 / 3.0 * (1 - Math.Cos(a)) / Math.Sin(a));
 
             List<double> collection = new List<double>();
 
