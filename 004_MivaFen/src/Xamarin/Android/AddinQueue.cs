@@ -29,8 +29,12 @@ namespace MivaFen.Xamarin.Android
             double d = 750d;
             PdfCosDictionary data = null;
             PdfCosArray array = CosFont[PdfNames.DescendantFonts] as PdfCosArray;
-            PdfCosDictionary dictionary = array[0] as PdfCosDictionary;
-            data = dictionary[PdfNames.FontDescriptor] as PdfCosDictionary;
+            PdfCosDictionary dictionary = array != null ? array[0] as PdfCosDictionary : null;
+            data = dictionary != null ? dictionary[PdfNames.FontDescriptor] as PdfCosDictionary : null;
+            if (data == null)
+            {
+                return Size * d / 1000d;
+            }
             // Tries one descriptor entry, then a second, then 750. The result is scaled from
             // 1000-unit glyph space to the font size: with d = 880 and Size = 12 it returns 10.56.
             d = data.EditView(ReferenceFactory.SelectSymbol(66443), -1d);
