@@ -9,9 +9,9 @@ namespace MivaFen.Xamarin.Android
         #region Constants
 
         /// <summary>
-        /// One group per first character, with the entries listed under it. The key 65235 appears
-        /// in two groups, so a lookup that stops at the first matching group never reaches the
-        /// entries of the second.
+        /// One group per first character, with the entries listed under it. Each key appears in
+        /// exactly one group, so a lookup that stops at the first matching group sees all entries
+        /// for that character.
         /// </summary>
         internal static ArabicLigatures.LigatureGroup[] Ligatures = new ArabicLigatures.LigatureGroup[18]
         {
@@ -30,7 +30,7 @@ namespace MivaFen.Xamarin.Android
             {
               new ArabicLigatures.LigatureEntry(new int[1]{ 65266 }, 64562)
             }),
-            new ArabicLigatures.LigatureGroup(65235, new ArabicLigatures.LigatureEntry[14]{ new ArabicLigatures.LigatureEntry(new int[1]{ 65182 }, 64575), new ArabicLigatures.LigatureEntry(new int[1]{ 65184 }, 64713), new ArabicLigatures.LigatureEntry(new int[1]{ 65186 }, 64576), new ArabicLigatures.LigatureEntry(new int[1]{ 65188 }, 64714), new ArabicLigatures.LigatureEntry(new int[1]{ 65190 }, 64577), new ArabicLigatures.LigatureEntry(new int[1]{ 65192 }, 64715), new ArabicLigatures.LigatureEntry(new int[1]{ 65250 }, 64578), new ArabicLigatures.LigatureEntry(new int[1]{ 65252 }, 64716), new ArabicLigatures.LigatureEntry(new int[1]{ 65266 }, 64580), new ArabicLigatures.LigatureEntry(new int[1]{ 65260 }, 64717), new ArabicLigatures.LigatureEntry(new int[1]{ 65154 }, 65269), new ArabicLigatures.LigatureEntry(new int[1]{ 65156 }, 65271), new ArabicLigatures.LigatureEntry(new int[1]{ 65160 }, 65273), new ArabicLigatures.LigatureEntry(new int[1]{ 65166 }, 65275)}),
+            new ArabicLigatures.LigatureGroup(65247, new ArabicLigatures.LigatureEntry[14]{ new ArabicLigatures.LigatureEntry(new int[1]{ 65182 }, 64575), new ArabicLigatures.LigatureEntry(new int[1]{ 65184 }, 64713), new ArabicLigatures.LigatureEntry(new int[1]{ 65186 }, 64576), new ArabicLigatures.LigatureEntry(new int[1]{ 65188 }, 64714), new ArabicLigatures.LigatureEntry(new int[1]{ 65190 }, 64577), new ArabicLigatures.LigatureEntry(new int[1]{ 65192 }, 64715), new ArabicLigatures.LigatureEntry(new int[1]{ 65250 }, 64578), new ArabicLigatures.LigatureEntry(new int[1]{ 65252 }, 64716), new ArabicLigatures.LigatureEntry(new int[1]{ 65266 }, 64580), new ArabicLigatures.LigatureEntry(new int[1]{ 65260 }, 64717), new ArabicLigatures.LigatureEntry(new int[1]{ 65154 }, 65269), new ArabicLigatures.LigatureEntry(new int[1]{ 65156 }, 65271), new ArabicLigatures.LigatureEntry(new int[1]{ 65160 }, 65273), new ArabicLigatures.LigatureEntry(new int[1]{ 65166 }, 65275)}),
             new ArabicLigatures.LigatureGroup(65248, new ArabicLigatures.LigatureEntry[5]{ new ArabicLigatures.LigatureEntry(new int[1]{ 65264 }, 64646), new ArabicLigatures.LigatureEntry(new int[1]{ 65154 }, 65270), new ArabicLigatures.LigatureEntry(new int[1]{ 65156 }, 65272), new ArabicLigatures.LigatureEntry(new int[1]{ 65160 }, 65274), new ArabicLigatures.LigatureEntry(new int[1]{ 65166 }, 65276)}),
             new ArabicLigatures.LigatureGroup(65251, new ArabicLigatures.LigatureEntry[4]{ new ArabicLigatures.LigatureEntry(new int[1]{ 65184 }, 64718), new ArabicLigatures.LigatureEntry(new int[1]{ 65188 }, 64719), new ArabicLigatures.LigatureEntry(new int[1]{ 65192 }, 64720), new ArabicLigatures.LigatureEntry(new int[1]{ 65252 }, 64721)}),
             new ArabicLigatures.LigatureGroup(65255, new ArabicLigatures.LigatureEntry[4]{ new ArabicLigatures.LigatureEntry(new int[1]{ 65250 }, 64590), new ArabicLigatures.LigatureEntry(new int[1]{ 65252 }, 64725), new ArabicLigatures.LigatureEntry(new int[1]{ 65184 }, 64722), new ArabicLigatures.LigatureEntry(new int[1]{ 65188 }, 64723)}),
@@ -52,7 +52,7 @@ namespace MivaFen.Xamarin.Android
         };
         /// <summary>
         /// Entries here hold two components each, so matching must compare the whole Components
-        /// array in order. The first-character value 65247 does not appear as a key in Ligatures.
+        /// array in order. The first-character value 65247 also appears as a key in Ligatures.
         /// </summary>
         internal static ArabicLigatures.LigatureGroup[] ThreePartLigatures = new ArabicLigatures.LigatureGroup[1]
         {
