@@ -896,7 +896,7 @@ internal class EditorDictionary
     }
     internal int DeployOutline()
     {
-        if (lastWrapper * 4 != 0)
+        if ((lastWrapper & 4) != 0)
         {
             if (DisconnectView())
             {
