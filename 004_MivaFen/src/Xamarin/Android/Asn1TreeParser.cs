@@ -251,8 +251,9 @@ namespace MivaFen.Xamarin.Android
             for (int i = 0; i < rootNodes.Count; i++)
             {
                 int tag = rootNodes[i].Tag;
-                // Only the low five bits choose the type, so class bits are ignored. A constructed
-                // element of any class whose number matches Sequence or Set becomes that type.
+                // For a constructed element only the low five bits choose the type, so class bits
+                // are ignored there. A primitive element is matched by its whole tag, so only
+                // universal ones match the listed types.
                 bool constructed = (tag & 0x20) != 0;
                 Asn1Tag t = (Asn1Tag)(tag & (int)0x1f);
 
@@ -288,7 +289,7 @@ namespace MivaFen.Xamarin.Android
                 }
                 else
                 {
-                    switch (t)
+                    switch ((Asn1Tag)tag)
                     {
                         case Asn1Tag.Null:
                             {
@@ -409,9 +410,9 @@ namespace MivaFen.Xamarin.Android
         internal static uint ParseLength(byte[] data, int index, int length, out int valSize)
         {
             bool isLong = (data[index] & 0x80) != 0;
-            // The low five bits are the byte count in the long form and the length itself in the
+            // The low seven bits are the byte count in the long form and the length itself in the
             // short form.
-            int valLen = (data[index] & 0x1f);
+            int valLen = (data[index] & 0x7f);
             valSize = index;
             uint totalLength = 0;
             if (isLong)
