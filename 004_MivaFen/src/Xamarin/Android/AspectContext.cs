@@ -96,6 +96,9 @@ namespace MivaFen.Xamarin.Android
         internal AspectContext(AspectContext source)
         {
             headerBlock = source.headerBlock;
+            prefixBlock = source.prefixBlock;
+            reopensState = source.reopensState;
+            capacity = source.capacity;
             trailerBlock = source.trailerBlock;
             firstDataBlock = source.firstDataBlock;
             lastDataBlock = source.lastDataBlock;
@@ -135,6 +138,11 @@ namespace MivaFen.Xamarin.Android
         /// </summary>
         internal void SaveXmlFile()
         {
+            if (lastDataBlock.next == trailerBlock)
+            {
+                this.activeTimer -= trailerBlock.length;
+            }
+
             lastDataBlock.next = null;
         }
 
@@ -341,7 +349,7 @@ namespace MivaFen.Xamarin.Android
 
                 // Blocks of zero length, such as an empty prefix, are skipped because offset >= 0
                 // holds for them.
-                while (offset >= readBlock.length)
+                while (offset >= readBlock.length && readBlock.next != null)
                 {
                     offset -= readBlock.length;
                     readBlock = readBlock.next;
