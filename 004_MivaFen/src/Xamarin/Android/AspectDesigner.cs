@@ -203,8 +203,6 @@ namespace MivaFen.Xamarin.Android
 
 		private void InsertSymbol(PdfGraphicsState handlerID, OutlineEditor wrapperHandle, PdfCosArray previousReason)
 		{
-			BuilderService.EditDockingPane(nameSet, PdfKeywords.ShowText);
-
 			PdfCosArray array = this.FreeStore(handlerID, wrapperHandle, previousReason);
 			ActivatorManager serializer = new ActivatorManager(0, nameSet, new VectorManager(), false);
 			array.DeployTeltanex(serializer, 0);
