@@ -18,8 +18,7 @@ namespace MivaFen.NetCore {
 		/// <summary>Reads a big-endian 16-bit signed integer.</summary>
 		/// <returns>The value.</returns>
 		internal override short ReadInt16() {
-			// The count from Read is not checked. Bytes left unfilled keep their earlier contents.
-			int result = stream.Read(buffer, 0, 2);
+			ReadFully(buffer, 2);
 			// 0x12 0x34 gives 0x1234. The cast wraps, so 0xFF 0xFE gives -2.
 			return (short)(buffer[1] + buffer[0] * 256);
 		}
@@ -27,14 +26,14 @@ namespace MivaFen.NetCore {
 		/// <summary>Reads a big-endian 16-bit unsigned integer.</summary>
 		/// <returns>The value.</returns>
 		internal override ushort ReadUInt16() {
-			int result = stream.Read(buffer, 0, 2);
+			ReadFully(buffer, 2);
 			return (ushort)(buffer[1] + buffer[0] * 256);
 		}
 
 		/// <summary>Reads a big-endian 32-bit signed integer.</summary>
 		/// <returns>The value.</returns>
 		internal override int ReadInt32() {
-			int result = stream.Read(buffer, 0, 4);
+			ReadFully(buffer, 4);
 			// This is int arithmetic. A first byte of 0x80 or more wraps to a negative value in an
 			// unchecked context: FF FF FF FE gives -2.
 			return buffer[3] + buffer[2] * 256 + buffer[1] * 256 * 256 + buffer[0] * 256 * 256 * 256;
@@ -43,7 +42,7 @@ namespace MivaFen.NetCore {
 		/// <summary>Reads a big-endian 32-bit unsigned integer.</summary>
 		/// <returns>The value.</returns>
 		internal override uint ReadUInt32() {
-			int result = stream.Read(buffer, 0, 4);
+			ReadFully(buffer, 4);
 			// The 256u factors keep the sum in uint, so a high first byte cannot go negative.
 			return (uint)(buffer[3] + buffer[2] * 256u + buffer[1] * 256u * 256u + buffer[0] * 256u * 256u * 256u);
 		}

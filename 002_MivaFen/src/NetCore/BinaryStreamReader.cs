@@ -55,6 +55,20 @@ namespace MivaFen.NetCore {
 			return readValue;
 		}
 
+		/// <summary>Fills buffer with count bytes; throws at end of stream.</summary>
+		/// <param name="buffer">The buffer.</param>
+		/// <param name="count">The number of bytes to read.</param>
+		protected void ReadFully(byte[] buffer, int count) {
+			int total = 0;
+			while (total < count) {
+				int read = stream.Read(buffer, total, count - total);
+				if (read <= 0) {
+					throw new EndOfStreamException();
+				}
+				total += read;
+			}
+		}
+
 		/// <summary>Reads a 16-bit signed integer.</summary>
 		/// <returns>The short value.</returns>
 		internal virtual short ReadInt16() {
