@@ -58,7 +58,12 @@ namespace MivaFen.Xamarin.Android {
           rows[number] = this.wrapperHandle - number - 1;
         }
       }
-      reader.ReadBytes(24);
+      if (infoHeaderLength > 40) {
+        handlerID.Seek(14L + infoHeaderLength, SeekOrigin.Begin);
+      }
+      else {
+        reader.ReadBytes(24);
+      }
       if (this.previousReason==1 || this.previousReason==4 || this.previousReason==8) {
         int fontTableSize = (int)(Math.Pow(2,this.previousReason));
         fontHeader = new Byte[3*fontTableSize];
@@ -211,6 +216,7 @@ namespace MivaFen.Xamarin.Android {
         maskStream[PdfNames.Subtype] = PdfNames.Image;
         maskStream[PdfNames.ColorSpace] = PdfNames.DeviceGray;
         maskStream[PdfNames.Filter] = PdfNames.FlateDecode;
+        this.pathCount.Position = 0;
         maskStream.InternalStream = Filter.CheckBookmark(this.pathCount);
         imageStream[PdfNames.SMask] = maskStream;
       }
