@@ -295,6 +295,11 @@ namespace MivaFen.Xamarin.Android
                 LoadEncoding(PdfNames.WinAnsiEncoding, false);//WinAnsi is default encoding
             }
 
+            if (m_encoding == null)//unknown encoding with no registered match: use default encoding
+            {
+                m_encoding = FileSite.ChangeDomain;
+            }
+
             PdfCosStream toUnicodeStream = fontDictionary[PdfNames.ToUnicode] as PdfCosStream;
 
             // The ToUnicode stream is ignored while the flag is set, that is, for WinAnsiEncoding
@@ -352,8 +357,8 @@ namespace MivaFen.Xamarin.Android
         /// <summary>
         /// Maps an encoding name to an encoding. createNew asks for a fresh instance so that a
         /// Differences overlay does not change a shared one; branches that assign ProcessSettings,
-        /// LineSite or StreamTable values ignore it. A null or unknown name gets the default at the
-        /// end.
+        /// LineSite or StreamTable values ignore it. A null or unknown name gets a fresh default
+        /// at the end when createNew is set, and is otherwise left null for the caller to resolve.
         /// </summary>
         private void LoadEncoding(PdfCosName encodingNameToken, bool createNew)
         {
@@ -614,8 +619,8 @@ namespace MivaFen.Xamarin.Android
                 }
             }
 
-            //Unknown encoding: use default encoding
-            m_encoding = createNew ? new DriveStack() : FileSite.ChangeDomain;
+            //Unknown encoding: use default encoding when a fresh instance is requested
+            m_encoding = createNew ? new DriveStack() : null;
         }
 
         /// <summary>
@@ -861,7 +866,7 @@ namespace MivaFen.Xamarin.Android
                         // until a handlerList token closes the entry.
                         case DriveTree.timerAvailable: //special case
                             {
-                                while (tokenType != DriveTree.handlerList && tokenType != DriveTree.activeValues && tokenType != DriveTree.lastSyncObject)
+                                while (size >= 0 && tokenType != DriveTree.handlerList && tokenType != DriveTree.activeValues && tokenType != DriveTree.lastSyncObject)
                                 {
                                     if (tokenType == DriveTree.timerAvailable)
                                     {
@@ -890,7 +895,7 @@ namespace MivaFen.Xamarin.Android
                                 // Only a bfrange section uses the gathered entry; in any other
                                 // state it is dropped. A token of either stop kind ends the whole
                                 // parse instead.
-                                if (tokenType == DriveTree.handlerList)
+                                if (size >= 0 && tokenType == DriveTree.handlerList)
                                 {
                                     allocation = GrowBuffer(allocation, allocationSize + size);
                                     Array.Copy(buffer, 0, allocation, allocationSize, size);
