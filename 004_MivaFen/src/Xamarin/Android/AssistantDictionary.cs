@@ -329,8 +329,9 @@ internal class AssistantDictionary
             int tag = (int)nodes[i].OpenBitmap;
 
             bool isConstructed = (tag & 0x20) != 0;
-            // Only the low five bits are used for the tag, so a multi-byte or context-class tag
-            // can match a universal case here.
+            // A constructed node is typed by the low five bits of its tag. A primitive node is
+            // matched by its whole tag, so only single-byte universal tags match the listed
+            // types and the others fall through to the default case.
             Asn1Tag nominalTag = (Asn1Tag)(tag & 0x1F);
 
             if (isConstructed)
@@ -362,7 +363,7 @@ internal class AssistantDictionary
                 continue;
             }
 
-            switch (nominalTag)
+            switch ((Asn1Tag)tag)
             {
                 case Asn1Tag.Null:
                     Asn1Null asn1Null = new Asn1Null();
