@@ -20,13 +20,13 @@ namespace MivaFen.Xamarin.Android
 
 		internal const int rootContainer = 1;
 
-		internal static readonly int containerCache;
+		internal static readonly int containerCache = 2;
 
 		internal static readonly int cancelEnabled;
 
-		internal static readonly int outputList;
+		internal static readonly int outputList = 1;
 
-		internal static readonly int activeCancel;
+		internal static readonly int activeCancel = 0;
 
 		/// <summary>
 		/// Null in the single-file form, so check RemoveStream before indexing it.
