@@ -71,7 +71,7 @@ namespace MivaFen.Xamarin.Android
 
                             // The class of the character now before the next slot decides blocking
                             // for it.
-                            lastClass = GetCombiningClass(result[position - 1]);
+                            lastClass = GetCombiningClass(result[position]);
                             continue;
                         }
                     }
