@@ -188,7 +188,7 @@ namespace MivaFen.Xamarin.Android
             {
                 string leftImageMask = left.GetKeyValueAsString(PdfNames.ImageMask, ReferenceFactory.SelectSymbol(14892));
                 string rightImageMask = right.GetKeyValueAsString(PdfNames.ImageMask, ReferenceFactory.SelectSymbol(14892));
-                if (leftImageMask != rightImageMask || (leftImageMask == rightImageMask && leftColorSpace == ReferenceFactory.SelectSymbol(14892)))
+                if (leftImageMask != rightImageMask || (leftImageMask == rightImageMask && leftImageMask == ReferenceFactory.SelectSymbol(14892)))
                 {
                     return false;
                 }
