@@ -140,7 +140,7 @@ namespace MivaFen.Xamarin.Android
                     Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    Position = length - offset;
+                    Position = length + offset;
                     break;
             }
 
