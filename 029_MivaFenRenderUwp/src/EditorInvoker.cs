@@ -1047,7 +1047,7 @@ namespace MivaFen.Render.Uwp
 			currentCaption.Invoke(state as PdfRenderingGraphicsState);
 			try
 			{
-				string text = extGState.GetKeyValueAsString(PdfNames.BM, "/Normal");
+				string text = extGState.GetKeyValueAsString(PdfNames.BM, "/" + state.BlendMode.ToString());
 				// Compatible is treated as Normal. The leading slash is stripped before the
 				// case-insensitive enum parse.
 				if (text == "/Compatible")

@@ -165,7 +165,7 @@ namespace MivaFen.NetCore
 
                     try
                     {
-                        var bmS = extGState.GetKeyValueAsString(PdfNames.BM, "/Normal");
+                        var bmS = extGState.GetKeyValueAsString(PdfNames.BM, "/" + gs.BlendMode.ToString());
                         gs.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), bmS.Substring(1), true);
                     }
                     catch
@@ -736,7 +736,7 @@ namespace MivaFen.NetCore
             var items = JoinEmulator(gs);
             PdfPathVisualObject pathVO = new PdfPathVisualObject(containter);
             pathVO.PathItems = new PdfPathItemCollection(items);
-            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
+            pathVO.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZeroWinding;
             UnregisterPackage(gs, pathVO);
 
             if (gs.FillColorSpace.Type == PdfColorSpaceType.Pattern)

@@ -254,7 +254,7 @@ namespace MivaFen.Xamarin.Android
                     // does not match leaves the previous blend mode in place.
                     try
                     {
-                        string key = guard.GetKeyValueAsString(PdfNames.BM, "/Normal");
+                        string key = guard.GetKeyValueAsString(PdfNames.BM, "/" + graphicsState.BlendMode.ToString());
                         graphicsState.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), key.Substring(1), true);
                     }
                     catch
@@ -1021,7 +1021,7 @@ namespace MivaFen.Xamarin.Android
 
             PdfPathVisualObject vo = new PdfPathVisualObject(contentStreamContainer);
             vo.PathItems = new PdfPathItemCollection(pathItems);
-            vo.FillMode = fillOperator == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOddRule : PdfFillMode.NonZeroWindingRule;
+            vo.FillMode = (fillOperator == PdfContentStreamOperatorType.FillEvenOddStroke) || (fillOperator == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOddRule : PdfFillMode.NonZeroWindingRule;
             ApplyPen(graphicsState, vo);
 
             if (graphicsState.FillColorSpace.Type == PdfColorSpaceType.Pattern)
