@@ -78,13 +78,13 @@ namespace MivaFen.Xamarin.Android
         {
             List<PdfTextGlyph> glyphList = new List<PdfTextGlyph>();
 
-            // Bytes below 128 are one-byte codes; any other byte starts a two-byte big-endian
-            // code.
+            // Bytes below 128 are one-byte codes; any other byte, unless it is the last one,
+            // starts a two-byte big-endian code.
             for (int index = 0; index < versionCache.Length; index++)
             {
                 PdfTextGlyph glyph = new PdfTextGlyph();
 
-                if (versionCache[index] < 128)
+                if (versionCache[index] < 128 || index + 1 >= versionCache.Length)
                 {
                     glyph.EnableMenu = versionCache[index];
 
@@ -93,7 +93,7 @@ namespace MivaFen.Xamarin.Android
                 else
                 {
                     // E.g. bytes 0x81 0x40 give 0x81*256+0x40 = 33088. A lead byte at the end of
-                    // the array has no partner and index+1 throws IndexOutOfRangeException.
+                    // the array has no partner and is read above as a one-byte code.
                     glyph.EnableMenu = versionCache[index] * 256 + versionCache[index + 1];
                     glyph.NavigateRegistry = 2;
 
@@ -117,7 +117,7 @@ namespace MivaFen.Xamarin.Android
             // vanish from the result.
             for (int index = 0; index < versionCache.Length; index++)
             {
-                if (versionCache[index] < 128)
+                if (versionCache[index] < 128 || index + 1 >= versionCache.Length)
                 {
                     textBuilder.Append(SearchView(versionCache[index]));
                 }
