@@ -177,11 +177,11 @@ namespace MivaFen.Xamarin.Android {
 				string strLower = (limits[0] as PdfCosString).Value;
 				string strUpper = (limits[1] as PdfCosString).Value;
 				if (string.CompareOrdinal(name, strLower) < 0) {
-					(limits[0] as PdfCosString).Value = name;
+					limits[0] = new PdfCosString(name);
 					limits.CloseForm = true;
 				}
 				if (string.CompareOrdinal(name, strUpper) > 0) {
-					(limits[1] as PdfCosString).Value = name;
+					limits[1] = new PdfCosString(name);
 					limits.CloseForm = true;
 				}
 			}
