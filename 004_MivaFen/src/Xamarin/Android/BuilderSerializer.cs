@@ -387,7 +387,7 @@ namespace MivaFen.Xamarin.Android
                 case MivaFen.Graphics.Operators.PdfContentStreamOperatorType.SetStrokeColor:
                     {
                         double[] doubleOperands5 = CopyCountedOperands(doubleOperands);
-                        timerEnabled.AnalyzeSetFillColorOperator(doubleOperands5);
+                        timerEnabled.AnalyzeSetStrokeColorOperator(doubleOperands5);
                     }
                     break;
 
