@@ -184,7 +184,7 @@ namespace MivaFen.Xamarin.Android
 					int record = mas.Length;
 					while (val != 0)
 					{
-						byte num = (byte)(val % 10);
+						byte num = (byte)Math.Abs(val % 10);
 						val = val / 10;
 						record--;
 						mas[record] = (byte)(num + 48);
