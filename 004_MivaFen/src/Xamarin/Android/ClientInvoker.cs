@@ -1097,12 +1097,12 @@ namespace MivaFen.Xamarin.Android
                     }
 
                     PdfCosDictionary selectionResources = selectionHandle[PdfNames.Resources] as PdfCosDictionary;
-                    PdfCosDictionary selectionResourcesFont = selectionResources[PdfNames.Font] as PdfCosDictionary;
+                    PdfCosDictionary selectionResourcesFont = selectionResources != null ? selectionResources[PdfNames.Font] as PdfCosDictionary : null;
 
                     // Fonts from the appearance resources are copied onto the page resources so
                     // the inlined content can resolve them; an existing entry with the same key is
                     // replaced.
-                    string[] keys = selectionResourcesFont.Keys;
+                    string[] keys = selectionResourcesFont != null ? selectionResourcesFont.Keys : new string[0];
                     foreach (string key in keys)
                     {
                         ResourcesFont[key] = selectionResourcesFont[key];
