@@ -35,11 +35,11 @@ namespace MivaFen.Xamarin.Android
                         glyph.EnableMenu = data[i];
                         glyph.Text = ((char)data[i]).ToString();
                     }
-                    else if ((data[i] >= 129 && data[i] <= 132) || (data[i] >= 135 && data[i] <= 159) || (data[i] >= 224 && data[i] <= 234))
+                    else if (i + 1 < data.Length && ((data[i] >= 129 && data[i] <= 132) || (data[i] >= 135 && data[i] <= 159) || (data[i] >= 224 && data[i] <= 234)))
                     {
                         glyph = new MivaFen.Content.PdfTextGlyph();
                         // Example: lead 0x82 with trail 0xA0 gives 130 * 256 + 160 = 33440. A lead
-                        // byte in last position reads past the array and throws.
+                        // byte in last position is dropped.
                         glyph.EnableMenu = data[i] * 256 + data[i + 1];
                         glyph.NavigateRegistry = 2;
                         // A two-byte code missing from the map throws rather than yielding a
@@ -77,7 +77,7 @@ namespace MivaFen.Xamarin.Android
                 {
                     text.Append((char)data[i]);
                 }
-                else if ((data[i] >= 129 && data[i] <= 132) || (data[i] >= 135 && data[i] <= 159) || (data[i] >= 224 && data[i] <= 234))
+                else if (i + 1 < data.Length && ((data[i] >= 129 && data[i] <= 132) || (data[i] >= 135 && data[i] <= 159) || (data[i] >= 224 && data[i] <= 234)))
                 {
                     text.Append((char)parentValues[data[i] * 256 + data[i + 1]]);
                     i++;
