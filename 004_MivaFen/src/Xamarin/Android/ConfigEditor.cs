@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Globalization;
 using System.Text;
 using MivaFen.Core;
 using MivaFen.Core.Cos;
@@ -49,9 +50,9 @@ namespace MivaFen.Xamarin.Android
 					}
 					else if (option == TextFileStack.ShowDomain(69303))
 					{
-						// Parsing uses the current culture, so files with decimal points depend on
-						// the device locale.
-						sp.FreeTreeNode = new double[] { double.Parse(lineData[1]), double.Parse(lineData[2]), double.Parse(lineData[3]), double.Parse(lineData[4]) };
+						// Parsing uses the invariant culture, so files with decimal points do not
+						// depend on the device locale.
+						sp.FreeTreeNode = new double[] { double.Parse(lineData[1], CultureInfo.InvariantCulture), double.Parse(lineData[2], CultureInfo.InvariantCulture), double.Parse(lineData[3], CultureInfo.InvariantCulture), double.Parse(lineData[4], CultureInfo.InvariantCulture) };
 					}
 					else if (option == TextFileStack.ShowDomain(69320))
 					{
@@ -59,7 +60,7 @@ namespace MivaFen.Xamarin.Android
 					}
 					else if (option == TextFileStack.ShowDomain(69337))
 					{
-						sp.ToggleBookmark = double.Parse(lineData[1]);
+						sp.ToggleBookmark = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69354))
 					{
@@ -83,35 +84,35 @@ namespace MivaFen.Xamarin.Android
 					}
 					else if (option == TextFileStack.ShowDomain(69467))
 					{
-						sp.RebuildGroup = double.Parse(lineData[1]);
+						sp.RebuildGroup = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69486))
 					{
-						sp.ShowNetwork = double.Parse(lineData[1]);
+						sp.ShowNetwork = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69505))
 					{
-						sp.ViewResource = double.Parse(lineData[1]);
+						sp.ViewResource = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69520))
 					{
-						sp.FindToolbar = double.Parse(lineData[1]);
+						sp.FindToolbar = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69531))
 					{
-						sp.DeployBuilder = double.Parse(lineData[1]);
+						sp.DeployBuilder = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69542))
 					{
-						sp.ExitAssembly = double.Parse(lineData[1]);
+						sp.ExitAssembly = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69577))
 					{
-						sp.EditTeltanex = double.Parse(lineData[1]);
+						sp.EditTeltanex = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69614))
 					{
-						sp.ReducePackage = double.Parse(lineData[1]);
+						sp.ReducePackage = double.Parse(lineData[1], CultureInfo.InvariantCulture);
 					}
 					else if (option == TextFileStack.ShowDomain(69637))
 					{
@@ -148,7 +149,7 @@ namespace MivaFen.Xamarin.Android
 				// Each entry line is split on both spaces and semicolons; the code comes before
 				// the width on the line.
 				string[] lineData = line.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
-				int creditIndex = 0;
+				int creditIndex = -1;
 				for (int i = 0; i < lineData.Length; i++)
 				{
 					bool canBreak = false;
@@ -158,7 +159,7 @@ namespace MivaFen.Xamarin.Android
 					}
 					else if (lineData[i] == TextFileStack.ShowDomain(69817))
 					{
-						sp.ConnectActivator[creditIndex] = double.Parse(lineData[i + 1]);
+						sp.ConnectActivator[creditIndex] = double.Parse(lineData[i + 1], CultureInfo.InvariantCulture);
 						canBreak = true;
 					}
 					if (canBreak)
