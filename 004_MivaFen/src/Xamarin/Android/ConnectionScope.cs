@@ -52,7 +52,7 @@ namespace MivaFen.Xamarin.Android
                         arg0 = arg0 == 2 ? (byte)3 : (byte)1;
                         break;
 
-                    case 'R':
+                    case 'r':
                     case 'd':
                     case 'e':
                         // Only three values are accepted. Anything else throws with the offending
