@@ -203,9 +203,7 @@ namespace MivaFen.Xamarin.Android
                         }
                     }
 
-                    ChangePage(encodingName, false);
-
-                    if (this.builder == null && currentSelection != null)
+                    if (currentSelection != null)
                     {
                         for (int i = 0; i < currentSelection.Count; i++)
                         {
@@ -215,6 +213,11 @@ namespace MivaFen.Xamarin.Android
                                 break;
                             }
                         }
+                    }
+
+                    if (this.builder == null)
+                    {
+                        ChangePage(encodingName, false);
                     }
                 }
             }
