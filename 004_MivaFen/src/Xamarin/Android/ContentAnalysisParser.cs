@@ -190,7 +190,7 @@ namespace MivaFen.Xamarin.Android
 					contentAnalysis.AnalyzeSetFillColorOperator(CopyColorComponents(doubleOperands));
 					break;
 				case PdfContentStreamOperatorType.SetStrokeColor:
-					contentAnalysis.AnalyzeSetFillColorOperator(CopyColorComponents(doubleOperands));
+					contentAnalysis.AnalyzeSetStrokeColorOperator(CopyColorComponents(doubleOperands));
 					break;
 				case PdfContentStreamOperatorType.SetFillColorN:
 				{
