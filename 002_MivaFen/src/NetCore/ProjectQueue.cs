@@ -132,7 +132,7 @@ namespace MivaFen.NetCore
 				}
 
 				string[] tokens = line.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
-				currentChar = 0;
+				currentChar = -1;
 
 				for (int i = 0; i < tokens.Length; i++)
 				{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -224,7 +225,7 @@ namespace MivaFen.Xamarin.Android
                     case "FontBBox":
                         // Requires four numeric tokens after the keyword. Fewer throws an index
                         // error.
-                        client.LoadPackage = new double[] { double.Parse(splt[1]), double.Parse(splt[2]), double.Parse(splt[3]), double.Parse(splt[4]) };
+                        client.LoadPackage = new double[] { double.Parse(splt[1], CultureInfo.InvariantCulture), double.Parse(splt[2], CultureInfo.InvariantCulture), double.Parse(splt[3], CultureInfo.InvariantCulture), double.Parse(splt[4], CultureInfo.InvariantCulture) };
                         break;
                     case "EncodingScheme":
                         client.DisableMenu = splt[1];
@@ -233,31 +234,31 @@ namespace MivaFen.Xamarin.Android
                         client.DeleteMenu = splt[1];
                         break;
                     case "CapHeight":
-                        client.CleanTeltanex = double.Parse(splt[1]);
+                        client.CleanTeltanex = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "XHeight":
-                        client.ExitBookmark = double.Parse(splt[1]);
+                        client.ExitBookmark = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "Ascender":
-                        client.GenerateRegistry = double.Parse(splt[1]);
+                        client.GenerateRegistry = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "Descender":
-                        client.ResolveConnection = double.Parse(splt[1]);
+                        client.ResolveConnection = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "StdHW":
-                        client.CopyToolbar = double.Parse(splt[1]);
+                        client.CopyToolbar = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "StdVW":
-                        client.UnregisterImage = double.Parse(splt[1]);
+                        client.UnregisterImage = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "UnderlinePosition":
-                        client.CleanPage = double.Parse(splt[1]);
+                        client.CleanPage = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "UnderlineThickness":
-                        client.BatchBuildDockingPane = double.Parse(splt[1]);
+                        client.BatchBuildDockingPane = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "ItalicAngle":
-                        client.SearchFile = double.Parse(splt[1]);
+                        client.SearchFile = double.Parse(splt[1], CultureInfo.InvariantCulture);
                         break;
                     case "IsFixedPitch":
                         // Only the exact lowercase text "true" marks fixed pitch.
@@ -305,7 +306,7 @@ namespace MivaFen.Xamarin.Android
                 // Semicolons separate the fields of a glyph line, so they are split out along with
                 // spaces.
                 string[] splt = line.Split(new char[] { ' ', ';' }, StringSplitOptions.RemoveEmptyEntries);
-                int code = 0;
+                int code = -1;
                 for (int i = 0; i < splt.Length; i++)
                 {
                     bool breakSupported = false;
@@ -325,7 +326,7 @@ namespace MivaFen.Xamarin.Android
                             // must come before "WX". Breaking out here ignores the rest of the
                             // line (name, bounding box and so on). A repeated code overwrites the
                             // earlier width.
-                            client.ClearAssembly[code] = double.Parse(splt[i + 1]);
+                            client.ClearAssembly[code] = double.Parse(splt[i + 1], CultureInfo.InvariantCulture);
                             breakSupported = true;
                             break;
                         }
@@ -335,8 +336,8 @@ namespace MivaFen.Xamarin.Android
                         break;
                 }
 
-                // The loop below sets code to -1 after every line, and each line starts again at
-                // 0. Only a line carrying "C -1" (an unencoded glyph) reaches this check as -1.
+                // Each line starts with code at -1, so a line without a "C" field or carrying
+                // "C -1" (an unencoded glyph) reaches this check as -1.
                 // Its width is stored under key -1 but it is left out of the range, the space
                 // width and the maximum width.
                 if (code != -1)
