@@ -175,9 +175,9 @@ namespace MivaFen.Xamarin.Android
             {
                 this.insideTextObject = true;
 
-                // The text matrix starts from the current CTM, so a text state written later
-                // already includes the page transform.
-                gs.Tm = new PdfMatrix(gs.CTM);
+                // The text matrix starts as identity. The page transform is written separately
+                // through the CTM, so the text state does not include it.
+                gs.Tm = new PdfMatrix();
             }
             else if (op == PdfContentStreamOperatorType.EndText)
             {
