@@ -479,14 +479,14 @@ namespace MivaFen.NetCore
 
 
 		/// <summary>
-		/// Builds an axial shading from x1,y1,x2,y2. The defaults are 0,0 to 1,1.
+		/// Builds an axial shading from x1,y1,x2,y2. The defaults are 0,0 to 1,0.
 		/// </summary>
 		private static PdfColor ShowFile(XmlNode node, PdfVisualRectangle boundingBox)
 		{
 			double x1 = ReadFraction(node, new XmlName("x1"), 0);
 			double y1 = ReadFraction(node, new XmlName("y1"), 0);
 			double x2 = ReadFraction(node, new XmlName("x2"), 1);
-			double y2 = ReadFraction(node, new XmlName("y2"), 1);
+			double y2 = ReadFraction(node, new XmlName("y2"), 0);
 
 			string gradientUnits = "objectBoundingBox";
 			// A failed TryGetValue sets gradientUnits to null, so the default has to be reassigned

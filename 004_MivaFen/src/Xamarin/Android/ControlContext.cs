@@ -329,7 +329,7 @@ namespace MivaFen.Xamarin.Android {
             return color;
         }
         /// <summary>
-        /// Builds an axial shading. The end points default to 0,0 and 1,1. In bounding-box units
+        /// Builds an axial shading. The end points default to 0,0 and 1,0. In bounding-box units
         /// they are scaled into the rectangle; for example, a rectangle at left 10 with width 100
         /// turns x2 = 1 into 110. Extending at both ends paints the end colours beyond the axis.
         /// </summary>
@@ -337,7 +337,7 @@ namespace MivaFen.Xamarin.Android {
             double x1 = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84164)), 0);
             double y1 = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84169)), 0);
             double x2 = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84174)), 1);
-            double y2 = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84179)), 1);
+            double y2 = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84179)), 0);
             // The first assignment is always overwritten, because TryGetValue sets its out
             // argument; the fallback below sets it again when the attribute is missing.
             string units = FunctionResolver.OpenNode(84900);
@@ -368,11 +368,11 @@ namespace MivaFen.Xamarin.Android {
         /// full circle at the centre, so the first stop colour starts at the focus.
         /// </summary>
         private static Graphics.PdfColor RemoveStream(Core.Xml.XmlNode versionCache, Graphics.PdfVisualRectangle rootContainer) {
-            double centerX = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84151)), 0);
-            double centerY = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84156)), 0);
+            double centerX = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84151)), 0.5);
+            double centerY = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84156)), 0.5);
             double radius = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84161)), 0.5);
-            double focusX = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84890)), 1);
-            double focusY = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84895)), 1);
+            double focusX = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84890)), centerX);
+            double focusY = SortContext(versionCache, new Core.Xml.XmlName(FunctionResolver.OpenNode(84895)), centerY);
             string units = FunctionResolver.OpenNode(84900);
             if (!versionCache.Attributes.TryGetValue(new Core.Xml.XmlName(FunctionResolver.OpenNode(84863)), out units)) {
                 units = FunctionResolver.OpenNode(84900);
@@ -380,8 +380,9 @@ namespace MivaFen.Xamarin.Android {
             if (units == FunctionResolver.OpenNode(84900)) {
                 centerX = rootContainer.Left + rootContainer.Width * centerX;
                 centerY = rootContainer.Top + rootContainer.Height * centerY;
-                radius = rootContainer.Left + rootContainer.Width * radius;
-                focusX = rootContainer.Top + rootContainer.Height * focusX;
+                radius = rootContainer.Width * radius;
+                focusX = rootContainer.Left + rootContainer.Width * focusX;
+                focusY = rootContainer.Top + rootContainer.Height * focusY;
             }
             PdfFunctions.PdfFunction function = SplitTextFile(versionCache);
             Graphics.PdfRadialShading shading = new Graphics.PdfRadialShading();
@@ -639,7 +640,8 @@ namespace MivaFen.Xamarin.Android {
         /// </summary>
         internal static double SortContext(Core.Xml.XmlNode versionCache, Core.Xml.XmlName rootContainer, double containerCache) {
             bool isPercent;
-            return SortContext(versionCache, rootContainer, containerCache, out isPercent);
+            double result = SortContext(versionCache, rootContainer, containerCache, out isPercent);
+            return isPercent ? result / 100 : result;
         }
         internal static double SortContext(Core.Xml.XmlNode versionCache, Core.Xml.XmlName rootContainer, double containerCache, out bool cancelEnabled) {
             cancelEnabled = false;
