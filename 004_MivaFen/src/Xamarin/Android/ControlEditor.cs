@@ -135,6 +135,10 @@ namespace MivaFen.Xamarin.Android
 		{
 			// Cutting the chain after the last body block drops the suffix from every later
 			// traversal.
+			if( nextWrapper.fontHeader == addressEnabled )
+			{
+				previousReason -= addressEnabled.wrapperHandle;
+			}
 			nextWrapper.fontHeader = null;
 		}
 
@@ -260,9 +264,10 @@ namespace MivaFen.Xamarin.Android
 
 			// Adds enough blocks to hold the overflow, rounding up; 1500 bytes over capacity gives
 			// 2 blocks.
-			if( fontHeader + count > this.wrapperInitialized )
+			long writePosition = this.wrapperInitialized - categoryInitialized + lineMap;
+			if( writePosition + count > this.wrapperInitialized )
 			{
-				long count2 = fontHeader + count - this.wrapperInitialized;
+				long count2 = writePosition + count - this.wrapperInitialized;
 
 				// Caps the overflow at count when the position is already past capacity.
 				if( count2 > count )
@@ -363,9 +368,9 @@ namespace MivaFen.Xamarin.Android
 					uriHeader = reasonEnabled;
 				}
 
-				// Walks blocks by their used byte counts; an offset at or past the end walks off
-				// the chain.
-				while( offset >= uriHeader.wrapperHandle )
+				// Walks blocks by their used byte counts; an offset at or past the end stops on
+				// the last block.
+				while( uriHeader.fontHeader != null && offset >= uriHeader.wrapperHandle )
 				{
 					offset -= uriHeader.wrapperHandle;
 					uriHeader = uriHeader.fontHeader;
