@@ -334,12 +334,12 @@ namespace MivaFen.Xamarin.Android
         {
             if (position + 3 >= length)
             {
-                return -1L & (EnableNode() << 24 | EnableNode() << 16 | EnableNode() << 8 | EnableNode());
+                return 0xFFFFFFFFL & (EnableNode() << 24 | EnableNode() << 16 | EnableNode() << 8 | EnableNode());
             }
 
             long value = buffer[position++] << 24 | (255 & buffer[position++]) << 16 |
                          (255 & buffer[position++]) << 8 | 255 & buffer[position++];
-            return -1L & value;
+            return 0xFFFFFFFFL & value;
         }
 
         /// <summary>
