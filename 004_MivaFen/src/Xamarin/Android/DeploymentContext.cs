@@ -69,7 +69,15 @@ namespace MivaFen.Xamarin.Android
             // Only read access and shared reading are requested, so other readers may keep the
             // file open.
             FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-            return AttachControl(path, stream);
+            try
+            {
+                return AttachControl(path, stream);
+            }
+            catch
+            {
+                stream.Dispose();
+                throw;
+            }
 		}
 
 		/// <summary>
