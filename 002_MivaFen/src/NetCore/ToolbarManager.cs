@@ -111,7 +111,7 @@ internal class ToolbarManager : PdfFont
 		{
 			result = num4 + 1;
 		}
-		else if (num2 == num || num == length)
+		else if ((num2 == num && num > 0) || num == length)
 		{
 			result = num;
 		}

@@ -282,7 +282,7 @@ namespace MivaFen.Xamarin.Android
 				startIndex = crln + 1;
 			}
 			else
-				if (index == i || i == l)
+				if ((index == i && i > 0) || i == l)
 				{
 					startIndex = i;
 				}
@@ -373,7 +373,7 @@ namespace MivaFen.Xamarin.Android
 							// delta -(7-0-5)*1000/10 = -200.
 							double delta = -(cxofs - xofs - cw) * 1000 / Size;
 
-							builder.AppendFormat("{0:F2}Tj", delta);
+							builder.AppendFormat(CultureInfo.InvariantCulture, "{0:F2}", delta);
 							builder.Append("<");
 						}
 
@@ -417,7 +417,7 @@ namespace MivaFen.Xamarin.Android
 				// Example: defaultWidth 100, text width 80, 4 spaces, size 10 gives 1000*20/4/10 =
 				// 500 per space.
 				double value = 1000 * (defaultWidth - GetTextWidth(text)) / length / Size;
-				space = String.Format(CultureInfo.InvariantCulture, ">{0}", value);
+				space = String.Format(CultureInfo.InvariantCulture, ">{0}<", value);
 			}
 
 			System.Text.StringBuilder builder = new System.Text.StringBuilder("<");
