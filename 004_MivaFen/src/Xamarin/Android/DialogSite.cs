@@ -63,6 +63,10 @@ namespace MivaFen.Xamarin.Android
                     {
                         decodedData.WriteByte(alpha);
                     }
+                    else
+                    {
+                        decodedData.WriteByte(0);
+                    }
                 }
 
                 softMask.InternalStream = (Filter.ReplaceWindow(decodedData));
