@@ -187,7 +187,7 @@ namespace MivaFen.Xamarin.Android
 
                     while (num != 0L)
                     {
-                        byte b = (byte)(num % 10L);
+                        byte b = (byte)System.Math.Abs(num % 10L);
                         num /= 10L;
                         num2 = num2 - 1;
                         array[num2] = (byte)(b + 48);
