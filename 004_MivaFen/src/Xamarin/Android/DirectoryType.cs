@@ -35,10 +35,11 @@ namespace MivaFen.Xamarin.Android
 		/// </summary>
 		private int markedContentId = -1;
 		/// <summary>
-		/// Counts nested marked-content levels opened once an id is known. The id is cleared when
-		/// this returns to zero.
+		/// Counts nested marked-content levels opened once an id is known. The id returns to the
+		/// inherited one when this returns to zero.
 		/// </summary>
 		private int markedContentDepth = 0;
+		private int inheritedMarkedContentId = -1;
 
 		public DirectoryType(byte[] buffer)
 			: base(null, buffer)
@@ -57,6 +58,7 @@ namespace MivaFen.Xamarin.Android
 			versionAvailable = new List<MivaFen.Content.PdfTextFragment>();
 			pathLength = new List<string>();
 			markedContentId = mcid;
+			inheritedMarkedContentId = mcid;
 		}
 
 		internal List<MivaFen.Content.PdfTextFragment> SaveWindow
@@ -427,7 +429,7 @@ namespace MivaFen.Xamarin.Android
 
 				if (markedContentDepth == 0)
 				{
-					markedContentId = -1;
+					markedContentId = inheritedMarkedContentId;
 				}
 			}
 			else if (service.EditFunction.EnableExtendedInformation)
@@ -772,7 +774,14 @@ namespace MivaFen.Xamarin.Android
 				totalAdvance = positions[positions.Length - 2] + positions[positions.Length - 1];
 			}
 
-			state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0);
+			if (isVertical)
+			{
+				state.Tlm.Translate(0, verticalOffset * scale);
+			}
+			else
+			{
+				state.Tlm.Translate(totalAdvance * scale * state.HorizontalScaling, 0);
+			}
 
 			if (extractionContext != null)
 			{
