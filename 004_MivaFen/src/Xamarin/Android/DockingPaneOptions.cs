@@ -29,6 +29,7 @@ namespace MivaFen.Xamarin.Android
         private List<long> m_lsx;
         private int m_lts;
         private byte[] m_aos = new byte[5242880];
+        private HashSet<long> m_vxo = new HashSet<long>();
 
         #endregion
 
@@ -1794,34 +1795,45 @@ namespace MivaFen.Xamarin.Android
 
         internal bool RegisterDrive(byte[] buffer, long offset, int headerOffset)
         {
-            if (this.FindOptions(buffer, offset, headerOffset))
+            if (!m_vxo.Add(offset))
             {
-                PdfCosDictionary trailer = m_cds[m_cds.Count - 1];
-                long xrefTableOffset = (long)(trailer.DeletePartition(TextFileStack.ShowDomain(458150), -1));
-                if (xrefTableOffset > 0)
-                {
-                    if (!this.RegisterDrive(buffer, xrefTableOffset, headerOffset))
-                    {
-                        return false;
-                    }
-                }
-
-                long prevXRefTableOffset = (long)(trailer.DeletePartition(TextFileStack.ShowDomain(455792), -1));
-
-                if (prevXRefTableOffset > 0)
-                {
-                    if (prevXRefTableOffset == offset || prevXRefTableOffset >= m_prs.Length)
-                    {
-                        return false;
-                    }
-                    if (!this.RegisterDrive(buffer, prevXRefTableOffset, headerOffset))
-                    {
-                        return false;
-                    }
-                }
-                return true;
+                return false;
             }
-            return false;
+            try
+            {
+                if (this.FindOptions(buffer, offset, headerOffset))
+                {
+                    PdfCosDictionary trailer = m_cds[m_cds.Count - 1];
+                    long xrefTableOffset = (long)(trailer.DeletePartition(TextFileStack.ShowDomain(458150), -1));
+                    if (xrefTableOffset > 0)
+                    {
+                        if (!this.RegisterDrive(buffer, xrefTableOffset, headerOffset))
+                        {
+                            return false;
+                        }
+                    }
+
+                    long prevXRefTableOffset = (long)(trailer.DeletePartition(TextFileStack.ShowDomain(455792), -1));
+
+                    if (prevXRefTableOffset > 0)
+                    {
+                        if (prevXRefTableOffset == offset || prevXRefTableOffset >= m_prs.Length)
+                        {
+                            return false;
+                        }
+                        if (!this.RegisterDrive(buffer, prevXRefTableOffset, headerOffset))
+                        {
+                            return false;
+                        }
+                    }
+                    return true;
+                }
+                return false;
+            }
+            finally
+            {
+                m_vxo.Remove(offset);
+            }
         }
 
         internal bool FindOptions(byte[] buffer, long offset, int headerOffset)
