@@ -94,9 +94,9 @@ namespace MivaFen.Xamarin.Android {
             }
             // Bounds are checked here because callers may pass the 65535 marker; the checks
             // against zero are always true for uint.
-            if (scriptIndex >= 0 && scriptIndex < list.ProcessSolution.Length && languageIndex >= 0 && languageIndex < list.ProcessSolution[(int)scriptIndex].ExitProject.SaveSolution.Length) {
-                MivaFen.Xamarin.Android.ViewLayout language = list.ProcessSolution[(int)scriptIndex].ExitProject.SaveSolution[(int)languageIndex].RebuildLine;
-                if (language.SearchGroup != null) {
+            if (scriptIndex >= 0 && scriptIndex < list.ProcessSolution.Length && languageIndex >= 0 && (languageIndex < list.ProcessSolution[(int)scriptIndex].ExitProject.SaveSolution.Length || languageIndex == 65535)) {
+                MivaFen.Xamarin.Android.ViewLayout language = languageIndex < list.ProcessSolution[(int)scriptIndex].ExitProject.SaveSolution.Length ? list.ProcessSolution[(int)scriptIndex].ExitProject.SaveSolution[(int)languageIndex].RebuildLine : list.ProcessSolution[(int)scriptIndex].ExitProject.ConnectPane;
+                if (language != null && language.SearchGroup != null) {
                     ushort[] indices = language.SearchGroup;
                     int count = indices.Length;
                     for (uint i = 0; i < count; i++) {
