@@ -94,7 +94,7 @@ namespace MivaFen.Xamarin.Android
 			set
 			{
 				string type = ToolboxStream.SelectDevice(value);
-				m_commandQueue[PdfNames.Subtype] = new PdfCosName(ViewQueue.UnregisterIcon(131) + value);
+				m_commandQueue[PdfNames.Subtype] = new PdfCosName(ViewQueue.UnregisterIcon(131) + type);
 			}
 		}
 		
