@@ -56,6 +56,10 @@ namespace MivaFen.Xamarin.Android
 				{
 					decodedMask.WriteByte(maskValue);
 				}
+				else
+				{
+					decodedMask.WriteByte(0);
+				}
 			}
 			// The mask is recompressed, so Length is refreshed from the new encoded stream.
 			softMask.InternalStream = MivaFen.Core.Filters.Filter.ReduceSymbol(decodedMask);
