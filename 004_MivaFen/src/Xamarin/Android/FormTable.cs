@@ -51,8 +51,8 @@ namespace MivaFen.Xamarin.Android
 		}
         /// <summary>
         /// Rebuilds the list by insertion sort on the opening position; pairs with equal openings
-        /// stay in their original order. If more than 63 pairs exist it returns before reassigning
-        /// first, so the list stays unsorted.
+        /// stay in their original order. If more than 64 pairs exist, only the first 64 are sorted
+        /// and the remaining pairs follow them in their original order.
         /// </summary>
         internal void IncreaseControl()
 		{
@@ -63,6 +63,13 @@ namespace MivaFen.Xamarin.Android
 			{
 				if(count > 63)
 				{
+					AddinTable tail = sorted;
+					while(tail.ViewConnection != null)
+					{
+						tail = tail.ViewConnection;
+					}
+					tail.ViewConnection = current;
+					first = sorted;
 					return;
 				}
 				count++;
