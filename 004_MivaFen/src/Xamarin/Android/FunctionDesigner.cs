@@ -580,6 +580,17 @@ namespace MivaFen.Xamarin.Android
                     PdfContentStreamContainer changesList = new PdfContentStreamContainer(rootContainer.AttachAspect as PdfCosDictionaryContainer);
                     Dictionary<PdfCosName, PdfCosObject> buildValues = new Dictionary<PdfCosName, PdfCosObject>(cancelEnabled.RebuildDatabase);
                     cancelEnabled = new PdfCosStream(buildValues);
+                    PdfCosDictionary sharedParms = cancelEnabled[PdfNames.DecodeParms] as PdfCosDictionary;
+                    if (null != sharedParms)
+                    {
+                        PdfCosDictionary parmsCopy = new PdfCosDictionary();
+                        foreach (KeyValuePair<PdfCosName, PdfCosObject> entry in sharedParms.RebuildDatabase)
+                        {
+                            parmsCopy[entry.Key] = entry.Value;
+                        }
+
+                        cancelEnabled[PdfNames.DecodeParms] = parmsCopy;
+                    }
                     string keySearch = changesList.ConnectToolbar(cancelEnabled);
                     containerCache = new PdfCosName(keySearch);
                 }
