@@ -91,10 +91,13 @@ internal class FunctionScope : PdfCosDictionaryContainer
     {
         // The Contents placeholder is a zero-filled buffer of this size, so the signature written
         // later must fit within it.
-        int num = signature.OrderMenuItem();
         CommandConverter commandConverter = saveContextObj as CommandConverter;
-        string hexData = DirectoryInvoker.ExtractDisk(new byte[num]);
-        base[PdfNames.Contents] = new OptionsToken(hexData);
+        if (signature != null)
+        {
+            int num = signature.OrderMenuItem();
+            string hexData = DirectoryInvoker.ExtractDisk(new byte[num]);
+            base[PdfNames.Contents] = new OptionsToken(hexData);
+        }
         base[PdfNames.ByteRange] = new OptionsToken(FunctionResolver.OpenNode(140980));
         // Records the offset where this object starts, before anything of it is written.
         commandConverter.AttachDatabase[ReduceAction] = commandConverter.RemoveStream.Position;
