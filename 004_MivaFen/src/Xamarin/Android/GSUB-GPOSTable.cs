@@ -106,18 +106,23 @@ namespace MivaFen.Xamarin.Android
 				{
 					j = 0;
 
+					ushort[] span = new ushort[idCollection.Length];
+					Array.Copy(glyphIndicies, i, span, 0, span.Length);
+
 					for (; j < nodeMap.Length; j += 2)
 					{
 						int sequenceIndex = nodeMap[j];
 
 						int lookupIndex = nodeMap[j + 1];
 
-						int substituteGlyph = glyphIndicies[i + sequenceIndex];
+						int substituteGlyph = span[sequenceIndex];
 
 						substituteGlyph = (ushort)(GenerateDevice.CleanConfig.TestActivity[lookupIndex] as CommandCollection).Connect(substituteGlyph);
 
-						results.Add((ushort)substituteGlyph);
+						span[sequenceIndex] = (ushort)substituteGlyph;
 					}
+
+					results.AddRange(span);
 
 					substituted = true;
 
@@ -319,7 +324,11 @@ namespace MivaFen.Xamarin.Android
 
 			for (int i = 0; i < cancelList.Length; i++)
 			{
-				substituteGlyph = cancelList[i].Connect(substituteGlyph);
+				if (cancelList[i].CheckRegistry(substituteGlyph))
+				{
+					substituteGlyph = cancelList[i].Connect(substituteGlyph);
+					break;
+				}
 			}
 
 			return substituteGlyph;
@@ -491,7 +500,8 @@ namespace MivaFen.Xamarin.Android
 			switch (addressSet)
 			{
 				case 1:
-					substituteGlyph = rootSyncObject + childUri;
+					if (parentFilter != null && parentFilter.DisableEmulator(rootSyncObject) >= 0)
+						substituteGlyph = rootSyncObject + childUri;
 					break;
 				case 2:
 					if (parentFilter != null)
