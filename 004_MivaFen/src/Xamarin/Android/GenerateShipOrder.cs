@@ -208,6 +208,14 @@ namespace MivaFen.Xamarin.Android
                                 }
 
                                 int shift;
+                                if (change < 0)
+                                {
+                                    for (shift = 0; shift < count - next; shift++)
+                                    {
+                                        matchPositions[next + change + shift] = matchPositions[next + shift];
+                                    }
+                                }
+                                else
                                 for (shift = count - next - 1; shift >= 0; shift--)
                                 {
                                     matchPositions[next + change + shift] = matchPositions[next + shift];
