@@ -51,7 +51,7 @@ namespace MivaFen.Xamarin.Android
 				for (var i = 0; i < mask.Length; ++i)
 				{
 					// Zero bytes are fully transparent points and keep their value.
-					if (mask.Peek() == 0x00) continue;
+					if (mask.Peek() == 0x00) { mask.WriteByte(0x00); continue; }
 					mask.WriteByte(maskValue);
 				}
 
