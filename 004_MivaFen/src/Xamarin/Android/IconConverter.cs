@@ -148,10 +148,17 @@ namespace MivaFen.Xamarin.Android
 			table.ligCaretListOffset = OtfTable.SelectSolution(stream, ref table.isValid);
 			ushort markGlyphSetsDefOffset = OtfTable.SelectSolution(stream, ref table.isValid);
 
-			ushort itemVariationStoreOffset = 0;
+			uint itemVariationStoreOffset = 0;
 			if (table.minorVersion >= 2)
 			{
-				itemVariationStoreOffset = OtfTable.SelectSolution(stream, ref table.isValid);
+				// Mark glyph sets definition offset (not used).
+				OtfTable.SelectSolution(stream, ref table.isValid);
+			}
+			if (table.minorVersion >= 3)
+			{
+				uint high = OtfTable.SelectSolution(stream, ref table.isValid);
+				uint low = OtfTable.SelectSolution(stream, ref table.isValid);
+				itemVariationStoreOffset = (high << 16) | low;
 			}
 
 			if (glyphClassDefOffset > 0)
