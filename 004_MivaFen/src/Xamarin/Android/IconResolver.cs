@@ -162,7 +162,7 @@ namespace MivaFen.Xamarin.Android
 				Position = Position + offset;
 				break;
 			case SeekOrigin.End:
-				Position = mStream.Length - offset;
+				Position = mStream.Length + offset;
 				break;
 			}
 			return Position;
@@ -174,8 +174,11 @@ namespace MivaFen.Xamarin.Android
 			while (num < buffer.Length && num2 != -1)
 			{
 				num2 = ReadByte();
-				// At end of stream -1 is stored as 255 and counted, so the returned length
-				// includes that byte.
+				// At end of stream nothing is stored or counted.
+				if (num2 == -1)
+				{
+					break;
+				}
 				buffer[num] = (byte)num2;
 				num++;
 				if (num2 == 13)
@@ -184,10 +187,13 @@ namespace MivaFen.Xamarin.Android
 					if (num2 == 10)
 					{
 						// CRLF counts as one ending and both bytes are kept; if CR filled the last
-						// slot this write runs past the array.
+						// slot the LF is consumed but not stored.
 						num2 = ReadByte();
-						buffer[num] = (byte)num2;
-						num++;
+						if (num < buffer.Length)
+						{
+							buffer[num] = (byte)num2;
+							num++;
+						}
 					}
 					else
 					{
