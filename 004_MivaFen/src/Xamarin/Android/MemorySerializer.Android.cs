@@ -26,13 +26,14 @@ namespace MivaFen.Xamarin.Android
 			byte flags = managerLength[currentMessage + 5];
 			int count, headerLength;
 			// When the top three bits are all set, the count is a 29-bit value in the four bytes
-			// that start at the flags byte, and a bit-per-entry block follows, so 9 + (count + 1)
-			// / 8 bytes; for example count 10 gives a header of 10 bytes.
+			// that start at the flags byte, and a bit-per-entry block of count + 1 bits rounded up
+			// to whole bytes follows, so 9 + (count + 8) / 8 bytes; for example count 10 gives a
+			// header of 11 bytes.
 			if ((flags & 224) == 224)
 			{
 				uint value = (uint)QueueCollection.SelectSymbol(managerLength, currentMessage + 5);
 				count = (int)value & 536870911;
-				headerLength = 9 + (count + 1) / 8;
+				headerLength = 9 + (count + 8) / 8;
 			}
 			else
 			{
