@@ -17,11 +17,11 @@ namespace MivaFen.Xamarin.Android
 
 	        // Maps count entries end to end onto the source's userDataPosition samples; e.g. 3
 	        // samples into 5 entries gives scale 0.5.
-	        double scale = (float) (source.userDataPosition - 1) / (count - 1);
+	        double scale = (double) (source.userDataPosition - 1) / (count - 1);
 
             for (int index = 0; index < count; index++)
             {
-                position = index * scale;
+                position = (double) index * (source.userDataPosition - 1) / (count - 1);
                 
                 lowerPosition = Math.Floor(position);
                 lowerIndex = (int)lowerPosition;
