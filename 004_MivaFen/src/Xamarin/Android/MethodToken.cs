@@ -152,7 +152,7 @@ namespace MivaFen.Xamarin.Android
         internal DirectoryCollection FreeResource(int rootSyncObject, int childReason, int uriLength)
         {
             DirectoryCollection table = null;
-            if (rootSyncObject < currentReason.Length)
+            if (currentReason != null && rootSyncObject < currentReason.Length)
             {
                 if (childReason < currentReason[rootSyncObject].Length &&
                     currentReason[rootSyncObject][childReason] != null &&
