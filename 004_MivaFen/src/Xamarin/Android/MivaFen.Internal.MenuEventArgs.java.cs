@@ -41,7 +41,7 @@ namespace MivaFen.Xamarin.Android
         
         internal static short NavigateControl(double versionCache)
         {
-            return (short)Math.Floor((versionCache * 65535 + 0.5));
+            return (short)(int)Math.Floor((versionCache * 65535 + 0.5));
         }
         
         internal static double FindForm(int versionCache)
