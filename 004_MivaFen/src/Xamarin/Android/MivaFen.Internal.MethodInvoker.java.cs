@@ -19,9 +19,9 @@ namespace MivaFen.Xamarin.Android
         {
             cancelEnabled = ViewList.EnableImage(rootContainer, containerCache);
             this.containerCache = ViewList.EnableImage(rootContainer, containerCache + 4);
-            dataCache = ViewList.DeleteMemory(rootContainer, containerCache + 4);
-            activeOptions = ViewList.DeleteMemory(rootContainer, containerCache + 12);
-            pathEnabled = ViewList.EnableImage(rootContainer, containerCache + 12);
+            dataCache = ViewList.DeleteMemory(rootContainer, containerCache + 8);
+            activeOptions = ViewList.DeleteMemory(rootContainer, containerCache + 20);
+            pathEnabled = ViewList.EnableImage(rootContainer, containerCache + 32);
         }
         #endregion
     }
