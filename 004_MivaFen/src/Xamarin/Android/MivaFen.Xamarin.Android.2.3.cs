@@ -31,7 +31,7 @@ namespace MivaFen.Xamarin.Android
             this.m_textParser = new PageHelper(@container, @graphicsState, @markedContentIdentifier, @workBuffer);
             this.m_pathItems = new List<PdfPathItem>();
             this.m_markedContentIdentifier = @markedContentIdentifier;
-            this.m_nesting = 0;
+            this.m_nesting = (@markedContentIdentifier != -1) ? 1 : 0;
             this.m_optionalContentStack = new Stack<PdfOptionalContentBase>();
             // The stack is seeded with the group given by the caller, which may be null. A form
             // parser thereby inherits the group that is active where the form is drawn.
@@ -69,7 +69,7 @@ namespace MivaFen.Xamarin.Android
 
         /// <summary>
         /// Dispatches one operator. The state on top of the stack is modified in place, except that
-        /// a Form uses the state returned by Create when it has a Matrix.
+        /// a Form uses the state returned by Create.
         /// </summary>
         public override void HandleOperator(PdfContentStreamOperatorType @op, double[] @doubleOperands, List<PdfCosObject> @objectOperands, HashSet<PdfCosDictionary> @ancestors)
         {
@@ -85,7 +85,7 @@ namespace MivaFen.Xamarin.Android
                 if (@objectOperands.Count > 0)
                 {
                     PdfCosName @tag = @objectOperands[0] as PdfCosName;
-                    processTextOperands = @tag != null && @tag.Value == "Span";
+                    processTextOperands = @tag != null && @tag.Value == "/OC";
                 }
 
                 if (@objectOperands.Count > 1)
@@ -103,7 +103,7 @@ namespace MivaFen.Xamarin.Android
                     }
 
                     // A name operand is looked up as an optional-content group only when the tag
-                    // is Span. Otherwise the group inherited from the enclosing sequence is
+                    // is /OC. Otherwise the group inherited from the enclosing sequence is
                     // pushed.
                     PdfCosName nm = @objectOperands[1] as PdfCosName;
                     if (nm != null && processTextOperands)
@@ -376,13 +376,13 @@ namespace MivaFen.Xamarin.Android
 
                         // XForm resources
                         PdfCosArray @matrix = @cosXObject[PdfNames.Matrix] as PdfCosArray;
+                        @graphicsState = PdfGraphicsState.Create(@graphicsState); // savegraphics state
                         if (@matrix != null)
                         {
                             PdfMatrix @formMatrix = new PdfMatrix(@matrix.SplitComponent());
                             // The form Matrix is multiplied into the state returned by Create
                             // rather than into the state on top of the stack. Only the form and
                             // the objects recorded for it see the combined CTM.
-                            @graphicsState = PdfGraphicsState.Create(@graphicsState); // savegraphics state
                             @graphicsState.CTM.Multiply(@formMatrix);
                         }
 
@@ -874,7 +874,7 @@ namespace MivaFen.Xamarin.Android
             List<PdfPathItem> pathItemList = CopyPoints(@graphicsState);
             PdfPathVisualObject pathVisualObject = new PdfPathVisualObject(this.contentStreamContainer);
             pathVisualObject.PathItems = new PdfPathItemCollection(pathItemList);
-            pathVisualObject.FillMode = @paintOperator == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.Alternate : PdfFillMode.Winding;
+            pathVisualObject.FillMode = (@paintOperator == PdfContentStreamOperatorType.FillEvenOddStroke || @paintOperator == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.Alternate : PdfFillMode.Winding;
             CopyPen(@graphicsState, pathVisualObject);
 
             if (@graphicsState.FillColorSpace.Type == PdfColorSpaceType.Pattern)
