@@ -51,12 +51,12 @@ internal class EmulatorInfo : BuilderHelper
   double lowPosition, highPosition, position;
   // Step maps target indices onto the source range so both first and last samples line up, e.g. 5
   // source and 9 target samples give step 0.5.
-  double step = (float) (lockHeader.lastVariable - 1) / (float) (lastVariable - 1);
+  double step = (double) (lockHeader.lastVariable - 1) / (double) (lastVariable - 1);
   {double lowValue, highValue;
    int i = 0;
    for (;i < lastVariable;i ++)
    {
-    position = i * step;
+    position = Math.Min (i * step, (double) (lockHeader.lastVariable - 1));
     lowPosition = Math.Floor (position);
     lowIndex = (int) lowPosition;
     highPosition = Math.Ceiling (position);
