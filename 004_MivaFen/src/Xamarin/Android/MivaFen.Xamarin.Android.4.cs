@@ -178,6 +178,9 @@ namespace MivaFen.Xamarin.Android {
 			}
 			OptionsInvoker classDefinition = table.OrderBookmark;
 			int classIndex = classDefinition.SelectClient(context.SelectForm.AllocateVector().TestDisk);
+			if (classIndex >= table.SplitGroup.Length) {
+				return false;
+			}
 			PartitionConverter[] rules = table.SplitGroup[classIndex];
 			VectorAttribute attribute = new VectorAttribute(null, null, new FileEditor.OptionsContext(), classDefinition, null, null);
 			return ApplyRules(rules, context, attribute);
