@@ -250,8 +250,12 @@ namespace MivaFen.Xamarin.Android
                                 // Moves the tail of the map by the delta. When the delta is
                                 // positive the copy runs from the back, so overlapping entries are
                                 // not overwritten before they are read.
-                                for (int HTList = wrapperHandle - HTOList - 1; HTList >= 0; HTList--)
-                                    previousReason[HTOList + HeadingTOList + HTList] = previousReason[HTOList + HTList];
+                                if (HeadingTOList > 0)
+                                    for (int HTList = wrapperHandle - HTOList - 1; HTList >= 0; HTList--)
+                                        previousReason[HTOList + HeadingTOList + HTList] = previousReason[HTOList + HTList];
+                                else
+                                    for (int HTList = 0; HTList < wrapperHandle - HTOList; HTList++)
+                                        previousReason[HTOList + HeadingTOList + HTList] = previousReason[HTOList + HTList];
                                 HTOList += HeadingTOList;
                                 wrapperHandle += HeadingTOList;
                                 // Newly inserted glyphs get consecutive positions that follow the
