@@ -256,12 +256,12 @@ FreeToolbar()
             int count = 0;
             while (scroll != null)
             {
-                // At most 64 entries are sorted; past that the method returns before assigning
-                // head, leaving the list as it was. Because DisconnectBookmark relinks nodes as it
-                // goes, those already moved belong only to the partial sorted chain and are not
-                // reachable from head.
+                // At most 64 entries are sorted; past that the remaining entries are appended in
+                // their original order after the sorted chain, so every node stays reachable.
                 if (count > 63)
                 {
+                    head = sorted;
+                    UnregisterIcon(scroll);
                     return;
                 }
                 count++;
