@@ -231,6 +231,21 @@ namespace MivaFen.NetCore
 
                         switch (bitDepth)
                         {
+                            case 1:
+                            case 2:
+                                for (int row = 0; row < height; row++)
+                                for (int index0 = 0; index0 < width; index0 = index0 + 8 / bitDepth)
+                                {
+                                    int packed_index = imageData.ReadByte();
+
+                                    for (int i0 = 0; i0 < 8 / bitDepth && index0 + i0 < width; i0++)
+                                    {
+                                        int i = (packed_index >> (8 - bitDepth * (i0 + 1))) & ((1 << bitDepth) - 1);
+
+                                        decoded_alpha_data.WriteByte(i < alpha_palette.Length ? alpha_palette[i] : (byte)255);
+                                    }
+                                }
+                                break;
                             case 4:
                                 for (int row = 0; row < height; row++)
                                 for (int index1 = 0; index1 < width; index1 = index1 + 2)

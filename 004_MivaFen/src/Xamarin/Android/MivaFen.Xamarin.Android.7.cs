@@ -102,6 +102,7 @@ namespace MivaFen.Xamarin.Android
         PdfBlockStream palette ;
         PdfBlockStream transparency ;
         PdfBlockStream imageData;
+        int interlace;
 
         internal MemoryEditor()
         {
@@ -125,7 +126,7 @@ namespace MivaFen.Xamarin.Android
 
             var length = buffer.Length;
             var read = 0;
-            var interlace = 0;
+            interlace = 0;
             bool moredata = true;
 
             while (moredata)
@@ -291,6 +292,24 @@ namespace MivaFen.Xamarin.Android
                         var alphaData = transparency.ToArray();
                         switch (bitsPerComponent)
                         {
+                            case 1:
+                            case 2:
+                                int pixelsPerByte = 8 / bitsPerComponent;
+                                int mask = (1 << bitsPerComponent) - 1;
+                                int rowbytes = (this.width * bitsPerComponent + 7) / 8;
+                                for (int index = 0; index < height; index++)
+                                {
+                                    for (int col = 0; col < rowbytes; col++)
+                                    {
+                                        int data = imageData.ReadByte();
+                                        for (int p = 0; p < pixelsPerByte && col * pixelsPerByte + p < this.width; p++)
+                                        {
+                                            int a = (data >> (8 - bitsPerComponent * (p + 1))) & mask;
+                                            alpha.WriteByte(a < alphaData.Length ? alphaData[a] : (byte)0xff);
+                                        }
+                                    }
+                                }
+                                break;
                             case 4:
                                 int colbytes = this.width / 2;
                                 bool extra = this.width % 2 == 1;
@@ -371,7 +390,7 @@ namespace MivaFen.Xamarin.Android
             }
 
             info[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (colorType == 2 & usePredictor)
+            if (colorType == 2 & usePredictor & interlace == 0)
             {
                 PdfCosDictionary parameters = new PdfCosDictionary();
                 parameters[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -448,7 +467,7 @@ namespace MivaFen.Xamarin.Android
                         {
                             lsbvalue = grayalphabuffer[col * (planes + 1) * 16 / 8 + planes * 16 / 8];
                             msbvalue = grayalphabuffer[col * (planes + 1) * 16 / 8 + planes * 16 / 8 + 1];
-                            alphavalue = (byte)((lsbvalue + msbvalue) / 2);
+                            alphavalue = lsbvalue;
                         }
                         alphaOutput.WriteByte(alphavalue);
                         if (alphavalue != 0xff)
