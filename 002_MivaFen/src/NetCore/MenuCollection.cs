@@ -37,10 +37,13 @@ namespace MivaFen.NetCore
             }
             else
             {
-                // A new Kids array replaces whatever Kids entry the dictionary had, so the created
-                // widget is its only child.
-                kids = new PdfCosArray();
-                dictionary[PdfNames.Kids] = kids;
+                // A Kids array is created only when the dictionary has none, so earlier children
+                // stay reachable from it.
+                if (kids == null)
+                {
+                    kids = new PdfCosArray();
+                    dictionary[PdfNames.Kids] = kids;
+                }
 
                 widget = new PdfCosDictionaryContainer();
                 widget[PdfNames.Type] = PdfNames.Annot;

@@ -14,8 +14,8 @@ namespace MivaFen.Xamarin.Android {
         /// <summary>
         /// Returns the widget annotation for a field. A dictionary with no Kids array, whose
         /// subtype matches and whose field type is empty, is already a widget, so it is returned as
-        /// is. In every other case a new Kids array replaces any existing one, and a fresh widget
-        /// is added as its only child.
+        /// is. In every other case a fresh widget is added to the Kids array, which is created
+        /// first when the field has none.
         /// </summary>
         internal static MivaFen.Core.Cos.PdfCosDictionary FreeDialog(MivaFen.Core.Cos.PdfCosDictionary fieldDictionary) {
             string subtype = fieldDictionary.NavigateControl(FunctionResolver.OpenNode(439), "");
@@ -29,10 +29,12 @@ namespace MivaFen.Xamarin.Android {
                     return widget;
                 }
             }
-            // Assigning this array drops any Kids array the field already had, so earlier children
-            // are no longer reachable from the field.
-            kids = new MivaFen.Core.Cos.PdfCosArray();
-            fieldDictionary[MivaFen.Core.PdfNames.Kids] = kids;
+            // A Kids array is created only when the field has none, so earlier children stay
+            // reachable from the field.
+            if ((kids == null)) {
+                kids = new MivaFen.Core.Cos.PdfCosArray();
+                fieldDictionary[MivaFen.Core.PdfNames.Kids] = kids;
+            }
             widget = new MivaFen.Core.Cos.PdfCosDictionaryContainer();
             widget[MivaFen.Core.PdfNames.Type] = MivaFen.Core.PdfNames.Annot;
             widget[MivaFen.Core.PdfNames.Subtype] = MivaFen.Core.PdfNames.Widget;
@@ -665,9 +667,12 @@ namespace MivaFen.Xamarin.Android {
                         && (widgetW > 0)) 
                         && (widgetH > 0))) {
                 MivaFen.Core.Cos.PdfCosDictionary pageDict = widget[MivaFen.Core.PdfNames.P] as MivaFen.Core.Cos.PdfCosDictionary;
+                if ((pageDict == null)) {
+                    return;
+                }
                 // If the page has no Resources, the ones inherited from an ancestor page-tree node
                 // are used and changed in place. Only when no ancestor has any are new resources
-                // created on the page. This assumes P is present.
+                // created on the page. Nothing is drawn when P is missing.
                 MivaFen.Core.Cos.PdfCosDictionary pageResources = pageDict[MivaFen.Core.PdfNames.Resources] as MivaFen.Core.Cos.PdfCosDictionary;
                 if ((pageResources == null)) {
                     MivaFen.Core.Cos.PdfCosDictionary currentPageObj = pageDict;
@@ -836,6 +841,9 @@ namespace MivaFen.Xamarin.Android {
                         && (width > 0)) 
                         && (height > 0))) {
                 MivaFen.Core.Cos.PdfCosDictionary pageDict = widget[MivaFen.Core.PdfNames.P] as MivaFen.Core.Cos.PdfCosDictionary;
+                if ((pageDict == null)) {
+                    return;
+                }
                 MivaFen.Core.Cos.PdfCosDictionary pageResources = pageDict[MivaFen.Core.PdfNames.Resources] as MivaFen.Core.Cos.PdfCosDictionary;
                 if ((pageResources == null)) {
                     MivaFen.Core.Cos.PdfCosDictionary currentParentSearch = pageDict;
