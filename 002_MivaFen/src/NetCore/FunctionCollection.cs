@@ -52,12 +52,13 @@ namespace MivaFen.NetCore
                 throw new TiffDecodeException("Invalid TIFF image, wrong version number.");
             }
 
+            HashSet<long> readOffsets = new HashSet<long>();
             while (true)
             {
                 // The offset of the next directory; 0 ends the chain, as does an offset outside
-                // the stream.
+                // the stream or of a directory already read.
                 uint directoryOffset = reader.ReadUInt32();
-                if (directoryOffset == 0 || offset + directoryOffset >= stream.Length)
+                if (directoryOffset == 0 || offset + directoryOffset >= stream.Length || !readOffsets.Add(offset + directoryOffset))
                 {
                     break;
                 }

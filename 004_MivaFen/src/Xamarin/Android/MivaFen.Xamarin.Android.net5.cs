@@ -586,7 +586,7 @@ namespace MivaFen.Xamarin.Android {
 		{
 			NodeEditor.ContextSite code;
 			bool stop = false;
-			while (logLength < currentWindow) {
+			while (logLength < currentWindow && !stop) {
 				if (!DeployConnection (out code, 7)) {
 					CleanAssembly (label);
 					return false;
@@ -773,12 +773,16 @@ namespace MivaFen.Xamarin.Android {
 			if (version != 42) {
 				throw new TiffDecodeException (string.Format (ReferenceFactory.SelectSymbol (27467), version));
 			}
+			HashSet<long> visitedOffsets = new HashSet<long> ();
 			while (true) {
 				uint directoryOffset = reader.ViewQueue ();
 				if (directoryOffset <= 0u) {
 					break;
 				}
 				if (baseOffset + directoryOffset >= stream.Length) {
+					break;
+				}
+				if (!visitedOffsets.Add (baseOffset + directoryOffset)) {
 					break;
 				}
 				stream.Seek (baseOffset + directoryOffset, SeekOrigin.Begin);
