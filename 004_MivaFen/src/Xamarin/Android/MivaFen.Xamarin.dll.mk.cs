@@ -210,7 +210,7 @@ namespace MivaFen.Xamarin.Android {
 			// A final part may only be added to a syllable that has none yet.
 			if (0 <= z3 && z3 < SCount && z3 % TCount == 0) {
 				int z4 = c - TBase;
-				if (0 <= z4 && z4 <= TCount) {
+				if (0 < z4 && z4 < TCount) {
 					return s + z4;
 				}
 			}
