@@ -208,10 +208,9 @@ namespace MivaFen.Xamarin.Android
         {
             DeviceAttribute resolver = null;
 
-            // An index that is out of range returns null instead of throwing. This guard reads
-            // activeName.Length, so it expects the matrix to have been read; when nodeNotifier was
-            // zero, activeName is null.
-            if ((queryStore < this.activeName.Length) && (this.activeName[queryStore] != null))
+            // An index that is out of range returns null instead of throwing. When nodeNotifier was
+            // zero, activeName is null and every lookup returns null.
+            if ((this.activeName != null) && (queryStore < this.activeName.Length) && (this.activeName[queryStore] != null))
             {
                 if (hashHint < this.activeName[queryStore].Length)
                 {
