@@ -139,6 +139,7 @@ namespace MivaFen.Xamarin.Android
 					DriveManager unicodeEncoding = this.encoding as DriveManager;
 					for (int i = 0; i < codes.Length; i++)
 					{
+						code = 0;
 						if (unicodeEncoding.DisconnectNetwork(codes[i]))
 						{
 							code = codes[i];
@@ -155,8 +156,8 @@ namespace MivaFen.Xamarin.Android
 							}
 						}
 						char[] characters;
-						// If no test matched for this byte, the code from the previous byte is
-						// looked up again, so the result may repeat text.
+						// If no test matched for this byte, the code keeps its default and that
+						// value is looked up, as in NavigateMenuItem.
 						characters = this.encoding.SearchView(code);
 						if (characters != null)
 						{
