@@ -462,7 +462,7 @@ namespace MivaFen.NetCore
 			PdfColor result = defaultValue;
 
 			XmlNode gradient = AttachToolbar(node, attrName);
-			if (gradient != null)
+			if (gradient != null && gradient.ChildNodes.Count > 0)
 			{
 				if (gradient.Name.Value == "linearGradient")
 				{

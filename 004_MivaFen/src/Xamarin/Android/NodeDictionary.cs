@@ -423,7 +423,7 @@ namespace MivaFen.Xamarin.Android
 			PdfColor color = defaultColor;
 
 			XmlNode gradient = ViewQueue(node, attributeName);
-			if (gradient != null)
+			if (gradient != null && gradient.ChildNodes.Count > 0)
 			{
 				if (gradient.Name.Value == ReferenceFactory.SelectSymbol(84805))
 				{
@@ -448,7 +448,7 @@ namespace MivaFen.Xamarin.Android
 			double x1 = JoinFile(gradient, new XmlName(ReferenceFactory.SelectSymbol(84164)), 0);
 			double y1 = JoinFile(gradient, new XmlName(ReferenceFactory.SelectSymbol(84169)), 0);
 			double x2 = JoinFile(gradient, new XmlName(ReferenceFactory.SelectSymbol(84174)), 1);
-			double y2 = JoinFile(gradient, new XmlName(ReferenceFactory.SelectSymbol(84179)), 1);
+			double y2 = JoinFile(gradient, new XmlName(ReferenceFactory.SelectSymbol(84179)), 0);
 
 			string units = ReferenceFactory.SelectSymbol(84900);
 			if ((!(gradient.Attributes.TryGetValue(new XmlName(ReferenceFactory.SelectSymbol(84863)), out units))))
@@ -507,8 +507,9 @@ namespace MivaFen.Xamarin.Android
 			{
 				centerX = bounds.Left + bounds.Width * centerX;
 				centerY = bounds.Top + bounds.Height * centerY;
-				radius = bounds.Left + bounds.Width * radius;
-				focusX = bounds.Top + bounds.Height * focusX;
+				radius = bounds.Width * radius;
+				focusX = bounds.Left + bounds.Width * focusX;
+				focusY = bounds.Top + bounds.Height * focusY;
 			}
 
 			PdfFunction function = HideDockingPane(gradient);
