@@ -652,6 +652,7 @@ namespace MivaFen.NetCore
 			// re-encoded with Flate.
 			formRedactor.CloneResource.Position = 0L;
 			formStream[PdfNames.Filter] = PdfNames.FlateDecode;
+			formStream[PdfNames.DecodeParms] = null;
 			formStream.InternalStream = SymbolQueue.ViewAddin(formRedactor.CloneResource);
 		}
 	}

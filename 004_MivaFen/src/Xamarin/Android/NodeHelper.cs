@@ -880,6 +880,8 @@ namespace MivaFen.Xamarin.Android
 
 			// back to compressed format
 			f[PdfNames.Filter] = PdfNames.FlateDecode;
+			// remove decoding parameters of the previous filter
+			f[PdfNames.DecodeParms] = null;
 			f.InternalStream = Filter.AttachControl(operatorFilter.UnregisterIcon);
 
 			bool cc = ancestors.Remove(f);
