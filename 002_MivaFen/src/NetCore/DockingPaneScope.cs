@@ -34,7 +34,7 @@ namespace MivaFen.NetCore
             textScope = new AssistantDesigner(graphicsState);
             pathItems = new List<PdfPathItem>();
             this.markedContentLimit = markedContentLimit;
-            markedContentOpenCount = 0;
+            markedContentOpenCount = (markedContentLimit != -1) ? 1 : 0;
             containter = container;
             ocgStack = new Stack<PdfOptionalContentGroup>();
             ocgStack.Push(optionalContentGroup);

@@ -36,7 +36,8 @@ namespace MivaFen.Xamarin.Android
             lastOperator = MivaFen.Graphics.Operators.PdfContentStreamOperatorType.Stroke;
             markedContentId = mcid;
 
-            markedContentDepth = 0;
+            // An inherited id counts as one open sequence, so balanced pairs inside the form keep it.
+            markedContentDepth = (mcid != -1) ? 1 : 0;
         } // end ctor()
 
         #endregion
@@ -465,7 +466,7 @@ namespace MivaFen.Xamarin.Android
                 } // end if()
 
                 // Depth 0 clears the id, including an EMC with no matching begin. That also drops
-                // an id set through the constructor or HideSelection.
+                // an id set through HideSelection, and one from the constructor at an unmatched EMC.
                 if (markedContentDepth == 0)
                 {
                     markedContentId = -1;
