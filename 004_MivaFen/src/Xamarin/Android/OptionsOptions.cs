@@ -379,7 +379,7 @@ namespace MivaFen.Xamarin.Android {
 				case PdfContentStreamOperatorType.SetStrokeColor: {
 						double[] components = CopyColorComponents(doubleOperands);
 
-						contentAnalysis.AnalyzeSetFillColorOperator(components);
+						contentAnalysis.AnalyzeSetStrokeColorOperator(components);
 						break;
 					}
 				case PdfContentStreamOperatorType.SetFillColorSpace: {
