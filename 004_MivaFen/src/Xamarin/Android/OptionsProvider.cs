@@ -245,7 +245,7 @@ namespace MivaFen.Xamarin.Android
 		        }
 		        else
 		        {
-		            switch (tagNumber)
+		            switch ((tagByte & 0xC0) == 0 ? tagNumber : Asn1Tag.EndOfContent)
 		            {
                         case Asn1Tag.Null:
                             Asn1Null asn1Null = new Asn1Null();
@@ -365,7 +365,7 @@ namespace MivaFen.Xamarin.Android
 			}
 			else
 			{
-				value = (uint)lengthByteCount;
+				value = data[offset];
 			}
 			
 			nextOffset += 1;
