@@ -36,9 +36,9 @@ namespace MivaFen.Xamarin.Android
             bool changed = false;
             bool initialized = false;
             optionsCount = 0;
-            VectorCollection first = versionCache.ExitRegistry[0];
             for (int count = versionCache.ExitRegistry.Length, index = 0; index < count; index++)
             {
+                VectorCollection first = versionCache.ExitRegistry[index];
                 // An entry applies only when its flag matches the result of PrintImage for the
                 // current config resolver. Entries that do not match are skipped, but they still
                 // advance the index counter.
