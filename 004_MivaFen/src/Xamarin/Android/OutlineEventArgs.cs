@@ -144,6 +144,9 @@ namespace MivaFen.Xamarin.Android {
 
     internal PdfCosDictionary ReadDictionary(byte[] buffer, long objectNumber, int objectGeneration) {
       Dictionary<PdfCosName, PdfCosObject> hashtablecontents = this.ReadDictionaryContents(buffer, objectNumber, objectGeneration);
+      if (hashtablecontents == null) {
+        return null;
+      }
       return new PdfCosDictionary(hashtablecontents);
     }
 
