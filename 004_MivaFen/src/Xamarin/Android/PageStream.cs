@@ -64,6 +64,10 @@ namespace MivaFen.Xamarin.Android
                     {
                         processedStream.WriteByte(modifiedAlpha);
                     }
+                    else
+                    {
+                        processedStream.WriteByte(0);
+                    }
 
                     index++;
                 }
