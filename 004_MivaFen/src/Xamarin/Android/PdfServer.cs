@@ -146,9 +146,24 @@ namespace MivaFen.Xamarin.Android
 			{
 				StringBuilder sb = new StringBuilder();
 				// Runs are stored in reverse display order, so the text is rebuilt from the end.
+				// Consecutive left-to-right runs are kept in reading order, so each such group is appended forward.
 				for (int i = childReason.Count - 1; i >= 0; i--)
 				{
-					sb.Append(childReason[i].AddAspect);
+					if (childReason[i].ClearMenuItem == PdfTextDirection.RightToLeft)
+					{
+						sb.Append(childReason[i].AddAspect);
+						continue;
+					}
+					int j = i;
+					while (j > 0 && childReason[j - 1].ClearMenuItem != PdfTextDirection.RightToLeft)
+					{
+						j--;
+					}
+					for (int k = j; k <= i; k++)
+					{
+						sb.Append(childReason[k].AddAspect);
+					}
+					i = j;
 				}
 				return sb.ToString();
 			}
