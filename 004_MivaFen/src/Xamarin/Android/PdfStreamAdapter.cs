@@ -230,6 +230,11 @@ namespace MivaFen.Xamarin.Android
         {
             // Cuts the chain after the last content node, so WriteTo, Encrypt and Encode stop
             // before the suffix. Nodes added later link to null, so the suffix stays out.
+            if (m_last.next == m_suffix)
+            {
+                m_length -= m_suffix.length;
+            }
+
             m_last.next = null;
         }
 
@@ -448,9 +453,9 @@ namespace MivaFen.Xamarin.Android
                 }
 
                 // never write into the suffix
-                if (m_lastBufferForWrite == m_suffix)
+                if (m_lastBufferForWrite == m_suffix || m_lastBufferForWrite == null)
                 {
-                    m_lastBufferForWrite = m_lastBufferForWrite.prev;
+                    m_lastBufferForWrite = m_last;
                 }
             }
 
