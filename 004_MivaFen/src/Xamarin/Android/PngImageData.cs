@@ -152,6 +152,8 @@ namespace MivaFen.Xamarin.Android
 
 			imageData.Position = 0;
 
+			interlaced = interlaceMethod != 0;
+
 			if (interlaceMethod == 0)
 			{
 				if (colorType != 2 || !hasAlphaChannel)
@@ -311,7 +313,7 @@ namespace MivaFen.Xamarin.Android
 
 			objectStream[PdfNames.Filter] = PdfNames.FlateDecode;
 
-			if (colorType == 2 && hasAlphaChannel) // color type 2 keeps the compressed data and describes the predictor.
+			if (colorType == 2 && hasAlphaChannel && !interlaced) // color type 2 keeps the compressed data and describes the predictor.
 			{
 				PdfCosDictionary decodeParms = new PdfCosDictionary();
 				decodeParms[PdfNames.Predictor] = new PdfCosNumber(15);
@@ -391,7 +393,7 @@ namespace MivaFen.Xamarin.Android
 						{
 							alpha1 = buffer[i * (scanLength + 1) * 16 / 8 + scanLength * 16 / 8];
 							alpha2 = buffer[i * (scanLength + 1) * 16 / 8 + scanLength * 16 / 8 + 1];
-							alpha = (byte)((alpha1 + alpha2) / 2);
+							alpha = alpha1;
 
 						}
 
@@ -464,6 +466,11 @@ namespace MivaFen.Xamarin.Android
 		/// Image data.
 		/// </summary>
 		private PdfBlockStream imageData;
+
+		/// <summary>
+		/// True when the loaded image data was interlaced and is stored decompressed.
+		/// </summary>
+		private bool interlaced;
 
 		#endregion
 	}
