@@ -173,6 +173,10 @@ namespace MivaFen.Xamarin.Android
 		internal PdfCosDictionary ReadDictionary(byte[] buffer, long objNumber, int genNumber)
 		{
 			var dictionaryStorage = ReadDictionaryStorage(buffer, objNumber, genNumber);
+
+			if (dictionaryStorage == null)
+				return null;
+
 			var cosDictionary = new PdfCosDictionary(dictionaryStorage);
 			return cosDictionary;
 		}
@@ -346,6 +350,7 @@ namespace MivaFen.Xamarin.Android
 			ContextQueue type;
 
 			PdfCosObject obj = null;
+			PdfSecurityHandler savedHandler = this.securityHandler;
 
 			int tokenLength = this.context.SplitTextFile(buffer, out type);
 
@@ -355,7 +360,9 @@ namespace MivaFen.Xamarin.Android
 			switch (type)
 			{
 				case ContextQueue.generatorEnabled:
-					obj = this.ReadArray(buffer, 0, 0);
+					this.securityHandler = new ResourceProvider();
+					try { obj = this.ReadArray(buffer, 0, 0); }
+					finally { this.securityHandler = savedHandler; }
 
 					if (obj == null)
 						return null;
@@ -365,7 +372,10 @@ namespace MivaFen.Xamarin.Android
 					(obj as PdfCosArrayContainer).OriginalObjectNumber = objNumber;
 					break;
 				case ContextQueue.nodeID:
-					Dictionary<PdfCosName, PdfCosObject> dict = this.ReadDictionaryStorage(buffer, 0, 0);
+					Dictionary<PdfCosName, PdfCosObject> dict;
+					this.securityHandler = new ResourceProvider();
+					try { dict = this.ReadDictionaryStorage(buffer, 0, 0); }
+					finally { this.securityHandler = savedHandler; }
 
 					if (dict == null)
 						return null;
