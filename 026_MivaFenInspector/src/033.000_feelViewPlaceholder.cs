@@ -44,9 +44,10 @@ namespace MivaFen.Inspector {
             set {
                 if (value != lineAvailable) {
                     lineAvailable = value;
-                    // Rebuilding the dictionary keeps it in step with the new kind, but the
-                    // metrics from QuoteComponent are not rebuilt here.
+                    // The dictionary and the metrics read back from it by QuoteComponent are
+                    // rebuilt for the new kind.
                     logHeader = LoadReference();
+                    QuoteComponent();
                 }
             }
         }
@@ -221,10 +222,8 @@ namespace MivaFen.Inspector {
             char[] separators = new char[] { ' ', '-' };
 
             while (i < length) {
-                // Tracks the last index examined, so after the loop it tells whether the loop
-                // stopped early on a width overflow.
-                lineN = i;
-                if (lineAvailable[i] == 32) letterN = i;
+                // A space is the last word break seen so far.
+                if (lineAvailable[i] == 32) { lineN = i; letterN = i; }
                 // A hyphen or line feed stops the scan before its width is counted, and the break
                 // comes right after it.
                 if (lineAvailable[i] == 45 || lineAvailable[i] == 10) { lineD = i; break; }

@@ -27,7 +27,7 @@ namespace MivaFen.Xamarin.Android {
     }
     internal IconFactory BatchBuildProject {
       get { return this.handlerID; }
-      set { if (value != this.handlerID) { this.handlerID = value; cosFont = CopyOutline(); } }
+      set { if (value != this.handlerID) { this.handlerID = value; cosFont = CopyOutline(); this.FindSolution(); } }
     }
     public override double GetCharWidth(char charCode) {
       return EnableSymbol(charCode);
@@ -142,8 +142,8 @@ namespace MivaFen.Xamarin.Android {
       int result = 0;
       char[] wordbreaks = new char[]{' ','\r','\n'};
       for (; i < length; i++) {
-        wordbreakIndex = i;
         if (text[i] == ' ') {
+          wordbreakIndex = i;
           wordbreakWhitespaceIndex = i;
         }
         if (text[i] == '\r' || text[i] == '\n') {
