@@ -108,12 +108,12 @@ namespace MivaFen.Xamarin.Android
             {
                 found = false;
                 int idx = sessionAvailable.CheckDeployment(values[i]);
-                if (idx != -1 && idx < variableList.Length)
+                if (idx != -1)
                 {
                     // The rule set is picked by the first glyph's class, not by its coverage
                     // index. Coverage only gates entry.
                     int idx2 = parentContainer.DisableDrive(values[i]);
-                    if (idx2 != -1 && idx2 < variableList.Length)
+                    if (idx2 != -1 && idx2 < variableList.Length && variableList[idx2] != null)
                     {
                         MenuItemResolver[] rules = variableList[idx2];
 
@@ -142,9 +142,9 @@ namespace MivaFen.Xamarin.Android
                                     if (input_index < 0 || input_index > rs.ConnectSelection.Length)
                                         continue;
 
-                                    // For index > 0 this takes the class value stored in the rule,
-                                    // not the glyph from values.
-                                    int ch = input_index == 0 ? values[i] : rs.ConnectSelection[input_index - 1];
+                                    // For index > 0 this takes the matched glyph from values,
+                                    // not the class value stored in the rule.
+                                    int ch = values[i + input_index];
 
                                     DirectoryEditor editor = LookupEditor(DisableAssistant.EditStore.CopyXmlFile, lookup_code);
                                     if (editor != null)
