@@ -99,6 +99,8 @@ namespace MivaFen.Xamarin.Android
                 ToolbarLoader.HideAspect(firstNode[i], handlerID);
                 previousKeywords[i] =
                     (ProcessSettings)childReason.AttachMemory(previousKeywords[i], i);
+                firstNode[i] =
+                    (DeviceService)childReason.AttachMemory(firstNode[i], i);
             }
 
             if (pathCount == 3)
