@@ -115,6 +115,7 @@ namespace MivaFen.Xamarin.Android
 			while (this.glyphRuns.Count > 0 && this.glyphRuns[0].ToggleView.Length == 1 && this.glyphRuns[0].ToggleView[0] != '\0')
 			{
 				this.glyphRuns.RemoveAt(0);
+				this.textRuns.RemoveAt(0);
 			}
 		}
 
@@ -123,6 +124,7 @@ namespace MivaFen.Xamarin.Android
 			while (this.glyphRuns.Count > 0 && this.glyphRuns[this.glyphRuns.Count - 1].ToggleView.Length == 1 && this.glyphRuns[this.glyphRuns.Count - 1].ToggleView[0] != '\0')
 			{
 				this.glyphRuns.RemoveAt(this.glyphRuns.Count - 1);
+				this.textRuns.RemoveAt(this.textRuns.Count - 1);
 			}
 		}
 
