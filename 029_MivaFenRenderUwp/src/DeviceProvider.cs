@@ -576,17 +576,15 @@ namespace MivaFen.Render.Uwp {
                             case 0x35:
                             case 0x36:
                             case 0x37:
-                            case 0x38:
-                            case 0x39:
                                 // Octal escape of up to three digits; \101 gives 65. Digits 8 and
-                                // 9 are accepted and the result is truncated to a byte.
+                                // 9 are not octal and stay literal; the result is truncated to a byte.
                                 code = character - 0x30;
                                 character = this.stream.ReadByte();
-                                if (character >= '0' && character <= '9') {
+                                if (character >= '0' && character <= '7') {
                                     code = code * 8 + (character - 0x30);
                                     character = this.stream.ReadByte();
 
-                                    if (character >= '0' && character <= '9') {
+                                    if (character >= '0' && character <= '7') {
                                         code = code * 8 + (character - 0x30);
                                     }
                                     else if (character != -1) {

@@ -570,20 +570,18 @@ namespace MivaFen.NetCore
         case '5':
         case '6':
         case '7':
-        case '8':
-        case '9':
          {
-          // An octal escape takes up to three digits; for example \101 gives (1*8+0)*8+1 = 65. The
-          // digit test accepts 8 and 9 as well, and the result is cut to one byte.
+          // An octal escape takes up to three digits; for example \101 gives (1*8+0)*8+1 = 65. A
+          // digit 8 or 9 is not octal and is kept as a literal character; the result is cut to one byte.
           z = b - 48;
 
           b = this.syncObjectToken.ReadByte();
-          if (b >= 48 && b <= 57)
+          if (b >= 48 && b <= 55)
           {
            z = (z * 8) + (b - '0');
 
            b = this.syncObjectToken.ReadByte();
-           if (b >= 48 && b <= 57)
+           if (b >= 48 && b <= 55)
             z = (z * 8) + (b - '0');
            else if (b != -1)
             this.syncObjectToken.Seek(-1, System.IO.SeekOrigin.Current);

@@ -767,11 +767,19 @@ namespace MivaFen.Xamarin.Android
 							// Declare variables.
 							int context = row - '0';
 							
+							// A digit 8 or 9 is not octal, so it is kept as a literal character.
+							if (row > '7')
+							{
+								// Store read character in the buffer.
+								currentWindow[index++] = (byte)row;
+								break;
+							}
+							
 							// Read next character from source.
 							row = this.currentWindow.ReadByte();
 							
 							// Validate result.
-							if (row >= '0' && row <= '9')
+							if (row >= '0' && row <= '7')
 							{
 								// Update character value.
 								context = (context * 8) + (row - '0');
@@ -780,7 +788,7 @@ namespace MivaFen.Xamarin.Android
 								row = this.currentWindow.ReadByte();
 								
 								// Validate result.
-								if (row >= '0' && row <= '9')
+								if (row >= '0' && row <= '7')
 								{
 									// Update character value.
 									context = (context * 8) + (row - '0');
