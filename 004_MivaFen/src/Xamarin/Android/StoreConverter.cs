@@ -247,7 +247,8 @@ namespace MivaFen.Xamarin.Android
                             return 0;
                         }
 
-                        break;
+                        versionCache.outputList = versionCache.activeCancel;
+                        return 0;
                 }
             }
         }
