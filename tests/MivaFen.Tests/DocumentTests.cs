@@ -98,6 +98,17 @@ namespace MivaFen.Tests
             Assert.Equal("app.alert(1);", block.SourceCode);
         }
 
+        [Fact]
+        public void ScriptEditedOnALoadedDocumentIsSaved()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.JavaScriptBlocks.Add(new PdfJavaScriptBlock("app.alert(1);") { Name = "a" });
+            var loaded = StructureTests.Reload(doc);
+            loaded.JavaScriptBlocks[0].SourceCode = "app.beep();";
+            Assert.Equal("app.beep();", StructureTests.Reload(loaded).JavaScriptBlocks[0].SourceCode);
+        }
+
         // A file whose page tree has an intermediate node (root Kids: [node(100, 200), 300]) and
         // whose page labels are a number tree with a child node.
         internal static PdfFixedDocument NestedTrees()
@@ -131,12 +142,31 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void PageMovedToTheFrontIsFirstInTheSavedFile()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add(new PdfPage { Width = 100 });
+            doc.Pages.Add(new PdfPage { Width = 200 });
+            doc.Pages.MovePages(new[] { doc.Pages[1] }, 0);
+
+            Assert.Equal(new double[] { 200, 100 }, ExtractionTests.Reload(doc).Pages.Select(p => p.Width).ToArray());
+        }
+
+        [Fact]
         public void LabelingRangeAddsToALabelTreeWithChildNodes()
         {
             PdfFixedDocument doc = NestedTrees();
             doc.PageLabelingRanges.Add(new PdfPageLabelingRange { DocumentPageNumber = 2, LabelPageNumber = 1, PageLabelNumberStyle = PdfPageLabelNumberStyle.Arabic });
 
             Assert.Equal(new[] { 0, 2 }, ExtractionTests.Reload(doc).PageLabelingRanges.Select(r => r.DocumentPageNumber).ToArray());
+        }
+
+        [Fact]
+        public void NumberFormatKeepsMeasureUnitAsPrefix()
+        {
+            var format = new MivaFen.Spatial.PdfNumberFormat();
+            format.DisplayMeasureUnitAsPrefix = true;
+            Assert.True(format.DisplayMeasureUnitAsPrefix);
         }
     }
 }

@@ -101,6 +101,17 @@ namespace MivaFen.Tests
             Assert.Throws<System.InvalidOperationException>(() => image.Save(new MemoryStream(), PdfVisualImageSaveFormat.Png));
         }
 
+        [Fact]
+        public void CloseFillEvenOddStrokeGivesAnEvenOddPath()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 10 l 100 100 l b*\n"));
+
+            PdfPathVisualObject path = Assert.Single(new PdfContentExtractor(Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>());
+            Assert.Equal(PdfFillMode.EvenOdd, path.FillMode);
+        }
+
         // Records the operators a content analysis is handed, with the visual objects of extended information.
         private class OperatorLog : PdfPageContentAnalysis
         {
@@ -120,6 +131,25 @@ namespace MivaFen.Tests
             Assert.Equal(new[] { "Hello brave world", "Second line here" }, log.Seen.Where(s => s.StartsWith("T")).Select(s => s.Substring(3)).ToArray());
             Assert.Equal("f PdfRgbColor", Assert.Single(log.Seen, s => s.StartsWith("f ")));
             Assert.Equal("Do 2", log.Seen.Last());
+        }
+
+        // Records which colour operators a content analysis is handed.
+        private class ColorLog : PdfPageContentAnalysis
+        {
+            internal readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
+            public override void AnalyzeSetFillColorOperator(double[] colorComponents) => Seen.Add("sc");
+            public override void AnalyzeSetStrokeColorOperator(double[] colorComponents) => Seen.Add("SC");
+        }
+
+        [Fact]
+        public void StrokeColorIsAnalyzedAsStrokeColor()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawLine(new PdfPen(new PdfCalGrayColor(new PdfCalGrayColorSpace()) { Gray = 0.5 }, 1), 10, 10, 100, 100);
+            ColorLog log = new ColorLog();
+            new PdfPageContentAnalyzer(Reload(doc).Pages[0]).RunAnalysis(log);
+
+            Assert.Equal(new[] { "SC" }, log.Seen.ToArray());
         }
 
         [Fact]

@@ -136,6 +136,21 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ClearedWidgetsCanBeAddedAgain()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfRadioButtonField size = new PdfRadioButtonField("size");
+            PdfRadioButtonWidget small = new PdfRadioButtonWidget { ExportValue = "S" };
+            size.Widgets.Add(small);
+            size.Widgets.Add(new PdfRadioButtonWidget { ExportValue = "M" });
+            doc.Pages.Add().Fields.Add(size);
+            size.Widgets.Clear();
+            Assert.Null(small.Field);
+            size.Widgets.Add(small);
+            Assert.Same(size, small.Field);
+        }
+
+        [Fact]
         public void XmlDataWithAnEmptyFieldClearsIt()
         {
             MemoryStream data = new MemoryStream();

@@ -121,6 +121,32 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void OneBitIndexedPngTransparencyBecomesTheSoftMask()
+        {
+            // 3x2, 1-bit indices into black, white; tRNS makes index 0 transparent. Rows 0 1 0 / 1 1 0.
+            MemoryStream idat = new MemoryStream();
+            using (ZLibStream z = new ZLibStream(idat, CompressionLevel.Optimal, true)) z.Write(new byte[] { 0, 0x40, 0, 0xC0 });
+            MemoryStream png = new MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+            void Chunk(string type, byte[] data)
+            {
+                png.Write(new byte[] { 0, 0, 0, (byte)data.Length });
+                png.Write(System.Text.Encoding.ASCII.GetBytes(type));
+                png.Write(data);
+                png.Write(new byte[4]); // CRC, not read
+            }
+            Chunk("IHDR", new byte[] { 0, 0, 0, 3, 0, 0, 0, 2, 1, 3, 0, 0, 0 });
+            Chunk("PLTE", new byte[] { 0, 0, 0, 255, 255, 255 });
+            Chunk("tRNS", new byte[] { 0 });
+            Chunk("IDAT", idat.ToArray());
+            Chunk("IEND", new byte[0]);
+            png.Position = 0;
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfPngImage(png)));
+
+            Assert.Equal(new byte[] { 0, 255, 0, 255, 255, 0 }, Bytes(image.Mask));
+        }
+
+        [Fact]
         public void SavedTiffReadsBackWithTheSamePixels()
         {
             PdfImage[] sources = { PdfImage.Load(new MemoryStream(TestImages.Png(2, 1, 0, new byte[] { 0, 255 }))), PdfImage.Load(new MemoryStream(TestImages.Bmp())) };

@@ -69,6 +69,18 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void UserPasswordOnlyFileDoesNotOpenWithEmptyPassword()
+        {
+            PdfStandardSecurityHandler handler = Handler("RC4");
+            handler.OwnerPassword = null;
+            MemoryStream encrypted = new MemoryStream();
+            new PdfFixedDocument(new MemoryStream(PlainPdf())).Save(encrypted, handler);
+
+            Assert.Contains(Secret, Text(new PdfFixedDocument(new MemoryStream(encrypted.ToArray()), "user")));
+            Assert.Throws<PdfInvalidPasswordException>(() => new PdfFixedDocument(new MemoryStream(encrypted.ToArray()), ""));
+        }
+
+        [Fact]
         public void EncryptorEncryptsAndDecryptsAFile()
         {
             MemoryStream encrypted = new MemoryStream();

@@ -35,6 +35,15 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void SvgTextWithoutAFontSizeIsDrawn()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='100' height='100'><text x='10' y='50'>Plain</text></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 100, 100);
+            Assert.Equal("Plain", new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractText().Trim());
+        }
+
+        [Fact]
         public void BatesNumbersCountUpOverThePagesAndCanBeRemoved()
         {
             var doc = new PdfFixedDocument();
@@ -78,6 +87,19 @@ namespace MivaFen.Tests
 
             var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
             Assert.Contains(paths, p => p.Brush != null && p.Brush.Color is PdfPatternColor);
+        }
+
+        [Fact]
+        public void SvgGradientWithoutStopsPaintsNothingAndTheStrokeStays()
+        {
+            // A gradient with no stops paints as none.
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='100' height='100'>"
+                + "<defs><linearGradient id='g'/></defs><rect x='10' y='10' width='80' height='80' fill='url(#g)' stroke='black'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 200, 200);
+
+            var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
+            Assert.Contains(paths, p => p.Pen != null && p.Brush == null);
         }
     }
 }

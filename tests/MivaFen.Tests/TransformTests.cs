@@ -69,6 +69,30 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void GrayTransformKeepsAnAxialShadingWhoseFunctionIsAnArray()
+        {
+            var doc = new PdfFixedDocument();
+            var shading = new PdfAxialShading { StartColor = new PdfRgbColor(255, 0, 0), EndColor = new PdfRgbColor(0, 0, 255) };
+            doc.Pages.Add().Graphics.DrawRectangle(new PdfPatternBrush(new PdfPatternColor(new PdfPatternColorSpace(new PdfShadingPattern(shading)))), 10, 10, 100, 100);
+            var loaded = StructureTests.Reload(doc);
+            // One function per colour component, as a stored file may give it.
+            var patterns = (PdfCosDictionary)((PdfCosDictionary)loaded.Pages[0].CosDictionary[PdfNames.Resources])[PdfNames.Pattern];
+            var stored = (PdfCosDictionary)((PdfCosDictionary)patterns[patterns.Keys[0]])[PdfNames.Shading];
+            var functions = new PdfCosArray();
+            for (int i = 0; i < 3; i++)
+            {
+                var function = new PdfCosDictionary();
+                function["/FunctionType"] = new PdfCosNumber(2);
+                function["/Domain"] = new PdfCosArray(new double[] { 0, 1 });
+                function["/N"] = new PdfCosNumber(1);
+                functions.Add(function);
+            }
+            stored[PdfNames.Function] = functions;
+            new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(new PdfConvertToGrayTransform());
+            Assert.Same(functions, stored[PdfNames.Function]);
+        }
+
+        [Fact]
         public void ResourceOptimizerSharesOnlyEqualImagesFontsAndGraphicsStates()
         {
             var doc = new PdfFixedDocument();
