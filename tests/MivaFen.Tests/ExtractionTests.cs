@@ -120,6 +120,8 @@ namespace MivaFen.Tests
             public override void AnalyzeShowTextOperator(Core.Cos.PdfCosString cosText, PdfTextVisualObject text) => Seen.Add("Tj " + text.TextFragment.Text);
             public override void AnalyzeShowText2Operator(Core.Cos.PdfCosArray cosText, PdfTextVisualObject text) => Seen.Add("TJ " + text.TextFragment.Text);
             public override void AnalyzeDisplayImageXObjectOperator(Core.Cos.PdfCosName id, Core.Cos.PdfCosStream image, PdfImageVisualObject visual) => Seen.Add("Do " + visual.Image.Width);
+            public override void AnalyzeSetFillColorOperator(double[] colorComponents) => Seen.Add("sc");
+            public override void AnalyzeSetStrokeColorOperator(double[] colorComponents) => Seen.Add("SC");
         }
 
         [Fact]
@@ -133,20 +135,12 @@ namespace MivaFen.Tests
             Assert.Equal("Do 2", log.Seen.Last());
         }
 
-        // Records which colour operators a content analysis is handed.
-        private class ColorLog : PdfPageContentAnalysis
-        {
-            internal readonly System.Collections.Generic.List<string> Seen = new System.Collections.Generic.List<string>();
-            public override void AnalyzeSetFillColorOperator(double[] colorComponents) => Seen.Add("sc");
-            public override void AnalyzeSetStrokeColorOperator(double[] colorComponents) => Seen.Add("SC");
-        }
-
         [Fact]
         public void StrokeColorIsAnalyzedAsStrokeColor()
         {
             PdfFixedDocument doc = new PdfFixedDocument();
             doc.Pages.Add().Graphics.DrawLine(new PdfPen(new PdfCalGrayColor(new PdfCalGrayColorSpace()) { Gray = 0.5 }, 1), 10, 10, 100, 100);
-            ColorLog log = new ColorLog();
+            OperatorLog log = new OperatorLog();
             new PdfPageContentAnalyzer(Reload(doc).Pages[0]).RunAnalysis(log);
 
             Assert.Equal(new[] { "SC" }, log.Seen.ToArray());
