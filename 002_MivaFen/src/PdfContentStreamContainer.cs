@@ -396,8 +396,7 @@ namespace MivaFen
 
 		/// <summary>
 		/// Walks the Parent chain until a Resources dictionary is found; returns null when no
-		/// ancestor has one. A cycle of Parent links would loop forever, since no visited set is
-		/// kept.
+		/// ancestor has one. It also stops at a dictionary that names itself as Parent.
 		/// </summary>
 		internal PdfCosDictionary ResolveTextFile()
 		{
@@ -405,7 +404,7 @@ namespace MivaFen
 
 			PdfCosDictionary parentDictionary = contentStreamContainer;
 
-			while (resourceDictionary == null)
+			while (resourceDictionary == null && parentDictionary[PdfNames.Parent] != parentDictionary)
 			{
 				parentDictionary = parentDictionary[PdfNames.Parent] as PdfCosDictionary;
 
@@ -447,7 +446,7 @@ namespace MivaFen
 
 				if (resourceValue == null)
 				{
-					parentDictionary = parentDictionary[PdfNames.Parent] as PdfCosDictionary;
+					parentDictionary = parentDictionary[PdfNames.Parent] == parentDictionary ? null : parentDictionary[PdfNames.Parent] as PdfCosDictionary;
 					if (parentDictionary == null)
 					{
 						break;

@@ -516,9 +516,11 @@ namespace MivaFen.Inspector
 			while (resources == null)
 			{
 
-				current = current[SolutionEventArgs.nextOptions] as QueueType;
-				if (current == null)
+				QueueType parent = current[SolutionEventArgs.nextOptions] as QueueType;
+				if (parent == null || parent == current)
 					break;
+
+				current = parent;
 
 				resources = current[SolutionEventArgs.dataDisposed] as QueueType;
 			}
