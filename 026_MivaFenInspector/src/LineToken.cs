@@ -47,9 +47,9 @@ namespace MivaFen.Inspector {
       }
     }
     var number = (calcPartToken + evenPartToken) % PaneManagerContextEditor.SaveLine(1291032);
-    // When the sum is already a multiple of the base this yields the base itself rather than zero,
-    // so the digit must be reduced by the base elsewhere if that case matters.
-    number = PaneManagerContextEditor.SaveLine(1291036) - number;
+    // When the sum is already a multiple of the base the subtraction yields the base itself,
+    // so the result is reduced modulo the base to give zero in that case.
+    number = (PaneManagerContextEditor.SaveLine(1291036) - number) % PaneManagerContextEditor.SaveLine(1291036);
 
     return logAvailable + ((char)(number + PaneManagerContextEditor.SaveLine(1291040))).ToString();
   }
