@@ -302,12 +302,12 @@ namespace MivaFen.Inspector
             }
             else if (lineAvailable == global::MivaFen.Graphics.Operators.PdfContentStreamOperatorType.MarkedContentPointWithPropertyList)
             {
-                // Only the first operand is inspected. It must be an AddinHelper, because a
-                // non-dictionary operand would make properties null here.
+                // Only the first operand is inspected. A non-dictionary operand makes properties
+                // null here, and such an operand is skipped.
                 if (activeMessage.Count > 0)
                 {
                     AddinHelper properties = activeMessage[0] as AddinHelper;
-                    string type = properties.CleanPackage(Strings.Type, "");
+                    string type = (properties != null) ? properties.CleanPackage(Strings.Type, "") : "";
                     if (type == Strings.OptionalContentGroup)
                     {
                         string name = properties.CleanPackage(Strings.Name, "");
