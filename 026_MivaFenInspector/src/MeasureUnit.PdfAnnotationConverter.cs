@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
 			get
 			{
 				byte[] NavigateNetwork = null;
-				if (uriLength != null && uriLength.AttachDrive != null && uriLength.AttachDrive.Count > PaneManagerContextEditor.SaveLine(2650811) && uriLength.AttachDrive[PaneManagerContextEditor.SaveLine(2650815)].NavigateXmlFile.AttachDrive != null)
+				if (uriLength != null && uriLength.AttachDrive != null && uriLength.AttachDrive.Count > PaneManagerContextEditor.SaveLine(2650811) && uriLength.AttachDrive[PaneManagerContextEditor.SaveLine(2650815)].NavigateXmlFile.AttachDrive != null && uriLength.AttachDrive[PaneManagerContextEditor.SaveLine(2650815)].NavigateXmlFile.AttachDrive.RebuildAddin != null)
 				{
 					NavigateNetwork = uriLength.AttachDrive[PaneManagerContextEditor.SaveLine(2650823)].NavigateXmlFile.AttachDrive.RebuildAddin.SaveLine;
 				}

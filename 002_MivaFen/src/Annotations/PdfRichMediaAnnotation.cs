@@ -102,7 +102,7 @@ namespace MivaFen.Annotations
                     {
                         if (richMediaContent.Assets.Count > 0)
                         {
-                            if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null)
+                            if (richMediaContent.Assets[0].OpenDomain.EmbeddedFiles != null && richMediaContent.Assets[0].OpenDomain.EmbeddedFiles.File != null)
                             {
                                 result = richMediaContent.Assets[0].OpenDomain.EmbeddedFiles.File.Data;
                             }
