@@ -116,7 +116,10 @@ namespace MivaFen.Inspector
             // scaled by reasonToken.
             for (Int32 e = 0; e < b.Length; e += 1)
             {
-                syncObject.RebuildAddin(l, o, nextWindow, reasonToken, cancelSet);
+                if (b[e] == '1')
+                {
+                    syncObject.RebuildAddin(l, o, nextWindow, reasonToken, cancelSet);
+                }
                 o += PaneManagerContextEditor.AttachDrive(1295913) * reasonToken;
             }
 
