@@ -26,9 +26,8 @@ namespace MivaFen.Inspector
 		}
 		internal override void ReduceDialog(System.Drawing.Graphics graphics, Rectangle[] ss, AddinList model)
 		{
-			// The centre takes its x from the first rectangle and its y from the second, so the
-			// array needs at least two entries.
-			var p = HidePartition(ss[0].X + ss[1].Width / 2, ss[1].Y + ss[1].Height / 2);
+			// The centre is taken from the first rectangle.
+			var p = HidePartition(ss[0].X + ss[0].Width / 2, ss[0].Y + ss[0].Height / 2);
 			try
 			{
 				graphics.FillPath(model.EditConfig, p);
