@@ -24,9 +24,8 @@ namespace MivaFen.Inspector
             get
             {
                 StringBuilder output = new StringBuilder();
-                // Members are appended from last to first, so the text comes out in the reverse of
-                // list order.
-                for (int i = lineAvailable.Count - 1; i >= 0; i--)
+                // Members are appended from first to last, so the text comes out in list order.
+                for (int i = 0; i < lineAvailable.Count; i++)
                 {
                     output.Append(lineAvailable[i].HidePartition);
                 }
