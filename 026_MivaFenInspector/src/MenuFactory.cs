@@ -122,7 +122,7 @@ namespace MivaFen.Inspector
 					this.nodeInstance.NavigateDockingPane.AddEditor.ToggleNetwork.DetachDirectory(newItem);
 				}
 			}
-			bool flag7 = flag3 || base.IndexOf(newItem) < 0;
+			bool flag7 = !flag3 && base.IndexOf(newItem) < 0;
 			if (flag7)
 			{
 				base.InsertItem(index, newItem);
