@@ -72,8 +72,8 @@ namespace MivaFen.Inspector
         this.activeAddress[PaneScopeAspectDesigner.HideSolution(45680) * _loc_ + PaneScopeAspectDesigner.HideSolution(45684)] = red;
       }
       byte[][] byteArray = this.firstContainer.RemoveToolbar;
-      // The source offset is scaled by the two-byte pixel width to match the scratch layout.
-      GroupInformation.HideSolution(byteArray[activeAddress - this.firstContainer.generatorCache.activeAddress], (firstContainer - this.firstContainer.generatorCache.firstContainer) * PaneScopeAspectDesigner.HideSolution(45692), userDataDisposed, this.activeAddress, addressSet * PaneScopeAspectDesigner.HideSolution(45696), queryHeader, addressMap);
+      // The scratch buffer is filled from its start, so the copy reads it from offset zero.
+      GroupInformation.HideSolution(byteArray[activeAddress - this.firstContainer.generatorCache.activeAddress], (firstContainer - this.firstContainer.generatorCache.firstContainer) * PaneScopeAspectDesigner.HideSolution(45692), userDataDisposed, this.activeAddress, 0, queryHeader, addressMap);
     }
     
     /// <summary>
