@@ -96,7 +96,7 @@ namespace MivaFen.Inspector
     }
     internal override void QuoteView(Stream firstContainer)
     {
-      firstContainer.Write(this.firstContainer, 0, timer * managerInstance);
+      firstContainer.Write(this.firstContainer, 0, timer * managerInstance * 2);
     }
     internal override bool EditStub(int firstContainer, int activeAddress)
     {
