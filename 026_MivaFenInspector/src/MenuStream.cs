@@ -158,9 +158,8 @@ namespace MivaFen.Inspector
 
             AssistantHelper helper = new AssistantHelper( );
             helper.AddWindow = ( ushort )PaneManagerContextEditor.SaveLine( 1490225 );
-            // The full array length is passed rather than found, so slots after found remain zero
-            // in the attribute.
-            helper.SaveToolbar = new PathAttribute( sources, sources.Length );
+            // Only the found pairs are passed, so unused slots are left out of the attribute.
+            helper.SaveToolbar = new PathAttribute( sources, found );
             helper.FindStream = targets;
             SymbolScope scope = new SymbolScope( );
             scope.ExtractResource = ( ushort )PaneManagerContextEditor.SaveLine( 1490229 );
@@ -230,9 +229,11 @@ namespace MivaFen.Inspector
                 // attribute.
                 if( conditions.Count == PaneManagerContextEditor.SaveLine( 1490333 ) ) {
                     site.SaveToolbar.ConnectFunction( ids[ n ] );
+                } else {
+                    groups.Add( conditions.ToArray( ) );
                 }
             }
-            // groups is never added to here, so this check decides the result on an empty list.
+            // Returns no scope when no layout kept any condition.
             if( groups.Count == PaneManagerContextEditor.SaveLine( 1490341 ) )
                 return( null );
 
