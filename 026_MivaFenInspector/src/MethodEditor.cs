@@ -186,7 +186,7 @@ namespace MivaFen.Inspector
                         if (null != replacements[charIndex])
                         {
                             var inserted = text.Insert(position, replacements[charIndex]);
-                            position += replacements[charIndex].Length - 1;
+                            position += replacements[charIndex].Length;
                         }
                     }
                     else
