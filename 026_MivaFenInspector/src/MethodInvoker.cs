@@ -508,7 +508,7 @@ namespace MivaFen.Inspector
 							}
 						}
 					}
-					if ((num > 0 && lineAvailable.AttachDrive.EditConfig) || num != PaneManagerContextEditor.SaveLine(2632257))
+					if (!(num > 0 && lineAvailable.AttachDrive.EditConfig) && num != PaneManagerContextEditor.SaveLine(2632257))
 					{
 						list.RemoveAt(j);
 					}
