@@ -309,11 +309,12 @@ namespace MivaFen.Inspector
                 return;
             }
 
-            // Example: with capacity 1024, position 1000 and count 1500, grow is 1476, so (1476 +
-            // 1023) / 1024 = 2 segments are added.
-            if (currentNode + count > capacity)
+            // Example: with capacity 1024, 1000 data bytes written and count 1500, grow is 1476, so
+            // (1476 + 1023) / 1024 = 2 segments are added.
+            long written = userDataDisposed - trailerPart.count - (headerPart != null ? headerPart.count : 0) - (insertPart != null ? insertPart.count : 0);
+            if (written + count > capacity)
             {
-                long grow = currentNode + count - capacity;
+                long grow = written + count - capacity;
                 if (grow > count)
                     grow = count;
 
@@ -409,7 +410,7 @@ namespace MivaFen.Inspector
 
                 // Zero-count segments, such as an empty insert or the placeholder, are skipped
                 // because 0 >= 0.
-                while (offset >= readPart.count)
+                while (readPart.next != null && offset >= readPart.count)
                 {
                     offset -= readPart.count;
                     readPart = readPart.next;
@@ -421,7 +422,7 @@ namespace MivaFen.Inspector
             else if (origin == SeekOrigin.Current && offset == -1)
             {
                 readOffset--;
-                if (readOffset < 0)
+                while (readOffset < 0)
                 {
                     readPart = readPart.previous;
                     readOffset = readPart.count - 1;
