@@ -134,6 +134,7 @@ namespace MivaFen.Inspector
                 if (this.shapedRuns[PaneManagerContextEditor.SaveLine(1400426)].EditConfig.Length != PaneManagerContextEditor.SaveLine(1400430) ? (byte)PaneManagerContextEditor.SaveLine(1400446) != 0 : this.shapedRuns[PaneManagerContextEditor.SaveLine(1400434)].EditConfig[PaneManagerContextEditor.SaveLine(1400438)] > (uint)PaneManagerContextEditor.SaveLine(1400442))
                 {
                     this.shapedRuns.RemoveAt(PaneManagerContextEditor.SaveLine(1400450));
+                    this.runs.RemoveAt(PaneManagerContextEditor.SaveLine(1400450));
                 }
                 else
                 {
@@ -151,6 +152,7 @@ namespace MivaFen.Inspector
             {
                 if (this.shapedRuns[this.shapedRuns.Count - PaneManagerContextEditor.SaveLine(1400458)].EditConfig.Length != PaneManagerContextEditor.SaveLine(1400462) ? (byte)PaneManagerContextEditor.SaveLine(1400478) != 0 : this.shapedRuns[this.shapedRuns.Count - PaneManagerContextEditor.SaveLine(1400466)].EditConfig[PaneManagerContextEditor.SaveLine(1400470)] > (uint)PaneManagerContextEditor.SaveLine(1400474))
                 {
+                    this.runs.RemoveAt(this.shapedRuns.Count - PaneManagerContextEditor.SaveLine(1400482));
                     this.shapedRuns.RemoveAt(this.shapedRuns.Count - PaneManagerContextEditor.SaveLine(1400482));
                 }
                 else
