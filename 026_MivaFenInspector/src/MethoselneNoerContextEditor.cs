@@ -180,18 +180,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2968024);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2968028);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2968032);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968036), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968036), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968040)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968044)] = ReadBits(PaneManagerContextEditor.SaveLine(2968048), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968044)] = ReadBits(PaneManagerContextEditor.SaveLine(2968048), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2968052)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968056)] = ReadBits(PaneManagerContextEditor.SaveLine(2968060), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968056)] = ReadBits(PaneManagerContextEditor.SaveLine(2968060), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2968064)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968068)] = ReadBits(PaneManagerContextEditor.SaveLine(2968072), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968068)] = ReadBits(PaneManagerContextEditor.SaveLine(2968072), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2968076)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968080)] = ReadBits(PaneManagerContextEditor.SaveLine(2968084), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968080)] = ReadBits(PaneManagerContextEditor.SaveLine(2968084), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968088)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968092)] = ReadBits(PaneManagerContextEditor.SaveLine(2968096), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968100)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968104)] = ReadBits(PaneManagerContextEditor.SaveLine(2968108), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968092)] = ReadBits(PaneManagerContextEditor.SaveLine(2968096), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968100)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968104)] = ReadBits(PaneManagerContextEditor.SaveLine(2968108), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -225,18 +225,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2968248);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2968252);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2968256);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968260), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968260), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968264)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968268)] = ReadBits(PaneManagerContextEditor.SaveLine(2968272), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968268)] = ReadBits(PaneManagerContextEditor.SaveLine(2968272), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2968276)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968280)] = ReadBits(PaneManagerContextEditor.SaveLine(2968284), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968280)] = ReadBits(PaneManagerContextEditor.SaveLine(2968284), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2968288)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968292)] = ReadBits(PaneManagerContextEditor.SaveLine(2968296), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968292)] = ReadBits(PaneManagerContextEditor.SaveLine(2968296), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2968300)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968304)] = ReadBits(PaneManagerContextEditor.SaveLine(2968308), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968304)] = ReadBits(PaneManagerContextEditor.SaveLine(2968308), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968312)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968316)] = ReadBits(PaneManagerContextEditor.SaveLine(2968320), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968324)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968328)] = ReadBits(PaneManagerContextEditor.SaveLine(2968332), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968316)] = ReadBits(PaneManagerContextEditor.SaveLine(2968320), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968324)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968328)] = ReadBits(PaneManagerContextEditor.SaveLine(2968332), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -274,18 +274,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2968488);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2968492);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2968496);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968500), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968500), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968504)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968508)] = ReadBits(PaneManagerContextEditor.SaveLine(2968512), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968508)] = ReadBits(PaneManagerContextEditor.SaveLine(2968512), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2968516)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968520)] = ReadBits(PaneManagerContextEditor.SaveLine(2968524), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968520)] = ReadBits(PaneManagerContextEditor.SaveLine(2968524), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2968528)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968532)] = ReadBits(PaneManagerContextEditor.SaveLine(2968536), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968532)] = ReadBits(PaneManagerContextEditor.SaveLine(2968536), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2968540)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968544)] = ReadBits(PaneManagerContextEditor.SaveLine(2968548), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968544)] = ReadBits(PaneManagerContextEditor.SaveLine(2968548), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968552)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968556)] = ReadBits(PaneManagerContextEditor.SaveLine(2968560), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968564)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968568)] = ReadBits(PaneManagerContextEditor.SaveLine(2968572), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968556)] = ReadBits(PaneManagerContextEditor.SaveLine(2968560), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968564)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968568)] = ReadBits(PaneManagerContextEditor.SaveLine(2968572), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -327,18 +327,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2968744);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2968748);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2968752);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968756), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2968756), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968760)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968764)] = ReadBits(PaneManagerContextEditor.SaveLine(2968768), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968764)] = ReadBits(PaneManagerContextEditor.SaveLine(2968768), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2968772)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968776)] = ReadBits(PaneManagerContextEditor.SaveLine(2968780), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2968776)] = ReadBits(PaneManagerContextEditor.SaveLine(2968780), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2968784)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968788)] = ReadBits(PaneManagerContextEditor.SaveLine(2968792), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2968788)] = ReadBits(PaneManagerContextEditor.SaveLine(2968792), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2968796)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968800)] = ReadBits(PaneManagerContextEditor.SaveLine(2968804), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2968800)] = ReadBits(PaneManagerContextEditor.SaveLine(2968804), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2968808)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968812)] = ReadBits(PaneManagerContextEditor.SaveLine(2968816), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968820)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968824)] = ReadBits(PaneManagerContextEditor.SaveLine(2968828), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2968812)] = ReadBits(PaneManagerContextEditor.SaveLine(2968816), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2968820)) samples[(int)i + PaneManagerContextEditor.SaveLine(2968824)] = ReadBits(PaneManagerContextEditor.SaveLine(2968828), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -420,18 +420,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2969168);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2969172);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2969176);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2969180), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2969180), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2969184)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969188)] = ReadBits(PaneManagerContextEditor.SaveLine(2969192), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969188)] = ReadBits(PaneManagerContextEditor.SaveLine(2969192), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2969196)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2969200)] = ReadBits(PaneManagerContextEditor.SaveLine(2969204), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2969200)] = ReadBits(PaneManagerContextEditor.SaveLine(2969204), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2969208)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2969212)] = ReadBits(PaneManagerContextEditor.SaveLine(2969216), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2969212)] = ReadBits(PaneManagerContextEditor.SaveLine(2969216), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2969220)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2969224)] = ReadBits(PaneManagerContextEditor.SaveLine(2969228), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2969224)] = ReadBits(PaneManagerContextEditor.SaveLine(2969228), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2969232)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969236)] = ReadBits(PaneManagerContextEditor.SaveLine(2969240), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2969244)) samples[(int)i + PaneManagerContextEditor.SaveLine(2969248)] = ReadBits(PaneManagerContextEditor.SaveLine(2969252), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969236)] = ReadBits(PaneManagerContextEditor.SaveLine(2969240), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2969244)) samples[(int)i + PaneManagerContextEditor.SaveLine(2969248)] = ReadBits(PaneManagerContextEditor.SaveLine(2969252), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -500,18 +500,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2969516);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2969520);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2969524);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2969528), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2969528), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2969532)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969536)] = ReadBits(PaneManagerContextEditor.SaveLine(2969540), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969536)] = ReadBits(PaneManagerContextEditor.SaveLine(2969540), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2969544)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2969548)] = ReadBits(PaneManagerContextEditor.SaveLine(2969552), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2969548)] = ReadBits(PaneManagerContextEditor.SaveLine(2969552), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2969556)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2969560)] = ReadBits(PaneManagerContextEditor.SaveLine(2969564), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2969560)] = ReadBits(PaneManagerContextEditor.SaveLine(2969564), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2969568)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2969572)] = ReadBits(PaneManagerContextEditor.SaveLine(2969576), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2969572)] = ReadBits(PaneManagerContextEditor.SaveLine(2969576), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2969580)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969584)] = ReadBits(PaneManagerContextEditor.SaveLine(2969588), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2969592)) samples[(int)i + PaneManagerContextEditor.SaveLine(2969596)] = ReadBits(PaneManagerContextEditor.SaveLine(2969600), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2969584)] = ReadBits(PaneManagerContextEditor.SaveLine(2969588), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2969592)) samples[(int)i + PaneManagerContextEditor.SaveLine(2969596)] = ReadBits(PaneManagerContextEditor.SaveLine(2969600), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -609,18 +609,18 @@ namespace MivaFen.Inspector {
                 uint bitBuffer = (uint)PaneManagerContextEditor.SaveLine(2970004);
                 int bitsLeft = PaneManagerContextEditor.SaveLine(2970008);
                 count &= (uint)PaneManagerContextEditor.SaveLine(2970012);
-                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2970016), ref bitBuffer, bitsLeft, data, ref offset);
+                samples[(int)i] = ReadBits(PaneManagerContextEditor.SaveLine(2970016), ref bitBuffer, ref bitsLeft, data, ref offset);
                 if (count > (uint)PaneManagerContextEditor.SaveLine(2970020)) {
-                    samples[(int)i + PaneManagerContextEditor.SaveLine(2970024)] = ReadBits(PaneManagerContextEditor.SaveLine(2970028), ref bitBuffer, bitsLeft, data, ref offset);
+                    samples[(int)i + PaneManagerContextEditor.SaveLine(2970024)] = ReadBits(PaneManagerContextEditor.SaveLine(2970028), ref bitBuffer, ref bitsLeft, data, ref offset);
                     if (count > (uint)PaneManagerContextEditor.SaveLine(2970032)) {
-                        samples[(int)i + PaneManagerContextEditor.SaveLine(2970036)] = ReadBits(PaneManagerContextEditor.SaveLine(2970040), ref bitBuffer, bitsLeft, data, ref offset);
+                        samples[(int)i + PaneManagerContextEditor.SaveLine(2970036)] = ReadBits(PaneManagerContextEditor.SaveLine(2970040), ref bitBuffer, ref bitsLeft, data, ref offset);
                         if (count > (uint)PaneManagerContextEditor.SaveLine(2970044)) {
-                            samples[(int)i + PaneManagerContextEditor.SaveLine(2970048)] = ReadBits(PaneManagerContextEditor.SaveLine(2970052), ref bitBuffer, bitsLeft, data, ref offset);
+                            samples[(int)i + PaneManagerContextEditor.SaveLine(2970048)] = ReadBits(PaneManagerContextEditor.SaveLine(2970052), ref bitBuffer, ref bitsLeft, data, ref offset);
                             if (count > (uint)PaneManagerContextEditor.SaveLine(2970056)) {
-                                samples[(int)i + PaneManagerContextEditor.SaveLine(2970060)] = ReadBits(PaneManagerContextEditor.SaveLine(2970064), ref bitBuffer, bitsLeft, data, ref offset);
+                                samples[(int)i + PaneManagerContextEditor.SaveLine(2970060)] = ReadBits(PaneManagerContextEditor.SaveLine(2970064), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 if (count > (uint)PaneManagerContextEditor.SaveLine(2970068)) {
-                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2970072)] = ReadBits(PaneManagerContextEditor.SaveLine(2970076), ref bitBuffer, bitsLeft, data, ref offset);
-                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2970080)) samples[(int)i + PaneManagerContextEditor.SaveLine(2970084)] = ReadBits(PaneManagerContextEditor.SaveLine(2970088), ref bitBuffer, bitsLeft, data, ref offset);
+                                    samples[(int)i + PaneManagerContextEditor.SaveLine(2970072)] = ReadBits(PaneManagerContextEditor.SaveLine(2970076), ref bitBuffer, ref bitsLeft, data, ref offset);
+                                    if (count > (uint)PaneManagerContextEditor.SaveLine(2970080)) samples[(int)i + PaneManagerContextEditor.SaveLine(2970084)] = ReadBits(PaneManagerContextEditor.SaveLine(2970088), ref bitBuffer, ref bitsLeft, data, ref offset);
                                 }
                             }
                         }
@@ -636,7 +636,7 @@ namespace MivaFen.Inspector {
             Buffer.BlockCopy(data, (int)offset, words, PaneManagerContextEditor.SaveLine(2970104), (int)count * PaneManagerContextEditor.SaveLine(2970108));
             CopySamples(words, (uint)PaneManagerContextEditor.SaveLine(2970112), samples, count);
         }
-        private static int ReadBits(int bitCount, ref uint bitBuffer, int bitsLeft, byte[] data, ref uint position) {
+        private static int ReadBits(int bitCount, ref uint bitBuffer, ref int bitsLeft, byte[] data, ref uint position) {
             int remaining = bitCount;
             uint result = (uint)PaneManagerContextEditor.SaveLine(2970116);
             if (bitsLeft == 0) {
@@ -655,6 +655,7 @@ namespace MivaFen.Inspector {
                 bitsLeft = PaneManagerContextEditor.SaveLine(2970148);
             }
             result |= bitBuffer >> (bitsLeft - remaining & PaneManagerContextEditor.SaveLine(2970152)) & (uint)((PaneManagerContextEditor.SaveLine(2970156) << (remaining & PaneManagerContextEditor.SaveLine(2970160))) - PaneManagerContextEditor.SaveLine(2970164));
+            bitsLeft -= remaining;
             return (int)result;
         }
     }
