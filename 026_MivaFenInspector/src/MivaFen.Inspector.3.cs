@@ -115,13 +115,13 @@ namespace MivaFen.Inspector
             for (int i = PaneScopeAspectDesigner.HideSolution(39848); i < currentNode; i += PaneScopeAspectDesigner.HideSolution(39876))
             {
                // The row index is made relative by subtracting the top offset. The column index
-               // does not depend on j.
+               // advances with j.
                byte[] array = removeToolbar[activeAddress - this.generatorCache.activeAddress + i];
                byte[] array2 = removeToolbar2[i];
                for (int j = PaneScopeAspectDesigner.HideSolution(39852); j < userDataDisposed; j += PaneScopeAspectDesigner.HideSolution(39872))
                {
                   // The destination holds two bytes per j: a copied value and a fixed second byte.
-                  array2[PaneScopeAspectDesigner.HideSolution(39856) * j] = array[firstContainer - this.generatorCache.firstContainer];
+                  array2[PaneScopeAspectDesigner.HideSolution(39856) * j] = array[firstContainer - this.generatorCache.firstContainer + j];
                   array2[PaneScopeAspectDesigner.HideSolution(39860) * j + PaneScopeAspectDesigner.HideSolution(39864)] = (byte)PaneScopeAspectDesigner.HideSolution(39868);
                }
             }
