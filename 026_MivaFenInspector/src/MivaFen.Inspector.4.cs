@@ -384,7 +384,8 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override double RebuildCommand(char logID)
         {
-            AssemblyEventArgs pattern = windowPosition[logID];
+            AssemblyEventArgs pattern;
+            windowPosition.TryGetValue(logID, out pattern);
             if (pattern == null)
             {
                 return ConfigSetDomainLoader.DetachDirectory(1258664);
@@ -434,7 +435,8 @@ namespace MivaFen.Inspector
         /// </summary>
         internal override double QuoteDevice(char logID, double firstContainer, double nodeInstance, double valuesID, double windowList)
         {
-            AssemblyEventArgs pattern = windowPosition[logID];
+            AssemblyEventArgs pattern;
+            windowPosition.TryGetValue(logID, out pattern);
             double start = firstContainer;
             firstContainer = childKeywords + firstContainer;
             if (pattern != null)
