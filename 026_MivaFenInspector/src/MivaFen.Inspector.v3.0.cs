@@ -101,6 +101,9 @@ namespace MivaFen.Inspector {
             if ((this.userDataDisposed == false)) {
                 return false;
             }
+            if ((activeAddress.Count == 0)) {
+                return false;
+            }
             currentNode = (currentNode + 1);
             if ((currentNode >= activeAddress.Count)) {
                 if (firstContainer) {
@@ -123,6 +126,9 @@ namespace MivaFen.Inspector {
         /// </summary>
         public bool Join(bool firstContainer) {
             if ((this.userDataDisposed == false)) {
+                return false;
+            }
+            if ((activeAddress.Count == 0)) {
                 return false;
             }
             currentNode = (currentNode - 1);
