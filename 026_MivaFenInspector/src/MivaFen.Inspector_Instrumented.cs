@@ -409,7 +409,7 @@ namespace MivaFen.Inspector
         /// Hard-light style: the source is doubled, and the result is multiply or screen depending
         /// on which side of the split value the source lies.
         /// </summary>
-        internal static int RemoveProcess(int backdrop, int source) { int doubled = source << PaneManagerContextEditor.SaveLine(43325); return (source > PaneManagerContextEditor.SaveLine(43329) ? 1 : 0) == PaneManagerContextEditor.SaveLine(43333) ? ToggleDatabase(backdrop, doubled) : EditConfig(backdrop, doubled); }
+        internal static int RemoveProcess(int backdrop, int source) { int doubled = source << PaneManagerContextEditor.SaveLine(43325); return (source > PaneManagerContextEditor.SaveLine(43329) ? 1 : 0) == PaneManagerContextEditor.SaveLine(43333) ? ToggleDatabase(backdrop, doubled) : EditConfig(backdrop, doubled - PaneManagerContextEditor.SaveLine(43441)); }
         /// <summary>
         /// Colour dodge: special cases handle a backdrop at the edge value and a backdrop no
         /// smaller than the inverted source, which also stops the division from using a zero
