@@ -48,10 +48,10 @@ namespace MivaFen.Inspector
                     byte[] row = rows[rowIndex];
                     for (int offset = PaneScopeAspectDesigner.HideSolution(37944); offset < row.Length; offset += PaneScopeAspectDesigner.HideSolution(37960))
                     {
-                        // The fill writes userDataDisposed twice, and activeAddress is not used in
+                        // The fill writes each of the four channel arguments to its own slot in
                         // the byte branch.
                         row[offset] = a;
-                        row[offset + PaneScopeAspectDesigner.HideSolution(37948)] = userDataDisposed;
+                        row[offset + PaneScopeAspectDesigner.HideSolution(37948)] = activeAddress;
                         row[offset + PaneScopeAspectDesigner.HideSolution(37952)] = userDataDisposed;
                         row[offset + PaneScopeAspectDesigner.HideSolution(37956)] = currentNode;
                     }
@@ -386,7 +386,7 @@ namespace MivaFen.Inspector
                     // Only three bytes per pixel are written. Any remaining bytes in each pixel
                     // keep their old values.
                     row[offset] = firstContainer;
-                    row[offset + PaneScopeAspectDesigner.HideSolution(38756)] = userDataDisposed;
+                    row[offset + PaneScopeAspectDesigner.HideSolution(38756)] = activeAddress;
                     row[offset + PaneScopeAspectDesigner.HideSolution(38760)] = userDataDisposed;
                 }
             }
