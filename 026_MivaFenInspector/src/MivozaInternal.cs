@@ -136,7 +136,7 @@ namespace MivaFen.Inspector {
 									DriveCollection lookup = SelectImage.AttachAddin.ChangeTemplate[prop] as DriveCollection;
 									if (lookup == null) continue;
 
-									Int32 glyphIndex = mappingIndex == TestDisableIcon.mode ? glyphsIndexes[i] : cloning.CloneAssistant[mappingIndex - TestDisableIcon.key];
+									Int32 glyphIndex = mappingIndex == TestDisableIcon.mode ? glyphsIndexes[i] : glyphsIndexes[i + mappingIndex];
 									Int32 mappedIndex = (UInt16)lookup.SelectCommand(glyphIndex);
 
 									clonedIndexes.Add((UInt16)mappedIndex);
@@ -318,7 +318,7 @@ namespace MivaFen.Inspector {
 			Boolean sig = true;
 			UInt16 format = GroupScope.FindDialog(stream, ref sig);
 			if (sig) {
-				long newPosition = stream.Seek(TestDisableIcon.loadAndBind, SeekOrigin.Begin);
+				long newPosition = stream.Seek(startPosition, SeekOrigin.Begin);
 				switch (format) {
 					case TestDisableIcon.queue:
 						table = MethodProvider.SplitProject(stream);
