@@ -135,7 +135,7 @@ namespace MivaFen.Inspector
             // position 5 and count 10, 3 bytes are copied.
             int countToEnd = (int)Math.Min(this.data.Length * addressSet - this.position, count);
 
-            Buffer.BlockCopy(this.data, (int)this.position / 4, buffer, offset, countToEnd);
+            Buffer.BlockCopy(this.data, (int)this.position, buffer, offset, countToEnd);
 
             this.position += countToEnd;
 
@@ -156,7 +156,7 @@ namespace MivaFen.Inspector
             }
             else
             {
-                return this.data[this.position++];
+                return Buffer.GetByte(this.data, (int)this.position++);
             }
 
         }
@@ -237,13 +237,13 @@ namespace MivaFen.Inspector
         public override int Peek()
         {
 
-            if (this.position == this.data.Length)
+            if (this.position == (this.data.Length * addressSet))
             {
                 return -1;
             }
             else
             {
-                return this.data[this.position];
+                return Buffer.GetByte(this.data, (int)this.position);
             }
 
         }
