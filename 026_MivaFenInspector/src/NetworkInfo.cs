@@ -79,7 +79,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal static int ToggleResource(int firstContainer, int activeAddress) {
             int secondValue = (activeAddress << PaneScopeAspectDesigner.HideSolution(43572));
-            return ((activeAddress > PaneScopeAspectDesigner.HideSolution(43576) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(43580)) ? NetworkInfo.SplitBookmark(firstContainer, secondValue) : NetworkInfo.Join(firstContainer, secondValue);
+            return ((activeAddress > PaneScopeAspectDesigner.HideSolution(43576) ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(43580)) ? NetworkInfo.SplitBookmark(firstContainer, secondValue) : NetworkInfo.Join(firstContainer, secondValue - PaneScopeAspectDesigner.HideSolution(43688));
         }
         /// <summary>
         /// The second operand is inverted before use. The two guards return fixed values for an
