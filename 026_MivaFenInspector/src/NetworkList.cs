@@ -136,6 +136,7 @@ namespace MivaFen.Inspector
         internal override void EditConfig(ContextConverter lineAvailable, Boolean managerInitialized)
         {
             lastPropStore.Clear();
+            childVariable = messageCollection = false;
 
             ExitAssistant(lineAvailable.CleanComponent, managerInitialized);
 
