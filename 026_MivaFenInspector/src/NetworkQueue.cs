@@ -35,12 +35,12 @@ namespace MivaFen.Inspector
             logTable[0] = 256 - currentNode;
             expTable[0] = 1;
 
-            // Each antilog entry is the previous one times 3. When the product reaches the table
+            // Each antilog entry is the previous one times 2. When the product reaches the table
             // size, it is XORed with the reduction value to bring it back into range. The log
             // table is filled as the inverse of that mapping.
             for (int x = 1; x < currentNode; x++)
             {
-                expTable[x] = (expTable[x - 1] * 3);
+                expTable[x] = (expTable[x - 1] * 2);
                 if (expTable[x] >= currentNode) { expTable[x] = expTable[x] ^ addressSet; };
                 logTable[expTable[x]] = x;
             }
@@ -95,7 +95,7 @@ namespace MivaFen.Inspector
 
             for (int x = 1; x < currentNode; x++)
             {
-                expTable[x] = (expTable[x - 1] * 3);
+                expTable[x] = (expTable[x - 1] * 2);
                 if (expTable[x] >= currentNode) { expTable[x] = expTable[x] ^ addressSet; };
                 logTable[expTable[x]] = x;
             }
