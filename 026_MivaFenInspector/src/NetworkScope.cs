@@ -182,12 +182,18 @@ namespace MivaFen.Inspector
 			return result;
 		}
 		/// <summary>
-		/// Equality compares the four values, but the hash stays per instance, so equal rectangles
-		/// may hash apart as dictionary keys.
+		/// Equality compares the four values, and the hash is built from the same four values.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int hash = x.GetHashCode();
+				hash = hash * 31 + y.GetHashCode();
+				hash = hash * 31 + width.GetHashCode();
+				hash = hash * 31 + height.GetHashCode();
+				return hash;
+			}
 		}
 	}
 }
