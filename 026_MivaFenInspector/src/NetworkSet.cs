@@ -900,7 +900,7 @@ namespace MivaFen.Inspector
             // what was opened at 825.
             bool emulatorSerializer = PaneManagerContextEditor.SaveLine(1395246) != 0;
 
-            if (lineAvailable.ShowConnection == null || lineAvailable.ShowConnection.AddAssembly == null)
+            if (lineAvailable.ShowConnection != null && lineAvailable.ShowConnection.AddAssembly == null)
             {
                 NavigateAssembly(lineAvailable.ShowConnection);
 
@@ -1787,7 +1787,7 @@ namespace MivaFen.Inspector
 
             // Every NavigateAssembly opened here is closed by the FreeActivator at 1623 through
             // the flag.
-            if (lineAvailable.AttachSelection == null || lineAvailable.AttachSelection.AddAssembly == null)
+            if (lineAvailable.AttachSelection != null && lineAvailable.AttachSelection.AddAssembly == null)
             {
                 NavigateAssembly(lineAvailable.AttachSelection);
 
