@@ -191,7 +191,10 @@ internal class NetworkSite
 			{
 				if( bits < codeSize )
 				{
-					datum += rootUri.ReadByte() << ( bits & PaneManagerContextEditor.SaveLine(1235424) );
+					int nextByte = rootUri.ReadByte();
+					if( nextByte < 0 )
+						break;
+					datum += nextByte << ( bits & PaneManagerContextEditor.SaveLine(1235424) );
 					bits += PaneManagerContextEditor.SaveLine(1235428);
 					continue;
 				}
@@ -254,6 +257,7 @@ internal class NetworkSite
 			}
 			top -= PaneManagerContextEditor.SaveLine(1235520);
 			target.WriteByte( (byte)pixelStack[ top ] );
+			pixelIndex += 1;
 		}
 		if( activeManager )
 		{
