@@ -161,7 +161,7 @@ namespace MivaFen.Inspector
                 {
                     stream.Seek((long)topDict.colorMap, SeekOrigin.Begin);
                 }
-                bool buildLookup = topDict.userDataCount != 0 && loadTables;
+                bool buildLookup = topDict.userDataCount != 0;
                 ReadCharset(stream, (int)topDict.colorMap, buildLookup);
                 if (topDict.userDataCount == 0)
                 {

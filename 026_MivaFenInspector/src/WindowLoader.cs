@@ -190,7 +190,7 @@ namespace MivaFen.Inspector
                     long num18 = lineAvailable.Seek(currentName.idAvailable, SeekOrigin.Begin);
                 }
 
-                bool num19 = ((currentName.currentCategory == PaneManagerContextEditor.SaveLine(79925)) == false) & managerInitialized;
+                bool num19 = ((currentName.currentCategory == PaneManagerContextEditor.SaveLine(79925)) == false);
                 ChangeMemory(lineAvailable, (int)currentName.idAvailable, num19);
 
                 if (currentName.currentCategory == PaneManagerContextEditor.SaveLine(79933))
