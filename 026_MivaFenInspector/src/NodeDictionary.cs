@@ -94,7 +94,7 @@ namespace MivaFen.Inspector
                     for (int i = ConfigSetDomainLoader.ReplaceFile(26024); i < row.Length; i += ConfigSetDomainLoader.ReplaceFile(26040))
                     {
                         row[i] = red;
-                        row[i + ConfigSetDomainLoader.ReplaceFile(26028)] = blue;
+                        row[i + ConfigSetDomainLoader.ReplaceFile(26028)] = green;
                         row[i + ConfigSetDomainLoader.ReplaceFile(26032)] = blue;
                         row[i + ConfigSetDomainLoader.ReplaceFile(26036)] = alpha;
                     }
