@@ -451,9 +451,9 @@ namespace MivaFen.Inspector
 		/// </summary>
 		protected virtual void CopyMethod(object value)
 		{
-			// The comparison is against ResolveImage, not SelectIcon, so the write decision
-			// depends on the other value.
-			if ((value == this.ResolveImage ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635436))
+			// The comparison is against SelectIcon, so the write decision depends on the
+			// current icon value.
+			if ((value == this.SelectIcon ? 1 : 0) == PaneManagerContextEditor.SaveLine(1635436))
 			{
 				string text = value != null ? value.ToString() : "";
 				this.nameSearch[SelectionLoader.handlerList] = (OptionsConverter)new BuilderResolver(text);
