@@ -68,9 +68,9 @@ namespace MivaFen.Inspector
 				dg = (byte)((Math.Max(pr * da, idr * a) + pr * recipa + idr * recip + 127) >> 8);
 				db = (byte)((Math.Max(pg * da, idg * a) + pg * recipa + idg * recip + 127) >> 8);
 				// This is the alpha union. For a=128 and da=128 it gives 128 + 128 -
-				// ((16384+127)>>8 = 64) = 192. The result never exceeds 255 when both inputs are
-				// in range.
-				da = (byte)(a + da - ((a * da + 127) >> 8));
+				// ((16384+127)>>8 = 64) = 192. For a=255 and da=255 it gives 256, so it is capped
+				// at 255.
+				da = (byte)Math.Min(255, a + da - ((a * da + 127) >> 8));
 
 				// The four bytes are reassembled in the same bit positions they were read from.
 				// The shifted values do not overlap, so + acts like |.
@@ -125,7 +125,7 @@ namespace MivaFen.Inspector
 				dr = (byte)((Math.Max(pa * da, ida * a) + pa * recipa + ida * recip + 127) >> 8);
 				dg = (byte)((Math.Max(pr1 * da, idr * a) + pr1 * recipa + idr * recip + 127) >> 8);
 				db = (byte)((Math.Max(pg1 * da, idg * a) + pg1 * recipa + idg * recip + 127) >> 8);
-				da = (byte)(a + da - ((a * da + 127) >> 8));
+				da = (byte)Math.Min(255, a + da - ((a * da + 127) >> 8));
 
 				lineAvailable[managerInitialized + i] = (da << 24) + (dr << 16) + (dg << 8) + db;
 			}
@@ -177,7 +177,7 @@ namespace MivaFen.Inspector
 				db = (byte)((Math.Max(pb * da, idb * a) + pb * recipa + idb * recip + 127) >> 8);
 				dg = (byte)((Math.Max(pg * da, idg * a) + pg * recipa + idg * recip + 127) >> 8);
 				dr = (byte)((Math.Max(pr * da, idr * a) + pr * recipa + idr * recip + 127) >> 8);
-				da = (byte)(a + da - ((a * da + 127) >> 8));
+				da = (byte)Math.Min(255, a + da - ((a * da + 127) >> 8));
 
 				// All four bytes are written back, including the combined alpha.
 				lineAvailable[managerInitialized + 4 * i] = db;
@@ -233,7 +233,7 @@ namespace MivaFen.Inspector
 				db = (byte)((Math.Max(pb1 * da, idb * a) + pb1 * recipa + idb * recip + 127) >> 8);
 				dg = (byte)((Math.Max(pg1 * da, idg * a) + pg1 * recipa + idg * recip + 127) >> 8);
 				dr = (byte)((Math.Max(pr1 * da, idr * a) + pr1 * recipa + idr * recip + 127) >> 8);
-				da = (byte)(a + da - ((a * da + 127) >> 8));
+				da = (byte)Math.Min(255, a + da - ((a * da + 127) >> 8));
 
 				lineAvailable[managerInitialized + 4 * i] = db;
 				lineAvailable[managerInitialized + 4 * i + 1] = dg;
@@ -474,7 +474,7 @@ namespace MivaFen.Inspector
 				byte recip = (byte)(255 - a);
 
 				m = (byte)((Math.Max(pa * da, im * a) + pa * recipa + im * recip + 127) >> 8);
-				da = (byte)(a + da - ((a * da + 127) >> 8));
+				da = (byte)Math.Min(255, a + da - ((a * da + 127) >> 8));
 
 				lineAvailable[managerInitialized + 2 * i] = m;
 				lineAvailable[managerInitialized + 2 * i + 1] = da;
@@ -519,7 +519,7 @@ namespace MivaFen.Inspector
 				m = (byte)((Math.Max(pa * da, im * pm) + pa * recipa + im * recip + 127) >> 8);
 				// The alpha union here uses the coverage-scaled top byte as the source alpha. For
 				// pm=128 and da=128 it gives 192.
-				da = (byte)(pm + da - ((pm * da + 127) >> 8));
+				da = (byte)Math.Min(255, pm + da - ((pm * da + 127) >> 8));
 
 				lineAvailable[managerInitialized + 2 * i] = m;
 				lineAvailable[managerInitialized + 2 * i + 1] = da;
