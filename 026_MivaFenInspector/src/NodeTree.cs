@@ -691,7 +691,19 @@ namespace MivaFen.Inspector
 				}
 
 				StringBuilder attribsCall = new StringBuilder(TextFileTokenDomainLoader.CloneDialog(43054));
-				if (nodeInstance ? logID.Length > ConfigSetDomainLoader.ReplaceFile(1332469) : ConfigSetDomainLoader.ReplaceFile(1332473) != 0)
+				if (this.firstContainer == null)
+				{
+					result = this.rootAddress.ReduceReference(logID);
+					for (int j = ConfigSetDomainLoader.ReplaceFile(1332409); j < result.Length; j += ConfigSetDomainLoader.ReplaceFile(1332421))
+					{
+						if (result[j] == ConfigSetDomainLoader.ReplaceFile(1332557))
+						{
+							attribsCall.Append(eventPort);
+						}
+						attribsCall.AppendFormat(CultureInfo.InvariantCulture, TextFileTokenDomainLoader.CloneDialog(86777), result[j]);
+					}
+				}
+				else if (nodeInstance ? logID.Length > ConfigSetDomainLoader.ReplaceFile(1332469) : ConfigSetDomainLoader.ReplaceFile(1332473) != 0)
 				{
 					int reportTest = this.firstContainer.FreeStub(logID[ConfigSetDomainLoader.ReplaceFile(1332477)], this.nodeInstance);
 					attribsCall.AppendFormat(CultureInfo.InvariantCulture, TextFileTokenDomainLoader.CloneDialog(84457), (reportTest >> ConfigSetDomainLoader.ReplaceFile(1332489)) & ConfigSetDomainLoader.ReplaceFile(1332493), reportTest & ConfigSetDomainLoader.ReplaceFile(1332501));

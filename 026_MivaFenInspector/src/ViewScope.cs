@@ -614,9 +614,24 @@ namespace MivaFen.Inspector
 					});
 				}
 				StringBuilder stringBuilder = new StringBuilder("[pdf-command#15]");
+				if (managerInitialized == null)
+				{
+					array = categoryEnabled.DetachStore(text);
+					for (int k = 0; k < array.Length; k++)
+					{
+						if (array[k] == ' ')
+						{
+							stringBuilder.Append(text2);
+						}
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "[pdf-name#10]", new object[1]
+						{
+							array[k]
+						});
+					}
+				}
 				// Kerning pairs are applied only for two or more characters; a single character
 				// goes through the plain loop.
-				if (resizingText && text.Length > 1)
+				else if (resizingText && text.Length > 1)
 				{
 					int num3 = managerInitialized.BatchBuildNetwork(text[0], activeMessage);
 					stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "[pdf-name#5]", new object[2]
