@@ -297,9 +297,9 @@ namespace MivaFen.Inspector
 
         internal override void FormatTeltanex(DeviceStream lineAvailable, long managerInitialized)
         {
-            // Writes only when the pass number already equals sessionEnabled, whereas
-            // AttachCommand itself sets it.
-            if ((FreeActivator || lineAvailable.ReduceDialog == false) && lineAvailable.RemoveProcess == sessionEnabled)
+            // Writes only when the pass number differs from sessionEnabled, which
+            // AttachCommand itself sets.
+            if ((FreeActivator || lineAvailable.ReduceDialog == false) && lineAvailable.RemoveProcess != sessionEnabled)
             {
                 AttachCommand(lineAvailable, managerInitialized);
             }
