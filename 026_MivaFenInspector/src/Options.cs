@@ -126,9 +126,8 @@ namespace MivaFen.Inspector {
                     this.firstContainer.HideSolution[SolutionEventArgs.outputAvailable] = defaultCategory;
                 }
                 base.InsertItem(index, newItem);
-                // The array entry is added through DisposeOutline regardless of the list index
-                // given.
-                defaultCategory.DisposeOutline(newItem.OrderPackage);
+                // The array entry is inserted through DeleteProject at the list index given.
+                defaultCategory.DeleteProject(index, newItem.OrderPackage);
             }
         }
         
