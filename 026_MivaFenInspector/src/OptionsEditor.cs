@@ -829,7 +829,7 @@ namespace MivaFen.Inspector
                 trackSheet.ExitAssistant -= groupBounds.lineAvailable;
                 trackSheet.EditSymbol -= groupBounds.managerInitialized;
                 labelTrace.DisposeGroup(trackSheet);
-                labelTrace.SaveAspect(trackSheet);
+                labelTrace.SaveAspect(trackPackpin);
                 labelTrace.CloneMenuItem(PaneManagerContextEditor.SaveLine(74014), PaneManagerContextEditor.SaveLine(74018), groupBounds.ReplaceComponent, groupBounds.AttachDrive);
                 rubberNode.ReduceDialog[dropWidth] = groupTarget;
                 rubberNode.JoinEmulator[dropWidth] = groupBounds;
