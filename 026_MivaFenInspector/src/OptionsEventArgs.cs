@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
             this.colorSet = EmulatorList.Optional;
             QueueType viewDictionary = new QueueType();
             viewDictionary[SolutionEventArgs.messageDisposed] = SolutionEventArgs.syncObjectInitialized;
-            viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout(Constants.DefaultPageSizeWidth);
+            viewDictionary[SolutionEventArgs.lockHeader] = new ConnectionLayout((int)PageOrientation.Portrait);
             this.ViewOptions[SolutionEventArgs.namesInstance] = viewDictionary;
 
             this.ViewOptions[SolutionEventArgs.optionsCount] = new ImageList(Pages.Letter);
@@ -140,7 +140,7 @@ namespace MivaFen.Inspector
                 // For these orientations width and height are swapped; the two ratios are then
                 // width/height and height/width, so a 612 x 792 page gives scale factors of about
                 // 1.294 and 0.773.
-                if (localScope == (int)PageOrientation.Portrait || localScope == (int)PageOrientation.Landscape || localScope == (int)PageOrientation.AlternatePortrait)
+                if (localScope == (int)PageOrientation.Landscape || localScope == (int)PageOrientation.AlternatePortrait)
                 {
                     matchHeight = layerCollection.ReplaceConnection;
                     unregisterSet = layerCollection.ToggleResource;
