@@ -261,8 +261,8 @@ namespace MivaFen.Inspector
                     this.Position = Position + offset;
                     break;
                 case SeekOrigin.End:
-                    // With End as the origin the offset is subtracted from the base stream length.
-                    this.Position = baseStream.Length - offset;
+                    // With End as the origin the offset is added to the base stream length.
+                    this.Position = baseStream.Length + offset;
                     break;
             }
 
@@ -298,7 +298,7 @@ namespace MivaFen.Inspector
                 {
                     // Peeking means a lone CR does not consume the first byte of the next line.
                     value = this.Peek();
-                    if (value == (int)10)
+                    if (value == (int)10 && index < line.Length)
                     {
                         value = this.ReadByte();
                         line[index] = (byte)value;

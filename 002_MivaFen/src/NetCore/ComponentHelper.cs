@@ -189,7 +189,7 @@ internal class ComponentHelper : PdfStream {
             if (data == 13) {
                 //PeekChar
                 data = Peek ();
-                if (data == 10) {
+                if (data == 10 && bytesRead < buffer.Length) {
                     data = ReadByte ();
                     buffer[bytesRead] = (byte) data;
                     bytesRead++;
