@@ -194,9 +194,9 @@ namespace MivaFen.Inspector
                 firstContainer = firstContainer.Substring(6);
             }
 
-            // Text shorter than 8 characters gets the nine-character suffix appended before the
+            // Text shorter than 9 characters gets the nine-character suffix appended before the
             // fields are cut out.
-            if (firstContainer.Length < 8)
+            if (firstContainer.Length < 9)
             {
                 firstContainer += "080080000";
             }
