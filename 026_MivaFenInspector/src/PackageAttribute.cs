@@ -53,7 +53,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		internal void ReduceAspect(double value)
 		{
-			if ((endIndex < items.Length ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(90053))
+			if ((endIndex + PaneScopeAspectDesigner.HideSolution(90069) < items.Length ? 1 : 0) == PaneScopeAspectDesigner.HideSolution(90053))
 			{
 				double[] buffer = new double[items.Length + PaneScopeAspectDesigner.HideSolution(90057)];
 				Array.Copy(items, PaneScopeAspectDesigner.HideSolution(90061), buffer, PaneScopeAspectDesigner.HideSolution(90065), items.Length);

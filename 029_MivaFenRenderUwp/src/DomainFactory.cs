@@ -44,7 +44,7 @@ namespace MivaFen.Render.Uwp
 
 		internal void CleanAspect(double handlerInstance)
 		{
-			if (wrapperCollection >= this.handlerInstance.Length)
+			if (wrapperCollection + 1 >= this.handlerInstance.Length)
 			{
 				double[] array = new double[this.handlerInstance.Length + 128];
 
