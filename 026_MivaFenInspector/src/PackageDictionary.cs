@@ -151,7 +151,7 @@ namespace MivaFen.Inspector {
 			// and 12.
 			strides[PaneScopeAspectDesigner.HideSolution(1632487)] = outputCount;
 			for (i = PaneScopeAspectDesigner.HideSolution(1632491); i < inputCount; i += PaneScopeAspectDesigner.HideSolution(1632499)) {
-				strides[i] = strides[i - PaneScopeAspectDesigner.HideSolution(1632495)] * sizes[i];
+				strides[i] = strides[i - PaneScopeAspectDesigner.HideSolution(1632495)] * sizes[i - PaneScopeAspectDesigner.HideSolution(1632495)];
 			}
 			for (i = PaneScopeAspectDesigner.HideSolution(1632503); i < outputCount; i += PaneScopeAspectDesigner.HideSolution(1632735)) {
 				// One- and two-input functions are interpolated inline; any other count goes
