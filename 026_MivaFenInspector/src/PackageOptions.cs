@@ -44,8 +44,8 @@ namespace MivaFen.Inspector
 			lineAvailable.messageCollection = PaneManagerContextEditor.SaveLine(1863521);
 			// The preload stops at the end of the data, so input shorter than the window leaves
 			// the low bits zero.
-			for (int i = PaneManagerContextEditor.SaveLine(1863525); (byte)(i >= messageCollection ? PaneManagerContextEditor.SaveLine(1863549) : i < PaneManagerContextEditor.SaveLine(1863545) ? 1 : 0) != 0; i += PaneManagerContextEditor.SaveLine(1863541))
-				bits |= (uint)lastPropStore[i] << (PaneManagerContextEditor.SaveLine(1863529) - i << PaneManagerContextEditor.SaveLine(1863533) & PaneManagerContextEditor.SaveLine(1863537));
+			for (int i = PaneManagerContextEditor.SaveLine(1863525); (byte)(childVariable + i >= messageCollection ? PaneManagerContextEditor.SaveLine(1863549) : i < PaneManagerContextEditor.SaveLine(1863545) ? 1 : 0) != 0; i += PaneManagerContextEditor.SaveLine(1863541))
+				bits |= (uint)lastPropStore[childVariable + i] << (PaneManagerContextEditor.SaveLine(1863529) - i << PaneManagerContextEditor.SaveLine(1863533) & PaneManagerContextEditor.SaveLine(1863537));
 			lineAvailable.activeManager = bits;
 		}
 
@@ -159,7 +159,7 @@ namespace MivaFen.Inspector
 				int mask = (PaneManagerContextEditor.SaveLine(1863725) << (PaneManagerContextEditor.SaveLine(1863729) - activeMessage & PaneManagerContextEditor.SaveLine(1863733))) - PaneManagerContextEditor.SaveLine(1863737);
 				index = (int)(value + (((long)bits & mask) >> (PaneManagerContextEditor.SaveLine(1863741) - length & PaneManagerContextEditor.SaveLine(1863745))));
 				value = managerInitialized[PaneManagerContextEditor.SaveLine(1863749) * index];
-				length = activeMessage + managerInitialized[PaneManagerContextEditor.SaveLine(1863753) * index];
+				length = activeMessage + managerInitialized[PaneManagerContextEditor.SaveLine(1863753) * index + PaneManagerContextEditor.SaveLine(1863721)];
 			}
 			// Only the bits of the code actually matched are consumed.
 			AttachDrive(lineAvailable, length);
