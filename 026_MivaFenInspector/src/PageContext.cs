@@ -97,6 +97,7 @@ namespace MivaFen.Inspector
 			TemplateDesigner designer = ReduceDialog.RemoveImage as TemplateDesigner;
 			if (designer != null)
 			{
+				designer.ExtractStub();
 				childVariable[SelectionLoader.queryHandle] = (OptionsConverter)SelectionLoader.activeOutput;
 				childVariable.RemoveImage = designer.AttachCommand();
 			}
@@ -297,15 +298,15 @@ namespace MivaFen.Inspector
 		}
 
 		/// <summary>
-		/// A RegistryAttribute is refused here, so its rule for EditConfig cannot be bypassed by
-		/// copying. The value from EditConfig is copied through DetachStore and the array is
+		/// A RegistryAttribute is refused here unless the new object is one too, so its rule for
+		/// EditConfig cannot be bypassed by copying. The value from EditConfig is copied through DetachStore and the array is
 		/// cloned, so the copy shares neither with the source.
 		/// </summary>
 		public DockingPaneStack(DockingPaneStack lineAvailable)
 		{
 			if (lineAvailable == null)
 				throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(100076));
-			if (lineAvailable is RegistryAttribute)
+			if (lineAvailable is RegistryAttribute && !(this is RegistryAttribute))
 				throw new ArgumentException(IconConverterContextEditor.NavigateXmlFile(100083));
 			if (lineAvailable.EditConfig != null)
 				this.managerInitialized = lineAvailable.EditConfig.DetachStore();

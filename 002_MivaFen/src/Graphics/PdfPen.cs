@@ -30,8 +30,8 @@ namespace MivaFen.Graphics
             {
                 throw new ArgumentNullException("pen");
             }
-            // Rejected because this plain pen's Color setter would not accept a pattern color.
-            if (pen is PdfPatternPen)
+            // Rejected only for a plain pen, whose Color setter would not accept a pattern color.
+            if (pen is PdfPatternPen && !(this is PdfPatternPen))
             {
                 throw new ArgumentException("A pen cannot created from a pattern pen.");
             }
