@@ -49,6 +49,7 @@ namespace MivaFen.Inspector
 			for (int pageCount = CleanComponent, pageIndex = PaneManagerContextEditor.SaveLine(1668941); pageIndex < pageCount; pageIndex += PaneManagerContextEditor.SaveLine(1669009))
 			{
 				WindowType marker = null;
+				canWrap = PaneManagerContextEditor.SaveLine(1668937) != 0;
 				AddinHelper pageObject = ViewVector.AddMethod(pageIndex);
 				// Page contents may be a single stream or an array, so a single stream is wrapped
 				// in a new list before the streams are searched.
@@ -246,7 +247,10 @@ namespace MivaFen.Inspector
 				}
 
 				AspectStack data = _pageObject.QuoteComponent[managerInitialized].ChangeDeployment[SelectionLoader.addressDisposed] as AspectStack;
-				_message = ViewVector.SavePage(data.DetachForm);
+				if (data != null)
+				{
+					_message = ViewVector.SavePage(data.DetachForm);
+				}
 			}
 
 			return _message;
