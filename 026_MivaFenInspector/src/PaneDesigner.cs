@@ -116,9 +116,9 @@ namespace MivaFen.Inspector
                     byte[] array4 = array2[i];
                     for (int j = PaneManagerContextEditor.SaveLine(39605); j < activeMessage; j += PaneManagerContextEditor.SaveLine(39625))
                     {
-                        // Every output pixel in the row reads the same source byte, because the
-                        // source index does not depend on j.
-                        array4[PaneManagerContextEditor.SaveLine(39609) * j] = array3[lineAvailable - lockMap.lineAvailable];
+                        // Each output pixel in the row reads the source byte at column j of the
+                        // region.
+                        array4[PaneManagerContextEditor.SaveLine(39609) * j] = array3[lineAvailable - lockMap.lineAvailable + j];
                         array4[PaneManagerContextEditor.SaveLine(39613) * j + PaneManagerContextEditor.SaveLine(39617)] = (byte)PaneManagerContextEditor.SaveLine(39621);
                     }
                 }
@@ -317,9 +317,9 @@ namespace MivaFen.Inspector
             {
                 for (int j = PaneManagerContextEditor.SaveLine(39773); j < paneDesigner.lockMap.AttachDrive; j += PaneManagerContextEditor.SaveLine(39777))
                 {
-                    // In this branch the whole row array object is passed to BlockCopy with flat
-                    // offsets computed from rows times width.
-                    Buffer.BlockCopy(paneDesigner.TestOutline, j * paneDesigner.lockMap.ReplaceComponent, paneDesigner3.TestOutline, (j + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized) * paneDesigner3.lockMap.ReplaceComponent + (paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable), paneDesigner.lockMap.ReplaceComponent);
+                    // In this branch each source row is copied into the result row at the first
+                    // input's offset.
+                    Buffer.BlockCopy(paneDesigner.TestOutline[j], PaneManagerContextEditor.SaveLine(39761), paneDesigner3.TestOutline[j + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized], paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable, paneDesigner.lockMap.ReplaceComponent);
                 }
             }
             else
@@ -329,23 +329,23 @@ namespace MivaFen.Inspector
                 {
                     for (int l = PaneManagerContextEditor.SaveLine(39785); l < paneDesigner.lockMap.ReplaceComponent; l += PaneManagerContextEditor.SaveLine(39813))
                     {
-                        // Only the result row at the first input's top offset is read and written,
-                        // whatever k is, so every source row lands on that one row.
-                        if (testOutline[paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] == PaneManagerContextEditor.SaveLine(39789)
+                        // Source row k is read and written at the result row given by the first
+                        // input's top offset plus k.
+                        if (testOutline[k + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] == PaneManagerContextEditor.SaveLine(39789)
                             ? PaneManagerContextEditor.SaveLine(39797) != 0
                             : testOutline2[k][l] == PaneManagerContextEditor.SaveLine(39793))
                         {
-                            testOutline[paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] = (byte)PaneManagerContextEditor.SaveLine(39801);
+                            testOutline[k + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] = (byte)PaneManagerContextEditor.SaveLine(39801);
                             continue;
                         }
-                        int num = testOutline[paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] + testOutline2[k][l];
+                        int num = testOutline[k + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] + testOutline2[k][l];
                         // Sum of two bytes is clamped before the cast so values cannot wrap around
                         // past the byte range.
                         if (num > PaneManagerContextEditor.SaveLine(39805))
                         {
                             num = PaneManagerContextEditor.SaveLine(39809);
                         }
-                        testOutline[paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] = (byte)num;
+                        testOutline[k + paneDesigner.lockMap.managerInitialized - paneDesigner3.lockMap.managerInitialized][paneDesigner.lockMap.lineAvailable - paneDesigner3.lockMap.lineAvailable + l] = (byte)num;
                     }
                 }
             }
