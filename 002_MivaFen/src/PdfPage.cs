@@ -1415,6 +1415,17 @@ namespace MivaFen
 			var objectNumber  = document.IncrementalUpdater.ConnectTemplate;
 			var contentsArray = contentStreamContainer[PdfNames.Contents] as PdfCosArray;
 
+			// A single content stream is saved like a one-element array; a missing entry saves nothing.
+			if (contentsArray == null)
+			{
+				contentsArray = new PdfCosArray();
+
+				if (contentStreamContainer[PdfNames.Contents] is PdfCosStream)
+				{
+					contentsArray.Add(contentStreamContainer[PdfNames.Contents]);
+				}
+			}
+
 			for (int i = 0; i < contentsArray.Length; i++)
 			{
 				var graphicsContainer = contentsArray[i] as PdfCosStream;

@@ -1445,6 +1445,15 @@ namespace MivaFen.Inspector
 			}
 			long position = messageCollection.ExtractStub.AttachNetwork;
 			SolutionList pathList = activeMessage[SelectionLoader.pathPosition] as SolutionList;
+			if (pathList == null)
+			{
+				pathList = new SolutionList();
+				WindowType single = activeMessage[SelectionLoader.pathPosition] as WindowType;
+				if (single != null)
+				{
+					pathList.ExtractOutline(single);
+				}
+			}
 			for (int index = PaneManagerContextEditor.SaveLine(5696); index < pathList.OpenQueue; index += PaneManagerContextEditor.SaveLine(5704))
 			{
 				WindowType window = pathList[index] as WindowType;
