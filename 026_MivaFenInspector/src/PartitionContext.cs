@@ -92,9 +92,13 @@ namespace MivaFen.Inspector
             // no-op, including resetting the same item.
             if (generatorEnabled.SortConfig(newItem.BuildDomain.HideSolution) == -1)
             {
-                generatorEnabled[2 * index] = new ControlConverter(newItem.HideSolution);
+                // The pair is found by the replaced item's dictionary, since array slots can
+                // differ from list positions after a skipped pair.
+                int valueIndex = generatorEnabled.SortConfig(this[index].BuildDomain.HideSolution);
 
-                generatorEnabled[2 * index + 1] = newItem.BuildDomain.HideSolution;
+                generatorEnabled[valueIndex - 1] = new ControlConverter(newItem.HideSolution);
+
+                generatorEnabled[valueIndex] = newItem.BuildDomain.HideSolution;
 
                 base.SetItem(index, newItem);
             }
@@ -102,15 +106,19 @@ namespace MivaFen.Inspector
 
         protected override void RemoveItem(int index)
         {
-            base.RemoveItem(index);
-
             QueueOptions generatorEnabled = firstContainer[SolutionEventArgs.previousFilter] as QueueOptions;
 
-            // The value slot is removed before the key slot so removing 2*index+1 first leaves
-            // 2*index pointing at the key.
-            generatorEnabled.ReplaceTemplate(2 * index + 1);
+            // The pair is found by the item's dictionary, since array slots can differ from list
+            // positions after a skipped pair.
+            int valueIndex = generatorEnabled.SortConfig(this[index].BuildDomain.HideSolution);
 
-            generatorEnabled.ReplaceTemplate(2 * index);
+            base.RemoveItem(index);
+
+            // The value slot is removed before the key slot so removing valueIndex first leaves
+            // valueIndex - 1 pointing at the key.
+            generatorEnabled.ReplaceTemplate(valueIndex);
+
+            generatorEnabled.ReplaceTemplate(valueIndex - 1);
         }
 
         protected override void ClearItems()
