@@ -65,7 +65,7 @@ namespace MivaFen.Inspector
         this.activeAddress[PaneScopeAspectDesigner.HideSolution(46156) * _loc_] = (byte)((green + blue + alpha) / PaneScopeAspectDesigner.HideSolution(46160));
         this.activeAddress[PaneScopeAspectDesigner.HideSolution(46164) * _loc_ + PaneScopeAspectDesigner.HideSolution(46168)] = red;
       }
-      GroupInformation.BuildDomain(this.firstContainer.RemoveToolbar, (activeAddress - this.firstContainer.generatorCache.activeAddress) * this.firstContainer.timer + (firstContainer - this.firstContainer.generatorCache.firstContainer), userDataDisposed, this.activeAddress, addressSet * PaneScopeAspectDesigner.HideSolution(46176), queryHeader, addressMap);
+      GroupInformation.BuildDomain(this.firstContainer.RemoveToolbar, (activeAddress - this.firstContainer.generatorCache.activeAddress) * this.firstContainer.timer + (firstContainer - this.firstContainer.generatorCache.firstContainer), userDataDisposed, this.activeAddress, 0, queryHeader, addressMap);
     }
     
     /// <summary>
