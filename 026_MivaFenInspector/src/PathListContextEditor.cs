@@ -88,7 +88,7 @@ namespace MivaFen.Inspector
         public virtual string DisposeMethod()
         {
             string text = EditSymbol(managerInitialized);
-            if (text == null)
+            if (text == null || text == IconConverterContextEditor.NavigateXmlFile(776923))
             {
                 activeMessage = new object[PaneManagerContextEditor.SaveLine(2930088)];
                 activeMessage[PaneManagerContextEditor.SaveLine(2930092)] = managerInitialized;
@@ -112,7 +112,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Maps each message code to its text. Codes not listed fall through to the default text
-        /// after the switch, which DisposeMethod treats as a known string, not as null.
+        /// after the switch, which DisposeMethod recognises as an unknown code.
         /// </summary>
         protected virtual string EditSymbol(int messageCode)
         {
