@@ -34,6 +34,28 @@ namespace MivaFen.Inspector
                 this.syncObject = LineLayout.AttachNetwork(actionDictionary);
             }
 
+            this.WrapDestination();
+
+            // The border dictionary is wrapped, and the wrapper gets a back reference to this
+            // element so it can reach its owner.
+            AddinHelper borderDictionary = BatchBuildQueue[SelectionLoader.timerHandle] as AddinHelper;
+            if (borderDictionary != null)
+            {
+                this.lastSyncObject = new ResourceDictionary(borderDictionary);
+                this.lastSyncObject.ReplaceComponent = this;
+            }
+
+            this.sessionDisposed = (StoreContext)PaneManagerContextEditor.SaveLine(2649043);
+        }
+
+        /// <summary>
+        /// Wraps the stored destination entry in the destination field, or clears the field when
+        /// no destination of a known kind is stored.
+        /// </summary>
+        private void WrapDestination()
+        {
+            this.managerSet = null;
+
             // A destination stored as an array becomes an explicit positioned target. Otherwise it
             // may be a named target, which can be stored as either of two types.
             SolutionList targetArray = BatchBuildQueue[SelectionLoader.rootWrapper] as SolutionList;
@@ -71,17 +93,6 @@ namespace MivaFen.Inspector
                     }
                 }
             }
-
-            // The border dictionary is wrapped, and the wrapper gets a back reference to this
-            // element so it can reach its owner.
-            AddinHelper borderDictionary = BatchBuildQueue[SelectionLoader.timerHandle] as AddinHelper;
-            if (borderDictionary != null)
-            {
-                this.lastSyncObject = new ResourceDictionary(borderDictionary);
-                this.lastSyncObject.ReplaceComponent = this;
-            }
-
-            this.sessionDisposed = (StoreContext)PaneManagerContextEditor.SaveLine(2649043);
         }
 
         public LineLayout RegisterToolbar
@@ -668,6 +679,7 @@ namespace MivaFen.Inspector
                     // are ignored.
                     OptionsConverter target = this.BuildAssembly(lineAvailable.ChildNodes[i].ChildNodes[PaneManagerContextEditor.SaveLine(2648847)], managerInitialized);
                     BatchBuildQueue[SelectionLoader.rootWrapper] = target;
+                    this.WrapDestination();
                 }
 
                 if ((lineAvailable.ChildNodes[i].Name.Value == IconConverterContextEditor.NavigateXmlFile(663705)
