@@ -58,6 +58,10 @@ internal class PathSite
                 {
                     resultStream.WriteByte(pixel);
                 }
+                else
+                {
+                    resultStream.ReadByte();
+                }
             }
 
             // The length entry is refreshed after the rewrite, in the same order as the
