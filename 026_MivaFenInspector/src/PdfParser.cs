@@ -497,16 +497,15 @@ namespace MivaFen.Inspector
             // the constructor and the range switch keep inside the current range.
             long end = ranges[PaneScopeAspectDesigner.HideSolution(1641247) * rangeIndex] + ranges[PaneScopeAspectDesigner.HideSolution(1641251) * rangeIndex + PaneScopeAspectDesigner.HideSolution(1641255)];
             int length = (int)System.Math.Min(end - baseStream.Position, count);
-            // The count returned by the underlying Read is ignored, so the total assumes every
-            // requested byte arrived.
-            baseStream.Read(buffer, offset, length);
-            offset += length;
-            int total = length;
-            // A short first read means the current range is used up, so the rest of the request is
-            // served from the next range. Only one range switch happens per call, so a request
+            // The total counts only the bytes the underlying Read actually returned.
+            int read = baseStream.Read(buffer, offset, length);
+            offset += read;
+            int total = read;
+            // When the current range is used up before the request is filled, the rest of the
+            // request is served from the next range. Only one range switch happens per call, so a request
             // longer than the remainder plus a whole next range returns fewer bytes than asked
             // for.
-            if (length < count)
+            if (read == length && length < count)
             {
                 rangeIndex += PaneScopeAspectDesigner.HideSolution(1641259);
                 if (rangeIndex < ranges.Length / PaneScopeAspectDesigner.HideSolution(1641263))
@@ -514,7 +513,7 @@ namespace MivaFen.Inspector
                     baseStream.Position = ranges[PaneScopeAspectDesigner.HideSolution(1641267) * rangeIndex];
                     end = ranges[PaneScopeAspectDesigner.HideSolution(1641271) * rangeIndex] + ranges[PaneScopeAspectDesigner.HideSolution(1641275) * rangeIndex + PaneScopeAspectDesigner.HideSolution(1641279)];
                     length = (int)System.Math.Min(end - baseStream.Position, count - length);
-                    baseStream.Read(buffer, offset, length);
+                    length = baseStream.Read(buffer, offset, length);
                     total += length;
                 }
             }

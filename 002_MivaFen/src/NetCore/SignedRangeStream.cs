@@ -79,15 +79,14 @@ namespace MivaFen.NetCore
 
             int available = stream.Read(buffer, offset, readBytes);
 
-            // This advances by the requested count, not by the bytes the underlying Read returned.
-            // A short read from the underlying stream is therefore not detected.
-            offset += readBytes;
+            // This advances by the bytes the underlying Read returned.
+            offset += available;
 
-            int total = readBytes;
+            int total = available;
 
             // If the current range cannot fill the request, the rest is read from the start of the
             // next range.
-            if (readBytes < count)
+            if (available == readBytes && readBytes < count)
             {
                 ++rangeIndex;
 
@@ -99,7 +98,7 @@ namespace MivaFen.NetCore
 
                     available = stream.Read(buffer, offset, readBytes);
 
-                    total += readBytes;
+                    total += available;
                 }
             }
 
