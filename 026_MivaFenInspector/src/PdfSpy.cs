@@ -880,8 +880,11 @@ namespace MivaFen.Inspector
                         syncContext = null;
                         // EnablePage reads false only while the worker is idle. PrintNetwork sets
                         // it back to true when it queues a job.
-                        this.managerLength = false;
-                        System.Threading.Monitor.Wait(this.firstContainer);
+                        if (this.currentNode.IsEmpty && this.queryHeader == false)
+                        {
+                            this.managerLength = false;
+                            System.Threading.Monitor.Wait(this.firstContainer);
+                        }
                     }
                 }
             }
