@@ -36,9 +36,8 @@ namespace MivaFen.Inspector
 			set
 			{
 				ControlAttribute transformer = EditBuilder as ControlAttribute;
-				// The check reads the current value, not the incoming one, so value itself is not
-				// range-tested here.
-				if (locationEnabled < 0 || locationEnabled >= transformer.CheckAddin)
+				// The check reads the incoming value before it is stored.
+				if (value < 0 || value >= transformer.CheckAddin)
 				{
 					throw new ArgumentOutOfRangeException(nameof(value), @"Value should be in range [0, Count).");
 				}
