@@ -321,9 +321,9 @@ namespace MivaFen.Inspector
       // The last token is attached to the starting dictionary. The loop then builds dictionaries
       // walking backwards, and each new one becomes the urlSet of the previous root.
       lineAvailable[SelectionLoader.previousTimer] = new BuilderResolver(prevxrefs[prevxrefs.Length - 1]);
-      // Index 0 never gets a dictionary of its own, so "a b c" creates two dictionaries, for "c"
-      // and "b", above the original. The returned value is the topmost one, not the input.
-      for (int i = prevxrefs.Length - 1; i >= 1; --i)
+      // Every earlier token gets a dictionary of its own, so "a b c" creates two dictionaries, for "b"
+      // and "a", above the original. The returned value is the topmost one, not the input.
+      for (int i = prevxrefs.Length - 2; i >= 0; --i)
       {
         var dict = new AspectStack();
         dict[SelectionLoader.previousTimer] = new BuilderResolver(prevxrefs[i]);
@@ -458,7 +458,7 @@ namespace MivaFen.Inspector
       // This is a generic pdf object as the xref's Root object.
       WindowType root = null;
       var xrefInfo = managerInitialized[SelectionLoader.lastWindow] as AddinHelper;
-      if (xrefInfo != null || lineAvailable != null)
+      if (lineAvailable != null)
       {
         // The registry is sorted before the last-window lookup is read again, because sorting can
         // create or replace that entry.
