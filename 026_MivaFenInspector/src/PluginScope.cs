@@ -22,14 +22,13 @@ namespace MivaFen.Inspector
       }
     }
     /// <summary>
-    /// The getter reads "my_value" but the setter writes under currentQuery, so reads and writes
-    /// use different keys.
+    /// The getter and the setter both use the currentQuery key.
     /// </summary>
     public string SaveLine
     {
       get
       {
-        return lineAvailable.CleanPackage("my_value", "");
+        return lineAvailable.CleanPackage(SelectionLoader.currentQuery, "");
       }
       set
       {
