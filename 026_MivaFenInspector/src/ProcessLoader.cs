@@ -47,8 +47,10 @@ namespace MivaFen.Inspector
                 }
                 else
                 {
-                    // The array is rebuilt from the cached list, not from the assigned value; with
+                    // The cached list takes the assigned value and the array is rebuilt from it; with
                     // no existing array nothing is written.
+                    managerInstance = value;
+
                     QueueOptions resourceStructs = this.DetachControl[SolutionEventArgs.firstReason] as QueueOptions;
 
                     if (resourceStructs != null)
