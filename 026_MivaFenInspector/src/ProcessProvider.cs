@@ -30,9 +30,8 @@ namespace MivaFen.Inspector
             // the last one set decides the default resources.
             ExitAssistant = new PackageSerializer(0, 0, 0);
             EditSymbol = new PackageSerializer(0x80, 0x80, 0x80);
-            // Five zeros are stored here, yet the getters below read indexes 4, 6, 7 and 10, so
-            // index 4 is the only one of those this array supplies.
-            PublishReference[SelectionLoader.versionCount] = new SolutionList(new double[5]);
+            // Six zeros are stored here, so the getters below can read indexes 0 to 5.
+            PublishReference[SelectionLoader.versionCount] = new SolutionList(new double[6]);
         }
 
         internal ProcessProvider(AddinHelper lineAvailable)
@@ -149,7 +148,7 @@ namespace MivaFen.Inspector
                 {
                     var data = container.SavePage();
 
-                    value = data[4];
+                    value = data[2];
                 }
 
                 return value;
@@ -165,7 +164,7 @@ namespace MivaFen.Inspector
 
                 var container = PublishReference[SelectionLoader.versionCount] as SolutionList;
 
-                container[4] = new Component(value);
+                container[2] = new Component(value);
             }
         }
 
@@ -184,7 +183,7 @@ namespace MivaFen.Inspector
                 {
                     var data = lib.SavePage();
 
-                    value = new ActionList(data[6], data[7]);
+                    value = new ActionList(data[3], data[4]);
                 }
 
                 return value;
@@ -199,10 +198,8 @@ namespace MivaFen.Inspector
 
                 var container = PublishReference[SelectionLoader.versionCount] as SolutionList;
 
-                // Indexes 6 and 7 are written here, so the array must hold more than the five
-                // elements the constructor gives it.
-                container[6] = new Component(value.SaveLine);
-                container[7] = new Component(value.RebuildAddin);
+                container[3] = new Component(value.SaveLine);
+                container[4] = new Component(value.RebuildAddin);
             }
         }
 
@@ -221,7 +218,7 @@ namespace MivaFen.Inspector
                 {
                     var data = lib.SavePage();
 
-                    value = data[10];
+                    value = data[5];
                 }
 
                 return value;
@@ -237,8 +234,7 @@ namespace MivaFen.Inspector
 
                 var container = PublishReference[SelectionLoader.versionCount] as SolutionList;
 
-                // Index 10 needs an array of at least eleven elements.
-                container[10] = new Component(value);
+                container[5] = new Component(value);
             }
         }
 
@@ -390,13 +386,11 @@ namespace MivaFen.Inspector
 
                 var info = PublishReference[SelectionLoader.containerCollection] as SolutionList;
 
-                // Fewer than two elements counts as false, although the value is then read from
-                // index 4.
+                // Fewer than two elements counts as false.
                 if (info != null && info.OpenQueue >= 2)
                 {
-                    // AttachNetwork and ReduceDialog read and write the same slot, index 4, so
-                    // setting one changes the other.
-                    if (info[4] is StubResolver container)
+                    // AttachNetwork reads and writes index 0 and ReduceDialog index 1.
+                    if (info[0] is StubResolver container)
                     {
                         value = container.AddMethod;
                     }
@@ -423,7 +417,7 @@ namespace MivaFen.Inspector
 
                 if (info != null)
                 {
-                    info[4] = new StubResolver(value);
+                    info[0] = new StubResolver(value);
                 }
             }
         }
@@ -441,7 +435,7 @@ namespace MivaFen.Inspector
 
                 if (info != null && info.OpenQueue >= 2)
                 {
-                    if (info[4] is StubResolver container)
+                    if (info[1] is StubResolver container)
                     {
                         value = container.AddMethod;
                     }
@@ -467,7 +461,7 @@ namespace MivaFen.Inspector
 
                 if (info != null)
                 {
-                    info[4] = new StubResolver(value);
+                    info[1] = new StubResolver(value);
                 }
             }
         }
