@@ -119,6 +119,10 @@ namespace MivaFen.Inspector
                     lastPropStore = Rectangle.Union(lastPropStore, rectangle);
                 }
             }
+            else
+            {
+                lastPropStore = lastPropStore == Rectangle.Empty ? rectangle : Rectangle.Union(lastPropStore, rectangle);
+            }
             // The margin keeps pen strokes that extend past the box edge inside the repainted
             // bitmap.
             int num = PaneManagerContextEditor.SaveLine(10600);

@@ -244,6 +244,10 @@ namespace MivaFen.Inspector
                     lastPropStore = RectangleF.Union(lastPropStore, rectangleF);
                 }
             }
+            else
+            {
+                lastPropStore = lastPropStore == RectangleF.Empty ? rectangleF : RectangleF.Union(lastPropStore, rectangleF);
+            }
             // Margin around the box: at least the pen width plus a constant, so thick strokes and
             // end handles are not clipped.
             int num6 = PaneManagerContextEditor.SaveLine(10400);
