@@ -961,6 +961,8 @@ namespace MivaFen.Inspector
 						StringBuilder ark = lineAvailable.Append(IconConverterContextEditor.NavigateXmlFile(1317));
 					}
 				}
+
+				StringBuilder runText = lineAvailable.Append(this.managerInitialized[managerInitialized].HidePartition);
 			}
 
 			this.lineAvailable = lineAvailable.ToString();
