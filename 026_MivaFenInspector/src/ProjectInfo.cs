@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
         /// </summary>
         internal bool ReplaceConnection
         {
-            // The flag is only stored here; Allocate notifies whether or not it is set.
+            // The flag is stored here; Allocate skips notifying listeners while it is set.
             get
             {
                 return eventsBlocked;
@@ -288,6 +288,11 @@ namespace MivaFen.Inspector
         /// <param name="options">Options.</param>
         internal void Allocate(DomainManager context, object options)
         {
+            if (eventsBlocked)
+            {
+                return;
+            }
+
             // Walks the listeners by index, calling each once in order.
             for (int i = 0; i < events.Count; i += 1)
             {
