@@ -24,7 +24,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Skips the given number of bytes, refilling through UncheckEmulator whenever the skip is
-        /// longer than what is buffered; the refill result is ignored.
+        /// longer than what is buffered; a failed refill ends the skip.
         /// </summary>
         public virtual void IncreaseDatabase(int firstContainer)
         {
@@ -35,7 +35,7 @@ namespace MivaFen.Inspector
                     // For a skip of 10 with 4 buffered, 4 are consumed and a refill follows; the
                     // loop repeats until the rest fits.
                     firstContainer -= currentNode;
-                    bool _ = UncheckEmulator();
+                    if (!UncheckEmulator()) return;
                 }
 
                 addressSet += firstContainer;
