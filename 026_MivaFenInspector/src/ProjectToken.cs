@@ -55,7 +55,7 @@ namespace MivaFen.Inspector
 				{
 					// Runs only when a selection exists now or existed before, and firstContainer
 					// is reset to the caret.
-					this.activeAddress = this.activeAddress.ClearDomain(this.currentNode);
+					this.activeAddress = this.activeAddress != null ? this.activeAddress.ClearDomain(this.currentNode) : null;
 					this.firstContainer = this.currentNode;
 					flag = true;
 				}
