@@ -426,9 +426,8 @@ namespace MivaFen.Inspector
 
                                 i9[j2] = i7[(j * i8) + j2] / PaneScopeAspectDesigner.ReduceAspect(1301067);
                             }
-                            // The offset steps by the input component count, not by the output
-                            // count computed above.
-                            this.managerLength.NavigateDevice(i9, PaneScopeAspectDesigner.HideSolution(1301079), this.nameSet, j * i8);
+                            // The offset steps by the output component count computed above.
+                            this.managerLength.NavigateDevice(i9, PaneScopeAspectDesigner.HideSolution(1301079), this.nameSet, j * i10);
                         }
                         break;
                 }
