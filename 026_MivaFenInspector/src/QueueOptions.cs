@@ -204,8 +204,8 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Items go through the same self-check as single adds, so an array appended to itself
-        /// gains nothing.
+        /// Items go through the same self-check as single adds; the count is read once, so an
+        /// array appended to itself gains a copy of its items.
         /// </summary>
         public void BatchBuildDeployment(QueueOptions array)
         {
@@ -214,7 +214,8 @@ namespace MivaFen.Inspector
                 throw new ArgumentNullException(ImageOptionsAspectDesigner.BuildDomain(649808), ImageOptionsAspectDesigner.BuildDomain(649819));
             }
 
-            for (int index = 0; index < array.AttachAspect; index++)
+            int count = array.AttachAspect;
+            for (int index = 0; index < count; index++)
             {
                 this.DisposeOutline(array[index]);
             }

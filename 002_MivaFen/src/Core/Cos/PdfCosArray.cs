@@ -204,7 +204,8 @@ namespace MivaFen.Core.Cos
 			}
 
 			// Add is used per element, so a null element throws as it would on a single add.
-			for (int index = 0; index < array.Length; index++)
+			int count = array.Length;
+			for (int index = 0; index < count; index++)
 			{
 				this.Add(array[index]);
 			}
