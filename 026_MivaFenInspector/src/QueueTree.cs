@@ -103,9 +103,9 @@ namespace MivaFen.Inspector
             rootRectSource[3] = bottom;
 
             // The rotation is reduced modulo 360, so 450 acts as 90. C# keeps the sign of the
-            // remainder, so -90 stays -90 and needs its own case.
+            // remainder, so a negative result is shifted into the range 0 to 359.
             int windowList = logID.ViewProcess(Strings.LoadImg, 0);
-            windowList %= 360;
+            windowList = ((windowList % 360) + 360) % 360;
 
             switch (windowList)
             {
