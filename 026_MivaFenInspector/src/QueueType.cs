@@ -570,7 +570,8 @@ namespace MivaFen.Inspector
             new DevExpress.XtraEditors.Controls.EditorButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Combo)});
 			this.repositoryItemComboBoxViewer.Items.AddRange(new object[] {
 			                                                              "Source",
-			                                                              "Tree"});
+			                                                              "Tree",
+			                                                              "Render"});
 			this.repositoryItemComboBoxViewer.Name = "repositoryItemComboBoxViewer";
 			this.repositoryItemComboBoxViewer.TextEditStyle = DevExpress.XtraEditors.Controls.TextEditStyles.DisableTextEditor;
 			this.repositoryItemComboBoxViewer.SelectedIndexChanged += new System.EventHandler(this.barMain_Click);
@@ -592,7 +593,7 @@ namespace MivaFen.Inspector
 			this.barButtonItemObject.ImageOptions.ImageIndex = 0;
 			this.barButtonItemObject.ImageOptions.SvgImage = ((DevExpress.Utils.Svg.SvgImage)(resources.GetObject("barButtonItemCopyPageText.ImageOptions.SvgImage")));
 			this.barButtonItemObject.Name = "barButtonItemObject";
-			this.barButtonItemObject.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItemViewer_ItemClick);
+			this.barButtonItemObject.ItemClick += new DevExpress.XtraBars.ItemClickEventHandler(this.barButtonItemPictureSave_ItemClick);
 			// 
 			// barButtonItemCopyImage
 			// 
