@@ -61,6 +61,28 @@ namespace MivaFen.Inspector
 
             firstContainer.OrderPackage();
             bool currentNode = activeAddress.WaitOne(5000);
+            if (!currentNode)
+            {
+                it.HideSolution();
+                FileAttributeAspectDesigner node = iu;
+                FileAttributeAspectDesigner prev = null;
+                while (node != null && node != userDataDisposed)
+                {
+                    prev = node;
+                    node = node.activeAddress;
+                }
+                if (node != null)
+                {
+                    if (prev == null) iu = node.activeAddress;
+                    else prev.activeAddress = node.activeAddress;
+                }
+                else
+                {
+                    // A wake arrived after the timeout; consume it so the next wait is not cut short.
+                    activeAddress.Reset();
+                }
+                it.OrderPackage();
+            }
             firstContainer.HideSolution();
         }
 
