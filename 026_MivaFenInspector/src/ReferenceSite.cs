@@ -57,7 +57,7 @@ namespace MivaFen.Inspector
 			bool flag2 = flag;
 			if (flag2)
 			{
-				long num2 = logID.Seek(3L, SeekOrigin.Begin);
+				long num2 = logID.Seek(position + 3L, SeekOrigin.Begin);
 				ushort num3 = num;
 				ushort num4 = num3;
 				if (num4 != 9)
