@@ -99,7 +99,7 @@ namespace MivaFen.Inspector
 		/// </summary>
 		protected override double GenerateBuilder()
 		{
-			return (100 * this.currentSyncObject + 2 * 4 + 2 * 2 + this.CopyRegistry + this.AttachReference) * this.reasonToken;
+			return (4 * this.currentSyncObject + 2 * 4 + 2 * 2 + this.CopyRegistry + this.AttachReference) * this.reasonToken;
 		}
 
 		/// <summary>
