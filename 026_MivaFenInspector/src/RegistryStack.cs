@@ -23,9 +23,9 @@ namespace MivaFen.Inspector
 
         internal RegistryStack(AddinHelper dictionary)
         {
-            // The map is not created on this path, so the indexer would fail on an instance built
-            // here until the map is set up.
+            // The layout wraps the given helper; the map starts empty.
             this.layout = new DatabaseLayout(dictionary);
+            this.dictionary = new Dictionary<string, StreamService>();
         }
 
         internal OptionsConverter SaveLine
