@@ -111,7 +111,7 @@ namespace MivaFen.Inspector
                 }
                 else
                 {
-                    dictionary.QuoteWindow("DE");
+                    dictionary.QuoteWindow(SelectionLoader.outputLength);
                 }
             }
         }
@@ -129,9 +129,8 @@ namespace MivaFen.Inspector
                     throw new ArgumentOutOfRangeException("sizeInPoints", value, "");
                 }
 
-                // The getter reads builderIndex but this writes lastVariable, so a stored value is
-                // not guaranteed to read back.
-                dictionary[SelectionLoader.lastVariable] = new Component(value);
+                // Writes builderIndex, the same entry the getter reads.
+                dictionary[SelectionLoader.builderIndex] = new Component(value);
             }
         }
 
