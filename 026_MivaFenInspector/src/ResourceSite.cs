@@ -212,9 +212,9 @@ namespace MivaFen.Inspector
                             // example, with previous 0, advance 30, position 40 and SaveEmulator
                             // 10, the result is -(40-0-30)*144 = -1440.
                             double adjustment = -(position - previous - advance) * 1440.0 / this.SaveEmulator;
-                            // The AppendFormat call formats the number with the current culture,
-                            // so the decimal separator depends on the user's locale.
-                            builder.AppendFormat("{{\\rt{0}", adjustment);
+                            // The AppendFormat call formats the number with the invariant culture,
+                            // so the decimal separator does not depend on the user's locale.
+                            builder.AppendFormat(CultureInfo.InvariantCulture, "{{\\rt{0}", adjustment);
                             builder.Append("{");
                         }
 
@@ -442,9 +442,9 @@ namespace MivaFen.Inspector
                     }
                 }
 
-                // The loop stops right after a piece that starts with '\n' or '\t'. A lone '\r'
-                // break does not end the line here.
-                if (piece != "" && (piece[0] == '\n' || piece[0] == '\t'))
+                // The loop stops right after a piece that starts with '\n' or '\t', or a CR-LF
+                // piece. A lone '\r' break does not end the line here.
+                if (piece != "" && (piece[0] == '\n' || piece[0] == '\t' || piece == "\r\n"))
                 {
                     break;
                 }
