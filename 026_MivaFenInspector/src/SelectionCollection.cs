@@ -605,7 +605,7 @@ namespace MivaFen.Inspector {
                 }
                 else {
                     BitmapStream proxy = managerInitialized.DetachVector as BitmapStream;
-                    if (!proxy.ViewVector(lineAvailable.SelectIcon, lineAvailable.SaveDevice)) {
+                    if (proxy == null || !proxy.ViewVector(lineAvailable.SelectIcon, lineAvailable.SaveDevice)) {
                         proxy = new BitmapStream(lineAvailable.SelectIcon, lineAvailable.SaveDevice);
                         managerInitialized.DetachVector = proxy;
                     }
