@@ -491,8 +491,8 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// The two corners are sorted per axis before mapping to the screen, so the rectangle has a
-        /// positive width and height whichever corners the page reports. For example, points (50,
+        /// The two corners are sorted per axis before and after mapping to the screen, so the rectangle
+        /// has a positive width and height whichever corners the page reports. For example, points (50,
         /// 10) and (20, 40) give min (20, 10) and max (50, 40).
         /// </summary>
         private Rectangle GetControlBounds(PaneInvoker pl, ResourceTree rl)
@@ -506,7 +506,7 @@ namespace MivaFen.Inspector
             Point tl = imagePreview.LoadMenuItem(imagePreview.CopyMenu, pMin);
             Point br = imagePreview.LoadMenuItem(imagePreview.CopyMenu, pMax);
 
-            Rectangle rect = new Rectangle(tl.X, tl.Y, br.X - tl.X, br.Y - tl.Y);
+            Rectangle rect = new Rectangle(Math.Min(tl.X, br.X), Math.Min(tl.Y, br.Y), Math.Abs(br.X - tl.X), Math.Abs(br.Y - tl.Y));
 
             return rect;
         }
@@ -1123,10 +1123,16 @@ namespace MivaFen.Inspector
         /// </summary>
         private void OnBuildPanelCompleted(Task task)
         {
-            propertyTree.SelectMenuItem = document.JoinEmulator[imagePreview.CopyMenu].RemoveProcess;
-            propertyTree.DisableAssistant = panel;
-            dockPanelProps.Show();
-            ConfigOptions.NavigateXmlFile.generatorInitialized.CloseWaitForm();
+            try
+            {
+                propertyTree.SelectMenuItem = document.JoinEmulator[imagePreview.CopyMenu].RemoveProcess;
+                propertyTree.DisableAssistant = panel;
+                dockPanelProps.Show();
+            }
+            finally
+            {
+                ConfigOptions.NavigateXmlFile.generatorInitialized.CloseWaitForm();
+            }
         }
         #endregion
 
