@@ -60,10 +60,8 @@ namespace MivaFen.Inspector
 				// the result is null.
 				if (memstoreField != null && memstoreField.FormatEditor == ConfigSetDomainLoader.ReplaceFile(1059510))
 				{
-					// This array is never used. The stream below is built from a second
-					// ExtractImage call.
 					double[] originalImageBytes = memstoreField.ExtractImage();
-					outStreamSrc = new MemoryStream(memstoreField.ExtractImage());
+					outStreamSrc = new MemoryStream(System.Array.ConvertAll(originalImageBytes, item => (byte)item));
 				}
 
 				return outStreamSrc;
@@ -72,7 +70,7 @@ namespace MivaFen.Inspector
 			set
 			{
 				// Assigning null clears the stored entry instead of storing an empty stream.
-				FreeSolution[TextFileConverter.rootName] = value == null ? null : value.CloneDialog;
+				FreeSolution[TextFileConverter.rootName] = value == null ? null : new WindowInfo(System.Array.ConvertAll(value.ToArray(), item => (double)item));
 			}
 		}
 	}
