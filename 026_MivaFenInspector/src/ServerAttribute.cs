@@ -149,9 +149,9 @@ namespace MivaFen.Inspector
                 // Expects three entries. Any other count yields null.
                 if ((list != null) && (list.OpenQueue == 3))
                 {
-                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
+                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(0)) * 255.0));
+                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(1)) * 255.0));
+                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(2)) * 255.0));
                     frame = new PackageSerializer(paddingPosition, paddingClient, paddingRegion);
                 }
                 return frame;
@@ -197,9 +197,9 @@ namespace MivaFen.Inspector
                 SolutionList list = lineAvailable[MivaFen.Inspector.SelectionLoader.wrapperMap] as SolutionList;
                 if ((list != null) && (list.OpenQueue == 3))
                 {
-                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
+                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(0)) * 255.0));
+                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(1)) * 255.0));
+                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(2)) * 255.0));
                     frame = new PackageSerializer(paddingPosition, paddingClient, paddingRegion);
                 }
                 return frame;
