@@ -80,13 +80,12 @@ namespace MivaFen.Inspector
             }
             else
             {
-              // The item length is read at requestQueue. The 3 added here and the 4 subtracted
-              // below mean the header is 4 bytes wide and requestQueue lands one byte short of the
-              // payload.
+              // The item length is read at requestQueue. The 4 added here and the 4 subtracted
+              // below mean the header is 4 bytes wide and requestQueue lands on the payload.
               uint messageValue = AddinTreeContextEditor.lastPropStore(this.rootUri[currentVariable].lineAvailable, (int)requestQueue);
 
               // move to next item
-              requestQueue += 3;
+              requestQueue += 4;
               popCategory -= (3 + 1);
               // Running total for the output size. For example, lengths of 10 and 20 give 30.
               lineHeader += messageValue;
@@ -162,7 +161,7 @@ namespace MivaFen.Inspector
             {
               uint messageValue = AddinTreeContextEditor.lastPropStore(currentCategory, (int)requestQueue);
               // move to next item
-              requestQueue += 3;
+              requestQueue += 4;
               // Must match the sizing pass exactly, or the copy offsets drift apart from the
               // computed total.
               popCategory -= (3 + 1);
