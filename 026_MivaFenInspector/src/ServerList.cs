@@ -210,9 +210,8 @@ namespace MivaFen.Inspector
                         }
                         break;
                     case ControlSet.messageCollection:
-                        // The final state returns only once every buffered byte has been consumed.
-                        if (node.childVariable == node.messageCollection) return PaneManagerContextEditor.SaveLine(1855829);
-                        break;
+                        // The final state returns at once; bytes after the last segment stay unread in the buffer.
+                        return PaneManagerContextEditor.SaveLine(1855829);
                 }
             }
         }
