@@ -58,6 +58,10 @@ namespace MivaFen.Inspector
             bool addShortcut = PaneManagerContextEditor.SaveLine(1498533) != 0;
             for (int listAll = PaneManagerContextEditor.SaveLine(1498537); listAll < helpProjects.Length; listAll += PaneManagerContextEditor.SaveLine(1498541))
             {
+                if (helpProjects[listAll] == null)
+                {
+                    continue;
+                }
                 addShortcut = helpProjects[listAll].ReplaceComponent(processState);
                 if (addShortcut)
                 {
