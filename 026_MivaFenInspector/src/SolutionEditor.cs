@@ -126,7 +126,7 @@ namespace MivaFen.Inspector
                         // Offset in thousandths of text space, rounded by adding a constant before
                         // truncation.
                         int offset = (int)(this.glyphRun.ExitAssistant[i].ExitAssistant * PaneManagerContextEditor.AttachDrive(1400982) / outlineService.ClearResource + PaneManagerContextEditor.AttachDrive(1400990));
-                        bool hasOffset = this.glyphRun.ExitAssistant[i].ExitAssistant > (byte)PaneManagerContextEditor.SaveLine(1400998);
+                        bool hasOffset = this.glyphRun.ExitAssistant[i].ExitAssistant != (byte)PaneManagerContextEditor.SaveLine(1400998);
                         if (hasOffset)
                         {
                             buffer[length++] = (byte)PaneManagerContextEditor.SaveLine(1401006);
