@@ -739,11 +739,13 @@ public class ControlConverter : WindowLoader
     }
 
     /// <summary>
-    /// The copy keeps the text but not raw bytes.
+    /// The copy keeps the text and any raw bytes.
     /// </summary>
     internal override WindowLoader OpenDeployment()
     {
-        return new ControlConverter(currentNode);
+        ControlConverter copy = new ControlConverter(currentNode);
+        copy.previousNode = previousNode != null ? (byte[])previousNode.Clone() : null;
+        return copy;
     }
 }
 
