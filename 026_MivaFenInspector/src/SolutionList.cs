@@ -217,7 +217,8 @@ namespace MivaFen.Inspector
 			{
 				throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(650115), IconConverterContextEditor.NavigateXmlFile(650126));
 			}
-			for (int index = 0; index < lineAvailable.OpenQueue; index += 1)
+			int count = lineAvailable.OpenQueue;
+			for (int index = 0; index < count; index += 1)
 			{
 				ExtractOutline(lineAvailable[index]);
 			}
