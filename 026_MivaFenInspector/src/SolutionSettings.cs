@@ -54,15 +54,10 @@ namespace MivaFen.Inspector {
                     double[] shapeDispose = range.SavePage();
                     int gitModule = shapeDispose.Length;
 
-                    // Only array lengths 0, 1 and 2 produce a value; any other length, or a
+                    // Only an array of length 3 produces a value; any other length, or a
                     // missing array, yields null.
                     switch (gitModule) {
-                        case 0:
-
-                            inlinedLayer = new PackageSerializer((byte)(200*shapeDispose[0] + 0.5), (byte)(200*shapeDispose[1] + 0.5), (byte)(200*shapeDispose[2] + 0.5));
-                            break;
-                        case 1:
-                        case 2:
+                        case 3:
 
                             inlinedLayer = new PackageSerializer((byte)(200*shapeDispose[0] + 0.5), (byte)(200*shapeDispose[1] + 0.5), (byte)(200*shapeDispose[2] + 0.5));
 
