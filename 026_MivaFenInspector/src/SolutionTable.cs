@@ -153,11 +153,16 @@ namespace MivaFen.Inspector
 		private void AddAssembly(uint[] offsets)
 		{
 			ToolboxSite glyphTable = this.lineAvailable.ClearResource(2) as ToolboxSite;
-			int[] glyphs = new int[this.lastPropStore.Count];
-			this.lastPropStore.Keys.CopyTo(glyphs, 0);
-			for (int i = 0; i < glyphs.Length; i += 1)
+			int previous = -1;
+			while (previous != this.lastPropStore.Count)
 			{
-				this.CopyMethod(glyphs[i], glyphTable.OpenOutline, offsets);
+				previous = this.lastPropStore.Count;
+				int[] glyphs = new int[this.lastPropStore.Count];
+				this.lastPropStore.Keys.CopyTo(glyphs, 0);
+				for (int i = 0; i < glyphs.Length; i += 1)
+				{
+					this.CopyMethod(glyphs[i], glyphTable.OpenOutline, offsets);
+				}
 			}
 		}
 
@@ -319,13 +324,13 @@ namespace MivaFen.Inspector
 			int remaining = this.categoryEnabled;
 			int count = 0;
 			int mask = 1;
-			for (int i = 0; i < bits.Length; i += 1)
+			for (int i = 0; i < glyphs.Length; i += 1)
 			{
-				count = Math.Min(8, remaining);
-				// Each byte gets a single bit placed by how many glyphs it covers; for a full byte
-				// that is 1, and for 2 leftover glyphs it is 1<<6.
-				bits[i] = (byte)(mask << (8 - count & 255));
-				remaining -= 8;
+				// Each used glyph sets its own bit, the first glyph of a byte in the high bit.
+				if (glyphs[i] >= 0 && glyphs[i] < this.categoryEnabled)
+				{
+					bits[glyphs[i] >> 3] |= (byte)((mask << 7) >> (glyphs[i] & 7));
+				}
 			}
 			this.dataHeader = new DirectoryContext();
 			this.dataHeader.Write(bits, 0, bits.Length);
@@ -345,8 +350,21 @@ namespace MivaFen.Inspector
 			// every table of the font.
 			int tableCount = this.sessionEnabled ? this.activeMessage.Length : this.managerInitialized.Length;
 			this.PublishReference(stream, tableCount);
-			// The selector array is indexed by table count, so counts past 5 run off its end.
-			int selector = this.childVariable[tableCount];
+			// The selector array is indexed by table count; larger counts use the largest power
+			// of two not above the count.
+			int selector;
+			if (tableCount < this.childVariable.Length)
+			{
+				selector = this.childVariable[tableCount];
+			}
+			else
+			{
+				selector = 0;
+				while ((2 << selector) <= tableCount)
+				{
+					selector += 1;
+				}
+			}
 			// The header fields are computed from 2 raised to the selector, times 6.
 			this.PublishReference(stream, (1 << (selector & 255)) * 6);
 			this.PublishReference(stream, selector);
