@@ -45,7 +45,7 @@ namespace MivaFen.Inspector
 
             // A partial last byte is kept; counter then holds how many low bits are unused. For
             // "101", counter ends at 5 and the byte is 0xA0.
-            if (counter > 0)
+            if (counter < 8)
             {
                 symbols.Add(currentSymbol);
             }
@@ -67,7 +67,7 @@ namespace MivaFen.Inspector
 
             /// Store the number of bits shifted that 
             /// the last byte was not fully used
-            windowList[1 + bytes.Length] = (byte)counter;
+            windowList[1 + bytes.Length] = (byte)(counter % 8);
 
             /// Copy our compressed binary
             Array.Copy(this.logID, 0, windowList, 1 + bytes.Length + 1, this.logID.Length);
