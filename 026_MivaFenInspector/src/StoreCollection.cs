@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
 		internal void AttachDrive(double item)
 		{
 			// Grows the array before tail advances, so the write below never lands past its end.
-			if ((tail < items.Length ? 1 : 0) == PaneManagerContextEditor.SaveLine(89862))
+			if ((tail + PaneManagerContextEditor.SaveLine(89878) < items.Length ? 1 : 0) == PaneManagerContextEditor.SaveLine(89862))
 			{
 				// Resize.
 				double[] newStore = new double[items.Length + PaneManagerContextEditor.SaveLine(89866)];
