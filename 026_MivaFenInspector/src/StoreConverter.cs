@@ -64,12 +64,13 @@ namespace MivaFen.Inspector {
 					result.Write(processed, PaneScopeAspectDesigner.HideSolution(1672605), processed.Length);
 				}
 
-				// Any exception from finishing is caught and ignored. The result then holds only
-				// the bytes produced before it.
+				// Any exception from finishing is passed on to the caller, so no partial result
+				// is returned.
 				try {
 					byte[] final = HideSolution();
 					result.Write(final, PaneScopeAspectDesigner.HideSolution(1672609), final.Length);
 				} catch {
+					throw;
 				}
 
 				return result.ToArray();
