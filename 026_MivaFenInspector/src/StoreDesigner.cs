@@ -234,6 +234,9 @@ namespace MivaFen.Inspector
 
                                 // The merged part takes the slot where the run began.
                                 page.AddAspect(firstContentPartIndex, contentPart);
+                                // Continue from the merged part so the part that ended the run is
+                                // processed next.
+                                currentPartIndex = firstContentPartIndex;
                                 // The run start and the collected bytes are cleared so the next
                                 // run begins fresh.
                                 firstContentPartIndex = PaneManagerContextEditor.SaveLine(2629153);
