@@ -1409,7 +1409,11 @@ namespace MivaFen.Inspector
                 // The multiply and divide are done in int before the result becomes float, so any
                 // remainder is dropped. For example, 5 * 96 / 100 gives 4, not 4.8.
                 float resolution = PaneManagerContextEditor.SaveLine(15204) * attachedSet / PaneManagerContextEditor.SaveLine(15208);
-                Bitmap bitmap = (Bitmap)Bitmap.FromStream(resource);
+                Bitmap bitmap;
+                using (Image source = Bitmap.FromStream(resource))
+                {
+                    bitmap = new Bitmap(source);
+                }
                 bitmap.SetResolution(resolution, resolution);
                 return bitmap;
             }
