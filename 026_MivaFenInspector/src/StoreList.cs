@@ -209,18 +209,18 @@ namespace MivaFen.Inspector {
             string ming = text.Replace("-", "");
             string hei = text.Replace(" ", "");
             reasonMap = reasonMap.Replace('_', ' ');
-            // The style test is case-sensitive and runs on the full name, so "Bold" in capitals
-            // does not set the flag here.
-            bool bold = reasonMap.IndexOf("bold") != -1;
-            bool italic = reasonMap.IndexOf("italic") != -1 || reasonMap.IndexOf("oblique") != -1;
+            // The style test runs on the lowercase full name, so "Bold" in capitals also sets the
+            // flag here.
+            bool bold = text.IndexOf("bold") != -1;
+            bool italic = text.IndexOf("italic") != -1 || text.IndexOf("oblique") != -1;
             int num = reasonMap.IndexOf(",");
             if (num != -1) {
                 reasonMap = reasonMap.Substring(0, num);
             }
-            // Keeps only the text after the first hyphen, which also drops any subset prefix.
+            // Keeps only the family text before the first hyphen, dropping the style part.
             num = reasonMap.IndexOf("-");
             if (num != -1) {
-                reasonMap = reasonMap.Substring(num + 1);
+                reasonMap = reasonMap.Substring(0, num);
             }
             if (reasonMap.EndsWith(VectorTypePageScope.PrintDrive(42193))) {
                 reasonMap = reasonMap.Remove(reasonMap.Length - 4, 4);
