@@ -72,8 +72,8 @@ namespace MivaFen.Inspector
         /// <returns>Instance of the "StoreProvider" class.</returns>
         internal static StoreProvider UnregisterComponent(Stream logID)
         {
-            // An empty path is not null, so the caller's stream is disposed after reading.
-            return UnregisterComponent("", logID);
+            // A null path leaves the caller's stream open after reading.
+            return UnregisterComponent(null, logID);
         }
 
         /// <summary>
