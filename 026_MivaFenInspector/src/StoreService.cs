@@ -103,6 +103,7 @@ namespace MivaFen.Inspector
                 throw new System.ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(49771));
             }
 
+            this.PromoteSingleItem();
             newItem = newItem.Trim();
             base.SetItem(index, newItem);
             if ((newItem.StartsWith(IconConverterContextEditor.NavigateXmlFile(1671)) ? 1 : 0) == PaneManagerContextEditor.SaveLine(1074143))
@@ -112,8 +113,8 @@ namespace MivaFen.Inspector
 
             newItem = VectorAttribute.AttachDrive(newItem, PaneManagerContextEditor.SaveLine(1074147) != 0);
 
-            // This goes straight to the array; unlike insert, it does not promote a single backing
-            // name first.
+            // This goes straight to the array; a single backing name has already been promoted
+            // above.
             this.dictionary[index]= new DriveLoader(newItem);
         }
 
@@ -122,6 +123,7 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override void RemoveItem(int index)
         {
+            this.PromoteSingleItem();
             base.RemoveItem(index);
             this.dictionary.TestSelection(index);
         }
@@ -131,8 +133,19 @@ namespace MivaFen.Inspector
         /// </summary>
         protected override void ClearItems()
         {
+            this.PromoteSingleItem();
             base.ClearItems();
             this.dictionary.DeployNode();
+        }
+
+        private void PromoteSingleItem()
+        {
+            if (this.dictionary == null)
+            {
+                this.dictionary = new SolutionList();
+                this.dictionary.ExtractOutline(this.singleItem);
+                this.singleItem = null;
+            }
         }
 
 
