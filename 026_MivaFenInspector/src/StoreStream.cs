@@ -161,6 +161,12 @@ namespace MivaFen.Inspector
       this.lockMap.rootUri += CopyMethod;
       this.lockMap.HidePartition = new DialogOptions.BitmapService();
       
+      WindowDesigner publishReference = this.addressAvailable;
+      if (publishReference != null)
+      {
+        this.lockMap.ReplaceTextFile = publishReference.OrderPartition();
+      }
+      
       
       bool svReference = PaneManagerContextEditor.SaveLine(6892)!=0;
       
@@ -288,10 +294,16 @@ namespace MivaFen.Inspector
     private bool DisposeGroup(FormLoader lineAvailable, DiskScope.GroupDictionary managerInitialized)
     {
       if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6976)].OrderComponent == managerInitialized.ReplaceComponent ? 1 : 0)==PaneManagerContextEditor.SaveLine(6980))
+      {
+        lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6984)!=0;
+      }
       
       if ((activeManager.AttachNetwork[PaneManagerContextEditor.SaveLine(6988)].EditBuilder == managerInitialized.AttachDrive ? 1 : 0)==PaneManagerContextEditor.SaveLine(6992))
+      {
+        lineAvailable.EditSymbol.Post(categorySet,activeManager);
         return PaneManagerContextEditor.SaveLine(6996)!=0;
+      }
       
       bool changesMade = PaneManagerContextEditor.SaveLine(7000)!=0;
       
@@ -319,8 +331,8 @@ namespace MivaFen.Inspector
       }
       else
       {
-        // Only the no-change case posts the rejection here; the two early returns above post
-        // nothing.
+        // The no-change case posts the rejection here; the two early returns above post their
+        // own.
         lineAvailable.EditSymbol.Post(categorySet,activeManager);
       }
       
