@@ -110,7 +110,7 @@ namespace MivaFen.Inspector
                 // Reads ahead until a 0x0D byte, or until two 0x0A bytes appear under the
                 // conditions tested below, so the bytes following the operator are consumed rather
                 // than parsed.
-                while (member != 0x0D)
+                while ((member != 0x0D) && (member != -1))
                 {
                     if (member == 0x0A)
                     {
@@ -131,7 +131,7 @@ namespace MivaFen.Inspector
                 {
                     QueueType attrs = entryHandle[1] as QueueType;
 
-                    string type = attrs.PrintResource("Type", "");
+                    string type = (attrs != null) ? attrs.PrintResource("Type", "") : "";
                     if (type == "OCG")
                     {
                         string name = attrs.PrintResource("Name", "");
@@ -189,6 +189,10 @@ namespace MivaFen.Inspector
             else if (((colorToken == PdfContentStreamOperatorType.EndPath) && (this.fontSet > 0)))
             {
                 this.fontSet = this.fontSet - 1;
+                if (this.fontSet == 0)
+                {
+                    return;
+                }
             }
 
             // Bytes are written only while no skipped section is open, so everything between the
