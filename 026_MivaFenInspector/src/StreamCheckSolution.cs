@@ -138,9 +138,9 @@ namespace MivaFen.Inspector
                         if (this.element.DetachControl[i].DetachControl != 0)
                         {
                             activeAddress[currentPos++] = 7;
-                            // The value is written negated between the marker bytes 7 and 8.
-                            // ToggleResource returns the new write position.
-                            currentPos = TemplateTable.ToggleResource(0 - importSize, activeAddress, currentPos, userDataDisposed);
+                            // The value, less the added 36, is written negated between the marker
+                            // bytes 7 and 8. ToggleResource returns the new write position.
+                            currentPos = TemplateTable.ToggleResource(36 - importSize, activeAddress, currentPos, userDataDisposed);
                             activeAddress[currentPos++] = 8;
                         }
 
