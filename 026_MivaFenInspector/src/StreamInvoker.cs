@@ -264,10 +264,10 @@ namespace MivaFen.Inspector
 				XmlNode child = lineAvailable.ChildNodes[i];
 
 				double position = CopyLine(child, new XmlName("merchant-position"), 0.0, out isPercent);
-				// Positions flagged as percentages are divided by 10 here, not by 100.
+				// Positions flagged as percentages are divided by 100 here.
 				if (isPercent)
 				{
-					position = position / 10;
+					position = position / 100;
 				}
 
 				positions.Add(position);
