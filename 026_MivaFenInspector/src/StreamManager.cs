@@ -277,8 +277,12 @@ namespace MivaFen.Inspector
 			{
 				int xW = x.RemoveEmulator;
 				int yW = y.RemoveEmulator;
-				// Equal weights take this branch, the same result as a smaller weight.
-				if (xW <= yW)
+				// Equal weights compare as equal; a smaller weight takes the next branch.
+				if (xW == yW)
+				{
+					return 0;
+				}
+				if (xW < yW)
 				{
 					return PaneScopeAspectDesigner.HideSolution(2976469);
 				}
