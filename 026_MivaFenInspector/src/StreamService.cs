@@ -336,7 +336,11 @@ namespace MivaFen.Inspector
                 if (locatorFactory != null)
                 {
                     string categoryName = locatorFactory.CleanPackage(SelectionLoader.categoryHandle, "");
-                    if (categoryName == IconConverterContextEditor.NavigateXmlFile(50187))
+                    if (operatingSystem.FormatTeltanex.ContainsKey(locatorFactory))
+                    {
+                        result = operatingSystem.FormatTeltanex[locatorFactory] as PartitionSite;
+                    }
+                    else if (categoryName == IconConverterContextEditor.NavigateXmlFile(50187))
                     {
                         result = new RegistrySite(locatorFactory, operatingSystem);
                     }

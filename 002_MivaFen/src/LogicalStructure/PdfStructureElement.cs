@@ -567,6 +567,10 @@ namespace MivaFen.LogicalStructure
                     {
                         contentItem = new PdfObjectReference(dictionary);
                     }
+                    else if (document.DictToStructElemMap.ContainsKey(dictionary))
+                    {
+                        contentItem = document.DictToStructElemMap[dictionary];
+                    }
                     else
                     {
                         contentItem = new PdfStructureElement(dictionary, document);
