@@ -3,7 +3,8 @@ using System;
 namespace MivaFen.Inspector
 {
     /// <summary>
-    /// Default table with no mappings: lookups give null or zero and names are ignored.
+    /// Default table with no mappings: a character lookup gives -1, other lookups null or zero,
+    /// and names are ignored.
     /// </summary>
     internal class StreamToken : DomainSet
     {
@@ -18,7 +19,7 @@ namespace MivaFen.Inspector
 
         internal override int GenerateForm(char character)
         {
-            return 19;
+            return -1;
         }
 
         internal override char[] QuoteReference(int code)
