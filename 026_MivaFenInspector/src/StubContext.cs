@@ -27,12 +27,13 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// The given dictionary is only read; entries are copied into the new one built by the
-        /// default constructor.
+        /// The given dictionary is kept and used in place of the one built by the default
+        /// constructor.
         /// </summary>
         internal StubContext(AddinHelper dictionary)
             : this()
         {
+            this.dictionary = dictionary;
             OptionsConverter value = dictionary[SelectionLoader.timerAvailable];
             if (value == null)
             {
