@@ -113,10 +113,13 @@ namespace MivaFen.Inspector
                 ewnow2.ParentNode = lineAvailable;
             }
 
-            ewnow2.ChildNodes.Clear();
-            ewnow1 = new XmlNode(managerInitialized.GetName("rdf:Bag"));
-            ewnow2.ChildNodes.Add(ewnow1);
-            ewnow1.ParentNode = ewnow2;
+            if (ewnow2 != nowNode)
+            {
+                ewnow2.ChildNodes.Clear();
+                ewnow1 = new XmlNode(managerInitialized.GetName("rdf:Bag"));
+                ewnow2.ChildNodes.Add(ewnow1);
+                ewnow1.ParentNode = ewnow2;
+            }
 
             ewnowXmlNode1 = new XmlNode(managerInitialized.GetName("rdf:li"));
             ewnow1.ChildNodes.Add(ewnowXmlNode1);
