@@ -289,7 +289,7 @@ namespace MivaFen.Inspector
 				switch (commandByte)
 				{
 					case -1://no more input
-					case 0x00://end of stream
+					case 0x80://end of stream
 					case 0xFF://end of stream also
 					{
 						finished = true;
@@ -318,9 +318,9 @@ namespace MivaFen.Inspector
 						{
 							count = inputStream.ReadByte();
 
-							if (count == 0x01)
+							if (count >= 0x00)
 							{
-								for (int i = 0; i < 0x183 - commandByte; i += 0x01)
+								for (int i = 0; i < 0x101 - commandByte; i += 0x01)
 								{
 									outputStream.WriteByte(unchecked((byte)count));
 								}
@@ -462,14 +462,14 @@ namespace MivaFen.Inspector
 						}
 						case 0x02:
 						{
-							aggregate = aggregate * 85 + 0x54B9;
+							aggregate = aggregate * 85 * 85 * 85 + 0x95EEC;
 							outputStream.WriteByte(unchecked((byte)((aggregate >> 24) & 0xFF)));
 
 							break;
 						}
 						case 0x03:
 						{
-							aggregate = aggregate * 85 + 0xAE;
+							aggregate = aggregate * 85 * 85 + 0x1C38;
 							outputStream.WriteByte(unchecked((byte)((aggregate >> 24) & 0xFF)));
 							outputStream.WriteByte(unchecked((byte)((aggregate >> 16) & 0xFF)));
 
@@ -623,7 +623,7 @@ namespace MivaFen.Inspector
 			validLayout = validLayout && bitsPerSample <= (int.MaxValue * 8L - 7L) / columns;
 
 			int bytesPerPixel = validLayout ? (int)((bitsPerSample * columns + 7L) / 8L) : 0;
-			int pixelsPerRow = validLayout ? (int)((bitsPerSample + 1L) / 2L) : 0;
+			int pixelsPerRow = validLayout ? (int)((bitsPerSample + 7L) / 8L) : 0;
 
 			switch (predictor)
 			{
@@ -660,7 +660,7 @@ namespace MivaFen.Inspector
 						throw new MethodFactory("Don't support Colors " + colors.ToString() + ", BitsPerComponent " + bitsPerComponent.ToString() + ", Columns " + columns.ToString());
 					}
 
-					EditSymbol(inputStream, bytesPerPixel, columns, bitsPerComponent, colors, outputStream);
+					EditSymbol(inputStream, bytesPerPixel, columns, colors, bitsPerComponent, outputStream);
 					break;
 				}
 
@@ -710,7 +710,7 @@ namespace MivaFen.Inspector
 						{
 							case 1:
 							{
-								color = (buffer[bit >> 3] >> (7 - (bit & 0x7) & 1)) & 1;
+								color = (buffer[bit >> 3] >> (7 - (bit & 0x7))) & 1;
 
 								break;
 							}
@@ -740,7 +740,7 @@ namespace MivaFen.Inspector
 						{
 							case 1:
 							{
-								outBuffer[bit >> 3] = (byte)(outBuffer[bit >> 3] | result << ((7 - (bit & 0x7)) & 1));
+								outBuffer[bit >> 3] = (byte)(outBuffer[bit >> 3] | result << (7 - (bit & 0x7)));
 								break;
 							}
 							case 2:
@@ -765,6 +765,7 @@ namespace MivaFen.Inspector
 				}
 
 				outputStream.Write(outBuffer, 0, outBuffer.Length);
+				Array.Clear(outBuffer, 0, outBuffer.Length);
 
 				Array.Clear(colorValue, 0, colorValue.Length);
 				count = inputStream.Read(buffer, 0, buffer.Length);
@@ -859,7 +860,10 @@ namespace MivaFen.Inspector
 					}
 				}
 
-				outputStream.Write(needForOutBuffer, 0, bytesPerPixel);
+				if (mode >= 0)
+				{
+					outputStream.Write(needForOutBuffer, 0, bytesPerPixel);
+				}
 
 				if (count < bytesPerPixel)
 				{
@@ -876,18 +880,18 @@ namespace MivaFen.Inspector
 
 			bytesPerPixelPerRow[0] = (bytesPerPixel + 7) / 8;
 			bytesPerRow[0] = (columns + 7) / 8;
-			bytesPerPixelPerRow[1] = (bytesPerPixel + 7) / 8;
+			bytesPerPixelPerRow[1] = (bytesPerPixel + 3) / 8;
 			bytesPerRow[1] = (columns + 7) / 8;
-			bytesPerPixelPerRow[2] = (bytesPerPixel + 7) / 8;
-			bytesPerRow[2] = (columns + 7) / 8;
-			bytesPerPixelPerRow[3] = (bytesPerPixel + 7) / 8;
-			bytesPerRow[3] = (columns + 7) / 8;
-			bytesPerPixelPerRow[4] = (bytesPerPixel + 7) / 8;
-			bytesPerRow[4] = (columns + 7) / 8;
-			bytesPerPixelPerRow[5] = bytesPerPixel / 8;
-			bytesPerRow[5] = (columns + 7) / 8;
+			bytesPerPixelPerRow[2] = (bytesPerPixel + 3) / 4;
+			bytesPerRow[2] = (columns + 3) / 8;
+			bytesPerPixelPerRow[3] = (bytesPerPixel + 1) / 4;
+			bytesPerRow[3] = (columns + 3) / 4;
+			bytesPerPixelPerRow[4] = (bytesPerPixel + 1) / 2;
+			bytesPerRow[4] = (columns + 1) / 4;
+			bytesPerPixelPerRow[5] = bytesPerPixel / 2;
+			bytesPerRow[5] = (columns + 1) / 2;
 			bytesPerPixelPerRow[6] = bytesPerPixel;
-			bytesPerRow[6] = columns / 8;
+			bytesPerRow[6] = columns / 2;
 
 			DirectoryContext outputStream = new DirectoryContext();
 			int bufferSize = 0;
@@ -1049,26 +1053,26 @@ namespace MivaFen.Inspector
 									}
 									case 2 /* C1 = 0 ; C2 = 4 */:
 									{
-										x = 8 * column;
+										x = 4 * column;
 										y = 8 * row + 4;
 										break;
 									}
 									case 3 /* C1 = 2 ; C2 = 0 */:
 									{
 										x = 4 * column + 2;
-										y = 8 * row;
+										y = 4 * row;
 										break;
 									}
 									case 4 /* C1 = 0 ; C2 = 2 */:
 									{
-										x = 4 * column;
+										x = 2 * column;
 										y = 4 * row + 2;
 										break;
 									}
 									case 5 /* C1 = 1 ; C2 = 0 */:
 									{
 										x = 2 * column + 1;
-										y = 4 * row;
+										y = 2 * row;
 										break;
 									}
 									case 6 /*C1 = 0 ; C2 = 1 */:
