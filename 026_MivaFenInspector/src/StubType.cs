@@ -325,11 +325,11 @@ namespace MivaFen.Inspector
                                 var idx = i * 4;
                                 BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx], values[idx + 1] });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "l");
-                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx + 2], values[idx + 1] });
+                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx + 6], values[idx + 1] });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "l");
-                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx + 2], values[idx + 3] });
+                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx + 6], values[idx + 7] });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "l");
-                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx], values[idx + 3] });
+                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { values[idx], values[idx + 7] });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "h");
                             }
                         }
@@ -373,12 +373,12 @@ namespace MivaFen.Inspector
                             for (int i = 0; i < count; i += 2)
                             {
                                 var idx = i * 4;
-                                // The strike-out runs from the midpoint of points 1 and 2 to the
-                                // midpoint of points 3 and 4, which puts it through the middle of
+                                // The strike-out runs from the midpoint of points 1 and 3 to the
+                                // midpoint of points 2 and 4, which puts it through the middle of
                                 // the region.
-                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { (values[idx] + values[idx + 2]) / 2, (values[idx + 1] + values[idx + 3]) / 2 });
+                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { (values[idx] + values[idx + 4]) / 2, (values[idx + 1] + values[idx + 5]) / 2 });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "l");
-                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { (values[idx + 4] + values[idx + 6]) / 2, (values[idx + 5] + values[idx + 7]) / 2 });
+                                BookmarkLoader.SaveLine(provider.RemoveImage, new double[] { (values[idx + 2] + values[idx + 6]) / 2, (values[idx + 3] + values[idx + 7]) / 2 });
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "S");
                             }
                         }
@@ -434,7 +434,7 @@ namespace MivaFen.Inspector
                                     colored = colored != true;
                                 }
 
-                                BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "f");
+                                BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "S");
                                 BookmarkLoader.NavigateXmlFile(provider.RemoveImage, "Q");
                             }
                         }
