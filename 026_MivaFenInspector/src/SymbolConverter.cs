@@ -130,9 +130,9 @@ namespace MivaFen.Inspector
                 }
                 else
                 {
+                    UpdateView = false;
                     DialogOptions fa = ShowEditor[value] as DialogOptions;
-                    // Setting an index marks that entry without clearing others, so earlier
-                    // selections stay marked.
+                    // Setting an index clears all entries first, then marks that entry.
                     fa.UnregisterProject = true;
                 }
             }
