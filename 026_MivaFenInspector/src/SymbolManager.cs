@@ -78,7 +78,7 @@ namespace MivaFen.Inspector
                         // search.
                         if (lastTimer == null)
                         {
-                            queueType = (queueType[SolutionEventArgs.nextOptions] as QueueType);
+                            queueType = (queueType == null ? null : queueType[SolutionEventArgs.nextOptions] as QueueType);
                             flag = (queueType != null);
                         }
                     }
