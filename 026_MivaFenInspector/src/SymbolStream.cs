@@ -84,6 +84,9 @@ namespace MivaFen.Inspector {
                             dstA = ((byte)((srcA + (dstA 
                                         - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(64802)) 
                                         >> PaneManagerContextEditor.SaveLine(64806)))))));
+                            dstR = ((byte)(System.Math.Min(byte.MaxValue, ((dstR * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dstG = ((byte)(System.Math.Min(byte.MaxValue, ((dstG * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dstB = ((byte)(System.Math.Min(byte.MaxValue, ((dstB * byte.MaxValue) + (dstA >> 1)) / dstA)));
                         }
                         else {
                             // The source channels are copied unpremultiplied, matching how the
@@ -159,6 +162,9 @@ namespace MivaFen.Inspector {
                             dstA = ((byte)((srcA + (dstA 
                                         - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(64990)) 
                                         >> PaneManagerContextEditor.SaveLine(64994)))))));
+                            dstR = ((byte)(System.Math.Min(byte.MaxValue, ((dstR * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dstG = ((byte)(System.Math.Min(byte.MaxValue, ((dstG * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dstB = ((byte)(System.Math.Min(byte.MaxValue, ((dstB * byte.MaxValue) + (dstA >> 1)) / dstA)));
                         }
                         else {
                             // In the empty-destination branch the fixed colour is written
@@ -242,6 +248,9 @@ namespace MivaFen.Inspector {
                             dstA = ((byte)((srcA + (dstA 
                                         - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(65178)) 
                                         >> PaneManagerContextEditor.SaveLine(65182)))))));
+                            dst0 = ((byte)(System.Math.Min(byte.MaxValue, ((dst0 * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dst1 = ((byte)(System.Math.Min(byte.MaxValue, ((dst1 * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dst2 = ((byte)(System.Math.Min(byte.MaxValue, ((dst2 * byte.MaxValue) + (dstA >> 1)) / dstA)));
                         }
                         else {
                             dst0 = src0;
@@ -327,6 +336,9 @@ namespace MivaFen.Inspector {
                             dstA = ((byte)((srcA + (dstA 
                                         - ((((srcA * dstA) + PaneManagerContextEditor.SaveLine(65382)) 
                                         >> PaneManagerContextEditor.SaveLine(65386)))))));
+                            dst0 = ((byte)(System.Math.Min(byte.MaxValue, ((dst0 * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dst1 = ((byte)(System.Math.Min(byte.MaxValue, ((dst1 * byte.MaxValue) + (dstA >> 1)) / dstA)));
+                            dst2 = ((byte)(System.Math.Min(byte.MaxValue, ((dst2 * byte.MaxValue) + (dstA >> 1)) / dstA)));
                         }
                         else {
                             dst0 = color0;
