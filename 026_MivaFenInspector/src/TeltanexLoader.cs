@@ -96,9 +96,9 @@ namespace MivaFen.Inspector
 
         internal override void DetachVector(Stream lineAvailable)
         {
-            // Writes SelectIcon times SaveDevice bytes, not the full array, so with more than one
-            // byte per pixel only part of the buffer is written.
-            lineAvailable.Write(this.lineAvailable, PaneManagerContextEditor.SaveLine(40081), SelectIcon * SaveDevice);
+            // Writes SelectIcon times SaveDevice times bytes per pixel, so every pixel's bytes
+            // are written.
+            lineAvailable.Write(this.lineAvailable, PaneManagerContextEditor.SaveLine(40081), SelectIcon * SaveDevice * PaneManagerContextEditor.SaveLine(39981));
         }
 
         internal override bool ViewVector(int lineAvailable, int managerInitialized)
