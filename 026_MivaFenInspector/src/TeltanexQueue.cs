@@ -59,7 +59,7 @@ namespace MivaFen.Inspector
         byteArray = ((OutlineFactory)timer).RemoveToolbar;
       // The source index is built from the source image's width and origin.
       for (int queryHeader2 = PaneScopeAspectDesigner.HideSolution(46316); queryHeader2 < addressSet; queryHeader2 += PaneScopeAspectDesigner.HideSolution(46320))
-        GroupInformation.AddProcess(this.currentNode.RemoveToolbar, (queryHeader2 + addressMap - this.currentNode.generatorCache.activeAddress) * this.currentNode.timer + (queryHeader - this.currentNode.generatorCache.firstContainer), currentNode, int32Array, (queryHeader2 + userDataDisposed - firstContainer.generatorCache.activeAddress) * firstContainer.timer + activeAddress, byteArray, queryHeader2 * lengthRowStride + addressSet2);
+        GroupInformation.AddProcess(this.currentNode.RemoveToolbar, (queryHeader2 + addressMap - this.currentNode.generatorCache.activeAddress) * this.currentNode.timer + (queryHeader - this.currentNode.generatorCache.firstContainer), currentNode, int32Array, (queryHeader2 + userDataDisposed - firstContainer.generatorCache.activeAddress) * firstContainer.timer + (activeAddress - firstContainer.generatorCache.firstContainer), byteArray, queryHeader2 * lengthRowStride + addressSet2);
     }
   }
 }
