@@ -59,19 +59,17 @@ namespace MivaFen.Inspector
 
     public void lastPropStore(uint lineAvailable, uint managerInitialized)
     {
-      // Steps the index down by 2, and the shift only uses the index's low bit, so each call
-      // writes a 2-bit field masked with 0x3.
-      for (int childVariable = (int)managerInitialized - 1; childVariable >= 0; childVariable -= 2)
-        EditConfig((lineAvailable >> (childVariable & 1)) & 0x3);
+      // Steps the index down by 1, so each call writes a single bit, most significant first.
+      for (int childVariable = (int)managerInitialized - 1; childVariable >= 0; childVariable -= 1)
+        EditConfig((lineAvailable >> childVariable) & 0x1);
     }
 
     public uint childVariable(uint lineAvailable)
     {
       uint managerInitialized = 0;
-      // Reads one bit per step while the index drops by 2, so a count of n collects about n/2
-      // bits.
-      for (int activeMessage = (int)lineAvailable - 1; activeMessage >= 0; activeMessage -= 2)
-        managerInitialized |= (uint)(RemoveProcess() << (activeMessage & 1));
+      // Reads one bit per step while the index drops by 1, so a count of n collects n bits.
+      for (int activeMessage = (int)lineAvailable - 1; activeMessage >= 0; activeMessage -= 1)
+        managerInitialized |= (uint)(RemoveProcess() << activeMessage);
       return managerInitialized;
     }
 
@@ -93,7 +91,7 @@ namespace MivaFen.Inspector
         if (!ExitAssistant()) return false;
 
       // Marks the bit buffer as fully consumed, so the next read refills it straight away.
-      this.bitCount = 0xffffffffu;
+      this.bitCount = 0u;
 
       return true;
     }
