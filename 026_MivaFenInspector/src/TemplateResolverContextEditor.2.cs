@@ -214,8 +214,8 @@ namespace MivaFen.Inspector
                                 if (sr.lastPropStore == PaneManagerContextEditor.SaveLine(2736052))
                                 {
                                     pageInfoNew.lastPropStore = (ulong)s[PaneManagerContextEditor.SaveLine(2736056)] << PaneManagerContextEditor.SaveLine(2736060);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736064)) pageInfoNew.lastPropStore = (ulong)s[PaneManagerContextEditor.SaveLine(2736068)] << PaneManagerContextEditor.SaveLine(2736072);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736076)) pageInfoNew.lastPropStore = (ulong)s[PaneManagerContextEditor.SaveLine(2736080)] << PaneManagerContextEditor.SaveLine(2736084);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736064)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736068)] << PaneManagerContextEditor.SaveLine(2736072);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736076)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736080)] << PaneManagerContextEditor.SaveLine(2736084);
                                     // The low element is masked before it is ORed in. A
                                     // sign-extended negative short would otherwise set every
                                     // higher bit of the result.
@@ -347,7 +347,7 @@ namespace MivaFen.Inspector
 
                 // Write the count at lastProp, then the entries just after it. This matches the
                 // space reserved when sw was advanced.
-                if (!FormatEmulator((long)lastProp) || (!IncreaseWindow((long)numberOfEntries, PaneManagerContextEditor.SaveLine(2736364) != 0) || !FormatEmulator((long)lastProp + PaneManagerContextEditor.SaveLine(2736368)) || !FormatPartition(pageInfosNew, (long)numberOfEntries, PaneManagerContextEditor.SaveLine(2736372) != 0)))
+                if (!FormatEmulator((long)lastProp) || (!IncreaseWindow((long)numberOfEntries, PaneManagerContextEditor.SaveLine(2736364) != 0) || !FormatEmulator((long)lastProp + PaneManagerContextEditor.SaveLine(2736368)) || !FormatPartition(pageInfosNew, (long)numberOfPages, PaneManagerContextEditor.SaveLine(2736372) != 0)))
                 {
                     RebuildBookmark(this, sk, ru, IconConverterContextEditor.NavigateXmlFile(746794), new object[PaneManagerContextEditor.SaveLine(2736376)]);
                     return PaneManagerContextEditor.SaveLine(2736380) != 0;
@@ -364,6 +364,7 @@ namespace MivaFen.Inspector
 
                 // lastProp is converted only after its last use as a position. From here on it is
                 // only written as a value.
+                ulong tableStart = lastProp;
                 if (((int)rw & PaneManagerContextEditor.SaveLine(2736388)) == PaneManagerContextEditor.SaveLine(2736392)) ViewTeltanex(ref lastProp, sr.childVariable == PaneManagerContextEditor.SaveLine(2736396), PaneManagerContextEditor.SaveLine(2736400) != 0);
 
                 ulong footerPosition;
@@ -388,12 +389,13 @@ namespace MivaFen.Inspector
                 else
                 {
                     objLoadingCount = reserved10 + (uint)PaneManagerContextEditor.SaveLine(2736424) + (uint)runtimeStateStream;
-                    reserved9 = lastProp + (ulong)PaneManagerContextEditor.SaveLine(2736428) + (ulong)queueStream;
+                    reserved9 = tableStart + (ulong)PaneManagerContextEditor.SaveLine(2736428) + (ulong)queueStream;
                 }
 
                 // A remaining count above the limit keeps the pending state active for the next
                 // pass.
                 if (lines > (uint)PaneManagerContextEditor.SaveLine(2736432)) pendingDispatchCount = (int)lines;
+                else pendingDispatchCount = 0;
 
                 uint posRegistry;
                 if (pendingDispatchCount == 0) posRegistry = objLoadingCount;
