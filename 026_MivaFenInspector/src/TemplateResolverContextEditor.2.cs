@@ -214,8 +214,8 @@ namespace MivaFen.Inspector
                                 if (sr.lastPropStore == PaneManagerContextEditor.SaveLine(2736052))
                                 {
                                     pageInfoNew.lastPropStore = (ulong)s[PaneManagerContextEditor.SaveLine(2736056)] << PaneManagerContextEditor.SaveLine(2736060);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736064)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736068)] << PaneManagerContextEditor.SaveLine(2736072);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736076)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736080)] << PaneManagerContextEditor.SaveLine(2736084);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736064)) pageInfoNew.lastPropStore |= (ulong)(ushort)s[PaneManagerContextEditor.SaveLine(2736068)] << PaneManagerContextEditor.SaveLine(2736072);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736076)) pageInfoNew.lastPropStore |= (ulong)(ushort)s[PaneManagerContextEditor.SaveLine(2736080)] << PaneManagerContextEditor.SaveLine(2736084);
                                     // The low element is masked before it is ORed in. A
                                     // sign-extended negative short would otherwise set every
                                     // higher bit of the result.
@@ -224,8 +224,8 @@ namespace MivaFen.Inspector
                                 else
                                 {
                                     pageInfoNew.lastPropStore = (ulong)s[PaneManagerContextEditor.SaveLine(2736100)] & (ulong)PaneManagerContextEditor.SaveLine(2736104);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736108)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736112)] << PaneManagerContextEditor.SaveLine(2736116);
-                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736120)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736124)] << PaneManagerContextEditor.SaveLine(2736128);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736108)) pageInfoNew.lastPropStore |= (ulong)(ushort)s[PaneManagerContextEditor.SaveLine(2736112)] << PaneManagerContextEditor.SaveLine(2736116);
+                                    if (pageInfoNew.activeMessage >= PaneManagerContextEditor.SaveLine(2736120)) pageInfoNew.lastPropStore |= (ulong)(ushort)s[PaneManagerContextEditor.SaveLine(2736124)] << PaneManagerContextEditor.SaveLine(2736128);
                                     if (pageInfoNew.activeMessage == PaneManagerContextEditor.SaveLine(2736132)) pageInfoNew.lastPropStore |= (ulong)s[PaneManagerContextEditor.SaveLine(2736136)] << PaneManagerContextEditor.SaveLine(2736140);
                                 }
                             }

@@ -470,8 +470,8 @@ namespace MivaFen.Inspector {
             if (sr.childVariable == PaneManagerContextEditor.SaveLine(2737312) && lineAvailable.activeMessage <= PaneManagerContextEditor.SaveLine(2737316)) {
                 if (sr.lastPropStore == PaneManagerContextEditor.SaveLine(2737320)) {
                     lineAvailable.lastPropStore = (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737324)] << PaneManagerContextEditor.SaveLine(2737328);
-                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737332)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737336)] << PaneManagerContextEditor.SaveLine(2737340);
-                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737344)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737348)] << PaneManagerContextEditor.SaveLine(2737352);
+                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737332)) lineAvailable.lastPropStore |= (ulong)(ushort)managerInitialized[PaneManagerContextEditor.SaveLine(2737336)] << PaneManagerContextEditor.SaveLine(2737340);
+                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737344)) lineAvailable.lastPropStore |= (ulong)(ushort)managerInitialized[PaneManagerContextEditor.SaveLine(2737348)] << PaneManagerContextEditor.SaveLine(2737352);
                     // In the wide path every element except the topmost is masked or shifted into
                     // its own lane. The top element is shifted far enough that its sign extension
                     // falls outside the ulong.
@@ -480,8 +480,8 @@ namespace MivaFen.Inspector {
                     // The mask also applies here, because this element shares the word with the
                     // three shifted above it.
                     lineAvailable.lastPropStore = (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737368)] & (ulong)PaneManagerContextEditor.SaveLine(2737372);
-                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737376)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737380)] << PaneManagerContextEditor.SaveLine(2737384);
-                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737388)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737392)] << PaneManagerContextEditor.SaveLine(2737396);
+                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737376)) lineAvailable.lastPropStore |= (ulong)(ushort)managerInitialized[PaneManagerContextEditor.SaveLine(2737380)] << PaneManagerContextEditor.SaveLine(2737384);
+                    if (lineAvailable.activeMessage >= PaneManagerContextEditor.SaveLine(2737388)) lineAvailable.lastPropStore |= (ulong)(ushort)managerInitialized[PaneManagerContextEditor.SaveLine(2737392)] << PaneManagerContextEditor.SaveLine(2737396);
                     if (lineAvailable.activeMessage == PaneManagerContextEditor.SaveLine(2737400)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737404)] << PaneManagerContextEditor.SaveLine(2737408);
                 }
                 return PaneManagerContextEditor.SaveLine(2737412) != 0;
@@ -513,6 +513,7 @@ namespace MivaFen.Inspector {
                     lineAvailable.lastPropStore = (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737464)] & (uint)PaneManagerContextEditor.SaveLine(2737468);
                     if (lineAvailable.activeMessage == PaneManagerContextEditor.SaveLine(2737472)) lineAvailable.lastPropStore |= (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737476)] << PaneManagerContextEditor.SaveLine(2737480);
                 }
+                return true;
             }
 
             return ReduceOptions(ref lineAvailable, managerInitialized, lineAvailable.activeMessage);
