@@ -147,25 +147,25 @@ namespace MivaFen.Inspector
             {
                 if (sr.lastPropStore == PaneManagerContextEditor.SaveLine(2737688))
                 {
-                    lineAvailable.lastPropStore = (ulong)managerInitialized[
-                        PaneManagerContextEditor.SaveLine(2737692)] << PaneManagerContextEditor.SaveLine(2737696);
+                    lineAvailable.lastPropStore = (ulong)System.BitConverter.ToUInt32(System.BitConverter.GetBytes(managerInitialized[
+                        PaneManagerContextEditor.SaveLine(2737692)]), 0) << PaneManagerContextEditor.SaveLine(2737696);
                     if (lineAvailable.activeMessage == PaneManagerContextEditor.SaveLine(2737700))
                     {
                         lineAvailable.lastPropStore |=
-                            (ulong)managerInitialized[
-                                PaneManagerContextEditor.SaveLine(2737704)]
+                            (ulong)System.BitConverter.ToUInt32(System.BitConverter.GetBytes(managerInitialized[
+                                PaneManagerContextEditor.SaveLine(2737704)]), 0)
                             & (uint)PaneManagerContextEditor.SaveLine(2737708);
                     }
                 }
                 else
                 {
                     lineAvailable.lastPropStore =
-                        (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737712)]
+                        (ulong)System.BitConverter.ToUInt32(System.BitConverter.GetBytes(managerInitialized[PaneManagerContextEditor.SaveLine(2737712)]), 0)
                         & (uint)PaneManagerContextEditor.SaveLine(2737716);
                     if (lineAvailable.activeMessage == PaneManagerContextEditor.SaveLine(2737720))
                     {
-                        lineAvailable.lastPropStore |= (ulong)managerInitialized[
-                            PaneManagerContextEditor.SaveLine(2737724)] << PaneManagerContextEditor.SaveLine(2737728);
+                        lineAvailable.lastPropStore |= (ulong)System.BitConverter.ToUInt32(System.BitConverter.GetBytes(managerInitialized[
+                            PaneManagerContextEditor.SaveLine(2737724)]), 0) << PaneManagerContextEditor.SaveLine(2737728);
                     }
                 }
                 return PaneManagerContextEditor.SaveLine(2737732) != 0;
@@ -184,9 +184,8 @@ namespace MivaFen.Inspector
             {
                 if (lineAvailable.activeMessage == PaneManagerContextEditor.SaveLine(2737740))
                 {
-                    // This casts the number to ulong, not its bit pattern, so the fraction is
-                    // dropped.
-                    lineAvailable.lastPropStore = (ulong)managerInitialized[PaneManagerContextEditor.SaveLine(2737744)];
+                    // The double's bit pattern is stored, so the fraction is kept.
+                    lineAvailable.lastPropStore = (ulong)System.BitConverter.DoubleToInt64Bits(managerInitialized[PaneManagerContextEditor.SaveLine(2737744)]);
                     return PaneManagerContextEditor.SaveLine(2737748) != 0;
                 }
             }
