@@ -77,7 +77,7 @@ namespace MivaFen.Inspector
             // The box is as wide as its longest line plus a 35-unit margin.
             maxItemRight = System.Math.Max(maxItemRight, zoomPos) + 35;
 
-            DeviceConverter sheet = new DeviceConverter(maxItemRight, handler.SaveEmulator * 3);
+            DeviceConverter sheet = new DeviceConverter(maxItemRight, handler.SaveEmulator * 4 + 5);
             sheet.ClearResource[SelectionLoader.variableList] = new DriveLoader("Selected: {0}");
             // Each drawn line moves the next one down by one line height, so missing lines leave
             // no gap.
