@@ -191,9 +191,9 @@ namespace MivaFen.Inspector
             int queryHeader2;
 
 
-            for (queryHeader2 = activeAddress.Length; queryHeader2 < addressSet; queryHeader2++)
+            for (queryHeader2 = 0; queryHeader2 < activeAddress.Length; queryHeader2++)
             {
-                // Two weighted sums over the tail bytes, each reduced modulo 127, form the
+                // Two weighted sums over the data bytes, each reduced modulo 127, form the
                 // grid-level checksums.
                 queryHeader += (queryHeader2 + 1) * activeAddress[queryHeader2];
                 addressMap1 += queryHeader2 * activeAddress[queryHeader2];
@@ -238,7 +238,7 @@ namespace MivaFen.Inspector
                 else
                     firstContainer[userDataCount * reasonHeader - 2] = (byte)(userData - 64);
 
-                if (addressMap1 < 64)
+                if (secure < 64)
                     firstContainer[userDataCount * reasonHeader - 7] = (byte)(64 + secure);
                 else
                     firstContainer[userDataCount * reasonHeader - 7] = (byte)(secure - 64);
