@@ -471,9 +471,9 @@ namespace MivaFen.Inspector
             {
                 vertices[i] = new LineEditor();
             }
-            // The first read fills the whole buffer from its start. If that read fails, nothing is
-            // drawn.
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675232), vertices.Length, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675236))
+            // The first read fills the first row from the buffer's start. If that read fails,
+            // nothing is drawn.
+            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675232), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675236))
             {
                 return;
             }
@@ -527,7 +527,7 @@ namespace MivaFen.Inspector
             {
                 vertices[i] = new LineEditor();
             }
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675324), vertices.Length, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675328))
+            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2675324), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2675328))
             {
                 return;
             }
@@ -1078,7 +1078,7 @@ namespace MivaFen.Inspector
             {
                 vertices[i] = new LineEditor();
             }
-            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2676716), vertices.Length, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676720))
+            if ((reader.DisableAssistant(vertices, PaneManagerContextEditor.SaveLine(2676716), verticesPerRow, matrix, colorOptions) ? 1 : 0) == PaneManagerContextEditor.SaveLine(2676720))
             {
                 return;
             }
