@@ -9,7 +9,7 @@ namespace MivaFen.Inspector
     {
         #region Fields (1)
 
-        protected string lastPropStore;
+        protected string lastPropStore = string.Empty;
 
         #endregion Fields
 
