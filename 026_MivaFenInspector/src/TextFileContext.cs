@@ -30,17 +30,17 @@ namespace MivaFen.Inspector
         {
             int managerVariable = AssistantManager.Length;
 
-            // A one-entry output becomes a simple replacement, and a two-entry output goes through
-            // UnregisterWindow. In both cases false is returned.
+            // A one-entry output becomes a simple replacement, and an empty output goes through
+            // UnregisterWindow. Both return true.
             if (managerVariable == 1)
             {
                 CleanVector.SelectIcon(AssistantManager[0]);
-                return false;
+                return true;
             }
-            else if (managerVariable == 2)
+            else if (managerVariable == 0)
             {
                 CleanVector.SelectMenuItem.UnregisterWindow();
-                return false;
+                return true;
             }
             // When AttachCommand holds, every emitted glyph carries the high-bit flag.
             int postConfig = CleanVector.SelectMenuItem.LoadCommand().AttachCommand() ? unchecked((int)0x80000000) : 0;
