@@ -80,10 +80,10 @@ namespace MivaFen.Inspector
             }
             set
             {
-                // The converted key is not used; the entry is built from the raw value with an
+                // The entry is built from the converted key with an
                 // "AlternateName=" prefix.
                 string key = VectorAttribute.AttachDrive(value);
-                dictionary[SelectionLoader.messageID] = new DriveLoader("AlternateName=" + value);
+                dictionary[SelectionLoader.messageID] = new DriveLoader("AlternateName=" + key);
             }
         }
 
