@@ -79,25 +79,25 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Pushes one pending byte. If the buffer then holds 0xFF, bitCount becomes 15 and a second
+        /// Pushes one pending byte. If the buffer then holds 0xFF, bitCount becomes 7 and a second
         /// byte is pushed, so a 0xFF is followed by a byte with its top bit reserved.
         /// </summary>
         public bool queryHeader()
         {
             if (!ReplaceConnection()) return false;
 
-            if (bitCount == 15)
+            if (bitCount == 7)
                 if (!ReplaceConnection()) return false;
             return true;
         }
 
         /// <summary>
-        /// Discards the rest of the current byte. The extra load when the low byte is zero skips
+        /// Discards the rest of the current byte. The extra load when the low byte is 0xFF skips
         /// the stuffed byte that follows a 0xFF.
         /// </summary>
         public bool SplitBookmark()
         {
-            if ((bitBuffer & 0xff) == 0)
+            if ((bitBuffer & 0xff) == 0xff)
                 if (!DetachControl()) return false;
 
             bitCount = 0;
@@ -131,13 +131,13 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// The previous low byte moves up. After a 0xFF, bitCount becomes 0 instead of 8, which is
+        /// The previous low byte moves up. After a 0xFF, bitCount becomes 7 instead of 8, which is
         /// what triggers the stuffing check in queryHeader.
         /// </summary>
         private bool ReplaceConnection()
         {
             bitBuffer = (bitBuffer << 8) & 0xFF00;
-            bitCount = bitBuffer == 0 ? 8 : ((uint)0);
+            bitCount = bitBuffer == 0xFF00 ? 7 : ((uint)8);
 
             if (position >= (start + size)) return false;
             data[position++] = (byte)(bitBuffer >> 8);
@@ -145,13 +145,13 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Mirrors ReplaceConnection for reading. After a 0xFF byte, bitCount is 0 instead of 8, so
-        /// the next byte is loaded immediately.
+        /// Mirrors ReplaceConnection for reading. After a 0xFF byte, bitCount is 7 instead of 8, so
+        /// the stuffed top bit of the next byte is skipped.
         /// </summary>
         private bool DetachControl()
         {
             bitBuffer = (bitBuffer << 8) & 0xFF00;
-            bitCount = bitBuffer != 0 ? ((uint)0) : 8;
+            bitCount = bitBuffer == 0xFF00 ? ((uint)7) : 8;
 
             if (position >= (start + size)) return false;
             bitBuffer |= data[position++];
