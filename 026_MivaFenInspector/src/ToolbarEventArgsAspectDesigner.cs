@@ -311,9 +311,9 @@ namespace MivaFen.Inspector {
                 int position = (this.nameSet + x);
                 byte[] sourceRow = view[position];
                 byte[] targetRow = column[row];
-                for (int y = PaneScopeAspectDesigner.HideSolution(2955506); (y < this.container.colorAvailable); y = (y + PaneScopeAspectDesigner.HideSolution(2955526))) {
+                int innerLocation = PaneScopeAspectDesigner.HideSolution(2955510);
+                for (int y = PaneScopeAspectDesigner.HideSolution(2955506); (innerLocation < this.container.colorAvailable); y = (y + PaneScopeAspectDesigner.HideSolution(2955526))) {
                     byte value = sourceRow[y];
-                    int innerLocation = PaneScopeAspectDesigner.HideSolution(2955510);
                     // Counts down from the horizontal factor, so a factor of 1 writes each byte
                     // once.
                     for (int index = horizontalFactor; (index > PaneScopeAspectDesigner.HideSolution(2955522)); index = (index - PaneScopeAspectDesigner.HideSolution(2955518))) {
