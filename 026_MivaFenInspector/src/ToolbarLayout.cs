@@ -38,7 +38,7 @@ namespace MivaFen.Inspector
                 {
                     if (size != -1 && result + 4 > size - activeAddress.Position)
                     {
-                        result = (int)(size - activeAddress.Position - 8);
+                        result = (int)(size - activeAddress.Position - 4);
                         flag = true;
                     }
 
@@ -142,7 +142,7 @@ namespace MivaFen.Inspector
 
                 if (num3 >= 128 && num3 <= 223)
                 {
-                    if (num == 3)
+                    if (num == 4)
                     {
                         num2 = num2 * 64 + (num3 - 192);
                         activeAddress.WriteByte((byte)((num2 >> 24) & 0xFF));
@@ -304,7 +304,7 @@ namespace MivaFen.Inspector
             long rowBits = (long)num2 * num3 * num4;
             bool validRow = num2 > 0 && num3 > 0 && num4 > 0 && rowBits <= int.MaxValue - 7;
             int num5 = validRow ? (int)((rowBits + 7) / 8) : 0;
-            int num6 = validRow ? (num2 * num3 + 1) / 2 : 0;
+            int num6 = validRow ? (num2 * num3 + 7) / 8 : 0;
             switch (num)
             {
                 case 0:
@@ -404,6 +404,7 @@ namespace MivaFen.Inspector
                     }
                 }
                 queryHeader.Write(buffer2, 0, buffer2.Length);
+                Array.Clear(buffer2, 0, buffer2.Length);
                 Array.Clear(array, 0, array.Length);
             }
         }
@@ -474,7 +475,10 @@ namespace MivaFen.Inspector
                         flag = false;
                         break;
                 }
-                currentNode.Write(array2, 0, activeAddress);
+                if (num >= 0)
+                {
+                    currentNode.Write(array2, 0, activeAddress);
+                }
                 if (num2 < activeAddress)
                 {
                     flag = false;
@@ -703,7 +707,7 @@ namespace MivaFen.Inspector
                     int num4 = 8 * i;
                     while (num2 > 0)
                     {
-                        int image = (num & 0x80) >> 3;
+                        int image = (num & 0x80) >> 4;
                         firstContainer.Position = num4 * addressSet + num3;
                         int num5 = firstContainer.Peek();
                         num5 |= image;
@@ -810,7 +814,7 @@ namespace MivaFen.Inspector
                     {
                         firstContainer.Position = num2 * addressSet + num;
                         num7 = firstContainer.Peek();
-                        num8 = num4 & 0xF;
+                        num8 = (num4 & 0xF0) >> 4;
                         num7 |= num8;
                         num4 = (num4 << 4);
                         num8 = (num4 & 0xF0) >> 4;
