@@ -230,7 +230,7 @@ internal class ToolbarScope : VectorScope
           r1 = Rectangle.Union(r2, r1);
       }
     }
-    Rectangle rectangle = Rectangle.Union(r1, managerInitialized);
+    Rectangle rectangle = r1.IsEmpty ? managerInitialized : Rectangle.Union(r1, managerInitialized);
     this.TestSelection(lineAvailable);
     this.AttachBitmap(lineAvailable, rectangle);
     for (int index1 = PaneManagerContextEditor.SaveLine(7376); index1 < this.messageCollection.Count; index1 += PaneManagerContextEditor.SaveLine(7384))
@@ -555,6 +555,9 @@ internal class ToolbarScope : VectorScope
         keyValuePair.Value.Dispose();
       dictionary.Clear();
     }
+    foreach (KeyValuePair<long, AssemblyEditor> keyValuePair in this.activeMessage)
+      keyValuePair.Value.Dispose();
+    this.activeMessage.Clear();
     for (int index = PaneManagerContextEditor.SaveLine(7804); index < this.messageCollection.Count; index += PaneManagerContextEditor.SaveLine(7808))
     {
       this.messageCollection[index].DetachForm = null;
