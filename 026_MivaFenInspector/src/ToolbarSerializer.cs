@@ -148,14 +148,19 @@ namespace MivaFen.Inspector
         {
             if (value != data.Length)
             {
-                // Resizing truncates or pads with zeros, and the position is left as it was,
-                // possibly past the new end.
+                // Resizing truncates or pads with zeros, and a position past the new end is
+                // clamped to it.
                 byte[] resized = new byte[value];
                 int copyLength = Math.Min(data.Length, resized.Length);
 
                 System.Buffer.BlockCopy(data, 0, resized, 0, copyLength);
 
                 data = resized;
+
+                if (position > data.Length)
+                {
+                    position = data.Length;
+                }
             }
         }
 
