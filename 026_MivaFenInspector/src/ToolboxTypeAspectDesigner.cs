@@ -104,9 +104,9 @@ namespace MivaFen.Inspector
                 return false;
             }
 
-            // total is in bytes here, yet the buffer is sized total/8, while the second pass
-            // copies total bytes into it.
-            this.lockAvailable = new byte[total / 8];
+            // total is in bytes here, and the buffer is sized to the total bytes the second pass
+            // copies into it.
+            this.lockAvailable = new byte[total];
             handler = total;
             total = 0;
             pending = 0;
@@ -185,7 +185,7 @@ namespace MivaFen.Inspector
 
         /// <summary>
         /// Looks up an entry, then walks the characters of its order string at positions 0, 3 and
-        /// 6. result starts at 0, so the multiplications keep it at 0.
+        /// 6. result starts at 1 and takes the product of the matching dimensions.
         /// </summary>
         public uint activeAddress(uint firstContainer, uint activeAddress)
         {
@@ -197,6 +197,7 @@ namespace MivaFen.Inspector
 
             if (this.nameSet.timer == 1)
             {
+                result = 1;
                 for (int position = 0; position < 7; position += 3)
                 {
                     switch (order[position])
