@@ -49,9 +49,8 @@ namespace MivaFen.Inspector
 
         internal BitmapAttribute()
         {
-            // Fixed header size: nine fields read at the start of Parse, 4+8+2+2+4+4+4+4+4 bytes,
-            // which assumes CheckPath reads an eight-byte value.
-            this.dataLength = 30;
+            // Fixed header size: nine fields read at the start of Parse, 4+4+2+2+4+4+4+4+4 bytes.
+            this.dataLength = 32;
         }
 
         #endregion  // BitmapAttribute()
