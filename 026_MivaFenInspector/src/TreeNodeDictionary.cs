@@ -387,7 +387,7 @@ namespace MivaFen.Inspector
 								{
 									var dialog = 0.0;
 
-									if (Double.TryParse(strArrays[valueEnabled], out dialog))
+									if (Double.TryParse(strArrays[valueEnabled], NumberStyles.Float, CultureInfo.InvariantCulture, out dialog))
 									{
 										listSet.Insert(0, dialog);
 									}
@@ -742,9 +742,11 @@ namespace MivaFen.Inspector
 							container = TextFileTokenDomainLoader.CloneDialog(1671) + strArrays[commandEnabled - 1];
 						}
 
-						// This index is not bounds-checked, so an operator within the first two
-						// tokens throws.
-						var white = Double.TryParse(strArrays[commandEnabled - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out widthSet);
+						// The size is read only when a token exists two places before the operator.
+						if (commandEnabled - 2 >= 0)
+						{
+							var white = Double.TryParse(strArrays[commandEnabled - 2], NumberStyles.Float, CultureInfo.InvariantCulture, out widthSet);
+						}
 					}
 
 					commandEnabled -= 1;
