@@ -583,7 +583,7 @@ namespace MivaFen.Inspector
 			ConnectionSite bitmap = ConnectionSite.ReplaceComponent(state, regionInfo.lineAvailable, regionInfo.managerInitialized);
 			int result;
 			if (parameters.lineAvailable)
-				result = PackageOptions.AttachNetwork(state, segment, parameters, data, dataOffset, (int)((long)(ulong)segment.lastPropStore - dataOffset), bitmap);
+				result = PackageOptions.AttachNetwork(state, segment, parameters, data, dataOffset, (int)((long)(ulong)segment.lastPropStore - (dataOffset - offset)), bitmap);
 			else
 			{
 				int contextSize = OrderPartition(parameters.managerInitialized);
