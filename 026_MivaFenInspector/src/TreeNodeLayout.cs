@@ -44,11 +44,13 @@ namespace MivaFen.Inspector
       }
       int transparentIndex = PaneManagerContextEditor.SaveLine(1235024);
       bool flag = PaneManagerContextEditor.SaveLine(1235028) != 0;
-      // An end of stream gives -1, which matches none of the block types, so the loop keeps
-      // running and this relies on the end marker being present.
+      // An end of stream gives -1, which matches none of the block types, so the loop stops
+      // there when the end marker is missing.
       while (flag)
       {
         int blockType = project.ReadByte();
+        if (blockType < 0)
+          break;
         if (blockType == PaneManagerContextEditor.SaveLine(1235032))
         {
           int label = project.ReadByte();

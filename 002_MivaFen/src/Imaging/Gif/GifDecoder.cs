@@ -111,6 +111,7 @@ namespace MivaFen.Imaging.Gif
 								continue;
 						}
 						break;
+					case -1:
 					case 0x3B:
 						loop = false;
 						break;
