@@ -39,15 +39,15 @@ namespace MivaFen.Inspector
             {
                 PackageSerializer frame = null;
                 SolutionList list = lineAvailable[MivaFen.Inspector.SelectionLoader.valuesSet] as SolutionList;
-                // Only a list with exactly four entries is turned into a colour. A missing entry
+                // Only a list with exactly three entries is turned into a colour. A missing entry
                 // or any other count yields null.
-                if ((list != null) && (list.OpenQueue == 4))
+                if ((list != null) && (list.OpenQueue == 3))
                 {
                     // Each channel is a 0–1 fraction scaled by 255 and truncated, so 0.5 gives 127
                     // and 1.0 gives 255.
-                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
-                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(100)) * 255.0));
+                    byte paddingPosition = (byte) ((byte) (((double) list.BatchBuildNetwork(0)) * 255.0));
+                    byte paddingClient   = (byte) ((byte) (((double) list.BatchBuildNetwork(1)) * 255.0));
+                    byte paddingRegion   = (byte) ((byte) (((double) list.BatchBuildNetwork(2)) * 255.0));
                     frame =new PackageSerializer(paddingPosition, paddingClient, paddingRegion);
                 }
                 return frame;
