@@ -149,6 +149,8 @@ namespace MivaFen.Inspector {
 				throw new System.ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(15828));
 			}
 			base.InsertItem(index, item);
+			// The child node is inserted at the same index, so wrapper and node order stay aligned.
+			site.RemoveProcess.QuoteComponent.Insert(index, item.CloneMenuItem);
 		}
 		/// <summary>
 		/// Removes the element at the specified index of the <see cref="DirectoryOptions"/>.
