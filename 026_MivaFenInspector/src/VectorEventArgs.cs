@@ -55,7 +55,12 @@ namespace MivaFen.Inspector
         }
         protected override void SetItem(int index, ContextInvoker item)
         {
-            base.SetItem(index, item);
+            if (item == null)
+            {
+                throw new ArgumentNullException(IconConverterContextEditor.NavigateXmlFile(15828));
+            }
+            RemoveItem(index);
+            InsertItem(index, item);
         }
         protected override void ClearItems()
         {
