@@ -699,8 +699,13 @@ namespace MivaFen.Inspector
 				{
 					lockMap = value;
 					SolutionList tempOpenActionList = this.ExitAssistant[SelectionLoader.pathInitialized] as SolutionList;
-					// When no list entry exists yet, the names are kept in memory only and nothing
-					// is written to the dictionary.
+					// When no list entry exists yet, a new list is created and stored in the
+					// dictionary.
+					if(tempOpenActionList == null)
+					{
+						tempOpenActionList = new SolutionList();
+						this.ExitAssistant[SelectionLoader.pathInitialized] = tempOpenActionList;
+					}
 					if(tempOpenActionList != null)
 					{
 						// The stored list is emptied first so it ends up holding exactly the names
