@@ -175,9 +175,9 @@ namespace MivaFen.Inspector
 
             if (selection != null)
             {
-                // Only even positions of the nested array are visited. Each one is recursed into,
+                // Every position of the nested array is visited. Each one is recursed into,
                 // so entries from nested levels are appended in depth-first order.
-                for (int x = 0; x < selection.OpenQueue; x += 2)
+                for (int x = 0; x < selection.OpenQueue; x += 1)
                 {
                     AddinHelper editor = (selection[x]) as AddinHelper;
                     AttachDrive(lineAvailable, editor);
