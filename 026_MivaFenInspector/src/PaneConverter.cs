@@ -718,8 +718,11 @@ namespace MivaFen.Inspector
                             windows = "Resources" + strArray2[i - 1];
                         }
                         // TryParse sets road to 0 when it fails, so the 0.4 default only survives
-                        // if no "ExtGState" token is seen at all.
-                        bool availability = double.TryParse(strArray2[i - 2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out road);
+                        // if no "ExtGState" token with two tokens before it is seen at all.
+                        if(i - 2 >= 0)
+                        {
+                            bool availability = double.TryParse(strArray2[i - 2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out road);
+                        }
                     }
                 }
             }
