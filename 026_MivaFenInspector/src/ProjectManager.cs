@@ -48,9 +48,9 @@ namespace MivaFen.Inspector {
 			int rowIndex = paneIndex / rowOptions;
 			int firstRowPaneIndex = rowIndex * rowOptions;
 			int lastRowPaneIndex = System.Math.Min(panes.Count, firstRowPaneIndex + rowOptions);
-			// Both totals start at one border width so that the row gets an outer border on top of
+			// The border total starts at one border width so that the row gets an outer border on top of
 			// one border per pane.
-			double sizingTotal = borderWidth;
+			double sizingTotal = 0;
 			int borderTotal = borderWidth;
 			for (int rowPaneIndex = firstRowPaneIndex; rowPaneIndex < lastRowPaneIndex; rowPaneIndex++) {
 				PaneInvoker verticalOptions = panes[rowPaneIndex].OpenQueue.RemoveProcess;

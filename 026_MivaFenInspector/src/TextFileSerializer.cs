@@ -251,7 +251,7 @@ namespace MivaFen.Inspector
             int num4 = num3 * num2;
             // The last row may be short, so its end is clamped to the item count.
             int num5 = Math.Min(lineAvailable.Count, num4 + num2);
-            double num6     = num;
+            double num6     = 0;
             int num7        = num;
             for (int i = num4; i < num5; i += PaneManagerContextEditor.SaveLine(16001))
             {
@@ -262,7 +262,7 @@ namespace MivaFen.Inspector
             }
 
             // The available width minus the fixed spacing, divided by the total scaled width of
-            // the row. num6 starts at num, so it is not zero unless the widths cancel.
+            // the row.
             return (int)(PaneManagerContextEditor.SaveLine(16005) * (activeMessage - num7) / num6);
         }
 
