@@ -109,7 +109,7 @@ namespace MivaFen.Inspector
                     ImageSerializer[] testUri = lastGenerator[index];
 
                     for (int j = PaneManagerContextEditor.SaveLine(1629451);
-                        j < testUri.Length; j += PaneManagerContextEditor.SaveLine(1629551))
+                        testUri != null && j < testUri.Length; j += PaneManagerContextEditor.SaveLine(1629551))
                     {
                         ImageSerializer checkExpression = testUri[j];
                         int k = (int)PaneManagerContextEditor.SaveLine(1629455);

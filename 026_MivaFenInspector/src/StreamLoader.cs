@@ -141,7 +141,7 @@ namespace MivaFen.Inspector
                         DialogQueue[] testUri = optionsMap[index];
 
                         for (int j = PaneManagerContextEditor.SaveLine(1629647);
-                            j < testUri.Length; j += PaneManagerContextEditor.SaveLine(1629747))
+                            testUri != null && j < testUri.Length; j += PaneManagerContextEditor.SaveLine(1629747))
                         {
                             DialogQueue checkExpression = testUri[j];
                             int k = (int)PaneManagerContextEditor.SaveLine(1629651);
