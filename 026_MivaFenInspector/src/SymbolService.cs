@@ -72,8 +72,8 @@ namespace MivaFen.Inspector
         }
 
         /// <summary>
-        /// Each release commits the segment ending at the mouse, so the list grows by two points
-        /// per segment (start, end) as ExtractOutline reads it.
+        /// Each release commits the segment ending at the mouse, so the list grows by one point
+        /// per segment, joined to the previous point as ExtractOutline reads it.
         /// </summary>
         internal override void TestOutline(ToolbarScope lineAvailable, System.Drawing.Point managerInitialized, MouseButtons activeMessage)
         {
@@ -202,8 +202,8 @@ namespace MivaFen.Inspector
             System.Drawing.RectangleF currentDrawingFrame = new System.Drawing.RectangleF(minX, minY, width, height);
 
             // The repaint area is the union of last frame and this one, so the previous preview is
-            // erased. While lastPropStore is empty, only the current frame is repainted.
-            if (lastPropStore.IsEmpty == false)
+            // erased. While lastPropStore is unset, only the current frame is repainted.
+            if (lastPropStore != System.Drawing.RectangleF.Empty)
             {
                 if (lastPropStore.Contains(currentDrawingFrame) == false)
                 {
@@ -266,9 +266,8 @@ namespace MivaFen.Inspector
         {
             using (GraphicsPath currentPath = new GraphicsPath())
             {
-                // Points are read in pairs (start, end). Stopping at Count - 2 leaves out the last
-                // pair.
-                for (int ctr = 0; ctr < rootUri.Count - 2; ctr += 2)
+                // Consecutive points are joined, so every segment up to the last point is drawn.
+                for (int ctr = 0; ctr < rootUri.Count - 1; ctr += 1)
                 {
                     currentPath.AddLine(nameCount.SearchControl + rootUri[ctr].X, nameCount.CleanPackage + rootUri[ctr].Y, nameCount.SearchControl + rootUri[ctr + 1].X, nameCount.CleanPackage + rootUri[ctr + 1].Y);
                 }
