@@ -94,6 +94,19 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void RichMediaPayloadIsNullWhenTheAssetHasNoFileStream()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            Add(doc.Pages.Add(), new PdfRichMediaAnnotation(), a => { a.FlashPayload = new byte[] { 1 }; a.FlashFile = "movie.swf"; });
+            PdfFixedDocument loaded = SaveAndLoad(doc);
+            var annotation = (MivaFen.Core.Cos.PdfCosDictionary)((MivaFen.Core.Cos.PdfCosArray)loaded.Pages[0].CosDictionary["/Annots"])[0];
+            var assets = (MivaFen.Core.Cos.PdfCosArray)((MivaFen.Core.Cos.PdfCosDictionary)((MivaFen.Core.Cos.PdfCosDictionary)annotation["/RichMediaContent"])["/Assets"])["/Names"];
+            ((MivaFen.Core.Cos.PdfCosDictionary)((MivaFen.Core.Cos.PdfCosDictionary)assets[1])["/EF"])["/F"] = null;
+
+            Assert.Null(((PdfRichMediaAnnotation)SaveAndLoad(loaded).Pages[0].Annotations[0]).FlashPayload);
+        }
+
+        [Fact]
         public void ThreeDViewsNodesAndCrossSectionsSurviveSaveAndLoad()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

@@ -2,6 +2,8 @@ using System.IO;
 using System.Linq;
 using MivaFen;
 using MivaFen.Content;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
 using MivaFen.Core.Exceptions;
 using MivaFen.Graphics;
 using MivaFen.Utilities;
@@ -167,6 +169,36 @@ namespace MivaFen.Tests
             var format = new MivaFen.Spatial.PdfNumberFormat();
             format.DisplayMeasureUnitAsPrefix = true;
             Assert.True(format.DisplayMeasureUnitAsPrefix);
+        }
+
+        [Fact]
+        public void PatternPenCopiesAPatternPen()
+        {
+            var color = new PdfPatternColor(new PdfPatternColorSpace(new PdfShadingPattern(new PdfAxialShading())));
+            var copy = new PdfPatternPen(new PdfPatternPen(color, 2));
+            Assert.IsType<PdfPatternColor>(copy.Color);
+            Assert.Equal(2, copy.Width);
+        }
+
+        [Fact]
+        public void GraphicsOfAPageWithOneContentStreamSave()
+        {
+            var file = TestFiles.Document("first");
+            var doc = new PdfFixedDocument(file, new PdfDocumentFeatures());
+            // Files from other producers often give a page one content stream instead of an array.
+            doc.Pages[0].CosDictionary[PdfNames.Contents] = ((PdfCosArray)doc.Pages[0].CosDictionary[PdfNames.Contents])[1];
+            doc.BeginSave(file);
+            doc.Pages[0].SaveGraphics();
+            doc.EndSave();
+            Assert.Equal(new[] { "first" }, TestFiles.PageTexts(file));
+        }
+
+        [Fact]
+        public void ArrayAppendedToItselfHoldsItsItemsTwice()
+        {
+            var array = new Core.Cos.PdfCosArray(1, 2);
+            array.AddRange(array);
+            Assert.Equal(4, array.Length);
         }
     }
 }

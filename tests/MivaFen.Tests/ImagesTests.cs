@@ -267,5 +267,16 @@ namespace MivaFen.Tests
 
             Assert.Equal(Enumerable.Repeat((byte)1, 4096), Bytes(Assert.Single(DrawSaveAndExtract(new PdfGifImage(gif)))));
         }
+
+        [Fact]
+        public void GifWithoutTrailerLoadsItsFrame()
+        {
+            // The stream ends after the frame, before the trailer byte.
+            byte[] gif = TestImages.Gif(2, 1, new byte[] { 3, 1 });
+            System.Threading.Tasks.Task<PdfGifImage> load = System.Threading.Tasks.Task.Run(() => new PdfGifImage(new MemoryStream(gif, 0, gif.Length - 1)));
+
+            Assert.True(load.Wait(10000));
+            Assert.Equal(1, load.Result.FrameCount);
+        }
     }
 }

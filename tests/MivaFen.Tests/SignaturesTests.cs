@@ -253,6 +253,39 @@ namespace MivaFen.Tests
             Assert.Equal(TimeStampAuthority.Thumbprint, signer.Thumbprint);
         }
 
+        // Reads what it is given to sign; the output stream hands back at most 100 bytes per Read.
+        class ReadingSignature : PdfCustomDigitalSignature
+        {
+            public byte[] Content;
+            public ReadingSignature() : base(16) { }
+            public override byte[] CreateSignature(Stream contentToBeSigned)
+            {
+                MemoryStream content = new MemoryStream();
+                contentToBeSigned.CopyTo(content);
+                Content = content.ToArray();
+                return new byte[16];
+            }
+        }
+
+        class ShortReadStream : MemoryStream
+        {
+            public override int Read(byte[] buffer, int offset, int count) => base.Read(buffer, offset, Math.Min(count, 100));
+        }
+
+        [Fact]
+        public void CustomSignatureReadsTheByteRangeThroughShortReads()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfSignatureField field = new PdfSignatureField("signature");
+            doc.Pages.Add().Fields.Add(field);
+            ReadingSignature signature = new ReadingSignature();
+            field.Signature = signature;
+            ShortReadStream output = new ShortReadStream();
+            doc.Save(output);
+
+            Assert.Equal(SignedParts(output.ToArray()).Signed, signature.Content);
+        }
+
         [Fact]
         public void Sha256SignatureWithoutAlgorithmParametersReportsItsDigest()
         {

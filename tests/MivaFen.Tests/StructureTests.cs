@@ -212,5 +212,22 @@ namespace MivaFen.Tests
             Assert.Equal(new[] { PdfStandardStructureTypes.Paragraph, PdfStandardStructureTypes.Paragraph, PdfStandardStructureTypes.Figure },
                 kids.Select(k => ((PdfStructureElement)k).Type).ToArray());
         }
+
+        [Fact]
+        public void LoadedKidListedTwiceIsOneElement()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            doc.StructureTree = new PdfStructureTree();
+            var root = new PdfStructureElement(PdfStandardStructureTypes.Document);
+            doc.StructureTree.StructureElements = root;
+            var paragraph = new PdfStructureElement(PdfStandardStructureTypes.Paragraph);
+            root.AppendChild(paragraph);
+            root.AppendChild(paragraph);
+
+            var kids = (PdfStructureElementContentCollection)((PdfStructureElement)Reload(doc).StructureTree.StructureElements).Children;
+            Assert.Equal(2, kids.Count);
+            Assert.Same(kids[0], kids[1]);
+        }
     }
 }
