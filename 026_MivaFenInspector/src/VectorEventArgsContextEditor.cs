@@ -42,13 +42,13 @@ namespace MivaFen.Inspector
 				this.rootUri[i] = this.lockMap.childVariable * (float)Math.Pow((double)i / (double)this.tableSize, exponent);
 			}
 			exponent = PaneManagerContextEditor.AttachDrive(2924262) / this.lockMap.categoryEnabled;
-			this.secondStep = (this.lockMap.managerInitialized - this.lockMap.addressAvailable) / (float)this.tableSize;
+			this.secondStep = (this.lockMap.activeMessage - this.lockMap.lockMap) / (float)this.tableSize;
 			for (int j = PaneManagerContextEditor.SaveLine(2924270); j <= this.tableSize; j += PaneManagerContextEditor.SaveLine(2924274))
 			{
 				this.currentName[j] = this.lockMap.messageCollection * (float)Math.Pow((double)j / (double)this.tableSize, exponent);
 			}
 			exponent = PaneManagerContextEditor.AttachDrive(2924278) / this.lockMap.childAddress;
-			this.childVariable = (this.lockMap.managerInitialized - this.lockMap.addressAvailable) / (float)this.tableSize;
+			this.childVariable = (this.lockMap.lastPropStore - this.lockMap.rootUri) / (float)this.tableSize;
 			for (int k = PaneManagerContextEditor.SaveLine(2924286); k <= this.tableSize; k += PaneManagerContextEditor.SaveLine(2924290))
 			{
 				this.categoryEnabled[k] = this.lockMap.activeManager * (float)Math.Pow((double)k / (double)this.tableSize, exponent);
