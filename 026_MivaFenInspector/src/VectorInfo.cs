@@ -3,8 +3,8 @@ namespace MivaFen.Inspector
   internal class VectorInfo : VectorList
   {
     /// <summary>
-    /// May be null; ToString then returns an empty string, but the DetachControl setter calls
-    /// ToString on it directly.
+    /// May be null; ToString then returns an empty string, which the DetachControl setter
+    /// displays.
     /// </summary>
     private WindowLoader currentValue;
 
@@ -27,7 +27,7 @@ namespace MivaFen.Inspector
         this.currentValue = value;
         if (this.userDataDisposed != null)
         {
-          this.userDataDisposed.SetValue(PaneScopeAspectDesigner.HideSolution(2667475), this.currentValue.ToString());
+          this.userDataDisposed.SetValue(PaneScopeAspectDesigner.HideSolution(2667475), this.ToString());
         }
       }
     }
