@@ -197,6 +197,7 @@ using MivaFen;
             this.FindEmulator = source.FindEmulator;
             this.RemoveAction = source.RemoveAction;
             this.SelectProcess = source.SelectProcess;
+            this.TextFontDictionary = source.TextFontDictionary;
             this.DisableProject = source.DisableProject;
             this.DeleteDisk = source.DeleteDisk;
             this.GenerateImage = source.GenerateImage;
