@@ -182,7 +182,7 @@ namespace MivaFen.Inspector
             stamp["U"] = new ControlConverter(versionToken);
             stamp["O"] = new ControlConverter(userDataCount);
             stamp["P"] = new ConnectionLayout((int)BatchBuildDeployment);
-            stamp["Length"] = new ConnectionLayout(validatorInstance);
+            stamp["Length"] = new ConnectionLayout(validatorInstance * 8);
             stamp["V"] = new ConnectionLayout(collectionControlNetwork);
             if (validatorInstance != 8 && collectionControlNetwork != 0)
             {
