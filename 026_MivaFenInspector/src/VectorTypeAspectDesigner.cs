@@ -822,6 +822,9 @@ namespace MivaFen.Inspector
 
             var bitsNeeded = firstContainer;
             var result = 0u;
+            // Bits still unread in the buffer are carried above its low byte between calls.
+            if (userDataDisposed == 0)
+                userDataDisposed = (int)(activeAddress >> 8);
             if (userDataDisposed == 0)
             {
                 activeAddress = currentNode[addressSet++];
@@ -837,6 +840,7 @@ namespace MivaFen.Inspector
             }
 
             result |= activeAddress >> ((userDataDisposed - bitsNeeded) & 0xFF) & ((1u << (bitsNeeded & 0xFF)) - 1u);
+            activeAddress = (activeAddress & 0xFFu) | ((uint)(userDataDisposed - bitsNeeded) << 8);
 
             return (int)result;
         }
