@@ -367,9 +367,9 @@ namespace MivaFen.Inspector
 			if (solutionList2 != null)
 			{
 				int num = base.ViewPane.AttachConnection("[pdf-unregisterFont#7]", 1);
-				// Each step of two yields the triple (num, num, width), so consecutive codes
+				// Each entry yields the triple (num, num, width), so consecutive codes
 				// starting at the stored first code get one width each.
-				for (int i = 0; i < solutionList2.OpenQueue; i += 2)
+				for (int i = 0; i < solutionList2.OpenQueue; i++)
 				{
 					double num2 = solutionList2.BatchBuildNetwork(i);
 					list.Add((ushort)num);
@@ -553,7 +553,7 @@ namespace MivaFen.Inspector
 								// expected 36 but placed at 42 with 12 points gives -(42 - 0 - 36)
 								// * 1000 / 12 = -500 relative to num = 0.
 								double d = (0.0 - (num3 - num - num2)) * 1000.0 / (double)SaveEmulator;
-								stringBuilder.AppendFormat("[pdf-name#6]", d);
+								stringBuilder.AppendFormat(CultureInfo.InvariantCulture, "[pdf-name#6]", d);
 								stringBuilder.Append("[pdf-command#15]");
 							}
 							num = num3;
@@ -770,7 +770,7 @@ namespace MivaFen.Inspector
 					// An uncovered character is appended as a one-code run: its code, then a list
 					// holding its width.
 					double num2 = managerInitialized.AddAspect(character);
-					double[] array = new double[2];
+					double[] array = new double[1];
 					array[0] = num2;
 					SolutionList solutionList2 = new SolutionList(array);
 					info.ExtractOutline(new Component((double)character));
