@@ -298,12 +298,12 @@ namespace MivaFen.Inspector
                                             // segment count plus 1, gives an index into the glyph
                                             // array after the four arrays; with offset 4, segment
                                             // 0 of 2 and code step 0 the index is 3 minus 3, or 0.
-                                            int bs = ((be[bp] + (bp + 1) * 2) / 2 - (aa + 1) + (bq - bb[bp]) + bd[bp]) % 65536;
+                                            int bs = ((be[bp] + (bp + 1) * 2) / 2 - (aa + 1) + (bq - bb[bp])) % 65536;
 
                                             // An index outside the glyph array leaves glyph 0.
                                             if ((byte)(bs >= 0 ? (bs >= bk.Length ? 0 : 1) : 0) != 0)
                                             {
-                                                br = bk[bs];
+                                                br = bk[bs] == 0 ? (ushort)0 : (ushort)((bk[bs] + bd[bp]) % 65536);
                                             }
                                         }
                                         else

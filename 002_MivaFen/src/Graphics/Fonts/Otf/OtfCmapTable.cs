@@ -207,10 +207,10 @@ namespace MivaFen.Graphics.Fonts.Otf
 									ushort glyph = 0;
 									if (rangeOffsets[segment] > 0)
 									{
-										int glyphIndex = ((rangeOffsets[segment] + ((segment + 1) * 2)) / 2 - (segCount + 1) + (code - startCodes[segment]) + segmentDeltas[segment]) % 65536;
+										int glyphIndex = ((rangeOffsets[segment] + ((segment + 1) * 2)) / 2 - (segCount + 1) + (code - startCodes[segment])) % 65536;
 										if (glyphIndex >= 0 && glyphIndex < glyphIds.Length)
 										{
-											glyph = glyphIds[glyphIndex];
+											glyph = glyphIds[glyphIndex] == 0 ? (ushort)0 : (ushort)((glyphIds[glyphIndex] + segmentDeltas[segment]) % 65536);
 										}
 									}
 									else
