@@ -150,6 +150,8 @@ namespace MivaFen.Inspector
             foreach (OutlineEditor pluginDefinition in Items)
             {
                 pluginDefinition.AttachNetwork.Clear();
+                pluginDefinition.AttachDrive[SelectionLoader.nodeID] = null;
+                pluginDefinition.EditSymbol = null;
             }
 
             base.ClearItems();

@@ -166,6 +166,8 @@ namespace MivaFen.Portfolios
 			{
 				// Clears every subtree first so that each nested chain is also cut loose.
 				current.Folders.Clear();
+				current.CloseNode[PdfNames.Next] = null;
+				current.Parent = null;
 			}
 			base.ClearItems();
 		}
