@@ -398,7 +398,7 @@ namespace MivaFen.Inspector
                     }
                     else if (num1 == 28)
                     {
-                        num6 = (num2 << 8) + num3;
+                        num6 = unchecked((short)((num2 << 8) + num3));
                         num0.Push(num6);
                         num7 += 2;
                     }
