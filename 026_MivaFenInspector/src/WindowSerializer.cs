@@ -142,7 +142,7 @@ namespace MivaFen.Inspector
         {
             get
             {
-                return SplitToolbox.Length;
+                return SplitToolbox != null ? SplitToolbox.Length : 0;
             }
         }
 
@@ -502,7 +502,7 @@ namespace MivaFen.Inspector
             // present.
             lineAvailable.WriteAttributeString(IconConverterContextEditor.NavigateXmlFile(655397), seen != null ? seen.Length.ToString() : IconConverterContextEditor.NavigateXmlFile(1305));
 
-            if (variableAvailable.AttachDrive.RebuildAddin != null)
+            if (variableAvailable != null && variableAvailable.AttachDrive != null && variableAvailable.AttachDrive.RebuildAddin != null)
             {
                 DateTime lo = variableAvailable.AttachDrive.RebuildAddin.AttachDrive;
 
@@ -542,7 +542,7 @@ namespace MivaFen.Inspector
             lineAvailable.WriteAttributeString(IconConverterContextEditor.NavigateXmlFile(655474), IconConverterContextEditor.NavigateXmlFile(533546));
             lineAvailable.WriteAttributeString(IconConverterContextEditor.NavigateXmlFile(655483), IconConverterContextEditor.NavigateXmlFile(655500));
 
-            if (variableAvailable.AttachDrive.RebuildAddin != null)
+            if (variableAvailable != null && variableAvailable.AttachDrive != null && variableAvailable.AttachDrive.RebuildAddin != null)
             {
                 // The byte count written below comes from the stored stream, not from
                 // SplitToolbox, so it reflects the stream as saved.
