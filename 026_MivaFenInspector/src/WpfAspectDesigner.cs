@@ -467,8 +467,8 @@ namespace MivaFen.Inspector
             if (info.queryHeader != 0 || info.addressMap != 0 || info.timer != 0) 
             {
                 // When any of the three mode fields is set, exactly one of them, or all three,
-                // must exceed 1; the XOR rejects settings where an even number of them do.
-                if (!( ((uint)info.queryHeader > 1) ^ ((uint)info.addressMap > 1) ^ ((uint)info.timer > 1)))
+                // must be set; the XOR rejects settings where an even number of them are.
+                if (!( ((uint)info.queryHeader != 0) ^ ((uint)info.addressMap != 0) ^ ((uint)info.timer != 0)))
                     throw new J2kException("Incorrect Jpeg2000 decoding settings");
             }
 
