@@ -124,7 +124,12 @@ namespace MivaFen.Inspector
                 int height = bmp.Height;
 
                 var rect = new System.Drawing.Rectangle(PaneManagerContextEditor.SaveLine(0x1BFF8E), PaneManagerContextEditor.SaveLine(0x1BFF92), width, height);
-                var data = bmp.LockBits(rect, (System.Drawing.Imaging.ImageLockMode)PaneManagerContextEditor.SaveLine(0x1BFF96), bmp.PixelFormat);
+                var lockFormat = bmp.PixelFormat;
+                if (System.Drawing.Image.GetPixelFormatSize(lockFormat) != bits * 8)
+                {
+                    lockFormat = (bits * 8 == System.Drawing.Image.GetPixelFormatSize(System.Drawing.Imaging.PixelFormat.Format24bppRgb)) ? System.Drawing.Imaging.PixelFormat.Format24bppRgb : System.Drawing.Imaging.PixelFormat.Format32bppArgb;
+                }
+                var data = bmp.LockBits(rect, (System.Drawing.Imaging.ImageLockMode)PaneManagerContextEditor.SaveLine(0x1BFF96), lockFormat);
 
                 // The locked buffer's Stride can be wider than width * bits because GDI+ pads
                 // rows. Rows are therefore stepped by stride but written as width * bits.
