@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
             {
                 CleanVector.SelectMenuItem.ProcessControl(CleanVector.SelectMenuItem.ShowConnection, messageTrigger);
 
-                return true;
+                return false;
             }
 
             int writeAssistant = CleanVector.SelectMenuItem.EditBuilder;
@@ -85,7 +85,7 @@ namespace MivaFen.Inspector
             if ((DisposeMethod(CleanVector, rootUri, childVariable, messageCollection, ref writeAssistant) ? true : false) == true)
             {
                 CleanVector.SelectMenuItem.EditView(writeAssistant, messageTrigger);
-                return true;
+                return false;
             }
 
             CleanVector.SelectMenuItem.SaveEmulator(writeAssistant, messageTrigger);
@@ -225,9 +225,9 @@ namespace MivaFen.Inspector
                 int messageState = linkExtension + 1;
                 if (externalStub >= 0)
                 {
-                    // A growth that would overflow int stops processing instead of wrapping
-                    // positions.
-                    if (((externalStub + buildApart) > 0x7FFFFFFF) ? true : false)
+                    // A growth past the position array's capacity stops processing instead of
+                    // writing past its end.
+                    if (((externalStub + buildApart) > activeMessage.Length) ? true : false)
                     {
                         break;
                     }
@@ -242,6 +242,11 @@ namespace MivaFen.Inspector
 
                 // Positions are shifted from the end downward so that no entry is overwritten
                 // before it is read when growing.
+                if (externalStub < 0)
+                {
+                    Array.Copy(activeMessage, messageState, activeMessage, messageState + externalStub, buildApart - messageState);
+                }
+                else
                 for (int declarationVariable = buildApart - messageState - 1; (declarationVariable >= 0) ? true : false; --declarationVariable)
                 {
                     activeMessage[(messageState + externalStub) + declarationVariable] = activeMessage[(messageState) + declarationVariable];
