@@ -37,7 +37,7 @@ namespace MivaFen.Inspector
 			UInt16 format = GroupScope.FindDialog(firstContainer, ref inKeyword);
 			if (inKeyword)
 			{
-				long originalPosition = firstContainer.Seek(2, SeekOrigin.Current);
+				long originalPosition = firstContainer.Seek(startOffset, SeekOrigin.Begin);
 				switch (format)
 				{
 					case 1:
