@@ -468,9 +468,9 @@ namespace MivaFen.Inspector
             {
                 tokenStatus = lineAvailable.TestOutline.FreeView.ReplaceTextFile(s, i, out tokenSkipped);
                 tokenLength = lineAvailable.TestOutline.FreeView.HidePartition(tokenStatus);
-                // A negative value from the width lookup is passed on to move the position;
-                // non-negative values are not applied here.
-                if ((tokenLength < 0 ? 1 : 0) == 1)
+                // A non-negative value from the width lookup is passed on to move the position;
+                // negative values are not applied here.
+                if ((tokenLength < 0 ? 0 : 1) == 1)
                 {
                     this.ReduceOptions(lineAvailable, tokenLength);
                 }
