@@ -145,7 +145,7 @@ namespace MivaFen.Inspector
 				}
 			}
 
-			if ((option == true) || (this.IndexOf(newItem) == -1))
+			if ((option == false) && (this.IndexOf(newItem) == -1))
 			{
 				base.InsertItem(index, newItem);
 			}
