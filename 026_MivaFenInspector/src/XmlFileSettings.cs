@@ -142,17 +142,20 @@ namespace MivaFen.Inspector
 				double _ae = value.Publish - base.InsertContext.Publish;
 				double _af = value.ReduceAspect - base.InsertContext.ReduceAspect;
 
-				// UpdateStream returns null when no points are stored, so this loop needs at least
-				// one point to be present.
+				// UpdateStream returns null when no points are stored, in which case there is
+				// nothing to shift.
 				OutlineStack[] list = UpdateStream;
 
-				for (int i = 0; i < list.Length; i += 1)
+				if (list != null)
 				{
-					list[i].HideSolution = list[i].HideSolution + _ae;
-					list[i].OrderPackage = list[i].OrderPackage + _af;
-				}
+					for (int i = 0; i < list.Length; i += 1)
+					{
+						list[i].HideSolution = list[i].HideSolution + _ae;
+						list[i].OrderPackage = list[i].OrderPackage + _af;
+					}
 
-				UpdateStream = list;
+					UpdateStream = list;
+				}
 			}
 		}
 
