@@ -40,11 +40,11 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				string fileName = this.dictionary.PrintResource("Title", null);
+				string fileName = this.dictionary.PrintResource("UF", null);
 
 				if (fileName == null)
 				{
-					fileName = this.dictionary.PrintResource("UnicodeTitle", "");
+					fileName = this.dictionary.PrintResource("F", "");
 				}
 
 				return fileName;
@@ -68,7 +68,7 @@ namespace MivaFen.Inspector
 		{
 			get
 			{
-				return this.dictionary.PrintResource("PagesCount", "");
+				return this.dictionary.PrintResource("Desc", "");
 			}
 			// Null clears Desc rather than storing an empty string.
 			set
