@@ -78,7 +78,7 @@ namespace MivaFen.Actions
 				{
 					// These reserved names (first, previous, default, and so on) are stored as
 					// names. Any other text is stored as a string and refers to a view by name.
-					if (value == "F" || value == "P" || value == "D" || value == "PV" || value == "DV") 
+					if (value == "F" || value == "L" || value == "N" || value == "P" || value == "D") 
 					{
 						this.CosAction [PdfNames.V] = new PdfCosName (value);
 						return;
