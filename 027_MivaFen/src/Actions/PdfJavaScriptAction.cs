@@ -88,6 +88,7 @@ namespace MivaFen.Actions
                 {
                     // The short branch replaces the stream with a new buffer rather than appending
                     // to the existing one.
+                    aObject[PdfNames.Filter] = null;
                     aObject.InternalStream = new PdfBlockStream();
                     aObject.InternalStream.Write(byteArray, 0, byteArray.Length);
                 }                              
