@@ -97,6 +97,10 @@ namespace MivaFen.Actions
 				else 
 				{					
 					str = this.CosAction.GetKeyValueAsString (PdfNames.UF, "");
+					if (str == "") 
+					{
+						str = this.CosAction.GetKeyValueAsString (PdfNames.F, "");
+					}
 				}
 
 				return str;
