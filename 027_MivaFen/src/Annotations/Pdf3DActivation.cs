@@ -203,9 +203,9 @@ namespace MivaFen.Annotations
 		{
 			get
 			{
-				// If the NP entry is absent, this reads as true. The public constructor writes
+				// If the NP entry is absent, this reads as false. The public constructor writes
 				// false explicitly, so new instances still report false.
-				return CloneDirectory.ViewDomain(PdfNames.NP, true);
+				return CloneDirectory.ViewDomain(PdfNames.NP, false);
 			}
 			set
 			{
