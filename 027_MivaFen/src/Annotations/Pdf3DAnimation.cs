@@ -85,8 +85,10 @@ namespace MivaFen.Annotations
 			}
 			set
 			{
-				// The stored name is the enum member's name with a "3D" prefix.
-				cosDictionary[PdfNames.Subtype] = new PdfCosName("3D" + value.ToString());
+				// The stored name is the key that the getter recognises for the enum member.
+				string asKey = value == Pdf3DAnimationStyle.Linear ? PdfNames.LinearKey
+					: value == Pdf3DAnimationStyle.Oscillating ? PdfNames.OscillatingKey : PdfNames.NoneKey;
+				cosDictionary[PdfNames.Subtype] = new PdfCosName(asKey);
 			}
 		}
 		
