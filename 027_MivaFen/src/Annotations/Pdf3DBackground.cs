@@ -32,7 +32,6 @@ namespace MivaFen.Annotations
 			cosDictionary[PdfNames.EA] = new PdfCosBoolean(false);
 
 			PdfCosArray color = new PdfCosArray(new double[] { 1, 1, 1 });
-			color.Insert(0, PdfNames.DeviceRGB);
 			cosDictionary[PdfNames.C] = color;
 		}
 
