@@ -30,9 +30,9 @@ namespace MivaFen.Annotations
 					if (annotDict != null)
 					{
 						Pdf3DCrossSection item = new Pdf3DCrossSection(annotDict);
-						// This goes through InsertItem, which finds the dictionary already present
-						// in SA and so does not add it again.
-						Add(item);
+						// The wrapper is added to the list directly, since its dictionary is
+						// already present in SA.
+						Items.Add(item);
 					}
 				}
 			}
