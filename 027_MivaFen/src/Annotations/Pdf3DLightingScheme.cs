@@ -44,79 +44,78 @@ namespace MivaFen.Annotations
 			get
 			{
 				Pdf3DLightingStyle style = Pdf3DLightingStyle.Artwork;
-				// A missing Subtype entry reads as "artwork", so an empty dictionary reports
+				// A missing Subtype entry reads as "Artwork", so an empty dictionary reports
 				// Artwork.
-				string styleString = syncObjectHandle.ViewCommand("Subtype", "artwork");
+				string styleString = syncObjectHandle.ViewCommand("Subtype", "Artwork");
 
-				if (styleString == "artwork")
+				if (styleString == "Artwork")
 				{
 					style = Pdf3DLightingStyle.Artwork;
 				}
 				else
 				{
-					if (styleString == "none")
+					if (styleString == "None")
 					{
 						style = Pdf3DLightingStyle.None;
 					}
 					else
 					{
-						if (styleString == "white")
+						if (styleString == "White")
 						{
 							style = Pdf3DLightingStyle.White;
 						}
 						else
 						{
-							if (styleString == "day")
+							if (styleString == "Day")
 							{
 								style = Pdf3DLightingStyle.Day;
 							}
 							else
 							{
-								if (styleString == "night")
+								if (styleString == "Night")
 								{
 									style = Pdf3DLightingStyle.Night;
 								}
 								else
 								{
-									if (styleString == "hard")
+									if (styleString == "Hard")
 									{
 										style = Pdf3DLightingStyle.Hard;
 									}
 									else
 									{
-										if (styleString == "primary")
+										if (styleString == "Primary")
 										{
 											style = Pdf3DLightingStyle.Primary;
 										}
 										else
 										{
-											if (styleString == "blue")
+											if (styleString == "Blue")
 											{
 												style = Pdf3DLightingStyle.Blue;
 											}
 											else
 											{
-												if (styleString == "red")
+												if (styleString == "Red")
 												{
 													style = Pdf3DLightingStyle.Red;
 												}
 												else
 												{
-													if (styleString == "cube")
+													if (styleString == "Cube")
 													{
 														style = Pdf3DLightingStyle.Cube;
 													}
 													else
 													{
-														// Matching is case-sensitive; "CAD" is the only
-														// value here tested in upper case.
+														// Matching is case-sensitive, by the enum names.
 														if (styleString == "CAD")
 														{
 															style = Pdf3DLightingStyle.CAD;
 														}
 														else
 														{
-															if (styleString == "headlamp")
+															if (styleString == "Headlamp")
 															{
 																style = Pdf3DLightingStyle.Headlamp;
 															}
@@ -137,10 +136,8 @@ namespace MivaFen.Annotations
 			}
 			set
 			{
-				// The name written here is "Artwork." plus the enum name, for example
-				// "Artwork.Day", which none of the getter's strings match, so reading back after a
-				// set yields Artwork.
-				syncObjectHandle[PdfNames.Subtype] = new PdfCosName("Artwork." + value.ToString());
+				// The enum name is written verbatim, for example "Day", which the getter matches.
+				syncObjectHandle[PdfNames.Subtype] = new PdfCosName(value.ToString());
 			}
 		}
 	}
