@@ -31,9 +31,8 @@ namespace MivaFen.Annotations
 					if (nodeDictionary != null)
 					{
 						Pdf3DNode node = new Pdf3DNode(nodeDictionary);
-						// Add goes through InsertItem, which finds each dictionary already in NA
-						// and skips it, so nodes loaded here are not added to the list.
-						this.Add(node);
+						// Added to the underlying list directly, since the dictionary is already in NA.
+						this.Items.Add(node);
 					}
 				}
 			}
