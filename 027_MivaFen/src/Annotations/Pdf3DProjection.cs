@@ -18,8 +18,8 @@ namespace MivaFen.Annotations
 		{
 			// Defaults: perspective projection, automatic clipping and a 90 degree field of view.
 			syncObjectHandle = new PdfCosDictionaryContainer();
-			// Subtype is written as a string here, while the Type setter writes a name.
-			syncObjectHandle[PdfNames.Subtype] = new PdfCosString("Perspective");
+			// Subtype is written as a name here, as the Type setter does.
+			syncObjectHandle[PdfNames.Subtype] = new PdfCosName("Perspective");
 			syncObjectHandle[PdfNames.CS] = new PdfCosName("A");
 			syncObjectHandle[PdfNames.FOV] = new PdfCosNumber(90);
 		}
