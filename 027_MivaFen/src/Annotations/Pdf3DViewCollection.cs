@@ -27,9 +27,9 @@ namespace MivaFen.Annotations
                 if (view != null)
                 {
                     var item = new Pdf3DView(view);
-                    // Add runs through InsertItem, which finds the dictionary already in the array
-                    // and skips it, so these items are never added to the collection.
-                    Add(item);
+                    // Added directly to Items, bypassing InsertItem, because the dictionary is
+                    // already in the array.
+                    Items.Add(item);
                 }
             }
         }
