@@ -764,9 +764,19 @@ namespace MivaFen.Annotations
 				{
 					PdfCosStream annotationStream = null;
 					bool newAnnotation = true;
-					// Page content must be an array. The cast is not checked, so a single-stream
-					// Contents yields null here.
+					// Page content is handled as an array. A single Contents entry, a stream or a
+					// reference to one, is wrapped in a new array first.
 					PdfCosArray contentCollection = this.Page.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
+					if (contentCollection == null)
+					{
+						PdfCosObject singleContent = this.Page.ContentStreamContainer[PdfNames.Contents];
+						contentCollection = new PdfCosArray();
+						if (singleContent != null)
+						{
+							contentCollection.Add(singleContent);
+						}
+						this.Page.ContentStreamContainer[PdfNames.Contents] = contentCollection;
+					}
 					for (int nodeIndex = 0; nodeIndex < contentCollection.Length; nodeIndex++)
 					{
 						PdfCosStream cosStream = contentCollection[nodeIndex] as PdfCosStream;
