@@ -267,8 +267,8 @@ namespace MivaFen.Annotations
                 }
 
                 BookmarkInvoker.CloneDirectory(appearanceCosStream.InternalStream, "[");
-                BookmarkInvoker.CloneDirectory(appearanceCosStream.InternalStream, "] 0 d" + Environment.NewLine);
                 BookmarkInvoker.Register(appearanceCosStream.InternalStream, dashArray);
+                BookmarkInvoker.CloneDirectory(appearanceCosStream.InternalStream, "] 0 ");
                 BookmarkInvoker.CloneDirectory(appearanceCosStream.InternalStream, "d" + Environment.NewLine);
             }
 
