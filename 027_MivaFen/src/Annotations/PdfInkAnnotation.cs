@@ -38,14 +38,19 @@ namespace MivaFen.Annotations
         {
             annotationType = PdfAnnotationType.Ink;
 
-            // A border object is created only when BS or a color entry exists. Otherwise
-            // annotationBorder stays null, and Invalidated and the XFDF writers dereference it.
+            // A border object is always created. Without BS, a default border is used, because
+            // Invalidated and the XFDF writers dereference it.
             PdfCosDictionary BSDict = cosAnnotation[PdfNames.BS] as PdfCosDictionary;
             PdfCosObject colorObj = cosAnnotation[PdfNames.C];
             if (BSDict != null || colorObj != null)
             {
                 // With a color but no BS, a default border is used.
                 annotationBorder = BSDict != null ? new PdfAnnotationBorder(BSDict) : new PdfAnnotationBorder();
+                annotationBorder.Owner = this;
+            }
+            else
+            {
+                annotationBorder = new PdfAnnotationBorder();
                 annotationBorder.Owner = this;
             }
         }
