@@ -59,13 +59,18 @@ namespace MivaFen.Annotations
 			this.annotationType = PdfAnnotationType.Line;
 
 			PdfCosDictionary borderDictionary = this.annotationDictionary[PdfNames.BS] as PdfCosDictionary;
-			// The border is created only when BS or C is present. Otherwise it stays null, and
+			// The border is read from BS when present. Otherwise a default border is created, since
 			// members that read border.Width depend on it being set.
 			if (borderDictionary != null || this.annotationDictionary[PdfNames.C] != null)
             {
 				this.border = borderDictionary != null ? new PdfAnnotationBorder(borderDictionary) : new PdfAnnotationBorder();
 				this.border.Owner = this;
             }
+			else
+			{
+				this.border = new PdfAnnotationBorder();
+				this.border.Owner = this;
+			}
 		}
 
 		/// <summary>
@@ -596,7 +601,7 @@ namespace MivaFen.Annotations
 				double sx = visualRectangle.Width / width;
 				double sy = visualRectangle.Height / height;
 
-				BookmarkInvoker.Register((Stream)apStream.InternalStream, new[] { sy, 0, 0, sx });
+				BookmarkInvoker.Register((Stream)apStream.InternalStream, new[] { sy, 0, 0, sx, 0, 0 });
 				BookmarkInvoker.CloneDirectory(apStream.InternalStream, "cm");
 			}
 
@@ -609,7 +614,7 @@ namespace MivaFen.Annotations
 			double borderWidth = this.border.Width;
 			// Index chosen by borderStyle: 0 when neither colour is set, 1 with interior colour
 			// only, 2 with border colour only, 3 with both. Border adds 2 and interior adds 1.
-			string[] borderWord = new string[] { "", " W n", " h f", " h f*" };
+			string[] borderWord = new string[] { "", " W n", " S", " h B*" };
 
 			int borderStyle = 0;
 
