@@ -767,10 +767,32 @@ namespace MivaFen.Annotations
                     if (xNode.ChildNodes[i].ChildNodes.Count > 0)
                     {
                         PdfCosObject dest = this.ReadXFDFDestination(xNode.ChildNodes[i].ChildNodes[0], nameCache);
-                        // The destination is stored straight into /Dest, bypassing the Destination
-                        // setter, so the cached destination field is not updated and any action
-                        // stays.
+                        // The destination is stored into /Dest and then passed through the
+                        // Destination setter, so the cached destination is updated and any action
+                        // is removed.
                         this.DetachIcon[PdfNames.Dest] = dest;
+
+                        PdfDestination linkDest = null;
+                        PdfCosArray linkDestArray = dest as PdfCosArray;
+
+                        if (linkDestArray != null)
+                        {
+                            linkDest = new PdfPageNumberDestination(linkDestArray);
+                        }
+
+                        else if (dest is PdfCosString)
+                        {
+                            linkDest = new PdfNamedDestination();
+                            (linkDest as PdfNamedDestination).DisposeMethod = dest as PdfCosString;
+                        }
+
+                        else if (dest is PdfCosName)
+                        {
+                            linkDest = new PdfNamedDestination();
+                            (linkDest as PdfNamedDestination).DisposeMethod = dest as PdfCosName;
+                        }
+
+                        this.Destination = linkDest;
                     }
                 }
 
