@@ -407,10 +407,10 @@ namespace MivaFen.Annotations
             double[] matrix = VectorLoader.Register(bbox, rotate);
             stream[PdfNames.Matrix] = new PdfCosArray(matrix);
 
-            // The paint operator is chosen by index. 0 paints nothing, 1 strokes, 2 fills and
-            // strokes, and 3 does both with the even-odd rule. A stroke colour with width above 0
+            // The paint operator is chosen by index. 0 paints nothing, 1 fills, 2 strokes, and 3
+            // fills and strokes. A stroke colour with width above 0
             // sets 2, and an interior colour adds 1.
-            string[] status = new string[] { "", "S", "B", "B*" };
+            string[] status = new string[] { "", "f", "S", "B" };
 
             int matIndex = 0;
             double lineWidth = 0;
@@ -462,8 +462,9 @@ namespace MivaFen.Annotations
                 }
 
                 stream.InternalStream.CloneDirectory("[");
-                stream.InternalStream.CloneDirectory("]");
                 stream.InternalStream.Register(dashArray);
+                stream.InternalStream.CloneDirectory("]");
+                stream.InternalStream.Register(new double[] { 0 });
                 stream.InternalStream.CloneDirectory("d");
             }
 
@@ -582,9 +583,9 @@ namespace MivaFen.Annotations
                 if (!isBorderEffect)
                 {
                     // The enum name in lower case gives "solid", "beveled" and so on. Dashed
-                    // becomes "dashed", which the reader below does not match, because it expects
-                    // "dash".
-                    xtw.WriteAttributeString("style", this.border.Style.ToString().ToLower());
+                    // is written as "dash", which is the value the reader below expects.
+                    xtw.WriteAttributeString("style", this.border.Style == PdfAnnotationBorderStyle.Dashed
+                        ? "dash" : this.border.Style.ToString().ToLower());
                 }
             }
         }
