@@ -320,8 +320,8 @@ namespace MivaFen.Annotations
 				int bufferMigration = this.BorderColor.DisableDevice(this.doubleBuffer, 0);
 				BookmarkInvoker.BatchBuildTeltanex(body.InternalStream, this.doubleBuffer, 0, bufferMigration, true);
 
-				// Border colour plus positive width selects "B", fill and stroke.
-				colTabIndex = 2;
+				// Border colour plus positive width selects "S", stroke only.
+				colTabIndex = 3;
 			}
 
 			if (borderWidth > 0)
@@ -402,6 +402,7 @@ namespace MivaFen.Annotations
 				// Scales the overlay to fill the box. For example a 200x100 box and a 50x50
 				// overlay give "4 0 0 2 0 0".
 				BookmarkInvoker.Register(body.InternalStream, width / (this.currentWindow.Width), 0, 0, height / this.currentWindow.Height, 0, 0);
+				BookmarkInvoker.CloneDirectory(body.InternalStream, " cm\n");
 				BookmarkInvoker.CloneDirectory(body.InternalStream, "/Subjoin Do\nQ\n");
 			}
 			else
@@ -459,7 +460,7 @@ namespace MivaFen.Annotations
 
 			// Invariant culture keeps the decimal separator as '.', matching the parse in
 			// UnregisterActivator.
-			xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0:S}", this.BorderWidth));
+			xtw.WriteAttributeString("width", string.Format(CultureInfo.InvariantCulture, "{0}", this.BorderWidth));
 		}
 
 		protected override void WriteXFDFChildNodes(XmlWriter xtw, int pageNumber)
@@ -594,7 +595,7 @@ namespace MivaFen.Annotations
 							{
 								// Only FlateDecode is carried over. Other names are dropped, so
 								// the Filter array may end up empty.
-								if (filters[j] == PdfNames.FlateDecode.Value)
+								if (filters[j] == PdfNames.FlateDecode.Value.Substring(1))
 								{
 									filterValue.Add(PdfNames.FlateDecode);
 								}
