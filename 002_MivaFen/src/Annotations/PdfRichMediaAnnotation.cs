@@ -138,10 +138,16 @@ namespace MivaFen.Annotations
                     richMediaContent.Assets[0] = new PdfRichMediaAsset("FlashData", value);
                 }
 
-                // Each set appends another configuration and instance, but only the first ones are
-                // linked to the asset. Repeated sets therefore grow these lists.
-                richMediaContent.Configurations.Add(new PdfRichMediaConfiguration());
-                richMediaContent.Configurations[0].Instances.Add(new PdfRichMediaInstance());
+                // A configuration and instance are added only when missing, and the first ones are
+                // linked to the asset.
+                if (richMediaContent.Configurations.Count == 0)
+                {
+                    richMediaContent.Configurations.Add(new PdfRichMediaConfiguration());
+                }
+                if (richMediaContent.Configurations[0].Instances.Count == 0)
+                {
+                    richMediaContent.Configurations[0].Instances.Add(new PdfRichMediaInstance());
+                }
                 richMediaContent.Configurations[0].Instances[0].Asset = richMediaContent.Assets[0];
             }
         }

@@ -168,10 +168,16 @@ namespace MivaFen.Annotations
                     rmContent.Assets[0] = new PdfRichMediaAsset("PdfMedia.swf", value);
                 }
 
-                // Each assignment adds another configuration and instance, but only the first
+                // A configuration and instance are added only when missing, and the first
                 // configuration's first instance is pointed at the new asset.
-                rmContent.Configurations.Add(new PdfRichMediaConfiguration());
-                rmContent.Configurations[0].Instances.Add(new PdfRichMediaInstance());
+                if (rmContent.Configurations.Count == 0)
+                {
+                    rmContent.Configurations.Add(new PdfRichMediaConfiguration());
+                }
+                if (rmContent.Configurations[0].Instances.Count == 0)
+                {
+                    rmContent.Configurations[0].Instances.Add(new PdfRichMediaInstance());
+                }
                 rmContent.Configurations[0].Instances[0].Asset = rmContent.Assets[0];
             }
         }
