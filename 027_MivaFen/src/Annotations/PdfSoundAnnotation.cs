@@ -601,13 +601,17 @@ namespace MivaFen.Annotations
 				{
 					//0 = "FlateDecode"
 					PdfCosArray filtersArray = new PdfCosArray();
-					// Only "0" is mapped, to FlateDecode; other entries are skipped, so the Filter
-					// array may end up empty.
+					// "0" is mapped to FlateDecode; other non-empty entries are taken as filter
+					// names, and empty entries are skipped.
 					foreach (string filterString in attributeValue.Split(','))
 					{
 						if (filterString == "0")
 						{
 							filtersArray.Add(PdfNames.FlateDecode);
+						}
+						else if (filterString != "")
+						{
+							filtersArray.Add(new PdfCosName("/" + filterString));
 						}
 					}
 					sound[PdfNames.Filter] = filtersArray;
