@@ -282,14 +282,14 @@ namespace MivaFen.Annotations
                 BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, "[");
                 BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, " ");
                 BookmarkInvoker.Register(appearanceStream.InternalStream, dashPattern);
-                BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, "] d ");
+                BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, "] 0 d ");
             }
             
             // The stroke is centred on the path, so the rectangle is inset by half the border
             // width to keep it inside the BBox. With a 100 x 50 box and width 2, this gives "1 1
             // 98 48 re", and the outer stroke edge lands on 0..100 x 0..50.
             BookmarkInvoker.Register(appearanceStream.InternalStream, new double[] { borderWidth/2, borderWidth/2, width-borderWidth, height-borderWidth });
-            BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, "re");
+            BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, " re ");
             BookmarkInvoker.CloneDirectory(appearanceStream.InternalStream, operators[operatorSelector] + "\n");
 
             // The filter entry must match the compression just applied, so it is set after the
@@ -339,10 +339,9 @@ namespace MivaFen.Annotations
 
                     for (int i = 0, count = borderDash.Length; i < count; i ++)
                     {
-                        // Each value is followed by ", ", so the written string ends with a
-                        // separator. The invariant culture keeps the decimal point fixed
-                        // regardless of the machine locale.
-                        builder.AppendFormat(CultureInfo.InvariantCulture, "{0}, ", borderDash[i]);
+                        // Values are separated by ", ", with no trailing separator. The invariant
+                        // culture keeps the decimal point fixed regardless of the machine locale.
+                        builder.AppendFormat(CultureInfo.InvariantCulture, i > 0 ? ", {0}" : "{0}", borderDash[i]);
                     }
 
                     xtw.WriteAttributeString("dashes", builder.ToString());
