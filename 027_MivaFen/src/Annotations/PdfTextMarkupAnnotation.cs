@@ -575,6 +575,11 @@ namespace MivaFen.Annotations
                 StringBuilder sb = new StringBuilder();
                 for (int i = 0; i < quads.Length; i++)
                 {
+                    if (i > 0)
+                    {
+                        sb.Append(',');
+                    }
+
                     sb.AppendFormat(CultureInfo.InvariantCulture, "{0}", quads[i]);
                 }
 
