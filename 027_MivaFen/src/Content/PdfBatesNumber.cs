@@ -231,6 +231,10 @@ namespace MivaFen.Content
                      }
 
                      contents.Insert(position, streamObject);
+                     // Resume right after the merged stream so the stream that ended the run is
+                     // parsed next.
+                     i = position;
+                     index = position;
                      position = -1;
                      newcontent.SetLength(0);
                   }
@@ -256,6 +260,24 @@ namespace MivaFen.Content
                // The index counts every array entry, including non-stream ones, so it matches
                // positions in the contents array.
                index++;
+            }
+
+            if (newcontent.Position > 0)
+            {
+               newcontent.Position = 0;
+               parser.BatchBuildActivity = new PdfBlockStream();
+               parser.ParseContent(newcontent, true, true, pendingCollection);
+               parser.BatchBuildActivity.Position = 0;
+               var runStream = new PdfCosStream();
+               runStream[PdfNames.Filter] = PdfNames.FlateDecode;
+               runStream.InternalStream = MivaFen.Core.Filters.Filter.UncheckNode(parser.BatchBuildActivity);
+
+               for (; count > 0; count--)
+               {
+                  contents.RemoveAt(position);
+               }
+
+               contents.Insert(position, runStream);
             }
          }
       }
