@@ -954,11 +954,26 @@ namespace MivaFen.Content
         pattern = pattern.ToLower();
       }
 
+      List<int> posMap = null;
       if ((searchOptions & PdfTextSearchOptions.AccentInsensitiveSearch) == PdfTextSearchOptions.AccentInsensitiveSearch)
       {
-        strData = strData.Normalize(NormalizationForm.FormKD);
         Regex regex2 = new Regex(@"[^a-zA-Z0-9ñÑ\-]+", RegexOptions.IgnoreCase);
-        strData = regex2.Replace(strData, "");
+        // Each kept character records the index of the source character it came from, so hits
+        // can be reported as offsets into the joined page text.
+        posMap = new List<int>();
+        StringBuilder stripped = new StringBuilder();
+        for (int c = 0; c < strData.Length; c++)
+        {
+          int len = (char.IsHighSurrogate(strData[c]) && (c + 1 < strData.Length) && char.IsLowSurrogate(strData[c + 1])) ? 2 : 1;
+          string part = regex2.Replace(strData.Substring(c, len).Normalize(NormalizationForm.FormKD), "");
+          for (int p = 0; p < part.Length; p++)
+          {
+            stripped.Append(part[p]);
+            posMap.Add(c);
+          }
+          c += len - 1;
+        }
+        strData = stripped.ToString();
       }
 
       int index = strData.IndexOf(pattern);
@@ -983,7 +998,7 @@ namespace MivaFen.Content
         {
           // The stored text is the pattern after any lowercasing, not the page text that was hit.
           matchTexts.Add(pattern);
-          matchPos.Add(index);
+          matchPos.Add(posMap != null ? posMap[index] : index);
         }
         // The search resumes after the end of the hit, so overlapping hits are never reported. For
         // example, "aa" in "aaa" is found only at 0.
