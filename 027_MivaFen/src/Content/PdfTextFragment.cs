@@ -405,7 +405,7 @@ namespace MivaFen.Content
 
 			// For fonts with DescendantFonts, the first descendant's descriptor is used.
 			PdfCosDictionary cfDictionary = fontDictionary;
-			PdfCosArray dfArray = cfDictionary[PdfNames.DescendantFonts] as PdfCosArray;
+			PdfCosArray dfArray = cfDictionary != null ? cfDictionary[PdfNames.DescendantFonts] as PdfCosArray : null;
 			if (dfArray != null)
 				if (dfArray.Length > 0)
 					cfDictionary = dfArray[0] as PdfCosDictionary;
@@ -462,13 +462,15 @@ namespace MivaFen.Content
 			if (start == 0 && length == glyphs.Count)
 				return this;
 
-			// Only the font name, size, pen, brush and the chosen glyphs carry over to the new
-			// fragment.
+			// Only the font name, size, font dictionary, pen, brush, reversed flag and the chosen
+			// glyphs carry over to the new fragment.
 			PdfTextFragment fragment = new PdfTextFragment(contentStreamContainer);
 			fragment.PostScriptFontName = postScriptFontName;
 			fragment.FontSize = fontSize;
+			fragment.DisableDevice = fontDictionary;
 			fragment.Pen = pen;
 			fragment.Brush = brush;
+			fragment.NavigateLine = isReversed;
 
 			List<PdfTextGlyph> list = new List<PdfTextGlyph>();
 			for (int i = start; i < start + length; i++)
