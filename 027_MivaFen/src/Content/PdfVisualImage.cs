@@ -309,9 +309,9 @@ namespace MivaFen.Content
 
 				tiffEncoder.BitsPerComponent = this.m_bitsPerComponent;
 
-				// This switch reads m_colorSpace directly, so a null colour space only works on
-				// the one-bit gray path above.
-				switch (m_colorSpace.Type)
+				// This switch reads the resolved colour space type, so a null colour space is
+				// written as gray.
+				switch (colorSpaceType)
 				{
 					case MivaFen.Graphics.PdfColorSpaceType.Rgb:
 					case MivaFen.Graphics.PdfColorSpaceType.CalRgb:
@@ -322,7 +322,7 @@ namespace MivaFen.Content
 					case MivaFen.Graphics.PdfColorSpaceType.Gray:
 					case MivaFen.Graphics.PdfColorSpaceType.CalGray:
 						{
-							tiffEncoder.PhotometricInterpretation = 0;
+							tiffEncoder.PhotometricInterpretation = 1;
 							break;
 						}
 					case MivaFen.Graphics.PdfColorSpaceType.Indexed:
@@ -674,7 +674,13 @@ namespace MivaFen.Content
 				return;
 			}
 
-			switch (m_bitsPerComponent)
+			int bitsPerPixel = m_bitsPerComponent;
+			if (!m_bIsImageMask && m_colorSpace != null)
+			{
+				bitsPerPixel = m_bitsPerComponent * m_colorSpace.ColorComponentCount;
+			}
+
+			switch (bitsPerPixel)
 			{
 				case 1:
 					{
@@ -823,11 +829,10 @@ namespace MivaFen.Content
 			int pixelsToClear = Math.Min(remainingLength, 8 - imagePixel);
 
 			// Builds a run of set bits from the start pixel through the last pixel cleared in this
-			// byte; for startX%8 = 2 and 3 pixels, 0xFF>>2 = 0x3F, shifted left by 8-5 = 3 gives
-			// 0x1F8, and the byte cast keeps 0xF8 before masking, so bits beyond the byte are
-			// dropped.
+			// byte; for startX%8 = 2 and 3 pixels, 0xFF>>2 = 0x3F masked with 0xFF<<(8-5) = 0x7F8
+			// gives 0x38.
 			int mask = 0xFF >> imagePixel;
-			mask = mask << (8 - (imagePixel + pixelsToClear));
+			mask &= 0xFF << (8 - (imagePixel + pixelsToClear));
 
 			// A zero fill colour clears the selected bits and keeps the others; any other fill
 			// colour sets them, so only black or white can be painted here.
@@ -886,14 +891,14 @@ namespace MivaFen.Content
 			int position = ((m_width + 3) / 4) * y + startX / 4;
 
 			// The bit offset within the byte is two bits per pixel, while pixelsToClear and the
-			// trailing mask below still count single bits.
+			// trailing count below are in pixels, so masks use two bits for each.
 			int imagePixel = (startX % 4) * 2;
 
 			byte maskValue = imageStream.Strips[0][position];
-			int pixelsToClear = Math.Min(remainingLength, 8 - imagePixel);
+			int pixelsToClear = Math.Min(remainingLength, (8 - imagePixel) / 2);
 
 			int mask = 0xFF >> imagePixel;
-			mask = mask << (8 - (imagePixel + pixelsToClear));
+			mask &= 0xFF << (8 - (imagePixel + pixelsToClear * 2));
 
 			if (m_r == 0)
 			{
@@ -920,7 +925,7 @@ namespace MivaFen.Content
 			{
 				maskValue = imageStream.Strips[0][position];
 
-				mask = 0xFF << (8 - remainingLength);
+				mask = 0xFF << (8 - remainingLength * 2);
 
 				if (m_r == 0)
 				{
@@ -948,10 +953,10 @@ namespace MivaFen.Content
 			int imagePixel = (startX % 2) * 4;
 
 			byte maskValue = imageStream.Strips[0][position];
-			int pixelsToClear = Math.Min(remainingLength, 8 - imagePixel);
+			int pixelsToClear = Math.Min(remainingLength, (8 - imagePixel) / 4);
 
 			int mask = 0xFF >> imagePixel;
-			mask = mask << (8 - (imagePixel + pixelsToClear));
+			mask &= 0xFF << (8 - (imagePixel + pixelsToClear * 4));
 
 			if (m_r == 0)
 			{
@@ -978,7 +983,7 @@ namespace MivaFen.Content
 			{
 				maskValue = imageStream.Strips[0][position];
 
-				mask = 0xFF << (8 - remainingLength);
+				mask = 0xFF << (8 - remainingLength * 4);
 
 				if (m_r == 0)
 				{
@@ -1056,10 +1061,10 @@ namespace MivaFen.Content
 			for (int j = startX; j <= endX; j++)
 			{
 				imageStream.Strips[0][position++] = m_r;
-				imageStream.Strips[0][position++] = m_g;
-				imageStream.Strips[0][position++] = m_b;
 				imageStream.Strips[0][position++] = m_r;
 				imageStream.Strips[0][position++] = m_g;
+				imageStream.Strips[0][position++] = m_g;
+				imageStream.Strips[0][position++] = m_b;
 				imageStream.Strips[0][position++] = m_b;
 			}
 		}
