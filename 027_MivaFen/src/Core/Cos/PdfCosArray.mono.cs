@@ -175,8 +175,9 @@ namespace MivaFen.Core.Cos
 
 		public void Clear()
 		{
-			// Unlike the other mutators this leaves the modified flag unchanged.
+			// Like the other mutators this marks the array modified.
 			elements.Clear();
+			isModified = true;
 		}
 
 		public void RemoveAt(int index)
