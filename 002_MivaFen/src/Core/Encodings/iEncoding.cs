@@ -43,7 +43,7 @@ namespace MivaFen.Core.Encodings
                 ch = stream.ReadByte();
             }
 
-            iEnc.SortMethod = SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, len - 1);
+            iEnc.SortMethod = SymbolTable.BatchBuildMemory.ConnectTemplate(buffer, 0, len > 0 && buffer[len - 1] == '\r' ? len - 1 : len);
 
             int byteval = 0;
             int unival = 0;

@@ -48,8 +48,8 @@ namespace MivaFen.Core.Encodings
 
             int restClient = header.Count;
 
-            // Drops the last header byte when the header is not empty.
-            result.EnableAssembly = DatabaseSerializer.AttachConfig.NavigateLine(header.ToArray(), 0, restClient > 0 ? restClient - 1 : 0);
+            // Drops a trailing carriage return from the header, if present.
+            result.EnableAssembly = DatabaseSerializer.AttachConfig.NavigateLine(header.ToArray(), 0, restClient > 0 && header[restClient - 1] == '\r' ? restClient - 1 : restClient);
             int firstNode = 0;
             int nodeInstance = 0;
 
@@ -150,8 +150,8 @@ namespace MivaFen.Core.Encodings
 
                     if (differences != null)
                     {
-                        // Each number sets the current code; names do not advance it, so
-                        // consecutive names all land on the same code.
+                        // Each number sets the current code; each name takes the current code
+                        // and then advances it by one.
                         int code = 0;
 
                         for (int i = 0; i < differences.Length; i++)
@@ -176,6 +176,8 @@ namespace MivaFen.Core.Encodings
                                     char c = (char)PdfAdobeGlyphList.LookupGlyphCode(save.Value.Substring(1));
                                     result.CloneReference(code, c.ToString());
                                 }
+
+                                code++;
                             }
                         }
                     }
