@@ -720,7 +720,8 @@ namespace MivaFen.Core.Filters
                         _goon = false;
                         break;
                 }
-                prmOutput.Write(_decodedRow, 0, prmRowLength);
+                if(_filterType >= 0)
+                    prmOutput.Write(_decodedRow, 0, prmRowLength);
                 if(_count < prmRowLength)//read finish
                     _goon = false;
             }
