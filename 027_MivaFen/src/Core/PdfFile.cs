@@ -1221,7 +1221,7 @@ namespace MivaFen.Core
 		{
 			// The stored version name is expected to start with a one-character prefix, which
 			// Substring(1) strips. A value that is too short would throw here.
-			string version = mDocumentRootDictionary.GetKeyValueAsString(PdfNames.Version, "1.4");
+			string version = mDocumentRootDictionary.GetKeyValueAsString(PdfNames.Version, "/1.4");
 			version = version.Substring(1);
 			Mono.BookmarkInvoker.AddOutline(stream, version);
 			if (mHeaderContentBytes != null)
@@ -1349,7 +1349,7 @@ namespace MivaFen.Core
 				}
 				if (mDocumentEncryptionDictionary != null)
 				{
-					mObjectsList[2].ReferencedObject = mDocumentEncryptionDictionary;
+					mObjectsList[mDocumentEncryptionDictionary.CopyTreeNode].ReferencedObject = mDocumentEncryptionDictionary;
 				}
 				foreach (Mono.DeviceTree obj in supplementalObjects)
 				{
@@ -1455,15 +1455,15 @@ namespace MivaFen.Core
 			}
 
 			Mono.BookmarkInvoker.CloneDirectory(context.SelectTreeNode, "startxref\n");
+			// The xref offset is written right after "startxref", then the footer bytes, then "%%EOF". The
+			// order of these writes decides the file's tail layout.
+			Mono.BookmarkInvoker.DeployDatabase(context.SelectTreeNode, new long[] { xrefOffset });
+			Mono.BookmarkInvoker.CloneDirectory(context.SelectTreeNode, "\n");
 			if (this.mFooterContentBytes != null)
 			{
 				context.SelectTreeNode.Write(this.mFooterContentBytes, 0, this.mFooterContentBytes.Length);
 			}
 			Mono.BookmarkInvoker.CloneDirectory(context.SelectTreeNode, "\n%%EOF");
-			// The xref offset is written after "startxref" and the footer bytes, then "%%EOF". The
-			// order of these writes decides the file's tail layout.
-			Mono.BookmarkInvoker.DeployDatabase(context.SelectTreeNode, new long[] { xrefOffset });
-			Mono.BookmarkInvoker.CloneDirectory(context.SelectTreeNode, "\n");
 		}
 
 		internal Mono.FunctionContext EnableAssembly(System.IO.Stream fileStream, PdfSecurityHandler securityHandler, long firstObjectNumber, int seed)
