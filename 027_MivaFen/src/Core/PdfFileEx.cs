@@ -48,12 +48,13 @@ public class PdfFileEx : PdfFile
     /// </summary>
     public void FlattenFormFields()
     {
-        // Set once for the whole document: after any page is found to hold a marked content
-        // stream, no later page gets the save and restore wrappers or the marked stream added.
+        // Set again for each page: when a page is found to hold a marked content stream, that
+        // page gets no save and restore wrappers and no marked stream added.
         bool dummyPage = true;
         int pageCount = PageCount;
         for (int pageIndex = 0; pageIndex < pageCount; pageIndex++)
         {
+            dummyPage = true;
             PdfCosStream dummyPageContents = null;
             PdfCosDictionary pageDictionary = CloneReference.FindDeployment(pageIndex);
             // Contents may be a single stream or an array of streams; a single stream is wrapped
@@ -61,10 +62,11 @@ public class PdfFileEx : PdfFile
             PdfCosArray contents = (pageDictionary[PdfNames.Contents] as PdfCosArray); //page may have array of content streams
             if (contents == null)
             {
-                contents = new PdfCosArray
+                contents = new PdfCosArray();
+                if (pageDictionary[PdfNames.Contents] != null)
                 {
-                    pageDictionary[PdfNames.Contents]
-                };
+                    contents.Add(pageDictionary[PdfNames.Contents]);
+                }
             }
 
             int contentsLength = contents.Length;
@@ -73,7 +75,7 @@ public class PdfFileEx : PdfFile
                 PdfCosStream contentStream = (contents[i] as PdfCosStream);
                 // A stream that carries the marker entry is reused as the target for widget
                 // appearances instead of making a new one.
-                if (contentStream.GetKeyValueAsString(PdfCustomNames.firstNode, "") == PdfCustomNames.lastCaption.Value)
+                if (contentStream != null && contentStream.GetKeyValueAsString(PdfCustomNames.firstNode, "") == PdfCustomNames.lastCaption.Value)
                 {
                     dummyPageContents = contentStream;
                     dummyPage = false;
@@ -142,8 +144,7 @@ public class PdfFileEx : PdfFile
             // builds an empty form.
             CloneReference.SaveMenu[PdfNames.AcroForm] = null;
             
-            // Wrappers are added only when this page had widgets and no earlier page held a marked
-            // stream.
+            // Wrappers are added only when this page had widgets and held no marked stream.
             if (hasWidgets && dummyPage)
             {
                 //add widget drawing appearance to page content
@@ -301,7 +302,10 @@ public class PdfFileEx : PdfFile
             PdfCosDictionaryContainer container = field.Widgets[widgetIndex].CosDictionary[PdfNames.P] as PdfCosDictionaryContainer;
 
             // The page is found by the object number of the widget's page reference.
-            result = CloneReference.ViewDomain(container.OriginalObjectNumber);
+            if (container != null)
+            {
+                result = CloneReference.ViewDomain(container.OriginalObjectNumber);
+            }
         }
 
         return result;
@@ -425,15 +429,15 @@ public class PdfFileEx : PdfFile
     }
 
     /// <summary>
-    /// This undoes the parent links that EnsureForm sets on top-level fields. It expects a Fields
-    /// array whenever an AcroForm dictionary is present.
+    /// This undoes the parent links that EnsureForm sets on top-level fields. A missing Fields
+    /// array counts as zero fields.
     /// </summary>
     private void ClearFieldParents()
     {
         if (CloneReference.SaveMenu[PdfNames.AcroForm] is PdfCosDictionary formDictionary)
         {
             PdfCosArray fields = formDictionary[PdfNames.Fields] as PdfCosArray;
-            int length = fields.Length;
+            int length = fields != null ? fields.Length : 0;
             for (int i = 0; i < length; i++)
             {
                 if (fields[i] as PdfCosDictionary is PdfCosDictionary field)
