@@ -241,8 +241,8 @@ namespace MivaFen.Destinations
         }
 
         /// <summary>
-        /// Only reorders after an edit; the comparison swaps when the earlier name is smaller, so
-        /// names end up in descending order, and each swap goes through SetItem so the array
+        /// Only reorders after an edit; the comparison swaps when the earlier name is larger, so
+        /// names end up in ascending order, and each swap goes through SetItem so the array
         /// follows.
         /// </summary>
         internal void Sort()
@@ -253,7 +253,7 @@ namespace MivaFen.Destinations
                 {
                     for (int j = i + 1; j < Count; j++)
                     {
-                        if (this[i].Name.CompareTo(this[j].Name) < 0)
+                        if (string.CompareOrdinal(this[i].Name, this[j].Name) > 0)
                         {
                             PdfNamedDestination t = this[i];
                             this[i] = this[j];
