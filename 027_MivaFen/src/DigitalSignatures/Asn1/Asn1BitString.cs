@@ -42,9 +42,9 @@ namespace MivaFen.DigitalSignatures.Asn1
 				}
 			}
 
-			// bitPosition is always between 1 and 8 here, so a final byte is always added, even
-			// when the bits fill whole bytes.
-			if (bitPosition > 0)
+			// bitPosition is between 1 and 8 here; a final byte is added only when a partial
+			// byte remains (bitPosition below 8).
+			if (bitPosition < 8)
 			{
 				bytes.Add(value);
 			}
@@ -61,7 +61,7 @@ namespace MivaFen.DigitalSignatures.Asn1
 
 			Array.Copy(lengthBytes, 0, derEncoded, 1, lengthBytes.Length);
 			// The first content byte is the unused-bit count.
-			derEncoded[1 + lengthBytes.Length] = (byte)bitPosition;
+			derEncoded[1 + lengthBytes.Length] = (byte)(bitPosition % 8);
 			Array.Copy(this.data, 0, derEncoded, 1 + lengthBytes.Length + 1, this.data.Length);
 
 			isObjectEncoded = true;
