@@ -69,12 +69,12 @@ namespace MivaFen.DigitalSignatures.Asn1
 
             tag = Asn1Tag.Integer;
 
-            // Up to 8 bytes are folded into longValue with the last byte as the most significant,
+            // Up to 8 bytes are folded into longValue with the first byte as the most significant,
             // and bytesValue stays null. Longer input is kept only as bytes and longValue stays 0.
             if (value.Length <= 8)
             {
-                longValue = value[value.Length - 1];
-                for (int index = value.Length - 2; index >= 0; index--)
+                longValue = value[0];
+                for (int index = 1; index < value.Length; index++)
                     longValue = longValue * 256 + value[index];
             }
             else bytesValue = value;
