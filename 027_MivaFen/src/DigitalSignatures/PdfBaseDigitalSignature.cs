@@ -92,7 +92,7 @@ namespace MivaFen.DigitalSignatures
             { 
                 certificate = value;
                 if (certificate != null)
-                    Name = certificate.GetNameInfo(X509NameType.EmailName, false);
+                    Name = certificate.GetNameInfo(X509NameType.SimpleName, false);
             }
         }
 
