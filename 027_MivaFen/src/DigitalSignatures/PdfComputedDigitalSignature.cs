@@ -416,7 +416,7 @@ namespace MivaFen.DigitalSignatures
 			// Index 2 of SignerInfo is read as the digest AlgorithmIdentifier; an OID outside the
 			// four listed values stays Unknown.
 			Asn1Sequence digestAlgorithmIdentifier = signerInfo[2] as Asn1Sequence;
-			if (digestAlgorithmIdentifier == null || digestAlgorithmIdentifier.Count != 2)
+			if (digestAlgorithmIdentifier == null || digestAlgorithmIdentifier.Count < 1 || digestAlgorithmIdentifier.Count > 2)
 			{
 				return algorithm;
 			}
