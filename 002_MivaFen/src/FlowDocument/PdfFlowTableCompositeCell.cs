@@ -37,11 +37,11 @@ namespace MivaFen.FlowDocument
                 this.FreeOptions = source.FreeOptions;
             }
             this.HorizontalAlign = source.HorizontalAlign;
-            // Alignment values are copied, but the set flags are cleared, so the copy still defers
-            // to the column unless changed later.
-            this.SearchSolution = false;
+            // Alignment values are copied with their set flags, so the copy keeps the source's
+            // override, if any.
+            this.SearchSolution = source.SearchSolution;
             this.VerticalAlign = source.VerticalAlign;
-            this.FormatVector = false;
+            this.FormatVector = source.FormatVector;
             this.ColSpan = source.ColSpan;
             this.RowSpan = source.RowSpan;
 

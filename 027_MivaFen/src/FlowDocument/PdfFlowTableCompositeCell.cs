@@ -38,9 +38,8 @@ namespace MivaFen.FlowDocument
 		public PdfFlowTableCompositeCell(PdfFlowTableCompositeCell source)
 			: this()
 		{
-			// Setting the align properties turns on the override flags, so they are cleared
-			// afterwards. A copy therefore follows the column alignment even when the source
-			// overrode it.
+			// Setting the align properties turns on the override flags, so they are set from the
+			// source afterwards. A copy therefore keeps the source's alignment override, if any.
 			this.Background = source.Background;
 			this.InnerMargins = new PdfFlowContentMargins(source.InnerMargins);
 			// When the source has no borders, the copy keeps null borders and no override, so it
@@ -51,9 +50,9 @@ namespace MivaFen.FlowDocument
 				this.UseCustomBorders = source.UseCustomBorders;
 			}
 			this.HorizontalAlign = source.HorizontalAlign;
-			this.UseCustomHorizontalAlign = false;
+			this.UseCustomHorizontalAlign = source.UseCustomHorizontalAlign;
 			this.VerticalAlign = source.VerticalAlign;
-			this.UseCustomVerticalAlign = false;
+			this.UseCustomVerticalAlign = source.UseCustomVerticalAlign;
 			this.ColSpan = source.ColSpan;
 			this.RowSpan = source.RowSpan;
 
