@@ -414,6 +414,8 @@ namespace MivaFen.FlowDocument
 				table.Background = Background;
 				table.Border = m_Border;
 				table.MinRowHeight = MinRowHeight;
+				table.MaxRowHeight = MaxRowHeight;
+				table.HorizontalAlign = m_HorizontalAlign;
 				table.DestinationName = DestinationName;
 				for (int i = 0; i < HeaderRows.Count; i++)
 				{
@@ -438,6 +440,8 @@ namespace MivaFen.FlowDocument
 				footer.Background = Background;
 				footer.Border = m_Border;
 				footer.MinRowHeight = MinRowHeight;
+				footer.MaxRowHeight = MaxRowHeight;
+				footer.HorizontalAlign = m_HorizontalAlign;
                 for (int i = 0; i < HeaderRows.Count; i++)
                 {
                     footer.HeaderRows.Add(HeaderRows[i]);
@@ -845,6 +849,7 @@ namespace MivaFen.FlowDocument
 					if (m_Columns[i].Width == 0)
 					{
 						m_ActualColumnWidth[i] = remainingSpace;
+						actualContentWidth += remainingSpace;
 					}
 				}
 			}
