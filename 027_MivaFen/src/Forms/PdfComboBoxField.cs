@@ -166,19 +166,19 @@ namespace MivaFen.Forms
 			{
 				if (settings.ResolveActivity != long.MaxValue)
 				{
-					Editable = (settings.ReplaceGroup & 262144) == 262144;
-					Sort = (settings.ReplaceGroup & 524288) == 524288;
-					EnableSpellCheck = !((settings.ReplaceGroup & 4194304) == 4194304);
-					CommitOnSelectionChange = (settings.ReplaceGroup & 67108864) == 67108864;
+					Editable = (settings.ResolveActivity & 262144) == 262144;
+					Sort = (settings.ResolveActivity & 524288) == 524288;
+					EnableSpellCheck = !((settings.ResolveActivity & 4194304) == 4194304);
+					CommitOnSelectionChange = (settings.ResolveActivity & 67108864) == 67108864;
 				}
 
 				if (settings.UncheckGroup != long.MaxValue)
 				{
 					// This branch inverts each flag read from the mask.
-					Editable = !((settings.ReplaceGroup & 262144) == 262144);
-					Sort = !((settings.ReplaceGroup & 524288) == 524288);
-					EnableSpellCheck = (settings.ReplaceGroup & 4194304) == 4194304;
-					CommitOnSelectionChange = !((settings.ReplaceGroup & 67108864) == 67108864);
+					Editable = !((settings.UncheckGroup & 262144) == 262144);
+					Sort = !((settings.UncheckGroup & 524288) == 524288);
+					EnableSpellCheck = (settings.UncheckGroup & 4194304) == 4194304;
+					CommitOnSelectionChange = !((settings.UncheckGroup & 67108864) == 67108864);
 				}
 			}
 		}
