@@ -958,15 +958,16 @@ namespace MivaFen.Forms
 							borderDashPattern = new double[] { 3 * borderWidth, 3 * borderWidth };
 						}
 						ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.L_BRACKET);
-						ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.R_BRACKET);
 						ContentWriter.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, borderDashPattern);
+						ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.R_BRACKET);
+						ContentWriter.WriteNumbers(appearance.Graphics.ContentStream.InternalStream, new double[] { 0 });
 						ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.d);
 					}
 					// The stroke is centred on the path, so the rectangle is inset by half the
 					// line width to keep the whole border inside the appearance box. With width 2
 					// on a 100 x 20 box, the rectangle is at (1, 1) with size 98 x 18.
 					StreamWrapper.AppendRectangle(appearance.Graphics.ContentStream.InternalStream, borderWidth / 2, borderWidth / 2, appearance.Width - borderWidth, appearance.Height - borderWidth, 0);
-					ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.settextclip);
+					ContentWriter.WriteOperator(appearance.Graphics.ContentStream.InternalStream, PdfOperators.S);
 					borderText = borderWidth;
 					padding = borderWidth;
 					lastPadding = borderWidth;
