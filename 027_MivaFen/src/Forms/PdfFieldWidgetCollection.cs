@@ -116,11 +116,14 @@ namespace MivaFen.Forms
         /// <param name="newItem">The form field widget to replace at the specified position.</param>
         protected override void SetItem(int index, PdfFieldWidget newItem)
         {
-            // The old widget is detached before replacing it, but the document's Kids and Parent
-            // links are left as they are.
-            this[index].Field = null;
-            base.SetItem(index, newItem);
-            newItem.Field = ownerField;
+            if (newItem == this[index])
+            {
+                return;
+            }
+            // The new widget is checked and linked through InsertItem before the replaced widget
+            // is unlinked through RemoveItem.
+            InsertItem(index, newItem);
+            RemoveItem(index + 1);
         }
 
         /// <summary>
@@ -149,8 +152,12 @@ namespace MivaFen.Forms
 
         protected override void ClearItems()
         {
-            // Clearing only empties the list and leaves each widget's Field, Kids and page links
-            // in place.
+            // Each widget is removed the same way as RemoveItem, so its Field, Kids and page
+            // links are released.
+            while (Count > 0)
+            {
+                RemoveItem(Count - 1);
+            }
             base.ClearItems();
         }
 
