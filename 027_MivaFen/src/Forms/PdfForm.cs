@@ -669,10 +669,10 @@ namespace MivaFen.Forms
 					}
 				}
 				XmlNode parent = childNodes[i].ParentNode;
-				// The qualified name is built upward to the root, joined with dots. A parent's
-				// fullyQualifiedName attribute, when present, is used in place of its element
+				// The qualified name is built upward to the root, joined with dots. A node's or a
+				// parent's fullyQualifiedName attribute, when present, is used in place of its element
 				// name. Example: <a><b><value>x</value></b></a> gives "a.b".
-				string fqname = hasValue ? childNodes[i].Name.LocalName : "";
+				string fqname = childNodes[i].Attributes.ContainsKey(fullyQualifiedName) ? "" + childNodes[i].Attributes[fullyQualifiedName] : childNodes[i].Name.LocalName;
 				// Every node given here lies under the "fields" root, so the walk always stops
 				// there.
 				while (parent.Name.Value != "fields")
