@@ -159,15 +159,15 @@ namespace MivaFen.Forms
             }
             else if (settings.ResolveActivity != long.MaxValue)
             {
-                this.Sort = ((settings.ReplaceGroup & 524288) == 524288);
-                this.CommitOnSelectionChange = ((settings.ReplaceGroup & 67108864) == 67108864);
+                this.Sort = ((settings.ResolveActivity & 524288) == 524288);
+                this.CommitOnSelectionChange = ((settings.ResolveActivity & 67108864) == 67108864);
             }
 
             // This branch also runs after the ResolveActivity branch and overrides it.
             if (settings.UncheckGroup != long.MaxValue)
             {
-                this.Sort = !((settings.ReplaceGroup & 524288) == 524288);
-                this.CommitOnSelectionChange = !((settings.ReplaceGroup & 67108864) == 67108864);
+                this.Sort = !((settings.UncheckGroup & 524288) == 524288);
+                this.CommitOnSelectionChange = !((settings.UncheckGroup & 67108864) == 67108864);
             }
 		}
 		#endregion
