@@ -815,12 +815,13 @@ namespace MivaFen.Forms
             {
                 if (flag)
                 {
-                    // In single-value mode only the selectedIndex field is set, with no widget
+                    // In single-value mode only the selection fields are set, with no widget
                     // refresh and no /I update, and a later duplicate value overrides an earlier
                     // one.
                     if (valuesInstance[index].Value == value)
                     {
                         selectedIndex = index;
+                        selectedIndexes = new int[] { index };
                         continue;
                     }
                 }

@@ -177,6 +177,8 @@ namespace MivaFen.Forms
                 PdfCosArray indexesArr = null;
                 PdfCosArray valuesArr = null;
                 List<int> selectedIndexesList = new List<int>();
+                this.selectedIndex = -1;
+                this.selectedIndexes = null;
 
                 if (value != null)
                 {
@@ -318,15 +320,15 @@ namespace MivaFen.Forms
 
                         if (find == false)
                         {
+                            // With no match, the selection is cleared in either case. In a
+                            // non-edit field the value itself is dropped.
+                            this.CurrentIndex = -1;
+
                             if (this.edit == true) // unlisted value is allowed only in edit listbox or dropdown list fields
                             {
                                 this.isUnlistedValue = true;
                                 base.SetFieldValue(value);
                             }
-
-                            // With no match, the selection is cleared in either case. In a
-                            // non-edit field the value itself is dropped.
-                            this.CurrentIndex = -1;
                         }
                     }
                 }
@@ -469,6 +471,7 @@ namespace MivaFen.Forms
 					if (this.colorCount[i].Value == attributeValue)
 					{
 						this.selectedIndex = i;
+						this.selectedIndexes = new int[1] { i };
 						continue;
 					}
 				}
@@ -491,6 +494,11 @@ namespace MivaFen.Forms
 			{
 				this.selectedIndex = selectedIndexesList[0];
 				this.selectedIndexes = selectedIndexesList.ToArray();
+			}
+
+			if (this.edit == true && this.selectedIndex == -1 && attributeValue != null)
+			{
+				this.isUnlistedValue = true;
 			}
 
 			// Loading is switched off again so that later edits are written to Opt.
