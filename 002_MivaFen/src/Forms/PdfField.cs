@@ -728,16 +728,16 @@ namespace MivaFen.Forms
             {
                 if (context.DisposeView != long.MaxValue) // or
                 {
-                    this.ReadOnly = (context.DisposeView & 0x00000001L) == 0x00000001L;
-                    this.Required = (context.DisposeView & 0x00000002L) == 0x00000002L;
-                    this.Export = (context.DisposeView & 0x00000004L) != 0x00000004L;
+                    if ((context.DisposeView & 0x00000001L) == 0x00000001L) this.ReadOnly = true;
+                    if ((context.DisposeView & 0x00000002L) == 0x00000002L) this.Required = true;
+                    if ((context.DisposeView & 0x00000004L) == 0x00000004L) this.Export = false;
                 }
 
                 if (context.ExitTreeNode != long.MaxValue) // and inverted
                 {
-                    this.ReadOnly = !((context.ExitTreeNode & 0x00000001L) == 0x00000001L);
-                    this.Required = !((context.ExitTreeNode & 0x00000002L) == 0x00000002L);
-                    this.Export = (context.ExitTreeNode & 0x00000004L) == 0x00000004L;
+                    if ((context.ExitTreeNode & 0x00000001L) == 0x00000001L) this.ReadOnly = false;
+                    if ((context.ExitTreeNode & 0x00000002L) == 0x00000002L) this.Required = false;
+                    if ((context.ExitTreeNode & 0x00000004L) == 0x00000004L) this.Export = true;
                 }
             }
         }

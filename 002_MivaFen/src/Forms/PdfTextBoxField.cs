@@ -347,20 +347,20 @@ namespace MivaFen.Forms
 			{
 				// Because the option setters clear each other, the last one applied wins when the
 				// imported data has conflicting bits.
-				this.Multiline = ((fdf.DisposeView & MultilineFlag) == MultilineFlag);
-				this.Password = ((fdf.DisposeView & PasswordFlag) == PasswordFlag);
-				this.SpellCheck = ((fdf.DisposeView & DoNotSpellCheckFlag) != DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.DisposeView & DoNotScrollFlag) != DoNotScrollFlag);
-				this.Comb = ((fdf.DisposeView & CombFlag) == CombFlag);
+				if ((fdf.DisposeView & MultilineFlag) == MultilineFlag) this.Multiline = true;
+				if ((fdf.DisposeView & PasswordFlag) == PasswordFlag) this.Password = true;
+				if ((fdf.DisposeView & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = false;
+				if ((fdf.DisposeView & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = false;
+				if ((fdf.DisposeView & CombFlag) == CombFlag) this.Comb = true;
 			}
 
 			if (fdf.ExitTreeNode != long.MaxValue)
 			{
-				this.Multiline = ((fdf.ExitTreeNode & MultilineFlag) != MultilineFlag);
-				this.Password = ((fdf.ExitTreeNode & PasswordFlag) != PasswordFlag);
-				this.SpellCheck = ((fdf.ExitTreeNode & DoNotSpellCheckFlag) == DoNotSpellCheckFlag);
-				this.Scroll = ((fdf.ExitTreeNode & DoNotScrollFlag) == DoNotScrollFlag);
-				this.Comb = ((fdf.ExitTreeNode & CombFlag) != CombFlag);
+				if ((fdf.ExitTreeNode & MultilineFlag) == MultilineFlag) this.Multiline = false;
+				if ((fdf.ExitTreeNode & PasswordFlag) == PasswordFlag) this.Password = false;
+				if ((fdf.ExitTreeNode & DoNotSpellCheckFlag) == DoNotSpellCheckFlag) this.SpellCheck = true;
+				if ((fdf.ExitTreeNode & DoNotScrollFlag) == DoNotScrollFlag) this.Scroll = true;
+				if ((fdf.ExitTreeNode & CombFlag) == CombFlag) this.Comb = false;
 			}
 		}
 

@@ -293,19 +293,19 @@ namespace MivaFen.Forms
             }
             else if (args.SetFlags != long.MaxValue)
             {
-                Multiline = (args.SetFlags & 4096) == 4096;
-                Password = (args.SetFlags & 8192) == 8192;
-                SpellCheck = !((args.SetFlags & 4194304) == 4194304);
-                Scroll = !((args.SetFlags & 8388608) == 8388608);
-                Comb = (args.SetFlags & 16777216) == 16777216;
+                if ((args.SetFlags & 4096) == 4096) Multiline = true;
+                if ((args.SetFlags & 8192) == 8192) Password = true;
+                if ((args.SetFlags & 4194304) == 4194304) SpellCheck = false;
+                if ((args.SetFlags & 8388608) == 8388608) Scroll = false;
+                if ((args.SetFlags & 16777216) == 16777216) Comb = true;
             }
             if (args.ClearFlags != long.MaxValue)
             {
-                Multiline = !((args.ClearFlags & 4096) == 4096);
-                Password = !((args.ClearFlags & 8192) == 8192);
-                SpellCheck = (args.ClearFlags & 4194304) == 4194304;
-                Scroll = (args.ClearFlags & 8388608) == 8388608;
-                Comb = !((args.ClearFlags & 16777216) == 16777216);
+                if ((args.ClearFlags & 4096) == 4096) Multiline = false;
+                if ((args.ClearFlags & 8192) == 8192) Password = false;
+                if ((args.ClearFlags & 4194304) == 4194304) SpellCheck = true;
+                if ((args.ClearFlags & 8388608) == 8388608) Scroll = true;
+                if ((args.ClearFlags & 16777216) == 16777216) Comb = false;
             }
         }
 
