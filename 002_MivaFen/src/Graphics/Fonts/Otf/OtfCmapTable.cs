@@ -145,13 +145,18 @@ namespace MivaFen.Graphics.Fonts.Otf
 							rangeOffsetPositions[subHeader] = addressInstance.Position;
 							idRangeOffsets[subHeader] = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
 						}
-						for (int subHeader = 0; subHeader <= maxSubHeader; subHeader++)
+						for (int highByte = 0; highByte < subHeaderKeys.Length; highByte++)
 						{
+							int subHeader = subHeaderKeys[highByte] / 8;
+							if (subHeader == 0 && highByte != 0)
+							{
+								continue;
+							}
 							int firstCode = firstCodes[subHeader];
 							addressInstance.Seek(rangeOffsetPositions[subHeader] + idRangeOffsets[subHeader], SeekOrigin.Begin);
 							for (int entry = 0; entry < entryCounts[subHeader]; entry++)
 							{
-								int code = ((subHeader << 8) * 8) + firstCode + entry;
+								int code = (highByte << 8) + firstCode + entry;
 								int glyph = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
 								glyph = glyph + idDeltas[subHeader] % 65536;
 								otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)code] = glyph;

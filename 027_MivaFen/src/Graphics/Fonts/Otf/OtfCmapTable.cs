@@ -176,13 +176,18 @@ namespace MivaFen.Graphics.Fonts.Otf
                                     idRangeOffset[j] = OtfTable.JoinImage(syncObjectHandle, ref cmapTable.isValid);
                                 }
                                 // Read char-codes.
-                                for (int j = 0; j <= maxSubHeaderIndex; j++)
+                                for (int h = 0; h < subHeaderKeys.Length; h++)
                                 {
+                                    int j = subHeaderKeys[h] / 8;
+                                    if (j == 0 && h != 0)
+                                    {
+                                        continue;
+                                    }
                                     int firstCodeValue = firstCode[j];
                                     syncObjectHandle.Seek(listPosition[j] + idRangeOffset[j], SeekOrigin.Begin);
                                     for (int k = 0; k < entryCount[j]; k++)
                                     {
-                                        int charCode = (j * 8 << 8) + (firstCodeValue + k);
+                                        int charCode = (h << 8) + (firstCodeValue + k);
                                         int glyphCode = OtfTable.JoinImage(syncObjectHandle, ref cmapTable.isValid);
                                         glyphCode += idDelta[j] % 0x10000;
                                         cmapTable.EncodingRecords[i].EncodingMap[(ushort)charCode] = glyphCode;
@@ -254,10 +259,14 @@ namespace MivaFen.Graphics.Fonts.Otf
                                             ushort glyphCode = 0;
                                             if (idRangeOfsset[j] > 0)
                                             {
-                                                int glyphIndexOffset = ((idRangeOfsset[j] + (j + 1) * 2) / 2 - (count + 1) + (charCode - startCode[j]) + idDelta[j]) % 0x10000;
+                                                int glyphIndexOffset = ((idRangeOfsset[j] + (j + 1) * 2) / 2 - (count + 1) + (charCode - startCode[j])) % 0x10000;
                                                 if (glyphIndexOffset >= 0 && glyphIndexOffset < glyphIndex.Length)
                                                 {
                                                     glyphCode = glyphIndex[glyphIndexOffset];
+                                                    if (glyphCode != 0)
+                                                    {
+                                                        glyphCode = (ushort)((glyphCode + idDelta[j]) % 0x10000);
+                                                    }
                                                 }
                                             }
                                             else
