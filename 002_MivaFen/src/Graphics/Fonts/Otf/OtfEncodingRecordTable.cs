@@ -133,11 +133,11 @@ namespace MivaFen.Graphics.Fonts.Otf
 
 		internal static PdfFontEncoding RegisterBuilder(int addressInstance, int queryHeader)
 		{
-			if (addressInstance == 2 && queryHeader == -1)
+			if (addressInstance == 2)
 			{
 				return PdfFontEncoding.Unicode;
 			}
-			if (addressInstance == 0 && queryHeader == -1)
+			if (addressInstance == 0)
 			{
 				return PdfFontEncoding.Unicode;
 			}

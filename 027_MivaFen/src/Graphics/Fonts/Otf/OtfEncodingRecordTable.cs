@@ -140,16 +140,13 @@ namespace MivaFen.Graphics.Fonts.Otf
         // Gets PdfFontEncoding for platformId and encodingId.
         internal static PdfFontEncoding OpenSymbol(int syncObjectHandle, int firstNode)
         {
-            if (syncObjectHandle == 2 && firstNode == -1)
+            if (syncObjectHandle == 2)
             {
                 return PdfFontEncoding.Unicode;
             }
             if (syncObjectHandle == 0)
             {
-                if (firstNode == -1)
-                {
-                    return PdfFontEncoding.Unicode;
-                }
+                return PdfFontEncoding.Unicode;
             }
             if (syncObjectHandle == 1 && firstNode == 0)
             {
