@@ -216,6 +216,8 @@ namespace MivaFen.Graphics.Fonts.Otf
             // of the table dictionary.
             object table = GetFontTable(('k' << 24) + ('e' << 16) + ('r' << 8) + 'n');
             AddinEventArgs kern = table as AddinEventArgs;
+            if (kern == null)
+                return 0;
             for (int index = 0; index < kern.PublishRegistry.Length; index++)
                 if (kern.PublishRegistry[index].SearchNode.TryGetValue(key, out kerning))
                     return kerning;
