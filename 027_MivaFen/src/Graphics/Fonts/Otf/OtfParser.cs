@@ -337,6 +337,7 @@ namespace MivaFen.Graphics.Fonts.Otf
             fontData = new byte[size + 1];
             uint bytesRead = GetFontData(hdc, table, 0, fontData, size);
 
+            SelectObject(hdc, oldObject);
             int deleted = DeleteObject(hfont);
             DeleteDC(hdc);
             font.Dispose();
