@@ -205,7 +205,15 @@ namespace MivaFen.Graphics.FormattedContent
 				throw new InvalidOperationException("Format must be wrapped first.");
 			}
 				
-			double[] heights = new double[paragraphs.Count];
+			// A piece returned by SplitByBox has lines but no paragraphs, so slots are also
+			// counted from the lines.
+			int lineSlotCount = 0;
+			for(int i = 0; i < wrappedLines.Count; i++)
+			{
+				if(wrappedLines[i].StartParagraph || i == 0) { lineSlotCount++; }
+			}
+				
+			double[] heights = new double[Math.Max(paragraphs.Count, lineSlotCount)];
 				
 			int paragraphIndex = -1;
 				
