@@ -76,6 +76,8 @@ namespace MivaFen.Graphics.FormattedContent
             this.rightIndentation = source.rightIndentation;
             // The bullet object is shared with the source, not copied.
             this.bullet = source.bullet;
+            this.backgroundColor = source.backgroundColor;
+            this.backgroundBaselineOffset = source.backgroundBaselineOffset;
 
             for (int i = 0; i < source.Blocks.Count; i++)
             {

@@ -285,6 +285,9 @@ public class PdfFormattedParagraph
         _rightIndentation = source._rightIndentation;
         _forceLongWordsWrap = source._forceLongWordsWrap;
         _bullet = source._bullet;
+        _backgroundColor = source._backgroundColor;
+        _backgroundBaselineOffset = source._backgroundBaselineOffset;
+        _textDirection = source._textDirection;
         int num = 0;
         while (num < source.Blocks.Count)
         {
