@@ -70,12 +70,9 @@ namespace MivaFen.Graphics.OptionalContent
         protected override void InsertItem(int index, PdfOptionalContentGroup newItem)
         {
             // While IsInitialization is set, duplicate checks are skipped in both lists.
-            if (isInitialization || IndexOf(newItem) == -1)
+            if (isInitialization || (IndexOf(newItem) == -1 && cosOCGArray.IndexOf(newItem.Register) == -1))
             {
                 base.InsertItem(index, newItem);
-            }
-            if (isInitialization || cosOCGArray.IndexOf(newItem.Register) == -1)
-            {
                 map[newItem.Register] = newItem;
                 // An index past the end of the array appends, in case the array is shorter than
                 // the managed list.
