@@ -191,7 +191,7 @@ namespace MivaFen.Graphics
         {
             // Scales the gray value to an index and rounds it to the nearest step. For example,
             // 0.5 gives 0.5*255+0.5 = 128.
-            int indexInArray = (int)(color[0] * 255 + 0.5);
+            int indexInArray = (int)(color[colorOffset] * 255 + 0.5);
 
             // Clamps values outside 0 to 1. For example, 1.2 gives 306, which becomes 255, and
             // -0.1 ends at 0 below.
@@ -216,7 +216,7 @@ namespace MivaFen.Graphics
         /// </summary>
         internal override void DisableDevice(double[] color, int colorOffset, double[] output, int outputOffset)
         {
-            int indexInArray = (int)(color[0] * 255 + 0.5);
+            int indexInArray = (int)(color[colorOffset] * 255 + 0.5);
 
             if (indexInArray > 255)
             {
