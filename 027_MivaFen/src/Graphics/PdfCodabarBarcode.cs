@@ -52,7 +52,7 @@ namespace MivaFen.Graphics
             currentOptions['.'] = new EditorSettings('.', 0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
             currentOptions['+'] = new EditorSettings('+', 0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
             currentOptions['A'] = new EditorSettings('A', 0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-            currentOptions['B'] = new EditorSettings('B', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+            currentOptions['B'] = new EditorSettings('B', 0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
         }
     }
 }
