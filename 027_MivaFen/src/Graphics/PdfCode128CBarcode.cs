@@ -289,9 +289,9 @@ namespace MivaFen.Graphics
 				else
 				{
 
-					// Sentinel start index 0 lets the first run be cut the same way as the others.
-					indexes.Insert(0, 0);
-					indexes.Add(tempData.Length - 1);
+					// Sentinel start index -1 lets the first run be cut the same way as the others.
+					indexes.Insert(0, -1);
+					indexes.Add(tempData.Length);
 
 					List<string> list = new List<string>();
 					for (int i = 1; i < indexes.Count; i++)
@@ -407,7 +407,7 @@ namespace MivaFen.Graphics
 			else
 			{
 
-				indexes.Insert(0, 0);
+				indexes.Insert(0, -1);
 				// The end sentinel is the full length, so the last run reaches the final
 				// character.
 				indexes.Add(tempData.Length);
