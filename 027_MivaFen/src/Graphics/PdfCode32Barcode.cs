@@ -148,10 +148,10 @@ namespace MivaFen.Graphics
             StringBuilder encodedBarcode = new StringBuilder();
 
             // Nine decimal digits are at most 999999999, which fits in an int. A value with
-            // leading zeros parses to a smaller number and therefore gives fewer base-32 symbols.
+            // leading zeros parses to a smaller number, so the result is padded to six symbols.
             int number = int.Parse(originalData);
 
-            // If the number is zero, the loop body never runs, and only the prefix is returned.
+            // If the number is zero, the loop body never runs, and only padding symbols follow the prefix.
             while (number != 0)
             {
                 int rest = number % 32;
@@ -160,6 +160,11 @@ namespace MivaFen.Graphics
                 // first. For example, 32 produces alphabet[1] followed by alphabet[0], and 31
                 // produces the single symbol alphabet[31].
                 encodedBarcode.Insert(0, base32Alphabet[rest]);
+            }
+
+            while (encodedBarcode.Length < 6)
+            {
+                encodedBarcode.Insert(0, base32Alphabet[0]);
             }
 
             // The prefix is added to the encoded value itself, so it is drawn as bars in front of
