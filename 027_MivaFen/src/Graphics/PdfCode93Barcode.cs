@@ -106,7 +106,7 @@ namespace MivaFen.Graphics
 			// 'û', 'ü', 'ý' and 'þ' are the four Code 93 shift characters, with values 43 to 46.
 			// Together with the 43 above they make up the 47 values that the check sums reduce
 			// modulo.
-			currentOptions['û'] = new EditorSettings('û', 43, new byte[] { 1, 2, 1, 2, 2, 0 });
+			currentOptions['û'] = new EditorSettings('û', 43, new byte[] { 1, 2, 1, 2, 2, 1 });
 			currentOptions['ü'] = new EditorSettings('ü', 44, new byte[] { 3, 1, 2, 1, 1, 1 });
 			currentOptions['ý'] = new EditorSettings('ý', 45, new byte[] { 3, 1, 1, 1, 2, 1 });
 			currentOptions['þ'] = new EditorSettings('þ', 46, new byte[] { 1, 2, 2, 2, 1, 1 });
