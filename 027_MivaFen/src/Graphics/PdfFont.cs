@@ -260,7 +260,7 @@ namespace MivaFen.Graphics
 							// moves the next glyph left. Example: size 10, natural advance 5,
 							// requested step 7 gives -(2) * 1000 / 10 = -200.
 							double charSpacing = -(nextX - curX - charAdvance) * 1000 / this.Size;
-							textBuilder.AppendFormat(ClientSettings.CloneDirectory(66443), charSpacing);
+							textBuilder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientSettings.CloneDirectory(66443), charSpacing);
 							textBuilder.Append(ClientSettings.CloneDirectory(30532));
 						}
 
@@ -681,9 +681,8 @@ namespace MivaFen.Graphics
 			}
 			else if (subtype == ClientSettings.CloneDirectory(78238)) //Type0 - composite
 			{
-				// The check is greater than zero, so a base name matching the first entry of the
-				// list does not take this branch.
-				if (Array.IndexOf<string>(Assistant.syncObjectHandle, baseName) > 0)
+				// Any base name found in the list, including its first entry, takes this branch.
+				if (Array.IndexOf<string>(Assistant.syncObjectHandle, baseName) >= 0)
 				{
 					font = new DockingPaneToken(fontDictionary);
 				}
