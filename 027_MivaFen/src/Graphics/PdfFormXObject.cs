@@ -116,7 +116,7 @@ namespace MivaFen.Graphics
                     this.graphics.DrawImage(rawImage, width, height, width, height, 180);
                     break;
                 case PdfImageOrientation.BottomLeft:
-                    this.graphics.DrawImage(rawImage, 0, 0, width, height, 0, PdfFlipDirection.HorizontalFlip);
+                    this.graphics.DrawImage(rawImage, 0, 0, width, height, 0, PdfFlipDirection.VerticalFlip);
                     break;
                 case PdfImageOrientation.LeftTop:
                     // For the quarter-turn cases the placement origin moves to a box corner so the
