@@ -949,7 +949,7 @@ namespace MivaFen.Graphics
 			}
 
 			// Decorations are artifact-tagged only when the text itself is tagged, which keeps the
-			// structure tree free of them. They read brush.Color, so they need a brush.
+			// structure tree free of them. They take the brush colour, or the pen's without a brush.
 			if (font.Underline || font.Strikethrough)
 			{
 				if (structureElement != null)
@@ -961,7 +961,7 @@ namespace MivaFen.Graphics
 				double descenderOffset = font.UnregisterNode("m");
 				double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
-				PdfPen decorationPen = new PdfPen(brush.Color, decorationLineThickness * 0.75);
+				PdfPen decorationPen = new PdfPen(brush != null ? brush.Color : pen.Color, decorationLineThickness * 0.75);
 
 				if (font.Underline)
 				{
@@ -1157,9 +1157,9 @@ namespace MivaFen.Graphics
 					double descenderOffset = appearanceOptions.Font.UnregisterNode("m");
 					double decorationLineThickness = ascenderOffset == descenderOffset ? ascenderOffset / 10 : ascenderOffset / 3;
 
-					// Here the pen is the full thickness and uses the brush colour, so a brush is
-					// required when decorations are on.
-					PdfPen decorationPen = new PdfPen(appearanceOptions.Brush.Color, decorationLineThickness);
+					// Here the pen is the full thickness and uses the brush colour, or the pen's
+					// without a brush.
+					PdfPen decorationPen = new PdfPen(appearanceOptions.Brush != null ? appearanceOptions.Brush.Color : appearanceOptions.Pen.Color, decorationLineThickness);
 
 					int j = 0;
 					while (j < textLineDecorationMetrics.Count)

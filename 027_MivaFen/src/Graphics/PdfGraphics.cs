@@ -1592,7 +1592,7 @@ namespace MivaFen.Graphics
                 // 3.33 otherwise. The pen uses 75% of that.
                 double lineWidth = emWidth == dotWidth ? emWidth / 10 : emWidth / 3;
 
-                PdfPen drawPen = new PdfPen(brush.Color, lineWidth * 0.75);
+                PdfPen drawPen = new PdfPen(brush != null ? brush.Color : pen.Color, lineWidth * 0.75);
 
                 if (font.Underline)
                 {
@@ -1783,7 +1783,7 @@ namespace MivaFen.Graphics
 
                     // Unlike the single-line case, the full computed line width is used here, not
                     // 75% of it.
-                    PdfPen drawPen = new PdfPen(stringAppearanceOptions.Brush.Color, lineWidth);
+                    PdfPen drawPen = new PdfPen(stringAppearanceOptions.Brush != null ? stringAppearanceOptions.Brush.Color : stringAppearanceOptions.Pen.Color, lineWidth);
 
                     for (int i = 0; i < lines.Count; i += 3)
                     {
