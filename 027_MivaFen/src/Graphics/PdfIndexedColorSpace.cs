@@ -301,7 +301,7 @@ namespace MivaFen.Graphics
                                 color2[j] = colors2[(i * sourceComponents2) + j] / 255.0;
                             }
 
-                            this.baseColorSpace.DisableDevice(color2, 0, this.deviceColorTable, i * sourceComponents2);
+                            this.baseColorSpace.DisableDevice(color2, 0, this.deviceColorTable, i * deviceNComponents);
                         }
                         break;
                 }
@@ -353,7 +353,11 @@ namespace MivaFen.Graphics
             }
 
             int comp = (int)color[colorOffset];
-            int count = this.baseColorSpace.ColorComponentCount;
+            PdfDeviceNColorSpace deviceN = this.baseColorSpace as PdfDeviceNColorSpace;
+            PdfSeparationColorSpace separation = this.baseColorSpace as PdfSeparationColorSpace;
+            int count = deviceN != null ? deviceN.AlternateColorSpace.ColorComponentCount
+                : separation != null ? separation.AlternateColorSpace.ColorComponentCount
+                : this.baseColorSpace.ColorComponentCount;
 
             if (comp < 0 || count <= 0 || (long)count * (comp + 1L) > this.deviceColorTable.Length)
             {
