@@ -74,7 +74,7 @@ namespace rootPackage.Graphics
 		/// </summary>
 		protected override string GetDataPrefix()
 		{
-			return "9790";
+			return "979";
 		}
 	}
 }
