@@ -107,6 +107,10 @@ namespace rootPackage.Graphics
 				{
 					cs[0] = '0';
 				}
+				else if (sum % 11 == 1)
+				{
+					cs = new char[] { '1', '0' };
+				}
 				else
 					cs[0] = (char)(('0' + (11 - sum % 11)));
 
