@@ -36,7 +36,7 @@ namespace MivaFen.Graphics
             {
                 arrContentStreams = page[PdfNames.Contents] as PdfCosArray;
 
-                if(arrContentStreams == null)
+                if(arrContentStreams == null || arrContentStreams.Length == 0)
                 {
                     //It is possible that a PDF file contains no content streams for a page.
                     arrContentStreams = new PdfCosArray();

@@ -37,7 +37,7 @@ namespace MivaFen.Graphics
                 cosPageContentArray = cosPage[PdfNames.Contents] as PdfCosArray;
 
                 // no content at all 
-                if (cosPageContentArray == null)
+                if (cosPageContentArray == null || cosPageContentArray.Length == 0)
                 {
                     PdfCosStream cosEmptyStream = new PdfCosStream();
                     cosEmptyStream.InternalStream = new PdfBlockStream();
