@@ -121,7 +121,7 @@ namespace rootPackage.Graphics
 			intercharacterGapSize = 2.8f;
 			allowedSymbols = "0123456789";
 
-			currentOptions['0'] = new EditorSettings('0', 0, new byte[] { 3 });
+			currentOptions['2'] = new EditorSettings('2', 0, new byte[] { 3 });
 			currentOptions['1'] = new EditorSettings('1', 1, new byte[] { 1 });
 		}
 
