@@ -70,16 +70,16 @@ namespace rootPackage.Graphics
 			allowedSymbols = "0123456789";
 			requiredLength = new int[] { 12, 14 };
 
-			currentOptions['0'] = new Teltanex('0', 0, new byte[] { 2, 2, 1, 1, 1 });
-			currentOptions['1'] = new Teltanex('1', 1, new byte[] { 1, 1, 1, 2, 2 });
-			currentOptions['2'] = new Teltanex('2', 2, new byte[] { 1, 1, 2, 1, 2 });
-			currentOptions['3'] = new Teltanex('3', 3, new byte[] { 1, 1, 2, 2, 1 });
-			currentOptions['4'] = new Teltanex('4', 4, new byte[] { 1, 2, 1, 1, 2 });
-			currentOptions['5'] = new Teltanex('5', 5, new byte[] { 1, 2, 1, 2, 1 });
-			currentOptions['6'] = new Teltanex('6', 6, new byte[] { 1, 2, 2, 1, 1 });
-			currentOptions['7'] = new Teltanex('7', 7, new byte[] { 2, 1, 1, 1, 2 });
-			currentOptions['8'] = new Teltanex('8', 8, new byte[] { 2, 1, 1, 2, 1 });
-			currentOptions['9'] = new Teltanex('9', 9, new byte[] { 2, 1, 2, 1, 1 });
+			currentOptions['0'] = new Teltanex('0', 0, new byte[] { 1, 1, 2, 2, 2 });
+			currentOptions['1'] = new Teltanex('1', 1, new byte[] { 2, 2, 2, 1, 1 });
+			currentOptions['2'] = new Teltanex('2', 2, new byte[] { 2, 2, 1, 2, 1 });
+			currentOptions['3'] = new Teltanex('3', 3, new byte[] { 2, 2, 1, 1, 2 });
+			currentOptions['4'] = new Teltanex('4', 4, new byte[] { 2, 1, 2, 2, 1 });
+			currentOptions['5'] = new Teltanex('5', 5, new byte[] { 2, 1, 2, 1, 2 });
+			currentOptions['6'] = new Teltanex('6', 6, new byte[] { 2, 1, 1, 2, 2 });
+			currentOptions['7'] = new Teltanex('7', 7, new byte[] { 1, 2, 2, 2, 1 });
+			currentOptions['8'] = new Teltanex('8', 8, new byte[] { 1, 2, 2, 1, 2 });
+			currentOptions['9'] = new Teltanex('9', 9, new byte[] { 1, 2, 1, 2, 2 });
 			currentOptions['*'] = new Teltanex('*', 0, new byte[] { 2 });
 		}
 
