@@ -63,9 +63,9 @@ namespace MivaFen.Graphics
 				//text nahore
 				if (this.barcodeTextPosition == PdfBarcodeTextPosition.Top || this.barcodeTextPosition == PdfBarcodeTextPosition.TopEmbedded)
 				{
-					// With top text the bars start below it. This value is not offset by
-					// quietZoneTop, unlike the default.
-					currentY = this.top + textSize + 1;
+					// With top text the bars start below it. This value is offset by
+					// quietZoneTop, like the default.
+					currentY = this.top + this.quietZoneTop * this.xDimension + textSize + 1;
 				}
 			}
 
