@@ -106,7 +106,7 @@ namespace rootPackage.Graphics
 		/// </summary>
 		protected override string GetBarcodeSymbols()
 		{
-			return base.GetBarcodeSymbols().Insert(1, "+");
+			return base.GetBarcodeSymbols().Insert(1, "-");
 		}
 
 		/// <summary>
