@@ -38,8 +38,7 @@ namespace MivaFen.Graphics
 		/// <param name="source">The <see cref="PdfStringLayoutOptions" /> to copy.</param>
 		public PdfStringLayoutOptions(PdfStringLayoutOptions source)
 		{
-			// The copy leaves out CharacterSpacing, LineSpacingAdjustment and TextDirection, so
-			// the new instance holds their defaults; a null source throws NullReferenceException.
+			// All settings are copied from the source; a null source throws NullReferenceException.
 			HorizontalAlign = source.HorizontalAlign;
 			VerticalAlign = source.VerticalAlign;
 			X = source.X;
@@ -48,6 +47,9 @@ namespace MivaFen.Graphics
 			Height = source.Height;
 			Rotation = source.Rotation;
 			ForceLongWordsWrap = source.ForceLongWordsWrap;
+			CharacterSpacing = source.CharacterSpacing;
+			LineSpacingAdjustment = source.LineSpacingAdjustment;
+			TextDirection = source.TextDirection;
 		}
 
 		#endregion // Constructors
