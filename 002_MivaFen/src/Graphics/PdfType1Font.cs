@@ -216,7 +216,7 @@ namespace MivaFen.Graphics
 
 		internal override double ConnectQueue(char character)
 		{
-			byte[] bytes = MivaFen.NetCore.SymbolTable.BatchBuildMemory.UpdateFile(character.ToString());
+			byte[] bytes = this.encoding.UpdateFile(character.ToString());
 			double width = 0;
 
 			if (bytes[0] < this.widths.Length)

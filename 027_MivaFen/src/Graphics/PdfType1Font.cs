@@ -239,10 +239,10 @@ namespace MivaFen.Graphics
 
         public override double GetCharWidth(char charCode)
         {
-            // Width lookup always goes through the fixed encoding, even for fonts loaded from a
-            // document with their own Encoding. Only the first encoded byte is used. A width of 0
+            // Width lookup goes through this font's own encoding, the same one used to encode
+            // text. Only the first encoded byte is used. A width of 0
             // is returned when no table exists.
-            byte[] bytes = DatabaseSerializer.AttachConfig.DisableDevice(charCode.ToString());
+            byte[] bytes = encoding.DisableDevice(charCode.ToString());
             double width = 0.0;
             if (widths != null && bytes[0] < widths.Length)
             {
