@@ -41,9 +41,9 @@ namespace MivaFen.Graphics
         protected override string GetBarcodeText()
         {
             string barcodeData = GetDataForChecksum();
-            // With the "420" prefix the digits form groups of four; otherwise they form a group of
+            // Without the "420" prefix the digits form groups of four; with it they form a group of
             // three, then five, then fours.
-            if (barcodeData.StartsWith("420"))
+            if (!barcodeData.StartsWith("420"))
             {
                 return barcodeData.Substring(0, 4) + " " + barcodeData.Substring(4, 4) + " " +
                        barcodeData.Substring(8, 4) + " " + barcodeData.Substring(12, 4) + " " +
@@ -52,8 +52,8 @@ namespace MivaFen.Graphics
             return barcodeData.Substring(0, 3) + " " + barcodeData.Substring(3, 5) +
                    " " + barcodeData.Substring(8, 4) + " " + barcodeData.Substring(12, 4) +
                    " " +
-                   barcodeData.Substring(16, 4) + " " + barcodeData.Substring(20, 4) + " " +
-                   barcodeData.Substring(24, 4) + " " + barcodeData.Substring(28);
+                   barcodeData.Substring(16, 4) + " " + (barcodeData.Length > 24 ? barcodeData.Substring(20, 4) + " " +
+                   barcodeData.Substring(24, 4) + " " + barcodeData.Substring(28) : barcodeData.Substring(20));
         }
 
         /// <summary>
@@ -63,8 +63,8 @@ namespace MivaFen.Graphics
         protected internal override string GetDataForChecksum()
         {
             string sourceData = data;
-            // For data starting with "92", the first eight digits are left out of the checksum.
-            if (sourceData.StartsWith("92"))
+            // For data starting with "420", the first eight digits are left out of the checksum.
+            if (sourceData.StartsWith("420"))
             {
                 sourceData = sourceData.Substring(8);
             }
