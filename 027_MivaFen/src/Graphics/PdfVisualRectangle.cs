@@ -249,7 +249,14 @@ namespace MivaFen.Graphics
 		/// <returns>Returns hash code for the current instance.</returns>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			unchecked
+			{
+				int hash = this.Left.GetHashCode();
+				hash = (hash * 397) ^ this.Top.GetHashCode();
+				hash = (hash * 397) ^ this.Width.GetHashCode();
+				hash = (hash * 397) ^ this.Height.GetHashCode();
+				return hash;
+			}
 		}
 
 		#endregion
