@@ -1528,6 +1528,7 @@ namespace MivaFen.Graphics.Svg
             PdfSize currentSize = new PdfSize(0, 0);
 
             double startX = x;
+            double startY = y;
             x = AssistantManager.DisposeView(node, m_nameCache.GetName("x"), x);
             y = AssistantManager.DisposeView(node, m_nameCache.GetName("y"), y);
 
@@ -1644,7 +1645,7 @@ namespace MivaFen.Graphics.Svg
 
                 double textWitdh = font.UnregisterNode(node.Content + " ");
                 currentSize.Width = x - startX + textWitdh;
-                currentSize.Height = dy;
+                currentSize.Height = y - startY;
 
                 font.Size = initFontSize;
                 font.Underline = false;

@@ -164,8 +164,8 @@ namespace MivaFen.Graphics.Svg
                 {
                     minx = NetworkFactory.UncheckGroup(values[0], 0);
                     miny = NetworkFactory.UncheckGroup(values[1], 0);
-                    maxx = NetworkFactory.UncheckGroup(values[2], 0);
-                    maxy = NetworkFactory.UncheckGroup(values[3], 0);
+                    maxx = minx + NetworkFactory.UncheckGroup(values[2], 0);
+                    maxy = miny + NetworkFactory.UncheckGroup(values[3], 0);
                 }
             }
 
@@ -233,6 +233,7 @@ namespace MivaFen.Graphics.Svg
                     Graphics.DrawFormXObject(formxobject, 0, 0, formxobject.Width, formxobject.Height);
 
                     g = formxobject.Graphics;
+                    g.TranslateTransform(-minx, -miny);
 
                     // Percentages in children are then resolved against the viewBox size instead
                     // of the outer size.
@@ -579,6 +580,8 @@ namespace MivaFen.Graphics.Svg
                     double.TryParse(values[2], NumberStyles.Float, CultureInfo.InvariantCulture, out maxx);
                     double maxy = 0;
                     double.TryParse(values[3], NumberStyles.Float, CultureInfo.InvariantCulture, out maxy);
+                    maxx += minx;
+                    maxy += miny;
 
                     // A viewBox with no positive width or height is ignored, and content is then
                     // drawn unscaled.
@@ -713,6 +716,8 @@ namespace MivaFen.Graphics.Svg
                             // 200x100 and a viewBox of 100x100 give a scale of (2, 1).
                             g.ScaleTransform(w / vbw, h / vbh);
                         }
+
+                        g.TranslateTransform(-minx, -miny);
                     }
                 }
             }
@@ -1080,6 +1085,8 @@ namespace MivaFen.Graphics.Svg
                     m.TY);
             }
 
+            double startX = x;
+            double startY = y;
             PdfSize ret = new PdfSize(0, 0);
 
             double[] cxtr = NetworkFactory.DisableDevice(node, _xmlNameCache.GetName("x"), null);
@@ -1189,8 +1196,8 @@ namespace MivaFen.Graphics.Svg
 
                 double width = f.NavigatePage($"{node.Content} ");
 
-                ret.Width = tx + width;
-                ret.Height = ty;
+                ret.Width = x - startX + width;
+                ret.Height = y - startY;
 
                 f.Size = oldSize;
                 f.Underline = false;
