@@ -204,7 +204,7 @@ namespace MivaFen.Imaging {
 											byte[][] strips = imageData.Strips;
 											for (int i = 0; i < strips.Length; i++) {
 												for (int j = 0; j < strips[i].Length; j += 4) {
-													strips[i][j] = (byte)(255);
+													strips[i][j + 3] = (byte)(255);
 												}
 											}
 										}
