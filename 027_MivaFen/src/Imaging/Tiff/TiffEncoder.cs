@@ -428,8 +428,8 @@ namespace MivaFen.Imaging.Tiff
 			else if (imageDataProvider != null)
 			{
 				int num4 = GetSamplesPerPixel();
-				// Uncompressed provider rows are width times samples bytes, with no bit packing.
-				byte[] array3 = new byte[width * num4];
+				// Uncompressed provider rows are width times samples times bits, rounded up to whole bytes.
+				byte[] array3 = new byte[(width * num4 * bitsPerComponent + 7) / 8];
 				for (int j = 0; j < height; j++)
 				{
 					imageDataProvider.ReadProcessedImageLine(j, array3, 0, array3.Length);
@@ -449,7 +449,7 @@ namespace MivaFen.Imaging.Tiff
 			{
 				for (int i = 0; i < height; i++)
 				{
-					input.Read(row, 1, row.Length - 1);
+					input.Read(row, 0, row.Length);
 					destination.Write(row, 0, row.Length);
 					output.Write(compressedBuffer, 0, (int)compressedStream.Position);
 					num += compressedStream.Position;
