@@ -32,11 +32,11 @@ namespace MivaFen.LogicalStructure
 			{
 				IPdfStructureElementContent content = PdfStructureElement.ResolveElement(parent, arrayDictionary[i], document, structElementMap);
 
-				// Entries that do not resolve are skipped, yet i is still passed as the index;
-				// once one is skipped, later indexes can exceed Count.
+				// Entries that do not resolve are skipped; resolved ones are appended at the
+				// current end of the list.
 				if(content != null)
 				{
-					base.InsertItem(i, content);
+					base.InsertItem(Count, content);
 				}
 			}
 		}
