@@ -285,6 +285,12 @@ namespace MivaFen.LogicalStructure
 		{
 			int key = ParentTreeNextKey;
 
+			if (_parentTree == null)
+			{
+				_parentTree = new PdfParentTree();
+				_structTreeRoot[PdfNames.ParentTree] = _parentTree.CosDictionary;
+			}
+
 			foreach (KeyValuePair<PdfCosDictionary, PdfStructureElement> item in _elementMap)
 			{
 				item.Key[PdfNames.StructParent] = new PdfCosNumber(key);
