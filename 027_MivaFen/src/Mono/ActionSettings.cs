@@ -15,6 +15,7 @@ namespace MivaFen.Mono
         int height;
         int bitDepth;
         int colorType;
+        bool interlaced;
         PdfBlockStream paletteBuffer;
         PdfBlockStream smaskBuffer;
         PdfBlockStream imageBuffer;
@@ -161,6 +162,8 @@ namespace MivaFen.Mono
 
                 int bytesPerPixel = (this.bitDepth * (int)(colorsParm.Value) + 7) / 8;
 
+                this.interlaced = true;
+
                 Filter.EnableDirectory(smstream, this.width, this.height, this.bitDepth, bytesPerPixel, this.imageBuffer);
             }
         }
@@ -304,7 +307,7 @@ namespace MivaFen.Mono
             //set flate filter for original image stream.
             image[PdfNames.Filter] = PdfNames.FlateDecode;
 
-            if (colorType == 2 & convertCmykToRgb)
+            if (colorType == 2 & convertCmykToRgb & !this.interlaced)
             {
                 PdfCosDictionary parms = new PdfCosDictionary();
 
@@ -398,7 +401,7 @@ namespace MivaFen.Mono
                             case 16:
                                 byte a1 = encBand[i * (bandsPerPixel + 1) * 16 / 8 + bandsPerPixel * 16 / 8];
                                 byte a2 = encBand[i * (bandsPerPixel + 1) * 16 / 8 + bandsPerPixel * 16 / 8 + 1];
-                                a = (byte)((a1 + a2) / 2);
+                                a = a1;
                                 break;
                         }
 
