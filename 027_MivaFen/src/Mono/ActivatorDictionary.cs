@@ -35,11 +35,11 @@ namespace MivaFen.Mono
 			int count;
 			int position;
 			// When all three top bits are set, the count is the low 29 bits of a 4-byte field,
-			// followed by (count+1)/8 bytes. For example, count 10 gives position 9 + 1 = 10.
+			// followed by (count+1)/8 bytes rounded up. For example, count 10 gives position 9 + 2 = 11.
 			if((countByte & 224) == 224)
 			{
 				count = GroupSite.CleanServer(parentValues, nodeCache + 5) & 536870911;
-				position = 9 + (count + 1)/8;
+				position = 9 + (count + 8)/8;
 			}
 			else
 			{
