@@ -41,10 +41,11 @@ namespace MivaFen.Mono
             bool bActivated = false;
             bool iconChecked = false;
             reasonList = 0;
-            QueueResolver rule = generatorToken.SelectPage[0];
+            QueueResolver rule;
             int length = generatorToken.SelectPage.Length;
             for(int i = 0; i < length; i++)
             {
+                rule = generatorToken.SelectPage[i];
                 if(ImageEditor.FormatControl(activeKeywords.ListConnection.userDataSet) == rule.DisconnectPlugin)
                 {
                     // shouldBuild is true when EnableMemory disagrees with whether the direction
