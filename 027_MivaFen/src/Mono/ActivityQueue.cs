@@ -98,7 +98,11 @@ namespace MivaFen.Mono
             // Reads up to the end of the current range, measured from the parent's present
             // position.
             int num = (int)System.Math.Min(this.valuesPosition[2 * addressCollection] + this.valuesPosition[2 * addressCollection + 1] - parentOptions.Position, count);
-            parentOptions.Read(buffer, offset, num);
+            int read = parentOptions.Read(buffer, offset, num);
+            if (read < num)
+            {
+                return read;
+            }
             offset += num;
             int result = num;
             // A short read here means the range ended, so the rest of the request is filled from
@@ -111,7 +115,7 @@ namespace MivaFen.Mono
                     parentOptions.Position = this.valuesPosition[2 * addressCollection];
                     num = (int)System.Math.Min(this.valuesPosition[2 * addressCollection] + this.valuesPosition[2 * addressCollection + 1] - parentOptions.Position, count - num);
                     int num2 = parentOptions.Read(buffer, offset, num);
-                    result += num;
+                    result += num2;
                 }
             }
             return result;
