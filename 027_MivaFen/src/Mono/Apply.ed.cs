@@ -86,11 +86,12 @@ namespace MivaFen.Mono {
 			PdfCosDictionary parent = syncObjectHandle[PdfNames.Parent] as PdfCosDictionary;
 			
 			string partialFieldName = syncObjectHandle.ViewCommand(ClientSettings.CloneDirectory(24378), "");
+			HashSet<PdfCosDictionary> knownItems = new HashSet<PdfCosDictionary>();
 			while (partialFieldName == "" && parent != null) {
 				partialFieldName = parent.ViewCommand(ClientSettings.CloneDirectory(24378), "");
-				// Only a direct self-reference is caught here. Longer Parent cycles are not
-				// detected.
-				if (parent == parent[PdfNames.Parent]) {
+				// A direct self-reference is caught here. The visited set ends longer Parent
+				// cycles.
+				if (parent == parent[PdfNames.Parent] || !knownItems.Add(parent)) {
 					break;
 				}
 				parent = parent[PdfNames.Parent] as PdfCosDictionary;
@@ -646,6 +647,9 @@ namespace MivaFen.Mono {
 			PdfCosStream frmContent = DeleteNode(syncObjectHandle, firstNode, true);
 			if (frmContent != null && width > 0 && height > 0) {
 				PdfCosDictionary page = firstNode[PdfNames.P] as PdfCosDictionary;
+				if (page == null) {
+					return;
+				}
 				
 				// Page resources may be inherited through Parent. When none exist at any level, a
 				// new dictionary is attached to the page itself.
@@ -806,6 +810,9 @@ namespace MivaFen.Mono {
 			PdfCosStream frmContent = DeleteNode(syncObjectHandle, firstNode, !nodeID);
 			if (frmContent != null && width > 0 && height > 0) {
 				PdfCosDictionary page = firstNode[PdfNames.P] as PdfCosDictionary;
+				if (page == null) {
+					return;
+				}
 				
 				PdfCosDictionary resources = page[PdfNames.Resources] as PdfCosDictionary;
 				if (resources == null) {
