@@ -59,7 +59,7 @@ namespace MivaFen.Mono
 			result.BuildDrive = name;
 			// The flag is set from the low bit of pathInitialized, or when the two header values
 			// are equal.
-			result.OrderDirectory = ((header.pathInitialized & 1) == 1) || (header.parentWindow == header.urlCache);
+			result.OrderDirectory = ((header.pathInitialized & 1) == 0) || (header.parentWindow == header.urlCache);
 			result.IncreaseDockingPane = header.wrapperDisposed;
 			result.ListDrive = extension.variableCache;
 			result.FormatActivity = extension.reasonCount;
