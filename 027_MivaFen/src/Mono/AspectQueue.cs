@@ -171,7 +171,8 @@ namespace MivaFen.Mono
 
 					while(l != 0)
 					{
-						byte b = (byte)(l % 10);
+						long r = l % 10;
+						byte b = (byte)(r < 0 ? -r : r);
 						l /= 10;
 						--i;
 						buffer[i] = (byte)(b + 48);				
