@@ -57,6 +57,14 @@ namespace MivaFen.Mono
             TextFileScope current = this.activeUserData;
             int count = 0;
             TextFileScope next;
+            for (TextFileScope probe = this.activeUserData; probe != null; probe = probe.OpenPackage)
+            {
+                if (++count > 64)
+                {
+                    return;
+                }
+            }
+            count = 0;
             while (current != null)
             {
                 if (count > 63)
