@@ -74,7 +74,7 @@ namespace MivaFen.Mono
 			rootTimer = new List<string>();
 			previousOperator = PdfContentStreamOperatorType.Stroke;
 			markedContentId = markedContentIdentifier;
-			markedContentDepth = 0;
+			markedContentDepth = (markedContentIdentifier != -1) ? 1 : 0;
 		}
 
 		#endregion Constructors
