@@ -30,8 +30,7 @@ namespace MivaFen.Mono
 			bool endEditor = false;
 			while (!endEditor && (editorId = reader.ReadLine()) != null)
 			{
-				// Lines with only one token are skipped. double.Parse uses the current culture, so
-				// decimal separators depend on the thread's settings.
+				// Lines with only one token are skipped.
 				string[] clickDelay = editorId.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 				if (clickDelay.Length > 1)
 				{
@@ -44,7 +43,7 @@ namespace MivaFen.Mono
 					{
 						// This key needs four numeric values after it. Fewer tokens throw
 						// IndexOutOfRangeException.
-						editPoint.FormatAssembly = new double[] { double.Parse(clickDelay[1]), double.Parse(clickDelay[2]), double.Parse(clickDelay[3]), double.Parse(clickDelay[4]) };
+						editPoint.FormatAssembly = new double[] { double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture), double.Parse(clickDelay[2], System.Globalization.CultureInfo.InvariantCulture), double.Parse(clickDelay[3], System.Globalization.CultureInfo.InvariantCulture), double.Parse(clickDelay[4], System.Globalization.CultureInfo.InvariantCulture) };
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69189))
 					{
@@ -52,7 +51,7 @@ namespace MivaFen.Mono
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69206))
 					{
-						editPoint.BatchBuildStub = double.Parse(clickDelay[1]);
+						editPoint.BatchBuildStub = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69223))
 					{
@@ -76,35 +75,35 @@ namespace MivaFen.Mono
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69336))
 					{
-						editPoint.InsertDrive = double.Parse(clickDelay[1]);
+						editPoint.InsertDrive = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69355))
 					{
-						editPoint.CopyPath = double.Parse(clickDelay[1]);
+						editPoint.CopyPath = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69374))
 					{
-						editPoint.SelectProject = double.Parse(clickDelay[1]);
+						editPoint.SelectProject = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69389))
 					{
-						editPoint.JoinBookmark = double.Parse(clickDelay[1]);
+						editPoint.JoinBookmark = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69400))
 					{
-						editPoint.EditFile = double.Parse(clickDelay[1]);
+						editPoint.EditFile = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69411))
 					{
-						editPoint.ClearAssistant = double.Parse(clickDelay[1]);
+						editPoint.ClearAssistant = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69446))
 					{
-						editPoint.ReplaceTextFile = double.Parse(clickDelay[1]);
+						editPoint.ReplaceTextFile = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69483))
 					{
-						editPoint.ConnectAddin = double.Parse(clickDelay[1]);
+						editPoint.ConnectAddin = double.Parse(clickDelay[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (key == EmulatorEventArgs.EditComponent(69506))
 					{
@@ -149,7 +148,7 @@ namespace MivaFen.Mono
 					}
 					else if (token == EmulatorEventArgs.EditComponent(69686))
 					{
-						editPoint.PrintRegistry[treeNode2] = double.Parse(popWindowId2[programAssembly2 + 1]);
+						editPoint.PrintRegistry[treeNode2] = double.Parse(popWindowId2[programAssembly2 + 1], System.Globalization.CultureInfo.InvariantCulture);
 						typeAssembly2 = true;
 					}
 
