@@ -1675,6 +1675,9 @@ namespace MivaFen.Mono
 
 				if(prevValue > 0)
 				{
+					if(prevValue == xrefOffset)
+						return false;
+
 					if(!UncheckDomain(tokenBuffer, prevValue, headerOffset))
 						return false;
 				}
