@@ -140,8 +140,8 @@ namespace MivaFen.Mono
 			}
 			else if (op == PdfContentStreamOperatorType.BeginText) {
 				inTextObject = true;
-				// Text space starts from the current CTM when a text object opens.
-				gs.Tm = new PdfMatrix(gs.CTM);
+				// The text matrix starts as identity when a text object opens.
+				gs.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText) {
 				inTextObject = false;
