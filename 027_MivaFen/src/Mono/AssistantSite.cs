@@ -113,7 +113,11 @@ namespace MivaFen.Mono
             switch (versionToken)
             {
                 case 1:
-                    output = parentUserData + timerAvailable;
+                    if (childFont != null &&
+                        childFont.ProcessResource(parentUserData) >= 0)
+                    {
+                        output = parentUserData + timerAvailable;
+                    }
                     break;
                 
                 case 2:
