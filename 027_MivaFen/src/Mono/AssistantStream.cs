@@ -289,7 +289,7 @@ namespace MivaFen.Mono
 					// The counted components are copied so that the analysis gets an array sized
 					// to the real component count rather than the parser's buffer.
 					double[] value = CopyCountedOperands(doubleOperands);
-					outputPosition.AnalyzeSetFillColorOperator(value);
+					outputPosition.AnalyzeSetStrokeColorOperator(value);
 					break;
 				case PdfContentStreamOperatorType.SetFillColor:
 					double[] fillColor = CopyCountedOperands(doubleOperands);
