@@ -22,7 +22,7 @@ namespace MivaFen.Mono
 			currentQuery = ClientManager.AttachBookmark ( userDataSet , activeKeywords );
 			activeKeywords += 4;
 
-			int dataLength = currentQuery - 1;
+			int dataLength = currentQuery;
 			if ( dataLength < 0 || activeKeywords < 0 || activeKeywords > userDataSet.Length ||
 				dataLength > userDataSet.Length - activeKeywords )
 				throw new ArgumentException ( "Data length is outside the bounds of the table." );
