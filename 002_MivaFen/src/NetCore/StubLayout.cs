@@ -766,7 +766,7 @@ namespace MivaFen.NetCore
                         }
                         if (bit != 0)
                         {
-                            block[position] += 1 << scan.nodeToken;
+                            block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
                         }
                     }
                 }
@@ -799,7 +799,7 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += 1 << scan.nodeToken;
+                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
                             }
                         }
                     }
@@ -830,7 +830,7 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += 1 << scan.nodeToken;
+                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
                             }
                         }
                     }
@@ -859,7 +859,7 @@ namespace MivaFen.NetCore
                             }
                             if (bit != 0)
                             {
-                                block[position] += 1 << scan.nodeToken;
+                                block[position] += block[position] > 0 ? 1 << scan.nodeToken : -(1 << scan.nodeToken);
                             }
                             position = ZigZag[index++ % ZigZag.Length];
                         }

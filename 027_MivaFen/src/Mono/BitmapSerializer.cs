@@ -983,7 +983,7 @@ namespace MivaFen.Mono
                         if (bit == -1)
                             return false;
                         if (bit != 0)
-                            block[position] += 1 << this.scan.lineCollection;
+                            block[position] += block[position] > 0 ? 1 << this.scan.lineCollection : -(1 << this.scan.lineCollection);
                     }
                 }
 
@@ -1013,7 +1013,7 @@ namespace MivaFen.Mono
                             if (bit == -1)
                                 return false;
                             if (bit != 0)
-                                block[position] += 1 << this.scan.lineCollection;
+                                block[position] += block[position] > 0 ? 1 << this.scan.lineCollection : -(1 << this.scan.lineCollection);
                         }
                     }
                 }
@@ -1040,7 +1040,7 @@ namespace MivaFen.Mono
                             if (bit == -1)
                                 return false;
                             if (bit != 0)
-                                block[position] += 1 << this.scan.lineCollection;
+                                block[position] += block[position] > 0 ? 1 << this.scan.lineCollection : -(1 << this.scan.lineCollection);
                         }
                     }
 
@@ -1065,7 +1065,7 @@ namespace MivaFen.Mono
                             if (bit == -1)
                                 return false;
                             if (bit != 0)
-                                block[position] += 1 << this.scan.lineCollection;
+                                block[position] += block[position] > 0 ? 1 << this.scan.lineCollection : -(1 << this.scan.lineCollection);
 
                             position = zigZag[k++ % zigZag.Length];
                         }
