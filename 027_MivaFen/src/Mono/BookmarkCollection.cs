@@ -276,7 +276,7 @@ namespace MivaFen.Mono
 
 						System.Array.Copy(doubleOperands, 1, values, 0, values.Length);
 
-						_contentAnalysis.AnalyzeSetFillColorOperator(values);
+						_contentAnalysis.AnalyzeSetStrokeColorOperator(values);
 						break;
 					}
 				case PdfContentStreamOperatorType.SetFillColorSpace:
