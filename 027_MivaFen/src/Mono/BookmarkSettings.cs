@@ -129,6 +129,7 @@ namespace MivaFen.Mono
                     DomainStack dfe = _encoding as DomainStack;
                     for (int i = 0; i < bytes.Length; i++)
                     {
+                        charCode = 0;
                         if (dfe.CheckToolbar(bytes[i]))
                         {
                             charCode = bytes[i];
