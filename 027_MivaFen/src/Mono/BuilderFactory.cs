@@ -12,7 +12,7 @@ internal class BuilderFactory : TextFileSettings
 	
 	internal override void ClearNetwork(PdfFormattedBlock parentOptions)
 	{
-		PdfFormattedTextBlock mp = (PdfFormattedTextBlock) parentOptions;
+		PdfFormattedTextBlock mp = parentOptions as PdfFormattedTextBlock;
 		if (mp != null)
 		{
 			if (mp.ViewResource.Count > 0)
@@ -89,8 +89,8 @@ internal class BuilderFactory : TextFileSettings
 		int mi_last_r2l = 0;
 		for (int filePointer = parentOptions.Count - 1; filePointer >= 0; filePointer--)
 		{
-			// A hard cast throws on a non-text block, so the else branch only sees null entries.
-			PdfFormattedTextBlock mp = (PdfFormattedTextBlock)parentOptions[filePointer];
+			// A non-text block yields null here, so the else branch passes it through.
+			PdfFormattedTextBlock mp = parentOptions[filePointer] as PdfFormattedTextBlock;
 			if (mp != null)
 			{
 				if (mp.ViewResource[0].OrderContext == PdfTextDirection.RightToLeft)
