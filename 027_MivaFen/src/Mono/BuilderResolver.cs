@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace MivaFen.Mono
 {
@@ -58,9 +59,9 @@ namespace MivaFen.Mono
                 }
                 else if (key == ResourceList.FindBuilder(69172))
                 {
-                    // double.Parse uses the current culture here, so decimal separators depend on
-                    // the thread culture.
-                    rootNetwork.AllocateTreeNode = new double[] { double.Parse(ideals[1]), double.Parse(ideals[2]), double.Parse(ideals[3]), double.Parse(ideals[4]) };
+                    // double.Parse uses the invariant culture here, so decimal separators do not
+                    // depend on the thread culture.
+                    rootNetwork.AllocateTreeNode = new double[] { double.Parse(ideals[1], CultureInfo.InvariantCulture), double.Parse(ideals[2], CultureInfo.InvariantCulture), double.Parse(ideals[3], CultureInfo.InvariantCulture), double.Parse(ideals[4], CultureInfo.InvariantCulture) };
                 }
                 else if (key == ResourceList.FindBuilder(69189))
                 {
@@ -68,7 +69,7 @@ namespace MivaFen.Mono
                 }
                 else if (key == ResourceList.FindBuilder(69206))
                 {
-                    rootNetwork.EditBitmap = double.Parse(ideals[1]);
+                    rootNetwork.EditBitmap = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69223))
                 {
@@ -92,35 +93,35 @@ namespace MivaFen.Mono
                 }
                 else if (key == ResourceList.FindBuilder(69336))
                 {
-                    rootNetwork.PrintWindow = double.Parse(ideals[1]);
+                    rootNetwork.PrintWindow = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69355))
                 {
-                    rootNetwork.ClearMethod = double.Parse(ideals[1]);
+                    rootNetwork.ClearMethod = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69374))
                 {
-                    rootNetwork.OpenQueue = double.Parse(ideals[1]);
+                    rootNetwork.OpenQueue = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69389))
                 {
-                    rootNetwork.DisableMenuItem = double.Parse(ideals[1]);
+                    rootNetwork.DisableMenuItem = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69400))
                 {
-                    rootNetwork.CopySymbol = double.Parse(ideals[1]);
+                    rootNetwork.CopySymbol = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69411))
                 {
-                    rootNetwork.SplitProcess = double.Parse(ideals[1]);
+                    rootNetwork.SplitProcess = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69446))
                 {
-                    rootNetwork.SortFile = double.Parse(ideals[1]);
+                    rootNetwork.SortFile = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69483))
                 {
-                    rootNetwork.ProcessSymbol = double.Parse(ideals[1]);
+                    rootNetwork.ProcessSymbol = double.Parse(ideals[1], CultureInfo.InvariantCulture);
                 }
                 else if (key == ResourceList.FindBuilder(69506))
                 {
@@ -178,7 +179,7 @@ namespace MivaFen.Mono
                         // characters leave no width and do not affect the range.
                         if (keyCode >= 0 && keyCode < rootNetwork.OrderRegistry.Length)
                         {
-                            rootNetwork.OrderRegistry[keyCode] = double.Parse(parts[i + 1]);
+                            rootNetwork.OrderRegistry[keyCode] = double.Parse(parts[i + 1], CultureInfo.InvariantCulture);
                         }
 
                         breakParser = true;
