@@ -66,7 +66,7 @@ namespace MivaFen.Mono
 
 
 		/// <summary>
-		/// An unmapped code gives index -1 and handlerSet[-1] throws.
+		/// An unmapped code gives the character with the same value as the code.
 		/// </summary>
 		internal override char[] ReduceAssistant(int activeUserData)
 		{
@@ -74,7 +74,7 @@ namespace MivaFen.Mono
 
 
 
-			return new char[1] { handlerSet[num] };
+			return new char[1] { num >= 0 ? handlerSet[num] : (char)(byte)(activeUserData) };
 
 		}
 
@@ -157,12 +157,12 @@ namespace MivaFen.Mono
 
 			for (int i = generatorHandle; i < generatorHandle + filterList; ++i)
 			{
-				// A byte not in pathID gives -1, so the lookup below throws.
+				// A byte not in pathID decodes as the character with the same value.
 				int num = Array.IndexOf(pathID, activeUserData[i]);
 
 
 
-				array[i - generatorHandle] = handlerSet[num];
+				array[i - generatorHandle] = num >= 0 ? handlerSet[num] : (char)(activeUserData[i]);
 
 			}
 
