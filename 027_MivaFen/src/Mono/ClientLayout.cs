@@ -110,6 +110,8 @@ namespace MivaFen.Mono
                 if (lastTimer.Length > 0 && n == lastTimer.Length)
                 {
                     //output substitute glyphs
+                    ushort[] run = new ushort[lastTimer.Length];
+                    System.Array.Copy(categoryList, i, run, 0, run.Length);
                     n = 0;
                     for (; n < sessionHandle.Length; n += 2)
                     {
@@ -121,7 +123,7 @@ namespace MivaFen.Mono
                         }
 
                         //get current glyph
-                        int glyph = categoryList[i + offset];
+                        int glyph = run[offset];
                         //substitute
                         PaneManager[] lookups = TestEditor.SplitTextFile.ReduceGroup;
                         BookmarkSet lookup = (lookups != null && substIndex >= 0 && substIndex < lookups.Length) ? lookups[substIndex] as BookmarkSet : null;
@@ -129,9 +131,10 @@ namespace MivaFen.Mono
                         {
                             glyph = (ushort)lookup.UncheckIcon(glyph);
                         }
-                        //write out result
-                        glyphs.Add((ushort)glyph);
+                        //store result
+                        run[offset] = (ushort)glyph;
                     }
+                    glyphs.AddRange(run);
                     proceed = true;
                     i = i + lastTimer.Length - 1;
                 }
