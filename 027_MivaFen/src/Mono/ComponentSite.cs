@@ -134,11 +134,11 @@ namespace MivaFen.Mono
                 int coverageIndex = this.coverage.FindXmlFile(glyphs[i]);
                 // The coverage index only gates entry; the rule set is picked by the glyph's input
                 // class below.
-                if (coverageIndex != -1 && coverageIndex < this.ruleSets.Length) {
+                if (coverageIndex != -1) {
                     int glyphClass = this.inputClasses.AttachAddin(glyphs[i]);
                     if (glyphClass != -1 && glyphClass < this.ruleSets.Length) {
                         ProcessStream[] rules = this.ruleSets[glyphClass];
-                        for (int j = 0; j < rules.Length; j++) {
+                        for (int j = 0; rules != null && j < rules.Length; j++) {
                             ProcessStream rule = rules[j];
                             int matched = 0;
                             // Input classes are compared from the glyph after the current one,
@@ -188,14 +188,20 @@ namespace MivaFen.Mono
                                         // Records come in pairs of sequence index and lookup
                                         // index, so the loop steps by two; index 0 names the
                                         // current glyph.
-                                        while (matched < records.Length)
+                                        for (int p = 0; p <= rule.JoinNode.Length; p++)
                                         {
-                                            int sequenceIndex = records[matched];
-                                            int lookupIndex = records[matched + 1];
-                                            int glyph = (sequenceIndex == 0) ? glyphs[i] : rule.JoinNode[sequenceIndex - 1];
-                                            glyph = (ushort)((MenuItemInfo)ShowCondition.DisableActivity.UncheckIcon[lookupIndex]).RebuildDirectory(glyph);
+                                            int glyph = glyphs[i + p];
+                                            matched = 0;
+                                            while (matched < records.Length)
+                                            {
+                                                int sequenceIndex = records[matched];
+                                                int lookupIndex = records[matched + 1];
+                                                if (sequenceIndex == p) {
+                                                    glyph = (ushort)((MenuItemInfo)ShowCondition.DisableActivity.UncheckIcon[lookupIndex]).RebuildDirectory(glyph);
+                                                }
+                                                matched += 2;
+                                            }
                                             result.Add((ushort) glyph);
-                                            matched += 2;
                                         }
                                         substituted = true;
                                         // Skips the matched input glyphs; together with the loop's
