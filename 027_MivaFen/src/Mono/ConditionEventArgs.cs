@@ -15,7 +15,7 @@ namespace MivaFen.Mono
         /// </summary>
         internal override void ReplacePane(PdfFormattedBlock rootPath)
         {
-            PdfFormattedTextBlock a = (PdfFormattedTextBlock)rootPath;
+            PdfFormattedTextBlock a = rootPath as PdfFormattedTextBlock;
             if ((a != null))
             {
                 if ((a.DisconnectPartition.Count > 0))
