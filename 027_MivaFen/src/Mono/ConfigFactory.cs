@@ -144,11 +144,12 @@ namespace MivaFen.Mono
             else if (_pdfEncoding is RegistryTree)
             {
                 var cmapEncoding = _pdfEncoding as RegistryTree;
-                // charCode is declared outside the loop. A byte that matches neither a one-byte
-                // nor a two-byte code reuses the code from the previous step, starting at 0.
+                // charCode is declared outside the loop and reset at each step. A byte that matches
+                // neither a one-byte nor a two-byte code uses code 0, as in ProcessText.
                 int charCode = 0;
                 for (int i = 0; i < pdfEncodingBytes.Length; i++)
                 {
+                    charCode = 0;
                     if (cmapEncoding.AllocateTreeNode(pdfEncodingBytes[i]))
                     {
                         charCode = pdfEncodingBytes[i];
