@@ -187,6 +187,10 @@ namespace MivaFen.Mono
                         {
                             matchCount = 0;
 
+                            ushort[] inputGlyphs = new ushort[this.inputCoverages.Length];
+
+                            System.Array.Copy(glyphs, i, inputGlyphs, 0, inputGlyphs.Length);
+
                             while (matchCount < this.lookupRecords.Length)
                             {
                                 int sequenceIndex = this.lookupRecords[matchCount] & 0xffff;
@@ -195,15 +199,17 @@ namespace MivaFen.Mono
 
                                 if (sequenceIndex < this.inputCoverages.Length && i + sequenceIndex < glyphs.Length)
                                 {
-                                    int glyphIndex = glyphs[i + sequenceIndex];
+                                    int glyphIndex = inputGlyphs[sequenceIndex];
 
                                     glyphIndex = (ushort)((AllocateView.SaveToolbox.RegisterDirectory[lookupListIndex] as PartitionScope).PrintDevice(glyphIndex));
 
-                                    substitutes.Add((ushort)glyphIndex);
+                                    inputGlyphs[sequenceIndex] = (ushort)glyphIndex;
                                 }
 
                                 matchCount += 2;
                             }
+
+                            substitutes.AddRange(inputGlyphs);
 
                             match = true;
 
