@@ -11,6 +11,9 @@ namespace MivaFen.Mono
         /// </summary>
         private List<LineManager> rootPath;
 
+        // Start of the TIFF within the stream for the parse in progress.
+        private long imageBase;
+
         // internal use only, do not document
         internal ConfigSite()
         {
@@ -34,6 +37,7 @@ namespace MivaFen.Mono
         internal void FindCommand(System.IO.Stream rootPath, long captionCollection, bool addressHeader, bool lockHandle)
         {
             VectorFactory stream = null;
+            this.imageBase = captionCollection;
 
             int i1 = rootPath.ReadByte();
             int i2 = rootPath.ReadByte();
@@ -185,7 +189,7 @@ namespace MivaFen.Mono
             {
                 long position = rootPath.NavigateImage.Position;
                 
-                rootPath.NavigateImage.Seek((long)offset, System.IO.SeekOrigin.Begin);
+                rootPath.NavigateImage.Seek(this.imageBase + (long)offset, System.IO.SeekOrigin.Begin);
                 
                 uint num = rootPath.CheckTemplate();
                 uint den = rootPath.CheckTemplate();
