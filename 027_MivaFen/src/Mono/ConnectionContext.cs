@@ -16,8 +16,8 @@ namespace MivaFen.Mono
         byte outputList;
         public ConnectionContext(byte syncObjectHandle, byte firstNode, byte nodeInstance, byte handlerID, byte nodeID, byte lastCaption, byte optionsLength, byte outputList)
         {
-            this.syncObjectHandle = firstNode;
-            this.firstNode = syncObjectHandle;
+            this.syncObjectHandle = syncObjectHandle;
+            this.firstNode = firstNode;
             this.nodeInstance = nodeInstance;
             this.handlerID = handlerID;
             this.nodeID = nodeID;
