@@ -262,7 +262,8 @@ namespace MivaFen.Mono
                 }
                 else
                 {
-                    switch (asn1Tag)
+                    // A primitive with class bits set keeps its raw encoding.
+                    switch ((tag & 192) == 0 ? asn1Tag : Asn1Tag.EndOfContent)
                     {
                         case Asn1Tag.Null:
                             {
@@ -372,7 +373,7 @@ namespace MivaFen.Mono
         internal static uint SearchTemplate(byte[] data, int offset, int length, out int nextOffset)
         {
             bool longForm = (data[offset] & 128) != 0;
-            int byteCount = data[offset] & 31;
+            int byteCount = data[offset] & 127;
             nextOffset = offset;
             uint value = 0u;
             if (longForm)
