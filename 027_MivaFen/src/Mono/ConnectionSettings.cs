@@ -287,14 +287,14 @@ namespace MivaFen.Mono
 
                 if (string.CompareOrdinal(firstNode, minLimits) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = firstNode;
+                    limits[0] = new PdfCosString(firstNode);
 
                     limits.IncreasePackage = true;
                 }
 
                 if (string.CompareOrdinal(firstNode, maxLimits) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = firstNode;
+                    limits[1] = new PdfCosString(firstNode);
 
                     limits.IncreasePackage = true;
                 }
