@@ -259,8 +259,8 @@ namespace MivaFen.NetCore {
 					}
 				}
 
-				// The data length is known only for 8-bit RGB, CMYK and Gray and for 1-bit Gray or
-				// Mask, for example 10x2 RGB gives 60 bytes and 10-wide 1-bit gives 2 bytes per
+				// The data length is known only for unfiltered 8-bit RGB, CMYK and Gray and for 1-bit
+				// Gray or Mask, for example 10x2 RGB gives 60 bytes and 10-wide 1-bit gives 2 bytes per
 				// row. For any other image the length stays 0 and the end is found by scanning for
 				// EI.
 				long imageDataLength = 0;
@@ -269,7 +269,7 @@ namespace MivaFen.NetCore {
 				int bitsPerComponent = dictionary.GetKeyValueAsInteger("/BPC", 0);
 				string colorSpace = dictionary.GetKeyValueAsString("/CS", "/Mask");
 
-				if (width != 0 && height != 0 && bitsPerComponent != 0) {
+				if (width != 0 && height != 0 && bitsPerComponent != 0 && dictionary[PdfNames.F] == null && dictionary[PdfNames.Filter] == null) {
 					if (bitsPerComponent == 8) {
 						if (colorSpace == "/RGB") {
 							imageDataLength = (long)width * height * 3;

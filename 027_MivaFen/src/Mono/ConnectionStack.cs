@@ -148,8 +148,8 @@ namespace MivaFen.Mono
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				nextFilter = true;
-				// The text matrix starts from the CTM in effect when the text object begins.
-				proxyInteractive.Tm = new PdfMatrix(proxyInteractive.CTM);
+				// The text matrix starts as identity when the text object begins.
+				proxyInteractive.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
@@ -295,7 +295,7 @@ namespace MivaFen.Mono
 				int appExit = paramInitialized.FreeDisk(EmulatorEventArgs.EditComponent(622438)); // BitsPerComponent
 				string appMode = paramInitialized.ReplaceSolution(EmulatorEventArgs.EditComponent(452000), EmulatorEventArgs.EditComponent(454438)); // DeviceGray
 
-				if (sourceBase != 0 && loaderCategory != 0 && appExit != 0)
+				if (paramInitialized[PdfNames.F] == null && paramInitialized[PdfNames.Filter] == null && sourceBase != 0 && loaderCategory != 0 && appExit != 0)
 				{
 					if (appExit == 8)
 					{
