@@ -192,8 +192,8 @@ namespace MivaFen.Mono
         /// <summary>
         /// Reads one line including its terminator into the buffer and returns the byte count. A
         /// lone CR also ends the line, and CR LF is kept as two bytes. A buffer that fills before a
-        /// terminator ends the read early, and if a CR lands in the last slot, storing the
-        /// following LF runs past the buffer's end.
+        /// terminator ends the read early, and if a CR lands in the last slot, the following LF
+        /// is left unread.
         /// </summary>
         internal int SplitComponent(byte[] parentUserData)
         {
@@ -208,7 +208,7 @@ namespace MivaFen.Mono
                 if (c == 13)
                 {
                     c = Peek();
-                    if (c == 10)
+                    if (c == 10 && i < parentUserData.Length)
                     {
                         c = ReadByte();
                         parentUserData[i] = (byte)c;
