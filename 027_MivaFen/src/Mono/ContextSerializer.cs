@@ -368,7 +368,7 @@ namespace MivaFen.Mono
 					properties |= 0x20;
 					if (codePoint == 8204)
 					{
-						properties |= 0x20;
+						properties |= 0x200;
 					}
 					else if (codePoint == 8205)
 					{
@@ -418,8 +418,8 @@ namespace MivaFen.Mono
 			{
 				return 0;
 			}
-			// The short is widened with its sign, so a set bit 15 gives a negative result.
-			return unicodeProperties >> 8;
+			// Only the high byte is kept, so a set bit 15 does not give a negative result.
+			return (unicodeProperties >> 8) & 0xFF;
 		}
 
 		/// <summary>
@@ -495,7 +495,7 @@ namespace MivaFen.Mono
 
 		/// <summary>
 		/// 0x100 is the bit BatchBuildEditor sets for code point 8205. CopyCommand accepts either
-		/// it or 0x20.
+		/// it or 0x200.
 		/// </summary>
 		internal bool CloneDisk()
 		{
@@ -504,12 +504,12 @@ namespace MivaFen.Mono
 
 		internal bool UncheckFile()
 		{
-			return HideStub() && (unicodeProperties & 0x20) != 0;
+			return HideStub() && (unicodeProperties & 0x200) != 0;
 		}
 
 		internal bool CopyCommand()
 		{
-			return HideStub() && (unicodeProperties & 0x120) != 0;
+			return HideStub() && (unicodeProperties & 0x300) != 0;
 		}
 
 		internal bool FindDisk()
@@ -607,7 +607,7 @@ namespace MivaFen.Mono
 
 		internal int CloseStore()
 		{
-			if (glyphProperties * 4 != 0 && InsertIcon())
+			if ((glyphProperties & 4) != 0 && InsertIcon())
 			{
 				return ligatureProperties & 0xF;
 			}
