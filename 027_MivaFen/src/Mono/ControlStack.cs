@@ -1139,7 +1139,7 @@ namespace MivaFen.Mono
 			pathVisualObject.PathItems = new PdfPathItemCollection(transformedPathItems);
 			// Only "B*" and "b*" choose even-odd filling; the other fill-and-stroke operators use
 			// nonzero winding.
-			pathVisualObject.FillMode = captionCollection == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.Nonzero;
+			pathVisualObject.FillMode = (captionCollection == PdfContentStreamOperatorType.FillEvenOddStroke || captionCollection == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Nonzero;
 			this.ViewPath(rootPath, pathVisualObject);
 
 			if (rootPath.FillColorSpace.Type == PdfColorSpaceType.Pattern)
