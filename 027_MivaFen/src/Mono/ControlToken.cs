@@ -12,13 +12,12 @@ namespace MivaFen.Mono
 		{
 			int a, b;
 			double ix, fx;
-			// Maps the last entry exactly onto the last sample; firstNode of 1 divides by zero.
-			double delta = (float)(syncObjectHandle.firstNode - 1) / (float)(firstNode - 1);
 			double top, bottom;
 			
 			for (int current = 0; current < firstNode; current++) 
 			{
-				fx = current * delta;
+				// Maps the last entry exactly onto the last sample; firstNode of 1 divides by zero.
+				fx = (double)current * (syncObjectHandle.firstNode - 1) / (firstNode - 1);
 				ix = Math.Floor (fx);
 				a = (int)ix;
 				// Ceiling equals Floor only at whole positions, so b never exceeds the last sample
