@@ -1085,9 +1085,9 @@ namespace MivaFen.Mono
             List<PdfPathItem> items = TransformPathItems(state);
             PdfPathVisualObject pathObject = new PdfPathVisualObject(contentStreamContainer);
             pathObject.PathItems = new PdfPathItemCollection(items);
-            // The close-fill-and-stroke even-odd operator is not FillEvenOddStroke, so it gets the
-            // nonzero rule here.
-            pathObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke
+            // Both even-odd operators, with and without closing, get the odd-even rule here.
+            pathObject.FillMode = op == PdfContentStreamOperatorType.FillEvenOddStroke ||
+                                  op == PdfContentStreamOperatorType.CloseFillEvenOddStroke
                 ? PdfFillMode.OddEvenRule
                 : PdfFillMode.NonZeroWindingRule;
             ApplyPen(state, pathObject);
