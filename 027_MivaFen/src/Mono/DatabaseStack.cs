@@ -172,7 +172,7 @@ namespace MivaFen.Mono
                 s = first.GetKeyValueAsString(PdfNames.ImageMask, ClientSettings.CloneDirectory(14750));
                 t = second.GetKeyValueAsString(PdfNames.ImageMask, ClientSettings.CloneDirectory(14750));
 
-                if (s != t || (s == t && q == ClientSettings.CloneDirectory(14750)))
+                if (s != t || (s == t && s == ClientSettings.CloneDirectory(14750)))
                 {
                     return false;
                 }
