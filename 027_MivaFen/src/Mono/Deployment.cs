@@ -95,6 +95,7 @@ namespace MivaFen.Mono
 			WindowQueue temp = this.wordList[1];
 			for (int j = 1; j < this.wordList.Count; j++)
 			{
+				temp = this.wordList[j];
 				if (temp.DisposeMethod == AddinToken.handlerID)
 				{
 					this.wordList[++i] = this.wordList[j];
@@ -187,6 +188,7 @@ namespace MivaFen.Mono
 					}
 				}
 			}
+			this.wordList.RemoveRange(i + 1, this.wordList.Count - i - 1);
 		}
 
 		internal int ReverseHackLookup(byte[] name, int nameLength, out int groupName)
