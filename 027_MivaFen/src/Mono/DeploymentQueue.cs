@@ -145,7 +145,7 @@ namespace MivaFen.Mono {
                 Position = (Position + offset);
                 break;
             case SeekOrigin.End:
-                Position = (baseStream.Length - offset);
+                Position = (baseStream.Length + offset);
                 break;
             }
             return Position;
@@ -156,13 +156,16 @@ namespace MivaFen.Mono {
             int b = 0;
             while ((pos < line.Length) && (b != -1)) {
                 b = ReadByte();
+                if (b == -1) {
+                    break;
+                }
                 line[pos] = (byte) b;
                 ++pos;
                 // A lone CR ends the line just as LF does. For CRLF, both bytes are stored. The
                 // returned count includes the terminator bytes.
                 if (b == (byte) '\r') {
                     b = Peek();
-                    if (b == (byte) '\n') {
+                    if ((b == (byte) '\n') && (pos < line.Length)) {
                         b = ReadByte();
                         line[pos] = (byte) b;
                         ++pos;
