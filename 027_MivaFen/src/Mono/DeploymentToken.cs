@@ -45,7 +45,7 @@ namespace MivaFen.Mono
       OtfTable.CheckStore(parentOptions, result.lockLength, ref result.isValid);
 
       result.generatorID = OtfTable.SaveImage(parentOptions, ref result.isValid);
-      result.nextPropStore = new int[result.generatorID - 1];
+      result.nextPropStore = new int[result.generatorID > 0 ? result.generatorID - 1 : 0];
       OtfTable.CheckStore(parentOptions, result.nextPropStore, ref result.isValid);
 
       ushort backtrackCount = OtfTable.SaveImage(parentOptions, ref result.isValid);
