@@ -45,7 +45,7 @@ namespace MivaFen.Mono
 		internal static short ResolveQueue(double syncObjectHandle)
 		{
 			// 0.25 × 65535 = 16383.75, which rounds to 16384.
-			return (short)Math.Floor(syncObjectHandle * 65535.0 + 0.5);
+			return unchecked((short)(int)Math.Floor(syncObjectHandle * 65535.0 + 0.5));
 		}
 
 		internal static double ViewCommand(int syncObjectHandle)
