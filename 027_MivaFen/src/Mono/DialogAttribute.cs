@@ -68,7 +68,7 @@ namespace MivaFen.Mono
             this.logLength = new FileOptions(generatorHandle, activeUserData, filterList, uriMap);
             this.uriID = new List<PdfPathItem>();
             this.rootLog = filterList;
-            this.dataInitialized = 0;
+            this.dataInitialized = filterList != -1 ? 1 : 0;
             this.syncObjectInitialized = new Stack<PdfOptionalContentBase>();
             // The bottom entry is the inherited optional-content layer and may be null. Every
             // begin-marked-content operator pushes one entry and every end pops one, so the entry
@@ -883,7 +883,7 @@ namespace MivaFen.Mono
 
             PdfPathVisualObject visualObject = new PdfPathVisualObject(this.contentStreamContainer);
             visualObject.PathItems = new PdfPathItemCollection(transformedPathItems);
-            visualObject.FillMode = generatorHandle == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.OddEvenRule : PdfFillMode.NonZeroWindingRule;
+            visualObject.FillMode = (generatorHandle == PdfContentStreamOperatorType.FillEvenOddStroke || generatorHandle == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.OddEvenRule : PdfFillMode.NonZeroWindingRule;
             this.BatchBuildMethod(activeUserData, visualObject);
             if (activeUserData.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
