@@ -306,8 +306,8 @@ namespace MivaFen.Mono
 		}
 
 		/// <summary>
-		/// Removes any text up to and including the first '+' in a name and puts '#' in front of
-		/// what is left. For example, "ABCDEF+Arial" becomes "#Arial". A value with no '+' is left
+		/// Removes any text up to and including the first '+' in a name and puts back the name's
+		/// leading '/'. For example, "/ABCDEF+Arial" becomes "/Arial". A value with no '+' is left
 		/// unchanged.
 		/// </summary>
 		private static void RemoveSubsetTag(PdfCosDictionary dictionary, PdfCosName key)
@@ -316,7 +316,7 @@ namespace MivaFen.Mono
 			int index = value.IndexOf("+");
 			if (index != -1)
 			{
-				value = "#" + value.Substring(index + 1);
+				value = "/" + value.Substring(index + 1);
 				dictionary[key] = new PdfCosName(value);
 			}
 		}
