@@ -211,12 +211,16 @@ namespace MivaFen.Inspector
             while (index < lineAvailable.Length && current != -1 && current != 10)
             {
                 current = ReadByte();
+                if (current == -1)
+                {
+                    break;
+                }
                 lineAvailable[index++] = (byte)current;
 
                 if (current == 13)
                 {
                     current = Peek();
-                    if (current == 10)
+                    if (current == 10 && index < lineAvailable.Length)
                     {
                         current = ReadByte();
                         lineAvailable[index++] = (byte)current;
