@@ -94,6 +94,16 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void RichMediaPayloadSetTwiceKeepsOneConfigurationAndInstance()
+        {
+            PdfRichMediaAnnotation media = new PdfRichMediaAnnotation();
+            media.FlashPayload = new byte[] { 1 };
+            media.FlashPayload = new byte[] { 2 };
+
+            Assert.Single(Assert.Single(media.RichMediaContent.Configurations).Instances);
+        }
+
+        [Fact]
         public void RichMediaPayloadIsNullWhenTheAssetHasNoFileStream()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

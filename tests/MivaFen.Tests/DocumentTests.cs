@@ -122,6 +122,12 @@ namespace MivaFen.Tests
                 "<< /Type /Page /Parent 3 0 R /MediaBox [0 0 100 100] >>",
                 "<< /Type /Page /Parent 3 0 R /MediaBox [0 0 200 200] >>",
                 "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 300 300] >>" };
+            return FromObjects(objects);
+        }
+
+        // A file of the given objects, numbered from 1, the first being the catalog.
+        internal static PdfFixedDocument FromObjects(params string[] objects)
+        {
             System.Text.StringBuilder pdf = new System.Text.StringBuilder("%PDF-1.4\n");
             System.Text.StringBuilder xref = new System.Text.StringBuilder("0000000000 65535 f \n");
             for (int i = 0; i < objects.Length; i++)
@@ -194,11 +200,36 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void PageWithAnEmptyContentsArrayIsExtracted()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add();
+            var loaded = StructureTests.Reload(doc);
+            // A blank page may list its content streams as an empty array.
+            loaded.Pages[0].CosDictionary[PdfNames.Contents] = new PdfCosArray();
+            var ms = new MemoryStream();
+            loaded.Save(ms);
+            ms.Position = 0;
+            Assert.Equal(loaded.Pages[0].Width, new PdfFile(ms).ExtractPageContent(0).Width);
+        }
+
+        [Fact]
         public void ArrayAppendedToItselfHoldsItsItemsTwice()
         {
             var array = new Core.Cos.PdfCosArray(1, 2);
             array.AddRange(array);
             Assert.Equal(4, array.Length);
+        }
+
+        [Fact]
+        public void UnderlinedTextDrawnWithAPenOnlyIsSaved()
+        {
+            var doc = new PdfFixedDocument();
+            var g = doc.Pages.Add().Graphics;
+            var options = new PdfStringAppearanceOptions(new PdfStandardFont(PdfStandardFontFace.Helvetica, 14) { Underline = true }, new PdfPen(new PdfRgbColor(0, 0, 255), 1), null);
+            g.DrawString("outlined", options, new PdfStringLayoutOptions { X = 50, Y = 50 });
+            g.DrawString("outlined", options, new PdfStringLayoutOptions { X = 50, Y = 100, Width = 200 });
+            doc.Save(new MemoryStream());
         }
     }
 }

@@ -4,6 +4,7 @@ using MivaFen;
 using MivaFen.Content;
 using MivaFen.Content.Analyzers;
 using MivaFen.Graphics;
+using MivaFen.Graphics.Fonts.Otf;
 using Xunit;
 
 namespace MivaFen.Tests
@@ -112,6 +113,30 @@ namespace MivaFen.Tests
             Assert.Equal(PdfFillMode.EvenOdd, path.FillMode);
         }
 
+        // A filtered inline image is shorter than width x height x components: its layer ends at its EI.
+        [Fact]
+        public void FilteredInlineImageEndsItsLayerAtEI()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            doc.OptionalContentProperties = new Graphics.OptionalContent.PdfOptionalContentProperties();
+            Graphics.OptionalContent.PdfOptionalContentGroup image = new Graphics.OptionalContent.PdfOptionalContentGroup { Name = "Image" };
+            page.Graphics.BeginOptionalContentGroup(image);
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("BI /W 4 /H 4 /BPC 8 /CS /RGB /F /AHx ID 00ff00ff> EI\n"));
+            page.Graphics.EndOptionalContentGroup();
+            page.Graphics.BeginOptionalContentGroup(new Graphics.OptionalContent.PdfOptionalContentGroup { Name = "Line" });
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("10 10 m 100 100 l S\n"));
+            page.Graphics.EndOptionalContentGroup();
+
+            PdfPageOptionalContent layer = new PdfContentExtractor(Reload(doc).Pages[0]).ExtractOptionalContentGroup("Image");
+            MemoryStream content = new MemoryStream();
+            ((Core.Cos.PdfCosStream)layer.CosDictionary).DecodedStream.CopyTo(content);
+
+            string text = System.Text.Encoding.ASCII.GetString(content.ToArray());
+            Assert.Contains("EI", text);
+            Assert.DoesNotContain("100 100 l", text);
+        }
+
         // Records the operators a content analysis is handed, with the visual objects of extended information.
         private class OperatorLog : PdfPageContentAnalysis
         {
@@ -173,6 +198,43 @@ namespace MivaFen.Tests
             byte[] font = new PdfContentExtractor(Reload(doc).Pages[0]).SearchText("Hello")[0].TextFragments[0].GetEmbeddedFontData();
 
             Assert.Equal("OTTO", System.Text.Encoding.ASCII.GetString(font, 0, 4));
+        }
+
+        // A format-4 cmap segment that maps through the glyph array and has a delta: the delta is
+        // added to the glyph read there (code 65 reads glyph 5, plus 10), not to the array index.
+        [Fact]
+        public void CmapSegmentDeltaIsAddedToTheGlyphFromTheArray()
+        {
+            ushort[] words = { 1, 0, 1, 16, 0, 0, 0x636D, 0x6170, 0, 0, 0, 28, 0, 48, 0, 1, 3, 1, 0, 12,
+                4, 36, 0, 4, 4, 1, 0, 66, 0xFFFF, 0, 65, 0xFFFF, 10, 1, 4, 0, 5, 6 };
+            MemoryStream ttf = new MemoryStream();
+            foreach (ushort w in words)
+            {
+                ttf.WriteByte((byte)(w >> 8));
+                ttf.WriteByte((byte)w);
+            }
+            ttf.Position = 0;
+
+            OtfFont font = new OtfStreamParser(ttf, 0, OtfTableTag.Cmap).LoadFont();
+
+            Assert.Equal(15, font.CmapTable.EncodingRecords[0].EncodingMap[65]);
+            Assert.Equal(16, font.CmapTable.EncodingRecords[0].EncodingMap[66]);
+        }
+
+        // An encoding file whose name line ends in a plain line feed keeps its whole name, so a font
+        // naming it as /Encoding finds it in the extractor's Encodings.
+        [Fact]
+        public void EncodingFileWithPlainLineFeedMatchesItsFont()
+        {
+            PdfFixedDocument doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 200] /Contents 4 0 R /Resources << /Font << /F1 << /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /MyEnc >> >> >> >>",
+                "<< /Length 32 >>\nstream\nBT /F1 12 Tf 10 10 Td (AB) Tj ET\nendstream");
+            PdfContentExtractor ce = new PdfContentExtractor(doc.Pages[0]);
+            ce.Encodings.Add(Core.Encodings.PdfEncoding.CreateEncoding(new MemoryStream(new byte[] { (byte)'/', (byte)'M', (byte)'y', (byte)'E', (byte)'n', (byte)'c', 10, 0, 0x41, 0, 0x58, 0, 0x42, 0, 0x59 })));
+
+            Assert.Equal("XY", ce.ExtractText().Trim());
         }
     }
 }

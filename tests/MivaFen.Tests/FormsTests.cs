@@ -163,6 +163,19 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void FdfClearFlagsClearOnlyTheFlagsTheyName()
+        {
+            PdfFixedDocument doc = CreateForm(fill: false);
+            PdfTextBoxField name = (PdfTextBoxField)doc.Form.Fields["name"];
+            name.Multiline = true;
+            string fdf = "%FDF-1.2\n1 0 obj\n<< /FDF << /Fields [ << /T (name) /V (Ada) /ClrFf 4096 >> ] >> >>\nendobj\ntrailer\n<< /Root 1 0 R >>\n%%EOF\n";
+            doc.Form.ImportData(new MemoryStream(Encoding.ASCII.GetBytes(fdf)), PdfFormDataFormat.FDF);
+            Assert.False(name.Multiline);
+            Assert.False(name.Password);
+            Assert.False(name.ReadOnly);
+        }
+
+        [Fact]
         public void FieldsUnderOneParentNameKeepTheirKindAndValue()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

@@ -168,6 +168,25 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void ProgressiveJpegRefinementGrowsANegativeCoefficient()
+        {
+            // 8x8 gray, quantisation 16, only AC coefficient 1 set to -33: sent as -16 at point
+            // transform 1, then a refinement scan whose correction bit is 1.
+            byte[] jpeg = new byte[] { 0xFF, 0xD8, 0xFF, 0xDB, 0, 67, 0 }
+                .Concat(Enumerable.Repeat((byte)16, 64))
+                .Concat(new byte[] { 0xFF, 0xC2, 0, 11, 8, 0, 8, 0, 8, 1, 1, 0x11, 0 })
+                .Concat(new byte[] { 0xFF, 0xC4, 0, 20, 0x00, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0 })
+                .Concat(new byte[] { 0xFF, 0xC4, 0, 21, 0x10, 1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0, 0x00, 0x05 })
+                .Concat(new byte[] { 0xFF, 0xDA, 0, 8, 1, 1, 0x00, 0, 0, 0x00, 0x7F })
+                .Concat(new byte[] { 0xFF, 0xDA, 0, 8, 1, 1, 0x00, 1, 1, 0x01, 0x9F })
+                .Concat(new byte[] { 0xFF, 0xDA, 0, 8, 1, 1, 0x00, 1, 1, 0x10, 0x7F, 0xFF, 0xD9 }).ToArray();
+
+            byte[] pixels = Bytes(Assert.Single(DrawSaveAndExtract(PdfImage.Load(new MemoryStream(jpeg)))));
+
+            Assert.Equal(new byte[] { 36, 50, 76, 110, 146, 180, 206, 220 }, pixels.Take(8).ToArray());
+        }
+
+        [Fact]
         public void UnknownDataIsNoImage()
         {
             Assert.Null(PdfImage.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("not an image at all"))));

@@ -41,6 +41,21 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void FolderAddedBackAfterClearIsTheOnlyFolder()
+        {
+            PdfPortfolio portfolio = new PdfPortfolio();
+            PdfPortfolioFolder reports = new PdfPortfolioFolder("Reports");
+            portfolio.Folders.Add(reports);
+            portfolio.Folders.Add(new PdfPortfolioFolder("Drafts"));
+            portfolio.Folders.Clear();
+            portfolio.Folders.Add(reports);
+
+            PdfPortfolio loaded = new PdfPortfolio(new MemoryStream(ExtractionTests.Save(portfolio)));
+
+            Assert.Equal("Reports", Assert.Single(loaded.Folders).Name);
+        }
+
+        [Fact]
         public void FileAttachmentsRoundTrip()
         {
             PdfFixedDocument doc = new PdfFixedDocument();
