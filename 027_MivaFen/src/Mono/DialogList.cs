@@ -71,6 +71,7 @@ namespace MivaFen.Mono
 
             for (int i = 0; i < m_Buffer.Length; i++)
             {
+                if (m_Buffer[i] == null) { continue; }
                 res = m_Buffer[i].OrderDeployment(generatorToken);
                 if (res) { break; }
             }
