@@ -103,10 +103,11 @@ namespace MivaFen.Inspector
       int num1 = lineAvailable;
       if ((int) this.lastQuery == PaneManagerContextEditor.SaveLine(1631275))
       {
-        // The delta format skips the coverage lookup here, so every glyph passed in is shifted.
+        // The delta format shifts only glyphs in the coverage table.
         // The int result is not wrapped, and RebuildTreeNode truncates it to 16 bits; for example,
         // 65530 plus 10 becomes 4.
-        num1 = lineAvailable + (int) this.childFont;
+        if (this.logInitialized != null && this.logInitialized.ReplaceStream(lineAvailable))
+          num1 = lineAvailable + (int) this.childFont;
       }
       else if ((int) this.lastQuery == PaneManagerContextEditor.SaveLine(1631279) && this.logInitialized != null)
       {

@@ -97,7 +97,8 @@ namespace MivaFen.Mono
       switch (this.uriHeader)
       {
         case 1:
-          result = parentOptions + this.parentUserData;
+          if (this.cancelCache != null && this.cancelCache.ReplaceAddin(parentOptions) >= 0)
+            result = parentOptions + this.parentUserData;
           break;
         case 2:
           if (this.cancelCache != null)
