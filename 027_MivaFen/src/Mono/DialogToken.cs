@@ -712,6 +712,7 @@ namespace MivaFen.Mono {
             // The rewritten content is stored Flate-compressed, whatever filter the form had
             // before.
             filterList[PdfNames.Filter] = PdfNames.FlateDecode;
+            filterList[PdfNames.DecodeParms] = null;
             filterList.InternalStream = Filter.UpdateTreeNode(dialog.GenerateMethod);
 
             // The form leaves the path afterwards, so other references to it elsewhere are still
