@@ -42,8 +42,8 @@ namespace MivaFen.Mono
 
             ToolbarStack font = new ToolbarStack();
             font.FontName = familyName;
-            // Set when bit 0 of the flag byte is set, or when two header widths are equal.
-            font.Monospaced = (nextMetaData.firstLine & 0x1) == 0x1 ? true : (nextMetaData.propStoreCollection == nextMetaData.activeNode ? true : false);
+            // Set when bit 0 of the flag byte is clear, or when two header widths are equal.
+            font.Monospaced = (nextMetaData.firstLine & 0x1) == 0x0 ? true : (nextMetaData.propStoreCollection == nextMetaData.activeNode ? true : false);
             font.Ascender = nextMetaData.outputList;
             font.CapHeight = nextTableMetaData.nodeInstance;
             font.Descender = nextTableMetaData.lastCaption;
