@@ -62,7 +62,7 @@ namespace MivaFen.Mono
             for (int i = 0; i < scriptCount; i++)
             {
                 // A zero record offset leaves that row of the jagged array null, and lookups for
-                // that index then dereference a null row.
+                // that index then skip the null row.
                 if (records[i] != 0)
                 {
                     parentUserData.Seek(ver + records[i], SeekOrigin.Begin);
@@ -101,7 +101,8 @@ namespace MivaFen.Mono
                 substituted = false;
                 int scriptIndex =
                     childFont.ProcessResource(parentUserData[i]);
-                if (scriptIndex != -1 && scriptIndex < activeCaption.Length)
+                if (scriptIndex != -1 && scriptIndex < activeCaption.Length &&
+                    activeCaption[scriptIndex] != null)
                 {
                     foreach (PartitionStack langSys in
                         activeCaption[scriptIndex])
