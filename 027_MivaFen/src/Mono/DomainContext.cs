@@ -756,6 +756,7 @@ namespace MivaFen.Mono
             domainContext.ParseContent(handlerID.DecodedStream, true, true, nodeID);
             domainContext.nodePosition.Position = 0L;
             handlerID[PdfNames.Filter] = PdfNames.FlateDecode;
+            handlerID[PdfNames.DecodeParms] = null;
             handlerID.InternalStream = Filter.UncheckNode(domainContext.nodePosition);
             nodeID.Remove(handlerID);
         }
