@@ -142,6 +142,9 @@ namespace MivaFen.NetCore
     {
       CheckRange(i, length, data.Length);
 
+      try { System.Runtime.CompilerServices.RuntimeHelpers.EnsureSufficientExecutionStack(); }
+      catch (InsufficientExecutionStackException) { throw new FormatException("Malformed ASN.1 data."); }
+
       int end = i + length;
       int index = i, start = i;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using MivaFen.DigitalSignatures.Asn1;
 
 namespace MivaFen.Mono
@@ -140,6 +141,14 @@ namespace MivaFen.Mono
             int position = offset;
             int end = offset + count;
             if (offset < 0 || count < 0 || end > data.Length)
+            {
+                throw new ArgumentOutOfRangeException("data");
+            }
+            try
+            {
+                RuntimeHelpers.EnsureSufficientExecutionStack();
+            }
+            catch (InsufficientExecutionStackException)
             {
                 throw new ArgumentOutOfRangeException("data");
             }
