@@ -186,7 +186,7 @@ namespace MivaFen.NetCore
 						totalHeight += lineWidth;
 						// The first line advances by the bare line height, and spacing adjustment
 						// applies from the following lines on.
-						if (z > 0)
+						if (z == 0)
 							lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
 					}
 				}
@@ -223,7 +223,7 @@ namespace MivaFen.NetCore
 							textArray.Add(lines[z]);
 						}
 						currHeight += firstLineMetrics;
-						if (z > 0)
+						if (z == 0)
 							lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
 					}
 				}
@@ -232,6 +232,7 @@ namespace MivaFen.NetCore
 			if (layout.VerticalAlign == PdfStringVerticalAlign.Bottom)
 			{
 				double currHeight = layout.Height;
+				lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
 
 				// Lines are laid out bottom-up and inserted at the front to keep their order. The
 				// first line that does not fit stops the loop and sets the baseline.
@@ -259,8 +260,6 @@ namespace MivaFen.NetCore
 							z = -1;
 							continue;
 						}
-						if (z > 0)
-							lineWidth = appearance.Font.OrderDockingPane + layout.LineSpacingAdjustment;
 					}
 				}
 			}

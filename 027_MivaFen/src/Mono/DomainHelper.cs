@@ -165,7 +165,7 @@ namespace MivaFen.Mono {
                     }
                     list.Add(lines[index]);
                     num = num + tempDouble1;
-                    if (index > 0) {
+                    if (index == 0) {
                         tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
                     }
                 }
@@ -198,7 +198,7 @@ namespace MivaFen.Mono {
                         list.Add(lines[index]);
                     }
                     num += num3;
-                    if (index > 0) {
+                    if (index == 0) {
                         tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
                     }
                 }
@@ -208,6 +208,9 @@ namespace MivaFen.Mono {
                 // Bottom alignment fills from the last line upward. Each line is inserted at the
                 // front to keep the original order.
                 for (int index = lines.Count - 1; index >= 0; index--) {
+                    if (index == lines.Count - 1) {
+                        tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
+                    }
                     if (tempBoolean1) {
                         if (index == 0) {
                             firstLineY = num;
@@ -226,9 +229,6 @@ namespace MivaFen.Mono {
                         firstLineY = num + tempDouble1;
                         index = -1;
                         continue;
-                    }
-                    if (index > 0) {
-                        tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
                     }
                 }
             }
