@@ -61,7 +61,7 @@ namespace MivaFen.Mono
 
                 case 8:
                     // Reserved
-                    throw new NotSupportedException();
+                    return null;
 
                 default:
                     return null;
