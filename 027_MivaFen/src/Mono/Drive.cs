@@ -148,6 +148,7 @@ namespace MivaFen.Mono
             for (; (current 
                         < _mappings.Count); current = current + 1)
             {
+                second = _mappings[current];
                 if ((second.FindContext == ProjectLoader.optionsToken))
                 {
                     _mappings[(previous = (previous + 1))] = _mappings[current];
@@ -222,6 +223,7 @@ namespace MivaFen.Mono
                     _mappings[(previous = (previous + 1))] = _mappings[current];
                 }
             }
+            _mappings.RemoveRange((previous + 1), (_mappings.Count - (previous + 1)));
         }
         
         internal int ReduceAssistant(byte[] data, int offset, out int length)
