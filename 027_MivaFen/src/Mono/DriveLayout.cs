@@ -50,6 +50,11 @@ namespace MivaFen.Mono
             // skip the remaining header fields
             byte[] remainingHeader = bitmapReader.ReadBytes(24);
 
+            if (headerSize > 40)
+            {
+                stream.Seek(headerSize - 40, SeekOrigin.Current);
+            }
+
             // the scanlines must fit within the pixel data of the file
             long availableBytes = stream.Length - offset;
             long rowBytes = (((long)this.width * Math.Max(this.bitsPerPixel, 1)) + 31) / 32 * 4;
