@@ -127,7 +127,7 @@ namespace MivaFen.Mono
                 case SeekOrigin.End:
                     // SeekOrigin.End counts back from the end of the window: offset 0 targets
                     // length, which the Position setter ignores.
-                    Position = length - offset;
+                    Position = length + offset;
                     break;
             }
             return Position;
