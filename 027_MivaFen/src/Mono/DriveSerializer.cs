@@ -67,7 +67,7 @@ namespace MivaFen.Mono
 				return 0;
 			}
 			// Returns the number of bytes written.
-			int count = Math.Min(categoryList.Length, parentValues.Length);
+			int count = Math.Min(categoryList.Length, parentValues.Length - nodeCache);
 			for(int i = 0;i < count;i++)
 			{
 				int index = syncObjectDisposed.IndexOf(categoryList[i]);
