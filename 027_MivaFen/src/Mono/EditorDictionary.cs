@@ -109,7 +109,7 @@ internal class EditorDictionary {
 			if (firstColorSpace != secondColorSpace || (firstColorSpace == secondColorSpace && firstColorSpace == "")) {
 				string firstImageMask = first.GetKeyValueAsString(PdfNames.ImageMask, EmulatorEventArgs.EditComponent(14750));
 				string secondImageMask = second.GetKeyValueAsString(PdfNames.ImageMask, EmulatorEventArgs.EditComponent(14750));
-				if (firstImageMask != secondImageMask || (firstImageMask == secondImageMask && firstColorSpace == EmulatorEventArgs.EditComponent(14750))) {
+				if (firstImageMask != secondImageMask || (firstImageMask == secondImageMask && firstImageMask == EmulatorEventArgs.EditComponent(14750))) {
 					return false;
 				}
 			}
