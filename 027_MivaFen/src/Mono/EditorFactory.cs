@@ -139,7 +139,7 @@ namespace MivaFen.Mono
                 {
                     int classID = this.inputClassDef.ExitFile(glyphs[i]);
 
-                    if (classID != -1 && classID < this.chainSubRuleSets.Length)
+                    if (classID != -1 && classID < this.chainSubRuleSets.Length && this.chainSubRuleSets[classID] != null)
                     {
                         foreach (GroupEditor chainInClassSubRule in this.chainSubRuleSets[classID])
                         {
@@ -212,7 +212,7 @@ namespace MivaFen.Mono
                                                 continue;
                                             }
 
-                                            int glyphIndex = (sequenceIndex == 0) ? glyphs[i] : (chainInClassSubRule.OpenMemory)[sequenceIndex - 1];
+                                            int glyphIndex = (sequenceIndex == 0) ? glyphs[i] : glyphs[i + sequenceIndex];
 
                                             glyphIndex = (ushort)((AllocateView.SaveToolbox.RegisterDirectory[lookupListIndex] as PartitionScope).PrintDevice(glyphIndex));
 
