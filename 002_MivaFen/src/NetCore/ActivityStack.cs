@@ -46,7 +46,10 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                PdfGraphicsState gs = graphicsState.Pop();
+                if (graphicsState.Count > 1)
+                {
+                    PdfGraphicsState gs = graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
             {

@@ -149,7 +149,10 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                PdfGraphicsState o = graphicsState.Pop();
+                if (graphicsState.Count > 1)
+                {
+                    PdfGraphicsState o = graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.SetGraphicsState)
             {

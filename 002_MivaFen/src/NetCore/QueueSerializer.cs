@@ -101,7 +101,9 @@ namespace MivaFen.NetCore {
 				this.graphicsState.Push(new PdfGraphicsState(currentState));
 			}
 			else if (op == PdfContentStreamOperatorType.RestoreGraphicsState) {
-				PdfGraphicsState state = this.graphicsState.Pop();
+				if (this.graphicsState.Count > 1) {
+					PdfGraphicsState state = this.graphicsState.Pop();
+				}
 			}
 			else if (op == PdfContentStreamOperatorType.ConcatenateMatrix) {
 				this.HandleConcatenateMatrix(currentState, doubleOperands);

@@ -56,7 +56,10 @@ namespace MivaFen.NetCore
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                graphicsState.Pop();
+                if (graphicsState.Count > 1)
+                {
+                    graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
             {

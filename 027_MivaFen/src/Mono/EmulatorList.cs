@@ -248,9 +248,11 @@ namespace MivaFen.Mono
 
             if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                // There is no count check. A restore with no matching save pops the base state,
-                // and a later operator then finds the stack empty.
-                PdfGraphicsState g = this.graphicsState.Pop();
+                // The base state is never popped, so a restore with no matching save is ignored.
+                if (this.graphicsState.Count > 1)
+                {
+                    PdfGraphicsState g = this.graphicsState.Pop();
+                }
                 return;
             }
 
@@ -1177,7 +1179,7 @@ namespace MivaFen.Mono
 
             pathVisObj.PathItems = new PdfPathItemCollection(pathItems);
 
-            pathVisObj.FillMode = previousSyncObject == PdfContentStreamOperatorType.FillEvenOddStroke ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+            pathVisObj.FillMode = (previousSyncObject == PdfContentStreamOperatorType.FillEvenOddStroke || previousSyncObject == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
 
             this.CheckStub(optionsCache, pathVisObj);
 
