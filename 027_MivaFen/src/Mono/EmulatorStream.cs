@@ -28,6 +28,7 @@ namespace MivaFen.Mono
         private List<PdfCosDictionaryContainer> activeName; //array contains page dictionaries from page tree
         private List<long> optionsEnabled; //list contains object numbers for orphaned pages - pages with Parent property set to dictionaries that are not present in original document page tree
         private int addressAvailable;        //number of pages in document controlled by this EmulatorStream object
+        private HashSet<long> visitedXrefOffsets = new HashSet<long>(); //offsets of xref sections already followed by Prev
 
         private MenuFactory optionsCache;
 
@@ -1893,8 +1894,13 @@ namespace MivaFen.Mono
                 //get trailer dictionary (either standard or from xref stream, find '/Prev' entry and continue loading on it, untill value less than zero
                 PdfCosDictionary trailer = uriPosition[uriPosition.Count - 1];
                 long prevOffset = (long)trailer.SelectPath(PathFactory.BatchBuildEditor(456827), -1);
+                visitedXrefOffsets.Add(a_offset);
                 if (prevOffset > 0)
                 {
+                    if (visitedXrefOffsets.Contains(prevOffset))
+                    {
+                        return false; //some wrong value
+                    }
                     if (!PrintOutline(a_buffer, prevOffset, a_header_pos))
                     {
                         return false;
