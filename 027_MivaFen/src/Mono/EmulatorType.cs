@@ -139,9 +139,9 @@ namespace MivaFen.Mono
                 textDesigner = generatorToken.DisposeDirectory.DeployDockingPane;
                 menuLookup = generatorToken.DisposeDirectory.ReplaceToolbox;
             }
-            if(activeKeywords != uint.MaxValue && activeKeywords >= 0 && activeKeywords < textDesigner.DisconnectComponent.Length && reasonList != uint.MaxValue && reasonList >= 0 && reasonList < textDesigner.DisconnectComponent[activeKeywords].AddStub.ConnectGroup.Length)
+            if(activeKeywords != uint.MaxValue && activeKeywords >= 0 && activeKeywords < textDesigner.DisconnectComponent.Length && (reasonList != uint.MaxValue && reasonList >= 0 && reasonList < textDesigner.DisconnectComponent[activeKeywords].AddStub.ConnectGroup.Length || textDesigner.DisconnectComponent[activeKeywords].AddStub.FormatNode != null))
             {
-                FileCollection languageSystem = textDesigner.DisconnectComponent[activeKeywords].AddStub.ConnectGroup[reasonList].RemoveProject;
+                FileCollection languageSystem = textDesigner.DisconnectComponent[activeKeywords].AddStub.ConnectGroup.Length <= reasonList ? textDesigner.DisconnectComponent[activeKeywords].AddStub.FormatNode : textDesigner.DisconnectComponent[activeKeywords].AddStub.ConnectGroup[reasonList].RemoveProject;
                 if(languageSystem.CloneIcon != null)
                 {
                     int length = languageSystem.CloneIcon.Length;
