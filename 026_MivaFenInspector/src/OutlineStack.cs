@@ -167,6 +167,9 @@ namespace MivaFen.Inspector
                                 {
 
                                     int[] testResult = checkExpression.RebuildDirectory;
+                                    // Lookups replace only the glyphs they name; the rest are kept.
+                                    ushort[] glyphs = new ushort[checkExpression.ConnectMenuItem.Length + 1];
+                                    System.Array.Copy(indexList, i, glyphs, 0, glyphs.Length);
 
                                     for (k = (int)PaneManagerContextEditor.
                                         SaveLine(1629531); k < testResult.Length; 
@@ -194,8 +197,9 @@ namespace MivaFen.Inspector
                                         lcid = (FormatPlugin.LoadContext.
                                             InsertCondition[subIndex] as SymbolScope).
                                                 NavigateGroup(lcid);
-                                        results.Add((ushort)lcid);
+                                        glyphs[argIndex] = (ushort)lcid;
                                     }
+                                    results.AddRange(glyphs);
 
                                     validPosition = 
                                         PaneManagerContextEditor.SaveLine(1629547) != 0;

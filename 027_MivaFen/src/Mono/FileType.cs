@@ -124,15 +124,22 @@ namespace MivaFen.Mono
                 if (i == o.ViewDeployment.Length) //matches forward
                 {
                   int[] otfSubstLookupRecords = o.GeneratePartition;
+                  ushort[] seqGlyphs = new ushort[o.SplitToolbox.Length + 1];
+                  seqGlyphs[0] = parentOptions[gInd];
+                  for (i = 1; i < seqGlyphs.Length; i++)
+                  {
+                    seqGlyphs[i] = (ushort)o.SplitToolbox[i - 1];
+                  }
 
                   for (i = 0; i < otfSubstLookupRecords.Length; i += 2)
                   {
                     int otfGlyphSequenceIndex = otfSubstLookupRecords[i];
                     int otfLookupListIndex = otfSubstLookupRecords[i + 1];
-                    int nextGlyphId = otfGlyphSequenceIndex == 0 ? parentOptions[gInd] : o.SplitToolbox[otfGlyphSequenceIndex - 1];
+                    int nextGlyphId = seqGlyphs[otfGlyphSequenceIndex];
                     nextGlyphId = (ushort)(CloseServer.ToggleSelection.FindCondition[otfLookupListIndex] as MemoryQueue).SelectOptions(nextGlyphId);
-                    gList.Add((ushort)nextGlyphId);
+                    seqGlyphs[otfGlyphSequenceIndex] = (ushort)nextGlyphId;
                   }
+                  gList.AddRange(seqGlyphs);
 
                   ligApplied = true;
                   gInd += o.SplitToolbox.Length;
