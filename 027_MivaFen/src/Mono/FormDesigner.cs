@@ -519,13 +519,13 @@ namespace MivaFen.Mono
 			// depth starts at 1 for the '(' the caller has already read, and only the matching ')'
 			// ends the string.
 			int index = 0,
-				length = 0,
+				length = -1,
 				depth = 1,
 				octal = 0,
 				current = 0;
 
-			// If the buffer fills before the closing ')', the loop ends with length still 0, so
-			// the caller cannot tell this from an empty string.
+			// If the buffer fills before the closing ')', the rest of the string up to the
+			// matching ')' is skipped and the full buffer is returned.
 			while (index < buffer.Length)
 			{
 				current = this.stream.ReadByte();
@@ -665,6 +665,22 @@ namespace MivaFen.Mono
 						break;
 				}
 			}
+
+			if (length < 0)
+			{
+				length = index;
+
+				while (depth > 0 && (current = this.stream.ReadByte()) != -1)
+				{
+					if (current == '\\')
+						this.stream.ReadByte();
+					else if (current == '(')
+						depth++;
+					else if (current == ')')
+						depth--;
+				}
+			}
+
 			return length;
 		}
 
@@ -677,7 +693,7 @@ namespace MivaFen.Mono
 		internal int UpdateTreeNode(byte[] buffer)
 		{
 			int index = 0,
-				length = 0;
+				length = -1;
 
 			bool isSecondDigit = false;
 
@@ -736,6 +752,15 @@ namespace MivaFen.Mono
 					default:
 						break;
 				}
+			}
+
+			if (length < 0)
+			{
+				length = index;
+
+				do
+					current = this.stream.ReadByte();
+				while (current != '>' && current != -1);
 			}
 
 			return length;
