@@ -52,6 +52,14 @@ namespace MivaFen.Mono
             AspectType a = null;
             AspectType b = rootPath;
             int c = 0;
+            for (AspectType e = rootPath; e != null; e = e.ProcessDrive)
+            {
+                if (++c > 64)
+                {
+                    return;
+                }
+            }
+            c = 0;
             while (b != null)
             {
                 if (c > 63)
