@@ -50,9 +50,14 @@ namespace MivaFen.Mono
 		internal void CloneDirectory(Stream arithmeticStream, PdfStream jb2Stream)
 		{
 			// The whole source is buffered at once, so the stream must support Length and fit in
-			// memory; a single Read may return fewer bytes than requested.
-			byte[] iSrcData = new byte[arithmeticStream.Length];
-			int iSrcBytesRead = arithmeticStream.Read(iSrcData, 0, iSrcData.Length);
+			// memory; reads repeat until the remaining bytes are in the buffer.
+			byte[] iSrcData = new byte[arithmeticStream.Length - arithmeticStream.Position];
+			int iSrcBytesRead = 0;
+			int iRead;
+			while (iSrcBytesRead < iSrcData.Length && (iRead = arithmeticStream.Read(iSrcData, iSrcBytesRead, iSrcData.Length - iSrcBytesRead)) > 0)
+				iSrcBytesRead += iRead;
+			if (iSrcBytesRead < iSrcData.Length)
+				System.Array.Resize(ref iSrcData, iSrcBytesRead);
 
 			// create coder
 			DialogSerializer coder = PageContext.BatchBuildTeltanex(NetworkService.syncObjectHandle, mDataCoder);
