@@ -237,7 +237,7 @@ namespace MivaFen.Mono
                     CreateEncoding(encodingName2, false);
 
                     // Names that match no built-in encoding are looked up in the caller-supplied
-                    // collection by name. If nothing matches, m_Encoding stays null.
+                    // collection by name. If nothing matches, the default is applied below.
                     if (m_Encoding == null && encodings != null)
                     {
                         for (int i = 0; i < encodings.Count; i++)
@@ -254,6 +254,11 @@ namespace MivaFen.Mono
             else
             {
                 CreateEncoding(PdfNames.WinAnsiEncoding, false);
+            }
+
+            if (m_Encoding == null)
+            {
+                m_Encoding = DatabaseSerializer.AttachConfig;
             }
 
             PdfCosStream toUnicode = fontDictionary[PdfNames.ToUnicode] as PdfCosStream;
@@ -365,9 +370,9 @@ namespace MivaFen.Mono
             }
             else
             {
-                // Unknown names fall back to the same default as the first group. This means
-                // m_Encoding is always set on return from this method.
-                m_Encoding = differences ? (PdfEncoding)new DiskFactory() : DatabaseSerializer.AttachConfig;
+                // Unknown names fall back to a fresh default instance when differences will be
+                // applied. Otherwise m_Encoding is left null so the caller can resolve the name.
+                m_Encoding = differences ? (PdfEncoding)new DiskFactory() : null;
             }
         }
 
