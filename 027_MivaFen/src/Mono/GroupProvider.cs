@@ -145,8 +145,8 @@ namespace MivaFen.Mono
 
         /// <summary>
         /// Writes integers in base ten, each followed by a space. The digits are built backwards
-        /// from the end of the buffer. Negatives work because % and / truncate toward zero, so
-        /// digit stays nonpositive... and for long.MinValue the digits come out wrong.
+        /// from the end of the buffer. Negatives work because % and / truncate toward zero and
+        /// each remainder is taken by its magnitude, which also covers long.MinValue.
         /// </summary>
         internal static void ViewPath(Stream stream, params long[] values)
         {
@@ -162,7 +162,7 @@ namespace MivaFen.Mono
 
                     while (value != 0)
                     {
-                        byte digit = (byte)((value % 10));
+                        byte digit = (byte)System.Math.Abs(value % 10);
                         value /= 10;
                         pos--;
                         buffer[pos] = (byte)(digit + (byte)'0');
