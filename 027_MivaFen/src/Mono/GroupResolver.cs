@@ -2108,6 +2108,7 @@ namespace MivaFen.Mono
 							state.RegisterFile = 1;
 						}
 						lS = -1; lE = -1;	
+						stop = false;
 					}
 					k++;
 					ct++;
