@@ -88,9 +88,10 @@ namespace MivaFen.Mono
         /// <returns>The loaded document.</returns>
         public static GroupStack EnablePath(string fileName)
         {
-            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read);
-
-            return UpdateTreeNode(fileName, fileStream);
+            using (FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                return UpdateTreeNode(fileName, fileStream);
+            }
         }
 
         #endregion Public Methods and Operators
