@@ -291,8 +291,8 @@ namespace MivaFen.Mono
         }
 
         /// <summary>
-        /// Every sequence in this table has exactly one value. Key 65235 appears twice with
-        /// different lists.
+        /// Every sequence in this table has exactly one value. Each key appears once, with its
+        /// own list.
         /// </summary>
         internal static OutlineProvider.OutlineStack[] wrapper = new OutlineProvider.OutlineStack[] {
                 new OutlineProvider.OutlineStack(65169,
@@ -351,7 +351,7 @@ namespace MivaFen.Mono
                                 new OutlineProvider.MethodLoader[] {
                                 new OutlineProvider.MethodLoader(new int[] { 65266 }, 64562)
                         }),
-                        new OutlineProvider.OutlineStack(65235,
+                        new OutlineProvider.OutlineStack(65247,
                                 new OutlineProvider.MethodLoader[] {
                                 new OutlineProvider.MethodLoader(new int[] { 65182 }, 64575),
                                 new OutlineProvider.MethodLoader(new int[] { 65184 }, 64713),
