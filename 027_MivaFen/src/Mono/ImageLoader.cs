@@ -71,9 +71,10 @@ namespace MivaFen.Mono
         public override bool JoinServer(TeltanexDictionary generatorToken)
         {
             DriveLoader cmap = generatorToken.FindNode.FreeEmulator();
-            // Unlike OrderDeployment there is no check for -1 here, so the current glyph is
-            // assumed to be covered before indexing ExitQueue.
+            // As in OrderDeployment, -1 means the current glyph is not covered and nothing
+            // matches.
             int j = m_Generator.ShowSymbol.QuoteResource(cmap.ListSolution);
+            if (j == -1) { return false; }
             ConfigManager[] lib = m_Generator.ExitQueue[j];
             for (int i = 0; i < lib.Length; i++)
             {
