@@ -127,6 +127,12 @@ namespace MivaFen.Mono
                         {
                             //output substitute glyphs
                             int[] records = rule.DisposeOptions;
+                            ushort[] sequence = new ushort[rule.SplitView.Length + 1];
+                            sequence[0] = categoryList[i];
+                            for (int s = 1; s < sequence.Length; s++)
+                            {
+                                sequence[s] = rule.SplitView[s - 1];
+                            }
                             for (int n = 0; n + 1 < records.Length; n += 2)
                             {
                                 int sequenceIndex = records[n];
@@ -135,15 +141,16 @@ namespace MivaFen.Mono
                                 {
                                     continue;
                                 }
-                                int glyph = sequenceIndex == 0 ? categoryList[i] : rule.SplitView[sequenceIndex - 1];
+                                int glyph = sequence[sequenceIndex];
                                 PaneManager[] lookups = TestEditor.SplitTextFile.ReduceGroup;
                                 BookmarkSet lookup = (lookups != null && lookupIndex >= 0 && lookupIndex < lookups.Length) ? lookups[lookupIndex] as BookmarkSet : null;
                                 if (lookup != null)
                                 {
                                     glyph = (ushort)lookup.UncheckIcon(glyph);
                                 }
-                                glyphs.Add((ushort)glyph);
+                                sequence[sequenceIndex] = (ushort)glyph;
                             }
+                            glyphs.AddRange(sequence);
                             proceed = true;
                             i += rule.SplitView.Length;
                             break;
