@@ -100,8 +100,8 @@ namespace MivaFen.Mono
                             }
 
                             // The blocking class is taken from the character just before the
-                            // current position after removal.
-                            state = ConnectDrive(builder[index - 1]);
+                            // next position to be examined after removal.
+                            state = ConnectDrive(builder[index]);
                             continue;
                         }
                     }
@@ -321,7 +321,7 @@ namespace MivaFen.Mono
             if (0 <= index && index < currentName && (index % MemorySettings.messageMap) == 0)
             {
                 int index2 = captionCollection - MemorySettings.lockHandle;
-                if (0 <= index2 && index2 <= MemorySettings.messageMap)
+                if (0 < index2 && index2 < MemorySettings.messageMap)
                 {
                     return rootPath + index2;
                 }
