@@ -308,9 +308,13 @@ namespace MivaFen.Mono
                         }
 
                         pixelStack[top++] = suffix[newCode];
-                        prefix[availableCode] = oldCode;
-                        suffix[availableCode] = first;
-                        availableCode++;
+
+                        if (availableCode < 4096)
+                        {
+                            prefix[availableCode] = oldCode;
+                            suffix[availableCode] = first;
+                            availableCode++;
+                        }
 
                         if (availableCode == codeMask + 1 && availableCode < 4096)
                         {
