@@ -422,19 +422,24 @@ namespace MivaFen.Mono
         [EditorBrowsable(EditorBrowsableState.Never)]
         public override void WriteNoCheck(object saveContextObj, long objectNumber)
         {
-            // The signature entries are rebuilt on every write, so a second write of the same
-            // dictionary reserves fresh space and records fresh offsets.
-            var size = _signature.FindCommand();
             var context = saveContextObj as DialogSet;
 
-            // Contents starts as a placeholder of the size the signature reports, so the space
-            // reserved in the file is at least as large as the signature that goes there later.
-            var text = AssistantStack.CheckTemplate(new byte[size]);
-            this[PdfNames.Contents] = new XmlFileConverter(text);
+            // When a signature is set, the signature entries are rebuilt on every write, so a
+            // second write of the same dictionary reserves fresh space and records fresh offsets.
+            // A copied dictionary keeps the entries it copied.
+            if (!ReferenceEquals(_signature, null))
+            {
+                var size = _signature.FindCommand();
 
-            // ByteRange also starts as a fixed placeholder text and is overwritten in place once
-            // the final offsets are known.
-            this[PdfNames.ByteRange] = new XmlFileConverter(ResourceList.FindBuilder(621905));
+                // Contents starts as a placeholder of the size the signature reports, so the space
+                // reserved in the file is at least as large as the signature that goes there later.
+                var text = AssistantStack.CheckTemplate(new byte[size]);
+                this[PdfNames.Contents] = new XmlFileConverter(text);
+
+                // ByteRange also starts as a fixed placeholder text and is overwritten in place once
+                // the final offsets are known.
+                this[PdfNames.ByteRange] = new XmlFileConverter(ResourceList.FindBuilder(621905));
+            }
 
             context.ConnectDrive[CloneProject] = context.AllocateProject.Position;
             AspectQueue.ProcessDrive(context.AllocateProject, new long[] { CloneProject });
