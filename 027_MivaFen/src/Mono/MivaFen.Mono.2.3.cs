@@ -252,22 +252,25 @@ namespace MivaFen.Mono
                         if (contextIndex == (int)this.lockToken.Length)
                         {
                             contextIndex = 0;
+                            ushort[] inputGlyphs = new ushort[(int)this.idHeader.Length];
+                            Array.Copy(generatorToken, i, inputGlyphs, 0, (int)this.idHeader.Length);
                             while (contextIndex + 1 < (int)this.nextManager.Length)
                             {
                                 int sequenceIndex = this.nextManager[contextIndex] & 0xffff;
                                 int lookupIndex = this.nextManager[contextIndex + 1] & 0xffff;
                                 if (sequenceIndex < (int)this.idHeader.Length && i + sequenceIndex < (int)generatorToken.Length)
                                 {
-                                    int glyph = generatorToken[i + sequenceIndex];
+                                    int glyph = inputGlyphs[sequenceIndex];
                                     LineStack lookup = LineEventArgs.FindLookup(lookupIndex);
                                     if (lookup != null)
                                     {
                                         glyph = (ushort)lookup.JoinFile(glyph);
                                     }
-                                    result.Add((ushort)glyph);
+                                    inputGlyphs[sequenceIndex] = (ushort)glyph;
                                 }
                                 contextIndex = contextIndex + 2;
                             }
+                            result.AddRange(inputGlyphs);
                             substituted = true;
                             i = i + (int)this.idHeader.Length - 1;
                         }
@@ -376,7 +379,7 @@ namespace MivaFen.Mono
             {
                 bool substituted = false;
                 int coverageIndex = this.firstOutput.QuoteResource(generatorToken[i]);
-                if (coverageIndex != -1 && coverageIndex < (int)this.activeNames.Length)
+                if (coverageIndex != -1 && coverageIndex < (int)this.activeNames.Length && this.activeNames[coverageIndex] != null)
                 {
                     ActivatorScope[] ruleSet = this.activeNames[coverageIndex];
                     for (int j = 0; j < (int)ruleSet.Length; j++)
