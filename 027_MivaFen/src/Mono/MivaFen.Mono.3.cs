@@ -127,7 +127,10 @@ namespace MivaFen.Mono {
                 case 1:
                     // The int sum is not wrapped back to 16 bits here. ReplaceCondition truncates
                     // it when it casts to ushort, so 65535 plus 1 becomes 0 there.
-                    result = (rootPath + this.handlerList);
+                    if (((this.addressList != null) 
+                                && (this.addressList.SelectConnection(rootPath) >= 0))) {
+                        result = (rootPath + this.handlerList);
+                    }
                     break;
                 case 2:
                     if ((this.addressList != null)) {
@@ -771,7 +774,13 @@ namespace MivaFen.Mono {
         public static ControlStream SearchBitmap(string rootPath) {
             System.IO.FileStream fs = new System.IO.FileStream(rootPath, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
             ControlStream ret;
-            ret = AllocateProject(rootPath, fs);
+            try {
+                ret = AllocateProject(rootPath, fs);
+            }
+            catch {
+                fs.Dispose();
+                throw;
+            }
             return ret;
         }
 
