@@ -318,7 +318,7 @@ namespace MivaFen.Mono
 			if ((long)this.imageWidth * 4 > int.MaxValue || ((long)this.imageWidth * this.bitsPerPixel + 31) / 32 * 4 > stream.Length)
 				throw new BmpDecodeException(SolutionList.UncheckAction(28060));
 	
-			byte[] remainingHeader = br.ReadBytes(24);
+			byte[] remainingHeader = br.ReadBytes(Math.Max(0, headerSize - 16));
 	
 			if (this.bitsPerPixel == 1 || this.bitsPerPixel == 4 || this.bitsPerPixel == 8)
 			{
@@ -607,7 +607,7 @@ namespace MivaFen.Mono
 	
 			if (buffer[0] == 0x89)
 			{
-				if (buffer[1] == 0x50 && buffer[2] == 0x4e && buffer[3] == 0x51 && buffer[4] == 0xd && buffer[5] == 0xa && buffer[6] == 0x1a && buffer[7] == 0xa)
+				if (buffer[1] == 0x50 && buffer[2] == 0x4e && buffer[3] == 0x47 && buffer[4] == 0xd && buffer[5] == 0xa && buffer[6] == 0x1a && buffer[7] == 0xa)
 				{
 					return true;
 				}
