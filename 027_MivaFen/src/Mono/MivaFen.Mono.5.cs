@@ -836,13 +836,13 @@ namespace MivaFen.Mono
 
                 if (string.CompareOrdinal(pathEnabled, minVal) < 0)
                 {
-                    (treeDictionaryLimitsArray[0] as MivaFen.Core.Cos.PdfCosString).Value = pathEnabled;
+                    treeDictionaryLimitsArray[0] = new MivaFen.Core.Cos.PdfCosString(pathEnabled);
                     treeDictionaryLimitsArray.SplitQueue = true;
                 }
 
                 if (string.CompareOrdinal(pathEnabled, maxVal) > 0)
                 {
-                    (treeDictionaryLimitsArray[1] as MivaFen.Core.Cos.PdfCosString).Value = pathEnabled;
+                    treeDictionaryLimitsArray[1] = new MivaFen.Core.Cos.PdfCosString(pathEnabled);
                     treeDictionaryLimitsArray.SplitQueue = true;
                 }
             }
