@@ -112,7 +112,7 @@ namespace MivaFen.Mono
                 }
                 if (result != 0 && result != 1)
                 {
-                    return 0;
+                    return count - codec.messageMap;
                 }
                 // The loop stops when the stream has ended or the codec reports result 1 and
                 // nothing was produced, so a read does not spin without output.
