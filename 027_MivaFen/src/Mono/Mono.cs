@@ -359,8 +359,8 @@ namespace MivaFen.Mono
         public MenuItemManager(byte first, byte second, byte third, byte fourth,
                                 byte fifth, byte sixth, byte seventh, byte eighth)
         {
-            this.first = second;
-            this.second = first;
+            this.first = first;
+            this.second = second;
             this.third = third;
             this.fourth = fourth;
             this.fifth = fifth;
