@@ -352,9 +352,9 @@ namespace MivaFen.Mono
 			{
 				int nodeTag = nodes[index].CheckTemplate;
 				bool isConstructed = ((nodeTag & 0x20) != 0);
-				// Only the low five bits choose the case, so tags of other classes with the same
-				// number are decoded as the universal type.
-				MivaFen.DigitalSignatures.Asn1.Asn1Tag tag = (MivaFen.DigitalSignatures.Asn1.Asn1Tag)(nodeTag & 0x1f);
+				// Only the constructed bit is cleared, so tags of other classes keep their class
+				// bits and fall to the default case.
+				MivaFen.DigitalSignatures.Asn1.Asn1Tag tag = (MivaFen.DigitalSignatures.Asn1.Asn1Tag)(nodeTag & ~0x20);
 
 				if (isConstructed)
 				{
