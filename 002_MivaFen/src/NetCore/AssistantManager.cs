@@ -1822,15 +1822,15 @@ namespace MivaFen.NetCore
 			double cWireX = cx + (halfCos * euclidX - halfSin * euclidY);
 			double cWireY = cy + (halfSin * euclidX + halfCos * euclidY);
 
-			double segmentVectorX = xn - euclidX;
-			double segmentVectorY = yn - euclidY;
-			double abcissaVectorX = -xn - euclidX;
-			double abcissaVectorY = -yn - euclidY;
+			double segmentVectorX = (xn - euclidX) / rx;
+			double segmentVectorY = (yn - euclidY) / ry;
+			double abcissaVectorX = (-xn - euclidX) / rx;
+			double abcissaVectorY = (-yn - euclidY) / ry;
 
 			double vectorsLenght = Math.Sqrt(segmentVectorX * segmentVectorX + segmentVectorY * segmentVectorY);
 			double vectorsScalarProduct = segmentVectorX;
-			// The start angle is measured from the x axis to (xn - cx', yn - cy'). The arc cosine
-			// gives 0..180 degrees, and the sign of the y component extends this to -180..180.
+			// The start angle is measured from the x axis to ((xn - cx') / rx, (yn - cy') / ry). The
+			// arc cosine gives 0..180 degrees, and the sign of the y component extends this to -180..180.
 			double vectorsProductModule = ((segmentVectorY < 0 ? -1.0 : 1.0) * Math.Acos(vectorsScalarProduct / vectorsLenght));
 			double theta1 = vectorsProductModule * 180.0 / Math.PI;
 

@@ -52,7 +52,7 @@ namespace MivaFen.Mono
                 }
             }
             XmlName maskName = new XmlName("mask");
-            if (syncObjectHandle.Attributes.ContainsKey(maskName))
+            if (brand != null && syncObjectHandle.Attributes.ContainsKey(maskName))
             {
                 brand.Attributes[maskName] = syncObjectHandle.Attributes[maskName];
             }
@@ -412,14 +412,19 @@ namespace MivaFen.Mono
         static PdfColor SelectTreeNode(XmlNode syncObjectHandle,
             PdfVisualRectangle firstNode)
         {
+            bool percentX1, percentY1, percentX2, percentY2;
             double tabGroup = FindPlugin(syncObjectHandle,
-                new XmlName("x1"), 0);
+                new XmlName("x1"), 0, out percentX1);
             double sortBy = FindPlugin(syncObjectHandle,
-                new XmlName("y1"), 0);
+                new XmlName("y1"), 0, out percentY1);
             double displayName = FindPlugin(syncObjectHandle,
-                new XmlName("x2"), 1);
+                new XmlName("x2"), 1, out percentX2);
             double disconnectPort = FindPlugin(syncObjectHandle,
-                new XmlName("y2"), 1);
+                new XmlName("y2"), 1, out percentY2);
+            if (percentX1) tabGroup /= 100;
+            if (percentY1) sortBy /= 100;
+            if (percentX2) displayName /= 100;
+            if (percentY2) disconnectPort /= 100;
             string inputStream = "objectBoundingBox";
             if (!syncObjectHandle.Attributes.TryGetValue(
                 new XmlName("gradientUnits"), out inputStream))
@@ -472,8 +477,9 @@ namespace MivaFen.Mono
             {
                 tabGroup = firstNode.Left + firstNode.Width * tabGroup;
                 sortBy = firstNode.Top + firstNode.Height * sortBy;
-                displayName = firstNode.Left + firstNode.Width * displayName;
-                disconnectPort = firstNode.Top + firstNode.Height * disconnectPort;
+                displayName = firstNode.Width * displayName;
+                disconnectPort = firstNode.Left + firstNode.Width * disconnectPort;
+                userIndex = firstNode.Top + firstNode.Height * userIndex;
             }
             PdfFunctions.PdfFunction mathBlock = DeleteNode(
                 syncObjectHandle);
@@ -626,7 +632,7 @@ namespace MivaFen.Mono
             {
                 containerColor = ExitActivity(xmlName, PdfRgbColor.Black);
             }
-            string valuesHandling = ListBuilder(syncObjectHandle, new XmlName("stroke-opacity"));
+            string valuesHandling = ListBuilder(syncObjectHandle, new XmlName("fill-opacity"));
             double rowWidth = 1;
             if (valuesHandling.Length > 0)
             {
@@ -1500,10 +1506,10 @@ namespace MivaFen.Mono
             double centery = (androidVersion + someValue) / 2;
             double cx = centerx + (osName * x3 - n2 * y3);
             double cy = centery + (n2 * x3 + osName * y3);
-            double ux = x2 - x3;
-            double uy = y2 - y3;
-            double vx = -x2 - x3;
-            double vy = -y2 - y3;
+            double ux = (x2 - x3) / nodeInstance;
+            double uy = (y2 - y3) / handlerID;
+            double vx = (-x2 - x3) / nodeInstance;
+            double vy = (-y2 - y3) / handlerID;
             double x;
             double y = System.Math.Sqrt(ux * ux + uy * uy);
             x = ux;
