@@ -67,6 +67,9 @@ namespace MivaFen.Inspector
 
                 if (k == currentValues.Length)
                 {
+                    var glyphs = new ushort[l - i];
+                    System.Array.Copy(lineAvailable, i, glyphs, 0, glyphs.Length);
+
                     k = 0;
                     for (; k < sessionMap.Length; k += PaneManagerContextEditor.SaveLine(1630335))
                     {
@@ -76,8 +79,10 @@ namespace MivaFen.Inspector
                         int glyph = lineAvailable[i + position];
                         glyph = (ushort)((FormatPlugin.LoadContext.InsertCondition[lookupIndex] as SymbolScope).NavigateGroup(glyph));
 
-                        result.Add((ushort)glyph);
+                        glyphs[position] = (ushort)glyph;
                     }
+
+                    result.AddRange(glyphs);
 
                     matched = true;
 

@@ -117,7 +117,7 @@ namespace MivaFen.Mono
 				// throw.
 				int ndx = this.optionsPosition.DisposeGroup(syncObjectHandle[i]);
 
-				if (ndx != -1 && ndx < this.handlerCollection.Length)
+				if (ndx != -1 && ndx < this.handlerCollection.Length && this.handlerCollection[ndx] != null)
 				{
 					// Rules are tried in order, and the first rule whose input, backtrack and
 					// lookahead all match is applied.
@@ -165,6 +165,10 @@ namespace MivaFen.Mono
 									// context matches the current input, so perform substitutions
 									int[] posLookupRecords = substRule.AddView;
 
+									ushort[] matched = new ushort[substRule.ReduceAspect.Length + 1];
+
+									System.Array.Copy(syncObjectHandle, i, matched, 0, matched.Length);
+
 									// Records come in pairs of sequence index and lookup index; an
 									// odd last value is ignored.
 									for (j = 0; j + 1 < posLookupRecords.Length; j += 2)
@@ -179,11 +183,11 @@ namespace MivaFen.Mono
 										// the n-th entry of the rest of the input sequence.
 										if (sequenceIndex == 0)
 										{
-											g = syncObjectHandle[i];
+											g = matched[0];
 										}
 										else if (sequenceIndex > 0 && sequenceIndex <= substRule.ReduceAspect.Length)
 										{
-											g = substRule.ReduceAspect[sequenceIndex - 1];
+											g = matched[sequenceIndex];
 										}
 										else
 										{
@@ -199,10 +203,12 @@ namespace MivaFen.Mono
 											g = lookup.DisableDrive(g);
 										}
 
-										// Only glyphs named by records are written, so matched
-										// input glyphs with no record are dropped.
-										t.Add((ushort)g);
+										// Glyphs named by records are replaced; matched input
+										// glyphs with no record are kept as they are.
+										matched[sequenceIndex] = (ushort)g;
 									}
+
+									t.AddRange(matched);
 
 									stop = true;
 
