@@ -17,7 +17,7 @@ namespace MivaFen.Mono
             double lowerValue, upperValue;
             for (int i = 0; i < generatorHandle; i++)
             {
-                position = i * step;
+                position = (double)i * (activeUserData.generatorHandle - 1) / (generatorHandle - 1);
                 floorPosition = Math.Floor(position);
                 lowerIndex = (int)floorPosition;
                 upperIndex = (int)Math.Ceiling(position);
