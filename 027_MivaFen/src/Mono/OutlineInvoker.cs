@@ -26,7 +26,7 @@ namespace MivaFen.Mono
 
 		internal override uint ChangeBitmap(UInt16 glyph, UInt16 firstGlyph)
 		{
-			if (glyph - firstGlyph >= childData.Length)
+			if (glyph < firstGlyph || glyph - firstGlyph >= childData.Length)
 			{
 				return 0;
 			}
