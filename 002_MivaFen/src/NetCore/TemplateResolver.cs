@@ -801,15 +801,12 @@ namespace MivaFen.NetCore
         {
             PdfBlockStream targetStream = new PdfBlockStream();
 
-            int bytesLength = 0;
-            int rgbLength = 0;
             int width = this.DisposeGroup;
+            // The alpha sample follows the colour samples: three for RGB, four for CMYK, one for grey.
+            int colors = tiffColorSpace == DirectoryProvider.lockToken ? 3 : tiffColorSpace == DirectoryProvider.windowToken ? 4 : 1;
 
-            if (tiffColorSpace == DirectoryProvider.lockToken)
-            {
-                bytesLength = activeGenerator.Length * width;
-                rgbLength = 3 * width;
-            }
+            int bytesLength = activeGenerator.Length * width;
+            int rgbLength = colors * width;
 
             byte[] inbytes = new byte[bytesLength];
             byte[] outbytes = new byte[rgbLength];
@@ -818,15 +815,15 @@ namespace MivaFen.NetCore
             {
                 for (int i = 0; i < width; i++)
                 {
-                    Array.Copy(inbytes, i * activeGenerator.Length, outbytes, 3 * i, 3);
+                    Array.Copy(inbytes, i * activeGenerator.Length, outbytes, colors * i, colors);
                 }
 
                 if (alphaStream != null)
                 {
                     for (int i = 0; i < width; i++)
                     {
-                        alphaStream.WriteByte(inbytes[4 * i + 3]);
-                        if (inbytes[4 * i + 3] != 255)
+                        alphaStream.WriteByte(inbytes[activeGenerator.Length * i + colors]);
+                        if (inbytes[activeGenerator.Length * i + colors] != 255)
                         {
                             alphaZero = true;
                         }

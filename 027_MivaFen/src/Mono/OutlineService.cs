@@ -183,7 +183,7 @@ namespace MivaFen.Mono
 			{
 				return;
 			}
-			DomainInfo domainInfo = _lastCaption[TreeNodeLoader.urlInstance];
+			DomainInfo domainInfo = _lastCaption[TreeNodeLoader.namesCache];
 			if (domainInfo.UncheckNode != 1 && !WithinStream(domainInfo.DisposeMethod, 2L * domainInfo.UncheckNode, _nodeID.DisposeMethod.Length))
 			{
 				return;
@@ -201,7 +201,7 @@ namespace MivaFen.Mono
 					array[i] = ((domainInfo.DisconnectFile != PartitionDictionary.nodeInstance) ? _nodeID.DeployDatabase() : _nodeID.ListPage());
 				}
 			}
-			DomainInfo domainInfo2 = _lastCaption[TreeNodeLoader.activeNode];
+			DomainInfo domainInfo2 = _lastCaption[TreeNodeLoader.addressInitialized];
 			if (domainInfo2.UncheckNode != 1 && !WithinStream(domainInfo2.DisposeMethod, 2L * domainInfo2.UncheckNode, _nodeID.DisposeMethod.Length))
 			{
 				return;
@@ -735,6 +735,19 @@ namespace MivaFen.Mono
 				num = num3 * num6;
 				num2 = num4 * num6;
 			}
+			else if (firstNode == TeltanexContext.lastCaption)
+			{
+				num3 = 5;
+				num4 = 4;
+				num5 = 1;
+				num = num3 * num6;
+				num2 = num4 * num6;
+			}
+			else if (firstNode == TeltanexContext.syncObjectHandle || firstNode == TeltanexContext.firstNode)
+			{
+				num = num3 * num6;
+				num2 = num4 * num6;
+			}
 			byte[] array = new byte[num];
 			byte[] array2 = new byte[num2];
 			while (syncObjectHandle.Read(array, 0, array.Length) > 0)
@@ -913,6 +926,10 @@ namespace MivaFen.Mono
 				int num10 = 0;
 				switch (_nodeInstance)
 				{
+				case TeltanexContext.syncObjectHandle:
+				case TeltanexContext.firstNode:
+					num10 = 1;
+					break;
 				case TeltanexContext.nodeInstance:
 					num10 = 3;
 					break;
