@@ -84,7 +84,7 @@ namespace MivaFen.Mono
 
 				PdfPathVisualObject pathFrames = null;
 
-				if (parentUserData != null)
+				if (parentUserData != null && parentUserData.LoadCommand.Count > 0)
 				{
 					// The collected path object is taken and the list is emptied at once, so it
 					// cannot be attached again to a later painting or clipping operator.
@@ -99,7 +99,7 @@ namespace MivaFen.Mono
 			{
 				PdfPathVisualObject pathFrames = null;
 
-				if (parentUserData != null)
+				if (parentUserData != null && parentUserData.LoadCommand.Count > 0)
 				{
 					pathFrames = parentUserData.LoadCommand[0] as PdfPathVisualObject;
 					parentUserData.LoadCommand.Clear();
