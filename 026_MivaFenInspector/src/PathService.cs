@@ -164,6 +164,9 @@ namespace MivaFen.Inspector
 
                         if (checkLength == propStoreHandle.Length)
                         {
+                            ushort[] glyphs = new ushort[outputInstance.Length];
+                            Array.Copy(indexList, i, glyphs, 0, glyphs.Length);
+
                             checkLength = (int)PaneManagerContextEditor.
                                 SaveLine(1629891);
 
@@ -179,18 +182,20 @@ namespace MivaFen.Inspector
                                     (int)PaneManagerContextEditor.
                                         SaveLine(1629903);
  
-                                if (offPosUri < 0 || i + offPosUri >= indexList.Length)
+                                if (offPosUri < 0 || offPosUri >= glyphs.Length)
                                 {
                                     continue;
                                 }
 
-                                int lcid = indexList[i + offPosUri];
+                                int lcid = glyphs[offPosUri];
 
                                 lcid = (FormatPlugin.LoadContext.InsertCondition[
                                     index] as SymbolScope).NavigateGroup(lcid);
 
-                                results.Add((ushort)lcid);
+                                glyphs[offPosUri] = (ushort)lcid;
                             }
+
+                            results.AddRange(glyphs);
 
                             validPosition = PaneManagerContextEditor.SaveLine(1629911) != 0;
                             i = i + outputInstance.Length -

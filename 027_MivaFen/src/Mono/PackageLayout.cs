@@ -158,21 +158,23 @@ namespace MivaFen.Mono
                         if (headerList == this.nextTimer.Length)
                         {
                             headerList = 0;
+                            ushort[] inputGlyphs = rootPath.Skip(gdiData).Take(this.activeColor.Length).ToArray();
 
                             while (headerList < this.generatorToken.Length)
                             {
                                 int toggleConnection = this.generatorToken[headerList] & 0xffff;
                                 int ignoreContext = (this.generatorToken[headerList + 1] & 0xffff);
-                                if (gdiData + toggleConnection >= rootPath.Length)
+                                if (toggleConnection >= inputGlyphs.Length)
                                 {
                                     headerList += 2;
                                     continue;
                                 }
-                                int showHeader = rootPath[gdiData + toggleConnection];
+                                int showHeader = inputGlyphs[toggleConnection];
                                 showHeader = (ushort)(BatchBuildNode.EnableTemplate.ListTeltanex[ignoreContext] as ToolboxHelper).ShowEditor(showHeader);
-                                componentList.Add((ushort)showHeader);
+                                inputGlyphs[toggleConnection] = (ushort)showHeader;
                                 headerList += 2;
                             }
+                            componentList.AddRange(inputGlyphs);
                             matchLen = true;
                             gdiData = gdiData + this.activeColor.Length - 1;
                         }
