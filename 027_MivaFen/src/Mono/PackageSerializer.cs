@@ -49,8 +49,8 @@ namespace MivaFen.Mono
             {
                 if (firstNode.Count > 0)
                 {
-                    // Items are inserted at the front, so index 0 holds the item added last.
-                    return this.firstNode[0].ResolveActivity == DatabaseLayout.firstNode;
+                    // Left-to-right items may be inserted after index 0, so the item added last is checked.
+                    return this.nodeInstance != null && this.nodeInstance.ResolveActivity == DatabaseLayout.firstNode;
                 }
 
                 return false;
