@@ -226,8 +226,7 @@ namespace MivaFen.Mono
 						}
 					}
 
-					SetBaseEncoding(pdfCosName, false);
-					if (encoding == null && customEncodings != null)
+					if (customEncodings != null)
 					{
 						for (var i = 0; i < customEncodings.Count; i++)
 						{
@@ -237,6 +236,11 @@ namespace MivaFen.Mono
 								break;
 							}
 						}
+					}
+
+					if (encoding == null)
+					{
+						SetBaseEncoding(pdfCosName, false);
 					}
 				}
 			}
