@@ -95,10 +95,10 @@ namespace MivaFen.Mono
 			// from the start of the next range in the same call.
 			int chunk = (int)Math.Min(byteRange[2 * rangeIndex] + byteRange[2 * rangeIndex + 1] - source.Position, count);
 			int read = source.Read(buffer, offset, chunk);
-			offset += chunk;
-			int total = chunk;
+			offset += read;
+			int total = read;
 
-			if (chunk < count)
+			if (read == chunk && chunk < count)
 			{
 				rangeIndex++;
 				if (rangeIndex < byteRange.Length / 2)
@@ -106,7 +106,7 @@ namespace MivaFen.Mono
 					source.Position = byteRange[2 * rangeIndex];
 					chunk = (int)Math.Min(byteRange[2 * rangeIndex] + byteRange[2 * rangeIndex + 1] - source.Position, count - chunk);
 					read = source.Read(buffer, offset, chunk);
-					total += chunk;
+					total += read;
 				}
 			}
 
@@ -122,11 +122,26 @@ namespace MivaFen.Mono
 			byte[] signedBytes = new byte[byteRange[1] + byteRange[3]];
 
 			long firstPosition = source.Seek(0, SeekOrigin.Begin);
-			int firstRead = source.Read(signedBytes, 0, (int)byteRange[1]);
+			int firstRead = ReadFully(signedBytes, 0, (int)byteRange[1]);
 			long secondPosition = source.Seek(byteRange[2], SeekOrigin.Begin);
-			int secondRead = source.Read(signedBytes, (int)byteRange[1], (int)byteRange[3]);
+			int secondRead = ReadFully(signedBytes, (int)byteRange[1], (int)byteRange[3]);
 
 			return signedBytes;
+		}
+
+		private int ReadFully(byte[] buffer, int offset, int count)
+		{
+			int total = 0;
+			while (total < count)
+			{
+				int n = source.Read(buffer, offset + total, count - total);
+				if (n <= 0)
+				{
+					break;
+				}
+				total += n;
+			}
+			return total;
 		}
 
 		public override void Flush()
