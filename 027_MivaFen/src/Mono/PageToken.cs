@@ -865,7 +865,7 @@ namespace MivaFen.Mono
 
             // The text line matrix advance must happen before filtering, because filtering
             // rewrites the positions array.
-            state.Tlm.Translate(totalWidth * scale * state.HorizontalScaling, 0);
+            state.Tlm.Translate(vertical ? 0 : totalWidth * scale * state.HorizontalScaling, vertical ? y * scale : 0);
 
             // Filter glyphs that are outside of selected area.
             if (extractionContext != null)
