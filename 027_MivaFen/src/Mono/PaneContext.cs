@@ -175,6 +175,7 @@ namespace MivaFen.Mono
                 if (this._pdfWords[0].DisposeMethod[0] == 0)
                     break;
                 this._pdfWords.RemoveAt(0);
+                this._pdfChunks.RemoveAt(0);
             }
         }
 
@@ -191,6 +192,7 @@ namespace MivaFen.Mono
                 if (this._pdfWords[this._pdfWords.Count - 1].DisposeMethod[0] == 0)
                     break;
                 this._pdfWords.RemoveAt(this._pdfWords.Count - 1);
+                this._pdfChunks.RemoveAt(this._pdfChunks.Count - 1);
             }
         }
 
