@@ -57,7 +57,7 @@ namespace MivaFen.Mono
             get
             {
                 var displayMode = PdfPortfolioDisplayMode.Details;
-                string m_viewMode = m_paneInstance.ViewCommand(PdfNames.V.Value, PdfNames.D.Value);
+                string m_viewMode = m_paneInstance.ViewCommand(PdfNames.View.Value, PdfNames.D.Value);
                 if (m_viewMode == PdfNames.D.Value)
                 {
                     displayMode = PdfPortfolioDisplayMode.Details;
