@@ -156,6 +156,8 @@ namespace MivaFen.Mono
                         if (coverage == lookaheadCoverages.Length)//match
                         {
                             coverage = 0;
+                            UInt16[] sequence = new UInt16[inputCoverages.Length];
+                            Array.Copy(glyphs, position, sequence, 0, inputCoverages.Length);
                             for (; coverage < lookupRecords.Length; coverage += 2)
                             {
                                 int sequenceIndex = lookupRecords[coverage] & 0xFFFF;
@@ -166,14 +168,15 @@ namespace MivaFen.Mono
                                     continue;
                                 }
 
-                                int glyph = glyphs[position + sequenceIndex];
+                                int glyph = sequence[sequenceIndex];
                                 CommandInfo lookup = CheckNode.DeployDialog.ResolveDatabase.ElementAtOrDefault(lookupIndex) as CommandInfo;
                                 if (lookup != null)
                                 {
                                     glyph = (ushort)(lookup.FormatFile(glyph));
                                 }
-                                result.Add((ushort)glyph);
+                                sequence[sequenceIndex] = (ushort)glyph;
                             }
+                            result.AddRange(sequence);
                             matched = true;
                             position = position + inputCoverages.Length - 1;
                         }
