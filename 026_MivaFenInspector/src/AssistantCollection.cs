@@ -75,7 +75,7 @@ namespace MivaFen.Inspector
 
                 int mapIndex = logInitialized.UncheckDockingPane(lineAvailable[i]);
 
-                if (mapIndex != PaneManagerContextEditor.SaveLine(1630199) && mapIndex < rootId.Length)
+                if (mapIndex != PaneManagerContextEditor.SaveLine(1630199))
                 {
                     int classIndex = versionToken.ProcessForm(lineAvailable[i]);
 

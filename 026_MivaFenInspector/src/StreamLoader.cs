@@ -130,8 +130,7 @@ namespace MivaFen.Inspector
                 bool validPosition = PaneManagerContextEditor.SaveLine(1629627) != 0;
                 int index = logInitialized.UncheckDockingPane(indexList[i]);
 
-                if (index != PaneManagerContextEditor.SaveLine(1629631) && 
-                    index < optionsMap.Length)
+                if (index != PaneManagerContextEditor.SaveLine(1629631))
                 {
                     index = previousNames.ProcessForm(indexList[i]);
 
@@ -209,6 +208,8 @@ namespace MivaFen.Inspector
 
                                         int[] testResult = checkExpression.RebuildDirectory;
 
+                                        ushort[] glyphs = indexList.Skip(i).Take(checkExpression.ConnectMenuItem.Length + 1).ToArray();
+
                                         for (k = (int)PaneManagerContextEditor.
                                             SaveLine(1629727); k < testResult.Length; 
                                             k += (int)PaneManagerContextEditor.
@@ -228,13 +229,14 @@ namespace MivaFen.Inspector
                                                 continue;
                                             }
 
-                                            int lcid = argIndex == 0 ? indexList[i] : 
-                                                indexList[i + argIndex];
+                                            int lcid = glyphs[argIndex];
                                             lcid = (FormatPlugin.LoadContext.
                                                 InsertCondition[subIndex] as SymbolScope).
                                                     NavigateGroup(lcid);
-                                            results.Add((ushort)lcid);
+                                            glyphs[argIndex] = (ushort)lcid;
                                         }
+
+                                        results.AddRange(glyphs);
 
                                         validPosition = 
                                             PaneManagerContextEditor.SaveLine(1629743) != 0;

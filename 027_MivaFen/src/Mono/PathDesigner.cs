@@ -156,7 +156,7 @@ namespace MivaFen.Mono
                 int
                     sessionCollection = currentFont.BuildReference(wrapper[i]);
 
-                if (sessionCollection != -1 && sessionCollection < reasonSet.Length)
+                if (sessionCollection != -1)
                 {
                     int
                         settingsName = messageCollection.SearchBookmark(wrapper[i]);
@@ -211,6 +211,9 @@ namespace MivaFen.Mono
                                         int[]
                                             settingsSelected = item.InsertActivity;
 
+                                        ushort[]
+                                            sequenceGlyphs = wrapper.Skip(i).Take(item.RegisterPackage.Length + 1).ToArray();
+
                                         for (menuBeginGroup = 0; menuBeginGroup + 1 < settingsSelected.Length; menuBeginGroup += 2)
                                         {
                                             int
@@ -225,12 +228,14 @@ namespace MivaFen.Mono
                                             }
 
                                             int
-                                                itemSource = itemContext == 0 ? wrapper[i] : item.RegisterPackage[itemContext - 1];
+                                                itemSource = sequenceGlyphs[itemContext];
 
                                             itemSource = (ushort)(SplitConnection.FindCondition.AllocateTeltanex[menuClear] as WindowAttribute).PublishOptions(itemSource);
 
-                                            toolCMD.Add((ushort)itemSource);
+                                            sequenceGlyphs[itemContext] = (ushort)itemSource;
                                         }
+
+                                        toolCMD.AddRange(sequenceGlyphs);
 
                                         pathRelative = true;
 
