@@ -65,8 +65,8 @@ namespace MivaFen.Mono
 
 		internal override bool EditImage (int categoryList)
 		{
-			// Holds when optionsPosition maps the value to an index; it must not be null here.
-			return !(optionsPosition.RegisterVector (categoryList) == -1);
+			// Holds when optionsPosition maps the value to an index; false when it is null.
+			return optionsPosition != null && !(optionsPosition.RegisterVector (categoryList) == -1);
 		}
 
 		internal static PathHelper UncheckGroup (System.IO.Stream categoryList)
