@@ -107,15 +107,16 @@ namespace MivaFen.NetCore
 
         internal byte[] GetSignedBytes()
         {
-            // The buffer holds both ranges back to back. The first range is assumed to start at 0,
-            // because reading always begins at the start of the stream.
+            // The buffer holds both ranges back to back. Read fills it from the start of the first
+            // range until it returns 0, so a short read of the underlying stream leaves no gap.
             byte[] buffer = new byte[ranges[1] + ranges[3]];
 
-            long seekPosition = stream.Seek(0, SeekOrigin.Begin);
-            int bytesRead = stream.Read(buffer, 0, (int)ranges[1]);
-
-            seekPosition = stream.Seek(ranges[2], SeekOrigin.Begin);
-            bytesRead = stream.Read(buffer, (int)ranges[1], (int)ranges[3]);
+            Reset();
+            int bytesRead = 0, read;
+            while ((read = Read(buffer, bytesRead, buffer.Length - bytesRead)) > 0)
+            {
+                bytesRead += read;
+            }
 
             return buffer;
         }

@@ -110,15 +110,15 @@ namespace MivaFen.Mono
             // position.
             int readCount = (int)Math.Min(this.ranges[2 * this.rangeIndex] + this.ranges[2 * this.rangeIndex + 1] - this.baseStream.Position, count);
 
-            this.baseStream.Read(buffer, offset, readCount);
+            int got = this.baseStream.Read(buffer, offset, readCount);
 
-            offset += readCount;
+            offset += got;
 
-            int readResult = readCount;
+            int readResult = got;
 
             // A short read means the current range is used up, so the rest is taken from the start
             // of the next range.
-            if (readCount < count)
+            if (got == readCount && readCount < count)
             {
                 this.rangeIndex++;
 
@@ -130,7 +130,7 @@ namespace MivaFen.Mono
 
                     int r = this.baseStream.Read(buffer, offset, readCount);
 
-                    readResult += readCount;
+                    readResult += r;
                 }
             }
 
@@ -148,14 +148,29 @@ namespace MivaFen.Mono
         {
             byte[] bytes = new byte[this.ranges[1] + this.ranges[3]];
 
-            long pos = this.baseStream.Seek(0, SeekOrigin.Begin);
+            long pos = this.baseStream.Seek(this.ranges[0], SeekOrigin.Begin);
 
-            this.baseStream.Read(bytes, 0, (int)this.ranges[1]);
+            this.ReadFully(bytes, 0, (int)this.ranges[1]);
             this.baseStream.Seek(this.ranges[2], SeekOrigin.Begin);
 
-            int c = this.baseStream.Read(bytes, (int)this.ranges[1], (int)this.ranges[3]);
+            this.ReadFully(bytes, (int)this.ranges[1], (int)this.ranges[3]);
 
             return bytes;
+        }
+
+        private void ReadFully(byte[] buffer, int offset, int count)
+        {
+            while (count > 0)
+            {
+                int n = this.baseStream.Read(buffer, offset, count);
+                if (n <= 0)
+                {
+                    throw new EndOfStreamException();
+                }
+
+                offset += n;
+                count -= n;
+            }
         }
 
         /// <summary>
