@@ -98,7 +98,7 @@ namespace MivaFen.Mono
 
                 int coverageIndex = this.coverage.SortPage(glyphs[i]);
 
-                if (coverageIndex != -1 && coverageIndex < this.chainSubRuleSets.Length)
+                if (coverageIndex != -1 && coverageIndex < this.chainSubRuleSets.Length && this.chainSubRuleSets[coverageIndex] != null)
                 {
                     foreach (OutlineList chainInClassSubRule in this.chainSubRuleSets[coverageIndex])
                     {
