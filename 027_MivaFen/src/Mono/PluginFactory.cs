@@ -886,7 +886,7 @@ namespace MivaFen.Mono
             List<PdfPathItem> path = this.TransformPath(state);
             PdfPathVisualObject pathObject = new PdfPathVisualObject(contentStreamContainer);
             pathObject.PathItems = new PdfPathItemCollection(path);
-            pathObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
+            pathObject.FillMode = (op == PdfContentStreamOperatorType.FillEvenOddStroke || op == PdfContentStreamOperatorType.CloseFillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.NonZero;
             this.ApplyPen(state, pathObject);
             if (state.FillColorSpace.Type == PdfColorSpaceType.Pattern)
             {
