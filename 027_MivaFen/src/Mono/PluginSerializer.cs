@@ -65,11 +65,18 @@ namespace MivaFen.Mono {
 
 			while (current != null)
 		    {
-				// Stops after 64 nodes and leaves the head unchanged, so a longer list stays
-				// unsorted.
+				// Stops after 64 nodes and appends the remaining ranges unsorted after the sorted
+				// ones, so a longer list is only partly sorted.
 				if (count > 25 + 38)
 				{
 					// infinite loop
+					VectorTree tail = head;
+					while (tail.DeployDatabase != null)
+					{
+						tail = tail.DeployDatabase;
+					}
+					tail.DeployDatabase = current;
+					syncObjectHandle = head;
 					return;
 				}
 
