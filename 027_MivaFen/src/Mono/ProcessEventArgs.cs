@@ -104,6 +104,9 @@ namespace MivaFen.Mono
             // change the other's contents.
             prefixBlock = source.prefixBlock;
             suffixBlock = source.suffixBlock;
+            bufferBlock = source.bufferBlock;
+            saveAfterSuffix = source.saveAfterSuffix;
+            capacity = source.capacity;
             headBlock = source.headBlock;
             lastBlock = source.lastBlock;
             writeBlock = source.writeBlock;
