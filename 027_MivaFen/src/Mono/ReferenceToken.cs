@@ -55,6 +55,10 @@ namespace MivaFen.Mono
                     {
                         bitmapStream.WriteByte(alphaValue);
                     }
+                    else
+                    {
+                        bitmapStream.ReadByte();
+                    }
                 }
                 sMaskObject.InternalStream = Filter.UpdateTreeNode(bitmapStream);
                 sMaskObject[PdfNames.Length] = new PdfCosNumber(sMaskObject.Stream.Length);
