@@ -210,10 +210,9 @@ namespace MivaFen.Mono
                                     start -= delta;
                                 }
 
-                                // Copies from the end backwards so shifted positions do not
-                                // overwrite values still to be read.
-                                for (int j = firstNode - start - 1; j >= 0; j--)
-                                    nodeInstance[start + delta + j] = nodeInstance[start + j];
+                                // Copies with overlap handled in either direction so shifted
+                                // positions do not overwrite values still to be read.
+                                Array.Copy(nodeInstance, start, nodeInstance, start + delta, firstNode - start);
 
 
                                 start += delta;
