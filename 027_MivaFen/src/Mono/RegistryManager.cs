@@ -367,6 +367,14 @@ namespace MivaFen.Mono
 
             int ligatureId = isLigature ? buffer.IncreaseActivity() & 7 : 0;
 
+            while (isLigature && ligatureId == 0)
+
+            {
+
+                ligatureId = buffer.IncreaseActivity() & 7;
+
+            }
+
             int lastLigatureId = current.DeletePane();
 
             int lastComponentCount = current.ProcessCommand();
