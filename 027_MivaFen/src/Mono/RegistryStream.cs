@@ -45,9 +45,9 @@ namespace MivaFen.Mono
             // The counter is advanced once per entry, whether or not that entry matched, so after
             // the loop it equals the entry count.
             lockHandle = 0;
-            NetworkResolver firstCaption = rootPath.ReplaceControl[0];
             for (int count = rootPath.ReplaceControl.Length, i = 0; i < count; i++)
             {
+                NetworkResolver firstCaption = rootPath.ReplaceControl[i];
                 if (ClientStack.ReplacePane(addressHeader.PrintWindow.captionCollection) == firstCaption.DeployFile)
                 {
                     // A bool compared with != acts as exclusive or. indentOnce is true when
