@@ -320,7 +320,7 @@ namespace MivaFen.Mono
 
                     if (codePoint == 0x200C)
                     {
-                        props |= 32;
+                        props |= 0x200;
                     }
 
                     else if (codePoint == 0x200D)
@@ -446,12 +446,12 @@ namespace MivaFen.Mono
 
         internal bool ProcessDomain()
         {
-            return ShowStub() && (unicodeProps & 0x20) != 0;
+            return ShowStub() && (unicodeProps & 0x200) != 0;
         }
 
         internal bool RemoveView()
         {
-            return ShowStub() && (unicodeProps & 0x120) != 0;
+            return ShowStub() && (unicodeProps & 0x300) != 0;
         }
 
         internal bool LoadReference()
