@@ -216,7 +216,10 @@ namespace MivaFen.Mono
         /// <returns></returns>
         internal PdfCosDictionary DisposeMethod(byte[] token, long objectNumber, int generation)
         {
-            return new PdfCosDictionary(SelectTreeNode(token, objectNumber, generation));
+            Dictionary<PdfCosName, PdfCosObject> dictionary = SelectTreeNode(token, objectNumber, generation);
+            if (dictionary == null)
+                return null;
+            return new PdfCosDictionary(dictionary);
         }
 
         /// <summary>
