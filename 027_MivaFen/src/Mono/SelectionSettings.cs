@@ -59,7 +59,7 @@ namespace MivaFen.Mono {
         }
 
         /// <summary>
-        /// The state grid and the row array are copied element by element, so changing the clone's
+        /// The state grid and the row and column arrays are copied element by element, so changing the clone's
         /// states does not touch this instance. The stored values themselves are not copied.
         /// </summary>
         internal virtual object ClearAssistant( ) {
@@ -84,6 +84,12 @@ namespace MivaFen.Mono {
                     selectionSettings.versionInstance[i] = versionInstance[i];
                 }
             }
+            if(nextQuery != null) {
+                selectionSettings.nextQuery = new object[pathID];
+                for(int i = 0;i < pathID;i++) {
+                    selectionSettings.nextQuery[i] = nextQuery[i];
+                }
+            }
             if(lastFont != null) {
                 selectionSettings.lastFont = new System.Collections.Generic.Dictionary<object,object>
                 (  );
@@ -106,7 +112,10 @@ namespace MivaFen.Mono {
         /// cell (0, 2) becomes (2, 2).
         /// </summary>
         internal virtual void ReplaceTextFile(ActivatorCollection activeUserData) {
-            byte[ ][ ] tempDataFile = new byte[nextFont][ ];
+            byte[ ][ ] tempDataFile = new byte[pathID][ ];
+            for(int i = 0;i < pathID;i++) {
+                tempDataFile[i] = new byte[nextFont];
+            }
             int nextOffset;
             int nextRow;
             ActivatorCollection alpha = new ActivatorCollection(activeUserData.generatorHandle, 
@@ -117,8 +126,7 @@ namespace MivaFen.Mono {
                     // Counting from the end leaves the old row 0 in the last position after the
                     // turn.
                     nextOffset = alpha.generatorHandle - i - 1;
-                    tempDataFile[(nextRow * activeUserData.activeUserData) + (nextOffset)] = dataInitialized[(i * alpha.
-                    activeUserData) + j];
+                    tempDataFile[nextRow][nextOffset] = dataInitialized[i][j];
                 }
             }
             dataInitialized = tempDataFile;
@@ -151,21 +159,19 @@ namespace MivaFen.Mono {
                     value = lastFont[inputLine];
                     nextBuild = inputLine.IndexOf('t');
                     nextUser = inputLine.IndexOf('c');
-                    // Reads the number between the first 't' and the first 'c' of the key as a
-                    // flattened index. A key lacking either letter makes Substring or int.Parse
+                    // Reads the number between the first 't' and the first 'c' of the key as the
+                    // row. A key lacking either letter makes Substring or int.Parse
                     // throw.
                     int nextJoint = int.Parse(inputLine.Substring(nextBuild + 1,nextUser - (nextBuild + 1)));
-                    // Splits the flattened index by the column count, so index 6 with 4 columns
-                    // gives remainder 2 and quotient 1.
-                    nextAddin = nextJoint % alpha.activeUserData;
-                    nextIndex = nextJoint / alpha.activeUserData;
+                    // The column is the number after the 'c'.
+                    nextAddin = int.Parse(inputLine.Substring(nextUser + 1));
+                    nextIndex = nextJoint;
                     nextRow = nextAddin;
                     nextOffset = alpha.generatorHandle - nextIndex - 1;
                     offset = nextOffset + nextRow * activeUserData.activeUserData;
-                    // Only the part of the key from its 'c' onward is carried over unchanged.
-                    newLastPart[(EmulatorEventArgs.EditComponent(127667) + offset.ToString(
-
-                    ) + inputLine.Substring(nextUser))] = value;
+                    // The key is rebuilt from the turned row and column.
+                    newLastPart[(EmulatorEventArgs.EditComponent(127667) + nextRow.ToString( ) + 
+                    EmulatorEventArgs.EditComponent(511599) + nextOffset.ToString( ))] = value;
                 }
                 lastFont = newLastPart;
             }
@@ -262,6 +268,7 @@ namespace MivaFen.Mono {
                         break;
                     }
                 }
+                throw new Exception(message);
             }
             if(lastFont == null) {
                 lastFont = new Dictionary<object,object>( );
@@ -508,7 +515,7 @@ namespace MivaFen.Mono {
                     EditComponent(512024))));
                     return;
                 }
-                ExitEditor(BatchBuildStub(0,0));
+                ExitEditor(PublishAssistant(0,0));
                 switch(dataInitialized[0][0]) {
                     default: {
                         return;
