@@ -12,19 +12,33 @@ internal class SolutionLoader : SelectionList
         _buffer = new byte[8];
     }
 
+    private void ReadFully(int count)
+    {
+        int offset = 0;
+        while (offset < count)
+        {
+            int read = pathEnabled.Read(_buffer, offset, count - offset);
+            if (read <= 0)
+            {
+                throw new EndOfStreamException();
+            }
+            offset += read;
+        }
+    }
+
     /// <summary>
     /// Big-endian, first byte high. Bytes 0x12 0x34 give 0x1234, and the short cast turns 0xFF 0xFE
     /// into -2.
     /// </summary>
     internal override short SplitImage()
     {
-        pathEnabled.Read(_buffer, 0, 2);
+        ReadFully(2);
         return (short)(_buffer[1] + (_buffer[0] * 256));
     }
 
     internal override ushort PublishTeltanex()
     {
-        pathEnabled.Read(_buffer, 0, 2);
+        ReadFully(2);
         return (ushort)(_buffer[1] + (_buffer[0] * 256));
     }
 
@@ -33,13 +47,13 @@ internal class SolutionLoader : SelectionList
     /// </summary>
     internal override int DisposeSelection()
     {
-        pathEnabled.Read(_buffer, 0, 4);
+        ReadFully(4);
         return _buffer[3] + (_buffer[2] * 256) + (_buffer[1] * 256 * 256) + (_buffer[0] * 256 * 256 * 256);
     }
 
     internal override uint PublishBitmap()
     {
-        int icount = pathEnabled.Read(_buffer, 0, 4);
+        ReadFully(4);
         return _buffer[3] + ((uint)_buffer[2] * 256) + ((uint)_buffer[1] * 256 * 256) + ((uint)_buffer[0] * 256 * 256 * 256);
     }
 }
