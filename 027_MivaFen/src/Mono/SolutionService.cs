@@ -34,7 +34,7 @@ namespace MivaFen.Mono {
 					if (navLen > 0) {
 						int visibility = wrapper.BatchBuildTemplate.TestMenuItem ().RemoveDatabase;
 						int selectTime = wrapper.SelectReference;
-						int offset = CheckSelection (selectTime);
+						int offset = CheckSelection (visibility);
 						// The mask isolates a field and the shift moves it down to bit 0. For
 						// example, mask 0xFF00 with value 0x0300 gives shift 8 and index 3.
 						int index1 = (selectTime & visibility) >> offset;
