@@ -29,11 +29,12 @@ namespace MivaFen.Mono {
             string value = activeUserData.ReplaceSolution(EmulatorEventArgs.EditComponent(23751), "");
             PdfCosDictionaryContainer fieldDict = null;
             PdfCosArray kidsArray = activeUserData[PdfNames.Kids] as PdfCosArray;
-            // Any existing Kids array is replaced by a single-entry array holding only the new
-            // widget, so earlier kids are dropped from this field.
+            // A Kids array is created only when the field has none, so earlier kids stay in it.
             if (kidsArray != null || name != EmulatorEventArgs.EditComponent(12772) || value != "") {
-                kidsArray = new PdfCosArray();
-                activeUserData[PdfNames.Kids] = kidsArray;
+                if (kidsArray == null) {
+                    kidsArray = new PdfCosArray();
+                    activeUserData[PdfNames.Kids] = kidsArray;
+                }
                 fieldDict = new PdfCosDictionaryContainer();
                 fieldDict[PdfNames.Type] = PdfNames.Annot;
                 fieldDict[PdfNames.Subtype] = PdfNames.Widget;
@@ -838,10 +839,13 @@ namespace MivaFen.Mono {
                 // Template fonts are copied into the page font resources under the same keys, so
                 // names in the inlined content still resolve. A key already on the page is
                 // replaced.
+                PdfCosDictionary templateResources = templateStream[PdfNames.Resources] as PdfCosDictionary;
                 PdfCosDictionary templateFonts =
-                    (templateStream[PdfNames.Resources] as PdfCosDictionary)[PdfNames.Font] as PdfCosDictionary;
-                foreach (string key in templateFonts.Keys) {
-                    fonts[key] = templateFonts[key];
+                    templateResources != null ? templateResources[PdfNames.Font] as PdfCosDictionary : null;
+                if (templateFonts != null) {
+                    foreach (string key in templateFonts.Keys) {
+                        fonts[key] = templateFonts[key];
+                    }
                 }
             } else {
                 int i = 1;
