@@ -144,9 +144,9 @@ namespace MivaFen.Mono {
 			}
 			else if (op == PdfContentStreamOperatorType.BeginText) {
 				sessionMap = true;
-				// The text matrix starts from the current CTM rather than identity, which keeps Tm
-				// in the same space that SaveAssembly writes back out.
-				navigateDocument.Tm = new PdfMatrix(navigateDocument.CTM);
+				// The text matrix starts as identity, which keeps Tm in the same space that
+				// SaveAssembly writes back out after the CTM.
+				navigateDocument.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText) {
 				sessionMap = false;
