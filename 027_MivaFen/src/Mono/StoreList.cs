@@ -383,7 +383,7 @@ internal class BitmapHelper : StoreList
         for (int i = _blocks.Count - 1; i >= 0; i--)
         {
             PdfFormattedTextBlock? textBlock = _blocks[i] as PdfFormattedTextBlock;
-            if (textBlock != null)
+            if (textBlock != null && textBlock.AttachConfig.Count > 0)
             {
                 if (textBlock.AttachConfig[0].FindPlugin == PdfTextDirection.RightToLeft)
                 {
