@@ -46,6 +46,7 @@ sealed partial class StoreManager
 		int count = activeUserData.CleanReference.Length;
 		for (int index = 0; index < count; index++)
 		{
+			first = activeUserData.CleanReference[index];
 			if (OptionsTree.LoadPath(filterList.InsertDrive.generatorHandle) == first.AttachComponent)
 			{
 				bool listed = first.ListMenuItem;
