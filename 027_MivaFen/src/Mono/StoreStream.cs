@@ -162,8 +162,8 @@ namespace MivaFen.Mono
 			}
 			AssistantSite assistantSite = new AssistantSite();
 			assistantSite.GenerateIcon = 2;
-			// The coverage takes the full array length, so unused tail slots stay zero.
-			assistantSite.ReduceDomain = new MemorySerializer(array, array.Length);
+			// The coverage takes only the filled slots, so unused tail slots are left out.
+			assistantSite.ReduceDomain = new MemorySerializer(array, num);
 			assistantSite.ShowView = array2;
 			CommandTree obj = new CommandTree
 			{
@@ -237,8 +237,12 @@ namespace MivaFen.Mono
 				{
 					viewOptions.ReduceDomain.BatchBuildTeltanex(array[j]);
 				}
+				else
+				{
+					list.Add(list2.ToArray());
+				}
 			}
-			// The list is never filled, so this path always returns null.
+			// When no first glyph kept a ligature, there is no lookup to build.
 			if (list.Count == 0)
 			{
 				return null;
