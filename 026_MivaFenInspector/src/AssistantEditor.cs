@@ -87,10 +87,10 @@ namespace MivaFen.Inspector
 
             if (offset + count <= data.Length)
             {
-                // A three-byte prefix selects UTF-8. The whole range is decoded, prefix included.
+                // A three-byte prefix selects UTF-8. The prefix is skipped and the count reduced by 3.
                 if (offset + PaneManagerContextEditor.SaveLine(1669509) < data.Length && data[offset] == PaneManagerContextEditor.SaveLine(1669513) && data[offset + PaneManagerContextEditor.SaveLine(1669517)] == PaneManagerContextEditor.SaveLine(1669521) && data[offset + PaneManagerContextEditor.SaveLine(1669525)] == PaneManagerContextEditor.SaveLine(1669529))
                 {
-                    return System.Text.Encoding.UTF8.GetString(data, offset, count);
+                    return System.Text.Encoding.UTF8.GetString(data, offset + 3, System.Math.Max(0, count - 3));
                 }
 
                 if (offset + PaneManagerContextEditor.SaveLine(1669537) < data.Length)

@@ -83,9 +83,8 @@ namespace MivaFen.Mono
                     {
                         if (((valuesPosition + 2) < parentOptions.Length) && (parentOptions[valuesPosition] == 0xEF) && (parentOptions[valuesPosition + 1] == 0xBB) && (parentOptions[valuesPosition + 2] == 0xBF))
                         {
-                            // The UTF-8 mark is passed to the decoder along with the text and is
-                            // not skipped here.
-                            result = Encoding.UTF8.GetString(parentOptions, valuesPosition, addressCollection);
+                            // Skips the three mark bytes, so the length is reduced by 3.
+                            result = Encoding.UTF8.GetString(parentOptions, valuesPosition + 3, System.Math.Max(0, addressCollection - 3));
                         }
                         else if ((valuesPosition + 1) < parentOptions.Length)
                         {
