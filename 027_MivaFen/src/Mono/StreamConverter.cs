@@ -627,7 +627,17 @@ namespace MivaFen.Mono
                         // DecodeParms may be a dictionary or an array. An array is replaced by a
                         // single dictionary that keeps the first Columns and the first Height
                         // found in it.
+                        // With PublishAction the dictionary is still shared with the original
+                        // stream, so a new one keeping its Columns and Height is used instead.
                         PdfCosDictionary decodeParms = (imageStream[PdfNames.DecodeParms] as PdfCosDictionary);
+                        if (decodeParms != null && redactContext.PublishAction)
+                        {
+                            PdfCosDictionary sharedParms = decodeParms;
+                            decodeParms = new PdfCosDictionary();
+                            decodeParms[PdfNames.Columns] = (sharedParms[PdfNames.Columns]);
+                            decodeParms[PdfNames.Height] = (sharedParms[PdfNames.Height]);
+                            imageStream[PdfNames.DecodeParms] = (decodeParms);
+                        }
                         if (decodeParms == null)
                         {
                             decodeParms = new PdfCosDictionary();
