@@ -84,7 +84,7 @@ namespace MivaFen.Mono
 				return 0;
 			
 			// validate input
-			if ( mFinished && mDecoding )
+			if ( mFinished && mDecoding && mStreamEnded )
 				return 0;
 			
 			// The argument checks run after the early returns, so a zero length or a finished
@@ -140,6 +140,8 @@ namespace MivaFen.Mono
                     return 0;
                 if (retval != ResultSuccess && retval != ResultStreamEnd)
                     return 0;
+                if (retval == ResultStreamEnd)
+                    mStreamEnded = true;
 
 				// get out of the loop
 				if ( (mFinished || retval == ResultStreamEnd) && mCodec.optionsLength == len)
@@ -157,6 +159,8 @@ namespace MivaFen.Mono
                     retval = mCodec.ListBuilder(TemplateStream.nodeID);
                     if (retval != ResultSuccess && retval != ResultStreamEnd)
                         return 0;
+                    if (retval == ResultStreamEnd)
+                        mStreamEnded = true;
                 }
 			}
 			// calculate number of written bytes
@@ -271,6 +275,8 @@ namespace MivaFen.Mono
 		private TemplateStream mFlushMode;
 		// indicate that source is finished
 		bool mFinished = false;
+		// indicate that the decoder reported the end of the stream
+		bool mStreamEnded = false;
 		// child wrapper passed to the encoder
         ImageCollection mChildWrapper;
 		// encoding mode
