@@ -300,17 +300,17 @@ SelectPage(kids, name, result);
                 string min = (limits[0] as PdfCosString).Value;
                 string max = (limits[1] as PdfCosString).Value;
 
-                // Limits are changed in place by setting the string's Value, and ExitRegistry is
-                // set on the array.
+                // Limits are changed by replacing the array entry with a new string, and
+                // ExitRegistry is set on the array.
                 if (String.CompareOrdinal(name, min) < 0)
                 {
-                    (limits[0] as PdfCosString).Value = name;
+                    limits[0] = new PdfCosString(name);
                     limits.ExitRegistry = true;
                 }
 
                 if (String.CompareOrdinal(name, max) > 0)
                 {
-                    (limits[1] as PdfCosString).Value = name;
+                    limits[1] = new PdfCosString(name);
                     limits.ExitRegistry = true;
                 }
             }
@@ -498,7 +498,10 @@ SelectPage(kids, name, result);
                 leafs.Add(names[2 * i + 1]);
             }
 
-            node[PdfNames.Limits] = new PdfCosArray(new PdfCosObject[] { leafs[0], leafs[leafs.Length - 2] });
+            if (leafs.Length > 0)
+            {
+                node[PdfNames.Limits] = new PdfCosArray(new PdfCosObject[] { leafs[0], leafs[leafs.Length - 2] });
+            }
 
             nodes.Add(node);
 
