@@ -102,6 +102,11 @@ namespace MivaFen.Mono
 			// a 40-byte header.
 			byte[] gap0 = reader.ReadBytes(24); // skip rest of header
 
+			if (bitmapHeaderSize > 40)
+			{
+				stream.Seek(14 + (long)bitmapHeaderSize, SeekOrigin.Begin);
+			}
+
 			// 1,4,8 bpp
 			if (bitsPerPixel == 1 || bitsPerPixel == 4 || bitsPerPixel == 8)
 			{
