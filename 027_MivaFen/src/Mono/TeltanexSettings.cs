@@ -90,7 +90,7 @@ namespace MivaFen.Mono
             {
                 string name = ComponentTable.ListPage(value);
 
-                cosStream[PdfNames.Subtype] = new PdfCosName("/" + value);
+                cosStream[PdfNames.Subtype] = new PdfCosName("/" + name);
             }
         }
         internal DateTime AddOutline
