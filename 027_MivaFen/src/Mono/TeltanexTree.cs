@@ -63,7 +63,7 @@ namespace MivaFen.Mono
 
             for (int i = 0; i < codepoints.Length; i++)
             {
-                this.info[i] = new QueueProvider();
+                this.info[this.length] = new QueueProvider();
 
                 int c = codepoints[i];
 
@@ -85,8 +85,8 @@ namespace MivaFen.Mono
                     else c = syncObjectHandle;
                 }
 
-                this.info[i].ResolveActivity = c;
-                this.info[i].UncheckGroup = c;
+                this.info[this.length].ResolveActivity = c;
+                this.info[this.length].UncheckGroup = c;
 
                 // NUL, tab, form feed and space share the value 0x20; CR and LF keep their own
                 // code.
@@ -96,20 +96,20 @@ namespace MivaFen.Mono
                     case '\t':
                     case '\f':
                     case ' ':
-                        this.info[i].ReplaceGroup = 0x20;
+                        this.info[this.length].ReplaceGroup = 0x20;
                         break;
                     case '\n':
                     case '\r':
-                        this.info[i].ReplaceGroup = (byte)c;
+                        this.info[this.length].ReplaceGroup = (byte)c;
                         break;
                 }
 
                 // Cluster value is the code-unit index, so a joined pair takes the index of its
                 // low unit since i was already advanced.
-                this.info[i].DisableDevice = i;
+                this.info[this.length].DisableDevice = i;
 
-                // length counts stored entries; after a surrogate pair some info slots stay empty
-                // and the entries are not contiguous.
+                // length counts stored entries; after a surrogate pair the trailing info slots
+                // stay empty while the entries stay contiguous.
                 this.length += 1;
             }
 
