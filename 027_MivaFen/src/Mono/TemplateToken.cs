@@ -173,7 +173,7 @@ namespace MivaFen.Mono
                     int index = buffer.Length;
                     while (value != 0)
                     {
-                        byte digit = (byte)(value % 10);
+                        byte digit = (byte)System.Math.Abs(value % 10);
                         value /= 10;
                         index--;
                         buffer[index] = (byte)(digit + 48);
