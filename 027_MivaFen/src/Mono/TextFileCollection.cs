@@ -114,7 +114,7 @@ namespace MivaFen.Mono
 			set
 			{
 				string name = ImageScope.GenerateRegistry(value);
-				fileStream[PdfNames.Subtype] = new PdfCosName(TeltanexType.OrderToolbar(131) + value);
+				fileStream[PdfNames.Subtype] = new PdfCosName(TeltanexType.OrderToolbar(131) + name);
 			}
 		}
 
