@@ -74,7 +74,10 @@ namespace MivaFen.Mono {
 
 		internal PdfBlockStream CheckPackage {
 			get { return currentContainer; }
-			set { currentContainer = value; }
+			set {
+				currentContainer = value;
+				dataLength = new AssistantEventArgs(0, currentContainer, new BookmarkAttribute(), false);
+			}
 		}
 
 
