@@ -417,22 +417,37 @@ namespace MivaFen.NetCore
 
 			if (result != null)
 			{
-				// A gradient that references another one takes its stops from the referenced
-				// gradient. The referencing node's geometry and units attributes are copied onto
-				// the referenced node, and the referenced node is returned.
+				// A gradient that references another one of its own kind takes its stops from the
+				// referenced gradient. The referencing node's geometry and units attributes are
+				// copied onto the referenced node, and the referenced node is returned. A gradient
+				// that references the other kind stays itself and only borrows the stops.
 				XmlName hrefName = new XmlName("xlink:href");
 				if (result.Attributes.ContainsKey(hrefName) == true)
 				{
 					XmlNode href = AttachToolbar(result, hrefName);
-					if (href != null)
+					if (href != null && href.Name.Value == result.Name.Value)
 					{
 						CloseNode(result, href, new string[] { "gradientUnits", "x1", "y1", "x2", "y2", "cx", "cy", "r", "fx", "fy" });
 					}
-					result = href;
+					if (href == null || href.Name.Value == result.Name.Value)
+					{
+						result = href;
+					}
 				}
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// The node holding the stops: the gradient itself, or, when it has none, the gradient it
+		/// references.
+		/// </summary>
+		private static XmlNode StopsOf(XmlNode gradient)
+		{
+			XmlName hrefName = new XmlName("xlink:href");
+			XmlNode href = (gradient.ChildNodes.Count == 0 && gradient.Attributes.ContainsKey(hrefName) == true) ? AttachToolbar(gradient, hrefName) : null;
+			return href ?? gradient;
 		}
 
 		/// <summary>
@@ -462,7 +477,7 @@ namespace MivaFen.NetCore
 			PdfColor result = defaultValue;
 
 			XmlNode gradient = AttachToolbar(node, attrName);
-			if (gradient != null && gradient.ChildNodes.Count > 0)
+			if (gradient != null && StopsOf(gradient).ChildNodes.Count > 0)
 			{
 				if (gradient.Name.Value == "linearGradient")
 				{
@@ -583,6 +598,7 @@ namespace MivaFen.NetCore
 		private static PdfFunction ViewAddin(XmlNode node)
 		{
 			PdfFunction function = null;
+			node = StopsOf(node);
 
 			List<double> bounds = new List<double>();
 			List<PdfColor> colors = new List<PdfColor>();

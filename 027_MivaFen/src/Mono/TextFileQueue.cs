@@ -317,8 +317,8 @@ namespace MivaFen.Mono
             XmlNode pattern = null;
 
             XmlName idName = new XmlName("id");
-            string targetValue = null;
-            if (node.Attributes.TryGetValue(attributeName, out targetValue))
+            string targetValue = HideResource(node, attributeName);
+            if (!string.IsNullOrEmpty(targetValue))
             {
                 if (targetValue.StartsWith("url("))
                 {
@@ -378,7 +378,7 @@ namespace MivaFen.Mono
                 if (pattern.Attributes.ContainsKey(patternSrc))
                 {
                     XmlNode tmpNode = DisconnectConnection(pattern, patternSrc);
-                    if (tmpNode != null)
+                    if (tmpNode != null && tmpNode.Name.Value == pattern.Name.Value)
                     {
                         EnableXmlFile(pattern, tmpNode, new string[] 
                         { 
@@ -394,7 +394,10 @@ namespace MivaFen.Mono
                             "cy",
                         });
                     }
-                    pattern = tmpNode;
+                    if (tmpNode == null || tmpNode.Name.Value == pattern.Name.Value)
+                    {
+                        pattern = tmpNode;
+                    }
                 }
             }
             return pattern;
@@ -435,10 +438,10 @@ namespace MivaFen.Mono
         //--------------------------------------------------
         private static PdfColor UncheckQueue(XmlNode gradient, PdfVisualRectangle bounds)
         {
-            double x1 = DetachActivator(gradient, new XmlName("x1"), 0);
-            double y1 = DetachActivator(gradient, new XmlName("y1"), 0);
-            double x2 = DetachActivator(gradient, new XmlName("x2"), 1);
-            double y2 = DetachActivator(gradient, new XmlName("y2"), 1);
+            double x1 = ReadGradientCoordinate(gradient, new XmlName("x1"), 0);
+            double y1 = ReadGradientCoordinate(gradient, new XmlName("y1"), 0);
+            double x2 = ReadGradientCoordinate(gradient, new XmlName("x2"), 1);
+            double y2 = ReadGradientCoordinate(gradient, new XmlName("y2"), 1);
 
             string unitsValue = "objectBoundingBox";
             if (!gradient.Attributes.TryGetValue(new XmlName("gradientUnits"), out unitsValue))
@@ -473,11 +476,11 @@ namespace MivaFen.Mono
         //--------------------------------------------------
         private static PdfColor ResolveSymbol(XmlNode gradient, PdfVisualRectangle bounds)
         {
-            double fx = DetachActivator(gradient, new XmlName("fx"), 0);
-            double fy = DetachActivator(gradient, new XmlName("fy"), 0);
+            double cx = DetachActivator(gradient, new XmlName("cx"), 0.5);
+            double cy = DetachActivator(gradient, new XmlName("cy"), 0.5);
+            double fx = DetachActivator(gradient, new XmlName("fx"), cx);
+            double fy = DetachActivator(gradient, new XmlName("fy"), cy);
             double r = DetachActivator(gradient, new XmlName("r"), 0.5);
-            double cx = DetachActivator(gradient, new XmlName("cx"), 1);
-            double cy = DetachActivator(gradient, new XmlName("cy"), 1);
 
             string unitsValue = "objectBoundingBox";
             if (!gradient.Attributes.TryGetValue(new XmlName("gradientUnits"), out unitsValue))
@@ -489,7 +492,7 @@ namespace MivaFen.Mono
             {
                 fx = bounds.Left + bounds.Width * fx;
                 fy = bounds.Top + bounds.Height * fy;
-                r = bounds.Left + bounds.Width * r;
+                r = bounds.Width * r;
                 cx = bounds.Left + bounds.Width * cx;
                 cy = bounds.Top + bounds.Height * cy;
             }
@@ -513,16 +516,35 @@ namespace MivaFen.Mono
         }
 
         //--------------------------------------------------
+        private static double ReadGradientCoordinate(XmlNode node, XmlName attributeName, double defaultValue)
+        {
+            bool hasPercent;
+            double value = DetachActivator(node, attributeName, defaultValue, out hasPercent);
+            return hasPercent ? value / 100 : value;
+        }
+
+        //--------------------------------------------------
         private static PdfFunction JoinStub(XmlNode gradient)
         {
             PdfFunction stitching = null;
 
+            XmlNode stopSource = gradient;
+            XmlName linkName = new XmlName("xlink:href");
+            if (gradient.ChildNodes.Count == 0 && gradient.Attributes.ContainsKey(linkName))
+            {
+                XmlNode linked = DisconnectConnection(gradient, linkName);
+                if (linked != null)
+                {
+                    stopSource = linked;
+                }
+            }
+
             List<double> bounds = new List<double>();
             List<PdfColor> ncolors = new List<PdfColor>();
             bool hasPortion = false;
-            for (int i = 0; i < gradient.ChildNodes.Count; i++)
+            for (int i = 0; i < stopSource.ChildNodes.Count; i++)
             {
-                XmlNode stop = gradient.ChildNodes[i];
+                XmlNode stop = stopSource.ChildNodes[i];
                 double offset = DetachActivator(stop, new XmlName("offset"), 0, out hasPortion);
                 if (hasPortion)
                 {
