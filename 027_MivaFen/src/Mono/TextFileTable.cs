@@ -147,7 +147,9 @@ public int Compare(QueueProvider x,QueueProvider y){
 byte xLevel=x.ListBuilder,yLevel=y.ListBuilder;
 if(xLevel>yLevel)
 return 1;
-else return-1;
+else if(xLevel<yLevel)
+return-1;
+else return 0;
 }}
 }
 }
