@@ -147,11 +147,11 @@ internal class TreeNodeHelper
 			return false;
 		}
 		ContextSerializer contextSerializer = new ContextSerializer ();
-		for (int i = 0; i < generatorHandle; i++)
+		for (int i = 1; i < generatorHandle; i++)
 		{
 			contextSerializer.IncreaseCommand = activeUserData.ClearBitmap[i];
-			// The predicate is checked against filterList[i - 1], so with i starting at 0 the
-			// first step reads index -1 and throws.
+			// The predicate is checked against filterList[i - 1], so the first glyph is not
+			// tested and the rest pair with the list from its start.
 			if (!uriMap.ClearPlugin (contextSerializer, filterList[i - 1], rootVersion))
 			{
 				return false;
