@@ -996,7 +996,7 @@ namespace MivaFen.Mono
 
             double d = (double)(fragmentAngle * Math.PI / 360);
 
-            double k = (double)Math.Abs(4 * (1 - Math.Cos(d)) / (3 * Math.Sin(d)));
+            double k = d == 0 ? 0 : (double)Math.Abs(4 * (1 - Math.Cos(d)) / (3 * Math.Sin(d)));
 
             bool first = true;
 
