@@ -17,6 +17,7 @@ namespace MivaFen.Mono
         private int height;
         private int bitDepth;
         private int colorType;
+        private bool interlaced;
 
         private PdfBlockStream palette;
         private PdfBlockStream transparency;
@@ -156,6 +157,7 @@ namespace MivaFen.Mono
             }
 
             imageData.Position = 0;
+            interlaced = interlace != 0;
             if (interlace == 0)
             {
                 if (colorType != 2 || !usePredictor)//2 - truecolor
@@ -305,7 +307,7 @@ namespace MivaFen.Mono
             }
 
             image[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (colorType == 2 && usePredictor == true) //TrueColor
+            if (colorType == 2 && usePredictor == true && !interlaced) //TrueColor
             {
                 PdfCosDictionary predictorParms = new PdfCosDictionary();
 
@@ -375,7 +377,7 @@ namespace MivaFen.Mono
                         {
                             byte low = sourceRow[c * (componentsCount + 1) * 16 / 8 + componentsCount * 16 / 8];
                             high = sourceRow[c * (componentsCount + 1) * 16 / 8 + componentsCount * 16 / 8 + 1];
-                            alphaValue = (byte)((low + high) / 2);
+                            alphaValue = low;
                         }
                         alpha.WriteByte(alphaValue);
                         if (alphaValue != 255)
