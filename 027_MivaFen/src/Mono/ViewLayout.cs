@@ -54,6 +54,7 @@ namespace MivaFen.Mono
                     // pixels that were already visible.
                     if (stream.Peek() == 0)
                     {
+                        stream.Position++;
                         continue;
                     }
                     stream.WriteByte(val);
