@@ -303,7 +303,7 @@ namespace MivaFen.Mono
 					props |= 32;
 					if (this.code == 8204)
 					{
-						props |= 32;
+						props |= 512;
 					}
 					else if (this.code == 8205)
 					{
@@ -352,7 +352,7 @@ namespace MivaFen.Mono
 			{
 				return 0;
 			}
-			return (int)this.properties >> 8;
+			return ((int)this.properties >> 8) & 255;
 		}
 
 		internal void ClearMethod(int value)
@@ -427,12 +427,12 @@ namespace MivaFen.Mono
 
 		internal bool DetachReference()
 		{
-			return this.DeleteSolution() && (this.properties & 32) != 0;
+			return this.DeleteSolution() && (this.properties & 512) != 0;
 		}
 
 		internal bool ClearTeltanex()
 		{
-			return this.DeleteSolution() && (this.properties & 288) != 0;
+			return this.DeleteSolution() && (this.properties & 768) != 0;
 		}
 
 		internal bool CloneProject()
