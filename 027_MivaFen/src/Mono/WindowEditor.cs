@@ -150,7 +150,7 @@ namespace MivaFen.Mono
 			else if (op == PdfContentStreamOperatorType.BeginText)
 			{
 				this.cancelHeader = true;
-				pdfGraphicsState.Tm = new PdfMatrix(pdfGraphicsState.CTM);
+				pdfGraphicsState.Tm = new PdfMatrix();
 			}
 			else if (op == PdfContentStreamOperatorType.EndText)
 			{
