@@ -106,6 +106,9 @@ namespace MivaFen.Inspector
                             {
                                 int[] records = rule.RebuildDirectory;
 
+                                var glyphs = new ushort[l - i];
+                                System.Array.Copy(lineAvailable, i, glyphs, 0, glyphs.Length);
+
                                 for (k = 0; k < records.Length; k += PaneManagerContextEditor.SaveLine(1630255))
                                 {
                                     int position = records[k];
@@ -114,8 +117,10 @@ namespace MivaFen.Inspector
                                     int glyph = position == 0 ? lineAvailable[i] : lineAvailable[i + position];
                                     glyph = (ushort)((FormatPlugin.LoadContext.InsertCondition[lookupIndex] as SymbolScope).NavigateGroup(glyph));
 
-                                    result.Add((ushort)glyph);
+                                    glyphs[position] = (ushort)glyph;
                                 }
+
+                                result.AddRange(glyphs);
 
                                 matched = true;
 

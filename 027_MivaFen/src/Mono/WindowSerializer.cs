@@ -119,26 +119,29 @@ namespace MivaFen.Mono
                      if (matched == rule.ReduceAspect.Length)
                      {
                         int[] records = rule.AddView;
+                        ushort[] sequence = new ushort[rule.ReduceAspect.Length + 1];
+                        Array.Copy(glyphs, index, sequence, 0, sequence.Length);
                         matched = 0;
                         for (; matched + 1 < records.Length; matched += 2)
                         {
                            int sequenceIndex = records[matched];
                            int lookupIndex = records[matched + 1];
-                           if (sequenceIndex < 0 || index + sequenceIndex >= glyphs.Length)
+                           if (sequenceIndex < 0 || sequenceIndex >= sequence.Length)
                            {
                               continue;
                            }
 
-                           int glyph = glyphs[index + sequenceIndex];
+                           int glyph = sequence[sequenceIndex];
                            ActivitySite lookup = OpenQueue.CleanPath.AllocateTextFile.ElementAtOrDefault(lookupIndex) as ActivitySite;
                            if (lookup != null)
                            {
                               glyph = (ushort)lookup.DisableDrive(glyph);
                            }
 
-                           result.Add((ushort)glyph);
+                           sequence[sequenceIndex] = (ushort)glyph;
                         }
 
+                        result.AddRange(sequence);
                         substituted = true;
                         index += rule.ReduceAspect.Length;
                         break;
