@@ -132,9 +132,13 @@ namespace MivaFen.Mono
 
             QueueProvider current = buffer.IncreasePackage();
             int flags = tracksComponents ? 4 : 0;
-            // The new ligature id is masked to 3 bits, so it wraps within 0..7. Id 0 is the "no
+            // The new ligature id is masked to 3 bits, so it wraps within 1..7 and 0 is skipped. Id 0 is the "no
             // ligature" value that the trailing-mark check further down tests for.
             int ligatureId = tracksComponents ? buffer.TestMenuItem() & 7 : 0;
+            if (tracksComponents && ligatureId == 0)
+            {
+                ligatureId = buffer.TestMenuItem() & 7;
+            }
 
             int lastLigatureId = current.UncheckDomain();
             int lastComponentCount = current.UpdateNetwork();
