@@ -74,7 +74,7 @@ namespace MivaFen.NetCore
                 frames.Add(frame);
                 for (; entryCount > 0; entryCount--)
                 {
-                    ReferenceSet entry = ReadEntry(reader);
+                    ReferenceSet entry = ReadEntry(reader, offset);
                     if (entry == null)
                     {
                         break;
@@ -112,7 +112,7 @@ namespace MivaFen.NetCore
         /// sits in the first half of the value field. A RATIONAL is read at its offset as
         /// numerator / denominator. Tag 0 gives null.
         /// </summary>
-        private static ReferenceSet ReadEntry(BinaryStreamReader reader)
+        private static ReferenceSet ReadEntry(BinaryStreamReader reader, long offset)
         {
             ushort tag = reader.ReadUInt16();
             if (tag == 0)
@@ -138,7 +138,7 @@ namespace MivaFen.NetCore
             {
                 Stream stream = reader.BaseStream;
                 long position = stream.Position;
-                stream.Seek(entry.ShowFile, SeekOrigin.Begin);
+                stream.Seek(offset + entry.ShowFile, SeekOrigin.Begin);
                 uint numerator = reader.ReadUInt32();
                 uint denominator = reader.ReadUInt32();
                 stream.Position = position;

@@ -11,6 +11,8 @@ namespace MivaFen.Mono
     {
         private List<PageEditor> activeUserData;
 
+        private long baseOffset;
+
         internal List<PageEditor> EditComponent
         {
             get
@@ -39,6 +41,7 @@ namespace MivaFen.Mono
         internal void ClearPlugin(Stream activeUserData, long generatorHandle, bool filterList, bool optionsToken)
         {
             DeviceResolver deviceResolver = null;
+            baseOffset = generatorHandle;
             int firstByte = activeUserData.ReadByte();
             int headerValue = activeUserData.ReadByte();
             // 73 73 selects the little-endian reader and 77 77 the big-endian reader. Any other
@@ -160,7 +163,7 @@ namespace MivaFen.Mono
             if (textFileAttribute == TextFileAttribute.optionsToken)
             {
                 long savedPosition = activeUserData.FindContext.Position;
-                activeUserData.FindContext.Seek(valueOffset, SeekOrigin.Begin);
+                activeUserData.FindContext.Seek(baseOffset + (long)valueOffset, SeekOrigin.Begin);
                 uint numerator = activeUserData.SearchTemplate();
                 uint denominator = activeUserData.SearchTemplate();
                 activeUserData.FindContext.Position = savedPosition;
