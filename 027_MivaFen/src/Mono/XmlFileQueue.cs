@@ -182,7 +182,7 @@ namespace MivaFen.Mono
             {
                 if (index == 0)
                 {
-                    if (bits < InitCodeSize)
+                    if (bufferSize < InitCodeSize)
                     {
                         bits += this.imageData.ReadByte() << bufferSize;
                         bufferSize += 8;
@@ -230,13 +230,13 @@ namespace MivaFen.Mono
                         }
                         firstPixel = (byte)suffix[code];
 
-                        if (FirstFreeCode > 4096)
-                            break;
-
                         pixelStack[index++] = suffix[code];
-                        prefix[FirstFreeCode] = phase;
-                        suffix[FirstFreeCode] = firstPixel;
-                        FirstFreeCode++;
+                        if (FirstFreeCode < 4096)
+                        {
+                            prefix[FirstFreeCode] = phase;
+                            suffix[FirstFreeCode] = firstPixel;
+                            FirstFreeCode++;
+                        }
 
                         /* Check for overflow of code_mask. */
                         if (FirstFreeCode == nextCode + 1 && FirstFreeCode < 4096)
