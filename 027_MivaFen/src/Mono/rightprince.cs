@@ -209,6 +209,7 @@ namespace MivaFen.Mono
                 this.imageData.SetLength(0L, false);
                 int colorComponentsPerPixel = ((int)this.bitDepth * (int)colors.Value + 7) / 8;
                 Filter.ExtractTemplate(interlacedData, this.width, this.height, this.bitDepth, colorComponentsPerPixel, this.imageData);
+                this.interlaced = true;
             }
         }
 
@@ -329,7 +330,7 @@ namespace MivaFen.Mono
                     }
             }
             image[PdfNames.Filter] = PdfNames.FlateDecode;
-            if (this.colorType == 2 & keepPredictor)
+            if (this.colorType == 2 & keepPredictor & !this.interlaced)
             {
                 PdfCosDictionary decodeParms = new PdfCosDictionary();
                 decodeParms[PdfNames.Predictor] = new PdfCosNumber((double)15.0);
@@ -390,7 +391,7 @@ namespace MivaFen.Mono
                                 {
                                     byte high = inputRow[j * (colorCount + 1) * 16 / 8 + colorCount * 16 / 8];
                                     byte low = inputRow[j * (colorCount + 1) * 16 / 8 + colorCount * 16 / 8 + 1];
-                                    alphaValue = (byte)((high + low) / 2);
+                                    alphaValue = high;
                                     break;
                                 }
                         }
@@ -442,6 +443,7 @@ namespace MivaFen.Mono
         private int colorType;
         private PdfBlockStream palette;
         private PdfBlockStream transparency;
+        private bool interlaced;
         private PdfBlockStream imageData;
     }
 
