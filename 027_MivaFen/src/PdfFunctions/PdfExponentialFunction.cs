@@ -165,7 +165,11 @@ namespace MivaFen.PdfFunctions
 
 			double[] c1 = this.C1;
 			if (c1 == null)
+			{
 				c1 = new double[m];
+				for (int i = 0; i < m; i++)
+					c1[i] = 1D;
+			}
 
 			double[] range = this.Range;
 
