@@ -45,7 +45,7 @@ namespace MivaFen.PdfFunctions
 
 					// Calls the base insert directly, so the COS array is not written to a second
 					// time while it is being loaded.
-					base.InsertItem(functionIndex, function);
+					base.InsertItem(this.Count, function);
 				}
 			}
 		}
