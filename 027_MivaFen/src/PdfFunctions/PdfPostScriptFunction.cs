@@ -110,6 +110,7 @@ namespace MivaFen.PdfFunctions
 				stack.PushNumber(value);
 			}
 
+			ParseProgram();
 			Execute(tokens, stack);
 
 			for (i = rangeCount - 1; i >= 0; i--)
@@ -281,9 +282,9 @@ namespace MivaFen.PdfFunctions
 
 							if (nodeInfo == NodeInfo.variableCollection)
 							{
-								string str = DatabaseSerializer.AttachConfig.NavigateLine(buffer, 0, position);
+								string opName = DatabaseSerializer.AttachConfig.NavigateLine(buffer, 0, position);
 
-								if (str == ClientSettings.CloneDirectory(132363))
+								if (opName == ClientSettings.CloneDirectory(132363))
 								{
 									if (savedNodeCountLabelIndex >= 0)
 									{
@@ -301,7 +302,7 @@ namespace MivaFen.PdfFunctions
 										this.tokens[savedNodeCountToken + 3].Value = this.tokens.Count; // current position
 									}
 								}
-								else if (str == ClientSettings.CloneDirectory(132368))
+								else if (opName == ClientSettings.CloneDirectory(132368))
 								{
 									if (savedNodeCountLabelIndex < 0)
 									{
