@@ -252,7 +252,7 @@ namespace MivaFen.PdfFunctions
             scaleFactors[0] = n;
             for (i = 1; i < m; i++)
             {
-                scaleFactors[i] = scaleFactors[i - 1] * size[i];
+                scaleFactors[i] = scaleFactors[i - 1] * size[i - 1];
             }
 
             //Linear interpolation.
