@@ -95,7 +95,7 @@ namespace MivaFen
                 // A positive count grows away from zero by one and anything else by minus one, so
                 // the sign of the stored value is kept as the count changes. Example: 3 becomes 4,
                 // -2 becomes -3, and 0 becomes -1.
-                int count = outlineItemCosDic.GetIntValue("First", 0);
+                int count = outlineItemCosDic.GetIntValue("Count", 0);
                 if (count > 0) count = count + 1;
                 else count = count - 1;
                 outlineItemCosDic[PdfNames.Count] = new PdfCosNumber(count);
@@ -184,7 +184,7 @@ namespace MivaFen
 
 
             //change count
-            int count = outlineItemCosDic.GetIntValue("First", 0);
+            int count = outlineItemCosDic.GetIntValue("Count", 0);
             // This mirrors InsertItem, moving the value one step toward zero. Example: 4 becomes
             // 3, -3 becomes -2, and 0 becomes 1.
             if (count > 0) count = count - 1;
