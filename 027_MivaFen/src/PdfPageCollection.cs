@@ -38,6 +38,8 @@ namespace MivaFen
       // dictionary. The loop reads that list, so it runs only if pages come from there.
       if (document.QuoteNode.CloneReference != null)
         pageCount = document.QuoteNode.CloneReference.ClearControl.Count;
+      else
+        pageCount = 0;
 
       for (int i = 0; i < pageCount; i++)
       {
@@ -130,13 +132,14 @@ namespace MivaFen
       if (newItem.Document != null)
         throw new InvalidOperationException(@"The PdfPage instance already exists into other PdfFixedDocument instance.");
 
+      PdfPage oldPage = this[index];
       base.SetItem(index, newItem);
 
-      PdfCosArray kids = pagesDictionary[PdfNames.Kids] as PdfCosArray;
-      // Replaces the entry in the root Kids at the same index, so Count stays the same.
-      kids[index] = newItem.ContentStreamContainer;
-      newItem.ContentStreamContainer[PdfNames.Parent] = pagesDictionary;
-      pagesDictionary[PdfNames.Count] = new PdfCosNumber(kids.Length);
+      PdfCosDictionary parentNode = oldPage.ContentStreamContainer[PdfNames.Parent] as PdfCosDictionary;
+      PdfCosArray kids = parentNode[PdfNames.Kids] as PdfCosArray;
+      // Replaces the entry in the old page's parent Kids at the same position, so Count stays the same.
+      kids[kids.IndexOf(oldPage.ContentStreamContainer)] = newItem.ContentStreamContainer;
+      newItem.ContentStreamContainer[PdfNames.Parent] = parentNode;
       newItem.Document = document;
     }
 
@@ -266,8 +269,8 @@ namespace MivaFen
 
       foreach (PdfPage page in pages)
       {
-        InsertIntoPageTree(newIndex, page.ContentStreamContainer);
         base.InsertItem(newIndex, page);
+        InsertIntoPageTree(newIndex, page.ContentStreamContainer);
         newIndex++;
       }
     }
