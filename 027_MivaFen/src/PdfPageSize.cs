@@ -219,7 +219,7 @@ namespace MivaFen
 		/// <summary>
 		/// Represents predefinedStatement page size. 
 		/// </summary>
-		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 1224.0, 792.0);
+		public static readonly PdfPageSize Statement = new PdfPageSize("Statement", 396.0, 612.0);
 
 		/// <summary>
 		/// Represents predefinedFolio page size. 
@@ -357,8 +357,8 @@ namespace MivaFen
 		/// <returns>PdfPageSize instance.</returns>
 		public static PdfPageSize GetPredefinedPageSize(double width, double height)
 		{
-			// The first match in this order wins, so when two sizes share dimensions (Ledger and
-			// Statement are both 1224 x 792), the earlier one is returned. Reordering these checks
+			// The first match in this order wins, so when two sizes share dimensions, the earlier
+			// one is returned. Reordering these checks
 			// changes results.
 			if (A0.IsMatch(width, height, Delta))
 				return A0;
