@@ -32,7 +32,7 @@ namespace MivaFen.Portfolios
 		/// Index in this array is the numeric value of PdfPortfolioAttributeDefinitionType, so
 		/// order must match that enum; Type setter and getter both depend on it.
 		/// </summary>
-		private static string[] _subtypeNames = new string[] { "S", "D", "N", "F", "I", "M", "K", "Date" };
+		private static string[] _subtypeNames = new string[] { "S", "D", "N", "F", "Desc", "ModDate", "CreationDate", "Size" };
 
 		/// <summary>
 		/// Gets the underlying dictionary.
