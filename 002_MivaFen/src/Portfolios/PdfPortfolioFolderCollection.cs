@@ -32,6 +32,7 @@ namespace MivaFen.Portfolios
 				// Uses the base insert so loading does not relink a chain that is already in
 				// place.
 				base.InsertItem(index, folder);
+				folder.Parent = parentFolder;
 				index++;
 				childDictionary = childDictionary[PdfNames.Next] as PdfCosDictionary;
 			}

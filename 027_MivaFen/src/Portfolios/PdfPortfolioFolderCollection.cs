@@ -22,6 +22,7 @@ namespace MivaFen.Portfolios
             {
                 PdfPortfolioFolder folder = new PdfPortfolioFolder(child);
                 base.InsertItem(i, folder);
+                folder.Parent = parent;
                 i++;
                 child = child[PdfNames.Next] as PdfCosDictionary;
             }
