@@ -41,8 +41,14 @@ namespace MivaFen.Portfolios
                 m_attrDict = new PdfPortfolioItemAttributes(aItemDict);
             }
             DateTime now = DateTime.Now;
-            CreationDate = now;
-            ModifyDate = now;
+            if (CreationDate == DateTime.MinValue)
+            {
+                CreationDate = now;
+            }
+            if (ModifyDate == DateTime.MinValue)
+            {
+                ModifyDate = now;
+            }
         }
 
 
