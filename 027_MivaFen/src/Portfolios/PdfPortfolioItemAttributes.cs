@@ -97,9 +97,9 @@ namespace MivaFen.Portfolios
 				int i;
 				for (i = 0; i < keys.Length; i++)
 				{
-					// Filters out the Type value name; any other key, including "/Type" itself, is
+					// Filters out the internal "/Type" key; any other key is
 					// still returned.
-					if (keys[i] != "/CollectionItem")
+					if (keys[i] != "/Type")
 					{
 						string item = ComponentTable.DisconnectFile(keys[i].Substring(1));
 						result.Add(item);
