@@ -300,8 +300,8 @@ namespace MivaFen.Redaction
 				var processed = new System.Collections.Generic.HashSet<PdfCosDictionary>();
 
 				// Runs of consecutive streams that are not BatchBuildAction are joined into one
-				// buffer, because one operation may span stream boundaries. A run is only flushed
-				// when a BatchBuildAction stream with buffered data follows it.
+				// buffer, because one operation may span stream boundaries. A run is flushed when a
+				// BatchBuildAction stream follows it or when the streams end.
 				for (int i = 0; i < contents.Length; ++i)
 				{
 					PdfCosStream stream = contents[i] as PdfCosStream;
@@ -342,8 +342,11 @@ namespace MivaFen.Redaction
 
 							contents.Insert(firstSegmentIndex, stream);
 
+							// step back so the current stream is visited again at its new index
+							i = firstSegmentIndex;
 							firstSegmentIndex = -1;
 							newContentStream.SetLength(0L);
+							newContentStream.Position = 0L;
 						}
 						else
 						{
@@ -363,6 +366,26 @@ namespace MivaFen.Redaction
 							}
 						}
 					}
+				}
+
+				// process the trailing run
+				if (newContentStream.Position > 0L)
+				{
+					newContentStream.Position = 0L;
+					streamParser.AllocateDialog = new PdfBlockStream();
+					streamParser.ParseContent(newContentStream, true, true, processed);
+					streamParser.AllocateDialog.Position = 0L;
+
+					PdfCosStream mergedStream = new PdfCosStream();
+					mergedStream[PdfNames.Filter] = PdfNames.FlateDecode;
+					mergedStream.InternalStream = Filter.UncheckNode(streamParser.AllocateDialog);
+
+					for (; segmentLength > 0; --segmentLength)
+					{
+						contents.RemoveAt(firstSegmentIndex);
+					}
+
+					contents.Insert(firstSegmentIndex, mergedStream);
 				}
 			}
 
