@@ -127,7 +127,7 @@ namespace MivaFen.Spatial
         }
 
         public bool DisplayMeasureUnitAsPrefix {
-            get { return cosNumberFormat.ViewDomain(ClientSettings.CloneDirectory(12787), false); }
+            get { return cosNumberFormat.ViewCommand(ClientSettings.CloneDirectory(12787), null) == "P"; }
             // The O entry takes P when the unit goes before the number and S when it goes after.
             set { cosNumberFormat[PdfNames.O] = value ? PdfNames.P : PdfNames.S; }
         }
