@@ -36,7 +36,7 @@ namespace MivaFen.Spatial
                     var nf = new PdfNumberFormat(numberFormat);
                     // Calls the base directly so the existing dictionaries are not inserted into
                     // the array a second time.
-                    base.InsertItem(i, nf);
+                    base.InsertItem(Count, nf);
                 }
             }
         }
@@ -60,8 +60,12 @@ namespace MivaFen.Spatial
 
         protected override void SetItem(int index, PdfNumberFormat viewport)
         {
-            // Only the wrapper list changes here; the backing array keeps the old dictionary.
+            // The backing array has the old dictionary replaced at its own position.
+            PdfNumberFormat old = this[index];
             base.SetItem(index, viewport);
+            int pos = cosArray.IndexOf(old.CloneDirectory);
+            cosArray.Remove(old.CloneDirectory);
+            cosArray.Insert(pos == -1 ? cosArray.Length : pos, viewport.CloneDirectory);
         }
 
         protected override void RemoveItem(int index)
