@@ -30,7 +30,7 @@ namespace MivaFen.Spatial
                 {
                     PdfViewport v = new PdfViewport(viewport);
                     // Calls the base so existing dictionaries are not inserted again.
-                    base.InsertItem(i, v);
+                    base.InsertItem(Count, v);
                 }
             }
         }
@@ -54,8 +54,15 @@ namespace MivaFen.Spatial
 
         protected override void SetItem(int index, PdfViewport viewport)
         {
-            // Replacing an item does not update the backing array.
+            // Replacing an item also replaces its dictionary in the backing array.
+            PdfViewport oldViewport = this[index];
             base.SetItem(index, viewport);
+            int cosIndex = cosArray.IndexOf(oldViewport.AddOutline);
+            if (-1 != cosIndex)
+            {
+                cosArray.Remove(oldViewport.AddOutline);
+                cosArray.Insert(cosIndex, viewport.AddOutline);
+            }
         }
 
         protected override void RemoveItem(int index)
