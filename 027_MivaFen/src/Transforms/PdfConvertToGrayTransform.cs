@@ -443,7 +443,9 @@ namespace MivaFen.Transforms
       {
         var pdfImage = PdfImageDecoder.BatchBuildTeltanex(cos);
 
-        cos = ConvertImage(pdfImage, compress);
+        // Only 8-bit images are rebuilt as gray; other depths keep the original image.
+        if (pdfImage.BitsPerComponent == 8)
+          cos = ConvertImage(pdfImage, compress);
       }
 
       cos[PdfNames.SMask] = smask;
