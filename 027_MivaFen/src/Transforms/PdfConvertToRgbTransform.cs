@@ -301,6 +301,8 @@ pdfBeginImageDataOperator.ImageData = ((PdfBlockStream)convertedStream.DecodedSt
 // The colour space entry is copied from the converted stream, which can differ from DeviceRGB for
 // indexed or calibrated input.
 pdfBeginImageDataOperator.ImageDictionary[PdfNames.ColorSpace] = convertedStream[PdfNames.ColorSpace];
+pdfBeginImageDataOperator.ImageDictionary[PdfNames.Filter] = convertedStream[PdfNames.Filter];
+pdfBeginImageDataOperator.ImageDictionary[PdfNames.BitsPerComponent] = convertedStream[PdfNames.BitsPerComponent];
           }
           }
           }
