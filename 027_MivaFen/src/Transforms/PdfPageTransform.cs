@@ -41,12 +41,20 @@ outputOperators = new List<PdfContentStreamOperator>();
 Setup();
 // Transform document tree
 PdfCosArray contents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosArray;
-               // A container without a Contents array, such as a form or pattern, is treated as
-               // its own single content stream.
+               // A single Contents stream is wrapped in an array; a container without Contents, such as
+               // a form or pattern, is treated as its own single content stream.
                if (contents == null)
 {
 contents = new PdfCosArray();
+PdfCosStream singleContents = context.ContentStreamContainer[PdfNames.Contents] as PdfCosStream;
+if (singleContents != null)
+{
+contents.Add(singleContents);
+}
+else
+{
 contents.Add(Context.ContentStreamContainer);
+}
 }
 if (contents != null)
 {
