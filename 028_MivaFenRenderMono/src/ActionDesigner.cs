@@ -48,7 +48,7 @@ namespace MivaFen.Render.Mono {
                 this.buffer[2 * i + 1] = o;
             }
 
-            this.previousOutput.SavePage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, offset * 2, alpha, alphaOffset);
+            this.previousOutput.SavePage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, alpha, alphaOffset);
         }
 
         internal override void ListRegistry(PdfRenderingSurface sourceSurface, Int32 sourceX, Int32 sourceY, Int32 width, Int32 height, Int32 destX, Int32 destY, IMaskRenderingSurface maskSurface, Int32 maskY) {
