@@ -45,9 +45,8 @@ namespace MivaFen.Render.Mono
 				rowBuffer[4 * i + 1] = (byte)(pixels[offset + i] >> 8 & 0xFF);
 				rowBuffer[4 * i + 2] = (byte)(pixels[offset + i] & 0xFF);
 			}
-			// Source offset is offset * 4 though the buffer was filled from index 0, so a nonzero
-			// offset reads past the converted pixels.
-			this.pathCache.DisableToolbox(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, rowBuffer, offset * 4, mask, maskOffset);
+			// The buffer was filled from index 0, so the copy starts at index 0.
+			this.pathCache.DisableToolbox(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void UncheckQueue(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskX)
