@@ -409,9 +409,9 @@ namespace MivaFen.Render.Mono
 
 			byte alphaSource;
 
-			byte redSource = (byte)((dataHeader >> 16) & 0xFF);
-			byte greenSource = (byte)((dataHeader >> 8) & 0xFF);
-			byte blueSource = (byte)(dataHeader & 0xFF);
+			byte redSource;
+			byte greenSource;
+			byte blueSource;
 
 			for (int i = 0; i < variableCache; i++)
 			{
@@ -419,6 +419,9 @@ namespace MivaFen.Render.Mono
 				{
 					// Reset on every pixel from the packed colour before coverage is applied.
 					alphaSource = (byte)((dataHeader >> 24) & 0xFF);
+					redSource = (byte)((dataHeader >> 16) & 0xFF);
+					greenSource = (byte)((dataHeader >> 8) & 0xFF);
+					blueSource = (byte)(dataHeader & 0xFF);
 
 					if (pathToken[reasonCount + i] < 0xFF)
 					{
