@@ -159,6 +159,7 @@ namespace MivaFen.Render.Mono
                 else
                     _bfRanges[++iX] = _bfRanges[i];
             }
+            _bfRanges.RemoveRange(iX + 1, _bfRanges.Count - iX - 1);
         }
 
         internal int CodeSpaceRangeTest(byte[] src, int offset, out int charCodeLength)
