@@ -118,7 +118,7 @@ namespace MivaFen.Render.Mono
                 return;
             }
 
-            if (this.cancelToken > 0 && this.pathMap < 0)
+            if (this.cancelToken < this.pathMap)
             {
                 return;
             }
@@ -322,6 +322,7 @@ namespace MivaFen.Render.Mono
                 k = (y1 + y2) >> 1;
                 this.RenderLine(x1, y1, x, k);
                 this.RenderLine(x, k, x2, y2);
+                return;
             }
 
             dy = y2 - y1;
