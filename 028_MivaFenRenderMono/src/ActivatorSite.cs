@@ -37,11 +37,13 @@ namespace MivaFen.Render.Mono
 										b1 = (byte)((handlerID[nodeID + ta]) & 255);
 									
 										
-					// Unlike the other blend classes, only the source alpha is scaled by a partial
-					// mask here. The colour channels keep their full value, and the mask acts
-					// through a1, both in the branch test and in the weights.
+					// A partial mask scales the source colour channels together with the source
+					// alpha, so the colour stays within a1 both in the branch test and in the weights.
 					if (lastCaption[optionsLength + ta] < 255)
 					{
+						r1 = (byte)(((r1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						g1 = (byte)(((g1 * lastCaption[optionsLength + ta] + 255) >> 8));
+						b1 = (byte)(((b1 * lastCaption[optionsLength + ta] + 255) >> 8));
 						a1 = (byte)(((a1 * lastCaption[optionsLength + ta] + 255) >> 8));
 					}
 
