@@ -127,9 +127,9 @@ namespace MivaFen.Render.Mono
 					}
 					else if (ranges[i].FindContext == FileResolver.activeUserData && ranges[j].FindContext == FileResolver.activeUserData)
 					{
-						// The non-short-circuit | runs both pushes, so both single-code values are
+						// The non-short-circuit & runs both pushes, so both single-code values are
 						// appended to values before the result is tested.
-						if (!(RemoveFunction(ranges[i].EnablePath) | RemoveFunction(ranges[j].EnablePath)))
+						if (RemoveFunction(ranges[i].EnablePath) & RemoveFunction(ranges[j].EnablePath))
 						{
 							ranges[i].FindContext = FileResolver.filterList;
 							ranges[i].SearchTemplate = (ushort)(ranges[j].ClearBitmap - ranges[i].FormatActivity);
@@ -144,7 +144,7 @@ namespace MivaFen.Render.Mono
 						&& ranges[j].FindContext == FileResolver.activeUserData
 						&& ranges[j].ClearBitmap - ranges[i].FormatActivity <= 0x3fff)
 					{
-						if (!RemoveFunction(ranges[j].EnablePath))
+						if (RemoveFunction(ranges[j].EnablePath))
 							ranges[i].SearchTemplate = (ushort)(ranges[j].ClearBitmap - ranges[i].FormatActivity);
 						else
 							ranges[++i] = ranges[j];
