@@ -149,6 +149,7 @@ namespace MivaFen.Render.Mono
 			{
 				if (mask[maskOffset + i] != (byte)0)
 				{
+					als = (byte)((color >> 24) & 0xff);
 					double rSrc = rs * mask[maskOffset + i]/65025.0;
 					double gSrc = gs * mask[maskOffset + i]/65025.0;
 					double bSrc = bs * mask[maskOffset + i]/65025.0;
@@ -344,6 +345,7 @@ namespace MivaFen.Render.Mono
 			{
 				if (mask[maskOffset + i] != 0)
 				{
+					als = (byte)((color >> 24) & 0xff);
 					double rSrc = rs*mask[maskOffset + i]/65025.0;
 					double gSrc = gs*mask[maskOffset + i]/65025.0;
 					double bSrc = bs*mask[maskOffset + i]/65025.0;
