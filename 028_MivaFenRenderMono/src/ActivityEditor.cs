@@ -20,6 +20,7 @@ namespace MivaFen.Render.Mono
             byte[] buffer = new byte[1024 * 64];
             int bytesRead = buffer.Length;
             long oldPosition = this.Position;
+            this.Position = 0;
             // A short read means the end has been reached; a final read of zero writes nothing.
             while (bytesRead == buffer.Length)
             {
