@@ -265,7 +265,7 @@ namespace MivaFen.Render.Mono {
 
             } else {
 
-                if (op == PdfContentStreamOperatorType.MarkedContentPointWithProperties) {
+                if (op == PdfContentStreamOperatorType.MarkedContentStartWithProperties) {
 
                     // Layer tracking runs only when a render target is set. With None,
                     // parentValues stays true and nothing is hidden.
@@ -300,10 +300,10 @@ namespace MivaFen.Render.Mono {
 
                         // Visibility is combined with the enclosing state, so content nested in a
                         // hidden layer stays hidden even if its own layer is visible.
-                        colorPosition.Push(visible);
+                        colorPosition.Push(parentValues && visible);
                         parentValues &= visible;
                     }
-                } else if (op == PdfContentStreamOperatorType.MarkedContentStartWithProperties) {
+                } else if (op == PdfContentStreamOperatorType.MarkedContentStart) {
 
                     if (firstManager != PdfLayerRenderTarget.None) {
 
