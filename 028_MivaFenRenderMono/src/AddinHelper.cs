@@ -462,8 +462,8 @@ namespace MivaFen.Render.Mono
 		}
 
 		/// <summary>
-		/// Multiply onto a two-byte grey-plus-alpha backdrop. The backdrop grey is used as stored,
-		/// without premultiplying by its alpha. Alpha is combined as the union as+ab-as*ab.
+		/// Multiply onto a two-byte grey-plus-alpha backdrop. The backdrop grey is premultiplied
+		/// by its alpha before blending. Alpha is combined as the union as+ab-as*ab.
 		/// </summary>
 		internal override void Register(byte[] syncObjectHandle, int firstNode, int nodeInstance, byte[] handlerID, int nodeID, byte[] lastCaption, int optionsLength)
 		{
@@ -487,6 +487,7 @@ namespace MivaFen.Render.Mono
 							// backdrop
 							pbRedB = syncObjectHandle[firstNode + 2 * n];
 							pbAlphaB = syncObjectHandle[firstNode + 2 * n + 1];
+							pbRedB = (byte)((pbRedB * pbAlphaB + 255) >> 8);
 							// The new alpha must be computed after this line, because the colour
 							// formula needs the old backdrop alpha still held in pbAlphaB.
 							pbRedB = (byte)((((pbRedS * pbRedB) + (pbRedS * (0xFF - pbAlphaB)) + (pbRedB * (0xFF - pbGreenS)) + 0xFF) >> 8));
