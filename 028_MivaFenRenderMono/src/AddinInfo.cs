@@ -102,7 +102,7 @@ namespace MivaFen.Render.Mono
 
         internal override void ToggleAspect(Stream targetStream)
         {
-            targetStream.Write(this.bitmap, 0, this.Width * this.Height);
+            targetStream.Write(this.bitmap, 0, this.Width * this.Height * 2);
         }
 
         internal override bool ReduceAssistant(int width, int height)
