@@ -42,8 +42,8 @@ namespace MivaFen.Render.Mono
 				buffer[4 * i + 2] = (byte)(color & 0xff);
 			}
 
-			// Both the destination pixel index and the staged source offset are scaled by 4.
-			lastCaption.BatchBuildTeltanex(surface.Bitmap, ((Y0 - surface.Bounds.Y1) * surface.Width + (x0 - surface.Bounds.X1)) * 4, x1, buffer, devColorOffset * 4, outputAlpha, outputAlphaOffset);
+			// The destination pixel index is scaled by 4; the staged source starts at zero.
+			lastCaption.BatchBuildTeltanex(surface.Bitmap, ((Y0 - surface.Bounds.Y1) * surface.Width + (x0 - surface.Bounds.X1)) * 4, x1, buffer, 0, outputAlpha, outputAlphaOffset);
 		}
 
 		internal override void SelectTreeNode(PdfRenderingSurface surface, int x0T, int y0T, int x1T, int Y0, int X1, int Y1, IMaskRenderingSurface outputAlpha, int outputAlphaOffset)
