@@ -1030,7 +1030,14 @@ namespace MivaFen.Render.Mono
 
 			if (index != -1)
 			{
-				double[] b = this.ReadNumberArray(data, index + PartitionStream.FindBuilder(43149).Length, length, '[', ']');
+				int boxStart = index + PartitionStream.FindBuilder(43149).Length;
+				while (boxStart < length && (data[boxStart] == 32 || data[boxStart] == 13 || data[boxStart] == 10))
+				{
+					boxStart++;
+				}
+				// The bounding box may be written in braces instead of square brackets.
+				bool inBraces = boxStart < length && data[boxStart] == (byte)'{';
+				double[] b = this.ReadNumberArray(data, boxStart, length, inBraces ? '{' : '[', inBraces ? '}' : ']');
 
 				// The bounding box is set only when at least four values are read.
 				if (b.Length >= 4)
