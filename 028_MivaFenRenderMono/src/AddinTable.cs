@@ -659,7 +659,7 @@ namespace MivaFen.Render.Mono
 		PdfCosArray _boundingbox = dataEnabled [ PdfNames.FontBBox ] as PdfCosArray ;
 		if ( _boundingbox != null )
 		{
-			if ( _boundingbox . Length == 6 ) _fontfile . ToggleDisk = MenuToken . FreeRegistry ( _boundingbox ) ;
+			if ( _boundingbox . Length == 4 ) _fontfile . ToggleDisk = MenuToken . FreeRegistry ( _boundingbox ) ;
 		}
 		// The bounding box is moved into text space through the font matrix, giving a transformed
 		// rectangle.
