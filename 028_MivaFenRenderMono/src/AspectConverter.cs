@@ -76,7 +76,7 @@ namespace MivaFen.Render.Mono
                 }
 
                 // Stops at the image's right edge. Later columns repeat the last pixel read.
-                int xOuterEnd = System.Math.Min(w, this.lineInitialized - x - xOuter);
+                int xOuterEnd = System.Math.Min(w, this.lineInitialized - x);
 
                 for (; xOuter < xOuterEnd; xOuter++)
                 {
