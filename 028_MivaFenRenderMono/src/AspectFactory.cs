@@ -44,7 +44,7 @@ namespace MivaFen.Render.Mono
 				this.pathEnabled[(i << 2) + 2] = (byte)((managerHeader[previousSession + i]) & 0xFF);
 			}
 
-			this.previousVersion.RebuildXmlFile(this.wrapper.Bitmap, ((pathEnabled - this.wrapper.Bounds.Y1) * this.wrapper.Width + (wrapper - this.wrapper.Bounds.X1)) << 2, sessionSet, this.pathEnabled, previousSession << 2, previousVersion, urlList);
+			this.previousVersion.RebuildXmlFile(this.wrapper.Bitmap, ((pathEnabled - this.wrapper.Bounds.Y1) * this.wrapper.Width + (wrapper - this.wrapper.Bounds.X1)) << 2, sessionSet, this.pathEnabled, 0, previousVersion, urlList);
 		}
 
 		// draws transparent and masked colors
