@@ -844,7 +844,6 @@ namespace MivaFen.Render.Mono
                 case PdfRendererImageScalingMode.Bilinear:
                     {
                         actualMask = new WindowOptions(image, null, (byte)(transparency * 255 + 0.5), secondaryMask);
-                        actualMask = new ServerStream(image, null, (byte)(transparency * 255 + 0.5));
                         break;
                     }
 
