@@ -74,7 +74,7 @@ namespace MivaFen.Render.Mono
 
 			else if (this.mask == null && maskRenderingSurface == null)
 			{
-				this.mask = new byte[height];
+				this.mask = new byte[this.height];
 			}
 
 
