@@ -79,9 +79,9 @@ namespace MivaFen.Render.Mono
                 }
             }
 
-            // The destination offset is in pixels while the staged source offset is doubled into
-            // bytes.
-            this.rootVersion.EditComponent(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.pixelBuffer, colorOffset*2, coverage, coverageOffset);
+            // The destination offset is in pixels while the staged source starts at the first
+            // byte of the buffer.
+            this.rootVersion.EditComponent(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void EnablePath(PdfRenderingSurface source, int sourceX, int sourceY, int copyWidth, int copyHeight, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
