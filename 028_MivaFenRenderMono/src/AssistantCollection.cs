@@ -83,9 +83,9 @@ namespace MivaFen.Render.Mono
 				return null;
 
 			string managerHeader = sessionSet.GetKeyValueAsString(PdfNames.Subtype, "");
-			// Only fonts whose first descendant is CIDFontType0 or CIDFontType02 are handled. All
+			// Only fonts whose first descendant is CIDFontType0 or CIDFontType2 are handled. All
 			// other composite fonts return null.
-			if(managerHeader != "CIDFontType0" && managerHeader != "CIDFontType02")
+			if(managerHeader != "CIDFontType0" && managerHeader != "CIDFontType2")
 				return null;
 
 			PdfCosObject previousVersion = wrapper[PdfNames.Encoding];
@@ -899,7 +899,7 @@ namespace MivaFen.Render.Mono
 			PdfCosArray bboxArr = wrapper[PdfNames.FontBBox] as PdfCosArray;
 
 			if(bboxArr != null)
-				if(bboxArr.Length == 6)
+				if(bboxArr.Length == 4)
 				{
 					type3Font.FindActivity = DriveContext.ProcessBookmark(bboxArr);
 				}
