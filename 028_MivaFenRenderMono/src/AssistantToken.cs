@@ -237,8 +237,8 @@ namespace MivaFen.Render.Mono
 				}
 			}
 			while ((flags & 32) != 0);
-			// Matrix values are declared outside the loop, so a component with no transform flags
-			// reuses the previous component's values.
+			// Matrix values are declared outside the loop and reset for each component, so a
+			// component with no transform flags uses the identity.
 			double m11 = 1.0;
 			double m12 = 0.0;
 			double m21 = 0.0;
@@ -250,6 +250,12 @@ namespace MivaFen.Render.Mono
 			{
 				component = components[i];
 				int glyphIndex = component.GlyphIndex;
+				m11 = 1.0;
+				m12 = 0.0;
+				m21 = 0.0;
+				m22 = 1.0;
+				dx = 0.0;
+				dy = 0.0;
 				if ((component.Flags & 2) == 2)
 				{
 					dx = (double)component.Argument1;
