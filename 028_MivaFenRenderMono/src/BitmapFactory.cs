@@ -349,7 +349,7 @@ namespace MivaFen.Render.Mono
 			int result = this.HandleCharacter(charCode);
 			// A zero result means no mapping was found, so the retry below adds 61440 to the code,
 			// e.g. 65 becomes 61505, for fonts whose table keys their glyphs at that offset.
-			if (result == 0)
+			if (result == 0 && charCode < 4096)
 			{
 				result = this.HandleCharacter(61440 + charCode);
 			}
