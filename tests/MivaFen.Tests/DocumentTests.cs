@@ -231,5 +231,18 @@ namespace MivaFen.Tests
             g.DrawString("outlined", options, new PdfStringLayoutOptions { X = 50, Y = 100, Width = 200 });
             doc.Save(new MemoryStream());
         }
+
+        [Fact]
+        public void LineSpacingAdjustmentCountsFromTheSecondLineWhenLinesAreFitted()
+        {
+            var doc = new PdfFixedDocument();
+            var options = new PdfStringAppearanceOptions(new PdfStandardFont(PdfStandardFontFace.Helvetica, 10), null, new PdfBrush(new PdfRgbColor(0, 0, 0)));
+            // Each later line moves down by the line height plus 100 points, so only two of the
+            // three lines fit in a box 200 points high.
+            doc.Pages.Add().Graphics.DrawString("one\ntwo\nthree", options, new PdfStringLayoutOptions { X = 50, Y = 50, Width = 300, Height = 200, LineSpacingAdjustment = 100 });
+            string text = new PdfContentExtractor(ExtractionTests.Reload(doc).Pages[0]).ExtractText();
+            Assert.Contains("two", text);
+            Assert.DoesNotContain("three", text);
+        }
     }
 }

@@ -113,6 +113,16 @@ namespace MivaFen.Tests
             Assert.Equal(PdfFillMode.EvenOdd, path.FillMode);
         }
 
+        [Fact]
+        public void RestoreWithoutASaveKeepsExtractingVisualObjects()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("q Q Q\n10 10 m 100 100 l S\n"));
+
+            Assert.Single(new PdfContentExtractor(Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>());
+        }
+
         // A filtered inline image is shorter than width x height x components: its layer ends at its EI.
         [Fact]
         public void FilteredInlineImageEndsItsLayerAtEI()

@@ -242,6 +242,32 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void GrayTiffWithAlphaKeepsItsPixels()
+        {
+            // 2x1 grey + alpha TIFF (ExtraSamples 2), one strip: dark transparent, light opaque.
+            MemoryStream ms = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(ms);
+            int entries = 11, ifd = 8, bps = ifd + 2 + entries * 12 + 4, data = bps + 4;
+            w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
+            w.Write((short)entries);
+            void Tag(int tag, int type, int count, int value)
+            {
+                w.Write((short)tag); w.Write((short)type); w.Write(count);
+                if (type == 3 && count == 1) { w.Write((short)value); w.Write((short)0); } else w.Write(value);
+            }
+            Tag(256, 3, 1, 2); Tag(257, 3, 1, 1); Tag(258, 3, 2, bps); Tag(259, 3, 1, 1); Tag(262, 3, 1, 1); Tag(273, 4, 1, data);
+            Tag(277, 3, 1, 2); Tag(278, 3, 1, 1); Tag(279, 4, 1, 4); Tag(284, 3, 1, 1); Tag(338, 3, 1, 2);
+            w.Write(0);
+            w.Write((short)8); w.Write((short)8);
+            w.Write(new byte[] { 0x40, 0, 0xC0, 255 });
+            ms.Position = 0;
+
+            PdfVisualImage image = Assert.Single(DrawSaveAndExtract(new PdfTiffImage(ms)));
+            Assert.Equal(new byte[] { 0x40, 0xC0 }, Bytes(image));
+            Assert.Equal(new byte[] { 0, 255 }, Bytes(image.Mask));
+        }
+
+        [Fact]
         public void BmpRunLengthAnd565PixelsAreRead()
         {
             // RLE4 (compression 2): bottom row indices 1, 2, top row 3, 0. 16-bit 5-6-5 bitfields (compression 3): red, green.

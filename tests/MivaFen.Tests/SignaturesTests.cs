@@ -287,6 +287,19 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void InteractiveCmsSignatureReadsTheByteRangeThroughShortReads()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfSignatureField field = new PdfSignatureField("signature");
+            doc.Pages.Add().Fields.Add(field);
+            field.Signature = new PdfInteractiveCmsDigitalSignature { Certificate = Certificate };
+            ShortReadStream output = new ShortReadStream();
+            doc.Save(output);
+
+            VerifiedCms(output.ToArray());
+        }
+
+        [Fact]
         public void Sha256SignatureWithoutAlgorithmParametersReportsItsDigest()
         {
             // The /Contents of a signed file replaced by a .NET CMS, whose SHA-256 identifier has no parameters.

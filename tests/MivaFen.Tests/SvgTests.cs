@@ -90,6 +90,23 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void SvgRadialGradientTakingTheStopsOfALinearOneStaysRadial()
+        {
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' xmlns:xlink='http://www.w3.org/1999/xlink' width='100' height='100'>"
+                + "<defs><linearGradient id='stops'><stop offset='0' stop-color='red'/><stop offset='1' stop-color='blue'/></linearGradient>"
+                + "<radialGradient id='g' xlink:href='#stops'/></defs>"
+                + "<rect x='10' y='10' width='80' height='80' fill='url(#g)'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 50, 50, 200, 200);
+            var ms = new MemoryStream();
+            doc.Save(ms);
+
+            string text = Encoding.Latin1.GetString(ms.ToArray());
+            Assert.Matches(@"/ShadingType\s+3\b", text);
+            Assert.DoesNotMatch(@"/ShadingType\s+2\b", text);
+        }
+
+        [Fact]
         public void SvgGradientWithoutStopsPaintsNothingAndTheStrokeStays()
         {
             // A gradient with no stops paints as none.
@@ -100,6 +117,24 @@ namespace MivaFen.Tests
 
             var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>();
             Assert.Contains(paths, p => p.Pen != null && p.Brush == null);
+        }
+
+        [Fact]
+        public void SvgEllipticalArcEndsWhereTheNextPathStarts()
+        {
+            // An arc of the ellipse with radii 100 and 50 centred at (50,50), from angle 0 to 45
+            // degrees, ends at (120.7107,85.3553), where the second path starts.
+            var svg = new PdfSvgDrawing(Svg("<svg xmlns='http://www.w3.org/2000/svg' width='200' height='100' viewBox='0 0 200 100'>"
+                + "<path d='M 150 50 A 100 50 0 0 1 120.7107 85.3553' fill='none' stroke='black'/>"
+                + "<path d='M 120.7107 85.3553 L 10 10' fill='none' stroke='black'/></svg>"));
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawFormXObject(svg, 0, 0, 200, 100);
+
+            var paths = new PdfContentExtractor(StructureTests.Reload(doc).Pages[0]).ExtractVisualObjects(false).OfType<PdfPathVisualObject>().ToArray();
+            PdfPoint arcEnd = paths[0].PathItems.Last(i => i.Points != null && i.Points.Length > 0).Points.Last();
+            PdfPoint lineStart = paths[1].PathItems[0].Points[0];
+            Assert.Equal(lineStart.X, arcEnd.X, 1);
+            Assert.Equal(lineStart.Y, arcEnd.Y, 1);
         }
     }
 }
