@@ -430,14 +430,14 @@ namespace MivaFen.Render.Mono
 		}
 
 		/// <summary>
-		/// Tries the code as given, then offset by 61440 (0xF000), where symbol fonts place their
+		/// Tries the code as given, then (for codes below 4096) offset by 61440 (0xF000), where symbol fonts place their
 		/// codes; e.g. 65 retries as 61505. Code 8943 finally falls back to 8230.
 		/// </summary>
 		internal Int32 ClonePane(Int32 dataEnabled)
 		{
 			Int32 retVal = QuoteReference(dataEnabled);
 
-			if (retVal == 0)
+			if ((retVal == 0) && (dataEnabled < 4096))
 			{
 				retVal = QuoteReference(61440 + dataEnabled);
 			}
