@@ -43,12 +43,12 @@ namespace MivaFen.Render.Mono
             gD = (byte) ((parentOptions[valuesPosition + i] >> 8) & 0xff);
             bD = (byte) ((parentOptions[valuesPosition + i]) & 0xff);
 
-            // The unpremultiplied destination is saved because overlay picks its branch from the
-            // destination before premultiplication. The comparison 2*t < aD tests whether the
+            // The premultiplied destination is saved because overlay picks its branch from the
+            // destination after premultiplication. The comparison 2*t < aD tests whether the
             // destination is in its darker half relative to its alpha.
-            byte tR = rD;
-            byte tG = gD;
-            byte tB = bD;
+            byte tR = (byte)(((rD * aD) + 255) >> 8);
+            byte tG = (byte)(((gD * aD) + 255) >> 8);
+            byte tB = (byte)(((bD * aD) + 255) >> 8);
 
             rD = (byte)(((rD * aD) + 255) >> 8);
             gD = (byte)(((gD * aD) + 255) >> 8);
@@ -118,9 +118,9 @@ namespace MivaFen.Render.Mono
             byte _invASrc = (byte)(255 - aS);
             byte _invADst = (byte)(255 - aD);
 
-            rD = (byte)(((2 * tR < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
-            gD = (byte)(((2 * tG < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
-            bD = (byte)(((2 * tB < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
+            rD = (byte)(((2 * rD < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
+            gD = (byte)(((2 * gD < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
+            bD = (byte)(((2 * bD < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
 
             aD = (byte)(aS + aD - ((aS * aD + 255) >> 8));
 
@@ -176,9 +176,9 @@ namespace MivaFen.Render.Mono
             byte _invASrc = (byte)(255 - aS);
             byte _invADst = (byte)(255 - aD);
 
-            rD = (byte)(((2*tR<aD)? 2*rS * rD + rS * _invADst + rD * _invASrc : rS*(255 + aD) + rD*(255 +aS) - 2*rD*rS - aD*aS + 255) >> 8);
-            gD = (byte)(((2 * tG < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
-            bD = (byte)(((2 * tB < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
+            rD = (byte)(((2*rD<aD)? 2*rS * rD + rS * _invADst + rD * _invASrc : rS*(255 + aD) + rD*(255 +aS) - 2*rD*rS - aD*aS + 255) >> 8);
+            gD = (byte)(((2 * gD < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
+            bD = (byte)(((2 * bD < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
 
             aD = (byte)(aS + aD - ((aS * aD + 255) >> 8));
 
@@ -235,9 +235,9 @@ namespace MivaFen.Render.Mono
             byte _invASrc = (byte)(255 - aS);
             byte _invADst = (byte)(255 - aD);
 
-            rD = (byte)(((2 * tR < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
-            gD = (byte)(((2 * tG < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
-            bD = (byte)(((2 * tB < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
+            rD = (byte)(((2 * rD < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
+            gD = (byte)(((2 * gD < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
+            bD = (byte)(((2 * bD < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
 
             aD = (byte)(aS + aD - ((aS * aD + 255) >> 8));
 
