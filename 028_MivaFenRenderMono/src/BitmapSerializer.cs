@@ -71,7 +71,7 @@ namespace MivaFen.Render.Mono
 				x - this.surface.Bounds.X1,
 				length,
 				this.pixels,
-				colorsOffset * 2,
+				0,
 				coverage,
 				coverageOffset);
 		}
