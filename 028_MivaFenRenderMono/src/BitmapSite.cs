@@ -248,8 +248,8 @@ namespace MivaFen.Render.Mono
                 }
 
 				// Annotation appearances are drawn with text, images and graphics all turned on,
-				// whatever the page settings say. The previous values are restored only after the
-				// loop ends normally.
+				// whatever the page settings say. The previous values are restored when the
+				// annotation pass ends, however it ends.
 				bool prevFormText = settings.RenderText;
 				bool prevFormImages = settings.RenderImages;
 				bool prevFormGraphics = settings.RenderGraphics;
@@ -258,6 +258,8 @@ namespace MivaFen.Render.Mono
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
 
+				try
+				{
 				// Annotations are drawn only when settings.Data is null.
 				if (settings.Data == null)
 				{
@@ -299,6 +301,10 @@ namespace MivaFen.Render.Mono
 							}
 						}
 					}
+				}
+				}
+				finally
+				{
 					settings.RenderText = prevFormText;
 					settings.RenderImages = prevFormImages;
 					settings.RenderGraphics = prevFormGraphics;
