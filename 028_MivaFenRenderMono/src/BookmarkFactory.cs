@@ -63,15 +63,15 @@ namespace MivaFen.Render.Mono
                 g = (byte)(colors[colorOffset + next] >> 8 & 0xff);
                 b = (byte)(colors[colorOffset + next] & 0xff);
 
-                // Interleaves gray and alpha into the line buffer starting at index 0, while the
-                // blend reads it from colorOffset*2. The two only line up when colorOffset is 0.
+                // Interleaves gray and alpha into the line buffer starting at index 0, and the
+                // blend reads it from index 0 as well.
                 lineBuffer[2 * next] = (byte)((r + g + b) / 3);
                 lineBuffer[2 * next + 1] = a;
             }
 
             byte[][] graySurface = surface.Bitmap;
 
-            this.reasonCount.BatchBuildTemplate(graySurface[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, lineBuffer, colorOffset * 2, mask, maskOffset);
+            this.reasonCount.BatchBuildTemplate(graySurface[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void UpdateCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
