@@ -46,7 +46,7 @@ namespace MivaFen.Render.Mono
                 this.ScanLineRaster[i * 4 + 2] = (byte)((scanLineRaster[StartPos + i]) & 0xff);
             }
 
-            this.pathMap.RegisterAspect(this.targetSurface.Bitmap[y0 - this.targetSurface.Bounds.Y1], (DestStart - this.targetSurface.Bounds.X1) * 3, lineLength, this.ScanLineRaster, StartPos * 4, StripRaster, StripStart);
+            this.pathMap.RegisterAspect(this.targetSurface.Bitmap[y0 - this.targetSurface.Bounds.Y1], (DestStart - this.targetSurface.Bounds.X1) * 3, lineLength, this.ScanLineRaster, 0, StripRaster, StripStart);
         }
 
         internal override void ToggleGroup(PdfRenderingSurface SrcSurface, int SrcX, int lineLength, int DestStart,
