@@ -769,7 +769,7 @@ namespace MivaFen.Render.Mono
             double dx5 = stack.ListRegistry();
             double dx6 = stack.ListRegistry();
             path.SelectStub(dx1, 0.0, dx2, dy2, dx3, 0.0);
-            path.SelectStub(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+            path.SelectStub(dx4, 0.0, dx5, -dy2, dx6, 0.0);
             stack.UnregisterView();
         }
 
@@ -791,13 +791,15 @@ namespace MivaFen.Render.Mono
             double dx6 = 0.0;
             double dy6 = 0.0;
             // The sixth delta goes to the axis with the larger total travel. With sums of 100 in x
-            // and 20 in y it becomes dx6 and dy6 stays 0. Ties put it on y.
+            // and 20 in y it becomes dx6 and dy6 is -20, returning to the start line. Ties put it on y.
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = lastDelta;
+                dy6 = -sumY;
             }
             else
             {
+                dx6 = -sumX;
                 dy6 = lastDelta;
             }
 
@@ -818,7 +820,7 @@ namespace MivaFen.Render.Mono
             double dy5 = stack.ListRegistry();
             double dx6 = stack.ListRegistry();
             path.SelectStub(dx1, dy1, dx2, dy2, dx3, 0.0);
-            path.SelectStub(dx4, 0.0, dx5, dy5, dx6, 0.0);
+            path.SelectStub(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.UnregisterView();
         }
 
