@@ -69,9 +69,9 @@ namespace MivaFen.Render.Mono
                 this.captionCollection[2 * index + 1] = alpha;
             }
             byte[][] localBits = this.rootPath.Bitmap;
-            // The scratch offset is nextWrapper * 2 because the buffer is laid out two bytes per
-            // source pixel, matching the indexing used above.
-            this.queryHandle.FindCommand(localBits[captionCollection - this.rootPath.Bounds.Y1], (rootPath - this.rootPath.Bounds.X1) * 2, addressHeader, this.captionCollection, nextWrapper * 2, queryHandle, messageMap);
+            // The scratch offset is 0 because the converted pixels are written from the start of
+            // the buffer, two bytes per pixel, matching the indexing used above.
+            this.queryHandle.FindCommand(localBits[captionCollection - this.rootPath.Bounds.Y1], (rootPath - this.rootPath.Bounds.X1) * 2, addressHeader, this.captionCollection, 0, queryHandle, messageMap);
         }
         internal override void SearchBitmap(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface rootPath, int captionCollection, int addressHeader, int lockHandle, int nextWrapper, int queryHandle, int messageMap, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface lineInitialized, int currentName)
         {
