@@ -323,6 +323,17 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
+        /// Stores one byte at pos and advances pos, only while data still has room.
+        /// </summary>
+        private static void AppendByte(byte[] data, ref int pos, int value)
+        {
+            if (pos < data.Length)
+            {
+                data[pos++] = (byte)value;
+            }
+        }
+
+        /// <summary>
         /// Reads a name or bare word into data until a delimiter, whitespace, NUL or end of stream.
         /// The terminator is pushed back, not consumed. Returns the byte count, which can be 0.
         /// </summary>
@@ -373,8 +384,8 @@ namespace MivaFen.Render.Mono
                             case -1:
                                 // '#' at end of stream: ch2 is -1, so the stored byte is 0xFF
                                 // after the cast.
-                                data[pos++] = (byte)'#';
-                                data[pos++] = (byte)ch2;
+                                AppendByte(data, ref pos, '#');
+                                AppendByte(data, ref pos, ch2);
                                 done = true;
                                 break;
                             case '0':
@@ -408,8 +419,8 @@ namespace MivaFen.Render.Mono
                             default:
                                 // '#' followed by a non-hex byte: both bytes are kept verbatim and
                                 // that byte is consumed, even if it is a delimiter.
-                                data[pos++] = (byte)'#';
-                                data[pos++] = (byte)ch2;
+                                AppendByte(data, ref pos, '#');
+                                AppendByte(data, ref pos, ch2);
                                 badencode = false;
                                 break;
                         }
@@ -422,8 +433,8 @@ namespace MivaFen.Render.Mono
                                 switch (ch3)
                                 {
                                     case -1:
-                                        data[pos++] = (byte)'#';
-                                        data[pos++] = (byte)ch2;
+                                        AppendByte(data, ref pos, '#');
+                                        AppendByte(data, ref pos, ch2);
                                         done = true;
                                         break;
                                     case '0':
@@ -455,9 +466,9 @@ namespace MivaFen.Render.Mono
                                         ch = ch3 - 'A' + 10;
                                         break;
                                     default:
-                                        data[pos++] = (byte)'#';
-                                        data[pos++] = (byte)ch2;
-                                        data[pos++] = (byte)ch3;
+                                        AppendByte(data, ref pos, '#');
+                                        AppendByte(data, ref pos, ch2);
+                                        AppendByte(data, ref pos, ch3);
                                         break;
                                 }
                             }
