@@ -759,7 +759,7 @@ namespace MivaFen.Render.Mono
 						{
 							// Outside next-gen mode, array is transformed into device space in
 							// place by the form CTM whenever blending or a soft mask is active. It
-							// can be transformed again below for a Normal-blend group. boundsPath
+							// is not transformed again below for a Normal-blend group. boundsPath
 							// was already built from the untransformed values.
 							DiskProvider.SelectEmulator(pdfMatrix, array);
 						}
@@ -767,7 +767,7 @@ namespace MivaFen.Render.Mono
 					PdfTransparencyGroup pdfTransparencyGroup = pdfFormXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (pdfTransparencyGroup != null)
 					{
-						if (state.BlendMode == PdfBlendMode.Normal && !nextGenMode)
+						if (state.BlendMode == PdfBlendMode.Normal && state.DeleteClient == null && !nextGenMode)
 						{
 							DiskProvider.SelectEmulator(pdfMatrix, array);
 						}
