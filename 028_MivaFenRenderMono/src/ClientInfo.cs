@@ -75,8 +75,7 @@ namespace MivaFen.Render.Mono
 
 		internal static int NavigateControl(int parentOptions, int valuesPosition)
 		{
-			// Hard light: multiply by 2b when b is 127 or less, otherwise screen with 2b - 256
-			// carried in the low bits of the doubled value.
+			// Hard light: multiply by 2b when b is 127 or less, otherwise screen with 2b - 255.
 			int smParam = valuesPosition << 1;
 
 			if (valuesPosition <= 0x007F)
@@ -84,7 +83,7 @@ namespace MivaFen.Render.Mono
 				return CheckSymbol(parentOptions, smParam);
 			}
 
-			return SelectClient(parentOptions, smParam);
+			return SelectClient(parentOptions, smParam - 0xff);
 		}
 
 		internal static int ClearNetwork(int parentOptions, int valuesPosition)
@@ -126,7 +125,7 @@ namespace MivaFen.Render.Mono
 
 			if (parentOptions < 0x40)
 			{
-				v = CheckSymbol(CheckSymbol((parentOptions << 4) - 12, (parentOptions)) + 4, (parentOptions));
+				v = CheckSymbol(CheckSymbol((parentOptions << 4) - 12 * 0xff, (parentOptions)) + 4 * 0xff, (parentOptions));
 			}
 			else
 			{
