@@ -198,9 +198,9 @@ namespace MivaFen.Render.Mono
 				{
 					// The mask is cleared and returned to the pool only when the state below does
 					// not share the same mask object. The test compares references, so a mask
-					// inherited from the parent stays alive. When only the base state is left, the
-					// mask is always released.
-					if (this.stateStack.Count == 1 || (object)groupState.namesMap.pathPosition != (object)this.stateStack.Peek().namesMap.pathPosition)
+					// inherited from the parent stays alive. This also holds when only the base
+					// state is left.
+					if ((object)groupState.namesMap.pathPosition != (object)this.stateStack.Peek().namesMap.pathPosition)
 					{
 						(groupState.namesMap.pathPosition as PdfRenderingSurface).Clear(0);
 						this.maskPool.RemoveNode(groupState.namesMap.pathPosition);
@@ -323,13 +323,13 @@ namespace MivaFen.Render.Mono
 			BoundingBox pathBounds = new BoundingBox();
 			if (penContext != null)
 			{
-				// Stroke width is scaled by M11. When M11 is below 0.0001, including negative
-				// values, M12 is used instead; for a 90 degree rotation M11 is about 0, so the
+				// Stroke width is scaled by the magnitude of M11. When that is below 0.0001, the
+				// magnitude of M12 is used instead; for a 90 degree rotation M11 is about 0, so the
 				// scale comes from M12.
-				double scale = this.currentTransform.M11;
+				double scale = Math.Abs(this.currentTransform.M11);
 				if (scale < 0.0001)
 				{
-					scale = this.currentTransform.M12;
+					scale = Math.Abs(this.currentTransform.M12);
 				}
 				this.rasterizer.IncreaseActivity(this.pathBuilder, penContext, this.currentTransform, scale, false, false);
 			}
@@ -636,7 +636,6 @@ namespace MivaFen.Render.Mono
 
 			case PdfRendererImageScalingMode.Bilinear:
 				rc = new FunctionSet(image, null, (byte)(alpha * (double)byte.MaxValue + 0.5), maskStream);
-				rc = new AddinSerializer(image, null, (byte)(alpha * (double)byte.MaxValue + 0.5));
 				break;
 
 			case PdfRendererImageScalingMode.Bicubic:
