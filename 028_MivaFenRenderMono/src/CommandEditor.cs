@@ -109,18 +109,23 @@ namespace MivaFen.Render.Mono
             this.lockHandle.URY += offset;
 
             double x1, y1;
-            // Only two opposite corners are transformed. Under rotation or skew the resulting box
-            // can miss parts of the path; Min and Max only reorder the corners that a mirrored
-            // matrix flips.
+            // All four corners are transformed so that the box covers the path under rotation,
+            // skew or mirroring.
             graphics.CTM.TransformPoint(this.lockHandle.LLX, this.lockHandle.LLY, out x1, out y1);
 
             double x2, y2;
             graphics.CTM.TransformPoint(this.lockHandle.URX, this.lockHandle.URY, out x2, out y2);
 
-            this.lockHandle.LLX = Math.Min(x1, x2);
-            this.lockHandle.LLY = Math.Min(y1, y2);
-            this.lockHandle.URX = Math.Max(x1, x2);
-            this.lockHandle.URY = Math.Max(y1, y2);
+            double x3, y3;
+            graphics.CTM.TransformPoint(this.lockHandle.LLX, this.lockHandle.URY, out x3, out y3);
+
+            double x4, y4;
+            graphics.CTM.TransformPoint(this.lockHandle.URX, this.lockHandle.LLY, out x4, out y4);
+
+            this.lockHandle.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.lockHandle.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.lockHandle.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.lockHandle.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.lockHandle.DisplayItem = path;
             this.lockHandle.CTM.UpdateFrom(graphics.CTM);
@@ -171,10 +176,16 @@ namespace MivaFen.Render.Mono
             double x2, y2;
             graphics.CTM.TransformPoint(this.lockHandle.URX, this.lockHandle.URY, out x2, out y2);
 
-            this.lockHandle.LLX = Math.Min(x1, x2);
-            this.lockHandle.LLY = Math.Min(y1, y2);
-            this.lockHandle.URX = Math.Max(x1, x2);
-            this.lockHandle.URY = Math.Max(y1, y2);
+            double x3, y3;
+            graphics.CTM.TransformPoint(this.lockHandle.LLX, this.lockHandle.URY, out x3, out y3);
+
+            double x4, y4;
+            graphics.CTM.TransformPoint(this.lockHandle.URX, this.lockHandle.LLY, out x4, out y4);
+
+            this.lockHandle.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.lockHandle.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.lockHandle.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.lockHandle.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.lockHandle.DisplayItem = path;
             this.lockHandle.CTM.UpdateFrom(graphics.CTM);
