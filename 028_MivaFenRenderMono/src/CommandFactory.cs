@@ -935,7 +935,13 @@ class CommandFactory : CommandAttribute
         versionToken = CopyPath(previousName, 0, idInstance, SolutionSettings.OrderToolbar(43149));
         if (versionToken != -1)
         {
-            double[] searchCoordinate = this.SearchSelection(previousName, versionToken + SolutionSettings.OrderToolbar(43149).Length, idInstance, '[', ']');
+            int bboxStart = versionToken + SolutionSettings.OrderToolbar(43149).Length;
+            while (bboxStart < idInstance && (previousName[bboxStart] == 32 || previousName[bboxStart] == 13 || previousName[bboxStart] == 10))
+            {
+                bboxStart++;
+            }
+            bool bboxBraced = bboxStart < idInstance && previousName[bboxStart] == '{';
+            double[] searchCoordinate = this.SearchSelection(previousName, bboxStart, idInstance, bboxBraced ? '{' : '[', bboxBraced ? '}' : ']');
             if (searchCoordinate.Length == 4)
             {
                 this.timerSet = new BoundingBox(searchCoordinate[0], searchCoordinate[1], searchCoordinate[2], searchCoordinate[3]);
