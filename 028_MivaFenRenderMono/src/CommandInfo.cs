@@ -762,10 +762,10 @@ namespace MivaFen.Render.Mono
             double dx4 = stack.NavigateControl();
             double dx5 = stack.NavigateControl();
             double dx6 = stack.NavigateControl();
-            // hflex keeps both curves' ends at the starting height; only the inner point carries
-            // dy2.
+            // hflex keeps both curves' ends at the starting height; the inner points carry dy2
+            // and its negation.
             path.ViewResource(dx1, 0, dx2, dy2, dx3, 0);
-            path.ViewResource(dx4, 0, dx5, 0, dx6, 0);
+            path.ViewResource(dx4, 0, dx5, -dy2, dx6, 0);
             stack.ClearNetwork();
         }
 
@@ -782,7 +782,7 @@ namespace MivaFen.Render.Mono
             double dx5 = stack.NavigateControl();
             double dy5 = stack.NavigateControl();
             // The sum of the first five deltas decides which axis the last point follows; the
-            // larger absolute sum gets d6 and the other axis gets 0.
+            // larger absolute sum gets d6 and the other axis gets the negated sum.
             double dx = dx1 + dx2 + dx3 + dx4 + dx5;
             double dy = dy1 + dy2 + dy3 + dy4 + dy5;
             double d6 = stack.NavigateControl();
@@ -791,9 +791,11 @@ namespace MivaFen.Render.Mono
             if (Math.Abs(dx) > Math.Abs(dy))
             {
                 dx6 = d6;
+                dy6 = -dy;
             }
             else
             {
+                dx6 = -dx;
                 dy6 = d6;
             }
             path.ViewResource(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -812,9 +814,10 @@ namespace MivaFen.Render.Mono
             double dx5 = stack.NavigateControl();
             double dy5 = stack.NavigateControl();
             double dx6 = stack.NavigateControl();
-            // hflex1 returns to the start height: the second curve's vertical end is 0.
+            // hflex1 returns to the start height: the second curve's vertical end cancels the
+            // earlier vertical deltas.
             path.ViewResource(dx1, dy1, dx2, dy2, dx3, 0);
-            path.ViewResource(dx4, 0, dx5, dy5, dx6, 0);
+            path.ViewResource(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.ClearNetwork();
         }
 
