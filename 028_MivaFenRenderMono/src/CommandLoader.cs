@@ -269,7 +269,7 @@ internal class CommandLoader
         null
     };
 
-    internal static string[] parentValues = new string[256]
+    internal static string[] parentValues = new string[258]
     {
         FormContext.CleanServer(29085),
         FormContext.CleanServer(35722),
