@@ -120,8 +120,8 @@ namespace MivaFen.Render.Mono
         private void AddCurrentCell()
         {
             // Cells with zero cover and zero area are dropped, so they never reach the sorted
-            // rows.
-            if (currentCell.lastHandler != 0 || currentCell.fontList != 0)
+            // rows. A cell already linked as the last one is not linked again.
+            if (currentCell != lastCell && (currentCell.lastHandler != 0 || currentCell.fontList != 0))
             {
                 lastCell.dataCollection = currentCell;
                 lastCell = currentCell;
@@ -403,7 +403,7 @@ namespace MivaFen.Render.Mono
                 return;
             }
 
-            if (nodeDisposed > 0 && activeTimer < 0)
+            if (nodeDisposed < activeTimer)
             {
                 return;
             }
@@ -415,6 +415,8 @@ namespace MivaFen.Render.Mono
                 sortedRows = new IconInfo[size];
             }
 
+            System.Array.Clear(sortedRows, 0, sortedRows.Length);
+
             {
                 IconInfo ie, tail;
                 IconInfo i = firstCell.dataCollection;
@@ -422,6 +424,7 @@ namespace MivaFen.Render.Mono
                 {
                     if (sortedRows[i.fontHeader - activeTimer] == null)
                     {
+                        i.colorSet = null;
                         sortedRows[i.fontHeader - activeTimer] = i;
                     }
                     else
