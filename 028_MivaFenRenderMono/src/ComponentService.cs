@@ -48,6 +48,8 @@ namespace MivaFen.Render.Mono
                 default:
                     {
                         andMask = 0xff;
+
+                        this.lineStride = image.Width;
                         break;
                     }
             }
