@@ -58,7 +58,7 @@ namespace MivaFen.Render.Mono
 			}
 
 			// The destination is scaled by 3 and the source by 4, because the two layouts differ.
-			this.timer.DisposeOptions(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 3, addressCollection, this.valuesPosition, reasonCache * 4, timer, containerCount);
+			this.timer.DisposeOptions(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 3, addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
@@ -93,7 +93,7 @@ namespace MivaFen.Render.Mono
 					((y + containerCount - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (timer - this.parentOptions.Bounds.X1)) * 3,
 					fontMap,
 					sourceMask,
-					((y + addressCollection - parentOptions.Bounds.Y1) * parentOptions.Width + valuesPosition) * 4,
+					((y + addressCollection - parentOptions.Bounds.Y1) * parentOptions.Width + (valuesPosition - parentOptions.Bounds.X1)) * 4,
 					maskWallpaper,
 					y * maskstriderecord + maskOffset
 				);
