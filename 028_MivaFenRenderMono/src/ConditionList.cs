@@ -914,16 +914,22 @@ namespace MivaFen.Render.Mono
 			accentX = accentY = 0;
 			accentCode = baseCode = null;
 			// Needs at least four operands; with more, the extra bottom values are dropped so the
-			// last four are accentX, accentY, base and accent codes.
+			// last four are accentX, accentY, base and accent codes, preceded by the accent side
+			// bearing when present, which is subtracted from accentX.
 			if (stack.BuildView >= 4)
 			{
-				while (stack.BuildView >= 5)
+				while (stack.BuildView >= 6)
 				{
 					double skipped;
 					skipped = stack.ListRegistry();
 				}
 
-				accentX = stack.ListRegistry();
+				if (stack.BuildView == 5)
+				{
+					accentX = -stack.ListRegistry();
+				}
+
+				accentX += stack.ListRegistry();
 				accentY = stack.ListRegistry();
 				baseChar = (int)stack.ListRegistry();
 				accentChar = (int)stack.ListRegistry();
