@@ -92,7 +92,7 @@ namespace MivaFen.Render.Mono
 
         internal override void DeployAssembly(System.IO.Stream stream)
         {
-            stream.Write(bitmap, 0, handlerMap * filterInitialized);
+            stream.Write(bitmap, 0, handlerMap * filterInitialized * 2);
         }
 
         internal override bool TogglePlugin(int width, int height)
