@@ -812,7 +812,7 @@ namespace MivaFen.Render.Mono
              double dy3 = syncObjectHandle.SelectTreeNode();
 
             firstNode.AttachConfig(dx1, 0, dy1, dx2, dy2, 0);
-            firstNode.AttachConfig(dx3, 0, dx4, 0, dy3, 0);
+            firstNode.AttachConfig(dx3, 0, dx4, -dx2, dy3, 0);
             syncObjectHandle.UncheckNode();
         }
 
@@ -852,7 +852,8 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Horizontal flex with nine operands. Only the middle control points carry y deltas.
+        /// Horizontal flex with nine operands. The last y delta cancels the earlier ones, so the
+        /// curve ends at the starting height.
         /// </summary>
         private void ClearServer(ActivityConverter syncObjectHandle, ExtensibleGraphicPath firstNode)
         {
@@ -867,7 +868,7 @@ namespace MivaFen.Render.Mono
             double dx5 = syncObjectHandle.SelectTreeNode();
 
             firstNode.AttachConfig(dx1, dy1, dx2, dy2, dx3, 0);
-            firstNode.AttachConfig(dy3, 0, dx4, dy4, dx5, 0);
+            firstNode.AttachConfig(dy3, 0, dx4, dy4, dx5, -(dy1 + dy2 + dy4));
             syncObjectHandle.UncheckNode();
         }
 
