@@ -1009,8 +1009,9 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// hflex draws two curves with only seven operands; the y deltas not given are zero, so the
-        /// two curves return to the starting height.
+        /// hflex draws two curves with only seven operands; the second curve's middle y delta is
+        /// the negated dy2 and the other y deltas not given are zero, so the two curves return to
+        /// the starting height.
         /// </summary>
         void RebuildDevice(XmlFileConverter interpreter, Rendering.Core.GraphicPath currentPath)
         {
@@ -1023,7 +1024,7 @@ namespace MivaFen.Render.Mono
             var d1 = interpreter.AttachNetwork();
 
             currentPath.TestToolbar(dxStart, 0, dyStart, dxEnd, dyEnd, 0);
-            currentPath.TestToolbar(dx2, 0, dy2, 0, d1, 0);
+            currentPath.TestToolbar(dx2, 0, dy2, -dxEnd, d1, 0);
 
             interpreter.CloneToolbar();
         }
