@@ -53,7 +53,7 @@ internal class ConfigType : MenuToken {
       this.rowBuffer[2 * i + 1] /*alpha*/ = alpha;
   }
     var row = this.surface.Bitmap[y - this.surface.Bounds.Y1];
-    this.urlSet.ListLine(row, (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, pixelOffset * 2, mask, maskOffset);
+    this.urlSet.ListLine(row, (x - this.surface.Bounds.X1) * 2, count, this.rowBuffer, 0, mask, maskOffset);
 }
 
   internal override void CopyPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface softMask, int maskOffset) {
