@@ -69,12 +69,11 @@ namespace MivaFen.Render.Mono {
             }
 
             rows = surface.Bitmap;
-            // The buffer is filled from index 0, but the offset passed is colorsOffset * 2, so the
-            // two only line up when colorsOffset is 0.
+            // The buffer is filled from index 0, so the offset passed into it is 0.
             lockInstance.UpdateDrive(
                 rows[(y - surface.Bounds.Y1)],
                 (x - surface.Bounds.X1),
-                count, buffer, colorsOffset * 2, mask, maskOffset);
+                count, buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessGroup(PdfRenderingSurface source, int sourceX, int sourceY,
