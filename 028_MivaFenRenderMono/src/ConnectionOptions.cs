@@ -271,8 +271,8 @@ namespace MivaFen.Render.Mono
             }
             while ((flags & 32) != 0);
 
-            // These values are declared outside the loop, so a component that sets no scale or
-            // offset reuses those of the one before it.
+            // These values are reset for each component, so a component that sets no scale or
+            // offset gets identity scale and zero offset.
             double xScale = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -285,10 +285,17 @@ namespace MivaFen.Render.Mono
             {
                 compositeGlyph = compositeGlyphsList[i];
 
+                xScale = 1;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
+                arg1 = 0;
+                arg2 = 0;
+
                 data = compositeGlyph.GlyphIndex;
 
                 // Bit 2 means the arguments are X and Y offsets; when it is clear, the offsets are
-                // left as they were.
+                // left at zero.
                 if ((compositeGlyph.Flags & 2) == 2)
                 {
                     arg1 = compositeGlyph.Argument1;
