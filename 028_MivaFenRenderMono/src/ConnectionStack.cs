@@ -433,8 +433,8 @@ namespace MivaFen.Render.Mono
 
                 if (coverage < 255)
                 {
-                    // Only alpha is scaled by coverage here, unlike the colour overloads where
-                    // every channel is scaled.
+                    // Gray and alpha are both scaled by coverage, as in the colour overloads.
+                    sv = (byte)((sv * coverage + 0xff) >> 8);
                     sa = (byte)((sa * coverage + 0xff) >> 8);
                 }
 
@@ -480,6 +480,7 @@ namespace MivaFen.Render.Mono
 
                 if (coverage < 255)
                 {
+                    sv = (byte)((sv * coverage + 0xff) >> 8);
                     sa = (byte)((sa * coverage + 0xff) >> 8);
                 }
 
