@@ -45,7 +45,7 @@ namespace MivaFen.Render.Mono {
 			PdfMatrix inverse = GetInverseMatrix(shading, matrix);
 			if (null == inverse)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (null == domain || domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1),
@@ -79,7 +79,7 @@ namespace MivaFen.Render.Mono {
 			PdfMatrix inverse = GetInverseMatrix(shading, matrix);
 			if (null == inverse)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (null == domain || domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1),
@@ -481,7 +481,7 @@ namespace MivaFen.Render.Mono {
 			var current = 0;
 			for (var i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DeploymentList();
-			if (!reader.ExtractDeployment(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.ExtractDeployment(vertices, 0, verticesPerRow, matrix, conversionOptions))
 				return;
 			for (;;current = 1 - current)
 			{
@@ -511,7 +511,7 @@ namespace MivaFen.Render.Mono {
 			var current = 0;
 			for (var i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DeploymentList();
-			if (!reader.ExtractDeployment(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.ExtractDeployment(vertices, 0, verticesPerRow, matrix, conversionOptions))
 				return;
 			for (;;current = 1 - current)
 			{
@@ -684,7 +684,7 @@ namespace MivaFen.Render.Mono {
 			PdfMatrix inverse = GetInverseMatrix(shading, matrix);
 			if (null == inverse)
 				return;
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
 			if (null == domain || domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0), xMax = domain.GetElementAsNumber(1),
@@ -970,7 +970,7 @@ namespace MivaFen.Render.Mono {
 			var current = 0;
 			for (var i = 0; i < vertices.Length; ++i)
 				vertices[i] = new DeploymentList();
-			if (!reader.ExtractDeployment(vertices, 0, vertices.Length, matrix, conversionOptions))
+			if (!reader.ExtractDeployment(vertices, 0, verticesPerRow, matrix, conversionOptions))
 				return;
 			for (;;current = 1 - current)
 			{
