@@ -63,9 +63,8 @@ namespace MivaFen.Render.Mono
 				rowBuffer[2 * i + 1] = alpha;
 			}
 			bitmap = surface.Bitmap;
-			// As in the colour writer, a nonzero offset is doubled against a buffer filled from
-			// index 0.
-			this.pathCache.SortActivator(bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, rowBuffer, offset * 2, mask, maskOffset);
+			// The buffer is filled from index 0, so it is read from index 0.
+			this.pathCache.SortActivator(bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void UncheckQueue(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskX)
