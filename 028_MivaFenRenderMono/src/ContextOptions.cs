@@ -348,8 +348,8 @@ namespace MivaFen.Render.Mono
                     {
                         byte rd = namesAvailable[captionCache + i];
 
-                        // Unlike the colour overloads of this class, the grey value is not scaled
-                        // by coverage. Only the alpha below is scaled.
+                        // As in the colour overloads of this class, the grey value and the alpha
+                        // are both scaled by coverage.
                         byte rp = outputMap[activeKeywords + 2 * i + 0];
                         byte bp = outputMap[activeKeywords + 2 * i + 1];
 
@@ -357,6 +357,7 @@ namespace MivaFen.Render.Mono
 
                         if (activeHandler[parentColor + i] < 255)
                         {
+                            rp = (byte)((rp * activeHandler[parentColor + i] + 255) >> 8);
                             br = (byte)((br * activeHandler[parentColor + i] + 255) >> 8);
                         }
 
@@ -398,6 +399,7 @@ namespace MivaFen.Render.Mono
 
                         if (activeKeywords[activeHandler + i] < 255)
                         {
+                            rp = (byte)((rp * activeKeywords[activeHandler + i] + 255) >> 8);
                             br = (byte)((br * activeKeywords[activeHandler + i] + 255) >> 8);
                         }
 
