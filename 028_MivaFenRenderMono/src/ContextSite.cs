@@ -42,7 +42,7 @@ namespace MivaFen.Render.Mono
 				colorBuffer[4 * a + 1] = (byte)(colors[colorOffset + a] >> 8 & 255);
 				colorBuffer[4 * a + 2] = (byte)(colors[colorOffset + a] & 255);
 			}
-			pathCache.ViewPath(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, colorBuffer, colorOffset * 4, coverage, coverageOffset);
+			pathCache.ViewPath(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, colorBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void UncheckQueue(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
