@@ -60,7 +60,7 @@ namespace MivaFen.Render.Mono
 				this.valuesPosition[4 * i + 2] = (byte)(fontMap[reasonCache + i] & 0xFF);
 			}
 
-			this.timer.ReplaceVector(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 4, addressCollection, this.valuesPosition, reasonCache * 4, timer, containerCount);
+			this.timer.ReplaceVector(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 4, addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
