@@ -90,7 +90,7 @@ namespace MivaFen.Render.Mono
 
                     double gain = ((double)wrapperDisposed) / tmp;
                     for (c = 0, tmp = 0; c < km; c++)
-                        tmp += parent[c * address + x] = (short)(parent[c * address + x] * gain + 0.5);
+                        tmp += parent[c * address + x] = (short)Math.Floor(parent[c * address + x] * gain + 0.5);
 
                     tmp -= wrapperDisposed;
 
