@@ -275,13 +275,15 @@ namespace MivaFen.Render.Mono
                         }
                     }
 
+                    // Visibility is combined with the enclosing state, so a visible layer nested
+                    // inside a hidden one stays hidden.
+                    flag = flag && this.isVisible;
+
                     // Each BDC and BMC pushes exactly one entry, and this keeps the stack balanced
                     // with EMC.
                     this.visibilityStack.Push(flag);
 
-                    // Visibility is combined with the enclosing state, so a visible layer nested
-                    // inside a hidden one stays hidden.
-                    this.isVisible = flag && this.isVisible;
+                    this.isVisible = flag;
                 }
 
                 return;
@@ -1740,12 +1742,18 @@ namespace MivaFen.Render.Mono
 
                     if (ocgs != null)
                     {
-                        bool[] optResults = new bool[ocgs.Length];
+                        List<bool> results = new List<bool>(ocgs.Length);
                         for (int i = 0; i < ocgs.Length; i++)
                         {
-                            // An entry that is not a dictionary passes null to SearchPackage.
-                            optResults[i] = this.SearchPackage(ocgs[i] as PdfCosDictionary, renderTarget);
+                            // An entry that is not a dictionary is skipped.
+                            PdfCosDictionary entry = ocgs[i] as PdfCosDictionary;
+                            if (entry != null)
+                            {
+                                results.Add(this.SearchPackage(entry, renderTarget));
+                            }
                         }
+
+                        bool[] optResults = results.ToArray();
 
                         // The default policy is AnyOn. With AnyOn an empty OCGs array gives false,
                         // and with AllOn it gives true. An unknown policy leaves the result true.
@@ -1769,20 +1777,20 @@ namespace MivaFen.Render.Mono
                         }
                         else if (policy == "AnyOff")
                         {
-                            ret = false;
+                            ret = true;
                             for (int i = 0; i < optResults.Length; i++)
                             {
-                                ret |= optResults[i];
+                                ret &= optResults[i];
                             }
 
                             ret = !ret;
                         }
                         else if (policy == "AllOff")
                         {
-                            ret = true;
+                            ret = false;
                             for (int i = 0; i < optResults.Length; i++)
                             {
-                                ret &= optResults[i];
+                                ret |= optResults[i];
                             }
 
                             ret = !ret;
