@@ -105,8 +105,8 @@ namespace MivaFen.Render.Mono
 		{
 			// Maps the raw value linearly onto the decode range. With 8 bits, 0 gives xMin and 255
 			// gives xMax.
-			x = xMin + bitStreamReader.ReadBits(bitCoordinatesCount) * (xMax - xMin) / maxCoord;
-			y = yMin + bitStreamReader.ReadBits(bitCoordinatesCount) * (yMax - yMin) / maxCoord;
+			x = xMin + (uint)bitStreamReader.ReadBits(bitCoordinatesCount) * (xMax - xMin) / (uint)maxCoord;
+			y = yMin + (uint)bitStreamReader.ReadBits(bitCoordinatesCount) * (yMax - yMin) / (uint)maxCoord;
 		}
 
 		void ReadColor(ref double r, ref double g, ref double b, int numComp)
