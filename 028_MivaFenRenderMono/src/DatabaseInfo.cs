@@ -77,8 +77,8 @@ namespace MivaFen.Render.Mono
                 }
             }
 
-            // The packed buffer starts at 0, yet it is passed with an offset of colorOffset*2.
-            this.rootVersion.ClearPlugin(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, colorOffset*2, coverage, coverageOffset);
+            // The packed buffer starts at 0, so it is passed with an offset of 0.
+            this.rootVersion.ClearPlugin(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
         
         internal override void EnablePath(PdfRenderingSurface source, int sourceX, int sourceY, int copyWidth, int copyHeight, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
