@@ -103,8 +103,8 @@ namespace MivaFen.Render.Mono
 
         internal override void InsertTemplate(Stream stream)
         {
-            // Writes Width * Height bytes, which is half the buffer, taken from its start.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes: the gray and alpha bytes of every pixel.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool IncreasePartition(int width, int height)
