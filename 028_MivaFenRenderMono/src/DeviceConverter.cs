@@ -788,7 +788,7 @@ namespace MivaFen.Render.Mono
 			double dx6 = stack.BuildAspect();
 
 			path.OpenPath(dx1, 0f, dx2, dy2, dx3, 0f);
-			path.OpenPath(dx4, 0f, dx5, 0f, dx6, 0f);
+			path.OpenPath(dx4, 0f, dx5, -dy2, dx6, 0f);
 
 			stack.ReduceAssistant();
 		}
@@ -815,12 +815,18 @@ namespace MivaFen.Render.Mono
 
 			double dx6 = 0;
 			double dy6 = 0;
-			// For example, dx = 50 and dy = 10 give dx6 = d6 and dy6 = 0. On a tie, the value goes
+			// For example, dx = 50 and dy = 10 give dx6 = d6 and dy6 = -10. On a tie, the value goes
 			// to dy6.
 			if (System.Math.Abs(dx) > System.Math.Abs(dy))
+			{
 				dx6 = d6;
+				dy6 = -dy;
+			}
 			else
+			{
+				dx6 = -dx;
 				dy6 = d6;
+			}
 
 			path.OpenPath(dx1, dy1, dx2, dy2, dx3, dy3);
 			path.OpenPath(dx4, dy4, dx5, dy5, dx6, dy6);
@@ -841,7 +847,7 @@ namespace MivaFen.Render.Mono
 			double dx6 = stack.BuildAspect();
 
 			path.OpenPath(dx1, dy1, dx2, dy2, dx3, 0);
-			path.OpenPath(dx4, 0, dx5, dy5, dx6, 0);
+			path.OpenPath(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.ReduceAssistant();
 		}
 
