@@ -248,8 +248,8 @@ namespace MivaFen.Render.Mono
             }
             while ((controlMsg & 0x20) != 0);
 
-            // These values are declared outside the loop, so a component that sets no scale or
-            // offset keeps the values from the previous component.
+            // These values are declared outside the loop and reset for each component, so a
+            // component that sets no scale or offset is drawn at identity.
             double xScale = 1;
             double scale10 = 0;
             double scale01 = 0;
@@ -262,6 +262,13 @@ namespace MivaFen.Render.Mono
             for (int i = 0; i < compositeGlyphs.Count; i++)
             {
                 compositeGlyph = compositeGlyphs[i];
+
+                xScale = 1;
+                scale10 = 0;
+                scale01 = 0;
+                yScale = 1;
+                dx = 0;
+                dy = 0;
 
                 glyphIndex = compositeGlyph.GlyphIndex;
 
@@ -290,7 +297,7 @@ namespace MivaFen.Render.Mono
                 }
 
                 // Offsets are only taken from the arguments when bit 1 is set. Otherwise dx and dy
-                // keep their earlier values.
+                // stay at zero.
                 PdfMatrix matrix = new PdfMatrix(xScale, scale01, scale10, yScale, dx, dy);
 
                 //multiply with parent matrix
