@@ -58,8 +58,8 @@ namespace MivaFen.Render.Mono
 			
 			byte[][] childSurface = this.surface.Bitmap;
 			
-			// The scratch buffer starts at 0, while the offset passed is colorOffset * 2.
-			this.pathMap.SplitEmulator(childSurface[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, width, this.rowBuffer, colorOffset * 2, alpha, alphaOffset);
+			// The scratch buffer starts at 0, and so does the offset passed.
+			this.pathMap.SplitEmulator(childSurface[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, width, this.rowBuffer, 0, alpha, alphaOffset);
 		}
 		
 		internal override void ToggleGroup(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY,
