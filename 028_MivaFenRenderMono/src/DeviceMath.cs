@@ -74,9 +74,9 @@ namespace MivaFen.Render.Mono
 		internal static int Overlay(int firstValue, int secondValue)
 		{
 			int tmp =  secondValue << 1;
-			// Doubles the second value and multiplies when it is low, or screens when it is high;
-			// the screen path can exceed 255.
-			return (secondValue <= 127 ? MultiplyDiv255(firstValue, tmp) : Screen(firstValue, tmp));
+			// Doubles the second value and multiplies when it is low, or screens with the doubled
+			// value less 255 when it is high.
+			return (secondValue <= 127 ? MultiplyDiv255(firstValue, tmp) : Screen(firstValue, tmp - 255));
 		}
 
 		internal static int ColorDodge(int firstValue, int secondValue)
