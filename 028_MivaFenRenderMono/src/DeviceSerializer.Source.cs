@@ -301,6 +301,8 @@ namespace MivaFen.Render.Mono
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
 
+				try
+				{
 				if (settings.InternalContext.Data == null)
 				{
 					for (int k = 0; k < _page.Annotations.Count; k++)
@@ -354,6 +356,10 @@ namespace MivaFen.Render.Mono
 						}
 					}
 
+				}
+				}
+				finally
+				{
 					settings.RenderText = renderText;
 					settings.RenderImages = renderImages;
 					settings.RenderGraphics = renderGraphics;
