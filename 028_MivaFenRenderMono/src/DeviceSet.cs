@@ -205,7 +205,7 @@ namespace MivaFen.Render.Mono
                 // to it, and releasing it early would corrupt that state's backdrop.
                 if (sc.generatorHandle.filterList != null) //cleanup old backdrop bitmap if any.
                 {
-                    if (stateStack.Count == 1 || sc.generatorHandle.filterList != stateStack.Peek().generatorHandle.filterList)
+                    if (sc.generatorHandle.filterList != stateStack.Peek().generatorHandle.filterList)
                     {
                         (sc.generatorHandle.filterList as PdfRenderingSurface).Clear(0);
                         maskCache.ClearPlugin(sc.generatorHandle.filterList);
