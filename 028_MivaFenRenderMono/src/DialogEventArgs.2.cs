@@ -3,22 +3,8 @@ using System.Collections.Generic;
 
 namespace MivaFen.Render.Mono
 {
-	internal class DialogEventArgs
+	internal partial class DialogEventArgs
 	{
-
-
-		internal System.Collections.Generic.List<MivaFen.Render.Mono.ComponentHelper> AllocateProject { get; } = new System.Collections.Generic.List<MivaFen.Render.Mono.ComponentHelper>(16);
-
-		internal string CloneView { get; set; }
-
-
-		internal bool SearchBitmap { get; set; }
-
-
-
-		internal System.Collections.Generic.List<MivaFen.Render.Mono.ConnectionService> ReplacePane { get; } = new System.Collections.Generic.List<MivaFen.Render.Mono.ConnectionService>(128);
-
-		internal System.Collections.Generic.List<System.UInt16> ConnectDrive { get; } = new System.Collections.Generic.List<System.UInt16>(16);
 
 		/// <summary>
 		/// Builds a new, fully populated table on each call, so callers never share its lists.
