@@ -45,7 +45,7 @@ namespace MivaFen.Render.Mono
 					double f = (double)handlerEnabled / (double)cumul;
 
 					for (cumul = 0, rx = 0; rx < lastReason; rx++)
-						cumul += rootQuery[rx * 256 + x] = (short)(rootQuery[rx * 256 + x] * f + 0.5);
+						cumul += rootQuery[rx * 256 + x] = (short)Math.Floor(rootQuery[rx * 256 + x] * f + 0.5);
 
 					cumul -= handlerEnabled;
 					d = cumul > 0 ? -1 : 1;
