@@ -897,7 +897,7 @@ namespace MivaFen.Render.Mono
             {
                 switch (fontBBox.Length)
                 {
-                    case 6: double[] nums = DeviceQueue.ReduceCondition(fontBBox);
+                    case 4: double[] nums = DeviceQueue.ReduceCondition(fontBBox);
                         cffFont.UnregisterFile = nums;
                         break;
                 }
