@@ -863,7 +863,7 @@ namespace MivaFen.Render.Mono
             double dx6 = stack.DisableAssembly();
 
             path.IncreasePlugin(dx1, 0, dx2, dy2, dx3, 0);
-            path.IncreasePlugin(dx4, 0, dx5, 0, dx6, 0);
+            path.IncreasePlugin(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.NavigateDrive();
         }
@@ -890,9 +890,11 @@ namespace MivaFen.Render.Mono
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = last;
+                dy6 = -sumY;
             }
             else
             {
+                dx6 = -sumX;
                 dy6 = last;
             }
 
@@ -919,7 +921,7 @@ namespace MivaFen.Render.Mono
             double dx6 = stack.DisableAssembly();
 
             path.IncreasePlugin(dx1, dy1, dx2, dy2, dx3, 0);
-            path.IncreasePlugin(dx4, 0, dx5, dy5, dx6, 0);
+            path.IncreasePlugin(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.NavigateDrive();
         }
