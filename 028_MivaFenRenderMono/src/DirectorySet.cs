@@ -362,10 +362,10 @@ namespace MivaFen.Render.Mono
                 // The scale is taken from M11, falling back to M12 when M11 is nearly zero. This
                 // happens, for example, with a 90 degree rotation, where the scale sits in the
                 // off-diagonal.
-                double factor = this.managerHeader.M11;
+                double factor = Math.Abs(this.managerHeader.M11);
                 if (factor < 0.0001)
                 {
-                    factor = this.managerHeader.M12;
+                    factor = Math.Abs(this.managerHeader.M12);
                 }
                 scale = dataCache.HideAssembly(propStoreInitialized, pathEnabled, this.managerHeader, factor, false, false);
             }
@@ -626,7 +626,6 @@ namespace MivaFen.Render.Mono
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     optionsLoader = new GroupType(wrapper, null, (byte)(pathEnabled * 255.0 + 0.5), maskLoader);
-                    optionsLoader = new EditorSite(wrapper, null, (byte)(pathEnabled * 255.0 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     NodeLayout layout = new NodeLayout();
