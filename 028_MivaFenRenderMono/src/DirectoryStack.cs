@@ -934,7 +934,7 @@ namespace MivaFen.Render.Mono
             {
                 switch (fontBBox.Length)
                 {
-                    case 6:
+                    case 4:
                         type3Font.ExtractConnection = EditorToken.FindBuilder(fontBBox);
                         break;
                 }
