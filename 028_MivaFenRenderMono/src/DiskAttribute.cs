@@ -61,14 +61,14 @@ namespace MivaFen.Render.Mono
                 b = (byte)(colors[colorOffset + next] & 0xff);
 
                 // The span is converted to gray and alpha pairs in the buffer, and the blend then
-                // reads them at colorOffset*2.
+                // reads them from the start of the buffer.
                 lineBuffer[2 * next] = (byte)((r + g + b) / 3);
                 lineBuffer[2 * next + 1] = a;
             }
 
             byte[][] graySurface = surface.Bitmap;
 
-            this.reasonCount.OrderToolbar(graySurface[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, colorOffset * 2, mask, maskOffset);
+            this.reasonCount.OrderToolbar(graySurface[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void UpdateCommand(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
