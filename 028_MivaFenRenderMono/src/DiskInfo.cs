@@ -44,9 +44,9 @@ namespace MivaFen.Render.Mono
 				this.captionCache[4 * index + 1] = (byte)(outputMap[activeKeywords + index] >> 8 & (int)byte.MaxValue);
 				this.captionCache[4 * index + 2] = (byte)(outputMap[activeKeywords + index] & (int)byte.MaxValue);
 			}
-			// The source offset is scaled by 4 because the converted pixels now sit 4 bytes apart
-			// in the scratch buffer.
-			this.activeHandler.TestAspect (this.namesAvailable.Bitmap, ((captionCache - this.namesAvailable.Bounds.Y1) * this.namesAvailable.parentColor + (namesAvailable - this.namesAvailable.Bounds.X1)) * 4, namesID, this.captionCache, activeKeywords * 4, activeHandler, parentColor);
+			// The source offset is 0 because the converted pixels start at the beginning of the
+			// scratch buffer.
+			this.activeHandler.TestAspect (this.namesAvailable.Bitmap, ((captionCache - this.namesAvailable.Bounds.Y1) * this.namesAvailable.parentColor + (namesAvailable - this.namesAvailable.Bounds.X1)) * 4, namesID, this.captionCache, 0, activeHandler, parentColor);
 		}
 
 		internal override void RebuildTextFile (PdfRenderingSurface namesAvailable, int captionCache, int namesID, int outputMap, int activeKeywords, int activeHandler, int parentColor, IMaskRenderingSurface queryPosition, int valuesEnabled)
