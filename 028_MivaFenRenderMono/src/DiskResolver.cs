@@ -204,6 +204,7 @@ namespace MivaFen.Render.Mono
     private void UnregisterActivator()
     {
       previousWindow.ListView();
+      this.propStoreCollection = null;
     }
 
     public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands)
@@ -293,10 +294,9 @@ namespace MivaFen.Render.Mono
               if (this.reasonSet.Count > 0)
                 this.reasonSet.Pop();
 
-              // After the pop, the drawing flag is taken from the nearest enclosing entry and not
-              // recomputed from the whole stack, so it falls back to visible once the stack is
-              // empty.
-              this.managerCache = this.reasonSet.Count > 0 ? this.reasonSet.Peek() : true;
+              // After the pop, the drawing flag is recomputed from the whole stack, so content stays
+              // hidden while any enclosing entry is hidden and is visible once the stack is empty.
+              this.managerCache = !this.reasonSet.Contains(false);
             }
           }
         }
