@@ -711,7 +711,7 @@ namespace MivaFen.Render.Mono
 			double y3 = wrapper.SelectToolbox();
 			double x4 = wrapper.SelectToolbox();
 			pathEnabled.GenerateWindow(x, 0.0, y, x2, y2, 0.0);
-			pathEnabled.GenerateWindow(x3, 0.0, y3, 0.0, x4, 0.0);
+			pathEnabled.GenerateWindow(x3, 0.0, y3, -x2, x4, 0.0);
 			wrapper.FindConnection();
 		}
 
@@ -728,12 +728,12 @@ namespace MivaFen.Render.Mono
 			double x5 = wrapper.SelectToolbox();
 			double y5 = wrapper.SelectToolbox();
 			// The summed deltas decide which coordinate of the final point takes the last operand.
-			// The other coordinate stays 0.
+			// The other coordinate returns to that of the starting point.
 			double num = x + x2 + x3 + x4 + x5;
 			double num2 = y + y2 + y3 + y4 + y5;
 			double x6 = wrapper.SelectToolbox();
-			double y6 = 0.0;
-			double x7 = 0.0;
+			double y6 = -num;
+			double x7 = -num2;
 			if (Math.Abs(num) > Math.Abs(num2))
 			{
 				y6 = x6;
@@ -749,7 +749,7 @@ namespace MivaFen.Render.Mono
 
 		private void CloseServer(ResourceEditor wrapper, MivaFen.Rendering.Core.ExtensibleGraphicPath pathEnabled)
 		{
-			// Nine operands, with the last point of each curve held level on the vertical axis.
+			// Nine operands. The first curve ends level and the second returns to the starting height.
 			double x = wrapper.SelectToolbox();
 			double y = wrapper.SelectToolbox();
 			double x2 = wrapper.SelectToolbox();
@@ -760,7 +760,7 @@ namespace MivaFen.Render.Mono
 			double y4 = wrapper.SelectToolbox();
 			double x5 = wrapper.SelectToolbox();
 			pathEnabled.GenerateWindow(x, y, x2, y2, x3, 0.0);
-			pathEnabled.GenerateWindow(y3, 0.0, x4, y4, x5, 0.0);
+			pathEnabled.GenerateWindow(y3, 0.0, x4, y4, x5, -(y + y2 + y4));
 			wrapper.FindConnection();
 		}
 
