@@ -260,9 +260,9 @@ namespace MivaFen.Render.Mono
 		internal virtual int UpdateSolution(int rootManager) {
 			int glyphIndex = 0;
 			if(this.sessionSet != null) {
-				// The code is cut to 16 bits before the lookup, so 0x1F600 is looked up as 0xF600.
-				if(this.sessionSet.EncodingMap.ContainsKey((int)(ushort)rootManager)) {
-					glyphIndex = this.sessionSet.EncodingMap[(ushort)rootManager];
+				// The full code is used for the lookup, so 0x1F600 is looked up as 0x1F600.
+				if(this.sessionSet.EncodingMap.ContainsKey(rootManager)) {
+					glyphIndex = this.sessionSet.EncodingMap[rootManager];
 				}
 				else if(rootManager == 150) {
 					if(this.sessionSet.EncodingMap.ContainsKey(8211)) {
