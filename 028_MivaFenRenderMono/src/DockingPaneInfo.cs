@@ -474,7 +474,7 @@ namespace MivaFen.Render.Mono
 
 			int bytesRead = this.IncreaseNetwork(rootManager, buffer);
 
-			byte[] file = new byte[256000];
+			byte[] file = new byte[System.Math.Max(256000, (int)(rootManager.Length - rootManager.Position))];
 			int fileLen = this.RebuildTeltanex(rootManager, file);
 			int tableStart = 0;
 
@@ -486,8 +486,8 @@ namespace MivaFen.Render.Mono
 				}
 			}
 
-			file = this.SplitProcess(file, tableStart, fileLen, 55665, 4);
-			fileLen -= 4;
+			file = this.SplitProcess(file, tableStart, fileLen - tableStart, 55665, 4);
+			fileLen -= tableStart + 4;
 
 			this.RebuildFunction(buffer, bytesRead);
 			this.DisposeMenuItem(file, fileLen);
