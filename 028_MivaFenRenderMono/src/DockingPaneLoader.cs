@@ -100,7 +100,7 @@ namespace MivaFen.Render.Mono
                     this.filterList += offset;
                     break;
                 case SeekOrigin.End:
-                    this.filterList = this.handlerSet - offset;
+                    this.filterList = this.handlerSet + offset;
                     break;
             }
 
