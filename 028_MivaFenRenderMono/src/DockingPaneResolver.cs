@@ -74,7 +74,7 @@ namespace MivaFen.Render.Mono
 			  s_filter.Bitmap,
 			  ((namesMap - s_filter.Bounds.Y1) * s_filter.rootReason +
 				(fontMap - s_filter.Bounds.X1)) * 2, pathPosition,
-			   selectedItem, previousOutput * 2, fontHeader, rootReason);
+			   selectedItem, 0, fontHeader, rootReason);
 		}
 
 		internal override void TestServer(PdfRenderingSurface s_top, int previousOutput, int s_result, int s_scaleFactor, int s_width, int fontHeader, int rootReason, IMaskRenderingSurface maskSurface, int indexTest)
