@@ -691,7 +691,7 @@ namespace MivaFen.Render.Mono
             {
                 pointsQueue[index] = new StreamInfo();
             }
-            if (!list.AllocateTextFile(pointsQueue, 0, pointsQueue.Length, transform, colorConversion))
+            if (!list.AllocateTextFile(pointsQueue, 0, recordCount, transform, colorConversion))
             {
                 return;
             }
@@ -735,7 +735,7 @@ namespace MivaFen.Render.Mono
             {
                 pointsQueue[index] = new StreamInfo();
             }
-            if (!list.AllocateTextFile(pointsQueue, 0, pointsQueue.Length, transform, colorConversion))
+            if (!list.AllocateTextFile(pointsQueue, 0, recordCount, transform, colorConversion))
             {
                 return;
             }
@@ -1346,7 +1346,7 @@ namespace MivaFen.Render.Mono
             {
                 pointsQueue[index] = new StreamInfo();
             }
-            if (!list.AllocateTextFile(pointsQueue, 0, pointsQueue.Length, transform, colorConversion))
+            if (!list.AllocateTextFile(pointsQueue, 0, recordCount, transform, colorConversion))
             {
                 return;
             }
