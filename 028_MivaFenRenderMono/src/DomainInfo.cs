@@ -825,7 +825,7 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Horizontal flex: seven values, with the y offsets zero except the middle one, so the two
+        /// Horizontal flex: seven values; the second curve negates the middle y offset, so the two
         /// curves return to the starting height.
         /// </summary>
         private void CleanIcon(AssemblyManager rootPath, ExtensibleGraphicPath captionCollection)
@@ -838,7 +838,7 @@ namespace MivaFen.Render.Mono
             double dx5 = rootPath.SearchBitmap();
             double dx6 = rootPath.SearchBitmap();
             captionCollection.ProcessSymbol(dx1, 0.0, dx2, dy2, dx3, 0.0);
-            captionCollection.ProcessSymbol(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+            captionCollection.ProcessSymbol(dx4, 0.0, dx5, -dy2, dx6, 0.0);
             rootPath.AllocateProject();
         }
 
@@ -861,8 +861,8 @@ namespace MivaFen.Render.Mono
             double sumX = (((dx1 + dx2) + dx3) + dx4) + dx5;
             double sumY = (((dy1 + dy2) + dy3) + dy4) + dy5;
             double d6 = rootPath.SearchBitmap();
-            double dx6 = 0.0;
-            double dy6 = 0.0;
+            double dx6 = -sumX;
+            double dy6 = -sumY;
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = d6;
@@ -877,8 +877,8 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Nine operands; the second curve keeps the opposite y change of the first, and both end
-        /// at zero y offset.
+        /// Nine operands; the second curve cancels the y change of the first, so the path ends at
+        /// the starting height.
         /// </summary>
         private void IncreaseToolbox(AssemblyManager rootPath, ExtensibleGraphicPath captionCollection)
         {
@@ -892,7 +892,7 @@ namespace MivaFen.Render.Mono
             double dy5 = rootPath.SearchBitmap();
             double dx6 = rootPath.SearchBitmap();
             captionCollection.ProcessSymbol(dx1, dy1, dx2, dy2, dx3, 0.0);
-            captionCollection.ProcessSymbol(dx4, 0.0, dx5, dy5, dx6, 0.0);
+            captionCollection.ProcessSymbol(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             rootPath.AllocateProject();
         }
 
