@@ -65,9 +65,9 @@ namespace MivaFen.Render.Mono
 					this.pathEnabled[(i << 1) + 1] = (byte)d;
 				}
 			}
-			// The destination offset counts single bytes, but the scratch source offset is doubled
-			// for the gray and alpha pairs.
-			this.previousVersion.ProcessBookmark(this.wrapper.Bitmap, (pathEnabled - this.wrapper.Bounds.Y1) * this.wrapper.Width + (wrapper - this.wrapper.Bounds.X1), sessionSet, this.pathEnabled, previousSession << 1, previousVersion, urlList);
+			// The destination offset counts single bytes, and the scratch buffer holds the gray
+			// and alpha pairs from its start.
+			this.previousVersion.ProcessBookmark(this.wrapper.Bitmap, (pathEnabled - this.wrapper.Bounds.Y1) * this.wrapper.Width + (wrapper - this.wrapper.Bounds.X1), sessionSet, this.pathEnabled, 0, previousVersion, urlList);
 		}
 
 		// draws transparent and masked colors
