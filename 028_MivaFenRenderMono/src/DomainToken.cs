@@ -133,8 +133,23 @@ namespace MivaFen.Render.Mono
 
 			if (functions.Length != 0)
 			{
-				// Only the last function is applied to the decoded value.
-				values = functions[functions.Length - 1].Calculate(values);
+				// A single function maps the decoded value to all components; otherwise each
+				// function yields one component.
+				if (functions.Length == 1)
+				{
+					values = functions[0].Calculate(values);
+				}
+				else
+				{
+					double[] output = new double[functions.Length];
+
+					for (i = 0; (i < functions.Length); i++)
+					{
+						output[i] = functions[i].Calculate(values)[0];
+					}
+
+					values = output;
+				}
 			}
 
 			colorSpace.ConvertToRgb(values, 0, rgb, 0, colorComponentCount);
