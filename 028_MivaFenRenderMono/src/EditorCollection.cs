@@ -458,7 +458,7 @@ namespace MivaFen.Render.Mono {
             for(;;) {
                 generatorHandle[fontdata2Length] = (byte) activeUserData.ReadByte();
                 if(generatorHandle[fontdata2Length] == 'c') {
-                    var cmapKeyword = "cmap";
+                    var cmapKeyword = "eexec";
                     int cmap = 4;
                     int j = fontdata2Length;
                     bool isCmap = true;
