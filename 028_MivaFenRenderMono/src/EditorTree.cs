@@ -77,7 +77,7 @@ namespace MivaFen.Render.Mono
 				}
 			}
 
-			this.timer.ExitAssembly(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 2, addressCollection, this.valuesPosition, reasonCache * 2, timer, containerCount);
+			this.timer.ExitAssembly(this.parentOptions.Bitmap, ((valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1)) * 2, addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
