@@ -48,9 +48,9 @@ namespace MivaFen.Render.Mono
 				this.pathEnabled[(i << 2) + 2] = (byte)((managerHeader[previousSession + i]) & 0xFF);
 			}
 
-			// The source offset is previousSession << 2 because the scratch buffer was filled from
+			// The source offset is 0 because the scratch buffer was filled from
 			// index zero at four bytes per pixel.
-			this.previousVersion.RebuildXmlFile(this.wrapper.Bitmap[pathEnabled - this.wrapper.Bounds.Y1], (wrapper - this.wrapper.Bounds.X1) << 2, sessionSet, this.pathEnabled, previousSession << 2, previousVersion, urlList);
+			this.previousVersion.RebuildXmlFile(this.wrapper.Bitmap[pathEnabled - this.wrapper.Bounds.Y1], (wrapper - this.wrapper.Bounds.X1) << 2, sessionSet, this.pathEnabled, 0, previousVersion, urlList);
 		}
 
 		// draws transparent and masked colors
