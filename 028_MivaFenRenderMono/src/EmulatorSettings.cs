@@ -145,9 +145,9 @@ namespace MivaFen.Render.Mono
 
             int m = 0;
             int i = 1;
-            DatabaseSettings pi = colorSet[i];
             while (i < colorSet.Count)
             {
+                DatabaseSettings pi = colorSet[i];
                 if (pi.TestActivator == TemplateTree.lastHandler)
                 {
                     colorSet[++m] = colorSet[i];
@@ -183,7 +183,7 @@ namespace MivaFen.Render.Mono
                     // index of its first value.
                     if (colorSet[m].TestActivator == 0 && colorSet[i].TestActivator == 0)
                     {
-                        if ((SelectMenu(colorSet[m].ToggleContext) | SelectMenu(colorSet[i].ToggleContext)) == false)
+                        if (SelectMenu(colorSet[m].ToggleContext) && SelectMenu(colorSet[i].ToggleContext))
                         {
                             colorSet[m].TestActivator = TemplateTree.fontList;
                             colorSet[m].GenerateMenuItem = (ushort)(colorSet[i].FindDevice - colorSet[m].UnregisterIcon);
@@ -197,7 +197,7 @@ namespace MivaFen.Render.Mono
                     else if (colorSet[m].TestActivator == TemplateTree.fontList &&
                         colorSet[i].TestActivator == 0 &&
                         colorSet[i].FindDevice - colorSet[m].UnregisterIcon <= 0x3fff &&
-                        SelectMenu(colorSet[i].ToggleContext) == false)
+                        SelectMenu(colorSet[i].ToggleContext))
                     {
                         colorSet[m].GenerateMenuItem = (ushort)(colorSet[i].FindDevice - colorSet[m].UnregisterIcon);
                     }
@@ -209,6 +209,7 @@ namespace MivaFen.Render.Mono
 
                 i++;
             }
+            colorSet.RemoveRange(m + 1, colorSet.Count - m - 1);
         }
 
         /// <summary>
