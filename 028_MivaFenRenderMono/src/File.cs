@@ -805,6 +805,7 @@ namespace MivaFen.Render.Mono
                     if (transparencyGroup != null)
                     {
                         if (state.BlendMode == PdfBlendMode.Normal &&
+                            state.ProcessPlugin == null &&
                             !_interrupt)
                         {
                             NodeConverter.PrintStream(resourceMatrix, bbrect);
@@ -1028,14 +1029,17 @@ namespace MivaFen.Render.Mono
                                 switch (colorSpaceName)
                                 {
                                     case "RGB":
+                                    case "/DeviceRGB":
                                         baseColorSpace = new PdfRgbColorSpace();
                                         break;
 
                                     case "CMYK":
+                                    case "/DeviceCMYK":
                                         baseColorSpace = new PdfCmykColorSpace();
                                         break;
 
                                     case "G":
+                                    case "/DeviceGray":
                                         baseColorSpace = new PdfGrayColorSpace();
                                         break;
                                 }
