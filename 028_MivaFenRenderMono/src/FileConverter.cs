@@ -364,8 +364,8 @@ namespace MivaFen.Render.Mono
                             if (first == -1)
                             {
                                 // Here first is -1, so its cast writes 0xFF after the '#'.
-                                token[length++] = 0x23;
-                                token[length++] = (byte)first;
+                                AppendByte(token, ref length, 0x23);
+                                AppendByte(token, ref length, (byte)first);
                                 done = true;
                             }
                             else if (CloneDirectory(first))
@@ -374,8 +374,8 @@ namespace MivaFen.Render.Mono
                                 int second = this.md_stream.ReadByte();
                                 if (second == -1)
                                 {
-                                    token[length++] = 0x23;
-                                    token[length++] = (byte)first;
+                                    AppendByte(token, ref length, 0x23);
+                                    AppendByte(token, ref length, (byte)first);
                                     done = true;
                                 }
                                 else if (CloneDirectory(second))
@@ -384,18 +384,18 @@ namespace MivaFen.Render.Mono
                                 }
                                 else
                                 {
-                                    token[length++] = 0x23;
-                                    token[length++] = (byte)first;
-                                    token[length++] = (byte)second;
+                                    AppendByte(token, ref length, 0x23);
+                                    AppendByte(token, ref length, (byte)first);
+                                    AppendByte(token, ref length, (byte)second);
                                 }
                             }
                             else
                             {
-                                token[length++] = 0x23;
-                                token[length++] = (byte)first;
+                                AppendByte(token, ref length, 0x23);
+                                AppendByte(token, ref length, (byte)first);
                             }
-                            // Each escape may write up to three bytes with no room check, so a
-                            // token filled near its end can overrun.
+                            // Raw bytes of an invalid escape that do not fit in token are
+                            // dropped.
                             if (!done && (high != -1) && (low != -1))
                             {
                                 token[length++] = (byte)(high + low);
@@ -413,6 +413,14 @@ namespace MivaFen.Render.Mono
                 }
             }
             return length;
+        }
+
+        private static void AppendByte(byte[] token, ref int length, byte value)
+        {
+            if (length < token.Length)
+            {
+                token[length++] = value;
+            }
         }
 
         /// <summary>
@@ -460,7 +468,7 @@ namespace MivaFen.Render.Mono
         internal int SelectTreeNode(byte[] token)
         {
             int index = 0;
-            int length = 0;
+            int length = -1;
             int depth = 1;
             int octalValue = 0;
             int character = 0;
@@ -592,7 +600,39 @@ namespace MivaFen.Render.Mono
                         continue;
                 }
             }
+            if (length < 0)
+            {
+                length = index;
+                SkipLiteralRest(depth);
+            }
             return length;
+        }
+
+        private void SkipLiteralRest(int depth)
+        {
+            while (depth > 0)
+            {
+                int character = this.md_stream.ReadByte();
+                if (character == -1)
+                {
+                    break;
+                }
+                if (character == 0x5c)
+                {
+                    if (this.md_stream.ReadByte() == -1)
+                    {
+                        break;
+                    }
+                }
+                else if (character == 0x28)
+                {
+                    depth++;
+                }
+                else if (character == 0x29)
+                {
+                    depth--;
+                }
+            }
         }
 
         /// <summary>
@@ -602,7 +642,7 @@ namespace MivaFen.Render.Mono
         internal int UncheckNode(byte[] token)
         {
             int index = 0;
-            int length = 0;
+            int length = -1;
             bool hasHighDigit = false;
             int highDigit = 0;
             int character = 0;
@@ -664,6 +704,15 @@ namespace MivaFen.Render.Mono
                     highDigit = Register(character);
                 }
                 hasHighDigit = !hasHighDigit;
+            }
+            if (length < 0)
+            {
+                length = index;
+                do
+                {
+                    character = this.md_stream.ReadByte();
+                }
+                while ((character != 0x3e) && (character != -1));
             }
             return length;
         }
