@@ -75,9 +75,9 @@ namespace MivaFen.Render.Mono
 				}
 			}
 
-			// The destination offset is in pixels, but the source offset is reasonCache * 2
-			// because the scratch holds 2 bytes per pixel.
-			this.timer.CleanVector(this.parentOptions.Bitmap, (valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1), addressCollection, this.valuesPosition, reasonCache * 2, timer, containerCount);
+			// The destination offset is in pixels, but the source offset is 0
+			// because the scratch is filled from its start, 2 bytes per pixel.
+			this.timer.CleanVector(this.parentOptions.Bitmap, (valuesPosition - this.parentOptions.Bounds.Y1) * this.parentOptions.Width + (parentOptions - this.parentOptions.Bounds.X1), addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
