@@ -113,17 +113,21 @@ namespace MivaFen.Render.Mono
 			this.propStoreHeader.URY += factor;
 
 			double x, y;
-			// Only the two widened corners are mapped into device space.
+			// All four widened corners are mapped into device space.
 			state.CTM.TransformPoint(this.propStoreHeader.LLX, this.propStoreHeader.LLY, out x, out y);
 			double x1, y1;
 			state.CTM.TransformPoint(this.propStoreHeader.URX, this.propStoreHeader.URY, out x1, out y1);
+			double x2, y2;
+			state.CTM.TransformPoint(this.propStoreHeader.LLX, this.propStoreHeader.URY, out x2, out y2);
+			double x3, y3;
+			state.CTM.TransformPoint(this.propStoreHeader.URX, this.propStoreHeader.LLY, out x3, out y3);
 
 			// Min and max restore the low/high order when the transform flips an axis, for example
 			// with a negative scale.
-			this.propStoreHeader.LLX = Math.Min(x, x1);
-			this.propStoreHeader.LLY = Math.Min(y, y1);
-			this.propStoreHeader.URX = Math.Max(x, x1);
-			this.propStoreHeader.URY = Math.Max(y, y1);
+			this.propStoreHeader.LLX = Math.Min(Math.Min(x, x1), Math.Min(x2, x3));
+			this.propStoreHeader.LLY = Math.Min(Math.Min(y, y1), Math.Min(y2, y3));
+			this.propStoreHeader.URX = Math.Max(Math.Max(x, x1), Math.Max(x2, x3));
+			this.propStoreHeader.URY = Math.Max(Math.Max(y, y1), Math.Max(y2, y3));
 
 			this.propStoreHeader.DisplayItem = path;
 
@@ -178,10 +182,16 @@ namespace MivaFen.Render.Mono
 			double x1, y1;
 			state.CTM.TransformPoint(this.propStoreHeader.URX, this.propStoreHeader.URY, out x1, out y1);
 
-			this.propStoreHeader.LLX = Math.Min(x, x1);
-			this.propStoreHeader.LLY = Math.Min(y, y1);
-			this.propStoreHeader.URX = Math.Max(x, x1);
-			this.propStoreHeader.URY = Math.Max(y, y1);
+			double x2, y2;
+			state.CTM.TransformPoint(this.propStoreHeader.LLX, this.propStoreHeader.URY, out x2, out y2);
+
+			double x3, y3;
+			state.CTM.TransformPoint(this.propStoreHeader.URX, this.propStoreHeader.LLY, out x3, out y3);
+
+			this.propStoreHeader.LLX = Math.Min(Math.Min(x, x1), Math.Min(x2, x3));
+			this.propStoreHeader.LLY = Math.Min(Math.Min(y, y1), Math.Min(y2, y3));
+			this.propStoreHeader.URX = Math.Max(Math.Max(x, x1), Math.Max(x2, x3));
+			this.propStoreHeader.URY = Math.Max(Math.Max(y, y1), Math.Max(y2, y3));
 
 			this.propStoreHeader.DisplayItem = path;
 
