@@ -86,9 +86,8 @@ namespace MivaFen.Render.Mono
 
             registeredHandlers = this.surface.Bitmap;
 
-            // The packed buffer is filled from index 0, yet it is passed with an offset of
-            // colorOffset*2.
-            this.rootVersion.EditComponent(registeredHandlers[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, colorOffset*2, coverage , coverageOffset);
+            // The packed buffer is filled from index 0, so it is passed with an offset of 0.
+            this.rootVersion.EditComponent(registeredHandlers[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, 0, coverage , coverageOffset);
         }
         
         internal override void EnablePath(PdfRenderingSurface source, int sourceX, int sourceY, int copyWidth, int copyHeight, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
