@@ -797,6 +797,11 @@ namespace MivaFen.Render.Mono
 			{
 				if (buffer[offset] == open)
 					offset += 1;
+				else if (buffer[offset] == '{')
+				{
+					offset += 1;
+					close = '}';
+				}
 
 				do
 				{
