@@ -130,8 +130,7 @@ namespace MivaFen.Render.Mono
         /// <summary>
         /// Maps the typographic dash and quote code points to single-byte codes; every other value
         /// is returned unchanged. For example, 0x2019 (right single quote) becomes 146 and 0x2013
-        /// (en dash) becomes 150. 0x2014 and 0x201A are not in the switch and pass through as they
-        /// are.
+        /// (en dash) becomes 150. 0x2014 (em dash) becomes 151; 0x201A passes through as it is.
         /// </summary>
         internal override int RemoveServer(int fontMap)
         {
@@ -139,6 +138,9 @@ namespace MivaFen.Render.Mono
             {
                 case 0x2013:
                     fontMap = 150;
+                    break;
+                case 0x2014:
+                    fontMap = 151;
                     break;
                 case 0x2018:
                     fontMap = 145;
