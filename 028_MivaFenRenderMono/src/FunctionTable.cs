@@ -42,6 +42,7 @@ namespace MivaFen.Render.Mono
 
 				default:
 					bitMask = 0xFF;
+					stride = addressID;
 					break;
 			}
 		}
