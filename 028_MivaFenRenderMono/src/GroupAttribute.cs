@@ -3,7 +3,7 @@ namespace MivaFen.Render.Mono
     /// <summary>
     /// Hard-light style blend. A channel where 2*s &lt; sa uses the multiply form; other channels
     /// use the screen form sa*da - 2*(da-d)*(sa-s). Both forms add the same s*(255-da) + d*(255-sa)
-    /// terms. Coverage scales only the source alpha here.
+    /// terms. Coverage scales the source alpha here.
     /// </summary>
     internal class GroupAttribute : IconAttribute
     {
@@ -35,12 +35,15 @@ namespace MivaFen.Render.Mono
                         sg = (byte)((propStoreHeader[childSyncObject + x] >> 8) & 0xff);
                         sb = (byte)((propStoreHeader[childSyncObject + x]) & 0xff);
 
-                        // Only alpha is multiplied by coverage in this class. The colour channels
-                        // keep their stored values when compared against the scaled alpha and
-                        // blended below.
+                        // Alpha and the colour channels are multiplied by coverage here, so the
+                        // colour channels stay within the scaled alpha when compared against it
+                        // and blended below.
                         if (pathMap[propStoreSet + x] < 255)
                         {
                             sa = (byte)(((sa * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * pathMap[propStoreSet + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -77,7 +80,7 @@ namespace MivaFen.Render.Mono
 
         /// <summary>
         /// Solid packed ARGB colour blended hard-light style into packed 32-bit destination pixels.
-        /// Only the colour's alpha is scaled by coverage.
+        /// The colour's alpha and channels are scaled by coverage.
         /// </summary>
         internal override void PublishDisk(int[] parentUserData, int urlEnabled, int categoryHeader, int propStoreHeader, byte[] childSyncObject, int pathMap)
         {
@@ -107,6 +110,9 @@ namespace MivaFen.Render.Mono
                         if (childSyncObject[pathMap + x] < 255)
                         {
                             sa = (byte)(((sa * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * childSyncObject[pathMap + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -163,6 +169,9 @@ namespace MivaFen.Render.Mono
                         if (pathMap[propStoreSet + x] < 255)
                         {
                             sa = (byte)(((sa * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * pathMap[propStoreSet + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -223,6 +232,9 @@ namespace MivaFen.Render.Mono
                         if (childSyncObject[pathMap + x] < 255)
                         {
                             sa = (byte)(((sa * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * childSyncObject[pathMap + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -279,6 +291,9 @@ namespace MivaFen.Render.Mono
                         if (pathMap[propStoreSet + x] < 255)
                         {
                             sa = (byte)(((sa * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * pathMap[propStoreSet + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -313,7 +328,7 @@ namespace MivaFen.Render.Mono
 
         /// <summary>
         /// Solid packed ARGB colour blended hard-light style into 3-byte opaque R, G, B pixels.
-        /// Only the colour's alpha is scaled by coverage.
+        /// The colour's alpha and channels are scaled by coverage.
         /// </summary>
         internal override void RegisterAspect(byte[] parentUserData, int urlEnabled, int categoryHeader, int propStoreHeader, byte[] childSyncObject, int pathMap)
         {
@@ -337,6 +352,9 @@ namespace MivaFen.Render.Mono
                         if (childSyncObject[pathMap + x] < 255)
                         {
                             sa = (byte)(((sa * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sg = (byte)(((sg * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sb = (byte)(((sb * childSyncObject[pathMap + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -389,6 +407,7 @@ namespace MivaFen.Render.Mono
                         if (pathMap[propStoreSet + x] < 255)
                         {
                             sa = (byte)(((sa * pathMap[propStoreSet + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * pathMap[propStoreSet + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
@@ -435,6 +454,7 @@ namespace MivaFen.Render.Mono
                         if (childSyncObject[pathMap + x] < 255)
                         {
                             sa = (byte)(((sa * childSyncObject[pathMap + x]) + 0xff) >> 8);
+                            sr = (byte)(((sr * childSyncObject[pathMap + x]) + 0xff) >> 8);
                         }
 
                         if (sa != 0)
