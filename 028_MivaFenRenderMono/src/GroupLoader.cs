@@ -42,9 +42,9 @@ namespace MivaFen.Render.Mono
 				buffer[4 * i + 2] = (byte)(color & 0xff);
 			}
 
-			// The destination pixel index is scaled by 3, while the staged source offset counts 4
-			// bytes per pixel.
-			lastCaption.DeployDatabase(surface.Bitmap, ((Y0 - surface.Bounds.Y1) * surface.Width + (X0 - surface.Bounds.X1)) * 3, X1, buffer, devColorOffset * 4, outputAlpha, outputAlphaOffset);
+			// The destination pixel index is scaled by 3, while the staged source holds 4
+			// bytes per pixel from index 0.
+			lastCaption.DeployDatabase(surface.Bitmap, ((Y0 - surface.Bounds.Y1) * surface.Width + (X0 - surface.Bounds.X1)) * 3, X1, buffer, 0, outputAlpha, outputAlphaOffset);
 		}
 
 		internal override void SelectTreeNode(PdfRenderingSurface surface, int x0T, int y0T, int x1T, int Y0, int X1, int Y1, IMaskRenderingSurface outputAlpha, int outputAlphaOffset)
