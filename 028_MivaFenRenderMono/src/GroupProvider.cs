@@ -36,6 +36,7 @@ internal class GroupProvider : ResourceTree
 			break;
 		default:
 			sampleMask = 255;
+			bytesPerRow = image.Width;
 			break;
 		}
 	}
