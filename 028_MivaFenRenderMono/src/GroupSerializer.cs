@@ -501,6 +501,10 @@ namespace MivaFen.Render.Mono
 			{
 				num3 = 6;
 			}
+			else if (num2 >= 4 && HexDigit(array2[0]) >= 0 && HexDigit(array2[1]) >= 0 && HexDigit(array2[2]) >= 0 && HexDigit(array2[3]) >= 0)
+			{
+				array2 = DecodeHexText(array2, num2, out num2);
+			}
 			// 55665 is the eexec key. The first 4 decrypted bytes are random filler and are
 			// dropped, which is why the length shrinks by 4 on the next line.
 			array2 = OrderAssistant(array2, num3, num2, 55665, 4);
@@ -594,6 +598,54 @@ namespace MivaFen.Render.Mono
 			parentOptions.Position--;
 			int num3 = (int)(parentOptions.Length - parentOptions.Position);
 			return parentOptions.Read(valuesPosition, 0, Math.Min(num3, valuesPosition.Length));
+		}
+
+		private static int HexDigit(byte parentOptions)
+		{
+			if (parentOptions >= 48 && parentOptions <= 57)
+			{
+				return parentOptions - 48;
+			}
+			if (parentOptions >= 65 && parentOptions <= 70)
+			{
+				return parentOptions - 55;
+			}
+			if (parentOptions >= 97 && parentOptions <= 102)
+			{
+				return parentOptions - 87;
+			}
+			return -1;
+		}
+
+		private static byte[] DecodeHexText(byte[] parentOptions, int valuesPosition, out int addressCollection)
+		{
+			byte[] array = new byte[valuesPosition / 2 + 1];
+			int num = 0;
+			int num2 = -1;
+			for (int i = 0; i < valuesPosition; i++)
+			{
+				byte b = parentOptions[i];
+				if (b == 32 || b == 9 || b == 10 || b == 13)
+				{
+					continue;
+				}
+				int num3 = HexDigit(b);
+				if (num3 < 0)
+				{
+					break;
+				}
+				if (num2 < 0)
+				{
+					num2 = num3;
+				}
+				else
+				{
+					array[num++] = (byte)((num2 << 4) | num3);
+					num2 = -1;
+				}
+			}
+			addressCollection = num;
+			return array;
 		}
 
 		/// <summary>
@@ -747,6 +799,11 @@ namespace MivaFen.Render.Mono
 				if (parentOptions[valuesPosition] == fontMap)
 				{
 					valuesPosition++;
+				}
+				else if (parentOptions[valuesPosition] == '{')
+				{
+					valuesPosition++;
+					reasonCache = '}';
 				}
 				do
 				{
