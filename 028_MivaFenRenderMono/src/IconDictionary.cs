@@ -293,7 +293,11 @@ namespace MivaFen.Render.Mono
 			if (this.currentLine == outcode)
 			{
 				if (outcode != 0)
+				{
+					this.currentUrl = namesAvailable;
+					this.sessionMap = captionCache;
 					return;
+				}
 				if (this.firstFont == IconDictionary.AddinList.namesAvailable)
 					this.SplitOutline (namesAvailable, captionCache);
 				else
