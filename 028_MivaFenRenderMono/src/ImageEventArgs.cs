@@ -13,6 +13,7 @@ namespace MivaFen.Render.Mono
     {
         private byte[] buffer;
         private SymbolManager manager;
+        private HashSet<int> compositeAncestors = new HashSet<int>();
 
         internal ImageEventArgs(SymbolManager manager)
         {
@@ -219,15 +220,15 @@ namespace MivaFen.Render.Mono
 
             } while ((flags & 32) != 0);
 
-            double xScale = 1.0;
-            double scale01 = 0.0;
-            double scale10 = 0.0;
-            double yScale = 1.0;
-            double xMatrix = 0.0;
-            double yMatrix = 0.0;
-
             for (int i = 0; i < glyphList.Count; i++)
             {
+                double xScale = 1.0;
+                double scale01 = 0.0;
+                double scale10 = 0.0;
+                double yScale = 1.0;
+                double xMatrix = 0.0;
+                double yMatrix = 0.0;
+
                 glyph = glyphList[i];
                 int componentIndex = glyph.GlyphIndex;
 
@@ -273,9 +274,16 @@ namespace MivaFen.Render.Mono
                             path.HideDomain();
                             ReadSimpleGlyph(dataStream, locations, componentIndex, glyphDefinition, matrix, path);
                         }
-                        else
+                        else if (compositeAncestors.Add(componentIndex))
                         {
-                            ReadCompositeGlyph(dataStream, locations, glyphDefinition, matrix, path);
+                            try
+                            {
+                                ReadCompositeGlyph(dataStream, locations, glyphDefinition, matrix, path);
+                            }
+                            finally
+                            {
+                                compositeAncestors.Remove(componentIndex);
+                            }
                         }
                     }
                 }
