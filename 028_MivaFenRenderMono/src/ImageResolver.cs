@@ -184,11 +184,13 @@ namespace MivaFen.Render.Mono
 		}
 
 		/// <summary>
-		/// Resets the current path to a single placeholder MoveTo at (0,0). A pending clip must be
-		/// applied before this runs, because the clip holds a reference to the path object.
+		/// Resets the current path to a single placeholder MoveTo at (0,0). A clip still pending
+		/// here (hidden content) is dropped, because it holds a reference to the path object.
 		/// </summary>
 		private void ClearPathData()
 		{
+			_lastDrawContext = null;
+
 			// In this mode a new path object is created, so a path already handed to a renderer is
 			// never mutated afterwards.
 			if (_pathDrawOp)
@@ -284,10 +286,11 @@ namespace MivaFen.Render.Mono
 							}
 						}
 
-						_markedContentStack.Push(visibility);
 						// Visibility combines with the enclosing state, so content inside a hidden
 						// layer stays hidden even when a nested layer is visible.
-						_canRender = visibility && _canRender;
+						visibility = visibility && _canRender;
+						_markedContentStack.Push(visibility);
+						_canRender = visibility;
 					}
 				}
 				else if (op == PdfContentStreamOperatorType.BMC)
