@@ -75,7 +75,7 @@ namespace MivaFen.Render.Mono
         /// </summary>
         public static ImageTable GenerateComponent(ImageTable table)
         { 
-            if (table.error <= table.remainder)
+            if (table.error + table.count <= table.remainder)
             {
                 table.error += table.count;
                 table.value--; 
