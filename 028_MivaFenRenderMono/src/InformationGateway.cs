@@ -69,7 +69,7 @@ namespace MivaFen.Render.Mono {
             if (source <= 127) {
                 return Multiply(backdrop, doubledSource);
             }
-            return Screen(backdrop, doubledSource);
+            return Screen(backdrop, doubledSource - 255);
         }
         /// <summary>
         /// After the inversion, the result is backdrop * 255 / (255 - source), rounded, because the
@@ -111,7 +111,7 @@ namespace MivaFen.Render.Mono {
             // For small backdrops the curve is a cubic in 0..255 units; otherwise it is the square
             // root rescaled to 0..255. For example, sqrt(255 * 64) gives 127.
             if (backdrop < 64) {
-                root = Multiply(Multiply((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                root = Multiply(Multiply((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else {
                 root = (int)Math.Sqrt(255d * backdrop);
