@@ -111,7 +111,7 @@ namespace MivaFen.Render.Mono
                     }
                 case SeekOrigin.End:
                     {
-                        this.nodeInstance = this.rootTimer - offset;
+                        this.nodeInstance = this.rootTimer + offset;
                         break;
                     }
             }
