@@ -591,12 +591,12 @@ namespace MivaFen.Render.Mono
                     {
                         ib = (byte)((ib * ia + 255) >> 8);
 
-                        // Destination grey is used as read, not multiplied by its alpha, and there
-                        // is no separate path for destination alpha 0.
+                        // Destination grey is premultiplied by its own alpha, and there is no
+                        // separate path for destination alpha 0.
                         ob = wrapper[pathEnabled + 2 * doc];
                         oa = wrapper[pathEnabled + 2 * doc + 1];
 
-                        sb = ob;
+                        sb = (byte)((ob * oa + 255) >> 8);
 
                         byte ida = (byte)(255 - ia);
                         byte sra = (byte)(255 - oa);
@@ -646,7 +646,7 @@ namespace MivaFen.Render.Mono
                         ob = wrapper[pathEnabled + 2 * doc];
                         oa = wrapper[pathEnabled + 2 * doc + 1];
 
-                        sb = ob;
+                        sb = (byte)((ob * oa + 255) >> 8);
 
 
                         byte ida = (byte)(255 - ia);
