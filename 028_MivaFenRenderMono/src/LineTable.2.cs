@@ -855,9 +855,9 @@ namespace MivaFen.Render.Mono
 		/// <param name="handlerMap">Handler map.</param>
 		internal override void JoinCommand(byte[] lineLength, int windowCache, int lastLog, byte[] logInitialized, int rootReason, byte[] currentId, int handlerMap)
 		{
-			// Hard-light into an opaque 3-byte B, G, R destination. Here the coverage scales the
-			// source color channels as well as the alpha, so the source is used without a separate
-			// premultiply step.
+			// Hard-light into an opaque 3-byte B, G, R destination. Here the source color channels
+			// are premultiplied by their alpha, and the coverage then scales them as well as the
+			// alpha.
 			byte b, g, r, fg, fr, fb, fa;
 
 			// The destination is treated as opaque, so ca is 0 and af equals 255*fa.
@@ -872,7 +872,11 @@ namespace MivaFen.Render.Mono
 					fr = logInitialized[rootReason + (i << 2) + 2];
 					fa = logInitialized[rootReason + (i << 2) + 3];
 
-					// At full coverage (255) the source bytes are used unchanged, which avoids a
+					fb = (byte)(((fb * fa) + 0xff) >> 8);
+					fg = (byte)(((fg * fa) + 0xff) >> 8);
+					fr = (byte)(((fr * fa) + 0xff) >> 8);
+
+					// At full coverage (255) the coverage scaling is skipped, which avoids a
 					// rounding loss of one on each channel.
 					if (currentId[handlerMap + i] < 255)
 					{
@@ -936,6 +940,10 @@ namespace MivaFen.Render.Mono
 					fg = (byte)((logInitialized >> 8) & 0xff);
 					fr = (byte)(logInitialized & 0xff);
 
+					fb = (byte)(((fb * fa) + 0xff) >> 8);
+					fg = (byte)(((fg * fa) + 0xff) >> 8);
+					fr = (byte)(((fr * fa) + 0xff) >> 8);
+
 					if (rootReason[currentId + i] < 255)
 					{
 						fr = (byte)(((fr * rootReason[currentId + i]) + 0xff) >> 8);
@@ -993,6 +1001,8 @@ namespace MivaFen.Render.Mono
 					fr = logInitialized[rootReason + (i << 1)];
 					fa = logInitialized[rootReason + (i << 1) + 1];
 
+					fr = (byte)(((fr * fa) + 0xff) >> 8);
+
 					if (currentId[handlerMap + i] < 255)
 					{
 						fr = (byte)(((fr * currentId[handlerMap + i]) + 0xff) >> 8);
@@ -1040,6 +1050,8 @@ namespace MivaFen.Render.Mono
 				{
 					fa = (byte)((logInitialized >> 8) & 0xff);
 					fr = (byte)(logInitialized & 0xff);
+
+					fr = (byte)(((fr * fa) + 0xff) >> 8);
 
 					if (rootReason[currentId + i] < 255)
 					{
