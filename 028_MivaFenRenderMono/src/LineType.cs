@@ -69,15 +69,15 @@ namespace MivaFen.Render.Mono
 						// The branch depends on the destination channel: below half of its alpha
 						// it multiplies, otherwise it screens. The terms are premultiplied, so the
 						// result can go out of range before the byte cast.
-						srcR = (byte)((2 * srcR < srcA
+						srcR = (byte)((2 * preR < srcA
 							? 2 * tempPreR * preR + tempPreR * inverseMask + preR * inverseOriginal
 							: tempPreR * (255 + srcA) + preR * (255 + maskA) - 2 * preR * tempPreR -
 							  srcA * maskA + 255) >> 8);
-						srcB = (byte)((2 * srcB < srcA
+						srcB = (byte)((2 * preB < srcA
 							? 2 * tempPreB * preB + tempPreB * inverseMask + preB * inverseOriginal
 							: tempPreB * (255 + srcA) + preB * (255 + maskA) - 2 * preB * tempPreB -
 							  srcA * maskA + 255) >> 8);
-						srcG = (byte)((2 * srcG < srcA
+						srcG = (byte)((2 * preG < srcA
 							? 2 * tempPreG * preG + tempPreG * inverseMask + preG * inverseOriginal
 							: tempPreG * (255 + srcA) + preG * (255 + maskA) - 2 * preG * tempPreG -
 							  srcA * maskA + 255) >> 8);
@@ -133,15 +133,15 @@ namespace MivaFen.Render.Mono
 						inverseMask = (byte)(255 - srcA);
 						byte inverseOriginal = (byte)(255 - maskA);
 
-						srcR = (byte)((2 * srcR < srcA
+						srcR = (byte)((2 * preR < srcA
 							? 2 * tempPreR * preR + tempPreR * inverseMask + preR * inverseOriginal
 							: tempPreR * (255 + srcA) + preR * (255 + maskA) - 2 * preR * tempPreR -
 							  srcA * maskA + 255) >> 8);
-						srcB = (byte)((2 * srcB < srcA
+						srcB = (byte)((2 * preB < srcA
 							? 2 * tempPreB * preB + tempPreB * inverseMask + preB * inverseOriginal
 							: tempPreB * (255 + srcA) + preB * (255 + maskA) - 2 * preB * tempPreB -
 							  srcA * maskA + 255) >> 8);
-						srcG = (byte)((2 * srcG < srcA
+						srcG = (byte)((2 * preG < srcA
 							? 2 * tempPreG * preG + tempPreG * inverseMask + preG * inverseOriginal
 							: tempPreG * (255 + srcA) + preG * (255 + maskA) - 2 * preG * tempPreG -
 							  srcA * maskA + 255) >> 8);
@@ -196,15 +196,15 @@ namespace MivaFen.Render.Mono
 						inverseMask = (byte)(255 - srcA);
 						byte inverseOriginal = (byte)(255 - maskA);
 
-						srcR = (byte)((2 * srcR < srcA
+						srcR = (byte)((2 * preR < srcA
 							? 2 * tempPreR * preR + tempPreR * inverseMask + preR * inverseOriginal
 							: tempPreR * (255 + srcA) + preR * (255 + maskA) - 2 * preR * tempPreR -
 							  srcA * maskA + 255) >> 8);
-						srcB = (byte)((2 * srcB < srcA
+						srcB = (byte)((2 * preB < srcA
 							? 2 * tempPreB * preB + tempPreB * inverseMask + preB * inverseOriginal
 							: tempPreB * (255 + srcA) + preB * (255 + maskA) - 2 * preB * tempPreB -
 							  srcA * maskA + 255) >> 8);
-						srcG = (byte)((2 * srcG < srcA
+						srcG = (byte)((2 * preG < srcA
 							? 2 * tempPreG * preG + tempPreG * inverseMask + preG * inverseOriginal
 							: tempPreG * (255 + srcA) + preG * (255 + maskA) - 2 * preG * tempPreG -
 							  srcA * maskA + 255) >> 8);
@@ -262,15 +262,15 @@ namespace MivaFen.Render.Mono
 						inverseMask = (byte)(255 - srcA);
 						byte inverseOriginal = (byte)(255 - maskA);
 
-						srcR = (byte)((2 * srcR < srcA
+						srcR = (byte)((2 * preR < srcA
 							? 2 * tempPreR * preR + tempPreR * inverseMask + preR * inverseOriginal
 							: tempPreR * (255 + srcA) + preR * (255 + maskA) - 2 * preR * tempPreR -
 							  srcA * maskA + 255) >> 8);
-						srcB = (byte)((2 * srcB < srcA
+						srcB = (byte)((2 * preB < srcA
 							? 2 * tempPreB * preB + tempPreB * inverseMask + preB * inverseOriginal
 							: tempPreB * (255 + srcA) + preB * (255 + maskA) - 2 * preB * tempPreB -
 							  srcA * maskA + 255) >> 8);
-						srcG = (byte)((2 * srcG < srcA
+						srcG = (byte)((2 * preG < srcA
 							? 2 * tempPreG * preG + tempPreG * inverseMask + preG * inverseOriginal
 							: tempPreG * (255 + srcA) + preG * (255 + maskA) - 2 * preG * tempPreG -
 							  srcA * maskA + 255) >> 8);
