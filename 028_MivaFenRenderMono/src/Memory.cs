@@ -38,7 +38,7 @@ namespace MivaFen.Render.Mono {
                 this.buffer[4 * i + 2] = (Byte)((pixels[offset + i] >> 0) & 0xff);
             }
 
-            this.previousOutput.ReduceTreeNode(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, offset * 4, alpha, alphaOffset);
+            this.previousOutput.ReduceTreeNode(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, alpha, alphaOffset);
         }
 
         internal override void ListRegistry(PdfRenderingSurface sourceSurface, Int32 sourceX, Int32 sourceY, Int32 width, Int32 height, Int32 destX, Int32 destY, IMaskRenderingSurface maskSurface, Int32 maskY) {
