@@ -199,7 +199,7 @@ namespace MivaFen.Render.Mono
 				// object, so a surface the new top still uses is not cleared.
 				if(pop.logToken.sessionToken != null)
 				{
-					if(dataLength.Count == 1 || (object) pop.logToken.sessionToken != (object) dataLength.Peek().logToken.sessionToken)
+					if((object) pop.logToken.sessionToken != (object) dataLength.Peek().logToken.sessionToken)
 					{
 						((PdfRenderingSurface) pop.logToken.sessionToken).Clear(0);
 						rootGenerator.UpdateConfig(pop.logToken.sessionToken);
@@ -334,9 +334,9 @@ namespace MivaFen.Render.Mono
 			{
 				// This is the stroke scale factor. Under a 90 degree rotation M11 is about 0, so
 				// M12 carries the scale instead.
-				double z=this.colorDisposed.M11;
+				double z=Math.Abs(this.colorDisposed.M11);
 				if(z < 0.0001)
-				z=this.colorDisposed.M12;
+				z=Math.Abs(this.colorDisposed.M12);
 				
 				activeGenerator.QuoteTeltanex(optionsSet,B,this.colorDisposed,z,false,false);
 			}
@@ -641,7 +641,6 @@ namespace MivaFen.Render.Mono
 				
 				case PdfRendererImageScalingMode.Bilinear:
 				fm=new StoreLoader(image, null,(byte) (opacity * 255 + 0.5),mask);
-				fm=new GroupScope(image, null,(byte) (opacity * 255 + 0.5));
 				break;
 				
 				case PdfRendererImageScalingMode.Bicubic:
