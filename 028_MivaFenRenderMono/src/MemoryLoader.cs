@@ -38,7 +38,7 @@ namespace MivaFen.Render.Mono
 		private PdfLayerRenderTarget layerRenderTarget;
 		private PdfCosDictionary layerProperties;
 		/// <summary>
-		/// Form streams whose content is being parsed right now. A form that draws itself again,
+		/// Form and pattern streams whose content is being parsed right now. A form that draws itself again,
 		/// directly or through other forms, is skipped instead of recursing without end.
 		/// </summary>
 		private HashSet<PdfCosStream> formsInProgress;
@@ -616,8 +616,7 @@ namespace MivaFen.Render.Mono
 					{
 						// For blending, soft masks or transparency groups, the bounds are moved
 						// into device space by the form matrix, except when drawing already
-						// happens in device space. They are transformed at most once per case, but
-						// both cases may apply.
+						// happens in device space. They are transformed at most once.
 						if (!this.deviceSpaceTransforms)
 						{
 							ControlManager.RebuildNode(matrix, bounds);
@@ -626,7 +625,7 @@ namespace MivaFen.Render.Mono
 					PdfTransparencyGroup trans = form.TransparencyGroup as PdfTransparencyGroup;
 					if (trans != null)
 					{
-						if (state.BlendMode == PdfBlendMode.None)
+						if (state.BlendMode == PdfBlendMode.None && state.ListMethod == null)
 						{
 							if (!this.deviceSpaceTransforms)
 							{
@@ -765,6 +764,10 @@ namespace MivaFen.Render.Mono
 			Int32 t = (Int32)pattern.GetKeyValueAsNumber(PdfNames.PatternType, 1);
 			if (t == 1)
 			{
+				if (this.formsInProgress.Contains(pattern as PdfCosStream))
+				{
+					return;
+				}
 				PdfTilingPattern tiling = null;
 				Int32 paintType = (Int32)pattern.GetKeyValueAsNumber(PdfNames.PaintType, 1);
 				if (paintType == 1)
@@ -807,9 +810,19 @@ namespace MivaFen.Render.Mono
 						engine.Context = tiling.PatternContainer;
 						engine.SplitView = this.decoderContext;
 						engine.ResolveCondition = this.errorHandling;
+						this.activeResolvers.Add(engine);
 						this.Subscribe(engine);
-						engine.ParseContent((pattern as PdfCosStream).DecodedStream, true, true);
+						this.formsInProgress.Add(pattern as PdfCosStream);
+						try
+						{
+							engine.ParseContent((pattern as PdfCosStream).DecodedStream, true, true);
+						}
+						finally
+						{
+							this.formsInProgress.Remove(pattern as PdfCosStream);
+						}
 						this.Unsubscribe(engine);
+						this.activeResolvers.Remove(engine);
 						this.EndPattern(graphicPattern);
 					}
 				}

@@ -888,6 +888,11 @@ internal class DeviceInvoker
             return;
         }
 
+        if(visitedForms.Contains(patternDictionary))
+        {
+            return;
+        }
+
         PdfTilingPattern tilingPattern = null;
         // A missing PaintType counts as 1, which gives a colored pattern. Any other value is
         // treated as uncolored.
@@ -939,7 +944,9 @@ internal class DeviceInvoker
                 parser.SelectCommand = imageDecoderContext;
                 parser.SaveGroup = errorHandling;
                 AttachHandlers(parser);
+                visitedForms.Add(patternDictionary);
                 parser.ParseContent((patternDictionary as PdfCosStream).DecodedStream, true, true, visitedForms);
+                visitedForms.Remove(patternDictionary);
                 DetachHandlers(parser);
                 EndPattern(graphicPattern);
             }
