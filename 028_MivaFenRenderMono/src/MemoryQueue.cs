@@ -234,7 +234,7 @@ namespace MivaFen.Render.Mono
 				{
 					bool visible = true;
 					// Only a tag with a property name is checked against optional content. Any
-					// other marked content is pushed as visible, so it never hides what encloses
+					// other marked content is treated as visible, so it never hides what encloses
 					// it.
 					if (objectOperands.Count > 1)
 					{
@@ -252,10 +252,10 @@ namespace MivaFen.Render.Mono
 							}
 						}
 					}
-					handlerCollection.Push(visible);
 					// Visibility is ANDed with the enclosing state, so content inside a hidden
 					// section stays hidden whatever its own flag.
 					activeValues = (visible & activeValues);
+					handlerCollection.Push(activeValues);
 				}
 			}
 			else if ((int)op == 4345155)
