@@ -82,9 +82,9 @@ namespace MivaFen.Render.Mono
 					fontList = fontList + offset;
 					break;
 				case SeekOrigin.End:
-					// End-based seek subtracts the offset, so a positive offset moves back from
+					// End-based seek adds the offset, so a negative offset moves back from
 					// the end.
-					fontList = addressInstance - offset;
+					fontList = addressInstance + offset;
 					break;
 			}
 
