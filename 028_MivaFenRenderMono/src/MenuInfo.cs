@@ -122,7 +122,7 @@ namespace MivaFen.Render.Mono
 		/// </summary>
 		public static MenuInfo JoinStub(MenuInfo stepper)
 		{
-			if (stepper.error <= stepper.remainder)
+			if (stepper.error <= stepper.remainder - stepper.divisor)
 			{
 				stepper.error += stepper.divisor;
 				stepper.value--;
