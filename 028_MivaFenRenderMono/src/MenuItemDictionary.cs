@@ -206,8 +206,7 @@ namespace MivaFen.Render.Mono
 				}
 
 				if (graphicsState.wrapperDisposed.wrapperHandle != null) {
-					if (_graphicsStates.Count == 1 ||
-					    graphicsState.wrapperDisposed.wrapperHandle != _graphicsStates.Peek ().wrapperDisposed.wrapperHandle) {
+					if (graphicsState.wrapperDisposed.wrapperHandle != _graphicsStates.Peek ().wrapperDisposed.wrapperHandle) {
 						   (graphicsState.wrapperDisposed.wrapperHandle as PdfRenderingSurface).Clear (0);
 
 						_lineRenderer.SavePage (graphicsState.wrapperDisposed.wrapperHandle);
@@ -693,7 +692,6 @@ namespace MivaFen.Render.Mono
 				case PdfRendererImageScalingMode.Bilinear:
 					deviceImage = new ToolbarTable (image, null,
 								(byte)(alpha * 255 + 0.5), deviceImageMask);
-					deviceImage = new QueueManager (image, null, (byte)(alpha * 255 + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					ControlAttribute cri = new ControlAttribute ();
