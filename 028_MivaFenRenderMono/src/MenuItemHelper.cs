@@ -45,7 +45,7 @@ namespace MivaFen.Render.Mono
                 this.lineBuffer[4 * i + 1] = (byte)((pixels[pixelOffset + i] >> 8) & 255);
                 this.lineBuffer[4 * i + 2] = (byte)(pixels[pixelOffset + i] & 255);
             }
-            this.uriList.SelectEmulator(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.dataLength + (x - this.surface.Bounds.X1)) * 3, count, this.lineBuffer, pixelOffset * 4, coverage, coverageOffset);
+            this.uriList.SelectEmulator(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.dataLength + (x - this.surface.Bounds.X1)) * 3, count, this.lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void ResolveAddin(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
