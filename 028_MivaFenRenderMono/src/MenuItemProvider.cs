@@ -75,7 +75,7 @@ namespace MivaFen.Render.Mono
 					}
 				}
 
-				for (int end = Math.Min(width, this.lineCache - sx - col); col < end; col++)
+				for (int end = Math.Min(width, this.lineCache - sx); col < end; col++)
 				{
 					x = sx + col;
 					byteIndex = lineOffset + (x / this.bitsPerByte);
