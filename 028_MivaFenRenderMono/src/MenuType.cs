@@ -105,7 +105,7 @@ namespace MivaFen.Render.Mono
 		internal override void HideClient(Stream parentOptions)
 		{
 			//writing data
-			parentOptions.Write(this.bitmap, 0, Width * Height);
+			parentOptions.Write(this.bitmap, 0, Width * Height * 2);
 		}
 
 		/// <summary>
