@@ -64,7 +64,7 @@ namespace MivaFen.Render.Mono
 				this.pixelBuffer[2*i+1] = a;
 			}
 			byte[][] local_bitmap = this.surface.Bitmap;
-			this.uriList.UpdateConfig(local_bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*2, count, this.pixelBuffer, pixelOffset*2, mask, maskOffset);
+			this.uriList.UpdateConfig(local_bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*2, count, this.pixelBuffer, 0, mask, maskOffset);
 
 		}
 
