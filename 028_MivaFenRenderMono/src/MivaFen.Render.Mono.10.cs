@@ -76,7 +76,7 @@ namespace MivaFen.Render.Mono
 
                 capacity = size;
             }
-            else if (sessionEnabled == null && mask == null)
+            else if (mask == null && (sessionEnabled == null || sessionEnabled.Length < size))
                 sessionEnabled = new byte[size];
 
             // Restarting the span list here means slot 0 is never used and the first span lands in
