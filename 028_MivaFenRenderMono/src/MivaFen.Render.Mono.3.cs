@@ -209,10 +209,15 @@ namespace MivaFen.Render.Mono
 					f = (byte)((source[sourceOffset + i] >> 16) & 0xFF);
 					g = (byte)((source[sourceOffset + i] >> 8) & 0xFF);
 					h = (byte)((source[sourceOffset + i]) & 0xFF);
-					// Here the mask scales only the source alpha. The colour channels f, g and h
-					// keep their full values.
+					// The mask scales the source alpha and the colour channels f, g and h, which
+					// keeps the colours premultiplied against the reduced alpha.
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						a = (byte)((destination[destinationOffset + i] >> 24) & 0xFF);
@@ -257,7 +262,12 @@ namespace MivaFen.Render.Mono
 					g = (byte)((color >> 8) & 0xFF);
 					h = (byte)((color) & 0xFF);
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						a = (byte)((destination[destinationOffset + i] >> 24) & 0xFF);
@@ -295,7 +305,12 @@ namespace MivaFen.Render.Mono
 					h = (byte)source[sourceOffset + 4 * i + 2];
 					e = (byte)source[sourceOffset + 4 * i + 3];
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						b = (byte)destination[destinationOffset + 4 * i];
@@ -333,7 +348,12 @@ namespace MivaFen.Render.Mono
 					g = (byte)((color >> 8) & 0xFF);
 					h = (byte)((color) & 0xFF);
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						b = (byte)destination[destinationOffset + 4 * i];
@@ -378,7 +398,12 @@ namespace MivaFen.Render.Mono
 					h = (byte)source[sourceOffset + 4 * i + 2];
 					e = (byte)source[sourceOffset + 4 * i + 3];
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						// The destination index steps by 3*i while the source steps by 4*i. Mixing
@@ -419,7 +444,12 @@ namespace MivaFen.Render.Mono
 					g = (byte)((color >> 8) & 0xFF);
 					h = (byte)((color) & 0xFF);
 					if (mask[maskOffset + i] < 255)
+					{
+						f = (byte)((f * mask[maskOffset + i] + 255) >> 8);
+						g = (byte)((g * mask[maskOffset + i] + 255) >> 8);
+						h = (byte)((h * mask[maskOffset + i] + 255) >> 8);
 						e = (byte)((e * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (e != 0)
 					{
 						b = (byte)destination[destinationOffset + 3 * i];
@@ -457,10 +487,13 @@ namespace MivaFen.Render.Mono
 					// gray. The letters play different roles than in the colour methods.
 					d = (byte)source[sourceOffset + 2 * i];
 					c = (byte)source[sourceOffset + 2 * i + 1];
-					// Only the source alpha is scaled by the mask, as in the colour methods of
-					// this class.
+					// The source gray and alpha are both scaled by the mask, which keeps the gray
+					// premultiplied against the reduced alpha.
 					if (mask[maskOffset + i] < 255)
+					{
+						d = (byte)((d * mask[maskOffset + i] + 255) >> 8);
 						c = (byte)((c * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (c != 0)
 					{
 						b = (byte)destination[destinationOffset + i];
@@ -493,7 +526,10 @@ namespace MivaFen.Render.Mono
 					c = (byte)((color >> 8) & 0xFF);
 					d = (byte)((color) & 0xFF);
 					if (mask[maskOffset + i] < 255)
+					{
+						d = (byte)((d * mask[maskOffset + i] + 255) >> 8);
 						c = (byte)((c * mask[maskOffset + i] + 255) >> 8);
+					}
 					if (c != 0)
 					{
 						b = (byte)destination[destinationOffset + i];
