@@ -110,7 +110,7 @@ namespace MivaFen.Render.Mono
 				colorBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
 				colorBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
 			}
-			previousOutput.BatchBuildStub(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, colorBuffer, colorOffset * 4, covers, coverOffset);
+			previousOutput.BatchBuildStub(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, length, colorBuffer, 0, covers, coverOffset);
 		}
 
 		internal override void ListRegistry(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
@@ -323,7 +323,7 @@ namespace MivaFen.Render.Mono
 		{
 			// Cells with no cover and no area are dropped, which also discards the placeholder
 			// cell that SelectMenu creates.
-			if (currentCell.wrapperList != 0 || currentCell.wrapperHandle != 0)
+			if (currentCell != lastCell && (currentCell.wrapperList != 0 || currentCell.wrapperHandle != 0))
 			{
 				lastCell.variableID = currentCell;
 				lastCell = currentCell;
@@ -574,12 +574,14 @@ namespace MivaFen.Render.Mono
 			{
 				sortedRows = new Database[rowCount];
 			}
+			Array.Clear(sortedRows, 0, sortedRows.Length);
 			// Buckets cells by row, then insertion-sorts each row by x; a new cell goes before
 			// existing cells with equal x.
 			for (Database previous, current, cell = firstCell.variableID ; cell != null; cell = cell.variableID)
 			{
 				if (sortedRows[cell.wrapperDisposed - previousOutput] == null)
 				{
+					cell.address = null;
 					sortedRows[cell.wrapperDisposed - previousOutput] = cell;
 					continue;
 				}
