@@ -476,6 +476,7 @@ namespace MivaFen.Render.Mono
                         // with sa 0 the formula still gives roughly the source grey, since cg is
                         // 255.
                         sa = namesAvailable[captionCache + 2 * i + 1];
+                        sr = (byte)((sr * sa + 0xFF) >> 8);
                         sg = sr;
 
                         byte ca, cg;
@@ -518,6 +519,7 @@ namespace MivaFen.Render.Mono
 
                         sr = namesAvailable[captionCache + 2 * i];
                         sa = namesAvailable[captionCache + 2 * i + 1];
+                        sr = (byte)((sr * sa + 0xFF) >> 8);
                         sg = sr;
 
                         byte ca, cg;
