@@ -511,6 +511,13 @@ namespace MivaFen.Render.Mono {
                 OtfCompositeGlyph currentElement = components[i];
                 glyph = currentElement;
 
+                S11 = 1.0;
+                S12 = 0;
+                S21 = 0;
+                S22 = 1.0;
+                dx = 0;
+                dy = 0;
+
                 Int32 glyphIndex = glyph.GlyphIndex;
 
                 // init ddx ddy.
