@@ -178,9 +178,9 @@ namespace MivaFen.Render.Mono
                     nodeCache += offset;
                     break;
                 case SeekOrigin.End:
-                    // Offset from End is counted backwards, so a positive offset moves toward the
+                    // Offset from End is added to the length, so a negative offset moves toward the
                     // start.
-                    nodeCache = syncObjectDisposed - offset;
+                    nodeCache = syncObjectDisposed + offset;
                     break;
             }
 
