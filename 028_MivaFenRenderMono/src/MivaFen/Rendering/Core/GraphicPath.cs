@@ -173,11 +173,13 @@ namespace MivaFen.Rendering.Core
 			Buffer.BlockCopy(points, 0, newPoints, 0, points.Length * sizeof(double));
 			Buffer.BlockCopy(path.Points, path.PointsStart * sizeof(double), newPoints, points.Length * sizeof(double), path.PointsCount * sizeof(double));
 			points = newPoints;
+			pointsCount = newPoints.Length - pointsStart;
 
 			byte[] newOperators = new byte[operators.Length + path.Operators.Length];
 
 			Buffer.BlockCopy(operators, 0, newOperators , 0, operators.Length);
 			Buffer.BlockCopy(path.Operators, path.OperatorsStart, newOperators , operators.Length, path.OperatorsCount);
+			operatorsCount = operators.Length + path.OperatorsCount - operatorsStart;
 			operators = newOperators;
 		}
 
