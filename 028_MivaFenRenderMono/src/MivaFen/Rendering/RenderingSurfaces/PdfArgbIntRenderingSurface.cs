@@ -96,9 +96,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
           {
             if (a == 0)
             {
-              // A fully transparent pixel becomes opaque but keeps its RGB, unlike the byte
-              // surface, which turns it white.
-              this.bitmap[j] = unchecked((int)0xff000000) + (this.bitmap[j] & 0xffffff);
+              // A fully transparent pixel becomes opaque white, like the byte surface.
+              this.bitmap[j] = unchecked((int)0xffffffff);
             }
             else
             {
