@@ -208,9 +208,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 							// if mixed alpha is 0 then surface is opaque
 							if (a == 0)
 							{
-								// Alpha 0 only sets alpha to 255 and keeps the stored RGB. This
-								// differs from the byte branch, which writes white.
-								line[i] = unchecked((int)0xff000000) + (line[i] & 0xffffff);
+								// Alpha 0 becomes opaque white, matching the byte branch.
+								line[i] = unchecked((int)0xffffffff);
 							}
 							else
 							{
