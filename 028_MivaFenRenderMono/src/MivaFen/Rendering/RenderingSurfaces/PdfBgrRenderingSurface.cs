@@ -186,9 +186,10 @@ namespace MivaFen.Rendering.RenderingSurfaces
             // loop after encoding swaps back, and an exception from the encoder would leave the
             // surface in RGB order.
             byte[] data = Bitmap;
+            int length = TestAction();
 
             byte temp;
-            for (int i = 0; i < data.Length; i += 3)
+            for (int i = 0; i < length; i += 3)
             {
                 temp = data[i];
                 data[i] = data[i + 2];
@@ -201,17 +202,17 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 // The stream position is set after encoding to start plus encoded length, so later
                 // writes follow the compressed data.
                 originalPosition = stream.Position;
-                encodedLength = Filter.FlateEncode(new MemoryStream(data), stream);
+                encodedLength = Filter.FlateEncode(new MemoryStream(data, 0, length), stream);
                 stream.Position = originalPosition + encodedLength;
             }
             else
             {
-                MemoryStream memoryStream = new MemoryStream(data);
+                MemoryStream memoryStream = new MemoryStream(data, 0, length);
                 LzwFilter filter = new LzwFilter(new PdfCosDictionary());
                 filter.Encode(memoryStream, stream);
             }
 
-            for (int i = 0; i < data.Length; i += 3)
+            for (int i = 0; i < length; i += 3)
             {
                 temp = data[i];
                 data[i] = data[i + 2];
