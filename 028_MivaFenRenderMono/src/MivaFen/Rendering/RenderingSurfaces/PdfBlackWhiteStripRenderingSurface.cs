@@ -154,8 +154,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 		internal override bool FindPlugin(int value, int index)
 		{
 			var bitmap = Bitmap;
-			// Row capacity comes from this surface's Width, not from the value argument.
-			var row = (Width + 7) / 8;
+			// Required row capacity comes from the value argument.
+			var row = (value + 7) / 8;
 			return bitmap.Length >= index && bitmap[0].Length >= row;
 		}
 
