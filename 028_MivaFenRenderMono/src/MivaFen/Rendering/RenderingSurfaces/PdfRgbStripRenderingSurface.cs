@@ -184,7 +184,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 for (int i = 0; i < _height; i++)
                 {
                     offsetArray[i] = (int)targetStream.Position;
-                    long size = Filter.FlateEncode(new MemoryStream(bitmap[i]), targetStream);
+                    long size = Filter.FlateEncode(new MemoryStream(bitmap[i], 0, _width * 3), targetStream);
                     // The stream position is set to the end of the encoded data, so the next strip
                     // starts there whatever position the encoder left behind.
                     targetStream.Position = offsetArray[i] + size;
@@ -197,7 +197,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                 {
                     offsetArray[i] = (int)targetStream.Position;
 
-                    MemoryStream sourceStream = new MemoryStream(bitmap[i]);
+                    MemoryStream sourceStream = new MemoryStream(bitmap[i], 0, _width * 3);
 
                     new LzwFilter(new PdfCosDictionary()).Encode(sourceStream, targetStream);
 
