@@ -99,6 +99,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             r = (byte)((a * r + col) >> 8);
                             g = (byte)((a * g + col) >> 8);
                             b = (byte)((a * b + col) >> 8);
+                            a = 255;
                         }
                     }
 

@@ -92,6 +92,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                             red = (byte)((alpha * red + num) >> 8);
                             green = (byte)((alpha * green + num) >> 8);
                             blue = (byte)((alpha * blue + num) >> 8);
+                            alpha = 255;
                         }
                     }
 
