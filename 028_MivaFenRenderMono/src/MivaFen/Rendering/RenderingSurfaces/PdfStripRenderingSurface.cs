@@ -92,12 +92,11 @@ namespace MivaFen.Rendering.RenderingSurfaces
         }
 
         /// <summary>
-        /// The bounds are built from the current Width and Height, not from the width and height
-        /// arguments, while the rows are sized from the arguments.
+        /// The bounds and the rows are both built from the width and height arguments.
         /// </summary>
         internal override void ResolveActivity(int x, int y, int width, int height)
         {
-            this.Bounds = new BoundingBox(x, y, x + this.Width, y + this.Height);
+            this.Bounds = new BoundingBox(x, y, x + width, y + height);
             T[][] bitmap = new T[height][];
             for (int i = 0; i < height; i++)
             {
