@@ -16,9 +16,7 @@ namespace MivaFen.Xamarin.Android
             double value;
 
 	        // Maps count entries end to end onto the source's userDataPosition samples; e.g. 3
-	        // samples into 5 entries gives scale 0.5.
-	        double scale = (double) (source.userDataPosition - 1) / (count - 1);
-
+	        // samples into 5 entries gives positions 0, 0.5, 1, 1.5 and 2.
             for (int index = 0; index < count; index++)
             {
                 position = (double) index * (source.userDataPosition - 1) / (count - 1);
