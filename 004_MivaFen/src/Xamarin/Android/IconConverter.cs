@@ -156,9 +156,7 @@ namespace MivaFen.Xamarin.Android
 			}
 			if (table.minorVersion >= 3)
 			{
-				uint high = OtfTable.SelectSolution(stream, ref table.isValid);
-				uint low = OtfTable.SelectSolution(stream, ref table.isValid);
-				itemVariationStoreOffset = (high << 16) | low;
+				itemVariationStoreOffset = OtfTable.QuoteGroup(stream, ref table.isValid);
 			}
 
 			if (glyphClassDefOffset > 0)
