@@ -63,13 +63,8 @@ namespace MivaFen.Xamarin.Android
 			{
 				if(count > 63)
 				{
-					AddinTable tail = sorted;
-					while(tail.ViewConnection != null)
-					{
-						tail = tail.ViewConnection;
-					}
-					tail.ViewConnection = current;
 					first = sorted;
+					SelectSymbol(current);
 					return;
 				}
 				count++;
