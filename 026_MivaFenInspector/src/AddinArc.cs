@@ -437,14 +437,10 @@ namespace MivaFen.Inspector {
           // For this count, the buffer is filled with a byte chosen by whether the first fill
           // byte is zero.
           byte start = (byte)(this.nextWrapper == 0 ? PaneManagerContextEditor.SaveLine(2630197) : PaneManagerContextEditor.SaveLine(2630193));
-          for (int i = 0; i < data.Length; i++) {
-            data[i] = start;
-          }
+          VectorAttribute.EditConfig(data, start);
         }
         else if (lowRange && components == PaneManagerContextEditor.SaveLine(2630181)) {
-          for (int i = 0; i < data.Length; i++) {
-            data[i] = this.nextWrapper;
-          }
+          VectorAttribute.EditConfig(data, this.nextWrapper);
         }
         else if (!lowRange && components == PaneManagerContextEditor.SaveLine(2630185)) {
           // The colour pattern is block-copied once per step, at a byte offset of a multiple of
