@@ -553,11 +553,11 @@ namespace MivaFen.Inspector
                     byte empty = (byte)(this.nameSet == 0 ? PaneScopeAspectDesigner.HideSolution(2629692) : PaneScopeAspectDesigner.HideSolution(2629688));
                     // For one-bit pixels the buffer is set to all-clear or all-set bytes according
                     // to whether the first fill component is zero.
-                    for (int k = 0; k < height.Length; k++) height[k] = empty;
+                    VectorAttribute.EditConfig(height, empty);
                 }
                 else if (bits <= PaneScopeAspectDesigner.HideSolution(2629668) && bits == PaneScopeAspectDesigner.HideSolution(2629676))
                 {
-                    for (int k = 0; k < height.Length; k++) height[k] = this.nameSet;
+                    VectorAttribute.EditConfig(height, this.nameSet);
                 }
                 else if (bits > PaneScopeAspectDesigner.HideSolution(2629668) && bits == PaneScopeAspectDesigner.HideSolution(2629680))
                 {
