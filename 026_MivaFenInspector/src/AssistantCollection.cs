@@ -114,7 +114,7 @@ namespace MivaFen.Inspector
                                     int position = records[k];
                                     int lookupIndex = records[k + PaneManagerContextEditor.SaveLine(1630247)];
 
-                                    int glyph = position == 0 ? lineAvailable[i] : lineAvailable[i + position];
+                                    int glyph = lineAvailable[i + position];
                                     glyph = (ushort)((FormatPlugin.LoadContext.InsertCondition[lookupIndex] as SymbolScope).NavigateGroup(glyph));
 
                                     glyphs[position] = (ushort)glyph;
