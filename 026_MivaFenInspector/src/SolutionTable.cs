@@ -321,8 +321,6 @@ namespace MivaFen.Inspector
 			// One bit per glyph, rounded up: 10 glyphs need 2 bytes.
 			int size = (this.categoryEnabled + 7) / 8;
 			byte[] bits = new byte[size];
-			int remaining = this.categoryEnabled;
-			int count = 0;
 			int mask = 1;
 			for (int i = 0; i < glyphs.Length; i += 1)
 			{
