@@ -780,16 +780,10 @@ namespace MivaFen.Annotations
                             linkDest = new PdfPageNumberDestination(linkDestArray);
                         }
 
-                        else if (dest is PdfCosString)
+                        else if (dest is PdfCosString || dest is PdfCosName)
                         {
                             linkDest = new PdfNamedDestination();
-                            (linkDest as PdfNamedDestination).DisposeMethod = dest as PdfCosString;
-                        }
-
-                        else if (dest is PdfCosName)
-                        {
-                            linkDest = new PdfNamedDestination();
-                            (linkDest as PdfNamedDestination).DisposeMethod = dest as PdfCosName;
+                            (linkDest as PdfNamedDestination).DisposeMethod = dest;
                         }
 
                         this.Destination = linkDest;
