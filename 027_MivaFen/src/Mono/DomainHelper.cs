@@ -205,12 +205,10 @@ namespace MivaFen.Mono {
             }
             if (layout.VerticalAlign == PdfStringVerticalAlign.Bottom) {
                 double num = layout.Height;
+                tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
                 // Bottom alignment fills from the last line upward. Each line is inserted at the
                 // front to keep the original order.
                 for (int index = lines.Count - 1; index >= 0; index--) {
-                    if (index == lines.Count - 1) {
-                        tempDouble1 = appearance.Font.GenerateVector + layout.LineSpacingAdjustment;
-                    }
                     if (tempBoolean1) {
                         if (index == 0) {
                             firstLineY = num;
