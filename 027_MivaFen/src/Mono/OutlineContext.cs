@@ -12,8 +12,6 @@ namespace MivaFen.Mono
         {
             int lowerIndex, upperIndex;
             double floorPosition, position;
-            // For example, 256 entries sampled at 1024 points gives a step of about 0.249.
-            double step = (float)(activeUserData.generatorHandle - 1) / (float)(generatorHandle - 1);
             double lowerValue, upperValue;
             for (int i = 0; i < generatorHandle; i++)
             {
