@@ -147,7 +147,6 @@ namespace MivaFen.Mono {
                 Dictionary<object,object> newLastPart = new Dictionary<object,object>( );
                 string inputLine;
                 object value;
-                int offset;
                 int nextBuild;
                 int nextUser;
                 int nextAddin;
@@ -168,7 +167,6 @@ namespace MivaFen.Mono {
                     nextIndex = nextJoint;
                     nextRow = nextAddin;
                     nextOffset = alpha.generatorHandle - nextIndex - 1;
-                    offset = nextOffset + nextRow * activeUserData.activeUserData;
                     // The key is rebuilt from the turned row and column.
                     newLastPart[(EmulatorEventArgs.EditComponent(127667) + nextRow.ToString( ) + 
                     EmulatorEventArgs.EditComponent(511599) + nextOffset.ToString( ))] = value;
