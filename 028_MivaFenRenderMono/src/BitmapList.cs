@@ -43,13 +43,9 @@ namespace MivaFen.Render.Mono
             gD = (byte) ((parentOptions[valuesPosition + i] >> 8) & 0xff);
             bD = (byte) ((parentOptions[valuesPosition + i]) & 0xff);
 
-            // The premultiplied destination is saved because overlay picks its branch from the
-            // destination after premultiplication. The comparison 2*t < aD tests whether the
-            // destination is in its darker half relative to its alpha.
-            byte tR = (byte)(((rD * aD) + 255) >> 8);
-            byte tG = (byte)(((gD * aD) + 255) >> 8);
-            byte tB = (byte)(((bD * aD) + 255) >> 8);
-
+            // Overlay picks its branch from the destination after premultiplication. The
+            // comparison 2*rD < aD tests whether the destination is in its darker half relative
+            // to its alpha.
             rD = (byte)(((rD * aD) + 255) >> 8);
             gD = (byte)(((gD * aD) + 255) >> 8);
             bD = (byte)(((bD * aD) + 255) >> 8);
@@ -60,9 +56,9 @@ namespace MivaFen.Render.Mono
             // Overlay: where the destination is dark it doubles the multiply term, 2*S*D plus the
             // uncovered parts. Otherwise it uses the screen-like form S*(1+aD) + D*(1+aS) - 2*S*D
             // - aD*aS. The intermediate fits easily in int because every factor is at most 510.
-            rD = (byte)(((2 * tR < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
-            gD = (byte)(((2 * tG < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
-            bD = (byte)(((2 * tB < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
+            rD = (byte)(((2 * rD < aD) ? 2 * rS * rD + rS * _invADst + rD * _invASrc : rS * (255 + aD) + rD * (255 + aS) - 2 * rD * rS - aD * aS + 255) >> 8);
+            gD = (byte)(((2 * gD < aD) ? 2 * gS * gD + gS * _invADst + gD * _invASrc : gS * (255 + aD) + gD * (255 + aS) - 2 * gD * gS - aD * aS + 255) >> 8);
+            bD = (byte)(((2 * bD < aD) ? 2 * bS * bD + bS * _invADst + bD * _invASrc : bS * (255 + aD) + bD * (255 + aS) - 2 * bD * bS - aD * aS + 255) >> 8);
 
             // Alpha combines as a union of coverage, exactly as in the multiply blend.
             aD = (byte)(aS + aD - ((aS * aD + 255) >> 8));
@@ -106,10 +102,6 @@ namespace MivaFen.Render.Mono
             rD = (byte)((parentOptions[valuesPosition + i] >> 16) & 0xff);
             gD = (byte)((parentOptions[valuesPosition + i] >> 8) & 0xff);
             bD = (byte)((parentOptions[valuesPosition + i]) & 0xff);
-
-            byte tR = rD;
-            byte tG = gD;
-            byte tB = bD;
 
             rD = (byte)(((rD * aD) + 255) >> 8);
             gD = (byte)(((gD * aD) + 255) >> 8);
@@ -165,10 +157,6 @@ namespace MivaFen.Render.Mono
             bD = parentOptions[valuesPosition + (4 * i) + 2];
             aD = parentOptions[valuesPosition + (4 * i) + 3];
 
-            byte tR = rD;
-            byte tG = gD;
-            byte tB = bD;
-
             rD = (byte)(((rD * aD) + 255) >> 8);
             gD = (byte)(((gD * aD) + 255) >> 8);
             bD = (byte)(((bD * aD) + 255) >> 8);
@@ -223,10 +211,6 @@ namespace MivaFen.Render.Mono
             gD = parentOptions[valuesPosition + (4 * i) + 1];
             bD = parentOptions[valuesPosition + (4 * i) + 2];
             aD = parentOptions[valuesPosition + (4 * i) + 3];
-
-            byte tR = rD;
-            byte tG = gD;
-            byte tB = bD;
 
             rD = (byte)(((rD * aD) + 255) >> 8);
             gD = (byte)(((gD * aD) + 255) >> 8);
