@@ -264,11 +264,10 @@ namespace MivaFen.Render.Mono
             }
           }
 
-          this.reasonSet.Push(visibility);
-
           // Visibility is ANDed with the enclosing state, so content inside a hidden layer stays
-          // hidden even when an inner layer is visible.
+          // hidden even when an inner layer is visible. The combined flag is what is pushed.
           this.managerCache = visibility & this.managerCache;
+          this.reasonSet.Push(this.managerCache);
         }
 
       }
@@ -294,9 +293,9 @@ namespace MivaFen.Render.Mono
               if (this.reasonSet.Count > 0)
                 this.reasonSet.Pop();
 
-              // After the pop, the drawing flag is recomputed from the whole stack, so content stays
-              // hidden while any enclosing entry is hidden and is visible once the stack is empty.
-              this.managerCache = !this.reasonSet.Contains(false);
+              // After the pop, the drawing flag is taken from the nearest enclosing entry, which
+              // already holds the combined state, or visible once the stack is empty.
+              this.managerCache = this.reasonSet.Count > 0 ? this.reasonSet.Peek() : true;
             }
           }
         }
