@@ -82,11 +82,7 @@ namespace MivaFen.Tests
             int entries = 10, ifd = 8, bps = ifd + 2 + entries * 12 + 4, data = bps + 6;
             w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
             w.Write((short)entries);
-            void Tag(int tag, int type, int count, int value)
-            {
-                w.Write((short)tag); w.Write((short)type); w.Write(count);
-                if (type == 3 && count == 1) { w.Write((short)value); w.Write((short)0); } else w.Write(value);
-            }
+            void Tag(int tag, int type, int count, int value) => TiffTag(w, tag, type, count, value);
             Tag(256, 3, 1, width); Tag(257, 3, 1, height); Tag(258, 3, 3, bps); Tag(259, 3, 1, 1);
             Tag(262, 3, 1, 2); Tag(273, 4, 1, data); Tag(277, 3, 1, 3); Tag(278, 3, 1, height);
             Tag(279, 4, 1, rgb.Length); Tag(284, 3, 1, 1);
@@ -94,6 +90,13 @@ namespace MivaFen.Tests
             w.Write((short)8); w.Write((short)8); w.Write((short)8);
             w.Write(rgb);
             return ms.ToArray();
+        }
+
+        // One 12-byte IFD entry; a single SHORT value sits in the entry's first two bytes.
+        public static void TiffTag(BinaryWriter w, int tag, int type, int count, int value)
+        {
+            w.Write((short)tag); w.Write((short)type); w.Write(count);
+            if (type == 3 && count == 1) { w.Write((short)value); w.Write((short)0); } else w.Write(value);
         }
 
         // 8x8 baseline YCbCr JPEG, one flat red block: DC values Y -416, Cb -344, Cr +1016
@@ -119,7 +122,7 @@ namespace MivaFen.Tests
             return ms.ToArray();
         }
 
-        static void Chunk(Stream s, string type, byte[] data)
+        public static void Chunk(Stream s, string type, byte[] data)
         {
             byte[] head = new byte[4];
             BigEndian(head, 0, data.Length);

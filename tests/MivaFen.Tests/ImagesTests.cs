@@ -128,13 +128,7 @@ namespace MivaFen.Tests
             using (ZLibStream z = new ZLibStream(idat, CompressionLevel.Optimal, true)) z.Write(new byte[] { 0, 0x40, 0, 0xC0 });
             MemoryStream png = new MemoryStream();
             png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
-            void Chunk(string type, byte[] data)
-            {
-                png.Write(new byte[] { 0, 0, 0, (byte)data.Length });
-                png.Write(System.Text.Encoding.ASCII.GetBytes(type));
-                png.Write(data);
-                png.Write(new byte[4]); // CRC, not read
-            }
+            void Chunk(string type, byte[] data) => TestImages.Chunk(png, type, data);
             Chunk("IHDR", new byte[] { 0, 0, 0, 3, 0, 0, 0, 2, 1, 3, 0, 0, 0 });
             Chunk("PLTE", new byte[] { 0, 0, 0, 255, 255, 255 });
             Chunk("tRNS", new byte[] { 0 });
@@ -250,11 +244,7 @@ namespace MivaFen.Tests
             int entries = 11, ifd = 8, bps = ifd + 2 + entries * 12 + 4, data = bps + 4;
             w.Write((byte)'I'); w.Write((byte)'I'); w.Write((short)42); w.Write(ifd);
             w.Write((short)entries);
-            void Tag(int tag, int type, int count, int value)
-            {
-                w.Write((short)tag); w.Write((short)type); w.Write(count);
-                if (type == 3 && count == 1) { w.Write((short)value); w.Write((short)0); } else w.Write(value);
-            }
+            void Tag(int tag, int type, int count, int value) => TestImages.TiffTag(w, tag, type, count, value);
             Tag(256, 3, 1, 2); Tag(257, 3, 1, 1); Tag(258, 3, 2, bps); Tag(259, 3, 1, 1); Tag(262, 3, 1, 1); Tag(273, 4, 1, data);
             Tag(277, 3, 1, 2); Tag(278, 3, 1, 1); Tag(279, 4, 1, 4); Tag(284, 3, 1, 1); Tag(338, 3, 1, 2);
             w.Write(0);
