@@ -63,9 +63,9 @@ namespace MivaFen.Render.Mono
                     // only one side covers, then divided by 256 with a +255 bias. Example with
                     // both alphas 255, src1=100, dst1=200: min(25500, 51000)=25500, the other
                     // terms are 0, so (25500+255)>>8 = 100.
-                    dst1 = (byte)((Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
-                    dst2 = (byte)((Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
-                    dst3 = (byte)((Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
+                    dst1 = (byte)Math.Min(255, (Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
+                    dst2 = (byte)Math.Min(255, (Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
+                    dst3 = (byte)Math.Min(255, (Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
 
                     // Result alpha is the union of coverage, a+b-a*b/255. Example: srcAlpha 128,
                     // dstAlpha 128 gives 128+128-((16384+255)>>8) = 256-64 = 192. The colour
@@ -117,9 +117,9 @@ namespace MivaFen.Render.Mono
                     byte inverseDstAlpha = (byte)(255 - dstAlpha);
                     byte inverseSrcAlpha = (byte)(255 - srcAlpha);
 
-                    dst1 = (byte)((Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
-                    dst2 = (byte)((Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
-                    dst3 = (byte)((Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
+                    dst1 = (byte)Math.Min(255, (Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
+                    dst2 = (byte)Math.Min(255, (Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
+                    dst3 = (byte)Math.Min(255, (Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
 
                     dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 
@@ -169,9 +169,9 @@ namespace MivaFen.Render.Mono
                     byte inverseDstAlpha = (byte)(255 - dstAlpha);
                     byte inverseSrcAlpha = (byte)(255 - srcAlpha);
 
-                    dst1 = (byte)((Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
-                    dst2 = (byte)((Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
-                    dst3 = (byte)((Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
+                    dst1 = (byte)Math.Min(255, (Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
+                    dst2 = (byte)Math.Min(255, (Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
+                    dst3 = (byte)Math.Min(255, (Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
 
                     dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 
@@ -221,9 +221,9 @@ namespace MivaFen.Render.Mono
                     byte inverseDstAlpha = (byte)(255 - dstAlpha);
                     byte inverseSrcAlpha = (byte)(255 - srcAlpha);
 
-                    dst1 = (byte)((Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
-                    dst2 = (byte)((Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
-                    dst3 = (byte)((Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
+                    dst1 = (byte)Math.Min(255, (Math.Min(src1 * dstAlpha, dst1 * srcAlpha) + src1 * inverseDstAlpha + dst1 * inverseSrcAlpha + 255) >> 8);
+                    dst2 = (byte)Math.Min(255, (Math.Min(src2 * dstAlpha, dst2 * srcAlpha) + src2 * inverseDstAlpha + dst2 * inverseSrcAlpha + 255) >> 8);
+                    dst3 = (byte)Math.Min(255, (Math.Min(src3 * dstAlpha, dst3 * srcAlpha) + src3 * inverseDstAlpha + dst3 * inverseSrcAlpha + 255) >> 8);
 
                     dstAlpha = (byte)(srcAlpha + dstAlpha - ((srcAlpha * dstAlpha + 255) >> 8));
 
