@@ -44,7 +44,7 @@ namespace MivaFen.Render.Mono {
 
             lockInstance.RebuildTreeNode(surface.Bitmap,
                 (((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1)) * 3,
-                count, buffer, colorsOffset * 4, mask, maskOffset);
+                count, buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessGroup(PdfRenderingSurface source, int sourceX, int sourceY,
