@@ -21,7 +21,7 @@ namespace MivaFen.Render.Mono
         internal NetworkFactory(PdfGray8StripRenderingSurface surface)
         {
             this.surface = surface;
-            // The scratch line holds two bytes per pixel, so count plus sourceOffset must stay
+            // The scratch line holds two bytes per pixel, so count must stay
             // within BufferSize.
             lineBuffer = new byte[BufferSize * 2];
         }
@@ -75,13 +75,12 @@ namespace MivaFen.Render.Mono
                 r = (byte)((source[sourceOffset + i] >> 16) & 0xFF);
                 g = (byte)((source[sourceOffset + i] >> 8) & 0xFF);
                 b = (byte)(source[sourceOffset + i] & 0xFF);
-                // Writes from index 0 while the blend reads from sourceOffset * 2, so the two only
-                // line up when sourceOffset is 0.
+                // Writes from index 0, and the blend reads from index 0 as well.
                 this.lineBuffer[2*i] = (byte)((r + g + b) / 3);
                 this.lineBuffer[2 * i + 1] = a;
             }
             bitmap = this.surface.Bitmap;
-            this.reasonID.ProcessDrive(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, sourceOffset*2, mask, maskOffset);
+            this.reasonID.ProcessDrive(bitmap[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void SelectPartition(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface maskSurface, int maskX)
