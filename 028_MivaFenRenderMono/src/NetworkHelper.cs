@@ -100,17 +100,20 @@ namespace MivaFen.Render.Mono
 			currentNode.URX += delta;
 			currentNode.URY += delta;
 			double llx, lly;
-			// Only the two opposite corners are transformed, so under rotation or skew the
-			// resulting box can be smaller than the stroke's true device extent.
+			// All four corners are transformed, so under rotation or skew the resulting box
+			// still covers the stroke's true device extent.
 			state.CTM.TransformPoint(currentNode.LLX, currentNode.LLY, out llx, out lly);
 			double urx, ury;
 			state.CTM.TransformPoint(currentNode.URX, currentNode.URY, out urx, out ury);
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(currentNode.LLX, currentNode.URY, out ulx, out uly);
+			state.CTM.TransformPoint(currentNode.URX, currentNode.LLY, out lrx, out lry);
 			// Taking Min and Max keeps LLX at or below URX and LLY at or below URY when the CTM
 			// flips or mirrors an axis.
-			currentNode.LLX = Math.Min(llx, urx);
-			currentNode.LLY = Math.Min(lly, ury);
-			currentNode.URX = Math.Max(llx, urx);
-			currentNode.URY = Math.Max(lly, ury);
+			currentNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			currentNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			currentNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			currentNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 			currentNode.DisplayItem = path;
 			currentNode.CTM.UpdateFrom(state.CTM);
 			if (buffered)
@@ -151,10 +154,13 @@ namespace MivaFen.Render.Mono
 			state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out llx, out lly);
 			double urx, ury;
 			state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out urx, out ury);
-			this.currentNode.LLX = Math.Min(llx, urx);
-			this.currentNode.LLY = Math.Min(lly, ury);
-			this.currentNode.URX = Math.Max(llx, urx);
-			this.currentNode.URY = Math.Max(lly, ury);
+			double ulx, uly, lrx, lry;
+			state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out ulx, out uly);
+			state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out lrx, out lry);
+			this.currentNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+			this.currentNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+			this.currentNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+			this.currentNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
 			this.currentNode.DisplayItem = path;
 			this.currentNode.CTM.UpdateFrom(state.CTM);
 			this.currentNode.ColorSpace = state.FillColorSpace;
