@@ -85,13 +85,13 @@ namespace MivaFen.Render.Mono
         internal static int ToggleGroup(int parentUserData, int urlEnabled)
         {
             // Hard light: a second value up to 127 is doubled and multiplied, while a higher one
-            // is doubled and screened. Doubling keeps the two halves continuous at 128.
+            // is doubled, less 255, and screened. Doubling keeps the two halves continuous at 128.
             int doubled = urlEnabled << 1;
             if (urlEnabled <= 0x7f)
             {
                 return ViewImage(parentUserData, doubled);
             }
-            return CloneDirectory(parentUserData, doubled);
+            return CloneDirectory(parentUserData, doubled - 0xff);
         }
 
         internal static int DisableAddin(int parentUserData, int urlEnabled)
@@ -139,7 +139,7 @@ namespace MivaFen.Render.Mono
             {
                 // For dark bases below 64, a polynomial in a replaces the square root used for the
                 // rest of the range.
-                target = ViewImage(ViewImage((parentUserData << 4) - 12, parentUserData) + 4, parentUserData);
+                target = ViewImage(ViewImage((parentUserData << 4) - (12 * 0xff), parentUserData) + (4 * 0xff), parentUserData);
             }
             else
             {
