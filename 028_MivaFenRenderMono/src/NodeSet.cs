@@ -64,7 +64,7 @@ namespace MivaFen.Render.Mono
 
 				this.capacity = newSpanMax;
 			}
-			else if (captionHandle == null && mask == null)
+			else if (mask == null && (captionHandle == null || captionHandle.Length < newSpanMax))
 				captionHandle = new byte[newSpanMax];
 
 			this.lastX = MaxElementsPerLine;
