@@ -67,7 +67,7 @@ namespace MivaFen.Render.Mono
 		/// multiply path.
 		/// </summary>
 		internal static int ToggleContext(int backdrop, int source)
-		{ int doubledSource = source << 1; if (source <= 127) return FindDevice(backdrop, doubledSource); else return TestActivator(backdrop, doubledSource); }
+		{ int doubledSource = source << 1; if (source <= 127) return FindDevice(backdrop, doubledSource); else return TestActivator(backdrop, doubledSource - 255); }
 
 		internal static int SelectPage(int backdrop, int source)
 		{
