@@ -44,9 +44,8 @@ namespace MivaFen.Render.Mono
 				colorBuffer[4 * a + 1] = (byte)(colors[colorOffset + a] >> 8 & 255);
 				colorBuffer[4 * a + 2] = (byte)(colors[colorOffset + a] & 255);
 			}
-			// Colours were unpacked from index zero, yet colorOffset * 4 is passed as their start,
-			// so a nonzero colorOffset reads past what this call wrote.
-			pathCache.ViewPath(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, colorBuffer, colorOffset * 4, coverage, coverageOffset);
+			// Colours were unpacked from index zero, so the buffer is read from its start.
+			pathCache.ViewPath(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 3, count, colorBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void UncheckQueue(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
