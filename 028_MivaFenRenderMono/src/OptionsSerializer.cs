@@ -1044,8 +1044,9 @@ namespace MivaFen.Render.Mono
 
 			if (sourceArrayIndex < sourceArrayLength)
 			{
-				if (sourceArray[sourceArrayIndex] == startChar)
+				if (sourceArray[sourceArrayIndex] == startChar || sourceArray[sourceArrayIndex] == '{')
 				{
+					finalChar = sourceArray[sourceArrayIndex] == '{' ? '}' : finalChar;
 					sourceArrayIndex++;
 				}
 
