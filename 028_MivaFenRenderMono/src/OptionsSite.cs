@@ -59,11 +59,10 @@ namespace MivaFen.Render.Mono {
                 i++;
             }
 
-            // count must stay at or below 16384; the offset colorsOffset * 2 matches the buffer
-            // only when colorsOffset is 0.
+            // count must stay at or below 16384; the buffer is filled and read from index 0.
             lockInstance.DetachPage(surface.Bitmap,
                 (((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1)) * 2,
-                count, buffer, colorsOffset * 2, mask, maskOffset);
+                count, buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessGroup(PdfRenderingSurface source, int sourceX, int sourceY,
