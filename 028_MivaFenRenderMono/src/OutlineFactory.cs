@@ -82,7 +82,7 @@ namespace MivaFen.Render.Mono
             {
                 // An earlier masked call can leave the buffer null, so it is recreated when an
                 // unmasked call does not grow it.
-                currentContainer = new byte[size];
+                currentContainer = new byte[this.capacity];
             }
             this.lastX = Int32.MaxValue - 16;
             this.startX = minX;
