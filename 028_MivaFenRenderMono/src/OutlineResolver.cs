@@ -70,7 +70,7 @@ namespace MivaFen.Render.Mono
                 this.ScanLineRaster[i * 2 + 1] = k;
             }
 
-            this.pathMap.PrintGroup(this.targetSurface.Bitmap, (y0 - this.targetSurface.Bounds.Y1) * this.targetSurface.Width + (DestStart - this.targetSurface.Bounds.X1), lineLength, this.ScanLineRaster, StartPos * 2, StripRaster, StripStart);
+            this.pathMap.PrintGroup(this.targetSurface.Bitmap, (y0 - this.targetSurface.Bounds.Y1) * this.targetSurface.Width + (DestStart - this.targetSurface.Bounds.X1), lineLength, this.ScanLineRaster, 0, StripRaster, StripStart);
         }
 
         internal override void ToggleGroup(PdfRenderingSurface SrcSurface, int SrcX, int lineLength, int DestStart,
