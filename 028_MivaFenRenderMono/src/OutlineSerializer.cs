@@ -89,7 +89,7 @@ namespace MivaFen.Render.Mono
 
                     if ((font.IncreaseFile != null) && (font.IncreaseFile.Count > 0))
                     {
-                        ContextList context = font.IncreaseFile[0];
+                        ContextList context = font.IncreaseFile[((fontDictIndex >= 0) && (fontDictIndex < font.IncreaseFile.Count)) ? fontDictIndex : 0];
 
                         if ((context != null) && ((object)context.handlerSet != null))
                         {
@@ -775,7 +775,7 @@ namespace MivaFen.Render.Mono
             double dx6 = stack.EnablePath();
 
             path.ConnectAddin(dx1, 0, dx2, dy2, dx3, 0);
-            path.ConnectAddin(dx4, 0, dx5, 0, dx6, 0);
+            path.ConnectAddin(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.UpdateTreeNode();
         }
@@ -805,9 +805,15 @@ namespace MivaFen.Render.Mono
             // The sixth point's single delta goes along whichever axis the first five points
             // travelled further, e.g. dxsum 40 and dysum 10 put d6 on x.
             if (Math.Abs(dxsum) > Math.Abs(dysum))
+            {
                 dx6 = d6;
+                dy6 = -dysum;
+            }
             else
+            {
+                dx6 = -dxsum;
                 dy6 = d6;
+            }
 
             path.ConnectAddin(dx1, dy1, dx2, dy2, dx3, dy3);
             path.ConnectAddin(dx4, dy4, dx5, dy5, dx6, dy6);
@@ -834,7 +840,7 @@ namespace MivaFen.Render.Mono
             double dx6 = stack.EnablePath();
 
             path.ConnectAddin(dx1, dy1, dx2, dy2, dx3, 0);
-            path.ConnectAddin(dx4, 0, dx5, dy5, dx6, 0);
+            path.ConnectAddin(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.UpdateTreeNode();
         }

@@ -56,7 +56,7 @@ namespace MivaFen.Render.Uwp
 					PdfMatrix transformMatrix;
 					if (fontData.UncheckSelection != null && fontData.UncheckSelection.Count > 0)
 					{
-						MenuInvoker fontDict = fontData.UncheckSelection[0];
+						MenuInvoker fontDict = fontData.UncheckSelection[Math.Min(fontDictIndex, fontData.UncheckSelection.Count - 1)];
 						if (fontDict != null && fontDict.nextVersion != null)
 						{
 							if (fontData.ClearDialog.childUri)
