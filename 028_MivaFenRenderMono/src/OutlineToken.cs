@@ -312,10 +312,10 @@ namespace MivaFen.Render.Mono
                         }
                     }
 
-                    firstHandler.Push(testValue);
                     // Visibility is ANDed with the enclosing state, so once a section is hidden
                     // every nested section stays hidden until its EMC.
                     queryAvailable = testValue & queryAvailable;
+                    firstHandler.Push(queryAvailable);
                 }
                 else
                 {
