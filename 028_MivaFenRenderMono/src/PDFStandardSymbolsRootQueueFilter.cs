@@ -730,7 +730,7 @@ namespace MivaFen.Render.Mono
 		internal int UncheckQueue(byte[] buffer)
 		{
 			int index = 0;
-			int length = 0;
+			int length = -1;
 			// Depth starts at 1 for the '(' already consumed by the caller.
 			int depth = 1;
 			int octal = 0;
@@ -880,6 +880,25 @@ namespace MivaFen.Render.Mono
 					}
 				}
 			}
+			if(length == -1)
+			{
+				length = index;
+				while(depth > 0 && (value = this.stream.ReadByte()) != -1)
+				{
+					if(value == (int)'\\')
+					{
+						this.stream.ReadByte();
+					}
+					else if(value == (int)'(')
+					{
+						depth++;
+					}
+					else if(value == (int)')')
+					{
+						depth--;
+					}
+				}
+			}
 			return length;
 		}
 
@@ -890,7 +909,7 @@ namespace MivaFen.Render.Mono
 		internal int ResolveSymbol(byte[] buffer)
 		{
 			int index = 0;
-			int length = 0;
+			int length = -1;
 			bool highPending = false;
 			int high = 0;
 			while(index < buffer.Length)
@@ -940,6 +959,16 @@ namespace MivaFen.Render.Mono
 						break;
 					}
 				}
+			}
+			if(length == -1)
+			{
+				length = index;
+				int next;
+				do
+				{
+					next = this.stream.ReadByte();
+				}
+				while(next != (int)'>' && next != -1);
 			}
 			return length;
 		}
