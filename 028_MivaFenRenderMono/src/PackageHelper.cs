@@ -61,9 +61,9 @@ namespace MivaFen.Render.Mono
 				this.valuesPosition[4 * i + 2] = (byte)(fontMap[reasonCache + i] & 0xFF);
 			}
 
-			// The scratch buffer is filled from index 0, yet reasonCache * 4 is passed as its
+			// The scratch buffer is filled from index 0, so 0 is passed as its
 			// start offset.
-			this.timer.ReplaceVector(this.parentOptions.Bitmap[valuesPosition - this.parentOptions.Bounds.Y1], ((parentOptions - this.parentOptions.Bounds.X1) * 4), addressCollection, this.valuesPosition, reasonCache * 4, timer, containerCount);
+			this.timer.ReplaceVector(this.parentOptions.Bitmap[valuesPosition - this.parentOptions.Bounds.Y1], ((parentOptions - this.parentOptions.Bounds.X1) * 4), addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
