@@ -44,12 +44,11 @@ namespace MivaFen.Render.Mono {
                 buffer[4 * i + 2] = (byte) ((colors[colorsOffset + i]) & 0xFF);
             }
 
-            // The offset colorsOffset * 4 is only consistent with the buffer filled from 0 when
-            // colorsOffset is 0.
+            // The buffer is filled from 0, so it is read from offset 0.
             lockInstance.RebuildTreeNode(
                 surface.Bitmap[(y - surface.Bounds.Y1)],
                 ((x - surface.Bounds.X1) * 3),
-                count, buffer, colorsOffset * 4, mask, maskOffset);
+                count, buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessGroup(PdfRenderingSurface source, int sourceX, int sourceY,
