@@ -1018,7 +1018,7 @@ namespace MivaFen.Render.Mono
             Double itemValue = windowCache.TestTeltanex();
 
             rootReason.DeleteSolution(logPackage, 0, valuesInitialized, nblock, rebuildIcon, 0);
-            rootReason.DeleteSolution(logInitialized, 0, lastValue, 0, itemValue, 0);
+            rootReason.DeleteSolution(logInitialized, 0, lastValue, -nblock, itemValue, 0);
 
             windowCache.JoinNode();
         }
@@ -1060,9 +1060,11 @@ namespace MivaFen.Render.Mono
             if (Math.Abs(rowsInitialized) > Math.Abs(columnsInitialized))
             {
                 dx6 = d6;
+                dy6 = -columnsInitialized;
             }
             else
             {
+                dx6 = -rowsInitialized;
                 dy6 = d6;
             }
 
@@ -1097,7 +1099,7 @@ namespace MivaFen.Render.Mono
             Double minValue = windowCache.TestTeltanex();
 
             rootReason.DeleteSolution(logPackage, valuesInitialized, nblock, rebuildIcon, logInitialized, 0);
-            rootReason.DeleteSolution(itemValue, 0, fromStart, maxValue, minValue, 0);
+            rootReason.DeleteSolution(itemValue, 0, fromStart, maxValue, minValue, -(valuesInitialized + rebuildIcon + maxValue));
 
             windowCache.JoinNode();
         }
