@@ -1,3 +1,5 @@
+using System;
+
 namespace MivaFen.Render.Mono
 {
 	internal class PageDesigner : ConfigSerializer
@@ -67,19 +69,19 @@ namespace MivaFen.Render.Mono
 				valA1 = (byte)((b1 * a1 + 255) >> 8);
 				p1 = (byte)(255 - a1);
 				q1 = (byte)(255 - a);
-				// Overlay chooses its branch on the destination: a straight destination channel
-				// below half its alpha (2*r1 < a1) multiplies, otherwise it screens. Both branches
+				// Overlay chooses its branch on the destination: a premultiplied destination channel
+				// below half its alpha (2*n1 < a1) multiplies, otherwise it screens. Both branches
 				// work on premultiplied values and add the uncovered parts, k1*(255-a1) and
 				// n1*(255-a), before the single >>8.
-				c1 = (byte)((r1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + a) - 2 * n1 * k1 - a1 * a + 255) >> 8);
-				f1 = (byte)((g1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + a) - 2 * o1 * l1 - a1 * a + 255) >> 8);
-				i1 = (byte)((b1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + a) - 2 * valA1 * m1 - a1 * a + 255) >> 8);
+				c1 = (byte)((n1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + a) - 2 * n1 * k1 - a1 * a + 255) >> 8);
+				f1 = (byte)((o1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + a) - 2 * o1 * l1 - a1 * a + 255) >> 8);
+				i1 = (byte)((valA1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + a) - 2 * valA1 * m1 - a1 * a + 255) >> 8);
 				// Result alpha is the union a + a1 - a*a1. For a = 128 and a1 = 128 it gives 128 +
 				// 128 - 64 = 192.
 				e1 = (byte)(a + a1 - ((a * a1 + 255) >> 8));
-				// The channels are stored as computed, premultiplied, while they were read as
-				// straight colour scaled by a1, so the pixel changes form after one pass.
-				dataEnabled[wrapperDisposed + ndx] = ((e1 << 24) + (c1 << 16) + (f1 << 8) + i1);
+				// The channels are computed premultiplied and are divided by the result alpha, so
+				// they are stored as straight colour, the form in which they were read.
+				dataEnabled[wrapperDisposed + ndx] = ((e1 << 24) + (Math.Min(255, c1 * 255 / e1) << 16) + (Math.Min(255, f1 * 255 / e1) << 8) + Math.Min(255, i1 * 255 / e1));
 			}
 		}
 
@@ -123,11 +125,11 @@ namespace MivaFen.Render.Mono
 				valA1 = (byte)((b1 * a1 + 255) >> 8);
 				p1 = (byte)(255 - a1);
 				q1 = (byte)(255 - a);
-				c1 = (byte)((r1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + a) - 2 * n1 * k1 - a1 * a + 255) >> 8);
-				f1 = (byte)((g1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + a) - 2 * o1 * l1 - a1 * a + 255) >> 8);
-				i1 = (byte)((b1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + a) - 2 * valA1 * m1 - a1 * a + 255) >> 8);
+				c1 = (byte)((n1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + a) - 2 * n1 * k1 - a1 * a + 255) >> 8);
+				f1 = (byte)((o1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + a) - 2 * o1 * l1 - a1 * a + 255) >> 8);
+				i1 = (byte)((valA1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + a) - 2 * valA1 * m1 - a1 * a + 255) >> 8);
 				e1 = (byte)(a + a1 - ((a * a1 + 255) >> 8));
-				dataEnabled[wrapperDisposed + ndx] = ((e1 << 24) + (c1 << 16) + (f1 << 8) + i1);
+				dataEnabled[wrapperDisposed + ndx] = ((e1 << 24) + (Math.Min(255, c1 * 255 / e1) << 16) + (Math.Min(255, f1 * 255 / e1) << 8) + Math.Min(255, i1 * 255 / e1));
 			}
 		}
 
@@ -170,14 +172,14 @@ namespace MivaFen.Render.Mono
 				valA1 = (byte)((b1 * a1 + 255) >> 8);
 				p1 = (byte)(255 - a1);
 				q1 = (byte)(255 - d);
-				c1 = (byte)((r1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + d) - 2 * n1 * k1 - a1 * d + 255) >> 8);
-				f1 = (byte)((g1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + d) - 2 * o1 * l1 - a1 * d + 255) >> 8);
-				i1 = (byte)((b1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + d) - 2 * valA1 * m1 - a1 * d + 255) >> 8);
+				c1 = (byte)((n1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + d) - 2 * n1 * k1 - a1 * d + 255) >> 8);
+				f1 = (byte)((o1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + d) - 2 * o1 * l1 - a1 * d + 255) >> 8);
+				i1 = (byte)((valA1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + d) - 2 * valA1 * m1 - a1 * d + 255) >> 8);
 				// Alpha is the union of source and destination alpha, as in the packed form.
 				e1 = (byte)(d + a1 - ((d * a1 + 255) >> 8));
-				dataEnabled[wrapperDisposed + 4 * ndx] = c1;
-				dataEnabled[wrapperDisposed + 4 * ndx + 1] = f1;
-				dataEnabled[wrapperDisposed + 4 * ndx + 2] = i1;
+				dataEnabled[wrapperDisposed + 4 * ndx] = (byte)Math.Min(255, c1 * 255 / e1);
+				dataEnabled[wrapperDisposed + 4 * ndx + 1] = (byte)Math.Min(255, f1 * 255 / e1);
+				dataEnabled[wrapperDisposed + 4 * ndx + 2] = (byte)Math.Min(255, i1 * 255 / e1);
 				dataEnabled[wrapperDisposed + 4 * ndx + 3] = e1;
 			}
 		}
@@ -221,13 +223,13 @@ namespace MivaFen.Render.Mono
 				valA1 = (byte)((b1 * a1 + 255) >> 8);
 				p1 = (byte)(255 - a1);
 				q1 = (byte)(255 - d);
-				c1 = (byte)((r1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + d) - 2 * n1 * k1 - a1 * d + 255) >> 8);
-				f1 = (byte)((g1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + d) - 2 * o1 * l1 - a1 * d + 255) >> 8);
-				i1 = (byte)((b1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + d) - 2 * valA1 * m1 - a1 * d + 255) >> 8);
+				c1 = (byte)((n1 * 2 < a1 ? 2 * k1 * n1 + k1 * p1 + n1 * q1 : k1 * (255 + a1) + n1 * (255 + d) - 2 * n1 * k1 - a1 * d + 255) >> 8);
+				f1 = (byte)((o1 * 2 < a1 ? 2 * l1 * o1 + l1 * p1 + o1 * q1 : l1 * (255 + a1) + o1 * (255 + d) - 2 * o1 * l1 - a1 * d + 255) >> 8);
+				i1 = (byte)((valA1 * 2 < a1 ? 2 * m1 * valA1 + m1 * p1 + valA1 * q1 : m1 * (255 + a1) + valA1 * (255 + d) - 2 * valA1 * m1 - a1 * d + 255) >> 8);
 				e1 = (byte)(d + a1 - ((d * a1 + 255) >> 8));
-				dataEnabled[wrapperDisposed + 4 * ndx] = c1;
-				dataEnabled[wrapperDisposed + 4 * ndx + 1] = f1;
-				dataEnabled[wrapperDisposed + 4 * ndx + 2] = i1;
+				dataEnabled[wrapperDisposed + 4 * ndx] = (byte)Math.Min(255, c1 * 255 / e1);
+				dataEnabled[wrapperDisposed + 4 * ndx + 1] = (byte)Math.Min(255, f1 * 255 / e1);
+				dataEnabled[wrapperDisposed + 4 * ndx + 2] = (byte)Math.Min(255, i1 * 255 / e1);
 				dataEnabled[wrapperDisposed + 4 * ndx + 3] = e1;
 			}
 		}
