@@ -131,9 +131,8 @@ namespace MivaFen.Render.Mono
 
         internal override void OrderFunction(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes, which is only the first half of the interleaved gray
-            // and alpha buffer.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the whole interleaved gray and alpha buffer.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool ProcessDrive(int xMin, int yMin)
