@@ -96,8 +96,8 @@ namespace MivaFen.Render.Mono
 
 		internal override void RebuildDeployment(Stream stream)
 		{
-			// Writes Width*Height bytes, which is half the interleaved buffer.
-			stream.Write(base.bitmap, 0, base.Width * base.Height);
+			// Writes Width*Height*2 bytes, the whole interleaved buffer.
+			stream.Write(base.bitmap, 0, base.Width * base.Height * 2);
 		}
 
 		internal override bool ExtractPackage(int width, int height)
