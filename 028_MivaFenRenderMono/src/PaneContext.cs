@@ -63,7 +63,7 @@ namespace MivaFen.Render.Mono
                 this.grayBuffer[2 * b + 1] = a;
             }
 
-            this.messagePosition.DeleteDomain(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.node + (x - this.surface.Bounds.X1), count, this.grayBuffer, pixelOffset * 2, mask, maskOffset);
+            this.messagePosition.DeleteDomain(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.node + (x - this.surface.Bounds.X1), count, this.grayBuffer, 0, mask, maskOffset);
         }
 
         internal override void DisableAssembly(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskOffset)
