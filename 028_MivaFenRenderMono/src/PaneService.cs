@@ -88,7 +88,7 @@ namespace MivaFen.Render.Mono
 
                 this.capacity = size;
             }
-            else if (parentLog == null && mask == null)
+            else if (mask == null && (parentLog == null || parentLog.Length < size))
             {
                 parentLog = new byte[size];
             }
