@@ -92,6 +92,9 @@ namespace MivaFen.Render.Mono
                             // Alpha is combined as sa + da − sa·da, the usual source-over
                             // coverage. For example 128 and 128 give 256 − 64 = 192.
                             color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                            color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
+                            color3Green = (byte)System.Math.Min(255, (color3Green * 255) / color3Alpha);
+                            color3Blue = (byte)System.Math.Min(255, (color3Blue * 255) / color3Alpha);
                         }
                         else
                         {
@@ -101,9 +104,8 @@ namespace MivaFen.Render.Mono
                             color3Alpha = color2Alpha;
                         }
 
-                        // The result is written back with premultiplied channels, while the inputs
-                        // were read as unpremultiplied. Every later blend of this pixel multiplies
-                        // by its alpha again.
+                        // The result is written back with unpremultiplied channels, the same form
+                        // in which the inputs were read.
                         destination[destinationOffset + i] = (color3Alpha << 24) + (color3Red << 16) + (color3Green << 8) + (color3Blue);
                     }
                 }
@@ -170,6 +172,9 @@ namespace MivaFen.Render.Mono
                             color3Green = (byte)(((color2GreenMultiply * color1GreenMultiply) + (color2GreenMultiply * color1AlphaInverse) + (color1GreenMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Blue = (byte)(((color2BlueMultiply * color1BlueMultiply) + (color2BlueMultiply * color1AlphaInverse) + (color1BlueMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                            color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
+                            color3Green = (byte)System.Math.Min(255, (color3Green * 255) / color3Alpha);
+                            color3Blue = (byte)System.Math.Min(255, (color3Blue * 255) / color3Alpha);
                         }
                         else
                         {
@@ -238,6 +243,9 @@ namespace MivaFen.Render.Mono
                             color3Green = (byte)(((color2GreenMultiply * color1GreenMultiply) + (color2GreenMultiply * color1AlphaInverse) + (color1GreenMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Blue = (byte)(((color2BlueMultiply * color1BlueMultiply) + (color2BlueMultiply * color1AlphaInverse) + (color1BlueMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                            color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
+                            color3Green = (byte)System.Math.Min(255, (color3Green * 255) / color3Alpha);
+                            color3Blue = (byte)System.Math.Min(255, (color3Blue * 255) / color3Alpha);
                         }
                         else
                         {
@@ -308,6 +316,9 @@ namespace MivaFen.Render.Mono
                             color3Green = (byte)(((color2GreenMultiply * color1GreenMultiply) + (color2GreenMultiply * color1AlphaInverse) + (color1GreenMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Blue = (byte)(((color2BlueMultiply * color1BlueMultiply) + (color2BlueMultiply * color1AlphaInverse) + (color1BlueMultiply * color2AlphaInverse) + 0xFF) >> 8);
                             color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                            color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
+                            color3Green = (byte)System.Math.Min(255, (color3Green * 255) / color3Alpha);
+                            color3Blue = (byte)System.Math.Min(255, (color3Blue * 255) / color3Alpha);
                         }
                         else
                         {
@@ -574,12 +585,14 @@ namespace MivaFen.Render.Mono
 
                         color1Red = destination[destinationOffset + i * 2];
                         color1Alpha = destination[destinationOffset + (i * 2) + 1];
+                        color1Red = (byte)(((color1Red * color1Alpha) + 0xFF) >> 8);
 
                         color2AlphaInverse = (byte)(255 - color2Alpha);
                         color1AlphaInverse = (byte)(255 - color1Alpha);
 
                         color3Red = (byte)(((color2RedMultiply * color1Red) + (color2RedMultiply * color1AlphaInverse) + (color1Red * color2AlphaInverse) + 0xFF) >> 8);
                         color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                        color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
 
                         destination[destinationOffset + i * 2] = color3Red;
                         destination[destinationOffset + (i * 2) + 1] = color3Alpha;
@@ -622,12 +635,14 @@ namespace MivaFen.Render.Mono
 
                         color1Red = destination[destinationOffset + i * 2];
                         color1Alpha = destination[destinationOffset + (i * 2) + 1];
+                        color1Red = (byte)(((color1Red * color1Alpha) + 0xFF) >> 8);
 
                         color2AlphaInverse = (byte)(255 - color2Alpha);
                         color1AlphaInverse = (byte)(255 - color1Alpha);
 
                         color3Red = (byte)(((color2RedMultiply * color1Red) + (color2RedMultiply * color1AlphaInverse) + (color1Red * color2AlphaInverse) + 0xFF) >> 8);
                         color3Alpha = (byte)(color2Alpha + color1Alpha - (((color2Alpha * color1Alpha) + 0xFF) >> 8));
+                        color3Red = (byte)System.Math.Min(255, (color3Red * 255) / color3Alpha);
 
                         destination[destinationOffset + i * 2] = color3Red;
                         destination[destinationOffset + (i * 2) + 1] = color3Alpha;
