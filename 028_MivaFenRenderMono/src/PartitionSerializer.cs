@@ -52,8 +52,8 @@ namespace MivaFen.Render.Mono
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -92,8 +92,8 @@ namespace MivaFen.Render.Mono
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -628,7 +628,7 @@ namespace MivaFen.Render.Mono
             {
                 rows[i] = new PathContext();
             }
-            if (!reader.ExitSolution(rows, 0, rows.Length, transform, renderingIntent))
+            if (!reader.ExitSolution(rows, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
@@ -673,7 +673,7 @@ namespace MivaFen.Render.Mono
             {
                 rows[i] = new PathContext();
             }
-            if (!reader.ExitSolution(rows, 0, rows.Length, transform, renderingIntent))
+            if (!reader.ExitSolution(rows, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
@@ -920,8 +920,8 @@ namespace MivaFen.Render.Mono
             {
                 return;
             }
-            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (domain == null || domain.Length < 4)
+            PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (domain.Length < 4)
             {
                 return;
             }
@@ -1285,7 +1285,7 @@ namespace MivaFen.Render.Mono
             {
                 rows[i] = new PathContext();
             }
-            if (!reader.ExitSolution(rows, 0, rows.Length, transform, renderingIntent))
+            if (!reader.ExitSolution(rows, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
