@@ -64,9 +64,9 @@ namespace MivaFen.Render.Mono
             // Coordinates are flattened in scaled space so the fixed tolerances act in output
             // units; at scale 4 a 100-unit curve is judged as 400 units and splits more finely.
             FreeEmulator(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-            // Points are mapped back to unscaled space only when scale is above 1; at 1 or below
-            // they stay in scaled space.
-            if (scale > 1)
+            // Points are mapped back to unscaled space for any non-zero scale; at 0 nothing can
+            // be recovered, so they stay in scaled space.
+            if (scale != 0)
             {
                 for (int i = 0; i < points.Count; i++)
                 {
