@@ -89,9 +89,9 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Doubles d and then uses the product for the lower half and the s + d - s*d form for the
-        /// upper half. At d = 127 the doubled value is 254; at d = 128 it is 256, just above the
-        /// 0..255 range.
+        /// Doubles d and then uses the product for the lower half and the s + d - s*d form, on the
+        /// doubled value minus 255, for the upper half. At d = 127 the doubled value is 254; at
+        /// d = 128 the screen gets 256 - 255 = 1.
         /// </summary>
         internal static int SearchBitmap(int s, int d)
         {
@@ -102,7 +102,7 @@ namespace MivaFen.Render.Mono
             }
             else
             {
-                return NavigateImage(s, sd);
+                return NavigateImage(s, sd - 255);
             }
         }
 
@@ -169,7 +169,7 @@ namespace MivaFen.Render.Mono
             {
                 // Below 64, b comes from nested products instead of a square root; the upper
                 // branch uses sqrt(255*s), and s = 64 gives 127.
-                b = CloneView(CloneView((s << 4) - 12, s) + 4, s);
+                b = CloneView(CloneView((s << 4) - 3060, s) + 1020, s);
             }
             else
             {
