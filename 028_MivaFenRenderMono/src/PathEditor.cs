@@ -68,7 +68,7 @@ namespace MivaFen.Render.Mono
 					for (row = 0; row < diameter; row++)
 						sum +=
 							weights[row * activeKeywords + col] =
-							(short)(weights[row * activeKeywords + col] * k + 0.5);
+							(short)Math.Floor(weights[row * activeKeywords + col] * k + 0.5);
 
 					sum -= captionCache;
 
