@@ -90,9 +90,9 @@ namespace MivaFen.Render.Mono
 
 		internal override void RegisterFile(Stream stream)
 		{
-			// Writes only Width * Height bytes, half the buffer, so the alpha bytes are cut off
-			// and the rest interleaves grey and alpha.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width * Height * 2 bytes, the whole buffer, with grey and alpha
+			// interleaved per pixel.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool ReduceAspect(int width, int height)
