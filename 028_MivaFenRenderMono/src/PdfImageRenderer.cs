@@ -476,7 +476,7 @@ namespace MivaFen.Render.Mono
 		/// </summary>
 		private void AddCurrentCell()
 		{
-			if (currentCell.dataHeader != 0 || currentCell.variableCache != 0)
+			if (currentCell != lastCell && (currentCell.dataHeader != 0 || currentCell.variableCache != 0))
 			{
 				lastCell.parentAddress = currentCell;
 				lastCell = currentCell;
@@ -757,12 +757,14 @@ namespace MivaFen.Render.Mono
 			{
 				sortedRows = new DriveStream[rowCount];
 			}
+			Array.Clear(sortedRows, 0, sortedRows.Length);
 			DriveStream cell = head.parentAddress;
 			while (cell != null)
 			{
 				// The row index is y minus the smallest y, so it runs 0..rowCount-1.
 				if (sortedRows[cell.idInstance - reasonCount] == null)
 				{
+					cell.pathToken = null;
 					sortedRows[cell.idInstance - reasonCount] = cell;
 				}
 				else
