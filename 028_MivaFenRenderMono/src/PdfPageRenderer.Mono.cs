@@ -402,8 +402,12 @@ namespace MivaFen.Render.Mono
 				// Annotations are drawn only when no internal data is attached to the context.
 				if (settings.InternalContext.Data == null) {
 					for (int i = 0; i < page.Annotations.Count; i++) {
-						if (this.cancelled)
+						if (this.cancelled) {
+							settings.RenderText = originalRenderText;
+							settings.RenderImages = originalRenderImages;
+							settings.RenderGraphics = originalRenderGraphics;
 							return;
+						}
 						
 						bool renderAnnotation = true;
 						var layerDictionary = page.Annotations [i].CosDictionary [PdfNames.OC] as PdfCosDictionary;
@@ -426,10 +430,11 @@ namespace MivaFen.Render.Mono
 						}
 					}
 					
-					settings.RenderText = originalRenderText;
-					settings.RenderImages = originalRenderImages;
-					settings.RenderGraphics = originalRenderGraphics;
 				}
+				
+				settings.RenderText = originalRenderText;
+				settings.RenderImages = originalRenderImages;
+				settings.RenderGraphics = originalRenderGraphics;
 
 				target.UncheckDisk ();
 			} catch (PdfInvalidPageContentException) {
@@ -637,7 +642,7 @@ namespace MivaFen.Render.Mono
 					
 					var transparencyGroup = formXObject.TransparencyGroup as PdfTransparencyGroup;
 					if (transparencyGroup != null) {
-						if (state.BlendMode == PdfBlendMode.Normal && !this.nextGenMode)
+						if (state.BlendMode == PdfBlendMode.Normal && state.RebuildVector == null && !this.nextGenMode)
 							DiskSite.ViewPath (formMatrix, array);
 						
 						this.BeginTransparencyGroup (array, formState, transparencyGroup);
