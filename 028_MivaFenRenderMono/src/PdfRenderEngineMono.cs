@@ -90,16 +90,19 @@ namespace MivaFen.Render.Mono
 			renderNode.URY += halfWidth;
 
 			double x, y;
-			// Only two opposite corners are transformed and then reordered with Min/Max. Under
-			// rotation or skew the other two corners can fall outside this box.
+			// All four corners are transformed and then combined with Min/Max, so the box holds
+			// under rotation or skew.
 			fontHeader.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, out x, out y);
 			double x1, y1;
 			fontHeader.CTM.TransformPoint(renderNode.URX, renderNode.URY, out x1, out y1);
+			double x2, y2, x3, y3;
+			fontHeader.CTM.TransformPoint(renderNode.LLX, renderNode.URY, out x2, out y2);
+			fontHeader.CTM.TransformPoint(renderNode.URX, renderNode.LLY, out x3, out y3);
 
-			renderNode.LLX = Math.Min(x, x1);
-			renderNode.LLY = Math.Min(y, y1);
-			renderNode.URX = Math.Max(x, x1);
-			renderNode.URY = Math.Max(y, y1);
+			renderNode.LLX = Math.Min(Math.Min(x, x1), Math.Min(x2, x3));
+			renderNode.LLY = Math.Min(Math.Min(y, y1), Math.Min(y2, y3));
+			renderNode.URX = Math.Max(Math.Max(x, x1), Math.Max(x2, x3));
+			renderNode.URY = Math.Max(Math.Max(y, y1), Math.Max(y2, y3));
 
 			renderNode.DisplayItem = rootManager.ListCondition();
 			renderNode.CTM = new PdfMatrix(fontHeader.CTM);
@@ -143,11 +146,14 @@ namespace MivaFen.Render.Mono
 			fontHeader.CTM.TransformPoint(renderNode.LLX, renderNode.LLY, out x, out y);
 			double x1, y1;
 			fontHeader.CTM.TransformPoint(renderNode.URX, renderNode.URY, out x1, out y1);
+			double x2, y2, x3, y3;
+			fontHeader.CTM.TransformPoint(renderNode.LLX, renderNode.URY, out x2, out y2);
+			fontHeader.CTM.TransformPoint(renderNode.URX, renderNode.LLY, out x3, out y3);
 
-			renderNode.LLX = Math.Min(x, x1);
-			renderNode.LLY = Math.Min(y, y1);
-			renderNode.URX = Math.Max(x, x1);
-			renderNode.URY = Math.Max(y, y1);
+			renderNode.LLX = Math.Min(Math.Min(x, x1), Math.Min(x2, x3));
+			renderNode.LLY = Math.Min(Math.Min(y, y1), Math.Min(y2, y3));
+			renderNode.URX = Math.Max(Math.Max(x, x1), Math.Max(x2, x3));
+			renderNode.URY = Math.Max(Math.Max(y, y1), Math.Max(y2, y3));
 
 			renderNode.DisplayItem = rootManager.ListCondition();
 			renderNode.CTM = new PdfMatrix(fontHeader.CTM);
