@@ -161,7 +161,7 @@ namespace MivaFen.Render.Mono
 			// sqrt(b/255) rescaled to 0..255.
 			if (backdrop < 64)
 			{
-				curve = Multiply(Multiply((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				curve = Multiply(Multiply((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
 			}
 			else
 			{
@@ -412,11 +412,17 @@ namespace MivaFen.Render.Mono
 			double x2, y2;
 			state.CTM.TransformPoint(managerHeader.URX, managerHeader.URY,
 			out x2, out y2);
+			double x3, y3;
+			state.CTM.TransformPoint(managerHeader.LLX, managerHeader.URY,
+			out x3, out y3);
+			double x4, y4;
+			state.CTM.TransformPoint(managerHeader.URX, managerHeader.LLY,
+			out x4, out y4);
 			// Min and Max reorder the corners because the CTM may flip or rotate the axes.
-			managerHeader.LLX = Math.Min(x1, x2);
-			managerHeader.LLY = Math.Min(y1, y2);
-			managerHeader.URX = Math.Max(x1, x2);
-			managerHeader.URY = Math.Max(y1, y2);
+			managerHeader.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			managerHeader.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			managerHeader.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			managerHeader.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			managerHeader.DisplayItem = path;
 			managerHeader.CTM.UpdateFrom(state.CTM);
 			// In stroke nodes, bit 0 of Flags carries markFlag.
@@ -459,10 +465,16 @@ namespace MivaFen.Render.Mono
 			double x2, y2;
 			state.CTM.TransformPoint(managerHeader.URX, managerHeader.URY,
 			out x2, out y2);
-			managerHeader.LLX = Math.Min(x1, x2);
-			managerHeader.LLY = Math.Min(y1, y2);
-			managerHeader.URX = Math.Max(x1, x2);
-			managerHeader.URY = Math.Max(y1, y2);
+			double x3, y3;
+			state.CTM.TransformPoint(managerHeader.LLX, managerHeader.URY,
+			out x3, out y3);
+			double x4, y4;
+			state.CTM.TransformPoint(managerHeader.URX, managerHeader.LLY,
+			out x4, out y4);
+			managerHeader.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+			managerHeader.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+			managerHeader.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+			managerHeader.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 			managerHeader.DisplayItem = path;
 			managerHeader.CTM.UpdateFrom(state.CTM);
 			managerHeader.ColorSpace = state.FillColorSpace;
