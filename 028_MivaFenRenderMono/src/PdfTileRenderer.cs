@@ -118,18 +118,21 @@ namespace MivaFen.Render.Mono
             currentNode.URY += BoundExtend;
 
             double bllx, blly;
-            // Only the two opposite corners are transformed.
+            // All four corners are transformed.
             state.CTM.TransformPoint(currentNode.LLX, currentNode.LLY, out bllx, out blly);
             double burx, bury;
             state.CTM.TransformPoint(currentNode.URX, currentNode.URY, out burx, out bury);
+            double bulx, buly, blrx, blry;
+            state.CTM.TransformPoint(currentNode.LLX, currentNode.URY, out bulx, out buly);
+            state.CTM.TransformPoint(currentNode.URX, currentNode.LLY, out blrx, out blry);
 
             // Min and max reorder the corners, because a flipping or negative-scale CTM can put
             // the transformed lower-left above or right of the upper-right.
-            currentNode.LLX = Math.Min(bllx, burx);
-            currentNode.LLY = Math.Min(blly, bury);
+            currentNode.LLX = Math.Min(Math.Min(bllx, burx), Math.Min(bulx, blrx));
+            currentNode.LLY = Math.Min(Math.Min(blly, bury), Math.Min(buly, blry));
 
-            currentNode.URX = Math.Max(bllx, burx);
-            currentNode.URY = Math.Max(blly, bury);
+            currentNode.URX = Math.Max(Math.Max(bllx, burx), Math.Max(bulx, blrx));
+            currentNode.URY = Math.Max(Math.Max(blly, bury), Math.Max(buly, blry));
 
             currentNode.DisplayItem = path;
             currentNode.CTM.UpdateFrom(state.CTM);
@@ -184,12 +187,15 @@ namespace MivaFen.Render.Mono
             state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.LLY, out bllx, out blly);
             double burx, bury;
             state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.URY, out burx, out bury);
+            double bulx, buly, blrx, blry;
+            state.CTM.TransformPoint(this.currentNode.LLX, this.currentNode.URY, out bulx, out buly);
+            state.CTM.TransformPoint(this.currentNode.URX, this.currentNode.LLY, out blrx, out blry);
 
-            this.currentNode.LLX = Math.Min(bllx, burx);
-            this.currentNode.LLY = Math.Min(blly, bury);
+            this.currentNode.LLX = Math.Min(Math.Min(bllx, burx), Math.Min(bulx, blrx));
+            this.currentNode.LLY = Math.Min(Math.Min(blly, bury), Math.Min(buly, blry));
 
-            this.currentNode.URX = Math.Max(bllx, burx);
-            this.currentNode.URY = Math.Max(blly, bury);
+            this.currentNode.URX = Math.Max(Math.Max(bllx, burx), Math.Max(bulx, blrx));
+            this.currentNode.URY = Math.Max(Math.Max(blly, bury), Math.Max(buly, blry));
 
             this.currentNode.DisplayItem = path;
             this.currentNode.CTM.UpdateFrom(state.CTM);
