@@ -461,7 +461,7 @@ else
 buffer[position++]=(byte)current;
 }
 }
-return length;
+return position;
 }
 /// <summary>
 /// Hex string body. Non-hex bytes such as whitespace are skipped, and each pair gives high*16+low,
@@ -495,7 +495,7 @@ high=RemoveNode(current);
 haveHigh=!haveHigh;
 }
 }
-return length;
+return position;
 }
 /// <summary>
 /// Skips whitespace and comments by looping, then returns one token. Returning -1 marks a closing
