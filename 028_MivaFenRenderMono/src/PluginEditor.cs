@@ -202,9 +202,9 @@ namespace MivaFen.Render.Mono
 
                         if ((this.valuesList[sessionCache].HideStream == Solution.idHeader) && (this.valuesList[rootGenerator].HideStream == Solution.idHeader))
                         {
-                            // Both table appends always run, because the plain | does not
+                            // Both table appends always run, because the plain & does not
                             // short-circuit.
-                            if (!(DeployForm(this.valuesList[sessionCache].PublishOptions) | DeployForm(this.valuesList[rootGenerator].PublishOptions)))
+                            if (DeployForm(this.valuesList[sessionCache].PublishOptions) & DeployForm(this.valuesList[rootGenerator].PublishOptions))
                             {
                                 this.valuesList[sessionCache].HideStream = Solution.sessionCache;
                                 this.valuesList[sessionCache].QuoteClient = (ushort)(this.valuesList[rootGenerator].ConnectConnection - this.valuesList[sessionCache].CopyQueue);
@@ -222,11 +222,11 @@ namespace MivaFen.Render.Mono
                         {
                             if (DeployForm(this.valuesList[rootGenerator].PublishOptions))
                             {
-                                this.valuesList[++sessionCache] = this.valuesList[rootGenerator];
+                                this.valuesList[sessionCache].QuoteClient = (ushort)(this.valuesList[rootGenerator].ConnectConnection - this.valuesList[sessionCache].CopyQueue);
                             }
                             else
                             {
-                                this.valuesList[sessionCache].QuoteClient = (ushort)(this.valuesList[rootGenerator].ConnectConnection - this.valuesList[sessionCache].CopyQueue);
+                                this.valuesList[++sessionCache] = this.valuesList[rootGenerator];
                             }
                         }
                         else
@@ -240,6 +240,8 @@ namespace MivaFen.Render.Mono
                     this.valuesList[++sessionCache] = this.valuesList[rootGenerator];
                 }
             }
+
+            this.valuesList.RemoveRange(sessionCache + 1, this.valuesList.Count - sessionCache - 1);
         }
 
         /// <summary>
