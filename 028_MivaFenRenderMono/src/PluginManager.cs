@@ -42,7 +42,7 @@ namespace MivaFen.Render.Mono
 				colorBuffer[4 * a + 1] = (byte)(colors[colorOffset + a] >> 8 & 255);
 				colorBuffer[4 * a + 2] = (byte)(colors[colorOffset + a] & 255);
 			}
-			pathCache.DisableToolbox(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, colorBuffer, colorOffset * 4, coverage, coverageOffset);
+			pathCache.DisableToolbox(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, colorBuffer, 0, coverage, coverageOffset);
 		}
 
 		/// <summary>
