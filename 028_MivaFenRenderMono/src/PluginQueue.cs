@@ -298,8 +298,8 @@ namespace MivaFen.Render.Mono
                     settings.RenderGraphics = true;
                 }
 
-                // When InternalContext.Data is set, annotations are skipped and the flags forced
-                // on above are not restored.
+                // When InternalContext.Data is set, annotations are skipped; the flags forced on
+                // above are restored in either case.
                 if (settings.InternalContext.Data == null)
                 {
                     bool render;
@@ -307,6 +307,9 @@ namespace MivaFen.Render.Mono
                     {
                         if (_printing)
                         {
+                            settings.RenderText = color;
+                            settings.RenderImages = image;
+                            settings.RenderGraphics = path;
                             return;
                         }
 
@@ -341,11 +344,11 @@ namespace MivaFen.Render.Mono
                             }
                         }
                     }
-
-                    settings.RenderText = color;
-                    settings.RenderImages = image;
-                    settings.RenderGraphics = path;
                 }
+
+                settings.RenderText = color;
+                settings.RenderImages = image;
+                settings.RenderGraphics = path;
 
                 graphics.InsertXmlFile();
             }
@@ -768,9 +771,9 @@ namespace MivaFen.Render.Mono
                     var transparencyGroup = formXobj.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                     {
-                        // For a transparency group with a normal blend the BBox is transformed
-                        // here as well, so BeginTransparencyGroup receives page-space bounds.
-                        if (rs.BlendMode == PdfBlendMode.Normal && !_transparent)
+                        // For a transparency group with a normal blend and no soft mask the BBox
+                        // is transformed here, so BeginTransparencyGroup receives page-space bounds.
+                        if (rs.BlendMode == PdfBlendMode.Normal && rs.ProcessMethod == null && !_transparent)
                         {
                             PluginFactory.ReduceSelection(matrix, ed);
                         }
