@@ -422,7 +422,7 @@ namespace MivaFen.Render.Mono
         internal int DisposeWindow(int syncObjectHandle)
         {
             int t1mGid = DetachView(syncObjectHandle);
-            if (t1mGid == 0)
+            if (t1mGid == 0 && syncObjectHandle < 0x1000)
             {
                 // Retry in the private-use range at 0xF000, where symbol fonts commonly place
                 // their glyphs. For example, code 0x41 is looked up as 0xF041.
