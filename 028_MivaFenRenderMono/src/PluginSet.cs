@@ -51,7 +51,7 @@ namespace MivaFen.Render.Mono
                 this.pixelBuffer[4 * syncObjectIndex + 2] = (byte)((colors[colorOffset + syncObjectIndex] >> 0) & 0xFF);
             }
             
-            this.rootVersion.SortPane(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1))*4, count, this.pixelBuffer, colorOffset * 4, coverage , coverageOffset);
+            this.rootVersion.SortPane(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1))*4, count, this.pixelBuffer, 0, coverage , coverageOffset);
         }
 
         internal override void EnablePath(PdfRenderingSurface source, int sourceX, int sourceY, int copyWidth, int copyHeight, int destinationX, int destinationY, IMaskRenderingSurface mask, int maskY)
