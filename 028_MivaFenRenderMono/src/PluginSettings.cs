@@ -66,7 +66,7 @@ namespace MivaFen.Render.Mono
         {
             int temp = source << 1;
 
-            return (source <= 0x7f) ? UpdateBuilder(backdrop, temp) : ExitTreeNode(backdrop, temp);
+            return (source <= 0x7f) ? UpdateBuilder(backdrop, temp) : ExitTreeNode(backdrop, temp - 255);
         }
 
         internal static int JoinNode(int backdrop, int source)
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Mono
             {
                 if (backdrop < 64)
                 {
-                    temp = UpdateBuilder(UpdateBuilder((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                    temp = UpdateBuilder(UpdateBuilder((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
                 }
                 else
                 {
