@@ -39,9 +39,9 @@ namespace MivaFen.Render.Mono
 					m_rowsize = (m_imageWidth + 1) / 2;
 					break;
 				default:
-					// The row size stays 0 here, so only rows and columns inside the strip give
-					// nonzero indices.
+					// One byte per index, so a row holds as many bytes as the image is wide.
 					m_mask = 255;
+					m_rowsize = m_imageWidth;
 					break;
 			}
 		}
