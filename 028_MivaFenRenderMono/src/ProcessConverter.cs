@@ -2,8 +2,8 @@ namespace MivaFen.Render.Mono
 {
     /// <summary>
     /// Second blend mode. Per channel it chooses between two formulas depending on whether the
-    /// backdrop value is below half the backdrop alpha (2 * ob &lt; oa). It uses the same array
-    /// layouts, offsets and mask rules as LineSite.
+    /// premultiplied backdrop value is below half the backdrop alpha (2 * sr &lt; oa). It uses the
+    /// same array layouts, offsets and mask rules as LineSite.
     /// </summary>
     class ProcessConverter : VectorEditor
     {
@@ -53,7 +53,7 @@ namespace MivaFen.Render.Mono
                         od = (byte)((wrapper[pathEnabled + doc] & 0xff));
 
                         // Premultiplied destination colour for the formulas below. The branch test
-                        // itself uses the raw bytes ob/oc/od against oa.
+                        // itself uses the premultiplied sr/sg/sb against oa.
                         sr = (byte)((ob * oa + 255) >> 8);
                         sg = (byte)((oc * oa + 255) >> 8);
                         sb = (byte)((od * oa + 255) >> 8);
@@ -64,20 +64,26 @@ namespace MivaFen.Render.Mono
                         byte sra = (byte)(255 - ia);
 
 
-                        // The condition compares raw ob, not sr, with oa. With oa 255, a backdrop
+                        // The condition compares sr, not raw ob, with oa. With oa 255, a backdrop
                         // of 127 takes the first branch and 128 takes the second. The second
                         // branch subtracts large products and depends on int arithmetic before the
                         // shift.
-                        ob = (byte)((2 * ob < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
-                        oc = (byte)((2 * oc < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
-                        od = (byte)((2 * od < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
+                        ob = (byte)((2 * sr < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
+                        oc = (byte)((2 * sg < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
+                        od = (byte)((2 * sb < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
                         // Alpha union is computed last because every channel formula above still
                         // reads the old oa.
                         oa = (byte)(ia + oa - ((ia * oa + 255) >> 8));
-                        wrapper[pathEnabled + doc] = (oa << 24) + (ob << 16) + (oc << 8) + od;
+                        wrapper[pathEnabled + doc] = (oa << 24) + (Unpremultiply(ob, oa) << 16) + (Unpremultiply(oc, oa) << 8) + Unpremultiply(od, oa);
                     }
                 }
             }
+        }
+
+        private static int Unpremultiply(byte c, byte a)
+        {
+            int v = c * 255 / a;
+            return v > 255 ? 255 : v;
         }
 
         /// <summary>
@@ -133,11 +139,11 @@ namespace MivaFen.Render.Mono
                         byte sra = (byte)(255 - ia);
 
 
-                        ob = (byte)((2 * ob < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
-                        oc = (byte)((2 * oc < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
-                        od = (byte)((2 * od < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
+                        ob = (byte)((2 * sr < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
+                        oc = (byte)((2 * sg < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
+                        od = (byte)((2 * sb < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
                         oa = (byte)(ia + oa - ((ia * oa + 255) >> 8));
-                        wrapper[pathEnabled + doc] = (oa << 24) + (ob << 16) + (oc << 8) + od;
+                        wrapper[pathEnabled + doc] = (oa << 24) + (Unpremultiply(ob, oa) << 16) + (Unpremultiply(oc, oa) << 8) + Unpremultiply(od, oa);
                     }
                 }
             }
@@ -196,13 +202,13 @@ namespace MivaFen.Render.Mono
                         byte sra = (byte)(255 - ia);
 
 
-                        ob = (byte)((2 * ob < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
-                        oc = (byte)((2 * oc < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
-                        od = (byte)((2 * od < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
+                        ob = (byte)((2 * sr < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
+                        oc = (byte)((2 * sg < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
+                        od = (byte)((2 * sb < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
                         oa = (byte)(ia + oa - ((ia * oa + 255) >> 8));
-                        wrapper[pathEnabled + 4 * doc] = ob;
-                        wrapper[pathEnabled + 4 * doc + 1] = oc;
-                        wrapper[pathEnabled + 4 * doc + 2] = od;
+                        wrapper[pathEnabled + 4 * doc] = (byte)Unpremultiply(ob, oa);
+                        wrapper[pathEnabled + 4 * doc + 1] = (byte)Unpremultiply(oc, oa);
+                        wrapper[pathEnabled + 4 * doc + 2] = (byte)Unpremultiply(od, oa);
                         wrapper[pathEnabled + 4 * doc + 3] = oa;
                     }
                 }
@@ -262,13 +268,13 @@ namespace MivaFen.Render.Mono
                         byte sra = (byte)(255 - ia);
 
 
-                        ob = (byte)((2 * ob < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
-                        oc = (byte)((2 * oc < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
-                        od = (byte)((2 * od < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
+                        ob = (byte)((2 * sr < oa ? 2 * ib * sr + ib * ida + sr * sra : ib * (255 + oa) + sr * (255 + ia) - 2 * sr * ib - oa * ia + 255) >> 8);
+                        oc = (byte)((2 * sg < oa ? 2 * ic * sg + ic * ida + sg * sra : ic * (255 + oa) + sg * (255 + ia) - 2 * sg * ic - oa * ia + 255) >> 8);
+                        od = (byte)((2 * sb < oa ? 2 * id * sb + id * ida + sb * sra : id * (255 + oa) + sb * (255 + ia) - 2 * sb * id - oa * ia + 255) >> 8);
                         oa = (byte)(ia + oa - ((ia * oa + 255) >> 8));
-                        wrapper[pathEnabled + 4 * doc] = ob;
-                        wrapper[pathEnabled + 4 * doc + 1] = oc;
-                        wrapper[pathEnabled + 4 * doc + 2] = od;
+                        wrapper[pathEnabled + 4 * doc] = (byte)Unpremultiply(ob, oa);
+                        wrapper[pathEnabled + 4 * doc + 1] = (byte)Unpremultiply(oc, oa);
+                        wrapper[pathEnabled + 4 * doc + 2] = (byte)Unpremultiply(od, oa);
                         wrapper[pathEnabled + 4 * doc + 3] = oa;
                     }
                 }
