@@ -130,16 +130,24 @@ namespace MivaFen.Render.Mono
             double y1;
             double y2;
 
+            double x3;
+            double x4;
+
+            double y3;
+            double y4;
+
             state.CTM.TransformPoint(this.colorDisposed.LLX, this.colorDisposed.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.colorDisposed.URX, this.colorDisposed.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.colorDisposed.LLX, this.colorDisposed.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.colorDisposed.URX, this.colorDisposed.LLY, out x4, out y4);
 
-            // Only two opposite corners are transformed. Min and max put them back in order when
+            // All four corners are transformed. Min and max put them back in order when
             // the CTM flips an axis, so LL stays below and left of UR.
-            this.colorDisposed.LLX = Math.Min(x1, x2);
-            this.colorDisposed.LLY = Math.Min(y1, y2);
+            this.colorDisposed.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.colorDisposed.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
 
-            this.colorDisposed.URX = Math.Max(x1, x2);
-            this.colorDisposed.URY = Math.Max(y1, y2);
+            this.colorDisposed.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.colorDisposed.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.colorDisposed.DisplayItem = path;
             this.colorDisposed.CTM.UpdateFrom(state.CTM);
@@ -202,14 +210,22 @@ namespace MivaFen.Render.Mono
             double y1;
             double y2;
 
+            double x3;
+            double x4;
+
+            double y3;
+            double y4;
+
             state.CTM.TransformPoint(this.colorDisposed.LLX, this.colorDisposed.LLY, out x1, out y1);
             state.CTM.TransformPoint(this.colorDisposed.URX, this.colorDisposed.URY, out x2, out y2);
+            state.CTM.TransformPoint(this.colorDisposed.LLX, this.colorDisposed.URY, out x3, out y3);
+            state.CTM.TransformPoint(this.colorDisposed.URX, this.colorDisposed.LLY, out x4, out y4);
 
-            this.colorDisposed.LLX = Math.Min(x1, x2);
-            this.colorDisposed.LLY = Math.Min(y1, y2);
+            this.colorDisposed.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.colorDisposed.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
 
-            this.colorDisposed.URX = Math.Max(x1, x2);
-            this.colorDisposed.URY = Math.Max(y1, y2);
+            this.colorDisposed.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.colorDisposed.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.colorDisposed.DisplayItem = path;
             this.colorDisposed.CTM.UpdateFrom(state.CTM);
