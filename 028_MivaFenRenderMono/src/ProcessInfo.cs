@@ -93,6 +93,8 @@ namespace MivaFen.Render.Mono
 						// This operator has no operands, so only the opcode byte is consumed.
 						offset++;
 						break;
+					default:
+						return;
 				}
 			}
 		}
