@@ -685,7 +685,6 @@ namespace MivaFen.Render.Mono
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     colorImage = new QueueResolver(image, null, (byte)(opacity * 255 + 0.5), smask);
-                    colorImage = new ProcessType(image, null, (byte)(opacity * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     ConfigLayout interpolationParameters = new ConfigLayout();
