@@ -94,11 +94,18 @@ namespace MivaFen.Render.Mono
 			double x1;
 			double y1;
 			captionCollection.CTM.TransformPoint(node.URX, node.URY, out x1, out y1);
+			//map the other two corners to device space
+			double x2;
+			double y2;
+			captionCollection.CTM.TransformPoint(node.LLX, node.URY, out x2, out y2);
+			double x3;
+			double y3;
+			captionCollection.CTM.TransformPoint(node.URX, node.LLY, out x3, out y3);
 			//assign transformed bounds
-			node.LLX = Math.Min(x0, x1);
-			node.LLY = Math.Min(y0, y1);
-			node.URX = Math.Max(x0, x1);
-			node.URY = Math.Max(y0, y1);
+			node.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+			node.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+			node.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+			node.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
 			node.DisplayItem = rootPath.UpdateDirectory();
 			node.CTM = new PdfMatrix(captionCollection.CTM);
@@ -147,11 +154,18 @@ namespace MivaFen.Render.Mono
 			double x1;
 			double y1;
 			captionCollection.CTM.TransformPoint(node.URX, node.URY, out x1, out y1);
+			//map the other two corners to device space
+			double x2;
+			double y2;
+			captionCollection.CTM.TransformPoint(node.LLX, node.URY, out x2, out y2);
+			double x3;
+			double y3;
+			captionCollection.CTM.TransformPoint(node.URX, node.LLY, out x3, out y3);
 			//assign transformed bounds
-			node.LLX = Math.Min(x0, x1);
-			node.LLY = Math.Min(y0, y1);
-			node.URX = Math.Max(x0, x1);
-			node.URY = Math.Max(y0, y1);
+			node.LLX = Math.Min(Math.Min(x0, x1), Math.Min(x2, x3));
+			node.LLY = Math.Min(Math.Min(y0, y1), Math.Min(y2, y3));
+			node.URX = Math.Max(Math.Max(x0, x1), Math.Max(x2, x3));
+			node.URY = Math.Max(Math.Max(y0, y1), Math.Max(y2, y3));
 
 			node.DisplayItem = rootPath.UpdateDirectory();
 			node.CTM = new PdfMatrix(captionCollection.CTM);
