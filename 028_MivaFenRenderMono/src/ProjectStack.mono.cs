@@ -38,7 +38,7 @@ namespace MivaFen.Render.Mono
 			byte[] row = surface.Bitmap[y - surface.Bounds.Y1];
 			int offset = (x - surface.Bounds.X1) * 3;
 			byte[] alpha = buffer;
-			int mask = start * 4;
+			int mask = 0;
 			versionDisposed.TestSymbol(row, offset, count, alpha, mask, coverage, coverageOffset);
 		}
 
