@@ -304,7 +304,7 @@ namespace MivaFen.Render.Mono
         {
           BookmarkSerializer brCurrent = rawCid2Ucs[start];
           BookmarkSerializer brNext = rawCid2Ucs[fill];
-          if (brSecond.ExitTreeNode == TreeNodeResolver.logInitialized)
+          if (brNext.ExitTreeNode == TreeNodeResolver.logInitialized)
           {
             // keep the entry in the list
             rawCid2Ucs[++start] = rawCid2Ucs[fill];
@@ -368,9 +368,9 @@ namespace MivaFen.Render.Mono
               {
                 if (brNext.ExitTreeNode == TreeNodeResolver.lineLength)
                 {
-                  // The non-short-circuit | makes sure both values are pushed, so after success
+                  // The non-short-circuit & makes sure both values are pushed, so after success
                   // the pair sits at cidMap.Count - 2, the index stored below.
-                  if (!(NavigateDomain(brCurrent.TestTeltanex) | NavigateDomain(brNext.TestTeltanex)))
+                  if (NavigateDomain(brCurrent.TestTeltanex) & NavigateDomain(brNext.TestTeltanex))
                   {
                     brCurrent.ExitTreeNode = TreeNodeResolver.lastLog;
                     brCurrent.RebuildIcon = (ushort)(brNext.UpdateBuilder - brCurrent.BatchBuildGroup);
@@ -396,7 +396,7 @@ namespace MivaFen.Render.Mono
                     // Extends an indexed entry by one code by adding that code's value to the end
                     // of cidMap, which is only right if this entry's values are the last ones
                     // there.
-                    if (!NavigateDomain(brNext.TestTeltanex))
+                    if (NavigateDomain(brNext.TestTeltanex))
                     {
                       brCurrent.RebuildIcon = (ushort)difference;
                       continue;
