@@ -38,8 +38,9 @@ namespace MivaFen.Render.Mono
 					this.bytesPerRow = (image.Width + 1) / 2;
 					break;
 				default:
-					// At 8 bits bytesPerRow stays zero, so every lookup reads the first row.
+					// At 8 bits each index takes one whole byte.
 					this.bitMask = 0xff;
+					this.bytesPerRow = image.Width;
 					break;
 			}
 		}
