@@ -59,11 +59,11 @@ namespace MivaFen.Render.Mono {
                 i++;
             }
 
-            // The buffer still holds pairs of gray and alpha, so the source offset is colorsOffset
-            // * 2.
+            // The buffer still holds pairs of gray and alpha filled from index zero, so the source
+            // offset is 0.
             lockInstance.UpdateDrive(surface.Bitmap,
                 (((y - surface.Bounds.Y1) * surface.Width) + (x - surface.Bounds.X1)),
-                count, buffer, colorsOffset * 2, mask, maskOffset);
+                count, buffer, 0, mask, maskOffset);
         }
 
         internal override void ProcessGroup(PdfRenderingSurface source, int sourceX, int sourceY,
