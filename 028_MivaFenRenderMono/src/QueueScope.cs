@@ -45,7 +45,7 @@ namespace MivaFen.Render.Mono
 				this.captionCache[4 * index + 1] = (byte)(outputMap[activeKeywords + index] >> 8 & (int)byte.MaxValue);
 				this.captionCache[4 * index + 2] = (byte)(outputMap[activeKeywords + index] & (int)byte.MaxValue);
 			}
-			this.activeHandler.UpdateXmlFile (this.namesAvailable.Bitmap, ((captionCache - this.namesAvailable.Bounds.Y1) * this.namesAvailable.parentColor + (namesAvailable - this.namesAvailable.Bounds.X1)) * 3, namesID, this.captionCache, activeKeywords * 4, activeHandler, parentColor);
+			this.activeHandler.UpdateXmlFile (this.namesAvailable.Bitmap, ((captionCache - this.namesAvailable.Bounds.Y1) * this.namesAvailable.parentColor + (namesAvailable - this.namesAvailable.Bounds.X1)) * 3, namesID, this.captionCache, 0, activeHandler, parentColor);
 		}
 
 		internal override void RebuildTextFile (PdfRenderingSurface namesAvailable, int captionCache, int namesID, int outputMap, int activeKeywords, int activeHandler, int parentColor, IMaskRenderingSurface queryPosition, int valuesEnabled)
