@@ -57,19 +57,19 @@ namespace MivaFen.Render.Mono
 
                 // When source and destination terms together do not exceed the alpha product the
                 // result is plain source-over; otherwise an extra term divided by the source
-                // channel is added. That divisor is nonzero here, since a zero source channel
-                // makes the sum at most the alpha product.
-                dstR = (byte)(((srcRTerm + dstRTerm <= alphaProduct) ?
+                // channel is added. A zero source channel takes the plain branch, so that
+                // divisor is nonzero.
+                dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
                     srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
                         srcR * invDstA + dstR * invSrcA + 255) >> 8);
 
-                dstG = (byte)(((srcGTerm + dstGTerm <= alphaProduct) ?
+                dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
                     srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
                         srcG * invDstA + dstG * invSrcA + 255) >> 8);
 
-                dstB = (byte)(((srcBTerm + dstBTerm <= alphaProduct) ?
+                dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
                     srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
                         srcB * invDstA + dstB * invSrcA + 255) >> 8);
@@ -126,17 +126,17 @@ namespace MivaFen.Render.Mono
                 int srcBTerm = srcB * dstA;
                 int alphaProduct = srcA * dstA;
 
-                dstR = (byte)(((srcRTerm + dstRTerm <= alphaProduct) ?
+                dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
                     srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
                         srcR * invDstA + dstR * invSrcA + 255) >> 8);
 
-                dstG = (byte)(((srcGTerm + dstGTerm <= alphaProduct) ?
+                dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
                     srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
                         srcG * invDstA + dstG * invSrcA + 255) >> 8);
 
-                dstB = (byte)(((srcBTerm + dstBTerm <= alphaProduct) ?
+                dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
                     srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
                         srcB * invDstA + dstB * invSrcA + 255) >> 8);
@@ -196,17 +196,17 @@ namespace MivaFen.Render.Mono
                 int srcBTerm = srcB * dstA;
                 int alphaProduct = srcA * dstA;
 
-                dstR = (byte)(((srcRTerm + dstRTerm <= alphaProduct) ?
+                dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
                     srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
                         srcR * invDstA + dstR * invSrcA + 255) >> 8);
 
-                dstG = (byte)(((srcGTerm + dstGTerm <= alphaProduct) ?
+                dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
                     srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
                         srcG * invDstA + dstG * invSrcA + 255) >> 8);
 
-                dstB = (byte)(((srcBTerm + dstBTerm <= alphaProduct) ?
+                dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
                     srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
                         srcB * invDstA + dstB * invSrcA + 255) >> 8);
@@ -268,17 +268,17 @@ namespace MivaFen.Render.Mono
                 int srcBTerm = srcB * dstA;
                 int alphaProduct = srcA * dstA;
 
-                dstR = (byte)(((srcRTerm + dstRTerm <= alphaProduct) ?
+                dstR = (byte)(((srcR == 0 || srcRTerm + dstRTerm <= alphaProduct) ?
                     srcR * invDstA + dstR * invSrcA :
                     srcA * (srcRTerm + dstRTerm - alphaProduct) / srcR +
                         srcR * invDstA + dstR * invSrcA + 255) >> 8);
 
-                dstG = (byte)(((srcGTerm + dstGTerm <= alphaProduct) ?
+                dstG = (byte)(((srcG == 0 || srcGTerm + dstGTerm <= alphaProduct) ?
                     srcG * invDstA + dstG * invSrcA :
                     srcA * (srcGTerm + dstGTerm - alphaProduct) / srcG +
                         srcG * invDstA + dstG * invSrcA + 255) >> 8);
 
-                dstB = (byte)(((srcBTerm + dstBTerm <= alphaProduct) ?
+                dstB = (byte)(((srcB == 0 || srcBTerm + dstBTerm <= alphaProduct) ?
                     srcB * invDstA + dstB * invSrcA :
                     srcA * (srcBTerm + dstBTerm - alphaProduct) / srcB +
                         srcB * invDstA + dstB * invSrcA + 255) >> 8);
@@ -564,7 +564,7 @@ namespace MivaFen.Render.Mono
                 int srcTerm = srcValue * dstA;
                 int alphaProduct = srcA * dstA;
 
-                dstValue = (byte)(((srcTerm + dstTerm <= alphaProduct) ?
+                dstValue = (byte)(((srcValue == 0 || srcTerm + dstTerm <= alphaProduct) ?
                     srcValue * invDstA + dstValue * invSrcA :
                     srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
                         srcValue * invDstA + dstValue * invSrcA + 255) >> 8);
@@ -614,7 +614,7 @@ namespace MivaFen.Render.Mono
                 int srcTerm = srcValue * dstA;
                 int alphaProduct = srcA * dstA;
 
-                dstValue = (byte)(((srcTerm + dstTerm <= alphaProduct) ?
+                dstValue = (byte)(((srcValue == 0 || srcTerm + dstTerm <= alphaProduct) ?
                     srcValue * invDstA + dstValue * invSrcA :
                     srcA * (srcTerm + dstTerm - alphaProduct) / srcValue +
                         srcValue * invDstA + dstValue * invSrcA + 255) >> 8);
