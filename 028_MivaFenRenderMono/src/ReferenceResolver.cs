@@ -366,7 +366,7 @@ namespace MivaFen.Render.Mono
 		/// </summary>
 		internal int ExitBookmark(byte[] buffer)
 		{
-			int position = 0, result = 0, depth = 1, octal = 0, value = 0;
+			int position = 0, result = buffer.Length, depth = 1, octal = 0, value = 0;
 			while (position < buffer.Length)
 			{
 				value = this.stream.ReadByte();
@@ -496,6 +496,16 @@ namespace MivaFen.Render.Mono
 				}
 			}
 
+			while (depth > 0 && (value = this.stream.ReadByte()) != -1)
+			{
+				if (value == '\\')
+					this.stream.ReadByte();
+				else if (value == '(')
+					depth++;
+				else if (value == ')')
+					depth--;
+			}
+
 			return result;
 		}
 
@@ -505,9 +515,9 @@ namespace MivaFen.Render.Mono
 		/// </summary>
 		internal int ProcessGroup(byte[] buffer)
 		{
-			int position = 0, result = 0;
+			int position = 0, result = buffer.Length;
 			bool highPending = false;
-			int high = 0, value;
+			int high = 0, value = 0;
 			while (position < buffer.Length)
 			{
 				value = this.stream.ReadByte();
@@ -565,6 +575,9 @@ namespace MivaFen.Render.Mono
 						break;
 				}
 			}
+
+			while (value != '>' && value != -1)
+				value = this.stream.ReadByte();
 
 			return result;
 		}
