@@ -39,9 +39,9 @@ namespace MivaFen.Render.Mono
 			this.distanceToleranceSquare = 0.25;
 			this.flatnessTolerance = 4;
 			RemoveFunction(x1 * scale, y1 * scale, x2 * scale, y2 * scale, x3 * scale, y3 * scale, x4 * scale, y4 * scale);
-			// For scale > 1 the curve is subdivided at enlarged size, giving more points, and then
-			// each point is divided back to the original coordinates.
-			if (scale > 1)
+			// The curve is subdivided at scaled size, so the point count follows the scale, and then
+			// each point is divided back to the original coordinates for any non-zero scale but 1.
+			if (scale != 1 && scale != 0)
 			{
                 index = 0;
                 while (index < points.Count)
