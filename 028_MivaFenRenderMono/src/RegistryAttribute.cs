@@ -315,6 +315,9 @@ namespace MivaFen.Render.Mono
                     {
                         if (m_aborted)
                         {
+                            renderSettings.RenderText = RenderTextWasSet;
+                            renderSettings.RenderImages = RenderImagesWasSet;
+                            renderSettings.RenderGraphics = RenderGraphicsWasSet;
                             return;
                         }
 
@@ -366,10 +369,11 @@ namespace MivaFen.Render.Mono
                         }
                     }
 
-                    renderSettings.RenderText = RenderTextWasSet;
-                    renderSettings.RenderImages = RenderImagesWasSet;
-                    renderSettings.RenderGraphics = RenderGraphicsWasSet;
                 }
+
+                renderSettings.RenderText = RenderTextWasSet;
+                renderSettings.RenderImages = RenderImagesWasSet;
+                renderSettings.RenderGraphics = RenderGraphicsWasSet;
 
                 // Runs after all content and annotations have been sent to the target.
                 pageResource.SortBuilder();
