@@ -66,7 +66,7 @@ namespace MivaFen.Render.Mono
             {
                 // The source offset is computed relative to the source's own Bounds, so the source
                 // and the target may sit at different origins.
-                this.reasonID.ListLine(this.surface.Bitmap, (i + y - this.surface.Bounds.Y1) * this.surface.versionSet + (x - this.surface.Bounds.X1), width, gradientStrip, (i + sourceY - source.Bounds.Y1) * source.versionSet + sourceX, maskStrip, i * maskStep + sourceProcessedLine);
+                this.reasonID.ListLine(this.surface.Bitmap, (i + y - this.surface.Bounds.Y1) * this.surface.versionSet + (x - this.surface.Bounds.X1), width, gradientStrip, (i + sourceY - source.Bounds.Y1) * source.versionSet + (sourceX - source.Bounds.X1), maskStrip, i * maskStep + sourceProcessedLine);
             }           
         }
     }
