@@ -353,6 +353,7 @@ namespace MivaFen.Render.Mono
 			uint flags = isStroke ? 8u : 0u;
 			node.Flags = flags;
 			this.lastHandler.Alpha = (isStroke ? state.StrokeAlpha : state.FillAlpha);
+			this.lastHandler.BlendMode = state.BlendMode;
 			this.lastHandler.SoftMask = state.ProcessMethod;
 			this.renderer.Find(this.lastHandler, this.settings);
 		}
