@@ -37,9 +37,9 @@ namespace MivaFen.Render.Mono
 				m_rowData[ 4 * i + 2 ] = ( byte )( colors[ colorsOffset + i ] & 255 );
 			}
 
-			// Source offset is colorsOffset times four, although the scratch row was filled from
+			// Source offset is zero, matching the scratch row that was filled from
 			// index zero.
-			lastCaption.BatchBuildTeltanex( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 4, length, m_rowData, colorsOffset * 4, mask, maskOffset );
+			lastCaption.BatchBuildTeltanex( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 4, length, m_rowData, 0, mask, maskOffset );
 		}
 
 		internal override void SelectTreeNode( MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset )
@@ -130,7 +130,7 @@ namespace MivaFen.Render.Mono
 				m_rowData[ 2 * i + 1 ] = a;
 			}
 
-			lastCaption.Register( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 2, length, m_rowData, colorsOffset * 2, mask, maskOffset );
+			lastCaption.Register( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 2, length, m_rowData, 0, mask, maskOffset );
 		}
 
 		internal override void SelectTreeNode( MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset )
@@ -212,7 +212,7 @@ namespace MivaFen.Render.Mono
 				m_rowData[ 2 * i + 1 ] = a;
 			}
 
-			lastCaption.CloneDirectory( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], x - m_canvas.Bounds.X1, length, m_rowData, colorsOffset * 2, mask, maskOffset );
+			lastCaption.CloneDirectory( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], x - m_canvas.Bounds.X1, length, m_rowData, 0, mask, maskOffset );
 		}
 
 		internal override void SelectTreeNode( MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset )
@@ -337,7 +337,7 @@ namespace MivaFen.Render.Mono
 				m_rowData[ 4 * i + 2 ] = ( byte )( colors[ colorsOffset + i ] & 255 );
 			}
 
-			lastCaption.DeployDatabase( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 3, length, m_rowData, colorsOffset * 4, mask, maskOffset );
+			lastCaption.DeployDatabase( m_canvas.Bitmap[ y - m_canvas.Bounds.Y1 ], ( x - m_canvas.Bounds.X1 ) * 3, length, m_rowData, 0, mask, maskOffset );
 		}
 
 		internal override void SelectTreeNode( MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset )
