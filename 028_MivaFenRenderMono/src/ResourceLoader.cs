@@ -198,8 +198,8 @@ namespace MivaFen.Render.Mono
                         bool visible = true;
 
                         // Visibility is looked up only when there are at least two operands and
-                        // the tag name matches. Any other BDC still pushes true, so its EMC pops a
-                        // matching entry.
+                        // the tag name matches. Any other BDC keeps the enclosing visibility, so its
+                        // EMC pops a matching entry.
                         if (objectOperands.Count > 1)
                         {
                             PdfCosName tag = objectOperands[0] as PdfCosName;
@@ -219,7 +219,7 @@ namespace MivaFen.Render.Mono
                                 }
                             }
                         }
-                        _visibleContent.Push(visible);
+                        _visibleContent.Push(visible && _pageContent);
                         // Visibility combines with AND. A hidden section hides everything nested
                         // inside it even if an inner section resolves to visible.
                         _pageContent = visible && _pageContent;
@@ -247,9 +247,9 @@ namespace MivaFen.Render.Mono
                             bool visible = _visibleContent.Pop();
                         }
                         // After the pop, visibility returns to the enclosing section's value, or
-                        // to true at the outermost level. The stack holds only the value pushed by
-                        // each section, so an inner "true" pushed under a hidden parent will show
-                        // content again after the parent's sibling closes.
+                        // to true at the outermost level. Each entry holds the section's visibility
+                        // combined with all enclosing sections, so content inside a hidden parent
+                        // stays hidden after a nested section closes.
                         _pageContent = _visibleContent.Count > 0 ? _visibleContent.Peek() : true;
                     }
                 }
