@@ -232,6 +232,8 @@ namespace MivaFen.Render.Mono
                     _entries[last] = next;
                 }
             }
+
+            _entries.RemoveRange(last + 1, _entries.Count - last - 1);
         }
 
         /// <summary>
