@@ -108,7 +108,7 @@ namespace MivaFen.Render.Mono
         /// </summary>
         public static ResourceToken LoadPath(ResourceToken token)
         {
-            if (token.error <= token.remainder)
+            if (token.error + token.steps <= token.remainder)
             {
                 token.error += token.steps;
                 token.current--;
