@@ -81,7 +81,7 @@ namespace MivaFen.Render.Mono
 			}
 
 			bitmap = this.parentOptions.Bitmap;
-			this.timer.ExitAssembly(bitmap[valuesPosition - this.parentOptions.Bounds.Y1], ((parentOptions - this.parentOptions.Bounds.X1) * 2), addressCollection, this.valuesPosition, reasonCache * 2, timer, containerCount);
+			this.timer.ExitAssembly(bitmap[valuesPosition - this.parentOptions.Bounds.Y1], ((parentOptions - this.parentOptions.Bounds.X1) * 2), addressCollection, this.valuesPosition, 0, timer, containerCount);
 		}
 
 		internal override void SelectClient
