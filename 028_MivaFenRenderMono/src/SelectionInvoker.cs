@@ -39,9 +39,9 @@ namespace MivaFen.Render.Mono
 					this.bytesPerRow = (this.childWrapper + 1) / 2;
 					break;
 				default:
-					// At 8 bits bytesPerRow is never set and stays zero, so every lookup reads
-					// from the first row.
+					// At 8 bits each byte holds one index, so a row takes width bytes.
 					this.bitMask = 0xff;
+					this.bytesPerRow = this.childWrapper;
 					break;
 			}
 		}
