@@ -34,10 +34,10 @@ namespace MivaFen.Render.Mono
                     this.mask = 15;
                     this.bytesPerRow = (image.Width + 1) / 2;
                     break;
-                // For 8 bits per component bytesPerRow stays 0, so every row y reads the row at y
-                // = 0.
+                // For 8 bits per component each pixel takes one whole byte.
                 default:
                     this.mask = 255;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }
