@@ -106,15 +106,17 @@ namespace MivaFen.Render.Mono
             base.@rootGenerator.LLY -= @halfWidth;
             base.@rootGenerator.URX += @halfWidth;
             base.@rootGenerator.URY += @halfWidth;
-            // Only two opposite corners are transformed, so under rotation or skew the box may not
-            // cover the whole stroke; Min and Max only restore the ordering when the matrix flips
+            // All four corners are transformed, so under rotation or skew the box still covers
+            // the whole stroke; Min and Max also restore the ordering when the matrix flips
             // an axis.
             @state.CTM.TransformPoint(base.@rootGenerator.LLX, base.@rootGenerator.LLY, out var @x1, out var @y1);
             @state.CTM.TransformPoint(base.@rootGenerator.URX, base.@rootGenerator.URY, out var @x2, out var @y2);
-            base.@rootGenerator.LLX = Math.Min(@x1, @x2);
-            base.@rootGenerator.LLY = Math.Min(@y1, @y2);
-            base.@rootGenerator.URX = Math.Max(@x1, @x2);
-            base.@rootGenerator.URY = Math.Max(@y1, @y2);
+            @state.CTM.TransformPoint(base.@rootGenerator.LLX, base.@rootGenerator.URY, out var @x3, out var @y3);
+            @state.CTM.TransformPoint(base.@rootGenerator.URX, base.@rootGenerator.LLY, out var @x4, out var @y4);
+            base.@rootGenerator.LLX = Math.Min(Math.Min(@x1, @x2), Math.Min(@x3, @x4));
+            base.@rootGenerator.LLY = Math.Min(Math.Min(@y1, @y2), Math.Min(@y3, @y4));
+            base.@rootGenerator.URX = Math.Max(Math.Max(@x1, @x2), Math.Max(@x3, @x4));
+            base.@rootGenerator.URY = Math.Max(Math.Max(@y1, @y2), Math.Max(@y3, @y4));
             base.@rootGenerator.DisplayItem = @path;
             base.@rootGenerator.CTM.UpdateFrom(@state.CTM);
             if (@setFlag)
@@ -157,10 +159,12 @@ namespace MivaFen.Render.Mono
             // A fill uses the path bounds as they are, with no line-width padding.
             @state.CTM.TransformPoint(base.@rootGenerator.LLX, base.@rootGenerator.LLY, out var @x1, out var @y1);
             @state.CTM.TransformPoint(base.@rootGenerator.URX, base.@rootGenerator.URY, out var @x2, out var @y2);
-            base.@rootGenerator.LLX = Math.Min(@x1, @x2);
-            base.@rootGenerator.LLY = Math.Min(@y1, @y2);
-            base.@rootGenerator.URX = Math.Max(@x1, @x2);
-            base.@rootGenerator.URY = Math.Max(@y1, @y2);
+            @state.CTM.TransformPoint(base.@rootGenerator.LLX, base.@rootGenerator.URY, out var @x3, out var @y3);
+            @state.CTM.TransformPoint(base.@rootGenerator.URX, base.@rootGenerator.LLY, out var @x4, out var @y4);
+            base.@rootGenerator.LLX = Math.Min(Math.Min(@x1, @x2), Math.Min(@x3, @x4));
+            base.@rootGenerator.LLY = Math.Min(Math.Min(@y1, @y2), Math.Min(@y3, @y4));
+            base.@rootGenerator.URX = Math.Max(Math.Max(@x1, @x2), Math.Max(@x3, @x4));
+            base.@rootGenerator.URY = Math.Max(Math.Max(@y1, @y2), Math.Max(@y3, @y4));
             base.@rootGenerator.DisplayItem = @path;
             base.@rootGenerator.CTM.UpdateFrom(@state.CTM);
             base.@rootGenerator.ColorSpace = @state.FillColorSpace;
