@@ -231,8 +231,8 @@ namespace MivaFen.Render.Mono
 							}
 						}
 					}
-					this.userDataEnabled.Push(userDataObject);
 					this.rootMessage = (userDataObject && this.rootMessage);
+					this.userDataEnabled.Push(this.rootMessage);
 				}
 			}
 			const int PdfContentStreamOperatorType_BMC = (int)'B' << 16 | (int)'M' << 8 | (int)'C';
@@ -1427,7 +1427,7 @@ namespace MivaFen.Render.Mono
 					{
 						this.SearchDatabase(windowCount, activity[i] as PdfCosString);
 					}
-					else if (activity[i].Type == PdfCosObjectType.Integer)
+					else if (activity[i] is PdfCosNumber)
 					{
 						// horizontal or vertical displacement is subtracted from the current
 						// position by the formula:
