@@ -789,7 +789,7 @@ namespace MivaFen.Render.Mono
                     var transparencyGroup = xObjectForm.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                         {
-                            if (currentGs.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+                            if (currentGs.BlendMode == PdfBlendMode.Normal && currentGs.ReduceAspect == null && !nextGenEngine)
                             {
                             NetworkInfo.ProcessDrive(cummulativeCtm, array);
                         }
