@@ -14,6 +14,11 @@ namespace MivaFen.Render.Mono
         {
         }
 
+        private static byte ToStraight(byte value, byte alpha)
+        {
+            return (byte)Math.Min(0xff, ((value*0xff) + (alpha >> 1))/alpha);
+        }
+
         /// <summary>
         /// Per-pixel lighten of packed 0xAARRGGBB source onto packed destination. The coverage is
         /// read from pathMap at propStoreSet.
@@ -69,9 +74,9 @@ namespace MivaFen.Render.Mono
                         // Alpha union with rounding. For example, 128 and 128 give
                         // 256-((16384+255)>>8) = 256-64 = 192.
                         dstAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        // The stored colour channels are the blended premultiplied-form values,
-                        // packed alongside the new alpha.
-                        parentUserData[urlEnabled + index] = (dstAlpha << 24) + (resultRed << 0x10) + (resultGreen << 8) + resultBlue;
+                        // The stored colour channels are the blended values divided back by the
+                        // new alpha, packed alongside the new alpha.
+                        parentUserData[urlEnabled + index] = (dstAlpha << 24) + (ToStraight(resultRed, dstAlpha) << 0x10) + (ToStraight(resultGreen, dstAlpha) << 8) + ToStraight(resultBlue, dstAlpha);
                     }
                 }
                 index++;
@@ -119,7 +124,7 @@ namespace MivaFen.Render.Mono
                         resultGreen = (byte)((Math.Max(srcPremultGreen*dstAlpha, dstPremultGreen*srcAlpha) + (srcPremultGreen*invDstAlpha) + (dstPremultGreen*invSrcAlpha) + 0xff) >> 8);
                         resultBlue = (byte)((Math.Max(srcPremultBlue*dstAlpha, dstPremultBlue*srcAlpha) + (srcPremultBlue*invDstAlpha) + (dstPremultBlue*invSrcAlpha) + 0xff) >> 8);
                         dstAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        parentUserData[urlEnabled + index] = (dstAlpha << 24) + (resultRed << 0x10) + (resultGreen << 8) + resultBlue;
+                        parentUserData[urlEnabled + index] = (dstAlpha << 24) + (ToStraight(resultRed, dstAlpha) << 0x10) + (ToStraight(resultGreen, dstAlpha) << 8) + ToStraight(resultBlue, dstAlpha);
                     }
                 }
                 index++;
@@ -166,9 +171,9 @@ namespace MivaFen.Render.Mono
                         resultGreen = (byte)((Math.Max(srcPremultGreen*dstAlpha, dstPremultGreen*srcAlpha) + (srcPremultGreen*invDstAlpha) + (dstPremultGreen*invSrcAlpha) + 0xff) >> 8);
                         resultBlue = (byte)((Math.Max(srcPremultBlue*dstAlpha, dstPremultBlue*srcAlpha) + (srcPremultBlue*invDstAlpha) + (dstPremultBlue*invSrcAlpha) + 0xff) >> 8);
                         dstAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        parentUserData[urlEnabled + (4*index)] = resultRed;
-                        parentUserData[urlEnabled + (4*index) + 1] = resultGreen;
-                        parentUserData[urlEnabled + (4*index) + 2] = resultBlue;
+                        parentUserData[urlEnabled + (4*index)] = ToStraight(resultRed, dstAlpha);
+                        parentUserData[urlEnabled + (4*index) + 1] = ToStraight(resultGreen, dstAlpha);
+                        parentUserData[urlEnabled + (4*index) + 2] = ToStraight(resultBlue, dstAlpha);
                         parentUserData[urlEnabled + (4*index) + 3] = dstAlpha;
                     }
                 }
@@ -217,9 +222,9 @@ namespace MivaFen.Render.Mono
                         resultGreen = (byte)((Math.Max(srcPremultGreen*dstAlpha, dstPremultGreen*srcAlpha) + (srcPremultGreen*invDstAlpha) + (dstPremultGreen*invSrcAlpha) + 0xff) >> 8);
                         resultBlue = (byte)((Math.Max(srcPremultBlue*dstAlpha, dstPremultBlue*srcAlpha) + (srcPremultBlue*invDstAlpha) + (dstPremultBlue*invSrcAlpha) + 0xff) >> 8);
                         dstAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        parentUserData[urlEnabled + (4*index)] = resultRed;
-                        parentUserData[urlEnabled + (4*index) + 1] = resultGreen;
-                        parentUserData[urlEnabled + (4*index) + 2] = resultBlue;
+                        parentUserData[urlEnabled + (4*index)] = ToStraight(resultRed, dstAlpha);
+                        parentUserData[urlEnabled + (4*index) + 1] = ToStraight(resultGreen, dstAlpha);
+                        parentUserData[urlEnabled + (4*index) + 2] = ToStraight(resultBlue, dstAlpha);
                         parentUserData[urlEnabled + (4*index) + 3] = dstAlpha;
                     }
                 }
@@ -430,7 +435,7 @@ namespace MivaFen.Render.Mono
                         // Alpha must be updated after the gray, because the gray formula needs the
                         // old destination alpha.
                         dstAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        parentUserData[urlEnabled + (2*index)] = dstGray;
+                        parentUserData[urlEnabled + (2*index)] = ToStraight(dstGray, dstAlpha);
                         parentUserData[urlEnabled + (2*index) + 1] = dstAlpha;
                     }
                 }
@@ -469,7 +474,7 @@ namespace MivaFen.Render.Mono
                         var invSrcAlpha = (byte)(0xff - srcAlpha);
                         resultGray = (byte)((Math.Max(srcPremultGray*dstAlpha, dstPremultGray*srcAlpha) + (srcPremultGray*invDstAlpha) + (dstPremultGray*invSrcAlpha) + 0xff) >> 8);
                         resultAlpha = (byte)((srcAlpha + dstAlpha) - (((srcAlpha*dstAlpha) + 0xff) >> 8));
-                        parentUserData[urlEnabled + (2*index)] = resultGray;
+                        parentUserData[urlEnabled + (2*index)] = ToStraight(resultGray, resultAlpha);
                         parentUserData[urlEnabled + (2*index) + 1] = resultAlpha;
                     }
                 }
