@@ -46,7 +46,7 @@ namespace MivaFen.Render.Mono
 				this.pixelBuffer[4*i+1] = (byte)((pixels[pixelOffset + i] & 0x0000FF00) >> 8);
 				this.pixelBuffer[4*i+2] = (byte)(pixels[pixelOffset + i] & 0x000000FF);
 			}
-			this.uriList.ReduceComponent(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*4, count, this.pixelBuffer, pixelOffset*4, mask, maskOffset);
+			this.uriList.ReduceComponent(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*4, count, this.pixelBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void ResolveAddin(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskRow)
