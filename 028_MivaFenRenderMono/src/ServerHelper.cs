@@ -78,18 +78,22 @@ namespace MivaFen.Render.Mono {
             pdfRenderNode.URX += lw;
             pdfRenderNode.URY += lw;
             Double x, y;
-            // Only the two opposite corners are transformed, so under rotation or skew the box
-            // spans those two points, not all four corners.
+            // All four corners are transformed, so under rotation or skew the box still spans
+            // the whole transformed area.
             state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.LLY, out x, out y);
             Double llx = x, lly = y;
             state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.URY, out x, out y);
             Double urx = x, ury = y;
+            state.CTM.TransformPoint(pdfRenderNode.LLX, pdfRenderNode.URY, out x, out y);
+            Double ulx = x, uly = y;
+            state.CTM.TransformPoint(pdfRenderNode.URX, pdfRenderNode.LLY, out x, out y);
+            Double lrx = x, lry = y;
             // Min and max reorder the corners, because a flipping CTM such as a negative y scale
             // can swap them.
-            pdfRenderNode.LLX = Math.Min(llx, urx);
-            pdfRenderNode.LLY = Math.Min(lly, ury);
-            pdfRenderNode.URX = Math.Max(llx, urx);
-            pdfRenderNode.URY = Math.Max(lly, ury);
+            pdfRenderNode.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            pdfRenderNode.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            pdfRenderNode.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            pdfRenderNode.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
             pdfRenderNode.DisplayItem = path.SearchComponent();
             pdfRenderNode.CTM = new PdfMatrix(state.CTM);
             if (flag) {
@@ -130,10 +134,14 @@ namespace MivaFen.Render.Mono {
             Double llx = x, lly = y;
             state.CTM.TransformPoint(command.URX, command.URY, out x, out y);
             Double urx = x, ury = y;
-            command.LLX = Math.Min(llx, urx);
-            command.LLY = Math.Min(lly, ury);
-            command.URX = Math.Max(llx, urx);
-            command.URY = Math.Max(lly, ury);
+            state.CTM.TransformPoint(command.LLX, command.URY, out x, out y);
+            Double ulx = x, uly = y;
+            state.CTM.TransformPoint(command.URX, command.LLY, out x, out y);
+            Double lrx = x, lry = y;
+            command.LLX = Math.Min(Math.Min(llx, urx), Math.Min(ulx, lrx));
+            command.LLY = Math.Min(Math.Min(lly, ury), Math.Min(uly, lry));
+            command.URX = Math.Max(Math.Max(llx, urx), Math.Max(ulx, lrx));
+            command.URY = Math.Max(Math.Max(lly, ury), Math.Max(uly, lry));
             command.DisplayItem = path.SearchComponent();
             command.CTM = new PdfMatrix(state.CTM);
             command.ColorSpace = state.FillColorSpace;
