@@ -344,9 +344,9 @@ namespace MivaFen.Render.Mono
 			{
 				return;
 			}
-			// No row table is built when the rows span both sides of zero, and CloneTextFile then
-			// stays false.
-			if (ymax > 0 && ymin < 0)
+			// No row table is built when the row count does not fit in an int, and CloneTextFile
+			// then stays false.
+			if (ymax > 0 && ymin < 0 && ymax >= int.MaxValue + ymin)
 			{
 				return;
 			}
