@@ -10,6 +10,7 @@ namespace MivaFen.Render.Mono
         private byte[] activeNode;
         private PageDictionary sessionEnabled;
         private double[] syncObjectID;
+        private int subrDepth;
 
         internal ServerService(PageDictionary activeNode)
         {
@@ -732,7 +733,7 @@ namespace MivaFen.Render.Mono
             var dd3 = activeNode.ProcessGroup();
             var dx3 = activeNode.ProcessGroup();
             sessionEnabled.BatchBuildCommand(dc1, 0, dd1, dc2, dd2, 0);
-            sessionEnabled.BatchBuildCommand(dc3, 0, dd3, 0, dx3, 0);
+            sessionEnabled.BatchBuildCommand(dc3, 0, dd3, -dc2, dx3, 0);
 
             activeNode.SplitWindow();
         }
@@ -789,7 +790,7 @@ namespace MivaFen.Render.Mono
             var dd4 = activeNode.ProcessGroup();
             var dx5 = activeNode.ProcessGroup();
             sessionEnabled.BatchBuildCommand(dc1, dd1, dc2, dd2, dx3, 0);
-            sessionEnabled.BatchBuildCommand(dc5, 0, dc4, dd4, dx5, 0);
+            sessionEnabled.BatchBuildCommand(dc5, 0, dc4, dd4, dx5, -(dd1 + dd2 + dd4));
 
             activeNode.SplitWindow();
         }
@@ -842,9 +843,17 @@ namespace MivaFen.Render.Mono
             var subrIndex = (int)sessionEnabled.ExitBookmark();
             var charStrData = this.sessionEnabled.DisableRegistry(activeNode, subrIndex, true);
 
-            if (charStrData != null)
+            if (charStrData != null && subrDepth < 10)
             {
-                EnableView(charStrData, activeNode, sessionEnabled, ref syncObjectID, currentWrapper);
+                subrDepth++;
+                try
+                {
+                    EnableView(charStrData, activeNode, sessionEnabled, ref syncObjectID, currentWrapper);
+                }
+                finally
+                {
+                    subrDepth--;
+                }
             }
         }
 
@@ -853,9 +862,17 @@ namespace MivaFen.Render.Mono
             var globalSubrIndex = (int)sessionEnabled.ExitBookmark();
             var charStrData = this.sessionEnabled.SelectCondition(globalSubrIndex, true);
 
-            if (charStrData != null)
+            if (charStrData != null && subrDepth < 10)
             {
-                EnableView(charStrData, activeNode, sessionEnabled, ref syncObjectID, currentWrapper);
+                subrDepth++;
+                try
+                {
+                    EnableView(charStrData, activeNode, sessionEnabled, ref syncObjectID, currentWrapper);
+                }
+                finally
+                {
+                    subrDepth--;
+                }
             }
         }
 
