@@ -1165,6 +1165,8 @@ namespace MivaFen.Render.Mono
 					trigger[1] = trigger[2];
 					trigger[2] = temp;
 				}
+
+				FillTriangle(surface, opacity, trigger);
 			}
 
 		}
@@ -1206,6 +1208,8 @@ namespace MivaFen.Render.Mono
 					trigger[1] = trigger[2];
 					trigger[2] = temp;
 				}
+
+				FillTriangle(surface, opacity, trigger);
 			}
 
 		}
@@ -1247,6 +1251,8 @@ namespace MivaFen.Render.Mono
 					trigger[1] = trigger[2];
 					trigger[2] = temp;
 				}
+
+				FillTriangle(surface, opacity, trigger);
 			}
 
 		}
@@ -1276,7 +1282,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new ActivatorHelper();
 			}
 
-			if (!piterator.TestAction(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!piterator.TestAction(vertices, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int currentRow = 0;
@@ -1337,7 +1343,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new ActivatorHelper();
 			}
 
-			if (!piterator.TestAction(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!piterator.TestAction(vertices, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int currentRow = 0;
@@ -1398,7 +1404,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new ActivatorHelper();
 			}
 
-			if (!piterator.TestAction(vertices, 0, vertices.Length, transform, conversionMode))
+			if (!piterator.TestAction(vertices, 0, verticesPerRow, transform, conversionMode))
 				return;
 
 			int currentRow = 0;
