@@ -72,7 +72,7 @@ namespace MivaFen.Render.Mono
                         dest[i * width + j++] = value;
                     }
                 }
-                int maximum = Math.Min(width, idPosition - x0 - j);
+                int maximum = Math.Min(width, idPosition - x0);
                 for (; j < maximum; j++)
                 {
                     x = x0 + j;
