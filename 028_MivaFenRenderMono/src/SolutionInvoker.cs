@@ -210,9 +210,9 @@ namespace MivaFen.Render.Mono
                 {
                     // Return the popped state's mask to the pool only when the state below does
                     // not share it; a nested state copies its parent's mask reference, so freeing
-                    // a shared one would wipe a mask still in use. When only the base state is
-                    // left, the mask always belongs to the popped state.
-                    if (this.states.Count == 1 || (Object)node.firstNode.nodeInstance != (Object)this.states.Peek().firstNode.nodeInstance)
+                    // a shared one would wipe a mask still in use. The base state is checked the
+                    // same way, since it may hold a mask too.
+                    if ((Object)node.firstNode.nodeInstance != (Object)this.states.Peek().firstNode.nodeInstance)
                     {
                         (node.firstNode.nodeInstance as PdfRenderingSurface).Clear(0);
                         this.maskPool.Register(node.firstNode.nodeInstance);
@@ -331,9 +331,9 @@ namespace MivaFen.Render.Mono
             {
                 // The line-width scale is M11 unless it is near zero, as under a 90-degree
                 // rotation, where M12 holds the scale.
-                var lineWidth = this.transform.M11;
+                var lineWidth = System.Math.Abs(this.transform.M11);
                 if (lineWidth < 0.0001)
-                    lineWidth = this.transform.M12;
+                    lineWidth = System.Math.Abs(this.transform.M12);
                 opacity = this.rasterizer.ResolveEmulator(this.pathBuilder, stroke, this.transform, lineWidth, false, false);
             }
             else
@@ -599,7 +599,6 @@ namespace MivaFen.Render.Mono
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     test = new AspectInvoker(image, null, (byte)(opacity * 255 + 0.5), mask);
-                    test = new DeploymentLayout(image, null, (byte)(opacity * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     SelectionType converter = new SelectionType();
@@ -1023,7 +1022,7 @@ namespace MivaFen.Render.Mono
             {
                 for (Int32 i = startX; i <= endX; i++)
                 {
-                    imageItemX = (Int32)((matrix1.TX + i * r1) + 0.5);
+                    imageItemX = (Int32)((matrix1.TX + i * r1) + 0.5) - extent.X1;
                     if (imageItemX + pattern.Tile.Bounds.Width >= 0 && imageItemX < extent.Width)
                     {
                         if (imageItemX < 0)
@@ -1042,7 +1041,7 @@ namespace MivaFen.Render.Mono
                             copyWidth = extent.Width - offsetX;
                         for (Int32 j = startY; j <= endY; j++)
                         {
-                            imageItemY = (Int32)((matrix1.TY + j * r2) + 0.5);
+                            imageItemY = (Int32)((matrix1.TY + j * r2) + 0.5) - extent.Y1;
                             if (imageItemY + pattern.Tile.Bounds.Height >= 0 && imageItemY < extent.Height)
                             {
                                 if (imageItemY < 0)
