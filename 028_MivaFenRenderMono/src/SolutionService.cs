@@ -212,7 +212,7 @@ namespace MivaFen.Render.Mono
                 // A surface shared with the state below stays untouched.
                 if (ims.fontHeader.fontList != null)
                 {
-                    if (_graphicsStateStack.Count == 1 || (ims.fontHeader.fontList != _graphicsStateStack.Peek().fontHeader.fontList))
+                    if (ims.fontHeader.fontList != _graphicsStateStack.Peek().fontHeader.fontList)
                     {
                         (ims.fontHeader.fontList as PdfRenderingSurface).Clear(0);
                         _mdbgTransparencyLayerManager.ShowEditor(ims.fontHeader.fontList);
@@ -664,7 +664,6 @@ namespace MivaFen.Render.Mono
 
                 case PdfRendererImageScalingMode.Bilinear:
                     im = new MemoryContext(rootManager, null, (byte)(fontHeader * 255 + 0.5), ims);
-                    im = new WindowContext(rootManager, null, (byte)(fontHeader * 255 + 0.5));
                     break;
 
                 case PdfRendererImageScalingMode.Bicubic:
