@@ -639,7 +639,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new PaneDictionary();
 			}
 
-			if (!reader.RegisterIcon(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!reader.RegisterIcon(vertices, 0, verticesPerRow, matrix, conversionMode))
 				return;
 
 			for (int current = 0; ; current = 1 - current)
@@ -679,7 +679,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new PaneDictionary();
 			}
 
-			if (!reader.RegisterIcon(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!reader.RegisterIcon(vertices, 0, verticesPerRow, matrix, conversionMode))
 				return;
 
 			for (int current = 0; ; current = 1 - current)
@@ -1299,7 +1299,7 @@ namespace MivaFen.Render.Mono
 				vertices[i] = new PaneDictionary();
 			}
 
-			if (!reader.RegisterIcon(vertices, 0, vertices.Length, matrix, conversionMode))
+			if (!reader.RegisterIcon(vertices, 0, verticesPerRow, matrix, conversionMode))
 				return;
 
 			for (int current = 0; ; current = 1 - current)
