@@ -92,17 +92,20 @@ namespace MivaFen.Render.Mono
 						byte targetTransparency = (byte)(CONST_ONE - targetA);
 						byte sourceTransparency = (byte)(CONST_ONE - sourceA);
 
-						targetR = (byte)((2 * targetR < targetA
+						targetR = (byte)((2 * targetPremulR < targetA
 							? 2 * sourcePremulR * targetPremulR + sourcePremulR * targetTransparency + targetPremulR * sourceTransparency
 							: sourcePremulR * (CONST_255 + targetA) + targetPremulR * (CONST_255 + sourceA) - 2 * targetPremulR * sourcePremulR - targetA * sourceA + CONST_255) >> 8);
-						targetG = (byte)((2 * targetG < targetA
+						targetG = (byte)((2 * targetPremulG < targetA
 							? 2 * sourcePremulG * targetPremulG + sourcePremulG * targetTransparency + targetPremulG * sourceTransparency
 							: sourcePremulG * (CONST_255 + targetA) + targetPremulG * (CONST_255 + sourceA) - 2 * targetPremulG * sourcePremulG - targetA * sourceA + CONST_255) >> 8);
-						targetB = (byte)((2 * targetB < targetA
+						targetB = (byte)((2 * targetPremulB < targetA
 							? 2 * sourcePremulB * targetPremulB + sourcePremulB * targetTransparency + targetPremulB * sourceTransparency
 							: sourcePremulB * (CONST_255 + targetA) + targetPremulB * (CONST_255 + sourceA) - 2 * targetPremulB * sourcePremulB - targetA * sourceA + CONST_255) >> 8);
 
 						targetA = (byte)(sourceA + targetA - ((sourceA * targetA + CONST_255) >> 8));
+						targetR = (byte)Math.Min(CONST_255, (targetR * CONST_255 + targetA / 2) / targetA);
+						targetG = (byte)Math.Min(CONST_255, (targetG * CONST_255 + targetA / 2) / targetA);
+						targetB = (byte)Math.Min(CONST_255, (targetB * CONST_255 + targetA / 2) / targetA);
 
 						target[targetOffset + pixel] = (targetA << 24) +
 											  (targetR << 16) +
@@ -162,17 +165,20 @@ namespace MivaFen.Render.Mono
 						byte targetTransparency = (byte)(CONST_ONE - targetA);
 						byte sourceTransparency = (byte)(CONST_ONE - sourceA);
 
-						targetR = (byte)((2 * targetR < targetA
+						targetR = (byte)((2 * targetPremulR < targetA
 							? 2 * sourcePremulR * targetPremulR + sourcePremulR * targetTransparency + targetPremulR * sourceTransparency
 							: sourcePremulR * (CONST_255 + targetA) + targetPremulR * (CONST_255 + sourceA) - 2 * targetPremulR * sourcePremulR - targetA * sourceA + CONST_255) >> 8);
-						targetG = (byte)((2 * targetG < targetA
+						targetG = (byte)((2 * targetPremulG < targetA
 							? 2 * sourcePremulG * targetPremulG + sourcePremulG * targetTransparency + targetPremulG * sourceTransparency
 							: sourcePremulG * (CONST_255 + targetA) + targetPremulG * (CONST_255 + sourceA) - 2 * targetPremulG * sourcePremulG - targetA * sourceA + CONST_255) >> 8);
-						targetB = (byte)((2 * targetB < targetA
+						targetB = (byte)((2 * targetPremulB < targetA
 							? 2 * sourcePremulB * targetPremulB + sourcePremulB * targetTransparency + targetPremulB * sourceTransparency
 							: sourcePremulB * (CONST_255 + targetA) + targetPremulB * (CONST_255 + sourceA) - 2 * targetPremulB * sourcePremulB - targetA * sourceA + CONST_255) >> 8);
 
 						targetA = (byte)(sourceA + targetA - ((sourceA * targetA + CONST_255) >> 8));
+						targetR = (byte)Math.Min(CONST_255, (targetR * CONST_255 + targetA / 2) / targetA);
+						targetG = (byte)Math.Min(CONST_255, (targetG * CONST_255 + targetA / 2) / targetA);
+						targetB = (byte)Math.Min(CONST_255, (targetB * CONST_255 + targetA / 2) / targetA);
 
 						target[targetOffset + pixel] = (targetA << 24) +
 											  (targetR << 16) +
@@ -232,17 +238,20 @@ namespace MivaFen.Render.Mono
 						byte targetTransparency = (byte)(CONST_ONE - targetA);
 						byte sourceTransparency = (byte)(CONST_ONE - sourceA);
 
-						targetR = (byte)((2 * targetR < targetA
+						targetR = (byte)((2 * targetPremulR < targetA
 							? 2 * sourcePremulR * targetPremulR + sourcePremulR * targetTransparency + targetPremulR * sourceTransparency
 							: sourcePremulR * (CONST_255 + targetA) + targetPremulR * (CONST_255 + sourceA) - 2 * targetPremulR * sourcePremulR - targetA * sourceA + CONST_255) >> 8);
-						targetG = (byte)((2 * targetG < targetA
+						targetG = (byte)((2 * targetPremulG < targetA
 							? 2 * sourcePremulG * targetPremulG + sourcePremulG * targetTransparency + targetPremulG * sourceTransparency
 							: sourcePremulG * (CONST_255 + targetA) + targetPremulG * (CONST_255 + sourceA) - 2 * targetPremulG * sourcePremulG - targetA * sourceA + CONST_255) >> 8);
-						targetB = (byte)((2 * targetB < targetA
+						targetB = (byte)((2 * targetPremulB < targetA
 							? 2 * sourcePremulB * targetPremulB + sourcePremulB * targetTransparency + targetPremulB * sourceTransparency
 							: sourcePremulB * (CONST_255 + targetA) + targetPremulB * (CONST_255 + sourceA) - 2 * targetPremulB * sourcePremulB - targetA * sourceA + CONST_255) >> 8);
 
 						targetA = (byte)(sourceA + targetA - ((sourceA * targetA + CONST_255) >> 8));
+						targetR = (byte)Math.Min(CONST_255, (targetR * CONST_255 + targetA / 2) / targetA);
+						targetG = (byte)Math.Min(CONST_255, (targetG * CONST_255 + targetA / 2) / targetA);
+						targetB = (byte)Math.Min(CONST_255, (targetB * CONST_255 + targetA / 2) / targetA);
 
 						target[targetOffset + 4 * pixel] = targetR;
 						target[targetOffset + 4 * pixel + 1] = targetG;
@@ -302,17 +311,20 @@ namespace MivaFen.Render.Mono
 						byte targetTransparency = (byte)(CONST_ONE - targetA);
 						byte sourceTransparency = (byte)(CONST_ONE - sourceA);
 
-						targetR = (byte)((2 * targetR < targetA
+						targetR = (byte)((2 * targetPremulR < targetA
 							? 2 * sourcePremulR * targetPremulR + sourcePremulR * targetTransparency + targetPremulR * sourceTransparency
 							: sourcePremulR * (CONST_255 + targetA) + targetPremulR * (CONST_255 + sourceA) - 2 * targetPremulR * sourcePremulR - targetA * sourceA + CONST_255) >> 8);
-						targetG = (byte)((2 * targetG < targetA
+						targetG = (byte)((2 * targetPremulG < targetA
 							? 2 * sourcePremulG * targetPremulG + sourcePremulG * targetTransparency + targetPremulG * sourceTransparency
 							: sourcePremulG * (CONST_255 + targetA) + targetPremulG * (CONST_255 + sourceA) - 2 * targetPremulG * sourcePremulG - targetA * sourceA + CONST_255) >> 8);
-						targetB = (byte)((2 * targetB < targetA
+						targetB = (byte)((2 * targetPremulB < targetA
 							? 2 * sourcePremulB * targetPremulB + sourcePremulB * targetTransparency + targetPremulB * sourceTransparency
 							: sourcePremulB * (CONST_255 + targetA) + targetPremulB * (CONST_255 + sourceA) - 2 * targetPremulB * sourcePremulB - targetA * sourceA + CONST_255) >> 8);
 
 						targetA = (byte)(sourceA + targetA - ((sourceA * targetA + CONST_255) >> 8));
+						targetR = (byte)Math.Min(CONST_255, (targetR * CONST_255 + targetA / 2) / targetA);
+						targetG = (byte)Math.Min(CONST_255, (targetG * CONST_255 + targetA / 2) / targetA);
+						targetB = (byte)Math.Min(CONST_255, (targetB * CONST_255 + targetA / 2) / targetA);
 
 						target[targetOffset + 4 * pixel] = targetR;
 						target[targetOffset + 4 * pixel + 1] = targetG;
