@@ -69,8 +69,8 @@ namespace MivaFen.Render.Mono
                 wrapperList = 1;
             }
 
-            // For 32 bits the shift would wrap, so -1 is stored; as an int this makes the
-            // coordinate divisor -1.
+            // For 32 bits the shift would wrap, so -1 is stored; read as unsigned this is the
+            // coordinate divisor 2^32-1.
             address = this.dataEnabled == 32 ? -1 : (1 << this.dataEnabled) - 1;
             previousOutput = (1 << wrapperDisposed) - 1;
 
@@ -110,8 +110,8 @@ namespace MivaFen.Render.Mono
         {
             // Linear decode: raw value / (2^bits - 1) mapped into [min, max]; e.g. 8 bits, raw
             // 255, range 0..100 gives 100.
-            dataEnabled = variableID + previousPath.ReadBits(this.dataEnabled) * (timerList - variableID) / address;
-            wrapperDisposed = nextName + previousPath.ReadBits(this.dataEnabled) * (fontToken - nextName) / address;
+            dataEnabled = variableID + (uint)previousPath.ReadBits(this.dataEnabled) * (timerList - variableID) / (uint)address;
+            wrapperDisposed = nextName + (uint)previousPath.ReadBits(this.dataEnabled) * (fontToken - nextName) / (uint)address;
         }
 
         private void SelectMenu(ref double dataEnabled, ref double wrapperDisposed, ref double wrapperHandle, int wrapperList)
@@ -124,9 +124,16 @@ namespace MivaFen.Render.Mono
             }
 
             byte[] bs = new byte[3];
-            if (rootCategory.Length > 0) {
-                // Only the last function in the array is applied to the colour values.
-                fls = rootCategory[rootCategory.Length - 1].Calculate(fls);
+            if (rootCategory.Length == 1) {
+                // A single function yields all colour values.
+                fls = rootCategory[0].Calculate(fls);
+            } else if (rootCategory.Length > 1) {
+                // One function per colour component, each giving one value.
+                double[] outs = new double[rootCategory.Length];
+                for (i = 0; i < rootCategory.Length; i++) {
+                    outs[i] = rootCategory[i].Calculate(fls)[0];
+                }
+                fls = outs;
             }
             activeSyncObject.ConvertToRgb(fls, 0, bs, 0, wrapperList);
             dataEnabled = bs[0] / 255.0;
