@@ -1,8 +1,7 @@
 namespace MivaFen.Render.Mono
 {
     /// <summary>
-    /// Applies the hard-light blend. These overloads scale only the source alpha by coverage, not
-    /// the colour channels.
+    /// Applies the hard-light blend. Coverage scales the source alpha and the colour channels.
     /// </summary>
     internal class StoreHelper : ServerTable
     {
@@ -30,11 +29,13 @@ namespace MivaFen.Render.Mono
                     mG = (byte)((optionsToken[uriMap + index] >> 8) & 0xff);
                     mB = (byte)((optionsToken[uriMap + index] >> 0) & 0xff);
 
-                    // Only mA is multiplied by coverage here, and mR, mG and mB keep their
-                    // unscaled values.
+                    // mA, mR, mG and mB are all multiplied by coverage here.
                     if (rootVersion[syncObjectCount + index] < 0xff)
                     {
                         mA = (byte)((mA * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mR = (byte)((mR * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mG = (byte)((mG * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mB = (byte)((mB * rootVersion[syncObjectCount + index] + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -67,7 +68,7 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Solid ARGB colour overload. Coverage scales only the unpacked alpha.
+        /// Solid ARGB colour overload. Coverage scales the unpacked alpha and colour channels.
         /// </summary>
         internal override void SortPane(int[] activeUserData, int generatorHandle, int filterList, int optionsToken,
             byte[] uriMap, int rootVersion)
@@ -87,6 +88,9 @@ namespace MivaFen.Render.Mono
                     if (uriMap[rootVersion + index] < 0xff)
                     {
                         mA = (byte)((mA * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mR = (byte)((mR * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mG = (byte)((mG * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mB = (byte)((mB * (uriMap[rootVersion + index]) + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -132,6 +136,9 @@ namespace MivaFen.Render.Mono
                     if (rootVersion[syncObjectCount + index] < 0xff)
                     {
                         mA = (byte)((mA * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mR = (byte)((mR * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mG = (byte)((mG * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mB = (byte)((mB * rootVersion[syncObjectCount + index] + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -180,6 +187,9 @@ namespace MivaFen.Render.Mono
                     if (uriMap[rootVersion + index] < 0xff)
                     {
                         mA = (byte)((mA * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mR = (byte)((mR * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mG = (byte)((mG * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mB = (byte)((mB * (uriMap[rootVersion + index]) + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -238,6 +248,9 @@ namespace MivaFen.Render.Mono
                     if (rootVersion[syncObjectCount + index] < 0xff)
                     {
                         mA = (byte)((mA * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mR = (byte)((mR * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mG = (byte)((mG * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mB = (byte)((mB * rootVersion[syncObjectCount + index] + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -265,8 +278,8 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Solid ARGB colour blended into an opaque three-byte RGB buffer. Only alpha is scaled by
-        /// coverage.
+        /// Solid ARGB colour blended into an opaque three-byte RGB buffer. Alpha and colour are
+        /// scaled by coverage.
         /// </summary>
         internal override void OpenPackage(byte[] activeUserData, int generatorHandle, int filterList, int optionsToken, byte[] uriMap,
             int rootVersion)
@@ -288,6 +301,9 @@ namespace MivaFen.Render.Mono
                     if (uriMap[rootVersion + index] < 0xff)
                     {
                         mA = (byte)((mA * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mR = (byte)((mR * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mG = (byte)((mG * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mB = (byte)((mB * (uriMap[rootVersion + index]) + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -334,6 +350,7 @@ namespace MivaFen.Render.Mono
                     if (rootVersion[syncObjectCount + index] < 0xff)
                     {
                         mA = (byte)((mA * rootVersion[syncObjectCount + index] + 0xff) >> 8);
+                        mG = (byte)((mG * rootVersion[syncObjectCount + index] + 0xff) >> 8);
                     }
 
                     if (mA != 0)
@@ -376,6 +393,7 @@ namespace MivaFen.Render.Mono
                     if (uriMap[rootVersion + index] < 0xff)
                     {
                         mA = (byte)((mA * (uriMap[rootVersion + index]) + 0xff) >> 8);
+                        mG = (byte)((mG * (uriMap[rootVersion + index]) + 0xff) >> 8);
                     }
 
                     if (mA != 0)
