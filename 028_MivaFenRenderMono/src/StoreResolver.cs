@@ -53,7 +53,7 @@ namespace MivaFen.Render.Mono
                 this.lineBuffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 0xFF);
             }
 
-            base.activeTimer.ReduceSelection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.lineBuffer, colorsOffset * 4, covers, coversOffset);
+            base.activeTimer.ReduceSelection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.lineBuffer, 0, covers, coversOffset);
         }
 
         
