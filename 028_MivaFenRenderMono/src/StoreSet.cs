@@ -63,7 +63,7 @@ namespace MivaFen.Render.Mono
 				buffer[2 * i + 1] = alpha;
 			}
 
-			lastCaption.CloneDirectory(surface.Bitmap, (Y0 - surface.Bounds.Y1) * surface.Width + (X0 - surface.Bounds.X1), X1, buffer, devColorOffset * 2, outputAlpha, outputAlphaOffset);
+			lastCaption.CloneDirectory(surface.Bitmap, (Y0 - surface.Bounds.Y1) * surface.Width + (X0 - surface.Bounds.X1), X1, buffer, 0, outputAlpha, outputAlphaOffset);
 		}
 
 		internal override void SelectTreeNode(PdfRenderingSurface surface, int x0T, int y0T, int x1T, int Y0, int X1, int Y1, IMaskRenderingSurface outputAlpha, int outputAlphaOffset)
