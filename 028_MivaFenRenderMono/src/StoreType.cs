@@ -126,9 +126,9 @@ namespace MivaFen.Render.Mono
                     lineCache = lineCache + offset;
                     break;
                 case SeekOrigin.End:
-                    // A SeekOrigin.End offset is subtracted, so a positive offset moves back from
+                    // A SeekOrigin.End offset is added, so a negative offset moves back from
                     // the end.
-                    lineCache = managerHandle - offset;
+                    lineCache = managerHandle + offset;
                     break;
             }
 
