@@ -71,7 +71,7 @@ namespace MivaFen.Render.Mono
                 this.lineBuffer[2 * i + 1] = a;
             }
 
-            base.activeTimer.ShowEditor(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, length, this.lineBuffer, colorsOffset * 2, covers, coversOffset);
+            base.activeTimer.ShowEditor(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, length, this.lineBuffer, 0, covers, coversOffset);
         }
 
         
