@@ -80,7 +80,7 @@ namespace MivaFen.Render.Mono
 
 				// Reads the columns inside the image; any columns past the right edge repeat the
 				// last value read.
-				for (int w = Math.Min(width, addressID - left - x); x < w; x++)
+				for (int w = Math.Min(width, addressID - left); x < w; x++)
 				{
 					ptX = left + x;
 					ptr = ptY * stride + ptX / pixelsPerByte;
