@@ -467,11 +467,11 @@ namespace MivaFen.Render.Mono
 
 					data[j++] = (ushort)readed;
 
-					if (j == 4)
+					if (j == 6)
 					{
 						if (isInCidRange)
 						{
-							map.AddRange(data[0], data[0], BookmarkCollection.categoryList, data[2]);
+							map.AddRange(data[0], data[2], BookmarkCollection.parentValues, data[4]);
 							j = 0;
 						}
 					}
