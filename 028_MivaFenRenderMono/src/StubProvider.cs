@@ -53,7 +53,7 @@ namespace MivaFen.Render.Mono
 				(x - this.surface.Bounds.X1) * 4,
 				length,
 				this.pixels,
-				colorsOffset * 4,
+				0,
 				coverage,
 				coverageOffset);
 		}
