@@ -805,16 +805,19 @@ namespace MivaFen.Render.Mono
 
 			accentCharstring = baseCharstring = null;
 
-			// Extra operands beyond the last four are discarded from the bottom. The remaining
-			// order is offset x, offset y, base code, accent code.
+			// Extra operands beyond the last four are taken from the bottom, and the last of them
+			// is the accent's side bearing. The remaining order is offset x, offset y, base code,
+			// accent code.
 			if (charStringStack.BatchBuildGroup >= 4)
 			{
+				double accentSideBearing = 0;
+
 				while (charStringStack.BatchBuildGroup >= 5)
 				{
-					charStringStack.TestTeltanex();
+					accentSideBearing = charStringStack.TestTeltanex();
 				}
 
-				offsetX = charStringStack.TestTeltanex();
+				offsetX = charStringStack.TestTeltanex() - accentSideBearing;
 				offsetY = charStringStack.TestTeltanex();
 
 				baseCode = (int)charStringStack.TestTeltanex();
