@@ -309,10 +309,10 @@ namespace MivaFen.Render.Mono
                                     }
                                 }
 
-                                this.logPosition.Push(value);
                                 // Visibility is combined with the current state, so hidden content
                                 // stays hidden inside visible children.
                                 this.firstFilter = value && this.firstFilter;
+                                this.logPosition.Push(this.firstFilter);
                             }
                             break;
                         }
@@ -1184,31 +1184,31 @@ namespace MivaFen.Render.Mono
                 }
                 else if (op == PdfContentStreamOperatorType.ShowNextLineText)
                 {
+                    PdfRenderingGraphicsState workingState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
+
+                    workingState.Tlm.Translate(0, -workingState.TextLeading);
+                    workingState.Tm = new PdfMatrix(workingState.Tlm);
+                    workingState.PublishDisk = new PdfMatrix(workingState.Tlm);
+
                     if (this.firstFilter)
                     {
-                        PdfRenderingGraphicsState workingState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
-
-                        workingState.Tlm.Translate(0, -workingState.TextLeading);
-                        workingState.Tm = new PdfMatrix(workingState.Tlm);
-                        workingState.PublishDisk = new PdfMatrix(workingState.Tlm);
-
                         this.DisconnectStream(objectOperands[0]);
                     }
 
                 }
                 else if (op == PdfContentStreamOperatorType.SetWordAndCharSpaceAndShowNextLineText)
                 {
+                    PdfRenderingGraphicsState workingState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
+
+                    workingState.WordSpacing = doubleOperands[1];
+                    workingState.CharacterSpacing = doubleOperands[2];
+
+                    workingState.Tlm.Translate(0, -workingState.TextLeading);
+                    workingState.Tm = new PdfMatrix(workingState.Tlm);
+                    workingState.PublishDisk = new PdfMatrix(workingState.Tlm);
+
                     if (this.firstFilter)
                     {
-                        PdfRenderingGraphicsState workingState = this.graphicsState.Peek() as PdfRenderingGraphicsState;
-
-                        workingState.WordSpacing = doubleOperands[1];
-                        workingState.CharacterSpacing = doubleOperands[2];
-
-                        workingState.Tlm.Translate(0, -workingState.TextLeading);
-                        workingState.Tm = new PdfMatrix(workingState.Tlm);
-                        workingState.PublishDisk = new PdfMatrix(workingState.Tlm);
-
                         this.DisconnectStream(objectOperands[0]);
                     }
                 }
