@@ -75,9 +75,8 @@ namespace MivaFen.Render.Mono
 
       byte[][] destination = surface.Bitmap;
 
-      // The source start is offset * 2, but the loop above wrote from index 0. Entries line up
-      // only when offset is 0.
-      this.currentId.AllocateControl(destination[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, offset * 2, mask, maskOffset);
+      // The loop above wrote from index 0, so the source start is 0.
+      this.currentId.AllocateControl(destination[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 0, mask, maskOffset);
     }
 
     internal override void TestTeltanex(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, IMaskRenderingSurface maskSurface, int maskX)
