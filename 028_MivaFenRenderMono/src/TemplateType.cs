@@ -60,13 +60,13 @@ namespace MivaFen.Render.Mono
 				int g = (byte)((managerHeader[previousSession + i] >> 8) & 0xFF);
 				int r = (byte)((managerHeader[previousSession + i]) & 0xFF);
 				// The scratch buffer keeps gray and alpha pairs even though the target stores only
-				// one byte per pixel, so the source offset is previousSession << 1.
+				// one byte per pixel; it is filled from index zero, so the source offset is zero.
 				this.pathEnabled[i << 1] = (byte)((b + g + r) / 3);
 			    this.pathEnabled[(i << 1) + 1] = (byte)d;
 			}
 
 			managerEmulator = this.wrapper.Bitmap;
-			this.previousVersion.ProcessBookmark(managerEmulator[pathEnabled - this.wrapper.Bounds.Y1], wrapper - this.wrapper.Bounds.X1, sessionSet, this.pathEnabled, previousSession << 1, previousVersion, urlList);
+			this.previousVersion.ProcessBookmark(managerEmulator[pathEnabled - this.wrapper.Bounds.Y1], wrapper - this.wrapper.Bounds.X1, sessionSet, this.pathEnabled, 0, previousVersion, urlList);
 		}
 
 		// draws transparent and masked colors
