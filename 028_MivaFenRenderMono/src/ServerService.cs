@@ -10,6 +10,7 @@ namespace MivaFen.Render.Mono
         private byte[] activeNode;
         private PageDictionary sessionEnabled;
         private double[] syncObjectID;
+        private const int MaxSubrDepth = 10;
         private int subrDepth;
 
         internal ServerService(PageDictionary activeNode)
@@ -843,7 +844,7 @@ namespace MivaFen.Render.Mono
             var subrIndex = (int)sessionEnabled.ExitBookmark();
             var charStrData = this.sessionEnabled.DisableRegistry(activeNode, subrIndex, true);
 
-            if (charStrData != null && subrDepth < 10)
+            if (charStrData != null && subrDepth < MaxSubrDepth)
             {
                 subrDepth++;
                 try
@@ -862,7 +863,7 @@ namespace MivaFen.Render.Mono
             var globalSubrIndex = (int)sessionEnabled.ExitBookmark();
             var charStrData = this.sessionEnabled.SelectCondition(globalSubrIndex, true);
 
-            if (charStrData != null && subrDepth < 10)
+            if (charStrData != null && subrDepth < MaxSubrDepth)
             {
                 subrDepth++;
                 try
