@@ -298,7 +298,6 @@ namespace MivaFen.Render.Mono
         // in place, but entries past start are not removed by this method.
         int start = 0;
         int fill = 1;
-        BookmarkSerializer brSecond = rawCid2Ucs[fill];
 
         for (; fill < rawCid2Ucs.Count; ++fill)
         {
