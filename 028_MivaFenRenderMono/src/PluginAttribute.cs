@@ -364,14 +364,12 @@ return length;
 internal int TestServer(byte[] buffer)
 {
 int position=0;
-int length=0;
 int depth=1;
 while(position<buffer.Length)
 {
 int current=this.stream.ReadByte();
 if(current==-1)
 {
-length=position;
 break;
 }
 if(current==40)
@@ -384,7 +382,6 @@ else if(current==41)
 depth--;
 if(depth==0)
 {
-length=position;
 break;
 }
 buffer[position++]=(byte)current;
@@ -394,7 +391,6 @@ else if(current==92)
 current=this.stream.ReadByte();
 if(current==-1)
 {
-length=position;
 break;
 }
 // Backslash before a line break is a continuation: nothing is stored, and CR LF is consumed as one
@@ -470,7 +466,6 @@ return position;
 internal int NavigatePlugin(byte[] buffer)
 {
 int position=0;
-int length=0;
 bool haveHigh=false;
 int high=0;
 while(position<buffer.Length)
@@ -478,7 +473,6 @@ while(position<buffer.Length)
 int current=this.stream.ReadByte();
 if(current==-1||current==62)
 {
-length=position;
 break;
 }
 if(ReduceCondition(current))
