@@ -47,8 +47,8 @@ namespace MivaFen.Render.Mono
 			MivaFen.Graphics.PdfMatrix pixelToShading = GetPixelToShadingMatrix(shading, transform);
 			if (pixelToShading == null)
 				return;
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -84,8 +84,8 @@ namespace MivaFen.Render.Mono
 			MivaFen.Graphics.PdfMatrix pixelToShading = GetPixelToShadingMatrix(shading, transform);
 			if (pixelToShading == null)
 				return;
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -588,7 +588,7 @@ namespace MivaFen.Render.Mono
 			{
 				vertices[index] = new ComponentProvider();
 			}
-			if (!reader.ReduceMethod(vertices, 0, vertices.Length, transform, conversionOption))
+			if (!reader.ReduceMethod(vertices, 0, verticesPerRow, transform, conversionOption))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -624,7 +624,7 @@ namespace MivaFen.Render.Mono
 			{
 				vertices[index] = new ComponentProvider();
 			}
-			if (!reader.ReduceMethod(vertices, 0, vertices.Length, transform, conversionOption))
+			if (!reader.ReduceMethod(vertices, 0, verticesPerRow, transform, conversionOption))
 				return;
 			int currentRow = 0;
 			while (true)
@@ -862,8 +862,8 @@ namespace MivaFen.Render.Mono
 			MivaFen.Graphics.PdfMatrix pixelToShading = GetPixelToShadingMatrix(shading, transform);
 			if (pixelToShading == null)
 				return;
-			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			MivaFen.Core.Cos.PdfCosArray domain = shading.CosShading[MivaFen.Core.PdfNames.Domain] as MivaFen.Core.Cos.PdfCosArray ?? new MivaFen.Core.Cos.PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 				return;
 			double xMin = domain.GetElementAsNumber(0);
 			double xMax = domain.GetElementAsNumber(1);
@@ -1214,7 +1214,7 @@ namespace MivaFen.Render.Mono
 			{
 				vertices[index] = new ComponentProvider();
 			}
-			if (!reader.ReduceMethod(vertices, 0, vertices.Length, transform, conversionOption))
+			if (!reader.ReduceMethod(vertices, 0, verticesPerRow, transform, conversionOption))
 				return;
 			int currentRow = 0;
 			while (true)
