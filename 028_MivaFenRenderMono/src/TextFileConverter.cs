@@ -24,8 +24,7 @@ namespace MivaFen.Render.Mono
         {
             this.surface = surface;
             // Scratch row for up to 0x10000 pixels at 4 bytes each. The converted bytes sit at
-            // indices from 0, but TestAspect is given offset*4 as the start, so this is only
-            // consistent when offset is 0.
+            // indices from 0, and TestAspect reads them from index 0.
             this.lineBuffer = new byte[MaxLineWidth * 4];
             return;
         }
@@ -63,7 +62,7 @@ namespace MivaFen.Render.Mono
                 this.lineBuffer[4 * i + 2] = (byte)((pixels[offset + i] & 0x000000FF));
             }
             this.activeHandler.TestAspect(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count,
-                                         this.lineBuffer, offset * 4, mask, maskOffset);
+                                         this.lineBuffer, 0, mask, maskOffset);
             return;
         }
 
@@ -93,7 +92,7 @@ namespace MivaFen.Render.Mono
             for (int i = 0; i < height; i++)
             {
                 this.activeHandler.TestAspect(this.surface.Bitmap[i + destY - this.surface.Bounds.Y1], (destX - this.surface.Bounds.X1) * 4,
-                                             width, sourceRows[i + sourceY - source.Bounds.Y1], sourceX * 4,
+                                             width, sourceRows[i + sourceY - source.Bounds.Y1], (sourceX - source.Bounds.X1) * 4,
                                              maskRows[i * maskRowStep], maskOffset);
             }
             return;
