@@ -305,8 +305,8 @@ namespace MivaFen.Render.Mono
         }
 
         /// <summary>
-        /// Blends grey-plus-alpha pairs onto a grey target. In this mode only alpha is scaled by
-        /// coverage, and the grey value stays as stored.
+        /// Blends grey-plus-alpha pairs onto a grey target. The grey value is scaled by coverage
+        /// together with alpha.
         /// </summary>
         internal override void EditComponent(byte[] dest, int destOffset, int count, byte[] src, int srcOffset, byte[] mask, int ofs) {
             const byte a = 255;
@@ -319,8 +319,8 @@ namespace MivaFen.Render.Mono
                     ca = src[srcOffset + (i * 2) + 1];
 
                     if (mask[ofs + i] < 255) {
-                        // The grey value is not scaled here, which differs from the colour
-                        // overloads of this mode.
+                        // The grey value is scaled with alpha, as in the colour overloads.
+                        cg = (byte)((cg * mask[ofs + i] + 255) >> 8);
                         ca = (byte)((ca * mask[ofs + i] + 255) >> 8);
                     }
 
@@ -355,6 +355,7 @@ namespace MivaFen.Render.Mono
                     ca = (byte)((src >> 8) & 0xff);
 
                     if (mask[ofs + i] < 255) {
+                        cg = (byte)((cg * mask[ofs + i] + 255) >> 8);
                         ca = (byte)((ca * mask[ofs + i] + 255) >> 8);
                     }
 
