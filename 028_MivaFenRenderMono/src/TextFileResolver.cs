@@ -236,11 +236,10 @@ namespace MivaFen.Render.Mono
                         }
                     }
 
-                    // The pushed value is this level's own visibility. The running flag ANDs it
-                    // with the current flag, so a hidden outer group keeps inner groups hidden
-                    // until EMC.
-                    previousGenerator.Push(isContentVisible);
+                    // The running flag ANDs this level's visibility with the current flag, so a
+                    // hidden outer group keeps inner groups hidden; the combined flag is pushed.
                     previousContainer = isContentVisible && previousContainer;
+                    previousGenerator.Push(previousContainer);
                 }
             } else if (op == PdfContentStreamOperatorType.BMC) {
                 if (rootUri != PdfLayerRenderTarget.None) {
@@ -253,7 +252,8 @@ namespace MivaFen.Render.Mono
             } else if (op == PdfContentStreamOperatorType.EMC) {
                 if (rootUri != PdfLayerRenderTarget.None) {
                     // An EMC with no open marker is tolerated: nothing is popped. The flag is then
-                    // reset from the top entry, or to true when the stack is empty.
+                    // reset from the top entry, which already holds the enclosing levels, or to
+                    // true when the stack is empty.
                     if (previousGenerator.Count > 0) {
                         previousGenerator.Pop();
                     }
