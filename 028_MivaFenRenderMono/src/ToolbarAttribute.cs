@@ -730,7 +730,7 @@ namespace MivaFen.Render.Mono
 					}
 					else if (cmapName.Value == "Identity-V")
 					{
-						ret.SortPlugin = MenuType.GenerateVector(true, 2);
+						ret.SortPlugin = MenuType.GenerateVector(false, 2);
 					}
 				}
 
@@ -1044,14 +1044,15 @@ namespace MivaFen.Render.Mono
 
 			if (tfontBBox != null)
 			{
-				if (tfontBBox.Length == 6)
+				if (tfontBBox.Length == 4)
 				{
 					fontSource.LoadBitmap = DialogSettings.PrintGroup(tfontBBox);
 				}
 			}
 
 			// The bounding box is taken into text space by FontMatrix. This assumes LoadFile and
-			// LoadBitmap were already set when the dictionary lacks six-element arrays.
+			// LoadBitmap were already set when the dictionary lacks a six-element FontMatrix or a
+			// four-element FontBBox.
 			fontSource.LoadBitmap = fontSource.LoadFile.TransformRectangle(fontSource.LoadBitmap[0], fontSource.LoadBitmap[1], fontSource.LoadBitmap[2], fontSource.LoadBitmap[3]);
 
 			BuildEncoding(ret, fontDictionary);
