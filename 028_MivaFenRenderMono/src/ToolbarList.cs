@@ -211,6 +211,7 @@ namespace MivaFen.Render.Mono
 
 				AddLine(x1, y1, midX, midY);
 				AddLine(midX, midY, x2, y2);
+				return;
 			}
 
 			int dy = y2 - y1;
@@ -392,12 +393,6 @@ namespace MivaFen.Render.Mono
 			RetireCurrent();
 
 			if (head.sessionHandle == null)
-			{
-				return;
-			}
-
-			// Gives up when the rows span both negative and positive chunks.
-			if (nodeID > 0 && parentOutput < 0)
 			{
 				return;
 			}
