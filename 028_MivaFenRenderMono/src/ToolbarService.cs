@@ -62,7 +62,7 @@ namespace MivaFen.Render.Mono
 				colorBuffer[2 * a] = (byte)((red + green + blue) / 3);
 				colorBuffer[2 * a + 1] = alpha;
 			}
-			pathCache.CleanServer(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, colorBuffer, colorOffset * 2, coverage, coverageOffset);
+			pathCache.CleanServer(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, colorBuffer, 0, coverage, coverageOffset);
 		}
 
 		internal override void UncheckQueue(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
