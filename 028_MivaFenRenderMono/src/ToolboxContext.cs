@@ -108,8 +108,8 @@ namespace MivaFen.Render.Mono
 
         internal override void UncheckGroup(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes, which is half the interleaved gray-alpha buffer.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes Width * Height * 2 bytes, the whole interleaved gray-alpha buffer.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
         internal override bool FindPlugin(int width, int height)
         {
