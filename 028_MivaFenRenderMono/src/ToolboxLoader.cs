@@ -429,14 +429,13 @@ namespace MivaFen.Render.Mono
 				this.generatorHandle[4 * i + 2] = (byte)((optionsToken[uriMap + i]) & 0xff);
 			}
 			
-			// The scratch buffer is always filled from index 0, yet the offset passed is uriMap *
-			// 4, so the unpacked pixels are read from an offset that only lines up with the fill
-			// when uriMap is 0.
+			// The scratch buffer is always filled from index 0, so the unpacked pixels are read
+			// from offset 0 as well.
 			this.rootVersion.SortPane(this.activeUserData.Bitmap[generatorHandle - this.activeUserData.Bounds.Y1],	//destBuffer
 				(activeUserData - this.activeUserData.Bounds.X1) * 4,							//startDestIndex
 				filterList,																		//nPixelNum
 				this.generatorHandle,															//index
-				uriMap * 4,																		//startIndexIndex
+				0,																		//startIndexIndex
 				rootVersion,																	//col
 				syncObjectCount																	//putType
 			);
@@ -558,7 +557,7 @@ namespace MivaFen.Render.Mono
 				(activeUserData - this.activeUserData.Bounds.X1) * 2,		//startDestIndex
 				filterList,								//nPixelNum
 				this.generatorHandle,									//index
-				uriMap * 2,								//startIndexIndex
+				0,								//startIndexIndex
 				rootVersion,							//col
 				syncObjectCount							//putType
 			);
