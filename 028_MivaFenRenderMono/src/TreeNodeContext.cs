@@ -46,8 +46,8 @@ namespace MivaFen.Render.Mono
 							pbRedB = (byte)((syncObjectHandle[firstNode + n] >> 16) & 0xFF);
 							pbGreenB = (byte)((syncObjectHandle[firstNode + n] >> 8) & 0xFF);
 							pbBlueB = (byte)(syncObjectHandle[firstNode + n] & 0xFF);
-							// The branch test below compares the straight backdrop colour against
-							// its alpha, while the blend terms use this premultiplied copy.
+							// The branch test below and the blend terms both use this
+							// premultiplied copy.
 							psRedB = (byte)((pbAlphaB * pbRedB + 255) >> 8);
 							psGreenB = (byte)((pbAlphaB * pbGreenB + 255) >> 8);
 							psBlueB = (byte)((pbAlphaB * pbBlueB + 255) >> 8);
@@ -58,11 +58,11 @@ namespace MivaFen.Render.Mono
 							// applies: Cs*(1+ab) + Cb*(1+as) - 2*Cs*Cb - as*ab. For example
 							// Cs=Cb=255 at full alpha gives (130050+130050-130050-65025+255)>>8 =
 							// 255.
-							pbRedB =(byte) (((2 * pbRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
+							pbRedB =(byte) (((2 * psRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
 							(psRedS * ((0xFF + pbAlphaB)) + psRedB * ((0xFF + psAlphaS)) - 2 * psRedB * psRedS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbGreenB =(byte) (((2 * pbGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
+							pbGreenB =(byte) (((2 * psGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
 							(psGreenS * ((0xFF + pbAlphaB)) + psGreenB * ((0xFF + psAlphaS)) - 2 * psGreenB * psGreenS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbBlueB =(byte) (((2 * pbBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
+							pbBlueB =(byte) (((2 * psBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
 							(psBlueS * ((0xFF + pbAlphaB)) + psBlueB * ((0xFF +  psAlphaS)) - 2 * psBlueB * psBlueS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
 							// Alpha is updated only after all three channels, because each channel
 							// formula still needs the old backdrop alpha.
@@ -112,11 +112,11 @@ namespace MivaFen.Render.Mono
 							psBlueB = (byte)((pbAlphaB * pbBlueB + 255) >> 8);
 							pbAlphaS = (byte)(0xFF - psAlphaS);
 							pbRedS = (byte)(0xFF - pbAlphaB);
-							pbRedB = (byte)(((2 * pbRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
+							pbRedB = (byte)(((2 * psRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
 							(psRedS * ((0xFF + pbAlphaB)) + psRedB * ((0xFF + psAlphaS)) - 2 * psRedB * psRedS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbGreenB = (byte)(((2 * pbGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
+							pbGreenB = (byte)(((2 * psGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
 							(psGreenS * ((0xFF + pbAlphaB)) + psGreenB * ((0xFF + psAlphaS)) - 2 * psGreenB * psGreenS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbBlueB = (byte)(((2 * pbBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
+							pbBlueB = (byte)(((2 * psBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
 							(psBlueS * ((0xFF + pbAlphaB)) + psBlueB * ((0xFF + psAlphaS)) - 2 * psBlueB * psBlueS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
 							pbAlphaB = (byte)(psAlphaS + pbAlphaB - ((psAlphaS * pbAlphaB + 0xFF) >> 8));
 							syncObjectHandle[firstNode + n] = (pbAlphaB << 24) + (pbRedB << 16) + (pbGreenB << 8) + pbBlueB;
@@ -163,11 +163,11 @@ namespace MivaFen.Render.Mono
 							psBlueB = (byte)((pbBlueB * pbAlphaB + 255) >> 8);
 							pbAlphaS = (byte)(0xFF - psAlphaS);
 							pbRedS = (byte)(0xFF - pbAlphaB);
-							pbRedB = (byte)(((2 * pbRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
+							pbRedB = (byte)(((2 * psRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
 							(psRedS * ((0xFF + pbAlphaB)) + psRedB * ((0xFF + psAlphaS)) - 2 * psRedB * psRedS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbGreenB = (byte)(((2 * pbGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
+							pbGreenB = (byte)(((2 * psGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
 							(psGreenS * ((0xFF + pbAlphaB)) + psGreenB * ((0xFF + psAlphaS)) - 2 * psGreenB * psGreenS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbBlueB = (byte)(((2 * pbBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
+							pbBlueB = (byte)(((2 * psBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
 							(psBlueS * ((0xFF + pbAlphaB)) + psBlueB * ((0xFF + psAlphaS)) - 2 * psBlueB * psBlueS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
 							pbAlphaB = (byte)(psAlphaS + pbAlphaB - ((psAlphaS * pbAlphaB + 0xFF) >> 8));
 							// store result
@@ -219,11 +219,11 @@ namespace MivaFen.Render.Mono
 							psBlueB = (byte)((pbBlueB * pbAlphaB + 255) >> 8);
 							pbAlphaS = (byte)(0xFF - psAlphaS);
 							pbRedS = (byte)(0xFF - pbAlphaB);
-							pbRedB = (byte)(((2 * pbRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
+							pbRedB = (byte)(((2 * psRedB < pbAlphaB) ? ((2 * psRedS * psRedB) + psRedS * pbRedS + (psRedB * pbAlphaS)) :
 							(psRedS * ((0xFF + pbAlphaB)) + psRedB * ((0xFF + psAlphaS)) - 2 * psRedB * psRedS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbGreenB = (byte)(((2 * pbGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
+							pbGreenB = (byte)(((2 * psGreenB < pbAlphaB) ? ((2 * psGreenS * psGreenB) + psGreenS * pbRedS + (psGreenB * pbAlphaS)) :
 							(psGreenS * ((0xFF + pbAlphaB)) + psGreenB * ((0xFF + psAlphaS)) - 2 * psGreenB * psGreenS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
-							pbBlueB = (byte)(((2 * pbBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
+							pbBlueB = (byte)(((2 * psBlueB < pbAlphaB) ? ((2 * psBlueS * psBlueB) + psBlueS * pbRedS + (psBlueB * pbAlphaS)) :
 							(psBlueS * ((0xFF + pbAlphaB)) + psBlueB * ((0xFF + psAlphaS)) - 2 * psBlueB * psBlueS - pbAlphaB * psAlphaS + 0xFF)) >> 8);
 							pbAlphaB = (byte)(psAlphaS + pbAlphaB - ((psAlphaS * pbAlphaB + 0xFF) >> 8));
 							// store result
