@@ -73,7 +73,7 @@ namespace MivaFen.Render.Mono
             }
             byte[][] rows = this.surface.Bitmap;
             this.activeHandler.ListLine(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count,
-                                              this.lineBuffer, offset * 2, mask, maskOffset);
+                                              this.lineBuffer, 0, mask, maskOffset);
             return;
         }
 
