@@ -261,11 +261,11 @@ namespace MivaFen.Render.Mono
 								}
 							}
 						}
-						// The stack holds this section's own visibility, while handlerPosition
-						// ANDs it with the enclosing state, so a visible section inside a hidden
-						// one still suppresses painting.
-						previousValues.Push(isVisible);
+						// handlerPosition ANDs this section's visibility with the enclosing state,
+						// so a visible section inside a hidden one still suppresses painting; the
+						// stack holds the combined value.
 						handlerPosition = isVisible && handlerPosition;
+						previousValues.Push(handlerPosition);
 					}
 				}
 				else if ((int)op == 4345155) // BMC
@@ -289,8 +289,9 @@ namespace MivaFen.Render.Mono
 						{
 							bool v = previousValues.Pop();
 						}
-						// After closing a section, the innermost remaining entry, or true at top
-						// level, becomes the painting state.
+						// After closing a section, the innermost remaining entry, which already
+						// holds the enclosing sections, or true at top level, becomes the painting
+						// state.
 						handlerPosition = previousValues.Count > 0 ? previousValues.Peek() : true;
 					}
 				}
