@@ -44,8 +44,8 @@ namespace MivaFen.Render.Mono
                 this.@pixelBuffer[4 * i + 1] = (byte)((@pixels[@offset + i] >> 8) & 0xFF);
                 this.@pixelBuffer[4 * i + 2] = (byte)(@pixels[@offset + i] & 0xFF);
             }
-            // The buffer is filled from index 0, yet it is read from offset * 4.
-            @parentCancel.@SplitServer(this.@surface.@Bitmap[@y - this.@surface.@Bounds.@Y1], (@x - this.@surface.@Bounds.@X1) * 4, @count, this.@pixelBuffer, @offset * 4, @mask, @maskOffset);
+            // The buffer is filled from index 0, and it is read from index 0.
+            @parentCancel.@SplitServer(this.@surface.@Bitmap[@y - this.@surface.@Bounds.@Y1], (@x - this.@surface.@Bounds.@X1) * 4, @count, this.@pixelBuffer, 0, @mask, @maskOffset);
         }
 
         internal override void @PublishOptions(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface @source, int @sourceX, int @sourceY, int @width, int @height, int @destX, int @destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface @maskSurface, int @maskOffset)
