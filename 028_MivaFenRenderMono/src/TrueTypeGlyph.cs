@@ -418,6 +418,7 @@ namespace MivaFen.Render.Mono
             {
                 compositeGlyph = glyphs[i] as OtfCompositeGlyph;
                 glyphIndex = compositeGlyph.GlyphIndex;
+                xScale = 1; scale01 = 0; scale10 = 0; yScale = 1; e = 0; f = 0;
                 if ((compositeGlyph.Flags & 0x0002) == 0x0002)
                 {
                     e = compositeGlyph.Argument1;
