@@ -52,7 +52,7 @@ namespace MivaFen.Render.Mono
 
             // The destination offset steps by 3 bytes per pixel, while the staged source steps by
             // 4.
-            this.rootVersion.OpenPackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, colorOffset*4, coverage, coverageOffset);
+            this.rootVersion.OpenPackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
        
