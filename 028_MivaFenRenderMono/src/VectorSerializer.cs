@@ -721,6 +721,11 @@ namespace MivaFen.Render.Mono
 				{
 					index++;
 				}
+				else if (buffer[index] == '{')
+				{
+					index++;
+					kl = '}';
+				}
 
 				// Read.
 				do
