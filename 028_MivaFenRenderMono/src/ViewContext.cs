@@ -33,6 +33,7 @@ namespace MivaFen.Render.Mono
 
         byte[] buffer;
         ToolboxQueue fontSource;
+        HashSet<int> activeComposites = new HashSet<int>();
         internal ViewContext(ToolboxQueue fontSource)
         {
             this.fontSource = fontSource;
@@ -197,10 +198,10 @@ namespace MivaFen.Render.Mono
                 }
             } while ((flags & MoreComponents) != 0);
 
-            double m11 = 1, m12 = 0, m21 = 0, m22 = 1, dx = 0, dy = 0;
             int componentIndex;
             for (int index = 0; index < components.Count; index++)
             {
+                double m11 = 1, m12 = 0, m21 = 0, m22 = 1, dx = 0, dy = 0;
                 component = components[index];
                 componentIndex = component.GlyphIndex;
                 if ((component.Flags & ArgsAreXyValues) == ArgsAreXyValues)
@@ -238,9 +239,16 @@ namespace MivaFen.Render.Mono
                             path.PublishFunction();
                             ReadSimpleGlyph(stream, offsets, componentIndex, glyph, transform, path);
                         }
-                        else
+                        else if (this.activeComposites.Add(componentIndex))
                         {
-                            ReadCompositeGlyph(stream, offsets, glyph, transform, path);
+                            try
+                            {
+                                ReadCompositeGlyph(stream, offsets, glyph, transform, path);
+                            }
+                            finally
+                            {
+                                this.activeComposites.Remove(componentIndex);
+                            }
                         }
                     }
                 }
