@@ -340,12 +340,13 @@ namespace MivaFen.Render.Mono
 				bool renderGraphicsOrig = settings1.RenderGraphics;
 				// Text, image and graphics rendering are forced on while annotations are drawn, so
 				// appearance streams render in full whatever the page-content settings are. The
-				// original values are restored only on the normal path. An early return or an
-				// exception leaves them set to true.
+				// original values are restored afterward on every path.
 				settings1.RenderText = true;
 				settings1.RenderImages = true;
 				settings1.RenderGraphics = true;
 
+				try
+					{
 				// Annotations are drawn only when no internal data is attached to the context.
 				if (settings1.InternalContext.Data == null)
 					{
@@ -380,6 +381,10 @@ namespace MivaFen.Render.Mono
 							}
 						}
 
+					}
+					}
+				finally
+					{
 					settings1.RenderText = renderTextOrig;
 					settings1.RenderImages = renderImagesOrig;
 					settings1.RenderGraphics = renderGraphicsOrig;
