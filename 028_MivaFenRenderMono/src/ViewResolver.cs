@@ -427,7 +427,7 @@ namespace MivaFen.Render.Mono
 			internal int SearchBitmap(byte[] buffer)
 			{
 				int length = 0;
-				int result = 0;
+				int result = buffer.Length;
 				int depth = 1;
 				int octal = 0;
 				int ch = 0;
@@ -572,7 +572,7 @@ namespace MivaFen.Render.Mono
 			internal int AllocateProject(byte[] buffer)
 			{
 				int length = 0;
-				int result = 0;
+				int result = buffer.Length;
 				bool hasHighNibble = false;
 				int high = 0;
 				while (length < buffer.Length)
