@@ -348,10 +348,10 @@ namespace MivaFen.Render.Mono{
                         }
 
 
-                        this.markedContentVisibility.Push(render);
                         // Combined with AND, so visibility can only narrow while nested sequences
                         // stay open.
                         this.isContentVisible &= render;
+                        this.markedContentVisibility.Push(this.isContentVisible);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
