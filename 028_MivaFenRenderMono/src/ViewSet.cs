@@ -307,8 +307,8 @@ namespace MivaFen.Render.Mono
       }
       while ((flags & MoreComponents) != 0);
 
-      // The transform values are declared outside the loop, so a component without its own scale
-      // or offset reuses the previous component's values.
+      // The transform values are reset for each component, so a component without its own scale
+      // or offset uses the identity transform.
       double xScale = 1.0;
       double scale01 = 0.0;
       double scale10 = 0.0;
@@ -322,6 +322,12 @@ namespace MivaFen.Render.Mono
       {
         glyph = components[i];
         idx = glyph.GlyphIndex;
+        xScale = 1.0;
+        scale01 = 0.0;
+        scale10 = 0.0;
+        yScale = 1.0;
+        translateX = 0.0;
+        translateY = 0.0;
 
         // translations
         if ((glyph.Flags & ArgsAreXYValues) == ArgsAreXYValues)
