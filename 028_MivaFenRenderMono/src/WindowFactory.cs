@@ -577,7 +577,7 @@ namespace MivaFen.Render.Mono
                     if (cmapName.Value == "Identity-H")
                         fontInfo.DisconnectMemory = PluginEditor.ChangeQueue("UniJIS-UCS2-H");
                     else if (cmapName.Value == "Identity-V")
-                        fontInfo.DisconnectMemory = PluginEditor.DetachDirectory(true, 2);
+                        fontInfo.DisconnectMemory = PluginEditor.DetachDirectory(false, 2);
                 }
                 if (fontInfo.DisconnectMemory == null)
                     fontInfo.DisconnectMemory = PluginEditor.LoadBookmark(encoding as PdfCosStream);
@@ -817,7 +817,7 @@ namespace MivaFen.Render.Mono
             PdfCosArray fontBBoxArray = fontDictionary[PdfNames.FontBBox] as PdfCosArray;
             if (fontBBoxArray != null)
             {
-                if (fontBBoxArray.Length == 6)
+                if (fontBBoxArray.Length == 4)
                 {
                     t.SelectDisk = MenuItemQueue.FreeNetwork(fontBBoxArray);
                 }
