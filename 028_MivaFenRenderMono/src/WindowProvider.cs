@@ -59,7 +59,7 @@ namespace MivaFen.Render.Mono
                 this.lineBuffer[2 * iSrc] = (byte)((red + green + blue) / 3);
                 this.lineBuffer[2 * iSrc + 1] = alpha;
             }
-            this.uriList.DisposeToolbox(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.dataLength + (x - this.surface.Bounds.X1), count, this.lineBuffer, pixelOffset * 2, coverage, coverageOffset);
+            this.uriList.DisposeToolbox(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.dataLength + (x - this.surface.Bounds.X1), count, this.lineBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void ResolveAddin(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
