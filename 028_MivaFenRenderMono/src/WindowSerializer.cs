@@ -289,8 +289,8 @@ namespace MivaFen.Render.Mono
                 }
             }
             while ((flags & 32) != 0);
-            // Scale and offset persist across loop iterations, so a component without its own
-            // values inherits the previous component's values.
+            // Scale and offset are reset for each component, so a component without its own
+            // values uses the identity transform.
             double scaleX = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -305,6 +305,12 @@ namespace MivaFen.Render.Mono
             {
                 component = components[index];
                 componentIndex = component.GlyphIndex;
+                scaleX = 1;
+                scale01 = 0;
+                scale10 = 0;
+                scaleY = 1;
+                offsetX = 0;
+                offsetY = 0;
                 if ((component.Flags & 2) == 2)
                 {
                     offsetX = component.Argument1;
