@@ -995,7 +995,7 @@ namespace MivaFen.Render.Mono
             double dx6 = stack.UpdateCommand();
 
             path.DisconnectPackage(dx1, 0d, dx2, dy2, dx3, 0d);
-            path.DisconnectPackage(dx4, 0d, dx5, 0d, dx6, 0d);
+            path.DisconnectPackage(dx4, 0d, dx5, -dy2, dx6, 0d);
 
             stack.AllocateToolbar();
         }
@@ -1030,9 +1030,11 @@ namespace MivaFen.Render.Mono
             if (System.Math.Abs(deltaX) > System.Math.Abs(deltaY))
             {
                 dx6 = lastDelta;
+                dy6 = -deltaY;
             }
             else
             {
+                dx6 = -deltaX;
                 dy6 = lastDelta;
             }
 
@@ -1059,7 +1061,7 @@ namespace MivaFen.Render.Mono
             double operand9 = stack.UpdateCommand();
 
             path.DisconnectPackage(operand1, operand2, operand3, operand4, operand5, 0d);
-            path.DisconnectPackage(operand6, 0d, operand7, operand8, operand9, 0d);
+            path.DisconnectPackage(operand6, 0d, operand7, operand8, operand9, -(operand2 + operand4 + operand8));
 
             stack.AllocateToolbar();
         }
