@@ -245,8 +245,14 @@ namespace MivaFen.Render.Mono
 			{
 				otfCompositeGlyph = components[i];
 				int glyphIndex = otfCompositeGlyph.GlyphIndex;
-				// Scale and offset values carry over from earlier components unless a later one
-				// sets them again. Bit 1 marks the arguments as x/y offsets.
+				// Each component starts from the identity transform and sets only the values its
+				// flags give. Bit 1 marks the arguments as x/y offsets.
+				scaleX = 1.0;
+				scale01 = 0.0;
+				scale10 = 0.0;
+				scaleY = 1.0;
+				offsetX = 0.0;
+				offsetY = 0.0;
 				if ((otfCompositeGlyph.Flags & 2) == 2)
 				{
 					offsetX = otfCompositeGlyph.Argument1;
