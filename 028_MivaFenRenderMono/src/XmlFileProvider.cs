@@ -67,8 +67,8 @@ namespace MivaFen.Render.Mono
                 return;
             }
 
-            var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -118,8 +118,8 @@ namespace MivaFen.Render.Mono
                 return;
             }
 
-            var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-            if (cosDomain == null || cosDomain.Length < 4)
+            var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+            if (cosDomain.Length < 4)
             {
                 return;
             }
@@ -759,7 +759,7 @@ namespace MivaFen.Render.Mono
                 shadingVertices[i] = new CommandSite();
             }
 
-            if (!controller.FreeStore(shadingVertices, 0, shadingVertices.Length, matrix, conversionOptions))
+            if (!controller.FreeStore(shadingVertices, 0, verticesPerRow, matrix, conversionOptions))
             {
                 return;
             }
@@ -821,7 +821,7 @@ namespace MivaFen.Render.Mono
                 shadingVertices[i] = new CommandSite();
             }
 
-            if (!controller.FreeStore(shadingVertices, 0, shadingVertices.Length, matrix, conversionOptions))
+            if (!controller.FreeStore(shadingVertices, 0, verticesPerRow, matrix, conversionOptions))
             {
                 return;
             }
@@ -1167,8 +1167,8 @@ namespace MivaFen.Render.Mono
           return;
         }
 
-        var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-        if (cosDomain == null || cosDomain.Length < 4)
+        var cosDomain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+        if (cosDomain.Length < 4)
         {
           return;
         }
@@ -1610,7 +1610,7 @@ namespace MivaFen.Render.Mono
           shadingVertices[i] = new CommandSite();
         }
 
-        if (!controller.FreeStore(shadingVertices, 0, shadingVertices.Length, matrix, conversionOptions))
+        if (!controller.FreeStore(shadingVertices, 0, verticesPerRow, matrix, conversionOptions))
         {
           return;
         }
