@@ -311,8 +311,7 @@ namespace MivaFen.Render.Mono
 
                 // Annotation appearances are always rendered with text, images and graphics
                 // enabled, whatever the page-level filters say. The original flags are restored
-                // only inside the Data == null branch, and not when the method returns early on
-                // stop or leaves through an exception.
+                // afterwards, also on stop, but not when the method leaves through an exception.
                 rendererSettings.RenderText = true;
                 rendererSettings.RenderImages = true;
                 rendererSettings.RenderGraphics = true;
@@ -327,7 +326,12 @@ namespace MivaFen.Render.Mono
                         for (int a = 0; a < page.Annotations.Count; a++)
                         {
                             if (stopped)
+                            {
+                                rendererSettings.RenderText = tempRenderText;
+                                rendererSettings.RenderImages = tempRenderImages;
+                                rendererSettings.RenderGraphics = tempRenderGraphics;
                                 return;
+                            }
                             renderAnnotation = true;
                             PdfCosDictionary oc = page.Annotations[a].CosDictionary[PdfNames.OC] as PdfCosDictionary;
                             // Optional-content membership is checked first; an annotation whose OC
@@ -367,10 +371,10 @@ namespace MivaFen.Render.Mono
                             this.RenderAnnotationAppearance(page.Annotations[a], -1);
                         }
                     }
-                    rendererSettings.RenderText = tempRenderText;
-                    rendererSettings.RenderImages = tempRenderImages;
-                    rendererSettings.RenderGraphics = tempRenderGraphics;
                 }
+                rendererSettings.RenderText = tempRenderText;
+                rendererSettings.RenderImages = tempRenderImages;
+                rendererSettings.RenderGraphics = tempRenderGraphics;
 
                 painter.UpdateNode();
             }
@@ -797,7 +801,7 @@ namespace MivaFen.Render.Mono
                         // For a group with Normal blending, the old engine maps the BBox here.
                         // When a blend mode or soft mask is set, it was already mapped above, so
                         // it is not mapped twice.
-                        if ((graphicsState.BlendMode == PdfBlendMode.Normal) && !this.nextGenEngine)
+                        if ((graphicsState.BlendMode == PdfBlendMode.Normal) && graphicsState.EditDisk == null && !this.nextGenEngine)
                             //if transparency group is enabled and it is not alpha shape, clipping is done after all objects rendering
                             //intersect bbox also when needed, e.g. in Adobe Illustrator exported objects
                             //This is only needed when blend mode is set to normal, if blend mode is set, root tbox already has been set correctly                            
