@@ -38,7 +38,7 @@ namespace MivaFen.Render.Mono
 
 		internal override double ShowConfig(double x)
 		{
-			return 1 - x;
+			return 1 - System.Math.Abs(x);
 		}
 	}
 
