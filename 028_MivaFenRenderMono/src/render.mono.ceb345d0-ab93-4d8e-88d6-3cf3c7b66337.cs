@@ -395,14 +395,14 @@ namespace MivaFen.Render.Mono
 
 		/// <summary>
 		/// The coefficient is doubled. Up to 127 it uses the product path; from 128 the doubled
-		/// value (256..510) goes through the a + b - product path.
+		/// value less 255 (1..255) goes through the a + b - product path.
 		/// </summary>
 		internal static int EnablePath(int d0, int pcoeff)
 		{
 			int v = pcoeff << 1;
 			if (pcoeff <= 127)
 				return ClearBitmap(d0, v);
-			return FindContext(d0, v);
+			return FindContext(d0, v - 255);
 		}
 
 		/// <summary>
@@ -450,7 +450,7 @@ namespace MivaFen.Render.Mono
 				int v2;
 				if (lerp < 64)
 				{
-					v2 = ClearBitmap(ClearBitmap((lerp << 4) - 12, lerp) + 4, lerp);
+					v2 = ClearBitmap(ClearBitmap((lerp << 4) - 12 * 255, lerp) + 4 * 255, lerp);
 				}
 				else
 				{
