@@ -189,7 +189,7 @@ namespace MivaFen.Render.Uwp
                                     {
                                         if (sessionLength[j].FormatDomain == QueueSerializer.keywordsSet)
                                         {
-                                            if (!(CheckGroup(sessionLength[i].CopyDeployment) | CheckGroup(sessionLength[j].CopyDeployment)))
+                                            if (CheckGroup(sessionLength[i].CopyDeployment) & CheckGroup(sessionLength[j].CopyDeployment))
                                             {
                                                 sessionLength[i].FormatDomain = QueueSerializer.wrapperCollection;
                                                 sessionLength[i].CleanAspect = (ushort)(sessionLength[j].UnregisterNetwork - sessionLength[i].DisconnectBitmap);
@@ -210,7 +210,7 @@ namespace MivaFen.Render.Uwp
                                         {
                                             if (sessionLength[j].UnregisterNetwork - sessionLength[i].DisconnectBitmap <= ((1 << 14) - 1))
                                             {
-                                                if (!CheckGroup(sessionLength[j].CopyDeployment))
+                                                if (CheckGroup(sessionLength[j].CopyDeployment))
                                                 {
                                                     sessionLength[i].CleanAspect = (ushort)(sessionLength[j].UnregisterNetwork - sessionLength[i].DisconnectBitmap);
                                                     break;
@@ -236,6 +236,7 @@ namespace MivaFen.Render.Uwp
                         break;
                 }
             }            
+            sessionLength.RemoveRange(i + 1, sessionLength.Count - i - 1);
         }
 
         internal int DisconnectMenuItem(byte[] buffer, int offset, out int length)
