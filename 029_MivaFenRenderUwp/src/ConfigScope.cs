@@ -1109,14 +1109,14 @@ namespace MivaFen.Render.Uwp
 
 			if (op == PdfContentStreamOperatorType.MoveNewLineAndShowText)
 			{
-				// If the layer is hidden, the line move and the spacing changes are also skipped,
-				// not just the drawing.
+				// If the layer is hidden, the line move and the spacing changes still apply; only
+				// the drawing is skipped.
+				var gs = graphicsState.Peek() as PdfRenderingGraphicsState;
+				gs.Tlm.Translate(0, -gs.TextLeading);
+				gs.Tm = new PdfMatrix(gs.Tlm);
+				gs.ReplaceStub = new PdfMatrix(gs.Tlm);
 				if (currentLayerIsVisible)
 				{
-					var gs = graphicsState.Peek() as PdfRenderingGraphicsState;
-					gs.Tlm.Translate(0, -gs.TextLeading);
-					gs.Tm = new PdfMatrix(gs.Tlm);
-					gs.ReplaceStub = new PdfMatrix(gs.Tlm);
 					RenderText(objectOperands[0]);
 				}
 
@@ -1125,16 +1125,16 @@ namespace MivaFen.Render.Uwp
 
 			if (op == PdfContentStreamOperatorType.MoveNewLineAndShowTextAndSpacing)
 			{
+				var gs = graphicsState.Peek() as PdfRenderingGraphicsState;
+				// With the " operator, the spacing is set before the line move and the text
+				// display, so the values apply to this string.
+				gs.WordSpacing = doubleOperands[1];
+				gs.CharacterSpacing = doubleOperands[2];
+				gs.Tlm.Translate(0, -gs.TextLeading);
+				gs.Tm = new PdfMatrix(gs.Tlm);
+				gs.ReplaceStub = new PdfMatrix((gs.Tlm));
 				if (currentLayerIsVisible)
 				{
-					var gs = graphicsState.Peek() as PdfRenderingGraphicsState;
-					// With the " operator, the spacing is set before the line move and the text
-					// display, so the values apply to this string.
-					gs.WordSpacing = doubleOperands[1];
-					gs.CharacterSpacing = doubleOperands[2];
-					gs.Tlm.Translate(0, -gs.TextLeading);
-					gs.Tm = new PdfMatrix(gs.Tlm);
-					gs.ReplaceStub = new PdfMatrix((gs.Tlm));
 					RenderText(objectOperands[0]);
 				}
 				return;
