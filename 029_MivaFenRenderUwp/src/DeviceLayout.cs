@@ -510,10 +510,10 @@ namespace MivaFen.Render.Uwp
             }
             catch (PdfInvalidPageContentException)
             {
-                // Invalid page content is rethrown when throwing is disabled as well as when it is
-                // set to throw for any error. Under any other setting it is swallowed without
-                // being recorded.
-                if (settings.ErrorHandling == PdfRenderingErrorHandling.DoNotThrowExceptions || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                // Invalid page content is rethrown when the setting is to throw exceptions or to
+                // throw for any error. Under any other setting it is swallowed without being
+                // recorded.
+                if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                     throw;
             }
             catch (PdfInvalidDataException)
@@ -582,7 +582,7 @@ namespace MivaFen.Render.Uwp
             }
             catch (PdfInvalidPageContentException)
             {
-                if (settings.ErrorHandling == PdfRenderingErrorHandling.DoNotThrowExceptions || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                     throw;
             }
             catch (PdfInvalidDataException)
@@ -869,7 +869,7 @@ namespace MivaFen.Render.Uwp
                     {
                         // Invalid form content is rethrown under the same two settings as for page
                         // content. Otherwise parsing stops and the form is closed normally.
-                        if (_renderingErrorBehaviour == PdfRenderingErrorHandling.DoNotThrowExceptions || _renderingErrorBehaviour == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+                        if (_renderingErrorBehaviour == PdfRenderingErrorHandling.ThrowException || _renderingErrorBehaviour == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
                             throw;
                     }
 
