@@ -276,8 +276,8 @@ namespace MivaFen.Render.Uwp
 							value = GenerateDomain(propertyResource, windowLength);
 						}
 					}
-					// Each BDC pushes its own visibility, but the current drawing flag is ANDed
-					// with the enclosing one. Content nested inside a hidden group stays hidden
+					// Each BDC ANDs its own visibility with the enclosing drawing flag and pushes
+					// that result. Content nested inside a hidden group stays hidden
 					// even if its own group is on.
 					keywordsList.Push(value && childUserData);
 					childUserData = (value && childUserData);
