@@ -417,6 +417,8 @@ namespace MivaFen.Render.Uwp
 
             // create mapping CID->GID
 
+            string[] fontGlyphNames = service.UncheckSymbol;
+
             service.UncheckSymbol = glyphNames;
 
             for (i = 0; i < 256; i++)
@@ -569,10 +571,10 @@ namespace MivaFen.Render.Uwp
             {
                 if ((cidGlyphCodes[i] != 0) && (glyphNames[i] == null))
                 {
-                    if (service.UncheckSymbol != null)
-                        if (service.UncheckSymbol[i] != null)
+                    if (fontGlyphNames != null)
+                        if (fontGlyphNames[i] != null)
                         {
-                            glyphNames[i] = service.UncheckSymbol[i];
+                            glyphNames[i] = fontGlyphNames[i];
                             continue;
                         }
 
