@@ -421,6 +421,9 @@ namespace MivaFen.Render.Uwp
 				}
 			}
 
+			//keep the font program's own names before the encoding replaces them
+			string[] programNames = fFace.EditGroup;
+
 			//set encoding
 			fFace.EditGroup = chOrdernet;
 
@@ -575,11 +578,11 @@ namespace MivaFen.Render.Uwp
 				{
 					//if character is mapped but has no name assigned
 					//try to find name in font program
-					if (fFace.EditGroup != null)
+					if (programNames != null)
 					{
-						if (fFace.EditGroup[i] != null)
+						if (programNames[i] != null)
 						{
-							chOrdernet[i] = fFace.EditGroup[i];
+							chOrdernet[i] = programNames[i];
 							continue;
 						}
 					}
@@ -723,7 +726,7 @@ namespace MivaFen.Render.Uwp
 
 			string subType = fontDictionary.GetKeyValueAsString(PdfNames.Subtype, "");
 			ExtractAddin(result, fd, fontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""), subType, true, pdfFontSubstitution);
-			ServerProvider f = result.EditDomain.CloseServer;
+			ServerProvider f = result.EditDomain != null ? result.EditDomain.CloseServer : null;
 
 			if (f == null) //failed to select typ3 font
 				return null;
