@@ -16,6 +16,8 @@ namespace MivaFen.Render.Uwp
 
 		private byte[] buffer;
 
+		private HashSet<int> activeComposites = new HashSet<int>();
+
 		internal FormDesigner(PartitionInfo partitionInfo)
 		{
 			this.partitionInfo = partitionInfo;
@@ -265,9 +267,16 @@ namespace MivaFen.Render.Uwp
 							path.EnableStub();
 							this.ReadSimpleGlyph(stream, glyphOffsets, glyphIndex, glyph, componentMatrix, path);
 						}
-						else
+						else if (this.activeComposites.Add(glyphIndex))
 						{
-							this.ReadCompositeGlyph(stream, glyphOffsets, glyph, componentMatrix, path);
+							try
+							{
+								this.ReadCompositeGlyph(stream, glyphOffsets, glyph, componentMatrix, path);
+							}
+							finally
+							{
+								this.activeComposites.Remove(glyphIndex);
+							}
 						}
 					}
 				}
