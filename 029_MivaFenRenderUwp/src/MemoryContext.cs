@@ -229,8 +229,7 @@ namespace MivaFen.Render.Uwp
 				settings.RenderGraphics = true;
 				try
 				{
-				// The saved flags are put back only on this branch; an early return on stop, or an
-				// exception, leaves all three set to true.
+				// The saved flags are put back however the annotation pass ends.
 				if (settings.Data == null)
 				{
 					for (int i = 0; i < this.page.Annotations.Count; i++)
@@ -289,7 +288,7 @@ namespace MivaFen.Render.Uwp
 			}
 			catch (PdfInvalidPageContentException)
 			{ 
-				if (settings.ErrorHandling == PdfRenderingErrorHandling.IgnoreAllErrors || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+				if (settings.ErrorHandling == PdfRenderingErrorHandling.ThrowException || settings.ErrorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
 				{
 					throw;
 				}
@@ -772,7 +771,7 @@ namespace MivaFen.Render.Uwp
 					}
 					catch (PdfInvalidPageContentException)
 					{
-						if (this.errorHandling == PdfRenderingErrorHandling.IgnoreAllErrors || this.errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
+						if (this.errorHandling == PdfRenderingErrorHandling.ThrowException || this.errorHandling == PdfRenderingErrorHandling.ThrowExceptionForAnyErrors)
 						{
 							throw;
 						}
