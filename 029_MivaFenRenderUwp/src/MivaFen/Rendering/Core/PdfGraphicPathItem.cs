@@ -48,7 +48,7 @@ namespace MivaFen.Rendering.Core
 			command = source.command;
 			// Points is cloned so the copy can be transformed without changing the source. Next is
 			// not copied, so the copy stands alone.
-			this.points = (double[])source.Points.Clone();
+			this.points = source.Points != null ? (double[])source.Points.Clone() : null;
 		}
 
 		[EditorBrowsableAttribute( EditorBrowsableState.Never )]
