@@ -367,6 +367,11 @@ namespace MivaFen.Rendering
                 }
             }
 
+            if (isBitmap)
+            {
+                settings.RenderingSurface = surface;
+            }
+
             output.Flush();
 
             // Errors are reset on every call, so RenderingErrors is null when the last conversion
