@@ -40,6 +40,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             type = PdfRenderingSurfaceType.BlackWhite;
             pixelSize = 1;
+            binarizationFilter = new PdfFloydSteinbergDitheringFilter();
 
             if (bitmap == null)
             {
