@@ -142,8 +142,8 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				for (int row = 0; row < height; row++)
 				{
 					stripOffsets[row] = (int)stream.Position;
-					// Encodes the whole row buffer, including any padding.
-					long encodedLength = Filter.FlateEncode(new MemoryStream(rows[row]), stream);
+					// Encodes only Width * 3 bytes, skipping row padding.
+					long encodedLength = Filter.FlateEncode(new MemoryStream(rows[row], 0, Bounds.Width * 3), stream);
 					// Position is set explicitly from the returned length rather than relying on
 					// where the encoder left it.
 					stream.Position = stripOffsets[row] + encodedLength;
@@ -155,7 +155,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			for (int row = 0; row < height; row++)
 			{
 				stripOffsets[row] = (int)stream.Position;
-				MemoryStream rowStream = new MemoryStream(rows[row]);
+				MemoryStream rowStream = new MemoryStream(rows[row], 0, Bounds.Width * 3);
 				new LzwFilter(new PdfCosDictionary()).Encode(rowStream, stream);
 				// The strip size is taken from how far the stream advanced.
 				stripByteCounts[row] = (int)(stream.Position - stripOffsets[row]);
