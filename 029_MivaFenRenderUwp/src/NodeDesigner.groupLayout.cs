@@ -23,11 +23,14 @@ namespace MivaFen.Render.Uwp
           var gcSrc = (byte)((idToken[userDataToken + i] >> 8) & 0xff);
           var bcSrc = (byte)((idToken[userDataToken + i]) & 0xff);
 
-          // Only alpha is scaled by coverage here. The color channels are used as premultiplied
-          // values compared against the scaled alpha.
+          // Alpha and the color channels are scaled by coverage here. The color channels are used as
+          // premultiplied values compared against the scaled alpha.
           if (lastReason[captionMap + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
@@ -58,7 +61,7 @@ namespace MivaFen.Render.Uwp
       }
     }
     /// <summary>
-    /// Solid ARGB color over packed ARGB int targets. Coverage only scales the color's alpha.
+    /// Solid ARGB color over packed ARGB int targets. Coverage scales the color's alpha and channels.
     /// </summary>
     internal override void JoinTemplate(int[] activeCategory, int nextLine, int manager, int idToken, byte[] userDataToken, int lastReason)
     {
@@ -76,6 +79,9 @@ namespace MivaFen.Render.Uwp
           if (userDataToken[lastReason + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
@@ -118,6 +124,9 @@ namespace MivaFen.Render.Uwp
           if (lastReason[captionMap + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
           }
 
 
@@ -165,6 +174,9 @@ namespace MivaFen.Render.Uwp
           if (userDataToken[lastReason + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
           }
 
           if (aColor == 0x0)
@@ -214,6 +226,9 @@ namespace MivaFen.Render.Uwp
           if (lastReason[captionMap + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
@@ -257,6 +272,9 @@ namespace MivaFen.Render.Uwp
           if (userDataToken[lastReason + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            gcSrc = (byte)((((uint)(gcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            bcSrc = (byte)((((uint)(bcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
@@ -298,6 +316,7 @@ namespace MivaFen.Render.Uwp
           if (lastReason[captionMap + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
@@ -332,6 +351,7 @@ namespace MivaFen.Render.Uwp
           if (userDataToken[lastReason + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
+            rcSrc = (byte)((((uint)(rcSrc)) * ((uint)(userDataToken[lastReason + i])) + 255) >> 8);
           }
           if (aColor == 0x0)
             continue;
