@@ -7,18 +7,8 @@ using MivaFen.Objects;
 
 namespace MivaFen.Render.Uwp
 {
-    internal class PageConverter
+    internal partial class PageConverter
     {
-
-        internal string FormatAssembly { get; set; }
-
-        internal bool FindMenu { get; set; }
-
-        internal List<SelectionTable> ShowBuilder { get; } = new List<SelectionTable>();
-
-        internal List<ConnectionStream> SearchToolbox { get; } = new List<ConnectionStream>();
-
-        internal List<ushort> CloneVector { get; } = new List<ushort>();
 
         /// <summary>
         /// Builds the vertical table named UniJIS-UCS2-V. Each call returns a new instance with its
