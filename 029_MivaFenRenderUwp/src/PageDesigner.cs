@@ -630,7 +630,7 @@ namespace MivaFen.Render.Uwp
             string subtype = activeCategory.GetKeyValueAsString(PdfNames.Subtype, "");
             IncreaseFunction(result, fontDescriptor, activeCategory.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, userDataToken: true, idToken);
 
-            StreamEditor font = result.ChangeView.JoinToolbox;
+            StreamEditor font = result.ChangeView?.JoinToolbox;
             // No font program means no usable font, even after the Courier fallback is skipped.
             if (font == null)
             {
