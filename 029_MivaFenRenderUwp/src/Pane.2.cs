@@ -18,9 +18,9 @@ namespace MivaFen.Render.Uwp
 
             // The first argument is the byte width, followed by the low and high codes of the
             // range.
-            line.RemoveProject.Add(new QueueAttribute(2, 0x0000, 0xD7FF));
-            line.RemoveProject.Add(new QueueAttribute(4, 0xDC00, 0xDFFF));
-            line.RemoveProject.Add(new QueueAttribute(2, 0xE000, 0xFFFF));
+            line.RemoveProject.Add(new QueueAttribute(1, 0x0000, 0x0083));
+            line.RemoveProject.Add(new QueueAttribute(2, 0xA141, 0xFDFE));
+            line.RemoveProject.Add(new QueueAttribute(1, 0x00FE, 0x00FF));
 
             // Each row holds a start code, a packed count and kind, and a third value. Rows run in
             // ascending start order, and each run ends before the next row starts. For example,
