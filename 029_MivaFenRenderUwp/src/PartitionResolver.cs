@@ -42,8 +42,9 @@ namespace MivaFen.Render.Uwp
 			// Scales both axes down together so that their product does not exceed the cap.
 			if (num * num2 > activeVariable)
 			{
-				num = num * activeVariable / (num * num2);
-				num2 = num2 * activeVariable / (num * num2);
+				double num3 = num * num2;
+				num = num * activeVariable / num3;
+				num2 = num2 * activeVariable / num3;
 			}
 			// A scale below 1 is raised to 1, so the filter never gets narrower than one source
 			// pixel.
