@@ -682,7 +682,7 @@ namespace MivaFen.Render.Uwp
 
             LoadFontProgram(font, fontDescriptor, cidFontDictionary.GetKeyValueAsString(PdfNames.BaseFont, ""), subtype, true, fontSubstitution);
 
-            MethodInfo fontProgram = font.SelectAddin.AddMenu;
+            MethodInfo fontProgram = font.SelectAddin != null ? font.SelectAddin.AddMenu : null;
             if (fontProgram == null)
             {
                 return null;
