@@ -329,11 +329,11 @@ namespace MivaFen.Render.Uwp
                     {
                         // The form "cFirst cLast w" needs two more numbers; a cut-short tail is
                         // dropped.
-                        if (i + 2 >= length)
+                        if (i + 1 >= length)
                         {
                             break;
                         }
-                        mid = (int)widths.GetElementAsNumber(++i);
+                        mid = (int)widths.GetElementAsNumber(i);
                         end = (int)widths.GetElementAsNumber(++i);
                         beforeW.Insert(n++, head);
                         beforeW.Insert(n++, mid);
@@ -405,11 +405,11 @@ namespace MivaFen.Render.Uwp
                     {
                         // The range form "cFirst cLast w1y vx vy" needs four more numbers after
                         // head; otherwise parsing stops.
-                        if (i + 4 >= length)
+                        if (i + 3 >= length)
                         {
                             break;
                         }
-                        mid1 = (int)widths2.GetElementAsNumber(++i);
+                        mid1 = (int)widths2.GetElementAsNumber(i);
                         mid2 = (int)widths2.GetElementAsNumber(++i);
                         mid3 = (int)widths2.GetElementAsNumber(++i);
                         end = (int)widths2.GetElementAsNumber(++i);
