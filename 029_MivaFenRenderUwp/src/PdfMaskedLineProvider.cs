@@ -36,6 +36,7 @@ namespace MivaFen.Render.Uwp
 					break;
 				default:
 					this.bits = 0xFF;
+					this.step = activeImage.Width;
 					break;
 			}
 		}
