@@ -15,7 +15,7 @@ namespace MivaFen.Render.Uwp
 
         internal Plugin()
         {
-
+            childUrl = new FileOptions();
             keywordsEnabled = MivaFen.Graphics.PdfBlendMode.Normal;
         }
 
