@@ -8,7 +8,7 @@ namespace MivaFen.Render.Uwp
 {
 	// Summary:
 	//     Supports CMaps as specified in section 5.6.4 of the PDF Reference, version 1.7.
-	internal class PluginTable
+	internal partial class PluginTable
 	{
 		// Summary:
 		//     Parses the specified CMap data in PDF format.
@@ -538,7 +538,7 @@ namespace MivaFen.Render.Uwp
 					}
 					else
 					{
-						if ((ranges[j].InsertAssembly == FunctionHelper.timer) && (ranges[i].InsertAssembly == FunctionHelper.timer) && !(ShowDockingPane(ranges[j].FreePane) | ShowDockingPane(ranges[i].FreePane)))
+						if ((ranges[j].InsertAssembly == FunctionHelper.timer) && (ranges[i].InsertAssembly == FunctionHelper.timer) && ShowDockingPane(ranges[j].FreePane) && ShowDockingPane(ranges[i].FreePane))
 						{
 							ranges[j].InsertAssembly = FunctionHelper.valuesMap;
 							ranges[j].ExtractAssembly = (ushort)(ranges[i].AllocateTreeNode - ranges[j].AllocateSymbol);
