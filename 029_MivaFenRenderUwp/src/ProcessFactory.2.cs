@@ -1,20 +1,7 @@
 namespace MivaFen.Render.Uwp
 {
-	internal class ProcessFactory
+	internal partial class ProcessFactory
 	{
-		// should be set to UniGB-UCS2-V
-		internal string FormatSolution { get; set; }
-
-		internal bool SplitDeployment { get; set; }
-
-		// set to [ { 0, 0, 0 } ]
-		internal System.Collections.Generic.List<MenuItemContext> OrderConnection { get; } = new System.Collections.Generic.List<MenuItemContext>();
-
-		internal System.Collections.Generic.List<ActivityManager> RegisterWindow { get; } = new System.Collections.Generic.List<ActivityManager>();
-
-		// Set to { 0x23F, 0x23E, 0x255, 0x1E18 }.
-		internal System.Collections.Generic.List<ushort> DisposePage { get; } = new System.Collections.Generic.List<ushort>();
-
 		private static ProcessFactory DisposeCommand()
 		{
 			ProcessFactory processFactory = new ProcessFactory();
