@@ -155,6 +155,22 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(new byte[] { 255, 0, 0 }, pixels.Skip((30 * 200 + 40) * 4).Take(3).ToArray());
         }
 
+        // The same settings with a black-and-white surface used for two conversions: the second
+        // TIFF is bilevel like the first, not Deflate-compressed grey from the working surface.
+        [Fact]
+        public void BlackWhiteSettingsGiveBilevelTiffAgainOnTheirSecondUse()
+        {
+            var renderer = new PdfDocumentRenderer(Drawn());
+            var settings = new PdfRendererSettings(72, 72, new PdfBlackWhiteRenderingSurface(200, 100));
+            var first = new MemoryStream();
+            var second = new MemoryStream();
+            renderer.ConvertToMultipageImage(settings, first);
+            renderer.ConvertToMultipageImage(settings, second);
+
+            Assert.Equal(4, TiffPages(first.ToArray()).Single().Compression);    // CCITT group 4
+            Assert.Equal(4, TiffPages(second.ToArray()).Single().Compression);
+        }
+
         [Fact]
         public void RenderListAndTileGiveTheWholePagePixels()
         {
@@ -411,6 +427,22 @@ namespace MivaFen.Rendering.Tests
                 Stream("", ttf));
 
             Assert.Equal(new SKColor(0, 0, 255), RenderPng(page, 72).GetPixel(70, 30));
+        }
+
+        // KSCpc-EUC-H reads an ASCII byte as a one-byte code: 'H' is CID 41, mapped here to
+        // DejaVu's H, not a two-byte code that draws the empty .notdef box.
+        [Fact]
+        public void KSCpcEucHTextDrawsItsOneByteCodes()
+        {
+            string ttf = Encoding.Latin1.GetString(File.ReadAllBytes(TestFiles.DejaVuSans));
+            string cidToGid = new string('\0', 83) + "\x2B";
+            PdfPage page = RawPage("BT /F1 72 Tf 10 20 Td (H) Tj ET", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /Type0 /BaseFont /DejaVuSans /Encoding /KSCpc-EUC-H /DescendantFonts [6 0 R] >>",
+                "<< /Type /Font /Subtype /CIDFontType2 /BaseFont /DejaVuSans /CIDSystemInfo << /Registry (Adobe) /Ordering (Korea1) /Supplement 0 >> /FontDescriptor 7 0 R /CIDToGIDMap 9 0 R >>",
+                "<< /Type /FontDescriptor /FontName /DejaVuSans /Flags 32 /FontBBox [-1021 -463 1793 1232] /ItalicAngle 0 /Ascent 928 /Descent -236 /CapHeight 729 /StemV 80 /FontFile2 8 0 R >>",
+                Stream("", ttf), Stream("", cidToGid));
+
+            Assert.True(DarkPixels(RenderPng(page, 72), 20, 38, 44, 88) > 0);
         }
 
         // A form with an empty BBox is not drawn; the red square after it is.
