@@ -133,6 +133,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 
 		internal override void GenerateServer(Stream stream, TiffCompression compression, int[] stripOffsets, int[] stripByteCounts)
 		{
+			int rowLength = Bounds.Width * 3;
 			int height = Bounds.Height;
 			byte[][] rows = Bitmap;
 			// Only Deflate is handled separately; any other compression value falls through to
@@ -143,7 +144,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 				{
 					stripOffsets[row] = (int)stream.Position;
 					// Encodes only Width * 3 bytes, skipping row padding.
-					long encodedLength = Filter.FlateEncode(new MemoryStream(rows[row], 0, Bounds.Width * 3), stream);
+					long encodedLength = Filter.FlateEncode(new MemoryStream(rows[row], 0, rowLength), stream);
 					// Position is set explicitly from the returned length rather than relying on
 					// where the encoder left it.
 					stream.Position = stripOffsets[row] + encodedLength;
@@ -155,7 +156,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
 			for (int row = 0; row < height; row++)
 			{
 				stripOffsets[row] = (int)stream.Position;
-				MemoryStream rowStream = new MemoryStream(rows[row], 0, Bounds.Width * 3);
+				MemoryStream rowStream = new MemoryStream(rows[row], 0, rowLength);
 				new LzwFilter(new PdfCosDictionary()).Encode(rowStream, stream);
 				// The strip size is taken from how far the stream advanced.
 				stripByteCounts[row] = (int)(stream.Position - stripOffsets[row]);
