@@ -23,8 +23,8 @@ namespace MivaFen.Render.Uwp
           var gcSrc = (byte)((idToken[userDataToken + i] >> 8) & 0xff);
           var bcSrc = (byte)((idToken[userDataToken + i]) & 0xff);
 
-          // Alpha and the color channels are scaled by coverage here. The color channels are used as
-          // premultiplied values compared against the scaled alpha.
+          // Alpha and the color channels are scaled by coverage here. The color channels are used
+          // as premultiplied values compared against the scaled alpha.
           if (lastReason[captionMap + i] < 255)
           {
             aColor = (byte)((((uint)(aColor)) * ((uint)(lastReason[captionMap + i])) + 255) >> 8);
@@ -61,7 +61,8 @@ namespace MivaFen.Render.Uwp
       }
     }
     /// <summary>
-    /// Solid ARGB color over packed ARGB int targets. Coverage scales the color's alpha and channels.
+    /// Solid ARGB color over packed ARGB int targets. Coverage scales the color's alpha and
+    /// channels.
     /// </summary>
     internal override void JoinTemplate(int[] activeCategory, int nextLine, int manager, int idToken, byte[] userDataToken, int lastReason)
     {
