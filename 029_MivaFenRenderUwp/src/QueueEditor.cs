@@ -45,8 +45,9 @@ internal class QueueEditor : ActivityContext
         // ratio before they are clamped one by one.
         if ((xscale * yscale) > this.addressInitialized)
         {
-            xscale = xscale * this.addressInitialized / (xscale * yscale);
-            yscale = yscale * this.addressInitialized / (xscale * yscale);
+            double area = xscale * yscale;
+            xscale = xscale * this.addressInitialized / area;
+            yscale = yscale * this.addressInitialized / area;
         }
 
 
