@@ -119,11 +119,11 @@ namespace MivaFen.Render.Uwp
                     }
                     #endregion blue
 
-                    // Round to nearest by adding 0.5 before the truncating cast. Results outside 0
-                    // to 1 are not clamped before the cast.
-                    byte_red = (byte)(red * 255 + 0.5);
-                    byte_green = (byte)(green * 255 + 0.5);
-                    byte_blue = (byte)(blue * 255 + 0.5);
+                    // Round to nearest by adding 0.5 before the truncating cast. Results are
+                    // clamped to 0 to 1 before the cast.
+                    byte_red = (byte)(Math.Min(1.0d, Math.Max(0.0d, red)) * 255 + 0.5);
+                    byte_green = (byte)(Math.Min(1.0d, Math.Max(0.0d, green)) * 255 + 0.5);
+                    byte_blue = (byte)(Math.Min(1.0d, Math.Max(0.0d, blue)) * 255 + 0.5);
                     // Alpha union in the byte domain, the same as in the normal blend.
                     byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha - ((byte_alpha_topPixel * byte_alpha + 255) >> 8));
 
@@ -234,9 +234,9 @@ namespace MivaFen.Render.Uwp
                     }
                     #endregion blue
 
-                    byte_red = (byte)(red * 255 + 0.5);
-                    byte_green = (byte)(green * 255 + 0.5);
-                    byte_blue = (byte)(blue * 255 + 0.5);
+                    byte_red = (byte)(Math.Min(1.0d, Math.Max(0.0d, red)) * 255 + 0.5);
+                    byte_green = (byte)(Math.Min(1.0d, Math.Max(0.0d, green)) * 255 + 0.5);
+                    byte_blue = (byte)(Math.Min(1.0d, Math.Max(0.0d, blue)) * 255 + 0.5);
                     byte_alpha = (byte)(byte_alpha_maskedTopPixel + byte_alpha - ((byte_alpha_maskedTopPixel * byte_alpha + 255) >> 8));
 
                     dataDisposed[generatorToken + i] = (byte_alpha << 24) + (byte_red << 16) + (byte_green << 8) + byte_blue;
@@ -344,9 +344,9 @@ namespace MivaFen.Render.Uwp
                     }
                     #endregion blue
 
-                    byte_red = (byte)(red * 255 + 0.5);
-                    byte_green = (byte)(green * 255 + 0.5);
-                    byte_blue = (byte)(blue * 255 + 0.5);
+                    byte_red = (byte)(Math.Min(1.0d, Math.Max(0.0d, red)) * 255 + 0.5);
+                    byte_green = (byte)(Math.Min(1.0d, Math.Max(0.0d, green)) * 255 + 0.5);
+                    byte_blue = (byte)(Math.Min(1.0d, Math.Max(0.0d, blue)) * 255 + 0.5);
                     byte_alpha = (byte)(byte_alpha_topPixel + byte_alpha - ((byte_alpha_topPixel * byte_alpha + 255) >> 8));
 
                     // byte_red and the other channels are int locals already holding 0 to 255
@@ -460,9 +460,9 @@ namespace MivaFen.Render.Uwp
                     }
                     #endregion blue
 
-                    byte_red = (byte)(red * 255 + 0.5);
-                    byte_green = (byte)(green * 255 + 0.5);
-                    byte_blue = (byte)(blue * 255 + 0.5);
+                    byte_red = (byte)(Math.Min(1.0d, Math.Max(0.0d, red)) * 255 + 0.5);
+                    byte_green = (byte)(Math.Min(1.0d, Math.Max(0.0d, green)) * 255 + 0.5);
+                    byte_blue = (byte)(Math.Min(1.0d, Math.Max(0.0d, blue)) * 255 + 0.5);
                     byte_alpha = (byte)(byte_alpha_maskedTopPixel + byte_alpha - ((byte_alpha_maskedTopPixel * byte_alpha + 255) >> 8));
 
                     dataDisposed[generatorToken + (i<<2)] = (byte)byte_red;
