@@ -383,7 +383,7 @@ namespace MivaFen.Render.Uwp
                                 // At end of stream, first is -1, so casting it writes 0xFF after
                                 // the "#".
                                 buffer[count++] = (byte) '#';
-                                buffer[count++] = (byte) first;
+                                if (count < buffer.Length) buffer[count++] = (byte) first;
                                 done = true;
                                 break;
                             case >= '0' and <= '9':
@@ -401,7 +401,7 @@ namespace MivaFen.Render.Uwp
                             // and high stays -1, so nothing is decoded.
                             default:
                                 buffer[count++] = (byte) '#';
-                                buffer[count++] = (byte) first;
+                                if (count < buffer.Length) buffer[count++] = (byte) first;
                                 valid = false;
                                 break;
                         }
@@ -415,7 +415,7 @@ namespace MivaFen.Render.Uwp
                                 {
                                     case -1:
                                         buffer[count++] = (byte) '#';
-                                        buffer[count++] = (byte) first;
+                                        if (count < buffer.Length) buffer[count++] = (byte) first;
                                         done = true;
                                         break;
                                     case >= '0' and <= '9':
@@ -432,8 +432,8 @@ namespace MivaFen.Render.Uwp
                                         // literally, and low stays -1, so no combined byte is
                                         // added.
                                         buffer[count++] = (byte) '#';
-                                        buffer[count++] = (byte) first;
-                                        buffer[count++] = (byte) second;
+                                        if (count < buffer.Length) buffer[count++] = (byte) first;
+                                        if (count < buffer.Length) buffer[count++] = (byte) second;
                                         break;
                                 }
                             }
