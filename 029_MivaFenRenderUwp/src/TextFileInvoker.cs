@@ -666,7 +666,10 @@ namespace MivaFen.Render.Uwp
             position = this.SearchKey(origin, 0, count, "/FontBBox");
             if (position != -1)
             {
-                var numbers = this.ReadNumbers(origin, position + "/FontBBox".Length, count, '[', ']');
+                var bboxOffset = position + "/FontBBox".Length;
+                for (; bboxOffset < count && (origin[bboxOffset] == 0x20 || origin[bboxOffset] == '\r' || origin[bboxOffset] == '\n'); bboxOffset++) { }
+                var braced = bboxOffset < count && origin[bboxOffset] == '{';
+                var numbers = this.ReadNumbers(origin, bboxOffset, count, braced ? '{' : '[', braced ? '}' : ']');
                 if (numbers.Length >= 4)
                 {
                     this.lastWrapper = new BoundingBox(numbers[0], numbers[1], numbers[2], numbers[3]);
