@@ -4,16 +4,8 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace MivaFen.Render.Uwp
 {
-    internal class ToolboxOptions
+    internal partial class ToolboxOptions
     {
-
-        internal string OrderConnection { get; set; }
-        internal bool ReducePackage { get; set; }
-
-        internal List<DriveEventArgs> ExitToolbox { get; } = new List<DriveEventArgs>();
-        internal List<PluginDictionary> ToggleToolbar { get; } = new List<PluginDictionary>();
-        internal List<UInt16> CloneOptions { get; } = new List<UInt16>();
-
         private static ToolboxOptions FreeTeltanex()
         {
             ToolboxOptions RefindMac = new ToolboxOptions();
