@@ -72,10 +72,10 @@ namespace MivaFen.Render.Uwp
             if (f1 * f2 > urlMap)
             {
                 // Limit the increase.
-                f1 = (f1 * urlMap) / (f1 * f2);
-                // f1 has already been reduced at this point, so f2 is scaled against the new
-                // product.
-                f2 = (f2 * urlMap) / (f1 * f2);
+                double product = f1 * f2;
+                f1 = (f1 * urlMap) / product;
+                // Both factors are scaled against the original product.
+                f2 = (f2 * urlMap) / product;
             }
             // Factors are kept at 1 or more, so the footprint never shrinks below one source
             // pixel.
