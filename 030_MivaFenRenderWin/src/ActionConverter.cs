@@ -61,6 +61,9 @@ namespace MivaFen.Render.Win
 						// The alpha union uses the same formula as the colour blend, so alpha
 						// never drops below either input.
 						a = (byte)(A + a - ((A * a + 255) >> 8));
+						r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
+						g = (byte)System.Math.Min(255, (g * 255 + (a >> 1)) / a);
+						b = (byte)System.Math.Min(255, (b * 255 + (a >> 1)) / a);
 						nodeDisposed[rootVariable + i] = (a << 24) + (r << 16) + (g << 8) + b;
 					}
 				}
@@ -106,6 +109,9 @@ namespace MivaFen.Render.Win
                     	g = (byte)(System.Math.Max(t * a, p2 * A) + (t * ca1) + (p2 * ca2) + 255 >> 8);
                     	b = (byte)(System.Math.Max(w * a, p3 * A) + (w * ca1) + (p3 * ca2) + 255 >> 8);
 						a = (byte)(A + a - ((A * a + 255) >> 8));
+						r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
+						g = (byte)System.Math.Min(255, (g * 255 + (a >> 1)) / a);
+						b = (byte)System.Math.Min(255, (b * 255 + (a >> 1)) / a);
 						nodeDisposed[rootVariable + i] = (a << 24) + (r << 16) + (g << 8) + b;
 					}
 				}
@@ -150,6 +156,9 @@ namespace MivaFen.Render.Win
                     	g = (byte)(System.Math.Max(t * a, p2 * A) + (t * ca1) + (p2 * ca2) + 255 >> 8);
                     	b = (byte)(System.Math.Max(w * a, p3 * A) + (w * ca1) + (p3 * ca2) + 255 >> 8);
 						a = (byte)(A + a - ((A * a + 255) >> 8));
+						r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
+						g = (byte)System.Math.Min(255, (g * 255 + (a >> 1)) / a);
+						b = (byte)System.Math.Min(255, (b * 255 + (a >> 1)) / a);
 						nodeDisposed[rootVariable + (4 * i)] = r;
 						nodeDisposed[rootVariable + (4 * i) + 1] = g;
 						nodeDisposed[rootVariable + (4 * i) + 2] = b;
@@ -196,6 +205,9 @@ namespace MivaFen.Render.Win
                     	g = (byte)(System.Math.Max(t * a, p2 * A) + (t * ca1) + (p2 * ca2) + 255 >> 8);
                     	b = (byte)(System.Math.Max(w * a, p3 * A) + (w * ca1) + (p3 * ca2) + 255 >> 8);
 						a = (byte)(A + a - ((A * a + 255) >> 8));
+						r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
+						g = (byte)System.Math.Min(255, (g * 255 + (a >> 1)) / a);
+						b = (byte)System.Math.Min(255, (b * 255 + (a >> 1)) / a);
 						nodeDisposed[rootVariable + (4 * i)] = r;
 						nodeDisposed[rootVariable + (4 * i) + 1] = g;
 						nodeDisposed[rootVariable + (4 * i) + 2] = b;
@@ -385,6 +397,7 @@ namespace MivaFen.Render.Win
                         // The alpha union is computed after the colour, because the colour formula
                         // still needs the old destination alpha.
                         a = (byte)(A + a - ((A * a + 255) >> 8));
+                        r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
 						nodeDisposed[rootVariable + (2 * i)] = r;
                         nodeDisposed[rootVariable + (2 * i) + 1] = a;
 					}
@@ -420,6 +433,7 @@ namespace MivaFen.Render.Win
                        // Alpha is updated after the grey value for the same reason as the row form
                        // above.
                        a = (byte)(A + a - ((A * a + 255) >> 8));
+                       r = (byte)System.Math.Min(255, (r * 255 + (a >> 1)) / a);
 					   nodeDisposed[rootVariable + (2 * i)] = r;
                        nodeDisposed[rootVariable + (2 * i) + 1] = a;
 					}
