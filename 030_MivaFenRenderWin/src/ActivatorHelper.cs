@@ -815,14 +815,16 @@ namespace MivaFen.Render.Win
 
             if (operands.SearchQueue >= 4)
 			{
-				// Extra operands below the top four are thrown away, so the last four pushed are
-				// always the offset and the two codes.
+				// Extra operands below the top four are thrown away except the one just below them,
+				// the accent side bearing; the last four pushed are always the offset and the two codes.
+				double accentSideBearing = 0;
+
 				while (operands.SearchQueue >= 5)
 				{
-					double dummy = operands.DetachPane();
+					accentSideBearing = operands.DetachPane();
 				}
 
-				accentX = operands.DetachPane();
+				accentX = operands.DetachPane() - accentSideBearing;
 				accentY = operands.DetachPane();
 				baseCode = (int)operands.DetachPane();
 				accentCode = (int)operands.DetachPane();
