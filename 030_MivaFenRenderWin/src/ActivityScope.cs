@@ -282,8 +282,8 @@ namespace MivaFen.Render.Win
 			}
 			while ((flags & OpenTypeTableConstants.MORE_COMPONENTS_FLAG) != 0);
 
-			// These values carry over from one component to the next: a later component without
-			// its own scale or offset reuses the previous one's.
+			// These values are reset for each component: a component without its own scale or
+			// offset uses the identity transform.
 			double a = 1; double b = 0;
 			double c = 0; double d = 1;
 			double e = 0; double f = 0;
@@ -293,6 +293,9 @@ namespace MivaFen.Render.Win
 			{
 				var temp = parts[i]; part = temp;
 				int glyphIdx = part.GlyphIndex;
+				a = 1; b = 0;
+				c = 0; d = 1;
+				e = 0; f = 0;
 
 				if ((part.Flags & OpenTypeTableConstants.ARGS_ARE_XY_VALUES) == OpenTypeTableConstants.ARGS_ARE_XY_VALUES)
 				{
