@@ -71,6 +71,11 @@ namespace MivaFen.Render.Win
         /// </summary>
         private PdfMatrix pageMatrix;
 
+        /// <summary>
+        /// Base and page matrices in use before each soft mask began.
+        /// </summary>
+        private Stack<PdfMatrix[]> softMaskMatrices;
+
 
         #endregion
 
@@ -117,6 +122,7 @@ namespace MivaFen.Render.Win
             // blue, are read afterwards.
             rgbBuffer = new byte[16384];
             groupCounts = new Stack<int[]>();
+            softMaskMatrices = new Stack<PdfMatrix[]>();
 
             // The bottom entry holds the page-level count, so Peek in SortPlugin and AttachBitmap
             // always has an entry, even outside any xobject.
@@ -844,6 +850,8 @@ namespace MivaFen.Render.Win
             {
                 base.CloneComponent(bounds, state);
 
+                softMaskMatrices.Push(new PdfMatrix[] { baseMatrix, pageMatrix });
+
                 object[] dataList = lastOutput.DisplayItem as object[];
 
                 GraphicSoftMask softMask = dataList[0] as GraphicSoftMask;
@@ -942,6 +950,13 @@ namespace MivaFen.Render.Win
             {
                 base.PublishServer(state);
 
+                if (softMaskMatrices.Count > 0)
+                {
+                    PdfMatrix[] saved = softMaskMatrices.Pop();
+                    baseMatrix = saved[0];
+                    pageMatrix = saved[1];
+                }
+
                 object cobject = state.DisconnectRegistry.Canvas;
 
 
@@ -1022,7 +1037,7 @@ namespace MivaFen.Render.Win
                             double x = item.Points[0];
                             double y = item.Points[1];
 
-                            stringBuilder.AppendFormat(TextFile.OrderCondition(29193), x, y);
+                            stringBuilder.AppendFormat(CultureInfo.InvariantCulture, TextFile.OrderCondition(29193), x, y);
 
                             // Tracks the current point, which the shorthand curve forms below
                             // need.
@@ -1037,7 +1052,7 @@ namespace MivaFen.Render.Win
                             double x = item.Points[0];
                             double y = item.Points[1];
 
-                            stringBuilder.AppendFormat(TextFile.OrderCondition(29246), x, y);
+                            stringBuilder.AppendFormat(CultureInfo.InvariantCulture, TextFile.OrderCondition(29246), x, y);
 
                             dx = x;
                             dy = y;
@@ -1055,7 +1070,7 @@ namespace MivaFen.Render.Win
                             double x3 = item.Points[4];
                             double y3 = item.Points[5];
 
-                            stringBuilder.AppendFormat(TextFile.OrderCondition(29299), x1, y1, x2, y2, x3, y3);
+                            stringBuilder.AppendFormat(CultureInfo.InvariantCulture, TextFile.OrderCondition(29299), x1, y1, x2, y2, x3, y3);
 
                             dx = x3;
                             dy = y3;
@@ -1072,7 +1087,7 @@ namespace MivaFen.Render.Win
                             double x3 = item.Points[2];
                             double y3 = item.Points[3];
 
-                            stringBuilder.AppendFormat(TextFile.OrderCondition(29299), dx, dy, x2, y2, x3, y3);
+                            stringBuilder.AppendFormat(CultureInfo.InvariantCulture, TextFile.OrderCondition(29299), dx, dy, x2, y2, x3, y3);
 
                             dx = x3;
                             dy = y3;
@@ -1091,7 +1106,7 @@ namespace MivaFen.Render.Win
                             double x3 = item.Points[2];
                             double y3 = item.Points[3];
 
-                            stringBuilder.AppendFormat(TextFile.OrderCondition(29299), x1, y1, x3, y3, x3, y3);
+                            stringBuilder.AppendFormat(CultureInfo.InvariantCulture, TextFile.OrderCondition(29299), x1, y1, x3, y3, x3, y3);
 
                             dx = x3;
                             dy = y3;
@@ -1122,7 +1137,7 @@ namespace MivaFen.Render.Win
         private static string ConvertMatrixToXaml(PdfMatrix matrix)
         {
             // The matrix is written in the order M11, M12, M21, M22, TX, TY.
-            return string.Format(TextFile.OrderCondition(29462), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+            return string.Format(CultureInfo.InvariantCulture, TextFile.OrderCondition(29462), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
         }// end of method ConvertMatrixToXaml.
 
 
