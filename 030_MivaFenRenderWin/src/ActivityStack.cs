@@ -71,7 +71,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcR + premultipliedDstR <= added
+                            srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -83,7 +83,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcG + premultipliedDstG <= added
+                            srcG == 0 || premultipliedSrcG + premultipliedDstG <= added
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -95,7 +95,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcB + premultipliedDstB <= added
+                            srcB == 0 || premultipliedSrcB + premultipliedDstB <= added
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -175,7 +175,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcR + premultipliedDstR <= added
+                            srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -187,7 +187,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcG + premultipliedDstG <= added
+                            srcG == 0 || premultipliedSrcG + premultipliedDstG <= added
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -199,7 +199,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcB + premultipliedDstB <= added
+                            srcB == 0 || premultipliedSrcB + premultipliedDstB <= added
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -276,7 +276,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcR + premultipliedDstR <= added
+                            srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                 ? // no saturation needed, do a saturating add
                                   srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -288,7 +288,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcG + premultipliedDstG <= added
+                            srcG == 0 || premultipliedSrcG + premultipliedDstG <= added
                                 ? // no saturation needed, do a saturating add
                                   srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -300,7 +300,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcB + premultipliedDstB <= added
+                            srcB == 0 || premultipliedSrcB + premultipliedDstB <= added
                                 ? // no saturation needed, do a saturating add
                                   srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -379,7 +379,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcR + premultipliedDstR <= added
+                            srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                 ? // no saturation needed, do a saturating add
     srcR * inverseDstA + dstR * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -391,7 +391,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcG + premultipliedDstG <= added
+                            srcG == 0 || premultipliedSrcG + premultipliedDstG <= added
                                 ? // no saturation needed, do a saturating add
     srcG * inverseDstA + dstG * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -403,7 +403,7 @@ namespace MivaFen.Render.Win
                     (byte)(
                         (
                             // check if we need to saturate
-                            premultipliedSrcB + premultipliedDstB <= added
+                            srcB == 0 || premultipliedSrcB + premultipliedDstB <= added
                                 ? // no saturation needed, do a saturating add
     srcB * inverseDstA + dstB * inverseInvSrcA
                                 : // saturation needed, do a non-saturating add
@@ -814,7 +814,7 @@ namespace MivaFen.Render.Win
                             (byte)(
                                 (
                                     // check if we need to saturate
-                                    premultipliedSrcR + premultipliedDstR <= added
+                                    srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                         ? // no saturation needed, do a saturating add
                                           srcR * inverseDstA + dstR * inverseInvSrcA
                                         : // saturation needed, do a non-saturating add
@@ -886,7 +886,7 @@ namespace MivaFen.Render.Win
                             (byte)(
                                 (
                                     // check if we need to saturate
-                                    premultipliedSrcR + premultipliedDstR <= added
+                                    srcR == 0 || premultipliedSrcR + premultipliedDstR <= added
                                         ? // no saturation needed, do a saturating add
                                           srcR * inverseDstA + dstR * inverseInvSrcA
                                         : // saturation needed, do a non-saturating add
