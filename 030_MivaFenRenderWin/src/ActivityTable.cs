@@ -41,8 +41,9 @@ namespace MivaFen.Render.Win
                     bytesPerRow = (image.Width + 1) >> 1;
                     break;
                 default:
-                    // At 8 bits bytesPerRow stays 0, so every y reads from row 0.
+                    // At 8 bits each pixel takes one byte, so a row is Width bytes.
                     valueMask = 255;
+                    bytesPerRow = image.Width;
                     break;
             }
         }
