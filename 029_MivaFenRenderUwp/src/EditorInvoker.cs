@@ -945,10 +945,7 @@ namespace MivaFen.Render.Uwp
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText || op == PdfContentStreamOperatorType.ShowText2)
 			{
-				if (childContainer)
-				{
-					ClearFunction(objectOperands[0]);
-				}
+				ClearFunction(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText3)
 			{
@@ -956,10 +953,7 @@ namespace MivaFen.Render.Uwp
 				textState8.Tlm.Translate(0.0, -textState8.TextLeading);
 				textState8.Tm = new PdfMatrix(textState8.Tlm);
 				textState8.UncheckOptions = new PdfMatrix(textState8.Tlm);
-				if (childContainer)
-				{
-					ClearFunction(objectOperands[0]);
-				}
+				ClearFunction(objectOperands[0]);
 			}
 			else if (op == PdfContentStreamOperatorType.ShowText4)
 			{
@@ -971,10 +965,7 @@ namespace MivaFen.Render.Uwp
 				textState9.Tlm.Translate(0.0, -textState9.TextLeading);
 				textState9.Tm = new PdfMatrix(textState9.Tlm);
 				textState9.UncheckOptions = new PdfMatrix(textState9.Tlm);
-				if (childContainer)
-				{
-					ClearFunction(objectOperands[0]);
-				}
+				ClearFunction(objectOperands[0]);
 			}
 			else if (!Enum.IsDefined(typeof(PdfContentStreamOperatorType), op))
 			{
@@ -1257,7 +1248,11 @@ namespace MivaFen.Render.Uwp
 				PdfCosString text = textOperand as PdfCosString;
 				JoinIcon(state, text);
 			}
-			logLength.Invoke(state);
+			// Hidden text moves the text position like shown text but is not drawn.
+			if (childContainer)
+			{
+				logLength.Invoke(state);
+			}
 			// The shared path is cleared after glyph outlines were built in it, so the next path
 			// starts empty.
 			categoryCollection.BatchBuildDrive();

@@ -249,6 +249,8 @@ namespace MivaFen.Render.Win
 
         private void ResetPath()
         {
+            // A pending clip refers to the path being reset, so it is dropped with it.
+            clipPath = null;
             currentPath.BatchBuildWindow();
         }
 
@@ -315,10 +317,10 @@ namespace MivaFen.Render.Win
                         }
                     }
 
-                    visibilityStack.Push(visible);
                     // Visibility nests: content is drawn only if this section and every enclosing
                     // section are visible.
                     isVisible = visible & isVisible;
+                    visibilityStack.Push(isVisible);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BMC)
@@ -343,7 +345,7 @@ namespace MivaFen.Render.Win
                     }
 
                     // Restoring from the top entry alone relies on the pushed values from BDC.
-                    // Those values are per-section, not combined with the enclosing sections.
+                    // Those values are already combined with the enclosing sections.
                     isVisible = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
                 }
             }
@@ -1183,14 +1185,13 @@ namespace MivaFen.Render.Win
             }
             else if (op == PdfContentStreamOperatorType.Tj || op == PdfContentStreamOperatorType.TJ)
             {
-                if (isVisible)
+                // ShowText advances the text position always and draws only visible text.
                 {
                     ShowText(objectOperands[0]);
                 }
             }
             else if (op == PdfContentStreamOperatorType.SingleQuote)
             {
-                if (isVisible)
                 {
                     PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 
@@ -1205,7 +1206,6 @@ namespace MivaFen.Render.Win
             }
             else if (op == PdfContentStreamOperatorType.DoubleQuote)
             {
-                if (isVisible)
                 {
                     PdfRenderingGraphicsState textState = (PdfRenderingGraphicsState)graphicsState.Peek();
 
@@ -1551,7 +1551,10 @@ namespace MivaFen.Render.Win
                 ShowString(textState, textString);
             }
 
-            filterInstance.Invoke(textState);
+            if (isVisible)
+            {
+                filterInstance.Invoke(textState);
+            }
 
             // The shared path object is cleared after text, because ShowGlyph fills it with glyph
             // outlines.
