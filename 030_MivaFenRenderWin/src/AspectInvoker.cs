@@ -41,9 +41,9 @@ namespace MivaFen.Render.Win
                 this.pixelBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
                 this.pixelBuffer[4 * i + 2] = (byte)((colors[colorOffset + i]) & 0xFF);
             }
-            // The destination offset scales by 3 for RGB, the colour offset by 4 for RGBA; the
-            // buffer is filled from 0, so this matches only when colorOffset is 0.
-            this.containerSet.JoinIcon(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, colorOffset * 4, coverage, coverageOffset);
+            // The destination offset scales by 3 for RGB; the buffer holds RGBA and is filled
+            // from 0, so it is read from 0.
+            this.containerSet.JoinIcon(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void EnableEmulator(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
