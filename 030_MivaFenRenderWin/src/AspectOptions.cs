@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
 
 			openElements = new Stack<int[]>();
 			// Base level of the element-count stack; it is never matched by a restore, so
-			// SearchIcon's Count check keeps a stray restore from popping an empty stack.
+			// SearchIcon's Count check keeps a stray restore from popping the base level.
 			openElements.Push(new int[1]);
 			clipPathCounter = 0;
 
@@ -170,7 +170,7 @@ namespace MivaFen.Render.Win
 		{
 			base.SearchIcon(graphicsState);
 
-			if (openElements.Count > 0)
+			if (openElements.Count > 1)
 			{
 				// Closing in restore keeps the XML nested like the PDF save/restore pairs; an
 				// element opened after a save is closed by the matching restore.
@@ -358,8 +358,8 @@ namespace MivaFen.Render.Win
 			// Call base function.
 			base.PrintMenu(path, graphicsState);
 
-			// Counted without writing a start tag, so the matching restore writes an end tag for
-			// an element this method never opened.
+			// Opens a group and counts it, so the matching restore writes the end tag for it.
+			this.writer.WriteStartElement(ClientEditor.ConnectStream(29210));
 			openElements.Peek()[0] += 1;
 			this.variableCount = variablePosition;
 		}
@@ -862,31 +862,31 @@ namespace MivaFen.Render.Win
 				switch (operators[i])
 				{
 					case PdfPathOperator.MoveTo:
-						System.Text.StringBuilder move = builder.AppendFormat(ClientEditor.ConnectStream(29246), points[pointsIndex], points[pointsIndex + 1]);
+						System.Text.StringBuilder move = builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29246), points[pointsIndex], points[pointsIndex + 1]);
 						prevPointX = points[pointsIndex++];
 						prevPointY = points[pointsIndex++];
 						break;
 					case PdfPathOperator.LineTo:
-						builder.AppendFormat(ClientEditor.ConnectStream(29299), points[pointsIndex], points[pointsIndex + 1]);
+						builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29299), points[pointsIndex], points[pointsIndex + 1]);
 						prevPointX = points[pointsIndex++];
 						prevPointY = points[pointsIndex++];
 						break;
 					case PdfPathOperator.CurveTo:
-						System.Text.StringBuilder bezier = builder.AppendFormat(ClientEditor.ConnectStream(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 4], points[pointsIndex + 5]);
+						System.Text.StringBuilder bezier = builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 4], points[pointsIndex + 5]);
 						prevPointX = points[pointsIndex + 4];
 						prevPointY = points[pointsIndex + 5];
 						pointsIndex += 6;
 						break;
 					case PdfPathOperator.CurveTo1:
 						// This curve form uses the previous end point as its first control point.
-						System.Text.StringBuilder dzier = builder.AppendFormat(ClientEditor.ConnectStream(29352), prevPointX, prevPointY, points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3]);
+						System.Text.StringBuilder dzier = builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29352), prevPointX, prevPointY, points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3]);
 						prevPointX = points[pointsIndex + 2];
 						prevPointY = points[pointsIndex + 3];
 						pointsIndex += 4;
 						break;
 					case PdfPathOperator.CurveTo2:
 						// This curve form repeats the end point as its second control point.
-						System.Text.StringBuilder cierzut = builder.AppendFormat(ClientEditor.ConnectStream(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 2], points[pointsIndex + 3]);
+						System.Text.StringBuilder cierzut = builder.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 2], points[pointsIndex + 3]);
 						prevPointX = points[pointsIndex + 2];
 						prevPointY = points[pointsIndex + 3];
 						pointsIndex += 4;
@@ -903,8 +903,8 @@ namespace MivaFen.Render.Win
 
 		private static string FormatMatrix(PdfMatrix matrix)
 		{
-			// Matrix order is M11, M12, M21, M22, TX, TY; it uses the current culture.
-			return String.Format(ClientEditor.ConnectStream(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+			// Matrix order is M11, M12, M21, M22, TX, TY; it uses the invariant culture.
+			return String.Format(System.Globalization.CultureInfo.InvariantCulture, ClientEditor.ConnectStream(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
 		}
 	}
 }
