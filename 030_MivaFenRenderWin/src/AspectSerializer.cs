@@ -36,10 +36,11 @@ namespace MivaFen.Render.Win
                     this.previousFont = 15;
                     this.reasonSet = (previousFont.Width + 1) / 2;
                     break;
-                // The default case covers a depth of 8. It leaves the row byte count at 0 and
-                // containerToken at 1, so for that depth the index uses only the x value.
+                // The default case covers a depth of 8. It sets the row byte count to the width and
+                // containerToken is 1, so for that depth each sample is one byte.
                 default:
                     this.previousFont = 255;
+                    this.reasonSet = previousFont.Width;
                     break;
             }
         }
