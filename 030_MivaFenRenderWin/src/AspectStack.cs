@@ -913,7 +913,13 @@ namespace MivaFen.Render.Win
 			lineIdx = this.QuoteBitmap(dataSet, 0, keywordsList, Addin.NavigateActivity(44438));
 			if (lineIdx != -1)
 			{
-				double[] values = this.ListStub(dataSet, lineIdx + Addin.NavigateActivity(44438).Length, keywordsList, '[', ']');
+				int bboxStart = lineIdx + Addin.NavigateActivity(44438).Length;
+				while (bboxStart < keywordsList && (dataSet[bboxStart] == 32 || dataSet[bboxStart] == '\r' || dataSet[bboxStart] == '\n'))
+				{
+					++bboxStart;
+				}
+				bool braces = bboxStart < keywordsList && dataSet[bboxStart] == '{';
+				double[] values = this.ListStub(dataSet, bboxStart, keywordsList, braces ? '{' : '[', braces ? '}' : ']');
 				if (values.Length >= 4)
 				{
 					logCollection = new BoundingBox(values[0], values[1], values[2], values[3]);
