@@ -16,8 +16,8 @@ namespace MivaFen.Render.Win
 		{
 			this.reasonCount = 1;
 			bitsPerComponent = image.BitsPerComponent;
-			// Must come before the switch. For 8 bits this gives 1, and bytesPerRow is then left
-			// unset by the default case.
+			// Must come before the switch. For 8 bits this gives 1, and bytesPerRow is then the
+			// image width, set by the default case.
 			pixelsPerByte = (8 / bitsPerComponent);
 			switch (bitsPerComponent) {
 				case 1:
@@ -36,6 +36,7 @@ namespace MivaFen.Render.Win
 					break;
 				default:
 					this.bitMask = 255;
+					bytesPerRow = image.Width;
 					break;
 			}
 		}
