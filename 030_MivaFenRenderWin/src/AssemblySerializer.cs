@@ -323,8 +323,8 @@ namespace MivaFen.Render.Win
                 var renderGraphics = settings.RenderGraphics;
 
                 // Annotations are drawn with text, images and graphics all switched on, whatever
-                // the caller chose for page content. The caller's flags are restored afterwards
-                // only on this branch. An early return on stop skips the restore.
+                // the caller chose for page content. The caller's flags are restored afterwards,
+                // also on an early return on stop.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
@@ -335,6 +335,9 @@ namespace MivaFen.Render.Win
                     {
                         if (this.stopped)
                         {
+                            settings.RenderText = renderText;
+                            settings.RenderImages = renderImages;
+                            settings.RenderGraphics = renderGraphics;
                             return;
                         }
 
@@ -361,10 +364,11 @@ namespace MivaFen.Render.Win
                         }
                     }
 
-                    settings.RenderText = renderText;
-                    settings.RenderImages = renderImages;
-                    settings.RenderGraphics = renderGraphics;
                 }
+
+                settings.RenderText = renderText;
+                settings.RenderImages = renderImages;
+                settings.RenderGraphics = renderGraphics;
 
                 target.FreeContext();
             }
@@ -785,7 +789,7 @@ namespace MivaFen.Render.Win
 
                     // With a non-normal blend mode or a soft mask, the BBox is transformed to
                     // device space outside next-gen mode. For a transparency group with a normal
-                    // blend mode it is also transformed here, so BeginTransparencyGroup receives
+                    // blend mode and no soft mask it is transformed here, so BeginTransparencyGroup receives
                     // device coordinates.
                     if ((state.BlendMode != PdfBlendMode.Normal) || (state.ExtractDialog != null))
                     {
@@ -798,7 +802,7 @@ namespace MivaFen.Render.Win
                     var transparencyGroup = pdfFormXObject.TransparencyGroup as PdfTransparencyGroup;
                     if (transparencyGroup != null)
                     {
-                        if (state.BlendMode == PdfBlendMode.Normal && !nextGenMode)
+                        if (state.BlendMode == PdfBlendMode.Normal && state.ExtractDialog == null && !nextGenMode)
                         {
                             DeviceStack.JoinIcon(pdfMatrix, bbox);
                         }
