@@ -66,7 +66,7 @@ namespace MivaFen.Render.Win
       if (keywordsList <= 127)
         return LoadRegistry(dataSet, I);
       else
-        return AddOutline(dataSet, I);
+        return AddOutline(dataSet, I - 255);
     }
 
     internal static int JoinBuilder(int dataSet, int keywordsList)
@@ -103,7 +103,7 @@ namespace MivaFen.Render.Win
         int Z;
         if (dataSet < 64)
         {
-          Z = LoadRegistry(LoadRegistry((dataSet << 4) - 12, dataSet) + 4, dataSet);
+          Z = LoadRegistry(LoadRegistry((dataSet << 4) - 12 * 255, dataSet) + 4 * 255, dataSet);
         }
         else
         {
