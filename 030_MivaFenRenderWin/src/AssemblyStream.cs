@@ -44,7 +44,7 @@ namespace MivaFen.Render.Win
       }
 
       // Byte offset is the surface-relative pixel index times four.
-      this.lineAvailable.DetachFunction(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, buffer, colorOffset * 4, covers, coverOffset);
+      this.lineAvailable.DetachFunction(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 4, count, buffer, 0, covers, coverOffset);
     }
 
     internal override void JoinPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
