@@ -643,7 +643,6 @@ namespace MivaFen.Render.Win
                     break;
                 case PdfRendererImageScalingMode.Bilinear:
                     imagePixmap = new ToolbarLayout(source, null, (byte)(alphaOpacity * 255 + 0.5), maskPixmap);
-                    imagePixmap = new ImageTree(source, null, (byte)(alphaOpacity * 255 + 0.5));
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
                     var wc = new ProjectCollection();
