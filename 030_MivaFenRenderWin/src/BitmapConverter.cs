@@ -628,7 +628,6 @@ namespace MivaFen.Render.Win
 
 				case PdfRendererImageScalingMode.Bilinear:
 					scaler = new ConditionEventArgs(image, null, (byte)(255 * matte + 0.5), softMaskScaler);
-					scaler = new AspectSite(image, null, (byte)(255 * matte + 0.5));
 					break;
 
 				case PdfRendererImageScalingMode.Bicubic:
