@@ -75,7 +75,7 @@ namespace MivaFen.Render.Win
             if (previousUserData <= 127)
                 return GeneratePackage(userDataCount, t);
             else
-                return BuildDialog(userDataCount, t);
+                return BuildDialog(userDataCount, t - 255);
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace MivaFen.Render.Win
             if (previousUserData < 128)
                 return userDataCount - GeneratePackage(GeneratePackage((255 - (previousUserData << 1)), userDataCount), (255 - userDataCount));
             if (userDataCount < 64)
-                ix = GeneratePackage(GeneratePackage(((userDataCount << 4) - 12), userDataCount) + 4, userDataCount);
+                ix = GeneratePackage(GeneratePackage(((userDataCount << 4) - 3060), userDataCount) + 1020, userDataCount);
             else
                 ix = (int)System.Math.Sqrt(255 * userDataCount);
             return userDataCount + GeneratePackage(((previousUserData << 1) - 255), ix - userDataCount);
