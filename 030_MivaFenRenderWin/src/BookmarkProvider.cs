@@ -106,7 +106,7 @@ namespace MivaFen.Render.Win
 
             this.containerSet.SelectConnection(targetBitmap[y - this.surface.Bounds.Y1],
                         (x - this.surface.Bounds.X1) * 2, length, 
-                        this.buffer, offset * 2, source, sourceOffset);                   
+                        this.buffer, 0, source, sourceOffset);                   
         }
 
         /// <summary>
