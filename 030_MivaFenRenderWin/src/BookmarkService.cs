@@ -42,9 +42,8 @@ namespace MivaFen.Render.Win
 				this.buffer[4 * i + 2] = (byte)((pixels[offset + i] >> 0) & 0xff);
 			}
 
-			// The source offset is offset*4, but the buffer was filled from index 0, so this is
-			// only consistent when offset is 0.
-			wrapperMap.InsertMethod(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, offset * 4, mask, maskOffset);
+			// The buffer was filled from index 0, so the source offset into it is 0.
+			wrapperMap.InsertMethod(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void SelectDisk(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
