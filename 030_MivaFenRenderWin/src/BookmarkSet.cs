@@ -979,10 +979,9 @@ namespace MivaFen.Render.Win
 
         private static string FormatPlugin(PdfMatrix matrix)
         {
-            // Unlike the other numbers written here, the matrix uses the current culture. The
-            // "#,0" pattern also adds group separators to values of 1000 or more, for example
-            // "1,234.5".
-            return string.Format("{0:#,0.########}, {1:#,0.########}, {2:#,0.########}, {3:#,0.########}, {4:#,0.########}, {5:#,0.########}", matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+            // Like the other numbers written here, the matrix uses the invariant culture and no
+            // group separators, for example "1234.5".
+            return string.Format(CultureInfo.InvariantCulture, "{0:0.########}, {1:0.########}, {2:0.########}, {3:0.########}, {4:0.########}, {5:0.########}", matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
         }
 
         /// <summary>
@@ -1014,22 +1013,23 @@ namespace MivaFen.Render.Win
                 switch (operators[i])
                 {
                     case 0:
-                        // Path coordinates are formatted with the current culture and up to five
-                        // decimals; group separators appear from 1000 upward.
-                        data.AppendFormat("M {0:#,0.#####}, {1:#,0.#####} ", points[pointsStart], points[pointsStart + 1]);
+                        // Path coordinates are formatted with the invariant culture and up to five
+                        // decimals, without group separators.
+                        data.AppendFormat(CultureInfo.InvariantCulture, "M {0:0.#####}, {1:0.#####} ", points[pointsStart], points[pointsStart + 1]);
                         startX = points[pointsStart++];
                         startY = points[pointsStart++];
                         break;
 
                     case 1:
-                        data.AppendFormat("L {0:#,0.#####}, {1:#,0.#####} ", points[pointsStart], points[pointsStart + 1]);
+                        data.AppendFormat(CultureInfo.InvariantCulture, "L {0:0.#####}, {1:0.#####} ", points[pointsStart], points[pointsStart + 1]);
                         startX = points[pointsStart++];
                         startY = points[pointsStart++];
                         break;
 
                     case 2:
                         data.AppendFormat(
-                            "C {0:#,0.#####}, {1:#,0.#####} {2:#,0.#####}, {3:#,0.#####} {4:#,0.#####}, {5:#,0.#####} ", 
+                            CultureInfo.InvariantCulture,
+                            "C {0:0.#####}, {1:0.#####} {2:0.#####}, {3:0.#####} {4:0.#####}, {5:0.#####} ", 
                             points[pointsStart], 
                             points[pointsStart + 1], 
                             points[pointsStart + 2], 
@@ -1047,7 +1047,7 @@ namespace MivaFen.Render.Win
                     // control point. For example, from (10, 20) with points (30, 40) and (50, 60),
                     // it writes "C 10, 20 30, 40 50, 60".
                     case 3:
-                        data.AppendFormat("C {0:#,0.#####}, {1:#,0.#####} {2:#,0.#####}, {3:#,0.#####} {4:#,0.#####}, {5:#,0.#####} ", startX, startY, points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3]);
+                        data.AppendFormat(CultureInfo.InvariantCulture, "C {0:0.#####}, {1:0.#####} {2:0.#####}, {3:0.#####} {4:0.#####}, {5:0.#####} ", startX, startY, points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3]);
                         startX = points[pointsStart + 2];
                         startY = points[pointsStart + 3];
                         pointsStart += 4;
@@ -1056,7 +1056,7 @@ namespace MivaFen.Render.Win
                     // Operator 4 carries two points; the end point is repeated as the second
                     // control point.
                     case 4:
-                        data.AppendFormat("C {0:#,0.#####}, {1:#,0.#####} {2:#,0.#####}, {3:#,0.#####} {4:#,0.#####}, {5:#,0.#####} ", points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 2], points[pointsStart + 3]);
+                        data.AppendFormat(CultureInfo.InvariantCulture, "C {0:0.#####}, {1:0.#####} {2:0.#####}, {3:0.#####} {4:0.#####}, {5:0.#####} ", points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 2], points[pointsStart + 3]);
                         startX = points[pointsStart + 2];
                         startY = points[pointsStart + 3];
                         pointsStart += 4;
@@ -1065,7 +1065,7 @@ namespace MivaFen.Render.Win
                     // A close operator consumes no points, and startX and startY keep the last end
                     // point.
                     case 5:
-                        data.Append("ZF ");
+                        data.Append("Z ");
                         break;
                 }
             }
