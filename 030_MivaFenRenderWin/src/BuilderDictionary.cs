@@ -72,8 +72,8 @@ namespace MivaFen.Render.Win
 				this.lineBuffer[(i << 1) + 1] = alpha;
 			}
 
-			// The source offset is colorOffset << 1, while the data was written starting at 0.
-			this.dataPosition.SortTeltanex(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) << 1), count, this.lineBuffer, colorOffset << 1, mask, maskOffset);
+			// The source offset is 0, matching where the data was written.
+			this.dataPosition.SortTeltanex(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) << 1), count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DetachPane (Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
