@@ -449,7 +449,7 @@ namespace MivaFen.Render.Win
 			MenuLayout.AllocateConnection(34626), MenuLayout.AllocateConnection(35739), 
 			MenuLayout.AllocateConnection(36183), MenuLayout.AllocateConnection(34887), 
 			MenuLayout.AllocateConnection(35252), MenuLayout.AllocateConnection(34580), 
-			null, null, null, null, 
+			null, null, null, 
 			null, null, null, MenuLayout.AllocateConnection(34862), 
 			null, null, null, null, 
 			null, MenuLayout.AllocateConnection(36168), MenuLayout.AllocateConnection(34770), 
