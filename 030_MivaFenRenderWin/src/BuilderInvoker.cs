@@ -322,8 +322,8 @@ namespace MivaFen.Render.Win
 			}
 			while ((compositeFlags & 0x0020) != 0);	// MORE_COMPONENTS. // More glyph is associated.
 
-			// These values live outside the loop, so a component without scale or offset flags
-			// reuses the previous component's values.
+			// These values are reset for each component, so a component without scale or offset
+			// flags uses the identity scale and a zero offset.
 			Double xScale = 1.0d;
 			Double yScale0Val = 0.0d;
 			Double scale10Val = 0.0d;
@@ -339,7 +339,14 @@ namespace MivaFen.Render.Win
 
 				glyphIndex = readOffset.GlyphIndex;
 
-				// When the arguments are not x/y values, the offset keeps its previous value.
+				xScale = 1.0d;
+				yScale0Val = 0.0d;
+				scale10Val = 0.0d;
+				scale11Val = 1.0d;
+				xOffset = 0.0d;
+				yOffset = 0.0d;
+
+				// When the arguments are not x/y values, the offset stays zero.
 				if ((readOffset.Flags & 0x0002) == 0x0002) // ARGS_ARE_XY_VALUES.
 				{
 					xOffset = readOffset.Argument1;
