@@ -61,14 +61,14 @@ namespace MivaFen.Render.Win
                         byte na0 = (byte)((255 - alpha0));
                         byte na1 = (byte)((255 - alpha1));
 
-                        // The branch is chosen on the unpremultiplied destination against its
+                        // The branch is chosen on the premultiplied destination against its
                         // alpha (2*d < Da), which is the overlay condition. The low side
                         // multiplies (2*s*d plus the uncovered terms); the high side screens. The
                         // result is written back premultiplied, while the inputs were read as
                         // straight colour.
-                        red0 = (byte)(((2 * red0 < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
-                        green0 = (byte)(((2 * green0 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
-                        blue0 = (byte)(((2 * blue0 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
+                        red0 = (byte)(((2 * temp < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
+                        green0 = (byte)(((2 * temp1 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
+                        blue0 = (byte)(((2 * temp2 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
 
                         // Alpha becomes Sa + Da - Sa*Da/255, the same union used by the exclusion
                         // blend.
@@ -122,9 +122,9 @@ namespace MivaFen.Render.Win
                         byte na0 = (byte)((255 - alpha0));
                         byte na1 = (byte)((255 - alpha1));
 
-                        red0 = (byte)(((2 * red0 < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
-                        green0 = (byte)(((2 * green0 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
-                        blue0 = (byte)(((2 * blue0 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
+                        red0 = (byte)(((2 * temp < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
+                        green0 = (byte)(((2 * temp1 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
+                        blue0 = (byte)(((2 * temp2 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
 
                         alpha0 = (byte)(alpha1 + (alpha0 - ((alpha1 * alpha0 + 0xff) >> 8)));
 
@@ -177,9 +177,9 @@ namespace MivaFen.Render.Win
                         byte na0 = (byte)((255 - alpha0));
                         byte na1 = (byte)((255 - alpha1));
 
-                        red0 = (byte)(((2 * red0 < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
-                        green0 = (byte)(((2 * green0 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
-                        blue0 = (byte)(((2 * blue0 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
+                        red0 = (byte)(((2 * temp < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
+                        green0 = (byte)(((2 * temp1 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
+                        blue0 = (byte)(((2 * temp2 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
 
                         alpha0 = (byte)(alpha1 + (alpha0 - ((alpha1 * alpha0 + 0xff) >> 8)));
 
@@ -234,9 +234,9 @@ namespace MivaFen.Render.Win
                         byte na0 = (byte)((255 - alpha0));
                         byte na1 = (byte)((255 - alpha1));
 
-                        red0 = (byte)(((2 * red0 < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
-                        green0 = (byte)(((2 * green0 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
-                        blue0 = (byte)(((2 * blue0 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
+                        red0 = (byte)(((2 * temp < alpha0 ? 2 * red2 * temp + red2 * na0 + temp * na1 : red2 * (0xff + alpha0) + temp * (0xff + alpha1) - 2 * temp * red2 - alpha0 * alpha1 + 255)) >> 8);
+                        green0 = (byte)(((2 * temp1 < alpha0 ? 2 * green2 * temp1 + green2 * na0 + temp1 * na1 : green2 * (0xff + alpha0) + temp1 * (0xff + alpha1) - 2 * temp1 * green2 - alpha0 * alpha1 + 255)) >> 8);
+                        blue0 = (byte)(((2 * temp2 < alpha0 ? 2 * blue2 * temp2 + blue2 * na0 + temp2 * na1 : blue2 * (0xff + alpha0) + temp2 * (0xff + alpha1) - 2 * temp2 * blue2 - alpha0 * alpha1 + 255)) >> 8);
 
                         alpha0 = (byte)(alpha1 + (alpha0 - ((alpha1 * alpha0 + 0xff) >> 8)));
 
