@@ -136,7 +136,7 @@ namespace MivaFen.Render.Win
 			ConfigFactory second = this.colorAvailable[index];
 			while (index < this.colorAvailable.Count)
 			{
-				if (second.ExtractOutline == ContextSerializer.caption)
+				if (this.colorAvailable[index].ExtractOutline == ContextSerializer.caption)
 				{
 					this.colorAvailable[++last] = this.colorAvailable[index];
 				}
@@ -167,7 +167,7 @@ namespace MivaFen.Render.Win
 					}
 					else if (this.colorAvailable[last].ExtractOutline == ContextSerializer.activeMessage && this.colorAvailable[index].ExtractOutline == ContextSerializer.activeMessage)
 					{
-						if (!(this.ViewFunction(this.colorAvailable[last].ConnectToolbox) | this.ViewFunction(this.colorAvailable[index].ConnectToolbox)))
+						if (this.ViewFunction(this.colorAvailable[last].ConnectToolbox) && this.ViewFunction(this.colorAvailable[index].ConnectToolbox))
 						{
 							this.colorAvailable[last].ExtractOutline = ContextSerializer.activeLock;
 							this.colorAvailable[last].RemoveFunction = (ushort)((int)this.colorAvailable[index].FindFunction - (int)this.colorAvailable[last].GeneratePane);
@@ -200,6 +200,7 @@ namespace MivaFen.Render.Win
 				}
 				index++;
 			}
+			this.colorAvailable.RemoveRange(last + 1, this.colorAvailable.Count - last - 1);
 		}
 
 		internal int DisableEditor(byte[] activeMessage, int nextReason, out int activeLock)
