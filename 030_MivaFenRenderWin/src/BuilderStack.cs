@@ -199,6 +199,7 @@ namespace MivaFen.Render.Win
 
                 RenderLine(fromX, fromY, hx, hy);
                 RenderLine(hx, hy, toX, toY);
+                return;
             }
 
             var len = toY - fromY;
