@@ -48,8 +48,8 @@ namespace MivaFen.Render.Win
 				this.mode[(2 * i) + 1] = a;
 			}
 
-			// Only the scratch offset is doubled; the destination offset stays a pixel index.
-			this.managerCache.NavigateActivity(this.dataSet.Bitmap, (keywordsList - this.dataSet.Bounds.Y1) * this.dataSet.Width + (dataSet - this.dataSet.Bounds.X1), lineList, this.mode, 2 * previousQuery, managerCache, outputDisposed);
+			// The scratch is read from its start; the destination offset stays a pixel index.
+			this.managerCache.NavigateActivity(this.dataSet.Bitmap, (keywordsList - this.dataSet.Bounds.Y1) * this.dataSet.Width + (dataSet - this.dataSet.Bounds.X1), lineList, this.mode, 0, managerCache, outputDisposed);
 		}
 		internal override void ReduceMemory(PdfRenderingSurface dataSet, int keywordsList, int lineList, int valuesHandle, int previousQuery, int managerCache, int outputDisposed, IMaskRenderingSurface rootSyncObject, int captionInitialized) {
 			byte[] layerTable = ((PdfByteRenderingSurface)dataSet).Bitmap;
@@ -71,7 +71,7 @@ namespace MivaFen.Render.Win
 			for (int i = 0; i < previousQuery; i++){
 				// The source offset is doubled for two bytes per pixel, while the destination
 				// offset is not.
-				this.managerCache.NavigateActivity(this.dataSet.Bitmap, (i + outputDisposed - this.dataSet.Bounds.Y1) * this.dataSet.Width + (managerCache - this.dataSet.Bounds.X1), valuesHandle, layerTable, ((i + lineList - dataSet.Bounds.Y1) * dataSet.Width + keywordsList) * 2, tmpRasters, i * rowWidth + optionValue);
+				this.managerCache.NavigateActivity(this.dataSet.Bitmap, (i + outputDisposed - this.dataSet.Bounds.Y1) * this.dataSet.Width + (managerCache - this.dataSet.Bounds.X1), valuesHandle, layerTable, ((i + lineList - dataSet.Bounds.Y1) * dataSet.Width + (keywordsList - dataSet.Bounds.X1)) * 2, tmpRasters, i * rowWidth + optionValue);
 			}
 		}
     }
