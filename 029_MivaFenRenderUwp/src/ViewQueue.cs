@@ -26,7 +26,8 @@ namespace MivaFen.Render.Uwp
         {
             var y = scanline.BuildAspect;
             
-            for (var step = scanline.TestPane(), i = 1; i <= step; i++)
+            var step = scanline.TestPane();
+            for (var i = 1; i <= step; i++)
             {
                 FileStream node = scanline.windowInstance[i];
                 // The destination row is found by the offset from the surface bounds, and the byte
