@@ -80,7 +80,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// Hard-light style blend. A b up to 127 multiplies with 2b, and a higher b screens with
-        /// 2b.
+        /// 2b - 255.
         /// </summary>
         internal static int ListDisk(int a, int b)
         {
