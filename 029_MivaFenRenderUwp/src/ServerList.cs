@@ -76,7 +76,7 @@ namespace MivaFen.Render.Uwp
 
         /// <summary>
         /// When da is below 128 this multiplies sc by 2 * da; from 128 up it screens sc with 2 *
-        /// da.
+        /// da - 255.
         /// </summary>
         internal static int SplitDeployment(int sc, int da)
         {
