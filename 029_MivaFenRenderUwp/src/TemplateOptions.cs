@@ -74,7 +74,7 @@ namespace MivaFen.Render.Uwp
     internal static int PublishFunction(int backdrop, int source)
     {
       // Hard-light style split: sources up to 127 multiply with twice the source; above that they
-      // screen with twice the source, which can reach 510.
+      // screen with twice the source minus 255.
       var result = source << 1;
       if (source <= 127)
       {
