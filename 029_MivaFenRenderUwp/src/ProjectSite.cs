@@ -330,8 +330,8 @@ namespace MivaFen.Render.Uwp
 						logEnabled.Pop();
 					}
 					// After the pop, visibility falls back to the enclosing marker's entry, or to
-					// true at the outermost level. The top entry stores only that layer's own
-					// result, not the combined value.
+					// true at the outermost level. The top entry stores the combined value of
+					// that layer and every enclosing one.
 					currentValues = ((logEnabled.Count <= 0) ? true : logEnabled.Peek());
 				}
 				// Inline image begin also saves the state, so image parameters stay scoped to that
