@@ -307,8 +307,8 @@ namespace MivaFen.Render.Uwp
                     int i = 0;
                     while (i < page.Annotations.Count)
                     {
-                        // Returning here on cancel skips both the restore of the three render
-                        // switches and the final flush of the target.
+                        // Returning here on cancel skips the final flush of the target; the
+                        // three render switches are still restored below.
                         if (firstData)
                         {
                             return;
