@@ -471,6 +471,22 @@ namespace MivaFen.Rendering.Tests
             Assert.NotEqual(0, DarkPixels(bmp, 0, 60, 100, 95));
         }
 
+        // Hidden text still moves the text position: the visible H after the hidden HH is drawn
+        // right of them (x 53 to 75), not at x 10.
+        [Fact]
+        public void HiddenTextStillMovesTheTextPosition()
+        {
+            PdfPage page = RawPage("BT /F1 30 Tf 10 40 Td /OC /Off BDC (HH) Tj EMC (H) Tj ET", "/Properties << /Off 5 0 R >> /Font << /F1 6 0 R >>",
+                "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>");
+            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
+            var png = new MemoryStream();
+            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
+            SKBitmap bmp = SKBitmap.Decode(png.ToArray());
+
+            Assert.Equal(0, DarkPixels(bmp, 0, 0, 50, 100));
+            Assert.NotEqual(0, DarkPixels(bmp, 50, 0, 100, 100));
+        }
+
         // A function-based shading without Domain uses [0 1 0 1], here scaled by its Matrix to
         // the whole page.
         [Fact]
