@@ -816,7 +816,8 @@ namespace MivaFen.Render.Win
             if (operands.SearchQueue >= 4)
 			{
 				// Extra operands below the top four are thrown away except the one just below them,
-				// the accent side bearing; the last four pushed are always the offset and the two codes.
+				// the accent side bearing; the last four pushed are always the offset and the two
+				// codes.
 				double accentSideBearing = 0;
 
 				while (operands.SearchQueue >= 5)
