@@ -789,8 +789,8 @@ namespace MivaFen.Render.Win
 
                     // With a non-normal blend mode or a soft mask, the BBox is transformed to
                     // device space outside next-gen mode. For a transparency group with a normal
-                    // blend mode and no soft mask it is transformed here, so BeginTransparencyGroup receives
-                    // device coordinates.
+                    // blend mode and no soft mask it is transformed here, so
+                    // BeginTransparencyGroup receives device coordinates.
                     if ((state.BlendMode != PdfBlendMode.Normal) || (state.ExtractDialog != null))
                     {
                         if (!nextGenMode)
