@@ -363,7 +363,6 @@ namespace MivaFen.Render.Win
                             this.RenderAnnotation(page.Annotations[index], -1);
                         }
                     }
-
                 }
 
                 settings.RenderText = renderText;
