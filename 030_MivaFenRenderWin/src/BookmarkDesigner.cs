@@ -70,7 +70,7 @@ namespace MivaFen.Render.Win
         internal static int HideEmulator(int userDataCount, int previousUserData)
         {
             // Hard light: at or below the midpoint the doubled value is multiplied, above it the
-            // doubled value is screened.
+            // doubled value minus 255 is screened.
             int t = previousUserData << 1;
             if (previousUserData <= 127)
                 return GeneratePackage(userDataCount, t);
