@@ -979,8 +979,8 @@ namespace MivaFen.Render.Win
 
         private static string FormatPlugin(PdfMatrix matrix)
         {
-            // Like the other numbers written here, the matrix uses the invariant culture and no
-            // group separators, for example "1234.5".
+            // Like the path coordinates, the matrix uses the invariant culture and no group
+            // separators, for example "1234.5".
             return string.Format(CultureInfo.InvariantCulture, "{0:0.########}, {1:0.########}, {2:0.########}, {3:0.########}, {4:0.########}, {5:0.########}", matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
         }
 
