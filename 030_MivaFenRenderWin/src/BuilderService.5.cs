@@ -133,7 +133,6 @@ namespace MivaFen.Render.Win
 			this.colorAvailable.Sort(new Comparison<ConfigFactory>(ConfigFactory.DisconnectControl));
 			int last = 0;
 			int index = 1;
-			ConfigFactory second = this.colorAvailable[index];
 			while (index < this.colorAvailable.Count)
 			{
 				if (this.colorAvailable[index].ExtractOutline == ContextSerializer.caption)
