@@ -290,8 +290,8 @@ namespace MivaFen.Render.Uwp
 						{
 							PdfCosName tag = objectOperands[0] as PdfCosName;
 							// Only "/OC" markers with a named property resource affect visibility.
-							// Any other tag still pushes an entry (true) so that each end marker
-							// pops one matching entry.
+							// Any other tag still pushes an entry (the enclosing visibility) so
+							// that each end marker pops one matching entry.
 							if (tag != null && tag.Value == "/OC")
 							{
 								PdfCosName propertyName = objectOperands[1] as PdfCosName;
