@@ -345,6 +345,12 @@ namespace MivaFen.Rendering.Tests
             PdfPage page = RawPage(content, "/Properties << /Off 5 0 R /On 6 0 R >>",
                 "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>",
                 "<< /Type /OCG /Name (On) /Usage << /View << /ViewState /ON >> >> >>");
+            return RenderForViewing(page);
+        }
+
+        // The page rendered for viewing, with the document's optional content read.
+        static SKBitmap RenderForViewing(PdfPage page)
+        {
             page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
             var png = new MemoryStream();
             Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
@@ -462,10 +468,7 @@ namespace MivaFen.Rendering.Tests
         {
             PdfPage page = RawPage("BT /F1 30 Tf 40 TL 10 90 Td /OC /Off BDC (H) ' EMC (H) ' ET", "/Properties << /Off 5 0 R >> /Font << /F1 6 0 R >>",
                 "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>");
-            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
-            var png = new MemoryStream();
-            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
-            SKBitmap bmp = SKBitmap.Decode(png.ToArray());
+            SKBitmap bmp = RenderForViewing(page);
 
             Assert.Equal(0, DarkPixels(bmp, 0, 0, 100, 55));
             Assert.NotEqual(0, DarkPixels(bmp, 0, 60, 100, 95));
@@ -478,10 +481,7 @@ namespace MivaFen.Rendering.Tests
         {
             PdfPage page = RawPage("BT /F1 30 Tf 10 40 Td /OC /Off BDC (HH) Tj EMC (H) Tj ET", "/Properties << /Off 5 0 R >> /Font << /F1 6 0 R >>",
                 "<< /Type /OCG /Name (Off) /Usage << /View << /ViewState /OFF >> >> >>", "<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica >>");
-            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
-            var png = new MemoryStream();
-            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
-            SKBitmap bmp = SKBitmap.Decode(png.ToArray());
+            SKBitmap bmp = RenderForViewing(page);
 
             Assert.Equal(0, DarkPixels(bmp, 0, 0, 50, 100));
             Assert.NotEqual(0, DarkPixels(bmp, 50, 0, 100, 100));
@@ -506,11 +506,8 @@ namespace MivaFen.Rendering.Tests
         {
             PdfPage page = RawPage("/OC /M BDC 1 0 0 rg 60 60 30 30 re f EMC", "/Properties << /M << /Type /OCMD /OCGs [5 0 R null] >> >>",
                 "<< /Type /OCG /Name (On) /Usage << /View << /ViewState /ON >> >> >>");
-            page.Document.OptionalContentProperties = new MivaFen.Graphics.OptionalContent.PdfOptionalContentProperties();
-            var png = new MemoryStream();
-            Renderer(page).ConvertPageToImage(png, PdfPageImageFormat.Png, new PdfRendererSettings(72, 72) { LayerRenderTarget = PdfLayerRenderTarget.View });
 
-            Assert.Equal(new SKColor(255, 0, 0), SKBitmap.Decode(png.ToArray()).GetPixel(75, 25));
+            Assert.Equal(new SKColor(255, 0, 0), RenderForViewing(page).GetPixel(75, 25));
         }
 
         // A tile renderer made with a shared rendering cache walks the render list as one made
