@@ -66,8 +66,8 @@ namespace MivaFen.Render.Win
 
 						// Separable lighten in premultiplied form: max(Sc * Da, Dc * Sa) + Sc * (1
 						// - Da) + Dc * (1 - Sa), all scaled by 255 and brought back to a byte by
-						// the shift. The result stays premultiplied and is written back without
-						// dividing by the new alpha.
+						// the shift. The result is divided by the new alpha before it is written
+						// back.
 						red = (byte)((Math.Max(preSrcR * alpha, preRed * srcA) + preSrcR * invAlpha + preRed * invSrcA + 255) >> 8);
 						green = (byte)((Math.Max(preSrcG * alpha, preGreen * srcA) + preSrcG * invAlpha + preGreen * invSrcA + 255) >> 8);
 						blue = (byte)((Math.Max(preSrcB * alpha, preBlue * srcA) + preSrcB * invAlpha + preBlue * invSrcA + 255) >> 8);
@@ -75,6 +75,9 @@ namespace MivaFen.Render.Win
 						// Union of alphas, Sa + Da - Sa * Da; for example 128 and 128 give 256 -
 						// 64 = 192.
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						red = (byte)Math.Min(255, red * 255 / alpha);
+						green = (byte)Math.Min(255, green * 255 / alpha);
+						blue = (byte)Math.Min(255, blue * 255 / alpha);
 						// Repacks in the same layout as the input; alpha in the top byte makes the
 						// int negative when alpha is 128 or more, which the shift and mask on read
 						// already allow for.
@@ -133,6 +136,9 @@ namespace MivaFen.Render.Win
 						blue = (byte)((Math.Max(preSrcB * alpha, preBlue * srcA) + preSrcB * invAlpha + preBlue * invSrcA + 255) >> 8);
 
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						red = (byte)Math.Min(255, red * 255 / alpha);
+						green = (byte)Math.Min(255, green * 255 / alpha);
+						blue = (byte)Math.Min(255, blue * 255 / alpha);
 						firstName[querySet + i] = (alpha << 24) + (red << 16) + (green << 8) + blue;
 					}
 				}
@@ -186,6 +192,9 @@ namespace MivaFen.Render.Win
 						blue = (byte)((Math.Max(preSrcB * alpha, preBlue * srcA) + preSrcB * invAlpha + preBlue * invSrcA + 255) >> 8);
 
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						red = (byte)Math.Min(255, red * 255 / alpha);
+						green = (byte)Math.Min(255, green * 255 / alpha);
+						blue = (byte)Math.Min(255, blue * 255 / alpha);
 						firstName[querySet + i * 4] = red;
 						firstName[querySet + i * 4 + 1] = green;
 						firstName[querySet + i * 4 + 2] = blue;
@@ -241,6 +250,9 @@ namespace MivaFen.Render.Win
 						blue = (byte)((Math.Max(preSrcB * alpha, preBlue * srcA) + preSrcB * invAlpha + preBlue * invSrcA + 255) >> 8);
 
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						red = (byte)Math.Min(255, red * 255 / alpha);
+						green = (byte)Math.Min(255, green * 255 / alpha);
+						blue = (byte)Math.Min(255, blue * 255 / alpha);
 						firstName[querySet + i * 4] = red;
 						firstName[querySet + i * 4 + 1] = green;
 						firstName[querySet + i * 4 + 2] = blue;
@@ -468,6 +480,7 @@ namespace MivaFen.Render.Win
 
 						iAlpha = (byte)((Math.Max(preSrcI * alpha, preIAlpha * srcA) + preSrcI * invAlpha + preIAlpha * invSrcA + 255) >> 8);
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						iAlpha = (byte)Math.Min(255, iAlpha * 255 / alpha);
 
 						firstName[querySet + i * 2] = iAlpha;
 						firstName[querySet + i * 2 + 1] = alpha;
@@ -507,6 +520,7 @@ namespace MivaFen.Render.Win
 
 						iAlpha = (byte)((Math.Max(preSrcI * alpha, preIAlpha * srcA) + preSrcI * invAlpha + preIAlpha * invSrcA + 255) >> 8);
 						alpha = (byte)(srcA + alpha - ((srcA * alpha + 255) >> 8));
+						iAlpha = (byte)Math.Min(255, iAlpha * 255 / alpha);
 
 						firstName[querySet + i * 2] = iAlpha;
 						firstName[querySet + i * 2 + 1] = alpha;
