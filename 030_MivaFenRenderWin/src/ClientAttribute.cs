@@ -142,9 +142,9 @@ namespace MivaFen.Render.Win
 
 		internal override void ListMethod(Stream stream)
 		{
-			// Writes only Width*Height bytes from the start of the interleaved array, which is
-			// half of its length.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width*Height*2 bytes from the start of the interleaved array, covering
+			// both gray level and opacity for every pixel.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool ViewVector(int width, int height)
