@@ -100,8 +100,8 @@ namespace MivaFen.Render.Win
 
         internal override void OrderEditor(Stream stream)
         {
-            // This writes Width * Height bytes, which is half the interleaved buffer.
-            stream.Write(bitmap, 0, Width * Height);
+            // This writes Width * Height * 2 bytes, the whole interleaved buffer.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool IncreaseSelection(int width, int height)
