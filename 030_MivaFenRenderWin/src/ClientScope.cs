@@ -353,8 +353,7 @@ namespace MivaFen.Render.Win
         }
         /// <summary>
         /// Gray-alpha source of 2 bytes per pixel (gray, then alpha) onto a 1-byte gray destination
-        /// that is treated as opaque. Here only the alpha is scaled by a partial mask, not the
-        /// gray.
+        /// that is treated as opaque. Here a partial mask scales both the gray and the alpha.
         /// </summary>
         internal override void GenerateActivity(byte[] dst, int dstOffset, int count, byte[] src, int srcOffset, byte[] mask, int maskOffset)
         {
@@ -372,6 +371,7 @@ namespace MivaFen.Render.Win
 
                 if (mask[maskOffset + i] < 255)
                 {
+                    b1 = (byte)((b1 * mask[maskOffset + i] + 255) >> 8);
                     g1 = (byte)((g1 * mask[maskOffset + i] + 255) >> 8);
                 }
 
@@ -417,6 +417,7 @@ namespace MivaFen.Render.Win
 
                 if (mask[maskOffset + i] < 255)
                 {
+                    b1 = (byte)((b1 * mask[maskOffset + i] + 255) >> 8);
                     g1 = (byte)((g1 * mask[maskOffset + i] + 255) >> 8);
                 }
 
