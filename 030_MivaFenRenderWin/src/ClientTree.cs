@@ -85,17 +85,21 @@ namespace MivaFen.Render.Win
             node.URY += halfWidth;
 
             double x1, y1;
-            // Only two corners are transformed, then Min and Max reorder them, since flips can
-            // swap them; under rotation or skew the other two corners are not included.
+            // All four corners are transformed, then Min and Max take the extent, since flips,
+            // rotation or skew can reorder them.
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
 
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            double x3, y3, x4, y4;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
+
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = graphicPath;
             node.CTM = new PdfMatrix(state.CTM);
@@ -136,11 +140,15 @@ namespace MivaFen.Render.Win
             double x2, y2;
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
+            double x3, y3, x4, y4;
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             node.DisplayItem = graphicPath;
             node.CTM = new PdfMatrix(state.CTM);
