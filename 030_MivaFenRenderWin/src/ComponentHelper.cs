@@ -388,10 +388,11 @@ namespace MivaFen.Render.Win
                 {
                     sR = wrapperDisposed[childCategory + index * 2 + 0];
                     sA = wrapperDisposed[childCategory + index * 2 + 1];
-                    // Only the alpha is scaled by coverage here, not the grey value, unlike the
-                    // colour overloads, which scale every channel.
+                    // Grey and alpha are both scaled by coverage here, as the colour overloads
+                    // scale every channel.
                     if (filterLength[managerCache + index] < 255)
                     {
+                        sR = (byte)((sR * filterLength[managerCache + index] + 255) >> 8);
                         sA = (byte)((sA * filterLength[managerCache + index] + 255) >> 8);
                     }
                     if (sA != 0)
@@ -433,6 +434,7 @@ namespace MivaFen.Render.Win
                     sR = (byte)((wrapperDisposed) & 0xFF);
                     if (childCategory[filterLength + index] < 255)
                     {
+                        sR = (byte)((sR * childCategory[filterLength + index] + 255) >> 8);
                         sA = (byte)((sA * childCategory[filterLength + index] + 255) >> 8);
                     }
                     if (sA != 0)
