@@ -366,6 +366,7 @@ namespace MivaFen.Render.Win
 			}
 
 			//assign char names
+			string[] builtInNames = iPdfFont.GeneratePackage;
 			iPdfFont.GeneratePackage = charNames; //store for further use
 
 			//
@@ -501,11 +502,11 @@ namespace MivaFen.Render.Win
 				// default names, so text extraction has a name for every drawn code.
 				if (glyphTable[i] != 0 && charNames[i] == null)
 				{
-					if (iPdfFont.GeneratePackage != null)
+					if (builtInNames != null)
 					{
-						if (iPdfFont.GeneratePackage[i] != null)
+						if (builtInNames[i] != null)
 						{
-							charNames[i] = iPdfFont.GeneratePackage[i];
+							charNames[i] = builtInNames[i];
 							continue;
 						}
 					}
