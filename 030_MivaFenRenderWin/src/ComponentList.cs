@@ -764,7 +764,13 @@ namespace MivaFen.Render.Win
             pos = ChangeAspect(outputToken, 0, idInstance, IconSite.AttachClient(44320));
             if (pos != -1)
             {
-                double[] numbers = ClearDeployment(outputToken, pos + IconSite.AttachClient(44320).Length, idInstance, '[', ']');
+                int start = pos + IconSite.AttachClient(44320).Length;
+                while (start < idInstance && (outputToken[start] == 0x20 || outputToken[start] == 0x0D || outputToken[start] == 0x0A))
+                {
+                    start++;
+                }
+                bool braces = start < idInstance && outputToken[start] == '{';
+                double[] numbers = ClearDeployment(outputToken, start, idInstance, braces ? '{' : '[', braces ? '}' : ']');
                 if (numbers.Length >= 4)
                 {
                     dataCache = new BoundingBox(numbers[0], numbers[1], numbers[2], numbers[3]);
