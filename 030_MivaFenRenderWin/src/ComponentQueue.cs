@@ -39,8 +39,8 @@ namespace MivaFen.Render.Win
 
     internal override void SplitContext(Int32 activeManager, Int32 dataPosition, Int32 nextFilter, Int32[] managerToken, Int32 parentVersion, Byte[] currentLock, Int32 filterHandle)
     {
-      // Each packed int (A<<24 | R<<16 | G<<8 | B) is unpacked into bytes in B,G,R,A order. For
-      // example, 0x80FF0000 becomes 00 00 FF 80.
+      // Each packed int (A<<24 | R<<16 | G<<8 | B) is unpacked into bytes in R,G,B,A order. For
+      // example, 0x80FF0000 becomes FF 00 00 80.
       for (var i = 0; i < nextFilter; i++)
       {
         this.dataPosition[(4 * i) + 3] = (byte)((managerToken[parentVersion + i] >> 24) & 0xFF);
@@ -49,9 +49,8 @@ namespace MivaFen.Render.Win
         this.dataPosition[(4 * i) + 2] = (byte)(managerToken[parentVersion + i] & 0xFF);
       }
 
-      // The source offset is parentVersion * 4, so the scratch row is read at the same pixel index
-      // as the packed input.
-      this.currentLock.SearchAction(this.activeManager.Bitmap[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 4, nextFilter, this.dataPosition, parentVersion * 4, currentLock, filterHandle);
+      // The scratch row is filled from index 0, so it is read from source offset 0.
+      this.currentLock.SearchAction(this.activeManager.Bitmap[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 4, nextFilter, this.dataPosition, 0, currentLock, filterHandle);
     }
 
     internal override void ShowReference(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface activeManager, Int32 dataPosition, Int32 nextFilter, Int32 managerToken, Int32 parentVersion, Int32 currentLock, Int32 filterHandle, IMaskRenderingSurface dataSet, Int32 previousCaption)
