@@ -70,7 +70,7 @@ namespace MivaFen.Render.Win
           }
         }
 
-        int end = Math.Min(width, this.dataInitialized - left - pixel);
+        int end = Math.Min(width, this.dataInitialized - left);
         for (; pixel < end; pixel++)
         {
           column = left + pixel;
