@@ -63,8 +63,8 @@ namespace MivaFen.Render.Win
                     }
                     sum -= nextReason;
                     sign = sum > 0 ? -1 : 1;
-                    corrections = (currentMessage == 0u) || (sum == 0) ? 0u : 1u;
-                    for (level = 0u; level < corrections; level++)
+                    corrections = (sum == 0) ? 0u : currentMessage;
+                    for (level = 0u; level < corrections && sum != 0; level++)
                     {
                         toggle = toggle ^ 1;
                         row = toggle != 0
