@@ -62,8 +62,8 @@ namespace MivaFen.Render.Win
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -105,8 +105,8 @@ namespace MivaFen.Render.Win
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -659,7 +659,7 @@ namespace MivaFen.Render.Win
 			{
 				rows[index] = new ActivatorService();
 			}
-			if (!reader.OrderReference(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!reader.OrderReference(rows, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -703,7 +703,7 @@ namespace MivaFen.Render.Win
 			{
 				rows[index] = new ActivatorService();
 			}
-			if (!reader.OrderReference(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!reader.OrderReference(rows, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
@@ -955,8 +955,8 @@ namespace MivaFen.Render.Win
 			{
 				return;
 			}
-			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			PdfCosArray domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -1336,7 +1336,7 @@ namespace MivaFen.Render.Win
 			{
 				rows[index] = new ActivatorService();
 			}
-			if (!reader.OrderReference(rows, 0, rows.Length, matrix, renderingIntent))
+			if (!reader.OrderReference(rows, 0, verticesPerRow, matrix, renderingIntent))
 			{
 				return;
 			}
