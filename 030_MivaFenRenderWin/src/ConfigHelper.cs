@@ -323,9 +323,8 @@ namespace MivaFen.Render.Win
 					continue;
 				}
 				
-				// The halving sits inside the loop, so each covered pixel halves the alpha again;
-				// after about eight covered pixels it reaches zero and the rest are skipped.
-				_dbg /= 2;
+				// The alpha is read and halved afresh for each covered pixel.
+				_dbg = (byte)(((paintValue >> 8) & 0xFF) / 2);
 
 				if (_dbg == 0)
 				{
@@ -410,9 +409,8 @@ namespace MivaFen.Render.Win
 					continue;
 				}
 				
-				// Halved for each covered pixel, so later pixels in the run get less weight and
-				// then none.
-				_sA /= 2;
+				// Read and halved afresh for each covered pixel.
+				_sA = (byte)(((paintValue >> 8) & 0xFF) / 2);
 
 				if (_sA == 0)
 				{
@@ -489,8 +487,8 @@ namespace MivaFen.Render.Win
 		}
 
 		/// <summary>
-		/// Solid colour onto 24-bit BGR; the alpha byte is halved once per covered pixel, so the
-		/// effect fades along the run.
+		/// Solid colour onto 24-bit BGR; the alpha byte is read and halved afresh for each
+		/// covered pixel.
 		/// </summary>
 		internal override void ClearPath(byte[] destBuffer, int destOffset, int maskOffset, int paintValue, byte[] mBuf, int offset)
 		{
@@ -509,7 +507,7 @@ namespace MivaFen.Render.Win
 				{
 					continue;
 				}
-				_sA /= 2;
+				_sA = (byte)(((paintValue >> 24) & 0xFF) / 2);
 
 				if (_sA == 0)
 				{
