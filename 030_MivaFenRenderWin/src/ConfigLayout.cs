@@ -37,6 +37,7 @@ namespace MivaFen.Render.Win
                 default:
                     {
                         spaceBetweenPictures = 0xff;
+                        sizeOfRow = (int)parentReason;
                         break;
                     }
             }
