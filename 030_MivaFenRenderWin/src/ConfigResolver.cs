@@ -274,8 +274,8 @@ namespace MivaFen.Render.Win
 		}
 
 		/// <summary>
-		/// Grey+alpha source onto an opaque one-byte grey row. Only the source alpha is scaled by
-		/// coverage here, not the grey value.
+		/// Grey+alpha source onto an opaque one-byte grey row. The grey value and the source alpha
+		/// are both scaled by coverage here.
 		/// </summary>
 		internal override void UpdateGroup(byte[] userDataCollection, int urlDisposed, int valuesAvailable, byte[] captionSet, int parentWrapper, byte[] variableHeader, int outputDisposed)
 		{
@@ -289,6 +289,7 @@ namespace MivaFen.Render.Win
 					byte num11 = captionSet[parentWrapper + num9 + 1];
 					if (variableHeader[outputDisposed + forbidThick] < 255)
 					{
+						num10 = Convert.ToByte(num10 * variableHeader[outputDisposed + forbidThick] + 255 >> 8);
 						num11 = Convert.ToByte(num11 * variableHeader[outputDisposed + forbidThick] + 255 >> 8);
 					}
 					if (num11 != 0)
@@ -305,7 +306,7 @@ namespace MivaFen.Render.Win
 
 		/// <summary>
 		/// Solid grey onto opaque grey, with grey in bits 0-7 and alpha in bits 8-15. Both are
-		/// re-read per pixel because the alpha is overwritten by the coverage scaling.
+		/// re-read per pixel because both are overwritten by the coverage scaling.
 		/// </summary>
 		internal override void UpdateGroup(byte[] userDataCollection, int urlDisposed, int valuesAvailable, int captionSet, byte[] parentWrapper, int variableHeader)
 		{
@@ -318,6 +319,7 @@ namespace MivaFen.Render.Win
 					byte num6 = Convert.ToByte(captionSet & 255);
 					if (parentWrapper[variableHeader + forbidThick] < 255)
 					{
+						num6 = Convert.ToByte(num6 * parentWrapper[variableHeader + forbidThick] + 255 >> 8);
 						num5 = Convert.ToByte(num5 * parentWrapper[variableHeader + forbidThick] + 255 >> 8);
 					}
 					if (num5 != 0)
