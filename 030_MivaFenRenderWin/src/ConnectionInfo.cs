@@ -153,8 +153,8 @@ namespace MivaFen.Render.Win
         {
             base.CheckActivity(settings);
 
-            // The guard keeps an unbalanced restore from popping an empty stack.
-            if (groupStack.Count > 0)
+            // The guard keeps an unbalanced restore from popping the page-level bottom entry.
+            if (groupStack.Count > 1)
             {
                 int[] layerState = groupStack.Pop();
 
@@ -309,6 +309,8 @@ namespace MivaFen.Render.Win
         internal override void CloneXmlFile(ExtensibleGraphicPath path, PdfRenderingGraphicsState settings)
         {
             base.CloneXmlFile(path, settings);
+
+            writer.WriteStartElement("g");
 
             // Counted like a clip group so that a restore's close count includes it.
             groupStack.Peek()[0]++;
