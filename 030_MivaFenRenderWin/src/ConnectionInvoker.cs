@@ -316,10 +316,10 @@ namespace MivaFen.Render.Win
                     sa2 = source[sourceOffset + 2 * i];
                     alpha2 = source[sourceOffset + 2 * i + 1];
 
-                    // Only alpha is scaled by the mask here; the grey value is left unscaled,
-                    // unlike the RGB paths above.
+                    // Grey and alpha are both scaled by the mask here, as in the RGB paths above.
                     if (mask[maskOffset + i] < 255)
                     {
+                        sa2 = (byte)((sa2 * mask[maskOffset + i] + 255) >> 8);
                         alpha2 = (byte)((alpha2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
@@ -353,6 +353,7 @@ namespace MivaFen.Render.Win
 
                     if (mask[maskOffset + i] < 255)
                     {
+                        sa2 = (byte)((sa2 * mask[maskOffset + i] + 255) >> 8);
                         alpha2 = (byte)((alpha2 * mask[maskOffset + i] + 255) >> 8);
                     }
 
