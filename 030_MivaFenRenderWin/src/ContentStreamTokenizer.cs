@@ -512,7 +512,7 @@ namespace MivaFen.Render.Win
 			// inner parentheses are kept in the output, and only the matching ')' ends the string.
 			int length = 0;
 
-			int end = 0;
+			int end = text.Length;
 			int level = 1;
 
 			int octalValue = 0;
@@ -640,6 +640,23 @@ namespace MivaFen.Render.Win
 				}
 			}
 
+			// A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+			while (end == text.Length && level > 0 && (value = this.stream.ReadByte()) != -1)
+			{
+				if (value == '\\')
+				{
+					this.stream.ReadByte();
+				}
+				else if (value == '(')
+				{
+					++level;
+				}
+				else if (value == ')')
+				{
+					--level;
+				}
+			}
+
 			return end;
 		}
 
@@ -650,7 +667,7 @@ namespace MivaFen.Render.Win
 		internal int ReadHexString(byte[] text)
 		{
 			int length = 0;
-			int end = 0;
+			int end = text.Length;
 			// The first flag toggles on each hex digit, so every two digits form one byte; for
 			// example, "4F" yields 0x4F. White space and other bytes are skipped.
 			bool first = false;
@@ -716,6 +733,12 @@ namespace MivaFen.Render.Win
 					default:
 						continue;
 				}
+			}
+
+			// A full buffer leaves the rest of the string, up to '>', unread: skip it.
+			for (int value = 0; end == text.Length && value != -1 && value != '>'; )
+			{
+				value = this.stream.ReadByte();
 			}
 
 			return end;
