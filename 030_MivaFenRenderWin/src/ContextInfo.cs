@@ -45,7 +45,7 @@ namespace MivaFen.Render.Win
         this.pixelBuffer[4 * x1 + 2] = (byte)((pixels[pixelsOffset + x1]) & 0xff);
       }
 
-      this.uriLength.AllocateTextFile(this.elementNode.Bitmap[y - this.elementNode.Bounds.Y1], (x - this.elementNode.Bounds.X1) * 4, width, this.pixelBuffer, pixelsOffset * 4, alpha, alphaOffset);
+      this.uriLength.AllocateTextFile(this.elementNode.Bitmap[y - this.elementNode.Bounds.Y1], (x - this.elementNode.Bounds.X1) * 4, width, this.pixelBuffer, 0, alpha, alphaOffset);
     }
 
     internal override void BuildSelection(PdfRenderingSurface surface, int xs, int ys, int width, int height, int xx1, int yy1, IMaskRenderingSurface mask, int maskOffset)
