@@ -53,11 +53,11 @@ namespace MivaFen.Render.Win
                 green = (byte)((colors[colorOffset + i] >> 8) & 0xff);
                 blue = (byte)(colors[colorOffset + i] & 0xff);
                 // Grey is the unweighted channel mean, stored beside the original alpha. The
-                // callee reads from colorOffset * 2, so colorOffset is expected to be 0.
+                // callee reads from the start of the buffer, whatever colorOffset is.
                 this.buffer[2 * i] = (byte)(((red + green) + blue) / 3);
                 this.buffer[(2 * i) + 1] = alpha;
             }
-            this.@lock.GenerateActivity(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, colorOffset << 1, mask, maskOffset);
+            this.@lock.GenerateActivity(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ConnectToolbox(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskRow)
