@@ -384,11 +384,12 @@ namespace MivaFen.Render.Win
                 {
                     wndHeight = handlerDisposed[windowCollection + 2 * objectData];
                     wndForeground = handlerDisposed[windowCollection + 2 * objectData + 1];
-                    // Only the source alpha is scaled by the mask here, not the grey value.
+                    // The grey value and the source alpha are both scaled by the mask here.
                     // Because the destination is opaque, the grey enters the result only through
                     // min(Sg*255, Dg*Sa).
                     if (uriLength[captionEnabled + objectData] < 0xFF) // apply to the whole src
                     {
+                        wndHeight = (byte)((wndHeight * uriLength[captionEnabled + objectData] + 0xFF) >> 8);
                         wndForeground = (byte)((wndForeground * uriLength[captionEnabled + objectData] + 0xFF) >> 8);
                     }
                     if (wndForeground != 0)
@@ -422,6 +423,7 @@ namespace MivaFen.Render.Win
                     wndHeight = (byte)(handlerDisposed & 0xff);
                     if (windowCollection[uriLength + objectData] < 0xFF) // apply to the whole src
                     {
+                        wndHeight = (byte)((wndHeight * windowCollection[uriLength + objectData] + 0xFF) >> 8);
                         wndForeground = (byte)((wndForeground * windowCollection[uriLength + objectData] + 0xFF) >> 8);
                     }
                     if (wndForeground != 0)
