@@ -15,8 +15,8 @@ namespace MivaFen.Render.Win
 
 		internal static void InsertSolution(GraphicShading shading, PdfRenderingSurface surface, PdfMatrix transform, int alpha)
 		{
-			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray;
-			if (domain == null || domain.Length < 4)
+			var domain = shading.CosShading[PdfNames.Domain] as PdfCosArray ?? new PdfCosArray(0, 1, 0, 1);
+			if (domain.Length < 4)
 			{
 				return;
 			}
@@ -457,7 +457,7 @@ namespace MivaFen.Render.Win
 				rows[i] = new ClientConverter();
 			}
 
-			if (!reader.BuildAddin(rows, 0, rows.Length, transform))
+			if (!reader.BuildAddin(rows, 0, verticesPerRow, transform))
 			{
 				return;
 			}
