@@ -78,6 +78,9 @@ namespace MivaFen.Render.Win
                     b = (byte)((mba * sb + mba * l + sb * la + 255) >> 8);
                     // Source-over alpha, ma + a - ma*a; 128 over 128 gives 256 - 64 = 192.
                     a = (byte)(ma + a - ((a * ma + 255) >> 8));
+                    r = (byte)System.Math.Min(255, r * 255 / a);
+                    g = (byte)System.Math.Min(255, g * 255 / a);
+                    b = (byte)System.Math.Min(255, b * 255 / a);
                 }
                 // Repacks as ARGB. The alpha shift can set the int's sign bit, which the earlier &
                 // 0xff reads mask away.
@@ -131,6 +134,9 @@ namespace MivaFen.Render.Win
                     g = (byte)((mga * sg + mga * l + sg * la + 255) >> 8);
                     b = (byte)((mba * sb + mba * l + sb * la + 255) >> 8);
                     a = (byte)(ma + a - ((a * ma + 255) >> 8));
+                    r = (byte)System.Math.Min(255, r * 255 / a);
+                    g = (byte)System.Math.Min(255, g * 255 / a);
+                    b = (byte)System.Math.Min(255, b * 255 / a);
                 }
                 srcPixels[srcOffset + i] = (a << 24) + (r << 16) + (g << 8) + b;
             }
@@ -184,6 +190,9 @@ namespace MivaFen.Render.Win
                     g = (byte)(mga * sg + mga * l + sg * la + 255 >> 8);
                     b = (byte)(mba * sb + mba * l + sb * la + 255 >> 8);
                     a = (byte)(ma + a - (a * ma + 255 >> 8));
+                    r = (byte)System.Math.Min(255, r * 255 / a);
+                    g = (byte)System.Math.Min(255, g * 255 / a);
+                    b = (byte)System.Math.Min(255, b * 255 / a);
                 }
                 // All four bytes are written back, including the untouched-alpha case where the
                 // destination alpha was zero.
@@ -239,6 +248,9 @@ namespace MivaFen.Render.Win
                     g = (byte)((mga * sg + mga * l + sg * la + 255) >> 8);
                     b = (byte)((mba * sb + mba * l + sb * la + 255) >> 8);
                     a = (byte)(ma + a - ((a * ma + 255) >> 8));
+                    r = (byte)System.Math.Min(255, r * 255 / a);
+                    g = (byte)System.Math.Min(255, g * 255 / a);
+                    b = (byte)System.Math.Min(255, b * 255 / a);
                 }
                 srcPixels[srcOffset + 4 * i] = r;
                 srcPixels[srcOffset + 4 * i + 1] = g;
@@ -414,14 +426,15 @@ namespace MivaFen.Render.Win
                 byte mra = (byte)((mr * ma + 255) >> 8);
                 byte v = pixels[offset + 2 * i];
                 byte a = pixels[offset + 2 * i + 1];
-                byte sv = v;
+                byte sv = (byte)((v * a + 255) >> 8);
                 byte la = (byte)(255 - ma);
                 // Unlike the opaque grey forms, the destination's own alpha feeds l here. The
-                // value is not premultiplied by it before blending.
+                // value is premultiplied by it before blending.
                 byte l = (byte)(255 - a);
                 v = (byte)((mra * sv + mra * l + sv * la + 255) >> 8);
                 // Same source-over alpha combination as the colour forms.
                 a = (byte)(ma + a - ((a * ma + 255) >> 8));
+                v = (byte)System.Math.Min(255, v * 255 / a);
                 pixels[offset + 2 * i] = v;
                 pixels[offset + 2 * i + 1] = a;
             }
@@ -447,11 +460,12 @@ namespace MivaFen.Render.Win
                 byte mra = (byte)((mr * ma + 255) >> 8);
                 byte v = pixels[offset + 2 * i];
                 byte a = pixels[offset + 2 * i + 1];
-                byte sv = v;
+                byte sv = (byte)((v * a + 255) >> 8);
                 byte la = (byte)(255 - ma);
                 byte l = (byte)(255 - a);
                 v = (byte)((mra * sv + mra * l + sv * la + 255) >> 8);
                 a = (byte)(ma + a - ((a * ma + 255) >> 8));
+                v = (byte)System.Math.Min(255, v * 255 / a);
                 pixels[offset + 2 * i] = v;
                 pixels[offset + 2 * i + 1] = a;
             }
