@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
             {
                 // A buffer dropped by an earlier masked scanline is recreated once writing goes to
                 // the buffer again.
-                this.parentMessage = new byte[n];
+                this.parentMessage = new byte[this.urlDisposed];
             }
             this.valuesAvailable = 0x7ffffff0;
             this.userDataCollection = userDataCollection;
