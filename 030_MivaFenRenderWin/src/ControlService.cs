@@ -92,9 +92,9 @@ namespace MivaFen.Render.Win
 
 		internal override void RebuildPackage(Stream stream)
 		{
-			// Writes Width*Height bytes, which is only the first half of the two-byte-per-pixel
+			// Writes Width*Height*2 bytes, which is the whole two-byte-per-pixel
 			// buffer.
-			stream.Write(this.bitmap, 0, this.Width * this.Height);
+			stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
 		}
 
 		internal override bool TestToolbar(int width, int height)
