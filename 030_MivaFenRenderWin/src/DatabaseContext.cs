@@ -36,14 +36,14 @@ namespace MivaFen.Render.Win
         {
             for (int i = 0; i < width; i++)
             {
-                // Unpacks ARGB ints into bytes ordered B, G, R, A, for example 0x80FF0000 becomes
-                // 00 00 FF 80.
+                // Unpacks ARGB ints into bytes ordered R, G, B, A, for example 0x80FF0000 becomes
+                // FF 00 00 80.
                 this.line[4 * i + 3] = (byte)((mapping[pixelOffset + i] >> 24) & 255);
                 this.line[4 * i] = (byte)((mapping[pixelOffset + i] >> 16) & 255);
                 this.line[4 * i + 1] = (byte)((mapping[pixelOffset + i] >> 8) & 255);
                 this.line[4 * i + 2] = (byte)(mapping[pixelOffset + i] & 255);
             }
-            this.colorDisposed.SplitReference(this.ps.Bitmap, ((top - this.ps.Bounds.Y1) * this.ps.Width + (left - this.ps.Bounds.X1)) * 4, width, this.line, pixelOffset * 4, tableEntries, tableOffset);
+            this.colorDisposed.SplitReference(this.ps.Bitmap, ((top - this.ps.Bounds.Y1) * this.ps.Width + (left - this.ps.Bounds.X1)) * 4, width, this.line, 0, tableEntries, tableOffset);
         }
         internal override void FormatBookmark(PdfRenderingSurface ss, int x, int y, int width, int pixelOffset, int tableOffset, int bitmapOffset, IMaskRenderingSurface mask, int maskOffset)
         {
