@@ -87,7 +87,7 @@ namespace MivaFen.Render.Win
 						// Any remaining error is pushed onto a tap near the middle of the kernel,
 						// where it distorts the shape least.
 						int sign = (diff > 0) ? -1 : 1;
-						int len = (kernelSize == 0 || diff == 0) ? 0 : 1;
+						int len = (kernelSize == 0 || diff == 0) ? 0 : Math.Abs(diff);
 
 						for (j = 0; j != len; j++)
 						{
