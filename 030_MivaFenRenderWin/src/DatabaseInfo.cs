@@ -686,20 +686,20 @@ class DatabaseInfo : LineHelper
             {
                 case 0:
                     // moveto
-                    sb.AppendFormat(BuilderDesigner.RebuildEmulator(29246), pnts[pntsStart], pnts[pntsStart + 1]);
+                    sb.AppendFormat(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29246), pnts[pntsStart], pnts[pntsStart + 1]);
                     // The current point is kept because op 3 needs it as a control point.
                     startX = pnts[pntsStart++];
                     startY = pnts[pntsStart++];
                     break;
                 case 1:
                     // lineto
-                    sb.AppendFormat(BuilderDesigner.RebuildEmulator(29299), pnts[pntsStart], pnts[pntsStart + 1]);
+                    sb.AppendFormat(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29299), pnts[pntsStart], pnts[pntsStart + 1]);
                     startX = pnts[pntsStart++];
                     startY = pnts[pntsStart++];
                     break;
                 case 2:
                     // curveto
-                    sb.AppendFormat(BuilderDesigner.RebuildEmulator(29352),
+                    sb.AppendFormat(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29352),
                         pnts[pntsStart + 0],
                         pnts[pntsStart + 1],
                         pnts[pntsStart + 2],
@@ -712,7 +712,7 @@ class DatabaseInfo : LineHelper
                     break;
                 case 3:
                     // virtual curveto
-                    sb.AppendFormat(BuilderDesigner.RebuildEmulator(29352),
+                    sb.AppendFormat(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29352),
                         startX,
                         startY,
                         pnts[pntsStart + 0],
@@ -726,7 +726,7 @@ class DatabaseInfo : LineHelper
                     break;
                 case 4:
                     // virtual curveto
-                    sb.AppendFormat(BuilderDesigner.RebuildEmulator(29352),
+                    sb.AppendFormat(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29352),
                         pnts[pntsStart + 0],
                         pnts[pntsStart + 1],
                         pnts[pntsStart + 2],
@@ -751,6 +751,6 @@ class DatabaseInfo : LineHelper
     static string RebuildPartition(PdfMatrix sh)
     {
         // Matrix elements are written in the order M11, M12, M21, M22, TX, TY.
-        return string.Format(BuilderDesigner.RebuildEmulator(29515), sh.M11, sh.M12, sh.M21, sh.M22, sh.TX, sh.TY);
+        return string.Format(CultureInfo.InvariantCulture, BuilderDesigner.RebuildEmulator(29515), sh.M11, sh.M12, sh.M21, sh.M22, sh.TX, sh.TY);
     }
 }
