@@ -53,13 +53,13 @@ namespace MivaFen.Render.Win
                 red = (byte)((managerToken[parentVersion + i] >> 16) & 0xFF);
                 green = (byte)((managerToken[parentVersion + i] >> 8) & 0xFF);
                 blue = (byte)((managerToken[parentVersion + i] >> 0) & 0xFF);
-                // Each pixel is grey then alpha, which is why the source offset is parentVersion *
-                // 2.
+                // Each pixel is grey then alpha, so the scratch holds two bytes per pixel from
+                // offset 0.
                 this.dataPosition[2 * i] = (byte)((red + green + blue) / 3);
                 this.dataPosition[2 * i + 1] = alpha;
             }
 
-            this.currentLock.ConnectStream(this.activeManager.Bitmap, (dataPosition - this.activeManager.Bounds.Y1) * this.activeManager.filterHandle + (activeManager - this.activeManager.Bounds.X1), nextFilter, this.dataPosition, parentVersion * 2, currentLock, filterHandle);
+            this.currentLock.ConnectStream(this.activeManager.Bitmap, (dataPosition - this.activeManager.Bounds.Y1) * this.activeManager.filterHandle + (activeManager - this.activeManager.Bounds.X1), nextFilter, this.dataPosition, 0, currentLock, filterHandle);
         }
 
         internal override void ShowReference(PdfRenderingSurface activeManager, int dataPosition, int nextFilter, int managerToken, int parentVersion, int currentLock, int filterHandle, IMaskRenderingSurface dataSet, int previousCaption)
