@@ -58,16 +58,16 @@ namespace MivaFen.Render.Win
                 red = (byte)((managerToken[parentVersion + i] >> 16) & 0xFF);
                 green = (byte)((managerToken[parentVersion + i] >> 8) & 0xFF);
                 blue = (byte)((managerToken[parentVersion + i] >> 0) & 0xFF);
-                // Each pixel is stored as grey then alpha, so the source offset below is doubled.
+                // Each pixel is stored as grey then alpha, starting at the front of the scratch row.
                 this.dataPosition[2 * i] = (byte)((red + green + blue) / 3);
                 this.dataPosition[2 * i + 1] = alpha;
             }
 
             byte[][] scanData = this.activeManager.Bitmap;
 
-            // Destination x is in pixels. Source offset parentVersion * 2 is in bytes of the pair
-            // buffer.
-            this.currentLock.ConnectStream(scanData[dataPosition - this.activeManager.Bounds.Y1], activeManager - this.activeManager.Bounds.X1, nextFilter, this.dataPosition, parentVersion * 2, currentLock, filterHandle);
+            // Destination x is in pixels. The pair buffer is read from its start, where the
+            // converted pixels were written.
+            this.currentLock.ConnectStream(scanData[dataPosition - this.activeManager.Bounds.Y1], activeManager - this.activeManager.Bounds.X1, nextFilter, this.dataPosition, 0, currentLock, filterHandle);
         }
 
         internal override void ShowReference(PdfRenderingSurface activeManager, int dataPosition, int nextFilter, int managerToken, int parentVersion, int currentLock, int filterHandle, IMaskRenderingSurface dataSet, int previousCaption)
