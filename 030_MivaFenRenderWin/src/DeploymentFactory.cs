@@ -102,17 +102,18 @@ namespace MivaFen.Render.Win
             node.URX += delta;
             node.URY += delta;
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
             // The corners are re-sorted after transforming because a flipping or rotating CTM can
-            // swap them; a rotated box is covered only by its two transformed corners, not all
-            // four.
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            // swap them; a rotated box is covered by the extent of all four transformed corners.
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.UnregisterDeployment();
             node.CTM = new PdfMatrix(state.CTM);
             if (clipping)
@@ -152,14 +153,16 @@ namespace MivaFen.Render.Win
 
             path.Join(ref node.LLX, ref node.LLY, ref node.URX, ref node.URY);
 
-            double x1, y1, x2, y2;
+            double x1, y1, x2, y2, x3, y3, x4, y4;
             state.CTM.TransformPoint(node.LLX, node.LLY, out x1, out y1);
             state.CTM.TransformPoint(node.URX, node.URY, out x2, out y2);
+            state.CTM.TransformPoint(node.LLX, node.URY, out x3, out y3);
+            state.CTM.TransformPoint(node.URX, node.LLY, out x4, out y4);
 
-            node.LLX = Math.Min(x1, x2);
-            node.LLY = Math.Min(y1, y2);
-            node.URX = Math.Max(x1, x2);
-            node.URY = Math.Max(y1, y2);
+            node.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            node.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            node.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            node.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
             node.DisplayItem = path.UnregisterDeployment();
             node.CTM = new PdfMatrix(state.CTM);
             node.ColorSpace = state.FillColorSpace;
