@@ -778,7 +778,7 @@ namespace MivaFen.Render.Win
 
         /// <summary>
         /// hflex: seven operands make two curves that start and end at the same y. The two middle
-        /// control points share dy2, which is passed only to the first curve.
+        /// control points share dy2, which the second curve takes back as -dy2.
         /// </summary>
         private void PrintMenu(XmlFileType parser, ExtensibleGraphicPath pathWriter)
         {
@@ -790,7 +790,7 @@ namespace MivaFen.Render.Win
             double arg5 = parser.ShowReference();
             double arg6 = parser.ShowReference();
             pathWriter.ListCondition(arg0, 0, arg1, arg2, arg3, 0);
-            pathWriter.ListCondition(arg4, 0, arg5, 0, arg6, 0);
+            pathWriter.ListCondition(arg4, 0, arg5, -arg2, arg6, 0);
             parser.ClearAssembly();
         }
         /// <summary>
@@ -819,9 +819,11 @@ namespace MivaFen.Render.Win
             if (Math.Abs(X) > Math.Abs(Y))
             {
                 arg10 = lastArg;
+                arg11 = -Y;
             }
             else
             {
+                arg10 = -X;
                 arg11 = lastArg;
             }
 
@@ -831,8 +833,8 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// hflex1: nine operands; the second curve ends with zero dy so the flex returns to its
-        /// starting height.
+        /// hflex1: nine operands; the second curve ends with a dy that cancels the earlier ones so
+        /// the flex returns to its starting height.
         /// </summary>
         private void ResolveToolbox(XmlFileType parser, ExtensibleGraphicPath pathWriter)
         {
@@ -846,7 +848,7 @@ namespace MivaFen.Render.Win
             double arg7 = parser.ShowReference();
             double arg8 = parser.ShowReference();
             pathWriter.ListCondition(arg0, arg1, arg2, arg3, arg4, 0);
-            pathWriter.ListCondition(arg5, 0, arg6, arg7, arg8, 0);
+            pathWriter.ListCondition(arg5, 0, arg6, arg7, arg8, -(arg1 + arg3 + arg7));
             parser.ClearAssembly();
         }
 
