@@ -845,7 +845,7 @@ namespace MivaFen.Render.Win
             double r1 = operators.OpenDialog();
 
             syncObjectCount.ResolveOptions(y1, 0, x1, x2, y2, 0);
-            syncObjectCount.ResolveOptions(x3, 0, y3, 0, r1, 0);
+            syncObjectCount.ResolveOptions(x3, 0, y3, -x2, r1, 0);
 
             operators.RemoveDrive();
         }
@@ -873,15 +873,17 @@ namespace MivaFen.Render.Win
             double finalPosition = operators.OpenDialog();
             double lastX = 0;
             double lastY = 0;
-            // If the horizontal travel dominates, the last operand is dx and dy is 0. Otherwise it
-            // is dy. Equal magnitudes choose dy.
+            // If the horizontal travel dominates, the last operand is dx and dy returns to the
+            // start level. Otherwise it is dy and dx returns. Equal magnitudes choose dy.
             if (Math.Abs(xMovement) > Math.Abs(yMovement))
             {
                 lastX = finalPosition;
+                lastY = -yMovement;
             }
             else
             {
                 lastY = finalPosition;
+                lastX = -xMovement;
             }
 
             syncObjectCount.ResolveOptions(x1, y1, x2, y2, x3, y3);
@@ -892,7 +894,7 @@ namespace MivaFen.Render.Win
 
         /// <summary>
         /// Horizontal flex with eased vertical offsets. Nine operands make two curves, and the
-        /// outer y values stay at 0.
+        /// second curve returns to the starting y.
         /// </summary>
         private void CopyConnection(ReferenceDictionary operators, GraphicPath syncObjectCount)
         {
@@ -907,7 +909,7 @@ namespace MivaFen.Render.Win
             double x6 = operators.OpenDialog();
 
             syncObjectCount.ResolveOptions(y1, x1, x2, y2, x3, 0);
-            syncObjectCount.ResolveOptions(x4, 0, y3, x5, x6, 0);
+            syncObjectCount.ResolveOptions(x4, 0, y3, x5, x6, -(x1 + y2 + x5));
 
             operators.RemoveDrive();
         }
