@@ -483,8 +483,8 @@ namespace MivaFen.Render.Win
             while ((Flags & 0x20) != 0); // more components
 
 
-            // These are declared outside the loop. A component that does not set offsets or scale
-            // keeps the values from the component before it.
+            // These are declared outside the loop and reset for each component. A component that
+            // does not set offsets or scale uses the identity values.
             double scaleX = 1, scaleY = 1, shearX = 0, shearY = 0, arg1 = 0, arg2 = 0;
 
             // Loop to all internal glyphs, calculate Transformation matrix and Render recursively
@@ -492,6 +492,7 @@ namespace MivaFen.Render.Win
             for (int i = 0; i < glyphs.Count; i++)
             {
                 glyph = glyphs[i];
+                scaleX = 1; scaleY = 1; shearX = 0; shearY = 0; arg1 = 0; arg2 = 0;
 
                 int glyphIndex = glyph.GlyphIndex;
 
