@@ -187,8 +187,8 @@ namespace MivaFen.Render.Win
                 }
             }
             while ((flags & 32) != 0);
-            // The transform values are declared outside the loop, so a component that sets no
-            // scale or offset reuses the previous component's values.
+            // The transform values are reset for each component, so a component that sets no
+            // scale or offset uses the identity transform.
             double scaleX = 1;
             double scale01 = 0;
             double scale10 = 0;
@@ -199,9 +199,15 @@ namespace MivaFen.Render.Win
             for(int index=0;index<components.Count;index++)
             {
                 component=components[index];
+                scaleX = 1;
+                scale01 = 0;
+                scale10 = 0;
+                scaleY = 1;
+                offsetX = 0;
+                offsetY = 0;
                 componentIndex = component.GlyphIndex;
                 // Bit 2 means the arguments are x and y offsets, not point numbers. When it is
-                // clear, the offsets are left unchanged.
+                // clear, the offsets stay 0.
                 if ((component.Flags & 2) == 2)
                 {
                     offsetX = component.Argument1;
