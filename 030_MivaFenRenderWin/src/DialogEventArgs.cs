@@ -46,7 +46,7 @@ namespace MivaFen.Render.Win
       }
 
       // Destination offset is ((row * width) + column) * 4 relative to the surface bounds.
-      this.uriLength.AllocateTextFile(this.elementNode.Bitmap, ((y - this.elementNode.Bounds.Y1) * this.elementNode.Width + (x - this.elementNode.Bounds.X1)) * 4, width, this.pixelBuffer, pixelsOffset * 4, alpha, alphaOffset);
+      this.uriLength.AllocateTextFile(this.elementNode.Bitmap, ((y - this.elementNode.Bounds.Y1) * this.elementNode.Width + (x - this.elementNode.Bounds.X1)) * 4, width, this.pixelBuffer, 0, alpha, alphaOffset);
     }
 
     internal override void BuildSelection(PdfRenderingSurface surface, int xs, int ys, int width, int height, int xx1, int yy1, IMaskRenderingSurface mask, int maskOffset)
