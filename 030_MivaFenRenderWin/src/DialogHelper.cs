@@ -1,9 +1,8 @@
 namespace MivaFen.Render.Win
 {
 	/// <summary>
-	/// Hard light blend. Unlike the other two modes, coverage scales only the source alpha here and
-	/// leaves the colour channels as they are. The formulas branch on 2*s &lt; Sa, so each colour
-	/// channel must keep its original value.
+	/// Hard light blend. Coverage scales the source alpha and colour channels together. The
+	/// formulas branch on 2*s &lt; Sa, so each colour channel must stay no greater than its alpha.
 	/// </summary>
 	internal class DialogHelper : ToolboxCollection
 	{
@@ -25,9 +24,12 @@ namespace MivaFen.Render.Win
 					byte srcB = (byte)(propStoreHeader[handlerHandle + i] & 255);
 					if (wrapperMap[rootUrl + i] < 255)
 					{
-						// Only alpha is scaled; for example alpha 255 at coverage 64 gives (16320
-						// + 255) >> 8 = 64.
+						// Alpha and colour are scaled alike; for example alpha 255 at coverage 64
+						// gives (16320 + 255) >> 8 = 64.
 						srcA = (byte)(srcA * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcR = (byte)(srcR * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcG = (byte)(srcG * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcB = (byte)(srcB * wrapperMap[rootUrl + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -74,6 +76,9 @@ namespace MivaFen.Render.Win
 					if (handlerHandle[wrapperMap + i] < 255)
 					{
 						srcA = (byte)(srcA * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcR = (byte)(srcR * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcG = (byte)(srcG * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcB = (byte)(srcB * handlerHandle[wrapperMap + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -114,6 +119,9 @@ namespace MivaFen.Render.Win
 					if (wrapperMap[rootUrl + i] < 255)
 					{
 						srcA = (byte)(srcA * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcR = (byte)(srcR * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcG = (byte)(srcG * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcB = (byte)(srcB * wrapperMap[rootUrl + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -157,6 +165,9 @@ namespace MivaFen.Render.Win
 					if (handlerHandle[wrapperMap + i] < 255)
 					{
 						srcA = (byte)(srcA * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcR = (byte)(srcR * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcG = (byte)(srcG * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcB = (byte)(srcB * handlerHandle[wrapperMap + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -202,6 +213,9 @@ namespace MivaFen.Render.Win
 					if (wrapperMap[rootUrl + i] < 255)
 					{
 						srcA = (byte)(srcA * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcR = (byte)(srcR * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcG = (byte)(srcG * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcB = (byte)(srcB * wrapperMap[rootUrl + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -245,6 +259,9 @@ namespace MivaFen.Render.Win
 					if (handlerHandle[wrapperMap + i] < 255)
 					{
 						srcA = (byte)(srcA * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcR = (byte)(srcR * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcG = (byte)(srcG * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcB = (byte)(srcB * handlerHandle[wrapperMap + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -285,6 +302,7 @@ namespace MivaFen.Render.Win
 					if (wrapperMap[rootUrl + i] < 255)
 					{
 						srcA = (byte)(srcA * wrapperMap[rootUrl + i] + 255 >> 8);
+						srcGray = (byte)(srcGray * wrapperMap[rootUrl + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
@@ -319,6 +337,7 @@ namespace MivaFen.Render.Win
 					if (handlerHandle[wrapperMap + i] < 255)
 					{
 						srcA = (byte)(srcA * handlerHandle[wrapperMap + i] + 255 >> 8);
+						srcGray = (byte)(srcGray * handlerHandle[wrapperMap + i] + 255 >> 8);
 					}
 					if (srcA != 0)
 					{
