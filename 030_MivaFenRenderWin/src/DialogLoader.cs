@@ -60,13 +60,12 @@ namespace MivaFen.Render.Win
                 red = (byte)((colors[colorOffset + i] >> 0x10) & 0xff);
                 green = (byte)((colors[colorOffset + i] >> 8) & 0xff);
                 blue = (byte)(colors[colorOffset + i] & 0xff);
-                // The buffer is filled from index 0, but it is read back starting at colorOffset *
-                // 2. This only lines up when colorOffset is 0.
+                // The buffer is filled from index 0 and is read back starting at index 0.
                 this.buffer[2 * i] = (byte)(((red + green) + blue) / 3);
                 this.buffer[(2 * i) + 1] = alpha;
             }
             byte[][] rows = this.surface.Bitmap;
-            this.@lock.GenerateActivity(rows[(y - this.surface.Bounds.Y1)], (x - this.surface.Bounds.X1), count, this.buffer, colorOffset << 1, mask, maskOffset);
+            this.@lock.GenerateActivity(rows[(y - this.surface.Bounds.Y1)], (x - this.surface.Bounds.X1), count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void ConnectToolbox(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskRow)
