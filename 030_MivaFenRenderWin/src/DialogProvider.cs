@@ -48,7 +48,7 @@ namespace MivaFen.Render.Win
         {
             ViewSerializer encodingTable = null;
 
-            MivaFen.Graphics.Fonts.Otf.OtfTable cmap = this.handlerCollection.QuoteProject.GetFontTable(0x43462020);
+            MivaFen.Graphics.Fonts.Otf.OtfTable cmap = this.handlerCollection.QuoteProject.GetFontTable(0x43464620);
 
             if (cmap != null)
             {
