@@ -59,7 +59,7 @@ namespace MivaFen.Render.Win
         red = (byte)((colors[colorOffset + i] >> 16) & 0xFF);
         green = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
         blue = (byte)(colors[colorOffset + i] & 0xFF);
-        // The buffer is gray and alpha pairs, so the source offset is colorOffset * 2.
+        // The buffer is gray and alpha pairs, filled from its start, so the source offset is 0.
         buffer[2 * i + 0] = (byte)((red + green + blue) / 3);
         buffer[2 * i + 1] = alpha;
       }
@@ -67,7 +67,7 @@ namespace MivaFen.Render.Win
       b = surface.Bitmap;
 
       // The destination offset is one byte per pixel while the source buffer is two.
-      this.lineAvailable.RebuildFunction(b[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, colorOffset * 2, covers, coverOffset);
+      this.lineAvailable.RebuildFunction(b[y - surface.Bounds.Y1], x - surface.Bounds.X1, count, buffer, 0, covers, coverOffset);
     }
 
     internal override void JoinPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
