@@ -81,7 +81,7 @@ namespace MivaFen.Render.Win
             }
 
             // count must be at most BufferLength, the size of colorBuffer.
-            this.childManager.BatchBuildContext(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.childManager + (x - this.surface.Bounds.X1)) * 2, count, this.colorBuffer, colorOffset * 2, mask, maskOffset);
+            this.childManager.BatchBuildContext(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.childManager + (x - this.surface.Bounds.X1)) * 2, count, this.colorBuffer, 0, mask, maskOffset);
         }
 
         // method
