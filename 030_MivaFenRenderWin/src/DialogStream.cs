@@ -44,9 +44,9 @@ namespace MivaFen.Render.Win
 				this.lineBuffer[(i << 2) + 2] = ((byte)((colors[colorOffset + i] >> 0) & 0xFF));
 			}
 
-			// The source offset is colorOffset << 2, while the buffer was filled starting at index
+			// The source offset is 0, matching where the buffer was filled starting at index
 			// 0.
-			this.dataPosition.CloneStore(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 3, count, this.lineBuffer, colorOffset << 2, mask, maskOffset);
+			this.dataPosition.CloneStore(this.surface.Bitmap, (((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1)) * 3, count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DetachPane (Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
