@@ -157,10 +157,9 @@ namespace MivaFen.Render.Win
 		internal override void CheckAspect(PdfRenderingGraphicsState gs)
 		{
 			base.CheckAspect(gs);
-			// The base entry pushed in the constructor means the stack is not empty even when a
-			// restore has no matching save. If the stack ever does empty, the pop is skipped
-			// rather than throwing.
-			if (clipCounters.Count > 0)
+			// The base entry pushed in the constructor is never popped, so the stack is not empty
+			// even when a restore has no matching save.
+			if (clipCounters.Count > 1)
 			{
 				int[] counters = clipCounters.Pop();
 				while (counters[0] > 0)
@@ -342,6 +341,7 @@ namespace MivaFen.Render.Win
 		internal override void InsertDisk(ExtensibleGraphicPath path, PdfRenderingGraphicsState gs)
 		{
 			base.InsertDisk(path, gs);
+			xmlWriter.WriteStartElement(ActivityQueue.FindBitmap(29210));
 			clipCounters.Peek()[0]++;
 			this.messageSet = lockID;
 		}
@@ -833,19 +833,19 @@ namespace MivaFen.Render.Win
 				switch (cOperators[i])
 				{
 					case 0:
-						sb.AppendFormat(ActivityQueue.FindBitmap(29246), cPoints[cPointsIdx], cPoints[cPointsIdx + 1]);
+						sb.AppendFormat(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29246), cPoints[cPointsIdx], cPoints[cPointsIdx + 1]);
 						cpX = cPoints[cPointsIdx++];
 						cpY = cPoints[cPointsIdx++];
 						break;
 
 					case 1:
-						sb.AppendFormat(ActivityQueue.FindBitmap(29299), cPoints[cPointsIdx], cPoints[cPointsIdx + 1]);
+						sb.AppendFormat(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29299), cPoints[cPointsIdx], cPoints[cPointsIdx + 1]);
 						cpX = cPoints[cPointsIdx++];
 						cpY = cPoints[cPointsIdx++];
 						break;
 
 					case 2:
-						sb.AppendFormat(ActivityQueue.FindBitmap(29352), cPoints[cPointsIdx], cPoints[cPointsIdx + 1], cPoints[cPointsIdx + 2],
+						sb.AppendFormat(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29352), cPoints[cPointsIdx], cPoints[cPointsIdx + 1], cPoints[cPointsIdx + 2],
 							cPoints[cPointsIdx + 3], cPoints[cPointsIdx + 4], cPoints[cPointsIdx + 5]);
 						cpX = cPoints[cPointsIdx + 4];
 						cpY = cPoints[cPointsIdx + 5];
@@ -855,7 +855,7 @@ namespace MivaFen.Render.Win
 					// Operator 3 writes a cubic curve whose first control point is the current
 					// point, so cpX and cpY must stay up to date after every segment.
 					case 3:
-						sb.AppendFormat(ActivityQueue.FindBitmap(29352), cpX, cpY, cPoints[cPointsIdx], cPoints[cPointsIdx + 1],
+						sb.AppendFormat(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29352), cpX, cpY, cPoints[cPointsIdx], cPoints[cPointsIdx + 1],
 							cPoints[cPointsIdx + 2], cPoints[cPointsIdx + 3]);
 						cpX = cPoints[cPointsIdx + 2];
 						cpY = cPoints[cPointsIdx + 3];
@@ -865,7 +865,7 @@ namespace MivaFen.Render.Win
 					// Operator 4 repeats its end point as the second control point. For example,
 					// points 1,2,3,4 are written as the curve 1,2 3,4 3,4.
 					case 4:
-						sb.AppendFormat(ActivityQueue.FindBitmap(29352), cPoints[cPointsIdx], cPoints[cPointsIdx + 1], cPoints[cPointsIdx + 2],
+						sb.AppendFormat(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29352), cPoints[cPointsIdx], cPoints[cPointsIdx + 1], cPoints[cPointsIdx + 2],
 							cPoints[cPointsIdx + 3], cPoints[cPointsIdx + 2], cPoints[cPointsIdx + 3]);
 						cpX = cPoints[cPointsIdx + 2];
 						cpY = cPoints[cPointsIdx + 3];
@@ -886,7 +886,7 @@ namespace MivaFen.Render.Win
 
 		private static string FormatMatrix(PdfMatrix m)
 		{
-			return string.Format(ActivityQueue.FindBitmap(29515),
+			return string.Format(CultureInfo.InvariantCulture, ActivityQueue.FindBitmap(29515),
 				m.M11, m.M12, m.M21, m.M22, m.TX, m.TY);
 		}
 
