@@ -41,9 +41,9 @@ namespace MivaFen.Render.Win
                 this.dataPosition[4 * i + 2] = (byte)((managerToken[parentVersion + i] >> 0) & 0xFF);
             }
 
-            // Destination offset is in 3-byte pixels. Scratch offset parentVersion * 4 is in
-            // 4-byte samples.
-            this.currentLock.OrderProject(this.activeManager.Bitmap, ((dataPosition - this.activeManager.Bounds.Y1) * this.activeManager.filterHandle + (activeManager - this.activeManager.Bounds.X1)) * 3, nextFilter, this.dataPosition, parentVersion * 4, currentLock, filterHandle);
+            // Destination offset is in 3-byte pixels. Scratch is read from its start, since it
+            // holds only this span.
+            this.currentLock.OrderProject(this.activeManager.Bitmap, ((dataPosition - this.activeManager.Bounds.Y1) * this.activeManager.filterHandle + (activeManager - this.activeManager.Bounds.X1)) * 3, nextFilter, this.dataPosition, 0, currentLock, filterHandle);
         }
 
         internal override void ShowReference(PdfRenderingSurface activeManager, int dataPosition, int nextFilter, int managerToken, int parentVersion, int currentLock, int filterHandle, IMaskRenderingSurface dataSet, int previousCaption)
