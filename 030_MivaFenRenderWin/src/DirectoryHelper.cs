@@ -63,14 +63,14 @@ namespace MivaFen.Render.Win
 				byte r = (byte)((colors[offset + i] >> 16) & 0xff);
 				byte g = (byte)((colors[offset + i] >> 8) & 0xff);
 				byte b = (byte)((colors[offset + i] >> 0) & 0xff);
-				// The pixels are packed from index 0 of data, yet offset*2 is also handed on as
-				// the source start.
+				// The pixels are packed from index 0 of data, so 0 is handed on as the source
+				// start.
 				this.data[2 * i] = (byte)((r + g + b) / 3);
 				this.data[2 * i + 1] = a;
 			}
 
 			byte[][] dest = this.surface.Bitmap;
-			this.filterCollection.RegisterRegistry(dest[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.data, offset * 2, bitmap, maskOffset);
+			this.filterCollection.RegisterRegistry(dest[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.data, 0, bitmap, maskOffset);
 		}
 
 		internal override void OrderStore(PdfRenderingSurface pre, int dx, int dy, int w, int rowoffset, int pixeloffset, int destY, IMaskRenderingSurface mask, int maskRowOffset)
