@@ -156,7 +156,7 @@ namespace MivaFen.Render.Win
 
             while (nextUrl_id < currentWrapper.Count)
             {
-                if (nextUrl.AttachXmlFile == AssistantLayout.firstGenerator)
+                if (currentWrapper[nextUrl_id].AttachXmlFile == AssistantLayout.firstGenerator)
                 {
                     // Entries of this kind are never merged and are only shifted down to the write
                     // position.
@@ -212,7 +212,7 @@ namespace MivaFen.Render.Win
                         if (currentWrapper[currentUrl_id].AttachXmlFile == 0 && currentWrapper[nextUrl_id].AttachXmlFile == 0)
                         {
                             int count = this.previousUrl.Count;
-                            if (!(this.UnregisterResource(currentWrapper[currentUrl_id].UnregisterAddin) | this.UnregisterResource(currentWrapper[nextUrl_id].UnregisterAddin)))
+                            if (this.UnregisterResource(currentWrapper[currentUrl_id].UnregisterAddin) && this.UnregisterResource(currentWrapper[nextUrl_id].UnregisterAddin))
                             {
                                 currentWrapper[currentUrl_id].AttachXmlFile = AssistantLayout.lastReason;
                                 currentWrapper[currentUrl_id].ResolveActivity = (ushort)(currentWrapper[nextUrl_id].SearchQueue - currentWrapper[currentUrl_id].EnableDialog);
@@ -230,7 +230,7 @@ namespace MivaFen.Render.Win
                             currentWrapper[nextUrl_id].AttachXmlFile == 0 &&
                             currentWrapper[nextUrl_id].SearchQueue - currentWrapper[currentUrl_id].EnableDialog <= 16383)
                         {
-                            if (!this.UnregisterResource(currentWrapper[nextUrl_id].UnregisterAddin))
+                            if (this.UnregisterResource(currentWrapper[nextUrl_id].UnregisterAddin))
                             {
                                 currentWrapper[currentUrl_id].ResolveActivity = (ushort)(currentWrapper[nextUrl_id].SearchQueue - currentWrapper[currentUrl_id].EnableDialog);
                             }
@@ -255,6 +255,8 @@ namespace MivaFen.Render.Win
 
                 nextUrl_id++;
             }
+
+            currentWrapper.RemoveRange(currentUrl_id + 1, currentWrapper.Count - currentUrl_id - 1);
         }
 
         // returns cid
