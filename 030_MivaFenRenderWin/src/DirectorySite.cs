@@ -2,8 +2,8 @@ namespace MivaFen.Render.Win
 {
 	/// <summary>
 	/// Hard-light compositing on premultiplied channels under a coverage mask. Where a source
-	/// channel is below half its alpha it multiplies; otherwise it screens. Unlike
-	/// FunctionDesigner, the mask scales only the source alpha, not the colour channels.
+	/// channel is below half its alpha it multiplies; otherwise it screens. The mask scales
+	/// the source alpha and colour channels alike.
 	/// </summary>
 	internal class DirectorySite : ImageAttribute
 	{
@@ -25,11 +25,14 @@ namespace MivaFen.Render.Win
 					sg = (byte)((sessionInstance[captionCollection + i] >> 8) & 0xFF);
 					sb = (byte)((sessionInstance[captionCollection + i]) & 0xFF);
 
-					// Only alpha is scaled by coverage, so the 2*s < sA comparison uses the masked
-					// alpha against the unmasked colour.
+					// Alpha and colour are scaled by coverage alike, so the 2*s < sA comparison
+					// uses masked values on both sides.
 					if (childName[lineInstance + i] < 255)
 					{
 						sA = (byte)((sA * childName[lineInstance + i] + 0xFF) >> 8);
+						sr = (byte)((sr * childName[lineInstance + i] + 0xFF) >> 8);
+						sg = (byte)((sg * childName[lineInstance + i] + 0xFF) >> 8);
+						sb = (byte)((sb * childName[lineInstance + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -77,6 +80,9 @@ namespace MivaFen.Render.Win
 					if (captionCollection[childName + i] < 255)
 					{
 						sA = (byte)((sA * captionCollection[childName + i] + 0xFF) >> 8);
+						sr = (byte)((sr * captionCollection[childName + i] + 0xFF) >> 8);
+						sg = (byte)((sg * captionCollection[childName + i] + 0xFF) >> 8);
+						sb = (byte)((sb * captionCollection[childName + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -118,6 +124,9 @@ namespace MivaFen.Render.Win
 					if (childName[lineInstance + i] < 255)
 					{
 						sA = (byte)((sA * childName[lineInstance + i] + 0xFF) >> 8);
+						sr = (byte)((sr * childName[lineInstance + i] + 0xFF) >> 8);
+						sg = (byte)((sg * childName[lineInstance + i] + 0xFF) >> 8);
+						sb = (byte)((sb * childName[lineInstance + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -162,6 +171,9 @@ namespace MivaFen.Render.Win
 					if (captionCollection[childName + i] < 255)
 					{
 						sA = (byte)((sA * captionCollection[childName + i] + 0xFF) >> 8);
+						sr = (byte)((sr * captionCollection[childName + i] + 0xFF) >> 8);
+						sg = (byte)((sg * captionCollection[childName + i] + 0xFF) >> 8);
+						sb = (byte)((sb * captionCollection[childName + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -212,6 +224,9 @@ namespace MivaFen.Render.Win
 					if (childName[lineInstance + i] < 255)
 					{
 						sA = (byte)((sA * childName[lineInstance + i] + 0xFF) >> 8);
+						sr = (byte)((sr * childName[lineInstance + i] + 0xFF) >> 8);
+						sg = (byte)((sg * childName[lineInstance + i] + 0xFF) >> 8);
+						sb = (byte)((sb * childName[lineInstance + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -258,6 +273,9 @@ namespace MivaFen.Render.Win
 					if (captionCollection[childName + i] < 255)
 					{
 						sA = (byte)((sA * captionCollection[childName + i] + 0xFF) >> 8);
+						sr = (byte)((sr * captionCollection[childName + i] + 0xFF) >> 8);
+						sg = (byte)((sg * captionCollection[childName + i] + 0xFF) >> 8);
+						sb = (byte)((sb * captionCollection[childName + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -303,6 +321,7 @@ namespace MivaFen.Render.Win
 					if (childName[lineInstance + i] < 255)
 					{
 						sA = (byte)((sA * childName[lineInstance + i] + 0xFF) >> 8);
+						sr = (byte)((sr * childName[lineInstance + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
@@ -339,6 +358,7 @@ namespace MivaFen.Render.Win
 					if (captionCollection[childName + i] < 255)
 					{
 						sA = (byte)((sA * captionCollection[childName + i] + 0xFF) >> 8);
+						sr = (byte)((sr * captionCollection[childName + i] + 0xFF) >> 8);
 					}
 
 					if (sA != 0)
