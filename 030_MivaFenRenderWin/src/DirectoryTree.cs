@@ -203,10 +203,10 @@ namespace MivaFen.Render.Win
                 {
                     // The surface held in this state's fontCollection is cleared and handed back
                     // to _surfaceCache only when no state still on the stack shares it. That is
-                    // the case when only the root state is left or when the new top holds a
+                    // the case when the new top, which may be the root state, holds a
                     // different reference. Freeing a shared surface would corrupt the parent
                     // state's clip.
-                    if (_graphicsStateStack.Count == 1 || !ReferenceEquals(gs.wrapperInitialized.fontCollection, _graphicsStateStack.Peek().wrapperInitialized.fontCollection))
+                    if (!ReferenceEquals(gs.wrapperInitialized.fontCollection, _graphicsStateStack.Peek().wrapperInitialized.fontCollection))
                     {
                         ((PdfRenderingSurface)gs.wrapperInitialized.fontCollection).Clear(0);
                         _surfaceCache.ReplaceReference(gs.wrapperInitialized.fontCollection);
@@ -352,12 +352,12 @@ namespace MivaFen.Render.Win
 
             if (lineStyle != null)
             {
-                // M11 is used as the stroke scale. When it is about zero, as under a 90° rotation,
-                // M12 is used instead so the line width does not collapse.
-                double yScale = _deviceMatrix.M11;
+                // The magnitude of M11 is used as the stroke scale. When it is about zero, as under
+                // a 90° rotation, the magnitude of M12 is used instead so the line width does not collapse.
+                double yScale = Math.Abs(_deviceMatrix.M11);
                 if (yScale < 0.0001)
                 {
-                    yScale = _deviceMatrix.M12;
+                    yScale = Math.Abs(_deviceMatrix.M12);
                 }
 
                 subpixel = _strokeRenderer.CheckView(_xformAffine, lineStyle, _deviceMatrix, yScale, false, false);
