@@ -62,7 +62,7 @@ namespace MivaFen.Render.Win
 			}
 
 			this.filterCollection.RegisterRegistry(this.nodeCount.Bitmap, ((colorHeader - this.nodeCount.Bounds.Y1) * this.nodeCount.firstVariable + (nodeCount - this.nodeCount.Bounds.X1)) * 2,
-				  parentPropStore, this.colorHeader, parentTimer * 2, filterCollection, firstVariable);
+				  parentPropStore, this.colorHeader, 0, filterCollection, firstVariable);
 		}
 
 		internal override void OrderStore(PdfRenderingSurface nodeCount, int colorHeader, int parentPropStore, int managerCount, int parentTimer, int filterCollection, int firstVariable, IMaskRenderingSurface handlerToken, int idEnabled)
