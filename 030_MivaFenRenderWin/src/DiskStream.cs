@@ -62,7 +62,7 @@ namespace MivaFen.Render.Win
             }
 
             rows = surface.Bitmap;
-            parentCancel.OrderCondition(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, lineBuffer, offset * 2, mask, maskOffset);
+            parentCancel.OrderCondition(rows[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void CleanActivator(Pdf.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destinationX, int destinationY, Pdf.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskX)
