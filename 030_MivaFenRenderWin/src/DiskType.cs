@@ -85,7 +85,7 @@ namespace MivaFen.Render.Win
 
         /// <summary>
         /// Multiplies for source up to 127 and screens above it, using twice the source. Above 127
-        /// the doubled source exceeds 255.
+        /// the doubled source has 255 taken off so it stays within 0..255.
         /// </summary>
         internal static int ExtractOutline(int backdrop, int source)
         {
@@ -94,7 +94,7 @@ namespace MivaFen.Render.Win
             {
                 return RemoveFunction(backdrop, doubled);
             }
-            return FindFunction(backdrop, doubled);
+            return FindFunction(backdrop, doubled - 255);
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace MivaFen.Render.Win
             int adjusted;
             if (backdrop < 64)
             {
-                adjusted = RemoveFunction(RemoveFunction((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                adjusted = RemoveFunction(RemoveFunction((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else
             {
