@@ -1,3 +1,4 @@
+using System;
 using System.Drawing.Imaging;
 
 namespace MivaFen.Render.Win
@@ -73,6 +74,10 @@ namespace MivaFen.Render.Win
 							// Result alpha is sA + dA - sA*dA. Example: 128 and 128 give 128 + 128
 							// - 64 = 192.
 							sA = (byte)(sSA + sA - ((sSA * sA + 255) >> 8));
+							// Converts the premultiplied colour back to straight colour for the new alpha.
+							sR = (byte)Math.Min(255, (sR * 255 + sA / 2) / sA);
+							sG = (byte)Math.Min(255, (sG * 255 + sA / 2) / sA);
+							sB = (byte)Math.Min(255, (sB * 255 + sA / 2) / sA);
 						}
 						else
 						{
@@ -140,6 +145,9 @@ namespace MivaFen.Render.Win
 							sG = (byte)((tG * dG + tG * convDA + dG * convSA + 255) >> 8);
 							sB = (byte)((tB * dB + tB * convDA + dB * convSA + 255) >> 8);
 							sA = (byte)(sSA + sA - ((sSA * sA + 255) >> 8));
+							sR = (byte)Math.Min(255, (sR * 255 + sA / 2) / sA);
+							sG = (byte)Math.Min(255, (sG * 255 + sA / 2) / sA);
+							sB = (byte)Math.Min(255, (sB * 255 + sA / 2) / sA);
 						}
 						else
 						{
@@ -204,6 +212,9 @@ namespace MivaFen.Render.Win
 							sG = (byte)((tG * dG + tG * convDA + dG * convSA + 255) >> 8);
 							sB = (byte)((tB * dB + tB * convDA + dB * convSA + 255) >> 8);
 							sA = (byte)(sSA + sA - ((sSA * sA + 255) >> 8));
+							sR = (byte)Math.Min(255, (sR * 255 + sA / 2) / sA);
+							sG = (byte)Math.Min(255, (sG * 255 + sA / 2) / sA);
+							sB = (byte)Math.Min(255, (sB * 255 + sA / 2) / sA);
 						}
 						else
 						{
@@ -271,6 +282,9 @@ namespace MivaFen.Render.Win
 							sG = (byte)((tG * dG + tG * convDA + dG * convSA + 255) >> 8);
 							sB = (byte)((tB * dB + tB * convDA + dB * convSA + 255) >> 8);
 							sA = (byte)(sSA + sA - ((sSA * sA + 255) >> 8));
+							sR = (byte)Math.Min(255, (sR * 255 + sA / 2) / sA);
+							sG = (byte)Math.Min(255, (sG * 255 + sA / 2) / sA);
+							sB = (byte)Math.Min(255, (sB * 255 + sA / 2) / sA);
 						}
 						else
 						{
