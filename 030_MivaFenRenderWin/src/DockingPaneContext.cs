@@ -239,6 +239,8 @@ namespace MivaFen.Render.Win
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 // Annotations are drawn only when no internal data is set.
                 if (settings.InternalContext.Data == null)
                 {
@@ -266,6 +268,10 @@ namespace MivaFen.Render.Win
                             DrawAnnotationAppearance(this.page.Annotations[index], -1);
                         }
                     }
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
@@ -645,7 +651,7 @@ namespace MivaFen.Render.Win
                     PdfTransparencyGroup tg = formContainer.TransparencyGroup as PdfTransparencyGroup;
                     if (tg != null)
                     {
-                        if (state.BlendMode == PdfBlendMode.Normal && !this.renderToBgra)
+                        if (state.BlendMode == PdfBlendMode.Normal && state.UpdateProject == null && !this.renderToBgra)
                         {
                             StubEventArgs.CloseView(matrix, abbox);
                         }
