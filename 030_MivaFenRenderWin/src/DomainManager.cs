@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
           }
         }
         int Y;
-        for(Y = Math.Min(lineList, outputDisposed - dataSet - I); I < Y; I++)
+        for(Y = Math.Min(lineList, outputDisposed - dataSet); I < Y; I++)
         {
           k = dataSet + I;
           A = T * this.lineList + k / this.keywordsList;
