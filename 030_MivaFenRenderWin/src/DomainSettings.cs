@@ -73,7 +73,7 @@ namespace MivaFen.Render.Win
 
             this.containerSet.ReduceConnection(this.surface.Bitmap, 
                         ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, 
-                        length, this.buffer, offset * 4, source, sourceOffset);                
+                        length, this.buffer, 0, source, sourceOffset);                
 
         }
 
@@ -124,7 +124,7 @@ namespace MivaFen.Render.Win
                 this.containerSet.ReduceConnection(this.surface.Bitmap,
                     ((row + targetY - this.surface.Bounds.Y1) * this.surface.Width +
                             (targetX - this.surface.Bounds.X1)) * 4, width, sourceBitmap,
-                            ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 4,
+                            ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4,
                             maskBitmap, row * maskStep + maskX);                
             }
         }
