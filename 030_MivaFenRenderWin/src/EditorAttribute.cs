@@ -291,11 +291,13 @@ namespace MivaFen.Render.Win
 				bool renderGraphics = _settings.RenderGraphics;
 
 				// Annotations are always drawn with text, images and graphics on; the caller's
-				// settings are restored after the loop, but only when it ends normally.
+				// settings are restored afterwards however this part ends.
 				_settings.RenderText = true;
 				_settings.RenderImages = true;
 				_settings.RenderGraphics = true;
 
+				try
+				{
 				// Annotations are drawn only when the internal context holds no Data.
 				if (_settings.InternalContext.Data == null)
 				{
@@ -337,6 +339,10 @@ namespace MivaFen.Render.Win
 						}
 					}
 
+				}
+				}
+				finally
+				{
 					_settings.RenderText = renderText;
 					_settings.RenderImages = renderImages;
 					_settings.RenderGraphics = renderGraphics;
