@@ -997,7 +997,7 @@ namespace MivaFen.Render.Win
           {
             switch (generateArray.Length)
             {
-              case 6:
+              case 4:
                 type3Font.FreeNetwork = PaneProvider.UpdateGroup(generateArray);
                 break;
             }
