@@ -114,7 +114,7 @@ namespace MivaFen.Render.Win
                                  surface
                                      .Bounds.X1))*4,
                 count, lineBuffer,
-                colorOffset*4, coverage,
+                0, coverage,
                 coverageOffset);
         }
 
