@@ -20,9 +20,9 @@ namespace MivaFen.Render.Win
             double maxColor = System.Math.Max(previousMessage, System.Math.Max(wrapperInitialized, fontCollection));
 
             handlerDisposed = 0d;
-            // Lightness is computed as half the range instead of half the sum, and the saturation
-            // formula chosen below depends on this value.
-            uriLength = (maxColor - minColor) / 2d;
+            // Lightness is computed as half the sum, and the saturation formula chosen below
+            // depends on this value.
+            uriLength = (maxColor + minColor) / 2d;
 
             // A gray input has no hue or saturation, so both are zero and the division by delta is
             // avoided.
@@ -77,16 +77,14 @@ namespace MivaFen.Render.Win
 
             double p = 2 * fontCollection - box;
 
-            // All three channels are given the same hue offset, so the per-channel one-third shift
-            // of the usual formula is absent here.
-            handlerDisposed = (byte)(RebuildXmlFile(p, box, previousMessage + 0.0) * 255 + 0.5);
+            // Each channel is given its own one-third hue offset, as in the usual formula.
+            handlerDisposed = (byte)(RebuildXmlFile(p, box, previousMessage + 1.0 / 3.0) * 255 + 0.5);
             windowCollection = (byte)(RebuildXmlFile(p, box, previousMessage) * 255 + 0.5);
-            uriLength = (byte)(RebuildXmlFile(p, box, previousMessage - 0.0) * 255 + 0.5);
+            uriLength = (byte)(RebuildXmlFile(p, box, previousMessage - 1.0 / 3.0) * 255 + 0.5);
         }
 
         /// <summary>
-        /// After wrapping, each range test compares against 0.0, so none can be true and
-        /// previousMessage is always returned.
+        /// After wrapping, the range tests select the segment of the hue curve for the channel.
         /// </summary>
         private double RebuildXmlFile(double previousMessage, double wrapperInitialized, double fontCollection)
         {
@@ -96,17 +94,17 @@ namespace MivaFen.Render.Win
             if (fontCollection > 1.0)
                 fontCollection -= 1.0;
 
-            if (fontCollection < 0.0)
+            if (fontCollection < 1.0 / 6.0)
             {
                 return previousMessage + (wrapperInitialized - previousMessage) * 6 * fontCollection;
             }
-            if (fontCollection < 0.0)
+            if (fontCollection < 0.5)
             {
                 return wrapperInitialized;
             }
-            if (fontCollection < 0.0)
+            if (fontCollection < 2.0 / 3.0)
             {
-                return previousMessage + (wrapperInitialized - previousMessage) * (0.0 - fontCollection) * 6;
+                return previousMessage + (wrapperInitialized - previousMessage) * (2.0 / 3.0 - fontCollection) * 6;
             }
             return previousMessage;
         }
