@@ -572,7 +572,7 @@ namespace MivaFen.Render.Win
 					if(f_cmapName.Value =="Identity-NoSE")
 						fontSubstitution.FormatOutline = ToolboxSerializer.ResolveTeltanex(PdfPredefinedCMaps.Identity_H);
 					else if(f_cmapName.Value == PdfPredefinedCMaps.Identity_V)
-						fontSubstitution.FormatOutline = ToolboxSerializer.OrderOptions(true,2);
+						fontSubstitution.FormatOutline = ToolboxSerializer.OrderOptions(false,2);
 				}
 				if(fontSubstitution.FormatOutline == null)
 					fontSubstitution.FormatOutline = ToolboxSerializer.ListFile(encoding as PdfCosStream);
@@ -814,7 +814,7 @@ namespace MivaFen.Render.Win
 				}
 			}
 			PdfCosArray fbox = fontDict[PdfNames.FontBBox] as PdfCosArray;
-			if(fbox != null && fbox.Length == 6)
+			if(fbox != null && fbox.Length == 4)
 			{
 				emulator.ProcessAssistant = DialogAttribute.JoinLine(fbox);
 			}
