@@ -108,14 +108,14 @@ namespace MivaFen.Render.Win
 				controlsElement [4 * i + 1] = (byte)((maskDestination [maskdestinationOffset + i] >> 8) & 0xFF);
 				controlsElement [4 * i + 2] = (byte)(maskDestination [maskdestinationOffset + i] & 0xFF);
 			}
-			// The byte loop always fills from index zero, yet the read starts at
-			// maskdestinationOffset * 4, so the offset is expected to be zero.
+			// The byte loop always fills from index zero, so the read starts at
+			// index zero as well.
 			activeColor.UncheckActivator (
 						containerElement.Bitmap,
 						((initialY - containerElement.Bounds.Y1) * containerElement.userDataInitialized + (initialX - containerElement.Bounds.X1)) * 4,
 						count,
 						controlsElement,
-						maskdestinationOffset * 4,
+						0,
 						contextImage,
 						contextImageOffset);
 		}
