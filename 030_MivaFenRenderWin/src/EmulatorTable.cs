@@ -73,6 +73,8 @@ namespace MivaFen.Render.Win
                         childManager.QuoteVector();
                         i++;
                         break;
+                    default:
+                        return;
                 }
             }
         }
