@@ -46,9 +46,8 @@ namespace MivaFen.Render.Win
                 this.lineBuffer[4 * i + 2] = (byte)((pixels[offset + i] >> 00) & 0xff);
             }
 
-            // The source offset is offset * 4 although lineBuffer is filled from index 0, so a
-            // nonzero offset reads beyond the converted pixels.
-            this.filterLength.SelectToolbar(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.managerCache + (x - this.surface.Bounds.X1)) * 4, count, this.lineBuffer, offset * 4, mask, maskOffset);
+            // lineBuffer is filled from index 0, so the converted pixels are read from offset 0.
+            this.filterLength.SelectToolbar(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.managerCache + (x - this.surface.Bounds.X1)) * 4, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void ListMethod(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStride)
@@ -80,7 +79,7 @@ namespace MivaFen.Render.Win
 
             for (int j = 0; j < height; ++j)
             {
-                this.filterLength.SelectToolbar(this.surface.Bitmap, ((j + destY - this.surface.Bounds.Y1) * this.surface.managerCache + (destX - this.surface.Bounds.X1)) * 4, width, bitmap, ((j + sourceY - source.Bounds.Y1) * source.managerCache + sourceX) * 4, pmMask, (j * src1) + src0);
+                this.filterLength.SelectToolbar(this.surface.Bitmap, ((j + destY - this.surface.Bounds.Y1) * this.surface.managerCache + (destX - this.surface.Bounds.X1)) * 4, width, bitmap, ((j + sourceY - source.Bounds.Y1) * source.managerCache + (sourceX - source.Bounds.X1)) * 4, pmMask, (j * src1) + src0);
             }
         }
     }
