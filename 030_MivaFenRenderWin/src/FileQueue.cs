@@ -54,7 +54,7 @@ namespace MivaFen.Render.Win {
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                             // A high alpha byte sets the sign bit of the stored int, which is
                             // expected for this packing.
-                            reasonSet[wrapperSet + index] = (dstAlpha << 24) + (dstChannel1 << 16) + (dstChannel2 << 8) + dstChannel3;
+                            reasonSet[wrapperSet + index] = (dstAlpha << 24) + (System.Math.Min(255, dstChannel1 * 255 / dstAlpha) << 16) + (System.Math.Min(255, dstChannel2 * 255 / dstAlpha) << 8) + System.Math.Min(255, dstChannel3 * 255 / dstAlpha);
                         }
                     }
                 }
@@ -95,7 +95,7 @@ namespace MivaFen.Render.Win {
                             dstChannel2 = (byte)(((2 * dstChannel2 < dstAlpha) ? 2 * srcPremul2 * dstPremul2 + srcPremul2 * dstInverse + dstPremul2 * srcInverse : srcPremul2 * (255 + dstAlpha) + dstPremul2 * (255 + srcAlpha) - 2 * dstPremul2 * srcPremul2 - dstAlpha * srcAlpha + 255) >> 8);
                             dstChannel3 = (byte)(((2 * dstChannel3 < dstAlpha) ? 2 * srcPremul3 * dstPremul3 + srcPremul3 * dstInverse + dstPremul3 * srcInverse : srcPremul3 * (255 + dstAlpha) + dstPremul3 * (255 + srcAlpha) - 2 * dstPremul3 * srcPremul3 - dstAlpha * srcAlpha + 255) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
-                            reasonSet[wrapperSet + index] = (dstAlpha << 24) + (dstChannel1 << 16) + (dstChannel2 << 8) + dstChannel3;
+                            reasonSet[wrapperSet + index] = (dstAlpha << 24) + (System.Math.Min(255, dstChannel1 * 255 / dstAlpha) << 16) + (System.Math.Min(255, dstChannel2 * 255 / dstAlpha) << 8) + System.Math.Min(255, dstChannel3 * 255 / dstAlpha);
                         }
                     }
                 }
@@ -135,9 +135,9 @@ namespace MivaFen.Render.Win {
                             dstChannel2 = (byte)(((2 * dstChannel2 < dstAlpha) ? 2 * srcPremul2 * dstPremul2 + srcPremul2 * dstInverse + dstPremul2 * srcInverse : srcPremul2 * (255 + dstAlpha) + dstPremul2 * (255 + srcAlpha) - 2 * dstPremul2 * srcPremul2 - dstAlpha * srcAlpha + 255) >> 8);
                             dstChannel3 = (byte)(((2 * dstChannel3 < dstAlpha) ? 2 * srcPremul3 * dstPremul3 + srcPremul3 * dstInverse + dstPremul3 * srcInverse : srcPremul3 * (255 + dstAlpha) + dstPremul3 * (255 + srcAlpha) - 2 * dstPremul3 * srcPremul3 - dstAlpha * srcAlpha + 255) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
-                            reasonSet[wrapperSet + 4 * index] = dstChannel1;
-                            reasonSet[wrapperSet + 4 * index + 1] = dstChannel2;
-                            reasonSet[wrapperSet + 4 * index + 2] = dstChannel3;
+                            reasonSet[wrapperSet + 4 * index] = (byte)System.Math.Min(255, dstChannel1 * 255 / dstAlpha);
+                            reasonSet[wrapperSet + 4 * index + 1] = (byte)System.Math.Min(255, dstChannel2 * 255 / dstAlpha);
+                            reasonSet[wrapperSet + 4 * index + 2] = (byte)System.Math.Min(255, dstChannel3 * 255 / dstAlpha);
                             reasonSet[wrapperSet + 4 * index + 3] = dstAlpha;
                         }
                     }
@@ -178,9 +178,9 @@ namespace MivaFen.Render.Win {
                             dstChannel2 = (byte)(((2 * dstChannel2 < dstAlpha) ? 2 * srcPremul2 * dstPremul2 + srcPremul2 * dstInverse + dstPremul2 * srcInverse : srcPremul2 * (255 + dstAlpha) + dstPremul2 * (255 + srcAlpha) - 2 * dstPremul2 * srcPremul2 - dstAlpha * srcAlpha + 255) >> 8);
                             dstChannel3 = (byte)(((2 * dstChannel3 < dstAlpha) ? 2 * srcPremul3 * dstPremul3 + srcPremul3 * dstInverse + dstPremul3 * srcInverse : srcPremul3 * (255 + dstAlpha) + dstPremul3 * (255 + srcAlpha) - 2 * dstPremul3 * srcPremul3 - dstAlpha * srcAlpha + 255) >> 8);
                             dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
-                            reasonSet[wrapperSet + 4 * index] = dstChannel1;
-                            reasonSet[wrapperSet + 4 * index + 1] = dstChannel2;
-                            reasonSet[wrapperSet + 4 * index + 2] = dstChannel3;
+                            reasonSet[wrapperSet + 4 * index] = (byte)System.Math.Min(255, dstChannel1 * 255 / dstAlpha);
+                            reasonSet[wrapperSet + 4 * index + 1] = (byte)System.Math.Min(255, dstChannel2 * 255 / dstAlpha);
+                            reasonSet[wrapperSet + 4 * index + 2] = (byte)System.Math.Min(255, dstChannel3 * 255 / dstAlpha);
                             reasonSet[wrapperSet + 4 * index + 3] = dstAlpha;
                         }
                     }
@@ -188,8 +188,8 @@ namespace MivaFen.Render.Win {
             }
         }
         /// <summary>
-        /// Overlay into opaque 3-byte pixels. Here the source colour bytes are used directly as
-        /// premultiplied values, with no multiplication by source alpha.
+        /// Overlay into opaque 3-byte pixels. Here the source colour bytes are multiplied by
+        /// source alpha and then used as premultiplied values.
         /// </summary>
         internal override void CloneStore(byte[] reasonSet, int wrapperSet, int queryID, byte[] containerHeader, int valuesSet, byte[] dataPosition, int messageMap) {
             // A fixed opaque destination makes dstInverse 0, so the terms with dstInverse
@@ -204,6 +204,9 @@ namespace MivaFen.Render.Win {
                         srcChannel2 = containerHeader[valuesSet + 4 * index + 1];
                         srcChannel3 = containerHeader[valuesSet + 4 * index + 2];
                         srcAlpha = containerHeader[valuesSet + 4 * index + 3];
+                        srcChannel1 = (byte)(srcChannel1 * srcAlpha + 255 >> 8);
+                        srcChannel2 = (byte)(srcChannel2 * srcAlpha + 255 >> 8);
+                        srcChannel3 = (byte)(srcChannel3 * srcAlpha + 255 >> 8);
                         // Coverage below 255 scales the colour bytes along with alpha, keeping
                         // colour and alpha in the same proportion.
                         if (dataPosition[messageMap + index] < 255) {
@@ -252,6 +255,9 @@ namespace MivaFen.Render.Win {
                         srcChannel1 = (byte)(containerHeader >> 16 & 255);
                         srcChannel2 = (byte)(containerHeader >> 8 & 255);
                         srcChannel3 = (byte)(containerHeader & 255);
+                        srcChannel1 = (byte)(srcChannel1 * srcAlpha + 255 >> 8);
+                        srcChannel2 = (byte)(srcChannel2 * srcAlpha + 255 >> 8);
+                        srcChannel3 = (byte)(srcChannel3 * srcAlpha + 255 >> 8);
                         // Scaling the colour by the same coverage as alpha keeps the pair
                         // consistent. For example, colour 200 under coverage 128 becomes (25600 +
                         // 255) >> 8 = 100.
@@ -292,6 +298,7 @@ namespace MivaFen.Render.Win {
                     if (dataPosition[messageMap + index] != 0) {
                         srcGray = containerHeader[valuesSet + 2 * index];
                         srcAlpha = containerHeader[valuesSet + 2 * index + 1];
+                        srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                         // Grey is scaled with alpha, so the source grey keeps acting as a
                         // premultiplied value.
                         if (dataPosition[messageMap + index] < 255) {
@@ -325,6 +332,7 @@ namespace MivaFen.Render.Win {
                     if (valuesSet[dataPosition + index] != 0) {
                         srcAlpha = (byte)(containerHeader >> 8 & 255);
                         srcGray = (byte)(containerHeader & 255);
+                        srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                         // Both grey and alpha are re-read and rescaled on every pixel, since
                         // coverage varies along the row.
                         if (valuesSet[dataPosition + index] < 255) {
