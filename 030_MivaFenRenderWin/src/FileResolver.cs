@@ -332,6 +332,7 @@ namespace MivaFen.Render.Win
             // The counter and the elements actually written must stay equal, or the XML nesting
             // breaks.
             clipCount.Peek()[0]++;
+            this.xmlWriter.WriteStartElement(PartitionAttribute.ListMethod(29210));
             activeId = rootLog;
         }
 
@@ -532,6 +533,7 @@ namespace MivaFen.Render.Win
         internal override void SelectMemory(GraphicPattern pattern)
         {
             base.SelectMemory(pattern);
+            this.displayMatrix = new PdfMatrix(this.pageMatrix);
             activeId = rootLog;
         }
 
