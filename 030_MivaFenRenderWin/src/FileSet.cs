@@ -60,14 +60,14 @@ namespace MivaFen.Render.Win
                         i1 = (Byte)(255 - ca);
                         ia = (Byte)(255 - pa);
 
-                        // The branch test uses the unpremultiplied destination channel against its
+                        // The branch test uses the premultiplied destination channel against its
                         // alpha, so the choice depends on d/da being below one half. The screen
                         // branch can reach about 255*510*2, still far inside int range.
-                        cr = (Byte)(((2 * cr < ca) ? (2 * pr * r + pr * i1 + r * ia) :
+                        cr = (Byte)(((2 * r < ca) ? (2 * pr * r + pr * i1 + r * ia) :
                                                      (pr * (255 + ca) + r * (255 + pa) - 2 * r * pr - ca * pa + 255)) >> 8);
-                        cg = (Byte)(((2 * cg < ca) ? (2 * pg * g + pg * i1 + g * ia) :
+                        cg = (Byte)(((2 * g < ca) ? (2 * pg * g + pg * i1 + g * ia) :
                                                      (pg * (255 + ca) + g * (255 + pa) - 2 * g * pg - ca * pa + 255)) >> 8);
-                        cb = (Byte)(((2 * cb < ca) ? (2 * pb * b + pb * i1 + b * ia) :
+                        cb = (Byte)(((2 * b < ca) ? (2 * pb * b + pb * i1 + b * ia) :
                                                      (pb * (255 + ca) + b * (255 + pa) - 2 * b * pb - ca * pa + 255)) >> 8);
 
                         // Alpha union as in the multiply mode, computed after the colour channels
@@ -118,11 +118,11 @@ namespace MivaFen.Render.Win
                         i1 = (Byte)(255 - ca);
                         ia = (Byte)(255 - pa);
 
-                        cr = (Byte)(((2 * cr < ca) ? (2 * pr * r + pr * i1 + r * ia) :
+                        cr = (Byte)(((2 * r < ca) ? (2 * pr * r + pr * i1 + r * ia) :
                                                      (pr * (255 + ca) + r * (255 + pa) - 2 * r * pr - ca * pa + 255)) >> 8);
-                        cg = (Byte)(((2 * cg < ca) ? (2 * pg * g + pg * i1 + g * ia) :
+                        cg = (Byte)(((2 * g < ca) ? (2 * pg * g + pg * i1 + g * ia) :
                                                      (pg * (255 + ca) + g * (255 + pa) - 2 * g * pg - ca * pa + 255)) >> 8);
-                        cb = (Byte)(((2 * cb < ca) ? (2 * pb * b + pb * i1 + b * ia) :
+                        cb = (Byte)(((2 * b < ca) ? (2 * pb * b + pb * i1 + b * ia) :
                                                      (pb * (255 + ca) + b * (255 + pa) - 2 * b * pb - ca * pa + 255)) >> 8);
 
                         ca = (Byte)(pa + ca - ((pa * ca + 255) >> 8));
@@ -174,11 +174,11 @@ namespace MivaFen.Render.Win
                         i1 = (Byte)(255 - ca);
                         ia = (Byte)(255 - pa);
 
-                        cr = (Byte)(((2 * cr < ca) ? (2 * pr * r + pr * i1 + r * ia) :
+                        cr = (Byte)(((2 * r < ca) ? (2 * pr * r + pr * i1 + r * ia) :
                                                      (pr * (255 + ca) + r * (255 + pa) - 2 * r * pr - ca * pa + 255)) >> 8);
-                        cg = (Byte)(((2 * cg < ca) ? (2 * pg * g + pg * i1 + g * ia) :
+                        cg = (Byte)(((2 * g < ca) ? (2 * pg * g + pg * i1 + g * ia) :
                                                      (pg * (255 + ca) + g * (255 + pa) - 2 * g * pg - ca * pa + 255)) >> 8);
-                        cb = (Byte)(((2 * cb < ca) ? (2 * pb * b + pb * i1 + b * ia) :
+                        cb = (Byte)(((2 * b < ca) ? (2 * pb * b + pb * i1 + b * ia) :
                                                      (pb * (255 + ca) + b * (255 + pa) - 2 * b * pb - ca * pa + 255)) >> 8);
 
                         ca = (Byte)(pa + ca - ((pa * ca + 255) >> 8));
@@ -232,11 +232,11 @@ namespace MivaFen.Render.Win
                         i1 = (Byte)(255 - ca);
                         ia = (Byte)(255 - pa);
 
-                        cr = (Byte)(((2 * cr < ca) ? (2 * pr * r + pr * i1 + r * ia) :
+                        cr = (Byte)(((2 * r < ca) ? (2 * pr * r + pr * i1 + r * ia) :
                                                      (pr * (255 + ca) + r * (255 + pa) - 2 * r * pr - ca * pa + 255)) >> 8);
-                        cg = (Byte)(((2 * cg < ca) ? (2 * pg * g + pg * i1 + g * ia) :
+                        cg = (Byte)(((2 * g < ca) ? (2 * pg * g + pg * i1 + g * ia) :
                                                      (pg * (255 + ca) + g * (255 + pa) - 2 * g * pg - ca * pa + 255)) >> 8);
-                        cb = (Byte)(((2 * cb < ca) ? (2 * pb * b + pb * i1 + b * ia) :
+                        cb = (Byte)(((2 * b < ca) ? (2 * pb * b + pb * i1 + b * ia) :
                                                      (pb * (255 + ca) + b * (255 + pa) - 2 * b * pb - ca * pa + 255)) >> 8);
 
                         ca = (Byte)(pa + ca - ((pa * ca + 255) >> 8));
