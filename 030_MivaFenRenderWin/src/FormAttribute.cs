@@ -62,6 +62,10 @@ namespace MivaFen.Render.Win
                         // Union of coverages, a + b - a*b. Two alphas of 128 give 128 + 128 - 64 =
                         // 192.
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        // Divide the premultiplied colour by the new alpha so it is stored straight.
+                        dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+                        dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+                        dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
                         // Shifting the alpha into bit 31 can make the int negative. The bit
                         // pattern is what matters here.
                         pixels[offset + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
@@ -112,6 +116,9 @@ namespace MivaFen.Render.Win
                         dstG = (byte)(Math.Max(srcPG * dstA, dstPG * srcA) + srcPG * dstInverse + dstPG * srcInverse + 255 >> 8);
                         dstB = (byte)(Math.Max(srcPB * dstA, dstPB * srcA) + srcPB * dstInverse + dstPB * srcInverse + 255 >> 8);
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+                        dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+                        dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
                         pixels[offset + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
                     }
                 }
@@ -159,6 +166,9 @@ namespace MivaFen.Render.Win
                         dstG = (byte)(Math.Max(srcPG * dstA, dstPG * srcA) + srcPG * dstInverse + dstPG * srcInverse + 255 >> 8);
                         dstB = (byte)(Math.Max(srcPB * dstA, dstPB * srcA) + srcPB * dstInverse + dstPB * srcInverse + 255 >> 8);
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+                        dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+                        dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
                         pixels[offset + 4 * i] = dstR;
                         pixels[offset + 4 * i + 1] = dstG;
                         pixels[offset + 4 * i + 2] = dstB;
@@ -208,6 +218,9 @@ namespace MivaFen.Render.Win
                         dstG = (byte)(Math.Max(srcPG * dstA, dstPG * srcA) + srcPG * dstInverse + dstPG * srcInverse + 255 >> 8);
                         dstB = (byte)(Math.Max(srcPB * dstA, dstPB * srcA) + srcPB * dstInverse + dstPB * srcInverse + 255 >> 8);
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+                        dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+                        dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
                         pixels[offset + 4 * i] = dstR;
                         pixels[offset + 4 * i + 1] = dstG;
                         pixels[offset + 4 * i + 2] = dstB;
@@ -419,6 +432,7 @@ namespace MivaFen.Render.Win
                         // Same alpha union as in the colour forms. An opaque side on either input
                         // keeps the result at 255.
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
                         pixels[offset + 2 * i] = dstGray;
                         pixels[offset + 2 * i + 1] = dstA;
                     }
@@ -456,6 +470,7 @@ namespace MivaFen.Render.Win
                         byte srcInverse = (byte)(255 - srcA);
                         dstGray = (byte)(Math.Max(srcPGray * dstA, dstPGray * srcA) + srcPGray * dstInverse + dstPGray * srcInverse + 255 >> 8);
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
+                        dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
                         pixels[offset + 2 * i] = dstGray;
                         pixels[offset + 2 * i + 1] = dstA;
                     }
