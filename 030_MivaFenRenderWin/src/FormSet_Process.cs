@@ -170,17 +170,19 @@ namespace MivaFen.Render.Win
 		}
 		/// <summary>
 		/// When plotting, a fresh path object is created because earlier paths may still be
-		/// referenced after painting. Otherwise the start item is reused, which holds only when
-		/// consumers do not keep the path.
+		/// referenced after painting. A fresh path is also created while a pending clip holds the
+		/// current path. Otherwise the start item is reused, which holds only when consumers do
+		/// not keep the path.
 		/// </summary>
 		private void ResetPath()
 		{
-			if (this.renderingForPlotting == true)
+			if (this.renderingForPlotting == true || this._clipWaitingPath == this._line)
 			{
 				GraphicPathItem lineItemStart = new GraphicPathItem();
 				lineItemStart.ItemCommand = PathMoveTo;
 				lineItemStart.Points = new double[] { 0, 0 };
 				_line = new GraphicPath(lineItemStart);
+				_lineItemStart = lineItemStart;
 			}
 			else
 			{
@@ -221,7 +223,7 @@ namespace MivaFen.Render.Win
 			}
 			// Marked-content visibility is tracked only when a layer target is set. Only a BDC
 			// whose first name matches the layer tag and whose property resource resolves changes
-			// visibility. Any other BDC pushes visible.
+			// visibility. Any other BDC pushes the enclosing visibility.
 			if (op == PdfContentStreamOperatorType.beginMarkedContentWithProperties)
 			{
 				if (this._layerTarget != default(PdfLayerRenderTarget))
@@ -246,10 +248,10 @@ namespace MivaFen.Render.Win
 							}
 						}
 					}
-					this._visibilityStack.Push(visible);
 					// Visibility is combined with AND, so content stays hidden inside a hidden
 					// outer layer.
 					this._contentVisible &= visible;
+					this._visibilityStack.Push(this._contentVisible);
 				}
 			}
 			else if (op == PdfContentStreamOperatorType.beginMarkedContentSequenceWithPointList)
@@ -269,8 +271,8 @@ namespace MivaFen.Render.Win
 					{
 						this._visibilityStack.Pop();
 					}
-					// After EMC, visibility is taken from the top entry only, and an empty stack
-					// means visible. An unmatched EMC is ignored.
+					// After EMC, visibility is taken from the top entry, which already includes the
+					// enclosing levels, and an empty stack means visible. An unmatched EMC is ignored.
 					this._contentVisible = this._visibilityStack.Count > 0 ? this._visibilityStack.Peek() : true;
 				}
 			}
@@ -736,8 +738,8 @@ namespace MivaFen.Render.Win
 				if (this._line.PointCount != 2 || this._line.Start.ItemCommand != PathMoveTo)
 				{
 					// This keeps a reference to _line. When plotting, ResetPath builds a new path,
-					// so the pending clip keeps its own path. When viewing, ResetPath reuses the
-					// same objects, so the pending clip must be consumed before ResetPath runs.
+					// so the pending clip keeps its own path. When viewing, ResetPath also builds
+					// a new path while this clip is pending, so the clip keeps its own path.
 					this._clipWaitingPath = this._line;
 					this._defaultFillForPendingClip = PdfFillMode.Winding;
 				}
