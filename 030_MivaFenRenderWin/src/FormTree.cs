@@ -95,7 +95,7 @@ namespace MivaFen.Render.Win
 
 		internal void ListItemIGD(ushort gi0, ushort gi1, ushort delta)
 		{
-			ListItem(gi0, gi1, (gi1 - gi0 == 0 ? 0 : ProcessDictionary.parentCaption), delta);
+			ListItem(gi0, gi1, (gi1 - gi0 == 0 ? 0 : ProcessDictionary.generator), delta);
 		}
 
 
@@ -118,7 +118,7 @@ namespace MivaFen.Render.Win
 				DiskManager range0 = _subtrees[j];
 				DiskManager next = _subtrees[i];
 
-				if (range1.HideBuilder == ProcessDictionary.handlerEnabled)
+				if (next.HideBuilder == ProcessDictionary.handlerEnabled)
 				{
 					_subtrees[++j] = next;
 				}
