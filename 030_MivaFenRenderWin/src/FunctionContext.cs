@@ -314,11 +314,11 @@ namespace MivaFen.Render.Win
                             DisconnectForm(m_Page.Annotations[i]);
                         }
                     }
-
-                    rendererSettings.RenderText = bordersRenderingPreviousSettings;
-                    rendererSettings.RenderImages = imagesRenderingPreviousSettings;
-                    rendererSettings.RenderGraphics = graphicsRenderingPreviousSettings;
                 }
+
+                rendererSettings.RenderText = bordersRenderingPreviousSettings;
+                rendererSettings.RenderImages = imagesRenderingPreviousSettings;
+                rendererSettings.RenderGraphics = graphicsRenderingPreviousSettings;
                 #endregion
 
                 // The queue is closed only on success, because any exception skips this call.
@@ -755,7 +755,7 @@ namespace MivaFen.Render.Win
                         PdfTransparencyGroup transGroup = formObject.TransparencyGroup as PdfTransparencyGroup;
                         if (transGroup != null)
                         {
-                            if (state.BlendMode == PdfBlendMode.Normal && !m_DoProcessingForNetCompact)
+                            if (state.BlendMode == PdfBlendMode.Normal && state.CopyBitmap == null && !m_DoProcessingForNetCompact)
                                 SymbolLoader.UncheckDockingPane(ctm, bbox);
 
                             DisableAction(bbox, formState, transGroup);
