@@ -762,7 +762,6 @@ namespace MivaFen.Render.Win
 					break;
 				case PdfRendererImageScalingMode.Bilinear:
 					dataShader = new EditorLoader(image, null, (byte)((opacity * 255) + 0.5), softMaskDataShader);
-					dataShader = new PackageCollection(image, null, (byte)((opacity * 255) + 0.5));
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
 					DatabaseFactory factory3 = new DatabaseFactory();
