@@ -42,7 +42,7 @@ namespace MivaFen.Render.Win
         this.buffer[4 * i + 2] = (byte)(argbData[offset + i] & 0xFF); // B
       }
 
-      this.generatorToken.NavigateView(this.surface.Bitmap[top - this.surface.Bounds.Y1], (left - this.surface.Bounds.X1) * 3, width, this.buffer, offset * 4, alphaData, alphaPixelStride);
+      this.generatorToken.NavigateView(this.surface.Bitmap[top - this.surface.Bounds.Y1], (left - this.surface.Bounds.X1) * 3, width, this.buffer, 0, alphaData, alphaPixelStride);
     }
 
     internal override void CheckLine(PdfRenderingSurface layeredSurface, int left, int top, int right, int bottom, int alphaLeft, int alphaTop, IMaskRenderingSurface shape, int sourceLeft)
