@@ -729,7 +729,6 @@ namespace MivaFen.Render.Win
                 case PdfRendererImageScalingMode.Bilinear:
                     {
                         imageColorBuffer = new ServerStream(image, null, (byte)((opacity * 255.0) + 0.5), imageAlphaBuffer);
-                        imageColorBuffer = new SymbolProvider(image, null, (byte)((opacity * 255.0) + 0.5));
                     }
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
