@@ -66,7 +66,7 @@ namespace MivaFen.Render.Win
 			}
 
 			this.colorDisposed.DeployAspect(surface.Bitmap, (y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1),
-				length, this.lineBuffer, offset*2, mask, maskOffset);
+				length, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void FormatBookmark(PdfRenderingSurface source, int sourceX, int width, int sourceY, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskX)
