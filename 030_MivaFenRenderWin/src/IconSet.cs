@@ -364,8 +364,8 @@ namespace MivaFen.Render.Win
 
             int glyphIndex;
 
-            // Offsets and scales carry over from earlier components whenever a component's flags
-            // do not set them.
+            // Each component starts from identity scale and zero offset; only its own flags set
+            // them.
             for (int i = 0; i < ordinaryList.Count; i++)
             {
                 #region read glyph data
@@ -374,8 +374,14 @@ namespace MivaFen.Render.Win
 
                 glyphIndex = glyph.GlyphIndex;
 
-                // With bit 0x0002 the arguments are an x, y offset. Without it, x and y keep their
-                // previous values.
+                xScale = 1.0;
+                scale01 = 0.0;
+                scale10 = 0.0;
+                yScale = 1.0;
+                x = 0.0;
+                y = 0.0;
+
+                // With bit 0x0002 the arguments are an x, y offset. Without it, x and y stay 0.
                 if ((glyph.Flags & 0x0002) == 0x0002)
                 {
                     x = glyph.Argument1;
