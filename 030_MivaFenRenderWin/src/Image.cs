@@ -284,7 +284,7 @@ namespace MivaFen.Render.Win
             var maxRGB = Math.Max(fR, Math.Max(fG, fB));
 
             fH = 0;
-            fL = (maxRGB - minRGB) / 2;
+            fL = (maxRGB + minRGB) / 2;
 
             // A grey colour has no hue, so hue and saturation are both returned as 0.
             if (maxRGB == minRGB)
@@ -354,9 +354,9 @@ namespace MivaFen.Render.Win
             var v2 = (fL < 0.5) ? (fL * (1.0 + fS)) : (fL + fS - (fL * fS));
             var v1 = (2 * fL) - v2;
 
-            iR = (byte)((JoinSelection(v1, v2, fH + 0.0)) * 255 + 0.5);
+            iR = (byte)((JoinSelection(v1, v2, fH + (1.0 / 3.0))) * 255 + 0.5);
             iG = (byte)((JoinSelection(v1, v2, fH)) * 255 + 0.5);
-            iB = (byte)((JoinSelection(v1, v2, fH - 0.0)) * 255 + 0.5);
+            iB = (byte)((JoinSelection(v1, v2, fH - (1.0 / 3.0))) * 255 + 0.5);
         }
 
         private double JoinSelection(double v1, double v2, double V3)
@@ -372,17 +372,17 @@ namespace MivaFen.Render.Win
                 V3 -= 1;
             }
 
-            if (V3 < 0.0)
+            if ((6.0 * V3) < 1.0)
             {
                 return (v1 + ((v2 - v1) * 6.0 * V3));
             }
-            else if (V3 < 0.0)
+            else if ((2.0 * V3) < 1.0)
             {
                 return (v2);
             }
-            else if (V3 < 0.0)
+            else if ((3.0 * V3) < 2.0)
             {
-                return (v1 + ((v2 - v1) * (0.0 - V3) * 6.0));
+                return (v1 + ((v2 - v1) * ((2.0 / 3.0) - V3) * 6.0));
             }
 
             return v1;
