@@ -606,7 +606,7 @@ namespace MivaFen.Render.Win
         internal int EnableNetwork(byte[] buffer)
         {
             int index = 0;
-            int end = 0;
+            int end = buffer.Length;
 
             int nested = 1;
             int oct = 0;
@@ -776,6 +776,23 @@ namespace MivaFen.Render.Win
                 }
             }
 
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (end == buffer.Length && nested > 0 && (currentByte = this.stream.ReadByte()) != -1)
+            {
+                if (currentByte == '\\')
+                {
+                    this.stream.ReadByte();
+                }
+                else if (currentByte == '(')
+                {
+                    nested++;
+                }
+                else if (currentByte == ')')
+                {
+                    nested--;
+                }
+            }
+
             return end;
         }
 
@@ -783,7 +800,7 @@ namespace MivaFen.Render.Win
         internal int HideGroup(byte[] buffer)
         {
             int index = 0;
-            int end = 0;
+            int end = buffer.Length;
 
             bool shouldWriteByte = false;
             int pair = 0;
@@ -844,6 +861,12 @@ namespace MivaFen.Render.Win
                         // A PDF parser ignores all space and control characters
                         break;
                 }
+            }
+
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (int currentByte = 0; end == buffer.Length && currentByte != -1 && currentByte != '>'; )
+            {
+                currentByte = this.stream.ReadByte();
             }
 
             return end;
