@@ -290,6 +290,9 @@ namespace MivaFen.Render.Win
                     {
                         if (this.mCancel)
                         {
+                            renderOptions.RenderText = textState;
+                            renderOptions.RenderImages = imagesState;
+                            renderOptions.RenderGraphics = graphicsState;
                             return;
                         }
 
@@ -325,10 +328,11 @@ namespace MivaFen.Render.Win
                         }
                     }
 
-                    renderOptions.RenderText = textState;
-                    renderOptions.RenderImages = imagesState;
-                    renderOptions.RenderGraphics = graphicsState;
                 }
+
+                renderOptions.RenderText = textState;
+                renderOptions.RenderImages = imagesState;
+                renderOptions.RenderGraphics = graphicsState;
 
                 canvas.InsertComponent();
             }
