@@ -802,7 +802,7 @@ namespace MivaFen.Render.Win
 			// Both halves share one y level, so every vertical delta except the middle control
 			// point is zero.
 			locator.CheckTeltanex(item1, 0, item2, item3, item4, 0);
-			locator.CheckTeltanex(item5, 0, item6, 0, item7, 0);
+			locator.CheckTeltanex(item5, 0, item6, -item3, item7, 0);
 			vector.FormatBookmark();
 		}
 
@@ -821,12 +821,12 @@ namespace MivaFen.Render.Win
 			double item9 = vector.ListProject();
 			double item10 = vector.ListProject();
 			// The last value is placed on whichever axis moved further over the first five deltas.
-			// The other axis of the end point gets 0.
+			// The other axis of the end point returns to the starting level.
 			double sumVar = item1 + item3 + item5 + item7 + item9;
 			double sumCom = item2 + item4 + item6 + item8 + item10;
 			double item11 = vector.ListProject();
-			double item12 = 0;
-			double item13 = 0;
+			double item12 = -sumVar;
+			double item13 = -sumCom;
 			if (System.Math.Abs(sumVar) > System.Math.Abs(sumCom))
 				item12 = item11;//x
 			else item13 = item11;//y
@@ -849,7 +849,7 @@ namespace MivaFen.Render.Win
 			double item8 = vector.ListProject();
 			double item9 = vector.ListProject();
 			locator.CheckTeltanex(item1, item2, item3, item4, item5, 0);
-			locator.CheckTeltanex(item6, 0, item7, item8, item9, 0);
+			locator.CheckTeltanex(item6, 0, item7, item8, item9, -(item2 + item4 + item8));
 			vector.FormatBookmark();
 		}
 
