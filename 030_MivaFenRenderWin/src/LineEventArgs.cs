@@ -90,7 +90,7 @@ namespace MivaFen.Render.Win
                 }
                 capacity = length;
             }
-            else if ((timerEnabled == null) &&
+            else if ((timerEnabled == null || timerEnabled.Length < length) &&
                      (mask == null))
             {
                 timerEnabled = new byte[length];
