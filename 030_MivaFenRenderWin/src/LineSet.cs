@@ -115,21 +115,27 @@ namespace MivaFen.Render.Win
             nodePosition.URX += halfLineWidth;
             nodePosition.URY += halfLineWidth;
 
-            // Only two opposite corners are transformed. Under rotation or skew the box may
-            // therefore not cover the whole shape in device space.
+            // All four corners are transformed, so under rotation or skew the box still covers
+            // the whole shape in device space.
             double deviceLLX, deviceLLY;
             state.CTM.TransformPoint(nodePosition.LLX, nodePosition.LLY, out deviceLLX, out deviceLLY);
 
             double deviceURX, deviceURY;
             state.CTM.TransformPoint(nodePosition.URX, nodePosition.URY, out deviceURX, out deviceURY);
 
+            double deviceULX, deviceULY;
+            state.CTM.TransformPoint(nodePosition.LLX, nodePosition.URY, out deviceULX, out deviceULY);
+
+            double deviceLRX, deviceLRY;
+            state.CTM.TransformPoint(nodePosition.URX, nodePosition.LLY, out deviceLRX, out deviceLRY);
+
             // Min and max put the corners back in order when the CTM flips an axis, for example
             // when y is mirrored for device space.
-            this.nodePosition.LLX = Math.Min(deviceLLX, deviceURX);
-            this.nodePosition.LLY = Math.Min(deviceLLY, deviceURY);
+            this.nodePosition.LLX = Math.Min(Math.Min(deviceLLX, deviceURX), Math.Min(deviceULX, deviceLRX));
+            this.nodePosition.LLY = Math.Min(Math.Min(deviceLLY, deviceURY), Math.Min(deviceULY, deviceLRY));
 
-            this.nodePosition.URX = Math.Max(deviceLLX, deviceURX);
-            this.nodePosition.URY = Math.Max(deviceLLY, deviceURY);
+            this.nodePosition.URX = Math.Max(Math.Max(deviceLLX, deviceURX), Math.Max(deviceULX, deviceLRX));
+            this.nodePosition.URY = Math.Max(Math.Max(deviceLLY, deviceURY), Math.Max(deviceULY, deviceLRY));
 
             this.nodePosition.DisplayItem = path;
 
@@ -191,11 +197,17 @@ namespace MivaFen.Render.Win
             double deviceURX, deviceURY;
             state.CTM.TransformPoint(nodePosition.URX, nodePosition.URY, out deviceURX, out deviceURY);
 
-            this.nodePosition.LLX = Math.Min(deviceLLX, deviceURX);
-            this.nodePosition.LLY = Math.Min(deviceLLY, deviceURY);
+            double deviceULX, deviceULY;
+            state.CTM.TransformPoint(nodePosition.LLX, nodePosition.URY, out deviceULX, out deviceULY);
 
-            this.nodePosition.URX = Math.Max(deviceLLX, deviceURX);
-            this.nodePosition.URY = Math.Max(deviceLLY, deviceURY);
+            double deviceLRX, deviceLRY;
+            state.CTM.TransformPoint(nodePosition.URX, nodePosition.LLY, out deviceLRX, out deviceLRY);
+
+            this.nodePosition.LLX = Math.Min(Math.Min(deviceLLX, deviceURX), Math.Min(deviceULX, deviceLRX));
+            this.nodePosition.LLY = Math.Min(Math.Min(deviceLLY, deviceURY), Math.Min(deviceULY, deviceLRY));
+
+            this.nodePosition.URX = Math.Max(Math.Max(deviceLLX, deviceURX), Math.Max(deviceULX, deviceLRX));
+            this.nodePosition.URY = Math.Max(Math.Max(deviceLLY, deviceURY), Math.Max(deviceULY, deviceLRY));
 
             this.nodePosition.DisplayItem = path;
 
