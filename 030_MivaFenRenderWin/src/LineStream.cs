@@ -49,7 +49,7 @@ namespace MivaFen.Render.Win
                 this.lineBuffer[4 * i + 2] = (byte)(((colors[colorOffset + i] >> 0) & 255));
             }
 
-            this.lockHandle.DeployMethod((this.surface.Bitmap), (((y - (this.surface.Bounds.Y1)) * this.surface.sessionCount + (x - (this.surface.Bounds.X1))) * 3), count, this.lineBuffer, colorOffset * 4, mask, maskOffset);
+            this.lockHandle.DeployMethod((this.surface.Bitmap), (((y - (this.surface.Bounds.Y1)) * this.surface.sessionCount + (x - (this.surface.Bounds.X1))) * 3), count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void ClearBitmap(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskOffset)
