@@ -64,7 +64,7 @@ namespace MivaFen.Render.Win
                 ((containerToken - this.previousFont.Bounds.Y1) * this.previousFont.Width + (previousFont - this.previousFont.Bounds.X1)) * 3,
                 reasonSet,
                 this.containerToken,
-                sessionSet * 4,
+                0,
                 queryMap,
                 outputMap
             );
