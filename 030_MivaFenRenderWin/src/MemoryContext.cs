@@ -85,7 +85,7 @@ namespace MivaFen.Render.Win
         return RebuildXmlFile(color1, d);
       }
 
-      return RemoveContext(color1, d);
+      return RemoveContext(color1, d - 255);
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ namespace MivaFen.Render.Win
       if (expectedValue < 64)
       {
         // Polynomial approximation used for small values instead of the square root.
-        addition = RebuildXmlFile(RebuildXmlFile((expectedValue << 4) - (3 << 2), expectedValue) + (1 << 2), expectedValue);
+        addition = RebuildXmlFile(RebuildXmlFile((expectedValue << 4) - (3 << 2) * 255, expectedValue) + (1 << 2) * 255, expectedValue);
       }
       else
       {
