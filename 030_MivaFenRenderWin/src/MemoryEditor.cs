@@ -72,7 +72,7 @@ namespace MivaFen.Render.Win
 					}
 				}
 				// Stops at the image's right edge; later columns repeat the last bit read.
-				int limit = Math.Min(width, nextMessage - left - j);
+				int limit = Math.Min(width, nextMessage - left);
 				while (j < limit)
 				{
 					x = left + j;
