@@ -190,7 +190,7 @@ namespace MivaFen.Render.Win
                     double x = point0.urlDisposed + (point1.urlDisposed - point0.urlDisposed) * a;
                     double y = point0.valuesAvailable + (point1.valuesAvailable - point0.valuesAvailable) * a;
                     point1.urlDisposed = x;
-                    point1.urlDisposed = y;
+                    point1.valuesAvailable = y;
                     if (!point0.EditMethod(point1))
                         userDataCollection.userDataCollection.RemoveAt(userDataCollection.userDataCollection.Count - 1);
 
