@@ -189,7 +189,7 @@ namespace MivaFen.Render.Win
                             if (this.mSubranges[iRead].EditMethod == MivaFen.Render.Win.SolutionSettings.userDataCollection)
                             {
                                 // both sequential and both direct; have to check both indirect spaces
-                                if (!((this.AddIndirectEntry(this.mSubranges[iWrite].ConnectGroup) | this.AddIndirectEntry(this.mSubranges[iRead].ConnectGroup))))
+                                if (this.AddIndirectEntry(this.mSubranges[iWrite].ConnectGroup) && this.AddIndirectEntry(this.mSubranges[iRead].ConnectGroup))
                                 {
                                     this.mSubranges[iWrite].EditMethod = MivaFen.Render.Win.SolutionSettings.valuesAvailable;
                                     this.mSubranges[iWrite].TogglePage = (ushort)(this.mSubranges[iRead].JoinSelection - this.mSubranges[iWrite].UnregisterDirectory);
@@ -211,7 +211,7 @@ namespace MivaFen.Render.Win
                                 // the last one can still be extended a bit
                                 if ((this.mSubranges[iRead].JoinSelection - this.mSubranges[iWrite].UnregisterDirectory) <= 16383)
                                 {
-                                    if (!this.AddIndirectEntry(this.mSubranges[iRead].ConnectGroup))
+                                    if (this.AddIndirectEntry(this.mSubranges[iRead].ConnectGroup))
                                     {
                                         this.mSubranges[iWrite].TogglePage = (ushort)(this.mSubranges[iRead].JoinSelection - this.mSubranges[iWrite].UnregisterDirectory);
                                         continue;
@@ -234,6 +234,8 @@ namespace MivaFen.Render.Win
                     this.mSubranges[++iWrite] = this.mSubranges[iRead];
                 }
             }
+
+            this.mSubranges.RemoveRange(iWrite + 1, this.mSubranges.Count - (iWrite + 1));
         }
 
         /// <summary>
