@@ -102,8 +102,8 @@ namespace MivaFen.Render.Win
 
     internal override void DisposeDisk(Stream destination)
     {
-      // Writes width*height bytes, which is half of the interleaved gray/alpha array.
-      destination.Write(this.bitmap, 0, this.nodePosition * this.filterMap);
+      // Writes width*height*2 bytes, the whole interleaved gray/alpha array.
+      destination.Write(this.bitmap, 0, this.nodePosition * this.filterMap * 2);
     }
 
     internal override bool BatchBuildServer(int width, int height)
