@@ -244,9 +244,9 @@ namespace MivaFen.Render.Win
 
             // Each BeginMarkedContent pushes one entry, whether or not it names a layer, so that
             // every EndMarkedContent has an entry to pop.
-            filterMap.Push(canRender);
             // Content is visible only while this section and every enclosing section are visible.
             previousManager = canRender & previousManager;
+            filterMap.Push(previousManager);
           }
           break;
 
