@@ -296,9 +296,8 @@ namespace MivaFen.Render.Win
                 }
 
                 // Annotations are always drawn with text, images and graphics on, whatever the
-                // page settings say. The caller's flags are saved and put back after the loop. A
-                // stop or an exception inside the loop returns before the restore, leaving the
-                // flags all true.
+                // page settings say. The caller's flags are saved and put back after the loop,
+                // also when a stop or an exception leaves it early.
                 bool textVisible = settings.RenderText;
                 bool imagesVisible = settings.RenderImages;
                 bool graphicsVisible = settings.RenderGraphics;
@@ -307,6 +306,8 @@ namespace MivaFen.Render.Win
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 // A non-null InternalContext.Data skips annotations and form fields entirely.
                 if (settings.InternalContext.Data == null)
                 {
@@ -353,6 +354,10 @@ namespace MivaFen.Render.Win
                         }
                     }
 
+                }
+                }
+                finally
+                {
                     settings.RenderText = textVisible;
                     settings.RenderImages = imagesVisible;
                     settings.RenderGraphics = graphicsVisible;
@@ -830,7 +835,7 @@ namespace MivaFen.Render.Win
 
                     if (transparencyGroup != null)
                     {
-                        if (graphicsState.BlendMode == PdfBlendMode.Normal)
+                        if (graphicsState.BlendMode == PdfBlendMode.Normal && graphicsState.AttachBuilder == null)
                         {
                             if (m_UseNextGenEngine == false)
                             {
