@@ -61,6 +61,7 @@ namespace MivaFen.Render.Win
 				int index = ((this.generatorInstance.Height - py - 1) * width + px) * this.valuesCount;
 				// The four weights add up to 256*256 whenever keywordsEnabled is 256, so sums>>16
 				// is a weighted mean in byte range.
+				int x0 = px;
 				int weight = (ImageTree.keywordsEnabled - fx) * (ImageTree.keywordsEnabled - fy);
 				sums[0] += weight * (int)pixels[index++];
 				sums[1] += weight * (int)pixels[index++];
@@ -82,6 +83,7 @@ namespace MivaFen.Render.Win
 				{
 					py = height - 1;
 				}
+				px = x0;
 				index = ((this.generatorInstance.Height - py - 1) * width + px) * this.valuesCount;
 				weight = (ImageTree.keywordsEnabled - fx) * fy;
 				sums[0] += weight * (int)pixels[index++];
