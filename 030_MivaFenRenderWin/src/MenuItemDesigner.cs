@@ -50,7 +50,7 @@ namespace MivaFen.Render.Win
 				this.mode[(2 * i) + 1] = a;
 			}
 			// The scratch holds 16384 pixels, so lineList must not exceed that.
-			this.managerCache.AttachFile(this.dataSet.Bitmap, (((keywordsList - this.dataSet.Bounds.Y1) * this.dataSet.Width + (dataSet - this.dataSet.Bounds.X1)) * 2), lineList, this.mode, 2 * previousQuery, managerCache, outputDisposed);
+			this.managerCache.AttachFile(this.dataSet.Bitmap, (((keywordsList - this.dataSet.Bounds.Y1) * this.dataSet.Width + (dataSet - this.dataSet.Bounds.X1)) * 2), lineList, this.mode, 0, managerCache, outputDisposed);
 		}
 		internal override void ReduceMemory(PdfRenderingSurface dataSet, int keywordsList, int lineList, int valuesHandle, int previousQuery, int managerCache, int outputDisposed, IMaskRenderingSurface rootSyncObject, int captionInitialized) {
 			byte[] layerTable = ((PdfByteRenderingSurface)dataSet).Bitmap;
