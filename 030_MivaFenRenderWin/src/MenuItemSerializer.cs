@@ -51,14 +51,14 @@ namespace MivaFen.Render.Win
 			{
 				// With one bit per pixel, rows are padded to whole bytes, e.g. Width 10 gives 2
 				// bytes per row.
-				data = new byte[(count + 7) / 8];
+				data = new byte[(x % 8 + count + 7) / 8];
 				int bytesPerRow = (this.image.Width + 7) / 8;
 				this.image.ImageStream.Position = (long)(y * bytesPerRow + x / 8);
 				this.image.ImageStream.Read(data, 0, data.Length);
 				for (int j = 0; j < count; j++)
 				{
 					// Bits are read most significant first, and each bit becomes 0 or 255.
-					buffer[offset] = (byte)((int)(data[j / 8] >> 7 - j % 8 & 1) * 255);
+					buffer[offset] = (byte)((int)(data[(x % 8 + j) / 8] >> 7 - (x % 8 + j) % 8 & 1) * 255);
 					buffer[offset + 1] = byte.MaxValue;
 					offset += 2;
 				}
