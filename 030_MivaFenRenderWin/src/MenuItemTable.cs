@@ -944,7 +944,7 @@ namespace MivaFen.Render.Win
 			{
 				switch (fontBBox.Length)
 				{
-					case 6:
+					case 4:
 						bitmap.ViewRegistry = GroupInvoker.IncreaseFunction(fontBBox);
 						break;
 				}
