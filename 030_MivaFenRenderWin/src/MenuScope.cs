@@ -31,6 +31,7 @@ namespace MivaFen.Render.Win
 
         private byte[] windowInstance;
         private Teltanex caption;
+        private System.Collections.Generic.HashSet<int> activeComposites = new System.Collections.Generic.HashSet<int>();
 
         internal MenuScope(Teltanex windowInstance)
         {
@@ -215,19 +216,17 @@ namespace MivaFen.Render.Win
             }
             while ((flags & MoreComponents) != 0);
 
-            double compositeXScale = 1;
-            double compositeScale01 = 0;
-            double compositeScale10 = 0;
-            double compositeYScale = 1;
-            double compositeXOffset = 0;
-            double compositeYOffset = 0;
-
-
             int xGlyphIndex;
 
             for (int componentIndex = 0; componentIndex < otfCompositeGlyphs.Count; componentIndex++)
             {
                 otfCompositeGlyph = otfCompositeGlyphs[componentIndex];
+                double compositeXScale = 1;
+                double compositeScale01 = 0;
+                double compositeScale10 = 0;
+                double compositeYScale = 1;
+                double compositeXOffset = 0;
+                double compositeYOffset = 0;
                 xGlyphIndex = otfCompositeGlyph.GlyphIndex;
 
 
@@ -271,9 +270,16 @@ namespace MivaFen.Render.Win
                             captionCollection.RemoveMethod();
                             SelectFunction(windowInstance, caption, xGlyphIndex, previousKeywords, exportItem, captionCollection);
                         }
-                        else
+                        else if (activeComposites.Add(xGlyphIndex))
                         {
-                            DisconnectAspect(windowInstance, caption, previousKeywords, exportItem, captionCollection);
+                            try
+                            {
+                                DisconnectAspect(windowInstance, caption, previousKeywords, exportItem, captionCollection);
+                            }
+                            finally
+                            {
+                                activeComposites.Remove(xGlyphIndex);
+                            }
                         }
                     }
                 }
