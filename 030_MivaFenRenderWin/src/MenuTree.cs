@@ -37,8 +37,8 @@ namespace MivaFen.Render.Win
 		}
 
 		/// <summary>
-		/// Source is unpacked to 4 bytes per pixel with alpha last, so its offset scales by 4 while
-		/// the destination scales by 3.
+		/// Source is unpacked from index 0 to 4 bytes per pixel with alpha last, while
+		/// the destination offset scales by 3.
 		/// </summary>
 		internal override void DisconnectSolution(int nodeDisposed, int rootVariable, int lockEnabled, int[] nextLog, int childGenerator, byte[] variableCount, int captionCache)
 		{
@@ -51,7 +51,7 @@ namespace MivaFen.Render.Win
 				this.rootVariable[4 * i + 2] = (byte)((temp) & 0xff);
 			}
 			byte[][] source = this.nodeDisposed.Bitmap;
-			this.variableCount.BuildProcess(source[rootVariable - this.nodeDisposed.Bounds.Y1], (nodeDisposed - this.nodeDisposed.Bounds.X1) * 3, lockEnabled, this.rootVariable, childGenerator << 2, variableCount, captionCache);
+			this.variableCount.BuildProcess(source[rootVariable - this.nodeDisposed.Bounds.Y1], (nodeDisposed - this.nodeDisposed.Bounds.X1) * 3, lockEnabled, this.rootVariable, 0, variableCount, captionCache);
 		}
 
 		internal override void EnableNetwork(PdfRenderingSurface nodeDisposed, int rootVariable, int lockEnabled, int nextLog, int childGenerator, int variableCount, int captionCache, IMaskRenderingSurface firstFont, int logCollection)
