@@ -72,7 +72,7 @@ namespace MivaFen.Render.Win
       if (shading.Functions.Length != 0)
         this.componentCount = 1;
 
-      // At 32 bits the shift would wrap, so -1 is stored; scaling then divides by -1.
+      // At 32 bits the shift would wrap, so -1 is stored; scaling reads it as unsigned, i.e. 2^32-1.
       this.maxCoordinateValue = this.bitsPerCoordinate == 32 ? -1 : (1 << this.bitsPerCoordinate) - 1;
       // Example: 8 bits gives 255, so a raw 255 maps to the decode maximum.
       this.maxComponentValue = (1 << this.bitsPerComponent) - 1;
@@ -117,8 +117,8 @@ namespace MivaFen.Render.Win
     {
       // Linear map of the raw integer onto [min, max]: raw 0 gives min, raw maxCoordinateValue
       // gives max.
-      x = this.xMin + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / this.maxCoordinateValue;
-      y = this.yMin + this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / this.maxCoordinateValue;
+      x = this.xMin + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (uint)this.maxCoordinateValue;
+      y = this.yMin + (uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (uint)this.maxCoordinateValue;
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int count)
