@@ -101,8 +101,8 @@ internal class MeshShadingReader
 
     void ReadCoordinates(ref double x, ref double y)
     {
-        x = xMin + (reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / maxCoordinateValue;
-        y = yMin + (reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / maxCoordinateValue;
+        x = xMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin)) / (double)(uint)maxCoordinateValue;
+        y = yMin + ((uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin)) / (double)(uint)maxCoordinateValue;
     }
 
     void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
