@@ -103,8 +103,8 @@ namespace MivaFen.Render.Win
     {
       // Raw values are mapped linearly into the Decode range. With 8 bits, 255 maps to xMax and 0
       // to xMin.
-      x = xMin + (double)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMax;
-      y = yMin + (double)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMax;
+      x = xMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMax;
+      y = yMin + (double)(uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMax;
     }
 
     private void ReadColor(ref double red, ref double green, ref double blue, int count)
@@ -119,7 +119,19 @@ namespace MivaFen.Render.Win
 
       if (functions.Length != 0)
       {
-        components = functions[functions.Length - 1].Calculate(components);
+        if (functions.Length == 1)
+        {
+          components = functions[0].Calculate(components);
+        }
+        else
+        {
+          double t = components[0];
+          components = new double[8];
+          for (int i = 0; i < functions.Length; ++i)
+          {
+            components[i] = functions[i].Calculate(new double[] { t })[0];
+          }
+        }
       }
 
       colorSpace.ConvertToRgb(components, 0, rgb, 0, count);
