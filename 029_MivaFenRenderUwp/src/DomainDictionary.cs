@@ -688,6 +688,7 @@ namespace MivaFen.Render.Uwp
 			subrDepth++;
 			try
 			{
+				stemCount = 0;
 				Interpret(baseCode, fontDictIndex, stack, ref stemCount, path);
 				path.RebuildAssembly(offsetX, offsetY);
 				stemCount = 0;

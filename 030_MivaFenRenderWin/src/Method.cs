@@ -673,8 +673,8 @@ namespace MivaFen.Render.Win {
 		}
 
 		/// <summary>
-		/// Two curves from 7 operands. Most y deltas are fixed at 0, and dy2 is shared through
-		/// addValue4 in the first curve only.
+		/// Two curves from 7 operands. Most y deltas are fixed at 0, and dy2 is taken from
+		/// addValue3 and negated in the second curve.
 		/// </summary>
 		private void CloneXmlFile(GroupEventArgs dataSet, ExtensibleGraphicPath keywordsList) {
 			double addValue1 = 0;
@@ -694,7 +694,7 @@ namespace MivaFen.Render.Win {
 			addValue7 = dataSet.ReduceMemory();
 
 			keywordsList.FindMenuItem(addValue1, 0, addValue2, addValue3, addValue4, 0);
-			keywordsList.FindMenuItem(addValue5, 0, addValue6, 0, addValue7, 0);
+			keywordsList.FindMenuItem(addValue5, 0, addValue6, -addValue3, addValue7, 0);
 
 			dataSet.JoinBuilder();
 		}
@@ -729,11 +729,13 @@ namespace MivaFen.Render.Win {
 			double x6 = 0, y6 = 0;
 
 			// The sixth point moves along whichever axis has the larger total travel. For example,
-			// summed deltas (30, 4) put d6 on x and set y6 to 0.
+			// summed deltas (30, 4) put d6 on x and set y6 to -4.
 			if (System.Math.Abs(x) > System.Math.Abs(y)) {
 				x6 = addValue11;
+				y6 = -y;
 			}
 			else {
+				x6 = -x;
 				y6 = addValue11;
 			}
 
@@ -743,7 +745,8 @@ namespace MivaFen.Render.Win {
 		}
 
 		/// <summary>
-		/// Two curves from 9 operands, with the last point of each curve having a zero y delta.
+		/// Two curves from 9 operands. The first curve ends with a zero y delta, and the second
+		/// returns y to its starting value.
 		/// </summary>
 		private void DeleteConfig(GroupEventArgs dataSet, ExtensibleGraphicPath keywordsList) {
 			double addValue1 = 0;
@@ -767,7 +770,7 @@ namespace MivaFen.Render.Win {
 			addValue9 = dataSet.ReduceMemory();
 
 			keywordsList.FindMenuItem(addValue1, addValue2, addValue3, addValue4, addValue5, 0);
-			keywordsList.FindMenuItem(addValue6, 0, addValue7, addValue8, addValue9, 0);
+			keywordsList.FindMenuItem(addValue6, 0, addValue7, addValue8, addValue9, -(addValue2 + addValue4 + addValue8));
 			dataSet.JoinBuilder();
 		}
 
@@ -787,6 +790,7 @@ namespace MivaFen.Render.Win {
 				if (stack2 != null && !this.inAccentComponent) {
 					this.inAccentComponent = true;
 					try {
+						lineList = 0;
 						this.DisconnectComponent(stack2, dataSet, keywordsList, ref lineList, valuesHandle);
 
 						valuesHandle.CheckActivity(registryParam1, registryParam2);
