@@ -35,14 +35,14 @@ namespace MivaFen.Render.Win {
                         byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        // Test 2*Dc < Da uses the non-premultiplied channel against its alpha,
+                        // Test 2*Dc < Da uses the premultiplied channel against its alpha,
                         // meaning destination below half intensity. Multiply branch: 2*Sc*Dc +
                         // Sc*(1-Da) + Dc*(1-Sa). Screen branch: Sc*(1+Da) + Dc*(1+Sa) - 2*Sc*Dc -
                         // Da*Sa. Example, all opaque, Sc=128, Dc=100: 2*128*100 = 25600, >>8 =
                         // 100, so mid-gray leaves the destination unchanged.
-                        dstRed = (byte)((2 * dstRed < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstGreen = (byte)((2 * dstGreen < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstBlue = (byte)((2 * dstBlue < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstRed = (byte)((2 * dstRedPremul < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstGreen = (byte)((2 * dstGreenPremul < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstBlue = (byte)((2 * dstBluePremul < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
                         // Coverage union as in the lighten blend. The overlay alters colour only,
                         // not how alpha accumulates.
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
@@ -79,9 +79,9 @@ namespace MivaFen.Render.Win {
                         byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        dstRed = (byte)((2 * dstRed < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstGreen = (byte)((2 * dstGreen < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstBlue = (byte)((2 * dstBlue < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstRed = (byte)((2 * dstRedPremul < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstGreen = (byte)((2 * dstGreenPremul < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstBlue = (byte)((2 * dstBluePremul < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         outputAvailable[lastId + pixel] = (dstAlpha << 24) + (dstRed << 16) + (dstGreen << 8) + dstBlue;
                     }
@@ -117,9 +117,9 @@ namespace MivaFen.Render.Win {
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
                         // Same overlay formula as the packed-int variant, applied to bytes in R,
                         // G, B, A order.
-                        dstRed = (byte)((2 * dstRed < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstGreen = (byte)((2 * dstGreen < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstBlue = (byte)((2 * dstBlue < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstRed = (byte)((2 * dstRedPremul < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstGreen = (byte)((2 * dstGreenPremul < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstBlue = (byte)((2 * dstBluePremul < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         outputAvailable[lastId + 4 * pixel] = dstRed;
                         outputAvailable[lastId + 4 * pixel + 1] = dstGreen;
@@ -156,9 +156,9 @@ namespace MivaFen.Render.Win {
                         byte dstBluePremul = (byte)(dstBlue * dstAlpha + 255 >> 8);
                         byte invDstAlpha = (byte)(255 - dstAlpha);
                         byte invSrcAlpha = (byte)(255 - srcAlpha);
-                        dstRed = (byte)((2 * dstRed < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstGreen = (byte)((2 * dstGreen < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
-                        dstBlue = (byte)((2 * dstBlue < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstRed = (byte)((2 * dstRedPremul < dstAlpha ? 2 * srcRedPremul * dstRedPremul + srcRedPremul * invDstAlpha + dstRedPremul * invSrcAlpha : srcRedPremul * (255 + dstAlpha) + dstRedPremul * (255 + srcAlpha) - 2 * dstRedPremul * srcRedPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstGreen = (byte)((2 * dstGreenPremul < dstAlpha ? 2 * srcGreenPremul * dstGreenPremul + srcGreenPremul * invDstAlpha + dstGreenPremul * invSrcAlpha : srcGreenPremul * (255 + dstAlpha) + dstGreenPremul * (255 + srcAlpha) - 2 * dstGreenPremul * srcGreenPremul - dstAlpha * srcAlpha + 255) >> 8);
+                        dstBlue = (byte)((2 * dstBluePremul < dstAlpha ? 2 * srcBluePremul * dstBluePremul + srcBluePremul * invDstAlpha + dstBluePremul * invSrcAlpha : srcBluePremul * (255 + dstAlpha) + dstBluePremul * (255 + srcAlpha) - 2 * dstBluePremul * srcBluePremul - dstAlpha * srcAlpha + 255) >> 8);
                         dstAlpha = (byte)(srcAlpha + dstAlpha - (srcAlpha * dstAlpha + 255 >> 8));
                         outputAvailable[lastId + 4 * pixel] = dstRed;
                         outputAvailable[lastId + 4 * pixel + 1] = dstGreen;
@@ -170,8 +170,8 @@ namespace MivaFen.Render.Win {
         }
 
         /// <summary>
-        /// RGB destination taken as opaque. This variant works on source values without
-        /// premultiplying them by alpha.
+        /// RGB destination taken as opaque. This variant premultiplies source values by their
+        /// alpha before the mask scaling.
         /// </summary>
         internal override void InsertDisk(byte[] outputAvailable, int lastId, int lastFilter, byte[] handlerSet, int previousFilter, byte[] parentCancel, int parentTimer) {
             byte dstAlpha = 255;
@@ -181,9 +181,12 @@ namespace MivaFen.Render.Win {
                     byte srcGreen = handlerSet[previousFilter + 4 * pixel + 1];
                     byte srcBlue = handlerSet[previousFilter + 4 * pixel + 2];
                     byte srcAlpha = handlerSet[previousFilter + 4 * pixel + 3];
+                    srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+                    srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+                    srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
                     // Unlike the other overloads, partial coverage scales colour and alpha by the
-                    // mask together. Colour therefore shrinks with coverage here instead of
-                    // through a premultiply step.
+                    // mask together. Colour is premultiplied first, so it stays premultiplied as
+                    // it shrinks with coverage.
                     if (parentCancel[parentTimer + pixel] < 255) {
                         srcRed = (byte)(srcRed * parentCancel[parentTimer + pixel] + 255 >> 8);
                         srcGreen = (byte)(srcGreen * parentCancel[parentTimer + pixel] + 255 >> 8);
@@ -229,6 +232,9 @@ namespace MivaFen.Render.Win {
                     byte srcRed = (byte)(handlerSet >> 16 & 255);
                     byte srcGreen = (byte)(handlerSet >> 8 & 255);
                     byte srcBlue = (byte)(handlerSet & 255);
+                    srcRed = (byte)(srcRed * srcAlpha + 255 >> 8);
+                    srcGreen = (byte)(srcGreen * srcAlpha + 255 >> 8);
+                    srcBlue = (byte)(srcBlue * srcAlpha + 255 >> 8);
                     // Colour and alpha are both scaled by partial coverage, matching the per-pixel
                     // RGB variant above.
                     if (previousFilter[parentCancel + pixel] < 255) {
@@ -265,6 +271,7 @@ namespace MivaFen.Render.Win {
                 if (parentCancel[parentTimer + pixel] != 0) {
                     byte srcGray = handlerSet[previousFilter + 2 * pixel];
                     byte srcAlpha = handlerSet[previousFilter + 2 * pixel + 1];
+                    srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                     // Gray and alpha are scaled together by the mask, as in the RGB overlay
                     // variants. No separate premultiply follows.
                     if (parentCancel[parentTimer + pixel] < 255) {
@@ -295,6 +302,7 @@ namespace MivaFen.Render.Win {
                 if (previousFilter[parentCancel + pixel] != 0) {
                     byte srcAlpha = (byte)(handlerSet >> 8 & 255);
                     byte srcGray = (byte)(handlerSet & 255);
+                    srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
                     // Coverage scaling is applied to fresh copies each pixel, so one pixel's mask
                     // never carries into the next.
                     if (previousFilter[parentCancel + pixel] < 255) {
