@@ -68,8 +68,11 @@ namespace MivaFen.Render.Win
                     // Result alpha is the union of source and destination alpha, as in the
                     // difference blend.
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
-                    // The result channels come out of the premultiplied formula and are written
-                    // back without dividing by alpha.
+                    br = (byte)System.Math.Min(255, (br * 255 + (ba >> 1)) / ba);
+                    bg = (byte)System.Math.Min(255, (bg * 255 + (ba >> 1)) / ba);
+                    bb = (byte)System.Math.Min(255, (bb * 255 + (ba >> 1)) / ba);
+                    // The result channels come out of the premultiplied formula and are divided
+                    // by the result alpha before being written back.
                     userDataCollection[(urlDisposed) + counter] = ((ba << 24) + (br << 16) + (bg << 8) + bb);
                 }
             }
@@ -123,6 +126,9 @@ namespace MivaFen.Render.Win
                     bg = (byte)((System.Math.Max(pg * ba, dg * sa) + pg * invBa + dg * invSa + 255) >> 8);
                     bb = (byte)((System.Math.Max(pb * ba, db * sa) + pb * invBa + db * invSa + 255) >> 8);
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
+                    br = (byte)System.Math.Min(255, (br * 255 + (ba >> 1)) / ba);
+                    bg = (byte)System.Math.Min(255, (bg * 255 + (ba >> 1)) / ba);
+                    bb = (byte)System.Math.Min(255, (bb * 255 + (ba >> 1)) / ba);
                     userDataCollection[(urlDisposed) + counter] = ((ba << 24) + (br << 16) + (bg << 8) + bb);
                 }
             }
@@ -173,6 +179,9 @@ namespace MivaFen.Render.Win
                     bb = (byte)((System.Math.Max(sb * ba, db * sa) + sb * invBa + db * invSa + 255) >> 8);
 
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
+                    br = (byte)System.Math.Min(255, (br * 255 + (ba >> 1)) / ba);
+                    bg = (byte)System.Math.Min(255, (bg * 255 + (ba >> 1)) / ba);
+                    bb = (byte)System.Math.Min(255, (bb * 255 + (ba >> 1)) / ba);
                     userDataCollection[(urlDisposed) + (counter * 4)] = br;
                     userDataCollection[(urlDisposed) + (counter * 4) + 1] = bg;
                     userDataCollection[(urlDisposed) + (counter * 4) + 2] = bb;
@@ -225,6 +234,9 @@ namespace MivaFen.Render.Win
                     bg = (byte)((System.Math.Max(pg * ba, dg * sa) + pg * invBa + dg * invSa + 255) >> 8);
                     bb = (byte)((System.Math.Max(pb * ba, db * sa) + pb * invBa + db * invSa + 255) >> 8);
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
+                    br = (byte)System.Math.Min(255, (br * 255 + (ba >> 1)) / ba);
+                    bg = (byte)System.Math.Min(255, (bg * 255 + (ba >> 1)) / ba);
+                    bb = (byte)System.Math.Min(255, (bb * 255 + (ba >> 1)) / ba);
                     userDataCollection[(urlDisposed) + (counter * 4)] = br;
                     userDataCollection[(urlDisposed) + (counter * 4) + 1] = bg;
                     userDataCollection[(urlDisposed) + (counter * 4) + 2] = bb;
@@ -450,6 +462,7 @@ namespace MivaFen.Render.Win
                     // Result alpha is the union of source and destination alpha, stored in the
                     // second byte.
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
+                    bgr = (byte)System.Math.Min(255, (bgr * 255 + (ba >> 1)) / ba);
                     userDataCollection[(urlDisposed) + (counter * 2)] = bgr;
                     userDataCollection[(urlDisposed) + (counter * 2) + 1] = ba;
                 }
@@ -493,6 +506,7 @@ namespace MivaFen.Render.Win
                     bgr = (byte)((System.Math.Max(pgr * ba, dgr * sa) + pgr * invBa + dgr * invSa + 255) >> 8);
 
                     ba = (byte)(sa + ba - ((sa * ba + 255) >> 8));
+                    bgr = (byte)System.Math.Min(255, (bgr * 255 + (ba >> 1)) / ba);
                     userDataCollection[(urlDisposed) + (counter * 2)] = bgr;
                     userDataCollection[(urlDisposed) + (counter * 2) + 1] = ba;
                 }
