@@ -438,25 +438,25 @@ namespace MivaFen.Render.Win
         internal int AllocateDirectory(byte[] buffer)
         {
             int count = 0;
-            int length = 0;
+            int length = -1;
             int depth = 1;
             int code = 0;
             int current = 0;
 
-            while (count < buffer.Length)
+            while (length < 0)
             {
                 current = this.stream.ReadByte();
                 switch (current)
                 {
                     case -1:
                         length = count;
-                        // Setting count to the buffer length exits the loop. Note that if the
-                        // buffer fills before the string ends, the returned length stays 0.
+                        // Setting length exits the loop. Bytes beyond the buffer length are read
+                        // and dropped, so the result is truncated to the buffer length.
                         count = buffer.Length;
                         break;
                     case '(':
                         depth++;
-                        buffer[count++] = (byte)current;
+                        count = AppendByte(buffer, count, current);
                         break;
                     case ')':
                         depth--;
@@ -467,7 +467,7 @@ namespace MivaFen.Render.Win
                         }
                         else
                         {
-                            buffer[count++] = (byte)current;
+                            count = AppendByte(buffer, count, current);
                         }
                         break;
                     case '\\':
@@ -490,19 +490,19 @@ namespace MivaFen.Render.Win
                                 }
                                 break;
                             case 'n':
-                                buffer[count++] = 10;
+                                count = AppendByte(buffer, count, 10);
                                 break;
                             case 'r':
-                                buffer[count++] = 13;
+                                count = AppendByte(buffer, count, 13);
                                 break;
                             case 't':
-                                buffer[count++] = 9;
+                                count = AppendByte(buffer, count, 9);
                                 break;
                             case 'b':
-                                buffer[count++] = 8;
+                                count = AppendByte(buffer, count, 8);
                                 break;
                             case 'f':
-                                buffer[count++] = 12;
+                                count = AppendByte(buffer, count, 12);
                                 break;
                             case '0':
                             case '1':
@@ -538,15 +538,15 @@ namespace MivaFen.Render.Win
                                     this.stream.Seek(-1, SeekOrigin.Current);
                                 }
 
-                                buffer[count++] = (byte)code;
+                                count = AppendByte(buffer, count, code);
                                 break;
                             default:
-                                buffer[count++] = (byte)current;
+                                count = AppendByte(buffer, count, current);
                                 break;
                         }
                         break;
                     default:
-                        buffer[count++] = (byte)current;
+                        count = AppendByte(buffer, count, current);
                         break;
                 }
             }
