@@ -395,29 +395,53 @@ namespace MivaFen.Rendering.Tests
             Assert.Equal(0, DarkPixels(RenderPng(page, 72), 20, 38, 44, 88));
         }
 
+        // Code 32 of a CFF font whose charstrings are given as a CharStrings INDEX, shown at 500
+        // points from (10, 20) and rendered at 72 dpi.
+        static SKBitmap RenderCffSpace(params byte[] charStrings)
+        {
+            byte[] cff = new byte[]
+            {
+                1, 0, 4, 1, 0, 1, 1, 1, 2, (byte)'F',        // header, Name INDEX
+                0, 1, 1, 1, 5, 28, 0, 23, 17,                // Top DICT INDEX: CharStrings at 23
+                0, 0, 0, 0,                                  // String and Global Subr INDEX
+            }.Concat(charStrings).ToArray();
+            return RenderPng(RawPage("BT /F1 500 Tf 10 20 Td ( ) Tj ET", "/Font << /F1 5 0 R >>",
+                "<< /Type /Font /Subtype /Type1 /BaseFont /F /FirstChar 32 /LastChar 32 /Widths [500] /FontDescriptor 6 0 R >>",
+                "<< /Type /FontDescriptor /FontName /F /Flags 32 /FontBBox [0 0 200 200] /ItalicAngle 0 /Ascent 200 /Descent 0 /CapHeight 200 /StemV 80 /FontFile3 7 0 R >>",
+                Stream("/Subtype /Type1C", Encoding.Latin1.GetString(cff))), 72);
+        }
+
         // A CFF glyph: from (10, 60) an hflex bumps up 40 units and comes back to the start
         // height at x 130, then the outline goes down 60, left 120 and closes. The box under the
         // start line is only whole if the flex returns to that height.
         [Fact]
         public void CffHflexReturnsToItsStartHeight()
         {
-            byte[] cff =
-            {
-                1, 0, 4, 1, 0, 1, 1, 1, 2, (byte)'F',        // header, Name INDEX
-                0, 1, 1, 1, 5, 28, 0, 23, 17,                // Top DICT INDEX: CharStrings at 23
-                0, 0, 0, 0,                                  // String and Global Subr INDEX
+            SKBitmap bmp = RenderCffSpace(
                 0, 2, 1, 1, 2, 22, 14,                       // CharStrings INDEX: .notdef, space
                 149, 199, 21,                                // 10 60 rmoveto
                 159, 159, 179, 159, 159, 159, 159, 12, 34,   // 20 20 40 20 20 20 20 hflex
-                139, 79, 5, 251, 12, 139, 5, 14,             // 0 -60 rlineto -120 0 rlineto endchar
-            };
-            PdfPage page = RawPage("BT /F1 500 Tf 10 20 Td ( ) Tj ET", "/Font << /F1 5 0 R >>",
-                "<< /Type /Font /Subtype /Type1 /BaseFont /F /FirstChar 32 /LastChar 32 /Widths [500] /FontDescriptor 6 0 R >>",
-                "<< /Type /FontDescriptor /FontName /F /Flags 32 /FontBBox [0 0 200 200] /ItalicAngle 0 /Ascent 200 /Descent 0 /CapHeight 200 /StemV 80 /FontFile3 7 0 R >>",
-                Stream("/Subtype /Type1C", Encoding.Latin1.GetString(cff)));
-            SKBitmap bmp = RenderPng(page, 72);
+                139, 79, 5, 251, 12, 139, 5, 14);            // 0 -60 rlineto -120 0 rlineto endchar
 
             Assert.Equal(new SKColor(0, 0, 0), bmp.GetPixel(45, 72));   // glyph point (70, 15)
+        }
+
+        // A CFF accented glyph (space) declares 8 stems, then draws exclam as its base by the
+        // endchar accent form. The base's hintmask has one byte for its own single stem; a count
+        // carried over from the accented glyph would eat the next byte and move the base's box.
+        [Fact]
+        public void CffAccentBaseSizesItsHintMaskFromItsOwnStems()
+        {
+            SKBitmap bmp = RenderCffSpace(
+                0, 4, 1, 1, 2, 24, 39, 40, 14,               // CharStrings INDEX: .notdef, space, exclam, quotedbl
+                149, 144, 149, 144, 149, 144, 149, 144,      // space: 8 x (10 5) hstem
+                149, 144, 149, 144, 149, 144, 149, 144, 1,
+                139, 139, 172, 173, 14,                      // 0 0 33 34 endchar: exclam, then quotedbl
+                144, 149, 1, 19, 128,                        // exclam: 5 10 hstem, hintmask 1 byte
+                149, 239, 21, 229, 6, 49, 7, 49, 6, 14,      // 10 100 rmoveto 90 hlineto -90 vlineto -90 hlineto endchar
+                14);                                         // quotedbl: endchar
+
+            Assert.Equal(new SKColor(0, 0, 0), bmp.GetPixel(37, 53));   // glyph point (55, 55)
         }
 
         // A Type 0 font with no Encoding gives no font, and the page goes on: the blue square
