@@ -58,7 +58,8 @@ namespace MivaFen.Render.Win
                 red = (byte)((managerToken[parentVersion + i] >> 16) & 0xFF);
                 green = (byte)((managerToken[parentVersion + i] >> 8) & 0xFF);
                 blue = (byte)((managerToken[parentVersion + i] >> 0) & 0xFF);
-                // Each pixel is stored as grey then alpha, starting at the front of the scratch row.
+                // Each pixel is stored as grey then alpha, starting at the front of the scratch
+                // row.
                 this.dataPosition[2 * i] = (byte)((red + green + blue) / 3);
                 this.dataPosition[2 * i + 1] = alpha;
             }
