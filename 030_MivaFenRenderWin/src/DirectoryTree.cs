@@ -353,7 +353,8 @@ namespace MivaFen.Render.Win
             if (lineStyle != null)
             {
                 // The magnitude of M11 is used as the stroke scale. When it is about zero, as under
-                // a 90° rotation, the magnitude of M12 is used instead so the line width does not collapse.
+                // a 90° rotation, the magnitude of M12 is used instead so the line width does not
+                // collapse.
                 double yScale = Math.Abs(_deviceMatrix.M11);
                 if (yScale < 0.0001)
                 {
