@@ -74,7 +74,8 @@ namespace MivaFen.Render.Win
 							// Result alpha is sA + dA - sA*dA. Example: 128 and 128 give 128 + 128
 							// - 64 = 192.
 							sA = (byte)(sSA + sA - ((sSA * sA + 255) >> 8));
-							// Converts the premultiplied colour back to straight colour for the new alpha.
+							// Converts the premultiplied colour back to straight colour for the new
+							// alpha.
 							sR = (byte)Math.Min(255, (sR * 255 + sA / 2) / sA);
 							sG = (byte)Math.Min(255, (sG * 255 + sA / 2) / sA);
 							sB = (byte)Math.Min(255, (sB * 255 + sA / 2) / sA);
