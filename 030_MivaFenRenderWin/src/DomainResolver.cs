@@ -403,7 +403,7 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// Tries the code as given, then, for codes up to 4095, the same code shifted by 61440 (0xF000). Symbol fonts
+        /// Tries the code as given, then codes up to 4095 shifted by 61440 (0xF000). Symbol fonts
         /// often map their glyphs into that private-use range, for example code 65 becomes 0xF041.
         /// As a last resort, code 8943 (U+22EF, midline ellipsis) uses the glyph for 8230 (U+2026,
         /// horizontal ellipsis). A result of 0 means no glyph was found.
