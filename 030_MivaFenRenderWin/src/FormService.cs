@@ -58,7 +58,8 @@ namespace MivaFen.Render.Win {
                     this.buffer[(2 * i) + 1] = alpha;
                 }
             }
-            // The buffer offset is 0, in bytes, as converted pixels start the buffer; the target offset is in pixels.
+            // The converted pixels start the buffer, so its byte offset is 0; the target offset is
+            // in pixels.
             this.childName.EnableEmulator(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.lineInstance + (x - this.surface.Bounds.X1), count, this.buffer, 0, mask, maskOffset);
         }
         internal override void CheckTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset) {
