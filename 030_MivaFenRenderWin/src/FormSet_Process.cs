@@ -271,8 +271,9 @@ namespace MivaFen.Render.Win
 					{
 						this._visibilityStack.Pop();
 					}
-					// After EMC, visibility is taken from the top entry, which already includes the
-					// enclosing levels, and an empty stack means visible. An unmatched EMC is ignored.
+					// After EMC, visibility is taken from the top entry, which already includes
+					// the enclosing levels, and an empty stack means visible. An unmatched EMC is
+					// ignored.
 					this._contentVisible = this._visibilityStack.Count > 0 ? this._visibilityStack.Peek() : true;
 				}
 			}
