@@ -62,7 +62,7 @@ namespace MivaFen.Render.Win
                         // Union of coverages, a + b - a*b. Two alphas of 128 give 128 + 128 - 64 =
                         // 192.
                         dstA = (byte)(srcA + dstA - (srcA * dstA + 255 >> 8));
-                        // Divide the premultiplied colour by the new alpha so it is stored straight.
+                        // Divide the premultiplied colour by the new alpha to store it straight.
                         dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
                         dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
                         dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
