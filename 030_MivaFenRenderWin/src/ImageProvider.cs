@@ -776,7 +776,8 @@ namespace MivaFen.Render.Win
                 }
             }
 
-            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread:
+            // skip it.
             while (end == buffer.Length && nested > 0 && (currentByte = this.stream.ReadByte()) != -1)
             {
                 if (currentByte == '\\')
