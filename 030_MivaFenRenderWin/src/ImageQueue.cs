@@ -327,7 +327,6 @@ namespace MivaFen.Render.Win
                             this.DisposeSymbol(this.mPage.Annotations[i], -1);
                         }
                     }
-
                 }
 
                 renderOptions.RenderText = textState;
