@@ -799,8 +799,8 @@ namespace MivaFen.Render.Win
 			double item5 = vector.ListProject();
 			double item6 = vector.ListProject();
 			double item7 = vector.ListProject();
-			// Both halves share one y level, so every vertical delta except the middle control
-			// point is zero.
+			// Both halves share one y level, so every vertical delta is zero except dy2, which the
+			// first curve's second control point adds and the second curve's takes back.
 			locator.CheckTeltanex(item1, 0, item2, item3, item4, 0);
 			locator.CheckTeltanex(item5, 0, item6, -item3, item7, 0);
 			vector.FormatBookmark();
