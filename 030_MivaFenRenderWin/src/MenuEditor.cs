@@ -242,10 +242,10 @@ namespace MivaFen.Render.Win
               }
             }
 
-            // Each BeginMarkedContent pushes one entry, whether or not it names a layer, so that
-            // every EndMarkedContent has an entry to pop.
             // Content is visible only while this section and every enclosing section are visible.
             previousManager = canRender & previousManager;
+            // Each BeginMarkedContent pushes one entry, whether or not it names a layer, so that
+            // every EndMarkedContent has an entry to pop.
             filterMap.Push(previousManager);
           }
           break;
