@@ -272,8 +272,8 @@ namespace MivaFen.Render.Win {
                     byte srcGray = handlerSet[previousFilter + 2 * pixel];
                     byte srcAlpha = handlerSet[previousFilter + 2 * pixel + 1];
                     srcGray = (byte)(srcGray * srcAlpha + 255 >> 8);
-                    // Gray and alpha are scaled together by the mask, as in the RGB overlay
-                    // variants. No separate premultiply follows.
+                    // Gray is premultiplied first, then gray and alpha are scaled together by the
+                    // mask, as in the RGB overlay variants.
                     if (parentCancel[parentTimer + pixel] < 255) {
                         srcGray = (byte)(srcGray * parentCancel[parentTimer + pixel] + 255 >> 8);
                         srcAlpha = (byte)(srcAlpha * parentCancel[parentTimer + pixel] + 255 >> 8);
