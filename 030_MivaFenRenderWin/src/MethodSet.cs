@@ -452,7 +452,6 @@ namespace MivaFen.Render.Win
                         length = count;
                         // Setting length exits the loop. Bytes beyond the buffer length are read
                         // and dropped, so the result is truncated to the buffer length.
-                        count = buffer.Length;
                         break;
                     case '(':
                         depth++;
@@ -463,7 +462,6 @@ namespace MivaFen.Render.Win
                         if (depth == 0)
                         {
                             length = count;
-                            count = buffer.Length;
                         }
                         else
                         {
@@ -476,7 +474,6 @@ namespace MivaFen.Render.Win
                         {
                             case -1:
                                 length = count;
-                                count = buffer.Length;
                                 break;
                             case 10:
                                 break;
