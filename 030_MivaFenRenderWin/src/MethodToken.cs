@@ -46,7 +46,7 @@ namespace MivaFen.Render.Win
                 
             }
 
-            this.managerCache.ListClient(this.rasterSurface.Bitmap, ((y - this.rasterSurface.Bounds.Y1) * this.rasterSurface.Width + (x - this.rasterSurface.Bounds.X1)) * 4, count, this.byteCache, offset * 4, mask, maskOffset);
+            this.managerCache.ListClient(this.rasterSurface.Bitmap, ((y - this.rasterSurface.Bounds.Y1) * this.rasterSurface.Width + (x - this.rasterSurface.Bounds.X1)) * 4, count, this.byteCache, 0, mask, maskOffset);
         }
 
         internal override void ReduceMemory(PdfRenderingSurface surface, int sourceX, int sourceY, int length, int rows, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskX)
