@@ -533,9 +533,9 @@ namespace MivaFen.Render.Win
         this.rowBuffer[4 * index + 2] = (byte)((colors[colorOffset + index]) & 255);
         index = index + 1;
       }
-      // The buffer is filled from index 0, yet colorOffset times four is passed as the start into
+      // The buffer is filled from index 0, so 0 is passed as the start into
       // it.
-      this.@lock.CleanFunction(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, colorOffset * 4, mask, maskOffset);
+      this.@lock.CleanFunction(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
       return;
     }
 
@@ -623,7 +623,7 @@ namespace MivaFen.Render.Win
         this.rowBuffer[4 * index + 2] = (byte)((colors[colorOffset + index]) & 255);
         index = index + 1;
       }
-      this.@lock.CleanFunction(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.rowBuffer, colorOffset * 4, mask, maskOffset);
+      this.@lock.CleanFunction(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, count, this.rowBuffer, 0, mask, maskOffset);
       return;
     }
 
