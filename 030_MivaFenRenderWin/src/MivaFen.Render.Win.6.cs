@@ -153,6 +153,7 @@ internal partial class StoreLayout : PdfContentParser {
 		return state;
 	}
 	void ResetPath() {
+		pendingClipPath = null;
 		currentPath.TestEmulator();
 	}
 	public override void HandleOperator(PdfContentStreamOperatorType op, double[] doubleOperands, List<PdfCosObject> objectOperands, HashSet<PdfCosDictionary> ancestors) {
@@ -193,8 +194,8 @@ internal partial class StoreLayout : PdfContentParser {
 					// Each marked-content begin pushes one entry, so the matching end pops the
 					// right one. Effective visibility is ANDed with the enclosing visibility, so a
 					// hidden parent hides everything nested inside it.
-					markedContentVisibility.Push(visible);
 					isContentVisible = visible & isContentVisible;
+					markedContentVisibility.Push(isContentVisible);
 				}
 			} else if ((int)op == 4345155) {
 				if ((int)layerRenderTarget != 0) {
@@ -398,9 +399,8 @@ internal partial class StoreLayout : PdfContentParser {
 			} else if (op == (PdfContentStreamOperatorType)83) {
 				if (isContentVisible) {
 					pathLength.Invoke(currentPath, (PdfRenderingGraphicsState)graphicsState.Peek(), false);
-					// The pending clip is applied only inside the visible branch. When the content
-					// is hidden, the clip stays pending and the next painting operator may apply
-					// it.
+					// The pending clip is applied here after painting. When the content is hidden,
+					// ResetPath drops it with the path.
 					if (pendingClipPath != null) {
 						rootTimer.Invoke(pendingClipPath, (PdfRenderingGraphicsState)graphicsState.Peek(), clipFillMode, false);
 						pendingClipPath = null;
