@@ -75,7 +75,7 @@ namespace MivaFen.Render.Win
 				return Multiply(backdrop, n);
 			}
 
-			return Screen(backdrop, n);
+			return Screen(backdrop, n - 255);
 		}
 
 		internal static int ColorDodge(int backdrop, int source)
@@ -129,7 +129,7 @@ namespace MivaFen.Render.Win
 			{
 				// For dark backdrops, a cubic ((16b - 12)b + 4)b in 8-bit scale replaces the
 				// square root.
-				n = Multiply(Multiply((backdrop << 4) - 12, backdrop) + 4, backdrop);
+				n = Multiply(Multiply((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
 			}
 			else
 			{
