@@ -591,7 +591,7 @@ namespace MivaFen.Render.Win
 				// The first urlInitialized decrypted bytes are padding and are dropped. If the
 				// span is shorter than the skip count, the result is empty.
 				chartCaption = new byte[Math.Max(0, parentCaption - urlInitialized)];
-				int audienceCaption = 0xce3d;
+				int audienceCaption = 0xce6d;
 				int charsetCaption = 0x58bf;
 				long emitterCaption = (long)handlerEnabled;
 				for (int launchCaption = generator; launchCaption < generator + parentCaption; launchCaption++)
