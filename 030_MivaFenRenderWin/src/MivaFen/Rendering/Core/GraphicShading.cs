@@ -48,8 +48,7 @@ namespace MivaFen.Rendering.Core
                 nameHandle[i] = new double[wrapperCount];
             }
             pathSet = new bool[2];
-            // Type starts at 2 regardless of the ShadingType read from the dictionary, which is
-            // not assigned here.
+            // Type starts at 2; AllocatePartition then sets it from the dictionary's ShadingType.
             lastPath = 2;
             lockEnabled = new List<double>();
         }
@@ -231,6 +230,7 @@ namespace MivaFen.Rendering.Core
             List<PdfFunction> functions = new List<PdfFunction>();
             GraphicShading sh = new GraphicShading(lastFont);
             double shadingtype = lastFont.GetKeyValueAsNumber(PdfNames.ShadingType, -1.0);
+            sh.Type = (int)shadingtype;
 
             if (lastFont[PdfNames.ColorSpace] == null)
                 return null;
@@ -274,11 +274,10 @@ namespace MivaFen.Rendering.Core
                     }
                 }
             }
-            // With no Function entry the array ends up empty, yet UseFunction is still set true,
-            // and CalculateColor would then index past its end.
+            // With no Function entry the array ends up empty, and UseFunction is then left false.
             sh.Functions = functions.ToArray();
 
-            sh.UseFunction = true;
+            sh.UseFunction = functions.Count > 0;
 
             bool extend_s = false;
             bool extend_e = false;
