@@ -167,7 +167,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
                         {
                             if (a == 0)
                             {
-                                line[j] = unchecked((int)0xFF000000) + (line[j] & 0xFFFFFF);
+                                line[j] = unchecked((int)0xFFFFFFFF);
                             }
                             else
                             {
