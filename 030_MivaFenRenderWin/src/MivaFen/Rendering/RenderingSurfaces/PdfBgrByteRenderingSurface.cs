@@ -49,7 +49,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         {
             // Shares the same array rather than copying it, so writes through either surface
             // affect both.
-            return new PdfBgrByteRenderingSurface(0, 0) { bitmap = bitmap };
+            return new PdfBgrByteRenderingSurface(childManager, lastId) { bitmap = bitmap, Bounds = Bounds };
         }
 
         // method
