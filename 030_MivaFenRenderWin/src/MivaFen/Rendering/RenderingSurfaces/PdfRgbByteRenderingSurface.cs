@@ -48,7 +48,7 @@ namespace MivaFen.Rendering.RenderingSurfaces
         internal override PdfRenderingSurface ViewOutline()
         {
             // Shares the pixel array rather than copying it.
-            return new PdfRgbByteRenderingSurface(0, 0) { bitmap = bitmap };
+            return new PdfRgbByteRenderingSurface(childManager, lastId) { bitmap = bitmap, Bounds = Bounds };
         }
 
         // method
