@@ -630,8 +630,12 @@ namespace MivaFen.Render.Win
                     font.NavigateQueue = ContextOptions.SaveServer(TeltanexHelper.InsertSolution(13180));
                 }
             }
-            // This dereferences ExtractEmulator, which is set only when Encoding is a name or
-            // stream.
+            // ExtractEmulator is set only from a name or stream Encoding; otherwise the font is
+            // rejected.
+            if (font.ExtractEmulator == null)
+            {
+                return null;
+            }
             font.HideXmlFile = font.ExtractEmulator.ResolveXmlFile;
             if (fontType == default(SymbolLoader) || fontType == SymbolLoader.childUserData)
             {
@@ -734,7 +738,7 @@ namespace MivaFen.Render.Win
 
             if (fontBBox != null)
             {
-                if (fontBBox.Length == 6)
+                if (fontBBox.Length == 4)
                 {
                     type3Font.TestImage = StubAttribute.InsertSolution(fontBBox);
                 }
