@@ -101,9 +101,8 @@ namespace MivaFen.Render.Win
 
 		internal override void AttachBuilder(Stream stream)
 		{
-			// Writes Width*Height bytes from the interleaved buffer, which covers only the first
-			// half of it.
-			stream.Write(bitmap, 0, Width * Height);
+			// Writes Width*Height*2 bytes, the whole interleaved buffer of grey and alpha pairs.
+			stream.Write(bitmap, 0, Width * Height * 2);
 		}
 
 		internal override bool IncreaseTemplate(int width, int height)
