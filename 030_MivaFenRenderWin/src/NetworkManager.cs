@@ -54,9 +54,9 @@ namespace MivaFen.Render.Win
                     this.grayBuffer[2 * i + 1] = alpha;
                 }
             }
-            // The source offset counts gray and alpha pairs (pixelOffset * 2), but the destination
-            // offset counts single bytes.
-            this.propStoreAvailable.ExitOptions(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.optionsID + (x - this.surface.Bounds.X1), count, this.grayBuffer, pixelOffset * 2, mask, maskOffset);
+            // The source offset starts at the first gray and alpha pair of the buffer, but the
+            // destination offset counts single bytes.
+            this.propStoreAvailable.ExitOptions(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.optionsID + (x - this.surface.Bounds.X1), count, this.grayBuffer, 0, mask, maskOffset);
         }
         internal override void InsertMenuItem(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
         {
