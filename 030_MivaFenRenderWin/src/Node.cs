@@ -54,7 +54,7 @@ namespace MivaFen.Render.Win
 				m_buffer[4 * i + 2] = (byte)(srcARGB[srcOffset + i] >> 0 & 0xff);
 			}
 
-			uriLength.CopyEmulator(m_renderingSurface.Bitmap, ((srcY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (srcX - m_renderingSurface.Bounds.X1)) * 3, width, m_buffer, srcOffset * 4, dstPalette, dstBitsPerComponent);
+			uriLength.CopyEmulator(m_renderingSurface.Bitmap, ((srcY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (srcX - m_renderingSurface.Bounds.X1)) * 3, width, m_buffer, 0, dstPalette, dstBitsPerComponent);
 		}
 
 		internal override void BuildSelection(PdfRenderingSurface renderingSurface, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskOffset)
