@@ -63,7 +63,7 @@ namespace MivaFen.Render.Win
         }
       }
 
-      this.lineAvailable.DisposePackage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, count, buffer, colorOffset * 2, covers, coverOffset);
+      this.lineAvailable.DisposePackage(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, count, buffer, 0, covers, coverOffset);
     }
 
     internal override void JoinPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
