@@ -563,7 +563,7 @@ namespace MivaFen.Render.Win
         internal int ConnectToolbox(byte[] buffer)
         {
             int index = 0;
-            int endPosition = 0;
+            int endPosition = -1;
             // depth starts at 1 for the opening '(' that has already been consumed, and the
             // matching ')' brings it to 0.
             int depth = 1;
@@ -731,7 +731,18 @@ namespace MivaFen.Render.Win
                 }
             }
 
-            return endPosition;
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (endPosition < 0 && depth > 0 && (activeValue = this.m_pdfStream.ReadByte()) != -1)
+            {
+                if (activeValue == 92)
+                    this.m_pdfStream.ReadByte();
+                else if (activeValue == 0x28)
+                    depth++;
+                else if (activeValue == 0x29)
+                    depth--;
+            }
+
+            return (endPosition >= 0) ? endPosition : index;
         }
 
 
@@ -744,7 +755,7 @@ namespace MivaFen.Render.Win
             int index = 0;
             int activeValue = 0;
 
-            int endPosition = 0;
+            int endPosition = -1;
             bool isFirstChar = false;
             int temp1 = 0;
 
@@ -803,7 +814,12 @@ namespace MivaFen.Render.Win
                 }
             }
 
-            return endPosition;
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            while (endPosition < 0 && (activeValue = this.m_pdfStream.ReadByte()) != -1 && activeValue != 0x3E)
+            {
+            }
+
+            return (endPosition >= 0) ? endPosition : index;
         }
 
 
