@@ -59,7 +59,7 @@ namespace MivaFen.Render.Win
             }
 
             var rows = this.surface.Bitmap;
-            this.managerPosition.SaveDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*2, count, this.buffer, offset*2, mask, maskOffset);
+            this.managerPosition.SaveDialog(rows[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*2, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void TestTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
