@@ -70,8 +70,8 @@ namespace MivaFen.Render.Win
 				this.lineBuffer[(i << 1) + 1] = alpha;
 			}
 
-			// The buffer offset passed is colorOffset << 1, although filling starts at index 0.
-			this.dataPosition.JoinLine(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1), count, this.lineBuffer, colorOffset << 1, mask, maskOffset);
+			// The buffer offset passed is 0, matching where filling starts.
+			this.dataPosition.JoinLine(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width) + (x - this.surface.Bounds.X1), count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DetachPane (Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
