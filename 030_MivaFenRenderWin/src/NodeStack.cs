@@ -77,13 +77,13 @@ namespace MivaFen.Render.Win
 		}
 
 		/// <summary>
-		/// Doubles y and multiplies below the midpoint, screens above it. Above 127, y2 runs past
-		/// 255.
+		/// Doubles y and multiplies below the midpoint, screens above it. Above 127, y2 - 255 is
+		/// screened.
 		/// </summary>
 		internal static Int32 CheckTemplate(Int32 x, Int32 y)
 		{
 			Int32 y2 = y << 1;
-			Int32 x2 = y <= 127 ? SelectComponent(x, y2) : Register(x, y2);
+			Int32 x2 = y <= 127 ? SelectComponent(x, y2) : Register(x, y2 - 255);
 			return x2;
 		}
 
