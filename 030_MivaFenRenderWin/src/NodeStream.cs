@@ -664,10 +664,10 @@ namespace MivaFen.Render.Win
 			double x5 = stack.CleanActivator();
 			double x6 = stack.CleanActivator();
 			double x7 = stack.CleanActivator();
-			// HFlex keeps both curves flat apart from one shared y step, x3, which the second
-			// curve does not undo.
+			// HFlex keeps both curves flat apart from one y step, x3, which the second
+			// curve undoes.
 			path.SortPlugin(x1, 0.0, x2, x3, x4, 0.0);
-			path.SortPlugin(x5, 0.0, x6, 0.0, x7, 0.0);
+			path.SortPlugin(x5, 0.0, x6, -x3, x7, 0.0);
 			stack.ReduceProcess();
 		}
 
@@ -688,8 +688,8 @@ namespace MivaFen.Render.Win
 			double sumX = x1 + x2 + x3 + x4 + x5;
 			double sumY = y1 + y2 + y3 + y4 + y5;
 			double last = stack.CleanActivator();
-			double x6 = 0.0;
-			double y6 = 0.0;
+			double x6 = -sumX;
+			double y6 = -sumY;
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				x6 = last;
@@ -714,10 +714,10 @@ namespace MivaFen.Render.Win
 			double x5 = stack.CleanActivator();
 			double y3 = stack.CleanActivator();
 			double x6 = stack.CleanActivator();
-			// The y steps of the first curve are undone by y3 in the second, so both curves end at
+			// The last y step of the second curve undoes all earlier y steps, so the outline ends at
 			// the start height.
 			path.SortPlugin(x1, y, x2, y2, x3, 0.0);
-			path.SortPlugin(x4, 0.0, x5, y3, x6, 0.0);
+			path.SortPlugin(x4, 0.0, x5, y3, x6, -(y + y2 + y3));
 			stack.ReduceProcess();
 		}
 
