@@ -75,7 +75,7 @@ namespace MivaFen.Render.Win
 				m_convertedSource[2 * cx + 1] = a;
 			}
 
-			uriLength.RebuildEmulator(m_renderingSurface.Bitmap, (srcY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (srcX - m_renderingSurface.Bounds.X1), width, m_convertedSource, srcOffset * 2, dstPalette, dstBitsPerComponent);
+			uriLength.RebuildEmulator(m_renderingSurface.Bitmap, (srcY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (srcX - m_renderingSurface.Bounds.X1), width, m_convertedSource, 0, dstPalette, dstBitsPerComponent);
 		}
 
 		internal override void BuildSelection(PdfRenderingSurface renderingSurface, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskOffset)
@@ -108,7 +108,7 @@ namespace MivaFen.Render.Win
 			{
 				// The source holds two bytes per pixel, so its flat index is doubled; the
 				// destination holds one.
-				uriLength.RebuildEmulator(m_renderingSurface.Bitmap, (yy + dstY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (dstX - m_renderingSurface.Bounds.X1), width, strip, ((yy + srcY - renderingSurface.Bounds.Y1) * renderingSurface.Width + srcX) * 2, maskStrip, yy * stripWidth + stride);
+				uriLength.RebuildEmulator(m_renderingSurface.Bitmap, (yy + dstY - m_renderingSurface.Bounds.Y1) * m_renderingSurface.Width + (dstX - m_renderingSurface.Bounds.X1), width, strip, ((yy + srcY - renderingSurface.Bounds.Y1) * renderingSurface.Width + (srcX - renderingSurface.Bounds.X1)) * 2, maskStrip, yy * stripWidth + stride);
 			}
 		}
 	}
