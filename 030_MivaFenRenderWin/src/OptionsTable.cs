@@ -106,7 +106,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         public static OptionsTable operator --(OptionsTable activeManager)
         {
-            if (activeManager.managerToken <= activeManager.nextFilter)
+            if (activeManager.managerToken <= activeManager.nextFilter - activeManager.activeManager)
             {
                 activeManager.managerToken += activeManager.activeManager;
                 activeManager.parentVersion--;
