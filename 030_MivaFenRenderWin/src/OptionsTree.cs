@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
 		    // The target index is in bytes, so a pixel at row 2, column 3 of a 10-wide surface
 		    // starts at byte 46.
 		    this.colorDisposed.SplitDockingPane(surface.Bitmap, ((y - this.surface.Bounds.Y1)*this.surface.Width + (x - this.surface.Bounds.X1))*2,
-		                                  length, this.lineBuffer, offset*2, mask, maskOffset);
+		                                  length, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void FormatBookmark(PdfRenderingSurface source, int sourceX, int width, int sourceY, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskX)
