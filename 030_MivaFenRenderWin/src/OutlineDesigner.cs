@@ -120,14 +120,13 @@ namespace MivaFen.Render.Win
 				controlsElement [4 * i + 2] = (byte)(maskDestination [maskdestinationOffset + i] & 0xFF);
 			}
 
-			// The source offset is maskdestinationOffset * 4, but the loop above filled the buffer
-			// from zero, so this is only consistent when that offset is zero.
+			// The source offset is zero, since the loop above filled the buffer from zero.
 			activeColor.UncheckActivator (
 						containerElement.Bitmap [initialY - containerElement.Bounds.Y1],
 						(initialX - containerElement.Bounds.X1) * 4,
 						count,
 						controlsElement,
-						maskdestinationOffset * 4,
+						0,
 						contextImage,
 						contextImageOffset);
 		}
