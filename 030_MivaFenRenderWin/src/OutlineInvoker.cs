@@ -533,16 +533,22 @@ namespace MivaFen.Render.Win
                         byte destGray  = userDataCollection[urlDisposed + 2 * i];
                         byte destAlpha = userDataCollection[urlDisposed + 2 * i + 1];
 
+                        if (destAlpha != 0)
                         {
-                            // Destination gray is used here as read, without scaling by
-                            // destination alpha or a branch for an empty destination.
-                            byte premultDestGray  = destGray;
+                            // Destination gray is scaled by destination alpha, and an empty
+                            // destination takes the source as it is.
+                            byte premultDestGray  = (byte)((destGray * destAlpha + 255) >> 8);
 
                             byte backGray  = (byte)(255 - sourceAlpha);
                             byte backAlpha = (byte)(255 - destAlpha);
 
                             resultGray = (byte)((premultSourceGray * premultDestGray + premultSourceGray * backAlpha + premultDestGray * backGray + 255) >> 8);
                             resultAlpha = (byte)((sourceAlpha + destAlpha) - ((sourceAlpha * destAlpha + 255) >> 8));
+                        }
+                        else
+                        {
+                            resultGray  = sourceGray;
+                            resultAlpha = sourceAlpha;
                         }
 
                         userDataCollection[urlDisposed + 2 * i]     = resultGray;
@@ -581,14 +587,20 @@ namespace MivaFen.Render.Win
                         byte destGray  = userDataCollection[urlDisposed + 2 * i];
                         byte destAlpha = userDataCollection[urlDisposed + 2 * i + 1];
 
+                        if (destAlpha != 0)
                         {
-                            byte premultDestGray  = destGray;
+                            byte premultDestGray  = (byte)((destGray * destAlpha + 255) >> 8);
 
                             byte backGray  = (byte)(255 - sourceAlpha);
                             byte backAlpha = (byte)(255 - destAlpha);
 
                             resultGray = (byte)((premultSourceGray * premultDestGray + premultSourceGray * backAlpha + premultDestGray * backGray + 255) >> 8);
                             resultAlpha = (byte)((sourceAlpha + destAlpha) - ((sourceAlpha * destAlpha + 255) >> 8));
+                        }
+                        else
+                        {
+                            resultGray  = sourceGray;
+                            resultAlpha = sourceAlpha;
                         }
 
                         userDataCollection[urlDisposed + 2 * i]     = resultGray;
