@@ -836,7 +836,7 @@ namespace MivaFen.Render.Win
 			if (!reader.NavigateTreeNode(
 				vertices,
 				0,
-				vertices.Length,
+				verticesPerRow,
 				matrix,
 				intent
 				))
@@ -915,7 +915,7 @@ namespace MivaFen.Render.Win
 			if (!reader.NavigateTreeNode(
 				vertices,
 				0,
-				vertices.Length,
+				verticesPerRow,
 				matrix,
 				intent
 				))
@@ -1884,7 +1884,7 @@ namespace MivaFen.Render.Win
 			if (!reader.NavigateTreeNode(
 				vertices,
 				0,
-				vertices.Length,
+				verticesPerRow,
 				matrix,
 				intent
 				))
