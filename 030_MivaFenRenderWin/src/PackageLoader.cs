@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
 
       b = surface.Bitmap;
 
-      this.lineAvailable.DisposePackage(b[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, buffer, colorOffset * 2, covers, coverOffset);
+      this.lineAvailable.DisposePackage(b[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 2, count, buffer, 0, covers, coverOffset);
     }
 
     internal override void JoinPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
