@@ -69,9 +69,10 @@ namespace MivaFen.Render.Win
                     rowLength = (image.Width + 1) / 2;
                     break;
                 default:
-                    // Any other depth keeps rowLength at zero, so AddPane then reads every row
-                    // from the first byte row.
+                    // Any other depth takes one byte per pixel, so each row is the image width
+                    // in bytes.
                     pixelMask = 0xFF;
+                    rowLength = image.Width;
                     break;
             }
         }
