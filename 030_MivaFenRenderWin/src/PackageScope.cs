@@ -77,7 +77,7 @@ namespace MivaFen.Render.Win
                 (y - surface.Bounds.Y1) * surface.managerCache + (x - surface.Bounds.X1),
                 length,
                 lineBuffer,
-                pixelOffset << 1,
+                0,
                 mask,
                 maskOffset
             );
