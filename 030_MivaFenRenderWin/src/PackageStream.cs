@@ -76,7 +76,7 @@ namespace MivaFen.Render.Win {
                 }
 
                 // Stops at the right image edge; the tail loop then repeats the last sample read.
-                int xScaled_End = Math.Min(queryID, this.messageMap - reasonSet - xScaled);
+                int xScaled_End = Math.Min(queryID, this.messageMap - reasonSet);
 
                 for (; xScaled < xScaled_End; xScaled++) {
                     messageMap = reasonSet + xScaled;
@@ -183,9 +183,11 @@ namespace MivaFen.Render.Win {
                     }
                 }
 
-                // weightSum is 0 if no taps ran; the clamp then holds filter overshoot within
-                // 0..255.
-                versionInstance = versionInstance / weightSum;
+                // weightSum is 0 if no taps ran; the division is then skipped and the clamp holds
+                // filter overshoot within 0..255.
+                if (weightSum != 0) {
+                    versionInstance = versionInstance / weightSum;
+                }
 
                 if (versionInstance < 0) {
                     versionInstance = 0;
