@@ -180,6 +180,7 @@ namespace MivaFen.Render.Win
 		
 		private void ResetCurrentPath()
 		{
+			clippingPath = null;
 			currentPath.ViewFunction();
 		}
 		
@@ -245,8 +246,8 @@ namespace MivaFen.Render.Win
 							// end can pop it. Visibility is ANDed with the enclosing state, so
 							// content inside a hidden layer stays hidden even when its own group
 							// is on.
-							visibilityStack.Push( visible );
 							contentVisible = visible && contentVisible;
+							visibilityStack.Push( contentVisible );
 						}
 						break;
 					
