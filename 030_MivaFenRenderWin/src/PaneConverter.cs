@@ -695,13 +695,14 @@ namespace MivaFen.Render.Win
 			double dx5 = reasonSet.DetachPane();
 			double dx6 = reasonSet.DetachPane();
 			wrapperSet.ProcessDockingPane(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			wrapperSet.ProcessDockingPane(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			wrapperSet.ProcessDockingPane(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			reasonSet.ReplaceEmulator();
 		}
 
 		/// <summary>
 		/// Flex1 gives only one coordinate for the last point. It goes on the axis whose total
-		/// displacement over the first five points is larger, and the other axis gets 0.
+		/// displacement over the first five points is larger, and the other axis returns to the
+		/// start.
 		/// </summary>
 		private void ResolveTeltanex(DeviceHelper reasonSet, MivaFen.Rendering.Core.ExtensibleGraphicPath wrapperSet)
 		{
@@ -723,9 +724,11 @@ namespace MivaFen.Render.Win
 			if (System.Math.Abs(sumX) > System.Math.Abs(sumY))
 			{
 				dx6 = last;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = last;
 			}
 			wrapperSet.ProcessDockingPane(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -745,7 +748,7 @@ namespace MivaFen.Render.Win
 			double dy5 = reasonSet.DetachPane();
 			double dx6 = reasonSet.DetachPane();
 			wrapperSet.ProcessDockingPane(dx1, dy1, dx2, dy2, dx3, 0.0);
-			wrapperSet.ProcessDockingPane(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			wrapperSet.ProcessDockingPane(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			reasonSet.ReplaceEmulator();
 		}
 
