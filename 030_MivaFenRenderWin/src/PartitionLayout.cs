@@ -75,7 +75,7 @@ namespace MivaFen.Render.Win
             }
 
             this.containerSet.ReduceConnection(this.surface.Bitmap[y - this.surface.Bounds.Y1],
-                        (x - this.surface.Bounds.X1) * 4, length, this.buffer, offset * 4, 
+                        (x - this.surface.Bounds.X1) * 4, length, this.buffer, 0, 
                         source, sourceOffset);                
         }
 
