@@ -345,8 +345,7 @@ namespace MivaFen.Render.Win
         internal override void ResolveTeltanex(ExtensibleGraphicPath subjectItem, PdfRenderingGraphicsState configList)
         {
             base.ResolveTeltanex(subjectItem, configList);
-            // Counts against the current state so the restore's closing loop includes it.
-            variableLength.Peek()[0]++;
+            // Opens no element, so nothing is counted for the restore's closing loop.
             
             rootLine = parentCaption;
         }
@@ -562,6 +561,7 @@ namespace MivaFen.Render.Win
         internal override void AddVector(GraphicPattern pattern)
         {
             base.AddVector(pattern);
+            containerToken = new PdfMatrix(session);
                        
             rootLine = parentCaption;
         }
@@ -838,19 +838,19 @@ namespace MivaFen.Render.Win
                 switch (operators[i])
                 {
                     case 0:
-                        colorToken.AppendFormat(ViewResolver.JoinLine(29246), pointsList[pointerBasis], pointsList[pointerBasis + 1]);
+                        colorToken.AppendFormat(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29246), pointsList[pointerBasis], pointsList[pointerBasis + 1]);
                         sourceRenderer = pointsList[pointerBasis++];
                         windowList = pointsList[pointerBasis++];
                         break;
 
                     case 1:
-                        colorToken.AppendFormat(ViewResolver.JoinLine(29299), pointsList[pointerBasis], pointsList[pointerBasis + 1]);
+                        colorToken.AppendFormat(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29299), pointsList[pointerBasis], pointsList[pointerBasis + 1]);
                         sourceRenderer = pointsList[pointerBasis++];
                         windowList = pointsList[pointerBasis++];
                         break;
 
                     case 2:
-                        colorToken.AppendFormat(ViewResolver.JoinLine(29352),
+                        colorToken.AppendFormat(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29352),
                             pointsList[pointerBasis], pointsList[pointerBasis + 1],
                             pointsList[pointerBasis + 2], pointsList[pointerBasis + 3],
                             pointsList[pointerBasis + 4], pointsList[pointerBasis + 5]);
@@ -861,7 +861,7 @@ namespace MivaFen.Render.Win
                         break;
 
                     case 3:
-                        colorToken.AppendFormat(ViewResolver.JoinLine(29352),
+                        colorToken.AppendFormat(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29352),
                             sourceRenderer, windowList,                            
                             pointsList[pointerBasis], pointsList[pointerBasis + 1],
                             pointsList[pointerBasis + 2], pointsList[pointerBasis + 3]);
@@ -874,7 +874,7 @@ namespace MivaFen.Render.Win
                     case 4:
                         // Operator 4 writes its end point again as the second control point, so
                         // the curve uses the same output format as a full cubic.
-                        colorToken.AppendFormat(ViewResolver.JoinLine(29352), 
+                        colorToken.AppendFormat(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29352), 
                             pointsList[pointerBasis], pointsList[pointerBasis + 1],
                             pointsList[pointerBasis + 2], pointsList[pointerBasis + 3],
                             pointsList[pointerBasis + 2], pointsList[pointerBasis + 3]);
@@ -898,7 +898,7 @@ namespace MivaFen.Render.Win
         private static string DeployBuilder(PdfMatrix context)
         {
             // Writes the six matrix values in the order M11, M12, M21, M22, TX, TY.
-            return String.Format(ViewResolver.JoinLine(29515), context.M11, context.M12, context.M21, context.M22, context.TX, context.TY);
+            return String.Format(CultureInfo.InvariantCulture, ViewResolver.JoinLine(29515), context.M11, context.M12, context.M21, context.M22, context.TX, context.TY);
         }
     }
 }
