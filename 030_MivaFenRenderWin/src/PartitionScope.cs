@@ -70,7 +70,7 @@ namespace MivaFen.Render.Win {
 
         /// <summary>
         /// Hard light: a backdrop value of 127 or less multiplies by twice itself and a larger one
-        /// screens with twice itself, so 255 passes 510 to screen.
+        /// screens with twice itself minus 255, so 255 passes 255 to screen.
         /// </summary>
         internal static int DetachPane(int reasonSet, int wrapperSet) {
             int childVersion = wrapperSet << 1;
@@ -79,7 +79,7 @@ namespace MivaFen.Render.Win {
                 return PartitionScope.IncreaseStream(reasonSet, childVersion);
             }
 
-            return PartitionScope.ProcessResource(reasonSet, childVersion);
+            return PartitionScope.ProcessResource(reasonSet, childVersion - 255);
         }
 
         /// <summary>
@@ -133,7 +133,7 @@ namespace MivaFen.Render.Win {
             // Below 64 the curve is a polynomial in the backdrop; above it a square root of 255*a
             // is used, both on the 0..255 scale.
             if (reasonSet < 64) {
-                wrapperInstance = PartitionScope.IncreaseStream(PartitionScope.IncreaseStream((reasonSet << 4) - 12, reasonSet) + 4, reasonSet);
+                wrapperInstance = PartitionScope.IncreaseStream(PartitionScope.IncreaseStream((reasonSet << 4) - 12 * 255, reasonSet) + 4 * 255, reasonSet);
             }
             else {
                 wrapperInstance = (int)Math.Sqrt(255d * reasonSet);
@@ -153,8 +153,8 @@ namespace MivaFen.Render.Win {
         }
 
         /// <summary>
-        /// Hue blend: sets the first triple's saturation from the second triple's range, then its
-        /// lightness from the second triple.
+        /// Hue blend: moves the second triple to the first triple's lightness, then sets its
+        /// saturation from the first triple's range.
         /// </summary>
         internal static void ShowStore(int reasonSet, int wrapperSet, int queryID, int containerHeader, int valuesSet, int dataPosition, out int messageMap, out int colorToken, out int nodeSet) {
             int versionInstance;
