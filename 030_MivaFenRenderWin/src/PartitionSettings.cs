@@ -64,7 +64,7 @@ namespace MivaFen.Render.Win
 				this.rootVariable[2 * i + 1] = alpha;
 			}
 			source = this.nodeDisposed.Bitmap;
-			this.variableCount.SaveOptions(source[rootVariable - this.nodeDisposed.Bounds.Y1], (nodeDisposed - this.nodeDisposed.Bounds.X1) << 1, lockEnabled, this.rootVariable, childGenerator << 1, variableCount, captionCache);
+			this.variableCount.SaveOptions(source[rootVariable - this.nodeDisposed.Bounds.Y1], (nodeDisposed - this.nodeDisposed.Bounds.X1) << 1, lockEnabled, this.rootVariable, 0, variableCount, captionCache);
 		}
 
 		internal override void EnableNetwork(PdfRenderingSurface nodeDisposed, int rootVariable, int lockEnabled, int nextLog, int childGenerator, int variableCount, int captionCache, IMaskRenderingSurface firstFont, int logCollection)
