@@ -33,7 +33,7 @@ namespace MivaFen.Render.Win {
                 this.buffer[4 * i + 1] = (byte)(pixels[(offset + i)] >> 8 & 255);
                 this.buffer[4 * i + 2] = (byte)(pixels[(offset + i)] & 255);
             }
-            this.childName.UpdateRegistry(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.lineInstance + (x - this.surface.Bounds.X1)) * 4, count, this.buffer, offset * 4, mask, maskOffset);
+            this.childName.UpdateRegistry(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.lineInstance + (x - this.surface.Bounds.X1)) * 4, count, this.buffer, 0, mask, maskOffset);
         }
         internal override void CheckTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset) {
             byte[] sourceBitmap = ((PdfByteRenderingSurface) source).Bitmap;
