@@ -230,7 +230,7 @@ namespace MivaFen.Render.Win
             }
 
             SelectionDesigner fontType = fontProgram.DetachForm;
-            for (index = 0; index < fontProgram.CloneMethod.Length; index++)
+            for (index = 0; fontProgram.CloneMethod != null && index < fontProgram.CloneMethod.Length; index++)
             {
                 EncodingRecord record = fontProgram.CloneMethod[index];
 
@@ -640,6 +640,10 @@ namespace MivaFen.Render.Win
                 }
             }
 
+            if (font.CloneNetwork == null)
+            {
+                return null;
+            }
             font.AllocateComponent = font.CloneNetwork.Disconnect;
 
             // For these font types the map is read again through ReadUShort, replacing the table
