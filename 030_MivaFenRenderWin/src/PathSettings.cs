@@ -58,9 +58,9 @@ namespace MivaFen.Render.Win
                 }
             }
 
-            // Destination offset is a plain pixel index; the colour buffer offset is still doubled
-            // for its two-byte layout.
-            this.containerSet.DeleteControl(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+            // Destination offset is a plain pixel index; the colour buffer is filled from its
+            // start, so its offset is zero.
+            this.containerSet.DeleteControl(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void EnableEmulator(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
