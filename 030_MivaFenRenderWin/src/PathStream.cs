@@ -41,15 +41,15 @@ namespace MivaFen.Render.Win
         {
             for (int i = 0; i < count; i++)
             {
-                // Each ARGB int is split into bytes in the order B, G, R, A at offsets 0 to 3. For
-                // example, 0x80FF2010 becomes 10 20 FF 80.
+                // Each ARGB int is split into bytes in the order R, G, B, A at offsets 0 to 3. For
+                // example, 0x80FF2010 becomes FF 20 10 80.
                 byteCache[4 * i + 3] = (byte)((pixels[offset + i] >> 24) & 0xff);
                 byteCache[4 * i] = (byte)((pixels[offset + i] >> 16) & 0xff);
                 byteCache[4 * i + 1] = (byte)((pixels[offset + i] >> 8) & 0xff);
                 byteCache[4 * i + 2] =(byte)( pixels[offset + i]    & 0xff);
                 
             }
-            this.managerCache.ListClient(this.rasterSurface.Bitmap[y- this.rasterSurface.Bounds.Y1], (x - this.rasterSurface.Bounds.X1) * 4, count, this.byteCache, offset * 4, mask, maskOffset);
+            this.managerCache.ListClient(this.rasterSurface.Bitmap[y- this.rasterSurface.Bounds.Y1], (x - this.rasterSurface.Bounds.X1) * 4, count, this.byteCache, 0, mask, maskOffset);
         }
 
         internal override void ReduceMemory(PdfRenderingSurface surface, int sourceX, int sourceY, int length, int rows, int targetX, int targetY, IMaskRenderingSurface maskSurface, int maskX)
