@@ -443,7 +443,7 @@ namespace MivaFen.Render.Win
         internal int ReadLiteralString(byte[] buffer)
         {
             int index = 0;
-            int position = 0;
+            int position = -1;
             int level = 1;
             int octValue = 0;
             int value;
@@ -557,7 +557,18 @@ namespace MivaFen.Render.Win
                 }
             }
 
-            return position;
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (position < 0 && level > 0 && (value = _stream.ReadByte()) != -1)
+            {
+                if (value == '\\')
+                    _stream.ReadByte();
+                else if (value == '(')
+                    level++;
+                else if (value == ')')
+                    level--;
+            }
+
+            return position < 0 ? index : position;
         }
 
         /// <summary>
