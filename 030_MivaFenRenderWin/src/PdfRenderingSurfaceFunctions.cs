@@ -67,7 +67,7 @@ namespace MivaFen.Render.Win
 				_value[2 * i] = (byte)((r + g + b) / 3);
 				_value[2 * i + 1] = a;
 			}
-			lineAvailable.RebuildFunction(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, _value, srcOffset * 2, shape, shapeOffset);
+			lineAvailable.RebuildFunction(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), count, _value, 0, shape, shapeOffset);
 		}
 
 		internal override void JoinPage(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface sSrc, int xSrc, int ySrc, int wSrc, int hSrc, int xDest, int yDest, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int xMask)
@@ -145,7 +145,7 @@ namespace MivaFen.Render.Win
 				_value[4 * i + 1] = (byte)((src[srcOffset + i] >> 8) & 0xff);
 				_value[4 * i + 2] = (byte)(src[srcOffset + i] & 0xff);
 			}
-			lineAvailable.ClearPath(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, _value, srcOffset * 4, shape, shapeOffset);
+			lineAvailable.ClearPath(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3, count, _value, 0, shape, shapeOffset);
 		}
 
 		internal override void JoinPage(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface sSrc, int xSrc, int ySrc, int wSrc, int hSrc, int xDest, int yDest, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int xMask)
