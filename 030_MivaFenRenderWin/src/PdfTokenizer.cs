@@ -400,7 +400,7 @@ internal class PdfTokenizer
     internal int ReadLiteralString(byte[] buffer)
     {
         int tmpNrChars = 0;
-        int tmpResult = 0;
+        int tmpResult = -1;
         int tmpNestedParanthesesDepth = 1;
         int tmpCharsForOctal = 0;
         int tmpThisChar = 0;
@@ -506,6 +506,19 @@ internal class PdfTokenizer
                     break;
             }
         }
+        if (tmpResult < 0)
+        {
+            tmpResult = buffer.Length;
+            while (tmpNestedParanthesesDepth > 0 && (tmpThisChar = this.stream.ReadByte()) != -1)
+            {
+                if (tmpThisChar == '\\')
+                    this.stream.ReadByte();
+                else if (tmpThisChar == '(')
+                    tmpNestedParanthesesDepth++;
+                else if (tmpThisChar == ')')
+                    tmpNestedParanthesesDepth--;
+            }
+        }
         return tmpResult;
     }
 
@@ -515,7 +528,7 @@ internal class PdfTokenizer
         int tmpByte = 0;
         bool tmpCorrectNibble = false;
         int tmpHighNibble = 0;
-        int tmpResult = 0;
+        int tmpResult = -1;
 
         while (tmpNrChars < buffer.Length)
         {
@@ -568,6 +581,14 @@ internal class PdfTokenizer
                     break;
                 default: // Invalid hex number, ignore
                     break;
+            }
+        }
+
+        if (tmpResult < 0)
+        {
+            tmpResult = buffer.Length;
+            while ((tmpByte = this.stream.ReadByte()) != -1 && tmpByte != '>')
+            {
             }
         }
 
