@@ -249,6 +249,9 @@ namespace MivaFen.Render.Win
 			{
 				renderThreadCount = 1;
 			}
+			bool renderText = settings.RenderText;
+			bool renderImages = settings.RenderImages;
+			bool renderGraphics = settings.RenderGraphics;
 			try
 			{
 				StoreInvoker contentParser = new StoreInvoker(resourceCache, pageIndex, errors, sharedBuffer, settings.LayerRenderTarget, settings.ListCondition, multiThreaded, renderThreadCount);
@@ -266,12 +269,9 @@ namespace MivaFen.Render.Win
 					DetachEvents(contentParser);
 					activeParsers.Remove(contentParser);
 				}
-				bool renderText = settings.RenderText;
-				bool renderImages = settings.RenderImages;
-				bool renderGraphics = settings.RenderGraphics;
 				// Annotation appearances are always drawn with text, images and graphics enabled,
 				// whatever the caller chose for page content. The caller's values are put back
-				// after the annotation loop.
+				// when rendering ends.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
@@ -299,9 +299,6 @@ namespace MivaFen.Render.Win
 							DrawAnnotationAppearance(page.Annotations[j], -1);
 						}
 					}
-					settings.RenderText = renderText;
-					settings.RenderImages = renderImages;
-					settings.RenderGraphics = renderGraphics;
 				}
 				renderSurface.SortIcon();
 			}
@@ -330,6 +327,12 @@ namespace MivaFen.Render.Win
 				}
 				PdfRenderingError item = new PdfRenderingError(pageIndex, PdfRenderingErrorType.GenericError, ex3.Message);
 				errors.Add(item);
+			}
+			finally
+			{
+				settings.RenderText = renderText;
+				settings.RenderImages = renderImages;
+				settings.RenderGraphics = renderGraphics;
 			}
 		}
 
@@ -707,7 +710,7 @@ namespace MivaFen.Render.Win
 				PdfTransparencyGroup pdfTransparencyGroup = pdfFormXObject.TransparencyGroup as PdfTransparencyGroup;
 				if (pdfTransparencyGroup != null)
 				{
-					if (state.BlendMode == PdfBlendMode.Normal && !alternateEngine)
+					if (state.BlendMode == PdfBlendMode.Normal && state.ViewConnection == null && !alternateEngine)
 					{
 						StubHelper.OrderProject(pdfMatrix, array);
 					}
