@@ -64,7 +64,7 @@ namespace MivaFen.Render.Win
                 (previousFont - this.previousFont.Bounds.X1) * 3,
                 reasonSet,
                 this.containerToken,
-                sessionSet * 4,
+                0,
                 queryMap,
                 outputMap
             );
