@@ -84,7 +84,7 @@ namespace MivaFen.Render.Win
       }
       else
       {
-        return HideBuilder(backdrop, doubled);
+        return HideBuilder(backdrop, doubled - 255);
       }
     }
 
@@ -137,7 +137,7 @@ namespace MivaFen.Render.Win
         int root;
         if (backdrop < 64)
         {
-          root = OrderStub(OrderStub(((backdrop << 4) - 12), backdrop) + 4, backdrop);
+          root = OrderStub(OrderStub(((backdrop << 4) - 12 * 255), backdrop) + 4 * 255, backdrop);
         }
         else
         {
