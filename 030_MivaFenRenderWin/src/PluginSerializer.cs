@@ -112,17 +112,19 @@ namespace MivaFen.Render.Win
             this.userDataCollection.URY += width;
 
             double vx, vy;
-            // Only two corners are transformed, then sorted with Min and Max. This gives correct
-            // bounds under scaling, flipping and translation. Under rotation or shear the other
-            // two corners may fall outside the box.
+            // All four corners are transformed, then sorted with Min and Max. This gives correct
+            // bounds under scaling, flipping, translation, rotation and shear.
             lastPath.CTM.TransformPoint(this.userDataCollection.LLX, this.userDataCollection.LLY, out vx, out vy);
             double ux, uy;
             lastPath.CTM.TransformPoint(this.userDataCollection.URX, this.userDataCollection.URY, out ux, out uy);
+            double wx, wy, zx, zy;
+            lastPath.CTM.TransformPoint(this.userDataCollection.LLX, this.userDataCollection.URY, out wx, out wy);
+            lastPath.CTM.TransformPoint(this.userDataCollection.URX, this.userDataCollection.LLY, out zx, out zy);
 
-            this.userDataCollection.LLX = Math.Min(vx, ux);
-            this.userDataCollection.LLY = Math.Min(vy, uy);
-            this.userDataCollection.URX = Math.Max(vx, ux);
-            this.userDataCollection.URY = Math.Max(vy, uy);
+            this.userDataCollection.LLX = Math.Min(Math.Min(vx, ux), Math.Min(wx, zx));
+            this.userDataCollection.LLY = Math.Min(Math.Min(vy, uy), Math.Min(wy, zy));
+            this.userDataCollection.URX = Math.Max(Math.Max(vx, ux), Math.Max(wx, zx));
+            this.userDataCollection.URY = Math.Max(Math.Max(vy, uy), Math.Max(wy, zy));
 
             this.userDataCollection.DisplayItem = lastFont;
             this.userDataCollection.CTM.UpdateFrom(lastPath.CTM);
@@ -168,11 +170,14 @@ namespace MivaFen.Render.Win
             lastPath.CTM.TransformPoint(this.userDataCollection.LLX, this.userDataCollection.LLY, out vx, out vy);
             double ux, uy;
             lastPath.CTM.TransformPoint(this.userDataCollection.URX, this.userDataCollection.URY, out ux, out uy);
+            double wx, wy, zx, zy;
+            lastPath.CTM.TransformPoint(this.userDataCollection.LLX, this.userDataCollection.URY, out wx, out wy);
+            lastPath.CTM.TransformPoint(this.userDataCollection.URX, this.userDataCollection.LLY, out zx, out zy);
 
-            this.userDataCollection.LLX = Math.Min(vx, ux);
-            this.userDataCollection.LLY = Math.Min(vy, uy);
-            this.userDataCollection.URX = Math.Max(vx, ux);
-            this.userDataCollection.URY = Math.Max(vy, uy);
+            this.userDataCollection.LLX = Math.Min(Math.Min(vx, ux), Math.Min(wx, zx));
+            this.userDataCollection.LLY = Math.Min(Math.Min(vy, uy), Math.Min(wy, zy));
+            this.userDataCollection.URX = Math.Max(Math.Max(vx, ux), Math.Max(wx, zx));
+            this.userDataCollection.URY = Math.Max(Math.Max(vy, uy), Math.Max(wy, zy));
 
             this.userDataCollection.DisplayItem = lastFont;
             this.userDataCollection.CTM.UpdateFrom(lastPath.CTM);
