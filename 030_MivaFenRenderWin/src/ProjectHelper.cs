@@ -137,18 +137,22 @@ namespace MivaFen.Render.Win
             this.activeId.URX += halfWidth;
             this.activeId.URY += halfWidth;
 
-            // Only two opposite corners are transformed, and Min/Max reorder them. A flipping CTM
-            // can make the transformed LL corner lie above or right of UR.
+            // All four corners are transformed, and Min/Max reorder them. A flipping or rotating
+            // CTM can move any corner to any side of the box.
             double x1, y1;
             state.CTM.TransformPoint(this.activeId.LLX, this.activeId.LLY, out x1, out y1);
 
             double x2, y2;
             state.CTM.TransformPoint(this.activeId.URX, this.activeId.URY, out x2, out y2);
 
-            this.activeId.LLX = Math.Min(x1, x2);
-            this.activeId.LLY = Math.Min(y1, y2);
-            this.activeId.URX = Math.Max(x1, x2);
-            this.activeId.URY = Math.Max(y1, y2);
+            double x3, y3, x4, y4;
+            state.CTM.TransformPoint(this.activeId.URX, this.activeId.LLY, out x3, out y3);
+            state.CTM.TransformPoint(this.activeId.LLX, this.activeId.URY, out x4, out y4);
+
+            this.activeId.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.activeId.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.activeId.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.activeId.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.activeId.DisplayItem = path;
             this.activeId.CTM.UpdateFrom(state.CTM);
@@ -207,10 +211,13 @@ namespace MivaFen.Render.Win
             state.CTM.TransformPoint(this.activeId.LLX, this.activeId.LLY, out x1, out y1);
             double x2, y2;
             state.CTM.TransformPoint(this.activeId.URX, this.activeId.URY, out x2, out y2);
-            this.activeId.LLX = Math.Min(x1, x2);
-            this.activeId.LLY = Math.Min(y1, y2);
-            this.activeId.URX = Math.Max(x1, x2);
-            this.activeId.URY = Math.Max(y1, y2);
+            double x3, y3, x4, y4;
+            state.CTM.TransformPoint(this.activeId.URX, this.activeId.LLY, out x3, out y3);
+            state.CTM.TransformPoint(this.activeId.LLX, this.activeId.URY, out x4, out y4);
+            this.activeId.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+            this.activeId.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+            this.activeId.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+            this.activeId.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
 
             this.activeId.DisplayItem = path;
             this.activeId.CTM.UpdateFrom(state.CTM);
