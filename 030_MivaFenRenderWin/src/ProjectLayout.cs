@@ -45,7 +45,7 @@ namespace MivaFen.Render.Win
         {
             for (int i = 0; i < count; i++)
             {
-                // ARGB ints are stored in B,G,R,A order, for example 0x80112233 becomes 33 22 11
+                // ARGB ints are stored in R,G,B,A order, for example 0x80112233 becomes 11 22 33
                 // 80.
                 buffer[i * 4 + 3] = (byte)((dataArray[sessionSet + i] >> 24) & 0xff);
                 buffer[i * 4 + 0] = (byte)((dataArray[sessionSet + i] >> 16) & 0xff);
@@ -55,7 +55,7 @@ namespace MivaFen.Render.Win
 
             queryMap.AllocateAssistant(renderingSurface.Bitmap,
                 ((y - renderingSurface.Bounds.Y1) * renderingSurface.Width + (container - renderingSurface.Bounds.X1)) * 4,
-                count, buffer, sessionSet * 4, clipBufferRef, olertlSet);
+                count, buffer, 0, clipBufferRef, olertlSet);
         }
 
         internal override void CopyTextFile(PdfRenderingSurface renderingSurface,
