@@ -14,6 +14,7 @@ namespace MivaFen.Render.Win
 	{
 		private bool nextOptions;
 		private PdfMatrix addressLength;
+		private bool matrixFound;
 		private byte[] windowInstance;
 		private string[] sessionInitialized;
 		private string[] lastValues;
@@ -169,7 +170,7 @@ namespace MivaFen.Render.Win
 			// Without a font matrix the units per em default to 1000. Otherwise the value is the
 			// rounded reciprocal of the x scale; for example M11 = 0.001 gives 1/0.001 + 0.5 =
 			// 1000.5, which truncates to 1000.
-			if (object.ReferenceEquals(addressLength, null))
+			if (!matrixFound || object.ReferenceEquals(addressLength, null))
 				nextKeywords = 1000;
 			else
 				nextKeywords = (ushort)((1.0 / addressLength.M11) + 0.5);
@@ -483,7 +484,10 @@ namespace MivaFen.Render.Win
 				// The matrix is taken only when at least six numbers were read, so a short array
 				// keeps the identity matrix from the constructor.
 				if (valuesInitialized.Length >= 0x06)
+				{
 					addressLength = new PdfMatrix(valuesInitialized[0], valuesInitialized[1], valuesInitialized[2], valuesInitialized[3], valuesInitialized[4], valuesInitialized[5]);
+					matrixFound = true;
+				}
 			}
 
 			serverRequest = UncheckAssembly(windowInstance, 0x00, caption, PageResolver.EnableEmulator( 0xad96));
