@@ -74,7 +74,7 @@ namespace MivaFen.Render.Win
 			}
 
 			byte[][] strips = m_renderingSurface.Bitmap;
-			uriLength.RebuildEmulator(strips[srcY - m_renderingSurface.Bounds.Y1], srcX - m_renderingSurface.Bounds.X1, width, m_convertedSource, srcOffset * 2, dstPalette, dstBitsPerComponent);
+			uriLength.RebuildEmulator(strips[srcY - m_renderingSurface.Bounds.Y1], srcX - m_renderingSurface.Bounds.X1, width, m_convertedSource, 0, dstPalette, dstBitsPerComponent);
 		}
 
 		internal override void BuildSelection(PdfRenderingSurface renderingSurface, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskOffset)
