@@ -241,8 +241,14 @@ namespace MivaFen.Render.Win
 			{
 				otfCompositeGlyph = list[i];
 				int glyphIndex = otfCompositeGlyph.GlyphIndex;
-				// The offset, scale and matrix values persist from earlier components whenever a
-				// later component's flags do not set them.
+				// The offset, scale and matrix values start from the identity for each component
+				// and change only where that component's flags set them.
+				xScale = 1.0;
+				scale = 0.0;
+				scale2 = 0.0;
+				yScale = 1.0;
+				argument = 0.0;
+				argument2 = 0.0;
 				if ((otfCompositeGlyph.Flags & 2) == 2)
 				{
 					argument = otfCompositeGlyph.Argument1;
