@@ -74,8 +74,8 @@ namespace MivaFen.Render.Win
                 componentCount = 1;
             }
 
-            // 1 << 32 would wrap to 1 in C#, so a 32-bit width uses -1. As a divisor, however, -1
-            // still flips the sign in ReadCoordinates.
+            // 1 << 32 would wrap to 1 in C#, so a 32-bit width uses -1. ReadCoordinates reads it
+            // back as an unsigned divisor.
             coordinateMaxValue = (bitsPerCoordinate == 32) ? -1 : (1 << bitsPerCoordinate) - 1;
             componentMaxValue = (1 << bitsPerComponent) - 1;
 
@@ -117,8 +117,8 @@ namespace MivaFen.Render.Win
         {
             // Linear decode. For example, 8 bits with a range of 0 to 100: a raw value of 255
             // gives 100, and 51 gives 20.
-            x = xMin + reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / coordinateMaxValue;
-            y = yMin + reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / coordinateMaxValue;
+            x = xMin + (uint)reader.ReadBits(bitsPerCoordinate) * (xMax - xMin) / (uint)coordinateMaxValue;
+            y = yMin + (uint)reader.ReadBits(bitsPerCoordinate) * (yMax - yMin) / (uint)coordinateMaxValue;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorConversion)
@@ -134,7 +134,20 @@ namespace MivaFen.Render.Win
             byte[] rgb = new byte[3];
             if (functions.Length != 0)
             {
-                tmp = functions[functions.Length - 1].Calculate(tmp);
+                if (functions.Length == 1)
+                {
+                    tmp = functions[0].Calculate(tmp);
+                }
+                else
+                {
+                    double[] outputs = new double[functions.Length];
+                    for (int j = 0; j < functions.Length; ++j)
+                    {
+                        outputs[j] = functions[j].Calculate(tmp)[0];
+                    }
+
+                    tmp = outputs;
+                }
             }
 
             colorSpace.ConvertToRgb(tmp, 0, rgb, 0, colorConversion);
