@@ -130,7 +130,7 @@ namespace MivaFen.Render.Win
 			// assign the buffer to the destination rendering surface
 			byte[][] bitmap = containerElement.Bitmap;
 			// process surface scan line by scan line
-			activeColor.InsertToolbox (bitmap [initialY - containerElement.Bounds.Y1], (destinationX - containerElement.Bounds.X1) * 2, destWidth, controlsElement, maskBufferOffset * 2, contextImage, contextImageOffset);
+			activeColor.InsertToolbox (bitmap [initialY - containerElement.Bounds.Y1], (destinationX - containerElement.Bounds.X1) * 2, destWidth, controlsElement, 0, contextImage, contextImageOffset);
 		}
 
 
