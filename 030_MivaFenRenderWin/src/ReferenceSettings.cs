@@ -259,7 +259,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         internal override void SplitSolution(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
-            byte sourceAlpha = (byte)(color >> 8 & 255);
+            byte sourceAlpha = (byte)((color >> 8 & 255) / 2);
             byte sourceGray = (byte)(color & 255);
 
             for (int i = 0; i < count; i++)
@@ -269,7 +269,6 @@ namespace MivaFen.Render.Win
                 {
                     continue;
                 }
-                sourceAlpha /= 2;
                 if (sourceAlpha == 0)
                 {
                     continue;
@@ -329,7 +328,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         internal override void SaveOptions(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
-            byte sourceAlpha = (byte)(color >> 8 & 255);
+            byte sourceAlpha = (byte)((color >> 8 & 255) / 2);
             byte sourceGray = (byte)(color & 255);
 
             for (int i = 0; i < count; i++)
@@ -339,7 +338,6 @@ namespace MivaFen.Render.Win
                 {
                     continue;
                 }
-                sourceAlpha /= 2;
                 if (sourceAlpha == 0)
                 {
                     continue;
@@ -408,7 +406,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         internal override void BuildProcess(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset)
         {
-            byte sourceAlpha = (byte)(color >> 24 & 255);
+            byte sourceAlpha = (byte)((color >> 24 & 255) / 2);
             byte sourceRed = (byte)(color >> 16 & 255);
             byte sourceGreen = (byte)(color >> 8 & 255);
             byte sourceBlue = (byte)(color & 255);
@@ -420,7 +418,6 @@ namespace MivaFen.Render.Win
                 {
                     continue;
                 }
-                sourceAlpha /= 2;
                 if (sourceAlpha == 0)
                 {
                     continue;
