@@ -108,9 +108,9 @@ namespace MivaFen.Render.Win
         
         internal override void DisconnectClient(Stream stream)
         {
-            // Writes Width*Height bytes, which is half of the two-byte-per-pixel buffer, starting
+            // Writes Width*Height*2 bytes, the whole two-byte-per-pixel buffer, starting
             // from the front.
-            stream.Write(this.bitmap, 0, this.Width * this.Height);
+            stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
         }
         
         
