@@ -81,8 +81,8 @@ namespace MivaFen.Render.Win
 
 			gray = this.surface.Bitmap;
 			grayIndex = ((y - this.surface.Bounds.Y1));
-			// The source offset is colorOffset << 1, but the buffer was filled from index 0.
-			this.dataPosition.JoinLine(gray[grayIndex], x - this.surface.Bounds.X1, count, this.lineBuffer, colorOffset << 1, mask, maskOffset);
+			// The buffer was filled from index 0, so the source offset is 0.
+			this.dataPosition.JoinLine(gray[grayIndex], x - this.surface.Bounds.X1, count, this.lineBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void DetachPane (Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskOffset)
