@@ -147,7 +147,10 @@ namespace MivaFen.Render.Win
             {
                 if (cancelPosition.RegisterDialog)
                 {
+                    PdfFillMode savedFillMode = fillMode;
                     ClearTemplate();
+                    fillMode = savedFillMode;
+                    clipping = true;
                 }
 
                 if (state == PathState.Started)
@@ -307,10 +310,9 @@ namespace MivaFen.Render.Win
                     // coverage. After that, the fill continues from the next pixel.
                     if (area != 0)
                     {
-                        // Alpha scales the cover only, giving a constant opacity factor. The area
-                        // term stays unscaled.
-                        scaledCover = (int)(cover * alpha);
-                        coverage = ToggleReference((scaledCover << 9) - area, binary);
+                        // Alpha scales the whole coverage term, cover and area alike, giving a
+                        // constant opacity factor.
+                        coverage = ToggleReference((int)(((cover << 9) - area) * alpha), binary);
                         if (coverage != 0)
                         {
                             scanline.ClearDirectory(x, coverage);
