@@ -641,7 +641,7 @@ namespace MivaFen.Render.Win
 			double dx5 = stack.SelectDisk();
 			double dx6 = stack.SelectDisk();
 			path.SortSolution(dx1, 0d, dx2, dy2, dx3, 0d);
-			path.SortSolution(dx4, 0d, dx5, 0d, dx6, 0d);
+			path.SortSolution(dx4, 0d, dx5, -dy2, dx6, 0d);
 			stack.FindComponent();
 		}
 
@@ -664,13 +664,15 @@ namespace MivaFen.Render.Win
 			double dy6 = 0d;
 			// The last point moves along whichever axis the first five deltas travelled farther;
 			// the other axis returns to the start height, e.g. sums (40, 3) give dx6 = d6 and dy6
-			// = 0.
+			// = -3.
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = d6;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = d6;
 			}
 			path.SortSolution(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -690,7 +692,7 @@ namespace MivaFen.Render.Win
 			double dy5 = stack.SelectDisk();
 			double dx6 = stack.SelectDisk();
 			path.SortSolution(dx1, dy1, dx2, dy2, dx3, 0d);
-			path.SortSolution(dx4, 0d, dx5, dy5, dx6, 0d);
+			path.SortSolution(dx4, 0d, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.FindComponent();
 		}
 
@@ -706,6 +708,7 @@ namespace MivaFen.Render.Win
 				composingAccent = true;
 				try
 				{
+					stemCount = 0;
 					Execute(baseCharString, fontIndex, stack, ref stemCount, path);
 					// The accent is drawn at the given offset relative to the base; the stem count
 					// restarts because the accent has its own hints.
