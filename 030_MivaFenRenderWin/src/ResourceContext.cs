@@ -305,11 +305,11 @@ namespace MivaFen.Render.Win
                             UnregisterEditor(m_page.Annotations[i], -1);
                         }
                     }
-
-                    renderSettings.RenderText = previousRenderText;
-                    renderSettings.RenderImages = previousRenderImages;
-                    renderSettings.RenderGraphics = previousRenderGraphics;
                 }
+
+                renderSettings.RenderText = previousRenderText;
+                renderSettings.RenderImages = previousRenderImages;
+                renderSettings.RenderGraphics = previousRenderGraphics;
 
                 // Runs only when no exception was thrown, so a failed page does not reach this
                 // call.
@@ -765,7 +765,7 @@ namespace MivaFen.Render.Win
                     PdfTransparencyGroup group = formXObject.TransparencyGroup as PdfTransparencyGroup;
                     if (group != null)
                     {
-                        if (graphicState.BlendMode == PdfBlendMode.Normal && !m_parsingMT)
+                        if (graphicState.BlendMode == PdfBlendMode.Normal && graphicState.CloseMethod == null && !m_parsingMT)
                         {
                             TreeNodeLoader.BuildProcess(pdfMatrix, rectBox);
                         }
