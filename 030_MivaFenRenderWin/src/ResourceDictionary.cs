@@ -56,7 +56,7 @@ namespace MivaFen.Render.Win
                 this.line[2 * i + 1] = blue;
             }
             byte[][] ptr = this.ps.Bitmap;
-            colorDisposed.SplitDockingPane(ptr[top - this.ps.Bounds.Y1], (left - this.ps.Bounds.X1) * 2, width, this.line, pixelOffset * 2, tableEntries, tableOffset);
+            colorDisposed.SplitDockingPane(ptr[top - this.ps.Bounds.Y1], (left - this.ps.Bounds.X1) * 2, width, this.line, 0, tableEntries, tableOffset);
         }
         
         internal override void FormatBookmark(PdfRenderingSurface ss, int x, int y, int width, int pixelOffset, int tableOffset, int bitmapOffset, IMaskRenderingSurface mask, int maskOffset)
