@@ -283,10 +283,10 @@ namespace MivaFen.Render.Win
                             }
                         }
 
-                        isVisible.Push(visibleContext);
                         // A hidden parent keeps all nested content hidden, because the new value
                         // is ANDed with the current one.
                         renderEnabled = visibleContext && renderEnabled;
+                        isVisible.Push(renderEnabled);
                     }
                 }
                 else if (op == PdfContentStreamOperatorType.BMC)
@@ -310,9 +310,9 @@ namespace MivaFen.Render.Win
                         {
                             visihbleContext = isVisible.Pop();
                         }
-                        // After leaving a section, rendering follows the enclosing section's own
-                        // value, or is enabled when none remains. This value is not ANDed with
-                        // outer sections.
+                        // After leaving a section, rendering follows the value stored for the
+                        // enclosing section, or is enabled when none remains. The stored value
+                        // already includes the outer sections.
                         renderEnabled = isVisible.Count > 0 ? isVisible.Peek() : true;
                     }
                 }
