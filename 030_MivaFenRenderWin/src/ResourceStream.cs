@@ -290,8 +290,6 @@ namespace MivaFen.Render.Win
 		{
 			base.UnregisterWindow(path, state);
 
-			this.groupStack.Peek()[0]++;
-
 			this.lastValues = containerCount;
 		}
 
@@ -708,31 +706,31 @@ namespace MivaFen.Render.Win
 				switch (op)
 				{
 					case 0:
-						writer.AppendFormat(PageResolver.EnableEmulator(29246), points[pointsIndex], points[pointsIndex + 1]);
+						writer.AppendFormat(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29246), points[pointsIndex], points[pointsIndex + 1]);
 						lx = points[pointsIndex++];
 						ly = points[pointsIndex++];
 						break;
 					case 1:
-						writer.AppendFormat(PageResolver.EnableEmulator(29299), points[pointsIndex], points[pointsIndex + 1]);
+						writer.AppendFormat(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29299), points[pointsIndex], points[pointsIndex + 1]);
 						lx = points[pointsIndex++];
 						ly = points[pointsIndex++];
 						break;
 					case 2:
-						writer.AppendFormat(PageResolver.EnableEmulator(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2],
+						writer.AppendFormat(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2],
 							points[pointsIndex + 3], points[pointsIndex + 4], points[pointsIndex + 5]);
 						lx = points[pointsIndex + 4];
 						ly = points[pointsIndex + 5];
 						pointsIndex += 6;
 						break;
 					case 3:
-						writer.AppendFormat(PageResolver.EnableEmulator(29352), lx, ly, points[pointsIndex],
+						writer.AppendFormat(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29352), lx, ly, points[pointsIndex],
 							points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3]);
 						lx = points[pointsIndex + 2];
 						ly = points[pointsIndex + 3];
 						pointsIndex += 4;
 						break;
 					case 4:
-						writer.AppendFormat(PageResolver.EnableEmulator(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2],
+						writer.AppendFormat(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29352), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2],
 							points[pointsIndex + 3], points[pointsIndex + 2], points[pointsIndex + 3]);
 						lx = points[pointsIndex + 2];
 						ly = points[pointsIndex + 3];
@@ -751,7 +749,7 @@ namespace MivaFen.Render.Win
 		private static String FormatTransform(PdfMatrix matrix)
 		{
 			// This writes the six matrix entries in the order M11, M12, M21, M22, TX, TY.
-			return String.Format(PageResolver.EnableEmulator(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+			return String.Format(CultureInfo.InvariantCulture, PageResolver.EnableEmulator(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
 		}
 
 		#endregion
