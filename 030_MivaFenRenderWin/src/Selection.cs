@@ -385,8 +385,8 @@ namespace MivaFen.Render.Win
             }
             while ((flags & 32) != 0);
 
-            // These values are declared outside the loop, so a component whose flags set none of
-            // them reuses the previous component's values.
+            // These values are reset for each component, so a component whose flags set none of
+            // them uses no scale and no offset.
             double m00 = 1;
             double m01 = 0;
             double m10 = 0;
@@ -399,6 +399,12 @@ namespace MivaFen.Render.Win
             {
                 form = formList[i];
                 glyphIndex = form.GlyphIndex;
+                m00 = 1;
+                m01 = 0;
+                m10 = 0;
+                m11 = 1;
+                dx = 0;
+                dy = 0;
 
                 // arguments are x/y values
                 if ((form.Flags & 2) == 2)
