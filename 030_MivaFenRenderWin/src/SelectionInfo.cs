@@ -79,7 +79,7 @@ namespace MivaFen.Render.Win
 			}
             byte[][] rows = surface.Bitmap;
             this.colorDisposed.DeployAspect(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, length,
-                this.lineBuffer, offset * 2, mask, maskOffset);
+                this.lineBuffer, 0, mask, maskOffset);
 		}
 
 
