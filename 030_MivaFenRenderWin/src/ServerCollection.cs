@@ -61,6 +61,7 @@ namespace MivaFen.Render.Win
 				sums[2] += weight * (int)pixels[index];
 				// The right and lower neighbours are clamped as well, so the last column and row
 				// blend with themselves.
+				int left = px;
 				px++;
 				if (px >= width)
 				{
@@ -76,6 +77,7 @@ namespace MivaFen.Render.Win
 				{
 					py = height - 1;
 				}
+				px = left;
 				index = ((this.generatorInstance.Height - py - 1) * width + px) * this.valuesCount;
 				weight = (ImageTree.keywordsEnabled - fx) * fy;
 				sums[0] += weight * (int)pixels[index++];
