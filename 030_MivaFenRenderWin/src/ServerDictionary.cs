@@ -65,9 +65,8 @@ namespace MivaFen.Render.Win
                 this.pixelBuffer[2 * i + 1] = alpha;
             }
             rows = this.surface.Bitmap;
-            // The buffer is filled from index 0, yet the blend reads from colorOffset*2, so this
-            // only lines up when colorOffset is 0.
-            this.containerSet.DeleteControl(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+            // The buffer is filled from index 0, so the blend reads from index 0 as well.
+            this.containerSet.DeleteControl(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void EnableEmulator(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
