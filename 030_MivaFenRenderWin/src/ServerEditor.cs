@@ -444,6 +444,7 @@ namespace MivaFen.Render.Win
 						srR = (byte)((XC * AM + 255) >> 8);
 						dstR = previousWindow[childManager + x * 2];
 						srA = previousWindow[childManager + x * 2 + 1];
+						dstR = (byte)((dstR * srA + 255) >> 8);
 						byte srcC = (byte)(255 - AM);
 						// Here dstC comes from the stored destination alpha, unlike the opaque
 						// gray overloads.
@@ -483,6 +484,7 @@ namespace MivaFen.Render.Win
 						srR = (byte)((XC * AM + 255) >> 8);
 						dstR = previousWindow[childManager + x * 2];
 						srA = previousWindow[childManager + x * 2 + 1];
+						dstR = (byte)((dstR * srA + 255) >> 8);
 						byte srcC = (byte)(255 - AM);
 						byte dstC = (byte)(255 - srA);
 						dstR = (byte)((srR * dstR + srR * dstC + dstR * srcC + 255) >> 8);
