@@ -28,17 +28,21 @@ namespace MivaFen.Render.Win
             // Output is four bytes per pixel and the source three, so output position 8 maps to
             // pixel 2, source index 6.
             int bufferInd = (int)wrapperIDdivBy4 * 3;
+            int component = (int)(this.wrapperID % 4);
             while (count > 0)
             {
                 // Source bytes are swapped around G, so the third byte comes first.
-                buffer[offset] = pSurface.Bitmap[bufferInd + 2];
-                buffer[offset + 1] = pSurface.Bitmap[bufferInd + 1];
-                buffer[offset + 2] = pSurface.Bitmap[bufferInd];
                 // Every output pixel gets 255 as its fourth byte, giving full opacity.
-                buffer[offset + 3] = 255;
-                bufferInd += 3;
-                count = count - 4;
-                offset = offset + 4;
+                buffer[offset] = component == 3 ? (byte)255 : pSurface.Bitmap[bufferInd + 2 - component];
+                component++;
+                if (component == 4)
+                {
+                    component = 0;
+                    bufferInd += 3;
+                }
+
+                count = count - 1;
+                offset = offset + 1;
             }
 
             this.wrapperID = this.wrapperID + length;
