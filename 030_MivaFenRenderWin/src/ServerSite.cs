@@ -39,6 +39,7 @@ namespace MivaFen.Render.Win
 			byte[] buffer = new byte[64 * 1024];
 			int count = buffer.Length;
 			long pos = this.Position;
+			this.Position = 0;
 
 			// If the length is an exact multiple of the block size, one extra read returns 0 and
 			// an empty write is made.
