@@ -41,9 +41,9 @@ namespace MivaFen.Render.Win {
                 this.wrapperSet[4 * i + 1] = (byte)((containerHeader[valuesSet + i] >> 8) & 0xFF);
                 this.wrapperSet[4 * i + 2] = (byte)(containerHeader[valuesSet + i] & 0xFF);
             }
-            // The source offset is valuesSet × 4, because the scratch buffer keeps the same pixel
-            // indexing as the int array.
-            this.dataPosition.AttachEditor(this.reasonSet.Bitmap[wrapperSet - this.reasonSet.Bounds.Y1], (reasonSet - this.reasonSet.Bounds.X1) * 4, queryID, this.wrapperSet, valuesSet * 4, dataPosition, messageMap);
+            // The source offset is 0, because the scratch buffer is filled from its start
+            // regardless of the offset into the int array.
+            this.dataPosition.AttachEditor(this.reasonSet.Bitmap[wrapperSet - this.reasonSet.Bounds.Y1], (reasonSet - this.reasonSet.Bounds.X1) * 4, queryID, this.wrapperSet, 0, dataPosition, messageMap);
         }
 
         internal override void DetachPane(PdfRenderingSurface reasonSet, int wrapperSet, int queryID, int containerHeader, int valuesSet, int dataPosition, int messageMap, IMaskRenderingSurface colorToken, int nodeSet) {
