@@ -136,11 +136,11 @@ namespace MivaFen.Render.Win
 			{
 				if (this.generatorInstance != null)
 				{
-					this.keywordsEnabled = MivaFen.Rendering.Core.BoundingBox.Intersect(this.keywordsEnabled, this.generatorInstance.Bounds);
+					this.keywordsEnabled = MivaFen.Rendering.Core.BoundingBox.Intersect(this.outputEnabled, this.generatorInstance.Bounds);
 					// An empty intersection leaves no combined mask, so it is set to null.
 					if (this.keywordsEnabled.Width > 0 && this.keywordsEnabled.Height > 0)
 					{
-						this.colorAvailable = this.colorAvailable.ExtractEmulator(this.generatorInstance, this.keywordsEnabled);
+						this.colorAvailable = this.childUserData.ExtractEmulator(this.generatorInstance, this.keywordsEnabled);
 					}
 					else
 					{
