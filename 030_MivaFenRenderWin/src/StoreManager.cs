@@ -42,8 +42,8 @@ namespace MivaFen.Render.Win
 				this.idInstance[l * 4 + 2] = (byte)(rootUrl[firstPath + l] & 0xff);
 			}
 
-			// The source offset is scaled by 4 to match the four-byte scratch layout.
-			this.variableCount.HideSolution(this.outputToken.Bitmap[idInstance - this.outputToken.Bounds.Y1], (outputToken - this.outputToken.Bounds.X1) * 3, valuesEnabled, this.idInstance, firstPath * 4, variableCount, idSet);
+			// The scratch buffer is read from its start, matching how it was filled above.
+			this.variableCount.HideSolution(this.outputToken.Bitmap[idInstance - this.outputToken.Bounds.Y1], (outputToken - this.outputToken.Bounds.X1) * 3, valuesEnabled, this.idInstance, 0, variableCount, idSet);
 		}
 
 		internal override void LoadVector(PdfRenderingSurface outputToken, int idInstance, int valuesEnabled, int rootUrl, int firstPath, int variableCount, 
