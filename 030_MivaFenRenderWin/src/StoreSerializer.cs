@@ -60,7 +60,7 @@ namespace MivaFen.Render.Win
 				this.data[2 * i + 1] = a;
 			}
 			byte[][] dest = this.surface.Bitmap;
-			this.filterCollection.ProcessConfig(dest[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.data, offset * 2, bitmap, maskOffset);
+			this.filterCollection.ProcessConfig(dest[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.data, 0, bitmap, maskOffset);
 		}
 
 		internal override void OrderStore(PdfRenderingSurface pre, int dx, int dy, int w, int rowoffset, int pixeloffset, int destY, IMaskRenderingSurface mask, int maskRowOffset)
