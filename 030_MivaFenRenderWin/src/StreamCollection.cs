@@ -40,7 +40,7 @@ namespace MivaFen.Render.Win
                 this.buffer[4 * i + 2] = (byte)(colors[offset + i] & 0xFF);
             }
 
-            this.managerPosition.DetachPackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*3, count, this.buffer, offset * 4, mask, maskOffset);
+            this.managerPosition.DetachPackage(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1)*3, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void TestTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
