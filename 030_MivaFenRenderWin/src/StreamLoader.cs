@@ -78,6 +78,12 @@ namespace MivaFen.Render.Win
                         // e.g. 128 over 128 gives 192.
                         a = (byte)(pa + a - (byte)((pa * a + 0xff) >> 8));
 
+                        // The blended colors are premultiplied, so they are divided by the new alpha
+                        // before being stored in straight form.
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+
                         // The result is repacked as A R G B. + behaves like | because every field
                         // fits its own byte.
                         valuesCount[handlerCollection + i] = (a << 24) + (r << 16) + (g << 8) + b;
@@ -135,6 +141,10 @@ namespace MivaFen.Render.Win
 
                         a = (byte)(pa + a - (byte)((pa * a + 0xff) >> 8));
 
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
+
                         valuesCount[handlerCollection + i] = (a << 24) + (r << 16) + (g << 8) + b;
                     }
                 }
@@ -187,6 +197,10 @@ namespace MivaFen.Render.Win
                         b = (byte)(pb + c1 - (byte)((pb * c1 + 0xff) >> 8));
 
                         a = (byte)(pa + a - (byte)((pa * a + 0xff) >> 8));
+
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                         valuesCount[handlerCollection + i * 4] = r;
                         valuesCount[handlerCollection + i * 4 + 1] = g;
@@ -244,6 +258,10 @@ namespace MivaFen.Render.Win
                         b = (byte)(pb + c1 - (byte)((pb * c1 + 0xff) >> 8));
 
                         a = (byte)(pa + a - (byte)((pa * a + 0xff) >> 8));
+
+                        r = (byte)System.Math.Min(255, (r * 255 + a / 2) / a);
+                        g = (byte)System.Math.Min(255, (g * 255 + a / 2) / a);
+                        b = (byte)System.Math.Min(255, (b * 255 + a / 2) / a);
 
                         valuesCount[handlerCollection + i * 4] = r;
                         valuesCount[handlerCollection + i * 4 + 1] = g;
