@@ -57,7 +57,7 @@ namespace MivaFen.Render.Win
             {
                 // Flat offsets are row times stride plus column, each taken relative to its own
                 // surface bounds.
-                parentCancel.SelectRegistry(surface.Bitmap, (i + destinationY - surface.Bounds.Y1) * surface.parentTimer + (destinationX - surface.Bounds.X1), width, lineCollection, (i + sourceY - source.Bounds.Y1) * source.parentTimer + sourceX, rootReasonCache, i * backgroundBuffer + bufferCollection);
+                parentCancel.SelectRegistry(surface.Bitmap, (i + destinationY - surface.Bounds.Y1) * surface.parentTimer + (destinationX - surface.Bounds.X1), width, lineCollection, (i + sourceY - source.Bounds.Y1) * source.parentTimer + (sourceX - source.Bounds.X1), rootReasonCache, i * backgroundBuffer + bufferCollection);
             }
         }
     }
