@@ -166,8 +166,8 @@ namespace MivaFen.Render.Win
 						if (FRangeInfoList[rangeIndex].RemoveContext == ToolboxStack.previousMessage &&
 							FRangeInfoList[i].RemoveContext == ToolboxStack.previousMessage)
 						{
-							if (TryAddValue(FRangeInfoList[rangeIndex].BuildSelection) |
-								TryAddValue(FRangeInfoList[i].BuildSelection))
+							if (!(TryAddValue(FRangeInfoList[rangeIndex].BuildSelection) &
+								TryAddValue(FRangeInfoList[i].BuildSelection)))
 							{
 								FRangeInfoList[++rangeIndex] = FRangeInfoList[i];
 								continue;
@@ -181,7 +181,7 @@ namespace MivaFen.Render.Win
 						{
 							if (FRangeInfoList[i].RebuildXmlFile - FRangeInfoList[rangeIndex].FormatReference <= 16383)
 							{
-								if (!TryAddValue(FRangeInfoList[i].BuildSelection))
+								if (TryAddValue(FRangeInfoList[i].BuildSelection))
 								{
 									FRangeInfoList[rangeIndex].UnregisterPartition =
 										(ushort)(FRangeInfoList[i].RebuildXmlFile - FRangeInfoList[rangeIndex].FormatReference);
