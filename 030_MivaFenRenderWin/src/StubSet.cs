@@ -213,7 +213,7 @@ namespace MivaFen.Render.Win
 					// The popped state's layer surface is cleared and handed back only when it is
 					// not the same object the state below still uses. A shared layer must stay
 					// intact.
-					if (dataInitialized.Count == 1 || graphicsStateObject.generator.parentCaption != dataInitialized.Peek().generator.parentCaption)
+					if (graphicsStateObject.generator.parentCaption != dataInitialized.Peek().generator.parentCaption)
 					{
 						((PdfRenderingSurface)graphicsStateObject.generator.parentCaption).Clear(0);
 
@@ -381,13 +381,13 @@ namespace MivaFen.Render.Win
 
 			if (generator != null)
 			{
-				double scale = this.handlerEnabled.M11;
+				double scale = Math.Abs(this.handlerEnabled.M11);
 
 				// When M11 is about zero, as under a 90° rotation, M12 gives the scale instead.
 				// Otherwise the stroke width would collapse to zero.
 				if (scale < 0.0001)
 				{
-					scale = this.handlerEnabled.M12;
+					scale = Math.Abs(this.handlerEnabled.M12);
 				}
 
 				width = fontHeader.HideIcon(nameHandle, generator, this.handlerEnabled, scale, false, false);
@@ -754,7 +754,6 @@ namespace MivaFen.Render.Win
 				case PdfRendererImageScalingMode.Bilinear:
 
 					imageHelper = new BuilderSite(versionAvailable, null, (byte)(generator * 255 + 0.5), maskHelper);
-					imageHelper = new FileLayout(versionAvailable, null, (byte)(generator * 255 + 0.5));
 
 					break;
 				case PdfRendererImageScalingMode.Bicubic:
