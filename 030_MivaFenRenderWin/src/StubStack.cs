@@ -52,13 +52,13 @@ namespace MivaFen.Render.Win {
                             destPB = (byte)(destB * destA + 255 >> 8);
                             byte invDestA = (byte)(255 - destA);
                             byte invSrcA = (byte)(255 - srcA);
-                            // The overlay branch is chosen by the unpremultiplied destination
-                            // channel against its alpha, that is, whether the backdrop is darker
-                            // than half its own opacity. The +255 before >> 8 repeats the rounding
+                            // The overlay branch is chosen by the premultiplied destination
+                            // channel against its alpha, that is, whether the backdrop colour is
+                            // below half intensity. The +255 before >> 8 repeats the rounding
                             // used above.
-                            destR = (byte)((2 * destR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
-                            destG = (byte)((2 * destG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
-                            destB = (byte)((2 * destB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
+                            destR = (byte)((2 * destPR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
+                            destG = (byte)((2 * destPG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
+                            destB = (byte)((2 * destPB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
                             // The result alpha is the union of both coverages: sa + da -
                             // sa*da/255. For example, 128 and 128 give 256 - 64 = 192.
                             destA = (byte)(srcA + destA - (srcA * destA + 255 >> 8));
@@ -103,9 +103,9 @@ namespace MivaFen.Render.Win {
                             destPB = (byte)(destB * destA + 255 >> 8);
                             byte invDestA = (byte)(255 - destA);
                             byte invSrcA = (byte)(255 - srcA);
-                            destR = (byte)((2 * destR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
-                            destG = (byte)((2 * destG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
-                            destB = (byte)((2 * destB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
+                            destR = (byte)((2 * destPR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
+                            destG = (byte)((2 * destPG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
+                            destB = (byte)((2 * destPB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
                             destA = (byte)(srcA + destA - (srcA * destA + 255 >> 8));
                             destination[destinationOffset + index] = (destA << 24) + (destR << 16) + (destG << 8) + destB;
                         }
@@ -143,9 +143,9 @@ namespace MivaFen.Render.Win {
                             destPB = (byte)(destB * destA + 255 >> 8);
                             byte invDestA = (byte)(255 - destA);
                             byte invSrcA = (byte)(255 - srcA);
-                            destR = (byte)((2 * destR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
-                            destG = (byte)((2 * destG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
-                            destB = (byte)((2 * destB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
+                            destR = (byte)((2 * destPR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
+                            destG = (byte)((2 * destPG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
+                            destB = (byte)((2 * destPB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
                             // The four channels are written back only after all of them are
                             // computed, because the blend reads the old destination alpha.
                             destA = (byte)(srcA + destA - (srcA * destA + 255 >> 8));
@@ -188,9 +188,9 @@ namespace MivaFen.Render.Win {
                             destPB = (byte)(destB * destA + 255 >> 8);
                             byte invDestA = (byte)(255 - destA);
                             byte invSrcA = (byte)(255 - srcA);
-                            destR = (byte)((2 * destR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
-                            destG = (byte)((2 * destG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
-                            destB = (byte)((2 * destB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
+                            destR = (byte)((2 * destPR < destA ? 2 * srcPR * destPR + srcPR * invDestA + destPR * invSrcA : srcPR * (255 + destA) + destPR * (255 + srcA) - 2 * destPR * srcPR - destA * srcA + 255) >> 8);
+                            destG = (byte)((2 * destPG < destA ? 2 * srcPG * destPG + srcPG * invDestA + destPG * invSrcA : srcPG * (255 + destA) + destPG * (255 + srcA) - 2 * destPG * srcPG - destA * srcA + 255) >> 8);
+                            destB = (byte)((2 * destPB < destA ? 2 * srcPB * destPB + srcPB * invDestA + destPB * invSrcA : srcPB * (255 + destA) + destPB * (255 + srcA) - 2 * destPB * srcPB - destA * srcA + 255) >> 8);
                             destA = (byte)(srcA + destA - (srcA * destA + 255 >> 8));
                             destination[destinationOffset + 4 * index] = destR;
                             destination[destinationOffset + 4 * index + 1] = destG;
@@ -218,6 +218,9 @@ namespace MivaFen.Render.Win {
                         srcG = source[sourceOffset + 4 * index + 1];
                         srcB = source[sourceOffset + 4 * index + 2];
                         srcA = source[sourceOffset + 4 * index + 3];
+                        srcR = (byte)(srcR * srcA + 255 >> 8);
+                        srcG = (byte)(srcG * srcA + 255 >> 8);
+                        srcB = (byte)(srcB * srcA + 255 >> 8);
                         // Here the mask scales the colour channels as well as alpha, because the
                         // blend below works on these values as already premultiplied.
                         if (mask[maskOffset + index] < 255) {
@@ -252,7 +255,7 @@ namespace MivaFen.Render.Win {
         }
         /// <summary>
         /// Solid ARGB colour painted onto a 3-byte R, G, B buffer treated as opaque. The colour is
-        /// taken as straight and is premultiplied by the mask only when coverage is partial.
+        /// taken as straight, premultiplied by its alpha, and scaled by the mask only when coverage is partial.
         /// </summary>
         internal override void SelectFunction(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset) {
             byte destA = 255;
@@ -262,9 +265,9 @@ namespace MivaFen.Render.Win {
                 for (; index < count; index++) {
                     if (mask[maskOffset + index] != 0) {
                         srcA = (byte)(color >> 24 & 255);
-                        srcR = (byte)(color >> 16 & 255);
-                        srcG = (byte)(color >> 8 & 255);
-                        srcB = (byte)(color & 255);
+                        srcR = (byte)((color >> 16 & 255) * srcA + 255 >> 8);
+                        srcG = (byte)((color >> 8 & 255) * srcA + 255 >> 8);
+                        srcB = (byte)((color & 255) * srcA + 255 >> 8);
                         if (mask[maskOffset + index] < 255) {
                             srcR = (byte)(srcR * mask[maskOffset + index] + 255 >> 8);
                             srcG = (byte)(srcG * mask[maskOffset + index] + 255 >> 8);
@@ -304,6 +307,7 @@ namespace MivaFen.Render.Win {
                     if (mask[maskOffset + index] != 0) {
                         srcGray = source[sourceOffset + 2 * index];
                         srcA = source[sourceOffset + 2 * index + 1];
+                        srcGray = (byte)(srcGray * srcA + 255 >> 8);
                         if (mask[maskOffset + index] < 255) {
                             srcGray = (byte)(srcGray * mask[maskOffset + index] + 255 >> 8);
                             srcA = (byte)(srcA * mask[maskOffset + index] + 255 >> 8);
@@ -337,7 +341,7 @@ namespace MivaFen.Render.Win {
                         // Unlike the ARGB overloads, alpha comes from the second byte here rather
                         // than from bits 24-31.
                         srcA = (byte)(color >> 8 & 255);
-                        srcGray = (byte)(color & 255);
+                        srcGray = (byte)((color & 255) * srcA + 255 >> 8);
                         if (mask[maskOffset + index] < 255) {
                             srcGray = (byte)(srcGray * mask[maskOffset + index] + 255 >> 8);
                             srcA = (byte)(srcA * mask[maskOffset + index] + 255 >> 8);
