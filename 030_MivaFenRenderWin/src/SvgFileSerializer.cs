@@ -267,6 +267,8 @@ namespace MivaFen.Render.Win
             // This raises the number of end elements that ChangePlugin writes when the current
             // state is restored.
             xmlElementsCounts.Peek()[0]++;
+            // A group is opened to match that count, so each end element has a start element.
+            xmlWriter.WriteStartElement(ProjectEventArgs.ConnectActivity(29210));
             lastManager = userDataCollection;
         }
 
