@@ -145,9 +145,9 @@ namespace MivaFen.Render.Win
 		{
 			base.RemoveTeltanex(state);
 
-			// Guards against a restore without a matching save. The constructor's base entry can
-			// also be popped here.
-			if (openElements.Count > 0)
+			// Guards against a restore without a matching save. The constructor's base entry is
+			// never popped here.
+			if (openElements.Count > 1)
 			{
 				int[] n = openElements.Pop();
 				// Closes exactly the elements that clips opened at this level, which keeps the
@@ -281,8 +281,9 @@ namespace MivaFen.Render.Win
 		{
 			base.LoadDomain(path, state);
 
-			// Counted like a clip, so the restore closes it together with the elements opened at
-			// this level.
+			// Opens a group counted like a clip, so the restore closes it together with the
+			// elements opened at this level.
+			writer.WriteStartElement(Pane.SplitSolution(29210));
 			openElements.Peek()[0]++;
 
 			syncObjectEnabled = cancelCollection;
@@ -682,19 +683,19 @@ namespace MivaFen.Render.Win
 				switch (operators[i])
 				{
 					case 0:
-						builder.AppendFormat(Pane.SplitSolution(29246), points[pointsStart], points[pointsStart + 1]);
+						builder.AppendFormat(CultureInfo.InvariantCulture, Pane.SplitSolution(29246), points[pointsStart], points[pointsStart + 1]);
 						x = points[pointsStart++];
 						y = points[pointsStart++];
 						break;
 
 					case 1:
-						builder.AppendFormat(Pane.SplitSolution(29299), points[pointsStart], points[pointsStart + 1]);
+						builder.AppendFormat(CultureInfo.InvariantCulture, Pane.SplitSolution(29299), points[pointsStart], points[pointsStart + 1]);
 						x = points[pointsStart++];
 						y = points[pointsStart++];
 						break;
 
 					case 2:
-						builder.AppendFormat(Pane.SplitSolution(29352), points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 4], points[pointsStart + 5]);
+						builder.AppendFormat(CultureInfo.InvariantCulture, Pane.SplitSolution(29352), points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 4], points[pointsStart + 5]);
 						x = points[pointsStart + 4];
 						y = points[pointsStart + 5];
 						pointsStart += 6;
@@ -702,7 +703,7 @@ namespace MivaFen.Render.Win
 
 					case 3:
 						// The current point becomes the first control point.
-						builder.AppendFormat(Pane.SplitSolution(29352), x, y, points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3]);
+						builder.AppendFormat(CultureInfo.InvariantCulture, Pane.SplitSolution(29352), x, y, points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3]);
 						x = points[pointsStart + 2];
 						y = points[pointsStart + 3];
 						pointsStart += 4;
@@ -710,7 +711,7 @@ namespace MivaFen.Render.Win
 
 					case 4:
 						// The end point is repeated as the second control point.
-						builder.AppendFormat(Pane.SplitSolution(29352), points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 2], points[pointsStart + 3]);
+						builder.AppendFormat(CultureInfo.InvariantCulture, Pane.SplitSolution(29352), points[pointsStart], points[pointsStart + 1], points[pointsStart + 2], points[pointsStart + 3], points[pointsStart + 2], points[pointsStart + 3]);
 						x = points[pointsStart + 2];
 						y = points[pointsStart + 3];
 						pointsStart += 4;
@@ -727,7 +728,7 @@ namespace MivaFen.Render.Win
 
 		private static string FormatMatrix(PdfMatrix matrix)
 		{
-			return string.Format(Pane.SplitSolution(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+			return string.Format(CultureInfo.InvariantCulture, Pane.SplitSolution(29515), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
 		}
 	}
 }
