@@ -115,7 +115,10 @@ namespace MivaFen.Render.Win
             {
                 if(userDataHeader.AddIcon)
                 {
+                    PdfFillMode savedMode = fillMode;
                     RegisterBookmark();
+                    fillMode = savedMode;
+                    clipping = true;
                 }
 
                 if(status == PathStatus.Open)
