@@ -57,7 +57,7 @@ namespace MivaFen.Render.Win
                 this.buffer[2 * i + 1] = alpha;
             }
 
-            this.managerPosition.RebuildWindow(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.nextSession + x - this.surface.Bounds.X1, count, this.buffer, offset * 2, mask, maskOffset);
+            this.managerPosition.RebuildWindow(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.nextSession + x - this.surface.Bounds.X1, count, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void TestTemplate(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
@@ -92,7 +92,7 @@ namespace MivaFen.Render.Win
                 this.managerPosition.RebuildWindow(this.surface.Bitmap, 
                     (row + y - this.surface.Bounds.Y1) * this.surface.nextSession + x - this.surface.Bounds.X1, 
                     width, bitmap, 
-                    ((row + sourceY - source.Bounds.Y1) * source.nextSession + sourceX) * 2, maskBitmap, row * maskBitsPerPixel + maskOffset);
+                    ((row + sourceY - source.Bounds.Y1) * source.nextSession + sourceX - source.Bounds.X1) * 2, maskBitmap, row * maskBitsPerPixel + maskOffset);
             }
         }
     }
