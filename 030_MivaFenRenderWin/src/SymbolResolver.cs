@@ -660,7 +660,7 @@ namespace MivaFen.Render.Win {
             double dx4 = stack.BatchBuild();
             double dx5 = stack.BatchBuild();
             extensiblePath.CloneTreeNode(dx1, 0, dy1, dy2, dx2, 0);
-            extensiblePath.CloneTreeNode(dx3, 0, dx4, 0, dx5, 0);
+            extensiblePath.CloneTreeNode(dx3, 0, dx4, -dy2, dx5, 0);
             stack.AllocateDirectory();
         }
 
@@ -682,8 +682,8 @@ namespace MivaFen.Render.Win {
             double xAbs = dx1 + dx2 + dx3 + dx4 + dx5;
             double yAbs = dy1 + dy2 + dy3 + dy4 + dy5;
             double dx6 = stack.BatchBuild();
-            double dx = 0;
-            double dy = 0;
+            double dx = -xAbs;
+            double dy = -yAbs;
             if (Math.Abs(xAbs) > Math.Abs(yAbs))
                 dx = dx6;
             else
@@ -708,7 +708,7 @@ namespace MivaFen.Render.Win {
             double dy4 = stack.BatchBuild();
             double dx5 = stack.BatchBuild();
             extensiblePath.CloneTreeNode(dx1, dy1, dx2, dy2, dx3, 0);
-            extensiblePath.CloneTreeNode(dy3, 0, dx4, dy4, dx5, 0);
+            extensiblePath.CloneTreeNode(dy3, 0, dx4, dy4, dx5, -(dy1 + dy2 + dy4));
             stack.AllocateDirectory();
         }
 
@@ -727,6 +727,7 @@ namespace MivaFen.Render.Win {
                 int savedSubroutineDepth = subroutineDepth;
                 accentComponentActive = true;
                 subroutineDepth = 0;
+                nStems = 0;
                 try {
                     DisconnectMethod(charStringTextBuffer, charStringItemNum, stack, ref nStems, extensiblePath);
                     extensiblePath.ClearMenuItem(numBytesRead, subNum);
