@@ -468,7 +468,7 @@ namespace MivaFen.Render.Win
                         cr = destination[destinationOffset + 2 * ni];
                         ca = destination[destinationOffset + 2 * ni + 1];
 
-                        c1 = cr;
+                        c1 = (Byte)((cr * ca + 255) >> 8);
                         Byte i2 = (Byte)(255 - a);
                         Byte ia = (Byte)(255 - ca);
 
@@ -507,7 +507,7 @@ namespace MivaFen.Render.Win
                         cr = destination[destinationOffset + 2 * ni];
                         ca = destination[destinationOffset + 2 * ni + 1];
 
-                        c1 = cr;
+                        c1 = (Byte)((cr * ca + 255) >> 8);
                         Byte i2 = (Byte)(255 - a);
                         Byte ia = (Byte)(255 - ca);
 
