@@ -177,6 +177,9 @@ namespace MivaFen.Render.Win
 			{
 				renderThreadCount = 1;
 			}
+			bool renderText = settings.RenderText;
+			bool renderImages = settings.RenderImages;
+			bool renderGraphics = settings.RenderGraphics;
 			try
 			{
 				ContextContext contextContext = new ContextContext(resourceCache, pageIndex, errors, buffer, settings.LayerRenderTarget, settings.RegisterForm, viewerContext, renderThreadCount);
@@ -196,12 +199,9 @@ namespace MivaFen.Render.Win
 					DetachHandlers(contextContext);
 					activeParsers.Remove(contextContext);
 				}
-				bool renderText = settings.RenderText;
-				bool renderImages = settings.RenderImages;
-				bool renderGraphics = settings.RenderGraphics;
 				// Annotation appearances are drawn with text, images and graphics all enabled,
 				// whatever the caller chose for the page content. The caller's flags are restored
-				// after the loop.
+				// when rendering ends.
 				settings.RenderText = true;
 				settings.RenderImages = true;
 				settings.RenderGraphics = true;
@@ -227,9 +227,6 @@ namespace MivaFen.Render.Win
 						DrawAnnotation(this.page.Annotations[j]);
 					}
 				}
-				settings.RenderText = renderText;
-				settings.RenderImages = renderImages;
-				settings.RenderGraphics = renderGraphics;
 			}
 			catch (PdfInvalidPageContentException)
 			{
@@ -257,6 +254,12 @@ namespace MivaFen.Render.Win
 				}
 				PdfRenderingError item = new PdfRenderingError(this.pageIndex, PdfRenderingErrorType.GenericError, ex.Message);
 				errors.Add(item);
+			}
+			finally
+			{
+				settings.RenderText = renderText;
+				settings.RenderImages = renderImages;
+				settings.RenderGraphics = renderGraphics;
 			}
 		}
 
@@ -575,7 +578,7 @@ namespace MivaFen.Render.Win
 			PdfTransparencyGroup pdfTransparencyGroup = pdfFormXObject.TransparencyGroup as PdfTransparencyGroup;
 			if (pdfTransparencyGroup != null)
 			{
-				if (state.BlendMode == PdfBlendMode.Normal && !nextGenEngine)
+				if (state.BlendMode == PdfBlendMode.Normal && state.FormatSymbol == null && !nextGenEngine)
 				{
 					RegistryOptions.DeployMethod(pdfMatrix, array);
 				}
