@@ -41,9 +41,9 @@ namespace MivaFen.Render.Win
                 this.dataPosition[4 * i + 2] = (byte)((managerToken[parentVersion + i] >> 0) & 0xFF);
             }
 
-            // Destination x is scaled by 3 and the scratch offset by 4, matching the two pixel
-            // sizes.
-            this.currentLock.OrderProject(this.activeManager.Bitmap[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 3, nextFilter, this.dataPosition, parentVersion * 4, currentLock, filterHandle);
+            // Destination x is scaled by 3 bytes per pixel; the scratch is read from its start,
+            // where it was filled.
+            this.currentLock.OrderProject(this.activeManager.Bitmap[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 3, nextFilter, this.dataPosition, 0, currentLock, filterHandle);
         }
 
         internal override void ShowReference(PdfRenderingSurface activeManager, int dataPosition, int nextFilter, int managerToken, int parentVersion, int currentLock, int filterHandle, IMaskRenderingSurface dataSet, int previousCaption)
