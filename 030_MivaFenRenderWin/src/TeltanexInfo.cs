@@ -61,7 +61,7 @@ namespace MivaFen.Render.Win
             }
 
             // As with the span path, the destination offset is a pixel index doubled into bytes.
-            this.containerSet.SelectConnection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, colorOffset * 2, coverage, coverageOffset);
+            this.containerSet.SelectConnection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 2, count, this.pixelBuffer, 0, coverage, coverageOffset);
         }
 
         internal override void EnableEmulator(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
