@@ -76,7 +76,7 @@ namespace MivaFen.Render.Win
             queryMap.DisconnectToolbar(
                 scanLines[y - renderingSurface.Bounds.Y1],
                 (container - renderingSurface.Bounds.X1) * 2,
-                count, buffer, sessionSet * 2, clipBufferRef, olertlSet);
+                count, buffer, 0, clipBufferRef, olertlSet);
         }
 
         internal override void CopyTextFile(PdfRenderingSurface renderingSurface,
