@@ -721,8 +721,12 @@ namespace MivaFen.Render.Win
 				}
 			}
 
-			// This dereferences ListComponent, which is null when the Encoding entry is neither a
-			// name nor a stream.
+			// ListComponent is null when the Encoding entry is neither a name nor a stream, and
+			// such a font is rejected.
+			if (renderer.ListComponent == null)
+			{
+				return null;
+			}
 			renderer.SortControl = renderer.ListComponent.SelectDisk;
 
 			if (MM == VectorStack.lastFont || MM == VectorStack.wrapperCount)
