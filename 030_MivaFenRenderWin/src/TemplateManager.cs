@@ -63,7 +63,7 @@ namespace MivaFen.Render.Win
             }
 
             byte[][] buffer = this.surface.Bitmap;
-            this.filterLength.ConnectConnection(buffer[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, offset * 2, mask, maskOffset);
+            this.filterLength.ConnectConnection(buffer[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.lineBuffer, 0, mask, maskOffset);
         }
 
         internal override void ListMethod(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStride)
