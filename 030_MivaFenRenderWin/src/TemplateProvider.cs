@@ -68,7 +68,7 @@ namespace MivaFen.Render.Win
       }
 
       var _src = this.activeManager.Bitmap;
-      this.currentLock.BuildMenu(_src[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 2, nextFilter, this.dataPosition, parentVersion * 2, currentLock, filterHandle);
+      this.currentLock.BuildMenu(_src[dataPosition - this.activeManager.Bounds.Y1], (activeManager - this.activeManager.Bounds.X1) * 2, nextFilter, this.dataPosition, 0, currentLock, filterHandle);
     }
 
     internal override void ShowReference(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface activeManager, Int32 dataPosition, Int32 nextFilter, Int32 managerToken, Int32 parentVersion, Int32 currentLock, Int32 filterHandle, IMaskRenderingSurface dataSet, Int32 previousCaption)
