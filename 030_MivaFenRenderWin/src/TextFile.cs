@@ -39,9 +39,8 @@ namespace MivaFen.Render.Win
         this.buffer[4 * i + 2] = (byte)(argbData[offset + i] & 0xFF); // B
       }
 
-      // The source offset into the scratch buffer is offset*4, but the buffer is filled from index
-      // 0. This only lines up when offset is 0.
-      this.generatorToken.FreeTreeNode(this.surface.Bitmap[top - this.surface.Bounds.Y1], (left - this.surface.Bounds.X1) * 4, width, this.buffer, offset * 4, alphaData, alphaPixelStride);
+      // The scratch buffer is filled from index 0, so the source offset into it is 0.
+      this.generatorToken.FreeTreeNode(this.surface.Bitmap[top - this.surface.Bounds.Y1], (left - this.surface.Bounds.X1) * 4, width, this.buffer, 0, alphaData, alphaPixelStride);
     }
 
     internal override void CheckLine(PdfRenderingSurface layeredSurface, int left, int top, int right, int bottom, int alphaLeft, int alphaTop, IMaskRenderingSurface shape, int sourceLeft)
