@@ -53,7 +53,7 @@ namespace MivaFen.Render.Win
 			}
 
             this.colorDisposed.IncreaseXmlFile(surface.Bitmap[y - this.surface.Bounds.Y1],
-                (x - this.surface.Bounds.X1) * 3, length, lineBuffer, offset*4, mask, maskOffset);
+                (x - this.surface.Bounds.X1) * 3, length, lineBuffer, 0, mask, maskOffset);
 		}
 
 
