@@ -50,8 +50,9 @@ namespace MivaFen.Render.Win
               (valuesAvailable)* nodeAvailable, (captionSet)* nodeAvailable,
               (parentWrapper)* nodeAvailable, (variableHeader)* nodeAvailable,
               (outputDisposed)* nodeAvailable, (dataList)* nodeAvailable);
-            // Returns the points to the caller's units; a scale of 1 needs no division.
-            if (nodeAvailable > 1)
+            // Returns the points to the caller's units; a scale of 1 needs no division and 0 allows
+            // none.
+            if (nodeAvailable != 1 && nodeAvailable != 0)
             {
                 for (int i = 0; i < this.parentWrapper.Count; ++i)
                 {
