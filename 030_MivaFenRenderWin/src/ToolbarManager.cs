@@ -295,14 +295,16 @@ namespace MivaFen.Render.Win
             } while ((flags & 32) != 0);
 
 
-            // These values live outside the loop, so a component without its own scale or offset
-            // inherits the previous component's values.
+            // These values are reset for each component, so a component without its own scale or
+            // offset uses the identity transform.
             double scaleX = 1.0, scale01 = 0.0, scale10 = 0.0, scaleY = 1.0, offsetX = 0.0, offsetY = 0.0;
             int componentGlyph;
 
             for (int index = 0; index < components.Count; index++)
             {
                 component = components[index];
+
+                scaleX = 1.0; scale01 = 0.0; scale10 = 0.0; scaleY = 1.0; offsetX = 0.0; offsetY = 0.0;
 
                 componentGlyph = component.GlyphIndex;
 
