@@ -618,7 +618,7 @@ namespace MivaFen.Render.Win
             {
                 vertices[i] = new DeviceSettings();
             }
-            if (!meshReader.DeleteOptions(vertices, 0, vertices.Length, transform, renderingIntent))
+            if (!meshReader.DeleteOptions(vertices, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
@@ -662,7 +662,7 @@ namespace MivaFen.Render.Win
             {
                 vertices[i] = new DeviceSettings();
             }
-            if (!meshReader.DeleteOptions(vertices, 0, vertices.Length, transform, renderingIntent))
+            if (!meshReader.DeleteOptions(vertices, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
@@ -1276,7 +1276,7 @@ namespace MivaFen.Render.Win
             {
                 vertices[i] = new DeviceSettings();
             }
-            if (!meshReader.DeleteOptions(vertices, 0, vertices.Length, transform, renderingIntent))
+            if (!meshReader.DeleteOptions(vertices, 0, verticesPerRow, transform, renderingIntent))
             {
                 return;
             }
