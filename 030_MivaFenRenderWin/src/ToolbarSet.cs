@@ -30,13 +30,13 @@ namespace MivaFen.Render.Win
 			// carry in SavePane.
 			if (this.rootUrl <= 0)
 			{
-				this.rootUrl += valuesEnabled;
-				this.valuesEnabled += valuesEnabled;
+				this.rootUrl += this.outputToken;
+				this.valuesEnabled += this.outputToken;
 
 				this.idInstance--;
 			}
 
-			this.rootUrl -= valuesEnabled;
+			this.rootUrl -= this.outputToken;
 		}
 
 		internal ToolbarSet(int outputToken, int idInstance)
@@ -51,8 +51,8 @@ namespace MivaFen.Render.Win
 
 			if (this.rootUrl <= 0)
 			{
-				this.rootUrl += idInstance;
-				this.valuesEnabled += idInstance;
+				this.rootUrl += this.outputToken;
+				this.valuesEnabled += this.outputToken;
 
 				this.idInstance--;
 			}
@@ -101,7 +101,7 @@ namespace MivaFen.Render.Win
 		/// </summary>
 		static public ToolbarSet SortCondition(ToolbarSet outputToken)
 		{
-			if (outputToken.rootUrl <= outputToken.valuesEnabled)
+			if (outputToken.rootUrl + outputToken.outputToken <= outputToken.valuesEnabled)
 			{
 				outputToken.rootUrl += outputToken.outputToken;
 				outputToken.firstPath--;
