@@ -48,7 +48,7 @@ namespace MivaFen.Render.Win
                 this.urlDisposed[i * 4 + 2] = (byte)(captionSet[parentWrapper + i] & 0xff);
             }
 
-            this.variableHeader.CheckStub(this.userDataCollection.Bitmap, ((urlDisposed - this.userDataCollection.Bounds.Y1) * this.userDataCollection.Width + (userDataCollection - this.userDataCollection.Bounds.X1)) * 3, valuesAvailable, this.urlDisposed, parentWrapper * 4, variableHeader, outputDisposed);
+            this.variableHeader.CheckStub(this.userDataCollection.Bitmap, ((urlDisposed - this.userDataCollection.Bounds.Y1) * this.userDataCollection.Width + (userDataCollection - this.userDataCollection.Bounds.X1)) * 3, valuesAvailable, this.urlDisposed, 0, variableHeader, outputDisposed);
         }
 
         internal override void DisposeDrive(PdfRenderingSurface userDataCollection, int urlDisposed, int valuesAvailable, int captionSet, int parentWrapper, int variableHeader, int outputDisposed, IMaskRenderingSurface dataList, int nodeAvailable)
