@@ -686,8 +686,8 @@ namespace MivaFen.Render.Win
 			}
 			while ((flags & 0x0020) != 0);
 
-			// These values carry over between components. A component that sets no offset or scale
-			// reuses the values from the previous one instead of resetting to identity.
+			// These values are reset to identity for each component. A component that sets no offset
+			// or scale uses no offset and unit scale rather than the values of the previous one.
 			var xScale = 1.0;
 			var scale01 = 0.0;
 			var scale10 = 0.0;
@@ -698,6 +698,13 @@ namespace MivaFen.Render.Win
 			foreach (MivaFen.Graphics.Fonts.Otf.OtfCompositeGlyph pair in resources)
 			{
 				record = pair;
+
+				xScale = 1.0;
+				scale01 = 0.0;
+				scale10 = 0.0;
+				yScale = 1.0;
+				arg1 = 0.0;
+				arg2 = 0.0;
 
 				int index = record.GlyphIndex;
 
