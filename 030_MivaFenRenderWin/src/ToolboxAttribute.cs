@@ -54,13 +54,13 @@ namespace MivaFen.Render.Win
                     red = (byte)(pixels[pixelOffset + i] >> 16 & 255);
                     green = (byte)(pixels[pixelOffset + i] >> 8 & 255);
                     blue = (byte)(pixels[pixelOffset + i] & 255);
-                    // The buffer is filled from index 0, but the source offset passed below is
-                    // pixelOffset * 2, which only matches the filled data when pixelOffset is 0.
+                    // The buffer is filled from index 0, so the source offset passed below is 0
+                    // whatever pixelOffset is.
                     this.grayBuffer[2 * i] = (byte)((red + green + blue) / 3);
                     this.grayBuffer[2 * i + 1] = alpha;
                 }
             }
-            this.propStoreAvailable.ShowSelection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.optionsID + (x - this.surface.Bounds.X1)) * 2, count, this.grayBuffer, pixelOffset * 2, mask, maskOffset);
+            this.propStoreAvailable.ShowSelection(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.optionsID + (x - this.surface.Bounds.X1)) * 2, count, this.grayBuffer, 0, mask, maskOffset);
         }
         internal override void InsertMenuItem(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskStart)
         {
@@ -88,7 +88,7 @@ namespace MivaFen.Render.Win
             {
                 // Source and destination offsets are both doubled, so the source must also be a
                 // two-byte-per-pixel surface.
-                this.propStoreAvailable.ShowSelection(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.optionsID + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.optionsID + sourceX) * 2, maskBitmap, row * maskStride + maskX);
+                this.propStoreAvailable.ShowSelection(this.surface.Bitmap, ((row + destY - this.surface.Bounds.Y1) * this.surface.optionsID + (destX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((row + sourceY - source.Bounds.Y1) * source.optionsID + (sourceX - source.Bounds.X1)) * 2, maskBitmap, row * maskStride + maskX);
             }
         }
     }
