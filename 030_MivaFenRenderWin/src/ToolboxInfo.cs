@@ -36,8 +36,9 @@ namespace MivaFen.Render.Win {
                     return;
 
                 default:
-                    // For depth 8 and above bytesPerRow stays 0, so every read uses row 0.
+                    // For depth 8 each pixel takes one whole byte.
                     this.bitMask = 255;
+                    this.bytesPerRow = image.Width;
                     return;
             }
         }
