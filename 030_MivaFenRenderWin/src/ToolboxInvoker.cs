@@ -157,8 +157,8 @@ namespace MivaFen.Render.Win
         {
             base.RegisterProject(gs);
 
-            // A restore without a matching save finds the stack empty and closes nothing.
-            if (currentUrl.Count > 0)
+            // A restore without a matching save finds only the base counter and closes nothing.
+            if (currentUrl.Count > 1)
             {
                 var count = currentUrl.Pop();
                 // Closes every group opened at this level, such as the clip groups written by
@@ -324,8 +324,9 @@ namespace MivaFen.Render.Win
         {
             base.AttachLine(form, gs);
 
-            // Raises the element count for the current level, so the next restore calls
-            // WriteEndElement once more.
+            // Opens a group and raises the element count for the current level, so the next
+            // restore calls WriteEndElement once more to close it.
+            nextLock.WriteStartElement("g");
             currentUrl.Peek()[0]++;
 
             currentColor = activeUri;
