@@ -98,6 +98,7 @@ namespace MivaFen.Render.Win
 
             while (right < valuesSet.Count)
             {
+                wordRight = valuesSet[right];
                 if (wordRight.ProcessResource == MemoryInfo.containerHeader)     // special node wordRight
                 {
                     valuesSet[++left] = valuesSet[right];
@@ -126,7 +127,7 @@ namespace MivaFen.Render.Win
                     {
                         if (valuesSet[left].ProcessResource == 0 && valuesSet[right].ProcessResource == 0)
                         {
-                            if (!SaveTreeNode(valuesSet[left].DetachPane) & !SaveTreeNode(valuesSet[right].DetachPane))
+                            if (SaveTreeNode(valuesSet[left].DetachPane) && SaveTreeNode(valuesSet[right].DetachPane))
                             {
                                 valuesSet[left].ProcessResource = MemoryInfo.queryID;
                                 valuesSet[left].InsertOutline = (UInt16)(valuesSet[right].IncreaseStream - valuesSet[left].SearchQueue);
@@ -138,7 +139,7 @@ namespace MivaFen.Render.Win
                             }
                         }
                         else if (valuesSet[left].ProcessResource == MemoryInfo.queryID && valuesSet[right].ProcessResource == 0 && valuesSet[right].IncreaseStream - valuesSet[left].SearchQueue <= 0b0011_1111_1111_1111 &&
-                            !SaveTreeNode(valuesSet[right].DetachPane))
+                            SaveTreeNode(valuesSet[right].DetachPane))
                         {
                             valuesSet[left].InsertOutline = (UInt16)(valuesSet[right].IncreaseStream - valuesSet[left].SearchQueue);
                         }
@@ -154,6 +155,7 @@ namespace MivaFen.Render.Win
                 }
                 right++;
             }
+            valuesSet.RemoveRange(left + 1, valuesSet.Count - left - 1);
         }
         internal int ExtractConfig(byte[] reasonSet, int wrapperSet, out int queryID)
         {
