@@ -221,9 +221,9 @@ namespace MivaFen.Render.Win
                     // The mask is cleared and returned to the pool only when the popped state
                     // owned it alone. A state pushed by CloseLine copies its parent, so it can
                     // share the parent's mask object, and this reference comparison keeps a mask
-                    // that the new top state still uses. With only the root left, nothing
-                    // underneath can share the mask, so it is always released.
-                    if (stateStack.Count == 1 || (object)old.previousUrl.childCancel != (object)stateStack.Peek().previousUrl.childCancel)
+                    // that the new top state still uses. The same check applies when only the
+                    // root is left, since the root can share the mask too.
+                    if ((object)old.previousUrl.childCancel != (object)stateStack.Peek().previousUrl.childCancel)
                     {
                         (old.previousUrl.childCancel as PdfRenderingSurface).Clear(0);
 
@@ -378,11 +378,11 @@ namespace MivaFen.Render.Win
             {
                 // The stroke width is scaled by the matrix's horizontal scale. When M11 is near
                 // zero, as under a 90-degree rotation, M12 carries the scale instead.
-                double scale = currentMatrix.M11;
+                double scale = Math.Abs(currentMatrix.M11);
 
                 if (scale < 0.0001)
                 {
-                    scale = currentMatrix.M12;
+                    scale = Math.Abs(currentMatrix.M12);
                 }
 
                 rasterizer.SearchSelection(flattener, stroke, currentMatrix, scale, false, false);
@@ -766,8 +766,6 @@ namespace MivaFen.Render.Win
                 case PdfRendererImageScalingMode.Bilinear:
                     {
                         settings = new CommanselneNoer(image, null, (byte)(opacity * 255 + 0.5), maskSettings);
-
-                        settings = new StubList(image, null, (byte)(opacity * 255 + 0.5));
                     }
                     break;
                 case PdfRendererImageScalingMode.Bicubic:
