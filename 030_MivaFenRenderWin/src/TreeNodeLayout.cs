@@ -37,10 +37,11 @@ namespace MivaFen.Render.Win
                     this.valueMask = 15;
                     this.bytesPerRow = (image.Width + 1) / 2;
                     break;
-                // Only 8-bit data is expected here; bytesPerRow stays 0, so this path must not be
-                // used with ViewMemory.
+                // Only 8-bit data is expected here; one byte per pixel, so a row is image-width
+                // bytes long.
                 default:
                     this.valueMask = 255;
+                    this.bytesPerRow = image.Width;
                     break;
             }
         }
