@@ -111,7 +111,7 @@ namespace MivaFen.Render.Win
                 {
                     if ((this.domainTokens[i].ClearCommand == ConfigAttribute.nextPropStore) && (this.domainTokens[j].ClearCommand == ConfigAttribute.nextPropStore))
                     {
-                        if (!(this.AddCustomMapping(this.domainTokens[i].InsertMenuItem) | this.AddCustomMapping(this.domainTokens[j].InsertMenuItem)))
+                        if (this.AddCustomMapping(this.domainTokens[i].InsertMenuItem) & this.AddCustomMapping(this.domainTokens[j].InsertMenuItem))
                         {
                             this.domainTokens[i].ClearCommand = ConfigAttribute.firstLock;
                             this.domainTokens[i].RebuildDevice = (ushort)(this.domainTokens[j].PublishDialog - this.domainTokens[i].RegisterServer);
@@ -164,6 +164,7 @@ namespace MivaFen.Render.Win
                 this.domainTokens[++i] = this.domainTokens[j];
             }
 
+            this.domainTokens.RemoveRange(i + 1, this.domainTokens.Count - i - 1);
             return;
         }
         internal int GetMappedValues(byte[] bytes, int startIndex, out int mappedCount)
