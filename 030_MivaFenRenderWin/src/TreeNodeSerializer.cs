@@ -180,7 +180,7 @@ namespace MivaFen.Render.Win
             base.UpdateTreeNode(state);
             // Guards against a restore that has no matching save. The counter popped here is the
             // one pushed by AddDomain.
-            if (this.nestingCounts.Count > 0)
+            if (this.nestingCounts.Count > 1)
             {
                 int[] counter = this.nestingCounts.Pop();
                 // Closes every group opened by clipping at this level, so the XML stays balanced.
@@ -332,8 +332,9 @@ namespace MivaFen.Render.Win
         internal override void LoadPath(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
         {
             base.LoadPath(path, state);
-            // Raises the count of open elements at this level without writing one, so the matching
-            // restore still writes a closing tag for it.
+            // Opens a group and raises the count of open elements at this level, so the matching
+            // restore writes the closing tag for it.
+            this.writer.WriteStartElement(AssemblyResolver.DeleteControl(29210));
             this.nestingCounts.Peek()[0]++;
             base.idCount = base.activeId;
         }
@@ -700,19 +701,18 @@ namespace MivaFen.Render.Win
                 switch (operators[i])
                 {
                     case 0:
-                        // Path numbers use the current culture, unlike the attributes written with
-                        // InvariantCulture.
-                        builder.AppendFormat(AssemblyResolver.DeleteControl(29246), points[pointIndex], points[pointIndex + 1]);
+                        // Path numbers use InvariantCulture, like the attributes.
+                        builder.AppendFormat(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29246), points[pointIndex], points[pointIndex + 1]);
                         lastX = points[pointIndex++];
                         lastY = points[pointIndex++];
                         continue;
                     case 1:
-                        builder.AppendFormat(AssemblyResolver.DeleteControl(29299), points[pointIndex], points[pointIndex + 1]);
+                        builder.AppendFormat(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29299), points[pointIndex], points[pointIndex + 1]);
                         lastX = points[pointIndex++];
                         lastY = points[pointIndex++];
                         continue;
                     case 2:
-                        builder.AppendFormat(AssemblyResolver.DeleteControl(29352), new object[]
+                        builder.AppendFormat(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29352), new object[]
 						{
 							points[pointIndex],
 							points[pointIndex + 1],
@@ -726,7 +726,7 @@ namespace MivaFen.Render.Win
                         pointIndex += 6;
                         continue;
                     case 3:
-                        builder.AppendFormat(AssemblyResolver.DeleteControl(29352), new object[]
+                        builder.AppendFormat(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29352), new object[]
 						{
 							lastX,
 							lastY,
@@ -740,7 +740,7 @@ namespace MivaFen.Render.Win
                         pointIndex += 4;
                         continue;
                     case 4:
-                        builder.AppendFormat(AssemblyResolver.DeleteControl(29352), new object[]
+                        builder.AppendFormat(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29352), new object[]
 						{
 							points[pointIndex],
 							points[pointIndex + 1],
@@ -768,7 +768,7 @@ namespace MivaFen.Render.Win
         /// </summary>
         private static string FormatMatrix(PdfMatrix matrix)
         {
-            return string.Format(AssemblyResolver.DeleteControl(29515), new object[]
+            return string.Format(CultureInfo.InvariantCulture, AssemblyResolver.DeleteControl(29515), new object[]
 			{
 				matrix.M11,
 				matrix.M12,
