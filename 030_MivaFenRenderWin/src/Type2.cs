@@ -438,7 +438,6 @@ namespace MivaFen.Render.Win
 			{
 				hintCount++;
 				double edge = stack.ExtractOutline();
-				stack.ExtractOutline();
 				double delta = stack.ExtractOutline();
 			}
 		}
@@ -759,7 +758,7 @@ namespace MivaFen.Render.Win
 			double x5 = stack.ConnectToolbox();
 			double x6 = stack.ConnectToolbox();
 			path.OrderConnection(x, 0.0, x2, y2, x3, 0.0);
-			path.OrderConnection(x4, 0.0, x5, 0.0, x6, 0.0);
+			path.OrderConnection(x4, 0.0, x5, -y2, x6, 0.0);
 			stack.DisconnectControl();
 		}
 		private void Flex1(ViewSet stack, MivaFen.Rendering.Core.ExtensibleGraphicPath path)
@@ -775,12 +774,12 @@ namespace MivaFen.Render.Win
 			double x5 = stack.ConnectToolbox();
 			double y5 = stack.ConnectToolbox();
 			// The final value goes on the axis with the larger total travel. For example, summed
-			// dx of 100 and dy of 20 make it x6, and y6 stays 0.
+			// dx of 100 and dy of 20 make it x6, and y6 cancels the summed dy.
 			double sumX = x + x2 + x3 + x4 + x5;
 			double sumY = y + y2 + y3 + y4 + y5;
 			double last = stack.ConnectToolbox();
-			double x6 = 0.0;
-			double y6 = 0.0;
+			double x6 = -sumX;
+			double y6 = -sumY;
 			if (System.Math.Abs(sumX) > System.Math.Abs(sumY))
 			{
 				x6 = last;
@@ -805,7 +804,7 @@ namespace MivaFen.Render.Win
 			double y5 = stack.ConnectToolbox();
 			double x6 = stack.ConnectToolbox();
 			path.OrderConnection(x, y, x2, y2, x3, 0.0);
-			path.OrderConnection(x4, 0.0, x5, y5, x6, 0.0);
+			path.OrderConnection(x4, 0.0, x5, y5, x6, -(y + y2 + y5));
 			stack.DisconnectControl();
 		}
 		/// <summary>
