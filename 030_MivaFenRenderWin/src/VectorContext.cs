@@ -58,8 +58,8 @@ namespace MivaFen.Render.Win
 			}
 
 			byte[][] bitmap = this.surface.Bitmap;
-			// The buffer was filled from index 0, but it is read from offset*2.
-			wrapperMap.RegisterClient(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, offset * 2, mask, maskOffset);
+			// The buffer was filled from index 0, so it is read from index 0.
+			wrapperMap.RegisterClient(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 2, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void SelectDisk(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
