@@ -860,10 +860,10 @@ namespace MivaFen.Render.Win
                         }
                     }
 
-                    // The pushed value is this section's own result. isVisible also folds in the
-                    // enclosing visibility, so a visible section inside a hidden one stays hidden.
-                    this.visibilityStack.Push(flag);
+                    // The pushed value folds in the enclosing visibility, so a visible section
+                    // inside a hidden one stays hidden.
                     this.isVisible = flag & this.isVisible;
+                    this.visibilityStack.Push(this.isVisible);
                 }
                 else if (op == MivaFen.Graphics.Operators.PdfContentStreamOperatorType.BMC)
                 {
@@ -891,7 +891,7 @@ namespace MivaFen.Render.Win
                         this.visibilityStack.Pop();
                     }
 
-                    // isVisible is reset to the stack top rather than recombined with outer
+                    // isVisible is reset to the stack top, which already includes the outer
                     // levels.
                     this.isVisible = (this.visibilityStack.Count > 0) ? this.visibilityStack.Peek() : true;
                 }
