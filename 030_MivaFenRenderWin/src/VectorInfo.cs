@@ -47,9 +47,8 @@ namespace MivaFen.Render.Win
                 rowBuffer[4 * i + 2] = unchecked((byte)((colors[offset + i] >> 0) & 0xFF));
             }
 
-            // rowBuffer is filled from index 0 yet read from offset * 4, so a non-zero offset
-            // depends on earlier content of the buffer.
-            this.propStoreAvailable.NavigateMemory(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, rowBuffer, offset * 4, mask, maskOffset);
+            // rowBuffer is filled from index 0 and read from index 0.
+            this.propStoreAvailable.NavigateMemory(surface.Bitmap[y - surface.Bounds.Y1], (x - surface.Bounds.X1) * 4, count, rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void InsertMenuItem(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskOffset)
