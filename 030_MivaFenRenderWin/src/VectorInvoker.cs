@@ -101,7 +101,7 @@ namespace MivaFen.Render.Win
 			NetworkConverter networkConverter2 = _viewDevice[num2];
 			while (num2 < _viewDevice.Count)
 			{
-				if (networkConverter2.AddOutline == NetworkCollection.valuesHandle)
+				if (_viewDevice[num2].AddOutline == NetworkCollection.valuesHandle)
 				{
 					_viewDevice[++num] = _viewDevice[num2];
 				}
@@ -165,6 +165,7 @@ namespace MivaFen.Render.Win
 				}
 				num2++;
 			}
+			_viewDevice.RemoveRange(num + 1, _viewDevice.Count - num - 1);
 		}
 		
 		internal int UpdateMenuItem(byte[] numReference, int listValue, out int barString)
