@@ -53,7 +53,7 @@ namespace MivaFen.Render.Win
 
 			// Destination offsets step by 3 and source offsets by 4, which is the one place the
 			// two layouts meet.
-			uriLength.CopyEmulator(m_renderingSurface.Bitmap[srcY - m_renderingSurface.Bounds.Y1], (srcX - m_renderingSurface.Bounds.X1) * 3, width, m_buffer, srcOffset * 4, dstPalette, dstBitsPerComponent);
+			uriLength.CopyEmulator(m_renderingSurface.Bitmap[srcY - m_renderingSurface.Bounds.Y1], (srcX - m_renderingSurface.Bounds.X1) * 3, width, m_buffer, 0, dstPalette, dstBitsPerComponent);
 		}
 
 		internal override void BuildSelection(PdfRenderingSurface renderingSurface, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskOffset)
