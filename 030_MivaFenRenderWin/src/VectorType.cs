@@ -848,7 +848,7 @@ namespace MivaFen.Render.Win
         {
             Int32 bufferCount = 0;
 
-            Int32 bufferStart = 0;
+            Int32 bufferStart = buffer.Length;
 
             Int32 countRequired = 1;
 
@@ -991,6 +991,16 @@ namespace MivaFen.Render.Win
                         break;
                 }
             }
+            // A full buffer leaves the rest of the string, up to its balancing ')', unread: skip it.
+            while (bufferStart == buffer.Length && countRequired > 0 && (c = stream.ReadByte()) != -1)
+            {
+                if (c == '\\')
+                    stream.ReadByte();
+                else if (c == '(')
+                    countRequired++;
+                else if (c == ')')
+                    countRequired--;
+            }
             return bufferStart;
         }
 
@@ -1001,7 +1011,7 @@ namespace MivaFen.Render.Win
         internal Int32 FindComponent(Byte[] buffer)
         {
             Int32 bufferCount = 0;
-            Int32 bufferStart = 0;
+            Int32 bufferStart = buffer.Length;
 
             Boolean isStart = false;
             Int32 value = 0;
@@ -1068,6 +1078,10 @@ namespace MivaFen.Render.Win
                         break;
                 }
             }
+
+            // A full buffer leaves the rest of the string, up to '>', unread: skip it.
+            for (Int32 c = 0; bufferStart == buffer.Length && c != -1 && c != '>'; )
+                c = stream.ReadByte();
 
             return bufferStart;
         }
