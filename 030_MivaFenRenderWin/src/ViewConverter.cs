@@ -160,7 +160,7 @@ namespace MivaFen.Render.Win
                         {
                             if (candidate.Allocate == ClientHelper.namesList)
                             {
-                                if (!(TryAddOutputCode(current.EnableEmulator) | TryAddOutputCode(candidate.EnableEmulator)))
+                                if (TryAddOutputCode(current.EnableEmulator) && TryAddOutputCode(candidate.EnableEmulator))
                                 {
                                     current.Allocate = ClientHelper.nameInstance;
                                     current.ViewForm = (ushort)(candidate.SearchContext - current.FormatGroup);
@@ -177,7 +177,7 @@ namespace MivaFen.Render.Win
                             {
                                 if (candidate.SearchContext - current.FormatGroup <= 16383)
                                 {
-                                    if (!TryAddOutputCode(candidate.EnableEmulator))
+                                    if (TryAddOutputCode(candidate.EnableEmulator))
                                     {
                                         current.ViewForm = (ushort)(candidate.SearchContext - current.FormatGroup);
                                         continue;
