@@ -33,10 +33,10 @@ namespace MivaFen.Render.Win {
                 this.buffer[4 * i + 1] = (byte)(colors[colorOffset + i] >> 8 & 255);
                 this.buffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
             }
-            // Destination column is scaled by 3 for three bytes per pixel; the buffer offset is
-            // scaled by 4, but the buffer itself is filled from 0.
+            // Destination column is scaled by 3 for three bytes per pixel; the buffer is filled
+            // from 0, so it is read from 0.
             this.wrapperMap.OrderDockingPane(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3,
-                length, this.buffer, colorOffset * 4, mask, maskOffset);
+                length, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void SelectDisk(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
