@@ -78,8 +78,8 @@ namespace MivaFen.Render.Win
 			}
 
 			byte[][] strips = m_renderingSurface.Bitmap;
-			// The scratch row is filled from index 0, yet it is read from srcOffset * 2.
-			uriLength.ReplaceReference(strips[srcY - m_renderingSurface.Bounds.Y1], (srcX - m_renderingSurface.Bounds.X1) * 2, width, m_convertedSource, srcOffset * 2, dstPalette, dstBitsPerComponent);
+			// The scratch row is filled from index 0 and is read from index 0.
+			uriLength.ReplaceReference(strips[srcY - m_renderingSurface.Bounds.Y1], (srcX - m_renderingSurface.Bounds.X1) * 2, width, m_convertedSource, 0, dstPalette, dstBitsPerComponent);
 		}
 
 		internal override void BuildSelection(PdfRenderingSurface renderingSurface, int srcX, int srcY, int width, int height, int dstX, int dstY, IMaskRenderingSurface maskSurface, int maskOffset)
