@@ -53,10 +53,9 @@ namespace MivaFen.Render.Win {
                     buffer[2 * i + 1] = alpha;
                 }
             }
-            // The buffer offset passed is colorOffset * 2, while the buffer was filled from 0, so
-            // the two agree only when colorOffset is 0.
+            // The buffer offset passed is 0, matching where the buffer was filled from.
             this.wrapperMap.ConnectActivity(this.surface.Bitmap, (y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1), length,
-                this.buffer, colorOffset * 2, mask, maskOffset);
+                this.buffer, 0, mask, maskOffset);
         }
 
         internal override void SelectDisk(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
