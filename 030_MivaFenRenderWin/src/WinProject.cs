@@ -499,8 +499,8 @@ namespace MivaFen.Render.Win
 
 		internal override void PrintOutline(Stream stream)
 		{
-			// Writes Width * Height bytes, which is only half of the two-byte-per-pixel buffer.
-			stream.Write(bitmap, 0, this.Width * this.Height);
+			// Writes Width * Height * 2 bytes, the whole two-byte-per-pixel buffer.
+			stream.Write(bitmap, 0, this.Width * this.Height * 2);
 		}
 
 		internal override bool DisableEditor(int width, int height)
