@@ -723,8 +723,6 @@ namespace MivaFen.Render.Win
                         break;
                 }
 
-                // The loop ends only when endPosition is nonzero, so an empty string "()" keeps
-                // reading until the buffer is full.
                 if (endPosition > 0)
                 {
                     break;
@@ -806,8 +804,6 @@ namespace MivaFen.Render.Win
                         break;
 
                     case 0x3E: /* '>' */
-                        // As in the literal reader, an empty "<>" yields endPosition 0, and the
-                        // loop keeps reading past the '>'.
                         endPosition = index;
                         index = buffer.Length;
                         break;
