@@ -255,7 +255,7 @@ namespace MivaFen.Render.Win {
         }
         /// <summary>
         /// Solid ARGB colour painted onto a 3-byte R, G, B buffer treated as opaque. The colour is
-        /// taken as straight, premultiplied by its alpha, and scaled by the mask only when coverage is partial.
+        /// taken as straight, premultiplied by its alpha, and by the mask only on partial coverage.
         /// </summary>
         internal override void SelectFunction(byte[] destination, int destinationOffset, int count, int color, byte[] mask, int maskOffset) {
             byte destA = 255;
