@@ -745,8 +745,8 @@ namespace MivaFen.Render.Win
 			stack.DisconnectControl();
 		}
 		/// <summary>
-		/// Two curves whose ends stay on the starting y. Only the first curve's second control
-		/// point moves in y.
+		/// Two curves whose ends stay on the starting y. The first curve's second control point
+		/// moves by dy2 in y and the second curve's takes it back.
 		/// </summary>
 		private void HFlex(ViewSet stack, MivaFen.Rendering.Core.ExtensibleGraphicPath path)
 		{
