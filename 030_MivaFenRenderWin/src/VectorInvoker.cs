@@ -98,7 +98,6 @@ namespace MivaFen.Render.Win
 			_viewDevice.Sort(NetworkConverter.JoinBuilder);
 			int num = 0;
 			int num2 = 1;
-			NetworkConverter networkConverter2 = _viewDevice[num2];
 			while (num2 < _viewDevice.Count)
 			{
 				if (_viewDevice[num2].AddOutline == NetworkCollection.valuesHandle)
