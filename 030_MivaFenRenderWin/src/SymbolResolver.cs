@@ -715,8 +715,8 @@ namespace MivaFen.Render.Win {
         /// <summary>
         /// seac-style endchar: draws the base glyph, then offsets the path by the accent's adx,ady
         /// and draws the accent. accentComponentActive stops an accent from nesting another accent.
-        /// Depth and stem count are reset for each component and restored in finally, even when
-        /// execution throws.
+        /// Depth and stem count are reset for each component, and the depth is restored in finally,
+        /// even when execution throws.
         /// </summary>
         void CloneTreeNode(int charStringItemNum, DatabaseManager stack, ref int nStems, ExtensibleGraphicPath extensiblePath) {
             byte[] subBias, charStringTextBuffer;
