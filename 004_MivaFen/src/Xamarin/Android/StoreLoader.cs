@@ -45,12 +45,12 @@ namespace MivaFen.Xamarin.Android
             // fontHeader counts the entries visited, including those skipped by the match test, so
             // it ends equal to the number of entries.
             this.fontHeader = 0;
-            // Only the first entry is read on every pass; the loop index never selects a different
-            // entry.
+            // Each pass reads the entry selected by the loop index.
             MenuService menuService = handlerID.SortActivator[0];
             int count = handlerID.SortActivator.Length;
             for (int i = 0; i < count; i++)
             {
+                menuService = handlerID.SortActivator[i];
                 if (DriveQueue.ExtractSelection(this.previousReason.ClearQueue.wrapperHandle) == menuService.BatchBuildGroup)
                 {
                     // reverse is true when AllocateVector differs from whether the current value
