@@ -141,7 +141,7 @@ namespace MivaFen.Xamarin.Android
 			{
 				bool bAlreadyAdded = false;
 				int a1 = urlCollection.ConnectToolbar(keywordsInstance[i]);
-				if (a1 != -1 && a1 < handlerInitialized.Length)
+				if (a1 != -1)
 				{
 					// The rule set is chosen by the class of the current glyph in the input class
 					// definition, not by its coverage index. The coverage index only gates entry.
@@ -198,7 +198,7 @@ namespace MivaFen.Xamarin.Android
 										{
 											int index = startIndxLookup[j];
 											int lookup = startIndxLookup[j + 1];
-											int keyword = (index) == 0 ? keywordsInstance[i] : gsuet.OrderPlugin[index - 1];
+											int keyword = keywordsInstance[i + index];
 											keyword = (ushort)(JoinReference.ViewEmulator.HideSolution[lookup] as NodeHelper).GenerateProject(keyword);
 											buffersInfo.Add((ushort)keyword);
 										}
