@@ -261,7 +261,7 @@ namespace MivaFen.Xamarin.Android
 			{
 				fittedLength = (idx + 1);
 			}
-			else if ((lastWhiteSpace == i) || (i == l))
+			else if (((lastWhiteSpace == i) && (i > 0)) || (i == l))
 			{
 				fittedLength = i;
 			}
