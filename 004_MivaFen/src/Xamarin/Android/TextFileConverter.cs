@@ -42,7 +42,7 @@ class TextFileConverter {
     };
     int numPlanes = reader.ReadInt16();
     bpp = reader.ReadInt16();
-    byte[] otherInfo = reader.ReadBytes (24);
+    byte[] otherInfo = reader.ReadBytes (bmpHeaderLen - 16);
     // ---------------------- now we find the conversion chart
     if (bpp == 8 || bpp == 4 || bpp == 1) {
       int numiBytes = (int)Math.Pow(2, (double)bpp);
@@ -238,7 +238,7 @@ class TextFileConverter {
     bool flag1 = buffer1[0] == 0x89 &&
         buffer1[1] == 0x50 &&
         buffer1[2] == 0x4E &&
-        buffer1[3] == 0x51 &&
+        buffer1[3] == 0x47 &&
         buffer1[4] == 0x0D &&
         buffer1[5] == 0x0A &&
         buffer1[6] == 0x1A &&
