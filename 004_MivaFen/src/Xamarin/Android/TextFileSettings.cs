@@ -47,6 +47,10 @@ namespace MivaFen.Xamarin.Android
                     {
                         decodedMask.WriteByte(alpha);
                     }
+                    else
+                    {
+                        decodedMask.WriteByte(0);
+                    }
                 }
                 softMask.InternalStream = Filter.AttachControl(decodedMask);
                 softMask[PdfNames.Length] = new PdfCosNumber(softMask.Stream.Length);
