@@ -5,6 +5,7 @@ namespace MivaFen.Xamarin.Android
     internal class TiffFile
     {
         private System.Collections.Generic.List<ClientEditor> directories;
+        private long entryBaseOffset;
         internal TiffFile() { directories = new System.Collections.Generic.List<ClientEditor>(); }
         internal System.Collections.Generic.List<ClientEditor> Directories { get { return directories; } }
         internal void Parse(System.IO.Stream stream) { Parse(stream, 0, true, true); }
@@ -12,6 +13,7 @@ namespace MivaFen.Xamarin.Android
         {
             DirectoryTree reader = null; int first, second; uint offset; short entryCount; ClientEditor directory; ActionType entry;
             System.Collections.Generic.HashSet<uint> visitedOffsets = new System.Collections.Generic.HashSet<uint>();
+            entryBaseOffset = baseOffset;
             first = stream.ReadByte(); second = stream.ReadByte();
             if (first == 'I' && second == 'I') reader = new AssemblyManager(stream); else if (first == 'M' && second == 'M') reader = new Node(stream); else throw new TiffDecodeException(FunctionResolver.OpenNode(27388));
             second = reader.NavigateMenuItem();
@@ -69,7 +71,7 @@ namespace MivaFen.Xamarin.Android
             if (type == ClientLoader.cancelEnabled)
             {
                 long position = reader.RebuildToolbar.Position;
-                reader.RebuildToolbar.Seek(value, System.IO.SeekOrigin.Begin);
+                reader.RebuildToolbar.Seek(entryBaseOffset + value, System.IO.SeekOrigin.Begin);
                 uint numerator = reader.ExtractDisk();
                 uint denominator = reader.ExtractDisk();
                 // Restored so the next entry is read from where this one ended.
