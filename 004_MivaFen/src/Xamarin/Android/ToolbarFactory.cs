@@ -112,6 +112,7 @@ namespace MivaFen.Xamarin.Android
                     break;
                 }
                 wrapperHandle.RemoveAt(0);
+                this.handlerID.RemoveAt(0);
             }
         }
 
@@ -125,6 +126,7 @@ namespace MivaFen.Xamarin.Android
                     break;
                 }
                 wrapperHandle.RemoveAt(wrapperHandle.Count - 1);
+                this.handlerID.RemoveAt(this.handlerID.Count - 1);
             }
         }
 
