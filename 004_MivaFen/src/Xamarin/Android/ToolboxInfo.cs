@@ -27,14 +27,14 @@ namespace MivaFen.Xamarin.Android
 				double d = 750;
 				PdfCosDictionary databaseRoutine = null;
 				PdfCosArray pdfCosArray = CosFont[PdfNames.DescendantFonts] as PdfCosArray;
-				PdfCosDictionary versionCache = pdfCosArray[0] as PdfCosDictionary;
-				databaseRoutine = versionCache[PdfNames.FontDescriptor] as PdfCosDictionary;
-				d = databaseRoutine.ListRegistry(FunctionResolver.OpenNode(66443),-1);
+				PdfCosDictionary versionCache = pdfCosArray != null ? pdfCosArray[0] as PdfCosDictionary : null;
+				databaseRoutine = versionCache != null ? versionCache[PdfNames.FontDescriptor] as PdfCosDictionary : null;
+				d = databaseRoutine != null ? databaseRoutine.ListRegistry(FunctionResolver.OpenNode(66443),-1) : -1;
 				// -1 marks a missing key, so the second key is tried, then 750. For example, Size
 				// 12 with 700 gives 8.4.
 				if(d < 0)
 				{
-					d = databaseRoutine.ListRegistry(FunctionResolver.OpenNode(66394),-1);
+					d = databaseRoutine != null ? databaseRoutine.ListRegistry(FunctionResolver.OpenNode(66394),-1) : -1;
 					if(d < 0)
 					{
 						d = 750;
