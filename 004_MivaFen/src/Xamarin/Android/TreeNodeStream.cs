@@ -46,7 +46,7 @@ namespace MivaFen.Xamarin.Android {
             int planes = reader.ReadInt16();
             bitsPerPixel = reader.ReadInt16();
 
-            reader.ReadBytes(24);
+            reader.ReadBytes(headerSize - 16);
 
             if ((bitsPerPixel == 1) || (bitsPerPixel == 4) || (bitsPerPixel == 8)) {
                 int colorCount = (int)System.Math.Pow(2, bitsPerPixel);
