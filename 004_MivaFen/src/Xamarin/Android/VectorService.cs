@@ -87,9 +87,9 @@ namespace MivaFen.Xamarin.Android
       {
         PdfFormattedTextBlock pdfFormattedText2 = versionCache[i] as PdfFormattedTextBlock;
 
-        if (pdfFormattedText2 != null)
+        if (pdfFormattedText2 != null && pdfFormattedText2.SplitXmlFile.Count > 0)
         {
-          // Assumes every text run has at least one segment.
+          // Text runs without segments are kept in place like other blocks.
           if (pdfFormattedText2.SplitXmlFile[0].SearchView == PdfTextDirection.RightToLeft)
           {
             items.Add(pdfFormattedText2);
