@@ -57,8 +57,8 @@ namespace MivaFen.Xamarin.Android
 							lastReadType = outputList;
 						}
 						break;
-					// Line is lowercased, so the 'R' case never matches.
-					case 'R':
+					// Line is lowercased, so the case labels are lowercase.
+					case 'r':
 					case 'd':
 					case 'e':
 						if(!line.ToUpper().Equals(FunctionResolver.OpenNode(512545).ToUpper()) &&
