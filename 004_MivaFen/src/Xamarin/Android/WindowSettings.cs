@@ -40,8 +40,9 @@ namespace MivaFen.Xamarin.Android
 			// stamped on every object emitted until the matching marked-content section closes.
 			this.childCaption = activeTimer;
 			// Nesting depth of marked-content sections opened since the identifier was captured.
-			// When it falls back to zero, the identifier is cleared.
-			this.filterHandle = 0;
+			// An inherited identifier counts as one open section. When the depth falls back to
+			// zero, the identifier is cleared.
+			this.filterHandle = (activeTimer != -1) ? 1 : 0;
 
 			this.reasonHeader = new Stack<PdfOptionalContentBase> ();
 			// The constructor always pushes one entry, even when it is null. ListXmlFile therefore
@@ -171,7 +172,9 @@ namespace MivaFen.Xamarin.Android
 				newGraphicsState.UpdateFromGraphicsState (graphicsState);
 				this.graphicsState.Push (newGraphicsState);
 			} else if (op == PdfContentStreamOperatorType.RestoreGraphicsState) {
-				PdfGraphicsState restoredState = this.graphicsState.Pop ();
+				if (this.graphicsState.Count > 1) {
+					PdfGraphicsState restoredState = this.graphicsState.Pop ();
+				}
 			} else if (op == PdfContentStreamOperatorType.SetGraphicsState) {
 				PdfCosName graphicsStateProperty = (objectOperands [0] as PdfCosName);
 
@@ -761,7 +764,7 @@ namespace MivaFen.Xamarin.Android
 			PdfPathVisualObject pathVisualObject = new PdfPathVisualObject (this.contentStreamContainer);
 
 			pathVisualObject.PathItems = new PdfPathItemCollection (pathItems);
-			pathVisualObject.FillMode = (currentHandler == PdfContentStreamOperatorType.FillEvenOddStroke) ? PdfFillMode.EvenOdd : PdfFillMode.Winding;
+			pathVisualObject.FillMode = ((currentHandler == PdfContentStreamOperatorType.FillEvenOddStroke) || (currentHandler == PdfContentStreamOperatorType.CloseFillEvenOddStroke)) ? PdfFillMode.EvenOdd : PdfFillMode.Winding;
 			this.ViewMenu (versionCache, pathVisualObject);
 
 			if (versionCache.FillColorSpace.Type == PdfColorSpaceType.Pattern) {
