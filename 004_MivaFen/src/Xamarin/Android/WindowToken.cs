@@ -152,15 +152,15 @@ namespace MivaFen.Xamarin.Android
 
                 PdfCosArray descendantFonts = this.CosFont[PdfNames.DescendantFonts] as PdfCosArray;
 
-                PdfCosDictionary descendantFont = descendantFonts[0] as PdfCosDictionary;
+                PdfCosDictionary descendantFont = descendantFonts != null ? descendantFonts[0] as PdfCosDictionary : null;
 
-                descriptor = descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary;
+                descriptor = descendantFont != null ? descendantFont[PdfNames.FontDescriptor] as PdfCosDictionary : null;
 
-                height = descriptor.ToggleDialog(TemplateToken.ListMethod(66127), -1);
+                height = descriptor != null ? descriptor.ToggleDialog(TemplateToken.ListMethod(66127), -1) : -1;
 
                 if (height < 0)
                 {
-                    height = descriptor.ToggleDialog(TemplateToken.ListMethod(66078), -1);
+                    height = descriptor != null ? descriptor.ToggleDialog(TemplateToken.ListMethod(66078), -1) : -1;
 
                     if (height < 0)
                     {
@@ -287,9 +287,7 @@ namespace MivaFen.Xamarin.Android
 
         internal override byte[] ListServer(PdfEncoding encoding, string text, double[] glyphWidths, bool flag)
         {
-            string converted = NavigateToolbox(text);
-
-            byte[] result = new byte[(converted.Length * 2) + 2];
+            byte[] result = new byte[(text.Length * 2) + 2];
 
             OptionsEditor.ResolveImage.AddAspect(text, result, 1);
 
