@@ -543,8 +543,8 @@ namespace MivaFen.Xamarin.Android
 
 				Boolean construct = (tag & 0x20) != 0;
 
-				// Only the low five bits are matched, so the class bits do not change which case
-				// is chosen.
+				// Only the low five bits are matched; a primitive of another class than universal
+				// takes the default case.
 				Asn1Tag commonTag = (Asn1Tag)(tag & 0x1f);
 
 				if (construct)
@@ -579,7 +579,7 @@ namespace MivaFen.Xamarin.Android
 				}
 				else
 				{
-					switch (commonTag)
+					switch ((tag & 0xc0) == 0 ? commonTag : Asn1Tag.EndOfContent)
 					{
 						case Asn1Tag.Null:
 							{
@@ -733,7 +733,7 @@ namespace MivaFen.Xamarin.Android
 		{
 			Boolean longFormLength = (raw[offset] & 0x80) != 0;
 
-			Int32 rawLength = raw[offset] & 0x1f;
+			Int32 rawLength = raw[offset] & 0x7f;
 
 			destOffset = offset;
 
