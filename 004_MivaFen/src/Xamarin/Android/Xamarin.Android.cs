@@ -31,9 +31,9 @@ namespace MivaFen.Xamarin.Android
             MemoryStream memoryStream = new MemoryStream();
             for (int byteIndex = 0; byteIndex < barcodeData.Length; ++byteIndex)
             {
-                // Bytes 127 and above take the extended path; byte 127 itself also goes there
-                // because the test is strict.
-                if ((int) barcodeData[byteIndex] < (int) sbyte.MaxValue)
+                // Bytes above 127 take the extended path; byte 127 itself stays here
+                // because the test is inclusive.
+                if ((int) barcodeData[byteIndex] <= (int) sbyte.MaxValue)
                 {
                     bool encoded = false;
                     // A digit pair packs into one codeword only when the next byte is also a
@@ -71,13 +71,13 @@ namespace MivaFen.Xamarin.Android
         internal override int ShowDomain(byte[] barcodeData)
         {
             // Must count exactly as ConnectForm encodes: one per digit pair, one per other byte
-            // below 127, two per extended byte.
+            // up to 127, two per extended byte.
             if (barcodeData == null)
                 return base.ShowDomain(barcodeData);
             int length = 0;
             for (int index = 0; index < barcodeData.Length; ++index)
             {
-                if ((int) barcodeData[index] < (int) sbyte.MaxValue)
+                if ((int) barcodeData[index] <= (int) sbyte.MaxValue)
                 {
                     bool encoded = false;
                     // Same pairing test as ConnectForm with the operands reordered; both must stay
