@@ -36,7 +36,7 @@ namespace MivaFen.Xamarin.Android {
 			var actualData = smaskStream.DecodedStream;
 			var byteValue = (byte)(255.0 * currentHandler + 0.5);
 			for (var index = 0; index < actualData.Length; index++) {
-				if (actualData.Peek() != 0x00) actualData.WriteByte(byteValue);
+				actualData.WriteByte(actualData.Peek() != 0x00 ? byteValue : (byte) 0x00);
 			}
 			smaskStream.InternalStream = Filter.FindCommand(actualData);
 			smaskStream[PdfNames.Length] = (PdfCosObject)new PdfCosNumber(smaskStream.Stream.Length);
