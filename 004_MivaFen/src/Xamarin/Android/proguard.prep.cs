@@ -78,7 +78,7 @@ namespace MivaFen.Xamarin.Android
 					// The branches below take the first collected object and then clear the list.
 					// Clearing keeps an object from one painting operator from being attached to a
 					// later one.
-					pathVisualObject = this.keywordsCount.CheckPartition[0] as PdfPathVisualObject;
+					pathVisualObject = this.keywordsCount.CheckPartition.Count > 0 ? this.keywordsCount.CheckPartition[0] as PdfPathVisualObject : null;
 
 					this.keywordsCount.CheckPartition.Clear();
 				}
@@ -91,7 +91,7 @@ namespace MivaFen.Xamarin.Android
 
 				if (this.keywordsCount != null)
 				{
-					pathVisualObject = this.keywordsCount.CheckPartition[0] as PdfPathVisualObject;
+					pathVisualObject = this.keywordsCount.CheckPartition.Count > 0 ? this.keywordsCount.CheckPartition[0] as PdfPathVisualObject : null;
 
 					this.keywordsCount.CheckPartition.Clear();
 				}
