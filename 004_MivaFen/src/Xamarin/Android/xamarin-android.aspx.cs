@@ -48,6 +48,7 @@ internal void QuoteSolution(XmlFileEventArgs versionCache)
 			ContextInvoker first = versionCache.ToggleCondition[0];
 			for (int count = versionCache.ToggleCondition.Length, index = 0; index < count; index++) 
 			{
+				first = versionCache.ToggleCondition[index];
 				if(ViewConverter.SplitTextFile(containerCache.BatchBuildTreeNode.rootContainer) == first.ViewFile)
 				{
 					bool toggle =  !(first.DeleteDialog == (containerCache.BatchBuildTreeNode.rootContainer == DialogContext.containerCache || containerCache.BatchBuildTreeNode.rootContainer == DialogContext.outputList));
