@@ -36,8 +36,8 @@ namespace MivaFen.Actions
 
 			this.cosActions = cosActions;
 
-			// The item is inserted at array index i, but skipped entries make that index run ahead
-			// of the list count.
+			// The item is appended at the end of the list, because skipped entries make array index i
+			// run ahead of the list count.
 			for (int i = 0; i < cosActions.Length; i++)
 			{
 				PdfCosDictionary cosAction = cosActions[i] as PdfCosDictionary;
@@ -57,7 +57,7 @@ namespace MivaFen.Actions
 
 					// The base call is used so the array, which already holds this dictionary, is
 					// not written again.
-					base.InsertItem(i, pdfAction);
+					base.InsertItem(Count, pdfAction);
 				}
 			}
 		}
@@ -94,8 +94,17 @@ namespace MivaFen.Actions
 		/// <param name="action">A PdfAction object.</param>
 		protected override void SetItem(int index, PdfAction action)
 		{
-            // Only the list changes here; the array is left as it was.
+            // The array entry of the replaced action is swapped for the new dictionary.
+            PdfAction oldAction = this[index];
+
             base.SetItem(index, action);
+
+            int cosIndex = cosActions.IndexOf(oldAction.CosAction);
+
+            if (cosIndex != -1)
+            {
+                cosActions[cosIndex] = action.CosAction;
+            }
 		}
 
 		/// <summary>
