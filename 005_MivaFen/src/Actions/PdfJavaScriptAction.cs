@@ -109,6 +109,8 @@ namespace MivaFen.Actions
 				}
 				else
 				{
+					// The FlateDecode filter left by an earlier long script is removed.
+					scriptStream[PdfNames.Filter] = null;
 					scriptStream.InternalStream = new PdfBlockStream();
 					scriptStream.InternalStream.Write(scriptBytes, 0, scriptBytes.Length);
 				}
