@@ -67,9 +67,9 @@ namespace MivaFen.Actions
 
 			set
 			{
-				// The enum name gets a "Pdf" prefix before the name lookup, so enum members must
-				// match the PDF names once prefixed.
-				CosAction[PdfNames.N] = PdfNames.GetMatchingName("Pdf" + value.ToString());
+				// The enum name gets the name's leading slash before the lookup, so enum members
+				// must match the PDF names.
+				CosAction[PdfNames.N] = PdfNames.GetMatchingName("/" + value.ToString());
 			}
 		}
 	}
