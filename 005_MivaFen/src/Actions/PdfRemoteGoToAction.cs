@@ -99,7 +99,7 @@ namespace MivaFen.Actions
 				if (fileSpec != null)
 				{
 					// The UF entry wins over F; F is read only when UF is missing or empty, and
-					// with no file specification dictionary the action's own UF entry is used.
+					// with no file specification dictionary the action's own F entry is used.
 					result = fileSpec.GetKeyValueAsString(PdfNames.UF, "");
 					if (result == "")
 					{
@@ -108,7 +108,7 @@ namespace MivaFen.Actions
 				}
 				else
 				{
-					result = CosAction.GetKeyValueAsString(PdfNames.UF, "");
+					result = CosAction.GetKeyValueAsString(PdfNames.F, "");
 				}
 				return result;
 			}
