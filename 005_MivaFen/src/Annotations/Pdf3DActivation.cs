@@ -114,11 +114,10 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // An unrecognised or missing name reads as explicit deactivation. That is not the
-                // constructor's PageInvisible default, so a wrapped dictionary without this key
-                // reports a different mode than a new object.
+                // An unrecognised name reads as explicit deactivation. A missing key falls back to
+                // the page-invisible name, matching the constructor's PageInvisible default.
                 Pdf3DDeactivationMode pdf3DDeactivationMode = Pdf3DDeactivationMode.ExplicitDeactivation;
-                string nodeName = NavigateProcess.ReplaceContext(SelectionResolver.NavigateProcess(24223), String.Empty);
+                string nodeName = NavigateProcess.ReplaceContext(SelectionResolver.NavigateProcess(24223), SelectionResolver.NavigateProcess(455610));
                 if (nodeName == SelectionResolver.NavigateProcess(455552))
                 {
                     pdf3DDeactivationMode = Pdf3DDeactivationMode.PageClose;
@@ -208,10 +207,9 @@ namespace MivaFen.Annotations
         {
             get
             {
-                // The getter falls back to true when the key is absent, but the constructor stores
-                // false. A new object therefore reads false, while a wrapped dictionary lacking
-                // the key reads true.
-                return NavigateProcess.ResolveAssistant(SelectionResolver.NavigateProcess(450520), true);
+                // The getter falls back to false when the key is absent, matching the false that
+                // the constructor stores.
+                return NavigateProcess.ResolveAssistant(SelectionResolver.NavigateProcess(450520), false);
             }
             set
             {
