@@ -27,7 +27,7 @@ namespace MivaFen.Annotations
                     if (sectionDict != null)
                     {
                         Pdf3DCrossSection section3D = new Pdf3DCrossSection(sectionDict);
-                        this.Add(section3D);
+                        base.InsertItem(this.Count, section3D);
                     }
                 }
             }
