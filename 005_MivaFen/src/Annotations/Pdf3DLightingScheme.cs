@@ -66,7 +66,7 @@ namespace MivaFen.Annotations
             }
             set
             {
-                m_Dict[PdfNames.Subtype] = new PdfCosName("3D" + value.ToString());
+                m_Dict[PdfNames.Subtype] = new PdfCosName(value.ToString());
             }
         }
     }
