@@ -29,7 +29,7 @@ namespace MivaFen.Annotations
                     if (cosNode != null)
                     {
                         Pdf3DNode node = new Pdf3DNode(cosNode);
-                        base.Add(node);
+                        base.Items.Add(node);
                     }
                 }
             }
