@@ -21,7 +21,7 @@ namespace MivaFen.Annotations
             // New projections start as perspective with automatic clipping and a 90 degree field
             // of view.
             m_Dict = new PdfCosDictionaryContainer();
-            m_Dict[PdfNames.Subtype] = new PdfCosString("Perspective");
+            m_Dict[PdfNames.Subtype] = new PdfCosName("Perspective");
             m_Dict[PdfNames.CS] = new PdfCosName("Automatic");
             m_Dict[PdfNames.FOV] = new PdfCosNumber(90);
         }
