@@ -22,8 +22,8 @@ namespace MivaFen.Annotations
 			// reading a fresh object and reading an empty dictionary agree.
 			cosRenderingObject = new Core.Cos.PdfCosDictionaryContainer();
 			cosRenderingObject[Core.PdfNames.Type] = Core.PdfNames._3DRenderMode;
-			// The subtype is built from the enum name alone here, without the "3D" prefix the Mode
-			// setter adds, so the two paths can store different names for Solid.
+			// The subtype is built from the enum name alone here, the same way the Mode setter
+			// builds it.
 			cosRenderingObject[Core.PdfNames.Subtype] = Core.PdfNames.GetMatchingName(Pdf3DRenderingMode.Solid.ToString());
 			cosRenderingObject[Core.PdfNames.O] = new Core.Cos.PdfCosNumber(0.5);
 			cosRenderingObject[Core.PdfNames.CV] = new Core.Cos.PdfCosNumber(45);
@@ -230,9 +230,9 @@ namespace MivaFen.Annotations
 			}
 			set
 			{
-				// The enum name gets a "3D" prefix before the name lookup, so enum member names
-				// must match the PDF names once prefixed.
-				cosRenderingObject[Core.PdfNames.Subtype] = Core.PdfNames.GetMatchingName("3D" + value.ToString());
+				// The enum name is used directly for the name lookup, so enum member names
+				// must match the PDF names.
+				cosRenderingObject[Core.PdfNames.Subtype] = Core.PdfNames.GetMatchingName(value.ToString());
 			}
 		}
 
