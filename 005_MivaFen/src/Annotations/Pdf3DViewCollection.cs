@@ -22,7 +22,7 @@ namespace MivaFen.Annotations
 				if(cosDictionary != null)
 				{
 					Pdf3DView pdf3DView = new Pdf3DView(cosDictionary);
-					this.Add(pdf3DView);
+					this.Items.Add(pdf3DView);
 				}
 			}
 		}
