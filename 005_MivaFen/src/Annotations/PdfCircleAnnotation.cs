@@ -116,6 +116,7 @@ namespace MivaFen.Annotations
         else
         {
           OrderMenu.RegisterLine(SelectionResolver.NavigateProcess(24513));
+          UpdateAssistant(true);
         }
       }
 
