@@ -190,6 +190,7 @@ namespace MivaFen.Annotations
                 if (this.fileSpecification == null)
                 {
                     this.fileSpecification = new XmlFileInvoker();
+                    this.OrderMenu[PdfNames.FS] = this.fileSpecification.DisconnectForm;
                 }
 
                 //create AspectResolver instance if it is null
@@ -670,7 +671,7 @@ namespace MivaFen.Annotations
             xtw.WriteAttributeString(SelectionResolver.NavigateProcess(627082), (data != null) ? data.Length.ToString() : SelectionResolver.NavigateProcess(30229));
 
             //write modification date
-            if (this.fileSpecification.DeleteAddin.ResolveServer != null)
+            if (this.fileSpecification != null && this.fileSpecification.DeleteAddin != null && this.fileSpecification.DeleteAddin.ResolveServer != null)
             {
                 var modificationDate = this.fileSpecification.DeleteAddin.ResolveServer.DeleteAddin;
                 // MinValue means no date was set, so the attribute is left out.
@@ -714,7 +715,7 @@ namespace MivaFen.Annotations
 
             xtw.WriteAttributeString(SelectionResolver.NavigateProcess(627159), SelectionResolver.NavigateProcess(627176));
 
-            if (this.fileSpecification.DeleteAddin.ResolveServer != null)
+            if (this.fileSpecification != null && this.fileSpecification.DeleteAddin != null && this.fileSpecification.DeleteAddin.ResolveServer != null)
             {
                 // Reads the stored bytes as they are in the stream, still filtered, so the length
                 // and filter attributes describe those same bytes.
