@@ -715,7 +715,7 @@ namespace MivaFen.Annotations
                 // for 12 pt.
                 appearance.Graphics.ContentStream.InternalStream.WriteOperands(new double[] { xOffset - yOffset, yv });
 
-                appearance.Graphics.ContentStream.InternalStream.Write(@"Tj");
+                appearance.Graphics.ContentStream.InternalStream.Write(@"Td");
                 lines[i].WriteTo(appearance.Graphics.ContentStream.InternalStream, appearance.Graphics.CurrentState, appearance.Graphics.ResourceCache, 0);
                 yOffset = xOffset;
 
