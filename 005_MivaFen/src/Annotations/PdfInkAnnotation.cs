@@ -35,10 +35,12 @@ namespace MivaFen.Annotations {
       : base(dictionary) {
       annotationType = PdfAnnotationType.Ink;
       PdfCosDictionary borderStyle = dictionary[PdfNames.BS] as PdfCosDictionary;
-      // A border object is only made when the dictionary has /BS or /C; otherwise inkBorder stays
-      // null, and members that read inkBorder.Width or Color will throw.
+      // A border object is made from /BS when present; otherwise a default border is used.
       if (borderStyle != null || dictionary[PdfNames.C] != null) {
         inkBorder = borderStyle != null ? new PdfAnnotationBorder(borderStyle) : new PdfAnnotationBorder();
+        inkBorder.EditAspect = this;
+      } else {
+        inkBorder = new PdfAnnotationBorder();
         inkBorder.EditAspect = this;
       }
     }
@@ -134,8 +136,13 @@ namespace MivaFen.Annotations {
         // Points then rebuilds the rectangle from the moved points.
         double offsetX = value.Left - base.VisualRectangle.Left;
         double offsetY = value.Top - base.VisualRectangle.Top;
-        // Points returns null when /InkList is missing or empty, so this loop throws in that case.
+        // Points returns null when /InkList is missing or empty; then only the rectangle is moved.
         PdfPoint[][] points = Points;
+        if (points == null) {
+          base.VisualRectangle = value;
+          return;
+        }
+
         for (int i = 0; i < points.Length; i++) {
           for (int j = 0; j < points[i].Length; j++) {
             points[i][j].X = points[i][j].X + offsetX;
