@@ -37,8 +37,8 @@ namespace MivaFen.Annotations {
 
 
        /// <summary>
-       /// The border object is created only when a BS dictionary or a C colour is present.
-       /// Otherwise lineBorder stays null.
+       /// The border object is built from a BS dictionary when one is present.
+       /// Otherwise a default border object is created.
        /// </summary>
        internal PdfLineAnnotation(PdfCosDictionary dictionary)
           : base(dictionary) {
@@ -54,6 +54,10 @@ namespace MivaFen.Annotations {
                    lineBorder = new PdfAnnotationBorder();
                }
 
+               lineBorder.EditAspect = this;
+           }
+           else {
+               lineBorder = new PdfAnnotationBorder();
                lineBorder.EditAspect = this;
            }
        }
