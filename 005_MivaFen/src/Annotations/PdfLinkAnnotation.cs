@@ -356,8 +356,9 @@ namespace MivaFen.Annotations
                         }
 
                         NodeEditor.NavigateProcess(appearanceStream.InternalStream, "[");
-                        NodeEditor.NavigateProcess(appearanceStream.InternalStream, "]");
                         NodeEditor.DisconnectForm((Stream)appearanceStream.InternalStream, borderDash);
+                        NodeEditor.NavigateProcess(appearanceStream.InternalStream, "]");
+                        NodeEditor.DisconnectForm((Stream)appearanceStream.InternalStream, new double[] { 0 });
                         NodeEditor.NavigateProcess(appearanceStream.InternalStream, "d");
                     }
 
@@ -367,6 +368,8 @@ namespace MivaFen.Annotations
                     NodeEditor.DisconnectForm((Stream)appearanceStream.InternalStream, new double[] { borderWidth / 2, borderWidth / 2, width - borderWidth, height - borderWidth });
                     NodeEditor.NavigateProcess(appearanceStream.InternalStream, "re");
                 }
+
+                NodeEditor.NavigateProcess(appearanceStream.InternalStream, "S");
             }
 
             // The content is compressed, so the Filter entry is set to match.
@@ -417,10 +420,14 @@ namespace MivaFen.Annotations
                 {
                     StringBuilder builder = new StringBuilder();
 
-                    // The dash values are appended with no separator between them, while reading
-                    // splits on commas.
+                    // The dash values are appended with commas between them, as reading splits on
+                    // commas.
                     for (int i = 0; i < dash.Length; i++)
                     {
+                        if (i > 0)
+                        {
+                            builder.Append(',');
+                        }
                         builder.AppendFormat(CultureInfo.InvariantCulture, "{0}", dash[i]);
                     }
 
@@ -707,9 +714,30 @@ namespace MivaFen.Annotations
                     if (node.ChildNodes[i].ChildNodes.Count > 0)
                     {
                         PdfCosObject cosDest = this.ReadXfdfDestination(node.ChildNodes[i].ChildNodes[0], nameCache);
-                        // The destination is stored straight into the COS dictionary, so the
-                        // destination field is left as it was and the action is not cleared.
+                        // The destination is stored into the COS dictionary and the destination
+                        // field; a non-null destination clears the action.
                         this.OrderMenu[PdfNames.Dest] = cosDest;
+                        this.destination = null;
+                        if (cosDest is PdfCosArray)
+                        {
+                            this.destination = new PdfPageNumberDestination(cosDest as PdfCosArray);
+                        }
+                        else if (cosDest is PdfCosString)
+                        {
+                            this.destination = new PdfNamedDestination();
+                            (this.destination as PdfNamedDestination).SplitBookmark = cosDest as PdfCosString;
+                        }
+                        else if (cosDest is PdfCosName)
+                        {
+                            this.destination = new PdfNamedDestination();
+                            (this.destination as PdfNamedDestination).SplitBookmark = cosDest as PdfCosName;
+                        }
+
+                        if (this.destination != null)
+                        {
+                            this.OrderMenu[PdfNames.A] = null;
+                            this.action = null;
+                        }
                     }
                 }
 
@@ -765,14 +793,14 @@ namespace MivaFen.Annotations
                         }
                     }
                     break;
-                case "fit":
-                case "xyz":
-                case "fith":
-                case "fitv":
-                case "fitr":
-                case "fitb":
-                case "fitbh":
-                case "fitbv":
+                case "Fit":
+                case "XYZ":
+                case "FitH":
+                case "FitV":
+                case "FitR":
+                case "FitB":
+                case "FitBH":
+                case "FitBV":
                     if (node.Attributes.TryGetValue(nameCache.GetName("page"), out pageNumberData))
                     {
                         int pageNumber;
@@ -839,7 +867,7 @@ namespace MivaFen.Annotations
                 string nameData;
 
                 string itemName = item.Name.Value;
-                if (itemName == "goto")
+                if (itemName == "goto" && !item.Attributes.TryGetValue(nameCache.GetName("name"), out nameData))
                 {
                     action = new PdfGoToAction();
                     if (item.ChildNodes.Count > 0)
