@@ -101,7 +101,7 @@ namespace MivaFen.Annotations
 						{
 							// Only the first asset counts as the Flash file, and the result is
 							// null whenever any link in the chain is missing.
-							if(content.Assets[0].NavigateProcess.DeleteAddin != null)
+							if(content.Assets[0].NavigateProcess != null && content.Assets[0].NavigateProcess.DeleteAddin != null)
 							{
 								payload = content.Assets[0].NavigateProcess.DeleteAddin.ResolveServer.DisconnectForm;
 							}
