@@ -57,9 +57,9 @@ namespace MivaFen.Annotations
 
                 base.InsertItem(index, newItem);
 
-                // Appended at the end whatever the index, so an insert before the end puts the
-                // wrapper and the array entry at different positions.
-                rinse.Add(newItem.ResolveServer);
+                // Inserted at the requested index so the wrapper and the array entry stay at the
+                // same position.
+                rinse.Insert(index, newItem.ResolveServer);
             }
         }
 
