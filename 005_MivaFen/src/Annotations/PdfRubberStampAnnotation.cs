@@ -133,7 +133,10 @@ namespace MivaFen.Annotations
 				{
 					OrderMenu[PdfNames.C] = null;
 				}
-				UpdateAssistant(true);
+				if(PdfRubberStampAnnotationName.IsStandardName(StampName))
+				{
+					UpdateAssistant(true);
+				}
 			}
 		}
 		
