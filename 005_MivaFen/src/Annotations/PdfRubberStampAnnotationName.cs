@@ -53,9 +53,9 @@ namespace MivaFen.Annotations
 		/// <returns>Returns an array of strings representing standard rubber stamp annotation names.</returns>
 		public static string[] GetStandardNames()
 		{
-			// This hands out the shared static array itself, so a caller that writes into it
-			// changes the names every later lookup sees.
-			return _standardNames;
+			// This hands out a copy of the shared static array, so a caller that writes into it
+			// does not change the names every later lookup sees.
+			return (string[])_standardNames.Clone();
 		}
 
 		/// <summary>
