@@ -76,7 +76,7 @@ namespace MivaFen.Annotations
             {
                 if (value != this.TextMarkupType)
                 {
-                    this.dictionary[PdfNames.Subtype] = new PdfCosName("Text" + value.ToString());
+                    this.dictionary[PdfNames.Subtype] = new PdfCosName("/" + value.ToString());
                     this.UpdateAppearance(true);
                 }
             }
