@@ -234,9 +234,10 @@ namespace MivaFen.Content
 								dict.RemoveAt(indexItem);
 								count--;
 							}
-							// After the run is swapped for one stream, the array is shorter, but i
-							// still moves on from the old position.
+							// After the run is swapped for one stream, the array is shorter, so i
+							// goes back and the stream that ended the run is processed next.
 							dict.Insert(indexItem, stream);
+							i = indexItem;
 							indexItem = -1;
 							newContent.SetLength(0);
 						}
@@ -265,6 +266,26 @@ namespace MivaFen.Content
 
 					i++;
 				} while (i < dict.Length);
+
+				if (newContent.Position > 0)
+				{
+					//parse remaining content
+					newContent.Position = 0;
+					md.OutputStream = new PdfBlockStream();
+					md.ParseContent(newContent, true, true, ancestors);
+					md.OutputStream.Position = 0;
+
+					//replace content
+					PdfCosStream runStream = new PdfCosStream();
+					runStream[PdfNames.Filter] = PdfNames.FlateDecode;
+					runStream.InternalStream = Core.Filters.Filter.BatchBuildTreeNode(md.OutputStream);
+					while(count > 0)
+					{
+						dict.RemoveAt(indexItem);
+						count--;
+					}
+					dict.Insert(indexItem, runStream);
+				}
 			}
 		}
 
@@ -274,6 +295,14 @@ namespace MivaFen.Content
 		/// </summary>
 		static void RemoveBatesNumberPieceInfo(PdfCosDictionary dictionary)
 		{
+			RemoveBatesNumberPieceInfo(dictionary, new HashSet<PdfCosDictionary>());
+		}
+
+		private static void RemoveBatesNumberPieceInfo(PdfCosDictionary dictionary, HashSet<PdfCosDictionary> visited)
+		{
+			if (!visited.Add(dictionary))
+				return;
+
 			PdfCosDictionary pieceInfo = dictionary[PdfNames.PieceInfo] as PdfCosDictionary;
 			if (pieceInfo != null)
 			{
@@ -303,9 +332,9 @@ namespace MivaFen.Content
 						{
 							if (xobject.ReplaceContext(PdfNames.Subtype, "") == PdfNames.Form)
 							{
-								// There is no ancestor set here, so form XObjects that point back
-								// to each other would recurse again and again.
-								RemoveBatesNumberPieceInfo(xobject);
+								// Visited dictionaries are tracked, so form XObjects that point back
+								// to each other are handled once.
+								RemoveBatesNumberPieceInfo(xobject, visited);
 							}
 						}
 					}
