@@ -521,6 +521,8 @@ namespace MivaFen.Content
             fragment.FontSize = this.fFontSize;
             fragment.Pen = this.fPen;
             fragment.Brush = this.fBrush;
+            fragment.FontDictionary = this.fFontDictionary;
+            fragment.RightToLeft = this.fRightToLeft;
 
 			System.Collections.Generic.List<PdfTextGlyph> newGlyphFragmentItems = new System.Collections.Generic.List<PdfTextGlyph>();
 			for (int i = start; i < start + length; i++)
