@@ -218,7 +218,7 @@ namespace MivaFen.Content
                 return;
             }
 
-            switch (this.bitsPerComponent)
+            switch (this.isImageMask || this.colorSpace == null ? 1 : this.bitsPerComponent * this.colorSpace.ColorComponentCount)
             {
                 case 1:
                     byte value = (byte)(fillComponent0 == 0 ? 0 : 255);
@@ -341,9 +341,9 @@ namespace MivaFen.Content
             byte b = bitmapStream.Strips[0][startIndex];
             int bitCount = Math.Min(pixelCount, 8 - startBitPosition);
             // The first byte is masked from the start bit through at most the rest of that byte;
-            // for start bit 3 and 2 pixels the mask is 0x1F shifted left by 3, giving 0x18 once
+            // for start bit 3 and 2 pixels the mask is 0x03 shifted left by 3, giving 0x18 once
             // cast to byte.
-            int mask = 0xFF >> startBitPosition;
+            int mask = 0xFF >> (8 - bitCount);
             mask <<= 8 - (startBitPosition + bitCount);
 
             // A zero fill clears the masked bits and any other fill sets them, so only black or
