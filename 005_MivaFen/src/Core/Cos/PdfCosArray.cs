@@ -239,7 +239,7 @@ namespace MivaFen.Core.Cos
 			if (array == null)
                 throw new ArgumentNullException(SelectionResolver.NavigateProcess(621876), SelectionResolver.NavigateProcess(621887));
 
-			for (int i=0; i<array.Length; i++)
+			for (int i=0, count=array.Length; i<count; i++)
 				Add(array[i]);
 
             // The array is marked modified even when the source array is empty.
@@ -270,8 +270,9 @@ namespace MivaFen.Core.Cos
 		/// </summary>
 		public void Clear()
 		{
-            // The modified flag is left unchanged here.
+            // The array is marked modified even when it was already empty.
             mArray.Clear();
+            mIsModified = true;
 		}
 
 		/// <summary>
