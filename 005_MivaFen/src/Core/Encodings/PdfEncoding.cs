@@ -31,9 +31,11 @@ namespace MivaFen.Core.Encodings {
          int bytesRead = 0;
 
          int b = stream.ReadByte();
-         // The name line is copied into a 32-byte buffer, so a line longer than 32 bytes overruns
-         // it.
+         // The name line is copied into the buffer, which grows when a line is longer than it.
          while (b != 10 /*END OF LINE*/ && b != -1) {
+            if (bytesRead == buffer.Length) {
+               System.Array.Resize(ref buffer, buffer.Length * 2);
+            }
             buffer[bytesRead++] = (byte)b;
             b = stream.ReadByte();
          }
@@ -115,9 +117,8 @@ namespace MivaFen.Core.Encodings {
 
                   int codePoint = 0;
 
-                  // A number sets the starting code; each following name takes that code. Note
-                  // that codePoint is not incremented after a name, so consecutive names all map
-                  // to the same code.
+                  // A number sets the starting code; each following name takes the next code in
+                  // turn, so consecutive names map to consecutive codes.
                   for (int i = 0; i < diffs.Length; i++) {
 
                      number = diffs[i] as PdfCosNumber;
@@ -139,6 +140,7 @@ namespace MivaFen.Core.Encodings {
 
                            encoding.NavigateForm(codePoint, character.ToString());
                         }
+                        codePoint++;
                      }
                   }
                }
