@@ -720,7 +720,8 @@ namespace MivaFen.Core.Filters
                         disableFilter = false;
                         break;
                 }
-                sessionLength.Write(pageAction, 0, nextData);
+                if (writeResolver >= 0)
+                    sessionLength.Write(pageAction, 0, nextData);
 
                 if (valuesFilter < nextData)
                     disableFilter = false;
