@@ -123,7 +123,7 @@ namespace MivaFen.Core
         public override int ReadByte()
         {
             if (_position == _buffer.Length * Width) return -1;
-            return _buffer[_position++];
+            return System.Buffer.GetByte(_buffer, (int)_position++);
         }
 
         /// <summary>
@@ -201,8 +201,8 @@ namespace MivaFen.Core
         /// </summary>
         public override int Peek()
         {
-            if (_position == _buffer.Length) return -1;
-            return _buffer[_position];
+            if (_position == _buffer.Length * Width) return -1;
+            return System.Buffer.GetByte(_buffer, (int)_position);
         }
 
         //---------------------------------------------------------------------
