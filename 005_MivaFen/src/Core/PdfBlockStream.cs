@@ -312,6 +312,10 @@ namespace MivaFen.Core
             }
             // Without truncate, the blocks are kept but all of their bytes are zeroed, so existing
             // content is lost even though length changes.
+            while ((long)blocks.Count * BlockSize < value)
+            {
+                blocks.Add(new byte[BlockSize]);
+            }
             length = value;
             if (position > length)
             {
