@@ -362,6 +362,12 @@ public class PdfFile
 
             if (annotations != null)
             {
+                // The Annots array is copied so that removing drawn annotations does not change
+                // the shared original.
+                PdfCosArray newAnnotations = new PdfCosArray();
+                newAnnotations.AddRange(annotations);
+                annotations = newAnnotations;
+
                 if (annotations.Length > 0)
                 {
                     if (includeAnnotations)
@@ -1200,6 +1206,10 @@ public class PdfFile
             _structureMap.GetPagesRoot();
             _structureMap.CompleteLoading();
         }
+        else
+        {
+            throw new PdfException("The PDF file structure cannot be read.");
+        }
     }
 
     private long ReadPdfFileInternalLimited(Stream stream, string password, PdfDocumentFeatures features)
@@ -1371,6 +1381,10 @@ public class PdfFile
             _encryptDic = handler.CreateSecurityDictionary();
             refResult = _encryptDic.AssignNumber(result, refResult);
         }
+        else
+        {
+            _encryptDic = null;
+        }
 
         LinkedList<PdfPartition> linkedList = _catalog.CollectObjects(result);
         foreach (var item in linkedList)
@@ -1465,14 +1479,13 @@ public class PdfFile
 
             if (_info != null)
             {
-                // Slots 1 and 2 assume Info and then Encrypt were numbered first. If Info is
-                // missing, the encryption dictionary would take 1 instead.
-                _indirectObjects[1].ReferencedObject = _info;
+                // The slots follow the numbers assigned to Info and Encrypt above.
+                _indirectObjects[_info.AssignedNumber].ReferencedObject = _info;
             }
 
             if (_encryptDic != null)
             {
-                _indirectObjects[2].ReferencedObject = _encryptDic;
+                _indirectObjects[_encryptDic.AssignedNumber].ReferencedObject = _encryptDic;
             }
 
             foreach (var item in linkedList)
@@ -1659,9 +1672,11 @@ public class PdfFile
             objectNumber = item.Key.AssignObjectNumber(dataOutput, objectNumber);
         }
 
+        dataOutput.NextObjectNumber = objectNumber;
+
         // With objectNumber one past the last number assigned, the entry table is sized to
-        // objectNumber - 1.
-        dataOutput.ResizeEntries(objectNumber - 1);
+        // objectNumber - 1, or to objectNumber when the cross-reference stream needs its slot.
+        dataOutput.ResizeEntries(_prevFile < 0 ? objectNumber : objectNumber - 1);
 
         if (_info != null)
         {
