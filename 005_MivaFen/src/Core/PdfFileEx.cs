@@ -39,6 +39,7 @@ namespace MivaFen.Core
 			for (int n = 0; n < pagesNumber; n++)
 			{
 				PdfCosStream customStream = null;
+				needNewContents = true;
 
 				PdfCosDictionary pageDictionary = this.DocumentCatalog.GetPageDictionary(n);
 
@@ -223,7 +224,7 @@ namespace MivaFen.Core
         }
 
         /// <summary>
-        /// Zero-based page index of a widget, or -1 when the field is not found.
+        /// Zero-based page index of a widget, or -1 when the field or the widget's page link is not found.
         /// </summary>
         public int GetPageNumberForFieldWidget(string fieldName, int widgetIndex)
         {
@@ -241,7 +242,8 @@ namespace MivaFen.Core
                 }
 
                 var containerDictionary = field.Widgets[widgetIndex].CosDictionary[PdfNames.P] as PdfCosDictionaryContainer;
-                pageNumber = this.DocumentCatalog.GetPageIndex(containerDictionary.OriginalObjectNumber);
+                if (containerDictionary != null)
+                    pageNumber = this.DocumentCatalog.GetPageIndex(containerDictionary.OriginalObjectNumber);
             }
 
             return pageNumber;
