@@ -43,7 +43,7 @@ namespace MivaFen.Core
 				bleedBox = new PdfStandardRectangle(cosArray4);
 
 			if (PdfPageHelper.FindInheritableAttribute(pageDictionary, PdfNames.Rotate) is PdfCosNumber cosNumber)
-				rotation = (int)cosNumber.Value;
+				Rotation = (int)cosNumber.Value;
 		}
 
 		public PdfStandardRectangle MediaBox
