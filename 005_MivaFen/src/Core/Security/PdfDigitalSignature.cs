@@ -17,8 +17,7 @@ namespace MivaFen.Core.Security
         #region Private members
 
         /// <summary>
-        /// Holds the entries written for this signature; only the parameterless constructor fills
-        /// it, so it stays null for instances wrapping an existing dictionary.
+        /// Holds the entries written for this signature; both constructors create it.
         /// </summary>
         private BuilderCollection optionsMap;
 
@@ -35,6 +34,7 @@ namespace MivaFen.Core.Security
         internal PdfDigitalSignature(PdfCosDictionary cosDictionary)
             : base(cosDictionary)
         {
+            this.optionsMap = new BuilderCollection(this, BuilderType.PdfName, PdfProperties.Type, PdfName.Parent, PdfName.Length);
         }
 
         /// <summary>
