@@ -1055,7 +1055,7 @@ namespace MivaFen.Core.Security
 
             if (lenght == 0)
             {
-                lenght = encrDictionary.ListActivator(PdfNames.Length, 0);
+                lenght = encrDictionary.ListActivator(PdfNames.Length, dictVersion == 2 ? 40 : 0);
             }
 
             sh.Permissions = permissions;
