@@ -52,7 +52,8 @@ namespace MivaFen.Core.Xml
 			StreamHelper.WriteString(stream, "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>");
 
 			XmlWriterSettings settings = new XmlWriterSettings();
-            settings.Encoding = Encoding.UTF8;
+            settings.Encoding = new UTF8Encoding(false);
+            settings.OmitXmlDeclaration = true;
 			XmlWriter xmlWriter = XmlWriter.Create(stream, settings);
 
 			this.root.Save(xmlWriter);
@@ -141,7 +142,7 @@ namespace MivaFen.Core.Xml
 								var pair = attributePairs[j].Split(new char[] { ':' });
 
 								key = pair[0].Trim();
-								if (key != string.Empty)
+								if (key != string.Empty && pair.Length > 1)
 								{
 									attributes[key] = pair[1].Trim();
 								}
@@ -198,7 +199,7 @@ namespace MivaFen.Core.Xml
 							var pair = attributePairs[j].Split(new char[] { ':' });
 
 							key = pair[0].Trim();
-							if (key != string.Empty)
+							if (key != string.Empty && pair.Length > 1)
 							{
 								attributes[key] = pair[1].Trim();
 							}
