@@ -20,8 +20,8 @@ namespace MivaFen.Destinations
 			// Named destinations keep no view array of their own; the view lives in the
 			// dictionary's D entry.
 			PdfCosArray = null;
-			// Uses current time ticks as named destination name
-			nameObject = new PdfCosString(DateTime.Now.Ticks.ToString());
+			// Uses a new unique identifier as named destination name
+			nameObject = new PdfCosString(Guid.NewGuid().ToString("N"));
 			pdfCosDictionary = new PdfCosDictionaryContainer();
 			type = PdfDestinationType.NamedDestination;
 		}
