@@ -163,7 +163,8 @@ namespace MivaFen.Destinations
 					for (int i = pdfCosArray2.Length - 1; i >= 0; i--)
 					{
 						var childDictionary = pdfCosArray2[i] as PdfCosDictionary;
-						pending.Push(childDictionary);
+						if (childDictionary != null)
+							pending.Push(childDictionary);
 					}
 				}
 			}
@@ -215,10 +216,10 @@ namespace MivaFen.Destinations
 			if (modified)
 			{
 				// Reorders only through the indexer, so SetItem keeps the pair array aligned; the
-				// comparison gives descending name order.
+				// ordinal comparison gives ascending name order.
 				for (int i = 0; i < Count - 1; i++)
 					for (int j = i + 1; j < Count; j++)
-						if (this[i].Name.CompareTo(this[j].Name) < 0)
+						if (string.CompareOrdinal(this[i].Name, this[j].Name) > 0)
 						{
 							var destinationTemp = this[i];
 							this[i] = this[j];
