@@ -85,12 +85,12 @@ public class Asn1Integer : Asn1Object
             throw new ArgumentNullException(SelectionResolver.NavigateProcess(12867));
         }
         tag = Asn1Tag.Integer;
-        // Up to eight bytes are folded into LongValue, starting from the last byte as the highest;
+        // Up to eight bytes are folded into LongValue, starting from the first byte as the highest;
         // the raw bytes are still written unchanged.
         if (data.Length <= 8)
         {
-            longValue = data[data.Length - 1];
-            for (int i = data.Length - 2; i >= 0; i--)
+            longValue = data[0];
+            for (int i = 1; i < data.Length; i++)
             {
                 longValue = longValue * 256 + data[i];
             }
