@@ -19,7 +19,7 @@ public class Asn1UtcTime : Asn1Object
     {
         tag = Asn1Tag.UtcTime;
         value = time;
-        string s = time.ToString(SelectionResolver.NavigateProcess(142023)) + SelectionResolver.NavigateProcess(127600);
+        string s = time.ToString(SelectionResolver.NavigateProcess(142023), CultureInfo.InvariantCulture) + SelectionResolver.NavigateProcess(127600);
         byte[] bytes = Encoding.ASCII.GetBytes(s);
         int length = 1 + bytes.Length;
         byte[] lengthBytes = EncodeLength(bytes.Length);
