@@ -369,7 +369,7 @@ namespace MivaFen.DigitalSignatures {
             }
 
             var digestAlgorithmId = signerInfo[2] as Asn1Sequence;
-            if (digestAlgorithmId == null || digestAlgorithmId.Count != 2) {
+            if (digestAlgorithmId == null || digestAlgorithmId.Count < 1 || digestAlgorithmId.Count > 2) {
                 return result;
             }
 
