@@ -384,8 +384,11 @@ namespace MivaFen.DigitalSignatures
             Asn1Sequence seq3 = new Asn1Sequence();
             seq2.Sequences.Add(seq3);
 
+            Asn1Sequence requestSeq = new Asn1Sequence();
+            seq3.Sequences.Add(requestSeq);
+
             Asn1Sequence seq4 = new Asn1Sequence();
-            seq3.Sequences.Add(seq4);
+            requestSeq.Sequences.Add(seq4);
 
             Asn1Sequence seq5 = new Asn1Sequence();
             seq5.Sequences.Add(new Asn1ObjectIdentifier(PdfSignatureContentBuilder.GetDigestAlgorithmOid(ocspDigestAlgorithm)));
