@@ -1118,17 +1118,14 @@ namespace MivaFen.FlowDocument
 
                 if (flowPageContent.EnableFlowDocumentHeader || flowPageContent.EnableFlowDocumentFooter)
                 {
-                    bool prepared = false;
+                    PdfPage savedFlowPage = _flowPage;
+                    double savedPageOffset = _currentPageOffset;
                     // BuildPages reads the current flow page while drawing, so the prepared page
-                    // is made current for that call and then cleared again.
-                    if (_flowPage == null)
-                    {
-                        prepared = true;
-                        _flowPage = flowPageContent.Page;
-                    }
+                    // is made current for that call and the previous page and offset are restored.
+                    _flowPage = flowPageContent.Page;
                     BuildPages(flowPageContent.Page, flowPageContent.EnableFlowDocumentHeader, flowPageContent.EnableFlowDocumentFooter);
-                    if (prepared)
-                        _flowPage = null;
+                    _flowPage = savedFlowPage;
+                    _currentPageOffset = savedPageOffset;
                 }
 
                 _pagesContent[flowPageContent.Page] = flowPageContent;
