@@ -350,7 +350,7 @@ namespace MivaFen.FlowDocument
 			{
 				result = borders.Top;
 			}
-			else if (((borders == null && !bordersSet) || (borders.Top == null && !borders.BatchBuildTreeNode)) && row != null && row.Table != null)
+			else if (((borders == null && !bordersSet) || (borders != null && borders.Top == null && !borders.BatchBuildTreeNode)) && row != null && row.Table != null)
 			{
 				result = row.Table.Border;
 			}
@@ -363,7 +363,7 @@ namespace MivaFen.FlowDocument
 			{
 				result = borders.Right;
 			}
-			else if (((borders == null && !bordersSet) || (borders.Right == null && !borders.UpdateOptions)) && row != null && row.Table != null)
+			else if (((borders == null && !bordersSet) || (borders != null && borders.Right == null && !borders.UpdateOptions)) && row != null && row.Table != null)
 			{
 				result = row.Table.Border;
 			}
@@ -376,7 +376,7 @@ namespace MivaFen.FlowDocument
 			{
 				result = borders.Bottom;
 			}
-			else if (((borders == null && !bordersSet) || (borders.Bottom == null && !borders.DisableDrive)) && row != null && row.Table != null)
+			else if (((borders == null && !bordersSet) || (borders != null && borders.Bottom == null && !borders.DisableDrive)) && row != null && row.Table != null)
 			{
 				result = row.Table.Border;
 			}
@@ -389,7 +389,7 @@ namespace MivaFen.FlowDocument
 			{
 				result = borders.Left;
 			}
-			else if (((borders == null && !bordersSet) || (borders.Left == null && !borders.DisconnectPartition)) && row != null && row.Table != null)
+			else if (((borders == null && !bordersSet) || (borders != null && borders.Left == null && !borders.DisconnectPartition)) && row != null && row.Table != null)
 			{
 				result = row.Table.Border;
 			}
