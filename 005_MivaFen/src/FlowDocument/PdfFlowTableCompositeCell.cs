@@ -24,12 +24,11 @@ namespace MivaFen.FlowDocument
 				Borders = new PdfFlowContentBorders(source.Borders);
 				GenerateAspect = source.GenerateAspect;
 			}
-			// The alignments are copied but their set flags are cleared again, so the copy falls
-			// back to column defaults unless the flags are restored.
+			// The alignments are copied together with their set flags.
 			HorizontalAlign = source.HorizontalAlign;
-			JoinProject = false;
+			JoinProject = source.JoinProject;
 			VerticalAlign = source.VerticalAlign;
-			SelectVector = false;
+			SelectVector = source.SelectVector;
 			ColSpan = source.ColSpan;
 			RowSpan = source.RowSpan;
 			structureElement = source.structureElement;
@@ -243,9 +242,9 @@ namespace MivaFen.FlowDocument
 					{
 						if (horizontalAlign == PdfGraphicAlign.Far)
 						{
-							// Far alignment places the item's outer bounds against the right edge
-							// of the cell.
-							contentX = x + width - bounds[2].Width;
+							// Far alignment places the item's outer bounds against the cell's right
+							// inner margin.
+							contentX = x + width - InnerMargins.Right - rightHalf - bounds[2].Width;
 						}
 					}
 					else
