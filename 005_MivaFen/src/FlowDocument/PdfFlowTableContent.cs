@@ -953,6 +953,7 @@ namespace MivaFen.FlowDocument
                             {
 
                                 //check if any downspans/rightspans are present
+                                cellsIntersect = false;
                                 for (i = currRow; i < nextRow && !cellsIntersect; i++)
                                 {
                                     for (j = colIndex; j < nextCell && !cellsIntersect; j++)
