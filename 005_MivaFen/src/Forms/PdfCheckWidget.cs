@@ -196,8 +196,7 @@ using MivaFen.Xamarin.iOS;
                     string characterValue = other.ReplaceContext(PdfNames.CA, string.Empty);
 
                     // The style is read back from the MK caption character. The checks run in
-                    // order, so "H" always yields Cross and the later Star branch is never
-                    // reached.
+                    // order, and "H" yields Star.
                     if (characterValue == "4")
                     {
                         style = PdfCheckStyle.Check;
@@ -206,7 +205,7 @@ using MivaFen.Xamarin.iOS;
                     {
                         style = PdfCheckStyle.Circle;
                     }
-                    else if (characterValue == "8" || characterValue == "F" || characterValue == "H")
+                    else if (characterValue == "8" || characterValue == "F")
                     {
                         style = PdfCheckStyle.Cross;
                     }
@@ -303,7 +302,7 @@ using MivaFen.Xamarin.iOS;
             }
             set
             {
-                if (exportValue == null || exportValue.Length == 0)
+                if (value == null || value.Length == 0)
                 {
                     throw new ArgumentException("Na(string is empty or null"); 
                 }
@@ -313,6 +312,7 @@ using MivaFen.Xamarin.iOS;
                 if (m_iStateIndex == -1)
                 {
                     string oldValue = "/" + exportValue;
+                    bool wasChecked = CheckedState == oldValue;
 
                     exportValue = value;
 
@@ -349,6 +349,11 @@ using MivaFen.Xamarin.iOS;
                             oState["/" + exportValue] = val;
                         }
                     }
+
+                    if (wasChecked)
+                    {
+                        Checked = true;
+                    }
                 }
                 else
                 {
@@ -381,11 +386,11 @@ using MivaFen.Xamarin.iOS;
             set
             {
                 // Kids on the field dictionary mean it is the field itself; otherwise the parent
-                // dictionary holds the shared V entry.
+                // dictionary, when present, holds the shared V entry.
                 PdfCosDictionary field = this.Field.OrderForm;
                 if(field.ReplaceContext(PdfNames.Kids, "") == "")
                 {
-                    field = field[PdfNames.Parent] as PdfCosDictionary;
+                    field = field[PdfNames.Parent] as PdfCosDictionary ?? field;
                 }
 
                 if(value == true)
