@@ -127,19 +127,19 @@ namespace MivaFen.Forms
             }
             else if (nodeInitialized.ExitGroup != Int64.MaxValue)
             {
-                Editable = (nodeInitialized.UpdateGroup & (1 << 18)) == (1 << 18);
-                Sort = (nodeInitialized.UpdateGroup & (1 << 19)) == (1 << 19);       // 0x80000
-                EnableSpellCheck = !((nodeInitialized.UpdateGroup & (1 << 22)) == (1 << 22));      // ~0x400000
-                CommitOnSelectionChange = (nodeInitialized.UpdateGroup & (1 << 26)) == (1 << 26);  // 0x4000000
+                if ((nodeInitialized.ExitGroup & (1 << 18)) == (1 << 18)) Editable = true;
+                if ((nodeInitialized.ExitGroup & (1 << 19)) == (1 << 19)) Sort = true;       // 0x80000
+                if ((nodeInitialized.ExitGroup & (1 << 22)) == (1 << 22)) EnableSpellCheck = false;      // ~0x400000
+                if ((nodeInitialized.ExitGroup & (1 << 26)) == (1 << 26)) CommitOnSelectionChange = true;  // 0x4000000
             }
 
             // This block applies the bits inverted, clearing each option whose bit is set.
             if (nodeInitialized.PrintControl != Int64.MaxValue)
             {
-                Editable = !((nodeInitialized.UpdateGroup & (1 << 18)) == (1 << 18));
-                Sort = !((nodeInitialized.UpdateGroup & (1 << 19)) == (1 << 19));       // 0x80000
-                EnableSpellCheck = (nodeInitialized.UpdateGroup & (1 << 22)) == (1 << 22);      // ~0x400000
-                CommitOnSelectionChange = !((nodeInitialized.UpdateGroup & (1 << 26)) == (1 << 26));  // 0x4000000
+                if ((nodeInitialized.PrintControl & (1 << 18)) == (1 << 18)) Editable = false;
+                if ((nodeInitialized.PrintControl & (1 << 19)) == (1 << 19)) Sort = false;       // 0x80000
+                if ((nodeInitialized.PrintControl & (1 << 22)) == (1 << 22)) EnableSpellCheck = true;      // ~0x400000
+                if ((nodeInitialized.PrintControl & (1 << 26)) == (1 << 26)) CommitOnSelectionChange = false;  // 0x4000000
             }
         }
     }
