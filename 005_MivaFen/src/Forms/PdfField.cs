@@ -728,7 +728,7 @@ namespace MivaFen.Forms
 			{
 				this.ReadOnly = ((field.UpdateGroup & 1) == 1);
 				this.Required = ((field.UpdateGroup & 2) == 2);
-				this.Export = ((field.UpdateGroup & 4) == 4);
+				this.Export = ((field.UpdateGroup & 4) != 4);
 			}
 			else
 			{
@@ -736,13 +736,13 @@ namespace MivaFen.Forms
 				{
 					this.ReadOnly = ((field.ExitGroup & 1) == 1);
 					this.Required = ((field.ExitGroup & 2) == 2);
-					this.Export = ((field.ExitGroup & 4) == 4);
+					this.Export = ((field.ExitGroup & 4) != 4);
 				}
 				if (field.PrintControl != long.MaxValue)
 				{
 					this.ReadOnly = ((field.PrintControl & 1) != 1);
 					this.Required = ((field.PrintControl & 2) != 2);
-					this.Export = ((field.PrintControl & 4) != 4);
+					this.Export = ((field.PrintControl & 4) == 4);
 				}
 			}
 		}
