@@ -1198,7 +1198,7 @@ namespace MivaFen.Forms
 
                     NodeEditor.BatchBuildLine(appearance.Graphics.ReplaceFile.InternalStream, doubleBuffer, 0, componentCount, true);
                     NodeEditor.DisconnectForm((Stream)appearance.Graphics.ReplaceFile.InternalStream, new double[] {borderWidth});
-                    NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "J");
+                    NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "w");
 
                     if(borderStyle == PdfAnnotationBorderStyle.Dashed)
                     {
@@ -1210,8 +1210,9 @@ namespace MivaFen.Forms
                         }
 
                         NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "[");
-                        NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "]");
                         NodeEditor.DisconnectForm((Stream)appearance.Graphics.ReplaceFile.InternalStream, dashPattern);
+                        NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "]");
+                        NodeEditor.DisconnectForm((Stream)appearance.Graphics.ReplaceFile.InternalStream, new double[] {0});
                         NodeEditor.NavigateProcess(appearance.Graphics.ReplaceFile.InternalStream, "d");
                     }
 
