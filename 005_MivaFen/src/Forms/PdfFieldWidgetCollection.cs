@@ -120,13 +120,16 @@ namespace MivaFen.Forms
 		}
 
 		/// <summary>
-		/// Unlike InsertItem, this path skips the kind checks and does not update Kids or Parent.
+		/// Replacing a widget inserts the new one through InsertItem, then removes the old one through RemoveItem.
 		/// </summary>
 		protected override void SetItem(int index, PdfFieldWidget newItem)
 		{
-			this.Items[index].Field = null;
-			base.SetItem(index, newItem);
-			newItem.Field = this.nodeInitialized;
+			if (object.ReferenceEquals(this.Items[index], newItem))
+			{
+				return;
+			}
+			this.InsertItem(index, newItem);
+			this.RemoveItem(index + 1);
 		}
 
 		protected override void RemoveItem(int index)
@@ -152,8 +155,12 @@ namespace MivaFen.Forms
 
 		protected override void ClearItems()
 		{
-			// Unlike RemoveItem, this does not unlink widgets from the field, the Kids array or
-			// their pages.
+			// Each widget is removed through RemoveItem, so it is unlinked from the field, the Kids
+			// array and its page.
+			while (this.Count > 0)
+			{
+				this.RemoveItem(this.Count - 1);
+			}
 			base.ClearItems();
 		}
 	}
