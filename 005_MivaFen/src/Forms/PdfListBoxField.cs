@@ -130,9 +130,8 @@ namespace MivaFen.Forms
 
 			base.UpdateGroup(fieldData);
 
-			// The first flag source that is not long.MaxValue wins and returns early. The
-			// PrintControl source is read only when UpdateGroup is absent, and its bits are read
-			// inverted.
+			// A full UpdateGroup value wins and returns early. Otherwise ExitGroup is applied and
+			// then each bit set in PrintControl clears its option.
 			if (fieldData.UpdateGroup != long.MaxValue)
 			{
 				Sort = (fieldData.UpdateGroup & (1 << 19)) == (1 << 19);
@@ -147,8 +146,8 @@ namespace MivaFen.Forms
 
 			if (fieldData.PrintControl != long.MaxValue)
 			{
-				Sort = (fieldData.PrintControl & (1 << 19)) != (1 << 19);
-				CommitOnSelectionChange = (fieldData.PrintControl & (1 << 26)) != (1 << 26);
+				if ((fieldData.PrintControl & (1 << 19)) == (1 << 19)) Sort = false;
+				if ((fieldData.PrintControl & (1 << 26)) == (1 << 26)) CommitOnSelectionChange = false;
 			}
 		}
 
