@@ -145,6 +145,9 @@ namespace MivaFen.Forms
 
 				var sel = new List<int>();
 
+				selectedIndex = -1;
+				selectedIndexes = null;
+
 				if (value != null)
 				{
 					Array.Sort(value);
@@ -286,13 +289,13 @@ namespace MivaFen.Forms
 					{
 						// Text that matches no item is kept only for editable fields; otherwise
 						// the selection is simply cleared.
+						CurrentIndex = -1;
+
 						if (edit)
 						{
 							isUnlistedValue = true;
 							base.SetFieldValue(value);
 						}
-
-						CurrentIndex = -1;
 					}
 				}
 			}
