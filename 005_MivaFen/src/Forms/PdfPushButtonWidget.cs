@@ -377,6 +377,7 @@ namespace MivaFen.Forms
 				if (i != null)
 				{
 					this.icon = new PdfFormXObject(i);
+					this.iconSize = new PdfSize(this.icon.Width, this.icon.Height);
 				}
 			}
 
@@ -656,10 +657,10 @@ namespace MivaFen.Forms
 			{
 				NodeEditor.DisconnectForm(targetAppearance.Graphics.ReplaceFile.InternalStream, new double[] { offset, verticalOffset });
 
-				NodeEditor.NavigateProcess(targetAppearance.Graphics.ReplaceFile.InternalStream, "ET");
-
-				// Text is written after the ET operator, using the matrix and offset set above.
+				// Text is written before the ET operator, using the matrix and offset set above.
 				var result = bookmark.UpdateOptions(targetAppearance.Graphics.ReplaceFile.InternalStream, targetAppearance.Graphics.EditAspect, targetAppearance.Graphics.DeleteAddin, 0);
+
+				NodeEditor.NavigateProcess(targetAppearance.Graphics.ReplaceFile.InternalStream, "ET");
 
 				NodeEditor.NavigateProcess(targetAppearance.Graphics.ReplaceFile.InternalStream, "Q");
 			}
@@ -677,13 +678,13 @@ namespace MivaFen.Forms
 
 			NodeEditor.DisconnectForm(stream, new double[] { 1, 0, 0, 1, x, y });
 
-			NodeEditor.NavigateProcess(stream, "Q");
+			NodeEditor.NavigateProcess(stream, "cm");
 
 			// The scale is target size over the icon's own size; e.g. a 40 point icon drawn at 20
 			// gives 0.5.
 			NodeEditor.DisconnectForm(stream, new double[] { width / this.icon.Width, 0, 0, height / this.icon.Height, 0, 0 });
 
-			NodeEditor.NavigateProcess(stream, "Q");
+			NodeEditor.NavigateProcess(stream, "cm");
 
 			NodeEditor.NavigateProcess(stream, iconName + " Do");
 
