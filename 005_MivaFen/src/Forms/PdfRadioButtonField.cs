@@ -212,9 +212,9 @@ namespace MivaFen.Forms
 			}
 
 			// ClrFf is applied after SetFf, so when both carry 0x4000 the bit ends up off.
-			if (file.ClrFf != long.MaxValue)
+			if (file.ClrFf != long.MaxValue && (file.ClrFf & 0x4000L) == 0x4000L)
 			{
-				this.NoToggleToOff = !((file.ClrFf & 0x4000L) == 0x4000L);
+				this.NoToggleToOff = false;
 			}
 		}
 
