@@ -397,15 +397,15 @@ namespace MivaFen.Forms
 				Comb = (fieldData.ExitGroup & (1 << 24)) == (1 << 24);
 			}
 
-			// This branch inverts the UpdateGroup flags; it runs only after UpdateGroup was found
+			// This branch inverts the PrintControl flags; it runs only after UpdateGroup was found
 			// to be absent.
 			if (fieldData.PrintControl != long.MaxValue)
 			{
-				Multiline = !((fieldData.UpdateGroup & (1 << 12)) == (1 << 12));
-				Password = !((fieldData.UpdateGroup & (1 << 13)) == (1 << 13));
-				SpellCheck = ((fieldData.UpdateGroup & (1 << 22)) == (1 << 22));
-				Scroll = ((fieldData.UpdateGroup & (1 << 23)) == (1 << 23));
-				Comb = !((fieldData.UpdateGroup & (1 << 24)) == (1 << 24));
+				Multiline = !((fieldData.PrintControl & (1 << 12)) == (1 << 12));
+				Password = !((fieldData.PrintControl & (1 << 13)) == (1 << 13));
+				SpellCheck = ((fieldData.PrintControl & (1 << 22)) == (1 << 22));
+				Scroll = ((fieldData.PrintControl & (1 << 23)) == (1 << 23));
+				Comb = !((fieldData.PrintControl & (1 << 24)) == (1 << 24));
 			}
 		}
 
