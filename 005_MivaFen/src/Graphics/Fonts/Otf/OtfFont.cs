@@ -960,9 +960,9 @@ namespace MivaFen.Graphics.Fonts.Otf
                     }
                     i--;
                 }
-                // Coordinates are scaled by 1000/2048 whatever the font's units per em, so a point
-                // at x = 1024 becomes 500.
-                path.StartSubpath(x * 1000 / 2048, y * 1000 / 2048);
+                // Coordinates are scaled from the font's units per em to 1000, so with 2048 units
+                // a point at x = 1024 becomes 500.
+                path.StartSubpath(x * 1000 / parentCancel.UnitsPerEm, y * 1000 / parentCancel.UnitsPerEm);
 
                 while (i < end)
                 {
@@ -972,7 +972,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 
                     if (flag == 1)
                     {
-                        path.AddLineTo(nextData[i].X * 1000 / 2048, nextData[i].Y * 1000 / 2048);
+                        path.AddLineTo(nextData[i].X * 1000 / parentCancel.UnitsPerEm, nextData[i].Y * 1000 / parentCancel.UnitsPerEm);
                     }
                     else
                     {
@@ -989,7 +989,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                                 double yn = nextData[i].Y;
                                 if (flag == 1)
                                 {
-                                    path.OrderForm(mx * 1000 / 2048, my * 1000 / 2048, xn * 1000 / 2048, yn * 1000 / 2048);
+                                    path.OrderForm(mx * 1000 / parentCancel.UnitsPerEm, my * 1000 / parentCancel.UnitsPerEm, xn * 1000 / parentCancel.UnitsPerEm, yn * 1000 / parentCancel.UnitsPerEm);
                                     loq = true;
                                     break;
                                 }
@@ -1002,7 +1002,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                                 // give an implied point at (50,25).
                                 double mxn = (mx + xn) / 2;
                                 double myn = (my + yn) / 2;
-                                path.OrderForm(mx * 1000 / 2048, my * 1000 / 2048, mxn * 1000 / 2048, myn * 1000 / 2048);
+                                path.OrderForm(mx * 1000 / parentCancel.UnitsPerEm, my * 1000 / parentCancel.UnitsPerEm, mxn * 1000 / parentCancel.UnitsPerEm, myn * 1000 / parentCancel.UnitsPerEm);
                                 mx = xn;
                                 my = yn;
                             }
@@ -1012,7 +1012,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                             {
                                 continue;
                             }
-                            path.OrderForm(mx * 1000 / 2048, my * 1000 / 2048, x * 1000 / 2048, y * 1000 / 2048);
+                            path.OrderForm(mx * 1000 / parentCancel.UnitsPerEm, my * 1000 / parentCancel.UnitsPerEm, x * 1000 / parentCancel.UnitsPerEm, y * 1000 / parentCancel.UnitsPerEm);
                             lf = false;
                             break;
                         }
@@ -1035,11 +1035,11 @@ namespace MivaFen.Graphics.Fonts.Otf
                             {
                                 double ins = nextData[i].X;
                                 double iny = nextData[i].Y;
-                                path.AddBezierTo(x2 * 1000 / 2048, y2 * 1000 / 2048, x3 * 1000 / 2048, y3 * 1000 / 2048, ins * 1000 / 2048, iny * 1000 / 2048);
+                                path.AddBezierTo(x2 * 1000 / parentCancel.UnitsPerEm, y2 * 1000 / parentCancel.UnitsPerEm, x3 * 1000 / parentCancel.UnitsPerEm, y3 * 1000 / parentCancel.UnitsPerEm, ins * 1000 / parentCancel.UnitsPerEm, iny * 1000 / parentCancel.UnitsPerEm);
                             }
                             else
                             {
-                                path.AddBezierTo(x2 * 1000 / 2048, y2 * 1000 / 2048, x3 * 1000 / 2048, y3 * 1000 / 2048, x * 1000 / 2048, y * 1000 / 2048);
+                                path.AddBezierTo(x2 * 1000 / parentCancel.UnitsPerEm, y2 * 1000 / parentCancel.UnitsPerEm, x3 * 1000 / parentCancel.UnitsPerEm, y3 * 1000 / parentCancel.UnitsPerEm, x * 1000 / parentCancel.UnitsPerEm, y * 1000 / parentCancel.UnitsPerEm);
                                 lf = false;
                                 break;
                             }
@@ -1050,7 +1050,7 @@ namespace MivaFen.Graphics.Fonts.Otf
                 // the start.
                 if (lf)
                 {
-                    { path.AddLineTo(x * 1000 / 2048, y * 1000 / 2048); }
+                    { path.AddLineTo(x * 1000 / parentCancel.UnitsPerEm, y * 1000 / parentCancel.UnitsPerEm); }
                 }
                 // The next contour starts right after this contour's last point, whatever the
                 // inner loops did to i.
