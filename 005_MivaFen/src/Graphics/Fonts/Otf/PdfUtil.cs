@@ -168,16 +168,28 @@ namespace MivaFen.Graphics.Fonts.Otf
 								for (int index = 0; index <= cmoduleMap; index++)
 								{
 									int acceptAddListener = userDocument[index];
-									nodeInitialized.Seek(consumerFactory[index] + directoryNodes[index], SeekOrigin.Begin);
 
-									for (int instanceRemove = 0; instanceRemove < loggerValue[index]; instanceRemove++)
+									for (int highByte = 0; highByte < endpointFilter.Length; highByte++)
 									{
-										var domainMap = (index * 8 << 8) + (acceptAddListener + instanceRemove);
-										var indexNamespace = OtfTable.ProcessEditor(nodeInitialized, ref table.isValid);
+										if (index == 0 ? highByte > 0 : endpointFilter[highByte] / 8 != index)
+										{
+											continue;
+										}
 
-										int viewSort = indexNamespace;
-										viewSort = viewSort + workerSet[index] % 65536;
-										table.EncodingRecords[count].EncodingMap[(ushort)domainMap] = viewSort;
+										nodeInitialized.Seek(consumerFactory[index] + directoryNodes[index], SeekOrigin.Begin);
+
+										for (int instanceRemove = 0; instanceRemove < loggerValue[index]; instanceRemove++)
+										{
+											var domainMap = (highByte << 8) + (acceptAddListener + instanceRemove);
+											var indexNamespace = OtfTable.ProcessEditor(nodeInitialized, ref table.isValid);
+
+											int viewSort = indexNamespace;
+											if (viewSort != 0)
+											{
+												viewSort = (viewSort + workerSet[index] + 65536) % 65536;
+											}
+											table.EncodingRecords[count].EncodingMap[(ushort)domainMap] = viewSort;
+										}
 									}
 								}
 							}
@@ -249,11 +261,15 @@ namespace MivaFen.Graphics.Fonts.Otf
 											ushort namespaceLines = 0;
 											if (modelFile[index] > 0)
 											{
-												int renderValue = ((modelFile[index] + (index + 1) * 2) / 2 - (searchState + 1) + (rendererFile - loadedSet[index]) + autoPrefix[index]) % 65536;
+												int renderValue = ((modelFile[index] + (index + 1) * 2) / 2 - (searchState + 1) + (rendererFile - loadedSet[index])) % 65536;
 
 												if (renderValue >= 0 && renderValue < viewsLogger.Length)
 												{
 													namespaceLines = viewsLogger[renderValue];
+													if (namespaceLines != 0)
+													{
+														namespaceLines = (ushort)((namespaceLines + autoPrefix[index] + 65536) % 65536);
+													}
 												}
 											}
 											else
