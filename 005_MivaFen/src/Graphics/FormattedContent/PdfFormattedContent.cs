@@ -217,7 +217,16 @@ namespace MivaFen.Graphics.FormattedContent
                     throw new InvalidOperationException("Can't get formatted content height becouse formatted content was not wrapped.");
                 }
 
-                double[] heights = new double[this.paragraphs.Count];
+                int paragraphCount = 0;
+                for (int i = 0; i < blocks.Count; i++)
+                {
+                    if (blocks[i].IsParagraphStart || i == 0)
+                    {
+                        paragraphCount++;
+                    }
+                }
+
+                double[] heights = new double[Math.Max(this.paragraphs.Count, paragraphCount)];
 
                 int paragraphIndex = -1;
 
