@@ -728,6 +728,11 @@ namespace MivaFen.Graphics.FormattedContent
 				return true;
 			}
 
+			if (font == null)
+			{
+				return false;
+			}
+
 			byte[] content;
 
 			if (justifyWidth > 0)
