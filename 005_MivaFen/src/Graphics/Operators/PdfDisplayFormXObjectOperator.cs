@@ -100,7 +100,7 @@ namespace MivaFen.Graphics.Operators
 
                         // Resources exist here but do not hold the form, so the search goes one
                         // level higher; a null parent ends it and the getter returns null.
-                        if (m_FormXObject == null)
+                        if (m_FormXObject == null && temp != null)
                         {
                             temp = temp[PdfNames.Parent] as PdfCosDictionary;
                             searchResource = temp != null;
