@@ -70,9 +70,9 @@ namespace MivaFen.Graphics.Operators
             }
             set
             {
-                // The comparison is by reference, so setting the same instance again clears the
-                // flag and a later write skips registering it.
-                m_NewDataSetColorSpace = value != m_ColorSpace;
+                // The comparison is by reference; setting the same instance again leaves a
+                // pending change in place.
+                m_NewDataSetColorSpace = m_NewDataSetColorSpace || value != m_ColorSpace;
                 m_ColorSpace = value;
             }
         }
