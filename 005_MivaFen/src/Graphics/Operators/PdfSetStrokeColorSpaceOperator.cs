@@ -71,7 +71,7 @@ namespace MivaFen.Graphics.Operators
             {
                 // Only assigning a different instance marks the space as changed; reassigning the
                 // same object leaves the flag as it was.
-                _colorSpaceChanged = value != _colorSpace;
+                _colorSpaceChanged = _colorSpaceChanged || value != _colorSpace;
                 _colorSpace = value;
             }
         }
