@@ -83,7 +83,7 @@ namespace MivaFen.Graphics.Operators
             {
                 // Only a different instance sets the flag; assigning the same font object again
                 // leaves it untouched.
-                _fontChanged = value != _font;
+                _fontChanged |= value != _font;
                 _font = value;
             }
         }
