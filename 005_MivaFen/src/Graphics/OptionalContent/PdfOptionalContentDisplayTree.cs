@@ -60,12 +60,11 @@ namespace MivaFen.Graphics.OptionalContent
                     }
                     else
                     {
-                        // A nested array with no node before it adds only its first node here; the
-                        // rest of that array is not added at this level.
+                        // A nested array with no node before it adds all of its nodes at this level.
                         var tempCollection = new PdfOptionalContentDisplayTreeNodeCollection(cosArray, namedOptionalContentGroups);
-                        if (tempCollection.Count > 0)
+                        for (var j = 0; j < tempCollection.Count; j++)
                         {
-                            nodeCollection.Add(tempCollection[0]);
+                            nodeCollection.Add(tempCollection[j]);
                         }
                     }
                 }
