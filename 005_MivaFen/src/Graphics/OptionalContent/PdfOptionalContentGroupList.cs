@@ -76,12 +76,17 @@ namespace MivaFen.Graphics.OptionalContent
         /// <param name="newItem">The item to insert.</param>
         protected override void InsertItem(int index, PdfOptionalContentGroup newItem)
         {
-            // During initialization duplicates are allowed in both the list and the array.
+            // During initialization duplicates are allowed in the list; a dictionary that the array
+            // already holds is not added to it again.
             if (isInitialization || IndexOf(newItem) == -1)
             {
                 base.InsertItem(index, newItem);
             }
-            if (isInitialization || cosOCGArray.IndexOf(newItem.DisconnectForm) == -1)
+            if (isInitialization)
+            {
+                map[newItem.DisconnectForm] = newItem;
+            }
+            if (cosOCGArray.IndexOf(newItem.DisconnectForm) == -1)
             {
                 map[newItem.DisconnectForm] = newItem;
                 // An index past the end of the array appends instead of inserting, because the two
@@ -115,12 +120,16 @@ namespace MivaFen.Graphics.OptionalContent
         /// <param name="index">The index of the item to remove.</param>
         protected override void RemoveItem(int index)
         {
-            // The dictionary is read before the removal because the array is indexed the same way
-            // as this list.
-            var obj = cosOCGArray[index];
+            // The dictionary is read from the item before the removal and looked up in the array,
+            // because the array may be ordered differently from this list.
+            var obj = this[index].DisconnectForm;
             var removedFromMap = map.Remove(obj);
             base.RemoveItem(index);
-            cosOCGArray.RemoveAt(index);
+            var arrayIndex = cosOCGArray.IndexOf(obj);
+            if (arrayIndex != -1)
+            {
+                cosOCGArray.RemoveAt(arrayIndex);
+            }
         }
 
         /// <summary>
