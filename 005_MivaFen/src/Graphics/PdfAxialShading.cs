@@ -302,7 +302,7 @@ public class PdfAxialShading : PdfShading {
     internal override void DeleteAddin() {
         // Only RGB shadings are converted; the function rewrites its colors for gray before the
         // color space changes, so the order matters.
-        if (this.ColorSpace.Type == PdfColorSpaceType.Rgb) {
+        if (this.ColorSpace.Type == PdfColorSpaceType.Rgb && this.function != null) {
             this.function.DeleteAddin(this.ColorSpace);
             this.ColorSpace = PdfGrayColorSpace.Instance;
         }
