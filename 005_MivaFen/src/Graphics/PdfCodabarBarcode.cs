@@ -50,7 +50,7 @@ namespace MivaFen.Graphics
 			rootNode['.'] = new MivaFen.Xamarin.iOS.QueueType('.', 0, new byte[] { 2, 1, 2, 1, 2, 1, 1 });
 			rootNode['+'] = new MivaFen.Xamarin.iOS.QueueType('+', 0, new byte[] { 1, 1, 2, 1, 2, 1, 2 });
 			rootNode['A'] = new MivaFen.Xamarin.iOS.QueueType('A', 0, new byte[] { 1, 1, 2, 2, 1, 2, 1 });
-			rootNode['B'] = new MivaFen.Xamarin.iOS.QueueType('B', 0, new byte[] { 1, 1, 1, 2, 1, 2, 2 });
+			rootNode['B'] = new MivaFen.Xamarin.iOS.QueueType('B', 0, new byte[] { 1, 2, 1, 2, 1, 1, 2 });
 		}
 	}
 }
