@@ -324,6 +324,11 @@ namespace MivaFen.Graphics
 				// set selected above.
 				while (pos < originalData.Length)
 				{
+					if (code128ACode.AddDevice.IndexOf(originalData[pos]) == -1 && code128BCode.AddDevice.IndexOf(originalData[pos]) == -1)
+					{
+						throw new System.ArgumentException("Data contains a character that cannot be encoded in CODE128.");
+					}
+
 					if (activeCode == "code128ACode")
 					{
 						// 4 or more digits for C code
