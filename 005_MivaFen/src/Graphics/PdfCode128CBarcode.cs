@@ -193,11 +193,11 @@ namespace MivaFen.Graphics
                 }
                 else
                 {
-                    // Position 0 and an end position bracket the separators so each adjacent pair
-                    // of positions bounds one segment. This end bound is Length - 1, while
-                    // GetDataToEncode uses Length.
-                    separatorPositions.Insert(0, 0);
-                    separatorPositions.Add(checksumData.Length - 1);
+                    // Position -1 and an end position bracket the separators so each adjacent pair
+                    // of positions bounds one segment. This end bound is Length, as in
+                    // GetDataToEncode.
+                    separatorPositions.Insert(0, -1);
+                    separatorPositions.Add(checksumData.Length);
                     List<string> segmentList = new List<string>();
                     for (int i = 1; i < separatorPositions.Count; i++)
                     {
@@ -309,7 +309,7 @@ namespace MivaFen.Graphics
             }
             else
             {
-                separatorPositions.Insert(0, 0);
+                separatorPositions.Insert(0, -1);
                 // The end bound is the full length, so the last segment extends to the final
                 // character.
                 separatorPositions.Add(originalData.Length);
