@@ -136,7 +136,7 @@ namespace MivaFen.Graphics
 
             int temp = int.Parse(originalData);
 
-            // A zero value leaves the loop at once, so the result is just the leading "0".
+            // A zero value leaves the loop at once, so the result is all padding zeros.
             while (temp != 0)
             {
                 int remainder = temp % 32;
@@ -146,9 +146,8 @@ namespace MivaFen.Graphics
                 result.Insert(0, activeData[remainder]);
             }
 
-            // The leading "0" is always added in front of the base-32 digits, so it is also drawn
-            // for values that need six digits.
-            return "0" + result.ToString();
+            // The base-32 digits are padded in front with "0" chars to exactly six symbols.
+            return result.ToString().PadLeft(6, '0');
         }
 
         /// <summary>
