@@ -37,7 +37,7 @@ namespace MivaFen.Graphics
             rootNode['1'] = new QueueType('1', 1, new byte[] { 1, 1, 1, 2, 1, 3, });
             rootNode['2'] = new QueueType('2', 2, new byte[] { 1, 1, 1, 3, 1, 2, });
             rootNode['3'] = new QueueType('3', 3, new byte[] { 1, 1, 1, 4, 1, 1, });
-            rootNode['4'] = new QueueType('4', 4, new byte[] { 1, 2, 1, 1, 1, 2, });
+            rootNode['4'] = new QueueType('4', 4, new byte[] { 1, 2, 1, 1, 1, 3, });
             rootNode['5'] = new QueueType('5', 5, new byte[] { 1, 2, 1, 2, 1, 2, });
             rootNode['6'] = new QueueType('6', 6, new byte[] { 1, 2, 1, 3, 1, 1, });
             rootNode['7'] = new QueueType('7', 7, new byte[] { 1, 1, 1, 1, 1, 4, });
@@ -84,7 +84,7 @@ namespace MivaFen.Graphics
             rootNode[((char)255)] = new QueueType((char)255, 0, new byte[] { 1, 1, 1, 1, 4, 1, 1, });
             // Codes 251 to 254 hold the values 43 to 46, which complete the 0 to 46 range that a
             // modulo-47 result can reach.
-            rootNode[((char)251)] = new QueueType((char)251, 43, new byte[] { 1, 2, 1, 2, 2, 0, });
+            rootNode[((char)251)] = new QueueType((char)251, 43, new byte[] { 1, 2, 1, 2, 2, 1, });
             rootNode[((char)252)] = new QueueType((char)252, 44, new byte[] { 3, 1, 2, 1, 1, 1, });
             rootNode[((char)253)] = new QueueType((char)253, 45, new byte[] { 3, 1, 1, 1, 2, 1, });
             rootNode[((char)254)] = new QueueType((char)254, 46, new byte[] { 1, 2, 2, 2, 1, 1, });
