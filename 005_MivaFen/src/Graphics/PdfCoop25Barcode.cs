@@ -32,9 +32,9 @@ namespace MivaFen.Graphics
 			this.startSymbol = '\u00FE';
 			this.stopSymbol = '\u00FF';
 
-			// Only the digits 0 to 3 are accepted as input, even though patterns for 0 to 9 are
+			// The digits 0 to 9 are accepted as input, matching the patterns for 0 to 9 that are
 			// defined below.
-			this.allowedSymbols = "0123";
+			this.allowedSymbols = "0123456789";
 			// A wide element is drawn twice as wide as a narrow one. In the patterns, 2 means wide
 			// and 1 means narrow.
 			this.wideToNarrowRatio = 2.0;
