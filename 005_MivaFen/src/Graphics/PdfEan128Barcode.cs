@@ -63,7 +63,7 @@ namespace MivaFen.Graphics
             base.Initialize();
 
             this.startSymbol = '\u00FD';
-            this.allowedSymbols = "\u0001\u0002\0034567890(),/";
+            this.allowedSymbols = "1234567890(),/";
 
             this.rootNode[' '] = new MivaFen.Xamarin.iOS.QueueType(' ', 0, new byte[] { 2, 1, 2, 2, 2, 2 });
             this.rootNode['!'] = new MivaFen.Xamarin.iOS.QueueType('!', 1, new byte[] { 2, 2, 2, 1, 2, 2 });
@@ -181,7 +181,7 @@ namespace MivaFen.Graphics
         /// <returns>The data to encode.</returns>
         protected override string GetDataToEncode(string originalData)
         {
-            return "\u00E3" + this.applicationIdentifier + originalData;
+            return "\u00F0" + this.applicationIdentifier + originalData;
         }
 
         protected override string GetBarcodeText()
