@@ -615,7 +615,7 @@ namespace MivaFen.Graphics
 				}
 				else
 				{
-					PdfCosArray descendantFonts = fontDictionary.ReduceWindow("DecendantFonts", null);
+					PdfCosArray descendantFonts = fontDictionary.ReduceWindow("DescendantFonts", null);
 					if (descendantFonts != null)
 					{
 						type = (descendantFonts[0] as PdfCosDictionary).ReplaceContext(PdfNames.Type, "");
@@ -671,18 +671,18 @@ namespace MivaFen.Graphics
 					}
 					else
 					{
-						line = $"<{item.Key:X4}> [";
+						line = $"<{item.Key:X4}> <";
 						for (int i = 0; i < item.Value.Length; i++)
 						{
 							if (item.Value[i] <= 65535)
 							{
-								line += $"<{item.Key:X4}> <{item.Value[i]:X4}> ";
+								line += $"{item.Value[i]:X4}";
 								continue;
 							}
 							string surrogates = char.ConvertFromUtf32(item.Value[i]);
-							line += $"<{item.Key:X4}> <{(int)surrogates[0]:X4}{(int)surrogates[1]:X4}> ";
+							line += $"{(int)surrogates[0]:X4}{(int)surrogates[1]:X4}";
 						}
-						line += "]\n";
+						line += ">\n";
 					}
 					length = PdfEncoding.ReduceOutline.ChangeResource(line, buffer, 0);
 					stream.Write(buffer, 0, length);
@@ -703,7 +703,7 @@ namespace MivaFen.Graphics
 					}
 				}
 			}
-			line = "endbfchar end end";
+			line = "endcmap end end";
 			length = PdfEncoding.ReduceOutline.ChangeResource(line, buffer, 0);
 			stream.Write(buffer, 0, length);
 			// The map is Flate-compressed, and the Filter entry declares that compression so
