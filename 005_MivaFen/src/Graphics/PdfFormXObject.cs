@@ -139,7 +139,7 @@ namespace MivaFen.Graphics
                     pdfGraphics.DrawImage(image, logicalWidth, logicalHeight, logicalWidth, logicalHeight, 180);
                     break;
                 case PdfImageOrientation.BottomLeft:
-                    pdfGraphics.DrawImage(image, 0, 0, logicalWidth, logicalHeight, 0, PdfFlipDirection.HorizontalFlip);
+                    pdfGraphics.DrawImage(image, 0, 0, logicalWidth, logicalHeight, 0, PdfFlipDirection.VerticalFlip);
                     break;
                 case PdfImageOrientation.LeftTop:
                     pdfGraphics.DrawImage(image, logicalWidth, 0, logicalWidth, logicalHeight, -90, PdfFlipDirection.HorizontalFlip);
