@@ -1168,9 +1168,9 @@ namespace MivaFen.Graphics
 				// tenth of the first, otherwise a third. The stroke is then drawn at 0.75 of that.
 				double lineWidth = firstWidth == secondWidth ? firstWidth / 10 : firstWidth / 3;
 
-				// The decoration pen takes the brush colour, so a pen-only string with a null
-				// brush cannot be underlined.
-				PdfPen linePen = new PdfPen(brush.Color, lineWidth * 0.75);
+				// The decoration pen takes the brush colour, or the pen colour when there is no
+				// brush.
+				PdfPen linePen = new PdfPen(brush != null ? brush.Color : pen.Color, lineWidth * 0.75);
 
 
 				if (font.Underline)
@@ -1375,7 +1375,7 @@ namespace MivaFen.Graphics
 
 					// Unlike the single-line case, this pen uses the full thickness, not 0.75 of
 					// it.
-					PdfPen pen = new PdfPen(appearanceOptions.Brush.Color, lineWidth);
+					PdfPen pen = new PdfPen(appearanceOptions.Brush != null ? appearanceOptions.Brush.Color : appearanceOptions.Pen.Color, lineWidth);
 
 
 					int underlineStrikethroughCount = 0;
