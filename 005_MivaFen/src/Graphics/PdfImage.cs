@@ -404,10 +404,9 @@ namespace MivaFen.Graphics
 				lzDictionary.Encode (cosImage.InternalStream, resultStreamLzw);
 				cosImage.InternalStream = resultStreamLzw;
 				break;
-			// For other filter types the data is left as it is, and filter stays null, so a null
-			// is still inserted at the head of the array.
+			// For other filter types the data and the Filter entry are left as they are.
 			default:
-				break;
+				return;
 			}
 
 			// A single filter name is turned into an array so that several filters can be chained.
