@@ -42,7 +42,7 @@ namespace MivaFen.Graphics
 			set
 			{
 				var helper = ColorSpace as PdfIndexedColorSpace;
-				if (colorIndex < 0 || colorIndex >= helper.ColorCount)
+				if (value < 0 || value >= helper.ColorCount)
 					throw new ArgumentOutOfRangeException(SelectionResolver.NavigateProcess(33356), SelectionResolver.NavigateProcess(33377));
 				colorIndex = value;
 			}
