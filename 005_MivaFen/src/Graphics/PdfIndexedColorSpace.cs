@@ -381,7 +381,7 @@ namespace MivaFen.Graphics
                                 values[j] = colors[i * colorSpaceCompCount + j] / 255.0;
                             }
 
-                            baseColorSpace.ChangeResource(values, 0, colorTableValues, i * colorSpaceCompCount);
+                            baseColorSpace.ChangeResource(values, 0, colorTableValues, i * altInputComponentCount);
                         }
                     }
                         break;
@@ -429,6 +429,14 @@ namespace MivaFen.Graphics
             int colorIndex = (int)color[colorOffset];
 
             int colorComponentCount = baseColorSpace.ColorComponentCount;
+            if (baseColorSpace.Type == PdfColorSpaceType.DeviceN)
+            {
+                colorComponentCount = (baseColorSpace as PdfDeviceNColorSpace).AlternateColorSpace.ColorComponentCount;
+            }
+            else if (baseColorSpace is PdfSeparationColorSpace)
+            {
+                colorComponentCount = ((PdfSeparationColorSpace)baseColorSpace).AlternateColorSpace.ColorComponentCount;
+            }
 
             // The long arithmetic keeps a huge index from overflowing past the bound check. When
             // the index is out of range, the output is left untouched.
@@ -439,7 +447,7 @@ namespace MivaFen.Graphics
 
             for (int i = 0; i < colorComponentCount; i++)
             {
-                // The block width here is the base component count, so entry i starts at
+                // The block width here is the per-entry width used by Init, so entry i starts at
                 // colorComponentCount * i.
                 rgb[rgbOffset + i] = colorTableValues[colorComponentCount * colorIndex + i];
             }
