@@ -3,7 +3,7 @@ using MivaFen.Xamarin.iOS;
 namespace MivaFen.Graphics
 {
     /// <summary>
-    /// MSI Plessey with one modulo-11 check digit over digits weighted 2 to 7 from the right.
+    /// MSI Plessey with a modulo-11 check value over digits weighted 2 to 7 from the right.
     /// </summary>
     public class PdfMsiPlesseyBarcode : Pdf1DBarcode
     {
@@ -43,10 +43,14 @@ namespace MivaFen.Graphics
                 {
                     checkSumSymbols[0] = '0';
                 }
+                else if (csSum % 11 == 1)
+                {
+                    // A remainder of 1 gives 10, which is written as the two digits '1' and '0'.
+                    checkSumSymbols = new char[] { '1', '0' };
+                }
                 else
                 {
-                    // 11 - 7 = 4. A remainder of 1 gives 10, which yields the character after '9'
-                    // and not a digit.
+                    // 11 - 7 = 4.
                     checkSumSymbols[0] = (char)('0' + (11 - (csSum % 11)));
                 }
 
