@@ -190,8 +190,9 @@ namespace MivaFen.Graphics
                 throw new ArgumentNullException("points");
             }
 
-            // The first vertex only starts the subpath; it is not added to Bounds.
+            // The first vertex starts the subpath and is added to Bounds.
             FileManager.SelectVector(objectsStream, points[0].X, points[0].Y);
+            UpdateBounds(points[0].X, points[0].Y);
 
             for (int i = 1; i < points.Length; i++)
             {
