@@ -75,14 +75,14 @@ namespace MivaFen.Graphics
             StringBuilder barcodeData = new StringBuilder();
 
             // Bars are built from least significant to most, each prepended. Example: 5 is odd, so
-            // "1" and (5-1)/2 = 2; 2 is even, so "3" and 0; the result is "31".
+            // "1" and (5-1)/2 = 2; 2 is even, so "0" and 0; the result is "01".
             int number = int.Parse(originalData);
 
             while (number != 0)
             {
                 if (number % 2 == 0)
                 {
-                    barcodeData.Insert(0, "3");
+                    barcodeData.Insert(0, "0");
                     // Subtracting 2 or 1 before halving makes this bijective base-2 with digit
                     // values 1 and 2, so every positive number has exactly one pattern.
                     number = (number - 2) / 2;
