@@ -27,16 +27,16 @@ namespace MivaFen.Graphics
             // Only 12 or 14 digits are accepted; other lengths fail validation.
             requiredLength = new int[] { 12, 14 };
 
-            rootNode['0'] = new OptionsFactory('0', 0, new byte[] { 2, 2, 1, 1, 1 });
-            rootNode['1'] = new OptionsFactory('1', 1, new byte[] { 1, 1, 1, 2, 2 });
-            rootNode['2'] = new OptionsFactory('2', 2, new byte[] { 1, 1, 2, 1, 2 });
-            rootNode['3'] = new OptionsFactory('3', 3, new byte[] { 1, 1, 2, 2, 1 });
-            rootNode['4'] = new OptionsFactory('4', 4, new byte[] { 1, 2, 1, 1, 2 });
-            rootNode['5'] = new OptionsFactory('5', 5, new byte[] { 1, 2, 1, 2, 1 });
-            rootNode['6'] = new OptionsFactory('6', 6, new byte[] { 1, 2, 2, 1, 1 });
-            rootNode['7'] = new OptionsFactory('7', 7, new byte[] { 2, 1, 1, 1, 2 });
-            rootNode['8'] = new OptionsFactory('8', 8, new byte[] { 2, 1, 1, 2, 1 });
-            rootNode['9'] = new OptionsFactory('9', 9, new byte[] { 2, 1, 2, 1, 1 });
+            rootNode['0'] = new OptionsFactory('0', 0, new byte[] { 1, 1, 2, 2, 2 });
+            rootNode['1'] = new OptionsFactory('1', 1, new byte[] { 2, 2, 2, 1, 1 });
+            rootNode['2'] = new OptionsFactory('2', 2, new byte[] { 2, 2, 1, 2, 1 });
+            rootNode['3'] = new OptionsFactory('3', 3, new byte[] { 2, 2, 1, 1, 2 });
+            rootNode['4'] = new OptionsFactory('4', 4, new byte[] { 2, 1, 2, 2, 1 });
+            rootNode['5'] = new OptionsFactory('5', 5, new byte[] { 2, 1, 2, 1, 2 });
+            rootNode['6'] = new OptionsFactory('6', 6, new byte[] { 2, 1, 1, 2, 2 });
+            rootNode['7'] = new OptionsFactory('7', 7, new byte[] { 1, 2, 2, 2, 1 });
+            rootNode['8'] = new OptionsFactory('8', 8, new byte[] { 1, 2, 2, 1, 2 });
+            rootNode['9'] = new OptionsFactory('9', 9, new byte[] { 1, 2, 1, 2, 2 });
             rootNode['*'] = new OptionsFactory('*', 0, new byte[] { 2 });
         }
 
