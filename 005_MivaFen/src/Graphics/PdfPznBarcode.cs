@@ -65,8 +65,8 @@ namespace MivaFen.Graphics
 
         protected override string GetBarcodeSymbols()
         {
-            // A '*' is inserted right after the leading Code 39 start symbol.
-            return base.GetBarcodeSymbols().Insert(1, "*");
+            // A '-' is inserted right after the leading Code 39 start symbol.
+            return base.GetBarcodeSymbols().Insert(1, "-");
         }
 
         protected override string GetBarcodeText()
