@@ -124,9 +124,9 @@ namespace MivaFen.Graphics
 			byte[] cachedValue;
 			// The cache is keyed on the tint alone, so it holds only while TintTransform and
 			// AlternateColorSpace stay unchanged; setting either leaves old entries in place.
-			if(m_cachedTintToRgb[threadID].ContainsKey(color[0]))
+			if(m_cachedTintToRgb[threadID].ContainsKey(color[colorOffset]))
 			{
-				cachedValue = m_cachedTintToRgb[threadID][color[0]];
+				cachedValue = m_cachedTintToRgb[threadID][color[colorOffset]];
 
 				rgb[rgbOffset] = cachedValue[0];
 				rgb[rgbOffset + 1] = cachedValue[1];
@@ -137,20 +137,19 @@ namespace MivaFen.Graphics
 			// the cached entry.
 			var cachedResult = new byte[3];
 
-			// Calculate receives the whole color array, and colorOffset is not applied, so the
-			// tint is read from index 0.
-			var tintValues = m_tint.Calculate(color);
+			// Calculate receives only the tint found at colorOffset.
+			var tintValues = m_tint.Calculate(new double[] { color[colorOffset] });
 			m_alternateColorSpace.ConvertToRgb(tintValues, 0, rgb, rgbOffset);
 
 			cachedResult[0] = rgb[rgbOffset];
 			cachedResult[1] = rgb[rgbOffset + 1];
 			cachedResult[2] = rgb[rgbOffset + 2];
-			m_cachedTintToRgb[threadID][color[0]] = cachedResult;
+			m_cachedTintToRgb[threadID][color[colorOffset]] = cachedResult;
 		}
 
 		internal override void ConvertToDeviceCmyk(double[] color, int colorOffset, double[] cmyk, int cmykOffset)
 		{
-			var tintValues = m_tint.Calculate(color);
+			var tintValues = m_tint.Calculate(new double[] { color[colorOffset] });
 			m_alternateColorSpace.ConvertToDeviceCmyk(tintValues, 0, cmyk, cmykOffset);
 		}
 		internal override PdfColor GetDefaultColor(double[] color)
