@@ -137,6 +137,8 @@ namespace MivaFen.Graphics
             this.encoding = font.IncreaseProcess;
             this.enableTextCopy = font.enableTextCopy;
             this.subset = font.subset;
+            this.name = font.name;
+            this.glyphWidths = font.glyphWidths;
             this.features = new PdfTrueTypeFontFeatures();
         }
 
@@ -281,8 +283,8 @@ namespace MivaFen.Graphics
         {
             get
             {
-                // True only when the font dictionary's Subtype is Type0.
-                return this.CosFont.ReplaceContext(PdfNames.Subtype, "") == PdfNames.Type0;
+                // True only when the font dictionary's Subtype is not Type0.
+                return this.CosFont.ReplaceContext(PdfNames.Subtype, "") != PdfNames.Type0;
             }
         }
 
@@ -359,7 +361,7 @@ namespace MivaFen.Graphics
             }
             if (bold || italic)
             {
-                fontName += "-";
+                fontName += ",";
                 if (bold)
                 {
                     fontName += "Bold";
@@ -635,7 +637,7 @@ namespace MivaFen.Graphics
 
             if (this.ConnectDeployment == true)
             {
-                // For a Type0 font the text is first passed through JoinQueue and then encoded
+                // For a simple font the text is first passed through JoinQueue and then encoded
                 // with ImageInfo.ReduceOutline, not with the font's own encoding.
                 text = this.JoinQueue(text);
                 buff = ImageInfo.ReduceOutline.ChangeResource(text);
@@ -687,7 +689,7 @@ namespace MivaFen.Graphics
                     {
                         if (glyphCodes[i] >= 0)
                         {
-                            str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0}{1}>",
+                            str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0:x2}{1:x2}>",
                                              ((glyphCodes[i] >> 8) & 0xFF),
                                              (glyphCodes[i] & 0xFF));
                         }
@@ -731,7 +733,7 @@ namespace MivaFen.Graphics
                             currPos = wantedPos;
                         }
                         int gli = glyphCodes[i];
-                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0}{1}>",
+                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0:x2}{1:x2}>",
                                          ((gli >> 8) & 0xFF),
                                          (gli & 0xFF));
                     }
@@ -777,9 +779,10 @@ namespace MivaFen.Graphics
                 string strSpace = "";
                 if (count > 0)
                 {
-                    // Extra space per blank is spread evenly and put in TJ units; for example,
-                    // wanted 110, measured 100, 2 spaces at size 10 gives 1000*10/2/10 = 500.
-                    double x = 1000 * (wantedLength - this.CopyPartition(text)) / count / this.Size;
+                    // Extra space per blank is spread evenly and put in TJ units, negated since
+                    // positive TJ values move glyphs left; for example,
+                    // wanted 110, measured 100, 2 spaces at size 10 gives -1000*10/2/10 = -500.
+                    double x = -1000 * (wantedLength - this.CopyPartition(text)) / count / this.Size;
                     strSpace = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} ", x);
                 }
 
@@ -789,7 +792,7 @@ namespace MivaFen.Graphics
                     text.Length > 1)
                 {
                     int prevGlyphIndex = this.otfFont.TestPackage(text[0],this.features);
-                    str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0}{1}>",
+                    str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0:x2}{1:x2}>",
                                      ((prevGlyphIndex >> 8) & 0xFF),
                                      (prevGlyphIndex & 0xFF));
 
@@ -810,7 +813,7 @@ namespace MivaFen.Graphics
                             str.Append(strSpace);
                         }
                         
-                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0}{1}>",
+                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0:x2}{1:x2}>",
                                          ((glyphIndex >> 8) & 0xFF),
                                          (glyphIndex & 0xFF));
 
@@ -832,7 +835,7 @@ namespace MivaFen.Graphics
                         {
                             glyphIndex = 0;
                         }
-                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0}{1}>",
+                        str.AppendFormat(System.Globalization.CultureInfo.InvariantCulture, "<{0:x2}{1:x2}>",
                                          ((glyphIndex >> 8) & 0xFF),
                                          (glyphIndex & 0xFF));
                     }
@@ -848,7 +851,7 @@ namespace MivaFen.Graphics
         #endregion
         
         /// <summary>
-        /// Marks a glyph as used for subsetting and, for fonts other than Type0, makes sure its
+        /// Marks a glyph as used for subsetting and, for Type0 fonts, makes sure its
         /// width is in the descendant's W array.
         /// </summary>
         internal void JoinProject(int code)
