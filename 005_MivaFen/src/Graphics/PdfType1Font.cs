@@ -241,16 +241,19 @@ namespace MivaFen.Graphics
 			{
 				double height = 750;
 
-				// There is no null check here, so the font must have a FontDescriptor.
+				// Without a FontDescriptor the default of 750 is kept.
 				PdfCosDictionary dicDescriptor = CosFont[PdfNames.FontDescriptor] as PdfCosDictionary;
 
-				height = dicDescriptor.UpdateAssistant(SelectionResolver.NavigateProcess(66443), -1);
-				if (height < 0)
+				if (dicDescriptor != null)
 				{
-					height = dicDescriptor.UpdateAssistant(SelectionResolver.NavigateProcess(66394), -1);
+					height = dicDescriptor.UpdateAssistant(SelectionResolver.NavigateProcess(66443), -1);
 					if (height < 0)
 					{
-						height = 750;
+						height = dicDescriptor.UpdateAssistant(SelectionResolver.NavigateProcess(66394), -1);
+						if (height < 0)
+						{
+							height = 750;
+						}
 					}
 				}
 
@@ -292,8 +295,8 @@ namespace MivaFen.Graphics
 			// Only the first encoded byte is used; codes beyond the width table give width 0.
 			byte[] buffer = ImageInfo.ReduceOutline.ChangeResource(charCode.ToString());
 			double width = 0;
-			// widths is null for a loaded font with no Widths array, so this needs one.
-			if (buffer[0] < widths.Length)
+			// widths is null for a loaded font with no Widths array, which gives width 0.
+			if (widths != null && buffer[0] < widths.Length)
 			{
 				width = widths[buffer[0]];
 			}
