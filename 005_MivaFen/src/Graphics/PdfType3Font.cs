@@ -261,8 +261,8 @@ namespace MivaFen.Graphics
         }
 
         /// <summary>
-        /// Each code n gets the glyph name of its two-digit hex form starting from code 0, for
-        /// example 65 gives /41. This matches no CharProcs key written by the glyph collection,
+        /// Each code n gets the glyph name /g plus its decimal code starting from code 0, for
+        /// example 65 gives /g65. This matches the CharProcs keys written by the glyph collection,
         /// which uses /g plus the decimal code.
         /// </summary>
         private PdfCosDictionaryContainer GetDefaultEncoding()
@@ -274,7 +274,7 @@ namespace MivaFen.Graphics
 
             for (int n = 0; n < 256; n++)
             {
-                string charIndex = n.ToString("X2");
+                string charIndex = "g" + n.ToString();
                 differencesArray.Add(new PdfCosName("/" + charIndex));
             }
 
