@@ -60,9 +60,9 @@ namespace MivaFen.Graphics
 
             var text = GetBarcodeText();
 
-            // The leading "1" is prepended only for encoding. The displayed text does not include
+            // The leading "0" is prepended only for encoding. The displayed text does not include
             // it.
-            text = "1" + text;
+            text = "0" + text;
 
             return startsym + GetDataToEncode(text) + stopsym;
         }
