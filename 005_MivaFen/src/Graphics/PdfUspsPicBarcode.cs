@@ -40,9 +40,9 @@ namespace MivaFen.Graphics
         {
             var d = GetDataForChecksum();
 
-            if (d.StartsWith("14"))
+            if (d.StartsWith("14") || d.Length < 29)
             {
-                // The "14" layout groups digits in fours. Otherwise the groups are 3 then 5, then
+                // The "14" layout, and any shorter data, groups digits in fours. Otherwise the groups are 3 then 5, then
                 // fours. Both layouts index fixed offsets and need at least 21 or 29 characters
                 // respectively.
                 return d.Substring(0, 4) + " " + d.Substring(4, 4) + " " + d.Substring(8, 4) + " " + d.Substring(12, 4) + " " + d.Substring(16, 4) + " " + d.Substring(20);
