@@ -246,9 +246,15 @@ namespace MivaFen.Graphics
 		public override Int32 GetHashCode ()
 		{
 
-			// Hash is by reference, while Equals compares values, so equal rectangles can hash
-			// differently.
-			return base.GetHashCode ();
+			// Hash is built from the same values that Equals compares, so equal rectangles hash
+			// alike.
+			unchecked {
+				int hash = left.GetHashCode ();
+				hash = (hash * 397) ^ top.GetHashCode ();
+				hash = (hash * 397) ^ width.GetHashCode ();
+				hash = (hash * 397) ^ height.GetHashCode ();
+				return hash;
+			}
 		}
 		#endregion
 	}
