@@ -210,11 +210,11 @@ namespace MivaFen.Graphics.Svg
                 {
                     c_X1 = Serializer.ParseDoubleValue(t_ViewBoxPoints[0], 0);
 
-                    svgWidth = Serializer.ParseDoubleValue(t_ViewBoxPoints[2], 0);
+                    svgWidth = c_X1 + Serializer.ParseDoubleValue(t_ViewBoxPoints[2], 0);
 
                     c_Y1 = Serializer.ParseDoubleValue(t_ViewBoxPoints[1], 0);
 
-                    svgHeight = Serializer.ParseDoubleValue(t_ViewBoxPoints[3], 0);
+                    svgHeight = c_Y1 + Serializer.ParseDoubleValue(t_ViewBoxPoints[3], 0);
                 }
             }
 
@@ -277,6 +277,8 @@ namespace MivaFen.Graphics.Svg
                     this.Graphics.DrawFormXObject(currForm, 0, 0, currForm.Width, currForm.Height);
 
                     currGraphics = currForm.Graphics;
+
+                    currGraphics.TranslateTransform(-c_X1, -c_Y1);
 
                     currFormSize = new PdfSize(currForm.Width, currForm.Height);
                 }
@@ -412,10 +414,16 @@ namespace MivaFen.Graphics.Svg
 
                             if (t_ViewBox != null)
                             {
-                                // This split keeps empty entries and reads indexes 0 to 3. All
-                                // four values are parsed with the invariant culture, so "1.5"
-                                // parses the same under any locale.
-                                string[] t_ViewBoxPoints = t_ViewBox.Split(new char[] { ' ', ',' });
+                                // This split drops empty entries and reads indexes 0 to 3. Fewer
+                                // than four numbers leave all values at 0. All four values are
+                                // parsed with the invariant culture, so "1.5" parses the same
+                                // under any locale.
+                                string[] t_ViewBoxPoints = t_ViewBox.Split(new char[] { ' ', ',' }, StringSplitOptions.RemoveEmptyEntries);
+
+                                if (t_ViewBoxPoints.Length < 4)
+                                {
+                                    t_ViewBoxPoints = new string[4];
+                                }
 
                                 double x1 = 0;
 
@@ -991,9 +999,9 @@ namespace MivaFen.Graphics.Svg
         }
 
         /// <summary>
-        /// Points are split on whitespace, and each token is read as "x,y". A missing y or an
-        /// unparsable number becomes 0. The first point starts the subpath, and closePath shuts it
-        /// for the closed variant.
+        /// Points are split on whitespace and commas, and numbers are read in x,y pairs. A missing
+        /// y or an unparsable number becomes 0. The first point starts the subpath, and closePath
+        /// shuts it for the closed variant.
         /// </summary>
         private void XmlNodePolyline(PdfGraphics currContext, XmlNode xmlNode, bool closePath)
         {
@@ -1003,17 +1011,16 @@ namespace MivaFen.Graphics.Svg
             if (xmlNode.Attributes.ContainsKey(m_xmlNameCache.GetName("points")))
                 t_pointsStr = xmlNode.Attributes[m_xmlNameCache.GetName("points")];
 
-            string[] t_points = t_pointsStr.Split(new char[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            string[] t_points = t_pointsStr.Split(new char[] { ' ', ',', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
             bool b_start = true;
-            for (int i = 0 ; i < t_points.Length ; i++)
+            for (int i = 0 ; i < t_points.Length ; i += 2)
             {
-                string[] t_pair = t_points[i].Split(new char[] { ',' });
                 double t_x = 0;
-                bool b1 = double.TryParse(t_pair[0], NumberStyles.Float, CultureInfo.InvariantCulture, out t_x);
+                bool b1 = double.TryParse(t_points[i], NumberStyles.Float, CultureInfo.InvariantCulture, out t_x);
                 double t_y = 0;
-                if (t_pair.Length > 1)
-                    double.TryParse(t_pair[1], NumberStyles.Float, CultureInfo.InvariantCulture, out t_y);
+                if (i + 1 < t_points.Length)
+                    double.TryParse(t_points[i + 1], NumberStyles.Float, CultureInfo.InvariantCulture, out t_y);
 
                 if (b_start == true)
                 {
@@ -1687,7 +1694,7 @@ namespace MivaFen.Graphics.Svg
         }
 
         /// <summary>
-        /// width/height default to 1, and the image is clipped to that box at the origin. Its own
+        /// width/height default to 1, and the image is clipped to that box at (x, y). Its own
         /// save/restore keeps the clip and the alignment translate local.
         /// </summary>
         private void XmlNodeImage(PdfGraphics currContext, XmlNode xmlNode)
@@ -1700,7 +1707,13 @@ namespace MivaFen.Graphics.Svg
 
             double viewImageHeight = height;
 
+            double imageX = Serializer.ParseDoubleValue(xmlNode, m_xmlNameCache.GetName("x"), 0);
+
+            double imageY = Serializer.ParseDoubleValue(xmlNode, m_xmlNameCache.GetName("y"), 0);
+
             currContext.SaveGraphicsState();
+
+            currContext.TranslateTransform(imageX, imageY);
 
             PdfPath currPath = new PdfPath();
 
@@ -1889,9 +1902,9 @@ namespace MivaFen.Graphics.Svg
         }
 
         /// <summary>
-        /// Lays out each child of the text element in turn. x advances by each child's dx plus its
-        /// text width, and y by its dy, so runs follow one another. Percentages are taken of
-        /// currMaxBox.
+        /// Lays out each child of the text element in turn. x and y move to the end of each child's
+        /// run, including its own x, y, dx and dy, so runs follow one another. Percentages are
+        /// taken of currMaxBox.
         /// </summary>
         private void XmlNodeText(PdfGraphics currContext, XmlNode xmlNode, PdfSize currMaxBox)
         {
@@ -1926,8 +1939,8 @@ namespace MivaFen.Graphics.Svg
         }
 
         /// <summary>
-        /// Draws one text run and returns (dx + text width, dy) as its advance. A missing or
-        /// non-positive font-size draws nothing and returns (0, 0).
+        /// Draws one text run and returns its end position relative to the given x and y as its
+        /// advance. A missing or non-positive font-size draws nothing and returns (0, 0).
         /// </summary>
         private PdfSize XmlNodeText(PdfGraphics currContext, XmlNode xmlNode, double x, double y)
         {
@@ -1941,6 +1954,10 @@ namespace MivaFen.Graphics.Svg
             }
 
             PdfSize t_TextSize = new PdfSize(0, 0);
+
+            double t_StartX = x;
+
+            double t_StartY = y;
 
             double[] xCollection = Serializer.ParseListSeperator(xmlNode, m_xmlNameCache.GetName("x"), null);
 
@@ -1987,12 +2004,18 @@ namespace MivaFen.Graphics.Svg
             {
                 PdfStringHorizontalAlign t_HorizontalAlign = PdfStringHorizontalAlign.Left;
 
-                string t_TextAlign = Serializer.ConvertToValue(xmlNode, m_xmlNameCache.GetName("text-align"));
+                string t_TextAlign = Serializer.ConvertToValue(xmlNode, m_xmlNameCache.GetName("text-anchor"));
+
+                if (t_TextAlign == "")
+                {
+                    t_TextAlign = Serializer.ConvertToValue(xmlNode, m_xmlNameCache.GetName("text-align"));
+                }
 
                 // "middle" maps to Center. Any unlisted value keeps Left.
                 switch (t_TextAlign)
                 {
                     case "left":
+                    case "start":
                         {
                             t_HorizontalAlign = PdfStringHorizontalAlign.Left;
 
@@ -2005,6 +2028,7 @@ namespace MivaFen.Graphics.Svg
                             break;
                         }
                     case "right":
+                    case "end":
                         {
                             t_HorizontalAlign = PdfStringHorizontalAlign.Right;
 
@@ -2116,9 +2140,9 @@ namespace MivaFen.Graphics.Svg
 
                 double textLength = t_Font.CopyPartition(xmlNode.Content + "");
 
-                t_TextSize.Width = x_Move + textLength;
+                t_TextSize.Width = x + textLength - t_StartX;
 
-                t_TextSize.Height = y_Move;
+                t_TextSize.Height = y - t_StartY;
 
                 // Underline and strikethrough are reset to false, not to their earlier values. A
                 // decoration set by a caller on a default font is therefore cleared after any text
