@@ -128,9 +128,8 @@ namespace MivaFen.Graphics.Text
             if (slo == null)
                 throw new ArgumentNullException(SelectionResolver.NavigateProcess(82245));
 
-            // Only Width and ForceLongWordsWrap are forwarded, so TextDirection in slo is ignored
-            // here and wrapping always uses the default direction.
-            PdfTextLineCollection lines = WrapString(s, font, slo.Width, slo.ForceLongWordsWrap);
+            // The full layout options are forwarded, so wrapping uses the text direction set in slo.
+            PdfTextLineCollection lines = WrapString(s, font, slo);
             // Line spacing is added only between lines. Example: line height 12, spacing 2, three
             // lines gives 12*3 + 2*2 = 40. With zero lines the result is -spacing.
             return font.FreeAddin * lines.Count + slo.LineSpacingAdjustment * (lines.Count - 1);
@@ -187,10 +186,10 @@ namespace MivaFen.Graphics.Text
             }
             else
             {
-                // Otherwise each line is counted as height plus spacing, which is conservative by
-                // one gap. Example: height 30, line 12, spacing 2 gives (int)(30/14) = 2 lines,
-                // though 12+2+12 = 26 would leave room for no third line anyway.
-                linesToDraw = Math.Min((int)(slo.Height / (font.FreeAddin + slo.LineSpacingAdjustment)), lines.Count);
+                // Otherwise each line is counted as height plus spacing, with one extra gap allowed
+                // since the last line needs none. Example: height 26, line 12, spacing 2 gives
+                // (int)(28/14) = 2 lines.
+                linesToDraw = Math.Min((int)((slo.Height + slo.LineSpacingAdjustment) / (font.FreeAddin + slo.LineSpacingAdjustment)), lines.Count);
             }
 
             StringBuilder sb = new StringBuilder();
