@@ -83,6 +83,7 @@ namespace MivaFen.Imaging.Gif
                         {
                             case 0x01:
                                 animTransparentIndex = -1;
+                                this.SkipDataSubBlocks(input);
                                 break;
                             case 0xF9: //// Graphic control extension
                                 int blockSize = input.ReadByte(); //// block size
@@ -100,10 +101,13 @@ namespace MivaFen.Imaging.Gif
                                 input.ReadByte(); //// block terminator
                                 break;
                             case 0xFE: //// comment
+                                this.SkipDataSubBlocks(input);
                                 break;
                             case 0xFF: //// application extension
+                                this.SkipDataSubBlocks(input);
                                 break;
                             default:
+                                this.SkipDataSubBlocks(input);
                                 break;
                         }
 
@@ -150,6 +154,27 @@ namespace MivaFen.Imaging.Gif
             this._colorResolution = (byte)(((packed >> 4) & 0x7) + 1);
             int bkgColorIndex = reader.BuildPage(); //// bkg color idx
             int pixelAspectRatio = reader.BuildPage(); //// pix asp ratio
+        }
+
+        private void SkipDataSubBlocks(Stream input)
+        {
+            int blockSize = input.ReadByte();
+            while (blockSize > 0)
+            {
+                int remaining = blockSize;
+                while (remaining > 0)
+                {
+                    int read = input.Read(this._buffer, 0, remaining);
+                    if (read <= 0)
+                    {
+                        return;
+                    }
+
+                    remaining -= read;
+                }
+
+                blockSize = input.ReadByte();
+            }
         }
     }
 }
