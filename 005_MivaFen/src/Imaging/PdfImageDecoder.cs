@@ -140,7 +140,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type == PdfColorSpaceType.DeviceN)
+                        if ((colorSpace is not null) && colorSpace.Type == PdfColorSpaceType.DeviceN)
                         {
                             var deviceNColorSpace = colorSpace as PdfDeviceNColorSpace;
                             var numCOmps = deviceNColorSpace.ColorComponentCount;
@@ -190,7 +190,7 @@ namespace MivaFen.Imaging
                             }
                         }
 
-                        if (colorSpace.Type is not PdfColorSpaceType.Lab)
+                        if ((colorSpace is not null) && colorSpace.Type is not PdfColorSpaceType.Lab)
                         {
                             if (colorSpace.Type is PdfColorSpaceType.IccBased || colorSpace.Type is PdfColorSpaceType.Rgb)
                             {
@@ -214,7 +214,7 @@ namespace MivaFen.Imaging
                                                 {
                                                     for (var j = 0; j < strips[i].Length; j += 4)
                                                     {
-                                                        strips[i][j] = 255;
+                                                        strips[i][j + 3] = 255;
                                                     }
                                                 }
                                             }
@@ -589,10 +589,20 @@ namespace MivaFen.Imaging
 
                             break;
                         case 4:
-                            image = ConvertRgb4ToRgb8(image, swapRedBlue, alignStride);
+                            image = ConvertRgb4ToRgb8(image, swapRedBlue && hasMask is false, alignStride && hasMask is false);
+                            if (hasMask)
+                            {
+                                image = ConvertRgb8ToRgba(image, swapRedBlue);
+                            }
+
                             break;
                         case 1:
-                            image = ConvertRgb1ToRgb8(image, swapRedBlue, alignStride);
+                            image = ConvertRgb1ToRgb8(image, swapRedBlue && hasMask is false, alignStride && hasMask is false);
+                            if (hasMask)
+                            {
+                                image = ConvertRgb8ToRgba(image, swapRedBlue);
+                            }
+
                             break;
                         default:
                             image = null;
@@ -677,19 +687,33 @@ namespace MivaFen.Imaging
                             break;
                         case 2:
                             palette = new byte[] { 0, 0, 0, 255, 85, 85, 85, 255, 170, 170, 170, 255, 255, 255, 255, 255 };
-                            image.Palette = palette;
-                            if (alignStride)
+                            if (hasMask && (image.Mask is not null))
                             {
-                                image = AlignPaletteStride(image);
+                                image = ExpandPalette2ToRgba(image, palette);
+                            }
+                            else
+                            {
+                                image.Palette = palette;
+                                if (alignStride)
+                                {
+                                    image = AlignPaletteStride(image);
+                                }
                             }
 
                             break;
                         case 4:
                             palette = new byte[] { 0, 0, 0, 255, 17, 17, 17, 255, 34, 34, 34, 255, 51, 51, 51, 255, 68, 68, 68, 255, 85, 85, 85, 255, 102, 102, 102, 255, 119, 119, 119, 255, 136, 136, 136, 255, 153, 153, 153, 255, 170, 170, 170, 255, 187, 187, 187, 255, 204, 204, 204, 255, 221, 221, 221, 255, 238, 238, 238, 255, 255, 255, 255, 255 };
-                            image.Palette = palette;
-                            if (alignStride)
+                            if (hasMask && (image.Mask is not null))
                             {
-                                image = AlignPaletteStride(image);
+                                image = ExpandPalette4ToRgba(image, palette);
+                            }
+                            else
+                            {
+                                image.Palette = palette;
+                                if (alignStride)
+                                {
+                                    image = AlignPaletteStride(image);
+                                }
                             }
 
                             break;
@@ -831,11 +855,37 @@ namespace MivaFen.Imaging
                             }
 
                             break;
+                        case 2:
+                        case 4:
+                            var levels = 1 << image.BitsPerComponent;
+                            palette = new byte[levels * 4];
+                            for (var i = 0; i < levels; i++)
+                            {
+                                point[0] = i / (double)(levels - 1);
+                                sepColorSpace.ConvertToRgb(point, 0, palette, i * 4);
+                                palette[(i * 4) + 3] = 255;
+                            }
+
+                            break;
                     }
 
                     if (hasMask)
                     {
-                        image = ExpandPalette8ToRgba(image, palette);
+                        switch (image.BitsPerComponent)
+                        {
+                            case 1:
+                                image = ExpandPalette1ToRgba(image, palette);
+                                break;
+                            case 2:
+                                image = ExpandPalette2ToRgba(image, palette);
+                                break;
+                            case 4:
+                                image = ExpandPalette4ToRgba(image, palette);
+                                break;
+                            default:
+                                image = ExpandPalette8ToRgba(image, palette);
+                                break;
+                        }
                     }
                     else
                     {
@@ -890,10 +940,21 @@ namespace MivaFen.Imaging
                                 var samplesIndex = (y * width + x) * cpp;
                                 convertedImageData[(y * width + x) * bytesPerPixel + bytesPerPixel - 1] = 255;
                                 devNColorSpace.ConvertImageSamplesToRgb(samples, samplesIndex, cpp, convertedImageData, (y * width + x) * bytesPerPixel);
+                                if (swapRedBlue)
+                                {
+                                    var pixelIndex = (y * width + x) * bytesPerPixel;
+                                    var swapTemp = convertedImageData[pixelIndex];
+                                    convertedImageData[pixelIndex] = convertedImageData[pixelIndex + 2];
+                                    convertedImageData[pixelIndex + 2] = swapTemp;
+                                }
                             }
                         }
 
                         (image.ImageStream as PdfImageStream).Strips[0] = convertedImageData;
+                        if (alignStride && hasMask is false)
+                        {
+                            image = AlignRgb8Stride(image, false);
+                        }
                     }
 
                     break;
