@@ -225,12 +225,13 @@ namespace MivaFen.Imaging.Tiff
 			WriteIFDEntry(bw, TIFF_TAG_IMAGE_HEIGHT, TIFF_TYPE_LONG, height);			
 			WriteIFDEntry(bw, TIFF_TAG_BITS_PER_SAMPLE, TIFF_TYPE_SHORT, bitsPerComponent);
 
-			// One-bit grey images always get compression 4 in the tag, whatever compression was
-			// requested.
+			// One-bit grey images always get compression 4 in the tag: the caller hands them over
+			// CCITT G4-encoded, and their data is written as it is.
 			if (photometricInterpretation == TIFF_PHOTOMETRIC_MINI_SWHITE || photometricInterpretation == TIFF_PHOTOMETRIC_MINI_SBLACK)
 			{
 				if (bitsPerComponent == 1)
 				{
+					tiffCompresson = TiffCompression.Uncompressed;
 					WriteIFDEntry(bw, TIFF_TAG_COMPRESSION, TIFF_TYPE_SHORT, TIFF_COMPRESSION_CCITT_G4);
 				}
 				else
@@ -594,8 +595,8 @@ namespace MivaFen.Imaging.Tiff
 			{
 				if (imageDataProvider != null)
 				{
-					// One byte per sample is assumed here, whatever bitsPerComponent is.
-					int bytesPerRow = GetSamplesPerPixel() * width;
+					// Bytes per row, rounded up to whole bytes, from bitsPerComponent.
+					int bytesPerRow = (width * GetSamplesPerPixel() * bitsPerComponent + 7) / 8;
 					byte[] rowData = new byte[bytesPerRow];
 
 					for (int i = 0; i < height; i++)
