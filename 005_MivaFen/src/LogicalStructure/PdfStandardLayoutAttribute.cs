@@ -749,8 +749,8 @@ namespace MivaFen.LogicalStructure
             }
             set 
             {
-                // Negative angles are written as a name instead of a number.
-                if (value < 0)
+                // The value -1 (Auto) is written as a name instead of a number.
+                if (value == -1)
                 {
                     CosDictionary[PdfNames.GlyphOrientationVertical] = new PdfCosName(PdfConstants.ZeroString);
                 }
