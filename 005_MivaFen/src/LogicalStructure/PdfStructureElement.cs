@@ -460,7 +460,7 @@ namespace MivaFen.LogicalStructure
 			{
 				children = new PdfStructureElementContentCollection(this, kidsArray, document, structureElementCache);
 			}
-			else
+			else if ( cosStructElement[PdfNames.K] != null )
 			{
 				children = CreateChild(this, cosStructElement[PdfNames.K], document, structureElementCache);
 			}
@@ -532,11 +532,11 @@ namespace MivaFen.LogicalStructure
 						// Dictionaries typed MCR or OBJR are references; any other dictionary is
 						// treated as a nested structure element.
 						string docType = documentObject.GetKeyValueAsString(PdfNames.Type, "");
-						if ( docType == "MCR" )
+						if ( docType == "/MCR" )
 						{
 							childObject = new PdfMarkedContentReference(documentObject, owner);
 						}
-						else if ( docType == "OBJR" )
+						else if ( docType == "/OBJR" )
 						{
 							childObject = new PdfObjectReference(documentObject);
 						}
