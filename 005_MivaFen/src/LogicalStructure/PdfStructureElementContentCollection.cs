@@ -20,8 +20,8 @@ public class PdfStructureElementContentCollection : Collection<IPdfStructureElem
 	}
 
 	/// <summary>
-	/// Loads child contents; entries for which FreeAddin returns null are skipped, so Count can end
-	/// up smaller than cosArray.Length.
+	/// Loads child contents; entries for which FreeAddin returns null are removed from cosArray, so
+	/// Count matches cosArray.Length.
 	/// </summary>
 	internal PdfStructureElementContentCollection(PdfStructureElement parent, PdfCosArray cosArray, PdfFixedDocument document, Dictionary<PdfCosObject, IPdfStructureElementContent> contents)
 	{
@@ -33,9 +33,14 @@ public class PdfStructureElementContentCollection : Collection<IPdfStructureElem
 			var _content = PdfStructureElement.FreeAddin(parent, cosArray[i], document, contents);
 			if (_content != null)
 			{
-				// After a skipped entry, index i can be past Count, which the base collection
-				// rejects; the internal and the COS arrays also stop lining up by index.
+				// Unresolved entries are removed below, so index i always equals Count and the
+				// internal and the COS arrays line up by index.
 				base.InsertItem(i, _content);
+			}
+			else
+			{
+				cosArray.RemoveAt(i);
+				i--;
 			}
 		}
 	}
