@@ -16,7 +16,7 @@ namespace MivaFen.PdfFunctions
       this.cosArray = cosArray;
 
       // Entries that are not dictionaries are skipped. After a skip, list indices no longer line
-      // up with array indices, because i is still used as the insert position.
+      // up with array indices, so items are appended at the end of the list.
       for (int i = 0; i < cosArray.Length; i++)
       {
         PdfCosDictionary dictionary = cosArray[i] as PdfCosDictionaryContainer;
@@ -36,7 +36,7 @@ namespace MivaFen.PdfFunctions
         {
           PdfFunction pdfFunction = PdfFunction.CreateFromCosFunction(dictionary);
           // The base insert is called so that loading does not write back into the array.
-          base.InsertItem(i, pdfFunction);
+          base.InsertItem(Count, pdfFunction);
         }
       }
     }
