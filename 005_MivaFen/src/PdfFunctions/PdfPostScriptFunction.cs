@@ -134,6 +134,7 @@ namespace MivaFen.PdfFunctions
             }
 
             // run program
+            ParseProgram();
             Execute(program, pMachine);
 
             // get numeric outputs from stack
