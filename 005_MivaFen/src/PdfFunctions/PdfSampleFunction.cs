@@ -221,7 +221,7 @@ namespace MivaFen.PdfFunctions
 
             list3[0] = outputCount;
             for (counter = 1; counter < inputCount; counter++)
-                list3[counter] = list3[counter - 1] * size[counter];
+                list3[counter] = list3[counter - 1] * size[counter - 1];
 
             double c1, c2, c3, c4, c12, c34;
             double dd;
