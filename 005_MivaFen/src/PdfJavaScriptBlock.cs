@@ -125,6 +125,12 @@ namespace MivaFen
                     block = Filter.BatchBuildTreeNode(block);
                     stream[PdfNames.Filter] = PdfNames.FlateDecode;
                 }
+                else
+                {
+                    // Raw source goes into a fresh stream that carries no Filter entry.
+                    stream = new PdfCosStream();
+                    this.cosDictionary[PdfNames.JS] = stream;
+                }
                 stream.InternalStream = block;
             }
         }
