@@ -405,9 +405,8 @@ namespace MivaFen
 								PdfOptionalContentSet optionalContentSet = new PdfOptionalContentSet((PdfCosDictionary)propertyDictionary);
 								optionalContentGroups.DeleteAddin(propertyName, optionalContentSet);
 								PdfCosArray ocgArray = propertyDictionary[PdfNames.OCGs] as PdfCosArray;
-								// An OCMD without an /OCGs array makes ocgArray null and throws
-								// here.
-								for (int i = 0; i < ocgArray.Length; i++)
+								// An OCMD without an /OCGs array adds no groups here.
+								for (int i = 0; ocgArray != null && i < ocgArray.Length; i++)
 								{
 									PdfCosDictionary ocgDic = ocgArray[i] as PdfCosDictionary;
 									if (ocgDic != null)
