@@ -351,8 +351,8 @@ namespace MivaFen
 				newIndex = this.IndexOf(anchorPage);
 				foreach (PdfPage page in pages)
 				{
-					InsertPageNodeInPageTree(newIndex, page.ContentStreamContainer);
 					base.InsertItem(newIndex, page);
+					InsertPageNodeInPageTree(newIndex, page.ContentStreamContainer);
 					newIndex++;
 				}
 			}
