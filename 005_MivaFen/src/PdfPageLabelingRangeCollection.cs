@@ -82,6 +82,19 @@ namespace MivaFen
 				catalog[PdfNames.PageLabels] = labelsTreeRootCosDictionary;
 			}
 
+			if (labelsTreeRootCosDictionary != null && labelsTreeRootCosDictionary[PdfNames.Kids] is PdfCosArray)
+			{
+				// Ranges kept in child nodes are moved into a single root Nums array so that
+				// item i maps to slots 2i and 2i+1.
+				PdfCosArray flatNumsArray = new PdfCosArray();
+				CollectNums(labelsTreeRootCosDictionary, flatNumsArray);
+
+				labelsTreeRootCosDictionary = new PdfCosDictionaryContainer();
+				labelsTreeRootCosDictionary[PdfNames.Nums] = flatNumsArray;
+
+				catalog[PdfNames.PageLabels] = labelsTreeRootCosDictionary;
+			}
+
 			if (labelsTreeRootCosDictionary != null)
 			{
 				numsArray = labelsTreeRootCosDictionary[PdfNames.Nums] as PdfCosArray;
@@ -95,6 +108,35 @@ namespace MivaFen
 			}
 
 			return numsArray;
+		}
+
+		void CollectNums(PdfCosDictionary treeNode, PdfCosArray target)
+		{
+			PdfCosArray kidsCosArray = treeNode[PdfNames.Kids] as PdfCosArray;
+
+			if (kidsCosArray != null)
+			{
+				for (int i = 0; i < kidsCosArray.Length; i += 1)
+				{
+					PdfCosDictionary kidCosDictionary = kidsCosArray[i] as PdfCosDictionary;
+
+					if (kidCosDictionary != null)
+					{
+						CollectNums(kidCosDictionary, target);
+					}
+				}
+			}
+
+			PdfCosArray numsArray = treeNode[PdfNames.Nums] as PdfCosArray;
+
+			if (numsArray != null)
+			{
+				for (int i = 0; i < numsArray.Length - 1; i += 2)
+				{
+					target.Insert(target.Length, numsArray[i]);
+					target.Insert(target.Length, numsArray[i + 1]);
+				}
+			}
 		}
 
 		protected override void InsertItem(int index, PdfPageLabelingRange newItem)
