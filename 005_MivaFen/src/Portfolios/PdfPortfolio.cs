@@ -440,7 +440,7 @@ namespace MivaFen.Portfolios
 		/// </summary>
 		public PdfPortfolioFolderCollection Folders
 		{
-			get { return schema.RootFolder.Folders; }
+			get { return schema.RootFolder != null ? schema.RootFolder.Folders : null; }
 		}
 
 		/// <exclude />
