@@ -27,8 +27,9 @@ namespace MivaFen.Portfolios
             {
                 var newItem = new PdfPortfolioFolder(child);
                 // Calls the base insert directly so that loading an existing chain does not
-                // rewrite its links or reassign Parent.
+                // rewrite its links.
                 base.InsertItem(i, newItem);
+                newItem.Parent = parent;
                 i++;
                 child = child[PdfNames.Next] as PdfCosDictionary;
             }
@@ -154,6 +155,8 @@ namespace MivaFen.Portfolios
             foreach (var item in Items)
             {
                 item.Folders.Clear();
+                item.CosDictionary[PdfNames.Next] = null;
+                item.Parent = null;
             }
 
 		    base.ClearItems();
