@@ -360,12 +360,13 @@ namespace MivaFen.Redaction
                             }
 
                             // The single inserted stream takes the run's place, so the array
-                            // shrinks and i now points at the entry just after it.
+                            // shrinks and i is moved back to it; the triggering stream follows.
                             contentsArray.Insert(prevStreamStartIndex, contentStream);
+                            i = prevStreamStartIndex;
                             prevStreamStartIndex = -1;
 
-                            // Joined streams still pending when the loop ends are never parsed or
-                            // written back.
+                            // Joined streams still pending when the loop ends are handled after
+                            // the loop.
                             concatenatedBlockStream.SetLength(0);
                         }
                         else
@@ -390,6 +391,28 @@ namespace MivaFen.Redaction
                     }
                 }
                 while (++i < contentsArray.Length);
+
+                if (concatenatedBlockStream.Position > 0)
+                {
+                    concatenatedBlockStream.Position = 0;
+
+                    args.CopySymbol = new PdfBlockStream();
+                    args.ParseContent(concatenatedBlockStream, true, true, objectHistory);
+
+                    args.CopySymbol.Position = 0;
+
+                    PdfCosStream joinedStream = new PdfCosStream();
+                    joinedStream[PdfNames.Filter] = PdfNames.FlateDecode;
+
+                    joinedStream.InternalStream = Filter.BatchBuildTreeNode(args.CopySymbol);
+
+                    for (; prevContentCount > 0; prevContentCount--)
+                    {
+                        contentsArray.RemoveAt(prevStreamStartIndex);
+                    }
+
+                    contentsArray.Insert(prevStreamStartIndex, joinedStream);
+                }
             }
 
             PdfBrush brush = new PdfBrush();
