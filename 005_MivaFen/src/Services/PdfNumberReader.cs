@@ -52,7 +52,7 @@ namespace MivaFen.Services
 		/// </summary>
 		public static double ReadFixed(System.IO.Stream stream, byte[] buffer)
 		{
-			return ReadUInt(stream, buffer) / 65536f;
+			return ReadInt(stream, buffer) / 65536f;
 		}
 
 		public static ushort ReadUShort(System.IO.Stream stream, byte[] buffer)
