@@ -177,8 +177,8 @@ namespace MivaFen.Spatial
 		public bool ReduceFraction
 		{
 			// Writes always store the shared True or False object.
-			get { return cosDictionary.GetElementAsBool(PdfNames.FD); }
-			set { cosDictionary[PdfNames.FD] = value ? PdfCosBoolean.True : PdfCosBoolean.False; }
+			get { return !cosDictionary.GetElementAsBool(PdfNames.FD); }
+			set { cosDictionary[PdfNames.FD] = value ? PdfCosBoolean.False : PdfCosBoolean.True; }
 		}
 
 		/// <summary>
