@@ -27,8 +27,8 @@ namespace MivaFen.Spatial
 		{
 			this.cosArray = cosArray;
 
-			// Entries that are not dictionaries get no list item. Each kept entry is inserted at
-			// its array index i.
+			// Entries that are not dictionaries get no list item. Each kept entry is appended to
+			// the end of the list.
 			for (int i = 0; i < cosArray.Length; i++)
 			{
 				PdfCosDictionary cosViewport = cosArray[i] as PdfCosDictionary;
@@ -38,7 +38,7 @@ namespace MivaFen.Spatial
 					PdfNumberFormat viewport = new PdfNumberFormat(cosViewport);
 					// Calling the base method bypasses the override below, so entries already in
 					// the array are not inserted again.
-					base.InsertItem(i, viewport);
+					base.InsertItem(Count, viewport);
 				}
 			}
 		}
@@ -72,9 +72,15 @@ namespace MivaFen.Spatial
 		/// <param name="viewport">The new value for the element at the specified index.</param>
 		protected override void SetItem(int index, PdfNumberFormat viewport)
 		{
-			// Only the list slot changes here; the PDF array keeps its previous entry at this
-			// index.
+			// The previous dictionary in the PDF array is replaced by the new one at its position.
+			PdfNumberFormat previous = this[index];
 			base.SetItem(index, viewport);
+			int cosIndex = cosArray.IndexOf(previous.CosDictionary);
+			if (cosIndex != -1)
+			{
+				cosArray.Remove(previous.CosDictionary);
+				cosArray.Insert(cosIndex, viewport.CosDictionary);
+			}
 		}
 
 		/// <summary>
