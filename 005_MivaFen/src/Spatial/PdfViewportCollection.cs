@@ -28,8 +28,8 @@ namespace MivaFen.Spatial
 		{
 			this.cosArray = cosArray;
 
-			// Entries that are not dictionaries get no viewport. Kept entries are inserted at
-			// their array index.
+			// Entries that are not dictionaries get no viewport. Kept entries are appended in
+			// array order.
 			for (int i = 0; i < cosArray.Length; i++)
 			{
 				PdfCosDictionary cosViewport = cosArray[i] as PdfCosDictionary;
@@ -39,7 +39,7 @@ namespace MivaFen.Spatial
 					PdfViewport viewport = new PdfViewport(cosViewport);
 					// The base call bypasses the override, so existing dictionaries are not
 					// inserted into the array again.
-					base.InsertItem(i, viewport);
+					base.InsertItem(Count, viewport);
 				}
 			}
 		}
@@ -72,8 +72,17 @@ namespace MivaFen.Spatial
 		/// <param name="viewport">The new value for the element at the specified index.</param>
 		protected override void SetItem(int index, PdfViewport viewport)
 		{
-			// Only the list slot changes; the array entry at this index stays the same.
+			// The array entry of the replaced viewport is swapped for the new dictionary in place.
+			PdfViewport oldViewport = this[index];
+			int cosIndex = cosArray.IndexOf(oldViewport.CosDictionary);
+
 			base.SetItem(index, viewport);
+
+			if (cosIndex != -1)
+			{
+				cosArray.Remove(oldViewport.CosDictionary);
+				cosArray.Insert(cosIndex, viewport.CosDictionary);
+			}
 		}
 
 		/// <summary>
