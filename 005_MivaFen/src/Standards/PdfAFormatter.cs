@@ -185,6 +185,8 @@ namespace MivaFen.Standards
 		private void BatchBuildTreeNode(PdfCosDictionary nodeInitialized, bool nextData)
 		{
 			this.nodeInitialized.Clear();
+			containerSet = false;
+			syncObjectSet = false;
 
 			// Embedded files and optional content are checked only for PdfA1b.
 			if (this.nextData == PdfAFormat.PdfA1b)
@@ -295,8 +297,7 @@ namespace MivaFen.Standards
 		}
 
 		/// <summary>
-		/// Walks only the direct Kids of the page tree root. Nested Pages nodes are not descended
-		/// into.
+		/// Walks the Kids of the page tree root and descends into nested Pages nodes.
 		/// </summary>
 		private void ExitGroup(PdfCosDictionary nodeInitialized, bool nextData, PdfAFormat childId, string sessionLength)
 		{
@@ -309,19 +310,31 @@ namespace MivaFen.Standards
 				var kids = pages[PdfNames.Kids] as PdfCosArray;
 
 				if (kids != null)
+					ExitGroupKids(kids, ref pageNumber, nextData, childId, sessionLength);
+			}
+		}
+
+		private void ExitGroupKids(PdfCosArray kids, ref int pageNumber, bool nextData, PdfAFormat childId, string sessionLength)
+		{
+			for (int i = 0; i < kids.Length; i++)
+			{
+				var page = kids[i] as PdfCosDictionary;
+
+				// A node with its own Kids is an intermediate Pages node, and its entries are walked in turn.
+				var nestedKids = page != null ? page[PdfNames.Kids] as PdfCosArray : null;
+
+				if (nestedKids != null)
 				{
-					for (int i = 0; i < kids.Length; i++)
-					{
-						var page = kids[i] as PdfCosDictionary;
-
-						if (page != null)
-							PrintControl(page, pageNumber, nextData, childId, sessionLength);
-
-						// The counter advances even for non-dictionary entries, so the number in a
-						// message always matches the index in Kids.
-						pageNumber++;
-					}
+					ExitGroupKids(nestedKids, ref pageNumber, nextData, childId, sessionLength);
+					continue;
 				}
+
+				if (page != null)
+					PrintControl(page, pageNumber, nextData, childId, sessionLength);
+
+				// The counter advances even for non-dictionary entries, so every entry keeps its
+				// own number.
+				pageNumber++;
 			}
 		}
 
@@ -782,10 +795,10 @@ namespace MivaFen.Standards
 			if (subType == "/Type1" && !type2embedded && !type1embedded)
 				this.sessionLength.Add(new PdfAException(PdfAError.Type1FontIsNotEmbedded, nextData + " is Type1 font and is not embedded in " + sessionLength + " object."));
 
-			if ((subType == "/TrueType" || subType == "/Type0") && !ttf && childId)
+			if ((subType == "/TrueType" || subType == "/Type0" || subType == "/CIDFontType2") && !ttf && childId)
 				this.sessionLength.Add(new PdfAException(PdfAError.TrueTypeFontIsNotEmbedded, nextData + " is TrueType font and is not embedded in " + sessionLength + " object."));
 
-			if (subType == "/Type0" && !type2embedded)
+			if ((subType == "/Type0" || subType == "/CIDFontType0") && !type2embedded)
 				this.sessionLength.Add(new PdfAException(PdfAError.Type0FontIsNotEmbedded, nextData + " is Type0 font and is not embedded in " + sessionLength + " object."));
 		}
 
@@ -984,9 +997,9 @@ namespace MivaFen.Standards
 				}
 			}
 
-			// Only a shading named DeviceRGB or DeviceCMYK gets this check, and it requires a CMYK
+			// Only a shading named DeviceCMYK gets this check, and it requires a CMYK
 			// output profile.
-			if (shaddingColorSpace == "/DeviceRGB" || shaddingColorSpace == "/DeviceCMYK")
+			if (shaddingColorSpace == "/DeviceCMYK")
 			{
 				if (!syncObjectSet)
 				{
