@@ -52,7 +52,10 @@ namespace MivaFen.Transforms
                                 PdfCosStream grayStream = ConvertImage(image);
                                 // The image is replaced in the shared XObject dictionary, so every
                                 // later draw of this name in the container uses the gray copy.
-                                xobject[(input as PdfDisplayImageXObjectOperator).ImageID] = grayStream;
+                                if (grayStream != null)
+                                {
+                                    xobject[(input as PdfDisplayImageXObjectOperator).ImageID] = grayStream;
+                                }
                             }
 
                         }
@@ -165,6 +168,10 @@ namespace MivaFen.Transforms
                     }
                 }
             }
+            else
+            {
+                return null;
+            }
 
             // The buffer must be rewound before compression, or the filter would read nothing.
             output.Position = 0;
@@ -245,6 +252,10 @@ namespace MivaFen.Transforms
                     byte gray = (byte)(0.21 * workBuffer[0] + 0.72 * workBuffer[1] + 0.07 * workBuffer[2] + 0.5);
                     output.WriteByte(gray);
                 }
+            }
+            else
+            {
+                return null;
             }
 
             output.Position = 0;
