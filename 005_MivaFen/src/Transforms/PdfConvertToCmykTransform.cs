@@ -98,8 +98,11 @@ namespace MivaFen.Transforms
 			}
 			else if (input.Type == PdfContentStreamOperatorType.RestoreGraphicsState)
 			{
-				strokeClr.RemoveAt(strokeClr.Count - 1);
-				fillClr.RemoveAt(fillClr.Count - 1);
+				if (strokeClr.Count > 1)
+				{
+					strokeClr.RemoveAt(strokeClr.Count - 1);
+					fillClr.RemoveAt(fillClr.Count - 1);
+				}
 			}
 			else if (input.Type == PdfContentStreamOperatorType.SetStrokeColorSpace || input.Type == PdfContentStreamOperatorType.SetFillColorSpace)
 			{
