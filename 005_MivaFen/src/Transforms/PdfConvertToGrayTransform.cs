@@ -338,6 +338,8 @@ namespace MivaFen.Transforms
 
 							imageDataOp.ImageData = (brayImage.DecodedStream as PdfBlockStream).ToArray();
 							imageDataOp.ImageDictionary[PdfNames.ColorSpace] = brayImage[PdfNames.ColorSpace];
+							imageDataOp.ImageDictionary[PdfNames.BitsPerComponent] = brayImage[PdfNames.BitsPerComponent];
+							imageDataOp.ImageDictionary[PdfNames.Filter] = null;
 						}
 					}
 				}
@@ -454,20 +456,22 @@ namespace MivaFen.Transforms
 			int height = image.Height;
 			bool isRgb = image.ColorSpace.Type == PdfColorSpaceType.Rgb;
 
-			// Pixel data is written only for 8-bit images. For other depths the stream stays empty
+			int bpc = image.BitsPerComponent;
+			int maxValue = (1 << bpc) - 1;
+			// Pixel data is written for 1, 2, 4, 8 and 16-bit images. For other depths the stream stays empty
 			// while Width, Height and BitsPerComponent still describe a full image.
-			if (image.BitsPerComponent == 8)
+			if (bpc == 1 || bpc == 2 || bpc == 4 || bpc == 8 || bpc == 16)
 			{
 				double[] comps = new double[numComps];
 				double r = 0, g = 0, b = 0, gray = 0;
-				// One row holds width × numComps bytes, one byte per component.
-				byte[] row = new byte[image.Width * numComps];
+				// One row holds width × numComps samples packed at bpc bits each, padded to a whole byte.
+				byte[] row = new byte[(image.Width * numComps * bpc + 7) / 8];
 				for (i = 0; i < height; ++i)
 				{
 					int n = image.ImageStream.Read(row, 0, row.Length);
 					for (j = 0; j < width; ++j)
 					{
-						if (isRgb)
+						if (isRgb && bpc == 8)
 						{
 							// The fast RGB path works on raw bytes in the 0–255 range, so it
 							// rounds without scaling; other spaces are normalised to 0–1 and
@@ -479,7 +483,7 @@ namespace MivaFen.Transforms
 						{
 							for (k = 0; k < numComps; ++k)
 							{
-								comps[k] = row[j * numComps + k] / 255.0;
+								comps[k] = ReadSample(row, j * numComps + k, bpc) / (double)maxValue;
 							}
 
 							image.ColorSpace.ChangeResource(comps, 0, convertedComponents, 0);
@@ -525,6 +529,16 @@ namespace MivaFen.Transforms
 			}
 
 			return brayImage;
+		}
+
+		private static int ReadSample(byte[] row, int index, int bpc)
+		{
+			if (bpc == 16)
+			{
+				return (row[2 * index] << 8) | row[2 * index + 1];
+			}
+			int bitPos = index * bpc;
+			return (row[bitPos >> 3] >> (8 - bpc - (bitPos & 7))) & ((1 << bpc) - 1);
 		}
 
 		#endregion
