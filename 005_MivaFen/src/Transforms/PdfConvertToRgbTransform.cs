@@ -407,8 +407,8 @@ namespace MivaFen.Transforms
         {
             PdfBlockStream workingStream = new PdfBlockStream();
             int colorComponents = image.ColorSpace.ColorComponentCount;
-            // Only 8-bit samples are converted; for other depths the stream stays empty while
-            // Width and Height are still written.
+            // 8-bit samples are read pixel by pixel; other depths are unpacked row by row, each
+            // row starting on a byte boundary.
             if (image.BitsPerComponent == 8)
             {
                 int bytesRead;
@@ -423,6 +423,49 @@ namespace MivaFen.Transforms
                     }
                     image.ColorSpace.ConvertToRgb(components, 0, workBuffer, 0);
                     workingStream.Write(workBuffer, 0, 3);
+                }
+            }
+            else
+            {
+                int bitsPerComponent = image.BitsPerComponent;
+                int maxValue = (1 << bitsPerComponent) - 1;
+                int width = (int)image.Width;
+                int height = (int)image.Height;
+                int rowLength = (width * colorComponents * bitsPerComponent + 7) / 8;
+                byte[] row = new byte[rowLength];
+                double[] components = new double[colorComponents];
+                for (int y = 0; y < height; y++)
+                {
+                    int filled = 0;
+                    int bytesRead;
+                    while (filled < rowLength && (bytesRead = image.ImageStream.Read(row, filled, rowLength - filled)) > 0)
+                    {
+                        filled += bytesRead;
+                    }
+                    if (filled < rowLength)
+                    {
+                        break;
+                    }
+                    int bitPosition = 0;
+                    for (int x = 0; x < width; x++)
+                    {
+                        for (int i = 0; i < colorComponents; i++)
+                        {
+                            int sample;
+                            if (bitsPerComponent == 16)
+                            {
+                                sample = (row[bitPosition >> 3] << 8) | row[(bitPosition >> 3) + 1];
+                            }
+                            else
+                            {
+                                sample = (row[bitPosition >> 3] >> (8 - bitsPerComponent - (bitPosition & 7))) & maxValue;
+                            }
+                            components[i] = sample / (double)maxValue;
+                            bitPosition += bitsPerComponent;
+                        }
+                        image.ColorSpace.ConvertToRgb(components, 0, workBuffer, 0);
+                        workingStream.Write(workBuffer, 0, 3);
+                    }
                 }
             }
             workingStream.Position = 0;
