@@ -71,12 +71,21 @@ namespace MivaFen.Transforms
             Setup();
 
             PdfCosArray contentStreams = context.ContentStreamContainer[CosName.Contents] as PdfCosArray;
-            // A container with no Contents array is itself a stream, such as a form or tiling
-            // pattern, so it is processed as its own single content stream.
+            // A container whose Contents is a single stream uses that stream; a container with no
+            // Contents entry is itself a stream, such as a form or tiling pattern, so it is
+            // processed as its own single content stream.
             if (contentStreams == null)
             {
                 contentStreams = new PdfCosArray();
-                contentStreams.Add(Context.ContentStreamContainer);
+                PdfCosStream singleContents = context.ContentStreamContainer[CosName.Contents] as PdfCosStream;
+                if (singleContents != null)
+                {
+                    contentStreams.Add(singleContents);
+                }
+                else
+                {
+                    contentStreams.Add(Context.ContentStreamContainer);
+                }
             }
             if (contentStreams != null)
             {
