@@ -44,6 +44,10 @@ namespace MivaFen.Utilities
 			set
 			{
 				metaData = value;
+				if (_file == null)
+				{
+					return;
+				}
 				if (metaData != null)
 				{
 					_file.Metadata = metaData.MetadataStream;
@@ -175,6 +179,11 @@ namespace MivaFen.Utilities
 			if (_file == null)
 			{
 				_file = pdfFile;
+
+				if (metaData != null)
+				{
+					_file.Metadata = metaData.MetadataStream;
+				}
 
 				// handle pages structure
 				PdfCosDictionary srcPages = _file.TrailerCatalog[PdfNames.Pages] as PdfCosDictionary;
