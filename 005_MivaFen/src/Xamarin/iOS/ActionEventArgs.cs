@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
@@ -157,6 +158,7 @@ namespace MivaFen.Xamarin.iOS
 			}
 
 			StringBuilder builder = new StringBuilder();
+			List<byte> pending = new List<byte>();
 
 			for (int i = 0; i < source.Length; ++i)
 			{
@@ -165,30 +167,57 @@ namespace MivaFen.Xamarin.iOS
 					if (i + 2 < source.Length)
 					{
 						int extendedBit;
-                        // Two hex digits after '#' become one char. Invalid hex keeps the '#'
-                        // literally and scanning goes on.
+                        // Two hex digits after '#' become one byte, and consecutive bytes are
+                        // decoded as UTF-8. Invalid hex keeps the '#' literally and scanning goes on.
                         if (Int32.TryParse(source.Substring(i + 1, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out extendedBit))
 						{
-							builder.Append((char) extendedBit);
+							pending.Add((byte) extendedBit);
 							i += 2;
 						}
 						else
 						{
+							FlushBytes(builder, pending);
 							builder.Append(source[i]);
 						}
 					}
 					else
 					{
+						FlushBytes(builder, pending);
 						builder.Append(source[i]);
 					}
 				}
 				else
 				{
+					FlushBytes(builder, pending);
 					builder.Append(source[i]);
 				}
 			}
 
+			FlushBytes(builder, pending);
 			return builder.ToString();
+		}
+
+		private static void FlushBytes(StringBuilder builder, List<byte> pending)
+		{
+			if (pending.Count == 0)
+			{
+				return;
+			}
+
+			byte[] bytes = pending.ToArray();
+			pending.Clear();
+			try
+			{
+				builder.Append(new UTF8Encoding(false, true).GetString(bytes));
+			}
+			catch (DecoderFallbackException)
+			{
+				// Bytes that are not valid UTF-8 are kept one char per byte.
+				foreach (byte b in bytes)
+				{
+					builder.Append((char) b);
+				}
+			}
 		}
 
 		#region Utility
