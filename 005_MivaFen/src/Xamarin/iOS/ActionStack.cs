@@ -89,6 +89,7 @@ namespace MivaFen.Xamarin.iOS
             this.readOffset = other.readOffset;
             this.generatorList = other.generatorList;
             this.queryInstance = other.queryInstance;
+            this.capacity = other.capacity;
             this.singleByte = new byte[1];
         }
         /// <summary>
@@ -321,7 +322,7 @@ namespace MivaFen.Xamarin.iOS
                 {
                     this.readChunk = this.firstDataChunk;
                 }
-                while (offset >= (long)this.readChunk.count)
+                while (this.readChunk.next != null && offset >= (long)this.readChunk.count)
                 {
                     offset -= (long)this.readChunk.count;
                     this.readChunk = this.readChunk.next;
