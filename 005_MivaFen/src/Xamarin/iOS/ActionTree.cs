@@ -40,7 +40,7 @@ namespace MivaFen.Xamarin.iOS
                                 // 10 gives 4 from 4, and 1110 gives 8 from 84. Each base is the
                                 // previous base plus 2^width.
                                 bitCount = 32;
-                                offset = 0x1144;
+                                offset = 0x1154;
                             }
                             else
                             {
