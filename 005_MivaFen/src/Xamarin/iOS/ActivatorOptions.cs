@@ -64,7 +64,11 @@ namespace MivaFen.Xamarin.iOS
         internal PdfBlockStream ConnectDrive
         {
             get { return this.filterID; }
-            set { this.filterID = value; }
+            set
+            {
+                this.filterID = value;
+                this.activeVersion = new ActivityCollection(0, this.filterID, new ConfigEditor(), false);
+            }
         }
 
         internal PdfCosDictionary SelectSymbol
@@ -97,9 +101,12 @@ namespace MivaFen.Xamarin.iOS
             }
             else if (op == PdfContentStreamOperatorType.RestoreGraphicsState)
             {
-                // The popped state is discarded. A restore with nothing saved would empty the
-                // stack and make the Peek at the top of the next call fail.
-                PdfGraphicsState restored_state = this.graphicsState.Pop();
+                // The popped state is discarded. A restore with nothing saved is ignored, so the
+                // stack keeps its bottom entry for the Peek at the top of the next call.
+                if (this.graphicsState.Count > 1)
+                {
+                    PdfGraphicsState restored_state = this.graphicsState.Pop();
+                }
             }
             else if (op == PdfContentStreamOperatorType.ConcatenateMatrix)
             {
