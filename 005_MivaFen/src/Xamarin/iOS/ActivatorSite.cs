@@ -64,14 +64,15 @@ namespace MivaFen.Xamarin.iOS
         {
             get { return standardType; }
 
-            // The dictionary is rebuilt only when the type actually changes. The metrics loaded by
-            // the constructor are not reloaded, so fontMetrics keeps describing the earlier face.
+            // The dictionary is rebuilt only when the type actually changes. The metrics are
+            // reloaded with it, so fontMetrics describes the new face.
             set
             {
                 if (value != standardType)
                 {
                     standardType = value;
                     cosFont = CreateFontDictionary();
+                    LoadFontMetrics();
                 }
             }
         }
@@ -337,7 +338,7 @@ namespace MivaFen.Xamarin.iOS
             {
                 jumpIndex = carriageReturnIndex + 1;
             }
-            else if (characterFitIndex == index || index == length)
+            else if ((characterFitIndex == index && index > 0) || index == length)
             {
                 jumpIndex = index;
             }
