@@ -190,7 +190,7 @@ namespace MivaFen.Annotations
 
             // A new projection starts as perspective with automatic clipping and a 90 degree field
             // of view.
-            dictionary[PdfNames.Subtype] = new PdfCosString("/P");
+            dictionary[PdfNames.Subtype] = new PdfCosName("/P");
             dictionary[PdfNames.CS] = new PdfCosString("/ANF");
             dictionary[PdfNames.FOV] = new PdfCosNumber(90);
         }
