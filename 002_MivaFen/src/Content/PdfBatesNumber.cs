@@ -136,7 +136,7 @@ namespace MivaFen.Content
             // Content is cleaned first, then the PieceInfo markers on the page and its forms are
             // removed.
             ReducePage(page);
-            RemoveBatesNumber(page.CosDictionary);
+            RemoveBatesNumber(page.CosDictionary, new System.Collections.Generic.HashSet<PdfCosDictionary>());
         }
 
         /// <summary>
@@ -239,10 +239,16 @@ namespace MivaFen.Content
         }
 
         /// <summary>
-        /// Recurses into form XObjects, since Bates marks may also sit on forms the page draws.
+        /// Recurses into form XObjects, since Bates marks may also sit on forms the page draws;
+        /// visited dictionaries are skipped, so forms that point back to each other end the walk.
         /// </summary>
-        private static void RemoveBatesNumber(PdfCosDictionary cosDictionary)
+        private static void RemoveBatesNumber(PdfCosDictionary cosDictionary, System.Collections.Generic.HashSet<PdfCosDictionary> visited)
         {
+            if (!visited.Add(cosDictionary))
+            {
+                return;
+            }
+
             var pdfCosDictionary = cosDictionary[PdfNames.PieceInfo] as PdfCosDictionary;
             if (pdfCosDictionary != null)
             {
@@ -280,7 +286,7 @@ namespace MivaFen.Content
                             var text = pdfCosDictionary5.GetKeyValueAsString("/Subtype", "");
                             if (text == "/Form")
                             {
-                                RemoveBatesNumber(pdfCosDictionary5);
+                                RemoveBatesNumber(pdfCosDictionary5, visited);
                             }
                         }
                     }
