@@ -37,8 +37,12 @@ namespace MivaFen.Core.Encodings
             int len = 0;
             int ch = stream.ReadByte();
 
-            while (ch != '\n')
+            while (ch != '\n' && ch != -1)
             {
+                if (len == buffer.Length)
+                {
+                    Array.Resize(ref buffer, buffer.Length * 2);
+                }
                 buffer[len++] = (byte)ch;
                 ch = stream.ReadByte();
             }
