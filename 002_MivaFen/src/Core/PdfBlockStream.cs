@@ -266,7 +266,11 @@ namespace MivaFen.Core
 			else
 			{
 				// Changes only the logical size and keeps the allocated blocks, so data beyond the
-				// new size can come back if the size grows again.
+				// new size can come back if the size grows again. Blocks are added when the new
+				// size is past the allocated ones.
+				while ((long)this.memory.Count * blockSize < value)
+					this.memory.Add(new byte[blockSize]);
+
 				this.size = value;
 
 				if (this.position > this.size)
