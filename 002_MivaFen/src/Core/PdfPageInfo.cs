@@ -52,11 +52,11 @@ namespace MivaFen.Core
 			if (rectangleCos != null)
 				this.bleedBox = new PdfStandardRectangle(rectangleCos);
 			
-			// Rotate is truncated to int here and is not normalized to 0..359, because this
-			// assigns the field directly and bypasses the Rotation setter.
+			// Rotate is truncated to int and goes through the Rotation setter, which folds it
+			// into 0..359.
 			var numberCos = PageHelper.GetInheritedValue(pageDictionary, PdfNames.Rotate) as PdfCosNumber;
 			if (numberCos != null)
-				this.rotation = (int)numberCos.Value;
+				this.Rotation = (int)numberCos.Value;
 		}
 		#endregion //Constructors
 
