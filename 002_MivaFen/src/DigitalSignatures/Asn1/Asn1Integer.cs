@@ -113,13 +113,13 @@ namespace MivaFen.DigitalSignatures.Asn1
 
             this.tag = Asn1Tag.Integer;
 
-            // Up to 8 bytes fill LongValue, with the last byte treated as most significant. For
-            // example, {01, 02} gives 0x0201 = 513. Longer values are kept only as raw bytes.
+            // Up to 8 bytes fill LongValue, with the first byte treated as most significant. For
+            // example, {01, 02} gives 0x0102 = 258. Longer values are kept only as raw bytes.
             if (bytes.Length <= 8)
             {
-                this.longValue = bytes[bytes.Length - 1];
+                this.longValue = bytes[0];
 
-                for (int i = bytes.Length - 2; i >= 0; --i)
+                for (int i = 1; i < bytes.Length; ++i)
                 {
                     // Eight bytes with a high top byte overflow long without an error, because no
                     // checked context is used.
