@@ -1087,6 +1087,10 @@ namespace MivaFen.Core
                 this.encryptDictionary = securityHandler.CopyOutline();
                 num = this.encryptDictionary.AssignObjNum(writer, num);
             }
+            else
+            {
+                this.encryptDictionary = null;
+            }
 
             LinkedList<DeviceCollection> allObjects = this.catalog.BuildFile(writer);
             foreach (DeviceCollection pdfCosObject in allObjects)
