@@ -1333,9 +1333,10 @@ namespace MivaFen.Core
                 num = keyValuePair.Key.AssignObjectNumber(writer, num);
             }
 
-            // Called with num - 1, while CreateObjectStreams' caller passes num. The argument here
-            // is the last assigned number.
-            writer.DisposeView(num - 1);
+            // The argument is the last slot: the last assigned number, or num when the xref
+            // stream of an update to an xref-stream file needs its slot.
+            writer.ConnectTemplate = num;
+            writer.DisposeView(this.previousXref < 0 ? num : num - 1);
 
             if (this.info != null)
             {
