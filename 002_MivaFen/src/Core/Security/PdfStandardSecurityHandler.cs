@@ -825,7 +825,7 @@ namespace MivaFen.Core.Security
             }
 
             long permissions = (long)encryptDictionary.GetKeyValueAsNumber("/P", -1);
-            int length = encryptDictionary.GetKeyValueAsInteger("/Length", -1);
+            int length = encryptDictionary.GetKeyValueAsInteger("/Length", v == 2 ? 40 : -1);
             retUserKeyArray = encryptDictionary.GetKeyValueAsBinaryString("/U", null);
             if (retUserKeyArray == null)
             {
