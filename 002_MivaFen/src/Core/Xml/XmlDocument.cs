@@ -31,7 +31,8 @@ namespace MivaFen.Core.Xml
 			// whatever OpenDomain writes comes before the root element.
 			OutlineConverter.OpenDomain(stream, "<?xml version=\"1.0\" encoding=\"UTF-8\"?>\r\n");
 			XmlWriterSettings settings = new XmlWriterSettings();
-			settings.Encoding = Encoding.UTF8;
+			settings.Encoding = new UTF8Encoding(false);
+			settings.OmitXmlDeclaration = true;
 			XmlWriter writer = XmlWriter.Create(stream, settings);
 			root.Save(writer);
 			// Flush moves buffered output into the stream before returning. The writer is not
