@@ -998,12 +998,12 @@ namespace MivaFen.FlowDocument
 						if (startColumn >= 0)
 						{
 							// Spans are clipped to the table bounds, and an area that overlaps an
-							// earlier one is not merged; once one overlap is found, overlaps stays
-							// true and no later area in the table is merged either.
+							// earlier one is not merged.
 							int endRow = Math.Min(this.rows.Count, i + (int)cell.RowSpan);
 							int endColumn = Math.Min(this.tableColumns.Length, startColumn + (int)cell.ColSpan);
 							if (endRow - i > 1 || endColumn - startColumn > 1)
 							{
+								overlaps = false;
 								for (int l = i; l < endRow && !overlaps; l++)
 								{
 									for (int m = startColumn; m < endColumn && !overlaps; m++)
