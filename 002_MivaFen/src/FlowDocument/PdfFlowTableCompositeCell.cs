@@ -287,7 +287,7 @@ namespace MivaFen.FlowDocument
                     switch (this.HorizontalAlign)
                     {
                         case Graphics.PdfGraphicAlign.Center: x = left + (actualWidth - cInfo[2].Width) / 2; break;
-                        case Graphics.PdfGraphicAlign.Far: x = left + actualWidth - cInfo[2].Width; break;
+                        case Graphics.PdfGraphicAlign.Far: x = left + actualWidth - InnerMargins.Right - borderDisplacement2 - cInfo[2].Width; break;
                     }
 
                     cInfo[0].Left = x + _content[i].OuterMargins.Left;
