@@ -128,7 +128,7 @@ namespace MivaFen.Forms
 
         /// <summary>
         /// Applies a flag update in one of three modes: reset copies the mask, "or" sets properties
-        /// from the given bits, and "and inverted" sets the inverse of the given bits.
+        /// from the given bits, and "and inverted" clears the properties of the given bits.
         /// long.MaxValue marks a mode that is not in use.
         /// </summary>
         internal override void UpdateFile(MivaFen.NetCore.ConnectionContext context)
@@ -163,12 +163,12 @@ namespace MivaFen.Forms
 
                 if (context.ExitTreeNode != long.MaxValue) // and inverted
                 {
-                    Editable = !((context.ExitTreeNode & 0x00040000L) == 0x00040000L);
-                    Sort = !((context.ExitTreeNode & 0x00080000L) == 0x00080000L);
+                    if ((context.ExitTreeNode & 0x00040000L) == 0x00040000L) Editable = false;
+                    if ((context.ExitTreeNode & 0x00080000L) == 0x00080000L) Sort = false;
                     // Because of that inverse sense, the "and inverted" mode turns spell check on
                     // when the bit is set.
-                    EnableSpellCheck = (context.ExitTreeNode & 0x00400000L) == 0x00400000L;
-                    CommitOnSelectionChange = !((context.ExitTreeNode & 0x04000000L) == 0x04000000L);
+                    if ((context.ExitTreeNode & 0x00400000L) == 0x00400000L) EnableSpellCheck = true;
+                    if ((context.ExitTreeNode & 0x04000000L) == 0x04000000L) CommitOnSelectionChange = false;
                 }
             }
         }
