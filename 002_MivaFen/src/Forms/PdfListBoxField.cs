@@ -151,10 +151,9 @@ namespace MivaFen.Forms
 				}
 				if (context.ExitTreeNode != long.MaxValue)
 				{
-					// This branch inverts the result, so a set bit clears the property and a clear
-					// bit sets it.
-					Sort = (context.ExitTreeNode & 524288) == 524288 ? false : true;
-					CommitOnSelectionChange = (context.ExitTreeNode & 67108864) == 67108864 ? false : true;
+					// A set bit clears the property; a clear bit leaves it as it is.
+					if ((context.ExitTreeNode & 524288) == 524288) Sort = false;
+					if ((context.ExitTreeNode & 67108864) == 67108864) CommitOnSelectionChange = false;
 				}
 			}
 		}
