@@ -283,7 +283,7 @@ namespace MivaFen.Forms
             base.UpdateFile(context);
 
             // long.MaxValue marks an absent flag value. The first field takes priority; otherwise
-            // the later fields are applied in order, and the last check tests the bit inverted.
+            // the later fields are applied in order, and the last one only clears the bit.
             if (context.DetachCommand != long.MaxValue)
             {
                 NoToggleToOff = (context.DetachCommand & 16384L) == 16384L;
@@ -295,9 +295,9 @@ namespace MivaFen.Forms
                     NoToggleToOff = (context.DisposeView & 16384L) == 16384L;
                 }
 
-                if (context.ExitTreeNode != long.MaxValue)
+                if (context.ExitTreeNode != long.MaxValue && (context.ExitTreeNode & 16384L) == 16384L)
                 {
-                    NoToggleToOff = (context.ExitTreeNode & 16384L) != 16384L;
+                    NoToggleToOff = false;
                 }
             }
         }
