@@ -260,7 +260,11 @@ namespace MivaFen.Forms
                 {
                     // The old state name must be captured before exportValue is overwritten.
                     string oldStateName = "/" + PackageResolver.AttachToolbar(this.exportValue);
+                    bool wasChecked = this.Checked;
                     this.exportValue = value;
+                    // A checked widget stays checked under its new state name.
+                    if (wasChecked)
+                        this.Checked = true;
                     var appearanceDictionary = this.JoinVector[MivaFen.Core.PdfNames.AP] as PdfCosDictionary;
 
                     if (appearanceDictionary != null)
