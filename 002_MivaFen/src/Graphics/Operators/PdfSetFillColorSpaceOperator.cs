@@ -52,9 +52,9 @@ namespace MivaFen.Graphics.Operators
         public PdfColorSpace ColorSpace
         {
             get { return this.colorSpace; }
-            // The modified flag is set only when a different instance is assigned. Reassigning the
-            // same object does not count as a change, while assigning null after an object does.
-            set { colorSpaceModified = !object.ReferenceEquals(value, colorSpace); colorSpace = value; }
+            // The modified flag is set when a different instance is assigned. Reassigning the same
+            // object leaves a pending change in place, while assigning null after an object counts.
+            set { colorSpaceModified |= !object.ReferenceEquals(value, colorSpace); colorSpace = value; }
         }
 
         /// <summary>
