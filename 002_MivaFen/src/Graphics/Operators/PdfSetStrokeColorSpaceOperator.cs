@@ -52,9 +52,9 @@ namespace MivaFen.Graphics.Operators
         public PdfColorSpace ColorSpace
         {
             get { return this.colorSpace; }
-            // The flag compares references only. Assigning the same instance again leaves it
-            // false, and the last assignment decides the flag.
-            set { colorSpaceModified = !object.ReferenceEquals(value, colorSpace); colorSpace = value; }
+            // The flag compares references only. Assigning the same instance again leaves it as it
+            // was, so a pending change is kept.
+            set { colorSpaceModified |= !object.ReferenceEquals(value, colorSpace); colorSpace = value; }
         }
 
         /// <summary>
