@@ -80,8 +80,8 @@ namespace MivaFen.Graphics.Operators
 
             set
             {
-                // Reference inequality only; setting the same instance again clears the flag.
-                fontChanged = value != font;
+                // Reference inequality only; setting the same instance again keeps the flag.
+                fontChanged |= value != font;
                 font = value;
             }
         }
