@@ -195,7 +195,7 @@ namespace MivaFen.Graphics
 		internal override void DetachCommand(double[] color, int colorOffset, double[] result, int resultOffset)
 		{
 			// Unlike ConvertToRgb, this path is not cached and evaluates the transform every time.
-			double[] d = tintTransform.Calculate(color);
+			double[] d = tintTransform.Calculate(new double[] { color[colorOffset] });
 			alternateColorSpace.DetachCommand(d, 0, result, resultOffset);
 		}
 
