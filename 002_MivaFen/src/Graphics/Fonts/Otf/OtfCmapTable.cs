@@ -158,7 +158,7 @@ namespace MivaFen.Graphics.Fonts.Otf
 							{
 								int code = (highByte << 8) + firstCode + entry;
 								int glyph = ReadUInt16(addressInstance, ref otfCmapTable.isValid);
-								glyph = glyph + idDeltas[subHeader] % 65536;
+								glyph = glyph == 0 ? 0 : (glyph + idDeltas[subHeader] + 65536) % 65536;
 								otfCmapTable.EncodingRecords[i].EncodingMap[(ushort)code] = glyph;
 							}
 						}
