@@ -219,7 +219,7 @@ namespace MivaFen.Graphics
 			byte[] bytes = this.encoding.UpdateFile(character.ToString());
 			double width = 0;
 
-			if (bytes[0] < this.widths.Length)
+			if (this.widths != null && bytes[0] < this.widths.Length)
 			{
 				width = this.widths[(int)bytes[0]];
 			}
