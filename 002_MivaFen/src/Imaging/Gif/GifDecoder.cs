@@ -90,6 +90,7 @@ namespace MivaFen.Imaging.Gif
 						{
 							case 0x01: //Plain Text Extension
 								transparent_color_index = -1;
+								SkipSubBlocks(input);
 								break;
 							case 0xF9: // Graphic Control Extension
 								int extension_length = input.ReadByte();
@@ -106,9 +107,10 @@ namespace MivaFen.Imaging.Gif
 								input.ReadByte();
 								break;
 							case 0xFE: // Comment Extension
-								continue;
 							case 0xFF: //Application Extension
-								continue;
+							default:
+								SkipSubBlocks(input);
+								break;
 						}
 						break;
 					case -1:
@@ -131,6 +133,15 @@ namespace MivaFen.Imaging.Gif
 			input.Read(memory_size, 0, 6);
 
 			return (memory_size[0] == 'G' && memory_size[1] == 'I' && memory_size[2] == 'F' && memory_size[3] == '8' && (memory_size[4] == '7' || (memory_size[4] == '9' && memory_size[5] == 'a')));
+		}
+
+		private void SkipSubBlocks(Stream input)
+		{
+			int size = input.ReadByte();
+			while (size > 0 && input.Read(memory_size, 0, size) == size)
+			{
+				size = input.ReadByte();
+			}
 		}
 
 		private void ReadScreenDescriptor(LittleEndianStreamReader reader)
