@@ -83,7 +83,7 @@ namespace MivaFen
                 cosDocCatalog[PdfNames.PageLabels] = labels;
             }
 
-            if (labels != null && create && labels[PdfNames.Kids] is PdfCosArray)
+            if (labels != null && labels[PdfNames.Kids] is PdfCosArray)
             {
                 // A tree with /Kids is rewritten as a single root /Nums holding the current ranges.
                 labels = new PdfCosDictionaryContainer();
@@ -177,8 +177,8 @@ namespace MivaFen
         /// </exception>
         protected override void RemoveItem(int index)
         {
-            base.RemoveItem(index);
             var nums = GetNums(false);
+            base.RemoveItem(index);
             if (nums != null)
             {
                 // After the key is removed the value shifts down into slot 2 * index, so the same
