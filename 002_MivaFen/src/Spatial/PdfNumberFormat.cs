@@ -183,12 +183,12 @@ namespace MivaFen.Spatial
 		{
 			get
 			{
-				return cosNumberFormat.GetKeyValueAsBool("/FD", false);
+				return !cosNumberFormat.GetKeyValueAsBool("/FD", false);
 			}
 			set
 			{
                 cosNumberFormat[PdfNames.FD] = value
-					? PdfCosBoolean.True : PdfCosBoolean.False;
+					? PdfCosBoolean.False : PdfCosBoolean.True;
 			}
 		}
         /// <summary>
