@@ -110,7 +110,7 @@ namespace MivaFen.Imaging {
 
 						// not all PDF files are logically consistent; we prefer real over declared values.
 						// Load image according to color space.
-						if (colorSpace.Type == PdfColorSpaceType.DeviceN) {
+						if (colorSpace != null && colorSpace.Type == PdfColorSpaceType.DeviceN) {
 							PdfDeviceNColorSpace deviceNColorSpace = colorSpace as PdfDeviceNColorSpace;
 							int nDeviceComponentCount = deviceNColorSpace.ColorComponentCount;
 							byte[] ntemp = new byte[3];
@@ -148,7 +148,7 @@ namespace MivaFen.Imaging {
 								colorSpace = new PdfRgbColorSpace();
 							}
 						}
-						else if (colorSpace.Type == PdfColorSpaceType.IccBased || colorSpace.Type == PdfColorSpaceType.Rgb) {
+						else if (colorSpace != null && (colorSpace.Type == PdfColorSpaceType.IccBased || colorSpace.Type == PdfColorSpaceType.Rgb)) {
 							bool isCal = true;
 							if (colorSpace is PdfIccColorSpace) {
 								isCal = (colorSpace as PdfIccColorSpace).AlternateColorSpace.Type == PdfColorSpaceType.Rgb;
