@@ -426,7 +426,9 @@ namespace MivaFen.Imaging {
 						bool skipAlpha = false;
 						switch (image.BitsPerComponent) {
 							case 4:
-								image = ConvertRgb4ToRgb8(image, bgra, alignStride);
+								image = ConvertRgb4ToRgb8(image, bgra && !hasMask, alignStride && !hasMask);
+								if (hasMask)
+									image = ConvertRgb8ToRgba(image, bgra);
 								break;
 							case 8:
 								if ((hasMask || force32bit) && !skipAlpha) {
