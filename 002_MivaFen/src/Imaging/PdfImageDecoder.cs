@@ -498,7 +498,15 @@ namespace MivaFen.Imaging {
 									0xFF,
 									0xFF
 								};
-								image.Palette = palette;
+								if (hasMask && image.Mask != null) {
+									image = ExpandIndexed2ToRgba(image, palette);
+								}
+								else {
+									image.Palette = palette;
+									if (alignStride) {
+										image = AlignRows(image);
+									}
+								}
 								break;
 							case 4:
 								palette = new byte[] {
@@ -519,7 +527,15 @@ namespace MivaFen.Imaging {
 									0xee, 0xee, 0xee, 0xff,
 									0xff, 0xff, 0xff, 0xff
 								};
-								image.Palette = palette;
+								if (hasMask && image.Mask != null) {
+									image = ExpandIndexed4ToRgba(image, palette);
+								}
+								else {
+									image.Palette = palette;
+									if (alignStride) {
+										image = AlignRows(image);
+									}
+								}
 								break;
 							case 8:
 							case 16:
@@ -545,9 +561,6 @@ namespace MivaFen.Imaging {
 							default:
 								image = null;
 								break;
-						}
-						if (alignStride && image != null && (image.BitsPerComponent == 2 || image.BitsPerComponent == 4)) {
-							image = AlignRows(image);
 						}
 						break;
 					}
