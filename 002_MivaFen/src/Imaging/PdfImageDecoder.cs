@@ -635,9 +635,32 @@ namespace MivaFen.Imaging {
 									palette[i * 4 + 3] = 255;
 								}
 								break;
+							case 2:
+							case 4:
+								int levels = 1 << image.BitsPerComponent;
+								palette = new byte[levels * 4];
+								for (int i = 0; i < levels; i++) {
+									sepVal[0] = i / (double)(levels - 1);
+									sepPdfColor.ConvertToRgb(sepVal, 0, palette, i * 4);
+									palette[i * 4 + 3] = 255;
+								}
+								break;
 						}
 						if (hasMask) {
-							image = image.BitsPerComponent == 1 ? ExpandIndexed1ToRgba(image, palette) : ExpandIndexed8ToRgba(image, palette);
+							switch (image.BitsPerComponent) {
+								case 1:
+									image = ExpandIndexed1ToRgba(image, palette);
+									break;
+								case 2:
+									image = ExpandIndexed2ToRgba(image, palette);
+									break;
+								case 4:
+									image = ExpandIndexed4ToRgba(image, palette);
+									break;
+								default:
+									image = ExpandIndexed8ToRgba(image, palette);
+									break;
+							}
 						}
 						else {
 							image.Palette = palette;
