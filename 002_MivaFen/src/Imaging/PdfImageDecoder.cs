@@ -704,9 +704,17 @@ namespace MivaFen.Imaging {
 										nval[k] = pixelRow[sourceOffset + k] / 255.0;
 									rgb[(i * strideBytes + j) * pixelSize + pixelSize - 1] = 255;
 									deviceNPdfColor.ConvertToRgb(nval, 0, rgb, (i * strideBytes + j) * pixelSize);
+									if (bgra) {
+										int pixelIndex = (i * strideBytes + j) * pixelSize;
+										byte temp = rgb[pixelIndex];
+										rgb[pixelIndex] = rgb[pixelIndex + 2];
+										rgb[pixelIndex + 2] = temp;
+									}
 								}
 							}
 							(image.ImageStream as PdfImageStream).Strips[0] = rgb;
+							if (alignStride && !hasMask)
+								image = AlignRgb8(image, false);
 						}
 						break;
 					}
