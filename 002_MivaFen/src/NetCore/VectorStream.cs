@@ -119,7 +119,7 @@ namespace MivaFen.NetCore
                             // at once. Otherwise the next painting or text operator would read
                             // this operator's object again. When extended information is off, the
                             // analyzer receives null.
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -131,7 +131,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -143,7 +143,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -155,7 +155,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -167,7 +167,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -179,7 +179,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -191,7 +191,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -203,7 +203,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -215,7 +215,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -227,7 +227,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -239,7 +239,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
@@ -251,7 +251,7 @@ namespace MivaFen.NetCore
                     {
                         if (addressPosition != null)
                         {
-                            pathVisualObject = (addressPosition.CleanIcon[0] as PdfPathVisualObject);
+                            pathVisualObject = addressPosition.CleanIcon.Count > 0 ? addressPosition.CleanIcon[0] as PdfPathVisualObject : null;
                             addressPosition.CleanIcon.Clear();
                         }
 
