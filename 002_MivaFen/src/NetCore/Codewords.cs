@@ -20,7 +20,7 @@ namespace MivaFen.NetCore
 
             for (int i = 0; i < data.Length; i++)
             {
-                if (data[i] < 127)
+                if (data[i] <= 127)
                 {
                     bool done = false;
 
