@@ -259,23 +259,34 @@ namespace MivaFen.Standards
             PdfCosDictionary pages = catalog[PdfNames.Pages] as PdfCosDictionary;
 			if (pages != null)
 			{
-				// The page index counts every entry in /Kids, including entries that are not
-				// dictionaries, so the numbers in messages match the position in the array. Only
-				// the kids directly under the root /Pages dictionary are visited.
+				// The page index counts every page entry, including entries that are not
+				// dictionaries. Intermediate /Pages nodes below the root are descended into.
 				int pageIndex = 0;
 				PdfCosArray kids = pages[PdfNames.Kids] as PdfCosArray;
 				if (kids != null)
 				{
-					for (int i = 0; i < kids.Length; i++)
-					{
-						PdfCosDictionary page = kids[i] as PdfCosDictionary;
-						if (page != null)
-						{
-							this.ValidatePage(page, pageIndex, checkTrueTypeFonts, format, standard);
-						}
-						pageIndex++;
-					}
+					this.ValidatePageTreeKids(kids, ref pageIndex, checkTrueTypeFonts, format, standard);
 				}
+			}
+		}
+
+        private void ValidatePageTreeKids(PdfCosArray kids, ref int pageIndex, bool checkTrueTypeFonts, PdfAFormat format, string standard)
+		{
+			for (int i = 0; i < kids.Length; i++)
+			{
+				PdfCosDictionary page = kids[i] as PdfCosDictionary;
+				// A node with its own /Kids is an intermediate /Pages node, and its entries are walked in turn.
+				PdfCosArray nestedKids = page != null ? page[PdfNames.Kids] as PdfCosArray : null;
+				if (nestedKids != null)
+				{
+					this.ValidatePageTreeKids(nestedKids, ref pageIndex, checkTrueTypeFonts, format, standard);
+					continue;
+				}
+				if (page != null)
+				{
+					this.ValidatePage(page, pageIndex, checkTrueTypeFonts, format, standard);
+				}
+				pageIndex++;
 			}
 		}
 
