@@ -431,8 +431,8 @@ namespace MivaFen.Transforms
         {
             var ms = new PdfBlockStream();
             var components = image.ColorSpace.ColorComponentCount;
-            // Only 8 bits per component is converted; for any other depth the new stream has no
-            // sample data.
+            // 8-bit samples are read pixel by pixel; other depths are unpacked row by row, each
+            // row starting on a byte boundary.
             if (image.BitsPerComponent == 8)
             {
                 var imgComps = new double[components];
@@ -448,6 +448,36 @@ namespace MivaFen.Transforms
                     // ConvertToRgb reuses workBuffer, so it overwrites the input bytes; each pixel
                     // is read fresh into the buffer before conversion.
                     ms.Write(workBuffer, 0, 3);
+                }
+            }
+            else
+            {
+                var bitsPerComponent = image.BitsPerComponent;
+                var maxValue = (1 << bitsPerComponent) - 1;
+                var row = new byte[(image.Width * components * bitsPerComponent + 7) / 8];
+                var imgComps = new double[components];
+                for (int y = 0; y < image.Height; y++)
+                {
+                    int filled = 0, bytesRead;
+                    while (filled < row.Length && (bytesRead = image.ImageStream.Read(row, filled, row.Length - filled)) > 0)
+                    {
+                        filled += bytesRead;
+                    }
+                    if (filled < row.Length)
+                    {
+                        break;
+                    }
+                    int bitPosition = 0;
+                    for (int x = 0; x < image.Width; x++)
+                    {
+                        for (int i = 0; i < components; i++, bitPosition += bitsPerComponent)
+                        {
+                            int sample = bitsPerComponent == 16 ? (row[bitPosition >> 3] << 8) | row[(bitPosition >> 3) + 1] : (row[bitPosition >> 3] >> (8 - bitsPerComponent - (bitPosition & 7))) & maxValue;
+                            imgComps[i] = sample / (double)maxValue;
+                        }
+                        image.ColorSpace.ConvertToRgb(imgComps, 0, workBuffer, 0);
+                        ms.Write(workBuffer, 0, 3);
+                    }
                 }
             }
 
