@@ -23,6 +23,12 @@ namespace MivaFen.Utilities
 			set
 			{
 				documentInformation = value;
+				// Before the first file is appended there is no document yet; AppendFile applies
+				// the information then.
+				if (document == null)
+				{
+					return;
+				}
 				// Clearing the information also removes the catalog's Metadata entry.
 				if (documentInformation != null)
 				{
@@ -78,6 +84,10 @@ namespace MivaFen.Utilities
 			if (document == null)
 			{
 				document = sourceFile;
+				if (documentInformation != null)
+				{
+					document.ConnectTemplate = documentInformation.Dictionary;
+				}
 				// The first file becomes the target. Its page tree root is wrapped in a new Pages
 				// node so that later files' roots can be added beside it in Kids. For example, a
 				// first file with 3 pages gives a new root with Count 3 and Kids [old root].
