@@ -90,9 +90,8 @@ namespace MivaFen.Destinations
             // A named destination carries no array of its own; its target lives in the D entry of
             // its dictionary and is exposed through Destination.
             this.CloseNode = null;
-            // Without a given name, the current tick count serves as the name, so two instances
-            // created within the same tick get the same name.
-            _name = new PdfCosString(DateTime.Now.Ticks.ToString());
+            // Without a given name, a new unique identifier serves as the name.
+            _name = new PdfCosString(Guid.NewGuid().ToString("N"));
             _dictionary = new PdfCosDictionaryContainer();
             type = PdfDestinationType.NamedDestination;
         }
