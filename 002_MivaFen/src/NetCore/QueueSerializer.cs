@@ -79,7 +79,10 @@ namespace MivaFen.NetCore {
 		
 		internal PdfBlockStream QuoteCommand {
 			get { return this.outputStream; }
-			set { this.outputStream = value; }
+			set {
+				this.outputStream = value;
+				this.cosWriter = new ViewTree(0, this.outputStream, new ViewSite(), false);
+			}
 		}
 		
 
