@@ -46,6 +46,7 @@ internal class ToolbarManager : PdfFont
 			{
 				syncObjectToken = value;
 				base.IncreaseIcon = UpdateTreeNode();
+				CopyOutline();
 			}
 		}
 	}
