@@ -135,6 +135,20 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void NewThreeDProjectionSavesItsSubtypeAsAName()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            Pdf3DStream stream = new Pdf3DStream { Format = Pdf3DStreamFormat.U3D, Content = new byte[] { 0x55, 0x33, 0x44, 0 } };
+            stream.Views.Add(new Pdf3DView { ExternalName = "Front", Projection = new Pdf3DProjection() });
+            Add(doc.Pages.Add(), new Pdf3DAnnotation(), a => { a.Stream = stream; a.VisualRectangle = new PdfVisualRectangle(20, 500, 160, 90); });
+
+            var annotation = (MivaFen.Core.Cos.PdfCosDictionary)((MivaFen.Core.Cos.PdfCosArray)SaveAndLoad(doc).Pages[0].CosDictionary["/Annots"])[0];
+            var view = (MivaFen.Core.Cos.PdfCosDictionary)((MivaFen.Core.Cos.PdfCosArray)((MivaFen.Core.Cos.PdfCosDictionary)annotation["/3DD"])["/VA"])[0];
+            var subtype = Assert.IsType<MivaFen.Core.Cos.PdfCosName>(((MivaFen.Core.Cos.PdfCosDictionary)view["/P"])["/Subtype"], false);
+            Assert.Equal("/P", subtype.Value);
+        }
+
+        [Fact]
         public void LoadedInkWithOddPathAndFreeTextWithLineBrokenAppearanceStringOpen()
         {
             PdfFixedDocument doc = new PdfFixedDocument();

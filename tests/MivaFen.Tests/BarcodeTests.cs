@@ -179,5 +179,12 @@ namespace MivaFen.Tests
             // Digits alone take the numeric scheme: "12", "34" as pairs and "5" as a single ASCII digit, as ASCII encodes them.
             Assert.Equal(Matrix(new PdfDataMatrixBarcode { Data = "12345", DataEncoding = DataMatrixEncoding.Auto }), Matrix(new PdfDataMatrixBarcode { Data = "12345" }));
         }
+
+        [Fact]
+        public void DataMatrixAsciiEncodesByte127AsOneCodeword()
+        {
+            // DEL (127) is the one ASCII codeword 128, so "ab" and DEL fill the three data codewords of a 10x10 symbol as "abc" does.
+            Assert.Equal(Matrix(new PdfDataMatrixBarcode { Data = "abc" }).Length, Matrix(new PdfDataMatrixBarcode { Data = "ab\u007f" }).Length);
+        }
     }
 }

@@ -170,6 +170,19 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void LabelingRangeRemovedFromALabelTreeWithChildNodes()
+        {
+            PdfFixedDocument doc = FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R /PageLabels << /Kids [<< /Limits [0 1] /Nums [0 << /S /r >> 1 << /S /D >>] >>] >> >>",
+                "<< /Type /Pages /Kids [3 0 R 4 0 R] /Count 2 >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 100 100] >>",
+                "<< /Type /Page /Parent 2 0 R /MediaBox [0 0 200 200] >>");
+            doc.PageLabelingRanges.RemoveAt(0);
+
+            Assert.Equal(new[] { 1 }, ExtractionTests.Reload(doc).PageLabelingRanges.Select(r => r.DocumentPageNumber).ToArray());
+        }
+
+        [Fact]
         public void NumberFormatKeepsMeasureUnitAsPrefix()
         {
             var format = new MivaFen.Spatial.PdfNumberFormat();
@@ -219,6 +232,26 @@ namespace MivaFen.Tests
             var array = new Core.Cos.PdfCosArray(1, 2);
             array.AddRange(array);
             Assert.Equal(4, array.Length);
+        }
+
+        [Fact]
+        public void BatesNumberIsRemovedFromAPageWhoseFormListsItself()
+        {
+            var doc = new PdfFixedDocument();
+            var form = new PdfCosStream();
+            form[PdfNames.Subtype] = PdfNames.Form;
+            var xobjects = new PdfCosDictionary();
+            xobjects["/Fm0"] = form;
+            var resources = new PdfCosDictionary();
+            resources[PdfNames.XObject] = xobjects;
+            form[PdfNames.Resources] = resources;
+            doc.Pages.Add().CosDictionary[PdfNames.Resources] = resources;
+            var ms = new MemoryStream();
+            doc.Save(ms);
+
+            var loaded = new PdfFixedDocument(new MemoryStream(ms.ToArray()));
+            PdfBatesNumber.RemoveBatesNumber(loaded.Pages[0]);
+            Assert.Equal("", PdfBatesNumber.ReadBatesNumber(loaded.Pages[0]));
         }
 
         [Fact]

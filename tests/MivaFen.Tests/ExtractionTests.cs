@@ -170,6 +170,19 @@ namespace MivaFen.Tests
             Assert.Equal("Do 2", log.Seen.Last());
         }
 
+        // An end-path with no path before it paints nothing, so extended information has no object for it.
+        [Fact]
+        public void EndPathWithNothingPaintedKeepsTheAnalysisGoing()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument();
+            PdfPage page = doc.Pages.Add();
+            new PdfContentStream(page.Graphics).WriteBytes(System.Text.Encoding.ASCII.GetBytes("n\n10 10 m 100 10 l 100 100 l f\n"));
+            OperatorLog log = new OperatorLog { EnableExtendedOperatorInformation = true };
+            new PdfPageContentAnalyzer(Reload(doc).Pages[0]).RunAnalysis(log);
+
+            Assert.Single(log.Seen, s => s.StartsWith("f "));
+        }
+
         [Fact]
         public void StrokeColorIsAnalyzedAsStrokeColor()
         {

@@ -158,5 +158,25 @@ namespace MivaFen.Tests
             Assert.All(pages, text => Assert.Single(Regex.Matches(text, "Name Value")));
             Assert.Equal(120, pages.Sum(text => Regex.Matches(text, "item\\d+").Count));
         }
+
+        [Fact]
+        public void ASpanAfterAnOverlappingSpanStillSpansItsColumns()
+        {
+            PdfFlowTableContent table = new PdfFlowTableContent(3);
+            table.Rows.AddRowWithCells("a", "b", "c");
+            table.Rows[0].Cells[1].RowSpan = 2;
+            // Column 1 is taken by the row span above, so this span overlaps it and is left out.
+            table.Rows.AddRowWithCells("d");
+            table.Rows[1].Cells[0].ColSpan = 2;
+            table.Rows.AddRowWithCells("wide");
+            table.Rows[2].Cells[0].ColSpan = 3;
+            var widths = new System.Collections.Generic.Dictionary<PdfFlowTableCell, double>();
+            table.BeforeCellDraw += (sender, e) => widths[e.Cell] = e.CellBounds.Width;
+            PdfFlowDocument doc = new PdfFlowDocument();
+            doc.AddContent(table);
+            ExtractionTests.Save(doc);
+
+            Assert.Equal(table.Rows[0].Cells.Sum(c => widths[c]), widths[table.Rows[2].Cells[0]], 6);
+        }
     }
 }

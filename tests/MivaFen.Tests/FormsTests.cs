@@ -192,5 +192,15 @@ namespace MivaFen.Tests
             Assert.Equal(2, loaded.Count);
             Assert.Equal("person.name.last", Assert.IsType<PdfTextBoxField>(loaded["person.name.last"]).Text);
         }
+
+        [Fact]
+        public void ACheckedBoxStaysCheckedWhenItsExportValueChanges()
+        {
+            PdfFixedDocument doc = CreateForm();
+            PdfCheckBoxField agree = (PdfCheckBoxField)doc.Form.Fields["agree"];
+            ((PdfCheckWidget)agree.Widgets[0]).ExportValue = "Agreed";
+
+            Assert.True(((PdfCheckBoxField)Load(Save(doc)).Form.Fields["agree"]).Checked);
+        }
     }
 }

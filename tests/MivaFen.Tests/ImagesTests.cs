@@ -204,6 +204,28 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void TwoBitGrayWithSoftMaskBecomesRgbaWhenDecodedForSpeed()
+        {
+            // Three 2-bit gray pixels 0, 1, 3 and a soft mask 255, 128, 0.
+            var mask = new Core.Cos.PdfCosStream();
+            mask[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(3);
+            mask[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
+            mask[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(8);
+            mask[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
+            mask.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 255, 128, 0 }));
+            var image = new Core.Cos.PdfCosStream();
+            image[Core.PdfNames.Width] = new Core.Cos.PdfCosNumber(3);
+            image[Core.PdfNames.Height] = new Core.Cos.PdfCosNumber(1);
+            image[Core.PdfNames.BitsPerComponent] = new Core.Cos.PdfCosNumber(2);
+            image[Core.PdfNames.ColorSpace] = Core.PdfNames.DeviceGray;
+            image[Core.PdfNames.SMask] = mask;
+            image.InternalStream = new Core.PdfBlockStream(new MemoryStream(new byte[] { 0x1C }));
+
+            var decoded = Imaging.PdfImageDecoder.Decode(image, true, false, new Imaging.PdfImageDecoderContext { DecodeForSpeed = true });
+            Assert.Equal(new byte[] { 0, 0, 0, 255, 85, 85, 85, 128, 255, 255, 255, 0 }, ((Core.PdfImageStream)decoded.ImageStream).Strips[0]);
+        }
+
+        [Fact]
         public void TiffAlphaOverSeveralStripsStaysInTheSoftMask()
         {
             // 1x2 RGBA TIFF (ExtraSamples 2), one row per strip: one row opaque, the other
@@ -312,6 +334,16 @@ namespace MivaFen.Tests
 
             Assert.True(load.Wait(10000));
             Assert.Equal(1, load.Result.FrameCount);
+        }
+
+        [Fact]
+        public void GifCommentBeforeTheFrameIsSkipped()
+        {
+            // A comment extension whose text holds ';', the trailer byte, sits before the frame.
+            byte[] gif = TestImages.Gif(2, 1, new byte[] { 3, 1 });
+            byte[] comment = { 0x21, 0xFE, 2, (byte)'a', (byte)';', 0 };
+
+            Assert.Equal(1, new PdfGifImage(new MemoryStream(gif.Take(25).Concat(comment).Concat(gif.Skip(25)).ToArray())).FrameCount);
         }
     }
 }

@@ -81,6 +81,17 @@ namespace MivaFen.Tests
         }
 
         [Fact]
+        public void DocumentSavedAgainWithoutAHandlerIsPlain()
+        {
+            PdfFixedDocument doc = new PdfFixedDocument(new MemoryStream(PlainPdf()));
+            doc.Save(new MemoryStream(), Handler("AES128"));
+            MemoryStream plain = new MemoryStream();
+            doc.Save(plain);
+
+            Assert.Contains(Secret, Text(new PdfFixedDocument(new MemoryStream(plain.ToArray()))));
+        }
+
+        [Fact]
         public void EncryptorEncryptsAndDecryptsAFile()
         {
             MemoryStream encrypted = new MemoryStream();

@@ -58,5 +58,17 @@ namespace MivaFen.Tests
             var font = Assert.Throws<PdfAAggregateException>(() => PdfAFormatter.Save(doc, new MemoryStream(), PdfAFormat.PdfA2b));
             Assert.Equal(PdfAError.StandardPdfFontIsNotAllowed, Assert.Single(font.InnerExceptions).ErrorCode);
         }
+
+        [Fact]
+        public void PdfAFormatterChecksPagesBelowAnIntermediatePagesNode()
+        {
+            var doc = DocumentTests.FromObjects(
+                "<< /Type /Catalog /Pages 2 0 R >>",
+                "<< /Type /Pages /Kids [3 0 R] /Count 1 >>",
+                "<< /Type /Pages /Parent 2 0 R /Kids [4 0 R] /Count 1 >>",
+                "<< /Type /Page /Parent 3 0 R /MediaBox [0 0 100 100] /Resources << /Font << /F1 << /Type /Font /Subtype /Type1 /BaseFont /Helvetica >> >> >> >>");
+            var e = Assert.Throws<PdfAAggregateException>(() => PdfAFormatter.Save(doc, new MemoryStream(), PdfAFormat.PdfA2b));
+            Assert.Contains(PdfAError.StandardPdfFontIsNotAllowed, e.InnerExceptions.Select(x => x.ErrorCode));
+        }
     }
 }

@@ -68,6 +68,52 @@ namespace MivaFen.Tests
             Assert.Equal(4, oldWidth);
         }
 
+        // Renames the fill colour space and gives it a new colour space object, set twice.
+        class RenameFillColorSpace : PdfPageTransform
+        {
+            protected override void TransformOperator(PdfContentStreamOperator input, System.Collections.Generic.List<PdfContentStreamOperator> output)
+            {
+                if (input is PdfSetFillColorSpaceOperator cs)
+                {
+                    var space = new PdfRgbColorSpace();
+                    cs.ColorSpaceID = new PdfCosName("/CS9");
+                    cs.ColorSpace = space;
+                    cs.ColorSpace = space;
+                }
+                output.Add(input);
+            }
+        }
+
+        [Fact]
+        public void ColorSpaceSetTwiceInATransformIsStillAddedToTheResources()
+        {
+            var doc = new PdfFixedDocument();
+            doc.Pages.Add().Graphics.DrawRectangle(new PdfBrush(new PdfRgbColor(255, 0, 0)), 10, 10, 100, 100);
+            var loaded = StructureTests.Reload(doc);
+            new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(new RenameFillColorSpace());
+            var resources = (PdfCosDictionary)StructureTests.Reload(loaded).Pages[0].CosDictionary[PdfNames.Resources];
+            Assert.NotNull((resources[PdfNames.ColorSpace] as PdfCosDictionary)?["/CS9"]);
+        }
+
+        [Fact]
+        public void RgbTransformConvertsA4BitCmykImageLikeItsEightBitForm()
+        {
+            // Two magenta pixels, as 4-bit and as 8-bit CMYK samples.
+            byte[] Converted(int bits, byte[] samples)
+            {
+                var doc = new PdfFixedDocument();
+                doc.Pages.Add().Graphics.DrawImage(new PdfRawImage(new MemoryStream(samples)) { Width = 2, Height = 1, ColorSpace = new PdfCmykColorSpace(), BitsPerComponent = bits }, 10, 10, 100, 100);
+                var loaded = StructureTests.Reload(doc);
+                new PdfPageTransformer(loaded.Pages[0]).ApplyTransform(new PdfConvertToRgbTransform());
+                var image = new PdfContentExtractor(StructureTests.Reload(loaded).Pages[0]).ExtractImages(true).Single();
+                return (image.ImageStream as PdfImageStream)?.Strips[0];
+            }
+
+            var eight = Converted(8, new byte[] { 0, 255, 0, 0, 0, 255, 0, 0 });
+            Assert.Equal(6, eight.Length);
+            Assert.Equal(eight, Converted(4, new byte[] { 0x0F, 0x00, 0x0F, 0x00 }));
+        }
+
         [Fact]
         public void GrayTransformKeepsAnAxialShadingWhoseFunctionIsAnArray()
         {
