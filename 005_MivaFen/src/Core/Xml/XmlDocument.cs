@@ -52,8 +52,8 @@ namespace MivaFen.Core.Xml
 			StreamHelper.WriteString(stream, "<?xml version=\"1.0\" encoding=\"utf-8\" standalone=\"yes\"?>");
 
 			XmlWriterSettings settings = new XmlWriterSettings();
-            settings.Encoding = new UTF8Encoding(false);
-            settings.OmitXmlDeclaration = true;
+			settings.Encoding = new UTF8Encoding(false);
+			settings.OmitXmlDeclaration = true;
 			XmlWriter xmlWriter = XmlWriter.Create(stream, settings);
 
 			this.root.Save(xmlWriter);
