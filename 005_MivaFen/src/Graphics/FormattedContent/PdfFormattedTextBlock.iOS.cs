@@ -668,7 +668,7 @@ namespace MivaFen.Graphics.FormattedContent
 
 		/// <summary>
 		/// Returns true when laid-out runs were written, and false when the text was encoded
-		/// directly.
+		/// directly or, with no font, nothing was written.
 		/// </summary>
 		internal override bool WriteContent(System.IO.Stream stream, byte[] fontContent, byte[] destination, double justifyWidth)
 		{
