@@ -1307,7 +1307,8 @@ namespace MivaFen.Xamarin.iOS
 
                         if(n!=0)
                         {
-                            nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength : -(1 << variableLength.variableLength);
+                            nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength
+                                : -(1 << variableLength.variableLength);
                         }
                     }
                 }
@@ -1352,7 +1353,8 @@ namespace MivaFen.Xamarin.iOS
 
                             if(coefficient!=0)
                             {
-                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength : -(1 << variableLength.variableLength);
+                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength
+                                    : -(1 << variableLength.variableLength);
                             }
                         }
                     }
@@ -1396,7 +1398,8 @@ namespace MivaFen.Xamarin.iOS
 
                             if(coefficient!=0)
                             {
-                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength : -(1 << variableLength.variableLength);
+                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength
+                                    : -(1 << variableLength.variableLength);
                             }
                         }
                     }
@@ -1436,7 +1439,8 @@ namespace MivaFen.Xamarin.iOS
 
                             if(coefficient!=0)
                             {
-                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength : -(1 << variableLength.variableLength);
+                                nextVersion[r]+=nextVersion[r] > 0 ? 1 << variableLength.variableLength
+                                    : -(1 << variableLength.variableLength);
                             }
 
                             r=nodeEnabled[position++ % nodeEnabled.Length];
