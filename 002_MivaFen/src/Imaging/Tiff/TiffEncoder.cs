@@ -178,7 +178,8 @@ namespace MivaFen.Imaging.Tiff
 			if (photometricInterpretation == 0 || photometricInterpretation == 1)
 			{
 				// One-bit images in color models 0 and 1 always declare compression code 4 in the
-				// tag: the caller hands them over CCITT G4-encoded, so their data is written as it is.
+				// tag: the caller hands them over CCITT G4-encoded, so their data is written as
+				// it is.
 				if(bitsPerComponent == 1){
 					compressor = ConfigFactory.syncObjectToken;
 					WriteTagHeader(writer, 259, 3, 4);
