@@ -472,7 +472,9 @@ namespace MivaFen.Transforms
                     {
                         for (int i = 0; i < components; i++, bitPosition += bitsPerComponent)
                         {
-                            int sample = bitsPerComponent == 16 ? (row[bitPosition >> 3] << 8) | row[(bitPosition >> 3) + 1] : (row[bitPosition >> 3] >> (8 - bitsPerComponent - (bitPosition & 7))) & maxValue;
+                            int sample = bitsPerComponent == 16
+                                ? (row[bitPosition >> 3] << 8) | row[(bitPosition >> 3) + 1]
+                                : (row[bitPosition >> 3] >> (8 - bitsPerComponent - (bitPosition & 7))) & maxValue;
                             imgComps[i] = sample / (double)maxValue;
                         }
                         image.ColorSpace.ConvertToRgb(imgComps, 0, workBuffer, 0);
