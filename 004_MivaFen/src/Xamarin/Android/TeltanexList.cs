@@ -193,7 +193,7 @@ namespace MivaFen.Xamarin.Android
 										int[] startIndxLookup = gsuet.ChangeAspect;
 										// ChangeAspect holds flat (sequence index, lookup index)
 										// pairs. Index 0 refers to the current glyph, and higher
-										// indices refer to OrderPlugin entries.
+										// indices refer to the input glyphs that follow it.
 										for (j = 0; j < startIndxLookup.Length; j += 2)
 										{
 											int index = startIndxLookup[j];
