@@ -206,7 +206,7 @@ namespace MivaFen.Render.Win
 			AddinStream second = ResolveMenu[k];
 			while (k < ResolveMenu.Count)
 			{
-				if (second.DisconnectSolution == ActionType.nextLog)
+				if (ResolveMenu[k].DisconnectSolution == ActionType.nextLog)
 				{
 					ResolveMenu[++i] = ResolveMenu[k];
 				}
@@ -243,8 +243,8 @@ namespace MivaFen.Render.Win
 						if (ResolveMenu[i].DisconnectSolution == ActionType.nodeDisposed &&
 							ResolveMenu[k].DisconnectSolution == ActionType.nodeDisposed)
 						{
-							bool added = this.ReplaceStub(ResolveMenu[i].EnableNetwork) | this.ReplaceStub(ResolveMenu[k].EnableNetwork);
-							if (!added)
+							bool added = this.ReplaceStub(ResolveMenu[i].EnableNetwork) & this.ReplaceStub(ResolveMenu[k].EnableNetwork);
+							if (added)
 							{
 								ResolveMenu[i].DisconnectSolution = ActionType.lockEnabled;
 								ResolveMenu[i].SaveNetwork = (ushort)(ResolveMenu[k].HideTreeNode - ResolveMenu[i].ExitGroup);
@@ -259,7 +259,7 @@ namespace MivaFen.Render.Win
 							ResolveMenu[k].DisconnectSolution == ActionType.nodeDisposed &&
 							ResolveMenu[k].HideTreeNode - ResolveMenu[i].ExitGroup <= 16383)
 						{
-							if (!ReplaceStub(ResolveMenu[k].EnableNetwork))
+							if (ReplaceStub(ResolveMenu[k].EnableNetwork))
 							{
 								ResolveMenu[i].SaveNetwork = (ushort)(ResolveMenu[k].HideTreeNode - ResolveMenu[i].ExitGroup);
 							}
@@ -280,6 +280,7 @@ namespace MivaFen.Render.Win
 				}
 				k++;
 			}
+			ResolveMenu.RemoveRange(i + 1, ResolveMenu.Count - i - 1);
 		}
 
 		/// <summary>
