@@ -998,7 +998,7 @@ namespace MivaFen.Render.Win
 
             containerToken.CloseNode(dx, 0, dy, dy2, dx2, 0);
 
-            containerToken.CloseNode(dy3, 0, dx3, 0, dx4, 0);
+            containerToken.CloseNode(dy3, 0, dx3, -dy2, dx4, 0);
 
             previousFont.SplitSolution();
         }
@@ -1036,9 +1036,11 @@ namespace MivaFen.Render.Win
             if (Math.Abs(dx6) > Math.Abs(dy6))
             {
                 dx7 = d6;
+                dy7 = -dy6;
             }
             else
             {
+                dx7 = -dx6;
                 dy7 = d6;
             }
 
@@ -1070,7 +1072,7 @@ namespace MivaFen.Render.Win
 
             containerToken.CloseNode(dx, dy, dx2, dy2, dx3, 0);
 
-            containerToken.CloseNode(dy3, 0, dx4, dy4, dx5, 0);
+            containerToken.CloseNode(dy3, 0, dx4, dy4, dx5, -(dy + dy2 + dy4));
 
             previousFont.SplitSolution();
         }
