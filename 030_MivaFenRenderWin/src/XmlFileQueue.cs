@@ -37,7 +37,7 @@ namespace MivaFen.Render.Win {
                 this.buffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 255);
             }
             this.wrapperMap.OrderDockingPane(this.surface.Bitmap,
-                ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.buffer, colorOffset * 4, mask, maskOffset);
+                ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3, length, this.buffer, 0, mask, maskOffset);
         }
 
         internal override void SelectDisk(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height,
