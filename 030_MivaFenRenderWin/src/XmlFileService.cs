@@ -34,7 +34,7 @@ namespace MivaFen.Render.Win
 
         internal void UnregisterPartition(double value)
         {
-            if (this.endIndex >= this.values.Length)
+            if (this.endIndex + 1 >= this.values.Length)
             {
                 double[] numArray = new double[this.values.Length + 128];
                 Array.Copy(this.values, 0, numArray, 0, this.values.Length);
