@@ -148,9 +148,9 @@ namespace MivaFen.Render.Win
 					handlerDisposed += offset;
 					break;
 				case SeekOrigin.End:
-					// From End the offset is subtracted, so a positive offset moves back from the
+					// From End the offset is added, so a negative offset moves back from the
 					// end.
-					handlerDisposed = fontCollection - offset;
+					handlerDisposed = fontCollection + offset;
 					break;
 			}
 
