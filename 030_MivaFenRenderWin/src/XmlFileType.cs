@@ -833,14 +833,14 @@ namespace MivaFen.Render.Win
             double dx5 = previousMessage.BuildSelection();
             double dx6 = previousMessage.BuildSelection();
             wrapperInitialized.HideMethod(dx1, 0, dx2, dy2, dx3, 0);
-            wrapperInitialized.HideMethod(dx4, 0, dx5, 0, dx6, 0);
+            wrapperInitialized.HideMethod(dx4, 0, dx5, -dy2, dx6, 0);
             previousMessage.QuoteRegistry();
         }
 
         /// <summary>
         /// flex1 (escape 37): the last value goes on the axis with the larger total travel across
         /// the first five points. For example, totals w=100 and h=20 make it the final dx, with dy
-        /// set to 0.
+        /// set to -20.
         /// </summary>
         private void ClearToolbox(XmlFileService previousMessage, ExtensibleGraphicPath wrapperInitialized)
         {
@@ -863,9 +863,11 @@ namespace MivaFen.Render.Win
             if (Math.Abs(w) > Math.Abs(h))
             {
                 dx6 = d6;
+                dy6 = -h;
             }
             else
             {
+                dx6 = -w;
                 dy6 = d6;
             }
             wrapperInitialized.HideMethod(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -874,7 +876,7 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// hflex1 (escape 36): the final curve has no vertical delta, so dy6 is fixed at 0.
+        /// hflex1 (escape 36): the final curve's vertical delta returns the path to its starting height.
         /// </summary>
         private void ExitContext(XmlFileService previousMessage, ExtensibleGraphicPath wrapperInitialized)
         {
@@ -888,7 +890,7 @@ namespace MivaFen.Render.Win
             double dy5 = previousMessage.BuildSelection();
             double dx6 = previousMessage.BuildSelection();
             wrapperInitialized.HideMethod(dx1, dy1, dx2, dy2, dx3, 0);
-            wrapperInitialized.HideMethod(dx4, 0, dx5, dy5, dx6, 0);
+            wrapperInitialized.HideMethod(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             previousMessage.QuoteRegistry();
         }
 
