@@ -323,7 +323,7 @@ namespace MivaFen.Render.Win
         {
             // Cells with neither cover nor area add nothing to a scanline, so they are left off
             // the output list.
-            if ((this.nodeDisposed.nextLog != 0) || (this.nodeDisposed.lockEnabled != 0))
+            if ((this.nodeDisposed != lineDisposed) && ((this.nodeDisposed.nextLog != 0) || (this.nodeDisposed.lockEnabled != 0)))
             {
                 lineDisposed.captionCache = this.nodeDisposed;
                 lineDisposed = this.nodeDisposed;
@@ -610,16 +610,18 @@ namespace MivaFen.Render.Win
                     if (firstFont <= 0 || variableCount >= 0)
                     {
                         int length = (firstFont - variableCount) + 1;
-                        // The row table is reused when large enough; its slots rely on
-                        // TestDeployment having cleared them.
+                        // The row table is reused when large enough and cleared before each
+                        // sort.
                         if (generator.Length < length)
                         {
                             generator = new SymbolOptions[length];
                         }
+                        Array.Clear(generator, 0, generator.Length);
                         for (cell = lastTimer.captionCache; cell != null; cell = cell.captionCache)
                         {
                             if (generator[cell.rootVariable - variableCount] == null)
                             {
+                                cell.childGenerator = null;
                                 generator[cell.rootVariable - variableCount] = cell;
                             }
                             else
@@ -776,7 +778,7 @@ namespace MivaFen.Render.Win
                 }
                 this.rootVariable = length;
             }
-            else if ((lineDisposed == null) && (lockEnabled == null))
+            else if (((lineDisposed == null) || (lineDisposed.Length < length)) && (lockEnabled == null))
             {
                 lineDisposed = new byte[length];
             }
