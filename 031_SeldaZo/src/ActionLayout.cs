@@ -336,7 +336,7 @@ namespace SeldaZo
 			else
 			{
 				int num2 = 0;
-				for (int num3 = session.Length / num - 1; num2 <= num3; num2++)
+				for (int num3 = session.Length / num - 1; num2 <= num3; )
 				{
 					int num4 = num2 + num3 >> 1;
 					if (colorAvailable < session[num * num4])
