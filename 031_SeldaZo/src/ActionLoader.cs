@@ -914,12 +914,14 @@ namespace SeldaZo
                         break;
                     }
 
-                    // A closing bracket stuck to the last number, as in "0]", is removed. That
-                    // number is kept and marks the last element. A bare "]" ends the array without
-                    // adding a value.
-                    if (tokenBuffer[tokenLength - 1] == closeBracket)
+                    // A closing bracket stuck to the last number, as in "0]" or "0}readonly", is
+                    // cut off with what follows it. That number is kept and marks the last
+                    // element. A bare "]" ends the array without adding a value.
+                    int close = Array.IndexOf(tokenBuffer, (byte)closeBracket, 0, tokenLength);
+
+                    if (close >= 0)
                     {
-                        tokenLength--;
+                        tokenLength = close;
 
                         if (tokenLength == 0)
                         {
@@ -992,7 +994,16 @@ namespace SeldaZo
 
             if (k != -1)
             {
-                double[] result = ReadArray(data, k + ConditionSet.ShowStub(45906).Length, length, '[', ']');
+                int p = k + ConditionSet.ShowStub(45906).Length;
+
+                while (p < length && (data[p] == ' ' || data[p] == '\r' || data[p] == '\n'))
+                {
+                    p++;
+                }
+
+                bool curly = p < length && data[p] == '{';
+
+                double[] result = ReadArray(data, k + ConditionSet.ShowStub(45906).Length, length, curly ? '{' : '[', curly ? '}' : ']');
 
                 // The bounding box is set only when at least four numbers were read.
                 if (result.Length >= 4)
