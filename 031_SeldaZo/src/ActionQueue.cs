@@ -53,7 +53,7 @@ namespace SeldaZo {
 				((y - surface.Bounds.Y1) * surface.pathCount + (x - surface.Bounds.X1)) * 4,
 				count,
 				pixelBuffer,
-				colorOffset * 4,
+				0,
 				coverage,
 				coverageOffset
 			);
