@@ -90,8 +90,8 @@ namespace SeldaZo
 		{
 			// Maps a raw value to the decode range; with 8 bits, xmin 0 and xmax 100, the raw
 			// value 255 gives 100.
-			x = this.xmin + (double)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xmax - this.xmin) / (double)this.maxValueCo;
-			y = this.ymin + (double)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.ymax - this.ymin) / (double)this.maxValueCo;
+			x = this.xmin + (double)(uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.xmax - this.xmin) / (double)(uint)this.maxValueCo;
+			y = this.ymin + (double)(uint)this.bitReader.ReadBits(this.bitsPerCoordinate) * (this.ymax - this.ymin) / (double)(uint)this.maxValueCo;
 		}
 
 		private void ReadColor(out double r, out double g, out double b, int components)
