@@ -682,7 +682,7 @@ namespace SeldaZo
 			double dx5 = stack.RegisterQueue();
 			double dx6 = stack.RegisterQueue();
 			path.IncreaseFunction(dx1, 0.0, dx2, dy2, dx3, 0.0);
-			path.IncreaseFunction(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+			path.IncreaseFunction(dx4, 0.0, dx5, -dy2, dx6, 0.0);
 			stack.ProcessBuilder();
 		}
 
@@ -704,13 +704,15 @@ namespace SeldaZo
 			double dx6 = 0.0;
 			double dy6 = 0.0;
 			// flex1's last value goes along whichever axis moved farther over the first five
-			// points. The other coordinate of the final point is left at 0.
+			// points. The other coordinate of the final point brings it back to the start.
 			if (Math.Abs(sumX) > Math.Abs(sumY))
 			{
 				dx6 = d6;
+				dy6 = -sumY;
 			}
 			else
 			{
+				dx6 = -sumX;
 				dy6 = d6;
 			}
 			path.IncreaseFunction(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -730,7 +732,7 @@ namespace SeldaZo
 			double dy5 = stack.RegisterQueue();
 			double dx6 = stack.RegisterQueue();
 			path.IncreaseFunction(dx1, dy1, dx2, dy2, dx3, 0.0);
-			path.IncreaseFunction(dx4, 0.0, dx5, dy5, dx6, 0.0);
+			path.IncreaseFunction(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 			stack.ProcessBuilder();
 		}
 
