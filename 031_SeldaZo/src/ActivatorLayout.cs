@@ -209,6 +209,8 @@ namespace SeldaZo
           m_Nodes[++node1Index] = m_Nodes[node2Index];
         }
       }
+
+      m_Nodes.RemoveRange(node1Index + 1, m_Nodes.Count - node1Index - 1);
     }
 
     internal int ReadCode(byte[] prefixCode, int startIndex, out int codeLength)
