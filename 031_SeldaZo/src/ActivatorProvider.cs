@@ -351,9 +351,8 @@ namespace SeldaZo
 
           if (m_GroupVisibilityExpressionResultsStack.Count > 0)
           {
-            // After closing, visibility becomes the innermost remaining result alone rather than
-            // the combination of all open groups.
-            this.m_IsContentGroupVisible = m_GroupVisibilityExpressionResultsStack.Peek();
+            // After closing, visibility becomes the combination of all open groups.
+            this.m_IsContentGroupVisible = !m_GroupVisibilityExpressionResultsStack.Contains(false);
           }
           else
           {
@@ -1204,10 +1203,9 @@ namespace SeldaZo
             bm = "Normal";
           }
 
-          // Blend names start with a slash, which Substring(1) removes before matching the enum
-          // ignoring case. A name that fails to parse is skipped silently, along with the callback
-          // after it.
-          gState.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), bm.Substring(1), true);
+          // Any leading slash is removed before matching the enum ignoring case. A name that fails
+          // to parse is skipped silently, along with the callback after it.
+          gState.BlendMode = (PdfBlendMode)Enum.Parse(typeof(PdfBlendMode), bm.TrimStart('/'), true);
 
           reasonHandle.Invoke(rGraphicsState);
         }
