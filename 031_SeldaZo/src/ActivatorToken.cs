@@ -301,10 +301,10 @@ namespace SeldaZo
 		{
 			base.ListDevice(path, state);
 
-			// Only the counter is raised here and no element is written, so the restore will write
-			// one extra end element. This depends on an element having been opened somewhere for
-			// this count.
+			// The counter is raised and a group element is opened, so the end element written by
+			// the restore for this count has a matching start.
 			this.groupStack.Peek()[0]++;
+			this.writer.WriteStartElement(FormInvoker.ViewDomain(31032));
 			this.logSet = optionsLength;
 		}
 
