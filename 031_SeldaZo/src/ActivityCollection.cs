@@ -75,7 +75,7 @@ namespace SeldaZo
 			}
 			else if (valuesMap == null && mask == null)
 			{
-				valuesMap = new byte[length];
+				valuesMap = new byte[capacity];
 			}
 			lastX = 2147483632;
 			minX = startX;
