@@ -326,9 +326,9 @@ namespace SeldaZo
         internal override void JoinQueue(GraphicPath path, PdfRenderingGraphicsState graphicsState)
         {
             base.JoinQueue(path, graphicsState);
-            // The counter is raised with no element written here. Whatever was opened for this
-            // path must be a single element, closed with the other groups when the save level
-            // ends.
+            // A single "g" element is opened for this path and counted, so it is closed with the
+            // other groups when the save level ends.
+            _xml.WriteStartElement("g");
             ++_groupCounts.Peek()[0];
             lastLog = syncObjectHandle;
         }
