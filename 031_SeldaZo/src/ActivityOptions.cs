@@ -753,7 +753,7 @@ namespace SeldaZo
                     }
                     else if (n.Value == "Identity-V")
                     {
-                        ret.ExitProject = ActivatorLayout.ExtractPath(true, 2);
+                        ret.ExitProject = ActivatorLayout.ExtractPath(false, 2);
                     }
                 }
 
