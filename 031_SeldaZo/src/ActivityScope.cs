@@ -66,7 +66,7 @@ namespace SeldaZo
             }
 
             this.rootValues.ReplacePartition(this.previousName.Bitmap[nextLog - this.previousName.Bounds.Y1], (previousName - this.previousName.Bounds.X1) * 2,
-                    versionList, this.nextLog, lockInstance * 2, rootValues, outputLength);
+                    versionList, this.nextLog, 0, rootValues, outputLength);
         }
 
         internal override void LoadEditor(PdfRenderingSurface previousName, int nextLog, int versionList, int lockAvailable, int lockInstance, int rootValues, int outputLength, IMaskRenderingSurface wrapperMap, int outputDisposed)
