@@ -138,7 +138,7 @@ namespace SeldaZo
 
             while (next < m_Segments.Count)
             {
-                if (second.RemoveStream == AssemblyAttribute.syncObjectLength)
+                if (m_Segments[next].RemoveStream == AssemblyAttribute.syncObjectLength)
                 {
                     m_Segments[++previous] = m_Segments[next];
                 }
@@ -171,7 +171,7 @@ namespace SeldaZo
                     }
                     else if (m_Segments[previous].RemoveStream == AssemblyAttribute.generator && m_Segments[next].RemoveStream == AssemblyAttribute.generator)
                     {
-                        if (!(MergeValue(m_Segments[previous].SearchGroup) | MergeValue(m_Segments[next].SearchGroup)))
+                        if (MergeValue(m_Segments[previous].SearchGroup) && MergeValue(m_Segments[next].SearchGroup))
                         {
                             m_Segments[previous].RemoveStream = AssemblyAttribute.parentAddress;
                             m_Segments[previous].OpenAssistant = (ushort)(m_Segments[next].RegisterSymbol - m_Segments[previous].FindVector);
@@ -185,7 +185,7 @@ namespace SeldaZo
                     else if (m_Segments[previous].RemoveStream == AssemblyAttribute.parentAddress && m_Segments[next].RemoveStream == AssemblyAttribute.generator &&
                         m_Segments[next].RegisterSymbol - m_Segments[previous].FindVector <= MAX_DIFF_LENGTH)
                     {
-                        if (!MergeValue(m_Segments[next].SearchGroup))
+                        if (MergeValue(m_Segments[next].SearchGroup))
                         {
                             m_Segments[previous].OpenAssistant = (ushort)(m_Segments[next].RegisterSymbol - m_Segments[previous].FindVector);
                         }
