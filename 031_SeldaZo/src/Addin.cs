@@ -42,7 +42,7 @@ namespace SeldaZo
             }
             this.lockHeader.ResolveView(this.windowToken.Bitmap[childAddress - this.windowToken.Bounds.Y1],
                 (windowToken - this.windowToken.Bounds.X1)*3, nodeList, this.childAddress,
-                versionAvailable << 1 << 1, lockHeader, pathCount);
+                0, lockHeader, pathCount);
         }
         internal override void ShowPane(PdfRenderingSurface windowToken, int childAddress, int nodeList,
             int lockCollection,
