@@ -360,9 +360,13 @@ namespace SeldaZo
                         var viewState = visibilityStack.Pop();
                     }
 
-                    // After the pop, isVisible becomes the new top entry alone, not its
-                    // combination with outer levels. With an empty stack it becomes true.
-                    isVisible = visibilityStack.Count > 0 ? visibilityStack.Peek() : true;
+                    // After the pop, isVisible becomes the combination of all remaining
+                    // entries. With an empty stack it becomes true.
+                    isVisible = true;
+                    foreach (bool entry in visibilityStack)
+                    {
+                        isVisible = isVisible && entry;
+                    }
                 }
             }
 
