@@ -668,9 +668,11 @@ namespace SeldaZo
                     if (tokenLength == 0 || start >= end)
                         break;
 
-                    if (tokenBuffer[tokenLength - 1] == closeDelimiter)
+                    int close = Array.IndexOf(tokenBuffer, (byte)closeDelimiter, 0, tokenLength);
+
+                    if (close >= 0)
                     {
-                        tokenLength--;
+                        tokenLength = close;
 
                         if (tokenLength == 0)
                             break;
@@ -717,7 +719,14 @@ namespace SeldaZo
 
             if (index != -1)
             {
-                double[] values = readArray(data, index + CommandResolver.OrderProcess(45906).Length, end, '[', ']');
+                int boxStart = index + CommandResolver.OrderProcess(45906).Length;
+
+                while (boxStart < end && (data[boxStart] == 32 || data[boxStart] == 13 || data[boxStart] == 10))
+                    boxStart++;
+
+                bool braces = boxStart < end && data[boxStart] == '{';
+
+                double[] values = readArray(data, boxStart, end, braces ? '{' : '[', braces ? '}' : ']');
 
                 if (values.Length >= 4)
                     rootData = new BoundingBox(values[0], values[1], values[2], values[3]);
