@@ -135,6 +135,7 @@ namespace SeldaZo
                     this.lockInstance[++pos] = this.lockInstance[index];
                 }
             }
+            this.lockInstance.RemoveRange(pos + 1, this.lockInstance.Count - pos - 1);
         }
 
         internal int SortStub(byte[] data, int offset, out int length)
