@@ -319,8 +319,8 @@ namespace SeldaZo
 
     /// <summary>
     /// Grey plus alpha source, two bytes per pixel, onto a one-byte grey target taken as opaque.
-    /// Only the alpha is scaled by the mask and the grey is not, so this is unlike the colour
-    /// overloads, where every channel is scaled.
+    /// The grey and the alpha are both scaled by the mask, as every channel is in the colour
+    /// overloads.
     /// </summary>
     internal override void EnableVector(byte[] activeVersion, int currentUri, int valuesLength, byte[] rootLine, int addressDisposed, byte[] childKeywords, int uriLength)
     {
@@ -339,6 +339,7 @@ namespace SeldaZo
 
           if (childKeywords[uriLength + pixel] < 0xff)
           {
+            bsrc = (byte)((bsrc * childKeywords[uriLength + pixel] + 0xff) >> 8);
             asrc = (byte)((asrc * childKeywords[uriLength + pixel] + 0xff) >> 8);
           }
 
@@ -375,6 +376,7 @@ namespace SeldaZo
 
           if (addressDisposed[childKeywords + pixel] < 0xff)
           {
+            bsrc = (byte)((bsrc * addressDisposed[childKeywords + pixel] + 0xff) >> 8);
             asrc = (byte)((asrc * addressDisposed[childKeywords + pixel] + 0xff) >> 8);
           }
 
