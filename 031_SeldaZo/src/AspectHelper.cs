@@ -800,7 +800,7 @@ namespace SeldaZo
             // hflex keeps both curves level at the ends. Only the middle joint gets the dy2
             // offset.
             path.TestFunction(dx1, 0, dx2, dy2, dx3, 0);
-            path.TestFunction(dx4, 0, dx5, 0, dx6, 0);
+            path.TestFunction(dx4, 0, dx5, -dy2, dx6, 0);
             stack.InsertAction();
         }
 
@@ -821,15 +821,17 @@ namespace SeldaZo
             double d6 = stack.DeployCommand();
             double z = 0.0;
             double w = 0.0;
-            // The last delta runs along the dominant axis of the summed movement and the other is
-            // 0. Example: sums of 100 and 5 make d6 the dx.
+            // The last delta runs along the dominant axis of the summed movement and the other
+            // returns to the start. Example: sums of 100 and 5 make d6 the dx.
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 z = d6;
+                w = -sumY;
             }
             else
             {
                 w = d6;
+                z = -sumX;
             }
 
             path.TestFunction(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -852,7 +854,7 @@ namespace SeldaZo
             // The two curves share one dy2 rise. The second returns through dy5 so the end lies on
             // the start's baseline.
             path.TestFunction(dx1, dy1, dx2, dy2, dx3, 0);
-            path.TestFunction(dx4, 0, dx5, dy5, dx6, 0);
+            path.TestFunction(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.InsertAction();
         }
 
