@@ -411,7 +411,7 @@ namespace SeldaZo
         {
             int result = this.ExitAction(uriInitialized);
 
-            if (result == 0)
+            if (result == 0 && uriInitialized < 0x1000)
             {
                 result = this.ExitAction(0xF000 + uriInitialized);
             }
