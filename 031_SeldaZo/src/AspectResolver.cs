@@ -295,6 +295,7 @@ namespace SeldaZo
                     Ca = colorHandle[timerDisposed + 2 * i + 1];
                     if (activePath[rootHandler + i] < 255)
                     {
+                        R = (byte)((R * activePath[rootHandler + i] + 0xFF) >> 8);
                         Ca = (byte)((Ca * activePath[rootHandler + i] + 0xFF) >> 8);
                     }
                     if (Ca != 0)
@@ -328,6 +329,7 @@ namespace SeldaZo
                     byte B = (byte)(colorHandle & 0xFF);
                     if (timerDisposed[activePath + i] < 255)
                     {
+                        B = (byte)((B * timerDisposed[activePath + i] + 0xFF) >> 8);
                         Ca = (byte)((Ca * timerDisposed[activePath + i] + 0xFF) >> 8);
                     }
                     if (Ca != 0)
