@@ -297,6 +297,7 @@ namespace SeldaZo
             base.EnableMenuItem(path, state);
 
             this.groupDepths.Peek()[0]++;
+            this.writer.WriteStartElement("g");
 
             this.previousUri = this.rootHandler;
         }
