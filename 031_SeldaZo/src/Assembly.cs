@@ -111,6 +111,9 @@ namespace SeldaZo
             this.variableLength.LLY -= wd;
             this.variableLength.URX += wd;
             this.variableLength.URY += wd;
+            double ax, ay, bx, by;
+            graphicsState.CTM.TransformPoint(this.variableLength.LLX, this.variableLength.URY, out ax, out ay);
+            graphicsState.CTM.TransformPoint(this.variableLength.URX, this.variableLength.LLY, out bx, out by);
             
             double lx, ly, hx, hy;
             
@@ -120,10 +123,10 @@ namespace SeldaZo
             // Min and Max are taken after transforming because the CTM can flip an axis. A y-flip,
             // for instance, makes the transformed "lower" corner the higher one. Without this step
             // LLX/LLY could end up greater than URX/URY.
-            this.variableLength.LLX = Math.Min(lx, hx);
-            this.variableLength.LLY = Math.Min(ly, hy);
-            this.variableLength.URX = Math.Max(lx, hx);
-            this.variableLength.URY = Math.Max(ly, hy);
+            this.variableLength.LLX = Math.Min(Math.Min(lx, hx), Math.Min(ax, bx));
+            this.variableLength.LLY = Math.Min(Math.Min(ly, hy), Math.Min(ay, by));
+            this.variableLength.URX = Math.Max(Math.Max(lx, hx), Math.Max(ax, bx));
+            this.variableLength.URY = Math.Max(Math.Max(ly, hy), Math.Max(ay, by));
             
             
             this.variableLength.DisplayItem = path;
@@ -180,11 +183,14 @@ namespace SeldaZo
             // area.
             graphicsState.CTM.TransformPoint(this.variableLength.LLX, this.variableLength.LLY, out lx, out ly);
             graphicsState.CTM.TransformPoint(this.variableLength.URX, this.variableLength.URY, out hx, out hy);
+            double ax, ay, bx, by;
+            graphicsState.CTM.TransformPoint(this.variableLength.LLX, this.variableLength.URY, out ax, out ay);
+            graphicsState.CTM.TransformPoint(this.variableLength.URX, this.variableLength.LLY, out bx, out by);
             
-            this.variableLength.LLX = Math.Min(lx, hx);
-            this.variableLength.LLY = Math.Min(ly, hy);
-            this.variableLength.URX = Math.Max(lx, hx);
-            this.variableLength.URY = Math.Max(ly, hy);
+            this.variableLength.LLX = Math.Min(Math.Min(lx, hx), Math.Min(ax, bx));
+            this.variableLength.LLY = Math.Min(Math.Min(ly, hy), Math.Min(ay, by));
+            this.variableLength.URX = Math.Max(Math.Max(lx, hx), Math.Max(ax, bx));
+            this.variableLength.URY = Math.Max(Math.Max(ly, hy), Math.Max(ay, by));
             
             
             this.variableLength.DisplayItem = path;
