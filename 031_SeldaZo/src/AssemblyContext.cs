@@ -348,10 +348,11 @@ namespace SeldaZo
                 {
                     cb = nodeCount[activeVersion + (2 * i)];
                     ca = nodeCount[activeVersion + (2 * i) + 1];
-                    // In the grey overloads only alpha is scaled by coverage, unlike the colour
-                    // overloads of this class, which also scale the colour channels.
+                    // In the grey overloads coverage scales the grey value as well as alpha, as in
+                    // the colour overloads of this class.
                     if (keywordsCache[keywordsPosition + i] < 255)
                     {
+                        cb = (byte)((cb * keywordsCache[keywordsPosition + i] + 255) >> 8);
                         ca = (byte)((ca * keywordsCache[keywordsPosition + i] + 255) >> 8);
                     }
                     if (ca != 0)
@@ -386,6 +387,7 @@ namespace SeldaZo
                     cb = (byte)((nodeCount) & 0xff);
                     if (activeVersion[keywordsCache + i] < 255)
                     {
+                        cb = (byte)((cb * activeVersion[keywordsCache + i] + 255) >> 8);
                         ca = (byte)((ca * activeVersion[keywordsCache + i] + 255) >> 8);
                     }
                     if (ca != 0)
