@@ -251,14 +251,14 @@ namespace SeldaZo
 			// A clipping path used for text writes nothing and opens no group.
 			if (!isText)
 			{
-				// The "use" element started below is left open on purpose. The counter records it
+				// The "g" element started below is left open on purpose. The counter records it
 				// so that UncheckAssembly can close it when the state is restored.
 				groupCounterStack.Peek()[0]++;
  
 				// groupCounter is never reset, so every id stays unique across the whole page, for
 				// example "defs0", "defs1".
 				string pathId = "defs" + groupCounter++;
-				m_Writer.WriteStartElement("defs");
+				m_Writer.WriteStartElement("clipPath");
 				m_Writer.WriteAttributeString("id", pathId);
 				m_Writer.WriteStartElement("path");
 				m_Writer.WriteAttributeString("d", pathData);
@@ -266,8 +266,8 @@ namespace SeldaZo
 				m_Writer.WriteAttributeString("transform", FormatMatrix(ctm));
 				m_Writer.WriteEndElement();
 				m_Writer.WriteEndElement();
-				m_Writer.WriteStartElement("use");
-				m_Writer.WriteAttributeString("href", "#" + pathId);
+				m_Writer.WriteStartElement("g");
+				m_Writer.WriteAttributeString("clip-path", "url(#" + pathId + ")");
 			}
  
 			sessionEnabled = nameAvailable;
@@ -277,8 +277,9 @@ namespace SeldaZo
 		internal override void IncreaseCommand(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
 		{
 			base.IncreaseCommand(path, state);
-			// This also counts one open element toward the current state, so it is closed on
-			// restore the same way as a clip.
+			// This opens one group element and counts it toward the current state, so it is
+			// closed on restore the same way as a clip.
+			m_Writer.WriteStartElement("g");
 			groupCounterStack.Peek()[0]++;
 			sessionEnabled = nameAvailable;
 		}
