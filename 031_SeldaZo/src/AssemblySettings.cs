@@ -67,11 +67,11 @@ namespace SeldaZo
                 this.managerInitialized[2 * i + 1] = alpha;
             }
             // The destination offset is unscaled (1 byte per pixel), while the staging offset is
-            // lockMap * 2 because each staged entry is 2 bytes.
+            // 0 because the run was staged from the start of the buffer.
             this.generatorDisposed.SearchEditor(this.logPosition.Bitmap,
                                  (managerInitialized - this.logPosition.Bounds.Y1) * this.logPosition.Width +
                                  logPosition - this.logPosition.Bounds.X1, pathHeader, this.managerInitialized,
-                                 lockMap * 2, generatorDisposed, nextPath);
+                                 0, generatorDisposed, nextPath);
         }
 
         internal override void BatchBuildPage(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface logPosition, int managerInitialized, int pathHeader,
