@@ -60,13 +60,16 @@ namespace SeldaZo
                 Byte srcMultiplyCurrent = (Byte)(0xFF - A);
 
                 // Premultiplied lighten: max(Cs*ab, Cb*as) + Cs*(1-ab) + Cb*(1-as), all in 255
-                // scale. The sum is then shifted back by >> 8. The result stays premultiplied,
-                // while the input read from this buffer was treated as straight colour.
+                // scale. The sum is then shifted back by >> 8. The result is premultiplied and is
+                // divided by the new alpha below to match the straight colour read from this buffer.
                 R = (Byte)((Math.Max(rR * bgA, fgR * A) + rR * srcMultiplyDest + fgR * srcMultiplyCurrent + 0xFF) >> 8);
                 G = (Byte)((Math.Max(rG * bgA, fgG * A) + rG * srcMultiplyDest + fgG * srcMultiplyCurrent + 0xFF) >> 8);
                 B = (Byte)((Math.Max(rB * bgA, fgB * A) + rB * srcMultiplyDest + fgB * srcMultiplyCurrent + 0xFF) >> 8);
                 // Union of alphas, a + b - ab. For 128 and 128 it gives 128 + 128 - 64 = 192.
                 A = (Byte)(A + bgA - ((A * bgA + 0xFF) >> 8));
+                R = (Byte)Math.Min(255, (R * 255 + A / 2) / A);
+                G = (Byte)Math.Min(255, (G * 255 + A / 2) / A);
+                B = (Byte)Math.Min(255, (B * 255 + A / 2) / A);
 
                 // Int addition of shifted bytes assembles ARGB. No overlap occurs because each
                 // part is at most 255.
@@ -119,6 +122,9 @@ namespace SeldaZo
                 G = (Byte)((Math.Max(rG * bgA, fgG * A) + rG * srcMultiplyDest + fgG * srcMultiplyCurrent + 0xFF) >> 8);
                 B = (Byte)((Math.Max(rB * bgA, fgB * A) + rB * srcMultiplyDest + fgB * srcMultiplyCurrent + 0xFF) >> 8);
                 A = (Byte)(A + bgA - ((A * bgA + 0xFF) >> 8));
+                R = (Byte)Math.Min(255, (R * 255 + A / 2) / A);
+                G = (Byte)Math.Min(255, (G * 255 + A / 2) / A);
+                B = (Byte)Math.Min(255, (B * 255 + A / 2) / A);
 
                 activeCancel[optionsHandle + i] = (A << 24) + (R << 16) + (G << 8) + B;
             }
@@ -167,6 +173,10 @@ namespace SeldaZo
                 G = (Byte)((Math.Max(rG * bgA, fgG * A) + rG * srcMultiplyDest + fgG * srcMultiplyCurrent + 0xFF) >> 8);
                 B = (Byte)((Math.Max(rB * bgA, fgB * A) + rB * srcMultiplyDest + fgB * srcMultiplyCurrent + 0xFF) >> 8);
                 A = (Byte)(A + bgA - ((A * bgA + 0xFF) >> 8));
+
+                R = (Byte)Math.Min(255, (R * 255 + A / 2) / A);
+                G = (Byte)Math.Min(255, (G * 255 + A / 2) / A);
+                B = (Byte)Math.Min(255, (B * 255 + A / 2) / A);
 
                 activeCancel[optionsHandle + 4 * i] = R;
                 activeCancel[optionsHandle + 4 * i + 1] = G;
@@ -219,6 +229,9 @@ namespace SeldaZo
                 G = (Byte)((Math.Max(rG * bgA, fgG * A) + rG * srcMultiplyDest + fgG * srcMultiplyCurrent + 0xFF) >> 8);
                 B = (Byte)((Math.Max(rB * bgA, fgB * A) + rB * srcMultiplyDest + fgB * srcMultiplyCurrent + 0xFF) >> 8);
                 A = (Byte)(A + bgA - ((A * bgA + 0xFF) >> 8));
+                R = (Byte)Math.Min(255, (R * 255 + A / 2) / A);
+                G = (Byte)Math.Min(255, (G * 255 + A / 2) / A);
+                B = (Byte)Math.Min(255, (B * 255 + A / 2) / A);
 
                 activeCancel[optionsHandle + 4 * i] = R;
                 activeCancel[optionsHandle + 4 * i + 1] = G;
@@ -441,6 +454,7 @@ namespace SeldaZo
                 // Alpha union as in the colour variants. It is computed after the grey value,
                 // because that calculation needs the old backdrop alpha.
                 gA = (Byte)((gA + A - ((A * gA + 0xFF) >> 8)));
+                GA = (Byte)Math.Min(255, (GA * 255 + gA / 2) / gA);
 
                 activeCancel[optionsHandle + 2 * i] = GA;
                 activeCancel[optionsHandle + 2 * i + 1] = gA;
@@ -481,6 +495,7 @@ namespace SeldaZo
                 GA = (Byte)((Math.Max(rW * gA, rGA * A) + rW * srcMultiplyDest + rGA * srcMultiplyCurrent + 0xFF) >> 8);
 
                 gA = (Byte)((gA + A - ((A * gA + 0xFF) >> 8)));
+                GA = (Byte)Math.Min(255, (GA * 255 + gA / 2) / gA);
 
                 activeCancel[optionsHandle + 2 * i] = GA;
                 activeCancel[optionsHandle + 2 * i + 1] = gA;
