@@ -23,6 +23,8 @@ namespace SeldaZo
         
         private PdfMatrix pageTransform;
         
+        private Stack<PdfMatrix> patternTransforms = new Stack<PdfMatrix>();
+        
         /// <summary>
         /// One counter per open group. Each entry counts the elements that group left open through
         /// clips, so that closing the group can write the same number of end elements.
@@ -268,8 +270,9 @@ namespace SeldaZo
         internal override void DisposeResource(ExtensibleGraphicPath path, PdfRenderingGraphicsState state)
         {
             base.DisposeResource(path, state);
-            // Counts one more open element against the current group, so that closing the group
-            // writes one more end element.
+            // Opens one more element and counts it against the current group, so that closing the
+            // group writes its end element.
+            writer.WriteStartElement(Activity.ExtractEditor(31032));
             groupElementCounts.Peek()[0]++;
             parentOptions = urlID;
         }
@@ -398,8 +401,8 @@ namespace SeldaZo
             base.ViewAssistant(pattern, state);
             // Applies the pattern matrix before the page transform to find the tile's size in
             // display space.
-            PdfMatrix patternMatrix = new PdfMatrix(pattern.Matrix);
-            patternMatrix.Multiply(pageTransform);
+            PdfMatrix patternMatrix = new PdfMatrix(pageTransform);
+            patternMatrix.Multiply(pattern.Matrix);
             double[] bbox = pattern.Bbox;
             double[] tileRect = patternMatrix.TransformRectangle(bbox[0], bbox[1], bbox[2], bbox[3]);
             // Moves the tile rectangle to the origin while keeping its width and height.
@@ -415,8 +418,9 @@ namespace SeldaZo
             // restored.
             PdfMatrix fitMatrix = CreateFitMatrix(bbox, tileRect);
             fitMatrix.Multiply(pageTransform);
-            // This replaces pageTransform for everything that follows. Whoever ends the pattern
-            // must restore it.
+            // This replaces pageTransform for everything that follows. The previous value is saved
+            // and restored when the pattern ends.
+            patternTransforms.Push(pageTransform);
             pageTransform = fitMatrix;
             parentOptions = urlID;
         }
@@ -446,6 +450,10 @@ namespace SeldaZo
         internal override void AllocateLine(GraphicPattern pattern)
         {
             base.AllocateLine(pattern);
+            if (patternTransforms.Count > 0)
+            {
+                pageTransform = patternTransforms.Pop();
+            }
             parentOptions = urlID;
         }
 
