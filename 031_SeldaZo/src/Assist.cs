@@ -60,7 +60,7 @@ namespace SeldaZo
             sum += weights[(int)index * 256 + (int)column] = (short)(weights[(int)index * 256 + (int)column] * scale + 0.5);
           sum -= 16384;
           int increment = sum <= 0 ? 1 : -1;
-          for (uint index = 0; (long)index < (diameter == 0U || sum == 0 ? 0 : 1); ++index)
+          for (uint index = 0; index < diameter && sum != 0; ++index)
           {
             flip ^= 1;
             uint row = flip != 0 ? diameter / 2U + index / 2U : diameter / 2U - index / 2U;
