@@ -72,7 +72,7 @@ namespace SeldaZo
       if (currentUri <= 127) {
         return IncreaseIcon(activeVersion, uriLength);
       }
-      return TestSelection(activeVersion, uriLength);
+      return TestSelection(activeVersion, uriLength - 255);
     }
 
     /// <summary>
@@ -114,7 +114,7 @@ namespace SeldaZo
       if (activeVersion < 64) {
         // For a backdrop below 64, an integer polynomial stands in for the square root used at
         // higher values.
-        uriLength = IncreaseIcon(IncreaseIcon((activeVersion << 4) - 12, activeVersion) + 4, activeVersion);
+        uriLength = IncreaseIcon(IncreaseIcon((activeVersion << 4) - 3060, activeVersion) + 1020, activeVersion);
       } else {
         uriLength = (int)System.Math.Sqrt(255.0 * activeVersion);
       }
