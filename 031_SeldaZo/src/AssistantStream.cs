@@ -138,7 +138,7 @@ namespace SeldaZo
 			}
 			// Below 64 the square root is replaced by a polynomial built from SortOutline steps
 			// instead of Math.Sqrt.
-			root = ((backdrop >= 64) ? ((int)Math.Sqrt(255.0 * backdrop)) : SortOutline(SortOutline((backdrop << 4) - 12, backdrop) + 4, backdrop));
+			root = ((backdrop >= 64) ? ((int)Math.Sqrt(255.0 * backdrop)) : SortOutline(SortOutline((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop));
 			return backdrop + SortOutline((source << 1) - 255, root - backdrop);
 		}
 
