@@ -86,7 +86,7 @@ namespace SeldaZo
             {
                 return FreeConnection(backdrop, doubled);
             }
-            return ClearDeployment(backdrop, doubled);
+            return ClearDeployment(backdrop, doubled - 255);
         }
 
         internal static int DisableDevice(int backdrop, int source)
@@ -128,8 +128,8 @@ namespace SeldaZo
             if (backdrop < 64)
             {
                 int inner;
-                product = ((backdrop << 4) - 12);
-                inner = FreeConnection(product, backdrop) + 4;
+                product = ((backdrop << 4) - 12 * 255);
+                inner = FreeConnection(product, backdrop) + 4 * 255;
                 root = FreeConnection(inner, backdrop);
             }
             else
