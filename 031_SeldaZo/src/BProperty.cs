@@ -111,7 +111,7 @@ namespace SeldaZo
 		/// </summary>
 		public static DiskToken PublishFunction(DiskToken token)
 		{
-			if (token.error <= token.remainder)
+			if (token.error <= token.remainder - token.divisor)
 			{
 				token.error += token.divisor;
 				--token.value;
@@ -684,7 +684,7 @@ namespace SeldaZo
 
 				// Stops at the right image edge; the loop after this one repeats the last pixel
 				// read into the remaining columns.
-				int END_ = Math.Min(w, this.currentData - x - cx);
+				int END_ = Math.Min(w, this.currentData - x);
 
 				while (cx < END_)
 				{
