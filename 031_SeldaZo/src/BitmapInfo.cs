@@ -76,13 +76,13 @@ namespace SeldaZo
 
         /// <summary>
         /// Hard light: multiply for dark sources, screen for light ones, using a doubled source;
-        /// above 127 the doubled value exceeds 255.
+        /// above 127 the doubled value minus 255 is screened.
         /// </summary>
         internal static int SearchGroup(int backdrop, int source)
         {
             int v = source << 1;
             if (source <= 127) return RegisterSymbol(backdrop, v);
-            else return RemoveStream(backdrop, v);
+            else return RemoveStream(backdrop, v - 255);
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace SeldaZo
             int d;
             if (backdrop < 64)
             {
-                d = RegisterSymbol(RegisterSymbol((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                d = RegisterSymbol(RegisterSymbol((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else
             {
