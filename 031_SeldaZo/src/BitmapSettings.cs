@@ -286,6 +286,13 @@ namespace SeldaZo
             {
                 description = componentGlyphs[componentGlyphIndex];
 
+                xScale = 1d;
+                scale01 = 0d;
+                scale23 = 0d;
+                yScale = 1d;
+                dx = 0d;
+                dy = 0d;
+
                 var glyphIndex = description.GlyphIndex;
 
                 // arguments are x and y values
