@@ -55,8 +55,8 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// Converts ARGB ints into the scratch buffer at index 4*i, yet passes sourceOffset*4 as
-        /// the read start; a count above 65536 overflows the buffer.
+        /// Converts ARGB ints into the scratch buffer at index 4*i and reads it from index 0;
+        /// a count above 65536 overflows the buffer.
         /// </summary>
         internal override void TestSelection(int x, int y, int count, int[] source, int sourceOffset,
                                              byte[] mask, int maskOffset)
@@ -71,7 +71,7 @@ namespace SeldaZo
             }
             // composite the painted shape
             childKeywords.LoadDeployment(renderingSurface.Bitmap[y - renderingSurface.Bounds.Y1],
-                                         (x - renderingSurface.Bounds.X1)*3, count, currentUri, sourceOffset*4,
+                                         (x - renderingSurface.Bounds.X1)*3, count, currentUri, 0,
                                          mask, maskOffset);
         }
 
