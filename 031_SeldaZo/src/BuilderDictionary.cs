@@ -278,11 +278,15 @@ namespace SeldaZo
             double xOffset = 0;
             double yOffset = 0;
 
-            // Scale and offset carry over from the previous component when the current one does
-            // not set them.
+            // Offset carries over from the previous component when the current one does not set
+            // it; scale starts from identity for each component.
             for(int n = 0; n < list.Count; n++)
             {
                 otfCompositeGlyph = list[n];
+                xScale = 1.0;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1;
                 int glyphIndex = otfCompositeGlyph.GlyphIndex;
 
                 // ARGS_ARE_XY_VALUES (bit 1): the arguments are offsets. Point-matching arguments
