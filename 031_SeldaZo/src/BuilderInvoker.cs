@@ -107,8 +107,8 @@ namespace SeldaZo
 
     internal override void FormatBuilder(Stream stream)
     {
-      // Writes Width * Height bytes, which is half of the two-byte-per-pixel buffer.
-      stream.Write(bitmap, 0, Width * Height);
+      // Writes Width * Height * 2 bytes, the whole two-byte-per-pixel buffer.
+      stream.Write(bitmap, 0, Width * Height * 2);
     }
 
     internal override bool RemoveTemplate(int width, int height)
