@@ -376,7 +376,7 @@ namespace SeldaZo
 
             // If M11 is near zero, as with a 90 degree rotation, M12 supplies the scale. The
             // widened outline is never thinner than one device unit.
-            double scale = mtx.M11;
+            double scale = Math.Abs(mtx.M11);
 			if (scale < 0.0001) 
 			{
 				scale = mtx.M12;
