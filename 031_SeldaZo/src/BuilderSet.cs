@@ -240,7 +240,7 @@ namespace SeldaZo
 					// instance the layer below holds. A pushed layer starts from its parent's
 					// state and may still share that surface, so releasing a shared surface would
 					// clear the parent's content.
-					if (layers.Count == 1 || ((object)proceededLayer.userDataInitialized.valuesAvailable != (object)layers.Peek().userDataInitialized.valuesAvailable))
+					if ((object)proceededLayer.userDataInitialized.valuesAvailable != (object)layers.Peek().userDataInitialized.valuesAvailable)
 					{
 						((object)proceededLayer.userDataInitialized.valuesAvailable as PdfRenderingSurface).Clear(0);
 
@@ -752,7 +752,6 @@ namespace SeldaZo
 				case PdfRendererImageScalingMode.Bilinear:
 					{
 						imgFromStreamOrVisualImage = new ConnectionInfo(visualImage, null, (byte)(alpha * 255 + 0.5), mask);
-						imgFromStreamOrVisualImage = new EmulatorAttribute(visualImage, null, (byte)(alpha * 255 + 0.5));
 
 						break;
 					}
