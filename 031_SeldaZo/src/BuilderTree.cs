@@ -514,7 +514,7 @@ namespace SeldaZo
                     if (activeSession[variableID + i] != 0)
                     {
                         sR = (byte)((previousCaption >> 8) & 0xff);
-                        sA = (byte)(previousCaption & 0xff);
+                        sA = (byte)(((previousCaption & 0xff) * sR + 255) >> 8);
 
                         if (activeSession[variableID + i] < 255)
                         {
