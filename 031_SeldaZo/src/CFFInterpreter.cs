@@ -1026,8 +1026,8 @@ namespace SeldaZo
         private void OpHflex(EmulatorInfo emu, GraphicPath currentPath)
         {
             // Seven values. The two curves meet at height dy2, and the second curve comes back
-            // down by the same dy2 total. The first ends at dy2, and the second has no y movement
-            // in its own values, so the join stays at the raised height as given.
+            // down by the same dy2 total. The first ends at dy2, and the second's middle control
+            // point descends by dy2, so the flex ends at its start height.
             double dx1 = emu.ProcessBookmark();
             double dx2 = emu.ProcessBookmark();
             double dy2 = emu.ProcessBookmark();
@@ -1037,7 +1037,7 @@ namespace SeldaZo
             double dx6 = emu.ProcessBookmark();
 
             currentPath.SortPackage(dx1, 0d, dx2, dy2, dx3, 0d);
-            currentPath.SortPackage(dx4, 0d, dx5, 0d, dx6, 0d);
+            currentPath.SortPackage(dx4, 0d, dx5, -dy2, dx6, 0d);
 
             emu.RebuildGroup();
         }
@@ -1061,8 +1061,8 @@ namespace SeldaZo
             double dy5 = emu.ProcessBookmark();
 
             // The sums give the direction of the whole flex. The last value d6 is applied along
-            // the dominant axis. For example sums (40, 3) give dx6 = d6 and dy6 = 0, and sums (3,
-            // 40) give dy6 = d6.
+            // the dominant axis, and the other axis returns by the negated sum. For example sums
+            // (40, 3) give dx6 = d6 and dy6 = -3, and sums (3, 40) give dx6 = -3 and dy6 = d6.
             double sumX = dx1 + dx2 + dx3 + dx4 + dx5;
             double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
 
@@ -1073,9 +1073,11 @@ namespace SeldaZo
             if (Math.Abs(sumX) > Math.Abs(sumY))
             {
                 dx6 = d6;
+                dy6 = -sumY;
             }
             else
             {
+                dx6 = -sumX;
                 dy6 = d6;
             }
 
@@ -1092,8 +1094,8 @@ namespace SeldaZo
         /// <param name="currentPath">Current Glyph's Graphic Path</param>
         private void OpHflex1(EmulatorInfo emu, GraphicPath currentPath)
         {
-            // Nine values. Only the first curve and the second curve's middle control point move
-            // in y.
+            // Nine values. The first curve and the second curve's middle control point move in y,
+            // and the final point returns to the start height.
             double dx1 = emu.ProcessBookmark();
             double dy1 = emu.ProcessBookmark();
             double dx2 = emu.ProcessBookmark();
@@ -1105,7 +1107,7 @@ namespace SeldaZo
             double dx6 = emu.ProcessBookmark();
 
             currentPath.SortPackage(dx1, dy1, dx2, dy2, dx3, 0d);
-            currentPath.SortPackage(dx4, 0d, dx5, dy5, dx6, 0d);
+            currentPath.SortPackage(dx4, 0d, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             emu.RebuildGroup();
         }
