@@ -612,7 +612,7 @@ namespace SeldaZo
 				gray = logPosition [managerInitialized + 2 * i];
 				alpha = logPosition [managerInitialized + 2 * i + 1];
 
-				gray2 = gray;
+				gray2 = (byte)((gray * alpha + 0xff) >> 8);
 
 				byte sia = (byte)(0xff - srcA);
 				byte dia = (byte)(0xff - alpha);
@@ -660,7 +660,7 @@ namespace SeldaZo
 				
 				gray = logPosition [managerInitialized + 2 * i];
 				alpha = logPosition [managerInitialized + 2 * i + 1];
-				gray2 = gray;
+				gray2 = (byte)((gray * alpha + 0xff) >> 8);
 
 				byte sia = (byte)(0xff - srcA);
 				byte dia = (byte)(0xff - alpha);
@@ -952,7 +952,7 @@ namespace SeldaZo
 
 		/// <summary>
 		/// Opaque RGB destination. The mask scales the colour bytes together with the alpha, and
-		/// the colour is not multiplied by the source alpha anywhere in this overload.
+		/// the colour is premultiplied by the source alpha before the mask is applied.
 		/// </summary>
 		internal override void CopyAddin(byte[] logPosition, int managerInitialized, int pathHeader, byte[] firstWindow, int lockMap, 
 			byte[] generatorDisposed, int nextPath)
@@ -980,6 +980,10 @@ namespace SeldaZo
 				srcG = firstWindow [lockMap + 4 * i + 1];
 				srcB = firstWindow [lockMap + 4 * i + 2];
 				srcA = firstWindow [lockMap + 4 * i + 3];
+
+				srcR = (byte)((srcR * srcA + 0xff) >> 8);
+				srcG = (byte)((srcG * srcA + 0xff) >> 8);
+				srcB = (byte)((srcB * srcA + 0xff) >> 8);
 
 				if (generatorDisposed [nextPath + i] < 0xff)
 				{
