@@ -37,13 +37,13 @@ namespace SeldaZo {
 			}
 		}
 		/// <summary>
-		/// Colors are unpacked into lineBuffer from index 0, yet the blend reads it from
-		/// colorOffset times two.
+		/// Colors are unpacked into lineBuffer from index 0, and the blend reads it from
+		/// index 0.
 		/// </summary>
 		internal override void DetachTeltanex(int x, int y, int length, int[] colors, int colorOffset, byte[] covers, int coverOffset) {
 			UnpackDeviceColors(length, colors, colorOffset);
 			parentNames.FindCondition(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, lineBuffer,
-				colorOffset * 2, covers, coverOffset);
+				0, covers, coverOffset);
 		}
 		internal override void DeployCommand(PdfRenderingSurface source, int sourceX, int sourceY, int length, int rows, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
 			byte[] Bitmap = (source as PdfByteRenderingSurface).Bitmap;
@@ -62,7 +62,7 @@ namespace SeldaZo {
 			} else
 				maskBitmap = (mask as PdfGray8RenderingSurface).Bitmap;
 			for(int row = 0; row < rows; row++)
-				parentNames.FindCondition(surface.Bitmap, ((row + y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, Bitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + sourceX) * 2,
+				parentNames.FindCondition(surface.Bitmap, ((row + y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 2, length, Bitmap, ((row + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 2,
 					maskBitmap, row * MaskWidth + maskStart);
 		}
 		private void UnpackDeviceColors(int length, int[] colors, int offset) {
