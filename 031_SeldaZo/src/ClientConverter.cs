@@ -46,6 +46,7 @@ namespace SeldaZo
 		Canvas clipCanvas;
 		PdfMatrix RenderMatrix;
 		PdfMatrix QVMatrix;
+		Stack<PdfMatrix> savedQVMatrices = new Stack<PdfMatrix>();
 
 		/// <summary>
 		/// Creates new instance of the converter that converts page into the canvas.
@@ -918,6 +919,7 @@ namespace SeldaZo
 				state.QVRenderingMatrix = this.RenderMatrix;
 
 				this.last.Tag = state;
+				this.savedQVMatrices.Push(this.QVMatrix);
 
 				object[] data = this.parentMessage.DisplayItem as object[];
 				GraphicSoftMask softMask = data[0] as GraphicSoftMask;
@@ -1012,6 +1014,7 @@ namespace SeldaZo
 
 				XamlCanvasState state = (XamlCanvasState)this.last.Tag;
 				this.RenderMatrix = state.QVRenderingMatrix;
+				this.QVMatrix = this.savedQVMatrices.Pop();
 
 				if (gs.ChangeAddin.Canvas != null)
 				{
