@@ -260,8 +260,8 @@ namespace SeldaZo
                 }
             }
             while ((b & 32) != 0);
-            // The transform values are declared outside the loop, so a component without its own
-            // offset or scale reuses the previous component's values.
+            // The transform values are declared outside the loop and reset for each component, so
+            // a component without its own offset or scale uses the identity.
             double d = 1.0;
             double e = 0.0;
             double f = 0.0;
@@ -273,6 +273,12 @@ namespace SeldaZo
             {
                 OtfCompositeGlyph ai = c[k];
                 a = ai;
+                d = 1.0;
+                e = 0.0;
+                f = 0.0;
+                g = 1.0;
+                h = 0.0;
+                i = 0.0;
                 j = a.GlyphIndex;
                 // Bit 2 means the arguments are x and y offsets. Point-matching arguments are not
                 // supported.
