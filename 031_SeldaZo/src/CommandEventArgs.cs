@@ -106,8 +106,8 @@ namespace SeldaZo
         {
             // Maps a raw value linearly onto the Decode range: with 8 bits (max 255), Decode
             // 0..612 and raw 128, x is about 307.2.
-            x = this.xMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)this.coordinateMax;
-            y = this.yMin + (double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)this.coordinateMax;
+            x = this.xMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin) / (double)(uint)this.coordinateMax;
+            y = this.yMin + (double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin) / (double)(uint)this.coordinateMax;
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorCount)
@@ -121,8 +121,20 @@ namespace SeldaZo
             byte[] array2 = new byte[3];
             if (this.functions.Length != 0)
             {
-                // Only the last function is applied to the decoded values.
-                array = this.functions[this.functions.Length - 1].Calculate(array);
+                // A single function yields all components; otherwise each function yields one.
+                if (this.functions.Length == 1)
+                {
+                    array = this.functions[0].Calculate(array);
+                }
+                else
+                {
+                    double[] outputs = new double[this.functions.Length < 8 ? 8 : this.functions.Length];
+                    for (int f = 0; f < this.functions.Length; f++)
+                    {
+                        outputs[f] = this.functions[f].Calculate(array)[0];
+                    }
+                    array = outputs;
+                }
             }
             this.colorSpace.ConvertToRgb(array, 0, array2, 0, colorCount);
             // Scales the 0..255 bytes from the conversion to 0..1.
