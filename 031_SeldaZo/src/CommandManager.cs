@@ -53,9 +53,8 @@ internal class CommandManager : ActionInvoker
             this.lineBuffer[4 * i + 1] = (byte)((colors[colorOffset + i] >> 8) & 0xFF);
             this.lineBuffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
         }
-        // The buffer is filled from index 0, but it is read starting at colorOffset * 4, so this
-        // is only consistent when colorOffset is 0.
-        this.windowHeader.ClonePlugin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, length, this.lineBuffer, colorOffset * 4, covers, coverOffset);
+        // The buffer is filled from index 0, so it is also read starting at index 0.
+        this.windowHeader.ClonePlugin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, length, this.lineBuffer, 0, covers, coverOffset);
     }
 
     internal override void RemoveVector(MivaFen.Rendering.RenderingSurfaces.PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, MivaFen.Rendering.RenderingSurfaces.IMaskRenderingSurface mask, int maskY)
