@@ -17,7 +17,7 @@ namespace SeldaZo
         {
             this.surface = surface;
             // 262144 bytes is 65536 pixels at 4 bytes each, which matches MaxRowPixels, so a row
-            // of count plus colorOffset up to 65536 fits.
+            // of count up to 65536 fits.
             rowBuffer = new byte[262144];
         }
 
@@ -47,9 +47,9 @@ namespace SeldaZo
                 this.rowBuffer[(4 * k) + 2] = (byte)(colors[colorOffset + k] & 0xff);
             }
 
-            // The buffer is filled from index 0 but read from colorOffset*4, so a nonzero
-            // colorOffset skips the first colorOffset pixels written.
-            this.captionEnabled.ShowDatabase(this.surface.Bitmap[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 4), count, this.rowBuffer, colorOffset * 4, mask, maskOffset);
+            // The buffer is filled from index 0 and read from index 0, so every converted pixel
+            // is blended.
+            this.captionEnabled.ShowDatabase(this.surface.Bitmap[y - this.surface.Bounds.Y1], ((x - this.surface.Bounds.X1) * 4), count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void FormatStub(PdfRenderingSurface source, int srcX, int srcY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskX)
