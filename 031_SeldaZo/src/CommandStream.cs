@@ -31,6 +31,7 @@ namespace SeldaZo
 		private PdfMatrix patternBaseMatrix;
 		private byte[] rgb;
 		private System.Windows.Rect prevBounds;
+		private Stack<PdfMatrix> patternBaseMatrices = new Stack<PdfMatrix>();
 
 		internal CommandStream(MivaFen.Rendering.PdfRendererSettings settings, PdfStandardRectangle crop, int rotationAngle)
 			: base(null)
@@ -783,10 +784,10 @@ namespace SeldaZo
 			int x = (int)(mtrx.TX + tx0 * width + 0.5);
 			// If the first tile starts right of the clip edge, one tile is added on the left so
 			// the area is fully covered.
-			if (x > rect.X1) tx0--;
+			if (x > rect.X1) { tx0--; x = (int)(mtrx.TX + tx0 * width + 0.5); }
 
 			int y = (int)(mtrx.TY + ty0 * height + 0.5);
-			if (y > rect.Y1) ty0--;
+			if (y > rect.Y1) { ty0--; y = (int)(mtrx.TY + ty0 * height + 0.5); }
 
 			if (align)
 			{
@@ -837,6 +838,7 @@ namespace SeldaZo
 
 			// Stores the outer page matrix so EditRegistry can restore it.
 			this.currentCanvas.Tag = xamlCanvasState;
+			this.patternBaseMatrices.Push(this.patternBaseMatrix);
 
 			object[] xs = base.logSet.DisplayItem as object[];
 			GraphicSoftMask graphicSoftMask = xs[0] as GraphicSoftMask;
@@ -931,6 +933,7 @@ namespace SeldaZo
 			this.currentCanvas = this.canvasStack.Peek();
 			MivaFen.Rendering.Xaml.XamlCanvasState xamlCanvasState = this.currentCanvas.Tag as MivaFen.Rendering.Xaml.XamlCanvasState;
 			this.pageMatrix = xamlCanvasState.QVRenderingMatrix;
+			this.patternBaseMatrix = this.patternBaseMatrices.Pop();
 
 			if (currentGState.SelectStub.Canvas != null)
 			{
