@@ -286,9 +286,9 @@ namespace SeldaZo
 
                 if (stream != null)
                 {
-                    pdfStream = stream.DecodedStream;
-                    // This writes a newline after the single stream's decoded data, which changes
-                    // that shared stream object rather than a copy.
+                    pdfStream = new PdfBlockStream();
+                    stream.DecodedStream.WriteTo(pdfStream);
+                    // This writes a newline after a copy of the single stream's decoded data.
                     pdfStream.WriteByte((byte)10);
                     PdfPageRenderer.HideCommand(pdfStream, cropBox);
                 }
@@ -335,11 +335,13 @@ namespace SeldaZo
 
                 // Annotations and form fields are always drawn with text, images and graphics
                 // enabled, whatever the caller chose for page content. The caller's choices are
-                // put back only in the branch where they were changed.
+                // put back once the annotations are done.
                 settings.RenderText = true;
                 settings.RenderImages = true;
                 settings.RenderGraphics = true;
 
+                try
+                {
                 if (settings.InternalContext.Data == null)
                 {
                     for (int i = 0; i < m_Page.Annotations.Count; ++i)
@@ -381,6 +383,10 @@ namespace SeldaZo
                         }
                     }
 
+                }
+                }
+                finally
+                {
                     settings.RenderText = renderText;
                     settings.RenderImages = renderImages;
                     settings.RenderGraphics = renderGraphics;
