@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.CompilerServices;
 
 namespace SeldaZo
@@ -70,7 +71,7 @@ namespace SeldaZo
                         dstG = (byte)(destination[destinationOffset + step] >> 8 & 255);
                         dstB = (byte)(destination[destinationOffset + step] >> 0 & 255);
                         // The destination is stored unpremultiplied and is premultiplied here for
-                        // the blend; the result is written back without dividing out alpha again.
+                        // the blend; the result is divided by the new alpha before it is written back.
                         dstPremR = (byte)(dstR * pixelAlpha + 255 >> 8);
                         dstPremG = (byte)(dstG * pixelAlpha + 255 >> 8);
                         dstPremB = (byte)(dstB * pixelAlpha + 255 >> 8);
@@ -82,6 +83,9 @@ namespace SeldaZo
                         // Alpha uses the same union formula, so coverage only ever grows: 128 and
                         // 128 give 128 + 128 - 64 = 192.
                         pixelAlpha = (byte)(srcA + pixelAlpha - (srcA * pixelAlpha + 255 >> 8));
+                        dstR = (byte)Math.Min(255, dstR * 255 / pixelAlpha);
+                        dstG = (byte)Math.Min(255, dstG * 255 / pixelAlpha);
+                        dstB = (byte)Math.Min(255, dstB * 255 / pixelAlpha);
                         // Addition assembles the packed value; shifting alpha into bit 31 can make
                         // the int negative, which the unpacking above already allows for.
                         destination[destinationOffset + step] = (pixelAlpha << 24) + (dstR << 16) + (dstG << 8) + dstB;
@@ -139,6 +143,9 @@ namespace SeldaZo
                         dstG = (byte)(premG + dstPremG - (premG * dstPremG + 255 >> 8));
                         dstB = (byte)(premB + dstPremB - (premB * dstPremB + 255 >> 8));
                         pixelAlpha = (byte)(srcA + pixelAlpha - (srcA * pixelAlpha + 255 >> 8));
+                        dstR = (byte)Math.Min(255, dstR * 255 / pixelAlpha);
+                        dstG = (byte)Math.Min(255, dstG * 255 / pixelAlpha);
+                        dstB = (byte)Math.Min(255, dstB * 255 / pixelAlpha);
                         destination[destinationOffset + step] = (pixelAlpha << 24) + (dstR << 16) + (dstG << 8) + dstB;
                     }
                 }
@@ -196,6 +203,9 @@ namespace SeldaZo
                         dstG = (byte)(premG + dstPremG - (premG * dstPremG + 255 >> 8));
                         dstB = (byte)(premB + dstPremB - (premB * dstPremB + 255 >> 8));
                         pixelAlpha = (byte)(srcA + pixelAlpha - (srcA * pixelAlpha + 255 >> 8));
+                        dstR = (byte)Math.Min(255, dstR * 255 / pixelAlpha);
+                        dstG = (byte)Math.Min(255, dstG * 255 / pixelAlpha);
+                        dstB = (byte)Math.Min(255, dstB * 255 / pixelAlpha);
                         destination[destinationOffset + 4 * step] = dstR;
                         destination[destinationOffset + 4 * step + 1] = dstG;
                         destination[destinationOffset + 4 * step + 2] = dstB;
@@ -252,6 +262,9 @@ namespace SeldaZo
                         dstG = (byte)(premG + dstPremG - (premG * dstPremG + 255 >> 8));
                         dstB = (byte)(premB + dstPremB - (premB * dstPremB + 255 >> 8));
                         pixelAlpha = (byte)(srcA + pixelAlpha - (srcA * pixelAlpha + 255 >> 8));
+                        dstR = (byte)Math.Min(255, dstR * 255 / pixelAlpha);
+                        dstG = (byte)Math.Min(255, dstG * 255 / pixelAlpha);
+                        dstB = (byte)Math.Min(255, dstB * 255 / pixelAlpha);
                         destination[destinationOffset + 4 * step] = dstR;
                         destination[destinationOffset + 4 * step + 1] = dstG;
                         destination[destinationOffset + 4 * step + 2] = dstB;
