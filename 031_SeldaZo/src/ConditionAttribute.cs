@@ -116,9 +116,10 @@ namespace SeldaZo
 			// list.
 			int outputIndex = 0;
 			int index = 1;
-			EmulatorCollection lookup = this.mappings[index];
+			EmulatorCollection lookup;
 			for (; index < this.mappings.Count; ++index)
 			{
+				lookup = this.mappings[index];
 				if (lookup.LoadDomain == Toolbox.colorHandle)
 				{
 					this.mappings[++outputIndex] = this.mappings[index];
@@ -180,9 +181,9 @@ namespace SeldaZo
 							{
 								if (this.mappings[index].LoadDomain == Toolbox.userDataAvailable)
 								{
-									// The non-short-circuit | makes both values get appended
+									// The non-short-circuit & makes both values get appended
 									// before the result is tested. Neither call is skipped.
-									if (!(this.EnableMethod(this.mappings[outputIndex].RegisterQueue) | this.EnableMethod(this.mappings[index].RegisterQueue)))
+									if (this.EnableMethod(this.mappings[outputIndex].RegisterQueue) & this.EnableMethod(this.mappings[index].RegisterQueue))
 									{
 										this.mappings[outputIndex].LoadDomain = Toolbox.valuesAvailable;
 										this.mappings[outputIndex].EnableNetwork = (ushort)(this.mappings[index].TestAssembly - this.mappings[outputIndex].FindView);
@@ -203,7 +204,7 @@ namespace SeldaZo
 								{
 									if (this.mappings[index].TestAssembly - this.mappings[outputIndex].FindView <= 16383)
 									{
-										if (!EnableMethod(this.mappings[index].RegisterQueue))
+										if (EnableMethod(this.mappings[index].RegisterQueue))
 										{
 											this.mappings[outputIndex].EnableNetwork = (ushort)(this.mappings[index].TestAssembly - this.mappings[outputIndex].FindView);
 											continue;
@@ -225,6 +226,8 @@ namespace SeldaZo
 					this.mappings[++outputIndex] = this.mappings[index];
 				}
 			}
+
+			this.mappings.RemoveRange(outputIndex + 1, this.mappings.Count - outputIndex - 1);
 		}
 
 		internal int DisposePane(byte[] data, int offset, out int length)
