@@ -41,8 +41,8 @@ namespace SeldaZo
 			this.lengthTolerance = 4.0;
 			RemoveTreeNode(startX * scale, startY * scale, control1X * scale, control1Y * scale,
 				control2X * scale, control2Y * scale, endX * scale, endY * scale);
-			// Points are divided back only when scale is above 1.
-			if (scale > 1)
+			// Points are divided back whenever scale is nonzero.
+			if (scale != 0)
 			{
 				for (int i = 0; i < this.points.Count; i++)
 				{
