@@ -45,7 +45,7 @@ namespace SeldaZo
                 var bitmap = this.surface.Bitmap;
                 // The source stride is 4 because of the unpacked buffer, and the destination
                 // stride is 3.
-                this.parentLock.BatchBuildTemplate(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, length, this.lineBuffer, sourceOffset * 4, covers, coverOffset);
+                this.parentLock.BatchBuildTemplate(bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, length, this.lineBuffer, 0, covers, coverOffset);
             }
         }
 
