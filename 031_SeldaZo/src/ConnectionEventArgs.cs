@@ -101,6 +101,8 @@ namespace SeldaZo
 
             if (cff != null)
             {
+                this.LoadMetrics();
+
                 return cff.TableData;
             }
 
