@@ -37,7 +37,7 @@ namespace SeldaZo
 
         internal GlyphDefinition ClearView(int uriInitialized, ExtensibleGraphicPath generatorDisposed)
         {
-            GlyphDefinition childVersion = new Rendering.Core.Fonts.GlyphDefinition();
+            GlyphDefinition childVersion = new MivaFen.Rendering.Core.Fonts.GlyphDefinition();
 
             // Codes of 256 and above produce an empty glyph without running any program.
             if (uriInitialized >= 256)
