@@ -167,7 +167,7 @@ namespace SeldaZo
         private void RenderLine(int fromColumn, int fromRow, int toColumn, int toRow)
         {
             // Deltas of 2^22 or more are split in half to keep the products below int overflow.
-            // Both halves are rendered, and the code then goes on to render the full line too.
+            // Both halves are rendered, and the full line is not rendered again.
             int bigDistance = (1 << 8) * (1 << 8) * (1 << 6);
             int dy = toColumn - fromColumn;
             if (dy >= bigDistance || dy <= -bigDistance)
@@ -176,6 +176,7 @@ namespace SeldaZo
                 int midX = (fromRow + toRow) >> 1;
                 this.RenderLine(fromColumn, fromRow, midY, midX);
                 this.RenderLine(midY, midX, toColumn, toRow);
+                return;
             }
 
             int dx = toRow - fromRow;
