@@ -260,7 +260,7 @@ namespace SeldaZo
                 }
             } while ((flags & 32) != 0);
 
-            // Matrix values carry over between components unless a later component overrides them.
+            // Each component starts from an identity matrix unless it supplies its own values.
             double m11 = 1;
             double m12 = 0;
             double m21 = 0;
@@ -273,6 +273,12 @@ namespace SeldaZo
             {
                 compositeGlyph = compositeGlyphs[i];
                 glyphIndex = compositeGlyph.GlyphIndex;
+                m11 = 1;
+                m12 = 0;
+                m21 = 0;
+                m22 = 1;
+                dx = 0;
+                dy = 0;
 
                 if ((compositeGlyph.Flags & 0x2) == 0x2)
                 {
