@@ -46,8 +46,8 @@ namespace SeldaZo
 				this.rowBuffer[4 * indices + 2] = (byte)(pixels[pixelsOffset + indices] & 255);
 			}
 			
-			// The buffer is filled from index 0, yet it is read starting at pixelsOffset times 4.
-			this.parentFilter.OrderMemory(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, pixelsOffset * 4, mask, maskOffset);
+			// The buffer is filled from index 0 and is read starting at index 0.
+			this.parentFilter.OrderMemory(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
 		}
 
 		internal override void BatchBuildForm(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface maskSurface, int maskOffset)
