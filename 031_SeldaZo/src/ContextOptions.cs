@@ -95,7 +95,7 @@ namespace SeldaZo
                     syncObjectLength += offset;
                     break;
                 case SeekOrigin.End:
-                    syncObjectLength = parentAddress - offset;
+                    syncObjectLength = parentAddress + offset;
                     break;
             }
 
