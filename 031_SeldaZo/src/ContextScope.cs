@@ -765,7 +765,7 @@ namespace SeldaZo
             {
                 fs[jj] = new FileStream();
             }
-            if (!methodedArgs.ReplaceBuilder(fs, 0, fs.Length, valuesAvailable, timerDisposed))
+            if (!methodedArgs.ReplaceBuilder(fs, 0, row, valuesAvailable, timerDisposed))
             {
                 return;
             }
@@ -811,7 +811,7 @@ namespace SeldaZo
             {
                 fs[jj] = new FileStream();
             }
-            if (!methodedArgs.ReplaceBuilder(fs, 0, fs.Length, valuesAvailable, timerDisposed))
+            if (!methodedArgs.ReplaceBuilder(fs, 0, row, valuesAvailable, timerDisposed))
             {
                 return;
             }
@@ -1523,7 +1523,7 @@ namespace SeldaZo
             {
                 fs[jj] = new FileStream();
             }
-            if (!methodedArgs.ReplaceBuilder(fs, 0, fs.Length, valuesAvailable, timerDisposed))
+            if (!methodedArgs.ReplaceBuilder(fs, 0, row, valuesAvailable, timerDisposed))
             {
                 return;
             }
