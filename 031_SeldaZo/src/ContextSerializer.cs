@@ -253,7 +253,8 @@ namespace SeldaZo
 			matrix.Multiply(this.activeNode.CTM);
 			this.writer.WriteStartElement("Path");
 			this.writer.WriteAttributeString("Data", SortXmlFile(path));
-			this.writer.WriteAttributeString("StrokingColorSpace", string.Format("{0},{1},{2}", this.rgbBuffer[0], this.rgbBuffer[1], this.rgbBuffer[2]));
+			this.writer.WriteAttributeString("StrokingColorSpace", "DeviceRGB");
+			this.writer.WriteAttributeString("StrokingColor", string.Format("{0},{1},{2}", this.rgbBuffer[0], this.rgbBuffer[1], this.rgbBuffer[2]));
 			this.writer.WriteAttributeString("Alpha", string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}", state.FillAlpha));
 			// Masking keeps bit 1 and shifts it to 0 or 1, so the index is always within the
 			// two-entry table.
