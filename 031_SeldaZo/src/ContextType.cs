@@ -175,6 +175,8 @@ namespace SeldaZo
 					activeVersion[++unselectContainer] = activeVersion[editContainer];
 				}
 			}
+
+			activeVersion.RemoveRange(unselectContainer + 1, activeVersion.Count - unselectContainer - 1);
 		}
 
 
