@@ -42,10 +42,11 @@ namespace SeldaZo
                         bytesPerRow = (pathHeader + 1) / 2;
                         break;
                     }
-                // For other depths bytesPerRow stays zero, so every lookup reads row 0.
+                // For other depths each sample takes a whole byte, so a row is pathHeader bytes.
                 default:
                     {
                         mask = 255;
+                        bytesPerRow = pathHeader;
                         break;
                     }
             }
