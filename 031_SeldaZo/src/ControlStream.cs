@@ -138,14 +138,16 @@ internal class ControlStream : Memory {
       fontHandle.LLY -= halfLineWidth;
       fontHandle.URX += halfLineWidth;
       fontHandle.URY += halfLineWidth;
-      // Only these two corners are transformed. Under a flip or a 90° rotation they can swap
+      // All four corners are transformed. Under a rotation, skew or flip they can change
       // order, so min/max below restores LLX <= URX and LLY <= URY.
       state.CTM.TransformPoint(fontHandle.LLX, fontHandle.LLY, out var x1, out var y1);
       state.CTM.TransformPoint(fontHandle.URX, fontHandle.URY, out var x2, out var y2);
-      fontHandle.LLX = Math.Min(x1, x2);
-      fontHandle.LLY = Math.Min(y1, y2);
-      fontHandle.URX = Math.Max(x1, x2);
-      fontHandle.URY = Math.Max(y1, y2);
+      state.CTM.TransformPoint(fontHandle.LLX, fontHandle.URY, out var x3, out var y3);
+      state.CTM.TransformPoint(fontHandle.URX, fontHandle.LLY, out var x4, out var y4);
+      fontHandle.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+      fontHandle.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+      fontHandle.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+      fontHandle.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
       fontHandle.DisplayItem = path;
       fontHandle.CTM.UpdateFrom(state.CTM);
       // Bit 0 (value 1) carries markFlag on stroke commands.
@@ -192,10 +194,12 @@ internal class ControlStream : Memory {
       path.RemoveStream(ref fontHandle.LLX, ref fontHandle.LLY, ref fontHandle.URX, ref fontHandle.URY);
       state.CTM.TransformPoint(fontHandle.LLX, fontHandle.LLY, out var x1, out var y1);
       state.CTM.TransformPoint(fontHandle.URX, fontHandle.URY, out var x2, out var y2);
-      fontHandle.LLX = Math.Min(x1, x2);
-      fontHandle.LLY = Math.Min(y1, y2);
-      fontHandle.URX = Math.Max(x1, x2);
-      fontHandle.URY = Math.Max(y1, y2);
+      state.CTM.TransformPoint(fontHandle.LLX, fontHandle.URY, out var x3, out var y3);
+      state.CTM.TransformPoint(fontHandle.URX, fontHandle.LLY, out var x4, out var y4);
+      fontHandle.LLX = Math.Min(Math.Min(x1, x2), Math.Min(x3, x4));
+      fontHandle.LLY = Math.Min(Math.Min(y1, y2), Math.Min(y3, y4));
+      fontHandle.URX = Math.Max(Math.Max(x1, x2), Math.Max(x3, x4));
+      fontHandle.URY = Math.Max(Math.Max(y1, y2), Math.Max(y3, y4));
       fontHandle.DisplayItem = path;
       fontHandle.CTM.UpdateFrom(state.CTM);
       fontHandle.ColorSpace = state.FillColorSpace;
