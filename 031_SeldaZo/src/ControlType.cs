@@ -35,9 +35,8 @@ namespace SeldaZo
 				this.buffer[4 * i + 1] = (byte)(pixels[offset + i] >> 8 & 255);
 				this.buffer[4 * i + 2] = (byte)(pixels[offset + i] & 255);
 			}
-			// The source offset is offset*4 into a buffer filled from index 0, so callers must
-			// pass offset 0 unless the buffer layout changes.
-			this.variableID.AllocatePlugin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, offset * 4, mask, maskOffset);
+			// The buffer is filled from index 0, so it is read from index 0.
+			this.variableID.AllocatePlugin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.buffer, 0, mask, maskOffset);
 		}
 
 		internal override void ClearView(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
