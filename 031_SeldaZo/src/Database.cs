@@ -308,9 +308,9 @@ namespace SeldaZo
                         bool boolValue = this.urlMap.Pop();
                     }
 
-                    // Visibility is taken from the new top of the stack. When no marked section
-                    // remains open, drawing is visible again.
-                    this.firstVersion = this.urlMap.Count > 0 ? this.urlMap.Peek() : true;
+                    // Visibility is hidden while any marked section still open is hidden. When no
+                    // marked section remains open, drawing is visible again.
+                    this.firstVersion = !this.urlMap.Contains(false);
                 }
 
                 return;
