@@ -71,7 +71,7 @@ namespace SeldaZo
 			divisor <<= 1;
 			if (divisor > 255)
 			{
-				return DisconnectPage(source, divisor);
+				return DisconnectPage(source, divisor - 255);
 			}
 			return SearchAspect(source, divisor);
 		}
@@ -119,7 +119,7 @@ namespace SeldaZo
 			// root of 255*source is used.
 			if (source < 64)
 			{
-				root = SearchAspect(SearchAspect((source << 4) - 12, source) + 4, source);
+				root = SearchAspect(SearchAspect((source << 4) - 12 * 255, source) + 4 * 255, source);
 			}
 			else
 			{
