@@ -304,7 +304,7 @@ namespace SeldaZo
 
 		/// <summary>
 		/// Gray destination with one byte per pixel, treated as opaque. The source has two bytes
-		/// per pixel, gray then alpha, and only the alpha is scaled by the mask here.
+		/// per pixel, gray then alpha, and both are scaled by the mask here.
 		/// </summary>
 		internal override void ShowStub(byte[] generator, int currentManager, int parentAddress, byte[] syncObjectLength, int childName, byte[] keywordsHandle, int rootGenerator)
 		{
@@ -320,6 +320,7 @@ namespace SeldaZo
 					num2 = syncObjectLength[childName + 2 * i + 1];
 					if (keywordsHandle[rootGenerator + i] < 255)
 					{
+						num3 = (byte)(num3 * keywordsHandle[rootGenerator + i] + 255 >> 8);
 						num2 = (byte)(num2 * keywordsHandle[rootGenerator + i] + 255 >> 8);
 					}
 					if (num2 != 0)
@@ -353,6 +354,7 @@ namespace SeldaZo
 					num3 = (byte)(syncObjectLength & 255);
 					if (childName[keywordsHandle + i] < 255)
 					{
+						num3 = (byte)(num3 * childName[keywordsHandle + i] + 255 >> 8);
 						num2 = (byte)(num2 * childName[keywordsHandle + i] + 255 >> 8);
 					}
 					if (num2 != 0)
