@@ -389,8 +389,8 @@ namespace SeldaZo
                         }
                         // Visibility narrows as nesting deepens: a visible child inside a hidden
                         // parent stays hidden.
-                        this.ocContentShow.Push(show);
                         this.itemShowInApplication = show && this.itemShowInApplication;
+                        this.ocContentShow.Push(this.itemShowInApplication);
                     }
 
                     return;
@@ -1103,9 +1103,9 @@ namespace SeldaZo
                     // An inline image is decoded even when hidden content skips drawing, because
                     // the parser must move past its data. This is handled inside HandleInlineImage
                     // with the context given.
+                    PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.m_ContentStreamParserHandlerImageDecoderContext);
                     if (this.itemShowInApplication)
                     {
-                        PdfVisualImage image = this.HandleInlineImage(this.context as PdfContentStreamContainer, null, true, this.m_ContentStreamParserHandlerImageDecoderContext);
                         if (image != null)
                         {
                             if (image.ImageStream != null)
