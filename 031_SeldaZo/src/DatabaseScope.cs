@@ -87,7 +87,7 @@ namespace SeldaZo
             }
 
             variableID.RegisterTemplate(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1),
-                    count, buffer, colorOffset << 1, mask, maskOffset);
+                    count, buffer, 0, mask, maskOffset);
         }
 
         #endregion
@@ -126,7 +126,7 @@ namespace SeldaZo
                 variableID.RegisterTemplate(
                     surface.Bitmap,
                     (i + y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), width,
-                    backdrop, ((i + sourceY - source.Bounds.Y1) * source.Width + sourceX) << 1,
+                    backdrop, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) << 1,
                     template, i * graphicsState + text);
 
             }
