@@ -106,7 +106,7 @@ namespace SeldaZo
 
 		internal override void ReduceControl(Stream stream)
 		{
-			stream.Write(bitmap, 0, filterLength * windowList);
+			stream.Write(bitmap, 0, filterLength * windowList * 2);
 		}
 
 		internal override bool PublishCommand(int width, int height)
