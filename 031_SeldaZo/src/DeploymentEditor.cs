@@ -250,7 +250,8 @@ namespace SeldaZo
 
                 renderSettings.RenderGraphics = true;
 
-
+                try
+                {
                 if (renderSettings.Data == null)
                 {
                     bool renderAnnotation;
@@ -290,7 +291,10 @@ namespace SeldaZo
                             this.RemoveServer(_page.Annotations[i], -1);
                         }
                     }
-
+                }
+                }
+                finally
+                {
                     renderSettings.RenderText = oRenderText;
                     renderSettings.RenderImages = oRenderImages;
 
@@ -710,9 +714,9 @@ namespace SeldaZo
                     if (tg != null)
                     {
                         // A transparency group with a Normal blend mode still needs its bounds
-                        // mapped, and an earlier mapping is skipped in that case, so the bbox is
-                        // transformed exactly once.
-                        if (state.BlendMode == PdfBlendMode.Normal && !_hasInlineUserSpaceUnitSet)
+                        // mapped, and this mapping is skipped when the earlier one ran, so the bbox
+                        // is transformed exactly once.
+                        if (state.BlendMode == PdfBlendMode.Normal && state.ChangeAddin == null && !_hasInlineUserSpaceUnitSet)
                             RegistryQueue.OpenPackage(mtrx, bbox);
 
                         HideMenu(bbox, new_state, tg);
