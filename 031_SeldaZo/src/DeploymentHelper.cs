@@ -5,8 +5,8 @@ using System.Windows.Media.Animation;
 namespace SeldaZo
 {
     /// <summary>
-    /// Hard light blend for packed ints, 4-byte, 3-byte and 2-byte gray pixels. Only the source
-    /// alpha is scaled by the coverage mask, and the colour channels are used as read.
+    /// Hard light blend for packed ints, 4-byte, 3-byte and 2-byte gray pixels. The coverage mask
+    /// scales the source alpha and colour channels.
     /// </summary>
     internal class DeploymentHelper : ActivityStack
     {
@@ -34,11 +34,14 @@ namespace SeldaZo
                         sg = (byte)((syncObjectLength[childName + n] >> 8) & 0xff);
                         sb = (byte)((syncObjectLength[childName + n] >> 0) & 0xff);
 
-                        // Only alpha is multiplied by partial coverage, using (a * m + 255) >> 8.
+                        // Alpha and colour are multiplied by partial coverage, using (a * m + 255) >> 8.
                         // For example, alpha 255 at mask 128 gives 128.
                         if (keywordsHandle[rootGenerator + n] < 255)
                         {
                             assets = (byte)((assets * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sr = (byte)((sr * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sg = (byte)((sg * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sb = (byte)((sb * keywordsHandle[rootGenerator + n] + 255) >> 8);
                         }
 
                         // A zero masked alpha means the pixel is not written.
@@ -83,7 +86,7 @@ namespace SeldaZo
 
         /// <summary>
         /// Hard light with one packed source colour and a per-pixel mask. The colour is unpacked
-        /// per covered pixel and only the alpha is masked.
+        /// per covered pixel and its alpha and colour are masked.
         /// </summary>
         internal override void PrintForm(int[] generator, int currentManager, int parentAddress, int syncObjectLength, byte[] childName, int keywordsHandle)
         {
@@ -103,6 +106,9 @@ namespace SeldaZo
                         if (childName[keywordsHandle + n] < 255)
                         {
                             assets = (byte)((assets * childName[keywordsHandle + n] + 255) >> 8);
+                            sr = (byte)((sr * childName[keywordsHandle + n] + 255) >> 8);
+                            sg = (byte)((sg * childName[keywordsHandle + n] + 255) >> 8);
+                            sb = (byte)((sb * childName[keywordsHandle + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -157,6 +163,9 @@ namespace SeldaZo
                         if (keywordsHandle[rootGenerator + n] < 255)
                         {
                             assets = (byte)((assets * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sr = (byte)((sr * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sg = (byte)((sg * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sb = (byte)((sb * keywordsHandle[rootGenerator + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -214,6 +223,9 @@ namespace SeldaZo
                         if (childName[keywordsHandle + n] < 255)
                         {
                             assets = (byte)((assets * childName[keywordsHandle + n] + 255) >> 8);
+                            sr = (byte)((sr * childName[keywordsHandle + n] + 255) >> 8);
+                            sg = (byte)((sg * childName[keywordsHandle + n] + 255) >> 8);
+                            sb = (byte)((sb * childName[keywordsHandle + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -270,6 +282,9 @@ namespace SeldaZo
                         if (keywordsHandle[rootGenerator + n] < 255)
                         {
                             assets = (byte)((assets * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sr = (byte)((sr * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sg = (byte)((sg * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sb = (byte)((sb * keywordsHandle[rootGenerator + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -326,6 +341,9 @@ namespace SeldaZo
                         if (childName[keywordsHandle + n] < 255)
                         {
                             assets = (byte)((assets * childName[keywordsHandle + n] + 255) >> 8);
+                            sr = (byte)((sr * childName[keywordsHandle + n] + 255) >> 8);
+                            sg = (byte)((sg * childName[keywordsHandle + n] + 255) >> 8);
+                            sb = (byte)((sb * childName[keywordsHandle + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -374,6 +392,7 @@ namespace SeldaZo
                         if (keywordsHandle[rootGenerator + n] < 255)
                         {
                             assets = (byte)((assets * keywordsHandle[rootGenerator + n] + 255) >> 8);
+                            sr = (byte)((sr * keywordsHandle[rootGenerator + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
@@ -417,6 +436,7 @@ namespace SeldaZo
                         if (childName[keywordsHandle + n] < 255)
                         {
                             assets = (byte)((assets * childName[keywordsHandle + n] + 255) >> 8);
+                            sr = (byte)((sr * childName[keywordsHandle + n] + 255) >> 8);
                         }
 
                         if (assets != 0)
