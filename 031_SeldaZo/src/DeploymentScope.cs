@@ -108,8 +108,14 @@ namespace SeldaZo
                     // and 128 give 256 - 64 = 192.
                     dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
 
-                    // The stored channels remain premultiplied results, in the same packed layout
-                    // as the input.
+                    // The stored channels are divided back by the combined alpha, in the same
+                    // packed layout as the input.
+                    dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+
+                    dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+
+                    dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
+
                     destination[destinationOffset + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
                 }
             }
@@ -183,6 +189,12 @@ namespace SeldaZo
                     dstB = (byte)((Int32)((Int32)Math.Max(premulSrcB * dstA, premulDstB * srcA) + premulSrcB * inverseDstA + premulDstB * inverseSrcA + 255) >> 8);
 
                     dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
+
+                    dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+
+                    dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+
+                    dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 
                     destination[destinationOffset + i] = (dstA << 24) + (dstR << 16) + (dstG << 8) + dstB;
                 }
@@ -262,6 +274,12 @@ namespace SeldaZo
                     // three.
                     dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
 
+                    dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+
+                    dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+
+                    dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
+
                     destination[destinationOffset + (i << 2)] = dstR;
                     destination[destinationOffset + (i << 2) + 1] = dstG;
                     destination[destinationOffset + (i << 2) + 2] = dstB;
@@ -338,6 +356,12 @@ namespace SeldaZo
                     dstB = (byte)(((Int32)Math.Max(premulSrcB * dstA, premulDstB * srcA) + premulSrcB * inverseDstA + premulDstB * inverseSrcA + 255) >> 8);
 
                     dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
+
+                    dstR = (byte)Math.Min(255, (dstR * 255 + dstA / 2) / dstA);
+
+                    dstG = (byte)Math.Min(255, (dstG * 255 + dstA / 2) / dstA);
+
+                    dstB = (byte)Math.Min(255, (dstB * 255 + dstA / 2) / dstA);
 
                     destination[destinationOffset + (i << 2)] = dstR;
                     destination[destinationOffset + (i << 2) + 1] = dstG;
@@ -660,6 +684,8 @@ namespace SeldaZo
                     // Stays within 0 to 255. For example, Sa = 255 always gives 255.
                     dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
 
+                    dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
+
                     destination[destinationOffset + 2 * i] = dstGray;
                     destination[destinationOffset + 2 * i + 1] = dstA;
                 }
@@ -716,6 +742,8 @@ namespace SeldaZo
                 dstGray = (byte)(((Int32)Math.Max(premulSrcGray * dstA, premulDstGray * srcA) + premulSrcGray * inverseDstA + premulDstGray * inverseSrcA + 255) >> 8);
 
                 dstA = (byte)(srcA + dstA - ((Int32)((Int32)srcA * (Int32)dstA + 255) >> 8));
+
+                dstGray = (byte)Math.Min(255, (dstGray * 255 + dstA / 2) / dstA);
 
                 destination[destinationOffset + 2 * i] = dstGray;
                 destination[destinationOffset + 2 * i + 1] = dstA;
