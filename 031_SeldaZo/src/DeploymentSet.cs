@@ -779,9 +779,10 @@ namespace SeldaZo
                     if ((postion == 0) || (currentUri >= valuesLength))
                         break;
 
-                    if (this.activeVersion[postion - 1] == addressDisposed) // ]  check if last caracter
+                    int close = Array.IndexOf(this.activeVersion, (byte)addressDisposed, 0, postion);
+                    if (close >= 0) // ]  also when a word follows it, as in "898}readonly"
                     {
-                        postion--;
+                        postion = close;
 
                         if (postion == 0)
                             break;
@@ -838,7 +839,11 @@ namespace SeldaZo
             c = this.DetachBookmark(activeVersion, 0, currentUri, DockingPaneInfo.EnableVector(45710));
             if (c != -1)
             {
-                double[] e = this.DetachMenuItem(activeVersion, c + DockingPaneInfo.EnableVector(45710).Length, currentUri, '[', ']');
+                int s = c + DockingPaneInfo.EnableVector(45710).Length;
+                while (s < currentUri && (activeVersion[s] == 0x20 || activeVersion[s] == 0x0d || activeVersion[s] == 0x0a))
+                    s++;
+                bool brace = s < currentUri && activeVersion[s] == '{';
+                double[] e = this.DetachMenuItem(activeVersion, s, currentUri, brace ? '{' : '[', brace ? '}' : ']');
                 if (e.Length >= 4)
                     this.childLock = new MivaFen.Rendering.Core.BoundingBox(e[0], e[1], e[2], e[3]);
             }
