@@ -217,6 +217,12 @@ namespace SeldaZo
 			{
 				component = components[index];
 				componentIndex = component.GlyphIndex;
+				scaleX = 1;
+				scale01 = 0;
+				scale10 = 0;
+				scaleY = 1;
+				offsetX = 0;
+				offsetY = 0;
 				if ((component.Flags & 2) == 2)
 				{
 					offsetX = component.Argument1;
