@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace SeldaZo
 {
-	internal class DeviceList
+	internal partial class DeviceList
 	{
 		/// <summary>
 		/// Builds one complete predefined table: name, flag, default entry, code ranges and extra
