@@ -109,7 +109,7 @@ namespace SeldaZo {
 			int num2 = 1;
 			ReferenceOptions activeValues2 = this.activeValues[num2];
 			while (num2 < this.activeValues.Count) {
-				if (activeValues2.DetachTeltanex == VectorLayout.nextTimer) {
+				if (this.activeValues[num2].DetachTeltanex == VectorLayout.nextTimer) {
 					this.activeValues[++num] = this.activeValues[num2];
 				}else  if (this.activeValues[num].ListVector + 1 == this.activeValues[num2].InsertAspect) {
 					if (this.activeValues[num].ListVector - this.activeValues[num].InsertAspect + this.activeValues[num].DeployCommand + 1 == this.activeValues[num2].DeployCommand) {
@@ -142,7 +142,7 @@ namespace SeldaZo {
 					}else {
 						if (this.activeValues[num].DetachTeltanex == VectorLayout.queryToken) {
 							if (this.activeValues[num2].DetachTeltanex == VectorLayout.queryToken) {
-								if (!(this.GenerateView(this.activeValues[num].DeployCommand) | this.GenerateView(this.activeValues[num2].DeployCommand))) {
+								if (this.GenerateView(this.activeValues[num].DeployCommand) && this.GenerateView(this.activeValues[num2].DeployCommand)) {
 									this.activeValues[num].DetachTeltanex = VectorLayout.currentNames;
 									this.activeValues[num].EnableFile = (ushort) (this.activeValues[num2].ListVector - this.activeValues[num].InsertAspect);
 									this.activeValues[num].DeployCommand = (ushort) (this.parentNames.Count - 2);
@@ -155,7 +155,7 @@ namespace SeldaZo {
 						}else  if (this.activeValues[num].DetachTeltanex == VectorLayout.currentNames) {
 							if (this.activeValues[num2].DetachTeltanex == VectorLayout.queryToken) {
 								if (this.activeValues[num2].ListVector - this.activeValues[num].InsertAspect <= 16383) {
-									if (!this.GenerateView(this.activeValues[num2].DeployCommand)) {
+									if (this.GenerateView(this.activeValues[num2].DeployCommand)) {
 										this.activeValues[num].EnableFile = (ushort) (this.activeValues[num2].ListVector - this.activeValues[num].InsertAspect);
 									}else {
 										this.activeValues[++num] = this.activeValues[num2];
@@ -175,6 +175,7 @@ namespace SeldaZo {
 				}
 				num2++;
 			}
+			this.activeValues.RemoveRange(num + 1, this.activeValues.Count - num - 1);
 		}
 
 		internal int DisconnectAspect(byte[] queryToken,int dataInitialized,out int currentNames) {
