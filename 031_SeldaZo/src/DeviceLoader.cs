@@ -117,19 +117,19 @@ namespace SeldaZo
 				switch (operators[i])
 				{
 					case PdfGraphicPathOperator.MoveTo:
-						StringBuilder sb = node.AppendFormat(ProjectAttribute.EnableMenuItem(31068), points[pointsIndex], points[pointsIndex + 1]);
+						StringBuilder sb = node.AppendFormat(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31068), points[pointsIndex], points[pointsIndex + 1]);
 						x = points[pointsIndex + 0];
 						y = points[pointsIndex + 1];
 						pointsIndex += 2;
 						break;
 					case PdfGraphicPathOperator.LineTo:
-						node.AppendFormat(ProjectAttribute.EnableMenuItem(31121), points[pointsIndex], points[pointsIndex + 1]);
+						node.AppendFormat(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31121), points[pointsIndex], points[pointsIndex + 1]);
 						x = points[pointsIndex + 0];
 						y = points[pointsIndex + 1];
 						pointsIndex += 2;
 						break;
 					case PdfGraphicPathOperator.CurveTo:
-						node.AppendFormat(ProjectAttribute.EnableMenuItem(31174), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 4], points[pointsIndex + 5]);
+						node.AppendFormat(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31174), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 4], points[pointsIndex + 5]);
 						x = points[pointsIndex + 4];
 						y = points[pointsIndex + 5];
 						pointsIndex += 6;
@@ -137,14 +137,14 @@ namespace SeldaZo
 					// This short form takes its first control point from the current point, so x
 					// and y must be up to date from the previous segment.
 					case PdfGraphicPathOperator.CurveTo1:
-						node.AppendFormat(ProjectAttribute.EnableMenuItem(31174), x, y, points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3]);
+						node.AppendFormat(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31174), x, y, points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3]);
 						x = points[pointsIndex + 2];
 						y = points[pointsIndex + 3];
 						pointsIndex += 4;
 						break;
 					// This short form repeats its end point as the second control point.
 					case PdfGraphicPathOperator.CurveTo2:
-						node.AppendFormat(ProjectAttribute.EnableMenuItem(31174), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 2], points[pointsIndex + 3]);
+						node.AppendFormat(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31174), points[pointsIndex], points[pointsIndex + 1], points[pointsIndex + 2], points[pointsIndex + 3], points[pointsIndex + 2], points[pointsIndex + 3]);
 						x = points[pointsIndex + 2];
 						y = points[pointsIndex + 3];
 						pointsIndex += 4;
@@ -164,7 +164,7 @@ namespace SeldaZo
 
 		private static string DisableRegistry(PdfMatrix activeName)
 		{
-			return string.Format(ProjectAttribute.EnableMenuItem(31337), activeName.M11, activeName.M12, activeName.M21, activeName.M22,
+			return string.Format(CultureInfo.InvariantCulture, ProjectAttribute.EnableMenuItem(31337), activeName.M11, activeName.M12, activeName.M21, activeName.M22,
 				activeName.TX, activeName.TY);
 		}
 
@@ -390,6 +390,7 @@ namespace SeldaZo
 
 			int[] items = address.Peek();
 			items[0]++;
+			lockID.WriteStartElement(ProjectAttribute.EnableMenuItem(31032));
 
 			previousLock = fontEnabled;
 		}
