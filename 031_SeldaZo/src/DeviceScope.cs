@@ -147,8 +147,8 @@ namespace SeldaZo
         {
             // Maps the raw sample linearly onto [xmin, xmax]; with 8 bits and range 0..100, a
             // sample of 255 gives 100 and 51 gives 20.
-            x = this.m_xmin + (this.m_dataReader.ReadBits(this.m_bitsPerCoordinate) * (this.m_xmax - this.m_xmin) / this.m_maxCoordianteValue);
-            y = this.m_ymin + (this.m_dataReader.ReadBits(this.m_bitsPerCoordinate) * (this.m_ymax - this.m_ymin) / this.m_maxCoordianteValue);
+            x = this.m_xmin + ((uint)this.m_dataReader.ReadBits(this.m_bitsPerCoordinate) * (this.m_xmax - this.m_xmin) / (uint)this.m_maxCoordianteValue);
+            y = this.m_ymin + ((uint)this.m_dataReader.ReadBits(this.m_bitsPerCoordinate) * (this.m_ymax - this.m_ymin) / (uint)this.m_maxCoordianteValue);
         }
 
         private void DecodeVertexColor(ref double red, ref double green, ref double blue, int numComp)
@@ -163,9 +163,21 @@ namespace SeldaZo
             byte[] rgbComponents = new byte[3];
             if (this.m_functions.Length != 0)
             {
-                // Only the last function is applied; its output replaces the component buffer
-                // before conversion.
-                components = this.m_functions[this.m_functions.Length - 1].Calculate(components);
+                // A single function gives all components; otherwise each function gives one
+                // component. The output replaces the component buffer before conversion.
+                if (this.m_functions.Length == 1)
+                {
+                    components = this.m_functions[0].Calculate(components);
+                }
+                else
+                {
+                    double[] outputs = new double[this.m_functions.Length];
+                    for (int f = 0; f < this.m_functions.Length; f++)
+                    {
+                        outputs[f] = this.m_functions[f].Calculate(components)[0];
+                    }
+                    components = outputs;
+                }
             }
 
             this.m_colorSpace.ConvertToRgb(components, 0, rgbComponents, 0, numComp);
