@@ -50,11 +50,10 @@ namespace SeldaZo
                 this.buffer[4 * i + 2] = (byte)(colors[colorsOffset + i] & 0xff);
             }
 
-            // Source offset scales by four, aligned with the buffer only when colorsOffset is
-            // zero.
+            // The buffer is filled from index zero, so it is read from index zero.
             this.activeFont.PublishStub(this.surface.Bitmap,
                 ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 3,
-                count, this.buffer, colorsOffset * 4, alpha, alphaOffset);
+                count, this.buffer, 0, alpha, alphaOffset);
         }
 
         internal override void TestGroup(PdfRenderingSurface groupSurface, int groupX, int groupY, int width, int height,
