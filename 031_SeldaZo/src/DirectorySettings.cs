@@ -54,7 +54,7 @@ namespace SeldaZo
             }
 
             // The destination uses three-byte steps and the source uses four-byte steps.
-            this.generatorDisposed.CopyAddin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.rowBuffer, (offset * 4), mask, maskOffset);
+            this.generatorDisposed.CopyAddin(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 3, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BatchBuildPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
