@@ -66,8 +66,8 @@ namespace SeldaZo
                 this.buffer[2 * i] = (byte)((red + green + blue) / 3);
                 this.buffer[2 * i + 1] = alpha;
             }
-            // The source offset is doubled because the buffer holds two bytes per converted color.
-            this.versionDisposed.SaveStub(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.queryCount + (x - this.surface.Bounds.X1)) * 2, length, this.buffer, colorsOffset * 2, coverage, coverageOffset);
+            // The converted colors start at the beginning of the buffer, two bytes per color.
+            this.versionDisposed.SaveStub(this.surface.Bitmap, ((y - this.surface.Bounds.Y1) * this.surface.queryCount + (x - this.surface.Bounds.X1)) * 2, length, this.buffer, 0, coverage, coverageOffset);
         }
 
         internal override void ReduceBuilder(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int targetX, int targetY, IMaskRenderingSurface mask, int maskOffset)
@@ -95,9 +95,8 @@ namespace SeldaZo
             }
             for (int i = 0; i < height; i++)
             {
-                // Rows are addressed relative to each surface's Bounds origin; the source offset
-                // adds sourceX without subtracting the source X1.
-                this.versionDisposed.SaveStub(this.surface.Bitmap, ((i + targetY - this.surface.Bounds.Y1) * this.surface.queryCount + (targetX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.queryCount + sourceX) * 2, maskBitmap, i * maskStride + maskX);
+                // Rows are addressed relative to each surface's Bounds origin.
+                this.versionDisposed.SaveStub(this.surface.Bitmap, ((i + targetY - this.surface.Bounds.Y1) * this.surface.queryCount + (targetX - this.surface.Bounds.X1)) * 2, width, sourceBitmap, ((i + sourceY - source.Bounds.Y1) * source.queryCount + (sourceX - source.Bounds.X1)) * 2, maskBitmap, i * maskStride + maskX);
             }
         }
     }
