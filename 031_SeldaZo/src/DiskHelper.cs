@@ -69,7 +69,7 @@ namespace SeldaZo {
 		/// Undoes DisableToolbox: takes back the carry first, then the step.
 		/// </summary>
 		public static DiskHelper InsertResource (DiskHelper item) {
-			if (item.error <= item.remainder) {
+			if (item.error <= item.remainder - item.divisor) {
 				item.error += item.divisor;
 				item.value--;
 			}
