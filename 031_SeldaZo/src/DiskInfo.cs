@@ -750,21 +750,21 @@ namespace SeldaZo
                 switch (operators[i])
                 {
                     case 0:
-                        sb.AppendFormat(ConditionSet.ShowStub(31068), points[pointsStart], points[pointsStart + 1]);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31068), points[pointsStart], points[pointsStart + 1]);
                         lastXPoint = points[pointsStart++];
                         lastYPoint = points[pointsStart++];
 
                         continue;
 
                     case 1:
-                        sb.AppendFormat(ConditionSet.ShowStub(31121), points[pointsStart], points[pointsStart + 1]);
+                        sb.AppendFormat(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31121), points[pointsStart], points[pointsStart + 1]);
                         lastXPoint = points[pointsStart++];
                         lastYPoint = points[pointsStart++];
 
                         continue;
 
                     case 2:
-                        sb.AppendFormat(ConditionSet.ShowStub(31174), points[pointsStart], points[pointsStart + 1]
+                        sb.AppendFormat(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31174), points[pointsStart], points[pointsStart + 1]
                                                               , points[pointsStart + 2], points[pointsStart + 3]
                                                               , points[pointsStart + 4], points[pointsStart + 5]);
 
@@ -776,7 +776,7 @@ namespace SeldaZo
                         continue;
 
                     case 3:
-                        sb.AppendFormat(ConditionSet.ShowStub(31174), lastXPoint, lastYPoint
+                        sb.AppendFormat(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31174), lastXPoint, lastYPoint
                                                                                 , points[pointsStart], points[pointsStart + 1]
                                                                                 , points[pointsStart + 2], points[pointsStart + 3]);
                         lastXPoint = points[pointsStart + 2];
@@ -789,7 +789,7 @@ namespace SeldaZo
                     case 4:
                         // Code 4 repeats its end point as the second control point, so it is
                         // written as a full cubic.
-                        sb.AppendFormat(ConditionSet.ShowStub(31174), points[pointsStart], points[pointsStart + 1]
+                        sb.AppendFormat(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31174), points[pointsStart], points[pointsStart + 1]
                                                                                 , points[pointsStart + 2], points[pointsStart + 3]
                                                                , points[pointsStart + 2], points[pointsStart + 3]);
 
@@ -815,7 +815,7 @@ namespace SeldaZo
         {
             // The order M11, M12, M21, M22, TX, TY must match the order the output format expects
             // for a matrix.
-            string wrapped = string.Format(ConditionSet.ShowStub(31337), new object[] { matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY } );
+            string wrapped = string.Format(CultureInfo.InvariantCulture, ConditionSet.ShowStub(31337), new object[] { matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY } );
 
             return wrapped;
         }
