@@ -147,7 +147,7 @@ namespace SeldaZo
         {
             // Cells whose cover and area are both zero, including those where contributions cancel
             // out, are never linked and never appear in rows.
-            if (currentCell.previousCaption != 0 || currentCell.childVersion != 0)
+            if (tail != currentCell && (currentCell.previousCaption != 0 || currentCell.childVersion != 0))
             {
                 tail.addressToken = currentCell;
                 tail = currentCell;
@@ -464,6 +464,14 @@ namespace SeldaZo
 
         internal void DeleteFunction(int x, int y)
         {
+            if (sorted)
+            {
+                System.Array.Clear(rows, 0, rows.Length);
+                for (MenuList cur = head.addressToken; cur != null; cur = cur.addressToken)
+                {
+                    cur.activeSession = null;
+                }
+            }
             RenderLine(lastX, lastY, x, y);
             lastX = x;
             lastY = y;
@@ -490,7 +498,7 @@ namespace SeldaZo
                 return;
             }
 
-            if (fontPosition > 0 && variableID < 0)
+            if (fontPosition > 0 && variableID < 0 && fontPosition >= int.MaxValue + variableID)
             {
                 return;
             }
