@@ -117,8 +117,8 @@ namespace SeldaZo
 		{
 			// Coordinates map linearly from the integer range 0..lockMap onto the Decode range;
 			// e.g. with 8 bits, lockMap is 255 and a raw 255 gives addressInstance.
-			x = this.nextPath + this.caption.ReadBits(this.logPosition) * (this.addressInstance - this.nextPath) / this.lockMap;
-			y = this.filterMap + this.caption.ReadBits(this.logPosition) * (this.nextReason - this.filterMap) / this.lockMap;
+			x = this.nextPath + (uint)this.caption.ReadBits(this.logPosition) * (this.addressInstance - this.nextPath) / (uint)this.lockMap;
+			y = this.filterMap + (uint)this.caption.ReadBits(this.logPosition) * (this.nextReason - this.filterMap) / (uint)this.lockMap;
 		}
 		private void OrderContext(ref double r, ref double g, ref double b, int flag)
 		{
@@ -133,9 +133,21 @@ namespace SeldaZo
 			byte[] colors = new byte[3];
 			if (this.valuesDisposed.Length != 0)
 			{
-				// The array of eight is sized for the component limit checked in UpdateWindow; a
-				// function replaces the single parametric value with the full colour.
-				components = this.valuesDisposed[this.valuesDisposed.Length - 1].Calculate(components);
+				// The array of eight is sized for the component limit checked in UpdateWindow; the
+				// function(s) replace the single parametric value with the full colour.
+				if (this.valuesDisposed.Length == 1)
+				{
+					components = this.valuesDisposed[0].Calculate(components);
+				}
+				else
+				{
+					double[] input = components;
+					components = new double[8];
+					for (index = 0; index < this.valuesDisposed.Length; index++)
+					{
+						components[index] = this.valuesDisposed[index].Calculate(input)[0];
+					}
+				}
 			}
 			this.currentNames.ConvertToRgb(components, 0, colors, 0, flag);
 			r = (double)colors[0] / 255;
