@@ -178,7 +178,7 @@ namespace SeldaZo {
 				// top no longer uses it. States copied with ViewAspect can share one mask, and
 				// releasing it early would clear a mask that is still in use.
 				if (tmp.managerInitialized.pathHeader != null) {
-					if ((this.states.Count == 1) || (tmp.managerInitialized.pathHeader != this.states.Peek().managerInitialized.pathHeader)) {
+					if (tmp.managerInitialized.pathHeader != this.states.Peek().managerInitialized.pathHeader) {
 						((PdfRenderingSurface)tmp.managerInitialized.pathHeader).Clear(0);
 						this.maskPool.SortAddin(tmp.managerInitialized.pathHeader);
 					}
@@ -596,7 +596,6 @@ namespace SeldaZo {
 
 				case Rendering.PdfRendererImageScalingMode.Bilinear:
 					im = new MethodStream(image, null, (byte)(opacity * 255 + 0.5), alpha);
-					im = new WindowDesigner(image, null, (byte)(opacity * 255 + 0.5));
 					break;
 
 				case Rendering.PdfRendererImageScalingMode.Bicubic:
