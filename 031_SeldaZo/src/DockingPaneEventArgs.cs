@@ -59,7 +59,7 @@ namespace SeldaZo
                     }
                 }
 
-                int end = System.Math.Min(width, variableHandle - x - i);
+                int end = System.Math.Min(width, variableHandle - x);
                 for (; i < end; i++)
                 {
                     column = x + i;
