@@ -369,7 +369,7 @@ namespace SeldaZo
  internal int BatchBuildForm(byte[] buffer)
  {
  int position = 0;
- int length = 0;
+ int length = buffer.Length;
  // Starts at one because the opening '(' was consumed by the caller.
  int level = 1;
  int octalValue = 0;
@@ -496,7 +496,7 @@ namespace SeldaZo
  internal int Build(byte[] buffer)
  {
  int position = 0;
- int length = 0;
+ int length = buffer.Length;
  bool hasHighDigit = false;
  int highDigit = 0;
  while (position < buffer.Length)
