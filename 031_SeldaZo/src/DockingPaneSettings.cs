@@ -38,7 +38,7 @@ namespace SeldaZo {
 		internal override void DetachTeltanex(int x, int y, int length, int[] colors, int colorOffset, byte[] covers, int coverOffset) {
 			UnpackDeviceColors(length, colors, colorOffset);
 			parentNames.DeleteMenu(surface.Bitmap, (y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1), length, lineBuffer,
-				colorOffset * 2, covers, coverOffset);
+				0, covers, coverOffset);
 		}
 		internal override void DeployCommand(PdfRenderingSurface source, int sourceX, int sourceY, int length, int rows, int x, int y, IMaskRenderingSurface mask, int maskOffset) {
 			byte[] Bitmap = (source as PdfByteRenderingSurface).Bitmap;
