@@ -71,7 +71,8 @@ namespace SeldaZo
 			}
 
 			// A value k bits wide maps 0 to the minimum and 2^k-1 to the maximum; for example, 8
-			// bits divide by 255. A 32-bit width uses -1, because 1 << 32 wraps to 1 in C#.
+			// bits divide by 255. A 32-bit width stores -1, because 1 << 32 wraps to 1 in C#; read as
+			// unsigned, -1 is 2^32-1.
 			vertices_per_row = temp_bPC == 32 ? -1 : (1 << temp_bPC) - 1;
 			ncomps = (1 << temp_bPDC) - 1;
 			var decodearray = stream[PdfNames.Decode] as PdfCosArray;
@@ -111,8 +112,8 @@ namespace SeldaZo
 
 		private void EditAssistant(ref double x, ref double y)
 		{
-			x = temp_x_min + input.ReadBits(temp_bPC) * (temp_x_max - temp_x_min) / vertices_per_row;
-			y = temp_y_min + input.ReadBits(temp_bPC) * (temp_y_max - temp_y_min) / vertices_per_row;
+			x = temp_x_min + (uint)input.ReadBits(temp_bPC) * (temp_x_max - temp_x_min) / (uint)vertices_per_row;
+			y = temp_y_min + (uint)input.ReadBits(temp_bPC) * (temp_y_max - temp_y_min) / (uint)vertices_per_row;
 		}
 
 		private void RegisterPackage(ref double r, ref double g, ref double b, int maxValue)
@@ -125,10 +126,20 @@ namespace SeldaZo
 				input[i] = temp_c_min[i] + this.input.ReadBits(temp_bPDC) * (temp_c_max[i] - temp_c_min[i]) / ncomps;
 			}
 			byte[] output = new byte[3];
-			if (temp_fn_funcs.Length != 0)
+			if (temp_fn_funcs.Length == 1)
 			{
-				// Only the last function in the array is applied.
-				input = temp_fn_funcs[temp_fn_funcs.Length - 1].Calculate(input);
+				// A single function yields all colour components.
+				input = temp_fn_funcs[0].Calculate(input);
+			}
+			else if (temp_fn_funcs.Length > 1)
+			{
+				// One function per colour component.
+				var t = input;
+				input = new double[temp_fn_funcs.Length];
+				for (i = 0; i < temp_fn_funcs.Length; i++)
+				{
+					input[i] = temp_fn_funcs[i].Calculate(t)[0];
+				}
 			}
 			temp_pColorSpace.ConvertToRgb(input, 0, output, 0, maxValue);
 			r = output[0] / 255.0;
