@@ -66,9 +66,9 @@ namespace SeldaZo
                 this.currentManager[2 * i + 1] = a1; //a
             }
             byte[] bm = this.generator.Bitmap;
-            // The pixel index is doubled for two-byte pixels, and so is the source offset into the
-            // packed scratch buffer.
-            this.keywordsHandle.ConnectPath(bm, ((currentManager - this.generator.Bounds.Y1) * this.generator.Width + (generator - this.generator.Bounds.X1)) * 2, parentAddress, this.currentManager, childName * 2, keywordsHandle, rootGenerator);
+            // The pixel index is doubled for two-byte pixels, and the packed scratch buffer is
+            // read from its start.
+            this.keywordsHandle.ConnectPath(bm, ((currentManager - this.generator.Bounds.Y1) * this.generator.Width + (generator - this.generator.Bounds.X1)) * 2, parentAddress, this.currentManager, 0, keywordsHandle, rootGenerator);
         }
         internal override void SearchGroup(PdfRenderingSurface generator, int currentManager, int parentAddress, int syncObjectLength, int childName, int keywordsHandle, int rootGenerator, IMaskRenderingSurface nodeInstance, int syncObjectList)
         {
