@@ -254,11 +254,11 @@ namespace SeldaZo
                             gSrc = (byte)((gColor * aSrc + 0xFF) >> 8);
                             bSrc = (byte)((bColor * aSrc + 0xFF) >> 8);
 
-                            // This overload reads and writes the destination as R, G, B, A, while
-                            // the image overload above uses B, G, R, A.
-                            rDest = dest[destOffset + (index * 4) + 0];
+                            // This overload reads and writes the destination as B, G, R, A, as
+                            // the image overload above does.
+                            rDest = dest[destOffset + (index * 4) + 2];
                             gDest = dest[destOffset + (index * 4) + 1];
-                            bDest = dest[destOffset + (index * 4) + 2];
+                            bDest = dest[destOffset + (index * 4) + 0];
                             aDest = dest[destOffset + (index * 4) + 3];
 
                             r = (byte)(((rDest * aDest + 0xFF) >> 8)); // Divide by 255.
@@ -273,9 +273,9 @@ namespace SeldaZo
                             b = (byte)((Math.Max(bSrc * aDest, b * aSrc) + (bSrc * mDestDiff) + (b * mSrcDiff) + 0xFF) >> 8);
                             a = (byte)(aSrc + aDest - ((aSrc * aDest + 0xFF) >> 8));
 
-                            dest[destOffset + (index * 4) + 0] = r;
+                            dest[destOffset + (index * 4) + 0] = b;
                             dest[destOffset + (index * 4) + 1] = g;
-                            dest[destOffset + (index * 4) + 2] = b;
+                            dest[destOffset + (index * 4) + 2] = r;
                             dest[destOffset + (index * 4) + 3] = a;
                         }
                     }
@@ -389,11 +389,11 @@ namespace SeldaZo
                             bSrc = (byte)((bColor * aSrc + 0xFF) >> 8);
 
                             aDest = alphaDest;
-                            // This overload reads and writes the 3 destination bytes as R, G, B,
-                            // while the image overload uses B, G, R.
-                            rDest = dest[destOffset + (index * 3)];
+                            // This overload reads and writes the 3 destination bytes as B, G, R,
+                            // as the image overload does.
+                            bDest = dest[destOffset + (index * 3)];
                             gDest = dest[destOffset + (index * 3) + 1];
-                            bDest = dest[destOffset + (index * 3) + 2];
+                            rDest = dest[destOffset + (index * 3) + 2];
 
                             r = (byte)(((rDest * aDest + 0xFF) >> 8)); // Divide by 255.
                             g = (byte)(((gDest * aDest + 0xFF) >> 8));
@@ -406,9 +406,9 @@ namespace SeldaZo
                             g = (byte)((Math.Max(gSrc * aDest, g * aSrc) + (gSrc * mDestDiff) + (g * mSrcDiff) + 0xFF) >> 8);
                             b = (byte)((Math.Max(bSrc * aDest, b * aSrc) + (bSrc * mDestDiff) + (b * mSrcDiff) + 0xFF) >> 8);
 
-                            dest[destOffset + (index * 3) + 0] = r;
+                            dest[destOffset + (index * 3) + 0] = b;
                             dest[destOffset + (index * 3) + 1] = g;
-                            dest[destOffset + (index * 3) + 2] = b;
+                            dest[destOffset + (index * 3) + 2] = r;
                         }
                     }
                 }
