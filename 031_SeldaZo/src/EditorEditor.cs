@@ -67,9 +67,9 @@ namespace SeldaZo
             }
 
             var rows = this.surface.Bitmap;
-            // The destination is counted in pixels, while the source offset is doubled to match
-            // the two-byte staged pixels.
-            this.generatorDisposed.SearchEditor(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.rowBuffer, (offset * 2), mask, maskOffset);
+            // The destination is counted in pixels, while the two-byte staged pixels start at
+            // the beginning of the staging buffer.
+            this.generatorDisposed.SearchEditor(rows[y - this.surface.Bounds.Y1], x - this.surface.Bounds.X1, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BatchBuildPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
