@@ -38,9 +38,9 @@ namespace SeldaZo
                     break;
 
                 default:
-                    // For 8-bit data strip stays at 0, so index falls back to x alone and every
-                    // row reads the first row.
+                    // For 8-bit data each pixel takes one whole byte, so a row is as wide as the image.
                     bitMask = 255;
+                    strip = addressList;
                     break;
             }
         }
