@@ -347,7 +347,7 @@ namespace SeldaZo
             // Takes the x scale from M11, or from M12 when M11 is near zero, as happens under a 90
             // degree rotation; the widened clip is kept at least one device unit wide.
             double scale = matrix.M11;
-            if (scale < 0.0001)
+            if (Math.Abs(scale) < 0.0001)
             {
                 scale = matrix.M12;
             }
