@@ -78,7 +78,7 @@ namespace SeldaZo
             {
                 return TestAssembly(backdrop, doubled);
             }
-            return LoadDomain(backdrop, doubled);
+            return LoadDomain(backdrop, doubled - 255);
         }
         internal static int ProcessBuilder(int backdrop, int source)
         {
@@ -126,7 +126,7 @@ namespace SeldaZo
             // For small backdrops a polynomial replaces the square-root term used above 63.
             if (backdrop < 64)
             {
-                root = TestAssembly(TestAssembly((backdrop << 4) - 12, backdrop) + 4, backdrop);
+                root = TestAssembly(TestAssembly((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
             }
             else
             {
