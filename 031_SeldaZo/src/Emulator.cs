@@ -57,7 +57,7 @@ namespace SeldaZo
             byte[][] loc_bitmap = this.windowToken.Bitmap;
             this.lockHeader.DisposePane(loc_bitmap[childAddress - this.windowToken.Bounds.Y1],
                 windowToken - this.windowToken.Bounds.X1, nodeList, this.childAddress,
-                versionAvailable << 1, lockHeader, pathCount);
+                0, lockHeader, pathCount);
         }
         internal override void ShowPane(PdfRenderingSurface windowToken, int childAddress, int nodeList,
             int lockCollection,
