@@ -42,6 +42,7 @@ namespace SeldaZo
 
         private PdfMatrix renderingMatrix;
         private PdfMatrix baseMatrix;
+        private Stack<PdfMatrix> baseMatrixStack = new Stack<PdfMatrix>();
 
         /// <summary>
         /// A rotation of 90 or 270 swaps the page's width and height. The root canvas is clipped to
@@ -415,7 +416,7 @@ namespace SeldaZo
             // Takes the x scale from M11, or from M12 when M11 is near zero, as happens with a 90°
             // rotation. The widened outline is at least one unit wide.
             double scale = matrix.M11;
-            if (scale < 0.0001)
+            if (Math.Abs(scale) < 0.0001)
             {
                 scale = matrix.M12;
             }
@@ -905,12 +906,14 @@ namespace SeldaZo
             if (startX > area.X1)
             {
                 start_i--;
+                startX = (int)(patternMatrix.TX + start_i * width + 0.5);
             }
 
             int startY = (int)(patternMatrix.TY + start_j * height + 0.5);
             if (startY > area.Y1)
             {
                 start_j--;
+                startY = (int)(patternMatrix.TY + start_j * height + 0.5);
             }
 
             if (snapToGrid)
@@ -960,6 +963,8 @@ namespace SeldaZo
                 XamlCanvasState canvasState = new XamlCanvasState();
                 canvasState.QVRenderingMatrix = renderingMatrix;
                 currentCanvas.Tag = canvasState;
+
+                baseMatrixStack.Push(baseMatrix);
 
                 Object[] displayItem = outputToken.DisplayItem as Object[];
                 GraphicSoftMask softMask = displayItem[0] as GraphicSoftMask;
@@ -1051,6 +1056,7 @@ namespace SeldaZo
                 currentCanvas = canvasStack.Peek();
                 XamlCanvasState canvasState = (XamlCanvasState)currentCanvas.Tag;
                 renderingMatrix = canvasState.QVRenderingMatrix;
+                baseMatrix = baseMatrixStack.Pop();
 
                 if (state.RebuildActivity.Canvas != null)
                 {
