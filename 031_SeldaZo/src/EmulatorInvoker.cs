@@ -783,7 +783,7 @@ namespace SeldaZo
 			z = fStack.LoadEditor();
 
 			fPath.ChangeActivity(t, 0, u, v, w, 0);
-			fPath.ChangeActivity(x, 0, y, 0, z, 0);
+			fPath.ChangeActivity(x, 0, y, -v, z, 0);
 
 			fStack.DeployTextFile();
 		}
