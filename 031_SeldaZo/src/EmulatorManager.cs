@@ -215,6 +215,8 @@ namespace SeldaZo
 
 				RenderLine(x1, y1, tempX, tempY);
 				RenderLine(tempX, tempY, x2, y2);
+
+				return;
 			}
 
 			int p = y2 - y1;
