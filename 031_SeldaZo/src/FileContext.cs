@@ -184,8 +184,7 @@ namespace SeldaZo
         /// <summary>
         /// Sorts the entries and folds neighbours together in place. msgIdx marks the last kept
         /// entry and newData is the entry being read, so kept entries are written back over the
-        /// front of the same list. The list is never truncated here, so entries past msgIdx stay
-        /// behind after the loop.
+        /// front of the same list. Entries past msgIdx are removed after the loop.
         /// </summary>
         internal void InsertServer()
         {
@@ -259,11 +258,11 @@ namespace SeldaZo
                         // into a list-form entry, with both values appended to the side table.
                         if (sameMapping.CloneCondition == XmlFileResolver.activeColor && newMapping.CloneCondition == XmlFileResolver.activeColor)
                         {
-                            // The non-short-circuit | makes both appends run. The list form is
-                            // chosen only when both appends fail. If either one succeeds, the
-                            // entry is kept on its own, and the value that was appended stays in
+                            // The non-short-circuit & makes both appends run. The list form is
+                            // chosen only when both appends succeed. If either one fails, the
+                            // entry is kept on its own, and any value that was appended stays in
                             // the table.
-                            if (!(this.FreeQueue(sameMapping.RemoveVector) | this.FreeQueue(newMapping.RemoveVector)))
+                            if (this.FreeQueue(sameMapping.RemoveVector) & this.FreeQueue(newMapping.RemoveVector))
                             {
                                 sameMapping.CloneCondition = XmlFileResolver.logLength;
                                 sameMapping.CleanDevice = (ushort)(newMapping.DetachVector - sameMapping.LoadDisk);
@@ -283,9 +282,9 @@ namespace SeldaZo
                         {
                             if (newMapping.DetachVector - sameMapping.LoadDisk <= 16383)
                             {
-                                // Here the run grows only when the append fails. When the append
-                                // succeeds, the entry is kept separately.
-                                if (!(this.FreeQueue(newMapping.RemoveVector)))
+                                // Here the run grows only when the append succeeds. When the append
+                                // fails, the entry is kept separately.
+                                if (this.FreeQueue(newMapping.RemoveVector))
                                 {
                                     sameMapping.CleanDevice = (ushort)(newMapping.DetachVector - sameMapping.LoadDisk);
                                     continue;
@@ -305,6 +304,7 @@ namespace SeldaZo
                     this.wrapperInstance[++msgIdx] = this.wrapperInstance[newData];
                 }
             }
+            this.wrapperInstance.RemoveRange(msgIdx + 1, this.wrapperInstance.Count - msgIdx - 1);
         }
 
         /// <summary>
