@@ -717,7 +717,7 @@ namespace SeldaZo
             // The hflex operator is drawn as two curves with the middle height dy2 shared. Both
             // curves end back on the starting y.
             path.ClearPane(dx1, 0, dx2, dy2, dx3, 0);
-            path.ClearPane(dx4, 0, dx5, 0, dx6, 0);
+            path.ClearPane(dx4, 0, dx5, -dy2, dx6, 0);
 
             stack.HideCommand();
         }
@@ -740,13 +740,15 @@ namespace SeldaZo
             double deltaX = dx1 + dx2 + dx3 + dx4 + dx5;
             double deltaY = dy1 + dy2 + dy3 + dy4 + dy5;
             // The last operand moves the final point only along the axis where the total travel is
-            // larger. The other axis stays at 0 for that point.
+            // larger. The other axis returns to its starting value for that point.
             if (System.Math.Abs(deltaX) > System.Math.Abs(deltaY))
             {
                 f = fd;
+                rot = -deltaY;
             }
             else
             {
+                f = -deltaX;
                 rot = fd;
             }
             path.ClearPane(dx1, dy1, dx2, dy2, dx3, dy3);
@@ -767,7 +769,7 @@ namespace SeldaZo
             double dx6 = stack.SearchGroup();
 
             path.ClearPane(dx1, dy1, dx2, dy2, dx3, 0);
-            path.ClearPane(dx4, 0, dx5, dy5, dx6, 0);
+            path.ClearPane(dx4, 0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
 
             stack.HideCommand();
         }
