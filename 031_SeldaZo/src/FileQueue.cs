@@ -870,6 +870,7 @@ namespace SeldaZo
 				XamlCanvasState canvasState = (XamlCanvasState)qvCanvasElement.Tag;
 
 				rtbTransformMatrix = canvasState.QVRenderingMatrix;
+				rtbRenderingTransformMatrix = new PdfMatrix(rtbTransformMatrix);
 
 				if (state.ResolveDirectory.Canvas != null)
 				{
