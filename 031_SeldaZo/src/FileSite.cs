@@ -62,8 +62,8 @@ namespace SeldaZo
             {
                 byte b = uriInitialized[a];
 
-                // A byte that matches no operator is never consumed, so an unknown byte keeps this
-                // loop from ending.
+                // A byte that matches no operator ends decoding, and the remaining bytes are
+                // ignored.
                 switch (b)
                 {
                     case 109://moveTo		
@@ -108,6 +108,8 @@ namespace SeldaZo
                         generatorDisposed.PublishPartition();
                         a++;
                         break;//closepath
+                    default:
+                        return;
                 }
             }
         }
