@@ -48,8 +48,8 @@ namespace SeldaZo
                 this.currentManager[4 * i + 2] = (byte)(syncObjectLength[childName + i] & 0xff);
             }
             byte[][] bm = this.generator.Bitmap;
-            // The source offset is multiplied by 4 to match the four-byte layout built just above.
-            this.keywordsHandle.SortImage(bm[currentManager - this.generator.Bounds.Y1], (generator - this.generator.Bounds.X1) * 3, parentAddress, this.currentManager, childName * 4, keywordsHandle, rootGenerator);
+            // The staged data starts at index 0 of the four-byte layout built just above.
+            this.keywordsHandle.SortImage(bm[currentManager - this.generator.Bounds.Y1], (generator - this.generator.Bounds.X1) * 3, parentAddress, this.currentManager, 0, keywordsHandle, rootGenerator);
         }
         internal override void SearchGroup(PdfRenderingSurface generator, int currentManager, int parentAddress, int syncObjectLength, int childName, int keywordsHandle, int rootGenerator, IMaskRenderingSurface nodeInstance, int syncObjectList)
         {
