@@ -639,7 +639,7 @@ namespace SeldaZo
             // inner parentheses are kept as data, and the string ends at the ')' that brings the
             // count to 0.
             int chunkLength = 0;
-            int blockId = 0;
+            int blockId = -1;
             int parenCount = 1;
             int charValue = 0;
             int nextChar = 0;
@@ -800,7 +800,7 @@ namespace SeldaZo
                 }
             }
 
-            return blockId;
+            return blockId == -1 ? chunkLength : blockId;
         }
         
         // PDF Note: 7.3.4.3 Hexadecimal Strings
@@ -810,7 +810,7 @@ namespace SeldaZo
             // decoded byte count. Digits are taken in pairs, for example "4A" gives 4*16 + 10 =
             // 74. Whitespace and any other non-hex bytes are skipped.
             int chunkLength = 0;
-            int blockId = 0;
+            int blockId = -1;
             bool even = false;
             int digitInt = 0;
 
@@ -882,7 +882,7 @@ namespace SeldaZo
                 }
             }
             
-            return blockId;
+            return blockId == -1 ? chunkLength : blockId;
         }
         
         // PDF Note: 7.3.7 Dictionary Objects
