@@ -81,7 +81,7 @@ namespace SeldaZo
             }
             else
             {
-                return PublishComponent(logPosition, doubled);
+                return PublishComponent(logPosition, doubled - 0xFF);
             }
         }
 
@@ -136,7 +136,7 @@ namespace SeldaZo
                 {
                     // For dark values a polynomial approximation stands in for the square root
                     // used above 0x40.
-                    k = ProcessAssistant(ProcessAssistant((logPosition << 4) - 12, logPosition) + 4, logPosition);
+                    k = ProcessAssistant(ProcessAssistant((logPosition << 4) - 12 * 0xFF, logPosition) + 4 * 0xFF, logPosition);
                 }
                 else
                 {
