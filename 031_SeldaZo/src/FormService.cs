@@ -265,8 +265,8 @@ namespace SeldaZo
             }
             while ((currGlyphFlags & MORE_COMPONENTS) != 0);
 
-            // The transform values persist across components, so a component without its own scale
-            // reuses the previous component's scale and offset.
+            // The transform values are reset for each component, so a component without its own
+            // scale or offset uses the identity scale and a zero offset.
             double xScale = 1.0;
             double scale01 = 0;
             double scale10 = 0;
@@ -284,8 +284,15 @@ namespace SeldaZo
                 currGlyph = item;
                 glyphIndex = currGlyph.GlyphIndex;
 
+                xScale = 1.0;
+                scale01 = 0;
+                scale10 = 0;
+                yScale = 1.0;
+                tx = 0;
+                ty = 0;
+
                 // Flag 0x0002 means the arguments are x/y offsets, not point numbers. Without it,
-                // the offset stays unchanged.
+                // the offset stays zero.
                 if ((currGlyph.Flags & 0x0002) == 0x0002)
                 {
                     tx = currGlyph.Argument1;
