@@ -65,10 +65,10 @@ namespace SeldaZo
                 buffer[4 * i + 2] = (byte)(colors[colorOffset + i] & 0xFF);
             }
 
-            // The destination takes three bytes per pixel, while the buffer offset is scaled by
-            // four to match the four-byte layout above.
+            // The destination takes three bytes per pixel, while the buffer is read from its start
+            // in the four-byte layout above.
             variableID.DisposeMemory(surface.Bitmap, ((y - surface.Bounds.Y1) * surface.Width + (x - surface.Bounds.X1)) * 3,
-                    count, buffer, colorOffset << 2, mask, maskOffset);
+                    count, buffer, 0, mask, maskOffset);
         }
 
         #endregion
