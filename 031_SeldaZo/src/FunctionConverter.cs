@@ -157,8 +157,8 @@ namespace SeldaZo
         {
             // Maps the raw value linearly onto the decode range; with 8 bits, xMin 0 and xMax 100,
             // a raw 255 gives 100.
-            x = this.xMin + (((double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / this.maxCoordinateValue);
-            y = this.yMin + (((double)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / this.maxCoordinateValue);
+            x = this.xMin + (((double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.xMax - this.xMin)) / (double)(uint)this.maxCoordinateValue);
+            y = this.yMin + (((double)(uint)this.reader.ReadBits(this.bitsPerCoordinate) * (this.yMax - this.yMin)) / (double)(uint)this.maxCoordinateValue);
         }
 
         private void ReadColor(ref double red, ref double green, ref double blue, int colorComponentCount)
@@ -173,10 +173,20 @@ namespace SeldaZo
                 components[i] = this.componentMin[i] + (((double)this.reader.ReadBits(this.bitsPerComponent) * (this.componentMax[i] - this.componentMin[i])) / this.maxComponentValue);
             }
 
-            if (this.functions.Length != 0)
+            if (this.functions.Length == 1)
             {
-                // Only the last function in the array is evaluated.
-                components = this.functions[this.functions.Length - 1].Calculate(components);
+                // A single function yields all colour components.
+                components = this.functions[0].Calculate(components);
+            }
+            else if (this.functions.Length > 1)
+            {
+                // One single-output function per colour component.
+                var input = components;
+                components = new double[this.functions.Length];
+                for (i = 0; i < this.functions.Length; i++)
+                {
+                    components[i] = this.functions[i].Calculate(input)[0];
+                }
             }
 
             this.colorSpace.ConvertToRgb(components, 0, rgb, 0, colorComponentCount);
