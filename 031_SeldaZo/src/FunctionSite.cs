@@ -42,7 +42,7 @@ namespace SeldaZo
             }
             {
                 var bitmap = this.surface.Bitmap;
-                this.parentLock.AttachAssembly(bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, length, this.lineBuffer, sourceOffset * 4, covers, coverOffset);
+                this.parentLock.AttachAssembly(bitmap, ((y - this.surface.Bounds.Y1) * this.surface.Width + (x - this.surface.Bounds.X1)) * 4, length, this.lineBuffer, 0, covers, coverOffset);
             }
         }
 
@@ -74,7 +74,7 @@ namespace SeldaZo
             for (int i = 0; i < height; i++)
             {
                 // The mask index i * sh + x selects the mask byte for each row.
-                this.parentLock.AttachAssembly(this.surface.Bitmap, ((i + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 4, width, r, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX)) * 4, maskBmp, i * sh + x);
+                this.parentLock.AttachAssembly(this.surface.Bitmap, ((i + destY - this.surface.Bounds.Y1) * this.surface.Width + (destX - this.surface.Bounds.X1)) * 4, width, r, ((i + sourceY - source.Bounds.Y1) * source.Width + (sourceX - source.Bounds.X1)) * 4, maskBmp, i * sh + x);
             }
         }
     }
