@@ -49,8 +49,7 @@ namespace SeldaZo
                         b0 = (byte)((generator[currentManager + i] & 0xff));
 
                         // The target colour is premultiplied by its alpha. The branch test below
-                        // uses the unpremultiplied r0, g0 and b0, so this must not overwrite them
-                        // before then.
+                        // uses these premultiplied r1, g1 and b1.
                         r1 = (byte)((r0 * a0 + 255) >> 8);
                         g1 = (byte)((g0 * a0 + 255) >> 8);
                         b1 = (byte)((b0 * a0 + 255) >> 8);
@@ -64,9 +63,9 @@ namespace SeldaZo
                         // s*(255 + ad) + d*(255 + as) - 2*s*d - as*ad + 255. Both sums stay within
                         // int range before the shift. The second branch carries its own +255
                         // rounding, while the first has none.
-                        r0 = (byte)(((2 * r0 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
-                        g0 = (byte)(((2 * g0 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
-                        b0 = (byte)(((2 * b0 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
+                        r0 = (byte)(((2 * r1 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
+                        g0 = (byte)(((2 * g1 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
+                        b0 = (byte)(((2 * b1 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
                         // Alpha uses the same union as the first mode, computed last because the
                         // colour formulas need the old a0.
                         a0 = (byte)((n4 + a0) - (((n4 * a0) + 255) >> 8));
@@ -121,9 +120,9 @@ namespace SeldaZo
                         byte a0d7 = (byte)(255 - a0);
                         byte a0d6 = (byte)(255 - n4);
 
-                        r0 = (byte)(((2 * r0 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
-                        g0 = (byte)(((2 * g0 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
-                        b0 = (byte)(((2 * b0 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
+                        r0 = (byte)(((2 * r1 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
+                        g0 = (byte)(((2 * g1 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
+                        b0 = (byte)(((2 * b1 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
                         a0 = (byte)((n4 + a0) - (((n4 * a0) + 255) >> 8));
                         generator[currentManager + i] = (a0 << 24) + (r0 << 16) + (g0 << 8) + b0;
                     }
@@ -178,9 +177,9 @@ namespace SeldaZo
                             byte a0d7 = (byte)(255 - a0);
                             byte a0d6 = (byte)(255 - n4);
 
-                            r0 = (byte)(((2 * r0 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
-                            g0 = (byte)(((2 * g0 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
-                            b0 = (byte)(((2 * b0 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
+                            r0 = (byte)(((2 * r1 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
+                            g0 = (byte)(((2 * g1 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
+                            b0 = (byte)(((2 * b1 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
                             a0 = (byte)((n4 + a0) - (((n4 * a0) + 255) >> 8));
 
                             generator[currentManager + (4 * i)] = r0;
@@ -236,9 +235,9 @@ namespace SeldaZo
                             byte a0d7 = (byte)(255 - a0);
                             byte a0d6 = (byte)(255 - n4);
 
-                            r0 = (byte)(((2 * r0 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
-                            g0 = (byte)(((2 * g0 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
-                            b0 = (byte)(((2 * b0 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
+                            r0 = (byte)(((2 * r1 < a0 ? (2 * n0 * r1 + n0 * a0d7 + r1 * a0d6) : (n0 * (255 + a0) + r1 * (255 + n4) - 2 * r1 * n0 - a0 * n4 + 255))) >> 8);
+                            g0 = (byte)(((2 * g1 < a0 ? (2 * n1 * g1 + n1 * a0d7 + g1 * a0d6) : (n1 * (255 + a0) + g1 * (255 + n4) - 2 * g1 * n1 - a0 * n4 + 255))) >> 8);
+                            b0 = (byte)(((2 * b1 < a0 ? (2 * n2 * b1 + n2 * a0d7 + b1 * a0d6) : (n2 * (255 + a0) + b1 * (255 + n4) - 2 * b1 * n2 - a0 * n4 + 255))) >> 8);
                             a0 = (byte)((n4 + a0) - (((n4 * a0) + 255) >> 8));
 
                             generator[currentManager + (4 * i)] = r0;
@@ -252,9 +251,8 @@ namespace SeldaZo
         }
 
         /// <summary>
-        /// Opaque 3-byte target (a = 255, so ppd0 is 0). Here the mask premultiplies source colour
-        /// and alpha together, and the source colour is never multiplied by its own alpha. This
-        /// differs from the 4-channel overloads.
+        /// Opaque 3-byte target (a = 255, so ppd0 is 0). The source colour is multiplied by its
+        /// own alpha, then the mask scales source colour and alpha together.
         /// </summary>
         internal override void SortImage(byte[] generator, int currentManager, int parentAddress, byte[] syncObjectLength, int childName, byte[] keywordsHandle, int rootGenerator)
         {
@@ -270,6 +268,10 @@ namespace SeldaZo
                     b = syncObjectLength[childName + (4 * i) + 2];
 
                     n4 = syncObjectLength[childName + (4 * i) + 3];
+
+                    r = (byte)(((r * n4) + 255) >> 8);
+                    g = (byte)(((g * n4) + 255) >> 8);
+                    b = (byte)(((b * n4) + 255) >> 8);
 
                     if (keywordsHandle[rootGenerator + i] < 255)
                     {
@@ -291,9 +293,8 @@ namespace SeldaZo
                         var r1d3 = n4 * a;
 
                         // With ad = 255, the test 2*d < 255 picks the lower half. The second
-                        // branch subtracts 2*(255 - d)*(as - s), and this term can be negative
-                        // when s exceeds as; the int arithmetic allows this before the final byte
-                        // cast.
+                        // branch subtracts 2*(255 - d)*(as - s), which is not negative because s
+                        // does not exceed as.
                         n0 = (byte)(((2 * n0 < a ? ((2 * r) * n0) + (r * ppd0) + (n0 * ppd1) : r1d3 - ((2 * (a - n0)) * (n4 - r)) + ((r * ppd0) + (n0 * ppd1)) + 255)) >> 8);
                         n1 = (byte)(((2 * n1 < a ? ((2 * g) * n1) + (g * ppd0) + (n1 * ppd1) : r1d3 - ((2 * (a - n1)) * (n4 - g)) + ((g * ppd0) + (n1 * ppd1)) + 255)) >> 8);
                         n2 = (byte)(((2 * n2 < a ? ((2 * b) * n2) + (b * ppd0) + (n2 * ppd1) : r1d3 - ((2 * (a - n2)) * (n4 - b)) + ((b * ppd0) + (n2 * ppd1)) + 255)) >> 8);
@@ -323,6 +324,10 @@ namespace SeldaZo
                     n5 = (byte)((syncObjectLength >> 16) & 0xff);
                     n6 = (byte)((syncObjectLength >> 8) & 0xff);
                     n2 = (byte)((syncObjectLength & 0xff));
+
+                    n5 = (byte)(((n5 * n4) + 255) >> 8);
+                    n6 = (byte)(((n6 * n4) + 255) >> 8);
+                    n2 = (byte)(((n2 * n4) + 255) >> 8);
 
                     if (childName[keywordsHandle + i] < 255)
                     {
@@ -355,7 +360,7 @@ namespace SeldaZo
 
         /// <summary>
         /// Gray target, opaque, 1 byte per pixel. The source is gray then alpha, both scaled by
-        /// coverage, and the gray is not multiplied by its own alpha.
+        /// coverage, after the gray is multiplied by its own alpha.
         /// </summary>
         internal override void ShowStub(byte[] generator, int currentManager, int parentAddress, byte[] syncObjectLength, int childName, byte[] keywordsHandle, int rootGenerator)
         {
@@ -367,6 +372,7 @@ namespace SeldaZo
                 {
                     n2 = syncObjectLength[childName + (2 * i)];
                     n6 = syncObjectLength[childName + (2 * i) + 1];
+                    n2 = (byte)(((n2 * n6) + 255) >> 8);
 
                     if (keywordsHandle[rootGenerator + i] < 255)
                     {
@@ -406,6 +412,7 @@ namespace SeldaZo
                 {
                     n6 = (byte)((syncObjectLength >> 8) & 0xff);
                     n2 = (byte)((syncObjectLength & 0xff));
+                    n2 = (byte)(((n2 * n6) + 255) >> 8);
 
                     if (childName[keywordsHandle + i] < 255)
                     {
