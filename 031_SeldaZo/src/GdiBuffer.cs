@@ -471,9 +471,8 @@ namespace SeldaZo
 
 		internal override void ListCondition(global::System.IO.Stream stream)
 		{
-			// Writes Width * Height bytes, which is half of the two-byte-per-pixel buffer, so the
-			// output is the first half of the raw buffer, not one byte per pixel.
-			stream.Write(this.bitmap, 0, this.Width * this.Height);
+			// Writes the whole interleaved grey/alpha buffer, two bytes per pixel.
+			stream.Write(this.bitmap, 0, this.Width * this.Height * 2);
 		}
 
 		internal override bool ProcessPane(int width, int height)
