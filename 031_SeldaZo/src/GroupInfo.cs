@@ -979,7 +979,7 @@ namespace SeldaZo
 			PdfCosArray fontBBoxCosArray = lastPropStore[PdfNames.FontBBox] as PdfCosArray;
 			if (fontBBoxCosArray is not null)
 			{
-				if (fontBBoxCosArray.Length == 6)
+				if (fontBBoxCosArray.Length == 4)
 				{
 					ip.GenerateDialog = DirectorySet.ExtractEditor(fontBBoxCosArray);
 				}
