@@ -239,6 +239,13 @@ namespace SeldaZo
 
 				part = partList[j];
 
+				xScale = 1;
+				scale10 = 0;
+				scale01 = 0;
+				yScale = 1;
+				arg1 = 0;
+				arg2 = 0;
+
 				int glyphIndex = part.GlyphIndex;
 
 				if ((part.Flags & 2) == 2)
