@@ -72,7 +72,7 @@ namespace SeldaZo
         }
         this.currentUri = rootLine;
       } else if (this.namesInstance == null && valuesLength == null) {
-        this.namesInstance = new byte[rootLine];
+        this.namesInstance = new byte[this.currentUri];
       }
       this.valuesLength = int.MaxValue - 15;
       this.activeVersion = activeVersion;
