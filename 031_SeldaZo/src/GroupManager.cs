@@ -92,7 +92,7 @@ namespace SeldaZo
       }
       else
       {
-        return ChangeDialog(backdrop, doubled);
+        return ChangeDialog(backdrop, doubled - 255);
       }
     }
 
@@ -150,7 +150,7 @@ namespace SeldaZo
         int adjusted;
         if (backdrop < 64)
         {
-          adjusted = NavigateDialog(NavigateDialog((backdrop << 4) - 12, backdrop) + 4, backdrop);
+          adjusted = NavigateDialog(NavigateDialog((backdrop << 4) - 12 * 255, backdrop) + 4 * 255, backdrop);
         }
         else
         {
