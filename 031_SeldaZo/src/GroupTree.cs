@@ -295,7 +295,6 @@ namespace SeldaZo
         internal override void DetachRegistry(ExtensibleGraphicPath path, PdfRenderingGraphicsState gs)
         {
             base.DetachRegistry(path, gs);
-            _openElementCounts.Peek()[0] += 1;
             lockList = this.queryInstance;
         }
 
