@@ -57,9 +57,8 @@ namespace SeldaZo
                 this.rowBuffer[(4 * i) + 2] = (byte)(pixels[offset + i] & 0xFF);
             }
 
-            // The staged pixels sit at index 0 and up, yet the source offset passed here is offset
-            // * 4; this matches the buffer only when offset is zero.
-            this.generatorDisposed.QuoteAction(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, (offset * 4), mask, maskOffset);
+            // The staged pixels sit at index 0 and up, so the source offset passed here is zero.
+            this.generatorDisposed.QuoteAction(this.surface.Bitmap[y - this.surface.Bounds.Y1], (x - this.surface.Bounds.X1) * 4, count, this.rowBuffer, 0, mask, maskOffset);
         }
 
         internal override void BatchBuildPage(PdfRenderingSurface source, int sourceX, int sourceY, int width, int height, int destX, int destY, IMaskRenderingSurface mask, int maskY)
