@@ -97,7 +97,7 @@ namespace SeldaZo
         private void AddCurrentCell()
         {
             // Cells with zero cover and zero area add nothing, so they are left out of the chain.
-            if (this.currentCell.parentId != 0 || this.currentCell.currentData != 0)
+            if ((this.currentCell.parentId != 0 || this.currentCell.currentData != 0) && this.currentCell != this.lastCell)
             {
                 this.lastCell.categoryHeader = this.currentCell;
                 this.lastCell = this.currentCell;
@@ -377,8 +377,10 @@ namespace SeldaZo
                         {
                             this.sortedRows = new DeploymentCollection[rowCount];
                         }
+                        Array.Clear(this.sortedRows, 0, this.sortedRows.Length);
                         for (cell = this.firstCell.categoryHeader; cell != null; cell = cell.categoryHeader)
                         {
+                            cell.syncObjectCache = null;
                             if (this.sortedRows[cell.nextNode - this.propStoreInstance] == null)
                             {
                                 this.sortedRows[cell.nextNode - this.propStoreInstance] = cell;
