@@ -213,6 +213,8 @@ namespace SeldaZo
         private void ResetPath()
         {
             this.currentPath.GenerateActivator();
+            // A clip still pending refers to this path, so it is dropped with it.
+            this.clipPath = null;
         }
 
         /// <summary>
@@ -274,8 +276,8 @@ namespace SeldaZo
                     }
                     // Every begin pushes exactly one entry so that the matching end can pop it.
                     // Nested content is visible only while every enclosing level is visible.
-                    this.visibilityStack.Push(isVisible);
                     this.isContentVisible = isVisible && this.isContentVisible;
+                    this.visibilityStack.Push(this.isContentVisible);
                 }
             }
             else if (op == PdfContentStreamOperatorType.BeginMarkedContent)
