@@ -230,6 +230,8 @@ namespace SeldaZo
 
                 index++;
             }
+
+            mappings.RemoveRange(lastIndex + 1, mappings.Count - lastIndex - 1);
         }
 
         internal int ExitServer(byte[] data, int offset, out int codeLength)
