@@ -103,9 +103,8 @@ namespace SeldaZo
 
         internal override void DeleteFile(System.IO.Stream stream)
         {
-            // Writes Width * Height bytes, which is only the first half of the interleaved
-            // grey/alpha buffer, not one byte per pixel.
-            stream.Write(bitmap, 0, Width * Height);
+            // Writes the whole interleaved grey/alpha buffer, two bytes per pixel.
+            stream.Write(bitmap, 0, Width * Height * 2);
         }
 
         internal override bool AllocateComponent(int width, int height)
