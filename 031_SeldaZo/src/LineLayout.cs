@@ -62,7 +62,7 @@ namespace SeldaZo
 
 						// render updated color data
 
-						this.activeVariable.EnableMenuItem(this.activeName.Bitmap, (keywordsDisposed - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 2 * handlerCollection, activeVariable, lockCount);
+						this.activeVariable.EnableMenuItem(this.activeName.Bitmap, (keywordsDisposed - this.activeName.Bounds.Y1) * this.activeName.lockCount + (activeName - this.activeName.Bounds.X1), filterID, this.keywordsDisposed, 0, activeVariable, lockCount);
 				}
 
 				internal override void EnableQueue(PdfRenderingSurface activeName, int keywordsDisposed, int filterID, int cancelCollection, int handlerCollection, int activeVariable, int lockCount, IMaskRenderingSurface lockID, int valuesHandle)
