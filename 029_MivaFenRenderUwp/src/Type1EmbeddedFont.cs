@@ -738,9 +738,10 @@ namespace MivaFen.Render.Uwp
                         break;
                     }
 
-                    if (digit[digitLen - 1] == lastDelimiter) //skip lastDelimiter
+                    int last = Array.IndexOf(digit, (byte)lastDelimiter, 0, digitLen);
+                    if (last >= 0) //skip lastDelimiter, and a word stuck to it as in "898}readonly"
                     {
-                        digitLen--;
+                        digitLen = last;
                         if (digitLen <= 0) break;
                         exitFlag = true;
                     }
