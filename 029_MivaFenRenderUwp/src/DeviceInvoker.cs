@@ -238,9 +238,9 @@ internal class DeviceInvoker
             PdfCosStream singleContent = page.CosDictionary[PdfNames.Contents] as PdfCosStream;
             if(singleContent != (PdfCosStream)null)
             {
-                contentStream = singleContent.DecodedStream;
-                // The single stream is used directly, not copied into a new block stream, so the
-                // trailing byte is appended to the stream returned by DecodedStream.
+                contentStream = new PdfBlockStream();
+                singleContent.DecodedStream.WriteTo(contentStream);
+                // The trailing byte is appended to a copy of the single stream's decoded data.
                 contentStream.WriteByte(10);
                 PdfPageRenderer.AddWatermark(contentStream, pageBox);
             }
