@@ -3,6 +3,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using MivaFen;
+using MivaFen.Core;
+using MivaFen.Core.Cos;
 using MivaFen.Graphics;
 using MivaFen.Rendering;
 using MivaFen.Rendering.Imaging;
@@ -273,6 +275,19 @@ namespace MivaFen.Rendering.Tests
 
             Assert.InRange(gray.Bitmap[60 * 100 + 30], 130, 142);   // (18 + 255) / 2; blue's luma is 18
             Assert.Equal(255, gray.Bitmap[20 * 100 + 80]);
+        }
+
+        // A page whose /Contents is one stream (not an array): the render draws the stream (the
+        // page watermark goes after it, not over it) and leaves the stream's data as it was.
+        [Fact]
+        public void SingleContentStreamIsDrawnAndKept()
+        {
+            PdfPage page = RawPage("", "");
+            var content = new PdfCosStream { Stream = Encoding.ASCII.GetBytes("0 0 1 rg 20 20 50 50 re f") };
+            page.CosDictionary[PdfNames.Contents] = content;
+
+            Assert.Equal(new SKColor(0, 0, 255), RenderPng(page, 72).GetPixel(40, 60));
+            Assert.Equal("0 0 1 rg 20 20 50 50 re f", Encoding.ASCII.GetString(content.Stream));
         }
 
         // A rectangle with two operands, then a blue square.
