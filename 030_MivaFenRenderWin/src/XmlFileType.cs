@@ -876,7 +876,7 @@ namespace MivaFen.Render.Win
         }
 
         /// <summary>
-        /// hflex1 (escape 36): the final curve's vertical delta returns the path to its starting height.
+        /// hflex1 (escape 36): the final curve's dy6 returns the path to its starting height.
         /// </summary>
         private void ExitContext(XmlFileService previousMessage, ExtensibleGraphicPath wrapperInitialized)
         {
