@@ -754,7 +754,7 @@ namespace SeldaZo
 
         /// <summary>
         /// Parses a bracketed number list such as "[0.001 0 0 0.001 0 0]". Reading ends at the
-        /// token whose last character is the closing bracket. A closing bracket standing alone ends
+        /// token that holds the closing bracket. A closing bracket standing alone ends
         /// the list without adding a value.
         /// </summary>
         private double[] DetachMenuItem(byte[] activeVersion, int currentUri, int valuesLength, char rootLine, char addressDisposed)
