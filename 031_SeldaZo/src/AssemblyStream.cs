@@ -61,7 +61,7 @@ namespace SeldaZo
 
                 // Premultiplied lighten: max(Cs*ab, Cb*as) + Cs*(1-ab) + Cb*(1-as), all in 255
                 // scale. The sum is then shifted back by >> 8. The result is premultiplied and is
-                // divided by the new alpha below to match the straight colour read from this buffer.
+                // divided by the new alpha below to match the straight colour this buffer holds.
                 R = (Byte)((Math.Max(rR * bgA, fgR * A) + rR * srcMultiplyDest + fgR * srcMultiplyCurrent + 0xFF) >> 8);
                 G = (Byte)((Math.Max(rG * bgA, fgG * A) + rG * srcMultiplyDest + fgG * srcMultiplyCurrent + 0xFF) >> 8);
                 B = (Byte)((Math.Max(rB * bgA, fgB * A) + rB * srcMultiplyDest + fgB * srcMultiplyCurrent + 0xFF) >> 8);
