@@ -71,7 +71,7 @@ namespace SeldaZo
                         dstG = (byte)(destination[destinationOffset + step] >> 8 & 255);
                         dstB = (byte)(destination[destinationOffset + step] >> 0 & 255);
                         // The destination is stored unpremultiplied and is premultiplied here for
-                        // the blend; the result is divided by the new alpha before it is written back.
+                        // the blend; the result is divided by the new alpha and then written back.
                         dstPremR = (byte)(dstR * pixelAlpha + 255 >> 8);
                         dstPremG = (byte)(dstG * pixelAlpha + 255 >> 8);
                         dstPremB = (byte)(dstB * pixelAlpha + 255 >> 8);
