@@ -308,7 +308,7 @@ namespace SeldaZo
                         bool boolValue = this.urlMap.Pop();
                     }
 
-                    // Visibility is hidden while any marked section still open is hidden. When no
+                    // Drawing is hidden while any marked section still open is hidden. When no
                     // marked section remains open, drawing is visible again.
                     this.firstVersion = !this.urlMap.Contains(false);
                 }
