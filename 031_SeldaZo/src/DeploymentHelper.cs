@@ -34,7 +34,7 @@ namespace SeldaZo
                         sg = (byte)((syncObjectLength[childName + n] >> 8) & 0xff);
                         sb = (byte)((syncObjectLength[childName + n] >> 0) & 0xff);
 
-                        // Alpha and colour are multiplied by partial coverage, using (a * m + 255) >> 8.
+                        // Partial coverage scales alpha and colour, using (a * m + 255) >> 8.
                         // For example, alpha 255 at mask 128 gives 128.
                         if (keywordsHandle[rootGenerator + n] < 255)
                         {
