@@ -71,8 +71,8 @@ namespace SeldaZo
 			}
 
 			// A value k bits wide maps 0 to the minimum and 2^k-1 to the maximum; for example, 8
-			// bits divide by 255. A 32-bit width stores -1, because 1 << 32 wraps to 1 in C#; read as
-			// unsigned, -1 is 2^32-1.
+			// bits divide by 255. A 32-bit width stores -1, because 1 << 32 wraps to 1 in C#; read
+			// as unsigned, -1 is 2^32-1.
 			vertices_per_row = temp_bPC == 32 ? -1 : (1 << temp_bPC) - 1;
 			ncomps = (1 << temp_bPDC) - 1;
 			var decodearray = stream[PdfNames.Decode] as PdfCosArray;
