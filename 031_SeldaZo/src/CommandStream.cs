@@ -784,10 +784,18 @@ namespace SeldaZo
 			int x = (int)(mtrx.TX + tx0 * width + 0.5);
 			// If the first tile starts right of the clip edge, one tile is added on the left so
 			// the area is fully covered.
-			if (x > rect.X1) { tx0--; x = (int)(mtrx.TX + tx0 * width + 0.5); }
+			if (x > rect.X1)
+			{
+				tx0--;
+				x = (int)(mtrx.TX + tx0 * width + 0.5);
+			}
 
 			int y = (int)(mtrx.TY + ty0 * height + 0.5);
-			if (y > rect.Y1) { ty0--; y = (int)(mtrx.TY + ty0 * height + 0.5); }
+			if (y > rect.Y1)
+			{
+				ty0--;
+				y = (int)(mtrx.TY + ty0 * height + 0.5);
+			}
 
 			if (align)
 			{
