@@ -97,7 +97,8 @@ namespace SeldaZo
         private void AddCurrentCell()
         {
             // Cells with zero cover and zero area add nothing, so they are left out of the chain.
-            if ((this.currentCell.parentId != 0 || this.currentCell.currentData != 0) && this.currentCell != this.lastCell)
+            if ((this.currentCell.parentId != 0 || this.currentCell.currentData != 0) &&
+                this.currentCell != this.lastCell)
             {
                 this.lastCell.categoryHeader = this.currentCell;
                 this.lastCell = this.currentCell;
