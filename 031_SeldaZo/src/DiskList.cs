@@ -147,7 +147,8 @@ namespace SeldaZo
         {
             // Cells whose cover and area are both zero, including those where contributions cancel
             // out, are never linked and never appear in rows.
-            if (tail != currentCell && (currentCell.previousCaption != 0 || currentCell.childVersion != 0))
+            if (tail != currentCell &&
+                (currentCell.previousCaption != 0 || currentCell.childVersion != 0))
             {
                 tail.addressToken = currentCell;
                 tail = currentCell;
