@@ -38,7 +38,7 @@ namespace SeldaZo
                     break;
 
                 default:
-                    // For 8-bit data each pixel takes one whole byte, so a row is as wide as the image.
+                    // For 8-bit data each pixel is one byte, so a row is as wide as the image.
                     bitMask = 255;
                     strip = addressList;
                     break;
