@@ -610,8 +610,7 @@ namespace MivaFen.Render.Win
                     if (firstFont <= 0 || variableCount >= 0)
                     {
                         int length = (firstFont - variableCount) + 1;
-                        // The row table is reused when large enough and cleared before each
-                        // sort.
+                        // The row table is reused when large enough, and cleared before each sort.
                         if (generator.Length < length)
                         {
                             generator = new SymbolOptions[length];
