@@ -1003,7 +1003,7 @@ namespace SeldaZo
 
                 bool curly = p < length && data[p] == '{';
 
-                double[] result = ReadArray(data, k + ConditionSet.ShowStub(45906).Length, length, curly ? '{' : '[', curly ? '}' : ']');
+                double[] result = ReadArray(data, p, length, curly ? '{' : '[', curly ? '}' : ']');
 
                 // The bounding box is set only when at least four numbers were read.
                 if (result.Length >= 4)
