@@ -674,17 +674,17 @@ namespace SeldaZo
 				switch (operators[i])
 				{
 					case 0:
-						stringBuilder.AppendFormat(DomainResolver.SearchEditor(31068), points[pointIndex], points[pointIndex + 1]);
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31068), points[pointIndex], points[pointIndex + 1]);
 						lastX = points[pointIndex++];
 						lastY = points[pointIndex++];
 						break;
 					case 1:
-						stringBuilder.AppendFormat(DomainResolver.SearchEditor(31121), points[pointIndex], points[pointIndex + 1]);
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31121), points[pointIndex], points[pointIndex + 1]);
 						lastX = points[pointIndex++];
 						lastY = points[pointIndex++];
 						break;
 					case 2:
-						stringBuilder.AppendFormat(DomainResolver.SearchEditor(31174), points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3], points[pointIndex + 4], points[pointIndex + 5]);
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31174), points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3], points[pointIndex + 4], points[pointIndex + 5]);
 						lastX = points[pointIndex + 4];
 						lastY = points[pointIndex + 5];
 						pointIndex += 6;
@@ -692,13 +692,13 @@ namespace SeldaZo
 					case 3:
 						// The current point is repeated as the first control point, so all curve
 						// kinds share one format.
-						stringBuilder.AppendFormat(DomainResolver.SearchEditor(31174), lastX, lastY, points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3]);
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31174), lastX, lastY, points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3]);
 						lastX = points[pointIndex + 2];
 						lastY = points[pointIndex + 3];
 						pointIndex += 4;
 						break;
 					case 4:
-						stringBuilder.AppendFormat(DomainResolver.SearchEditor(31174), points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3], points[pointIndex + 2], points[pointIndex + 3]);
+						stringBuilder.AppendFormat(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31174), points[pointIndex], points[pointIndex + 1], points[pointIndex + 2], points[pointIndex + 3], points[pointIndex + 2], points[pointIndex + 3]);
 						lastX = points[pointIndex + 2];
 						lastY = points[pointIndex + 3];
 						pointIndex += 4;
@@ -715,7 +715,7 @@ namespace SeldaZo
 		private static string FormatMatrix(PdfMatrix matrix)
 		{
 			// The order is M11, M12, M21, M22, TX, TY.
-			return string.Format(DomainResolver.SearchEditor(31337), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
+			return string.Format(CultureInfo.InvariantCulture, DomainResolver.SearchEditor(31337), matrix.M11, matrix.M12, matrix.M21, matrix.M22, matrix.TX, matrix.TY);
 		}
 	}
 }
