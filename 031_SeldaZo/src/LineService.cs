@@ -752,7 +752,7 @@ namespace SeldaZo
                 treeNodes[i] = new TreeNodeAttribute();
             }
 
-            if (!dbPageFactory.AttachFunction(treeNodes, 0, treeNodes.Length, transform, conversionOptions))
+            if (!dbPageFactory.AttachFunction(treeNodes, 0, verticesPerRow, transform, conversionOptions))
             {
                 return;
             }
@@ -802,7 +802,7 @@ namespace SeldaZo
                 treeNodes[i] = new TreeNodeAttribute();
             }
 
-            if (!dbPageFactory.AttachFunction(treeNodes, 0, treeNodes.Length, transform, conversionOptions))
+            if (!dbPageFactory.AttachFunction(treeNodes, 0, verticesPerRow, transform, conversionOptions))
             {
                 return;
             }
@@ -1523,7 +1523,7 @@ namespace SeldaZo
                 treeNodes[i] = new TreeNodeAttribute();
             }
 
-            if (!dbPageFactory.AttachFunction(treeNodes, 0, treeNodes.Length, transform, conversionOptions))
+            if (!dbPageFactory.AttachFunction(treeNodes, 0, verticesPerRow, transform, conversionOptions))
             {
                 return;
             }
