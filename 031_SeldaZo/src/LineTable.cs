@@ -235,8 +235,7 @@ namespace SeldaZo
             int MaxDivisor = 4 * 1024 * 1024;
             int dx = pathHeader - logPosition;
 
-            // After the two halves are drawn, execution still continues and processes the full
-            // segment as well.
+            // The two halves are drawn in place of the full segment.
             if (dx >= MaxDivisor || dx <= -MaxDivisor)
             {
                 int managerInitialized_x = (logPosition + pathHeader) >> 1;
@@ -244,6 +243,7 @@ namespace SeldaZo
 
                 CleanContext(logPosition, managerInitialized, managerInitialized_x, managerInitialized_y);
                 CleanContext(managerInitialized_x, managerInitialized_y, pathHeader, firstWindow);
+                return;
             }
 
             int dy = firstWindow - managerInitialized;
@@ -456,8 +456,8 @@ namespace SeldaZo
                 return;
             }
 
-            // Skips sorting when maximum Y is positive while minimum Y is negative.
-            if (addressInstance > 0 && generatorDisposed < 0)
+            // Skips sorting when the row span from minimum Y to maximum Y does not fit in an int.
+            if ((long)addressInstance - generatorDisposed + 1 > Int32.MaxValue)
             {
                 return;
             }
