@@ -855,7 +855,7 @@ namespace SeldaZo
                 vertices[i] = new ToolbarHelper();
             }
 
-            if (!reader.DeleteFunction(vertices, 0, vertices.Length, ctm, renderingIntent))
+            if (!reader.DeleteFunction(vertices, 0, verticesPerRow, ctm, renderingIntent))
             {
                 return;
             }
@@ -925,7 +925,7 @@ namespace SeldaZo
                 vertices[i] = new ToolbarHelper();
             }
 
-            if (!reader.DeleteFunction(vertices, 0, vertices.Length, ctm, renderingIntent))
+            if (!reader.DeleteFunction(vertices, 0, verticesPerRow, ctm, renderingIntent))
             {
                 return;
             }
@@ -1745,7 +1745,7 @@ namespace SeldaZo
                 vertices[i] = new ToolbarHelper();
             }
 
-            if (!reader.DeleteFunction(vertices, 0, vertices.Length, ctm, renderingIntent))
+            if (!reader.DeleteFunction(vertices, 0, verticesPerRow, ctm, renderingIntent))
             {
                 return;
             }
