@@ -527,7 +527,7 @@ namespace SeldaZo
             double dx5 = stack.IncreasePackage();
             double dx6 = stack.IncreasePackage();
             path.ExitVector(dx1, 0.0, dx2, dy2, dx3, 0.0);
-            path.ExitVector(dx4, 0.0, dx5, 0.0, dx6, 0.0);
+            path.ExitVector(dx4, 0.0, dx5, -dy2, dx6, 0.0);
             stack.SplitAspect();
         }
         void Flex1(SelectionEditor stack, ExtensibleGraphicPath path)
@@ -546,8 +546,8 @@ namespace SeldaZo
             double sumY = dy1 + dy2 + dy3 + dy4 + dy5;
             double d6 = stack.IncreasePackage();
             double dx6 = 0.0; double dy6 = 0.0;
-            if (System.Math.Abs(sumX) > System.Math.Abs(sumY)) { dx6 = d6; }
-            else { dy6 = d6; }
+            if (System.Math.Abs(sumX) > System.Math.Abs(sumY)) { dx6 = d6; dy6 = -sumY; }
+            else { dx6 = -sumX; dy6 = d6; }
             path.ExitVector(dx1, dy1, dx2, dy2, dx3, dy3);
             path.ExitVector(dx4, dy4, dx5, dy5, dx6, dy6);
             stack.SplitAspect();
@@ -564,7 +564,7 @@ namespace SeldaZo
             double dy5 = stack.IncreasePackage();
             double dx6 = stack.IncreasePackage();
             path.ExitVector(dx1, dy1, dx2, dy2, dx3, 0.0);
-            path.ExitVector(dx4, 0.0, dx5, dy5, dx6, 0.0);
+            path.ExitVector(dx4, 0.0, dx5, dy5, dx6, -(dy1 + dy2 + dy5));
             stack.SplitAspect();
         }
         void EndChar(int fdIndex, SelectionEditor stack, ref int hintCount, ExtensibleGraphicPath path)
