@@ -39,8 +39,9 @@ namespace SeldaZo
 			// per-axis clamps.
 			if (xScale * yScale > scaleLimit)
 			{
-				xScale = xScale * scaleLimit / (xScale * yScale);
-				yScale = yScale * scaleLimit / (xScale * yScale);
+				double area = xScale * yScale;
+				xScale = xScale * scaleLimit / area;
+				yScale = yScale * scaleLimit / area;
 			}
 			// Each scale ends up between 1 and 200, then is multiplied by the blur factors (both 1
 			// here).
